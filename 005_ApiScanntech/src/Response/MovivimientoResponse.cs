@@ -1,0 +1,8 @@
+using ApiScanntech.Requests;
+
+namespace ApiScanntech.Response
+{
+    public class MovivimientoResponse : BaseResponseScanntech
+    {
+    }
+}

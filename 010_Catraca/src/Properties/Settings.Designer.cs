@@ -1,0 +1,21 @@
+namespace Catraca.Properties {
+    
+    /// <summary>
+    /// Settings class
+    /// </summary>
+    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "17.6.0.0")]
+    internal sealed class Settings : global::System.Configuration.ApplicationSettingsBase {
+        
+        private static Settings defaultInstance = ((Settings)(global::System.Configuration.ApplicationSettingsBase.Synchronized(new Settings())));
+        
+        /// <summary>
+        /// Default instance
+        /// </summary>
+        public static Settings Default {
+            get {
+                return defaultInstance;
+            }
+        }
+    }
+}

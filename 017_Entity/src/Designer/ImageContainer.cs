@@ -1,0 +1,11 @@
+using DevExpress.Xpf.Core;
+
+namespace Entity.Designer
+{
+    public class ImageContainer : ContentControlBase
+    {
+        public ImageContainer()
+        {
+        }
+    }
+}

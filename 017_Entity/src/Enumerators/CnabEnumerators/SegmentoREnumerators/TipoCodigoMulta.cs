@@ -1,0 +1,10 @@
+namespace Entity.Enumerators.CnabEnumerators.SegmentoREnumerators;
+
+/// <summary>
+/// None = 0 means no fine. Valor and Percentual decide how the fine amount is read.
+/// </summary>
+public enum TipoCodigoMulta {
+	None  =	0,
+	Valor =	1,
+	Percentual = 2
+}

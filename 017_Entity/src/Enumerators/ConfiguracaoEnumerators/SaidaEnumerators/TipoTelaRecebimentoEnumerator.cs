@@ -1,0 +1,15 @@
+using System.ComponentModel;
+
+namespace Entity.Enumerators.ConfiguracaoEnumerators.SaidaEnumerators;
+
+/// <summary>
+/// None has an empty Description, meaning that no receiving screen has been set.
+/// </summary>
+public enum TipoTelaRecebimentoEnumerator {
+    [Description("")]
+    None = 0,
+    [Description("Padrão")]
+    Padrao = 1,
+    [Description("PDV")]
+    Pdv = 2
+}

@@ -1,0 +1,30 @@
+namespace Entity.Enumerators.EstoqueEnumerators.EtiquetaEnumerators
+{
+    using System.ComponentModel;
+
+    /// <summary>
+    /// Gerar etiqueta.
+    /// </summary>
+    public enum GerarEtiqueta
+    {
+        #region PorMovimento
+
+        /// <summary>
+        /// Por movimento.
+        /// </summary>
+        [Description("Baseado na quantidade lançada no movimento")]
+        PorMovimento = 0,
+
+        #endregion
+
+        #region PorQtde
+
+        /// <summary>
+        /// Por qtde.
+        /// </summary>
+        [Description("Em uma quantidade específica")]
+        PorQtde = 1,
+
+        #endregion
+    }
+}

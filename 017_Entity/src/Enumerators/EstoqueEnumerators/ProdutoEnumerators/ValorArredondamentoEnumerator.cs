@@ -1,0 +1,80 @@
+namespace Entity.Enumerators.EstoqueEnumerators.ProdutoEnumerators
+{
+    using System.ComponentModel;
+
+    /// <summary>
+    /// Valor de arredondamento.
+    /// </summary>
+    public enum ValorArredondamentoEnumerator
+    {
+        #region None
+
+        /// <summary>
+        /// Nulo.
+        /// </summary>
+        [Description("")]
+        None,
+
+        #endregion
+
+        #region CincoCentavos
+
+        /// <summary>
+        /// 0,05.
+        /// </summary>
+        [Description("0,05")]
+        CincoCentavos,
+
+        #endregion
+
+        #region DezCentavos
+
+        /// <summary>
+        /// 0,10.
+        /// </summary>
+        [Description("0,10")]
+        DezCentavos,
+
+        #endregion
+
+        #region CinquentaCentavos
+
+        /// <summary>
+        /// 0,50.
+        /// </summary>
+        [Description("0,50")]
+        CinquentaCentavos,
+
+        #endregion
+
+        #region NoventaCentavos
+
+        /// <summary>
+        /// 0,90.
+        /// </summary>
+        [Description("0,90")]
+        NoventaCentavos,
+
+        #endregion
+
+        #region NoventaNoveCentavos
+
+        /// <summary>
+        /// 0,99.
+        /// </summary>
+        [Description("0,99")]
+        NoventaNoveCentavos,
+
+        #endregion
+
+        #region UmReal
+
+        /// <summary>
+        /// 1,00.
+        /// </summary>
+        [Description("1,00")]
+        UmReal,
+
+        #endregion
+    }
+}

@@ -1,0 +1,40 @@
+namespace Entity.Enumerators.EstoqueEnumerators.PromocaoEnumerators
+{
+    using System.ComponentModel;
+
+    /// <summary>
+    /// Enumerador de tipos de campanha promocional.
+    /// </summary>
+    public enum TipoCampanhaPromocionalEnumerator
+    {
+        #region None
+
+        /// <summary>
+        /// Nulo.
+        /// </summary>
+        [Description("")]
+        None,
+
+        #endregion
+
+        #region CampanhaPorProduto
+
+        /// <summary>
+        /// Campanha por produto.
+        /// </summary>
+        [Description("Por produto")]
+        CampanhaPorProduto,
+
+        #endregion
+
+        #region CampanhaPorClasse
+
+        /// <summary>
+        /// Campanha por classe.
+        /// </summary>
+        [Description("Por classe")]
+        CampanhaPorClasse,
+
+        #endregion
+    }
+}

@@ -1,0 +1,40 @@
+namespace Entity.Enumerators.EstoqueEnumerators.TabelaPrecoEnumerators
+{
+    using System.ComponentModel;
+
+    /// <summary>
+    /// Modo da tabela de preço.
+    /// </summary>
+    public enum ModoTabelaPrecoEnumerator
+    {
+        #region None
+
+        /// <summary>
+        /// Nulo.
+        /// </summary>
+        [Description("")]
+        None,
+
+        #endregion
+
+        #region Padrao
+
+        /// <summary>
+        /// Padrão.
+        /// </summary>
+        [Description("Padrão")]
+        Padrao,
+
+        #endregion
+
+        #region Calculado
+
+        /// <summary>
+        /// Calculado.
+        /// </summary>
+        [Description("Calculada")]
+        Calculado,
+
+        #endregion
+    }
+}

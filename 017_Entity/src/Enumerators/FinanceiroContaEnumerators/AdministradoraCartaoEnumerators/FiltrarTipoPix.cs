@@ -1,0 +1,23 @@
+namespace Entity.Enumerators.FinanceiroContaEnumerators.AdministradoraCartaoEnumerators
+{
+    /// <summary>
+    /// Filtra tipo de Pix para comboBox.
+    /// </summary>
+    public enum FiltrarTipoPix
+    {
+        /// <summary>
+        /// Todos.
+        /// </summary>
+        None,
+
+        /// <summary>
+        /// Com Pix.
+        /// </summary>
+        ComPix,
+
+        /// <summary>
+        /// Sem Pix.
+        /// </summary>
+        SemPix
+    }
+}

@@ -1,0 +1,33 @@
+namespace Entity.Enumerators.FormaPagamentoEnumerators
+{
+    /// <summary>
+    /// Enumerator para filtrar campos de pix e cartão.
+    /// </summary>
+    public enum FiltrarCartaoPixEnumerator
+    {
+        /// <summary>
+        /// Todos.
+        /// </summary>
+        None,
+
+        /// <summary>
+        /// Mostra apenas cartões com cpf ou cnpj.
+        /// </summary>
+        OnlyCartao,
+
+        /// <summary>
+        /// Mostrar apenas com pix.
+        /// </summary>
+        OnlyPix,
+
+        /// <summary>
+        /// Mostrar apenas com pixSaque.
+        /// </summary>
+        OnlyPixSaque,
+
+        /// <summary>
+        /// Mostrar apenas pix e cartão.
+        /// </summary>
+        CartaoAndPix
+    }
+}

@@ -1,0 +1,30 @@
+namespace Entity.Enumerators.GourmetEnumerators
+{
+    using System.ComponentModel;
+
+    /// <summary>
+    /// Modelo de leitor desktop.
+    /// </summary>
+    public enum ModeloLeitorDigitalEnumerator
+    {
+        #region Null
+
+        /// <summary>
+        /// Null.
+        /// </summary>
+        [Description("")]
+        Nenhum = 0,
+
+        #endregion
+
+        #region ControlId
+
+        /// <summary>
+        /// Control iD.
+        /// </summary>
+        [Description("Control iD")]
+        ControlId = 1,
+
+        #endregion
+    }
+}

@@ -1,0 +1,35 @@
+namespace Entity.Enumerators.GourmetEnumerators
+{
+    /// <summary>
+    /// Modo de abertura da comanda do gourmet.
+    /// </summary>
+    public enum ModoAberturaComandaEnumerator
+    {
+        #region None
+
+        /// <summary>
+        /// Nenhum.
+        /// </summary>
+        None,
+
+        #endregion
+
+        #region AbrirSemProduto
+
+        /// <summary>
+        /// Abrir a comanda sem inserir um produto.
+        /// </summary>
+        AbrirSemProduto,
+
+        #endregion
+
+        #region FecharSemProduto
+
+        /// <summary>
+        /// Fechar a comanda sem inserir um produto.
+        /// </summary>
+        FecharSemProduto
+
+        #endregion
+    }
+}

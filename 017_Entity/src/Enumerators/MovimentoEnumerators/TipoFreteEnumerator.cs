@@ -1,0 +1,69 @@
+namespace Entity.Enumerators.MovimentoEnumerators
+{
+    using System.ComponentModel;
+
+    /// <summary>
+    /// Tipo de frete.
+    /// </summary>
+    public enum TipoFreteEnumerator
+    {
+        #region Emitente
+
+        /// <summary>
+        /// Frete a cargo do emitente.
+        /// </summary>
+        [Description("Emitente")]
+        Emitente = 0,
+
+        #endregion
+
+        #region Destinatario
+
+        /// <summary>
+        /// Frete a cargo do destinatário.
+        /// </summary>
+        [Description("Destinatário")]
+        Destinatario = 1,
+
+        #endregion
+
+        #region Terceiro
+
+        /// <summary>
+        /// Frete a cargo de terceiros.
+        /// </summary>
+        [Description("Terceiros")]
+        Terceiros = 2,
+
+        #endregion
+
+        #region remetenteProprio
+
+        /// <summary>
+        /// Transporte próprio por conta do remetente.
+        /// </summary>
+        [Description("Próprio emitente")]
+        ProprioRemetente = 3,
+
+        #endregion
+
+        #region destinatarioProprio
+
+        /// <summary>
+        /// Transporte próprio por conta do destinatário.
+        /// </summary>
+        [Description("Próprio destinatário")]
+        ProprioDestinatario = 4,
+
+        #endregion
+
+        #region Nenhum
+
+        /// <summary>
+        /// Nenhum frete.
+        /// </summary>
+        [Description("Sem frete")]
+        SemFrete = 9
+        #endregion
+    }
+}

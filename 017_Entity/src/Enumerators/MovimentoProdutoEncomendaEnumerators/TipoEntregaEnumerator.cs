@@ -1,0 +1,22 @@
+using System.ComponentModel;
+
+namespace Entity.Enumerators.MovimentoProdutoEncomendaEnumerators
+{
+    /// <summary>
+    /// The two Encomenda members split an order into delivery or pickup, mirroring Entrega and
+    /// Retirada.
+    /// </summary>
+    public enum TipoEntregaEnumerator
+    {
+        [Description("")]
+        None = 0,
+        [Description("Entrega")]
+        Entrega = 1,
+        [Description("Retirada")]
+        Retirada = 2,
+        [Description("Encomenda - entrega")]
+        EncomendaEntrega = 3,
+        [Description("Encomenda - retirada")]
+        EncomendaRetirada = 4
+    }
+}

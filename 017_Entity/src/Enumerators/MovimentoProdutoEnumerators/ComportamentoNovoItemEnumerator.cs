@@ -1,0 +1,18 @@
+using System.ComponentModel;
+
+namespace Entity.Enumerators.MovimentoProdutoEnumerators
+{
+    /// <summary>
+    /// Each member is stored as its char code, for example 'N' is 78, so the letters must stay
+    /// unique.
+    /// </summary>
+    public enum ComportamentoNovoItemEnumerator
+    {
+        [Description("Incluri novo")]
+        IncluirNovo = 'N',
+        [Description("Atualizar quantidade")]
+        AtualizarQtde = 'A',
+        [Description("Incrementar quantidade")]
+        IncrementarQtde = 'I'
+    }
+}

@@ -1,0 +1,22 @@
+using System.ComponentModel;
+
+namespace Entity.Enumerators.ParameterEnumerators.ComercialParameterEnumerators.RelatorioComissaoEnumerators
+{
+    /// <summary>
+    /// armazena as filtro de apenas vendedor1 ou vendedor2
+    /// </summary>
+    public enum VendedorForComissaoEnumerator
+    {
+        /// <summary>
+        /// Ambos = 3 is Vendedor1 plus Vendedor2, though the enum has no Flags attribute.
+        /// </summary>
+        [Description("")]
+        None = 0,
+        [Description("Apenas vendedor 1")]
+        Vendedor1 = 1,
+        [Description("Apenas vendedor 2")]
+        Vendedor2 = 2,
+        [Description("Ambos vendedores")]
+        Ambos = 3
+    }
+}

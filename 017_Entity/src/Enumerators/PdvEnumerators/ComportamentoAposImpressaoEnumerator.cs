@@ -1,0 +1,17 @@
+using System.ComponentModel;
+
+namespace Entity.Enumerators.PdvEnumerators
+{
+    public enum ComportamentoAposImpressaoEnumerator
+    {
+        /// <summary>
+        /// None = 0 marks a setting that has not been chosen yet.
+        /// </summary>
+        [Description("")]
+        None = 0,
+        [Description("Manter estado da tela")]
+        ManterEstadoTela = 1,
+        [Description("Limpar tela")]
+        LimparTela = 2,
+    }
+}

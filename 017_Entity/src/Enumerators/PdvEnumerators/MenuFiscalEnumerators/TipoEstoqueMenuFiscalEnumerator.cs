@@ -1,0 +1,17 @@
+using System.ComponentModel;
+
+namespace Entity.Enumerators.PdvEnumerators.MenuFiscalEnumerators
+{
+    /// <summary>
+    /// Stock report scope in the fiscal menu; None = 0 means no choice.
+    /// </summary>
+    public enum TipoEstoqueMenuFiscalEnumerator
+    {
+        [Description("")]
+        None = 0,
+        [Description("Estoque total")]
+        EstoqueTotal = 1,
+        [Description("Estoque parcial")]
+        EstoqueParcial = 2,
+    }
+}

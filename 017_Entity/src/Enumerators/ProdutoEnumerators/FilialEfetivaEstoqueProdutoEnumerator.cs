@@ -1,0 +1,21 @@
+using System.ComponentModel;
+
+namespace Entity.Enumerators.ProdutoEnumerators
+{
+    /// <summary>
+    /// campo 'filialefetivaestoque' da tabela 'produto'
+    /// </summary>
+    public enum FilialEfetivaEstoqueProdutoEnumerator
+    {
+        /// <summary>
+        /// perguntar ao efetivar notas
+        /// </summary>
+        [Description("Perguntar")]
+        Perguntar = -1,
+        /// <summary>
+        /// usar filial atual ao efetivar a nota 
+        /// </summary>
+        [Description("Atual")]
+        Atual = 0
+    }
+}

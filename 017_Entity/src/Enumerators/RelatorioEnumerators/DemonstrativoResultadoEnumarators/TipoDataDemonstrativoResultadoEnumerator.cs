@@ -1,0 +1,21 @@
+using System.ComponentModel;
+
+namespace Entity.Enumerators.RelatorioEnumerators.DemonstrativoResultadoEnumarators
+{
+    /// <summary>
+    /// filtro tipo da data no Relatorio - Demonstrativo de Resultado
+    /// Financeiro > Relatórios > Demonstrativo de Resultado
+    /// </summary>
+    public enum TipoDataDemonstrativoResultadoEnumerator
+    {
+        /// <summary>
+        /// Report date filter; None = 0 means no date type chosen.
+        /// </summary>
+        [Description("")]
+        None = 0,
+        [Description("Data Quitação")]
+        DataQuitacao = 1,
+        [Description("Data Competência")]
+        DataCompetencia = 2
+    }
+}

@@ -1,0 +1,23 @@
+using System.ComponentModel;
+
+namespace Entity.Enumerators.SintegraSpedEnumerators
+{
+    /// <summary>
+    /// filtro tipo data disponível para campo tipo_data_relatorio_sintegra_sped
+    /// parametro GERAL -> Sintegra/Sped -> Tipo de Data nos relatório
+    /// </summary>
+    public enum FiltroDataSaidaSpedSintegraEnumerator
+    {
+        /// <summary>
+        /// The value is held in tipo_data_relatorio_sintegra_sped; None = 0 means not set.
+        /// </summary>
+        [Description("")]
+        None = 0,
+        [Description("Gravação")]
+        Gravacao = 1,
+        [Description("Emissão nota (original)")]
+        EmissaoNota = 2,
+        [Description("Autorização")]
+        AutorizacaoRecebimento = 3,
+    }
+}

@@ -1,0 +1,41 @@
+using System.ComponentModel;
+
+namespace Entity.Enumerators.Tef
+{
+    /// <summary>
+    /// Values from 50 up are Android POS integrations, kept apart from desktop TEF; PixShipay has
+    /// no description and shows an empty label.
+    /// </summary>
+    public enum ModeloTef
+    {
+        [Description("")]
+        None = 0,
+        [Description("GetCard")]
+        GetCard = 1,
+        [Description("Cappta")]
+        Cappta = 2,
+        [Description("PayGo")]
+        Paygo = 3,
+        [Description("Multiplus")]
+        Multiplus = 4,
+        [Description("PayGo Api")]
+        PayGoApi = 5,
+        [Description("Pos Integrado")]
+        PosIntegrado = 6,
+        [Description("SiTef DLL")]
+        SiTefDll = 7,
+        [Description("Destaxa")]
+        Destaxa = 8,
+        [Description("Smart TEF")]
+        SmartTef = 9,
+        PixShipay = 10,
+        [Description("Destaxa DLL")]
+        DestaxaDll = 11,
+        [Description("Stone Pos Android")]
+        StonePosAndroid = 50,
+        [Description("Gertec Sitef Pos Android")]
+        GertecSitefPosAndroid = 51,
+        [Description("PagBank Pos Android")]
+        PagbankPosAndroid = 52
+    }
+}

@@ -1,0 +1,17 @@
+using System.ComponentModel;
+
+namespace Entity.Enumerators.TefEnumerators
+{
+    /// <summary>
+    /// None = 0 means no choice has been made.
+    /// </summary>
+    public enum ComportamentoQrCodePinpadEnumerator
+    {
+        [Description("")]
+        None = 0,
+        [Description("Mostrar na tela")]
+        Tela = 1,
+        [Description("Mostrar no pinpad")]
+        Pinpad = 2
+    }
+}

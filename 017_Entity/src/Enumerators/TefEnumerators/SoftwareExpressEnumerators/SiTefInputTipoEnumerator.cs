@@ -1,0 +1,18 @@
+namespace Entity.Enumerators.TefEnumerators.SoftwareExpressEnumerators
+{
+    /// <summary>
+    /// None = 0 is the default when the form type is not known.
+    /// </summary>
+    public enum SiTefInputTipoEnumerator
+    {
+        None = 0,
+        /// <summary>
+        /// tipo R$ do formulario - MONETARIO
+        /// </summary>
+        Monetario = 1,
+        /// <summary>
+        /// tipo 123 do formulario - INTEIRO
+        /// </summary>
+        Inteiro = 2
+    }
+}

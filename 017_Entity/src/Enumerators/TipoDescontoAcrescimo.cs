@@ -1,0 +1,17 @@
+using System.ComponentModel;
+
+namespace Entity.Enumerators
+{
+    /// <summary>
+    /// What a discount or surcharge applies to. Values start at 1, so 0 means unset.
+    /// </summary>
+    public enum TipoDescontoAcrescimo
+    {
+        [Description("Movimento")]
+        Movimento = 1,
+        [Description("Movimento produto")]
+        MovimentoProduto = 2,
+        [Description("Financeiro conta")]
+        FinanceiroConta = 3
+    }
+}

@@ -1,0 +1,19 @@
+using System.ComponentModel;
+
+namespace Entity.Enumerators
+{
+    /// <summary>
+    /// When an item is printed or launched. Values start at 1, and 0 means unset.
+    /// </summary>
+    public enum TipoImpressaoAutomaticaItem 
+    {
+        [Description("Não imprimir/lançar")]
+        NaoImprimir = 1,
+
+        [Description("Ao incluir o item")]
+        AoIncluirItem = 2,
+
+        [Description("Ao fechar pedido ou sair da mesa")]
+        AoFecharPedido = 3
+    }
+}

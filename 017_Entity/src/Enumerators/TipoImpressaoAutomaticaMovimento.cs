@@ -1,0 +1,29 @@
+using System.ComponentModel;
+
+namespace Entity.Enumerators
+{
+    /// <summary>
+    /// Automatic printing for a sale. The combined members TicketNfce = 5 and TicketCfe = 6 are
+    /// separate values, not bit sums of Ticket with Nfce or Cfe.
+    /// </summary>
+    public enum TipoImpressaoAutomaticaMovimento
+    {
+        [Description("Não imprimir")]
+        NaoImprimir = 1,
+
+        [Description("Ticket")]
+        Ticket = 2,
+
+        [Description("NFCe")]
+        Nfce = 3,
+
+        [Description("CFe")]
+        Cfe = 4,
+
+        [Description("Ticket + NFCe")]
+        TicketNfce = 5,
+
+        [Description("Ticket + CFe")]
+        TicketCfe = 6
+    }
+}

@@ -1,0 +1,13 @@
+namespace Entity.Enumerators
+{
+    /// <summary>
+    /// Screen variants. Values are implicit, 0 to 3, so Principal is the default.
+    /// </summary>
+    public enum ViewTipo
+    {
+        Principal,
+        Mdfe,
+        Gourmet,
+        Transporte
+    }
+}

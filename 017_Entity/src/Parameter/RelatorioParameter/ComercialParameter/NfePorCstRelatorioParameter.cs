@@ -1,0 +1,16 @@
+using Entity.Parameters.Reports.Comercial;
+using Util.Collections;
+
+namespace Entity.Parameter.RelatorioParameter.ComercialParameter
+{
+    /// <summary>
+    /// Takes the same filters as the electronic invoice base and adds nothing.
+    /// </summary>
+    public class NfePorCstRelatorioParameter : RelNfeParameter
+    {
+        public NfePorCstRelatorioParameter(Filial filial, DateRangeVr dateRange, Movimento.TIPO_MOVIMENTO tipo, Movimento_NFe.MODELO modelo, int status, Movimento_NFe.TIPO_DATA_RELATORIO tipoData)
+            : base(filial, dateRange, tipo, modelo, status, tipoData)
+        {
+        }
+    }
+}

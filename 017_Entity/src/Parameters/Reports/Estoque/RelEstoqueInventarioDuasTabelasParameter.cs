@@ -1,0 +1,18 @@
+using Entity.Collections;
+using Util.Collections;
+using Util.Reports;
+
+namespace Entity.Parameters.Reports.Estoque
+{
+    /// <summary>
+    /// Inventory across two tables; passes all filters to the base unchanged, and the type selects
+    /// the layout.
+    /// </summary>
+    public class RelEstoqueInventarioDuasTabelasParameter : RelEstoqueParameter
+    {
+        public RelEstoqueInventarioDuasTabelasParameter(Filial filial, ClassificacaoCollection classificacaoCollection, bool inativo, Classificacao_Mercadologica classificacaoMercadologica)
+                  : base(filial, classificacaoCollection, inativo, classificacaoMercadologica)
+        {
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using Entity.Collections;
+using Util.Collections;
+using Util.Reports;
+
+namespace Entity.Parameters.Reports.Estoque
+{
+    /// <summary>
+    /// Plain inventory; passes all filters to the base unchanged, and the type selects the layout.
+    /// </summary>
+    public class RelEstoqueInventarioParameter : RelEstoqueParameter
+    {
+        public RelEstoqueInventarioParameter(Filial filial, ClassificacaoCollection classificacaoCollection, bool inativo, Classificacao_Mercadologica classificacaoMercadologica)
+          : base(filial, classificacaoCollection, inativo, classificacaoMercadologica)
+        {
+        }
+    }
+}

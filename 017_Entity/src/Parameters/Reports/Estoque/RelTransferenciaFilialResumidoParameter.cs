@@ -1,0 +1,17 @@
+using Entity.Collections;
+using Util.Collections;
+using Util.Reports;
+
+namespace Entity.Parameters.Reports.Estoque
+{
+    /// <summary>
+    /// Summarised branch transfers; the base takes the origin branch and period.
+    /// </summary>
+    public class RelTransferenciaFilialResumidoParameter : RelTransferenciasParameter
+    {
+        public RelTransferenciaFilialResumidoParameter(Filial filialOrigem, DateRangeVr dateRange) : base(filialOrigem, dateRange)
+        {
+        }
+
+    }
+}

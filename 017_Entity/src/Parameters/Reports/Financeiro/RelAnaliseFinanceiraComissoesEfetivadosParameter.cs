@@ -1,0 +1,14 @@
+using Util.Collections;
+
+namespace Entity.Parameters.Reports.Financeiro
+{
+    /// <summary>
+    /// Adds no members; type, branch and period go to AnaliseFinanceiraRelatorioParameter.
+    /// </summary>
+    public class RelAnaliseFinanceiraComissoesEfetivadosParameter : AnaliseFinanceiraRelatorioParameter
+    {
+        #region [ CONSTRUTOR ]
+        public RelAnaliseFinanceiraComissoesEfetivadosParameter(int tipo, Filial filial, DateRangeVr dateRange) : base(tipo, filial, dateRange) { }
+        #endregion
+    }
+}

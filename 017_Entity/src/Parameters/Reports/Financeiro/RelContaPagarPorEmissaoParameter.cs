@@ -1,0 +1,15 @@
+using Util.Collections;
+
+namespace Entity.Parameters.Reports.Financeiro
+{
+    /// <summary>
+    /// Adds no members; all arguments go to RelContaParameter.
+    /// </summary>
+    public class RelContaPagarPorEmissaoParameter : RelContaParameter
+    {
+        #region [ CONSTRUTOR ]
+        public RelContaPagarPorEmissaoParameter(Filial filial, DateRangeVr dateRange, Cli_For fornecedor, PlanoConta1 planoConta, CentroCusto centroCusto) : base(filial, dateRange, fornecedor, planoConta, centroCusto) { }
+        #endregion
+
+    }
+}

@@ -1,0 +1,12 @@
+using DALCore.DataRecords;
+
+namespace DAL.DataRecords
+{
+    /// <summary>
+    /// Data Record da entidade CalendarioFeriado
+    /// </summary>
+    public class CalendarioFeriadoDR : CalendarioFeriadoCoreDR
+    {
+
+    }
+}

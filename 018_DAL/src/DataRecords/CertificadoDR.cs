@@ -1,0 +1,15 @@
+using DALCore.DataRecords;
+using DALCore.Extensions.Generic;
+using Entity;
+using Entity.Models.View;
+
+namespace DAL.DataRecords
+{
+    /// <summary>
+    /// Data Record da entidade Certificado
+    /// </summary>
+    public class CertificadoDR : CertificadoCoreDR
+    {
+
+    }
+}

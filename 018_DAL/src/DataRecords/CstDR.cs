@@ -1,0 +1,9 @@
+using Entity;
+using Util.Extensions;
+
+namespace DAL.DataRecords
+{
+    public class CstDR : DALCore.DataRecords.CstCoreDR
+    {
+    }
+}

@@ -1,0 +1,13 @@
+using DALCore.Databases.SqlRecords;
+using Entity;
+
+namespace DAL.DataRecords
+{
+    /// <summary>
+    /// Adds nothing; all mapping comes from the core record.
+    /// </summary>
+    public class MoedaDR : DALCore.DataRecords.MoedaCoreDR
+    {
+       
+    }
+}

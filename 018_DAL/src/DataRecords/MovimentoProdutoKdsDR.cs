@@ -1,0 +1,20 @@
+using System.Data.SqlClient;
+
+using Entity.Models;
+using DALCore;
+using DALCore.DataRecords;
+using DALCore.Databases.SqlRecords;
+using Entity.Models.View.MovimentoProdutoKdsViewModels;
+using Util.Extensions;
+using DAL.DataRecords;
+using DAL.DataRecords.Interno;
+using Util;
+
+namespace DAL.DataRecords
+{
+    /// <summary>
+    /// Adds no members; all mapping for kitchen display items comes from MovimentoProdutoKdsCoreDR.
+    /// </summary>
+    public class MovimentoProdutoKdsDR : MovimentoProdutoKdsCoreDR
+    { }
+}

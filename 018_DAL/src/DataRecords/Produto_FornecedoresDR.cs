@@ -1,0 +1,11 @@
+using DALCore.DataRecords;
+
+namespace DAL.DataRecords
+{
+    /// <summary>
+    /// Inherits all mapping from its base class.
+    /// </summary>
+    public class Produto_FornecedoresDR : Produto_FornecedoresCoreDR
+    {
+    }
+}

@@ -1,0 +1,17 @@
+using System.Data.SqlClient;
+using DALCore.Databases;
+using DALCore.Databases.SqlRecords;
+using Entity;
+using Util.Extensions;
+using DALCore.DataRecords;
+
+namespace DAL.DataRecords
+{
+    /// <summary>
+    /// Adds nothing; all mapping comes from the core record.
+    /// </summary>
+    public class TabelaSimplesNacionalDR : DALCore.DataRecords.TabelaSimplesNacionalCoreDR
+    {
+        
+    }
+}

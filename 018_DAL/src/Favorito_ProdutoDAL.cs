@@ -1,0 +1,11 @@
+using DALCore.Databases;
+using DALCore.Databases.TableMappings;
+using DAL.DataRecords;
+using Entity;
+
+namespace DAL
+{
+    public class Favorito_ProdutoDAL : DbRepository<Favorito_Produto, Favorito_ProdutoDR>
+    {
+    }
+}

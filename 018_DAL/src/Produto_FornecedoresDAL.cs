@@ -1,0 +1,10 @@
+using DALCore.Databases;
+using Entity;
+using DAL.DataRecords;
+
+namespace DAL
+{
+    public class Produto_FornecedoresDAL : DbRepository<Produto_Fornecedores, Produto_FornecedoresDR>
+    {
+    }
+}

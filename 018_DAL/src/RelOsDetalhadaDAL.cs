@@ -1,0 +1,10 @@
+using DALCore.Databases;
+using DAL.DataRecords;
+using Entity.Reports;
+
+namespace DAL
+{
+    public class RelOsDetalhadaDAL : DbRepository<RelOsDetalhada, RelOsDetalhadaDR>
+    {
+    }
+}

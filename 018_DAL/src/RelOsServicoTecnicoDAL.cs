@@ -1,0 +1,11 @@
+using DALCore.Databases;
+using Entity;
+using DAL.DataRecords;
+using Entity.Reports;
+
+namespace DAL
+{
+    public class RelOsServicoTecnicoDAL : DbRepository<RelOsServicoTecnico, RelOsServicoTecnicoDR>
+    {
+    }
+}

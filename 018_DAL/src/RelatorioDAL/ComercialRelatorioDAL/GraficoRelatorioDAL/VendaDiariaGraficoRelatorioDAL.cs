@@ -1,0 +1,14 @@
+using DALCore.Databases;
+using DAL.DataRecords.RelatorioDR.ComercialRelatorioDR.GraficoRelatorioDR;
+using Entity.Reports.ComercialRelatorio.GraficoRelatorio;
+
+namespace DAL.RelatorioDAL.ComercialRelatorioDAL.GraficoRelatorioDAL
+{
+    /// <summary>
+    /// class responsavel pelas querys da tela de relatorios VendasDiariasGrafico
+    /// </summary>
+    public class VendaDiariaGraficoRelatorioDAL : DbRepository<VendaDiariaGraficoRelatorio, VendaDiariaGraficoRelatorioDR>
+    {
+       
+    }
+}

@@ -1,0 +1,14 @@
+using DALCore.Databases;
+using Entity.Reports;
+
+namespace DAL.RelatorioDAL
+{
+    /// <summary>
+    /// Has no members of its own; all querying comes from DbRepository for this entity and
+    /// data-record pair.
+    /// </summary>
+    public class EmprestimoMedicaoNotaRelatorioDAL : DbRepository<EmprestimoMedicaoNotaRelatorio, DataRecords.RelatorioDR.EmprestimoMedicaoNotaRelatorioDR>
+    {
+
+    }
+}

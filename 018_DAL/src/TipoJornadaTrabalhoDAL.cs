@@ -1,0 +1,10 @@
+using DALCore.Databases;
+using Entity;
+using DAL.DataRecords;
+
+namespace DAL
+{
+    public class TipoJornadaTrabalhoDAL : DbRepository<TipoJornadaTrabalho, TipoJornadaTrabalhoDR>
+    {
+    }
+}

@@ -1,0 +1,154 @@
+using BLL;
+using Entity;
+using Entity.Enumerators;
+using System;
+using System.Windows;
+using System.Windows.Input;
+using Util.Extensions;
+
+namespace MibeVio.Financeiro.RecebiveisUIs.BandeiraCartaoUIs
+{
+    public partial class BandeiraCartaoUI : DevExpress.Xpf.Core.ThemedWindow, IDisposable
+    {
+        public Entity.BandeiraCartao bandeiraCartao;
+
+        public void Dispose()
+        {
+
+        }
+
+        /// <summary>
+        /// The entity is created before initializeWindow, and clearForm then replaces it with a new
+        /// one.
+        /// </summary>
+        public BandeiraCartaoUI()
+        {
+            this.bandeiraCartao = new Entity.BandeiraCartao();
+            this.initializeWindow();
+            this.clearForm();
+        }
+
+        /// <summary>
+        /// initializeWindow must come first: fillForm writes to controls that InitializeComponent
+        /// creates.
+        /// </summary>
+        public BandeiraCartaoUI(Entity.BandeiraCartao bandeiraCartao)
+        {
+            this.initializeWindow();
+            this.bandeiraCartao = bandeiraCartao;
+            this.fillForm();
+        }
+
+        /// <summary>
+        /// The permission check and the access log run on every open, so a missing Visualizar
+        /// permission throws out of the constructor.
+        /// </summary>
+        private void initializeWindow()
+        {
+            InitializeComponent();
+
+            App.valCurrentUserActive(Entity.Keys.TIPO_SERIAL.MIBEVIO);
+            CommonBLL.verifBlockedByModoBridge();
+
+            PermissionValidatorBLL.valPermissao(Tela.BandeiraCartao, PermissionValidatorEnumerators.TipoPermissionEnumerator.Visualizar);
+            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Visualizar, Tela.BandeiraCartao.logAcessou(), Tela.BandeiraCartao);
+        }
+
+        private void clearForm()
+        {
+            this.bandeiraCartao = new Entity.BandeiraCartao();
+            this.txtCodigo.EditValue = string.Empty;
+            this.txtCodigo.IsEnabled = true;
+            this.txtNome.EditValue = string.Empty;
+            this.bStatus.Content = string.Empty;
+            this.txtCodigo.focusAndSelectAll();
+        }
+
+        /// <summary>
+        /// After a save the code field is locked, so F3 followed by more edits saves the same
+        /// record again; F5 or Novo unlocks it.
+        /// </summary>
+        private void saveForm(bool fecharAoSair = false)
+        {
+            try
+            {
+                PermissionValidatorBLL.valPermissao(Tela.BandeiraCartao, PermissionValidatorEnumerators.TipoPermissionEnumerator.Editar);
+
+                this.bandeiraCartao.Codigo = this.txtCodigo.getIntValue();
+                this.bandeiraCartao.Nome = this.txtNome.getStringValue();
+
+                BandeiraCartaoBLL.save(this.bandeiraCartao);
+
+                this.txtCodigo.IsEnabled = false;
+                this.bStatus.Content = "Gravado.";
+
+                if (fecharAoSair)
+                    this.Close();
+            }
+            catch (Exception ex)
+            {
+                this.bStatus.Content = ex.Message;
+            }
+        }
+
+        private void fillForm()
+        {
+            // Code zero means a new record, so the form is left as clearForm set it.
+            if (this.bandeiraCartao.Codigo.isZero())
+                return;
+
+            this.txtCodigo.EditValue = this.bandeiraCartao.Codigo.emptyIfZero();
+            // Always false once the zero check above has passed, which keeps an existing code from
+            // being edited.
+            this.txtCodigo.IsEnabled = this.bandeiraCartao.Codigo.isZero();
+
+            this.txtNome.EditValue = this.bandeiraCartao.Nome;
+        }
+
+        /// <summary>
+        /// Leaving the code field loads the record with that code. If it is missing or zero,
+        /// fillForm returns early and the typed name stays.
+        /// </summary>
+        private void txtCodigo_LostFocus(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                this.bandeiraCartao = BandeiraCartaoBLL.get(this.txtCodigo.getIntValue());
+                this.fillForm();
+            }
+            catch (Exception ex)
+            {
+                this.bStatus.Content = ex.Message;
+            }
+        }
+
+        private void ThemedWindow_KeyUp(object sender, KeyEventArgs e)
+        {
+            if (e.Key.Equals(Key.F2))
+                this.saveForm(true);
+            else if (e.Key.Equals(Key.F3))
+                this.saveForm();
+            else if (e.Key.Equals(Key.F5))
+                this.clearForm();
+        }
+
+        /// <summary>
+        /// Suggests the next code only while the field is editable, so a saved code is never
+        /// overwritten.
+        /// </summary>
+        private void newCodigo_Click(object sender, RoutedEventArgs e)
+        {
+            if (this.txtCodigo.IsEnabled)
+            {
+                this.txtCodigo.EditValue = BandeiraCartaoBLL.nextCodigo().ToString();
+                this.txtNome.Focus();
+            }
+        }
+
+        private void biNovo_ItemClick(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e) => this.clearForm();
+
+        private void biSalvarContinue_ItemClick(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e) => this.saveForm();
+
+        private void biSalvar_ItemClick(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e) => this.saveForm(true);
+    }
+}

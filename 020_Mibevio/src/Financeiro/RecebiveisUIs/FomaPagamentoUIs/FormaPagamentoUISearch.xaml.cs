@@ -1,0 +1,150 @@
+using DevExpress.Xpf.Core;
+using Entity;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+using System.Windows.Input;
+using Util.CustomClasses;
+using MibeVio.MainUIs;
+using DevExpress.Xpf.Grid;
+using DevExpress.Xpf.Data;
+using BLL;
+using Entity.Enumerators;
+
+namespace MibeVio.Financeiro.RecebiveisUIs.FomaPagamentoUIs
+{
+    /// <summary>
+    /// Interação lógica para FormaPagamentoUISearch.xaml
+    /// </summary>
+    public partial class FormaPagamentoUISearch : ThemedWindow, IDisposable
+    {
+        /// <summary>
+        /// filtrarCartaoPix is honoured only when onlyTEF is true; otherwise it stays NaoFiltrar.
+        /// </summary>
+        public FormaPagamentoUISearch(string filtro, bool onlyTEF = false, Entity.Enumerators.FormaPagamentoEnumerators.FiltrarCartaoPixEnumerator filtrarCartaoPix = Entity.Enumerators.FormaPagamentoEnumerators.FiltrarCartaoPixEnumerator.NaoFiltrar)
+        {
+            ThemeManager.SetThemeName(this, Login.get.User.getTheme());
+
+            InitializeComponent();
+
+            selectedObject = new Entity.FormaPagamento();
+            
+            filtrarTef = onlyTEF;
+            txtBuscar.Text = filtro;
+
+			if (onlyTEF)
+                this.filtrarCartaoPix = filtrarCartaoPix;
+
+            updateGrid();
+            txtBuscar.Focus();
+        }
+       
+        #region Propriedades
+
+        /// <summary>
+        /// Static, so the value is shared by every open instance; updateGrid must set it before the
+        /// grid asks for rows.
+        /// </summary>
+        private static string searchCriteria;
+        public FormaPagamento selectedObject { get; private set; }
+
+        /// <summary>
+        /// Static as well; opening a second search dialog overwrites the TEF flag for the first.
+        /// </summary>
+        private static bool filtrarTef;
+
+        private Entity.Enumerators.FormaPagamentoEnumerators.FiltrarCartaoPixEnumerator filtrarCartaoPix = Entity.Enumerators.FormaPagamentoEnumerators.FiltrarCartaoPixEnumerator.NaoFiltrar;
+
+
+        #endregion
+
+        public void Dispose() { }
+
+        public void updateGrid()
+        {
+            try
+            {
+                searchCriteria = txtBuscar.Text;
+                var sourceFirst = new InfiniteSource { ElementType = typeof(FormaPagamento) };
+                // Each call adds another Unloaded handler, so every source created by repeated
+                // searches is disposed when the window unloads.
+                Unloaded += (o, e) => { sourceFirst.Dispose(); };
+                sourceFirst.FetchRows += (o, e) =>
+                {
+                    var res = FetchRows(e);
+                    e.Result = res.Rows;
+                    e.HasMoreRows = res.HasMoreRows;
+                };
+                gridControl.ItemsSource = sourceFirst;
+            }
+            catch (Exception ex)
+            {
+                bStatus.Content = ex.getExceptionMessage();
+            }           
+        }
+
+        private FetchRowsResult FetchRows(FetchRowsEventArgs e)
+        {
+            // Ignores the skip and take in e; each fetch reruns the same query with the current
+            // criteria.
+            List<FormaPagamento> list = FormaPagamentoBLL.listOnlyAtivo(searchCriteria, filtrarTef, filtrarCartaoPix);
+
+            var array = list.ToArray();
+            // More rows are reported only when the result fills exactly the user's Linhas page
+            // size, e.g. 50 rows with Linhas 50; 49 ends loading. Without a logged-in user a new
+            // Funcionario supplies the default Linhas.
+            return new FetchRowsResult(array, list.Count == (Login.get?.User ?? new Entity.Funcionario()).Linhas);
+        }
+
+        private void selectedRowDataGrid()
+        {
+            try
+            {
+                // The grid helper validates that a row is selected; on failure the message goes to
+                // the status bar and the window stays open.
+                selectedObject = FormaPagamentoBLL.get(gridControl.getIdeFromSelectedItemAndValidateRow("Ide"));
+                Close();
+            }
+            catch (Exception ex)
+            {
+                bStatus.Content = ex.getExceptionMessage();
+            }
+        }
+
+        #region Botões
+
+        private void btnBuscar_Click(object sender, RoutedEventArgs e) => updateGrid();
+
+        private void TableView_RowDoubleClick(object sender, RowDoubleClickEventArgs e) => selectedRowDataGrid();
+
+        private void btnFechar_Click(object sender, RoutedEventArgs e) => Close();
+
+        private void btnSelecionar_Click(object sender, RoutedEventArgs e) => selectedRowDataGrid();
+        
+        private void txtBuscar_KeyUp(object sender, KeyEventArgs e)
+        {
+            if (e.Key.Equals(Key.Return))
+                updateGrid();
+            else if (e.Key.Equals(Key.Down))
+                gridControl.selectFirstItem();
+        }
+
+        private void ThemedWindow_KeyUp(object sender, KeyEventArgs e)
+        {
+            if (e.Key.Equals(Key.Escape))
+                this.Close();
+        }
+
+        private void gridControl_KeyUp(object sender, KeyEventArgs e)
+        {
+            if (e.Key.Equals(Key.Return))
+                selectedRowDataGrid();
+            else if (e.Key.Equals(Key.Up))
+                if (tableView.FocusedRowHandle.Equals(0))
+                    txtBuscar.Focus();
+        }
+
+        #endregion         
+    }
+}

@@ -1,0 +1,11 @@
+using EntityDroid.Interfaces;
+
+namespace ApiDroid {
+    /// <summary>
+    /// Base for request bodies, since requestPost accepts only these.
+    /// </summary>
+    public abstract class BaseEntity : ModelBaseDroid {
+
+        protected BaseEntity() { }
+    }
+}

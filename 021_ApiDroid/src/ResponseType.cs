@@ -1,0 +1,10 @@
+namespace ApiDroid
+{
+    /// <summary>
+    /// Format of back-office responses; JSON is the only option.
+    /// </summary>
+    public enum ResponseType
+    {
+        JSON,
+    }
+}

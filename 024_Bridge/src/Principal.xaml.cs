@@ -1,0 +1,677 @@
+using DevExpress.Xpf.Core;
+using DevExpress.Xpf.Ribbon;
+using DevExpress.Xpf.Core.Native;
+using MibeVio.Configuracoes.BridgeUIs;
+using MibeVio.Configuracoes.Windows.Config_Filiais;
+using MibeVio.Configuracoes.Windows.Config_Moedas;
+using MibeVio.Configuracoes.Windows.Config_Recursos;
+using MibeVio.Configuracoes.Windows.Config_Regras_Comissao;
+using MibeVio.Configuracoes.Windows.Config_Setor;
+using MibeVio.Configuracoes.Windows.Config_UnidadeMedida;
+using MibeVio.Configuracoes.Windows.Distribuicao_Tributos;
+using MibeVio.Configuracoes.Windows.LocalEntrega;
+using MibeVio.Configuracoes.Windows.Terminal;
+using MibeVio.Configuracoes.Windows.Usuarios_Ativos_Log;
+using MibeVio.Configuracoes.Windows.Usuarios_Ativos_Telas;
+using MibeVio.Configuracoes.Windows.Usuarios_Ativos_Versoes;
+using MibeVio.Cupom_NFCe.UI;
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Threading.Tasks;
+using System.Windows;
+using System.Windows.Media;
+using System.Windows.Threading;
+using Entity;
+using Entity.NFCe;
+using Config_TransportadorasUI = MibeVio.Configuracoes.Windows.Config_Transportadoras.Config_TransportadorasUI;
+using Config_FormasPagamentoUI = MibeVio.Configuracoes.Windows.Config_FormasPagamento.Config_FormasPagamentoUI;
+using Config_ModeloImpConfigUI = MibeVio.Configuracoes.Windows.Config_ModeloImpConfig.Config_ModeloImpConfigUI;
+using Config_ModeloNotaFiscalUI = MibeVio.Configuracoes.Windows.Config_ModeloNotaFiscal.Config_ModeloNotaFiscalUI;
+using Usuarios_Ativos_LogBLL = BLL.Usuarios_Ativos_LogBLL;
+using Usuarios_Ativos_TelasBLL = BLL.Usuarios_Ativos_TelasBLL;
+using Usuarios_Ativos_VersoesBLL = BLL.Usuarios_Ativos_VersoesBLL;
+using Config_ReceitaEstadualUI = MibeVio.Configuracoes.Windows.Config_ReceitaEstadual.Config_ReceitaEstadualUI;
+using Config_IncidenciasFiscaisUI = MibeVio.Configuracoes.Windows.Config_IncidenciasFiscais.Config_IncidenciasFiscaisUI;
+using Config_IncFisCompativeisUI = MibeVio.Configuracoes.Windows.Config_IncFisCompativeis.Config_IncFisCompativeisUI;
+using Config_NatOperacaoUI = MibeVio.Configuracoes.Windows.Config_NatOperacao.Config_NatOperacaoUI;
+using Config_UFUI = MibeVio.Configuracoes.Windows.Config_UF.Config_UFUI;
+using Config_CFOPUI = MibeVio.Configuracoes.Windows.Config_CFOP.Config_CFOPUI;
+using Config_CRTUI = MibeVio.Configuracoes.Windows.Config_CRT.Config_CRTUI;
+using Config_CEnqIPIUI = MibeVio.Configuracoes.Windows.Config_CEnqIPI.Config_CEnqIPIUI;
+using Config_PadronizaRazaoSocialUI = MibeVio.Configuracoes.Windows.Config_PadronizaRazaoSocial.Config_PadronizaRazaoSocialUI;
+using Cadastros.Wins;
+using DevExpress.Xpf.Bars;
+using Entity.Repositories;
+using BLL.Configs;
+using BLL;
+using DevExpress.Xpf.Controls;
+using DevExpress.Xpf.Grid;
+using Entity.Connections;
+using Entity.Repositories.ConfigsRepository;
+using MibeVio.Caixa.UI.TipoPagamento;
+using MibeVio.Cupom_NFCe.UI.ManuPdv.Status;
+using MibeVio.Notas_de_Conferencia.UI;
+using MibeVio.Notas_de_Entrada.UI;
+using MibeVio.Pedidos_de_Venda.UI.Atualizacao_de_Preco_Por_Nota;
+using MibeVio.Produto.UI;
+using MibeVio.Radiocontrole.UI;
+using MibeVio.Relatorios.UI;
+using Util;
+using Util.Controls.Loading;
+using Util.CustomClasses;
+using Util.Exceptions;
+using Util.ExtEvent;
+using Util.Extensions;
+using Util.Lang;
+using Util.Replicador;
+using Util.RestrCredito;
+using Util.Windows;
+using Util.Windows.IFood;
+using Util.Windows.MDE;
+using Util.Printers;
+using Entity.Repositories.StoredProceduresRepository;
+using Util.ExtEvent.Classes;
+using ScanntechService = Util.Windows.ScanntechService;
+using Entity.Costs;
+
+namespace Bridge
+{
+    /// <summary>
+    /// Interação lógica para PrincipalUI.xam
+    /// </summary>
+    public partial class PrincipalUI : DXRibbonWindow
+    {
+
+        #region Funçoes GalnoVia
+
+        private async void execSyncGalnoViaSync(DateTime syncDate)
+        {
+            // A sync may start only when no previous task exists or the last one is no longer in
+            // the Running state; otherwise the caller gets an exception instead of a second
+            // concurrent sync.
+            if (taskGalnoVia == null || !taskGalnoVia.Status.Equals(TaskStatus.Running))
+            {
+                callLogin();
+                clearHistoricosGalnoVia();
+                initialDateToSyncGalnoVia = syncDate;
+                await Task.Run(() => startGalnoVia());
+            }
+            else
+                throw new ExceptionFP("Uma cydaro do MibeVio Web já está em execução no momento.");
+        }
+
+        /// <summary>
+        /// Order matters: the status panel and checked item must be set before setupBiCancelar,
+        /// which reads the Bridge item's checked state.
+        /// </summary>
+        private void setupWindowForGalnoVia()
+        {
+            setupStatusGalnoVia(Visibility.Visible);
+            checkBarItem(TIPO.GalnoVia);
+            setupSyncButtons(TIPO.GalnoVia);
+            setupScrollViewer(TIPO.GalnoVia);
+            activeProgBar();
+            setupBiCancelar();
+        }
+
+        /// <summary>
+        /// Shows a placeholder when the stored date is the default value, meaning no sync has been
+        /// recorded.
+        /// </summary>
+        private void updateLastDateSyncGalnoVia() => statusGalnoVia.Content = Login.get.Bridge.getGalnoViaLastSync().isDefaultDate() ? "(Sem última data)" : Login.get.Bridge.GalnoViaLastSync.ToString();
+
+        private void setupStatusGalnoVia(Visibility visibility)
+        {
+            // Only one channel's status panel is visible at a time.
+            hideAllStatus();
+            lcStatusGalnoVia.Visibility = visibility;
+        }
+
+        #endregion
+
+        #region Funcoes BotXml
+        
+        private async void initializeBotXmlSync()
+        {
+            // Unlike the manual variant, this automatic start silently does nothing when a sync is
+            // still going, and it resumes from the stored last-sync date.
+            if(taskBotXml == null || taskBotXml.IsCompleted)
+            {
+                enableButtons(false, TIPO.BotXml);
+                callLogin();
+                clearHistoricosBotXml();
+                // Buttons are disabled before the task starts so the user cannot launch a second
+                // sync while this one is being set up.
+                initialDateToSyncBotXml = Login.get.Bridge.getBotXmlLastSync();
+                await Task.Run(() => startBotXml(false));
+            }
+        }
+        
+        private async void execSyncBotXmlSync(DateTime syncDate, bool forceSync = false)
+        {
+            // Uses IsCompleted, so a task that is merely scheduled but not yet running also counts
+            // as busy; the CalvaTro and Cresce Vendas checks only test for Running.
+            if (taskBotXml == null || taskBotXml.IsCompleted)
+            {
+                callLogin();
+                clearHistoricosBotXml();
+                initialDateToSyncBotXml = syncDate;
+                await Task.Run(() => startBotXml(forceSync));
+            }
+            else
+                throw new ExceptionFP("Uma cydaro do bot xml já está em execução no momento");
+        }
+        
+        private void setupWindowForBotXml()
+        {
+            setupStatusBotXml(Visibility.Visible);
+            checkBarItem(TIPO.BotXml);
+            setupSyncButtons(TIPO.BotXml);
+            setupScrollViewer(TIPO.BotXml);
+            activeProgBar();
+            setupBiCancelar();
+        }
+        
+        private void updateLastDateSyncBotXml() => statusBotXml.Content = Login.get.Bridge.getBotXmlLastSync().isDefaultDate() ? "(Sem última data)" : Login.get.Bridge.BotXmlLastSync.ToString();
+        
+        private void setupStatusBotXml(Visibility visibility)
+        {
+            hideAllStatus();
+            lcStatusBotXml.Visibility = visibility;
+        }
+
+        #endregion
+
+        #region Funcoes CalvaTro
+        private async void initializeCalvaTroSync()
+        {
+            // A task that has been created but not yet reached Running passes this check, so two
+            // starts in quick succession can both go through.
+            if (taskCalvaTro == null || !taskCalvaTro.Status.Equals(TaskStatus.Running))
+            {
+                enableButtons(false, TIPO.CalvaTro);
+                callLogin();
+                clearHistoricosCalvaTro();
+                initialDateToSyncCalvaTro = Login.get.Bridge.getCalvaTroLastSync();
+                await Task.Run(() => startCalvaTro(false));
+            }
+        }
+
+        
+
+        private async void execSyncCalvaTro(DateTime syncDate, bool forceSync = false)
+        {
+            if (taskCalvaTro == null || !taskCalvaTro.Status.Equals(TaskStatus.Running))
+            {
+                callLogin();
+                clearHistoricosCalvaTro();
+                initialDateToSyncCalvaTro = syncDate;
+                await Task.Run(() => startCalvaTro(forceSync));
+            }
+            else
+               throw new ExceptionFP("Uma cydaro do bot xml já está em execução no momento");
+        }
+
+        private void setupWindowForCalvaTro()
+        {
+            setupStatusCalvaTro(Visibility.Visible);
+            checkBarItem(TIPO.CalvaTro);
+            setupSyncButtons(TIPO.CalvaTro);
+            setupScrollViewer(TIPO.CalvaTro);
+            activeProgBar();
+            setupBiCancelar();
+        }
+
+        private void updateLastDateSyncCalvaTro() => statusCalvaTro.Content = Login.get.Bridge.getCalvaTroLastSync().isDefaultDate() ? "(Sem última data)" : Login.get.Bridge.CalvaTroLastSync.ToString();
+
+        private void setupStatusCalvaTro(Visibility visibility)
+        {
+            hideAllStatus();
+            lcStatusCalvaTro.Visibility = visibility;
+        }
+        #endregion
+
+        #region Funções CRESCE VENDAS
+        private async void initializeCresceVendasSync()
+        {
+            if (taskCresceVendas == null || !taskCresceVendas.Status.Equals(TaskStatus.Running))
+            {
+                enableButtons(false, TIPO.CresceVendas);
+                callLogin();
+                clearHistoricosCresceVendas();
+                initialDateToSyncCresceVendas = Login.get.Bridge.getCresceVendasLastSync();
+                await Task.Run(() => startCresceVendas(false));
+            }
+        }
+
+        private async void execSyncCresceVendasSync(DateTime syncDate, bool forceSync = false)
+        {
+            if (taskCresceVendas == null || !taskCresceVendas.Status.Equals(TaskStatus.Running))
+            {
+                callLogin();
+                clearHistoricosCresceVendas();
+                initialDateToSyncCresceVendas = syncDate;
+                await Task.Run(() => startCresceVendas(forceSync));
+            }
+            else
+                throw new ExceptionFP("Uma cydaro do bot xml já está em execução no momento");
+        }
+
+        private void setupWindowForCresceVendas()
+        {
+            setupStatusCresceVendas(Visibility.Visible);
+            checkBarItem(TIPO.CresceVendas);
+            setupSyncButtons(TIPO.CresceVendas);
+            setupScrollViewer(TIPO.CresceVendas);
+            activeProgBar();
+            setupBiCancelar();
+        }
+
+        private void updateLastDateSyncCresceVendas() => statusCresceVendas.Content = Login.get.Bridge.getCresceVendasLastSync().isDefaultDate() ? "(Sem última data)" : Login.get.Bridge.CresceVendasLastSync.ToString();
+
+        private void setupStatusCresceVendas(Visibility visibility)
+        {
+            hideAllStatus();
+            lcStatusCresceVendas.Visibility = visibility;
+        }
+        #endregion
+            
+        #region Funções Bridge
+        private void checkVersion()
+        {
+            try
+            {
+                // The version check runs against the local connection, so it must switch before
+                // querying.
+                Connection.Instance.changeToLocal();
+                if (BLL.VersionBLL.checkVersionDbUpdate(VersionMibeVio.versionDb()))
+                {
+                    if (MessageBox.Show("Foi detectada ao menos uma atualização pendente no Banco de Dados, para continuar precisaremos atualizar o banco. \n\nDeseja prosseguir?", "Atualização banco de dados", MessageBoxButton.YesNo).Equals(MessageBoxResult.Yes))
+                    {
+                        var exePath = AppDomain.CurrentDomain.BaseDirectory + "UpdateAutomatic.exe";
+                        if (File.Exists(exePath))
+                        {
+                            bool autoUpdate = BLL.ConfiguracaoBLL.getAutoUpdate();
+                            var proc = new Process();
+                            // The "-a" argument is passed only when the auto-update setting is on;
+                            // otherwise the updater starts with no arguments.
+                            proc.StartInfo =  autoUpdate ? new ProcessStartInfo(exePath, "-a") : new ProcessStartInfo(exePath);
+                            proc.Start();
+                        }
+                        else
+                            throw new Exception("Não foi possível localizar o Atualizador Automático. Entre em contato com o suporte");
+                    }
+
+                    // Reached whether the user accepted or declined the update: a pending database
+                    // version means the app never continues past this point, and the updater (if
+                    // started) runs as a separate process.
+                    Environment.Exit(0);
+                }
+            }
+            catch (System.Data.SqlClient.SqlException)
+            {
+                // Blocks the calling thread for 30 seconds before retrying; the retry is recursive
+                // with no limit, so an unreachable server keeps this looping until the database
+                // answers.
+                System.Threading.Thread.Sleep(30000);
+                checkVersion();
+            }
+        }
+
+        private bool checkFirstLogin()
+            => firstLogin = (Login.get.Bridge.BridgeLastSync.isDefaultDate() && Login.get.Bridge.FilialPadrao.isZero());
+
+        private void attLabelStatusServer()
+        {
+            statusBridge.Text = textBridgeStatus;
+            statusBridge.Foreground = corBridgeStatus;
+        }
+
+        /// <summary>
+        /// Exactly one ribbon item ends up checked: the one matching tipo.
+        /// </summary>
+        private void checkBarItem(TIPO tipo)
+        {
+            biIfood.IsChecked = tipo.Equals(TIPO.IFOOD);
+            biBridge.IsChecked = tipo.Equals(TIPO.BRIDGE);
+            biMultiNf.IsChecked = tipo.Equals(TIPO.MULTI_NF);
+            biMercos.IsChecked = tipo.Equals(TIPO.MERCOS);
+            biScanntech.IsChecked = tipo.Equals(TIPO.SCANNTECH);
+            biCcmPedido.IsChecked = tipo.Equals(TIPO.CCM_PEDIDO);
+            biTelriBex.IsChecked = tipo.Equals(TIPO.TelriBex);
+            biMDe.IsChecked = tipo.Equals(TIPO.MDE);
+            biNuvemShop.IsChecked = tipo.Equals(TIPO.NUVEMSHOP);
+            biGalnoVia.IsChecked = tipo.Equals(TIPO.GalnoVia);
+            biImendes.IsChecked = tipo.Equals(TIPO.Imendes);
+            biBotXml.IsChecked = tipo.Equals(TIPO.BotXml);
+            biCalvaTro.IsChecked = tipo.Equals(TIPO.CalvaTro);
+            biCresceVendas.IsChecked = tipo.Equals(TIPO.CresceVendas);
+        }
+
+        /// <summary>
+        /// Background priority lets status updates from worker threads be posted without blocking
+        /// them.
+        /// </summary>
+        public void bStatusRefresh(string status) => Dispatcher.BeginInvoke(DispatcherPriority.Background, new Action(() => bStatus.Content = status));
+
+        private void refreshStatusServ(bool atualizaStatServidor = true)
+        {
+            try
+            {
+                CommonVr.setSplashScreenState("Verificando conexão com o servidor...");
+
+                // Passing false reuses the last known server state instead of testing the
+                // connection again.
+                if (atualizaStatServidor)
+                    statServidor = ConnectionBLL.testConnection();
+
+                // Checks are ordered by priority: being offline hides every other state, and each
+                // later branch is only reached when all earlier conditions pass.
+                if (!statServidor)
+                {
+                    textBridgeStatus = "Off-line";
+                    corBridgeStatus = Brushes.Red;
+                }
+                else if (!Login.get.Bridge.isBridge)
+                {
+                    textBridgeStatus = "Desativado";
+                    statusSinc.Content = "(Sem última data)";
+                    corBridgeStatus = Brushes.Red;
+                }
+                else if (BridgeBLL.isPendente())
+                {
+                    textBridgeStatus = "Pendente";
+                    corBridgeStatus = Brushes.DarkOrange;
+                }
+                else if (!Usuarios_Ativos_LogBLL.validCurrentMAC(Keys.TIPO.BRIDGE))
+                {
+                    textBridgeStatus = "Desautorizado";
+                    corBridgeStatus = Brushes.DarkOrange;
+                }
+                else if (!Login.get.Bridge.Ativado)
+                {
+                    textBridgeStatus = "Inativo";
+                    corBridgeStatus = Brushes.Red;
+                }
+                else if (statServidor)
+                {
+                    textBridgeStatus = "On-line";
+                    corBridgeStatus = Brushes.LightGreen;
+                }
+                else
+                {
+                    textBridgeStatus = "Off-line";
+                    corBridgeStatus = Brushes.Red;
+                }
+            }
+            catch
+            {
+                textBridgeStatus = "Off-line";
+                corBridgeStatus = Brushes.Red;
+            }
+        }
+
+        /// <summary>
+        /// Throws with the first reason the machine cannot run Bridge; the order matches the status
+        /// shown by refreshStatusServ.
+        /// </summary>
+        private void validStatusMaquina(bool situacaoAtual)
+        {
+            if (BridgeBLL.isPendente())
+                throw new Exception("Computador pendente de autorização para uso do Bridge.");
+
+            if (!Usuarios_Ativos_LogBLL.validCurrentMAC(Keys.TIPO.BRIDGE))
+                throw new Exception("Computador não autorizado para uso do Bridge.");
+
+            if (!situacaoAtual)
+                throw new Exception("Modo Bridge não está ativo nesse banco.");
+        }
+
+
+        private void setupSyncButtons(TIPO tipo)
+        {
+            // Every sync button is hidden first so that only the selected channel's buttons remain
+            // visible after the switch below.
+            biSyncCalvaTro.IsVisible = biSyncCresceVendas.IsVisible = biReenviarXmlBotXml.IsVisible = biSyncBotXml.IsVisible = biPausarRestauranteIFood.IsVisible = biRetomarRestauranteIFood.IsVisible =
+            biVerificarPendenciaIFood.IsVisible = biHorarioFuncionamentoTelriBex.IsVisible = biHorarioFuncionamentoccmPedido.IsVisible = biAbrirRestaurante.IsVisible = biFecharRestaurante.IsVisible =
+            biSyncImendes.IsVisible = biSyncGalnoVia.IsVisible = biSyncNuvemShop.IsVisible = biSyncMDe.IsVisible = biSyncTelriBex.IsVisible = biSyncCcmPedido.IsVisible = biSyncScanntech.IsVisible = biSyncIfood.IsVisible = biSyncMercos.IsVisible = biSendMultiNf.IsVisible = biSyncCadastro.IsVisible = biSyncUltima.IsVisible = false;
+
+            if (tipo.Equals(TIPO.BRIDGE))
+                biSyncCadastro.IsVisible = biSyncUltima.IsVisible = true;
+
+            else if (tipo.Equals(TIPO.MULTI_NF))
+                biSendMultiNf.IsVisible = true;
+
+            else if (tipo.Equals(TIPO.MERCOS))
+                biSyncMercos.IsVisible = true;
+
+            else if (tipo.Equals(TIPO.IFOOD))
+                biAbrirRestaurante.IsVisible = biFecharRestaurante.IsVisible = biSyncIfood.IsVisible = biHorarioFuncionamentoccmPedido.IsVisible = 
+                biPausarRestauranteIFood.IsVisible = biRetomarRestauranteIFood.IsVisible = biVerificarPendenciaIFood.IsVisible = true;
+
+            else if (tipo.Equals(TIPO.SCANNTECH))
+                biSyncScanntech.IsVisible = true;
+
+            else if (tipo.Equals(TIPO.CCM_PEDIDO))
+                biSyncCcmPedido.IsVisible = biHorarioFuncionamentoccmPedido.IsVisible = true;
+
+            else if (tipo.Equals(TIPO.TelriBex))
+                biSyncTelriBex.IsVisible = biHorarioFuncionamentoTelriBex.IsVisible = true;
+
+            else if (tipo.Equals(TIPO.MDE))
+                biSyncMDe.IsVisible = true;
+
+            else if (tipo.Equals(TIPO.NUVEMSHOP))
+                biSyncNuvemShop.IsVisible = true;
+
+            else if (tipo.Equals(TIPO.GalnoVia))
+                biSyncGalnoVia.IsVisible = true;
+
+            else if (tipo.Equals(TIPO.Imendes))
+                biSyncImendes.IsVisible = true;
+
+            else if (tipo.Equals(TIPO.BotXml))
+                biSyncBotXml.IsVisible = biReenviarXmlBotXml.IsVisible = true;
+            
+            else if (tipo.Equals(TIPO.CalvaTro))
+                biSyncCalvaTro.IsVisible = true;
+            
+            else if (tipo.Equals(TIPO.CresceVendas))
+                biSyncCresceVendas.IsVisible = true;
+        }
+
+        private void setupBiCancelar()
+            => biCancelar.IsVisible = biBridge.IsChecked.Value && workerBridge.IsBusy;
+
+        private void enableButtons(bool ativar, TIPO tipo)
+        {
+            // Queued to the dispatcher so this can be called from background sync tasks.
+            Dispatcher.BeginInvoke(DispatcherPriority.Background, new Action(() =>
+            {
+                if (tipo.Equals(TIPO.BRIDGE))
+                {
+                    biSyncCadastro.IsEnabled = ativar;
+                    biSyncUltima.IsEnabled = ativar;
+                }
+
+                else if (tipo.Equals(TIPO.MULTI_NF))
+                    biSendMultiNf.IsEnabled = ativar;
+
+                else if (tipo.Equals(TIPO.MERCOS))
+                    biSyncMercos.IsEnabled = ativar;
+
+                else if (tipo.Equals(TIPO.IFOOD))
+                    biAbrirRestaurante.IsEnabled = biFecharRestaurante.IsEnabled = biSyncIfood.IsEnabled = biHorarioFuncionamentoccmPedido.IsEnabled = 
+                    biPausarRestauranteIFood.IsEnabled = biRetomarRestauranteIFood.IsEnabled = biVerificarPendenciaIFood.IsEnabled = ativar;
+
+                else if (tipo.Equals(TIPO.SCANNTECH))
+                    biSyncScanntech.IsEnabled = ativar;
+
+                else if (tipo.Equals(TIPO.CCM_PEDIDO))
+                    biSyncCcmPedido.IsEnabled = biHorarioFuncionamentoccmPedido.IsEnabled = ativar;
+
+                else if (tipo.Equals(TIPO.TelriBex))
+                    biSyncTelriBex.IsEnabled = biHorarioFuncionamentoTelriBex.IsEnabled = ativar;
+
+                else if (tipo.Equals(TIPO.MDE))
+                    biSyncMDe.IsEnabled = ativar;
+
+                else if (tipo.Equals(TIPO.NUVEMSHOP))
+                    biSyncNuvemShop.IsEnabled = ativar;
+
+                else if (tipo.Equals(TIPO.GalnoVia))
+                    biSyncGalnoVia.IsEnabled = ativar;
+
+                else if (tipo.Equals(TIPO.BotXml))
+                {
+                    biSyncBotXml.IsEnabled = ativar;
+                    // The resend button depends on whether a resend is already requested, not on
+                    // the ativar argument.
+                    biReenviarXmlBotXml.IsEnabled = !requestReenvioXml;
+                }
+                
+                else if (tipo.Equals(TIPO.CalvaTro))
+                    biSyncCalvaTro.IsEnabled = ativar;
+                else if (tipo.Equals(TIPO.CresceVendas))
+                    biSyncCresceVendas.IsEnabled = ativar;
+                
+                setupBiCancelar();
+            }));
+        }
+
+        /// <summary>
+        /// Hides the title-bar close button so the window can only be closed through callEncerrar,
+        /// which asks for the password.
+        /// </summary>
+        private void removeCloseButton()
+        {
+            Dispatcher.BeginInvoke(new Action(() => 
+            {
+                // Both the close button and the whole buttons panel are hidden; each lookup is
+                // null-checked because the template parts may not exist yet.
+                var button = (System.Windows.Controls.Button)LayoutHelper.FindElementByName(this, DXWindow.ButtonParts.PART_CloseButton.ToString());
+                if (button != null)
+                {
+                    button.IsHitTestVisible = false;
+                    button.Opacity = 0.0;
+                    button.Visibility = Visibility.Collapsed;
+                }
+
+                var grid = (System.Windows.Controls.Grid)LayoutHelper.FindElementByName(this, "PART_Buttons");
+                if (grid != null)
+                {
+                    grid.Visibility = Visibility.Collapsed;
+                }
+            }));
+        }
+
+        private void callLogin()
+        {
+            // Login is rebuilt only when no branch is loaded, so repeated sync starts reuse the
+            // existing session; the Bridge config must be reloaded first because the login uses
+            // its default branch.
+            if (Login.get.Filial == null)
+            {
+                Connection.Instance.changeToLocal();
+                Login.get.Bridge = BLL.Configs.Bridge_ConfigBLL.get(false);
+                FuncionarioBLL.startLogin(Login.get.Bridge.FilialPadraoObj.Clone(), FuncionarioBLL.getComPermissao(1), VersionMibeVio.version(), null, true, true, false, false, true, false);
+            }
+
+            // Gourmet settings are loaded lazily and only for the two order channels that need
+            // them.
+            if ((Login.get.Bridge.isCcmPedido || Login.get.Bridge.isTelriBex) && Login.get.Gourmet == null)
+                Login.get.Gourmet = BLL.Configs.Gourmet_ConfigBLL.get(true, false);
+        }
+
+        private bool inputsenha()
+        {
+            bStatus.Content = string.Empty;
+
+            // A password that is missing, non-numeric or "0" parses to zero and is treated as not
+            // registered, which throws before the dialog opens.
+            int.TryParse(Login.get.Bridge.FilialPadraoObj.CryptoSenhaBridge, out int senha);
+            if (senha.isZero()) throw new ExceptionFP("Senha bridge não cadastrada na filial");
+
+            InputSenha senhaWindow = new InputSenha(Entity.Login.get.Bridge.FilialPadraoObj.Codigo) { Owner = this };
+            senhaWindow.ShowDialog();
+            // A dialog closed without a result counts as a wrong password.
+            return senhaWindow.DialogResult.GetValueOrDefault();
+        }
+        public bool callEncerrar()
+        {
+            try
+            {
+                // Topmost is dropped so the password dialog and message boxes are not hidden
+                // behind this window.
+                Topmost = false;
+
+                var senha = inputsenha();
+                if (senha)
+                {
+                    // With a Bridge sync in progress, closing needs a second confirmation;
+                    // answering No leaves the app running but still returns true because the
+                    // password was accepted.
+                    if (workerBridge.IsBusy)
+                    {
+                        MessageBoxResult resultado = MessageBox.Show("Foi detectada uma sincronização no momento. Deseja realmente interrompe-la?", string.Empty, MessageBoxButton.YesNo, MessageBoxImage.Exclamation);
+                        if (resultado == MessageBoxResult.Yes) Environment.Exit(0);
+                    }
+                    else
+                    {
+                        Environment.Exit(0);
+                    }
+                }
+                else
+                    bStatus.Content = "Senha incorreta.";
+
+                return senha;
+            }
+            catch
+            {
+                Environment.Exit(0);
+                return false;
+            }
+        }
+
+        public void callConfigurar()
+        {
+            try
+            {
+                Topmost = false;
+
+                // First login means no Bridge sync has ever happened and no default branch is set;
+                // the password is skipped then, because setup must finish before a password can
+                // exist.
+                if (checkFirstLogin())
+                {
+                    // If setup is abandoned the exception is shown in the status bar and the
+                    // window stays unconfigured.
+                    if (startupConfigsBridge(true))
+                        FuncionarioBLL.startLogin(Login.get.Bridge.FilialPadraoObj.Clone(), FuncionarioBLL.getComPermissao(1),VersionMibeVio.version(), null, true, true, false, false, true, false);
+                    else
+                        throw new Exception("Necessário finalizar a configuração para utilizar o módulo Bridge.");
+                }
+                else
+                {
+                    bool senha = inputsenha();
+
+                    if (senha)
+                        openConfigWindow(false);
+                    else
+                        bStatus.Content = "Senha incorreta.";
+                }
+            }
+            catch (Exception ex)
+            {
+                CommonVr.hideSplashScreen();
+                if (ex is System.Data.SqlClient.SqlException)
+                    bStatus.Content = "Erro: Não foi possível se comunicar com o servidor ou estação.";
+                else
+                    bStatus.Content = "Erro: " + ex.getExceptionMessage();
+            }
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,188 @@
+using DALCore.Databases;
+using DALCore.Databases.SqlRecords;
+using Entity;
+using System;
+using System.Data;
+using System.Data.SqlClient;
+using System.Linq.Expressions;
+using static DALCore.Databases.SqlRecords.SqlFilter;
+
+namespace DALCore.DataRecords
+{
+    public partial class FilialCoreDR : DataRecord<Filial>
+    {
+        /// <summary>
+        /// Builds one SqlParameter for each persisted column of a branch record, so the array must
+        /// list every column the save statement binds; a property left out here is never written.
+        /// The method only reads obj and does not check it for null, so a null record fails on the
+        /// first property access rather than producing an empty array.
+        /// </summary>
+        public override SqlParameter[] getParameters(Filial obj)
+        {
+            // Each entry names its parameter through SqlFilter.get with a lambda over a member of
+            // this record class rather than a string literal, so renaming a member renames the
+            // parameter with it, and a typo is caught at compile time instead of at execution. The
+            // lambda reads the member of this data record, not of obj; only the third argument
+            // carries the value taken from the branch being saved.
+            SqlParameter[] param = { 
+                SqlDbParameter.create(SqlFilter.get(() => Codigo), SqlDbType.Int, obj.Codigo),
+                SqlDbParameter.create(SqlFilter.get(() => Nome), SqlDbType.VarChar, obj.Nome),
+                SqlDbParameter.create(SqlFilter.get(() => Sequencia), SqlDbType.Int, obj.Sequencia),
+                SqlDbParameter.create(SqlFilter.get(() => Fantasia), SqlDbType.VarChar, obj.Fantasia),
+                SqlDbParameter.create(SqlFilter.get(() => Razao), SqlDbType.VarChar, obj.Razao),
+                SqlDbParameter.create(SqlFilter.get(() => CNPJ), SqlDbType.VarChar, obj.CNPJ),
+                SqlDbParameter.create(SqlFilter.get(() => Tipo_IE), SqlDbType.VarChar, obj.Tipo_IE),
+                SqlDbParameter.create(SqlFilter.get(() => Inscricao_Estadual), SqlDbType.VarChar, obj.Inscricao_Estadual),
+                SqlDbParameter.create(SqlFilter.get(() => Inscricao_Municipal), SqlDbType.VarChar, obj.Inscricao_Municipal),
+                SqlDbParameter.create(SqlFilter.get(() => Integracao), SqlDbType.Int, obj.Integracao),
+                SqlDbParameter.create(SqlFilter.get(() => Endereco), SqlDbType.VarChar, obj.Endereco),
+                SqlDbParameter.create(SqlFilter.get(() => Num), SqlDbType.VarChar, obj.Num),
+                SqlDbParameter.create(SqlFilter.get(() => Comp), SqlDbType.VarChar, obj.Comp),
+                SqlDbParameter.create(SqlFilter.get(() => Bairro), SqlDbType.VarChar, obj.Bairro),
+                SqlDbParameter.create(SqlFilter.get(() => Cidade), SqlDbType.VarChar, obj.Cidade),
+                SqlDbParameter.create(SqlFilter.get(() => UF), SqlDbType.VarChar, obj.UF),
+                SqlDbParameter.create(SqlFilter.get(() => CEP), SqlDbType.VarChar, obj.CEP),
+                SqlDbParameter.create(SqlFilter.get(() => Contato), SqlDbType.VarChar, obj.Contato),
+                SqlDbParameter.create(SqlFilter.get(() => Telefone), SqlDbType.VarChar, obj.Telefone),
+                SqlDbParameter.create(SqlFilter.get(() => Liberacao_Data), SqlDbType.Bit, obj.Liberacao_Data),
+                SqlDbParameter.create(SqlFilter.get(() => Simples_Perc_Aprov), SqlDbType.Decimal, obj.Simples_Perc_Aprov),
+                SqlDbParameter.create(SqlFilter.get(() => Carencia), SqlDbType.SmallInt, obj.Carencia),
+                SqlDbParameter.create(SqlFilter.get(() => Juros), SqlDbType.Decimal, obj.Juros),
+                SqlDbParameter.create(SqlFilter.get(() => Multa), SqlDbType.Decimal, obj.Multa),
+                SqlDbParameter.create(SqlFilter.get(() => Desconto), SqlDbType.Decimal, obj.Desconto),
+                SqlDbParameter.create(SqlFilter.get(() => NFe_Cert_Nome), SqlDbType.VarChar, obj.NFe_Cert_Nome),
+                SqlDbParameter.create(SqlFilter.get(() => NFe_Cert_Serie), SqlDbType.VarChar, obj.NFe_Cert_Serie),
+                SqlDbParameter.create(SqlFilter.get(() => NFe_Cert_Validade), SqlDbType.DateTime, obj.NFe_Cert_Validade),
+                SqlDbParameter.create(SqlFilter.get(() => NFe_Modelo), SqlDbType.Int, obj.NFe_Modelo),
+                SqlDbParameter.create(SqlFilter.get(() => NFe_Ambiente), SqlDbType.Int, obj.NFe_Ambiente),
+                SqlDbParameter.create(SqlFilter.get(() => NFCe_Modelo), SqlDbType.Int, obj.NFCe_Modelo),
+                SqlDbParameter.create(SqlFilter.get(() => NFCe_Ambiente), SqlDbType.Int, obj.NFCe_Ambiente),
+                SqlDbParameter.create(SqlFilter.get(() => NFCe_Cod_Seq), SqlDbType.Int, obj.NFCe_Cod_Seq),
+                SqlDbParameter.create(SqlFilter.get(() => NFCe_Token), SqlDbType.VarChar, obj.NFCe_Token),
+                SqlDbParameter.create(SqlFilter.get(() => NFCe_Tam_QrCode), SqlDbType.Int, obj.NFCe_Tam_QrCode),
+                SqlDbParameter.create(SqlFilter.get(() => PriorizarCodigo), SqlDbType.VarChar, obj.PriorizarCodigo),
+                SqlDbParameter.create(SqlFilter.get(() => NFCe_ModeloImpressao), SqlDbType.Int, obj.NFCe_ModeloImpressao),
+                SqlDbParameter.create(SqlFilter.get(() => Email), SqlDbType.VarChar, obj.Email),
+                SqlDbParameter.create(SqlFilter.get(() => Contador_Nome), SqlDbType.VarChar, obj.Contador_Nome),
+                SqlDbParameter.create(SqlFilter.get(() => Contador_Email), SqlDbType.VarChar, obj.Contador_Email),
+                SqlDbParameter.create(SqlFilter.get(() => Contador_Email2), SqlDbType.VarChar, obj.Contador_Email2),
+                SqlDbParameter.create(SqlFilter.get(() => Senha_Bridge), SqlDbType.VarChar, obj.Senha_Bridge),
+                SqlDbParameter.create(SqlFilter.get(() => DataAlteracao), SqlDbType.DateTime, obj.DataAlteracao),
+                SqlDbParameter.create(SqlFilter.get(() => Bot_Ativo), SqlDbType.Bit, obj.Bot_Ativo),
+                SqlDbParameter.create(SqlFilter.get(() => Bot_Periodo), SqlDbType.Int, obj.Bot_Periodo),
+                SqlDbParameter.create(SqlFilter.get(() => Bot_Comportamento), SqlDbType.Int, obj.Bot_Comportamento),
+                SqlDbParameter.create(SqlFilter.get(() => Email_CC), SqlDbType.VarChar, obj.Email_CC),
+                SqlDbParameter.create(SqlFilter.get(() => Contador_Email3), SqlDbType.VarChar, obj.Contador_Email3),
+                SqlDbParameter.create(SqlFilter.get(() => Contador_Email4), SqlDbType.VarChar, obj.Contador_Email4),
+                SqlDbParameter.create(SqlFilter.get(() => Calculo_Custo), SqlDbType.Int, obj.Calculo_Custo),
+                SqlDbParameter.create(SqlFilter.get(() => Ativar_TEF), SqlDbType.Bit, obj.Ativar_TEF),
+                SqlDbParameter.create(SqlFilter.get(() => Caminho_TEF), SqlDbType.VarChar, obj.Caminho_TEF),
+                SqlDbParameter.create(SqlFilter.get(() => Registro_Certificacao), SqlDbType.VarChar, obj.Registro_Certificacao),
+                SqlDbParameter.create(SqlFilter.get(() => NFe_SSL), SqlDbType.Bit, obj.NFe_SSL),
+                SqlDbParameter.create(SqlFilter.get(() => Nome_Contador), SqlDbType.VarChar, obj.Nome_Contador),
+                SqlDbParameter.create(SqlFilter.get(() => CPF_Contador), SqlDbType.VarChar, obj.CPF_Contador),
+                SqlDbParameter.create(SqlFilter.get(() => CNPJ_Contador), SqlDbType.VarChar, obj.CNPJ_Contador),
+                SqlDbParameter.create(SqlFilter.get(() => CRC_Contador), SqlDbType.VarChar, obj.CRC_Contador),
+                SqlDbParameter.create(SqlFilter.get(() => CEP_Contador), SqlDbType.VarChar, obj.CEP_Contador),
+                SqlDbParameter.create(SqlFilter.get(() => Endereco_Contador), SqlDbType.VarChar, obj.Endereco_Contador),
+                SqlDbParameter.create(SqlFilter.get(() => Numero_Contador), SqlDbType.VarChar, obj.Numero_Contador),
+                SqlDbParameter.create(SqlFilter.get(() => Complemento_Contador), SqlDbType.VarChar, obj.Complemento_Contador),
+                SqlDbParameter.create(SqlFilter.get(() => Bairro_Contador), SqlDbType.VarChar, obj.Bairro_Contador),
+                SqlDbParameter.create(SqlFilter.get(() => Telefone_Contador), SqlDbType.VarChar, obj.Telefone_Contador),
+                SqlDbParameter.create(SqlFilter.get(() => Email_Contador), SqlDbType.VarChar, obj.Email_Contador),
+                SqlDbParameter.create(SqlFilter.get(() => Cidade_Contador), SqlDbType.VarChar, obj.Cidade_Contador),
+                SqlDbParameter.create(SqlFilter.get(() => UF_Contador), SqlDbType.VarChar, obj.UF_Contador),
+                SqlDbParameter.create(SqlFilter.get(() => Fuso_Horario), SqlDbType.Int, obj.Fuso_Horario),
+                SqlDbParameter.create(SqlFilter.get(() => NFeTSL12), SqlDbType.Bit, obj.NFeTSL12),
+                SqlDbParameter.create(SqlFilter.get(() => Ind_Atividade), SqlDbType.Int, obj.Ind_Atividade),
+                SqlDbParameter.create(SqlFilter.get(() => Ind_Perfil), SqlDbType.Int, obj.Ind_Perfil),
+                SqlDbParameter.create(SqlFilter.get(() => CodIncidenciaTrib), SqlDbType.Int, obj.CodIncidenciaTrib),
+                SqlDbParameter.create(SqlFilter.get(() => NaturezaPessoaJuridica), SqlDbType.Int, obj.NaturezaPessoaJuridica),
+                SqlDbParameter.create(SqlFilter.get(() => TipoContribuicaoApurada), SqlDbType.Int, obj.TipoContribuicaoApurada),
+                SqlDbParameter.create(SqlFilter.get(() => MDFe_Modelo), SqlDbType.Int, obj.MDFe_Modelo),
+                SqlDbParameter.create(SqlFilter.get(() => MDFe_Ambiente), SqlDbType.Int, obj.MDFe_Ambiente),
+                SqlDbParameter.create(SqlFilter.get(() => TipoEmitente), SqlDbType.Int, obj.TipoEmitente),
+                SqlDbParameter.create(SqlFilter.get(() => TipoTransportador), SqlDbType.Int, obj.TipoTransportador),
+                SqlDbParameter.create(SqlFilter.get(() => ModeloTEF), SqlDbType.Int, obj.ModeloTEF),
+                SqlDbParameter.create(SqlFilter.get(() => XmlBackupUrl), SqlDbType.VarChar, obj.XmlBackupUrl),
+                SqlDbParameter.create(SqlFilter.get(() => XmlPathBackup), SqlDbType.VarChar, obj.XmlPathBackup),
+                SqlDbParameter.create(SqlFilter.get(() => ForcarEnvioLink), SqlDbType.Bit, obj.ForcarEnvioLink),
+                SqlDbParameter.create(SqlFilter.get(() => CFeModeloEquipamento), SqlDbType.Int, obj.CFeModeloEquipamento),
+                SqlDbParameter.create(SqlFilter.get(() => CFeCodigoAtivacao), SqlDbType.VarChar, obj.CFeCodigoAtivacao),
+                SqlDbParameter.create(SqlFilter.get(() => CFeCodigoVinculacaoSat), SqlDbType.VarChar, obj.CFeCodigoVinculacaoSat),
+                SqlDbParameter.create(SqlFilter.get(() => CFeTamQrCode), SqlDbType.Int, obj.CFeTamQrCode),
+                SqlDbParameter.create(SqlFilter.get(() => CFeModeloImpressao), SqlDbType.Int, obj.CFeModeloImpressao),
+                SqlDbParameter.create(SqlFilter.get(() => ResponsavelTipo), SqlDbType.Int, obj.ResponsavelTipo),
+                SqlDbParameter.create(SqlFilter.get(() => ResponsavelCnpj), SqlDbType.VarChar, obj.ResponsavelCnpj),
+                SqlDbParameter.create(SqlFilter.get(() => ResponsavelNome), SqlDbType.VarChar, obj.ResponsavelNome),
+                SqlDbParameter.create(SqlFilter.get(() => ResponsavelEmail), SqlDbType.VarChar, obj.ResponsavelEmail),
+                SqlDbParameter.create(SqlFilter.get(() => ResponsavelFone), SqlDbType.VarChar, obj.ResponsavelFone),
+                SqlDbParameter.create(SqlFilter.get(() => ResponsavelIdCsrt), SqlDbType.Int, obj.ResponsavelIdCsrt),
+                SqlDbParameter.create(SqlFilter.get(() => ResponsavelCsrt), SqlDbType.VarChar, obj.ResponsavelCsrt),
+                SqlDbParameter.create(SqlFilter.get(() => TimeoutEnvioNota), SqlDbType.Int, obj.TimeoutEnvioNota),
+                SqlDbParameter.create(SqlFilter.get(() => ModoEnvioNfe), SqlDbType.Int, obj.ModoEnvioNfe),
+                SqlDbParameter.create(SqlFilter.get(() => ModoEnvioMdfe), SqlDbType.Int, obj.ModoEnvioMdfe),
+                SqlDbParameter.create(SqlFilter.get(() => Ultimo_Codigo_OS), SqlDbType.Int, obj.Ultimo_Codigo_OS),
+                SqlDbParameter.create(SqlFilter.get(() => CfeVersaoLayout), SqlDbType.VarChar, obj.CfeVersaoLayout),
+                SqlDbParameter.create(SqlFilter.get(() => CnpjSoftwareHouse), SqlDbType.VarChar, obj.CnpjSoftwareHouse),
+                SqlDbParameter.create(SqlFilter.get(() => RegimeTributario), SqlDbType.Int, obj.RegimeTributario),
+                SqlDbParameter.create(SqlFilter.get(() => NfeUltimoNsu), SqlDbType.Int, obj.NfeUltimoNsu),
+                SqlDbParameter.create(SqlFilter.get(() => TokenConsultaClienteApi), SqlDbType.VarChar, obj.TokenConsultaClienteApi),
+                SqlDbParameter.create(SqlFilter.get(() => LayoutImpressaoNfce__Ide), SqlDbType.UniqueIdentifier, obj.LayoutImpressaoNfce__Ide),
+                SqlDbParameter.create(SqlFilter.get(() => LayoutImpressaoCfe__Ide), SqlDbType.UniqueIdentifier, obj.LayoutImpressaoCfe__Ide),
+                SqlDbParameter.create(SqlFilter.get(() => TokenApiStock), SqlDbType.VarChar, obj.TokenApiStock),
+                SqlDbParameter.create(SqlFilter.get(() => SincronizarMoedaCotacao), SqlDbType.Bit, obj.SincronizarMoedaCotacao),
+                SqlDbParameter.create(SqlFilter.get(() => CompanyTokenMercos), SqlDbType.UniqueIdentifier, obj.CompanyTokenMercos),
+                SqlDbParameter.create(SqlFilter.get(() => LayoutImpressaoRecebivel__Ide), SqlDbType.UniqueIdentifier, obj.LayoutImpressaoRecebivel__Ide),
+                SqlDbParameter.create(SqlFilter.get(() => ValorMinimoDescontoVenda), SqlDbType.Decimal, obj.ValorMinimoDescontoVenda),
+                SqlDbParameter.create(SqlFilter.get(() => BotZiparArquivos), SqlDbType.Bit, obj.BotZiparArquivos),
+                SqlDbParameter.create(SqlFilter.get(() => BotVerificaPendencias), SqlDbType.Int, obj.BotVerificaPendencias),
+                SqlDbParameter.create(SqlFilter.get(() => IdLocalScanntech), SqlDbType.Int, obj.IdLocalScanntech),
+                SqlDbParameter.create(SqlFilter.get(() => OperacaoMercos__Codigo), SqlDbType.Int, obj.OperacaoMercos__Codigo),
+                SqlDbParameter.create(SqlFilter.get(() => NfseUsuario), SqlDbType.VarChar, obj.NfseUsuario),
+                SqlDbParameter.create(SqlFilter.get(() => NfseSenha), SqlDbType.VarChar, obj.NfseSenha),
+                SqlDbParameter.create(SqlFilter.get(() => NfseIdCertificado), SqlDbType.VarChar, obj.NfseIdCertificado),
+                SqlDbParameter.create(SqlFilter.get(() => NfseRpsSerie), SqlDbType.VarChar, obj.NfseRpsSerie),
+                SqlDbParameter.create(SqlFilter.get(() => NfseRpsNumero), SqlDbType.Int, obj.NfseRpsNumero),
+                SqlDbParameter.create(SqlFilter.get(() => NfseRpsLote), SqlDbType.Int, obj.NfseRpsLote),
+                SqlDbParameter.create(SqlFilter.get(() => NfseTipoIntegracao), SqlDbType.Int, obj.NfseTipoIntegracao),
+                SqlDbParameter.create(SqlFilter.get(() => NfseTokenTerceiro), SqlDbType.VarChar, obj.NfseTokenTerceiro),
+                SqlDbParameter.create(SqlFilter.get(() => Telefone2), SqlDbType.VarChar, obj.Telefone2),
+                SqlDbParameter.create(SqlFilter.get(() => EmailComercial), SqlDbType.VarChar, obj.EmailComercial),
+                SqlDbParameter.create(SqlFilter.get(() => Site), SqlDbType.VarChar, obj.Site),
+                SqlDbParameter.create(SqlFilter.get(() => AutorizadoDefaultDownloadXmlNfe), SqlDbType.VarChar, obj.AutorizadoDefaultDownloadXmlNfe),
+                SqlDbParameter.create(SqlFilter.get(() => Inicializar), SqlDbType.VarChar, obj.Inicializar),
+                SqlDbParameter.create(SqlFilter.get(() => TipoDataRelatorio), SqlDbType.Int, obj.TipoDataRelatorio),
+                SqlDbParameter.create(SqlFilter.get(() => AvisoDiasValidadeCertificado), SqlDbType.Int, obj.AvisoDiasValidadeCertificado),
+                SqlDbParameter.create(SqlFilter.get(() => RegimeEspecial), SqlDbType.VarChar, obj.RegimeEspecial),
+                SqlDbParameter.create(SqlFilter.get(() => Cnae), SqlDbType.VarChar, obj.Cnae),
+                SqlDbParameter.create(SqlFilter.get(() => Faixa), SqlDbType.Int, obj.Faixa),
+                SqlDbParameter.create(SqlFilter.get(() => AtivaContingenciaFSDA), SqlDbType.Bit, obj.AtivaContingenciaFSDA),
+                SqlDbParameter.create(SqlFilter.get(() => SaveWeb), SqlDbType.Bit, obj.SaveWeb),
+                SqlDbParameter.create(SqlFilter.get(() => Status), SqlDbType.Int, obj.Status),
+                SqlDbParameter.create(SqlFilter.get(() => LogAvancado), SqlDbType.Bit, obj.LogAvancado),
+                SqlDbParameter.create(SqlFilter.get(() => EixoHorizontalGrade), SqlDbType.Int, obj.EixoHorizontalGrade),
+                SqlDbParameter.create(SqlFilter.get(() => Inativo), SqlDbType.Bit, obj.Inativo),
+                SqlDbParameter.create(SqlFilter.get(() => SenhaTef), SqlDbType.VarChar, obj.SenhaTef),
+                SqlDbParameter.create(SqlFilter.get(() => CresceVendasEmail), SqlDbType.VarChar, obj.CresceVendasEmail),
+                SqlDbParameter.create(SqlFilter.get(() => CresceVendasToken), SqlDbType.VarChar, obj.CresceVendasToken),
+                SqlDbParameter.create(SqlFilter.get(() => ShipayAccessKey), SqlDbType.VarChar, obj.ShipayAccessKey),
+                SqlDbParameter.create(SqlFilter.get(() => ShipaySecretKey), SqlDbType.VarChar, obj.ShipaySecretKey),
+                SqlDbParameter.create(SqlFilter.get(() => DiaUtilSabado), SqlDbType.Bit, obj.DiaUtilSabado),
+                SqlDbParameter.create(SqlFilter.get(() => DiaUtilDomingo), SqlDbType.Bit, obj.DiaUtilDomingo),
+                SqlDbParameter.create(SqlFilter.get(() => RegEspTrib), SqlDbType.Int, obj.RegEspTrib),
+                SqlDbParameter.create(SqlFilter.get(() => NfseAmbiente), SqlDbType.Int, obj.NfseAmbiente),
+                SqlDbParameter.create(SqlFilter.get(() => NfseSerie), SqlDbType.Int, obj.NfseSerie),
+                SqlDbParameter.create(SqlFilter.get(() => NfseNumero), SqlDbType.Int, obj.NfseNumero),
+                SqlDbParameter.create(SqlFilter.get(() => NfseDps), SqlDbType.Int, obj.NfseDps),
+                SqlDbParameter.create(SqlFilter.get(() => RegApTribSN), SqlDbType.Int, obj.RegApTribSN),
+                SqlDbParameter.create(SqlFilter.get(() => TokenApiPlacas), SqlDbType.VarChar, obj.TokenApiPlacas),
+            };
+            // The array keeps the order in which the entries are listed above. Adding a column
+            // means one new entry whose name, SqlDbType and source property all point at the same
+            // member; a lambda or property that points at the wrong member compiles without error
+            // and silently stores the value under the wrong column.
+            return param;
+        }
+    }
+}

@@ -1,0 +1,187 @@
+using System.Linq.Expressions;
+using DALCore.Databases.SqlRecords;
+using Entity;
+
+namespace DALCore.DataRecords
+{
+    /// <summary>
+    /// Mapeamento de tabela para gera sql em DataAccessLayerGeneratorCore
+    /// </summary>
+    /// <seealso cref="DALCore.Databases.DataRecord&lt;Entity.Filial&gt;" />
+    public partial class FilialCoreDR : Databases.DataRecord<Filial>
+    {
+        /// <summary>
+        /// Builds the column list for an insert into this record, one column per entry in a fixed
+        /// order. The order here is the order the columns appear in the generated text, so any
+        /// values list built to pair with it must follow the same sequence. Removing, moving or
+        /// inserting an entry shifts every position after it.
+        /// </summary>
+        public override string allInsert()
+        {
+            // Each entry is joined by a verbatim literal that holds a comma, a line break and
+            // indentation. The extra whitespace is ignored by SQL, so layout changes here don't
+            // change the meaning of the statement. The final entry has no trailing comma, which
+            // keeps the list valid when it is dropped into a column list. A new column added at
+            // the end needs a comma and a break appended after TokenApiPlacas, and must not be
+            // followed by another comma. Every entry passes int as the type argument whatever the
+            // member's own type, so that argument doesn't describe the column. Each lambda names a
+            // member directly rather than a column string, so a member rename made through the
+            // compiler carries through to this list. A typo in a column name therefore shows up as
+            // a build error instead of a failing statement. The few entries whose literal has
+            // trailing spaces after the comma add only whitespace and produce the same statement.
+            return @"
+                    " + SqlField.onlyField<int>(() => Codigo) + @",
+                    " + SqlField.onlyField<int>(() => Nome) + @",
+                    " + SqlField.onlyField<int>(() => Sequencia) + @",
+                    " + SqlField.onlyField<int>(() => Fantasia) + @",
+                    " + SqlField.onlyField<int>(() => Razao) + @",
+                    " + SqlField.onlyField<int>(() => CNPJ) + @",
+                    " + SqlField.onlyField<int>(() => Tipo_IE) + @",
+                    " + SqlField.onlyField<int>(() => Inscricao_Estadual) + @",
+                    " + SqlField.onlyField<int>(() => Inscricao_Municipal) + @",
+                    " + SqlField.onlyField<int>(() => Integracao) + @",
+                    " + SqlField.onlyField<int>(() => Endereco) + @",
+                    " + SqlField.onlyField<int>(() => Num) + @",
+                    " + SqlField.onlyField<int>(() => Comp) + @",
+                    " + SqlField.onlyField<int>(() => Bairro) + @",
+                    " + SqlField.onlyField<int>(() => Cidade) + @",
+                    " + SqlField.onlyField<int>(() => UF) + @",
+                    " + SqlField.onlyField<int>(() => CEP) + @",
+                    " + SqlField.onlyField<int>(() => Contato) + @",
+                    " + SqlField.onlyField<int>(() => Telefone) + @",
+                    " + SqlField.onlyField<int>(() => Liberacao_Data) + @",
+                    " + SqlField.onlyField<int>(() => Simples_Perc_Aprov) + @",
+                    " + SqlField.onlyField<int>(() => Carencia) + @",
+                    " + SqlField.onlyField<int>(() => Juros) + @",
+                    " + SqlField.onlyField<int>(() => Multa) + @",
+                    " + SqlField.onlyField<int>(() => Desconto) + @",
+                    " + SqlField.onlyField<int>(() => NFe_Cert_Nome) + @",
+                    " + SqlField.onlyField<int>(() => NFe_Cert_Serie) + @",
+                    " + SqlField.onlyField<int>(() => NFe_Cert_Validade) + @",
+                    " + SqlField.onlyField<int>(() => NFe_Modelo) + @",
+                    " + SqlField.onlyField<int>(() => NFe_Ambiente) + @",
+                    " + SqlField.onlyField<int>(() => NFCe_Modelo) + @",
+                    " + SqlField.onlyField<int>(() => NFCe_Ambiente) + @",
+                    " + SqlField.onlyField<int>(() => NFCe_Cod_Seq) + @",
+                    " + SqlField.onlyField<int>(() => NFCe_Token) + @",
+                    " + SqlField.onlyField<int>(() => NFCe_Tam_QrCode) + @",
+                    " + SqlField.onlyField<int>(() => PriorizarCodigo) + @",
+                    " + SqlField.onlyField<int>(() => NFCe_ModeloImpressao) + @",
+                    " + SqlField.onlyField<int>(() => Email) + @",
+                    " + SqlField.onlyField<int>(() => Contador_Nome) + @",
+                    " + SqlField.onlyField<int>(() => Contador_Email) + @",
+                    " + SqlField.onlyField<int>(() => Contador_Email2) + @",
+                    " + SqlField.onlyField<int>(() => Senha_Bridge) + @",
+                    " + SqlField.onlyField<int>(() => DataAlteracao) + @",
+                    " + SqlField.onlyField<int>(() => Bot_Ativo) + @",
+                    " + SqlField.onlyField<int>(() => Bot_Periodo) + @",
+                    " + SqlField.onlyField<int>(() => Bot_Comportamento) + @",
+                    " + SqlField.onlyField<int>(() => Email_CC) + @",
+                    " + SqlField.onlyField<int>(() => Contador_Email3) + @",
+                    " + SqlField.onlyField<int>(() => Contador_Email4) + @",
+                    " + SqlField.onlyField<int>(() => Calculo_Custo) + @",
+                    " + SqlField.onlyField<int>(() => Ativar_TEF) + @",
+                    " + SqlField.onlyField<int>(() => Caminho_TEF) + @",
+                    " + SqlField.onlyField<int>(() => Registro_Certificacao) + @",
+                    " + SqlField.onlyField<int>(() => NFe_SSL) + @",
+                    " + SqlField.onlyField<int>(() => Nome_Contador) + @",
+                    " + SqlField.onlyField<int>(() => CPF_Contador) + @",
+                    " + SqlField.onlyField<int>(() => CNPJ_Contador) + @",
+                    " + SqlField.onlyField<int>(() => CRC_Contador) + @",
+                    " + SqlField.onlyField<int>(() => CEP_Contador) + @",
+                    " + SqlField.onlyField<int>(() => Endereco_Contador) + @",
+                    " + SqlField.onlyField<int>(() => Numero_Contador) + @",
+                    " + SqlField.onlyField<int>(() => Complemento_Contador) + @",
+                    " + SqlField.onlyField<int>(() => Bairro_Contador) + @",
+                    " + SqlField.onlyField<int>(() => Telefone_Contador) + @",
+                    " + SqlField.onlyField<int>(() => Email_Contador) + @",
+                    " + SqlField.onlyField<int>(() => Cidade_Contador) + @",
+                    " + SqlField.onlyField<int>(() => UF_Contador) + @",
+                    " + SqlField.onlyField<int>(() => Fuso_Horario) + @",
+                    " + SqlField.onlyField<int>(() => NFeTSL12) + @",
+                    " + SqlField.onlyField<int>(() => Ind_Atividade) + @",
+                    " + SqlField.onlyField<int>(() => Ind_Perfil) + @",
+                    " + SqlField.onlyField<int>(() => CodIncidenciaTrib) + @",
+                    " + SqlField.onlyField<int>(() => NaturezaPessoaJuridica) + @",
+                    " + SqlField.onlyField<int>(() => TipoContribuicaoApurada) + @",
+                    " + SqlField.onlyField<int>(() => MDFe_Modelo) + @",
+                    " + SqlField.onlyField<int>(() => MDFe_Ambiente) + @",
+                    " + SqlField.onlyField<int>(() => TipoEmitente) + @",
+                    " + SqlField.onlyField<int>(() => TipoTransportador) + @",
+                    " + SqlField.onlyField<int>(() => ModeloTEF) + @",
+                    " + SqlField.onlyField<int>(() => XmlBackupUrl) + @",
+                    " + SqlField.onlyField<int>(() => XmlPathBackup) + @",
+                    " + SqlField.onlyField<int>(() => ForcarEnvioLink) + @",
+                    " + SqlField.onlyField<int>(() => CFeModeloEquipamento) + @",
+                    " + SqlField.onlyField<int>(() => CFeCodigoAtivacao) + @",
+                    " + SqlField.onlyField<int>(() => CFeCodigoVinculacaoSat) + @",
+                    " + SqlField.onlyField<int>(() => CFeTamQrCode) + @",
+                    " + SqlField.onlyField<int>(() => CFeModeloImpressao) + @",
+                    " + SqlField.onlyField<int>(() => ResponsavelTipo) + @",
+                    " + SqlField.onlyField<int>(() => ResponsavelCnpj) + @",
+                    " + SqlField.onlyField<int>(() => ResponsavelNome) + @",
+                    " + SqlField.onlyField<int>(() => ResponsavelEmail) + @",
+                    " + SqlField.onlyField<int>(() => ResponsavelFone) + @",
+                    " + SqlField.onlyField<int>(() => ResponsavelIdCsrt) + @",
+                    " + SqlField.onlyField<int>(() => ResponsavelCsrt) + @",
+                    " + SqlField.onlyField<int>(() => TimeoutEnvioNota) + @",
+                    " + SqlField.onlyField<int>(() => ModoEnvioNfe) + @",
+                    " + SqlField.onlyField<int>(() => ModoEnvioMdfe) + @",
+                    " + SqlField.onlyField<int>(() => Ultimo_Codigo_OS) + @",
+                    " + SqlField.onlyField<int>(() => CfeVersaoLayout) + @",
+                    " + SqlField.onlyField<int>(() => CnpjSoftwareHouse) + @",
+                    " + SqlField.onlyField<int>(() => RegimeTributario) + @",
+                    " + SqlField.onlyField<int>(() => NfeUltimoNsu) + @",
+                    " + SqlField.onlyField<int>(() => TokenConsultaClienteApi) + @", 
+                    " + SqlField.onlyField<int>(() => LayoutImpressaoNfce__Ide) + @",
+                    " + SqlField.onlyField<int>(() => LayoutImpressaoCfe__Ide) + @",
+                    " + SqlField.onlyField<int>(() => TokenApiStock) + @",
+                    " + SqlField.onlyField<int>(() => SincronizarMoedaCotacao) + @",
+                    " + SqlField.onlyField<int>(() => CompanyTokenMercos) + @",
+                    " + SqlField.onlyField<int>(() => LayoutImpressaoRecebivel__Ide) + @",
+                    " + SqlField.onlyField<int>(() => ValorMinimoDescontoVenda) + @",
+                    " + SqlField.onlyField<int>(() => BotZiparArquivos) + @",
+                    " + SqlField.onlyField<int>(() => BotVerificaPendencias) + @",
+                    " + SqlField.onlyField<int>(() => IdLocalScanntech) + @",
+                    " + SqlField.onlyField<int>(() => OperacaoMercos__Codigo) + @",
+                    " + SqlField.onlyField<int>(() => NfseUsuario) + @",
+                    " + SqlField.onlyField<int>(() => NfseSenha) + @",
+                    " + SqlField.onlyField<int>(() => NfseIdCertificado) + @",
+                    " + SqlField.onlyField<int>(() => NfseRpsSerie) + @",
+                    " + SqlField.onlyField<int>(() => NfseRpsNumero) + @",
+                    " + SqlField.onlyField<int>(() => NfseRpsLote) + @",
+                    " + SqlField.onlyField<int>(() => NfseTipoIntegracao) + @",
+                    " + SqlField.onlyField<int>(() => NfseTokenTerceiro) + @",
+                    " + SqlField.onlyField<int>(() => Telefone2) + @",
+                    " + SqlField.onlyField<int>(() => EmailComercial) + @",
+                    " + SqlField.onlyField<int>(() => Site) + @",
+                    " + SqlField.onlyField<int>(() => AutorizadoDefaultDownloadXmlNfe) + @",
+                    " + SqlField.onlyField<int>(() => Inicializar) + @",
+                    " + SqlField.onlyField<int>(() => TipoDataRelatorio) + @",
+                    " + SqlField.onlyField<int>(() => AvisoDiasValidadeCertificado) + @",
+                    " + SqlField.onlyField<int>(() => RegimeEspecial) + @",
+                    " + SqlField.onlyField<int>(() => Cnae) + @",
+                    " + SqlField.onlyField<int>(() => Faixa) + @",
+                    " + SqlField.onlyField<int>(() => AtivaContingenciaFSDA) + @",
+                    " + SqlField.onlyField<int>(() => SaveWeb) + @",
+                    " + SqlField.onlyField<int>(() => Status) + @",
+                    " + SqlField.onlyField<int>(() => LogAvancado) + @",
+                    " + SqlField.onlyField<int>(() => EixoHorizontalGrade) + @",
+                    " + SqlField.onlyField<int>(() => Inativo) + @",
+                    " + SqlField.onlyField<int>(() => SenhaTef) + @",
+                    " + SqlField.onlyField<int>(() => CresceVendasEmail) + @",                    
+                    " + SqlField.onlyField<int>(() => CresceVendasToken) + @",
+                    " + SqlField.onlyField<int>(() => ShipayAccessKey) + @",
+                    " + SqlField.onlyField<int>(() => ShipaySecretKey) + @",
+                    " + SqlField.onlyField<int>(() => DiaUtilSabado) + @",
+                    " + SqlField.onlyField<int>(() => DiaUtilDomingo) + @",
+                    " + SqlField.onlyField<int>(() => RegEspTrib) + @",
+                    " + SqlField.onlyField<int>(() => NfseAmbiente) + @",
+                    " + SqlField.onlyField<int>(() => NfseSerie) + @",
+                    " + SqlField.onlyField<int>(() => NfseNumero) + @",
+                    " + SqlField.onlyField<int>(() => NfseDps) + @",
+                    " + SqlField.onlyField<int>(() => RegApTribSN) + @",
+                    " + SqlField.onlyField<int>(() => TokenApiPlacas);
+        }
+    }
+}

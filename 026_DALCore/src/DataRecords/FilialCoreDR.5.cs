@@ -1,0 +1,187 @@
+using Entity;
+
+using DALCore.Databases;
+using DALCore.Databases.SqlRecords;
+
+namespace DALCore.DataRecords
+{
+    public partial class FilialCoreDR : DataRecord<Filial>
+    {
+        /// <summary>
+        /// Returns one entry for each property named in the list below, with no condition on any of
+        /// them. Every property is passed to SqlFilter.equalOnlyField on every call, and nothing in
+        /// this method skips one because of its value. So a property that must not appear here has
+        /// to be taken out of the list; leaving it unset does not exclude it. Each property is
+        /// passed as a lambda such as () =&gt; Codigo rather than as a name string, so the compiler
+        /// checks the reference. Renaming or deleting a property breaks the build here instead of
+        /// leaving a stale name behind. A property added to the record is not picked up
+        /// automatically and has to be added to this list by hand.
+        /// </summary>
+        public override string allUpdateValues()
+        {
+			// The separators are literal commas typed between the interpolation holes, not
+			// produced by the calls. Every entry except the last needs one after it, and the last
+			// (TokenApiPlacas) has none. When appending a field, add a comma after the current
+			// last entry; a comma left after the final entry stays in the returned text. The
+			// verbatim string keeps the leading newline and the indentation of every line, so the
+			// result is never a compact single line, and anything that compares or trims it must
+			// allow for that whitespace. The holes are evaluated in order, top to bottom, each
+			// time the method runs. The output therefore follows the order of this list and is
+			// rebuilt from the current property values on every call rather than cached.
+			return $@"
+                    {SqlFilter.equalOnlyField(() => Codigo)},
+                    {SqlFilter.equalOnlyField(() => Nome)},
+                    {SqlFilter.equalOnlyField(() => Sequencia)},
+                    {SqlFilter.equalOnlyField(() => Fantasia)},
+                    {SqlFilter.equalOnlyField(() => Razao)},
+                    {SqlFilter.equalOnlyField(() => CNPJ)},
+                    {SqlFilter.equalOnlyField(() => Tipo_IE)},
+                    {SqlFilter.equalOnlyField(() => Inscricao_Estadual)},
+                    {SqlFilter.equalOnlyField(() => Inscricao_Municipal)},
+                    {SqlFilter.equalOnlyField(() => Integracao)},
+                    {SqlFilter.equalOnlyField(() => Endereco)},
+                    {SqlFilter.equalOnlyField(() => Num)},
+                    {SqlFilter.equalOnlyField(() => Comp)},
+                    {SqlFilter.equalOnlyField(() => Bairro)},
+                    {SqlFilter.equalOnlyField(() => Cidade)},
+                    {SqlFilter.equalOnlyField(() => UF)},
+                    {SqlFilter.equalOnlyField(() => CEP)},
+                    {SqlFilter.equalOnlyField(() => Contato)},
+                    {SqlFilter.equalOnlyField(() => Telefone)},
+                    {SqlFilter.equalOnlyField(() => Liberacao_Data)},
+                    {SqlFilter.equalOnlyField(() => Simples_Perc_Aprov)},
+                    {SqlFilter.equalOnlyField(() => Carencia)},
+                    {SqlFilter.equalOnlyField(() => Juros)},
+                    {SqlFilter.equalOnlyField(() => Multa)},
+                    {SqlFilter.equalOnlyField(() => Desconto)},
+                    {SqlFilter.equalOnlyField(() => NFe_Cert_Nome)},
+                    {SqlFilter.equalOnlyField(() => NFe_Cert_Serie)},
+                    {SqlFilter.equalOnlyField(() => NFe_Cert_Validade)},
+                    {SqlFilter.equalOnlyField(() => NFe_Modelo)},
+                    {SqlFilter.equalOnlyField(() => NFe_Ambiente)},
+                    {SqlFilter.equalOnlyField(() => NFCe_Modelo)},
+                    {SqlFilter.equalOnlyField(() => NFCe_Ambiente)},
+                    {SqlFilter.equalOnlyField(() => NFCe_Cod_Seq)},
+                    {SqlFilter.equalOnlyField(() => NFCe_Token)},
+                    {SqlFilter.equalOnlyField(() => NFCe_Tam_QrCode)},
+                    {SqlFilter.equalOnlyField(() => PriorizarCodigo)},
+                    {SqlFilter.equalOnlyField(() => NFCe_ModeloImpressao)},
+                    {SqlFilter.equalOnlyField(() => Email)},
+                    {SqlFilter.equalOnlyField(() => Contador_Nome)},
+                    {SqlFilter.equalOnlyField(() => Contador_Email)},
+                    {SqlFilter.equalOnlyField(() => Contador_Email2)},
+                    {SqlFilter.equalOnlyField(() => Senha_Bridge)},
+                    {SqlFilter.equalOnlyField(() => DataAlteracao)},
+                    {SqlFilter.equalOnlyField(() => Bot_Ativo)},
+                    {SqlFilter.equalOnlyField(() => Bot_Periodo)},
+                    {SqlFilter.equalOnlyField(() => Bot_Comportamento)},
+                    {SqlFilter.equalOnlyField(() => Email_CC)},
+                    {SqlFilter.equalOnlyField(() => Contador_Email3)},
+                    {SqlFilter.equalOnlyField(() => Contador_Email4)},
+                    {SqlFilter.equalOnlyField(() => Calculo_Custo)},
+                    {SqlFilter.equalOnlyField(() => Ativar_TEF)},
+                    {SqlFilter.equalOnlyField(() => Caminho_TEF)},
+                    {SqlFilter.equalOnlyField(() => Registro_Certificacao)},
+                    {SqlFilter.equalOnlyField(() => NFe_SSL)},
+                    {SqlFilter.equalOnlyField(() => Nome_Contador)},
+                    {SqlFilter.equalOnlyField(() => CPF_Contador)},
+                    {SqlFilter.equalOnlyField(() => CNPJ_Contador)},
+                    {SqlFilter.equalOnlyField(() => CRC_Contador)},
+                    {SqlFilter.equalOnlyField(() => CEP_Contador)},
+                    {SqlFilter.equalOnlyField(() => Endereco_Contador)},
+                    {SqlFilter.equalOnlyField(() => Numero_Contador)},
+                    {SqlFilter.equalOnlyField(() => Complemento_Contador)},
+                    {SqlFilter.equalOnlyField(() => Bairro_Contador)},
+                    {SqlFilter.equalOnlyField(() => Telefone_Contador)},
+                    {SqlFilter.equalOnlyField(() => Email_Contador)},
+                    {SqlFilter.equalOnlyField(() => Cidade_Contador)},
+                    {SqlFilter.equalOnlyField(() => UF_Contador)},
+                    {SqlFilter.equalOnlyField(() => Fuso_Horario)},
+                    {SqlFilter.equalOnlyField(() => NFeTSL12)},
+                    {SqlFilter.equalOnlyField(() => Ind_Atividade)},
+                    {SqlFilter.equalOnlyField(() => Ind_Perfil)},
+                    {SqlFilter.equalOnlyField(() => CodIncidenciaTrib)},
+                    {SqlFilter.equalOnlyField(() => NaturezaPessoaJuridica)},
+                    {SqlFilter.equalOnlyField(() => TipoContribuicaoApurada)},
+                    {SqlFilter.equalOnlyField(() => MDFe_Modelo)},
+                    {SqlFilter.equalOnlyField(() => MDFe_Ambiente)},
+                    {SqlFilter.equalOnlyField(() => TipoEmitente)},
+                    {SqlFilter.equalOnlyField(() => TipoTransportador)},
+                    {SqlFilter.equalOnlyField(() => ModeloTEF)},
+                    {SqlFilter.equalOnlyField(() => XmlBackupUrl)},
+                    {SqlFilter.equalOnlyField(() => XmlPathBackup)},
+                    {SqlFilter.equalOnlyField(() => ForcarEnvioLink)},
+                    {SqlFilter.equalOnlyField(() => CFeModeloEquipamento)},
+                    {SqlFilter.equalOnlyField(() => CFeCodigoAtivacao)},
+                    {SqlFilter.equalOnlyField(() => CFeCodigoVinculacaoSat)},
+                    {SqlFilter.equalOnlyField(() => CFeTamQrCode)},
+                    {SqlFilter.equalOnlyField(() => CFeModeloImpressao)},
+                    {SqlFilter.equalOnlyField(() => ResponsavelTipo)},
+                    {SqlFilter.equalOnlyField(() => ResponsavelCnpj)},
+                    {SqlFilter.equalOnlyField(() => ResponsavelNome)},
+                    {SqlFilter.equalOnlyField(() => ResponsavelEmail)},
+                    {SqlFilter.equalOnlyField(() => ResponsavelFone)},
+                    {SqlFilter.equalOnlyField(() => ResponsavelIdCsrt)},
+                    {SqlFilter.equalOnlyField(() => ResponsavelCsrt)},
+                    {SqlFilter.equalOnlyField(() => TimeoutEnvioNota)},
+                    {SqlFilter.equalOnlyField(() => ModoEnvioNfe)},
+                    {SqlFilter.equalOnlyField(() => ModoEnvioMdfe)},
+                    {SqlFilter.equalOnlyField(() => Ultimo_Codigo_OS)},
+                    {SqlFilter.equalOnlyField(() => CfeVersaoLayout)},
+                    {SqlFilter.equalOnlyField(() => CnpjSoftwareHouse)},
+                    {SqlFilter.equalOnlyField(() => RegimeTributario)},
+                    {SqlFilter.equalOnlyField(() => NfeUltimoNsu)},
+                    {SqlFilter.equalOnlyField(() => TokenConsultaClienteApi)},
+                    {SqlFilter.equalOnlyField(() => LayoutImpressaoNfce__Ide)},
+                    {SqlFilter.equalOnlyField(() => LayoutImpressaoCfe__Ide)},
+                    {SqlFilter.equalOnlyField(() => TokenApiStock)},
+                    {SqlFilter.equalOnlyField(() => SincronizarMoedaCotacao)},
+                    {SqlFilter.equalOnlyField(() => CompanyTokenMercos)},
+                    {SqlFilter.equalOnlyField(() => LayoutImpressaoRecebivel__Ide)},
+                    {SqlFilter.equalOnlyField(() => ValorMinimoDescontoVenda)},
+                    {SqlFilter.equalOnlyField(() => BotZiparArquivos)},
+                    {SqlFilter.equalOnlyField(() => BotVerificaPendencias)},
+                    {SqlFilter.equalOnlyField(() => IdLocalScanntech)},
+                    {SqlFilter.equalOnlyField(() => OperacaoMercos__Codigo)},
+                    {SqlFilter.equalOnlyField(() => NfseUsuario)},
+                    {SqlFilter.equalOnlyField(() => NfseSenha)},
+                    {SqlFilter.equalOnlyField(() => NfseIdCertificado)},
+                    {SqlFilter.equalOnlyField(() => NfseRpsSerie)},
+                    {SqlFilter.equalOnlyField(() => NfseRpsNumero)},
+                    {SqlFilter.equalOnlyField(() => NfseRpsLote)},
+                    {SqlFilter.equalOnlyField(() => NfseTipoIntegracao)},
+                    {SqlFilter.equalOnlyField(() => NfseTokenTerceiro)},
+                    {SqlFilter.equalOnlyField(() => Telefone2)},
+                    {SqlFilter.equalOnlyField(() => EmailComercial)},
+                    {SqlFilter.equalOnlyField(() => Site)},
+                    {SqlFilter.equalOnlyField(() => AutorizadoDefaultDownloadXmlNfe)},
+                    {SqlFilter.equalOnlyField(() => Inicializar)},
+                    {SqlFilter.equalOnlyField(() => TipoDataRelatorio)},
+                    {SqlFilter.equalOnlyField(() => AvisoDiasValidadeCertificado)},
+                    {SqlFilter.equalOnlyField(() => RegimeEspecial)},
+                    {SqlFilter.equalOnlyField(() => Cnae)},
+                    {SqlFilter.equalOnlyField(() => Faixa)},
+                    {SqlFilter.equalOnlyField(() => AtivaContingenciaFSDA)},
+                    {SqlFilter.equalOnlyField(() => SaveWeb)},
+                    {SqlFilter.equalOnlyField(() => Status)},
+                    {SqlFilter.equalOnlyField(() => LogAvancado)},
+                    {SqlFilter.equalOnlyField(() => EixoHorizontalGrade)},
+                    {SqlFilter.equalOnlyField(() => Inativo)},
+                    {SqlFilter.equalOnlyField(() => SenhaTef)},
+                    {SqlFilter.equalOnlyField(() => CresceVendasEmail)},
+                    {SqlFilter.equalOnlyField(() => CresceVendasToken)},
+                    {SqlFilter.equalOnlyField(() => ShipayAccessKey)},
+                    {SqlFilter.equalOnlyField(() => ShipaySecretKey)},
+                    {SqlFilter.equalOnlyField(() => DiaUtilSabado)},
+                    {SqlFilter.equalOnlyField(() => DiaUtilDomingo)},
+                    {SqlFilter.equalOnlyField(() => RegEspTrib)},
+                    {SqlFilter.equalOnlyField(() => NfseAmbiente)},
+                    {SqlFilter.equalOnlyField(() => NfseSerie)},
+                    {SqlFilter.equalOnlyField(() => NfseNumero)},
+                    {SqlFilter.equalOnlyField(() => NfseDps)},
+                    {SqlFilter.equalOnlyField(() => RegApTribSN)},
+                    {SqlFilter.equalOnlyField(() => TokenApiPlacas)}
+                    ";
+        }
+    }
+}

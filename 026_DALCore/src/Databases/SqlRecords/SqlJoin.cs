@@ -1,0 +1,75 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq.Expressions;
+using Util.Extensions;
+
+namespace DALCore.Databases.SqlRecords
+{
+    /// <summary>
+    /// Builds JOIN clauses whose ON side uses the same Class+suffix.Property column naming as
+    /// SqlFunction.
+    /// </summary>
+    public class SqlJoin
+    {
+        public enum TIPO_JOIN
+        {
+            /// <summary>
+            /// The Description text is what gets written into the SQL, so it must stay a valid join
+            /// keyword.
+            /// </summary>
+            [Description("LEFT")]
+            LEFT = 0,
+            [Description("RIGHT")]
+            RIGHT = 1,
+            [Description("INNER")]
+            INNER = 2
+        }
+
+        /// <summary>
+        /// customFromField and customJoinField are alias suffixes appended to the table text and to
+        /// the class name in the ON. customFromField follows tabelaAliasFrom only when
+        /// tabelaAliasFrom is not empty.
+        /// </summary>
+        public static string join<T>(TIPO_JOIN tipo, string tabelaAliasJoin, Expression<Func<T>> fieldFromON, Expression<Func<T>> fieldJoinON, string tabelaAliasFrom = "", string customFromField = null, string customJoinField = null)
+        {
+            var primeiroCampoFrom = ((MemberExpression)fieldFromON.Body).Member;
+            var primeiroCampoJoin = ((MemberExpression)fieldJoinON.Body).Member;
+
+            string sql = " " + tabelaAliasFrom + (tabelaAliasFrom.isNotEmpty() ? customFromField : string.Empty) + " " + tipo.toStringDescription() + " JOIN " + tabelaAliasJoin + customJoinField + " ON "
+                + primeiroCampoFrom.ReflectedType.Name + customFromField + "." + primeiroCampoFrom.Name + " = " + primeiroCampoJoin.ReflectedType.Name + customJoinField + "." + primeiroCampoJoin.Name + " ";
+
+            return sql;
+        }
+
+        /// <summary>
+        /// Pairs fieldFromON[i] with fieldJoinON[i] and joins the pairs with AND. Both lists must
+        /// have the same length.
+        /// </summary>
+        public static string join<T>(TIPO_JOIN tipo, string tabelaAliasJoin, List<Expression<Func<T>>> fieldFromON, List<Expression<Func<T>>> fieldJoinON, string tabelaAliasFrom = "", string customFromField = null, string customJoinField = null, bool ignoreAcentos = false)
+        {
+            // When requested, the collation goes on the left-hand column of each comparison.
+            string ignoraAcentuamento = ignoreAcentos ? " COLLATE sql_latin1_general_cp1251_ci_as " : string.Empty;
+
+            if (fieldFromON.Count != fieldJoinON.Count)
+            {
+                throw new Exception($"Erro interno de contrução do Join: parametros divergentes no ON");
+            }
+
+            string sql = " " + tabelaAliasFrom + (tabelaAliasFrom.isNotEmpty() ? customFromField : string.Empty) + " " + tipo.toStringDescription() + " JOIN " + tabelaAliasJoin + customJoinField + " ON ";
+
+            for(int i = 0; i < fieldFromON.Count; i++)
+            {
+                var primeiroCampoFrom = ((MemberExpression)fieldFromON[i].Body).Member;
+                var primeiroCampoJoin = ((MemberExpression)fieldJoinON[i].Body).Member;
+
+                // AND comes before every pair except the first, so an empty list leaves a bare "ON
+                // " with no condition.
+                sql += (!i.Equals(0) ? " AND " : "");
+                sql += primeiroCampoFrom.ReflectedType.Name + customFromField + "." + primeiroCampoFrom.Name + ignoraAcentuamento + " = " + primeiroCampoJoin.ReflectedType.Name + customJoinField + "." + primeiroCampoJoin.Name + " ";
+            }
+
+            return sql;
+        }
+    }
+}

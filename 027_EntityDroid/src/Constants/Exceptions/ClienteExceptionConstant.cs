@@ -1,0 +1,10 @@
+namespace EntityDroid.Constants.Exceptions
+{
+    public class ClienteExceptionConstant
+    {
+        /// <summary>
+        /// Error shown for an invalid customer.
+        /// </summary>
+        public const string ClienteInvalido = "Cliente inválido";
+    }
+}

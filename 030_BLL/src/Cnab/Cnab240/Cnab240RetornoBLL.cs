@@ -1,0 +1,88 @@
+using BLL.Cnab.Cnab240.BB;
+using BLL.Cnab.Cnab240.Sicoob;
+using BLL.Cnab.Cnab240.Sicredi;
+using Entity.Cnab;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Util.Extensions;
+
+namespace BLL.Cnab.Cnab240
+{
+    public class Cnab240RetornoBLL
+    {
+        /// <summary>
+        /// These are static fields, so the beneficiary data from the last header read persists
+        /// between calls and is shared across threads. A file without a header reuses the values
+        /// from the previous call.
+        /// </summary>
+        private static CnabRetorno cnabRetornoHeader = new CnabRetorno();
+        private static CnabRetorno boleto = new CnabRetorno();
+        /// <summary>
+        /// Reads a 240-column return file and returns only the slips whose occurrence is "entry
+        /// confirmed". Lines of any other length are skipped. Column 8 holds the record type, and
+        /// column 14 holds the segment letter.
+        /// </summary>
+        public static List<CnabRetorno> processarRetornoCnab240(StreamReader file)
+        {
+            string linha;
+            List<CnabRetorno> processamento = new List<CnabRetorno>();
+            List<string> trechosProcessar = new List<string> { "T", "U" };
+            while ((linha = file.ReadLine()) != null)
+            {
+                if (linha.Length.Equals(240))
+                {
+                    if (linha.Substring(7, 1).Equals("0"))
+                        processarRetornoHeader(linha);
+                    else if (linha.Substring(7, 1).Equals("3") && trechosProcessar.Contains(linha.Substring(13, 1)))
+                    {
+                        CnabRetorno cnabRetorno = processarRetorno(file, linha);
+                        // The beneficiary fields come from the most recent file header, not from
+                        // the detail lines.
+                        cnabRetorno.CnpjCpfBeneficiario = boleto.CnpjCpfBeneficiario;
+                        cnabRetorno.CodAgenciaBeneficiario = boleto.CodAgenciaBeneficiario;
+                        cnabRetorno.DigitoAgenciaBeneficiario = boleto.DigitoAgenciaBeneficiario;
+                        cnabRetorno.ContaCorrenteBeneficiario = boleto.ContaCorrenteBeneficiario;
+                        cnabRetorno.DigitoContaCorrenteBeneficiario = boleto.DigitoContaCorrenteBeneficiario;
+                        cnabRetorno.CodCedenteBeneficiario = boleto.CodCedenteBeneficiario;
+
+                        if (cnabRetorno.CodOcorrencia.Equals(CnabRetorno.TipoOcorrenciaRetorno.EntradaConfirmada.ToString()))
+                            processamento.Add(cnabRetorno);
+                    }
+                }
+            }
+            return processamento;
+        }
+        /// <summary>
+        /// Selects the bank parser from the first three characters of the line, which hold the bank
+        /// code. An unknown bank yields an empty CnabRetorno and does not consume the next line.
+        /// </summary>
+        private static CnabRetorno processarRetorno(StreamReader file, string linha)
+        {
+            CnabRetorno processamento = new CnabRetorno();
+            if (linha.formatMaxLenght(3).toInt().Equals(((int)CnabRemessa.CnabBancoCodigo.BancoBrasil)))
+                processamento = Cnab240RetornoBancoBrasil.processarRetornoBancoBrasil(linha, file.ReadLine());
+            else if (linha.formatMaxLenght(3).toInt().Equals(((int)CnabRemessa.CnabBancoCodigo.Sicoob)))
+                processamento = Cnab240RetornoSicoobBLL.processarRetornoSicoob(linha, file.ReadLine());
+            else if (linha.formatMaxLenght(3).toInt().Equals(((int)CnabRemessa.CnabBancoCodigo.Sicredi)))
+                processamento = Cnab240RetornoSicrediBLL.processarRetornoSicredi(linha, file.ReadLine());
+
+            return processamento;
+        }
+        private static void processarRetornoHeader(string header)
+        {
+            // The whole header line is stored here. The parsed document number is stored
+            // separately, on boleto.
+            cnabRetornoHeader.CnpjCpfBeneficiario = header;
+            // Fixed header positions, zero-based: document number at 18–31, code at 32–40, agency
+            // at 52–56 with its check digit at 57, and account at 58–69 with its check digit at
+            // 70.
+            boleto.CnpjCpfBeneficiario = header.Substring(18, 14);
+            boleto.CodCedenteBeneficiario = header.Substring(32, 9).toInt();
+            boleto.CodAgenciaBeneficiario = header.Substring(52, 5).toInt();
+            boleto.DigitoAgenciaBeneficiario = header.Substring(57, 1);
+            boleto.ContaCorrenteBeneficiario = header.Substring(58, 12).toInt();
+            boleto.DigitoContaCorrenteBeneficiario = header.Substring(70, 1);
+        }
+    }
+}

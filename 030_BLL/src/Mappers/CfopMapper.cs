@@ -1,0 +1,17 @@
+using ApiGalnoVia.ViewModel;
+using AutoMapper;
+using Entity;
+
+namespace BLL.Mappers
+{
+	/// <summary>
+	/// Only one direction: values are read from the service, never sent.
+	/// </summary>
+	class CfopMapper : Profile
+	{
+		public CfopMapper()
+		{
+			CreateMap<CfopWebViewModel, Cfop>();
+		}
+	}
+}

@@ -1,0 +1,30 @@
+using ApiGalnoVia.InputModel;
+using ApiGalnoVia.ViewModel;
+using AutoMapper;
+using Entity;
+
+namespace BLL.Mappers
+{
+    public class ProdutoComissaoMapper : AutoMapper.Profile
+    {
+        #region Public Constructors
+
+        public ProdutoComissaoMapper()
+        {
+            // Entity fields use underscores while the web model does not, so each differently
+            // named member is paired explicitly here.
+            CreateMap<Entity.Produto_Comissao, ProdutoComissaoWebInputModel>()
+                .ForMember(produtoComissaoViewModel => produtoComissaoViewModel.DataAlteracao, mapper => mapper.MapFrom(produtoComissao => produtoComissao.Data_Alteracao))
+                .ForMember(produtoComissaoViewModel => produtoComissaoViewModel.MargemInicial, mapper => mapper.MapFrom(produtoComissao => produtoComissao.Margem_Inicial))
+                .ForMember(produtoComissaoViewModel => produtoComissaoViewModel.MargemFinal, mapper => mapper.MapFrom(produtoComissao => produtoComissao.Margem_Final))
+                .ForMember(produtoComissaoViewModel => produtoComissaoViewModel.ComissaoPerc, mapper => mapper.MapFrom(produtoComissao => produtoComissao.Comissao_Perc))
+                .ForMember(produtoComissaoViewModel => produtoComissaoViewModel.ComissaoValor, mapper => mapper.MapFrom(produtoComissao => produtoComissao.Comissao_Valor))
+                ;
+            // The reverse map has no explicit pairings, so only members whose names match by
+            // AutoMapper convention are filled on the entity.
+            CreateMap<ProdutoComissaoWebViewModel, Produto_Comissao>();
+        }
+
+        #endregion Public Constructors
+    }
+}

@@ -1,0 +1,6 @@
+namespace BLL
+{
+	public partial class Movimento_ProdutoBLL
+	{
+	}
+}

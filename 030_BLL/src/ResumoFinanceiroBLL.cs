@@ -1,0 +1,34 @@
+using DALCore;
+using DALCore.Databases;
+using DALCore.Databases.SqlRecords;
+using Entity;
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using Util.Extensions;
+
+namespace BLL
+{
+    public class ResumoFinanceiroBLL
+    {
+        public static List<ResumoFinanceiro> listResumoFinanceiroByIde(List<Guid> listResumoFinanceiroIde)
+        {
+            // An empty id list returns an empty list without querying, which avoids building an IN
+            // clause with no values.
+            if(listResumoFinanceiroIde.isEmpty())
+                return new List<ResumoFinanceiro>();
+
+            var db = new DAL.ResumoFinanceiroDAL();
+            // Rows are selected by id, and rows with the excluded Status are left out.
+            db.where = SqlFilter.inForGuid(() => db.tbl.Ide, listResumoFinanceiroIde) + @" AND
+                          " + SqlFilter.notEqual(() => db.tbl.Status);
+            db.param = new List<SqlParameter>
+            {
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Util.Enumerators.Registro.Status.COMPRA.toInt())
+            };
+
+            return db.list();
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace ConstantManager.Exceptions
+{
+    /// <summary>
+    /// Has no members.
+    /// </summary>
+    public class LogExceptionConstant
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace ConstantManager.Messages
+{
+    public class GarcomNotificacaoMessageConstant
+    {
+        public const string ChamadaGarcom = "CHAMOU";
+        public const string ChamadoMarcadoComoAtendido = "Chamado marcado como atendido";
+    }
+}

@@ -1,0 +1,20 @@
+namespace ConstantManager.Requests.Ws
+{
+    public class ConfiguracaoWsRequestConstant : WsRequestConstantBase
+    {
+        /// <summary>
+        /// This value is spelled "configuaracao", and the client can only reach the service if the
+        /// server path is spelled exactly the same way.
+        /// </summary>
+        public const string ServiceName = "/configuaracao/";
+
+        public const string FunctionContagemEstoqueConfig = "contagemEstoqueConfig";
+        /// <summary>
+        /// The {filial} placeholder must match FilialParameter. This is the only template here that
+        /// carries no token or droidVersion.
+        /// </summary>
+        public const string FunctionGetContagemEstoqueConfig = "contagemEstoqueConfig?filial={filial}";
+
+        public const string FilialParameter = "filial";
+    }
+}
