@@ -1,4 +1,3 @@
-using EntityDroid.Interfaces;
 
 namespace ApiDroid {
     /// <summary>

@@ -1,6 +1,6 @@
 using EntityDroid.Util;
 using System;
-using static EntityDroid.Enumerators.ClienteEnumerators;
+using EntityDroid.Enumerators.ClienteEnumerators;
 
 namespace EntityDroid
 {

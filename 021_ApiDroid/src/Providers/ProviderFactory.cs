@@ -101,6 +101,9 @@ namespace ApiDroid.Providers
                 case RequestType.IncluirCombinado:
                     MovimentoProviderParameter.addIncluirCombinadoParameters(requestUri, entity);
                     break;
+                case RequestType.ListCombinadosByProduto:
+                    CombinadoProviderParameter.addListCombinadosByProdutoParameters(requestUri, entity);
+                    break;
                 case RequestType.PrintMessagemCozinha:
                     AreaImpressaoProviderParameter.addPrintMensagemCozinhaParameters(requestUri, entity);
                     break;
@@ -178,6 +181,10 @@ namespace ApiDroid.Providers
                     FormaPagamentoProviderParameter.addValidPagamento(requestUri, entity);
                     break;
                 case RequestType.PermiteAcessarMenuAdministrativo:
+                    FuncionarioProviderParameter.addPermiteAcessarMenuAdministrativo(requestUri, entity);
+                    break;
+                // Same shape as the other permission checks: the request's Ide as funcionarioIde.
+                case RequestType.PermiteReceberVendas:
                     FuncionarioProviderParameter.addPermiteAcessarMenuAdministrativo(requestUri, entity);
                     break;
                 case RequestType.EnviaNfce:

@@ -1,4 +1,3 @@
-using ApiDroid.Dao;
 using ApiDroid.Util;
 using EntityDroid;
 using EntityDroid.Util;

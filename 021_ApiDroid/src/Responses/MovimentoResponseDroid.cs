@@ -1,5 +1,4 @@
 using EntityDroid;
-using EntityDroid.Interfaces;
 using EntityDroid.Models.ViewModels;
 using System;
 using System.Collections.Generic;

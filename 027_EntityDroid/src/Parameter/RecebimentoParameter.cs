@@ -1,4 +1,3 @@
-using EntityDroid.Entities;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -4,7 +4,7 @@ using System.Linq;
 using DFe.Util;
 using DFe.Util.Extensions;
 using DFe.Util.Enumerators;
-using static DFe.Util.Enumerators.EstoqueEnumerators.ClasseImpostoOperacaoEnumerators;
+using DFe.Util.Enumerators.EstoqueEnumerators.ClasseImpostoOperacaoEnumerators;
 
 namespace DFe.Entity
 {

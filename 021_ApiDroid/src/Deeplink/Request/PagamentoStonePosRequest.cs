@@ -33,7 +33,7 @@ namespace ApiDroid.Deeplink.Request
             installment_count = formaPagamento.FormaPagamentoParcela.Parcela;
             // Vouchers are always sent as single payment, even when the installment plan says
             // otherwise.
-            installment_type = formaPagamento.FormaPagamentoParcela.isPagamentoAvista() || formaPagamento.AdministradoraCartao.Voucher ? TipoParcelamentoStonePosEnumerator.AVISTA.toStringDescription() : TipoParcelamentoStonePosEnumerator.PARCELADO_VENDEDOR.toStringDescription();
+            installment_type = formaPagamento.FormaPagamentoParcela.isPagamentoAvista() || formaPagamento.AdministradoraCartao.Voucher ? TipoParcelamentoStonePosEnumerator.None.toStringDescription() : TipoParcelamentoStonePosEnumerator.Comerciante.toStringDescription();
         }
 
         /// <summary>
@@ -43,13 +43,13 @@ namespace ApiDroid.Deeplink.Request
         private string getTypeTransactionType(FormaPagamentoWrapperDroid formaPagamento)
         {
             if (formaPagamento.isPix())
-                return FormaDePagamentoStonePosEnumerator.PIX.toStringDescription();
+                return FormaDePagamentoStonePosEnumerator.Pix.toStringDescription();
 
             if (formaPagamento.AdministradoraCartao.Voucher)
-                return FormaDePagamentoStonePosEnumerator.VOUCHER.toStringDescription();
+                return FormaDePagamentoStonePosEnumerator.Voucher.toStringDescription();
 
             if (formaPagamento.isCartao())
-                return formaPagamento.AdministradoraCartao.isCredito() ? FormaDePagamentoStonePosEnumerator.CREDITO.toStringDescription() : FormaDePagamentoStonePosEnumerator.DEBITO.toStringDescription();
+                return formaPagamento.AdministradoraCartao.isCredito() ? FormaDePagamentoStonePosEnumerator.Credito.toStringDescription() : FormaDePagamentoStonePosEnumerator.Debito.toStringDescription();
 
             throw new Exception("Tipo de transação não identificado");
 

@@ -45,13 +45,14 @@ namespace ApiDroid.Providers.Parameters
         }
 
         /// <summary>
-        /// The product list uses only the resolved classification id. None of the tree ids are
-        /// sent.
+        /// The product list uses the resolved classification id and the combinado flag. None of the
+        /// tree ids are sent.
         /// </summary>
         public static void addListProdutoParameters(StringBuilder requestUri, ModelBaseDroid entity)
         {
             ClassificacaoMercadologicaRequest request = entity as ClassificacaoMercadologicaRequest;
             Api.addUriParameter(requestUri, "ideClassMercad", request.IdeClassMercad.ToString());
+            Api.addUriParameter(requestUri, "combinado", request.Combinado.ToString());
         }
 
         /// <summary>

@@ -41,12 +41,10 @@ namespace ApiDroid.Providers.Parameters
             Api.addUriParameter(requestUri, "numeroMesa", request.NumeroMesa.ToString());
             Api.addUriParameter(requestUri, "codProduto", request.CodProduto.ToString());
             Api.addUriParameter(requestUri, "ideVendedor", request.IdeVendedor.ToString());
-            // Quantity uses the invariant culture, so a decimal is sent with a dot, for example
-            // 1.5, whatever the device locale.
+            // Quantity and tag value use the invariant culture, so a decimal is sent with a dot,
+            // for example 1.5, whatever the device locale.
             Api.addUriParameter(requestUri, "qtde", request.Qtde.ToString(CultureInfo.InvariantCulture));
-            // Uses the device culture, so under a comma-decimal locale a tag value of 12.5 is sent
-            // as 12,5.
-            Api.addUriParameter(requestUri, "valorEtiqueta", request.ValorEtiqueta.ToString());
+            Api.addUriParameter(requestUri, "valorEtiqueta", request.ValorEtiqueta.ToString(CultureInfo.InvariantCulture));
             Api.addUriParameter(requestUri, "qtdePessoasNaMesa", request.QtdePessoasNaMesa.ToString());
             Api.addUriParameter(requestUri, "numeroMesaParaAssociar", request.NumeroMesaParaAssociar.ToString());
             Api.addUriParameter(requestUri, "ideFuncionario", request.IdeFuncionario.ToString());
@@ -67,7 +65,7 @@ namespace ApiDroid.Providers.Parameters
             Api.addUriParameter(requestUri, "ideVendedor", request.IdeVendedor.ToString());
             Api.addUriParameter(requestUri, "codProduto", request.CodProduto.ToString());
             Api.addUriParameter(requestUri, "qtde", request.Qtde.ToString(CultureInfo.InvariantCulture));
-            Api.addUriParameter(requestUri, "valorEtiqueta", request.ValorEtiqueta.ToString());
+            Api.addUriParameter(requestUri, "valorEtiqueta", request.ValorEtiqueta.ToString(CultureInfo.InvariantCulture));
             Api.addUriParameter(requestUri, "ideFuncionario", request.IdeFuncionario.ToString());
             Api.addUriParameter(requestUri, "macAddress", request.MacAddress.ToString());
             Api.addUriParameter(requestUri, "hostName", request.HostName.ToString());
@@ -423,20 +421,18 @@ namespace ApiDroid.Providers.Parameters
             MovimentoRequest request = entity as MovimentoRequest;
             Api.addUriParameter(requestUri, "ideMovimentoProduto", request.IdeMovProd.ToString());
             Api.addUriParameter(requestUri, "ideMovimento", request.IdeMovimento.ToString());
-            // Unlike the item-launch methods, this quantity uses the device culture, so 1.5 may be
-            // sent as 1,5.
-            Api.addUriParameter(requestUri, "qtde", request.Qtde.ToString());
+            Api.addUriParameter(requestUri, "qtde", request.Qtde.ToString(CultureInfo.InvariantCulture));
         }
 
         /// <summary>
-        /// Same parameters as repeating an item, including the culture-dependent quantity.
+        /// Same parameters as repeating an item.
         /// </summary>
         public static void addAlterarQtdeProduto(StringBuilder requestUri, ModelBaseDroid entity)
         {
             MovimentoRequest request = entity as MovimentoRequest;
             Api.addUriParameter(requestUri, "ideMovimentoProduto", request.IdeMovProd.ToString());
             Api.addUriParameter(requestUri, "ideMovimento", request.IdeMovimento.ToString());
-            Api.addUriParameter(requestUri, "qtde", request.Qtde.ToString());
+            Api.addUriParameter(requestUri, "qtde", request.Qtde.ToString(CultureInfo.InvariantCulture));
         }
     }
 }

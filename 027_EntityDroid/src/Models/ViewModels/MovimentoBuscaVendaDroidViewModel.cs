@@ -1,4 +1,3 @@
-using EntityDroid.Entities;
 using System;
 
 namespace EntityDroid.Models.ViewModels

@@ -1,5 +1,4 @@
 using System;
-using DFe.Utils;
 using DFe.Util.Extensions;
 using DFe.Util.Enumerators;
 

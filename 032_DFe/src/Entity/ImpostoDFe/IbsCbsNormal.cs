@@ -1,4 +1,3 @@
-using DFe.Utils;
 using DFe.Util.Extensions;
 using DFe.Util.Enumerators;
 

@@ -1,5 +1,4 @@
 using DFe.Util.Extensions;
-using DFe.Utils;
 
 namespace DFe.Entity.ImpostoDFe
 {

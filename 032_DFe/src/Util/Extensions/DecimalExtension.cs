@@ -78,9 +78,8 @@ namespace DFe.Util.Extensions
                 var restante = value - valorInteiro;
 
                 // Rounds up when the remainder is above half a unit, or exactly half and the last
-                // kept digit is odd. With 2 places: 2.346 gives 2.35, 2.345 gives 2.35 because 4
-                // is even and the remainder is not above half... 2.355 gives 2.36 because 5 is
-                // odd.
+                // kept digit is odd. With 2 places: 2.346 gives 2.35, 2.345 gives 2.34 because 4
+                // is even and the remainder is not above half, 2.355 gives 2.36 because 5 is odd.
                 var seguirRegra = restante > 5.00M / (decimal)Math.Pow(10, qtdeDecimal + 1) || ((int)((valorInteiro * 1.00M) * potencia % 10)).isImpar() && restante >= 5.00M / (decimal)Math.Pow(10, qtdeDecimal + 1);
 
                 return valorInteiro + (seguirRegra ? 1.00M / potencia : 0.00M);

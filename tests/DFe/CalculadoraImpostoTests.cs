@@ -1,0 +1,48 @@
+using DFe;
+using DFe.Entity;
+using Xunit;
+
+namespace Tests.DFe
+{
+    public class CalculadoraImpostoTests
+    {
+        [Fact]
+        public void sale_inside_the_state_with_icms_pis_and_cofins()
+        {
+            // 5 × 15.55 = 77.75; ICMS 18% = 13.995 → 14.00. ICMS is taken off the PIS/COFINS base:
+            // 63.75; PIS 1.65% = 1.051875 → 1.05; COFINS 7.6% = 4.845 → ABNT 4.84 (4 is even).
+            var item = new MovimentoProdutoDFe { Qtde = 5, Valor_Unit = 15.55m, Valor_Total = 77.75m };
+            var classe = new ClasseImpostoOperacaoDFe
+            {
+                IcmsCst = "00", IcmsPerc = 18,
+                PisCofinsTipo = "01", PisPerc = 1.65m, CofinsPerc = 7.6m,
+                DeduzirIcmsPis = true, DeduzirIcmsCofins = true
+            };
+
+            new CalculadoraImpostoStrategyBLL().calcularImposto(item, classe, false, 0, new ProdutoUltimaCompraDFe());
+
+            Assert.Equal(("00", 77.75m, 14.00m, 0m), (item.ICMS_CST, item.Base_ICMS, item.Valor_ICMS, item.Valor_ICMS_ST));
+            Assert.Equal((63.75m, 1.05m), (item.Base_PIS, item.Valor_PIS));
+            Assert.Equal((63.75m, 4.84m), (item.Base_COFINS, item.Valor_COFINS));
+        }
+
+        [Fact]
+        public void icms_st_by_mva_over_a_base_with_ipi()
+        {
+            // IPI 10% of 100 = 10.00; ST base (100 + 10) × 1.40 = 154.00; ST 18% = 27.72 less the
+            // item's own ICMS 18% of 100 = 18.00 gives 9.72.
+            var item = new MovimentoProdutoDFe { Qtde = 1, Valor_Unit = 100m, Valor_Total = 100m };
+            var classe = new ClasseImpostoOperacaoDFe
+            {
+                IcmsCst = "10", IcmsPerc = 18, IcmsPercSt = 18, IcmsBcstMva = 40,
+                IpiCst = "50", IpiPerc = 10, BcIcmsStSomaIpi = true
+            };
+
+            new CalculadoraImpostoStrategyBLL().calcularImposto(item, classe, false, 0, new ProdutoUltimaCompraDFe());
+
+            Assert.Equal(10.00m, item.Valor_IPI);
+            Assert.Equal((100.00m, 18.00m), (item.Base_ICMS, item.Valor_ICMS));
+            Assert.Equal((154.00m, 40m, 9.72m), (item.Base_ICMS_ST, item.ICMS_BCST_MVA, item.Valor_ICMS_ST));
+        }
+    }
+}
