@@ -18,6 +18,19 @@ namespace ApiTelriBex.Enums
     [Description("Pronto para retirada")]
     PedidoProntoRetirada = 5,
     [Description("Pedido cancelado")]
-    PedidoCancelado = 6
+    PedidoCancelado = 6,
+    // The names the status posts use (PedidosBLL), one for each status above.
+    [Description("Pedido recebido")]
+    AceitandoPedidos = PedidoRecebido,
+    [Description("Pedido em preparo")]
+    SendoPreparado = PedidoEmPreparo,
+    [Description("Saiu para entrega")]
+    DespachandoPedido = SaiuEntrega,
+    [Description("Pedido entregue")]
+    Recebendo = PedidoEntregue,
+    [Description("Pronto para retirada")]
+    PedidoPronto = PedidoProntoRetirada,
+    [Description("Pedido cancelado")]
+    CancelandoPedido = PedidoCancelado
   }
 }
