@@ -10,9 +10,9 @@ using Util.Extensions;
 
 namespace ApiScanntech.Utilities
 {
-    public class ToolScanntech
+    public static class ToolScanntech
     {
-        public static int getCodigoMonedaByTipoMovimentoFinanceiro(Movimento_Financeiro obj)
+        public static int getCodigoMonedaByTipoMovimentoFinanceiro(this Movimento_Financeiro obj)
         {
             if (obj.Tipo.Equals(Entity.Movimento_Financeiro.TIPO.D.toStringDescription()) ||
                 obj.Tipo.Equals(Entity.Movimento_Financeiro.TIPO.X.toStringDescription()) ||
