@@ -1,4 +1,5 @@
 using DevExpress.Xpf.Core;
+using DevExpress.Xpf.Editors;
 using ProgramaBackup.BLL;
 using ProgramaBackup.Entity;
 using ProgramaBackup.Util;
@@ -288,7 +289,7 @@ namespace ProgramaBackup
             fbd.CheckFileExists = true;
             fbd.CheckPathExists = true;
             DialogResult result = fbd.ShowDialog();
-            if (result.Equals(DialogResult.OK))
+            if (result.Equals(System.Windows.Forms.DialogResult.OK))
             {
                 txtOrigem.Text = fbd.FileName;
             }
@@ -317,7 +318,7 @@ namespace ProgramaBackup
             fbd.FileName = ProgramaBackupBLL.getFileNameSemExtensao(chkCompactarArquivo.IsChecked.Value, nameDiaSemana).Substring(1);
             fbd.CheckPathExists = true;
             DialogResult result = fbd.ShowDialog();
-            if (result.Equals(DialogResult.OK))
+            if (result.Equals(System.Windows.Forms.DialogResult.OK))
                 path = fbd.FileName;
             return path;
         }

@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 using System.Data.SqlClient;
-using UpdateService.Entity;
+using Entity;
 using Util;
 
 namespace UpdateService

@@ -119,7 +119,7 @@ namespace UpdateService
         {
             try
             {
-                string destinationFile = destination + file.Substring(file.LastIndexOf(@"\") + 1);
+                string destinationFile = destination + Path.GetFileName(file);
                 File.Delete(destinationFile);
                 File.Copy(file, destinationFile);
             }

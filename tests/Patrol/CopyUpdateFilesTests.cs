@@ -1,0 +1,68 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using UpdateService.BLL;
+using Xunit;
+
+namespace Tests.Patrol
+{
+    /// <summary>
+    /// Patrol's copy of an extracted package (copyAlreadyExtractedFiles, as PrincipalUI calls it):
+    /// the package's MibeVio version against the installed one, then the files it may replace.
+    /// </summary>
+    public class CopyUpdateFilesTests : IDisposable
+    {
+        private static readonly string versao13 = typeof(Newtonsoft.Json.JsonConvert).Assembly.Location;
+        private static readonly string versao2 = typeof(Xunit.Abstractions.ITestOutputHelper).Assembly.Location;
+        private static readonly string[] naoCopiados = { "ArqID.txt", "ArqIDServidor.txt", "MibeVio.mdf", "MibeVio_log.ldf", "Patrol.exe", "UpdateService.exe" };
+
+        private readonly string pacote = UpdateServiceBLL.DownloadPath + UpdateServiceBLL.StableFileName;
+        private readonly string mibeVioInstalado = UpdateServiceBLL.MibevioFullPath;
+        private readonly EventLog log = new EventLog { Source = "Patrol" };
+
+        private void extrairPacote(string mibeVioBaixado, string mibeVioInstalado)
+        {
+            Directory.CreateDirectory(pacote);
+            foreach (var arquivo in naoCopiados.Concat(new[] { "leia.txt" }))
+                File.WriteAllText(Path.Combine(pacote, arquivo), arquivo);
+            // The path the version check reads.
+            File.Copy(mibeVioBaixado, pacote + @"\Mibevio.exe", true);
+            UpdateServiceBLL.MibevioFullPath = mibeVioInstalado;
+        }
+
+        [Fact]
+        public void a_newer_package_replaces_the_programs_but_not_the_data_or_patrol()
+        {
+            extrairPacote(versao13, versao2);
+
+            var erro = Assert.ThrowsAny<Exception>(() => UpdateServiceBLL.copyAlreadyExtractedFiles(log));
+
+            Assert.True(File.Exists(UpdateServiceBLL.LocalPath + "leia.txt"));
+            Assert.All(naoCopiados, arquivo => Assert.False(File.Exists(UpdateServiceBLL.LocalPath + arquivo)));
+            Assert.False(Directory.Exists(pacote));
+            // Last, the AutoUpdate setting goes to the database, which this machine lacks.
+            Assert.Contains("ArqID.txt", erro.Message);
+        }
+
+        [Fact]
+        public void an_older_package_is_discarded_without_copying()
+        {
+            extrairPacote(versao2, versao13);
+
+            UpdateServiceBLL.copyAlreadyExtractedFiles(log);
+
+            Assert.False(File.Exists(UpdateServiceBLL.LocalPath + "leia.txt"));
+            Assert.False(Directory.Exists(pacote));
+        }
+
+        public void Dispose()
+        {
+            UpdateServiceBLL.MibevioFullPath = mibeVioInstalado;
+            File.Delete(pacote + @"\Mibevio.exe");
+            File.Delete(UpdateServiceBLL.LocalPath + "leia.txt");
+            if (Directory.Exists(pacote))
+                Directory.Delete(pacote, true);
+        }
+    }
+}
