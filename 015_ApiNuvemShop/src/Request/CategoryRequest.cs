@@ -29,7 +29,7 @@ namespace ApiNuvemShop.Request
 		/// it is above 0; otherwise it stays null and is left out of the JSON. Any other type
 		/// throws.
 		/// </summary>
-		public static CategoryRequest fillForSave(object obj, long parent = 0)
+		public static CategoryRequest fillForSave(object obj, long parent = 0, string handle = "")
 		{
 			CategoryRequest request;
 			if (obj is Classe classe)
@@ -80,6 +80,10 @@ namespace ApiNuvemShop.Request
             }
 			else
 				throw new Exception("Tipo de objeto não suportado.");
+
+			// The handle the caller built (the category path) replaces the name when given.
+			if (handle.isNotEmpty())
+				request.handle = handle;
 
 			return request;
 		}
