@@ -1,0 +1,67 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using ApiScanntech;
+using ApiScanntech.Providers;
+using ApiScanntech.Requests;
+using Newtonsoft.Json.Linq;
+using Tests.Helpers;
+using Util.Exceptions;
+using Xunit;
+
+namespace Tests.ApiScanntech
+{
+    public class ProviderTests
+    {
+        static void connect(LocalHttpServer server)
+        {
+            ConnectionScanntechCore.get.Urls = new List<string> { server.Url };
+            ConnectionScanntechCore.get.Username = "loja";
+            ConnectionScanntechCore.get.Password = "segredo";
+            ConnectionScanntechCore.get.IdEmpresa = 12;
+            ConnectionScanntechCore.get.IdLocal = 3;
+            ConnectionScanntechCore.get.IdCaja = 4;
+        }
+
+        static MovimientoRequest venda() => new MovimientoRequest
+        {
+            fecha = "2024-05-01T10:00:00.000-03:00",
+            numero = "123",
+            total = 20m,
+            detalles = new List<MovimientoDetalleRequest> { new MovimientoDetalleRequest { codigoArticulo = "P1", descripcionArticulo = "CAFE", cantidad = 2, importeUnitario = 10m, importe = 20m } }
+        };
+
+        [Fact]
+        public void a_sale_goes_to_the_register_path_with_basic_auth()
+        {
+            using (var server = new LocalHttpServer((200, "{}")))
+            {
+                connect(server);
+
+                var response = new MovimientoProvider().sendMovimiento(venda());
+
+                var sent = server.Single();
+                Assert.Equal("/api-minoristas/api/v2/minoristas/12/locales/3/cajas/4/movimientos", sent.PathAndQuery);
+                Assert.Equal("Basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes("loja:segredo")), sent.Headers["Authorization"]);
+                var body = JObject.Parse(sent.Body);
+                Assert.Equal("123", (string)body["numero"]);
+                Assert.Equal("CAFE", (string)body["detalles"][0]["descripcionArticulo"]);
+                Assert.False(response.hasError());
+            }
+        }
+
+        [Fact]
+        public void a_failed_reply_raises_the_error_the_sync_logs()
+        {
+            using (var server = new LocalHttpServer((500, "{\"message\":\"erro interno\"}")))
+            {
+                connect(server);
+
+                var e = Assert.Throws<ExceptionFP>(() => new MovimientoProvider().sendMovimiento(venda()));
+
+                Assert.Single(server.Requests);
+                Assert.Equal("Houve uma falha no envio da requisição.", e.Message);
+            }
+        }
+    }
+}
