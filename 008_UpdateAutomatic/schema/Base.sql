@@ -3094,8 +3094,7 @@ CREATE TABLE [dbo].[Operacao] (
     [CalculaIs] BIT NOT NULL DEFAULT 0,
     [CalculaIbsCbs] BIT NOT NULL DEFAULT 1,
     [infAdFisco] VARCHAR(MAX) NOT NULL DEFAULT '',
-    [LayoutDavNfse__Ide] UNIQUEIDENTIFIER NOT NULL,
-    [Tipo_Impressao_Ticket] INT NOT NULL DEFAULT 0
+    [LayoutDavNfse__Ide] UNIQUEIDENTIFIER NOT NULL
 );
 
 CREATE TABLE [dbo].[OS_Situacao] (
