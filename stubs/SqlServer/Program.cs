@@ -1,0 +1,75 @@
+// Stand-in for a SQL Server instance: listens on 127.0.0.1 for System.Data.SqlClient (TDS) and
+// keeps each SQL Server database as a PostgreSQL database of the same name in lower case.
+//   SqlServer --port 14330 --user sa --password P --pg "Host=127.0.0.1;Port=5432;Username=postgres" [--database MibeVio] [--verbose]
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using Npgsql;
+
+namespace SqlServerStandIn;
+
+public sealed class Server
+{
+    public string User = "sa", Password = "", Pg = "Host=127.0.0.1;Username=postgres";
+    public bool Verbose;
+    readonly string setupSql = new StreamReader(typeof(Server).Assembly.GetManifestResourceStream("setup.sql")).ReadToEnd();
+
+    public static string PgName(string database) =>
+        database.Trim('[', ']').Equals("master", StringComparison.OrdinalIgnoreCase) ? "postgres" : database.Trim('[', ']').ToLowerInvariant();
+
+    public string ConnectionString(string pgDatabase)
+    {
+        var b = new NpgsqlConnectionStringBuilder(Pg) { Database = pgDatabase, MaxPoolSize = 150, IncludeErrorDetail = true };
+        string tz = TimeZoneInfo.Local.Id;
+        if (tz.Contains('/') || tz == "UTC") b.Timezone = tz;
+        return b.ConnectionString;
+    }
+
+    /// <summary>Creates setup.sql's functions, operators and views in one database.</summary>
+    public void Setup(string pgDatabase)
+    {
+        using var c = new NpgsqlConnection(ConnectionString(pgDatabase) + ";Pooling=false");
+        c.Open();
+        new NpgsqlCommand(setupSql, c).ExecuteNonQuery();
+    }
+
+    static void Main(string[] args)
+    {
+        Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+        var srv = new Server();
+        int port = 14330;
+        string database = null;
+        for (int i = 0; i < args.Length; i++)
+            switch (args[i])
+            {
+                case "--port": port = int.Parse(args[++i]); break;
+                case "--user": srv.User = args[++i]; break;
+                case "--password": srv.Password = args[++i]; break;
+                case "--pg": srv.Pg = args[++i]; break;
+                case "--database": database = args[++i]; break;
+                case "--verbose": srv.Verbose = true; break;
+            }
+        using (var admin = new NpgsqlConnection(srv.ConnectionString("postgres")))
+        {
+            admin.Open();
+            var dbs = new List<string>();
+            using (var rd = new NpgsqlCommand("SELECT datname FROM pg_database WHERE datallowconn AND datname <> 'template0'", admin).ExecuteReader())
+                while (rd.Read()) dbs.Add(rd.GetString(0));
+            if (database != null && !dbs.Contains(PgName(database)))
+            {
+                srv.Setup("template1");
+                new NpgsqlCommand($"CREATE DATABASE {TSql.Name(PgName(database))}", admin).ExecuteNonQuery();
+            }
+            foreach (var db in dbs) srv.Setup(db);
+        }
+        var listener = new TcpListener(IPAddress.Loopback, port);
+        listener.Start();
+        Console.WriteLine($"SQL Server stand-in listening on 127.0.0.1,{port}");
+        while (true)
+        {
+            var client = listener.AcceptTcpClient();
+            client.NoDelay = true;
+            new Thread(() => { using (client) new Session(srv, client).Run(); }) { IsBackground = true }.Start();
+        }
+    }
+}
