@@ -217,6 +217,11 @@ public sealed class Session
             }
         }
         catch (SqlError e) { Err(e); }
+        catch (Exception e) when (e is not IOException)
+        {
+            Console.Error.WriteLine(e);
+            Err(new SqlError(50000, "SQL Server stand-in: " + e.Message));
+        }
         if (rpc) w.U8(0x79).U32(0).Done(0xFE, 0, 0, 0);
         else w.Done(0xFD, 0, 0, 0);
         Reply(w);
@@ -353,6 +358,9 @@ public sealed class Session
         catch (PostgresException e)
         {
             if (savepoint) { try { Pg("ROLLBACK TO SAVEPOINT tsql_statement"); Pg("RELEASE SAVEPOINT tsql_statement"); } catch { } }
+            // A string parameter whose type the statement doesn't tell (@p IS NULL) goes as text.
+            if (e.SqlState == "42P18" && args.Any(a => a.t == NpgsqlDbType.Unknown))
+                return Run(sql, args.Select(a => (a.v, a.t == NpgsqlDbType.Unknown ? NpgsqlDbType.Text : a.t)).ToList(), cmdType, silent);
             if (srv.Verbose) Console.Error.WriteLine($"{e.SqlState} {e.MessageText}\n  {sql}");
             Err(Map(e));
             Done(TdsWriter.Error, cmdType, 0);

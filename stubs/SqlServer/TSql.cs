@@ -237,6 +237,7 @@ public static class TSql
 
     static Node ParseOne(List<Tok> t, ref int pos)
     {
+        if (pos >= t.Count) throw new SqlError(102, "Incorrect syntax near the end of the batch.", 15);
         if (t[pos].Is("IF"))
         {
             pos++;

@@ -164,3 +164,10 @@ CREATE OR REPLACE VIEW sys.indexes AS
 CREATE OR REPLACE VIEW sys.syslogins AS
   SELECT '\x010100000000000512000000'::bytea AS sid, 'NT AUTHORITY\SYSTEM'::citext AS name,
     to_timestamp((SELECT system_identifier FROM pg_control_system()) >> 32)::timestamp AS createdate;
+
+-- Text functions keep citext, so that their results still compare without regard to case.
+CREATE OR REPLACE FUNCTION replace(citext, text, text) RETURNS citext LANGUAGE sql IMMUTABLE AS 'SELECT pg_catalog.replace($1::text, $2, $3)::citext';
+CREATE OR REPLACE FUNCTION ltrim(citext) RETURNS citext LANGUAGE sql IMMUTABLE AS 'SELECT pg_catalog.ltrim($1::text)::citext';
+CREATE OR REPLACE FUNCTION rtrim(citext) RETURNS citext LANGUAGE sql IMMUTABLE AS 'SELECT pg_catalog.rtrim($1::text)::citext';
+CREATE OR REPLACE FUNCTION "left"(citext, integer) RETURNS citext LANGUAGE sql IMMUTABLE AS 'SELECT pg_catalog."left"($1::text, $2)::citext';
+CREATE OR REPLACE FUNCTION "right"(citext, integer) RETURNS citext LANGUAGE sql IMMUTABLE AS 'SELECT pg_catalog."right"($1::text, $2)::citext';

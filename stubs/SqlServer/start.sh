@@ -12,13 +12,17 @@ PGDATA="${PGDATA:-/tmp/erp-sqlserver-pg}"
 LOG="${SQLSERVER_LOG:-/tmp/erp-sqlserver.log}"
 BIN="$(ls -d /usr/lib/postgresql/*/bin | sort -V | tail -1)"
 
+PIDFILE=/tmp/erp-sqlserver.pid
+
 as_pg() { if [ "$(id -u)" = 0 ]; then runuser -u postgres -- "$@"; else "$@"; fi; }
+stop_standin() { if [ -f "$PIDFILE" ]; then kill "$(cat "$PIDFILE")" 2>/dev/null || true; rm -f "$PIDFILE"; sleep 0.5; fi; }
 
 if [ "${1:-}" = stop ]; then
-  [ -f /tmp/erp-sqlserver.pid ] && kill "$(cat /tmp/erp-sqlserver.pid)" 2>/dev/null || true
-  as_pg "$BIN/pg_ctl" -D "$PGDATA" stop -m fast || true
+  stop_standin
+  as_pg "$BIN/pg_ctl" -D "$PGDATA" stop -m fast >/dev/null || true
   exit 0
 fi
+stop_standin
 
 if [ ! -f "$PGDATA/PG_VERSION" ]; then
   mkdir -p "$PGDATA"; [ "$(id -u)" = 0 ] && chown postgres "$PGDATA"
@@ -32,10 +36,11 @@ fi
 DLL="$DIR/bin/Debug/net10.0/SqlServer.dll"
 dotnet build "$DIR/SqlServer.csproj" -v q -nologo >/dev/null
 PATH="$BIN:$PATH" nohup dotnet "$DLL" --port "$PORT" --user "$USER_NAME" --password "$PASSWORD" \
-  --pg "Host=127.0.0.1;Port=$PGPORT;Username=postgres" --database "${SQLSERVER_DATABASE:-MibeVio}" >"$LOG" 2>&1 &
-echo $! > /tmp/erp-sqlserver.pid
+  --pg "Host=127.0.0.1;Port=$PGPORT;Username=postgres" --database "${SQLSERVER_DATABASE:-MibeVio}" ${SQLSERVER_VERBOSE:+--verbose} >"$LOG" 2>&1 &
+echo $! > "$PIDFILE"
 for i in $(seq 1 100); do
-  if (echo > "/dev/tcp/127.0.0.1/$PORT") 2>/dev/null; then echo "SQL Server stand-in on 127.0.0.1,$PORT"; exit 0; fi
+  if grep -q listening "$LOG" 2>/dev/null; then echo "SQL Server stand-in on 127.0.0.1,$PORT"; exit 0; fi
+  kill -0 "$(cat "$PIDFILE")" 2>/dev/null || break
   sleep 0.2
 done
 echo "SQL Server stand-in did not start; see $LOG" >&2; cat "$LOG" >&2; exit 1
