@@ -12,6 +12,8 @@ public sealed class Server
 {
     public string User = "sa", Password = "", Pg = "Host=127.0.0.1;Username=postgres";
     public bool Verbose;
+    /// <summary>Databases made anew (CREATE, DROP, RESTORE): their types are read again.</summary>
+    public static readonly System.Collections.Concurrent.ConcurrentDictionary<string, bool> Recreated = new();
     readonly string setupSql = new StreamReader(typeof(Server).Assembly.GetManifestResourceStream("setup.sql")).ReadToEnd();
 
     public static string PgName(string database) =>
@@ -25,12 +27,18 @@ public sealed class Server
         return b.ConnectionString;
     }
 
+    /// <summary>BIT columns are boolean, and SQL Server assigns 0 and 1 to them (and their values to
+    /// int columns). A restored dump needs this before its tables are made.</summary>
+    public const string Casts =
+        "UPDATE pg_cast SET castcontext = 'a' WHERE castsource = 'integer'::regtype AND casttarget = 'boolean'::regtype;" +
+        "UPDATE pg_cast SET castcontext = 'a' WHERE castsource = 'boolean'::regtype AND casttarget = 'integer'::regtype;";
+
     /// <summary>Creates setup.sql's functions, operators and views in one database.</summary>
-    public void Setup(string pgDatabase)
+    public void Setup(string pgDatabase, bool castsOnly = false)
     {
         using var c = new NpgsqlConnection(ConnectionString(pgDatabase) + ";Pooling=false");
         c.Open();
-        new NpgsqlCommand(setupSql, c).ExecuteNonQuery();
+        new NpgsqlCommand(Casts + (castsOnly ? "" : setupSql), c).ExecuteNonQuery();
     }
 
     static void Main(string[] args)

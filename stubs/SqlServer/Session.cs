@@ -43,7 +43,7 @@ public sealed class Session
                 {
                     for (var r = pipe.Read(); r != null; r = pipe.Read())
                     {
-                        if (r.Value.type == Pkt.Attention) { cancelled = true; try { current?.Cancel(); } catch { } }
+                        if (r.Value.type == Pkt.Attention) { cancelled = true; if (srv.Verbose) Console.Error.WriteLine("attention " + (current != null)); try { current?.Cancel(); } catch (Exception e) { Console.Error.WriteLine(e.Message); } }
                         queue.Add(r.Value);
                     }
                 }
@@ -138,6 +138,7 @@ public sealed class Session
     {
         var c = new NpgsqlConnection(srv.ConnectionString(Server.PgName(database)));
         c.Open();
+        if (Server.Recreated.TryRemove(Server.PgName(database), out _)) c.ReloadTypes();
         pg?.Dispose();
         pg = c;
         db = database;
@@ -207,6 +208,7 @@ public sealed class Session
     void Execute(string sql, bool isRpc, SqlError error = null)
     {
         rpc = isRpc;
+        int startTran = tran;
         try
         {
             if (error != null) throw error;
@@ -216,11 +218,12 @@ public sealed class Session
                 Exec(n);
             }
         }
-        catch (SqlError e) { Err(e); }
         catch (Exception e) when (e is not IOException)
         {
-            Console.Error.WriteLine(e);
-            Err(new SqlError(50000, "SQL Server stand-in: " + e.Message));
+            if (e is not SqlError) Console.Error.WriteLine(e);
+            Err(e as SqlError ?? new SqlError(50000, "SQL Server stand-in: " + e.Message));
+            // A batch cut short leaves no transaction of its own open.
+            if (tran > startTran) { if (startTran == 0) { try { Pg("ROLLBACK"); } catch { } } tran = startTran; }
         }
         if (rpc) w.U8(0x79).U32(0).Done(0xFE, 0, 0, 0);
         else w.Done(0xFD, 0, 0, 0);
@@ -239,7 +242,8 @@ public sealed class Session
                 if (c is int i) { if (i == 1) Exec(f.Then); else if (f.Else != null) Exec(f.Else); }
                 break;
             case TSql.Stmt s:
-                Statement(s.T);
+                try { Statement(s.T); }
+                catch (SqlError e) { Err(e); Done(TdsWriter.Error, 0, 0); }
                 break;
         }
     }
@@ -283,6 +287,7 @@ public sealed class Session
             admin.Open();
             string name = TSql.Name(Server.PgName(t[2].S));
             new NpgsqlCommand(x.Is("CREATE") ? $"CREATE DATABASE {name}" : $"DROP DATABASE IF EXISTS {name} WITH (FORCE)", admin).ExecuteNonQuery();
+            Server.Recreated[Server.PgName(t[2].S)] = true;
             return;
         }
         var args = new List<(object, NpgsqlDbType)>();
@@ -366,6 +371,13 @@ public sealed class Session
             Done(TdsWriter.Error, cmdType, 0);
             return null;
         }
+        catch (Exception e) when (e is not IOException && e is not SqlError)
+        {
+            Console.Error.WriteLine(e);
+            Err(new SqlError(50000, "SQL Server stand-in: " + e.Message));
+            Done(TdsWriter.Error, cmdType, 0);
+            return null;
+        }
         finally { current = null; }
     }
 
@@ -412,34 +424,44 @@ public sealed class Session
         int n = rd.FieldCount;
         var kinds = new char[n];
         var scales = new int[n];
-        w.U8(0x81).U16(n);
         for (int i = 0; i < n; i++)
         {
             string pgType = rd.GetDataTypeName(i);
             var type = rd.GetFieldType(i);
-            w.U32(0).U16(1);
-            if (type == typeof(int)) { kinds[i] = 'i'; w.U8(0x26).U8(4); }
-            else if (type == typeof(long)) { kinds[i] = 'l'; w.U8(0x26).U8(8); }
-            else if (type == typeof(short)) { kinds[i] = 's'; w.U8(0x26).U8(2); }
-            else if (type == typeof(bool)) { kinds[i] = 'b'; w.U8(0x68).U8(1); }
-            else if (type == typeof(double)) { kinds[i] = 'd'; w.U8(0x6D).U8(8); }
-            else if (type == typeof(float)) { kinds[i] = 'f'; w.U8(0x6D).U8(4); }
-            else if (type == typeof(Guid)) { kinds[i] = 'g'; w.U8(0x24).U8(16); }
-            else if (type == typeof(TimeOnly) || (type == typeof(TimeSpan) && pgType.StartsWith("time"))) { kinds[i] = 't'; w.U8(0x29).U8(7); }
-            else if (type == typeof(DateTime) && pgType == "date") { kinds[i] = 'D'; w.U8(0x28); }
-            else if (type == typeof(DateTime)) { kinds[i] = 'T'; w.U8(0x6F).U8(8); }
-            else if (type == typeof(byte[])) { kinds[i] = 'B'; w.U8(0xA5).U16(0xFFFF); }
-            else if (type == typeof(decimal) && rows.All(r => r[i] is null or decimal))
+            kinds[i] = type == typeof(int) ? 'i' : type == typeof(long) ? 'l' : type == typeof(short) ? 's' : type == typeof(bool) ? 'b'
+                : type == typeof(double) ? 'd' : type == typeof(float) ? 'f' : type == typeof(Guid) ? 'g' : type == typeof(byte[]) ? 'B'
+                : type == typeof(TimeOnly) || (type == typeof(TimeSpan) && pgType.StartsWith("time")) ? 't'
+                : type == typeof(DateTime) ? (pgType == "date" ? 'D' : 'T')
+                : type == typeof(decimal) && rows.All(r => r[i] is null or decimal) ? 'm' : 'S';
+            if (kinds[i] == 'm')
             {
-                kinds[i] = 'm';
                 var m = System.Text.RegularExpressions.Regex.Match(pgType, @"\((\d+),(\d+)\)");
                 scales[i] = m.Success ? int.Parse(m.Groups[2].Value) : Math.Min(20, rows.Select(r => r[i] is decimal v ? v.Scale : 0).DefaultIfEmpty(0).Max());
-                w.U8(0x6A).U8(17).U8(38).U8(scales[i]);
             }
-            else { kinds[i] = 'S'; w.U8(0xE7).U16(0xFFFF).Raw(TdsWriter.Collation); }
+        }
+        w.U8(0x81).U16(n);
+        for (int i = 0; i < n; i++)
+        {
+            w.U32(0).U16(1);
+            switch (kinds[i])
+            {
+                case 'i': w.U8(0x26).U8(4); break;
+                case 'l': w.U8(0x26).U8(8); break;
+                case 's': w.U8(0x26).U8(2); break;
+                case 'b': w.U8(0x68).U8(1); break;
+                case 'd': w.U8(0x6D).U8(8); break;
+                case 'f': w.U8(0x6D).U8(4); break;
+                case 'g': w.U8(0x24).U8(16); break;
+                case 't': w.U8(0x29).U8(7); break;
+                case 'D': w.U8(0x28); break;
+                case 'T': w.U8(0x6F).U8(8); break;
+                case 'B': w.U8(0xA5).U16(0xFFFF); break;
+                case 'm': w.U8(0x6A).U8(17).U8(38).U8(scales[i]); break;
+                default: w.U8(0xE7).U16(0xFFFF).Raw(TdsWriter.Collation); break;
+            }
             string name = rd.GetName(i);
             if (name == "?column?") name = "";
-            w.BVarChar(TSql.Spelling.TryGetValue(name, out var orig) ? orig : name);
+            w.BVarChar(TSql.Spelled(name));
         }
         foreach (var row in rows)
         {
@@ -555,6 +577,8 @@ public sealed class Session
             new NpgsqlCommand($"DROP DATABASE IF EXISTS {TSql.Name(pgdb)} WITH (FORCE)", admin).ExecuteNonQuery();
             new NpgsqlCommand($"CREATE DATABASE {TSql.Name(pgdb)} TEMPLATE template0", admin).ExecuteNonQuery();
         }
+        Server.Recreated[pgdb] = true;
+        srv.Setup(pgdb, castsOnly: true);
         Tool("pg_restore", $"{conn} --no-owner -d {pgdb} \"{file}\"", 3013, "RESTORE DATABASE is terminating abnormally.");
         srv.Setup(pgdb);
         if (mine) Open(db);

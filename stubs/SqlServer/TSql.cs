@@ -117,6 +117,11 @@ public static class TSql
     /// <summary>Original spellings of the names seen, so that result columns come back as the
     /// code wrote them (PostgreSQL folds them to lower case and cuts them at 63 characters).</summary>
     public static readonly ConcurrentDictionary<string, string> Spelling = new();
+    [ThreadStatic] static Dictionary<string, string> spelledHere;
+
+    /// <summary>The spelling of a result column's name: as the last statement wrote it, else as seen before.</summary>
+    public static string Spelled(string name) =>
+        spelledHere != null && spelledHere.TryGetValue(name, out var s) ? s : Spelling.TryGetValue(name, out s) ? s : name;
 
     public static string Name(string s)
     {
@@ -127,6 +132,7 @@ public static class TSql
             low = low[..54] + "_" + hash;
         }
         Spelling[low] = s;
+        (spelledHere ??= new())[low] = s;
         return Regex.IsMatch(low, "^[a-z_][a-z0-9_$]*$") && !PgReserved.Contains(low) ? low : "\"" + low.Replace("\"", "\"\"") + "\"";
     }
 
@@ -154,6 +160,7 @@ public static class TSql
     static string Learn(string s)
     {
         if (s.Any(char.IsUpper)) Spelling.TryAdd(s.ToLowerInvariant(), s);
+        (spelledHere ??= new())[s.ToLowerInvariant()] = s;
         return s;
     }
 
@@ -289,6 +296,7 @@ public static class TSql
         var x = t[pos];
         var prev = stmt.Count > 0 ? stmt[^1] : null;
         var first = stmt.Count > 0 ? stmt[0] : null;
+        if (x.Is("ROLLBACK") && prev != null && prev.Is("WITH")) return true; // ALTER DATABASE … WITH ROLLBACK IMMEDIATE
         if (x.Is("ELSE", "END", "BEGIN", "GO", "DECLARE", "PRINT", "RETURN", "USE", "BACKUP", "RESTORE", "COMMIT", "ROLLBACK", "SAVE", "TRUNCATE", "MERGE")) return false;
         if (prev != null && prev.Is("UNION", "ALL", "EXCEPT", "INTERSECT", "AS", "ON", "THEN")) return true;
         if (x.Is("SELECT"))
@@ -309,6 +317,7 @@ public static class TSql
     /// <summary>Rewrites one T-SQL statement; <paramref name="param"/> turns @names into $n.</summary>
     public static string ToPg(List<Tok> stmt, Func<string, string> param)
     {
+        spelledHere = new();
         var t = Pre(stmt, param);
         if (t.Count == 0) return null;
         if (t[0].Is("CREATE") && At0(t, 1, "TABLE") == 1) t = CreateTable(t);
