@@ -397,7 +397,20 @@ public static class TSql
             }
             o.Add(x);
         }
-        return Top(o);
+        return OrderBy(Top(o));
+    }
+
+    /// <summary>SQL Server sorts NULL first in ascending order and last in descending order.</summary>
+    static List<Tok> OrderBy(List<Tok> t)
+    {
+        int ob = At0(t, 0, "ORDER");
+        if (ob < 0 || ob + 1 >= t.Count || !t[ob + 1].Is("BY")) return t;
+        int end = At0(t, ob + 2, "OFFSET", "LIMIT", "FETCH", "UNION", "EXCEPT", "INTERSECT", "RETURNING", "FOR", "OPTION");
+        if (end < 0) end = t.Count;
+        var items = Split(t, ob + 2, end);
+        if (items.Any(i => i.Count == 0 || i.Any(x => x.Is("NULLS")))) return t;
+        foreach (var i in items) i.AddRange(Ws(i[^1].Is("DESC") ? "NULLS LAST" : "NULLS FIRST"));
+        return t.Take(ob + 2).Concat(Join(items, Comma)).Concat(t.Skip(end)).ToList();
     }
 
     /// <summary>SELECT [DISTINCT] TOP n … becomes SELECT … LIMIT n, at the end of that SELECT.</summary>
