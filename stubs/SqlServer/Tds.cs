@@ -178,6 +178,12 @@ public sealed class TdsReader
             var data = len == -1 ? null : Bytes(len);
             return Typed(data, t == 0x63 ? Encoding.Unicode : t == 0x23 ? Latin : null);
         }
+        if (t == 0xF1)
+        {
+            if (U8() != 0) { BVarChar(); BVarChar(); Chars(U16()); }
+            var (xml, type) = Typed(Plp(), Encoding.Unicode);
+            return (xml is string x ? x.TrimStart('\uFEFF') : xml, type);
+        }
         throw new SqlError(8016, $"The incoming TDS RPC protocol stream has an unsupported data type 0x{t:X2}.");
     }
 
