@@ -10,13 +10,21 @@ CREATE OR REPLACE FUNCTION tsql_bit_eq(integer, boolean) RETURNS boolean LANGUAG
 CREATE OR REPLACE FUNCTION tsql_bit_ne(boolean, integer) RETURNS boolean LANGUAGE sql IMMUTABLE AS 'SELECT $1 <> ($2 <> 0)';
 CREATE OR REPLACE FUNCTION tsql_bit_ne(integer, boolean) RETURNS boolean LANGUAGE sql IMMUTABLE AS 'SELECT $2 <> ($1 <> 0)';
 CREATE OR REPLACE FUNCTION tsql_concat(text, text) RETURNS text LANGUAGE sql IMMUTABLE AS 'SELECT $1 || $2';
-DO $$ BEGIN
-  CREATE OPERATOR = (LEFTARG = boolean, RIGHTARG = integer, FUNCTION = tsql_bit_eq, COMMUTATOR = =);
-  CREATE OPERATOR <> (LEFTARG = boolean, RIGHTARG = integer, FUNCTION = tsql_bit_ne, COMMUTATOR = <>);
-  -- String concatenation with +.
-  CREATE OPERATOR + (LEFTARG = text, RIGHTARG = text, FUNCTION = tsql_concat);
-EXCEPTION WHEN duplicate_function THEN NULL;
-END $$;
+-- Numbers compared with LIKE as text, as SQL Server converts them.
+CREATE OR REPLACE FUNCTION tsql_like(numeric, text) RETURNS boolean LANGUAGE sql IMMUTABLE AS 'SELECT $1::text LIKE $2';
+DO $$ BEGIN CREATE OPERATOR = (LEFTARG = boolean, RIGHTARG = integer, FUNCTION = tsql_bit_eq, COMMUTATOR = =);
+  EXCEPTION WHEN duplicate_function THEN NULL; END $$;
+DO $$ BEGIN CREATE OPERATOR = (LEFTARG = integer, RIGHTARG = boolean, FUNCTION = tsql_bit_eq, COMMUTATOR = =);
+  EXCEPTION WHEN duplicate_function THEN NULL; END $$;
+DO $$ BEGIN CREATE OPERATOR <> (LEFTARG = boolean, RIGHTARG = integer, FUNCTION = tsql_bit_ne, COMMUTATOR = <>);
+  EXCEPTION WHEN duplicate_function THEN NULL; END $$;
+DO $$ BEGIN CREATE OPERATOR <> (LEFTARG = integer, RIGHTARG = boolean, FUNCTION = tsql_bit_ne, COMMUTATOR = <>);
+  EXCEPTION WHEN duplicate_function THEN NULL; END $$;
+-- String concatenation with +.
+DO $$ BEGIN CREATE OPERATOR + (LEFTARG = text, RIGHTARG = text, FUNCTION = tsql_concat);
+  EXCEPTION WHEN duplicate_function THEN NULL; END $$;
+DO $$ BEGIN CREATE OPERATOR ~~ (LEFTARG = numeric, RIGHTARG = text, FUNCTION = tsql_like);
+  EXCEPTION WHEN duplicate_function THEN NULL; END $$;
 
 CREATE OR REPLACE FUNCTION isnull(anycompatible, anycompatible) RETURNS anycompatible LANGUAGE sql IMMUTABLE AS 'SELECT coalesce($1, $2)';
 CREATE OR REPLACE FUNCTION isnull(boolean, integer) RETURNS boolean LANGUAGE sql IMMUTABLE AS 'SELECT coalesce($1, $2 <> 0)';
