@@ -3,7 +3,6 @@ namespace Entity {
 
    using Util.Commons.Attributes;
    using Util;
-   using Imagens;
 
    [Serializable]
    public class Area_Impressao

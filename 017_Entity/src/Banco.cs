@@ -1,6 +1,6 @@
 using System;
 using Util.Extensions;
-using static Util.Enumerators;
+using Util.Enumerators;
 
 namespace Entity {
     [Serializable]

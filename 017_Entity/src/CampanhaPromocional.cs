@@ -6,7 +6,6 @@ namespace Entity {
     using Entity.Models.View.ProdutoViewModel;
 
     using System.Linq;
-    using Entity.Imagens;
     using Util;
     using Util.Collections;
     using Util.Commons.Attributes;

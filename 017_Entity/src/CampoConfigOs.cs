@@ -1,6 +1,4 @@
 using Entity.Enumerators;
-using Entity.Util.Extensions;
-using Entity.Util.Interface;
 using System;
 
 namespace Entity

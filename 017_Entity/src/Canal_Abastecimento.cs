@@ -1,4 +1,3 @@
-using Entity.Util.Extensions;
 using System;
 using System.Collections.Generic;
 

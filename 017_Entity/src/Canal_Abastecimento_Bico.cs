@@ -1,4 +1,3 @@
-using Entity.Util.Interface;
 using System;
 using System.Linq;
 

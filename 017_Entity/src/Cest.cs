@@ -1,8 +1,4 @@
 using System;
-using Entity.Util.Interface;
-using Entity.Util.Extensions;
-using Entity.Util.Enumerators;
-using Entity.Util;
 
 namespace Entity
 {

@@ -1,8 +1,6 @@
 using System;
 using System.Windows.Media.Imaging;
 using System.IO;
-using Entity.Util;
-using Entity.Util.Extensions;
 using System.Runtime.Serialization;
 
 namespace Entity

@@ -1,9 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Entity.Loja.Venda;
-using Entity.Loja.Compra;
-using Entity.Loja.Comercial;
-using Entity.Loja.Operacional;
 using System.ComponentModel.DataAnnotations;
 using Newtonsoft.Json;
 using Util;

@@ -2,24 +2,18 @@ using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;
-using Entity.Abstracts;
 using System.ComponentModel;
 using System.Data;
-using Entity.Cadastros;
 using Newtonsoft.Json;
 using Util;
-using Entity.Context;
 using System.Runtime.Serialization;
 using static Entity.Movimento;
 using Entity.Configs;
 using static Entity.Swap.Cliente;
-using Entity.Enumeradores;
-using Entity.Droid;
 using Entity.Models.Input.DroidInputModels;
 using Util.Exceptions;
 using Util.Enumerators;
 using Entity.Enumerators;
-using Entity.Cadastros.Abstracts;
 
 namespace Entity
 {

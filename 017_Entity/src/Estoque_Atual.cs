@@ -1,5 +1,5 @@
 using System;
-using static Entity.Enumerators.ProdutoEnumerators;
+using Entity.Enumerators.ProdutoEnumerators;
 using Util.Extensions;
 
 namespace Entity

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Util;
 using Util.Extensions;
-using static Entity.Enumerators.ComercialEnumerators.SaidaEnumerators.ExpedicaoEnumerators;
+using Entity.Enumerators.ComercialEnumerators.SaidaEnumerators.ExpedicaoEnumerators;
 using static Util.Enumerators.Registro;
 
 namespace Entity

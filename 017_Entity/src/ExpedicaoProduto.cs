@@ -1,7 +1,7 @@
 using System;
 using Util;
 using Util.Extensions;
-using static Entity.Enumerators.MovimentoProdutoEnumerators;
+using Entity.Enumerators.MovimentoProdutoEnumerators;
 using static Util.Enumerators.Registro;
 
 namespace Entity

@@ -27,12 +27,7 @@ using Entity.Collections;
 using Entity.Configs;
 using Entity.Enumerators;
 using Entity.Enumerators.MovimentoEnumerators;
-using Entity.Helpers;
-using Entity.Reports.RelTotalizadorVendas;
-using Entity.Reports.RelVendas;
-using Entity.Reports.Reports;
 using Entity.Sintegra;
-using Entity.XML.TEF.ResponseTEF;
 using Util;
 using Util.Collections;
 using Util.CustomClasses;
@@ -41,13 +36,10 @@ using Util.Exceptions;
 using Util.Extensions;
 using WpfKb.Controls;
 using WpfKb.LogicalKeys;
-using Util.Extensions.ExtensionsXtraReport;
 using DevExpress.Drawing;
 using DevExpress.Drawing.Extensions;
 using DevExpress.Data;
-using Entity.Enumerators.VendaEnumerators;
 using Entity.Enumerators.CommonEnumerators;
-using Entity.Results.ResultImportXML;
 #endregion
  
 namespace Entity

@@ -3,7 +3,6 @@ using System.Windows.Media.Imaging;
 using System.IO;
 using System.Runtime.Serialization;
 using Util.Extensions;
-using Util.CachedData;
 
 namespace Entity
 {

@@ -4,10 +4,6 @@ using Util;
 using Util.CustomClasses;
 using Util.Enumerators;
 using Util.Extensions;
-using Util.Reflection;
-using Util.Reflection.CustomAttributes;
-using Util.Reflection.Metadata.Entity;
-using Util.Reflection.Metadata.Entity.Entity;
 
 namespace Entity
 {

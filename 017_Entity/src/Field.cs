@@ -1,6 +1,5 @@
 using System.Collections.ObjectModel;
 using System.Runtime.CompilerServices;
-using Entity.Fields;
 using Util.CustomClasses;
 using Windows = System.Windows;
 

@@ -2,12 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Util.Enumerators;
-using Util.Enumerators.Registro;
+using static Util.Enumerators.Registro;
 using Util.Exceptions;
 using Util.Extensions;
 using System.Runtime.Serialization;
 using System.Security.Cryptography.X509Certificates;
-using static Entity.Enumerators.ConfiguracaoEnumerators.FilialEnumerators;
+using Entity.Enumerators.ConfiguracaoEnumerators.FilialEnumerators;
 using static Entity.Enumerators.DfeEnumerators;
 
 namespace Entity

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Entity.Enumerators.ContratoEnumerators;
 using Util.Extensions;
 using TipoRecebivelContrato = Entity.Enumerators.ContratoEnumerators.TipoRecebivelContrato;
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Util.Extensions;
-using static Entity.Enumerators;
+using Entity.Enumerators;
 using static Util.Enumerators.Registro;
 
 namespace Entity {

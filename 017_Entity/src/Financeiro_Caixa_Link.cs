@@ -1,7 +1,7 @@
 using System;
 using Util;
 using Util.Extensions;
-using static Util.Enumerators;
+using Util.Enumerators;
 
 namespace Entity {
     [Serializable]

@@ -3,11 +3,10 @@ using System.Windows.Media.Imaging;
 using Util;
 using Util.Extensions;
 using Util.Exceptions;
-using static Entity.Enumerators;
-using static Util.Enumerators;
+using Entity.Enumerators;
+using Util.Enumerators;
 using System.Linq;
 using System.Collections.Generic;
-using DevExpress.Mvvm.Native;
 
 namespace Entity {
     [Serializable]

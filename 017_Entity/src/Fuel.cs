@@ -1,4 +1,3 @@
-using Entity.Model.Legacy;
 using Newtonsoft.Json;
 using System;
 using Util;

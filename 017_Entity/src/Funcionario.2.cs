@@ -1,14 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Entity.Entidades;
-using Entity.Entidades.ModeloCupomFiscal;
 using Util;
 using Util.Enumerators;
 using Util.Exceptions;
 using Util.Extensions;
 using Entity.Enumerators.ConfiguracaoEnumerators;
-using Entity.Entidades.Retaguarda;
 using System.Runtime.Serialization;
 
 namespace Entity

@@ -1,14 +1,9 @@
 using ConstantManager;
-using Entity.Manager;
-using Entity.Model.Classes;
-using Entity.Model.Legacy;
-using Entity.Model.TableRevisionHistory;
 using Entity.ViewModel;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.Security.Cryptography;
-using Entity.Extensions;
 using Util;
 using Util.Enumerators;
 using Util.Extensions;

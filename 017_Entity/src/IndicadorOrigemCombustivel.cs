@@ -1,5 +1,5 @@
 using System;
-using Entity.Enumerators.DfeEnumerators;
+using static Entity.Enumerators.DfeEnumerators;
 using Util.Extensions;
 
 namespace Entity

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq.Expressions;
-using DevExpress.Data.Filtering;
 using Util.Extensions;
 using static Entity.Financeiro_Conta;
 

@@ -6,7 +6,7 @@ using System.ComponentModel.DataAnnotations;
 using Util;
 using Util.Enumerators;
 using Util.Extensions;
-using static Entity.Enumerators.ConfiguracaoEnumerators.OperacaoEnumerators;
+using Entity.Enumerators.ConfiguracaoEnumerators.OperacaoEnumerators;
 
 namespace Entity
 {

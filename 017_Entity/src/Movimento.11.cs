@@ -1,5 +1,4 @@
 using Entity.Enumerators.MovimentoEnumerators;
-using Entity.Models.Impostos;
 using Entity.Models.View.FuncionarioViewModels;
 using Entity.Reports;
 using Util;

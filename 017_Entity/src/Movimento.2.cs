@@ -2,7 +2,6 @@ using Util;
 using Util.Enumerators;
 using Util.Extensions;
 using Util.Interfaces;
-using Util.Statics;
 using Entity.Enumerators;
 using System;
 using System.Collections.Generic;

@@ -5,14 +5,9 @@ using Util.CustomClasses;
 using System.Runtime.Serialization;
 using Util;
 using Util.Extensions;
-using Util.CustomClasses.Messages;
-using Util.CustomClasses.Notify;
-using Util.CustomClasses.ReflectionCopy;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.ComponentModel.DataAnnotations;
-using Util.ClassesAuxiliares;
 using Newtonsoft.Json;
-using Util.CustomClasses.FormaPagamento;
 
 namespace Entity {
 

@@ -2,7 +2,6 @@ using System;
 using Util.Extensions;
 using Util.Enumerators;
 using Entity.Enumerators;
-using ConstantManager.ServiceManager.EbookManager;
 
 namespace Entity
 {

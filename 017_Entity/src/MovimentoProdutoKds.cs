@@ -5,7 +5,6 @@ using Util.Extensions;
 using Util.Enumerators;
 
 using Entity.Enumerators;
-using ConstantManager.ServiceManager.EbookManager;
 
 namespace Entity
 {

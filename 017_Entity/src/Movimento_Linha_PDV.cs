@@ -1,4 +1,3 @@
-using Entity.Adicionais;
 using System;
 using System.Collections.Generic;
 using System.Linq;

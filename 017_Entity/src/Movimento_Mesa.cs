@@ -5,7 +5,6 @@ using System.Linq;
 using System.Runtime.Serialization;
 using Util;
 using Util.CustomClasses;
-using Util.DatabaseConnections;
 using Util.Enumerators;
 using Util.Exceptions;
 using Util.Extensions;

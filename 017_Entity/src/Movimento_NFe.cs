@@ -1,5 +1,5 @@
 using Entity.Enumerators;
-using Entity.Enumerators.DfeEnumerators;
+using static Entity.Enumerators.DfeEnumerators;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

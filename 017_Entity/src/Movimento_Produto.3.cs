@@ -10,7 +10,6 @@ using System.ComponentModel;
 using System.Runtime.Serialization;
 using Util;
 using Microsoft.CSharp.RuntimeBinder;
-using DevExpress.XtraReports.UI;
 using System.Media;
 using System.Windows.Threading;
 

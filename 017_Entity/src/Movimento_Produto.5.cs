@@ -1,8 +1,6 @@
 #region
 
 
-using DevExpress.Mvvm.DataAnnotations;
-using Entity.ElementosExternos;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -1,7 +1,5 @@
 using Entity.Enumerators;
 using Entity.Enumerators.EstoqueEnumerators;
-using Entity.Helpers.Fiscal;
-using Entity.Helpers.Vendas;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

@@ -1,8 +1,6 @@
-using Entity.Database;
 
 using Entity.Models.View.FuncionarioViewModels;
 
-using ovo.Modelo;
 
 using System;
 using System.Collections.Generic;
@@ -10,8 +8,6 @@ using System.ComponentModel;
 using System.Runtime.Serialization;
 
 namespace Entity {
-    [Serializable]
-    [DataContract]
     public partial class Movimento_Produto : INotifyPropertyChanged, ICloneable {
         /// <summary>
         /// Text for the exception raised when an operation is attempted on a cancelled item;

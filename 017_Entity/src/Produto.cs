@@ -7,7 +7,7 @@ using System.IO;
 using Newtonsoft.Json;
 using System.Runtime.Serialization;
 using Util.Extensions;
-using static Entity.Enumerators.EstoqueEnumerators.ProdutoEnumerators;
+using Entity.Enumerators.EstoqueEnumerators.ProdutoEnumerators;
 
 namespace Entity
 {

@@ -1,5 +1,4 @@
 using ConstantManager;
-using Entity.Models.View.Produto;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -8,9 +7,7 @@ using System.Windows;
 using Util;
 using Util.Exceptions;
 using Util.Extensions;
-using Entity.Models.View.Vendedor;
 using Entity.Models.View.FuncionarioViewModels;
-using Entity.Models.View.CentroCusto;
 
 namespace Entity {
 

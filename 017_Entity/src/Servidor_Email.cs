@@ -1,7 +1,6 @@
 using System;
 using Util.Extensions;
 using Util;
-using DataBaseManager;
 
 namespace Entity
 {

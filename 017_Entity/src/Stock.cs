@@ -1,18 +1,12 @@
-using Entity.Model.Classes;
-using Entity.Model.Legacy;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using ConstantManager;
-using Entity.Contracts;
-using Entity.Contracts.Objects;
-using Entity.Manager;
 using Entity.ViewModel;
 using Newtonsoft.Json.Linq;
 using Util;
 using Util.Enumerators;
 using Util.Extensions;
-using Util.Reflection.Extensions;
  
 namespace Entity
 {

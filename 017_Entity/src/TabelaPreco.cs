@@ -1,8 +1,8 @@
 using System;
 using System.ComponentModel.DataAnnotations;
 using Util.Extensions;
-using static Entity.Enumerators.EstoqueEnumerators.TabelaPrecoEnumerators;
-using static Entity.Enumerators.EstoqueEnumerators.ProdutoEnumerators;
+using Entity.Enumerators.EstoqueEnumerators.TabelaPrecoEnumerators;
+using Entity.Enumerators.EstoqueEnumerators.ProdutoEnumerators;
 using static Util.Enumerators.Registro;
 
 namespace Entity

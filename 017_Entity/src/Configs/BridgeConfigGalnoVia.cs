@@ -1,4 +1,3 @@
-using Entity.Abstracts;
 using Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
 using Newtonsoft.Json;
 using System;

@@ -6,7 +6,7 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using Util;
 using Util.Extensions;
-using static Entity.Enumerators.BridgeEnumerators.MibeVioEnumerators;
+using Entity.Enumerators.BridgeEnumerators.MibeVioEnumerators;
 
 namespace Entity.Configs
 {

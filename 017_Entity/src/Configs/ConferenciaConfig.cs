@@ -2,7 +2,6 @@ using Util.Extensions;
 using System.ComponentModel.DataAnnotations;
 using Util.Enumerators;
 using Entity.Enumerators;
-using Entity.Classes;
 
 namespace Entity.Configs
 {

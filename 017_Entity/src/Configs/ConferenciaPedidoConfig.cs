@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using Util.Enumerators;
 using Entity.Enumerators;
-using Entity.Classes;
 
 namespace Entity.Configs
 {

@@ -1,4 +1,3 @@
-using Entity.Abstracts;
 using Entity.Enumerators.ComercialEnumerators.SaidaEnumerators.ExpedicaoEnumerators;
 using System;
 using Util.Extensions;

@@ -1,5 +1,4 @@
 using Entity.Configs;
-using Entity.Controles;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

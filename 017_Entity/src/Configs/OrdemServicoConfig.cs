@@ -4,7 +4,6 @@ using System.ComponentModel.DataAnnotations;
 using Util.Enumerators;
 using Entity.Enumerators;
 using Entity.Enumerators.ConfiguracaoEnumerators.SaidaEnumerators;
-using Entity.Classes._Base.Config;
 using Entity.Enumerators.EstoqueEnumerators.ProdutoEnumerators;
 using Util;
 

@@ -1,4 +1,3 @@
-using Entity.Classes;
 using Newtonsoft.Json;
 using System;
 

@@ -1,4 +1,3 @@
-using Entity.Abstracts;
 using System;
 using System.Collections.Generic;
 using Entity.Enumerators.EstoqueEnumerators.ProdutoEnumerators;

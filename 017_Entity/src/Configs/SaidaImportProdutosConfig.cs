@@ -1,4 +1,3 @@
-using Entity.Abstracts;
 using System;
 using Util.Extensions;
 using Util.Enumerators;

@@ -1,12 +1,12 @@
 using Entity.Enumerators.ConfiguracaoEnumerators.SaidaEnumerators;
-using Entity.Enumerators.DfeEnumerators;
+using static Entity.Enumerators.DfeEnumerators;
 using Entity.Enumerators.FinanceiroContaEnumerators;
 using Entity.Enumerators.MovimentoEnumerators;
 using Entity.Enumerators.TefEnumerators;
 using System;
 using System.ComponentModel;
 using Util.Extensions;
-using static Entity.Enumerators.ComercialEnumerators.SaidaEnumerators;
+using Entity.Enumerators.ComercialEnumerators.SaidaEnumerators;
 
 namespace Entity.Configs {
     /// <summary>

@@ -1,4 +1,3 @@
-using Entity.Abstracts;
 using Entity.Models.View.ShipayViewModels;
 
 namespace Entity.Configs

@@ -1,4 +1,3 @@
-using Entity.Abstracts;
 using System;
 
 namespace Entity.Configs

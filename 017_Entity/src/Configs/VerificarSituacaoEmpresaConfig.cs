@@ -1,4 +1,3 @@
-using Entity.Abstracts;
 using System;
 using Util;
 using Util.Enumerators;

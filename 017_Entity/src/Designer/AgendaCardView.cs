@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using System.Windows.Media;
-using DevExpress.Xpf.Core;
 using Util.Extensions;
 
 namespace Entity.Designer

@@ -1,8 +1,5 @@
-using Entity.Attributes;
 using Entity.Configs;
 using Entity.Enumerators.ConfiguracaoEnumerators;
-using Entity.Enumerators.ConfiguracaoEnumerators.MovimentoEnumerators;
-using Entity.Enumerators.ConfiguracaoEnumerators.SistemaEnumerators;
 using Entity.Interfaces;
 using System.Collections.Generic;
 using System.Dynamic;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Util.Collections;
 using Util.Extensions;
-using static Entity.Enumerators.ComercialEnumerators;
+using Entity.Enumerators.ComercialEnumerators;
 using static Entity.Movimento;
 
 namespace Entity.Parameter

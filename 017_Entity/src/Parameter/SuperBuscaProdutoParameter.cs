@@ -1,8 +1,5 @@
 using Entity.Configs;
 using Entity.Enumerators.ConfiguracaoEnumerators;
-using Entity.Enumerators.ConfiguracaoEnumerators.EcommerceEnumerators;
-using Entity.Enumerators.ConfiguracaoEnumerators.SistemaEnumerators;
-using Entity.Integracao.Imendes.Parameter;
 using System;
 using System.Collections.Generic;
 using Util;

@@ -1,8 +1,6 @@
-using Entity.Application.Print;
 using Newtonsoft.Json.Linq;
-using Util.Applications;
 using Util.Extensions;
-using static Entity.Application.Print.Linha;
+using static Entity.Linha;
 using static Entity.LayoutImpressaoField;
 
 namespace Entity.PosDroid.Sitef

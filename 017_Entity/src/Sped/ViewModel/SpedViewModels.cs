@@ -5,19 +5,16 @@ using System.Linq;
 using Util;
 using Util.Extensions;
 using Util.Enumerators;
-using Util.Comand;
-using Util.Criptography;
 
 using Entity;
 
-using Entity.Sped.Notas;
 using static Entity.ProducaoProduto;
 using static Entity.Enumerators.ProducaoEnumerators;
-using static Entity.Enumerators.EstoqueEnumerators;
-using static Entity.Enumerators.EstoqueEnumerators.ProdutoEnumerators;
+using Entity.Enumerators.EstoqueEnumerators;
+using Entity.Enumerators.EstoqueEnumerators.ProdutoEnumerators;
 using static Entity.Enumerators.ClasseImpostoEnumerators;
-using static Entity.Enumerators.ConfiguracaoEnumerators;
-using static Entity.Enumerators.ConfiguracaoEnumerators.OperacaoEnumerators;
+using Entity.Enumerators.ConfiguracaoEnumerators;
+using Entity.Enumerators.ConfiguracaoEnumerators.OperacaoEnumerators;
 
 namespace Entity.Sped.ViewModel
 {

@@ -1,4 +1,3 @@
-using Entity.Enumerators.CresceVendasEnumerators;
 using Newtonsoft.Json;
 using System;
 using Util;

@@ -1,4 +1,3 @@
-using Entity.Models.Exceptions;
 using Util.Extensions;
 
 namespace Entity.Models.Input.SmartTefInputModels

@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Util.Extensions;
-using static Entity.Enumerators.ConfiguracaoEnumerators;
-using static Entity.Enumerators.FinanceiroContaEnumerators;
+using Entity.Enumerators.ConfiguracaoEnumerators;
+using Entity.Enumerators.FinanceiroContaEnumerators;
 using Entity.Enumerators;
 
 namespace Entity.Models.View.CaixaResumoDeMovimentosViewModels

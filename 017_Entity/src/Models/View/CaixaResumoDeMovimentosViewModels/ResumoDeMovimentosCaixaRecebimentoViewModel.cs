@@ -1,6 +1,6 @@
 using System;
 using Util.Extensions;
-using static Entity.Enumerators.FinanceiroContaEnumerators;
+using Entity.Enumerators.FinanceiroContaEnumerators;
 using Util;
 using Entity.Enumerators;
 

@@ -1,5 +1,5 @@
 using Util.Extensions;
-using static Entity.Enumerators.FinanceiroContaEnumerators;
+using Entity.Enumerators.FinanceiroContaEnumerators;
 
 namespace Entity.Models.View.CaixaResumoDeMovimentosViewModels
 {

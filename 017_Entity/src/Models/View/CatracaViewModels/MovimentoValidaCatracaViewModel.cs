@@ -1,5 +1,4 @@
 using System;
-using Entity.Enumerators.MesaEnumerators;
 
 namespace Entity.Models.View.CatracaViewModels
 {

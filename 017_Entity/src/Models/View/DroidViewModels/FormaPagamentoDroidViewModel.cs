@@ -1,4 +1,3 @@
-using Entity.Models.View.AdministradoraCartaoViewModels;
 using System;
 using Util.Extensions;
 

@@ -1,4 +1,3 @@
-using Entity.Models.View.AdministradoraCartaoViewModels;
 using Entity.Models.View.ContaBancariaViewModels;
 using System;
 using Util.Extensions;

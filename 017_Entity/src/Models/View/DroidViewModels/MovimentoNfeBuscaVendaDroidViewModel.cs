@@ -1,4 +1,4 @@
-using Entity.Enumerators.DfeEnumerators;
+using static Entity.Enumerators.DfeEnumerators;
 using System;
 using Util.Extensions;
 

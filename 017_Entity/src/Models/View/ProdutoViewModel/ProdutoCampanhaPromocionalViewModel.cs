@@ -1,5 +1,5 @@
 using Util.Extensions;
-using static Entity.Enumerators.EstoqueEnumerators.PromocaoEnumerators;
+using Entity.Enumerators.EstoqueEnumerators.PromocaoEnumerators;
 
 namespace Entity.Models.View.ProdutoViewModel
 {

@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using Entity.Collections;
 using Util.Collections;
-using Util.Reports;
 
 namespace Entity.Parameters.Reports.Estoque
 {

@@ -1,6 +1,5 @@
 using Entity.Collections;
 using Util.Collections;
-using Util.Reports;
 
 namespace Entity.Parameters.Reports.Estoque
 {

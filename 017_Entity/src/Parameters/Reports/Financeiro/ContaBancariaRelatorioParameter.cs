@@ -1,6 +1,5 @@
 using Entity.Reports;
 using Util.Collections;
-using Util.Reports;
 
 namespace Entity.Parameters.Reports.Financeiro
 {

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using Entity.Collections;
 using Entity.Reports;
 using Util.Collections;
-using Util.Reports;
 
 namespace Entity.Parameters.Reports.Financeiro
 {

@@ -3,7 +3,6 @@ using Entity.Collections;
 using Entity.Enumerators.ParameterEnumerators.FinanceiroParameterEnumerators.RelatorioRecebivelPagoEnumerators;
 using Util.Collections;
 using Util.Enumerators;
-using Util.Reports;
 
 namespace Entity.Parameters.Reports.Financeiro
 {

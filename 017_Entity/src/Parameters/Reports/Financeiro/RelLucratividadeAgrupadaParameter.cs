@@ -1,7 +1,6 @@
 using Entity.Collections;
 using Entity.Reports;
 using Util.Collections;
-using Util.Reports;
 
 namespace Entity.Parameters.Reports.Financeiro
 {

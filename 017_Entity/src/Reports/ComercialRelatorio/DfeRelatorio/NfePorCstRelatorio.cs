@@ -1,4 +1,3 @@
-using Util.Applications;
 using Util.Extensions;
 
 namespace Entity.Reports.ComercialRelatorio.DfeRelatorio

@@ -1,7 +1,6 @@
 using Entity.Collections;
 using Util.Collections;
 using Util.Enumerators;
-using Util.Reports;
 
 namespace Entity.Parameters.Reports.Financeiro.CaixaRelatorioParameter
 {

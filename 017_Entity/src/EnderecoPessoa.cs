@@ -1,0 +1,68 @@
+using System;
+using System.ComponentModel;
+using Util;
+using Util.Enumerators;
+using Util.Extensions;
+
+namespace Entity
+{
+    /// <summary>
+    /// An address of a person (customer, supplier, employee): the main one, a delivery or a
+    /// billing address, told apart by Descricao.
+    /// </summary>
+    [Serializable]
+    public class EnderecoPessoa
+    {
+        /// <summary>
+        /// The kind of address, kept in Descricao as its description.
+        /// </summary>
+        public enum TIPO_ENDERECO
+        {
+            [Description("Entrega")]
+            ENTREGA = 1,
+            ENDERECO_ENTREGA = ENTREGA,
+            [Description("Cobrança")]
+            COBRANCA = 2,
+            BILLING = COBRANCA,
+            [Description("Endereço CCM Pedido")]
+            CLIENTE_ENDERECO_CCM_PEDIDO = 3
+        }
+
+        public Guid Ide { get; set; }
+        public Guid Pessoa__Ide { get; set; }
+        public string Descricao { get; set; }
+        public string Logradouro { get; set; }
+        public string Numero { get; set; }
+        public string Complemento { get; set; }
+        public string Bairro { get; set; }
+        public string Cidade { get; set; }
+        public string Uf { get; set; }
+        public string Cep { get; set; }
+        public string PontoReferencia { get; set; }
+        public Cidades Cidades { get; set; }
+        public Pais Pais { get; set; }
+        public DateTime DataAlteracao { get; set; }
+        public int Status { get; set; }
+        public bool SaveWeb { get; set; }
+
+        public EnderecoPessoa()
+        {
+            Cidades = new Cidades();
+            Pais = new Pais();
+            Ide = Guid.Empty;
+            Pessoa__Ide = Guid.Empty;
+            Descricao = string.Empty;
+            Logradouro = string.Empty;
+            Numero = string.Empty;
+            Complemento = string.Empty;
+            Bairro = string.Empty;
+            Cidade = string.Empty;
+            Uf = string.Empty;
+            Cep = string.Empty;
+            PontoReferencia = string.Empty;
+            DataAlteracao = Tool.getDefaultDateTime();
+            Status = Registro.Status.Ativo.toInt();
+            SaveWeb = false;
+        }
+    }
+}

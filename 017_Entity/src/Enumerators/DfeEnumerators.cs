@@ -1,0 +1,122 @@
+using System.ComponentModel;
+
+namespace Entity.Enumerators
+{
+    /// <summary>
+    /// Codes of the electronic fiscal documents (NF-e, NFC-e, NFS-e) as their layouts define them;
+    /// each enum holds the value written to or read from the document. Where the callers name one
+    /// code under several names, the names share its value.
+    /// </summary>
+    public class DfeEnumerators
+    {
+        /// <summary>
+        /// The state registration kind of a person (kept as its one-letter description).
+        /// </summary>
+        public enum TipoIe
+        {
+            [Description("")]
+            Indefinida = ' ',
+            [Description("C")]
+            CONTRIBUINTE = 'C',
+            C = CONTRIBUINTE,
+            Contribuinte = CONTRIBUINTE,
+            [Description("I")]
+            ISENTO = 'I',
+            I = ISENTO,
+            Isento = ISENTO,
+            Isenta = ISENTO,
+            CONTRIBUINTE_ISENTO = ISENTO,
+            [Description("N")]
+            NAO_CONTRIBUINTE = 'N',
+            NaoContribuinte = NAO_CONTRIBUINTE
+        }
+
+        /// <summary>
+        /// indPres: how the buyer was present at the sale.
+        /// </summary>
+        public enum IndicadorPresencaEnumerator
+        {
+            None = 0,
+            Presencial = 1,
+            NaoPresencialInternet = 2,
+            NaoPresencialTeleatendimento = 3,
+            EntregaDomicilio = 4,
+            PresencialForaEstabelecimento = 5
+        }
+
+        /// <summary>
+        /// indFinal: 0 normal, 1 final consumer; None (not yet decided) is not a layout value.
+        /// </summary>
+        public enum IndicadorConsumidorFinalEnumerator
+        {
+            None = -1,
+            Normal = 0,
+            ConsumidorFinal = 1
+        }
+
+        /// <summary>
+        /// idDest: where the operation ends.
+        /// </summary>
+        public enum IdentificadorLocalDestinoEnumerator
+        {
+            Interna = 1,
+            Interestadual = 2,
+            Exterior = 3
+        }
+
+        /// <summary>
+        /// CRT: the issuer's tax regime.
+        /// </summary>
+        public enum RegimeTributarioEnumerator
+        {
+            None = 0,
+            Simples = 1,
+            SimplesNacional = Simples,
+            Normal = 3,
+            NORMAL = Normal,
+            Mei = 4
+        }
+
+        /// <summary>
+        /// tpIntegra: whether the card payment went through an integrated terminal.
+        /// </summary>
+        public enum TipoIntegracaoCartaoEnumerator
+        {
+            PagamentoIntegrado = 1,
+            PagamentNaoIntegrado = 2
+        }
+
+        /// <summary>
+        /// tribISSQN of a service; None is a service without it.
+        /// </summary>
+        public enum TipoIssqnMunicipalEnumerator
+        {
+            None = 0
+        }
+
+        /// <summary>
+        /// tpRetISSQN: who withholds the ISSQN.
+        /// </summary>
+        public enum TipoRetencaoIssqnEnumerator
+        {
+            NaoRetido = 1
+        }
+
+        /// <summary>
+        /// tpImunidade of an immune service.
+        /// </summary>
+        public enum TipoImunidadeIssqnEnumerator
+        {
+            ImunidadeNaoInformadoNotaOrigem = 0
+        }
+
+        /// <summary>
+        /// cStat answers of the GTIN lookup.
+        /// </summary>
+        public enum RetornoRejeicaoConsultarGtin
+        {
+            PRODUTO_ENCONTRADO__9490 = 9490,
+            _9490 = PRODUTO_ENCONTRADO__9490
+        }
+    }
+}

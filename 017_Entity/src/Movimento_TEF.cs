@@ -1,0 +1,93 @@
+using System;
+using Util;
+using Util.Enumerators;
+using Util.Extensions;
+
+namespace Entity
+{
+    /// <summary>
+    /// The card (TEF) transaction of a payment of a sale: the acquirer's data and the exchanged request and response files.
+    /// </summary>
+    [Serializable]
+    public class Movimento_TEF
+    {
+        public Guid Ide { get; set; }
+        public int Id { get; set; }
+        public Guid Movimento_Financeiro__Ide { get; set; }
+        public string Status_TEF { get; set; }
+        public string Rede_Adquirente { get; set; }
+        public int Tipo_Transacao { get; set; }
+        public string NSU { get; set; }
+        public string Codigo_Autorizacao { get; set; }
+        public int Tipo_Parcelamento { get; set; }
+        public int Qtd_Parcelas { get; set; }
+        public DateTime Data_Comprovante { get; set; }
+        public DateTime Data_Pre_Datado { get; set; }
+        public string NSU_Original { get; set; }
+        public DateTime Data_Rede_Original { get; set; }
+        public string Codigo_Controle { get; set; }
+        public int Versao_Interface { get; set; }
+        public string Versao_MibeVio { get; set; }
+        public string Arq_Solicitacao_Venda { get; set; }
+        public string Arq_Status_Venda { get; set; }
+        public string Arq_Resposta_Venda { get; set; }
+        public string Arq_Confirmacao_Venda { get; set; }
+        public string Arq_Status_Confirmacao_Venda { get; set; }
+        public string Arq_Solicitacao_Cancelamento { get; set; }
+        public string Arq_Status_Cancelamento { get; set; }
+        public string Arq_Resposta_Cancelamento { get; set; }
+        public string Arq_Confirmacao_Cancelamento { get; set; }
+        public string Arq_Status_Confirmacao_Cancelamento { get; set; }
+        public string Save_Machine_Name { get; set; }
+        public string Save_Machine_Mac { get; set; }
+        public string Machine_Name_Alteracao { get; set; }
+        public string Machine_Mac_Alteracao { get; set; }
+        public DateTime Data_Alteracao { get; set; }
+        public int Status { get; set; }
+        public Guid TokenBridge { get; set; }
+        public int ModeloTEF { get; set; }
+        public string CodigoReferenciaLocal { get; set; }
+        public string PosIdOrder { get; set; }
+
+        public Movimento_TEF()
+        {
+            Ide = Guid.Empty;
+            Id = 0;
+            Movimento_Financeiro__Ide = Guid.Empty;
+            Status_TEF = string.Empty;
+            Rede_Adquirente = string.Empty;
+            Tipo_Transacao = 0;
+            NSU = string.Empty;
+            Codigo_Autorizacao = string.Empty;
+            Tipo_Parcelamento = 0;
+            Qtd_Parcelas = 0;
+            Data_Comprovante = Tool.getDefaultDateTime();
+            Data_Pre_Datado = Tool.getDefaultDateTime();
+            NSU_Original = string.Empty;
+            Data_Rede_Original = Tool.getDefaultDateTime();
+            Codigo_Controle = string.Empty;
+            Versao_Interface = 0;
+            Versao_MibeVio = string.Empty;
+            Arq_Solicitacao_Venda = string.Empty;
+            Arq_Status_Venda = string.Empty;
+            Arq_Resposta_Venda = string.Empty;
+            Arq_Confirmacao_Venda = string.Empty;
+            Arq_Status_Confirmacao_Venda = string.Empty;
+            Arq_Solicitacao_Cancelamento = string.Empty;
+            Arq_Status_Cancelamento = string.Empty;
+            Arq_Resposta_Cancelamento = string.Empty;
+            Arq_Confirmacao_Cancelamento = string.Empty;
+            Arq_Status_Confirmacao_Cancelamento = string.Empty;
+            Save_Machine_Name = string.Empty;
+            Save_Machine_Mac = string.Empty;
+            Machine_Name_Alteracao = string.Empty;
+            Machine_Mac_Alteracao = string.Empty;
+            Data_Alteracao = Tool.getDefaultDateTime();
+            Status = Registro.Status.Ativo.toInt();
+            TokenBridge = Guid.Empty;
+            ModeloTEF = 0;
+            CodigoReferenciaLocal = string.Empty;
+            PosIdOrder = string.Empty;
+        }
+    }
+}

@@ -1,0 +1,49 @@
+using System;
+using Util;
+using Util.Enumerators;
+using Util.Extensions;
+
+namespace Entity
+{
+    /// <summary>
+    /// A price change of a product in a price table, made from an entry note: the new price and margin and how much they changed.
+    /// </summary>
+    [Serializable]
+    public class Produto_RemarcaPreco
+    {
+        public Produto Produto { get; set; }
+        public Movimento Movimento { get; set; }
+        public TabelaPreco Tabela_Preco { get; set; }
+        public ProdutoPreco Produto_Preco { get; set; }
+        public Guid Ide { get; set; }
+        public Guid Produto__Ide { get; set; }
+        public string Produto__Codigo { get; set; }
+        public DateTime Data { get; set; }
+        public decimal Preco_Novo { get; set; }
+        public decimal Margem_Novo { get; set; }
+        public decimal Dif_Perc { get; set; }
+        public decimal Dif_Valor { get; set; }
+        public string Funcionario__Nome { get; set; }
+        public DateTime DataAlteracao { get; set; }
+        public int Status { get; set; }
+
+        public Produto_RemarcaPreco()
+        {
+            Produto = new Produto();
+            Movimento = new Movimento();
+            Tabela_Preco = new TabelaPreco();
+            Produto_Preco = new ProdutoPreco();
+            Ide = Guid.Empty;
+            Produto__Ide = Guid.Empty;
+            Produto__Codigo = string.Empty;
+            Data = Tool.getDefaultDateTime();
+            Preco_Novo = 0;
+            Margem_Novo = 0;
+            Dif_Perc = 0;
+            Dif_Valor = 0;
+            Funcionario__Nome = string.Empty;
+            DataAlteracao = Tool.getDefaultDateTime();
+            Status = Registro.Status.Ativo.toInt();
+        }
+    }
+}
