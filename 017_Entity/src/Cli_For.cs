@@ -9,7 +9,6 @@ using Util;
 using System.Runtime.Serialization;
 using static Entity.Movimento;
 using Entity.Configs;
-using static Entity.Swap.Cliente;
 using Entity.Models.Input.DroidInputModels;
 using Util.Exceptions;
 using Util.Enumerators;

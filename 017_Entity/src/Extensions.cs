@@ -13,15 +13,12 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
 using DevExpress.BarCodes;
-using DevExpress.Mvvm;
 using DevExpress.Utils;
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Data;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;
-using DevExpress.XtraPrinting;
-using DevExpress.XtraPrinting.Drawing;
 using DevExpress.XtraReports.UI;
 using Entity.Collections;
 using Entity.Configs;
@@ -36,9 +33,7 @@ using Util.Exceptions;
 using Util.Extensions;
 using WpfKb.Controls;
 using WpfKb.LogicalKeys;
-using DevExpress.Drawing;
 using DevExpress.Drawing.Extensions;
-using DevExpress.Data;
 using Entity.Enumerators.CommonEnumerators;
 #endregion
  

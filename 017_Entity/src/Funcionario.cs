@@ -7,7 +7,6 @@ using System.Security.Cryptography;
 using Util;
 using Util.Enumerators;
 using Util.Extensions;
-using decimal_ = Util.Constants.Decimal_;
 
 namespace Entity
 {

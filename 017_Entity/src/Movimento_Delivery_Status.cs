@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using Util;
 using Util.Extensions;
-using static Util.NFCe_Duplicata;
 
 namespace Entity
 {

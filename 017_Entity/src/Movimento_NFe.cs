@@ -10,7 +10,6 @@ using Util.CustomClasses;
 using Util.Enumerators;
 using Util.Extensions;
 using static Entity.Filial;
-using static Entity.Movimento_Venda;
 
 namespace Entity
 {

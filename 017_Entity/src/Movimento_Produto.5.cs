@@ -11,8 +11,6 @@ using System.Runtime.Serialization;
 using System.Windows;
 using Util;
 using Util.Extensions;
-using static Entity.ClasseImpostoSemGerarBanco;
-using static Util.Reference;
 #endregion
 #pragma warning disable CS0659
 

@@ -12,8 +12,6 @@ using System.Runtime.Serialization;
 using Util;
 using Util.Enumerators;
 using Util.Extensions;
-using static Entity.Banco_Produto;
-using static Entity.Financeiro.Financeiro;
 
 namespace Entity
 {

@@ -67,5 +67,17 @@ namespace Entity.Parameter
         /// </summary>
         public Guid Cliente__Ide => Cliente.Ide;
         public Guid CaixaMov__Ide => CaixaMov.Ide;
+
+
+        /// <summary>
+        /// Checks the ranges of the search; each throws on a start above its end.
+        /// </summary>
+        public void isValid()
+        {
+            DataMovimentoRange.isValid();
+            SequenciaRange.isValid();
+            NfCodigoRange.isValid();
+            MesaCodigoRange.isValid();
+        }
     }
 }

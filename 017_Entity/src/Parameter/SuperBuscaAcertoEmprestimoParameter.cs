@@ -2,8 +2,6 @@ using Entity.Enumerators.ConfiguracaoEnumerators;
 using Entity.Enumerators.ConfiguracaoEnumerators.OperacaoEnumerators;
 using Util;
 using Util.Collections;
-using static Entity.Enumerators.MovimentoEnumerators.SimNaoAcertoEnumerator;
-using static Entity.Enumerators.MovimentoEnumerators.SituacaoAcertoEnumerator;
 using static Entity.Movimento;
 
 namespace Entity.Parameter

@@ -9,10 +9,8 @@ using Util.Enumerators;
 using Entity;
 
 using static Entity.ProducaoProduto;
-using static Entity.Enumerators.ProducaoEnumerators;
 using Entity.Enumerators.EstoqueEnumerators;
 using Entity.Enumerators.EstoqueEnumerators.ProdutoEnumerators;
-using static Entity.Enumerators.ClasseImpostoEnumerators;
 using Entity.Enumerators.ConfiguracaoEnumerators;
 using Entity.Enumerators.ConfiguracaoEnumerators.OperacaoEnumerators;
 

@@ -1,4 +1,4 @@
-using static Login;
+using static Entity.Login;
 
 namespace Entity.Models.Input.CresceVendasInputModels
 {

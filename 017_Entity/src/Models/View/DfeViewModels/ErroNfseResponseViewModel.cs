@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using static Util.Extensions.ListExtension;
 
 namespace Entity.Models.View.DfeViewModels
 {

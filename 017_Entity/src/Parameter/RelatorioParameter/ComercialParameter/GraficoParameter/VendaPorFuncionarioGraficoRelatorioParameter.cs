@@ -1,4 +1,5 @@
 using Entity.Enumerators.FinanceiroContaEnumerators;
+using ResumoDeMovimentosEnumerators = Entity.Enumerators.FinanceiroContaEnumerators.ResumoDeMovimentosEnumerators;
 using Entity.Parameters.Reports.Comercial;
 using Util.Collections;
 

@@ -1,5 +1,5 @@
 using Entity.Collections;
-using Entity.Enumerators.ParameterEnumerators.ComercialParameterEnumerators;
+using VendaPorPeriodoRelatorioEnumerators = Entity.Enumerators.ParameterEnumerators.ComercialParameterEnumerators.VendaPorPeriodoRelatorioEnumerators;
 using Entity.Parameters.Reports;
 using System.Collections.Generic;
 using Util.Collections;
