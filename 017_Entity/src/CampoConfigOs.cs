@@ -1,5 +1,6 @@
 using Entity.Enumerators;
 using System;
+using Util.Extensions;
 
 namespace Entity
 {

@@ -6,6 +6,7 @@ using System.Linq;
 using Util;
 using Util.Enumerators;
 using Util.Extensions;
+using ClasseImpostoOperacaoEnumerators = Entity.Enumerators.EstoqueEnumerators.ClasseImpostoOperacaoEnumerators;
 
 namespace Entity
 {

@@ -1,4 +1,5 @@
 using System;
+using Util.Extensions;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;
@@ -13,6 +14,7 @@ using Entity.Models.Input.DroidInputModels;
 using Util.Exceptions;
 using Util.Enumerators;
 using Entity.Enumerators;
+using MovimentoEnumerators = Entity.Enumerators.MovimentoEnumerators;
 
 namespace Entity
 {

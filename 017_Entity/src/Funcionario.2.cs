@@ -7,6 +7,7 @@ using Util.Exceptions;
 using Util.Extensions;
 using Entity.Enumerators.ConfiguracaoEnumerators;
 using System.Runtime.Serialization;
+using ConfiguracaoEnumerators = Entity.Enumerators.ConfiguracaoEnumerators;
 
 namespace Entity
 {

@@ -1,6 +1,7 @@
 using Entity.Enumerators.ConfiguracaoEnumerators;
 using System;
 using Util.Extensions;
+using JornadaTrabalhoEnumerators = Entity.Enumerators.ConfiguracaoEnumerators.JornadaTrabalhoEnumerators;
 
 namespace Entity
 {

@@ -7,6 +7,7 @@ using System.Data.SqlClient;
 using Util.CustomClasses;
 using Util.Enumerators;
 using Util.Extensions;
+using CatracaEnumerators = Entity.Enumerators.CatracaEnumerators;
 
 namespace Entity
 {

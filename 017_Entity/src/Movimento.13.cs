@@ -13,6 +13,7 @@ using static Entity.Movimento_Financeiro;
 using Entity.Enumerators;
 using static Entity.Enumerators.DfeEnumerators;
 using Entity.Models.View.InformacoesFiscoViewModels;
+using MovimentoEnumerators = Entity.Enumerators.MovimentoEnumerators;
 
 namespace Entity
 {

@@ -6,6 +6,7 @@ using Entity.Enumerators;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using MovimentoEnumerators = Entity.Enumerators.MovimentoEnumerators;
 
 namespace Entity
 {

@@ -1,3 +1,4 @@
+using MovimentoEnumerators = Entity.Enumerators.MovimentoEnumerators;
 namespace Entity;
 
 using System;

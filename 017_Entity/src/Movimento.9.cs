@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using Util.Extensions;
+using OperacaoEnumerators = Entity.Enumerators.OperacaoEnumerators;
 
 namespace Entity
 {

@@ -2,6 +2,7 @@ using System;
 using Util.Extensions;
 using Util.Enumerators;
 using Entity.Enumerators.BridgeEnumerators;
+using NuvemShopEnumerators = Entity.Enumerators.BridgeEnumerators.NuvemShopEnumerators;
 
 namespace Entity
 {

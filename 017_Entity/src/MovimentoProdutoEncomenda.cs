@@ -2,6 +2,7 @@ using System;
 using Util.Extensions;
 using Util.Enumerators;
 using Entity.Enumerators;
+using MovimentoProdutoEncomendaEnumerators = Entity.Enumerators.MovimentoProdutoEncomendaEnumerators;
 
 namespace Entity
 {

@@ -5,6 +5,7 @@ using Util.Extensions;
 using Util.Enumerators;
 
 using Entity.Enumerators;
+using MovimentoProdutoKdsEnumerators = Entity.Enumerators.MovimentoProdutoKdsEnumerators;
 
 namespace Entity
 {

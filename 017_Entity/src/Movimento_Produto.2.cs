@@ -10,6 +10,7 @@ using Util.Enumerators;
 
 using Entity.Enumerators;
 using Entity.Models.View.FuncionarioViewModels;
+using ProdutoEnumerators = Entity.Enumerators.ProdutoEnumerators;
 
 namespace Entity
 {

@@ -12,6 +12,7 @@ using System.Runtime.Serialization;
 using Util;
 using Util.Enumerators;
 using Util.Extensions;
+using ClasseImpostoOperacaoEnumerators = Entity.Enumerators.EstoqueEnumerators.ClasseImpostoOperacaoEnumerators;
 
 namespace Entity
 {

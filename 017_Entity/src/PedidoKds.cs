@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Util;
 using Util.Extensions;
+using MovimentoProdutoKdsEnumerators = Entity.Enumerators.MovimentoProdutoKdsEnumerators;
 
 namespace Entity
 {

@@ -1,6 +1,7 @@
 using Entity.Enumerators.ConfiguracaoEnumerators;
 using System;
 using Util.Extensions;
+using TipoJornadaTrabalhoEnumerators = Entity.Enumerators.ConfiguracaoEnumerators.TipoJornadaTrabalhoEnumerators;
 
 namespace Entity
 {

@@ -1,5 +1,7 @@
 using System;
 using Util.Constants;
+using Util.Enumerators;
+using Util.Extensions;
 using Util.Interfaces;
 
 namespace Util.Collections
@@ -29,5 +31,25 @@ namespace Util.Collections
             if (StartDate > EndDate)
                 throw new Exception(DateRangeConstant.START_UPPER_END_DATE);
         }
+
+        /// <summary>
+        /// Only the order is checked, so a range left at its default dates passes.
+        /// </summary>
+        public void isValidRange()
+        {
+            if (StartDate > EndDate)
+                throw new Exception(DateRangeConstant.START_UPPER_END_DATE);
+        }
+
+        /// <summary>
+        /// True when the moment falls within the range, the whole end day included.
+        /// </summary>
+        public bool contains(DateTime data) => data >= StartDate && data <= EndDate.endOfDay();
+
+        /// <summary>
+        /// The number of days between the two dates, positive, rounded by the given rule.
+        /// </summary>
+        public int totalDaysIntPositive(TipoArredondamento tipoArredondamento) =>
+            ((decimal)Math.Abs((EndDate - StartDate).TotalDays)).getRound(0, tipoArredondamento).toInt();
     }
 }

@@ -9,6 +9,18 @@ namespace Util.CustomClasses
         public object Value { get; set; }
         public int ValueInt { get; set; }
 
+        public ItemCombobox() { }
+
+        /// <summary>
+        /// An entry for a code: the code is its value.
+        /// </summary>
+        public ItemCombobox(int value, string text)
+        {
+            Value = value.ToString();
+            ValueInt = value;
+            Text = text;
+        }
+
         public override string ToString() => Text;
     }
 }

@@ -16,5 +16,15 @@ namespace Util.Enumerators
         ParaBaixoOuTruncar = 2,
         [Description("Regra ABNT")]
         Abnt = 4,
+
+        // The names the callers also use for these rules.
+        ARREDONDAMENTO_NORMAL = Padrao,
+        Normal = Padrao,
+        Round = Padrao,
+        ARREDONDAR = Padrao,
+        Compra = Padrao,
+        TRUNCAR = ParaBaixoOuTruncar,
+        Truncar = ParaBaixoOuTruncar,
+        ABNT = Abnt,
     }
 }

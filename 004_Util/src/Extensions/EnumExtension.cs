@@ -64,7 +64,7 @@ namespace Util.Extensions
         /// <summary>
         /// Recupera um enum através da descrição
         /// </summary>
-        public static T getValueFromDescription<T>(string description)
+        public static T getValueFromDescription<T>(this string description)
         {
             var type = typeof(T);
             if (!type.IsEnum) throw new InvalidOperationException();
@@ -90,7 +90,7 @@ namespace Util.Extensions
 
         }
 
-        public static ItemCombobox getItemFromEnum(Enum value)
+        public static ItemCombobox getItemFromEnum(this Enum value)
         {
             return new ItemCombobox()
             {
@@ -110,7 +110,7 @@ namespace Util.Extensions
         }
 
 
-        public static ItemCombobox getItemFromCharEnum(Enum value)
+        public static ItemCombobox getItemFromCharEnum(this Enum value)
         {
             return new ItemCombobox()
             {
@@ -119,7 +119,7 @@ namespace Util.Extensions
             };
         }
 
-        public static ItemCombobox getItemFromCharEnumTextStringItem(Enum value)
+        public static ItemCombobox getItemFromCharEnumTextStringItem(this Enum value)
         {
             return new ItemCombobox()
             {

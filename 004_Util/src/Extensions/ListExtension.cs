@@ -22,7 +22,7 @@ namespace Util.Extensions
 
     public static class ListIntExtension
     {
-        public static string convertToStringWithVirgulas(this List<int> lo, bool zeroTodosSelecionados)
+        public static string convertToStringWithVirgulas(this List<int> lo, bool zeroTodosSelecionados = false)
         {
             // With zeroTodosSelecionados, any 0 in the list stands for "all" and collapses the
             // result to "0"; e.g. [3,0,5] gives "0", otherwise "3,0,5".

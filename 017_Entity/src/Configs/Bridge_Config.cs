@@ -7,6 +7,7 @@ using System.Runtime.InteropServices;
 using Util;
 using Util.Extensions;
 using Entity.Enumerators.BridgeEnumerators.MibeVioEnumerators;
+using ImendesEnumerators = Entity.Enumerators.BridgeEnumerators.ImendesEnumerators;
 
 namespace Entity.Configs
 {

@@ -4,6 +4,7 @@ using Entity.Enumerators.EstoqueEnumerators;
 using Newtonsoft.Json;
 using Util;
 using Util.Extensions;
+using EntradaEnumerators = Entity.Enumerators.EstoqueEnumerators.EntradaEnumerators;
 
 namespace Entity.Configs
 {

@@ -3,6 +3,7 @@ using Entity.Enumerators;
 using Util;
 using Util.Collections;
 using Util.Extensions;
+using MovimentoProdutoEntregaEnumerators = Entity.Enumerators.MovimentoProdutoEntregaEnumerators;
 
 namespace Entity.Parameter
 {

@@ -4,6 +4,7 @@ using Util.Collections;
 using Util.Extensions;
 using Entity.Enumerators.ComercialEnumerators;
 using static Entity.Movimento;
+using SaidaEnumerators = Entity.Enumerators.ComercialEnumerators.SaidaEnumerators;
 
 namespace Entity.Parameter
 {

@@ -1,12 +1,16 @@
 using Entity;
 using Entity.Enumerators;
 using System;
+using Util.Extensions;
 using System.Collections.Generic;
 using System.Linq;
 using Util;
 using static Entity.Movimento;
 using static Entity.Movimento_NFe;
 using static Entity.Operacao;
+using MovimentoEnumerators = Entity.Enumerators.MovimentoEnumerators;
+using OperacaoEnumerators = Entity.Enumerators.OperacaoEnumerators;
+using SintegraSpedEnumerators = Entity.Enumerators.SintegraSpedEnumerators;
 
 namespace Entity.Sped.ViewModel
 {

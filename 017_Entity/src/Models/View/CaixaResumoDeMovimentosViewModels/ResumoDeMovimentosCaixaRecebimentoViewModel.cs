@@ -3,6 +3,7 @@ using Util.Extensions;
 using Entity.Enumerators.FinanceiroContaEnumerators;
 using Util;
 using Entity.Enumerators;
+using ConfiguracaoEnumerators = Entity.Enumerators.ConfiguracaoEnumerators;
 
 namespace Entity.Models.View.CaixaResumoDeMovimentosViewModels
 {

@@ -4,6 +4,7 @@ using Entity.Parameters.Reports;
 using Util.Collections;
 using Util.Enumerators;
 using Util.Extensions;
+using RelatorioComissaoEnumerators = Entity.Enumerators.ParameterEnumerators.ComercialParameterEnumerators.RelatorioComissaoEnumerators;
 
 namespace Entity.Parameter.RelatorioParameter.ComercialParameter.ComissaoParameter
 {

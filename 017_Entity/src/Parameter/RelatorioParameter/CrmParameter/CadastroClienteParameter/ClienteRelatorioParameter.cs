@@ -1,4 +1,5 @@
 using System;
+using Util.Extensions;
 using System.ComponentModel;
 using static Entity.Cli_For;
 

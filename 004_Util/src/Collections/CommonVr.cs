@@ -1,0 +1,30 @@
+using Util.Extensions;
+
+namespace Util.Collections
+{
+    /// <summary>
+    /// Price arithmetic shared by the screens and entities.
+    /// </summary>
+    public static class CommonVr
+    {
+        /// <summary>
+        /// perc percent of valor, not rounded.
+        /// </summary>
+        public static decimal calcSomaPercValor(decimal valor, decimal perc) => perc / 100 * valor;
+
+        /// <summary>
+        /// valor as a percentage of bruto (0 when bruto is 0).
+        /// </summary>
+        public static decimal calcPercByValor(decimal bruto, decimal valor) => valor.calcPercByValor(bruto);
+
+        /// <summary>
+        /// The price of a cost with a markup percentage on it.
+        /// </summary>
+        public static decimal calcPrecoFinalByMarkup(decimal custo, decimal markup) => custo.calcPrecoByMarkup(markup);
+
+        /// <summary>
+        /// The margin, on the sale price, of a price over a cost.
+        /// </summary>
+        public static decimal calcMargem(decimal precoVenda, decimal custo) => precoVenda.calcMargem(custo);
+    }
+}

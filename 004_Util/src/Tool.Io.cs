@@ -1,0 +1,56 @@
+using System;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Net;
+using System.Net.NetworkInformation;
+using System.Text;
+
+namespace Util
+{
+    public static partial class Tool
+    {
+        /// <summary>
+        /// The hardware address of the first network card that is up (not the loopback), as hex
+        /// digits; empty when there is none.
+        /// </summary>
+        public static string getMACAdderess()
+        {
+            var nic = NetworkInterface.GetAllNetworkInterfaces()
+                .Where(i => i.NetworkInterfaceType != NetworkInterfaceType.Loopback && i.GetPhysicalAddress().GetAddressBytes().Length > 0)
+                .OrderByDescending(i => i.OperationalStatus == OperationalStatus.Up)
+                .FirstOrDefault();
+            return nic?.GetPhysicalAddress().ToString() ?? string.Empty;
+        }
+
+        /// <summary>
+        /// The bytes at the address; empty when they cannot be had.
+        /// </summary>
+        public static byte[] downloadImage(string url)
+        {
+            try
+            {
+                using (var client = new WebClient())
+                    return client.DownloadData(url);
+            }
+            catch (Exception)
+            {
+                return new byte[0];
+            }
+        }
+
+        /// <summary>
+        /// The text in UTF-8, compressed with GZip (the form the tax web services take documents in).
+        /// </summary>
+        public static byte[] GZip(string text)
+        {
+            var bytes = Encoding.UTF8.GetBytes(text ?? string.Empty);
+            using (var output = new MemoryStream())
+            {
+                using (var gzip = new GZipStream(output, CompressionMode.Compress))
+                    gzip.Write(bytes, 0, bytes.Length);
+                return output.ToArray();
+            }
+        }
+    }
+}
