@@ -78,7 +78,7 @@ namespace Entity {
             fileName = getArqIdFileName();
 
          // A missing file throws here, before the "ArqId inválido" wrapping below.
-         string[] arq = File.ReadAllLines(localBin + "\\" + fileName);
+         string[] arq = File.ReadAllLines(Path.Combine(localBin, fileName));
          var arqID = convertToArqId(arq);
 
          return arqID;
@@ -176,7 +176,7 @@ namespace Entity {
       static private void saveArqId(ArqID arq, String fileName) {
          var localBin = Login.get.isWebService ? AppDomain.CurrentDomain.BaseDirectory : Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
          // FileMode.Truncate requires the file to exist and empties it before writing.
-         FileStream arqStream = new FileStream(localBin + "\\" + fileName, FileMode.Truncate, FileAccess.Write);
+         FileStream arqStream = new FileStream(Path.Combine(localBin, fileName), FileMode.Truncate, FileAccess.Write);
 
          StreamWriter arqStreamWriter = new StreamWriter(arqStream);
          String arqJson = JsonConvert.SerializeObject(arq, Formatting.Indented);

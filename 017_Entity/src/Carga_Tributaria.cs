@@ -1,4 +1,6 @@
 using System;
+using Util;
+using Util.Enumerators;
 using Util.Extensions;
 
 namespace Entity

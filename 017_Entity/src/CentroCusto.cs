@@ -1,4 +1,7 @@
 using System;
+using Util;
+using Util.Enumerators;
+using Util.Extensions;
 
 namespace Entity
 {

@@ -1,4 +1,6 @@
 using System;
+using Util;
+using Util.Extensions;
 using System.Windows.Media.Imaging;
 using System.IO;
 using System.Runtime.Serialization;

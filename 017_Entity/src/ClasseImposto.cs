@@ -26,7 +26,7 @@ namespace Entity
         /// New instances start with the Normal status; Operacoes and Nome start non-null so callers
         /// need no null checks.
         /// </summary>
-        public int Status                               { get; set; } = Enumerators.Registro.Status.Normal.toInt();
+        public int Status                               { get; set; } = Util.Enumerators.Registro.Status.Normal.toInt();
         public List<ClasseImpostoOperacao> Operacoes    { get; set; } = new List<ClasseImpostoOperacao>();
         public bool SaveWeb                             { get; set; } = false;
 
@@ -429,7 +429,7 @@ namespace Entity
         public static bool isInstrucaoNormativa1518Goias(Movimento movimento, Movimento_Produto movimentoProduto)
         {
             return Login.get.Filial.isRegimeNormal() &&
-                Login.get.Filial.UF.Equals(Enumerators.UF.GO.toStringDescription()) &&
+                Login.get.Filial.UF.Equals(Util.Enumerators.UF.GO.toStringDescription()) &&
                 movimentoProduto.ICMS_CST.EndsWith("90");
         }
     }

@@ -1,5 +1,6 @@
 namespace Entity {
    using System;
+   using Util.Enumerators;
    using System.Collections.Generic;
    using System.Linq;
 

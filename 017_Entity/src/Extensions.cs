@@ -678,12 +678,12 @@ namespace Entity
         public static void fillFrom_TIPO_DATA(this ComboBoxEdit cbe)
         {
             cbe.Items.Clear();
-            foreach (var tipoData in Enum.GetValues(typeof(TIPO_DATA)))
+            foreach (var tipoData in Enum.GetValues(typeof(TipoData)))
             {
                 var item = new ItemCombobox
                 {
-                    Text = ((TIPO_DATA)tipoData).toStringDescription(),
-                    Value = ((TIPO_DATA)tipoData).toInt().ToString()
+                    Text = ((TipoData)tipoData).toStringDescription(),
+                    Value = ((TipoData)tipoData).toInt().ToString()
                 };
 
                 cbe.Items.Add(item);
@@ -754,12 +754,12 @@ namespace Entity
         public static void fillFrom_TOTALIZADOR_VENDAS_ORDER_BY(this ComboBoxEdit cbe)
         {
             cbe.Items.Clear();
-            foreach (var tipoData in Enum.GetValues(typeof(TOTALIZADOR_VENDAS_ORDER_BY)))
+            foreach (var tipoData in Enum.GetValues(typeof(Parameters.Reports.Comercial.RelTotalizadorVendaParameter.ORDEM_REL_VENDA)))
             {
                 var item = new ItemCombobox
                 {
-                    Text = ((TOTALIZADOR_VENDAS_ORDER_BY)tipoData).toStringDescription(),
-                    Value = ((TOTALIZADOR_VENDAS_ORDER_BY)tipoData).toInt().ToString()
+                    Text = ((Parameters.Reports.Comercial.RelTotalizadorVendaParameter.ORDEM_REL_VENDA)tipoData).toStringDescription(),
+                    Value = ((Parameters.Reports.Comercial.RelTotalizadorVendaParameter.ORDEM_REL_VENDA)tipoData).toInt().ToString()
                 };
 
                 cbe.Items.Add(item);

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Util.Extensions;
 using TipoRecebivelContrato = Entity.Enumerators.ContratoEnumerators.TipoRecebivelContrato;
+using TipoIntervaloContrato = Entity.Enumerators.ContratoEnumerators.TipoIntervaloContrato;
 
 namespace Entity
 {

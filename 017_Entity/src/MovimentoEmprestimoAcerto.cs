@@ -1,4 +1,5 @@
 using System;
+using Util;
 using Util.Extensions;
 using Util.Enumerators;
 

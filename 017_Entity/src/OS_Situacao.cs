@@ -1,4 +1,5 @@
 using System;
+using Util;
 using Util.Enumerators;
 using System.Windows.Media;
 using Util.Extensions;

@@ -58,7 +58,7 @@ namespace Entity
             Qtde = decimal.Zero;
             DataAlteracao = Tool.getDefaultDateTime();
             Id = 0;
-            Status = Enumerators.Registro.Status.Inserido.toInt();
+            Status = Util.Enumerators.Registro.Status.Inserido.toInt();
             Tipo = TIPO.NONE.toInt();
             Desagregacao__Qtde = decimal.Zero;
             SaveWeb = false;

@@ -114,7 +114,7 @@ namespace Entity
             CustoOperacional = decimal.Zero;
             CustoReposicao = decimal.Zero;
             IcmsCompraValor = decimal.Zero;
-            Status = Enumerators.Registro.Status.Inserido.toInt();
+            Status = Util.Enumerators.Registro.Status.Inserido.toInt();
             // New records start flagged as changed, with Status set to inserted.
             PrecoAlterado = true;
             IdMercos = 0;
@@ -156,7 +156,7 @@ namespace Entity
 
         public bool isNotApagado()
         {
-            return !Status.Equals(Enumerators.Registro.Status.Apagado.toInt());
+            return !Status.Equals(Util.Enumerators.Registro.Status.Apagado.toInt());
         }
 
         public bool isCustoMedio()

@@ -65,7 +65,7 @@ namespace Entity
             Qtde = 0.0M;
             Perc = 0.0M;
             Valor = 0.0M;
-            Status = Enumerators.Registro.Status.Inserido.toInt();
+            Status = Util.Enumerators.Registro.Status.Inserido.toInt();
             DataAlteracao = Tool.getDefaultDateTime();
             QtdeMaxima = 0;
             IdScanntech = 0;
@@ -179,7 +179,7 @@ namespace Entity
         public void setPromocaoEncerradoForCampanha()
         {
             EncerradoCampanhaPromocional = true;
-            Status = Enumerators.Registro.Status.Apagado.toInt();
+            Status = Util.Enumerators.Registro.Status.Apagado.toInt();
         }
 
         /// <summary>

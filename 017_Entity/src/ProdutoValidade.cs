@@ -29,7 +29,7 @@ namespace Entity
             Produto__Ide = Guid.Empty;
             Validade = Tool.getDefaultDateTime();
             DataAlteracao = Tool.getDefaultDateTime();
-            Status = Enumerators.Registro.Status.Inserido.toInt();
+            Status = Util.Enumerators.Registro.Status.Inserido.toInt();
             Filial = 0;
         }
 

@@ -120,7 +120,7 @@ namespace Entity {
             this.SituacaoData = Tool.getDefaultDateTime();
             this.SituacaoAlteradoPor = new Funcionario();
             this.Mdfe__Ide = Guid.Empty;
-            this.Status = (int)Enumerators.Registro.Status.Ativo;
+            this.Status = (int)Util.Enumerators.Registro.Status.Ativo;
             this.DataAlteracao = Tool.getDefaultDateTime();
 
             // Many getters enumerate this list, so it must not be null.

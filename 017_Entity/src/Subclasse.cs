@@ -42,7 +42,7 @@ namespace Entity
             this.Codigo = 0;
             this.DataAlteracao = Tool.getDefaultDateTime();
             this.Subclasse_Foto = new Subclasse_Foto();
-            this.Status = (int)Enumerators.Registro.Status.Ativo;
+            this.Status = (int)Util.Enumerators.Registro.Status.Ativo;
             this.IdNuvemShop = 0;
             this.Ide = Guid.Empty;
             this.SaveWeb = false;

@@ -1,4 +1,5 @@
 using System;using Util.Extensions;
+using Util;
 using Util.Enumerators;
 
 namespace Entity

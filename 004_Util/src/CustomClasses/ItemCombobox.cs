@@ -6,7 +6,7 @@ namespace Util.CustomClasses
     public class ItemCombobox
     {
         public string Text { get; set; }
-        public object Value { get; set; }
+        public string Value { get; set; }
         public int ValueInt { get; set; }
 
         public ItemCombobox() { }

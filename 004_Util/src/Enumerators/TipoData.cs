@@ -12,5 +12,14 @@ public enum TipoData
     /// </summary>
     [Description("Data")] Data = 1,
     [Description("Data e hora")] DataHora = 2, 
-    [Description("Data e hora efetivado")] DataHoraEfetivado = 3
+    [Description("Data e hora efetivado")] DataHoraEfetivado = 3,
+
+    // The names the callers also use: the plain date (the default of the reports and searches)
+    // and the date with its time.
+    DataViewer = Data,
+    Movimento = Data,
+    DataLancamento = Data,
+    EntradaSaida = Data,
+    MovimentoIntegracao = DataHora,
+    Cadastro = DataHora
 }

@@ -118,5 +118,81 @@ namespace Entity.Enumerators
             PRODUTO_ENCONTRADO__9490 = 9490,
             _9490 = PRODUTO_ENCONTRADO__9490
         }
+        /// <summary>
+        /// cStat answers of the tax authority (and of the SAT) to an invoice or an event.
+        /// </summary>
+        public enum RetornoRecepcaoEventoEnumerator
+        {
+            AutorizadoParaUso = 100,
+            EventoRegistradoVinculadoNfe = 135,
+            EventoRegistradoVinculadoANF = EventoRegistradoVinculadoNfe,
+            AutorizadoParaUsoPoremForaDoPrazo = 150,
+            CancelamentoForaPrazo = 155,
+            DuplicidadeNfe = 204,
+            DuplicidadeNfeComDiferencaChaveDeAcesso = 539,
+            SatCancelado = 7000
+        }
+
+        /// <summary>
+        /// The colour an invoice's situation is shown in; None shows no colour.
+        /// </summary>
+        public enum CorSituacaoDfeEnumerator
+        {
+            [Description("")]
+            None = 0,
+            [Description("#4CAF50")]
+            Autorizada = 1,
+            [Description("#F44336")]
+            Cancelada = 2,
+            [Description("#9E9E9E")]
+            Inutilizada = 3,
+            [Description("#FF9800")]
+            Contigencia = 4,
+            [Description("#FFC107")]
+            Pendente = 5
+        }
+
+        /// <summary>
+        /// opSimpNac of the NFS-e: the issuer's standing in the Simples Nacional.
+        /// </summary>
+        public enum SituacaoSimplesNacionalEnumerator
+        {
+            NaoOptante = 1,
+            OptanteMei = 2,
+            OptanteMicroEmpresa = 3
+        }
+
+        /// <summary>
+        /// regEspTrib of the NFS-e: the special municipal regime; Nenhum for none.
+        /// </summary>
+        public enum RegimeEspecialMunicipalEnumerator
+        {
+            Nenhum = 0
+        }
+
+        /// <summary>
+        /// How a branch sends its NFS-e: to its city's web service or to the national system.
+        /// </summary>
+        public enum NfseTipoIntegracaoEnumerator
+        {
+            WebService = 0,
+            NfseNacional = 1
+        }
+
+        /// <summary>
+        /// indImport of a fuel: national or imported.
+        /// </summary>
+        public enum IndicadorImportacaoCombustivelEnumerator
+        {
+            Nacional = 0
+        }
+
+        /// <summary>
+        /// tpOperGov: the kind of operation with a government body.
+        /// </summary>
+        public enum TipoOperacaoEnteGovernamentalEnumerator
+        {
+            Recebimento = 2
+        }
     }
 }

@@ -1,3 +1,4 @@
+using Entity.Enumerators.CresceVendasEnumerators;
 using Newtonsoft.Json;
 using System;
 using Util;

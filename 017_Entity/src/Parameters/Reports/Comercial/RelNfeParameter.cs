@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using Entity.Collections;
 using Util.Collections;
 using Util.Enumerators;
 using Util.Extensions;

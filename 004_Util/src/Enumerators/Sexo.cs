@@ -1,0 +1,19 @@
+using System.ComponentModel;
+
+namespace Util.Enumerators
+{
+    /// <summary>
+    /// A person's sex; 0 is not informed.
+    /// </summary>
+    public enum Sexo
+    {
+        [Description("Não informado")]
+        NaoInformado = 0,
+        None = NaoInformado,
+        Indefinido = NaoInformado,
+        [Description("Masculino")]
+        Masculino = 1,
+        [Description("Feminino")]
+        Feminino = 2
+    }
+}
