@@ -29,6 +29,8 @@ namespace Entity
         public DateTime DataAlteracao { get; set; }
         public bool SaveWeb { get; set; }
 
+        public string getCodigoNome() => $"{Codigo} - {Nome}";
+
         public ContaBancaria()
         {
             Filial = new Filial();

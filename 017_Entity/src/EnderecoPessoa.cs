@@ -45,6 +45,17 @@ namespace Entity
         public int Status { get; set; }
         public bool SaveWeb { get; set; }
 
+        public bool isTipoCobranca() => Descricao.Equals(TIPO_ENDERECO.COBRANCA.toStringDescription());
+
+        public bool isNotTipoCobranca() => !isTipoCobranca();
+
+        /// <summary>
+        /// The address has what an electronic invoice needs: street, number, district, city and state.
+        /// </summary>
+        public bool isValidaEnderecoNFe() => Logradouro.isNotEmpty() && Numero.isNotEmpty() && Bairro.isNotEmpty() && Cidade.isNotEmpty() && Uf.isNotEmpty();
+
+        public bool isNotValidaEnderecoNFe() => !isValidaEnderecoNFe();
+
         public EnderecoPessoa()
         {
             Cidades = new Cidades();

@@ -356,7 +356,7 @@ namespace Entity
                 // These logo entries sit in the NFe region but are custom fields, not NFe data.
                 // The same logo field is listed again under CUSTOM_FIELD_RECEBIVEIS.
                 retorno.Add(new Entity.Field("Partner - Logo", Entity.LayoutImpressao.CUSTOM_FIELDS.PARTNER_LOGO.ToString(), Field.TypeObjetos.CUSTOM_FIELD, false, false));
-                retorno.Add(new Entity.Field("LORDETRA Tech - Logo", Entity.LayoutImpressao.CUSTOM_FIELDS.VR_SYSTEM_LOGO.ToString(), Field.TypeObjetos.CUSTOM_FIELD, false, false));
+                retorno.Add(new Entity.Field("LORDETRA Tech - Logo", Entity.LayoutImpressao.CUSTOM_FIELDS.MELLETIA_LOGO.ToString(), Field.TypeObjetos.CUSTOM_FIELD, false, false));
 
                 #endregion
                 #region "NFCe"
@@ -873,7 +873,7 @@ namespace Entity
                 retorno.Add(new Field("Histórico - Saldo final", Tool.GETNAME<string>(i => objMovimentoProdutoWrapper.getSaldo_Final), Field.TypeObjetos.HISTORICO_PRODUTO));
                 // The logo and print date here belong to the CUSTOM_FIELD_RECEBIVEIS category used
                 // for receivables layouts, despite the history region.
-                retorno.Add(new Field("LORDETRA Tech - Logo", Entity.LayoutImpressao.CUSTOM_FIELDS.VR_SYSTEM_LOGO.ToString(), Field.TypeObjetos.CUSTOM_FIELD_RECEBIVEIS, false, false));
+                retorno.Add(new Field("LORDETRA Tech - Logo", Entity.LayoutImpressao.CUSTOM_FIELDS.MELLETIA_LOGO.ToString(), Field.TypeObjetos.CUSTOM_FIELD_RECEBIVEIS, false, false));
                 retorno.Add(new Field("Data da impressão", Entity.LayoutImpressao.CUSTOM_FIELDS.DATA_IMPRESSAO.ToString(), Field.TypeObjetos.CUSTOM_FIELD_RECEBIVEIS, false, false));
 
                 #endregion

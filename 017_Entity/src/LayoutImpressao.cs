@@ -232,6 +232,7 @@ namespace Entity
         /// </summary>
         public enum GRUPO
         {
+            NONE = 0,
             CHARACTERES_LINHA = 1,
             TIPO,
             FONTE,

@@ -122,7 +122,13 @@ namespace Entity
             [System.ComponentModel.Description("Emissão própria")]
             PROPRIO = 0,
             [System.ComponentModel.Description("Terceiros")]
-            TERCEIROS = 1
+            TERCEIROS = 1,
+
+            // Whether the movement has an invoice (fiscal) or is a pre-sale without one.
+            FISCAL = 2,
+            NORMAL = FISCAL,
+            PRE_VENDA = 3,
+            NOTA_ACERTO = PRE_VENDA
         }
 
         #endregion

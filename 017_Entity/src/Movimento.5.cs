@@ -208,29 +208,29 @@ namespace Entity
             // Add-on lines are left out of this grouping. They are counted below through their
             // parent's Produtos_Adicionais list instead.
             var itensAgrupadosPorIde = (from itm in ProdutosNaoCancelados
-                                        where !itm.isProdutoAdicional()
-                                        group itm by new { itm.Produto_Composicao.Ide, itm.Produto.Enumerador } into grp
+                                        where !itm.isAdicional()
+                                        group itm by new { itm.Composicao.Ide, ProdutoIde = itm.Produto.Ide } into grp
                                         select new Movimento_Produto
                                         {
                                             Qtde = grp.Sum(i => i.Qtde),
                                             Produto = grp.Select(i => i.Produto).FirstOrDefault(),
-                                            Produto_Composicao = grp.Select(i => i.Produto_Composicao).FirstOrDefault(),
+                                            Composicao = grp.Select(i => i.Composicao).FirstOrDefault(),
                                             Usocompartilhado_Desconto = grp.Sum(i => i.Usocompartilhado_Desconto),
                                             Usocompartilhado__Percentual = grp.Sum(i => i.Usocompartilhado__Percentual),
                                             Usocompartilhado_Promocao__Valor = grp.Sum(i => i.Usocompartilhado_Promocao__Valor),
                                         }).ToList();
             // The add-ons are gathered from the main lines' Produtos_Adicionais collections, not
             // from add-on lines standing alone in the list.
-            if (ProdutosNaoCancelados.Any(i => i.isProdutoAdicional()))
+            if (ProdutosNaoCancelados.Any(i => i.isAdicional()))
             {
                 //- Adiciona Itens Adicionais
-                List<Movimento_Produto> itensAdicionais = (from itm in ProdutosNaoCancelados.Where(i => !i.isProdutoAdicional()).SelectMany(i => i.Produtos_Adicionais)
-                                                           group itm by new { itm.Produto_Composicao.Ide, itm.Produto.Enumerador } into grp
+                List<Movimento_Produto> itensAdicionais = (from itm in ProdutosNaoCancelados.Where(i => !i.isAdicional()).SelectMany(i => i.Adicionais)
+                                                           group itm by new { itm.Composicao.Ide, ProdutoIde = itm.Produto.Ide } into grp
                                                            select new Movimento_Produto
                                                            {
                                                                Qtde = grp.Sum(i => i.Qtde),
                                                                Produto = grp.Select(i => i.Produto).FirstOrDefault(),
-                                                               Produto_Composicao = grp.Select(i => i.Produto_Composicao).FirstOrDefault(),
+                                                               Composicao = grp.Select(i => i.Composicao).FirstOrDefault(),
                                                                Usocompartilhado_Desconto = grp.Sum(i => i.Usocompartilhado_Desconto),
                                                                Usocompartilhado__Percentual = grp.Sum(i => i.Usocompartilhado__Percentual),
                                                                Usocompartilhado_Promocao__Valor = grp.Sum(i => i.Usocompartilhado_Promocao__Valor),
@@ -241,7 +241,7 @@ namespace Entity
                     // A grouped item that has itensAgrupados absorbs the quantity of any add-on
                     // whose composition Ide matches one of them. For example, a group of 2 with
                     // matched add-ons of 1 and 3 ends at 6.
-                    itemAgrupado.Qtde += itensAdicionais.Where(i => itemAgrupado.itensAgrupados.Any(r => r.Ide == i.Produto_Composicao.Ide)).Sum(i => i.Qtde);
+                    itemAgrupado.Qtde += itensAdicionais.Where(i => itemAgrupado.itensAgrupados.Any(r => r.Ide == i.Composicao.Ide)).Sum(i => i.Qtde);
                 }
                 
                 // Add-ons without itensAgrupados are appended as lines of their own. Those with

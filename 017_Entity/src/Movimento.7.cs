@@ -11,7 +11,7 @@ namespace Entity
         /// unit price, and per salesperson when agruparVendedor is true. Items that pass
         /// isNotEnabelForAgrupado are appended unchanged after the merged lines.
         /// </summary>
-        private static List<Movimento_Produto> createListAgrupadaDeItens(List<Movimento_Produto> itensParaAgrupar, List<Movimento_Produto> produtosNaoCancelados, bool agruparVendedor)
+        private static List<Movimento_Produto> createListAgrupadaDeItens(List<Movimento_Produto> itensParaAgrupar, List<Movimento_Produto> produtosNaoCancelados, bool agruparVendedor = false)
         {
             // ToList never returns null, so the fallback list is never used.
             var movimentosProdutoGlobaisAtivos = itensParaAgrupar

@@ -31,6 +31,11 @@ namespace Entity
         public int Status { get; set; }
         public bool SaveWeb { get; set; }
 
+        /// <summary>
+        /// "CPF:" or "CNPJ:" (by the number of digits) followed by the number.
+        /// </summary>
+        public string getDescricaoCpfCnpj() => (CNPJ.removeCaracteresEspeciais().Length.Equals(11) ? "CPF:" : "CNPJ:") + CNPJ;
+
         public MovimentoDocumentoReferenciado()
         {
             Ide = Guid.Empty;

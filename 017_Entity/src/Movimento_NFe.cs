@@ -61,7 +61,8 @@ namespace Entity
             ContingenciaFSDA,
             ContingenciaSVCAN,
             ContingenciaSVCRS,
-            ContingenciaOffLine = 9
+            ContingenciaOffLine = 9,
+            NORMAL = Normal
         }
 
         public enum AMBIENTE

@@ -186,7 +186,7 @@ namespace Entity
             NatRecPisCofins = string.Empty;
             FormaPagamentoDesconto = decimal.Zero;
             FormaPagamentoJuros = decimal.Zero;
-            IdMercos = 0L;
+            IdMercos = 0;
             this.ProdutoPromocao = new ProdutoPromocao();
             // One chained assignment zeroes all ISS and withholding values and rates, both
             // commission values and CustoMedio; a field added to the chain takes 0.00M.

@@ -49,6 +49,11 @@ namespace Entity
         public string CodigoReferenciaLocal { get; set; }
         public string PosIdOrder { get; set; }
 
+        /// <summary>
+        /// A Pix through Shipay whose payment has not been confirmed yet.
+        /// </summary>
+        public bool isPixShipayPendente() => ModeloTEF.Equals(Enumerators.Tef.ModeloTef.PixShipay.toInt()) && Arq_Confirmacao_Venda.isEmpty();
+
         public Movimento_TEF()
         {
             Ide = Guid.Empty;

@@ -26,6 +26,13 @@ namespace Entity
         public bool SaveWeb { get; set; }
         public string IdIntegracao { get; set; }
 
+        /// <summary>
+        /// The account's colour for the lists; no colour is transparent.
+        /// </summary>
+        public System.Windows.Media.SolidColorBrush getBrush => string.IsNullOrEmpty(Cor)
+            ? new System.Windows.Media.SolidColorBrush(new System.Windows.Media.Color())
+            : (System.Windows.Media.SolidColorBrush)new System.Windows.Media.BrushConverter().ConvertFromString(Cor);
+
         public PlanoConta1()
         {
             PlanoConta2 = new PlanoConta2();

@@ -31,16 +31,18 @@ namespace DevExpress.Xpf.Core
     {
         public static System.Windows.Media.ImageSource CreateImageSource(Uri uri) => new System.Windows.Media.DrawingImage();
     }
-}
 
-namespace DevExpress.Xpf.Core.Native
-{
     public static class DXImageHelper
     {
         /// <summary>
         /// The pack URI of an image of the DevExpress image library.
         /// </summary>
         public static Uri GetImageUri(string path) => new Uri("pack://application:,,,/DevExpress.Images;component/" + path, UriKind.Absolute);
+
+        /// <summary>
+        /// An image of the DevExpress image library; the stand-in has none and gives an empty image.
+        /// </summary>
+        public static System.Windows.Media.ImageSource GetImageSource(string path) => new System.Windows.Media.DrawingImage();
     }
 }
 

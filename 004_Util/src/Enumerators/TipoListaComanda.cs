@@ -8,5 +8,6 @@ namespace Util.Enumerators;
 public enum TipoListaComanda
 {
     [Description("Todas")] Todas = 0,
-    [Description("Em aberto")] EmAberto = 1
+    [Description("Em aberto")] EmAberto = 1,
+    [Description("Nenhuma")] Nenhum = 2
 }

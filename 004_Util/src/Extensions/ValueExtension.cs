@@ -8,6 +8,12 @@ namespace Util.Extensions
     /// </summary>
     public static class ValueExtension
     {
+        public static bool equalsEnum(this Enum value, Enum compare) => value.Equals(compare);
+
+        public static bool isNull(this object value) => value == null;
+
+        public static bool isNotNull(this object value) => value != null;
+
         public static bool isNotGreaterThanZero(this decimal value) => value <= 0;
 
         /// <summary>

@@ -1,5 +1,6 @@
 using System.ComponentModel;
 using System.Windows.Media;
+using DevExpress.Xpf.Core;
 using Util.Extensions;
 
 namespace Entity.Designer

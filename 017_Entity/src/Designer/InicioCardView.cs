@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System.Windows.Media;
 using DevExpress.Xpf.Core;
-using DevExpress.Xpf.Core.Native;
 using Util.Extensions;
 
 namespace Entity.Designer
