@@ -1,0 +1,51 @@
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.IO;
+using Entity;
+using Xunit;
+
+namespace Tests.Entity
+{
+    /// <summary>
+    /// The program's connection string comes from the ArqID.txt beside Entity.dll, in any of the
+    /// three forms the file has had.
+    /// </summary>
+    public class ConnectionTests
+    {
+        private static readonly string senhaCriptografada = Crypto.Criptografar("s3nh@");
+
+        public static IEnumerable<object[]> Formas => new[]
+        {
+            new object[] { new[] { "[{\"Nome\":\"Default\",\"DataSource\":\"outro\",\"User\":\"x\",\"Password\":\"y\",\"Timeout\":5},",
+                                   "{\"Nome\":\"Loja\",\"DataSource\":\"srv\\\\sql\",\"User\":\"sa\",\"Password\":\"Crypto\",\"PasswordEncrypted\":\"" + senhaCriptografada + "\",\"Timeout\":15,\"Selected\":true}]" } },
+            new object[] { new[] { "{\"DataSource\":\"srv\\\\sql\",\"User\":\"sa\",\"Password\":\"Crypto\",\"PasswordEncrypted\":\"" + senhaCriptografada + "\",\"Timeout\":15}" } },
+            new object[] { new[] { "srv\\sql", "sa", "Crypto", "15", senhaCriptografada } },
+        };
+
+        [Theory]
+        [MemberData(nameof(Formas))]
+        public void getCon_reads_each_form_of_the_ArqID_file(string[] linhas)
+        {
+            var arquivo = Path.Combine(Path.GetDirectoryName(typeof(Connection).Assembly.Location), "ArqID.txt");
+            File.WriteAllLines(arquivo, linhas);
+            Connection.Instance.changeToLocal();
+
+            var con = new SqlConnectionStringBuilder(Connection.getCon());
+
+            Assert.Equal("srv\\sql", con.DataSource);
+            Assert.Equal("MibeVio", con.InitialCatalog);
+            Assert.Equal("sa", con.UserID);
+            Assert.Equal("s3nh@", con.Password);
+            Assert.Equal(15, con.ConnectTimeout);
+        }
+
+        [Fact]
+        public void Crypto_round_trips_a_password()
+        {
+            var cifrada = Crypto.Criptografar("minha senha");
+
+            Assert.NotEqual("minha senha", cifrada);
+            Assert.Equal("minha senha", Crypto.Descriptografar(cifrada));
+        }
+    }
+}
