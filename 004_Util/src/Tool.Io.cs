@@ -40,6 +40,16 @@ namespace Util
         }
 
         /// <summary>
+        /// The MD5 of the file's bytes, as lowercase hex digits.
+        /// </summary>
+        public static string getMd5ChecksumFile(string fileName)
+        {
+            using (var md5 = System.Security.Cryptography.MD5.Create())
+            using (var stream = File.OpenRead(fileName))
+                return BitConverter.ToString(md5.ComputeHash(stream)).Replace("-", string.Empty).ToLowerInvariant();
+        }
+
+        /// <summary>
         /// The text in UTF-8, compressed with GZip (the form the tax web services take documents in).
         /// </summary>
         public static byte[] GZip(string text)

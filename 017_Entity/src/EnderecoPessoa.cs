@@ -20,10 +20,10 @@ namespace Entity
         {
             [Description("Entrega")]
             ENTREGA = 1,
-            ENDERECO_ENTREGA = ENTREGA,
+            [Description("Entrega")] ENDERECO_ENTREGA = ENTREGA,
             [Description("Cobrança")]
             COBRANCA = 2,
-            BILLING = COBRANCA,
+            [Description("Cobrança")] BILLING = COBRANCA,
             [Description("Endereço CCM Pedido")]
             CLIENTE_ENDERECO_CCM_PEDIDO = 3
         }

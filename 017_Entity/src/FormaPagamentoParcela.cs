@@ -19,13 +19,13 @@ namespace Entity
         {
             [Description("Nenhum")]
             NONE = 0,
-            Nenhum = NONE,
-            NAO_UTILIZAR = NONE,
-            SEM_JUROS_DESCONTO = NONE,
+            [Description("Nenhum")] Nenhum = NONE,
+            [Description("Nenhum")] NAO_UTILIZAR = NONE,
+            [Description("Nenhum")] SEM_JUROS_DESCONTO = NONE,
             [Description("Desconto")]
             DESCONTO = 1,
-            Desconto = DESCONTO,
-            DESCONTO_CONDICAO_PAGAMENTO = DESCONTO,
+            [Description("Desconto")] Desconto = DESCONTO,
+            [Description("Desconto")] DESCONTO_CONDICAO_PAGAMENTO = DESCONTO,
             [Description("Juros simples")]
             SIMPLES = 2,
             [Description("Juros compostos")]

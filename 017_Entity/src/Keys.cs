@@ -106,7 +106,10 @@ namespace Entity
         public enum KEYS_CONFIGS
         {
             REG,
-            LIB
+            LIB,
+            // The names the settings are kept under (the name, not the number, is stored).
+            Registro,
+            Liberacao
         }
         public Keys() {
             FilialObj = new Filial();

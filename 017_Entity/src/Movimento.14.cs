@@ -125,9 +125,13 @@ namespace Entity
             TERCEIROS = 1,
 
             // Whether the movement has an invoice (fiscal) or is a pre-sale without one.
+            [System.ComponentModel.Description("Fiscal")]
             FISCAL = 2,
+            [System.ComponentModel.Description("Fiscal")]
             NORMAL = FISCAL,
+            [System.ComponentModel.Description("Pré-venda")]
             PRE_VENDA = 3,
+            [System.ComponentModel.Description("Pré-venda")]
             NOTA_ACERTO = PRE_VENDA
         }
 

@@ -9,8 +9,8 @@ namespace Util.Enumerators
     {
         [Description("Não informado")]
         NaoInformado = 0,
-        None = NaoInformado,
-        Indefinido = NaoInformado,
+        [Description("Não informado")] None = NaoInformado,
+        [Description("Não informado")] Indefinido = NaoInformado,
         [Description("Masculino")]
         Masculino = 1,
         [Description("Feminino")]

@@ -18,13 +18,13 @@ namespace Util.Enumerators
         Abnt = 4,
 
         // The names the callers also use for these rules.
-        ARREDONDAMENTO_NORMAL = Padrao,
-        Normal = Padrao,
-        Round = Padrao,
-        ARREDONDAR = Padrao,
-        Compra = Padrao,
-        TRUNCAR = ParaBaixoOuTruncar,
-        Truncar = ParaBaixoOuTruncar,
-        ABNT = Abnt,
+        [Description("Padrão")] ARREDONDAMENTO_NORMAL = Padrao,
+        [Description("Padrão")] Normal = Padrao,
+        [Description("Padrão")] Round = Padrao,
+        [Description("Padrão")] ARREDONDAR = Padrao,
+        [Description("Padrão")] Compra = Padrao,
+        [Description("Arredondar para baixo")] TRUNCAR = ParaBaixoOuTruncar,
+        [Description("Arredondar para baixo")] Truncar = ParaBaixoOuTruncar,
+        [Description("Regra ABNT")] ABNT = Abnt,
     }
 }

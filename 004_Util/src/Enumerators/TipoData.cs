@@ -16,10 +16,10 @@ public enum TipoData
 
     // The names the callers also use: the plain date (the default of the reports and searches)
     // and the date with its time.
-    DataViewer = Data,
-    Movimento = Data,
-    DataLancamento = Data,
-    EntradaSaida = Data,
-    MovimentoIntegracao = DataHora,
-    Cadastro = DataHora
+    [Description("Data")] DataViewer = Data,
+    [Description("Data")] Movimento = Data,
+    [Description("Data")] DataLancamento = Data,
+    [Description("Data")] EntradaSaida = Data,
+    [Description("Data e hora")] MovimentoIntegracao = DataHora,
+    [Description("Data e hora")] Cadastro = DataHora
 }

@@ -18,17 +18,17 @@ namespace Entity.Enumerators
             Indefinida = ' ',
             [Description("C")]
             CONTRIBUINTE = 'C',
-            C = CONTRIBUINTE,
-            Contribuinte = CONTRIBUINTE,
+            [Description("C")] C = CONTRIBUINTE,
+            [Description("C")] Contribuinte = CONTRIBUINTE,
             [Description("I")]
             ISENTO = 'I',
-            I = ISENTO,
-            Isento = ISENTO,
-            Isenta = ISENTO,
-            CONTRIBUINTE_ISENTO = ISENTO,
+            [Description("I")] I = ISENTO,
+            [Description("I")] Isento = ISENTO,
+            [Description("I")] Isenta = ISENTO,
+            [Description("I")] CONTRIBUINTE_ISENTO = ISENTO,
             [Description("N")]
             NAO_CONTRIBUINTE = 'N',
-            NaoContribuinte = NAO_CONTRIBUINTE
+            [Description("N")] NaoContribuinte = NAO_CONTRIBUINTE
         }
 
         /// <summary>
