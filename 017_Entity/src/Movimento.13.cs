@@ -4,19 +4,16 @@ using System.ComponentModel.DataAnnotations;
 using System.Data.Common;
 using System.Collections.Generic;
 using System.Linq;
-using UtilHelper;
 using Util.Extensions;
 using System.Data;
 using System.Data.Entity;
 using System.Windows;
-using DevExpress.XtraExport;
 using System.ComponentModel.Design;
-using DevExpress.XtraPrinting.Export.Pdf;
 using static Entity.Movimento_Financeiro;
-using Entity.Models.TelaMovimento;
 using Entity.Enumerators;
 using static Entity.Enumerators.DfeEnumerators;
 using Entity.Models.View.InformacoesFiscoViewModels;
+using MovimentoEnumerators = Entity.Enumerators.MovimentoEnumerators;
 
 namespace Entity
 {

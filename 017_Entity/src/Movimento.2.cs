@@ -2,11 +2,11 @@ using Util;
 using Util.Enumerators;
 using Util.Extensions;
 using Util.Interfaces;
-using Util.Statics;
 using Entity.Enumerators;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using MovimentoEnumerators = Entity.Enumerators.MovimentoEnumerators;
 
 namespace Entity
 {

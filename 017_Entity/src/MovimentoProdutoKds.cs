@@ -5,7 +5,7 @@ using Util.Extensions;
 using Util.Enumerators;
 
 using Entity.Enumerators;
-using ConstantManager.ServiceManager.EbookManager;
+using MovimentoProdutoKdsEnumerators = Entity.Enumerators.MovimentoProdutoKdsEnumerators;
 
 namespace Entity
 {

@@ -1,8 +1,6 @@
 #region
 
 
-using DevExpress.Mvvm.DataAnnotations;
-using Entity.ElementosExternos;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -13,8 +11,6 @@ using System.Runtime.Serialization;
 using System.Windows;
 using Util;
 using Util.Extensions;
-using static Entity.ClasseImpostoSemGerarBanco;
-using static Util.Reference;
 #endregion
 #pragma warning disable CS0659
 

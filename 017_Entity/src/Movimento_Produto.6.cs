@@ -1,7 +1,5 @@
 using Entity.Enumerators;
 using Entity.Enumerators.EstoqueEnumerators;
-using Entity.Helpers.Fiscal;
-using Entity.Helpers.Vendas;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -14,8 +12,7 @@ using System.Runtime.Serialization;
 using Util;
 using Util.Enumerators;
 using Util.Extensions;
-using static Entity.Banco_Produto;
-using static Entity.Financeiro.Financeiro;
+using ClasseImpostoOperacaoEnumerators = Entity.Enumerators.EstoqueEnumerators.ClasseImpostoOperacaoEnumerators;
 
 namespace Entity
 {

@@ -41,14 +41,7 @@ namespace DevExpress.Xpf.Core
 
 namespace DevExpress.Xpf.Bars
 {
-    public class BarItem : FrameworkContentElement
-    {
-    }
 
-    public class BarStaticItem : BarItem
-    {
-        public object Content { get; set; }
-    }
 
     /// <summary>
     /// Shows the bar item whose name is BarItemName.
@@ -100,7 +93,6 @@ namespace DevExpress.Xpf.LayoutControl
 
 namespace DevExpress.Xpf.Editors
 {
-    public enum MaskType { None, Numeric, DateTime }
 
     public class EditValueChangedEventArgs : RoutedEventArgs
     {
@@ -119,38 +111,7 @@ namespace DevExpress.Xpf.Editors
     /// <summary>
     /// An editor holding one value (EditValue); changing it raises EditValueChanged.
     /// </summary>
-    public class BaseEdit : Control
-    {
-        public static readonly DependencyProperty EditValueProperty = DependencyProperty.Register(
-            nameof(EditValue), typeof(object), typeof(BaseEdit),
-            new PropertyMetadata(null, (d, e) => ((BaseEdit)d).EditValueChanged?.Invoke(d, new EditValueChangedEventArgs(e.OldValue, e.NewValue))));
 
-        public object EditValue
-        {
-            get => GetValue(EditValueProperty);
-            set => SetValue(EditValueProperty, value);
-        }
-
-        public event EditValueChangedEventHandler EditValueChanged;
-
-        /// <summary>
-        /// The text shown for EditValue.
-        /// </summary>
-        public string DisplayText => EditValue?.ToString() ?? string.Empty;
-    }
-
-    public class TextEdit : BaseEdit
-    {
-        public string Text
-        {
-            get => DisplayText;
-            set => EditValue = value;
-        }
-
-        public MaskType MaskType { get; set; }
-        public string Mask { get; set; }
-        public bool MaskUseAsDisplayFormat { get; set; }
-    }
 
     public class HyperlinkEdit : BaseEdit
     {
@@ -172,33 +133,7 @@ namespace DevExpress.Xpf.Editors
         }
     }
 
-    public class ComboBoxEditItem : ContentControl
-    {
-    }
 
-    public class ComboBoxEdit : BaseEdit
-    {
-        private int selectedIndex = -1;
-
-        public bool IsTextEditable { get; set; }
-
-        public List<object> Items { get; } = new List<object>();
-
-        public int SelectedIndex
-        {
-            get => selectedIndex;
-            set
-            {
-                selectedIndex = value;
-                EditValue = SelectedItem;
-                SelectedIndexChanged?.Invoke(this, new RoutedEventArgs());
-            }
-        }
-
-        public object SelectedItem => selectedIndex >= 0 && selectedIndex < Items.Count ? Items[selectedIndex] : null;
-
-        public event RoutedEventHandler SelectedIndexChanged;
-    }
 
     public class ProgressBarStyleSettings
     {

@@ -1,8 +1,9 @@
 using System;
 using Util.Extensions;
-using static Entity.Enumerators.FinanceiroContaEnumerators;
+using Entity.Enumerators.FinanceiroContaEnumerators;
 using Util;
 using Entity.Enumerators;
+using ConfiguracaoEnumerators = Entity.Enumerators.ConfiguracaoEnumerators;
 
 namespace Entity.Models.View.CaixaResumoDeMovimentosViewModels
 {
