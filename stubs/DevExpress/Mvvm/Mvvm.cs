@@ -1,5 +1,5 @@
-// Stand-in for DevExpress (DevExpress.Mvvm and DevExpress.Mvvm.UI.Interactivity): bindable base,
-// delegate command, date range and behaviors, with the plain work each does.
+// Stand-in for DevExpress (DevExpress.Mvvm and its Native, UI and Interactivity namespaces): bindable
+// base, delegate command, date range, ForEach, visual tree walk and behaviors, with the plain work each does.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -38,6 +38,30 @@ namespace DevExpress.Mvvm
         public event EventHandler CanExecuteChanged;
         public bool CanExecute(object parameter) => canExecute?.Invoke() ?? true;
         public void Execute(object parameter) => execute();
+    }
+}
+
+namespace DevExpress.Mvvm.Native
+{
+    public static class EnumerableExtensions
+    {
+        public static void ForEach<T>(this IEnumerable<T> source, Action<T> action) { foreach (var item in source) action(item); }
+    }
+}
+
+namespace DevExpress.Mvvm.UI
+{
+    public static class LayoutTreeHelper
+    {
+        public static System.Collections.Generic.IEnumerable<DependencyObject> GetVisualChildren(DependencyObject parent)
+        {
+            for (int i = 0; i < System.Windows.Media.VisualTreeHelper.GetChildrenCount(parent); i++)
+            {
+                var child = System.Windows.Media.VisualTreeHelper.GetChild(parent, i);
+                yield return child;
+                foreach (var descendant in GetVisualChildren(child)) yield return descendant;
+            }
+        }
     }
 }
 

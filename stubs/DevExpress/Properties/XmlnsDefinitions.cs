@@ -27,7 +27,7 @@ using System.Windows.Markup;
 [assembly: XmlnsDefinition("http://schemas.devexpress.com/winfx/2008/xaml/charts", "DevExpress.Xpf.Charts")]
 [assembly: XmlnsPrefix("http://schemas.devexpress.com/winfx/2008/xaml/docking", "dxdo")]
 [assembly: XmlnsDefinition("http://schemas.devexpress.com/winfx/2008/xaml/docking", "DevExpress.Xpf.Docking")]
-[assembly: XmlnsDefinition("http://schemas.devexpress.com/winfx/2008/xaml/docking/visualelements", "DevExpress.Xpf.Docking.VisualElements")]
+[assembly: XmlnsDefinition("http://schemas.devexpress.com/winfx/2008/xaml/docking/visualelements", "DevExpress.Xpf.Docking")]
 [assembly: XmlnsPrefix("http://schemas.devexpress.com/winfx/2008/xaml/navbar", "dxn")]
 [assembly: XmlnsDefinition("http://schemas.devexpress.com/winfx/2008/xaml/navbar", "DevExpress.Xpf.NavBar")]
 [assembly: XmlnsPrefix("http://schemas.devexpress.com/winfx/2008/xaml/windowsui", "dxwui")]

@@ -168,17 +168,14 @@ namespace DevExpress.Xpf.Core.Native
         public static bool IsChildElementEx(DependencyObject root, DependencyObject element, bool useLogicalTree = false) => false;
     }
 
-    public static class LayoutTreeHelper
+    public static class DoubleExtensions
     {
-        public static System.Collections.Generic.IEnumerable<DependencyObject> GetVisualChildren(DependencyObject parent)
-        {
-            for (int i = 0; i < VisualTreeHelper.GetChildrenCount(parent); i++)
-            {
-                var child = VisualTreeHelper.GetChild(parent, i);
-                yield return child;
-                foreach (var descendant in GetVisualChildren(child)) yield return descendant;
-            }
-        }
+        public static bool IsZero(this double value) => value == 0d;
+    }
+
+    public static class BoolExtensions
+    {
+        public static Visibility ToVisibility(this bool value) => value ? Visibility.Visible : Visibility.Collapsed;
     }
 
     public static class WpfSvgRenderer

@@ -167,6 +167,7 @@ namespace DevExpress.Xpf.Editors
         public static readonly DependencyProperty NullValueButtonPlacementProperty = Dp.R<ButtonEdit, NullValueButtonPlacement?>(nameof(NullValueButtonPlacement));
         public NullValueButtonPlacement? NullValueButtonPlacement { get => (NullValueButtonPlacement?)GetValue(NullValueButtonPlacementProperty); set => SetValue(NullValueButtonPlacementProperty, value); }
         public event RoutedEventHandler DefaultButtonClick;
+        public event SpinEventHandler Spin;
     }
 
     public class ButtonInfoBase : FrameworkContentElement

@@ -26,6 +26,11 @@ namespace DevExpress.Xpf.Editors
         public void CancelPopup() => IsPopupOpen = false;
     }
 
+    public class ListItemCollection : ObservableCollection<object>
+    {
+        public void AddRange(IEnumerable items) { foreach (var item in items) Add(item); }
+    }
+
     public class BaseEditStyleSettings : DependencyObject { }
     public class ComboBoxStyleSettings : BaseEditStyleSettings { }
     public class CheckedComboBoxStyleSettings : ComboBoxStyleSettings { }
@@ -84,7 +89,7 @@ namespace DevExpress.Xpf.Editors
         public static readonly DependencyProperty FilterCriteriaProperty = Dp.R<LookUpEditBase, DevExpress.Data.Filtering.CriteriaOperator>(nameof(FilterCriteria));
         public DevExpress.Data.Filtering.CriteriaOperator FilterCriteria { get => (DevExpress.Data.Filtering.CriteriaOperator)GetValue(FilterCriteriaProperty); set => SetValue(FilterCriteriaProperty, value); }
         public object SelectedItemValue => SelectedItem;
-        public ObservableCollection<object> Items { get; } = new ObservableCollection<object>();
+        public ListItemCollection Items { get; } = new ListItemCollection();
         public void RefreshData() { }
         public void SelectAllItems() { SelectedItems.Clear(); foreach (var item in Items) SelectedItems.Add(item); }
         public void UnselectAllItems() => SelectedItems.Clear();
@@ -120,7 +125,6 @@ namespace DevExpress.Xpf.Editors
         public decimal Increment { get => (decimal)GetValue(IncrementProperty); set => SetValue(IncrementProperty, value); }
         public static readonly DependencyProperty IsFloatValueProperty = Dp.R<SpinEdit, bool>(nameof(IsFloatValue), true);
         public bool IsFloatValue { get => (bool)GetValue(IsFloatValueProperty); set => SetValue(IsFloatValueProperty, value); }
-        public event SpinEventHandler Spin;
     }
 
     public class PopupCalcEdit : PopupBaseEdit
@@ -172,7 +176,7 @@ namespace DevExpress.Xpf.Editors
         public DataTemplate ItemTemplate { get => (DataTemplate)GetValue(ItemTemplateProperty); set => SetValue(ItemTemplateProperty, value); }
         public static readonly DependencyProperty StyleSettingsProperty = Dp.R<ListBoxEdit, BaseEditStyleSettings>(nameof(StyleSettings));
         public BaseEditStyleSettings StyleSettings { get => (BaseEditStyleSettings)GetValue(StyleSettingsProperty); set => SetValue(StyleSettingsProperty, value); }
-        public ObservableCollection<object> Items { get; } = new ObservableCollection<object>();
+        public ListItemCollection Items { get; } = new ListItemCollection();
         public ObservableCollection<object> SelectedItems { get; } = new ObservableCollection<object>();
         public void SelectAll() { SelectedItems.Clear(); foreach (var item in Items) SelectedItems.Add(item); }
         public event RoutedEventHandler SelectedIndexChanged;

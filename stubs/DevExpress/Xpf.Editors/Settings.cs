@@ -61,7 +61,7 @@ namespace DevExpress.Xpf.Editors.Settings
 
     public class ComboBoxEditSettings : LookUpEditSettingsBase
     {
-        public System.Collections.ObjectModel.ObservableCollection<object> Items { get; } = new System.Collections.ObjectModel.ObservableCollection<object>();
+        public ListItemCollection Items { get; } = new ListItemCollection();
     }
 
     public class DateEditSettings : PopupBaseEditSettings { }

@@ -98,6 +98,6 @@ namespace DevExpress.Xpf.LayoutControl
         public DataTemplate ItemTemplate { get => (DataTemplate)GetValue(ItemTemplateProperty); set => SetValue(ItemTemplateProperty, value); }
         public Size MaximizedElementOriginalSize { get; set; }
         public Size GetMaxSize() => new Size(MaxWidth, MaxHeight);
-        public event EventHandler ItemsSizeChanged;
+        public event EventHandler<DevExpress.Xpf.Core.ValueChangedEventArgs<Size>> ItemsSizeChanged;
     }
 }

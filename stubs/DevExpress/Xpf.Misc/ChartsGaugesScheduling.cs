@@ -228,7 +228,7 @@ namespace DevExpress.Xpf.Scheduling
         public IList<DateTimeRange> VisibleIntervals { get; set; } = new List<DateTimeRange>();
         public event EventHandler<VisibleIntervalsChangedEventArgs> VisibleIntervalsChanged;
         public event EventHandler<PopupMenuShowingEventArgs> PopupMenuShowing;
-        public event EventHandler ActiveViewChanged;
+        public event EventHandler<DevExpress.Xpf.Core.ValueChangedEventArgs<ViewBase>> ActiveViewChanged;
         public void RefreshData() { }
     }
 
@@ -245,27 +245,5 @@ namespace DevExpress.Xpf.Scheduling.VisualData
     {
         public object Resource { get; set; }
         public DateTimeRange Interval { get; set; }
-    }
-}
-
-namespace DevExpress.Pdf
-{
-    public enum PdfPrintScaleMode { Fit, ActualSize, CustomScale }
-
-    public class PdfPrinterSettings
-    {
-        public PdfPrinterSettings() { }
-        public PdfPrinterSettings(System.Drawing.Printing.PrinterSettings settings) { Settings = settings; }
-        public System.Drawing.Printing.PrinterSettings Settings { get; }
-        public PdfPrintScaleMode ScaleMode { get; set; }
-        public float Scale { get; set; } = 100;
-    }
-
-    public class PdfDocumentProcessor : IDisposable
-    {
-        public void LoadDocument(string path) { }
-        public void LoadDocument(System.IO.Stream stream) { }
-        public void Print(PdfPrinterSettings settings) { }
-        public void Dispose() { }
     }
 }

@@ -161,11 +161,3 @@ namespace DevExpress.DataAccess.ObjectBinding
         public void EndInit() { }
     }
 }
-
-namespace DevExpress.LookAndFeel
-{
-    public class UserLookAndFeel
-    {
-        public static UserLookAndFeel Default { get; } = new UserLookAndFeel();
-    }
-}
