@@ -1,5 +1,6 @@
 // Stand-in for DevExpress (DevExpress.Data and DevExpress.Data.Linq): summary and sorting enums, the
-// custom summary event args and the LINQ instant feedback source, holding values only.
+// custom summary event args, the grid's data controller (which reads the grid's rows) and the LINQ
+// instant feedback source, holding values only.
 using System;
 using System.Linq;
 

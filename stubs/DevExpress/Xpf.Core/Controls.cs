@@ -1,5 +1,5 @@
-// Stand-in for DevExpress (DevExpress.Xpf.Core): buttons, tabs, images, theme and layout helpers,
-// holding values only.
+// Stand-in for DevExpress (DevExpress.Xpf.Core and .Native, .ConditionalFormatting): buttons, tabs,
+// images, theme and layout helpers and the small extension methods the code calls, holding values only.
 using System;
 using System.Threading;
 using System.Threading.Tasks;

@@ -1,5 +1,6 @@
-// Stand-in for DevExpress (DevExpress.Xpf.Grid): the grid views (table, card, tree list), columns,
-// bands, summaries and format conditions. Values only; the focused row handle is what was set.
+// Stand-in for DevExpress (DevExpress.Xpf.Grid): the grid views (table, card, tree list), columns and
+// their width, bands, summaries, format conditions and row data. Values only; the focused row handle is
+// what was set.
 using System;
 using System.Collections.ObjectModel;
 using System.Windows;

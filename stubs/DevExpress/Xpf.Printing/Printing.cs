@@ -1,5 +1,6 @@
-// Stand-in for DevExpress (DevExpress.Xpf.Printing): the document preview control and its command
-// provider. It holds the document source; nothing is previewed.
+// Stand-in for DevExpress (DevExpress.Xpf.Printing, with the bar actions of DevExpress.Xpf.Bars that its
+// command provider takes): the document preview control. It holds the document source; nothing is
+// previewed.
 using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;

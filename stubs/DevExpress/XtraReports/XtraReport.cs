@@ -1,5 +1,5 @@
 // Stand-in for DevExpress (DevExpress.XtraReports.UI, .Parameters, DevExpress.DataAccess): the report,
-// its bands, parameters and print tool. A report holds its bands, data source and parameters; creating,
+// its bands, parameters, print and design tools. A report holds its bands, data source and parameters; creating,
 // printing, previewing and exporting the document is a renderer's work, and does nothing here.
 using System;
 using System.Collections.Generic;
