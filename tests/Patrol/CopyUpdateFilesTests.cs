@@ -1,8 +1,9 @@
+extern alias UpdateServiceCopies;
 using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using UpdateService.BLL;
+using UpdateServiceCopies::UpdateService.BLL;
 using Xunit;
 
 namespace Tests.Patrol

@@ -1,6 +1,7 @@
 using System.ComponentModel;
 using System.Windows.Media;
 using DevExpress.Xpf.Core;
+using DevExpress.Xpf.Core.Native;
 using Util.Extensions;
 
 namespace Entity.Designer
