@@ -1,6 +1,6 @@
 using System;
 using System.Runtime.Serialization;
-using static Entity.Enumerators.FuncionarioEnumerators;
+using Entity.Enumerators.FuncionarioEnumerators;
 
 namespace ApiWs.InputModel
 {

@@ -1,6 +1,9 @@
+using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
 using Util.Extensions;
 
-namespace Util.Collections
+namespace Entity
 {
     /// <summary>
     /// Price arithmetic shared by the screens and entities.
@@ -26,5 +29,14 @@ namespace Util.Collections
         /// The margin, on the sale price, of a price over a cost.
         /// </summary>
         public static decimal calcMargem(decimal precoVenda, decimal custo) => precoVenda.calcMargem(custo);
+
+        /// <summary>
+        /// The avatar service's key of an e-mail: the MD5 of the trimmed, lower-case address, in hex.
+        /// </summary>
+        public static string hashEmailForGravatar(string email)
+        {
+            using (MD5 md5 = MD5.Create())
+                return string.Concat(md5.ComputeHash(Encoding.UTF8.GetBytes((email ?? string.Empty).Trim().ToLowerInvariant())).Select(b => b.ToString("x2")));
+        }
     }
 }
