@@ -1,7 +1,6 @@
 using Entity.Enumerators;
-using Entity.Util.Extensions;
-using Entity.Util.Interface;
 using System;
+using Util.Extensions;
 
 namespace Entity
 {

@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
-using Entity.Enumerators.ContratoEnumerators;
 using Util.Extensions;
 using TipoRecebivelContrato = Entity.Enumerators.ContratoEnumerators.TipoRecebivelContrato;
+using TipoIntervaloContrato = Entity.Enumerators.ContratoEnumerators.TipoIntervaloContrato;
 
 namespace Entity
 {

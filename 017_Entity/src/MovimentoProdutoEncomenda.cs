@@ -2,7 +2,7 @@ using System;
 using Util.Extensions;
 using Util.Enumerators;
 using Entity.Enumerators;
-using ConstantManager.ServiceManager.EbookManager;
+using MovimentoProdutoEncomendaEnumerators = Entity.Enumerators.MovimentoProdutoEncomendaEnumerators;
 
 namespace Entity
 {

@@ -2,8 +2,9 @@ using System;
 using System.Collections.Generic;
 using Util.Collections;
 using Util.Extensions;
-using static Entity.Enumerators.ComercialEnumerators;
+using Entity.Enumerators.ComercialEnumerators;
 using static Entity.Movimento;
+using SaidaEnumerators = Entity.Enumerators.ComercialEnumerators.SaidaEnumerators;
 
 namespace Entity.Parameter
 {
