@@ -61,6 +61,33 @@ namespace Entity
             Pix = (int)'X',
             [Description("M")]
             PagamentoFornecedorCredito = (int)'M',
+            // The one-letter names the Scanntech client uses, each the type above with that letter.
+            [Description("D")]
+            D = DINHEIRO,
+            [Description("C")]
+            C = CHEQUE,
+            [Description("T")]
+            T = CARTAO,
+            [Description("P")]
+            P = PARCELAMENTO,
+            [Description("R")]
+            R = TROCO,
+            [Description("L")]
+            L = CREDITO_CLIENTE,
+            [Description("I")]
+            I = CONTA_BANCARIA,
+            [Description("A")]
+            A = GERAR_CREDITO,
+            [Description("V")]
+            V = CREDITO_DE_TROCA,
+            [Description("W")]
+            W = DINHEIRO_ENTRADA,
+            [Description("E")]
+            E = CREDITO_GERADO_TROCA_MAIOR,
+            [Description("B")]
+            B = DINHEIRO_ENTRADA_GERADO_TROCA_MAIOR,
+            [Description("X")]
+            X = Pix,
         }
 
         public enum FINALIDADE

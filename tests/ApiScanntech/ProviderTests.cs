@@ -51,16 +51,17 @@ namespace Tests.ApiScanntech
         }
 
         [Fact]
-        public void a_failed_reply_raises_the_error_the_sync_logs()
+        public void rejected_data_becomes_the_error_the_sync_raises()
         {
-            using (var server = new LocalHttpServer((500, "{\"message\":\"erro interno\"}")))
+            using (var server = new LocalHttpServer((400, "{\"errorCode\":\"movimiento.invalido\"}")))
             {
                 connect(server);
 
-                var e = Assert.Throws<ExceptionFP>(() => new MovimientoProvider().sendMovimiento(venda()));
+                var response = new MovimientoProvider().sendMovimiento(venda());
 
                 Assert.Single(server.Requests);
-                Assert.Equal("Houve uma falha no envio da requisição.", e.Message);
+                var e = Assert.Throws<ExceptionFP>(() => response.validResponse());
+                Assert.Equal("Os dados enviados são inválidos", e.Message);
             }
         }
     }

@@ -3,6 +3,7 @@ using ApiScanntech.Models;
 using ApiScanntech.Utilities;
 using Entity;
 using Entity.Enumerators;
+using ScanntechEnumerators = Entity.Enumerators.ScanntechEnumerators;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,5 @@
 using Entity.Enumerators.BridgeEnumerators;
+using NuvemShopEnumerators = Entity.Enumerators.BridgeEnumerators.NuvemShopEnumerators;
 using ApiNuvemShop.Model;
 using ApiNuvemShop.Request;
 using System;

@@ -14,6 +14,9 @@ namespace Entity.Enumerators.ScanntechEnumerators
         [Description("VENDA NA LOJA")]
         VendaNaLoja = 1,
         [Description("E-COMMERCE")]
-        ECommerce = 2
+        ECommerce = 2,
+        // The name the Scanntech client gives the sale at the register.
+        [Description("VENDA NA LOJA")]
+        CAIXA = VendaNaLoja
     }
 }

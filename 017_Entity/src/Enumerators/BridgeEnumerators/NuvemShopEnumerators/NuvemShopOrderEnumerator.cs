@@ -76,5 +76,18 @@ public enum PaymentStatusNuvemShop {
     [Description("refunded")]
     Refunded = 4,
     [Description("voided")]
-    Voided = 5
+    Voided = 5,
+    // The names OrderResponse checks the store's payment_status with, one for each status above.
+    [Description("authorized")]
+    authorized = Authorized,
+    [Description("pending")]
+    pending = Pending,
+    [Description("paid")]
+    paid = Paid,
+    [Description("abandoned")]
+    abandoned = Abandoned,
+    [Description("refunded")]
+    refunded = Refunded,
+    [Description("voided")]
+    voided = Voided
 }
