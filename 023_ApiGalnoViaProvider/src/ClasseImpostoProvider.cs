@@ -4,7 +4,6 @@ using System.Text;
 using ApiGalnoVia.InputModel;
 using ApiGalnoVia.ViewModel;
 using Util.Collections;
-using ApiGalnoVia.Adapter;
 using ApiGalnoVia.Exceptions;
 
 namespace ApiGalnoVia.Provider

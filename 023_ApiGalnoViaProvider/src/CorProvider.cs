@@ -7,7 +7,6 @@ using ApiGalnoVia.ViewModel;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using Newtonsoft.Json;
-using ApiGalnoVia.Adapter;
 using ApiGalnoVia.Exceptions;
 using Util.Collections;
 

@@ -1,7 +1,5 @@
 using ApiGalnoVia.InputModel;
 using ApiGalnoVia.Model;
-using ApiGalnoVia.Utill;
-using ApiGalnoVia.Utill.Extensions;
 using ApiGalnoVia.ViewModel;
 using Newtonsoft.Json;
 using System;

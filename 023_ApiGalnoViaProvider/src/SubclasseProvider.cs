@@ -2,12 +2,10 @@ using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.Text;
-using ApiGalnoVia.Utill.Extensions;
 using Util.Collections;
 using ApiGalnoVia.InputModel;
 using ApiGalnoVia.Model;
 using System.Net.Http;
-using ApiGalnoVia.Utill;
 using ApiGalnoVia.ViewModel;
 
 namespace ApiGalnoVia.Provider

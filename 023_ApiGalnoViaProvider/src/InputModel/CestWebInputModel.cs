@@ -1,0 +1,20 @@
+using System;
+
+namespace ApiGalnoVia.InputModel
+{
+    /// <summary>
+    /// Cest as it is sent to the cloud service; members map by name to and from the entity.
+    /// </summary>
+    public class CestWebInputModel : BaseWebInputModel
+    {
+        public Guid Ide { get; set; }
+        public string Codigo { get; set; }
+        public string NCM { get; set; }
+        public string Nome { get; set; }
+        public bool Inativo { get; set; }
+        public DateTime DataAlteracao { get; set; }
+        public int Status { get; set; }
+        public int Id { get; set; }
+        public bool SaveWeb { get; set; }
+    }
+}

@@ -1,0 +1,19 @@
+using System;
+
+namespace ApiGalnoVia.InputModel
+{
+    /// <summary>
+    /// Grupo as it is sent to the cloud service; members map by name to and from the entity.
+    /// </summary>
+    public class GrupoWebInputModel : BaseWebInputModel
+    {
+        public int Codigo { get; set; }
+        public string Nome { get; set; }
+        public DateTime DataAlteracao { get; set; }
+        public int Status { get; set; }
+        public long IdNuvemShop { get; set; }
+        public Guid Ide { get; set; }
+        public bool SaveWeb { get; set; }
+        public int Id { get; set; }
+    }
+}

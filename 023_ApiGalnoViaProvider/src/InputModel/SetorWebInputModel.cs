@@ -1,0 +1,18 @@
+using System;
+
+namespace ApiGalnoVia.InputModel
+{
+    /// <summary>
+    /// Setor as it is sent to the cloud service; members map by name to and from the entity.
+    /// </summary>
+    public class SetorWebInputModel : BaseWebInputModel
+    {
+        public Guid Ide { get; set; }
+        public int Codigo { get; set; }
+        public string Nome { get; set; }
+        public DateTime DataAlteracao { get; set; }
+        public string Ordem { get; set; }
+        public int Status { get; set; }
+        public bool SaveWeb { get; set; }
+    }
+}

@@ -1,0 +1,20 @@
+using System;
+
+namespace ApiGalnoVia.ViewModel
+{
+    /// <summary>
+    /// AreaEntrega as it is read from the cloud service; members map by name to and from the entity.
+    /// </summary>
+    public class AreaEntregaWebViewModel : BaseWebViewModel
+    {
+        public Guid Ide { get; set; }
+        public int Id { get; set; }
+        public string Uf { get; set; }
+        public string Cidade { get; set; }
+        public string Bairro { get; set; }
+        public decimal Valor { get; set; }
+        public DateTime DataAlteracao { get; set; }
+        public int Status { get; set; }
+        public bool SaveWeb { get; set; }
+    }
+}

@@ -1,0 +1,17 @@
+using System;
+
+namespace ApiGalnoVia.ViewModel
+{
+    /// <summary>
+    /// Keys as it is read from the cloud service; members map by name to and from the entity.
+    /// </summary>
+    public class KeysWebViewModel : BaseWebViewModel
+    {
+        public int Filial__Codigo { get; set; }
+        public string Serie { get; set; }
+        public DateTime Data { get; set; }
+        public short Tipo { get; set; }
+        public DateTime DataAlteracao { get; set; }
+        public bool SaveWeb { get; set; }
+    }
+}

@@ -1,0 +1,19 @@
+using System;
+
+namespace ApiGalnoVia.ViewModel
+{
+    /// <summary>
+    /// PlanoConta3 as it is read from the cloud service; members map by name to and from the entity.
+    /// </summary>
+    public class PlanoConta3WebViewModel : BaseWebViewModel
+    {
+        public Guid Ide { get; set; }
+        public int Codigo { get; set; }
+        public string Nome { get; set; }
+        public int Tipo { get; set; }
+        public bool Fixo { get; set; }
+        public DateTime DataAlteracao { get; set; }
+        public int Status { get; set; }
+        public bool SaveWeb { get; set; }
+    }
+}

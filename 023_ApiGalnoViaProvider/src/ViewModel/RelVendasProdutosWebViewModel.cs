@@ -1,0 +1,23 @@
+using System;
+
+namespace ApiGalnoVia.ViewModel
+{
+    /// <summary>
+    /// RelVendasProdutos as it is read from the cloud service; members map by name to and from the entity.
+    /// </summary>
+    public class RelVendasProdutosWebViewModel : BaseWebViewModel
+    {
+        public Guid Ide { get; set; }
+        public Guid Produto__Ide { get; set; }
+        public string Produto__Codigo { get; set; }
+        public string Produto__Nome { get; set; }
+        public bool Produto__Fracionado { get; set; }
+        public int Produto__QtdeDecimal { get; set; }
+        public int Filial__Codigo { get; set; }
+        public decimal Qtde { get; set; }
+        public decimal Total { get; set; }
+        public DateTime Data { get; set; }
+        public DateTime DataAlteracao { get; set; }
+        public int Status { get; set; }
+    }
+}

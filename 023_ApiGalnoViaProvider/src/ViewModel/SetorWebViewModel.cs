@@ -1,0 +1,18 @@
+using System;
+
+namespace ApiGalnoVia.ViewModel
+{
+    /// <summary>
+    /// Setor as it is read from the cloud service; members map by name to and from the entity.
+    /// </summary>
+    public class SetorWebViewModel : BaseWebViewModel
+    {
+        public Guid Ide { get; set; }
+        public int Codigo { get; set; }
+        public string Nome { get; set; }
+        public DateTime DataAlteracao { get; set; }
+        public string Ordem { get; set; }
+        public int Status { get; set; }
+        public bool SaveWeb { get; set; }
+    }
+}

@@ -1,0 +1,17 @@
+using System;
+
+namespace ApiGalnoVia.ViewModel
+{
+    /// <summary>
+    /// Tamanho as it is read from the cloud service; members map by name to and from the entity.
+    /// </summary>
+    public class TamanhoWebViewModel : BaseWebViewModel
+    {
+        public Guid Ide { get; set; }
+        public int Codigo { get; set; }
+        public string Nome { get; set; }
+        public DateTime DataAlteracao { get; set; }
+        public int Status { get; set; }
+        public bool SaveWeb { get; set; }
+    }
+}
