@@ -8,7 +8,6 @@ namespace ApiGalnoVia.InputModel
     public class ResumoFinanceiroWebInputModel : BaseWebInputModel
     {
         public Guid Ide { get; set; }
-        public int Id { get; set; }
         public decimal TotalReceberAteHoje { get; set; }
         public int QtdeTotalContasAReceberAteHoje { get; set; }
         public decimal TotalPagarAteHoje { get; set; }

@@ -22,6 +22,5 @@ namespace ApiGalnoVia.InputModel
         public int Status { get; set; }
         public DateTime DataAlteracao { get; set; }
         public bool SaveWeb { get; set; }
-        public string CryptoSenha { get; set; }
     }
 }
