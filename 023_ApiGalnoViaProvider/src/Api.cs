@@ -29,12 +29,11 @@ namespace ApiGalnoVia
 
         public string UrlEndPoint { get; set; } = string.Empty;
         public Guid PublicToken { get; set; } = Guid.Empty;
-        public TimeSpan TIMEOUT = TimeSpan.FromSeconds(60);
         #endregion
 
         #region Construtores
         /// <summary>
-        /// Gateway mode: the address is fixed by the provider and no public token is sent.
+        /// Address only: no public token goes out unless the provider sets PublicToken.
         /// </summary>
         public Api(string urlEndPoint)
         {
@@ -61,7 +60,7 @@ namespace ApiGalnoVia
         private HttpClient createHttpClient(Dictionary<string, string> headers)
         {
             var httpClient = new HttpClient(new HttpClientHandler() { AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate });
-            httpClient.Timeout = TIMEOUT;
+            httpClient.Timeout = TimeSpan.FromSeconds(60);
             httpClient.DefaultRequestHeaders.Accept.Clear();
             httpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
             setHeaderDefault(httpClient);
@@ -156,9 +155,9 @@ namespace ApiGalnoVia
             ContractResolver = new CamelCasePropertyNamesContractResolver()
         };
 
-        public static string toJson(object body) => JsonConvert.SerializeObject(body, serializerSettings);
+        private static string toJson(object body) => JsonConvert.SerializeObject(body, serializerSettings);
 
-        public static T fromJson<T>(string json) => string.IsNullOrWhiteSpace(json) ? default(T) : JsonConvert.DeserializeObject<T>(json, serializerSettings);
+        private static T fromJson<T>(string json) => string.IsNullOrWhiteSpace(json) ? default(T) : JsonConvert.DeserializeObject<T>(json, serializerSettings);
         #endregion
 
         #region Uri
