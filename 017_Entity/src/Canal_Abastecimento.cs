@@ -1,5 +1,5 @@
-using Entity.Util.Extensions;
 using System;
+using Util.Extensions;
 using System.Collections.Generic;
 
 namespace Entity

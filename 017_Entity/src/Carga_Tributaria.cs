@@ -1,8 +1,7 @@
 using System;
-using Entity.Util.Interface;
-using Entity.Util.Extensions;
-using Entity.Util.Enumerators;
-using Entity.Util;
+using Util;
+using Util.Enumerators;
+using Util.Extensions;
 
 namespace Entity
 {

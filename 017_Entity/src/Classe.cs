@@ -1,8 +1,8 @@
 using System;
+using Util;
+using Util.Extensions;
 using System.Windows.Media.Imaging;
 using System.IO;
-using Entity.Util;
-using Entity.Util.Extensions;
 using System.Runtime.Serialization;
 
 namespace Entity

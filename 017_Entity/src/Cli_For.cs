@@ -1,25 +1,20 @@
 using System;
+using Util.Extensions;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;
-using Entity.Abstracts;
 using System.ComponentModel;
 using System.Data;
-using Entity.Cadastros;
 using Newtonsoft.Json;
 using Util;
-using Entity.Context;
 using System.Runtime.Serialization;
 using static Entity.Movimento;
 using Entity.Configs;
-using static Entity.Swap.Cliente;
-using Entity.Enumeradores;
-using Entity.Droid;
 using Entity.Models.Input.DroidInputModels;
 using Util.Exceptions;
 using Util.Enumerators;
 using Entity.Enumerators;
-using Entity.Cadastros.Abstracts;
+using MovimentoEnumerators = Entity.Enumerators.MovimentoEnumerators;
 
 namespace Entity
 {

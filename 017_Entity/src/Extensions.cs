@@ -13,26 +13,18 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
 using DevExpress.BarCodes;
-using DevExpress.Mvvm;
 using DevExpress.Utils;
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Data;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;
-using DevExpress.XtraPrinting;
-using DevExpress.XtraPrinting.Drawing;
 using DevExpress.XtraReports.UI;
 using Entity.Collections;
 using Entity.Configs;
 using Entity.Enumerators;
 using Entity.Enumerators.MovimentoEnumerators;
-using Entity.Helpers;
-using Entity.Reports.RelTotalizadorVendas;
-using Entity.Reports.RelVendas;
-using Entity.Reports.Reports;
 using Entity.Sintegra;
-using Entity.XML.TEF.ResponseTEF;
 using Util;
 using Util.Collections;
 using Util.CustomClasses;
@@ -41,13 +33,8 @@ using Util.Exceptions;
 using Util.Extensions;
 using WpfKb.Controls;
 using WpfKb.LogicalKeys;
-using Util.Extensions.ExtensionsXtraReport;
-using DevExpress.Drawing;
 using DevExpress.Drawing.Extensions;
-using DevExpress.Data;
-using Entity.Enumerators.VendaEnumerators;
 using Entity.Enumerators.CommonEnumerators;
-using Entity.Results.ResultImportXML;
 #endregion
  
 namespace Entity
@@ -691,12 +678,12 @@ namespace Entity
         public static void fillFrom_TIPO_DATA(this ComboBoxEdit cbe)
         {
             cbe.Items.Clear();
-            foreach (var tipoData in Enum.GetValues(typeof(TIPO_DATA)))
+            foreach (var tipoData in Enum.GetValues(typeof(TipoData)))
             {
                 var item = new ItemCombobox
                 {
-                    Text = ((TIPO_DATA)tipoData).toStringDescription(),
-                    Value = ((TIPO_DATA)tipoData).toInt().ToString()
+                    Text = ((TipoData)tipoData).toStringDescription(),
+                    Value = ((TipoData)tipoData).toInt().ToString()
                 };
 
                 cbe.Items.Add(item);
@@ -767,12 +754,12 @@ namespace Entity
         public static void fillFrom_TOTALIZADOR_VENDAS_ORDER_BY(this ComboBoxEdit cbe)
         {
             cbe.Items.Clear();
-            foreach (var tipoData in Enum.GetValues(typeof(TOTALIZADOR_VENDAS_ORDER_BY)))
+            foreach (var tipoData in Enum.GetValues(typeof(Parameters.Reports.Comercial.RelTotalizadorVendaParameter.ORDEM_REL_VENDA)))
             {
                 var item = new ItemCombobox
                 {
-                    Text = ((TOTALIZADOR_VENDAS_ORDER_BY)tipoData).toStringDescription(),
-                    Value = ((TOTALIZADOR_VENDAS_ORDER_BY)tipoData).toInt().ToString()
+                    Text = ((Parameters.Reports.Comercial.RelTotalizadorVendaParameter.ORDEM_REL_VENDA)tipoData).toStringDescription(),
+                    Value = ((Parameters.Reports.Comercial.RelTotalizadorVendaParameter.ORDEM_REL_VENDA)tipoData).toInt().ToString()
                 };
 
                 cbe.Items.Add(item);

@@ -1,5 +1,5 @@
 using Entity.Enumerators;
-using Entity.Enumerators.DfeEnumerators;
+using static Entity.Enumerators.DfeEnumerators;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -10,7 +10,6 @@ using Util.CustomClasses;
 using Util.Enumerators;
 using Util.Extensions;
 using static Entity.Filial;
-using static Entity.Movimento_Venda;
 
 namespace Entity
 {
@@ -62,7 +61,8 @@ namespace Entity
             ContingenciaFSDA,
             ContingenciaSVCAN,
             ContingenciaSVCRS,
-            ContingenciaOffLine = 9
+            ContingenciaOffLine = 9,
+            NORMAL = Normal
         }
 
         public enum AMBIENTE

@@ -16,5 +16,15 @@ namespace Util.Enumerators
         ParaBaixoOuTruncar = 2,
         [Description("Regra ABNT")]
         Abnt = 4,
+
+        // The names the callers also use for these rules.
+        [Description("Padrão")] ARREDONDAMENTO_NORMAL = Padrao,
+        [Description("Padrão")] Normal = Padrao,
+        [Description("Padrão")] Round = Padrao,
+        [Description("Padrão")] ARREDONDAR = Padrao,
+        [Description("Padrão")] Compra = Padrao,
+        [Description("Arredondar para baixo")] TRUNCAR = ParaBaixoOuTruncar,
+        [Description("Arredondar para baixo")] Truncar = ParaBaixoOuTruncar,
+        [Description("Regra ABNT")] ABNT = Abnt,
     }
 }

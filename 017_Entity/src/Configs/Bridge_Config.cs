@@ -6,7 +6,8 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using Util;
 using Util.Extensions;
-using static Entity.Enumerators.BridgeEnumerators.MibeVioEnumerators;
+using Entity.Enumerators.BridgeEnumerators.MibeVioEnumerators;
+using ImendesEnumerators = Entity.Enumerators.BridgeEnumerators.ImendesEnumerators;
 
 namespace Entity.Configs
 {

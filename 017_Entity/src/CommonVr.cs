@@ -1,0 +1,42 @@
+using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
+using Util.Extensions;
+
+namespace Entity
+{
+    /// <summary>
+    /// Price arithmetic shared by the screens and entities.
+    /// </summary>
+    public static class CommonVr
+    {
+        /// <summary>
+        /// perc percent of valor, not rounded.
+        /// </summary>
+        public static decimal calcSomaPercValor(decimal valor, decimal perc) => perc / 100 * valor;
+
+        /// <summary>
+        /// valor as a percentage of bruto (0 when bruto is 0).
+        /// </summary>
+        public static decimal calcPercByValor(decimal bruto, decimal valor) => valor.calcPercByValor(bruto);
+
+        /// <summary>
+        /// The price of a cost with a markup percentage on it.
+        /// </summary>
+        public static decimal calcPrecoFinalByMarkup(decimal custo, decimal markup) => custo.calcPrecoByMarkup(markup);
+
+        /// <summary>
+        /// The margin, on the sale price, of a price over a cost.
+        /// </summary>
+        public static decimal calcMargem(decimal precoVenda, decimal custo) => precoVenda.calcMargem(custo);
+
+        /// <summary>
+        /// The avatar service's key of an e-mail: the MD5 of the trimmed, lower-case address, in hex.
+        /// </summary>
+        public static string hashEmailForGravatar(string email)
+        {
+            using (MD5 md5 = MD5.Create())
+                return string.Concat(md5.ComputeHash(Encoding.UTF8.GetBytes((email ?? string.Empty).Trim().ToLowerInvariant())).Select(b => b.ToString("x2")));
+        }
+    }
+}
