@@ -1,5 +1,6 @@
 using ApiGalnoVia.Exceptions;
 using ApiTelriBex.Exceptions;
+using ApiRequestException = ApiTelriBex.Exceptions.ApiRequestException;
 using ApiTelriBex.Models;
 using ApiTelriBex.Utilities;
 using Newtonsoft.Json;
