@@ -1,6 +1,5 @@
 using ApiGalnoVia.Exceptions;
 using ApiTelriBex.Exceptions;
-using ApiRequestException = ApiTelriBex.Exceptions.ApiRequestException;
 using ApiTelriBex.Models;
 using ApiTelriBex.Utilities;
 using Newtonsoft.Json;

@@ -3,7 +3,6 @@
 using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Controls.Primitives;
 using WpfKb.LogicalKeys;
 
 namespace WpfKb.Controls
@@ -21,34 +20,26 @@ namespace WpfKb.Controls
     }
 
     /// <summary>
-    /// One key on the screen: a button at GridRow/GridColumn that presses its logical Key.
+    /// One key on the screen at GridRow/GridColumn that presses its logical Key. It holds values
+    /// only (no button is drawn), so it needs no more of WPF than WindowsBase.
     /// </summary>
-    public class OnScreenKey : ButtonBase
+    public class OnScreenKey : DependencyObject
     {
+        public static readonly DependencyProperty GridWidthProperty = DependencyProperty.Register(
+            nameof(GridWidth), typeof(GridLength), typeof(OnScreenKey), new PropertyMetadata(new GridLength(1, GridUnitType.Star)));
+
         public int GridRow { get; set; }
         public int GridColumn { get; set; }
-        public GridLength GridWidth { get; set; } = new GridLength(1, GridUnitType.Star);
 
-        private ILogicalKey key;
-        public ILogicalKey Key
+        public GridLength GridWidth
         {
-            get => key;
-            set
-            {
-                key = value;
-                Content = value?.DisplayName;
-            }
+            get => (GridLength)GetValue(GridWidthProperty);
+            set => SetValue(GridWidthProperty, value);
         }
+
+        public ILogicalKey Key { get; set; }
 
         public event OnScreenKeyEventHandler OnScreenKeyPress;
-
-        protected override void OnClick()
-        {
-            base.OnClick();
-            Key?.Press();
-            OnScreenKeyPress?.Invoke(this, new OnScreenKeyEventArgs(this));
-            Content = Key?.DisplayName;
-        }
     }
 
     /// <summary>
@@ -63,13 +54,6 @@ namespace WpfKb.Controls
             set
             {
                 keys = value;
-                Children.Clear();
-                foreach (var k in keys)
-                {
-                    SetRow(k, k.GridRow);
-                    SetColumn(k, k.GridColumn);
-                    Children.Add(k);
-                }
             }
         }
     }
