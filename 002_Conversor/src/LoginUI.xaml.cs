@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Input;
 using Entity;
 using BLL;
-using FirebirdSql.Data.FirebirdClient;
 using Util;
 using Entity.Enumerators;
 

@@ -2,7 +2,6 @@ using Entity;
 using Entity.Configs;
 using Entity.Enumerators;
 using MibeVio.Configuracoes;
-using MibeVio.Configuracoes.Tabelas;
 using MibeVio.CRM;
 using MibeVio.Financeiro.CaixaUIs;
 using MibeVio.Financeiro.RecebiveisUIs.AdministradoraCartaoUIs;

@@ -11,16 +11,11 @@ using System.Windows.Input;
 using System.Windows.Media.Animation;
 using Entity.Enumerators;
 using Entity.Configs;
-using Entity.Keys;
-using Entity.Security;
+using static Entity.Keys;
 using DevExpress.Xpf.Core;
 using Util.Extensions;
 using BLL.Configs;
 using Util.Exceptions;
-using BLL.RavenSync;
-using Util.MessageBox;
-using Entity.Security.Enumerators;
-using Util.Files;
 using Mibevio.Outros;
 using DevExpress.Mvvm.Native;
 

@@ -1,12 +1,10 @@
 using BLL;
 using BLL.Tef;
-using BLL.WinSpool;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.LayoutControl;
 using Entity;
 using Entity.Configs;
 using Entity.Enumerators;
-using Entity.Models.Grid_Row_Entity;
 using MibeVio.Comercial;
 using MibeVio.Financeiro.CaixaUIs;
 using MibeVio.Financeiro.CaixaUIs.PDVsUIs;
@@ -26,7 +24,6 @@ using static Entity.Mesa;
 using BLL.Configs;
 using MibeVio.Comercial.RelatorioUIs.PdvGerencialUIs;
 using MibeVio.Financeiro.RecebiveisUIs;
-using MibeVio.Comercial.SaidaUIs.TurnoUIs;
 using Entity.Models.Input.PedidoInputModels;
 using Theme = Entity.Enumerators.Theme;
 

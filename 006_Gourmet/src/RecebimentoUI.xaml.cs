@@ -13,7 +13,7 @@ using Util.Extensions;
 using Util.Exceptions;
 using WpfKb.Controls;
 using WpfKb.LogicalKeys;
-using static Entity.Enumerators.FinanceiroContaEnumerators;
+using Entity.Enumerators.FinanceiroContaEnumerators;
 using WindowsInput;
 using System.Windows.Threading;
 using Entity.Factory;

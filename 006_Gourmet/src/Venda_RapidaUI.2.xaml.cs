@@ -4,8 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Linq;
 using System.Collections.Concurrent;
-using Gourmet.UserControls.Delivery;
-using Gourmet.Util;
 using System.Windows.Media.Animation;
 using Util.Extensions;
 using Util.Exceptions;

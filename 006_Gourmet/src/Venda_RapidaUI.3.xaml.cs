@@ -1,27 +1,16 @@
 using BLL;
-using Classes;
 using ConstantManager;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;
-using DevExpress.Xpf.Grid.Native;
 using DevExpress.Xpf.LayoutControl;
 using Entity;
-using GestaoAdministrativa.CRM;
-using Gourmet.Extensions;
-using Gourmet.Main.ProgressDialogHelper;
-using InputSimulatorStandard;
-using Publi.UI;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using Util;
-using Util.Enums;
 using Util.Extensions;
-using Util.Globais;
-using Util.Globais.Recebimento;
-using Util.UI;
 
 namespace Gourmet {
 	/// <summary>

@@ -16,8 +16,8 @@ using Util.Exceptions;
 using Util.Extensions;
 using static Entity.Configs.Gourmet_Config;
 using static Entity.Delivery;
-using static Entity.Enumerators.PermissionValidatorEnumerators;
-using static Util.Enumerators;
+using Entity.Enumerators.PermissionValidatorEnumerators;
+using Util.Enumerators;
 
 namespace Gourmet
 {

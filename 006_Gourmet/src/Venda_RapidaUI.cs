@@ -1,12 +1,8 @@
 using BLL;
 using Entity;
 using Entity.Configs;
-using Entity.DTO;
 using Entity.Enumerators;
 using Gourmet.InputView;
-using Gourmet.InputView.ClienteDaVez;
-using Gourmet.RelatorioView.Venda_Rapida;
-using Gourmet.Venda_Rapida.Nfce;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -16,7 +12,6 @@ using System.Windows.Threading;
 using Util;
 using Util.Exceptions;
 using Util.Extensions;
-using static Gourmet.Venda_Rapida.Mesas_Comandas.Selecionar_MesaUI;
 
 namespace Gourmet
 {

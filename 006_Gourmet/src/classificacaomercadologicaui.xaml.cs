@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using BLL;
 using Entity;
-using Entity.App_Settings;
 using WpfKb.Controls;
 using Util.Extensions;
 using Util.Exceptions;
@@ -14,8 +13,6 @@ using System.Drawing.Printing;
 using Entity.Enumerators;
 using static Entity.Movimento_Produto;
 using DevExpress.Xpf.Grid;
-using Gourmet.Usercontrols;
-using Entity.PDV_Settings;
 using DevExpress.Xpf.LayoutControl;
 
 namespace Gourmet

@@ -10,11 +10,9 @@ using BLL;
 using Entity;
 using static Entity.Movimento_Produto;
 using Util.Extensions;
-using Entity.App_Settings;
 using System.Windows.Threading;
 using Util;
 using DevExpress.Xpf.LayoutControl;
-using Gourmet.Usercontrols;
 using Entity.Enumerators;
 using DevExpress.Xpf.Grid;
 

@@ -22,22 +22,17 @@ using MibeVio.Configuracoes.ImpressaoUIs;
 using MibeVio.Configuracoes.ImpressaoUIs.Layout_TicketUIs;
 using MibeVio.Configuracoes.LiberacaoUIs;
 using MibeVio.Configuracoes.RegistroUIs;
-using MibeVio.Configuracoes.Usuarios_DispositivosUIs;
-using MibeVio.Configuracoes.Usuarios_DispositivosUIs.Usuarios_AtivosUIs;
 using MibeVio.Estoque.TransporteUIs;
 using MibeVio.Estoque.TransporteUIs.MonitorDeliveryUIs;
-using MibeVio.Gourmet;
 
 using Entity;
 using Entity.Configs;
 using Entity.Enumerators;
-using Entity.LayoutImpressao;
 using Entity.Parameter;
 using Entity.Parameters.Reports.Comercial;
 
 using BLL.Configs;
 using BLL.PlugNotas;
-using BLL.Structs;
 
 using Gourmet.InputView;
 
@@ -51,12 +46,10 @@ using Cli_For = Entity.Cli_For;
 using Extensions = Entity.Extensions;
 using SimNao = Entity.SimNao;
 
-using KdsCasher;
 
 using Gourmet;
 
 using WpfKb.Controls;
-using Gourmet.InputView.Classes;
 using DevExpress.Xpf.Core.Native;
 using DevExpress.XtraPrinting;
 

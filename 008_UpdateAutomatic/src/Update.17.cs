@@ -1,7 +1,5 @@
 #region
 
-using Microsoft.SqlServer.Management.Common;
-using Microsoft.SqlServer.Management.Smo;
 
 #endregion
 

@@ -4,12 +4,8 @@ using System.Data.SqlClient;
 using System.Windows.Controls;
 using System.Windows;
 using BLL;
-using Dao;
-using DevExpress.Xpf.Core.ServerMode;
 using Database = Dao.Database;
-using BLL.Enumeradores.NfceConfiguracao.Nfce;
 using Util;
-using Microsoft.SqlServer.Management.Common;
 using System.Resources;
 
 namespace UpdateAutomatic

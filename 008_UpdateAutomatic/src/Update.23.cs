@@ -1,4 +1,3 @@
-using DLL;
 using System.Data.SqlClient;
 using Newtonsoft.Json;
 

@@ -1,5 +1,4 @@
 using BLL;
-using MasterPDV.Utils;
 using System;
 using System.Windows;
 using System.Windows.Controls;

@@ -2,19 +2,10 @@ using Microsoft.Win32;
 using System.Windows;
 using System.Security.Principal;
 using System.Security.Permissions;
-using Util.Security;
-using Microsoft.SqlServer.Management.Smo;
-using Microsoft.SqlServer.Management.Common;
-using Util.Xml;
 using Util;
-using Util.Registry;
 using Util.Extensions;
 using BLL;
-using Util.Win32;
-using Microsoft.SqlServer.Management.Sdk.Sfc;
-using Microsoft.SqlServer.Management.Smo.Agent;
 using Entity;
-using Entity.DataBase;
 
 namespace UpdateAutomatic {
     public partial class Update {

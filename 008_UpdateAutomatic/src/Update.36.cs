@@ -5,10 +5,7 @@ using Entity;
 using System.ServiceProcess;
 using Microsoft.Win32;
 using Util.Exceptions;
-using Entity.ClasseImportXml;
-using ClasseUtil;
 using Newtonsoft.Json;
-using Util.Messages;
 
 namespace UpdateAutomatic
 {

@@ -6,7 +6,6 @@ using Util;
 using System.Windows.Threading;
 using System.Windows.Media.Animation;
 using BLL;
-using Control.Testes;
 
 namespace UpdateAutomatic
 {

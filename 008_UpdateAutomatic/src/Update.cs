@@ -2,8 +2,6 @@ using System.Data.Entity.Validation;
 using System.Linq;
 using System.Net.Sockets;
 using System.Windows;
-using Util.Files;
-using Util.Log;
 
 
 namespace UpdateAutomatic

@@ -1,4 +1,3 @@
-using Microsoft.SqlServer.Management.Smo;
 using Newtonsoft.Json;
 using System;
 using System.CodeDom;

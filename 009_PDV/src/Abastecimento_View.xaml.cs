@@ -1,6 +1,5 @@
 using BLL;
 using DevExpress.Data.Linq;
-using DevExpress.Xpf.Controls;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.LayoutControl;
 using DevExpress.Xpf.WindowsUI;

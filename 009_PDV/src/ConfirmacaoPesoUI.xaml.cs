@@ -1,5 +1,4 @@
 using BLL;
-using BLL.Toledo;
 using DevExpress.Xpf.Core;
 using Entity;
 using Entity.Configs;

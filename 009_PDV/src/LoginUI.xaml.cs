@@ -3,7 +3,6 @@ namespace PDV
     using BLL;
     using BLL.Configs;
     using BLL.LeitorBiometrico;
-    using BLL.SAT;
     using Entity.Enumerators;
     using Entity.Enumerators.PermissionValidatorEnumerators;
     using MibeVio.Comercial;
@@ -11,14 +10,6 @@ namespace PDV
     using MibeVio.Configuracoes;
     using MibeVio.Configuracoes.FilialUIs;
     using MibeVio.Configuracoes.FuncionarioUIs;
-    using MibeVio.Configuracoes.Geral;
-    using MibeVio.Configuracoes.OtherUIs;
-    using MibeVio.Gerencial.RelatorioUIS.ViewRelatorios;
-    using MibeVio.TabletOnline;
-    using MibeVio.Utils;
-    using MibeVio.Utils.Ferramentas;
-    using MibeVio.Utils.Comercial;
-    using MibeVio.Utils.VendaRapida;
     using DevExpress.Data;
     using DevExpress.Mvvm.UI.Interactivity;
     using DevExpress.Xpf.Bars;
@@ -27,8 +18,6 @@ namespace PDV
     using DevExpress.Xpf.Grid;
     using Entity;
     using Entity.Configs;
-    using Entity.NFCe;
-    using Entity.TabletOnline;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;
@@ -39,13 +28,10 @@ namespace PDV
     using System.Windows.Input;
     using System.Windows.Threading;
     using Entity.Enumerators.GourmetEnumerators;
-    using BLL.TabletOnline;
     using Util.Exceptions;
     using Util.Extensions;
-    using Util.SerialPorts.MasterOP;
     using System.Threading;
     using MibeVio;
-    using Util.Extensions.PrintExtensions;
 
     public partial class LoginUI : DevExpress.Xpf.Core.ThemedWindow, IDisposable
     {

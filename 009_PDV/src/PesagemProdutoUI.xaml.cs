@@ -1,4 +1,3 @@
-using BLL.Toledo;
 using System;
 using System.IO.Ports;
 using System.Threading;

@@ -31,7 +31,7 @@ using Util.Extensions;
 using BLL.PlugNotas;
 using BLL.Tef.DestaxaDll;
 using static BLL.BotXmlBLL;
-using static Entity.Enumerators.PermissionValidatorEnumerators;
+using Entity.Enumerators.PermissionValidatorEnumerators;
 using DisplayException = Util.Exceptions.ExceptionFP;
 using static Entity.Extensions;
 using static Util.Extensions.EnumExtension;

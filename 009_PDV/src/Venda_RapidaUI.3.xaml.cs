@@ -1,20 +1,14 @@
 namespace PDV {
-    using DevExpress.Printing.Core;
     using DevExpress.XtraReports.UI;
     using DevExpress.Xpf.Core;
     using DevExpress.Xpf.Editors;
     using DevExpress.Xpf.Editors.Settings;
     using Entity;
     using Entity.Configs;
-    using Entity.DownloadEntity;
     using Entity.Enumerators;
     using Entity.Enumerators.PermissionValidatorEnumerators;
-    using Entity.Keys;
+    using static Entity.Keys;
     using Entity.Parameter;
-    using Entity.Permissao;
-    using Entity.RetaguardaWEB.DTO;
-    using Entity.RetaguardaWEB.RequestDTO;
-    using Entity.RetaguardaWEB.ResultDTO;
     using MibeVio.Comercial.SaidaUIs;
     using MibeVio.Estoque.ProdutoUIs;
     using MibeVio.Estoque.VarianteUIs;

@@ -4,19 +4,16 @@ using MibeVio.CRM;
 using MibeVio.Comercial;
 using MibeVio.Comercial.AcertoEmprestimoUIs;
 using MibeVio.Comercial.SaidaUIs;
-using MibeVio.Configuracoes.ConfigUIs;
 using MibeVio.Configuracoes.ImpressaoUIs;
 using MibeVio.Configuracoes.ImpressaoUIs.Layout_TicketUIs;
 using MibeVio.Estoque;
-using MibeVio.UIKeys;
-using MibeVio.Util;
 using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
 using Util.Extensions;
 using WpfKb.Controls;
-using static Entity.Enumerators.PermissionValidatorEnumerators;
+using Entity.Enumerators.PermissionValidatorEnumerators;
 
 
 namespace PDV

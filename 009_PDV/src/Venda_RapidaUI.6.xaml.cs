@@ -2,19 +2,15 @@ using BLL;
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using MibeVio.Configuracoes.EntradasUIs;
 using DevExpress.Mvvm;
 using MibeVio.Comercial.SaidaUIs;
 using MibeVio.Configuracoes.SaidasUIs;
 using MibeVio;
-using MibeVio.Entradas;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;
 using Entity;
 using Entity.Configs;
 using Entity.Parameter;
-using Entity.Models.ImportMovement;
-using MibeVio.Relatorios;
 using Util.Extensions;
 
 namespace PDV {

@@ -4,23 +4,12 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using MibeVio.Util;
-using MibeVio.Entity;
-using MibeVio.BLL;
 using MibeVio.Comercial;
 using DevExpress.Xpf.Grid;
-using static MibeVio.Entity.Produto;
-using MibeVio.Entity.Enumerators.LogException;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Core.Native;
 using DevExpress.Xpf.Editors;
-using MibeVio.Util.Exceptions;
-using MibeVio.Util.WPF;
-using MibeVio.Entity.Enumerators.PermissionValidator;
-using MibeVio.Entity.Enumerators.LogGerenciamentoTabletMesa;
 using Ean = MibeVio.Entity.Ean;
-using MibeVio.Entity.Models.View.FuncionarioViewModels;
-using MibeVio.Entity.Models.View.FornecedorViewModels;
 
 namespace PDV
 {

@@ -6,7 +6,6 @@ using DevExpress.Xpf.WindowsUI;
 using DevExpress.XtraPrinting;
 using MibeVio.Comercial;
 using BLL;
-using BLL.Toledo;
 using DevExpress.Xpf.Core.Native;
 using Entity;
 using Entity.Enumerators;
@@ -26,9 +25,7 @@ using System.Windows.Threading;
 using Util;
 using Util.Exceptions;
 using Util.Extensions;
-using static BLL.ChequeBLL;
 using static BLL.MovimentoBLL;
-using static BLL.XMLBLL;
 using System.Windows.Documents;
 
 namespace PDV

@@ -7,7 +7,6 @@ using ApiWs.ViewModel;
 using BLL.WS;
 using Entity;
 using Entity.Models.Input.GalnoViaInputModels;
-using Entity.Models.Output.GalnoViaOutputModels;
 
 namespace ws
 {

@@ -1,15 +1,13 @@
 using ApiWs.Responses;
 using BLL;
-using BLL.FinanceiroCaixa;
 using BLL.WS;
 using Entity;
 using Entity.Models.Input.DroidInputModels;
 using Entity.Models.Input.GalnoViaInputModels;
-using Entity.Models.Output.FinanceiroCaixa;
 using System;
 using System.ServiceModel;
 using System.ServiceModel.Web;
-using static Entity.Enumerators.PermissionValidatorEnumerators;
+using Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace ws {
     [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single)]

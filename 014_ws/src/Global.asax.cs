@@ -1,4 +1,3 @@
-using ApiWs.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -9,10 +8,8 @@ using System.Web.Routing;
 using System.ServiceModel.Web;
 using System.ServiceModel;
 using System.ServiceModel.Dispatcher;
-using ApiWs.Providers;
 using System.Net.Http.Headers;
 using Entity;
-using Entity.Enum;
 using BLL;
 
 namespace ws

@@ -7,7 +7,6 @@ using System.ServiceModel;
 using System.ServiceModel.Activation;
 using System.ServiceModel.Web;
 using System.Web;
-using static Entity.Enumeradores;
 
 namespace ws
 {

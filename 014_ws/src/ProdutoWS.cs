@@ -8,7 +8,6 @@ using System.Collections.Generic;
 using System.Net;
 using System.ServiceModel;
 using System.ServiceModel.Web;
-using static Entity.Enumeradores;
 
 namespace ws
 {

@@ -4,7 +4,7 @@ using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.LayoutControl;
 using Entity;
-using Entity.Keys;
+using static Entity.Keys;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

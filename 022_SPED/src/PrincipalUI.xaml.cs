@@ -11,13 +11,8 @@ using MibeVio.Estoque.Entrada.FiscalUIs;
 using MibeVio;
 
 using DevExpress.Xpf.Editors;
-using DevExpress.Xpf.Editors.Validation;
-using DevExpress.Xpf.Editors.Validation.Native;
 using Util;
 
-using MibeVio.Util.ProvedoresCrt;
-using MibeVio.Util;
-using SPED.View.Report;
 using Util.Collections;
 using Entity;
 using BLL.Configs;
@@ -26,7 +21,6 @@ using System.Windows.Forms;
 using BLL.Sped;
 using Util.Exceptions;
 using Util.Extensions;
-using Util.CustomValueTypes;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Bars;
 

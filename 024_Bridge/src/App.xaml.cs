@@ -1,7 +1,7 @@
 using BLL;
 using DevExpress.Xpf.Core;
 using Entity;
-using Entity.Keys;
+using static Entity.Keys;
 using System;
 using System.Threading;
 using System.Windows;

@@ -7,27 +7,20 @@ namespace Bridge
 
     using Entity;
     using Entity.Configs;
-    using Entity.Mendes;
     using Entity.Scanntech;
-    using Entity.TelriBex;
 
     using Util.Enumerators;
     using Util.Exceptions;
     using Util.Extensions;
 
     using BLL.Configs;
-    using BLL.BackupsBD;
-    using BLL.BackupsBD.Backup;
     using BLL.Bridge;
-    using BLL.CcmPedidos;
-    using BLL.Mendes;
     using BLL.NuvemShop;
     using BLL.Scanntech;
     using BLL.TelriBex;
     using MibeVio.Configuracoes;
     using DevExpress.Xpf.Ribbon;
     using DevExpress.Xpf.Core;
-    using BLL.Configs.ImagemProduto;
 
     public partial class Bridge_ConfigUI : DXWindow
     {

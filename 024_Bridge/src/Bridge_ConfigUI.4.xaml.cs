@@ -7,7 +7,6 @@ using MibeVio.Configuracoes.Components;
 using MibeVio.Financeiro;
 using Entity;
 using Entity.Configs;
-using Entity.Keys;
 
 using System;
 using System.Windows;
@@ -15,7 +14,6 @@ using Util.Exceptions;
 using Util.Extensions;
 using Entity.Models.View.BotXmlViewModels;
 using System.Windows.Controls;
-using Entity.BUS;
 
 namespace Bridge
 {

@@ -5,7 +5,6 @@ using System.Windows.Input;
 using DevExpress.Xpf.Core;
 using BLL;
 using Entity;
-using Entity.Botmaker;
 using Entity.Enumerators.BridgeEnumerators;
 using Entity.Enumerators.BridgeEnumerators.MibeVioEnumerators;
 using Entity.Enumerators.BridgeEnumerators.ImendesEnumerators;
@@ -13,18 +12,10 @@ using Entity.Enumerators.ConfiguracaoEnumerators.OperacaoEnumerators;
 using MibeVio;
 using MibeVio.Configuracoes.FuncionarioUIs;
 using MibeVio.Configuracoes.OperacaoUIs;
-using iFoodConector.Interfaces.IfoodUI;
-using ImendesConector.Interfaces.ImendesUI;
-using MdeConector.Interfaces.MdeUI;
-using MercosConector.Interfaces.MercosUI;
-using MultiNfSpedConector.Interfaces.MultiNfUI;
-using NuvemShopConector.Interfaces.NuvemShopUI;
-using ScanntechConector.Interfaces.ScanntechUI;
 using Util;
 using Util.CustomClasses;
 using Util.Enumerators;
 using Util.Extensions;
-using Util.MessageBox;
 
 namespace Bridge
 {

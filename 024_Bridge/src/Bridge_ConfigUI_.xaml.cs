@@ -5,17 +5,12 @@ namespace Bridge
     using System.Windows;
     using Entity;
     using DevExpress.Xpf.Core;
-    using Entity.Enumns;
     using Util.Exceptions;
-    using Util.MenssagensPadroes;
-    using _Utils;
-    using MibeVio.MibeVioERP.Layout.BasesUI;
     using DevExpress.Xpf.Editors;
     using DevExpress.Xpf.LayoutControl;
     using System.Collections.Generic;
     using BLL.Configs;
     using BLL.GalnoVia;
-    using Util.Status;
     using BLL;
     using System.Linq;
     using Util.Extensions;

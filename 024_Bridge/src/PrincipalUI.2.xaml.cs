@@ -6,7 +6,7 @@ using BLL.GalnoVia;
 using BLL.Imendes;
 using Entity;
 using Entity.Enumerators;
-using static Entity.Enumerators.PermissionValidatorEnumerators;
+using Entity.Enumerators.PermissionValidatorEnumerators;
 using System;
 using System.ComponentModel;
 using System.Threading.Tasks;

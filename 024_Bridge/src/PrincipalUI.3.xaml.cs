@@ -22,18 +22,8 @@ using DevExpress.Xpf.Editors.Settings;
 using System.Threading.Tasks;
 using System.Threading;
 using DevExpress.Xpf.Printing;
-using Entity.Enumerators.PlanilhaItemCalculoEnumerators;
-using DevExpress.Utils.Extensions;
-using DevExpress.Office.Import.Xls;
-using DevExpress.Xpf.Printing.XamlExport;
-using static ZXing.RGBLuminanceSource;
 using static DevExpress.Utils.HashCodeHelper.Primitives;
-using BLL.EtiquetaSLNBLL.Enumerators;
-using System.Threading.Tasks.Sources;
-using BLL.TelriBex.REP;
 using BLL.Configs;
-using Entity.ElneMex.ObjectModel.Entrada.WebHook.Json;
-using BotXMLBLL.VR;
 
 namespace Bridge
 {

@@ -4,13 +4,11 @@ using BLL.CcmPedido;
 using BLL.CresceVendas;
 using BLL.Ifood;
 using BLL.Mercos;
-using BLL.NssNew;
 using BLL.Scanntech;
 using BLL.CalvaTro;
 using BLL.TelriBex;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.LayoutControl;
-using Entity.Enumeradores;
 using MibeVio;
 using System;
 using System.Linq;
@@ -18,7 +16,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Util;
 using Util.Extensions;
-using static Entity.Mercos.MercosEntity;
 
 namespace Bridge
 {

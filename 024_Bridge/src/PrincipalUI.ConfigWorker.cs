@@ -1,12 +1,10 @@
 #region
 
 using DevExpress.Xpf.Core;
-using DevExpress.Xpf.Ribbon.Internal;
 using Entity;
 using Entity.Configs;
 using Entity.Enumerators;
 using Entity.Enumerators.PermissionValidatorEnumerators;
-using Entity.ExceptionModule;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -9,24 +9,12 @@ using System.Threading;
 using System.Windows;
 using System.ComponentModel;
 using System.Threading.Tasks;
-using DinamicReportsFP;
 using System.Windows.Controls;
 using Entity;
-using LoggerFP;
-using Entity.Basicos;
-using BLL.ifood;
-using Entity.Basicos.Emails;
 using Util.Exceptions;
-using Util.Logs;
-using BLL.ScanntechBLL;
-using Entity.Basicos.DAS;
 using BLL.Mercos;
-using Entity.Basicos.NFes;
 using BLL.CcmPedido;
 using BLL.TelriBex;
-using Entity.Basicos.Nuvemshop;
-using Entity.Basicos.BotXml;
-using Entity.BotXml;
 using BLL;
 
 namespace Bridge

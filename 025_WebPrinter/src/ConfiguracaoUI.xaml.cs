@@ -10,7 +10,6 @@ using Entity.Enumerators.ConfiguracaoEnumerators.OperacaoEnumerators;
 using Newtonsoft.Json;
 using Entity.Enumerators.WebPrinterEnumerators;
 using Util.Extensions;
-using Entity.Estoque;
 using Util.Exceptions;
 using Util.CustomClasses;
 

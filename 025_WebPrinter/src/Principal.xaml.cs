@@ -1,4 +1,3 @@
-using MibeVio.Forms;
 using Entity;
 using Microsoft.Win32;
 using System;

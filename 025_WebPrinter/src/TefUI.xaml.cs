@@ -11,7 +11,6 @@ using Newtonsoft.Json;
 using Util;
 using Util.Exceptions;
 using Util.Extensions;
-using Util.ShortKeys;
 using WpfKb.Controls;
 using Window = System.Windows.Window;
 

@@ -9,7 +9,6 @@ using System.Linq;
 using DALCore.Databases.SqlRecords;
 using System.Data;
 using System.Data.SqlClient;
-using Utils;
 using Util.Exceptions;
 using Util.Enumerators;
 using BLL.Ifood;

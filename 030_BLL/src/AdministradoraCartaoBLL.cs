@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.Data;
 using System.Linq;
 using System.Linq.Expressions;
-using BLL.CommonBLL;
 using DAL;
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;

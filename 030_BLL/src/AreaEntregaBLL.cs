@@ -7,23 +7,18 @@ using DAL;
 using DAL.DataRecords;
 using Entity;
 using Entity.Configs;
-using Entity.Configs.Validations;
 using Entity.Enumerators.PermissionValidatorEnumerators;
-using Entity.Localization;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Util.Exceptions;
 using Util.Extensions;
-using static BLL.ReceitaBLL;
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
 using Util;
 using static Util.Enumerators.Registro;
 using System.Windows.Forms;
 using Entity.Enumerators;
-using Entity.HtmlEmail;
 using DevExpress.XtraPrinting.Native;
-using BLL.MasterDataBridge;
 
 namespace BLL
 {

@@ -4,7 +4,6 @@ using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
 using Entity;
 using Entity.Configs;
-using Entity.Gourmet;
 using System;
 using System.Collections.Generic;
 using System.Data;

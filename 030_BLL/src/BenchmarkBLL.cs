@@ -1,4 +1,3 @@
-using Entity.Benchmark;
 using System.Linq;
 using System.Collections.ObjectModel;
 using Util.Extensions;

@@ -3,11 +3,8 @@ namespace BLL
     using DAL;
     using DALCore.Databases;
     using DALCore.Databases.SqlRecords;
-    using DevExpress.XtraPrinting.Preview;
     using Entity;
     using Entity.Enumerators.EstoqueEnumerators;
-    using Entity.ModelsReport;
-    using Manager;
     using System;
     using System.Collections.Generic;
     using System.Data;
@@ -17,26 +14,12 @@ namespace BLL
     using Util.Collections;
     using Util.Exceptions;
     using Util.Extensions;
-    using Util.Filter;
-    using Util.Filter.Enumerators;
-    using Util.Repository;
     using DAL.DataRecords;
     using DALCore.DataRecords;
-    using Entity.Enumerators.PedidoECommerceCincoEnumerators;
-    using Entity.Enumerators.ClienteEnumerators;
-    using Entity.Notas;
-    using Entity.Enumerators.RelatorioEnumerators.GestaoVendasEnumerators;
-    using Entity.Dtos;
-    using Entity.Entradas;
     using Entity.Models.View;
     using Entity.Models;
-    using Util.Extensions.Classes;
-    using Entity.Models.View.PedidoViewModel;
     using Entity.Models.View.ProdutoViewModel;
     using Util.Enumerators;
-    using Entity.Fiscal;
-    using Util.MathExtension;
-    using Entity.Enumerators.PedidoEnumerators;
     using Util.Constants;
     using Status = Util.Enumerators.Registro.Status;
 

@@ -1,6 +1,5 @@
 using DAL;
 using Entity.Enumerators;
-using NFe.Interface;
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;

@@ -15,7 +15,6 @@ using System.Data;
 using System.Xml;
 using Entity.Enumerators;
 using System;
-using Util.Tools;
 using System.Text.RegularExpressions;
 
 namespace BLL

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;
 using Util.CustomClasses;
-using Util.Enumerators.Registro;
+using static Util.Enumerators.Registro;
 using Util.Extensions;
 using Util.Exceptions;
 using DAL;

@@ -1,4 +1,3 @@
-using ApiImendes.Models.Tributos;
 using ApiImendes.Responses;
 using ApiImendes.Responses.Tributos;
 using BLL.AnalisaTributacaoMethodTemplate;
@@ -6,10 +5,7 @@ using BLL.Configs;
 using DevExpress.Xpf.Editors;
 using Entity;
 using Entity.Configs;
-using Entity.Enumerators.EmpresaEnumerators;
 using Entity.Enumerators.EstoqueEnumerators.ClasseImpostoOperacaoEnumerators;
-using Entity.Functions.CallProceduresEntity;
-using ovo.Estoque.Produtos.ImportacaoProdutosView.Objects;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -22,12 +18,9 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using Util;
 using Util.CustomClasses;
-using Util.DataBase;
 using Util.Exceptions;
 using Util.Extensions;
-using Util.Tool;
 using static Entity.Filial;
-using static Util.Constants.GlobalUtilConstants;
 
 namespace BLL
 {

@@ -14,7 +14,7 @@ using DALCore.Databases.SqlRecords;
 
 using Entity;
 using Entity.Enumerators;
-using Entity.Enumerators.DfeEnumerators;
+using static Entity.Enumerators.DfeEnumerators;
 using Entity.Enumerators.PermissionValidatorEnumerators;
 
 using Util;

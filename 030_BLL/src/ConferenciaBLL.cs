@@ -8,7 +8,6 @@ using DAL;
 using DALCore.Databases.SqlRecords;
 using Util.Extensions;
 using Entity.Enumerators;
-using Util.FormattersHelpers;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 

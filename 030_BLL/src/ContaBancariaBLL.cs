@@ -18,7 +18,6 @@ using Util;
 using Util.Enumerators;
 using Util.Exceptions;
 using Util.Extensions;
-using Util.Repositories;
 using Status = Util.Enumerators.Registro.Status;
 
 namespace BLL {

@@ -12,7 +12,6 @@ using Util.Enumerators;
 using DAL;
 using Entity.Enumerators;
 using Entity.Factory;
-using static BLL.Financeiro_ParcelaBLL;
 using DAL.Repositorys;
 using OfxSharpLib;
 

@@ -13,11 +13,9 @@ using DevExpress.XtraReports.UI;
 using DAL;
 using DALCore.Databases.SqlRecords;
 using DALCore.Databases;
-using WpfApplication.GenericFilter;
 using System.Windows;
 using System.Text;
 using Newtonsoft.Json.Linq;
-using DAL.DBS;
 namespace BLL
 {
     /// <summary>

@@ -11,9 +11,7 @@ using Util.Extensions;
 using Util.Exceptions;
 using System;
 using Util;
-using WpfApplication.GenericFilter;
 using System.Windows;
-using Util.Dialogs;
 using ElasticEmail.ApiTypes;
 
 namespace BLL

@@ -10,7 +10,7 @@ using Util.Exceptions;
 using Util.Extensions;
 using Util.Collections;
 using Entity.Enumerators.PermissionValidatorEnumerators;
-using Util.Enumerators.Registro;
+using static Util.Enumerators.Registro;
 
 namespace BLL
 {

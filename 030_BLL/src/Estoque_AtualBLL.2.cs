@@ -12,7 +12,6 @@ using Util.Exceptions;
 using Util.Extensions;
 using Util;
 using System.Data;
-using Util.Configurations;
 using DALCore.Databases.SqlRecords;
 using DAL.DataRecords;
 

@@ -1,19 +1,11 @@
 using System.Collections.Generic;
 using Entity;
-using Util.Extensions.DataExtensions;
-using DALCore.Repository.RepositoryCore;
 using Util.Extensions;
 using Entity.Models;
-using Util.Extensions.GridExtensions;
-using Util.Extensions.DevExpressViews;
 using DAL.DataRecords;
 using Util.Exceptions;
-using Util.Extensions.ExceptionExtensions;
-using DALCore.Repository.SqlBuilders;
 using DALCore.Databases.SqlRecords;
-using BLL.SqlBuilder.Repository;
 using System.Data;
-using Util.Classes;
 using DAL.Repositorys;
 
 namespace BLL

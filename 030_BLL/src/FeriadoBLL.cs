@@ -12,7 +12,7 @@ using Util.Enumerators;
 using Util.Extensions;
 using static Util.Tool;
 using Entity.Enumerators;
-using static Entity.Enumerators.PermissionValidatorEnumerators;
+using Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace BLL
 {

@@ -4,7 +4,6 @@ using Entity.Enumerators;
 using DAL;
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
-using Entity.Tbls;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using System.Data.SqlClient;

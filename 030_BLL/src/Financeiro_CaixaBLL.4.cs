@@ -10,7 +10,6 @@ using Util;
 using Util.Extensions;
 using Util.Collections;
 using static Entity.Financeiro_Caixa;
-using static Entity.Models.View.EtiquetaViewModel;
 using DALCore.Databases.SqlRecords;
 using System;
 using Entity.Models;

@@ -8,8 +8,6 @@ using System.Linq;
 using System.Data;
 using DALCore.Databases.SqlRecords;
 using DAL.DataRecords;
-using Util.Config;
-using Entity.Models.View.Caixa;
 using Entity;
 using Entity.Models.View;
 using Entity.Enumerators.FinanceiroContaEnumerators;

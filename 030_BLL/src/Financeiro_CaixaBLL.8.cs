@@ -7,7 +7,6 @@ using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
 using DAL.DataRecords.RelatorioDR.FinanceiroRelatorioDR.CaixaRelatorioDR;
 using DAL.RelatorioDAL.FinanceiroRelatorioDAL.CaixaRelatorioDAL;
-using DAL.Tbl.RelatorioDbTable.FinanceiroRelatorioDbTable.CaixaRelatorioDbTable;
 using Entity.Models.View.CaixaResumoDeMovimentosViewModels;
 using System.Data;
 using System.Collections;

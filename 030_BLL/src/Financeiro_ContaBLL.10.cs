@@ -1,39 +1,21 @@
 using DALCore.DataRecords;
 using DALCore.Databases.SqlRecords;
-using DALCore.Repositories;
 using System;
 using System.Collections.Generic;
 using Entity;
 using DAL;
 using System.Linq;
 using System.Data.SqlClient;
-using Util.SqlClientX;
 using System.Data;
 using DALCore;
 using DAL.DataRecords;
 using Util.Collections;
-using Util.CsvX;
-using Util.CsvX.Abstract;
 using System.Linq.Expressions;
 using DAL.Repositorys;
 using DALCore.Databases;
-using GartaDex.Replic.Core.Db;
 using Util;
 using Util.Extensions;
-using Entity.VO;
-using Util.CommandPattern;
-using Util.Enumerators.Registro;
-using Entity.CommandPattern;
-using Entity.CommandPattern.Conta;
-using Entity.CommandPattern.ExportacaoOrcamento;
-using TarefaAssincrona;
-using Util.Excel;
 using BLL;
-using FenteBex.SacFilial.Async;
-using Util.ExceptionCore;
-using Util.Xml;
-using Util.Xml.Exceptions;
-using DevExpress.Utils.Extensions;
 
 namespace BLL {
     public partial class Financeiro_ContaBLL {

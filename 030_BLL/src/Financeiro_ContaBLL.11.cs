@@ -14,9 +14,7 @@ using Entity;
 using DAL;
 using DALCore.Databases.SqlRecords;
 using Entity.Cnab;
-using BLL.Services;
 using Boleto2Net;
-using DevExpress.Data.Browsing;
 
 namespace BLL
 {

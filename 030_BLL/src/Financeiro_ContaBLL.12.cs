@@ -1,7 +1,6 @@
 using DAL;
 using DALCore.Databases.SqlRecords;
 using Entity;
-using Entity.Util.Boleto.BB;
 using System;
 using System.Data.SqlClient;
 using System.IO;
@@ -10,15 +9,11 @@ using System.Net.Mail;
 using Util;
 using Util.Exceptions;
 using Util.Extensions;
-using Util.Printing;
 using static DAL.DataRecords.Financeiro_ContaDR;
 using static Entity.Cli_For;
-using static Entity.Fornecedor;
 using static Entity.Login;
 using static Entity.Movimento;
 using static Entity.Movimento_Financeiro;
-using static Entity.NFc;
-using static Entity.Util.Boleto.BancoDoBrasil;
 using static Util.Enumerators.Registro;
 using static Util.Extensions.BoolExtension;
 

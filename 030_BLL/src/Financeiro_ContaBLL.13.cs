@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Util.Exceptions;
-using Util.Majority;
 using Util.Extensions;
 using static Entity.Financeiro_Conta;
 using Util.Enumerators;

@@ -9,7 +9,7 @@ using System.Data.SqlClient;
 using System.Linq;
 using Util;
 using Util.CustomClasses;
-using Util.Enumerators.Registro;
+using static Util.Enumerators.Registro;
 using Util.Exceptions;
 using Util.Extensions;
 

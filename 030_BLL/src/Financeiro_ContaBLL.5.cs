@@ -11,17 +11,9 @@ using Util.Extensions;
 using Util.Enumerators;
 using DALCore.Databases.SqlRecords;
 using Entity.Enumerators.FinanceiroContaEnumerators;
-using BLL.Tallarix;
 using static Entity.Financeiro_Conta;
 using Util.Collections;
-using BLL.Tallarix.Pedidos;
-using Entity.Enumerators.FinancerioCaixaEnumerators;
-using ApiIfood.Enumerators;
 using Newtonsoft.Json;
-using Util.File;
-using Util.Collections.SearchClass;
-using Entity.Financeiro_CaixaWrapper;
-using Entity.ApiException;
 
 namespace BLL
 {

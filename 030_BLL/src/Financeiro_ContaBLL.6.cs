@@ -5,7 +5,6 @@ using DAL;
 using System.Data.SqlClient;
 using System.Data;
 using Util.Extensions;
-using DALCore.Databases.DataRecords;
 using Util.Collections;
 using DALCore.Databases.SqlRecords;
 using System.Linq.Expressions;

@@ -11,7 +11,6 @@ using static DALCore.Databases.SqlRecords.SqlOrderBy;
 using static DALCore.Databases.SqlRecords.SqlField;
 using static DALCore.Databases.SqlRecords.SqlOrderBy;
 using Util.Exceptions;
-using static Entity.Financeiro_ContaParcelado;
 
 namespace BLL
 {

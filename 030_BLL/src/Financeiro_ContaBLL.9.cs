@@ -9,7 +9,7 @@ using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
 using Util;
 
-using Util.Enumerators.Registro;
+using static Util.Enumerators.Registro;
 
 namespace BLL
 {

@@ -10,19 +10,12 @@ using static Entity.Financeiro_Caixa;
 using static Entity.Movimento_Financeiro;
 using Util.Exceptions;
 using Util.Extensions;
-using Util.CustomCalling;
 using System.Data;
-using Util.ExceptionsFP;
 using DevExpress.Xpf.Core;
 using Util.CustomClasses;
-using Entity.DTO;
 using ApiWs;
 using BLL.MovimentoFinanceiroChainOfResponsabilityBLL;
-using Util.MyCustomAttributes;
-using CIDBio.v2.DTO;
-using BLL.clsTEF;
 using Newtonsoft.Json.Linq;
-using Entity.Views;
 
 namespace BLL
 {

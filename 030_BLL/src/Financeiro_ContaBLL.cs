@@ -8,21 +8,15 @@ using DALCore.Databases.SqlRecords;
 using DAL;
 using DAL.DataRecords;
 using DAL.Repositorys;
-using DALCore.MapperDatabase;
 using Entity;
 using Util;
 using Util.Exceptions;
 using Util.Extensions;
 using Entity.Models.View;
 using Util.Enumerators;
-using DAL.Exceptions;
 using DevExpress.XtraReports.UI;
 using Entity.Models.View.FinanceiroContaViewModels;
 using System.Security.Principal;
-using DevExpress.XtraPrintingLinks;
-using DevExpress.XtraExport.Diagram;
-using Zenriria.UI.Charts.Model;
-using ApiMercos.Entity;
 
 namespace BLL
 {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Entity.Models.View.LiberacaoViewModels;
 using System.Linq;
 using System.Net.Http;
-using Entity.Models.View.NFeViewModel;
 using BLL.Configs;
 using Util.Extensions;
 

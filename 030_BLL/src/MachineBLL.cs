@@ -6,7 +6,6 @@ using Util.Exceptions;
 using System.Data.SqlClient;
 using System.Data;
 using Util.Extensions;
-using Entity.Keys;
 using Entity.Models.Input.MachineInputModels;
 using Util;
 using System.Net.Http.Headers;

@@ -8,7 +8,6 @@ using Entity.Enumerators;
 using System.Data.SqlClient;
 using Util.Extensions;
 using Util.Enumerators;
-using Entity.Database;
 using System.Data;
 
 namespace BLL

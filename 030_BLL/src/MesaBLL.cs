@@ -1,4 +1,3 @@
-using DALCore.Repositorys.Linq;
 using DALCore.Databases.SqlRecords;
 using DevExpress.Mvvm.Native;
 using System.Collections.Generic;

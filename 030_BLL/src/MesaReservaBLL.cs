@@ -6,7 +6,7 @@ using Util;
 using Util.Exceptions;
 using Util.Extensions;
 using Util.Enumerators;
-using Util.Enumerators.Registro;
+using static Util.Enumerators.Registro;
 using Entity.Enumerators.PermissionValidatorEnumerators;
 using DALCore.Databases.SqlRecords;
 

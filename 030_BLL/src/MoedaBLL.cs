@@ -9,7 +9,6 @@ using DAL;
 using Entity;
 using System.Data.SqlClient;
 using System.Data;
-using Util.DataTables;
 using DALCore.Databases.SqlRecords;
 using Util.Enumerators;
 

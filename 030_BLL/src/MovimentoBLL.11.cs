@@ -1,4 +1,3 @@
-using Cache;
 using DAL;
 using DAL.DataRecords;
 using DALCore.Databases;
@@ -6,7 +5,6 @@ using DALCore.Databases.SqlRecords;
 using DALCore.DataRecords;
 using Entity;
 using Entity.Enumerators;
-using IBPTax;
 using Util;
 using Util.Enumerators;
 using System.Collections.Generic;
@@ -22,8 +20,6 @@ using ISerializable = System.Runtime.Serialization.ISerializable;
 using System;
 using Entity.Enumerators.EstoqueEnumerators.TransporteEnumerators;
 using System.Data.Entity;
-using BLL.Movimentos.Baixa;
-using Entity.Models.Input.MetasVendedorInputModels;
 
 
 namespace BLL

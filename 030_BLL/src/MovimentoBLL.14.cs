@@ -1,9 +1,6 @@
 using Entity;
-using BLL.util;
 using DAL;
 using DAL.DataRecords;
-using DAL.EntityKeys;
-using DAL.Partials;
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
 using Newtonsoft.Json;
@@ -17,13 +14,8 @@ using System.Threading.Tasks;
 using Util;
 using Util.Enumerators;
 using Util.Extensions;
-using Util.Settings;
-using Util.Security;
 using ApiGalnoVia;
-using DAL.EntityAdapters;
-using Util.Types;
 using System.Data;
-using Util.Funcoes;
 
 namespace BLL
 {

@@ -14,18 +14,12 @@ using DALCore.DataRecords;
 using DALCore.Databases.SqlRecords;
 using ApiWs;
 using Entity.Enumerators;
-using Util.Functions;
 using System.Linq.Expressions;
-using Entity.Contabilidade;
 using Util.Collections;
-using DevExpress.XtraEditors;
 using System.Windows.Forms;
 using System.Windows.Controls;
 using System.Windows.Media.Media3D;
 using System.Windows.Threading;
-using BLL.Code.Fiscal;
-using ovo;
-using ConstantManager.Maps;
 using Util;
 using DevExpress.XtraPrinting;
 

@@ -3,34 +3,15 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Windows;
-using BLL.Lib.LogicalGroup;
-using BLL.WebService;
 using DALCore;
 using DALCore.Databases;
-using DALCore.FastReport;
-using DALCore.Sql;
 using Entity;
-using Entity.CDS;
 using Entity.Enumerators;
 using Entity.Enumerators.PermissionValidatorEnumerators;
-using Entity.EtiquetaSistema;
-using Entity.Lib.Messaging.CCM.Entity.MovimentoService.Pedido;
-using Entity.Monitor;
-using Entity.Partial;
-using Entity.Stock;
-using Entity.Util;
-using Entity.Util.Imendes;
 using Util;
 using Util.Exceptions;
 using Util.Extensions;
-using Util.Framework.Abstract.Controller;
-using Util.Framework.Abstract.Model;
-using Util.Framework.WS;
 using Entity.Parameter;
-using Util.Lib;
-using BLL.ThirdAppBridge;
-using BLL.Util;
-using BLL.MovimentoFiscal;
 
 namespace BLL
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using TECDAO;
 using Entity;
 using System.Data;
 using System.Data.SqlClient;
@@ -11,7 +10,6 @@ using DALCore.Databases.SqlRecords;
 using Util.Extensions;
 using DAL.DataRecords;
 using System.Windows.Forms;
-using Util.Structures;
 namespace BLL
 {
     public partial class MovimentoBLL

@@ -1,8 +1,5 @@
 using DAL;
 using Entity;
-using Entity.Cts;
-using Entity.Cts.NFe.TextoMesa;
-using Entity.Enumeradores;
 using Util;
 using Util.Exceptions;
 using DALCore.Databases.SqlRecords;
@@ -14,18 +11,8 @@ using System.Text;
 using System.IO;
 using System.Net;
 using DAL.DataRecords;
-using Util.Config;
 using DALCore;
-using Util.Cts;
-using NFCeApi.Documentos;
-using BillHTMLXML;
 using Util.Extensions;
-using Entity.Status.Notas;
-using Entity.Status.Operacao;
-using Entity.Status.Orcamento;
-using BLL.Integrations.ApiGalnoVia;
-using Entity.Status.EmissaoNota;
-using Entity.Status.WebFichaTecnica;
 using ElasticEmail.ApiTypes;
 
 namespace BLL

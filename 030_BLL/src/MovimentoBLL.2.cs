@@ -1,8 +1,5 @@
 using DAL;
-using DALCore.Converters;
-using DALCore.DataHelpers;
 using DALCore.Databases.SqlRecords;
-using DALCore.Extensions;
 using Entity;
 using Util.Extensions;
 using System;
@@ -14,9 +11,6 @@ using Newtonsoft.Json;
 using DALCore.Databases;
 using DAL.DataRecords;
 using Util.Enumerators;
-using Util.Classes;
-using DAL.DataRecords.Classes;
-using DALCore.Json;
 
 
 namespace BLL

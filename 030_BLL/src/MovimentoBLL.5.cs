@@ -7,7 +7,6 @@ using DAL;
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
 using Entity;
-using Entity.Others.Statistics;
 using Entity.Parameter;
 using Util;
 using Util.Collections;

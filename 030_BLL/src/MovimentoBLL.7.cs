@@ -1,12 +1,10 @@
 using DAL;
-using DAL.DataRecords.Extensions;
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
 using Entity;
 using System.Data;
 using Util;
 using Util.Collections;
-using Util.Conversores;
 using Util.Extensions;
 
 namespace BLL

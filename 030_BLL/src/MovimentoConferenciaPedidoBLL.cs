@@ -6,10 +6,9 @@ using Util.Extensions;
 using Util.Exceptions;
 using System.Data.SqlClient;
 using DALCore.Databases.SqlRecords;
-using DALCore.Rows;
 using DAL;
 
-using Util.Enumerators.Registro;
+using static Util.Enumerators.Registro;
 using Entity;
 using DALCore.DataRecords;
 

@@ -9,7 +9,6 @@ using DAL;
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
 
-using DevExpress.Xpf.CodeView;
 
 using Entity;
 using Entity.Parameter;
@@ -17,7 +16,6 @@ using Entity.Enumerators;
 using Entity.Models.View;
 
 using Util.Extensions;
-using Util.Date;
 using Util.Exceptions;
 using Util.Enumerators;
 using Util.Collections;

@@ -1,6 +1,5 @@
 using DAL;
 using DAL.DataRecords;
-using DALCore.Databases.Base;
 using DALCore.Databases.SqlRecords;
 using Entity;
 using Entity.Enumerators.BridgeEnumerators;
@@ -8,7 +7,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
-using static Entity.Enumerators.BridgeEnumerators.NuvemShopEnumerators;
+using Entity.Enumerators.BridgeEnumerators.NuvemShopEnumerators;
 
 using ApiNuvemShop.Response;
 using Util.Extensions;

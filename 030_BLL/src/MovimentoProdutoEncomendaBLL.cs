@@ -12,7 +12,7 @@ using Util;
 using Util.Collections;
 using Util.Enumerators;
 using Util.Extensions;
-using static Entity.Enumerators.MovimentoProdutoEncomendaEnumerators;
+using Entity.Enumerators.MovimentoProdutoEncomendaEnumerators;
 using static Entity.Movimento;
 
 namespace BLL

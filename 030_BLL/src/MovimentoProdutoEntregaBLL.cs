@@ -6,7 +6,6 @@ using DAL;
 using DAL.DataRecords;
 using DALCore.DataRecords;
 using DALCore.Databases;
-using DALCore.Databases.DbTransaction;
 using DALCore.Databases.SqlRecords;
 using Entity.Enumerators;
 using Entity.Parameter;

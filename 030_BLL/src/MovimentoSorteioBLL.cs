@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using Util.Exceptions;
 using Util.Extensions;
-using Util.Formats;
 
 namespace BLL
 {

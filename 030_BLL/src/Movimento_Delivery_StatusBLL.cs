@@ -2,25 +2,19 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Entity;
-using Entity.Componentes;
 using DAL;
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
-using DALCore.Databases.SqlRecords.Headers;
 using System.Data.SqlClient;
 using System.Data;
 using DAL.DataRecords;
-using Entity.Comparer;
-using Entity.LINQ;
 using Util;
 using Util.Exceptions;
 using Util.Extensions;
 using DAL.Repositorys;
 using DALCore.DataRecords;
-using Entity.DTO;
 using Entity.Configs;
 using Util.Enumerators;
-using static Util.Movimentacao.EnumMovimento;
 
 namespace BLL
 {

@@ -14,7 +14,6 @@ using System.Data.SqlClient;
 using System.Linq;
 using DAL.DataRecords;
 
-using Util.MessageBox;
 using System.Linq.Expressions;
 using System.Xml;
 using static DALCore.Databases.SqlRecords.SqlJoin;
@@ -22,9 +21,7 @@ using Entity.Enumerators;
 using BLL;
 
 using Entity.Configs;
-using Util.Enumerators.ListItemModel;
 using Entity.Sped.ViewModel;
-using Entity.ValueObjects.NotaEntrada;
 
 namespace BLL
 {

@@ -20,12 +20,10 @@ using Util.Exceptions;
 using Util.Extensions;
 using Util.Enumerators;
 using ConstantManager;
-using Entity.CatracaIntegrada;
 using Entity.Models.View.FuncionarioViewModels;
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
 using DALCore.DataRecords;
-using DALCore.Generics;
 using Entity.Models.View.MovimentoProdutoViewModels;
 using Entity.Models.View.CatracaViewModels;
 

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
 
-using static BLL.ImpostoBLL;
+using BLL.ImpostoBLL;
 
 namespace BLL
 {

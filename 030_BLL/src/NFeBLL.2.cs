@@ -1,10 +1,6 @@
-using DFe.Utils;
 using Entity;
-using Entity.Dtos;
-using Entity.Dtos.OrdemServicoDto;
 using Entity.Enumerators;
-using Entity.Enumerators.DfeEnumerators;
-using Entity.Fiscal;
+using static Entity.Enumerators.DfeEnumerators;
 using Entity.Models.View.InformacoesFiscoViewModels;
 using Newtonsoft.Json;
 using System;

@@ -5,29 +5,21 @@ using System.Net;
 using System.Windows;
 using System.Xml;
 using DAL;
-using QRCoder;
 using static Entity.Enumerators.DfeEnumerators;
-using static Util.Extensions.DecimalExtension;
 using static Util.Extensions.GuidExtension;
 using static Util.Extensions.IntExtension;
 using static Util.Extensions.StringExtension;
 using static Util.Extensions.EnumExtension;
-using BLL.NFe.Evento;
 using BLL.NFe.XML;
 using Entity;
-using Entity.Config;
-using Entity.Config.Tabelas;
-using Entity.Fiscal;
-using Entity.NFe_WebService;
+using static Entity.NFe_WebService;
 using Util;
 using Util.Exceptions;
 using System.Xml.Serialization;
 using Newtonsoft.Json.Linq;
-using Entity.Identity;
 using System.IO.Compression;
 using System.Security.Cryptography;
 using static Entity.Enumerators.DfeEnumerators.TipoServicoEnumerator;
-using DFe.Utils;
 
 namespace BLL
 {

@@ -11,15 +11,12 @@ namespace BLL
     using System.Windows.Documents;
     using System.Xml;
 
-    using BLL.NFe.Evento;
     using BLL.NFe.XML;
 
     using DevExpress.Xpf.Core;
 
     using Entity;
     using Entity.Enumerators;
-    using Entity.NFe;
-    using Entity.NFe.Downloads;
 
     using Util.Exceptions;
     using Util.Extensions;

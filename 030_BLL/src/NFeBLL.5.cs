@@ -1,14 +1,8 @@
 using Entity;
 using Util;
-using BLL.NFe.Schemas.NfeStatusServicoNF;
-using BLL.NFe.Schemas.NfeAutorizacaoNF;
-using BLL.NFe.Schemas.ConsultaProtocolo;
 using System;
 using BLL.NFe.XML;
-using BLL.NFe.Schemas.ConsultaCadastro;
 using System.Linq;
-using Entity.CustomEntity.NFe;
-using BLL.NFe.Schemas.Inutilizacao;
 
 namespace BLL
 {

@@ -3,7 +3,7 @@ using System;
 using Util;
 using Util.Extensions;
 using Util.CustomClasses;
-using Entity.Movimento_NFe;
+using static Entity.Movimento_NFe;
 
 namespace BLL
 {

@@ -11,7 +11,6 @@ using Util.Exceptions;
 using Util.Extensions;
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
-using DALCore.QueryManager;
 using Entity.Enumerators;
 using System.Data;
 using System.Data.SqlClient;

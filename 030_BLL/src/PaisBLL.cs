@@ -11,7 +11,6 @@ using System.IO;
 using System.Linq;
 using Util.Exceptions;
 using Util.Extensions;
-using Util.Attributes;
 using Util.Enumerators;
 using System.Net;
 

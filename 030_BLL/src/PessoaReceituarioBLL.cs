@@ -11,7 +11,6 @@ namespace BLL
     using System.Linq;
     using Util;
     using System.Linq.Expressions;
-    using DALCore.Databases.QueryBuilding;
     using Util.Extensions;
     using Util.Enumerators;
     using Util.Exceptions;

@@ -1,5 +1,4 @@
 using DAL;
-using DALCore.Databases.Conditions;
 using DALCore.Databases.SqlRecords;
 using DevExpress.XtraPrinting.Native;
 using Entity;

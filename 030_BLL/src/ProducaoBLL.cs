@@ -9,7 +9,6 @@ using Entity;
 using Entity.Enumerators;
 using Entity.Sped.ViewModel;
 using Util.Collections;
-using Util.Controls;
 using Util.Enumerators;
 using Util.Exceptions;
 using Util.Extensions;

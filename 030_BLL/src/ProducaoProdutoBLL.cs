@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;
-using BridgeBLL;
 using DAL;
 using DAL.Repositorys;
 using DALCore.Databases.SqlRecords;

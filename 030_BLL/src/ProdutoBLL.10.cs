@@ -2,12 +2,8 @@ namespace BLL;
 
 using System;
 using AutoMapper;
-using ApiCcmPedido.DataRecords;
-using ApiCcmPedido.DataRecords.Request;
-using ApiCcmPedido.DataRecords.Response;
 using ApiImendes;
 using Entity;
-using Util.Controller;
 using Util.Extensions;
 using System.Linq;
 using DALCore.Databases.SqlRecords;

@@ -1,25 +1,13 @@
-using BLL.BalancaVirtual;
-using BLL.Core;
-using BLL.Core.Validations;
-using BLL.CustomExceptions;
-using BLL.CustomExceptions.ExceptionsProduto;
-using BLL.Regras;
-using BLL.Rotinas;
-using BLL.Validations.Produtos;
 using DAL;
-using DAL.Auxiliares;
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
 using Entity;
-using Entity.DTOs;
-using Entity.Filters;
-using Entity.Roots;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
-using static Entity.Enumerators.ProdutoEnumerators;
+using Entity.Enumerators.ProdutoEnumerators;
 
 namespace BLL
 {

@@ -5,20 +5,16 @@ using Entity;
 using DAL;
 using System.Data;
 using ApiCcmPedido;
-using Zenriria.Lib;
 using ApiGalnoVia;
 using Util;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using DevExpress.Utils.Extensions;
 using Zen.Barcode;
 using ApiClubCotacao;
 using static Entity.ProdutoPromocao;
 using static DevExpress.XtraPrinting.Native.ExportOptionsPropertiesNames;
 using ApiTelriBex;
 using System.Data.Entity.Validation;
-using DAL.Produto;
-using static Entity.MercosConfig;
 
 namespace BLL
 {

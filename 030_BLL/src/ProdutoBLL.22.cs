@@ -1,9 +1,7 @@
 using DAL;
 using DAL.Repositorys;
 using Entity;
-using Entity.Enumerators.ControleAcesso;
 using Entity.Models.View;
-using Entity.Models.View.CCM;
 using Entity.Parameter;
 using Entity.ViewModel;
 using System;
@@ -16,23 +14,15 @@ using System.Transactions;
 using Util;
 using Util.Enumerators;
 using Util.Extensions;
-using Util.UI.Dialog;
-using Entity.Enumerators.CRU;
 using Entity.Enumerators;
 using Entity.Enumerators.PermissionValidatorEnumerators;
-using Util.Extensions.SQL;
-using Util.Dto;
 using DAL.DataRecords;
-using Entity.Models.External.IfoodModel;
 using DALCore.DataRecords;
 using DALCore.Databases.SqlRecords;
 using static DALCore.Databases.SqlRecords.SqlJoin;
 using DALCore.Databases;
-using static Row;
 using Entity.Models.View.ProdutoViewModel;
 using Entity.Models.View.ProdutoNuvemShopViewModel;
-using DAL.DataRecords.ReplaceDataRecords;
-using Util.Validation;
 
 namespace BLL
 {

@@ -12,11 +12,9 @@ using Entity.Models.View;
 using Util;
 using Util.Enumerators;
 using Util.Extensions;
-using static Entity.Pos;
 using Entity.Enumerators.PermissionValidatorEnumerators;
 using System.Drawing.Imaging;
 using static DALCore.Databases.DbHelper;
-using DAL.Datas.DataViews;
 using DevExpress.Mvvm.Native;
 using DALCore.DataRecords;
 using Zen.Barcode;
@@ -26,13 +24,9 @@ using System.Windows.Forms;
 using Entity.Models.View.ProdutoViewModel;
 using System.Data;
 using System.Data.SqlClient;
-using Util.Enumerators.SmartPdv;
 using TextBox = System.Windows.Controls.TextBox;
-using BLL.Enumerators.Produto;
 using ApiImendes;
-using Util.Interface;
 using Filial = Entity.Filial;
-using BLL.EntityBLL;
 using System.Web.UI.WebControls;
 
 namespace BLL

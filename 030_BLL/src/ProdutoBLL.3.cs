@@ -3,23 +3,12 @@ using DAL.Repositorys;
 using DALCore;
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
-using DALCore.Extensions.Object;
-using DevExpress.Xpf.Controls.Internal;
 using Entity;
-using Entity.Cte;
-using Entity.Dto;
-using Entity.Dto.Computed;
-using Entity.Fiscal;
-using Entity.Fiscal.Nfe;
 using Entity.Models.View;
 using Entity.Models.View.ProdutoViewModel;
-using Entity.Nfse;
 using Entity.Parameter;
-using Entity.Sped.Fiscal;
-using Entity.Sped.Sintegra.Bloco_88;
 using Microsoft.Win32;
 using Newtonsoft.Json;
-using ovo;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -29,7 +18,6 @@ using System.Linq.Expressions;
 using Util;
 using Util.Enumerators;
 using Util.Extensions;
-using Util.Utils;
 
 namespace BLL
 {

@@ -8,8 +8,6 @@ using DAL;
 using DAL.DataRecords;
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
-using DALCore.Resources;
-using DALCore.Transactions;
 using Util.Enumerators;
 using Util.Extensions;
 using static Entity.Subclasse;

@@ -1,15 +1,9 @@
 using BLL.Ifood;
-using Entity.StatusIfood;
 using DAL;
 using DAL.DataRecords;
 using DALCore.Databases.SqlRecords;
 using Entity;
-using Entity.Cupom.Roleta;
-using Entity.Exceptions;
-using Entity.ModoCardapio;
 using Entity.Parameter;
-using Entity.Voucher;
-using ZenririaUI;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -17,7 +11,6 @@ using System.Data.SqlClient;
 using System.Linq;
 using Util.Enumerators;
 using Util.Extensions;
-using Util.Helpers;
 using static Util.Enumerators.Registro;
 
 namespace BLL

@@ -5,7 +5,7 @@ using System.Linq;
 using Util;
 using Util.Extensions;
 using Util.Enumerators;
-using Util.Enumerators.Registro;
+using static Util.Enumerators.Registro;
 using System.Linq.Expressions;
 using DAL;
 using DAL.DataRecords;

@@ -11,13 +11,10 @@ using Entity.Enumerators;
 using Entity.Enumerators.PermissionValidatorEnumerators;
 using DAL;
 using System.Data.SqlClient;
-using BLL.Cfe;
-using BLL.Fiscal;
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
 using Boleto2Net;
 using BLL.Configs;
-using BLL.Mdfe;
 using System.Windows.Controls;
 
 namespace BLL

@@ -4,11 +4,9 @@ namespace BLL {
     using System.Linq;
     using System.Collections.Generic;
     using System.Data.SqlClient;
-    using DALCore.Repositories;
     using System.Data;
     using System.Dynamic;
     using DALCore.Databases.SqlRecords;
-    using DevExpress.Xpf.Editors.Filtering.Native;
     using Util.Exceptions;
     using System;
     using System.Windows.Forms;
@@ -19,8 +17,6 @@ namespace BLL {
     using System.Linq.Expressions;
     using DevExpress.XtraPrinting.Native;
     using DevExpress.Data;
-    using DevExpress.Data.Mask;
-    using DevExpress.Data.Helpers;
     using DevExpress.Data.Filtering;
 
     public class ProdutoInsumoBLL {

@@ -7,7 +7,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Windows.Forms;
 using Util;
-using Util.Auxiliares;
 using Util.Exceptions;
 
 namespace BLL

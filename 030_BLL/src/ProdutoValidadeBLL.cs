@@ -9,7 +9,6 @@ namespace BLL
     using DALCore.Databases;
     using DALCore.Databases.SqlRecords;
     using Entity;
-    using Entity.Config;
     using Util.Enumerators;
     using Util.Extensions;
     using Util.Exceptions;

@@ -12,14 +12,9 @@ using Util.Enumerators;
 using Util.Extensions;
 using Util.Exceptions;
 using DAL.DataRecords;
-using Entity.Fiscal;
-using BLL.Fiscal;
 using System.Linq;
 using System.Net.Http;
 using Util;
-using Entity.Erp;
-using DALCore.Databases.TotalRecords;
-using Entity.CommonTO;
 using TipoPermission = Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator;
 
 namespace BLL

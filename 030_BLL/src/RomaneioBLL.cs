@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Entity;
-using Entity.Extensions;
 using DAL;
 using DAL.DataRecords;
 using DALCore.Databases;

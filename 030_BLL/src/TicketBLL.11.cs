@@ -6,17 +6,11 @@ using System.Linq;
 using Entity.Reports;
 using Util;
 using Util.Extensions;
-using Entity.CTe;
 using Util.Exceptions;
 using Entity;
-using Entity.Models.Report;
-using Entity.Pedido;
 using DAL;
-using static DAL.Amarracao_OD_Numero_OC;
 using Entity.Models.View;
-using static Entity.Models.View.SalePanel.DynProduct;
-using static Entity.Models.View.CaixaResumoDeMovimentosViewModels;
-using Entity.Models.View.CardapioViewModels;
+using Entity.Models.View.CaixaResumoDeMovimentosViewModels;
 
 namespace BLL
 {

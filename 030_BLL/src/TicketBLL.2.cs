@@ -8,14 +8,9 @@ using System.Linq;
 using static Entity.LayoutImpressaoField;
 using CUSTOM_FIELDS = Entity.LayoutImpressao.CUSTOM_FIELDS;
 using BLL.NFe.XML;
-using BLL.Extensions;
 using static Entity.Movimento;
-using static Entity.Movimento.CsosnEnum;
-using static Entity.Movimento.CstEnum;
-using static Entity.PessoaCC;
 using Zen.Barcode;
 using System.Drawing.Printing;
-using Muxx.Lib.Printer;
 using Util.Extensions;
 
 namespace BLL

@@ -14,12 +14,10 @@ using System.Linq;
 using System.Text;
 using System.Windows.Ink;
 using Util.Extensions;
-using Util.Helper;
 using Util.Exceptions;
 using System.Net.NetworkInformation;
 using BLL.NFe.XML;
 using static Entity.LayoutImpressao;
-using static BLL.NfBLL;
 
 namespace BLL
 {

@@ -9,7 +9,6 @@ using System.Runtime.InteropServices;
 using Util;
 using Util.Exceptions;
 using static Entity.Adicional;
-using static Entity.Configs.ImpressaoTicketConfig;
 using static Entity.Movimento_Produto;
 
 namespace BLL

@@ -2,26 +2,12 @@ using System;
 using System.Drawing;
 using System.Drawing.Printing;
 using DAL;
-using APIService.Fiscal.NF;
-using Util.Class;
-using Entity.Venda;
 using Entity;
-using static Zenriria.UI.SMP.DialogMessages;
 using Util;
-using Util.Xml.Base;
 using Util.Exceptions;
-using Zenriria.Comum.Entity.Base;
 using Util.Extensions;
-using Entity.Fiscal;
-using Util.Xml;
-using Printer;
 using System.Windows.Forms;
-using Zenriria.Lib.Html;
-using Is.Utils.Html;
-using Zenriria.Comum.Tipos;
 using Zen.Barcode;
-using Entity.Operacional;
-using Util.Cript;
 
 namespace BLL
 {

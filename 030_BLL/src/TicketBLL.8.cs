@@ -10,15 +10,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Entity.Models.View.CaixaResumoDeMovimentosViewModels;
 using static Entity.Financeiro_Caixa;
-using static Entity.Pagamento_Forma_Condicao;
-using static Entity.Ticket;
-using static Entity.Annotation_Original;
-using static Entity.Venda;
-using static Entity.Troca;
-using static Entity.TrocaItem;
-using static Entity.Factory.Venda_FormaPagamentoFactory;
 using Util.Extensions;
-using static Util.Service.Variaveis;
 
 namespace BLL
 {

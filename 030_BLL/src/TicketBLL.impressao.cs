@@ -12,14 +12,9 @@ using System.Drawing.Printing;
 using System.IO;
 using Newtonsoft.Json;
 using System.Windows.Forms;
-using Zenriria.Lib;
 using static Entity.Tela;
-using ApiStock.Request;
-using Zenriria.Lib.Model;
 using Util;
 using Util.Exceptions;
-using BLL.NFCe.ACBr;
-using static Zenriria.Lib.Model.RetAcbrNFCeRequest;
 
 namespace BLL
 {

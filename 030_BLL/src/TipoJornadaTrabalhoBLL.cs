@@ -4,7 +4,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Linq.Expressions;
-using Util.Enumerators.Registro;
+using static Util.Enumerators.Registro;
 using DAL;
 using DAL.DataRecords;
 using DALCore.Databases;

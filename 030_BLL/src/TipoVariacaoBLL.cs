@@ -13,7 +13,6 @@ using Util.Extensions;
 using Entity;
 using Util.Exceptions;
 using Util.Enumerators;
-using static Util.Global;
 
 namespace BLL
 {

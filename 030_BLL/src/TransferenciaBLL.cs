@@ -15,7 +15,6 @@ namespace BLL
     using Util.Enumerators;
     using Util.Exceptions;
     using Util.Extensions;
-    using Util.PluginNotasFiscais;
 
     public class TransferenciaBLL
     {

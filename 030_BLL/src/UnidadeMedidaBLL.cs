@@ -11,7 +11,6 @@ using Entity;
 using Util.Enumerators;
 using Util.Exceptions;
 using Util.Extensions;
-using Util.Generics;
 
 namespace BLL
 {

@@ -1,4 +1,3 @@
-using MySql.Data.MySqlClient;
 using System;
 using System.IO;
 using System.Runtime.InteropServices;

@@ -11,8 +11,6 @@ using Util.Extensions;
 using BLL;
 using Entity.Enumerators;
 using Entity.Enumerators.PermissionValidatorEnumerators;
-using Util.Controls.WindowsPrinter;
-using static Entity.Enumerators.TecladoVirtualEnumerator;
 using Font = Util.Controls.WindowsPrinter.Font;
 
 namespace Gourmet.InputView {

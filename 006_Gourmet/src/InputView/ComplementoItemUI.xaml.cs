@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Core;
-using DevExpress.Xpf.Grid.LookUp;
 using Entity;
 using WpfKb;
 using Entity.Enumerators;

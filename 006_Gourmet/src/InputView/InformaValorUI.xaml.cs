@@ -1,6 +1,5 @@
 using Entity;
 using Entity.Enumerators;
-using Profile;
 using System;
 using System.Windows;
 using System.Windows.Controls;
@@ -9,7 +8,6 @@ using System.Windows.Threading;
 using Util;
 using Util.Extensions;
 using WpfKb.Controls;
-using static Entity.Enumerators.TecladoVirtualEnumerator;
 
 namespace Gourmet.InputView {
     public partial class InformaValorUI : UserControl {

@@ -7,7 +7,6 @@ using System.Windows.Threading;
 using Entity.Enumerators;
 using Util.Exceptions;
 using WpfKb.Controls;
-using static Entity.Enumerators.TecladoVirtualEnumerator;
 using Util.Extensions;
 
 namespace Gourmet.InputView {

@@ -3,7 +3,6 @@ using BLL.Configs;
 using DevExpress.Xpf.Editors;
 using Entity;
 using Entity.Configs;
-using Entity.DTO;
 using Entity.Enumerators;
 using System;
 using System.Collections.Generic;
@@ -13,7 +12,6 @@ using System.Windows.Controls;
 using Util.Exceptions;
 using Util.Extensions;
 using WpfKb.Controls;
-using static Entity.Enumerators.TecladoVirtualEnumerator;
 
 namespace Gourmet.InputView {
     public partial class MensagemCozinhaUI : UserControl {

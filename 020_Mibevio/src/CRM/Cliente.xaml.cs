@@ -1,6 +1,5 @@
 using BLL;
 using DAL;
-using DbConnection;
 using DevExpress.XtraReports.UI;
 using Entity;
 using System;
@@ -12,7 +11,6 @@ using Util;
 using Util.CustomClasses;
 using System.Data;
 using DevExpress.Xpf.Editors.Settings;
-using DevExpress.Xpf.Core.ServerMode;
 using DevExpress.Xpf.Grid;
 using Entity.Properties;
 using Entity.Enumerators;
@@ -20,11 +18,8 @@ using static Entity.Cli_For;
 using Util.Extensions;
 using Entity.Enumerators.SpedEnumerators;
 using Util.Enumerators;
-using static Entity.Enumerators.CommonEnumerators;
+using Entity.Enumerators.CommonEnumerators;
 using static Entity.Enumerators.DfeEnumerators;
-using static Entity.Enumerators.PessoaEnumerators;
-using static Entity.Enumerators.Sped_Entradas_SaidasEnumerators;
-using static Entity.Enumerators.VendaEnumerators;
 using ApiImendes;
 namespace MibeVio.CRM
 {

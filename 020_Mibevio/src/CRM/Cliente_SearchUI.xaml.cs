@@ -14,7 +14,6 @@ using Entity;
 using Entity.Configs;
 using Entity.Enumerators;
 using Util;
-using Util.Converters;
 using Util.CustomClasses;
 using Util.Exceptions;
 using System;
@@ -34,7 +33,6 @@ using static Entity.Enumerators.DfeEnumerators;
 using Util.Extensions;
 using BLL.BuscaCep;
 using DevExpress.Xpf.Printing;
-using MibeVio.GeneralUIs.ConsultaBensUIs;
 using DevExpress.Mvvm;
 using MibeVio.CRM.CidadesUIs;
 #endregion

@@ -5,8 +5,6 @@ using DevExpress.Xpf.Ribbon;
 using System.Windows.Input;
 using BLL;
 using Entity;
-using MibeVio.CRM.CidadesUIs;
-using Entity.Parameter.RelatorioParameter.CrmParameter.CadastroClienteParameter.ClienteRelatorioParameter;
 
 namespace MibeVio.CRM
 {

@@ -3,7 +3,6 @@ using DevExpress.Xpf.Core;
 using Entity;
 using Entity.Configs;
 using MibeVio.Configuracoes.FuncionarioUIs;
-using MibeVio.Configuracoes.VendedorUIs;
 using System;
 using System.Collections.Generic;
 using System.Windows;
@@ -13,7 +12,7 @@ using System.Windows.Input;
 using Util.Exceptions;
 using Util.Extensions;
 
-using static Entity.Parameter;
+using Entity.Parameter;
 
 namespace MibeVio.Comercial
 {

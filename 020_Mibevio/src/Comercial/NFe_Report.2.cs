@@ -5,7 +5,6 @@ using DevExpress.XtraPrinting;
 using Util;
 using BLL;
 using DAL;
-using Entity.Helper;
 using Entity;
 
 namespace MibeVio.Comercial

@@ -7,7 +7,6 @@ using DevExpress.XtraReports.UI;
 using System.Drawing;
 using System.Windows;
 using Util.Extensions;
-using Util.Helpers;
 
 namespace MibeVio.Comercial
 {

@@ -2,37 +2,24 @@ using System;
 using System.Linq;
 using System.Windows;
 using BLL;
-using BLL.Exceptions;
 using DevExpress.Xpf.WindowsUI;
 using MibeVio.Comercial.SaidaUIs;
 using Entity;
-using Entity.Conexao_Estatistica;
 using Entity.Enumerators.ConfiguracaoEnumerators;
-using Entity.Enumerators.ConfiguracaoEnumerators.ViewEnumerators;
 using Entity.Enumerators.PermissionValidatorEnumerators;
-using Entity.Financeiro;
-using Entity.LayoutImpressao.Estrutura;
-using Entity.NFS;
-using Entity.Rotas;
 using MibeVio.Configuracoes;
 using MibeVio.Configuracoes.ImpressaoUIs.Layout_TicketUIs;
 using MibeVio.Configuracoes.OperacaoUIs;
 using MibeVio.Configuracoes.SaidasUIs;
-using MibeVio.Configuracoes.SaidaUIs;
-using MibeVio.Configuracoes.VendedorUIs;
 using MibeVio.Estoque;
 using Util;
 using Util.CustomClasses;
 using Util.Exceptions;
-using Entity.ConfiguracaoObj.ConfiguracaoEmpresa;
 using MibeVio.Configuracoes.ImpressaoUIs;
 using Util.Extensions;
 using DevExpress.Xpf.Core;
-using Entity.WhatsAppObj;
 using DevExpress.Xpf.Grid;
 using DevExpress.Pdf;
-using Entity.Enumerators.ConfiguracaoEnumerators.ConfiguracaoEmpresaEnumerators;
-using MibeVio.Comercial.SaidaUIs.ProcessamentoModalUIs;
 
 namespace MibeVio.Comercial
 {

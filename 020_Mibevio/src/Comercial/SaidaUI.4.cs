@@ -6,24 +6,14 @@ using DevExpress.Xpf.Grid;
 using System.Data.Linq;
 using DAL;
 using Util.Exceptions;
-using Util.Data;
 using Util.Extensions;
 using Entity;
 using Entity.Enumerators;
-using Entity.Enumerators.PES;
 using System.Xml.Serialization;
-using Entity.nfse_alto82;
 
-using Entity.NFe.SPED.NfeProc;
 using DevExpress.Xpf.Core;
-using Entity.NFe.SPED.TEnviNFe;
-using Entity.SalaAnatomia;
-using Entity.NFe.SPED.NfeRetAutorizacao;
 using DevExpress.Xpf.Editors;
-using Entity.Comanda;
 using DevExpress.Xpf.Bars;
-using Util.Uteis;
-using Entity.SAT;
 using DevExpress.Data.Filtering;
 using DevExpress.XtraReports.UI;
 

@@ -7,7 +7,6 @@ using MibeVio.Comercial.SaidaUIs;
 using Util.Exceptions;
 using BLL;
 using Entity;
-using Entity.LayoutImpressao;
 using Entity.Enumerators.MovimentoEnumerators;
 using DAL;
 using System.Collections.Generic;

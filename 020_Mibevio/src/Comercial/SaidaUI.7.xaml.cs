@@ -14,15 +14,11 @@ using Util.CustomClasses;
 using Util.Exceptions;
 using Util.Extensions;
 using DevExpress.Xpf.LayoutControl;
-using BLL.Tef.PlugPag;
 using System.Linq.Expressions;
-using Util.CustomClasses.LogModule;
 using System.Windows.Input;
 using DevExpress.Xpf.Ribbon;
 using Entity.Enumerators.ConfiguracaoEnumerators;
 using Entity.Enumerators.ConfiguracaoEnumerators.SaidaEnumerators;
-using BLL.Format;
-using Entity.LayoutImpressao;
 using Entity.Enumerators.PermissionValidatorEnumerators;
 using ConstantManager;
 using BLL.CresceVendas;
@@ -32,21 +28,13 @@ using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Core.Native;
 using System.Windows.Threading;
 using DevExpress.Xpf.Docking;
-using DevExpress.Xpf.Editors.Filtering;
-using DevExpress.Xpf.Editors.Internal;
-using DevExpress.Xpf.Editors.Layout.Native;
-using DevExpress.Xpf.Editors.Popups.Calendar.Parts;
 using DevExpress.Xpf.Editors.Settings;
 using DevExpress.Xpf.Grid;
-using DevExpress.Xpf.Grid.Core;
 using BLL.Tef.DestaxaDll;
-using Entity.Enumerators.ConversaoWebEnumerator;
 using BLL.Tef.SoftwareExpress;
 using BLL.Tef;
-using MibeVio.Comercial.SaidaUIs.SaidaUIs;
 using DevExpress.Mvvm;
 using DALCore;
-using MibeVio.Comercial.SaidaUIs.Mensagens;
 
 namespace MibeVio.Comercial
 {

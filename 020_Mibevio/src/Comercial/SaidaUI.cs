@@ -19,13 +19,8 @@ using Util.Extensions;
 using Entity;
 using Util.Exceptions;
 using Entity.Enumerators;
-using MibeVio.App.Util;
 using System.Windows.Threading;
-using MibeVio.Comercial.SaidaUIs.Romaneios;
 using System.IO.Compression;
-using DevExpress.Docs.Core.Settings;
-using DevExpress.Pdf.Native;
-using Entity___.Extensions;
 
 namespace MibeVio.Comercial
 {

@@ -10,7 +10,7 @@ using BLL;
 using BLL.Configs;
 using MibeVio.CRM;
 using Entity;
-using Entity.Enumerators.DfeEnumerators;
+using static Entity.Enumerators.DfeEnumerators;
 using Entity.Configs;
 using Util.Extensions;
 using Util.CustomClasses;
@@ -22,7 +22,6 @@ using MibeVio.Outros.GourmetUIs.VeiculoUIs;
 using Entity.Enumerators;
 using DevExpress.Xpf.Core;
 using System.Windows.Controls;
-using DevExpress.Utils.CommonDialogs.Internal;
 
 using Util;
 

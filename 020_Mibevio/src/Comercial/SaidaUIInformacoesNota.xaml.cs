@@ -1,10 +1,9 @@
 using BLL;
 using DevExpress.Xpf.Editors;
 using Entity;
-using Entity.Enumerators.DfeEnumerators;
+using static Entity.Enumerators.DfeEnumerators;
 using Entity.Enumerators.MovimentoEnumerators;
 using Entity.Models.View.InformacoesFiscoViewModels;
-using MibeVio.CRM.CidadesUIs;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

@@ -5,24 +5,15 @@ using System.Windows.Controls;
 using System.ComponentModel;
 using BLL;
 using Entity.Enumerators;
-using Util.Data;
 using Util.Extensions;
 using Entity;
-using Entity.NFe.SPED.TProcCancNFe;
-using Entity.Enumerators.NFe;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
-using Util.Uteis;
 using BLL.NFe.XML;
-using BLL.NFe.XML.SAT;
 using BLL.NFe.XML.NFSe;
 using Util.Exceptions;
-using Entity.NFe.SPED.NfeConsultaProtocolo;
-using Entity.WebServices;
 using DAL;
-using Entity.Enumerators.Autorizacao;
 using BLL.PlugNotas;
-using Entity.Enumerators.DfeEnumerators;
 using System.Xml.Serialization;
 
 namespace MibeVio.Comercial

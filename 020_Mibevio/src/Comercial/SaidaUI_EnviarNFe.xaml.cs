@@ -1,6 +1,5 @@
 using BLL;
 using BLL.NFe.XML;
-using DevExpress.Docs;
 using DevExpress.Xpf.Core;
 using MibeVio.Comercial.MdfeUIs;
 using MibeVio.Comercial.SaidaUIs;

@@ -1,21 +1,18 @@
 using BLL;
 
 using Entity;
-using Entity.public_model;
 using System;
 using System.Windows;
 using System.Windows.Controls;
 using Util.Exceptions;
 using System.ComponentModel;
 using System.Windows.Media.Animation;
-using Util.Extensions.Mask;
 using DevExpress.Xpf.LayoutControl;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Editors;
 using Entity.Enumerators.PermissionValidatorEnumerators;
 using Util.Extensions;
-using Util.Exceptions.Tef.SoftwareExpress;
 using Util;
 using System.Windows.Threading;
 using DAL;

@@ -1,7 +1,6 @@
 using BLL;
 
 using Entity;
-using Entity.public_model;
 using System;
 using System.Collections.Generic;
 using System.Windows;
@@ -9,7 +8,6 @@ using System.Windows.Controls;
 using Util.Exceptions;
 using System.ComponentModel;
 using System.Windows.Media.Animation;
-using Util.Extensions.Mask;
 using System.IO;
 using DevExpress.Xpf.LayoutControl;
 using DevExpress.Xpf.Core;
@@ -19,7 +17,6 @@ using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Editors;
 using Entity.Enumerators.PermissionValidatorEnumerators;
 using Util.Extensions;
-using Util.Exceptions.Tef.SoftwareExpress;
 using Entity.Configs;
 
 namespace MibeVio.Comercial

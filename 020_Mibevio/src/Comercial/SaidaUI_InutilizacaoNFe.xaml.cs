@@ -3,8 +3,6 @@ using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Ribbon;
 using Entity;
-using Entity.NFe.XML;
-using Entity.NFe.XML.Util.CadEv;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

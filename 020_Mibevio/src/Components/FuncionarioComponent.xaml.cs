@@ -1,5 +1,4 @@
 using BLL;
-using DevExpress.Xpf.Editors.Validation;
 using Entity;
 using MibeVio.Configuracoes.FuncionarioUIs;
 using System;

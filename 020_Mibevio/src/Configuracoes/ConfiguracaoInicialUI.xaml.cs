@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using BLL;
-using DevExpress.Internal;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Printing;

@@ -13,7 +13,7 @@ using Util.CustomClasses;
 using Util.Exceptions;
 using Util.Extensions;
 using MibeVio.Configuracoes.OperacaoUIs;
-using static Entity.Enumerators.ConfiguracaoEnumerators.OperacaoEnumerators;
+using Entity.Enumerators.ConfiguracaoEnumerators.OperacaoEnumerators;
 
 namespace MibeVio.Configuracoes
 {

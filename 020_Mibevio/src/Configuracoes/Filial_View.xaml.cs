@@ -9,8 +9,6 @@ using MibeVio.Configuracoes.PartnerUIs;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Bars;
 using Entity.Enumerators.PermissionValidatorEnumerators;
-using ConstantManager.BLL;
-using Entity.ConfigTable;
 using MibeVio.Configuracoes.FeriadosUIs;
 using MibeVio.Configuracoes.ConexaoUIs;
 using MibeVio.Configuracoes.LiberacaoUIs;

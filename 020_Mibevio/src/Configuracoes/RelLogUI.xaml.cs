@@ -11,7 +11,6 @@ namespace MibeVio.Configuracoes {
     using System.Windows.Input;
     using DevExpress.Xpf.Printing;
     using DevExpress.XtraPrinting;
-    using DevExpress.XtraPrintingLinks;
     using DevExpress.XtraReports.UI;
 
     #endregion

@@ -9,7 +9,6 @@ namespace MibeVio.Configuracoes {
     using System.Windows.Controls;
     using DevExpress.Xpf.Printing;
     using DevExpress.XtraPrinting;
-    using DevExpress.XtraPrintingLinks;
     using DevExpress.XtraReports.UI;
 
     #endregion

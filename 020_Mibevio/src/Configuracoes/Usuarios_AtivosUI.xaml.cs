@@ -6,7 +6,7 @@ using BLL;
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Core;
 using Entity;
-using Entity.Keys;
+using static Entity.Keys;
 using Util.CustomClasses;
 using Util.Exceptions;
 

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using DevExpress.Xpf.Editors;
-using Entity.Banco;
 using Entity;
 using Entity.Enumerators.EstoqueEnumerators;
 using Entity.Enumerators.EstoqueEnumerators.ClasseImpostoOperacaoEnumerators;
@@ -15,7 +14,7 @@ using Util.Extensions;
 using static Entity.ClasseImposto;
 using static Entity.ClasseImpostoOperacao;
 using MibeVio.Configuracoes.OperacaoUIs;
-using Entity.Enumerators.DfeEnumerators;
+using static Entity.Enumerators.DfeEnumerators;
 
 namespace MibeVio.Estoque
 {

@@ -6,7 +6,6 @@ using Entity;
 using System.Windows.Input;
 using DevExpress.Xpf.Printing;
 using DevExpress.XtraReports.UI;
-using Entity.Utils;
 using Entity.Enumerators;
 using DALCore;
 using System.Windows.Threading;
@@ -14,7 +13,6 @@ using System.Data;
 using Util.CustomClasses;
 using Util.Exceptions;
 using Util.Extensions;
-using DALhelper;
 using MibeVio.Configuracoes.LogUIs;
 
 namespace MibeVio.Estoque

@@ -2,12 +2,8 @@ namespace MibeVio.Estoque
 {
     using Entity;
     using Entity.Enumerators.EstoqueEnumerators;
-    using Entity.Interfaces.Estoque;
     using Entity.Models.View;
     using Entity.Models.View.ProdutoViewModel;
-    using Entity.Models.View.VendaViewModel;
-    using Entity.Util;
-    using MibeVio.Util;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;
@@ -15,17 +11,12 @@ namespace MibeVio.Estoque
     using System.Runtime.CompilerServices;
     using System.Timers;
     using Util;
-    using DevExpress.XtraPrinting.Shape.Native;
     using System.Windows;
     using Util.Extensions;
     using System.Windows.Controls;
-    using Entity.Api.Einvoices;
     using BLL;
     using Entity.Models;
-    using DevExpress.Data.Extensions;
     using System.Data;
-    using BLL.GNREBLLs;
-    using DevExpress.Xpf.Editors.Popups;
     using System.Windows.Forms;
     using Entity.Enumerators;
     using DevExpress.Xpf.Grid;

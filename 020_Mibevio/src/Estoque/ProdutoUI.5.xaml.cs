@@ -10,7 +10,6 @@ using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Ribbon;
 using Entity;
 using Entity.Enumerators;
-using Entity.ImendesApi.Request;
 using Entity.Models.View.ProdutoViewModel;
 using MibeVio.Estoque.Classificacao_MercadologicaUIs;
 using MibeVio.Estoque.ProdutoUIs;

@@ -4,8 +4,6 @@ using Entity.Enumerators;
 using System;
 using System.Windows;
 using Util;
-using Classes;
-using Util.Log;
 using System.Data.OleDb;
 using System.Windows.Controls;
 using System.Data.Entity;
@@ -13,26 +11,18 @@ using Util.Exceptions;
 using System.ComponentModel;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using Entity.Exportacao;
 using BLL;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Editors.Settings;
 using DevExpress.Xpf.Ribbon;
-using Entity.Tributacao.NCM;
 using DALCore;
-using static Entity.Representante;
-using Entity.ViewObjects;
 using MibeVio.Estoque.ProdutoUIs;
-using DevExpress.XtraEditors;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Core.Native;
-using DevExpress.DataProcessing.InMemoryDataProcessor;
-using HistoricoAlteracao;
 using BarcodeWrapper = Entity.Produto.BarcodeWrapper;
 using App = Classes.App;
 using ConstantManager;
-using static Entity.Empresa;
 
 namespace MibeVio.Estoque
 {

@@ -5,35 +5,21 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using BLL;
-using BLL.Base;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;
-using MibeVio.Estoque.ConfiguracaoTributariaUIs;
-using MibeVio.Estoque.Fornecedor_ProdutoUIs;
-using MibeVio.Estoque.FornecedorUIs;
-using MibeVio.Estoque.Produto_InsumoUIs;
 using Entity;
 using Entity.Parameter;
 using System.Collections.ObjectModel;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.WindowsUI;
 using System.Threading.Tasks;
-using MibeVio.Estoque.Lojas;
-using MibeVio.SharedUIs;
-using BLL.Exceptions;
 using DAL;
-using static Util.Collections.Constant;
 using System.Windows.Resources;
 using System.Drawing.Imaging;
 using System.Windows.Interop;
 using System.Windows.Input;
-using MibeVio.Wms.Paleteamentos;
-using Entity.Wms;
-using static Util.Collections.Constant.Smtp2GoParameters;
 using Util.Exceptions;
-using MibeVio.LoteUIs;
 using Util.Enumerators;
-using DevExpress.Xpf.Charts.Native;
 
 #nullable enable
 

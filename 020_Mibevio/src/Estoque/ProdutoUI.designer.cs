@@ -6,7 +6,6 @@ using DevExpress.Xpf.Ribbon;
 using DevExpress.Xpf.LayoutControl;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Editors.Settings;
-using DevExpress.Xpf.Core.Serialization;
 using DevExpress.Xpf.Charts;
 using DevExpress.Xpf.Grid;
 

@@ -14,17 +14,12 @@ using MibeVio.Estoque.EncarteUIs;
 using MibeVio.Estoque.FamiliaUIs;
 using MibeVio.Estoque.GrupoUIs;
 using MibeVio.Estoque.ImpostoUIs;
-using MibeVio.Estoque.Importacao.RulesImportacaoUIs.Dmb.XmlUIs;
 using MibeVio.Estoque.MarcaUIs;
 using MibeVio.Estoque.NcmUIs;
-using MibeVio.Estoque.PrecoOperacaoUIs;
 using MibeVio.Estoque.ProdutoUIs;
-using MibeVio.Estoque.ProdutoUIs.AuxiliarUIs;
-using MibeVio.Estoque.ProdutoUIs.CustomUIs;
 using MibeVio.Estoque.ProdutoUIs.ProdutoImendesUI;
 using MibeVio.Estoque.PromocaoUIs;
 using MibeVio.Estoque.Relatorios.EstoqueUIs;
-using MibeVio.Estoque.Relatorios.PrecosUIs;
 using MibeVio.Estoque.Relatorios.ProdutoUIs;
 using MibeVio.Estoque.SubclasseUIs;
 using MibeVio.Estoque.TabelaPrecoUIs;
@@ -37,7 +32,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Util.CommomClasses;
 using Util.Exceptions;
 
 namespace MibeVio.Estoque

@@ -3,9 +3,8 @@ using System.Windows;
 using DevExpress.Xpf.Core;
 using Util.Extensions;
 using Entity;
-using Entity.Keys;
 using BLL;
-using static Entity.Enumerators.PermissionValidatorEnumerators;
+using Entity.Enumerators.PermissionValidatorEnumerators;
 using System.Windows.Input;
 
 namespace MibeVio.Financeiro {

@@ -2,7 +2,6 @@ using BLL;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Gauges;
 using Entity;
-using Entity.Benchmark;
 using Entity.Enumerators;
 using System;
 using System.Collections.ObjectModel;

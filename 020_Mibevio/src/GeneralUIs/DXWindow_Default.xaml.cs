@@ -1,5 +1,5 @@
 using DevExpress.Xpf.Core;
-using Entity.Login;
+using static Entity.Login;
 using System;
 using System.Windows;
 

@@ -12,7 +12,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Input;
-using static Entity.Enumerators.ConfiguracaoEnumerators.OperacaoEnumerators;
+using Entity.Enumerators.ConfiguracaoEnumerators.OperacaoEnumerators;
 using static Util.Extensions.IntExtension;
 using static Entity.Extensions;
 using Util.Extensions;

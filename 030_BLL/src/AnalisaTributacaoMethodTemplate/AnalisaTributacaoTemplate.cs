@@ -1,7 +1,7 @@
 using ApiImendes.Responses.Tributos;
 using DALCore.Databases;
 using Entity;
-using Entity.Login;
+using static Entity.Login;
 using Entity.Models.Input.ImendesInputModels;
 using Util.Extensions;
 using System;
@@ -10,7 +10,6 @@ using System.Globalization;
 using System.Linq;
 using ApiImendes.Responses;
 using BLL.Imendes;
-using Entity.Types.REGRA;
 
 namespace BLL.AnalisaTributacaoMethodTemplate
 {

@@ -7,7 +7,6 @@ using Entity.Configs;
 using Entity.Enumerators.BridgeEnumerators;
 using Entity.Models.View.BotXmlViewModels;
 using Entity.Parameter;
-using Entity.Tools;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

@@ -12,7 +12,7 @@ using Util;
 using Util.Collections;
 using Util.Enumerators;
 using Util.Extensions;
-using static Entity.Enumerators.BridgeEnumerators.BotXmlEnumerators;
+using Entity.Enumerators.BridgeEnumerators.BotXmlEnumerators;
 
 namespace BLL.BotXml
 {

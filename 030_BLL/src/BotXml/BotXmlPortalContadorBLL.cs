@@ -2,7 +2,6 @@ using Entity;
 using Entity.Configs;
 using Entity.Parameter;
 using Entity.Enumerators.BridgeEnumerators;
-using Entity.Models.Database.XmlClasses.Nfe;
 using Entity.Models.Input.BotXmlInputModels;
 using Entity.Models.View.BotXmlViewModels;
 using System;

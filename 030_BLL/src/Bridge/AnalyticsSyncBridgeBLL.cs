@@ -4,14 +4,11 @@ using Entity;
 using Util.Extensions;
 using Util.Collections;
 using Util;
-using Entity.Thermal.Printing.ItemsPrinting.Fiscal;
-using Entity.Exceptions;
 using System.Data.SqlClient;
 using System.Windows;
 using DAL;
 using DALCore.Databases.SqlRecords;
 using DALCore.Databases;
-using DALCore.Extensions;
 using System.Linq.Expressions;
 
 namespace BLL.Bridge

@@ -4,7 +4,6 @@ using Util.Extensions;
 using Util.Collections;
 using BLL.Bridge;
 using Entity;
-using Entity.ServicoWeb;
 using DAL;
 using BLL.Sync;
 using DALCore.Databases.SqlRecords;

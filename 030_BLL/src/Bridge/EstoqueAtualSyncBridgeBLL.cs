@@ -2,7 +2,6 @@ using BLL.Sync;
 using DAL;
 using DALCore.Databases.SqlRecords;
 using Entity;
-using Entity.Entities;
 using System;
 using System.Collections.Generic;
 using Util.Collections;

@@ -1,6 +1,5 @@
 using BLL.Sync;
 using DAL;
-using DALCore.DataHandler;
 using Entity;
 using System.Collections.Generic;
 using Util.Collections;

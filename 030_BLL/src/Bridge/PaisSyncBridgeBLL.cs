@@ -4,7 +4,6 @@ using System;
 using Util.Collections;
 using Util.Extensions;
 using BLL.Sync;
-using Entity.Exceptions;
 
 namespace BLL.Bridge
 {

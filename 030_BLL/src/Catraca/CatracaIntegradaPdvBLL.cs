@@ -1,6 +1,6 @@
 using BLL.Catraca.SolidTicketGate;
 using Entity;
-using static Entity.Enumerators.CatracaEnumerators;
+using Entity.Enumerators.CatracaEnumerators;
 using Util.Extensions;
 
 namespace BLL.Catraca

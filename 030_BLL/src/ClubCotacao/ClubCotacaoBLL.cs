@@ -11,7 +11,7 @@ using DALCore.Databases.SqlRecords;
 using Entity;
 using Entity.Configs;
 using Entity.Enumerators.EstoqueEnumerators.EntradaEnumerators;
-using Entity.Keys;
+using static Entity.Keys;
 using Entity.Models.Input.ClubCotacaoInputModels;
 using Entity.Models.View.ClubCotacaoViewModels;
 using System;

@@ -4,7 +4,6 @@ using System.Linq;
 using BLL.GridConfig;
 using DALCore.Databases;
 using Entity;
-using Entity.LayoutImpressaoEnumerators;
 
 namespace BLL.Configs
 {

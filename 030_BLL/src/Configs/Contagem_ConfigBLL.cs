@@ -1,6 +1,4 @@
-using BLL.Banco.Manager;
 using Entity.Configs;
-using Entity.ConstantManager;
 using Entity;
 using Util.Extensions;
 

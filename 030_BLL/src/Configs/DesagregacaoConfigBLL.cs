@@ -1,8 +1,7 @@
 using DALCore.Databases;
-using DALCore.Parameters;
 using Entity;
 using Entity.Enumerators.PermissionValidatorEnumerators;
-using Entity.Login;
+using static Entity.Login;
 using System;
 using System.Linq.Expressions;
 using Util.Extensions;

@@ -1,5 +1,5 @@
 using Entity.Enumerators.PermissionValidatorEnumerators;
-using Entity.Login;
+using static Entity.Login;
 using System.Linq.Expressions;
 using Util.Extensions;
 

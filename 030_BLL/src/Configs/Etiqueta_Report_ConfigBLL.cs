@@ -1,7 +1,6 @@
 using DALCore.Databases;
-using DALCore.Parameters;
 using System.Linq.Expressions;
-using Entity.Login;
+using static Entity.Login;
 using Entity.Enumerators.PermissionValidatorEnumerators;
 using Util.Extensions;
 using Entity.Configs;

@@ -2,7 +2,7 @@ using DAL;
 using Entity;
 using Entity.Configs;
 using Entity.Enumerators;
-using Entity.Keys;
+using static Entity.Keys;
 using System;
 using System.Collections.Generic;
 using System.IO;

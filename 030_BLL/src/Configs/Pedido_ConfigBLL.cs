@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.Data.Common;
 using System.Linq;
 using Util;
-using Util.Enumerators.Registro;
+using static Util.Enumerators.Registro;
 using Util.Exceptions;
 using Util.Extensions;
 

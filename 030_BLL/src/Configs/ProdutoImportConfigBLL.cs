@@ -1,5 +1,5 @@
 using Entity.Configs;
-using Entity.Login;
+using static Entity.Login;
 using System;
 using System.Linq.Expressions;
 

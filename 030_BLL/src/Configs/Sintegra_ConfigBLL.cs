@@ -1,6 +1,6 @@
 using Entity;
 using Entity.Configs;
-using Entity.Movimento;
+using static Entity.Movimento;
 using Entity.Sintegra;
 using System;
 using System.Collections.Generic;

@@ -11,7 +11,6 @@ using static Entity.Produto;
 using System.IO;
 using Util.Extensions;
 using Util.Exceptions;
-using Entity.ApiClasses;
 
 namespace BLL.Configs
 {

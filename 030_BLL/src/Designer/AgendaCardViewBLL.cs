@@ -1,4 +1,3 @@
-using DAL.Models.Views;
 using Entity;
 using Entity.Designer;
 using Entity.Models.View.FinanceiroCaixaMovViewModels;

@@ -1,4 +1,3 @@
-using DAL.Models.Views;
 using Entity.Designer;
 using Entity.Models.View.FinanceiroCaixaMovViewModels;
 using Entity.Parameters.Reports.Comercial;

@@ -13,7 +13,6 @@ using ApiGalnoVia.Model;
 using Util.CustomClasses;
 using Util.Exceptions;
 using Util.Extensions;
-using Entity.Login.get.Bridge;
 
 namespace BLL.GalnoVia
 {

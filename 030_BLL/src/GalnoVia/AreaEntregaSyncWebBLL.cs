@@ -12,7 +12,6 @@ using Util;
 using ApiGalnoVia.Model;
 using Util.CustomClasses;
 using Util.Extensions;
-using Entity.Login.get.Bridge;
 
 namespace BLL.GalnoVia
 {

@@ -11,7 +11,6 @@ using DAL;
 using System;
 using Util.Extensions;
 using ApiGalnoVia.Model;
-using Entity.Login.get.Bridge;
 
 namespace BLL.GalnoVia
 {

@@ -13,7 +13,6 @@ using Entity;
 using System;
 using Util.Extensions;
 using ApiGalnoVia.Model;
-using Entity.Login.get.Bridge;
 using Entity.Enumerators;
 using DALCore.Databases;
 

@@ -11,7 +11,6 @@ using DAL;
 using System.Data.SqlClient;
 using System.Data;
 using BLL.Sync;
-using Entity.Login.get.Bridge;
 using Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
 using Util.Extensions;
 using ApiGalnoVia.Model;

@@ -11,7 +11,6 @@ using ApiGalnoVia.Provider;
 using ApiGalnoVia.ViewModel;
 using Entity;
 using Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
-using Entity.Login.get.Bridge;
 
 namespace BLL.GalnoVia
 {

@@ -6,7 +6,6 @@ using DAL;
 using DAL.DataRecords;
 using Entity;
 using Entity.Enumerators.BridgeEnumerators;
-using Entity.Login.get.Bridge;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -12,7 +12,7 @@ using Util.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using static Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
+using Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
 
 namespace BLL.GalnoVia
 {

@@ -12,7 +12,7 @@ using Util;
 using Util.Collections;
 using Util.CustomClasses;
 using Util.Extensions;
-using static Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
+using Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
 
 namespace BLL.GalnoVia
 {

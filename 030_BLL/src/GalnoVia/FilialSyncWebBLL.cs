@@ -10,7 +10,7 @@ using Util;
 using Util.Collections;
 using Util.CustomClasses;
 using Util.Extensions;
-using static Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
+using Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
 
 namespace BLL.GalnoVia
 {

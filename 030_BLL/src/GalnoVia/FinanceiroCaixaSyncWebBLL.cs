@@ -3,13 +3,12 @@ using ApiGalnoVia.Provider;
 using BLL.Sync;
 using DAL;
 using Entity;
-using Entity.Login.get.Bridge;
 using System.Collections.Generic;
 using System.Linq;
 using Util.Collections;
 using Util.CustomClasses;
 using Util.Extensions;
-using static Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
+using Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
 using static Util.Tool;
 
 namespace BLL.GalnoVia

@@ -3,14 +3,13 @@ using ApiGalnoVia.Provider;
 using ApiGalnoVia.ViewModel;
 using BLL.Sync;
 using Entity;
-using Entity.Login.get.Bridge;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using Util.Collections;
 using Util.CustomClasses;
 using Util.Extensions;
-using static Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
+using Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
 using static Util.Tool;
 
 namespace BLL.GalnoVia

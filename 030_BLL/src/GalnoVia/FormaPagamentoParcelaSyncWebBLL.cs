@@ -2,7 +2,6 @@ using DAL;
 using DALCore.Databases;
 using Entity;
 using Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
-using Entity.Login.get.Bridge;
 using Util;
 using Util.Collections;
 using System;

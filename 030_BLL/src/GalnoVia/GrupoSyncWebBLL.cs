@@ -10,7 +10,7 @@ using DAL;
 using DALCore.Databases;
 using Entity;
 using Entity.Enumerators.BridgeEnumerators;
-using Entity.Login;
+using static Entity.Login;
 using Util;
 using Util.Collections;
 using Util.CustomClasses;

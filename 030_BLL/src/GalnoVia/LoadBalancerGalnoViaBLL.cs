@@ -3,7 +3,7 @@ using ApiGalnoVia.Provider;
 using BLL.Configs;
 using Entity;
 using Entity.Enumerators.BridgeEnumerators;
-using Entity.Login;
+using static Entity.Login;
 using System;
 using System.Net;
 using Util;

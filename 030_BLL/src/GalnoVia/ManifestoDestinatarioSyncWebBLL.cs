@@ -10,7 +10,6 @@ using Util.Extensions;
 using BLL.Sync;
 using DAL;
 using Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
-using Entity.Login.get.Bridge;
 using ApiGalnoVia.InputModel;
 using ApiGalnoVia.Model;
 

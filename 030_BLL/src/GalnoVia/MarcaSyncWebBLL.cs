@@ -8,7 +8,6 @@ using Util.Collections;
 using Util.CustomClasses;
 using Util.Extensions;
 using BLL.Sync;
-using Entity.Login.get.Bridge;
 using ApiGalnoVia.Model;
 using Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
 using ApiGalnoVia.InputModel;

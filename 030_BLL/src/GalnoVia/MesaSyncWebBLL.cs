@@ -12,7 +12,6 @@ using ApiGalnoVia.InputModel;
 using ApiGalnoVia.Model;
 using DAL;
 using Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
-using Entity.Login.get.Bridge;
 
 namespace BLL.GalnoVia
 {

@@ -9,7 +9,6 @@ using Util.CustomClasses;
 using Util.Extensions;
 using BLL.Sync;
 using DAL;
-using Entity.Login.get.Bridge;
 using Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
 using ApiGalnoVia.InputModel;
 using ApiGalnoVia.Model;

@@ -11,7 +11,6 @@ using DALCore.Databases;
 using DAL;
 using Entity;
 using Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
-using Entity.Login.get.Bridge;
 using Util;
 using Util.CustomClasses;
 using Util.Extensions;

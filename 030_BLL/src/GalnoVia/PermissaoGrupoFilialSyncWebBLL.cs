@@ -2,7 +2,6 @@ using ApiGalnoVia.InputModel;
 using ApiGalnoVia.Model;
 using ApiGalnoVia.Provider;
 using ApiGalnoVia.ViewModel;
-using BLL.Menu;
 using BLL.Sync;
 using DAL;
 using DAL.DataRecords;

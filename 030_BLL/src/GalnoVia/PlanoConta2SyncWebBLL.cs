@@ -12,8 +12,6 @@ using Util.Collections;
 using Util.CustomClasses;
 using Util.Extensions;
 using ApiGalnoVia.Model;
-using Entity.Login.get;
-using Entity.Login.get.Bridge;
 using static BLL.GalnoVia.GalnoViaBLL;
 using DAL;
 using DAL.DataRecords;

@@ -7,7 +7,6 @@ using Util.Extensions;
 using Entity;
 using Entity.Enumerators.BridgeEnumerators;
 using Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
-using Entity.Login.get.Bridge;
 using System.Collections.Generic;
 using System.Linq;
 using System;

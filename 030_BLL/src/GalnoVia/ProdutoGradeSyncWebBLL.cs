@@ -4,7 +4,6 @@ using ApiGalnoVia.ViewModel;
 using DAL;
 using Entity;
 using Entity.Enumerators.BridgeEnumerators;
-using Entity.Login.get.Bridge;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -9,8 +9,6 @@ using BLL.Configs;
 using DALCore.Databases;
 using Entity;
 using Entity.Enumerators.BridgeEnumerators;
-using Entity.Login.get;
-using Entity.Login.get.Bridge;
 using Util;
 using Util.Collections;
 using Util.CustomClasses;

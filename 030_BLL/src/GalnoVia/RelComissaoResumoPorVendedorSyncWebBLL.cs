@@ -8,7 +8,6 @@ using DALCore.Databases;
 using Entity;
 using Entity.GalnoVia;
 using Entity.Enumerators.BridgeEnumerators;
-using Entity.Login.get.Bridge;
 using Util;
 using Util.Collections;
 using Util.CustomClasses;

@@ -7,7 +7,7 @@ using DAL;
 using DALCore;
 using Entity;
 using Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
-using Entity.Tela;
+using static Entity.Tela;
 using System;
 using System.Collections.Generic;
 using System.Linq;

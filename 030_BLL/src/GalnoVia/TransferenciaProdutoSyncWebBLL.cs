@@ -11,8 +11,6 @@ using DAL;
 using DAL.DataRecords;
 using Entity;
 using Entity.Enumerators.BridgeEnumerators;
-using Entity.Login.get;
-using Entity.Login.get.Bridge;
 using Util;
 using Util.Collections;
 using Util.CustomClasses;

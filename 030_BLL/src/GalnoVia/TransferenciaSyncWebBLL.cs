@@ -6,7 +6,6 @@ using BLL.Sync;
 using DAL;
 using Entity;
 using Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
-using Entity.Login.get.Bridge;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -5,7 +5,6 @@ using ApiGalnoVia.ViewModel;
 using BLL.Sync;
 using Entity;
 using Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
-using Entity.Login.get.Bridge;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -9,16 +9,7 @@ using Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
 using Util;
 using Util.Collections;
 using Util.Exceptions;
-using Entity.Login.get.Bridge;
-using Entity.Models.Output;
 using Util.Extensions;
-using Util.Infra.Exceptions;
-using Util.Infra.Settings;
-using Util.Tracking;
-using Util.Infra.PropertyWrapper;
-using Entity.Disk;
-using Util.Disk.Custom;
-using Util.CsvUtils;
 using ApiGalnoVia.Provider;
 using ApiGalnoVia.Model;
 

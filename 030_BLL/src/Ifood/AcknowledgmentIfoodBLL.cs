@@ -8,7 +8,6 @@ using ApiIfood.Responses;
 using Entity.Enumerators;
 using Entity.Models.View;
 using Util.Extensions;
-using ApiIfood.Enumerator;
 
 namespace BLL.Ifood
 {

@@ -15,8 +15,6 @@ using DALCore.Databases;
 using Entity.Configs;
 using Util.Exceptions;
 using Util;
-using Entity.Vendas;
-using BLL.Vendas;
 using Util.Extensions;
 using System.Security.Cryptography;
 

@@ -5,7 +5,6 @@ using ApiIfood.Requests;
 using ApiIfood.Requests.Shipping;
 using ApiIfood.Responses;
 using BLL.Ifood.Order;
-using DFe.Utils;
 using Entity;
 using Entity.Models.View.GoogleApiViewModels;
 using System;

@@ -1,6 +1,5 @@
 using DFe;
 using Entity;
-using Entity.Models.System;
 using System;
 using System.Collections.Generic;
 using Util;

@@ -2,8 +2,6 @@ using BLL.Configs;
 using BLL.MovimentoFinanceiroChainOfResponsabilityBLL;
 using ConstantManager;
 using Entity;
-using Entity.FunctionObject;
-using Entity.MensagemRetorno.Enumerados;
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;

@@ -8,7 +8,6 @@ using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using Util.Extensions;
-using Util.Format;
 
 namespace BLL.NuvemShop
 {

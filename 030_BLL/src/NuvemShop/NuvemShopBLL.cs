@@ -8,7 +8,6 @@ using System;
 using System.ComponentModel;
 using System.Linq;
 using Util.Extensions;
-using Util.Format;
 
 namespace BLL.NuvemShop
 {

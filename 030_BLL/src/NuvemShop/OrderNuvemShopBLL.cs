@@ -15,7 +15,6 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;
 using Util.Extensions;
-using Util.Format;
 
 namespace BLL.NuvemShop
 {

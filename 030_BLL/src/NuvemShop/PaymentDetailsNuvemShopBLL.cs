@@ -3,7 +3,7 @@ using DAL;
 using System;
 using Util.Extensions;
 using Entity;
-using static Entity.Enumerators.BridgeEnumerators.NuvemShopEnumerators;
+using Entity.Enumerators.BridgeEnumerators.NuvemShopEnumerators;
 
 namespace BLL.NuvemShop
 {

@@ -9,7 +9,7 @@ using DAL.DataRecords;
 using System.Linq;
 using System.Data.SqlClient;
 using Entity.Models.View.ProdutoNuvemShopViewModel;
-using static Entity.Enumerators.BridgeEnumerators.NuvemShopEnumerators;
+using Entity.Enumerators.BridgeEnumerators.NuvemShopEnumerators;
 using Util.Extensions;
 
 namespace BLL.NuvemShop

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using DALCore.Databases.SqlRecords;
-using DALCore.Databases.SqlRecords.SqlFunctions;
 using DAL.RelatorioDAL;
 using Entity;
 using Entity.Parameters.Reports.Comercial;

@@ -1,7 +1,6 @@
 using DAL.Reports;
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
-using DALCore.Libraries.Linq;
 using Entity;
 using Entity.Parameters.Reports.Financeiro;
 using Entity.Reports;

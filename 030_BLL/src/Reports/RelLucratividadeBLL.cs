@@ -11,8 +11,7 @@ using System.Linq;
 using Util;
 using Util.Enumerators;
 using Util.Extensions;
-using Util.Reports;
-using static Entity.Enumerators.FinanceiroContaEnumerators.ResumoDeMovimentosEnumerators;
+using Entity.Enumerators.FinanceiroContaEnumerators.ResumoDeMovimentosEnumerators;
 
 namespace BLL.Reports
 {

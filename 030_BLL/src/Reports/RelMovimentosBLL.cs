@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Util;
-using Util.Enumerators.Registro;
 using Util.Extensions;
 
 namespace BLL.Reports

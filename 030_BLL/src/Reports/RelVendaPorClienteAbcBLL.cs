@@ -2,8 +2,6 @@ using DAL.DataRecords.Reports;
 using DAL.Reports;
 using DALCore.Databases.SqlRecords;
 using Entity.Enumerators.ConfiguracaoEnumerators;
-using Entity.Enumerators.CRMEnumerators;
-using Entity.Enumerators.VendasEnumerators;
 using Entity.Parameters.Reports.Comercial;
 using System;
 using System.Collections.Generic;

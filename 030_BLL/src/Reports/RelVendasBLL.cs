@@ -11,7 +11,6 @@ using System.Data.SqlClient;
 using System.Linq;
 using Util.Exceptions;
 using Util.Extensions;
-using Util.Generics;
 
 namespace BLL.Reports
 {

@@ -8,10 +8,7 @@ using System.Xml;
 using System.Xml.Linq;
 using Entity;
 using Util.Extensions;
-using Util.FileBLL;
 using Util.Exceptions;
-using Util.Messages;
-using Util.ObjectExtension;
 using Util;
 
 namespace BLL.Sat

@@ -5,7 +5,6 @@ using DAL;
 using DALCore.Databases.SqlRecords;
 using System.Collections.Generic;
 using System.Linq;
-using ApiScanntech.Extensions;
 using Entity;
 using Entity.Enumerators;
 using Util.Exceptions;

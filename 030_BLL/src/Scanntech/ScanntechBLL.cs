@@ -1,10 +1,8 @@
 using ApiScanntech;
 using ApiScanntech.Utilities;
 using BLL.Configs;
-using DAL.PdvConfigs;
 using Entity;
 using Entity.Configs;
-using Entity.Enumerate;
 using Util.Exceptions;
 using System;
 using System.Linq;

@@ -1,12 +1,8 @@
 using BLL.Configs;
-using BLL.PadraoRepository;
-using BLL.PadraoRepository.Fields;
 using BLL.Sped.EFD_Contribuicoes;
 using BLL.Sped.EFD_ICMS_IPI;
-using BLL.Sped.Sintegra;
 using Entity;
 using Entity.Enumerators;
-using Entity.Extensions;
 using Entity.Sped;
 using Entity.Sped.ViewModel;
 using System;

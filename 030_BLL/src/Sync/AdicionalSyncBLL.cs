@@ -6,9 +6,7 @@ using DALCore.Databases.SqlRecords;
 using System.Data.SqlClient;
 using System.Data;
 using Util.Collections;
-using Util.Enumerators.Registro;
 using Util.Extensions;
-using Util.Globais;
 using ApiGalnoVia.Model;
 using Util.CustomClasses;
 

@@ -7,7 +7,7 @@ using Util.Collections;
 using System.Data.SqlClient;
 using System.Data;
 using Util.Extensions;
-using Util.Enumerators.Registro;
+using static Util.Enumerators.Registro;
 using ApiGalnoVia.Model;
 using Util.CustomClasses;
 

@@ -1,5 +1,4 @@
 using BLL.Sync;
-using BLL.Sync.Base;
 using DAL;
 using DAL.DataRecords;
 using DALCore.Databases.SqlRecords;
@@ -7,9 +6,7 @@ using Entity;
 using System;
 using System.Collections.Generic;
 using Util.CustomClasses;
-using Util.Excecoes;
 using Util.Extensions;
-using Util.Global;
 
 namespace BLL.Sync
 {

@@ -1,6 +1,5 @@
 using ApiGalnoVia.Model;
 using DAL;
-using DAL.Interface;
 using DALCore.Databases.SqlRecords;
 using Entity;
 using System.Collections.Generic;

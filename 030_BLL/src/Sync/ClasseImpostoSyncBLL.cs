@@ -1,6 +1,5 @@
 using ApiGalnoVia.Model;
 using DAL;
-using DAL.Interface;
 using DALCore.Databases.SqlRecords;
 using Entity;
 using System.Collections.Generic;
@@ -9,7 +8,7 @@ using System.Data.SqlClient;
 using Util.Collections;
 using Util.CustomClasses;
 using Util.Enumerators;
-using Util.Enumerators.Registro;
+using static Util.Enumerators.Registro;
 using Util.Extensions;
 
 namespace BLL.Sync

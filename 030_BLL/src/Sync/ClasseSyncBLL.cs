@@ -1,17 +1,14 @@
 using ApiGalnoVia.Model;
 using DAL;
-using DAL.Interface;
 using DALCore.Databases.SqlRecords;
 using DevExpress.Utils;
 using Entity;
-using Entity.Dicionario.Enumerator;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using Util.Collections;
 using Util.CustomClasses;
-using Util.Data;
-using Util.Enumerators.Registro;
+using static Util.Enumerators.Registro;
 using Util.Extensions;
 
 namespace BLL.Sync

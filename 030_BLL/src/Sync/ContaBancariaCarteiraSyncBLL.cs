@@ -9,7 +9,6 @@ using System;
 using Util.Collections;
 using CC = Entity.ContaBancariaCarteiraColunas;
 using ApiGalnoVia.Model;
-using Util.Files;
 using System.Data;
 using System.Collections.Generic;
 using Util.CustomClasses;

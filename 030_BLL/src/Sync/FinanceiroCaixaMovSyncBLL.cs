@@ -1,7 +1,6 @@
 using ApiGalnoVia.Model;
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
-using Entity.Login.@get.Bridge;
 using System;
 using System.Collections.Generic;
 using Util.Collections;

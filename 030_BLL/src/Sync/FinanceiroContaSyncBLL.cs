@@ -1,7 +1,6 @@
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
 using Entity;
-using Entity.Login.get.Bridge;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -8,7 +8,6 @@ using Util.Collections;
 using Util.CustomClasses;
 using Util.Enumerators;
 using Util.Extensions;
-using DevExpress.Data.Helpers;
 using DAL;
 
 namespace BLL.Sync

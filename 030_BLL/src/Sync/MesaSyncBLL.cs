@@ -2,7 +2,6 @@ using DAL;
 using DAL.DataRecords;
 using DALCore.Databases.SqlRecords;
 using Entity;
-using Entity.Login.get;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Util;
 using Util.CustomClasses;
 using Util.Collections;
-using Util.Functions;
 using DALCore.Databases.SqlRecords;
 using Entity;
 using DAL;

@@ -3,7 +3,6 @@ using DALCore.Databases.SqlRecords;
 using DAL;
 using DAL.DataRecords;
 using Entity;
-using Entity.Login.get.Bridge;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;

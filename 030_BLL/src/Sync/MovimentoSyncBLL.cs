@@ -2,7 +2,6 @@ using ApiGalnoVia.Model;
 using DAL;
 using DALCore.Databases;
 using Entity;
-using Entity.Login.get.Bridge;
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;

@@ -10,7 +10,6 @@ using System.Data.SqlClient;
 using Util;
 using Util.Collections;
 using Util.CustomClasses;
-using Util.Functions;
 
 namespace BLL.Sync
 {

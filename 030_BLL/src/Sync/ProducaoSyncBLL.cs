@@ -1,4 +1,3 @@
-using BLL.PCP;
 using DAL;
 using DALCore.Databases.SqlRecords;
 using Entity;

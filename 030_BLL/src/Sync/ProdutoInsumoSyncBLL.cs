@@ -5,8 +5,6 @@ using Util.Collections;
 using DALCore.Databases.SqlRecords;
 using System.Data.SqlClient;
 using System.Data;
-using Util.Encrypt;
-using Util.Routines;
 using System.Collections.Generic;
 using Util.CustomClasses;
 using ApiGalnoVia.Model;

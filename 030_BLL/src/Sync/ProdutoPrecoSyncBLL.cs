@@ -5,11 +5,9 @@ using Util.Collections;
 using DALCore.Databases.SqlRecords;
 using System.Data.SqlClient;
 using System.Data;
-using Util.Encrypt;
-using Util.Routines;
 using System.Collections.Generic;
 using Util.CustomClasses;
-using Util.Enumerators.Registro;
+using static Util.Enumerators.Registro;
 using ApiGalnoVia.Model;
 
 namespace BLL.Sync

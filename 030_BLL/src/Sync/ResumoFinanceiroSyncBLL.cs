@@ -1,5 +1,4 @@
 using ApiGalnoVia.Model;
-using ApiGalnoVia.Model.TableWeb;
 using DAL;
 using DAL.DataRecords;
 using DALCore.Databases;

@@ -2,7 +2,6 @@ namespace BLL.Sync
 {
     using System.Collections.Generic;
 
-    using ApiGalnoVia.Method;
     using ApiGalnoVia.Model;
 
     using DAL;

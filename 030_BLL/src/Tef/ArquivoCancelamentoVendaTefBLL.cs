@@ -1,9 +1,6 @@
 using Entity;
-using Entity.ArqStatusTef;
-using Entity.Registry;
 using Util;
 using Util.Extensions;
-using Util.Globalization;
 using System;
 using BLL.Tef.Cappta;
 

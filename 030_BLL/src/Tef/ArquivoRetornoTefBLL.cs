@@ -1,10 +1,7 @@
 using Entity;
-using Entity.ArqStatusTef;
-using Entity.Registry;
 using Util;
 using Util.Exceptions;
 using Util.Extensions;
-using Util.Globalization;
 using System;
 using System.IO;
 using System.Text;

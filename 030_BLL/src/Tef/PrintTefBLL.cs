@@ -1,7 +1,6 @@
 using Entity;
 using System.Linq;
 using Util.Extensions;
-using DevExpress.Printing.WindowsPrint;
 using DevExpress.XtraReports.UI;
 using System.Collections.Generic;
 using System;

@@ -1,10 +1,6 @@
-using BLL.Comunicacao;
-using BLL.Tef.Gp;
-using BLL.Tef.PayGo;
 using BLL.Tef.SoftwareExpress;
 using DevExpress.XtraPrinting.Native;
 using Entity.Enumerators;
-using Muxx.Lib.Entities.Classes;
 using Muxx.Lib.Services;
 using Muxx.Lib.ValueObjects.Enums;
 using Muxx.UI.Windows;

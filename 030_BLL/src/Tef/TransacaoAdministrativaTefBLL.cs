@@ -1,5 +1,4 @@
 using BLL.Tef.DestaxaDll;
-using BLL.Tef.Scopi;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -2,7 +2,6 @@ using ApiTelriBex.Enums;
 using ApiTelriBex.Providers;
 using ApiTelriBex.Response;
 using Entity;
-using Entity.Enums;
 using System;
 using System.Linq;
 using Util.Extensions;

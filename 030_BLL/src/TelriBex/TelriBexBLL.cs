@@ -2,7 +2,7 @@ using ApiTelriBex;
 using BLL.Configs;
 using Entity;
 using Entity.Configs;
-using Entity.Keys;
+using static Entity.Keys;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

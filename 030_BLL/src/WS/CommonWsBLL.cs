@@ -1,25 +1,14 @@
-using ApiWs.DataRecord;
 using ApiWs.Responses;
 using BLL.Mappers.GourmetDroid;
-using BLL.WS.Parameter;
 using DAL;
 using Entity;
 using Entity.Enumerators;
-using Entity.Helpers;
 using Entity.Models.Input.DroidInputModels;
-using Entity.Models.View.AgendamentoGourmet;
 using Entity.Models.View.DroidViewModels;
-using Entity.Object.Control;
-using Zenriria.Lib.Thread;
 using Util;
 using Util.Collections;
-using Util.Constants.ApiConfigsConstants;
 using Util.Exceptions;
 using Util.Extensions;
-using Util.Wrappers;
-using Entity.Models.View.TaxReformModels;
-using Entity.Object.TaxReformModels;
-using Entity.Models.PersonalizedClass.TaxReform;
 using static Entity.Cli_For;
 
 using System.Collections.Generic;

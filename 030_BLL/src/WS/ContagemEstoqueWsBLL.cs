@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using Util.Extensions;
 using Util.Exceptions;
 using System;
-using Entity.Enumerators.GalnoViaEnumerators;
 using Entity;
 using Entity.Enumerators;
 

@@ -1,18 +1,14 @@
 using ApiWs;
-using ApiWs.Enumerators;
 using ApiWs.Responses;
 using BLL.BuscaCep;
 using Util.Exceptions;
-using Base.BO;
 using Entity;
 using Entity.Enumerators;
 using Entity.Models.Input.DroidInputModels;
 using Entity.Models.View.DroidViewModels;
 using Util;
 using Util.Extensions;
-using static Entity.Enumerators.FiscoEnumerators.NfeEnumerators;
 using System.Net.Http;
-using static Entity.Enumerators.ApiEfiEnumerators;
 using ConstantManager;
 using System.Windows.Forms;
 using ApiScanntech;

@@ -1,7 +1,5 @@
 using ApiWs;
 using ApiWs.Responses;
-using Base.BO;
-using Base.Util;
 using BLL.Configs;
 using Entity;
 using Entity.Enumerators;
@@ -10,7 +8,6 @@ using Entity.Models.Input.DroidInputModels;
 using Entity.Models.View.DroidViewModels;
 using System.Management;
 using Util.Extensions;
-using Util.Resources.Filial;
 
 namespace BLL.WS
 {

@@ -2,7 +2,6 @@ using Util.Extensions;
 using System;
 using ApiWs;
 using ApiWs.Responses;
-using BLL.WS.WebRequest;
 using Entity;
 using Entity.Models.Input.DroidInputModels;
 using Entity.Models.View.DroidViewModels;

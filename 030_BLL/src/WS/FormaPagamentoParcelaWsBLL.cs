@@ -1,5 +1,4 @@
 using ApiWs.Responses;
-using BLL.WS.WebRequest;
 using Entity;
 using Entity.Models.Input.DroidInputModels;
 using Entity.Models.View.DroidViewModels;

@@ -1,6 +1,5 @@
 using ApiWs;
 using ApiWs.Responses;
-using BLL.WS.WebRequest;
 using Entity;
 using Entity.Models.Input.DroidInputModels;
 using Entity.Models.View.DroidViewModels;

@@ -7,7 +7,6 @@ using Entity;
 using Entity.Enumerators;
 using Entity.Models.Input.DroidInputModels;
 using Entity.Models.View.DroidViewModels;
-using Mapper.DefaultMapperConfigs;
 using Util;
 using Util.Extensions;
 

@@ -2,7 +2,6 @@ using ApiWs;
 using ApiWs.InputModel;
 using ApiWs.Responses;
 using ApiWs.ViewModel;
-using BLL.WS.WebRequest;
 using Entity;
 using Entity.Enumerators;
 using Entity.Enumerators.Tef;

@@ -2,7 +2,6 @@ using System;
 using ApiWs;
 using ApiWs.InputModel;
 using ApiWs.Responses;
-using BLL.WS.WebRequest;
 using Entity;
 using Entity.Enumerators;
 using Entity.Enumerators.GourmetEnumerators;
@@ -10,7 +9,6 @@ using Entity.Models.Input.DroidInputModels;
 using Entity.Models.View.DroidViewModels;
 using Util;
 using Util.Extensions;
-using static Entity.CaixaControle;
 using static Entity.Enumerators.Tef.ModeloTef;
 
 namespace BLL.WS

@@ -1,33 +1,20 @@
 using ApiWs.Responses;
 using BLL.Configs;
-using BLL.Extensions.ws;
 using Entity;
-using Entity.Exports;
-using Entity.Models._Abstract;
 using Entity.Parameter;
 using Entity.Enumerators;
 using Util.Extensions;
 using Util;
-using Entity.Parameter.List;
 using System;
 using System.Linq;
 using Util.Exceptions;
 using System.Collections.Generic;
-using Entity.Parameter.WS;
-using ConstantManager.Responses;
 using ConstantManager;
-using Util.Others;
-using Entity.Argument;
-using BLL.Extensions;
-using Entity.Models.Data;
 using Entity.Models.View;
 using System.Web;
 using BLL.NFe.XML;
 using Entity.Models.View.FuncionarioViewModels;
 using Entity.Models;
-using Entity.Models.View._Abstract;
-using Entity.Models.View.TabelaPrecoViewModels;
-using Entity.Models.View.VendasViewModels;
 
 namespace BLL.WS
 {

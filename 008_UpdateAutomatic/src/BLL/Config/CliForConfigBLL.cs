@@ -1,5 +1,4 @@
 using Entity;
-using Entity.ClientesFornecedores;
 using Entity.Configs;
 using System;
 using System.Collections.Generic;

@@ -8,7 +8,6 @@ using Entity;
 using DevExpress.Xpf.WindowsUI;
 using DevExpress.Xpf.LayoutControl;
 using BLL;
-using Entity.Misc;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Core;
 using Util.Extensions;

@@ -3,7 +3,6 @@ using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
 using Entity;
 using Entity.Enumerators;
-using Entity.Keys;
 using Entity.Parameter;
 using MibeVio.CRM;
 using System;
@@ -12,10 +11,9 @@ using System.Windows.Input;
 using static Entity.Configs.Cli_For_Search_Config;
 using static Entity.Cli_For;
 using static Entity.Extensions;
-using static Entity.Enumerators.CommonEnumerators;
+using Entity.Enumerators.CommonEnumerators;
 using Util.Extensions;
 using DAL;
-using static MibeVio.MetodosExtensoes;
 using Entity.Configs;
 
 namespace MibeVio.Comercial.AcertoEmprestimoUIs

@@ -24,8 +24,6 @@ using Entity;
 using Entity.Configs;
 using Entity.Enumerators.ConfiguracaoEnumerators.OperacaoEnumerators;
 using Entity.Enumerators.PermissionValidatorEnumerators;
-using Entity.Jobs;
-using Entity.Keys;
 using Entity.Parameter;
 using Util;
 using Util.Exceptions;

@@ -6,9 +6,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using static Entity.Extensions;
-using static Entity.Enumerators.CommonEnumerators;
+using Entity.Enumerators.CommonEnumerators;
 using static Util.Extensions.EnumExtension;
-using static Entity.Enumerators.ConfiguracaoEnumerators.OperacaoEnumerators;
+using Entity.Enumerators.ConfiguracaoEnumerators.OperacaoEnumerators;
 using BLL;
 
 namespace MibeVio.Comercial.ExpedicaoUIs

@@ -2,7 +2,6 @@ using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;
 using MibeVio.Configuracoes.Components;
-using MibeVio.Services;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -27,7 +26,6 @@ using DevExpress.Xpf.Docking;
 using Entity.Models.View.MdfeViewModels;
 using Entity.Enumerators.CommonEnumerators;
 using Entity.Enumerators.TransporteEnumerators;
-using Util.Logs;
 using System.Windows.Media;
 using static Entity.Movimento_NFe;
 

@@ -3,7 +3,6 @@ using DevExpress.Xpf.Grid;
 using Entity;
 using Entity.Enumerators;
 using Entity.Enumerators.ComercialEnumerators;
-using Entity.Notas.Mdfe;
 using MibeVio.Comercial.TransporteUIs;
 using MibeVio.Configuracoes.FuncionarioUIs;
 using MibeVio.Outros.GourmetUIs.VeiculoUIs;

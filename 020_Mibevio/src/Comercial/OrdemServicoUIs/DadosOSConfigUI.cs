@@ -3,7 +3,6 @@ using DevExpress.Xpf.LayoutControl;
 using DevExpress.Xpf.Ribbon;
 using Entity;
 using Entity.Enumerators;
-using Entity.Keys;
 using System;
 using System.Windows;
 using System.Windows.Controls;

@@ -14,7 +14,6 @@ using BLL;
 
 using Entity;
 using Entity.Collections;
-using Entity.Collections.Filter;
 using Entity.Configs;
 using Entity.Enumerators.ConfiguracaoEnumerators;
 using Entity.Enumerators.PermissionValidatorEnumerators;
@@ -23,7 +22,6 @@ using Entity.Parameters;
 using Entity.Parameters.Reports;
 using Entity.Parameters.Reports.Comercial;
 using Entity.Parameter.RelatorioParameter.ComercialParameter.ComissaoParameter;
-using Entity.Keys;
 using Entity.Reports;
 using Entity.Reports.Enums;
 
@@ -32,15 +30,11 @@ using Util.Collections;
 using Util.CustomClasses;
 using Util.Exceptions;
 using Util.Extensions;
-using Util.MessageBox;
 
 using MibeVio.CRM;
-using MibeVio.Comercial.Funcionarios_ComissaoUIs;
 using MibeVio.Configuracoes;
 using MibeVio.Estoque;
 using MibeVio.Estoque.ClasseUIs;
-using MibeVio.Estoque.ClassificacaoUIs;
-using MibeVio.Estoque.FamiliaUIs;
 using MibeVio.Estoque.GrupoUIs;
 using MibeVio.Estoque.MarcaUIs;
 using MibeVio.Estoque.ProdutoUIs;
@@ -48,7 +42,7 @@ using MibeVio.Estoque.SubclasseUIs;
 using MibeVio.Estoque.VarianteUIs;
 using Util.Enumerators;
 
-using static Entity.Enumerators.ParameterEnumerators.ComercialParameterEnumerators.RelatorioComissaoEnumerators;
+using Entity.Enumerators.ParameterEnumerators.ComercialParameterEnumerators.RelatorioComissaoEnumerators;
 
 namespace MibeVio.Comercial.RelatorioUIs
 {

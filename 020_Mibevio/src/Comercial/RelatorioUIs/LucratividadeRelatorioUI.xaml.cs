@@ -18,7 +18,6 @@ using MibeVio.Estoque.MarcaUIs;
 using MibeVio.Estoque.ClasseUIs;
 using MibeVio.Estoque.SubclasseUIs;
 using MibeVio.Estoque.GrupoUIs;
-using MibeVio.Estoque.FamiliaUIs;
 
 namespace MibeVio.Comercial.RelatorioUIs {
     /// <summary>

@@ -1,11 +1,9 @@
-using BLL.Msg;
 using DevExpress.Xpf.Bars;
 using MibeVio.Configuracoes;
 using MibeVio.Configuracoes.FuncionarioUIs;
 using MibeVio.Configuracoes.OperacaoUIs;
 using MibeVio.CRM;
 using MibeVio.Estoque.ClasseUIs;
-using MibeVio.Estoque.FamiliaUIs;
 using MibeVio.Estoque.GrupoUIs;
 using MibeVio.Estoque.MarcaUIs;
 using MibeVio.Estoque.SubclasseUIs;

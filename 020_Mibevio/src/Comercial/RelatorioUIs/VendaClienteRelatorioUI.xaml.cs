@@ -2,11 +2,8 @@ using BLL;
 using Entity;
 using Entity.Collections;
 using Entity.Configs;
-using Entity.Configurations;
-using Entity.CTRLS;
 using Entity.Enumerators.ConfiguracaoEnumerators;
 using Entity.Enumerators.ConfiguracaoEnumerators.FuncionarioEnumerators;
-using Entity.Estoques;
 using Entity.Parameter.RelatorioParameter.ComercialParameter.VendaPorClienteParameter;
 using Entity.Parameters.Reports.Comercial;
 using Entity.Reports;
@@ -21,7 +18,6 @@ using Util.Collections;
 using Util.CustomClasses;
 using Util.Extensions;
 using System.Windows.Interop;
-using Entity.SalvarPadrao;
 
 namespace MibeVio.Comercial.RelatorioUIs
 {

@@ -7,7 +7,6 @@ using Util.Collections;
 using Util.Exceptions;
 using Entity;
 using Entity.Configs;
-using Entity.Messages;
 using Entity.Parameters;
 using Entity.Parameters.Reports.Comercial;
 
@@ -19,8 +18,6 @@ using DAL;
 using DevExpress.XtraReports.UI;
 using System.Diagnostics;
 using MibeVio.Configuracoes;
-using DevExpress.Xpf.Core.Serialization;
-using DevExpress.Pdf.Native;
 
 namespace MibeVio.Comercial.SaidaUIs
 {

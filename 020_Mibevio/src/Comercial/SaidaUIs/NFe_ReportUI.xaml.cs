@@ -16,7 +16,6 @@ using Util.CustomClasses;
 
 using BLL;
 
-using Entity.Enumerators.NotasFiscais.DfeEnumerators;
 using Entity.Enumerators.ConfiguracaoEnumerators.FuncionarioEnumerators;
 using Entity.Reports;
 using Entity.Parameters.Reports.Comercial;

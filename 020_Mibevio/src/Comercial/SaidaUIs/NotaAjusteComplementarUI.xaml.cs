@@ -29,7 +29,6 @@ using DevExpress.Xpf.Docking;
 using DevExpress.Xpf.WindowsUI;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Core.Native;
-using DevExpress.Xpf.Core.Serialization;
 
 #endregion
 

@@ -6,21 +6,16 @@ using System.Windows.Media;
 using DevExpress.Mvvm.Native;
 using Entity;
 using Entity.Parameter;
-using Entity.Enumerators.CustomParameterStorable;
-using static MibeVio.Permissions.PermissionValidator;
 using Util;
 using Util.Extensions;
 using BLL;
 using static BLL.MovimentoBLL;
-using static BLL.MovimentoBLL.AnaliseEstoquePagFinancParameterBLL;
 using static BLL.PermissionValidatorBLL;
-using static BLL.ModalidadePagamentoBLL;
 using DevExpress.Xpf.Core.Native;
 using static BLL.ProdutoBLL;
 using DevExpress.Xpf.Core;
 using System.Windows.Threading;
 using Util.Exceptions;
-using static Entity.ConstantStorable;
 using System.Windows.Markup;
 
 namespace MibeVio.Comercial.SaidaUIs

@@ -7,23 +7,13 @@ using BLL;
 using Entity;
 using Entity.Configs;
 using Entity.Enumerators;
-using Entity.Enumerators.OrigemEnumerators;
 using Entity.Enumerators.ConfiguracaoEnumerators.SaidaEnumerators;
-using MibeVio.Comercial.SaidaUIs.Financeiro;
-using MibeVio.Comercial.SaidaUIs.SN;
-using MibeVio.Comercial.UIs;
 using MibeVio.Estoque.ProdutoUIs;
-using MibeVio.Financeiro.ExportadorUIs;
-using MibeVio.Financeiro.UIs;
-using MibeVio.Fiscal.UIs;
-using MibeVio.Fiscal.Nfce;
 using Util.Exceptions;
 using Util.Extensions;
 using Entity.Models.View.MovimentoViewModels;
 using Entity.Models.View.FuncionarioViewModels;
-using MibeVio.Comercial.RelatorioUIs.LayoutOS;
 using DevExpress.Xpf.Printing;
-using Entity.Models.Report.VendaModels;
 
 namespace MibeVio.Comercial.SaidaUIs {
     public partial class OrdemServicoUI : ThemedWindow, System.Windows.Markup.IComponentConnector, System.Windows.Markup.IStyleConnector {

@@ -13,7 +13,7 @@ using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
-using static Entity.Enumerators.ConfiguracaoEnumerators.SaidaEnumerators;
+using Entity.Enumerators.ConfiguracaoEnumerators.SaidaEnumerators;
 
 namespace MibeVio.Comercial.SaidaUIs
 {

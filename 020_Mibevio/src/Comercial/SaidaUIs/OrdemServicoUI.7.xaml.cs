@@ -1,7 +1,6 @@
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;
-using MibeVio.Comercial.OficinaUIs;
 using Entity;
 using System;
 using System.Windows.Input;
@@ -15,11 +14,7 @@ using System.Windows;
 using BLL.ApiPlacas;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using DevExpress.Xpf.CodeView;
-using Entity.Dtos.EletronicInvoice;
-using Entity.Models.View.ApiImendes;
 using DevExpress.Xpf.LayoutControl;
-using Util.Excel;
 
 namespace MibeVio.Comercial.SaidaUIs
 {

@@ -5,20 +5,13 @@ using System.Windows;
 using Entity;
 using Entity.Enumerators;
 using Entity.Parameter;
-using BLL.Security;
-using BLL.FinanceiroBLL.NFe;
 using Util.Extensions;
 using BLL.Configs;
 using BLL;
 using Entity.Configs;
-using DAL.CustomizacaoClienteDAL.Antigo;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using DevExpress.Xpf.Docking;
-using InputSimulatorStandard;
-using InputSimulatorStandard.Native;
-using Entity.MessageLog;
-using BLL.TelaBaseBLL;
 using TipoPermissionEnumerator = Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator;
 
 namespace MibeVio.Comercial.SaidaUIs

@@ -3,7 +3,7 @@ using BLL.Configs;
 using BLL.GridConfig;
 using Entity;
 using Entity.Configs;
-using Entity.Keys;
+using static Entity.Keys;
 using Entity.Parameter;
 using MibeVio.CRM;
 using MibeVio.Comercial.OrdemServicoUIs;

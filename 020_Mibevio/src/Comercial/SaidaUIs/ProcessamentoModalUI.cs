@@ -2,7 +2,6 @@ using BLL;
 using DevExpress.Xpf.Core;
 using Entity;
 using Entity.Parameter;
-using Entity.UI;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -8,7 +8,6 @@ using Entity;
 using DevExpress.Xpf.Editors;
 using DevExpress.Data;
 using BLL;
-using MibeVio.Caixas.Uis.Comuns;
 using BLL.Tef.SoftwareExpress;
 using Entity.Enumerators.PermissionValidatorEnumerators;
 

@@ -8,7 +8,6 @@ using DevExpress.Xpf.Core;
 using Entity;
 using Entity.Configs;
 using Entity.Enumerators;
-using Entity.Exceptions;
 using Util;
 using Util.CustomClasses;
 using Util.Enumerators;

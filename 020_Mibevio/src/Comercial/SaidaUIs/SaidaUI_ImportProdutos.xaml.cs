@@ -12,7 +12,7 @@ using System.Windows.Controls.Primitives;
 using DevExpress.Xpf.Core;
 using System.Windows.Documents;
 using BLL;
-using Entity.Keys;
+using static Entity.Keys;
 using Entity.Enumerators;
 using MibeVio.Configuracoes;
 using MibeVio.Configuracoes.OperacaoUIs;

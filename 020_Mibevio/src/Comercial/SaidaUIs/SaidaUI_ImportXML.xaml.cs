@@ -4,7 +4,6 @@ using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.LayoutControl;
 using DevExpress.Xpf.Ribbon;
-using MibeVio.Comercial.EntradaUIs;
 using Entity;
 using Entity.Configs;
 using Entity.Enumerators;

@@ -5,7 +5,6 @@ using Entity.Enumerators;
 using Entity.Enumerators.ConfiguracaoEnumerators;
 using Entity.Parameter;
 using MibeVio.CRM;
-using MibeVio.CRM.CidadesUIs;
 using MibeVio.Configuracoes.FuncionarioUIs;
 using MibeVio.Configuracoes.OperacaoUIs;
 using System;

@@ -1,16 +1,10 @@
 using BLL;
 using BLL.Configs;
-using BLL.NFCE;
-using BLL.SEFAZ;
 using DevExpress.XtraPrinting;
 using Entity;
 using Entity.Enumerators;
 using Entity.Enumerators.GourmetEnumerators;
 using Entity.Enumerators.PermissionValidatorEnumerators;
-using MibeVio.Comercial.UIs.Figura.Custom;
-using MibeVio.Comercial.UIs.WindowShare;
-using MibeVio.Comercial.UIs.WindowShare.Custom;
-using MibeVio.Estoque.SaidaUIs;
 using MibeVio.Interfaces;
 using System;
 using System.Collections.Generic;

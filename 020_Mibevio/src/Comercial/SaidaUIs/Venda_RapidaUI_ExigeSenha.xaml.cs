@@ -1,12 +1,10 @@
 using BLL;
 using BLL.Configs;
-using BLL.GourmetBLL;
 using BLL.LeitorBiometrico;
 using Entity;
 using Entity.Enumerators;
 using Entity.Enumerators.GourmetEnumerators;
 using Entity.Enumerators.PermissionValidatorEnumerators;
-using MibeVio.Comercial.BaseUI;
 using MibeVio.Comercial.SaidaUIs;
 using System;
 using System.ComponentModel;

@@ -6,7 +6,7 @@ using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Ribbon;
 using Entity;
 using Entity.Configs;
-using Entity.Keys;
+using static Entity.Keys;
 using Entity.Parameter;
 using MibeVio.Estoque;
 using MibeVio.Estoque.VarianteUIs;

@@ -7,7 +7,6 @@ using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Ribbon;
 using Entity;
 using Entity.Enumerators.PermissionValidatorEnumerators;
-using Entity.Keys;
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;

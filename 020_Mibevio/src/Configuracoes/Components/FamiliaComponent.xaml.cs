@@ -1,5 +1,4 @@
 using BLL;
-using MibeVio.Estoque.FamiliaUIs;
 using Entity;
 using DevExpress.Xpf.Editors;
 using System.Windows.Input;

@@ -6,7 +6,6 @@ using DevExpress.Xpf.Editors;
 using Util;
 using Util.Extensions;
 using Entity;
-using Util.Controllers;
 using BLL;
 using DevExpress.Xpf.LayoutControl;
 

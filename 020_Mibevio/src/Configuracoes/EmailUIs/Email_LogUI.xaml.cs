@@ -7,7 +7,6 @@ using Entity;
 using BLL;
 using Entity.Enumerators;
 using Util.Exceptions;
-using Factory;
 using DevExpress.Xpf.Grid;
 
 namespace MibeVio.Configuracoes.EmailUIs

@@ -7,7 +7,7 @@ using MibeVio;
 using Entity;
 using Entity.Enumerators;
 using Entity.Configs;
-using Entity.Keys;
+using static Entity.Keys;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;

@@ -4,8 +4,6 @@ namespace MibeVio.Configuracoes.FuncionarioUIs
     using DevExpress.Xpf.Editors;
     using DevExpress.Xpf.Ribbon;
     using Entity;
-    using Entity.Keys;
-    using Entity.Presets;
     using System;
     using System.Windows;
     using System.Windows.Controls;

@@ -7,7 +7,6 @@ using BLL.GalnoVia;
 using Entity;
 using Entity.Enumerators;
 using Entity.Enumerators.PermissionValidatorEnumerators;
-using Entity.Outros;
 using MibeVio.Configuracoes.FuncionarioUIs.FuncionarioFuncaoUIs;
 using MibeVio.Configuracoes.FuncionarioUIs.FuncionarioSetorUIs;
 using MibeVio.Configuracoes.FuncionarioUIs.JornadaTrabalhoUIs;

@@ -14,7 +14,6 @@ using MibeVio.Configuracoes.FuncionarioUIs.FuncionarioFuncaoUIs;
 using Entity.Models.Input.GridFilterInputModels;
 using MibeVio.Configuracoes.FuncionarioUIs.JornadaTrabalhoUIs;
 using DevExpress.Xpf.WindowsUI;
-using MibeVio.Comercial.NotaFiscalUIs;
 
 namespace MibeVio.Configuracoes.FuncionarioUIs
 {

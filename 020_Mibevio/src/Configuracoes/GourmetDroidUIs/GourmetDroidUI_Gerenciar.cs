@@ -2,13 +2,12 @@ using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Grid;
 using Entity;
 using Entity.Enumerators;
-using Entity.Keys;
+using static Entity.Keys;
 using System;
 using System.Windows;
 using System.Windows.Input;
 using Util.CustomClasses;
 using Util.Exceptions;
-using Util.Extensions.ObjectExtension;
 
 namespace MibeVio.Configuracoes.GourmetDroidUIs
 {

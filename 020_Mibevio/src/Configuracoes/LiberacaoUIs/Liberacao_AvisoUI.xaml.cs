@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using Util.Exceptions;
 
 using Entity;
-using Entity.Login;
 using Entity.Models.View.LiberacaoViewModels;
 using BLL;
 using Entity.Configs;

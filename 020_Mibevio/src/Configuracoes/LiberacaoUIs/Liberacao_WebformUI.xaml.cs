@@ -1,6 +1,5 @@
 using System.Windows;
 using DevExpress.Xpf.Ribbon;
-using mshtml;
 using Entity;
 using System;
 using System.Diagnostics;

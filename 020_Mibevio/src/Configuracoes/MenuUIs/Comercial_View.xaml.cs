@@ -7,7 +7,6 @@ using Entity.Enumerators;
 using Entity.Enumerators.PermissionValidatorEnumerators;
 using Entity.Enumerators.ProdutoEnumerators;
 using Entity.Parameter.RelatorioParameter.ComercialParameter.GraficoParameter;
-using Entity.Parameter.WMS;
 using Entity.Parameters.Reports.Financeiro;
 using Entity.Reports;
 using Entity.Reports.ComercialRelatorio.GraficoRelatorio;

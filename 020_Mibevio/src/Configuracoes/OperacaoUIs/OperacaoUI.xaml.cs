@@ -3,7 +3,6 @@ using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Ribbon;
-using DevExpress.Xpf.Utils.Themes;
 using Entity;
 using Entity.Enumerators.ConfiguracaoEnumerators.OperacaoEnumerators;
 using System;

@@ -9,7 +9,7 @@ using System.Windows;
 using DevExpress.Xpf.Core;
 using System.ComponentModel;
 using Util.Extensions;
-using Entity.Extensions;
+using static Entity.Extensions;
 using Util.CustomClasses;
 using Util.Exceptions;
 

@@ -9,14 +9,11 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Entity;
 using DevExpress.Xpf.Charts;
-using DevExpress.Xpf.Editors.Validation;
-using Entity.AbstractClasses;
 using BLL;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Printing;
 using DevExpress.XtraReports.UI;
 using Util;
-using DevExpress.XtraCharts;
 using DevExpress.Utils;
 
 namespace MibeVio.Estoque.Carga_TributariaUIs

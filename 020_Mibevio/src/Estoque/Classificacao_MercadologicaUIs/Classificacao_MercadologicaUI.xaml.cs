@@ -3,10 +3,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Entity;
-using Util.Cryptography;
 using Util.CustomClasses;
 using Util.Extensions;
-using Util.JsonFormat;
 
 namespace MibeVio.Estoque.Classificacao_MercadologicaUIs
 {

@@ -16,7 +16,6 @@ using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Ribbon;
 using DevExpress.Utils;
 using ApiImendes;
-using MibeVio.Outros.ERPServicoUIs;
 using Util;
 using Newtonsoft.Json;
 using DevExpress.Xpf.Grid;

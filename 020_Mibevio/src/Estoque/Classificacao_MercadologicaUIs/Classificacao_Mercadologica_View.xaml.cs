@@ -23,7 +23,6 @@ using DevExpress.Xpf.Ribbon;
 using DevExpress.Xpf.WindowsUI;
 using DevExpress.Utils;
 using System.Windows.Threading;
-using Entity.Keys;
 using Util.Exceptions;
 using Util.Extensions;
 using TipoPermissionEnumerator = Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator;

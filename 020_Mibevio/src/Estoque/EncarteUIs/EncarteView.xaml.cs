@@ -2,7 +2,6 @@ using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Data;
 using DevExpress.Xpf.Grid;
 using Entity;
-using Entity.Keys;
 using System;
 using System.Collections.Generic;
 using System.Windows;

@@ -15,13 +15,9 @@ using Util.Exceptions;
 using Util.CustomClasses;
 using Entity;
 using Entity.Configs;
-using Entity.Control;
 using Entity.Enumerators.ConfiguracaoEnumerators.OperacaoEnumerators;
 using BLL;
-using Entity.CustomClasses;
 using Entity.Enumerators;
-using Entity.IBPT;
-using Entity.InterfacesControllers;
 
 using MibeVio.Configuracoes.OperacaoUIs;
 

@@ -16,14 +16,11 @@ using BLL;
 using System.Windows.Threading;
 using MibeVio.Comercial;
 using MibeVio.Comercial.SaidaUIs;
-using MibeVio.Estoque.ReportUIs;
 using DAL;
 using MibeVio.Estoque.ImpostoUIs;
 using System.CodeDom;
 using System.Data.OleDb;
 using System.Windows.Controls.Primitives;
-using DevExpress.XtraPrinting.Native.PageNavigation.UI;
-using Entity.Converters;
 
 namespace MibeVio.Estoque.EntradaUIs
 {

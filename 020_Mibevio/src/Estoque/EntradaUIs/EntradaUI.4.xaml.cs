@@ -1,16 +1,11 @@
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Core;
-using DevExpress.Xpf.DocumentViewer;
 using DevExpress.Xpf.Editors;
-using DevExpress.Xpf.Editors.ExpressionEditor;
-using DevExpress.Xpf.Editors.Popups;
 using DevExpress.Xpf.Grid;
 using MibeVio.Comercial;
-using MibeVio.Comercial.PosUIs;
 using MibeVio.Comercial.SaidaUIs;
 using MibeVio.Configuracoes;
 using MibeVio.Configuracoes.ImpressaoUIs.Layout_TicketUIs;
-using MibeVio.Configuracoes.PrecoUIs;
 using MibeVio.Estoque.EntradaUIs.PedidoUIs;
 using MibeVio.Estoque.Relatorios.EstoqueUIs;
 using MibeVio.Estoque.TransferenciaUIs;
@@ -25,7 +20,6 @@ using Entity;
 using Entity.Enumerators;
 using System.Collections.Generic;
 using Util.Exceptions;
-using Util.Util;
 using BLL;
 using MibeVio.Configuracoes.ImpressaoUIs;
 

@@ -4,8 +4,7 @@ using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Core.Native;
 using Entity;
-using static Entity.Erp;
-using static Entity.Enumerators.PermissionValidatorEnumerators;
+using Entity.Enumerators.PermissionValidatorEnumerators;
 using System;
 using System.Windows;
 using DevExpress.Xpf.LayoutControl;
@@ -19,11 +18,7 @@ using System.Windows.Threading;
 using DevExpress.Xpf.Printing;
 using DevExpress.Xpf.Grid;
 using DevExpress.XtraReports.UI;
-using MibeVio.Comercial.RelatoriosUIs.ComercialReports;
-using MibeVio.Comercial.RelatoriosUIs;
 using MibeVio.Comercial.SaidaUIs;
-using MibeVio.Entity.Extensions;
-using MibeVio.Entity.Enumerators;
 using DevExpress.XtraReports;
 
 namespace MibeVio.Estoque.EntradaUIs {

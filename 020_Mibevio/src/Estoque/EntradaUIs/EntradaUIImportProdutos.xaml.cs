@@ -19,13 +19,12 @@ using Util.CustomClasses;
 using Util.Exceptions;
 using Util.Extensions;
 using static Entity.Configs.Cli_For_Search_Config;
-using static Entity.Enumerators.PermissionValidatorEnumerators;
+using Entity.Enumerators.PermissionValidatorEnumerators;
 using static Entity.Keys;
 using static Entity.Movimento;
 using CheckEdit = DevExpress.Xpf.Editors.CheckEdit;
 using HyperlinkEdit = DevExpress.Xpf.Editors.HyperlinkEdit;
 using static Entity.Extensions;
-using Util.Documents.Excel;
 
 namespace MibeVio.Estoque.EntradaUIs
 {

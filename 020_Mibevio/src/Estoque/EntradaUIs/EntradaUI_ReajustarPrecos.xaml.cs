@@ -3,7 +3,6 @@ using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Printing;
 using DevExpress.XtraPrinting;
 using Entity;
-using Entity.Report;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

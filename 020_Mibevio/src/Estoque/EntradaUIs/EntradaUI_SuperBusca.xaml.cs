@@ -10,9 +10,9 @@ using MibeVio.Configuracoes.FuncionarioUIs;
 using MibeVio.Configuracoes.OperacaoUIs;
 using MibeVio.CRM;
 using Entity;
-using Entity.Keys;
+using static Entity.Keys;
 using Util.Extensions;
-using Entity.Movimento;
+using static Entity.Movimento;
 using Util.Collections;
 using Entity.Parameter;
 

@@ -12,8 +12,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Entity;
 using Entity.Enumerators;
-using MibeVio.Estoque.ProdutoMateriaPrimaUIs;
-using Entity.Keys;
+using static Entity.Keys;
 using Util.Exceptions;
 using TipoPermissionEnumerator = Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator;
 

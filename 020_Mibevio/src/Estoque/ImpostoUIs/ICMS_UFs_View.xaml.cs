@@ -1,8 +1,6 @@
 using DevExpress.Data.Linq;
-using DevExpress.Xpf.Accessibility;
 using DevExpress.Xpf.Data;
 using DevExpress.Xpf.Grid;
-using DevExpress.Xpf.Grid.TreeList;
 using DevExpress.Xpf.WindowsUI;
 using Entity;
 using System;

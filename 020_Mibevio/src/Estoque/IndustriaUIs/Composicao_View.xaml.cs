@@ -7,7 +7,7 @@ using DevExpress.Xpf.WindowsUI;
 using DevExpress.XtraPrinting;
 using Entity;
 using Entity.Enumerators;
-using Entity.Keys;
+using static Entity.Keys;
 using Util.Extensions;
 using System;
 using System.Collections.Generic;

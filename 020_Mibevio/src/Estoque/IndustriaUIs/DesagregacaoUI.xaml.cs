@@ -2,7 +2,7 @@ using DevExpress.Xpf.Grid;
 using Entity;
 using Entity.Configs;
 using Entity.Enumerators.ConfiguracaoEnumerators;
-using Entity.Keys;
+using static Entity.Keys;
 using Entity.Parameter;
 using MibeVio.Comercial;
 using MibeVio.Configuracoes.OperacaoUIs;

@@ -15,7 +15,7 @@ using Entity.Parameter;
 using Util.Exceptions;
 using Entity.Configs;
 using BLL;
-using Entity.Keys;
+using static Entity.Keys;
 using Util.Extensions;
 using Util.Enumerators;
 

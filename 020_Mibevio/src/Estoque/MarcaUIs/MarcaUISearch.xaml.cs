@@ -1,13 +1,10 @@
 using BLL;
-using DevExpress.Data.Linq.Helpers;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Data;
 using DevExpress.Xpf.Editors;
-using DevExpress.Xpf.Editors.Settings.Extension;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.WindowsUI;
 using MibeVio.Estoque.GrupoUIs;
-using MibeVio.Estoque.ProdutoMateriaPrimaUIs;
 using Entity;
 using System;
 using System.Linq;

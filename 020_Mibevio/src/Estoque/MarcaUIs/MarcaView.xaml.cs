@@ -8,7 +8,6 @@ using DevExpress.XtraReports;
 using DevExpress.XtraReports.UI;
 using Entity;
 using Entity.Enumerators;
-using MibeVio.Estoque.ProdutoMateriaPrimaUIs;
 using System;
 using System.Linq;
 using System.Windows;
@@ -16,7 +15,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using DevExpress.Xpf.WindowsUI;
 using MibeVio.Estoque.GrupoUIs;
-using Entity.Keys;
+using static Entity.Keys;
 using Util.Exceptions;
 using TipoPermissionEnumerator = Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator;
 

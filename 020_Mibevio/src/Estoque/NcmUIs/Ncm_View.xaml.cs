@@ -4,7 +4,6 @@ using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.WindowsUI;
 using Entity;
 using Entity.Enumerators;
-using MibeVio.Produto;
 using System;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,33 +1,21 @@
 using DevExpress.Data.Filtering;
 using DevExpress.Data.Linq;
-using DevExpress.Data.Linq.Helpers;
 using DevExpress.Mvvm.Native;
 using DevExpress.Xpf.Data;
 using DevExpress.Xpf.Editors;
-using DevExpress.Xpf.Layout.Core;
 using MibeVio.Configuracoes.FuncionarioUIs;
-using MibeVio.ConversorUnidadeMedidaUI;
-using MibeVio.Estoque.AuditoriaEstoqueUIs;
 using MibeVio.Estoque.ClasseUIs;
 using MibeVio.Estoque.Classificacao_MercadologicaUIs;
-using MibeVio.Estoque.FamiliaUIs;
-using MibeVio.Estoque.FiscalUIs;
 using MibeVio.Estoque.GrupoUIs;
 using MibeVio.Estoque.MarcaUIs;
-using MibeVio.Estoque.MensagemUIs;
 using MibeVio.Estoque.SubclasseUIs;
 using MibeVio.Estoque.VarianteUIs;
-using MibeVio.Pedidos.MovimentoUIs;
-using PdvStyle.Classes.WF;
 using System;
 using System.Collections.Generic;
-using System.CustomClasses;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
-using static System.CustomClasses.ScannerBarcodeEAN;
-using static Util.CustomClasses.FuncoesExportarImportar;
 
 namespace MibeVio.Estoque.ProdutoUIs
 {

@@ -1,7 +1,7 @@
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;
 using Entity;
-using Entity.Login;
+using static Entity.Login;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;

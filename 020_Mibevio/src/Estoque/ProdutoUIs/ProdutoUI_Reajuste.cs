@@ -6,7 +6,6 @@ using Entity.Enumerators;
 using Entity.Enumerators.EstoqueEnumerators;
 using MibeVio.Estoque.ClasseUIs;
 using MibeVio.Estoque.Classificacao_MercadologicaUIs;
-using MibeVio.Estoque.FamiliaUIs;
 using MibeVio.Estoque.GrupoUIs;
 using MibeVio.Estoque.MarcaUIs;
 using MibeVio.Estoque.SubclasseUIs;

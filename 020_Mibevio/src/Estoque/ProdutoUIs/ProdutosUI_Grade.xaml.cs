@@ -1,5 +1,4 @@
 using DevExpress.Xpf.Printing;
-using MibeVio.Estoque.EtiquetaUIs;
 using Entity;
 using System;
 using System.Collections.Generic;
@@ -12,7 +11,6 @@ using Util.Exceptions;
 using Util.Extensions;
 using BLL;
 using Util.Enumerators;
-using Entity.Repositorios;
 
 namespace MibeVio.Estoque.ProdutoUIs
 {

@@ -2,7 +2,6 @@ using BLL;
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
-using DevExpress.Xpf.Editors.Validation;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.LayoutControl;
 using MibeVio;
@@ -23,8 +22,7 @@ using Util.Collections;
 using Util.CustomClasses;
 using Util.Exceptions;
 using Util.Extensions;
-using DevExpress.Xpf.Grid.LookUp;
-using static Entity.Enumerators.PermissionValidatorEnumerators;
+using Entity.Enumerators.PermissionValidatorEnumerators;
 using static Util.CustomClasses.AbrirNavegador;
 
 namespace MibeVio.Estoque.PromocaoUIs

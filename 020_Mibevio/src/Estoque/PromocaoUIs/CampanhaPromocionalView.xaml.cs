@@ -8,7 +8,6 @@ using DevExpress.Xpf.Data;
 using DevExpress.Xpf.Grid;
 using Entity;
 using Entity.Enumerators.PermissionValidatorEnumerators;
-using Entity.Models.View.AtualizarCheckboxGridGenerics.PromocaoModels;
 using DevExpress.Xpf.WindowsUI;
 using System.Windows;
 using Util.Collections;

@@ -4,11 +4,11 @@ using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.WindowsUI;
 using Entity;
-using Entity.Keys;
+using static Entity.Keys;
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using static Entity.Enumerators.PermissionValidatorEnumerators;
+using Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Estoque.SubclasseUIs
 {

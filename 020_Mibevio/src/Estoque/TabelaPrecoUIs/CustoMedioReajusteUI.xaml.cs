@@ -10,8 +10,6 @@ using BLL;
 using Entity.Enumerators;
 using Entity.Configs;
 using Entity;
-using Entity.Keys;
-using Entity.Login;
 using static BLL.CommonBLL;
 
 namespace MibeVio.Estoque.TabelaPrecoUIs {

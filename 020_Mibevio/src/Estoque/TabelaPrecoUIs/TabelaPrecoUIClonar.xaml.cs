@@ -4,8 +4,7 @@ using DevExpress.Xpf.Core;
 using Entity.Enumerators.PermissionValidatorEnumerators;
 using Entity.Enumerators;
 using Entity;
-using Entity.Keys;
-using Entity.Login;
+using static Entity.Keys;
 
 namespace MibeVio.Estoque.TabelaPrecoUIs {
     /// <summary>

@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Input;
 using DevExpress.Xpf.Core;
 using Entity;
-using Entity.Login;
 using Util.Exceptions;
 using BLL;
 

@@ -11,7 +11,7 @@ using Entity.Enumerators;
 using Entity.Enumerators.PermissionValidatorEnumerators;
 using Util.Exceptions;
 using BLL;
-using Entity.Keys;
+using static Entity.Keys;
 
 namespace MibeVio.Estoque.TransferenciaUIs
 {

@@ -7,7 +7,7 @@ using Entity;
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using static Entity.Enumerators.PermissionValidatorEnumerators;
+using Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Estoque.UnidadesUI
 {

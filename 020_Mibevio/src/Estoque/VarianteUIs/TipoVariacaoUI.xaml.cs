@@ -7,15 +7,11 @@ namespace MibeVio.Estoque.VarianteUIs
     using DevExpress.Xpf.Bars;
     using DevExpress.Xpf.Ribbon;
     using Entity;
-    using EntityFactory;
-    using Entity.Keys;
     using Util.Exceptions;
     using BLL;
     using Util;
     using Util.Extensions;
-    using Util.Validation;
-    using static Entity.Enumerators.PermissionValidatorEnumerators;
-    using DevExpress.XtraCharts;
+    using Entity.Enumerators.PermissionValidatorEnumerators;
 
     public partial class TipoVariacaoUI : ThemedWindow
     {

@@ -7,18 +7,13 @@ namespace MibeVio.Estoque.VarianteUIs
     using DevExpress.Xpf.Core;
     using DevExpress.Xpf.Data;
     using Entity;
-    using EntityFactory;
-    using Entity.Keys;
     using Util.Exceptions;
     using BLL;
     using Util;
-    using Util.Validation;
-    using static Entity.Enumerators.PermissionValidatorEnumerators;
+    using Entity.Enumerators.PermissionValidatorEnumerators;
     using System.Linq;
-    using static Entity.Keys.Constraint;
     using DevExpress.Xpf.Bars;
     using DevExpress.Xpf.Printing;
-    using Entity.Relatorios;
     using Util.Extensions;
 
     public partial class TipoVariacaoUISearch : ThemedWindow, IDisposable

@@ -1,5 +1,4 @@
 using BLL;
-using BLL.USBs;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
 using Entity;

@@ -1,17 +1,12 @@
 using BLL;
-using BLL.Actions;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Data;
 using DevExpress.Xpf.Grid;
 using Entity;
-using Entity.Models.EnviaEmail;
-using Entity.Models.EnviaEmail.EnviaEmailParameterModel;
 using Entity.Models.View.FinanceiroCaixaMovViewModels;
-using Entity.Models.View.ProdutoViewModels;
 using Entity.Parameter.RelatorioParameter.Financeiro;
 using MibeVio.Configuracoes.FuncionarioUIs;
 using MibeVio.Configuracoes.ImpressaoUIs;
-using MibeVio.Financeiro.CaixaUIs.Relatorios.UIs;
 using MibeVio.Financeiro.Relatorios.CaixasUIs;
 using System;
 using System.Data;
@@ -22,7 +17,7 @@ using Util;
 using Util.Collections;
 using Util.Exceptions;
 using Util.Extensions;
-using static Entity.Enumerators.PermissionValidatorEnumerators;
+using Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Financeiro.CaixaUIs
 {

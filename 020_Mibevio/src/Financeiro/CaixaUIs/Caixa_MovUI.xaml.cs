@@ -8,14 +8,12 @@ using BLL;
 using FinanceiroContaEnumerators = Entity.Enumerators.FinanceiroContaEnumerators;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
-using MibeVio.Editors.FormComboBoxItens;
 using Entity.Models.View.FinanceiroCaixaMovViewModels;
 using Util.Extensions;
 using Entity.Configs;
 using Util.CustomClasses;
 using Util.Exceptions;
 using Util.Collections;
-using Entity.Enumerators.FinanceiroContaBancariaMovEnumerators;
 using MibeVio.Configuracoes;
 using MibeVio.Financeiro.ContaBancariaUIs;
 

@@ -14,7 +14,7 @@ using BLL;
 using Entity.Enumerators.FinanceiroContaEnumerators;
 using static Entity.Financeiro_Conta;
 using MibeVio.Financeiro.RecebiveisUIs.AdministradoraCartaoUIs;
-using static Entity.Enumerators.FinanceiroContaEnumerators.AdministradoraCartaoEnumerators;
+using Entity.Enumerators.FinanceiroContaEnumerators.AdministradoraCartaoEnumerators;
 
 namespace MibeVio.Financeiro.CaixaUIs
 {

@@ -1,4 +1,3 @@
-using DevExpress.Data.Linq.Helpers;
 using DevExpress.Xpf.Core;
 using Entity;
 using Entity.Enumerators;

@@ -12,7 +12,6 @@ using DevExpress.Data;
 using DevExpress.Data.Filtering;
 using DevExpress.Xpf.Printing;
 using DevExpress.XtraPrinting;
-using Util.Helpers;
 using Entity.Enumerators.PermissionValidatorEnumerators;
 using Entity.Enumerators.ConfiguracaoEnumerators.PlanoContaEnumerators;
 

@@ -1,7 +1,6 @@
 using BLL;
 using BLL.Cnab;
 using BLL.Configs;
-using DevExpress.Data.Mask;
 using DevExpress.Xpf.Ribbon;
 using Entity;
 using Entity.Configs;

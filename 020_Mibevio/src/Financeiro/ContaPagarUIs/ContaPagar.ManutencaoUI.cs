@@ -12,7 +12,6 @@ using DevExpress.Xpf.LayoutControl;
 using Entity;
 using Entity.Configs;
 using Entity.Enumerators;
-using Entity.LayoutImpressao;
 using Util.Extensions;
 using MibeVio.Configuracoes.ImpressaoUIs.Layout_TicketUIs;
 using MibeVio.Financeiro.CaixaUIs;

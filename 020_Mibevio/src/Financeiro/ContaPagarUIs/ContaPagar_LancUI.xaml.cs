@@ -4,27 +4,15 @@ using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.LayoutControl;
 using DevExpress.Xpf.Printing;
 using DevExpress.Xpf.Ribbon;
-using DevExpress.Xpf.Scheduling.Internal;
 using DevExpress.Xpf.WindowsUI;
 using DevExpress.XtraReports.UI;
 using MibeVio.Configuracoes;
-using MibeVio.Configuracoes.ImpressaoUIs.Layout_CarneUIs;
 using MibeVio.Configuracoes.ImpressaoUIs.Layout_TicketUIs;
 using MibeVio.CRM;
 using MibeVio.Estoque;
 using MibeVio.Financeiro.CentroCustoUIs;
-using MibeVio.Financeiro.ReportUIs;
-using MibeVio.Financeiro.ReportUIs.Dialog;
-using MibeVio.Licenca;
-using MibeVio.Recebivel;
-using MibeVio.Report.Viewer;
 using Entity;
 using Entity.Enumerators;
-using Entity.Models.Constants;
-using Entity.Models.View.ReportViewModels;
-using Entity.Models.View.ReportViewModels.Enums;
-using Entity.Report;
-using static Entity.Report.ReceitaDespesaFinanceitoReportModel;
 using Util;
 using Util.Exceptions;
 using Newtonsoft.Json;
@@ -33,7 +21,6 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Entity.Models.Constants.Enums;
 
 namespace MibeVio.Financeiro.ContaPagarUIs {
     /// <summary>

@@ -4,7 +4,6 @@ using BLL.GridConfig;
 using DevExpress.Data;
 using DevExpress.Xpf.Docking;
 using DevExpress.Xpf.Grid;
-using DevExpress.Xpf.Grid.LookUp;
 using DevExpress.Xpf.WindowsUI;
 using Entity;
 using Entity.Configs;

@@ -12,36 +12,28 @@ using BLL;
 using Util.Exceptions;
 using Entity.Configs;
 using Entity.ViewModel;
-using Entity.ViewModel.Stock;
-using Entity.ViewModel.Sintegra;
 using WpfKb.Controls;
 using System.Windows.Automation.Peers;
 using Entity.Enumerators;
 using MibeVio.Configuracoes.FuncionarioUIs;
 using DevExpress.Xpf.Editors.Settings;
-using Entity.Customizations;
 using System.Security.Cryptography.Xml;
-using DevExpress.Xpf.Navigation;
 using Util.CustomClasses;
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Docking;
-using Util.Classes.JsonConverters.Forms_Exceptions;
 using DAL;
 using MibeVio.Financeiro.RecebiveisUIs.AdministradoraCartaoUIs;
 using MibeVio.Financeiro.ContaBancariaUIs;
 using MibeVio.Financeiro.CaixaUIs;
 using MibeVio.Configuracoes;
 using MibeVio.Financeiro.RecebiveisUIs.BancoUIs;
-using static Entity.Contabil.ViewModel.ResultadoDreViewModel;
 using static Entity.Financeiro_Conta;
 using DevExpress.Xpf.Data;
 using DevExpress.Xpf.Printing;
-using Entity.Enumerators.PrintEnumerators;
 using Application = System.Windows.Application;
 using Entity.Enumerators.ContratoEnumerators;
 using MibeVio.CRM;
-using DevExpress.XtraRichEdit.API.Native;
 
 namespace MibeVio.Financeiro.ContratosUIs
 {

@@ -10,12 +10,11 @@ using Entity;
 using DevExpress.Xpf.WindowsUI;
 using BLL;
 using Entity.Parameter;
-using Entity.Login;
+using static Entity.Login;
 using DevExpress.Xpf.Data;
 using Util;
 using DevExpress.XtraPrinting;
 using DevExpress.Xpf.Printing;
-using Entity.ObjetosFrm;
 using Util.Collections;
 using Util.Extensions;
 

@@ -1,5 +1,5 @@
 using Entity;
-using Entity.Login;
+using static Entity.Login;
 using Entity.Parameter;
 using Util;
 using Util.Collections;
@@ -10,7 +10,7 @@ using System.Windows;
 using System.Windows.Input;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Data;
-using static Entity.Enumerators.ContratoEnumerators;
+using Entity.Enumerators.ContratoEnumerators;
 using Util.Extensions;
 
 namespace MibeVio.Financeiro.ContratosUIs

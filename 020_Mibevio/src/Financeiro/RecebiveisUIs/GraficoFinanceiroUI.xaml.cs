@@ -6,9 +6,6 @@ using System.Windows.Input;
 using System.Windows.Controls;
 
 using System.Linq;
-using DevExpress.Utils.Extensions;
-using DevExpress.XtraPrinting.Export;
-using DevExpress.Xpf.Docking.Base;
 using Entity;
 using Entity.Reports.Enums;
 using Entity.Enumerators;

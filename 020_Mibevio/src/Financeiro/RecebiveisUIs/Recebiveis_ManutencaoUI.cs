@@ -13,7 +13,6 @@ using Entity.Configs;
 using Entity.Enumerators;
 using Entity.Enumerators.FinanceiroContaEnumerators;
 using Entity.Enumerators.PermissionValidatorEnumerators;
-using Entity.Keys;
 using MibeVio.Comercial;
 using MibeVio.Comercial.SaidaUIs;
 using MibeVio.CRM;

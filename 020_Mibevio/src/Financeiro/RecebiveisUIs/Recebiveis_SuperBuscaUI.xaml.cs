@@ -1,9 +1,7 @@
 using BLL;
 using DevExpress.Xpf.Editors;
 using MibeVio.Configuracoes;
-using MibeVio.Conversao.Facades;
 using MibeVio.CRM;
-using MibeVio.Enumerations;
 using MibeVio.Financeiro.CaixaUIs;
 using MibeVio.Financeiro.RecebiveisUIs.AdministradoraCartaoUIs;
 using Entity;

@@ -9,7 +9,7 @@ using Util.Extensions;
 using Util.Exceptions;
 using BLL;
 using BLL.Configs;
-using Entity.Keys;
+using static Entity.Keys;
 using Entity.Enumerators;
 using DevExpress.Xpf.Grid;
 using MibeVio.Financeiro.Relatorios.RecebiveisUIs;

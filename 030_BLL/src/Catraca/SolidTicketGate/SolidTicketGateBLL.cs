@@ -4,11 +4,9 @@ using System.Linq;
 using DAL;
 using DALCore.Databases;
 using System.Data.SqlClient;
-using DALCore.Utils;
 using Entity;
 using Util.Collections;
 using Util.Extensions;
-using BLL.TableAdapters;
 using Entity.Enumerators.CatracaEnumerators.SolidTicketGate;
 using System.Windows;
 

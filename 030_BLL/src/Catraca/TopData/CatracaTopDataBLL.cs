@@ -4,13 +4,10 @@ using System.Text;
 
 using Entity;
 using Entity.Configs;
-using Entity.Enumerators.ConstantsEnumerator;
-using Entity.Enumerators.ExportacaoImportacaoEnumerator;
 using Entity.Catraca;
 using Entity.Enumerators.CatracaEnumerators.TopData;
 
 using Util.Extensions;
-using Util.Utils;
 
 namespace BLL.Catraca.TopData
 {

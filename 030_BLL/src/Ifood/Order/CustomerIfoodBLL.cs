@@ -1,5 +1,4 @@
 using ApiIfood.Responses.Order;
-using BLL.Helper;
 using Entity;
 using System;
 using Util.Extensions;

@@ -1,4 +1,3 @@
-using ApiIfood.Enumerator.Shipping;
 using ApiIfood.Requests.Shipping;
 using ApiIfood.Responses.Order;
 using Entity;

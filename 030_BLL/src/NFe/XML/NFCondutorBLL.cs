@@ -1,7 +1,3 @@
-using DAL.DataBase.Persistencia;
-using DAL.DataBase.Persistencia.Factorys;
-using DAL.DataBase.SqlConverter;
-using DAL.DataBase.Util;
 using Entity;
 using Entity.Enumerators;
 using System.Net.Sockets;
@@ -10,12 +6,10 @@ using System.Security.Cryptography.X509Certificates;
 
 
 using BLL.NFe.SOAP;
-using BLL.NFe.XML.CFe;
 using BLL.NFe.XML.MDFe;
 using Util.CustomClasses;
 using Util;
 using Util.Exceptions;
-using Util.Serializer;
 using Util.Extensions;
 
 namespace BLL.NFe.XML

@@ -1,7 +1,3 @@
-using DAL.DataBase.Persistencia;
-using DAL.DataBase.Persistencia.Factorys;
-using DAL.DataBase.SqlConverter;
-using DAL.DataBase.Util;
 using Entity;
 using Entity.Enumerators;
 using System;
@@ -11,14 +7,11 @@ using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Xml;
 using BLL.NFe.SOAP;
-using BLL.NFe.XML.CFe;
 using BLL.NFe.XML.MDFe;
 using Util.CustomClasses;
 using Util;
 using Util.Exceptions;
-using Util.Serializer;
 using Util.Extensions;
-using BLL.NFe.XML.NFC;
 
 namespace BLL.NFe.XML {
     public class NfConsultarGtinBLL {

@@ -1,19 +1,13 @@
-using DAL.DataBase.Persistencia;
-using DAL.DataBase.Persistencia.Factorys;
-using DAL.DataBase.SqlConverter;
-using DAL.DataBase.Util;
 using Entity;
 using Entity.Enumerators;
 using System;
 using System.Net.Sockets;
 using System.Security.Cryptography.X509Certificates;
 using BLL.NFe.SOAP;
-using BLL.NFe.XML.CFe;
 using BLL.NFe.XML.MDFe;
 using Util.CustomClasses;
 using Util;
 using Util.Exceptions;
-using Util.Serializer;
 using Util.Extensions;
 using BLL.NFe.XML.NFe;
 

@@ -1,6 +1,4 @@
 using DAL;
-using DAL.Banco;
-using DAL.Sped;
 using Entity;
 using Entity.Enumerators;
 using Entity.Sped.EFD_Contribuicoes;
@@ -14,9 +12,7 @@ using System.Web;
 using Util;
 using Util.Extensions;
 using Util.Collections;
-using static Entity.Sped.Registros.Estoque.RegC170;
 using Entity.Models.View.InformacoesFiscoViewModels;
-using Entity.Helper.Enumerators;
 using Newtonsoft.Json;
 using static Entity.Filial;
 

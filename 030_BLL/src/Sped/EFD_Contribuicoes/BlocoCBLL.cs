@@ -1,7 +1,7 @@
 using Entity.Enumerators;
 using Entity.Enumerators.EstoqueEnumerators.EntradaEnumerators;
 using Entity.Enumerators.MovimentoEnumerators;
-using Entity.Movimento_NFe;
+using static Entity.Movimento_NFe;
 using Entity.Sped.EFD_Contribuicoes;
 using Entity.Sped.ViewModel;
 using System;

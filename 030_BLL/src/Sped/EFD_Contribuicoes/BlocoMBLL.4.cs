@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Entity.Sped.EFD_Contribuicoes;
 using Entity.Sped.ViewModel;
-using DAL.SQL;
 using System.Data.SqlClient;
 using System.Data;
 using Util.Extensions;

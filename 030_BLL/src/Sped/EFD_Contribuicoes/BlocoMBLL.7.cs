@@ -5,11 +5,8 @@ using System.Linq;
 using Entity;
 using Entity.Sped.EFD_Contribuicoes;
 using Entity.Sped;
-using Entity.Sped.Prints;
 using Util.Extensions;
 using Entity.Sped.ViewModel;
-using BLL.Sped.EFD_Contribuicoes.Util;
-using Entity.Sped.ConstantManager;
 using System.Data;
 using DALCore;
 

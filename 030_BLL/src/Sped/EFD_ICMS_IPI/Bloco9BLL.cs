@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Collections.Generic;
-using Zenriria.Lib.Windows.Forms.Entity;
 using Util.Extensions;
 using Entity.Sped.EFD_ICMS_IPI;
 using Entity;

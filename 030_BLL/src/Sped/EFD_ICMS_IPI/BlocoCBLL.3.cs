@@ -6,7 +6,7 @@ using Entity.Sped.EFD_ICMS_IPI;
 using System.Linq;
 using Util.Extensions;
 using System.Text;
-using static Entity.Enumerators;
+using Entity.Enumerators;
 using DevExpress.Mvvm.Native;
 
 namespace BLL.Sped.EFD_ICMS_IPI

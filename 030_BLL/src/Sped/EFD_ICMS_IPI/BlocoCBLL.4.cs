@@ -4,9 +4,6 @@ using System.IO;
 using System.Text;
 using Util.Extensions;
 using Entity.Sped.EFD_ICMS_IPI;
-using Entity.Sped.Enumerations;
-using Entity.Sped.EFD_ICMS_IPI.Enum;
-using Entity.Sped.Enumerations.EFD_ICMSIPI;
 
 using static Entity.Extensions;
 

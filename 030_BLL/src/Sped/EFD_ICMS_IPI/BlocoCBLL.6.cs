@@ -1,9 +1,5 @@
-using DAL.GenericCoreDAL;
 using Entity;
-using Entity.Enum;
-using Entity.Sistema;
 using Entity.Sped.EFD_ICMS_IPI;
-using Entity.Sped.EFD_ICMS_IPI.Base;
 using System;
 using System.Collections.Generic;
 using System.IO;

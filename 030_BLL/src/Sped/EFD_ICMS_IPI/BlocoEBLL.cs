@@ -9,9 +9,7 @@ using Entity.Enumerators;
 using System.IO;
 using Util.Extensions;
 using Util.Enumerators;
-using Util.Validator;
 using Util.Collections;
-using Entity.Componente;
 
 namespace BLL.Sped.EFD_ICMS_IPI
 {

@@ -1,7 +1,6 @@
 using DAL;
 using Entity;
 using Entity.Enumerators;
-using Entity.Movimentacao.Producao.ViewModel;
 using Entity.Sped.EFD_ICMS_IPI;
 using Entity.Sped.EFD_ICMS_IPI.BlocoKEntitys;
 using Entity.Sped.ViewModel;
@@ -11,7 +10,7 @@ using System.Linq;
 using System.Text;
 using Util;
 using Util.Extensions;
-using static Entity.Enumerators.SpedEnumerators.BlocoKEnumerators;
+using Entity.Enumerators.SpedEnumerators.BlocoKEnumerators;
 
 namespace BLL.Sped.EFD_ICMS_IPI
 {

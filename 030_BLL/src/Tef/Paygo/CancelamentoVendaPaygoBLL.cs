@@ -1,6 +1,5 @@
 using Entity;
 using Muxx.Lib.Entities;
-using Muxx.Lib.Entities.Busines;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -3,8 +3,6 @@ using ApiStonePos.Provider;
 using ApiStonePos.Request;
 using ApiStonePos.Response;
 using Entity;
-using Entity.Fiscal;
-using Entity.Fiscal.Nfce;
 using Util.Exceptions;
 using Util.Extensions;
 using System;

@@ -6,7 +6,6 @@ using DevExpress.XtraReports.UI;
 using Entity;
 using DevExpress.Mvvm.UI;
 using DevExpress.Xpf.Ribbon;
-using DevExpress.Xpf.DocumentViewer;
 using BLL;
 using Entity.Enumerators;
 using DevExpress.Xpf.Printing;

@@ -6,20 +6,17 @@ namespace MibeVio.Comercial.RelatorioUIs.PdvGerencialUIs {
     using System.Windows.Controls;
     using System.Windows.Documents;
     using System.Windows.Input;
-    using MibeVio.Comercial.RelatorioUIs.PdvGerencialUIs.Cupons;
     using BLL;
-    using BLL.ReportData;
     using DevExpress.XtraPrinting;
     using DevExpress.XtraReports.Parameters;
     using DevExpress.XtraReports.UI;
     using Entity;
 
     using global::Comercial.RelatoriosGerenciaisUIs.ReportsUI.ViewModel.Entregas;
-    using Entity.Cupons;
     using Entity.Enumerators.ComercialEnumerators.SaidaEnumerators.RelatoriosGerenciaisEnumerators;
     using Entity.Enumerators.PermissionValidatorEnumerators;
-    using Entity.Keys;
-    using Entity.Movimento_NFe;
+    using static Entity.Keys;
+    using static Entity.Movimento_NFe;
     using Util;
     using Util.Collections;
     using Util.Extensions;
@@ -33,7 +30,6 @@ namespace MibeVio.Comercial.RelatorioUIs.PdvGerencialUIs {
 
     using Entity.Reports;
 
-    using static BLL.ReportData.EntregaMovimentoMapReport;
 
     using static System.String;
 

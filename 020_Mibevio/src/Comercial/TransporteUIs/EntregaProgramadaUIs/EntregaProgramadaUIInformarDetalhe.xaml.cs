@@ -13,7 +13,6 @@ using Util.CustomClasses;
 using static Entity.Tela;
 using static Entity.Extensions;
 using static Util.Extensions.BoolExtension;
-using static Util.Messages;
 using static Entity.EnumExtends<Entity.Enumerators.MovimentoProdutoEncomendaEnumerators.TipoEntregaEnumerator>;
 using static Util.Extensions.EnumExtension;
 using DevExpress.Xpf.Editors;

@@ -9,7 +9,6 @@ using System.Windows.Input;
 using System.Windows;
 using MibeVio.Configuracoes.OperacaoUIs;
 using Entity.Enumerators;
-using DevExpress.Xpf.Grid.TreeList;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Data;
 using Util.Exceptions;

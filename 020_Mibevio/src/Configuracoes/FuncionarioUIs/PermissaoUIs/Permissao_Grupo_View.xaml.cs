@@ -6,7 +6,6 @@ using Entity;
 using Entity.Enumerators;
 using DevExpress.Xpf.Grid;
 using Util;
-using Util.Dapper;
 using DevExpress.Xpf.Bars;
 using DevExpress.XtraPrinting;
 using DevExpress.XtraReports;

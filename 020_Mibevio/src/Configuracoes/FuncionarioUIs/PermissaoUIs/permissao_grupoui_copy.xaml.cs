@@ -3,7 +3,7 @@ using Entity;
 using Entity.Enumerators;
 using Entity.Enumerators.PermissionValidatorEnumerators;
 using Entity.Interfaces;
-using Entity.Keys;
+using static Entity.Keys;
 using Util.Exceptions;
 using System;
 using System.Windows;

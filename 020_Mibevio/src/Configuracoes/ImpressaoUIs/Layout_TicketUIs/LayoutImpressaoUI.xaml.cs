@@ -14,7 +14,6 @@ using Util.CustomClasses;
 using System.Diagnostics;
 using DevExpress.Xpf.Printing;
 using MibeVio.Configuracoes.ImpressaoUIs;
-using MibeVio.Configuracoes.ImpressaoUIs.LayoutImpressaoUIs;
 using Util;
 using static Entity.LayoutImpressao;
 

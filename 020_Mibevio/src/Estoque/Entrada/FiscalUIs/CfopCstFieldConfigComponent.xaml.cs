@@ -1,11 +1,6 @@
 using BLL;
-using BLL.Log;
 using Entity;
 using Entity.Configs;
-using Entity.Generic;
-using Entity.Movimento;
-using Entity.Permissions;
-using Entity.Relatorio;
 using System;
 using System.Collections.ObjectModel;
 using System.Data;

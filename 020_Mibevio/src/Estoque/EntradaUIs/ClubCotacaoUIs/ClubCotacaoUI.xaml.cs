@@ -9,7 +9,6 @@ using DevExpress.Xpf.Data;
 using Entity;
 using Entity.Models.View.ClubCotacaoViewModels;
 using Util.Collections;
-using MibeVio.Configuracoes.UIs;
 using Entity.Configs;
 using System.Linq;
 using DevExpress.Xpf.Grid;

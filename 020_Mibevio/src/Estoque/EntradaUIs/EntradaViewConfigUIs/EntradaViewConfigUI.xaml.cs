@@ -6,7 +6,6 @@ using System.Collections.ObjectModel;
 using DevExpress.XtraPrinting;
 using DevExpress.Xpf.Printing;
 using DevExpress.XtraReports.UI;
-using DALC4NET;
 using System.Drawing.Printing;
 using System.Windows.Threading;
 using Entity;
@@ -20,8 +19,6 @@ using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Printing;
 using System.Windows.Markup;
 using Entity.Enumerators.PermissionValidatorEnumerators;
-using Util.Globalization;
-using Entity.Validators;
 
 namespace MibeVio.Estoque.EntradaUIs.EntradaViewConfigUIs
 {

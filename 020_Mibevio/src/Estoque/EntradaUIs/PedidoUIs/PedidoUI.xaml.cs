@@ -4,16 +4,11 @@ using BLL.Configs;
 using BLL.GridConfig;
 using Entity;
 using Entity.Collections;
-using Entity.Components;
 using Entity.Configs;
-using Entity.Configuracoes.Cadastrais.Componentes;
-using Entity.Configuracoes.Fiscais.Componentes;
-using Entity.CRM.Componentes;
 using Entity.Enumerators;
 using Entity.Enumerators.ConfiguracaoEnumerators;
 using Entity.Parameter;
 using Entity.Parameters;
-using Entity.Relatorios.Estoque;
 using Util.Collections;
 using Util.Exceptions;
 using Util.Extensions;
@@ -31,7 +26,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Util.CustomClasses;
-using static Entity.Enumerators.ConfiguracaoEnumerators.OperacaoEnumerators;
+using Entity.Enumerators.ConfiguracaoEnumerators.OperacaoEnumerators;
 
 namespace MibeVio.Estoque.EntradaUIs.PedidoUIs
 {

@@ -7,8 +7,6 @@ using DevExpress.Xpf.Bars;
 using System.Windows.Input;
 using ApiImendes;
 using Entity;
-using Entity.Keys;
-using Entity.Filter;
 using Util.Extensions;
 
 

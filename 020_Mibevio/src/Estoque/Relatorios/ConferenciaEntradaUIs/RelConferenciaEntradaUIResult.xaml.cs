@@ -7,7 +7,6 @@ using DevExpress.Data.Filtering;
 using DevExpress.Xpf.Core;
 using DevExpress.XtraPrinting;
 using MibeVio.Comercial.SaidaUIs;
-using MibeVio.Estoque.Relatorios.ConferenciaDeposito;
 using Entity;
 using Entity.Enumerators;
 using Entity.Parameter.RelatorioParameter.EstoqueParameter.EntradaParameter;

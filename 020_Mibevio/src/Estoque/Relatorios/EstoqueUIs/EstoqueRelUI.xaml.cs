@@ -14,27 +14,23 @@ using Entity;
 using Entity.Configs;
 using MibeVio.CRM;
 using Entity.Enumerators;
-using Entity.Enumerators.ConfiguracaoEnumerators.ProdutoEnumerators;
 using MibeVio.Configuracoes;
 using MibeVio.Estoque.ClasseUIs;
 using MibeVio.Estoque.SubclasseUIs;
 using MibeVio.Estoque.GrupoUIs;
-using MibeVio.Estoque.FamiliaUIs;
 using MibeVio.Estoque.MarcaUIs;
 using MibeVio.Estoque.Classificacao_MercadologicaUIs;
-using static Entity.Reports.Enums;
+using Entity.Reports.Enums;
 using static Entity.Parameters.Reports.Estoque.RelEstoqueParameter;
 using static Entity.Parameters.Reports.Estoque.RelEstoqueParameter.ORDEM_REL_PRODUTO_VENCER;
 using static Entity.Parameters.Reports.Estoque.RelEstoqueNcmInvalidoParameter;
 using Entity.Parameters.Reports.Estoque;
 using Entity.Enumerators.ConfiguracaoEnumerators;
-using static Entity.Do.FilialDO;
 using Entity.Reports;
 using Entity.Parameter.RelatorioParameter.EstoqueParameter.ProdutoParameter;
 using Entity.Parameters.Reports;
 using static Entity.Parameters.Reports.Estoque.RelEstoqueInventarioParameter;
 using Entity.Collections;
-using static UiExtensions.GenericUi;
 
 
 namespace MibeVio.Estoque.Relatorios.EstoqueUIs {

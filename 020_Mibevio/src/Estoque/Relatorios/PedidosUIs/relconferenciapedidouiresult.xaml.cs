@@ -1,6 +1,5 @@
 using Entity;
 using Entity.Parameter;
-using Entity.Parameters.Enumerators;
 using System.Windows;
 using DevExpress.Xpf.Core;
 using Entity.Parameters.Reports;

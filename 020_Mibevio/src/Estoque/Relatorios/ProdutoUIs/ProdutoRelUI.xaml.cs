@@ -9,7 +9,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using Entity.Enumerators;
-using Entity.Keys;
+using static Entity.Keys;
 using Entity.Parameter.RelatorioParameter.EstoqueParameter.ProdutoParameter;
 using Util.Extensions;
 

@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Input;
 using DevExpress.Xpf.Core;
 using Entity;
-using Entity.Login;
 using BLL.Configs;
 
 namespace MibeVio.Estoque.TransporteUIs.MonitorDeliveryUIs {

@@ -1,7 +1,6 @@
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Printing;
 using Entity;
-using Entity.Keys;
 using System.Windows;
 using System.Windows.Controls;
 using Util.Extensions;

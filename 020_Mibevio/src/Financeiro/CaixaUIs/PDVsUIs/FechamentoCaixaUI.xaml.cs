@@ -5,18 +5,11 @@ using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.LayoutControl;
 using DevExpress.Xpf.Printing;
-using MibeVio.Endereco.CommonsUIs;
 using MibeVio.Financeiro.CaixaUIs.CommonUIs;
 using Entity;
 using Entity.Enumerators;
 using Entity.Enumerators.PermissionValidatorEnumerators;
 using Entity.Models.View.FinanceiroCaixaMovViewModels;
-using Entity.Models.View.FinanceiroCobrancaViewModels;
-using Entity.Models.View.PedidosViewModels;
-using Entity.Models.View.SharedModels;
-using MibeVio.Pedidos.PrintsUIs;
-using Entity.Models.View.ProdutoViewModels;
-using Entity.Models.View.NotaFiscalReferencialViewModels;
 using System.Windows.Threading;
 using System.Windows.Interop;
 using Util.Extensions;
@@ -25,8 +18,6 @@ using System.Data;
 using System.Windows;
 using System;
 using MibeVio.KeyboardsUIs;
-using Entity.Usuarios.Banco_Imagens;
-using MibeVio.Produtos.ProdutosUIs;
 
 #endregion
 

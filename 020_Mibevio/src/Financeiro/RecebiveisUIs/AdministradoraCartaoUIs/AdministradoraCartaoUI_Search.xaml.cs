@@ -1,14 +1,12 @@
 using DevExpress.Xpf.Grid;
 
 using Entity;
-using Entity.Misc;
 
 using System;
 using System.Windows;
 using System.Windows.Input;
 
 using Entity.Enumerators.FinanceiroContaEnumerators.AdministradoraCartaoEnumerators;
-using static Entity.Util.Enumerators.GridViewEnumerators;
 using DevExpress.Xpf.Editors;
 using Util.Extensions;
 using DevExpress.Xpf.Core;

@@ -1,16 +1,13 @@
 using ApiImendes;
 
 using BLL;
-using BLL.BancoDados;
 
 using DevExpress.Data;
-using DevExpress.Xpf.Controls;
 using DevExpress.Xpf.Grid;
 
 using Entity;
 using Entity.Enumerators;
 
-using Entity.Misc;
 
 using System;
 using System.ComponentModel;
@@ -18,9 +15,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 
-using static Entity.Util.Enumerators.GridViewEnumerators;
 using static MibeVio.App;
-using static BLL.BancoDados.DataAccess;
 using DevExpress.Xpf.Bars;
 using Entity.Enumerators.FinanceiroContaEnumerators.AdministradoraCartaoEnumerators;
 

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using Util.CustomClasses;
-using MibeVio.MainUIs;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Data;
 using BLL;

@@ -6,7 +6,6 @@ using Util.Exceptions;
 using Entity;
 using Entity.Parameters.Reports.Financeiro;
 using MibeVio.Financeiro.Relatorios.AnaliseFinanceiraUIs.CaixaUIs;
-using MibeVio.Financeiro.Relatorios.AnaliseFinanceiraUIs.DreUIs;
 using DevExpress.XtraPrinting;
 
 

@@ -11,7 +11,6 @@ using Util.Extensions;
 using Entity;
 using BLL;
 using Util.Enumerators;
-using MibeVio.RelModalUIs;
 using Entity.Parameters.Reports.Financeiro;
 using Entity.Reports.Enums;
 using Entity.Reports;

@@ -1,7 +1,6 @@
 using System.Windows;
 using BLL;
 using Entity.Models.View.FinanceiroCaixaMovViewModels;
-using Entity.Repositorio;
 using Entity;
 using Util.Extensions;
 using Util.Collections;

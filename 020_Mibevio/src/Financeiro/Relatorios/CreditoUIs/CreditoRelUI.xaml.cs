@@ -14,10 +14,9 @@ using System.Windows.Input;
 using BLL;
 using MibeVio.CRM;
 using MibeVio.Configuracoes;
-using Entity.Keys;
 using Entity.Reports;
 using Util.Extensions;
-using static Entity.Reports.Enums;
+using Entity.Reports.Enums;
 using PermissaoAcessoFilial = Entity.Enumerators.ConfiguracaoEnumerators.FuncionarioEnumerators.PermissaoAcessoFilial;
 using TipoPermissionEnumerator = Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator;
 

@@ -1,6 +1,5 @@
 using BLL;
 using Entity;
-using MibeVio.Properties;
 using MibeVio.Comercial.SaidaUIs;
 using System;
 using System.Collections.Generic;
@@ -14,17 +13,11 @@ using Entity.Enumerators;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.LayoutControl;
 using BLL.Tef;
-using BLL.Exceptions;
 using Util.Exceptions;
-using BLL.Services;
-using Entity.ComSoro.DTO.Enviar;
 using static Entity.Mesa;
 using Util.Extensions;
-using static Entity.Configs.Delivery_Iugu_Config;
-using MibeVio.Comercial.CoreDeliveryUIs;
 using static Entity.Movimento_Delivery_Status;
 using static MibeVio.Comercial.MonitorDeliveryUIs.MonitorDeliveryUI;
-using MibeVio.Comercial.DigitalMenuUIs;
 
 namespace MibeVio.Comercial.MonitorDeliveryUIs
 {

@@ -9,8 +9,6 @@ using DevExpress.Xpf.LayoutControl;
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Ribbon;
 using Entity;
-using Entity.Enumerators.ClienteEnumerators;
-using Entity.Gourmet.Vendas;
 using Util.Exceptions;
 using BLL;
 using BLL.Configs;

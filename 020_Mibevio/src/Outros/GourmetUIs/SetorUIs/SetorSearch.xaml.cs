@@ -1,5 +1,4 @@
 using System;
-using DevExpress.Data.Linq.Helpers;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Data;
 using DevExpress.Xpf.Grid;

@@ -5,7 +5,7 @@ using BLL;
 using DAL;
 using Entity;
 using Entity.Enumerators.PermissionValidatorEnumerators;
-using Entity.Keys;
+using static Entity.Keys;
 using Util.Exceptions;
 using System;
 using System.CodeDom.Compiler;

@@ -1,6 +1,5 @@
 using DevExpress.Data.Linq;
 using DevExpress.Xpf.WindowsUI;
-using DevExpress.Data.Linq.Helpers;
 using DevExpress.Xpf.Data;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Bars;

@@ -1,14 +1,12 @@
 using BLL;
 using BLL.ApiPlacas;
-using BLL.Views.ViewModels;
 using DAL.Repositorys;
-using DevExpress.Xpf.CodeView;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;
 using Entity;
 using Entity.Enumerators.PermissionValidatorEnumerators;
 using Entity.Enumerators.TransporteEnumerators;
-using Entity.Keys;
+using static Entity.Keys;
 using Entity.Models.View.ApiPlacasViewModels;
 using Newtonsoft.Json;
 using System;

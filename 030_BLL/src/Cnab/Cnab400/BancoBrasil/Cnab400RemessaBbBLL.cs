@@ -2,7 +2,6 @@ using Entity.Cnab.Cnab400;
 using System;
 using System.IO;
 using System.Text;
-using Entity.Exception;
 using Util;
 
 namespace BLL.Cnab.Cnab400.BancoBrasil

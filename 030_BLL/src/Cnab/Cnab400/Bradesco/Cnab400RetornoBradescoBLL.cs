@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using Util.Extensions;
-using Entity.Exception;
 using Entity.Cnab;
 using Entity.Cnab.Cnab400;
 

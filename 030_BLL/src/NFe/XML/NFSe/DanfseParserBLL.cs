@@ -5,7 +5,7 @@ using Util.Extensions;
 using System.Linq;
 using System.Web;
 using System.Collections.Generic;
-using Entity.Enumerators.DfeEnumerators;
+using static Entity.Enumerators.DfeEnumerators;
 
 namespace BLL.NFe.XML.NFSe
 {

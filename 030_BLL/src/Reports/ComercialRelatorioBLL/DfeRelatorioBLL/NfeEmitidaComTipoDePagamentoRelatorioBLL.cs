@@ -1,6 +1,5 @@
 using DAL.RelatorioDAL.ComercialRelatorioDAL.VendaPorProduto;
 using DALCore.Databases.SqlRecords;
-using DALCore.DataRecords.VendaDR;
 using Entity;
 using Entity.Parameters.Reports.Comercial;
 using Entity.Reports.ComercialRelatorio.DfeRelatorio;

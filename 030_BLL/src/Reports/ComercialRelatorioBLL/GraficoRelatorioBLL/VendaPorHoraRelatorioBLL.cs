@@ -1,7 +1,6 @@
 using AutoMapper.Execution;
 using DAL.RelatorioDAL.ComercialRelatorioDAL.GraficoRelatorioDAL;
 using DALCore.Databases.SqlRecords;
-using DevExpress.Printing.ExportHelpers;
 using Entity;
 using Entity.Parameters.Reports.Comercial;
 using Entity.Reports.ComercialRelatorio.GraficoRelatorio;

@@ -1,5 +1,3 @@
-using BLL.Estoque.PedidoBLL.Complements;
-using BLL.Estoque.PedidoBLL.Complements.Calculos;
 using Entity;
 using Entity.Parameter.RelatorioParameter.EstoqueParameter.PedidoParameter;
 using Util;

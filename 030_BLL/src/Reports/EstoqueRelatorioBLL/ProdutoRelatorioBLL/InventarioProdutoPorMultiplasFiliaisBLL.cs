@@ -1,4 +1,3 @@
-using DAL.QueryDAL;
 using System.Collections.Generic;
 using System.Linq;
 using Util.Extensions;

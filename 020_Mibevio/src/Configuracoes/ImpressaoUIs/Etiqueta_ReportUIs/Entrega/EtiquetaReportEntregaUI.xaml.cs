@@ -1,7 +1,6 @@
 namespace MibeVio.Configuracoes.ImpressaoUIs.Etiqueta_ReportUIs.Entrega
 {
     using BLL;
-    using DevExpress.Mvvm.DataAnnotations;
     using DevExpress.Utils;
     using DevExpress.Xpf.Bars;
     using DevExpress.Xpf.Core;

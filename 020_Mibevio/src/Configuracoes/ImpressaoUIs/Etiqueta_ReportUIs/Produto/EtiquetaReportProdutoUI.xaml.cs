@@ -4,7 +4,7 @@ using DevExpress.Xpf.Core;
 using DevExpress.XtraReports.UI;
 using Entity;
 using Entity.Enumerators;
-using Entity.Keys;
+using static Entity.Keys;
 using System;
 using System.Windows;
 using System.Windows.Input;

@@ -3,7 +3,7 @@ using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Grid;
 using Entity;
 using Entity.Enumerators;
-using Entity.Keys;
+using static Entity.Keys;
 using System;
 using System.Threading.Tasks;
 using System.Windows;
