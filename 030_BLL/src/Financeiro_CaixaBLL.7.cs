@@ -16,7 +16,6 @@ namespace BLL
     public partial class Financeiro_CaixaBLL
     {
 
-        private static DAL.Repositorys.Financeiro_CaixaRepository db = null;
 
         public static List<Financeiro_Caixa> listAllBridge()
         {

@@ -14,7 +14,7 @@ using Util.Extensions;
 
 namespace BLL
 {
-    public class Financeiro_CaixaBLL
+    public partial class Financeiro_CaixaBLL
     {
         static Financeiro_CaixaRepository db = new Financeiro_CaixaRepository();
         /// <summary>

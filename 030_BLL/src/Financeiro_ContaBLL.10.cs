@@ -19,7 +19,6 @@ using BLL;
 
 namespace BLL {
     public partial class Financeiro_ContaBLL {
-        static Financeiro_ContaRepository db = null;
 
         /// <summary>
         /// Lists payables of the logged-in branch in situation A or Q, with supplier, city, country

@@ -12,9 +12,8 @@ using Util.Extensions;
 
 namespace BLL
 {
-    public class Financeiro_ContaBLL
+    public partial class Financeiro_ContaBLL
     {
-        private static Financeiro_ContaRepository db;
 
 
         #region Récupere os valores das contas vencidas solicitadas pelo swagger

@@ -17,7 +17,6 @@ namespace BLL
     {
         #region VARIÁVEIS
 
-        private static DAL.Repositorys.Financeiro_ContaRepository db;
 
         #endregion
 

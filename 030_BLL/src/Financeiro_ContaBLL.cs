@@ -22,7 +22,6 @@ namespace BLL
 {
     public partial class Financeiro_ContaBLL
     {
-        static Financeiro_ContaRepository db;
 
         /// <summary>
         /// validIde is false when called before save has generated the Ide, so new entries are not

@@ -18,7 +18,7 @@ using Entity.Reports;
 
 namespace BLL
 {
-    public class MovimentoBLL
+    public partial class MovimentoBLL
     {
 
         public static List<Rel_Vendas_PorCFOP> listVendasByCfop( RelNfePorCfopParameter parameter )

@@ -15,7 +15,7 @@ using Util.Extensions;
 
 namespace BLL
 {
-    public class MovimentoBLL
+    public partial class MovimentoBLL
     {
         /// <summary>
         /// Updates only the audit columns and the five fiscal document identifiers of the movement

@@ -13,7 +13,7 @@ using System.Linq.Expressions;
 
 namespace BLL
 {
-    public class MovimentoBLL
+    public partial class MovimentoBLL
     {
         /// <summary>
         /// Appends date-range conditions to db.where and adds their parameters to db.param. The

@@ -10,7 +10,7 @@ using Util.Extensions;
 
 namespace BLL.Sped.EFD_Contribuicoes
 {
-    public class BlocoMBLL
+    public partial class BlocoMBLL
     {
         #region Métodos registro M205
 

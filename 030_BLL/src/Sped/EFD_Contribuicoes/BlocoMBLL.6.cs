@@ -12,7 +12,7 @@ using Util.Extensions;
 
 namespace BLL.Sped.EFD_Contribuicoes
 {
-    public class BlocoMBLL
+    public partial class BlocoMBLL
     {
         #region RegistroM605
         //Geração de Débito

@@ -12,7 +12,7 @@ using DALCore;
 
 namespace BLL.Sped.EFD_Contribuicoes
 {
-    public class BlocoMBLL
+    public partial class BlocoMBLL
     {
 
         private static void loadRegistroM610(RegistroM600 rM,
