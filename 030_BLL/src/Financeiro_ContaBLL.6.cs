@@ -5,7 +5,6 @@ using DAL;
 using System.Data.SqlClient;
 using System.Data;
 using Util.Extensions;
-using DALCore.Databases.DataRecords;
 using Util.Collections;
 using DALCore.Databases.SqlRecords;
 using System.Linq.Expressions;
@@ -18,7 +17,6 @@ namespace BLL
     {
         #region VARIÁVEIS
 
-        private static DAL.Repositorys.Financeiro_ContaRepository db;
 
         #endregion
 

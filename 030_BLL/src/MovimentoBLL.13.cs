@@ -7,35 +7,18 @@ using Util;
 using Util.Extensions;
 using Entity;
 using DAL;
-using API;
-using ELL;
-using Entity.Movimento_Produto_Lote;
-using Entity.Google;
-using Entity.Utility;
 using System.Windows.Documents;
-using BLL.DFe;
-using DALCore.Databases.Common;
 using DALCore.Databases.SqlRecords;
-using DAL.UEntity;
 using DevExpress.Xpf.Core;
-using Entity.RealEntity;
 using DALCore.Databases;
-using Entity.Parameters.Fiscal.B2WDFE;
-using Mensageiros.Messengers;
-using static Entity.Custom.galnoVia.galnoViaResponse;
-using Entity.Custom;
-using Entity.Enums;
 using Util.Exceptions;
-using Util.Dialog.DXphObjects.XDialogs;
-using Entity.Tables;
-using Entity.Constants;
 using Entity.Parameters.Reports.Comercial;
 using Entity.Reports;
 
 
 namespace BLL
 {
-    public class MovimentoBLL
+    public partial class MovimentoBLL
     {
 
         public static List<Rel_Vendas_PorCFOP> listVendasByCfop( RelNfePorCfopParameter parameter )

@@ -5,17 +5,14 @@ using System.Linq;
 using Entity;
 using Entity.Sped.EFD_Contribuicoes;
 using Entity.Sped;
-using Entity.Sped.Prints;
 using Util.Extensions;
 using Entity.Sped.ViewModel;
-using BLL.Sped.EFD_Contribuicoes.Util;
-using Entity.Sped.ConstantManager;
 using System.Data;
 using DALCore;
 
 namespace BLL.Sped.EFD_Contribuicoes
 {
-    public class BlocoMBLL
+    public partial class BlocoMBLL
     {
 
         private static void loadRegistroM610(RegistroM600 rM,
