@@ -1966,6 +1966,5 @@ namespace MibeVio.Estoque
         /// cbTipoVariacao3 control.
         /// </summary>
         internal ComboBoxEdit cbTipoVariacao3;
-        private bool _contentLoaded;
     }
 }
