@@ -140,6 +140,7 @@ namespace DevExpress.Xpf.Grid
         public void AddNewRow() { }
         public void UpdateRow() { }
         public void CancelRowChanges() { }
+        public bool CanCancelRowChanges() => false;
         public int[] GetSelectedRowHandles() => DataControl?.GetSelectedRowHandles() ?? new int[0];
     }
 
