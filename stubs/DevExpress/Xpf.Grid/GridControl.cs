@@ -100,6 +100,7 @@ namespace DevExpress.Xpf.Grid
         public void BeginDataUpdate() { }
         public void EndDataUpdate() { }
         public void RefreshData() { }
+        public void RefreshRow(int rowHandle) { }
         public void UpdateTotalSummary() { }
         public object GetTotalSummaryValue(GridSummaryItem item) => null;
         public void ClearSorting() { }
