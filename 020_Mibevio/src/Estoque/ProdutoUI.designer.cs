@@ -1965,6 +1965,5 @@ namespace MibeVio.Estoque
         /// cbTipoVariacao3 control.
         /// </summary>
         internal ComboBoxEdit cbTipoVariacao3;
-        private bool _contentLoaded;
     }
 }
