@@ -1,6 +1,6 @@
 namespace UpdateAutomatic
 {
-    public class Update
+    public partial class Update
     {
         /// <summary>
         /// Migrates AdministradoraCartao from the integer key Codigo to the GUID key Ide, moves the

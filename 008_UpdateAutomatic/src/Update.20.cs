@@ -33,7 +33,6 @@ using System.Windows.Media;
 using System.Windows.Media.Effects;
 using TIMER = System.Timers.Timer;
 using Util.Extensions;
-using BD = Util.Conexao.BancoDados;
 using System.Windows.Media.Media3D;
 using DevExpress.Xpf.Core;
 using static System.Runtime.CompilerServices.RuntimeHelpers;
@@ -43,7 +42,7 @@ using Font = System.Drawing.Font;
 
 namespace UpdateAutomatic
 {
-    public class Update
+    public partial class Update
     {
         #region versao 37.35.531
 

@@ -4,7 +4,6 @@ using System.Data.SqlClient;
 using System.Windows.Controls;
 using System.Windows;
 using BLL;
-using Database = Dao.Database;
 using Util;
 using System.Resources;
 

@@ -4,7 +4,7 @@ namespace UpdateAutomatic
     /// Holds one static step per schema version. Every step logs a line, then runs guarded SQL, so
     /// a step can run again on a database that already has the change.
     /// </summary>
-    public class Update
+    public partial class Update
     {
         #region Versão 4.0.0
 

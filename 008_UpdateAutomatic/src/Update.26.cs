@@ -8,7 +8,7 @@ namespace UpdateAutomatic
     /// existence check, so running a method again on a database that already has the change leaves
     /// the schema as it is.
     /// </summary>
-    public class Update
+    public partial class Update
     {
         /// <summary>
         /// Adds the QtdeConferencia, ConferidoPor__Ide and DataConferencia columns. Each step

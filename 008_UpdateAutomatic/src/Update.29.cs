@@ -8,7 +8,7 @@ namespace UpdateAutomatic
     /// then runs one DDL command wrapped in IF NOT EXISTS. Running a method again, or on a database
     /// that already has some of its columns, only adds what is still missing.
     /// </summary>
-    public class Update
+    public partial class Update
     {
         #region Versões
 

@@ -5,7 +5,7 @@ using System.Data.SqlClient;
 
 namespace UpdateAutomatic
 {
-    public class Update
+    public partial class Update
     {
         #region UpVersion 674
         /// <summary>

@@ -3,7 +3,7 @@ using _src = UpdateAutomatic;
 
 namespace UpdateAutomatic
 {
-    public class Update
+    public partial class Update
     {
         /// <summary>
         /// The version recorded comes from stepVersion, not a fixed number, unlike versions 1–6. It

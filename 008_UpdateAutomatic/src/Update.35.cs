@@ -14,7 +14,7 @@ namespace UpdateAutomatic
     /// Each upVersionN runs its schema and data steps, logs its progress, and records version N as
     /// its last call, so a version is only recorded after every step in that method has run.
     /// </summary>
-    public class Update
+    public partial class Update
     {
         public static void upVersion7()
         {
@@ -553,7 +553,7 @@ namespace UpdateAutomatic
 
             // Each CSV line is passed to importICMS on its own. The counter starts at 1 and is
             // shown in the footer.
-            string[] tabelaICMS = ICMS_UFs_UABLL.GetCSV();
+            string[] tabelaICMS = ICMS_UFsBLL.GetCSV();
 
             int aux = 0;
             foreach (string item in tabelaICMS)
@@ -561,7 +561,7 @@ namespace UpdateAutomatic
                 aux++;
                 UpdateAutomaticUI.strStatusRodape = "Importando linha " + aux.ToString();
                 UpdateAutomaticUI.updateLog();
-                ICMS_UFs_UABLL.importICMS(item);
+                ICMS_UFsBLL.importICMS(item);
             }
             UpdateAutomaticUI.strStatusRodape = string.Empty;
 

@@ -15,7 +15,7 @@ namespace UpdateAutomatic
     /// or primary-key check, so running a method again on a database that already has the objects
     /// skips them instead of failing.
     /// </summary>
-    public class Update
+    public partial class Update
     {
         public static void upVersion23()
         {
@@ -383,7 +383,7 @@ namespace UpdateAutomatic
                 // the error is only logged, and the method carries on with the remaining steps.
                 try
                 {
-                    var listLinesUnidade = UnidadeMedidaUaBLL.GetCSV();
+                    var listLinesUnidade = UnidadeMedidaBLL.GetCSV();
                     var i = 0;
                     foreach (var item in listLinesUnidade)
                     {
@@ -392,7 +392,7 @@ namespace UpdateAutomatic
                         // "Importando linha 3".
                         UpdateAutomaticUI.strStatusRodape = $"Importando linha {i}";
                         UpdateAutomaticUI.updateLog();
-                        UnidadeMedidaUaBLL.importUnidade(item, true);
+                        UnidadeMedidaBLL.importUnidade(item, true);
                     }
                 }
                 catch (ExceptionFP ex)
@@ -442,7 +442,7 @@ namespace UpdateAutomatic
             var listProdutos = Produto_UADAL.getByUnidadeIdeForUpdateAutomatic(Guid.Empty);
             // All products are remapped in memory before any is written. If checkPossibilidadesUNs
             // throws on one item, the next line never runs and no product is updated.
-            listProdutos.ForEach(i => i.Unidade = UnidadeMedidaUaBLL.checkPossibilidadesUNs(i.Unidade.Codigo));
+            listProdutos.ForEach(i => i.Unidade = UnidadeMedidaBLL.checkPossibilidadesUNs(i.Unidade.Codigo));
             // Each product is persisted separately, so a failure partway leaves the earlier
             // products updated and the later ones unchanged.
             listProdutos.ForEach(i => Produto_UADAL.upUnidade(i));

@@ -10,7 +10,7 @@ namespace UpdateAutomatic
     /// The class holds the steps for each schema version. Each step logs what it is about to do,
     /// refreshes the on-screen log, and then sends one SQL batch per change to the database.
     /// </summary>
-    public class Update
+    public partial class Update
     {
         /// <summary>
         /// Each upVersionNNN method is one upgrade step. Every script checks the schema or data

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Windows;
 
 namespace UpdateAutomatic {
-    public class Update {
+    public partial class Update {
         /// <summary>
         /// Every step checks first whether its column or key exists, so the whole method can run
         /// again on a database that is already partly or fully updated.

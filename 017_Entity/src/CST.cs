@@ -100,7 +100,8 @@ namespace Entity
             ICMS,
             IPI,
             ISS,
-            PIS
+            PIS,
+            MONOFASICO
         }
     }
 }

@@ -278,6 +278,15 @@ namespace Entity
             CanceladoConferenciaEntrada = 90,
             [Description("F")]
             CanceladoConferenciaSaida = 70,
+            // The names the older upgrade steps use for the same codes.
+            [Description("S")]
+            Saida = SAIDA,
+            [Description("E")]
+            Entrada = ENTRADA,
+            [Description("I")]
+            Inventario = INDUSTRIA,
+            [Description("A")]
+            Ajuste = ADICIONAL,
             [Description("AE")]
             AjusteComplementarEntrada = 71,
             [Description("AS")]

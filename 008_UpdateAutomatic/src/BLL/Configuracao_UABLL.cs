@@ -56,7 +56,7 @@ namespace UpdateAutomatic.BLL
 
             // The token must be committed before it is read back, because the read below returns
             // whatever row getValor finds.
-            global::BLL.AtualizaBancoBLL.runCommandDB(sCommand);
+            AtualizaBancoBLL.runCommandDB(sCommand);
 
             Guid token;
             // TryParse leaves token as Guid.Empty when the stored value is missing or unparseable.
@@ -120,7 +120,7 @@ namespace UpdateAutomatic.BLL
                          WHERE Save_Machine_Mac = '" + Util.Tool.getMACAdderess().ToUpper() + @"'
                          AND TokenBridge = '00000000-0000-0000-0000-000000000000'";
 
-            global::BLL.AtualizaBancoBLL.runCommandDB(sCommand);
+            AtualizaBancoBLL.runCommandDB(sCommand);
         }
 
         /// <summary>
