@@ -18,6 +18,8 @@ public sealed class Session
     readonly TdsWriter w = new();
     NpgsqlConnection pg;
     string db = "master";
+    /// <summary>The PostgreSQL database that db names: its own, or the file attached at login.</summary>
+    string pgdb = "postgres";
     int tran;
     long tranId;
     bool rpc;
@@ -103,7 +105,7 @@ public sealed class Session
             int off = f.U16(), len = f.U16();
             return Encoding.Unicode.GetString(d, off, len * 2);
         }
-        string user = Field(40), database = Field(68);
+        string user = Field(40), database = Field(68), attach = Field(82);
         var pr = new TdsReader(d, 44);
         int poff = pr.U16(), plen = pr.U16();
         var pw = new byte[plen * 2];
@@ -115,7 +117,7 @@ public sealed class Session
             return false;
         }
         if (database.Length == 0) database = "master";
-        try { Open(database); }
+        try { Open(database, attach); }
         catch (PostgresException e) when (e.SqlState == "3D000")
         {
             Reply(w.Message(true, 4060, $"Cannot open database \"{database}\" requested by the login. The login failed.", 11)
@@ -134,14 +136,20 @@ public sealed class Session
         return true;
     }
 
-    void Open(string database)
+    /// <summary>A database attached from a file (AttachDBFilename) is kept as the PostgreSQL database
+    /// named after the file, and the connection sees it under the name it logged in with.</summary>
+    void Open(string database, string attach = null) =>
+        Connect(database, string.IsNullOrEmpty(attach) ? Server.PgName(database) : Server.PgName(Path.GetFileNameWithoutExtension(attach.Replace('\\', '/'))));
+
+    void Connect(string database, string pgDatabase)
     {
-        var c = new NpgsqlConnection(srv.ConnectionString(Server.PgName(database)));
+        var c = new NpgsqlConnection(srv.ConnectionString(pgDatabase));
         c.Open();
-        if (Server.Recreated.TryRemove(Server.PgName(database), out _)) c.ReloadTypes();
+        if (Server.Recreated.TryRemove(pgDatabase, out _)) c.ReloadTypes();
         pg?.Dispose();
         pg = c;
         db = database;
+        pgdb = pgDatabase;
     }
 
     void Reset()
@@ -271,7 +279,7 @@ public sealed class Session
             tran = 0;
             return;
         }
-        if (x.Is("SET", "PRINT", "GO", "SAVE") || (x.Is("ALTER") && second == "DATABASE")) return;
+        if (x.Is("SET", "PRINT", "GO", "SAVE", "DBCC") || (x.Is("ALTER") && second == "DATABASE")) return;
         if (x.Is("DECLARE")) throw new SqlError(50000, "DECLARE is not supported by the SQL Server stand-in.");
         if (x.Is("USE"))
         {
@@ -287,6 +295,8 @@ public sealed class Session
             admin.Open();
             string name = TSql.Name(Server.PgName(t[2].S));
             new NpgsqlCommand(x.Is("CREATE") ? $"CREATE DATABASE {name}" : $"DROP DATABASE IF EXISTS {name} WITH (FORCE)", admin).ExecuteNonQuery();
+            // The pooled connections to a dropped database are dead; new ones are made.
+            NpgsqlConnection.ClearAllPools();
             Server.Recreated[Server.PgName(t[2].S)] = true;
             return;
         }
@@ -329,7 +339,7 @@ public sealed class Session
     /// failing statement is undone alone (a savepoint), as SQL Server does.</summary>
     object Run(string sql, List<(object v, NpgsqlDbType t)> args, int cmdType, bool silent = false)
     {
-        if (pg.State != System.Data.ConnectionState.Open) Open(db);
+        if (pg.State != System.Data.ConnectionState.Open) Connect(db, pgdb);
         bool savepoint = tran > 0;
         try
         {
@@ -554,9 +564,9 @@ public sealed class Session
     {
         string name = t[2].S;
         int disk = t.FindIndex(x => x.Is("DISK"));
-        string file = disk > 0 && disk + 2 < t.Count ? t[disk + 2].S : null;
+        string file = disk > 0 && disk + 2 < t.Count ? (t[disk + 2].K == K.Var && prm.TryGetValue(t[disk + 2].S, out var p) ? p.v?.ToString() : t[disk + 2].S) : null;
         if (file == null) throw new SqlError(102, "Incorrect syntax: DISK = '…' expected.", 15);
-        string pgdb = Server.PgName(name);
+        string pgdb = name.Trim('[', ']').Equals(db, StringComparison.OrdinalIgnoreCase) ? this.pgdb : Server.PgName(name);
         var cs = new NpgsqlConnectionStringBuilder(srv.ConnectionString(pgdb));
         string conn = $"-h {cs.Host} -p {cs.Port} -U {cs.Username}";
         if (backup)
@@ -568,7 +578,7 @@ public sealed class Session
             return;
         }
         if (!File.Exists(file)) throw new SqlError(3201, $"Cannot open backup device '{file}'. Operating system error 2(The system cannot find the file specified.).");
-        bool mine = Server.PgName(db) == pgdb;
+        bool mine = this.pgdb == pgdb;
         if (mine) { if (tran > 0) tran = 0; pg.Dispose(); pg = null; }
         NpgsqlConnection.ClearAllPools();
         using (var admin = new NpgsqlConnection(srv.ConnectionString("postgres")))
@@ -581,7 +591,7 @@ public sealed class Session
         srv.Setup(pgdb, castsOnly: true);
         Tool("pg_restore", $"{conn} --no-owner -d {pgdb} \"{file}\"", 3013, "RESTORE DATABASE is terminating abnormally.");
         srv.Setup(pgdb);
-        if (mine) Open(db);
+        if (mine) Connect(db, pgdb);
         w.Message(false, 3014, "RESTORE DATABASE successfully processed.", 0);
     }
 

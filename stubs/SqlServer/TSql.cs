@@ -324,6 +324,8 @@ public static class TSql
         else if (t[0].Is("ALTER") && t.Count > 1 && t[1].Is("TABLE")) { t = AlterTable(t); if (t == null) return null; }
         else if (t[0].Is("CREATE") && At0(t, 1, "INDEX") > 0) t.RemoveAll(x => x.Is("CLUSTERED", "NONCLUSTERED"));
         else if (t[0].Is("DROP") && t.Count > 2 && t[1].Is("INDEX")) t = DropIndex(t);
+        else if (t[0].Is("ALTER") && t.Count > 5 && t[1].Is("INDEX") && t[3].Is("ON") && t[5].Is("REBUILD", "REORGANIZE")) t = new List<Tok> { W("REINDEX"), W("TABLE"), t[4] };
+        if (t[0].Is("WITH")) t = DeleteFromCte(t);
         t = Output(t);
         if (t[0].Is("UPDATE")) t = Update(t);
         t = Expr(t);
@@ -388,6 +390,19 @@ public static class TSql
                 var rep = window ? null : Func(x.S.ToUpperInvariant(), t.GetRange(i + 2, j - i - 2));
                 if (rep != null) { o.AddRange(rep); i = j; continue; }
             }
+            if (x.Is("LIKE") && ClassPattern(t, i + 1))
+            {
+                // A pattern with [...] classes: SIMILAR TO takes them (and %, _), on the name before as text.
+                int end = o.Count - (o.Count > 0 && o[^1].Is("NOT") ? 1 : 0), start = end - 1;
+                while (start >= 2 && o[start - 1].K == K.Dot) start -= 2;
+                if (start >= 0 && (o[start].IsName || o[start].K == K.Str))
+                {
+                    o.InsertRange(end, new[] { RP, W("::text") });
+                    o.Insert(start, LP);
+                    o.AddRange(Ws("SIMILAR TO"));
+                    continue;
+                }
+            }
             if (x.Is("CROSS") && i + 1 < t.Count && t[i + 1].Is("APPLY")) { o.AddRange(Ws("CROSS JOIN LATERAL")); i++; continue; }
             if (x.Is("OUTER") && i + 1 < t.Count && t[i + 1].Is("APPLY")) { o.AddRange(Ws("LEFT JOIN LATERAL")); i++; onTrue = true; continue; }
             if (x.K == K.Str && ((o.Count > 0 && o[^1].K == K.Op && o[^1].S == "+") || (i + 1 < t.Count && t[i + 1].K == K.Op && t[i + 1].S == "+")))
@@ -434,6 +449,11 @@ public static class TSql
         }
         return t;
     }
+
+    /// <summary>A LIKE pattern that is, or is made from, a string with a [...] class.</summary>
+    static bool ClassPattern(List<Tok> t, int j) =>
+        j < t.Count && (t[j].K == K.Str ? t[j].S.Contains('[')
+            : t[j].K == K.Word && j + 1 < t.Count && t[j + 1].K == K.LP && t.GetRange(j + 2, Close(t, j + 1) - j - 2).Any(x => x.K == K.Str && x.S.Contains('[')));
 
     static List<Tok> Call(string name, params List<Tok>[] args)
     {
@@ -536,6 +556,24 @@ public static class TSql
     }
 
     // ---------------------------------------------------------------- DML
+    /// <summary>WITH c AS (SELECT … FROM t …) DELETE FROM c WHERE w deletes the rows of t that c
+    /// names: c also selects t's ctid, and DELETE FROM t WHERE ctid IN (SELECT it FROM c WHERE w).</summary>
+    static List<Tok> DeleteFromCte(List<Tok> t)
+    {
+        if (t.Count < 8 || !t[1].IsName || !t[2].Is("AS") || t[3].K != K.LP) return t;
+        int close = Close(t, 3);
+        if (close + 2 >= t.Count || !t[close + 1].Is("DELETE")) return t;
+        int target = t[close + 2].Is("FROM") ? close + 3 : close + 2;
+        var cte = t.GetRange(4, close - 4);
+        int from = At0(cte, 0, "FROM");
+        if (target >= t.Count || !t[target].S.Equals(t[1].S, StringComparison.OrdinalIgnoreCase) || !cte[0].Is("SELECT") || from < 0) return t;
+        var r = t.GetRange(0, 4).Concat(Ws("SELECT ctid AS tsql_ctid")).Append(Comma).Concat(cte.Skip(1)).Append(RP).ToList();
+        r.AddRange(Ws("DELETE FROM").Append(cte[from + 1]).Concat(Ws("WHERE ctid IN ( SELECT tsql_ctid FROM")).Append(t[1]));
+        r.AddRange(t.Skip(target + 1));
+        r.Add(RP);
+        return r;
+    }
+
     /// <summary>OUTPUT INSERTED.x … becomes RETURNING x at the end of the statement.</summary>
     static List<Tok> Output(List<Tok> t)
     {
@@ -739,6 +777,9 @@ public static class TSql
         {
             foreach (var e in Split(t, a + 2, t.Count)) actions.Add(Ws("DROP COLUMN").Concat(e).ToList());
         }
+        else if (t[a].Is("DROP") && a + 2 < t.Count && t[a + 1].Is("CONSTRAINT") && t[a + 2].S.StartsWith("DF__" + t[2].S + "__", StringComparison.OrdinalIgnoreCase))
+            // A default is named DF__table__column (setup.sql's sys.default_constraints).
+            actions.Add(Ws("ALTER COLUMN").Append(new Tok(K.Ident, t[a + 2].S.Substring(t[2].S.Length + 6))).Concat(Ws("DROP DEFAULT")).ToList());
         else return t.Select(x => x).Where(x => !x.Is("CLUSTERED", "NONCLUSTERED")).ToList();
         return head.Concat(Join(actions, Comma)).ToList();
     }

@@ -35,6 +35,7 @@ CREATE OR REPLACE FUNCTION newid() RETURNS uuid LANGUAGE sql VOLATILE AS 'SELECT
 CREATE OR REPLACE FUNCTION len(text) RETURNS integer LANGUAGE sql IMMUTABLE AS 'SELECT length(rtrim($1))';
 CREATE OR REPLACE FUNCTION datalength(text) RETURNS integer LANGUAGE sql IMMUTABLE AS 'SELECT octet_length($1)';
 CREATE OR REPLACE FUNCTION datalength(bytea) RETURNS integer LANGUAGE sql IMMUTABLE AS 'SELECT length($1)';
+CREATE OR REPLACE FUNCTION datalength(uuid) RETURNS integer LANGUAGE sql IMMUTABLE AS 'SELECT 16';
 CREATE OR REPLACE FUNCTION charindex(text, text) RETURNS integer LANGUAGE sql IMMUTABLE AS 'SELECT strpos(lower($2), lower($1))';
 CREATE OR REPLACE FUNCTION replicate(text, integer) RETURNS text LANGUAGE sql IMMUTABLE AS 'SELECT repeat($1, $2)';
 CREATE OR REPLACE FUNCTION space(integer) RETURNS text LANGUAGE sql IMMUTABLE AS $$SELECT repeat(' ', $1)$$;
@@ -166,6 +167,16 @@ CREATE OR REPLACE VIEW sys.indexes AS
     2 AS type, 'NONCLUSTERED'::citext AS type_desc, i.indisunique AS is_unique, i.indisprimary AS is_primary_key,
     EXISTS (SELECT 1 FROM pg_constraint k WHERE k.conindid = i.indexrelid AND k.contype = 'u') AS is_unique_constraint
   FROM pg_index i JOIN pg_class ic ON ic.oid = i.indexrelid JOIN pg_namespace n ON n.oid = ic.relnamespace WHERE n.nspname = 'public';
+-- A default has no name in PostgreSQL: it goes by DF__table__column, which ALTER TABLE … DROP CONSTRAINT takes.
+CREATE OR REPLACE VIEW sys.default_constraints AS
+  SELECT ('DF__' || c.relname || '__' || a.attname)::citext AS name, d.oid::integer AS object_id, c.oid::integer AS parent_object_id,
+    a.attnum::integer AS parent_column_id, pg_get_expr(d.adbin, d.adrelid) AS definition
+  FROM pg_attrdef d JOIN pg_class c ON c.oid = d.adrelid JOIN pg_namespace n ON n.oid = c.relnamespace
+    JOIN pg_attribute a ON a.attrelid = d.adrelid AND a.attnum = d.adnum
+  WHERE n.nspname = 'public' AND NOT a.attisdropped;
+-- PostgreSQL keeps no transaction log of a database's own to truncate: each is in simple recovery.
+CREATE OR REPLACE VIEW sys.databases AS
+  SELECT datname::citext AS name, oid::integer AS database_id, 'SIMPLE'::citext AS recovery_model_desc FROM pg_database WHERE datallowconn;
 -- The server login of the local system account; createdate is when this cluster was made.
 CREATE OR REPLACE VIEW sys.syslogins AS
   SELECT '\x010100000000000512000000'::bytea AS sid, 'NT AUTHORITY\SYSTEM'::citext AS name,

@@ -6,7 +6,7 @@ Usage: wpf_for_mono.py REFERENCE_ASSEMBLY_DIR OUTPUT_DIR"""
 import os, sys
 
 ref, out = sys.argv[1], sys.argv[2]
-for name in ('PresentationFramework.dll', 'PresentationCore.dll', 'System.Xaml.dll', 'UIAutomationTypes.dll', 'UIAutomationProvider.dll'):
+for name in ('PresentationFramework.dll', 'PresentationCore.dll', 'System.Xaml.dll', 'UIAutomationTypes.dll', 'UIAutomationProvider.dll', 'WindowsBase.dll'):
     src = os.path.join(ref, name)
     if os.path.isfile(src):
         with open(src, 'rb') as f:

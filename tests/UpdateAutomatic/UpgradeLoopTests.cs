@@ -1,0 +1,101 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
+using Entity;
+using Newtonsoft.Json;
+using UpdateAutomatic;
+using UpdateAutomatic.BLL;
+using Xunit;
+
+namespace Tests.UpdateAutomatic
+{
+    /// <summary>
+    /// UpdateAutomatic's upgrade loop (UpdateAutomaticUI.work, what the window's Atualizar runs)
+    /// on a database of its own, made through the SQL Server stand-in (stubs/SqlServer/start.sh;
+    /// SQLSERVER_CONNECTION overrides the address) from the base schema at version 706 and set
+    /// back. The program's connection (ArqID.txt) reaches it as an attached file.
+    /// </summary>
+    [Collection("ArqID.txt")]
+    public class UpgradeLoopTests
+    {
+        private const string Banco = "UpdateAutomaticTeste";
+
+        private static readonly SqlConnectionStringBuilder servidor = new SqlConnectionStringBuilder(
+            Environment.GetEnvironmentVariable("SQLSERVER_CONNECTION") ?? "Data Source=127.0.0.1,14330;User ID=sa;Password=Erp#Local1");
+
+        private static string conexao(string banco) => new SqlConnectionStringBuilder(servidor.ConnectionString) { InitialCatalog = banco }.ConnectionString;
+
+        private static List<string> consultar(string banco, string sql)
+        {
+            var linhas = new List<string>();
+            using (var con = new SqlConnection(conexao(banco)))
+            using (var cmd = new SqlCommand(sql, con) { CommandTimeout = 600 })
+            {
+                con.Open();
+                using (var dr = cmd.ExecuteReader())
+                    while (dr.Read())
+                        linhas.Add(string.Join("|", Enumerable.Range(0, dr.FieldCount).Select(i => dr[i].ToString())));
+            }
+            return linhas;
+        }
+
+        private static void criarBanco(int versao)
+        {
+            consultar("master", "DROP DATABASE " + Banco);
+            consultar("master", "CREATE DATABASE " + Banco);
+            var baseSql = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Schema", "UpdateAutomatic.sql");
+            consultar(Banco, File.ReadAllText(baseSql));
+            consultar(Banco, "UPDATE Configuracao SET Valor = '" + versao + "' WHERE Filial = 0 AND Tela = 'GERAL' AND Config = 'Version'");
+
+            File.WriteAllText(Path.Combine(Path.GetDirectoryName(typeof(Connection).Assembly.Location), "ArqID.txt"), JsonConvert.SerializeObject(new
+            {
+                servidor.DataSource,
+                User = servidor.UserID,
+                servidor.Password,
+                AttachFile = Banco + ".mdf",
+                Timeout = 30
+            }));
+        }
+
+        private static List<string> rodar()
+        {
+            UpdateAutomaticUI.logHistory.Clear();
+            UpdateAutomaticUI.strHistory = string.Empty;
+            var janela = FormatterServices.GetUninitializedObject(typeof(UpdateAutomaticUI));
+            typeof(UpdateAutomaticUI).GetMethod("work", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(janela, new object[] { new Progress<int>() });
+            return UpdateAutomaticUI.logHistory.ToList();
+        }
+
+        private static List<string> esquema() =>
+            consultar(Banco, @"SELECT TABLE_NAME, COLUMN_NAME, DATA_TYPE, IS_NULLABLE, COLUMN_DEFAULT FROM INFORMATION_SCHEMA.COLUMNS ORDER BY TABLE_NAME, COLUMN_NAME")
+                .Concat(consultar(Banco, "SELECT name FROM sys.indexes ORDER BY name"))
+                .Concat(consultar(Banco, "SELECT Filial, Tela, Config, Valor FROM Configuracao ORDER BY Filial, Tela, Config")).ToList();
+
+        [Fact]
+        public void the_steps_above_the_stored_version_run_then_a_second_run_changes_nothing()
+        {
+            criarBanco(700);
+            consultar(Banco, "DROP TABLE HistoricoDescricaoProduto");
+            consultar(Banco, "ALTER TABLE Budget DROP COLUMN Filial__Codigo");
+
+            var log = rodar();
+
+            Assert.DoesNotContain(log, l => l.Contains("Erro"));
+            Assert.Contains(log, l => l.Contains("Concluída atualização versão 701"));
+            Assert.DoesNotContain(log, l => l.Contains("versão 700"));
+            Assert.Equal(706, Version_UABLL.getLastVersionDB);
+            Assert.Equal(new[] { "1" }, consultar(Banco, "SELECT COUNT(*) FROM INFORMATION_SCHEMA.COLUMNS WHERE TABLE_NAME = 'Budget' AND COLUMN_NAME = 'Filial__Codigo'"));
+            Assert.Equal(new[] { "0" }, consultar(Banco, "SELECT COUNT(*) FROM HistoricoDescricaoProduto"));
+
+            var depois = esquema();
+            log = rodar();
+
+            Assert.DoesNotContain(log, l => l.Contains("Erro") || l.Contains("Atualizando banco para versão"));
+            Assert.Equal(depois, esquema());
+        }
+    }
+}
