@@ -10,6 +10,7 @@ namespace Tests.Entity
     /// The program's connection string comes from the ArqID.txt beside Entity.dll, in any of the
     /// three forms the file has had.
     /// </summary>
+    [Collection("ArqID.txt")]
     public class ConnectionTests
     {
         private static readonly string senhaCriptografada = Crypto.Criptografar("s3nh@");

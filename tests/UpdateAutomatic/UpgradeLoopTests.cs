@@ -45,6 +45,8 @@ namespace Tests.UpdateAutomatic
 
         private static void criarBanco(int versao)
         {
+            // The program's pooled connections to the database go first, as the server asks.
+            SqlConnection.ClearAllPools();
             consultar("master", "DROP DATABASE " + Banco);
             consultar("master", "CREATE DATABASE " + Banco);
             var baseSql = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Schema", "UpdateAutomatic.sql");
@@ -78,15 +80,15 @@ namespace Tests.UpdateAutomatic
         [Fact]
         public void the_steps_above_the_stored_version_run_then_a_second_run_changes_nothing()
         {
-            criarBanco(700);
+            criarBanco(640);
             consultar(Banco, "DROP TABLE HistoricoDescricaoProduto");
             consultar(Banco, "ALTER TABLE Budget DROP COLUMN Filial__Codigo");
 
             var log = rodar();
 
             Assert.DoesNotContain(log, l => l.Contains("Erro"));
-            Assert.Contains(log, l => l.Contains("Concluída atualização versão 701"));
-            Assert.DoesNotContain(log, l => l.Contains("versão 700"));
+            Assert.Contains(log, l => l.Contains("Concluída atualização versão 641"));
+            Assert.DoesNotContain(log, l => l.Contains("versão 640"));
             Assert.Equal(706, Version_UABLL.getLastVersionDB);
             Assert.Equal(new[] { "1" }, consultar(Banco, "SELECT COUNT(*) FROM INFORMATION_SCHEMA.COLUMNS WHERE TABLE_NAME = 'Budget' AND COLUMN_NAME = 'Filial__Codigo'"));
             Assert.Equal(new[] { "0" }, consultar(Banco, "SELECT COUNT(*) FROM HistoricoDescricaoProduto"));
@@ -96,6 +98,26 @@ namespace Tests.UpdateAutomatic
 
             Assert.DoesNotContain(log, l => l.Contains("Erro") || l.Contains("Atualizando banco para versão"));
             Assert.Equal(depois, esquema());
+        }
+
+        [Fact]
+        public void a_failing_step_keeps_the_version_of_the_last_step_done_and_the_next_run_resumes_there()
+        {
+            criarBanco(703);
+            consultar(Banco, "DROP TABLE Budget");
+
+            var log = rodar();
+
+            Assert.Contains(log, l => l.Contains("Erro"));
+            Assert.Equal(704, Version_UABLL.getLastVersionDB);
+            Assert.Empty(consultar(Banco, "SELECT Valor FROM Configuracao WHERE Config = 'AutoUpdate'"));
+
+            consultar(Banco, "CREATE TABLE Budget (Ide UNIQUEIDENTIFIER NOT NULL PRIMARY KEY)");
+            log = rodar();
+
+            Assert.DoesNotContain(log, l => l.Contains("Erro") || l.Contains("versão 704"));
+            Assert.Contains(log, l => l.Contains("Concluída atualização versão 705"));
+            Assert.Equal(706, Version_UABLL.getLastVersionDB);
         }
     }
 }
