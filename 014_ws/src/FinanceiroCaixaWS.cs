@@ -26,7 +26,7 @@ namespace ws {
         public string initializeTelaFechamentoCaixa(Guid token, string droidVersion, Guid User__Ide) {
             try {
                 Login.get.isWebService = true;
-                PermissionValidatorBLL.valPermissao(Tela.Fechamento_Caixa, TipoPermissionEnumerator.ACCESS, null);
+                PermissionValidatorBLL.valPermissao(Tela.Fechamento_Caixa, TipoPermissionEnumerator.Acessar, null);
 
 
                 var result = FinanceiroCaixaWsBLL.initializeTelaFechamentoCaixa(new ParameterWS(token, droidVersion) { User__Ide = User__Ide });

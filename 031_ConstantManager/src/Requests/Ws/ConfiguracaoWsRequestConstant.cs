@@ -3,10 +3,10 @@ namespace ConstantManager.Requests.Ws
     public class ConfiguracaoWsRequestConstant : WsRequestConstantBase
     {
         /// <summary>
-        /// This value is spelled "configuaracao", and the client can only reach the service if the
-        /// server path is spelled exactly the same way.
+        /// The route that Global.asax.cs adds for ConfiguracaoWS; the client can only reach the
+        /// service if the server path is spelled exactly the same way.
         /// </summary>
-        public const string ServiceName = "/configuaracao/";
+        public const string ServiceName = "/configuracao/";
 
         public const string FunctionContagemEstoqueConfig = "contagemEstoqueConfig";
         /// <summary>

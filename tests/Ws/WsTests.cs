@@ -1,0 +1,111 @@
+using System;
+using System.Data.SqlClient;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using ApiDroid;
+using ApiDroid.Providers;
+using ApiDroid.Requests;
+using ApiDroid.Responses;
+using BLL;
+using Entity;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using Tests.SqlServer;
+using Util.Extensions;
+using Xunit;
+
+namespace Tests.Ws
+{
+    /// <summary>
+    /// The ws site (ws.dll and its .svc files, Global.asax and Web.config, laid beside the tests)
+    /// served by the IIS stand-in (stubs/WsHost) from a copy of the test folder whose ArqID.txt
+    /// points at the SQL Server stand-in; two tables saved through the BLL.
+    /// </summary>
+    public sealed class WsSiteFixture : IDisposable
+    {
+        public readonly WsHost.Site Site;
+
+        public WsSiteFixture()
+        {
+            var con = new SqlConnectionStringBuilder(SqlServerFixture.Con);
+            var arqID = JsonConvert.SerializeObject(new { Nome = "Default", con.DataSource, User = con.UserID, con.Password, Timeout = 30, Filial__Codigo = 1, Selected = true });
+            var tests = Path.GetDirectoryName(typeof(WsSiteFixture).Assembly.Location);
+            var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "ws-site-" + Guid.NewGuid().ToString("N"))).FullName;
+            foreach (var file in Directory.GetFiles(tests))
+                File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
+            File.WriteAllText(Path.Combine(folder, "ArqID.txt"), arqID);
+
+            // The tables, saved as the back office saves them, under the branch of the ArqID.
+            File.WriteAllText(Path.Combine(tests, "ArqID.txt"), arqID);
+            Connection.Instance.changeToLocal();
+            Login.get.Filial = FilialBLL.get(1);
+            foreach (var numero in new[] { 901, 902 })
+                if (MesaBLL.getByNumero(numero).Ide == Guid.Empty)
+                    MesaBLL.save(new Mesa { Numero = numero, Tipo = Mesa.TIPO_MESA.MESA.toInt() });
+
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            var port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            Site = new WsHost.Site(folder, port);
+
+            ConnectionWSCore.get.Host = "127.0.0.1";
+            ConnectionWSCore.get.Port = port;
+            ConnectionWSCore.get.Token = Guid.NewGuid();
+        }
+
+        public void Dispose() => Site.Dispose();
+    }
+
+    public class WsTests : IClassFixture<WsSiteFixture>
+    {
+        /// <summary>
+        /// checkServidor has no provider in ApiDroid: the call goes through its Api as the others do.
+        /// </summary>
+        private class LoginDroid : Api
+        {
+            public LoginResponseDroid checkServidor() => request<LoginResponseDroid>(new StringBuilder(URL + "/LoginDroidWS.svc/checkServidor"));
+        }
+
+        [Fact]
+        public void checkServidor_answers_with_the_branches()
+        {
+            var resposta = new LoginDroid().checkServidor();
+
+            Assert.False(resposta.hasError(), resposta.Error);
+            var filiais = JObject.Parse(JsonConvert.DeserializeObject<string>(resposta.JsonResponse))["filial"];
+            Assert.Contains(filiais, f => (int)f["codigo"] == 1);
+        }
+
+        /// <summary>
+        /// The table list is licensed per device (Usuarios_Ativos_LogBLL.validTokenDroid): a device
+        /// that holds no licence gets the refusal in the response's Error, as ApiDroid parses it,
+        /// and no table.
+        /// </summary>
+        [Fact]
+        public void listMesas_of_a_device_without_licence_comes_back_refused()
+        {
+            var resposta = new MesaProvider().listMesa(MesaRequest.fillForListMesa(Mesa.FILTRO_TIPO_MESA.MESA.toInt()));
+
+            Assert.True(resposta.hasError());
+            Assert.Contains("Gourmet Droid", resposta.Error);
+            Assert.Empty(resposta.Mesas);
+        }
+
+        /// <summary>
+        /// Behind the device check, listMesas lists the tables of the Gourmet's sectors.
+        /// </summary>
+        [Fact]
+        public void the_table_list_behind_the_device_check_holds_the_saved_tables()
+        {
+            Login.get.Gourmet = BLL.Configs.Gourmet_ConfigBLL.get(true, true);
+
+            var mesas = MesaBLL.listMesasComandas(Login.get.Gourmet.Setores, tipoFiltro: Mesa.FILTRO_TIPO_MESA.MESA);
+
+            Assert.Contains(mesas, m => m.Mesa.Numero == 901);
+            Assert.Contains(mesas, m => m.Mesa.Numero == 902);
+        }
+    }
+}
