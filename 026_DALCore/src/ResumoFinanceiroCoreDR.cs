@@ -34,6 +34,9 @@ namespace DALCore
         public int Data;
         public int Filial;
 
+        public override string TABLE_NAME => "ResumoFinanceiro";
+        public override string TABLE_ALIAS => "ResumoFinanceiro AS ResumoFinanceiroCoreDR";
+
         /// <summary>
         /// Key filter built from the Ide column name, used to locate the row on update.
         /// </summary>

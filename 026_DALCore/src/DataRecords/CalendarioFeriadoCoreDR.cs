@@ -1,9 +1,10 @@
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
 using Util.Extensions;
-using Entity.Calendario;
 using System.Data.SqlClient;
+using System;
 using System.Linq.Expressions;
+using Entity.Calendario;
 
 namespace DALCore.DataRecords
 {
@@ -42,6 +43,18 @@ namespace DALCore.DataRecords
             obj.Recorrencia = dr.toBool(Recorrencia);
             return obj;
         }
+
+        // The calendar reads holidays through the Feriado join only; this record has no table.
+        public override string TABLE_NAME { get => throw new NotImplementedException(); }
+        public override string TABLE_ALIAS { get => throw new NotImplementedException(); }
+        public override string PK { get => throw new NotImplementedException(); }
+        public override SqlParameter[] getParameters(FeriadoCalendario obj) => throw new NotImplementedException();
+        public override string allInsert() => throw new NotImplementedException();
+        public override string allInsertValues() => throw new NotImplementedException();
+        public override string allUpdateValues() => throw new NotImplementedException();
+        public override string allFields(string alias = null) => throw new NotImplementedException();
+        public override FeriadoCalendario fill(SqlDataReader dr) => throw new NotImplementedException();
+        public override void buildIndex(SqlDataReader dr, string alias = null) => throw new NotImplementedException();
 
         #region Informações
 

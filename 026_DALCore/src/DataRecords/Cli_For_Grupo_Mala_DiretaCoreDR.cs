@@ -6,10 +6,6 @@ using System.Data;
 using Entity;
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
-using Util.Filter.Compilers;
-using static DALCore.Databases.DataRecord;
-using Util.Filter.Transformers;
-using Util.Filter;
 using Util.Extensions;
 #pragma warning disable 1591
 

@@ -1,7 +1,5 @@
 using System;
 using DALCore.Databases;
-using DALCore.Databases.MVVMSyncDb;
-using DALCore.Databases.MVVMSyncDb.Attributes;
 using DALCore.Databases.SqlRecords;
 using Entity;
 

@@ -5,7 +5,6 @@ using System;
 using System.Data.SqlClient;
 using System.Linq.Expressions;
 using Util.Extensions;
-using Entity.Querys;
 
 namespace DALCore.DataRecords
 {

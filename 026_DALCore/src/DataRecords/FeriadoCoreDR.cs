@@ -1,4 +1,3 @@
-using Entity.Base;
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
 using System.Data;

@@ -1,10 +1,8 @@
 using Entity;
-using Util.Enumeradores;
-using Util.Extensoes;
 using System.Data.SqlClient;
 using Util;
 using DALCore.Databases;
-using DALCore.Databases.Interfaces;
+using SqlRecords = DALCore.Databases.SqlRecords;
 
 namespace DALCore.DataRecords
 {

@@ -4,7 +4,6 @@ using System.Linq.Expressions;
 using DALCore.Databases.SqlRecords;
 using DALCore.Databases;
 using DALCore.DataRecords;
-using Util.Permissao;
 using Util;
 
 namespace DALCore.DataRecords

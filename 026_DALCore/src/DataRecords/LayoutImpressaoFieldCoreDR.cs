@@ -5,14 +5,7 @@ using System.Data.SqlClient;
 using System.Data;
 using System.Linq.Expressions;
 using System;
-using Util.SQLServer.EasyQuery;
 using Util.Extensions;
-using static Util.SQLServer.EasyQuery.Select;
-using static Util.SQLServer.EasyQuery.Join;
-using static Util.SQLServer.EasyQuery.Delete;
-using static Util.SQLServer.EasyQuery.Update;
-using static Util.SQLServer.EasyQuery.Query;
-using Util.Patterns.Entities;
 
 namespace DALCore.DataRecords
 {

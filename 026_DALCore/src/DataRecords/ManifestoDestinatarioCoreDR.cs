@@ -1,4 +1,3 @@
-using DALCore.DataRecords.Interfaces;
 using Util.Extensions;
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;

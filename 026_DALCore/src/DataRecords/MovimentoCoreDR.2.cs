@@ -5,9 +5,6 @@ using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
 
 using APIEntity = Entity;
-using static Util.Contract;
-using static Util.Text;
-using static Util.ObjectExtensions;
 
 namespace DALCore.DataRecords
 {

@@ -7,7 +7,7 @@ namespace DALCore.DataRecords
     /// lambda rather than a string literal, so a property that is renamed or removed without
     /// updating the list stops the build instead of producing a bad column name at run time.
     /// </summary>
-    public class MovimentoCoreDR : DataRecord<Entity.Movimento>
+    public partial class MovimentoCoreDR : DataRecord<Entity.Movimento>
     {
         #region SqlCommands
 

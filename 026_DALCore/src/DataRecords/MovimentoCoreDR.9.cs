@@ -5,7 +5,6 @@ using static DALCore.Databases.SqlRecords.SqlFilter;
 using static DALCore.Databases.SqlRecords.SqlFunction;
 using DALCore.Databases.SqlRecords;
 using Util.Extensions;
-using DALCore.Databases.SqlRecords.Types;
 
 namespace DALCore.DataRecords
 {

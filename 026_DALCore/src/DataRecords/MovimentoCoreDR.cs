@@ -1,4 +1,5 @@
 using DALCore.Databases;
+using SqlRecords = DALCore.Databases.SqlRecords;
 using Entity;
 
 namespace DALCore.DataRecords {

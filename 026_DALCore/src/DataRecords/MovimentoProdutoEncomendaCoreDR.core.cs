@@ -1,13 +1,11 @@
 using System.Data;
 using System.Data.SqlClient;
-using DALCore.Extensions;
 using DALCore.Databases;
 using DALCore.Interfaces;
 using DALCore.Databases.SqlRecords;
 using Util.Extensions;
 using Util;
 using Entity;
-using DALCore.Util;
 
 namespace DALCore.DataRecords
 {

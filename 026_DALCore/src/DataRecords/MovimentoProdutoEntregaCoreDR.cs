@@ -6,7 +6,6 @@ using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
 using Entity;
 using Util.Extensions;
-using static DALCore.Databases.SqlRecords.SqlBuild;
 using static DALCore.Databases.SqlRecords.SqlDbParameter;
 using static DALCore.Databases.SqlRecords.SqlField;
 using static DALCore.Databases.SqlRecords.SqlFilter;

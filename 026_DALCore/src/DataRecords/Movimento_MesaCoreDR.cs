@@ -6,7 +6,6 @@ using System.Data.SqlClient;
 using System.Linq.Expressions;
 using Util.Extensions;
 using static DALCore.Databases.SqlRecords.SqlFilter;
-using static DALCore.Databases.SqlRecords.SqlRelation;
 
 namespace DALCore.DataRecords
 {

@@ -1,7 +1,5 @@
 using Entity;
 using DALCore.Databases;
-using Util.Columns;
-using DALCore.Columns;
 using DALCore.DataRecords;
 
 namespace DALCore.DataRecords

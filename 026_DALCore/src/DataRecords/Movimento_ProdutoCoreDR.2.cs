@@ -4,7 +4,6 @@ using Entity;
 using System;
 using System.Data;
 using System.Data.SqlClient;
-using DALCore.Releases;
 
 namespace DALCore.DataRecords
 {

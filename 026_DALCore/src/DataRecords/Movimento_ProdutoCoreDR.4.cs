@@ -1,6 +1,5 @@
 using C = Entity.Movimento_Produto;
 using E = System.Collections.Generic.IEnumerable<Entity.Movimento_Produto>;
-using I = DALCore.Databases.IDatabase;
 using T = DALCore.Databases.DataRecord<Entity.Movimento_Produto>;
 
 namespace DALCore.DataRecords
@@ -11,7 +10,7 @@ namespace DALCore.DataRecords
     /// Data record for product lines on sales and stock movements. It carries the entity's fields
     /// through the DataRecord base and supplies the insert values for one line.
     /// </summary>
-    public class Movimento_ProdutoCoreDR : T
+    public partial class Movimento_ProdutoCoreDR : T
     {
         public override string allInsertValues() => $@"
                     {SqlFilter.get(() => this.Ide)},

@@ -4,8 +4,6 @@ using Util.Extensions;
 using Entity;
 using System.Data.SqlClient;
 using DALCore.Databases.SqlRecords;
-using DALCore.FactoryDAL;
-using DALCore.Helper;
 using System.Linq.Expressions;
 
 namespace DALCore.DataRecords

@@ -5,7 +5,6 @@ using System.Data;
 using System.Data.SqlClient;
 using DALCore.Databases.SqlRecords;
 using DALCore.Databases;
-using DALCore.DataOperation;
 using Util;
 using Util.Extensions;
 

@@ -1,6 +1,5 @@
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
-using DALCore.Databases.SqlRecords.SqlUpdate;
 using System.Data.SqlClient;
 using System.Linq.Expressions;
 using Entity;

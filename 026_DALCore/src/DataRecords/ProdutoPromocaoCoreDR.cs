@@ -8,11 +8,8 @@ using Entity;
 using static DALCore.Databases.SqlRecords.SqlField;
 using static DALCore.Databases.SqlRecords.SqlFilter;
 using static DALCore.Databases.SqlRecords.SqlDbParameter;
-using static DALCore.Databases.SqlRecords.SqlWhere;
-using static DALCore.Databases.SqlRecords.SqlFieldFromJoinModel;
 using static DALCore.Databases.SqlRecords.SqlFunction;
 using static DALCore.Databases.SqlRecords.SqlOrderBy;
-using static DALCore.Databases.SqlRecords.SqlGroupBy;
 using System.Linq.Expressions;
 
 namespace DALCore.DataRecords

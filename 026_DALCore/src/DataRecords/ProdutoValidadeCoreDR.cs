@@ -3,18 +3,8 @@ using System;
 using System.Data.SqlClient;
 using System.Data;
 using Util;
-using Entity.Extensions;
-using Util.Log;
-using Util.Trace;
-using Util.Exception;
 using Util.Extensions;
 using System.Linq.Expressions;
-using Util.Security.Extensions;
-using DALCore.Exceptions;
-using DALCore.Packages;
-using Util.Cache;
-using Util.Cache.Interface;
-using DALCore.Exceptions.ExceptionSyncs;
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
 

@@ -3,8 +3,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Linq.Expressions;
 using DALCore.Databases;
-using DALCore.Databases.Interfaces;
-using DALCore.Databases.SqlRecords.Joins;
 using DALCore.Databases.SqlRecords;
 using Entity;
 using Util.Extensions;

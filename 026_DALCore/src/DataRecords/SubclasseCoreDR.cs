@@ -2,7 +2,6 @@ namespace DALCore.DataRecords
 {
     using DALCore.Databases;
     using DALCore.Databases.SqlRecords;
-    using DALCore.Databases.SqlRecords.Interfaces;
     using Entity;
     using System.Data.SqlClient;
     using Util.Extensions;

@@ -3,10 +3,7 @@ using System.Data;
 using System.Data.SqlClient;
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
-using DALCore.Logs;
 using Entity;
-using Util.Databases;
-using Util.Enums;
 using Util.Extensions;
 
 namespace DALCore.DataRecords

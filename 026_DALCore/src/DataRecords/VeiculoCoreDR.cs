@@ -4,7 +4,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Linq.Expressions;
 using Util.Extensions;
-using DALCore.Databases.Base;
 using DALCore.Databases.SqlRecords;
 using static DALCore.Databases.SqlRecords.SqlFilter;
 using static DALCore.Databases.SqlRecords.SqlField;

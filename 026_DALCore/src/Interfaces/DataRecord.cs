@@ -5,17 +5,6 @@ using System.Data.SqlClient;
 using System.Reflection;
 using System.Reflection.Emit;
 
-namespace DALCore.Interfaces {
-    public interface IDataRecord {
-        string customTable_Alias(string alias);
-        string customField_Alias(string alias);
-
-        string TABLE_NAME { get; }
-        string TABLE_ALIAS { get; }
-        string PK { get; }
-    }
-}
-
 namespace DALCore.Databases {
     /// <summary>
     /// Base for row mapping; T is the record type each subclass reads from and writes to

@@ -10,6 +10,7 @@ namespace DALCore.Interfaces
     {
         string TABLE_NAME { get; }
         string TABLE_ALIAS { get; }
+        string PK { get; }
 
         string allFields(string alias = null);
         string customTable_Alias(string alias);

@@ -22,6 +22,12 @@ namespace DALCore.Databases.SqlRecords
             return value?.Replace("'", "''");
         }
 
+        /// <summary>
+        /// Parameter name with no alias. With SqlField and SqlFilter both imported (using static),
+        /// a one-argument get is this one, while get with an alias is SqlField.get.
+        /// </summary>
+        public static string get<T>(Expression<Func<T>> memberExpression) => get(memberExpression, null, null);
+
         public static string get<T>
             (Expression<Func<T>> memberExpression, string alias = null, string aliasParameter = null)
         {
