@@ -13,6 +13,10 @@ namespace Entity
     {
         public Guid Ide { get; set; }
         public Guid MovimentoNFe__Ide { get; set; }
+        public int SequenciaCartaCorrecao { get; set; }
+        public DateTime Data { get; set; }
+        public string Texto { get; set; } = string.Empty;
+        public string Xml { get; set; } = string.Empty;
         public DateTime DataAlteracao { get; set; }
         public int Status { get; set; }
 

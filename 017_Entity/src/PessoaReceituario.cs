@@ -16,9 +16,26 @@ namespace Entity
         public int Num { get; set; }
         public DateTime Data { get; set; }
         public DateTime DataEntrega { get; set; }
+        public string Obs { get; set; } = string.Empty;
+        public string MedicoNome { get; set; } = string.Empty;
+        public string AroHorizontal { get; set; } = string.Empty;
+        public string AroVertical { get; set; } = string.Empty;
+        public string MaiorDiagonalEd { get; set; } = string.Empty;
+        public string Ponte { get; set; } = string.Empty;
+        public string ArmacaoDetalhe { get; set; } = string.Empty;
+        public string LenteDetalhe { get; set; } = string.Empty;
+        public string DependenteNome { get; set; } = string.Empty;
+        public int DependenteTipo { get; set; }
+        public string Adicao { get; set; } = string.Empty;
+        public bool Imprimir { get; set; }
         public DateTime DataAlteracao { get; set; }
         public int Status { get; set; }
         public bool SaveWeb { get; set; }
+
+        /// <summary>
+        /// The measures of each eye.
+        /// </summary>
+        public System.Collections.Generic.List<PessoaReceituarioDetalhes> Detalhes { get; set; } = new System.Collections.Generic.List<PessoaReceituarioDetalhes>();
 
         public PessoaReceituario()
         {

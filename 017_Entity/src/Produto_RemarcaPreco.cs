@@ -17,6 +17,8 @@ namespace Entity
         public ProdutoPreco Produto_Preco { get; set; }
         public Guid Ide { get; set; }
         public Guid Produto__Ide { get; set; }
+        public Guid Movimento__Ide { get; set; }
+        public Guid Funcionario__Ide { get; set; }
         public string Produto__Codigo { get; set; }
         public DateTime Data { get; set; }
         public decimal Preco_Novo { get; set; }

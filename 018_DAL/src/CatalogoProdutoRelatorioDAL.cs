@@ -2,7 +2,6 @@ using DALCore.Databases;
 using DALCore.DataRecords;
 using Entity.Reports;
 using Entity;
-using DALCore.Databases.TableMappings;
 using DALCore.Databases.SqlRecords;
 
 namespace DAL

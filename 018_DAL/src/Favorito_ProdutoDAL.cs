@@ -1,5 +1,4 @@
 using DALCore.Databases;
-using DALCore.Databases.TableMappings;
 using DAL.DataRecords;
 using Entity;
 

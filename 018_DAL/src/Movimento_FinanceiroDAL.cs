@@ -1,5 +1,4 @@
 using DALCore.Databases;
-using DALCore.Databases.TableMappings;
 using DALCore.Databases.SqlRecords;
 using System.Collections.Generic;
 using DAL.DataRecords;

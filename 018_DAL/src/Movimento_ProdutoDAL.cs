@@ -1,6 +1,5 @@
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
-using DALCore.Databases.TableMappings;
 using System.Collections.Generic;
 using DAL.DataRecords;
 using Entity;

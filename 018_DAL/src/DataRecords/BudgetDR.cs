@@ -2,7 +2,6 @@ using System.Data.SqlClient;
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
 using Entity;
-using Entity.Enums;
 using Util.Extensions;
 
 namespace DAL.DataRecords

@@ -1,5 +1,4 @@
 using DALCore.DataRecords;
-using DALCore.Extensions.Generic;
 using Entity;
 using Entity.Models.View;
 

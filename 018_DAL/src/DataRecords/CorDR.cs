@@ -1,11 +1,9 @@
 using System;
 using DALCore.DataRecords;
-using DALCore.Databases.DataHelper;
 using DALCore.Databases.SqlRecords;
 using System.Data.SqlClient;
-using Util.Extensions.SqlDataReaderExtension;
+using static Util.Extensions.SqlDataReaderExtension;
 using Entity;
-using Entity.Models.Form_Bind;
 using Entity.Sped.ViewModel;
 
 namespace DAL.DataRecords {

@@ -1,8 +1,7 @@
 using DALCore.DataRecords;
-using DALCore.Databases.DataHelper;
 using DALCore.Databases.SqlRecords;
 using System.Data.SqlClient;
-using Util.Extensions.SqlDataReaderExtension;
+using static Util.Extensions.SqlDataReaderExtension;
 using Entity;
 
 namespace DAL.DataRecords {

@@ -1,10 +1,8 @@
 using System;
 using DALCore.DataRecords;
-using DALCore.Databases.DataHelper;
 using DALCore.Databases.SqlRecords;
 using System.Data.SqlClient;
-using Util.Extensions.SqlDataReaderExtension;
-using DAL.Databases.Entity;
+using static Util.Extensions.SqlDataReaderExtension;
 using Entity;
 using Entity.Models.View.ProdutoViewModel;
 using Entity.Models.View.EstoqueAtualViewModels;

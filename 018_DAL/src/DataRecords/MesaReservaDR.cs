@@ -3,7 +3,6 @@ using DALCore.DataRecords;
 using Entity;
 using DALCore.Databases.SqlRecords;
 using Util.Extensions;
-using Entity.Models.Output;
 
 namespace DAL.DataRecords {
     public class MesaReservaDR : MesaReservaCoreDR {

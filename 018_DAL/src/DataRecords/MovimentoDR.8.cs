@@ -6,7 +6,6 @@ using DALCore.DataRecords;
 using DALCore.Databases.SqlRecords;
 using Util.Extensions;
 using System.Linq.Expressions;
-using Entity.Models.Output;
 using DALCore.Databases;
 
 namespace DAL.DataRecords {

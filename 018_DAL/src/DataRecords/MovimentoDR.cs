@@ -18,7 +18,7 @@ namespace DAL.DataRecords
     /// buildIndex method stores column positions from a reader in the int members, so the matching
     /// fill method must run on a reader from the same query after its buildIndex call.
     /// </summary>
-    public class MovimentoDR : MovimentoCoreDR
+    public partial class MovimentoDR : MovimentoCoreDR
     {
         public Movimento_ProdutoDR Movimento_ProdutoDR;
 
@@ -50,16 +50,6 @@ namespace DAL.DataRecords
         public const  string aliasTicketImpressao = "TicketImpressoPor";
         public const  string aliasConferidoPor    = "ConferidoPor";
         public const  string aliasVendedor2       = "aliasVendedor2";
-        //Flags da join
-        public bool NeedsOperacao           = false;
-        public bool NeedsCaixa              = false;
-        public bool NeedsFilial             = false;
-        public bool NeedsMesa               = false;
-        public bool NeedsVendedor           = false;
-        public bool NeedsOperador           = false;
-        public bool NeedsTicketImpressaoPor = false;
-        public bool NeedsContato            = false;
-        public bool NeedsComplemento        = false;
         /// <summary>
         /// True when at least one join flag is set. NeedsCaixa through NeedsComplemento all count,
         /// so setting any one of them makes this return true.

@@ -1,7 +1,6 @@
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
 using Entity;
-using Entity.Enums;
 using System.Data.SqlClient;
 using Util.Extensions;
 

@@ -4,10 +4,8 @@ using Entity.Models;
 using DALCore;
 using DALCore.DataRecords;
 using DALCore.Databases.SqlRecords;
-using Entity.Models.View.MovimentoProdutoKdsViewModels;
 using Util.Extensions;
 using DAL.DataRecords;
-using DAL.DataRecords.Interno;
 using Util;
 
 namespace DAL.DataRecords

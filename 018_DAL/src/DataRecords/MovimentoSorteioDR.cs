@@ -1,14 +1,12 @@
 using System.Data.SqlClient;
 
 using Entity.Models;
-using Entity.Models.View.MovimentoSorteioViewModels;
 using Entity.Models.View;
 using DALCore;
 using DALCore.DataRecords;
 using DALCore.Databases.SqlRecords;
 using Util.Extensions;
 using DAL.DataRecords;
-using DAL.DataRecords.Interno;
 using Util;
 
 namespace DAL.DataRecords

@@ -2,10 +2,6 @@ using System;
 using System.Data.SqlClient;
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
-using DALCore.Databases.SqlRecords.SqlExp;
-using DALCore.Filters;
-using DALCore.ParentChild;
-using DALCore.Views;
 using Entity;
 using Util.Extensions;
 

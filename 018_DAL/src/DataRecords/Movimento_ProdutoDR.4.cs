@@ -1,6 +1,5 @@
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
-using DALCore.DataExceptions;
 using Util.Enumerators;
 using Util.Extensions;
 using Entity;

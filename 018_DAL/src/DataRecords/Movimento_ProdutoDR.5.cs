@@ -1,7 +1,6 @@
 using DALCore.Databases;
 using DALCore.DataRecords;
 using System.Data.SqlClient;
-using DALCore.DataRecords.Dao;
 
 namespace DAL.DataRecords
 {

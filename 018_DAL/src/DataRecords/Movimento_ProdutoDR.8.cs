@@ -1,6 +1,5 @@
 namespace DAL.DataRecords
 {
-    using Entity.Login.get.Bridge;
     using System.Linq.Expressions;
     using DALCore.Databases.SqlRecords;
     using DALCore.Databases;

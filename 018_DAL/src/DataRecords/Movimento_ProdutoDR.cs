@@ -5,7 +5,6 @@ using Entity;
 using System.Data.SqlClient;
 using System.Linq.Expressions;
 using Util.Extensions;
-using Util.Functions;
 
 namespace DAL.DataRecords
 {

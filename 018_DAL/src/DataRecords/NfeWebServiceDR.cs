@@ -1,13 +1,11 @@
 using System.Data.SqlClient;
 
 using Entity.Models;
-using Entity.Models.View.NfeWebServiceViewModels;
 using DALCore;
 using DALCore.DataRecords;
 using DALCore.Databases.SqlRecords;
 using Util.Extensions;
 using DAL.DataRecords;
-using DAL.DataRecords.Interno;
 using Util;
 
 namespace DAL.DataRecords

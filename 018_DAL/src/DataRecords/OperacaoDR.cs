@@ -1,5 +1,4 @@
 using Entity.Sped.ViewModel;
-using Entity.Sped.ViewModel.Bloco0;
 using System.Data.SqlClient;
 using System.Linq.Expressions;
 using Util.Extensions;

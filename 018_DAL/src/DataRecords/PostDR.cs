@@ -7,7 +7,6 @@ using DALCore.DataRecords;
 using DALCore.Databases.SqlRecords;
 using Util.Extensions;
 using DAL.DataRecords;
-using DAL.DataRecords.Interno;
 using Util;
 
 namespace DAL.DataRecords

@@ -1,8 +1,6 @@
 using System.Data.SqlClient;
 using DALCore;
-using DALCore.Databases.Utils;
 using DALCore.Databases.SqlRecords;
-using DALCore.Databases.SqlUtils;
 using DALCore.Databases;
 using Entity;
 using static Util.Extensions.SqlDataReaderExtension;

@@ -1,5 +1,4 @@
 using DALCore.Databases.SqlRecords;
-using Entity.Enumns;
 using Entity.Models.View.ProdutoPrecoViewModels;
 using System.Data.SqlClient;
 using Util.Extensions;

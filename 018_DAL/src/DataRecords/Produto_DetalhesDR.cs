@@ -1,9 +1,7 @@
 using Entity;
 using System.Data.SqlClient;
 using DALCore;
-using DALCore.Databases.Utils;
 using DALCore.Databases.SqlRecords;
-using DALCore.Databases.SqlUtils;
 using DALCore.Databases;
 using static Util.Extensions.SqlDataReaderExtension;
 

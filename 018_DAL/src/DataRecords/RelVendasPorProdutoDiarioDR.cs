@@ -4,9 +4,7 @@ using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
 using System.Data.SqlClient;
 using Entity.Models.View.ClassificacaoMercadologicaViewModels;
-using DALCore.Databases.SqlRecords.SqlBuilders;
 using Entity;
-using Entity.Models.View.ProdutoGradeModels;
 using Util.Extensions;
 
 namespace DAL.DataRecords

@@ -4,7 +4,6 @@ using Entity;
 using System;
 using System.Data.SqlClient;
 using Util.Extensions;
-using Util.Extensions.Collections;
 using DALCore.DataRecords;
 
 namespace DAL.DataRecords

@@ -1,6 +1,5 @@
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
-using DALCore.Databases.SqlRecords.PagingFilter;
 using Entity.Models.View;
 using Util.Extensions;
 using DALCore.DataRecords;

@@ -1,12 +1,6 @@
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
-using DALCore.Databases.SqlRecords.PagingFilter;
-using DALCore.Databases.SqlRecords.SqlBuilders;
 using Entity;
-using Entity.CTe;
-using Entity.Models.View.Cte;
-using Entity.PagingFilter;
-using Entity.PagingInfo;
 using Util.Extensions;
 using DALCore.DataRecords;
 

@@ -1,5 +1,4 @@
 using DALCore.Databases;
-using DALCore.Extensions.String;
 using DAL.DataRecords;
 using Entity;
 using Entity.Reports;

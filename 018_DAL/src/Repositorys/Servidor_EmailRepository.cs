@@ -1,10 +1,8 @@
 using DAL.Interfaces;
-using DAL.Mappings;
 using Entity;
 using System.Data.Entity;
 using System.Data.Entity.Infrastructure;
 using Util;
-using Util.Enums;
 
 namespace DAL.Repositorys
 {

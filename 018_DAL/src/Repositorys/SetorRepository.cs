@@ -1,6 +1,4 @@
 using DALCore;
-using DALCore.Database;
-using DALCore.Database.SQL;
 using Entity;
 
 namespace DAL.Repositorys

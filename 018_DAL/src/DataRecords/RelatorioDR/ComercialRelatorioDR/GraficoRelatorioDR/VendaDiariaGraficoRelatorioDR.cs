@@ -1,8 +1,6 @@
 using System;
 using System.Data.SqlClient;
 using Util.Extensions;
-using Util.FormatValues.BaseTypes;
-using Util.FormatValues.FormatValue.Converters;
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
 using Entity.Reports.ComercialRelatorio.GraficoRelatorio;

@@ -5,16 +5,12 @@ using System.Linq.Expressions;
 using System.Runtime.Remoting.Messaging;
 using System.Security.Cryptography;
 using DALCore;
-using DALCore.Control;
 using DALCore.Databases.SqlRecords;
-using DALOWN;
-using DALOWN.DataRecords;
 using Entity;
 using Entity.Reports.EstoqueRelatorio.ProdutoRelatorio;
 using Util.Extensions;
 using DALCore.Databases;
 using DAL.DataRecords;
-using Entity.Controls;
 
 namespace DAL.DataRecords.RelatorioDR.EstoqueRelatorioDR.ProdutoRelatorioDR
 {

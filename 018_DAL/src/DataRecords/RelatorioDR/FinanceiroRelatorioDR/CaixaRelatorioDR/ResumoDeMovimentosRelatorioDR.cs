@@ -4,14 +4,10 @@ using System.Data.SqlClient;
 using System.Linq.Expressions;
 using System.Security.Cryptography;
 using DALCore;
-using DALCore.Control;
 using DALCore.Databases.SqlRecords;
-using DALOWN;
 using Entity;
-using Entity.Controls;
 using Entity.Models;
 using Entity.Models.View.CaixaResumoDeMovimentosViewModels;
-using Entity.Tables.Estoque;
 using Util.Extensions;
 using DALCore.Databases;
 

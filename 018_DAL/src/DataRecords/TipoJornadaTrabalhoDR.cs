@@ -1,0 +1,104 @@
+using DALCore.Databases;
+using DALCore.Databases.SqlRecords;
+using Entity;
+using System.Data;
+using System.Data.SqlClient;
+using static Util.Extensions.SqlDataReaderExtension;
+
+namespace DAL.DataRecords
+{
+    /// <summary>
+    /// Maps the TipoJornadaTrabalho table. The int fields hold the column ordinals that buildIndex fills and
+    /// fill reads through.
+    /// </summary>
+    public class TipoJornadaTrabalhoDR : DataRecord<Entity.TipoJornadaTrabalho>
+    {
+        public int Ide;
+        public int Id;
+        public int Codigo;
+        public int Tipo;
+        public int Descricao;
+        public int DataAlteracao;
+        public int Status;
+
+        public override string PK { get => SqlFilter.equalOnlyField(() => Ide); }
+
+        public override SqlParameter[] getParameters(Entity.TipoJornadaTrabalho obj) => new[]
+        {
+            SqlDbParameter.create(SqlFilter.get(() => Ide), SqlDbType.UniqueIdentifier, obj.Ide),
+            SqlDbParameter.create(SqlFilter.get(() => Codigo), SqlDbType.Int, obj.Codigo),
+            SqlDbParameter.create(SqlFilter.get(() => Tipo), SqlDbType.Int, obj.Tipo),
+            SqlDbParameter.create(SqlFilter.get(() => Descricao), SqlDbType.VarChar, obj.Descricao),
+            SqlDbParameter.create(SqlFilter.get(() => DataAlteracao), SqlDbType.DateTime, obj.DataAlteracao),
+            SqlDbParameter.create(SqlFilter.get(() => Status), SqlDbType.Int, obj.Status),
+        };
+
+        public override string allInsert() => $@"
+                    {SqlField.onlyField(() => Ide)},
+                    {SqlField.onlyField(() => Codigo)},
+                    {SqlField.onlyField(() => Tipo)},
+                    {SqlField.onlyField(() => Descricao)},
+                    {SqlField.onlyField(() => DataAlteracao)},
+                    {SqlField.onlyField(() => Status)}
+                    ";
+
+        public override string allInsertValues() => $@"
+                    {SqlFilter.get(() => Ide)},
+                    {SqlFilter.get(() => Codigo)},
+                    {SqlFilter.get(() => Tipo)},
+                    {SqlFilter.get(() => Descricao)},
+                    {SqlFilter.get(() => DataAlteracao)},
+                    {SqlFilter.get(() => Status)}
+                    ";
+
+        public override string allUpdateValues() => $@"
+                    {SqlFilter.equalOnlyField(() => Ide)},
+                    {SqlFilter.equalOnlyField(() => Codigo)},
+                    {SqlFilter.equalOnlyField(() => Tipo)},
+                    {SqlFilter.equalOnlyField(() => Descricao)},
+                    {SqlFilter.equalOnlyField(() => DataAlteracao)},
+                    {SqlFilter.equalOnlyField(() => Status)}
+                    ";
+
+        public override string TABLE_NAME { get; } = "TipoJornadaTrabalho";
+        public override string TABLE_ALIAS { get; } = "TipoJornadaTrabalho AS TipoJornadaTrabalhoDR";
+
+        public override Entity.TipoJornadaTrabalho fill(SqlDataReader dr)
+        {
+            Entity.TipoJornadaTrabalho __entity = new Entity.TipoJornadaTrabalho();
+            __entity.Ide = dr.toGuid(Ide);
+            __entity.Id = dr.toInt(Id);
+            __entity.Codigo = dr.toInt(Codigo);
+            __entity.Tipo = dr.toInt(Tipo);
+            __entity.Descricao = dr.toString(Descricao);
+            __entity.DataAlteracao = dr.toDateTime(DataAlteracao);
+            __entity.Status = dr.toInt(Status);
+            return __entity;
+        }
+
+        public override Entity.TipoJornadaTrabalho fillJoin(SqlDataReader dr) => fill(dr);
+
+        public override void buildIndex(SqlDataReader dr, string alias = null)
+        {
+            this.Ide = SqlFunction.getIndex(() => this.Ide, dr, alias);
+            this.Id = SqlFunction.getIndex(() => this.Id, dr, alias);
+            this.Codigo = SqlFunction.getIndex(() => this.Codigo, dr, alias);
+            this.Tipo = SqlFunction.getIndex(() => this.Tipo, dr, alias);
+            this.Descricao = SqlFunction.getIndex(() => this.Descricao, dr, alias);
+            this.DataAlteracao = SqlFunction.getIndex(() => this.DataAlteracao, dr, alias);
+            this.Status = SqlFunction.getIndex(() => this.Status, dr, alias);
+        }
+
+        public override void buildIndexJoin(SqlDataReader dr, string alias = null) => buildIndex(dr, alias);
+
+        public override string allFields(string alias = null) => $@"
+                {SqlField.get(() => Ide, alias)},
+                {SqlField.get(() => Id, alias)},
+                {SqlField.get(() => Codigo, alias)},
+                {SqlField.get(() => Tipo, alias)},
+                {SqlField.get(() => Descricao, alias)},
+                {SqlField.get(() => DataAlteracao, alias)},
+                {SqlField.get(() => Status, alias)}
+                ";
+    }
+}
