@@ -86,6 +86,8 @@ namespace Entity
             CREDITO_CLIENTE = 'L',
             [Description("I")]
             CONTA_BANCARIA = 'I',
+            [Description("I")]
+            BANCARIO = CONTA_BANCARIA,
             [Description("A")]
             GERAR_CREDITO = 'A',
             [Description("V")]

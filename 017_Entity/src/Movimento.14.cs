@@ -436,7 +436,8 @@ namespace Entity
         public enum TIPO_TRATAMENTO_MOVIMENTO
         {
             SAIDAS = 1,
-            OS = 2
+            OS = 2,
+            TESOURARIA_DETALHADO = 3
         }
         #endregion
 

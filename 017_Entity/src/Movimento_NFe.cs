@@ -49,7 +49,11 @@ namespace Entity
             [Description("CFe")]
             CFe = 59,
             [Description("NFCe")]
-            NFCe = 65
+            NFCe = 65,
+            [Description("NFCe")]
+            NFCE = NFCe,
+            [Description("CFe")]
+            CFE = CFe
         }
 
         public enum TIPO_EMISSAO

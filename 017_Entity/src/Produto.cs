@@ -40,6 +40,8 @@ namespace Entity
             TODOS,
             [System.ComponentModel.Description("CodigoAdicional")]
             CodigoAdicional,
+            [System.ComponentModel.Description("Codigo")]
+            CODIGO_PADRAO = CODIGO,
         }
 
         public enum TIPO

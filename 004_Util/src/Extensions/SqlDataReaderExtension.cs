@@ -39,6 +39,17 @@ namespace Util.Extensions
 
         public static byte[] toByteArray(this SqlDataReader dr, int i) => value(dr, i) as byte[];
 
+        // The same reads written from the ordinal's side: ordinal.toInt(dr).
+        public static string toString(this int i, SqlDataReader dr) => dr.toString(i);
+        public static int toInt(this int i, SqlDataReader dr) => dr.toInt(i);
+        public static long toLong(this int i, SqlDataReader dr) => dr.toLong(i);
+        public static short toShort(this int i, SqlDataReader dr) => dr.toShort(i);
+        public static decimal toDecimal(this int i, SqlDataReader dr) => dr.toDecimal(i);
+        public static bool toBool(this int i, SqlDataReader dr) => dr.toBool(i);
+        public static Guid toGuid(this int i, SqlDataReader dr) => dr.toGuid(i);
+        public static DateTime toDateTime(this int i, SqlDataReader dr) => dr.toDateTime(i);
+        public static byte[] toByteArray(this int i, SqlDataReader dr) => dr.toByteArray(i);
+
         /// <summary>
         /// Ordinal of the column that SqlField.get names for the member: Class+alias_Member.
         /// </summary>

@@ -1,4 +1,5 @@
 using DALCore.Databases;
+using DALCore.Databases.SqlRecords;
 using Util.Extensions;
 using Entity;
 using System.Data.SqlClient;

@@ -3,6 +3,7 @@ namespace DAL.DataRecords
    using DALCore.DataRecords;
    using DALCore.Databases;
    using DALCore.Databases.SqlRecords;
+   using static DALCore.Databases.SqlRecords.SqlJoin;
    using Entity;
    using System.Data.SqlClient;
    using static Util.Extensions.EnumExtension;

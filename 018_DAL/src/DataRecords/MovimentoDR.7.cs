@@ -199,10 +199,10 @@ namespace DAL.DataRecords
                       " + DALCore.Databases.SqlRecords.SqlJoin.join(DALCore.Databases.SqlRecords.SqlJoin.TIPO_JOIN.INNER, 
                                                              CliForSpedDR.CidadesSpedDR.TABLE_ALIAS, 
                                                              new System.Collections.Generic.List<
-                                                                 System.Linq.Expressions.Expression<System.Func<string>>> {
+                                                                 System.Linq.Expressions.Expression<System.Func<int>>> {
                                                                      () => CliForSpedDR.UF, () => CliForSpedDR.Cidade }, 
                                                              new System.Collections.Generic.List<
-                                                                 System.Linq.Expressions.Expression<System.Func<string>>> { 
+                                                                 System.Linq.Expressions.Expression<System.Func<int>>> { 
                                                                      () => CliForSpedDR.CidadesSpedDR.UF, 
                                                                      () => CliForSpedDR.CidadesSpedDR.Cidade }, "", null, aliasCidCliente, true) + @"
                       " + DALCore.Databases.SqlRecords.SqlJoin.join(DALCore.Databases.SqlRecords.SqlJoin.TIPO_JOIN.INNER,

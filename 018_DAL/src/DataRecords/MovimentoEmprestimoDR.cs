@@ -129,11 +129,11 @@ namespace DAL.DataRecords
                                               {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, MovimentoEmprestimoAcertoDR.TABLE_ALIAS, () => Ide, () => MovimentoEmprestimoAcertoDR.MovimentoEmprestimo__Ide, TABLE_ALIAS)}
                                               {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, MovimentoProdutoDR.TABLE_ALIAS, () => MovimentoEmprestimoAcertoDR.MovimentoProduto__Ide, () => MovimentoEmprestimoAcertoDR.MovimentoProdutoDR.Ide)}
                                               {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, MovimentoEmprestimoAcertoDR.MovimentoDR.TABLE_ALIAS, () => MovimentoEmprestimoAcertoDR.MovimentoProdutoDR.Movimento__Ide, () => MovimentoEmprestimoAcertoDR.MovimentoDR.Ide)}
-                                              {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, MovimentoDevolucaoDR.TABLE_ALIAS, () => MovimentoDevolvido__Ide, () => MovimentoDevolucaoDR.Ide, mapInnerSqlAlias: "Devolucao")}
-                                              {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, MovimentoDevolucaoDR.Cli_ForDR.TABLE_ALIAS, () => MovimentoDevolucaoDR.Cli_For__Ide, () => MovimentoDevolucaoDR.Cli_ForDR.Ide, mapAlias: "Devolucao", mapInnerSqlAlias:"Devolucao")}
-                                              {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, MovimentoVendaDR.TABLE_ALIAS, () => MovimentoVenda__Ide, () => MovimentoVendaDR.Ide, mapInnerSqlAlias:"Venda")}
-                                              {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, MovimentoVendaDR.Cli_ForDR.TABLE_ALIAS, () => MovimentoVendaDR.Cli_For__Ide, () => MovimentoVendaDR.Cli_ForDR.Ide, mapAlias: "Venda", mapInnerSqlAlias: "Venda")}
-                                              {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, PessoaMedicaoDR.TABLE_ALIAS, () => PessoaMedicao__Ide, () => PessoaMedicaoDR.Ide, mapInnerSqlAlias: "Medicao")}
+                                              {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, MovimentoDevolucaoDR.TABLE_ALIAS, () => MovimentoDevolvido__Ide, () => MovimentoDevolucaoDR.Ide, customJoinField: "Devolucao")}
+                                              {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, MovimentoDevolucaoDR.Cli_ForDR.TABLE_ALIAS, () => MovimentoDevolucaoDR.Cli_For__Ide, () => MovimentoDevolucaoDR.Cli_ForDR.Ide, customFromField: "Devolucao", customJoinField:"Devolucao")}
+                                              {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, MovimentoVendaDR.TABLE_ALIAS, () => MovimentoVenda__Ide, () => MovimentoVendaDR.Ide, customJoinField:"Venda")}
+                                              {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, MovimentoVendaDR.Cli_ForDR.TABLE_ALIAS, () => MovimentoVendaDR.Cli_For__Ide, () => MovimentoVendaDR.Cli_ForDR.Ide, customFromField: "Venda", customJoinField: "Venda")}
+                                              {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, PessoaMedicaoDR.TABLE_ALIAS, () => PessoaMedicao__Ide, () => PessoaMedicaoDR.Ide, customJoinField: "Medicao")}
                                               ";
         }
         /// <summary>

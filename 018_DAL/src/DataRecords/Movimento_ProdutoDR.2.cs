@@ -25,17 +25,17 @@ namespace DAL.DataRecords
             // the seller join. The aliases given here must match the ones passed to buildIndex
             // below, or columns will be looked up on the wrong table.
             var sql = $@"{SqlJoin.join<int>(SqlJoin.TIPO_JOIN.INNER, ProdutoDR.TABLE_ALIAS, () => Produto__Ide, () => ProdutoDR.Ide, TABLE_ALIAS)}
-                      {SqlJoin.join<int>(SqlJoin.TIPO_JOIN.INNER, VendedorDR.TABLE_ALIAS, () => Vendedor__Ide, () => VendedorDR.Ide, "", auxAlias2: aliasVndMovProd)}
+                      {SqlJoin.join<int>(SqlJoin.TIPO_JOIN.INNER, VendedorDR.TABLE_ALIAS, () => Vendedor__Ide, () => VendedorDR.Ide, "", customJoinField: aliasVndMovProd)}
                       {SqlJoin.join<int>(SqlJoin.TIPO_JOIN.INNER, VendedorDR.CaixaDR.TABLE_ALIAS, () => VendedorDR.Caixa__Ide, () => VendedorDR.CaixaDR.Ide, "", aliasVndMovProd, aliasCxVndMovProd)}
-                      {SqlJoin.join<int>(SqlJoin.TIPO_JOIN.INNER, ProdutoDR.Unidade_VendaDR.TABLE_ALIAS, () => ProdutoDR.Unidade_Venda__Ide, () => ProdutoDR.Unidade_VendaDR.Ide, auxAlias2: aliasUnVnd)}
-                      {SqlJoin.join<int>(SqlJoin.TIPO_JOIN.INNER, ProdutoDR.Unidade_FatorDR.TABLE_ALIAS, () => ProdutoDR.Fator_Unidade__Ide, () => ProdutoDR.Unidade_FatorDR.Ide, auxAlias2: aliasUnFat)}
-                      {SqlJoin.join<int>(SqlJoin.TIPO_JOIN.INNER, ProdutoDR.UnidadeTributavelDR.TABLE_ALIAS, () => ProdutoDR.UnidadeTributavel__Ide, () => ProdutoDR.UnidadeTributavelDR.Ide, auxAlias2: aliasUnTrb)}
+                      {SqlJoin.join<int>(SqlJoin.TIPO_JOIN.INNER, ProdutoDR.Unidade_VendaDR.TABLE_ALIAS, () => ProdutoDR.Unidade_Venda__Ide, () => ProdutoDR.Unidade_VendaDR.Ide, customJoinField: aliasUnVnd)}
+                      {SqlJoin.join<int>(SqlJoin.TIPO_JOIN.INNER, ProdutoDR.Unidade_FatorDR.TABLE_ALIAS, () => ProdutoDR.Fator_Unidade__Ide, () => ProdutoDR.Unidade_FatorDR.Ide, customJoinField: aliasUnFat)}
+                      {SqlJoin.join<int>(SqlJoin.TIPO_JOIN.INNER, ProdutoDR.UnidadeTributavelDR.TABLE_ALIAS, () => ProdutoDR.UnidadeTributavel__Ide, () => ProdutoDR.UnidadeTributavelDR.Ide, customJoinField: aliasUnTrb)}
                       {SqlJoin.join<int>(SqlJoin.TIPO_JOIN.INNER, ProdutoDR.ClasseDR.TABLE_ALIAS, () => ProdutoDR.Classe__Ide, () => ProdutoDR.ClasseDR.Ide)}
                       {SqlJoin.join<int>(SqlJoin.TIPO_JOIN.INNER, ProdutoDR.SubclasseDR.TABLE_ALIAS, () => ProdutoDR.Subclasse__Ide, () => ProdutoDR.SubclasseDR.Ide)}
                       {SqlJoin.join<int>(SqlJoin.TIPO_JOIN.INNER, ProdutoDR.FamiliaDR.TABLE_ALIAS, () => ProdutoDR.Familia__Ide, () => ProdutoDR.FamiliaDR.Ide)}
                       {SqlJoin.join<int>(SqlJoin.TIPO_JOIN.INNER, ProdutoDR.GrupoDR.TABLE_ALIAS, () => ProdutoDR.Grupo__Ide, () => ProdutoDR.GrupoDR.Ide)}
-                      {SqlJoin.join<int>(SqlJoin.TIPO_JOIN.INNER, ProdutoDR.Classificacao_MercadologicaDR.TABLE_ALIAS, () => ProdutoDR.Classificacao_Mercadologica__Ide, () => ProdutoDR.Classificacao_MercadologicaDR.Ide, auxAlias2: aliasClassMercad)}
-                      {SqlJoin.join<int>(SqlJoin.TIPO_JOIN.INNER, ProdutoDR.Combinado_ClassificacaoDR.TABLE_ALIAS, () => ProdutoDR.Combinado_Classificacao__Ide, () => ProdutoDR.Combinado_ClassificacaoDR.Ide, auxAlias2: aliasClassMercadComb)}
+                      {SqlJoin.join<int>(SqlJoin.TIPO_JOIN.INNER, ProdutoDR.Classificacao_MercadologicaDR.TABLE_ALIAS, () => ProdutoDR.Classificacao_Mercadologica__Ide, () => ProdutoDR.Classificacao_MercadologicaDR.Ide, customJoinField: aliasClassMercad)}
+                      {SqlJoin.join<int>(SqlJoin.TIPO_JOIN.INNER, ProdutoDR.Combinado_ClassificacaoDR.TABLE_ALIAS, () => ProdutoDR.Combinado_Classificacao__Ide, () => ProdutoDR.Combinado_ClassificacaoDR.Ide, customJoinField: aliasClassMercadComb)}
                       {SqlJoin.join<int>(SqlJoin.TIPO_JOIN.INNER, ProdutoDR.CestDR.TABLE_ALIAS, () => ProdutoDR.CEST, () => ProdutoDR.CestDR.Ide)}
                       {SqlJoin.join<int>(SqlJoin.TIPO_JOIN.INNER, ProdutoDR.MarcaDR.TABLE_ALIAS, () => ProdutoDR.Marca, () => ProdutoDR.MarcaDR.Ide)}
                       {SqlJoin.join<int>(SqlJoin.TIPO_JOIN.INNER, ProdutoDR.Area_ImpressaoDR.TABLE_ALIAS, () => ProdutoDR.Area_Impressao__Ide, () => ProdutoDR.Area_ImpressaoDR.Ide)}

@@ -1,5 +1,6 @@
 using DALCore.Databases;
 using DALCore.DataRecords;
+using DALCore.Databases.SqlRecords;
 using System.Data.SqlClient;
 
 namespace DAL.DataRecords

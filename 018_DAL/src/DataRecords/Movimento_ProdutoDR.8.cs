@@ -207,6 +207,9 @@ namespace DAL.DataRecords
 
         #region Programador
 
+        // The Bridge's default branch, whose PriorizarCodigo chooses the code column.
+        private static Filial FilialPadraoObj => Login.get.Bridge.FilialPadraoObj;
+
         /// <summary>
         /// Picks which product code column to use from the branch's PriorizarCodigo setting. The
         /// value must match one of the three names exactly; any other value, including empty, falls

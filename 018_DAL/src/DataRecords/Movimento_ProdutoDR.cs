@@ -101,8 +101,8 @@ namespace DAL.DataRecords
             // Unidade_Venda is a LEFT join, so a line with no sale unit is kept and its unit
             // columns come back null.
             return (joinProduto() + " \r\n            " +
-                SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, ProdutoDR.ClasseDR.TABLE_ALIAS, () => ProdutoDR.Classe__Ide, () => ProdutoDR.ClasseDR.Ide, TABLE_Alias: "") + "\r\n            " +
-                SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, ProdutoDR.Unidade_VendaDR.TABLE_ALIAS, () => ProdutoDR.Unidade_Venda__Ide, () => ProdutoDR.Unidade_VendaDR.Ide, TABLE_Alias: "")
+                SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, ProdutoDR.ClasseDR.TABLE_ALIAS, () => ProdutoDR.Classe__Ide, () => ProdutoDR.ClasseDR.Ide, tabelaAliasFrom: "") + "\r\n            " +
+                SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, ProdutoDR.Unidade_VendaDR.TABLE_ALIAS, () => ProdutoDR.Unidade_Venda__Ide, () => ProdutoDR.Unidade_VendaDR.Ide, tabelaAliasFrom: "")
                 );
         }
 

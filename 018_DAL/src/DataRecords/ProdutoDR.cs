@@ -1204,7 +1204,7 @@ namespace DAL.DataRecords
             obj.Custo1 = ProdutoPrecoSpedDR.fillForSped(dr);
             obj.FatorUnidade = UnidadeFatorSped.fillForSped(dr);
             // The grade is filled first, because size and color are set on it next.
-            obj.SelectedGrade = ProdutoGradeDR.fillForSped(dR: dr);
+            obj.SelectedGrade = ProdutoGradeDR.fillForSped(dr: dr);
             obj.SelectedGrade.Tamanho = ProdutoGradeDR.TamanhoDR.fillForSped(dr);
             obj.SelectedGrade.Cor = ProdutoGradeDR.CorDR.fillForSped(dr);
             obj.CestObj = CESTDR.fillForSped(dr);
@@ -1259,7 +1259,7 @@ namespace DAL.DataRecords
                              {SqlJoin.join(SqlJoin.TIPO_JOIN.Left, ProdutoPrecoSpedDR.TABLE_ALIAS, () => Ide, () => ProdutoPrecoSpedDR.Produto__Ide)} 
                              AND {SqlFilter.equal(()=> ProdutoPrecoDR.TabelaPreco__Ide)} AND {SqlFilter.notEqual(()=> ProdutoPrecoDR.Status)}
                              {SqlJoin.join(SqlJoin.TIPO_JOIN.InnerJoin, UnidadeVendaDR.TABLE_ALIAS, () => Unidade_Venda__Ide, () => UnidadeVendaDR.Ide)}
-                             {SqlJoin.join(SqlJoin.TIPO_JOIN.Left, UnidadeFatorSped.TABLE_ALIAS, () => Fator_Unidade__Ide, () => UnidadeFatorSped.Ide, aliasName: ALIAS_UNIDADEFATOR)}
+                             {SqlJoin.join(SqlJoin.TIPO_JOIN.Left, UnidadeFatorSped.TABLE_ALIAS, () => Fator_Unidade__Ide, () => UnidadeFatorSped.Ide, customJoinField: ALIAS_UNIDADEFATOR)}
                              {SqlJoin.join(SqlJoin.TIPO_JOIN.Left, CESTDR.TABLE_ALIAS, () => CEST, () => CESTDR.Ide)}";
 
         public void buildIndexForCampanhaPromocional(SqlDataReader dr)

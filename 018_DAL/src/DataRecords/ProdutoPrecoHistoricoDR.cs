@@ -42,6 +42,12 @@ namespace DAL.DataRecords
             return tmp;
         }
 
+        // A history read from the movements: nothing is written through this record.
+        public override SqlParameter[] getParameters(ProdutoPrecoHistorico obj) => throw new System.NotImplementedException();
+        public override string allInsert() => throw new System.NotImplementedException();
+        public override string allInsertValues() => throw new System.NotImplementedException();
+        public override string allUpdateValues() => throw new System.NotImplementedException();
+
         public override ProdutoPrecoHistorico fillJoin(SqlDataReader dr)
         {
             var tmp = fill(dr);

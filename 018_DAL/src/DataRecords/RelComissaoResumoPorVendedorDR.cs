@@ -13,6 +13,14 @@ namespace DAL.DataRecords
     /// </summary>
     public class RelComissaoResumoPorVendedorDR : DataRecord<RelComissaoResumoPorVendedor>
     {
+        // A report record: nothing is written through it.
+        public override string PK => throw new NotImplementedException();
+        public override SqlParameter[] getParameters(RelComissaoResumoPorVendedor obj) => throw new NotImplementedException();
+        public override string allInsert() => throw new NotImplementedException();
+        public override string allInsertValues() => throw new NotImplementedException();
+        public override string allUpdateValues() => throw new NotImplementedException();
+        public override string allFields(string alias = null) => throw new NotImplementedException();
+
         public override string TABLE_NAME { get; } = "RelComissaoResumoPorVendedor";
         public override string TABLE_ALIAS { get; } = "RelComissaoResumoPorVendedor AS RelComissaoResumoPorVendedorDR";
 

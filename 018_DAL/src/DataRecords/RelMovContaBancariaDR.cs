@@ -1,3 +1,4 @@
+using System;
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
 using Entity.Reports;
@@ -10,6 +11,15 @@ namespace DAL.DataRecords
     /// </summary>
     public class RelMovContaBancariaDR : DataRecord<RelMovContaBancaria>
     {
+        // A report record: nothing is written through it.
+        public override SqlParameter[] getParameters(RelMovContaBancaria obj) => throw new NotImplementedException();
+        public override string allInsert() => throw new NotImplementedException();
+        public override string allInsertValues() => throw new NotImplementedException();
+        public override string allUpdateValues() => throw new NotImplementedException();
+        public override string allFields(string alias = null) => throw new NotImplementedException();
+        public override RelMovContaBancaria fill(SqlDataReader dr) => throw new NotImplementedException();
+        public override void buildIndex(SqlDataReader dr, string alias = null) => throw new NotImplementedException();
+
         public ContaBancariaDR ContaBancariaDR = new ContaBancariaDR();
         public ContaBancariaMovDR ContaBancariaMovDR = new ContaBancariaMovDR();
         public override string TABLE_NAME { get; } = "RelMovContaBancaria";

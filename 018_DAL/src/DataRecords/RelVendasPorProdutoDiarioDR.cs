@@ -1,3 +1,4 @@
+using System;
 using Entity.Reports;
 using System.Linq.Expressions;
 using DALCore.Databases;
@@ -15,6 +16,16 @@ namespace DAL.DataRecords
     /// </summary>
     public class RelVendasPorProdutoDiarioDR : DataRecord<RelVendasPorProdutoDiario>
     {
+        // A report record: nothing is written through it.
+        public override string TABLE_NAME => throw new NotImplementedException();
+        public override string TABLE_ALIAS => throw new NotImplementedException();
+        public override string PK => throw new NotImplementedException();
+        public override SqlParameter[] getParameters(RelVendasPorProdutoDiario obj) => throw new NotImplementedException();
+        public override string allInsert() => throw new NotImplementedException();
+        public override string allInsertValues() => throw new NotImplementedException();
+        public override string allUpdateValues() => throw new NotImplementedException();
+        public override string allFields(string alias = null) => throw new NotImplementedException();
+
         public ProdutoDR ProdutoDR = new ProdutoDR();
         public MovimentoDR MovimentoDR = new MovimentoDR();
         public Movimento_ProdutoDR Mov_ProdutoDR = new Movimento_ProdutoDR();

@@ -83,13 +83,13 @@ namespace DAL.DataRecords
             return
             @"SELECT 
             " + SqlFunction.getSum(() => MovimentoDR.Peso_Bruto, () => MovimentoDR.Peso_Bruto,
-                sqlField: SqlField.onlyField(() => TotalMovimento__PesoBruto)) + @",
+                customAlias: SqlField.onlyField(() => TotalMovimento__PesoBruto)) + @",
             " + SqlFunction.getSum(() => MovimentoDR.Peso_Liquido, () => MovimentoDR.Peso_Liquido,
-                sqlField: SqlField.onlyField(() => TotalMovimento__PesoLiquido)) + @",
+                customAlias: SqlField.onlyField(() => TotalMovimento__PesoLiquido)) + @",
             " + SqlFunction.getSum(() => MovimentoDR.Total_Final, () => MovimentoDR.Total_Final,
-                sqlField: SqlField.onlyField(() => TotalMovimento__TotalFinal)) + @",
+                customAlias: SqlField.onlyField(() => TotalMovimento__TotalFinal)) + @",
             " + SqlFunction.getCount(() => MovimentoDR.Ide, () => MovimentoDR.Ide,
-                sqlField: SqlField.onlyField(() => TotalMovimento__QtdeMovimento)) + @"
+                customAlias: SqlField.onlyField(() => TotalMovimento__QtdeMovimento)) + @"
             FROM " + MovimentoDR.TABLE_ALIAS + @" 
             WHERE " + SqlField.tableAndField(() => MovimentoDR.Romaneio__Ide) + @" = " + SqlField.tableAndField(() => Ide) + @" AND
             " + SqlFilter.notEqual(() => MovimentoDR.Status);

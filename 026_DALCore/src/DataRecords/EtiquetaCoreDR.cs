@@ -29,6 +29,9 @@ namespace DALCore.DataRecords
         public int ProdutoGrade__Ide;
         public int Sequencia;
 
+        // The employee who printed the label, joined by Funcionario__Ide.
+        public FuncionarioCoreDR FuncionarioDR = new FuncionarioCoreDR();
+
         public override string PK { get => SqlFilter.equalOnlyField(() => Ide); }
 
         public override SqlParameter[] getParameters(Entity.Etiqueta obj) => new[]

@@ -24,6 +24,10 @@ namespace DALCore.DataRecords
         public int Status;
         public int DataAcerto;
 
+        // The loaned movement's product line and its movement.
+        public Movimento_ProdutoCoreDR MovimentoProdutoDR = new Movimento_ProdutoCoreDR();
+        public MovimentoCoreDR MovimentoDR = new MovimentoCoreDR();
+
         public override string PK { get => SqlFilter.equalOnlyField(() => Ide); }
 
         public override SqlParameter[] getParameters(Entity.MovimentoEmprestimoAcerto obj) => new[]

@@ -20,6 +20,9 @@ namespace DALCore.DataRecords
         public int Data;
         public int Data_Alteracao;
         public int Status;
+
+        // The movement (order) whose delivery status this is.
+        public MovimentoCoreDR MovimentoDR = new MovimentoCoreDR();
         public int PendenteIfood;
         public int CodigoTelriBex;
 

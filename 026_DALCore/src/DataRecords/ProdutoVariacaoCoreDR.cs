@@ -23,6 +23,41 @@ namespace DALCore.DataRecords
         public int DataAlteracao;
         public int Status;
 
+        // The records joined to a variation: the child product, its three variation types and
+        // its stock.
+        public ProdutoCoreDR produtoCoreDR = new ProdutoCoreDR();
+        public VariacaoCoreDR variacao1CoreDR = new VariacaoCoreDR();
+        public VariacaoCoreDR variacao2CoreDR = new VariacaoCoreDR();
+        public VariacaoCoreDR variacao3CoreDR = new VariacaoCoreDR();
+        public Estoque_AtualCoreDR EstoqueAtualCoreDR = new Estoque_AtualCoreDR();
+        public ProdutoPrecoCoreDR ProdutoPrecoCoreDR = new ProdutoPrecoCoreDR();
+
+        /// <summary>
+        /// Reads a row indexed by ProdutoVariacaoDR.buildIndexForProdutoVariacao: the variation,
+        /// its child product (the product's ordinals are the Filho ones, built last), the three
+        /// variation types and the child's stock.
+        /// </summary>
+        public ProdutoVariacao fillJoinForProdutoVariacao(SqlDataReader dr)
+        {
+            ProdutoVariacao obj = fill(dr);
+            obj.ProdutoFilho = produtoCoreDR.fill(dr);
+            obj.Variacao1 = variacao1CoreDR.fill(dr);
+            obj.Variacao2 = variacao2CoreDR.fill(dr);
+            obj.Variacao3 = variacao3CoreDR.fill(dr);
+            obj.EstoqueAtual = dr.toDecimal(EstoqueAtualCoreDR.Qtde);
+            return obj;
+        }
+
+        /// <summary>
+        /// As fillJoinForProdutoVariacao, with the child's price (buildIndexForProdutoVariacaoProdutoPreco).
+        /// </summary>
+        public ProdutoVariacao fillJoinForProdutoVariacaoProdutoPreco(SqlDataReader dr)
+        {
+            ProdutoVariacao obj = fillJoinForProdutoVariacao(dr);
+            obj.ProdutoPreco = ProdutoPrecoCoreDR.fill(dr);
+            return obj;
+        }
+
         public override string PK { get => SqlFilter.equalOnlyField(() => Ide); }
 
         public override SqlParameter[] getParameters(Entity.ProdutoVariacao obj) => new[]

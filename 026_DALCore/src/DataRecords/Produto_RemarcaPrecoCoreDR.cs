@@ -24,6 +24,14 @@ namespace DALCore.DataRecords
         public int Margem_Novo;
         public int Funcionario__Ide;
 
+        // The records a price change is listed with: its movement, the product (and the product
+        // it is related to), the price table and the product's price in it.
+        public MovimentoCoreDR MovimentoDR = new MovimentoCoreDR();
+        public ProdutoCoreDR ProdutoDR = new ProdutoCoreDR();
+        public ProdutoCoreDR ProdutoRelacionadoDR = new ProdutoCoreDR();
+        public TabelaPrecoCoreDR TabelaPrecoDR = new TabelaPrecoCoreDR();
+        public ProdutoPrecoCoreDR ProdutoPrecoDR = new ProdutoPrecoCoreDR();
+
         public override string PK { get => SqlFilter.equalOnlyField(() => Ide); }
 
         public override SqlParameter[] getParameters(Entity.Produto_RemarcaPreco obj) => new[]

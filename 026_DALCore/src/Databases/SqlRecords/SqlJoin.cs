@@ -23,7 +23,20 @@ namespace DALCore.Databases.SqlRecords
             [Description("RIGHT")]
             RIGHT = 1,
             [Description("INNER")]
-            INNER = 2
+            INNER = 2,
+            [Description("FULL")]
+            FULL = 3,
+
+            // Other names the callers give the same joins. A plain (JOIN, NENHUM, SIMPLES, EQUAL,
+            // _JOIN) join is an inner join; CROSS is written with an ON, so it joins as INNER too;
+            // the optional (OPC) join keeps the rows that have no match, as a LEFT join does.
+            [Description("LEFT")] LEFT_JOIN = LEFT, [Description("LEFT")] Left = LEFT, [Description("LEFT")] left = LEFT,
+            [Description("LEFT")] _L_JOIN = LEFT, [Description("LEFT")] INNER_JOIN_OPC = LEFT,
+            [Description("RIGHT")] RIGHT_JOIN = RIGHT, [Description("RIGHT")] Right = RIGHT,
+            [Description("INNER")] INNER_JOIN = INNER, [Description("INNER")] INNERJOIN = INNER, [Description("INNER")] InnerJoin = INNER,
+            [Description("INNER")] Inner = INNER, [Description("INNER")] inner = INNER, [Description("INNER")] JOIN = INNER,
+            [Description("INNER")] NENHUM = INNER, [Description("INNER")] SIMPLES = INNER, [Description("INNER")] EQUAL = INNER,
+            [Description("INNER")] _JOIN = INNER, [Description("INNER")] CROSS = INNER
         }
 
         /// <summary>
@@ -41,6 +54,14 @@ namespace DALCore.Databases.SqlRecords
 
             return sql;
         }
+
+        /// <summary>
+        /// The same join with the ON fields first: jt is the join type, aliasTabelaJoin the joined
+        /// table, tableAlias the table joined from and aliasRelacionamento the suffix of the joined
+        /// table's alias.
+        /// </summary>
+        public static string join<T>(Expression<Func<T>> fieldFromON, Expression<Func<T>> fieldJoinON, TIPO_JOIN jt, string aliasTabelaJoin, string tableAlias = "", string aliasRelacionamento = null)
+            => join(jt, aliasTabelaJoin, fieldFromON, fieldJoinON, tableAlias, null, aliasRelacionamento);
 
         /// <summary>
         /// Pairs fieldFromON[i] with fieldJoinON[i] and joins the pairs with AND. Both lists must

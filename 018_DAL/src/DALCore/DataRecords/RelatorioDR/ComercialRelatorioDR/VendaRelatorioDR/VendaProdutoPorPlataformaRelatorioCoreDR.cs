@@ -83,6 +83,12 @@ namespace DALCore.DataRecords.RelatorioDR.ComercialRelatorioDR.VendaRelatorioDR
         }
         #endregion
 
+        // The report is read only: no statement is written from this record.
+        public override string allFields(string alias = null) => throw new NotImplementedException();
+        public override string allInsert() => throw new NotImplementedException();
+        public override string allInsertValues() => throw new NotImplementedException();
+        public override string allUpdateValues() => throw new NotImplementedException();
+
         #region Fill
         /// <summary>
         /// Reads by the ordinals set in buildIndex, so buildIndex must have run on a reader with

@@ -1,0 +1,22 @@
+using System;
+using System.Collections.Generic;
+using Util;
+
+namespace Entity.Reports
+{
+    /// <summary>
+    /// Sales of one day, for the report by weekday.
+    /// </summary>
+    [Serializable]
+    public class VendaDiaSemanaRelatorio
+    {
+        public DateTime Data { get; set; }
+        public decimal Qtde { get; set; }
+        public decimal Valor { get; set; }
+
+        public VendaDiaSemanaRelatorio()
+        {
+            Data = Tool.getDefaultDateTime();
+        }
+    }
+}
