@@ -1,0 +1,11 @@
+using DALCore.Databases;
+
+namespace DAL
+{
+    /// <summary>
+    /// Repository of Movimento_Delivery_Status: the BLL builds each query with DbRepository's members.
+    /// </summary>
+    public class Movimento_Delivery_StatusDAL : DbRepository<Entity.Movimento_Delivery_Status, DataRecords.Movimento_Delivery_StatusDR>
+    {
+    }
+}

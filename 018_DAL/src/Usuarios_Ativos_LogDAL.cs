@@ -1,0 +1,11 @@
+using DALCore.Databases;
+
+namespace DAL
+{
+    /// <summary>
+    /// Repository of Usuarios_Ativos_Log: the BLL builds each query with DbRepository's members.
+    /// </summary>
+    public class Usuarios_Ativos_LogDAL : DbRepository<Entity.Usuarios_Ativos_Log, DataRecords.Usuarios_Ativos_LogDR>
+    {
+    }
+}
