@@ -6,7 +6,7 @@ using DALCore.Interfaces;
 
 namespace DALCore.Databases.SqlRecords
 {
-    public class SqlDbParameter : IDbParameterCore
+    public partial class SqlDbParameter : IDbParameterCore
     {
         public SqlParameter[] createParameterList(string paramName, object paramValue)
             => new[] { createParameter(paramName, paramValue) };

@@ -3,7 +3,7 @@ using System.Linq.Expressions;
 
 namespace DALCore.Databases.SqlRecords
 {
-    public class SqlField
+    public partial class SqlField
     {
         /// <summary>
         /// Returns only the member name: () =&gt; order.Id gives "Id".

@@ -11,7 +11,7 @@ namespace DALCore.Databases.SqlRecords
     /// Every method returns a SQL fragment named after a model property chosen by a lambda, and no
     /// method opens a connection or binds values.
     /// </summary>
-    public class SqlFilter
+    public partial class SqlFilter
     {
         /// <summary>
         /// Doubles single quotes so text can sit inside a SQL string literal. A null value returns

@@ -10,7 +10,7 @@ namespace DALCore.Databases.SqlRecords
     /// Builds JOIN clauses whose ON side uses the same Class+suffix.Property column naming as
     /// SqlFunction.
     /// </summary>
-    public class SqlJoin
+    public partial class SqlJoin
     {
         public enum TIPO_JOIN
         {
@@ -54,6 +54,22 @@ namespace DALCore.Databases.SqlRecords
 
             return sql;
         }
+
+        /// <summary>
+        /// LEFT and INNER joins under their own names.
+        /// </summary>
+        public static string leftJoin<T>(string tabelaAliasJoin, Expression<Func<T>> fieldFromON, Expression<Func<T>> fieldJoinON, string tabelaAliasFrom = "", string customFromField = null, string customJoinField = null)
+            => join(TIPO_JOIN.LEFT, tabelaAliasJoin, fieldFromON, fieldJoinON, tabelaAliasFrom, customFromField, customJoinField);
+
+        public static string innerJoin<T>(string tabelaAliasJoin, Expression<Func<T>> fieldFromON, Expression<Func<T>> fieldJoinON, string tabelaAliasFrom = "", string customFromField = null, string customJoinField = null)
+            => join(TIPO_JOIN.INNER, tabelaAliasJoin, fieldFromON, fieldJoinON, tabelaAliasFrom, customFromField, customJoinField);
+
+        /// <summary>
+        /// LEFT join of the record that the first expression names (its TABLE_ALIAS), on the two
+        /// fields.
+        /// </summary>
+        public static string get<TRecord, T>(Expression<Func<TRecord>> record, Expression<Func<T>> fieldFromON, Expression<Func<T>> fieldJoinON) where TRecord : DALCore.Interfaces.IDataRecord
+            => join(TIPO_JOIN.LEFT, record.Compile()().TABLE_ALIAS, fieldFromON, fieldJoinON);
 
         /// <summary>
         /// The same join with the ON fields first: jt is the join type, aliasTabelaJoin the joined

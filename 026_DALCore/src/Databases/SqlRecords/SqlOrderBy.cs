@@ -3,7 +3,7 @@ using System.Linq.Expressions;
 
 namespace DALCore.Databases.SqlRecords
 {
-    public class SqlOrderBy
+    public partial class SqlOrderBy
     {
         public static string ascending<T>(Expression<Func<T>> memberExpression, string alias = null)
         {
