@@ -1,3 +1,5 @@
+using Entity;
+using System.Collections.Generic;
 using DALCore.Databases;
 
 namespace DAL
@@ -7,5 +9,9 @@ namespace DAL
     /// </summary>
     public class Classificacao_MercadologicaDAL : DbRepository<Entity.Classificacao_Mercadologica, DataRecords.Classificacao_MercadologicaDR>
     {
+        // The BLL sets select, join, where, group, order and the page.
+        public List<Classificacao_Mercadologica> listJoinAdicional() => listJoinGroupOrderByPaginationFill(dr => tbl.buildIndexJoinAdicional(dr), tbl.fillJoinAdicional);
+
+        public List<Classificacao_Mercadologica> listJoinWithoutFoto() => listJoin(tbl.buildIndexJoinWithoutFotos, tbl.fillJoinWithoutFotos);
     }
 }

@@ -1,3 +1,5 @@
+using Entity;
+using System.Collections.Generic;
 using DALCore.Databases;
 
 namespace DAL
@@ -7,5 +9,7 @@ namespace DAL
     /// </summary>
     public class EtiquetaDAL : DbRepository<Entity.Etiqueta, DataRecords.EtiquetaDR>
     {
+        // selectEtiquetaParaImpressao and joinEtiquetaParaImpressao.
+        public List<Etiqueta> listJoinGerenciarEtiquetas() => listJoin(dr => tbl.buildIndexJoinGerenciarEtiqueta(dr), tbl.fillJoinGerenciarEtiqueta);
     }
 }

@@ -1,3 +1,5 @@
+using Entity;
+using System.Collections.Generic;
 using DALCore.Databases;
 
 namespace DAL
@@ -7,5 +9,11 @@ namespace DAL
     /// </summary>
     public class FormaPagamentoDAL : DbRepository<Entity.FormaPagamento, DataRecords.FormaPagamentoDR>
     {
+        // selectDefaultFull and joinDefaultFull: the card administrator with its customer and brand.
+        public FormaPagamento getJoinAdministradoraCompleto() => getJoin(dr => tbl.buildIndexJoinAdministradoraFull(dr), tbl.fillJoinAdministradoraFull);
+
+        public List<FormaPagamento> listJoinOrderByAdministradoraCompleta() => listJoinOrderBy(dr => tbl.buildIndexJoinAdministradoraFull(dr), tbl.fillJoinAdministradoraFull);
+
+        public List<FormaPagamento> listJoinCcmPedido() => listJoin(dr => tbl.buildIndexJoinCcmPedido(dr), tbl.fillJoinCcmPedido);
     }
 }

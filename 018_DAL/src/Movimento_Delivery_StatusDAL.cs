@@ -1,3 +1,5 @@
+using Entity;
+using System.Collections.Generic;
 using DALCore.Databases;
 
 namespace DAL
@@ -7,5 +9,6 @@ namespace DAL
     /// </summary>
     public class Movimento_Delivery_StatusDAL : DbRepository<Entity.Movimento_Delivery_Status, DataRecords.Movimento_Delivery_StatusDR>
     {
+        public List<Movimento_Delivery_Status> listJoinReferenceIfood() => listJoinOrderBy(dr => tbl.buildIndexJoinMovimento(dr), dr => tbl.fillJoinMovimento(dr));
     }
 }

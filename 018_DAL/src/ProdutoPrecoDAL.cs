@@ -1,3 +1,5 @@
+using Entity;
+using System.Collections.Generic;
 using DALCore.Databases;
 
 namespace DAL
@@ -7,5 +9,8 @@ namespace DAL
     /// </summary>
     public class ProdutoPrecoDAL : DbRepository<Entity.ProdutoPreco, DataRecords.ProdutoPrecoDR>
     {
+        public ProdutoPreco getJoinProdutoPromocao() => getJoin(dr => tbl.buildIndexProdutoPrecoJoinProdutoPromocao(dr), tbl.fillProdutoPrecoJoinProdutoPromocao);
+
+        public List<ProdutoPreco> listForMercos() => listJoin(dr => tbl.buildIndexProdutoPrecoForMercos(dr), tbl.fillProdutoPrecoForMercos);
     }
 }

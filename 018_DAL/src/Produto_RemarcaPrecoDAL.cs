@@ -1,3 +1,5 @@
+using Entity;
+using System.Collections.Generic;
 using DALCore.Databases;
 
 namespace DAL
@@ -7,5 +9,6 @@ namespace DAL
     /// </summary>
     public class Produto_RemarcaPrecoDAL : DbRepository<Entity.Produto_RemarcaPreco, DataRecords.Produto_RemarcaPrecoDR>
     {
+        public List<Produto_RemarcaPreco> listJoinReajuste() => listJoinOrderBy(dr => tbl.buildIndexJoinReajuste(dr), tbl.fillJoinReajuste);
     }
 }

@@ -1,3 +1,4 @@
+using Util.Extensions;
 using DALCore.Databases;
 
 namespace DAL
@@ -7,5 +8,9 @@ namespace DAL
     /// </summary>
     public class Usuarios_Ativos_LogDAL : DbRepository<Entity.Usuarios_Ativos_Log, DataRecords.Usuarios_Ativos_LogDR>
     {
+        /// <summary>
+        /// The count that the BLL selects (field) over its grouped subquery (join).
+        /// </summary>
+        public int countDroidAtivados() => db.executeScalar($"SELECT {field} FROM {join}", param.ToArray()).toInt();
     }
 }
