@@ -1,7 +1,7 @@
 using DALCore.Databases;
 using DALCore.DataRecords;
+using DALCore.Databases.SqlRecords;
 using System.Data.SqlClient;
-using DALCore.DataRecords.Dao;
 
 namespace DAL.DataRecords
 {

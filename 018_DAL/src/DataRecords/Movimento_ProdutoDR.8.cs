@@ -1,6 +1,5 @@
 namespace DAL.DataRecords
 {
-    using Entity.Login.get.Bridge;
     using System.Linq.Expressions;
     using DALCore.Databases.SqlRecords;
     using DALCore.Databases;
@@ -207,6 +206,9 @@ namespace DAL.DataRecords
 
 
         #region Programador
+
+        // The Bridge's default branch, whose PriorizarCodigo chooses the code column.
+        private static Filial FilialPadraoObj => Login.get.Bridge.FilialPadraoObj;
 
         /// <summary>
         /// Picks which product code column to use from the branch's PriorizarCodigo setting. The

@@ -11,7 +11,7 @@ namespace DALCore.Databases.SqlRecords
     /// Every method returns a SQL fragment named after a model property chosen by a lambda, and no
     /// method opens a connection or binds values.
     /// </summary>
-    public class SqlFilter
+    public partial class SqlFilter
     {
         /// <summary>
         /// Doubles single quotes so text can sit inside a SQL string literal. A null value returns
@@ -21,6 +21,12 @@ namespace DALCore.Databases.SqlRecords
         {
             return value?.Replace("'", "''");
         }
+
+        /// <summary>
+        /// Parameter name with no alias. With SqlField and SqlFilter both imported (using static),
+        /// a one-argument get is this one, while get with an alias is SqlField.get.
+        /// </summary>
+        public static string get<T>(Expression<Func<T>> memberExpression) => get(memberExpression, null, null);
 
         public static string get<T>
             (Expression<Func<T>> memberExpression, string alias = null, string aliasParameter = null)
