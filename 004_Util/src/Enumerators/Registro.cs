@@ -22,6 +22,7 @@ namespace Util.Enumerators
             Removed = Apagado,
             Inativo = Apagado,
             CANCELADO = Apagado,
+            Bridge_Apagado = Apagado,
 
             ATIVO = Ativo,
             Normal = Ativo,

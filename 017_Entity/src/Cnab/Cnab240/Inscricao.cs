@@ -5,7 +5,9 @@ namespace Entity.Cnab.Cnab240
         public enum TipoInscricao
         {
             Cpf = 1,
-            Cnpj = 2
+            Cnpj = 2,
+            PessoaFisica = Cpf,
+            PessoaJuridica = Cnpj
         };
 
         /// <summary>

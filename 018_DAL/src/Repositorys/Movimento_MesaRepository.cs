@@ -1,0 +1,12 @@
+using DAL.DataRecords;
+using Entity;
+
+namespace DAL.Repositorys
+{
+    /// <summary>
+    /// Repository of Movimento_Mesa for the unit-of-work paths.
+    /// </summary>
+    public class Movimento_MesaRepository : Repository<Movimento_Mesa, Movimento_MesaDR>
+    {
+    }
+}
