@@ -298,7 +298,24 @@ namespace Entity
             GERAL_AND_COZINHA,
             PosDroid,
             Recebiveis,
-            Sorteio
+            Sorteio,
+            /// <summary>The establishment's copy of the ticket.</summary>
+            VIA_ESTABELECIMENTO,
+            // The names the printing code also uses for the same tickets.
+            Venda = GERAL,
+            TICKET = GERAL,
+            NORMAL = GERAL,
+            Nfce = NFCE,
+            TICKET_NFCE = NFCE,
+            CFe = CFE,
+            TICKET_CFE = CFE,
+            OS = ORDEM_SERVICO,
+            RESERVA_BANCADA = ORDEM_SERVICO,
+            FormaPagemento = FORMA_PAGAMENTO,
+            Cozinha = COZINHA,
+            TICKET_COZINHA = COZINHA,
+            CozinhaCancelamento = COZINHA_CANCELAMENTO,
+            Droid = PosDroid
         }
         
         public enum TIPO_PAGINACAO

@@ -89,7 +89,16 @@ namespace Entity
             NONE,
             TODOS,
             TODOS_E_BAIXADOS,
-            TODOS_E_CANCELADOS
+            TODOS_E_CANCELADOS,
+            /// <summary>Orders still being handled (not finished nor cancelled).</summary>
+            PedidosEmAberto,
+            PENDENTE,
+            SALVOS,
+            CANCELADO,
+            FINALIZADOS,
+            TODOS_PEDIDOS,
+            CANCELADOS = CANCELADO,
+            BAIXADOS = FINALIZADOS
         }
 
         public Guid Ide { get; set; }

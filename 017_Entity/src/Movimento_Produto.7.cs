@@ -291,6 +291,8 @@ namespace Entity
             AjusteComplementarEntrada = 71,
             [Description("AS")]
             AjusteComplementarSaida = 72,
+            [Description("C")]
+            CANCELAMENTO_ITEM = CANCELADO,
         }
 
         #endregion

@@ -11,6 +11,7 @@ using Util.Enumerators;
 using DAL;
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
+using FinanceiroContaEnumerators = Entity.Enumerators.FinanceiroContaEnumerators;
 
 namespace BLL
 {

@@ -10,6 +10,7 @@ using System.Data.SqlClient;
 using System.Linq;
 using Util;
 using Util.Extensions;
+using FinanceiroContaEnumerators = Entity.Enumerators.FinanceiroContaEnumerators;
 
 namespace BLL
 {
@@ -20,9 +21,9 @@ namespace BLL
         /// <summary>
         /// Builds the list of fields offered for batch editing of the given accounts.
         /// </summary>
-        public static CustomClasses.ItemCombobox[] fillGridAlterarLote(List<Financeiro_Conta> listFinanceiroConta)
+        public static Util.CustomClasses.ItemCombobox[] fillGridAlterarLote(List<Financeiro_Conta> listFinanceiroConta)
         {
-            var lista = new List<CustomClasses.ItemCombobox>() {
+            var lista = new List<Util.CustomClasses.ItemCombobox>() {
                 FinanceiroContaEnumerators.CamposForEdicaoLoteContaPagarEnumerator.ValorFinal.getItemFromEnum(),
                 FinanceiroContaEnumerators.CamposForEdicaoLoteContaPagarEnumerator.CentroCusto.getItemFromEnum(),
                 FinanceiroContaEnumerators.CamposForEdicaoLoteContaPagarEnumerator.PlanoContaPagamento.getItemFromEnum()
@@ -31,7 +32,7 @@ namespace BLL
             // are always available.
             if (listFinanceiroConta.isNotEmpty())
             {
-                lista.AddRange(new List<CustomClasses.ItemCombobox>() {
+                lista.AddRange(new List<Util.CustomClasses.ItemCombobox>() {
                     FinanceiroContaEnumerators.CamposForEdicaoLoteContaPagarEnumerator.Cliente_Fornecedor.getItemFromEnum(),
                     FinanceiroContaEnumerators.CamposForEdicaoLoteContaPagarEnumerator.DataCaptura.getItemFromEnum(),
                     FinanceiroContaEnumerators.CamposForEdicaoLoteContaPagarEnumerator.DataVencimento.getItemFromEnum(),

@@ -10,6 +10,7 @@ using Util.Extensions;
 using Util.Collections;
 using DALCore.Databases;
 using System.Linq.Expressions;
+using Enumerators = Util.Enumerators;
 
 namespace BLL
 {

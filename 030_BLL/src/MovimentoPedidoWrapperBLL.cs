@@ -318,7 +318,7 @@ namespace BLL
             if (obj.Produto.Combinado)
                 throw new ExceptionFP("Não é permitido lançamento de Combinado.");
         }
-        public static void validAddItemPedido(List<Movimento> listMovimentos, MovimentoPedidoWrapper item, int filial, decimal qtde, Operacao operacao, Cli_For fornecedor, string descricao, DateTime dataprevisao, int tipoPedido,List<ClubCotacao> cotacaoList)
+        public static void validAddItemPedido(List<Movimento> listMovimentos, MovimentoPedidoWrapper item, int filial, decimal qtde, Operacao operacao, Cli_For fornecedor, string descricao, DateTime dataprevisao, int tipoPedido,List<Entity.ClubCotacao> cotacaoList)
         {
 
             // Every movimento in the order shares the first one's date. The first movimento of an
@@ -412,13 +412,13 @@ namespace BLL
         /// changed line, or cancels the existing one, in a transaction. The movimento and quotation
         /// lists passed in are changed in place.
         /// </summary>
-        public static void addItemPedido(List<Movimento> listMovimentos, MovimentoPedidoWrapper item, int filial, decimal qtde, Operacao operacao, Cli_For fornecedor, string descricao, DateTime dataprevisao, int tipoPedido, List<ClubCotacao> cotacaoList, ClubCotacao clubCotacao, string condicoesPagamento)
+        public static void addItemPedido(List<Movimento> listMovimentos, MovimentoPedidoWrapper item, int filial, decimal qtde, Operacao operacao, Cli_For fornecedor, string descricao, DateTime dataprevisao, int tipoPedido, List<Entity.ClubCotacao> cotacaoList, Entity.ClubCotacao clubCotacao, string condicoesPagamento)
         {
             try
             {
                 var Data = listMovimentos.Count > 0 ? listMovimentos.First().Data : DateTime.Now;
                 int pedidoFilial = tipoPedido.Equals(Movimento.TIPO_PEDIDO.Agrupador.toInt()) ? tipoPedido : filial;
-                ClubCotacao cotacao = null;
+                Entity.ClubCotacao cotacao = null;
                 var mov = listMovimentos.FirstOrDefault(i => i.Pedido_Filial.Equals(filial) || i.Pedido_Filial.Equals(tipoPedido)) ?? new Movimento
                 {
                     Ide = Guid.NewGuid(),

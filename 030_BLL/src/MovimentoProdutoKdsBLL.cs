@@ -14,6 +14,7 @@ using Util.Extensions;
 using Util.Enumerators;
 using Util.Exceptions;
 using Util;
+using MovimentoProdutoKdsEnumerators = Entity.Enumerators.MovimentoProdutoKdsEnumerators;
 
 namespace BLL
 {

@@ -194,5 +194,15 @@ namespace Entity.Enumerators
         {
             Recebimento = 2
         }
+
+        /// <summary>
+        /// The ISS CST codes of a service performed abroad (not taxed, taxed): the service's city
+        /// in the NFS-e is then chosen by its own rule.
+        /// </summary>
+        public enum TipoServicoEnumerator
+        {
+            executadoNoExterior = 5,
+            executadoNoExteriorTributado = 6
+        }
     }
 }

@@ -3,6 +3,7 @@
 using System;
 using DALCore.Databases;
 using Entity;
+using Entity.Configs;
 using Entity.Enumerators.PermissionValidatorEnumerators;
 using TIPO_PERMISSAO = Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator;
 

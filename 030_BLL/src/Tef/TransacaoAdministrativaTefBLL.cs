@@ -9,7 +9,6 @@ using System.Windows.Forms;
 using Entity;
 using Util.Exceptions;
 using Util.Extensions;
-using Log = Util.LogFile.LogFileFacade;
 using Muxx.Lib.ValueObjects.Enums;
 using Muxx.Lib.Entities;
 using Entity.Parameter;
