@@ -21,6 +21,23 @@ namespace Entity.Reports
         public decimal movTotalFinal { get; set; }
         public decimal Pix { get; set; }
         public decimal Credito { get; set; }
+        public decimal Entrada_Dinheiro { get; set; }
+        public decimal ContaPagar { get; set; }
+        public decimal TrocoEntrada { get; set; }
+        public decimal Credito_Troca { get; set; }
+        public decimal ContaBancariaEntrada { get; set; }
+        public decimal Credito_Devolucao { get; set; }
+
+        /// <summary>
+        /// Cash net of the change given back.
+        /// </summary>
+        public decimal getDinheiro => Dinheiro - Troco;
+
+        /// <summary>
+        /// The forms that the report does not show on their own: other forms, store credit, bank
+        /// account and the credits of exchanges and returns.
+        /// </summary>
+        public decimal getOutros => Outro + Credito + ContaBancaria + Credito_Troca + Credito_Devolucao;
         public string Tipo__Operacao { get; set; }
         public Caixa Caixa { get; set; }
 
