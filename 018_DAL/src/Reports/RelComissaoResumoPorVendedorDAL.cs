@@ -1,6 +1,8 @@
 using DALCore.Databases;
 using DAL.DataRecords.Reports;
 using Entity.Reports;
+using Entity.GalnoVia;
+using DAL.DataRecords;
 
 namespace DAL.Reports
 {
