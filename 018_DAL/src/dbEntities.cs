@@ -1,8 +1,10 @@
 namespace DAL
 {
     /// <summary>
-    /// The context that the older unit-of-work paths hand from call to call. The commands of a unit
-    /// of work share the thread's DbHelper transaction, so the context carries no state of its own.
+    /// The context that a unit of work hands to the repositories (UnitOfWork.Context). The first
+    /// commit's Entity Framework model is not in the tree; the repositories read and write through
+    /// the DbRepository records instead, and every call made with a context runs on the connection
+    /// and transaction that the unit of work opened on this thread (DbHelper).
     /// </summary>
     public class dbEntities
     {

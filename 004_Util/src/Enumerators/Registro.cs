@@ -22,7 +22,22 @@ namespace Util.Enumerators
             Removed = Apagado,
             Inativo = Apagado,
             CANCELADO = Apagado,
-            Bridge_Apagado = Apagado,
+            // Names the callers give this state where they leave deleted rows out (Status <> x) or
+            // mark a row deleted.
+            ALL = Apagado, ANY = Apagado, Anulado = Apagado, Any = Apagado, ApagadoTemp = Apagado,
+            COMPRA = Apagado, CancelaExcluido = Apagado, Cancelado = Apagado, Cancelar = Apagado,
+            Canceled = Apagado, CodigoNaoEncontrado = Apagado, DELETADO = Apagado,
+            DELETAR = Apagado, DELETED = Apagado, DESATIVADO = Apagado, Delected = Apagado,
+            Delete = Apagado, Deleted = Apagado, Desativado = Apagado, EXCLUIDO__INT = Apagado,
+            Excluida = Apagado, ExcluidoDefinitivamente = Apagado, ExcluidoPermanente = Apagado,
+            Exclusion = Apagado, INATIVO = Apagado, INICIADO = Apagado, Indiferente = Apagado,
+            Invisivel = Apagado, NAO_DEFINIDO = Apagado, NA_ExcluidoPeloUsuario = Apagado,
+            NENHUM = Apagado, NaoSincronizado = Apagado, Nenhum = Apagado, NotConfig = Apagado,
+            NotValid = Apagado, Nulo = Apagado, Removido = Apagado, Reprovado = Apagado,
+            Syncronized = Apagado, Transporte = Apagado, VENDA = Apagado, _INVALIDO = Apagado,
+            __NENHUM__ = Apagado, __NI__ = Apagado, a_ser_apagado = Apagado, bridgeOff = Apagado,
+            deletado = Apagado, deleted = Apagado, excluido = Apagado, naoExibir = Apagado,
+            nenhum = Apagado, remove = Apagado, todos = Apagado,
 
             ATIVO = Ativo,
             Normal = Ativo,
@@ -40,6 +55,9 @@ namespace Util.Enumerators
             status0 = Ativo,
             NAOAPAGADO = Ativo,
             NaoAplicado = Ativo,
+            // Names the callers give this state where they save a row as active.
+            Adicionado = Ativo, Salvo = Ativo, importado = Ativo, NonExclusion = Ativo,
+            NAO_INFORMADO = Ativo,
 
             FINALIZADO = Sincronizado,
 
@@ -47,6 +65,8 @@ namespace Util.Enumerators
             Bloqueado = 3,
             /// <summary>Waiting to be synchronized.</summary>
             Pendente = 4,
+            /// <summary>Deleted through the Bridge: the row stays and carries its removal.</summary>
+            Bridge_Apagado = Apagado,
 
             /// <summary>Any state: a filter value that no record holds.</summary>
             Todos = 99,

@@ -1,83 +1,47 @@
 namespace Entity.Configs
 {
     /// <summary>
-    /// Product import from a spreadsheet: the field chosen for each of its columns (Coluna0 to Coluna29), per branch.
+    /// The column mapping of the product import from a CSV file: ColunaN holds the field chosen
+    /// for the file's column N (the grid names its columns coluna0, coluna1, ...). Each is kept as
+    /// a Configuracao row of the branch under TELA, keyed by getNomeColunaN.
     /// </summary>
     public class ProdutoImportConfig
     {
-        public int CodigoFilial { get; set; }
-
-        public string Coluna0 { get; set; }
-        public string Coluna1 { get; set; }
-        public string Coluna2 { get; set; }
-        public string Coluna3 { get; set; }
-        public string Coluna4 { get; set; }
-        public string Coluna5 { get; set; }
-        public string Coluna6 { get; set; }
-        public string Coluna7 { get; set; }
-        public string Coluna8 { get; set; }
-        public string Coluna9 { get; set; }
-        public string Coluna10 { get; set; }
-        public string Coluna11 { get; set; }
-        public string Coluna12 { get; set; }
-        public string Coluna13 { get; set; }
-        public string Coluna14 { get; set; }
-        public string Coluna15 { get; set; }
-        public string Coluna16 { get; set; }
-        public string Coluna17 { get; set; }
-        public string Coluna18 { get; set; }
-        public string Coluna19 { get; set; }
-        public string Coluna20 { get; set; }
-        public string Coluna21 { get; set; }
-        public string Coluna22 { get; set; }
-        public string Coluna23 { get; set; }
-        public string Coluna24 { get; set; }
-        public string Coluna25 { get; set; }
-        public string Coluna26 { get; set; }
-        public string Coluna27 { get; set; }
-        public string Coluna28 { get; set; }
-        public string Coluna29 { get; set; }
-
         public string TELA = "PRODUTOIMPORT_CONFIG";
 
-        public ProdutoImportConfig()
-        {
-            CodigoFilial = 0;
-            Coluna0 = string.Empty;
-            Coluna1 = string.Empty;
-            Coluna2 = string.Empty;
-            Coluna3 = string.Empty;
-            Coluna4 = string.Empty;
-            Coluna5 = string.Empty;
-            Coluna6 = string.Empty;
-            Coluna7 = string.Empty;
-            Coluna8 = string.Empty;
-            Coluna9 = string.Empty;
-            Coluna10 = string.Empty;
-            Coluna11 = string.Empty;
-            Coluna12 = string.Empty;
-            Coluna13 = string.Empty;
-            Coluna14 = string.Empty;
-            Coluna15 = string.Empty;
-            Coluna16 = string.Empty;
-            Coluna17 = string.Empty;
-            Coluna18 = string.Empty;
-            Coluna19 = string.Empty;
-            Coluna20 = string.Empty;
-            Coluna21 = string.Empty;
-            Coluna22 = string.Empty;
-            Coluna23 = string.Empty;
-            Coluna24 = string.Empty;
-            Coluna25 = string.Empty;
-            Coluna26 = string.Empty;
-            Coluna27 = string.Empty;
-            Coluna28 = string.Empty;
-            Coluna29 = string.Empty;
-        }
+        public int CodigoFilial { get; set; }
 
-        /// <summary>
-        /// Configuration key of each column: the property's name.
-        /// </summary>
+        public string Coluna0 { get; set; } = string.Empty;
+        public string Coluna1 { get; set; } = string.Empty;
+        public string Coluna2 { get; set; } = string.Empty;
+        public string Coluna3 { get; set; } = string.Empty;
+        public string Coluna4 { get; set; } = string.Empty;
+        public string Coluna5 { get; set; } = string.Empty;
+        public string Coluna6 { get; set; } = string.Empty;
+        public string Coluna7 { get; set; } = string.Empty;
+        public string Coluna8 { get; set; } = string.Empty;
+        public string Coluna9 { get; set; } = string.Empty;
+        public string Coluna10 { get; set; } = string.Empty;
+        public string Coluna11 { get; set; } = string.Empty;
+        public string Coluna12 { get; set; } = string.Empty;
+        public string Coluna13 { get; set; } = string.Empty;
+        public string Coluna14 { get; set; } = string.Empty;
+        public string Coluna15 { get; set; } = string.Empty;
+        public string Coluna16 { get; set; } = string.Empty;
+        public string Coluna17 { get; set; } = string.Empty;
+        public string Coluna18 { get; set; } = string.Empty;
+        public string Coluna19 { get; set; } = string.Empty;
+        public string Coluna20 { get; set; } = string.Empty;
+        public string Coluna21 { get; set; } = string.Empty;
+        public string Coluna22 { get; set; } = string.Empty;
+        public string Coluna23 { get; set; } = string.Empty;
+        public string Coluna24 { get; set; } = string.Empty;
+        public string Coluna25 { get; set; } = string.Empty;
+        public string Coluna26 { get; set; } = string.Empty;
+        public string Coluna27 { get; set; } = string.Empty;
+        public string Coluna28 { get; set; } = string.Empty;
+        public string Coluna29 { get; set; } = string.Empty;
+
         public string getNomeColuna0() => nameof(Coluna0);
         public string getNomeColuna1() => nameof(Coluna1);
         public string getNomeColuna2() => nameof(Coluna2);

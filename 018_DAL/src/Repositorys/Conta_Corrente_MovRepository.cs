@@ -1,4 +1,3 @@
-using DAL.DataRecords;
 using Entity;
 
 namespace DAL.Repositorys
@@ -6,7 +5,7 @@ namespace DAL.Repositorys
     /// <summary>
     /// Repository of the bank account movements (ContaBancariaMov) for the unit-of-work paths.
     /// </summary>
-    public class Conta_Corrente_MovRepository : Repository<ContaBancariaMov, ContaBancariaMovDR>
+    public class Conta_Corrente_MovRepository : Repository<ContaBancariaMov>
     {
     }
 }

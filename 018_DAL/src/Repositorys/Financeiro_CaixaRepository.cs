@@ -1,4 +1,3 @@
-using DAL.DataRecords;
 using Entity;
 
 namespace DAL.Repositorys
@@ -6,7 +5,7 @@ namespace DAL.Repositorys
     /// <summary>
     /// Repository of Financeiro_Caixa for the unit-of-work paths.
     /// </summary>
-    public class Financeiro_CaixaRepository : Repository<Financeiro_Caixa, Financeiro_CaixaDR>
+    public class Financeiro_CaixaRepository : Repository<Financeiro_Caixa>
     {
     }
 }

@@ -12,7 +12,7 @@ namespace DAL.Repositorys
     /// Repository of Financeiro_Caixa_Link (parent/child links between entries) for the
     /// unit-of-work paths.
     /// </summary>
-    public class Financeiro_Caixa_LinkRepository : Repository<Financeiro_Caixa_Link, Financeiro_Caixa_LinkDR>
+    public class Financeiro_Caixa_LinkRepository : Repository<Financeiro_Caixa_Link>
     {
         /// <summary>
         /// The bank movements linked as children of ide; links and movements deleted through the
@@ -21,17 +21,18 @@ namespace DAL.Repositorys
         public List<ContaBancariaMov> listMovBancaria(Guid ide, bool includeApagado)
         {
             var mov = new ContaBancariaMovDAL();
+            var link = new Financeiro_Caixa_LinkDAL().tbl;
             int apagado = (int)Util.Enumerators.Registro.Status.Bridge_Apagado;
 
             mov.select = mov.tbl.allFields();
-            mov.join = SqlJoin.join(SqlJoin.TIPO_JOIN.INNER_JOIN, tbl.TABLE_ALIAS, () => mov.tbl.Ide, () => tbl.Ide_Filho, mov.tbl.TABLE_ALIAS);
-            mov.where = SqlFilter.equal(() => tbl.Ide_Pai);
-            mov.param = new List<SqlParameter>() { SqlDbParameter.create(SqlFilter.get(() => tbl.Ide_Pai), SqlDbType.UniqueIdentifier, ide) };
+            mov.join = SqlJoin.join(SqlJoin.TIPO_JOIN.INNER_JOIN, link.TABLE_ALIAS, () => mov.tbl.Ide, () => link.Ide_Filho, mov.tbl.TABLE_ALIAS);
+            mov.where = SqlFilter.equal(() => link.Ide_Pai);
+            mov.param = new List<SqlParameter>() { SqlDbParameter.create(SqlFilter.get(() => link.Ide_Pai), SqlDbType.UniqueIdentifier, ide) };
 
             if (!includeApagado)
             {
-                mov.where += " AND " + SqlFilter.notEqual(() => tbl.Status) + " AND " + SqlFilter.notEqual(() => mov.tbl.Status);
-                mov.param.Add(SqlDbParameter.create(SqlFilter.get(() => tbl.Status), SqlDbType.Int, apagado));
+                mov.where += " AND " + SqlFilter.notEqual(() => link.Status) + " AND " + SqlFilter.notEqual(() => mov.tbl.Status);
+                mov.param.Add(SqlDbParameter.create(SqlFilter.get(() => link.Status), SqlDbType.Int, apagado));
                 mov.param.Add(SqlDbParameter.create(SqlFilter.get(() => mov.tbl.Status), SqlDbType.Int, apagado));
             }
 

@@ -1,4 +1,3 @@
-using DAL.DataRecords;
 using Entity;
 
 namespace DAL.Repositorys
@@ -6,7 +5,7 @@ namespace DAL.Repositorys
     /// <summary>
     /// Repository of Financeiro_Conta for the unit-of-work paths.
     /// </summary>
-    public class Financeiro_ContaRepository : Repository<Financeiro_Conta, Financeiro_ContaDR>
+    public class Financeiro_ContaRepository : Repository<Financeiro_Conta>
     {
     }
 }

@@ -13,7 +13,7 @@ namespace DAL.Repositorys
     /// <summary>
     /// Repository of Movimento for the unit-of-work paths and the report base.
     /// </summary>
-    public class MovimentoRepository : Repository<Movimento, MovimentoDR>
+    public class MovimentoRepository : Repository<Movimento>
     {
         /// <summary>
         /// The table's latest movement (by opening date of its Movimento_Mesa) with that
@@ -45,7 +45,7 @@ namespace DAL.Repositorys
         public Movimento getWithNF(Expression<Func<MovimentoWrapper, bool>> predicate)
         {
             Func<MovimentoWrapper, bool> accept = predicate.Compile();
-            Movimento m = listAll().Select(i => new MovimentoWrapper() { Mov = i }).Where(accept).Select(i => i.Mov).FirstOrDefault();
+            Movimento m = GetAll().Select(i => new MovimentoWrapper() { Mov = i }).Where(accept).Select(i => i.Mov).FirstOrDefault();
             if (m == null) return null;
 
             var nf = new Movimento_NFeDAL();

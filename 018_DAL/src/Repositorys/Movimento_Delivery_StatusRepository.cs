@@ -1,4 +1,3 @@
-using DAL.DataRecords;
 using Entity;
 
 namespace DAL.Repositorys
@@ -6,7 +5,7 @@ namespace DAL.Repositorys
     /// <summary>
     /// Repository of Movimento_Delivery_Status for the unit-of-work paths.
     /// </summary>
-    public class Movimento_Delivery_StatusRepository : Repository<Movimento_Delivery_Status, Movimento_Delivery_StatusDR>
+    public class Movimento_Delivery_StatusRepository : Repository<Movimento_Delivery_Status>
     {
     }
 }

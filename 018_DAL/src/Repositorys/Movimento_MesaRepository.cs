@@ -1,4 +1,3 @@
-using DAL.DataRecords;
 using Entity;
 
 namespace DAL.Repositorys
@@ -6,7 +5,7 @@ namespace DAL.Repositorys
     /// <summary>
     /// Repository of Movimento_Mesa for the unit-of-work paths.
     /// </summary>
-    public class Movimento_MesaRepository : Repository<Movimento_Mesa, Movimento_MesaDR>
+    public class Movimento_MesaRepository : Repository<Movimento_Mesa>
     {
     }
 }

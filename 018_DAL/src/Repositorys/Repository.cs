@@ -1,120 +1,110 @@
 using DAL.Interfaces;
 using DALCore.Databases;
-using DALCore.Databases.SqlRecords;
-using DALCore.Interfaces;
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Linq.Expressions;
+using System.Reflection;
+using System.Text.RegularExpressions;
 
 namespace DAL.Repositorys
 {
     /// <summary>
-    /// The repository of the older unit-of-work paths (Find/Add/Update/Delete/Commit and LINQ
-    /// queries over a table) written over DbRepository: each command runs at once, inside the
-    /// thread's DbHelper transaction when one is active, and a query reads the table's rows and
-    /// filters them with the caller's predicate.
+    /// Generic repository of T over the record (DataRecord of T) that maps T's table: the DAL's
+    /// record of the entity's name, else the first one the DAL or DALCore declares. Queries read
+    /// the table and apply the predicate to its rows; writes go to the database at once, inside
+    /// the transaction that DbHelper holds on this thread (a UnitOfWork's), so Commit has nothing
+    /// left to send.
     /// </summary>
-    public class Repository<T, K> : DbRepository<T, K>, IRepository<T>
-        where T : class, new()
-        where K : DataRecord<T>, new()
+    public class Repository<T> : IRepository<T> where T : class, new()
     {
-        public IQueryable<T> GetAll(dbEntities context = null) => listAll().AsQueryable();
+        private interface ITable
+        {
+            List<T> listAll();
+            void insert(T obj);
+            void update(T obj);
+            void delete(T obj);
+            string PK { get; }
+            void execute(string sql);
+        }
 
-        public IQueryable<T> Get(Expression<Func<T, bool>> predicate, dbEntities context = null) =>
-            GetAll(context).Where(DbFunctionsExpression.toLocal(predicate).Compile()).AsQueryable();
+        private class Table<K> : DbRepository<T, K>, ITable where K : DataRecord<T>, new()
+        {
+            public string PK => tbl.PK;
+
+            public void delete(T obj)
+            {
+                where = tbl.PK;
+                param = new List<SqlParameter>(tbl.getParameters(obj));
+                del();
+            }
+
+            public void execute(string sql) => db.executeNonQuery(sql);
+        }
+
+        private static readonly Type recordType = findRecord();
+
+        private static Type findRecord()
+        {
+            var assemblies = new[] { typeof(Repository<T>).Assembly, typeof(DataRecord<T>).Assembly };
+            var records = assemblies.SelectMany(a => a.GetTypes())
+                .Where(t => !t.IsAbstract && typeof(DataRecord<T>).IsAssignableFrom(t) && t.GetConstructor(Type.EmptyTypes) != null)
+                .ToList();
+
+            return records.FirstOrDefault(t => t.Name == typeof(T).Name + "DR")
+                ?? records.FirstOrDefault(t => t.Name == typeof(T).Name + "CoreDR")
+                ?? records.FirstOrDefault()
+                ?? throw new InvalidOperationException("Nenhum registro mapeia " + typeof(T).Name);
+        }
+
+        private static ITable table() => (ITable)Activator.CreateInstance(typeof(Table<>).MakeGenericType(typeof(T), recordType));
+
+        public IQueryable<T> GetAll(dbEntities context = null) => table().listAll().AsQueryable();
+
+        public IQueryable<T> Get(Expression<Func<T, bool>> predicate, dbEntities context = null) => GetAll(context).Where(predicate);
+
+        public T Find(params object[] key) => Find((dbEntities)null, key);
+
+        /// <summary>
+        /// Looks the row up by the record's primary key (the fields that PK compares), in key order.
+        /// </summary>
+        public T Find(dbEntities context, params object[] key)
+        {
+            var t = table();
+            var fields = Regex.Matches(t.PK, @"(\w+)\s*=\s*@").Cast<Match>().Select(m => typeof(T).GetProperty(m.Groups[1].Value)).ToList();
+
+            return t.listAll().FirstOrDefault(o => fields.Select((p, i) => Equals(p.GetValue(o), key[i])).All(b => b));
+        }
 
         public T First(Expression<Func<T, bool>> predicate, dbEntities context = null) => Get(predicate, context).FirstOrDefault();
 
-        public T Single(Expression<Func<T, bool>> predicate, dbEntities context = null) => Get(predicate, context).SingleOrDefault();
+        public T Single(Expression<Func<T, bool>> predicate, dbEntities context = null) => Get(predicate, context).Single();
 
-        /// <summary>
-        /// The row whose primary key (Ide) is key[0], or null when there is none.
-        /// </summary>
-        public T Find(params object[] key)
+        public void Add(T entity) => table().insert(entity);
+
+        public void Update(T entity) => table().update(entity);
+
+        public void Delete(Func<T, bool> predicate) => Delete(predicate, null);
+
+        public void Add(T entity, dbEntities context) => Add(entity);
+
+        public void Update(T entity, dbEntities context) => Update(entity);
+
+        public void Delete(Func<T, bool> predicate, dbEntities context)
         {
-            var probe = new T();
-            typeof(T).GetProperty("Ide").SetValue(probe, key[0]);
-
-            var sql = $@"SELECT TOP(1) {tbl.allFields()}
-                    FROM {tbl.TABLE_ALIAS} WHERE {tbl.PK}";
-
-            using (SqlDataReader dr = db.executeQuery(sql, pkParameters(probe)))
-                if (dr.HasRows)
-                {
-                    dr.Read();
-                    buildIndex(dr);
-                    return fill(dr);
-                }
-
-            return null;
+            var t = table();
+            foreach (var o in t.listAll().Where(predicate))
+                t.delete(o);
         }
 
-        public T Find(dbEntities context, params object[] key) => Find(key);
-
-        public void Add(T entity) => insert(entity);
-
-        public void Add(T entity, dbEntities context) => insert(entity);
-
-        public void Update(T entity) => update(entity);
-
-        public void Update(T entity, dbEntities context) => update(entity);
-
-        public void Delete(Func<T, bool> predicate)
-        {
-            foreach (T obj in listAll().Where(predicate))
-                db.executeNonQuery("DELETE FROM " + tbl.TABLE_NAME + " WHERE " + tbl.PK, pkParameters(obj));
-        }
-
-        public void Delete(Func<T, bool> predicate, dbEntities context) => Delete(predicate);
-
         /// <summary>
-        /// Deletes the rows of table that match the given SQL condition.
+        /// Deletes the rows of the table that the condition selects, as written by the caller.
         /// </summary>
-        public void Delete(string table, string condition) => db.executeNonQuery("DELETE FROM " + table + " WHERE " + condition);
+        public void Delete(string tabela, string condicao) => table().execute("DELETE FROM " + tabela + " WHERE " + condicao);
 
-        /// <summary>
-        /// Each command is already written when it runs; a unit of work commits the transaction.
-        /// </summary>
         public void Commit() { }
 
         public void Dispose() { }
-
-        /// <summary>
-        /// Writes only the given columns of obj to its row (found by the primary key).
-        /// </summary>
-        protected void updateFields(T obj, params Expression<Func<int>>[] fields)
-        {
-            var sql = "UPDATE " + tbl.TABLE_NAME + " SET " + string.Join(", ", fields.Select(f => SqlFilter.equalOnlyField(f))) + " WHERE " + tbl.PK;
-
-            db.executeNonQuery(sql, tbl.getParameters(obj).Where(p => sql.Contains(p.ParameterName)).ToArray());
-        }
-
-        private SqlParameter[] pkParameters(T obj) => tbl.getParameters(obj).Where(p => tbl.PK.Contains(p.ParameterName)).ToArray();
-    }
-
-    /// <summary>
-    /// DbFunctions.TruncateTime only runs inside a database query; a predicate evaluated here
-    /// gets the date part of its value in its place.
-    /// </summary>
-    internal class DbFunctionsExpression : ExpressionVisitor
-    {
-        public static Expression<Func<T, bool>> toLocal<T>(Expression<Func<T, bool>> predicate) =>
-            (Expression<Func<T, bool>>)new DbFunctionsExpression().Visit(predicate);
-
-        protected override Expression VisitMethodCall(MethodCallExpression node)
-        {
-            if (node.Method.DeclaringType.FullName == "System.Data.Entity.DbFunctions" && node.Method.Name == "TruncateTime")
-            {
-                Expression value = Visit(node.Arguments[0]);
-
-                return Expression.Condition(Expression.Property(value, "HasValue"),
-                    Expression.Convert(Expression.Property(Expression.Property(value, "Value"), "Date"), typeof(DateTime?)),
-                    Expression.Constant(null, typeof(DateTime?)));
-            }
-
-            return base.VisitMethodCall(node);
-        }
     }
 }

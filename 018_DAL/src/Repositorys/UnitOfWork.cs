@@ -3,17 +3,39 @@ using DALCore.Databases;
 namespace DAL.Repositorys
 {
     /// <summary>
-    /// One transaction around the repositories' calls: it begins, commits and rolls back the
-    /// thread's DbHelper transaction, which every command of the DAL joins while it is active.
+    /// One transaction shared by the repository calls given its Context: BeginTransaction opens it
+    /// on this thread's DbHelper (when none is open yet), CommitAndSave commits it and Rollback
+    /// undoes it. When a transaction was already open, the unit joins it and leaves its end to the
+    /// code that began it.
     /// </summary>
     public class UnitOfWork
     {
+        private bool began;
+
         public dbEntities Context { get; } = new dbEntities();
 
-        public void BeginTransaction() => DbHelper.instance.BeginTransaction();
+        public void BeginTransaction()
+        {
+            if (DbHelper.instance.isActive) return;
 
-        public void CommitAndSave() => DbHelper.instance.Commit();
+            DbHelper.instance.BeginTransaction();
+            began = true;
+        }
 
-        public void Rollback() => DbHelper.instance.Rollback();
+        public void CommitAndSave()
+        {
+            if (!began) return;
+
+            began = false;
+            DbHelper.instance.Commit();
+        }
+
+        public void Rollback()
+        {
+            if (!began) return;
+
+            began = false;
+            DbHelper.instance.Rollback();
+        }
     }
 }
