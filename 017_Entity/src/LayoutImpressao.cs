@@ -283,24 +283,12 @@ namespace Entity
             [Description("Cozinha")]
             COZINHA,
             [Description("Sorteio")]
-            Sorteio
+            Sorteio,
+            RECEBIVEL = RECEBIVEIS
         }
         
         public enum TIPO_IMPRESSAO_TICKET
         {
-            GERAL,
-            ORDEM_SERVICO,
-            FORMA_PAGAMENTO,
-            NFCE,
-            CFE,
-            COZINHA,
-            COZINHA_CANCELAMENTO,
-            GERAL_AND_COZINHA,
-            PosDroid,
-            Recebiveis,
-            Sorteio,
-            /// <summary>The establishment's copy of the ticket.</summary>
-            VIA_ESTABELECIMENTO,
             // The names the printing code also uses for the same tickets.
             Venda = GERAL,
             TICKET = GERAL,
@@ -315,7 +303,27 @@ namespace Entity
             Cozinha = COZINHA,
             TICKET_COZINHA = COZINHA,
             CozinhaCancelamento = COZINHA_CANCELAMENTO,
-            Droid = PosDroid
+            Droid = PosDroid,
+            /// <summary>The establishment's copy of the ticket.</summary>
+            VIA_ESTABELECIMENTO = 100,
+
+            GERAL = 0,
+            ORDEM_SERVICO,
+            FORMA_PAGAMENTO,
+            NFCE,
+            CFE,
+            COZINHA,
+            COZINHA_CANCELAMENTO,
+            GERAL_AND_COZINHA,
+            PosDroid,
+            Recebiveis,
+            Sorteio,
+            PDV = GERAL,
+            COMPLETO = GERAL,
+            NAO_FISCAL = GERAL,
+            Consumidor = GERAL,
+            SORTEIO = Sorteio,
+            TICKET_SORTEIO = Sorteio
         }
         
         public enum TIPO_PAGINACAO

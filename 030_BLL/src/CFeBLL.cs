@@ -16,6 +16,7 @@ using Util.Enumerators;
 using Util.Exceptions;
 using Util.Extensions;
 using Zen.Barcode;
+using MovimentoEnumerators = Entity.Enumerators.MovimentoEnumerators;
 
 namespace BLL
 {

@@ -14,6 +14,10 @@ using Entity.Enumerators;
 using Entity.Factory;
 using DAL.Repositorys;
 using OfxSharpLib;
+using ContaBancariaMovEnumerators = Entity.Enumerators.ContaBancariaMovEnumerators;
+using FinanceiroContaEnumerators = Entity.Enumerators.FinanceiroContaEnumerators;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
+using Util.Extensions;
 
 namespace BLL
 {
@@ -45,9 +49,9 @@ namespace BLL
         {
             var db = new ContaBancariaMovDAL();
 
-            db.where = "(" + db.tbl.Ide.equal() + ")";
+            db.where = "(" + SqlFilter.equal(() => db.tbl.Ide) + ")";
             db.param = new List<SqlParameter>() {
-                DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.Ide.getColumn(), System.Data.SqlDbType.UniqueIdentifier, obj.Ide) };
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), System.Data.SqlDbType.UniqueIdentifier, obj.Ide) };
 
             var r = db.notExists();
 
@@ -128,9 +132,9 @@ namespace BLL
         public static void del(Guid pk)
         {
             var db = new ContaBancariaMovDAL();
-            db.where = "(" + db.tbl.Ide.equalOnlyField() + ")";
+            db.where = "(" + SqlFilter.equalOnlyField(() => db.tbl.Ide) + ")";
             db.param = new List<SqlParameter>() {
-                DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.Ide.getColumn(), System.Data.SqlDbType.UniqueIdentifier, pk) };
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), System.Data.SqlDbType.UniqueIdentifier, pk) };
             db.del();
         }
 
@@ -145,20 +149,20 @@ namespace BLL
             // time is stamped.
             if (!Login.get.BridgeOn)
             {
-                db.where = db.tbl.Ide.inForGuidOnlyField(listIde) + " AND " + db.tbl.Status.notEqualOnlyField();
-                db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.Status.getColumn(), System.Data.SqlDbType.Int, Registro.Status.Excluido.toInt()));
+                db.where = SqlFilter.inForGuidOnlyField(() => db.tbl.Ide, listIde) + " AND " + SqlFilter.notEqualOnlyField(() => db.tbl.Status);
+                db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Registro.Status.Excluido.toInt()));
                 db.del();
             }
             else
             {
-                db.field = db.tbl.Status.equalOnlyField() + @", 
-                              " + db.tbl.DataAlteracao.equalOnlyField();
+                db.field = SqlFilter.equalOnlyField(() => db.tbl.Status) + @", 
+                              " + SqlFilter.equalOnlyField(() => db.tbl.DataAlteracao);
 
-               db.where = (db.tbl.Ide.inForGuidOnlyField(listIde) ?? "");
+               db.where = (SqlFilter.inForGuidOnlyField(() => db.tbl.Ide, listIde) ?? "");
 
                 db.param = new List<SqlParameter>() {
-				    DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.Status.getColumn(), System.Data.SqlDbType.Int, Registro.Status.Excluido.toInt()),
-				    DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.DataAlteracao.getColumn(), System.Data.SqlDbType.DateTime, DateTime.Now)};
+				    DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Registro.Status.Excluido.toInt()),
+				    DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao), System.Data.SqlDbType.DateTime, DateTime.Now)};
 
                 db.updateField();
             }
@@ -184,12 +188,12 @@ namespace BLL
             var db = new ContaBancariaMovDAL();
             db.select = db.tbl.allFieldsJoin();
             db.join = db.tbl.joinDefault();
-            db.where = "(" + db.tbl.Ide.equal() + @") AND 
-                          (" + db.tbl.Status.notEqual() + ")";
+            db.where = "(" + SqlFilter.equal(() => db.tbl.Ide) + @") AND 
+                          (" + SqlFilter.notEqual(() => db.tbl.Status) + ")";
 
             db.param = new List<SqlParameter>() {
-                    DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.Ide.getColumn(), System.Data.SqlDbType.UniqueIdentifier, pk),
-                    DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.Status.getColumn(), System.Data.SqlDbType.Int, Registro.Status.Excluido.toInt())};
+                    DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), System.Data.SqlDbType.UniqueIdentifier, pk),
+                    DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Registro.Status.Excluido.toInt())};
 
             return fill(db.getJoin());
         }
@@ -197,11 +201,11 @@ namespace BLL
         public static Entity.ContaBancariaMov getLight(Guid pk)
         {
             var db = new ContaBancariaMovDAL();
-            db.where = db.tbl.Ide.equal() + " AND " + db.tbl.Status.notEqual();
+            db.where = SqlFilter.equal(() => db.tbl.Ide) + " AND " + SqlFilter.notEqual(() => db.tbl.Status);
 
             db.param = new List<SqlParameter>() {
-                    DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.Ide.getColumn(), System.Data.SqlDbType.UniqueIdentifier, pk),
-                    DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.Status.getColumn(), System.Data.SqlDbType.Int, Registro.Status.Excluido.toInt())};
+                    DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), System.Data.SqlDbType.UniqueIdentifier, pk),
+                    DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Registro.Status.Excluido.toInt())};
 
             return db.get();
         }
@@ -214,24 +218,24 @@ namespace BLL
         public static Entity.ContaBancariaMov getLight(Guid contaIde, DateTime data, string checkNum, string transactionId, decimal valor, string memo)
         {
             var db = new ContaBancariaMovDAL();
-            db.where = "(" + db.tbl.ContaBancaria__Ide.equal() + @") AND 
-                        (" + db.tbl.OfxData.equalOnlyDate() + @") AND 
-                        (" + db.tbl.OfxCheckNum.equal() + @") AND 
-                        (" + db.tbl.OfxTransactionId.equal() + @") AND 
-                        (" + db.tbl.OfxValor.equal() + @") AND 
-                        (" + db.tbl.OfxMemo.equal() + @") AND
-                        (" + db.tbl.Importado.equal() + @") AND
-                        (" + db.tbl.Status.notEqual() + ")";
+            db.where = "(" + SqlFilter.equal(() => db.tbl.ContaBancaria__Ide) + @") AND 
+                        (" + SqlFilter.equalOnlyDate(() => db.tbl.OfxData) + @") AND 
+                        (" + SqlFilter.equal(() => db.tbl.OfxCheckNum) + @") AND 
+                        (" + SqlFilter.equal(() => db.tbl.OfxTransactionId) + @") AND 
+                        (" + SqlFilter.equal(() => db.tbl.OfxValor) + @") AND 
+                        (" + SqlFilter.equal(() => db.tbl.OfxMemo) + @") AND
+                        (" + SqlFilter.equal(() => db.tbl.Importado) + @") AND
+                        (" + SqlFilter.notEqual(() => db.tbl.Status) + ")";
 
             db.param = new List<SqlParameter>() {
-                    DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.ContaBancaria__Ide.getColumn(), System.Data.SqlDbType.UniqueIdentifier, contaIde),
-                    DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.OfxData.getColumn(), System.Data.SqlDbType.DateTime, data.Date),
-                    DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.OfxCheckNum.getColumn(), System.Data.SqlDbType.VarChar, checkNum),
-                    DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.OfxTransactionId.getColumn(), System.Data.SqlDbType.VarChar, transactionId),
-                    DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.OfxValor.getColumn(), System.Data.SqlDbType.Decimal, valor),
-                    DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.OfxMemo.getColumn(), System.Data.SqlDbType.VarChar, memo),
-                    DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.Importado.getColumn(), System.Data.SqlDbType.Bit, true),
-                    DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.Status.getColumn(), System.Data.SqlDbType.Int, Registro.Status.Excluido.toInt())};
+                    DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.ContaBancaria__Ide), System.Data.SqlDbType.UniqueIdentifier, contaIde),
+                    DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.OfxData), System.Data.SqlDbType.DateTime, data.Date),
+                    DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.OfxCheckNum), System.Data.SqlDbType.VarChar, checkNum),
+                    DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.OfxTransactionId), System.Data.SqlDbType.VarChar, transactionId),
+                    DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.OfxValor), System.Data.SqlDbType.Decimal, valor),
+                    DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.OfxMemo), System.Data.SqlDbType.VarChar, memo),
+                    DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.Importado), System.Data.SqlDbType.Bit, true),
+                    DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Registro.Status.Excluido.toInt())};
 
             return db.get();
         }
@@ -240,18 +244,18 @@ namespace BLL
         {
             var db = new ContaBancariaMovDAL();
             db.select = db.tbl.allFields();
-            db.where = db.tbl.Data.betweenOnlyDate("IN", "FN") + @" AND 
-                          " + db.tbl.ContaBancaria__Ide.equal() + @" AND 
-                          " + db.tbl.Status.notEqual();
+            db.where = SqlFilter.betweenOnlyDate(() => db.tbl.Data, null, "IN", "FN") + @" AND 
+                          " + SqlFilter.equal(() => db.tbl.ContaBancaria__Ide) + @" AND 
+                          " + SqlFilter.notEqual(() => db.tbl.Status);
 
             db.param = new List<SqlParameter>() {
-                    DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.Data.getColumn("IN"),  System.Data.SqlDbType.DateTime, periodo.StartDate.Date),
-                    DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.Data.getColumn("FN"), System.Data.SqlDbType.DateTime, periodo.EndDate.Date),
-                    DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.ContaBancaria__Ide.getColumn(), System.Data.SqlDbType.UniqueIdentifier, contaCorrente.Ide),
-                    DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.Status.getColumn(), System.Data.SqlDbType.Int, Registro.Status.Excluido.toInt())};            
+                    DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data, "IN"),  System.Data.SqlDbType.DateTime, periodo.StartDate.Date),
+                    DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data, "FN"), System.Data.SqlDbType.DateTime, periodo.EndDate.Date),
+                    DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.ContaBancaria__Ide), System.Data.SqlDbType.UniqueIdentifier, contaCorrente.Ide),
+                    DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Registro.Status.Excluido.toInt())};            
 
-            db.orderby = db.tbl.Data.ascending() + @", 
-                            " + db.tbl.Valor.descending();
+            db.orderby = SqlOrderBy.ascending(() => db.tbl.Data) + @", 
+                            " + SqlOrderBy.descending(() => db.tbl.Valor);
 
             var log = db.listOrderBy();
            
@@ -278,11 +282,11 @@ namespace BLL
             if (ides.Any() == false)
                 return new List<Entity.ContaBancariaMov>();
 
-            db.where = db.tbl.Ide.inForGuid(ides) + @" AND 
-                          " + db.tbl.Status.notEqual();
+            db.where = SqlFilter.inForGuid(() => db.tbl.Ide, ides) + @" AND 
+                          " + SqlFilter.notEqual(() => db.tbl.Status);
 
             db.param = new List<SqlParameter>() {
-				DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.Status.getColumn(), System.Data.SqlDbType.Int, Registro.Status.Excluido.toInt())};
+				DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Registro.Status.Excluido.toInt())};
 
             return db.list();
         }
@@ -322,15 +326,15 @@ namespace BLL
         public static decimal getSaldo_Inicial(DateTime datain, ContaBancaria contaCorrente)
         {
             var db = new ContaBancariaMovDAL();
-            db.field = db.tbl.Valor.getSum(db.tbl.Valor) ?? "";
-            db.where = db.tbl.Data.less() + @" AND 
-                          " + db.tbl.ContaBancaria__Ide.equal() + @" AND 
-                          " + db.tbl.Status.notEqual();
+            db.field = SqlFunction.getSum(() => db.tbl.Valor, () => db.tbl.Valor) ?? "";
+            db.where = SqlFilter.less(() => db.tbl.Data) + @" AND 
+                          " + SqlFilter.equal(() => db.tbl.ContaBancaria__Ide) + @" AND 
+                          " + SqlFilter.notEqual(() => db.tbl.Status);
 
             db.param = new List<SqlParameter>() {
-                DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.Data.getColumn(), System.Data.SqlDbType.DateTime, datain.Date),
-                DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.ContaBancaria__Ide.getColumn(), System.Data.SqlDbType.UniqueIdentifier, contaCorrente.Ide),
-                DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.Status.getColumn(), System.Data.SqlDbType.Int, Registro.Status.Excluido.toInt())};
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data), System.Data.SqlDbType.DateTime, datain.Date),
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.ContaBancaria__Ide), System.Data.SqlDbType.UniqueIdentifier, contaCorrente.Ide),
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Registro.Status.Excluido.toInt())};
 
             return db.execScalarDecimal();
         }
@@ -379,9 +383,9 @@ namespace BLL
         {
             var db = new ContaBancariaMovDAL();
 
-            db.where = "(" + db.tbl.ContaBancaria__Ide.equal() + ")";
+            db.where = "(" + SqlFilter.equal(() => db.tbl.ContaBancaria__Ide) + ")";
             db.param = new List<SqlParameter>() {
-                DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.ContaBancaria__Ide.getColumn(), System.Data.SqlDbType.UniqueIdentifier, ide)};
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.ContaBancaria__Ide), System.Data.SqlDbType.UniqueIdentifier, ide)};
 
             var r = db.exists();
 
@@ -534,12 +538,12 @@ namespace BLL
 
             var db = new ContaBancariaMovDAL();
 
-            db.where = db.tbl.Ide.inForGuid(ideListContaBancariaMov) + @" AND 
-                            " + db.tbl.Status.notEqual();
+            db.where = SqlFilter.inForGuid(() => db.tbl.Ide, ideListContaBancariaMov) + @" AND 
+                            " + SqlFilter.notEqual(() => db.tbl.Status);
 
             db.param = new List<SqlParameter>()
             {
-                DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.Status.getColumn(), System.Data.SqlDbType.Int, Registro.Status.Excluido.toInt())
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Registro.Status.Excluido.toInt())
             };
 
             var r = db.list();

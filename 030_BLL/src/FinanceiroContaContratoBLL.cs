@@ -21,6 +21,7 @@ using System.IO;
 using System.Threading.Tasks;
 using System.Threading;
 using System.IO.Compression;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace BLL
 {

@@ -10,6 +10,7 @@ using System.Data.SqlClient;
 using System.Data;
 using Util;
 using Entity.Enumerators.FinanceiroContaEnumerators;
+using CaixaMovEnumerators = Entity.Enumerators.FinanceiroContaEnumerators.CaixaMovEnumerators;
 
 namespace BLL
 {

@@ -16,6 +16,7 @@ using static Entity.Movimento;
 using static Entity.Movimento_Financeiro;
 using static Util.Enumerators.Registro;
 using static Util.Extensions.BoolExtension;
+using Entity.Reports;
 
 namespace BLL
 {

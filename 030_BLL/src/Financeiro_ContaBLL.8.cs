@@ -11,6 +11,7 @@ using static DALCore.Databases.SqlRecords.SqlOrderBy;
 using static DALCore.Databases.SqlRecords.SqlField;
 using static DALCore.Databases.SqlRecords.SqlOrderBy;
 using Util.Exceptions;
+using Util.Extensions;
 
 namespace BLL
 {

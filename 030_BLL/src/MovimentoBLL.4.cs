@@ -6,6 +6,7 @@ using System;
 using System.Data.SqlClient;
 using Util.Enumerators;
 using Util.Extensions;
+using SqlRecords = DALCore.Databases.SqlRecords;
 
 namespace BLL
 {

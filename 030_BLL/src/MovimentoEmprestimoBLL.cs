@@ -23,6 +23,9 @@ using Util.CustomClasses;
 
 using BLL.Configs;
 using Entity.Models.View.MedicaoViewModels;
+using ConfiguracaoEnumerators = Entity.Enumerators.ConfiguracaoEnumerators;
+using MedicaoEnumerators = Entity.Enumerators.MedicaoEnumerators;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace BLL
 {

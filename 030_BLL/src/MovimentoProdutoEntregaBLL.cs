@@ -16,6 +16,9 @@ using Util.Extensions;
 using Entity.Models.View.MovimentoProdutoEntregaViewModels;
 using Entity.Models.View.MovimentoProdutoViewModels;
 using Entity.Models.View.ProdutoViewModel;
+using MovimentoProdutoEncomendaEnumerators = Entity.Enumerators.MovimentoProdutoEncomendaEnumerators;
+using MovimentoProdutoEntregaEnumerators = Entity.Enumerators.MovimentoProdutoEntregaEnumerators;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace BLL
 {

@@ -22,6 +22,8 @@ using BLL;
 
 using Entity.Configs;
 using Entity.Sped.ViewModel;
+using FinanceiroContaEnumerators = Entity.Enumerators.FinanceiroContaEnumerators;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace BLL
 {

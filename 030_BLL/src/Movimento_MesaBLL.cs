@@ -26,6 +26,7 @@ using DALCore.Databases.SqlRecords;
 using DALCore.DataRecords;
 using Entity.Models.View.MovimentoProdutoViewModels;
 using Entity.Models.View.CatracaViewModels;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace BLL
 {

@@ -17,6 +17,7 @@ using Util;
 using Util.Enumerators;
 using Util.Exceptions;
 using Util.Extensions;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace BLL
 {

@@ -20,6 +20,7 @@ using Newtonsoft.Json.Linq;
 using System.IO.Compression;
 using System.Security.Cryptography;
 using static Entity.Enumerators.DfeEnumerators.TipoServicoEnumerator;
+using Util.Extensions;
 
 namespace BLL
 {

@@ -3,6 +3,7 @@ using Util;
 using System;
 using BLL.NFe.XML;
 using System.Linq;
+using Util.Extensions;
 
 namespace BLL
 {

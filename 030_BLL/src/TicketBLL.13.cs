@@ -9,6 +9,7 @@ using Entity.Models.View.CaixaResumoDeMovimentosViewModels;
 using System.Linq;
 using Util.Extensions;
 using Util.Exceptions;
+using Properties = Entity.Properties;
 
 namespace BLL
 {

@@ -10,6 +10,7 @@ using Util;
 using Util.Exceptions;
 using static Entity.Adicional;
 using static Entity.Movimento_Produto;
+using Util.Extensions;
 
 namespace BLL
 {

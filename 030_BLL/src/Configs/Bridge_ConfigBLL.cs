@@ -10,6 +10,9 @@ namespace BLL.Configs
     using Entity.Enumerators.BridgeEnumerators;
     using ConstantManager;
     using ApiNuvemShop.Response;
+    using DALCore.Databases.SqlRecords;
+    using ImendesEnumerators = Entity.Enumerators.BridgeEnumerators.ImendesEnumerators;
+    using Util.Extensions;
 
     public class Bridge_ConfigBLL
     {

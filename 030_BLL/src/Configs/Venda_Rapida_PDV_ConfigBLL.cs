@@ -11,6 +11,8 @@ using static Entity.Produto;
 using System.IO;
 using Util.Extensions;
 using Util.Exceptions;
+using GourmetEnumerators = Entity.Enumerators.GourmetEnumerators;
+using PdvEnumerators = Entity.Enumerators.PdvEnumerators;
 
 namespace BLL.Configs
 {

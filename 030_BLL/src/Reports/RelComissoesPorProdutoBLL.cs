@@ -6,6 +6,7 @@ using DAL.Reports;
 using DALCore.Databases.SqlRecords;
 using System.Data.SqlClient;
 using System.Data;
+using Util.Extensions;
 
 namespace BLL.Reports
 {

@@ -7,6 +7,7 @@ using System.Data.SqlClient;
 using Util.Extensions;
 using Entity.Parameters.Reports.Comercial;
 using DAL.Reports;
+using RelatorioComissaoEnumerators = Entity.Enumerators.ParameterEnumerators.ComercialParameterEnumerators.RelatorioComissaoEnumerators;
 
 namespace BLL.Reports
 {

@@ -10,6 +10,7 @@ using Entity.Reports;
 using Util;
 using Util.Enumerators;
 using Util.Extensions;
+using RelatorioComissaoEnumerators = Entity.Enumerators.ParameterEnumerators.ComercialParameterEnumerators.RelatorioComissaoEnumerators;
 
 namespace BLL.Reports
 {

@@ -9,6 +9,7 @@ using System;
 using System.Collections.Generic;
 using Util;
 using Util.Extensions;
+using CnabEnumerators = Entity.Enumerators.CnabEnumerators;
 
 namespace BLL.Cnab.Cnab240
 {

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using Util.Extensions;
 using Entity.Parameter.RelatorioParameter.ComercialParameter.DfeParameter;
+using DAL.DataRecords;
 
 namespace BLL.Reports.ComercialRelatorioBLL.DfeRelatorioBLL
 {

@@ -4,6 +4,7 @@ using System.Data.SqlClient;
 using System.Linq;
 using DALCore.Databases;
 using Util.Extensions;
+using SqlRecords = DALCore.Databases.SqlRecords;
 
 namespace BLL.Reports.ComercialRelatorioBLL.GraficoRelatorioBLL
 {

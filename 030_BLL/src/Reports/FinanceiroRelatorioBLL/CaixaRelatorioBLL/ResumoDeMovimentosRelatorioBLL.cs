@@ -12,6 +12,7 @@ using System.Data.SqlClient;
 using System.Linq;
 using Util.Extensions;
 using static Util.Enumerators.Registro;
+using ResumoDeMovimentosEnumerators = Entity.Enumerators.FinanceiroContaEnumerators.ResumoDeMovimentosEnumerators;
 
 namespace BLL.Reports.FinanceiroRelatorioBLL.CaixaRelatorioBLL
 {

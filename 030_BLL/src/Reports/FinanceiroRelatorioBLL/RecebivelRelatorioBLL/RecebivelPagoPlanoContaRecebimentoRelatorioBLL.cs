@@ -6,6 +6,7 @@ using Entity.Parameter.RelatorioParameter.Financeiro.RecebivelPagoRelatorioParam
 using Entity.Reports.FinanceiroRelatorios.RecebivelRelatorio;
 using Util;
 using Util.Extensions;
+using Entity;
 
 namespace BLL.Reports.FinanceiroRelatorioBLL.RecebivelRelatorioBLL
 {
