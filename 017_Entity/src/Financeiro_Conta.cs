@@ -66,6 +66,19 @@ namespace Entity
         }
         public enum TIPO
         {
+            /// <summary>A payable settled from a bank movement.</summary>
+            [Description("I")]
+            PAGAMENTO_BANCO = CONTA_BANCARIA,
+            [Description("I")]
+            baixa_automatica = CONTA_BANCARIA,
+            /// <summary>Installment receivables of a customer (duplicata or carnê).</summary>
+            [Description("P")]
+            DUPLICATA = PARCELAMENTO,
+            [Description("P")]
+            CARNE = PARCELAMENTO,
+            /// <summary>A filter value: every installment type of the customer.</summary>
+            [Description("")]
+            CLIENTE_FORNECEDOR = 0,
             [Description(" ")]
             NONE = ' ',
             [Description("D")]
@@ -112,19 +125,6 @@ namespace Entity
             Pix = 'X',
             [Description("M")]
             PagamentoFornecedorCredito = 'M',
-            /// <summary>A payable settled from a bank movement.</summary>
-            [Description("I")]
-            PAGAMENTO_BANCO = CONTA_BANCARIA,
-            [Description("I")]
-            baixa_automatica = CONTA_BANCARIA,
-            /// <summary>Installment receivables of a customer (duplicata or carnê).</summary>
-            [Description("P")]
-            DUPLICATA = PARCELAMENTO,
-            [Description("P")]
-            CARNE = PARCELAMENTO,
-            /// <summary>A filter value: every installment type of the customer.</summary>
-            [Description("")]
-            CLIENTE_FORNECEDOR = 0,
         }
         public enum TIPO_CONTA
         {

@@ -370,8 +370,19 @@ namespace Entity
 		/// </summary>
 		public enum TIPO
 		{
+			// The names the sales and returns code also uses.
 			[Description("VND")]
-			VENDA,
+			Venda = VENDA,
+			[Description("VND")]
+			Saida = VENDA,
+			[Description("DEV")]
+			DEVOLUCAO = DEVOLUCAO_CLIENTE,
+			[Description("DEV")]
+			Devolucao = DEVOLUCAO_CLIENTE,
+			[Description("DEV")]
+			Estorno = DEVOLUCAO_CLIENTE,
+			[Description("VND")]
+			VENDA = 0,
 			[Description("TRS")]
 			TRANSFERENCIA_SAIDA,
 			[Description("GRS")]

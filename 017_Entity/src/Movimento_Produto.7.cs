@@ -224,6 +224,8 @@ namespace Entity
         /// </summary>
         public enum TIPO
         {
+            [Description("C")]
+            CANCELAMENTO_ITEM = CANCELADO,
             /// <summary>
             /// Code that compares Tipo against these descriptions needs the letters to stay
             /// unchanged, because the stored data uses them.
@@ -291,8 +293,6 @@ namespace Entity
             AjusteComplementarEntrada = 71,
             [Description("AS")]
             AjusteComplementarSaida = 72,
-            [Description("C")]
-            CANCELAMENTO_ITEM = CANCELADO,
         }
 
         #endregion

@@ -18,6 +18,7 @@ using ContaBancariaMovEnumerators = Entity.Enumerators.ContaBancariaMovEnumerato
 using FinanceiroContaEnumerators = Entity.Enumerators.FinanceiroContaEnumerators;
 using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 using Util.Extensions;
+using DALCore.Databases.SqlRecords;
 
 namespace BLL
 {

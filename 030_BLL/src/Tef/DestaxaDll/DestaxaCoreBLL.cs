@@ -402,19 +402,19 @@ namespace BLL.Tef.DestaxaDll
                         // Otherwise it picks the first option that contains "Loja". If neither is
                         // found, Retorno stays empty and the operator is asked to choose.
                         if (financeiro.Cartao_Qtde.atLeastOne().Equals(1))
-                            SoftwareExpress.TefInput.Retorno = informacoes.FirstOrDefault(i => i.Contains("Vista")) ?? string.Empty;
+                            Entity.Tef.SoftwareExpress.TefInput.Retorno = informacoes.FirstOrDefault(i => i.Contains("Vista")) ?? string.Empty;
                         else
-                            SoftwareExpress.TefInput.Retorno = informacoes.FirstOrDefault(i => i.Contains("Loja")) ?? string.Empty;
+                            Entity.Tef.SoftwareExpress.TefInput.Retorno = informacoes.FirstOrDefault(i => i.Contains("Loja")) ?? string.Empty;
 
-                        if (SoftwareExpress.TefInput.Retorno.isEmpty())
+                        if (Entity.Tef.SoftwareExpress.TefInput.Retorno.isEmpty())
                             showOpcoes(keyValues, parameter, mensagem);
                     }
                     else if (keyValues.TryGetValue("chave", out string chaveFinanciado) && chaveFinanciado.Equals("transacao_financiado"))
                     {
                         var informacoes = keyValues["opcao"].Split('|');
-                        SoftwareExpress.TefInput.Retorno = informacoes.FirstOrDefault(i => i.Contains("Estabelecimento")) ?? string.Empty;
+                        Entity.Tef.SoftwareExpress.TefInput.Retorno = informacoes.FirstOrDefault(i => i.Contains("Estabelecimento")) ?? string.Empty;
 
-                        if (SoftwareExpress.TefInput.Retorno.isEmpty())
+                        if (Entity.Tef.SoftwareExpress.TefInput.Retorno.isEmpty())
                             showOpcoes(keyValues, parameter, mensagem);
                     }
                     else if (keyValues.TryGetValue("chave", out string chaveProdutoVenda) && chaveProdutoVenda.Equals("transacao_produto"))
@@ -422,9 +422,9 @@ namespace BLL.Tef.DestaxaDll
                         var informacoes = keyValues["opcao"].Split('|');
 
                         if (financeiro.isCartaoCredito())
-                            SoftwareExpress.TefInput.Retorno = informacoes.FirstOrDefault(i => i.Contains("Credito-Userede")) ?? string.Empty;
+                            Entity.Tef.SoftwareExpress.TefInput.Retorno = informacoes.FirstOrDefault(i => i.Contains("Credito-Userede")) ?? string.Empty;
 
-                        if (SoftwareExpress.TefInput.Retorno.isEmpty())
+                        if (Entity.Tef.SoftwareExpress.TefInput.Retorno.isEmpty())
                             showOpcoes(keyValues, parameter, mensagem);
                     }
                     else if (mensagem.Contains("cancelamento"))// Estorno
@@ -446,8 +446,8 @@ namespace BLL.Tef.DestaxaDll
 
                     // An option picked from a list wins over typed text. When both are empty
                     // nothing is returned, and the terminal receives an empty reply.
-                    string informacao = SoftwareExpress.TefInput.OpcaoSelecionada.isNotEmpty()
-                        ? SoftwareExpress.TefInput.OpcaoSelecionada : SoftwareExpress.TefInput.Retorno;
+                    string informacao = Entity.Tef.SoftwareExpress.TefInput.OpcaoSelecionada.isNotEmpty()
+                        ? Entity.Tef.SoftwareExpress.TefInput.OpcaoSelecionada : Entity.Tef.SoftwareExpress.TefInput.Retorno;
 
                     if (informacao.isNotEmpty())
                         return "informacao=" + informacao;
@@ -456,7 +456,7 @@ namespace BLL.Tef.DestaxaDll
                 {
                     // Clears the shared input state even when a step throws, so the next prompt
                     // does not reuse the previous answer.
-                    SoftwareExpress.TefInput.setDefaultValues();
+                    Entity.Tef.SoftwareExpress.TefInput.setDefaultValues();
                 }
             }
             else if (isMensagemOuPix)
@@ -486,15 +486,15 @@ namespace BLL.Tef.DestaxaDll
                 if (mensagem.isNotEmpty())
                     reportMensagem(progressoParameter, mensagem);
 
-                SoftwareExpress.TefInput.Titulo = "Opções: ";
-                SoftwareExpress.TefInput.Opcoes = keyValues["opcao"].Replace('|', ';');
-                SoftwareExpress.TefInput.IsSimNao = false;
+                Entity.Tef.SoftwareExpress.TefInput.Titulo = "Opções: ";
+                Entity.Tef.SoftwareExpress.TefInput.Opcoes = keyValues["opcao"].Replace('|', ';');
+                Entity.Tef.SoftwareExpress.TefInput.IsSimNao = false;
 
                 progressoParameter.ProgressoShowInput.Report(true);
-                SoftwareExpress.TefInput.IsWindowOpened = true;
+                Entity.Tef.SoftwareExpress.TefInput.IsWindowOpened = true;
                 // Blocks this worker thread, polling every 100 ms, until the UI reports that the
                 // operator has answered or closed the input.
-                while (SoftwareExpress.TefInput.isAguardarInputUsuario())
+                while (Entity.Tef.SoftwareExpress.TefInput.isAguardarInputUsuario())
                     Thread.Sleep(100);
             }
         }
@@ -509,16 +509,16 @@ namespace BLL.Tef.DestaxaDll
 
             DestaxaEnumerators.TipoColetaDestaxaEnumerator tipoColeta = getTipoColeta(tipo, mascara);
 
-            SoftwareExpress.TefInput.Titulo = mensagem ?? string.Empty;
-            SoftwareExpress.TefInput.IsConfidencial = DestaxaEnumerators.TipoColetaDestaxaEnumerator.Confidencial.Equals(tipoColeta);
-            SoftwareExpress.TefInput.RegexValidacao = getRegexValidacaoColeta(tipoColeta, mascara);
+            Entity.Tef.SoftwareExpress.TefInput.Titulo = mensagem ?? string.Empty;
+            Entity.Tef.SoftwareExpress.TefInput.IsConfidencial = DestaxaEnumerators.TipoColetaDestaxaEnumerator.Confidencial.Equals(tipoColeta);
+            Entity.Tef.SoftwareExpress.TefInput.RegexValidacao = getRegexValidacaoColeta(tipoColeta, mascara);
             // Typed answers must have at least one character. The mask pattern limits everything
             // else.
-            SoftwareExpress.TefInput.TamanhoInputRange = new IntRangeVr(1, Int32.MaxValue);
+            Entity.Tef.SoftwareExpress.TefInput.TamanhoInputRange = new IntRangeVr(1, Int32.MaxValue);
 
             progressoParameter.ProgressoShowInput.Report(true);
-            SoftwareExpress.TefInput.IsWindowOpened = true;
-            while (SoftwareExpress.TefInput.isAguardarInputUsuario())
+            Entity.Tef.SoftwareExpress.TefInput.IsWindowOpened = true;
+            while (Entity.Tef.SoftwareExpress.TefInput.isAguardarInputUsuario())
                 Thread.Sleep(100);
         }
 
@@ -938,7 +938,7 @@ namespace BLL.Tef.DestaxaDll
 
                 // Only option "1" continues. Any other answer, or going back, leaves the menu
                 // without running anything.
-                if (menuInicial != "1" || SoftwareExpress.TefInput.Voltar)
+                if (menuInicial != "1" || Entity.Tef.SoftwareExpress.TefInput.Voltar)
                     return;
 
                 int etapa = 1;
@@ -956,7 +956,7 @@ namespace BLL.Tef.DestaxaDll
                             // The NSU must be exactly 6 characters and the date exactly 8
                             // (DDMMAAAA).
                             nsu = ObterInputUsuario(progressoParameter, "Preencha o NSU", tipoInput: SiTefInputTipoEnumerator.Alfanumerico, tamanho: new IntRangeVr(6, 6));
-                            if (SoftwareExpress.TefInput.Voltar || SoftwareExpress.TefInput.IsClosedByUser)
+                            if (Entity.Tef.SoftwareExpress.TefInput.Voltar || Entity.Tef.SoftwareExpress.TefInput.IsClosedByUser)
                                 return;
                             etapa++;
                             break;
@@ -1000,29 +1000,29 @@ namespace BLL.Tef.DestaxaDll
         {
             // Resets the shared input state before each prompt, so earlier flags such as Voltar do
             // not carry over.
-            SoftwareExpress.TefInput.setDefaultValues();
-            SoftwareExpress.TefInput.Titulo = titulo;
+            Entity.Tef.SoftwareExpress.TefInput.setDefaultValues();
+            Entity.Tef.SoftwareExpress.TefInput.Titulo = titulo;
 
             if (opcoes is not null)
-                SoftwareExpress.TefInput.Opcoes = opcoes;
+                Entity.Tef.SoftwareExpress.TefInput.Opcoes = opcoes;
 
             if(tipoInput.HasValue)
-                SoftwareExpress.TefInput.TipoInput = tipoInput.Value;
+                Entity.Tef.SoftwareExpress.TefInput.TipoInput = tipoInput.Value;
 
             if (tamanho is not null)
-                SoftwareExpress.TefInput.TamanhoInputRange = tamanho;
+                Entity.Tef.SoftwareExpress.TefInput.TamanhoInputRange = tamanho;
 
             progressoParameter.ProgressoShowInput.Report(true);
-            SoftwareExpress.TefInput.IsWindowOpened = true;
-            while (SoftwareExpress.TefInput.isAguardarInputUsuario())
+            Entity.Tef.SoftwareExpress.TefInput.IsWindowOpened = true;
+            while (Entity.Tef.SoftwareExpress.TefInput.isAguardarInputUsuario())
                 Thread.Sleep(100);
 
-            return SoftwareExpress.TefInput.Retorno;
+            return Entity.Tef.SoftwareExpress.TefInput.Retorno;
         }
 
         private static void setEtapa(ref int etapa)
         {
-            if (SoftwareExpress.TefInput.Voltar || SoftwareExpress.TefInput.IsClosedByUser)
+            if (Entity.Tef.SoftwareExpress.TefInput.Voltar || Entity.Tef.SoftwareExpress.TefInput.IsClosedByUser)
                 etapa--;
             else
                 etapa++;
