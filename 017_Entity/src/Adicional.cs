@@ -14,7 +14,13 @@ namespace Entity
     [DataContract]
     public class Adicional
     {
-        public enum TIPO_ADICIONAL { [Description("Com/Sem")] COM_SEM = 0, [Description("Com")] COM = 1, [Description("Sem")] SEM = 2 }
+        public enum TIPO_ADICIONAL {
+            // The names callers also use for these values.
+            Desconto = 1000,
+            Incremento = 1001,
+            QTDE = 1002,
+            SELECAO = 1003,
+ [Description("Com/Sem")] COM_SEM = 0, [Description("Com")] COM = 1, [Description("Sem")] SEM = 2 }
         public enum MODELO_ADICIONAL { [Description("Adicional")] ADICIONAL = 0, [Description("Kit")] KIT = 1 }
 
         public Guid Ide { get; set; }

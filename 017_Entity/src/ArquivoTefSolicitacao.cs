@@ -15,7 +15,9 @@ namespace Entity
         /// </summary>
         public enum TIPO_MOEDA
         {
-            REAL, //0
+            // The names callers also use for these values.
+            Real = REAL,
+            REAL = 0, //0
 	        DOLAR //1
         } //TIPO_MOEDA
 
@@ -52,7 +54,9 @@ namespace Entity
 
         public enum TIPO_PARCELAMENTO
         {
-            ESTABELECIMENTO, //0
+            // The names callers also use for these values.
+            LOJA = ESTABELECIMENTO,
+            ESTABELECIMENTO = 0, //0
 	        ADMINISTRADORA //1
         } //TIPO_PARCELAMENTO
 
@@ -61,7 +65,13 @@ namespace Entity
         /// </summary>
         public enum TIPO_CARTAO
         {
-            NAO_DEFINIDO, //0
+            // The names callers also use for these values.
+            Credito = CREDITO,
+            Debito = DEBITO,
+            PIX = Pix,
+            Voucher = VOUCHER,
+            Nenhum = NAO_DEFINIDO,
+            NAO_DEFINIDO = 0, //0
 	        CREDITO, //1
 	        DEBITO, //2
 	        VOUCHER, //3
@@ -70,7 +80,14 @@ namespace Entity
 
         public enum TIPO_FINANCIAMENTO
         {
-            NAO_DEFINIDO, //0
+            // The names callers also use for these values.
+            AVista = AVISTA,
+            PreDatado = PRE_DATADO,
+            PARCELADO_ADM = PARCELADO_EMISSOR,
+            PARCELADO_LOJISTA = PARCELADO_ESTABELECIMENTO,
+            Parcelado_Barra = PARCELADO_EMISSOR,
+            Parcelado_Virgula = PARCELADO_ESTABELECIMENTO,
+            NAO_DEFINIDO = 0, //0
 	        AVISTA, //1
 	        PARCELADO_EMISSOR, //2
 	        PARCELADO_ESTABELECIMENTO, //3
@@ -122,6 +139,8 @@ namespace Entity
         /// </summary>
         public enum TIPO_FINANCIAMENTO_MULTIPLUS
         {
+            // The names callers also use for these values.
+            AVISTA = VISTA,
             VISTA = 0,
             PARCELADO = 1
         } //TIPO_FINANCIAMENTO_MULTIPLUS
@@ -132,6 +151,9 @@ namespace Entity
         /// </summary>
         public enum TIPO_PARCELAMENTO_MULTIPLUS
         {
+            // The names callers also use for these values.
+            FINANCIADO_LOJA = LOJA,
+            FINANCIADO_CLIENTE = ADM,
             ADM = 0,
             LOJA = 1
         } //TIPO_PARCELAMENTO_MULTIPLUS

@@ -30,6 +30,10 @@ namespace Entity
         /// </summary>
         public enum CAMPO_TIPO
         {
+            // The names callers also use for these values.
+            INTEIRO = INT,
+            DATA = DATE,
+            DATA_E_HORA = DATE_TIME,
             [System.ComponentModel.Description("Texto")] STRING = 1,
             [System.ComponentModel.Description("Número inteiro")] INT = 2,
             [System.ComponentModel.Description("Número decimal")] DECIMAL = 3,

@@ -161,11 +161,15 @@ namespace Entity
         /// </summary>
         public enum RELACIONADO_TIPO
         {
+            // The names callers also use for these values.
+            CONTA_BANCARIA_CONTRATO = Contrato,
+            Movimento_Ficha_de_Vendas = MOVIMENTO,
+            COBRANCA = 1000,
             /// <summary>
             /// NONE takes 0, so XML=1, MOVIMENTO=2 and CLIENTE=3, matching the Relacionado_Tipo
             /// comment; keep this order, since stored values depend on it.
             /// </summary>
-            NONE,
+            NONE = 0,
             XML,
             MOVIMENTO,
             CLIENTE,

@@ -20,6 +20,29 @@ namespace Entity
         /// </summary>
         public enum TIPO_MOVIMENTACAO
         {
+            // The names callers also use for these values.
+            FechamentoCaixa = FECHAMENTO_CAIXA,
+            FECHAMENTO = FECHAMENTO_CAIXA,
+            FECHADO = FECHAMENTO_CAIXA,
+            CAIXA_ABERTO = ABERTURA_CAIXA,
+            A = ABERTURA_CAIXA,
+            Recebimento_Caixa = RECEBIMENTO,
+            CONTA_RECEBER = RECEBIMENTO,
+            Pgto_Conta = PAGAMENTO,
+            ENTRADA = TRANSFERENCIA_ENTRADA,
+            Entrada = TRANSFERENCIA_ENTRADA,
+            E = TRANSFERENCIA_ENTRADA,
+            Retirada_CaixaDestino_Fundo = TRANSFERENCIA_SAIDA,
+            VD = VENDA,
+            PV = VENDA,
+            CANCELAMENTO = DEVOLUCAO,
+            LANCAMENTO = MOVIMENTACAO_MANUAL,
+            Normal = MOVIMENTACAO_MANUAL,
+            CAIXA = MOVIMENTACAO_MANUAL,
+            CAIXA_OUTROS = MOVIMENTACAO_MANUAL,
+            FUNDO_TROCO = 1000,
+            Fundo_Troco = FUNDO_TROCO,
+            ENTREGA = 1001,
             [System.ComponentModel.Description("MM")]
             MOVIMENTACAO_MANUAL = 0,
             [System.ComponentModel.Description("VND")]

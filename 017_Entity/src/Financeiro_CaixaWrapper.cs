@@ -188,10 +188,12 @@ namespace Entity {
         /// Tells how a cash movement moves money from its origin to its destination.
         /// </summary>
         public enum TipoMovimentacaoCaixa {
+            // The names callers also use for these values.
+            TransferirParaCaixaDestino = EnviarCxDestino,
             /// <summary>
             /// Quando que a origem é um caixa. E enviado do origem para o destino.
             /// </summary>
-            EnviarCxDestino,
+            EnviarCxDestino = 0,
             /// <summary>
             /// Quando a origem (Caixa) é zerada e definida as contas
             /// </summary>

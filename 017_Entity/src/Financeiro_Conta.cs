@@ -29,6 +29,17 @@ namespace Entity
             CFE = 59,
             [Description("NFC-e")]
             NFCE = 65,
+            // The names the SPED and SINTEGRA code uses for the same values.
+            [Description("Energia Elétrica")]
+            EnergiaEletrica = ENERGIA_ELETRICA,
+            [Description("Comunicação")]
+            Comunicacao = COMUNICACAO,
+            [Description("Telecomunicações")]
+            Telecomunicacao = TELECOMUNICACAO,
+            [Description("NF-e")]
+            NFe_NFCe = NFE,
+            [Description("CT-e")]
+            CTeCTeOS = CTE,
         }
         public enum MODALIDADE_FRETE
         {
@@ -40,9 +51,27 @@ namespace Entity
             FOB = 2,
             [Description("Outros")]
             OUTROS = 3,
+            // The names the SPED and SINTEGRA code uses for the same values.
+            [Description(" ")]
+            SemFrete = NENHUMA,
         }
         public enum PAGAR_RECEBER
         {
+            // The names callers also use for these values.
+            [Description("C")]
+            C = CREDITO,
+            [Description("C")]
+            Credito = CREDITO,
+            [Description("P")]
+            P = PAGAR,
+            [Description("P")]
+            Pagar = PAGAR,
+            [Description("R")]
+            R = RECEBER,
+            [Description("R")]
+            Receber = RECEBER,
+            [Description("R")]
+            OUTRAS_RECEITAS = RECEBER,
             [Description("P")]
             PAGAR = 'P',
             [Description("R")]
@@ -53,6 +82,45 @@ namespace Entity
 
         public enum SITUACAO
         {
+            // The names callers also use for these values.
+            [Description("A")]
+            A = ABERTA,
+            [Description("A")]
+            ABERTO = ABERTA,
+            [Description("A")]
+            AT = ABERTA,
+            [Description("A")]
+            Aberto = ABERTA,
+            [Description("A")]
+            EMABERTO = ABERTA,
+            [Description("A")]
+            EM_ABERTO = ABERTA,
+            [Description("A")]
+            PAGAR = ABERTA,
+            [Description("A")]
+            VENCIDO = ABERTA,
+            [Description("A")]
+            PARCIAL = ABERTA,
+            [Description("E")]
+            E = Estornado,
+            [Description("N")]
+            N = RENEGOCIADA,
+            [Description("N")]
+            Renegociado = RENEGOCIADA,
+            [Description("Q")]
+            Q = QUITADA,
+            [Description("Q")]
+            QUITADO = QUITADA,
+            [Description("Q")]
+            Quitado = QUITADA,
+            [Description("Q")]
+            PAGO = QUITADA,
+            [Description("Q")]
+            Pagas = QUITADA,
+            [Description("Q")]
+            BAIXADO = QUITADA,
+            [Description("Q")]
+            Concluido = QUITADA,
             [Description("A")]
             ABERTA = 'A',
             [Description("N")]
@@ -66,6 +134,71 @@ namespace Entity
         }
         public enum TIPO
         {
+            // The names callers also use for these values.
+            [Description("T")]
+            ADM_CARTAO = CARTAO,
+            [Description("T")]
+            RECEBIVEL_CARTAO = CARTAO,
+            [Description("T")]
+            TipoCartaoDebito = CARTAO,
+            [Description("C")]
+            C = CHEQUE,
+            [Description("C")]
+            CH = CHEQUE,
+            [Description("D")]
+            D = DINHEIRO,
+            [Description("D")]
+            AVISTA = DINHEIRO,
+            [Description("D")]
+            RECEBIMENTO_DINHEIRO = DINHEIRO,
+            [Description("L")]
+            L = CREDITO_CLIENTE,
+            [Description("L")]
+            CREDITO = CREDITO_CLIENTE,
+            [Description("L")]
+            RECEBIMENTO_CREDITO = CREDITO_CLIENTE,
+            [Description("L")]
+            CREDITOTIPOFINANCEIROCONTA = CREDITO_CLIENTE,
+            [Description("P")]
+            P = PARCELAMENTO,
+            [Description("P")]
+            PARCELA = PARCELAMENTO,
+            [Description("P")]
+            BOLETO = PARCELAMENTO,
+            [Description("P")]
+            CARTEIRA = PARCELAMENTO,
+            [Description("P")]
+            TITULO = PARCELAMENTO,
+            [Description("P")]
+            RECEBIVEL = PARCELAMENTO,
+            [Description("P")]
+            CONTAS_A_RECEBER = PARCELAMENTO,
+            [Description("P")]
+            RECEBIMENTO = PARCELAMENTO,
+            [Description("P")]
+            PARCELA_CAUCAO = PARCELAMENTO,
+            [Description("R")]
+            R = TROCO,
+            [Description("X")]
+            TipoPix = Pix,
+            [Description("G")]
+            CONTATAREAPAGAR = CONTA_PAGAR,
+            [Description("G")]
+            DSP = CONTA_PAGAR,
+            [Description("G")]
+            TAXA = CONTA_PAGAR,
+            [Description("G")]
+            NFS = CONTA_PAGAR,
+            [Description("K")]
+            CTRE = Contrato,
+            [Description("O")]
+            AJUSTE = OUTRO,
+            [Description("O")]
+            FINANCEIRO = OUTRO,
+            [Description("O")]
+            INTEGRACAO = OUTRO,
+            [Description("")]
+            TODOS = CLIENTE_FORNECEDOR,
             /// <summary>A payable settled from a bank movement.</summary>
             [Description("I")]
             PAGAMENTO_BANCO = CONTA_BANCARIA,
@@ -125,9 +258,47 @@ namespace Entity
             Pix = 'X',
             [Description("M")]
             PagamentoFornecedorCredito = 'M',
+            // The card payment ('T') under the names the SPED code uses for the card sales it totals.
+            [Description("T")]
+            APAGAR = CARTAO,
+            [Description("T")]
+            ABATEBAIXA_DIG_INFORMACAO = CARTAO,
+            [Description("T")]
+            Crédito = CARTAO,
+            [Description("T")]
+            Débito = CARTAO,
         }
         public enum TIPO_CONTA
         {
+            // The names callers also use for these values.
+            [Description("B")]
+            B = BOLETA,
+            [Description("B")]
+            Boleto = BOLETA,
+            [Description("C")]
+            C = CARTEIRA,
+            [Description("O")]
+            O = OUTRO,
+            [Description("T")]
+            T = CARNET,
+            [Description("C")]
+            PARCELAMENTO = CARTEIRA,
+            [Description("C")]
+            RECEBIVEL = CARTEIRA,
+            [Description("O")]
+            REGULAR = OUTRO,
+            [Description("D")]
+            CAIXA = DINHEIRO,
+            [Description("D")]
+            Caixa_Conta = DINHEIRO,
+            [Description("O")]
+            BANCO = OUTRO,
+            [Description("O")]
+            CREDITO = OUTRO,
+            [Description("O")]
+            DESPESA = OUTRO,
+            [Description("O")]
+            FINANCEIRO = OUTRO,
             [Description("C")]
             CARTEIRA = 'C',
             [Description("T")]
@@ -141,15 +312,31 @@ namespace Entity
         }
         public enum TIPO_INTERVALO
         {
+            // The names callers also use for these values.
+            Diario = DIA,
+            MENSAL = MES,
+            Mensal = MES,
             MES = 1,
             DIA = 2,
         }
         public enum TELA_LINK
         {
-            Movimento, Caixa, Conta, Conta_Corrente, Nao_Definido, Conversor
+            // The names callers also use for these values.
+            CAIXA = Caixa,
+            Financeiro_Caixa = Caixa,
+            TELA_CAIXA = Caixa,
+            CONTAS_A_RECEBER = Conta,
+            CONTA_FINANCEIRA = Conta,
+            FINANCEIRO_RECEBIMENTO_CONSULTA = Conta,
+            Recebimento = Conta,
+            ContaBancariaMov = Conta_Corrente,
+            MOV_BILATERAL = Movimento,
+            Movimento = 0, Caixa, Conta, Conta_Corrente, Nao_Definido, Conversor
         }
         public enum TIPO_LANCAMENTO
         {
+            // The names callers also use for these values.
+            PARCELA = DIVIDIR,
             DIVIDIR = 1, REPETIR = 2
         }
         public enum STATUS_VENCIMENTO
@@ -169,6 +356,14 @@ namespace Entity
         ///Enum próprio do usuario
         public enum Plano_Conta__Padrao
         {
+            // The names callers also use for these values.
+            PedidoVendaCartao = CARTAO,
+            PedidoVendaCheque = CHEQUE,
+            PedidoVenda = AVISTA,
+            Caixa = AVISTA,
+            Contas_a_Pagar = COMPRAS,
+            Credito_Loja = 10010,
+            RecebimentoAntecipado = 10011,
             COMPRAS = 1,
             AVISTA = 10001,
             CHEQUE = 10002,

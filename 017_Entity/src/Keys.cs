@@ -58,7 +58,10 @@ namespace Entity
         /// </summary>
         public enum TIPO
         {
-            MIBEVIO, //0
+            // The names callers also use for these values.
+            NFSE_N = NFSE,
+            SERVIDOR = BRIDGE,
+            MIBEVIO = 0, //0
             REDE, //1
             PRODUÇÃO,//2
             PDV,//3
@@ -92,7 +95,9 @@ namespace Entity
             TefPosSmartTef = 33,
             CresceVendas = 34,
             Autoatendimento = 35,
-            MibeVioWhats = 36
+            MibeVioWhats = 36,
+            Comercial = MIBEVIO,
+            FrontLoja = REDE
         }
         public short Tipo { get; set; }
         public enum TIPO_SERIAL

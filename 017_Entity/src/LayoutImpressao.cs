@@ -178,7 +178,42 @@ namespace Entity
 
 		public enum CUSTOM_FIELDS
         {
-            SEPARADOR,
+            // The names callers also use for these values.
+            BARCODE_CFE = CHAVE_ACESSO_CODEBAR_CFE,
+            BARCODE_CFE_CANCELADA = CHAVE_ACESSO_CODEBAR_CFE_CANCELAMENTO,
+            CHAVE_ACESSO_CFE = CHAVE_ACESSO_FORMATADA_CFE,
+            CHAVE_ACESSO_CFE_CANCELADA = CHAVE_ACESSO_FORMATADA_CFE_CANCELAMENTO,
+            CHAVE_ACESSO_NFCE = CHAVE_ACESSO_FORMATADA_NFCE,
+            QRCODE_CFE = QR_CODE_CFE,
+            QRCODE_CFE_CANCELADA = QR_CODE_CFE_CANCELAMENTO,
+            QRCODE_NFCE = QR_CODE_NFCE,
+            QRCODE_NFCE_MAIS_INFOS = QR_CODE_MAIS_INFOS,
+            DETALHAR_PAGAMENTO = DETALHAR_PAGAMENTOS,
+            IDE_CODEBAR = ID_CODEBAR,
+            FORMAS_PAGAMENTO_MARCADA_IMPRESSAO = FORMA_PAGAMENTO_MARCADA_IMPRESSAO,
+            LIMITE_CREDITO_DISPONIVEL_MENOS_VENDA_ATUAL = LimiteCreditoDisponivelMenosVendaAtual,
+            LIMITE_CREDITO_UTILIZADO_MAIS_VENDA_ATUAL = LimiteCreditoUtilizadoMaisVendaAtual,
+            SALDO_DEVEDOR_ATUAL = SALDO_DEVEDOR,
+            saldo_devedor = SALDO_DEVEDOR,
+            caixaMovIde = CAIXA_MOV_IDE,
+            limite_credito_disponivel = LIMITE_CREDITO_DISPONIVEL,
+            TIPO_EMISSAO_NFCE = EMISSAO_NORMAL_CONTINGENCIA_NFCE,
+            imagem_logo = FILIAL_LOGO,
+            imagem_logo_emitente = FILIAL_LOGO,
+            nome_impressao = TEXTO_PERSONALIZADO,
+            ContaBanc = RecebivelContaBancaria,
+            DinheiroCFCX = RECEBIVEL_DINHEIRO,
+            ChequeCFCX = RECEBIVEL_CHEQUE,
+            CartaoCFCX = RECEBIVEL_CARTAO,
+            CartaoCreditoCFCX = RECEBIVEL_CARTAO_CREDITO,
+            CartaoDebitoCFCX = RECEBIVEL_CARTAO_DEBITO,
+            BoletoCFCX = RECEBIVEL_BOLETO,
+            CarneCFCX = RECEBIVEL_CARNE,
+            CarteiraCFCX = RECEBIVEL_CARTEIRA,
+            PixCFCX = RecebivelPix,
+            OutrosCFCX = RECEBIVEL_OUTROS,
+            TrocoCFCX = RECEBIVEL_TROCO,
+            SEPARADOR = 0,
             TEXTO_PERSONALIZADO,
             RESUMO_PAGAMENTO,
             CHAVE_ACESSO_CODEBAR,
@@ -232,6 +267,34 @@ namespace Entity
         /// </summary>
         public enum GRUPO
         {
+            // The names callers also use for these values.
+            ADICIONAL_PRODUTO = AdicionaisCabecalho,
+            ADICIONAL_PRODUTO_ITEM = Adicionais,
+            INSUMO = INSUMOS_CAB,
+            INSUMO_ITEM = INSUMOS,
+            INSUMO_ADICIONAL = ADICIONAIS_INSUMOS_CAB,
+            INSUMO_ADICIONAL_ITEM = ADICIONAIS_INSUMOS,
+            ITEM = ITENS,
+            PRODUTO = ITEMS_CAB,
+            PRODUTO_ITEM = ITENS,
+            SERVICO = ServicosCabecalho,
+            SERVICO_ITEM = Servicos,
+            TROCA_ITEM = TROCA,
+            ITENS_RECEBIVEIS = ITENS_RECEBIVEIS_CABECALHO,
+            ITENS_RECEBIVEIS_ITEM = RECEBIVEIS,
+            CUSTOM_RECEBIMENTO = CUSTOM_MOVIMENTO,
+            RECUO_DIREITA = MARGEM_DIREITA,
+            recuo_direita = MARGEM_DIREITA,
+            RECUO_ESQUERDA = MARGEM_ESQUERDA,
+            recuo_esquerda = MARGEM_ESQUERDA,
+            largura_pagina = LARGURA_PAGINA,
+            largura_pagina_auto = LARGURA_PAGINA,
+            largura_papel = LARGURA_PAGINA,
+            TIPO_IMPRESSORA = TIPO,
+            tipo_impressao = TIPO,
+            IMPRESSORA = TIPO,
+            cabecalho_recebivel = RECEBIVEIS_CABECALHO,
+            THE_END = RODAPE,
             NONE = 0,
             CHARACTERES_LINHA = 1,
             TIPO,
@@ -272,8 +335,11 @@ namespace Entity
         /// </summary>
         public enum TIPO
         {
+            // The names callers also use for these values.
             [Description("Ticket")]
-            TICKET,
+            PEDIDO = TICKET,
+            [Description("Ticket")]
+            TICKET = 0,
             [Description("NFCe")]
             NFCE,
             [Description("CFe")]
@@ -289,6 +355,12 @@ namespace Entity
         
         public enum TIPO_IMPRESSAO_TICKET
         {
+            // The names callers also use for these values.
+            CANCELAMENTO = COZINHA_CANCELAMENTO,
+            PEDIDO_COZINHA = COZINHA,
+            TICKET_MODELO_CFE = CFE,
+            TICKET_MODELO_NFC = NFCE,
+            TICKET_PAGAMENTO = FORMA_PAGAMENTO,
             // The names the printing code also uses for the same tickets.
             Venda = GERAL,
             TICKET = GERAL,
@@ -328,7 +400,12 @@ namespace Entity
         
         public enum TIPO_PAGINACAO
         {
-            CONTINUO,
+            // The names callers also use for these values.
+            Paginado = PAGINADO,
+            Paginado_Droid = PosAndPaginado,
+            BOBINA = CONTINUO,
+            ETIQUETA = PAGINADO,
+            CONTINUO = 0,
             PAGINADO,
             PosAndPaginado
         }

@@ -13,6 +13,27 @@ namespace Entity
     {
         public enum TIPO
         {
+            // The names callers also use for these values.
+            QRCODE = QRCODE_NFCE,
+            qrCode = QRCODE_NFCE,
+            QRCODE_MAIS_INFOS = QRCODE_NFCE_MAIS_INFO,
+            qrCodeNfceMaisInfos = QRCODE_NFCE_MAIS_INFO,
+            IMG = IMAGEM,
+            Img_Cabecalho = IMAGEM,
+            Img_Logo = IMAGEM,
+            imgCabecalho = IMAGEM,
+            imgFilial = IMAGEM,
+            imgPartner = IMAGEM,
+            imgRodape = IMAGEM,
+            imgVr = IMAGEM,
+            logo = IMAGEM,
+            COMPANY_LOGO = IMAGEM,
+            PARTNER = IMAGEM,
+            nativo = TEXTO,
+            SELVEDOR = TEXTO,
+            BARCODE_NUMERO = 1000,
+            codeBar = BARCODE_NUMERO,
+            QRCODE_UNENCODED = 1001,
             TEXTO = 0,
             IMAGEM = 1,
             QRCODE_NFCE = 2,

@@ -90,8 +90,13 @@ namespace Entity
         /// </summary>
         public enum SITUACAO_MANIFESTO
         {
+            // The names callers also use for these values.
+            [Description("Prazo perdido")]
+            Expirado = PrazoPerdido,
             [Description("Sem Manifesto")]
-            SEM_MANIFESTO,
+            PendenteManifestacao = SEM_MANIFESTO,
+            [Description("Sem Manifesto")]
+            SEM_MANIFESTO = 0,
             [Description("Confirmada")]
             CONFIRMADA,
             [Description("Desconhecida")]

@@ -370,6 +370,35 @@ namespace Entity
 		/// </summary>
 		public enum TIPO
 		{
+			// The names callers also use for these values.
+			[Description("COM")]
+			Compra = COMPRA,
+			[Description("COM")]
+			ENTRADA_COMPRA = COMPRA,
+			[Description("VND")]
+			SAIDA = VENDA,
+			[Description("VND")]
+			SAIDA_VENDA = VENDA,
+			[Description("VND")]
+			VND = VENDA,
+			[Description("VND")]
+			ENTRADA_SAIDA = VENDA,
+			[Description("RES")]
+			RESERVAO = RESERVA,
+			[Description("EMS")]
+			SAIDA_EMPRESTIMO = EMPRESTIMO_SAIDA,
+			[Description("EMS")]
+			VendaEmprestimo = EMPRESTIMO_SAIDA,
+			[Description("EME")]
+			EmprestimoFornecimento = EMPRESTIMO_ENTRADA,
+			[Description("AEE")]
+			ENTRADA_DEVOLUCAO_EMPRESTIMO = ACERTO_EMPRESTIMO_ENTRADA,
+			[Description("VND")]
+			SCR = VENDA,
+			[Description("GRS")]
+			doacao = GRATIS_SAIDA,
+			[Description("GRS")]
+			doacaoConsumidor = GRATIS_SAIDA,
 			// The names the sales and returns code also uses.
 			[Description("VND")]
 			Venda = VENDA,
@@ -443,6 +472,9 @@ namespace Entity
 			NFeRecebimento,
 			[Description("COT")]
 			Cotacao,
+			// The names the SPED and SINTEGRA code uses for the same values.
+			[Description("NFR")]
+			RECEBIMENTO_ELETRONICO = NFeRecebimento,
 		}
 
 		/// <summary>

@@ -28,8 +28,12 @@ namespace Entity
 
         public enum TIPO_MESA
         {
+            // The names callers also use for these values.
+            [Description("Tela de pedido")]
+            CLIENTE = PEDIDO,
+            Jogo = 1000,
             [Description("Nenhum")]
-            NENHUM,
+            NENHUM = 0,
             [Description("Mesa")]
             MESA,
             [Description("Comanda")]
@@ -44,7 +48,8 @@ namespace Entity
         {
             MESA = 1,
             COMANDA = 2,
-            MESA_E_COMANDA = 3
+            MESA_E_COMANDA = 3,
+            MesaComanda = MESA_E_COMANDA
         }
         #endregion
 

@@ -13,6 +13,16 @@ namespace Entity
         /// </summary>
         public enum TIPO_MOVIMENTO
         {
+            // The names callers also use for these values.
+            EntradaComNota = ENTRADA,
+            PedidoCompra = ENTRADA,
+            RECEBER = ENTRADA,
+            VENDA = SAIDA,
+            CONSUMO = SAIDA,
+            ORDEM_SERVICO = SAIDA,
+            NFCE = SAIDA,
+            NOTA_FISCAL_CONSUMIDOR = SAIDA,
+            CUPOM_SAT = SAIDA,
             /// <summary>
             /// E
             /// </summary>
@@ -59,7 +69,24 @@ namespace Entity
             /// B
             /// </summary>
             [System.ComponentModel.Description("B")]
-            AjusteOuComplementarSaida = 'B'
+            AjusteOuComplementarSaida = 'B',
+            // The names the SPED and SINTEGRA code uses for the same values.
+            [System.ComponentModel.Description("E")]
+            Entrada = ENTRADA,
+            [System.ComponentModel.Description("S")]
+            Saida = SAIDA,
+            [System.ComponentModel.Description("S")]
+            Cupom = SAIDA,
+            [System.ComponentModel.Description("S")]
+            NOTA_FISCAL_ELETRONICA = SAIDA,
+            [System.ComponentModel.Description("S")]
+            VENDA_PRODUTO = SAIDA,
+            [System.ComponentModel.Description("E")]
+            MOVIMENTO_ENTRADA_SAIDA = ENTRADA,
+            [System.ComponentModel.Description("T")]
+            TRANSF_ENTRADA = TRANSFERENCIA,
+            [System.ComponentModel.Description("T")]
+            TRANSF_SAIDA = TRANSFERENCIA,
         }
 
         #endregion
@@ -71,6 +98,8 @@ namespace Entity
         /// </summary>
         public enum TIPO_ATUALIZACAO_ITEM
         {
+            // The names callers also use for these values.
+            Soma = INCREMENTAR,
             /// <summary>
             /// NONE is 0, so default(TIPO_ATUALIZACAO_ITEM) lands here; its empty description
             /// leaves nothing to show for this member where descriptions are displayed.
@@ -91,6 +120,8 @@ namespace Entity
         /// </summary>
         public enum TIPO_CONTAGEM
         {
+            // The names callers also use for these values.
+            Entrada = ATUALIZAR,
             /// <summary>
             /// The blank value is the space character, not zero, so default(TIPO_CONTAGEM) is 0 and
             /// matches no member; code that needs "no mode" must use None explicitly.
@@ -124,15 +155,24 @@ namespace Entity
             [System.ComponentModel.Description("Terceiros")]
             TERCEIROS = 1,
 
-            // Whether the movement has an invoice (fiscal) or is a pre-sale without one.
+            // Whether the movement has an invoice of its own (fiscal, the issuer's own emission)
+            // or none (a pre-sale or a typed-in entry note: a third party's), as the SPED and
+            // SINTEGRA code compares them with PROPRIO and TERCEIROS.
             [System.ComponentModel.Description("Fiscal")]
-            FISCAL = 2,
+            FISCAL = PROPRIO,
             [System.ComponentModel.Description("Fiscal")]
             NORMAL = FISCAL,
             [System.ComponentModel.Description("Pré-venda")]
-            PRE_VENDA = 3,
+            PRE_VENDA = TERCEIROS,
             [System.ComponentModel.Description("Pré-venda")]
-            NOTA_ACERTO = PRE_VENDA
+            NOTA_ACERTO = PRE_VENDA,
+            // The names the SPED and SINTEGRA code uses for the same values.
+            [System.ComponentModel.Description("Emissão própria")]
+            Propria = PROPRIO,
+            [System.ComponentModel.Description("Emissão própria")]
+            Proprio = PROPRIO,
+            [System.ComponentModel.Description("Terceiros")]
+            Terceiros = TERCEIROS,
         }
 
         #endregion
@@ -144,6 +184,14 @@ namespace Entity
         /// </summary>
         public enum LIBERAR_MOVIMENTO
         {
+            // The names callers also use for these values.
+            NAO = INATIVO,
+            Pendente = BLOQUEADO,
+            Manuseado = LIBERADO,
+            ManuseadoAsterisco = LIBERADO,
+            COMPLETO = LIBERADO,
+            DIFERENCA = BLOQUEADO,
+            FAZIA_PARTE_DE_UM_MULTI_NF = CANCELADO_LIBERACAO,
             /// <summary>
             /// Values are explicit; any stored or compared number depends on them, so new states
             /// should take new numbers instead of renumbering these.
@@ -183,6 +231,9 @@ namespace Entity
         /// </summary>
         public enum TIPO_PEDIDO
         {
+            // The names callers also use for these values.
+            Agrupador = AGRUPADO,
+            Divisor = POR_FILIAL,
             AGRUPADO = 0,
             /// <summary>
             /// The value -1 sits below the default, so default(TIPO_PEDIDO) is AGRUPADO; a caller
@@ -390,7 +441,20 @@ namespace Entity
             /// screens that list descriptions display the shorter text.
             /// </summary>
             [System.ComponentModel.Description("Recebimento")]
-            AutorizacaoRecebimento = 3
+            AutorizacaoRecebimento = 3,
+            // The names the SPED and SINTEGRA code uses for the same values.
+            [System.ComponentModel.Description("Emissão nota (original)")]
+            NotaEntradaEmissao = EmissaoNota,
+            [System.ComponentModel.Description("Recebimento")]
+            NotaEntradaRecebimento = AutorizacaoRecebimento,
+            [System.ComponentModel.Description("Emissão nota (original)")]
+            DATA_ENTRADA = EmissaoNota,
+            [System.ComponentModel.Description("Recebimento")]
+            DATA_RECEBIMENTO_PRODUTO = AutorizacaoRecebimento,
+            [System.ComponentModel.Description("Recebimento")]
+            CHAVE_ACESSO = AutorizacaoRecebimento,
+            [System.ComponentModel.Description("Gravação")]
+            DATA_EMISSAO = Gravacao,
         }
         #endregion
 
@@ -410,6 +474,27 @@ namespace Entity
         #region [ TIPO_BUSCA_MOVIMENTO ]
         public enum TIPO_BUSCA_MOVIMENTO
         {
+            // The names callers also use for these values.
+            CONSIDERAR_EFETIVADOS = EFETIVADOS,
+            EFETIVADO = EFETIVADOS,
+            Efetivado = EFETIVADOS,
+            efetivado = EFETIVADOS,
+            CONSIDERAR_TODOS = TODOS,
+            todos = TODOS,
+            NONE = TODOS,
+            CONSIDERAR_EFETIVADOS_DESEFETIVADOS = TODOS,
+            DESEFETIVADO = DESEFETIVADOS,
+            Desefetivado = DESEFETIVADOS,
+            desefetivado = DESEFETIVADOS,
+            CONSIDERAR_DESEFETIVADOS = DESEFETIVADOS,
+            NaoEfetivado = NAO_EFETIVADOS,
+            naoEfetivado = NAO_EFETIVADOS,
+            PENDENTES = NAO_EFETIVADOS,
+            Ativo = NAO_EFETIVADOS,
+            Cancelado = Apagado,
+            CONSIDERAR_SOMENTE_REPROVADOS = Apagado,
+            APENAS_EMBALADOS = 1000,
+            EMBALADOS = APENAS_EMBALADOS,
             [System.ComponentModel.Description("Todos não apagados")]
             TODOS = 0,
             [System.ComponentModel.Description("Efetivado")]
@@ -435,6 +520,8 @@ namespace Entity
         /// </summary>
         public enum TIPO_TRATAMENTO_MOVIMENTO
         {
+            // The names callers also use for these values.
+            ListHistoricoCliente = 1000,
             SAIDAS = 1,
             OS = 2,
             TESOURARIA_DETALHADO = 3

@@ -121,6 +121,13 @@ namespace Entity
 
         public enum TIPO
         {
+            // The names callers also use for these values.
+            [Description("M")]
+            ACERTO = MEDICAO,
+            [Description("M")]
+            Acerto = MEDICAO,
+            [Description("E")]
+            Venda = EMPRESTIMO,
             [Description("E")]
             EMPRESTIMO = 0,
 
@@ -131,6 +138,9 @@ namespace Entity
 
         public enum DATA_FILTRO
         {
+            // The names callers also use for these values.
+            [Description("Emissão")]
+            DATA_EMISSAO = EMISSAO,
  
             [Description("Emissão")]
             EMISSAO = 0,//Data de emissao do movimento

@@ -14,6 +14,12 @@ namespace Entity
     {
         public enum TIPO
         {
+            // The names callers also use for these values.
+            NOTA_FISCAL_CIOT = Ciot,
+            NOTA_FISCAL_VALE_PEDAGIO = ValePedagio,
+            NOTA_FISCAL_INFORMACAO_CONTRATANTE = InfoContrato,
+            NOTA_FISCAL_INFORMACAO_PAGAMENTO = InfoPagamento,
+            NOTA_FISCAL_MOVIMENTO_RELACIONADO = INF_NFE,
             CIDADE_CARREGAMENTO = 1,
             CIDADE_DESCARREGAMENTO = 2,
             INF_PERCURSO = 3,

@@ -15,8 +15,30 @@ namespace Entity
         /// </summary>
         public enum DELIVERY_STATUS
         {
+            // The names callers also use for these values.
+            [Description("Aguardando entregador")]
+            AguardandoEntrega = AguardandoEntregador,
+            [Description("Cancelado")]
+            Cancelada = CANCELADO,
+            [Description("Em preparação")]
+            Conferencia = PREPARACAO,
+            [Description("Saiu para entrega")]
+            Entregando = SAIU_PARA_ENTREGA,
+            [Description("Baixa delivery")]
+            Entregue = BAIXA,
+            [Description("Baixa delivery")]
+            Finalizada = BAIXA,
+            [Description("Cancelado")]
+            NaoEntregue = CANCELADO,
             [Description("Sem Delivery")]
-            SEM_DELIVERY,
+            MesaLibreParaUso = SEM_DELIVERY,
+            [Description("Sem Delivery")]
+            NV = SEM_DELIVERY,
+            PAGAMENTO_EM_DINHEIRO = 1000,
+            PAGAMENTO_PENDENTE = 1001,
+            PAGAMENTO_REALIZADO = 1002,
+            [Description("Sem Delivery")]
+            SEM_DELIVERY = 0,
             [Description("Em preparação")]
             PREPARACAO,
             [Description("Pronto para entrega")]

@@ -21,6 +21,87 @@ namespace Entity
     {
         public enum TIPO
         {
+            // The names callers also use for these values.
+            [Description("C")]
+            CH = CHEQUE,
+            [Description("C")]
+            Cheque = CHEQUE,
+            [Description("C")]
+            FINAN_CHEQUE = CHEQUE,
+            [Description("L")]
+            CREDITO_USAR = CREDITO_CLIENTE,
+            [Description("L")]
+            CarteiraClienteUsadaPedidoVenda = CREDITO_CLIENTE,
+            [Description("L")]
+            NotaCreditoUsadaNegociacao = CREDITO_CLIENTE,
+            [Description("L")]
+            NotaCreditoUtilizadaVenda = CREDITO_CLIENTE,
+            [Description("L")]
+            VendaCredito = CREDITO_CLIENTE,
+            [Description("T")]
+            CartaoCredito = CARTAO,
+            [Description("T")]
+            TEF = CARTAO,
+            [Description("I")]
+            ContaBancaria = CONTA_BANCARIA,
+            [Description("I")]
+            FINAN_CONTABANCARIA = CONTA_BANCARIA,
+            [Description("N")]
+            ContaBancariaEntrada = CONTA_BANCARIA_ENTRADA,
+            [Description("N")]
+            FINAN_CONTABANCARIAENTRADA = CONTA_BANCARIA_ENTRADA,
+            [Description("P")]
+            CrediarioFechadoAVista = PARCELAMENTO,
+            [Description("P")]
+            DUPLICATA = PARCELAMENTO,
+            [Description("P")]
+            PARCELADO = PARCELAMENTO,
+            [Description("B")]
+            DevolveDinheiroTrocaMaior = DINHEIRO_ENTRADA_GERADO_TROCA_MAIOR,
+            [Description("D")]
+            Dinheiro = DINHEIRO,
+            [Description("D")]
+            FINAN_DINHEIRO = DINHEIRO,
+            [Description("W")]
+            ESTORNO_DINHEIRO = DINHEIRO_ENTRADA,
+            [Description("W")]
+            EntradaDinheiro = DINHEIRO_ENTRADA,
+            [Description("W")]
+            FINAN_ENTRADADINHEIRO = DINHEIRO_ENTRADA,
+            [Description("W")]
+            NotaCreditoEntradaDinheiro = DINHEIRO_ENTRADA,
+            [Description("G")]
+            FINAN_CONTAPAGAR = CONTA_PAGAR,
+            [Description("U")]
+            FINAN_CREDITODEVOLUCAO = CREDITO_DE_DEVOLUCAO,
+            [Description("U")]
+            NotaCreditoEntradaDevolucao = CREDITO_DE_DEVOLUCAO,
+            [Description("V")]
+            FINAN_CREDITOTROCA = CREDITO_DE_TROCA,
+            [Description("V")]
+            NotaCreditoEntradaTroca = CREDITO_DE_TROCA,
+            [Description("O")]
+            FINAN_OUTROS = OUTRO,
+            [Description("O")]
+            OUTROS = OUTRO,
+            [Description("O")]
+            Outros = OUTRO,
+            [Description("O")]
+            OutrosEntrada = OUTRO,
+            [Description("O")]
+            Bonificacao = OUTRO,
+            [Description("H")]
+            FINAN_TROCOENTRADA = TROCO_ENTRADA,
+            [Description("H")]
+            TrocoEntrada = TROCO_ENTRADA,
+            [Description("X")]
+            PIX = Pix,
+            [Description("A")]
+            TrocaCredito = GERAR_CREDITO,
+            [Description("R")]
+            Troco = TROCO,
+            [Description("R")]
+            TrocoDinheiro = TROCO,
             [Description("")]
             NONE = (int)' ',
             [Description("D")]
@@ -92,6 +173,12 @@ namespace Entity
 
         public enum FINALIDADE
         {
+            // The names callers also use for these values.
+            [Description("Pagamento")]
+            CONTA_A_PAGAR = PAGAMENTO,
+            [Description("Frete")]
+            CONTA_A_PAGAR_FRETE = FRETE,
+            Troco = 1000,
             [Description("Pagamento")]
             PAGAMENTO = 1,
             [Description("Frete")]

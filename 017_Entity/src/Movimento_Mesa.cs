@@ -20,6 +20,21 @@ namespace Entity
         /// </summary>
         public enum STATUS_MESA
         {
+            // The names callers also use for these values.
+            [Description("Aberta")]
+            Aberto = ABERTA,
+            [Description("Cancelada")]
+            CANCELADO = CANCELADA,
+            [Description("Cancelada")]
+            Cancelado = CANCELADA,
+            [Description("Conferência")]
+            Conferencia = CONFERENCIA,
+            [Description("Disponível")]
+            Fechado = FECHADA,
+            [Description("Mesclada")]
+            Juntado = MESCLADA,
+            [Description("Mesclada")]
+            MESCLADO = MESCLADA,
             [Description("")]
             NENHUM = 0,
 

@@ -27,7 +27,9 @@ namespace Entity
             Ajuste,
             Devolucao,
             Credito,
-            Debito
+            Debito,
+            // The names the SPED and SINTEGRA code uses for the same values.
+            DEVOLUCAO = Devolucao,
         }
 
         public enum TIPO_DOCUMENTO
@@ -40,6 +42,41 @@ namespace Entity
 
         public enum MODELO
         {
+            // The names callers also use for these values.
+            [Description("MDFe")]
+            MDF_E = MDFE,
+            [Description("NFe")]
+            NFE = NFe,
+            [Description("NFe")]
+            NFe55 = NFe,
+            [Description("NFe")]
+            NFe_Modelo55 = NFe,
+            [Description("NFe")]
+            MODELO_55_NFE = NFe,
+            [Description("NFe")]
+            MOD_55 = NFe,
+            [Description("NFe")]
+            modelo_55 = NFe,
+            [Description("NFe")]
+            NFE_SAT_FE = NFe,
+            [Description("NFSe")]
+            NFSE = NFSe,
+            [Description("NFSe")]
+            MODELO_NFS_E = NFSe,
+            [Description("CFe")]
+            CFE_SAT = CFe,
+            [Description("CFe")]
+            MODELO_59 = CFe,
+            [Description("CFe")]
+            MODELO_59_SAT = CFe,
+            [Description("NFCe")]
+            MODELO_65_NFCE = NFCe,
+            [Description("NFCe")]
+            NFC_e_65 = NFCe,
+            [Description("NFCe")]
+            NFCe_Modelo65 = NFCe,
+            [Description("NFCe")]
+            _65 = NFCe,
             [Description("NFSe")]
             NFSe = -1,
             [Description("NFe")]
@@ -53,11 +90,23 @@ namespace Entity
             [Description("NFCe")]
             NFCE = NFCe,
             [Description("CFe")]
-            CFE = CFe
+            CFE = CFe,
+            // The names the SPED and SINTEGRA code uses for the same values.
+            [Description("NFe")]
+            MODELO_55 = NFe,
+            [Description("NFe")]
+            Nota_Fiscal_Eletronica = NFe,
+            [Description("CFe")]
+            SAT = CFe,
         }
 
         public enum TIPO_EMISSAO
         {
+            // The names callers also use for these values.
+            CONTIGENCIA_FS = ContingenciaFSIA,
+            CONTIGENCIA_OFFLINE = ContingenciaOffLine,
+            CONTINGENCIA_DENEGADA = ContingenciaOffLine,
+            ENTRADA = Normal,
             Normal = 1,
             ContingenciaFSIA,
             ContingenciaSCAN,
@@ -71,6 +120,9 @@ namespace Entity
 
         public enum AMBIENTE
         {
+            // The names callers also use for these values.
+            [Description("Homologação")]
+            Homologacao = HOMOLOGACAO,
             [Description("Produção")]
             PRODUCAO = 1,
             [Description("Homologação")]
@@ -91,7 +143,16 @@ namespace Entity
             [Description("E")]
             ENCERRADA = (byte)'E',
             [Description("D")]
-            Denegada = (byte)'D'
+            Denegada = (byte)'D',
+            // The names the SPED and SINTEGRA code uses for the same values.
+            [Description("A")]
+            AUTORIZADO_USO = AUTORIZADA,
+            [Description("A")]
+            Autorizado = AUTORIZADA,
+            [Description("C")]
+            Cancelado = CANCELADA,
+            [Description("I")]
+            Inutilizado = INUTILIZADA,
         }
 
         public enum SITUACAO_BUSCA_VENDA
@@ -114,6 +175,37 @@ namespace Entity
 
         public enum TIPO_DATA_RELATORIO
         {
+            // The names callers also use for these values.
+            [Description("Data de autorização")]
+            AUTORIZACAO = DATA_AUTORIZACAO,
+            [Description("Data de autorização")]
+            Autorizacao = DATA_AUTORIZACAO,
+            [Description("Data de autorização")]
+            autorizacao = DATA_AUTORIZACAO,
+            [Description("Data de autorização")]
+            AUTORIZACAO_DFE = DATA_AUTORIZACAO,
+            [Description("Data de autorização")]
+            AUTORIZADA = DATA_AUTORIZACAO,
+            [Description("Data de autorização")]
+            EMISSAO_SEFAZ = DATA_AUTORIZACAO,
+            [Description("Data de emissão")]
+            EMISSAO = DataEmissao,
+            [Description("Data de emissão")]
+            emissao = DataEmissao,
+            [Description("Data de emissão")]
+            EMISSAO_DFE = DataEmissao,
+            [Description("Data de emissão")]
+            EMISSAO_NF = DataEmissao,
+            [Description("Data de emissão")]
+            RELATORIO = DataEmissao,
+            [Description("Data da venda")]
+            EMISSAO_MOVIMENTO = DATA_VENDA,
+            [Description("Data da venda")]
+            LANCTO = DATA_VENDA,
+            [Description("Data da venda")]
+            Lancamento = DATA_VENDA,
+            [Description("Data da venda")]
+            SISTEMA = DATA_VENDA,
             [Description("Data da venda")]
             DATA_VENDA = 1,
             [Description("Data de autorização")]
@@ -132,6 +224,9 @@ namespace Entity
         }
         public enum STATUS_RPS
         {
+            // The names callers also use for these values.
+            [Description("1")]
+            Normal = NORMAL,
             [Description("1")]
             NORMAL = 1,
             [Description("2")]
@@ -139,6 +234,11 @@ namespace Entity
         }
         public enum STATUS_NFSE
         {
+            // The names callers also use for these values.
+            [Description("REJEITADO")]
+            Rejeitado = REJEITADO,
+            [Description("CONCLUIDO")]
+            Autorizado = CONCLUIDO,
             [Description("NAO_RECEBIDO")]
             NAO_RECEBIDO = 1,
             [Description("PROCESSANDO")]

@@ -57,8 +57,13 @@ namespace Entity
         /// </summary>
         public enum NOME_EVENTO
         {
+            // The names callers also use for these values.
+            [Description("Ciencia da Operacao")]
+            Ciência = CIENCIA_OPERACAO,
             [Description("Confirmacao da Operacao")]
-            CONFIRMACAO_OPERACAO,
+            ConfirmacaoDaOperação = CONFIRMACAO_OPERACAO,
+            [Description("Confirmacao da Operacao")]
+            CONFIRMACAO_OPERACAO = 0,
 
             [Description("Ciencia da Operacao")]
             CIENCIA_OPERACAO,
@@ -76,8 +81,15 @@ namespace Entity
         /// </summary>
         public enum TIPO_EVENTO
         {
+            // The names callers also use for these values.
+            [Description("210200")]
+            ConfirmacaoOperacao = CONFIRMACAO_OPERACAO,
             [Description("110111")]
-            CANCELAMENTO_NFE,
+            _110111 = CANCELAMENTO_NFE,
+            [Description("210210")]
+            ciencia = CIENCIA_OPERACAO,
+            [Description("110111")]
+            CANCELAMENTO_NFE = 0,
 
             [Description("210200")]
             CONFIRMACAO_OPERACAO,

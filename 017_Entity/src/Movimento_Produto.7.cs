@@ -224,6 +224,59 @@ namespace Entity
         /// </summary>
         public enum TIPO
         {
+            // The names callers also use for these values.
+            [Description("A")]
+            A = ADICIONAL,
+            [Description("A")]
+            Adicional = ADICIONAL,
+            [Description("A")]
+            COMPLEMENTO_ITEM = ADICIONAL,
+            [Description("C")]
+            Cancelado_ = CANCELADO,
+            [Description("C")]
+            CANCELAMENTO_FRETE = CANCELADO,
+            [Description("E")]
+            E = ENTRADA,
+            [Description("S")]
+            S = SAIDA,
+            [Description("S")]
+            PRODUTO = SAIDA,
+            [Description("S")]
+            Produto = SAIDA,
+            [Description("S")]
+            VENDA = SAIDA,
+            [Description("S")]
+            Venda = SAIDA,
+            [Description("S")]
+            VENDA_ITEM = SAIDA,
+            [Description("R")]
+            Emprestimo = MedicaoEmprestimo,
+            [Description("M")]
+            ItemMovido = MOVIDO,
+            [Description("J")]
+            ITEMDEKITVENDA = KIT,
+            [Description("J")]
+            ITEMDEKITVENDAITEM = KIT,
+            [Description("J")]
+            ITEM_PAI = KIT,
+            [Description("T")]
+            ESTORNO_ITEM = ENTRADA_ESTORNADO,
+            [Description("T")]
+            ESTORNO_DEVOLUCAO_ITEM = ENTRADA_ESTORNADO,
+            CANCELAMENTO_FUNERAL_ITEM = 1000,
+            ESTORNO_FRETE_ITEM = 1001,
+            ESTORNO_FUNERAL_ITEM = 1002,
+            FRETE_PRODUTO = 1003,
+            FUNERAL_PRODUTO = 1004,
+            OUTRAS_DESPESAS = 1005,
+            INSUMO_BAIXAR_ESTOQUE = 1006,
+            INSUMO_CORTESIA = 1007,
+            INSUMO_SEM_CONTROLE_ESTOQUE = 1008,
+            PROD_DADO_EM_EMPRESTIMO = 1009,
+            PROD_ENTREGUE_POR_EMPRESTIMO = 1010,
+            ITEM_EMPRESTIMO_ORIGINAL_EDICAO = 1011,
+            PedidoNaoPermitido = 1012,
+            Valor1_Valor2_Valor3_Desconto_Acrescimo_Servico_Comissao_e_Gorjeta = 1013,
             [Description("C")]
             CANCELAMENTO_ITEM = CANCELADO,
             /// <summary>
@@ -293,6 +346,9 @@ namespace Entity
             AjusteComplementarEntrada = 71,
             [Description("AS")]
             AjusteComplementarSaida = 72,
+            // The names the SPED and SINTEGRA code uses for the same values.
+            [Description("I")]
+            Formacao_de_Produto = INDUSTRIA,
         }
 
         #endregion

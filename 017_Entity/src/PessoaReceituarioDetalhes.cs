@@ -15,6 +15,9 @@ namespace Entity
     {
         public enum OLHO
         {
+            // The names callers also use for these values.
+            OD = DIREITO,
+            OE = ESQUERDO,
             DIREITO = 1,
             ESQUERDO = 2
         }

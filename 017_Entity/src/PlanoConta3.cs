@@ -16,6 +16,11 @@ namespace Entity
        
         public enum TIPO
         {
+            // The names callers also use for these values.
+            [Description("Despesa")]
+            PAGAR = DESPESA,
+            [Description("Receita")]
+            RECEBIVEL = RECEITA,
             [Description("None")]
             NONE = 0,
             [Description("Despesa")]

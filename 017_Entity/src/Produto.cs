@@ -28,8 +28,14 @@ namespace Entity
         #region Enumerators
         public enum TIPO_CODIGO_PRODUTO
         {
+            // The names callers also use for these values.
+            Codigo = CODIGO,
+            Codigo_Adicional = CodigoAdicional,
+            Codigo_EAN = EAN,
+            Codigo_Fabricante_1 = CODIGO_FABRICANTE1,
+            Codigo_Fabricante_2 = CODIGO_FABRICANTE2,
             [System.ComponentModel.Description("Codigo")]
-            CODIGO,
+            CODIGO = 0,
             [System.ComponentModel.Description("Codigo_Fabricante1")]
             CODIGO_FABRICANTE1,
             [System.ComponentModel.Description("Codigo_Fabricante2")]
@@ -46,6 +52,8 @@ namespace Entity
 
         public enum TIPO
         {
+            // The names callers also use for these values.
+            G = GRADE,
             [System.ComponentModel.Description("T")]
             NONE = 'T',
             [System.ComponentModel.Description("N")]
@@ -70,6 +78,9 @@ namespace Entity
 
         public enum TIPO_COMISSAO
         {
+            // The names callers also use for these values.
+            PORC = VARIAVEL,
+            VALOR = FIXA,
             [System.ComponentModel.Description("")]
             NAO_DEFINIDO = 0,
             [System.ComponentModel.Description("Fixa")]
@@ -111,7 +122,14 @@ namespace Entity
             [System.ComponentModel.Description("Sem alteração de preço desde...")]
             SEM_ALTERACAO_PRECO_DESDE = 3,
             [System.ComponentModel.Description("Com alteração de preço desde...")]
-            ComAlteracaoPrecoDesde = 4
+            ComAlteracaoPrecoDesde = 4,
+            None = NAO_FILTRAR,
+            TODOS = NAO_FILTRAR,
+            DATA_REAJUSTE = NAO_FILTRAR,
+            VendaProduto = COMPRADOS_A_PARTIR,
+            CadastroProduto = CADASTRADOS_A_PARTIR,
+            TabelaPreco = SEM_ALTERACAO_PRECO_DESDE,
+            PrecoMedioTabelaPrecoProduto = ComAlteracaoPrecoDesde
         }
 
         public enum INDICADOR_ESCALA

@@ -128,7 +128,12 @@ namespace Entity
 
         public enum CONFIGS
         {
-            EXPORT_XML,
+            // The names callers also use for these values.
+            DATA_INICIO_AJUSTE_CREDITO = InicioAjusteCredito,
+            DATA_ULTIMO_AJUSTE_CREDITO = UltimoAjusteCredito,
+            VERIFICADO_CREDITOS_VENCIDOS_ATE = 1000,
+            VERIFICADO_CREDITOS_VENCIDOS_DESDE = 1001,
+            EXPORT_XML = 0,
             BOT_VERIFICAR_PENDENCIAS,
             UltimoAjusteCredito,
             InicioAjusteCredito
@@ -136,7 +141,10 @@ namespace Entity
 
         public enum TELA
         {
-            GERAL
+            GERAL,
+            TELA_GALNOVIA,
+            // The names callers also use for these values.
+            FINANCEIRO_CONTA = 1000
         }
 
        

@@ -7,6 +7,55 @@ namespace Util.Enumerators;
 /// </summary>
 public enum TipoData
 {
+    // The names callers also use for these values.
+    [Description("Data e hora")]
+    CADASTRO = Cadastro,
+    [Description("Data e hora")]
+    DataCadastro = Cadastro,
+    [Description("Data e hora")]
+    DATA_CADASTRO = Cadastro,
+    [Description("Data e hora")]
+    Alteracao = DataHora,
+    [Description("Data")]
+    DATA_CONCILIACAO = Data,
+    [Description("Data e hora efetivado")]
+    DATA_EFETIVACAO = DataHoraEfetivado,
+    [Description("Data e hora efetivado")]
+    DataEfetivacao = DataHoraEfetivado,
+    [Description("Data e hora efetivado")]
+    EFETIVACAO = DataHoraEfetivado,
+    [Description("Data e hora efetivado")]
+    Efetivacao = DataHoraEfetivado,
+    [Description("Data e hora efetivado")]
+    EFETIVADO = DataHoraEfetivado,
+    [Description("Data e hora efetivado")]
+    Efetivado = DataHoraEfetivado,
+    [Description("Data")]
+    DATA_EMISSAO = Data,
+    [Description("Data")]
+    DataEmissao = Data,
+    [Description("Data")]
+    EMISSAO = Data,
+    [Description("Data")]
+    Emissao = Data,
+    [Description("Data")]
+    DATA_MOVIMENTO_ESTOQUE = Movimento,
+    [Description("Data")]
+    DataMovimento = Movimento,
+    [Description("Data")]
+    DataAprovacao = Data,
+    [Description("Data")]
+    DataBaixa = Data,
+    [Description("Data")]
+    DataBaixaEstoque = Data,
+    [Description("Data")]
+    Entregue = Data,
+    [Description("Data")]
+    Fechamento = Data,
+    [Description("Data")]
+    QUITACAO = Data,
+    [Description("Data")]
+    SAIDA = EntradaSaida,
     /// <summary>
     /// The Description text is the label shown for each member.
     /// </summary>

@@ -33,14 +33,6 @@ namespace Util.Extensions
         public static string removeCaracteresExcetoOnlyNumero(this string valor) =>
             new string((valor ?? string.Empty).Where(char.IsDigit).ToArray());
 
-        public static string filterNumbers(this string valor) => valor.removeCaracteresExcetoOnlyNumero();
-
-        /// <summary>
-        /// Only letters, digits, spaces and dots.
-        /// </summary>
-        public static string removeCaracteresEspeciaisExcetoPonto(this string valor) =>
-            Regex.Replace(valor ?? string.Empty, @"[^\p{L}\p{Nd} .]", string.Empty);
-
         /// <summary>
         /// An enum description without its leading code: "1 - Prestador" gives "Prestador".
         /// </summary>

@@ -24,6 +24,9 @@ namespace Entity.Configs
         /// </summary>
         public enum Imposto
         {
+            // The names callers also use for these values.
+            [Description("Com Imposto")]
+            COM_IMPOSTO = ComImposto,
             [Description("Com Imposto")]
             ComImposto = 0,
             [Description("Sem Imposto")]

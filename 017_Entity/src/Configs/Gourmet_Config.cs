@@ -423,6 +423,11 @@ namespace Entity.Configs
         }
         public enum TIPO_COBRANCA_COUVERT
         {
+            // The names callers also use for these values.
+            [Description("Por mesa")]
+            PorMesa = MESA,
+            [Description("Por pessoa")]
+            PorPessoa = PESSOA,
             [Description("Por pessoa")]
             PESSOA = 1,
 
@@ -443,7 +448,10 @@ namespace Entity.Configs
             [Description("Solicitar valor")]
             SOLICITAR_VALOR
         }
-        public enum TIPO_INICIA_GOURMET { CAIXA = 1, LANCAMENTO }
+        public enum TIPO_INICIA_GOURMET {
+            // The names callers also use for these values.
+            PDV = CAIXA,
+ CAIXA = 1, LANCAMENTO }
         public enum APOS_EFETIVAR
         {
             [Description("Manter estado da tela")]

@@ -17,7 +17,10 @@ namespace Entity.Configs
 
         public enum TIPO_FIELD
         {
-            PEDIDO,
+            // The names callers also use for these values.
+            TABELA_PRECO = PRECO,
+            FILIAL = 1000,
+            PEDIDO = 0,
             PRECO
         }
 

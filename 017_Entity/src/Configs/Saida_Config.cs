@@ -40,6 +40,15 @@ namespace Entity.Configs {
         /// a string and defaults to "N", which is INCLUIR_NOVO.
         /// </summary>
         public enum TIPO_LANCA_ITEM {
+            // The names callers also use for these values.
+            [Description("N")]
+            Adiciona = INCLUIR_NOVO,
+            [Description("N")]
+            Novo_item = INCLUIR_NOVO,
+            [Description("N")]
+            Lancado = INCLUIR_NOVO,
+            [Description("A")]
+            COM_VALOR_TABELA = ATUALIZAR_QTDE,
             [Description("N")]
             INCLUIR_NOVO = 'N',
             [Description("A")]
@@ -250,6 +259,9 @@ namespace Entity.Configs {
             SO_COM_TROCA = 1
         }
         public enum APOS_EFETIVAR {
+            // The names callers also use for these values.
+            [Description("Manter estado da tela")]
+            NADA = MANTER,
             [Description("Manter estado da tela")] MANTER = 0,
             [Description("Envio automático de NFC-e")] NF = 1,
             [Description("Limpar tela automaticamente")] LIMPAR = 2,

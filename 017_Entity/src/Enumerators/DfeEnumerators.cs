@@ -91,6 +91,10 @@ namespace Entity.Enumerators
         /// </summary>
         public enum TipoIssqnMunicipalEnumerator
         {
+            // The names callers also use for these values.
+            ExigibilidadeSuspensa = 1000,
+            ImuneDeIss = 1001,
+            TributadoIsenta = 1002,
             None = 0
         }
 

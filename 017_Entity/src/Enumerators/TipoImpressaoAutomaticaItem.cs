@@ -7,6 +7,9 @@ namespace Entity.Enumerators
     /// </summary>
     public enum TipoImpressaoAutomaticaItem 
     {
+        // The names callers also use for these values.
+        [Description("Ao incluir o item")]
+        Normal = AoIncluirItem,
         [Description("Não imprimir/lançar")]
         NaoImprimir = 1,
 

@@ -8,6 +8,9 @@ namespace Entity.Cnab.Cnab400
     /// </summary>
     public enum TipoDescontoCef
     {
+        // The names callers also use for these values.
+        [Description("‘0’ = Sem Desconto")]
+        Isento = SemDesconto,
         /// <summary>
         /// 0 is also default(TipoDescontoCef), so a record that never sets the type reads as having
         /// no discount.

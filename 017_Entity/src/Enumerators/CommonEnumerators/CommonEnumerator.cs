@@ -35,6 +35,13 @@ public enum ReturnAllSelectEnumerator {
 /// This selects which date field a financial filter uses. None has an empty Description.
 /// </summary>
 public enum TipoDataFinanceiroEnumerators {
+    // The names callers also use for these values.
+    [Description("Emissão")]
+    EMISSAO = Emissao,
+    [Description("Vencimento")]
+    VENCIMENTO = Vencimento,
+    [Description("Quitação")]
+    PAGAMENTO = Quitacao,
     [Description("")]
     None = 0,
     [Description("Vencimento")]

@@ -7,6 +7,21 @@ namespace Entity.Enumerators.FinanceiroContaEnumerators
     /// </summary>
     public enum CamposForEdicaoLoteContaPagarEnumerator
     {
+        // The names callers also use for these values.
+        [Description("Fornecedor")]
+        Cliente_Fornecedor = Fornecedor,
+        [Description("Vencimento")]
+        DataVencimento = Vencimento,
+        [Description("Nota")]
+        NotaEntrada = Nota,
+        [Description("Valor")]
+        ValorFinal = Valor,
+        [Description("Plano de contas")]
+        PlanoContaPagamento = PlanoContas,
+        [Description("Entregue")]
+        ConfirmarEntrega = Entregue,
+        [Description("Competência")]
+        DataCaptura = Competencia,
         #region Null
 
         /// <summary>

@@ -5,6 +5,8 @@ namespace Entity.Enumerators.FinanceiroContaEnumerators
     /// </summary>
     public enum TipoCalculo
     {
+        // The names callers also use for these values.
+        JurosMulta = Juros,
         #region Descontos
 
         /// <summary>

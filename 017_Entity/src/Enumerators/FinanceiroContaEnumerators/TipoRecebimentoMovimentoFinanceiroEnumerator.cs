@@ -7,6 +7,17 @@ namespace Entity.Enumerators.FinanceiroContaEnumerators
     /// </summary>
     public enum TipoRecebimentoMovimentoFinanceiroEnumerator
     {
+        // The names callers also use for these values.
+        [Description("Cheque")]
+        SCR_Cheque = Cheque,
+        [Description("Dinheiro")]
+        SCR_Dinheiro = Dinheiro,
+        [Description("Outro")]
+        SCR_Outros = Outro,
+        [Description("Parcelamento")]
+        SCR_Boleto = Parcelamento,
+        [Description("Parcelamento")]
+        SCR_Crediario = Parcelamento,
         #region Dinheiro
 
         /// <summary>

@@ -7,6 +7,9 @@ namespace Entity.Enumerators.FinanceiroContaEnumerators
     /// </summary>
     public enum TipoVencimentoRenegociadoEnumerator
     {
+        // The names callers also use for these values.
+        [Description("Dia corrente")]
+        DIAS = DiaCorrente,
         #region DiaCorrente
 
         /// <summary>

@@ -7,6 +7,8 @@ namespace Entity.Enumerators.GourmetEnumerators
     /// </summary>
     public enum ModeloLeitorDigitalEnumerator
     {
+        // The names callers also use for these values.
+        Sagem_MSO_300 = 1000,
         #region Null
 
         /// <summary>

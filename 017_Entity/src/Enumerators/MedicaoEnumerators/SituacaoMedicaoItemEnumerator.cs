@@ -7,6 +7,9 @@ namespace Entity.Enumerators.MedicaoEnumerators
     /// </summary>
     public enum SituacaoMedicaoItemEnumerator
     {
+        // The names callers also use for these values.
+        [Description("D")]
+        DEVOLVIDO = Devolvido,
         #region None
 
         /// <summary>

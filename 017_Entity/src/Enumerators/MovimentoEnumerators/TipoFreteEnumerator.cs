@@ -7,6 +7,11 @@ namespace Entity.Enumerators.MovimentoEnumerators
     /// </summary>
     public enum TipoFreteEnumerator
     {
+        // The names callers also use for these values.
+        [Description("Sem frete")]
+        SemOcorrenciaTransporte = SemFrete,
+        [Description("Sem frete")]
+        SemTransportador = SemFrete,
         #region Emitente
 
         /// <summary>
@@ -63,7 +68,10 @@ namespace Entity.Enumerators.MovimentoEnumerators
         /// Nenhum frete.
         /// </summary>
         [Description("Sem frete")]
-        SemFrete = 9
+        SemFrete = 9,
         #endregion
+        // The names the SPED and SINTEGRA code uses for the same values.
+        [Description("Sem frete")]
+        Sem_Obrigatoriedade = SemFrete,
     }
 }

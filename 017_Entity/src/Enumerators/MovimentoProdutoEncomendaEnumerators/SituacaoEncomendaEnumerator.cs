@@ -7,6 +7,13 @@ namespace Entity.Enumerators.MovimentoProdutoEncomendaEnumerators
     /// </summary>
     public enum SituacaoEncomendaEnumerator
     {
+        // The names callers also use for these values.
+        [Description("Cancelado")]
+        CANCELADO = Cancelado,
+        [Description("Entregue")]
+        ENTREGUE = Entregue,
+        [Description("")]
+        SEM_STATUS = None,
         [Description("")]
         None = 0,
         [Description("Pendente")]

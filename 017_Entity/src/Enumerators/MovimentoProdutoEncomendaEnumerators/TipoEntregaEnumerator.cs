@@ -8,6 +8,15 @@ namespace Entity.Enumerators.MovimentoProdutoEncomendaEnumerators
     /// </summary>
     public enum TipoEntregaEnumerator
     {
+        // The names callers also use for these values.
+        [Description("Encomenda - entrega")]
+        Entrega_Futura = EncomendaEntrega,
+        [Description("")]
+        NaoDefinido = None,
+        [Description("Entrega")]
+        Venda = Entrega,
+        [Description("Retirada")]
+        Disponibilidade_Estoque = Retirada,
         [Description("")]
         None = 0,
         [Description("Entrega")]

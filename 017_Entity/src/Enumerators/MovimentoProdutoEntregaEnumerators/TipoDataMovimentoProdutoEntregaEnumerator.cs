@@ -7,6 +7,13 @@ namespace Entity.Enumerators.MovimentoProdutoEntregaEnumerators
     /// </summary>
     public enum TipoDataMovimentoProdutoEntregaEnumerator
     {
+        // The names callers also use for these values.
+        [Description("Efetivação")]
+        Efetivacao = Efetivação,
+        [Description("Emissão")]
+        Geracao = Emissao,
+        [Description("Entrega")]
+        Prevista = Entrega,
         /// <summary>
         /// Entrega is 0, so a zero or unset stored value reads as the delivery date rather than as
         /// no choice.

@@ -7,6 +7,9 @@ namespace Entity.Enumerators.MovimentoProdutoEntregaEnumerators
     /// </summary>
     public enum TipoEntregaProgramadaEnumerator
     {
+        // The names callers also use for these values.
+        [Description("")]
+        Selecione = None,
         /// <summary>
         /// The Normal member is labelled "Entrega" on screen, so label and name differ.
         /// </summary>

@@ -8,6 +8,8 @@ namespace Entity.Enumerators.MovimentoProdutoEnumerators
     /// </summary>
     public enum ComportamentoNovoItemEnumerator
     {
+        // The names callers also use for these values.
+        SaidaEstoque = 1000,
         [Description("Incluri novo")]
         IncluirNovo = 'N',
         [Description("Atualizar quantidade")]

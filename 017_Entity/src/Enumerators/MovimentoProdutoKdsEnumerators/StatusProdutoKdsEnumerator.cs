@@ -5,6 +5,8 @@ namespace Entity.Enumerators.MovimentoProdutoKdsEnumerators
     /// </summary>
     public enum StatusProdutoKdsEnumerator
     {
+        // The names callers also use for these values.
+        Novo = Ativo,
         None = 0,
         Pronto = 1,
         Ativo = 2,

@@ -7,6 +7,8 @@ namespace Entity.Enumerators.PdvEnumerators
     /// </summary>
     public enum ModoPdvEnumerator
     {
+        // The names callers also use for these values.
+        PDV_SIMPLIFICADO = 1000,
         /// <summary>
         /// Values 1 and 2 are not defined, so a stored value of 1 or 2 matches no member.
         /// </summary>

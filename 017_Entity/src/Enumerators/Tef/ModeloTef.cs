@@ -8,6 +8,16 @@ namespace Entity.Enumerators.Tef
     /// </summary>
     public enum ModeloTef
     {
+        // The names callers also use for these values.
+        [Description("Gertec Sitef Pos Android")]
+        Gertec_Sitef = GertecSitefPosAndroid,
+        [Description("PagBank Pos Android")]
+        PagBank = PagbankPosAndroid,
+        [Description("PayGo")]
+        PayGo = Paygo,
+        [Description("Stone Pos Android")]
+        StonePos = StonePosAndroid,
+        SkyTef = 1000,
         [Description("")]
         None = 0,
         [Description("GetCard")]
@@ -36,6 +46,8 @@ namespace Entity.Enumerators.Tef
         [Description("Gertec Sitef Pos Android")]
         GertecSitefPosAndroid = 51,
         [Description("PagBank Pos Android")]
-        PagbankPosAndroid = 52
+        PagbankPosAndroid = 52,
+        [Description("Cielo Pos Android")]
+        Cielo = 53
     }
 }

@@ -6,6 +6,11 @@ namespace Entity.Enumerators.TefEnumerators
     /// </summary>
     public enum CodigoNtkEnumerator
     {
+        // The names callers also use for these values.
+        ComprovanteVia1 = ViaCliente,
+        ComprovanteVia3 = ViaEstabelecimento,
+        BandeiraReceita = 1000,
+        CodigoAutorizadorRedeReceita = 1001,
         Comando = 0,
         Identificacao = 1,
         DocumentoFiscal = 2,

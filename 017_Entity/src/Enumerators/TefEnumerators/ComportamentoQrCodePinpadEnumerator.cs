@@ -7,6 +7,11 @@ namespace Entity.Enumerators.TefEnumerators
     /// </summary>
     public enum ComportamentoQrCodePinpadEnumerator
     {
+        // The names callers also use for these values.
+        [Description("Mostrar na tela")]
+        Menu = Tela,
+        [Description("Mostrar no pinpad")]
+        Pergunta = Pinpad,
         [Description("")]
         None = 0,
         [Description("Mostrar na tela")]

@@ -6,6 +6,9 @@ namespace Entity.Enumerators.BridgeEnumerators.ImendesEnumerators;
 /// None has no Description, so reading its description must cope with a missing attribute.
 /// </summary>
 public enum VersaoImendesEnumerator {
+    // The names callers also use for these values.
+    [Description("IMendes v3.0")]
+    Beta = ImendesV30,
     None        = 0,
     [Description("IMendes v2.0")]
     ImendesV20  = 1,

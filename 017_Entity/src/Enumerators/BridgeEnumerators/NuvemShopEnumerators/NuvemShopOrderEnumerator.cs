@@ -7,6 +7,11 @@ namespace Entity.Enumerators.BridgeEnumerators.NuvemShopEnumerators;
 /// space. Numbering starts at 1, so 0 is not a named status.
 /// </summary>
 public enum OrderStatusNuvemShop {
+    // The names callers also use for these values.
+    [Description("to cancel")]
+    CancellationPending = ToCancel,
+    [Description("unfulfilled")]
+    InProgress = Unfulfilled,
     [Description("open")]
     Open = 1,
     [Description("authorized")]

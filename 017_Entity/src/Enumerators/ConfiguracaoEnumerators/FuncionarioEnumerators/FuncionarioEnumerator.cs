@@ -3,6 +3,8 @@ using System.ComponentModel;
 namespace Entity.Enumerators.ConfiguracaoEnumerators.FuncionarioEnumerators;
 
 public enum PermissaoAcessoFilial {
+    // The names callers also use for these values.
+    DIRETORIA = Relatorio,
     Acessar = 0,
     Relatorio = 1
 }

@@ -3,6 +3,9 @@ using System.ComponentModel;
 namespace Entity.Enumerators.ConfiguracaoEnumerators.OperacaoEnumerators;
 
 public enum OperacaoTipoEntradaSaidaEnumerator {
+    // The names callers also use for these values.
+    [Description("S")]
+    SAIDA = Saida,
     [Description("")]
     Todos = ' ',
     [Description("E")]

@@ -7,6 +7,11 @@ namespace Entity.Enumerators.EstoqueEnumerators.TransporteEnumerators
     /// </summary>
     public enum TipoRomaneioEnumerator
     {
+        // The names callers also use for these values.
+        [Description("Relacionados")]
+        ROMANEADO = Relacionado,
+        [Description("Não relacionados")]
+        NAO_ROMANEADO = NaoRelacionado,
         #region Todos
 
         /// <summary>

@@ -5,6 +5,11 @@ namespace Entity.Enumerators.FinanceiroContaEnumerators.CaixaMovEnumerators
     /// </summary>
     public enum FiltrarCaixa
     {
+        // The names callers also use for these values.
+        MostrarTodosCaixasDasFiliais = Ambos,
+        NOTFILTER = Ambos,
+        Padrao = CaixaMibevio,
+        Sim = CaixaMibevio,
         #region Ambos
 
         /// <summary>

@@ -7,6 +7,11 @@ namespace Entity.Enumerators.FinanceiroContaEnumerators.ResumoDeMovimentosEnumer
     /// </summary>
     public enum OrderByPesquisaLucratividadeEnumaretor
     {
+        // The names callers also use for these values.
+        [Description("Lucro")]
+        Lucratividade = Lucro,
+        [Description("Qtde")]
+        Quantidade = Qtde,
         #region Lucro
 
         /// <summary>

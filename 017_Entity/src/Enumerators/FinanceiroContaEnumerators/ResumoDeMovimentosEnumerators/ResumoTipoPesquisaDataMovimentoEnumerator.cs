@@ -7,6 +7,21 @@ namespace Entity.Enumerators.FinanceiroContaEnumerators.ResumoDeMovimentosEnumer
     /// </summary>
     public enum ResumoTipoPesquisaDataMovimentoEnumerator
     {
+        // The names callers also use for these values.
+        [Description("Data efetivação")]
+        EFETIVACAO = DataEfetivacao,
+        [Description("Data efetivação")]
+        EfetivacaoData = DataEfetivacao,
+        [Description("Data efetivação")]
+        efetivado_data = DataEfetivacao,
+        [Description("Data movimento")]
+        data_movimento = DataMovimento,
+        [Description("Data movimento")]
+        CADASTRO = DataMovimento,
+        [Description("Data movimento")]
+        DataEmissao = DataMovimento,
+        [Description("Data movimento")]
+        DataEnviado = DataMovimento,
         #region DataEfetivacao
 
         /// <summary>

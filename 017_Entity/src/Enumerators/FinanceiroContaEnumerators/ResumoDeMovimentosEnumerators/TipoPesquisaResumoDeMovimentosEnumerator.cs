@@ -7,6 +7,11 @@ namespace Entity.Enumerators.FinanceiroContaEnumerators.ResumoDeMovimentosEnumer
     /// </summary>
     public enum TipoPesquisaResumoDeMovimentosEnumerator
     {
+        // The names callers also use for these values.
+        [Description("Dfe")]
+        mFiscal = Dfe,
+        [Description("Ticket")]
+        mNaoFiscal = Ticket,
         #region Todos
 
         /// <summary>

@@ -8,6 +8,9 @@ namespace Entity.Enumerators.RelatorioEnumerators.DemonstrativoResultadoEnumarat
     /// </summary>
     public enum TipoDataDemonstrativoResultadoEnumerator
     {
+        // The names callers also use for these values.
+        [Description("Data Competência")]
+        Competencia = DataCompetencia,
         /// <summary>
         /// Report date filter; None = 0 means no date type chosen.
         /// </summary>

@@ -8,6 +8,15 @@ namespace Entity.Enumerators.TefEnumerators.DestaxaEnumerators
     /// </summary>
     public enum ResultEnumerator
     {
+        // The names callers also use for these values.
+        [Description("00")]
+        Success = ApiExecutadaComSucesso,
+        [Description("F1")]
+        ErrorCommunicating = ErroComunicacaoClient,
+        [Description("99")]
+        NotFinished = ColetaDadosOuPrintMensagem,
+        [Description("A1")]
+        PendingTransaction = TransacaoNaoConfirmada,
         [Description("00")]
         ApiExecutadaComSucesso = 0,
         [Description("03")]

@@ -5,6 +5,9 @@ namespace Entity.Enumerators.TefEnumerators.SoftwareExpressEnumerators
     /// </summary>
     public enum SiTefInputTipoEnumerator
     {
+        // The names callers also use for these values.
+        Alfanumerico = 1000,
+        Decimal = 1001,
         None = 0,
         /// <summary>
         /// tipo R$ do formulario - MONETARIO

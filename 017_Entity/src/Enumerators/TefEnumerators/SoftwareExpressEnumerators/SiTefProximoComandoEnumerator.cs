@@ -6,6 +6,25 @@ namespace Entity.Enumerators.TefEnumerators.SoftwareExpressEnumerators
     /// </summary>
     public enum SiTefProximoComandoEnumerator
     {
+        // The names callers also use for these values.
+        ExibirMenu = InformarMenu,
+        RemoveMenu = LimparCabecalhoApresentacaoMenu,
+        ObtemDado = CapturarDados,
+        ObterConfirmacao = ObterRespostaSimNao,
+        ObterConfirmacao2 = AguardarTeclaOperador,
+        ObtemCodigoBarras = LerCodigoBarras,
+        ObtemCodigoEAN = LerCodigoBarras,
+        InsereCodigoEAN = LerCodigoBarras,
+        EnviaCampoObtidoConformeParametrizado = DevolverDados,
+        DigitacaoAbortada = InputInterrupcaoRotina,
+        DoSiTefInteractiveEX = 1000,
+        DoSiTefInteractiveEXComSaida = 1001,
+        DoSiTefInteractiveEXComSaidaAdicional = 1002,
+        DoSiTefInteractiveEXComSaidaAdicionalFinaliza = 1003,
+        DoSiTefInteractiveEXComSaidaMensagem = 1004,
+        DoSiTefInteractiveEXComSaidaMenu = 1005,
+        DoSiTefInteractiveEXComSaidaTAM = 1006,
+        FinalizadoNaAutomacao = 1007,
         /// <summary>
         /// The numbers are the command codes the interactive SiTef call returns; the gaps are codes
         /// with no member here.

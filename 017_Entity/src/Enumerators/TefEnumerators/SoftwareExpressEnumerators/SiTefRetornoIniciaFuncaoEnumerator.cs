@@ -7,6 +7,15 @@ namespace Entity.Enumerators.TefEnumerators.SoftwareExpressEnumerators
     /// </summary>
     public enum SiTefRetornoIniciaFuncaoEnumerator
     {
+        // The names callers also use for these values.
+        [Description("Não ocorreu erro")]
+        ParametrizacaoCorreta = ConfiguradoComSucesso,
+        [Description("Não ocorreu erro")]
+        TransacaoAutorizadaOuOperacaoRealizadaComSucesso = ConfiguradoComSucesso,
+        [Description("")]
+        SiTefProximoComando = ContinuaExecucao,
+        [Description("PinPad não encontrado")]
+        PinpadDesconectado = PinpadNaoEncontrado,
         /// <summary>
         /// Codes 1 to 13 are the same codes as in SiTefRetornoConfiguracaoEnumerator.
         /// </summary>

@@ -55,6 +55,11 @@ namespace Entity.Parameters.Reports.Comercial
         /// </summary>
         public enum ORDEM
         {
+            // The names callers also use for these values.
+            Codigo = CODIGO,
+            Descricao = NOME,
+            Quantidade = RANKING_QTDE,
+            Valor = RANKING_VALOR,
             RANKING_VALOR = 1,
             RANKING_QTDE = 2,
             CODIGO = 3,

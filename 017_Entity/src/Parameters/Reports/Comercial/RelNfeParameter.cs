@@ -80,6 +80,13 @@ namespace Entity.Parameters.Reports.Comercial
         /// </summary>
         public enum ORDERBY
         {
+            // The names callers also use for these values.
+            [Description("Data")]
+            DATA_MOVIMENTO = DATA,
+            [Description("Número NFe")]
+            Numero = NUM_NFE,
+            [Description("Número NFe")]
+            SERIE_NUMERO_NOTA = NUM_NFE,
             [Description("Data")]
             DATA = 0x00,
             [Description("Número NFe")]         
@@ -91,6 +98,18 @@ namespace Entity.Parameters.Reports.Comercial
         /// </summary>
         public enum STATUS_NFE
         {
+            // The names callers also use for these values.
+            ACEITAS = AUTORIZADA,
+            AUTORIZADAS = AUTORIZADA,
+            CANCELADAS = CANCELADA,
+            CONTINGENCIA = CONTIGENCIA,
+            DENEGADA = Denegada,
+            DENEGADAS = Denegada,
+            INUTILIZADAS = INUTILIZADA,
+            TODAS = NONE,
+            ENCERRADA = 1000,
+            REJEITADA = 1001,
+            REJEITADAS = REJEITADA,
             NONE = 0x00,
             CANCELADA =  0x01,
             INUTILIZADA = 0x02,

@@ -77,6 +77,17 @@ namespace Entity.Parameters.Reports.Comercial
         /// </summary>
         public enum ORDEM_REL_VENDA
         {
+            // The names callers also use for these values.
+            [Description("Código")]
+            Codigo = CODIGO,
+            [Description("Nome")]
+            Nome = NOME,
+            [Description("Ranking Qtde")]
+            QUANTIDADE = QTDE,
+            [Description("Ranking Qtde")]
+            Quantidade = QTDE,
+            [Description("Ranking Valor")]
+            Total = VALOR,
             [Description("Ranking Qtde")]
             QTDE = 0x01,
             [Description("Ranking Valor")]
@@ -92,6 +103,13 @@ namespace Entity.Parameters.Reports.Comercial
         /// </summary>
         public enum ORDEM_REL_VENDA_CLIENTE_ABC
         {
+            // The names callers also use for these values.
+            [Description("Qtde Venda")]
+            QTDE_VENDAS = QTDE_VENDA,
+            [Description("Ranking Qtde")]
+            QUANTIDADE = QTDE,
+            [Description("Ranking Valor")]
+            TOTAL = VALOR,
             [Description("Ranking Qtde")]
             QTDE = 0x01,
             [Description("Ranking Valor")]

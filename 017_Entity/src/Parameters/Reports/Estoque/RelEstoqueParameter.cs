@@ -12,6 +12,13 @@ namespace Entity.Parameters.Reports.Estoque
         /// </summary>
         public enum ORDEM_REL_ESTOQUE
         {
+            // The names callers also use for these values.
+            [Description("Qtde")]
+            ESTOQUE_ATUAL_ASC = QTDE,
+            [Description("Qtde")]
+            ESTOQUE_MINIMO = QTDE,
+            [Description("Codigo")]
+            REFERENCIA = CODIGO,
             [Description("Qtde")]
             QTDE = 1,
             [Description("Codigo")]

@@ -30,6 +30,9 @@ namespace Entity.Parameters.Reports.Financeiro
         #region [ ENUM ]
         public enum ORDEM
         {
+            // The names callers also use for these values.
+            COD_CLIENTE = CODIGO,
+            VALOR = SALDO,
             NOME = 0x00,
             CODIGO = 0x01,
             SALDO = 0x02

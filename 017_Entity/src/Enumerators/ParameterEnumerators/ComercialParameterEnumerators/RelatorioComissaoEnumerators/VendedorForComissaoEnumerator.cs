@@ -7,6 +7,19 @@ namespace Entity.Enumerators.ParameterEnumerators.ComercialParameterEnumerators.
     /// </summary>
     public enum VendedorForComissaoEnumerator
     {
+        // The names callers also use for these values.
+        [Description("Apenas vendedor 1")]
+        Venda = Vendedor1,
+        [Description("Apenas vendedor 1")]
+        Fatura = Vendedor1,
+        [Description("Apenas vendedor 2")]
+        SECUNDARIO = Vendedor2,
+        [Description("Apenas vendedor 2")]
+        U_VEND2 = Vendedor2,
+        [Description("Ambos vendedores")]
+        U_VENDEDORES = Ambos,
+        [Description("Ambos vendedores")]
+        COMITENTE = Ambos,
         /// <summary>
         /// Ambos = 3 is Vendedor1 plus Vendedor2, though the enum has no Flags attribute.
         /// </summary>
