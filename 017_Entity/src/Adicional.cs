@@ -16,9 +16,13 @@ namespace Entity
     {
         public enum TIPO_ADICIONAL {
             // The names callers also use for these values.
+            [System.ComponentModel.Description("Desconto")]
             Desconto = 1000,
+            [System.ComponentModel.Description("Incremento")]
             Incremento = 1001,
+            [System.ComponentModel.Description("QTDE")]
             QTDE = 1002,
+            [System.ComponentModel.Description("SELECAO")]
             SELECAO = 1003,
  [Description("Com/Sem")] COM_SEM = 0, [Description("Com")] COM = 1, [Description("Sem")] SEM = 2 }
         public enum MODELO_ADICIONAL { [Description("Adicional")] ADICIONAL = 0, [Description("Kit")] KIT = 1 }

@@ -31,8 +31,11 @@ namespace Entity
         public enum CAMPO_TIPO
         {
             // The names callers also use for these values.
+            [System.ComponentModel.Description("Número inteiro")]
             INTEIRO = INT,
+            [System.ComponentModel.Description("Data")]
             DATA = DATE,
+            [System.ComponentModel.Description("Data e hora")]
             DATA_E_HORA = DATE_TIME,
             [System.ComponentModel.Description("Texto")] STRING = 1,
             [System.ComponentModel.Description("Número inteiro")] INT = 2,

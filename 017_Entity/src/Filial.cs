@@ -873,6 +873,7 @@ namespace Entity
         public enum MODELO_SAT
         {
             // The names callers also use for these values.
+            [System.ComponentModel.Description("Outros")]
             SAT_EM_DLL = OUTROS,
             [System.ComponentModel.Description("Sat Elgin")]
             ELGIN = 0,
@@ -939,7 +940,9 @@ namespace Entity
         public enum MODELO_IMPRESSAO_NFCE
         {
             // The names callers also use for these values.
+            [System.ComponentModel.Description("Padrão")]
             MODELO1 = PADRAO,
+            [System.ComponentModel.Description("Personalizado")]
             MODELO2 = PERSONALIZADO,
             [System.ComponentModel.Description("Padrão")]
             PADRAO = 0,

@@ -21,27 +21,49 @@ namespace Entity
         public enum TIPO_MOVIMENTACAO
         {
             // The names callers also use for these values.
+            [System.ComponentModel.Description("FEC")]
             FechamentoCaixa = FECHAMENTO_CAIXA,
+            [System.ComponentModel.Description("FEC")]
             FECHAMENTO = FECHAMENTO_CAIXA,
+            [System.ComponentModel.Description("FEC")]
             FECHADO = FECHAMENTO_CAIXA,
+            [System.ComponentModel.Description("ABR")]
             CAIXA_ABERTO = ABERTURA_CAIXA,
+            [System.ComponentModel.Description("ABR")]
             A = ABERTURA_CAIXA,
+            [System.ComponentModel.Description("REC")]
             Recebimento_Caixa = RECEBIMENTO,
+            [System.ComponentModel.Description("REC")]
             CONTA_RECEBER = RECEBIMENTO,
+            [System.ComponentModel.Description("PAG")]
             Pgto_Conta = PAGAMENTO,
+            [System.ComponentModel.Description("TRE")]
             ENTRADA = TRANSFERENCIA_ENTRADA,
+            [System.ComponentModel.Description("TRE")]
             Entrada = TRANSFERENCIA_ENTRADA,
+            [System.ComponentModel.Description("TRE")]
             E = TRANSFERENCIA_ENTRADA,
+            [System.ComponentModel.Description("TRS")]
             Retirada_CaixaDestino_Fundo = TRANSFERENCIA_SAIDA,
+            [System.ComponentModel.Description("VND")]
             VD = VENDA,
+            [System.ComponentModel.Description("VND")]
             PV = VENDA,
+            [System.ComponentModel.Description("DEV")]
             CANCELAMENTO = DEVOLUCAO,
+            [System.ComponentModel.Description("MM")]
             LANCAMENTO = MOVIMENTACAO_MANUAL,
+            [System.ComponentModel.Description("MM")]
             Normal = MOVIMENTACAO_MANUAL,
+            [System.ComponentModel.Description("MM")]
             CAIXA = MOVIMENTACAO_MANUAL,
+            [System.ComponentModel.Description("MM")]
             CAIXA_OUTROS = MOVIMENTACAO_MANUAL,
+            [System.ComponentModel.Description("FUNDO_TROCO")]
             FUNDO_TROCO = 1000,
+            [System.ComponentModel.Description("FUNDO_TROCO")]
             Fundo_Troco = FUNDO_TROCO,
+            [System.ComponentModel.Description("ENTREGA")]
             ENTREGA = 1001,
             [System.ComponentModel.Description("MM")]
             MOVIMENTACAO_MANUAL = 0,

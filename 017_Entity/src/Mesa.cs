@@ -31,6 +31,7 @@ namespace Entity
             // The names callers also use for these values.
             [Description("Tela de pedido")]
             CLIENTE = PEDIDO,
+            [System.ComponentModel.Description("Jogo")]
             Jogo = 1000,
             [Description("Nenhum")]
             NENHUM = 0,

@@ -14,14 +14,23 @@ namespace Entity
         public enum TIPO_MOVIMENTO
         {
             // The names callers also use for these values.
+            [System.ComponentModel.Description("E")]
             EntradaComNota = ENTRADA,
+            [System.ComponentModel.Description("E")]
             PedidoCompra = ENTRADA,
+            [System.ComponentModel.Description("E")]
             RECEBER = ENTRADA,
+            [System.ComponentModel.Description("S")]
             VENDA = SAIDA,
+            [System.ComponentModel.Description("S")]
             CONSUMO = SAIDA,
+            [System.ComponentModel.Description("S")]
             ORDEM_SERVICO = SAIDA,
+            [System.ComponentModel.Description("S")]
             NFCE = SAIDA,
+            [System.ComponentModel.Description("S")]
             NOTA_FISCAL_CONSUMIDOR = SAIDA,
+            [System.ComponentModel.Description("S")]
             CUPOM_SAT = SAIDA,
             /// <summary>
             /// E
@@ -99,6 +108,7 @@ namespace Entity
         public enum TIPO_ATUALIZACAO_ITEM
         {
             // The names callers also use for these values.
+            [System.ComponentModel.Description("Incrementar quantidades")]
             Soma = INCREMENTAR,
             /// <summary>
             /// NONE is 0, so default(TIPO_ATUALIZACAO_ITEM) lands here; its empty description
@@ -121,6 +131,7 @@ namespace Entity
         public enum TIPO_CONTAGEM
         {
             // The names callers also use for these values.
+            [System.ComponentModel.Description("Atualizar estoque")]
             Entrada = ATUALIZAR,
             /// <summary>
             /// The blank value is the space character, not zero, so default(TIPO_CONTAGEM) is 0 and
@@ -475,25 +486,45 @@ namespace Entity
         public enum TIPO_BUSCA_MOVIMENTO
         {
             // The names callers also use for these values.
+            [System.ComponentModel.Description("Efetivado")]
             CONSIDERAR_EFETIVADOS = EFETIVADOS,
+            [System.ComponentModel.Description("Efetivado")]
             EFETIVADO = EFETIVADOS,
+            [System.ComponentModel.Description("Efetivado")]
             Efetivado = EFETIVADOS,
+            [System.ComponentModel.Description("Efetivado")]
             efetivado = EFETIVADOS,
+            [System.ComponentModel.Description("Todos não apagados")]
             CONSIDERAR_TODOS = TODOS,
+            [System.ComponentModel.Description("Todos não apagados")]
             todos = TODOS,
+            [System.ComponentModel.Description("Todos não apagados")]
             NONE = TODOS,
+            [System.ComponentModel.Description("Todos não apagados")]
             CONSIDERAR_EFETIVADOS_DESEFETIVADOS = TODOS,
+            [System.ComponentModel.Description("Desefetivado")]
             DESEFETIVADO = DESEFETIVADOS,
+            [System.ComponentModel.Description("Desefetivado")]
             Desefetivado = DESEFETIVADOS,
+            [System.ComponentModel.Description("Desefetivado")]
             desefetivado = DESEFETIVADOS,
+            [System.ComponentModel.Description("Desefetivado")]
             CONSIDERAR_DESEFETIVADOS = DESEFETIVADOS,
+            [System.ComponentModel.Description("Não efetivado")]
             NaoEfetivado = NAO_EFETIVADOS,
+            [System.ComponentModel.Description("Não efetivado")]
             naoEfetivado = NAO_EFETIVADOS,
+            [System.ComponentModel.Description("Não efetivado")]
             PENDENTES = NAO_EFETIVADOS,
+            [System.ComponentModel.Description("Não efetivado")]
             Ativo = NAO_EFETIVADOS,
+            [System.ComponentModel.Description("Apagado")]
             Cancelado = Apagado,
+            [System.ComponentModel.Description("Apagado")]
             CONSIDERAR_SOMENTE_REPROVADOS = Apagado,
+            [System.ComponentModel.Description("APENAS_EMBALADOS")]
             APENAS_EMBALADOS = 1000,
+            [System.ComponentModel.Description("APENAS_EMBALADOS")]
             EMBALADOS = APENAS_EMBALADOS,
             [System.ComponentModel.Description("Todos não apagados")]
             TODOS = 0,

@@ -34,8 +34,11 @@ namespace Entity
             MesaLibreParaUso = SEM_DELIVERY,
             [Description("Sem Delivery")]
             NV = SEM_DELIVERY,
+            [System.ComponentModel.Description("PAGAMENTO_EM_DINHEIRO")]
             PAGAMENTO_EM_DINHEIRO = 1000,
+            [System.ComponentModel.Description("PAGAMENTO_PENDENTE")]
             PAGAMENTO_PENDENTE = 1001,
+            [System.ComponentModel.Description("PAGAMENTO_REALIZADO")]
             PAGAMENTO_REALIZADO = 1002,
             [Description("Sem Delivery")]
             SEM_DELIVERY = 0,

@@ -178,6 +178,7 @@ namespace Entity
             CONTA_A_PAGAR = PAGAMENTO,
             [Description("Frete")]
             CONTA_A_PAGAR_FRETE = FRETE,
+            [System.ComponentModel.Description("Troco")]
             Troco = 1000,
             [Description("Pagamento")]
             PAGAMENTO = 1,

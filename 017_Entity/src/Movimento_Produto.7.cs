@@ -263,19 +263,33 @@ namespace Entity
             ESTORNO_ITEM = ENTRADA_ESTORNADO,
             [Description("T")]
             ESTORNO_DEVOLUCAO_ITEM = ENTRADA_ESTORNADO,
+            [System.ComponentModel.Description("CANCELAMENTO_FUNERAL_ITEM")]
             CANCELAMENTO_FUNERAL_ITEM = 1000,
+            [System.ComponentModel.Description("ESTORNO_FRETE_ITEM")]
             ESTORNO_FRETE_ITEM = 1001,
+            [System.ComponentModel.Description("ESTORNO_FUNERAL_ITEM")]
             ESTORNO_FUNERAL_ITEM = 1002,
+            [System.ComponentModel.Description("FRETE_PRODUTO")]
             FRETE_PRODUTO = 1003,
+            [System.ComponentModel.Description("FUNERAL_PRODUTO")]
             FUNERAL_PRODUTO = 1004,
+            [System.ComponentModel.Description("OUTRAS_DESPESAS")]
             OUTRAS_DESPESAS = 1005,
+            [System.ComponentModel.Description("INSUMO_BAIXAR_ESTOQUE")]
             INSUMO_BAIXAR_ESTOQUE = 1006,
+            [System.ComponentModel.Description("INSUMO_CORTESIA")]
             INSUMO_CORTESIA = 1007,
+            [System.ComponentModel.Description("INSUMO_SEM_CONTROLE_ESTOQUE")]
             INSUMO_SEM_CONTROLE_ESTOQUE = 1008,
+            [System.ComponentModel.Description("PROD_DADO_EM_EMPRESTIMO")]
             PROD_DADO_EM_EMPRESTIMO = 1009,
+            [System.ComponentModel.Description("PROD_ENTREGUE_POR_EMPRESTIMO")]
             PROD_ENTREGUE_POR_EMPRESTIMO = 1010,
+            [System.ComponentModel.Description("ITEM_EMPRESTIMO_ORIGINAL_EDICAO")]
             ITEM_EMPRESTIMO_ORIGINAL_EDICAO = 1011,
+            [System.ComponentModel.Description("PedidoNaoPermitido")]
             PedidoNaoPermitido = 1012,
+            [System.ComponentModel.Description("Valor1_Valor2_Valor3_Desconto_Acrescimo_Servico_Comissao_e_Gorjeta")]
             Valor1_Valor2_Valor3_Desconto_Acrescimo_Servico_Comissao_e_Gorjeta = 1013,
             [Description("C")]
             CANCELAMENTO_ITEM = CANCELADO,

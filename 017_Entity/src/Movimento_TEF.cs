@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 using Util;
 using Util.Enumerators;
@@ -48,6 +49,20 @@ namespace Entity
         public int ModeloTEF { get; set; }
         public string CodigoReferenciaLocal { get; set; }
         public string PosIdOrder { get; set; }
+
+        /// <summary>
+        /// The receipt copies (lines) read back from the terminal's files: null until they are
+        /// loaded for printing.
+        /// </summary>
+        public List<string> Via_Unica_Comprovante { get; set; }
+        public List<string> Via_Reduzida_Comprovante { get; set; }
+        public List<string> Via_Cliente_Comprovante { get; set; }
+        public List<string> Via_Estabelecimento_Comprovante { get; set; }
+
+        /// <summary>
+        /// How many receipt copies the current printing pass has printed.
+        /// </summary>
+        public int ImpressoVias { get; set; }
 
         /// <summary>
         /// A Pix through Shipay whose payment has not been confirmed yet.

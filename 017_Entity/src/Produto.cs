@@ -29,10 +29,15 @@ namespace Entity
         public enum TIPO_CODIGO_PRODUTO
         {
             // The names callers also use for these values.
+            [System.ComponentModel.Description("Codigo")]
             Codigo = CODIGO,
+            [System.ComponentModel.Description("CodigoAdicional")]
             Codigo_Adicional = CodigoAdicional,
+            [System.ComponentModel.Description("Codigo_EAN")]
             Codigo_EAN = EAN,
+            [System.ComponentModel.Description("Codigo_Fabricante1")]
             Codigo_Fabricante_1 = CODIGO_FABRICANTE1,
+            [System.ComponentModel.Description("Codigo_Fabricante2")]
             Codigo_Fabricante_2 = CODIGO_FABRICANTE2,
             [System.ComponentModel.Description("Codigo")]
             CODIGO = 0,
@@ -53,6 +58,7 @@ namespace Entity
         public enum TIPO
         {
             // The names callers also use for these values.
+            [System.ComponentModel.Description("G")]
             G = GRADE,
             [System.ComponentModel.Description("T")]
             NONE = 'T',
@@ -79,7 +85,9 @@ namespace Entity
         public enum TIPO_COMISSAO
         {
             // The names callers also use for these values.
+            [System.ComponentModel.Description("Variável")]
             PORC = VARIAVEL,
+            [System.ComponentModel.Description("Fixa")]
             VALOR = FIXA,
             [System.ComponentModel.Description("")]
             NAO_DEFINIDO = 0,

@@ -19,6 +19,7 @@ using FinanceiroContaEnumerators = Entity.Enumerators.FinanceiroContaEnumerators
 using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 using Util.Extensions;
 using DALCore.Databases.SqlRecords;
+using Exceptions = Util.Exceptions;
 
 namespace BLL
 {

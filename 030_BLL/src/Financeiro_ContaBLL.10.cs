@@ -16,6 +16,7 @@ using DALCore.Databases;
 using Util;
 using Util.Extensions;
 using BLL;
+using Util.Enumerators;
 
 namespace BLL {
     public partial class Financeiro_ContaBLL {

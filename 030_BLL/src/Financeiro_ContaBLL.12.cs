@@ -307,7 +307,7 @@ namespace BLL
             db.param = new System.Collections.Generic.List<SqlParameter>
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Cheque_Banco__Codigo), System.Data.SqlDbType.Int, banco),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo), System.Data.SqlDbType.VarChar, (TIPO.CHEQUE).toStringDescription())
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo), System.Data.SqlDbType.VarChar, (Movimento_Financeiro.TIPO.CHEQUE).toStringDescription())
             };
             return db.exists();
         }
@@ -332,7 +332,7 @@ namespace BLL
                 // Sums the credit entries already active on the movement and adds the amount being
                 // received now; without the first part, several credit payments on one sale could
                 // each pass alone.
-                var valorCreditosAReceber = (movimento.FinanceiroOnlyAtivos.Where(i => i.Tipo.Equals(TIPO.CREDITOES.toStringDescription())).Sum(i => i.Valor) + valorAReceberEmCredito);
+                var valorCreditosAReceber = (movimento.FinanceiroOnlyAtivos.Where(i => i.Tipo.Equals(Movimento_Financeiro.TIPO.CREDITOES.toStringDescription())).Sum(i => i.Valor) + valorAReceberEmCredito);
                 if (valorCreditosAReceber > saldoCredito)
                     throw new ExceptionFP("Saldo insuficiente");
             }

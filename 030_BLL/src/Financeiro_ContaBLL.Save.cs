@@ -28,7 +28,7 @@ namespace BLL
                 var md = new Movimento_Financeiro()
                 {
                     Filial = Login.get.Filial.Codigo,
-                    Tipo = TIPO.Dinheiro.toStringDescription(),
+                    Tipo = Financeiro_Conta.TIPO.Dinheiro.toStringDescription(),
                     Linha = 1,
                     Total_Linhas = 1,
                     Vencimento = parameter.Vencimento,
@@ -58,7 +58,7 @@ namespace BLL
                 var mf = new Movimento_Financeiro()
                 {
                     Filial = Login.get.Filial.Codigo,
-                    Tipo = TIPO.Credito.toStringDescription(),
+                    Tipo = Financeiro_Conta.TIPO.Credito.toStringDescription(),
                     Linha = 1,
                     Total_Linhas = 1,
                     Vencimento = DateTime.Now.Date,
@@ -81,7 +81,7 @@ namespace BLL
                 var mf = new Movimento_Financeiro()
                 {
                     Filial = Login.get.Filial.Codigo,
-                    Tipo = TIPO.Credito.toStringDescription(),
+                    Tipo = Financeiro_Conta.TIPO.Credito.toStringDescription(),
                     Linha = 1,
                     Total_Linhas = 1,
                     Vencimento = DateTime.Now.Date,
@@ -117,7 +117,7 @@ namespace BLL
                 var mf = new Movimento_Financeiro()
                 {
                     Filial = Login.get.Filial.Codigo,
-                    Tipo = TIPO.Conta_Corrente.toStringDescription(),
+                    Tipo = Financeiro_Conta.TIPO.Conta_Corrente.toStringDescription(),
                     Linha = 1,
                     Total_Linhas = 1,
                     Vencimento = dataContaBancaria,
@@ -137,7 +137,7 @@ namespace BLL
                 var mf = new Movimento_Financeiro()
                 {
                     Filial = Login.get.Filial.Codigo,
-                    Tipo = TIPO.Conta_Corrente.toStringDescription(),
+                    Tipo = Financeiro_Conta.TIPO.Conta_Corrente.toStringDescription(),
                     Linha = 1,
                     Total_Linhas = 1,
                     Vencimento = parameter.DataContaBancaria,
@@ -176,7 +176,7 @@ namespace BLL
                 var mf = new Movimento_Financeiro()
                 {
                     Filial = Login.get.Filial.Codigo,
-                    Tipo = TIPO.Troco.toStringDescription(),
+                    Tipo = Financeiro_Conta.TIPO.Troco.toStringDescription(),
                     Linha = 1,
                     Total_Linhas = 1,
                     Vencimento = DateTime.Now.Date,
@@ -276,13 +276,13 @@ namespace BLL
             // Only a single payment form gives a specific receipt type; any mix, and any use of
             // instalments, is recorded as Multiplo. Credit does not take part in this test.
             if (valorDinheiro.isNotZero() && parcelasTotal.isZero() && valorContaBancaria.isZero() && chequeTotal.isZero())
-                tipoRecebimento = TIPO.Dinheiro.toStringDescription();
+                tipoRecebimento = Financeiro_Conta.TIPO.Dinheiro.toStringDescription();
             else if (valorContaBancaria.isNotZero() && parcelasTotal.isZero() && valorDinheiro.isZero() && chequeTotal.isZero())
-                tipoRecebimento = TIPO.Conta_Corrente.toStringDescription();
+                tipoRecebimento = Financeiro_Conta.TIPO.Conta_Corrente.toStringDescription();
             else if (chequeTotal.isNotZero() && parcelasTotal.isZero() && valorDinheiro.isZero() && valorContaBancaria.isZero())
-                tipoRecebimento = TIPO.Cheque.toStringDescription();
+                tipoRecebimento = Financeiro_Conta.TIPO.Cheque.toStringDescription();
             else
-                tipoRecebimento = TIPO.Multiplo.toStringDescription();
+                tipoRecebimento = Financeiro_Conta.TIPO.Multiplo.toStringDescription();
 
             // Instalments make the settlement a renegotiation rather than a plain payoff; this
             // flag also decides the situacao written to every account.
@@ -352,7 +352,7 @@ namespace BLL
                     {
                         var mf = new Movimento_Financeiro()
                         {
-                            Tipo = TIPO.Dinheiro_Pagamento.toStringDescription(),
+                            Tipo = Financeiro_Conta.TIPO.Dinheiro_Pagamento.toStringDescription(),
                             Valor = valorDinheiro
                         };
                         // The cash amount is loaded into the register totals here, which are
@@ -368,8 +368,8 @@ namespace BLL
                             var mf = new Movimento_Financeiro()
                             {
                                 Filial = Login.get.Filial.Codigo,
-                                Tipo = TIPO.Pagamento.toStringDescription(),
-                                Tipo_Recebimento = TIPO.Dinheiro_Pagamento.toStringDescription(),
+                                Tipo = Financeiro_Conta.TIPO.Pagamento.toStringDescription(),
+                                Tipo_Recebimento = Financeiro_Conta.TIPO.Dinheiro_Pagamento.toStringDescription(),
                                 Situacao = SITUACAO.Quitado.toStringDescription(),
                                 Linha = 1,
                                 Total_Linhas = 1,
@@ -400,8 +400,8 @@ namespace BLL
                             {
                                 Conta_Corrente = contaBancaria,
                                 Filial = Login.get.Filial.Codigo,
-                                Tipo = TIPO.Pagamento.toStringDescription(),
-                                Tipo_Recebimento = TIPO.Conta_Corrente_Pagamento.toStringDescription(),
+                                Tipo = Financeiro_Conta.TIPO.Pagamento.toStringDescription(),
+                                Tipo_Recebimento = Financeiro_Conta.TIPO.Conta_Corrente_Pagamento.toStringDescription(),
                                 Situacao = SITUACAO.Quitado.toStringDescription(),
                                 Linha = 1,
                                 Total_Linhas = 1,
@@ -430,8 +430,8 @@ namespace BLL
                                 var mf = new Movimento_Financeiro()
                                 {
                                     Filial = Login.get.Filial.Codigo,
-                                    Tipo = TIPO.Pagamento.toStringDescription(),
-                                    Tipo_Recebimento = TIPO.Credito_Manutencao.toStringDescription(),
+                                    Tipo = Financeiro_Conta.TIPO.Pagamento.toStringDescription(),
+                                    Tipo_Recebimento = Financeiro_Conta.TIPO.Credito_Manutencao.toStringDescription(),
                                     Situacao = SITUACAO.Quitado.toStringDescription(),
                                     Linha = 1,
                                     Total_Linhas = 1,
@@ -471,8 +471,8 @@ namespace BLL
                     var mf = new Movimento_Financeiro()
                     {
                         Filial = Login.get.Filial.Codigo,
-                        Tipo = TIPO.Credito_Manutencao.toStringDescription(),
-                        Tipo_Recebimento = TIPO.Credito_Manutencao.toStringDescription(),
+                        Tipo = Financeiro_Conta.TIPO.Credito_Manutencao.toStringDescription(),
+                        Tipo_Recebimento = Financeiro_Conta.TIPO.Credito_Manutencao.toStringDescription(),
                         Situacao = SITUACAO.Quitado.toStringDescription(),
                         Linha = 1,
                         Total_Linhas = 1,
@@ -493,7 +493,7 @@ namespace BLL
                     ctr.Quitacao_Original = ctr.Quitacao;
                     ctr.FuncionarioQuitacao = usuario;
                     ctr.Valor_Quitado = ctr.Valor_Final;
-                    ctr.Tipo_Recebimento = TIPO.Cheque_Pagamento.toStringDescription();
+                    ctr.Tipo_Recebimento = Financeiro_Conta.TIPO.Cheque_Pagamento.toStringDescription();
                     ctr.Tela_Destino = tela;
                     ctr.Ide_Destino = fc.Ide;
                     baixarContas(ctr, false);

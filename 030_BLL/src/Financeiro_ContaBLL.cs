@@ -17,6 +17,7 @@ using Util.Enumerators;
 using DevExpress.XtraReports.UI;
 using Entity.Models.View.FinanceiroContaViewModels;
 using System.Security.Principal;
+using Enumerators = Util.Enumerators;
 
 namespace BLL
 {

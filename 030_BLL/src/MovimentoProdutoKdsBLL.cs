@@ -15,6 +15,7 @@ using Util.Enumerators;
 using Util.Exceptions;
 using Util;
 using MovimentoProdutoKdsEnumerators = Entity.Enumerators.MovimentoProdutoKdsEnumerators;
+using System.Data.SqlClient;
 
 namespace BLL
 {

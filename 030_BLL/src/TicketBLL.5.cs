@@ -564,7 +564,7 @@ namespace BLL
                 listProduto.AddRange(objeto.Produtos.Where(i => produtos.Select(j => j.Ide).Contains(i.Relacionado__Ide)).ToList());
 
                 // caso algum dos produtos seja filho de kit/combinado, adicionar tambem no objeto para impressao
-                List<string> listKitCombinado = new List<string>() { TIPO.KIT.toStringDescription(), TIPO.Combinado.toStringDescription() };
+                List<string> listKitCombinado = new List<string>() { Movimento_Produto.TIPO.KIT.toStringDescription(), Movimento_Produto.TIPO.Combinado.toStringDescription() };
                 listProduto.AddRange(objeto.Produtos.Where(i => listProduto.Where(j => listKitCombinado.Contains(j.Tipo)).Select(j => j.Ide).Contains(i.Relacionado__Ide)).ToList());
                 objeto.Produtos = listProduto.Distinct().ToList();
 
@@ -573,8 +573,8 @@ namespace BLL
                 if (cancelamento)
                 {
                     // On cancellation, additional items are shown as normal items.
-                    foreach (Movimento_Produto i in objeto.Produtos.Where(i => i.Tipo.Equals(TIPO.ItemAdicional.toStringDescription())))
-                        i.Tipo = TIPO.Normal.toStringDescription();
+                    foreach (Movimento_Produto i in objeto.Produtos.Where(i => i.Tipo.Equals(Movimento_Produto.TIPO.ItemAdicional.toStringDescription())))
+                        i.Tipo = Movimento_Produto.TIPO.Normal.toStringDescription();
                 }
 
                 // Copy count comes from the PDV settings, then Gourmet, else one; zero or negative

@@ -21,6 +21,7 @@ using System.Web.UI.WebControls;
 using DevExpress.XtraPrinting.Native;
 using System.ComponentModel.Design;
 using System.ComponentModel.Design.Serialization;
+using Exceptions = Util.Exceptions;
 
 
 namespace BLL{

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using Util;
 using Util.Enumerators;
 using Util.Extensions;
+using Enumerators = Util.Enumerators;
 
 namespace BLL.ImpostoBLL
 {

@@ -12,6 +12,7 @@ using Util;
 using Util.Enumerators;
 using Util.Extensions;
 using Entity.Enumerators.FinanceiroContaEnumerators.ResumoDeMovimentosEnumerators;
+using ProdutoEnumerators = Entity.Enumerators.EstoqueEnumerators.ProdutoEnumerators;
 
 namespace BLL.Reports
 {

@@ -3,6 +3,7 @@ using Util;
 using Util.Extensions;
 using System;
 using BLL.Tef.Cappta;
+using Enumerators = Entity.Enumerators;
 
 namespace BLL.Tef
 {

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System;
 using Entity.Enumerators;
 using DevExpress.XtraPrinting;
+using TefEnumerators = Entity.Enumerators.TefEnumerators;
 
 namespace BLL.Tef
 {

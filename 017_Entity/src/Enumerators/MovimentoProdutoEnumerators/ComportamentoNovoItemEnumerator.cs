@@ -9,6 +9,7 @@ namespace Entity.Enumerators.MovimentoProdutoEnumerators
     public enum ComportamentoNovoItemEnumerator
     {
         // The names callers also use for these values.
+        [System.ComponentModel.Description("SaidaEstoque")]
         SaidaEstoque = 1000,
         [Description("Incluri novo")]
         IncluirNovo = 'N',

@@ -8,6 +8,7 @@ namespace Entity.Enumerators.PdvEnumerators
     public enum ModoPdvEnumerator
     {
         // The names callers also use for these values.
+        [System.ComponentModel.Description("PDV_SIMPLIFICADO")]
         PDV_SIMPLIFICADO = 1000,
         /// <summary>
         /// Values 1 and 2 are not defined, so a stored value of 1 or 2 matches no member.

@@ -17,6 +17,7 @@ namespace Entity.Enumerators.Tef
         PayGo = Paygo,
         [Description("Stone Pos Android")]
         StonePos = StonePosAndroid,
+        [System.ComponentModel.Description("SkyTef")]
         SkyTef = 1000,
         [Description("")]
         None = 0,

@@ -11,6 +11,7 @@ using Util.Constants;
 using Util.CustomClasses;
 using Util.Exceptions;
 using Util.Extensions;
+using Enumerators = Util.Enumerators;
 
 namespace BLL.NFe.XML.NFSe
 {
