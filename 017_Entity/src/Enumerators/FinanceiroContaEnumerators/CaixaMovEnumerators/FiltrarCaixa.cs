@@ -10,6 +10,16 @@ namespace Entity.Enumerators.FinanceiroContaEnumerators.CaixaMovEnumerators
         NOTFILTER = Ambos,
         Padrao = CaixaMibevio,
         Sim = CaixaMibevio,
+        Todos = Ambos,
+        Exceto_Filial_E_Caixa = Ambos,
+        Aberto = CaixaMibevio,
+        PDV = CaixaMibevio,
+        CaixaDoPdv = CaixaMibevio,
+        Filial = CaixaMibevio,
+        ListSozinho = CaixaMibevio,
+        ApenasCaixasDosFuncionarios = CaixaMibevio,
+        POR_SUBCONTA = CaixaMibevio,
+        UTILIZA_DATA_ATUAL = CaixaMibevio,
         #region Ambos
 
         /// <summary>
