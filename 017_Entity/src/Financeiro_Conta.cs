@@ -135,6 +135,28 @@ namespace Entity
         public enum TIPO
         {
             // The names callers also use for these values.
+            [Description("D")]
+            Dinheiro = DINHEIRO,
+            [Description("C")]
+            Cheque = CHEQUE,
+            [Description("R")]
+            Troco = TROCO,
+            [Description("L")]
+            Credito = CREDITO_CLIENTE,
+            [Description("I")]
+            Conta_Corrente = CONTA_BANCARIA,
+            [Description("I")]
+            Conta_Corrente_Pagamento = CONTA_BANCARIA,
+            [Description("F")]
+            Cheque_Pagamento = PagamentoFornecedorChequeCliente,
+            [Description("D")]
+            Dinheiro_Pagamento = DINHEIRO,
+            [Description("G")]
+            Pagamento = CONTA_PAGAR,
+            [Description("M")]
+            Credito_Manutencao = PagamentoFornecedorCredito,
+            [Description("O")]
+            Multiplo = OUTRO,
             [Description("T")]
             ADM_CARTAO = CARTAO,
             [Description("T")]

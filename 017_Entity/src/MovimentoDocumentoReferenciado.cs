@@ -36,6 +36,38 @@ namespace Entity
         /// </summary>
         public string getDescricaoCpfCnpj() => (CNPJ.removeCaracteresEspeciais().Length.Equals(11) ? "CPF:" : "CNPJ:") + CNPJ;
 
+        /// <summary>
+        /// The kind of document referred to (Tipo). An access key (NF-e/NFC-e) is the default, as
+        /// a new row's Tipo of 0; the other kinds are identified by their printed data.
+        /// </summary>
+        public enum TIPO_MODELO_REFERENCIADO
+        {
+            [System.ComponentModel.Description("NF-e / NFC-e (chave de acesso)")]
+            NFE = 0,
+            [System.ComponentModel.Description("Nota fiscal modelo 1/1A")]
+            MODELO_1_1A = 1,
+            [System.ComponentModel.Description("Nota fiscal de produtor rural")]
+            PRODUTOR_RURAL = 2,
+            [System.ComponentModel.Description("Cupom fiscal (ECF)")]
+            CUPOM_FISCAL = 3,
+            [System.ComponentModel.Description("CT-e (chave de acesso)")]
+            CTE = 4,
+        }
+
+        public bool isModelo1A() => Tipo.Equals(TIPO_MODELO_REFERENCIADO.MODELO_1_1A.toInt());
+        public bool isNotaRural() => Tipo.Equals(TIPO_MODELO_REFERENCIADO.PRODUTOR_RURAL.toInt());
+        public bool isCupomFiscal() => Tipo.Equals(TIPO_MODELO_REFERENCIADO.CUPOM_FISCAL.toInt());
+        /// <summary>A CT-e by its kind, or an access key whose model (positions 21-22) is 57.</summary>
+        public bool isCTe() => Tipo.Equals(TIPO_MODELO_REFERENCIADO.CTE.toInt())
+            || (Tipo.Equals(TIPO_MODELO_REFERENCIADO.NFE.toInt()) && ChaveAcesso != null && ChaveAcesso.Length.Equals(44) && ChaveAcesso.Substring(20, 2).Equals("57"));
+
+        /// <summary>The CPF/CNPJ digits only.</summary>
+        public string getFormatCNPJ() => CNPJ.removeCaracteresEspeciais();
+        /// <summary>The XML tag of the issuer's document: CPF for 11 digits, else CNPJ.</summary>
+        public string getTagCpfCnpjXML() => getFormatCNPJ().Length.Equals(11) ? "CPF" : "CNPJ";
+        /// <summary>The state registration digits, or ISENTO as written.</summary>
+        public string getFormatInscricaoEstadual() => Inscricao.Trim().ToUpper().Equals("ISENTO") ? "ISENTO" : Inscricao.removeCaracteresEspeciais();
+
         public MovimentoDocumentoReferenciado()
         {
             Ide = Guid.Empty;

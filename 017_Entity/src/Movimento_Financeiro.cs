@@ -22,6 +22,8 @@ namespace Entity
         public enum TIPO
         {
             // The names callers also use for these values.
+            [Description("L")]
+            CREDITOES = CREDITO_CLIENTE,
             [Description("C")]
             CH = CHEQUE,
             [Description("C")]

@@ -226,6 +226,10 @@ namespace Entity
         {
             // The names callers also use for these values.
             [Description("A")]
+            ItemAdicional = ADICIONAL,
+            [Description("S")]
+            Normal = SAIDA,
+            [Description("A")]
             A = ADICIONAL,
             [Description("A")]
             Adicional = ADICIONAL,

@@ -67,6 +67,12 @@ namespace Util.Enumerators
             Pendente = 4,
             /// <summary>Deleted through the Bridge: the row stays and carries its removal.</summary>
             Bridge_Apagado = Apagado,
+            /// <summary>Names the finance, table and delivery code gives the deleted state where it leaves
+            /// deleted rows out (Status &lt;&gt; x) or marks a row deleted locally.</summary>
+            QUALQUER = Apagado, OnLine = Apagado, Exclusao = Apagado, ExcluidoLocal = Apagado,
+            /// <summary>Names the service-order code gives a saved row: a row saved locally (ALTERADO)
+            /// must be listed by the filter on INCLUIDO, so both are the active state.</summary>
+            INCLUIDO = Ativo, ALTERADO = Ativo,
 
             /// <summary>Any state: a filter value that no record holds.</summary>
             Todos = 99,

@@ -23,6 +23,8 @@ namespace Util.Enumerators
         [Description("Padrão")] Round = Padrao,
         [Description("Padrão")] ARREDONDAR = Padrao,
         [Description("Padrão")] Compra = Padrao,
+        [Description("Padrão")] Proximo = Padrao,
+        [Description("Padrão")] Arred = Padrao,
         [Description("Arredondar para baixo")] TRUNCAR = ParaBaixoOuTruncar,
         [Description("Arredondar para baixo")] Truncar = ParaBaixoOuTruncar,
         [Description("Regra ABNT")] ABNT = Abnt,

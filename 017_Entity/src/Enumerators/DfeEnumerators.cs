@@ -208,5 +208,103 @@ namespace Entity.Enumerators
             executadoNoExterior = 5,
             executadoNoExteriorTributado = 6
         }
+        /// <summary>
+        /// cStat of the NF-e distribution service (NFeDistribuicaoDFe) that are answers rather than
+        /// failures: 138 documents found, 137 none found, 656 improper consumption (ask again later
+        /// from the ultNSU returned), 589 the NSU sent is above the largest one held (there is
+        /// nothing pending after it: start again from 0).
+        /// </summary>
+        public enum RetornosValidosDistribuicaoDFe
+        {
+            [Description("137 - Nenhum documento localizado")]
+            NenhumDocumentoLocalizado = 137,
+            [Description("138 - Documento localizado")]
+            DocumentoLocalizado = 138,
+            [Description("589 - NSU informado superior ao maior NSU da base de dados")]
+            PropNaoTrazPendenciaDeNFe = 589,
+            [Description("656 - Consumo indevido")]
+            Rejeicao_ConsumoIndevido = 656
+        }
+
+        /// <summary>
+        /// tpRetPisCofins of the national NFS-e (DPS): which of PIS, COFINS and CSLL the taker
+        /// withholds. The names the NFS-e writer uses stand for: both withheld
+        /// (PisCofinsRetidoComCodigo), neither (PisCofinsRetidoSemCodigo), COFINS only
+        /// (ApenasCofinsRetidoComCodigo), PIS only (ApenasCofinsRetidoSemCodigo).
+        /// </summary>
+        public enum TipoRetencaoPisCofinsEnumerator
+        {
+            [Description("0 - PIS/COFINS/CSLL não retidos")]
+            PisCofinsCsllNaoRetidos = 0,
+            [Description("1 - PIS/COFINS retidos")]
+            PisCofinsRetidoComCodigo = 1,
+            [Description("2 - PIS/COFINS não retidos")]
+            PisCofinsRetidoSemCodigo = 2,
+            [Description("3 - PIS/COFINS/CSLL retidos")]
+            PisCofinsCsllRetidos = 3,
+            [Description("4 - PIS/COFINS retidos, CSLL não retido")]
+            PisCofinsRetidosCsllNaoRetido = 4,
+            [Description("5 - PIS retido, COFINS/CSLL não retidos")]
+            ApenasCofinsRetidoSemCodigo = 5,
+            [Description("6 - COFINS retido, PIS/CSLL não retidos")]
+            ApenasCofinsRetidoComCodigo = 6,
+            [Description("7 - PIS não retido, COFINS/CSLL retidos")]
+            PisNaoRetidoCofinsCsllRetidos = 7,
+            [Description("8 - PIS/COFINS não retidos, CSLL retido")]
+            PisCofinsNaoRetidosCsllRetido = 8,
+            [Description("9 - COFINS não retido, PIS/CSLL retidos")]
+            CofinsNaoRetidoPisCsllRetidos = 9
+        }
+
+        /// <summary>tpEmit of the DPS: who issues it.</summary>
+        public enum TpEmitNfseEnumerator
+        {
+            [Description("1 - Prestador")]
+            Prestador = 1,
+            [Description("2 - Tomador")]
+            Tomador = 2,
+            [Description("3 - Intermediário")]
+            Intermediario = 3
+        }
+
+        /// <summary>cStat of an issued national NFS-e.</summary>
+        public enum CstatNfseEnumerator
+        {
+            [Description("NFS-e gerada")]
+            Gerada = 100,
+            [Description("NFS-e de substituição gerada")]
+            SubstituicaoGerada = 101,
+            [Description("NFS-e de decisão judicial")]
+            DecisaoJudicial = 102,
+            [Description("NFS-e avulsa")]
+            Avulsa = 103
+        }
+
+        /// <summary>finNFSe (IBS/CBS group): the purpose of the NFS-e.</summary>
+        public enum FinNfseEnumerator
+        {
+            [Description("0 - NFS-e regular")]
+            Regular = 0
+        }
+
+        /// <summary>regApTribSN: how a Simples Nacional provider settles its taxes.</summary>
+        public enum RegimeApuracaoSimplesNacional
+        {
+            [Description("1 - Tributos federais e municipal pelo Simples Nacional")]
+            FederaisMunicipalPeloSn = 1,
+            [Description("2 - Tributos federais pelo Simples Nacional e ISSQN pela NFS-e conforme a legislação municipal")]
+            FederaisPeloSnIssqnPelaNfse = 2,
+            [Description("3 - Tributos federais e municipal pela NFS-e conforme as respectivas legislações")]
+            FederaisMunicipalPelaNfse = 3
+        }
+
+        /// <summary>tpSusp: why the ISSQN is not due.</summary>
+        public enum TpSuspEnumerator
+        {
+            [Description("1 - Exigibilidade suspensa por decisão judicial")]
+            DecisaoJudicial = 1,
+            [Description("2 - Exigibilidade suspensa por processo administrativo")]
+            ProcessoAdministrativo = 2
+        }
     }
 }

@@ -9,6 +9,14 @@ namespace Entity.Enumerators.Tef
     public enum ModeloTef
     {
         // The names callers also use for these values.
+        [Description("Cappta")]
+        CAPPTA = Cappta,
+        [Description("Destaxa")]
+        DESTAXA = Destaxa,
+        [Description("Multiplus")]
+        MULTIPLUS = Multiplus,
+        [Description("PayGo")]
+        PAYGO = PayGo,
         [Description("Gertec Sitef Pos Android")]
         Gertec_Sitef = GertecSitefPosAndroid,
         [Description("PagBank Pos Android")]

@@ -8,6 +8,15 @@ namespace Entity.Enumerators.TefEnumerators
     /// </summary>
     public enum ComportamentoImpressaoComprovanteTefEnumerator
     {
+        // The names callers also use for these values.
+        [Description("Ambos")]
+        ImprimirTodosComprovantes = Ambos,
+        [Description("Ambos")]
+        ImprimirComprovanteClienteEstabelecimento = Ambos,
+        [Description("Estabelecimento")]
+        ImprimirComprovanteApenasEstabelecimento = Estabelecimento,
+        [Description("Nenhum")]
+        NaoImprimirComprovante = Nenhum,
         [Description("")]
         None = 0,
         [Description("Cliente")]

@@ -17,7 +17,6 @@ namespace Entity.Enumerators.FinanceiroContaEnumerators.CaixaMovEnumerators
         CaixaDoPdv = CaixaMibevio,
         Filial = CaixaMibevio,
         ListSozinho = CaixaMibevio,
-        ApenasCaixasDosFuncionarios = CaixaMibevio,
         POR_SUBCONTA = CaixaMibevio,
         UTILIZA_DATA_ATUAL = CaixaMibevio,
         #region Ambos

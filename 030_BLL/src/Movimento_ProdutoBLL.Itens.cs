@@ -1,0 +1,824 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using System.Linq;
+using ApiGalnoVia.ViewModel;
+using DAL;
+using DALCore.Databases;
+using DALCore.Databases.SqlRecords;
+using Entity;
+using Util;
+using Util.Collections;
+using Util.Enumerators;
+using Util.Exceptions;
+using Entity.Enumerators.PermissionValidatorEnumerators;
+using Util.Extensions;
+
+namespace BLL
+{
+    /// <summary>
+    /// The items of a movement (Movimento_Produto): reading them with their product, their
+    /// amounts and discounts, add-ons, combos and kits hung on a main item, and the stock marks
+    /// written when the movement is posted.
+    /// </summary>
+    public partial class Movimento_ProdutoBLL
+    {
+        #region Leitura
+
+        private static Movimento_ProdutoDAL createDalJoinProduto()
+        {
+            var db = new Movimento_ProdutoDAL();
+            db.select = db.tbl.selectJoinProduto();
+            db.join = db.tbl.joinProduto();
+            return db;
+        }
+
+        private static List<Movimento_Produto> listJoinProduto(Movimento_ProdutoDAL db)
+        {
+            return db.listJoin<Movimento_Produto>(dr => db.tbl.buildIndexJoinProduto(dr), db.tbl.fillJoinProduto);
+        }
+
+        public static Movimento_Produto get(Guid ide)
+        {
+            var db = createDalJoinProduto();
+            db.where = SqlFilter.equal(() => db.tbl.Ide);
+            db.param = new List<SqlParameter> { SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, ide) };
+            return listJoinProduto(db).FirstOrDefault() ?? new Movimento_Produto();
+        }
+
+        /// <summary>
+        /// The items of a movement that are not deleted, in line order, each with its add-ons,
+        /// combos and kit parts hung on the item they belong to.
+        /// </summary>
+        public static List<Movimento_Produto> listJoinCompleto(Guid ideMovimento)
+        {
+            return listByMovimentos(new List<Guid> { ideMovimento });
+        }
+
+        private static List<Movimento_Produto> listByMovimentos(List<Guid> idesMovimento)
+        {
+            if (!idesMovimento.Any()) return new List<Movimento_Produto>();
+
+            var db = createDalJoinProduto();
+            db.where = $"{SqlFilter.inForGuid(() => db.tbl.Movimento__Ide, idesMovimento)} AND {SqlFilter.notEqual(() => db.tbl.Status)}";
+            db.param = new List<SqlParameter> { SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Apagado.toInt()) };
+            var list = listJoinProduto(db).OrderBy(i => i.Linha).ToList();
+            fillRelacionados(list);
+            return list;
+        }
+
+        /// <summary>Hangs each add-on, combo and kit part on the item it relates to.</summary>
+        private static void fillRelacionados(List<Movimento_Produto> list)
+        {
+            foreach (var item in list)
+            {
+                var filhos = list.Where(i => i.Relacionado__Ide.isNotEmpty() && i.Relacionado__Ide.Equals(item.Ide)).ToList();
+                item.Adicionais = filhos.Where(i => isTipo(i, Movimento_Produto.TIPO.ADICIONAL, Movimento_Produto.TIPO.ADICIONAL_CANCELADO, Movimento_Produto.TIPO.ADICIONAL_MOVIDO)).ToList();
+                item.Combinacoes = filhos.Where(i => isTipo(i, Movimento_Produto.TIPO.COMBINADO, Movimento_Produto.TIPO.COMBINADO_CANCELADO, Movimento_Produto.TIPO.COMBINADO_MOVIDO)).ToList();
+                item.ItensKit = filhos.Where(i => isTipo(i, Movimento_Produto.TIPO.KIT, Movimento_Produto.TIPO.KIT_CANCELADO, Movimento_Produto.TIPO.KIT_MOVIDO)).ToList();
+            }
+        }
+
+        private static bool isTipo(Movimento_Produto item, params Movimento_Produto.TIPO[] tipos) => tipos.Any(t => item.Tipo.Equals(t.toStringDescription()));
+
+        public static void fillMovimentoProdutoInMovimento(List<Movimento> list)
+        {
+            var produtos = listByMovimentos(list.Select(i => i.Ide).ToList());
+            foreach (var movimento in list)
+                movimento.Produtos = produtos.Where(i => i.Movimento__Ide.Equals(movimento.Ide)).OrderBy(i => i.Linha).ToList();
+        }
+
+        /// <summary>The item of the movement, or an error when it is not there (deleted or another movement's).</summary>
+        public static Movimento_Produto getAndValidMovimentoProduto(Guid ide, Guid ideMovimento)
+        {
+            var item = get(ide);
+            if (item.Ide.isEmpty() || item.Movimento__Ide.isNotEquals(ideMovimento) || item.Status.Equals(Registro.Status.Apagado.toInt()))
+                throw new ExceptionFP("Item não encontrado no movimento.");
+            return item;
+        }
+
+        /// <summary>The item with its add-ons, combos and kit parts.</summary>
+        public static Movimento_Produto getWithListAdicionaisECombinados(Guid ide, Guid ideMovimento)
+        {
+            getAndValidMovimentoProduto(ide, ideMovimento);
+            return listJoinCompleto(ideMovimento).First(i => i.Ide.Equals(ide));
+        }
+
+        /// <summary>
+        /// The lines of a stock count with product and grade; with a price table, each product's
+        /// price in it (Produto.Preco1).
+        /// </summary>
+        public static List<Movimento_Produto> listByMovimentoForContagem(Guid ideMovimento, Guid tabelaPreco = default(Guid))
+        {
+            var db = new Movimento_ProdutoDAL();
+            bool needsPreco = tabelaPreco.isNotEmpty();
+            db.select = db.tbl.selectJoinProdutoAndGrade();
+            db.join = db.tbl.joinProdutoAndGrade();
+            if (needsPreco)
+            {
+                db.select += $", {SqlField.tableAndField(() => db.tbl.ProdutoDR.ProdutoPrecoDR.Preco)}";
+                db.join += $" {SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.ProdutoDR.ProdutoPrecoDR.TABLE_ALIAS, () => db.tbl.ProdutoDR.Ide, () => db.tbl.ProdutoDR.ProdutoPrecoDR.Produto__Ide)} AND {SqlFilter.equal(() => db.tbl.ProdutoDR.ProdutoPrecoDR.TabelaPreco__Ide)}";
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.ProdutoDR.ProdutoPrecoDR.TabelaPreco__Ide), SqlDbType.UniqueIdentifier, tabelaPreco));
+            }
+            db.where = $"{SqlFilter.equal(() => db.tbl.Movimento__Ide)} AND {SqlFilter.notEqual(() => db.tbl.Status)}";
+            db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento__Ide), SqlDbType.UniqueIdentifier, ideMovimento));
+            db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Apagado.toInt()));
+            db.orderby = SqlOrderBy.ascending(() => db.tbl.Linha);
+            db.skip = 0;
+            db.take = int.MaxValue;
+            return db.listByMovimentoForContagem(needsPreco);
+        }
+
+        public static List<Movimento_Produto> listMovimentoProdutoByIdes(IEnumerable<Guid> ides)
+        {
+            var list = ides.ToList();
+            if (!list.Any()) return new List<Movimento_Produto>();
+            var db = createDalJoinProduto();
+            db.where = SqlFilter.inForGuid(() => db.tbl.Ide, list);
+            return listJoinProduto(db);
+        }
+
+        /// <summary>The items (with product) whose stock marks are still to be applied on the Bridge server.</summary>
+        public static List<Movimento_Produto> listMovimentoProdutoByIdesForBridge(List<Guid> ides) => listMovimentoProdutoByIdes(ides);
+
+        /// <summary>The items of the movements a delivery route (romaneio) carries.</summary>
+        public static List<Movimento_Produto> listMovimentoProdutoByRomaneioIde(Guid romaneioIde)
+        {
+            var db = new Movimento_ProdutoDAL();
+            db.select = db.tbl.selectJoinProduto();
+            db.join = $"{db.tbl.joinProduto()} {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.MovimentoDR.TABLE_ALIAS, () => db.tbl.Movimento__Ide, () => db.tbl.MovimentoDR.Ide)}";
+            db.where = $"{SqlFilter.equal(() => db.tbl.MovimentoDR.Romaneio__Ide)} AND {SqlFilter.notEqual(() => db.tbl.Status)} AND {SqlFilter.notEqual(() => db.tbl.MovimentoDR.Status)} AND {SqlFilter.inForString(() => db.tbl.Tipo, Movimento_Produto.getTipoEntradaSaida())}";
+            db.param = new List<SqlParameter>
+            {
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Romaneio__Ide), SqlDbType.UniqueIdentifier, romaneioIde),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Apagado.toInt()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Status), SqlDbType.Int, Registro.Status.Apagado.toInt())
+            };
+            return db.listJoinToExpedicaoRomaneio();
+        }
+
+        /// <summary>A page (skip, take) of the product's purchase lines, the latest first.</summary>
+        public static List<Movimento_Produto> listUltimasComprasEntradas(Guid produtoIde, int skip, int take)
+        {
+            var db = new Movimento_ProdutoDAL();
+            db.select = db.tbl.allFields();
+            db.join = db.tbl.TABLE_ALIAS;
+            db.where = $"{SqlFilter.equal(() => db.tbl.Produto__Ide)} AND {SqlFilter.equal(() => db.tbl.Tipo)} AND {SqlFilter.equal(() => db.tbl.Efetivado_Estoque)} AND {SqlFilter.notEqual(() => db.tbl.Status)}";
+            db.param = new List<SqlParameter>
+            {
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Produto__Ide), SqlDbType.UniqueIdentifier, produtoIde),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo), SqlDbType.VarChar, Movimento_Produto.TIPO.ENTRADA.toStringDescription()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Efetivado_Estoque), SqlDbType.Bit, true),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Apagado.toInt())
+            };
+            db.orderby = SqlOrderBy.descending(() => db.tbl.Efetivado_Estoque_Data);
+            db.skip = skip;
+            db.take = take;
+            return db.listUltimasCompras();
+        }
+
+        /// <summary>The posted purchase and sale quantities of the products in the period, by branch and operation.</summary>
+        public static List<MovimentoPedidoCompraVendaWrapper> listByCodigoProduto(List<Guid> idesProduto, DateRangeVr dateRange)
+        {
+            var db = new Movimento_ProdutoDAL();
+            db.select = $@"{SqlField.tableAndField(() => db.tbl.MovimentoDR.Filial__Codigo)}, {SqlField.tableAndField(() => db.tbl.MovimentoDR.Efetivado_Data)},
+                           {SqlField.tableAndField(() => db.tbl.MovimentoDR.Tipo_Operacao)}, {SqlField.tableAndField(() => db.tbl.Produto__Ide)},
+                           SUM({SqlField.tableAndField(() => db.tbl.Qtde)}) AS {SqlField.asTableAndField(() => db.tbl.Qtde)}";
+            db.join = $"{db.tbl.TABLE_ALIAS} {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.MovimentoDR.TABLE_ALIAS, () => db.tbl.Movimento__Ide, () => db.tbl.MovimentoDR.Ide)}";
+            db.where = $@"{SqlFilter.inForGuid(() => db.tbl.Produto__Ide, idesProduto)} AND {SqlFilter.between(() => db.tbl.MovimentoDR.Efetivado_Data)} AND
+                          {SqlFilter.equal(() => db.tbl.MovimentoDR.Efetivado)} AND {SqlFilter.notEqual(() => db.tbl.Status)} AND {SqlFilter.notEqual(() => db.tbl.MovimentoDR.Status)} AND
+                          {SqlFilter.inForString(() => db.tbl.Tipo, Movimento_Produto.getTipoEntradaSaida())}";
+            db.groupby = $@"{SqlField.tableAndField(() => db.tbl.MovimentoDR.Filial__Codigo)}, {SqlField.tableAndField(() => db.tbl.MovimentoDR.Efetivado_Data)},
+                            {SqlField.tableAndField(() => db.tbl.MovimentoDR.Tipo_Operacao)}, {SqlField.tableAndField(() => db.tbl.Produto__Ide)}";
+            db.param = new List<SqlParameter>
+            {
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Efetivado_Data, "IN"), SqlDbType.DateTime, dateRange.StartDate),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Efetivado_Data, "FN"), SqlDbType.DateTime, dateRange.EndDate),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Efetivado), SqlDbType.Bit, true),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Apagado.toInt()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Status), SqlDbType.Int, Registro.Status.Apagado.toInt())
+            };
+            return db.listByCodigoProdutoJoinMovimento();
+        }
+
+        #endregion
+
+        #region Consultas de existência e totais
+
+        private static bool hasAny(Movimento_ProdutoDAL db)
+        {
+            db.field = "COUNT(1)";
+            db.where += $" AND {SqlFilter.notEqual(() => db.tbl.Status)}";
+            db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Apagado.toInt()));
+            return db.execScalarDecimal() > 0;
+        }
+
+        public static int countByGrade(string codigoGrade)
+        {
+            var db = new Movimento_ProdutoDAL();
+            db.field = "COUNT(1)";
+            db.where = $"{SqlFilter.equal(() => db.tbl.Produto__Codigo_Grade)} AND {SqlFilter.notEqual(() => db.tbl.Status)}";
+            db.param = new List<SqlParameter>
+            {
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Produto__Codigo_Grade), SqlDbType.VarChar, codigoGrade),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Apagado.toInt())
+            };
+            return (int)db.execScalarDecimal();
+        }
+
+        public static bool hasAnyByProduto__Codigo(string codigo)
+        {
+            var db = new Movimento_ProdutoDAL();
+            db.where = SqlFilter.equal(() => db.tbl.Produto__Codigo);
+            db.param = new List<SqlParameter> { SqlDbParameter.create(SqlFilter.get(() => db.tbl.Produto__Codigo), SqlDbType.VarChar, codigo) };
+            return hasAny(db);
+        }
+
+        public static bool hasAnyByProduto__Ide(Guid ideProduto)
+        {
+            var db = new Movimento_ProdutoDAL();
+            db.where = SqlFilter.equal(() => db.tbl.Produto__Ide);
+            db.param = new List<SqlParameter> { SqlDbParameter.create(SqlFilter.get(() => db.tbl.Produto__Ide), SqlDbType.UniqueIdentifier, ideProduto) };
+            return hasAny(db);
+        }
+
+        public static bool valExisteMovProdutoByTabelaPreco(Guid tabelaIde)
+        {
+            var db = new Movimento_ProdutoDAL();
+            db.where = SqlFilter.equal(() => db.tbl.Tabela_Preco__Ide);
+            db.param = new List<SqlParameter> { SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tabela_Preco__Ide), SqlDbType.UniqueIdentifier, tabelaIde) };
+            return hasAny(db);
+        }
+
+        public static bool verifAnyByMotivoCancelamento(Guid ideMotivo)
+        {
+            var db = new Movimento_ProdutoDAL();
+            db.where = SqlFilter.equal(() => db.tbl.MotivoCancelamento__Ide);
+            db.param = new List<SqlParameter> { SqlDbParameter.create(SqlFilter.get(() => db.tbl.MotivoCancelamento__Ide), SqlDbType.UniqueIdentifier, ideMotivo) };
+            return hasAny(db);
+        }
+
+        /// <summary>True when any of the lines is deleted or no longer a live entry/exit line (cancelled, moved).</summary>
+        public static bool valExisteMovProdutosExcluidoOuCancelado(List<Guid> idesMovimentoProduto)
+        {
+            if (!idesMovimentoProduto.Any()) return false;
+            var atuais = listMovimentoProdutoByIdes(idesMovimentoProduto);
+            var tiposAtivos = Movimento_Produto.getTipoEntradaSaida();
+            return idesMovimentoProduto.Distinct().Any(ide => !atuais.Any(i => i.Ide.Equals(ide) && i.Status != Registro.Status.Apagado.toInt() && tiposAtivos.Contains(i.Tipo)));
+        }
+
+        private static Movimento_ProdutoDAL createDalPorOperacao(string produtoCodigo, Operacao.TIPO tipoOperacao)
+        {
+            var db = new Movimento_ProdutoDAL();
+            db.join = $"{db.tbl.TABLE_ALIAS} {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.MovimentoDR.TABLE_ALIAS, () => db.tbl.Movimento__Ide, () => db.tbl.MovimentoDR.Ide)}";
+            db.where = $@"{SqlFilter.equal(() => db.tbl.Produto__Codigo)} AND {SqlFilter.equal(() => db.tbl.MovimentoDR.Tipo_Operacao)} AND
+                          {SqlFilter.equal(() => db.tbl.MovimentoDR.Efetivado)} AND {SqlFilter.notEqual(() => db.tbl.Status)} AND {SqlFilter.notEqual(() => db.tbl.MovimentoDR.Status)} AND
+                          {SqlFilter.inForString(() => db.tbl.Tipo, Movimento_Produto.getTipoEntradaSaida())}";
+            db.param = new List<SqlParameter>
+            {
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Produto__Codigo), SqlDbType.VarChar, produtoCodigo),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Tipo_Operacao), SqlDbType.VarChar, tipoOperacao.toStringDescription()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Efetivado), SqlDbType.Bit, true),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Apagado.toInt()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Status), SqlDbType.Int, Registro.Status.Apagado.toInt())
+            };
+            return db;
+        }
+
+        /// <summary>The posting date of the last posted movement of this operation type that has the product (default date when none).</summary>
+        public static DateTime getDataEfetivacaoUltimoMovimentoByTipoOperacao(string produtoCodigo, Operacao.TIPO tipoOperacao)
+        {
+            var db = createDalPorOperacao(produtoCodigo, tipoOperacao);
+            db.field = $"MAX({SqlField.tableAndField(() => db.tbl.MovimentoDR.Efetivado_Data)})";
+            var data = db.execScalar();
+            return data == null || data is DBNull ? Tool.getDefaultDateTime() : Convert.ToDateTime(data);
+        }
+
+        /// <summary>The average amount of the product per posted movement of this operation type (its average ticket).</summary>
+        public static decimal getTotalMovItemByTipoOperacao(string produtoCodigo, Operacao.TIPO tipoOperacao)
+        {
+            var db = createDalPorOperacao(produtoCodigo, tipoOperacao);
+            db.field = $"SUM({SqlField.tableAndField(() => db.tbl.Valor_Final)}) / NULLIF(COUNT(DISTINCT {SqlField.tableAndField(() => db.tbl.Movimento__Ide)}), 0)";
+            return db.execScalarDecimal();
+        }
+
+        /// <summary>How many products sell, on average per sale, more than this average ticket.</summary>
+        public static int countTotalItensMaioresVenda(string produtoCodigo, decimal ticketMedio)
+        {
+            var db = new Movimento_ProdutoDAL();
+            string join = $"{db.tbl.TABLE_ALIAS} {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.MovimentoDR.TABLE_ALIAS, () => db.tbl.Movimento__Ide, () => db.tbl.MovimentoDR.Ide)}";
+            db.field = $@"COUNT(1) FROM (SELECT {SqlField.tableAndField(() => db.tbl.Produto__Codigo)} AS codigo
+                          FROM {join}
+                          WHERE {SqlFilter.notEqual(() => db.tbl.Produto__Codigo)} AND {SqlFilter.equal(() => db.tbl.MovimentoDR.Tipo_Operacao)} AND {SqlFilter.equal(() => db.tbl.MovimentoDR.Efetivado)} AND
+                                {SqlFilter.notEqual(() => db.tbl.Status)} AND {SqlFilter.notEqual(() => db.tbl.MovimentoDR.Status)} AND {SqlFilter.inForString(() => db.tbl.Tipo, Movimento_Produto.getTipoEntradaSaida())}
+                          GROUP BY {SqlField.tableAndField(() => db.tbl.Produto__Codigo)}
+                          HAVING SUM({SqlField.tableAndField(() => db.tbl.Valor_Final)}) / NULLIF(COUNT(DISTINCT {SqlField.tableAndField(() => db.tbl.Movimento__Ide)}), 0) > @ticketMedio) t";
+            db.where = "1 = 1";
+            db.param = new List<SqlParameter>
+            {
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Produto__Codigo), SqlDbType.VarChar, produtoCodigo),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Tipo_Operacao), SqlDbType.VarChar, Operacao.TIPO.Venda.toStringDescription()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Efetivado), SqlDbType.Bit, true),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Apagado.toInt()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Status), SqlDbType.Int, Registro.Status.Apagado.toInt()),
+                SqlDbParameter.create("@ticketMedio", SqlDbType.Decimal, ticketMedio)
+            };
+            return (int)db.execScalarDecimal();
+        }
+
+        /// <summary>The number of the movement's lines (only the live ones unless todos is set).</summary>
+        public static int getTotalLinhas(Movimento movimento, bool apenasAtivos = true)
+        {
+            var itens = apenasAtivos ? movimento.Produtos.Where(i => i.Status != Registro.Status.Apagado.toInt()) : movimento.Produtos;
+            return itens.Any() ? itens.Max(i => i.Linha) : 0;
+        }
+
+        #endregion
+
+        #region Gravação
+
+        /// <summary>
+        /// Inserts the item or updates it. validar checks it first; validarLiberacao only updates
+        /// when the release state allows (as for the movement); autoSave stamps the machine and
+        /// date of the save.
+        /// </summary>
+        public static void save(Movimento_Produto obj, bool validar = true, bool validarLiberacao = false, bool fromServerBridge = false, bool recalcularTotais = false, bool autoSave = true, bool saveWeb = false)
+        {
+            obj.Ide = obj.Ide.genGuidIfEmpty();
+            if (validar) isValid(obj);
+            if (recalcularTotais) calcTotaisItem(obj);
+            if (autoSave) obj.setSaveProperties();
+            obj.SaveWeb = saveWeb;
+
+            var db = new Movimento_ProdutoDAL();
+            var objOld = getOnly(obj.Ide);
+            if (objOld.Ide.isEmpty())
+                db.insert(obj);
+            else if (!validarLiberacao || MovimentoBLL.checkLiberacaoMovimento(obj.Liberar_Movimento, objOld.Liberar_Movimento, fromServerBridge))
+                db.update(obj);
+        }
+
+        private static Movimento_Produto getOnly(Guid ide)
+        {
+            var db = new Movimento_ProdutoDAL();
+            db.where = SqlFilter.equal(() => db.tbl.Ide);
+            db.param = new List<SqlParameter> { SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, ide) };
+            return db.get();
+        }
+
+        private static void updateFields(Guid ide, Action<Movimento_ProdutoDAL> setFields)
+        {
+            var db = new Movimento_ProdutoDAL();
+            setFields(db);
+            db.where = SqlFilter.equalOnlyField(() => db.tbl.Ide);
+            db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, ide));
+            db.updateField();
+        }
+
+        /// <summary>Writes the item's line number.</summary>
+        public static void atualizaLinhaDb(Movimento_Produto item)
+        {
+            updateFields(item.Ide, db =>
+            {
+                db.field = SqlFilter.equalOnlyField(() => db.tbl.Linha);
+                db.param = new List<SqlParameter> { SqlDbParameter.create(SqlFilter.get(() => db.tbl.Linha), SqlDbType.Int, item.Linha) };
+            });
+        }
+
+        /// <summary>Writes the item's remark (complemento) and shows it on the movement's copy of the item.</summary>
+        public static void updateComplemento(Movimento movimento, Movimento_Produto movProd)
+        {
+            MovimentoBLL.validMovimentoEfetivadoOuMesclado(movimento, true);
+            updateFields(movProd.Ide, db =>
+            {
+                db.field = SqlFilter.equalOnlyField(() => db.tbl.Complemento);
+                db.param = new List<SqlParameter> { SqlDbParameter.create(SqlFilter.get(() => db.tbl.Complemento), SqlDbType.VarChar, movProd.Complemento ?? string.Empty) };
+            });
+            var item = movimento.Produtos.FirstOrDefault(i => i.Ide.Equals(movProd.Ide));
+            if (item != null) item.Complemento = movProd.Complemento;
+        }
+
+        /// <summary>Writes what is still pending of a loaned line and its settlement date.</summary>
+        public static void updateEmprestimoPendente(Guid ideMovimentoProduto, decimal totalPendente, DateTime dataAcerto)
+        {
+            updateFields(ideMovimentoProduto, db =>
+            {
+                db.field = $"{SqlFilter.equalOnlyField(() => db.tbl.EmprestimoTotalPendente)}, {SqlFilter.equalOnlyField(() => db.tbl.DataAcerto)}";
+                db.param = new List<SqlParameter>
+                {
+                    SqlDbParameter.create(SqlFilter.get(() => db.tbl.EmprestimoTotalPendente), SqlDbType.Decimal, totalPendente),
+                    SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAcerto), SqlDbType.DateTime, dataAcerto)
+                };
+            });
+        }
+
+        private static void replaceGuid(Func<Movimento_ProdutoDAL, System.Linq.Expressions.Expression<Func<int>>> campo, Guid ideAntigo, Guid ideNovo)
+        {
+            var db = new Movimento_ProdutoDAL();
+            var field = campo(db);
+            db.field = SqlFilter.equalOnlyField(field, "NOVO");
+            db.where = SqlFilter.equalOnlyField(field);
+            db.param = new List<SqlParameter>
+            {
+                SqlDbParameter.create(SqlFilter.get(field, "NOVO"), SqlDbType.UniqueIdentifier, ideNovo),
+                SqlDbParameter.create(SqlFilter.get(field), SqlDbType.UniqueIdentifier, ideAntigo)
+            };
+            db.updateField();
+        }
+
+        /// <summary>Points the items of one employee (as seller) at another.</summary>
+        public static void updateForeignKeysFuncionario(Guid ideAntigo, Guid ideNovo) => replaceGuid(db => () => db.tbl.Vendedor__Ide, ideAntigo, ideNovo);
+        public static void updateProdutoGradeIde(Guid ideAntigo, Guid ideNovo) => replaceGuid(db => () => db.tbl.ProdutoGrade__Ide, ideAntigo, ideNovo);
+        public static void updateProdutoIde(Guid ideAntigo, Guid ideNovo) => replaceGuid(db => () => db.tbl.Produto__Ide, ideAntigo, ideNovo);
+
+        /// <summary>
+        /// Marks the item's stock as posted (efetivar) or reversed, with who, when and on which
+        /// machine; through the Bridge, as already applied there.
+        /// </summary>
+        public static void setaDadosDeEfetivacao(Movimento_Produto item, bool efetivar, bool bridge)
+        {
+            if (efetivar)
+            {
+                item.Efetivado_Estoque = true;
+                item.Efetivado_Estoque_Data = DateTime.Now;
+                item.Efetivado_Estoque_Por = Login.get.User.Ide;
+                item.Efetivado_Estoque_Machine_Mac = Login.get.Machine_Mac;
+                item.Efetivado_Estoque_Machine_Name = Login.get.Machine_Name;
+                item.Efetivado_Estoque_Versao = Login.get.AppVersion;
+                item.Efetivado_Estoque_Bridge = bridge;
+                item.Desefetivado_Estoque = false;
+            }
+            else
+            {
+                item.Desefetivado_Estoque = true;
+                item.Desefetivado_Estoque_Data = DateTime.Now;
+                item.Desefetivado_Estoque_Por = Login.get.User.Ide;
+                item.Desefetivado_Estoque_Machine_Mac = Login.get.Machine_Mac;
+                item.Desefetivado_Estoque_Machine_Name = Login.get.Machine_Name;
+                item.Desefetivado_Estoque_Versao = Login.get.AppVersion;
+                item.Desefetivado_Estoque_Bridge = bridge;
+            }
+        }
+
+        /// <summary>
+        /// Records on the item that its stock was moved: posting marks it posted, reversal (or a
+        /// posting of a reversal, estorno) marks it reversed; updateItemDB writes it.
+        /// </summary>
+        public static void efetivarMovimento_Produto(Movimento_Produto item, bool saida, bool efetivar, bool estorno, bool updateItemDB)
+        {
+            setaDadosDeEfetivacao(item, efetivar && !estorno, false);
+            if (updateItemDB) save(item, false);
+        }
+
+        #endregion
+
+        #region Cálculo
+
+        /// <summary>
+        /// The discount (or surcharge) a percentage gives on a new item: on the label's value when
+        /// the item comes from a price label, else on quantity times unit price (on the amount
+        /// itself for a product sold by price, where quantity is money), rounded to two places.
+        /// Example: 3 x 10.00 at 5% gives 1.50.
+        /// </summary>
+        public static decimal calcDescontoOuAcrescimoAddItem(decimal valorEtiqueta, decimal qtde, decimal precoUnit, decimal perc, bool vendaPorPreco = false)
+        {
+            if (perc.isZero()) return 0;
+            decimal total = valorEtiqueta.isGreaterThanZero() ? valorEtiqueta : vendaPorPreco ? qtde : qtde * precoUnit;
+            return total.calcValorDesconto(perc, 2, MidpointRounding.AwayFromZero);
+        }
+
+        /// <summary>The item's own totals: total = qtde x unit price, final = total - discount.</summary>
+        private static void calcTotaisItem(Movimento_Produto item)
+        {
+            item.Valor_Total = (item.Qtde * item.Valor_Unit).getRound(2);
+            item.Valor_Final = item.Valor_Total - item.Desc_Valor;
+        }
+
+        /// <summary>
+        /// Recomputes an item and then the movement: the item's total and final value (with its
+        /// discount when calcularTotalComDesconto), its commission, and the movement's totals.
+        /// calcularValorTotalRateado spreads the movement's discount over its items again;
+        /// calcularDescontoViaRateado takes each item's discount from that spread.
+        /// </summary>
+        public void calcularTotais(Movimento movimento, Movimento_Produto item, bool calcularTotalComDesconto = true, bool calcularValorTotalRateado = false, bool calcularDescontoViaRateado = false)
+        {
+            item.Valor_Total = (item.Qtde * item.Valor_Unit).getRound(2);
+            if (!calcularTotalComDesconto) item.Desc_Valor = 0;
+            item.Valor_Final = item.Valor_Total - item.Desc_Valor;
+            item.calcComissao(item.getPercComissaoByProdutoTipo, item.getPercentualComissaoByProdutoTipoVendedor2());
+
+            if (calcularValorTotalRateado || calcularDescontoViaRateado)
+                MovimentoBLL.diluirDesconto(movimento, movimento.Total_Desconto, 0);
+
+            movimento.calcTotais();
+        }
+
+        /// <summary>
+        /// Gives the item a discount of this value (at most its total), recomputing it and the
+        /// movement; validarDesconto refuses more than the product's maximum discount, gravar
+        /// saves the item.
+        /// </summary>
+        public static void aplicarDesconto(Movimento movimento, Movimento_Produto item, decimal desconto, bool validarDesconto, bool gravar)
+        {
+            desconto = Math.Min(desconto.toPositiveValue(), item.Valor_Total);
+            if (validarDesconto && item.Produto.Desconto_Maximo_Perc.isGreaterThanZero()
+                && desconto > item.Valor_Total.calcValorDesconto(item.Produto.Desconto_Maximo_Perc))
+                throw new ExceptionFP($"O desconto excede o máximo permitido para o produto ({item.Produto.Desconto_Maximo_Perc:n2}%).");
+
+            item.Desc_Valor = desconto;
+            new Movimento_ProdutoBLL().calcularTotais(movimento, item, true);
+            if (gravar) save(item, false);
+        }
+
+        /// <summary>Changes the item's quantity (as typed) and recomputes it and the movement.</summary>
+        public static Movimento_Produto atualizaQtdeProduto(Movimento movimento, Guid ideMovProd, decimal qtde)
+        {
+            var item = movimento.Produtos.First(i => i.Ide.Equals(ideMovProd));
+            isValidForRepetirItemOrAlterarQtdeItem(item, movimento);
+            if (qtde.isLessThanEqualToZero()) throw new ExceptionFP("A quantidade deve ser maior que zero.");
+            item.recalculaValoresByNewQtde(item.Qtde, qtde);
+            item.Qtde = qtde;
+            new Movimento_ProdutoBLL().calcularTotais(movimento, item, true);
+            save(item, false);
+            return item;
+        }
+
+        /// <summary>For a product sold by price: the amount typed is turned into the quantity at the unit price.</summary>
+        public static Movimento_Produto atualizaQtdeProdutoByPreco(Movimento movimento, Guid ideMovProd, decimal valor)
+        {
+            var item = movimento.Produtos.First(i => i.Ide.Equals(ideMovProd));
+            if (item.Valor_Unit.isZero()) throw new ExceptionFP("O produto não tem preço unitário.");
+            return atualizaQtdeProduto(movimento, ideMovProd, (valor / item.Valor_Unit).getRound(3));
+        }
+
+        #endregion
+
+        #region Itens relacionados (adicionais, combinados e kits)
+
+        /// <summary>Loads what a product needs to be sold: its prices, grades and composition.</summary>
+        public static void carregaObjsProdutos(Produto produto)
+        {
+            if (produto.Ide.isEmpty() || produto.Precos.Any()) return;
+            var completo = ProdutoBLL.get(produto.Ide);
+            if (completo.Ide.isEmpty()) return;
+            produto.Precos = completo.Precos;
+            produto.SelectedGrades = completo.SelectedGrades;
+            produto.ProdutosComposicao = completo.ProdutosComposicao;
+            produto.Adicionais = completo.Adicionais;
+        }
+
+        private static Movimento_Produto criaFilho(Produto produto, Movimento_Produto principal, Movimento movimento, Funcionario vendedor, TabelaPreco tabela, Movimento_Produto.TIPO tipo, string observacao)
+        {
+            carregaObjsProdutos(produto);
+            var item = new Movimento_Produto
+            {
+                Tipo = tipo.toStringDescription(),
+                Ide = Guid.NewGuid(),
+                Movimento__Ide = movimento.Ide,
+                Produto = produto,
+                Qtde = principal.Qtde,
+                Vendedor = vendedor,
+                Tabela_Preco = tabela,
+                Valor_Unit = produto.getPrecoTabela(tabela),
+                Relacionado__Ide = principal.Ide,
+                Complemento = observacao ?? string.Empty,
+                Data_Lancamento = DateTime.Now
+            };
+            calcTotaisItem(item);
+            return item;
+        }
+
+        /// <summary>A combo or kit part of the main item, priced by the table, not yet added.</summary>
+        public static Movimento_Produto criaMovProdCombinadoOuKit(Produto produto, Movimento_Produto principal, Movimento movimento, Funcionario vendedor, TabelaPreco tabela, string observacao = "")
+        {
+            var tipo = principal.Produto.UtilizaKit ? Movimento_Produto.TIPO.KIT : Movimento_Produto.TIPO.COMBINADO;
+            return criaFilho(produto, principal, movimento, vendedor, tabela, tipo, observacao);
+        }
+
+        private static void adicionaFilho(Movimento movimento, Movimento_Produto principal, Movimento_Produto filho, bool verificaEstoque)
+        {
+            validItemCancelado(principal);
+            if (verificaEstoque) MovimentoBLL.checkEstoque(movimento);
+            filho.Movimento__Ide = movimento.Ide;
+            filho.Relacionado__Ide = principal.Ide;
+            filho.Linha = getTotalLinhas(movimento, false) + 1;
+            if (filho.Data_Lancamento.Equals(Tool.getDefaultDateTime())) filho.Data_Lancamento = DateTime.Now;
+            if (!movimento.Produtos.Contains(filho)) movimento.Produtos.Add(filho);
+            new Movimento_ProdutoBLL().calcularTotais(movimento, filho, true);
+        }
+
+        /// <summary>
+        /// Hangs an add-on on the main item (its remark only, when observacao) and recomputes the
+        /// movement; returns the main item.
+        /// </summary>
+        public static Movimento_Produto incluirAdicional(Movimento movimento, Movimento_Produto principal, Movimento_Produto adicional, bool observacao = false, bool verificaEstoque = false, bool validPermissionIfInBufferMode_Lancar = false)
+        {
+            if (validPermissionIfInBufferMode_Lancar) MovimentoBLL.validMovimentoEfetivadoOuMesclado(movimento, true);
+            adicional.Tipo = Movimento_Produto.TIPO.ADICIONAL.toStringDescription();
+            if (observacao) { adicional.Valor_Unit = 0; adicional.Desc_Valor = 0; }
+            adicionaFilho(movimento, principal, adicional, verificaEstoque);
+            if (!principal.Adicionais.Contains(adicional)) principal.Adicionais.Add(adicional);
+            return principal;
+        }
+
+        /// <summary>Hangs a combo or kit part on the main item and recomputes the movement; returns the main item.</summary>
+        public static Movimento_Produto incluirCombinadoOuKit(Movimento movimento, Movimento_Produto principal, Movimento_Produto parte, bool observacao = false, bool verificaEstoque = false, bool ignorarQtdeMaxima = false, bool validPermissionIfInBufferMode_Lancar = false)
+        {
+            if (validPermissionIfInBufferMode_Lancar) MovimentoBLL.validMovimentoEfetivadoOuMesclado(movimento, true);
+            bool isKit = parte.Tipo.Equals(Movimento_Produto.TIPO.KIT.toStringDescription());
+            if (!isKit && !ignorarQtdeMaxima && principal.Produto.Combinado_Qtde_Maxima.isGreaterThanZero()
+                && principal.CombinacoesNaoCanceladas.Count >= principal.Produto.Combinado_Qtde_Maxima)
+                throw new ExceptionFP($"O produto permite no máximo {principal.Produto.Combinado_Qtde_Maxima} combinações.");
+            if (observacao) { parte.Valor_Unit = 0; parte.Desc_Valor = 0; }
+            adicionaFilho(movimento, principal, parte, verificaEstoque);
+            var lista = isKit ? principal.ItensKit : principal.Combinacoes;
+            if (!lista.Contains(parte)) lista.Add(parte);
+            return principal;
+        }
+
+        private static Movimento_Produto removeFilho(Movimento movimento, Movimento_Produto principal, Movimento_Produto filho, Movimento_Produto.TIPO tipoCancelado)
+        {
+            validItemCancelado(principal);
+            filho.Tipo = tipoCancelado.toStringDescription();
+            filho.Cancelado_Data = DateTime.Now;
+            movimento.calcTotais();
+            if (filho.Ide.isNotEmpty() && getOnly(filho.Ide).Ide.isNotEmpty()) save(filho, false);
+            return principal;
+        }
+
+        public static Movimento_Produto removeAdicional(Movimento movimento, Movimento_Produto principal, Movimento_Produto adicional) =>
+            removeFilho(movimento, principal, adicional, Movimento_Produto.TIPO.ADICIONAL_CANCELADO);
+
+        public static Movimento_Produto removeCombinado(Movimento movimento, Movimento_Produto principal, Movimento_Produto combinado) =>
+            removeFilho(movimento, principal, combinado, Movimento_Produto.TIPO.COMBINADO_CANCELADO);
+
+        /// <summary>
+        /// The copy of an item (with its add-ons, combos and kit parts) launched on another
+        /// movement: new Ides and lines, the relations kept among the copies.
+        /// </summary>
+        public static Movimento_Produto createMovProdWithRelacionados(Movimento_Produto item, Movimento movOrigem, Movimento movDestino)
+        {
+            var relacionados = movOrigem.Produtos.Where(i => i.Relacionado__Ide.Equals(item.Ide) && i.Ide.isNotEquals(item.Ide)).ToList();
+            var novo = copiaPara(item, movDestino);
+            novo.Movimento_Origem__Ide = movOrigem.Ide;
+            foreach (var filho in relacionados.Where(i => isTipo(i, Movimento_Produto.TIPO.ADICIONAL, Movimento_Produto.TIPO.COMBINADO, Movimento_Produto.TIPO.KIT)))
+            {
+                var copia = copiaPara(filho, movDestino);
+                copia.Relacionado__Ide = novo.Ide;
+                if (isTipo(copia, Movimento_Produto.TIPO.ADICIONAL)) novo.Adicionais.Add(copia);
+                else if (isTipo(copia, Movimento_Produto.TIPO.KIT)) novo.ItensKit.Add(copia);
+                else novo.Combinacoes.Add(copia);
+            }
+            movDestino.calcTotais();
+            return novo;
+        }
+
+        private static Movimento_Produto copiaPara(Movimento_Produto item, Movimento movDestino)
+        {
+            var copia = (Movimento_Produto)item.NewClone();
+            copia.Ide = Guid.NewGuid();
+            copia.Id = 0;
+            copia.Movimento__Ide = movDestino.Ide;
+            copia.Linha = getTotalLinhas(movDestino, false) + 1;
+            copia.Adicionais = new List<Movimento_Produto>();
+            copia.Combinacoes = new List<Movimento_Produto>();
+            copia.ItensKit = new List<Movimento_Produto>();
+            copia.resetFieldsEfetivacao();
+            movDestino.Produtos.Add(copia);
+            return copia;
+        }
+
+        /// <summary>
+        /// Repeats an item on the same movement (qtde of it, its whole quantity when none) with
+        /// its related items, and saves the copies.
+        /// </summary>
+        public static Movimento_Produto createMovProdWithRelacionadosTransaction(Movimento_Produto item, Movimento movimento, Funcionario vendedor = null, decimal qtde = 0)
+        {
+            isValidForRepetirItemOrAlterarQtdeItem(item, movimento);
+            try
+            {
+                DbHelper.instance.BeginTransaction();
+                var novo = createMovProdWithRelacionados(item, movimento, movimento);
+                if (vendedor != null) novo.Vendedor = vendedor;
+                if (qtde.isGreaterThanZero() && qtde != novo.Qtde)
+                {
+                    novo.recalculaValoresByNewQtde(novo.Qtde, qtde);
+                    novo.Qtde = qtde;
+                }
+                new Movimento_ProdutoBLL().calcularTotais(movimento, novo, true);
+                foreach (var i in movimento.Produtos.Where(i => i.Ide.Equals(novo.Ide) || i.Relacionado__Ide.Equals(novo.Ide)))
+                    save(i, false);
+                DbHelper.instance.Commit();
+                return novo;
+            }
+            catch
+            {
+                DbHelper.instance.Rollback();
+                throw;
+            }
+        }
+
+        /// <summary>The items chosen to move to another table or order, with their related items.</summary>
+        public static List<Movimento_Produto> fillItensToMove(Movimento movOrigem, List<Guid> ides)
+        {
+            var itens = movOrigem.ProdutosOnlyEntradaSaida.Where(i => ides.Contains(i.Ide)).ToList();
+            if (!itens.Any()) throw new ExceptionFP("Nenhum item selecionado para mover.");
+            itens.ForEach(i => validItemCancelado(i));
+            return itens;
+        }
+
+        /// <summary>Fills the classification (and its product) of combo and kit parts that came without it.</summary>
+        public static void fillClassificacoesItens(List<Movimento_Produto> itens)
+        {
+            foreach (var item in itens)
+                if (item.Produto.Ide.isNotEmpty())
+                {
+                    var produto = ProdutoBLL.get(item.Produto.Ide);
+                    if (produto.Ide.isNotEmpty()) item.Produto.Classificacao_Mercadologica = produto.Classificacao_Mercadologica;
+                }
+        }
+
+        #endregion
+
+        #region Validações
+
+        public static void validItemCancelado(Movimento_Produto item)
+        {
+            if (item.isCancelado() || Movimento_Produto.listTiposCancelados().Contains(item.Tipo))
+                throw new ExceptionFP("O item está cancelado.");
+        }
+
+        /// <summary>
+        /// An item is valid with a product, a quantity and an amount not below zero; validarProduto
+        /// asks the product be registered, validarValor a unit price.
+        /// </summary>
+        public static void isValid(Movimento_Produto obj, bool validarMovimento = true, bool validarProduto = true, bool validarQtde = true, bool validarValor = false)
+        {
+            if (validarMovimento && obj.Movimento__Ide.isEmpty()) throw new ExceptionFP("O item não pertence a um movimento.");
+            if (validarProduto && obj.Produto.Ide.isEmpty()) throw new ExceptionFP("O produto do item não foi informado.");
+            if (validarQtde && obj.Qtde.isZero() && obj.Tipo.Equals(Movimento_Produto.TIPO.SAIDA.toStringDescription())) throw new ExceptionFP("A quantidade do item não foi informada.");
+            if (validarValor && obj.Valor_Unit.isLessThanZero()) throw new ExceptionFP("O valor do item não pode ser negativo.");
+            if (obj.Valor_Final.isLessThanZero() && obj.isSaida()) throw new ExceptionFP($"O valor final do item {obj.Produto.getCodigoENome} ficou negativo.");
+        }
+
+        /// <summary>
+        /// Whether the employee may cancel the item: a printed (already produced) item needs the
+        /// screen's permission; throwException raises the refusal instead of returning false.
+        /// </summary>
+        public static bool isValidCancelarItem(Movimento_Produto item, Tela tela, Funcionario funcionario, bool throwException, bool itemImpresso)
+        {
+            validItemCancelado(item);
+            if (!itemImpresso || item.isNotImpresso()) return true;
+            if (PermissionValidatorBLL.valPermissaoBool(tela, TipoPermissionEnumerator.Criar, funcionario)) return true;
+            if (throwException) throw new ExceptionFP(PermissionValidatorBLL.concatMessageExceptionAndPermissao("Sem permissão para cancelar item já impresso", tela));
+            return false;
+        }
+
+        /// <summary>An item can be repeated or have its quantity changed only while live and not an add-on/part.</summary>
+        public static void isValidForRepetirItemOrAlterarQtdeItem(Movimento_Produto item, Movimento movimento)
+        {
+            MovimentoBLL.validMovimentoEfetivadoOuMesclado(movimento, true);
+            validItemCancelado(item);
+            if (item.Relacionado__Ide.isNotEmpty() && !item.Tipo.Equals(Movimento_Produto.TIPO.SAIDA.toStringDescription()))
+                throw new ExceptionFP("Não é possível alterar um adicional, combinado ou item de kit.");
+        }
+
+        /// <summary>Refuses another add-on of type COM beyond the product's limit.</summary>
+        public static void validQtdeAdicionaisLancados(Movimento_Produto principal)
+        {
+            int limite = principal.Produto.Adicional_Max;
+            if (limite.isGreaterThanZero() && principal.AdicionaisNaoCancelados.Count(i => i.isAdicionalTipoComOuComSem()) >= limite)
+                throw new ExceptionFP($"O produto permite no máximo {limite} adicionais.");
+        }
+
+        #endregion
+
+        #region Importação e integração
+
+        /// <summary>The unit of measure of an imported invoice's unit text (the default one when unknown).</summary>
+        public static UnidadeMedida ajusteUnidade_ImportXML(string unidadeXml) => UnidadeMedidaBLL.checkPossibilidadesUNs(unidadeXml.Trim());
+
+        /// <summary>
+        /// Applies to the stock an item received from the web (posted or reversed there and not
+        /// yet here); the page it came in is what holds its product.
+        /// </summary>
+        public static void ajusteEstoqueProdutoForWeb(Movimento_Produto registro, List<MovimentoProdutoWebViewModel> pagina)
+        {
+            if (registro.Produto.Codigo.isEmpty())
+            {
+                var web = pagina?.FirstOrDefault(i => i.Ide.Equals(registro.Ide));
+                var produto = ProdutoBLL.get(web?.Produto__Ide ?? registro.Produto.Ide);
+                if (produto.Ide.isNotEmpty())
+                {
+                    var grade = registro.Produto.SelectedGrade;
+                    registro.Produto = produto;
+                    registro.Produto.SelectedGrade = grade;
+                }
+            }
+            Estoque_AtualBLL.inventoryAdjustmentForWeb(registro);
+        }
+
+        #endregion
+    }
+}
