@@ -110,6 +110,14 @@ namespace Entity
             // The names callers also use for these values.
             [System.ComponentModel.Description("Incrementar quantidades")]
             Soma = INCREMENTAR,
+            [System.ComponentModel.Description("Incrementar quantidades")]
+            ADICIONAR = INCREMENTAR,
+            /// <summary>Lowers the counted quantity of the product's line by the quantity given.</summary>
+            [System.ComponentModel.Description("Subtrair quantidades")]
+            SUBTRAIR = 3,
+            /// <summary>Writes a new line even when the product is already on the count.</summary>
+            [System.ComponentModel.Description("Inserir item")]
+            INSERIR = 4,
             /// <summary>
             /// NONE is 0, so default(TIPO_ATUALIZACAO_ITEM) lands here; its empty description
             /// leaves nothing to show for this member where descriptions are displayed.

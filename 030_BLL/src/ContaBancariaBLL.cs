@@ -241,10 +241,10 @@ namespace BLL {
                 // e.g. "ab" matches "ab%".
                 if (search_criteria.Substring(0, 1).Equals("*")) {
                     var split = search_criteria.ToUpper().Substring(1).Split('*').ToList();
-                    db.@where = db.@where + " AND ((" + SqlFilter.likeAll(() => db.tbl.Nome, split, insensitiveCase: true) + @")
-                        OR (" + SqlFilter.likeAll(() => db.tbl.Codigo, split) + "))";
+                    db.@where = db.@where + " AND ((" + SqlFilter.likeAll(() => db.tbl.Nome, split, true) + @")
+                        OR (" + SqlFilter.likeAll(() => db.tbl.Codigo, split, true) + "))";
                 } else {
-                    db.@where = db.@where + " AND ((" + SqlFilter.like(() => db.tbl.Nome, insensitiveCase: true) + @")
+                    db.@where = db.@where + " AND ((" + SqlFilter.like(() => db.tbl.Nome, ignoreAcentos: true) + @")
                         OR (" + SqlFilter.like(() => db.tbl.Codigo) + "))";
                     db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Nome), SqlDbType.VarChar, search_criteria + "%"));
                     db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo), SqlDbType.VarChar, search_criteria + "%"));

@@ -56,7 +56,7 @@ namespace BLL
                 if (dataRange.StartDate.isNotDefaultDate() && dataRange.EndDate.isNotDefaultDate())
                 {
                     // Compares dates only, so the end date includes that whole day.
-                    db.where += " AND " + SqlFilter.betweenOnlyDate(() => db.tbl.Vencimento, IN: "IN", FN: "FN");
+                    db.where += " AND " + SqlFilter.betweenOnlyDate(() => db.tbl.Vencimento);
                     db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Vencimento, "IN"), System.Data.SqlDbType.DateTime, dataRange.StartDate));
                     db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Vencimento, "FN"), System.Data.SqlDbType.DateTime, dataRange.EndDate));
                 }
@@ -75,7 +75,7 @@ namespace BLL
             {
                 if (dataRange.StartDate.isNotDefaultDate() && dataRange.EndDate.isNotDefaultDate())
                 {
-                    db.where += " AND " + SqlFilter.betweenOnlyDate(() => db.tbl.Emissao, IN: "IN", FN: "FN");
+                    db.where += " AND " + SqlFilter.betweenOnlyDate(() => db.tbl.Emissao);
                     db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Emissao, "IN"), System.Data.SqlDbType.DateTime, dataRange.StartDate));
                     db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Emissao, "FN"), System.Data.SqlDbType.DateTime, dataRange.EndDate));
                 }
@@ -94,7 +94,7 @@ namespace BLL
             {
                 if (dataRange.StartDate.isNotDefaultDate() && dataRange.EndDate.isNotDefaultDate())
                 {
-                    db.where += " AND " + SqlFilter.betweenOnlyDate(() => db.tbl.Quitacao, IN: "IN", FN: "FN");
+                    db.where += " AND " + SqlFilter.betweenOnlyDate(() => db.tbl.Quitacao);
                     db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Quitacao, "IN"), System.Data.SqlDbType.DateTime, dataRange.StartDate));
                     db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Quitacao, "FN"), System.Data.SqlDbType.DateTime, dataRange.EndDate));
                 }

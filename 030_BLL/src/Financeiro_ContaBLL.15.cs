@@ -50,7 +50,7 @@ namespace BLL
             // each value is bound explicitly below; the parameter names come from SqlFilter.get
             // with the same suffixes ("default", "IN", "FN"), so a suffix changed in one place
             // must be changed in the other.
-            db.where = SqlFilter.equal(() => db.tbl.Pagar_Receber, setParameter: false) + @" AND
+            db.where = SqlFilter.equal(() => db.tbl.Pagar_Receber) + @" AND
                           " + SqlFilter.notEqualOnlyDate(() => db.tbl.DataCompetencia, null, "default") + @" AND
                           " + SqlFilter.betweenOnlyDate(() => db.tbl.DataCompetencia, null, "IN", "FN") + @" AND
                           " + SqlFilter.greater(() => db.tbl.Valor) + @" AND
@@ -82,15 +82,15 @@ namespace BLL
             // The sum is the only selected field, and execScalarDecimal reads it as the balance of
             // credits up to dataSaldo, deleted rows excluded.
             db.field = SqlFunction.getSum(() => db.tbl.Valor, () => db.tbl.Valor) ?? "";
-            db.where = SqlFilter.equal(() => db.tbl.Cli_For__Ide, setParameter: false) + @" AND
-                          " + SqlFilter.equal(() => db.tbl.Pagar_Receber, setParameter: false) + @" AND
+            db.where = SqlFilter.equal(() => db.tbl.Cli_For__Ide) + @" AND
+                          " + SqlFilter.equal(() => db.tbl.Pagar_Receber) + @" AND
                           " + SqlFilter.lessEqualOnlyDate(() => db.tbl.DataCompetencia) + @" AND
                           " + SqlFilter.notEqual(() => db.tbl.Status);
             // The branch filter is added only for a positive code; with the default 0 the sum
             // spans every branch. The Filial__Codigo parameter is still added below, so the
             // parameter list does not depend on this branch.
             if (filialCodigo.isGreaterThanZero())
-                db.where += " AND " + SqlFilter.equal(() => db.tbl.Filial__Codigo, setParameter: false);
+                db.where += " AND " + SqlFilter.equal(() => db.tbl.Filial__Codigo);
 
 
             var param = new List<SqlParameter>();

@@ -55,29 +55,29 @@ namespace BLL
                 // The due and issue bounds both use the IN and FN suffixes; the column name keeps
                 // the parameter names apart, so the suffixes only need to differ within one
                 // column.
-                dao.where += " AND (" + SqlFilter.greaterEqual(() => dao.tbl.Vencimento, paramSuffix: "IN") + ")";
-                dao.param.Add(SqlDbParameter.create(SqlFilter.get(() => dao.tbl.Vencimento, paramSuffix: "IN"), System.Data.SqlDbType.DateTime, datain));
+                dao.where += " AND (" + SqlFilter.greaterEqual(() => dao.tbl.Vencimento, aliasParameter: "IN") + ")";
+                dao.param.Add(SqlDbParameter.create(SqlFilter.get(() => dao.tbl.Vencimento, aliasParameter: "IN"), System.Data.SqlDbType.DateTime, datain));
             }
 
             if (datafn.isNotDefaultDate())
             {
-                dao.where += " AND (" + SqlFilter.lessEqual(() => dao.tbl.Vencimento, paramSuffix: "FN") + ")";
+                dao.where += " AND (" + SqlFilter.lessEqual(() => dao.tbl.Vencimento, aliasParameter: "FN") + ")";
                 // The end date is pushed to the end of its day so entries due at any time on that
                 // day stay included; the start date is used as given.
-                dao.param.Add(SqlDbParameter.create(SqlFilter.get(() => dao.tbl.Vencimento, paramSuffix: "FN"), System.Data.SqlDbType.DateTime, datafn.endOfDay()));
+                dao.param.Add(SqlDbParameter.create(SqlFilter.get(() => dao.tbl.Vencimento, aliasParameter: "FN"), System.Data.SqlDbType.DateTime, datafn.endOfDay()));
             }
 
             if (emiin.isNotDefaultDate())
             {
-                dao.where += " AND (" + SqlFilter.greaterEqual(() => dao.tbl.Emissao, paramSuffix: "IN") + ")";
+                dao.where += " AND (" + SqlFilter.greaterEqual(() => dao.tbl.Emissao, aliasParameter: "IN") + ")";
                 dao.param.Add(SqlDbParameter.create(SqlFilter.get(() => dao.tbl.Emissao, "IN"), System.Data.SqlDbType.DateTime, emiin));
             }
 
             if (emifn.isNotDefaultDate())
             {
-                dao.where += " AND (" + SqlFilter.lessEqual(() => dao.tbl.Emissao, paramSuffix: "FN") + ")";
+                dao.where += " AND (" + SqlFilter.lessEqual(() => dao.tbl.Emissao, aliasParameter: "FN") + ")";
                 // Same end-of-day widening as for the due date, applied to the issue date.
-                dao.param.Add(SqlDbParameter.create(SqlFilter.get(() => dao.tbl.Emissao, paramSuffix: "FN"), System.Data.SqlDbType.DateTime, emifn.endOfDay()));
+                dao.param.Add(SqlDbParameter.create(SqlFilter.get(() => dao.tbl.Emissao, aliasParameter: "FN"), System.Data.SqlDbType.DateTime, emifn.endOfDay()));
             }
 
             // An empty Guid means any customer, and likewise any salesperson below.

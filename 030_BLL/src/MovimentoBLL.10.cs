@@ -26,23 +26,23 @@ namespace BLL
 
             if (parameter.NfCodigoRange.StartInt.isGreaterThanZero() && parameter.NfCodigoRange.EndInt.isGreaterThanZero())
             {
-                db.where += " AND (" + SqlFilter.between(() => db.tbl.NFCeDR.Numero_Nota, pAlias: "NFCe") + " OR " + SqlFilter.between(() => db.tbl.CFeDR.Numero_Nota, pAlias: "CFe") + ")";
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFCeDR.Numero_Nota, pAlias: "NFCeIN"), SqlDbType.Int, parameter.NfCodigoRange.StartInt));
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFCeDR.Numero_Nota, pAlias: "NFCeFN"), SqlDbType.Int, parameter.NfCodigoRange.EndInt));
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.CFeDR.Numero_Nota, pAlias: "CFeIN"), SqlDbType.Int, parameter.NfCodigoRange.StartInt));
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.CFeDR.Numero_Nota, pAlias: "CFeFN"), SqlDbType.Int, parameter.NfCodigoRange.EndInt));
+                db.where += " AND (" + SqlFilter.between(() => db.tbl.NFCeDR.Numero_Nota, alias: "NFCe") + " OR " + SqlFilter.between(() => db.tbl.CFeDR.Numero_Nota, alias: "CFe") + ")";
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFCeDR.Numero_Nota, alias: "NFCeIN"), SqlDbType.Int, parameter.NfCodigoRange.StartInt));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFCeDR.Numero_Nota, alias: "NFCeFN"), SqlDbType.Int, parameter.NfCodigoRange.EndInt));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.CFeDR.Numero_Nota, alias: "CFeIN"), SqlDbType.Int, parameter.NfCodigoRange.StartInt));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.CFeDR.Numero_Nota, alias: "CFeFN"), SqlDbType.Int, parameter.NfCodigoRange.EndInt));
             }
             if (parameter.SequenciaRange.StartInt.isGreaterThanZero() && parameter.SequenciaRange.EndInt.isGreaterThanZero())
             {
                 db.where += " AND " + SqlFilter.between(() => db.tbl.Sequencia);
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Sequencia, pAlias: "IN"), SqlDbType.Int, parameter.SequenciaRange.StartInt));
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Sequencia, pAlias: "FN"), SqlDbType.Int, parameter.SequenciaRange.EndInt));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Sequencia, alias: "IN"), SqlDbType.Int, parameter.SequenciaRange.StartInt));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Sequencia, alias: "FN"), SqlDbType.Int, parameter.SequenciaRange.EndInt));
             }
             if (parameter.MesaCodigoRange.StartInt.isGreaterThanZero() && parameter.MesaCodigoRange.EndInt.isGreaterThanZero())
             {
                 db.where += " AND " + SqlFilter.between(() => db.tbl.Movimento_MesaDR.MesaDR.Numero);
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_MesaDR.MesaDR.Numero, pAlias: "IN"), SqlDbType.Int, parameter.MesaCodigoRange.StartInt));
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_MesaDR.MesaDR.Numero, pAlias: "FN"), SqlDbType.Int, parameter.MesaCodigoRange.EndInt));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_MesaDR.MesaDR.Numero, alias: "IN"), SqlDbType.Int, parameter.MesaCodigoRange.StartInt));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_MesaDR.MesaDR.Numero, alias: "FN"), SqlDbType.Int, parameter.MesaCodigoRange.EndInt));
             }
             if (parameter.OperacaoCodigo.isNotEmpty())
             {

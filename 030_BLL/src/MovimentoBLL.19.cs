@@ -261,9 +261,9 @@ namespace BLL
                 if (field.Equals(Tool.GetFullName<string>(x => x.Cli_For.get.Nome))) return SqlField.tableAndField<Int32>(() => tbl.Cli_ForDR.Nome);
                 if (field.Equals(Tool.GetFullName<string>(x => x.Operacao.get.Nome))) return SqlField.tableAndField<Int32>(() => tbl.OperacaoDR.Nome);
                 // The mapName values name the join alias used for that table.
-                if (field.EndsWith("getCfeNumeroNota")) return SqlField.tableAndField<Int32>(() => tbl.CFeDR.Cancelado, mapName: "CFe");
-                if (field.StartsWith("NFe.") && field.EndsWith("Numero_Nota")) return SqlField.tableAndField<Int32>(() => tbl.NFeDR.Numero_Nota, mapName: "NFe");
-                if (field.StartsWith("NFCe.") && field.EndsWith("Numero_Nota")) return SqlField.tableAndField<Int32>(() => tbl.NFCeDR.Numero_Nota, mapName: "NFCe");
+                if (field.EndsWith("getCfeNumeroNota")) return SqlField.tableAndField<Int32>(() => tbl.CFeDR.Cancelado, alias: "CFe");
+                if (field.StartsWith("NFe.") && field.EndsWith("Numero_Nota")) return SqlField.tableAndField<Int32>(() => tbl.NFeDR.Numero_Nota, alias: "NFe");
+                if (field.StartsWith("NFCe.") && field.EndsWith("Numero_Nota")) return SqlField.tableAndField<Int32>(() => tbl.NFCeDR.Numero_Nota, alias: "NFCe");
                 if (field.Equals(Tool.GetFullName<string>(x => x.Movimento_OS.getStr_DataCadastro))) return SqlField.tableAndField<Int32>(() => tbl.Movimento_OSDR.Cadastro_Data);
                 if (field.Equals(Tool.GetFullName<string>(x => x.Movimento_OS.getStr_DataPrevisao))) return SqlField.tableAndField<Int32>(() => tbl.Movimento_OSDR.Data_Prevista_Conclusao);
                 if (field.Equals(Tool.GetFullName<string>(x => x.Movimento_OS.getStr_DataConclusao))) return SqlField.tableAndField<Int32>(() => tbl.Movimento_OSDR.Data_Conclusao);

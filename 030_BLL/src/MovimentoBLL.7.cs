@@ -42,10 +42,10 @@ namespace BLL
                 // 100 to 200 yields two parameters for each of the three aliases.
                 if (notas?.StartInt.isGreaterThanZero() == true && notas?.EndInt.isGreaterThanZero() == true)
                 {
-                    db.where += SqlFilter.greaterEqual(() => db.tbl.NFeDR.Numero_Nota, alias: "NFe", sufix: "NFeIn") + " AND " +
-                                SqlFilter.lessEqual(() => db.tbl.NFeDR.Numero_Nota, alias: "NFe", sufix: "NFeFn");
-                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFeDR.Numero_Nota, alias: "NFe", sufix: "NFeIn"), SqlDbType.Int, notas.StartInt));
-                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFeDR.Numero_Nota, alias: "NFe", sufix: "NFeFn"), SqlDbType.Int, notas.EndInt));
+                    db.where += SqlFilter.greaterEqual(() => db.tbl.NFeDR.Numero_Nota, alias: "NFe", aliasParameter: "NFeIn") + " AND " +
+                                SqlFilter.lessEqual(() => db.tbl.NFeDR.Numero_Nota, alias: "NFe", aliasParameter: "NFeFn");
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFeDR.Numero_Nota, alias: "NFe", aliasParameter: "NFeIn"), SqlDbType.Int, notas.StartInt));
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFeDR.Numero_Nota, alias: "NFe", aliasParameter: "NFeFn"), SqlDbType.Int, notas.EndInt));
                 }
                 else if (notas?.StartInt.isGreaterThanZero() == true)
                 {
@@ -74,10 +74,10 @@ namespace BLL
 
                 if (notas?.StartInt.isGreaterThanZero() == true && notas?.EndInt.isGreaterThanZero() == true)
                 {
-                    db.where += SqlFilter.greaterEqual(() => db.tbl.NFCeDR.Numero_Nota, alias: "NFCe", sufix: "NFCeIn") + " AND " +
-                                SqlFilter.lessEqual(() => db.tbl.NFCeDR.Numero_Nota, alias: "NFCe", sufix: "NFCeFn");
-                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFCeDR.Numero_Nota, alias: "NFCe", sufix: "NFCeIn"), SqlDbType.Int, notas.StartInt));
-                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFCeDR.Numero_Nota, alias: "NFCe", sufix: "NFCeFn"), SqlDbType.Int, notas.EndInt));
+                    db.where += SqlFilter.greaterEqual(() => db.tbl.NFCeDR.Numero_Nota, alias: "NFCe", aliasParameter: "NFCeIn") + " AND " +
+                                SqlFilter.lessEqual(() => db.tbl.NFCeDR.Numero_Nota, alias: "NFCe", aliasParameter: "NFCeFn");
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFCeDR.Numero_Nota, alias: "NFCe", aliasParameter: "NFCeIn"), SqlDbType.Int, notas.StartInt));
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFCeDR.Numero_Nota, alias: "NFCe", aliasParameter: "NFCeFn"), SqlDbType.Int, notas.EndInt));
                 }
                 else if (notas?.StartInt.isGreaterThanZero() == true)
                 {
@@ -103,10 +103,10 @@ namespace BLL
 
                 if (notas?.StartInt.isGreaterThanZero() == true && notas?.EndInt.isGreaterThanZero() == true)
                 {
-                    db.where += SqlFilter.greaterEqual(() => db.tbl.CFeDR.Numero_Nota, alias: "CFe", sufix: "CFeIn") + " AND " +
-                                SqlFilter.lessEqual(() => db.tbl.CFeDR.Numero_Nota, alias: "CFe", sufix: "CFeFn");
-                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.CFeDR.Numero_Nota, alias: "CFe", sufix: "CFeIn"), SqlDbType.Int, notas.StartInt));
-                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.CFeDR.Numero_Nota, alias: "CFe", sufix: "CFeFn"), SqlDbType.Int, notas.EndInt));
+                    db.where += SqlFilter.greaterEqual(() => db.tbl.CFeDR.Numero_Nota, alias: "CFe", aliasParameter: "CFeIn") + " AND " +
+                                SqlFilter.lessEqual(() => db.tbl.CFeDR.Numero_Nota, alias: "CFe", aliasParameter: "CFeFn");
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.CFeDR.Numero_Nota, alias: "CFe", aliasParameter: "CFeIn"), SqlDbType.Int, notas.StartInt));
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.CFeDR.Numero_Nota, alias: "CFe", aliasParameter: "CFeFn"), SqlDbType.Int, notas.EndInt));
                 }
                 else if (notas?.StartInt.isGreaterThanZero() == true)
                 {
@@ -138,8 +138,8 @@ namespace BLL
             // The condition uses no alias, so Nota_Entrada must resolve unambiguously in the query
             // this where clause is joined to.
             db.where += " AND " + SqlFilter.between(() => db.tbl.Nota_Entrada, null, "IN", "FN");
-            db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Nota_Entrada, alias: null, sufix: "IN"), SqlDbType.Int, notas.StartInt));
-            db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Nota_Entrada, alias: null, sufix: "FN"), SqlDbType.Int, notas.EndInt));
+            db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Nota_Entrada, alias: null, aliasParameter: "IN"), SqlDbType.Int, notas.StartInt));
+            db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Nota_Entrada, alias: null, aliasParameter: "FN"), SqlDbType.Int, notas.EndInt));
 
         }
 

@@ -69,22 +69,22 @@ namespace BLL
 
             if (rangeNumeroNota?.StartInt.isGreaterThanZero() == true && rangeNumeroNota?.EndInt.isGreaterThanZero() == true)
             {
-                db.where += $" AND {SqlFilter.greaterEqual(() => db.tbl.NFCeDR.Numero_Nota, nameParameter: "Start")} AND {SqlFilter.lessEqual(() => db.tbl.NFCeDR.Numero_Nota, nameParameter: "End")}";
+                db.where += $" AND {SqlFilter.greaterEqual(() => db.tbl.NFCeDR.Numero_Nota, aliasParameter: "Start")} AND {SqlFilter.lessEqual(() => db.tbl.NFCeDR.Numero_Nota, aliasParameter: "End")}";
 
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFCeDR.Numero_Nota, nameParameter: "Start"), System.Data.SqlDbType.Int, rangeNumeroNota.StartInt));
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFCeDR.Numero_Nota, nameParameter: "End"), System.Data.SqlDbType.Int, rangeNumeroNota.EndInt));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFCeDR.Numero_Nota, aliasParameter: "Start"), System.Data.SqlDbType.Int, rangeNumeroNota.StartInt));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFCeDR.Numero_Nota, aliasParameter: "End"), System.Data.SqlDbType.Int, rangeNumeroNota.EndInt));
             }
             else if (rangeNumeroNota?.StartInt.isGreaterThanZero() == true)
             {
-                db.where += $" AND {SqlFilter.greaterEqual(() => db.tbl.NFCeDR.Numero_Nota, nameParameter: "Start")}";
+                db.where += $" AND {SqlFilter.greaterEqual(() => db.tbl.NFCeDR.Numero_Nota, aliasParameter: "Start")}";
 
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFCeDR.Numero_Nota, nameParameter: "Start"), System.Data.SqlDbType.Int, rangeNumeroNota.StartInt));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFCeDR.Numero_Nota, aliasParameter: "Start"), System.Data.SqlDbType.Int, rangeNumeroNota.StartInt));
             }
             else if (rangeNumeroNota?.EndInt.isGreaterThanZero() == true)
             {
-                db.where += $" AND {SqlFilter.lessEqual(() => db.tbl.NFCeDR.Numero_Nota, nameParameter: "End")}";
+                db.where += $" AND {SqlFilter.lessEqual(() => db.tbl.NFCeDR.Numero_Nota, aliasParameter: "End")}";
 
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFCeDR.Numero_Nota, nameParameter: "End"), System.Data.SqlDbType.Int, rangeNumeroNota.EndInt));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFCeDR.Numero_Nota, aliasParameter: "End"), System.Data.SqlDbType.Int, rangeNumeroNota.EndInt));
             }
 
             db.orderby = (order_by.isEmpty() ? SqlOrderBy.ascending(() => db.tbl.Data) : order_by) ?? "";
@@ -121,9 +121,9 @@ namespace BLL
                            {db.tbl.Cli_ForDR.allFields()}, 
                            {db.tbl.Movimento_MesaDR.allFields()}, 
                            {db.tbl.Movimento_MesaDR.MesaDR.allFields()}, 
-                           {db.tbl.NFCeDR.allFields(nameAlias: "NFCe")}, 
-                           {db.tbl.CFeDR.allFields(nameAlias: "CFe")}, 
-                           {db.tbl.NFSeDR.allFields(nameAlias: "NFSe")}";
+                           {db.tbl.NFCeDR.allFields(alias: "NFCe")}, 
+                           {db.tbl.CFeDR.allFields(alias: "CFe")}, 
+                           {db.tbl.NFSeDR.allFields(alias: "NFSe")}";
 
             db.join = joinForListByCaixaMov(db);
 

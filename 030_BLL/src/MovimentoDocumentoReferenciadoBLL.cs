@@ -167,7 +167,7 @@ namespace BLL
         public static int countMovimentoDocumentoReferenciado()
         {
             MovimentoDocumentoReferenciadoDAL db = new MovimentoDocumentoReferenciadoDAL();
-            db.where = "(" + SqlFilter.between(() => db.tbl.DataAlteracao, suffix: "IN", concatSymbol: "FN") + ")";
+            db.where = "(" + SqlFilter.between(() => db.tbl.DataAlteracao, aliasForDataIN: "IN", aliasForDataFN: "FN") + ")";
 
             db.param = new List<SqlParameter>
             {

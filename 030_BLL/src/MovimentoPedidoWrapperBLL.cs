@@ -121,15 +121,15 @@ namespace BLL
                     {
                         // Without "*", each field is matched as a prefix, because the parameters
                         // below append "%" to the typed text.
-                        db.where += " AND ((" + SqlFilter.like(() => db.tbl.ProdutoDR.Nome, handleEmpty: true) + ")\r\n                                 OR (" +
-                                    SqlFilter.like(() => db.tbl.ProdutoDR.Codigo, handleEmpty: true) + ")\r\n                                 OR (" +
-                                    SqlFilter.like(() => db.tbl.ProdutoDR.Codigo_Fabricante1, handleEmpty: true) + ")\r\n                                 OR (" +
-                                    SqlFilter.like(() => db.tbl.ProdutoDR.Codigo_Fabricante2, handleEmpty: true) + ")\r\n                                 OR (" +
-                                    SqlFilter.like(() => db.tbl.ProdutoDR.Codigo_EAN, handleEmpty: true) + ")\r\n                                 OR (" +
-                                    SqlFilter.like(() => db.tbl.ProdutoDR.MedPrincipioAtivo, handleEmpty: true) + ")\r\n                                 OR (" +
-                                    SqlFilter.like(() => db.tbl.ProdutoDR.NomeApelido, handleEmpty: true) + ")\r\n                                 OR (" +
-                                    SqlFilter.like(() => db.tbl.ProdutoDR.NomeNF, handleEmpty: true) + ")\r\n                                 OR (" +
-                                    SqlFilter.like(() => db.tbl.ProdutoDR.Obs, handleEmpty: true) + "))";
+                        db.where += " AND ((" + SqlFilter.like(() => db.tbl.ProdutoDR.Nome) + ")\r\n                                 OR (" +
+                                    SqlFilter.like(() => db.tbl.ProdutoDR.Codigo) + ")\r\n                                 OR (" +
+                                    SqlFilter.like(() => db.tbl.ProdutoDR.Codigo_Fabricante1) + ")\r\n                                 OR (" +
+                                    SqlFilter.like(() => db.tbl.ProdutoDR.Codigo_Fabricante2) + ")\r\n                                 OR (" +
+                                    SqlFilter.like(() => db.tbl.ProdutoDR.Codigo_EAN) + ")\r\n                                 OR (" +
+                                    SqlFilter.like(() => db.tbl.ProdutoDR.MedPrincipioAtivo) + ")\r\n                                 OR (" +
+                                    SqlFilter.like(() => db.tbl.ProdutoDR.NomeApelido) + ")\r\n                                 OR (" +
+                                    SqlFilter.like(() => db.tbl.ProdutoDR.NomeNF) + ")\r\n                                 OR (" +
+                                    SqlFilter.like(() => db.tbl.ProdutoDR.Obs) + "))";
 
                         db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.ProdutoDR.Nome), SqlDbType.VarChar, parameter.FiltroNome + "%"));
                         db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.ProdutoDR.ClasseDR.Nome), SqlDbType.VarChar, parameter.FiltroNome + "%"));

@@ -869,7 +869,7 @@ namespace BLL
         {
             var db = new Movimento_FinanceiroDAL();
             db.tbl.MovimentoDR = new MovimentoDR();
-            db.select = $@"{SqlFunction.getSum<int>(() => db.tbl.Valor, null, customCaseWhenEnd:$"CASE {SqlField.tableAndField<int>(() => db.tbl.MovimentoDR.Tipo)} WHEN '{Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription()}' THEN {SqlField.tableAndField<int>(() => db.tbl.Valor)} ELSE  {SqlField.tableAndField<int>(() => db.tbl.Valor)} * - 1 END", isNoRoundMoney:true)},
+            db.select = $@"{SqlFunction.getSum<int>(() => db.tbl.Valor, null, field: $"CASE {SqlField.tableAndField<int>(() => db.tbl.MovimentoDR.Tipo)} WHEN '{Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription()}' THEN {SqlField.tableAndField<int>(() => db.tbl.Valor)} ELSE  {SqlField.tableAndField<int>(() => db.tbl.Valor)} * - 1 END")},
                                {SqlField.get<int>(() => db.tbl.Forma_PagamentoDR.Ide)},
                                {SqlField.get<int>(() => db.tbl.Forma_PagamentoDR.Descricao)},
                                {SqlField.get<int>(() => db.tbl.Forma_PagamentoDR.Tipo)}";

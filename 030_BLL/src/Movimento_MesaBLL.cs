@@ -289,8 +289,8 @@ namespace BLL
                 // matching those joins is not returned by this query.
                 db.join = $"{SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.MesaDR.TABLE_ALIAS, () => db.tbl.Mesa__Ide, () => db.tbl.MesaDR.Ide, db.tbl.TABLE_ALIAS)} " +
                           $"{SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.MesaDR.SetorDR.TABLE_ALIAS, () => db.tbl.MesaDR.SetorIde, () => db.tbl.MesaDR.SetorDR.Ide)} " +
-                          $"{SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.Mesa_AssociadaDR.TABLE_ALIAS, () => db.tbl.Mesa_Associada__Ide, () => db.tbl.Mesa_AssociadaDR.Ide, aliasChild: db.tbl.aliasMovMesaAssoc)} " +
-                          $"{SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.Mesa_AssociadaDR.MesaDR.TABLE_ALIAS, () => db.tbl.Mesa_AssociadaDR.Mesa__Ide, () => db.tbl.Mesa_AssociadaDR.MesaDR.Ide, aliasFather: db.tbl.aliasMovMesaAssoc, aliasChild: db.tbl.aliasMesaMovMesaAssoc)} " +
+                          $"{SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.Mesa_AssociadaDR.TABLE_ALIAS, () => db.tbl.Mesa_Associada__Ide, () => db.tbl.Mesa_AssociadaDR.Ide, customJoinField: db.tbl.aliasMovMesaAssoc)} " +
+                          $"{SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.Mesa_AssociadaDR.MesaDR.TABLE_ALIAS, () => db.tbl.Mesa_AssociadaDR.Mesa__Ide, () => db.tbl.Mesa_AssociadaDR.MesaDR.Ide, customFromField: db.tbl.aliasMovMesaAssoc, customJoinField: db.tbl.aliasMesaMovMesaAssoc)} " +
                           $"{SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.GarcomDR.TABLE_ALIAS, () => db.tbl.Garcom_Abertura__Ide, () => db.tbl.GarcomDR.Ide)} ";
 
                 db.where = $"({SqlFilter.equal(() => db.tbl.Ide)})";

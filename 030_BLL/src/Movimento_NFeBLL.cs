@@ -103,8 +103,8 @@ namespace BLL
 
             // While the sync runs, a record marked as part of a multi-NF is promoted to complete
             // before the comparison, so the release check below sees it as complete.
-            if (Login.get.IsSyncBridge && o.Liberar_Movimento.Equals(Entity.Movimento.LIBERAR_MOVIMENTO.FAZIA_PARTE_DE_UM_MULTI_NF))
-                o.Liberar_Movimento = Entity.Movimento.LIBERAR_MOVIMENTO.COMPLETO;
+            if (Login.get.IsSyncBridge && o.Liberar_Movimento.Equals(Entity.Movimento.LIBERAR_MOVIMENTO.FAZIA_PARTE_DE_UM_MULTI_NF.toInt()))
+                o.Liberar_Movimento = Entity.Movimento.LIBERAR_MOVIMENTO.COMPLETO.toInt();
 
             Movimento_NFe currentNfe = get(o.Ide);
             // An empty Ide means get found no row for this key, so the incoming record is inserted
@@ -132,7 +132,7 @@ namespace BLL
         /// </summary>
         public static bool hasAnyPendenteMultiNf()
         {
-            MovimentoNFeDAL db = new MovimentoNFeDAL();
+            Movimento_NFeDAL db = new Movimento_NFeDAL();
             db.where = @"
                          (" + SqlFilter.equal(() => db.tbl.PendenteMultiNf) + @") AND
                          (" + SqlFilter.equal(() => db.tbl.Protocolo_Autorizacao) + @")
@@ -151,7 +151,7 @@ namespace BLL
         /// </summary>
         public static void updateAllPendenteMultiNfAutorizadas()
         {
-            MovimentoNFeDAL db = new MovimentoNFeDAL();
+            Movimento_NFeDAL db = new Movimento_NFeDAL();
             db.field = SqlFilter.equalOnlyField(() => db.tbl.PendenteMultiNf) ?? "";
             db.where = $@"
                          " + SqlFilter.equalOnlyField(() => db.tbl.PendenteMultiNf, "Filter") + @" AND
@@ -183,7 +183,7 @@ namespace BLL
         /// </summary>
         public static void updatePendenteMultiNf(Movimento_NFe dfe)
         {
-            MovimentoNFeDAL db = new MovimentoNFeDAL();
+            Movimento_NFeDAL db = new Movimento_NFeDAL();
             db.field = SqlFilter.equalOnlyField(() => db.tbl.PendenteMultiNf) ?? "";
             db.where = SqlFilter.equalOnlyField(() => db.tbl.Ide) ?? "";
             db.param = new List<SqlParameter>(){
@@ -217,7 +217,7 @@ namespace BLL
 
         public static bool valNotExists(Guid ideMovimentoNfe)
         {
-            MovimentoNFeDAL db = new MovimentoNFeDAL();
+            Movimento_NFeDAL db = new Movimento_NFeDAL();
             db.where = SqlFilter.equalOnlyField(() => db.tbl.Ide) ?? "";
             db.param = new List<SqlParameter>()
                 {
@@ -232,7 +232,7 @@ namespace BLL
         /// </summary>
         public static bool valExists(Guid ideMovimento, int modeloNfe)
         {
-            MovimentoNFeDAL db = new MovimentoNFeDAL();
+            Movimento_NFeDAL db = new Movimento_NFeDAL();
             db.where = $@"{SqlFilter.equalOnlyField(() => db.tbl.Movimento__Ide)} AND
                           {SqlFilter.equalOnlyField(() => db.tbl.Modelo)}";
             db.param = new List<SqlParameter>()
@@ -284,6 +284,35 @@ namespace BLL
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), System.Data.SqlDbType.UniqueIdentifier, identificador), 
             };
             return db.get();
+        }
+
+        /// <summary>The branch's document of this model and series with this number (not deleted).</summary>
+        public static Movimento_NFe getByNumero(int filial, int modelo, int serie, int numeroNota)
+        {
+            Movimento_NFeDAL db = new Movimento_NFeDAL();
+            db.where = $@"{SqlFilter.equal(() => db.tbl.Filial)} AND {SqlFilter.equal(() => db.tbl.Modelo)} AND {SqlFilter.equal(() => db.tbl.Serie)} AND
+                          {SqlFilter.equal(() => db.tbl.Numero_Nota)} AND {SqlFilter.notEqual(() => db.tbl.Status)}";
+            db.param = new List<SqlParameter>() {
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Filial), System.Data.SqlDbType.Int, filial),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Modelo), System.Data.SqlDbType.Int, modelo),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Serie), System.Data.SqlDbType.Int, serie),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Numero_Nota), System.Data.SqlDbType.Int, numeroNota),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Registro.Status.Apagado.toInt()),
+            };
+            return db.get();
+        }
+
+        /// <summary>The branch's documents still waiting in a multi-NF batch (not authorized).</summary>
+        public static List<Movimento_NFe> listPendenteMultiNf(int filial)
+        {
+            Movimento_NFeDAL db = new Movimento_NFeDAL();
+            db.where = $@"{SqlFilter.equal(() => db.tbl.Filial)} AND {SqlFilter.equal(() => db.tbl.PendenteMultiNf)} AND {SqlFilter.equal(() => db.tbl.Protocolo_Autorizacao)}";
+            db.param = new List<SqlParameter>() {
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Filial), System.Data.SqlDbType.Int, filial),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.PendenteMultiNf), System.Data.SqlDbType.Bit, true),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Protocolo_Autorizacao), System.Data.SqlDbType.VarChar, string.Empty),
+            };
+            return db.list();
         }
 
         public static Movimento_NFe getByMovimento(Guid ideMovimento)
@@ -903,7 +932,7 @@ namespace BLL
         /// </summary>
         public static void updateIdIntegracao(Guid movimentoNfe__Ide, string idIntegracao)
         {
-            MovimentoNFeDAL db = new MovimentoNFeDAL();
+            Movimento_NFeDAL db = new Movimento_NFeDAL();
             db.field = $@"{SqlFilter.equalOnlyField(() => db.tbl.DadoIntegracao)}, {SqlFilter.equalOnlyField(() => db.tbl.Data_Alteracao)}";
             db.where = $@"{SqlFilter.equalOnlyField(() => db.tbl.Ide)} AND {SqlFilter.notEqualOnlyField(() => db.tbl.Status)}";
             db.param = new List<SqlParameter>(){

@@ -290,9 +290,8 @@ namespace BLL
         public static DateTime getDataEfetivacaoUltimoMovimentoByTipoOperacao(string produtoCodigo, Operacao.TIPO tipoOperacao)
         {
             var db = createDalPorOperacao(produtoCodigo, tipoOperacao);
-            db.field = $"MAX({SqlField.tableAndField(() => db.tbl.MovimentoDR.Efetivado_Data)})";
-            var data = db.execScalar();
-            return data == null || data is DBNull ? Tool.getDefaultDateTime() : Convert.ToDateTime(data);
+            db.field = SqlField.tableAndField(() => db.tbl.MovimentoDR.Efetivado_Data);
+            return db.getLastDateTimeJoin();
         }
 
         /// <summary>The average amount of the product per posted movement of this operation type (its average ticket).</summary>
@@ -300,7 +299,7 @@ namespace BLL
         {
             var db = createDalPorOperacao(produtoCodigo, tipoOperacao);
             db.field = $"SUM({SqlField.tableAndField(() => db.tbl.Valor_Final)}) / NULLIF(COUNT(DISTINCT {SqlField.tableAndField(() => db.tbl.Movimento__Ide)}), 0)";
-            return db.execScalarDecimal();
+            return db.execScalarDecimalJoin();
         }
 
         /// <summary>How many products sell, on average per sale, more than this average ticket.</summary>
@@ -308,7 +307,8 @@ namespace BLL
         {
             var db = new Movimento_ProdutoDAL();
             string join = $"{db.tbl.TABLE_ALIAS} {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.MovimentoDR.TABLE_ALIAS, () => db.tbl.Movimento__Ide, () => db.tbl.MovimentoDR.Ide)}";
-            db.field = $@"COUNT(1) FROM (SELECT {SqlField.tableAndField(() => db.tbl.Produto__Codigo)} AS codigo
+            db.field = "COUNT(1)";
+            db.join = $@"(SELECT {SqlField.tableAndField(() => db.tbl.Produto__Codigo)} AS codigo
                           FROM {join}
                           WHERE {SqlFilter.notEqual(() => db.tbl.Produto__Codigo)} AND {SqlFilter.equal(() => db.tbl.MovimentoDR.Tipo_Operacao)} AND {SqlFilter.equal(() => db.tbl.MovimentoDR.Efetivado)} AND
                                 {SqlFilter.notEqual(() => db.tbl.Status)} AND {SqlFilter.notEqual(() => db.tbl.MovimentoDR.Status)} AND {SqlFilter.inForString(() => db.tbl.Tipo, Movimento_Produto.getTipoEntradaSaida())}
@@ -324,7 +324,7 @@ namespace BLL
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Status), SqlDbType.Int, Registro.Status.Apagado.toInt()),
                 SqlDbParameter.create("@ticketMedio", SqlDbType.Decimal, ticketMedio)
             };
-            return (int)db.execScalarDecimal();
+            return (int)db.execScalarDecimalJoin();
         }
 
         /// <summary>The number of the movement's lines (only the live ones unless todos is set).</summary>

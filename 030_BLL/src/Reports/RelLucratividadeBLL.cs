@@ -27,9 +27,9 @@ namespace BLL.Reports
                            {SqlField.get(() => data.tbl.ProdutoDR.Codigo)},
                            {SqlField.get(() => data.tbl.ProdutoDR.Ide)},
                            {SqlField.get(() => data.tbl.Movimento_ProdutoDR.Produto__Codigo_Grade)},
-                           {SqlFunction.getSum(() => data.tbl.Qtde, valueCase: $"CASE {SqlField.tableAndField(() => data.tbl.Movimento_ProdutoDR.Tipo)} WHEN '{Movimento.TIPO_MOVIMENTO.Saida.toStringDescription()}' THEN {SqlField.tableAndField(() => data.tbl.Movimento_ProdutoDR.Qtde)} ELSE  {SqlField.tableAndField(() => data.tbl.Movimento_ProdutoDR.Qtde)} * - 1 END")},
-                           {SqlFunction.getSum(() => data.tbl.Valor, valueCase: $"CASE {SqlField.tableAndField(() => data.tbl.Movimento_ProdutoDR.Tipo)} WHEN '{Movimento.TIPO_MOVIMENTO.Saida.toStringDescription()}' THEN {SqlField.tableAndField(() => data.tbl.Movimento_ProdutoDR.Valor_Final)} ELSE  {SqlField.tableAndField(() => data.tbl.Movimento_ProdutoDR.Valor_Final)} * - 1 END")},
-                           {SqlFunction.getSum(() => data.tbl.Custo, valueCase: $"CASE {SqlField.tableAndField(() => data.tbl.Movimento_ProdutoDR.Tipo)} WHEN '{Movimento.TIPO_MOVIMENTO.Saida.toStringDescription()}' THEN {SqlField.tableAndField(() => data.tbl.Movimento_ProdutoDR.Total_Custo)} ELSE  {SqlField.tableAndField(() => data.tbl.Movimento_ProdutoDR.Total_Custo)} * - 1 END")}";
+                           {SqlFunction.getSum(() => data.tbl.Qtde, field: $"CASE {SqlField.tableAndField(() => data.tbl.Movimento_ProdutoDR.Tipo)} WHEN '{Movimento.TIPO_MOVIMENTO.Saida.toStringDescription()}' THEN {SqlField.tableAndField(() => data.tbl.Movimento_ProdutoDR.Qtde)} ELSE  {SqlField.tableAndField(() => data.tbl.Movimento_ProdutoDR.Qtde)} * - 1 END")},
+                           {SqlFunction.getSum(() => data.tbl.Valor, field: $"CASE {SqlField.tableAndField(() => data.tbl.Movimento_ProdutoDR.Tipo)} WHEN '{Movimento.TIPO_MOVIMENTO.Saida.toStringDescription()}' THEN {SqlField.tableAndField(() => data.tbl.Movimento_ProdutoDR.Valor_Final)} ELSE  {SqlField.tableAndField(() => data.tbl.Movimento_ProdutoDR.Valor_Final)} * - 1 END")},
+                           {SqlFunction.getSum(() => data.tbl.Custo, field: $"CASE {SqlField.tableAndField(() => data.tbl.Movimento_ProdutoDR.Tipo)} WHEN '{Movimento.TIPO_MOVIMENTO.Saida.toStringDescription()}' THEN {SqlField.tableAndField(() => data.tbl.Movimento_ProdutoDR.Total_Custo)} ELSE  {SqlField.tableAndField(() => data.tbl.Movimento_ProdutoDR.Total_Custo)} * - 1 END")}";
             data.join = $@"{SqlJoin.join(SqlJoin.TIPO_JOIN.inner, data.tbl.MovimentoDR.TABLE_ALIAS, () => data.tbl.Movimento_ProdutoDR.Movimento__Ide, () => data.tbl.MovimentoDR.Ide, data.tbl.Movimento_ProdutoDR.TABLE_ALIAS)}
                          {SqlJoin.join(SqlJoin.TIPO_JOIN.inner, data.tbl.ProdutoDR.TABLE_ALIAS, () => data.tbl.Movimento_ProdutoDR.Produto__Ide, () => data.tbl.ProdutoDR.Ide)} ";
             data.where = $@"{SqlFilter.equal(() => data.tbl.MovimentoDR.Filial__Codigo)} AND 
@@ -81,14 +81,14 @@ namespace BLL.Reports
             }
             if (parameter.TipoPesquisaData.Equals(ResumoTipoPesquisaDataMovimentoEnumerator.DataEmissao))
             {
-                data.where = $"{data.where} AND {SqlFilter.betweenOnlyDate(() => data.tbl.MovimentoDR.Data, idInitial: "IN", idFinal: "FN")}";
+                data.where = $"{data.where} AND {SqlFilter.betweenOnlyDate(() => data.tbl.MovimentoDR.Data, aliasForDataIN: "IN", aliasForDataFN: "FN")}";
                 data.param.Add(SqlDbParameter.create(SqlFilter.get(() => data.tbl.MovimentoDR.Data, "IN"), System.Data.SqlDbType.DateTime, parameter.ReportBase.DateRange.StartDate));
                 data.param.Add(SqlDbParameter.create(SqlFilter.get(() => data.tbl.MovimentoDR.Data, "FN"), System.Data.SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate.endOfDay()));
                 data.groupby = $"{data.groupby}, {SqlField.tableAndField(() => data.tbl.MovimentoDR.Data)}";
             }
             else if (parameter.TipoPesquisaData.Equals(ResumoTipoPesquisaDataMovimentoEnumerator.EfetivacaoData))
             {
-                data.where = $"{data.where} AND {SqlFilter.betweenOnlyDate(() => data.tbl.MovimentoDR.Efetivado_Data, idInitial: "IN", idFinal: "FN")}";
+                data.where = $"{data.where} AND {SqlFilter.betweenOnlyDate(() => data.tbl.MovimentoDR.Efetivado_Data, aliasForDataIN: "IN", aliasForDataFN: "FN")}";
                 data.param.Add(SqlDbParameter.create(SqlFilter.get(() => data.tbl.MovimentoDR.Efetivado_Data, "IN"), System.Data.SqlDbType.DateTime, parameter.ReportBase.DateRange.StartDate));
                 data.param.Add(SqlDbParameter.create(SqlFilter.get(() => data.tbl.MovimentoDR.Efetivado_Data, "FN"), System.Data.SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate.endOfDay()));
                 data.groupby = $"{data.groupby}, {SqlField.tableAndField(() => data.tbl.MovimentoDR.Efetivado_Data)}";

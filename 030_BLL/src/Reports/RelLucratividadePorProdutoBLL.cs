@@ -40,7 +40,7 @@ namespace BLL.Reports
             // The named parameters "IN"/"FN" here must match the suffixes used when the parameters
             // are created below. The two IN lists are inlined into the SQL and take no parameter.
             db.where = $@"{SqlFilter.equal(() => db.tbl.MovimentoDR.Filial__Codigo)} AND 
-                          {SqlFilter.between(() => db.tbl.MovimentoDR.Data, IP_INICIO: "IN", IP_FIM: "FN")} AND 
+                          {SqlFilter.between(() => db.tbl.MovimentoDR.Data, aliasForDataIN: "IN", aliasForDataFN: "FN")} AND 
                           {SqlFilter.equal(() => db.tbl.MovimentoDR.Efetivado)} AND 
                           {SqlFilter.equal(() => db.tbl.MovimentoDR.Desefetivado)} AND 
                           {SqlFilter.notEqual(() => db.tbl.MovimentoDR.Status)} AND 

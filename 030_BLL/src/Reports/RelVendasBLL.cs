@@ -57,15 +57,15 @@ namespace BLL.Reports
                            {SqlField.get(() => Rel.tbl.ProdutoDR.Qtde_Decimal)},
                            {SqlField.get(() => Rel.tbl.ProdutoDR.Preco_Decimal)},
                            {SqlField.get(() => Rel.tbl.Movimento_ProdutoDR.ProdutoGrade__Ide)},
-                           {SqlFunction.getSum(() => Rel.tbl.Qtde, sufix: "CASE " + SqlField.tableAndField(() => Rel.tbl.MovimentoDR.Tipo) + " WHEN 'S' THEN " + SqlField.tableAndField(() => Rel.tbl.Movimento_ProdutoDR.Qtde) + " ELSE " + SqlField.tableAndField(() => Rel.tbl.Movimento_ProdutoDR.Qtde) + " * - 1 END" )},
-                           {SqlFunction.getSum(() => Rel.tbl.Total, sufix: "(CASE " + SqlField.tableAndField(() => Rel.tbl.Movimento_ProdutoDR.Tipo) + " WHEN 'A' THEN 0 ELSE (CASE " + SqlField.tableAndField(() => Rel.tbl.MovimentoDR.Tipo) + " WHEN 'S' THEN " + SqlField.tableAndField(() => Rel.tbl.Movimento_ProdutoDR.Valor_Final) + " ELSE " + SqlField.tableAndField(() => Rel.tbl.Movimento_ProdutoDR.Valor_Final) + " * - 1 END) END)")}
+                           {SqlFunction.getSum(() => Rel.tbl.Qtde, field: "CASE " + SqlField.tableAndField(() => Rel.tbl.MovimentoDR.Tipo) + " WHEN 'S' THEN " + SqlField.tableAndField(() => Rel.tbl.Movimento_ProdutoDR.Qtde) + " ELSE " + SqlField.tableAndField(() => Rel.tbl.Movimento_ProdutoDR.Qtde) + " * - 1 END" )},
+                           {SqlFunction.getSum(() => Rel.tbl.Total, field: "(CASE " + SqlField.tableAndField(() => Rel.tbl.Movimento_ProdutoDR.Tipo) + " WHEN 'A' THEN 0 ELSE (CASE " + SqlField.tableAndField(() => Rel.tbl.MovimentoDR.Tipo) + " WHEN 'S' THEN " + SqlField.tableAndField(() => Rel.tbl.Movimento_ProdutoDR.Valor_Final) + " ELSE " + SqlField.tableAndField(() => Rel.tbl.Movimento_ProdutoDR.Valor_Final) + " * - 1 END) END)")}
                            ";
 
             Rel.join = SqlJoin.join(SqlJoin.TIPO_JOIN.INNER,
                                     Rel.tbl.MovimentoDR.TABLE_ALIAS,
                                     () => Rel.tbl.Movimento_ProdutoDR.Movimento__Ide,
                                     () => Rel.tbl.MovimentoDR.Ide,
-                                    sufic: Rel.tbl.Movimento_ProdutoDR.TABLE_ALIAS) + $@"
+                                    tabelaAliasFrom: Rel.tbl.Movimento_ProdutoDR.TABLE_ALIAS) + $@"
                          {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, Rel.tbl.ProdutoDR.TABLE_ALIAS, () => Rel.tbl.Movimento_ProdutoDR.Produto__Ide, () => Rel.tbl.ProdutoDR.Ide)}";
             // Chooses which date column the range is applied to. Any other date type throws.
             switch (parameter.TipoData)

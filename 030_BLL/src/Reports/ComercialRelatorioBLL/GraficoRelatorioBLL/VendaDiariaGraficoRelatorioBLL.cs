@@ -47,7 +47,7 @@ namespace BLL.Reports.ComercialRelatorioBLL.GraficoRelatorioBLL
             db.select = $@"{SqlRecords.SqlField.get(() => db.tbl.MovimentoDR.Filial__Codigo)},
                            {SqlRecords.SqlField.get(() => db.tbl.MovimentoDR.Efetivado)},
                            {SqlRecords.SqlField.get(() => db.tbl.MovimentoDR.Desefetivado)},
-                           {SqlRecords.SqlFunction.getSum(() => db.tbl.Total, stringAlias: "",isIfNull:true ,ifCalc: "CASE " + SqlRecords.SqlField.tableAndField(() => db.tbl.MovimentoDR.Tipo_Operacao) + " WHEN 'VND' THEN " + SqlRecords.SqlField.tableAndField(() => db.tbl.MovimentoDR.Total_Final) +
+                           {SqlRecords.SqlFunction.getSum(() => db.tbl.Total, insertNullValidation: true, field: "CASE " + SqlRecords.SqlField.tableAndField(() => db.tbl.MovimentoDR.Tipo_Operacao) + " WHEN 'VND' THEN " + SqlRecords.SqlField.tableAndField(() => db.tbl.MovimentoDR.Total_Final) +
                                                                                                                        " ELSE " + SqlRecords.SqlField.tableAndField(() => db.tbl.MovimentoDR.Total_Final) + " * - 1 END" )}
                            ";
             

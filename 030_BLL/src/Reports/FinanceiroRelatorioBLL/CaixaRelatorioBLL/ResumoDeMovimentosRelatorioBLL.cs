@@ -40,8 +40,8 @@ namespace BLL.Reports.FinanceiroRelatorioBLL.CaixaRelatorioBLL
             db.join = $@"{SqlJoin.join(SqlJoin.TIPO_JOIN.JOIN, db.tbl.MovimentoDR.Cli_ForDR.TABLE_ALIAS, () => db.tbl.MovimentoDR.Cli_For__Ide, () => db.tbl.MovimentoDR.Cli_ForDR.Ide, db.tbl.MovimentoDR.TABLE_ALIAS)}
                          {SqlJoin.join(SqlJoin.TIPO_JOIN.JOIN, db.tbl.MovimentoDR.VendedorDR.TABLE_ALIAS, () => db.tbl.MovimentoDR.Vendedor__Ide, () => db.tbl.MovimentoDR.VendedorDR.Ide)}
                          {SqlJoin.join(SqlJoin.TIPO_JOIN.JOIN, db.tbl.MovimentoDR.NFeDR.TABLE_ALIAS, () => db.tbl.MovimentoDR.NFe_Identificador, () => db.tbl.MovimentoDR.NFeDR.Ide)}
-                         {SqlJoin.join(SqlJoin.TIPO_JOIN.JOIN, db.tbl.MovimentoDR.NFCeDR.TABLE_ALIAS, () => db.tbl.MovimentoDR.NFCe_Identificador, () => db.tbl.MovimentoDR.NFCeDR.Ide, aliasTable: "Nfce")}
-                         {SqlJoin.join(SqlJoin.TIPO_JOIN.JOIN, db.tbl.MovimentoDR.CFeDR.TABLE_ALIAS, () => db.tbl.MovimentoDR.CFeIdentificador, () => db.tbl.MovimentoDR.CFeDR.Ide, aliasTable: "Cfe")}";
+                         {SqlJoin.join(SqlJoin.TIPO_JOIN.JOIN, db.tbl.MovimentoDR.NFCeDR.TABLE_ALIAS, () => db.tbl.MovimentoDR.NFCe_Identificador, () => db.tbl.MovimentoDR.NFCeDR.Ide, customJoinField: "Nfce")}
+                         {SqlJoin.join(SqlJoin.TIPO_JOIN.JOIN, db.tbl.MovimentoDR.CFeDR.TABLE_ALIAS, () => db.tbl.MovimentoDR.CFeIdentificador, () => db.tbl.MovimentoDR.CFeDR.Ide, customJoinField: "Cfe")}";
 
             db.groupby = $@"{SqlField.tableAndField(() => db.tbl.MovimentoDR.Ide)},
                             {SqlField.tableAndField(() => db.tbl.MovimentoDR.Sequencia)},

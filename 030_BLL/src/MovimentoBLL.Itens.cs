@@ -1,0 +1,581 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using BLL.ImpostoBLL;
+using DALCore.Databases;
+using Entity;
+using Entity.Configs;
+using Entity.Models.Input.GalnoViaInputModels;
+using Util;
+using Util.Enumerators;
+using Util.Exceptions;
+using Util.Extensions;
+using static Entity.Movimento;
+
+namespace BLL
+{
+    /// <summary>
+    /// The items of a movement as the sale, entry and stock count screens add them: pricing,
+    /// discount and surcharge, freight and payment-form shares, stock checks, and the stock
+    /// count's posting.
+    /// </summary>
+    public partial class MovimentoBLL
+    {
+        #region Lançamento de itens
+
+        /// <summary>
+        /// Adds the item to the movement: a new line, or (tipoLancaItem "A"/"I" and the same
+        /// product, grade and price already on a live line) more quantity on that line. Returns
+        /// the line that holds it. validarEstoque refuses an item without stock; produtoCouvert
+        /// keeps a single cover-charge line.
+        /// </summary>
+        public static Movimento_Produto addItem(Movimento movimento, Movimento_Produto item, string tipoLancaItem, bool validarEstoque = false,
+            bool adicionado = false, bool produtoCouvert = false, bool addItemNaoPermitido = false)
+        {
+            if (!addItemNaoPermitido) validMovimentoEfetivadoOuMesclado(movimento, true);
+
+            bool somaNaLinha = tipoLancaItem == Saida_Config.TIPO_LANCA_ITEM.ATUALIZAR_QTDE.toStringDescription()
+                            || tipoLancaItem == Saida_Config.TIPO_LANCA_ITEM.INCREMENTAR.toStringDescription()
+                            || produtoCouvert;
+            var existente = somaNaLinha
+                ? movimento.ProdutosOnlyEntradaSaida.FirstOrDefault(i => i.Ide.isNotEquals(item.Ide) && i.Relacionado__Ide.isEmpty()
+                    && i.Produto.Ide.Equals(item.Produto.Ide) && i.ProdutoGrade__Ide.Equals(item.ProdutoGrade__Ide) && i.Valor_Unit == item.Valor_Unit && i.Tipo.Equals(item.Tipo))
+                : null;
+
+            Movimento_Produto linha;
+            if (existente != null)
+            {
+                existente.recalculaValoresByNewQtde(existente.Qtde, existente.Qtde + item.Qtde);
+                existente.Qtde += item.Qtde;
+                existente.Desc_Valor += item.Desc_Valor;
+                linha = existente;
+            }
+            else
+            {
+                item.Ide = item.Ide.genGuidIfEmpty();
+                item.Movimento__Ide = movimento.Ide;
+                if (item.Linha.isZero()) item.Linha = Movimento_ProdutoBLL.getTotalLinhas(movimento, false) + 1;
+                if (item.Data_Lancamento.isDefaultDate()) item.Data_Lancamento = DateTime.Now;
+                if (item.Tipo.isEmpty()) item.Tipo = movimento.isEntrada() ? Movimento_Produto.TIPO.ENTRADA.toStringDescription() : Movimento_Produto.TIPO.SAIDA.toStringDescription();
+                if (!movimento.Produtos.Contains(item)) movimento.Produtos.Add(item);
+                linha = item;
+            }
+
+            new Movimento_ProdutoBLL().calcularTotais(movimento, linha, true);
+            if (validarEstoque && linha.isSaida()) Estoque_AtualBLL.checkEstoque(linha, movimento.Filial__Codigo);
+            return linha;
+        }
+
+        /// <summary>
+        /// A sale line of the product: priced by the table unless a unit price (valor_unitario)
+        /// is given, with its discount (desconto_percentual holds the discount value, as the
+        /// sale screens compute it) and surcharge, commission unless cobrarComissao is false,
+        /// and the launch rule of tipoProcesso; added to the movement, which is recomputed.
+        /// </summary>
+        public static Movimento_Produto addOutgoingItem(Movimento movimento, Produto produto, Funcionario vendedor, decimal quantidade, TabelaPreco tabelaPreco,
+            string tipoProcesso, decimal desconto_percentual = 0, bool prodSemEstoque = true, bool permiteValorZero = false, bool produtoCouvert = false,
+            decimal valor_unitario = 0, Movimento_Produto.TIPO tipo = Movimento_Produto.TIPO.SAIDA, ProdutoComposicao composicao = null, string observacao = "",
+            bool cobrarComissao = true, decimal valorFinal = 0, Movimento_Produto movimentoProdutoRelacionado = null, bool negativar_estoque = true,
+            bool addMedicao = false, bool usarValorFornecedorTecnologiaComoValorFinal = false, bool atualizar_ultimo_preco_compra = false,
+            bool fecharMovimentoComQuantidadesZeradas = false, bool calcularComissao = true, decimal acrescimo_valor = 0, decimal acrescimo_porcentagem = 0,
+            decimal desconto_valor = 0, decimal desconto_porcentagem = 0, Guid Movimento_ProdutoImposto_ide = default(Guid),
+            Entity.Models.View.FuncionarioViewModels.FuncionarioForComissaoViewModel movimentoAcertoEmprestimoVendedor = null, int filial__Codigo = 0,
+            Guid movimento_produto_ide = default(Guid), bool Grupo = false, int item = 0)
+        {
+            if (produto == null || produto.Ide.isEmpty()) throw new ExceptionFP("Produto não encontrado.");
+            if (quantidade.isZero() && !fecharMovimentoComQuantidadesZeradas) throw new ExceptionFP("A quantidade deve ser informada.");
+            Movimento_ProdutoBLL.carregaObjsProdutos(produto);
+
+            decimal unitario = valor_unitario.isNotZero() ? valor_unitario
+                             : valorFinal.isGreaterThanZero() && quantidade.isNotZero() ? (valorFinal / quantidade).getRound(4)
+                             : produto.getPrecoTabela(tabelaPreco);
+            if (unitario.isZero() && !permiteValorZero && !produtoCouvert && tipo == Movimento_Produto.TIPO.SAIDA)
+                throw new ExceptionFP($"O produto {produto.getCodigoENome} não tem preço na tabela {tabelaPreco?.Nome}.");
+
+            var mp = new Movimento_Produto
+            {
+                Ide = movimento_produto_ide.isNotEmpty() ? movimento_produto_ide : Guid.NewGuid(),
+                Tipo = tipo.toStringDescription(),
+                Movimento__Ide = movimento.Ide,
+                Produto = produto,
+                Qtde = quantidade,
+                Valor_Unit = unitario,
+                Vendedor = vendedor ?? movimento.Vendedor,
+                Tabela_Preco = tabelaPreco ?? movimento.TabelaPreco,
+                Complemento = observacao ?? string.Empty,
+                Calcula_Comissao = cobrarComissao && calcularComissao,
+                SomaComissao = movimento.Operacao.TotalSomaComissao,
+                Relacionado__Ide = movimentoProdutoRelacionado?.Ide ?? Guid.Empty,
+                Data_Lancamento = DateTime.Now
+            };
+            if (composicao != null) mp.Composicao = composicao;
+            if (movimentoAcertoEmprestimoVendedor != null) mp.Vendedor2 = movimentoAcertoEmprestimoVendedor;
+
+            decimal total = (mp.Qtde * mp.Valor_Unit).getRound(2);
+            decimal desconto = desconto_percentual + desconto_valor + (desconto_porcentagem.isNotZero() ? total.calcValorDesconto(desconto_porcentagem) : 0);
+            decimal acrescimo = acrescimo_valor + (acrescimo_porcentagem.isNotZero() ? total.calcValorDesconto(acrescimo_porcentagem) : 0);
+            if (acrescimo.isGreaterThanZero())
+            {
+                // The surcharge is carried in the unit price, so the line's total already holds it.
+                mp.Valor_Unit = ((total + acrescimo) / mp.Qtde).getRound(4);
+            }
+            mp.Desc_Valor = desconto.toPositiveValue();
+
+            var linha = addItem(movimento, mp, tipoProcesso, !(prodSemEstoque || negativar_estoque), produtoCouvert: produtoCouvert, addItemNaoPermitido: true);
+            if (!cobrarComissao) linha.resetComissaoGeral();
+            return linha;
+        }
+
+        /// <summary>The form the iFood import uses: unit price, remark and the order's line total.</summary>
+        public static Movimento_Produto addOutgoingItem(Movimento movimento, Produto produto, Funcionario vendedor, decimal quantidade, TabelaPreco tabelaPreco,
+            string tipoProcesso, decimal valor_unit, string observacao, decimal valor_tot)
+        {
+            return addOutgoingItem(movimento, produto, vendedor, quantidade, tabelaPreco, tipoProcesso, 0, true, true, false, valor_unit,
+                Movimento_Produto.TIPO.SAIDA, null, observacao, true, valor_tot);
+        }
+
+        /// <summary>
+        /// An entry line of the product at the cost given (valor), less its discount, priced for
+        /// sale by the table; salvarProdutoFornecedor links the product to the supplier.
+        /// </summary>
+        public static Movimento_Produto addIncomingItem(Movimento movimento, Produto produto, Funcionario vendedor, Entrada_Config config, decimal qtde, decimal valor,
+            decimal descValor, string complemento, TabelaPreco tabela, bool salvarProdutoFornecedor = true)
+        {
+            if (produto == null || produto.Ide.isEmpty()) throw new ExceptionFP("Produto não encontrado.");
+            Movimento_ProdutoBLL.carregaObjsProdutos(produto);
+            var mp = new Movimento_Produto
+            {
+                Ide = Guid.NewGuid(),
+                Tipo = Movimento_Produto.TIPO.ENTRADA.toStringDescription(),
+                Movimento__Ide = movimento.Ide,
+                Produto = produto,
+                Qtde = qtde,
+                Valor_Unit = valor,
+                Desc_Valor = descValor,
+                Vendedor = vendedor ?? movimento.Vendedor,
+                Tabela_Preco = tabela,
+                Complemento = complemento ?? string.Empty,
+                Data_Lancamento = DateTime.Now
+            };
+            var linha = addItem(movimento, mp, Saida_Config.TIPO_LANCA_ITEM.INCLUIR_NOVO.toStringDescription(), addItemNaoPermitido: true);
+            if (salvarProdutoFornecedor && movimento.Cli_For.Ide.isNotEmpty())
+                Produto_FornecedoresBLL.setFornecedorByEntrada(linha, movimento.Cli_For);
+            return linha;
+        }
+
+        /// <summary>
+        /// The sale screens' form: a sale line by the screen's launch rule (comportamento), with
+        /// its discount value; a delivery freight value passed in valorFrete is spread over the
+        /// movement's items.
+        /// </summary>
+        public static Movimento_Produto addItemForSaida(Movimento movimento, Produto produto, Funcionario vendedor, decimal qtde, TabelaPreco tabela, string comportamento,
+            decimal descValor = 0, bool prodSemEstoque = true, bool blnGerarFinanceiroAutomatico = false, bool validarValorZero = false, decimal valorCampanha = 0,
+            Movimento_Produto.TIPO tipo = Movimento_Produto.TIPO.SAIDA, decimal valorFrete = 0, string complemento = "")
+        {
+            var linha = addOutgoingItem(movimento, produto, vendedor, qtde, tabela, comportamento, descValor, prodSemEstoque, !validarValorZero, false,
+                valorCampanha, tipo, null, complemento);
+            if (valorFrete.isGreaterThanZero())
+            {
+                movimento.Valor_Frete += valorFrete;
+                calcFreteItens(movimento, true);
+            }
+            return linha;
+        }
+
+        /// <summary>
+        /// The line a stock transfer writes on its exit or entry movement: the product's quantity
+        /// at its unit value, typed by the movement's direction.
+        /// </summary>
+        public static Movimento_Produto getTransferenceItem(Movimento movimento, Transferencia_Produto transfProd, bool semEstoque)
+        {
+            var mp = new Movimento_Produto
+            {
+                Ide = Guid.NewGuid(),
+                Tipo = (movimento.isEntrada() ? Movimento_Produto.TIPO.ENTRADA : Movimento_Produto.TIPO.SAIDA).toStringDescription(),
+                Movimento__Ide = movimento.Ide,
+                Linha = Movimento_ProdutoBLL.getTotalLinhas(movimento, false) + 1,
+                Produto = transfProd.Produto,
+                Qtde = transfProd.Qtde,
+                Valor_Unit = transfProd.Valor_Unit,
+                Vendedor = movimento.Vendedor,
+                Tabela_Preco = movimento.TabelaPreco,
+                Data_Lancamento = DateTime.Now
+            };
+            mp.Valor_Total = (mp.Qtde * mp.Valor_Unit).getRound(2);
+            mp.Valor_Final = mp.Valor_Total;
+            if (!semEstoque && movimento.isSaida()) Estoque_AtualBLL.checkEstoque(mp, movimento.Filial__Codigo);
+            return mp;
+        }
+
+        #endregion
+
+        #region Contagem de estoque
+
+        /// <summary>A new stock count of the logged-in branch (see newContagem(Filial, string)).</summary>
+        public static Movimento newContagem(string comportamento) => newContagem(Login.get.Filial, comportamento);
+
+        /// <summary>
+        /// A new, unsaved stock count of the branch: "A" (or its name) sets the stock to what is
+        /// counted, "I" adds what is counted to it.
+        /// </summary>
+        public static Movimento newContagem(Filial filial, string comportamento)
+        {
+            var movimento = new Movimento
+            {
+                Ide = Guid.NewGuid(),
+                Tipo = TIPO_MOVIMENTO.CONTAGEM.toStringDescription(),
+                Filial = filial,
+                Data = DateTime.Now,
+                Vendedor = Login.get.User,
+                Operador = Login.get.User,
+                Contagem_Comportamento = comportamentoContagem(comportamento)
+            };
+            return movimento;
+        }
+
+        private static string comportamentoContagem(string comportamento)
+        {
+            if (comportamento.isEmpty()) return TIPO_CONTAGEM.ATUALIZAR.toString();
+            if (comportamento.Length == 1) return comportamento.ToUpper();
+            TIPO_CONTAGEM tipo;
+            return Enum.TryParse(comportamento, true, out tipo) ? tipo.toString() : TIPO_CONTAGEM.ATUALIZAR.toString();
+        }
+
+        /// <summary>
+        /// A counted product on the count: a new line, or the product's line changed by the rule
+        /// (ATUALIZAR replaces the counted quantity, INCREMENTAR/ADICIONAR/Soma adds, SUBTRAIR
+        /// subtracts, INSERIR always writes a new line). isAddLast only adds the line to the
+        /// movement's list (the caller saves it).
+        /// </summary>
+        public static Movimento_Produto addInventoryItem(Movimento movimento, Produto produto, decimal qtde, TIPO_ATUALIZACAO_ITEM tipoAtualizacao, TabelaPreco tabela = null, bool isAddLast = false)
+        {
+            if (movimento.isEfetivado()) throw new ExceptionFP("A contagem já está efetivada.");
+            var linha = tipoAtualizacao == TIPO_ATUALIZACAO_ITEM.INSERIR ? null
+                : movimento.Produtos.FirstOrDefault(i => i.Produto.Ide.Equals(produto.Ide) && i.ProdutoGrade__Ide.Equals(produto.SelectedGrade.Ide) && i.Status != Registro.Status.Apagado.toInt());
+
+            if (linha == null)
+            {
+                linha = new Movimento_Produto
+                {
+                    Ide = Guid.NewGuid(),
+                    Tipo = Movimento_Produto.TIPO.ENTRADA.toStringDescription(),
+                    Movimento__Ide = movimento.Ide,
+                    Linha = Movimento_ProdutoBLL.getTotalLinhas(movimento, false) + 1,
+                    Produto = produto,
+                    Vendedor = movimento.Vendedor,
+                    Tabela_Preco = tabela ?? movimento.TabelaPreco,
+                    Valor_Unit = tabela == null ? 0 : produto.getPrecoTabela(tabela),
+                    Qtde = tipoAtualizacao == TIPO_ATUALIZACAO_ITEM.SUBTRAIR ? qtde.toNegativeValue() : qtde,
+                    Data_Lancamento = DateTime.Now
+                };
+                movimento.Produtos.Add(linha);
+            }
+            else if (tipoAtualizacao == TIPO_ATUALIZACAO_ITEM.ATUALIZAR)
+                linha.Qtde = qtde;
+            else if (tipoAtualizacao == TIPO_ATUALIZACAO_ITEM.SUBTRAIR)
+                linha.Qtde -= qtde;
+            else
+                linha.Qtde += qtde;
+
+            linha.Qtde_Estoque_Atual = Estoque_AtualBLL.get(movimento.Filial__Codigo, produto).Qtde;
+            linha.Valor_Total = (linha.Qtde * linha.Valor_Unit).getRound(2);
+            linha.Valor_Final = linha.Valor_Total;
+            if (!isAddLast && movimento.Ide.isNotEmpty())
+            {
+                saveOnlyMovimentoWithGenSeq(movimento, true);
+                Movimento_ProdutoBLL.save(linha, false);
+            }
+            return linha;
+        }
+
+        /// <summary>
+        /// Posts a stock count: for each product counted, the stock becomes what was counted
+        /// (behaviour A) or grows by it (I); each line records the stock it found; then the
+        /// count is marked posted. Saves the count first.
+        /// </summary>
+        public static Movimento efetivarContagem(Movimento movimento)
+        {
+            if (movimento.isEfetivado()) throw new ExceptionFP("A contagem já está efetivada.");
+            bool atualizar = !movimento.Contagem_Comportamento.Equals(TIPO_CONTAGEM.INCREMENTAR.toString());
+
+            saveOnlyMovimentoWithGenSeq(movimento, true);
+            var linhas = movimento.Produtos.Where(i => i.Status != Registro.Status.Apagado.toInt()).ToList();
+            foreach (var grupo in linhas.GroupBy(i => new { i.Produto.Ide, Grade = i.ProdutoGrade__Ide }))
+            {
+                var produto = grupo.First().Produto;
+                var estoque = Estoque_AtualBLL.get(movimento.Filial__Codigo, produto);
+                decimal contado = grupo.Sum(i => i.Qtde);
+                foreach (var linha in grupo)
+                {
+                    linha.Qtde_Estoque_Atual = estoque.Qtde;
+                    linha.Movimento__Ide = movimento.Ide;
+                    Movimento_ProdutoBLL.setaDadosDeEfetivacao(linha, true, false);
+                    Movimento_ProdutoBLL.save(linha, false);
+                }
+                if (produto.Controlar_Estoque || estoque.Ide.isNotEmpty())
+                {
+                    estoque.Qtde = atualizar ? contado : estoque.Qtde + contado;
+                    Estoque_AtualBLL.save(estoque);
+                }
+            }
+
+            movimento.Efetivado = true;
+            movimento.Efetivado_Data = DateTime.Now;
+            movimento.Funcionario_Efetivacao = Login.get.copyUser;
+            movimento.EfetivadoEstoque = true;
+            movimento.EfetivadoEstoqueData = DateTime.Now;
+            updateEfetivar(movimento);
+            return movimento;
+        }
+
+        public static Movimento efetivarContagemTransaction(Movimento movimento)
+        {
+            try
+            {
+                DbHelper.instance.BeginTransaction();
+                efetivarContagem(movimento);
+                DbHelper.instance.Commit();
+                return movimento;
+            }
+            catch
+            {
+                DbHelper.instance.Rollback();
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// The count item sent by the mobile app: its product is found by code and added (the
+        /// quantity replaces or adds by the app's rule). Returns an error text, empty when added.
+        /// </summary>
+        public static string addItemContagemForMobileTransaction(Movimento movimento, ContagemEstoqueForAddItemInputModel inputModel)
+        {
+            try
+            {
+                DbHelper.instance.BeginTransaction();
+                var salvo = get(movimento.Ide);
+                if (salvo.Ide.isNotEmpty()) { salvo.Vendedor = movimento.Vendedor; movimento = salvo; }
+                var produto = ProdutoBLL.getOnlyProduto(inputModel.Produto__Ide);
+                if (produto.Ide.isEmpty()) throw new ExceptionFP("Produto não encontrado.");
+                produto.SelectedGrade.Ide = inputModel.ProdutoGrade__Ide;
+                addInventoryItem(movimento, produto, inputModel.Qtde, (TIPO_ATUALIZACAO_ITEM)inputModel.TipoAtualizacaoItem);
+                DbHelper.instance.Commit();
+                return string.Empty;
+            }
+            catch (Exception ex)
+            {
+                DbHelper.instance.Rollback();
+                return ex.Message;
+            }
+        }
+
+        /// <summary>
+        /// Sets the price the mobile count reports for each product on the count's price table
+        /// (unit value of the counted line). Returns an error text, empty when done.
+        /// </summary>
+        public static string ajustePrecoContagemForMobileTransaction(List<ContagemEstoqueForAddItemInputModel> itens)
+        {
+            try
+            {
+                DbHelper.instance.BeginTransaction();
+                foreach (var item in itens)
+                {
+                    var preco = ProdutoPrecoBLL.getOrCreate(item.Produto__Ide, item.TabelaPreco__Ide);
+                    preco.Preco = item.Preco;
+                    ProdutoPrecoBLL.updatePrecoAndDataAlteracao(preco);
+                }
+                DbHelper.instance.Commit();
+                return string.Empty;
+            }
+            catch (Exception ex)
+            {
+                DbHelper.instance.Rollback();
+                return ex.Message;
+            }
+        }
+
+        #endregion
+
+        #region Estoque, descontos, frete e impostos
+
+        /// <summary>Refuses the sale when any controlled product lacks stock for what the movement takes (grouped by product).</summary>
+        public static void checkEstoque(Movimento movimento)
+        {
+            foreach (var item in movimento.ProdutosAgrupadosToCheckEstoque().Where(i => i.isSaida() && !i.Efetivado_Estoque))
+                Estoque_AtualBLL.checkEstoque(item, movimento.Filial__Codigo);
+        }
+
+        /// <summary>
+        /// A discount on the whole sale (negative value: a surcharge), spread over its items in
+        /// proportion to their totals; substituir replaces the items' discounts instead of
+        /// adding to them.
+        /// </summary>
+        public static void aplicaDescontoVenda(Movimento movimento, decimal valor, decimal percentual = 0, bool substituir = true)
+        {
+            var itens = movimento.ProdutosOnlyEntradaSaida.Where(i => i.isSaida()).ToList();
+            decimal total = itens.Sum(i => i.Valor_Total);
+            if (total.isZero()) return;
+            if (valor.isZero() && percentual.isNotZero()) valor = total.calcValorDesconto(percentual);
+            if (substituir) itens.ForEach(i => i.Desc_Valor = 0);
+            diluirDesconto(movimento, valor.calcPercByValor(total, 6), valor);
+        }
+
+        /// <summary>
+        /// Spreads valorTotal over the sale items at this percentage of each item's total
+        /// (rounded to 2 places); the rounding difference goes to the largest item so the
+        /// items add up to valorTotal exactly. Example: 10.00 over 30.00 and 70.00 gives 3.00
+        /// and 7.00.
+        /// </summary>
+        public static void diluirDesconto(Movimento movimento, decimal percentual, decimal valorTotal)
+        {
+            var itens = movimento.ProdutosOnlyEntradaSaida.Where(i => i.isSaida() && i.Valor_Total.isGreaterThanZero()).ToList();
+            if (!itens.Any()) return;
+            decimal distribuido = 0;
+            foreach (var item in itens)
+            {
+                decimal parte = item.Valor_Total.calcValorDesconto(percentual, 2, MidpointRounding.AwayFromZero);
+                item.Desc_Valor += parte;
+                distribuido += parte;
+            }
+            var maior = itens.OrderByDescending(i => i.Valor_Total).First();
+            maior.Desc_Valor += valorTotal - distribuido;
+            itens.ForEach(i => i.Valor_Final = i.Valor_Total - i.Desc_Valor);
+            movimento.calcTotais();
+        }
+
+        /// <summary>
+        /// Spreads the movement's freight over its items (not the ones picked up in store) in
+        /// proportion to their totals; assumirInformado keeps the freight as typed, reducao
+        /// lowers each item's discount instead.
+        /// </summary>
+        public static void calcFreteItens(Movimento movimento, bool assumirInformado = true, bool reducao = false, List<Movimento_Produto> itensNaoCalcFrete = null)
+        {
+            var itens = movimento.ProdutosOnlyEntradaSaida.Where(i => itensNaoCalcFrete == null || !itensNaoCalcFrete.Any(j => j.Ide.Equals(i.Ide))).ToList();
+            movimento.ProdutosOnlyEntradaSaida.ForEach(i => i.Valor_Frete = 0);
+            decimal total = itens.Sum(i => i.Valor_Total);
+            decimal frete = assumirInformado ? movimento.Valor_Frete : movimento.calcValorFreteCliente();
+            if (total.isZero() || frete.isZero()) { movimento.calcTotais(); return; }
+            rateia(itens, frete, (i, v) => i.Valor_Frete = v);
+            movimento.calcTotais();
+            movimento.Valor_Frete = frete;
+        }
+
+        /// <summary>Spreads a value over the items by their totals; the rounding rest goes to the largest item.</summary>
+        private static void rateia(List<Movimento_Produto> itens, decimal valor, Action<Movimento_Produto, decimal> setValor)
+        {
+            decimal total = itens.Sum(i => i.Valor_Total);
+            decimal distribuido = 0;
+            foreach (var item in itens)
+            {
+                decimal parte = decimal.Round(valor * item.Valor_Total / total, 2, MidpointRounding.AwayFromZero);
+                setValor(item, parte);
+                distribuido += parte;
+            }
+            var maior = itens.OrderByDescending(i => i.Valor_Total).First();
+            setValor(maior, decimal.Round(valor * maior.Valor_Total / total, 2, MidpointRounding.AwayFromZero) + valor - distribuido);
+        }
+
+        /// <summary>Spreads the payment forms' discount (FormaPagamentoTotalDesconto) over the sale items.</summary>
+        public static void calcFormaPagamentoDescontoItens(Movimento movimento)
+        {
+            var itens = movimento.ProdutosOnlyEntradaSaida.Where(i => i.isSaida() && i.Valor_Total.isGreaterThanZero()).ToList();
+            itens.ForEach(i => i.FormaPagamentoDesconto = 0);
+            if (itens.Any() && movimento.FormaPagamentoTotalDesconto.isNotZero())
+                rateia(itens, movimento.FormaPagamentoTotalDesconto, (i, v) => i.FormaPagamentoDesconto = v);
+            movimento.calcTotais();
+        }
+
+        /// <summary>Spreads the payment forms' interest (FormaPagamentoTotalJuros) over the sale items.</summary>
+        public static void calcFormaPagamentoJurosItens(Movimento movimento, bool salvar = false, bool recalcularImpostos = false)
+        {
+            var itens = movimento.ProdutosOnlyEntradaSaida.Where(i => i.isSaida() && i.Valor_Total.isGreaterThanZero()).ToList();
+            itens.ForEach(i => i.FormaPagamentoJuros = 0);
+            if (itens.Any() && movimento.FormaPagamentoTotalJuros.isNotZero())
+                rateia(itens, movimento.FormaPagamentoTotalJuros, (i, v) => i.FormaPagamentoJuros = v);
+            if (recalcularImpostos) recalculoDeImposto(movimento);
+            movimento.calcTotais();
+            if (salvar) save(movimento, verificarEstoque: false);
+        }
+
+        /// <summary>Spreads the CresceVendas voucher discount over the sale items.</summary>
+        public static void calcFormaPagamentoValeComprasItens(Movimento movimento)
+        {
+            var itens = movimento.ProdutosOnlyEntradaSaida.Where(i => i.isSaida() && i.Valor_Total.isGreaterThanZero()).ToList();
+            itens.ForEach(i => i.DescontoValeComprasCresceVendas = 0);
+            if (itens.Any() && movimento.TotalDescontoValeComprasCresceVendas.isNotZero())
+                rateia(itens, movimento.TotalDescontoValeComprasCresceVendas, (i, v) => i.DescontoValeComprasCresceVendas = v);
+            movimento.calcTotais();
+        }
+
+        /// <summary>Recomputes each item's taxes by its tax class and the operation (items changed from an XML keep theirs).</summary>
+        public static void recalculoDeImposto(Movimento movimento)
+        {
+            var calculadora = new CalculadoraImpostoStrategyBLL();
+            foreach (var item in movimento.ProdutosOnlyEntradaSaida.Where(i => !i.AlteradoXml))
+                calculadora.calcularImposto(movimento, item);
+            calcImposto(ref movimento);
+            movimento.calcTotais();
+        }
+
+        /// <summary>Before an NFS-e is sent: the services' ISS (and withholdings) recomputed.</summary>
+        public static void recalculateImpostoIssAntesEnviarNfse(Movimento movimento)
+        {
+            var calculadora = new CalculadoraImpostoStrategyBLL();
+            foreach (var item in movimento.ServicosOnlyEntradaSaida.Where(i => !i.AlteradoXml))
+                calculadora.calcularImposto(movimento, item);
+            movimento.calcTotais();
+        }
+
+        #endregion
+
+        #region Cliente e vendedores
+
+        /// <summary>
+        /// Changes the movement's customer: their required price table (recomputing the items),
+        /// their discount and surcharge percentages, commissioned parties when
+        /// clienteComissionado, and freight when calcularFrete; saves when salvar.
+        /// </summary>
+        public static Movimento changeClienteMovimento(Movimento movimento, Cli_For cliente, bool verificarEstoque = false, bool salvar = false,
+            bool clienteComissionado = false, bool calcularFrete = false, int casasDecimais = 2)
+        {
+            if (movimento.isEfetivado()) throw new ExceptionFP("Não é possível alterar o cliente de um movimento efetivado.");
+            movimento.Cli_For = cliente;
+            if (cliente.Tabela_Obrigatoria.Ide.isNotEmpty() && cliente.Tabela_Obrigatoria.Ide.isNotEquals(movimento.TabelaPreco.Ide))
+            {
+                movimento.TabelaPreco = cliente.Tabela_Obrigatoria;
+                foreach (var item in movimento.ProdutosOnlyEntradaSaida.Where(i => i.isSaida() && i.Relacionado__Ide.isEmpty()))
+                {
+                    item.Tabela_Preco = cliente.Tabela_Obrigatoria;
+                    item.Valor_Unit = item.Produto.getPrecoTabela(cliente.Tabela_Obrigatoria).getRound(casasDecimais);
+                    new Movimento_ProdutoBLL().calcularTotais(movimento, item, true);
+                }
+            }
+            if (clienteComissionado && cliente.ClienteComissionadoPadrao__Ide.isNotEmpty())
+                movimento.ClienteComissionado1 = Cli_ForBLL.get(cliente.ClienteComissionadoPadrao__Ide);
+            if (calcularFrete) calcFreteItens(movimento, false);
+            movimento.calcTotais();
+            if (verificarEstoque) checkEstoque(movimento);
+            if (salvar && movimento.Ide.isNotEmpty()) save(movimento, verificarEstoque: false);
+            return movimento;
+        }
+
+        /// <summary>The customer the mobile app picked, by code, on the stored movement (saved).</summary>
+        public static Movimento changeClienteMovimentoDroid(long clienteCodigo, Guid ideMovimento)
+        {
+            var movimento = getAndValidMovimento(ideMovimento);
+            var cliente = Cli_ForBLL.get(clienteCodigo);
+            if (cliente.Ide.isEmpty()) throw new ExceptionFP("Cliente não encontrado.");
+            return changeClienteMovimento(movimento, cliente, false, true);
+        }
+
+        /// <summary>Fills each item's second seller from the movement's when the item has none.</summary>
+        public static void fillVendedores2(Movimento movimento)
+        {
+            if (movimento.Vendedor2 == null || movimento.Vendedor2__Ide.isEmpty()) return;
+            foreach (var item in movimento.Produtos.Where(i => i.Vendedor2 == null || i.Vendedor2.Ide.isEmpty()))
+                item.Vendedor2 = movimento.Vendedor2;
+        }
+
+        #endregion
+    }
+}
