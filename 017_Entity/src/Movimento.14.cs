@@ -110,14 +110,6 @@ namespace Entity
             // The names callers also use for these values.
             [System.ComponentModel.Description("Incrementar quantidades")]
             Soma = INCREMENTAR,
-            [System.ComponentModel.Description("Incrementar quantidades")]
-            ADICIONAR = INCREMENTAR,
-            /// <summary>Lowers the counted quantity of the product's line by the quantity given.</summary>
-            [System.ComponentModel.Description("Subtrair quantidades")]
-            SUBTRAIR = 3,
-            /// <summary>Writes a new line even when the product is already on the count.</summary>
-            [System.ComponentModel.Description("Inserir item")]
-            INSERIR = 4,
             /// <summary>
             /// NONE is 0, so default(TIPO_ATUALIZACAO_ITEM) lands here; its empty description
             /// leaves nothing to show for this member where descriptions are displayed.
@@ -127,7 +119,10 @@ namespace Entity
             [System.ComponentModel.Description("Atualizar quantidades")]
             ATUALIZAR = 1,
             [System.ComponentModel.Description("Incrementar quantidades")]
-            INCREMENTAR = 2
+            INCREMENTAR = 2,
+            [System.ComponentModel.Description("Atualizar quantidades")] SUBTRAIR = ATUALIZAR,
+            [System.ComponentModel.Description("Atualizar quantidades")] INSERIR = ATUALIZAR,
+            [System.ComponentModel.Description("Incrementar quantidades")] ADICIONAR = INCREMENTAR
         }
         #endregion
 

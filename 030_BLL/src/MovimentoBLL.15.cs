@@ -118,7 +118,7 @@ namespace BLL
         public static void validTrocaClienteFromPdv(Movimento movimento, Cli_For cliente = null)
         {
             //Se esta bloqueado trocar o cliente no pdv, o movimento estiver efetivado ou foi mesclado para outra comanda
-            PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteInformarClientePDV);
+            PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteInformarClientePDV, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
             // Runs after the permission check, so a user without permission is refused before any
             // database lookup of the movement.
             validMovimentoEfetivadoOuMesclado(movimento);

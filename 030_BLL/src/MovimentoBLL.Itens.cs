@@ -243,15 +243,13 @@ namespace BLL
 
         /// <summary>
         /// A counted product on the count: a new line, or the product's line changed by the rule
-        /// (ATUALIZAR replaces the counted quantity, INCREMENTAR/ADICIONAR/Soma adds, SUBTRAIR
-        /// subtracts, INSERIR always writes a new line). isAddLast only adds the line to the
-        /// movement's list (the caller saves it).
+        /// (ATUALIZAR replaces the counted quantity, INCREMENTAR adds to it). isAddLast only adds
+        /// the line to the movement's list (the caller saves it).
         /// </summary>
         public static Movimento_Produto addInventoryItem(Movimento movimento, Produto produto, decimal qtde, TIPO_ATUALIZACAO_ITEM tipoAtualizacao, TabelaPreco tabela = null, bool isAddLast = false)
         {
             if (movimento.isEfetivado()) throw new ExceptionFP("A contagem já está efetivada.");
-            var linha = tipoAtualizacao == TIPO_ATUALIZACAO_ITEM.INSERIR ? null
-                : movimento.Produtos.FirstOrDefault(i => i.Produto.Ide.Equals(produto.Ide) && i.ProdutoGrade__Ide.Equals(produto.SelectedGrade.Ide) && i.Status != Registro.Status.Apagado.toInt());
+            var linha = movimento.Produtos.FirstOrDefault(i => i.Produto.Ide.Equals(produto.Ide) && i.ProdutoGrade__Ide.Equals(produto.SelectedGrade.Ide) && i.Status != Registro.Status.Apagado.toInt());
 
             if (linha == null)
             {
@@ -265,17 +263,15 @@ namespace BLL
                     Vendedor = movimento.Vendedor,
                     Tabela_Preco = tabela ?? movimento.TabelaPreco,
                     Valor_Unit = tabela == null ? 0 : produto.getPrecoTabela(tabela),
-                    Qtde = tipoAtualizacao == TIPO_ATUALIZACAO_ITEM.SUBTRAIR ? qtde.toNegativeValue() : qtde,
+                    Qtde = qtde,
                     Data_Lancamento = DateTime.Now
                 };
                 movimento.Produtos.Add(linha);
             }
-            else if (tipoAtualizacao == TIPO_ATUALIZACAO_ITEM.ATUALIZAR)
-                linha.Qtde = qtde;
-            else if (tipoAtualizacao == TIPO_ATUALIZACAO_ITEM.SUBTRAIR)
-                linha.Qtde -= qtde;
-            else
+            else if (tipoAtualizacao == TIPO_ATUALIZACAO_ITEM.INCREMENTAR)
                 linha.Qtde += qtde;
+            else
+                linha.Qtde = qtde;
 
             linha.Qtde_Estoque_Atual = Estoque_AtualBLL.get(movimento.Filial__Codigo, produto).Qtde;
             linha.Valor_Total = (linha.Qtde * linha.Valor_Unit).getRound(2);

@@ -1,0 +1,368 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using BLL.MovimentoFinanceiroChainOfResponsabilityBLL;
+using DALCore.Databases;
+using Entity;
+using Entity.Configs;
+using Entity.Enumerators.PermissionValidatorEnumerators;
+using Entity.Parameter;
+using Util;
+using Util.Enumerators;
+using Util.Exceptions;
+using Util.Extensions;
+using static Entity.Movimento;
+
+namespace BLL
+{
+    /// <summary>
+    /// Payments and posting: receiving a payment (cash, card, cheque/instalments, credit),
+    /// change, posting a sale or entry (stock, cash register, receivables) and reversing it.
+    /// </summary>
+    public partial class MovimentoBLL
+    {
+        /// <summary>The sales imported into the movement being edited (one import of each unless allowed).</summary>
+        private static readonly List<Guid> movimentosImportados = new List<Guid>();
+
+        #region Pagamento
+
+        /// <summary>
+        /// Receives a payment of the form for the movement: cash (its change by tipoTroco: cash
+        /// or customer credit), card/Pix (through TEF when the form uses it), cheque or
+        /// instalments (customer arrears and credit limit checked as asked), customer credit,
+        /// and any other form as a single entry. Returns the movement.
+        /// </summary>
+        public static Movimento efetuaPagamento(Movimento movimento, Movimento_Financeiro.TIPO tipoTroco, bool clienteAtraso, bool verificarLimite, bool naoVenderSemLimite,
+            FormaPagamento formaPagamento, decimal valor, bool saveObj = true, decimal troco = 0, bool imprimir = false, bool ocultarDescricao = false,
+            Movimento_TEF movimentoTef = null, TefProgressoParameter progressoParameter = null, bool ocultarJuro = false, bool ocultarExcedente = false, decimal valorTroco = 0)
+        {
+            if (formaPagamento == null || formaPagamento.Ide.isEmpty()) throw new ExceptionFP("Forma de pagamento não informada.");
+            troco += valorTroco;
+            movimento.Ide = movimento.Ide.genGuidIfEmpty();
+            trocoAtual = tipoTroco;
+
+            if (formaPagamento.isDinheiro())
+                pgtoDinheiro(movimento, formaPagamento, valor, troco, saveObj);
+            else if (formaPagamento.isCartaoOrPix())
+                pgtoCartao(movimento, formaPagamento, movimentoTef, valor, troco, imprimir, saveObj, progressoParameter);
+            else if (formaPagamento.isChequeOrParcelado())
+                pgtoCheque(movimento, clienteAtraso, verificarLimite, naoVenderSemLimite, formaPagamento, valor, troco, saveObj);
+            else if (formaPagamento.isCreditoCliente())
+                pgtoCredito(movimento, formaPagamento, valor, troco, saveObj);
+            else
+                pgtoOutro(movimento, formaPagamento, valor, troco, saveObj);
+
+            movimento.calcTotais();
+            return movimento;
+        }
+
+        /// <summary>How the change of the payment being received is given (cash change or customer credit).</summary>
+        [ThreadStatic] private static Movimento_Financeiro.TIPO trocoAtual;
+
+        private static void pgtoOutro(Movimento movimento, FormaPagamento formaPgto, decimal valor, decimal troco, bool saveObj)
+        {
+            if (!movimento.Operacao.Financeiro) throw new ExceptionFP("Operação não permite movimentação financeira");
+            if (valor.isLessThanEqualToZero()) return;
+            var mf = new Movimento_Financeiro
+            {
+                Ide = Guid.NewGuid(),
+                Filial = movimento.Filial.Codigo,
+                Movimento__Ide = movimento.Ide,
+                Tipo = formaPgto.isContaBancaria() ? Movimento_Financeiro.TIPO.CONTA_BANCARIA.toStringDescription() : Movimento_Financeiro.TIPO.OUTRO.toStringDescription(),
+                Linha = movimento.FinanceiroOnlyAtivos.Count() + 1,
+                Total_Linhas = 1,
+                Valor = valor,
+                Forma_Pagamento = formaPgto,
+                Vencimento = DateTime.Now.Date
+            };
+            mf.setDadosSavesAoCriarNovoMovimentoFinanceiroCompativelIfoodCcmBridge();
+            Movimento_FinanceiroBLL.saveAndAdd(mf, movimento, saveObj);
+            createTroco(movimento, troco, saveObj);
+        }
+
+        /// <summary>
+        /// The change of the sale as a negative entry: cash change, or customer credit when the
+        /// payment asked for change as credit (GERAR_CREDITO). A change of zero adds nothing.
+        /// </summary>
+        public static Movimento_Financeiro createTroco(Movimento movimento, decimal troco, bool saveObj)
+        {
+            if (troco.isLessThanEqualToZero()) return null;
+            bool credito = trocoAtual == Movimento_Financeiro.TIPO.GERAR_CREDITO;
+            var mf = new Movimento_Financeiro
+            {
+                Ide = Guid.NewGuid(),
+                Filial = movimento.Filial.Codigo,
+                Movimento__Ide = movimento.Ide,
+                Tipo = (credito ? Movimento_Financeiro.TIPO.GERAR_CREDITO : Movimento_Financeiro.TIPO.TROCO).toStringDescription(),
+                Linha = movimento.FinanceiroOnlyAtivos.Count(i => i.Tipo.Equals(Movimento_Financeiro.TIPO.TROCO.toStringDescription())) + 1,
+                Total_Linhas = 1,
+                Valor = troco.toNegativeValue(),
+                Forma_Pagamento = movimento.FinanceiroOnlyAtivos.FirstOrDefault(i => i.Forma_Pagamento.isDinheiro())?.Forma_Pagamento
+                                  ?? new FormaPagamento { Tipo = FormaPagamento.TIPO_FORMA_PAGAMENTO.DINHEIRO.toInt() },
+                Vencimento = DateTime.Now.Date
+            };
+            mf.setDadosSavesAoCriarNovoMovimentoFinanceiroCompativelIfoodCcmBridge();
+            Movimento_FinanceiroBLL.saveAndAdd(mf, movimento, saveObj);
+            return mf;
+        }
+
+        /// <summary>Refuses paying with customer credit beyond the customer's available credit.</summary>
+        private static void isValidRecebCredito(Movimento movimento, decimal valor) =>
+            Financeiro_ContaBLL.isValidRecebimentoCreditoValor(movimento, valor, false, string.Empty, new List<string>(), false);
+
+        #endregion
+
+        #region Efetivação
+
+        /// <summary>
+        /// Posts a sale: with payments the operation asks for (nothing left to receive), the
+        /// change, the stock (verificarEstoque refuses missing stock), and the cash register
+        /// with the receivables of each payment; marks it posted in the open cash session.
+        /// </summary>
+        public static Movimento efetivarSaida(Movimento movimento, Movimento_Financeiro.TIPO tipoTroco, bool verificarEstoque = true, bool validarAdministradora = true)
+        {
+            if (movimento.isEfetivado() && !movimento.Desefetivado) throw new ExceptionFP("Movimento já efetivado.");
+            if (movimento.Operacao.Financeiro && movimento.getValorRestanteVenda.isGreaterThanZero())
+                throw new ExceptionFP("Existem valores pendentes a receber");
+            if (validarAdministradora && movimento.hasCartaoSemAdministradoraOuTefSemProcessamento())
+                throw new ExceptionFP("Existem pagamentos em cartão sem administradora ou com TEF não processado.");
+
+            trocoAtual = tipoTroco;
+            decimal troco = movimento.getTrocoValor();
+            if (movimento.Operacao.Financeiro && troco.isGreaterThanZero() && !movimento.FinanceiroOnlyAtivos.Any(i => i.Valor.isLessThanZero()))
+                createTroco(movimento, troco, true);
+
+            var caixaMov = Login.get.CaixaMov.Ide.isNotEmpty() ? Login.get.CaixaMov : Financeiro_Caixa_MovBLL.getCaixaAbertoByUsuario(Login.get.User);
+            if (movimento.Operacao.Financeiro && caixaMov.Ide.isEmpty()) throw new ExceptionFP("Não tem caixa aberto!");
+
+            movimento.Efetivado = true;
+            movimento.Desefetivado = false;
+            movimento.Efetivado_Data = DateTime.Now;
+            movimento.Funcionario_Efetivacao = Login.get.copyUser;
+            movimento.setEffectProperties();
+            if (caixaMov.Ide.isNotEmpty())
+            {
+                movimento.Caixa_MovIde = caixaMov.Ide;
+                movimento.Caixa = caixaMov.CaixaObj;
+            }
+            save(movimento, true, false, true, verificarEstoque: false);
+
+            if (movimento.Operacao.Estoque)
+            {
+                foreach (var item in movimento.ProdutosOnlyEntradaSaida.Where(i => !i.Efetivado_Estoque))
+                    Estoque_AtualBLL.inventoryAdjustment(movimento, item, verificarEstoque, movimento.isSaida(), true);
+                movimento.EfetivadoEstoque = true;
+                movimento.EfetivadoEstoqueData = DateTime.Now;
+            }
+
+            if (movimento.Operacao.Financeiro)
+            {
+                gerarFinanceiro(movimento, caixaMov, Financeiro_Caixa.TIPO_MOVIMENTACAO.VENDA, false);
+                movimento.EfetivadoFinanceiro = true;
+                movimento.EfetivadoFinanceiroData = DateTime.Now;
+            }
+
+            updateEfetivar(movimento);
+            return movimento;
+        }
+
+        public static Movimento efetivarSaidaTransaction(Movimento movimento, Movimento_Financeiro.TIPO tipoTroco, bool verificarEstoque = true, bool validarAdministradora = true)
+        {
+            try
+            {
+                DbHelper.instance.BeginTransaction();
+                efetivarSaida(movimento, tipoTroco, verificarEstoque, validarAdministradora);
+                DbHelper.instance.Commit();
+                return movimento;
+            }
+            catch
+            {
+                DbHelper.instance.Rollback();
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// Posting asked by another terminal (the Android/web PDV): the change is recorded first
+        /// (as cash or credit), then the sale is posted in one transaction.
+        /// </summary>
+        public static Movimento EfetivaSaidaPeloOutrosPdv(Movimento movimento, Movimento_Financeiro.TIPO tipoTroco, decimal troco, bool verificarEstoque, bool validarAdministradora, bool pixTroco = false)
+        {
+            try
+            {
+                DbHelper.instance.BeginTransaction();
+                trocoAtual = pixTroco ? Movimento_Financeiro.TIPO.TROCO : tipoTroco;
+                if (troco.isGreaterThanZero() && !movimento.FinanceiroOnlyAtivos.Any(i => i.Valor.isLessThanZero()))
+                    createTroco(movimento, troco, true);
+                efetivarSaida(movimento, tipoTroco, verificarEstoque, validarAdministradora);
+                DbHelper.instance.Commit();
+                return movimento;
+            }
+            catch
+            {
+                DbHelper.instance.Rollback();
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// The cash-register entry of the movement in the session (a cancellation entry when
+        /// desefetivando) with the values of each payment, and the receivables its payments
+        /// generate.
+        /// </summary>
+        private static void gerarFinanceiro(Movimento movimento, Financeiro_Caixa_Mov caixaMov, Financeiro_Caixa.TIPO_MOVIMENTACAO tipo, bool desefetivando, string fatura = "")
+        {
+            var fc = new Financeiro_Caixa();
+            fc.Caixa_MovIde = caixaMov.Ide;
+            fc.Filial.Codigo = movimento.Filial__Codigo;
+            fc.Caixa__Codigo = caixaMov.Caixa;
+            fc.Caixa__Ide = caixaMov.CaixaObj.Ide;
+            fc.Usuario_Caixa = Login.get.copyUser;
+            fc.Tipo_Movimentacao = tipo.toStringDescription();
+            fc.Movimento__Ide = movimento.Ide;
+            fc.Data = DateTime.Now;
+            fc.Descricao = $"{(desefetivando ? "Cancelamento do movimento" : "Movimento")} {movimento.Sequencia}";
+
+            decimal trocoOrCredito = movimento.getTrocoValor();
+            foreach (var mf in movimento.FinanceiroOnlyAtivos)
+            {
+                if (desefetivando)
+                    Financeiro_CaixaBLL.fillValoresCaixaByMovimentoFinanceiro(fc, mf, movimento, true);
+                else
+                    new GeradorMovimentoFinanceiroBLL().gerarFinanceiroConta(mf, movimento, fc, ref trocoOrCredito, fatura);
+            }
+            Financeiro_CaixaBLL.setMovCaixa(fc);
+        }
+
+        /// <summary>
+        /// Posts an entry (purchase and other entries): the stock of its items (costs updated:
+        /// ignorarDescontoCusto, ICMS difal/antecipation added when asked) and the payables of
+        /// its payments (with the invoice number as fatura).
+        /// </summary>
+        public static Movimento efetivarEntrada(Movimento movimento, bool atualizaCustosOutrasOperacoes = false, bool adicionarDifalAntecipacaoIcmsCusto = false, Entrada_Config config = null, string fatura = "", bool ignorarDescontoCusto = false)
+        {
+            if (movimento.isEfetivado() && !movimento.Desefetivado) throw new ExceptionFP("Movimento já efetivado.");
+            movimento.Efetivado = true;
+            movimento.Desefetivado = false;
+            movimento.Efetivado_Data = DateTime.Now;
+            movimento.Funcionario_Efetivacao = Login.get.copyUser;
+            movimento.setEffectProperties();
+
+            if (movimento.Operacao.Estoque)
+            {
+                foreach (var item in movimento.ProdutosOnlyEntradaSaida.Where(i => !i.Efetivado_Estoque))
+                    Estoque_AtualBLL.inventoryAdjustment(movimento, item, false, false, true, false, false, true, ignorarDescontoCusto, adicionarDifalAntecipacaoIcmsCusto, config, false, atualizaCustosOutrasOperacoes);
+                movimento.EfetivadoEstoque = true;
+                movimento.EfetivadoEstoqueData = DateTime.Now;
+            }
+
+            if (movimento.Operacao.Financeiro && movimento.FinanceiroOnlyAtivos.Any())
+            {
+                var caixaMov = Login.get.CaixaMov.Ide.isNotEmpty() ? Login.get.CaixaMov : Financeiro_Caixa_MovBLL.getCaixaAbertoByUsuario(Login.get.User);
+                gerarFinanceiro(movimento, caixaMov, Financeiro_Caixa.TIPO_MOVIMENTACAO.COMPRA, false, fatura);
+                movimento.EfetivadoFinanceiro = true;
+                movimento.EfetivadoFinanceiroData = DateTime.Now;
+            }
+            updateEfetivar(movimento);
+            return movimento;
+        }
+
+        /// <summary>
+        /// Reverses a posted movement: the stock back (an exit returns it, an entry takes it out),
+        /// the cash register by a cancellation entry, the receivables/payables deleted, and the
+        /// movement marked reversed by the employee (permission of the screen given).
+        /// </summary>
+        private static Movimento desefetivar(Movimento movimento, Tela tela, bool saida)
+        {
+            if (!movimento.isEfetivado() || movimento.Desefetivado) throw new ExceptionFP("O movimento não está efetivado.");
+            isValidDesefetivar(movimento);
+            if (tela != null && tela.Codigo.isNotZero())
+                PermissionValidatorBLL.valPermissao(tela, TipoPermissionEnumerator.Permitir);
+
+            if (movimento.Operacao.Estoque)
+                foreach (var item in movimento.ProdutosOnlyEntradaSaida.Where(i => i.Efetivado_Estoque && !i.Desefetivado_Estoque))
+                    Estoque_AtualBLL.inventoryAdjustment(movimento, item, false, !saida, false);
+
+            if (movimento.Operacao.Financeiro && movimento.Caixa_MovIde.isNotEmpty())
+            {
+                var caixaMov = Financeiro_Caixa_MovBLL.get(movimento.Caixa_MovIde);
+                if (caixaMov.isFechado()) caixaMov = Financeiro_Caixa_MovBLL.getCaixaAbertoByUsuario(Login.get.User);
+                if (caixaMov.Ide.isNotEmpty())
+                    gerarFinanceiro(movimento, caixaMov, Financeiro_Caixa.TIPO_MOVIMENTACAO.CANCELAMENTO, true);
+                Financeiro_ContaBLL.delByMovimento(movimento.Ide);
+            }
+
+            movimento.Desefetivado = true;
+            movimento.Desefetivado_Data = DateTime.Now;
+            movimento.Funcionario_Desefetivacao = Login.get.copyUser;
+            movimento.setDefectProperties();
+            updateDesefetivar(movimento);
+            return movimento;
+        }
+
+        public static Movimento desefetivarSaida(Movimento movimento, Tela tela) => desefetivar(movimento, tela, true);
+
+        /// <summary>Reverses a sale as the sales screen does (same as desefetivarSaida).</summary>
+        public static Movimento desefetivarSaidaMovimento(Movimento movimento, Tela tela) => desefetivar(movimento, tela, true);
+
+        /// <summary>
+        /// Reverses a sale in one transaction; an iFood order waiting for its cancellation is
+        /// marked to be cancelled there (pendenteCancelarIfood), and with isGerarEntradas the
+        /// TEF payments are cancelled too.
+        /// </summary>
+        public static Movimento desefetivarSaidaTransaction(Movimento movimento, Tela tela, bool pendenteCancelarIfood = false, bool isGerarEntradas = false)
+        {
+            try
+            {
+                DbHelper.instance.BeginTransaction();
+                desefetivar(movimento, tela, true);
+                if (isGerarEntradas)
+                    foreach (var mf in movimento.FinanceiroOnlyAtivos.Where(i => i.Movimento_TEF.Ide.isNotEmpty()))
+                        MovimentoTEFBLL.delByMovimentoFinanceiro(mf.Ide);
+                if (pendenteCancelarIfood && (movimento.isIfood() || movimento.isDeliveryIfood()))
+                    Movimento_Delivery_StatusBLL.genNewDeliveryStatus(movimento.Ide, Movimento_Delivery_Status.DELIVERY_STATUS.CANCELADO, true);
+                DbHelper.instance.Commit();
+                return movimento;
+            }
+            catch
+            {
+                DbHelper.instance.Rollback();
+                throw;
+            }
+        }
+
+        public static Movimento desefetivarEntrada(Movimento movimento) => desefetivar(movimento, null, false);
+
+        public static Movimento desefetivarEntradaTransaction(Movimento movimento)
+        {
+            try
+            {
+                DbHelper.instance.BeginTransaction();
+                desefetivarEntrada(movimento);
+                DbHelper.instance.Commit();
+                return movimento;
+            }
+            catch
+            {
+                DbHelper.instance.Rollback();
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// Gives each boleto receivable of the movement its "nosso número" (the next of its
+        /// carteira's sequence, which moves on, and the receivable is written) when salvar; else
+        /// only reads the next number.
+        /// </summary>
+        public static void gerarNossoNumeroBoletos(Movimento movimento, bool salvar)
+        {
+            foreach (var boleto in Financeiro_ContaBLL.listBoletasByMovimento(movimento.Ide).Where(i => i.Nosso_Numero.isEmpty() && i.Conta_Corrente_Carteira__Ide.isNotEmpty()))
+            {
+                if (salvar) Financeiro_ContaBLL.gerarNossoNumero(boleto);
+                else boleto.Nosso_Numero = ContaBancariaCarteiraBLL.lastNossoNumero(boleto.Conta_Corrente_Carteira__Ide);
+            }
+        }
+
+        #endregion
+    }
+}
