@@ -63,6 +63,23 @@ namespace Entity
                 File.Create(pathPrintsConfig).Dispose();
         }
         /// <summary>
+        /// The printer configured on this machine for a kind of print.
+        /// </summary>
+        public static string nomeImpressora(Login.NomeImpressoraConfig tipo)
+        {
+            switch (tipo)
+            {
+                case Login.NomeImpressoraConfig.NFCE: return printNFCe;
+                case Login.NomeImpressoraConfig.CFE: return printCfe;
+                case Login.NomeImpressoraConfig.ETIQUETA: return printLabel;
+                case Login.NomeImpressoraConfig.FECHAMENTO_CAIXA: return printFechamentoCaixa;
+                case Login.NomeImpressoraConfig.CARNE: return printCarne;
+                case Login.NomeImpressoraConfig.GAVETA: return gavetaPrint;
+                default: return printTicket;
+            }
+        }
+
+        /// <summary>
         /// Line 0. Every getter re-reads the whole file, so a change saved by savePrints shows on
         /// the next read with no cache to clear.
         /// </summary>

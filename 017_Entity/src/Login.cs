@@ -17,6 +17,9 @@ namespace Entity
     /// </summary>
     public class Login
     {
+        /// <summary>The kinds of print this machine has a printer configured for (Impressoras).</summary>
+        public enum NomeImpressoraConfig { TICKET, NFCE, CFE, ETIQUETA, FECHAMENTO_CAIXA, CARNE, GAVETA }
+
         /// <summary>
         /// Coleção que representa os feriados dos ultimos
         /// tres anos.

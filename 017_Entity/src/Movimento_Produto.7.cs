@@ -225,6 +225,8 @@ namespace Entity
         public enum TIPO
         {
             // The names callers also use for these values.
+            [Description("K")]
+            Combinado = COMBINADO,
             [Description("A")]
             ItemAdicional = ADICIONAL,
             [Description("S")]

@@ -26,6 +26,8 @@ namespace Entity
         public string LenteDetalhe { get; set; } = string.Empty;
         public string DependenteNome { get; set; } = string.Empty;
         public int DependenteTipo { get; set; }
+        /// <summary>The dependent's kinship (DependenteTipo as a TipoParentesco), as printed on the prescription.</summary>
+        public string getStringTipoDependente => ((Util.Enumerators.TipoParentesco)DependenteTipo).toStringDescription();
         public string Adicao { get; set; } = string.Empty;
         public bool Imprimir { get; set; }
         public DateTime DataAlteracao { get; set; }

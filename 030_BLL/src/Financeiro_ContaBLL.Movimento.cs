@@ -27,5 +27,30 @@ namespace BLL
             };
             db.updateField();
         }
+            private static List<Financeiro_Conta> listByIde(System.Linq.Expressions.Expression<Func<int>> campo, Guid ide)
+        {
+            var db = new Financeiro_ContaDAL();
+            db.where = $"{SqlFilter.equal(campo)} AND {SqlFilter.notEqual(() => db.tbl.Status)}";
+            db.param = new List<SqlParameter>
+            {
+                SqlDbParameter.create(SqlFilter.get(campo), SqlDbType.UniqueIdentifier, ide),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt())
+            };
+            return db.list();
+        }
+
+        /// <summary>The accounts (not deleted) a settlement produced: those whose origin is this Ide.</summary>
+        public static List<Financeiro_Conta> listFinanceiroContabyIdeOrigem(Guid ideOrigem)
+        {
+            var tbl = new DAL.DataRecords.Financeiro_ContaDR();
+            return ideOrigem.isEmpty() ? new List<Financeiro_Conta>() : listByIde(() => tbl.Ide_Origem, ideOrigem);
+        }
+
+        /// <summary>The accounts (not deleted) a settlement settled: those whose destination is this Ide.</summary>
+        public static List<Financeiro_Conta> listFinanceiroContabyIdeDestino(Guid ideDestino)
+        {
+            var tbl = new DAL.DataRecords.Financeiro_ContaDR();
+            return ideDestino.isEmpty() ? new List<Financeiro_Conta>() : listByIde(() => tbl.Ide_Destino, ideDestino);
+        }
     }
 }

@@ -741,6 +741,36 @@ namespace BLL
 
         #endregion
 
+        #region Impressão de itens
+
+        /// <summary>The order's items the kitchen ticket works from (those of the movement, else the ones given).</summary>
+        public static List<Movimento_Produto> GetPedidoParaImpressao(List<Movimento_Produto> produtos, Movimento movimento) =>
+            movimento.Produtos.Any() ? movimento.Produtos : produtos;
+
+        /// <summary>The movement's items already sent to the print areas.</summary>
+        public static List<Movimento_Produto> GetEnviadosParaImpressao(Movimento movimento) =>
+            movimento.Produtos.Where(i => i.Impressao_Data.isNotDefaultDate()).ToList();
+
+        /// <summary>The combo parts among the items.</summary>
+        public static List<Movimento_Produto> GetItensCombinados(List<Movimento_Produto> itens) => itens.Where(i => i.isCombinado()).ToList();
+
+        /// <summary>The item kinds printed under their main item (kit and combo parts).</summary>
+        public static List<string> GetListTipoKitCombinado() =>
+            new List<string> { Movimento_Produto.TIPO.KIT.toStringDescription(), Movimento_Produto.TIPO.COMBINADO.toStringDescription() };
+
+        /// <summary>Cancels the combo and kit parts of the cancelled items (saved when stored).</summary>
+        public static void cancelarItensClassificacao(List<Movimento_Produto> produtos, Movimento movimento)
+        {
+            var ides = produtos.Select(i => i.Ide).ToList();
+            foreach (var parte in movimento.Produtos.Where(i => ides.Contains(i.Relacionado__Ide)).ToList())
+            {
+                if (isTipo(parte, Movimento_Produto.TIPO.COMBINADO)) removeFilho(movimento, parte, parte, Movimento_Produto.TIPO.COMBINADO_CANCELADO);
+                else if (isTipo(parte, Movimento_Produto.TIPO.KIT)) removeFilho(movimento, parte, parte, Movimento_Produto.TIPO.KIT_CANCELADO);
+            }
+        }
+
+        #endregion
+
         #region Validações
 
         public static void validItemCancelado(Movimento_Produto item)

@@ -601,7 +601,7 @@ namespace BLL
         static void printNewLine()
             => height += heightDefault;
 
-        static string formatStringPrint(string value, int max, bool alignLeft)
+        static string formatStringPrint(string value, int max, bool alignLeft = true)
         {
             // A negative width, which happens when a label is longer than the space left, becomes
             // 1. Because of this, Substring and Pad never receive a negative count.

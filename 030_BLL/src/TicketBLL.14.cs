@@ -20,10 +20,10 @@ namespace BLL {
 		}
 
 		public static void imprimirItensParaCancelar(List<Movimento_Produto> produtos, Movimento movimento, LayoutImpressao layout) {
-			List<Entity.Movimento_Produto> listProduto = new Movimento_ProdutoBLLCore().GetPedidoParaImpressao(produtos, movimento.Cli_For);
-            List<Entity.Movimento_Produto> impressos = new Movimento_ProdutoBLL(Transaction.getInstance()).GetEnviadosParaImpressao(movimento.getIde());
+			List<Entity.Movimento_Produto> listProduto = Movimento_ProdutoBLL.GetPedidoParaImpressao(produtos, movimento);
+            List<Entity.Movimento_Produto> impressos = Movimento_ProdutoBLL.GetEnviadosParaImpressao(movimento);
 
-            List<Entity.Movimento_Produto> itensCombinados = new Movimento_ProdutoBLLCore().GetItensCombinados(impressos);
+            List<Entity.Movimento_Produto> itensCombinados = Movimento_ProdutoBLL.GetItensCombinados(impressos);
 
             // Keeps only items already sent to print that are either one of the cancelled items or
             // hang off one of them through Relacionado__Ide, so children print along with their
@@ -43,9 +43,9 @@ namespace BLL {
             // Classification items are cancelled only when no already-printed item is related to a
             // cancelled product.
             if (!impressos.Exists(i => produtos.Select(j => j.Ide).Contains(i.Relacionado__Ide)))
-                new Movimento_ProdutoBLL(Transaction.getInstance()).cancelarItensClassificacao(produtos, movimento);
+                Movimento_ProdutoBLL.cancelarItensClassificacao(produtos, movimento);
 
-            List<string> listKitCombinado = new Movimento_ProdutoBLLCore().GetListTipoKitCombinado();
+            List<string> listKitCombinado = Movimento_ProdutoBLL.GetListTipoKitCombinado();
             // The kit/combined lines from listProduto go in as insumos so they print nested under
             // their parent item, not as separate lines.
             TicketBLL.imprimirItem(prdsImprimir, movimento, true, listProduto.Where(i => listKitCombinado.Contains(i.Tipo)).ToList(), layout);//true = cancelar 
@@ -61,12 +61,12 @@ namespace BLL {
 			// Null or empty lists print nothing, so no blank ticket reaches any printer.
 			if (produtos == null || produtos.Count.Equals(0)) return;
 
-			// One ticket per printer assigned to the products' groups; only items whose
-			// isNao_Lancar__Estoque equals Login.SimuladoNao decide the printers, but every item
-			// in produtos is drawn on each ticket.
-			foreach (AreaImpressaoSaidaConfig printer in Login.getImpressoraPadraoWindows_porGrupoProduto(movimento.Cli_For, produtos.Where(i => i.isNao_Lancar__Estoque.Equals(Login.SimuladoNao)).ToList(), layout))
-				if (Login.DesignerTicket)
-					TicketBLL.printDesigner(movimento, produtos, printer, layout, cancelamento);
+			// One ticket per print area of the terminal that serves any of the products; every
+			// item in produtos is drawn on each ticket. A layout with designed fields prints
+			// through it.
+			foreach (AreaImpressaoSaidaConfig printer in areasImpressaoDosProdutos(produtos))
+				if (layout != null && layout.FieldsOnlyAtivo().Any())
+					TicketBLL.printItensPedido(movimento, produtos, printer, cancelamento, insumos);
 				else {
 
 					PrintDocument pd = createPrintDocument(printer);
@@ -105,7 +105,7 @@ namespace BLL {
 
 						// Comanda tickets show the comanda number and, when linked, the associated
 						// table; other sales show the table, or the client when no table is set.
-						if (movimento.Movimento_Mesa.Mesa.Tipo.Equals((int)Mesa.TIPO.COMANDA)) {
+						if (movimento.Movimento_Mesa.Mesa.Tipo.Equals((int)Mesa.TIPO_MESA.COMANDA)) {
 							printDefault("Comanda: " + movimento.Movimento_Mesa.Mesa.Numero, sizeFont);
                             if (movimento.Movimento_Mesa.Mesa_Associada != null && !movimento.Movimento_Mesa.Mesa_Associada.Ide.Equals(System.Guid.Empty))
 								printDefault("Mesa: " + movimento.Movimento_Mesa.Mesa_Associada.Mesa.Numero, sizeFont);

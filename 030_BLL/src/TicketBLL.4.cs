@@ -434,48 +434,45 @@ namespace BLL
 
             // The server is queried only when the layout actually uses the field and the value is
             // still missing.
-            if (layout.FieldsOnlyAtivo().Any(i => i.Campo_Form.Equals(LayoutImpressao.CAMPO.IDCODEBAR.toInt())) && movimento.Id.isZero())
+            if (layout.FieldsOnlyAtivo().Any(i => i.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.ID_CODEBAR.ToString())) && movimento.Id.isZero())
                 movimento.Id = MovimentoBLL.getIdMovimento(movimento.Ide);
 
-            if (layout.FieldsOnlyAtivo().Any(i => i.Campo_Form.Equals(LayoutImpressao.CAMPO.CREDITO_DISPONIVEL_CLIENTE.toInt())) && movimento.CreditoClienteSoValor.isZero())
+            if (layout.FieldsOnlyAtivo().Any(i => i.Nome.EndsWith(nameof(Movimento.CreditoClienteSoValor))) && movimento.CreditoClienteSoValor.isZero())
                 movimento.CreditoClienteSoValor = Financeiro_ContaBLL.getTotalCreditoServer(movimento.Cli_For, true);
 
-            if (layout.FieldsOnlyAtivo().Any(i => i.Campo_Form.Equals(LayoutImpressao.CAMPO.PRODUTO_ENCOMENDA.toInt())))
+            if (layout.FieldsOnlyAtivo().Any(i => i.Nome.StartsWith(LayoutImpressaoField.MovimentoProdutoEncomendaFieldName)))
                 MovimentoProdutoEncomendaBLL.fillMovimentoProdutoEncomenda(movimento);
 
-            if (layout.FieldsOnlyAtivo().Any(i => i.Campo_Form.Equals(LayoutImpressao.CAMPO.PRODUTO_ENTREGA.toInt())))
+            if (layout.FieldsOnlyAtivo().Any(i => i.Nome.StartsWith(LayoutImpressaoField.MovimentoProdutoEntregaFieldName)))
                 MovimentoProdutoEntregaBLL.fillForPrintMovimentoProdutoEntrega(movimento);
 
-            if (layout.FieldsOnlyAtivo().Any(i => i.Campo_Form.Equals(LayoutImpressao.CAMPO.PRODUTO_LOCALIZACAO.toInt())))
+            if (layout.FieldsOnlyAtivo().Any(i => i.Nome.EndsWith(nameof(Produto.EstoqueAtual__LocalizacaoFilial))))
             {
-                // mvpLocalizacaoId is copied from the item so each product line can be matched to
-                // its own location row below.
-                movimento.Produtos.ForEach(p => p.Produto.mvpLocalizacaoId = p.Id);
                 List<Entity.Models.View.ProdutoViewModel.ProdutoEstoqueAtualLocalizacaoForTicketViewModel> localizacoes =
                     Estoque_AtualBLL.listLocalizacaoProdutoPorFilialForTicket(movimento.Filial__Codigo, movimento.Produtos.GroupBy(i => i.Produto__Ide).Select(i => i.Key).ToList());
                 // Locations are filled only for stock-controlled products, and only for entry or
                 // exit movements.
-                foreach (Movimento_Produto movimentoProduto in movimento.Produtos.Where(i => i.Produto.isControla_Estoque && movimento.isEntradaOrSaidaMovimentoForTicket()))
-                    movimentoProduto.Produto.EstoqueAtual__LocalizacaoFilial = localizacoes.FirstOrDefault(i => i.Ide.Equals(movimentoProduto.Produto__Ide) && i.ProdutoLocalizacaoId.Equals(movimentoProduto.mvpLocalizacaoId))?.Localizacao;
+                foreach (Movimento_Produto movimentoProduto in movimento.Produtos.Where(i => i.Produto.Controlar_Estoque && (movimento.isEntrada() || movimento.isSaida())))
+                    movimentoProduto.Produto.EstoqueAtual__LocalizacaoFilial = localizacoes.FirstOrDefault(i => i.Produto__Ide.Equals(movimentoProduto.Produto__Ide))?.Localizacao;
             }
 
             //Resgata tabela de preço do movimento se layout de impressão exigir
-            if (layout.FieldsOnlyAtivo().Any(i => i.Campo_Form.Equals(LayoutImpressao.CAMPO.TABELA_PRECO.toInt())) && (movimento.TabelaPreco.Ide.isEmpty() || movimento.ProdutosOnlyEntradaSaida.All(i => i.Tabela_Preco.isEmpty())))
+            if (layout.FieldsOnlyAtivo().Any(i => i.Nome.EndsWith(nameof(Movimento.Tabela_Preco)) || i.Nome.EndsWith(nameof(Movimento_Produto.Tabela_Preco__Nome))) && (movimento.TabelaPreco.Ide.isEmpty() || movimento.ProdutosOnlyEntradaSaida.All(i => i.Tabela_Preco__Ide.isEmpty())))
             {
                 //Inicialmente tenta associar a tabela de preço a todos os produtos mais semelhantes possíveis
-                var tabelasPreco = TabelaPrecoBLL.listTabelaPrecoByIdes(movimento.Produtos.GroupBy(i => i.Tabela_Preco).Select(i => i.Key).ToList());
-                // First throws if the movement has no item of type ITEM.PRODUTO. The first such
-                // product decides the movement's price table.
-                if (tabelasPreco.Any(i => i.Produto__Ide.Equals(movimento.Produtos.First(p => p.Tipo.Equals(ITEM.PRODUTO)).Produto__Ide)))
-                    movimento.TabelaPreco = tabelasPreco.FirstOrDefault(i => i.Produto__Ide.Equals(movimento.Produtos.First(p => p.Tipo.Equals(ITEM.PRODUTO)).Produto__Ide));
+                var tabelasPreco = TabelaPrecoBLL.listTabelaPrecoByIdes(movimento.Produtos.Select(i => i.Tabela_Preco__Ide).Where(i => i.isNotEmpty()).Distinct().ToList());
+                // The table of the first sold item decides the movement's price table.
+                var primeiroItem = movimento.ProdutosOnlyEntradaSaida.FirstOrDefault();
+                if (primeiroItem != null && tabelasPreco.Any(i => i.Ide.Equals(primeiroItem.Tabela_Preco__Ide)))
+                    movimento.TabelaPreco = tabelasPreco.First(i => i.Ide.Equals(primeiroItem.Tabela_Preco__Ide));
                 else
                     movimento.TabelaPreco = TabelaPrecoBLL.get(movimento.Tabela_Preco);
 
                 //Procura uma tabela de preco mais correspondente ao produto.
                 foreach (var mp in movimento.Produtos)
                 {
-                    // Items with no matching table for their product are set to null here.
-                    mp.Tabela_Preco = tabelasPreco.FirstOrDefault(i => i.Produto__Ide.Equals(mp.Produto__Ide));
+                    // Each item keeps its own table, now with its name and data loaded.
+                    mp.Tabela_Preco = tabelasPreco.FirstOrDefault(i => i.Ide.Equals(mp.Tabela_Preco__Ide)) ?? movimento.TabelaPreco;
                 }
             }
 

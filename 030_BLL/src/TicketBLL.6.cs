@@ -92,7 +92,7 @@ namespace BLL
                     // A comanda prints its own number, plus the associated table when there is
                     // one. With no table Ide, the ticket names the customer instead. Otherwise it
                     // prints the table number.
-                    if (movimento.Movimento_Mesa.Mesa.Tipo.Equals((int)Mesa.ENUM_TIPO.COMANDA))
+                    if (movimento.Movimento_Mesa.Mesa.Tipo.Equals((int)Mesa.TIPO_MESA.COMANDA))
                     {
                         printDefault("Comanda: " + movimento.Movimento_Mesa.Mesa.Numero, _fontSize);
 
@@ -456,7 +456,7 @@ namespace BLL
 
                     // Configurações de Impressão
                     printLogoDefault(true);
-                    printDefault(Login.get.Filial.getHeaderForTicket(omitirEmail: false), FontStyle.Bold);
+                    printDefault(Login.get.Filial.getHeaderForTicket(false), FontStyle.Bold);
 
                     printCenter("*** RETIRADA CAIXA ***", fontBold);
                     printDash(new string('.', width), false);
@@ -544,7 +544,7 @@ namespace BLL
 
                     // Configurações de Impressão
                     printLogoDefault(true);
-                    printDefault(Login.get.Filial.getHeaderForTicket(omitirEmail: false), FontStyle.Bold);
+                    printDefault(Login.get.Filial.getHeaderForTicket(false), FontStyle.Bold);
 
                     printCenter("*** ENTRADA DE CAIXA ***", fontBold);
                     printDash(new string('.', width), false);

@@ -38,6 +38,9 @@ namespace Entity.Reports
         /// account and the credits of exchanges and returns.
         /// </summary>
         public decimal getOutros => Outro + Credito + ContaBancaria + Credito_Troca + Credito_Devolucao;
+
+        /// <summary>The day's sales total (the movements' final totals).</summary>
+        public decimal Total_Dia => movTotalFinal;
         public string Tipo__Operacao { get; set; }
         public Caixa Caixa { get; set; }
 

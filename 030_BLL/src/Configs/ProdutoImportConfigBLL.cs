@@ -85,7 +85,7 @@ namespace BLL.Configs
             {
                 // The stored branch value overwrites the CodigoFilial of the result, so the
                 // returned object may name a branch other than the filial argument.
-                if (item.Config.Equals(Util.Tool.GETNAME<int>(i => retorno.CodigoFilial))) retorno.CodigoFilial = Util.Extensions.StringExtension.toInt(item.Valor);
+                if (item.Config.Equals(Util.Tool.GETNAME<int>(i => retorno.CodigoFilial))) retorno.CodigoFilial = item.Valor.toInt();
                 if (item.Config.Equals(retorno.getNomeColuna0())) retorno.Coluna0 = item.Valor;
                 if (item.Config.Equals(retorno.getNomeColuna1())) retorno.Coluna1 = item.Valor;
                 if (item.Config.Equals(retorno.getNomeColuna2())) retorno.Coluna2 = item.Valor;

@@ -60,7 +60,7 @@ namespace BLL.Reports
             db.param = new List<SqlParameter>
             {
                 create(get(() => db.tbl.MovimentoDR.Ide), SqlDbType.UniqueIdentifier, mov.Ide),
-                create(get(() => db.tbl.Movimento_ProdutoDR.Tipo), SqlDbType.VarChar, Movimento_Produto.TIPO.PRODUTO.toStringDescription()),
+                create(get(() => db.tbl.Movimento_ProdutoDR.Tipo), SqlDbType.VarChar, Movimento_Produto.TIPO.ENTRADA.toStringDescription()),
                 create(get(() => db.tbl.Produto_PrecoDR.TabelaPreco__Ide), SqlDbType.UniqueIdentifier, tabelaPreco.Ide),
                 create(get(() => db.tbl.Estoque_AtualDR.Status), SqlDbType.Int, Registro.Status.Todos.toInt()),
                 create(get(() => db.tbl.ProdutoDR.Status), SqlDbType.Int, Registro.Status.Todos.toInt()),
@@ -116,7 +116,7 @@ namespace BLL.Reports
             db.param = new List<SqlParameter>
             {
                 create(get(() => db.tbl.MovimentoDR.Ide), SqlDbType.UniqueIdentifier, mov.Ide),
-                create(get(() => db.tbl.Movimento_ProdutoDR.Tipo), SqlDbType.VarChar, Movimento_Produto.TIPO.PRODUTO.toStringDescription()),
+                create(get(() => db.tbl.Movimento_ProdutoDR.Tipo), SqlDbType.VarChar, Movimento_Produto.TIPO.ENTRADA.toStringDescription()),
                 create(get(() => db.tbl.Movimento_ProdutoDR.Qtde), SqlDbType.Int, 0),
                 create(get(() => db.tbl.Produto_PrecoDR.TabelaPreco__Ide), SqlDbType.UniqueIdentifier, tabelaPreco.Ide),
                 create(get(() => db.tbl.Estoque_AtualDR.Status), SqlDbType.Int, Registro.Status.Todos.toInt()),
@@ -171,9 +171,9 @@ namespace BLL.Reports
                          new List<System.Linq.Expressions.Expression<System.Func<int>>> { () => db.tbl.Estoque_AtualDR.Produto__Ide, () => db.tbl.Estoque_AtualDR.Filial, () => db.tbl.Estoque_AtualDR.ProdutoGrade__Ide }) + " AND " + notEqual(() => db.tbl.Estoque_AtualDR.Status);
 
             // An entry is included only when it has been posted and not reversed. Its movement
-            // type must be PRODUTO, and its lines must be PRODUTO or MISTO.
+            // type must be an entry, and its lines entry lines.
             db.where = equal(() => db.tbl.MovimentoDR.Tipo) + @"  
-                    AND (" + inForString(()=>db.tbl.Movimento_ProdutoDR.Tipo, new List<string> { Movimento_Produto.TIPO.PRODUTO.toStringDescription(), Movimento_Produto.TIPO.MISTO.toStringDescription() })
+                    AND (" + inForString(()=>db.tbl.Movimento_ProdutoDR.Tipo, new List<string> { Movimento_Produto.TIPO.ENTRADA.toStringDescription() })
                    + @")
                     AND " + equal(()=>db.tbl.MovimentoDR.Efetivado)
                     + @"
@@ -185,7 +185,7 @@ namespace BLL.Reports
             // not the WHERE. They are required even though no filter below adds them.
             db.param = new List<SqlParameter>
             {
-                create(get(()=>db.tbl.MovimentoDR.Tipo), SqlDbType.VarChar, Movimento_Produto.TIPO.PRODUTO.toStringDescription()),
+                create(get(()=>db.tbl.MovimentoDR.Tipo), SqlDbType.VarChar, Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription()),
                 create(get(()=>db.tbl.MovimentoDR.Efetivado), SqlDbType.Bit, true),
                 create(get(()=>db.tbl.MovimentoDR.Desefetivado), SqlDbType.Bit, false),
                 create(get(()=>db.tbl.MovimentoDR.Status), SqlDbType.Int, Registro.Status.Todos.toInt()),
@@ -345,7 +345,7 @@ namespace BLL.Reports
                     + @"
                     AND " + equal(()=>db.tbl.MovimentoDR.Desefetivado)
                     + @"
-                    AND (" + inForString(()=>db.tbl.Movimento_ProdutoDR.Tipo, new List<string> { Movimento_Produto.TIPO.PRODUTO.toStringDescription(), Movimento_Produto.TIPO.MISTO.toStringDescription() })
+                    AND (" + inForString(()=>db.tbl.Movimento_ProdutoDR.Tipo, new List<string> { Movimento_Produto.TIPO.ENTRADA.toStringDescription() })
                    + @")
                     AND " + notEqual(() => db.tbl.MovimentoDR.Status)
                     + @"
@@ -368,7 +368,7 @@ namespace BLL.Reports
             // The summary has no price subquery, so no price-table parameter is needed.
             db.param = new List<SqlParameter>
             {
-                create(get(()=>db.tbl.MovimentoDR.Tipo), SqlDbType.VarChar, Movimento_Produto.TIPO.PRODUTO.toStringDescription()),
+                create(get(()=>db.tbl.MovimentoDR.Tipo), SqlDbType.VarChar, Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription()),
                 create(get(()=>db.tbl.MovimentoDR.Efetivado), SqlDbType.Bit, true),
                 create(get(()=>db.tbl.MovimentoDR.Desefetivado), SqlDbType.Bit, false),
                 create(get(()=>db.tbl.MovimentoDR.Status), SqlDbType.Int, Registro.Status.Todos.toInt()),
