@@ -567,6 +567,8 @@ namespace Entity
 
         #region #MDFe
         public Guid ClienteComissionadoPadrao__Ide { get; set; }
+        /// <summary>The walk-in customer (code 1), who needs no credit checks.</summary>
+        public const long clienteAvulsoCodigo = 1;
 
         private string senhaVenda;
 

@@ -107,10 +107,10 @@ namespace BLL
                         Assunto = assunto,
                         Mensagem = html,
                         Mensagem_TXT = txt,
-                        Usuario_Envio = get.copyUser.Codigo,
-                        Usuario_Envio__Ide = get.copyUser.Ide
+                        Usuario_Envio = Login.get.copyUser.Codigo,
+                        Usuario_Envio__Ide = Login.get.copyUser.Ide
                     });
-                    Email_LogBLL.save(logs.get(0));
+                    Email_LogBLL.save(logs[0]);
                 }
             }
         }
@@ -194,10 +194,10 @@ namespace BLL
                         Assunto = assunto,
                         Mensagem = html,
                         Mensagem_TXT = txt,
-                        Usuario_Envio = get.copyUser.Codigo,
-                        Usuario_Envio__Ide = get.copyUser.Ide
+                        Usuario_Envio = Login.get.copyUser.Codigo,
+                        Usuario_Envio__Ide = Login.get.copyUser.Ide
                     });
-                    Email_LogBLL.save(logs.get(0));
+                    Email_LogBLL.save(logs[0]);
                 }
             }
         }
@@ -269,10 +269,10 @@ namespace BLL
                         Assunto = assunto,
                         Mensagem = html,
                         Mensagem_TXT = txt,
-                        Usuario_Envio = get.copyUser.Codigo,
-                        Usuario_Envio__Ide = get.copyUser.Ide
+                        Usuario_Envio = Login.get.copyUser.Codigo,
+                        Usuario_Envio__Ide = Login.get.copyUser.Ide
                     });
-                    Email_LogBLL.save(logs.get(0));
+                    Email_LogBLL.save(logs[0]);
                 }
             }
         }
@@ -394,16 +394,16 @@ namespace BLL
         {
             var item = new Financeiro_Conta();
             item.Ide = Guid.NewGuid();
-            item.Filial = get.copyFilial;
+            item.Filial = Login.get.copyFilial;
             item.Pagar_Receber = "P";
             item.Tipo = "G";
-            item.Tipo_Conta = ((char)TIPO_CONTA.OUTRO).ToString();
-            item.Tipo_Recebimento = ((char)TIPO_RECEBIMENTO.DINHEIRO).ToString();
+            item.Tipo_Conta = Financeiro_Conta.TIPO_CONTA.OUTRO.toStringDescription();
+            item.Tipo_Recebimento = Financeiro_Conta.TIPO.DINHEIRO.toStringDescription();
             item.Situacao = "Q";
             item.Caixa = selCaixa;
             item.Cliente = selCli_For;
             item.Plano_Conta = selPlano_Conta;
-            item.Vendedor = get.copyUser;
+            item.Vendedor = Login.get.copyUser;
             item.Descricao = descricao;
             item.Emissao = DateTime.Now.Date;
             item.Vencimento = DateTime.Now.Date;
@@ -414,8 +414,8 @@ namespace BLL
             item.Valor_Final = item.Valor;
             item.Valor_Quitado = item.Valor;
             item.Data_Alteracao = DateTime.Now.Date;
-            item.Funcionario_Alteracao = get.User.Codigo;
-            item.FuncionarioQuitacao = get.copyUser;
+            item.Funcionario_Alteracao = Login.get.User.Codigo;
+            item.FuncionarioQuitacao = Login.get.copyUser;
             item.Parcela_Numero = 1;
             item.Parcela_Descricao = "1/1";
             item.Data_Criacao = DateTime.Now.Date;

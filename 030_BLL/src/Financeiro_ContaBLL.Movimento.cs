@@ -52,5 +52,42 @@ namespace BLL
             var tbl = new DAL.DataRecords.Financeiro_ContaDR();
             return ideDestino.isEmpty() ? new List<Financeiro_Conta>() : listByIde(() => tbl.Ide_Destino, ideDestino);
         }
+            /// <summary>
+        /// A customer's credit paid in at the register: the cash entry in the open session and the
+        /// credit account (settled, type L) linked to it, in one transaction.
+        /// </summary>
+        public static Financeiro_Conta generateCreditoClienteTransaction(Financeiro_Conta conta, Financeiro_Caixa_Mov caixaMov, string descricao = "")
+        {
+            if (conta.Valor.isLessThanEqualToZero()) throw new Util.Exceptions.ExceptionFP("Informe o valor do crédito.");
+            if (conta.Cliente == null || conta.Cliente.Ide.isEmpty()) throw new Util.Exceptions.ExceptionFP("Informe o cliente do crédito.");
+            if (caixaMov == null || caixaMov.Ide.isEmpty()) throw new Util.Exceptions.ExceptionFP("Não tem caixa aberto!");
+            try
+            {
+                DALCore.Databases.DbHelper.instance.BeginTransaction();
+                var fc = new Financeiro_Caixa();
+                fc.Caixa_MovIde = caixaMov.Ide;
+                fc.Filial.Codigo = caixaMov.Filial;
+                fc.Caixa__Codigo = caixaMov.Caixa;
+                fc.Caixa__Ide = caixaMov.CaixaObj.Ide;
+                fc.Usuario_Caixa = Login.get.copyUser;
+                fc.Tipo_Movimentacao = Financeiro_Caixa.TIPO_MOVIMENTACAO.RECEBIMENTO.toStringDescription();
+                fc.Data = DateTime.Now;
+                fc.Descricao = descricao.isEmpty() ? $"Crédito do cliente {conta.Cliente.getCodigoNome}" : descricao;
+                fc.Dinheiro = conta.Valor;
+                Financeiro_CaixaBLL.setMovCaixa(fc);
+
+                var mf = new Movimento_Financeiro { Valor = conta.Valor, Linha = 1, Total_Linhas = 1 };
+                var credito = gerarFinanceiroContaCreditoCliente(conta, mf, fc.Ide, null, fc, conta.Cliente);
+                if (descricao.isNotEmpty()) credito.Descricao = descricao;
+                save(credito);
+                DALCore.Databases.DbHelper.instance.Commit();
+                return credito;
+            }
+            catch
+            {
+                DALCore.Databases.DbHelper.instance.Rollback();
+                throw;
+            }
+        }
     }
 }

@@ -235,21 +235,21 @@ namespace BLL
         public static string getCustomOrderByName(string field)
         {
             MovimentoDR tbl = new MovimentoDR();
-            if (field.Equals(SqlField.onlyField<DateTime>(x => x.MovimentoOS__DataCadastro))) return SqlField.tableAndField<Int32>(() => tbl.Movimento_OSDR.Cadastro_Data);
-            else if (field.Equals(SqlField.onlyField<DateTime>(x => x.MovimentoOS__DataPrevisao))) return SqlField.tableAndField<Int32>(() => tbl.Movimento_OSDR.Data_Prevista_Conclusao);
-            else if (field.Equals(SqlField.onlyField<DateTime>(x => x.MovimentoOS__DataConclusao))) return SqlField.tableAndField<Int32>(() => tbl.Movimento_OSDR.Data_Conclusao);
-            else if (field.Equals(SqlField.onlyField<int>(x => x.MovimentoOS__NumeroOS))) return SqlField.tableAndField<Int32>(() => tbl.Movimento_OSDR.Codigo_OS);
-            else if (field.Equals(SqlField.onlyField<string>(x => x.CliFor__Nome))) return SqlField.tableAndField<Int32>(() => tbl.Cli_ForDR.Nome);
-            else if (field.Equals(SqlField.onlyField<string>(x => x.MovimentoOS__SituacaoSigla))) return SqlField.tableAndField<Int32>(() => tbl.Movimento_OSDR.OS_SituacaoDR.Sigla);
-            else if (field.Equals(SqlField.onlyField<string>(x => x.MovimentoOS__TipoNome))) return SqlField.tableAndField<Int32>(() => tbl.Movimento_OSDR.OS_TipoDR.Nome);
-            else if (field.Equals(SqlField.onlyField<string>(x => x.MovimentoOS__Campo1))) return SqlField.tableAndField<Int32>(() => tbl.Movimento_OSDR.Campo1);
-            else if (field.Equals(SqlField.onlyField<string>(x => x.MovimentoOS__SiglaPrioridade))) return SqlField.tableAndField<Int32>(() => tbl.Movimento_OSDR.Prioridade);
-            else if (field.Equals(SqlField.onlyField<DateTime>(x => x.Data))) return SqlField.tableAndField<Int32>(() => tbl.Data);
-            else if (field.Equals(SqlField.onlyField<DateTime>(x => x.DataAcerto))) return SqlField.tableAndField<Int32>(() => tbl.DataAcerto);
-            else if (field.Equals(SqlField.onlyField<int>(x => x.Sequencia))) return SqlField.tableAndField<Int32>(() => tbl.Sequencia);
-            else if (field.Equals(SqlField.onlyField<string>(x => x.Observacao))) return SqlField.tableAndField<Int32>(() => tbl.Observacao);
-            else if (field.Equals(SqlField.onlyField<DateTime>(x => x.Data_Alteracao))) return SqlField.tableAndField<Int32>(() => tbl.Data_Alteracao);
-            else if (field.Equals(SqlField.onlyField<string>(x => x.Vendedor__Apelido))) return SqlField.tableAndField<Int32>(() => tbl.VendedorDR.Apelido);
+            if (field.Equals(Tool.GETNAME<Movimento, DateTime>(x => x.MovimentoOS__DataCadastro))) return SqlField.tableAndField<Int32>(() => tbl.Movimento_OSDR.Cadastro_Data);
+            else if (field.Equals(Tool.GETNAME<Movimento, DateTime>(x => x.MovimentoOS__DataPrevisao))) return SqlField.tableAndField<Int32>(() => tbl.Movimento_OSDR.Data_Prevista_Conclusao);
+            else if (field.Equals(Tool.GETNAME<Movimento, DateTime>(x => x.MovimentoOS__DataConclusao))) return SqlField.tableAndField<Int32>(() => tbl.Movimento_OSDR.Data_Conclusao);
+            else if (field.Equals(Tool.GETNAME<Movimento, int>(x => x.MovimentoOS__NumeroOS))) return SqlField.tableAndField<Int32>(() => tbl.Movimento_OSDR.Codigo_OS);
+            else if (field.Equals(Tool.GETNAME<Movimento, string>(x => x.CliFor__Nome))) return SqlField.tableAndField<Int32>(() => tbl.Cli_ForDR.Nome);
+            else if (field.Equals(Tool.GETNAME<Movimento, string>(x => x.MovimentoOS__SituacaoSigla))) return SqlField.tableAndField<Int32>(() => tbl.Movimento_OSDR.OS_SituacaoDR.Sigla);
+            else if (field.Equals(Tool.GETNAME<Movimento, string>(x => x.MovimentoOS__TipoNome))) return SqlField.tableAndField<Int32>(() => tbl.Movimento_OSDR.OS_TipoDR.Nome);
+            else if (field.Equals(Tool.GETNAME<Movimento, string>(x => x.MovimentoOS__Campo1))) return SqlField.tableAndField<Int32>(() => tbl.Movimento_OSDR.Campo1);
+            else if (field.Equals(Tool.GETNAME<Movimento, string>(x => x.MovimentoOS__SiglaPrioridade))) return SqlField.tableAndField<Int32>(() => tbl.Movimento_OSDR.Prioridade);
+            else if (field.Equals(Tool.GETNAME<Movimento, DateTime>(x => x.Data))) return SqlField.tableAndField<Int32>(() => tbl.Data);
+            else if (field.Equals(Tool.GETNAME<Movimento, DateTime>(x => x.DataAcerto))) return SqlField.tableAndField<Int32>(() => tbl.DataAcerto);
+            else if (field.Equals(Tool.GETNAME<Movimento, int>(x => x.Sequencia))) return SqlField.tableAndField<Int32>(() => tbl.Sequencia);
+            else if (field.Equals(Tool.GETNAME<Movimento, string>(x => x.Observacao))) return SqlField.tableAndField<Int32>(() => tbl.Observacao);
+            else if (field.Equals(Tool.GETNAME<Movimento, DateTime>(x => x.Data_Alteracao))) return SqlField.tableAndField<Int32>(() => tbl.Data_Alteracao);
+            else if (field.Equals(Tool.GETNAME<Movimento, string>(x => x.Vendedor__Apelido))) return SqlField.tableAndField<Int32>(() => tbl.VendedorDR.Apelido);
             else return field;
         }
         public static string getCustomOrderBySaidasView(string field)
@@ -258,16 +258,16 @@ namespace BLL
             // Dotted names come from nested bindings, such as NFe.Numero_Nota.
             if (field.Contains("."))
             {
-                if (field.Equals(Tool.GetFullName<string>(x => x.Cli_For.get.Nome))) return SqlField.tableAndField<Int32>(() => tbl.Cli_ForDR.Nome);
-                if (field.Equals(Tool.GetFullName<string>(x => x.Operacao.get.Nome))) return SqlField.tableAndField<Int32>(() => tbl.OperacaoDR.Nome);
+                if (field.Equals(Tool.GetFullName<string>(x => new Movimento().Cli_For.Nome))) return SqlField.tableAndField<Int32>(() => tbl.Cli_ForDR.Nome);
+                if (field.Equals(Tool.GetFullName<string>(x => new Movimento().Operacao.Nome))) return SqlField.tableAndField<Int32>(() => tbl.OperacaoDR.Nome);
                 // The mapName values name the join alias used for that table.
                 if (field.EndsWith("getCfeNumeroNota")) return SqlField.tableAndField<Int32>(() => tbl.CFeDR.Cancelado, alias: "CFe");
                 if (field.StartsWith("NFe.") && field.EndsWith("Numero_Nota")) return SqlField.tableAndField<Int32>(() => tbl.NFeDR.Numero_Nota, alias: "NFe");
                 if (field.StartsWith("NFCe.") && field.EndsWith("Numero_Nota")) return SqlField.tableAndField<Int32>(() => tbl.NFCeDR.Numero_Nota, alias: "NFCe");
-                if (field.Equals(Tool.GetFullName<string>(x => x.Movimento_OS.getStr_DataCadastro))) return SqlField.tableAndField<Int32>(() => tbl.Movimento_OSDR.Cadastro_Data);
-                if (field.Equals(Tool.GetFullName<string>(x => x.Movimento_OS.getStr_DataPrevisao))) return SqlField.tableAndField<Int32>(() => tbl.Movimento_OSDR.Data_Prevista_Conclusao);
-                if (field.Equals(Tool.GetFullName<string>(x => x.Movimento_OS.getStr_DataConclusao))) return SqlField.tableAndField<Int32>(() => tbl.Movimento_OSDR.Data_Conclusao);
-                if (field.Equals(Tool.GetFullName<int>(x => x.Movimento_OS.Codigo_OS))) return SqlField.tableAndField<Int32>(() => tbl.Movimento_OSDR.Codigo_OS);
+                if (field.Equals(Tool.GetFullName<string>(x => new Movimento().Movimento_OS.getStr_DataCadastro))) return SqlField.tableAndField<Int32>(() => tbl.Movimento_OSDR.Cadastro_Data);
+                if (field.Equals(Tool.GetFullName<string>(x => new Movimento().Movimento_OS.getStr_DataPrevisao))) return SqlField.tableAndField<Int32>(() => tbl.Movimento_OSDR.Data_Prevista_Conclusao);
+                if (field.Equals(Tool.GetFullName<string>(x => new Movimento().Movimento_OS.getStr_DataConclusao))) return SqlField.tableAndField<Int32>(() => tbl.Movimento_OSDR.Data_Conclusao);
+                if (field.Equals(Tool.GetFullName<int>(x => new Movimento().Movimento_OS.Codigo_OS))) return SqlField.tableAndField<Int32>(() => tbl.Movimento_OSDR.Codigo_OS);
             }
             else
             {
