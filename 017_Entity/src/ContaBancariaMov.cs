@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
 using Util;
 using Util.Enumerators;
 using Util.Extensions;
@@ -9,7 +12,7 @@ namespace Entity
     /// An entry of a bank account statement, typed in or imported from an OFX file (the Ofx fields).
     /// </summary>
     [Serializable]
-    public class ContaBancariaMov
+    public class ContaBancariaMov : INotifyPropertyChanged
     {
         public ContaBancaria ContaBancaria { get; set; }
         public Guid Ide { get; set; }
@@ -33,6 +36,21 @@ namespace Entity
         public bool Importado { get; set; }
         public bool SaveWeb { get; set; }
         public int Tipo { get; set; }
+
+        /// <summary>What the entry is linked to: the accounts it settled, the register entries, the related bank entries.</summary>
+        public List<ContaBancariaMovLink> ContaBancariaMovLink { get; set; } = new List<ContaBancariaMovLink>();
+        /// <summary>The links to payables/receivables.</summary>
+        public List<ContaBancariaMovLink> ContaBancariaMovFinanceiroConta => ContaBancariaMovLink.Where(i => i.FinanceiroConta.Ide.isNotEmpty()).ToList();
+        /// <summary>The account's balance before and after this entry (in the statement's order).</summary>
+        public decimal SaldoAnterior { get; set; }
+        public decimal SaldoFinal { get; set; }
+        public decimal ValorAwaysPositivo => Valor.toPositiveValue();
+        /// <summary>The part of the entry no linked account covers (the entry's amount less the accounts' values).</summary>
+        public decimal DiferencaForFinanceiroConta => ValorAwaysPositivo - ContaBancariaMovFinanceiroConta.Sum(i => i.FinanceiroConta.Valor);
+
+        [field: NonSerialized]
+        public event PropertyChangedEventHandler PropertyChanged;
+        public void RaisePropertyChanged(string propertyName) => PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
 
         public ContaBancariaMov()
         {

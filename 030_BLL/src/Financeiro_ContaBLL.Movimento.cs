@@ -89,5 +89,34 @@ namespace BLL
                 throw;
             }
         }
+            /// <summary>
+        /// Marks the account settled by the bank entry: its date, the whole final value, the bank
+        /// account as the way it was received/paid, and the entry as its destination (the caller
+        /// saves it).
+        /// </summary>
+        public static void efetivaQuitacaoForContaBancaria(Financeiro_Conta conta, ContaBancariaMov contaBancariaMov)
+        {
+            conta.Situacao = Financeiro_Conta.SITUACAO.Q.toStringDescription();
+            conta.Quitacao = conta.Quitacao_Original = contaBancariaMov.Data;
+            conta.Valor_Quitado = conta.Valor_Final;
+            conta.Tipo_Recebimento = Financeiro_Conta.TIPO.CONTA_BANCARIA.toStringDescription();
+            conta.Tela_Destino = Financeiro_Conta.TELA_LINK.ContaBancariaMov.ToString();
+            conta.Ide_Destino = contaBancariaMov.Ide;
+            conta.FuncionarioQuitacao = Login.get.copyUser;
+            conta.Quitacao_Filial__Codigo = Login.get.Filial.Codigo;
+        }
+
+        /// <summary>Undoes that settlement: the account is open again (with nothing paid) and saved.</summary>
+        public static void desefetivaQuitacaoForContaBancaria(Financeiro_Conta conta)
+        {
+            conta.Situacao = Financeiro_Conta.SITUACAO.A.toStringDescription();
+            conta.Quitacao = conta.Quitacao_Original = Util.Tool.getDefaultDateTime();
+            conta.Valor_Quitado = 0;
+            conta.Tipo_Recebimento = string.Empty;
+            conta.Tela_Destino = string.Empty;
+            conta.Ide_Destino = Guid.Empty;
+            conta.FuncionarioQuitacao = new Funcionario();
+            save(conta);
+        }
     }
 }

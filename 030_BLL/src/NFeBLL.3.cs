@@ -30,9 +30,9 @@ namespace BLL
         private static string getMunicipioServico(Movimento movimento, Movimento_Produto movimentoProduto)
         {
             // Services flagged as executed abroad use the branch's own city code.
-            if (movimentoProduto.IssCst.Equals(toInt(TipoServicoEnumerator.executadoNoExterior)))            
+            if (movimentoProduto.IssCst.Equals(TipoServicoEnumerator.executadoNoExterior.toInt()))            
                 return movimento.Filial.Cidades.getCodCidadeNFe;            
-            else if (movimentoProduto.IssCst.Equals(toInt(TipoServicoEnumerator.executadoNoExteriorTributado)))
+            else if (movimentoProduto.IssCst.Equals(TipoServicoEnumerator.executadoNoExteriorTributado.toInt()))
             {
                 // For the taxed variant, the city from the movement is used when one is set.
                 // Otherwise the customer or supplier's city is used.
@@ -263,7 +263,7 @@ namespace BLL
                 // An event registered and linked to the invoice wraps the event's own result in
                 // the second cStat/xMotivo. Only that inner code decides whether the cancellation
                 // data is stored.
-                if (DadosNFe.Codigo_Status.Equals(toInt(RetornoRecepcaoEventoEnumerator.EventoRegistradoVinculadoANF)))
+                if (DadosNFe.Codigo_Status.Equals(RetornoRecepcaoEventoEnumerator.EventoRegistradoVinculadoANF.toInt()))
                 {
                     DadosNFe.Codigo_Status = int.Parse(xmlReturnAuto.GetElementsByTagName("cStat").Item(1).InnerText);
                     DadosNFe.Descricao_Status = xmlReturnAuto.GetElementsByTagName("xMotivo").Item(1).InnerText;
