@@ -177,14 +177,16 @@ namespace Entity
         {
             TODOS = 0,
             SOMENTE_BLOQUEADOS = 1,
-            SOMENTE_DESBLOQUEADOS = 2
+            SOMENTE_DESBLOQUEADOS = 2,
+            Todos = TODOS
         }
 
         public enum FILTRO_INATIVO
         {
             TODOS = 0,
             SOMENTE_INATIVOS = 1,
-            SOMENTE_ATIVOS = 2
+            SOMENTE_ATIVOS = 2,
+            Todos = TODOS
         }
 
         /// <summary>
@@ -203,7 +205,26 @@ namespace Entity
             GOURMET_OBRIGA_CNPJ = 7,
             DELIVERY_GOURMET = 8,
             IFood = 9,
-            ObrigaCpfCnpjOuTelefone = 10
+            ObrigaCpfCnpjOuTelefone = 10,
+            PADRAO = BASICA,
+            DELIVERY = DELIVERY_GOURMET,
+            MODULO_ESTOQUE = 11,
+            OS = 12,
+            DROID = 13,
+            TEF = 14,
+            SERIE_PEDIDO_BIS = 15,
+            FINANCEIRO_RECEBIMENTO = 16,
+            GALNOVIA = 17,
+            ESPACO_TRABALHO = 18,
+            CADASTRO_PDV = 19,
+            CRIACAO_CONFIGURACAO_POR_FORNECEDOR = 20,
+            INCLUIR = 21,
+            MODEL_DROID_WS = 22,
+            ModuloVendasPos = 23,
+            NPC_BLOQUEAR = 24,
+            NaoValidarDuplicidade = 25,
+            SOMENTE_APELIDO_E_TIPO_CADASTRO = 26,
+            VENDA_RAPIDA = 27
         }
 
         /// <summary>

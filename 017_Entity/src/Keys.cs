@@ -92,7 +92,9 @@ namespace Entity
             TefPosSmartTef = 33,
             CresceVendas = 34,
             Autoatendimento = 35,
-            MibeVioWhats = 36
+            MibeVioWhats = 36,
+            Comercial = MIBEVIO,
+            FrontLoja = REDE
         }
         public short Tipo { get; set; }
         public enum TIPO_SERIAL

@@ -44,7 +44,8 @@ namespace Entity
         {
             MESA = 1,
             COMANDA = 2,
-            MESA_E_COMANDA = 3
+            MESA_E_COMANDA = 3,
+            MesaComanda = MESA_E_COMANDA
         }
         #endregion
 

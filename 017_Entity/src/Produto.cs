@@ -111,7 +111,14 @@ namespace Entity
             [System.ComponentModel.Description("Sem alteração de preço desde...")]
             SEM_ALTERACAO_PRECO_DESDE = 3,
             [System.ComponentModel.Description("Com alteração de preço desde...")]
-            ComAlteracaoPrecoDesde = 4
+            ComAlteracaoPrecoDesde = 4,
+            None = NAO_FILTRAR,
+            TODOS = NAO_FILTRAR,
+            DATA_REAJUSTE = NAO_FILTRAR,
+            VendaProduto = COMPRADOS_A_PARTIR,
+            CadastroProduto = CADASTRADOS_A_PARTIR,
+            TabelaPreco = SEM_ALTERACAO_PRECO_DESDE,
+            PrecoMedioTabelaPrecoProduto = ComAlteracaoPrecoDesde
         }
 
         public enum INDICADOR_ESCALA

@@ -354,7 +354,7 @@ namespace BLL
             if (!new Regex("^[0-9]{1,8}$").IsMatch(NcmIncluir))
                 throw new ExceptionFP("NCM inválido");
 
-            if (codCest.isNotEmpty() || itemsNCM.join(";").Contains($";{NcmIncluir};"))
+            if (codCest.isNotEmpty() || (";" + itemsNCM.join(";") + ";").Contains($";{NcmIncluir};"))
                 throw new ExceptionFP($"NCM já está vinculado a outro CEST" + $" ({(codCest.isEmpty() ? codAtual : codCest)})");
         }
 

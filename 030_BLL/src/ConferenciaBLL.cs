@@ -3,7 +3,6 @@ using System.Linq;
 using Entity;
 using Util;
 using Util.Exceptions;
-using MessagesView = Entity.Messages.MessagesView;
 using DAL;
 using DALCore.Databases.SqlRecords;
 using Util.Extensions;

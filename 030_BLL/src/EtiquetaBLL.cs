@@ -14,6 +14,7 @@ using System.Threading.Tasks;
 using Util.Enumerators;
 using Util.Exceptions;
 using Util.Extensions;
+using EstoqueEnumerators = Entity.Enumerators.EstoqueEnumerators;
 
 namespace BLL {
     /// <summary>

@@ -14,6 +14,7 @@ using Util.CustomClasses;
 using Util.Enumerators;
 using Util.Exceptions;
 using Util.Extensions;
+using FormaPagamentoEnumerators = Entity.Enumerators.FormaPagamentoEnumerators;
 
 namespace BLL
 {

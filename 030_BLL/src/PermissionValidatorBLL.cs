@@ -6,6 +6,7 @@ using Entity.Enumerators;
 using System;
 
 using Util.Exceptions;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace BLL
 {

@@ -10,6 +10,7 @@ using Util.Enumerators;
 using Util.Extensions;
 using System.Data.SqlClient;
 using System.Data;
+using ProdutoEnumerators = Entity.Enumerators.ProdutoEnumerators;
 
 namespace BLL
 {

@@ -15,6 +15,8 @@ using System.Linq;
 using static Util.Enumerators.Registro;
 using Util.Exceptions;
 using Util.Extensions;
+using ProdutoEnumerators = Entity.Enumerators.ProdutoEnumerators;
+using ProdutoViewModel = Entity.Models.View.ProdutoViewModel;
 
 namespace BLL
 {

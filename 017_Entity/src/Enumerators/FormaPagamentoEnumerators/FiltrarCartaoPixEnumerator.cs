@@ -28,6 +28,7 @@ namespace Entity.Enumerators.FormaPagamentoEnumerators
         /// <summary>
         /// Mostrar apenas pix e cartão.
         /// </summary>
-        CartaoAndPix
+        CartaoAndPix,
+        NONE = None
     }
 }

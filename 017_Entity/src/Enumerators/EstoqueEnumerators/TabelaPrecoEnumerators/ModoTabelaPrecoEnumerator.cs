@@ -36,5 +36,6 @@ namespace Entity.Enumerators.EstoqueEnumerators.TabelaPrecoEnumerators
         Calculado,
 
         #endregion
+        Simples = Padrao
     }
 }

@@ -18,6 +18,7 @@ namespace Entity.Enumerators.FinanceiroContaEnumerators.AdministradoraCartaoEnum
         /// <summary>
         /// Sem Pix.
         /// </summary>
-        SemPix
+        SemPix,
+        Todos = None
     }
 }
