@@ -36,7 +36,7 @@ namespace BLL
                 var db = new MovimentoPedidoWrapperDAL();
                 db.select = db.tbl.allFields()??"";
                 db.join = db.tbl.joinAllTables()??"";
-                // Only active products with a status other than Liberado... are kept. The base
+                // Only active products that are not deleted are kept. The base
                 // filter and its two parameters must stay together, because each SqlFilter
                 // placeholder needs a parameter with the matching name.
                 db.where = $"({SqlFilter.equal(() => db.tbl.ProdutoDR.Inativo)}) AND \r\n                          " +
@@ -45,7 +45,7 @@ namespace BLL
                 db.param = new List<SqlParameter>()
                 {
                     SqlDbParameter.create(SqlFilter.get(() => db.tbl.ProdutoDR.Inativo), SqlDbType.Bit, false),
-                    SqlDbParameter.create(SqlFilter.get(() => db.tbl.ProdutoDR.Status), SqlDbType.Int, Registro.Status.Liberado.toInt()),
+                    SqlDbParameter.create(SqlFilter.get(() => db.tbl.ProdutoDR.Status), SqlDbType.Int, Registro.Status.Apagado.toInt()),
                 };
 
                 if (parameter.ClassificacaoCollection.isNotVazio())
@@ -84,8 +84,7 @@ namespace BLL
                 if (parameter.Fornecedor.Ide.isNotEmpty())
                 {
                     // The supplier filter adds an inner join to the product-supplier link.
-                    // Products not linked to this supplier, or whose link has a status other than
-                    // Liberado, drop out.
+                    // Products not linked to this supplier, or whose link is deleted, drop out.
                     db.join += SqlJoin.join(SqlJoin.TIPO_JOIN.INNER,
                         db.tbl.ProdutoDR.Produto_FornecedorDR.TABLE_ALIAS,
                         () => db.tbl.ProdutoDR.Ide,
@@ -97,7 +96,7 @@ namespace BLL
                                 SqlFilter.notEqual(() => db.tbl.ProdutoDR.Produto_FornecedorDR.Status);
 
                     db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.ProdutoDR.Produto_FornecedorDR.Cli_For__Ide), SqlDbType.UniqueIdentifier, parameter.Fornecedor.Ide));
-                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.ProdutoDR.Produto_FornecedorDR.Status), SqlDbType.Int, Registro.Status.Liberado.toInt()));
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.ProdutoDR.Produto_FornecedorDR.Status), SqlDbType.Int, Registro.Status.Apagado.toInt()));
                 }
 
                 if (parameter.FiltroNome.isNotEmpty())
