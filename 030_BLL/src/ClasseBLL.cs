@@ -41,10 +41,10 @@ namespace BLL
         public static bool valNotExists(Entity.Classe obj)
         {
             var db = new ClasseDAL();
-            db.where = "(" + db.tbl.Ide.equal() + ")";
+            db.where = "(" + SqlFilter.equal(() => db.tbl.Ide) + ")";
             db.param = new List<SqlParameter>()
             {
-                SqlDbParameter.create(db.tbl.Ide.get(), System.Data.SqlDbType.UniqueIdentifier, obj.Ide)
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), System.Data.SqlDbType.UniqueIdentifier, obj.Ide)
             };
             return db.notExists();
         }
@@ -52,14 +52,14 @@ namespace BLL
         public static bool isValidExisteClasseComMesmoCodigo(Entity.Classe obj)
         {
             var db = new ClasseDAL();
-            db.where = $@"({db.tbl.Ide.notEqual()})
-                      AND ({db.tbl.Codigo.equal()})
-                      AND ({db.tbl.Status.notEqual()})";
+            db.where = $@"({SqlFilter.notEqual(() => db.tbl.Ide)})
+                      AND ({SqlFilter.equal(() => db.tbl.Codigo)})
+                      AND ({SqlFilter.notEqual(() => db.tbl.Status)})";
             db.param = new List<SqlParameter>()
             {
-                SqlDbParameter.create(db.tbl.Ide.get(), System.Data.SqlDbType.UniqueIdentifier, obj.Ide),
-                SqlDbParameter.create(db.tbl.Codigo.get(), System.Data.SqlDbType.Int, obj.Codigo),
-                SqlDbParameter.create(db.tbl.Status.get(), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.CancelaExcluido)
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), System.Data.SqlDbType.UniqueIdentifier, obj.Ide),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo), System.Data.SqlDbType.Int, obj.Codigo),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.CancelaExcluido)
             };
             return db.exists();
         }
@@ -150,11 +150,11 @@ namespace BLL
         public static Entity.Classe get(Guid ide)
         {
             var db = new ClasseDAL();
-            db.where = "(" + db.tbl.Ide.equal() + ") AND (" + db.tbl.Status.notEqual() + ")";
+            db.where = "(" + SqlFilter.equal(() => db.tbl.Ide) + ") AND (" + SqlFilter.notEqual(() => db.tbl.Status) + ")";
             db.param = new List<SqlParameter>()
             {
-                SqlDbParameter.create(db.tbl.Ide.get(), System.Data.SqlDbType.UniqueIdentifier, ide),
-                SqlDbParameter.create(db.tbl.Status.get(), System.Data.SqlDbType.Int, (int)Status.CancelaExcluido)
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), System.Data.SqlDbType.UniqueIdentifier, ide),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, (int)Status.CancelaExcluido)
             };
             return db.get();
         }
@@ -163,11 +163,11 @@ namespace BLL
         public static Entity.Classe get(int codigo)
         {
             var db = new ClasseDAL();
-            db.where = "(" + db.tbl.Codigo.equal() + ") AND (" + db.tbl.Status.notEqual() + ")";
+            db.where = "(" + SqlFilter.equal(() => db.tbl.Codigo) + ") AND (" + SqlFilter.notEqual(() => db.tbl.Status) + ")";
             db.param = new List<SqlParameter>()
             {
-                SqlDbParameter.create(db.tbl.Codigo.get(), System.Data.SqlDbType.Int, codigo),
-                SqlDbParameter.create(db.tbl.Status.get(), System.Data.SqlDbType.Int, (int)Status.CancelaExcluido)
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo), System.Data.SqlDbType.Int, codigo),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, (int)Status.CancelaExcluido)
             };
             return db.get();
         }
@@ -178,11 +178,11 @@ namespace BLL
             db.select = db.tbl.allFields() + @", 
                            " + db.tbl.FotoDR.allFields();
             db.join = SqlJoin.join<int>(SqlJoin.TIPO_JOIN.INNER, db.tbl.FotoDR.TABLE_ALIAS, () => db.tbl.Codigo, () => db.tbl.FotoDR.CodigoClasse, db.tbl.TABLE_ALIAS) ?? "";
-            db.where = $"({db.tbl.Codigo.equal()}) AND ({db.tbl.Status.notEqual()})";
+            db.where = $"({SqlFilter.equal(() => db.tbl.Codigo)}) AND ({SqlFilter.notEqual(() => db.tbl.Status)})";
             db.param = new List<SqlParameter>()
             {
-                SqlDbParameter.create(db.tbl.Codigo.get(), System.Data.SqlDbType.Int, codigo),
-                SqlDbParameter.create(db.tbl.Status.get(), System.Data.SqlDbType.Int, (int)Status.CancelaExcluido)
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo), System.Data.SqlDbType.Int, codigo),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, (int)Status.CancelaExcluido)
             };
             return db.getJoin();
         }
@@ -190,11 +190,11 @@ namespace BLL
         public static Entity.Classe get(string nome)
         {
             var db = new ClasseDAL();
-            db.where = "(" + db.tbl.Nome.equal() + ") AND (" + db.tbl.Status.notEqual() + ")";
+            db.where = "(" + SqlFilter.equal(() => db.tbl.Nome) + ") AND (" + SqlFilter.notEqual(() => db.tbl.Status) + ")";
             db.param = new List<SqlParameter>()
             {
-                SqlDbParameter.create(db.tbl.Nome.get(), System.Data.SqlDbType.VarChar, nome),
-                SqlDbParameter.create(db.tbl.Status.get(), System.Data.SqlDbType.Int, (int)Status.CancelaExcluido)
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Nome), System.Data.SqlDbType.VarChar, nome),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, (int)Status.CancelaExcluido)
             };
             return db.get();
         }
@@ -205,11 +205,11 @@ namespace BLL
                 return new List<Classe>();
 
             var db = new ClasseDAL();
-            db.where = $@"({db.tbl.Codigo.inForInt(codigos)}) AND 
-                          ({db.tbl.Status.notEqual()})";
+            db.where = $@"({SqlFilter.inForInt(() => db.tbl.Codigo, codigos)}) AND 
+                          ({SqlFilter.notEqual(() => db.tbl.Status)})";
             db.param = new List<SqlParameter>()
             {
-                 SqlDbParameter.create(db.tbl.Status.get(), System.Data.SqlDbType.Int, (int)Status.CancelaExcluido)
+                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, (int)Status.CancelaExcluido)
             };
             return db.list();
         }
@@ -217,11 +217,11 @@ namespace BLL
         public static List<Entity.Classe> list(string searchCriteria = "", string orderBy = "", int skip = 0, int take = 0)
         {
             var db = new ClasseDAL();
-            db.where = "(" + db.tbl.Status.notEqual() + ")";
-            db.orderby = orderBy.isEmpty() ? db.tbl.Codigo.ascending() ?? "" : orderBy;
+            db.where = "(" + SqlFilter.notEqual(() => db.tbl.Status) + ")";
+            db.orderby = orderBy.isEmpty() ? SqlOrderBy.ascending(() => db.tbl.Codigo) ?? "" : orderBy;
             db.param = new List<SqlParameter>()
             {
-                SqlDbParameter.create(db.tbl.Status.get(), System.Data.SqlDbType.Int, (int)Status.CancelaExcluido)
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, (int)Status.CancelaExcluido)
             };
 
             if (searchCriteria.isNotEmpty())
@@ -230,16 +230,16 @@ namespace BLL
                 {
                     var words = searchCriteria.ToUpper().Substring(1).Split('*').ToList();
                     db.where +=
-                        $@" AND (({db.tbl.Nome.likeAll(words,true)})
-                                OR ({db.tbl.Codigo.likeAll(words,false)}))";
+                        $@" AND (({SqlFilter.likeAll(() => db.tbl.Nome, words,true)})
+                                OR ({SqlFilter.likeAll(() => db.tbl.Codigo, words,false)}))";
                 }
                 else
                 {
                     db.where +=
-                        $@" AND (({db.tbl.Nome.like()})
-                                OR ({db.tbl.Codigo.like()}))";
-                    db.param.Add(SqlDbParameter.create(db.tbl.Nome.get(), System.Data.SqlDbType.VarChar, searchCriteria + "%"));
-                    db.param.Add(SqlDbParameter.create(db.tbl.Codigo.get(), System.Data.SqlDbType.VarChar, searchCriteria + "%"));
+                        $@" AND (({SqlFilter.like(() => db.tbl.Nome)})
+                                OR ({SqlFilter.like(() => db.tbl.Codigo)}))";
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Nome), System.Data.SqlDbType.VarChar, searchCriteria + "%"));
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo), System.Data.SqlDbType.VarChar, searchCriteria + "%"));
                 }
             }
 
@@ -269,8 +269,8 @@ namespace BLL
             db.where = SqlFilter.between<int>(() => db.tbl.DataAlteracao) ?? "";
             db.param = new List<SqlParameter>()
             {
-                SqlDbParameter.create(db.tbl.DataAlteracao.get("IN"), System.Data.SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate),
-                SqlDbParameter.create(db.tbl.DataAlteracao.get("FN"), System.Data.SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate)
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, "IN"), System.Data.SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, "FN"), System.Data.SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate)
             };
             return db.listJoin();
         }
@@ -282,10 +282,10 @@ namespace BLL
 
             var db = new ClasseDAL();
             db.where = SqlFilter.inForGuid<int>(() => db.tbl.Ide, listClasseIde) + " AND " +
-                       db.tbl.Status.notEqual();
+                       SqlFilter.notEqual(() => db.tbl.Status);
             db.param = new List<SqlParameter>()
             {
-                 SqlDbParameter.create(db.tbl.Status.get(), System.Data.SqlDbType.Int, (int)Status.CancelaExcluido)
+                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, (int)Status.CancelaExcluido)
             };
             return db.list();
         }
@@ -294,28 +294,28 @@ namespace BLL
         {
             var db = new ClasseDAL();
             db.tbl.Classificacao_MercadologicaCoreDR = new Classificacao_MercadologicaCoreDR();
-            db.select = db.tbl.Codigo.get() + @", 
-                           " + db.tbl.Nome.get() + @",
-                           " + db.tbl.FotoDR.Foto.get();
-            db.where = $@"{db.tbl.Status.notEqual()} AND
-                          {db.tbl.Classificacao_MercadologicaCoreDR.Status.notEqual()} AND
-                          {db.tbl.Classificacao_MercadologicaCoreDR.Filial.inForInt(Classificacao_Mercadologica.getFiltroFilial())}";
+            db.select = SqlFilter.get(() => db.tbl.Codigo) + @", 
+                           " + SqlFilter.get(() => db.tbl.Nome) + @",
+                           " + SqlFilter.get(() => db.tbl.FotoDR.Foto);
+            db.where = $@"{SqlFilter.notEqual(() => db.tbl.Status)} AND
+                          {SqlFilter.notEqual(() => db.tbl.Classificacao_MercadologicaCoreDR.Status)} AND
+                          {SqlFilter.inForInt(() => db.tbl.Classificacao_MercadologicaCoreDR.Filial, Classificacao_Mercadologica.getFiltroFilial())}";
 
             var setores = Login.get.Gourmet.Setores;
             if (NullExtension.isNotNull(setores) && setores.Any(i => i.isNotEquals(System.Guid.Empty)))
             {
-                db.where += " AND " + db.tbl.Classificacao_MercadologicaCoreDR.Setor__Ide.inForGuid(Classificacao_Mercadologica.getFiltroSetor());
+                db.where += " AND " + SqlFilter.inForGuid(() => db.tbl.Classificacao_MercadologicaCoreDR.Setor__Ide, Classificacao_Mercadologica.getFiltroSetor());
             }
 
             db.join = SqlJoin.join<int>(SqlJoin.TIPO_JOIN.CROSS, db.tbl.Classificacao_MercadologicaCoreDR.TABLE_ALIAS, () => db.tbl.Classificacao_MercadologicaCoreDR.Classe__Ide, () => db.tbl.Ide) + @"
                          " + SqlJoin.join<int>(SqlJoin.TIPO_JOIN.INNER, db.tbl.FotoDR.TABLE_ALIAS, () => db.tbl.FotoDR.CodigoClasse, () => db.tbl.Codigo, "");
             db.param = new List<SqlParameter>()
             {
-                SqlDbParameter.create(db.tbl.Status.get(), System.Data.SqlDbType.Int, (int)Status.CancelaExcluido),
-                SqlDbParameter.create(db.tbl.Classificacao_MercadologicaCoreDR.Status.get(), System.Data.SqlDbType.Int, (int)Status.CancelaExcluido),
-                SqlDbParameter.create(db.tbl.Classificacao_MercadologicaCoreDR.Setor__Ide.get(), System.Data.SqlDbType.UniqueIdentifier, System.Guid.Empty)
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, (int)Status.CancelaExcluido),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Classificacao_MercadologicaCoreDR.Status), System.Data.SqlDbType.Int, (int)Status.CancelaExcluido),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Classificacao_MercadologicaCoreDR.Setor__Ide), System.Data.SqlDbType.UniqueIdentifier, System.Guid.Empty)
             };
-            db.orderby = db.tbl.Nome.ascending();
+            db.orderby = SqlOrderBy.ascending(() => db.tbl.Nome);
             return db.listJoinOrderByDistinct(db.tbl.buildIndexForGourmet, db.tbl.fillJoinForGourmet);
         }
 
@@ -325,13 +325,13 @@ namespace BLL
         public static int nextCodigo()
         {
             var db = new ClasseDAL();
-            db.field = $"{db.tbl.Codigo.tableAndField()}";
-            db.where = $@"({db.tbl.Codigo.greater("min")}) AND ({db.tbl.Codigo.less()}) AND ({db.tbl.Status.notEqual()})";
+            db.field = $"{SqlField.tableAndField(() => db.tbl.Codigo)}";
+            db.where = $@"({SqlFilter.greater(() => db.tbl.Codigo, "min")}) AND ({SqlFilter.less(() => db.tbl.Codigo)}) AND ({SqlFilter.notEqual(() => db.tbl.Status)})";
             db.param = new List<SqlParameter>()
             {
-                SqlDbParameter.create(db.tbl.Status.get(), System.Data.SqlDbType.Int, (int)Status.CancelaExcluido),
-                SqlDbParameter.create(db.tbl.Codigo.get(), System.Data.SqlDbType.Int, 9999),
-                SqlDbParameter.create(db.tbl.Codigo.get("min"), System.Data.SqlDbType.Int, 0)
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, (int)Status.CancelaExcluido),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo), System.Data.SqlDbType.Int, 9999),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo, "min"), System.Data.SqlDbType.Int, 0)
             };
             return db.getLast() + 1;
         }

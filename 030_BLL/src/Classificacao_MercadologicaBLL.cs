@@ -7,6 +7,7 @@ using System.Linq;
 using Util;
 using Util.Exceptions;
 using Util.Extensions;
+using DALCore.Databases.SqlRecords;
 
 namespace BLL
 {
@@ -30,21 +31,21 @@ namespace BLL
             try
             {
                 var db = new DAL.Classificacao_MercadologicaDAL();
-                db.where = $@"({db.tbl.ClasseId.equal()} AND
-                               {db.tbl.SubclasseId.equal()}) AND
-                               {db.tbl.GrupoId.equal()} AND
-                               {db.tbl.FamiliaId.equal()} AND
-                               {db.tbl.Ide.notEqual()} AND
-                               {db.tbl.Status.notEqual()} AND
-                               {db.tbl.Setor__Ide.equal()}";
+                db.where = $@"({SqlFilter.equal(() => db.tbl.ClasseId)} AND
+                               {SqlFilter.equal(() => db.tbl.SubclasseId)}) AND
+                               {SqlFilter.equal(() => db.tbl.GrupoId)} AND
+                               {SqlFilter.equal(() => db.tbl.FamiliaId)} AND
+                               {SqlFilter.notEqual(() => db.tbl.Ide)} AND
+                               {SqlFilter.notEqual(() => db.tbl.Status)} AND
+                               {SqlFilter.equal(() => db.tbl.Setor__Ide)}";
                 db.param = new System.Collections.Generic.List<System.Data.SqlClient.SqlParameter>(
-                    new[] {DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.ClasseId.get(), System.Data.SqlDbType.Int, obj.ClasseId),
-                                DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.SubclasseId.get(), System.Data.SqlDbType.Int, obj.SubclasseId),
-                                DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.GrupoId.get(), System.Data.SqlDbType.Int, obj.GrupoId),
-                                DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.FamiliaId.get(), System.Data.SqlDbType.Int, obj.FamiliaId),
-                                DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.Ide.get(), System.Data.SqlDbType.UniqueIdentifier, obj.Ide),
-                                DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.Status.get(), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt()),
-                                DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.Setor__Ide.get(), System.Data.SqlDbType.UniqueIdentifier, obj.Setor__Ide)
+                    new[] {DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.ClasseId), System.Data.SqlDbType.Int, obj.ClasseId),
+                                DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.SubclasseId), System.Data.SqlDbType.Int, obj.SubclasseId),
+                                DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.GrupoId), System.Data.SqlDbType.Int, obj.GrupoId),
+                                DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.FamiliaId), System.Data.SqlDbType.Int, obj.FamiliaId),
+                                DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), System.Data.SqlDbType.UniqueIdentifier, obj.Ide),
+                                DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt()),
+                                DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.Setor__Ide), System.Data.SqlDbType.UniqueIdentifier, obj.Setor__Ide)
                         });
 
                 return db.exists();
@@ -73,11 +74,11 @@ namespace BLL
         public static bool valExistsClasse(int codigo)
         {
             var db = new DAL.Classificacao_MercadologicaDAL();
-            db.where = $@"({db.tbl.ClasseId.equal()}) AND
-                               ({db.tbl.Status.notEqual()})";
+            db.where = $@"({SqlFilter.equal(() => db.tbl.ClasseId)}) AND
+                               ({SqlFilter.notEqual(() => db.tbl.Status)})";
             db.param = new System.Collections.Generic.List<System.Data.SqlClient.SqlParameter>(
-                new[] { DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.ClasseId.get(), System.Data.SqlDbType.Int, codigo),
-                            DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.Status.get(), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt())
+                new[] { DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.ClasseId), System.Data.SqlDbType.Int, codigo),
+                            DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt())
                 });
 
             return db.exists();
@@ -86,11 +87,11 @@ namespace BLL
         public static bool valExistsSubclasse(int codigo)
         {
             var db = new DAL.Classificacao_MercadologicaDAL();
-            db.where = $@"({db.tbl.SubclasseId.equal()}) AND
-                               ({db.tbl.Status.notEqual()})";
+            db.where = $@"({SqlFilter.equal(() => db.tbl.SubclasseId)}) AND
+                               ({SqlFilter.notEqual(() => db.tbl.Status)})";
             db.param = new System.Collections.Generic.List<System.Data.SqlClient.SqlParameter>(
-                new[] { DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.SubclasseId.get(), System.Data.SqlDbType.Int, codigo),
-                            DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.Status.get(), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt())
+                new[] { DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.SubclasseId), System.Data.SqlDbType.Int, codigo),
+                            DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt())
                 });
 
             return db.exists();
@@ -99,11 +100,11 @@ namespace BLL
         public static bool valExistsGrupo(int codigo)
         {
             var db = new DAL.Classificacao_MercadologicaDAL();
-            db.where = $@"({db.tbl.GrupoId.equal()}) AND
-                               ({db.tbl.Status.notEqual()})";
+            db.where = $@"({SqlFilter.equal(() => db.tbl.GrupoId)}) AND
+                               ({SqlFilter.notEqual(() => db.tbl.Status)})";
             db.param = new System.Collections.Generic.List<System.Data.SqlClient.SqlParameter>(
-                new[] { DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.GrupoId.get(), System.Data.SqlDbType.Int, codigo),
-                            DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.Status.get(), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt())
+                new[] { DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.GrupoId), System.Data.SqlDbType.Int, codigo),
+                            DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt())
                 });
 
             return db.exists();
@@ -112,11 +113,11 @@ namespace BLL
         public static bool existeJuncaoFamilia(int codigo)
         {
             var db = new DAL.Classificacao_MercadologicaDAL();
-            db.where = $@"({db.tbl.FamiliaId.equal()}) AND
-                               ({db.tbl.Status.notEqual()})";
+            db.where = $@"({SqlFilter.equal(() => db.tbl.FamiliaId)}) AND
+                               ({SqlFilter.notEqual(() => db.tbl.Status)})";
             db.param = new System.Collections.Generic.List<System.Data.SqlClient.SqlParameter>(
-                new[] { DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.FamiliaId.get(), System.Data.SqlDbType.Int, codigo),
-                            DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.Status.get(), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt())
+                new[] { DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.FamiliaId), System.Data.SqlDbType.Int, codigo),
+                            DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt())
                 });
 
             return db.exists();
@@ -128,11 +129,11 @@ namespace BLL
         public static bool valExistsSetor(Guid ide)
         {
             var db = new DAL.Classificacao_MercadologicaDAL();
-            db.where = $@"({db.tbl.Setor__Ide.equal()}) AND
-                           {db.tbl.Status.notEqual()}";
+            db.where = $@"({SqlFilter.equal(() => db.tbl.Setor__Ide)}) AND
+                           {SqlFilter.notEqual(() => db.tbl.Status)}";
             db.param = new System.Collections.Generic.List<System.Data.SqlClient.SqlParameter>(
-                new[] { DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.Setor__Ide.get(), System.Data.SqlDbType.UniqueIdentifier, ide),
-                            DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.Status.get(), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt())
+                new[] { DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.Setor__Ide), System.Data.SqlDbType.UniqueIdentifier, ide),
+                            DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt())
                 });
 
             return db.exists();
@@ -156,9 +157,9 @@ namespace BLL
         public static bool valNotExists(Classificacao_Mercadologica obj)
         {
             var db = new DAL.Classificacao_MercadologicaDAL();
-            db.where = $@"({db.tbl.Ide.equal()})";
+            db.where = $@"({SqlFilter.equal(() => db.tbl.Ide)})";
             db.param = new System.Collections.Generic.List<System.Data.SqlClient.SqlParameter>(
-                new[] { DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.Ide.get(), System.Data.SqlDbType.UniqueIdentifier, obj.Ide)
+                new[] { DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), System.Data.SqlDbType.UniqueIdentifier, obj.Ide)
                 });
 
             return db.notExists();
@@ -269,12 +270,12 @@ namespace BLL
         public static Classificacao_Mercadologica get(Guid ide)
         {
             var db = createDalDefault();
-            db.where = db.tbl.Ide.equal() + " AND\r\n" +
-                       db.tbl.Status.notEqual();
+            db.where = SqlFilter.equal(() => db.tbl.Ide) + " AND\r\n" +
+                       SqlFilter.notEqual(() => db.tbl.Status);
 
             db.param = new System.Collections.Generic.List<System.Data.SqlClient.SqlParameter>(
-                                new[] { DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.Ide.get(), System.Data.SqlDbType.UniqueIdentifier, ide),
-                                        DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.Status.get(), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt())
+                                new[] { DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), System.Data.SqlDbType.UniqueIdentifier, ide),
+                                        DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt())
                             });
 
 
@@ -287,29 +288,29 @@ namespace BLL
         public static Classificacao_Mercadologica get(int idClasse, int idSubClasse = 0, int idGrupo = 0, int idFamilia = 0, bool filtraClassificacaoMercadologicaPorFilial = true, bool filtraClassificacaoMercadologicaPorSetor = false)
         {
             var db = createDalDefault();
-            db.where = db.tbl.ClasseId.equal() + " AND\r\n" +
-                       db.tbl.SubclasseId.equal() + " AND\r\n" +
-                       db.tbl.GrupoId.equal() + " AND\r\n" +
-                       db.tbl.FamiliaId.equal() + " AND\r\n" +
-                       db.tbl.Status.notEqual();
+            db.where = SqlFilter.equal(() => db.tbl.ClasseId) + " AND\r\n" +
+                       SqlFilter.equal(() => db.tbl.SubclasseId) + " AND\r\n" +
+                       SqlFilter.equal(() => db.tbl.GrupoId) + " AND\r\n" +
+                       SqlFilter.equal(() => db.tbl.FamiliaId) + " AND\r\n" +
+                       SqlFilter.notEqual(() => db.tbl.Status);
 
             db.param = new System.Collections.Generic.List<System.Data.SqlClient.SqlParameter>(
-                                new[] { DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.ClasseId.get(), System.Data.SqlDbType.Int, idClasse),
-                                        DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.SubclasseId.get(), System.Data.SqlDbType.Int, idSubClasse),
-                                        DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.GrupoId.get(), System.Data.SqlDbType.Int, idGrupo),
-                                        DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.FamiliaId.get(), System.Data.SqlDbType.Int, idFamilia),
-                                        DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.Status.get(), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt())
+                                new[] { DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.ClasseId), System.Data.SqlDbType.Int, idClasse),
+                                        DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.SubclasseId), System.Data.SqlDbType.Int, idSubClasse),
+                                        DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.GrupoId), System.Data.SqlDbType.Int, idGrupo),
+                                        DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.FamiliaId), System.Data.SqlDbType.Int, idFamilia),
+                                        DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt())
                             });
 
             // By default only entries of the branches in the current filial filter are returned.
             // The Setor filter is off by default.
             if (filtraClassificacaoMercadologicaPorFilial)
             {
-                db.where += $" AND {db.tbl.Filial.inForInt(Classificacao_Mercadologica.getFiltroFilial())}";
+                db.where += $" AND {SqlFilter.inForInt(() => db.tbl.Filial, Classificacao_Mercadologica.getFiltroFilial())}";
             }
             if (filtraClassificacaoMercadologicaPorSetor)
             {
-                db.where += $" AND {db.tbl.Setor__Ide.inForGuid(Classificacao_Mercadologica.getFiltroSetor())}";
+                db.where += $" AND {SqlFilter.inForGuid(() => db.tbl.Setor__Ide, Classificacao_Mercadologica.getFiltroSetor())}";
             }
 
             return db.getJoin();
@@ -382,34 +383,34 @@ namespace BLL
                          " + DALCore.Databases.SqlRecords.SqlJoin.leftJoin((db.tbl.SetorDR.TABLE_ALIAS), (() => db.tbl.Setor__Ide), (() => db.tbl.SetorDR.Ide), "");
 
             // The Status filter is always present, so later filters can be appended with " AND".
-            db.where = db.tbl.Status.notEqual() ?? "";
+            db.where = SqlFilter.notEqual(() => db.tbl.Status) ?? "";
             db.param = new System.Collections.Generic.List<System.Data.SqlClient.SqlParameter>(
-                                            new[] { DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.Status.get(), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt()),
+                                            new[] { DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt()),
                                         });
 
             if (searchCriteria.isNotEmpty())
             {
-                db.where += $" AND ({db.tbl.ClasseDR.Nome.like()} OR\r\n" +
-                                        $"                                     {db.tbl.SubclasseDR.Nome.like()}  OR\r\n" +
-                                        $"                                     {db.tbl.GrupoDR.Nome.like()} OR\r\n" +
-                                        $"                                     {db.tbl.FamiliaDR.Nome.like()} OR\r\n" +
-                                        $"                                     {db.tbl.SetorDR.Nome.like()})";
+                db.where += $" AND ({SqlFilter.like(() => db.tbl.ClasseDR.Nome)} OR\r\n" +
+                                        $"                                     {SqlFilter.like(() => db.tbl.SubclasseDR.Nome)}  OR\r\n" +
+                                        $"                                     {SqlFilter.like(() => db.tbl.GrupoDR.Nome)} OR\r\n" +
+                                        $"                                     {SqlFilter.like(() => db.tbl.FamiliaDR.Nome)} OR\r\n" +
+                                        $"                                     {SqlFilter.like(() => db.tbl.SetorDR.Nome)})";
 
                 // A leading "*" turns the prefix search into a contains search. For example,
                 // "*cafe" becomes "%cafe%", while "cafe" becomes "cafe%". The one pattern is bound
                 // to all five name parameters, so a row matches when any level or the Setor name
                 // matches.
                 searchCriteria = (searchCriteria.Substring(0, 1).Equals("*") ? "%" + searchCriteria.Substring(1) : searchCriteria) + "%";
-                db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.ClasseDR.Nome.get(), System.Data.SqlDbType.VarChar, searchCriteria));
-                db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.SubclasseDR.Nome.get(), System.Data.SqlDbType.VarChar, searchCriteria));
-                db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.GrupoDR.Nome.get(), System.Data.SqlDbType.VarChar, searchCriteria));
-                db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.FamiliaDR.Nome.get(), System.Data.SqlDbType.VarChar, searchCriteria));
-                db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.SetorDR.Nome.get(), System.Data.SqlDbType.VarChar, searchCriteria));
+                db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.ClasseDR.Nome), System.Data.SqlDbType.VarChar, searchCriteria));
+                db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.SubclasseDR.Nome), System.Data.SqlDbType.VarChar, searchCriteria));
+                db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.GrupoDR.Nome), System.Data.SqlDbType.VarChar, searchCriteria));
+                db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.FamiliaDR.Nome), System.Data.SqlDbType.VarChar, searchCriteria));
+                db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.SetorDR.Nome), System.Data.SqlDbType.VarChar, searchCriteria));
             }
 
             db.skip = skip;
             db.take = take;
-            db.orderby = orderBy.isEmpty() ? (db.tbl.ClasseDR.Nome.ascending() ?? "") : orderBy;
+            db.orderby = orderBy.isEmpty() ? (SqlOrderBy.ascending(() => db.tbl.ClasseDR.Nome) ?? "") : orderBy;
 
             return db.listJoinOrderByPagination(db.tbl.buildIndexJoinWithSetor, db.tbl.fillJoinWithSetor);
         }
@@ -600,10 +601,10 @@ namespace BLL
         public static List<Classificacao_Mercadologica> listAllBridge()
         {
             var db = new DAL.Classificacao_MercadologicaDAL();
-            db.where = $@"{db.tbl.DataAlteracao.between("IN", "FN")}" ?? "";
+            db.where = $@"{SqlFilter.between(() => db.tbl.DataAlteracao, null, "IN", "FN")}" ?? "";
             db.param = new System.Collections.Generic.List<System.Data.SqlClient.SqlParameter>(
-                                         new[] { DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.DataAlteracao.get("IN"), System.Data.SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate),
-                                        DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.DataAlteracao.get("FN"), System.Data.SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate)
+                                         new[] { DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, "IN"), System.Data.SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate),
+                                        DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, "FN"), System.Data.SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate)
                                     });
 
             return db.list();
@@ -625,13 +626,13 @@ namespace BLL
                          " + DALCore.Databases.SqlRecords.SqlJoin.leftJoin((db.tbl.FamiliaDR.TABLE_ALIAS), (() => db.tbl.Familia__Ide), (() => db.tbl.FamiliaDR.Ide), "") + @"                        
                          " + DALCore.Databases.SqlRecords.SqlJoin.leftJoin((db.tbl.SetorDR.TABLE_ALIAS), (() => db.tbl.Setor__Ide), (() => db.tbl.SetorDR.Ide), "");
 
-            db.where = $"{db.tbl.Status.notEqual()} \r\n" +
-                      $"AND {db.tbl.AdicionalDR.Status.notEqual()}\r\n" +
-                      $"AND {db.tbl.AdicionalDR.TipoAdc.equal()}";
+            db.where = $"{SqlFilter.notEqual(() => db.tbl.Status)} \r\n" +
+                      $"AND {SqlFilter.notEqual(() => db.tbl.AdicionalDR.Status)}\r\n" +
+                      $"AND {SqlFilter.equal(() => db.tbl.AdicionalDR.TipoAdc)}";
             db.param = new System.Collections.Generic.List<System.Data.SqlClient.SqlParameter>(
-                                new[] { DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.Status.get(), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt()),
-                                        DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.AdicionalDR.Status.get(), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt()),
-                                        DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.AdicionalDR.TipoAdc.get(), System.Data.SqlDbType.Int, Adicional.MODELO_ADICIONAL.MIX.toInt())
+                                new[] { DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt()),
+                                        DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.AdicionalDR.Status), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt()),
+                                        DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.AdicionalDR.TipoAdc), System.Data.SqlDbType.Int, Adicional.MODELO_ADICIONAL.MIX.toInt())
                             });
 
             if (nome.isNotEmpty())
@@ -643,38 +644,38 @@ namespace BLL
                 if (nome.StartsWith("*"))
                 {
                     List<string> parametros = nome.ToUpper().Substring(1).Split('*').ToList();
-                    string concat = $"CONCAT({db.tbl.ClasseDR.Nome.tableAndField()},{db.tbl.SubclasseDR.Nome.tableAndField()},{db.tbl.GrupoDR.Nome.tableAndField()},{db.tbl.FamiliaDR.Nome.tableAndField()})";
-                    db.where += $" AND ({db.tbl.ClasseDR.Nome.likeAll(parametros, concat: concat)})";
+                    string concat = $"CONCAT({SqlField.tableAndField(() => db.tbl.ClasseDR.Nome)},{SqlField.tableAndField(() => db.tbl.SubclasseDR.Nome)},{SqlField.tableAndField(() => db.tbl.GrupoDR.Nome)},{SqlField.tableAndField(() => db.tbl.FamiliaDR.Nome)})";
+                    db.where += $" AND ({SqlFilter.likeAll(() => db.tbl.ClasseDR.Nome, parametros, concat: concat)})";
                 }
                 else
                 {
-                    db.where += $" AND (({db.tbl.ClasseDR.Nome.like()}) \r\n" +
-                                      $"OR ({db.tbl.SubclasseDR.Nome.like()})\r\n" +
-                                      $"OR ({db.tbl.GrupoDR.Nome.like()})\r\n" +
-                                      $"OR ({db.tbl.FamiliaDR.Nome.like()})\r\n" +
-                                      $"OR ({db.tbl.SetorDR.Nome.like()}))";
+                    db.where += $" AND (({SqlFilter.like(() => db.tbl.ClasseDR.Nome)}) \r\n" +
+                                      $"OR ({SqlFilter.like(() => db.tbl.SubclasseDR.Nome)})\r\n" +
+                                      $"OR ({SqlFilter.like(() => db.tbl.GrupoDR.Nome)})\r\n" +
+                                      $"OR ({SqlFilter.like(() => db.tbl.FamiliaDR.Nome)})\r\n" +
+                                      $"OR ({SqlFilter.like(() => db.tbl.SetorDR.Nome)}))";
                 }
 
                 // The prefix parameters are bound in both branches, with "%" appended to the raw
                 // text.
-                db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.ClasseDR.Nome.get(), System.Data.SqlDbType.VarChar, nome + "%"));
-                db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.SubclasseDR.Nome.get(), System.Data.SqlDbType.VarChar, nome + "%"));
-                db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.GrupoDR.Nome.get(), System.Data.SqlDbType.VarChar, nome + "%"));
-                db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.FamiliaDR.Nome.get(), System.Data.SqlDbType.VarChar, nome + "%"));
-                db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.SetorDR.Nome.get(), System.Data.SqlDbType.VarChar, nome + "%"));
+                db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.ClasseDR.Nome), System.Data.SqlDbType.VarChar, nome + "%"));
+                db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.SubclasseDR.Nome), System.Data.SqlDbType.VarChar, nome + "%"));
+                db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.GrupoDR.Nome), System.Data.SqlDbType.VarChar, nome + "%"));
+                db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.FamiliaDR.Nome), System.Data.SqlDbType.VarChar, nome + "%"));
+                db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.SetorDR.Nome), System.Data.SqlDbType.VarChar, nome + "%"));
             }
 
-            db.groupby = db.tbl.Ide.tableAndField() + @",
-                            " + db.tbl.ClasseDR.Nome.tableAndField() + @",
-                            " + db.tbl.SubclasseDR.Nome.tableAndField() + @",
-                            " + db.tbl.GrupoDR.Nome.tableAndField() + @",
-                            " + db.tbl.FamiliaDR.Nome.tableAndField() + @",
-                            " + db.tbl.SetorDR.Nome.tableAndField();
+            db.groupby = SqlField.tableAndField(() => db.tbl.Ide) + @",
+                            " + SqlField.tableAndField(() => db.tbl.ClasseDR.Nome) + @",
+                            " + SqlField.tableAndField(() => db.tbl.SubclasseDR.Nome) + @",
+                            " + SqlField.tableAndField(() => db.tbl.GrupoDR.Nome) + @",
+                            " + SqlField.tableAndField(() => db.tbl.FamiliaDR.Nome) + @",
+                            " + SqlField.tableAndField(() => db.tbl.SetorDR.Nome);
 
             db.skip = skip;
             // Page size comes from the logged-in user's line setting, not from the caller.
             db.take = Login.get.User.Linhas;
-            db.orderby = order_by.isEmpty() ? (db.tbl.ClasseDR.Nome.ascending() ?? "") : order_by;
+            db.orderby = order_by.isEmpty() ? (SqlOrderBy.ascending(() => db.tbl.ClasseDR.Nome) ?? "") : order_by;
 
             return db.listJoinAdicional();
         }
@@ -694,9 +695,9 @@ namespace BLL
                         " + DALCore.Databases.SqlRecords.SqlJoin.leftJoin((db.tbl.FamiliaDR.TABLE_ALIAS), (() => db.tbl.Familia__Ide), (() => db.tbl.FamiliaDR.Ide), "") + @"                        
                         " + DALCore.Databases.SqlRecords.SqlJoin.leftJoin((db.tbl.SetorDR.TABLE_ALIAS), (() => db.tbl.Setor__Ide), (() => db.tbl.SetorDR.Ide), "") + @"
                         ";
-            db.where = db.tbl.Ide.inForGuid(adicionais.Select(i => i.ClassificacaoMercadologica__Ide).ToList()) + @" AND 
-                          " + db.tbl.Status.notEqual();
-            db.param.AddRange(new[] { DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.Status.get(), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt()) });
+            db.where = SqlFilter.inForGuid(() => db.tbl.Ide, adicionais.Select(i => i.ClassificacaoMercadologica__Ide).ToList()) + @" AND 
+                          " + SqlFilter.notEqual(() => db.tbl.Status);
+            db.param.AddRange(new[] { DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt()) });
 
             return db.listJoin((db.tbl).buildIndexJoinAdicionalWithoutAlias, (db.tbl).fillJoinAdicional);
         }
@@ -708,10 +709,10 @@ namespace BLL
             if (ListGeneric.isEmpty<Guid>(ideClassificacaoMercadologica)) return new List<Classificacao_Mercadologica>();
 
             var db = new DAL.Classificacao_MercadologicaDAL();
-            db.where = $"{db.tbl.Ide.inForGuid(ideClassificacaoMercadologica)} AND\r\n" +
-                      $"{db.tbl.Status.notEqual()}";
+            db.where = $"{SqlFilter.inForGuid(() => db.tbl.Ide, ideClassificacaoMercadologica)} AND\r\n" +
+                      $"{SqlFilter.notEqual(() => db.tbl.Status)}";
             db.param = new System.Collections.Generic.List<System.Data.SqlClient.SqlParameter>(
-                                new[] { DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.Status.get(), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt()) });
+                                new[] { DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt()) });
 
             return db.list();
         }
@@ -831,10 +832,10 @@ namespace BLL
             if (ListGeneric.isEmpty<Guid>(listClassificacoes)) return new List<Classificacao_Mercadologica>();
 
             var db = new DAL.Classificacao_MercadologicaDAL();
-            db.where = $"{db.tbl.Ide.inForGuid(listClassificacoes)} AND\r\n" +
-                      $"{db.tbl.Status.notEqual()}";
+            db.where = $"{SqlFilter.inForGuid(() => db.tbl.Ide, listClassificacoes)} AND\r\n" +
+                      $"{SqlFilter.notEqual(() => db.tbl.Status)}";
             db.param = new System.Collections.Generic.List<System.Data.SqlClient.SqlParameter>(
-                                new[] { DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.Status.get(), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt()) });
+                                new[] { DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt()) });
 
             return db.list();
         }

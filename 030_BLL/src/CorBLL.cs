@@ -5,6 +5,7 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 using Util.Extensions;
+using DALCore.Databases.SqlRecords;
 
 namespace BLL
 {
@@ -31,11 +32,11 @@ namespace BLL
         public static bool valNotExists(Cor obj)
         {
             CorDAL db = new CorDAL();
-            db._where = $@"{db.tbl.Ide.equal()}";
+            db._where = $@"{SqlFilter.equal(() => db.tbl.Ide)}";
 
             db._param = new List<System.Data.SqlClient.SqlParameter>
             {
-                DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.Ide.get(), System.Data.SqlDbType.UniqueIdentifier, obj.Ide)
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), System.Data.SqlDbType.UniqueIdentifier, obj.Ide)
             };
             return db.notExists();
         }
@@ -110,35 +111,35 @@ namespace BLL
         public static int nextCodigo()
         {
             CorDAL db = new CorDAL();
-            db._field = $@"{db.tbl.Codigo.tableAndField()}";
-            db._where = $@"({db.tbl.Status.notEqual()})";
+            db._field = $@"{SqlField.tableAndField(() => db.tbl.Codigo)}";
+            db._where = $@"({SqlFilter.notEqual(() => db.tbl.Status)})";
             db._param = new List<System.Data.SqlClient.SqlParameter>
             {
-                DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.Status.get(), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt())
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt())
             };
             return db.getLast() + 1;
         }
         public static Cor get(int pk)
         {
             CorDAL db = new CorDAL();
-            db._where = $@"({db.tbl.Codigo.equal()}) AND
-                          ({db.tbl.Status.notEqual()})";
+            db._where = $@"({SqlFilter.equal(() => db.tbl.Codigo)}) AND
+                          ({SqlFilter.notEqual(() => db.tbl.Status)})";
             db._param = new List<System.Data.SqlClient.SqlParameter>
             {
-                DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.Codigo.get(), System.Data.SqlDbType.Int, pk),
-                DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.Status.get(), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt())
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo), System.Data.SqlDbType.Int, pk),
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt())
             };
             return db.get();
         }
         public static Cor get(Guid ide)
         {
             CorDAL db = new CorDAL();
-            db._where = $@"{db.tbl.Ide.equal()} AND
-                          {db.tbl.Status.notEqual()}";
+            db._where = $@"{SqlFilter.equal(() => db.tbl.Ide)} AND
+                          {SqlFilter.notEqual(() => db.tbl.Status)}";
             db._param = new List<System.Data.SqlClient.SqlParameter>
             {
-                DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.Ide.get(), System.Data.SqlDbType.UniqueIdentifier, ide),
-                DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.Status.get(), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt())
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), System.Data.SqlDbType.UniqueIdentifier, ide),
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt())
             };
             return db.get();
         }
@@ -146,14 +147,14 @@ namespace BLL
         public static List<Cor> list(string search_criteria, string order_by = null, int skip = 0, int take = 0)
         {
             CorDAL db = new CorDAL();
-            db._where = $@"({db.tbl.Status.notEqual()})";
+            db._where = $@"({SqlFilter.notEqual(() => db.tbl.Status)})";
             // A caller's ordering is only used when it contains word characters, dots, brackets,
             // spaces and commas. Anything else falls back to ascending by Codigo.
-            db._orderby = string.IsNullOrEmpty(order_by) || !System.Text.RegularExpressions.Regex.IsMatch(order_by, @"^[\w\.\[\]\s,]+$") ? $@"{db.tbl.Codigo.ascending()}" : order_by;
+            db._orderby = string.IsNullOrEmpty(order_by) || !System.Text.RegularExpressions.Regex.IsMatch(order_by, @"^[\w\.\[\]\s,]+$") ? $@"{SqlOrderBy.ascending(() => db.tbl.Codigo)}" : order_by;
 
             db._param = new List<System.Data.SqlClient.SqlParameter>();
 
-            db._param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.Status.get(), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt()));
+            db._param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt()));
 
             if (search_criteria.isNotEmpty())
             {
@@ -162,15 +163,15 @@ namespace BLL
                 if (search_criteria.Substring(0, 1).Equals("*"))
                 {
                     List<string> criteria = search_criteria.ToUpper().Substring(1).Split('*').ToList();
-                    db._where += $@" AND (({db.tbl.Nome.likeAll(criteria, true)}) OR ({db.tbl.Codigo.likeAll(criteria)}))";
+                    db._where += $@" AND (({SqlFilter.likeAll(() => db.tbl.Nome, criteria, true)}) OR ({SqlFilter.likeAll(() => db.tbl.Codigo, criteria)}))";
                 }
                 else
                 {
-                    db._where += $@" AND (({db.tbl.Nome.like()}) OR ({db.tbl.Codigo.like()}))";
+                    db._where += $@" AND (({SqlFilter.like(() => db.tbl.Nome)}) OR ({SqlFilter.like(() => db.tbl.Codigo)}))";
                     // Without an asterisk, this is a prefix match on name or code. For example,
                     // "12" matches codes 12, 120 and 1234.
-                    db._param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.Nome.get(), System.Data.SqlDbType.VarChar, search_criteria + "%"));
-                    db._param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.Codigo.get(), System.Data.SqlDbType.VarChar, search_criteria + "%"));
+                    db._param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.Nome), System.Data.SqlDbType.VarChar, search_criteria + "%"));
+                    db._param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo), System.Data.SqlDbType.VarChar, search_criteria + "%"));
                 }
             }
             // skip and take default to 0. What a take of 0 returns is up to listOrderByPagination.
@@ -184,11 +185,11 @@ namespace BLL
             CorDAL db = new CorDAL();
             // Status is not filtered here, so colours deleted within the sync date range are also
             // returned for synchronisation.
-            db._where = $@"{db.tbl.DataAlteracao.between("IN", "FN")}";
+            db._where = $@"{SqlFilter.between(() => db.tbl.DataAlteracao, null, "IN", "FN")}";
             db._param = new List<System.Data.SqlClient.SqlParameter>
             {
-                DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.DataAlteracao.get("IN"), System.Data.SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate),
-                DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.DataAlteracao.get("FN"), System.Data.SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate)
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, "IN"), System.Data.SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate),
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, "FN"), System.Data.SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate)
             };
             return db.list();
         }
@@ -199,11 +200,11 @@ namespace BLL
             // clause.
             if (listCor.isEmpty()) return new List<Cor>();
             CorDAL db = new CorDAL();
-            db._where = $@"{db.tbl.Codigo.inForInt(listCor)} AND
-                          {db.tbl.Status.notEqual()}";
+            db._where = $@"{SqlFilter.inForInt(() => db.tbl.Codigo, listCor)} AND
+                          {SqlFilter.notEqual(() => db.tbl.Status)}";
             db._param = new List<System.Data.SqlClient.SqlParameter>
             {
-                DALCore.Databases.SqlRecords.SqlDbParameter.create(db.tbl.Status.get(), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt())
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt())
             };
             return db.list();
         }

@@ -5,6 +5,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Net.Http;
 using System.Net.Http.Headers;
+using DALCore.Databases.SqlRecords;
 
 namespace BLL
 {

@@ -8,6 +8,7 @@ using System.Data.SqlClient;
 using System.Windows.Forms;
 using Util;
 using Util.Exceptions;
+using DALCore.Databases.SqlRecords;
 
 namespace BLL
 {

@@ -79,8 +79,8 @@ namespace BLL
         public static bool valNotExists(ProdutoVariacao obj)
         {
             var db = new ProdutoVariacaoDAL();
-            db.where = $"({db.tbl.Ide.equal()})";
-            db.param = new List<SqlParameter> { db.tbl.Ide.get().create(SqlDbType.UniqueIdentifier, obj.Ide) };
+            db.where = $"({SqlFilter.equal(() => db.tbl.Ide)})";
+            db.param = new List<SqlParameter> { SqlFilter.get(() => db.tbl.Ide).create(SqlDbType.UniqueIdentifier, obj.Ide) };
 
             return db.notExists();
         }
@@ -88,9 +88,9 @@ namespace BLL
         public static bool isFilho(List<Guid> produtoIdes)
         {
             var db = new ProdutoVariacaoDAL();
-            db.where = $@"({db.tbl.ProdutoFilho__Ide.inForGuid(produtoIdes)}) AND
-                          ({db.tbl.Status.notEqual()})";
-            db.param = new List<SqlParameter> { db.tbl.Status.get().create(SqlDbType.Int, Registro.Status.NA_ExcluidoPeloUsuario.toInt()) };
+            db.where = $@"({SqlFilter.inForGuid(() => db.tbl.ProdutoFilho__Ide, produtoIdes)}) AND
+                          ({SqlFilter.notEqual(() => db.tbl.Status)})";
+            db.param = new List<SqlParameter> { SqlFilter.get(() => db.tbl.Status).create(SqlDbType.Int, Registro.Status.NA_ExcluidoPeloUsuario.toInt()) };
 
             return db.exists();
         }
@@ -225,13 +225,13 @@ namespace BLL
             db.select = db.tbl.selectForVariante() ?? "";
             db.join = db.tbl.joinForVariante() ?? "";
 
-            db.where = $@"{db.tbl.ProdutoVariante__Ide.equal()} AND
-                          {db.tbl.Status.notEqual()}";
+            db.where = $@"{SqlFilter.equal(() => db.tbl.ProdutoVariante__Ide)} AND
+                          {SqlFilter.notEqual(() => db.tbl.Status)}";
 
             db.param = new List<SqlParameter>
             {
-                db.tbl.ProdutoVariante__Ide.get().create(SqlDbType.UniqueIdentifier, ideVariante),
-                db.tbl.Status.get().create(SqlDbType.Int, Registro.Status.NA_ExcluidoPeloUsuario.toInt()),
+                SqlFilter.get(() => db.tbl.ProdutoVariante__Ide).create(SqlDbType.UniqueIdentifier, ideVariante),
+                SqlFilter.get(() => db.tbl.Status).create(SqlDbType.Int, Registro.Status.NA_ExcluidoPeloUsuario.toInt()),
             };
 
             return db.listJoinForProdutoVariacao();
@@ -243,11 +243,11 @@ namespace BLL
             db.select = db.tbl.selectForVariante() ?? "";
             db.join = db.tbl.joinForVariante() ?? "";
 
-            db.where = $@"{db.tbl.Status.notEqual()}" ?? "";
+            db.where = $@"{SqlFilter.notEqual(() => db.tbl.Status)}" ?? "";
 
             db.param = new List<SqlParameter>
             {
-                db.tbl.Status.get().create(SqlDbType.Int, Registro.Status.NA_ExcluidoPeloUsuario.toInt()),
+                SqlFilter.get(() => db.tbl.Status).create(SqlDbType.Int, Registro.Status.NA_ExcluidoPeloUsuario.toInt()),
             };
 
             return db.listJoinForProdutoVariacao();
@@ -261,18 +261,18 @@ namespace BLL
 
             // The alias "Filho" refers to the child product's table; both the link and the child
             // product must not be user-deleted.
-            db.where = $@"{db.tbl.ProdutoVariante__Ide.equal()} AND
-                          {db.tbl.Status.notEqual()} AND
-                          {db.tbl.produtoCoreDR.Status.notEqual("Filho")}";
+            db.where = $@"{SqlFilter.equal(() => db.tbl.ProdutoVariante__Ide)} AND
+                          {SqlFilter.notEqual(() => db.tbl.Status)} AND
+                          {SqlFilter.notEqual(() => db.tbl.produtoCoreDR.Status, "Filho")}";
 
             db.param = new List<SqlParameter>
             {
-                db.tbl.ProdutoVariante__Ide.get().create(SqlDbType.UniqueIdentifier, ideVariante),
-                db.tbl.Status.get().create(SqlDbType.Int, Registro.Status.NA_ExcluidoPeloUsuario.toInt()),
+                SqlFilter.get(() => db.tbl.ProdutoVariante__Ide).create(SqlDbType.UniqueIdentifier, ideVariante),
+                SqlFilter.get(() => db.tbl.Status).create(SqlDbType.Int, Registro.Status.NA_ExcluidoPeloUsuario.toInt()),
 
-                db.tbl.ProdutoPrecoCoreDR.TabelaPreco__Ide.asTableAndField().create(SqlDbType.UniqueIdentifier, ideTabelaPreco),
-                db.tbl.ProdutoPrecoCoreDR.Status.asTableAndField().create(SqlDbType.Int, Registro.Status.NA_ExcluidoPeloUsuario.toInt()),
-                db.tbl.produtoCoreDR.Status.get("Filho").create(SqlDbType.Int, Registro.Status.NA_ExcluidoPeloUsuario.toInt()),
+                SqlField.asTableAndField(() => db.tbl.ProdutoPrecoCoreDR.TabelaPreco__Ide).create(SqlDbType.UniqueIdentifier, ideTabelaPreco),
+                SqlField.asTableAndField(() => db.tbl.ProdutoPrecoCoreDR.Status).create(SqlDbType.Int, Registro.Status.NA_ExcluidoPeloUsuario.toInt()),
+                SqlFilter.get(() => db.tbl.produtoCoreDR.Status, "Filho").create(SqlDbType.Int, Registro.Status.NA_ExcluidoPeloUsuario.toInt()),
             };
 
             if (nome.isNotEmpty())
@@ -284,38 +284,38 @@ namespace BLL
                 {
                     // Split can produce empty tags, for example from "**" or a trailing "*".
                     var tags = nome.ToUpper().Substring(1).Split('*').ToList();
-                    db.where = $"{db.where} AND (({db.tbl.produtoCoreDR.Nome.likeAll(tags, true, "Filho", "", isAndOperator: true)}) OR ({db.tbl.produtoCoreDR.Codigo.likeAll(tags, false, "Filho", "", isAndOperator: true)}))";
+                    db.where = $"{db.where} AND (({SqlFilter.likeAll(() => db.tbl.produtoCoreDR.Nome, tags, true, "Filho", "", isAndOperator: true)}) OR ({SqlFilter.likeAll(() => db.tbl.produtoCoreDR.Codigo, tags, false, "Filho", "", isAndOperator: true)}))";
                 }
                 else
                 {
-                    db.where = $"{db.where} AND (({db.tbl.produtoCoreDR.Nome.like("Filho")}) OR ({ db.tbl.produtoCoreDR.Codigo.like("Filho")}))";
-                    db.param.Add(db.tbl.produtoCoreDR.Nome.get("Filho").create(SqlDbType.VarChar, nome + "%"));
-                    db.param.Add(db.tbl.produtoCoreDR.Codigo.get("Filho").create(SqlDbType.VarChar, nome + "%"));
+                    db.where = $"{db.where} AND (({SqlFilter.like(() => db.tbl.produtoCoreDR.Nome, "Filho")}) OR ({ SqlFilter.like(() => db.tbl.produtoCoreDR.Codigo, "Filho")}))";
+                    db.param.Add(SqlFilter.get(() => db.tbl.produtoCoreDR.Nome, "Filho").create(SqlDbType.VarChar, nome + "%"));
+                    db.param.Add(SqlFilter.get(() => db.tbl.produtoCoreDR.Codigo, "Filho").create(SqlDbType.VarChar, nome + "%"));
                 }
             }
 
             // An empty Guid means no filter for that variation slot.
             if (tipoVariacao1.isNotEmpty())
             {
-                db.where = $"{db.where} AND {db.tbl.Variacao1__Ide.equal()} ";
-                db.param.Add(db.tbl.Variacao1__Ide.get().create(SqlDbType.UniqueIdentifier, tipoVariacao1));
+                db.where = $"{db.where} AND {SqlFilter.equal(() => db.tbl.Variacao1__Ide)} ";
+                db.param.Add(SqlFilter.get(() => db.tbl.Variacao1__Ide).create(SqlDbType.UniqueIdentifier, tipoVariacao1));
             }
 
             if (tipoVariacao2.isNotEmpty())
             {
-                db.where = $"{db.where} AND {db.tbl.Variacao2__Ide.equal()} ";
-                db.param.Add(db.tbl.Variacao2__Ide.get().create(SqlDbType.UniqueIdentifier, tipoVariacao2));
+                db.where = $"{db.where} AND {SqlFilter.equal(() => db.tbl.Variacao2__Ide)} ";
+                db.param.Add(SqlFilter.get(() => db.tbl.Variacao2__Ide).create(SqlDbType.UniqueIdentifier, tipoVariacao2));
             }
 
             if (tipoVariacao3.isNotEmpty())
             {
-                db.where = $"{db.where} AND {db.tbl.Variacao3__Ide.equal()} ";
-                db.param.Add(db.tbl.Variacao3__Ide.get().create(SqlDbType.UniqueIdentifier, tipoVariacao3));
+                db.where = $"{db.where} AND {SqlFilter.equal(() => db.tbl.Variacao3__Ide)} ";
+                db.param.Add(SqlFilter.get(() => db.tbl.Variacao3__Ide).create(SqlDbType.UniqueIdentifier, tipoVariacao3));
             }
 
             // A caller-supplied order_by is used as given; by default the child product name is
             // sorted ascending.
-            db.orderby = !order_by.isEmpty() ? order_by : db.tbl.produtoCoreDR.Nome.ascending() ?? "";
+            db.orderby = !order_by.isEmpty() ? order_by : SqlOrderBy.ascending(() => db.tbl.produtoCoreDR.Nome) ?? "";
 
             db.skip = skip;
             // take of 0 is passed through as is; its meaning depends on the DAL.
@@ -329,13 +329,13 @@ namespace BLL
             var db = new ProdutoVariacaoDAL();
 
             // The sync window is read from BridgeBLL.DateRangeToSync at call time.
-            db.where = $@"{db.tbl.DataAlteracao.between(null, "IN", "FN")} AND
-                          {db.tbl.Status.notEqual()}";
+            db.where = $@"{SqlFilter.between(() => db.tbl.DataAlteracao, null, "IN", "FN")} AND
+                          {SqlFilter.notEqual(() => db.tbl.Status)}";
             db.param = new List<SqlParameter>
             {
-                db.tbl.DataAlteracao.get("IN").create(SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate),
-                db.tbl.DataAlteracao.get("FN").create(SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate),
-                db.tbl.Status.get().create(SqlDbType.Int, Registro.Status.NA_ExcluidoPeloUsuario.toInt()),
+                SqlFilter.get(() => db.tbl.DataAlteracao, "IN").create(SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate),
+                SqlFilter.get(() => db.tbl.DataAlteracao, "FN").create(SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate),
+                SqlFilter.get(() => db.tbl.Status).create(SqlDbType.Int, Registro.Status.NA_ExcluidoPeloUsuario.toInt()),
             };
 
             return db.list();
@@ -354,14 +354,14 @@ namespace BLL
         public static bool isVariacaoByProdutoIde(Guid produtoIde)
         {
             var db = new ProdutoVariacaoDAL();
-            db.where = $@"({db.tbl.ProdutoFilho__Ide.equal()}) AND
-                          ({db.tbl.Status.notEqual()})";
+            db.where = $@"({SqlFilter.equal(() => db.tbl.ProdutoFilho__Ide)}) AND
+                          ({SqlFilter.notEqual(() => db.tbl.Status)})";
             // The parameter order differs from the where clause; the parameters are matched by
             // name.
             db.param = new List<SqlParameter>
             {
-                db.tbl.Status.get().create(SqlDbType.Int, Registro.Status.NA_ExcluidoPeloUsuario.toInt()),
-                db.tbl.ProdutoFilho__Ide.get().create(SqlDbType.UniqueIdentifier, produtoIde),
+                SqlFilter.get(() => db.tbl.Status).create(SqlDbType.Int, Registro.Status.NA_ExcluidoPeloUsuario.toInt()),
+                SqlFilter.get(() => db.tbl.ProdutoFilho__Ide).create(SqlDbType.UniqueIdentifier, produtoIde),
             };
             return db.exists();
         }
@@ -370,13 +370,13 @@ namespace BLL
         public static bool hasVariacao(Guid ideVariante)
         {
             var db = new ProdutoVariacaoDAL();
-            db.where = $@"{db.tbl.ProdutoVariante__Ide.equal()} AND
-                          {db.tbl.Status.notEqual()}";
+            db.where = $@"{SqlFilter.equal(() => db.tbl.ProdutoVariante__Ide)} AND
+                          {SqlFilter.notEqual(() => db.tbl.Status)}";
 
             db.param = new List<SqlParameter>
             {
-                db.tbl.ProdutoVariante__Ide.get().create(SqlDbType.UniqueIdentifier, ideVariante),
-                db.tbl.Status.get().create(SqlDbType.Int, Registro.Status.NA_ExcluidoPeloUsuario.toInt()),
+                SqlFilter.get(() => db.tbl.ProdutoVariante__Ide).create(SqlDbType.UniqueIdentifier, ideVariante),
+                SqlFilter.get(() => db.tbl.Status).create(SqlDbType.Int, Registro.Status.NA_ExcluidoPeloUsuario.toInt()),
             };
 
             return db.exists();

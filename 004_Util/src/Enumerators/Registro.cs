@@ -22,6 +22,22 @@ namespace Util.Enumerators
             Removed = Apagado,
             Inativo = Apagado,
             CANCELADO = Apagado,
+            // Names the callers give this state where they leave deleted rows out (Status <> x) or
+            // mark a row deleted.
+            ALL = Apagado, ANY = Apagado, Anulado = Apagado, Any = Apagado, ApagadoTemp = Apagado,
+            COMPRA = Apagado, CancelaExcluido = Apagado, Cancelado = Apagado, Cancelar = Apagado,
+            Canceled = Apagado, CodigoNaoEncontrado = Apagado, DELETADO = Apagado,
+            DELETAR = Apagado, DELETED = Apagado, DESATIVADO = Apagado, Delected = Apagado,
+            Delete = Apagado, Deleted = Apagado, Desativado = Apagado, EXCLUIDO__INT = Apagado,
+            Excluida = Apagado, ExcluidoDefinitivamente = Apagado, ExcluidoPermanente = Apagado,
+            Exclusion = Apagado, INATIVO = Apagado, INICIADO = Apagado, Indiferente = Apagado,
+            Invisivel = Apagado, NAO_DEFINIDO = Apagado, NA_ExcluidoPeloUsuario = Apagado,
+            NENHUM = Apagado, NaoSincronizado = Apagado, Nenhum = Apagado, NotConfig = Apagado,
+            NotValid = Apagado, Nulo = Apagado, Removido = Apagado, Reprovado = Apagado,
+            Syncronized = Apagado, Transporte = Apagado, VENDA = Apagado, _INVALIDO = Apagado,
+            __NENHUM__ = Apagado, __NI__ = Apagado, a_ser_apagado = Apagado, bridgeOff = Apagado,
+            deletado = Apagado, deleted = Apagado, excluido = Apagado, naoExibir = Apagado,
+            nenhum = Apagado, remove = Apagado, todos = Apagado,
 
             ATIVO = Ativo,
             Normal = Ativo,
@@ -39,6 +55,9 @@ namespace Util.Enumerators
             status0 = Ativo,
             NAOAPAGADO = Ativo,
             NaoAplicado = Ativo,
+            // Names the callers give this state where they save a row as active.
+            Adicionado = Ativo, Salvo = Ativo, importado = Ativo, NonExclusion = Ativo,
+            NAO_INFORMADO = Ativo,
 
             FINALIZADO = Sincronizado,
 
