@@ -91,7 +91,11 @@ namespace Entity
             RecebiveisView,
             ContaPagarView,
             OrdemServicoView,
-            EntradaView
+            EntradaView,
+            Padrao = LAYOUT_TICKET,
+            PRODUTO = OrdemServicoView,
+            LayoutImpressaoField = PEDIDO,
+            EntradaViewField = EntradaView
         }
     }
 }

@@ -283,7 +283,8 @@ namespace Entity
             [Description("Cozinha")]
             COZINHA,
             [Description("Sorteio")]
-            Sorteio
+            Sorteio,
+            RECEBIVEL = RECEBIVEIS
         }
         
         public enum TIPO_IMPRESSAO_TICKET
@@ -298,7 +299,13 @@ namespace Entity
             GERAL_AND_COZINHA,
             PosDroid,
             Recebiveis,
-            Sorteio
+            Sorteio,
+            PDV = GERAL,
+            COMPLETO = GERAL,
+            NAO_FISCAL = GERAL,
+            Consumidor = GERAL,
+            SORTEIO = Sorteio,
+            TICKET_SORTEIO = Sorteio
         }
         
         public enum TIPO_PAGINACAO

@@ -196,6 +196,18 @@ namespace Entity
             [Description("Atacarejo - a partir de... por tempo")]ATACAREJO_A_PARTIR_POR_TEMPO = 5,
             [Description("Atacarejo - a cada... por tempo")]ATACAREJO_A_CADA_POR_TEMPO = 6,
             [Description("Leve e pague por tempo")]LEVE_PAGUE = 7,
+            SEM_PROMOCAO = NONE,
+            Sem_Promocao = NONE,
+            PERIODO_PROM = PROMOCAO_TEMPO,
+            PRECO = PROMOCAO_TEMPO,
+            Promocao_Etiqueta = PROMOCAO_TEMPO,
+            PorTempo = PROMOCAO_TEMPO,
+            PorQtde = PROMOCAO_QTDE,
+            AtacarejoAPartir = ATACAREJO_A_PARTIR,
+            AtacarejoCada = ATACAREJO_A_CADA,
+            AtacarejoPorTemporAPartir = ATACAREJO_A_PARTIR_POR_TEMPO,
+            AtacarejoPorTemporCada = ATACAREJO_A_CADA_POR_TEMPO,
+            LevePague = LEVE_PAGUE
         }
     }
 }
