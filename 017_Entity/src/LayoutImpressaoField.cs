@@ -451,6 +451,11 @@ namespace Entity
         /// This is a case-insensitive substring test. Any name containing "valor", "preco" or
         /// "total" gets two decimals, even if it is not numeric.
         /// </summary>
+        /// <summary>
+        /// The column header of a grid layout field: its text, else the name of the property it shows.
+        /// </summary>
+        public string getHeader_Text() => Texto.isNotEmpty() ? Texto : Property_Name;
+
         public string getDisplayFormat() => Nome.ToLower().Contains("valor") || Nome.ToLower().Contains("preco") || Nome.ToLower().Contains("total") ? "n2" : string.Empty;
 
         /// <summary>

@@ -318,7 +318,7 @@ namespace BLL
                         if(cest.Ide.isNotEmpty())
                             break;
 
-                        if (item.NCM.Split(';').Any(n => n.removeCaracteresExcetoOnlyNumero().Equals(ncmTratado)))
+                        if (item.NCM.Split(';').Any(n => n.filterChar().Equals(ncmTratado)))
                             cest = item;
                     }
 

@@ -601,7 +601,7 @@ namespace BLL
                     // The column number comes from the digits in the grid column name built in
                     // importProdutoDataTable, so "coluna12" gives 12. That makes it a direct index
                     // into each split row.
-                    int codigoColuna = colunas[i].removeCaracteresExcetoOnlyNumero().toInt();
+                    int codigoColuna = colunas[i].filterChar().toInt();
                     // If several columns are mapped to the same field, the last one wins. An
                     // unmapped field returns -1, and the per-field checks in the import skip those
                     // fields.

@@ -1985,7 +1985,7 @@ namespace BLL
         /// Brazil's 55 prefix is added unless the number starts with "+". Example: "(11)
         /// 91234-5678" gives "5511912345678".
         /// </summary>
-        private static string getNumeroCelular(string celular) => (celular.StartsWith("+") ? string.Empty : "55") + celular.removeCaracteresExcetoOnlyNumero();
+        private static string getNumeroCelular(string celular) => (celular.StartsWith("+") ? string.Empty : "55") + celular.filterChar();
 
         /// <summary>
         /// Busca e preenche o cliente. Se não encontra, cria e salva.

@@ -334,7 +334,7 @@ namespace BLL
                     Obrigatorio = !filter.StartsWith($"@{FilterCustomReport.OptionalParam}"),
                     Nome = filter.ToUpper(),
                     Label = formatFilterNome(filter),
-                    Tipo = filter.Contains("#") ? filter.Substring(filter.IndexOf("#") + 1).ToUpper().toEnumValue<FilterCustomReport.TipoParametro>() : FilterCustomReport.TipoParametro.STRING,
+                    Tipo = filter.Contains("#") ? filter.Substring(filter.IndexOf("#") + 1).ToUpper().toEnum<FilterCustomReport.TipoParametro>() : FilterCustomReport.TipoParametro.STRING,
                 });
             return filters;
         }

@@ -250,7 +250,7 @@ namespace BLL
             filial.Razao = filialViewModel.Nome;
             filial.Fantasia = filialViewModel.Fantasia;
             filial.CNPJ = filialViewModel.Cnpj;
-            filial.Inscricao_Estadual = filialViewModel.Ie.removeCaracteresExcetoOnlyNumero();
+            filial.Inscricao_Estadual = filialViewModel.Ie.filterChar();
             filial.Endereco = filialViewModel.Endereco;
             filial.Num = filialViewModel.Numero;
             filial.Comp = filialViewModel.Complemento;

@@ -1307,7 +1307,7 @@ namespace BLL
             Funcionario funcionario = getComPermissao(arq.Funcionario__Ide);
 
             PermissionValidatorBLL.valPermissao(Tela.PermiteAtivarLoginAutomatico, TipoPermissionEnumerator.Cadastro, funcionario);
-            startLogin(filial, funcionario, VersionMibeVio.version(), arq.Funcionario__Password.Descriptografar(), false, false, true, false, true, true);
+            startLogin(filial, funcionario, VersionMibeVio.version(), Crypto.Descriptografar(arq.Funcionario__Password), false, false, true, false, true, true);
         }
 
         public static void startLoginAutomaticoByPdv(bool sendAnalytics = false)
@@ -1317,7 +1317,7 @@ namespace BLL
             Funcionario funcionario = getComPermissao(arq.Funcionario__Ide);
 
             PermissionValidatorBLL.valPermissao(Tela.PermiteAtivarLoginAutomatico, TipoPermissionEnumerator.Cadastro, funcionario);
-            startLoginByPdv(filial, funcionario, VersionMibeVio.version(), arq.Funcionario__Password.Descriptografar(), sendAnalytics);
+            startLoginByPdv(filial, funcionario, VersionMibeVio.version(), Crypto.Descriptografar(arq.Funcionario__Password), sendAnalytics);
 
             if (!Login.get.PDV.SolicVendLimparTela)
                 Login.get.Garcom = funcionario;
@@ -1331,7 +1331,7 @@ namespace BLL
             ArqID arq = ArqID.readArqID("ArqID.txt");
             Funcionario funcionario = getComPermissao(arq.Funcionario__Ide);
 
-            if (!validSenhaNormal(funcionario, arq.Funcionario__Password.Descriptografar()))
+            if (!validSenhaNormal(funcionario, Crypto.Descriptografar(arq.Funcionario__Password)))
                 throw new ExceptionFP("Senha inválida");
 
             PermissionValidatorBLL.valPermissao(Tela.PermiteAtivarLoginAutomatico, TipoPermissionEnumerator.Cadastro, funcionario);

@@ -49,7 +49,7 @@ namespace BLL
 
                 for (int i = 0; i < campos.Count; i++)
                 {
-                    int idxColuna = colunas[i].removeCaracteresExcetoOnlyNumero().toInt();
+                    int idxColuna = colunas[i].filterChar().toInt();
 
                     if (campos[i].Equals(nomeCampo))
                         index = idxColuna;

@@ -34,6 +34,8 @@ namespace Util.Extensions
             return !value.isInteger();
         }
 
+        public static bool isEquals(this decimal valor, decimal novoValor) => valor.Equals(novoValor);
+
         public static bool isNotEquals(this decimal valor, decimal novoValor)
         {
             return !valor.Equals(novoValor);

@@ -128,7 +128,7 @@ namespace Util.Extensions
             };
         }
 
-        public static bool isDefinedBy<T>(string description)
+        public static bool isDefinedBy<T>(this string description)
         {
             var type = typeof(T);
             if (!type.IsEnum) throw new InvalidOperationException();

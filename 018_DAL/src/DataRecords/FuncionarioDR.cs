@@ -1,3 +1,7 @@
+using System.Linq.Expressions;
+using System.Data;
+using System.Collections.Generic;
+using System;
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
 using Entity;
@@ -12,6 +16,22 @@ namespace DAL.DataRecords
     /// </summary>
     public class FuncionarioDR : DALCore.DataRecords.FuncionarioCoreDR
     {
+        /// <summary>
+        /// The SQL fragments and parameters of this record's fields, as FuncionarioBLL builds its
+        /// queries (db.tbl.equal(() => db.tbl.Ide), db.tbl.param(...)): the same text SqlFilter,
+        /// SqlField, SqlOrderBy and SqlDbParameter give.
+        /// </summary>
+        public string equal<T>(Expression<Func<T>> campo) => SqlFilter.equal(campo);
+        public string notEqual<T>(Expression<Func<T>> campo) => SqlFilter.notEqual(campo);
+        public string equalOnlyField<T>(Expression<Func<T>> campo) => SqlFilter.equalOnlyField(campo);
+        public string like<T>(Expression<Func<T>> campo) => SqlFilter.like(campo);
+        public string likeAll<T>(Expression<Func<T>> campo, List<string> valores, bool ignoreAcentos = true) => SqlFilter.likeAll(campo, valores, ignoreAcentos);
+        public string inForGuid<T>(Expression<Func<T>> campo, IEnumerable<Guid> valores) => SqlFilter.inForGuid(campo, valores);
+        public string field<T>(Expression<Func<T>> campo) => SqlField.get(campo);
+        public string tableAndField<T>(Expression<Func<T>> campo) => SqlField.tableAndField(campo);
+        public string ascending<T>(Expression<Func<T>> campo) => SqlOrderBy.ascending(campo);
+        public SqlParameter param<T>(Expression<Func<T>> campo, SqlDbType tipo, object valor) => SqlDbParameter.create(SqlFilter.get(campo), tipo, valor);
+
         /// <summary>
         /// Call before fillForSearch on the same reader, since fill reads the column positions
         /// stored here.

@@ -40,10 +40,10 @@ namespace BLL.AnalisaTributacaoMethodTemplate
             if (regraNcm == null)
                 return;
 
-            var codCEST = regraNcm?.cest?.removeCaracteresExcetoOnlyNumero();
+            var codCEST = regraNcm?.cest?.filterChar();
 
             if (codCEST.isEmpty())
-                codCEST = grupoResponse?.cest?.removeCaracteresExcetoOnlyNumero();
+                codCEST = grupoResponse?.cest?.filterChar();
 
             var cest = CestBLL.getByCodigo(codCEST ?? string.Empty).Ide;
 
@@ -74,20 +74,20 @@ namespace BLL.AnalisaTributacaoMethodTemplate
                         // repeated run with unchanged data writes nothing. It is still marked as
                         // returned.
                         if (produto.ClasseImposto__Ide.isNotEquals(classeImposto.Ide)
-                            || (grupoResponse.ncm.removeCaracteresExcetoOnlyNumero().isNotEmpty()
-                                && !produto.NCM.removeCaracteresExcetoOnlyNumero().Equals(grupoResponse.ncm.removeCaracteresExcetoOnlyNumero()))
-                            || produto.CEST__Codigo.removeCaracteresExcetoOnlyNumero().isNotEquals(codCEST)
-                            || produto.CProdANP.removeCaracteresExcetoOnlyNumero().isNotEquals(grupoResponse.codANP.removeCaracteresExcetoOnlyNumero())
+                            || (grupoResponse.ncm.filterChar().isNotEmpty()
+                                && !produto.NCM.filterChar().Equals(grupoResponse.ncm.filterChar()))
+                            || produto.CEST__Codigo.filterChar().isNotEquals(codCEST)
+                            || produto.CProdANP.filterChar().isNotEquals(grupoResponse.codANP.filterChar())
                             || produto.NatRecPisCofins.isNotEquals(grupoResponse.piscofins.nri))
                         {
                             produto.ClasseImposto__Ide = classeImposto.Ide;
 
-                            if (grupoResponse.ncm.removeCaracteresExcetoOnlyNumero().isNotEmpty())
-                                produto.NCM = grupoResponse.ncm.removeCaracteresExcetoOnlyNumero();
+                            if (grupoResponse.ncm.filterChar().isNotEmpty())
+                                produto.NCM = grupoResponse.ncm.filterChar();
 
                             // Tests the group's CEST and not codCEST. A CEST that exists only in
                             // the UF rule updates the comparison above but is never assigned.
-                            if (grupoResponse.cest.removeCaracteresExcetoOnlyNumero().isNotEmpty())
+                            if (grupoResponse.cest.filterChar().isNotEmpty())
                             {
                                 // The cest variable is shared across the loop, so a CEST created
                                 // for the first product is reused for the rest.
@@ -97,9 +97,9 @@ namespace BLL.AnalisaTributacaoMethodTemplate
                                 produto.CEST = cest;
                             }
 
-                            if (grupoResponse.codANP.removeCaracteresExcetoOnlyNumero().isNotEmpty())
+                            if (grupoResponse.codANP.filterChar().isNotEmpty())
                             {
-                                produto.CProdANP = grupoResponse.codANP.removeCaracteresExcetoOnlyNumero();
+                                produto.CProdANP = grupoResponse.codANP.filterChar();
                                 // Any ANP code marks the product as fuel.
                                 produto.Produto_Especifico = Produto.PRODUTO_ESPECIFICO.COMBUSTIVEL.toInt();
                             }
@@ -158,11 +158,11 @@ namespace BLL.AnalisaTributacaoMethodTemplate
                     }
                     else
                     {
-                        string codCEST = grupoResponse?.cest?.removeCaracteresExcetoOnlyNumero();
+                        string codCEST = grupoResponse?.cest?.filterChar();
                         // This fallback reads the same field as the line above, so it never
                         // changes codCEST.
                         if (codCEST.isEmpty())
-                            codCEST = grupoResponse?.cest?.removeCaracteresExcetoOnlyNumero();
+                            codCEST = grupoResponse?.cest?.filterChar();
 
                         Guid cest = CestBLL.getByCodigo(codCEST ?? string.Empty).Ide;
 
@@ -217,18 +217,18 @@ namespace BLL.AnalisaTributacaoMethodTemplate
                             classeImposto = new ClasseImposto { Ide = classeImpostoGerada };
 
                         if (produto.ClasseImposto__Ide.isNotEquals(classeImposto.Ide)
-                            || (grupoResponse.ncm.removeCaracteresExcetoOnlyNumero().isNotEmpty()
-                                && !produto.NCM.removeCaracteresExcetoOnlyNumero().Equals(grupoResponse.ncm.removeCaracteresExcetoOnlyNumero()))
-                            || produto.CEST__Codigo.removeCaracteresExcetoOnlyNumero().isNotEquals(codCEST)
-                            || produto.CProdANP.removeCaracteresExcetoOnlyNumero().isNotEquals(grupoResponse.codANP.removeCaracteresExcetoOnlyNumero())
+                            || (grupoResponse.ncm.filterChar().isNotEmpty()
+                                && !produto.NCM.filterChar().Equals(grupoResponse.ncm.filterChar()))
+                            || produto.CEST__Codigo.filterChar().isNotEquals(codCEST)
+                            || produto.CProdANP.filterChar().isNotEquals(grupoResponse.codANP.filterChar())
                             || produto.NatRecPisCofins.isNotEquals(grupoResponse.piscofins.nri))
                         {
                             produto.ClasseImposto__Ide = classeImposto.Ide;
 
-                            if (grupoResponse.ncm.removeCaracteresExcetoOnlyNumero().isNotEmpty())
-                                produto.NCM = grupoResponse.ncm.removeCaracteresExcetoOnlyNumero();
+                            if (grupoResponse.ncm.filterChar().isNotEmpty())
+                                produto.NCM = grupoResponse.ncm.filterChar();
 
-                            if (grupoResponse.cest.removeCaracteresExcetoOnlyNumero().isNotEmpty())
+                            if (grupoResponse.cest.filterChar().isNotEmpty())
                             {
                                 if (cest.isEmpty())
                                     cest = BLL.Imendes.ImendesBLL.createCEST(codCEST, produto.NCM);
@@ -236,9 +236,9 @@ namespace BLL.AnalisaTributacaoMethodTemplate
                                 produto.CEST = cest;
                             }
 
-                            if (grupoResponse.codANP.removeCaracteresExcetoOnlyNumero().isNotEmpty())
+                            if (grupoResponse.codANP.filterChar().isNotEmpty())
                             {
-                                produto.CProdANP = grupoResponse.codANP.removeCaracteresExcetoOnlyNumero();
+                                produto.CProdANP = grupoResponse.codANP.filterChar();
                                 produto.Produto_Especifico = Produto.PRODUTO_ESPECIFICO.COMBUSTIVEL.toInt();
                             }
 

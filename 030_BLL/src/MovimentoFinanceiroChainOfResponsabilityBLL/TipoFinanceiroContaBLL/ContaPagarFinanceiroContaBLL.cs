@@ -28,7 +28,7 @@ namespace BLL.MovimentoFinanceiroChainOfResponsabilityBLL.TipoFinanceiroContaBLL
                 financeiroConta.Tipo_Recebimento = movimentoFinanceiro.Tipo_Recebimento;
                 // Freight lines always use the freight account; otherwise an account already set
                 // is kept, and only a zero code falls back to the default payables account.
-                financeiroConta.Plano_Conta = Plano_ContaBLL.get(movimentoFinanceiro.isFinalidadeFrete() ? movimentoFinanceiro.PlanoContaFrete__Codigo : financeiroConta.Plano_Conta.Codigo.isGreaterThanZero() ? financeiroConta.Plano_Conta.Codigo : Plano_Conta__Padrao.Contas_a_Pagar.toInt());
+                financeiroConta.Plano_Conta = PlanoConta1BLL.get(movimentoFinanceiro.isFinalidadeFrete() ? movimentoFinanceiro.PlanoContaFrete__Codigo : financeiroConta.Plano_Conta.Codigo.isGreaterThanZero() ? financeiroConta.Plano_Conta.Codigo : Plano_Conta__Padrao.Contas_a_Pagar.toInt());
                 financeiroConta.Centro_Custo__Ide = movimentoFinanceiro.CentroCusto__Ide;
                 financeiroConta.ConfirmacaoEntregue = movimentoFinanceiro.Entregue;
                 // A payable that arrives already settled is tied to this cash entry and stamped as

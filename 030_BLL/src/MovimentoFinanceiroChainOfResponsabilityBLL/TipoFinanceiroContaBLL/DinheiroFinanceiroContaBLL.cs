@@ -22,7 +22,7 @@ namespace BLL.MovimentoFinanceiroChainOfResponsabilityBLL.TipoFinanceiroContaBLL
                 financeiroConta.Tipo_Conta = TIPO_CONTA.DINHEIRO.toStringDescription();
                 // Freight uses the freight account; a zero account code falls back to the default
                 // cash account.
-                financeiroConta.Plano_Conta = Plano_ContaBLL.get(movimentoFinanceiro.isFinalidadeFrete() ? movimentoFinanceiro.PlanoContaFrete__Codigo : financeiroConta.Plano_Conta.Codigo.isGreaterThanZero() ? financeiroConta.Plano_Conta.Codigo : Plano_Conta__Padrao.Caixa.toInt());
+                financeiroConta.Plano_Conta = PlanoConta1BLL.get(movimentoFinanceiro.isFinalidadeFrete() ? movimentoFinanceiro.PlanoContaFrete__Codigo : financeiroConta.Plano_Conta.Codigo.isGreaterThanZero() ? financeiroConta.Plano_Conta.Codigo : Plano_Conta__Padrao.Caixa.toInt());
 
                 financeiroConta.Quitacao = DateTime.Now;
                 financeiroConta.Quitacao_Original = DateTime.Now;

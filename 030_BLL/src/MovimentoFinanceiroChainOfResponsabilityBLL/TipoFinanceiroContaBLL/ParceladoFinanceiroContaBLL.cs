@@ -22,7 +22,7 @@ namespace BLL.MovimentoFinanceiroChainOfResponsabilityBLL.TipoFinanceiroContaBLL
                 financeiroConta.Tipo_Conta = movimentoFinanceiro.Tipo_Parcelamento;
                 // Freight uses the freight account; a zero account code falls back to the default
                 // store-credit account.
-                financeiroConta.Plano_Conta = Plano_ContaBLL.get(movimentoFinanceiro.isFinalidadeFrete() ? movimentoFinanceiro.PlanoContaFrete__Codigo : financeiroConta.Plano_Conta.Codigo.isGreaterThanZero() ? financeiroConta.Plano_Conta.Codigo : Plano_Conta__Padrao.Credito_Loja.toInt());
+                financeiroConta.Plano_Conta = PlanoConta1BLL.get(movimentoFinanceiro.isFinalidadeFrete() ? movimentoFinanceiro.PlanoContaFrete__Codigo : financeiroConta.Plano_Conta.Codigo.isGreaterThanZero() ? financeiroConta.Plano_Conta.Codigo : Plano_Conta__Padrao.Credito_Loja.toInt());
                 if (movimentoFinanceiro.TokenBridge.isNotEmpty() && movimentoFinanceiro.TokenBridge.Equals(Bridge_ConfigBLL.getPrivateTokenBridgeGalnoViaForLogin()))
                     financeiroConta.TokenBridge = movimentoFinanceiro.TokenBridge;
                 // The current-account balance is not updated here.
