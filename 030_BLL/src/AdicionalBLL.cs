@@ -14,6 +14,7 @@ using Util.Enumerators;
 using BLL.Ifood;
 using Util.CustomClasses;
 using Util;
+using static Util.Enumerators.Registro;
 
 namespace BLL
 {

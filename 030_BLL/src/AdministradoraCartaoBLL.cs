@@ -16,6 +16,7 @@ using Util.Exceptions;
 using Util.Extensions;
 using FinanceiroContaEnumerators = Entity.Enumerators.FinanceiroContaEnumerators;
 using System.Data.SqlClient;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace BLL
 {

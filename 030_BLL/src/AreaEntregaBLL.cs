@@ -19,6 +19,7 @@ using static Util.Enumerators.Registro;
 using System.Windows.Forms;
 using Entity.Enumerators;
 using DevExpress.XtraPrinting.Native;
+using Util.Enumerators;
 
 namespace BLL
 {

@@ -55,14 +55,12 @@ namespace BLL
         /// <returns></returns>
         public static bool valNotExists(CampanhaPromocional obj)
         {
-            CampanhaPromocionalDAL db = new CampanhaPromocionalDAL
-            {
-                where = "(" + SqlFilter.equal(() => db.tbl.Ide) + ")",
-                param = new List<SqlParameter>
+            CampanhaPromocionalDAL db = new CampanhaPromocionalDAL();
+            db.where = "(" + SqlFilter.equal(() => db.tbl.Ide) + ")";
+            db.param = new List<SqlParameter>
                 {
                     SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, obj.Ide),
-                }
-            };
+                };
             return db.notExists();
         }
 
@@ -150,14 +148,12 @@ namespace BLL
         /// <returns></returns>
         public static CampanhaPromocional get(Guid pk, bool incluirProdutos = false)
         {
-            CampanhaPromocionalDAL db = new CampanhaPromocionalDAL
-            {
-                where = "(" + SqlFilter.equal(() => db.tbl.Ide) + ")",
-                param = new List<SqlParameter>
+            CampanhaPromocionalDAL db = new CampanhaPromocionalDAL();
+            db.where = "(" + SqlFilter.equal(() => db.tbl.Ide) + ")";
+            db.param = new List<SqlParameter>
                 {
                     SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, pk)
-                }
-            };
+                };
             return fillCampanhaComplete(db.get(), incluirProdutos);
         }
 
@@ -169,16 +165,14 @@ namespace BLL
         public static CampanhaPromocional getCampanhaAtivaByClasse(Guid ideClasse)
         {
             if (ideClasse.isEmpty()) return new CampanhaPromocional();
-            var db = new CampanhaPromocionalDAL
-            {
-                where = SqlFilter.equal(() => db.tbl.Classe__Ide) + @" AND
-                          "+ SqlFilter.equal(() => db.tbl.Encerrado),
-                param = new List<SqlParameter>()
+            var db = new CampanhaPromocionalDAL();
+            db.where = SqlFilter.equal(() => db.tbl.Classe__Ide) + @" AND
+                          "+ SqlFilter.equal(() => db.tbl.Encerrado);
+            db.param = new List<SqlParameter>()
                 {
                     SqlDbParameter.create(SqlFilter.get( () => db.tbl.Classe__Ide), SqlDbType.UniqueIdentifier, ideClasse),
                     SqlDbParameter.create(SqlFilter.get( () => db.tbl.Encerrado), SqlDbType.Bit, false)
-                }
-            };
+                };
 
             return fillCampanhaComplete(db.get(), false);
         }
@@ -192,12 +186,10 @@ namespace BLL
         {
             if (ideClasse.isEmpty()) return Guid.Empty;
 
-            var db = new CampanhaPromocionalDAL
-            {
-                field = SqlField.onlyField(() => db.tbl.Ide),
-                where = SqlFilter.equal(() => db.tbl.Classe__Ide) + @"
-                      AND " + SqlFilter.equal(() => db.tbl.Encerrado)
-            };
+            var db = new CampanhaPromocionalDAL();
+            db.field = SqlField.onlyField(() => db.tbl.Ide);
+            db.where = SqlFilter.equal(() => db.tbl.Classe__Ide) + @"
+                      AND " + SqlFilter.equal(() => db.tbl.Encerrado);
 
             db.param.Add(SqlDbParameter.create(SqlFilter.get( () => db.tbl.Classe__Ide), SqlDbType.UniqueIdentifier, ideClasse));
             db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Encerrado), SqlDbType.Bit, false));
@@ -217,13 +209,11 @@ namespace BLL
         /// <returns></returns>
         public static List<CampanhaPromocional> list(DateRangeVr periodo, string searchCriteria, int sequencia, string orderBy, int skip, int take)
         {
-            CampanhaPromocionalDAL db = new CampanhaPromocionalDAL()
-            {
-               select = $@"{ db.tbl.allFields() },
-                           { db.tbl.ClasseDR.allFields() }",
-               join = SqlJoin.join(SqlJoin.TIPO_JOIN.JOIN, db.tbl.ClasseDR.TABLE_ALIAS, () => db.tbl.Classe__Ide, () => db.tbl.ClasseDR.Ide, db.tbl.TABLE_ALIAS),
-               orderby = !string.IsNullOrEmpty(orderBy) ? orderBy : SqlOrderBy.descending(() => db.tbl.DataFn) ?? "",
-            };
+            CampanhaPromocionalDAL db = new CampanhaPromocionalDAL();
+            db.select = $@"{ db.tbl.allFields() },
+                           { db.tbl.ClasseDR.allFields() }";
+            db.join = SqlJoin.join(SqlJoin.TIPO_JOIN.JOIN, db.tbl.ClasseDR.TABLE_ALIAS, () => db.tbl.Classe__Ide, () => db.tbl.ClasseDR.Ide, db.tbl.TABLE_ALIAS);
+            db.orderby = !string.IsNullOrEmpty(orderBy) ? orderBy : SqlOrderBy.descending(() => db.tbl.DataFn) ?? "";
 
             if (periodo.isValidDates())
             {
@@ -332,20 +322,18 @@ namespace BLL
         /// <param name="campanha"></param>
         static void updateDataPromoces(CampanhaPromocional campanha)
         {
-            ProdutoPromocaoDAL db = new ProdutoPromocaoDAL()
-            {
-                field = $@"{ SqlFilter.equalOnlyField(() => db.tbl.DataIn) },
+            ProdutoPromocaoDAL db = new ProdutoPromocaoDAL();
+            db.field = $@"{ SqlFilter.equalOnlyField(() => db.tbl.DataIn) },
                           { SqlFilter.equalOnlyField(() => db.tbl.DataFn) },
-                          { SqlFilter.equalOnlyField(() => db.tbl.DataAlteracao) }",
-                where = SqlFilter.equalOnlyField(() => db.tbl.CampanhaPromocional__Ide),
-                param = new List<SqlParameter>()
+                          { SqlFilter.equalOnlyField(() => db.tbl.DataAlteracao) }";
+            db.where = SqlFilter.equalOnlyField(() => db.tbl.CampanhaPromocional__Ide);
+            db.param = new List<SqlParameter>()
                 {
                     SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataIn), SqlDbType.DateTime, campanha.Periodo.StartDate),
                     SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataFn), SqlDbType.DateTime, campanha.Periodo.EndDate),
                     SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao), SqlDbType.DateTime, DateTime.Now),
                     SqlDbParameter.create(SqlFilter.get(() => db.tbl.CampanhaPromocional__Ide), SqlDbType.UniqueIdentifier, campanha.Ide)
-                }
-            };
+                };
             db.updateField();
         }
 
@@ -377,13 +365,11 @@ namespace BLL
         {
             if (headerPromocoesToRemove.isEmpty()) return;
 
-            var db = new ProdutoPromocaoDAL()
-            {
-                field = $@"{ SqlFilter.equalOnlyField(() => db.tbl.Status) },
+            var db = new ProdutoPromocaoDAL();
+            db.field = $@"{ SqlFilter.equalOnlyField(() => db.tbl.Status) },
                            { SqlFilter.equalOnlyField(() => db.tbl.EncerradoCampanhaPromocional) },
-                           { SqlFilter.equalOnlyField(() => db.tbl.DataAlteracao) }",
-                where = SqlFilter.inForGuidOnlyField(() => db.tbl.IdentificadorDaPromocaoParaCampanhaPromocional, headerPromocoesToRemove)
-            };
+                           { SqlFilter.equalOnlyField(() => db.tbl.DataAlteracao) }";
+            db.where = SqlFilter.inForGuidOnlyField(() => db.tbl.IdentificadorDaPromocaoParaCampanhaPromocional, headerPromocoesToRemove);
 
             db.param = new List<SqlParameter>()
             {
@@ -403,21 +389,19 @@ namespace BLL
         {
             if (produtoIdesToRemove.isEmpty()) return;
 
-            var db = new ProdutoPromocaoDAL()
-            {
-                field = $@"{ SqlFilter.equalOnlyField(() => db.tbl.Status) },
+            var db = new ProdutoPromocaoDAL();
+            db.field = $@"{ SqlFilter.equalOnlyField(() => db.tbl.Status) },
                            { SqlFilter.equalOnlyField(() => db.tbl.DataAlteracao) },
-                           { SqlFilter.equalOnlyField(() => db.tbl.EncerradoCampanhaPromocional) }",
-                where = $@"{ SqlFilter.inForGuidOnlyField(() => db.tbl.Produto__Ide, produtoIdesToRemove) } AND
-                          { SqlFilter.equalOnlyField(() => db.tbl.CampanhaPromocional__Ide) }",
-                param = new List<SqlParameter>()
+                           { SqlFilter.equalOnlyField(() => db.tbl.EncerradoCampanhaPromocional) }";
+            db.where = $@"{ SqlFilter.inForGuidOnlyField(() => db.tbl.Produto__Ide, produtoIdesToRemove) } AND
+                          { SqlFilter.equalOnlyField(() => db.tbl.CampanhaPromocional__Ide) }";
+            db.param = new List<SqlParameter>()
                 {
                     SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Status.Cancelar.toInt()),
                     SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao), SqlDbType.DateTime, DateTime.Now),
                     SqlDbParameter.create(SqlFilter.get(() => db.tbl.CampanhaPromocional__Ide), SqlDbType.UniqueIdentifier, campanhaPromocionalIde),
                     SqlDbParameter.create(SqlFilter.get(() => db.tbl.EncerradoCampanhaPromocional), SqlDbType.Bit, encerrado)
-                }
-            };
+                };
             if (encerrado)
             {
                 db.where += " AND " + SqlFilter.notEqualOnlyField(() => db.tbl.Status, "apagar");
@@ -491,15 +475,13 @@ namespace BLL
         {
             if (Login.get.isNotSyncBridge() && Login.get.ModoBridge) return 0;
             
-            CampanhaPromocionalDAL db = new CampanhaPromocionalDAL()
-            {
-                where = "(" + SqlFilter.notEqual(() => db.tbl.Status) + ")",
-                field = SqlField.tableAndField(() => db.tbl.Sequencia) ?? "",
-                param = new List<SqlParameter>()
+            CampanhaPromocionalDAL db = new CampanhaPromocionalDAL();
+            db.where = "(" + SqlFilter.notEqual(() => db.tbl.Status) + ")";
+            db.field = SqlField.tableAndField(() => db.tbl.Sequencia) ?? "";
+            db.param = new List<SqlParameter>()
                 {
                     SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Status.Cancelar.toInt())
-                }
-            };
+                };
             return db.getLast() + 1;
         }
 
@@ -510,11 +492,9 @@ namespace BLL
         /// <returns></returns>
         internal static bool isCampanhaPadrao(Guid campanhaPromocional__Ide)
         {
-            CampanhaPromocionalDAL db = new CampanhaPromocionalDAL()
-            {
-                field = SqlField.onlyField(() => db.tbl.Tipo),
-                where = SqlFilter.equal(() => db.tbl.Ide),
-            };
+            CampanhaPromocionalDAL db = new CampanhaPromocionalDAL();
+            db.field = SqlField.onlyField(() => db.tbl.Tipo);
+            db.where = SqlFilter.equal(() => db.tbl.Ide);
 
             db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, campanhaPromocional__Ide));
             return db.execScalarInt().Equals(Entity.Enumerators.EstoqueEnumerators.PromocaoEnumerators.TipoCampanhaPromocionalEnumerator.Padrao.toInt());
@@ -522,13 +502,11 @@ namespace BLL
 
         public static List<Guid> listClasseIdeFromCampanhaAtiva()
         {
-            CampanhaPromocionalDAL db = new CampanhaPromocionalDAL()
-            {
-                field = SqlField.onlyField(() => db.tbl.Classe__Ide),
-                where = $@"{ SqlFilter.notEqual(() => db.tbl.Classe__Ide) }
+            CampanhaPromocionalDAL db = new CampanhaPromocionalDAL();
+            db.field = SqlField.onlyField(() => db.tbl.Classe__Ide);
+            db.where = $@"{ SqlFilter.notEqual(() => db.tbl.Classe__Ide) }
                       AND { SqlFilter.notEqual(() => db.tbl.Status) }
-                      AND { SqlFilter.notEqual(() => db.tbl.Encerrado) }",
-            };
+                      AND { SqlFilter.notEqual(() => db.tbl.Encerrado) }";
             db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Classe__Ide), SqlDbType.UniqueIdentifier, Guid.Empty));
             db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Status.Cancelar.toInt()));
             db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Encerrado), SqlDbType.Bit, true));

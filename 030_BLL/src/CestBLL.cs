@@ -16,6 +16,7 @@ using Util.Exceptions;
 using Util.Extensions;
 using Util.Enumerators;
 using Util;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace BLL
 {

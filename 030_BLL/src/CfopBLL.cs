@@ -37,10 +37,8 @@ namespace BLL
         
         public static bool valNotExists(Cfop obj)
         {
-            CfopDAL db = new CfopDAL
-            {
-                where = "(" + SqlFilter.equal<int>(() => db.tbl.Codigo) + ")"
-            };
+            CfopDAL db = new CfopDAL();
+            db.where = "(" + SqlFilter.equal<int>(() => db.tbl.Codigo) + ")";
 
             List<SqlParameter> param = new List<SqlParameter>
                     {
@@ -144,11 +142,9 @@ namespace BLL
                 return new Cfop();
             else
             {
-                CfopDAL db = new CfopDAL
-                {
-                    where = "(" + SqlFilter.equal<int>(() => db.tbl.Codigo) + ") AND " +
-                            SqlFilter.notEqual<int>(() => db.tbl.Status)
-                };
+                CfopDAL db = new CfopDAL();
+                db.where = "(" + SqlFilter.equal<int>(() => db.tbl.Codigo) + ") AND " +
+                            SqlFilter.notEqual<int>(() => db.tbl.Status);
 
                 List<SqlParameter> param = new List<SqlParameter>
                     {
@@ -163,13 +159,11 @@ namespace BLL
 
         public static List<Cfop> list(string search_criteria, string order_by, int skip, int take)
         {
-            CfopDAL db = new CfopDAL
-            {
-                where = "(" + SqlFilter.notEqual<int>(() => db.tbl.Status) + ")",
-                orderby = !string.IsNullOrEmpty(order_by) ?
+            CfopDAL db = new CfopDAL();
+            db.where = "(" + SqlFilter.notEqual<int>(() => db.tbl.Status) + ")";
+            db.orderby = !string.IsNullOrEmpty(order_by) ?
                     order_by :
-                    SqlOrderBy.ascending<int>(() => db.tbl.Codigo) ?? ""
-            };
+                    SqlOrderBy.ascending<int>(() => db.tbl.Codigo) ?? "";
 
             List<SqlParameter> param = new List<SqlParameter>
                 {
@@ -202,13 +196,11 @@ namespace BLL
 
         public static List<Cfop> listJoinClasseImposto(List<int> listCfop)
         {
-            CfopDAL db = new CfopDAL
-            {
-                select = db.tbl.allFields() + ", " + db.tbl.ClasseImpostoDR.allFields(),
-                join = SqlJoin.join<int>(SqlJoin.TIPO_JOIN.inner, db.tbl.ClasseImpostoDR.TABLE_ALIAS, () => db.tbl.ClasseImposto__Codigo, () => db.tbl.ClasseImpostoDR.Codigo, db.tbl.TABLE_ALIAS) ?? "",
-                where = "("+ SqlFilter.notEqual<int>(() => db.tbl.Status) + ")" +
-                        "  AND (" + SqlFilter.inForInt<int>(() => db.tbl.Codigo, listCfop) + ")",
-            };
+            CfopDAL db = new CfopDAL();
+            db.select = db.tbl.allFields() + ", " + db.tbl.ClasseImpostoDR.allFields();
+            db.join = SqlJoin.join<int>(SqlJoin.TIPO_JOIN.inner, db.tbl.ClasseImpostoDR.TABLE_ALIAS, () => db.tbl.ClasseImposto__Codigo, () => db.tbl.ClasseImpostoDR.Codigo, db.tbl.TABLE_ALIAS) ?? "";
+            db.where = "("+ SqlFilter.notEqual<int>(() => db.tbl.Status) + ")" +
+                        "  AND (" + SqlFilter.inForInt<int>(() => db.tbl.Codigo, listCfop) + ")";
 
             List<SqlParameter> param = new List<SqlParameter>
                 {
@@ -221,10 +213,8 @@ namespace BLL
 
         public static List<Cfop> listAllBridge()
         {
-            CfopDAL db = new CfopDAL
-            {
-                where = "(" + SqlFilter.between<int>(() => db.tbl.DataAlteracao) + ")"
-            };
+            CfopDAL db = new CfopDAL();
+            db.where = "(" + SqlFilter.between<int>(() => db.tbl.DataAlteracao) + ")";
 
             List<SqlParameter> param = new List<SqlParameter>
                 {
@@ -242,11 +232,9 @@ namespace BLL
                 return new List<Cfop>();
             else
             {
-                CfopDAL db = new CfopDAL
-                {
-                    where = SqlFilter.inForInt<int>(() => db.tbl.Codigo, listCodigosCfop) + @" AND 
-                            " + SqlFilter.notEqual<int>(() => db.tbl.Status),
-                };
+                CfopDAL db = new CfopDAL();
+                db.where = SqlFilter.inForInt<int>(() => db.tbl.Codigo, listCodigosCfop) + @" AND 
+                            " + SqlFilter.notEqual<int>(() => db.tbl.Status);
                 List<SqlParameter> param = new List<SqlParameter>
                 {
                     SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.Status), SqlDbType.Int, Registro.Status.deleted.toInt()),
@@ -258,10 +246,8 @@ namespace BLL
         }
 
         public static bool valExistsClasseImpostoOperacao(int codigo) {
-            ClasseImpostoOperacaoDAL db = new ClasseImpostoOperacaoDAL
-            {
-                where = SqlFilter.equal<int>(() => db.tbl.Cfop__Codigo) + @" AND " + SqlFilter.notEqual<int>(() => db.tbl.Status)
-            };
+            ClasseImpostoOperacaoDAL db = new ClasseImpostoOperacaoDAL();
+            db.where = SqlFilter.equal<int>(() => db.tbl.Cfop__Codigo) + @" AND " + SqlFilter.notEqual<int>(() => db.tbl.Status);
 
             List<SqlParameter> param = new List<SqlParameter>
                 {

@@ -21,6 +21,7 @@ using Util.Exceptions;
 using Util.Extensions;
 using static Entity.Configs.Saida_Config;
 using Status = Util.Enumerators.Registro.Status;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace BLL
 {

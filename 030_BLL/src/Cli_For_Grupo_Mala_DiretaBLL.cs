@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using Util.Enumerators;
 using Util.Exceptions;
 using Util.Extensions;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace BLL
 {

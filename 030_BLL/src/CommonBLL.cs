@@ -26,6 +26,7 @@ using DevExpress.Xpf.Data;
 using DevExpress.Data.Filtering;
 using BLL.CustomClasses;
 using System.Threading;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace BLL
 {

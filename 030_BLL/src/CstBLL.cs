@@ -30,14 +30,12 @@ namespace BLL
 
         public static bool valNotExists(Cst obj)
         {
-            CstDAL db = new CstDAL()
-            {
-                where = "(" + SqlFilter.equal(() => db.tbl.Ide) + ")",
-                param = new List<SqlParameter>()
+            CstDAL db = new CstDAL();
+            db.where = "(" + SqlFilter.equal(() => db.tbl.Ide) + ")";
+            db.param = new List<SqlParameter>()
                 {
                     SqlDbParameter.create(SqlFilter.get( () => db.tbl.Ide), System.Data.SqlDbType.UniqueIdentifier, obj.Ide)
-                }
-            };
+                };
             return db.notExists();
         }
 
@@ -67,16 +65,14 @@ namespace BLL
         {
             // Every row that points to the old tax class Ide is moved to the new one in a single
             // update, whatever its code or type.
-            CstDAL db = new CstDAL()
-            {
-                field = SqlFilter.equalOnlyField(() => db.tbl.ClasseImposto__Ide) ?? "",
-                where = "(" + SqlFilter.equalOnlyField(() => db.tbl.ClasseImposto__Ide, "old") + ")",
-                param = new List<SqlParameter>()
+            CstDAL db = new CstDAL();
+            db.field = SqlFilter.equalOnlyField(() => db.tbl.ClasseImposto__Ide) ?? "";
+            db.where = "(" + SqlFilter.equalOnlyField(() => db.tbl.ClasseImposto__Ide, "old") + ")";
+            db.param = new List<SqlParameter>()
                 {
                     SqlDbParameter.create(SqlFilter.get( () => db.tbl.ClasseImposto__Ide), System.Data.SqlDbType.UniqueIdentifier, ideNovo),
                     SqlDbParameter.create(SqlFilter.get( () => db.tbl.ClasseImposto__Ide, "old"), System.Data.SqlDbType.UniqueIdentifier, ideAntigo)
-                }
-            };
+                };
             db.updateField();
         }
 
@@ -86,19 +82,17 @@ namespace BLL
 
         public static List<Cst> listJoinClasseImposto(List<string> listCst)
         {
-            CstDAL db = new CstDAL()
-            {
-                select = db.tbl.allFields() + ", " + db.tbl.ClasseImpostoDR.allFields(),
-                join = SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT_JOIN, db.tbl.ClasseImpostoDR.TABLE_ALIAS,
+            CstDAL db = new CstDAL();
+            db.select = db.tbl.allFields() + ", " + db.tbl.ClasseImpostoDR.allFields();
+            db.join = SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT_JOIN, db.tbl.ClasseImpostoDR.TABLE_ALIAS,
                                           () => db.tbl.ClasseImposto__Ide,
-                                          () => db.tbl.ClasseImpostoDR.Ide, db.tbl.TABLE_ALIAS) ?? "",
-                where = "(" + SqlFilter.notEqual(() => db.tbl.Status) + ")" +
-                        "  AND (" + SqlFilter.inForString(() => db.tbl.Codigo, listCst) + ")",
-                param = new List<SqlParameter>()
+                                          () => db.tbl.ClasseImpostoDR.Ide, db.tbl.TABLE_ALIAS) ?? "";
+            db.where = "(" + SqlFilter.notEqual(() => db.tbl.Status) + ")" +
+                        "  AND (" + SqlFilter.inForString(() => db.tbl.Codigo, listCst) + ")";
+            db.param = new List<SqlParameter>()
                 {
                     SqlDbParameter.create(SqlFilter.get( () => db.tbl.Status), System.Data.SqlDbType.Int, Status.excluido.toInt())
-                }
-            };
+                };
             return db.listJoin();
         }
 
@@ -186,15 +180,13 @@ namespace BLL
             // An empty list returns at once, so no IN clause is built without any values.
             if (codigosCst.isEmpty())
                 return new List<Cst>();
-            CstDAL db = new CstDAL()
-            {
-                where = SqlFilter.inForString(() => db.tbl.Codigo, codigosCst) + $" AND \r\n                          " +
-                          $"{SqlFilter.notEqual(() => db.tbl.Status)}",
-                param = new List<SqlParameter>()
+            CstDAL db = new CstDAL();
+            db.where = SqlFilter.inForString(() => db.tbl.Codigo, codigosCst) + $" AND \r\n                          " +
+                          $"{SqlFilter.notEqual(() => db.tbl.Status)}";
+            db.param = new List<SqlParameter>()
                 {
                     SqlDbParameter.create(SqlFilter.get( () => db.tbl.Status), System.Data.SqlDbType.Int, Status.excluido.toInt())
-                }
-            };
+                };
             return db.list();
         }
 

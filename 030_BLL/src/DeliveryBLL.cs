@@ -14,6 +14,7 @@ using Util.Enumerators;
 using BLL.Ifood;
 using Util.CustomClasses;
 using DALCore.Databases.SqlRecords;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace BLL
 {

@@ -11,6 +11,7 @@ using Util.Extensions;
 using Util.Collections;
 using Entity.Enumerators.PermissionValidatorEnumerators;
 using static Util.Enumerators.Registro;
+using SqlRecords = DALCore.Databases.SqlRecords;
 
 namespace BLL
 {

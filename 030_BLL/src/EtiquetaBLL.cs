@@ -15,6 +15,7 @@ using Util.Enumerators;
 using Util.Exceptions;
 using Util.Extensions;
 using EstoqueEnumerators = Entity.Enumerators.EstoqueEnumerators;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace BLL {
     /// <summary>

@@ -12,6 +12,7 @@ using System.Linq;
 using System.Linq.Expressions;
 using Util.Enumerators;
 using Util.Extensions;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace BLL
 {

@@ -15,6 +15,7 @@ using Util.Enumerators;
 using Util.Exceptions;
 using Util.Extensions;
 using FormaPagamentoEnumerators = Entity.Enumerators.FormaPagamentoEnumerators;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace BLL
 {

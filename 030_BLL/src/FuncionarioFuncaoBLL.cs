@@ -11,6 +11,8 @@ using Util.Enumerators;
 using Util.Exceptions;
 using Util.Extensions;
 using Util;
+using Entity.Enumerators.PermissionValidatorEnumerators;
+using static Util.Enumerators.Registro;
 
 namespace BLL
 {

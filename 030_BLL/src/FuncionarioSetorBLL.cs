@@ -10,6 +10,7 @@ using Util.Extensions;
 using Entity;
 using Util.Exceptions;
 using Util.Enumerators;
+using Entity.Enumerators.PermissionValidatorEnumerators;
 
 
 namespace BLL

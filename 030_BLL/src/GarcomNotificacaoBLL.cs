@@ -9,6 +9,7 @@ using Util;
 using Util.Extensions;
 using Util.Exceptions;
 using Util.Enumerators;
+using static Util.Enumerators.Registro;
 
 namespace BLL
 {

@@ -9,6 +9,7 @@ using Util;
 using Util.Collections;
 using Util.Enumerators;
 using Util.Extensions;
+using static Util.Enumerators.Registro;
 
 namespace BLL
 {

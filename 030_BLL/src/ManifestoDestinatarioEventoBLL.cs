@@ -32,14 +32,12 @@ namespace BLL
 
         public static bool valNotExists(ManifestoDestinatarioEvento obj)
         {
-            DAL.ManifestoDestinatarioEventoDAL db = new DAL.ManifestoDestinatarioEventoDAL()
-            {
-                where = "(" + SqlFilter.equal<int>(() => db.tbl.Ide) + ")",
-                param = new List<SqlParameter>()
+            DAL.ManifestoDestinatarioEventoDAL db = new DAL.ManifestoDestinatarioEventoDAL();
+            db.where = "(" + SqlFilter.equal<int>(() => db.tbl.Ide) + ")";
+            db.param = new List<SqlParameter>()
                 {
                     SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.Ide), System.Data.SqlDbType.UniqueIdentifier, obj.Ide)
-                }
-            };
+                };
 
             return db.notExists();
         }
@@ -129,13 +127,11 @@ namespace BLL
                 if (!Login.get.BridgeOn)
                 {
 
-                    DAL.ManifestoDestinatarioEventoDAL db = new DAL.ManifestoDestinatarioEventoDAL()
-                    {
-                        where = "(" + SqlFilter.equalOnlyField<int>(() => db.tbl.Ide) + ")",
-                        param = new List<SqlParameter>()
+                    DAL.ManifestoDestinatarioEventoDAL db = new DAL.ManifestoDestinatarioEventoDAL();
+                    db.where = "(" + SqlFilter.equalOnlyField<int>(() => db.tbl.Ide) + ")";
+                    db.param = new List<SqlParameter>()
                     {
                         SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.Ide), System.Data.SqlDbType.UniqueIdentifier, pk)
-                    }
                     };
 
                     db.del();
@@ -169,16 +165,14 @@ namespace BLL
         {
             // This moves a row from the old key to the new one. The "old" suffix keeps the two
             // parameter names for the same column distinct.
-            DAL.ManifestoDestinatarioEventoDAL db = new DAL.ManifestoDestinatarioEventoDAL()
-            {
-                field = SqlFilter.equalOnlyField<int>(() => db.tbl.Ide) ?? "",
-                where = SqlFilter.equalOnlyField<int>(() => db.tbl.Ide, "old") ?? "",
-                param = new List<SqlParameter>()
+            DAL.ManifestoDestinatarioEventoDAL db = new DAL.ManifestoDestinatarioEventoDAL();
+            db.field = SqlFilter.equalOnlyField<int>(() => db.tbl.Ide) ?? "";
+            db.where = SqlFilter.equalOnlyField<int>(() => db.tbl.Ide, "old") ?? "";
+            db.param = new List<SqlParameter>()
                 {
                      SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.Ide), System.Data.SqlDbType.UniqueIdentifier,ideNova)
                     ,SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.Ide,"old"), System.Data.SqlDbType.UniqueIdentifier,ideAntiga)
-                }
-            };
+                };
 
             db.updateField();
         }
@@ -187,30 +181,26 @@ namespace BLL
         public static void updateManifestoIde(Guid ideAntiga, Guid ideNova)
         {
             // This repoints every event of one invoice from the old invoice key to the new one.
-            DAL.ManifestoDestinatarioEventoDAL db = new DAL.ManifestoDestinatarioEventoDAL()
-            {
-                field = SqlFilter.equalOnlyField<int>(() => db.tbl.ManifestoDestinatario__Ide) ?? "",
-                where = SqlFilter.equalOnlyField<int>(() => db.tbl.ManifestoDestinatario__Ide, "old") ?? "",
-                param = new List<SqlParameter>()
+            DAL.ManifestoDestinatarioEventoDAL db = new DAL.ManifestoDestinatarioEventoDAL();
+            db.field = SqlFilter.equalOnlyField<int>(() => db.tbl.ManifestoDestinatario__Ide) ?? "";
+            db.where = SqlFilter.equalOnlyField<int>(() => db.tbl.ManifestoDestinatario__Ide, "old") ?? "";
+            db.param = new List<SqlParameter>()
                 {
                      SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.ManifestoDestinatario__Ide), System.Data.SqlDbType.UniqueIdentifier,ideNova)
                     ,SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.ManifestoDestinatario__Ide,"old"), System.Data.SqlDbType.UniqueIdentifier,ideAntiga)
-                }
-            };
+                };
 
             db.updateField();
         }
 
         public static int countManifestoDestinatarioEvento()
         {
-            DAL.ManifestoDestinatarioEventoDAL db = new DAL.ManifestoDestinatarioEventoDAL()
-            {
-                where = SqlFilter.greaterEqual<int>(() => db.tbl.DataAlteracao) ?? "",
-                param = new List<SqlParameter>()
+            DAL.ManifestoDestinatarioEventoDAL db = new DAL.ManifestoDestinatarioEventoDAL();
+            db.where = SqlFilter.greaterEqual<int>(() => db.tbl.DataAlteracao) ?? "";
+            db.param = new List<SqlParameter>()
                 {
                      SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.DataAlteracao), System.Data.SqlDbType.DateTime,BridgeBLL.DateRangeToSync.EndDate)
-                }
-            };
+                };
 
             return db.count();
         }
@@ -218,33 +208,29 @@ namespace BLL
 
         public static ManifestoDestinatarioEvento get(Guid pk)
         {
-            DAL.ManifestoDestinatarioEventoDAL db = new DAL.ManifestoDestinatarioEventoDAL()
-            {
-                where = "(" + SqlFilter.equal<int>(() => db.tbl.Ide) + ") AND (" + SqlFilter.notEqual<int>(() => db.tbl.Status) + ")",
-                param = new List<SqlParameter>()
+            DAL.ManifestoDestinatarioEventoDAL db = new DAL.ManifestoDestinatarioEventoDAL();
+            db.where = "(" + SqlFilter.equal<int>(() => db.tbl.Ide) + ") AND (" + SqlFilter.notEqual<int>(() => db.tbl.Status) + ")";
+            db.param = new List<SqlParameter>()
                 {
                     SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.Ide), System.Data.SqlDbType.UniqueIdentifier, pk)
                    ,SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.Status), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.EXCLUIDO.toInt())
-                }
-            };
+                };
 
             return db.get();
         }
 
         public static ManifestoDestinatarioEvento getByNSU(string nsu, Guid manifestoDestinatario__Ide)
         {
-            DAL.ManifestoDestinatarioEventoDAL db = new DAL.ManifestoDestinatarioEventoDAL()
-            {
-                where = @"(" + SqlFilter.equal<int>(() => db.tbl.Nsu) + @") AND 
+            DAL.ManifestoDestinatarioEventoDAL db = new DAL.ManifestoDestinatarioEventoDAL();
+            db.where = @"(" + SqlFilter.equal<int>(() => db.tbl.Nsu) + @") AND 
                           (" + SqlFilter.equal<int>(() => db.tbl.ManifestoDestinatario__Ide) + @") AND
-                          (" + SqlFilter.notEqual<int>(() => db.tbl.Status) + @")",
-                param = new List<SqlParameter>()
+                          (" + SqlFilter.notEqual<int>(() => db.tbl.Status) + @")";
+            db.param = new List<SqlParameter>()
                 {
                     SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.Nsu), System.Data.SqlDbType.VarChar, nsu)
                     ,SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.ManifestoDestinatario__Ide), System.Data.SqlDbType.UniqueIdentifier, manifestoDestinatario__Ide)
                     ,SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.Status), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.EXCLUIDO.toInt())
-                }
-            };
+                };
 
             return db.get();
         }
@@ -253,17 +239,15 @@ namespace BLL
 
         public static List<ManifestoDestinatarioEvento> listByBridge()
         {
-            DAL.ManifestoDestinatarioEventoDAL db = new DAL.ManifestoDestinatarioEventoDAL()
-            {
-                where = SqlFilter.greaterEqual<int>(() => db.tbl.DataAlteracao) ?? "",
-                param = new List<SqlParameter>()
+            DAL.ManifestoDestinatarioEventoDAL db = new DAL.ManifestoDestinatarioEventoDAL();
+            db.where = SqlFilter.greaterEqual<int>(() => db.tbl.DataAlteracao) ?? "";
+            db.param = new List<SqlParameter>()
                 {
                      SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.DataAlteracao), System.Data.SqlDbType.DateTime,BridgeBLL.DateRangeToSync.EndDate)
-                },
-                orderby = SqlOrderBy.ascending<int>(() => db.tbl.Id) ?? "",
-                skip = BridgeBLL.SKIP,
-                take = BridgeBLL.TAKE
-            };
+                };
+            db.orderby = SqlOrderBy.ascending<int>(() => db.tbl.Id) ?? "";
+            db.skip = BridgeBLL.SKIP;
+            db.take = BridgeBLL.TAKE;
 
 
             return db.listOrderByPagination();
@@ -326,15 +310,13 @@ namespace BLL
             if (chavesManifestoDestinatarioEvento.isEmpty())
                 return new List<ManifestoDestinatarioEvento>();
 
-            DAL.ManifestoDestinatarioEventoDAL db = new DAL.ManifestoDestinatarioEventoDAL()
-            {
-                where = SqlFilter.inForGuid<int>(() => db.tbl.Ide, chavesManifestoDestinatarioEvento) + @" AND 
-                          " + SqlFilter.notEqual<int>(() => db.tbl.Status),
-                param = new List<SqlParameter>()
+            DAL.ManifestoDestinatarioEventoDAL db = new DAL.ManifestoDestinatarioEventoDAL();
+            db.where = SqlFilter.inForGuid<int>(() => db.tbl.Ide, chavesManifestoDestinatarioEvento) + @" AND 
+                          " + SqlFilter.notEqual<int>(() => db.tbl.Status);
+            db.param = new List<SqlParameter>()
                 {
                     SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.Status), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.EXCLUIDO.toInt())
-                }
-            };
+                };
 
 
             return db.list();

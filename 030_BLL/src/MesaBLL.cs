@@ -9,6 +9,7 @@ using Util.Exceptions;
 using Util.Extensions;
 using Entity;
 using Entity.Enumerators;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace BLL
 {

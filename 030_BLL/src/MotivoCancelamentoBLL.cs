@@ -10,6 +10,7 @@ using System.Linq;
 using Util.Extensions;
 using System.Linq.Expressions;
 using DAL.DataRecords;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace BLL
 {

@@ -8,6 +8,7 @@ using Entity.Enumerators;
 using Util.Enumerators;
 using Util.Exceptions;
 using Util.Extensions;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace BLL
 {

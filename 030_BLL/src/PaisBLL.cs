@@ -13,6 +13,7 @@ using Util.Exceptions;
 using Util.Extensions;
 using Util.Enumerators;
 using System.Net;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace BLL
 {

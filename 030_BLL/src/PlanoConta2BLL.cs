@@ -10,6 +10,7 @@ using DAL;
 using Util.Enumerators;
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace BLL {
     public class PlanoConta2BLL {

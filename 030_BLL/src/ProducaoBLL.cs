@@ -13,6 +13,7 @@ using Util.Enumerators;
 using Util.Exceptions;
 using Util.Extensions;
 using Status = Util.Enumerators.Registro.Status;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace BLL
 {

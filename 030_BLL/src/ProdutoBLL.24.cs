@@ -20,6 +20,7 @@ using Newtonsoft.Json;
 using ApiGalnoVia.ViewModel;
 using ApiWs.InputModel;
 using ApiWs.ViewModel;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace BLL
 {

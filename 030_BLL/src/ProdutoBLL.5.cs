@@ -13,6 +13,7 @@ using Entity.Parameter;
 using DALCore.DataRecords;
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace BLL
 {

@@ -13,6 +13,7 @@ using DALCore.DataRecords;
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
 using DAL.DataRecords;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace BLL {
 

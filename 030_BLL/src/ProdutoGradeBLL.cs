@@ -41,13 +41,11 @@ namespace BLL
 
         public static bool valNotExists(ProdutoGrade obj)
         {
-            var db = new ProdutoGradeDAL
-            {
-                where = SqlFilter.equal<ProdutoGrade>(() => db.tbl.Ide) ?? "",
-                param = new List<SqlParameter>{
+            var db = new ProdutoGradeDAL();
+            db.where = SqlFilter.equal<ProdutoGrade>(() => db.tbl.Ide) ?? "";
+            db.param = new List<SqlParameter>{
                     SqlDbParameter.create<ProdutoGrade>(()=>db.tbl.Ide,SqlDbType.UniqueIdentifier, obj.Ide),
-                }
-            };
+                };
 
             return db.notExists();
         }
@@ -100,15 +98,13 @@ namespace BLL
 
         public static void updateProdutoIde(Guid ideAntigo, Guid ideNovo)
         {
-            var db = new ProdutoGradeDAL
-            {
-                field = SqlFilter.equalOnlyField<ProdutoGrade>(() => db.tbl.Produto__Ide) ?? "",
-                where = "(" + SqlFilter.equalOnlyField<ProdutoGrade>(() => db.tbl.Produto__Ide, "old") + ")",
-                param = new List<SqlParameter>{
+            var db = new ProdutoGradeDAL();
+            db.field = SqlFilter.equalOnlyField<ProdutoGrade>(() => db.tbl.Produto__Ide) ?? "";
+            db.where = "(" + SqlFilter.equalOnlyField<ProdutoGrade>(() => db.tbl.Produto__Ide, "old") + ")";
+            db.param = new List<SqlParameter>{
                         SqlDbParameter.create<ProdutoGrade>(()=> db.tbl.Produto__Ide, SqlDbType.UniqueIdentifier, ideNovo),
                         SqlDbParameter.create<ProdutoGrade>(()=> db.tbl.Produto__Ide,"old", SqlDbType.UniqueIdentifier, ideAntigo),
-                    }
-            };
+                    };
             db.updateField();
         }
 
@@ -135,31 +131,27 @@ namespace BLL
         }
         public static void updateAlteracao_Funcionario__Ide(Guid ideAntigo, Guid ideNovo)
         {
-            var db = new ProdutoGradeDAL
-            {
-                field = SqlFilter.equalOnlyField<ProdutoGrade>(() => db.tbl.AlteracaoFuncionario__Ide) ?? "",
-                where = "(" + SqlFilter.equalOnlyField<ProdutoGrade>(() => db.tbl.AlteracaoFuncionario__Ide, "old") + ")",
-                param = new List<SqlParameter>{
+            var db = new ProdutoGradeDAL();
+            db.field = SqlFilter.equalOnlyField<ProdutoGrade>(() => db.tbl.AlteracaoFuncionario__Ide) ?? "";
+            db.where = "(" + SqlFilter.equalOnlyField<ProdutoGrade>(() => db.tbl.AlteracaoFuncionario__Ide, "old") + ")";
+            db.param = new List<SqlParameter>{
                         SqlDbParameter.create<ProdutoGrade>(()=> db.tbl.AlteracaoFuncionario__Ide, SqlDbType.UniqueIdentifier, ideNovo),
                         SqlDbParameter.create<ProdutoGrade>(()=> db.tbl.AlteracaoFuncionario__Ide,"old", SqlDbType.UniqueIdentifier, ideAntigo),
-                    }
-            };
+                    };
             db.updateField();
         }
 
         public static void updateStatusByProduto(string produto, Status novoStatus)
         {
-            var db = new ProdutoGradeDAL
-            {
-                field = SqlFilter.equalOnlyField<ProdutoGrade>(() => db.tbl.Status) + ", " +
-                        SqlFilter.equalOnlyField<ProdutoGrade>(() => db.tbl.AlteracaoData),
-                where = "(" + SqlFilter.equalOnlyField<ProdutoGrade>(() => db.tbl.Produto__Codigo) + ")",
-                param = new List<SqlParameter>{
+            var db = new ProdutoGradeDAL();
+            db.field = SqlFilter.equalOnlyField<ProdutoGrade>(() => db.tbl.Status) + ", " +
+                        SqlFilter.equalOnlyField<ProdutoGrade>(() => db.tbl.AlteracaoData);
+            db.where = "(" + SqlFilter.equalOnlyField<ProdutoGrade>(() => db.tbl.Produto__Codigo) + ")";
+            db.param = new List<SqlParameter>{
                         SqlDbParameter.create<ProdutoGrade>(()=> db.tbl.Status, SqlDbType.Int, novoStatus.toInt()),
                         SqlDbParameter.create<ProdutoGrade>(()=>db.tbl.AlteracaoData, SqlDbType.DateTime, DateTime.Now),
                         SqlDbParameter.create<ProdutoGrade>(()=>db.tbl.Produto__Codigo, SqlDbType.VarChar, produto),
-                }
-            };
+                };
             db.updateField();
         }
 
@@ -179,20 +171,17 @@ namespace BLL
                     throw new ExceptionFP("Já existe um produto cadastrado com esse EAN. Produto: " + GetEanDuplicado);
             }
 
-            var db = new ProdutoGradeDAL
-            {
-                field = SqlFilter.equalOnlyField<ProdutoGrade>(() => db.tbl.CodigoEan) + @", 
+            var db = new ProdutoGradeDAL();
+            db.field = SqlFilter.equalOnlyField<ProdutoGrade>(() => db.tbl.CodigoEan) + @", 
                           " + SqlFilter.equalOnlyField<ProdutoGrade>(() => db.tbl.AlteracaoData) + @",
-                          " + SqlFilter.equalOnlyField<ProdutoGrade>(() => db.tbl.SaveWeb),
-
-                where = SqlFilter.equalOnlyField<ProdutoGrade>(() => db.tbl.Ide) ?? "",
-                param = new List<SqlParameter>{
+                          " + SqlFilter.equalOnlyField<ProdutoGrade>(() => db.tbl.SaveWeb);
+            db.where = SqlFilter.equalOnlyField<ProdutoGrade>(() => db.tbl.Ide) ?? "";
+            db.param = new List<SqlParameter>{
                         SqlDbParameter.create<ProdutoGrade>(()=>db.tbl.CodigoEan, SqlDbType.VarChar, ean),
                         SqlDbParameter.create<ProdutoGrade>(()=>db.tbl.AlteracaoData, SqlDbType.DateTime, DateTime.Now),
                         SqlDbParameter.create<ProdutoGrade>(()=>db.tbl.Ide, SqlDbType.UniqueIdentifier, ideGrade),
                         SqlDbParameter.create<ProdutoGrade>(()=>db.tbl.SaveWeb, SqlDbType.Bit, false),
-                }
-            };
+                };
             db.updateField();
 
         }
@@ -220,17 +209,14 @@ namespace BLL
 
         public static void delByProdutoIde(Guid ideProduto)
         {
-            var db = new ProdutoGradeDAL
-            {
-                where = "(" + SqlFilter.equalOnlyField<ProdutoGrade>(() => db.tbl.Produto__Ide) + ")",
-                param = new List<SqlParameter>{
+            var db = new ProdutoGradeDAL();
+            db.where = "(" + SqlFilter.equalOnlyField<ProdutoGrade>(() => db.tbl.Produto__Ide) + ")";
+            db.param = new List<SqlParameter>{
                         SqlDbParameter.create<ProdutoGrade>(()=> db.tbl.Produto__Ide, SqlDbType.UniqueIdentifier, ideProduto),
 
-                    },
-                field = SqlFilter.equalOnlyField<ProdutoGrade>(() => db.tbl.Status) + ", " +
-                        SqlFilter.equalOnlyField<ProdutoGrade>(() => db.tbl.AlteracaoData)
-
-            };
+                    };
+            db.field = SqlFilter.equalOnlyField<ProdutoGrade>(() => db.tbl.Status) + ", " +
+                        SqlFilter.equalOnlyField<ProdutoGrade>(() => db.tbl.AlteracaoData);
             db.param.Add(SqlDbParameter.create<ProdutoGrade>(() => db.tbl.Status, SqlDbType.Int, Status.Excluido.toInt()));
             db.param.Add(SqlDbParameter.create<ProdutoGrade>(() => db.tbl.AlteracaoData, SqlDbType.DateTime, DateTime.Now));
             db.updateField();
@@ -240,14 +226,11 @@ namespace BLL
 
         public static bool valExists(ProdutoGrade obj)
         {
-            var db = new ProdutoGradeDAL
-            {
-                where = SqlFilter.equal<ProdutoGrade>(() => db.tbl.Ide) ?? "",
-                param = new List<SqlParameter>{
+            var db = new ProdutoGradeDAL();
+            db.where = SqlFilter.equal<ProdutoGrade>(() => db.tbl.Ide) ?? "";
+            db.param = new List<SqlParameter>{
                         SqlDbParameter.create<ProdutoGrade>(()=>db.tbl.Ide, SqlDbType.UniqueIdentifier, obj.Ide),
-                }
-
-            };
+                };
 
             return db.exists();
         }
@@ -279,15 +262,13 @@ namespace BLL
 
         public static void updateProdutoGradeIde(Guid ideAntigo, Guid ideNovo)
         {
-            var db = new ProdutoGradeDAL
-            {
-                field = SqlFilter.equalOnlyField<ProdutoGrade>(() => db.tbl.Ide) ?? "",
-                where = SqlFilter.equalOnlyField<ProdutoGrade>(() => db.tbl.Ide, "old") ?? "",
-                param = new List<SqlParameter>{
+            var db = new ProdutoGradeDAL();
+            db.field = SqlFilter.equalOnlyField<ProdutoGrade>(() => db.tbl.Ide) ?? "";
+            db.where = SqlFilter.equalOnlyField<ProdutoGrade>(() => db.tbl.Ide, "old") ?? "";
+            db.param = new List<SqlParameter>{
                         SqlDbParameter.create<ProdutoGrade>(()=>db.tbl.Ide, SqlDbType.UniqueIdentifier, ideNovo),
                         SqlDbParameter.create<ProdutoGrade>(()=>db.tbl.Ide,  "old", SqlDbType.UniqueIdentifier, ideAntigo),
-                }
-            };
+                };
             db.updateField();
         }
 
@@ -306,97 +287,85 @@ namespace BLL
 
         public static bool valExistsTamanho(Guid ide)
         {
-            var db = new ProdutoGradeDAL
-            {
-                where = SqlFilter.equal<ProdutoGrade>(() => db.tbl.Tamanho__Ide) + @" AND
-                          " + SqlFilter.notEqual<ProdutoGrade>(() => db.tbl.Status),
-                param = new List<SqlParameter>{
+            var db = new ProdutoGradeDAL();
+            db.where = SqlFilter.equal<ProdutoGrade>(() => db.tbl.Tamanho__Ide) + @" AND
+                          " + SqlFilter.notEqual<ProdutoGrade>(() => db.tbl.Status);
+            db.param = new List<SqlParameter>{
                         SqlDbParameter.create<ProdutoGrade>(()=>db.tbl.Tamanho__Ide, SqlDbType.UniqueIdentifier, ide),
                         SqlDbParameter.create<ProdutoGrade>(()=>db.tbl.Status, SqlDbType.Int, Status.Excluido.toInt())
-                    }                
-            };
+                    };
 
             return db.exists();
         }
 
         public static List<ProdutoGrade> listAllBridge()
         {
-            var db = new ProdutoGradeDAL
-            {
-                where = SqlFilter.between<ProdutoGrade>(() => db.tbl.AlteracaoData, "IN","FN") ?? "",
-                param = new List<SqlParameter>{
+            var db = new ProdutoGradeDAL();
+            db.where = SqlFilter.between<ProdutoGrade>(() => db.tbl.AlteracaoData, "IN","FN") ?? "";
+            db.param = new List<SqlParameter>{
                         SqlDbParameter.create<ProdutoGrade>(()=>db.tbl.AlteracaoData,"IN", SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate),
                         SqlDbParameter.create<ProdutoGrade>(()=>db.tbl.AlteracaoData,"FN", SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate),
-                    }
-            };
+                    };
             return db.list();
         }
 
 
         public static ProdutoGrade get(string codigoCompletoGrade)
         {
-            var db = new ProdutoGradeDAL
-            {
-                select = db.tbl.selectJoinTamCor(),
-                join = db.tbl.joinTamCor(),
-                where = "(" + SqlFilter.equal<ProdutoGrade>(() => db.tbl.Codigo) + @") AND
-                          (" + SqlFilter.notEqual<ProdutoGrade>(() => db.tbl.Status) + @")",
-                param = new List<SqlParameter>{
+            var db = new ProdutoGradeDAL();
+            db.select = db.tbl.selectJoinTamCor();
+            db.join = db.tbl.joinTamCor();
+            db.where = "(" + SqlFilter.equal<ProdutoGrade>(() => db.tbl.Codigo) + @") AND
+                          (" + SqlFilter.notEqual<ProdutoGrade>(() => db.tbl.Status) + @")";
+            db.param = new List<SqlParameter>{
                         SqlDbParameter.create<ProdutoGrade>(()=>db.tbl.Codigo, SqlDbType.VarChar, codigoCompletoGrade),
                         SqlDbParameter.create<ProdutoGrade>(()=>db.tbl.Status, SqlDbType.Int, Status.Excluido.toInt()),
 
-                    }
-            };
+                    };
 
             return db.getJoin();
         }
 
         public static ProdutoGrade getByEanGrade(string codigoEan)
         {
-            var db = new ProdutoGradeDAL
-            {
-                select = db.tbl.selectJoinTamCor(),
-                join = db.tbl.joinTamCor(),
-                where = SqlFilter.equal<ProdutoGrade>(() => db.tbl.CodigoEan) + @" AND
-                          " + SqlFilter.notEqual<ProdutoGrade>(() => db.tbl.Status),
-                param = new List<SqlParameter>{
+            var db = new ProdutoGradeDAL();
+            db.select = db.tbl.selectJoinTamCor();
+            db.join = db.tbl.joinTamCor();
+            db.where = SqlFilter.equal<ProdutoGrade>(() => db.tbl.CodigoEan) + @" AND
+                          " + SqlFilter.notEqual<ProdutoGrade>(() => db.tbl.Status);
+            db.param = new List<SqlParameter>{
                         SqlDbParameter.create<ProdutoGrade>(()=>db.tbl.CodigoEan, SqlDbType.VarChar, codigoEan),
                         SqlDbParameter.create<ProdutoGrade>(()=>db.tbl.Status, SqlDbType.Int, Status.Excluido.toInt()),
-                    }
-            };
+                    };
 
             return db.getJoin();
         }
 
         public static ProdutoGrade get(Guid ideGrade)
         {
-            var db = new ProdutoGradeDAL
-            {
-                select = db.tbl.selectJoinTamCor(),
-                join = db.tbl.joinTamCor(),
-                where = "(" + SqlFilter.equal<ProdutoGrade>(() => db.tbl.Ide) + @") AND 
-                          (" + SqlFilter.notEqual<ProdutoGrade>(() => db.tbl.Status) + ")",
-                param = new List<SqlParameter>{
+            var db = new ProdutoGradeDAL();
+            db.select = db.tbl.selectJoinTamCor();
+            db.join = db.tbl.joinTamCor();
+            db.where = "(" + SqlFilter.equal<ProdutoGrade>(() => db.tbl.Ide) + @") AND 
+                          (" + SqlFilter.notEqual<ProdutoGrade>(() => db.tbl.Status) + ")";
+            db.param = new List<SqlParameter>{
                         SqlDbParameter.create<ProdutoGrade>(()=>db.tbl.Ide, SqlDbType.UniqueIdentifier, ideGrade),
                         SqlDbParameter.create<ProdutoGrade>(()=>db.tbl.Status, SqlDbType.Int, Status.Excluido.toInt()),
-                    }
-            };
+                    };
 
             return db.getJoin();
         }
 
         public static int countByProduto(string produto)
         {
-            var db = new ProdutoGradeDAL
-            {
-                where = SqlFilter.equal<ProdutoGrade>(() => db.tbl.Produto__Codigo) + @" AND 
-                          " + SqlFilter.notEqual<ProdutoGrade>(() => db.tbl.Status),
-                param = new List<SqlParameter>{
+            var db = new ProdutoGradeDAL();
+            db.where = SqlFilter.equal<ProdutoGrade>(() => db.tbl.Produto__Codigo) + @" AND 
+                          " + SqlFilter.notEqual<ProdutoGrade>(() => db.tbl.Status);
+            db.param = new List<SqlParameter>{
                         SqlDbParameter.create<ProdutoGrade>(()=>db.tbl.Produto__Codigo, SqlDbType.VarChar, produto),
                         SqlDbParameter.create<ProdutoGrade>(()=>db.tbl.Status, SqlDbType.Int, Status.Excluido.toInt()),
 
-                    }
-            };
+                    };
 
 
             return db.count();
@@ -404,25 +373,21 @@ namespace BLL
 
         public static List<ProdutoGrade> listByCodigosGrade(List<string> codigos)
         {
-            var db = new ProdutoGradeDAL
-            {
-                select = db.tbl.selectJoinTamCor(),
-                join = db.tbl.joinTamCor(),
-                where = SqlFilter.inForString<ProdutoGrade>(() => db.tbl.Codigo, codigos.Select(i => i.ToString()).ToList()) ?? "",
-                param = new List<System.Data.SqlClient.SqlParameter>(),
-            };
+            var db = new ProdutoGradeDAL();
+            db.select = db.tbl.selectJoinTamCor();
+            db.join = db.tbl.joinTamCor();
+            db.where = SqlFilter.inForString<ProdutoGrade>(() => db.tbl.Codigo, codigos.Select(i => i.ToString()).ToList()) ?? "";
+            db.param = new List<System.Data.SqlClient.SqlParameter>();
             return db.listJoin();
         }
 
         public static List<ProdutoGrade> listByIde(List<Guid> ideGrade)
         {
-            var db = new ProdutoGradeDAL
-            {
-                select = db.tbl.selectJoinTamCor(),
-                join = db.tbl.joinTamCor(),
-                where = SqlFilter.inForGuid<ProdutoGrade>(() => db.tbl.Ide, ideGrade) ?? "",
-                param = new List<System.Data.SqlClient.SqlParameter>(),
-            };
+            var db = new ProdutoGradeDAL();
+            db.select = db.tbl.selectJoinTamCor();
+            db.join = db.tbl.joinTamCor();
+            db.where = SqlFilter.inForGuid<ProdutoGrade>(() => db.tbl.Ide, ideGrade) ?? "";
+            db.param = new List<System.Data.SqlClient.SqlParameter>();
             return db.listJoin();
         }
 
@@ -539,15 +504,13 @@ namespace BLL
 
         public static bool valExistsCor(Guid ide)
         {
-            var db = new ProdutoGradeDAL
-            {
-                where = SqlFilter.equal<ProdutoGrade>(() => db.tbl.Cor__Ide) + @" AND 
-                          " + SqlFilter.notEqual<ProdutoGrade>(() => db.tbl.Status),
-                param = new List<SqlParameter>{
+            var db = new ProdutoGradeDAL();
+            db.where = SqlFilter.equal<ProdutoGrade>(() => db.tbl.Cor__Ide) + @" AND 
+                          " + SqlFilter.notEqual<ProdutoGrade>(() => db.tbl.Status);
+            db.param = new List<SqlParameter>{
                         SqlDbParameter.create<ProdutoGrade>(()=>db.tbl.Cor__Ide, SqlDbType.UniqueIdentifier, ide),
                         SqlDbParameter.create<ProdutoGrade>(()=>db.tbl.Status, SqlDbType.Int, Status.Excluido.toInt())
-                    }
-            };
+                    };
 
             return db.exists();
         }
@@ -555,31 +518,27 @@ namespace BLL
         public static string checkEanDuplicado(Guid ideGrade, string ean)
         {
 
-            var db = new ProdutoGradeDAL
-            {
-                where = SqlFilter.equal<ProdutoGrade>(() => db.tbl.CodigoEan) + @" AND 
+            var db = new ProdutoGradeDAL();
+            db.where = SqlFilter.equal<ProdutoGrade>(() => db.tbl.CodigoEan) + @" AND 
                           " + SqlFilter.notEqual<ProdutoGrade>(() => db.tbl.Ide) + " AND" + @"
-                          " + SqlFilter.notEqual<ProdutoGrade>(() => db.tbl.Status),
-                param = new List<SqlParameter>{
+                          " + SqlFilter.notEqual<ProdutoGrade>(() => db.tbl.Status);
+            db.param = new List<SqlParameter>{
                         SqlDbParameter.create<ProdutoGrade>(()=>db.tbl.CodigoEan, SqlDbType.VarChar, ean),
                         SqlDbParameter.create<ProdutoGrade>(()=>db.tbl.Ide, SqlDbType.UniqueIdentifier, ideGrade),
                         SqlDbParameter.create<ProdutoGrade>(()=>db.tbl.Status, SqlDbType.Int,Status.Excluido.toInt())
-                    }
-            };
+                    };
             // A grade with this EAN that is not the grade being edited wins; failing that, a live
             // product with the same EAN is looked for. An empty code means no duplicate.
             ProdutoGrade ProdutoGrade = db.get();
             if (ProdutoGrade.Codigo.isEmpty())
             {
-                var dbProd = new ProdutoDAL
-                {
-                    where = SqlFilter.equal<Produto>(() => dbProd.tbl.Codigo_EAN) + " AND" + @"
-                                  " + SqlFilter.notEqual<Produto>(() => dbProd.tbl.Status),
-                    param = new List<SqlParameter>{
+                var dbProd = new ProdutoDAL();
+                dbProd.where = SqlFilter.equal<Produto>(() => dbProd.tbl.Codigo_EAN) + " AND" + @"
+                                  " + SqlFilter.notEqual<Produto>(() => dbProd.tbl.Status);
+                dbProd.param = new List<SqlParameter>{
                         SqlDbParameter.create<Produto>(()=>dbProd.tbl.Codigo_EAN, SqlDbType.VarChar, ean),
                         SqlDbParameter.create<Produto>(()=>dbProd.tbl.Status, SqlDbType.Int,Status.Excluido.toInt())
-                    }
-                };
+                    };
                 return dbProd.get().Codigo;
             }
             else
@@ -588,17 +547,15 @@ namespace BLL
 
         public static List<Cor> listCorByProdutoIde(Guid produtoIde)
         {
-            var db = new ProdutoGradeDAL
-            {
-                select = db.tbl.CorDR.allFields() ?? "",
-                join = SqlJoin.join<Cor>(SqlJoin.TIPO_JOIN.LEFT, db.tbl.CorDR.TABLE_ALIAS, () => db.tbl.Cor__Ide, () => db.tbl.CorDR.Ide, db.tbl.TABLE_ALIAS) ?? "",
-                where = SqlFilter.equal<ProdutoGrade>(() => db.tbl.Produto__Ide) + @" AND
-                          " + SqlFilter.notEqual<ProdutoGrade>(() => db.tbl.Status),
-                param = new List<SqlParameter>{
+            var db = new ProdutoGradeDAL();
+            db.select = db.tbl.CorDR.allFields() ?? "";
+            db.join = SqlJoin.join<Cor>(SqlJoin.TIPO_JOIN.LEFT, db.tbl.CorDR.TABLE_ALIAS, () => db.tbl.Cor__Ide, () => db.tbl.CorDR.Ide, db.tbl.TABLE_ALIAS) ?? "";
+            db.where = SqlFilter.equal<ProdutoGrade>(() => db.tbl.Produto__Ide) + @" AND
+                          " + SqlFilter.notEqual<ProdutoGrade>(() => db.tbl.Status);
+            db.param = new List<SqlParameter>{
                         SqlDbParameter.create<ProdutoGrade>(()=>db.tbl.Produto__Ide, SqlDbType.UniqueIdentifier, produtoIde),
                         SqlDbParameter.create<ProdutoGrade>(()=>db.tbl.Status, SqlDbType.Int, Status.Excluido.toInt())
-                    }
-            };
+                    };
 
             return db.listJoinDistinct<Cor>(db.tbl.CorDR.buildIndexForSelecaoGrade,
                                             db.tbl.CorDR.fillForSelecaoGrade);
@@ -606,17 +563,15 @@ namespace BLL
 
         public static List<Tamanho> listTamanhoByProdutoIde(Guid produtoIde)
         {
-            var db = new ProdutoGradeDAL
-            {
-                select = db.tbl.TamanhoDR.allFields() ?? "",
-                join = SqlJoin.join<Tamanho>(SqlJoin.TIPO_JOIN.LEFT, db.tbl.TamanhoDR.TABLE_ALIAS, () => db.tbl.Tamanho__Codigo, () => db.tbl.TamanhoDR.Codigo, db.tbl.TABLE_ALIAS) ?? "",
-                where = SqlFilter.equal<ProdutoGrade>(() => db.tbl.Produto__Ide) + @" AND
-                          " + SqlFilter.notEqual<ProdutoGrade>(() => db.tbl.Status),
-                param = new List<SqlParameter>{
+            var db = new ProdutoGradeDAL();
+            db.select = db.tbl.TamanhoDR.allFields() ?? "";
+            db.join = SqlJoin.join<Tamanho>(SqlJoin.TIPO_JOIN.LEFT, db.tbl.TamanhoDR.TABLE_ALIAS, () => db.tbl.Tamanho__Codigo, () => db.tbl.TamanhoDR.Codigo, db.tbl.TABLE_ALIAS) ?? "";
+            db.where = SqlFilter.equal<ProdutoGrade>(() => db.tbl.Produto__Ide) + @" AND
+                          " + SqlFilter.notEqual<ProdutoGrade>(() => db.tbl.Status);
+            db.param = new List<SqlParameter>{
                         SqlDbParameter.create<ProdutoGrade>(()=>db.tbl.Produto__Ide, SqlDbType.UniqueIdentifier, produtoIde),
                         SqlDbParameter.create<ProdutoGrade>(()=>db.tbl.Status, SqlDbType.Int, Status.Excluido.toInt())
-                    }
-            };
+                    };
 
             return db.listJoinDistinct<Tamanho>(db.tbl.TamanhoDR.buildIndexForTamanhoSelecao,
                                                 db.tbl.TamanhoDR.fillForSelecaoGrade);
@@ -925,14 +880,12 @@ namespace BLL
             if (listProdutoGrade.isEmpty())
                 return new List<ProdutoGrade>();
 
-            var db = new ProdutoGradeDAL
-            {
-                where = SqlFilter.inForGuid<ProdutoGrade>(() => db.tbl.Ide, listProdutoGrade) + " AND" + @"
-                          " + SqlFilter.notEqual<ProdutoGrade>(() => db.tbl.Status),
-                param = new List<SqlParameter>{
+            var db = new ProdutoGradeDAL();
+            db.where = SqlFilter.inForGuid<ProdutoGrade>(() => db.tbl.Ide, listProdutoGrade) + " AND" + @"
+                          " + SqlFilter.notEqual<ProdutoGrade>(() => db.tbl.Status);
+            db.param = new List<SqlParameter>{
                         SqlDbParameter.create<ProdutoGrade>(()=>db.tbl.Status, SqlDbType.Int, Status.Excluido.toInt())
-                    }
-            };
+                    };
             return db.list();
         }
     }

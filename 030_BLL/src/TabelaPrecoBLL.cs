@@ -22,6 +22,7 @@ using System.Linq;
 using System.Linq.Expressions;
 using Entity.Models;
 using BLL.Configs;
+using static Util.Enumerators.Registro;
 using TabelaPrecoEnumerators = Entity.Enumerators.EstoqueEnumerators.TabelaPrecoEnumerators;
 
 namespace BLL

@@ -34,11 +34,9 @@ namespace BLL
         }
         public static bool valNotExists(Tamanho obj)
         {
-            TamanhoDAL db = new TamanhoDAL
-            {
-                where = (SqlFilter.equal(() => db.tbl.Ide)) ?? "",
-                param = new List<SqlParameter> { SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), System.Data.SqlDbType.UniqueIdentifier, obj.Ide) }
-            };
+            TamanhoDAL db = new TamanhoDAL();
+            db.where = (SqlFilter.equal(() => db.tbl.Ide)) ?? "";
+            db.param = new List<SqlParameter> { SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), System.Data.SqlDbType.UniqueIdentifier, obj.Ide) };
 
             return db.notExists();
         }
@@ -114,60 +112,50 @@ namespace BLL
         }
         public static int nextCodigo()
         {
-            TamanhoDAL db = new TamanhoDAL
-            {
-                field = (SqlField.tableAndField(() => db.tbl.Codigo)) ?? "",
-                where = ($@"({SqlFilter.less(()=> db.tbl.Codigo)}) AND 
-                            ({SqlFilter.notEqual(() => db.tbl.Status)})"),
-                param = new List<SqlParameter>
+            TamanhoDAL db = new TamanhoDAL();
+            db.field = (SqlField.tableAndField(() => db.tbl.Codigo)) ?? "";
+            db.where = ($@"({SqlFilter.less(()=> db.tbl.Codigo)}) AND 
+                            ({SqlFilter.notEqual(() => db.tbl.Status)})");
+            db.param = new List<SqlParameter>
                 {
                   SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo), System.Data.SqlDbType.Int, 9999),
                   SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Registro.Status.Apagado.toInt())
-                }
-            };
+                };
             return db.getLast() + 1;
         }
         public static Tamanho get(int pk)
         {
-            TamanhoDAL db = new TamanhoDAL
-            {
-                where = ($@"({SqlFilter.equal(() => db.tbl.Codigo)}) AND 
-                            ({SqlFilter.notEqual(() => db.tbl.Status)})"),
-                param = new List<SqlParameter>
+            TamanhoDAL db = new TamanhoDAL();
+            db.where = ($@"({SqlFilter.equal(() => db.tbl.Codigo)}) AND 
+                            ({SqlFilter.notEqual(() => db.tbl.Status)})");
+            db.param = new List<SqlParameter>
                 {
                     SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo), System.Data.SqlDbType.Int, pk),
                     SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Registro.Status.Apagado.toInt())
-                }
-            };
+                };
             return db.get();
         }
         public static Tamanho get(Guid ide)
         {
-            TamanhoDAL db = new TamanhoDAL
-            {
-                where = SqlFilter.equal(() => db.tbl.Ide) + " AND \r\n                          " +
-                          $"{SqlFilter.notEqual(() => db.tbl.Status)}",
-
-                param = new List<SqlParameter>
+            TamanhoDAL db = new TamanhoDAL();
+            db.where = SqlFilter.equal(() => db.tbl.Ide) + " AND \r\n                          " +
+                          $"{SqlFilter.notEqual(() => db.tbl.Status)}";
+            db.param = new List<SqlParameter>
                 {
                     SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), System.Data.SqlDbType.UniqueIdentifier, ide),
                     SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Registro.Status.Apagado.toInt())
-                }
-            };
+                };
             return db.get();
         }
         public static List<Tamanho> list(string search_criteria, string order_by = null, int skip = 0, int take = 0)
         {
-            TamanhoDAL db = new TamanhoDAL
-            {
-                where = $@"({SqlFilter.notEqual(() => db.tbl.Status)})",
-
-                orderby = string.IsNullOrEmpty(order_by) ? (SqlOrderBy.ascending(() => db.tbl.Codigo)) ?? "" : order_by,
-                param = new List<SqlParameter>
+            TamanhoDAL db = new TamanhoDAL();
+            db.where = $@"({SqlFilter.notEqual(() => db.tbl.Status)})";
+            db.orderby = string.IsNullOrEmpty(order_by) ? (SqlOrderBy.ascending(() => db.tbl.Codigo)) ?? "" : order_by;
+            db.param = new List<SqlParameter>
                 {
                     SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Registro.Status.Apagado.toInt())
-                }
-            };
+                };
 
             if (!string.IsNullOrEmpty(search_criteria))
             {
@@ -193,15 +181,13 @@ namespace BLL
         }
         public static List<Tamanho> listAllBridge()
         {
-            TamanhoDAL db = new TamanhoDAL
-            {
-                where = (SqlFilter.between(() => db.tbl.DataAlteracao, filter_concat_with: "IN", end_filter_value: "FN")) ?? "",
-                param = new List<SqlParameter>
+            TamanhoDAL db = new TamanhoDAL();
+            db.where = (SqlFilter.between(() => db.tbl.DataAlteracao, filter_concat_with: "IN", end_filter_value: "FN")) ?? "";
+            db.param = new List<SqlParameter>
                 {
                     SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, filter_concat_with: "IN"), System.Data.SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate),
                     SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, filter_concat_with: "FN"), System.Data.SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate),
-                }
-            };
+                };
             return db.list();
         }
         public static List<Tamanho> listByCodigos(List<int> listTamanho)
@@ -209,16 +195,13 @@ namespace BLL
             if (listTamanho.isEmpty())
                 return new List<Tamanho>();
 
-            TamanhoDAL db = new TamanhoDAL
-            {
-                where = SqlFilter.inForInt(() => db.tbl.Codigo, listTamanho, (string)null) + " AND\r\n                          " +
-                          SqlFilter.notEqual(() => db.tbl.Status),
-
-                param = new List<SqlParameter>
+            TamanhoDAL db = new TamanhoDAL();
+            db.where = SqlFilter.inForInt(() => db.tbl.Codigo, listTamanho, (string)null) + " AND\r\n                          " +
+                          SqlFilter.notEqual(() => db.tbl.Status);
+            db.param = new List<SqlParameter>
                 {
                     SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Registro.Status.Apagado.toInt())
-                }
-            };
+                };
             return db.list();
         }
     }

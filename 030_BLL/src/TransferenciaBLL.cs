@@ -10,6 +10,7 @@ namespace BLL
     using Entity.Models.View.TransferenciaViewModels;
     using System;
     using System.Linq;
+    using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
     using Util;
     using Util.Collections;
     using Util.Enumerators;

@@ -8,6 +8,7 @@ using Entity.Enumerators;
 using System;
 using System.Linq;
 using System.Collections.Generic;
+using Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace BLL
 {
