@@ -16,5 +16,14 @@ namespace DALCore.Databases.SqlRecords
 
         public static SqlParameter create<T>(Expression<Func<T>> memberExpression, string alias, SqlDbType type, object paramValue)
             => create(SqlFilter.get(memberExpression, alias), type, paramValue);
+
+        /// <summary>
+        /// The same with the record's type named (create&lt;ProdutoGrade&gt;(() =&gt; db.tbl.Ide, ...)).
+        /// </summary>
+        public static SqlParameter create<TRecord>(Expression<Func<object>> memberExpression, SqlDbType type, object paramValue)
+            => create(SqlFilter.get<TRecord>(memberExpression), type, paramValue);
+
+        public static SqlParameter create<TRecord>(Expression<Func<object>> memberExpression, string alias, SqlDbType type, object paramValue)
+            => create(SqlFilter.get<TRecord>(memberExpression, alias), type, paramValue);
     }
 }

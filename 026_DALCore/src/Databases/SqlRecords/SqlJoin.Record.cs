@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq.Expressions;
 
 namespace DALCore.Databases.SqlRecords
@@ -11,5 +12,17 @@ namespace DALCore.Databases.SqlRecords
         /// </summary>
         public static string join<T>(Expression<Func<string>> tabelaAliasJoin, Expression<Func<T>> fieldFromON, Expression<Func<T>> fieldJoinON, string tabelaAliasFrom = "")
             => join(TIPO_JOIN.LEFT, tabelaAliasJoin.Compile()(), fieldFromON, fieldJoinON, tabelaAliasFrom);
+
+        /// <summary>
+        /// The join with the record's type named (join&lt;Cor&gt;(tipo, tabela, () =&gt; campo, () =&gt;
+        /// campo, ...)): the same text as the () =&gt; member form.
+        /// </summary>
+        public static string join<TRecord>(TIPO_JOIN tipo, string tabelaAliasJoin, Expression<Func<object>> fieldFromON, Expression<Func<object>> fieldJoinON, string tabelaAliasFrom = "")
+            => SqlJoin.join(tipo, tabelaAliasJoin, RecordLambda.of(fieldFromON), RecordLambda.of(fieldJoinON), tabelaAliasFrom);
+    }
+
+    public partial class SqlFilter
+    {
+        public static string inForString<TRecord>(Expression<Func<object>> e, List<string> listIn, string alias = null) => inForString(RecordLambda.of(e), listIn, alias);
     }
 }
