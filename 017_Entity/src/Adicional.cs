@@ -14,8 +14,16 @@ namespace Entity
     [DataContract]
     public class Adicional
     {
-        public enum TIPO_ADICIONAL { [Description("Com/Sem")] COM_SEM = 0, [Description("Com")] COM = 1, [Description("Sem")] SEM = 2 }
-        public enum MODELO_ADICIONAL { [Description("Adicional")] ADICIONAL = 0, [Description("Kit")] KIT = 1 }
+        public enum TIPO_ADICIONAL { [Description("Com/Sem")] COM_SEM = 0, [Description("Com")] COM = 1, [Description("Sem")] SEM = 2,
+            // The names callers also use for these values.
+            [Description("Com/Sem")] Normal = COM_SEM,
+            Obrigatório = 1003 }
+        public enum MODELO_ADICIONAL { [Description("Adicional")] ADICIONAL = 0, [Description("Kit")] KIT = 1,
+            // The names callers also use for these values.
+            [Description("Adicional")] Normal = ADICIONAL,
+            [Description("Kit")] Kit = KIT,
+            [Description("Adicional")] MIX = ADICIONAL,
+            [Description("Adicional")] Produto = ADICIONAL }
 
         public Guid Ide { get; set; }
         /// <summary>

@@ -101,7 +101,8 @@ namespace Entity
             IPI,
             ISS,
             PIS,
-            MONOFASICO
+            MONOFASICO,
+            nenhum = NENHUM
         }
     }
 }

@@ -120,6 +120,8 @@ namespace Entity {
             FAMILIA = 3,
             PRODUTO = 4,
             FAVORITO = 5,
+            Produto = PRODUTO,
+            SECAO = CLASSE
         }
         /// <summary>
         /// Every navigation object is created here so the Id and __Ide pass-throughs can be read

@@ -156,7 +156,13 @@ namespace Entity
             [Description("A")]
             COMISSIONADO = 'A',
             [Description("O")]
-            SOCIO = 'O'
+            SOCIO = 'O',
+            [System.ComponentModel.Description("S")] Todos = TODOS,
+            [System.ComponentModel.Description("C")] Gourmet = CLIENTE,
+            [System.ComponentModel.Description("C")] Cliente = CLIENTE,
+            [System.ComponentModel.Description("S")] FornecedorAmbos = TODOS,
+            [System.ComponentModel.Description("F")] FornecedorVarejo = FORNECEDOR,
+            [System.ComponentModel.Description("F")] FornecedorVenda = FORNECEDOR
         }
 
         /// <summary>
@@ -170,7 +176,9 @@ namespace Entity
             [Description("F")]
             FISICA,
             [Description("J")]
-            JURIDICA
+            JURIDICA,
+            [System.ComponentModel.Description("F")] Fisica = FISICA,
+            [System.ComponentModel.Description("J")] Juridica = JURIDICA
         }
 
         public enum FILTRO_BLOQUEADO
@@ -178,7 +186,9 @@ namespace Entity
             TODOS = 0,
             SOMENTE_BLOQUEADOS = 1,
             SOMENTE_DESBLOQUEADOS = 2,
-            Todos = TODOS
+            Todos = TODOS,
+            Bloqueados = SOMENTE_BLOQUEADOS,
+            Desbloqueados = SOMENTE_DESBLOQUEADOS
         }
 
         public enum FILTRO_INATIVO
@@ -186,7 +196,9 @@ namespace Entity
             TODOS = 0,
             SOMENTE_INATIVOS = 1,
             SOMENTE_ATIVOS = 2,
-            Todos = TODOS
+            Todos = TODOS,
+            Inativos = SOMENTE_INATIVOS,
+            Ativos = SOMENTE_ATIVOS
         }
 
         /// <summary>
@@ -262,6 +274,20 @@ namespace Entity
             TELEFONE = 14,
             [Description("Observações financeiras")]
             ObservacaoFinanceiro = 15,
+            [System.ComponentModel.Description("Nome")] Nome = NOME,
+            [System.ComponentModel.Description("Fantasia")] Fantasia = FANTASIA,
+            [System.ComponentModel.Description("CPF/CNPJ")] Cnpj = CNPJ,
+            [System.ComponentModel.Description("Endereço")] Endereco = ENDERECO,
+            [System.ComponentModel.Description("Inscrição estadual")] InscricaoEstadual = INSCRICAO,
+            [System.ComponentModel.Description("Bairro")] Bairro = BAIRRO,
+            [System.ComponentModel.Description("UF")] Estado = UF,
+            [System.ComponentModel.Description("Cidade")] Cidade = CIDADE,
+            [System.ComponentModel.Description("CEP")] Cep = CEP,
+            [System.ComponentModel.Description("Email")] Email = EMAIL,
+            [System.ComponentModel.Description("Telefone")] Telefone = TELEFONE,
+            [System.ComponentModel.Description("Contato")] Contatos = CONTATO,
+            [System.ComponentModel.Description("Código")] Codigo = CODIGO,
+            [System.ComponentModel.Description("Observações financeiras")] Observacoes = ObservacaoFinanceiro
         }
 
         /// <summary>

@@ -170,7 +170,8 @@ namespace Entity
             MOVIMENTO,
             CLIENTE,
             NF,
-            Contrato
+            Contrato,
+            VENDA = MOVIMENTO
         }
 
         /// <summary>

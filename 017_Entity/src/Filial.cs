@@ -860,7 +860,8 @@ namespace Entity
         {
             COMPLETO = 0,
             RESUMIDO = 1,
-            PERSONALIZADO = 2
+            PERSONALIZADO = 2,
+            LAYOUT_IMPRESSAO = PERSONALIZADO
         }
         public enum RESPONSAVEL_TECNICO
         {
@@ -910,7 +911,8 @@ namespace Entity
             [System.ComponentModel.Description("Padrão")]
             PADRAO = 0,
             [System.ComponentModel.Description("Personalizado")]
-            PERSONALIZADO = 1
+            PERSONALIZADO = 1,
+            [System.ComponentModel.Description("Personalizado")] LAYOUT_IMPRESSAO = PERSONALIZADO
         }
 
         public enum TIPO_INTEGRACAO_NFSE {
@@ -922,7 +924,8 @@ namespace Entity
         public enum BOT_PERIODO
         {
             INICIO_MES = 0,
-            A_CADA_X_DIA = 1
+            A_CADA_X_DIA = 1,
+            TODO_INICIO_DO_MES = INICIO_MES
         }
         public enum BOT_COMPORTAMENTO
         {

@@ -92,7 +92,8 @@ namespace Entity
             [Description("Diretor")]
             Diretor = 2,
             [Description("Presidente")]
-            Presidente = 3
+            Presidente = 3,
+            [System.ComponentModel.Description("")] Nenhum = None
         }
     } //FilialSocio
 }

@@ -41,7 +41,8 @@ namespace Entity
             [System.ComponentModel.Description("PAG")]
             PAGAMENTO = 9,
             [System.ComponentModel.Description("RFC")]
-            RECEBIMENTO_FECHAMENTO = 10
+            RECEBIMENTO_FECHAMENTO = 10,
+            [System.ComponentModel.Description("TRS")] SANGRIA = TRANSFERENCIA_SAIDA
         }
         #endregion
         #region Atributos

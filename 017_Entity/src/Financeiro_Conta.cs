@@ -49,6 +49,7 @@ namespace Entity
             RECEBER = 'R',
             [Description("C")]
             CREDITO = 'C',
+            [System.ComponentModel.Description("R")] RECEBIVEIS = RECEBER
         }
 
         public enum SITUACAO
@@ -125,6 +126,7 @@ namespace Entity
             OUTRO = 'O',
             [Description("D")]
             DINHEIRO = 'D',
+            [System.ComponentModel.Description("B")] BOLETO = BOLETA
         }
         public enum TIPO_INTERVALO
         {

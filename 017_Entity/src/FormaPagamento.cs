@@ -598,12 +598,17 @@ namespace Entity
             [Description("L")]CREDITO_CLIENTE = 5,
             [Description("O")]OUTROS = 6,
             [Description("I")]CONTA_BANCARIA = 7,
-            [Description("X")]Pix = 8
+            [Description("X")]Pix = 8,
+            [System.ComponentModel.Description("I")] Transferencia = CONTA_BANCARIA,
+            [System.ComponentModel.Description("P")] PagamentoPrazo = PARCELADO,
+            [System.ComponentModel.Description("X")] PIX = Pix,
+            [System.ComponentModel.Description("I")] CONTA_BANCARIA_QR_CODE = CONTA_BANCARIA
         }
         public enum TIPO_INTERVALO
         {
             [Description("D")]DIA = 68,
-            [Description("M")]MES = 77
+            [Description("M")]MES = 77,
+            [System.ComponentModel.Description("M")] PADRAO = MES
         }
 
 

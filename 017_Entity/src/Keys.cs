@@ -94,13 +94,26 @@ namespace Entity
             Autoatendimento = 35,
             MibeVioWhats = 36,
             Comercial = MIBEVIO,
-            FrontLoja = REDE
+            FrontLoja = REDE,
+            Smart_Pos_Net = TefPos,
+            CRESCEVENDAS = CresceVendas,
+            PosIntegrado = TefPos,
+            SmartTef = TefPosSmartTef,
+            Relatorio = GESTOR,
+            Gourmet = GOURMET,
+            PDVDelivery = PDV,
+            GourmetDelivery = GOURMET,
+            SerialWeb = GalnoVia,
+            BridgeVendedorExterno = BRIDGE_VENDA_EXTERNA,
+            TRADEWEB = BRIDGE_VENDA_EXTERNA,
+            BRIDGEFORPHONE = GOURMET_DROID
         }
         public short Tipo { get; set; }
         public enum TIPO_SERIAL
         {
             MIBEVIO = 0,
             NFE = 7,
+            EmissorNotaFiscal = NFE
         }
         public DateTime Data_Alteracao { get; set; }
         public Boolean SaveWeb { get; set; }

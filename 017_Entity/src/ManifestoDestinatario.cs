@@ -103,7 +103,14 @@ namespace Entity
             [Description("Prazo perdido")]
             PrazoPerdido,
             [Description("Outros")]
-            Outros
+            Outros,
+            [System.ComponentModel.Description("Ciência")] Ciencia = CIENCIA,
+            [System.ComponentModel.Description("Ciência")] CienciaEmitido = CIENCIA,
+            [System.ComponentModel.Description("Confirmada")] Confirmado = CONFIRMADA,
+            [System.ComponentModel.Description("Desconhecida")] Desconhecido = DESCONHECIDA,
+            [System.ComponentModel.Description("Desconhecida")] NaoConhecido = DESCONHECIDA,
+            [System.ComponentModel.Description("Não Realizada")] OperacaoNaoRealizada = NAO_REALIZADA,
+            [System.ComponentModel.Description("Outros")] Cancelado = Outros
         }
         
         /// <summary>
@@ -116,7 +123,9 @@ namespace Entity
             [Description("Denegada")]
             DENEGADO = 2,
             [Description("Cancelada")]
-            CANCELADO = 3
+            CANCELADO = 3,
+            [System.ComponentModel.Description("Autorizada")] Autorizado = AUTORIZADO,
+            [System.ComponentModel.Description("Cancelada")] Cancelado = CANCELADO
         }
     }
     

@@ -432,6 +432,7 @@ namespace Entity
 			NFeRecebimento,
 			[Description("COT")]
 			Cotacao,
+			[System.ComponentModel.Description("IND")] PRODUCAO = Industria
 		}
 
 		/// <summary>
@@ -448,6 +449,8 @@ namespace Entity
 			AO_RECEBER,
 			[Description("Ao efetivar")]
 			AoEfetivar,
+			[System.ComponentModel.Description("Ao receber")] AoReceber = AO_RECEBER,
+			[System.ComponentModel.Description("Ao efetivar")] ConfirmarManual = AoEfetivar
 		}
 	}
 

@@ -23,7 +23,8 @@ namespace Entity
             [Description("Individual")]
             INDIVIDUAL,
             [Description("Sequencia")]
-            SEQUENCIA
+            SEQUENCIA,
+            [System.ComponentModel.Description("Sequencia")] MesaComandaSequencia = SEQUENCIA
         }
 
         public enum TIPO_MESA
@@ -37,7 +38,10 @@ namespace Entity
             [Description("Tela de pedido")]
             PEDIDO,
             [Description("Entregador")]
-            ENTREGADOR
+            ENTREGADOR,
+            [System.ComponentModel.Description("Mesa")] Mesa = MESA,
+            [System.ComponentModel.Description("Comanda")] Comanda = COMANDA,
+            [System.ComponentModel.Description("Entregador")] Entregador = ENTREGADOR
         }
 
         public enum FILTRO_TIPO_MESA
@@ -45,7 +49,9 @@ namespace Entity
             MESA = 1,
             COMANDA = 2,
             MESA_E_COMANDA = 3,
-            MesaComanda = MESA_E_COMANDA
+            MesaComanda = MESA_E_COMANDA,
+            Mesa = MESA,
+            Comanda = COMANDA
         }
         #endregion
 

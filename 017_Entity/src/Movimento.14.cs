@@ -59,7 +59,10 @@ namespace Entity
             /// B
             /// </summary>
             [System.ComponentModel.Description("B")]
-            AjusteOuComplementarSaida = 'B'
+            AjusteOuComplementarSaida = 'B',
+            [System.ComponentModel.Description("S")] Venda = SAIDA,
+            [System.ComponentModel.Description("P")] PRODUCAO = Producao,
+            [System.ComponentModel.Description("P")] DESAGREGACAO = Producao
         }
 
         #endregion
@@ -80,7 +83,10 @@ namespace Entity
             [System.ComponentModel.Description("Atualizar quantidades")]
             ATUALIZAR = 1,
             [System.ComponentModel.Description("Incrementar quantidades")]
-            INCREMENTAR = 2
+            INCREMENTAR = 2,
+            [System.ComponentModel.Description("Atualizar quantidades")] SUBTRAIR = ATUALIZAR,
+            [System.ComponentModel.Description("Atualizar quantidades")] INSERIR = ATUALIZAR,
+            [System.ComponentModel.Description("Incrementar quantidades")] ADICIONAR = INCREMENTAR
         }
         #endregion
 
@@ -105,7 +111,9 @@ namespace Entity
             [System.ComponentModel.Description("Atualizar estoque")]
             ATUALIZAR = 'A',
             [System.ComponentModel.Description("Incrementar estoque")]
-            INCREMENTAR = 'I'
+            INCREMENTAR = 'I',
+            [System.ComponentModel.Description("Atualizar estoque")] CONTAGEM_SIMPLES = ATUALIZAR,
+            [System.ComponentModel.Description("Incrementar estoque")] PARCIAL = INCREMENTAR
         }
         #endregion
 
@@ -304,6 +312,7 @@ namespace Entity
             /// </summary>
             [System.ComponentModel.Description("Cancelado no Ifood")]
             CanceladoIfood = 19,
+            [System.ComponentModel.Description("Finalizado")] Finalizado = FINALIZADO
         }
         #endregion
 

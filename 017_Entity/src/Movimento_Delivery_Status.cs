@@ -53,6 +53,17 @@ namespace Entity
             AguardandoCancelamentoEntregador,
             [Description("Importação TelriBex")]
             ImportacaoPedidoMesaTelriBex,
+            [System.ComponentModel.Description("Pronto para entrega")] CONFIRMAR = PRONTO_PARA_ENTREGA,
+            [System.ComponentModel.Description("Solicitando cancelar")] CANCELANDO = SOLICITANDO_CANCELAMENTO,
+            SELECIONADO = 1003,
+            [System.ComponentModel.Description("Baixa delivery")] BAIXAR = BAIXA,
+            [System.ComponentModel.Description("Aguardando entregador")] AGUARDANDO_ENTREGA_LOTE = AguardandoEntregador,
+            [System.ComponentModel.Description("Saiu para entrega")] CONFIRMAR_SAIDA = SAIU_PARA_ENTREGA,
+            [System.ComponentModel.Description("Em preparação")] PREPARANDO = PREPARACAO,
+            [System.ComponentModel.Description("Cancelado")] CANCELAR = CANCELADO,
+            [System.ComponentModel.Description("Aguardando entregador")] AGUARDANDO_CONFIMACAO_ENTREGADOR = AguardandoEntregador,
+            [System.ComponentModel.Description("Aguardando retirada")] RETIRADA = AGUARDANDO_RETIRADA,
+            [System.ComponentModel.Description("Solicitando can. entregador")] CANCELANDO_SOLICITACAO_ENTREGADOR = AguardandoCancelamentoEntregador
         }
 
         /// <summary>

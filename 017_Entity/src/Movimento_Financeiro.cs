@@ -88,6 +88,7 @@ namespace Entity
             B = DINHEIRO_ENTRADA_GERADO_TROCA_MAIOR,
             [Description("X")]
             X = Pix,
+            [System.ComponentModel.Description("R")] RECEBIMENTO_DELIVERY = TROCO
         }
 
         public enum FINALIDADE

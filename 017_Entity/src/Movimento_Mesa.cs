@@ -41,7 +41,11 @@ namespace Entity
             [Description("Cancelada")]
             CANCELADA = 5,
             [Description("Reservada")]
-            RESERVADA = 6
+            RESERVADA = 6,
+            [System.ComponentModel.Description("Aberta")] Aberta = ABERTA,
+            [System.ComponentModel.Description("Conferência")] EmEndereco = CONFERENCIA,
+            [System.ComponentModel.Description("Disponível")] FechadaSemPagar = FECHADA,
+            [System.ComponentModel.Description("Mesclada")] AssociadaSemPagar = MESCLADA
         }
         public Movimento_Mesa()
         {

@@ -53,7 +53,12 @@ namespace Entity
             [Description("NFCe")]
             NFCE = NFCe,
             [Description("CFe")]
-            CFE = CFe
+            CFE = CFe,
+            [System.ComponentModel.Description("NFSe")] nfse = NFSe,
+            [System.ComponentModel.Description("MDFe")] mdfe = MDFE,
+            [System.ComponentModel.Description("NFSe")] NFES_NFSE = NFSe,
+            [System.ComponentModel.Description("NFCe")] NFCe65 = NFCe,
+            [System.ComponentModel.Description("CFe")] CFe59 = CFe
         }
 
         public enum TIPO_EMISSAO
@@ -91,7 +96,8 @@ namespace Entity
             [Description("E")]
             ENCERRADA = (byte)'E',
             [Description("D")]
-            Denegada = (byte)'D'
+            Denegada = (byte)'D',
+            [System.ComponentModel.Description("D")] NFE_DENEGADA = Denegada
         }
 
         public enum SITUACAO_BUSCA_VENDA
@@ -120,6 +126,7 @@ namespace Entity
             DATA_AUTORIZACAO = 2,
             [Description("Data de emissão")]
             DataEmissao = 3,
+            [System.ComponentModel.Description("Data de emissão")] DATA_EMISSAO = DataEmissao
         }
         public enum TIPO_RPS
         {

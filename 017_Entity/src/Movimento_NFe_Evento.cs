@@ -67,7 +67,9 @@ namespace Entity
             DESCONHECIMENTO_OPERACAO,
 
             [Description("Operacao nao Realizada")]
-            OPERACAO_NAO_REALIZADA
+            OPERACAO_NAO_REALIZADA,
+            [System.ComponentModel.Description("Confirmacao da Operacao")] ConfirmacaoOperacao = CONFIRMACAO_OPERACAO,
+            [System.ComponentModel.Description("Ciencia da Operacao")] Ciencia = CIENCIA_OPERACAO
         }
         /// <summary>
         /// Each Description holds the numeric event code as text, matching the string form of
@@ -92,7 +94,12 @@ namespace Entity
             OPERACAO_NAO_REALIZADA,
 
             [Description("610130")]
-            ComprovanteEntregaCte
+            ComprovanteEntregaCte,
+            [System.ComponentModel.Description("210210")] Ciencia = CIENCIA_OPERACAO,
+            [System.ComponentModel.Description("210210")] CienciaEmitido = CIENCIA_OPERACAO,
+            [System.ComponentModel.Description("210220")] Desconhecimento = DESCONHECIMENTO_OPERACAO,
+            [System.ComponentModel.Description("210240")] OperacaoNaoRealizada = OPERACAO_NAO_REALIZADA,
+            [System.ComponentModel.Description("110111")] Cancelamento = CANCELAMENTO_NFE
         }
     }
 }

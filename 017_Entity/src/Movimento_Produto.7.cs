@@ -291,6 +291,13 @@ namespace Entity
             AjusteComplementarEntrada = 71,
             [Description("AS")]
             AjusteComplementarSaida = 72,
+            [System.ComponentModel.Description("Z")] Inativo_Entrada = CanceladoConferenciaEntrada,
+            [System.ComponentModel.Description("F")] Inativo_Saida = CanceladoConferenciaSaida,
+            [System.ComponentModel.Description("I")] Elaborado = INDUSTRIA,
+            [System.ComponentModel.Description("C")] Exclusao = CANCELADO,
+            [System.ComponentModel.Description("S")] Bonificado = SAIDA,
+            [System.ComponentModel.Description("C")] Cancelado = CANCELADO,
+            [System.ComponentModel.Description("C")] EXCLUIDO = CANCELADO
         }
 
         #endregion

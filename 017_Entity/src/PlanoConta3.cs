@@ -21,7 +21,8 @@ namespace Entity
             [Description("Despesa")]
             DESPESA = 1,
             [Description("Receita")]
-            RECEITA = 2
+            RECEITA = 2,
+            [System.ComponentModel.Description("None")] Todos = NONE
         }
 
         public Guid Ide { get; set; }

@@ -56,6 +56,13 @@ namespace Entity
             SERVICO = 'R',
             [System.ComponentModel.Description("V")]
             Variante = 'V',
+            [System.ComponentModel.Description("N")] Normal = NORMAL,
+            [System.ComponentModel.Description("G")] GradeProduto = GRADE,
+            [System.ComponentModel.Description("R")] Servico = SERVICO,
+            [System.ComponentModel.Description("N")] Produto = NORMAL,
+            [System.ComponentModel.Description("N")] PRODUTO = NORMAL,
+            [System.ComponentModel.Description("G")] Matriz = GRADE,
+            [System.ComponentModel.Description("N")] Kit = NORMAL
         }
 
         public enum TIPO_CODIGO_EAN
@@ -139,7 +146,11 @@ namespace Entity
         {
             FAZER_NADA = 0,
             INCLUIR = 1,
-            APAGAR = 2
+            APAGAR = 2,
+            Selecionado = INCLUIR,
+            SINCRONIZAR = INCLUIR,
+            EDITAR = INCLUIR,
+            Bloqueado = FAZER_NADA
         }
 
         public enum VENDA_POR_DIMENSAO
@@ -149,7 +160,8 @@ namespace Entity
             [System.ComponentModel.Description("Largura x altura")]
             LxA = 1,
             [System.ComponentModel.Description("Largura x altura x profundidade")]
-            LxAxP = 2
+            LxAxP = 2,
+            [System.ComponentModel.Description("Não")] UNIDADE = SIMPLES
         }
         #endregion
 

@@ -81,6 +81,8 @@ namespace Entity
             MULTIPLICA_QUANTIDADE = 0,
             [Description("Baixa quantidade do insumo sem multiplicar pelo fator de conversao")]
             NAO_MULTIPLICA_QUANTIDADE,
+            [System.ComponentModel.Description("Baixa quantidade do insumo multiplicando pelo fator de conversao")] QUANTIDADE = MULTIPLICA_QUANTIDADE,
+            [System.ComponentModel.Description("Baixa quantidade do insumo sem multiplicar pelo fator de conversao")] POR_UNIDADE = NAO_MULTIPLICA_QUANTIDADE
         }
 
         #region (/) CONSTRUTORES

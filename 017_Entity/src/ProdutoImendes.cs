@@ -23,7 +23,11 @@ namespace Entity
 			[Description("S")]
 			SINCRONIZADOS = 'S',
 			[Description("P")]
-			PENDENTES = 'P'
+			PENDENTES = 'P',
+			[System.ComponentModel.Description("T")] Todos = TODOS,
+			[System.ComponentModel.Description("S")] Enviado = SINCRONIZADOS,
+			[System.ComponentModel.Description("S")] SINCRONIZADO = SINCRONIZADOS,
+			[System.ComponentModel.Description("P")] Pendente = PENDENTES
 		}
 
 		public Guid Ide { get; set; }

@@ -71,7 +71,8 @@ namespace Entity
             [Description("")]NONE = 0,
             [Description("Insumo")]INSUMO = 1,
             [Description("Produto final")]PRODUTO_FINAL = 2,
-            [Description("Perda")]PERDA = 3
+            [Description("Perda")]PERDA = 3,
+    [System.ComponentModel.Description("Produto final")] SAIDA = PRODUTO_FINAL
         }
 
         public decimal Desagregacao__Qtde { get; set; }

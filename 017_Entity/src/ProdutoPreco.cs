@@ -132,13 +132,17 @@ namespace Entity
         public enum TIPOVALOR
         {
             VALOR = 1,
-            PERCENTUAL = 2
+            PERCENTUAL = 2,
+            Real = VALOR
         }
 
         public enum TIPO_CUSTO
         {
             PADRAO = 1,
-            MEDIO = 2
+            MEDIO = 2,
+            ULTIMO = PADRAO,
+            ULTIMA_COMPRA = PADRAO,
+            CUSTO_MEDIO = MEDIO
         }
 
         /// <summary>

@@ -62,9 +62,12 @@ namespace Entity {
 
 
             [Description("Cancelado")]
-            CANCELADO = 5
-
-
+            CANCELADO = 5,
+            [System.ComponentModel.Description("Concluído")] Concluido = CONCLUIDA,
+            [System.ComponentModel.Description("Cancelado")] Cancelado = CANCELADO,
+            [System.ComponentModel.Description("")] NaoDefinida = NONE,
+            [System.ComponentModel.Description("Inativo")] Todos = ONLY_ACTIVE,
+            EmAberto = -2
         }
 
         #endregion

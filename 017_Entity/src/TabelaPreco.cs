@@ -95,6 +95,8 @@ namespace Entity
             None = 0,
             TabelaCusto = 1,
             TabelaVenda = 2,
+            Todas = None,
+            Custo = TabelaCusto
         }
     }
 }

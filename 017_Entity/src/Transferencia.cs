@@ -32,7 +32,10 @@ namespace Entity
             [Description("Concluída")]
             CONCLUIDA = 4,
             [Description("Cancelada")]
-            Cancelada = 5
+            Cancelada = 5,
+            [System.ComponentModel.Description("Andamento")] EmAberto = ANDAMENTO,
+            [System.ComponentModel.Description("Separação")] Separacao = SEPARACAO,
+            [System.ComponentModel.Description("Concluída")] Concluido = CONCLUIDA
         }
 
         public Guid Ide { get; set; }

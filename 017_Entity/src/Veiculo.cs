@@ -35,7 +35,8 @@ namespace Entity
             [Description("Caminhão")]
             CAMINHAO = 4,
             [Description("Reboque")]
-            Reboque = 5
+            Reboque = 5,
+            [System.ComponentModel.Description("Reboque")] Reboque_7 = Reboque
         }
 
         public enum TIPO_COMBUSTIVEL

@@ -347,24 +347,27 @@ namespace BLL
         /// </summary>
         public static List<Operacao.TIPO> listTipos(OperacaoTipoEntradaSaidaEnumerator entradaSaida)
         {
+            // The operation kinds of each direction, named as the enum declares them (each stored
+            // code once; the enum's other names are aliases of these).
             if (entradaSaida.Equals(OperacaoTipoEntradaSaidaEnumerator.Saida))
             {
                 return new List<Operacao.TIPO>
                 {
-                    Operacao.TIPO.Venda,
-                    Operacao.TIPO.DevolucaoCompra,
-                    Operacao.TIPO.TransferenciaSaida,
-                    Operacao.TIPO.Remessa,
-                    Operacao.TIPO.Bonificacao,
-                    Operacao.TIPO.Reserva,
-                    Operacao.TIPO.Perda,
-                    Operacao.TIPO.Consumo,
-                    Operacao.TIPO.ConsignacaoSaida,
-                    Operacao.TIPO.NfeAjusteSaida,
-                    Operacao.TIPO.OutrasSaidas,
-                    Operacao.TIPO.RemessaConserto,
-                    Operacao.TIPO.Orcamento,
-                    Operacao.TIPO.PedidoVenda
+                    Operacao.TIPO.VENDA,
+                    Operacao.TIPO.DEVOLUCAO_FORNECEDOR,
+                    Operacao.TIPO.TRANSFERENCIA_SAIDA,
+                    Operacao.TIPO.EMPRESTIMO_SAIDA,
+                    Operacao.TIPO.ACERTO_EMPRESTIMO_SAIDA,
+                    Operacao.TIPO.GRATIS_SAIDA,
+                    Operacao.TIPO.RESERVA,
+                    Operacao.TIPO.BAIXA_RESERVA,
+                    Operacao.TIPO.AjusteEstoqueSaida,
+                    Operacao.TIPO.ComplementarSaida,
+                    Operacao.TIPO.NFeAjusteSaida,
+                    Operacao.TIPO.OUTRAS_SAIDAS,
+                    Operacao.TIPO.ORCAMENTO,
+                    Operacao.TIPO.ENCOMENDA,
+                    Operacao.TIPO.MDF
                 };
             }
 
@@ -372,25 +375,26 @@ namespace BLL
             {
                 return new List<Operacao.TIPO>
                 {
-                    Operacao.TIPO.Compra,
-                    Operacao.TIPO.DevolucaoVenda,
-                    Operacao.TIPO.TransferenciaEntrada,
-                    Operacao.TIPO.RetornoRemessa,
-                    Operacao.TIPO.BonificacaoEntrada,
-                    Operacao.TIPO.Producao,
-                    Operacao.TIPO.OutrasEntradas,
-                    Operacao.TIPO.Inventario,
-                    Operacao.TIPO.ConsignacaoEntrada,
-                    Operacao.TIPO.Troca,
-                    Operacao.TIPO.RetornoReserva,
-                    Operacao.TIPO.RetornoConsignacao,
-                    Operacao.TIPO.NfeAjusteEntrada,
-                    Operacao.TIPO.RetornoConserto,
-                    Operacao.TIPO.ImportacaoXml
+                    Operacao.TIPO.COMPRA,
+                    Operacao.TIPO.DEVOLUCAO_CLIENTE,
+                    Operacao.TIPO.TRANSFERENCIA_ENTRADA,
+                    Operacao.TIPO.EMPRESTIMO_ENTRADA,
+                    Operacao.TIPO.ACERTO_EMPRESTIMO_ENTRADA,
+                    Operacao.TIPO.GRATIS_ENTRADA,
+                    Operacao.TIPO.Industria,
+                    Operacao.TIPO.OUTRAS_ENTRADAS,
+                    Operacao.TIPO.AjusteEstoqueEntrada,
+                    Operacao.TIPO.ComplementarEntrada,
+                    Operacao.TIPO.RETORNO_RESERVA,
+                    Operacao.TIPO.NFeAjusteEntrada,
+                    Operacao.TIPO.NFeRecebimento,
+                    Operacao.TIPO.PEDIDO_DE_COMPRA,
+                    Operacao.TIPO.Cotacao
                 };
             }
 
-            return new List<Operacao.TIPO>(Enum.GetValues(typeof(Operacao.TIPO)).Cast<Operacao.TIPO>());
+            // Every kind once (aliases share their value, so distinct values drop them).
+            return Enum.GetValues(typeof(Operacao.TIPO)).Cast<Operacao.TIPO>().Distinct().ToList();
         }
 
         /// <summary>

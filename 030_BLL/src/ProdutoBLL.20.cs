@@ -84,9 +84,9 @@ namespace BLL
         {
             var cardGraficoProduto = new List<Entity.Designer.InicioCardView>();
 
-            cardGraficoProduto.Add(new Entity.Designer.InicioCardView() { TipoCardView = Entity.Designer.InicioCardView.TIPO_CARD.Ultima_Compra.toInt(), Value = getultimaDataByTipoOperacao(produtoCodigo, Operacao.TIPO.ENTRADA_MANUAL) });
-            cardGraficoProduto.Add(new Entity.Designer.InicioCardView() { TipoCardView = Entity.Designer.InicioCardView.TIPO_CARD.Ultima_Venda.toInt(), Value = getultimaDataByTipoOperacao(produtoCodigo, Operacao.TIPO.SAIDA_MANUAL) });
-            var ticketMedio = Movimento_ProdutoBLL.getTotalMovItemByTipoOperacao(produtoCodigo, Operacao.TIPO.SAIDA_MANUAL);
+            cardGraficoProduto.Add(new Entity.Designer.InicioCardView() { TipoCardView = Entity.Designer.InicioCardView.TIPO_CARD.Ultima_Compra.toInt(), Value = getultimaDataByTipoOperacao(produtoCodigo, Operacao.TIPO.COMPRA) });
+            cardGraficoProduto.Add(new Entity.Designer.InicioCardView() { TipoCardView = Entity.Designer.InicioCardView.TIPO_CARD.Ultima_Venda.toInt(), Value = getultimaDataByTipoOperacao(produtoCodigo, Operacao.TIPO.VENDA) });
+            var ticketMedio = Movimento_ProdutoBLL.getTotalMovItemByTipoOperacao(produtoCodigo, Operacao.TIPO.VENDA);
             cardGraficoProduto.Add(new Entity.Designer.InicioCardView() { TipoCardView = Entity.Designer.InicioCardView.TIPO_CARD.Ticket_Medio.toInt(),  Value = ticketMedio.ToString("n2") });
             // Rank is one plus the count returned for items whose sales exceed this average
             // ticket, so a product with none above it ranks 1.
@@ -165,34 +165,22 @@ namespace BLL
 
             return db.listOrderBy();
         }
+        /// <summary>
+        /// The fields the batch edit screen offers: "none" (the screen starts on it and refuses to
+        /// save with it) and each field updateCamposEmLote writes. The obsolete CEST field is left
+        /// out, NCM writes the CEST with it. The product list does not change the offer.
+        /// </summary>
         public static ItemCombobox[] fillGridAlteracaoLote(List<Produto> produtos)
         {
-            var fields = new List<ItemCombobox>() { CamposForAlteracaoLoteEnumerator.NCM.getItemFromEnum() , CamposForAlteracaoLoteEnumerator.CEST.getItemFromEnum(),  CamposForAlteracaoLoteEnumerator.Categoria.getItemFromEnum(),
-                CamposForAlteracaoLoteEnumerator.Grupo_de_Empresa.getItemFromEnum(),CamposForAlteracaoLoteEnumerator.Grupo_NFe.getItemFromEnum(),
-                CamposForAlteracaoLoteEnumerator.Fabricante.getItemFromEnum(), CamposForAlteracaoLoteEnumerator.Situacao_Tributaria.getItemFromEnum(),
-                CamposForAlteracaoLoteEnumerator.Codigo_Genero.getItemFromEnum(), CamposForAlteracaoLoteEnumerator.Codigo_Origem.getItemFromEnum(),
-                CamposForAlteracaoLoteEnumerator.Pautas.getItemFromEnum()
-                ,CamposForAlteracaoLoteEnumerator.CustoSemSuframa.getItemFromEnum(), CamposForAlteracaoLoteEnumerator.MapaAjuste.getItemFromEnum(),
-                CamposForAlteracaoLoteEnumerator.Grupo_Tributacao.getItemFromEnum()};
-            // The "Marcar_Outros_Como" options and Unidade are offered only when a product list is
-            // supplied; the base tax and classification fields are always offered.
-            if (produtos.Any())
-            {
-                fields.AddRange(new List<ItemCombobox>() { CamposForAlteracaoLoteEnumerator.Marcar_Outros_Como_Desativado.getItemFromEnum(),
-                CamposForAlteracaoLoteEnumerator.Marcar_Outros_Como_Ativo.getItemFromEnum(), CamposForAlteracaoLoteEnumerator.Marcar_Outros_Como_Tributavel_Futuro.getItemFromEnum(),
-                CamposForAlteracaoLoteEnumerator.Marcar_Outros_Como_Nao_Tributavel.getItemFromEnum(), CamposForAlteracaoLoteEnumerator.Marcar_Outros_Como_Tributavel.getItemFromEnum(),
-                CamposForAlteracaoLoteEnumerator.Marcar_Outros_Como_Veiculo.getItemFromEnum(), CamposForAlteracaoLoteEnumerator.Marcar_Outros_Como_Preco_Bloqueado_Falso.getItemFromEnum(),
-                CamposForAlteracaoLoteEnumerator.Marcar_Outros_Como_Preco_Bloqueado_Verdadeiro.getItemFromEnum(), CamposForAlteracaoLoteEnumerator.Unidade.getItemFromEnum(),
-                CamposForAlteracaoLoteEnumerator.Marcar_Outros_Como_Componentes_Nao_Aprovados.getItemFromEnum(),
-                CamposForAlteracaoLoteEnumerator.Marcar_Outros_Como_Componentes_Aprovados.getItemFromEnum(), CamposForAlteracaoLoteEnumerator.Marcar_Outros_Como_Kit.getItemFromEnum(),
-                CamposForAlteracaoLoteEnumerator.Marcar_Outros_Como_Nao_Usa_Tabela_Preco.getItemFromEnum(), CamposForAlteracaoLoteEnumerator.Marcar_Outros_Como_Com_Composicao.getItemFromEnum(),
-                CamposForAlteracaoLoteEnumerator.Marcar_Outros_Como_SemComposicao.getItemFromEnum(), CamposForAlteracaoLoteEnumerator.Marcar_Outros_Como_Composicao_Manual.getItemFromEnum(),
-                CamposForAlteracaoLoteEnumerator.AlterarRegrasFiscaisPorPeriodo.getItemFromEnum(), CamposForAlteracaoLoteEnumerator.Marcar_Outros_Como_Nao_Kit.getItemFromEnum(),
-                CamposForAlteracaoLoteEnumerator.Marcar_Outros_Como_Usa_Tabela_Preco.getItemFromEnum()
-                });
-            }
-            // Options are shown sorted by their display text, not in the order they are declared.
-            return fields.OrderBy(i => i.Text).ToArray();
+            var fields = Enum.GetValues(typeof(CamposForAlteracaoLoteEnumerator)).Cast<CamposForAlteracaoLoteEnumerator>()
+                             .Distinct()
+                             .Where(i => !i.Equals(CamposForAlteracaoLoteEnumerator.None) && !i.Equals(CamposForAlteracaoLoteEnumerator.Cest))
+                             .Select(i => i.getItemFromEnum())
+                             .ToList();
+            fields.Insert(0, CamposForAlteracaoLoteEnumerator.None.getItemFromEnum());
+            // Options are shown sorted by their display text ("none" first), not in the order
+            // they are declared.
+            return fields.Take(1).Concat(fields.Skip(1).OrderBy(i => i.Text)).ToArray();
         }
 
 

@@ -576,7 +576,8 @@ namespace BLL
         {
             List<ProdutoImportWrapper> importWrappers = new List<ProdutoImportWrapper>();
 
-            foreach (ProdutoImportCampos item in Enum.GetValues(typeof(ProdutoImportCampos)))
+            // Each field once: the enum's alias names share their field's value.
+            foreach (ProdutoImportCampos item in Enum.GetValues(typeof(ProdutoImportCampos)).Cast<ProdutoImportCampos>().Distinct())
             {
                 if (item.Equals(ProdutoImportCampos.PRECO_CUSTO) || item.Equals(ProdutoImportCampos.CUSTO_TABELA) || item.Equals(ProdutoImportCampos.ESTOQUE_FILIAL_1) || item.Equals(ProdutoImportCampos.LUCRO_TABELA_CUSTO))
                     continue;

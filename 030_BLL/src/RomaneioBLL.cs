@@ -368,7 +368,8 @@ namespace BLL
             {
                 List<int> situacoes;
                 if (situacao.Equals(EnumExtension.toInt(Romaneio.SITUACAO.EmAberto)))
-                    situacoes = new List<int> { EnumExtension.toInt(Romaneio.SITUACAO.Finalizado), EnumExtension.toInt(Romaneio.SITUACAO.Lancado), EnumExtension.toInt(Romaneio.SITUACAO.Saida) };
+                    // Open: not yet concluded nor cancelled, as countRomaneioEmAberto counts them.
+                    situacoes = new List<int> { EnumExtension.toInt(Romaneio.SITUACAO.ANDAMENTO), EnumExtension.toInt(Romaneio.SITUACAO.SEPARACAO), EnumExtension.toInt(Romaneio.SITUACAO.TRANSPORTE) };
                 else
                     situacoes = new List<int> { situacao };
 
@@ -400,7 +401,8 @@ namespace BLL
             {
                 List<int> situacoes;
                 if (situacao.Equals(EnumExtension.toInt(Romaneio.SITUACAO.EmAberto)))
-                    situacoes = new List<int> { EnumExtension.toInt(Romaneio.SITUACAO.Finalizado), EnumExtension.toInt(Romaneio.SITUACAO.Lancado), EnumExtension.toInt(Romaneio.SITUACAO.Saida) };
+                    // Open: not yet concluded nor cancelled, as countRomaneioEmAberto counts them.
+                    situacoes = new List<int> { EnumExtension.toInt(Romaneio.SITUACAO.ANDAMENTO), EnumExtension.toInt(Romaneio.SITUACAO.SEPARACAO), EnumExtension.toInt(Romaneio.SITUACAO.TRANSPORTE) };
                 else
                     situacoes = new List<int> { situacao };
 

@@ -352,7 +352,7 @@ namespace BLL
                 // The outgoing stock posting is written before Situacao changes and before save
                 // runs. Inside efetivarTransaction, a failure in any later step rolls back the
                 // posting as well.
-                saveMovimento(obj, Operacao.TIPO.Saída);
+                saveMovimento(obj, Operacao.TIPO.TRANSFERENCIA_SAIDA);
 
                 obj.Situacao = (int)Transferencia.SITUACAO.Separacao;
 
@@ -421,7 +421,7 @@ namespace BLL
             foreach(var mov in movimentos)
             {
                 mov.Operacao.Estoque = true;
-                if(mov.Tipo_Operacao.Equals(Operacao.TIPO.Entrada.toStringDescription()))
+                if(mov.Tipo_Operacao.Equals(Operacao.TIPO.TRANSFERENCIA_ENTRADA.toStringDescription()))
                     MovimentoBLL.desefetivarEntrada(mov);
                 else MovimentoBLL.desefetivarSaida(mov, Tela.Transferencia);
             }
@@ -492,7 +492,7 @@ namespace BLL
                 // non-posted transfer never adds stock at the destination.
                 if (obj.Efetivado)
                 {
-                    saveMovimento(obj, Operacao.TIPO.Entrada);
+                    saveMovimento(obj, Operacao.TIPO.TRANSFERENCIA_ENTRADA);
                 }
 
             }
@@ -527,14 +527,14 @@ namespace BLL
 
             bool semEstoque = true;
 
-            if (tipo == Operacao.TIPO.Saída)
+            if (tipo == Operacao.TIPO.TRANSFERENCIA_SAIDA)
             {
                 m.Filial = obj.Origem;
                 // Only the outgoing side reads the screen setting that allows products without
                 // stock. The incoming side always passes true.
                 semEstoque = Transferencia_ConfigBLL.get().Produto_Sem_Estoque;
             }
-            else if(tipo == Operacao.TIPO.Entrada)
+            else if(tipo == Operacao.TIPO.TRANSFERENCIA_ENTRADA)
                 m.Filial = obj.Destino;
             else throw new ExceptionFP("Não foi possível determinar o tipo da operação");
 

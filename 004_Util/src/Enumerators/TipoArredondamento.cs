@@ -26,5 +26,9 @@ namespace Util.Enumerators
         [Description("Arredondar para baixo")] TRUNCAR = ParaBaixoOuTruncar,
         [Description("Arredondar para baixo")] Truncar = ParaBaixoOuTruncar,
         [Description("Regra ABNT")] ABNT = Abnt,
+        [System.ComponentModel.Description("Padrão")] Aritmetico = Padrao,
+        [System.ComponentModel.Description("Padrão")] SemArredondamento = Padrao,
+        [System.ComponentModel.Description("Padrão")] Customizado = Padrao,
+        [System.ComponentModel.Description("Arredondar para cima")] Inteligente = ParaCima
     }
 }

@@ -9,5 +9,6 @@ public enum TipoListaComanda
 {
     [Description("Todas")] Todas = 0,
     [Description("Em aberto")] EmAberto = 1,
-    [Description("Nenhuma")] Nenhum = 2
+    [Description("Nenhuma")] Nenhum = 2,
+    ComandaNovoPedido = 3
 }

@@ -10,31 +10,7 @@ namespace Util.Extensions
 {
     public static partial class StringExtension
     {
-        /// <summary>
-        /// Writes the value into the fixed-width line over positions inicio to fim (1-based, both
-        /// included): text is left-aligned and padded with spaces, cut to the width.
-        /// </summary>
-        public static string inserirString(this string linha, int inicio, int fim, string valor)
-        {
-            int tamanho = fim - inicio + 1;
-            string campo = (valor ?? string.Empty).PadRight(tamanho).Substring(0, tamanho);
-            return linha.Substring(0, inicio - 1) + campo + linha.Substring(fim);
-        }
-
-        /// <summary>
-        /// A number is right-aligned and padded with zeros.
-        /// </summary>
-        public static string inserirString(this string linha, int inicio, int fim, long valor)
-            => linha.inserirString(inicio, fim, Math.Abs(valor).ToString().PadLeft(fim - inicio + 1, '0'));
-
-        /// <summary>
-        /// A value with implied decimals: 12.5 with 2 decimals in 6 positions is "001250".
-        /// </summary>
-        public static string inserirString(this string linha, int inicio, int fim, decimal valor, int casasDecimais)
-            => linha.inserirString(inicio, fim, (long)Math.Round(Math.Abs(valor) * (decimal)Math.Pow(10, casasDecimais), MidpointRounding.AwayFromZero));
-
-        public static string inserirString(this string linha, int inicio, int fim, DateTime valor, string formato)
-            => linha.inserirString(inicio, fim, valor.ToString(formato));
+        // Fixed-width field writing (inserirString) is Util.Tool.inserirString (Tool.FixedWidth.cs).
 
         /// <summary>
         /// Letters, digits and dots only (accents dropped).

@@ -25,7 +25,9 @@ namespace Entity.Configs
         {
             NONE,
             RDC_39_40,
-            RDC_360
+            RDC_360,
+            INDUSTRIALIZADO = RDC_39_40,
+            TXT_360 = RDC_360
         }
 
         public enum TIPO_BALANCA

@@ -441,7 +441,9 @@ namespace Entity.Configs
             VARIAVEL,
 
             [Description("Solicitar valor")]
-            SOLICITAR_VALOR
+            SOLICITAR_VALOR,
+            [System.ComponentModel.Description("Variável")] AREA_POR_BAIRRO = VARIAVEL,
+            [System.ComponentModel.Description("Solicitar valor")] NA_FORMA_PAGAMENTO = SOLICITAR_VALOR
         }
         public enum TIPO_INICIA_GOURMET { CAIXA = 1, LANCAMENTO }
         public enum APOS_EFETIVAR

@@ -45,7 +45,9 @@ namespace Entity.Configs {
             [Description("A")]
             ATUALIZAR_QTDE = 'A',
             [Description("I")]
-            INCREMENTAR = 'I'
+            INCREMENTAR = 'I',
+            [System.ComponentModel.Description("N")] CODIGO = INCLUIR_NOVO,
+            [System.ComponentModel.Description("N")] Novo = INCLUIR_NOVO
         }
         public enum ETIQUETA_RETORNO {
             [Description("RETORNA DA ETIQUETA EM PREÇO TOTAL")]

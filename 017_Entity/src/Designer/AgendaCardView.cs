@@ -92,6 +92,19 @@ namespace Entity.Designer
             SALDO_EM_CAIXAS = 12,
             [Description("Total em pix")]
             TOTAL_EM_PIX = 13,
+            [System.ComponentModel.Description("Total de vendas $")] VENDAS = TOTAL_VENDAS,
+            [System.ComponentModel.Description("Lucro bruto total")] LUCRO = LUCRO_BRUTO_TOTAL,
+            [System.ComponentModel.Description("Total de vendas Qtde")] QTDVENDAS = TOTAL_VENDAS_QTDE,
+            [System.ComponentModel.Description("Ticket médio por venda")] TICKET = TICKET_MEDIO_VENDA,
+            [System.ComponentModel.Description("Total em dinheiro")] DINHEIRO = TOTAL_EM_DINHEIRO,
+            [System.ComponentModel.Description("Total em cartão")] CARTAO = TOTAL_EM_CARTAO,
+            [System.ComponentModel.Description("Total em pix")] PIXNOTA = TOTAL_EM_PIX,
+            [System.ComponentModel.Description("Total em outros")] VALE = TOTAL_EM_OUTROS,
+            [System.ComponentModel.Description("Total em parcelado")] DUP = TOTAL_EM_PARCELADO,
+            [System.ComponentModel.Description("Total em cheque")] CHEQUE = TOTAL_EM_CHEQUE,
+            [System.ComponentModel.Description("Total pago (contas pagas)")] PAGO = TOTAL_PAGO_CONTAS_PAGAS,
+            [System.ComponentModel.Description("Saldo em contas (atual)")] SICOOB = SALDO_EM_CONTAS,
+            [System.ComponentModel.Description("Saldo em caixas (atual)")] CAIXAS = SALDO_EM_CAIXAS
         }
     }
 }

@@ -103,6 +103,22 @@ namespace Entity.Designer
             TOTAL_VENDA_VALOR = 15,
             [Description("Ranking")]
             RANKING_VENDA = 16,
+            [System.ComponentModel.Description("Clientes cadastrados")] CLIENTES = CLIENTE_CADASTRADO,
+            [System.ComponentModel.Description("Produtos cadastrados")] PRODUTOS = PRODUTO_CADASTRADO,
+            [System.ComponentModel.Description("Vendas em aberto")] VENDAS = VENDAS_EM_ABERTO,
+            [System.ComponentModel.Description("Recebíveis em aberto")] RECEBIVEIS = RECEBIVEIS_EM_ABERTO,
+            [System.ComponentModel.Description("Contas a pagar em aberto")] CONTAPAGAR = CONTA_PAGAR_EM_ABERTO,
+            [System.ComponentModel.Description("Caixas em aberto")] CAIXAS = CAIXAS_EM_ABERTO,
+            [System.ComponentModel.Description("Contagens em aberto")] CONTAGEM = CONTAGEM_EM_ABERTO,
+            [System.ComponentModel.Description("Transferências em aberto")] TRANSFERENCIA = TRANSFERENCIA_EM_ABERTO,
+            [System.ComponentModel.Description("Romaneios em aberto")] PEDIDOS = ROMANEIO_EM_ABERTO,
+            [System.ComponentModel.Description("Produções em aberto")] ORDEMPRODUCAO = ORDEM_PRODUCAO_EM_ABERTO,
+            [System.ComponentModel.Description("Ordens de Serviço em aberto")] ORDEMSERVICO = OS_EM_ABERTO,
+            [System.ComponentModel.Description("Mesas em aberto")] MESASRESTAURANTE = MESAS_EM_ABERTO,
+            [System.ComponentModel.Description("Última compra")] Ultima_Compra = ULTIMA_COMPRA,
+            [System.ComponentModel.Description("Última venda")] Ultima_Venda = ULTIMA_VENDA,
+            [System.ComponentModel.Description("Venda total (R$)")] Ticket_Medio = TOTAL_VENDA_VALOR,
+            [System.ComponentModel.Description("Ranking")] Posicao = RANKING_VENDA
         }
     }
 }

@@ -91,7 +91,8 @@ namespace Entity.Enumerators
         /// </summary>
         public enum TipoIssqnMunicipalEnumerator
         {
-            None = 0
+            None = 0,
+            EXIGIVEL_R_RETENCAO = 1001
         }
 
         /// <summary>

@@ -10,6 +10,8 @@ namespace Entity.Enumerators
         [Description("GERTEC")]
         Gertec = 1,
         [Description("SWEDA")]
-        Sweda = 2
+        Sweda = 2,
+        [Description("MUXX")] Muxx = 3,
+        [Description("TIGGO")] Tiggo = 4
     }
 }

@@ -17,7 +17,10 @@ namespace Entity.Enumerators
         Lancamento = 3,
 
         [Description("Valor")]
-        Valor = 4
+        Valor = 4,
+        [System.ComponentModel.Description("Codigo")] CodigoProduto = Codigo,
+        [System.ComponentModel.Description("Alfabética")] Descricao = Alfabetica,
+        [System.ComponentModel.Description("Valor")] MaiorValor = Valor
     }
     
 }

@@ -29,6 +29,10 @@ namespace Entity.Enumerators.FormaPagamentoEnumerators
         /// Mostrar apenas pix e cartão.
         /// </summary>
         CartaoAndPix,
-        NONE = None
+        NONE = None,
+        CARTAO = OnlyCartao,
+        PIX = OnlyPix,
+        QRCODE_PIX_SAQUE = OnlyPixSaque,
+        QRCODE_TROCO = CartaoAndPix
     }
 }

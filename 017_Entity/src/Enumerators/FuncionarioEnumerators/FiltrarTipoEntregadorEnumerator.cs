@@ -18,6 +18,8 @@ namespace Entity.Enumerators.FuncionarioEnumerators
         /// <summary>
         /// Sem entregador.
         /// </summary>
-        SemEntregador
+        SemEntregador,
+        Nenhum = None,
+        Sim = ComEntregador
     }
 }

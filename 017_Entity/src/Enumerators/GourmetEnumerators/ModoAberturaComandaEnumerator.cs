@@ -28,8 +28,10 @@ namespace Entity.Enumerators.GourmetEnumerators
         /// <summary>
         /// Fechar a comanda sem inserir um produto.
         /// </summary>
-        FecharSemProduto
+        FecharSemProduto,
 
         #endregion
+        Abrir = AbrirSemProduto,
+        Fechar = FecharSemProduto
     }
 }

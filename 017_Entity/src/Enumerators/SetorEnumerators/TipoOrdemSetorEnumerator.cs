@@ -16,6 +16,8 @@ namespace Entity.Enumerators.SetorEnumerators
         [Description("N")]
         Nome = 'N',
         [Description("M")]
-        Manual = 'M'
+        Manual = 'M',
+        [System.ComponentModel.Description("N")] ORDEM_ORDENADA = Nome,
+        [System.ComponentModel.Description("M")] ORDEM_ORDENAMENTO = Manual
     }
 }

@@ -4,7 +4,8 @@ namespace Entity.Enumerators.ConfiguracaoEnumerators.FuncionarioEnumerators;
 
 public enum PermissaoAcessoFilial {
     Acessar = 0,
-    Relatorio = 1
+    Relatorio = 1,
+    AcessoAVendasEFinanceiro = Acessar
 }
 
 /// <summary>

@@ -36,5 +36,7 @@ namespace Entity.Enumerators.EstoqueEnumerators.EntradaEnumerators
         TodasFiliais,
 
         #endregion
+        [System.ComponentModel.Description("Não fazer nada")] NaoAtualiza = None,
+        [System.ComponentModel.Description("Apenas para a filial atual")] AtualizaDadosByFilialLogadaMantemDadoGeral = FilialAtual
     }
 }

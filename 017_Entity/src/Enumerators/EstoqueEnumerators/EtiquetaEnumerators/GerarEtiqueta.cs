@@ -26,5 +26,6 @@ namespace Entity.Enumerators.EstoqueEnumerators.EtiquetaEnumerators
         PorQtde = 1,
 
         #endregion
+        [System.ComponentModel.Description("Baseado na quantidade lançada no movimento")] QuantidadeTotal = PorMovimento
     }
 }

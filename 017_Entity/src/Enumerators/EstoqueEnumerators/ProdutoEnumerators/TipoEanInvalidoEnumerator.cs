@@ -35,5 +35,7 @@ namespace Entity.Enumerators.EstoqueEnumerators.ProdutoEnumerators
         [Description("Mover para códigos adicionais")]
         MoverCodigosAdicionais = 2,
         #endregion
+        [System.ComponentModel.Description("Remover")] REMOVER__INT = Remover,
+        [System.ComponentModel.Description("Mover para códigos adicionais")] TRANSFERIR_CODIGO_ADICIONAL__INT = MoverCodigosAdicionais
     }
 }

@@ -76,5 +76,12 @@ namespace Entity.Enumerators.EstoqueEnumerators.ProdutoEnumerators
         UmReal,
 
         #endregion
+        [System.ComponentModel.Description("")] _Nenhum = None,
+        [System.ComponentModel.Description("0,05")] _5cents = CincoCentavos,
+        [System.ComponentModel.Description("0,10")] _10cents = DezCentavos,
+        [System.ComponentModel.Description("0,50")] _50cents = CinquentaCentavos,
+        [System.ComponentModel.Description("0,90")] _9090 = NoventaCentavos,
+        [System.ComponentModel.Description("0,99")] _9999 = NoventaNoveCentavos,
+        [System.ComponentModel.Description("1,00")] _0100 = UmReal
     }
 }

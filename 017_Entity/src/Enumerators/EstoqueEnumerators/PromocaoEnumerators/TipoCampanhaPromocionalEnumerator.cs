@@ -36,5 +36,6 @@ namespace Entity.Enumerators.EstoqueEnumerators.PromocaoEnumerators
         CampanhaPorClasse,
 
         #endregion
+        [System.ComponentModel.Description("Por produto")] Padrao = CampanhaPorProduto
     }
 }

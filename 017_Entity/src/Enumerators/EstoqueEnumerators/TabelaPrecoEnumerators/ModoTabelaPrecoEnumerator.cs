@@ -36,6 +36,8 @@ namespace Entity.Enumerators.EstoqueEnumerators.TabelaPrecoEnumerators
         Calculado,
 
         #endregion
-        Simples = Padrao
+        Simples = Padrao,
+        [System.ComponentModel.Description("Calculada")] Calculada = Calculado,
+        [System.ComponentModel.Description("")] Nenhum = None
     }
 }

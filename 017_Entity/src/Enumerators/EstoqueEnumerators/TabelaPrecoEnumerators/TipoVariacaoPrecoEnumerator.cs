@@ -43,7 +43,12 @@ namespace Entity.Enumerators.EstoqueEnumerators.TabelaPrecoEnumerators
         /// Manter.
         /// </summary>
         [Description("Manter")]
-        Manter
+        Manter,
         #endregion
+        [System.ComponentModel.Description("Acréscimo")] Aumento = Acrescimo,
+        [System.ComponentModel.Description("")] Nenhum = None,
+        [System.ComponentModel.Description("Acréscimo")] MarkupPorCusto = Acrescimo,
+        [System.ComponentModel.Description("Desconto")] DescontoPorCusto = Desconto,
+        [System.ComponentModel.Description("Manter")] MarkupPadrao = Manter
     }
 }

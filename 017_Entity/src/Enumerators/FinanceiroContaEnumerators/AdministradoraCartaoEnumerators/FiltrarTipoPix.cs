@@ -19,6 +19,7 @@ namespace Entity.Enumerators.FinanceiroContaEnumerators.AdministradoraCartaoEnum
         /// Sem Pix.
         /// </summary>
         SemPix,
-        Todos = None
+        Todos = None,
+        Sim = ComPix
     }
 }

@@ -28,7 +28,8 @@ namespace Entity.Enumerators.FinanceiroContaEnumerators.CaixaMovEnumerators
         /// <summary>
         /// Caixa de uso exclusivo do Web.
         /// </summary>
-        CaixaWeb = 2
+        CaixaWeb = 2,
         #endregion
+        ApenasCaixasDosFuncionarios = CaixaMibevio
     }
 }

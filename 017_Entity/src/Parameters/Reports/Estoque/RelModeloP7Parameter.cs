@@ -25,7 +25,8 @@ namespace Entity.Parameters.Reports.Estoque
 
         public enum ORDEM
         {
-            QTDE = 1, CODIGO = 2, NOME = 3
+            QTDE = 1, CODIGO = 2, NOME = 3,
+            Codigo = CODIGO
         }
 
         /// <summary>

@@ -14,7 +14,8 @@ namespace Entity.Parameters.Reports.Financeiro
         public enum MOSTRAR_SALDO
         {
             NAO,
-            SIM
+            SIM,
+            COM_SALDO = SIM
         }
 
         public ContaBancaria ContaBancaria { get; set; }

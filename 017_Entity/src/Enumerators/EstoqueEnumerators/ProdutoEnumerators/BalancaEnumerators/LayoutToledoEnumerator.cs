@@ -54,7 +54,10 @@ namespace Entity.Enumerators.EstoqueEnumerators.ProdutoEnumerators.BalancaEnumer
         /// RDC 359/360 MGV6.
         /// </summary>
         [Description("RDC 359/360 MGV6")]
-        Rdc359MGV6
+        Rdc359MGV6,
         #endregion
+        [System.ComponentModel.Description("RDC 359/360")] INDUSTRIALIZADO_V3 = Rdc359,
+        [System.ComponentModel.Description("RDC 359/360/429")] INDUSTRIALIZADO_V4 = Rdc359And429,
+        [System.ComponentModel.Description("RDC 429")] INDUSTRIALIZADO_V5 = Rdc429
     }
 }
