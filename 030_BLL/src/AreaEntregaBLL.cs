@@ -92,8 +92,8 @@ namespace BLL
                 // Sync-bridge logins skip the permission check and the per-item log.
                 if (!Login.get.IsSyncBridge)
                     PermissionValidatorBLL.valPermissao(
-                        entidade: Tela.AreaEntrega,
-                        tipoPermissao: TipoPermissionEnumerator.gravar);
+                        tela: Tela.AreaEntrega,
+                        type: TipoPermissionEnumerator.gravar);
                 foreach (AreaEntrega i in lo)
                 {
                     save(i);
@@ -129,9 +129,9 @@ namespace BLL
         public static decimal getValorByEndereco(Movimento movimento)
         {
             AreaEntregaDAL db = new AreaEntregaDAL();
-            db.where = $@"({ SqlFilter.equal<int>(()=> db.tbl.UF, useParam: true) }) AND
-                            ({ SqlFilter.equal<int>(()=> db.tbl.Cidade, useParam: true) }) AND
-                            ({ SqlFilter.equal<int>(()=> db.tbl.Bairro, useParam: true) }) AND
+            db.where = $@"({ SqlFilter.equal<int>(()=> db.tbl.UF) }) AND
+                            ({ SqlFilter.equal<int>(()=> db.tbl.Cidade) }) AND
+                            ({ SqlFilter.equal<int>(()=> db.tbl.Bairro) }) AND
                             ({SqlFilter.notEqual<int>(() => db.tbl.Status)})";
             db.param = new List<SqlParameter>()
                         {
@@ -148,9 +148,9 @@ namespace BLL
         public static decimal getValorByEndereco(EnderecoPessoa enderecoPessoa)
         {
             AreaEntregaDAL db = new AreaEntregaDAL();
-            db.where = $@"({ SqlFilter.equal<int>(()=> db.tbl.UF, useParam: true) }) AND
-                            ({ SqlFilter.equal<int>(()=> db.tbl.Cidade, useParam: true) }) AND
-                            ({ SqlFilter.equal<int>(()=> db.tbl.Bairro, useParam: true) }) AND
+            db.where = $@"({ SqlFilter.equal<int>(()=> db.tbl.UF) }) AND
+                            ({ SqlFilter.equal<int>(()=> db.tbl.Cidade) }) AND
+                            ({ SqlFilter.equal<int>(()=> db.tbl.Bairro) }) AND
                             ({SqlFilter.notEqual<int>(() => db.tbl.Status)})";
             db.param = new List<SqlParameter>()
                         {
@@ -274,9 +274,9 @@ namespace BLL
         public static bool isAlreadyAdded(AreaEntrega obj)
         {
             AreaEntregaDAL db = new AreaEntregaDAL();
-            db.where = $@"{SqlFilter.equal<int>(() => db.tbl.UF, useParam: true)} AND 
-                            {SqlFilter.equal<int>(()=> db.tbl.Cidade, useParam: true)} AND
-                            {SqlFilter.equal<int>(()=> db.tbl.Bairro, useParam: true)} AND
+            db.where = $@"{SqlFilter.equal<int>(() => db.tbl.UF)} AND 
+                            {SqlFilter.equal<int>(()=> db.tbl.Cidade)} AND
+                            {SqlFilter.equal<int>(()=> db.tbl.Bairro)} AND
                             {SqlFilter.notEqual<int>(()=> db.tbl.Status)}";
             db.param = new List<SqlParameter>()
                         {
@@ -297,9 +297,9 @@ namespace BLL
                 (Login.get.PDV != null && Login.get.PDV.AtivarDelivery && Login.get.PDV.TipoCobrancaTaxaEntrega.Equals(Entity.Configs.Gourmet_Config.COBRANCA_TAXA_ENTREGA.AREA_POR_BAIRRO.toInt())))
             {
                 AreaEntregaDAL db = new AreaEntregaDAL();
-                db.where = $@"{SqlFilter.equal<int>(() => db.tbl.UF, useParam: true)} AND 
-                            {SqlFilter.equal<int>(()=> db.tbl.Cidade, useParam: true)} AND
-                            {SqlFilter.equal<int>(()=> db.tbl.Bairro, useParam: true)} AND
+                db.where = $@"{SqlFilter.equal<int>(() => db.tbl.UF)} AND 
+                            {SqlFilter.equal<int>(()=> db.tbl.Cidade)} AND
+                            {SqlFilter.equal<int>(()=> db.tbl.Bairro)} AND
                             {SqlFilter.notEqual<int>(()=> db.tbl.Status)}";
                 db.param = new List<SqlParameter>()
                         {
@@ -357,7 +357,7 @@ namespace BLL
                     // ["RUA","CENTRO"], and every word must match within one of UF, Cidade or
                     // Bairro. An empty segment from a trailing or doubled "*" stays in the list.
                     var list_words = search_criteria.ToUpper().Substring(1).Split('*').ToList();
-                    db.where += $" AND ({SqlFilter.likeAll(()=> db.tbl.UF, list_words, useAND: true)}\r\n                                    OR {SqlFilter.likeAll(()=> db.tbl.Cidade, list_words, useAND: true)}\r\n                                    OR {SqlFilter.likeAll(()=> db.tbl.Bairro, list_words, useAND: true)})";
+                    db.where += $" AND ({SqlFilter.likeAll(()=> db.tbl.UF, list_words, useAnd: true)}\r\n                                    OR {SqlFilter.likeAll(()=> db.tbl.Cidade, list_words, useAnd: true)}\r\n                                    OR {SqlFilter.likeAll(()=> db.tbl.Bairro, list_words, useAnd: true)})";
                 }
                 else
                 {

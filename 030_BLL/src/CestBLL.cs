@@ -335,7 +335,7 @@ namespace BLL
         {
             var db = new CestDAL();
 
-            db.where = $@"{SqlFilter.like<int>(() => db.tbl.NCM, removeCaracteresEspeciais: true, keys: new List<string>() { "." })} AND
+            db.where = $@"{SqlFilter.like<int>(() => db.tbl.NCM, removeCaracteres: new List<string>() { "." })} AND
                           {SqlFilter.equal<int>(() => db.tbl.Inativo)} AND
                           {SqlFilter.notEqual<int>(() => db.tbl.Status)}";
 

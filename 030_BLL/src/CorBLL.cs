@@ -32,9 +32,9 @@ namespace BLL
         public static bool valNotExists(Cor obj)
         {
             CorDAL db = new CorDAL();
-            db._where = $@"{SqlFilter.equal(() => db.tbl.Ide)}";
+            db.where = $@"{SqlFilter.equal(() => db.tbl.Ide)}";
 
-            db._param = new List<System.Data.SqlClient.SqlParameter>
+            db.param = new List<System.Data.SqlClient.SqlParameter>
             {
                 DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), System.Data.SqlDbType.UniqueIdentifier, obj.Ide)
             };
@@ -111,9 +111,9 @@ namespace BLL
         public static int nextCodigo()
         {
             CorDAL db = new CorDAL();
-            db._field = $@"{SqlField.tableAndField(() => db.tbl.Codigo)}";
-            db._where = $@"({SqlFilter.notEqual(() => db.tbl.Status)})";
-            db._param = new List<System.Data.SqlClient.SqlParameter>
+            db.field = $@"{SqlField.tableAndField(() => db.tbl.Codigo)}";
+            db.where = $@"({SqlFilter.notEqual(() => db.tbl.Status)})";
+            db.param = new List<System.Data.SqlClient.SqlParameter>
             {
                 DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt())
             };
@@ -122,9 +122,9 @@ namespace BLL
         public static Cor get(int pk)
         {
             CorDAL db = new CorDAL();
-            db._where = $@"({SqlFilter.equal(() => db.tbl.Codigo)}) AND
+            db.where = $@"({SqlFilter.equal(() => db.tbl.Codigo)}) AND
                           ({SqlFilter.notEqual(() => db.tbl.Status)})";
-            db._param = new List<System.Data.SqlClient.SqlParameter>
+            db.param = new List<System.Data.SqlClient.SqlParameter>
             {
                 DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo), System.Data.SqlDbType.Int, pk),
                 DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt())
@@ -134,9 +134,9 @@ namespace BLL
         public static Cor get(Guid ide)
         {
             CorDAL db = new CorDAL();
-            db._where = $@"{SqlFilter.equal(() => db.tbl.Ide)} AND
+            db.where = $@"{SqlFilter.equal(() => db.tbl.Ide)} AND
                           {SqlFilter.notEqual(() => db.tbl.Status)}";
-            db._param = new List<System.Data.SqlClient.SqlParameter>
+            db.param = new List<System.Data.SqlClient.SqlParameter>
             {
                 DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), System.Data.SqlDbType.UniqueIdentifier, ide),
                 DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt())
@@ -147,14 +147,14 @@ namespace BLL
         public static List<Cor> list(string search_criteria, string order_by = null, int skip = 0, int take = 0)
         {
             CorDAL db = new CorDAL();
-            db._where = $@"({SqlFilter.notEqual(() => db.tbl.Status)})";
+            db.where = $@"({SqlFilter.notEqual(() => db.tbl.Status)})";
             // A caller's ordering is only used when it contains word characters, dots, brackets,
             // spaces and commas. Anything else falls back to ascending by Codigo.
-            db._orderby = string.IsNullOrEmpty(order_by) || !System.Text.RegularExpressions.Regex.IsMatch(order_by, @"^[\w\.\[\]\s,]+$") ? $@"{SqlOrderBy.ascending(() => db.tbl.Codigo)}" : order_by;
+            db.orderby = string.IsNullOrEmpty(order_by) || !System.Text.RegularExpressions.Regex.IsMatch(order_by, @"^[\w\.\[\]\s,]+$") ? $@"{SqlOrderBy.ascending(() => db.tbl.Codigo)}" : order_by;
 
-            db._param = new List<System.Data.SqlClient.SqlParameter>();
+            db.param = new List<System.Data.SqlClient.SqlParameter>();
 
-            db._param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt()));
+            db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt()));
 
             if (search_criteria.isNotEmpty())
             {
@@ -163,15 +163,15 @@ namespace BLL
                 if (search_criteria.Substring(0, 1).Equals("*"))
                 {
                     List<string> criteria = search_criteria.ToUpper().Substring(1).Split('*').ToList();
-                    db._where += $@" AND (({SqlFilter.likeAll(() => db.tbl.Nome, criteria, true)}) OR ({SqlFilter.likeAll(() => db.tbl.Codigo, criteria)}))";
+                    db.where += $@" AND (({SqlFilter.likeAll(() => db.tbl.Nome, criteria, true)}) OR ({SqlFilter.likeAll(() => db.tbl.Codigo, criteria)}))";
                 }
                 else
                 {
-                    db._where += $@" AND (({SqlFilter.like(() => db.tbl.Nome)}) OR ({SqlFilter.like(() => db.tbl.Codigo)}))";
+                    db.where += $@" AND (({SqlFilter.like(() => db.tbl.Nome)}) OR ({SqlFilter.like(() => db.tbl.Codigo)}))";
                     // Without an asterisk, this is a prefix match on name or code. For example,
                     // "12" matches codes 12, 120 and 1234.
-                    db._param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.Nome), System.Data.SqlDbType.VarChar, search_criteria + "%"));
-                    db._param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo), System.Data.SqlDbType.VarChar, search_criteria + "%"));
+                    db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.Nome), System.Data.SqlDbType.VarChar, search_criteria + "%"));
+                    db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo), System.Data.SqlDbType.VarChar, search_criteria + "%"));
                 }
             }
             // skip and take default to 0. What a take of 0 returns is up to listOrderByPagination.
@@ -185,8 +185,8 @@ namespace BLL
             CorDAL db = new CorDAL();
             // Status is not filtered here, so colours deleted within the sync date range are also
             // returned for synchronisation.
-            db._where = $@"{SqlFilter.between(() => db.tbl.DataAlteracao, null, "IN", "FN")}";
-            db._param = new List<System.Data.SqlClient.SqlParameter>
+            db.where = $@"{SqlFilter.between(() => db.tbl.DataAlteracao, null, "IN", "FN")}";
+            db.param = new List<System.Data.SqlClient.SqlParameter>
             {
                 DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, "IN"), System.Data.SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate),
                 DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, "FN"), System.Data.SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate)
@@ -200,9 +200,9 @@ namespace BLL
             // clause.
             if (listCor.isEmpty()) return new List<Cor>();
             CorDAL db = new CorDAL();
-            db._where = $@"{SqlFilter.inForInt(() => db.tbl.Codigo, listCor)} AND
+            db.where = $@"{SqlFilter.inForInt(() => db.tbl.Codigo, listCor)} AND
                           {SqlFilter.notEqual(() => db.tbl.Status)}";
-            db._param = new List<System.Data.SqlClient.SqlParameter>
+            db.param = new List<System.Data.SqlClient.SqlParameter>
             {
                 DALCore.Databases.SqlRecords.SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt())
             };

@@ -204,7 +204,7 @@ namespace BLL
                     if (search_criteria.Substring(0, 1).Equals("*"))
                     {
                         var valueList = search_criteria.ToUpper().Substring(1).Split('*').ToList();
-                        db.where += $" AND ({SqlFilter.likeAll(() => db.tbl.Nome, valueList, true, ignoreParamIfNull : true)})";
+                        db.where += $" AND ({SqlFilter.likeAll(() => db.tbl.Nome, valueList, true)})";
                     }
                     else
                     {

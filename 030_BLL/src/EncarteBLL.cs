@@ -187,11 +187,11 @@ namespace BLL
                 if (searchCriteria.StartsWith("*"))
                 {
                     var searchCriterios = searchCriteria.ToUpper().Substring(1).Split('*').ToList();
-                    db.where += " AND " + SqlRecords.SqlFilter.likeAll(() => db.tbl.Descricao, searchCriterios, true, open: "", close: "");
+                    db.where += " AND " + SqlRecords.SqlFilter.likeAll(() => db.tbl.Descricao, searchCriterios, true);
                 }
                 else
                 {
-                    db.where += " AND " + SqlRecords.SqlFilter.like(() => db.tbl.Descricao, prefix: "", suffix: "", open: true);
+                    db.where += " AND " + SqlRecords.SqlFilter.like(() => db.tbl.Descricao, open: true);
                     db.param.Add(SqlRecords.SqlDbParameter.create(SqlRecords.SqlFilter.get(() => db.tbl.Descricao), System.Data.SqlDbType.VarChar, searchCriteria + "%"));
                 }
             }

@@ -101,8 +101,8 @@ namespace BLL
                 if (search_criteria.Substring(0, 1).Equals("*"))
                 {
                     List<string> searchElements = search_criteria.ToUpper().Substring(1).Split('*').ToList();
-                    db.where += " AND ((" + SqlFilter.likeAll(() => db.tbl.Nome, searchElements, true, identifier: "") + @")
-                                OR (" + SqlFilter.likeAll(() => db.tbl.Codigo, searchElements, identifier: "") + "))";
+                    db.where += " AND ((" + SqlFilter.likeAll(() => db.tbl.Nome, searchElements, true, alias: "") + @")
+                                OR (" + SqlFilter.likeAll(() => db.tbl.Codigo, searchElements, alias: "") + "))";
                 }
                 else
                 {

@@ -192,11 +192,11 @@ namespace BLL
         public static List<Entity.Keys> listAllBridge()
         {
             var db = new DAL.KeysDAL();
-            db.where = DALCore.Databases.SqlRecords.SqlFilter.between<int>(() => db.tbl.Data_Alteracao, operatorFirstOperand: "IN", operatorLastOperand: "FN") ?? "";
+            db.where = DALCore.Databases.SqlRecords.SqlFilter.between<int>(() => db.tbl.Data_Alteracao, aliasForDataIN: "IN", aliasForDataFN: "FN") ?? "";
             db.param = new List<System.Data.SqlClient.SqlParameter>
             {
-                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get<int>(() => db.tbl.Data_Alteracao, operatorExpression: "IN"), System.Data.SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate),
-                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get<int>(() => db.tbl.Data_Alteracao, operatorExpression: "FN"), System.Data.SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate)
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get<int>(() => db.tbl.Data_Alteracao, aliasParameter: "IN"), System.Data.SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate),
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get<int>(() => db.tbl.Data_Alteracao, aliasParameter: "FN"), System.Data.SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate)
             };
             return db.list();
         }
@@ -838,10 +838,10 @@ namespace BLL
             if (key.isSerialPrincipal())
             {
                 delOutrosSeriaisFilhos(key);
-                ConfiguracaoBLL.save(new Entity.Configuracao() { Filial = key.FilialObj.Codigo, Tela = "GERAL", Config = Entity.Keys.KEYS_CONFIGS.Liberacao.ToString(), Valor = string.Empty }, replace: true);
-                ConfiguracaoBLL.save(new Entity.Configuracao() { Filial = key.FilialObj.Codigo, Tela = "GERAL", Config = Entity.Keys.KEYS_CONFIGS.Registro.ToString(), Valor = string.Empty }, replace: true);
-                ConfiguracaoBLL.save(new Entity.Configuracao() { Filial = key.FilialObj.Codigo, Tela = "SAIDA_CONFIG", Config = getLibKey(serial: key), Valor = string.Empty }, replace: true);
-                ConfiguracaoBLL.save(new Entity.Configuracao() { Filial = key.FilialObj.Codigo, Tela = "SAIDA_CONFIG", Config = getRegKey(serial: key), Valor = string.Empty }, replace: true);
+                ConfiguracaoBLL.save(new Entity.Configuracao() { Filial = key.FilialObj.Codigo, Tela = "GERAL", Config = Entity.Keys.KEYS_CONFIGS.Liberacao.ToString(), Valor = string.Empty }, recarrega: true);
+                ConfiguracaoBLL.save(new Entity.Configuracao() { Filial = key.FilialObj.Codigo, Tela = "GERAL", Config = Entity.Keys.KEYS_CONFIGS.Registro.ToString(), Valor = string.Empty }, recarrega: true);
+                ConfiguracaoBLL.save(new Entity.Configuracao() { Filial = key.FilialObj.Codigo, Tela = "SAIDA_CONFIG", Config = getLibKey(serial: key), Valor = string.Empty }, recarrega: true);
+                ConfiguracaoBLL.save(new Entity.Configuracao() { Filial = key.FilialObj.Codigo, Tela = "SAIDA_CONFIG", Config = getRegKey(serial: key), Valor = string.Empty }, recarrega: true);
             }
             else
                 delOutrosSeriaisMesmoTipo(key);

@@ -267,8 +267,8 @@ namespace BLL
                               $"{SqlFilter.greaterEqualOnlyField(() => db.tbl.DataEmissao, "IN")} AND " +
                               $"{SqlFilter.lessEqualOnlyField(() => db.tbl.DataEmissao, "FN")}";
 
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataEmissao, dbParameterName: "IN"), SqlDbType.DateTime, periodo.StartDate));
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataEmissao, dbParameterName: "FN"), SqlDbType.DateTime, periodo.EndDate));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataEmissao, aliasParameter: "IN"), SqlDbType.DateTime, periodo.StartDate));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataEmissao, aliasParameter: "FN"), SqlDbType.DateTime, periodo.EndDate));
             }
             else
             {
@@ -277,8 +277,8 @@ namespace BLL
                               $"{SqlFilter.greaterEqualOnlyField(() => db.tbl.DataAutorizacao, "IN")} AND " +
                               $"{SqlFilter.lessEqualOnlyField(() => db.tbl.DataAutorizacao, "FN")}";
 
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAutorizacao, dbParameterName: "IN"), SqlDbType.DateTime, periodo.StartDate));
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAutorizacao, dbParameterName: "FN"), SqlDbType.DateTime, periodo.EndDate));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAutorizacao, aliasParameter: "IN"), SqlDbType.DateTime, periodo.StartDate));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAutorizacao, aliasParameter: "FN"), SqlDbType.DateTime, periodo.EndDate));
             }
 
             return db.count();
@@ -324,16 +324,16 @@ namespace BLL
                        $"                          {SqlFilter.notEqual(() => db.tbl.Status)} AND \r\n" +
                        $"                          {SqlFunction.substring(() => db.tbl.ChaveAcesso, 21, 2)} = {(int)Movimento_NFe.MODELO.NFe} AND\r\n" +
                        $"                         ({SqlFilter.equal(() => db.tbl.XmlDocumento)} OR \r\n" +
-                       $"                          {SqlFilter.like(() => db.tbl.XmlDocumento, valueParameter: "DestCNPJ")} OR \r\n" +
-                       $"                          {SqlFilter.like(() => db.tbl.XmlDocumento, valueParameter: "DestCPF")})";
+                       $"                          {SqlFilter.like(() => db.tbl.XmlDocumento, aliasParameter: "DestCNPJ")} OR \r\n" +
+                       $"                          {SqlFilter.like(() => db.tbl.XmlDocumento, aliasParameter: "DestCPF")})";
 
             db.param = new List<SqlParameter>()
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Filial__Codigo), SqlDbType.Int, filialCodigo),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, (int)Registro.Status.Deletado),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.XmlDocumento), SqlDbType.VarChar, string.Empty),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.XmlDocumento, valueParameter: "DestCNPJ"), SqlDbType.VarChar, $"%<dest><CNPJ>{Login.get.Filial.getFormatCNPJ(false)}</CNPJ>%"),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.XmlDocumento, valueParameter: "DestCPF"), SqlDbType.VarChar, $"%<dest><CPF>{Login.get.Filial.getFormatCNPJ(false)}</CPF>%")
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.XmlDocumento, aliasParameter: "DestCNPJ"), SqlDbType.VarChar, $"%<dest><CNPJ>{Login.get.Filial.getFormatCNPJ(false)}</CNPJ>%"),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.XmlDocumento, aliasParameter: "DestCPF"), SqlDbType.VarChar, $"%<dest><CPF>{Login.get.Filial.getFormatCNPJ(false)}</CPF>%")
             };
 
             if (Data == null) Data = new DateRangeVr();
@@ -342,8 +342,8 @@ namespace BLL
             {
                 db.where = $"{db.where} AND {SqlFilter.between(() => db.tbl.DataEmissao, null, "IN", "FN")}";
 
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataEmissao, dbParameterName: "IN"), SqlDbType.DateTime, Data.StartDate));
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataEmissao, dbParameterName: "FN"), SqlDbType.DateTime, Data.EndDate));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataEmissao, aliasParameter: "IN"), SqlDbType.DateTime, Data.StartDate));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataEmissao, aliasParameter: "FN"), SqlDbType.DateTime, Data.EndDate));
             }
             else if (Data.StartDate.isNotDefaultDate())
             {
@@ -469,8 +469,8 @@ namespace BLL
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Filial__Codigo), SqlDbType.Int, filialCodigo),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, (int)Registro.Status.Deletado),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.XmlDocumento), SqlDbType.VarChar, string.Empty),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAutorizacao, dbParameterName: "IN"), SqlDbType.DateTime, periodo.StartDate),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAutorizacao, dbParameterName: "FN"), SqlDbType.DateTime, periodo.EndDate)
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAutorizacao, aliasParameter: "IN"), SqlDbType.DateTime, periodo.StartDate),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAutorizacao, aliasParameter: "FN"), SqlDbType.DateTime, periodo.EndDate)
             };
             List<ManifestoDestinatario> listManifestoDestinatario = db.list();
 
@@ -927,8 +927,8 @@ namespace BLL
                               $"{SqlFilter.greaterEqualOnlyField(() => db.tbl.DataEmissao, "IN")} AND " +
                               $"{SqlFilter.lessEqualOnlyField(() => db.tbl.DataEmissao, "FN")}";
 
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataEmissao, dbParameterName: "IN"), SqlDbType.DateTime, periodo.StartDate));
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataEmissao, dbParameterName: "FN"), SqlDbType.DateTime, periodo.EndDate));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataEmissao, aliasParameter: "IN"), SqlDbType.DateTime, periodo.StartDate));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataEmissao, aliasParameter: "FN"), SqlDbType.DateTime, periodo.EndDate));
             }
             else
             {
@@ -937,8 +937,8 @@ namespace BLL
                               $"{SqlFilter.greaterEqualOnlyField(() => db.tbl.DataAutorizacao, "IN")} AND " +
                               $"{SqlFilter.lessEqualOnlyField(() => db.tbl.DataAutorizacao, "FN")}";
 
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAutorizacao, dbParameterName: "IN"), SqlDbType.DateTime, periodo.StartDate));
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAutorizacao, dbParameterName: "FN"), SqlDbType.DateTime, periodo.EndDate));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAutorizacao, aliasParameter: "IN"), SqlDbType.DateTime, periodo.StartDate));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAutorizacao, aliasParameter: "FN"), SqlDbType.DateTime, periodo.EndDate));
             }
 
             db.skip = 100 * (page - 1);
@@ -979,8 +979,8 @@ namespace BLL
             db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.DadoIntegracao), SqlDbType.VarChar, string.Empty));
             db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Filial__Codigo), SqlDbType.Int, filial));
             db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, (int)Registro.Status.Deletado));
-            db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAutorizacao, dbParameterName: "IN"), SqlDbType.DateTime, periodo.StartDate));
-            db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAutorizacao, dbParameterName: "FN"), SqlDbType.DateTime, periodo.EndDate));
+            db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAutorizacao, aliasParameter: "IN"), SqlDbType.DateTime, periodo.StartDate));
+            db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAutorizacao, aliasParameter: "FN"), SqlDbType.DateTime, periodo.EndDate));
 
 
             db.orderby = SqlField.onlyField(() => db.tbl.Ide);
@@ -1005,8 +1005,8 @@ namespace BLL
                               $"{SqlFilter.greaterEqualOnlyField(() => db.tbl.DataEmissao, "IN")} AND " +
                               $"{SqlFilter.lessEqualOnlyField(() => db.tbl.DataEmissao, "FN")}";
 
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataEmissao, dbParameterName: "IN"), SqlDbType.DateTime, periodo.StartDate));
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataEmissao, dbParameterName: "FN"), SqlDbType.DateTime, periodo.EndDate));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataEmissao, aliasParameter: "IN"), SqlDbType.DateTime, periodo.StartDate));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataEmissao, aliasParameter: "FN"), SqlDbType.DateTime, periodo.EndDate));
             }
             else
             {
@@ -1015,8 +1015,8 @@ namespace BLL
                               $"{SqlFilter.greaterEqualOnlyField(() => db.tbl.DataAutorizacao, "IN")} AND " +
                               $"{SqlFilter.lessEqualOnlyField(() => db.tbl.DataAutorizacao, "FN")}";
 
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAutorizacao, dbParameterName: "IN"), SqlDbType.DateTime, periodo.StartDate));
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAutorizacao, dbParameterName: "FN"), SqlDbType.DateTime, periodo.EndDate));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAutorizacao, aliasParameter: "IN"), SqlDbType.DateTime, periodo.StartDate));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAutorizacao, aliasParameter: "FN"), SqlDbType.DateTime, periodo.EndDate));
             }
 
             db.updateField();

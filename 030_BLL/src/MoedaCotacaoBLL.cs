@@ -195,8 +195,8 @@ namespace BLL
                 {
                     var criterioLista = search_criteria.ToUpper().Substring(1).Split('*').ToList();
 
-                    db.where = db.where + @" AND ((" + SqlFilter.likeAll(() => db.tbl.MoedaTo__Code, criterioLista, true, useAndOperatorBetweenEachParam: true) +@")
-                                    OR (" + SqlFilter.likeAll(() => db.tbl.MoedaFrom__Code, criterioLista, false, useAndOperatorBetweenEachParam: true) + @"))
+                    db.where = db.where + @" AND ((" + SqlFilter.likeAll(() => db.tbl.MoedaTo__Code, criterioLista, true, useAnd: true) +@")
+                                    OR (" + SqlFilter.likeAll(() => db.tbl.MoedaFrom__Code, criterioLista, false, useAnd: true) + @"))
                                   ";
                 }
                 else

@@ -5,7 +5,9 @@ using Util.Enumerators;
 using Util.Exceptions;
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Data.SqlClient;
+using DALCore.Databases.SqlRecords;
 using System.Linq;
 using Util.Extensions;
 using System.Linq.Expressions;
@@ -30,10 +32,10 @@ namespace BLL
         public static bool valNotExists(MotivoCancelamento obj)
         {
             MotivoCancelamentoDAL db = new MotivoCancelamentoDAL();
-            db.where = db.build(() => db.tbl.Ide);
+            db.where = SqlFilter.equal(() => db.tbl.Ide);
             db.param = new List<SqlParameter>
             {
-               db.db.parameter(() => db.tbl.Ide, obj.Ide)
+               SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, obj.Ide)
             };
             return db.notExists();
         }
@@ -77,10 +79,10 @@ namespace BLL
                 if (!Login.get.BridgeOn)
                 {
                     MotivoCancelamentoDAL db = new MotivoCancelamentoDAL();
-                    db.where = db.build(() => db.tbl.Ide, "=");
+                    db.where = SqlFilter.equal(() => db.tbl.Ide);
                     db.param = new List<SqlParameter>
                     {
-                       db.db.parameter(() => db.tbl.Ide, pk)
+                       SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, pk)
                     };
                     db.del();
                 }
@@ -109,13 +111,13 @@ namespace BLL
         {
             MotivoCancelamentoDAL db = new MotivoCancelamentoDAL();
             db.where =
-                db.build(() => db.tbl.Ide)
+                SqlFilter.equal(() => db.tbl.Ide)
                 + @" AND 
-                          " + db.build(() => db.tbl.Status, "!=");
+                          " + SqlFilter.notEqual(() => db.tbl.Status);
             db.param = new List<System.Data.SqlClient.SqlParameter>
             {
-                db.db.parameter(() => db.tbl.Ide, (object)pk),
-                db.db.parameter(()=>db.tbl.Status, Util.Enumerators.Registro.Status.DELETADO, @operator: "!=")
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, pk),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Apagado.toInt())
             };
             return db.get();
         }
@@ -124,13 +126,13 @@ namespace BLL
         {
             MotivoCancelamentoDAL db = new MotivoCancelamentoDAL();
             db.where =
-                db.build(() => db.tbl.Codigo)
+                SqlFilter.equal(() => db.tbl.Codigo)
                 + @" AND 
-                          " + db.build(() => db.tbl.Status, "!=");
+                          " + SqlFilter.notEqual(() => db.tbl.Status);
             db.param = new List<System.Data.SqlClient.SqlParameter>
             {
-                db.db.parameter(() => db.tbl.Codigo, (object)codigo),
-                db.db.parameter(()=>db.tbl.Status, Util.Enumerators.Registro.Status.DELETADO, @operator: "!=")
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo), SqlDbType.Int, codigo),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Apagado.toInt())
             };
             return db.get();
         }
@@ -138,19 +140,19 @@ namespace BLL
         public static List<MotivoCancelamento> list(string search_criteria, string orderBy, int skip, int take, int tipoMotivo)
         {
             MotivoCancelamentoDAL db = new MotivoCancelamentoDAL();
-            db.where = db.build(() => db.tbl.Status, "!=");
-            db.orderby = orderBy.isNotEmpty() ? orderBy : db.buildOrderBy(() => db.tbl.Codigo);
+            db.where = SqlFilter.notEqual(() => db.tbl.Status);
+            db.orderby = orderBy.isNotEmpty() ? orderBy : SqlOrderBy.ascending(() => db.tbl.Codigo);
             db.param = new List<SqlParameter>
             {
-                db.db.parameter(()=>db.tbl.Status, Registro.Status.DELETADO, @operator: "!=")
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Apagado.toInt())
             };
 
             if (!tipoMotivo.Equals((int)MotivoCancelamento.TIPO_CANCELAMENTO.NFCE))
             {
-                db.where += " AND " + db.build(() => db.tbl.Tipo) + @"
-                                AND " + db.build(() => db.tbl.Inativo);
-                db.param.Add(db.db.parameter(() => db.tbl.Tipo, tipoMotivo));
-                db.param.Add(db.db.parameter(() => db.tbl.Inativo, false));
+                db.where += " AND " + SqlFilter.equal(() => db.tbl.Tipo) + @"
+                                AND " + SqlFilter.equal(() => db.tbl.Inativo);
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo), SqlDbType.Int, tipoMotivo));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Inativo), SqlDbType.Bit, false));
             }
 
             if (search_criteria.isNotEmpty())
@@ -158,15 +160,15 @@ namespace BLL
                 if (search_criteria.Substring(0, 1).Equals("*"))
                 {
                     List<string> keyWords = search_criteria.ToUpper().Substring(1).Split('*').ToList();
-                    db.where += @" AND (" + db.like(() => db.tbl.Nome, keyWords, true) + @" OR 
-                                         " + db.like(() => db.tbl.Codigo, keyWords, false) + @")";
+                    db.where += @" AND (" + SqlFilter.likeAll(() => db.tbl.Nome, keyWords, true) + @" OR 
+                                         " + SqlFilter.likeAll(() => db.tbl.Codigo, keyWords, false) + @")";
                 }
                 else
                 {
-                    db.where += @" AND (" + db.build(() => db.tbl.Nome, @like: true) + @" OR 
-                                         " + db.build(() => db.tbl.Codigo, @like: true) + @")";
-                    db.param.Add(db.db.parameter(() => db.tbl.Nome, param: search_criteria + "%"));
-                    db.param.Add(db.db.parameter(() => db.tbl.Codigo, param: search_criteria + "%", defaultValue: ""));
+                    db.where += @" AND (" + SqlFilter.like(() => db.tbl.Nome) + @" OR 
+                                         " + SqlFilter.like(() => db.tbl.Codigo) + @")";
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Nome), SqlDbType.VarChar, search_criteria + "%"));
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo), SqlDbType.VarChar, search_criteria + "%"));
                 }
             }
             db.skip = skip;
@@ -177,17 +179,17 @@ namespace BLL
         public static List<MotivoCancelamento> listByTipo(int tipoMotivo)
         {
             MotivoCancelamentoDAL db = new MotivoCancelamentoDAL();
-            db.where = db.build(() => db.tbl.Status, "!=");
+            db.where = SqlFilter.notEqual(() => db.tbl.Status);
             db.param = new List<SqlParameter>
             {
-                db.db.parameter(()=>db.tbl.Status, Registro.Status.DELETADO, @operator: "!=")
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Apagado.toInt())
             };
             if (!tipoMotivo.Equals((int)MotivoCancelamento.TIPO_CANCELAMENTO.NFCE))
             {
-                db.where += " AND " + db.build(() => db.tbl.Tipo) + @"
-                                AND " + db.build(() => db.tbl.Inativo);
-                db.param.Add(db.db.parameter(() => db.tbl.Tipo, tipoMotivo));
-                db.param.Add(db.db.parameter(() => db.tbl.Inativo, false));
+                db.where += " AND " + SqlFilter.equal(() => db.tbl.Tipo) + @"
+                                AND " + SqlFilter.equal(() => db.tbl.Inativo);
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo), SqlDbType.Int, tipoMotivo));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Inativo), SqlDbType.Bit, false));
             }
             return db.list();
         }
@@ -195,17 +197,17 @@ namespace BLL
         public static bool existsByTipo(int tipoMotivo)
         {
             MotivoCancelamentoDAL db = new MotivoCancelamentoDAL();
-            db.where = db.build(() => db.tbl.Status, "!=") + @" AND 
-                          " + db.build(() => db.tbl.Inativo);
+            db.where = SqlFilter.notEqual(() => db.tbl.Status) + @" AND 
+                          " + SqlFilter.equal(() => db.tbl.Inativo);
             db.param = new List<SqlParameter>
             {
-                db.db.parameter(()=>db.tbl.Status, Registro.Status.DELETADO, @operator: "!="),
-                db.db.parameter(() => db.tbl.Inativo, false)
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Apagado.toInt()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Inativo), SqlDbType.Bit, false)
             };
             if (!tipoMotivo.Equals((int)MotivoCancelamento.TIPO_CANCELAMENTO.NFCE))
             {
-                db.where += " AND " + db.build(() => db.tbl.Tipo);
-                db.param.Add(db.db.parameter(() => db.tbl.Tipo, tipoMotivo));
+                db.where += " AND " + SqlFilter.equal(() => db.tbl.Tipo);
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo), SqlDbType.Int, tipoMotivo));
             }
             return db.exists();
         }
@@ -213,13 +215,13 @@ namespace BLL
         public static int nextCodigo()
         {
             MotivoCancelamentoDAL db = new MotivoCancelamentoDAL();
-            db.field = db.buildField(() => db.tbl.Codigo);
-            db.where = @"(" + db.build(() => db.tbl.Codigo, "min", ">") + @") AND 
-                          (" + db.build(() => db.tbl.Codigo, "<") + ")";
+            db.field = SqlField.tableAndField(() => db.tbl.Codigo);
+            db.where = @"(" + SqlFilter.greater(() => db.tbl.Codigo, null, "min") + @") AND 
+                          (" + SqlFilter.less(() => db.tbl.Codigo) + ")";
             db.param = new List<System.Data.SqlClient.SqlParameter>
             {
-               db.db.parameter(()=> db.tbl.Codigo, 9999),
-               db.db.parameter(()=> db.tbl.Codigo, 0, "min")
+               SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo), SqlDbType.Int, 9999),
+               SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo, "min"), SqlDbType.Int, 0)
             };
             return db.getLast() + 1;
         }
@@ -227,13 +229,13 @@ namespace BLL
         public static List<MotivoCancelamento> listByBridge()
         {
             MotivoCancelamentoDAL db = new MotivoCancelamentoDAL();
-            db.where = db.build(() => db.tbl.DataAlteracao, "IN", "FN");
+            db.where = SqlFilter.between(() => db.tbl.DataAlteracao);
             db.param = new List<SqlParameter>
             {
-                db.db.parameter(()=> db.tbl.DataAlteracao, BridgeBLL.DateRangeToSync.StartDate, @operator: "IN"),
-                db.db.parameter(()=> db.tbl.DataAlteracao, BridgeBLL.DateRangeToSync.EndDate, @operator: "FN")
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, "IN"), SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, "FN"), SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate)
             };
-            db.orderby = db.buildField(() => db.tbl.Id);
+            db.orderby = SqlOrderBy.ascending(() => db.tbl.Codigo);
             db.skip = BridgeBLL.SKIP;
             db.take = BridgeBLL.TAKE;
             return db.listOrderByPagination();
@@ -242,11 +244,11 @@ namespace BLL
         public static int count()
         {
             MotivoCancelamentoDAL db = new MotivoCancelamentoDAL();
-            db.where = @"(" + db.build(() => db.tbl.DataAlteracao, "IN", "FN") + ")";
+            db.where = @"(" + SqlFilter.between(() => db.tbl.DataAlteracao) + ")";
             db.param = new List<SqlParameter>
             {
-                db.db.parameter(()=> db.tbl.DataAlteracao, BridgeBLL.DateRangeToSync.StartDate, @operator: "IN"),
-                db.db.parameter(()=> db.tbl.DataAlteracao, BridgeBLL.DateRangeToSync.EndDate, @operator: "FN")
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, "IN"), SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, "FN"), SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate)
             };
             return db.count();
         }
@@ -254,13 +256,13 @@ namespace BLL
         public static void updateMotivoCancelamentoForMovimento(Movimento movimento)
         {
             MovimentoDAL db = new MovimentoDAL();
-            db.field = db.build(() => db.tbl.MotivoCancelamento__Ide) + "," + db.build(() => db.tbl.MotivoCancelamento__Codigo);
-            db.where = @"(" + db.build(() => db.tbl.Ide) + @")";
+            db.field = SqlFilter.equalOnlyField(() => db.tbl.MotivoCancelamento__Ide) + "," + SqlFilter.equalOnlyField(() => db.tbl.MotivoCancelamento__Codigo);
+            db.where = @"(" + SqlFilter.equalOnlyField(() => db.tbl.Ide) + @")";
             db.param = new List<SqlParameter>
             {
-                db.db.parameter(()=> db.tbl.MotivoCancelamento__Ide, movimento.MotivoCancelamento__Ide),
-                db.db.parameter(()=> db.tbl.MotivoCancelamento__Codigo, movimento.MotivoCancelamento__Codigo),
-                db.db.parameter(()=> db.tbl.Ide, movimento.Ide)
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MotivoCancelamento__Ide), SqlDbType.UniqueIdentifier, movimento.MotivoCancelamento__Ide),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MotivoCancelamento__Codigo), SqlDbType.Int, movimento.MotivoCancelamento__Codigo),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, movimento.Ide)
             };
             db.updateField();
         }
@@ -268,18 +270,18 @@ namespace BLL
         public static void updateMotivoMovimento(Movimento mov, int tipoMotivo)
         {
             MovimentoDAL db = new MovimentoDAL();
-            db.where = db.build(() => db.tbl.Ide);
-            db.param.Add(db.db.parameter(() => db.tbl.Ide, mov.Ide));
+            db.where = SqlFilter.equalOnlyField(() => db.tbl.Ide);
+            db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, mov.Ide));
 
             if (tipoMotivo.Equals((int)MotivoCancelamento.TIPO_CANCELAMENTO.CUPOM_FISCAL))
             {
-                db.field = db.build(() => db.tbl.MotivoCancelamento__Ide);
-                db.param.Add(db.db.parameter(() => db.tbl.MotivoCancelamento__Ide, mov.MotivoCancelamento__Ide));
+                db.field = SqlFilter.equalOnlyField(() => db.tbl.MotivoCancelamento__Ide);
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MotivoCancelamento__Ide), SqlDbType.UniqueIdentifier, mov.MotivoCancelamento__Ide));
             }
             else if (tipoMotivo.Equals((int)MotivoCancelamento.TIPO_CANCELAMENTO.DESCONTO_ACRESCIMO))
             {
-                db.field = db.build(() => db.tbl.MotivoDescontoAcrescimo__Ide);
-                db.param.Add(db.db.parameter(() => db.tbl.MotivoDescontoAcrescimo__Ide, mov.MotivoDescontoAcrescimo__Ide));
+                db.field = SqlFilter.equalOnlyField(() => db.tbl.MotivoDescontoAcrescimo__Ide);
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MotivoDescontoAcrescimo__Ide), SqlDbType.UniqueIdentifier, mov.MotivoDescontoAcrescimo__Ide));
             }
             db.updateField();
         }
@@ -287,18 +289,18 @@ namespace BLL
         public static void updateMotivoItem(Movimento_Produto movProd, int tipoMotivo)
         {
             Movimento_ProdutoDAL db = new Movimento_ProdutoDAL();
-            db.where = db.build(() => db.tbl.Ide);
-            db.param.Add(db.db.parameter(() => db.tbl.Ide, movProd.Ide));
+            db.where = SqlFilter.equalOnlyField(() => db.tbl.Ide);
+            db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, movProd.Ide));
 
             if (tipoMotivo.Equals((int)MotivoCancelamento.TIPO_CANCELAMENTO.ITEM))
             {
-                db.field = db.build(() => db.tbl.MotivoCancelamento__Ide);
-                db.param.Add(db.db.parameter(() => db.tbl.MotivoCancelamento__Ide, movProd.MotivoCancelamento__Ide));
+                db.field = SqlFilter.equalOnlyField(() => db.tbl.MotivoCancelamento__Ide);
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MotivoCancelamento__Ide), SqlDbType.UniqueIdentifier, movProd.MotivoCancelamento__Ide));
             }
             else if (tipoMotivo.Equals((int)MotivoCancelamento.TIPO_CANCELAMENTO.ITEM_BALCAO))
             {
-                db.field = db.build(() => db.tbl.MotivoDescontoAcrescimo__Ide);
-                db.param.Add(db.db.parameter(() => db.tbl.MotivoDescontoAcrescimo__Ide, movProd.MotivoDescontoAcrescimo__Ide));
+                db.field = SqlFilter.equalOnlyField(() => db.tbl.MotivoDescontoAcrescimo__Ide);
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MotivoDescontoAcrescimo__Ide), SqlDbType.UniqueIdentifier, movProd.MotivoDescontoAcrescimo__Ide));
             }
             db.updateField();
         }

@@ -123,12 +123,12 @@ namespace BLL
             PlanoContaDAL db = new PlanoContaDAL();
             db.field = SqlField.tableAndField(() => db.tbl.Codigo) + @"";
 
-            db.where = SqlFilter.greater(() => db.tbl.Codigo, valMin: "min") + @" AND 
+            db.where = SqlFilter.greater(() => db.tbl.Codigo, aliasParameter: "min") + @" AND 
                           " + SqlFilter.less(() => db.tbl.Codigo) + @" AND
                           " + SqlFilter.notEqual(() => db.tbl.Status);
             db.param = new List<SqlParameter>()
             { SqlFilter.get(() => db.tbl.Codigo).create(SqlDbType.Int, 9999)
-              , SqlFilter.get(() => db.tbl.Codigo, valMin: "min").create(SqlDbType.Int, 0)
+              , SqlFilter.get(() => db.tbl.Codigo, aliasParameter: "min").create(SqlDbType.Int, 0)
               , SqlFilter.get(() => db.tbl.Status).create(SqlDbType.Int, Registro.Status.Excluido.toInt())
         };
             return db.getLast() + 1;
@@ -220,7 +220,7 @@ namespace BLL
                 {
                     splitList = searchCriteria.ToUpper().Substring(1).Split('*').ToList();
                     db.where += @" AND ((" + SqlFilter.likeAll(() => db.tbl.Nome, splitList) + @")
-                                    OR (" + SqlFilter.likeAll(() => db.tbl.Codigo, splitList, forAlt: false) + "))";
+                                    OR (" + SqlFilter.likeAll(() => db.tbl.Codigo, splitList) + "))";
                 }
                 else
                 {
@@ -247,9 +247,9 @@ namespace BLL
         public static List<PlanoConta1> listAllBridge()
         {
             PlanoContaDAL db = new PlanoContaDAL();
-            db.where = SqlFilter.between(() => db.tbl.DataAlteracao, valMin: "IN", valMax: "FN") + "";
-            db.param = new List<SqlParameter>(){ SqlFilter.get(() => db.tbl.DataAlteracao, valMin: "IN").create(SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate)
-                                               , SqlFilter.get(() => db.tbl.DataAlteracao, valMin: "FN").create(SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate) };
+            db.where = SqlFilter.between(() => db.tbl.DataAlteracao, aliasForDataIN: "IN", aliasForDataFN: "FN") + "";
+            db.param = new List<SqlParameter>(){ SqlFilter.get(() => db.tbl.DataAlteracao, aliasParameter: "IN").create(SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate)
+                                               , SqlFilter.get(() => db.tbl.DataAlteracao, aliasParameter: "FN").create(SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate) };
             return db.list();
         }
 

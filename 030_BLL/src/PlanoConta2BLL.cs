@@ -183,8 +183,8 @@ namespace BLL {
             if (search_criteria.isNotEmpty()) {
                 if (search_criteria.Substring(0, 1).Equals("*")) {
                     var listSearchandAll = search_criteria.ToUpper().Substring(1).Split('*').ToList();
-                    db.where += " AND ((" + SqlFilter.likeAll<int>(() => db.tbl.Nome, listSearchandAll, true, tablePrefix: "") + @")
-                                    OR (" + SqlFilter.likeAll<int>(() => db.tbl.Codigo, listSearchandAll, tablePrefix: "") + "))";
+                    db.where += " AND ((" + SqlFilter.likeAll<int>(() => db.tbl.Nome, listSearchandAll, true, alias: "") + @")
+                                    OR (" + SqlFilter.likeAll<int>(() => db.tbl.Codigo, listSearchandAll, alias: "") + "))";
                 }
                 else {
                     db.where += " AND ((" + SqlFilter.like<int>(() => db.tbl.Nome) + @")

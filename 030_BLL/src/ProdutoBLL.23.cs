@@ -44,14 +44,14 @@ namespace BLL
             db.field = SqlFilter.equalOnlyField(() => db.tbl.Tipo_Promocao) + ",\r\n" +
                        "                          " + SqlFilter.equalOnlyField(() => db.tbl.Ultima_Alteracao);
             db.join = SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.ProdutoPromocaoDR.TABLE_ALIAS, () => db.tbl.Ide, () => db.tbl.ProdutoPromocaoDR.Produto__Ide, db.tbl.TABLE_ALIAS) ?? "";
-            db.where = SqlFilter.notEqualOnlyField(() => db.tbl.Tipo_Promocao, enumParameter: "diferente") + $"\r\n" +
+            db.where = SqlFilter.notEqualOnlyField(() => db.tbl.Tipo_Promocao, alias: "diferente") + $"\r\n" +
                        $"                      AND {SqlFilter.equal(() => db.tbl.ProdutoPromocaoDR.CampanhaPromocional__Ide)}\r\n" +
                        $"                      AND {SqlFilter.notEqual(() => db.tbl.ProdutoPromocaoDR.Status)}";
             db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo_Promocao), SqlDbType.Int, tipoPromocao));
             db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ultima_Alteracao), SqlDbType.DateTime, DateTime.Now));
             // The same value is bound a second time under the "diferente" suffix, because the SET
             // clause and the WHERE clause refer to Tipo_Promocao with separate parameter names.
-            db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo_Promocao, enumParameter: "diferente"), SqlDbType.Int, tipoPromocao));
+            db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo_Promocao, aliasParameter: "diferente"), SqlDbType.Int, tipoPromocao));
             db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.ProdutoPromocaoDR.CampanhaPromocional__Ide), SqlDbType.UniqueIdentifier, campanhaPromocionalIde));
             db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.ProdutoPromocaoDR.Status), System.Data.SqlDbType.Int, Registro.Status.EXCLUIDO.toInt()));
 

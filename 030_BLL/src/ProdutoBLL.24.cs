@@ -125,8 +125,8 @@ namespace BLL
             ProdutoDAL db = new ProdutoDAL();
             db.where = SqlFilter.notEqual(() => db.tbl.Status) + @" AND
                        " + SqlFilter.notInForString(() => db.tbl.Tipo, Produto.getTipoGradeOuVarianteOuServico) + @" AND
-                       " + SqlFilter.equal(() => db.tbl.UtilizaKit, param: false) + @" AND
-                       " + SqlFilter.equal(() => db.tbl.Combinado, param: false);
+                       " + SqlFilter.equal(() => db.tbl.UtilizaKit) + @" AND
+                       " + SqlFilter.equal(() => db.tbl.Combinado);
             db.join = SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.ProdutoPrecoDR.TABLE_ALIAS, () => db.tbl.Ide, () => db.tbl.ProdutoPrecoDR.Produto__Ide, db.tbl.TABLE_ALIAS) + $@"
                         AND " + SqlFilter.equal(() => db.tbl.ProdutoPrecoDR.TabelaPreco__Ide);
             db.param = new List<SqlParameter>()
@@ -177,8 +177,8 @@ namespace BLL
                         ";
             db.where = SqlFilter.notEqual(() => db.tbl.Status) + @" AND
                        " + SqlFilter.notInForString(() => db.tbl.Tipo, Produto.getTipoGradeOuVarianteOuServico) + @" AND
-                       " + SqlFilter.equal(() => db.tbl.UtilizaKit, param: false) + @" AND
-                       " + SqlFilter.equal(() => db.tbl.Combinado, param: false);
+                       " + SqlFilter.equal(() => db.tbl.UtilizaKit) + @" AND
+                       " + SqlFilter.equal(() => db.tbl.Combinado);
             db.param = new List<SqlParameter>()
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, ((Registro.Status)(-1)).toInt()),

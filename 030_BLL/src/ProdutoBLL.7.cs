@@ -397,7 +397,7 @@ namespace BLL
                         // field name. The clause built by SqlFilter.like is expected to reference
                         // both, so removing either would leave a parameter unbound.
                         db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.CodigoAdicionalDR.CodigoAdicional), SqlDbType.VarChar, nome));
-                        db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.CodigoAdicionalDR.CodigoAdicional, field: "ca"), SqlDbType.VarChar, nome));
+                        db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.CodigoAdicionalDR.CodigoAdicional, aliasParameter: "ca"), SqlDbType.VarChar, nome));
                     }
 
                     // The same grouping as the multi-word branch, so that the ORs do not leak past

@@ -284,7 +284,7 @@ namespace BLL
                 {
                     // Split can produce empty tags, for example from "**" or a trailing "*".
                     var tags = nome.ToUpper().Substring(1).Split('*').ToList();
-                    db.where = $"{db.where} AND (({SqlFilter.likeAll(() => db.tbl.produtoCoreDR.Nome, tags, true, "Filho", "", isAndOperator: true)}) OR ({SqlFilter.likeAll(() => db.tbl.produtoCoreDR.Codigo, tags, false, "Filho", "", isAndOperator: true)}))";
+                    db.where = $"{db.where} AND (({SqlFilter.likeAll(() => db.tbl.produtoCoreDR.Nome, tags, true, "Filho", "", useAnd: true)}) OR ({SqlFilter.likeAll(() => db.tbl.produtoCoreDR.Codigo, tags, false, "Filho", "", useAnd: true)}))";
                 }
                 else
                 {

@@ -185,7 +185,7 @@ namespace BLL {
             if (!string.IsNullOrEmpty(search_criteria)) {
                 if (search_criteria.Substring(0, 1).Equals("*")) {//se começar com * é pq a palavra chave esta no meio da palavra
                     var words = search_criteria.ToUpper().Substring(1).Split('*').ToList();
-                    db.where += $@" AND ((" + SqlFilter.likeAll<int>(() => db.tbl.Nome, words, usar_upper: true) + $@")
+                    db.where += $@" AND ((" + SqlFilter.likeAll<int>(() => db.tbl.Nome, words) + $@")
                         OR (" + SqlFilter.likeAll<int>(() => db.tbl.Codigo, words) + "))";
                 } else {
                     db.where += $@" AND ((" + SqlFilter.like<int>(() => db.tbl.Nome) + $@")

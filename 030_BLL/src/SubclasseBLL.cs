@@ -148,7 +148,7 @@ namespace BLL
             var db = new global::DAL.SubclasseDAL();
 
             db.field = $"{SqlField.tableAndField(() => db.tbl.Codigo)}";
-            db.where = $@"({SqlFilter.greater(() => db.tbl.Codigo, operador: "min")}) AND ({SqlFilter.less(() => db.tbl.Codigo)}) AND ({SqlFilter.notEqual(() => db.tbl.Status)})";
+            db.where = $@"({SqlFilter.greater(() => db.tbl.Codigo, aliasParameter: "min")}) AND ({SqlFilter.less(() => db.tbl.Codigo)}) AND ({SqlFilter.notEqual(() => db.tbl.Status)})";
 
             db.param = new List<SqlParameter>()
             {
@@ -298,8 +298,8 @@ namespace BLL
             db.where = $@"{SqlFilter.between(() => db.tbl.DataAlteracao, null, "IN", "FN")}";
             db.param = new()
             {
-                SqlDbParameter.create(SqlFilter.get(()=> db.tbl.DataAlteracao, operador: "IN"), System.Data.SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate),
-                SqlDbParameter.create(SqlFilter.get(()=> db.tbl.DataAlteracao, operador: "FN"), System.Data.SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate)
+                SqlDbParameter.create(SqlFilter.get(()=> db.tbl.DataAlteracao, aliasParameter: "IN"), System.Data.SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate),
+                SqlDbParameter.create(SqlFilter.get(()=> db.tbl.DataAlteracao, aliasParameter: "FN"), System.Data.SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate)
             };
 
             return db.listJoin();

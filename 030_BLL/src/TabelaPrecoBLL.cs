@@ -161,7 +161,7 @@ namespace BLL
             {
                 DbHelper.instance.BeginTransaction();
                 PermissionValidatorBLL.valPermissao(Tela.Tabela_Preco, TipoPermissionEnumerator.Gravar);
-                LogBLL.save(TipoPermissionEnumerator.Gravar, Tela.Tabela_Preco.logGravou(NomeEntidade: obj.Nome), Tela.Tabela_Preco);
+                LogBLL.save(TipoPermissionEnumerator.Gravar, Tela.Tabela_Preco.logGravou(codigo: obj.Nome), Tela.Tabela_Preco);
                 save(obj);
                 DbHelper.instance.Commit();
             }
@@ -185,7 +185,7 @@ namespace BLL
 
                 PermissionValidatorBLL.valPermissao(Tela.Tabela_Preco, TipoPermissionEnumerator.Apagar);
                 DbHelper.instance.BeginTransaction();
-                LogBLL.save(TipoPermissionEnumerator.Apagar, Tela.Tabela_Preco.logApagou(CodigoEntidade: ide.ToString()), Tela.Tabela_Preco);
+                LogBLL.save(TipoPermissionEnumerator.Apagar, Tela.Tabela_Preco.logApagou(codigo: ide.ToString()), Tela.Tabela_Preco);
                 // Without the bridge the row is physically removed; with it the table is only
                 // marked deleted and saved, so the change can still be carried over by sync.
                 if (!Login.get.BridgeOn)

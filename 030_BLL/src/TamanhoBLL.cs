@@ -168,8 +168,8 @@ namespace BLL
                 }
                 else
                 {
-                    db.where += $@" AND (({SqlFilter.like(() => db.tbl.Nome, filter_concat_with: "")}) {Environment.NewLine}
-                                    OR ({SqlFilter.like(() => db.tbl.Codigo, filter_concat_with: "")}))";
+                    db.where += $@" AND (({SqlFilter.like(() => db.tbl.Nome, aliasParameter: "")}) {Environment.NewLine}
+                                    OR ({SqlFilter.like(() => db.tbl.Codigo, aliasParameter: "")}))";
 
                     db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Nome), System.Data.SqlDbType.VarChar, search_criteria + "%"));
                     db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo), System.Data.SqlDbType.VarChar, search_criteria + "%"));
@@ -182,11 +182,11 @@ namespace BLL
         public static List<Tamanho> listAllBridge()
         {
             TamanhoDAL db = new TamanhoDAL();
-            db.where = (SqlFilter.between(() => db.tbl.DataAlteracao, filter_concat_with: "IN", end_filter_value: "FN")) ?? "";
+            db.where = (SqlFilter.between(() => db.tbl.DataAlteracao, aliasForDataIN: "IN", aliasForDataFN: "FN")) ?? "";
             db.param = new List<SqlParameter>
                 {
-                    SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, filter_concat_with: "IN"), System.Data.SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate),
-                    SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, filter_concat_with: "FN"), System.Data.SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate),
+                    SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, aliasParameter: "IN"), System.Data.SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate),
+                    SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, aliasParameter: "FN"), System.Data.SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate),
                 };
             return db.list();
         }

@@ -205,7 +205,7 @@ namespace BLL.AnalisaTributacaoMethodTemplate
                             classeImposto = produto.ClasseImposto;
                         else if (classeImpostoGerada.isEmpty())
                         {
-                            classeImposto = BLL.Imendes.ImendesBLL.createClasseImposto30(produto.ClasseImposto, models, salvar: true);
+                            classeImposto = BLL.Imendes.ImendesBLL.createClasseImposto30(produto.ClasseImposto, models, clone: true);
 
                             // Overwrites the cached entry only when creation returned an id. Later
                             // products with the same signature then reuse the created class
@@ -340,17 +340,17 @@ namespace BLL.AnalisaTributacaoMethodTemplate
 
             foreach (var uf in ufs)
             {
-                // Both flags receive the sale operation, and operacaoEntrada is set to true for
-                // it.
+                // The sale model takes the exit CSTs (isVenda), the purchase model below the entry
+                // ones.
                 if (operacaoVenda.Ide.isNotEmpty())
-                    models.Add(ClasseImpostoBLL.fromGrupoAndRegra(uf, grupoResponse, grupoResponse.getCaracTribByUf(uf), operacaoVenda, operacaoEntrada: true));
+                    models.Add(ClasseImpostoBLL.fromGrupoAndRegra(uf, grupoResponse, grupoResponse.getCaracTribByUf(uf), operacaoVenda, isVenda: true));
 
                 // Purchase models are added only when a purchase group matched the product. Each
                 // UF can therefore contribute zero, one or two models.
                 if (operacaoCompra.Ide.isNotEmpty() && grupoCompraProduto != null)
                 {
                     caracTribNaPauta = grupoCompraProduto.getCaracTribByUf(uf);
-                    models.Add(ClasseImpostoBLL.fromGrupoAndRegra(uf, grupoCompraProduto, caracTribNaPauta, operacaoCompra));
+                    models.Add(ClasseImpostoBLL.fromGrupoAndRegra(uf, grupoCompraProduto, caracTribNaPauta, operacaoCompra, isVenda: false));
                 }
             }
 

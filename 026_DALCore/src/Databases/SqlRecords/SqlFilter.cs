@@ -574,6 +574,11 @@ namespace DALCore.Databases.SqlRecords
                    + aliasParameter + "_" + member.Name;
         }
 
+        /// <summary>
+        /// likeAll without saying how accents count: accents are ignored, as in a name search.
+        /// </summary>
+        public static string likeAll<T>(Expression<Func<T>> memberExpression, List<string> listVal) => likeAll(memberExpression, listVal, true);
+
         public static string likeAll<T>
         (
              Expression<Func<T>> memberExpression,
