@@ -11,6 +11,7 @@ using Util;
 using Util.Exceptions;
 using Util.Extensions;
 using static Util.Enumerators.Registro;
+using CargaTributariaEnumerator = Entity.Enumerators.CargaTributariaEnumerator;
 
 namespace BLL
 {

@@ -122,7 +122,7 @@ namespace BLL
 
                 DbHelper.instance.BeginTransaction();
 
-                LogBLL.save(TipoPermissionEnumerator.exclui, LogDescricao.logApagou(Tela.CFOP, pk.ToString()), Tela.CFOP, false);
+                LogBLL.save(TipoPermissionEnumerator.exclui, Tela.CFOP.logApagou(pk.ToString()), Tela.CFOP, false);
                 Cfop del = get(pk);
                 del.Status = Registro.Status.deleted.toInt();
                 save(del);

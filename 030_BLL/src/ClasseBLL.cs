@@ -302,7 +302,7 @@ namespace BLL
                           {SqlFilter.inForInt(() => db.tbl.Classificacao_MercadologicaCoreDR.Filial, Classificacao_Mercadologica.getFiltroFilial())}";
 
             var setores = Login.get.Gourmet.Setores;
-            if (NullExtension.isNotNull(setores) && setores.Any(i => i.isNotEquals(System.Guid.Empty)))
+            if (setores.isNotNull() && setores.Any(i => i.isNotEquals(System.Guid.Empty)))
             {
                 db.where += " AND " + SqlFilter.inForGuid(() => db.tbl.Classificacao_MercadologicaCoreDR.Setor__Ide, Classificacao_Mercadologica.getFiltroSetor());
             }

@@ -12,6 +12,8 @@ using Util;
 using Util.Enumerators;
 using Util.Exceptions;
 using Util.Extensions;
+using ComercialEnumerators = Entity.Enumerators.ComercialEnumerators;
+using MovimentoProdutoEncomendaEnumerators = Entity.Enumerators.MovimentoProdutoEncomendaEnumerators;
 
 namespace BLL
 {

@@ -191,7 +191,7 @@ namespace BLL
                 SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Apagado.toInt())
             };
 
-            return db.get();
+            return db.getJoin();
         }
 
         public static List<Entity.FilialSocio> listByFilialCodigo(int filialCodigo)

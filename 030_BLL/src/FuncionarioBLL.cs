@@ -858,7 +858,7 @@ namespace BLL
         public static List<Funcionario> listDigitais()
         {
             FuncionarioDAL db = new FuncionarioDAL();
-            db.where = @" " + db.tbl.isNotNull(() => db.tbl.TemplateDigital) + @" 
+            db.where = @" " + SqlFilter.isNotNull(() => db.tbl.TemplateDigital) + @" 
                            AND " + db.tbl.notEqual(() => db.tbl.TemplateDigital) + @" 
                            AND " + db.tbl.equal(() => db.tbl.Inativo) + @" 
                            AND " + db.tbl.notEqual(() => db.tbl.Status);

@@ -5,6 +5,7 @@ using System.Linq;
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
 using DAL;
+using Util.Extensions;
 
 namespace BLL
 {

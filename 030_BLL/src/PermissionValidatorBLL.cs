@@ -43,6 +43,12 @@ namespace BLL
             throw new ExceptionFP(concatMessageExceptionAndPermissao(getMessageErro(type), tela.Codigo));
         }
         /// <summary>
+        /// The "Permite..." rights of a screen are of the Permitir kind: the check without a kind is
+        /// that one.
+        /// </summary>
+        public static bool valPermissaoBool(Tela tela) => valPermissaoBool(tela, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
+
+        /// <summary>
         /// Non-throwing check for the logged-in user; an inactive user gets false instead of an
         /// exception.
         /// </summary>

@@ -8,6 +8,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
 using Entity.Enumerators.ProdutoEnumerators;
+using Util.Extensions;
 
 namespace BLL
 {

@@ -65,28 +65,28 @@ namespace BLL
                                        $"                                        ) {db.tbl.Produto_FornecedorDR.TABLE_NAME}CoreDR";
 
             if (db.tbl.NeedsClasse)
-                db.join += SqlJoin.join((int)SqlJoin.TIPO_JOIN.JOIN, db.tbl.ClasseDR.TABLE_ALIAS, () => db.tbl.Classe__Ide, () => db.tbl.ClasseDR.Ide);
+                db.join += SqlJoin.join(SqlJoin.TIPO_JOIN.JOIN, db.tbl.ClasseDR.TABLE_ALIAS, () => db.tbl.Classe__Ide, () => db.tbl.ClasseDR.Ide);
 
             if (db.tbl.NeedsSubClasse)
-                db.join += SqlJoin.join((int)SqlJoin.TIPO_JOIN.JOIN, db.tbl.SubclasseDR.TABLE_ALIAS, () => db.tbl.Subclasse__Ide, () => db.tbl.SubclasseDR.Ide);
+                db.join += SqlJoin.join(SqlJoin.TIPO_JOIN.JOIN, db.tbl.SubclasseDR.TABLE_ALIAS, () => db.tbl.Subclasse__Ide, () => db.tbl.SubclasseDR.Ide);
 
             if (db.tbl.NeedsGrupo)
-                db.join += SqlJoin.join((int)SqlJoin.TIPO_JOIN.JOIN, db.tbl.GrupoDR.TABLE_ALIAS, () => db.tbl.Grupo__Ide, () => db.tbl.GrupoDR.Ide);
+                db.join += SqlJoin.join(SqlJoin.TIPO_JOIN.JOIN, db.tbl.GrupoDR.TABLE_ALIAS, () => db.tbl.Grupo__Ide, () => db.tbl.GrupoDR.Ide);
 
             if (db.tbl.NeedsFamilia)
-                db.join += SqlJoin.join((int)SqlJoin.TIPO_JOIN.JOIN, db.tbl.FamiliaDR.TABLE_ALIAS, () => db.tbl.Familia__Ide, () => db.tbl.FamiliaDR.Ide);
+                db.join += SqlJoin.join(SqlJoin.TIPO_JOIN.JOIN, db.tbl.FamiliaDR.TABLE_ALIAS, () => db.tbl.Familia__Ide, () => db.tbl.FamiliaDR.Ide);
 
             if (db.tbl.NeedsMarca)
-                db.join += SqlJoin.join((int)SqlJoin.TIPO_JOIN.JOIN, db.tbl.MarcaDR.TABLE_ALIAS, () => db.tbl.Marca, () => db.tbl.MarcaDR.Ide);
+                db.join += SqlJoin.join(SqlJoin.TIPO_JOIN.JOIN, db.tbl.MarcaDR.TABLE_ALIAS, () => db.tbl.Marca, () => db.tbl.MarcaDR.Ide);
 
             if (db.tbl.NeedsCest)
-                db.join += SqlJoin.join((int)SqlJoin.TIPO_JOIN.JOIN, db.tbl.CESTDR.TABLE_ALIAS, () => db.tbl.CEST, () => db.tbl.CESTDR.Ide);
+                db.join += SqlJoin.join(SqlJoin.TIPO_JOIN.JOIN, db.tbl.CESTDR.TABLE_ALIAS, () => db.tbl.CEST, () => db.tbl.CESTDR.Ide);
 
             // The default grid reads prices from the one table passed in and does not join the
             // sale unit; any other layout joins the sale unit instead.
             if (gridDefault)
             {
-                db.join += $" {SqlJoin.join((int)SqlJoin.TIPO_JOIN.JOIN, db.tbl.ProdutoPrecoDR.TABLE_ALIAS, () => db.tbl.Ide, () => db.tbl.ProdutoPrecoDR.Produto__Ide)} AND " +
+                db.join += $" {SqlJoin.join(SqlJoin.TIPO_JOIN.JOIN, db.tbl.ProdutoPrecoDR.TABLE_ALIAS, () => db.tbl.Ide, () => db.tbl.ProdutoPrecoDR.Produto__Ide)} AND " +
                            $"{SqlFilter.equal(() => db.tbl.ProdutoPrecoDR.TabelaPreco__Ide)} AND " +
                            $"{SqlFilter.notEqual(() => db.tbl.ProdutoPrecoDR.Status)}";
 
@@ -97,7 +97,7 @@ namespace BLL
             }
             else
             {
-                db.join += SqlJoin.join((int)SqlJoin.TIPO_JOIN.JOIN, db.tbl.UnidadeVendaDR.TABLE_ALIAS, () => db.tbl.Unidade_Venda__Ide, () => db.tbl.UnidadeVendaDR.Ide);
+                db.join += SqlJoin.join(SqlJoin.TIPO_JOIN.JOIN, db.tbl.UnidadeVendaDR.TABLE_ALIAS, () => db.tbl.Unidade_Venda__Ide, () => db.tbl.UnidadeVendaDR.Ide);
             }
 
             if (db.tbl.NeedsPrecos)
@@ -113,7 +113,7 @@ namespace BLL
                     // The new record is kept on the table so the select list can read the same
                     // aliased columns that this loop joins.
                     db.tbl.Produto_PrecoDR.Add(precoDR);
-                    db.join += $" {SqlJoin.join((int)SqlJoin.TIPO_JOIN.JOIN, precoDR.TABLE_ALIAS, () => db.tbl.Ide, () => precoDR.Produto__Ide, "", null, indiceStr)} AND " +
+                    db.join += $" {SqlJoin.join(SqlJoin.TIPO_JOIN.JOIN, precoDR.TABLE_ALIAS, () => db.tbl.Ide, () => precoDR.Produto__Ide, "", null, indiceStr)} AND " +
                                $"{SqlFilter.equal(() => precoDR.TabelaPreco__Ide, indiceStr)} AND " +
                                $"{SqlFilter.notEqual(() => precoDR.Status, indiceStr)}";
 
@@ -131,22 +131,22 @@ namespace BLL
             // The custom alias lets this unit table be joined again for the factor unit below
             // without a name clash.
             if (db.tbl.NeedsUnidadeTributacao)
-                db.join += SqlJoin.join((int)SqlJoin.TIPO_JOIN.JOIN, db.tbl.UnidadeTributavelDR.TABLE_ALIAS, () => db.tbl.UnidadeTributavel__Ide, () => db.tbl.UnidadeTributavelDR.Ide, "", null, db.tbl.ALIAS_UNIDADETRIBUTACAO);
+                db.join += SqlJoin.join(SqlJoin.TIPO_JOIN.JOIN, db.tbl.UnidadeTributavelDR.TABLE_ALIAS, () => db.tbl.UnidadeTributavel__Ide, () => db.tbl.UnidadeTributavelDR.Ide, "", null, db.tbl.ALIAS_UNIDADETRIBUTACAO);
 
             if (db.tbl.NeedsUnidadeFator)
-                db.join += SqlJoin.join((int)SqlJoin.TIPO_JOIN.JOIN, db.tbl.Unidade_FatorDR.TABLE_ALIAS, () => db.tbl.Fator_Unidade__Ide, () => db.tbl.Unidade_FatorDR.Ide, "", null, db.tbl.ALIAS_UNIDADEFATOR);
+                db.join += SqlJoin.join(SqlJoin.TIPO_JOIN.JOIN, db.tbl.Unidade_FatorDR.TABLE_ALIAS, () => db.tbl.Fator_Unidade__Ide, () => db.tbl.Unidade_FatorDR.Ide, "", null, db.tbl.ALIAS_UNIDADEFATOR);
 
             if (db.tbl.NeedsClasseImposto)
-                db.join += SqlJoin.join((int)SqlJoin.TIPO_JOIN.JOIN, db.tbl.ClasseImpostoDR.TABLE_ALIAS, () => db.tbl.ClasseImposto__Ide, () => db.tbl.ClasseImpostoDR.Ide);
+                db.join += SqlJoin.join(SqlJoin.TIPO_JOIN.JOIN, db.tbl.ClasseImpostoDR.TABLE_ALIAS, () => db.tbl.ClasseImposto__Ide, () => db.tbl.ClasseImpostoDR.Ide);
 
             if (db.tbl.NeedsImendes)
-                db.join += SqlJoin.join((int)SqlJoin.TIPO_JOIN.JOIN, db.tbl.ProdutoImendesDR.TABLE_ALIAS, () => db.tbl.Ide, () => db.tbl.ProdutoImendesDR.Produto__Ide);
+                db.join += SqlJoin.join(SqlJoin.TIPO_JOIN.JOIN, db.tbl.ProdutoImendesDR.TABLE_ALIAS, () => db.tbl.Ide, () => db.tbl.ProdutoImendesDR.Produto__Ide);
 
             if (db.tbl.NeedsFoto)
             {
                 // Only the main, non-deleted photo is joined, and an inner join drops products
                 // without one.
-                db.join += $"{SqlJoin.join((int)SqlJoin.TIPO_JOIN.JOIN, db.tbl.FotoDR.TABLE_ALIAS, () => db.tbl.Foto__RelacionadoIde, () => db.tbl.FotoDR.RelacionadoIde)} AND \r\n" +
+                db.join += $"{SqlJoin.join(SqlJoin.TIPO_JOIN.JOIN, db.tbl.FotoDR.TABLE_ALIAS, () => db.tbl.Foto__RelacionadoIde, () => db.tbl.FotoDR.RelacionadoIde)} AND \r\n" +
                                   $"                                  {SqlFilter.notEqual(() => db.tbl.FotoDR.Status)} AND\r\n" +
                                   $"                                  {SqlFilter.equal(() => db.tbl.FotoDR.Principal)}";
 

@@ -9,6 +9,8 @@ using System.Windows.Forms;
 using Util;
 using Util.Exceptions;
 using DALCore.Databases.SqlRecords;
+using Util.Extensions;
+using DALCore.Databases;
 
 namespace BLL
 {

@@ -14,6 +14,7 @@ using Entity.Enumerators;
 using Util.Enumerators;
 using TipoPermissionEnumerator = Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator;
 using Status = Util.Enumerators.Registro.Status;
+using ComercialEnumerators = Entity.Enumerators.ComercialEnumerators;
 
 namespace BLL
 {

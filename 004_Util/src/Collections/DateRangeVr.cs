@@ -42,6 +42,12 @@ namespace Util.Collections
         }
 
         /// <summary>
+        /// True when both dates are given (neither unset nor the default date) and in order.
+        /// </summary>
+        public bool isValidDates() =>
+            StartDate != DateTime.MinValue && EndDate != DateTime.MinValue && !StartDate.isDefaultDate() && !EndDate.isDefaultDate() && StartDate <= EndDate;
+
+        /// <summary>
         /// True when the moment falls within the range, the whole end day included.
         /// </summary>
         public bool contains(DateTime data) => data >= StartDate && data <= EndDate.endOfDay();

@@ -12,5 +12,22 @@ namespace DAL.DataRecords
     /// </summary>
     public class FilialSocioDR : FilialSocioCoreDR
     {
+        /// <summary>
+        /// The partner's person (Cli_For), joined on Pessoa__Ide; getJoin/listJoin fill Pessoa.
+        /// </summary>
+        public Cli_ForDR PessoaDR = new Cli_ForDR();
+
+        public override void buildIndexJoin(SqlDataReader dr, string alias = null)
+        {
+            buildIndex(dr, alias);
+            PessoaDR.buildIndex(dr);
+        }
+
+        public override FilialSocio fillJoin(SqlDataReader dr)
+        {
+            var obj = fill(dr);
+            obj.Pessoa = PessoaDR.fill(dr);
+            return obj;
+        }
     }
 }

@@ -31,6 +31,9 @@ namespace DAL.DataRecords
         public string tableAndField<T>(Expression<Func<T>> campo) => SqlField.tableAndField(campo);
         public string ascending<T>(Expression<Func<T>> campo) => SqlOrderBy.ascending(campo);
         public SqlParameter param<T>(Expression<Func<T>> campo, SqlDbType tipo, object valor) => SqlDbParameter.create(SqlFilter.get(campo), tipo, valor);
+        // With a suffix, for a second parameter of the same field (e.g. its old value).
+        public string equalOnlyField<T>(Expression<Func<T>> campo, string alias) => SqlFilter.equalOnlyField(campo, alias);
+        public SqlParameter param<T>(Expression<Func<T>> campo, string alias, SqlDbType tipo, object valor) => SqlDbParameter.create(SqlFilter.get(campo, alias), tipo, valor);
 
         /// <summary>
         /// Call before fillForSearch on the same reader, since fill reads the column positions

@@ -7,6 +7,22 @@ namespace DAL.DataRecords
     /// </summary>
     public class JornadaTrabalhoDR : JornadaTrabalhoCoreDR
     {
+        /// <summary>
+        /// The journey type, joined on JornadaTipo__Ide; getJoin fills objTipoJornadaTrabalho.
+        /// </summary>
+        public TipoJornadaTrabalhoDR tipoJornadaTrabalhoDR = new TipoJornadaTrabalhoDR();
 
+        public override void buildIndexJoin(System.Data.SqlClient.SqlDataReader dr, string alias = null)
+        {
+            buildIndex(dr, alias);
+            tipoJornadaTrabalhoDR.buildIndex(dr);
+        }
+
+        public override Entity.JornadaTrabalho fillJoin(System.Data.SqlClient.SqlDataReader dr)
+        {
+            var obj = fill(dr);
+            obj.objTipoJornadaTrabalho = tipoJornadaTrabalhoDR.fill(dr);
+            return obj;
+        }
     }
 }

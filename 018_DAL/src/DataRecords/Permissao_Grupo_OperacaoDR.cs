@@ -13,5 +13,22 @@ namespace DAL.DataRecords
     /// </summary>
     public class Permissao_Grupo_OperacaoDR : Permissao_Grupo_OperacaoCoreDR
     {
+        /// <summary>
+        /// The operation, joined on Operacao__Codigo; listJoin fills Operacao.
+        /// </summary>
+        public OperacaoDR OperacaoDR = new OperacaoDR();
+
+        public override void buildIndexJoin(SqlDataReader dr, string alias = null)
+        {
+            buildIndex(dr, alias);
+            OperacaoDR.buildIndex(dr);
+        }
+
+        public override Permissao_Grupo_Operacao fillJoin(SqlDataReader dr)
+        {
+            var obj = fill(dr);
+            obj.Operacao = OperacaoDR.fill(dr);
+            return obj;
+        }
     }
 }

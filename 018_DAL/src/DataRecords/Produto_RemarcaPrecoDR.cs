@@ -40,6 +40,37 @@ namespace DAL.DataRecords
             return obj;
         }
 
+        /// <summary>
+        /// The employee who scheduled the change, joined on Funcionario__Ide; the join fill takes
+        /// the name.
+        /// </summary>
+        public FuncionarioDR FuncionarioDR = new FuncionarioDR();
+
+        /// <summary>
+        /// The schedule with its product, movement, price table, price row and employee name, as
+        /// the schedule list selects them.
+        /// </summary>
+        public override void buildIndexJoin(SqlDataReader dr, string alias = null)
+        {
+            buildIndex(dr, alias);
+            this.MovimentoDR.buildIndex(dr);
+            this.ProdutoDR.buildIndex(dr);
+            this.TabelaPrecoDR.buildIndex(dr);
+            this.ProdutoPrecoDR.buildIndex(dr);
+            this.FuncionarioDR.buildIndex(dr);
+        }
+
+        public override Produto_RemarcaPreco fillJoin(SqlDataReader dr)
+        {
+            var obj = fill(dr);
+            obj.Movimento = this.MovimentoDR.fill(dr);
+            obj.Produto = this.ProdutoDR.fill(dr);
+            obj.Tabela_Preco = this.TabelaPrecoDR.fill(dr);
+            obj.Produto_Preco = this.ProdutoPrecoDR.fill(dr);
+            obj.Funcionario__Nome = this.FuncionarioDR.fill(dr).Nome;
+            return obj;
+        }
+
         public Produto_RemarcaPrecoDR( ) : base( )
         {
         }

@@ -19,6 +19,20 @@ namespace DALCore.Databases.SqlRecords
         /// </summary>
         public static string join<TRecord>(TIPO_JOIN tipo, string tabelaAliasJoin, Expression<Func<object>> fieldFromON, Expression<Func<object>> fieldJoinON, string tabelaAliasFrom = "")
             => SqlJoin.join(tipo, tabelaAliasJoin, RecordLambda.of(fieldFromON), RecordLambda.of(fieldJoinON), tabelaAliasFrom);
+
+        /// <summary>
+        /// Join of the record TJoin from the record TFrom, both named: the first field is the
+        /// joined record's (its record instance gives the TABLE_ALIAS, so it must be created), the
+        /// second the field of the record joined from:
+        /// join&lt;Favorito_ProdutoDR, ProdutoDR&gt;(INNER, () =&gt; db.tbl.ProdutoDR.Ide, () =&gt; db.tbl.Produto__Ide).
+        /// </summary>
+        public static string join<TFrom, TJoin>(TIPO_JOIN tipo, Expression<Func<object>> fieldJoinON, Expression<Func<object>> fieldFromON)
+        {
+            var body = fieldJoinON.Body is UnaryExpression u ? u.Operand : fieldJoinON.Body;
+            var owner = ((MemberExpression)body).Expression;
+            var record = (DALCore.Interfaces.IDataRecord)Expression.Lambda<Func<object>>(Expression.Convert(owner, typeof(object))).Compile()();
+            return SqlJoin.join(tipo, record.TABLE_ALIAS, RecordLambda.of(fieldFromON), RecordLambda.of(fieldJoinON));
+        }
     }
 
     public partial class SqlFilter
