@@ -557,7 +557,8 @@ namespace BLL
         public static List<ItemCombobox> importClasseImpostoPopularComboBox()
         {
             var listCombobox = new List<ItemCombobox>();
-            foreach (ClasseImpostoImportCampos item in Enum.GetValues(typeof(ClasseImpostoImportCampos)))
+            // Each field once (Codigo is an alias of CodigoPrincipal).
+            foreach (ClasseImpostoImportCampos item in Enum.GetValues(typeof(ClasseImpostoImportCampos)).Cast<ClasseImpostoImportCampos>().Distinct())
             {
                 itemCombo = new ItemCombobox();
                 itemCombo.Text = item.toStringDescription();

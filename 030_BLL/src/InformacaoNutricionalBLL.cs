@@ -33,6 +33,18 @@ namespace BLL
             else db.update(obj);
         }
 
+        public static InformacaoNutricional get(Guid ide)
+        {
+            var db = new InformacaoNutricionalDAL();
+            db.where = "(" + SqlFilter.equal(() => db.tbl.Ide) + ") AND (" + SqlFilter.notEqual(() => db.tbl.Status) + ")";
+            db.param = new List<SqlParameter>()
+            {
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, ide),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Apagado.toInt()),
+            };
+            return db.get();
+        }
+
         /// <summary>
         /// Marks the nutrition facts deleted.
         /// </summary>

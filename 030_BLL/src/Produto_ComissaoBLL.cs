@@ -38,6 +38,20 @@ namespace BLL
             return db.list();
         }
 
+        /// <summary>
+        /// Inserts or updates the band, stamping the change as a local one.
+        /// </summary>
+        public static void save(Produto_Comissao obj)
+        {
+            obj.Ide = obj.Ide.genGuidIfEmpty();
+            if (!Login.get.IsSyncBridge)
+            {
+                obj.Data_Alteracao = DateTime.Now;
+                obj.SaveWeb = false;
+            }
+            new Produto_ComissaoDAL().save(obj);
+        }
+
         public static void updateProdutoIde(Guid ideAntigo, Guid ideNovo)
         {
             var db = new Produto_ComissaoDAL();
