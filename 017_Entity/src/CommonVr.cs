@@ -16,6 +16,12 @@ namespace Entity
         public static decimal calcSomaPercValor(decimal valor, decimal perc) => perc / 100 * valor;
 
         /// <summary>
+        /// The largest price, cost or markup a decimal(18,4) column holds: 14 integer digits and 4
+        /// decimals. Larger values are refused before they reach the database.
+        /// </summary>
+        public static decimal maximoAceitarDecimal() => 99999999999999.9999m;
+
+        /// <summary>
         /// valor as a percentage of bruto (0 when bruto is 0).
         /// </summary>
         public static decimal calcPercByValor(decimal bruto, decimal valor) => valor.calcPercByValor(bruto);

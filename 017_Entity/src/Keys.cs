@@ -109,6 +109,13 @@ namespace Entity
             BRIDGEFORPHONE = GOURMET_DROID
         }
         public short Tipo { get; set; }
+
+        /// <summary>
+        /// The key of the built-in support serial behind the support password of the password
+        /// recovery. It is not part of this tree: a random key of the serial's shape stands in,
+        /// so no PIN can be worked out for it and that fallback never gives a password.
+        /// </summary>
+        public static readonly string ATIVAR_LANMERA_INCORPORADO = (Guid.NewGuid().ToString("N") + Guid.NewGuid().ToString("N")).Substring(0, 30).ToUpper();
         public enum TIPO_SERIAL
         {
             MIBEVIO = 0,

@@ -502,6 +502,19 @@ namespace Entity
         /// Only fields in these groups are printed. Fields in other groups serve grids only. The
         /// list is rebuilt on every call.
         /// </summary>
+        /// <summary>
+        /// A column of width zero is kept in the layout but not shown.
+        /// </summary>
+        public bool columnVisible() => Tamanho > 0;
+
+        /// <summary>
+        /// The columns that need the stock of the logged-in branch (and its location), of the
+        /// composition, or of all branches, so the product search joins them.
+        /// </summary>
+        public bool NeedsEstoqueAtual() => Nome.StartsWith(EstoqueAtualFieldName) || Nome.StartsWith(EstoqueAtualLocalizacaoFieldName) || Nome.StartsWith("Produto." + EstoqueAtualLocalizacaoFieldName);
+        public bool NeedsEstoqueAtualComposicao() => Nome.StartsWith(EstoqueAtualComposicaoFieldName);
+        public bool NeedsEstoqueTotal() => Nome.StartsWith(EstoqueTotalFieldName);
+
         public bool isItemImpressao()
         {
             var listGrupoImprimivel = new List<int>()

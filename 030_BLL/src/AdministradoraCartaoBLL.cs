@@ -175,7 +175,7 @@ namespace BLL
 
             LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Delete, Tela.AdministradoraCartao.logApagou(pk.ToString()), Tela.AdministradoraCartao);
 
-            CommonBLL.CommonBLL.verifBlockedByModoBridge();
+            CommonBLL.verifBlockedByModoBridge();
 
             // get skips rows already marked as deleted.
             var obj = get(pk);

@@ -357,7 +357,7 @@ namespace BLL
                     // ["RUA","CENTRO"], and every word must match within one of UF, Cidade or
                     // Bairro. An empty segment from a trailing or doubled "*" stays in the list.
                     var list_words = search_criteria.ToUpper().Substring(1).Split('*').ToList();
-                    db.where += $" AND ({SqlFilter.likeAll(()=> db.tbl.UF, list_words, useAnd: true)}\r\n                                    OR {SqlFilter.likeAll(()=> db.tbl.Cidade, list_words, useAnd: true)}\r\n                                    OR {SqlFilter.likeAll(()=> db.tbl.Bairro, list_words, useAnd: true)})";
+                    db.where += $" AND ({SqlFilter.likeAll(()=> db.tbl.UF, list_words, true, useAnd: true)}\r\n                                    OR {SqlFilter.likeAll(()=> db.tbl.Cidade, list_words, true, useAnd: true)}\r\n                                    OR {SqlFilter.likeAll(()=> db.tbl.Bairro, list_words, true, useAnd: true)})";
                 }
                 else
                 {

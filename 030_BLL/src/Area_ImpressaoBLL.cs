@@ -305,7 +305,7 @@ namespace BLL
 
         public static List<AreaImpressaoSaidaConfig> listAreasImpressaoGourmetDroid()
         {
-            var areasImpressaoDroid = Gourmet_ConfigBLL.get(droid: true).AreasImpressao;
+            var areasImpressaoDroid = Gourmet_ConfigBLL.get(false, droid: true).AreasImpressao;
 
             // The configuration can list the same area once for each printer, so duplicates by
             // area Ide are dropped here, keeping one entry per area.
@@ -317,7 +317,7 @@ namespace BLL
         /// </summary>
         public static void imprimiMensagemAreaImpressao(string mensagem, Guid ideArea, int numeroMesa = 0, bool gourmetDroid = false, string usuarioEnvio = "")
         {
-            var areasImpressaoDroid = Gourmet_ConfigBLL.get(droid: gourmetDroid).AreasImpressao;
+            var areasImpressaoDroid = Gourmet_ConfigBLL.get(false, droid: gourmetDroid).AreasImpressao;
 
             //FOR REMOVER AQUI ENTÃO FALTARIA ENVIAR AS OUTRAS COPIAS
             foreach (var areaDroid in areasImpressaoDroid.Where(areaDroid => areaDroid.AreaImpressao__Ide.Equals(ideArea)))

@@ -143,7 +143,7 @@ namespace BLL
         {
             // The value 9999 is left out of the maximum so it never drives the next order; when no
             // other rows exist the maximum is null and numbering starts at 1.
-            var ordem = db.Get(i => i.Ordem != 9999).Max(e => e.Ordem);
+            var ordem = db.Get(i => i.Ordem != 9999).Max(e => (int?)e.Ordem);
             if (!ordem.HasValue)
                 return 1;
 

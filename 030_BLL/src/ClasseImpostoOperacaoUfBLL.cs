@@ -130,7 +130,7 @@ namespace BLL
             db.join =  $"{db.tbl.joinDefault()}";
             db.where  = $@"({SqlFilter.notEqual<ClasseImpostoOperacaoUfDR>(() => db.tbl.ClasseImpostoOperacao__Ide)}) AND 
                           ({SqlFilter.equal<ClasseImpostoOperacaoUfDR>(()    => db.tbl.Uf)}) AND 
-                          ({SqlFilter.notEqual<ClasseImpostoOperacaoUfDR>(() => db.tbl.Status)}) AND 
+                          ({SqlFilter.notEqual(() => db.tbl.Status)}) AND 
                           ({SqlFilter.equal<ClasseImpostoOperacaoDR>(()      => cioDR.Operacao__Codigo)}) AND 
                           ({SqlFilter.equal<ClasseImpostoOperacaoDR>(()      => cioDR.ClasseImposto__Ide)})";
             db.param  = new List<SqlParameter>
@@ -198,8 +198,8 @@ namespace BLL
 
             ClasseImpostoOperacaoUfDAL db = new ClasseImpostoOperacaoUfDAL();
             // Rows with status naoExibir are left out even when their Ide is requested.
-            db.where = $@"{SqlFilter.inForGuid<ClasseImpostoOperacaoUfDR>(() => db.tbl.Ide, ideClasseImpostoOperacaoUf)} AND 
-                            {SqlFilter.notEqual<ClasseImpostoOperacaoUfDR>(() => db.tbl.Status)}";
+            db.where = $@"{SqlFilter.inForGuid(() => db.tbl.Ide, ideClasseImpostoOperacaoUf.ToList())} AND 
+                            {SqlFilter.notEqual(() => db.tbl.Status)}";
             db.param = new List<SqlParameter> 
             { 
                 SqlDbParameter.create(SqlFilter.get<ClasseImpostoOperacaoUfDR>(() => db.tbl.Status), SqlDbType.Int, Status.naoExibir.toInt()), 

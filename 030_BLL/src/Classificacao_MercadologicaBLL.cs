@@ -645,7 +645,7 @@ namespace BLL
                 {
                     List<string> parametros = nome.ToUpper().Substring(1).Split('*').ToList();
                     string concat = $"CONCAT({SqlField.tableAndField(() => db.tbl.ClasseDR.Nome)},{SqlField.tableAndField(() => db.tbl.SubclasseDR.Nome)},{SqlField.tableAndField(() => db.tbl.GrupoDR.Nome)},{SqlField.tableAndField(() => db.tbl.FamiliaDR.Nome)})";
-                    db.where += $" AND ({SqlFilter.likeAll(() => db.tbl.ClasseDR.Nome, parametros, field: concat)})";
+                    db.where += $" AND ({SqlFilter.likeAll(() => db.tbl.ClasseDR.Nome, parametros, true, field: concat)})";
                 }
                 else
                 {

@@ -191,7 +191,7 @@ namespace BLL
                 }
                 else
                 {
-                    db.where += " AND " + SqlRecords.SqlFilter.like(() => db.tbl.Descricao, open: true);
+                    db.where += " AND " + SqlRecords.SqlFilter.like(() => db.tbl.Descricao);
                     db.param.Add(SqlRecords.SqlDbParameter.create(SqlRecords.SqlFilter.get(() => db.tbl.Descricao), System.Data.SqlDbType.VarChar, searchCriteria + "%"));
                 }
             }

@@ -102,7 +102,7 @@ namespace BLL
                 {
                     List<string> searchElements = search_criteria.ToUpper().Substring(1).Split('*').ToList();
                     db.where += " AND ((" + SqlFilter.likeAll(() => db.tbl.Nome, searchElements, true, alias: "") + @")
-                                OR (" + SqlFilter.likeAll(() => db.tbl.Codigo, searchElements, alias: "") + "))";
+                                OR (" + SqlFilter.likeAll(() => db.tbl.Codigo, searchElements, true, alias: "") + "))";
                 }
                 else
                 {

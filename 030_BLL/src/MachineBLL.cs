@@ -185,7 +185,7 @@ namespace BLL
                 {
                     var machineNovoBackOffice = new MachineInputModel();
 
-                    machineNovoBackOffice.Serial = KeysBLL.getSerial(default(TIPO), null).Serie;
+                    machineNovoBackOffice.Serial = KeysBLL.getSerial(default(Entity.Keys.TIPO), null).Serie;
                     machineNovoBackOffice.Machines = listForLastSync(lastSync);
 
                     var url = "https://backoffice.example/api/vendors/v1/parties/computadores";

@@ -864,7 +864,7 @@ namespace BLL
                 if (listMesaAssociada.Any())
                 {
                     foreach (var mesaAssociada in listMesaAssociada)
-                        retorno.Where(i => i.MovimentoMesaAssociadaIde.Equals(mesaAssociada.MovimentoMesaIde)).ForEach(i => i.NumeroMesaAssociada = mesaAssociada.Numero);
+                        retorno.Where(i => i.MovimentoMesaAssociadaIde.Equals(mesaAssociada.MovimentoMesaIde)).ToList().ForEach(i => i.NumeroMesaAssociada = mesaAssociada.Numero);
                 }
             }
 

@@ -51,7 +51,7 @@ namespace BLL
             // Without one, nothing would ever be received, so the stock would never leave.
             if (obj.isSaida() && obj.Estoque && !obj.Financeiro && obj.Tipo_Baixa_Estoque.Equals(Operacao.TIPO_BAIXA_ESTOQUE.AoReceber.toInt()))
                 throw new Exception("Operação sem financeiro e com baixa de estoque ao receber.");
-            if (obj.Tipo.Equals(Operacao.TIPO.RetornoReserva.toStringDescription()) && obj.Financeiro)
+            if (obj.Tipo.Equals(Operacao.TIPO.RETORNO_RESERVA.toStringDescription()) && obj.Financeiro)
                 throw new Exception("A operação de retorno de reserva não pode ter movimento financeiro.");
             // ConfirmarManual stock write-off and a financial movement cannot be combined.
             if (obj.Tipo_Baixa_Estoque.Equals(Operacao.TIPO_BAIXA_ESTOQUE.ConfirmarManual.toInt()) && obj.Financeiro)

@@ -184,7 +184,7 @@ namespace BLL {
                 if (search_criteria.Substring(0, 1).Equals("*")) {
                     var listSearchandAll = search_criteria.ToUpper().Substring(1).Split('*').ToList();
                     db.where += " AND ((" + SqlFilter.likeAll<int>(() => db.tbl.Nome, listSearchandAll, true, alias: "") + @")
-                                    OR (" + SqlFilter.likeAll<int>(() => db.tbl.Codigo, listSearchandAll, alias: "") + "))";
+                                    OR (" + SqlFilter.likeAll<int>(() => db.tbl.Codigo, listSearchandAll, true, alias: "") + "))";
                 }
                 else {
                     db.where += " AND ((" + SqlFilter.like<int>(() => db.tbl.Nome) + @")

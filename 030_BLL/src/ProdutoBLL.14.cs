@@ -29,7 +29,7 @@ namespace BLL
 
             // Only the chosen ids are touched, and rows whose status matches the parameter below
             // (INATIVO) are skipped.
-            db.where = db.tbl.Ide.inForGuidOnlyField<int>(produtos.Select(i => i.Ide).ToList()) + @" AND
+            db.where = SqlFilter.inForGuidOnlyField(() => db.tbl.Ide, produtos.Select(i => i.Ide).ToList()) + @" AND
                           " + SqlFilter.notEqualOnlyField(() => db.tbl.Status) + "";
 
             // The status parameter is created first; every branch appends its own parameters after

@@ -227,7 +227,7 @@ namespace BLL
             // and the same supplier code, so a product never gets a duplicate link.
             if (!produto.Fornecedores.Any(i => i.Cli_For.Ide.Equals(fornecedor.Cli_For__Ide) && i.Codigo_Fornecedor.Equals(fornecedor.Codigo_Fornecedor)))
             {
-                fornecedor.Produto = produto;
+                fornecedor.Produto__Ide = produto.Ide;
                 produto.Fornecedores.Add(fornecedor);
             }
 

@@ -98,7 +98,7 @@ namespace BLL
 
             // The sector filter is added only when the logged-in user has at least one non-empty
             // sector. A null or empty list leaves the sector unrestricted.
-            if (Login.get.Gourmet.Setores?.Any(i => i.isNotEquals(Guid.Empty)) == true)
+            if (Entity.Login.get.Gourmet.Setores?.Any(i => i.isNotEquals(Guid.Empty)) == true)
             {
                 db.where += $" AND {SqlFilter.inForGuid(() => db.tbl.Classificacao_MercadologicaDR.Setor__Ide, Classificacao_Mercadologica.getFiltroSetor())}";
             }

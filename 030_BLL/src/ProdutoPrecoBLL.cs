@@ -873,13 +873,13 @@ namespace BLL
         public static void fillComboBoxFormaArredondamento(ComboBoxEdit cbe)
         {
             cbe.Items.Add(
-                new Util.CustomClasses.ItemCombobox(TipoArredondamento.Aritmetico.toInt().ToString(),
+                new Util.CustomClasses.ItemCombobox(TipoArredondamento.Aritmetico.toInt(),
                 TipoArredondamento.Aritmetico.toStringDescription()));
             cbe.Items.Add(
-                new Util.CustomClasses.ItemCombobox(TipoArredondamento.Inteligente.toInt().ToString(),
+                new Util.CustomClasses.ItemCombobox(TipoArredondamento.Inteligente.toInt(),
                 TipoArredondamento.Inteligente.toStringDescription()));
             cbe.Items.Add(
-                new Util.CustomClasses.ItemCombobox(TipoArredondamento.Truncar.toInt().ToString(),
+                new Util.CustomClasses.ItemCombobox(TipoArredondamento.Truncar.toInt(),
                 TipoArredondamento.Truncar.toStringDescription()));
         }
 
@@ -890,13 +890,13 @@ namespace BLL
         public static void fillComboBoxFormaArredondamentoForReajuste(ComboBoxEdit cbe)
         {
             cbe.Items.Add(
-                new Util.CustomClasses.ItemCombobox(TipoArredondamento.Aritmetico.toInt().ToString(),
+                new Util.CustomClasses.ItemCombobox(TipoArredondamento.Aritmetico.toInt(),
                 "Não arredondar"));
             cbe.Items.Add(
-                new Util.CustomClasses.ItemCombobox(TipoArredondamento.Inteligente.toInt().ToString(),
+                new Util.CustomClasses.ItemCombobox(TipoArredondamento.Inteligente.toInt(),
                 TipoArredondamento.Inteligente.toStringDescription()));
             cbe.Items.Add(
-                new Util.CustomClasses.ItemCombobox(TipoArredondamento.Truncar.toInt().ToString(),
+                new Util.CustomClasses.ItemCombobox(TipoArredondamento.Truncar.toInt(),
                 TipoArredondamento.Truncar.toStringDescription()));
         }
 

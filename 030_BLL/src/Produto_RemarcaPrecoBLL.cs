@@ -271,7 +271,7 @@ namespace BLL
         {
             // The calculated tables are listed before the transaction opens, from the distinct
             // tables of the scheduled adjustments.
-            List<TabelaPreco> tabelasCalculadas = TabelaPrecoBLL.listTabelaCalculadaByTabelaBase(produtosPrecoParaRemarcar.GroupBy(i=> i.Tabela_Preco__Ide).Select(i=> i.Key).ToList());
+            List<TabelaPreco> tabelasCalculadas = TabelaPrecoBLL.listTabelaCalculadaByTabelaBase(produtosPrecoParaRemarcar.GroupBy(i=> i.Tabela_Preco.Ide).Select(i=> i.Key).ToList());
 
             try
             {

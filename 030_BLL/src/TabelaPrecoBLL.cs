@@ -571,7 +571,7 @@ namespace BLL
                 return new List<TabelaPreco>();
 
             var db = new TabelaPrecoDAL();
-            db.where = SqlFilter.inForGuid<TabelaPrecoDR>(p => db.tbl.Ide, ideCest) + $@" AND 
+            db.where = SqlFilter.inForGuid(() => db.tbl.Ide, ideCest.ToList()) + $@" AND 
                             " + SqlFilter.notEqual<TabelaPrecoDR>(p => db.tbl.Status);
             db.param = new List<SqlParameter> { SqlDbParameter.create(SqlFilter.get<TabelaPrecoDR>(p => db.tbl.Status), SqlDbType.Int, Status.Excluido.toInt()) };
             return db.list();

@@ -211,7 +211,7 @@ namespace BLL
             // the margin. Fractional products use MargemErroFracionado; all others use
             // MargemErroQuantidade.
             if (selObj.Efetivado && selObj.Confirmacao_Recebimento &&
-                PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Tela.Exigir_Conferencia_Transf) &&
+                PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Tela.Exigir_Conferencia_Transf, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir) &&
                 selObj.TransferenciaProdutoOnlyNaoCancelado.Any(i =>
                     i.Qtde.isZero() ||
                     (i.Produto.Fracionado ?
@@ -863,7 +863,7 @@ namespace BLL
 
             // ToList runs the query immediately. The returned IQueryable works in memory, so later
             // filters do not reach the database.
-            return db.list(predicate).ToList().AsQueryable();
+            return db.Get(predicate).ToList().AsQueryable();
         }
 
         public static System.Collections.Generic.List<TransferenciaGridViewModel> list(DateRangeVr periodo, int sequencia)

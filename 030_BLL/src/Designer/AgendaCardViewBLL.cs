@@ -62,7 +62,7 @@ namespace BLL.Designer
 
             decimal totalVendas = listTicket.Sum(i => i.ValorFinal);
             decimal totalLucro = RelLucratividadeBLL.listLucratividadeAgrupada(new RelLucratividadeAgrupadaParameter(Login.get.Filial, dateRange)).Sum(i => i.Lucro);
-            int totalVendasQtd = listTicket.Sum(i => i.QtdFinal);
+            int totalVendasQtd = listTicket.Sum(i => i.Qtde);
             // Guards against division by zero. For example, 1500.00 over 30 sales gives a ticket
             // of 50.00, and 0 sales gives 0.
             decimal ticketMedio = totalVendasQtd.isZero() ? 0 : totalVendas / totalVendasQtd;

@@ -18,7 +18,7 @@ namespace BLL.GridConfig
                     // coming from joins can be sorted.
                     string prefixo = MovimentoBLL.getCustomOrderByName(o.PropertyName);
                     string posfixo = ((strOrdenacao.isEmpty()) ? string.Empty : ", ");
-                    strOrdenacao += (o.Direction == DevExpress.Data.ColumnSortOrder.Ascending) ? posfixo + prefixo + " ASC" : posfixo + prefixo + " DESC";
+                    strOrdenacao += (o.Direction == System.ComponentModel.ListSortDirection.Ascending) ? posfixo + prefixo + " ASC" : posfixo + prefixo + " DESC";
                 }
                 return strOrdenacao;
             }

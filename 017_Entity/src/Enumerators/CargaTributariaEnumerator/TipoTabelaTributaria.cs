@@ -12,5 +12,8 @@ public enum TipoTabelaTributaria {
     [Description("NBS")]
     NBS = 1,
     [Description("LC 116/2003")]
-    LC1162003 = 2
+    LC1162003 = 2,
+    [System.ComponentModel.Description("NCM")] Produto = NCM,
+    [System.ComponentModel.Description("LC 116/2003")] Servico = LC1162003,
+    [System.ComponentModel.Description("NBS")] Nbs = NBS
 }

@@ -17,6 +17,8 @@ namespace Entity.Enumerators.MovimentoProdutoEncomendaEnumerators
         [Description("Encomenda - entrega")]
         EncomendaEntrega = 3,
         [Description("Encomenda - retirada")]
-        EncomendaRetirada = 4
+        EncomendaRetirada = 4,
+        [System.ComponentModel.Description("Entrega")] ENTREGA_IMEDIATA = Entrega,
+        [System.ComponentModel.Description("Retirada")] RETIRADA_LOJA = Retirada
     }
 }

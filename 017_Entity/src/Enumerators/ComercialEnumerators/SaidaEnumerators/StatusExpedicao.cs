@@ -13,4 +13,7 @@ public enum StatusExpedicao {
     ExpedicaoEmAndamento = 1,
     [Description("F")]
     ExpedicaoFinalizada = 2,
+    [System.ComponentModel.Description("N")] NaoExpedido = ExpedicaoNaoIniciada,
+    [System.ComponentModel.Description("A")] Expedindo = ExpedicaoEmAndamento,
+    [System.ComponentModel.Description("F")] Expedido = ExpedicaoFinalizada
 }

@@ -21,7 +21,9 @@ public enum TipoExpedicao {
     [Description("Expedição por movimento")]
     ExpedicaoPorMovimento = 1,
     [Description("Expedição por romaneio")]
-    ExpedicaoPorRomaneio = 2
+    ExpedicaoPorRomaneio = 2,
+    [System.ComponentModel.Description("Expedição por movimento")] MOVIMENTO = ExpedicaoPorMovimento,
+    [System.ComponentModel.Description("Expedição por romaneio")] ROMANEIO = ExpedicaoPorRomaneio
 }
 
 /// <summary>
