@@ -1,0 +1,75 @@
+using System;
+using BLL;
+using DAL;
+using DALCore.Databases.SqlRecords;
+using Entity;
+using Entity.Enumerators.PermissionValidatorEnumerators;
+using Util.Exceptions;
+using Xunit;
+
+namespace Tests.BLL.Core
+{
+    /// <summary>
+    /// The permission check path on the SQL Server stand-in: a group's rights on a screen, stored
+    /// as Permissao_Tipo bits by PermissaoBLL, read back by PermissionValidatorBLL for the
+    /// logged-in user.
+    /// </summary>
+    [Collection("ArqID.txt")]
+    public class PermissaoTests : IDisposable
+    {
+        readonly Funcionario usuario;
+        readonly Permissao permissao;
+
+        public PermissaoTests()
+        {
+            usuario = CoreLogin.entrar(superusuario: false);
+            // The group may open and record groups, not delete them.
+            permissao = new Permissao { Grupo__Ide = usuario.Permissao_Grupo.Ide, Permissao_Id = Tela.Grupo.Codigo, Acessar = true, Gravar = true };
+            PermissaoBLL.save(permissao);
+        }
+
+        public void Dispose()
+        {
+            var db = new PermissaoDAL();
+            db.where = SqlFilter.equalOnlyField(() => db.tbl.Ide);
+            db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), System.Data.SqlDbType.UniqueIdentifier, permissao.Ide));
+            db.del();
+        }
+
+        [Fact]
+        public void the_rights_are_stored_as_bits_and_read_back()
+        {
+            Permissao lida = PermissaoBLL.get(new Permissao { Grupo__Ide = usuario.Permissao_Grupo.Ide, Permissao_Id = Tela.Grupo.Codigo });
+
+            Assert.Equal((int)Permissao.Permissions.Access | (int)Permissao.Permissions.Write, lida.Permissao_Tipo);
+            Assert.True(lida.Acessar);
+            Assert.True(lida.Gravar);
+            Assert.False(lida.Apagar);
+            Assert.False(lida.Permitir);
+        }
+
+        [Fact]
+        public void a_granted_kind_passes_and_another_is_refused()
+        {
+            Assert.True(PermissionValidatorBLL.valPermissaoBool(Tela.Grupo, TipoPermissionEnumerator.Acessar));
+            Assert.True(PermissionValidatorBLL.valPermissao(Tela.Grupo, TipoPermissionEnumerator.Gravar));
+
+            Assert.False(PermissionValidatorBLL.valPermissaoBool(Tela.Grupo, TipoPermissionEnumerator.Apagar));
+            var erro = Assert.Throws<ExceptionFP>(() => PermissionValidatorBLL.valPermissao(Tela.Grupo, TipoPermissionEnumerator.Apagar));
+            Assert.Contains(Tela.Grupo.Codigo.ToString(), erro.Message);
+        }
+
+        [Fact]
+        public void a_screen_without_rights_is_refused_a_superuser_passes_an_inactive_user_is_refused()
+        {
+            Assert.False(PermissionValidatorBLL.valPermissaoBool(Tela.Produto, TipoPermissionEnumerator.Acessar));
+
+            usuario.Permissao_Grupo.Superusuario = true;
+            Assert.True(PermissionValidatorBLL.valPermissaoBool(Tela.Produto, TipoPermissionEnumerator.Apagar));
+
+            usuario.Inativo = true;
+            Assert.False(PermissionValidatorBLL.valPermissaoBool(Tela.Grupo, TipoPermissionEnumerator.Acessar));
+            Assert.Throws<ExceptionFP>(() => PermissionValidatorBLL.valPermissao(Tela.Grupo, TipoPermissionEnumerator.Acessar));
+        }
+    }
+}
