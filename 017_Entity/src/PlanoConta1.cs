@@ -16,6 +16,10 @@ namespace Entity
         public int Codigo { get; set; }
         public int PlanoConta2__Codigo { get { return PlanoConta2.Codigo; } set { PlanoConta2.Codigo = value; } }
         public Guid PlanoConta2__Ide { get { return PlanoConta2.Ide; } set { PlanoConta2.Ide = value; } }
+        // The names of the levels above, as the grids show them (read through PlanoConta2).
+        public string PlanoConta2__Nome => PlanoConta2.Nome;
+        public string PlanoConta3__Nome => PlanoConta2.PlanoConta3.Nome;
+        public string PlanoConta3__getTipoShort => PlanoConta2.PlanoConta3__getTipoShort;
         public string Nome { get; set; }
         public bool Fixo { get; set; }
         public bool Inativo { get; set; }

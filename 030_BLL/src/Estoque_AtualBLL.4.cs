@@ -11,6 +11,28 @@ namespace BLL
 {
     public partial class Estoque_AtualBLL
     {
+        /// <summary>
+        /// The stock of each product in each of the branches (its grades added together), for the
+        /// product search's "Estoque.{branch}" columns; a product with no stock row in a branch
+        /// has no entry for it.
+        /// </summary>
+        public static List<Entity.Models.View.EstoqueAtualViewModels.EstoqueProdutoSearchViewModel> listEstoquePorFilial(List<Guid> produtos, List<int> filiais)
+        {
+            if (produtos.isEmpty() || filiais.isEmpty())
+                return new List<Entity.Models.View.EstoqueAtualViewModels.EstoqueProdutoSearchViewModel>();
+
+            var db = new DAL.Estoque_AtualDAL();
+            db.where = SqlFilter.inForGuid(() => db.tbl.Produto__Ide, produtos) + " AND " +
+                       SqlFilter.inForInt(() => db.tbl.Filial, filiais) + " AND " +
+                       SqlFilter.notEqual(() => db.tbl.Status);
+            db.param = new List<SqlParameter> { SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt()) };
+
+            return db.list()
+                     .GroupBy(i => new { i.Produto__Ide, i.Filial })
+                     .Select(g => new Entity.Models.View.EstoqueAtualViewModels.EstoqueProdutoSearchViewModel { Produto__Ide = g.Key.Produto__Ide, Filial = g.Key.Filial, Qtde = g.Sum(i => i.Qtde) })
+                     .ToList();
+        }
+
         public static List<Estoque_Atual> listByFilial()
         {
             var db = new DAL.Estoque_AtualDAL();

@@ -178,9 +178,9 @@ namespace BLL
                     System.Data.SqlDbType.DateTime,
                     BridgeBLL.DateRangeToSync.EndDate)
             };
-            // A fixed order by Id keeps skip/take pages from overlapping or missing rows between
+            // A fixed order by Ide keeps skip/take pages from overlapping or missing rows between
             // calls.
-            db.orderby = SqlOrderBy.ascending(() => db.tbl.Id, null) ?? "";
+            db.orderby = SqlOrderBy.ascending(() => db.tbl.Ide, null) ?? "";
 
             db.skip = BridgeBLL.SKIP;
             db.take = BridgeBLL.TAKE;

@@ -254,7 +254,7 @@ namespace BLL
                 return new Entity.Sorteio();
 
             DAL.SorteioDAL db = new SorteioDAL();
-            db.tbl.MovimentoSorteioDR = new MovimentoSorteioDR();
+            db.tbl.MovimentoSorteioDR = new DAL.DataRecords.MovimentoSorteioDR();
 
             db.select = db.tbl.allFields();
             // Draws are joined to their coupon rows. Both sides must not have the excluded Status,

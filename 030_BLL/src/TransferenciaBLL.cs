@@ -849,21 +849,19 @@ namespace BLL
         {
             var db = new DAL.Repositorys.TransferenciaRepository();
             var ativo = (int)Registro.Status.Ativo;
-            System.Linq.Expressions.Expression<Func<TransferenciaWrapper, bool>> predicate = null;
+            int filial = Login.get.Filial.Codigo;
 
-            System.Linq.Expressions.Expression <Func<TransferenciaWrapper, bool>> statusCondition = i => i.Transferencia.Status == ativo;
-            System.Linq.Expressions.Expression <Func<TransferenciaWrapper, bool>> datesCondition = i => (System.Data.Entity.DbFunctions.TruncateTime(i.Transferencia.Data) >= datain.Date && System.Data.Entity.DbFunctions.TruncateTime(i.Transferencia.Data) <= datafn.Date);
-
-            predicate = datesCondition;
-            predicate = predicate.And(statusCondition);
-            // A branch sees all transfers it sent, but only the posted transfers sent to it.
-            predicate = predicate.And(i => i.Origem.Codigo == Login.get.Filial.Codigo || (i.Destino.Codigo == Login.get.Filial.Codigo && i.Transferencia.Efetivado == true));
-
-            if (seq != 0) predicate = predicate.And(i => i.Transferencia.Sequencia == seq);
-
-            // ToList runs the query immediately. The returned IQueryable works in memory, so later
-            // filters do not reach the database.
-            return db.Get(predicate).ToList().AsQueryable();
+            // Active transfers dated in the period (whole days) that leave this branch, or that
+            // arrive here and were already effected; with a sequence, only that one. The
+            // repository reads the rows and filters them in memory, so the IQueryable returned
+            // works on that list.
+            return db.Get(i => i.Status == ativo
+                            && i.Data.Date >= datain.Date && i.Data.Date <= datafn.Date
+                            && (i.Origem.Codigo == filial || (i.Destino.Codigo == filial && i.Efetivado == true))
+                            && (seq == 0 || i.Sequencia == seq))
+                     .Select(i => new TransferenciaWrapper { Transferencia = i })
+                     .ToList()
+                     .AsQueryable();
         }
 
         public static System.Collections.Generic.List<TransferenciaGridViewModel> list(DateRangeVr periodo, int sequencia)

@@ -216,13 +216,10 @@ namespace BLL
                 return;
 
             UnidadeMedida o;
-            // With adicionaFracionados the lookup goes through old_UnidadeDAL and the save through
-            // saveWithoutEntity; otherwise getUnidade and save are used. Either way the code and
-            // name below overwrite whatever record was found.
-            if (adicionaFracionados)
-                o = DAL.old_UnidadeDAL.getByUnidade(vals[0].ToString());
-            else
-                o = UnidadeMedidaBLL.getUnidade(vals[0].ToString());
+            // The unit is looked up by its code (a new one when there is none); with
+            // adicionaFracionados the save goes through saveWithoutEntity, otherwise through save.
+            // Either way the code and name below overwrite whatever record was found.
+            o = UnidadeMedidaBLL.getUnidade(vals[0].ToString());
 
             o.Codigo = vals[0].ToString().ToUpper();
             o.Nome = vals[1].ToString();

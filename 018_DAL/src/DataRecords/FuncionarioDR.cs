@@ -29,6 +29,7 @@ namespace DAL.DataRecords
         public string inForGuid<T>(Expression<Func<T>> campo, IEnumerable<Guid> valores) => SqlFilter.inForGuid(campo, valores);
         public string field<T>(Expression<Func<T>> campo) => SqlField.get(campo);
         public string tableAndField<T>(Expression<Func<T>> campo) => SqlField.tableAndField(campo);
+        public string onlyField<T>(Expression<Func<T>> campo) => SqlField.onlyField(campo);
         public string ascending<T>(Expression<Func<T>> campo) => SqlOrderBy.ascending(campo);
         public SqlParameter param<T>(Expression<Func<T>> campo, SqlDbType tipo, object valor) => SqlDbParameter.create(SqlFilter.get(campo), tipo, valor);
         // With a suffix, for a second parameter of the same field (e.g. its old value).
