@@ -38,5 +38,24 @@ namespace Entity
             using (MD5 md5 = MD5.Create())
                 return string.Concat(md5.ComputeHash(Encoding.UTF8.GetBytes((email ?? string.Empty).Trim().ToLowerInvariant())).Select(b => b.ToString("x2")));
         }
+    
+
+        /// <summary>
+        /// Shows the text on the splash screen that is open, if any.
+        /// </summary>
+        public static void setSplashScreenState(string state)
+        {
+            if (DevExpress.Xpf.Core.DXSplashScreen.IsActive)
+                DevExpress.Xpf.Core.DXSplashScreen.SetState(state);
+        }
+
+        /// <summary>
+        /// Closes the splash screen that is open, if any.
+        /// </summary>
+        public static void hideSplashScreen()
+        {
+            if (DevExpress.Xpf.Core.DXSplashScreen.IsActive)
+                DevExpress.Xpf.Core.DXSplashScreen.Close();
+        }
     }
 }

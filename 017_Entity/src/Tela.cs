@@ -136,7 +136,8 @@ namespace Entity
 
         public enum TELA
         {
-            GERAL
+            GERAL,
+            TELA_GALNOVIA
         }
 
        

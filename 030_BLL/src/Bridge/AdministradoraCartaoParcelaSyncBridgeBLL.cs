@@ -45,7 +45,7 @@ namespace BLL.Bridge
             return db.listOrderByPagination();
         }
 
-        protected override void saveResult(AdministradoraCartaoParcela administradoraCartaoParcela) => administradoraCartaoParcela.save();
+        protected override void saveResult(AdministradoraCartaoParcela administradoraCartaoParcela) => AdministradoraCartaoParcelaBLL.save(administradoraCartaoParcela);
 
         private AdministradoraCartaoParcelaDAL createDalForBridge()
         {

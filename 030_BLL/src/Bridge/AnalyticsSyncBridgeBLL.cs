@@ -35,7 +35,7 @@ namespace BLL.Bridge
             return db.listOrderByPagination();
         }
 
-        protected override void saveResult(Analytics entidade) => entidade.save();
+        protected override void saveResult(Analytics entidade) => AnalyticsBLL.save(entidade);
 
         private AnalyticsDAL createDalDefaultForBridge()
         {

@@ -31,7 +31,7 @@ namespace BLL.Bridge
             return db.listOrderByPagination();
         }
 
-        protected override void saveResult(CampanhaPromocional entidade) => entidade.save();
+        protected override void saveResult(CampanhaPromocional entidade) => CampanhaPromocionalBLL.save(entidade);
 
         protected override string getIdentificadorItem(CampanhaPromocional entidade) => entidade.Ide.ToString();
 

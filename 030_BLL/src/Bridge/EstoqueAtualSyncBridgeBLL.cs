@@ -31,12 +31,12 @@ namespace BLL.Bridge
         {
             // The count is not read here. The custom download takes its total from
             // Estoque_AtualBLL.countEstoque instead.
-            return EstoqueAtualSyncBLL.getCountRegistrosToSync(BridgeBLL.DateRangeToSync, isBridge: false);
+            return EstoqueAtualSyncBLL.getCountRegistrosToSync(BridgeBLL.DateRangeToSync, apenasAlteracaoLocal: false);
         }
 
         protected override List<Estoque_Atual> listRegistrosToSync(DateRangeVr dataAlteracaoRange)
         {
-            return EstoqueAtualSyncBLL.listRegistrosToSync(dataAlteracaoRange, BridgeBLL.TAKE, BridgeBLL.SKIP, isBridge: false);
+            return EstoqueAtualSyncBLL.listRegistrosToSync(dataAlteracaoRange, BridgeBLL.TAKE, BridgeBLL.SKIP, apenasAlteracaoLocal: false);
         }
 
         protected override void saveResult(Estoque_Atual estoqueAtual)

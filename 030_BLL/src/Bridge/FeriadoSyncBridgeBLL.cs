@@ -27,7 +27,7 @@ namespace BLL.Bridge
 
         protected override int getCountRegistrosToSyncBridge()
         {
-            return FeriadoSyncBLL.getCountRegistrosToSync(BridgeBLL.DateRangeToSync, isBridge: false);
+            return FeriadoSyncBLL.getCountRegistrosToSync(BridgeBLL.DateRangeToSync, apenasAlteracaoLocal: false);
         }
 
         protected override void saveResult(Feriado feriado)
@@ -38,7 +38,7 @@ namespace BLL.Bridge
         protected override List<Feriado> listRegistrosToSync(DateRangeVr dataAlteracaoRange)
         {
             // Paging depends on BridgeBLL.SKIP, which the caller advances between pages.
-            return FeriadoSyncBLL.listRegistrosToSync(dataAlteracaoRange, BridgeBLL.TAKE, BridgeBLL.SKIP, isBridge: false);
+            return FeriadoSyncBLL.listRegistrosToSync(dataAlteracaoRange, BridgeBLL.TAKE, BridgeBLL.SKIP, apenasAlteracaoLocal: false);
         }
     }
 }

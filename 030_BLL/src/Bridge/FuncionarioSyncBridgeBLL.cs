@@ -31,19 +31,19 @@ namespace BLL.Bridge
 
         protected override int getCountRegistrosToSyncBridge()
         {
-            return FuncionarioSyncBLL.getCountRegistrosToSync(BridgeBLL.DateRangeToSync, isBridge: false);
+            return FuncionarioSyncBLL.getCountRegistrosToSync(BridgeBLL.DateRangeToSync, apenasAlteracaoLocal: false);
         }
 
         protected override List<Funcionario> listRegistrosToSync(DateRangeVr dataAlteracaoRange)
         {
-            return FuncionarioSyncBLL.listRegistrosToSync(dataAlteracaoRange, BridgeBLL.TAKE, BridgeBLL.SKIP, isBridge: false);
+            return FuncionarioSyncBLL.listRegistrosToSync(dataAlteracaoRange, BridgeBLL.TAKE, BridgeBLL.SKIP, apenasAlteracaoLocal: false);
         }
 
         protected override void saveResult(Funcionario funcionario)
         {
-            // isBridge follows the connection that is active when the save runs, so the same save
+            // isBridgeUpload follows the connection that is active when the save runs, so the same save
             // serves both directions.
-            FuncionarioBLL.saveTransaction(funcionario, retornarIdentity: false, isBridge: Connection.isBridge());
+            FuncionarioBLL.saveTransaction(funcionario, apagadoFuncionario: false, isBridgeUpload: Connection.isBridge());
         }
         /// <summary>
         /// Only Codigo is updated on each record, matched by Ide. The rest of the row is left as it

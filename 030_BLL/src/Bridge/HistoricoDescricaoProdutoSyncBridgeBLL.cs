@@ -38,7 +38,7 @@ namespace BLL.Bridge
         protected override List<HistoricoDescricaoProduto> listRegistrosToSync(DateRangeVr dataAlteracaoRange)
         {
             // Listing pages with BridgeBLL.TAKE and SKIP over the range passed in.
-            return HistoricoDescricaoProdutoSyncBLL.listRegistrosToSync(dataAlteracaoRange, BridgeBLL.TAKE, BridgeBLL.SKIP, isBridge: false);
+            return HistoricoDescricaoProdutoSyncBLL.listRegistrosToSync(dataAlteracaoRange, BridgeBLL.TAKE, BridgeBLL.SKIP, apenasAlteracaoLocal: false);
         }
     }
 }

@@ -33,7 +33,7 @@ namespace BLL.Bridge
         protected override List<MovimentoProdutoEntrega> listRegistrosToSync(DateRangeVr dataSync)
         {
             // Paging uses BridgeBLL.TAKE and SKIP, so SKIP must be reset before each run.
-            return MovimentoProutoEntregaSyncBLL.listRegistrosToSync(dataSync, BridgeBLL.TAKE, BridgeBLL.SKIP, isBridge:false);
+            return MovimentoProutoEntregaSyncBLL.listRegistrosToSync(dataSync, BridgeBLL.TAKE, BridgeBLL.SKIP, apenasAlteracaoLocal:false);
         }
 
         protected override void saveResult(MovimentoProdutoEntrega entidade)

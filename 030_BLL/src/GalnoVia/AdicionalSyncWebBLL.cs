@@ -11,6 +11,7 @@ using Util.Collections;
 using Util.CustomClasses;
 using Util.Extensions;
 using ApiGalnoVia.Model;
+using Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
 
 namespace BLL.GalnoVia
 {
@@ -22,7 +23,7 @@ namespace BLL.GalnoVia
     {
         private ApiGalnoVia.Provider.AdicionalProvider provider;
 
-        internal AdicionalSyncWebBLL() : base(Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators.TabelaSyncGalnoVia.ADICIONAL_WEB)
+        internal AdicionalSyncWebBLL() : base(TabelaSyncGalnoVia.Adicional)
         {
             // Host and public token are read once, when the object is built; later login changes
             // need a new instance.

@@ -13,6 +13,7 @@ using ApiGalnoVia.Model;
 using Util.CustomClasses;
 using Util.Exceptions;
 using Util.Extensions;
+using Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
 
 namespace BLL.GalnoVia
 {
@@ -24,9 +25,9 @@ namespace BLL.GalnoVia
     {
         private AdministradoraCartaoParcelaProvider provider;
 
-        internal AdministradoraCartaoParcelaSyncWebBLL() : base( Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators.TabelaSyncGalnoVia.AdministradoraCartaoParcela )
+        internal AdministradoraCartaoParcelaSyncWebBLL() : base( TabelaSyncGalnoVia.AdministradoraCartaoParcela )
         { 
-            this.provider = new AdministradoraCartaoParcelaProvider(BridgeConfigGalnoVia.HostGalnoVia, BridgeConfigGalnoVia.PublicTokenGalnoVia);
+            this.provider = new AdministradoraCartaoParcelaProvider(Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
         }
 
         protected override void downloadUploadSync()

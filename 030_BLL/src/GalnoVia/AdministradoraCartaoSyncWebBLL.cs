@@ -12,6 +12,7 @@ using Util;
 using ApiGalnoVia.Model;
 using Util.CustomClasses;
 using Util.Extensions;
+using Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
 
 namespace BLL.GalnoVia
 {
@@ -19,9 +20,9 @@ namespace BLL.GalnoVia
     {
         private AdministradoraCartaoProvider provider;
 
-        internal AdministradoraCartaoSyncWebBLL() : base( Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators.TabelaSyncGalnoVia.AdministradoraCartao )
+        internal AdministradoraCartaoSyncWebBLL() : base( TabelaSyncGalnoVia.AdministradoraCartao )
         { 
-            this.provider = new AdministradoraCartaoProvider(BridgeConfigGalnoVia.HostGalnoVia, BridgeConfigGalnoVia.PublicTokenGalnoVia);
+            this.provider = new AdministradoraCartaoProvider(Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
         }
 
         protected override void downloadUploadSync()

@@ -12,6 +12,7 @@ using Util;
 using ApiGalnoVia.Model;
 using Util.CustomClasses;
 using Util.Extensions;
+using Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
 
 namespace BLL.GalnoVia
 {
@@ -22,9 +23,9 @@ namespace BLL.GalnoVia
     {
         private AreaEntregaProvider provider;
 
-        internal AreaEntregaSyncWebBLL() : base( Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators.TabelaSyncGalnoVia.AreaEntrega )
+        internal AreaEntregaSyncWebBLL() : base( TabelaSyncGalnoVia.AreaEntrega )
         { 
-            this.provider = new AreaEntregaProvider(BridgeConfigGalnoVia.HostGalnoVia, BridgeConfigGalnoVia.PublicTokenGalnoVia);
+            this.provider = new AreaEntregaProvider(Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
         }
 
         /// <summary>

@@ -12,6 +12,7 @@ using Util;
 using ApiGalnoVia.Model;
 using Util.CustomClasses;
 using Util.Extensions;
+using Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
 
 namespace BLL.GalnoVia
 {
@@ -23,9 +24,9 @@ namespace BLL.GalnoVia
     {
         private AreaImpressaoProvider provider;
 
-        internal AreaImpressaoSyncWebBLL() : base( Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators.TabelaSyncGalnoVia.AreaImpressao )
+        internal AreaImpressaoSyncWebBLL() : base( TabelaSyncGalnoVia.AreaImpressao )
         { 
-            this.provider = new AreaImpressaoProvider(BridgeConfigGalnoVia.HostGalnoVia, BridgeConfigGalnoVia.PublicTokenGalnoVia);
+            this.provider = new AreaImpressaoProvider(Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
         }
 
         protected override void downloadUploadSync()

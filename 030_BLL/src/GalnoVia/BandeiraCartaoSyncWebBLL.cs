@@ -12,6 +12,8 @@ using System.Linq;
 using Util;
 using Util.Collections;
 using Util.CustomClasses;
+using Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
+using Util.Extensions;
 
 namespace BLL.GalnoVia
 {
@@ -24,7 +26,7 @@ namespace BLL.GalnoVia
         private BandeiraCartaoProvider provider;
 
         internal BandeiraCartaoSyncWebBLL()
-                                    : base(Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators.TabelaSyncGalnoVia.BandeiraCartao)
+                                    : base(TabelaSyncGalnoVia.BandeiraCartao)
         {
             this.provider = new BandeiraCartaoProvider(Entity.Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, Entity.Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
         }

@@ -12,6 +12,8 @@ using System.Linq;
 using Util;
 using Util.Collections;
 using Util.CustomClasses;
+using Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
+using Util.Extensions;
 
 namespace BLL.GalnoVia
 {
@@ -24,7 +26,7 @@ namespace BLL.GalnoVia
         private CaixaProvider provider;
 
         internal CaixaSyncWebBLL()
-                                        : base(Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators.TabelaSyncGalnoVia.Caixa)
+                                        : base(TabelaSyncGalnoVia.Caixa)
         {
             this.provider = new CaixaProvider(Entity.Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, Entity.Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
         }

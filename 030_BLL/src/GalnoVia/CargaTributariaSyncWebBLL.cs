@@ -12,6 +12,8 @@ using System.Linq;
 using Util;
 using Util.Collections;
 using Util.CustomClasses;
+using Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
+using Util.Extensions;
 
 namespace BLL.GalnoVia
 {
@@ -23,7 +25,7 @@ namespace BLL.GalnoVia
         private CargaTributariaProvider provider;
 
         internal CargaTributariaSyncWebBLL()
-        : base(Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators.TabelaSyncGalnoVia.CargaTributaria)
+        : base(TabelaSyncGalnoVia.CargaTributaria)
         {
             this.provider = new CargaTributariaProvider(Entity.Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, Entity.Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
         }

@@ -11,6 +11,8 @@ using DAL;
 using System;
 using Util.Extensions;
 using ApiGalnoVia.Model;
+using Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
+using Entity;
 
 namespace BLL.GalnoVia
 {
@@ -22,11 +24,11 @@ namespace BLL.GalnoVia
         private CestProvider provider;
 
         internal CestSyncWebBLL()
-            : base(GalnoViaEnumerators.TabelaSyncGalnoVia.Cest)
+            : base(TabelaSyncGalnoVia.Cest)
         {
             provider = new CestProvider(
-                BridgeConfigGalnoVia.HostGalnoVia,
-                BridgeConfigGalnoVia.PublicTokenGalnoVia
+                Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia,
+                Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia
             );
         }
 

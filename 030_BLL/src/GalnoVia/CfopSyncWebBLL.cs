@@ -11,6 +11,8 @@ using DAL;
 using System;
 using Util.Extensions;
 using ApiGalnoVia.Model;
+using Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
+using Entity;
 
 namespace BLL.GalnoVia
 {
@@ -23,11 +25,11 @@ namespace BLL.GalnoVia
         private CfopProvider provider;
 
         internal CfopSyncWebBLL()
-            : base(GalnoViaEnumerators.TabelaSyncGalnoVia.Cfop)
+            : base(TabelaSyncGalnoVia.Cfop)
         {
             provider = new CfopProvider(
-                BridgeConfigGalnoVia.HostGalnoVia,
-                BridgeConfigGalnoVia.PublicTokenGalnoVia
+                Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia,
+                Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia
             );
         }
 

@@ -20,9 +20,9 @@ namespace BLL.GalnoVia
    {
       CidadeProvider provider;
 
-      internal CidadeSyncWebBLL() : base(TabelaSyncGalnoVia.cidades)
+      internal CidadeSyncWebBLL() : base(TabelaSyncGalnoVia.Cidade)
       {
-         provider = new CidadeProvider(BridgeConfigGalnoVia.HostGalnoVia, BridgeConfigGalnoVia.PublicTokenGalnoVia);
+         provider = new CidadeProvider(Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
       }
 
       /// <summary>
@@ -37,14 +37,14 @@ namespace BLL.GalnoVia
       protected override IEnumerable<CidadesWebViewModel> filterRegistrosWebModified(List<CidadesWebViewModel> registrosWeb, List<Cidades> registrosLocal) =>
          registrosWeb.Where(i => (registrosLocal.FirstOrDefault(j => j.Ide.Equals(i.Ide))?.Data_Alteracao ?? Tool.getDefaultDateTime()) < i.DataAlteracao);
 
-      protected override int getCountRegistrosToSync(DateRangeVr periodo) => BLL.Sync.CidadesSyncBLL.getCountRegistrosToSync(periodo, isFicticio: true);
+      protected override int getCountRegistrosToSync(DateRangeVr periodo) => BLL.Sync.CidadesSyncBLL.getCountRegistrosToSync(periodo, apenasAlteracaoLocal: true);
 
       protected override Cidades getRegistroForSave(List<Cidades> registrosLocal, CidadesWebViewModel registroResponse) =>
          registrosLocal.FirstOrDefault(i => i.Ide.Equals(registroResponse.Ide));
 
       protected override List<CidadesWebViewModel> getWeb() => provider.list(GalnoViaBLL.DateRangeToSync);
 
-      protected override List<Cidades> listRegistrosForUpload() => BLL.Sync.CidadesSyncBLL.listRegistrosToSync(GalnoViaBLL.DateRangeToSync, GalnoViaBLL.Take, GalnoViaBLL.Skip, isFicticio: true);
+      protected override List<Cidades> listRegistrosForUpload() => BLL.Sync.CidadesSyncBLL.listRegistrosToSync(GalnoViaBLL.DateRangeToSync, GalnoViaBLL.Take, GalnoViaBLL.Skip, apenasAlteracaoLocal: true);
 
       protected override List<Cidades> listRegistrosLocal(List<CidadesWebViewModel> registrosWeb) => CidadesBLL.listCidadeByIdes(registrosWeb.Select(i => i.Ide));
 

@@ -13,6 +13,7 @@ using Util;
 using Util.Collections;
 using Util.CustomClasses;
 using Util.Extensions;
+using Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
 
 namespace BLL.GalnoVia
 {
@@ -23,9 +24,9 @@ namespace BLL.GalnoVia
     internal class ClasseImpostoOperacaoSyncWebBLL : WebTemplate<ClasseImpostoOperacao, ClasseImpostoOperacaoWebInputModel, ClasseImpostoOperacaoWebViewModel>
     {
         ClasseImpostoOperacaoProvider provider = null;
-        public ClasseImpostoOperacaoSyncWebBLL() : base(GalnoViaEnumerators.TabelaSyncGalnoVia.TAB_MDE03700_CLASSE_IMPOSTO_OPERACAO)
+        public ClasseImpostoOperacaoSyncWebBLL() : base(TabelaSyncGalnoVia.ClasseImpostoOperacao)
         {
-            provider = new ClasseImpostoOperacaoProvider(BridgeConfigGalnoVia.HostGalnoVia, BridgeConfigGalnoVia.PublicTokenGalnoVia);
+            provider = new ClasseImpostoOperacaoProvider(Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
         }
 
         protected override void downloadUploadSync()

@@ -15,6 +15,7 @@ using Util.Extensions;
 using ApiGalnoVia.Model;
 using Entity.Enumerators;
 using DALCore.Databases;
+using Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
 
 namespace BLL.GalnoVia
 {
@@ -27,11 +28,11 @@ namespace BLL.GalnoVia
         private ClasseImpostoOperacaoUfProvider provider;
 
         public ClasseImpostoOperacaoUfSyncWebBLL()
-            : base(GalnoViaEnumerators.TabelaSyncGalnoVia.ClasseImpostoOperacaoUf)
+            : base(TabelaSyncGalnoVia.ClasseImpostoOperacaoUf)
         {
             provider = new ClasseImpostoOperacaoUfProvider(
-                BridgeConfigGalnoVia.HostGalnoVia,
-                BridgeConfigGalnoVia.PublicTokenGalnoVia
+                Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia,
+                Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia
             );
         }
 

@@ -12,6 +12,8 @@ using DAL;
 using System;
 using Util.Extensions;
 using ApiGalnoVia.Model;
+using Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
+using Entity;
 
 namespace BLL.GalnoVia
 {
@@ -24,11 +26,11 @@ namespace BLL.GalnoVia
         private ClasseImpostoProvider provider;
 
         internal ClasseImpostoSyncWebBLL()
-            : base(GalnoViaEnumerators.TabelaSyncGalnoVia.ClasseImposto)
+            : base(TabelaSyncGalnoVia.ClasseImposto)
         {
             provider = new ClasseImpostoProvider(
-                BridgeConfigGalnoVia.HostGalnoVia,
-                BridgeConfigGalnoVia.PublicTokenGalnoVia
+                Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia,
+                Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia
             );
         }
 

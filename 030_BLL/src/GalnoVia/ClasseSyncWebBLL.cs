@@ -26,9 +26,9 @@ namespace BLL.GalnoVia
    {
       ClasseProvider provider;
 
-      internal ClasseSyncWebBLL() : base(TabelaSyncGalnoVia.classe)
+      internal ClasseSyncWebBLL() : base(TabelaSyncGalnoVia.Classe)
       {
-         provider = new ClasseProvider(BridgeConfigGalnoVia.HostGalnoVia, BridgeConfigGalnoVia.PublicTokenGalnoVia);
+         provider = new ClasseProvider(Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
       }
 
 
@@ -49,7 +49,7 @@ namespace BLL.GalnoVia
       protected override IEnumerable<ClasseWebViewModel> filterRegistrosWebModified(List<ClasseWebViewModel> registrosWeb, List<Classe> registrosLocal) =>
          registrosWeb.Where(i => (registrosLocal.FirstOrDefault(j => j.Ide.Equals(i.Ide))?.DataAlteracao ?? Tool.getDefaultDateTime()) < i.DataAlteracao);
 
-      protected override int getCountRegistrosToSync(DateRangeVr periodo) => ClasseSyncBLL.getCounRegistrosToSync(periodo, isFicticio: true);
+      protected override int getCountRegistrosToSync(DateRangeVr periodo) => ClasseSyncBLL.getCounRegistrosToSync(periodo, apenasAlteracaoLocal: true);
 
       /// <summary>
       /// Matches by Ide, not Codigo, because Codigo can be reassigned locally when it clashes.
@@ -59,7 +59,7 @@ namespace BLL.GalnoVia
 
       protected override List<ClasseWebViewModel> getWeb() => provider.list(GalnoViaBLL.DateRangeToSync);
 
-      protected override List<Classe> listRegistrosForUpload() => ClasseSyncBLL.listRegistrosToSync(GalnoViaBLL.DateRangeToSync, GalnoViaBLL.Take, GalnoViaBLL.Skip, isFicticio: true);
+      protected override List<Classe> listRegistrosForUpload() => ClasseSyncBLL.listRegistrosToSync(GalnoViaBLL.DateRangeToSync, GalnoViaBLL.Take, GalnoViaBLL.Skip, apenasAlteracaoLocal: true);
 
       protected override List<Classe> listRegistrosLocal(List<ClasseWebViewModel> registrosWeb) => ClasseBLL.listClasseByIde(registrosWeb.Select(i => i.Ide));
 

@@ -22,9 +22,9 @@ namespace BLL.GalnoVia
    {
       ClassificacaoMercadologicaProvider provider;
 
-      internal ClassificacaoMercadologicaSyncWebBLL() : base(TabelaSyncGalnoVia.classificacao_mercadologica)
+      internal ClassificacaoMercadologicaSyncWebBLL() : base(TabelaSyncGalnoVia.ClassificacaoMercadologia)
       {
-         provider = new ClassificacaoMercadologicaProvider(BridgeConfigGalnoVia.HostGalnoVia, BridgeConfigGalnoVia.PublicTokenGalnoVia);
+         provider = new ClassificacaoMercadologicaProvider(Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
       }
 
       /// <summary>
@@ -60,7 +60,7 @@ namespace BLL.GalnoVia
       /// Pages through local changes using the shared Take and Skip values.
       /// </summary>
       protected override List<Classificacao_Mercadologica> listRegistrosForUpload() => BLL.Sync.ClassificacaoMercadologicaSyncBLL
-         .listRegistrosToSync(GalnoViaBLL.DateRangeToSync, GalnoViaBLL.Take, GalnoViaBLL.Skip, isFicticio: true);
+         .listRegistrosToSync(GalnoViaBLL.DateRangeToSync, GalnoViaBLL.Take, GalnoViaBLL.Skip, apenasAlteracaoLocal: true);
 
       protected override List<Classificacao_Mercadologica> listRegistrosLocal(List<ClassificacaoMercadologicaWebViewModel> registrosWeb) => Classificacao_MercadologicaBLL.listClassificacaoMercadologicaByIde(registrosWeb.Select(i => i.Ide).ToList());
 

@@ -21,9 +21,9 @@ namespace BLL.GalnoVia
    {
       CliForProvider provider;
 
-      internal CliForSyncWebBLL() : base(TabelaSyncGalnoVia.cli_for)
+      internal CliForSyncWebBLL() : base(TabelaSyncGalnoVia.Cliente)
       {
-         provider = new CliForProvider(BridgeConfigGalnoVia.HostGalnoVia, BridgeConfigGalnoVia.PublicTokenGalnoVia);
+         provider = new CliForProvider(Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
       }
 
       /// <summary>
@@ -47,7 +47,7 @@ namespace BLL.GalnoVia
 
       protected override List<CliForWebViewModel> getWeb() => provider.list(GalnoViaBLL.DateRangeToSync);
 
-      protected override List<Cli_For> listRegistrosForUpload() => BLL.Sync.CliForSyncBLL.listRegistrosToSync(GalnoViaBLL.DateRangeToSync, GalnoViaBLL.Take, GalnoViaBLL.Skip, isFicticio: true);
+      protected override List<Cli_For> listRegistrosForUpload() => BLL.Sync.CliForSyncBLL.listRegistrosToSync(GalnoViaBLL.DateRangeToSync, GalnoViaBLL.Take, GalnoViaBLL.Skip, apenasAlteracaoLocal: true);
 
       protected override List<Cli_For> listRegistrosLocal(List<CliForWebViewModel> registrosWeb) => Cli_ForBLL.listCliForByIdes(registrosWeb.Select(i => i.Ide));
 
@@ -92,7 +92,7 @@ namespace BLL.GalnoVia
 
       protected override List<GenericDataForUpdateTableWeb> getListValuesUpdateTableLocal(UpdateTableWebInputModel updateTable) => BLL.Sync.CliForSyncBLL.getListValuesUpdateTable(updateTable, GalnoViaBLL.Take, GalnoViaBLL.Skip);
 
-      protected override int getCountRegistrosToSync(DateRangeVr periodo) => BLL.Sync.CliForSyncBLL.getCountRegistrosToSync(periodo, isFicticio: true);
+      protected override int getCountRegistrosToSync(DateRangeVr periodo) => BLL.Sync.CliForSyncBLL.getCountRegistrosToSync(periodo, apenasAlteracaoLocal: true);
 
       /// <summary>
       /// Paging restarts at zero with batches of 800, replacing the shared Take and Skip values.

@@ -21,9 +21,9 @@ namespace BLL.GalnoVia
    {
       ConfiguracaoProvider provider;
 
-      internal ConfiguracaoSyncWebBLL() : base(TabelaSyncGalnoVia.configuracao)
+      internal ConfiguracaoSyncWebBLL() : base(TabelaSyncGalnoVia.Configuracao)
       {
-         provider = new ConfiguracaoProvider(BridgeConfigGalnoVia.HostGalnoVia, BridgeConfigGalnoVia.PublicTokenGalnoVia);
+         provider = new ConfiguracaoProvider(Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
       }
 
       /// <summary>
@@ -42,7 +42,7 @@ namespace BLL.GalnoVia
       protected override IEnumerable<ConfiguracaoWebViewModel> filterRegistrosWebModified(List<ConfiguracaoWebViewModel> registrosWeb, List<Configuracao> registrosLocal) =>
          registrosWeb.Where(i => (registrosLocal.FirstOrDefault(j => j.Tela.Equals(i.Tela))?.Data_Alteracao ?? Tool.getDefaultDateTime()) < i.DataAlteracao);
 
-      protected override int getCountRegistrosToSync(DateRangeVr periodo) => BLL.Sync.ConfiguracaoSyncBLL. getCountRegistrosToSync(periodo, isFicticio: true);
+      protected override int getCountRegistrosToSync(DateRangeVr periodo) => BLL.Sync.ConfiguracaoSyncBLL. getCountRegistrosToSync(periodo, apenasAlteracaoLocal: true);
 
       protected override Configuracao getRegistroForSave(List<Configuracao> registrosLocal, ConfiguracaoWebViewModel registroResponse) =>
          registrosLocal.FirstOrDefault(i => i.Tela.Equals(registroResponse.Tela));
@@ -53,7 +53,7 @@ namespace BLL.GalnoVia
       /// Unlike the other tables, the whole changed range is read at once, without Take and Skip
       /// paging.
       /// </summary>
-      protected override List<Configuracao> listRegistrosForUpload() => ConfiguracaoBLL.listAllBridge(GalnoViaBLL.DateRangeToSync, isFicticio: true);
+      protected override List<Configuracao> listRegistrosForUpload() => ConfiguracaoBLL.listAllBridge(GalnoViaBLL.DateRangeToSync, apenasAlteracaoLocal: true);
 
       protected override List<Configuracao> listRegistrosLocal(List<ConfiguracaoWebViewModel> registrosWeb) => ConfiguracaoBLL.listConfiguracaoByTelas(registrosWeb.Select(i => i.Tela).ToList());
 

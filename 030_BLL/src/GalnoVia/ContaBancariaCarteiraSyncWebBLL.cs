@@ -13,6 +13,7 @@ using Util;
 using Util.Collections;
 using Util.CustomClasses;
 using Util.Extensions;
+using Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
 
 namespace BLL.GalnoVia
 {
@@ -22,9 +23,9 @@ namespace BLL.GalnoVia
     internal class ContaBancariaCarteiraSyncWebBLL : WebTemplate<ContaBancariaCarteira, ContaBancariaCarteiraWebInputModel, ContaBancariaCarteiraWebViewModel>
     {
         ContaBancariaCarteiraProvider provider = null;
-        internal ContaBancariaCarteiraSyncWebBLL() : base(GalnoViaEnumerators.TabelaSyncGalnoVia.TAB_MDE12400_CONTA_BANCARIA_CARTEIRA)
+        internal ContaBancariaCarteiraSyncWebBLL() : base(TabelaSyncGalnoVia.ContaBancariaCarteira)
         {
-            provider = new ContaBancariaCarteiraProvider(BridgeConfigGalnoVia.HostGalnoVia, BridgeConfigGalnoVia.PublicTokenGalnoVia);
+            provider = new ContaBancariaCarteiraProvider(Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
         }
 
         protected override void downloadUploadSync()

@@ -13,6 +13,7 @@ using Util;
 using Util.Collections;
 using Util.CustomClasses;
 using Util.Extensions;
+using Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
 
 namespace BLL.GalnoVia
 {
@@ -22,9 +23,9 @@ namespace BLL.GalnoVia
     internal class ContaBancariaMovSyncWebBLL : WebTemplate<ContaBancariaMov, ContaBancariaMovWebInputModel, ContaBancariaMovWebViewModel>
     {
         ContaBancariaMovProvider provider = null;
-        internal ContaBancariaMovSyncWebBLL() : base(GalnoViaEnumerators.TabelaSyncGalnoVia.TAB_MDE12600_CONTA_BANCARIA_MOV)
+        internal ContaBancariaMovSyncWebBLL() : base(TabelaSyncGalnoVia.ContaBancariaMov)
         {
-            provider = new ContaBancariaMovProvider(BridgeConfigGalnoVia.HostGalnoVia, BridgeConfigGalnoVia.PublicTokenGalnoVia);
+            provider = new ContaBancariaMovProvider(Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
         }
 
         protected override void downloadUploadSync()

@@ -13,6 +13,7 @@ using Util;
 using Util.Collections;
 using Util.CustomClasses;
 using Util.Extensions;
+using Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
 
 namespace BLL.GalnoVia
 {
@@ -23,9 +24,9 @@ namespace BLL.GalnoVia
     internal class ContaBancariaSyncWebBLL : WebTemplate<ContaBancaria, ContaBancariaWebInputModel, ContaBancariaWebViewModel>
     {
         ContaBancariaProvider provider = null;
-        internal ContaBancariaSyncWebBLL() : base(GalnoViaEnumerators.TabelaSyncGalnoVia.TAB_MDE12000_CONTA_BANCARIA)
+        internal ContaBancariaSyncWebBLL() : base(TabelaSyncGalnoVia.ContaBancaria)
         {
-            provider = new ContaBancariaProvider(BridgeConfigGalnoVia.HostGalnoVia, BridgeConfigGalnoVia.PublicTokenGalnoVia);
+            provider = new ContaBancariaProvider(Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
         }
 
         protected override void downloadUploadSync()

@@ -13,6 +13,7 @@ using Util;
 using Util.Collections;
 using Util.CustomClasses;
 using Util.Extensions;
+using Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
 
 namespace BLL.GalnoVia
 {
@@ -22,9 +23,9 @@ namespace BLL.GalnoVia
     internal class CorSyncWebBLL : WebTemplate<Cor, CorWebInputModel, CorWebViewModel>
     {
         CorProvider provider = null;
-        internal CorSyncWebBLL() : base(GalnoViaEnumerators.TabelaSyncGalnoVia.TAB_MDE06500_COR)
+        internal CorSyncWebBLL() : base(TabelaSyncGalnoVia.Cor)
         {
-            provider = new CorProvider(BridgeConfigGalnoVia.HostGalnoVia, BridgeConfigGalnoVia.PublicTokenGalnoVia);
+            provider = new CorProvider(Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
         }
 
         protected override void downloadUploadSync()

@@ -25,7 +25,7 @@ namespace BLL.GalnoVia
     {
         private FamiliaProvider provider;
 
-        internal FamiliaSyncWebBLL() : base(TabelaSyncGalnoVia.FAMILIA)
+        internal FamiliaSyncWebBLL() : base(TabelaSyncGalnoVia.Familia)
         {
             provider = new FamiliaProvider(Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
         }

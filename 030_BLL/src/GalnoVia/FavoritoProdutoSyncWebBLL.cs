@@ -24,7 +24,7 @@ namespace BLL.GalnoVia
     {
         private FavoritoProdutoProvider provider;
 
-        public FavoritoProdutoSyncWebBLL() : base(TabelaSyncGalnoVia.FAVORITO_PRODUTO) 
+        public FavoritoProdutoSyncWebBLL() : base(TabelaSyncGalnoVia.FavoritoProduto) 
         {
             provider = new FavoritoProdutoProvider(Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
         }

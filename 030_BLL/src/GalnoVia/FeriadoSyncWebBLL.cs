@@ -23,7 +23,7 @@ namespace BLL.GalnoVia
     {
         private FeriadoProvider provider;
 
-        internal FeriadoSyncWebBLL() : base(TabelaSyncGalnoVia.FERIADO)
+        internal FeriadoSyncWebBLL() : base(TabelaSyncGalnoVia.Feriado)
         {
             provider = new FeriadoProvider(Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
         }

@@ -24,7 +24,7 @@ namespace BLL.GalnoVia
     {
         private FilialFotoProvider provider;
 
-        internal FilialFotoSyncWebBLL() : base(TabelaSyncGalnoVia.FILIAL_FOTO) 
+        internal FilialFotoSyncWebBLL() : base(TabelaSyncGalnoVia.FilialFoto) 
         {
             provider = new FilialFotoProvider(Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
         }

@@ -23,7 +23,7 @@ namespace BLL.GalnoVia
         private FilialProvider provider;
 
         internal FilialSyncWebBLL()
-            : base(TabelaSyncGalnoVia.FILIAL)
+            : base(TabelaSyncGalnoVia.Filial)
         {
             provider = new FilialProvider(Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
         }
@@ -38,10 +38,10 @@ namespace BLL.GalnoVia
 
         protected override List<Filial> listRegistrosForUpload() 
             => FilialBLL.listAllBridge(
-                periodo: GalnoViaBLL.DateRangeToSync,
-                incluiFiliaisTransferencia: false,
-                incluirFilialFiscal: true,
-                filialHabilitadaCydaro: GalnoViaBLL.FilialHabilitadaCydaro);
+                dataSync: GalnoViaBLL.DateRangeToSync,
+                incluirFilialCydaro: false,
+                apenasAlteracaoLocal: true,
+                filialSyncWeb: GalnoViaBLL.FilialHabilitadaCydaro);
 
         protected override BaseWebViewModel postWeb(List<FilialWebInputModel> registrosPost)
             => provider.post(registrosPost);
@@ -66,10 +66,10 @@ namespace BLL.GalnoVia
 
         protected override int getCountRegistrosToSync(DateRangeVr periodo)
             => Sync.FilialSyncBLL.getCountRegistrosToSync(
-                 periodo: periodo,
-                 incluiFiliaisTransferencia: false,
-                 incluirFilialFiscal: true,
-                 filialHabilitadaCydaro: GalnoViaBLL.FilialHabilitadaCydaro);
+                 dataAlteracaoRange: periodo,
+                 incluirFilialCydaro: false,
+                 apenasAlteracaoLocal: true,
+                 filialSyncWeb: GalnoViaBLL.FilialHabilitadaCydaro);
 
         protected override List<UpdateTableWebViewModel> filterListTableUpdateToSync(List<UpdateTableWebViewModel> listTableUpdate)
             => listTableUpdate.Where(i => i.TableLocal.Equals(TabelaCydaro.toStringDescription())).ToList();

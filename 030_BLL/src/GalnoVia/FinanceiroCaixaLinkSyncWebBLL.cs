@@ -24,9 +24,9 @@ namespace BLL.GalnoVia
         /// </summary>
         private FinanceiroCaixaLinkProvider provider;
 
-        internal FinanceiroCaixaLinkSyncWebBLL() : base(TabelaSyncGalnoVia.FINANCEIRO_CAIXA_LINK)
+        internal FinanceiroCaixaLinkSyncWebBLL() : base(TabelaSyncGalnoVia.FinanceiroCaixaLink)
         {
-            provider = new FinanceiroCaixaLinkProvider(BridgeConfigGalnoVia.HostGalnoVia, BridgeConfigGalnoVia.PublicTokenGalnoVia);
+            provider = new FinanceiroCaixaLinkProvider(Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
         }
 
         /// <summary>

@@ -20,9 +20,9 @@ namespace BLL.GalnoVia
     {
         private ApiGalnoVia.Provider.FinanceiroCaixaMovProvider provider;
 
-        internal FinanceiroCaixaMovSyncWebBLL() : base(TabelaSyncGalnoVia.FINANCEIRO_CAIXA_MOV)
+        internal FinanceiroCaixaMovSyncWebBLL() : base(TabelaSyncGalnoVia.FinanceiroCaixaMov)
         {
-            provider = new ApiGalnoVia.Provider.FinanceiroCaixaMovProvider(BridgeConfigGalnoVia.HostGalnoVia, BridgeConfigGalnoVia.PublicTokenGalnoVia);
+            provider = new ApiGalnoVia.Provider.FinanceiroCaixaMovProvider(Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
         }
 
         /// <summary>

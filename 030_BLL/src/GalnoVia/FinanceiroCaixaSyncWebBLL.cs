@@ -20,9 +20,9 @@ namespace BLL.GalnoVia
     {
         private ApiGalnoVia.Provider.FinanceiroCaixaProvider provider;
 
-        internal FinanceiroCaixaSyncWebBLL() : base(TabelaSyncGalnoVia.FINANCEIRO_CAIXA)
+        internal FinanceiroCaixaSyncWebBLL() : base(TabelaSyncGalnoVia.FinanceiroCaixa)
         {
-            provider = new ApiGalnoVia.Provider.FinanceiroCaixaProvider(BridgeConfigGalnoVia.HostGalnoVia, BridgeConfigGalnoVia.PublicTokenGalnoVia);
+            provider = new ApiGalnoVia.Provider.FinanceiroCaixaProvider(Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
         }
 
         /// <summary>

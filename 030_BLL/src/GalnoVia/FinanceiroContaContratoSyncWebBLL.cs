@@ -21,9 +21,9 @@ namespace BLL.GalnoVia
     {
         private FinanceiroContaContratoProvider provider;
 
-        internal FinanceiroContaContratoSyncWebBLL() : base(TabelaSyncGalnoVia.FINANCEIRO_CONTA_CONTRATO)
+        internal FinanceiroContaContratoSyncWebBLL() : base(TabelaSyncGalnoVia.FinanceiroContaContrato)
         {
-            provider = new FinanceiroContaContratoProvider(BridgeConfigGalnoVia.HostGalnoVia, BridgeConfigGalnoVia.PublicTokenGalnoVia);
+            provider = new FinanceiroContaContratoProvider(Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
         }
 
         /// <summary>

@@ -27,7 +27,7 @@ namespace BLL.GalnoVia
         private FinanceiroContaProvider provider;
         internal FinanceiroContaSyncWebBLL() : base (TabelaSyncGalnoVia.FinanceiroConta)
         {
-            provider = new FinanceiroContaProvider(BridgeConfigGalnoVia.HostGalnoVia, BridgeConfigGalnoVia.PublicTokenGalnoVia);
+            provider = new FinanceiroContaProvider(Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
         }
         protected override void downloadUploadSync()
         {

@@ -27,7 +27,7 @@ namespace BLL.GalnoVia
         private FormaPagamentoParcelaProvider provider;
         internal FormaPagamentoParcelaSyncWebBLL() : base (TabelaSyncGalnoVia.FormaPagamentoParcela)
         {
-            provider = new FormaPagamentoParcelaProvider(BridgeConfigGalnoVia.HostGalnoVia, BridgeConfigGalnoVia.PublicTokenGalnoVia);
+            provider = new FormaPagamentoParcelaProvider(Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
         }
         protected override void downloadUploadSync()
         {

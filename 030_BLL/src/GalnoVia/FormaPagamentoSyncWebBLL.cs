@@ -27,7 +27,7 @@ namespace BLL.GalnoVia
         private FormaPagamentoProvider provider;
         internal FormaPagamentoSyncWebBLL() : base (TabelaSyncGalnoVia.FormaPagamento)
         {
-            provider = new FormaPagamentoProvider(BridgeConfigGalnoVia.HostGalnoVia, BridgeConfigGalnoVia.PublicTokenGalnoVia);
+            provider = new FormaPagamentoProvider(Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
         }
         protected override void downloadUploadSync()
         {

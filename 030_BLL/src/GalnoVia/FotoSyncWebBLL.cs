@@ -26,7 +26,7 @@ namespace BLL.GalnoVia
         private FotoProvider provider;
         internal FotoSyncWebBLL() : base (TabelaSyncGalnoVia.Foto)
         {
-            provider = new FotoProvider(BridgeConfigGalnoVia.HostGalnoVia, BridgeConfigGalnoVia.PublicTokenGalnoVia);
+            provider = new FotoProvider(Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
         }
         protected override void downloadUploadSync()
         {

@@ -27,7 +27,7 @@ namespace BLL.GalnoVia
         private FuncionarioProvider provider;
         internal FuncionarioSyncWebBLL() : base(TabelaSyncGalnoVia.Funcionario)
         {
-            provider = new FuncionarioProvider(BridgeConfigGalnoVia.HostGalnoVia, BridgeConfigGalnoVia.PublicTokenGalnoVia);
+            provider = new FuncionarioProvider(Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
         }
         protected override void downloadUploadSync()
         {

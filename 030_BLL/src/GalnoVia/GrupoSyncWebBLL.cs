@@ -15,6 +15,7 @@ using Util;
 using Util.Collections;
 using Util.CustomClasses;
 using Util.Extensions;
+using Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
 
 namespace BLL.GalnoVia
 {
@@ -30,7 +31,7 @@ namespace BLL.GalnoVia
         /// The provider is built from the host and public token read at construction, so a token
         /// registered afterwards only takes effect in a new instance.
         /// </summary>
-        internal GrupoSyncWebBLL() : base(GalnoViaEnumerators.TabelaSyncGalnoVia.GRUPO) 
+        internal GrupoSyncWebBLL() : base(TabelaSyncGalnoVia.Grupo) 
         {
             provider = new GrupoProvider(get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
         }

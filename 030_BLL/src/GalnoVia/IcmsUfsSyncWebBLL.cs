@@ -15,6 +15,7 @@ using Util;
 using Util.Collections;
 using Util.CustomClasses;
 using Util.Extensions;
+using Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
 
 namespace BLL.GalnoVia
 {
@@ -28,7 +29,7 @@ namespace BLL.GalnoVia
         /// <summary>
         /// Host and public token are read once here, so a token change needs a new instance.
         /// </summary>
-        internal IcmsUfsSyncWebBLL() : base(GalnoViaEnumerators.TabelaSyncGalnoVia.ICMS_UFS)
+        internal IcmsUfsSyncWebBLL() : base(TabelaSyncGalnoVia.IcmsUfs)
             => provider = new IcmsUfsProvider(get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
         
         /// <summary>

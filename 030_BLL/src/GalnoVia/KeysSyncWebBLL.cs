@@ -15,6 +15,7 @@ using Util;
 using Util.Collections;
 using Util.CustomClasses;
 using Util.Extensions;
+using Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
 
 namespace BLL.GalnoVia
 {
@@ -30,7 +31,7 @@ namespace BLL.GalnoVia
         /// Host and public token are read at construction, so a later token change needs a new
         /// instance.
         /// </summary>
-        internal KeysSyncWebBLL() : base(GalnoViaEnumerators.TabelaSyncGalnoVia.KEYS) 
+        internal KeysSyncWebBLL() : base(TabelaSyncGalnoVia.Keys) 
             => provider = new KeysProvider(get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
 
         /// <summary>

@@ -23,7 +23,7 @@ namespace BLL.GalnoVia
         /// </summary>
         private static void validRegisterPrivateToken(Funcionario funcionario, Guid privateTokenBridge)
         {
-            if (KeysBLL.getSerial(Keys.TIPO.GALNOVIA, null).Serie.isEmpty())
+            if (KeysBLL.getSerial(Keys.TIPO.GalnoVia, null).Serie.isEmpty())
                 throw new ExceptionFP("Não encontramos serial do MibeVio Web para essa filial");
 
             if (privateTokenBridge.isEmpty())

@@ -15,6 +15,7 @@ using Util;
 using Util.Collections;
 using Util.CustomClasses;
 using Util.Extensions;
+using Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
 
 namespace BLL.GalnoVia
 {
@@ -30,7 +31,7 @@ namespace BLL.GalnoVia
         /// <summary>
         /// The provider uses the host and public token current at construction.
         /// </summary>
-        internal ManifestoDestinatarioEventoSyncWebBLL() : base(GalnoViaEnumerators.TabelaSyncGalnoVia.MANIFESTO_DESTINATARIO_EVENTO) 
+        internal ManifestoDestinatarioEventoSyncWebBLL() : base(TabelaSyncGalnoVia.ManifestoDestinatarioEvento) 
         {
             provider = new ManifestoDestinatarioEventoProvider(get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
         }

@@ -25,7 +25,7 @@ namespace BLL.GalnoVia
 
         internal ManifestoDestinatarioSyncWebBLL() : base(TabelaSyncGalnoVia.ManifestoDestinatario)
         {
-            this.provider = new ApiGalnoVia.Provider.ManifestoDestinatarioProvider(BridgeConfigGalnoVia.HostGalnoVia, BridgeConfigGalnoVia.PublicTokenGalnoVia);
+            this.provider = new ApiGalnoVia.Provider.ManifestoDestinatarioProvider(Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
         }
         protected override void downloadUploadSync()
         {

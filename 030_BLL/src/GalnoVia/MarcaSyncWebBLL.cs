@@ -26,7 +26,7 @@ namespace BLL.GalnoVia
 
         internal MarcaSyncWebBLL() : base(TabelaSyncGalnoVia.Marca)
         {
-            this.provider = new ApiGalnoVia.Provider.MarcaProvider(BridgeConfigGalnoVia.HostGalnoVia, BridgeConfigGalnoVia.PublicTokenGalnoVia);
+            this.provider = new ApiGalnoVia.Provider.MarcaProvider(Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
         }
         protected override void downloadUploadSync()
         {

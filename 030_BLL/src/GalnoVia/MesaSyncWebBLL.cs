@@ -25,7 +25,7 @@ namespace BLL.GalnoVia
 
         internal MesaSyncWebBLL() : base(TabelaSyncGalnoVia.Mesa)
         {
-            this.provider = new ApiGalnoVia.Provider.MesaProvider(BridgeConfigGalnoVia.HostGalnoVia, BridgeConfigGalnoVia.PublicTokenGalnoVia);
+            this.provider = new ApiGalnoVia.Provider.MesaProvider(Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
         }
         protected override void downloadUploadSync()
         {
@@ -80,7 +80,7 @@ namespace BLL.GalnoVia
             var registroLocalJaExistente = this.valExistsCodigoDuplicado(mesa, listCodigoDuplicados);
             if (registroLocalJaExistente != null)
             {
-                mesa.Numero = MesaBLL.nextCodigo(BridgeConfigLocal.Bridge.FilialPadrao, false);
+                mesa.Numero = MesaBLL.nextCodigo(Login.get.Bridge.FilialPadrao, false);
                 // Flagged unsaved with a new stamp so the renumbered table is uploaded again.
                 mesa.SaveWeb = false;
                 mesa.Data_Alteracao = DateTime.Now;

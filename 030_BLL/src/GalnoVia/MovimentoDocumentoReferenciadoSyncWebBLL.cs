@@ -25,7 +25,7 @@ namespace BLL.GalnoVia
 
         internal MovimentoDocumentoReferenciadoSyncWebBLL() : base(TabelaSyncGalnoVia.MovimentoDocumentoReferenciado)
         {
-            this.provider = new ApiGalnoVia.Provider.MovimentoDocumentoReferenciadoProvider(BridgeConfigGalnoVia.HostGalnoVia, BridgeConfigGalnoVia.PublicTokenGalnoVia);
+            this.provider = new ApiGalnoVia.Provider.MovimentoDocumentoReferenciadoProvider(Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
         }
         protected override void downloadUploadSync()
         {

@@ -26,8 +26,8 @@ internal class MovimentoFinanceiroSyncWebBLL : WebTemplate<Movimento_Financeiro,
 
     private MovimentoFinanceiroProvider provider;
 
-    internal MovimentoFinanceiroSyncWebBLL() : base(TabelaSyncGalnoVia.TbMovimentoFinanceiro) {
-        provider = new MovimentoFinanceiroProvider(BridgeConfigGalnoVia.HostGalnoVia, BridgeConfigGalnoVia.PublicTokenGalnoVia);
+    internal MovimentoFinanceiroSyncWebBLL() : base(TabelaSyncGalnoVia.MovimentoFinanceiro) {
+        provider = new MovimentoFinanceiroProvider(Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
     }
 
     /// <summary>

@@ -26,8 +26,8 @@ internal class MovimentoMesaSyncWebBLL : WebTemplate<Movimento_Mesa, MovimentoMe
 
     private MovimentoMesaProvider provider;
 
-    public MovimentoMesaSyncWebBLL() : base(TabelaSyncGalnoVia.TbMovimentoMesa) {
-        provider = new MovimentoMesaProvider(BridgeConfigGalnoVia.HostGalnoVia, BridgeConfigGalnoVia.PublicTokenGalnoVia);
+    public MovimentoMesaSyncWebBLL() : base(TabelaSyncGalnoVia.MovimentoMesa) {
+        provider = new MovimentoMesaProvider(Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
     }
 
     /// <summary>

@@ -26,8 +26,8 @@ internal class MovimentoNfeEventoSyncWebBLL : WebTemplate<Movimento_NFe_Evento, 
 
     private MovimentoNfeEventoProvider provider;
 
-    internal MovimentoNfeEventoSyncWebBLL() : base(TabelaSyncGalnoVia.TbMovimentoNfeEvento) {
-        provider = new MovimentoNfeEventoProvider(BridgeConfigGalnoVia.HostGalnoVia, BridgeConfigGalnoVia.PublicTokenGalnoVia);
+    internal MovimentoNfeEventoSyncWebBLL() : base(TabelaSyncGalnoVia.MovimentoNfeEvento) {
+        provider = new MovimentoNfeEventoProvider(Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
     }
 
     protected override void downloadUploadSync() {

@@ -25,8 +25,8 @@ internal class MovimentoNfeSyncWebBLL : WebTemplate<Movimento_NFe, MovimentoNfeW
 
     private MovimentoNFeProvider provider;
 
-    internal MovimentoNfeSyncWebBLL() : base(TabelaSyncGalnoVia.TbMovimentoNfe) {
-        provider = new MovimentoNFeProvider(BridgeConfigGalnoVia.HostGalnoVia, BridgeConfigGalnoVia.PublicTokenGalnoVia);
+    internal MovimentoNfeSyncWebBLL() : base(TabelaSyncGalnoVia.MovimentoNfe) {
+        provider = new MovimentoNFeProvider(Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
     }
 
     /// <summary>

@@ -25,8 +25,8 @@ internal class MovimentoOsSyncWebBLL : WebTemplate<Movimento_OS, MovimentoOsWebI
 
     private MovimentoOsProvider provider;
 
-    internal MovimentoOsSyncWebBLL() : base(TabelaSyncGalnoVia.TbMovimentoOs) {
-        provider = new MovimentoOsProvider(BridgeConfigGalnoVia.HostGalnoVia, BridgeConfigGalnoVia.PublicTokenGalnoVia);
+    internal MovimentoOsSyncWebBLL() : base(TabelaSyncGalnoVia.MovimentoOs) {
+        provider = new MovimentoOsProvider(Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
     }
 
     /// <summary>

@@ -5,6 +5,7 @@ using Entity;
 using Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
 using System.Collections.Generic;
 using System.Linq;
+using Util.Extensions;
 
 namespace BLL.GalnoVia
 {
@@ -22,7 +23,7 @@ namespace BLL.GalnoVia
         /// </summary>
         List<MovimentoProdutoWebViewModel> listMovimentoProdutoViewModel = new List<MovimentoProdutoWebViewModel>();
 
-        internal MovimentoProdutoSyncWebBLL() : base(TabelaSyncGalnoVia.System_etNatureza_Movimento_Sistema_Produto)
+        internal MovimentoProdutoSyncWebBLL() : base(TabelaSyncGalnoVia.MovimentoProduto)
         {
             provider = new MovimentoProdutoProvider
             (

@@ -5,6 +5,7 @@ using Entity;
 using Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
 using System.Collections.Generic;
 using System.Linq;
+using Util.Extensions;
 
 namespace BLL.GalnoVia
 {
@@ -15,7 +16,7 @@ namespace BLL.GalnoVia
     {
         MovimentoProvider provider;
 
-        internal MovimentoSyncWebBLL() : base(TabelaSyncGalnoVia.zcWrkListaPedidosPower)
+        internal MovimentoSyncWebBLL() : base(TabelaSyncGalnoVia.Movimento)
         {
             provider = new MovimentoProvider
             (

@@ -6,6 +6,7 @@ using Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Util.Extensions;
 
 namespace BLL.GalnoVia
 {
@@ -17,7 +18,7 @@ namespace BLL.GalnoVia
     {
         NcmProvider provider;
 
-        internal NcmSyncWebBLL() : base(TabelaSyncGalnoVia.X_NCM)
+        internal NcmSyncWebBLL() : base(TabelaSyncGalnoVia.Ncm)
         {
             provider = new NcmProvider
             (

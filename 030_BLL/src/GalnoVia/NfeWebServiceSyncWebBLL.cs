@@ -6,6 +6,7 @@ using Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Util.Extensions;
 
 namespace BLL.GalnoVia
 {
@@ -17,7 +18,7 @@ namespace BLL.GalnoVia
     {
         NfeWebServiceProvider provider;
 
-        internal NfeWebServiceSyncWebBLL() : base(TabelaSyncGalnoVia.Movimento_nfe_webservice)
+        internal NfeWebServiceSyncWebBLL() : base(TabelaSyncGalnoVia.NfeWebService)
         {
             provider = new NfeWebServiceProvider
             (

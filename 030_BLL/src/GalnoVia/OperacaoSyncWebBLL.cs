@@ -5,6 +5,7 @@ using Entity;
 using Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
 using System.Collections.Generic;
 using System.Linq;
+using Util.Extensions;
 
 namespace BLL.GalnoVia
 {
@@ -16,7 +17,7 @@ namespace BLL.GalnoVia
     {
         OperacaoProvider provider;
 
-        public OperacaoSyncWebBLL() : base(TabelaSyncGalnoVia.tbOperacao)
+        public OperacaoSyncWebBLL() : base(TabelaSyncGalnoVia.Operacao)
         {
             provider = new OperacaoProvider
             (

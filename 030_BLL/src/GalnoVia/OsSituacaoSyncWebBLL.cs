@@ -14,6 +14,8 @@ using System.Linq;
 using Util.Collections;
 using Util.CustomClasses;
 using Util.Extensions;
+using Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
+using Util;
 
 namespace BLL.GalnoVia
 {
@@ -24,7 +26,7 @@ namespace BLL.GalnoVia
     class OsSituacaoSyncWebBLL : WebTemplate<OS_Situacao, OsSituacaoWebInputModel, OsSituacaoWebViewModel>
     {
         private OsSituacaoProvider provider;
-        public OsSituacaoSyncWebBLL() : base(GalnoViaEnumerators.TabelaSyncGalnoVia.OsSituacao)
+        public OsSituacaoSyncWebBLL() : base(TabelaSyncGalnoVia.OsSituacao)
         {
             // Host and public token are read once here, so a change to the bridge configuration
             // needs a new instance.

@@ -14,6 +14,8 @@ using System.Linq;
 using Util.Collections;
 using Util.CustomClasses;
 using Util.Extensions;
+using Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
+using Util;
 
 namespace BLL.GalnoVia
 {
@@ -23,7 +25,7 @@ namespace BLL.GalnoVia
     class OsTipoSyncWebBLL : WebTemplate<OS_Tipo, OsTipoWebInputModel, OsTipoWebViewModel>
     {
         private OsTipoProvider provider;
-        public OsTipoSyncWebBLL() : base(GalnoViaEnumerators.TabelaSyncGalnoVia.OsTipo)
+        public OsTipoSyncWebBLL() : base(TabelaSyncGalnoVia.OsTipo)
         {
             // Host and public token are taken from the login bridge configuration when the object
             // is built.

@@ -14,6 +14,8 @@ using System.Linq;
 using Util.Collections;
 using Util.CustomClasses;
 using Util.Extensions;
+using Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
+using Util;
 
 namespace BLL.GalnoVia
 {
@@ -25,7 +27,7 @@ namespace BLL.GalnoVia
     {
         private PaisProvider provider;
 
-        internal PaisSyncWebBLL() : base(GalnoViaEnumerators.TabelaSyncGalnoVia.Pais)
+        internal PaisSyncWebBLL() : base(TabelaSyncGalnoVia.Pais)
         {
             provider = new PaisProvider(Entity.Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, Entity.Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
         }

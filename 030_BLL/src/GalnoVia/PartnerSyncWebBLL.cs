@@ -14,6 +14,8 @@ using System.Linq;
 using Util.Collections;
 using Util.CustomClasses;
 using Util.Extensions;
+using Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
+using Util;
 
 namespace BLL.GalnoVia
 {
@@ -23,7 +25,7 @@ namespace BLL.GalnoVia
     class PartnerSyncWebBLL : WebTemplate<Partner, PartnerWebInputModel, PartnerWebViewModel>
     {
         private PartnerProvider provider;
-        public PartnerSyncWebBLL() : base(GalnoViaEnumerators.TabelaSyncGalnoVia.Partner)
+        public PartnerSyncWebBLL() : base(TabelaSyncGalnoVia.Partner)
         {
             // Host and public token come from the bridge configuration at construction.
             provider = new PartnerProvider(Entity.Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, Entity.Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);

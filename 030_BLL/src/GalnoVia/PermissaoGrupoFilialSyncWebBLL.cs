@@ -14,6 +14,8 @@ using System.Linq;
 using Util.Collections;
 using Util.CustomClasses;
 using Util.Extensions;
+using Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
+using Util;
 
 namespace BLL.GalnoVia
 {
@@ -24,7 +26,7 @@ namespace BLL.GalnoVia
     {
         private PermissaoGrupoFilialProvider provider;
 
-        internal PermissaoGrupoFilialSyncWebBLL() : base(GalnoViaEnumerators.TabelaSyncGalnoVia.PermissaoGrupoFilial)
+        internal PermissaoGrupoFilialSyncWebBLL() : base(TabelaSyncGalnoVia.PermissaoGrupoFilial)
         {
             provider = new PermissaoGrupoFilialProvider(Entity.Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, Entity.Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
         }

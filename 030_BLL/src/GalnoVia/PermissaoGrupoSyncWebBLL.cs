@@ -28,8 +28,8 @@ namespace BLL.GalnoVia
         internal PermissaoGrupoSyncWebBLL() : base(TabelaSyncGalnoVia.PermissaoGrupo)
         {
             provider = new PermissaoGrupoProvider(
-                BridgeConfigGalnoVia.HostGalnoVia,
-                BridgeConfigGalnoVia.PublicTokenGalnoVia
+                Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia,
+                Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia
             );
         }
 

@@ -28,8 +28,8 @@ namespace BLL.GalnoVia
         internal PermissaoSyncWebBLL() : base(TabelaSyncGalnoVia.Permissao)
         {
             provider = new PermissaoProvider(
-                BridgeConfigGalnoVia.HostGalnoVia,
-                BridgeConfigGalnoVia.PublicTokenGalnoVia
+                Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia,
+                Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia
             );
         }
 

@@ -28,8 +28,8 @@ namespace BLL.GalnoVia
         internal PlanoConta1SyncWebBLL() : base(TabelaSyncGalnoVia.PlanoConta1)
         {
             provider = new PlanoConta1Provider(
-                BridgeConfigGalnoVia.HostGalnoVia,
-                BridgeConfigGalnoVia.PublicTokenGalnoVia
+                Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia,
+                Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia
             );
         }
 

@@ -29,8 +29,8 @@ namespace BLL.GalnoVia
         internal PlanoConta2SyncWebBLL() : base(TabelaSyncGalnoVia.PlanoConta2)
         {
             provider = new PlanoConta2Provider(
-                BridgeConfigGalnoVia.HostGalnoVia,
-                BridgeConfigGalnoVia.PublicTokenGalnoVia
+                Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia,
+                Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia
             );
         }
 

@@ -28,8 +28,8 @@ namespace BLL.GalnoVia
 
         internal PlanoConta3SyncWebBLL() : base(TabelaSyncGalnoVia.PlanoConta3)
         {
-            provider = new PlanoConta3Provider(BridgeConfigGalnoVia.HostGalnoVia,
-                                              BridgeConfigGalnoVia.PublicTokenGalnoVia);
+            provider = new PlanoConta3Provider(Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia,
+                                              Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
         }
 
         protected override void downloadUploadSync()
@@ -66,10 +66,10 @@ namespace BLL.GalnoVia
 
         protected override List<PlanoConta3> listRegistrosForUpload()
         {
-            return PlanoConta3SyncBLL.listRegistrosToSync(periodo: GalnoViaBLL.DateRangeToSync,
+            return PlanoConta3SyncBLL.listRegistrosToSync(dataAlteracaoRange: GalnoViaBLL.DateRangeToSync,
                                                     take: GalnoViaBLL.Take,
                                                     skip: GalnoViaBLL.Skip,
-                                                    naoListarBuscaRapida: true);
+                                                    apenasAlteracaoLocal: true);
         }
 
         protected override List<PlanoConta3> listRegistrosLocal(List<PlanoConta3WebViewModel> registrosWeb)

@@ -28,8 +28,8 @@ namespace BLL.GalnoVia
 
         internal ProducaoProdutoSyncWebBLL() : base(TabelaSyncGalnoVia.ProducaoProduto)
         {
-            provider = new ProducaoProdutoProvider(BridgeConfigGalnoVia.HostGalnoVia,
-                                              BridgeConfigGalnoVia.PublicTokenGalnoVia);
+            provider = new ProducaoProdutoProvider(Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia,
+                                              Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
         }
 
         /// <summary>
@@ -67,10 +67,10 @@ namespace BLL.GalnoVia
         protected override List<ProducaoProduto> listRegistrosForUpload()
         {
             // Pages through the local records to sync using the shared date range, Take and Skip.
-            return ProducaoProdutoSyncBLL.listRegistrosToSync(periodo: GalnoViaBLL.DateRangeToSync,
+            return ProducaoProdutoSyncBLL.listRegistrosToSync(dataAlteracaoRange: GalnoViaBLL.DateRangeToSync,
                                                     take: GalnoViaBLL.Take,
                                                     skip: GalnoViaBLL.Skip,
-                                                    naoListarBuscaRapida: true);
+                                                    apenasAlteracaoLocal: true);
         }
 
         protected override List<ProducaoProduto> listRegistrosLocal(List<ProducaoProdutoWebViewModel> registrosWeb)

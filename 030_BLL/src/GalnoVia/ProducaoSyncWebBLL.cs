@@ -27,8 +27,8 @@ namespace BLL.GalnoVia
 
         internal ProducaoSyncWebBLL() : base(TabelaSyncGalnoVia.Producao)
         {
-            provider = new ProducaoProvider(BridgeConfigGalnoVia.HostGalnoVia,
-                                              BridgeConfigGalnoVia.PublicTokenGalnoVia);
+            provider = new ProducaoProvider(Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia,
+                                              Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
         }
 
         /// <summary>
@@ -67,10 +67,10 @@ namespace BLL.GalnoVia
         {
             // Uses the shared date range and paging values, so each call returns one page of
             // records.
-            return ProducaoSyncBLL.listRegistrosToSync(periodo: GalnoViaBLL.DateRangeToSync,
+            return ProducaoSyncBLL.listRegistrosToSync(dataAlteracaoRange: GalnoViaBLL.DateRangeToSync,
                                                     take: GalnoViaBLL.Take,
                                                     skip: GalnoViaBLL.Skip,
-                                                    naoListarBuscaRapida: true);
+                                                    apenasAlteracaoLocal: true);
         }
 
         protected override List<Producao> listRegistrosLocal(List<ProducaoWebViewModel> registrosWeb)

@@ -25,10 +25,10 @@ namespace BLL.GalnoVia
     {
         private ProdutoComissaoProvider provider;
 
-        internal ProdutoComissaoSyncWebBLL() : base(TabelaSyncGalnoVia.Produto_Comissao)
+        internal ProdutoComissaoSyncWebBLL() : base(TabelaSyncGalnoVia.ProdutoComissao)
         {
-            provider = new ProdutoComissaoProvider(BridgeConfigGalnoVia.HostGalnoVia,
-                                              BridgeConfigGalnoVia.PublicTokenGalnoVia);
+            provider = new ProdutoComissaoProvider(Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia,
+                                              Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
         }
 
         protected override void downloadUploadSync()
@@ -64,10 +64,10 @@ namespace BLL.GalnoVia
 
         protected override List<Produto_Comissao> listRegistrosForUpload()
         {
-            return ProdutoComissaoSyncBLL.listRegistrosToSync(periodo: GalnoViaBLL.DateRangeToSync,
+            return ProdutoComissaoSyncBLL.listRegistrosToSync(dataAlteracaoRange: GalnoViaBLL.DateRangeToSync,
                                                     take: GalnoViaBLL.Take,
                                                     skip: GalnoViaBLL.Skip,
-                                                    naoListarBuscaRapida: true);
+                                                    apenasAlteracaoLocal: true);
         }
 
         protected override List<Produto_Comissao> listRegistrosLocal(List<ProdutoComissaoWebViewModel> registrosWeb)

@@ -27,8 +27,8 @@ namespace BLL.GalnoVia
 
         internal ProdutoComposicaoSyncWebBLL() : base(TabelaSyncGalnoVia.ProdutoComposicao)
         {
-            provider = new ProdutoComposicaoProvider(BridgeConfigGalnoVia.HostGalnoVia,
-                                                    BridgeConfigGalnoVia.PublicTokenGalnoVia);
+            provider = new ProdutoComposicaoProvider(Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia,
+                                                    Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
         }
 
         protected override void downloadUploadSync()
@@ -65,10 +65,10 @@ namespace BLL.GalnoVia
         protected override List<ProdutoComposicao> listRegistrosForUpload()
         {
             // Returns one page of local records, bounded by the shared date range, Take and Skip.
-            return ProdutoComposicaoSyncBLL.listRegistrosToSync(periodo: GalnoViaBLL.DateRangeToSync,
+            return ProdutoComposicaoSyncBLL.listRegistrosToSync(dataAlteracaoRange: GalnoViaBLL.DateRangeToSync,
                                                                     take: GalnoViaBLL.Take,
                                                                     skip: GalnoViaBLL.Skip,
-                                                                    naoListarBuscaRapida: true);
+                                                                    apenasAlteracaoLocal: true);
         }
 
         protected override List<ProdutoComposicao> listRegistrosLocal(List<ProdutoComposicaoWebViewModel> registrosWeb)

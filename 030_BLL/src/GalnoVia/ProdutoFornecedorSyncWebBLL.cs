@@ -12,6 +12,8 @@ using System.Linq;
 using Util.Collections;
 using Util.CustomClasses;
 using Util.Extensions;
+using Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
+using Util;
 
 namespace BLL.GalnoVia
 {
@@ -23,11 +25,11 @@ namespace BLL.GalnoVia
     {
         ProdutoFornecedoresProvider provider;
 
-        internal ProdutoFornecedorSyncWebBLL() : base(GalnoViaEnumerators.TabelaSyncGalnoVia.ProdutoFornecedores)
+        internal ProdutoFornecedorSyncWebBLL() : base(TabelaSyncGalnoVia.ProdutoFornecedores)
         {
             provider = new ProdutoFornecedoresProvider(
-                BridgeConfigGalnoVia.HostGalnoVia,
-                BridgeConfigGalnoVia.PublicTokenGalnoVia
+                Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia,
+                Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia
             );
         }
 

@@ -12,6 +12,8 @@ using Util.CustomClasses;
 using Util.Extensions;
 using BLL.Sync;
 using ApiGalnoVia.Model;
+using Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
+using Util;
 
 namespace BLL.GalnoVia
 {
@@ -22,11 +24,11 @@ namespace BLL.GalnoVia
     {
         ProdutoGradeProvider provider;
 
-        internal ProdutoGradeSyncWebBLL() : base(GalnoViaEnumerators.TabelaSyncGalnoVia.ProdutoGrade)
+        internal ProdutoGradeSyncWebBLL() : base(TabelaSyncGalnoVia.ProdutoGrade)
         {
             provider = new ProdutoGradeProvider(
-                BridgeConfigGalnoVia.HostGalnoVia,
-                BridgeConfigGalnoVia.PublicTokenGalnoVia
+                Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia,
+                Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia
             );
         }
 

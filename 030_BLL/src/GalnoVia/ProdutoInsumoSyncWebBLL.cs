@@ -12,6 +12,8 @@ using Util.Collections;
 using Util.CustomClasses;
 using Util.Extensions;
 using ApiGalnoVia.Model;
+using Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
+using Util;
 
 namespace BLL.GalnoVia
 {
@@ -22,11 +24,11 @@ namespace BLL.GalnoVia
     {
         ProdutoInsumoProvider provider;
 
-        internal ProdutoInsumoSyncWebBLL() : base(GalnoViaEnumerators.TabelaSyncGalnoVia.ProdutoInsumo)
+        internal ProdutoInsumoSyncWebBLL() : base(TabelaSyncGalnoVia.ProdutoInsumo)
         {
             provider = new ProdutoInsumoProvider(
-                BridgeConfigGalnoVia.HostGalnoVia,
-                BridgeConfigGalnoVia.PublicTokenGalnoVia
+                Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia,
+                Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia
             );
         }
 

@@ -12,6 +12,7 @@ using Util;
 using Util.Collections;
 using Util.CustomClasses;
 using Util.Extensions;
+using Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
 
 namespace BLL.GalnoVia
 {
@@ -23,9 +24,9 @@ namespace BLL.GalnoVia
     {
         private ProdutoPromocaoProvider provider;
 
-        internal ProdutoPromocaoSyncWebBLL() : base(GalnoViaEnumerators.TabelaSyncGalnoVia.PRODUTO_PROMOCAO)
+        internal ProdutoPromocaoSyncWebBLL() : base(TabelaSyncGalnoVia.ProdutoPromocao)
         {
-            provider = new ProdutoPromocaoProvider(BridgeConfigGalnoVia.HostGalnoVia, BridgeConfigGalnoVia.PublicTokenGalnoVia);
+            provider = new ProdutoPromocaoProvider(Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
         }
 
         protected override void downloadUploadSync()

@@ -13,6 +13,7 @@ using Util;
 using Util.Collections;
 using Util.CustomClasses;
 using Util.Extensions;
+using Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
 
 namespace BLL.GalnoVia
 {
@@ -29,9 +30,9 @@ namespace BLL.GalnoVia
         /// </summary>
         private Produto.TIPO_CODIGO_EAN tipoCodigoEan = 0;
 
-        internal ProdutoSyncWebBLL() : base(GalnoViaEnumerators.TabelaSyncGalnoVia.PRODUTO)
+        internal ProdutoSyncWebBLL() : base(TabelaSyncGalnoVia.Produto)
         {
-            provider = new ProdutoProvider(BridgeConfigGalnoVia.HostGalnoVia, BridgeConfigGalnoVia.PublicTokenGalnoVia);
+            provider = new ProdutoProvider(Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
         }
 
         protected override void downloadUploadSync()
@@ -108,11 +109,11 @@ namespace BLL.GalnoVia
 
                 // Only the code the branch prioritises is regenerated; the else-if chain never
                 // reassigns two secondary codes.
-                if (Filial.isPriorizarCodigoFabricante1() && registro.Codigo_Fabricante1.Equals(produto.Codigo_Fabricante1))
+                if (Login.get.Filial.isPriorizarCodigoFabricante1() && registro.Codigo_Fabricante1.Equals(produto.Codigo_Fabricante1))
                     produto.Codigo_Fabricante1 = ProdutoBLL.nextCodigo_Fabricante1().ToString();
-                else if (Filial.isPriorizarCodigoFabricante2() && registro.Codigo_Fabricante2.Equals(produto.Codigo_Fabricante2))
+                else if (Login.get.Filial.isPriorizarCodigoFabricante2() && registro.Codigo_Fabricante2.Equals(produto.Codigo_Fabricante2))
                     produto.Codigo_Fabricante2 = ProdutoBLL.nextCodigo_Fabricante2().ToString();
-                else if (Filial.isPriorizarCodigoEan() && registro.Codigo_EAN.Equals(produto.Codigo_EAN))
+                else if (Login.get.Filial.isPriorizarCodigoEan() && registro.Codigo_EAN.Equals(produto.Codigo_EAN))
                 {
                     if (tipoCodigoEan == 0)
                         tipoCodigoEan = (Produto.TIPO_CODIGO_EAN)ProdutoConfigBLL.get().TipoEan;
@@ -138,21 +139,21 @@ namespace BLL.GalnoVia
         {
             // The record's own Ide is always excluded, so a product never clashes with itself. The
             // main code is always checked; the prioritised secondary code is checked as well.
-            if (Filial.isPriorizarCodigoPrincipal())
+            if (Login.get.Filial.isPriorizarCodigoPrincipal())
                 return listCodigoDuplicados.Where(i =>
                     !i.Ide.Equals(registroParaSalvar.Ide)
                     && i.Codigo.Equals(registroParaSalvar.Codigo)).FirstOrDefault();
-            else if (Filial.isPriorizarCodigoFabricante1())
+            else if (Login.get.Filial.isPriorizarCodigoFabricante1())
                 return listCodigoDuplicados.Where(i =>
                     !i.Ide.Equals(registroParaSalvar.Ide)
                     && (i.Codigo.Equals(registroParaSalvar.Codigo)
                         || i.Codigo_Fabricante1.Equals(registroParaSalvar.Codigo_Fabricante1))).FirstOrDefault();
-            else if (Filial.isPriorizarCodigoFabricante2())
+            else if (Login.get.Filial.isPriorizarCodigoFabricante2())
                 return listCodigoDuplicados.Where(i =>
                     !i.Ide.Equals(registroParaSalvar.Ide)
                     && (i.Codigo.Equals(registroParaSalvar.Codigo)
                         || i.Codigo_Fabricante2.Equals(registroParaSalvar.Codigo_Fabricante2))).FirstOrDefault();
-            else if (Filial.isPriorizarCodigoEan())
+            else if (Login.get.Filial.isPriorizarCodigoEan())
                 return listCodigoDuplicados.Where(i =>
                     !i.Ide.Equals(registroParaSalvar.Ide)
                     && (i.Codigo.Equals(registroParaSalvar.Codigo)

@@ -12,6 +12,7 @@ using Util;
 using Util.Collections;
 using Util.CustomClasses;
 using Util.Extensions;
+using Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
 
 namespace BLL.GalnoVia
 {
@@ -23,9 +24,9 @@ namespace BLL.GalnoVia
     {
         private RelComissaoResumoPorVendedorProvider provider;
 
-        internal RelComissaoResumoPorVendedorSyncWebBLL() : base(GalnoViaEnumerators.TabelaSyncGalnoVia.REL_COMISSAO_RESUMO_POR_VENDEDOR)
+        internal RelComissaoResumoPorVendedorSyncWebBLL() : base(TabelaSyncGalnoVia.RelComissaoResumoPorVendedor)
         {
-            provider = new RelComissaoResumoPorVendedorProvider(BridgeConfigGalnoVia.HostGalnoVia, BridgeConfigGalnoVia.PublicTokenGalnoVia);
+            provider = new RelComissaoResumoPorVendedorProvider(Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
         }
 
         protected override void downloadUploadSync()

@@ -12,6 +12,7 @@ using Util;
 using Util.Collections;
 using Util.CustomClasses;
 using Util.Extensions;
+using Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
 
 namespace BLL.GalnoVia
 {
@@ -23,9 +24,9 @@ namespace BLL.GalnoVia
     {
         private RelVendasPorRecebimentoProvider provider;
 
-        internal RelVendasPorRecebimentoSyncWebBLL() : base(GalnoViaEnumerators.TabelaSyncGalnoVia.REL_VENDAS_POR_RECEBIMENTO)
+        internal RelVendasPorRecebimentoSyncWebBLL() : base(TabelaSyncGalnoVia.RelVendasPorRecebimento)
         {
-            provider = new RelVendasPorRecebimentoProvider(BridgeConfigGalnoVia.HostGalnoVia, BridgeConfigGalnoVia.PublicTokenGalnoVia);
+            provider = new RelVendasPorRecebimentoProvider(Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
         }
 
         protected override void downloadUploadSync()

@@ -24,7 +24,7 @@ namespace BLL.GalnoVia
     {
         private RelVendasProdutosProvider provider;
         internal RelVendasProdutosSyncWebBLL()
-            : base(TabelaSyncGalnoVia.RelVendasPorProdutos)
+            : base(TabelaSyncGalnoVia.RelVendasProdutos)
         {
             provider = new RelVendasProdutosProvider(Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
         }

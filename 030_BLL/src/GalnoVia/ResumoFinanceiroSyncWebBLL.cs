@@ -34,7 +34,7 @@ namespace BLL.GalnoVia
         {
             // Reads the last financial sync date, which is stored per branch under the portal
             // screen's configuration.
-            var config = ConfiguracaoBLL.get(Login.get.Filial.Codigo, TELA.TELA_GALNOVIA.ToString(), ConfiguracaoBrige.DataLastSyncFinanceiro.ToString());
+            var config = ConfiguracaoBLL.get(Login.get.Filial.Codigo, TELA.TELA_GALNOVIA.ToString(), "DataLastSyncFinanceiro");
 
             // When the stored date is today, records are uploaded. Otherwise only the last-sync
             // date is moved forward and nothing is posted on this run. The date used is the sync

@@ -16,6 +16,7 @@ using Util.Collections;
 using Util.CustomClasses;
 using Util.Extensions;
 using Util.Exceptions;
+using Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
 
 namespace BLL.GalnoVia
 {
@@ -28,9 +29,9 @@ namespace BLL.GalnoVia
         SetorProvider provider;
 
         public SetorSyncWebBLL() : 
-            base(GalnoViaEnumerators.TabelaSyncGalnoVia.SETOR) 
+            base(TabelaSyncGalnoVia.Setor) 
         {
-            this.provider = new SetorProvider(BridgeConfigGalnoVia.HostGalnoVia, BridgeConfigGalnoVia.PublicTokenGalnoVia);
+            this.provider = new SetorProvider(Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
         }
 
         protected override void downloadUploadSync()
@@ -56,7 +57,7 @@ namespace BLL.GalnoVia
                      Tool.getDefaultDateTime()) < i.DataAlteracao);
 
         protected override int getCountRegistrosToSync(DateRangeVr periodo) => 
-            SetorSyncBLL.getCountRegistrosToSync(periodo, forWeb: true);
+            SetorSyncBLL.getCountRegistrosToSync(periodo, apenasAlteracaoLocal: true);
 
         /// <summary>
         /// May return null when the online record has no local counterpart; this type does not
@@ -72,7 +73,7 @@ namespace BLL.GalnoVia
         protected override List<SetorWebViewModel> getWeb() => provider.list(GalnoViaBLL.DateRangeToSync);
 
         protected override List<Setor> listRegistrosForUpload() =>
-            SetorSyncBLL.listRegistrosToSync(GalnoViaBLL.DateRangeToSync, GalnoViaBLL.Take, GalnoViaBLL.Skip, forWeb: true);
+            SetorSyncBLL.listRegistrosToSync(GalnoViaBLL.DateRangeToSync, GalnoViaBLL.Take, GalnoViaBLL.Skip, apenasAlteracaoLocal: true);
 
         protected override List<Setor> listRegistrosLocal(List<SetorWebViewModel> registrosWeb) => 
             SetorBLL.listSetorByIdes(registrosWeb.Select(i => i.Ide).ToList());

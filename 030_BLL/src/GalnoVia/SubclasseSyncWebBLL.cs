@@ -16,6 +16,7 @@ using Util.Collections;
 using Util.CustomClasses;
 using Util.Extensions;
 using Util.Exceptions;
+using Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
 
 namespace BLL.GalnoVia
 {
@@ -27,9 +28,9 @@ namespace BLL.GalnoVia
         SubclasseProvider provider;
 
         internal SubclasseSyncWebBLL() :
-            base(GalnoViaEnumerators.TabelaSyncGalnoVia.SUBCLASSE) 
+            base(TabelaSyncGalnoVia.Subclasse) 
         {
-            this.provider = new SubclasseProvider(BridgeConfigGalnoVia.HostGalnoVia, BridgeConfigGalnoVia.PublicTokenGalnoVia);
+            this.provider = new SubclasseProvider(Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
         }
 
         protected override void downloadUploadSync()
@@ -49,7 +50,7 @@ namespace BLL.GalnoVia
             registrosWeb.Where(i => (registrosLocal.FirstOrDefault(j => j.Ide.Equals(i.Ide))?.DataAlteracao ?? Tool.getDefaultDateTime()) < i.DataAlteracao);
 
         protected override int getCountRegistrosToSync(DateRangeVr periodo) => 
-            SubclasseSyncBLL.getCountRegistrosToSync(periodo, forWeb: true);
+            SubclasseSyncBLL.getCountRegistrosToSync(periodo, apenasAlteracaoLocal: true);
 
         /// <summary>
         /// Returns null when no local subclass has this Ide; the caller has to handle a missing
@@ -66,7 +67,7 @@ namespace BLL.GalnoVia
         protected override List<SubclasseWebViewModel> getWeb() => provider.list(GalnoViaBLL.DateRangeToSync);
 
         protected override List<Subclasse> listRegistrosForUpload() =>
-            SubclasseSyncBLL.listRegistrosToSync(GalnoViaBLL.DateRangeToSync, GalnoViaBLL.Take, GalnoViaBLL.Skip, forWeb: true);
+            SubclasseSyncBLL.listRegistrosToSync(GalnoViaBLL.DateRangeToSync, GalnoViaBLL.Take, GalnoViaBLL.Skip, apenasAlteracaoLocal: true);
 
         protected override List<Subclasse> listRegistrosLocal(List<SubclasseWebViewModel> registrosWeb) => 
             SubclasseBLL.listSubclasseByIde(registrosWeb.Select(i => i.Ide));

@@ -16,6 +16,7 @@ using Util.Collections;
 using Util.CustomClasses;
 using Util.Extensions;
 using Util.Exceptions;
+using Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
 
 namespace BLL.GalnoVia
 {
@@ -28,9 +29,9 @@ namespace BLL.GalnoVia
         TabelaPrecoProvider provider;
 
         internal TabelaPrecoSyncWebBLL() : 
-            base(GalnoViaEnumerators.TabelaSyncGalnoVia.TABELA_PRECO) 
+            base(TabelaSyncGalnoVia.TabelaPreco) 
         {
-            this.provider = new TabelaPrecoProvider(BridgeConfigGalnoVia.HostGalnoVia, BridgeConfigGalnoVia.PublicTokenGalnoVia);
+            this.provider = new TabelaPrecoProvider(Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
         }
 
         protected override void downloadUploadSync()
@@ -44,11 +45,11 @@ namespace BLL.GalnoVia
             registrosWeb.Where(i => (registrosLocal.FirstOrDefault(j => j.Ide.Equals(i.Ide))?.DataAlteracao ?? Tool.getDefaultDateTime()) < i.DataAlteracao);
 
         /// <summary>
-        /// fromSearch is false here and in listRegistrosForUpload, so the count and the listed
+        /// incluirCalculados is false here and in listRegistrosForUpload, so the count and the listed
         /// records use the same selection.
         /// </summary>
         protected override int getCountRegistrosToSync(DateRangeVr periodo) => 
-            TabelaPrecoSyncBLL.getCountRegistrosToSync(periodo, forWeb: true, fromSearch: false);
+            TabelaPrecoSyncBLL.getCountRegistrosToSync(periodo, apenasAlteracaoLocal: true, incluirCalculados: false);
 
         protected override TabelaPreco getRegistroForSave(List<TabelaPreco> registrosLocal, TabelaPrecoWebViewModel registroResponse)
         {
@@ -61,7 +62,7 @@ namespace BLL.GalnoVia
         protected override List<TabelaPrecoWebViewModel> getWeb() => provider.list(GalnoViaBLL.DateRangeToSync);
 
         protected override List<TabelaPreco> listRegistrosForUpload() =>
-            TabelaPrecoSyncBLL.listRegistrosToSync(GalnoViaBLL.DateRangeToSync, GalnoViaBLL.Take, GalnoViaBLL.Skip, forWeb: true, fromSearch: false);
+            TabelaPrecoSyncBLL.listRegistrosToSync(GalnoViaBLL.DateRangeToSync, GalnoViaBLL.Take, GalnoViaBLL.Skip, apenasAlteracaoLocal: true, incluirCalculados: false);
 
         protected override List<TabelaPreco> listRegistrosLocal(List<TabelaPrecoWebViewModel> registrosWeb) => 
             TabelaPrecoBLL.listTabelaPrecoByIdes(registrosWeb.Select(i => i.Ide));

@@ -26,7 +26,7 @@ namespace BLL.GalnoVia
         internal TamanhoSyncWebBLL()
             : base(TabelaSyncGalnoVia.Tamanho)
         {
-            provider = new TamanhoProvider(BridgeConfigGalnoVia.HostGalnoVia, BridgeConfigGalnoVia.PublicTokenGalnoVia);
+            provider = new TamanhoProvider(Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
         }
 
         /// <summary>
@@ -42,7 +42,7 @@ namespace BLL.GalnoVia
             => registrosWeb.Where(i => (registrosLocal.FirstOrDefault(j => j.Codigo.Equals(i.Codigo))?.DataAlteracao ?? Tool.getDefaultDateTime()) < i.DataAlteracao);
 
         protected override int getCountRegistrosToSync(DateRangeVr periodo)
-            => TamanhoSyncBLL.getCountRegistrosToSync(periodo, SaveWeb: true);
+            => TamanhoSyncBLL.getCountRegistrosToSync(periodo, apenasAlteracaoLocal: true);
 
         protected override Tamanho getRegistroForSave(List<Tamanho> registrosLocal, TamanhoWebViewModel registroResponse)
             => registrosLocal.FirstOrDefault(i => i.Codigo.Equals(registroResponse.Codigo));
@@ -51,7 +51,7 @@ namespace BLL.GalnoVia
             => provider.list(GalnoViaBLL.DateRangeToSync);
 
         protected override List<Tamanho> listRegistrosForUpload()
-            => TamanhoSyncBLL.listRegistrosToSync(GalnoViaBLL.DateRangeToSync, GalnoViaBLL.Take, GalnoViaBLL.Skip, SaveWeb: true);
+            => TamanhoSyncBLL.listRegistrosToSync(GalnoViaBLL.DateRangeToSync, GalnoViaBLL.Take, GalnoViaBLL.Skip, apenasAlteracaoLocal: true);
 
         protected override List<Tamanho> listRegistrosLocal(List<TamanhoWebViewModel> registrosWeb)
             => TamanhoBLL.listByCodigos(registrosWeb.Select(i => i.Codigo).ToList());

@@ -16,6 +16,7 @@ using Util.Collections;
 using Util.CustomClasses;
 using Util.Extensions;
 using Util.Exceptions;
+using Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators;
 
 namespace BLL.GalnoVia
 {
@@ -28,9 +29,9 @@ namespace BLL.GalnoVia
         TransferenciaProdutoProvider provider;
 
         internal TransferenciaProdutoSyncWebBLL() : 
-            base(GalnoViaEnumerators.TabelaSyncGalnoVia.TRANSFERENCIA_PRODUTO) 
+            base(TabelaSyncGalnoVia.TransferenciaProduto) 
         {
-            this.provider = new TransferenciaProdutoProvider(BridgeConfigGalnoVia.HostGalnoVia, BridgeConfigGalnoVia.PublicTokenGalnoVia);
+            this.provider = new TransferenciaProdutoProvider(Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
         }
 
         protected override void downloadUploadSync()
@@ -47,7 +48,7 @@ namespace BLL.GalnoVia
             registrosWeb.Where(i => (registrosLocal.FirstOrDefault(j => j.Ide.Equals(i.Ide))?.Data_Alteracao ?? Tool.getDefaultDateTime()) < i.DataAlteracao);
 
         protected override int getCountRegistrosToSync(DateRangeVr periodo) => 
-            TransferenciaProdutoSyncBLL.getCountRegistrosToSync(periodo, forWeb: true);
+            TransferenciaProdutoSyncBLL.getCountRegistrosToSync(periodo, apenasAlteracaoLocal: true);
 
         /// <summary>
         /// Unlike the other tables, a transfer missing locally gets a new instance instead of null.
@@ -70,7 +71,7 @@ namespace BLL.GalnoVia
         protected override List<TransferenciaProdutoWebViewModel> getWeb() => provider.list(GalnoViaBLL.DateRangeToSync);
 
         protected override List<Transferencia_Produto> listRegistrosForUpload() =>
-            TransferenciaProdutoSyncBLL.listRegistrosToSync(GalnoViaBLL.DateRangeToSync, GalnoViaBLL.Take, GalnoViaBLL.Skip, forWeb: true);
+            TransferenciaProdutoSyncBLL.listRegistrosToSync(GalnoViaBLL.DateRangeToSync, GalnoViaBLL.Take, GalnoViaBLL.Skip, apenasAlteracaoLocal: true);
 
         protected override List<Transferencia_Produto> listRegistrosLocal(List<TransferenciaProdutoWebViewModel> registrosWeb) =>
             Transferencia_ProdutoBLL.listTransferenciaProdutoByIdes(registrosWeb.Select(i => i.Ide).ToList());

@@ -26,7 +26,7 @@ namespace BLL.GalnoVia
         internal TransferenciaSyncWebBLL()
             : base(TabelaSyncGalnoVia.Transferencia)
         {
-            provider = new TransferenciaProvider(BridgeConfigGalnoVia.HostGalnoVia, BridgeConfigGalnoVia.PublicTokenGalnoVia);
+            provider = new TransferenciaProvider(Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
         }
 
         protected override void downloadUploadSync()
@@ -41,7 +41,7 @@ namespace BLL.GalnoVia
             => registrosWeb.Where(i => (registrosLocal.FirstOrDefault(j => j.Ide.Equals(i.Ide))?.Data_Alteracao ?? Tool.getDefaultDateTime()) < i.DataAlteracao);
 
         protected override int getCountRegistrosToSync(DateRangeVr periodo)
-            => TransferenciaSyncBLL.getCountRegistrosToSync(periodo, SaveWeb: true);
+            => TransferenciaSyncBLL.getCountRegistrosToSync(periodo, apenasAlteracaoLocal: true);
 
         protected override Transferencia getRegistroForSave(List<Transferencia> registrosLocal, TransferenciaWebViewModel registroResponse)
             => registrosLocal.FirstOrDefault(i => i.Ide.Equals(registroResponse.Ide));
@@ -50,7 +50,7 @@ namespace BLL.GalnoVia
             => provider.list(GalnoViaBLL.DateRangeToSync);
 
         protected override List<Transferencia> listRegistrosForUpload()
-            => TransferenciaSyncBLL.listRegistrosToSync(GalnoViaBLL.DateRangeToSync, GalnoViaBLL.Take, GalnoViaBLL.Skip, SaveWeb: true);
+            => TransferenciaSyncBLL.listRegistrosToSync(GalnoViaBLL.DateRangeToSync, GalnoViaBLL.Take, GalnoViaBLL.Skip, apenasAlteracaoLocal: true);
 
         protected override List<Transferencia> listRegistrosLocal(List<TransferenciaWebViewModel> registrosWeb)
             => TransferenciaBLL.listTransferenciaByIdes(registrosWeb.Select(i => i.Ide).ToList());

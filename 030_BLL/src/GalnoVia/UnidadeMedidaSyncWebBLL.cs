@@ -26,7 +26,7 @@ namespace BLL.GalnoVia
         internal UnidadeMedidaSyncWebBLL()
             : base(TabelaSyncGalnoVia.UnidadeMedida)
         {
-            provider = new UnidadeMedidaProvider(BridgeConfigGalnoVia.HostGalnoVia, BridgeConfigGalnoVia.PublicTokenGalnoVia);
+            provider = new UnidadeMedidaProvider(Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
         }
 
         protected override void downloadUploadSync()
@@ -42,7 +42,7 @@ namespace BLL.GalnoVia
             => registrosWeb.Where(i => (registrosLocal.FirstOrDefault(j => j.Ide.Equals(i.Ide))?.DataAlteracao ?? Tool.getDefaultDateTime()) < i.DataAlteracao);
 
         protected override int getCountRegistrosToSync(DateRangeVr periodo)
-            => UnidadeMedidaSyncBLL.getCountRegistrosToSync(periodo, SaveWeb: true);
+            => UnidadeMedidaSyncBLL.getCountRegistrosToSync(periodo, apenasAlteracaoLocal: true);
 
         protected override UnidadeMedida getRegistroForSave(List<UnidadeMedida> registrosLocal, UnidadeMedidaWebViewModel registroResponse)
             => registrosLocal.FirstOrDefault(i => i.Ide.Equals(registroResponse.Ide));
@@ -51,7 +51,7 @@ namespace BLL.GalnoVia
             => provider.list(GalnoViaBLL.DateRangeToSync);
 
         protected override List<UnidadeMedida> listRegistrosForUpload()
-            => UnidadeMedidaSyncBLL.listRegistrosToSync(GalnoViaBLL.DateRangeToSync, take: GalnoViaBLL.Take, skip: GalnoViaBLL.Skip, SaveWeb: true);
+            => UnidadeMedidaSyncBLL.listRegistrosToSync(GalnoViaBLL.DateRangeToSync, take: GalnoViaBLL.Take, skip: GalnoViaBLL.Skip, apenasAlteracaoLocal: true);
 
         protected override List<UnidadeMedida> listRegistrosLocal(List<UnidadeMedidaWebViewModel> registrosWeb)
             => UnidadeMedidaBLL.listByIde(registrosWeb.Select(i => i.Ide));

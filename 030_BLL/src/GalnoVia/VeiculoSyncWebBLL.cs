@@ -27,7 +27,7 @@ namespace BLL.GalnoVia
         internal VeiculoSyncWebBLL()
             : base(TabelaSyncGalnoVia.Veiculo)
         {
-            provider = new VeiculoProvider(BridgeConfigGalnoVia.HostGalnoVia, BridgeConfigGalnoVia.PublicTokenGalnoVia);
+            provider = new VeiculoProvider(Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia);
         }
 
         protected override void downloadUploadSync()
@@ -42,7 +42,7 @@ namespace BLL.GalnoVia
             => registrosWeb.Where(i => (registrosLocal.FirstOrDefault(j => j.Ide.Equals(i.Ide))?.Data_Alteracao ?? Tool.getDefaultDateTime()) < i.DataAlteracao);
 
         protected override int getCountRegistrosToSync(DateRangeVr periodo)
-            => VeiculoSyncBLL.getCountRegistrosToSync(periodo, SaveWeb: true);
+            => VeiculoSyncBLL.getCountRegistrosToSync(periodo, apenasAlteracaoLocal: true);
 
         protected override Veiculo getRegistroForSave(List<Veiculo> registrosLocal, VeiculoWebViewModel registrosResponse)
             => registrosLocal.FirstOrDefault(i => i.Ide.Equals(registrosResponse.Ide));
@@ -51,7 +51,7 @@ namespace BLL.GalnoVia
             => provider.list(GalnoViaBLL.DateRangeToSync);
 
         protected override List<Veiculo> listRegistrosForUpload()
-            => VeiculoSyncBLL.listRegistrosToSync(GalnoViaBLL.DateRangeToSync, GalnoViaBLL.Take, GalnoViaBLL.Skip, SaveWeb: true);
+            => VeiculoSyncBLL.listRegistrosToSync(GalnoViaBLL.DateRangeToSync, GalnoViaBLL.Take, GalnoViaBLL.Skip, apenasAlteracaoLocal: true);
 
         protected override List<Veiculo> listRegistrosLocal(List<VeiculoWebViewModel> registrosWeb)
             => VeiculoBLL.listVeiculoByIde(registrosWeb.Select(i => i.Ide).ToList());

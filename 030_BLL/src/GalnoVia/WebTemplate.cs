@@ -43,7 +43,7 @@ namespace BLL.GalnoVia
         {
             try
             {
-                if (!BridgeConfigGalnoVia.isNotAllowSync(TabelaCydaro))
+                if (!Login.get.Bridge.BridgeConfigGalnoVia.isNotAllowSync(TabelaCydaro))
                 {
                     GalnoViaBLL.logHistory += String.Format("{0}> --- Início    Sync {1}{2}", GalnoViaBLL.step, TabelaCydaro.toStringDescription(), Environment.NewLine);
                     GalnoViaBLL.progress.Report(10);
@@ -169,7 +169,7 @@ namespace BLL.GalnoVia
                             GalnoViaBLL.Skip += GalnoViaBLL.Take;
                         }
 
-                        retornoPostUpdateFieldWeb = new ProviderUpdateTable(BridgeConfigGalnoVia.HostGalnoVia, BridgeConfigGalnoVia.PublicTokenGalnoVia).postUpdateTableGeneric(listRegistrosForUploadInputModel);
+                        retornoPostUpdateFieldWeb = new ProviderUpdateTable(Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia).postUpdateTableGeneric(listRegistrosForUploadInputModel);
                         if (retornoPostUpdateFieldWeb.Error == true)                        
                             throw new ExceptionFP("Falha ao tentar cadastrar campo " + fieldTableToSync.FieldLocal + " - " + this.TabelaCydaro.toStringDescription() + " na Web: " + retornoPostUpdateFieldWeb.Message);
                         
@@ -199,7 +199,7 @@ namespace BLL.GalnoVia
                 // The pending entry on the web is removed after all batches succeed, or at once
                 // when there are no local records to send.
                 if (retornoPostUpdateFieldWeb.Error != true || IteracoesTake.isZero())                
-                    retornoRemoveUpdateFieldWeb = new ProviderUpdateTable(BridgeConfigGalnoVia.HostGalnoVia, BridgeConfigGalnoVia.PublicTokenGalnoVia).removeUpdateTableGeneric(
+                    retornoRemoveUpdateFieldWeb = new ProviderUpdateTable(Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia, Login.get.Bridge.BridgeConfigGalnoVia.PublicTokenGalnoVia).removeUpdateTableGeneric(
                                                         new UpdateTableWebInputModel().createRequestForRemoveTableUpdate(listRegistrosForUploadInputModel));
 
                 // A failed removal throws out of the method and leaves the remaining pending

@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data.SqlClient;
+using Util.Extensions;
 
 namespace BLL.Mercos {
     /// <summary>

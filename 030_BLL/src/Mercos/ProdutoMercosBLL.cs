@@ -14,6 +14,7 @@ using ApiMercos.Requests;
 using ApiMercos.Responses;
 using Util.Extensions;
 using System.Threading;
+using DALCore.Databases.SqlRecords;
 
 namespace BLL.Mercos
 {

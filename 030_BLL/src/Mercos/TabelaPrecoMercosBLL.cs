@@ -13,6 +13,7 @@ using System.Data.SqlClient;
 using System.Threading;
 using Util.Exceptions;
 using Util.Extensions;
+using DALCore.Databases.SqlRecords;
 
 namespace BLL.Mercos
 {

@@ -4,6 +4,7 @@ using ApiMercos.Requests;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using Util.Extensions;
 
 namespace BLL.Mercos {
     /// <summary>

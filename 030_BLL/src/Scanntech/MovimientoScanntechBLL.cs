@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Entity;
 using Entity.Enumerators;
+using MovimentoEnumerators = Entity.Enumerators.MovimentoEnumerators;
 using Util.Exceptions;
 using Util.Enumerators;
 using System;

@@ -136,7 +136,7 @@ namespace BLL.Sync
 
             // Each installment adds one clause, joined by OR. A stored row matches when it has a
             // different Ide but the same card administrator, branch, ParcelaDe and ParcelaAte, and
-            // is not Syncronized. SQL evaluates AND before OR, so each item's conditions stay
+            // is not deleted (Apagado). SQL evaluates AND before OR, so each item's conditions stay
             // grouped.
             foreach (var parcela in listParcelas)
             {
@@ -163,7 +163,7 @@ namespace BLL.Sync
                 // item with the range 1 to 3, only a stored 1 to 3 matches, not 2 to 4.
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.ParcelaDe, null, $"admCartaoParcela{count}"), System.Data.SqlDbType.Int, parcela.ParcelaRange.StartInt));
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.ParcelaAte, null, $"admCartaoParcela{count}"), System.Data.SqlDbType.Int, parcela.ParcelaRange.EndInt));
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status, null, $"admCartaoParcela{count}"), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Syncronized.toInt()));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status, null, $"admCartaoParcela{count}"), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt()));
             }
 
             // Returns every conflicting stored row. The list is empty when none match.

@@ -94,7 +94,7 @@ namespace BLL.Sync
 
         /// <summary>
         /// Returns stored administrators whose Codigo matches an input record under a different
-        /// Ide, excluding rows in the NaoSincronizado status.
+        /// Ide, excluding deleted (Apagado) rows.
         /// </summary>
         public static List<AdministradoraCartao> existListCodigoDuplicadoForWeb(List<AdministradoraCartao> obj)
         {
@@ -128,7 +128,7 @@ namespace BLL.Sync
                 // record's values bind only to its own group.
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide, null, $"administradoraCartao{aux}"), SqlDbType.UniqueIdentifier, administradoraCartao.Ide));
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo, null, $"administradoraCartao{aux}"), SqlDbType.Int, administradoraCartao.Codigo));
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status, null, $"administradoraCartao{aux}"), SqlDbType.Int, Registro.Status.NaoSincronizado.toInt()));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status, null, $"administradoraCartao{aux}"), SqlDbType.Int, Registro.Status.Apagado.toInt()));
             }
 
             return db.list();

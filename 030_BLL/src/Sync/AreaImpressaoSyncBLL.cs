@@ -123,7 +123,7 @@ namespace BLL.Sync
                 // above, or the query fails to bind.
                 db.param.Add(SqlDbParameter.create(SqlFilter.get<Int32>(() => db.tbl.Ide, null, $"areaImpressao{i}"), SqlDbType.UniqueIdentifier, item.Ide));
                 db.param.Add(SqlDbParameter.create(SqlFilter.get<Int32>(() => db.tbl.Codigo, null, $"areaImpressao{i}"), SqlDbType.Int, item.Codigo));
-                db.param.Add(SqlDbParameter.create(SqlFilter.get<Int32>(() => db.tbl.Status, null, $"areaImpressao{i}"), SqlDbType.Int, Status.Transporte.toInt()));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get<Int32>(() => db.tbl.Status, null, $"areaImpressao{i}"), SqlDbType.Int, Status.Apagado.toInt()));
             }
 
             // Returns every row found for all items together, with no paging; an empty input

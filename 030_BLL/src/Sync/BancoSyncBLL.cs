@@ -24,15 +24,15 @@ namespace BLL.Sync
             db.where = $"{SqlFilter.between(() => db.tbl.DataAlteracao, null, "IN", "FN")}"?? "";
             db.param = new List<System.Data.SqlClient.SqlParameter>()
             {
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, prefixo: "IN"), System.Data.SqlDbType.DateTime, dataAlteracaoRange.StartDate),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, prefixo: "FN"), System.Data.SqlDbType.DateTime, dataAlteracaoRange.EndDate)
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, aliasParameter: "IN"), System.Data.SqlDbType.DateTime, dataAlteracaoRange.StartDate),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, aliasParameter: "FN"), System.Data.SqlDbType.DateTime, dataAlteracaoRange.EndDate)
             };
 
             if (apenasAlteracaoLocal)
             {
                 // Narrows the page to records not yet marked as saved on the web, so each call
                 // sees only pending changes.
-                db.where += $" AND {SqlFilter.equal(() => db.tbl.SaveWeb, defaultValue: false)}";
+                db.where += $" AND {SqlFilter.equal(() => db.tbl.SaveWeb)}";
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.SaveWeb), System.Data.SqlDbType.Bit, false));
             }
 
@@ -53,13 +53,13 @@ namespace BLL.Sync
             db.where = $"({SqlFilter.between(() => db.tbl.DataAlteracao, null, "IN", "FN")})"?? "";
             db.param = new List<System.Data.SqlClient.SqlParameter>()
             {
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, prefixo: "IN"), System.Data.SqlDbType.DateTime, dataAlteracaoRange.StartDate),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, prefixo: "FN"), System.Data.SqlDbType.DateTime, dataAlteracaoRange.EndDate)
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, aliasParameter: "IN"), System.Data.SqlDbType.DateTime, dataAlteracaoRange.StartDate),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, aliasParameter: "FN"), System.Data.SqlDbType.DateTime, dataAlteracaoRange.EndDate)
             };
 
             if (apenasAlteracaoLocal)
             {
-                db.where += $" AND {SqlFilter.equal(() => db.tbl.SaveWeb, defaultValue: false)}";
+                db.where += $" AND {SqlFilter.equal(() => db.tbl.SaveWeb)}";
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.SaveWeb), System.Data.SqlDbType.Bit, false));
             }
 
@@ -89,13 +89,13 @@ namespace BLL.Sync
                     db.where += " OR ";
                 i++;
                 // Each record adds one group: another Ide, the same Codigo and a Status other than
-                // NotConfig. The suffix "banco1", "banco2"… keeps parameter names unique per
+                // Apagado (deleted). The suffix "banco1", "banco2"… keeps parameter names unique per
                 // group.
                 db.where += 
                    $"{SqlFilter.notEqual(() => db.tbl.Ide, null, $"banco{i}")} AND {SqlFilter.equal(() => db.tbl.Codigo, null, $"banco{i}")} AND {SqlFilter.notEqual(() => db.tbl.Status, null, $"banco{i}")}";
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide, null, $"banco{i}"), System.Data.SqlDbType.UniqueIdentifier, banco.Ide));
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo, null, $"banco{i}"), System.Data.SqlDbType.Int, banco.Codigo));
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status, null, $"banco{i}"), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.NotConfig.toInt()));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status, null, $"banco{i}"), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt()));
             }
 
             return db.list();

@@ -171,7 +171,7 @@ namespace BLL.Sync
             int count = 0;
 
             // This is the same clause pattern as above. It also excludes rows whose Status equals
-            // Syncronized, and it returns those rows instead of a bool.
+            // Apagado (deleted), and it returns those rows instead of a bool.
             foreach (var bandeiraCartao in listBandeiraCartao)
             {
                 if (count.isGreaterThanZero())
@@ -188,7 +188,7 @@ namespace BLL.Sync
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide, null, $"bandeiraCartao{count}"), System.Data.SqlDbType.UniqueIdentifier, bandeiraCartao.Ide));
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo, null, $"bandeiraCartao{count}"), System.Data.SqlDbType.Int, bandeiraCartao.Codigo));
                 // The Status enum is bound as an int.
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status, null, $"bandeiraCartao{count}"), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Syncronized.toInt()));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status, null, $"bandeiraCartao{count}"), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt()));
             }
 
             return db.list();

@@ -24,14 +24,14 @@ namespace BLL.Sync
             db.where = $"{SqlFilter.between(() => db.tbl.Data_Alteracao, null, "IN", "FN")}"?? "";
             db.param = new List<System.Data.SqlClient.SqlParameter>()
             {
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data_Alteracao, prefixo: "IN"), System.Data.SqlDbType.DateTime, dataAlteracaoRange.StartDate),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data_Alteracao, prefixo: "FN"), System.Data.SqlDbType.DateTime, dataAlteracaoRange.EndDate)
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data_Alteracao, aliasParameter: "IN"), System.Data.SqlDbType.DateTime, dataAlteracaoRange.StartDate),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data_Alteracao, aliasParameter: "FN"), System.Data.SqlDbType.DateTime, dataAlteracaoRange.EndDate)
             };
 
             if (apenasAlteracaoLocal)
             {
                 // Restricts results to records whose SaveWeb flag is false, meaning not yet sent.
-                db.where += $" AND {SqlFilter.equal(() => db.tbl.SaveWeb, defaultValue: false)}";
+                db.where += $" AND {SqlFilter.equal(() => db.tbl.SaveWeb)}";
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.SaveWeb), System.Data.SqlDbType.Bit, false));
             }
 
@@ -51,13 +51,13 @@ namespace BLL.Sync
             db.where = $"({SqlFilter.between(() => db.tbl.Data_Alteracao, null, "IN", "FN")})"?? "";
             db.param = new List<System.Data.SqlClient.SqlParameter>()
             {
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data_Alteracao, prefixo: "IN"), System.Data.SqlDbType.DateTime, dataAlteracaoRange.StartDate),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data_Alteracao, prefixo: "FN"), System.Data.SqlDbType.DateTime, dataAlteracaoRange.EndDate)
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data_Alteracao, aliasParameter: "IN"), System.Data.SqlDbType.DateTime, dataAlteracaoRange.StartDate),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data_Alteracao, aliasParameter: "FN"), System.Data.SqlDbType.DateTime, dataAlteracaoRange.EndDate)
             };
 
             if (apenasAlteracaoLocal)
             {
-                db.where += $" AND {SqlFilter.equal(() => db.tbl.SaveWeb, defaultValue: false)}";
+                db.where += $" AND {SqlFilter.equal(() => db.tbl.SaveWeb)}";
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.SaveWeb), System.Data.SqlDbType.Bit, false));
             }
 
@@ -87,7 +87,7 @@ namespace BLL.Sync
                     db.where += " OR ";
                 i++;
                 // A match is another record (different Ide) with the same Codigo whose Status is
-                // not NotConfig. Suffixes "caixa1", "caixa2"… keep each group's parameters
+                // not Apagado (deleted). Suffixes "caixa1", "caixa2"… keep each group's parameters
                 // distinct.
                 db.where +=
                    $"{SqlFilter.notEqual(() => db.tbl.Ide, null, $"caixa{i}")} AND " +
@@ -95,7 +95,7 @@ namespace BLL.Sync
                    $"{SqlFilter.notEqual(() => db.tbl.Status, null, $"caixa{i}")}";
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide, null, $"caixa{i}"), System.Data.SqlDbType.UniqueIdentifier, caixa.Ide));
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo, null, $"caixa{i}"), System.Data.SqlDbType.Int, caixa.Codigo));
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status, null, $"caixa{i}"), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.NotConfig.toInt()));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status, null, $"caixa{i}"), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt()));
             }
 
             return db.list();

@@ -23,15 +23,15 @@ namespace BLL.Sync
             db.where = $"{SqlFilter.between(() => db.tbl.Data_Alteracao, null, "IN", "FN")}" ?? "";
             db.param = new List<System.Data.SqlClient.SqlParameter>()
             {
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data_Alteracao, prefixo: "IN"), System.Data.SqlDbType.DateTime, dataAlteracaoRange.StartDate),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data_Alteracao, prefixo: "FN"), System.Data.SqlDbType.DateTime, dataAlteracaoRange.EndDate)
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data_Alteracao, aliasParameter: "IN"), System.Data.SqlDbType.DateTime, dataAlteracaoRange.StartDate),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data_Alteracao, aliasParameter: "FN"), System.Data.SqlDbType.DateTime, dataAlteracaoRange.EndDate)
             };
 
             if (apenasAlteracaoLocal)
             {
                 // Keeps only records whose SaveWeb flag is false, so already-sent rows are
                 // skipped.
-                db.where += $" AND {SqlFilter.equal(() => db.tbl.SaveWeb, defaultValue: false)}";
+                db.where += $" AND {SqlFilter.equal(() => db.tbl.SaveWeb)}";
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.SaveWeb), System.Data.SqlDbType.Bit, false));
             }
 
@@ -51,13 +51,13 @@ namespace BLL.Sync
             db.where = $"({SqlFilter.between(() => db.tbl.Data_Alteracao, null, "IN", "FN")})" ?? "";
             db.param = new List<System.Data.SqlClient.SqlParameter>()
             {
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data_Alteracao, prefixo: "IN"), System.Data.SqlDbType.DateTime, dataAlteracaoRange.StartDate),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data_Alteracao, prefixo: "FN"), System.Data.SqlDbType.DateTime, dataAlteracaoRange.EndDate)
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data_Alteracao, aliasParameter: "IN"), System.Data.SqlDbType.DateTime, dataAlteracaoRange.StartDate),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data_Alteracao, aliasParameter: "FN"), System.Data.SqlDbType.DateTime, dataAlteracaoRange.EndDate)
             };
 
             if (apenasAlteracaoLocal)
             {
-                db.where += $" AND {SqlFilter.equal(() => db.tbl.SaveWeb, defaultValue: false)}";
+                db.where += $" AND {SqlFilter.equal(() => db.tbl.SaveWeb)}";
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.SaveWeb), System.Data.SqlDbType.Bit, false));
             }
 

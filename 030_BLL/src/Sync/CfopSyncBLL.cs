@@ -28,7 +28,7 @@ namespace BLL.Sync
             var db = new CfopDAL();
             // The suffixes "IN" and "FN" must match the parameter names created below, or the
             // range values are not bound.
-            db.where = SqlFilter.between(() => db.tbl.DataAlteracao, paramNameStart: "IN", paramNameEnd: "FN") ?? "";
+            db.where = SqlFilter.between(() => db.tbl.DataAlteracao, aliasForDataIN: "IN", aliasForDataFN: "FN") ?? "";
             db.param = new List<SqlParameter>()
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, "IN"), SqlDbType.DateTime, dataAlteracaoRange.StartDate),
@@ -57,7 +57,7 @@ namespace BLL.Sync
         public static int getCountRegistrosToSync(DateRangeVr dataAlteracaoRange, bool apenasAlteracaoLocal = false)
         {
             var db = new CfopDAL();
-            db.where = "(" + SqlFilter.between(() => db.tbl.DataAlteracao, paramNameStart: "IN", paramNameEnd: "FN") + ")";
+            db.where = "(" + SqlFilter.between(() => db.tbl.DataAlteracao, aliasForDataIN: "IN", aliasForDataFN: "FN") + ")";
             db.param = new List<SqlParameter>()
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, "IN"), SqlDbType.DateTime, dataAlteracaoRange.StartDate),

@@ -28,7 +28,7 @@ namespace BLL.Sync
             var db = new CidadesDAL();
             // The suffixes "IN" and "FN" must match the parameter names created below, or the
             // range values are not bound.
-            db.where = SqlFilter.between(() => db.tbl.Data_Alteracao, paramNameStart: "IN", paramNameEnd: "FN") ?? "";
+            db.where = SqlFilter.between(() => db.tbl.Data_Alteracao, aliasForDataIN: "IN", aliasForDataFN: "FN") ?? "";
             db.param = new List<SqlParameter>()
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data_Alteracao, "IN"), SqlDbType.DateTime, dataAlteracaoRange.StartDate),
@@ -57,7 +57,7 @@ namespace BLL.Sync
         public static int getCountRegistrosToSync(DateRangeVr dataAlteracaoRange, bool apenasAlteracaoLocal = false)
         {
             var db = new CidadesDAL();
-            db.where = "(" + SqlFilter.between(() => db.tbl.Data_Alteracao, paramNameStart: "IN", paramNameEnd: "FN") + ")";
+            db.where = "(" + SqlFilter.between(() => db.tbl.Data_Alteracao, aliasForDataIN: "IN", aliasForDataFN: "FN") + ")";
             db.param = new List<SqlParameter>()
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data_Alteracao, "IN"), SqlDbType.DateTime, dataAlteracaoRange.StartDate),

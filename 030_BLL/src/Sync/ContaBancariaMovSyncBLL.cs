@@ -7,7 +7,6 @@ using System.Linq.Expressions;
 using System;
 
 using Util.Collections;
-using CC = Entity.ContaBancariaMovColunas;
 using ApiGalnoVia.Model;
 using System.Data;
 using System.Collections.Generic;

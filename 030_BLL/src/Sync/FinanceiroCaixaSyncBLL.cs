@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using Util.Collections;
 using Util.CustomClasses;
+using Entity;
 
 namespace BLL.Sync
 {
@@ -33,7 +34,7 @@ namespace BLL.Sync
             {
                 SqlDbParameter.create(SqlFilter.@get(() => db.tbl.Data_Alteracao, "IN", null), System.Data.SqlDbType.DateTime, dataAlteracaoRange.StartDate),
                 SqlDbParameter.create(SqlFilter.@get(() => db.tbl.Data_Alteracao, "FN", null), System.Data.SqlDbType.DateTime, dataAlteracaoRange.EndDate),
-                SqlDbParameter.create(SqlFilter.@get(() => db.tbl.MovimentoDR.TokenBridge, null, null), System.Data.SqlDbType.UniqueIdentifier, BridgeConfigGalnoVia.PrivateTokenBridgeGalnoVia),
+                SqlDbParameter.create(SqlFilter.@get(() => db.tbl.MovimentoDR.TokenBridge, null, null), System.Data.SqlDbType.UniqueIdentifier, Login.get.Bridge.BridgeConfigGalnoVia.PrivateTokenBridgeGalnoVia),
             };
             // Narrows to rows not yet saved to the web.
             if (apenasAlteracaoLocal)
@@ -63,7 +64,7 @@ namespace BLL.Sync
             {
                 SqlDbParameter.create(SqlFilter.@get(() => db.tbl.Data_Alteracao, "IN", null), System.Data.SqlDbType.DateTime, dataAlteracaoRange.StartDate),
                 SqlDbParameter.create(SqlFilter.@get(() => db.tbl.Data_Alteracao, "FN", null), System.Data.SqlDbType.DateTime, dataAlteracaoRange.EndDate),
-                SqlDbParameter.create(SqlFilter.@get(() => db.tbl.MovimentoDR.TokenBridge, null, null), System.Data.SqlDbType.UniqueIdentifier, BridgeConfigGalnoVia.PrivateTokenBridgeGalnoVia),
+                SqlDbParameter.create(SqlFilter.@get(() => db.tbl.MovimentoDR.TokenBridge, null, null), System.Data.SqlDbType.UniqueIdentifier, Login.get.Bridge.BridgeConfigGalnoVia.PrivateTokenBridgeGalnoVia),
             };
             if (apenasAlteracaoLocal)
             {

@@ -87,13 +87,13 @@ namespace BLL.Sync {
 
                 count += 1;
 
-                db.where += $@"{SqlFilter.notEqual<int>(() => db.tbl.Ide, after: string.Format("financeiroContaContrato{0}", count))} AND
-                               {SqlFilter.equal<int>(() => db.tbl.Sequencia, after: string.Format("financeiroContaContrato{0}", count))} AND
-                               {SqlFilter.notEqual<int>(() => db.tbl.Status, after: string.Format("financeiroContaContrato{0}", count))}";
+                db.where += $@"{SqlFilter.notEqual<int>(() => db.tbl.Ide, aliasParameter: string.Format("financeiroContaContrato{0}", count))} AND
+                               {SqlFilter.equal<int>(() => db.tbl.Sequencia, aliasParameter: string.Format("financeiroContaContrato{0}", count))} AND
+                               {SqlFilter.notEqual<int>(() => db.tbl.Status, aliasParameter: string.Format("financeiroContaContrato{0}", count))}";
 
-                db.param.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.Ide, after: string.Format("financeiroContaContrato{0}", count)), System.Data.SqlDbType.UniqueIdentifier, objSync.Ide));
-                db.param.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.Sequencia, after: string.Format("financeiroContaContrato{0}", count)), System.Data.SqlDbType.Int, objSync.Sequencia));
-                db.param.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.Status, after: string.Format("financeiroContaContrato{0}", count)), System.Data.SqlDbType.Int, Enumerators.Registro.Status.deletado.toInt()));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.Ide, aliasParameter: string.Format("financeiroContaContrato{0}", count)), System.Data.SqlDbType.UniqueIdentifier, objSync.Ide));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.Sequencia, aliasParameter: string.Format("financeiroContaContrato{0}", count)), System.Data.SqlDbType.Int, objSync.Sequencia));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.Status, aliasParameter: string.Format("financeiroContaContrato{0}", count)), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Deletado.toInt()));
             }
 
             return db.list();

@@ -37,8 +37,8 @@ namespace BLL.Sync
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data_Alteracao, SqlFilter.SUFIXO.IN), SqlDbType.DateTime, dataAlteracaoRange.StartDate),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data_Alteracao, SqlFilter.SUFIXO.FN), SqlDbType.DateTime, dataAlteracaoRange.EndDate),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.TokenBridge), SqlDbType.UniqueIdentifier, BridgeConfigGalnoVia.PrivateTokenBridgeGalnoVia),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.TokenBridge), SqlDbType.UniqueIdentifier, BridgeConfigGalnoVia.PrivateTokenBridgeGalnoVia)
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.TokenBridge), SqlDbType.UniqueIdentifier, Login.get.Bridge.BridgeConfigGalnoVia.PrivateTokenBridgeGalnoVia),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.TokenBridge), SqlDbType.UniqueIdentifier, Login.get.Bridge.BridgeConfigGalnoVia.PrivateTokenBridgeGalnoVia)
             };
             
             // Restricts to rows whose SaveWeb flag is false, i.e. changes not yet saved to the
@@ -58,8 +58,8 @@ namespace BLL.Sync
             // The join and web column set need the join-aware pagination call with the web index
             // builder and filler.
             return db.listJoinOrderByPagination(
-                fillIndexDataReader: db.tbl.buildIndexForWeb,
-                fillCollection: db.tbl.fillForWeb
+                buildIndex: db.tbl.buildIndexForWeb,
+                fill: db.tbl.fillForWeb
             );
         }
 
@@ -83,8 +83,8 @@ namespace BLL.Sync
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data_Alteracao, SqlFilter.SUFIXO.IN), SqlDbType.DateTime, dataAlteracaoRange.StartDate),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data_Alteracao, SqlFilter.SUFIXO.FN), SqlDbType.DateTime, dataAlteracaoRange.EndDate),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.TokenBridge), SqlDbType.UniqueIdentifier, BridgeConfigGalnoVia.PrivateTokenBridgeGalnoVia),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.TokenBridge), SqlDbType.UniqueIdentifier, BridgeConfigGalnoVia.PrivateTokenBridgeGalnoVia)
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.TokenBridge), SqlDbType.UniqueIdentifier, Login.get.Bridge.BridgeConfigGalnoVia.PrivateTokenBridgeGalnoVia),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.TokenBridge), SqlDbType.UniqueIdentifier, Login.get.Bridge.BridgeConfigGalnoVia.PrivateTokenBridgeGalnoVia)
             };
 
             if (apenasAlteracaoLocal)

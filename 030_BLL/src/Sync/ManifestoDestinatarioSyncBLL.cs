@@ -101,7 +101,7 @@ namespace BLL.Sync
                     db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.ChaveAcesso, null, $"manifestoDestinatario{count}"), System.Data.SqlDbType.VarChar, manifestoDestinatario.ChaveAcesso));
                     // Rows with the deleted status are excluded, so a deleted row's access key
                     // does not count as a duplicate.
-                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status, null, $"manifestoDestinatario{count}"), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Delected.toInt()));
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status, null, $"manifestoDestinatario{count}"), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt()));
                 }
                 lista = db.list();
             }

@@ -85,7 +85,7 @@ namespace BLL.Sync
                               {SqlFilter.notEqual(() => db.tbl.Status, null, $"marca{count}")}";
                     db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide, null, $"marca{count}"), System.Data.SqlDbType.UniqueIdentifier, marca.Ide));
                     db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo, null, $"marca{count}"), System.Data.SqlDbType.Int, marca.Codigo));
-                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status, null, $"marca{count}"), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Delected.toInt()));
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status, null, $"marca{count}"), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt()));
                 }
                 lista = db.list();
             }

@@ -40,7 +40,7 @@ namespace BLL.Sync
             {
                 SqlDbParameter.create(SqlFilter.get(()=>db.tbl.DataAlteracao, SqlFilter.TIPO_FILTRO_BETWEEN.INICIO), System.Data.SqlDbType.DateTime,dataAlteracaoRange.StartDate),
                 SqlDbParameter.create(SqlFilter.get(()=>db.tbl.DataAlteracao, SqlFilter.TIPO_FILTRO_BETWEEN.FINAL),System.Data.SqlDbType.DateTime,dataAlteracaoRange.EndDate),
-                SqlDbParameter.create(SqlFilter.get(()=>MovimentoDR.TokenBridge), System.Data.SqlDbType.UniqueIdentifier, BridgeConfigGalnoVia.PrivateTokenBridgeGalnoVia)
+                SqlDbParameter.create(SqlFilter.get(()=>MovimentoDR.TokenBridge), System.Data.SqlDbType.UniqueIdentifier, Login.get.Bridge.BridgeConfigGalnoVia.PrivateTokenBridgeGalnoVia)
             };
 
             if (apenasAlteracaoLocal)
@@ -77,7 +77,7 @@ namespace BLL.Sync
             {
                 SqlDbParameter.create(SqlFilter.get(()=>db.tbl.DataAlteracao, SqlFilter.TIPO_FILTRO_BETWEEN.INICIO), System.Data.SqlDbType.DateTime, dataAlteracaoRange.StartDate),
                 SqlDbParameter.create(SqlFilter.get(()=>db.tbl.DataAlteracao, SqlFilter.TIPO_FILTRO_BETWEEN.FINAL),System.Data.SqlDbType.DateTime,dataAlteracaoRange.EndDate),
-                SqlDbParameter.create(SqlFilter.get(()=>MovimentoDR.TokenBridge), System.Data.SqlDbType.UniqueIdentifier, BridgeConfigGalnoVia.PrivateTokenBridgeGalnoVia),
+                SqlDbParameter.create(SqlFilter.get(()=>MovimentoDR.TokenBridge), System.Data.SqlDbType.UniqueIdentifier, Login.get.Bridge.BridgeConfigGalnoVia.PrivateTokenBridgeGalnoVia),
             };
 
             if (apenasAlteracaoLocal)

@@ -30,7 +30,7 @@ namespace BLL.Sync
             {
                 SqlDbParameter.create(SqlFilter.get(()=>db.tbl.Data_Alteracao, SqlFilter.TIPO_FILTRO_BETWEEN.INICIO), System.Data.SqlDbType.DateTime,dataAlteracaoRange.StartDate),
                 SqlDbParameter.create(SqlFilter.get(()=>db.tbl.Data_Alteracao, SqlFilter.TIPO_FILTRO_BETWEEN.FINAL),System.Data.SqlDbType.DateTime,dataAlteracaoRange.EndDate),
-                SqlDbParameter.create(SqlFilter.get(()=>db.tbl.TokenBridge),System.Data.SqlDbType.UniqueIdentifier,BridgeConfigGalnoVia.PrivateTokenBridgeGalnoVia)
+                SqlDbParameter.create(SqlFilter.get(()=>db.tbl.TokenBridge),System.Data.SqlDbType.UniqueIdentifier,Login.get.Bridge.BridgeConfigGalnoVia.PrivateTokenBridgeGalnoVia)
             };
 
             if (apenasAlteracaoLocal)
@@ -65,7 +65,7 @@ namespace BLL.Sync
             {
                 SqlDbParameter.create(SqlFilter.get(()=>db.tbl.Data_Alteracao, SqlFilter.TIPO_FILTRO_BETWEEN.INICIO), System.Data.SqlDbType.DateTime, dataAlteracaoRange.StartDate),
                 SqlDbParameter.create(SqlFilter.get(()=>db.tbl.Data_Alteracao, SqlFilter.TIPO_FILTRO_BETWEEN.FINAL),System.Data.SqlDbType.DateTime,dataAlteracaoRange.EndDate),
-                SqlDbParameter.create(SqlFilter.get(()=>db.tbl.TokenBridge),System.Data.SqlDbType.UniqueIdentifier,BridgeConfigGalnoVia.PrivateTokenBridgeGalnoVia)
+                SqlDbParameter.create(SqlFilter.get(()=>db.tbl.TokenBridge),System.Data.SqlDbType.UniqueIdentifier,Login.get.Bridge.BridgeConfigGalnoVia.PrivateTokenBridgeGalnoVia)
             };
 
             if (apenasAlteracaoLocal)

@@ -41,8 +41,8 @@ namespace BLL.Sync
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data_Alteracao, SqlFilter.IN), SqlDbType.DateTime, dataAlteracaoRange.StartDate),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data_Alteracao, SqlFilter.FN), SqlDbType.DateTime, dataAlteracaoRange.EndDate),
-                SqlDbParameter.create(SqlFilter.get(() => MovimentoDR.TokenBridge), SqlDbType.UniqueIdentifier, BridgeConfigGalnoVia.PrivateTokenBridgeGalnoVia),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.TokenBridge), SqlDbType.UniqueIdentifier, BridgeConfigGalnoVia.PrivateTokenBridgeGalnoVia),
+                SqlDbParameter.create(SqlFilter.get(() => MovimentoDR.TokenBridge), SqlDbType.UniqueIdentifier, Login.get.Bridge.BridgeConfigGalnoVia.PrivateTokenBridgeGalnoVia),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.TokenBridge), SqlDbType.UniqueIdentifier, Login.get.Bridge.BridgeConfigGalnoVia.PrivateTokenBridgeGalnoVia),
             };
             // With apenasAlteracaoLocal set, only rows with SaveWeb = false are kept. The clause
             // is appended after the parenthesised OR, so it applies to every row.
@@ -79,8 +79,8 @@ namespace BLL.Sync
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data_Alteracao, SqlFilter.IN), SqlDbType.DateTime, dataAlteracaoRange.StartDate),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data_Alteracao, SqlFilter.FN), SqlDbType.DateTime, dataAlteracaoRange.EndDate),
-                SqlDbParameter.create(SqlFilter.get(() => MovimentoDR.TokenBridge), SqlDbType.UniqueIdentifier, BridgeConfigGalnoVia.PrivateTokenBridgeGalnoVia),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.TokenBridge), SqlDbType.UniqueIdentifier, BridgeConfigGalnoVia.PrivateTokenBridgeGalnoVia),
+                SqlDbParameter.create(SqlFilter.get(() => MovimentoDR.TokenBridge), SqlDbType.UniqueIdentifier, Login.get.Bridge.BridgeConfigGalnoVia.PrivateTokenBridgeGalnoVia),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.TokenBridge), SqlDbType.UniqueIdentifier, Login.get.Bridge.BridgeConfigGalnoVia.PrivateTokenBridgeGalnoVia),
             };
 
             if (apenasAlteracaoLocal)

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using Util.Collections;
 using Util.CustomClasses;
+using DALCore.Databases.SqlRecords;
 
 namespace BLL.Sync
 {
@@ -32,7 +33,7 @@ namespace BLL.Sync
             // come from the same column expressions used to build the filter.
             db.param.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.DataAlteracao, SqlFilter.OPERATOR.RANGE_INITIAL), System.Data.SqlDbType.DateTime, dataAlteracaoRange.StartDate));
             db.param.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.DataAlteracao, SqlFilter.OPERATOR.RANGE_FINAL), System.Data.SqlDbType.DateTime, dataAlteracaoRange.EndDate));
-            db.param.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.MovimentoDR.TokenBridge), System.Data.SqlDbType.UniqueIdentifier, BridgeConfigGalnoVia.PrivateTokenBridgeGalnoVia));
+            db.param.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.MovimentoDR.TokenBridge), System.Data.SqlDbType.UniqueIdentifier, Login.get.Bridge.BridgeConfigGalnoVia.PrivateTokenBridgeGalnoVia));
 
             if (apenasAlteracaoLocal)
             {
@@ -65,7 +66,7 @@ namespace BLL.Sync
             db.param = new List<SqlParameter>();
             db.param.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.DataAlteracao, SqlFilter.OPERATOR.RANGE_INITIAL), System.Data.SqlDbType.DateTime, dataAlteracaoRange.StartDate));
             db.param.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.DataAlteracao, SqlFilter.OPERATOR.RANGE_FINAL), System.Data.SqlDbType.DateTime, dataAlteracaoRange.EndDate));
-            db.param.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.MovimentoDR.TokenBridge), System.Data.SqlDbType.UniqueIdentifier, BridgeConfigGalnoVia.PrivateTokenBridgeGalnoVia));
+            db.param.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.MovimentoDR.TokenBridge), System.Data.SqlDbType.UniqueIdentifier, Login.get.Bridge.BridgeConfigGalnoVia.PrivateTokenBridgeGalnoVia));
 
             if (apenasAlteracaoLocal)
             {

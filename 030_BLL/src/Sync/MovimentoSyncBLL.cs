@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using Util.Collections;
 using Util.CustomClasses;
+using DALCore.Databases.SqlRecords;
 
 namespace BLL.Sync
 {
@@ -30,7 +31,7 @@ namespace BLL.Sync
             db.param.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.Data_Alteracao, SqlFilter.OPERATOR.RANGE_FINAL), System.Data.SqlDbType.DateTime, dataAlteracaoRange.EndDate));
             // The token is taken from the bridge configuration, not from the caller, so both list
             // and count always use the same store.
-            db.param.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.TokenBridge), System.Data.SqlDbType.UniqueIdentifier, BridgeConfigGalnoVia.PrivateTokenBridgeGalnoVia));
+            db.param.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.TokenBridge), System.Data.SqlDbType.UniqueIdentifier, Login.get.Bridge.BridgeConfigGalnoVia.PrivateTokenBridgeGalnoVia));
 
             if (apenasAlteracaoLocal)
             {
@@ -61,7 +62,7 @@ namespace BLL.Sync
             db.param = new List<SqlParameter>();
             db.param.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.Data_Alteracao, SqlFilter.OPERATOR.RANGE_INITIAL), System.Data.SqlDbType.DateTime, dataAlteracaoRange.StartDate));
             db.param.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.Data_Alteracao, SqlFilter.OPERATOR.RANGE_FINAL), System.Data.SqlDbType.DateTime, dataAlteracaoRange.EndDate));
-            db.param.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.TokenBridge), System.Data.SqlDbType.UniqueIdentifier, BridgeConfigGalnoVia.PrivateTokenBridgeGalnoVia));
+            db.param.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.TokenBridge), System.Data.SqlDbType.UniqueIdentifier, Login.get.Bridge.BridgeConfigGalnoVia.PrivateTokenBridgeGalnoVia));
 
             if (apenasAlteracaoLocal)
             {

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using Util.Collections;
 using Util.CustomClasses;
+using DALCore.Databases.SqlRecords;
 
 namespace BLL.Sync
 {

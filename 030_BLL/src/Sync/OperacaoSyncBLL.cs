@@ -94,15 +94,15 @@ namespace BLL.Sync
                 // Each record adds its own group of conditions, joined by OR. Suffixing the
                 // parameter names with the running count (operacao1, operacao2, ...) keeps the
                 // parameters of different records from colliding.
-                db.where += SqlFilter.notEqual(()=> db.tbl.Ide, paramName: $"operacao{count}") + @" AND 
-                               " + SqlFilter.equal(()=> db.tbl.Codigo, paramName: $"operacao{count}") + @" AND
-                               " + SqlFilter.notEqual(()=> db.tbl.Status, paramName: $"operacao{count}");
+                db.where += SqlFilter.notEqual(()=> db.tbl.Ide, aliasParameter: $"operacao{count}") + @" AND 
+                               " + SqlFilter.equal(()=> db.tbl.Codigo, aliasParameter: $"operacao{count}") + @" AND
+                               " + SqlFilter.notEqual(()=> db.tbl.Status, aliasParameter: $"operacao{count}");
 
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(()=> db.tbl.Ide, paramName: $"operacao{count}"), SqlDbType.UniqueIdentifier, operacao.Ide));
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(()=> db.tbl.Codigo, paramName: $"operacao{count}"), SqlDbType.Int, operacao.Codigo));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(()=> db.tbl.Ide, aliasParameter: $"operacao{count}"), SqlDbType.UniqueIdentifier, operacao.Ide));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(()=> db.tbl.Codigo, aliasParameter: $"operacao{count}"), SqlDbType.Int, operacao.Codigo));
                 // Status is compared with "not equal" to Inativo, so inactive records never count
                 // as clashes.
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(()=> db.tbl.Status, paramName: $"operacao{count}"), SqlDbType.Int, Registro.Status.Inativo.toInt()));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(()=> db.tbl.Status, aliasParameter: $"operacao{count}"), SqlDbType.Int, Registro.Status.Inativo.toInt()));
             }
 
             return db.list();

@@ -92,15 +92,15 @@ namespace BLL.Sync
                 count++;
                 // Parameters are suffixed pais1, pais2, ... per record so each OR group binds to
                 // its own values.
-                db.where += SqlFilter.notEqual(()=> db.tbl.Ide, paramName: $"pais{count}") + @" AND
-                               " + SqlFilter.equal(()=> db.tbl.Codigo, paramName: $"pais{count}") + @" AND
-                               " + SqlFilter.notEqual(()=> db.tbl.Status, paramName: $"pais{count}");
+                db.where += SqlFilter.notEqual(()=> db.tbl.Ide, aliasParameter: $"pais{count}") + @" AND
+                               " + SqlFilter.equal(()=> db.tbl.Codigo, aliasParameter: $"pais{count}") + @" AND
+                               " + SqlFilter.notEqual(()=> db.tbl.Status, aliasParameter: $"pais{count}");
 
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(()=> db.tbl.Ide, paramName: $"pais{count}"), SqlDbType.UniqueIdentifier, operacao.Ide));
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(()=> db.tbl.Codigo, paramName: $"pais{count}"), SqlDbType.Int, operacao.Codigo));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(()=> db.tbl.Ide, aliasParameter: $"pais{count}"), SqlDbType.UniqueIdentifier, operacao.Ide));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(()=> db.tbl.Codigo, aliasParameter: $"pais{count}"), SqlDbType.Int, operacao.Codigo));
                 // Rows with Inativo status are excluded, so only active records are reported as
                 // duplicates.
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(()=> db.tbl.Status, paramName: $"pais{count}"), SqlDbType.Int, Registro.Status.Inativo.toInt()));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(()=> db.tbl.Status, aliasParameter: $"pais{count}"), SqlDbType.Int, Registro.Status.Inativo.toInt()));
             }
 
             return db.list();

@@ -62,7 +62,7 @@ namespace BLL.Sync
 
         /// <summary>
         /// Returns stored accounts that share a Codigo with an input item but have a different Ide,
-        /// ignoring rows whose Status equals Status.Any. An empty list returns an empty result
+        /// ignoring deleted (Apagado) rows. An empty list returns an empty result
         /// without querying.
         /// </summary>
         public static List<PlanoConta1> existListCodigoDuplicadoForWeb(List<PlanoConta1> listPlanoContas)
@@ -87,7 +87,7 @@ namespace BLL.Sync
                 db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get<int>(() => db.tbl.Codigo, null, $"planoConta{indice}"), SqlDbType.Int, item.Codigo));
                 // The Status parameter is the same for every item. Only the Ide and Codigo
                 // parameters vary.
-                db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get<int>(() => db.tbl.Status, null, $"planoConta{indice}"), SqlDbType.Int, Util.Enumerators.Registro.Status.Any.toInt()));
+                db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get<int>(() => db.tbl.Status, null, $"planoConta{indice}"), SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt()));
             }
 
             return db.list();

@@ -62,7 +62,7 @@ namespace BLL.Sync
 
         /// <summary>
         /// Finds stored rows with the same Codigo as an input item but a different Ide, skipping
-        /// rows whose Status equals Status.Any. An empty input returns an empty list without a
+        /// deleted (Apagado) rows. An empty input returns an empty list without a
         /// query.
         /// </summary>
         public static List<PlanoConta2> existListCodigoDuplicadoForWeb(List<PlanoConta2> listPlanoContas)
@@ -85,7 +85,7 @@ namespace BLL.Sync
                 {DALCore.Databases.SqlRecords.SqlFilter.notEqual<int>(() => db.tbl.Status, null, $"planoConta2{indice}")}";
                 db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get<int>(() => db.tbl.Ide, null, $"planoConta2{indice}"), SqlDbType.UniqueIdentifier, item.Ide));
                 db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get<int>(() => db.tbl.Codigo, null, $"planoConta2{indice}"), SqlDbType.Int, item.Codigo));
-                db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get<int>(() => db.tbl.Status, null, $"planoConta2{indice}"), SqlDbType.Int, Util.Enumerators.Registro.Status.Any.toInt()));
+                db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get<int>(() => db.tbl.Status, null, $"planoConta2{indice}"), SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt()));
             }
 
             return db.list();

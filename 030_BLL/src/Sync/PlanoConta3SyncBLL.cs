@@ -83,7 +83,7 @@ namespace BLL.Sync
 
         /// <summary>
         /// Returns stored records that share a Codigo with an input record but have a different
-        /// Ide, ignoring rows in the NaoSincronizado status.
+        /// Ide, ignoring deleted (Apagado) rows.
         /// </summary>
         public static List<PlanoConta3> existListCodigoDuplicadoForWeb(List<PlanoConta3> listPlanoContas)
         {
@@ -108,7 +108,7 @@ namespace BLL.Sync
                 // without a leading OR.
                 aux++;
 
-                // Each record adds one group: other Ide, same Codigo, status not NaoSincronizado.
+                // Each record adds one group: other Ide, same Codigo, status not Apagado.
                 db.where += SqlFilter.notEqual(() => db.tbl.Ide, null, $"planoConta3{aux}") +
                             $" AND\r\n" +
                             $"                                " +
@@ -120,7 +120,7 @@ namespace BLL.Sync
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide, null, $"planoConta3{aux}"), SqlDbType.UniqueIdentifier, obj.Ide));
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo, null, $"planoConta3{aux}"), SqlDbType.Int, obj.Codigo));
                 // The status value is sent as its integer form to match the Int parameter type.
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status, null, $"planoConta3{aux}"), SqlDbType.Int, Registro.Status.NaoSincronizado.toInt()));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status, null, $"planoConta3{aux}"), SqlDbType.Int, Registro.Status.Apagado.toInt()));
             }
 
             return db.list();

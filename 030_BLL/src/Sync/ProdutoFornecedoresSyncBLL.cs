@@ -66,7 +66,7 @@ namespace BLL.Sync
             {
                 // Narrows to rows with SaveWeb false. The Bit parameter added next must use the
                 // same name that SqlFilter.equal puts in the clause.
-                db.where += $" AND {SqlFilter.equal(() => db.tbl.SaveWeb, value: false)}";
+                db.where += $" AND {SqlFilter.equal(() => db.tbl.SaveWeb)}";
 
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.SaveWeb), SqlDbType.Bit, false));
             }
@@ -102,7 +102,7 @@ namespace BLL.Sync
             // Apenas registros que foram alterados por esse banco local para enviar ao web
             if (apenasAlteracaoLocal)
             {
-                db.where += $" AND {SqlFilter.equal(() => db.tbl.SaveWeb, value: false)}";
+                db.where += $" AND {SqlFilter.equal(() => db.tbl.SaveWeb)}";
 
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.SaveWeb), SqlDbType.Bit, false));
             }

@@ -52,8 +52,8 @@ namespace BLL.Sync
                            {SqlField.get(() => db.tbl.ProdutoDR.Codigo)}, 
                            {SqlField.get(() => db.tbl.ProdutoDR.Nome)}, 
                            {SqlField.get(() => db.tbl.MovimentoProdutoDR.ProdutoGrade__Ide)},
-                           {SqlFunction.getSum(() => db.tbl.Qtde, tableField: $@"CASE WHEN {SqlField.tableAndField(() => db.tbl.MovimentoProdutoDR.Tipo)} = 'S' AND {SqlField.tableAndField(() => db.tbl.MovimentoDR.Desefetivado)} = 0 THEN {SqlField.tableAndField(() => db.tbl.MovimentoProdutoDR.Qtde)} WHEN {SqlField.tableAndField(() => db.tbl.MovimentoProdutoDR.Tipo)} = 'E' AND {SqlField.tableAndField(() => db.tbl.MovimentoDR.Desefetivado)} = 0 THEN {SqlField.tableAndField(() => db.tbl.MovimentoProdutoDR.Qtde)} * - 1 END")},
-                           {SqlFunction.getSum(() => db.tbl.Valor, tableField: $@"CASE WHEN {SqlField.tableAndField(() => db.tbl.MovimentoProdutoDR.Tipo)} = 'S' AND {SqlField.tableAndField(() => db.tbl.MovimentoDR.Desefetivado)} = 0 THEN {SqlField.tableAndField(() => db.tbl.MovimentoProdutoDR.Valor_Total)} WHEN {SqlField.tableAndField(() => db.tbl.MovimentoProdutoDR.Tipo)} = 'E' AND {SqlField.tableAndField(() => db.tbl.MovimentoDR.Desefetivado)} = 0 THEN {SqlField.tableAndField(() => db.tbl.MovimentoProdutoDR.Valor_Total)} * - 1 END")},
+                           {SqlFunction.getSum(() => db.tbl.Qtde, field: $@"CASE WHEN {SqlField.tableAndField(() => db.tbl.MovimentoProdutoDR.Tipo)} = 'S' AND {SqlField.tableAndField(() => db.tbl.MovimentoDR.Desefetivado)} = 0 THEN {SqlField.tableAndField(() => db.tbl.MovimentoProdutoDR.Qtde)} WHEN {SqlField.tableAndField(() => db.tbl.MovimentoProdutoDR.Tipo)} = 'E' AND {SqlField.tableAndField(() => db.tbl.MovimentoDR.Desefetivado)} = 0 THEN {SqlField.tableAndField(() => db.tbl.MovimentoProdutoDR.Qtde)} * - 1 END")},
+                           {SqlFunction.getSum(() => db.tbl.Valor, field: $@"CASE WHEN {SqlField.tableAndField(() => db.tbl.MovimentoProdutoDR.Tipo)} = 'S' AND {SqlField.tableAndField(() => db.tbl.MovimentoDR.Desefetivado)} = 0 THEN {SqlField.tableAndField(() => db.tbl.MovimentoProdutoDR.Valor_Total)} WHEN {SqlField.tableAndField(() => db.tbl.MovimentoProdutoDR.Tipo)} = 'E' AND {SqlField.tableAndField(() => db.tbl.MovimentoDR.Desefetivado)} = 0 THEN {SqlField.tableAndField(() => db.tbl.MovimentoProdutoDR.Valor_Total)} * - 1 END")},
                            {SqlField.get(() => db.tbl.MovimentoDR.Operacao__Ide)}";
             db.join = $@"{SqlJoin.join(SqlJoin.TIPO_JOIN.Inner, db.tbl.MovimentoProdutoDR.TABLE_ALIAS, () => db.tbl.MovimentoProdutoDR.Movimento__Ide, () => db.tbl.MovimentoDR.Ide, db.tbl.MovimentoDR.TABLE_ALIAS)}
                          {SqlJoin.join(SqlJoin.TIPO_JOIN.Inner, db.tbl.Cli_ForDR.TABLE_ALIAS, () => db.tbl.MovimentoDR.Cli_For__Ide, () => db.tbl.Cli_ForDR.Ide)}
@@ -127,7 +127,7 @@ namespace BLL.Sync
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data_Alteracao, "FN"), System.Data.SqlDbType.Date, dataAlteracaoRange.EndDate.endOfDay()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, (int)Registro.Status.Excluido),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Efetivado), System.Data.SqlDbType.Bit, true),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.Tipo), System.Data.SqlDbType.VarChar, Movimento_Produto.TIPO.S.toStringDescription())
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.Tipo), System.Data.SqlDbType.VarChar, Movimento_Produto.TIPO.SAIDA.toStringDescription())
             };
             // The ascending order keeps the date list, and so the IN filter built from it, the
             // same from call to call.

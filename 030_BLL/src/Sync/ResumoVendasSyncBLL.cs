@@ -31,17 +31,17 @@ namespace BLL.Sync
 
             MovimentoDAL db = new MovimentoDAL();
             db.tbl.Movimento_ProdutoDR = new DAL.DataRecords.Movimento_ProdutoDR();
-            // Each sum keeps a consignment sale's value as is and negates every other type, so a
-            // day with a consignment of 100 and another sale of 30 gives 70. Deactivated rows are
+            // Each sum keeps a sale (S) item's value as is and negates every other type, so a
+            // day with a sale of 100 and another item of 30 gives 70. Deactivated rows are
             // left out of the sums through the Desefetivado filter.
             db.select =
                 SqlFunction.castToDate<Int32>(() => db.tbl.Data) + ",\r\n" +
                 SqlField.get<Int32>(()=>db.tbl.Filial__Codigo) + ",\r\n" +
-                SqlFunction.getSumIff<Int32>(() => db.tbl.Total_Produtos, (SqlFilter.equal<int>(() => db.tbl.Desefetivado) ?? ""), null, null, "CASE " + SqlField.tableAndField<Int32>(() => db.tbl.Movimento_ProdutoDR.Tipo) + " WHEN '" + Movimento.TIPO_MOVIMENTO.VENDA_CONSIGNADO.toStringDescription() + "' THEN " + SqlField.tableAndField<Int32>(() => db.tbl.Total_Produtos) + " ELSE " + SqlField.tableAndField<Int32>(() => db.tbl.Total_Produtos) + " * -1 END") +",\r\n"+
-                SqlFunction.getSumIff<Int32>(() => db.tbl.Movimento_ProdutoDR.Valor_Final, (SqlFilter.equal<int>(() => db.tbl.Desefetivado) ?? ""), null, null, "CASE " + SqlField.tableAndField<Int32>(() => db.tbl.Movimento_ProdutoDR.Tipo) + " WHEN '" + Movimento.TIPO_MOVIMENTO.VENDA_CONSIGNADO.toStringDescription() + "' THEN " + SqlField.tableAndField<Int32>(() => db.tbl.Movimento_ProdutoDR.Valor_Final) + " ELSE " + SqlField.tableAndField<Int32>(() => db.tbl.Movimento_ProdutoDR.Valor_Final) + " * -1 END") + ",\r\n" +
-                SqlFunction.getSumIff<Int32>(() => db.tbl.Movimento_ProdutoDR.Total_Custo, (SqlFilter.equal<int>(() => db.tbl.Desefetivado) ?? ""), null, null, "CASE " + SqlField.tableAndField<Int32>(() => db.tbl.Movimento_ProdutoDR.Tipo) + " WHEN '" + Movimento.TIPO_MOVIMENTO.VENDA_CONSIGNADO.toStringDescription() + "' THEN " + SqlField.tableAndField<Int32>(() => db.tbl.Movimento_ProdutoDR.Total_Custo) + " ELSE " + SqlField.tableAndField<Int32>(() => db.tbl.Movimento_ProdutoDR.Total_Custo) + " * -1 END") + ",\r\n" +
+                SqlFunction.getSumIff<Int32>(() => db.tbl.Total_Produtos, (SqlFilter.equal<int>(() => db.tbl.Desefetivado) ?? ""), null, null, "CASE " + SqlField.tableAndField<Int32>(() => db.tbl.Movimento_ProdutoDR.Tipo) + " WHEN '" + Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription() + "' THEN " + SqlField.tableAndField<Int32>(() => db.tbl.Total_Produtos) + " ELSE " + SqlField.tableAndField<Int32>(() => db.tbl.Total_Produtos) + " * -1 END") +",\r\n"+
+                SqlFunction.getSumIff<Int32>(() => db.tbl.Movimento_ProdutoDR.Valor_Final, (SqlFilter.equal<int>(() => db.tbl.Desefetivado) ?? ""), null, null, "CASE " + SqlField.tableAndField<Int32>(() => db.tbl.Movimento_ProdutoDR.Tipo) + " WHEN '" + Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription() + "' THEN " + SqlField.tableAndField<Int32>(() => db.tbl.Movimento_ProdutoDR.Valor_Final) + " ELSE " + SqlField.tableAndField<Int32>(() => db.tbl.Movimento_ProdutoDR.Valor_Final) + " * -1 END") + ",\r\n" +
+                SqlFunction.getSumIff<Int32>(() => db.tbl.Movimento_ProdutoDR.Total_Custo, (SqlFilter.equal<int>(() => db.tbl.Desefetivado) ?? ""), null, null, "CASE " + SqlField.tableAndField<Int32>(() => db.tbl.Movimento_ProdutoDR.Tipo) + " WHEN '" + Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription() + "' THEN " + SqlField.tableAndField<Int32>(() => db.tbl.Movimento_ProdutoDR.Total_Custo) + " ELSE " + SqlField.tableAndField<Int32>(() => db.tbl.Movimento_ProdutoDR.Total_Custo) + " * -1 END") + ",\r\n" +
                 SqlFunction.getCountDistinct<Int32>(()=>db.tbl.Sequencia, null, null, "(CASE " + SqlField.tableAndField<Int32>(() => db.tbl.Desefetivado) + " WHEN 0 THEN " + SqlField.tableAndField<Int32>(() => db.tbl.Sequencia) + " ELSE NULL END)") + ",\r\n" +
-                SqlFunction.getSumIff<Int32>(() => db.tbl.Movimento_ProdutoDR.Qtde, (SqlFilter.equal<int>(() => db.tbl.Desefetivado) ?? ""), null, null, "CASE " + SqlField.tableAndField<Int32>(() => db.tbl.Movimento_ProdutoDR.Tipo) + " WHEN '" + Movimento.TIPO_MOVIMENTO.VENDA_CONSIGNADO.toStringDescription() + "' THEN " + SqlField.tableAndField<Int32>(() => db.tbl.Movimento_ProdutoDR.Qtde) + " ELSE " + SqlField.tableAndField<Int32>(() => db.tbl.Movimento_ProdutoDR.Qtde) + " * -1 END");
+                SqlFunction.getSumIff<Int32>(() => db.tbl.Movimento_ProdutoDR.Qtde, (SqlFilter.equal<int>(() => db.tbl.Desefetivado) ?? ""), null, null, "CASE " + SqlField.tableAndField<Int32>(() => db.tbl.Movimento_ProdutoDR.Tipo) + " WHEN '" + Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription() + "' THEN " + SqlField.tableAndField<Int32>(() => db.tbl.Movimento_ProdutoDR.Qtde) + " ELSE " + SqlField.tableAndField<Int32>(() => db.tbl.Movimento_ProdutoDR.Qtde) + " * -1 END");
 
              // Inner join on the movement's Ide means a movement with no product rows adds nothing
              // to any total, and one with several product rows adds each row.
@@ -64,8 +64,8 @@ namespace BLL.Sync
                     SqlDbParameter.create(SqlFilter.get<Int32>(()=>db.tbl.Status), SqlDbType.Int, Registro.Status.TODOS.toInt()),
                     SqlDbParameter.create(SqlFilter.get<Int32>(()=>db.tbl.Efetivado), SqlDbType.Bit, true),
                     SqlDbParameter.create(SqlFilter.get<Int32>(()=>db.tbl.Desefetivado), SqlDbType.Bit, false),
-                    SqlDbParameter.create(SqlFilter.get<Int32>(()=>db.tbl.Movimento_ProdutoDR.Tipo), SqlDbType.VarChar, Movimento_Produto.TIPO.VENDA.toStringDescription()),
-                    SqlDbParameter.create(SqlFilter.get<Int32>(()=>db.tbl.Tipo_Operacao), SqlDbType.VarChar, Operacao.TIPO.SAIDA.toStringDescription()),
+                    SqlDbParameter.create(SqlFilter.get<Int32>(()=>db.tbl.Movimento_ProdutoDR.Tipo), SqlDbType.VarChar, Movimento_Produto.TIPO.SAIDA.toStringDescription()),
+                    SqlDbParameter.create(SqlFilter.get<Int32>(()=>db.tbl.Tipo_Operacao), SqlDbType.VarChar, Operacao.TIPO.VENDA.toStringDescription()),
                 };
             // Grouping is by branch and day, so each row is one daily summary; the select's first
             // two columns must stay in step with this grouping.
@@ -111,7 +111,7 @@ namespace BLL.Sync
                     SqlDbParameter.create(SqlFilter.get<Int32>(()=>db.tbl.Data_Alteracao, "FN"), SqlDbType.Date, dataAlteracaoRange.EndDate.endOfDay()),
                     SqlDbParameter.create(SqlFilter.get<Int32>(()=>db.tbl.Status), SqlDbType.Int, Registro.Status.TODOS.toInt()),
                     SqlDbParameter.create(SqlFilter.get<Int32>(()=>db.tbl.Efetivado), SqlDbType.Bit, true),
-                    SqlDbParameter.create(SqlFilter.get<Int32>(()=>db.tbl.Movimento_ProdutoDR.Tipo), SqlDbType.VarChar, Movimento_Produto.TIPO.VENDA.toStringDescription())
+                    SqlDbParameter.create(SqlFilter.get<Int32>(()=>db.tbl.Movimento_ProdutoDR.Tipo), SqlDbType.VarChar, Movimento_Produto.TIPO.SAIDA.toStringDescription())
                 };
             db.orderby = SqlFunction.castToDate<Int32>(()=>db.tbl.Data) + " ASC";
 
@@ -153,8 +153,8 @@ namespace BLL.Sync
                     SqlDbParameter.create(SqlFilter.get<Int32>(()=>db.tbl.Status), SqlDbType.Int, Registro.Status.TODOS.toInt()),
                     SqlDbParameter.create(SqlFilter.get<Int32>(()=>db.tbl.Efetivado), SqlDbType.Bit, true),
                     SqlDbParameter.create(SqlFilter.get<Int32>(()=>db.tbl.Desefetivado), SqlDbType.Bit, false),
-                    SqlDbParameter.create(SqlFilter.get<Int32>(()=>db.tbl.Movimento_ProdutoDR.Tipo), SqlDbType.VarChar, Movimento_Produto.TIPO.VENDA.toStringDescription()),
-                    SqlDbParameter.create(SqlFilter.get<Int32>(()=>db.tbl.Tipo_Operacao), SqlDbType.VarChar, Operacao.TIPO.SAIDA.toStringDescription()),
+                    SqlDbParameter.create(SqlFilter.get<Int32>(()=>db.tbl.Movimento_ProdutoDR.Tipo), SqlDbType.VarChar, Movimento_Produto.TIPO.SAIDA.toStringDescription()),
+                    SqlDbParameter.create(SqlFilter.get<Int32>(()=>db.tbl.Tipo_Operacao), SqlDbType.VarChar, Operacao.TIPO.VENDA.toStringDescription()),
                 };
             db.groupby =
                 SqlField.tableAndField<Int32>(() => db.tbl.Filial__Codigo) + ",\r\n" +

@@ -64,7 +64,7 @@ namespace BLL.Sync
             {
                 // Keeps only rows with SaveWeb false. The parameter name must match the one
                 // SqlFilter.equal emits.
-                db.where += $" AND {SqlFilter.equal(() => db.tbl.SaveWeb, value: false)}";
+                db.where += $" AND {SqlFilter.equal(() => db.tbl.SaveWeb)}";
 
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.SaveWeb), SqlDbType.Bit, false));
             }
@@ -100,7 +100,7 @@ namespace BLL.Sync
             // Apenas registros que foram alterados por esse banco local para enviar ao web
             if (apenasAlteracaoLocal)
             {
-                db.where += $" AND {SqlFilter.equal(() => db.tbl.SaveWeb, value: false)}";
+                db.where += $" AND {SqlFilter.equal(() => db.tbl.SaveWeb)}";
 
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.SaveWeb), SqlDbType.Bit, false));
             }

@@ -60,7 +60,7 @@ namespace BLL.Sync
             {
                 // Restricts to rows with SaveWeb false. The Bit parameter below must share the
                 // filter's name.
-                db.where += $" AND {SqlFilter.equal(() => db.tbl.SaveWeb, value: false)}";
+                db.where += $" AND {SqlFilter.equal(() => db.tbl.SaveWeb)}";
 
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.SaveWeb), SqlDbType.Bit, false));
             }

@@ -1,3 +1,4 @@
+using TabelaPrecoEnumerators = Entity.Enumerators.EstoqueEnumerators.TabelaPrecoEnumerators;
 using Entity;
 using Entity.Enumerators.EstoqueEnumerators;
 using System.Data;
@@ -44,12 +45,12 @@ namespace BLL.Sync
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.SaveWeb), SqlDbType.Bit, false));
             }
 
-            // With incluirCalculados false, tables whose ModoTabela is Calculada are left out; the
+            // With incluirCalculados false, tables whose ModoTabela is Calculado are left out; the
             // default of true applies no filter on ModoTabela.
             if (!incluirCalculados)
             {
                 db.where += " AND " + SqlFilter.notEqual(() => db.tbl.ModoTabela);
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.ModoTabela), SqlDbType.Int, TabelaPrecoEnumerators.ModoTabelaPrecoEnumerator.Calculada.toInt()));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.ModoTabela), SqlDbType.Int, TabelaPrecoEnumerators.ModoTabelaPrecoEnumerator.Calculado.toInt()));
             }
 
             // The Id order gives stable pages across successive take/skip calls.
@@ -88,7 +89,7 @@ namespace BLL.Sync
             if (!incluirCalculados)
             {
                 db.where += " AND " + SqlFilter.notEqual(() => db.tbl.ModoTabela);
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.ModoTabela), SqlDbType.Int, TabelaPrecoEnumerators.ModoTabelaPrecoEnumerator.Calculada.toInt()));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.ModoTabela), SqlDbType.Int, TabelaPrecoEnumerators.ModoTabelaPrecoEnumerator.Calculado.toInt()));
             }
 
             return db.count();

@@ -21,7 +21,7 @@ namespace BLL.Sync
             var db = new TamanhoDAL();
             // This entity's column is DataAlteracao, not Data_Alteracao as in the other sync
             // classes.
-            db.where = SqlFilter.between(() => db.tbl.DataAlteracao, OpLogic: "IN", NameParameter2: "FN");
+            db.where = SqlFilter.between(() => db.tbl.DataAlteracao, aliasForDataIN: "IN", aliasForDataFN: "FN");
             db.param = new List<SqlParameter>
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, "IN"), System.Data.SqlDbType.DateTime, periodo.StartDate),
@@ -31,7 +31,7 @@ namespace BLL.Sync
             if (apenasAlteracaoLocal)
             {
                 // Optional: only rows whose SaveWeb flag is false.
-                db.where += " AND " + SqlFilter.equal(() => db.tbl.SaveWeb, getNickName: null);
+                db.where += " AND " + SqlFilter.equal(() => db.tbl.SaveWeb);
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.SaveWeb), System.Data.SqlDbType.Bit, false));
             }
 
@@ -50,7 +50,7 @@ namespace BLL.Sync
         public static int getCountRegistrosToSync(DateRangeVr periodo, bool apenasAlteracaoLocal = false)
         {
             var db = new TamanhoDAL();
-            db.where = SqlFilter.between(() => db.tbl.DataAlteracao, OpLogic: "IN", NameParameter2: "FN");
+            db.where = SqlFilter.between(() => db.tbl.DataAlteracao, aliasForDataIN: "IN", aliasForDataFN: "FN");
             db.param = new List<SqlParameter>
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, "IN"), System.Data.SqlDbType.DateTime, periodo.StartDate),
@@ -59,7 +59,7 @@ namespace BLL.Sync
 
             if (apenasAlteracaoLocal)
             {
-                db.where += " AND " + SqlFilter.equal(() => db.tbl.SaveWeb, getNickName: null);
+                db.where += " AND " + SqlFilter.equal(() => db.tbl.SaveWeb);
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.SaveWeb), System.Data.SqlDbType.Bit, false));
             }
 

@@ -21,7 +21,7 @@ namespace BLL.Sync
             var db = new Transferencia_ProdutoDAL();
             // The two bounds use parameter names "IN" and "FN", so the parameters below must be
             // built with the same suffixes or the query will not bind.
-            db.where = SqlFilter.between(() => db.tbl.Data_Alteracao, OpLogic: "IN", NameParameter2: "FN");
+            db.where = SqlFilter.between(() => db.tbl.Data_Alteracao, aliasForDataIN: "IN", aliasForDataFN: "FN");
             db.param = new List<SqlParameter>
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data_Alteracao, "IN"), System.Data.SqlDbType.DateTime, periodo.StartDate),
@@ -32,7 +32,7 @@ namespace BLL.Sync
             {
                 // Optional filter: only rows whose SaveWeb flag is false, bound as a Bit parameter
                 // set to false.
-                db.where += " AND " + SqlFilter.equal(() => db.tbl.SaveWeb, getNickName: null);
+                db.where += " AND " + SqlFilter.equal(() => db.tbl.SaveWeb);
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.SaveWeb), System.Data.SqlDbType.Bit, false));
             }
 
@@ -52,7 +52,7 @@ namespace BLL.Sync
         public static int getCountRegistrosToSync(DateRangeVr periodo, bool apenasAlteracaoLocal = false)
         {
             var db = new Transferencia_ProdutoDAL();
-            db.where = SqlFilter.between(() => db.tbl.Data_Alteracao, OpLogic: "IN", NameParameter2: "FN");
+            db.where = SqlFilter.between(() => db.tbl.Data_Alteracao, aliasForDataIN: "IN", aliasForDataFN: "FN");
             db.param = new List<SqlParameter>
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data_Alteracao, "IN"), System.Data.SqlDbType.DateTime, periodo.StartDate),
@@ -61,7 +61,7 @@ namespace BLL.Sync
 
             if (apenasAlteracaoLocal)
             {
-                db.where += " AND " + SqlFilter.equal(() => db.tbl.SaveWeb, getNickName: null);
+                db.where += " AND " + SqlFilter.equal(() => db.tbl.SaveWeb);
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.SaveWeb), System.Data.SqlDbType.Bit, false));
             }
 

@@ -21,7 +21,7 @@ namespace BLL.Sync
             var db = new TransferenciaDAL();
             // Parameter names "IN" and "FN" must match the suffixes used when the two DateTime
             // parameters are created.
-            db.where = SqlFilter.between(() => db.tbl.Data_Alteracao, OpLogic: "IN", NameParameter2: "FN");
+            db.where = SqlFilter.between(() => db.tbl.Data_Alteracao, aliasForDataIN: "IN", aliasForDataFN: "FN");
             db.param = new List<SqlParameter>
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data_Alteracao, "IN"), System.Data.SqlDbType.DateTime, periodo.StartDate),
@@ -32,7 +32,7 @@ namespace BLL.Sync
             {
                 // When apenasAlteracaoLocal is set, only rows whose SaveWeb flag is false are
                 // returned.
-                db.where += " AND " + SqlFilter.equal(() => db.tbl.SaveWeb, getNickName: null);
+                db.where += " AND " + SqlFilter.equal(() => db.tbl.SaveWeb);
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.SaveWeb), System.Data.SqlDbType.Bit, false));
             }
 
@@ -51,7 +51,7 @@ namespace BLL.Sync
         public static int getCountRegistrosToSync(DateRangeVr periodo, bool apenasAlteracaoLocal = false)
         {
             var db = new TransferenciaDAL();
-            db.where = SqlFilter.between(() => db.tbl.Data_Alteracao, OpLogic: "IN", NameParameter2: "FN");
+            db.where = SqlFilter.between(() => db.tbl.Data_Alteracao, aliasForDataIN: "IN", aliasForDataFN: "FN");
             db.param = new List<SqlParameter>
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data_Alteracao, "IN"), System.Data.SqlDbType.DateTime, periodo.StartDate),
@@ -60,7 +60,7 @@ namespace BLL.Sync
 
             if (apenasAlteracaoLocal)
             {
-                db.where += " AND " + SqlFilter.equal(() => db.tbl.SaveWeb, getNickName: null);
+                db.where += " AND " + SqlFilter.equal(() => db.tbl.SaveWeb);
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.SaveWeb), System.Data.SqlDbType.Bit, false));
             }
 

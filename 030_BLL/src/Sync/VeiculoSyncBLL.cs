@@ -23,7 +23,7 @@ namespace BLL.Sync
             var db = new VeiculoDAL();
             // Parameter names "IN" and "FN" tie the BETWEEN bounds to the two DateTime parameters
             // below.
-            db.where = SqlFilter.between(() => db.tbl.Data_Alteracao, OpLogic: "IN", NameParameter2: "FN");
+            db.where = SqlFilter.between(() => db.tbl.Data_Alteracao, aliasForDataIN: "IN", aliasForDataFN: "FN");
             db.param = new List<SqlParameter>
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data_Alteracao, "IN"), System.Data.SqlDbType.DateTime, dataAlteracaoRange.StartDate),
@@ -33,7 +33,7 @@ namespace BLL.Sync
             if (apenasAlteracaoLocal)
             {
                 // Optional: only rows whose SaveWeb flag is false.
-                db.where += " AND " + SqlFilter.equal(() => db.tbl.SaveWeb, getNickName: null);
+                db.where += " AND " + SqlFilter.equal(() => db.tbl.SaveWeb);
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.SaveWeb), System.Data.SqlDbType.Bit, false));
             }
 
@@ -51,7 +51,7 @@ namespace BLL.Sync
         public static int getCountRegistrosToSync(DateRangeVr dataAlteracaoRange, bool apenasAlteracaoLocal = false)
         {
             var db = new VeiculoDAL();
-            db.where = SqlFilter.between(() => db.tbl.Data_Alteracao, OpLogic: "IN", NameParameter2: "FN");
+            db.where = SqlFilter.between(() => db.tbl.Data_Alteracao, aliasForDataIN: "IN", aliasForDataFN: "FN");
             db.param = new List<SqlParameter>
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data_Alteracao, "IN"), System.Data.SqlDbType.DateTime, dataAlteracaoRange.StartDate),
@@ -60,7 +60,7 @@ namespace BLL.Sync
 
             if (apenasAlteracaoLocal)
             {
-                db.where += " AND " + SqlFilter.equal(() => db.tbl.SaveWeb, getNickName: null);
+                db.where += " AND " + SqlFilter.equal(() => db.tbl.SaveWeb);
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.SaveWeb), System.Data.SqlDbType.Bit, false));
             }
 
@@ -90,13 +90,13 @@ namespace BLL.Sync
                 // parameters never collide with another vehicle's.
                 var nameparam = $"veiculo{++count}";
                 // Each group is Ide <> given AND Codigo = given AND Status <> Nenhum. This leaves
-                // out the vehicle's own row and rows with Status Nenhum.
-                db.where += $@"{SqlFilter.notEqual(() => db.tbl.Ide, nickName: nameparam)} AND
-                               {SqlFilter.equal(() => db.tbl.Codigo, nickName: nameparam)} AND
-                               {SqlFilter.notEqual(() => db.tbl.Status, nickName: nameparam)}";
+                // out the vehicle's own row and deleted rows (Apagado).
+                db.where += $@"{SqlFilter.notEqual(() => db.tbl.Ide, aliasParameter: nameparam)} AND
+                               {SqlFilter.equal(() => db.tbl.Codigo, aliasParameter: nameparam)} AND
+                               {SqlFilter.notEqual(() => db.tbl.Status, aliasParameter: nameparam)}";
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide, null, nameparam), System.Data.SqlDbType.UniqueIdentifier, item.Ide));
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo, null, nameparam), System.Data.SqlDbType.Int, item.Codigo));
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status, null, nameparam), System.Data.SqlDbType.Int, Registro.Status.Nenhum.toInt()));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status, null, nameparam), System.Data.SqlDbType.Int, Registro.Status.Apagado.toInt()));
             }
 
             return db.list();

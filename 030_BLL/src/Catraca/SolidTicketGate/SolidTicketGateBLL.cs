@@ -9,6 +9,7 @@ using Util.Collections;
 using Util.Extensions;
 using Entity.Enumerators.CatracaEnumerators.SolidTicketGate;
 using System.Windows;
+using Util;
 
 namespace BLL.Catraca.SolidTicketGate
 {
