@@ -17,6 +17,12 @@ namespace BLL.Mappers
             {
                 MapperConfiguration config = new MapperConfiguration(i =>
                 {
+                    // The entities carry display getters (getSexo, getPreco1...) beside the
+                    // values they show; left to AutoMapper's Get prefix they would stand in for
+                    // the value of the same name (Sexo <- getSexo), so they are not mapped.
+                    i.ShouldMapProperty = property => property.GetGetMethod() != null && !property.Name.StartsWith("get");
+                    i.ShouldMapMethod = method => !method.Name.StartsWith("get");
+
                     // Every member of every map is skipped when its source value is null, so
                     // mapping onto an existing object keeps the destination's current value
                     // instead of clearing it.
@@ -114,6 +120,11 @@ namespace BLL.Mappers
                     i.AddProfile<ProducaoMapper>();
                     i.AddProfile<ProducaoProdutoMapper>();
                     i.AddProfile<ManifestoDestinatarioEventoMapper>();
+                    i.AddProfile<AreaEntregaMapper>();
+                    i.AddProfile<FavoritoProdutoMapper>();
+                    i.AddProfile<ResumoFinanceiroMapper>();
+                    i.AddProfile<ResumoVendasMapper>();
+                    i.AddProfile<ServidorEmailMapper>();
                 });
 
                 mappers = new Mapper(config);

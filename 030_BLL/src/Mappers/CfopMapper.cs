@@ -1,3 +1,4 @@
+using ApiGalnoVia.InputModel;
 using ApiGalnoVia.ViewModel;
 using AutoMapper;
 using Entity;
@@ -11,6 +12,7 @@ namespace BLL.Mappers
 	{
 		public CfopMapper()
 		{
+			CreateMap<Cfop, CfopWebInputModel>();
 			CreateMap<CfopWebViewModel, Cfop>();
 		}
 	}

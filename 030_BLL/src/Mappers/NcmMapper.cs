@@ -8,6 +8,7 @@ namespace BLL.Mappers
     {
         public NcmMapper()
         {
+            CreateMap<Entity.Ncm, ApiGalnoVia.InputModel.NcmWebInputModel>();
             CreateMap<ApiGalnoVia.ViewModel.NcmWebViewModel, Entity.Ncm>();
         }
     }
