@@ -23,6 +23,15 @@ namespace Entity
         public DateTime DataAlteracao { get; set; }
         public int Status { get; set; }
 
+        /// <summary>
+        /// Shown with an event that failed: the event's description and the order it belongs to,
+        /// read from iFood; not stored.
+        /// </summary>
+        public string getTipoEventoDescription { get; set; }
+        public string NumPedidoIFood { get; set; }
+        public decimal ValorPedido { get; set; }
+        public string NomeCliente { get; set; }
+
         public MovimentoDeliveryIfoodConhecimento()
         {
             Ide = Guid.Empty;

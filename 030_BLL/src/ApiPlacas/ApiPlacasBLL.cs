@@ -8,6 +8,7 @@ using System.Linq;
 using System.Net.Http;
 using Util.Exceptions;
 using Util.Extensions;
+using ApiPlacasEnumerators = Entity.Enumerators.ApiPlacasEnumerators;
 
 namespace BLL.ApiPlacas
 {

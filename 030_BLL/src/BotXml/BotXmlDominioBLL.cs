@@ -1,7 +1,7 @@
 using BLL.Configs;
 using DAL;
 using DAL.DataRecords;
-using DALCore.Databases;
+using SqlRecords = DALCore.Databases.SqlRecords;
 using Entity;
 using Entity.Configs;
 using Entity.Enumerators.BridgeEnumerators;
@@ -23,6 +23,7 @@ using Util.Enumerators;
 using Util.Exceptions;
 using Util.Extensions;
 using Util.Interfaces;
+using BotXmlEnumerators = Entity.Enumerators.BridgeEnumerators.BotXmlEnumerators;
 
 namespace BLL.BotXml
 {

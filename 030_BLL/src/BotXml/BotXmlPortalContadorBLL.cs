@@ -15,6 +15,7 @@ using Util;
 using Util.Enumerators;
 using DAL;
 using Util.Collections;
+using BotXmlEnumerators = Entity.Enumerators.BridgeEnumerators.BotXmlEnumerators;
 
 namespace BLL.BotXml
 {

@@ -81,13 +81,13 @@ namespace BLL.CcmPedido
             {
                 try
                 {
-                    if (movimento.Delivery_Status.Equals(Movimento_Delivery_Status.DELIVERY_STATUS.PEDIDO_EM_PREPARACAO.toInt()))
+                    if (movimento.Delivery_Status.Equals(Movimento_Delivery_Status.DELIVERY_STATUS.PREPARACAO.toInt()))
                         insertLog($">------ Pedido: {movimento.NroPedidoCcm}{Environment.NewLine} Sequência: {movimento.getSeqOrIde}{Environment.NewLine} Confirmação: {PedidosBLL.confirmPreparacao(movimento.NroPedidoCcm, Login.get.Bridge.FilialPadrao, movimento.Cli_For.CodigoCcmPedido)}");
 
-                    else if (movimento.Delivery_Status.Equals(Movimento_Delivery_Status.DELIVERY_STATUS.ENTREGA_EM_EXECUCAO.toInt()))
+                    else if (movimento.Delivery_Status.Equals(Movimento_Delivery_Status.DELIVERY_STATUS.SAIU_PARA_ENTREGA.toInt()))
                         insertLog($">------ Pedido: {movimento.NroPedidoCcm}{Environment.NewLine} Sequência: {movimento.getSeqOrIde}{Environment.NewLine} Saiu para entrega: {PedidosBLL.confirmDespacho(movimento.NroPedidoCcm, Login.get.Bridge.FilialPadrao, movimento.Cli_For.CodigoCcmPedido)}");
 
-                    else if (movimento.Delivery_Status.Equals(Movimento_Delivery_Status.DELIVERY_STATUS.ENTREGA_FINALIZADA.toInt()))
+                    else if (movimento.Delivery_Status.Equals(Movimento_Delivery_Status.DELIVERY_STATUS.BAIXA.toInt()))
                         insertLog($">------ Pedido: {movimento.NroPedidoCcm}{Environment.NewLine} Sequência: {movimento.getSeqOrIde}{Environment.NewLine} Recebido: {PedidosBLL.confirmRecebimento(movimento.NroPedidoCcm, Login.get.Bridge.FilialPadrao, movimento.Cli_For.CodigoCcmPedido)}");
 
                     // The order is marked as no longer pending even when its status matched none

@@ -13,6 +13,7 @@ using Util;
 using Util.Enumerators;
 using Util.Exceptions;
 using Util.Extensions;
+using OutroEnumerators = Entity.Enumerators.OutroEnumerators;
 
 namespace BLL.CcmPedido
 {

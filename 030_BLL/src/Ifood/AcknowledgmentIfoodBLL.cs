@@ -8,6 +8,7 @@ using ApiIfood.Responses;
 using Entity.Enumerators;
 using Entity.Models.View;
 using Util.Extensions;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace BLL.Ifood
 {
@@ -38,7 +39,7 @@ namespace BLL.Ifood
                 {
                     // Only events from this polling batch are flagged as failed; an older stored
                     // event that fails is still confirmed below, so it will not be retried.
-                    if (listPolling.Any(i => i.id.Equals(ack.IdIfood)))
+                    if (listPolling.Any(i => i.id.ToString().Equals(ack.IdIfood)))
                     {
                         IfoodBLL.preparaMovimentoDeliveryIfoodConhecimentoComErro(ack);
                         listAcknowledgmentComErro.Add(ack);
@@ -55,7 +56,7 @@ namespace BLL.Ifood
             listDeliveryStatus.AddRange(Movimento_Delivery_StatusBLL.listMovimentosPendenteIfood());
             // Except compares by reference; this works because the failed list holds the very
             // objects taken from listAcknowledgment.
-            var ids = listAcknowledgment.Except(listAcknowledgmentComErro).Select(i => i.IdIfood).ToList();
+            var ids = listAcknowledgment.Except(listAcknowledgmentComErro).Select(i => i.IdIfood.toGuid()).ToList();
             if (ids.Any())
                 enviaAcknowLegmentEAtualizaStatus(ids);
             // A status row is cleared from pending only when a confirmed event for the same order
@@ -85,7 +86,7 @@ namespace BLL.Ifood
                     TIPO_EVENTO tipo = acknowledgment.fullCode.getValueFromDescription<TIPO_EVENTO>();
                     MovimentoDeliveryIfoodConhecimento movimentoDeliveryIfoodConhecimento = new MovimentoDeliveryIfoodConhecimento
                     {
-                        IdIfood = acknowledgment.id,
+                        IdIfood = acknowledgment.id.ToString(),
                         CorrelationId = acknowledgment.orderId,
                         Tipo = tipo.toInt(),
                         DataCriacao = acknowledgment.createdAt.ToLocalTime(),
@@ -96,7 +97,7 @@ namespace BLL.Ifood
 
                     // The new address is saved as a fresh record; the order's previous address id
                     // is kept on the delivery so that a later redirect event can restore it.
-                    if (movimentoDeliveryIfoodConhecimento.Tipo.Equals(TIPO_EVENTO.INICIO_ENTREGA.toInt()))
+                    if (movimentoDeliveryIfoodConhecimento.Tipo.Equals(TIPO_EVENTO.DeliveryAddressChangeRequested.toInt()))
                     {
                         EnderecoPessoa enderecoPessoa = new EnderecoPessoa();
                         Movimento mov = MovimentoBLL.getByReferenceIfoodInDelivery(movimentoDeliveryIfoodConhecimento.CorrelationId);
@@ -119,7 +120,7 @@ namespace BLL.Ifood
                         MovimentoBLL.updateEnderecoEntregaIde(mov);
 
                     }
-                    else if (movimentoDeliveryIfoodConhecimento.Tipo.Equals(TIPO_EVENTO.ENTREGADOR_ANDAMENTO.toInt()))
+                    else if (movimentoDeliveryIfoodConhecimento.Tipo.Equals(TIPO_EVENTO.AssignDriver.toInt()))
                     {
                         Movimento mov = new Movimento();
                         // The courier event may arrive for either a marketplace order or a
@@ -130,7 +131,7 @@ namespace BLL.Ifood
                             mov = MovimentoBLL.getByReferenceIfoodInDelivery(movimentoDeliveryIfoodConhecimento.CorrelationId);
                         DeliveryBLL.setEntregadorForPedidoTransaction(mov.singleItemAsList(), null, false, true, movimentoDeliveryIfoodConhecimento.NomeEntregadorIfood, false);
                     }
-                    else if (movimentoDeliveryIfoodConhecimento.Tipo.Equals(TIPO_EVENTO.INICIO_DESLOCAMENTO.toInt()))
+                    else if (movimentoDeliveryIfoodConhecimento.Tipo.Equals(TIPO_EVENTO.DeliveryDropCodeRequested.toInt()))
                     {
                         Movimento mov = MovimentoBLL.getByReferenceIfoodInDelivery(movimentoDeliveryIfoodConhecimento.CorrelationId);
                         mov.Delivery.CodigoEntrega = movimentoDeliveryIfoodConhecimento.CodigoEntrega;
@@ -157,42 +158,42 @@ namespace BLL.Ifood
         /// </summary>
         private static void processPollings(MovimentoDeliveryIfoodConhecimento movimentoDeliveryIfoodConhecimento)
         {
-            if (movimentoDeliveryIfoodConhecimento.Tipo.Equals(TIPO_EVENTO.CONFIRMADO.toInt()))
+            if (movimentoDeliveryIfoodConhecimento.Tipo.Equals(TIPO_EVENTO.Confirmed.toInt()))
                 OrderIfoodBLL.createMovimentoByOrder(movimentoDeliveryIfoodConhecimento.CorrelationId);
-            else if (movimentoDeliveryIfoodConhecimento.Tipo.Equals(TIPO_EVENTO.ENTREGUE.toInt()))
+            else if (movimentoDeliveryIfoodConhecimento.Tipo.Equals(TIPO_EVENTO.Delivered.toInt()))
             {
                 Movimento mov = getMovimentoByCorrelationId(movimentoDeliveryIfoodConhecimento.CorrelationId);
                 // When no order exists, mov.Ide is empty, yet the pending-flag clear below still
                 // runs with that empty id.
-                if (mov.Ide.isNotEmpty() && !mov.Delivery_Status.Equals(Movimento_Delivery_Status.DELIVERY_STATUS.DESPACHADO.toInt()))
-                    MovimentoBLL.updateDeliveryStatus(mov, Movimento_Delivery_Status.DELIVERY_STATUS.DESPACHADO, updateInIfood: Login.get.isNotModoBridge);
+                if (mov.Ide.isNotEmpty() && !mov.Delivery_Status.Equals(Movimento_Delivery_Status.DELIVERY_STATUS.SAIU_PARA_ENTREGA.toInt()))
+                    MovimentoBLL.updateDeliveryStatus(mov, Movimento_Delivery_Status.DELIVERY_STATUS.SAIU_PARA_ENTREGA, updateInIfood: Login.get.isNotModoBridge);
                 Movimento_Delivery_StatusBLL.updateToNotPendenteIfoodByIdeMovimento(mov.Ide);
             }
-            else if (movimentoDeliveryIfoodConhecimento.Tipo.Equals(TIPO_EVENTO.PLACED.toInt()))
+            else if (movimentoDeliveryIfoodConhecimento.Tipo.Equals(TIPO_EVENTO.Placed.toInt()))
             {
                 Movimento mov = MovimentoBLL.getByReferenceIfood(movimentoDeliveryIfoodConhecimento.CorrelationId);
-                // PLACED never moves an order that is already accepted back to PEDIDO.
-                if (mov.Ide.isNotEmpty() && !mov.Delivery_Status.Equals(Movimento_Delivery_Status.DELIVERY_STATUS.PEDIDO.toInt())
-                    && !mov.Delivery_Status.Equals(Movimento_Delivery_Status.DELIVERY_STATUS.ACEITO.toInt()))
-                    MovimentoBLL.updateDeliveryStatus(mov, Movimento_Delivery_Status.DELIVERY_STATUS.PEDIDO, updateInIfood: Login.get.isNotModoBridge);
+                // Placed never moves an order that is already accepted back to AGUARDANDO_CONFIRMACAO.
+                if (mov.Ide.isNotEmpty() && !mov.Delivery_Status.Equals(Movimento_Delivery_Status.DELIVERY_STATUS.AGUARDANDO_CONFIRMACAO.toInt())
+                    && !mov.Delivery_Status.Equals(Movimento_Delivery_Status.DELIVERY_STATUS.PREPARACAO.toInt()))
+                    MovimentoBLL.updateDeliveryStatus(mov, Movimento_Delivery_Status.DELIVERY_STATUS.AGUARDANDO_CONFIRMACAO, updateInIfood: Login.get.isNotModoBridge);
             }
 
-            else if (movimentoDeliveryIfoodConhecimento.Tipo.Equals(TIPO_EVENTO.CONCLUIDO.toInt()))
+            else if (movimentoDeliveryIfoodConhecimento.Tipo.Equals(TIPO_EVENTO.Concluded.toInt()))
             {
                 Movimento mov = MovimentoBLL.getByReferenceIfood(movimentoDeliveryIfoodConhecimento.CorrelationId);
-                // CONCLUIDO never moves an order that is already dispatched back to PRONTO.
-                if (mov.Ide.isNotEmpty() && !mov.Delivery_Status.Equals(Movimento_Delivery_Status.DELIVERY_STATUS.PRONTO.toInt())
-                    && !mov.Delivery_Status.Equals(Movimento_Delivery_Status.DELIVERY_STATUS.DESPACHADO.toInt()))
-                    MovimentoBLL.updateDeliveryStatus(mov, Movimento_Delivery_Status.DELIVERY_STATUS.PRONTO, updateInIfood: Login.get.isNotModoBridge);
+                // Concluded never moves an order that is already dispatched back to PRONTO_PARA_ENTREGA.
+                if (mov.Ide.isNotEmpty() && !mov.Delivery_Status.Equals(Movimento_Delivery_Status.DELIVERY_STATUS.PRONTO_PARA_ENTREGA.toInt())
+                    && !mov.Delivery_Status.Equals(Movimento_Delivery_Status.DELIVERY_STATUS.SAIU_PARA_ENTREGA.toInt()))
+                    MovimentoBLL.updateDeliveryStatus(mov, Movimento_Delivery_Status.DELIVERY_STATUS.PRONTO_PARA_ENTREGA, updateInIfood: Login.get.isNotModoBridge);
             }
-            else if (movimentoDeliveryIfoodConhecimento.Tipo.Equals(TIPO_EVENTO.INTERNAL_READY_FOR_PICKUP.toInt()))
+            else if (movimentoDeliveryIfoodConhecimento.Tipo.Equals(TIPO_EVENTO.ReadyToPickup.toInt()))
             {
                 Movimento mov = MovimentoBLL.getByReferenceIfood(movimentoDeliveryIfoodConhecimento.CorrelationId);
-                if (mov.Ide.isNotEmpty() && !mov.Delivery_Status.Equals(Movimento_Delivery_Status.DELIVERY_STATUS.COLETAPENDENTE_INTERMEDIARIO.toInt()))
-                    MovimentoBLL.updateDeliveryStatus(mov, Movimento_Delivery_Status.DELIVERY_STATUS.COLETAPENDENTE_INTERMEDIARIO, updateInIfood: Login.get.isNotModoBridge);
+                if (mov.Ide.isNotEmpty() && !mov.Delivery_Status.Equals(Movimento_Delivery_Status.DELIVERY_STATUS.AGUARDANDO_RETIRADA.toInt()))
+                    MovimentoBLL.updateDeliveryStatus(mov, Movimento_Delivery_Status.DELIVERY_STATUS.AGUARDANDO_RETIRADA, updateInIfood: Login.get.isNotModoBridge);
             }
 
-            else if (movimentoDeliveryIfoodConhecimento.Tipo.Equals(TIPO_EVENTO.CANCELADO.toInt()))
+            else if (movimentoDeliveryIfoodConhecimento.Tipo.Equals(TIPO_EVENTO.Cancelled.toInt()))
             {
                 Movimento movimento = new Movimento();
                 // A marketplace order is cancelled through the order flow; otherwise the id is
@@ -214,20 +215,20 @@ namespace BLL.Ifood
                 }
                 
             }
-            else if (movimentoDeliveryIfoodConhecimento.Tipo.Equals(TIPO_EVENTO.SOLICITAR_MOTORISTA_FALHOU.toInt()))
+            else if (movimentoDeliveryIfoodConhecimento.Tipo.Equals(TIPO_EVENTO.RequestDriverFailed.toInt()))
             {
                 Movimento mov = MovimentoBLL.getByReferenceIfoodInDelivery(movimentoDeliveryIfoodConhecimento.CorrelationId);
                 DeliveryBLL.requestDriverIfoodFailed(mov);
 
             }
-            else if (movimentoDeliveryIfoodConhecimento.Tipo.Equals(TIPO_EVENTO.INICIO_ENTREGA.toInt()))
+            else if (movimentoDeliveryIfoodConhecimento.Tipo.Equals(TIPO_EVENTO.DeliveryAddressChangeRequested.toInt()))
             {
                 Movimento mov = MovimentoBLL.getByReferenceIfoodInDelivery(movimentoDeliveryIfoodConhecimento.CorrelationId);
                 // The address itself was already replaced when the event was saved; this step only
                 // flags the order for review.
-                MovimentoBLL.updateDeliveryStatus(mov, Movimento_Delivery_Status.DELIVERY_STATUS.ENDERECO_ALTERADO, updateInIfood: Login.get.isNotModoBridge);
+                MovimentoBLL.updateDeliveryStatus(mov, Movimento_Delivery_Status.DELIVERY_STATUS.AlteracaoEnderecoPendente, updateInIfood: Login.get.isNotModoBridge);
             }
-            else if (movimentoDeliveryIfoodConhecimento.Tipo.Equals(TIPO_EVENTO.ALTERADO_ENDERECO_ENTREGA.toInt()))
+            else if (movimentoDeliveryIfoodConhecimento.Tipo.Equals(TIPO_EVENTO.DeliveryAddressChangeAccepted.toInt()))
             {
                 Movimento mov = MovimentoBLL.getByReferenceIfoodInDelivery(movimentoDeliveryIfoodConhecimento.CorrelationId);
                 string message = string.Format("Alterado endereço de entrega do movimento {0}. Antigo: {1} Novo: {2}",mov.Sequencia, mov.Delivery.EnderecoAntigo__Ide, mov.EntregaEndereco__Ide);
@@ -241,21 +242,21 @@ namespace BLL.Ifood
                     mov.Delivery.EnderecoAntigo__Ide = Guid.Empty;
                     DeliveryBLL.save(mov.Delivery, false, false, true);
                 }
-                // Status returns to INICIO_DESLOCAMENTO if a courier is already assigned,
-                // otherwise to ACEITO.
+                // Status returns to SAIU_PARA_ENTREGA if a courier is already assigned,
+                // otherwise to PREPARACAO.
                 if (mov.Delivery.hasEntregador())
-                    MovimentoBLL.updateDeliveryStatus(mov, Movimento_Delivery_Status.DELIVERY_STATUS.INICIO_DESLOCAMENTO, updateInIfood: Login.get.isNotModoBridge);
+                    MovimentoBLL.updateDeliveryStatus(mov, Movimento_Delivery_Status.DELIVERY_STATUS.SAIU_PARA_ENTREGA, updateInIfood: Login.get.isNotModoBridge);
                 else
-                    MovimentoBLL.updateDeliveryStatus(mov, Movimento_Delivery_Status.DELIVERY_STATUS.ACEITO, updateInIfood: Login.get.isNotModoBridge);
+                    MovimentoBLL.updateDeliveryStatus(mov, Movimento_Delivery_Status.DELIVERY_STATUS.PREPARACAO, updateInIfood: Login.get.isNotModoBridge);
             }
 
-            else if (movimentoDeliveryIfoodConhecimento.Tipo.Equals(TIPO_EVENTO.DIRECIONAMENTO_ENTREGA.toInt()))
+            else if (movimentoDeliveryIfoodConhecimento.Tipo.Equals(TIPO_EVENTO.DeliveryAddressChangeDenied.toInt()))
             {
                 Movimento mov = MovimentoBLL.getByReferenceIfoodInDelivery(movimentoDeliveryIfoodConhecimento.CorrelationId);
                 // The current id is captured before the restore so that the rejected address
                 // record can be deleted afterward.
                 Guid idEndereco = mov.EntregaEndereco__Ide;
-                // Restores the address saved at INICIO_ENTREGA; if none was kept, this writes
+                // Restores the address saved at DeliveryAddressChangeRequested; if none was kept, this writes
                 // Guid.Empty to the order.
                 mov.EntregaEndereco__Ide = mov.Delivery.EnderecoAntigo__Ide;
                 MovimentoBLL.updateEnderecoEntregaIde(mov);
@@ -266,45 +267,45 @@ namespace BLL.Ifood
                 }
                 EnderecoPessoaBLL.apagarEndereco(idEndereco);
                 if (mov.Delivery.hasEntregador())
-                    MovimentoBLL.updateDeliveryStatus(mov, Movimento_Delivery_Status.DELIVERY_STATUS.INICIO_DESLOCAMENTO, updateInIfood: Login.get.isNotModoBridge);
+                    MovimentoBLL.updateDeliveryStatus(mov, Movimento_Delivery_Status.DELIVERY_STATUS.SAIU_PARA_ENTREGA, updateInIfood: Login.get.isNotModoBridge);
                 else
-                    MovimentoBLL.updateDeliveryStatus(mov, Movimento_Delivery_Status.DELIVERY_STATUS.ACEITO, updateInIfood: Login.get.isNotModoBridge);
+                    MovimentoBLL.updateDeliveryStatus(mov, Movimento_Delivery_Status.DELIVERY_STATUS.PREPARACAO, updateInIfood: Login.get.isNotModoBridge);
                 
             }
 
-            else if (movimentoDeliveryIfoodConhecimento.Tipo.Equals(TIPO_EVENTO.SOLICITANDO_CANCELAMENTO_ENTREGADOR.toInt()))
+            else if (movimentoDeliveryIfoodConhecimento.Tipo.Equals(TIPO_EVENTO.DeliveryCancellationRequested.toInt()))
             {
                 Movimento mov = getMovimentoByCorrelationId(movimentoDeliveryIfoodConhecimento.CorrelationId);
                 DeliveryBLL.setSolicitandoCancelamentoEntregador(mov);
             }
-            else if (movimentoDeliveryIfoodConhecimento.Tipo.Equals(TIPO_EVENTO.ENTREGADOR_CANCELOU.toInt()))
+            else if (movimentoDeliveryIfoodConhecimento.Tipo.Equals(TIPO_EVENTO.DeliveryCancellationRequestAccepted.toInt()))
             {
                 Movimento mov = getMovimentoByCorrelationId(movimentoDeliveryIfoodConhecimento.CorrelationId);
                 DeliveryBLL.cancelSolicitacaoEntregadorTransaction(mov);
             }
-            else if (movimentoDeliveryIfoodConhecimento.Tipo.Equals(TIPO_EVENTO.DISPATCHED.toInt()))
+            else if (movimentoDeliveryIfoodConhecimento.Tipo.Equals(TIPO_EVENTO.Dispatched.toInt()))
             {
 
                 Movimento mov = getMovimentoByCorrelationId(movimentoDeliveryIfoodConhecimento.CorrelationId);
                 DeliveryBLL.setAguardandoEntregador(mov);
 
             }
-            else if (movimentoDeliveryIfoodConhecimento.Tipo.Equals(TIPO_EVENTO.CANCELLED_BY_INTERNAL_DELIVERY.toInt()))
+            else if (movimentoDeliveryIfoodConhecimento.Tipo.Equals(TIPO_EVENTO.DeliveryDriverDeallocated.toInt()))
             {
                 Movimento mov = MovimentoBLL.getByReferenceIfoodInDelivery(movimentoDeliveryIfoodConhecimento.CorrelationId);
                 DeliveryBLL.cancelSolicitacaoEntregadorTransaction(mov);
             }
-            else if (movimentoDeliveryIfoodConhecimento.Tipo.Equals(TIPO_EVENTO.INICIO_PREPARO.toInt()))
+            else if (movimentoDeliveryIfoodConhecimento.Tipo.Equals(TIPO_EVENTO.PreparationStarted.toInt()))
             {
                 Movimento mov = getMovimentoByCorrelationId(movimentoDeliveryIfoodConhecimento.CorrelationId);
-                MovimentoBLL.updateDeliveryStatus(mov, Movimento_Delivery_Status.DELIVERY_STATUS.PRONTO, updateInIfood: Login.get.isNotModoBridge);
+                MovimentoBLL.updateDeliveryStatus(mov, Movimento_Delivery_Status.DELIVERY_STATUS.PRONTO_PARA_ENTREGA, updateInIfood: Login.get.isNotModoBridge);
             }
-            else if (movimentoDeliveryIfoodConhecimento.Tipo.Equals(TIPO_EVENTO.INTERNAL_DROPOFF_STARTED.toInt()))
+            else if (movimentoDeliveryIfoodConhecimento.Tipo.Equals(TIPO_EVENTO.Collected.toInt()))
             {
                 Movimento mov = MovimentoBLL.getByReferenceIfoodInDelivery(movimentoDeliveryIfoodConhecimento.CorrelationId);
 
-                if (mov.Ide.isNotEmpty() && !mov.Delivery_Status.Equals(Movimento_Delivery_Status.DELIVERY_STATUS.DESPACHADO.toInt()))
-                    MovimentoBLL.updateDeliveryStatus(mov, Movimento_Delivery_Status.DELIVERY_STATUS.DESPACHADO, updateInIfood: Login.get.isNotModoBridge);
+                if (mov.Ide.isNotEmpty() && !mov.Delivery_Status.Equals(Movimento_Delivery_Status.DELIVERY_STATUS.SAIU_PARA_ENTREGA.toInt()))
+                    MovimentoBLL.updateDeliveryStatus(mov, Movimento_Delivery_Status.DELIVERY_STATUS.SAIU_PARA_ENTREGA, updateInIfood: Login.get.isNotModoBridge);
                 Movimento_Delivery_StatusBLL.updateToNotPendenteIfoodByIdeMovimento(mov.Ide);
             }
         }

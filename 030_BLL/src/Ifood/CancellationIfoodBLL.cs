@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Util.Extensions;
+using Entity;
 
 namespace BLL.Ifood
 {

@@ -25,7 +25,7 @@ namespace BLL.Ifood
 
             // Only products flagged for sync contribute categories; grouping by Ide keeps one
             // entry per category even when many products share it.
-            List<Classificacao_Mercadologica> listCategorias = listProdutosForIfood.Where(i => i.SincronizarIfood.Equals((int)Produto.SINCRONIZAR_IFOOD.SINCRONIZAR))
+            List<Classificacao_Mercadologica> listCategorias = listProdutosForIfood.Where(i => i.SincronizarIfood.Equals((int)Produto.SINCRONIZAR_IFOOD.INCLUIR))
                 .Select(i => i.Classificacao_Mercadologica)
                 .GroupBy(i => i.Ide)
                 .Select(i => i.FirstOrDefault())
@@ -123,7 +123,7 @@ namespace BLL.Ifood
 
             db.param = new List<System.Data.SqlClient.SqlParameter>
             {
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.ProdutoDR.SincronizarIfood), System.Data.SqlDbType.Int, Produto.SINCRONIZAR_IFOOD.SINCRONIZAR.toInt()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.ProdutoDR.SincronizarIfood), System.Data.SqlDbType.Int, Produto.SINCRONIZAR_IFOOD.INCLUIR.toInt()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.ProdutoDR.Adicional), System.Data.SqlDbType.Bit, false),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.EXCLUIDO.toInt()),
 

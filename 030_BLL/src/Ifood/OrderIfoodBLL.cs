@@ -39,7 +39,7 @@ namespace BLL.Ifood
                     Movimento movimento = new Movimento()
                     {
                         Ide = Guid.NewGuid(),
-                        Tipo = Movimento.TIPO_MOVIMENTO.SIMPLIFICADA.toStringDescription(),
+                        Tipo = Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription(),
                         Filial = Login.get.Bridge.FilialPadraoObj,
                         Vendedor = Login.get.Bridge.FuncionarioIfood,
                         Operacao = Login.get.Bridge.OperacaoIfood,

@@ -69,7 +69,7 @@ namespace BLL.Ifood
 
                     // Only products marked for sale get a full update; any other state just sends
                     // the availability.
-                    if (produto.SincronizarIfood.Equals(Produto.SINCRONIZAR_IFOOD.VENDA.toInt()))
+                    if (produto.SincronizarIfood.Equals(Produto.SINCRONIZAR_IFOOD.INCLUIR.toInt()))
                         updateProdutoIfood(produtoRequest, produto.Codigo);
                     else
                         updateStatusProdutoIfood(new ProdutoRequest().createRequestForAvailabilityUpdate(produtoRequest.availability), produto.Codigo);
@@ -83,7 +83,7 @@ namespace BLL.Ifood
                 {
                     ProdutoRequest produtoRequest = new ProdutoRequest().createRequestForUpdate(produto);
 
-                    if (produto.SincronizarIfood.Equals(Produto.SINCRONIZAR_IFOOD.VENDA.toInt()))
+                    if (produto.SincronizarIfood.Equals(Produto.SINCRONIZAR_IFOOD.INCLUIR.toInt()))
                         updateProdutoIfood(produtoRequest, produto.Codigo);
                     else
                         updateStatusProdutoIfood(new ProdutoRequest().createRequestForAvailabilityUpdate(produtoRequest.availability), produto.Codigo);
@@ -128,12 +128,12 @@ namespace BLL.Ifood
                     ProdutoResponse selAdicionalIFoodResponse = listAdicionaisIfood.FirstOrDefault(i => i.externalCode.Equals(produto.Codigo)) ?? new ProdutoResponse();
 
                     // Add-ons are matched by code among option group entries, not category skus.
-                    if ((produto.IdIfood.isEmpty() && selAdicionalIFoodResponse.id.isNotEmpty()) || produto.SincronizarIfood.Equals(Produto.SINCRONIZAR_IFOOD.SINCRONIZADO.toInt()))
+                    if ((produto.IdIfood.isEmpty() && selAdicionalIFoodResponse.id.isNotEmpty()) || produto.SincronizarIfood.Equals(Produto.SINCRONIZAR_IFOOD.INCLUIR.toInt()))
                         updateSyncIfood(produto, selAdicionalIFoodResponse.id);
                 }
                 else
                 {
-                    if ((produto.IdIfood.isEmpty() && selProdutoIfoodResponse.id.isNotEmpty()) || produto.SincronizarIfood.Equals(Produto.SINCRONIZAR_IFOOD.SINCRONIZADO.toInt()))
+                    if ((produto.IdIfood.isEmpty() && selProdutoIfoodResponse.id.isNotEmpty()) || produto.SincronizarIfood.Equals(Produto.SINCRONIZAR_IFOOD.INCLUIR.toInt()))
                         updateSyncIfood(produto, selProdutoIfoodResponse.id);
                 }
             }
@@ -144,7 +144,7 @@ namespace BLL.Ifood
         private static void updateSyncIfood(Produto produto, string idIfood)
         {
             //--> Caso já tenha sido sincronizado 
-            if (produto.IdIfood.isNotEmpty() && !produto.SincronizarIfood.Equals(Produto.SINCRONIZAR_IFOOD.SINCRONIZADO.toInt()))
+            if (produto.IdIfood.isNotEmpty() && !produto.SincronizarIfood.Equals(Produto.SINCRONIZAR_IFOOD.INCLUIR.toInt()))
                 return;
 
             ProdutoDAL db = new ProdutoDAL();
@@ -162,13 +162,13 @@ namespace BLL.Ifood
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.IdIfood), System.Data.SqlDbType.UniqueIdentifier, idIfood.toGuid()));
             }
 
-            if (produto.SincronizarIfood.Equals(Produto.SINCRONIZAR_IFOOD.SINCRONIZADO.toInt()))
+            if (produto.SincronizarIfood.Equals(Produto.SINCRONIZAR_IFOOD.INCLUIR.toInt()))
             {
                 // Appends to the field list with a comma only when the id field was already added,
                 // e.g. "IdIfood, SincronizarIfood" or just "SincronizarIfood".
                 db.field += (db.field.isNotEmpty() ? ", " : string.Empty) + " " + SqlFilter.equalOnlyField(() => db.tbl.SincronizarIfood);
-                // A synced product is set back to NAO so it is not resent on the next run.
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.SincronizarIfood), System.Data.SqlDbType.Int, Produto.SINCRONIZAR_IFOOD.NAO.toInt()));
+                // A synced product is set back to FAZER_NADA so it is not resent on the next run.
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.SincronizarIfood), System.Data.SqlDbType.Int, Produto.SINCRONIZAR_IFOOD.FAZER_NADA.toInt()));
             }
 
             db.updateField();

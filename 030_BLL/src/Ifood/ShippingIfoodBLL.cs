@@ -156,7 +156,7 @@ namespace BLL.Ifood
                     if (movimento.isEfetivado() && !movimento.Desefetivado && movimento.isSolicitandoCancelamento())
                     {
                         MovimentoBLL.desefetivarSaidaTransaction(movimento, Tela.NaoPermiteAbrirMonitorDeliveryPDV);
-                        MovimentoBLL.updateDeliveryStatus(movimento, Movimento_Delivery_Status.DELIVERY_STATUS.PEDIDO_CANCELADO, setUpDate: Login.get.isNotModoBridge);
+                        MovimentoBLL.updateDeliveryStatus(movimento, Movimento_Delivery_Status.DELIVERY_STATUS.CANCELADO, setUpDate: Login.get.isNotModoBridge);
                     }
                     else
                         DeliveryBLL.cancelSolicitacaoEntregadorTransaction(movimento);

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data.SqlClient;
 using Util.Extensions;
+using Entity;
 
 namespace BLL.Mercos {
     /// <summary>

@@ -17,6 +17,7 @@ using Util.Exceptions;
 using Util.Enumerators;
 using Util.CustomClasses;
 using Util.Extensions;
+using MovimentoEnumerators = Entity.Enumerators.MovimentoEnumerators;
 
 namespace BLL.Mercos
 {

@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using Util.Extensions;
+using Entity;
 
 namespace BLL.Mercos {
     /// <summary>

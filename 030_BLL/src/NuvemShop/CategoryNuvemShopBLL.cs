@@ -11,7 +11,7 @@ using System.Data.SqlClient;
 using System.Linq;
 using System.Linq.Expressions;
 using Util.Extensions;
-using DALCore.Databases;
+using SqlRecords = DALCore.Databases.SqlRecords;
 
 namespace BLL.NuvemShop
 {

@@ -11,6 +11,8 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Threading;
+using OutroEnumerators = Entity.Enumerators.OutroEnumerators;
+using MovimentoEnumerators = Entity.Enumerators.MovimentoEnumerators;
 
 namespace BLL.TelriBex
 {
@@ -258,7 +260,7 @@ namespace BLL.TelriBex
                 {
                     Ide = Guid.NewGuid(),
                     Movimento__Ide = movimento.Ide,
-                    Status_Delivery = Movimento_Delivery_Status.DELIVERY_STATUS.REALIZADO.toInt(),
+                    Status_Delivery = Movimento_Delivery_Status.DELIVERY_STATUS.ImportacaoPedidoMesaTelriBex.toInt(),
                     CodigoTelriBex = pedido.nroPedido.toInt()
                 };
 

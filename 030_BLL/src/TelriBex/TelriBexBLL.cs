@@ -80,24 +80,24 @@ namespace BLL.TelriBex
             var pedidosTelriBexPendentes = MovimentoBLL.listPedidosTelriBexPendentes();
             var retiradaProntoDeliveryStatus = new List<int>
             {
-                Movimento_Delivery_Status.DELIVERY_STATUS.PRONTO.toInt(),
-                Movimento_Delivery_Status.DELIVERY_STATUS.SAIU.toInt(),
-                Movimento_Delivery_Status.DELIVERY_STATUS.PRONTO_INTERESSE_ENTREGADOR.toInt()
+                Movimento_Delivery_Status.DELIVERY_STATUS.PRONTO_PARA_ENTREGA.toInt(),
+                Movimento_Delivery_Status.DELIVERY_STATUS.SAIU_PARA_ENTREGA.toInt(),
+                Movimento_Delivery_Status.DELIVERY_STATUS.AguardandoEntregador.toInt()
             };
             foreach (var pedido in pedidosTelriBexPendentes)
             {
                 try
                 {
-                    if (pedido.Delivery_Status.Equals(Movimento_Delivery_Status.DELIVERY_STATUS.PREPARANDO.toInt()))
+                    if (pedido.Delivery_Status.Equals(Movimento_Delivery_Status.DELIVERY_STATUS.PREPARACAO.toInt()))
                         insertLog($@">------ Pedido: {pedido.NroPedidoTelriBex}{Environment.NewLine} Sequência: {pedido.getSeqOrIde}{Environment.NewLine} Confirmação: {PedidosBLL.confirmPreparacao(pedido.NroPedidoTelriBex)}");
 
-                    else if (!pedido.RetiradaLoja && pedido.Delivery_Status.Equals(Movimento_Delivery_Status.DELIVERY_STATUS.SAIU.toInt()))
+                    else if (!pedido.RetiradaLoja && pedido.Delivery_Status.Equals(Movimento_Delivery_Status.DELIVERY_STATUS.SAIU_PARA_ENTREGA.toInt()))
                         insertLog($@">------ Pedido: {pedido.NroPedidoTelriBex}{Environment.NewLine} Sequência: {pedido.getSeqOrIde}{Environment.NewLine} Saiu para entrega: {PedidosBLL.confirmDespacho(pedido.NroPedidoTelriBex)}");
 
                     else if (pedido.RetiradaLoja && retiradaProntoDeliveryStatus.Contains(pedido.Delivery_Status))
                         insertLog($@">------ Pedido: {pedido.NroPedidoTelriBex}{Environment.NewLine} Sequência: {pedido.getSeqOrIde}{Environment.NewLine} Pronto: {PedidosBLL.confirmPedidoPronto(pedido.NroPedidoTelriBex)}");
 
-                    else if (pedido.Delivery_Status.Equals(Movimento_Delivery_Status.DELIVERY_STATUS.ENTREGUE.toInt()))
+                    else if (pedido.Delivery_Status.Equals(Movimento_Delivery_Status.DELIVERY_STATUS.BAIXA.toInt()))
                         insertLog($@">------ Pedido: {pedido.NroPedidoTelriBex}{Environment.NewLine} Sequência: {pedido.getSeqOrIde}{Environment.NewLine} Recebido: {PedidosBLL.confirmRecebimento(pedido.NroPedidoTelriBex)}");
 
                     else if (pedido.Delivery_Status.Equals(Movimento_Delivery_Status.DELIVERY_STATUS.CANCELADO.toInt()))

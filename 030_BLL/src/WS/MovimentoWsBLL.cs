@@ -15,6 +15,8 @@ using System.Web;
 using BLL.NFe.XML;
 using Entity.Models.View.FuncionarioViewModels;
 using Entity.Models;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
+using FinanceiroContaEnumerators = Entity.Enumerators.FinanceiroContaEnumerators;
 
 namespace BLL.WS
 {

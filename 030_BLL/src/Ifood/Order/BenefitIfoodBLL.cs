@@ -24,7 +24,7 @@ namespace BLL.Ifood.Order
                     if (benefit.target.Equals(OrderBenefit.Target.CART.toStringDescription()))
                     {
                         if (!sponsorship.name.Equals(OrderSponsorshipValues.Name.OTHER.toStringDescription()))
-                            MovimentoBLL.efetuaPagamento(movimento, Movimento_Financeiro.TIPO.VALE_PRESENTE,
+                            MovimentoBLL.efetuaPagamento(movimento, Movimento_Financeiro.TIPO.OUTRO,
                                 false, false, false, Login.get.Bridge.FormaPagamentoIfoodCupom, sponsorship.value, 
                                 true, 0, false, true);
                         else
@@ -42,7 +42,7 @@ namespace BLL.Ifood.Order
                     {
 
                         if (!sponsorship.name.Equals(OrderSponsorshipValues.Name.OTHER.toStringDescription()))
-                            MovimentoBLL.efetuaPagamento(movimento, Movimento_Financeiro.TIPO.VALE_PRESENTE,
+                            MovimentoBLL.efetuaPagamento(movimento, Movimento_Financeiro.TIPO.OUTRO,
                                 false, false, false, Login.get.Bridge.FormaPagamentoIfoodCupom, sponsorship.value, true, 0, false, true);
                         else
                         {
@@ -60,7 +60,7 @@ namespace BLL.Ifood.Order
                         // A delivery-fee benefit only becomes a payment when positive, and an
                         // OTHER sponsor is not turned into a discount here.
                         if (sponsorship.value.isGreaterThanZero())
-                            MovimentoBLL.efetuaPagamento(movimento, Movimento_Financeiro.TIPO.VALE_PRESENTE, false, false, false, Login.get.Bridge.FormaPagamentoIfoodCupom, sponsorship.value, true, 0, false, true);
+                            MovimentoBLL.efetuaPagamento(movimento, Movimento_Financeiro.TIPO.OUTRO, false, false, false, Login.get.Bridge.FormaPagamentoIfoodCupom, sponsorship.value, true, 0, false, true);
                     }
                 }
             }
@@ -81,7 +81,7 @@ namespace BLL.Ifood.Order
             if (movimento.ProdutosOnlyEntradaSaida.Any(i => i.Valor_Final.isLessThanEqualToZero()))
             {
                 decimal somaValorFinalProdutos = 0, somaPagamentosJaRegistrados = movimento.FinanceiroOnlyAtivos.Where(i => i.Tipo
-                                        .Equals(Movimento_Financeiro.TIPO.CUPOM.toStringDescription())).Sum(j => j.Valor);
+                                        .Equals(Movimento_Financeiro.TIPO.OUTRO.toStringDescription())).Sum(j => j.Valor);
 
                 //Quando o produto tiver um total de venda igual a zero, Seta um valor de $.01 reais para ele não ser considerado com venda com total zero
                 foreach (var produto in movimento.ProdutosOnlyEntradaSaida.Where(i => i.Valor_Final.isLessThanEqualToZero()).ToList())
@@ -94,7 +94,7 @@ namespace BLL.Ifood.Order
                 if (Login.get.Bridge.FormaPagamentoIfoodDinheiro.Ide.isEmpty())
                     throw new ExceptionFP("Com valor zerado mas sem forma de dinheiro configurada no Bridge.");
 
-                MovimentoBLL.efetuaPagamento(movimento, Movimento_Financeiro.TIPO.VALE_PRESENTE, false, false, false, Login.get.Bridge.FormaPagamentoIfoodDinheiro, somaValorFinalProdutos, true, somaPagamentosJaRegistrados, false, true);
+                MovimentoBLL.efetuaPagamento(movimento, Movimento_Financeiro.TIPO.OUTRO, false, false, false, Login.get.Bridge.FormaPagamentoIfoodDinheiro, somaValorFinalProdutos, true, somaPagamentosJaRegistrados, false, true);
             }
         }
     }

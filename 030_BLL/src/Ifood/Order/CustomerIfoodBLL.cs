@@ -69,7 +69,7 @@ namespace BLL.Ifood.Order
             //Adiciona endereço a lista, se ela estiver nova e marca endereço de entrega pelo codigo de retorno
             BLL.EnderecoPessoaBLL.addEnderecoPrincipalOrConfiguraEnderecoEntrega(movimento, enderecoPessoa);
 
-            Cli_ForBLL.saveTransaction(movimento.Cli_For, Cli_For.VALIDACAO_CADASTRO_CLIENTE.SOMENTE_APELIDO_E_TIPO_CADASTRO, Login.get.isNotModoBridge);
+            Cli_ForBLL.saveTransaction(movimento.Cli_For, Cli_For.VALIDACAO_CADASTRO_CLIENTE.IFood, Login.get.isNotModoBridge);
         }
     }
 }

@@ -39,7 +39,7 @@ namespace BLL.Ifood.Order
                     Login.get.Bridge.FuncionarioIfood, 
                     item.quantity, 
                     Login.get.Bridge.TabelaPrecoIfood, 
-                    TIPO_LANCA_ITEM.VENDA.toStringDescription(), 
+                    TIPO_LANCA_ITEM.INCLUIR_NOVO.toStringDescription(), 
                     valor_unit : item.unitPrice, 
                     observacao : observacao,
                     valor_tot : item.totalPrice
@@ -82,7 +82,7 @@ namespace BLL.Ifood.Order
                             // The unit price is derived from the option's total, e.g. price 6.00
                             // with quantity 3 gives 2.00 per unit; a zero quantity would divide by
                             // zero.
-                            var adicionalMovimentoProduto = Movimento_MesaBLL.criaMovimentoProdutoAdicional(produto, movimentoProduto.Ide, Adicional.TIPO_ADICIONAL.OBRIGATORIO.toInt(), movimentoProduto.Vendedor, movimento, Login.get.Bridge.TabelaPrecoIfood, subItem.quantity, subItem.price / subItem.quantity, observacaoAdicional);
+                            var adicionalMovimentoProduto = Movimento_MesaBLL.criaMovimentoProdutoAdicional(produto, movimentoProduto.Ide, Adicional.TIPO_ADICIONAL.COM.toInt(), movimentoProduto.Vendedor, movimento, Login.get.Bridge.TabelaPrecoIfood, subItem.quantity, subItem.price / subItem.quantity, observacaoAdicional);
                             Movimento_ProdutoBLL.incluirAdicional(movimento, movimentoProduto, adicionalMovimentoProduto);
                             optionsCopy.Remove(subItem);
                         }
@@ -108,7 +108,7 @@ namespace BLL.Ifood.Order
                             // characters.
                             if (produtoPrincipal.isCombinadoOuKit() && produto.Ide.isNotEmpty() && observacaoAdicional.isEmpty()) observacaoAdicional = subItem.name;
 
-                            var adicionalMovimentoProduto = Movimento_MesaBLL.criaMovimentoProdutoAdicional(produto, movimentoProduto.Ide, Adicional.TIPO_ADICIONAL.OBRIGATORIO.toInt(), movimentoProduto.Vendedor, movimento, Login.get.Bridge.TabelaPrecoIfood, subItem.quantity, subItem.price / subItem.quantity, observacaoAdicional);
+                            var adicionalMovimentoProduto = Movimento_MesaBLL.criaMovimentoProdutoAdicional(produto, movimentoProduto.Ide, Adicional.TIPO_ADICIONAL.COM.toInt(), movimentoProduto.Vendedor, movimento, Login.get.Bridge.TabelaPrecoIfood, subItem.quantity, subItem.price / subItem.quantity, observacaoAdicional);
                             Movimento_ProdutoBLL.incluirAdicional(movimento, movimentoProduto, adicionalMovimentoProduto);
                             optionsCopy.Remove(subItem);
                         }
@@ -122,7 +122,7 @@ namespace BLL.Ifood.Order
                     var produto = listProduto.FirstOrDefault(i => i.Codigo.Equals(subItem.externalCode)) ?? Login.get.Bridge.ProdutoIfood;
                     string observacaoAdicional = criaObservacao(produto,subItem);
 
-                    var adicionalMovimentoProduto = Movimento_MesaBLL.criaMovimentoProdutoAdicional(produto, movimentoProduto.Ide, Adicional.TIPO_ADICIONAL.OBRIGATORIO.toInt(), movimentoProduto.Vendedor, movimento, Login.get.Bridge.TabelaPrecoIfood, subItem.quantity, subItem.price / subItem.quantity, observacaoAdicional);
+                    var adicionalMovimentoProduto = Movimento_MesaBLL.criaMovimentoProdutoAdicional(produto, movimentoProduto.Ide, Adicional.TIPO_ADICIONAL.COM.toInt(), movimentoProduto.Vendedor, movimento, Login.get.Bridge.TabelaPrecoIfood, subItem.quantity, subItem.price / subItem.quantity, observacaoAdicional);
 
                     // Runs before each leftover add-on is included, adjusting a zero-valued sale
                     // through BenefitIfoodBLL.
