@@ -50,6 +50,11 @@ namespace Entity
         }
 
         /// <summary>
+        /// Shows the text of a card payment step on the splash screen that is open, if any.
+        /// </summary>
+        public static void setTefSplashScreenState(string state) => setSplashScreenState(state);
+
+        /// <summary>
         /// Closes the splash screen that is open, if any.
         /// </summary>
         public static void hideSplashScreen()

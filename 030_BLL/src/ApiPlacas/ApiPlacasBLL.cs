@@ -127,11 +127,11 @@ namespace BLL.ApiPlacas
                 txt.EditValue = result.situacao ?? string.Empty;
             else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.Municipio).toInt()))
                 txt.EditValue = result.municipio ?? string.Empty;
-            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.UF).toInt()))
+            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.Uf).toInt()))
                 txt.EditValue = result.uf ?? string.Empty;
             else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.Placa).toInt()))
                 txt.EditValue = result.placa ?? string.Empty;
-            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.PlacaAlternativa).toInt()))
+            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.Placa_alternativa).toInt()))
                 txt.EditValue = result.placa_alternativa ?? string.Empty;
             else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.MarcaModelo).toInt()))
                 txt.EditValue = result.marcaModelo ?? string.Empty;
@@ -141,69 +141,69 @@ namespace BLL.ApiPlacas
                 txt.EditValue = result.mensagemRetorno ?? string.Empty;
             else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.CodigoSituacao).toInt()))
                 txt.EditValue = result.codigoSituacao ?? string.Empty;
-            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.AnoFabricacao).toInt()))
+            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.ExtraAnoFabricacao).toInt()))
                 txt.EditValue = result.extra?.ano_fabricacao ?? string.Empty;
-            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.CaixaCambio).toInt()))
+            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.ExtraCaixaCambio).toInt()))
                 txt.EditValue = result.extra?.caixa_cambio ?? string.Empty;
-            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.TagCap_maxima_tracao).toInt()))
+            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.ExtraCapMaximaTracao).toInt()))
                 txt.EditValue = result.extra?.cap_maxima_tracao ?? string.Empty;
-            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.TagCarroceria).toInt()))
+            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.ExtraCarroceria).toInt()))
                 txt.EditValue = result.extra?.carroceria ?? string.Empty;
-            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.TagCilindradas).toInt()))
+            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.ExtraCilindradas).toInt()))
                 txt.EditValue = result.extra?.cilindradas ?? string.Empty;
-            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.TagCombustivel).toInt()))
+            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.ExtraCombustivel).toInt()))
                 txt.EditValue = result.extra?.combustivel ?? string.Empty;
-            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.TagDi).toInt()))
+            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.ExtraDi).toInt()))
                 txt.EditValue = result.extra?.di ?? string.Empty;
-            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.TagEixoTraseiroDif).toInt()))
+            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.ExtraEixoTraseiroDif).toInt()))
                 txt.EditValue = result.extra?.eixo_traseiro_dif ?? string.Empty;
-            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.TagEixos).toInt()))
+            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.ExtraEixos).toInt()))
                 txt.EditValue = result.extra?.eixos ?? string.Empty;
-            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.TagEspecie).toInt()))
+            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.ExtraEspecie).toInt()))
                 txt.EditValue = result.extra?.especie ?? string.Empty;
-            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.TagGrupo).toInt()))
+            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.ExtraGrupo).toInt()))
                 txt.EditValue = result.extra?.grupo ?? string.Empty;
-            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.TagPesoBrutoTotal).toInt()))
+            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.ExtraPesoBrutoTotal).toInt()))
                 txt.EditValue = result.extra?.peso_bruto_total ?? string.Empty;
-            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.TagPlacaModeloAntigo).toInt()))
+            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.ExtraPlacaModeloAntigo).toInt()))
                 txt.EditValue = result.extra?.placa_modelo_antigo ?? string.Empty;
-            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.TagPlacaModeloNovo).toInt()))
+            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.ExtraPlacaModeloNovo).toInt()))
                 txt.EditValue = result.extra?.placa_modelo_novo ?? string.Empty;
-            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.TagQuantidadePassageiro).toInt()))
+            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.ExtraQuantidadePassageiro).toInt()))
                 txt.EditValue = result.extra?.quantidade_passageiro ?? string.Empty;
-            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.TagSEspecie).toInt()))
+            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.ExtraSEspecie).toInt()))
                 txt.EditValue = result.extra?.sespecie ?? string.Empty;
-            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.TagSegmento).toInt()))
+            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.ExtraSegmento).toInt()))
                 txt.EditValue = result.extra?.segmento ?? string.Empty;
-            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.TagSituacaoChassi).toInt()))
+            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.ExtraSituacaoChassi).toInt()))
                 txt.EditValue = result.extra?.situacao_chassi ?? string.Empty;
-            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.TagSituacaoVeiculo).toInt()))
+            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.ExtraSituacaoVeiculo).toInt()))
                 txt.EditValue = result.extra?.situacao_veiculo ?? string.Empty;
-            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.TagSubSegmento).toInt()))
+            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.ExtraSubSegmento).toInt()))
                 txt.EditValue = result.extra?.sub_segmento ?? string.Empty;
-            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.TagTerceiroEixo).toInt()))
+            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.ExtraTerceiroEixo).toInt()))
                 txt.EditValue = result.extra?.terceiro_eixo ?? string.Empty;
-            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.TagTipoCarroceria).toInt()))
+            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.ExtraTipoCarroceria).toInt()))
                 txt.EditValue = result.extra?.tipo_carroceria ?? string.Empty;
-            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.TagTipoDocFaturado).toInt()))
+            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.ExtraTipoDocFaturado).toInt()))
                 txt.EditValue = result.extra?.tipo_doc_faturado ?? string.Empty;
-            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.TagTipoDocImportadora).toInt()))
+            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.ExtraTipoDocImportadora).toInt()))
                 txt.EditValue = result.extra?.tipo_doc_importadora ?? string.Empty;
-            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.TagTipoDocProp).toInt()))
+            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.ExtraTipoDocProp).toInt()))
                 txt.EditValue = result.extra?.tipo_doc_prop ?? string.Empty;
-            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.TagTipoMontagem).toInt()))
+            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.ExtraTipoMontagem).toInt()))
                 txt.EditValue = result.extra?.tipo_montagem ?? string.Empty;
-            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.TagTipoVeiculo).toInt()))
+            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.ExtraTipoVeiculo).toInt()))
                 txt.EditValue = result.extra?.tipo_veiculo ?? string.Empty;
-            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.TagufFaturado).toInt()))
+            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.ExtraUfFaturado).toInt()))
                 txt.EditValue = result.extra?.uf_faturado ?? string.Empty;
-            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.TagUfPlaca).toInt()))
+            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.ExtraUfPlaca).toInt()))
                 txt.EditValue = result.extra?.uf_placa ?? string.Empty;
-            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.TagFipeCodigo).toInt()))
+            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.FipeCodigoFipe).toInt()))
                 txt.EditValue = result.fipe?.dados?.FirstOrDefault()?.codigo_fipe ?? string.Empty;
-            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.TagFipeValor).toInt()))
+            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.FipeTextoValor).toInt()))
                 txt.EditValue = result.fipe?.dados?.FirstOrDefault()?.texto_valor ?? string.Empty;
-            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.TagFipeMesReferencia).toInt()))
+            else if (tipo.Equals((ApiPlacasEnumerators.ApiPlacasEnumerator.FipeMesReferencia).toInt()))
                 txt.EditValue = result.fipe?.dados?.FirstOrDefault()?.mes_referencia ?? string.Empty;
         }
     }

@@ -50,7 +50,7 @@ namespace BLL.CcmPedido
                           {SqlFilter.inForInt(() => db.tbl.CodigoCcmPedido, codigos)}";
             db.param = new List<System.Data.SqlClient.SqlParameter>
             {
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.a_ser_apagado.toInt())
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Apagado.toInt())
             };
             return db.list();
         }
@@ -71,7 +71,7 @@ namespace BLL.CcmPedido
                           {SqlFilter.inForString(() => db.tbl.Codigo, codigosCcm)}";
             db.param = new List<System.Data.SqlClient.SqlParameter>
             {
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.a_ser_apagado.toInt())
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Apagado.toInt())
             };
             return db.listJoinCcmPedido();
         }
@@ -156,7 +156,7 @@ namespace BLL.CcmPedido
                     };
                     if (pedido.HorarioRetirada.isNotEmpty())
                         movimento.Observacao += "Retirada: " + pedido.HorarioRetirada;
-                    if (pedido.travaPedido.Equals(OutroEnumerators.TravaPedidoCcm.EmAnalise.toStringDescription()))
+                    if (pedido.travaPedido.Equals(OutroEnumerators.TravaPedidoCcm.Travado.toStringDescription()))
                         movimento.Observacao += "ATENÇÃO: " + pedido.travaMotivo;
                     ClienteCcmBLL.convertClienteCcmToCliForTransaction(movimento, pedido, clientes);
                     convertItemCcmToMovimentoProduto(pedido);
@@ -198,10 +198,10 @@ namespace BLL.CcmPedido
                                                 movimento.Vendedor,
                                                 item.Quantidade,
                                                 tabela,
-                                                Saida_Config.TIPO_LANCA_ITEM.caixa_fechada.toStringDescription(),
+                                                Saida_Config.TIPO_LANCA_ITEM.INCLUIR_NOVO.toStringDescription(),
                                                 0, true, false, false,
                                                 item.ValorUnit,
-                                                Movimento_Produto.TIPO.produto_novo);
+                                                Movimento_Produto.TIPO.SAIDA);
                     prod.Complemento = item.ObsItem;
 
                     #region Parte
@@ -251,7 +251,7 @@ namespace BLL.CcmPedido
                                                         ProdutoBLL.get(
                                                             adicional.CodPdv),
                                                         prod.Ide,
-                                                        Adicional.TIPO_ADICIONAL.grupo.toInt(),
+                                                        Adicional.TIPO_ADICIONAL.COM.toInt(),
                                                         prod.Vendedor,
                                                         movimento,
                                                         tabela,
@@ -290,10 +290,10 @@ namespace BLL.CcmPedido
                                                 movimento.Vendedor,
                                                 brinde.Quantidade,
                                                 tabela,
-                                                Saida_Config.TIPO_LANCA_ITEM.caixa_fechada.toStringDescription(),
+                                                Saida_Config.TIPO_LANCA_ITEM.INCLUIR_NOVO.toStringDescription(),
                                                 0, true, false, false,
                                                 brinde.ValorUnit,
-                                                Movimento_Produto.TIPO.produto_novo);
+                                                Movimento_Produto.TIPO.SAIDA);
                     prodBrinde.Complemento = brinde.Descricao;
                     prodBrinde.Valor_Unit = brinde.ValorUnit;
                     prodBrinde.Valor_Total = brinde.ValorUnit * brinde.Quantidade;
@@ -305,7 +305,7 @@ namespace BLL.CcmPedido
                     // 0.02, so each 0.01 gift gets its own payment.
                     if (pedido.itens.Where(i => i.isNotBrinde()).Sum(i => i.ValorUnit) <= pedido.brindes.Count * 0.01M)
                         MovimentoBLL.efetuaPagamento(movimento,
-                                                     Movimento_Financeiro.TIPO.entrada,
+                                                     Movimento_Financeiro.TIPO.OUTRO,
                                                      false, false, false,
                                                      getFormaPagamentoDinheiroCcm(),
                                                      prodBrinde.Valor_Total,
@@ -326,7 +326,7 @@ namespace BLL.CcmPedido
                         valor += prod.Valor_Final;
                     }
                     MovimentoBLL.efetuaPagamento(movimento,
-                                                    Movimento_Financeiro.TIPO.entrada,
+                                                    Movimento_Financeiro.TIPO.OUTRO,
                                                     false, false, false,
                                                     getFormaPagamentoDinheiroCcm(),
                                                     valor,
@@ -405,7 +405,7 @@ namespace BLL.CcmPedido
                 if (CcmPedidoBLL.configCcm.FormaPagamentoCreditoClienteCcmPedido.Codigo.isEmpty())
                     throw new ExceptionFP("Sem forma para recebimento em crédito de cliente configurada.");
                 MovimentoBLL.efetuaPagamento(movimento,
-                                Movimento_Financeiro.TIPO.entrada,
+                                Movimento_Financeiro.TIPO.OUTRO,
                                 false, false, false,
                                 CcmPedidoBLL.configCcm.FormaPagamentoCreditoClienteCcmPedido,
                                 pedido.CreditoUtilizado,
@@ -416,7 +416,7 @@ namespace BLL.CcmPedido
             // With change due, the amount handed over is recorded along with the change. Otherwise
             // the total is recorded.
             if (pedido.getValorTotal() > movimento.FinanceiroOnlyAtivos.Sum(i => i.Valor))
-                MovimentoBLL.efetuaPagamento(movimento, Movimento_Financeiro.TIPO.entrada,
+                MovimentoBLL.efetuaPagamento(movimento, Movimento_Financeiro.TIPO.OUTRO,
                                 false, false, false,
                                 formaPagamento,
                                 troco.isGreaterThanZero() ? pedido.TrocoPara.toDecimalUs() : pedido.getValorTotal(), true, troco, false, false);

@@ -156,7 +156,7 @@ namespace BLL.ClubCotacao
         public static void isValidRunClubCotacao()
         {
             // Running the module needs a serial key for it on the logged-in branch.
-            var key = KeysBLL.getSerial(TIPO.MODULO_Cotacao, Login.get.Filial);
+            var key = KeysBLL.getSerial(TIPO.ClubCotacao, Login.get.Filial);
             if (key.Serie.isEmpty())
                 throw new ExceptionFP("Não foi encontrado serial para o módulo do Club da Cotação, verifique!");
         }

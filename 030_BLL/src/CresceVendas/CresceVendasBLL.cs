@@ -180,7 +180,7 @@ namespace BLL.CresceVendas
                 movimento.calcTotais();
                 // The sale is saved after totals are recalculated so the stored values include the
                 // discounts.
-                MovimentoBLL.save(movimento, true, false, true, Entity.Movimento.LIBERAR_MOVIMENTO.NORMAL, true, false, true, true, true, true, false, false);
+                MovimentoBLL.save(movimento, true, false, true, Entity.Movimento.LIBERAR_MOVIMENTO.LIBERADO, true, false, true, true, true, true, false, false);
             }
         }
 
@@ -266,7 +266,7 @@ namespace BLL.CresceVendas
                     filiaisToSync = FilialBLL.listAllFiliaisAtivas();
                     // A branch counts as enabled only when a CRESCE_VENDAS serial with a non-empty
                     // Serie exists for it.
-                    filiaisToSync.ForEach(i => i.IsCresceVendasEnabled = KeysBLL.getSerial(Keys.TIPO.CRESCE_VENDAS, i).Serie.isNotEmpty());
+                    filiaisToSync.ForEach(i => i.IsCresceVendasEnabled = KeysBLL.getSerial(Keys.TIPO.CresceVendas, i).Serie.isNotEmpty());
                 }
 
                 foreach (Filial filial in filiaisToSync.FindAll(i => i.IsCresceVendasEnabled.GetValueOrDefault()))
@@ -370,9 +370,9 @@ namespace BLL.CresceVendas
             db.where = SqlFilter.equalOnlyField(() => db.tbl.Ide);
             db.param = new List<SqlParameter>()
             {
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.SincronizadoCresceVendas), SqlDbType.Int, isCancelamento ? Entity.Enumerators.MovimentoEnumerators.SyncCresceVendas.CANCELADO.toInt() :
-                                                                           isClienteBloqueado ? Entity.Enumerators.MovimentoEnumerators.SyncCresceVendas.CLIENTE_BLOQUEADO.toInt() :
-                                                                           Entity.Enumerators.MovimentoEnumerators.SyncCresceVendas.ENVIADO.toInt()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.SincronizadoCresceVendas), SqlDbType.Int, isCancelamento ? Entity.Enumerators.MovimentoEnumerators.SyncCresceVendas.SyncCancelamento.toInt() :
+                                                                           isClienteBloqueado ? Entity.Enumerators.MovimentoEnumerators.SyncCresceVendas.ClienteBloqueado.toInt() :
+                                                                           Entity.Enumerators.MovimentoEnumerators.SyncCresceVendas.SyncMovimento.toInt()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, movimento__Ide)
             };
             db.updateField();
@@ -392,12 +392,12 @@ namespace BLL.CresceVendas
                        AND {SqlFilter.notEqual(() => db.tbl.SincronizadoCresceVendas)}";
             db.param = new List<SqlParameter>()
             {
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo_Operacao), SqlDbType.VarChar, Operacao.TIPO.MOVIMENTO_COM_ESTOQUE.toStringDescription()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo_Operacao), SqlDbType.VarChar, Operacao.TIPO.VENDA.toStringDescription()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Filial__Codigo), SqlDbType.Int, filial.Codigo),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data), SqlDbType.DateTime, Login.get.Bridge.CresceVendasLastSync.Date),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Efetivado), SqlDbType.Bit, true),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Util.Enumerators.Registro.Status.EXCLUIDO.toInt()),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.SincronizadoCresceVendas), SqlDbType.Int, Entity.Enumerators.MovimentoEnumerators.SyncCresceVendas.CANCELADO.toInt())
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.SincronizadoCresceVendas), SqlDbType.Int, Entity.Enumerators.MovimentoEnumerators.SyncCresceVendas.SyncCancelamento.toInt())
             };
             return db.count();
         }
@@ -421,7 +421,7 @@ namespace BLL.CresceVendas
             db.param = new List<SqlParameter>()
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data), SqlDbType.DateTime, Login.get.Bridge.CresceVendasLastSync.Date),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo_Operacao), SqlDbType.VarChar, Operacao.TIPO.MOVIMENTO_COM_ESTOQUE.toStringDescription()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo_Operacao), SqlDbType.VarChar, Operacao.TIPO.VENDA.toStringDescription()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Filial__Codigo), SqlDbType.Int, filial.Codigo),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Util.Enumerators.Registro.Status.EXCLUIDO.toInt()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Efetivado), SqlDbType.Bit, true),
@@ -434,13 +434,13 @@ namespace BLL.CresceVendas
                 // is not false, meaning sales undone after they were sent.
                 db.where += $@" AND { SqlFilter.equal(() => db.tbl.SincronizadoCresceVendas)}
                                 AND { SqlFilter.notEqual(() => db.tbl.Desefetivado)}";
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.SincronizadoCresceVendas), SqlDbType.Int, Entity.Enumerators.MovimentoEnumerators.SyncCresceVendas.ENVIADO.toInt()));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.SincronizadoCresceVendas), SqlDbType.Int, Entity.Enumerators.MovimentoEnumerators.SyncCresceVendas.SyncMovimento.toInt()));
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Desefetivado), SqlDbType.Bit, false));
             }
             else
             {
                 db.where += $@" AND {SqlFilter.equal(() => db.tbl.SincronizadoCresceVendas)}";
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.SincronizadoCresceVendas), SqlDbType.Int, Entity.Enumerators.MovimentoEnumerators.SyncCresceVendas.NAO_SINCRONIZADO.toInt()));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.SincronizadoCresceVendas), SqlDbType.Int, Entity.Enumerators.MovimentoEnumerators.SyncCresceVendas.None.toInt()));
             }
 
             db.skip = skip;
@@ -517,7 +517,7 @@ namespace BLL.CresceVendas
             db.param = new List<SqlParameter>()
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Util.Enumerators.Registro.Status.EXCLUIDO.toInt()),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo), SqlDbType.VarChar, Movimento_Financeiro.TIPO.PAGAMENTO_VALE_COMPRA.toStringDescription())
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo), SqlDbType.VarChar, Movimento_Financeiro.TIPO.CREDITO_CLIENTE.toStringDescription())
             };
 
             List<CresceVendasEnvioVendaFinalPayMethodsInputModel> itemsFinanceiros = db.listJoin(db.tbl.buildIndexJoinCresceVendas, db.tbl.fillJoinCresceVendas);
@@ -535,7 +535,7 @@ namespace BLL.CresceVendas
                 // after rounding each one to 3 decimals. For example, two lines of code X with
                 // quantities 1.2345 and 2 give a single discount entry with quantity 3.235.
                 if (movimento.items.Exists(i => i.desconto.isGreaterThanZero()))
-                    movimento.discounts = movimento.items.Where(i => i.desconto.isGreaterThanZero()).GroupBy(i => i.code).Select(i => new CresceVendasEnvioVendaFinalDiscountsInputModel(i.Key, i.Sum(j => j.desconto.isGreaterThanZero() ? j.quantity.getRound(3, Util.Enumerators.TipoArredondamento.ROUND) : 0)))
+                    movimento.discounts = movimento.items.Where(i => i.desconto.isGreaterThanZero()).GroupBy(i => i.code).Select(i => new CresceVendasEnvioVendaFinalDiscountsInputModel(i.Key, i.Sum(j => j.desconto.isGreaterThanZero() ? j.quantity.getRound(3, Util.Enumerators.TipoArredondamento.Round) : 0)))
                                                                                                       .ToList();
 
                 // A payment-method discount is sent as its summed value only when both an item and
@@ -595,7 +595,7 @@ namespace BLL.CresceVendas
                 movimento.calcTotais();
 
                 if (save)
-                    MovimentoBLL.save(movimento, true, false, true, Entity.Movimento.LIBERAR_MOVIMENTO.NORMAL, true, false, true, true, true, true, false, false);
+                    MovimentoBLL.save(movimento, true, false, true, Entity.Movimento.LIBERAR_MOVIMENTO.LIBERADO, true, false, true, true, true, true, false, false);
             }
         }
     }

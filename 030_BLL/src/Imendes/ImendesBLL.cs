@@ -45,7 +45,7 @@ namespace BLL.Imendes
             if (!Login.get.Bridge.isImendes)
                 throw new ExceptionFP("A cydaro do IMendes está desativada.");
 
-            if (KeysBLL.getSerial(TIPO.BridgeIMendes, Login.get.Filial).Serie.isEmpty())
+            if (KeysBLL.getSerial(TIPO.Imendes, Login.get.Filial).Serie.isEmpty())
                 throw new ExceptionFP("Não foi encontrado serial para o módulo do Imendes, verifique!");
 
             Bridge_ConfigBLL.validImendes(Login.get.Bridge);
@@ -82,9 +82,9 @@ namespace BLL.Imendes
                 if (ListGeneric.isEmpty(produtos))
                     break;
 
-                if (Login.get.Bridge.VersaoImendes.Equals(VersaoImendesEnumerator.VersaoImendesV20.toInt()))
+                if (Login.get.Bridge.VersaoImendes.Equals(VersaoImendesEnumerator.ImendesV20.toInt()))
                     syncImendesV20(operacaoCompra, operacaoVenda, appVersion);
-                else if (Login.get.Bridge.VersaoImendes.Equals(VersaoImendesEnumerator.VersaoImendesV30.toInt()))
+                else if (Login.get.Bridge.VersaoImendes.Equals(VersaoImendesEnumerator.ImendesV30.toInt()))
                     syncImendesV30(operacaoCompra, operacaoVenda, appVersion);
                 else
                     throw new ExceptionFP("Versão do IMendes inválida.");
@@ -124,7 +124,7 @@ namespace BLL.Imendes
 
         private void syncImendesV30(Operacao operacaoCompra, Operacao operacaoVenda, string appVersion)
         {
-            List<int> listNotConvertCstSaidaCsosn = new List<int> { ((int)Produto.ORIGEM_MERCADORIA.Estrangeira), ((int)Produto.ORIGEM_MERCADORIA.Estrangeira_Indisponivel) };
+            List<int> listNotConvertCstSaidaCsosn = new List<int> { ((int)Produto.ORIGEM_MERCADORIA.ESTRANGEIRA_IMPORTACAO_DIRETA), ((int)Produto.ORIGEM_MERCADORIA.ESTRANGEIRA_MERCADO_INTERNO) };
 
             //Login da API Imendes V3.0 sempre na cydaro
             LoginProvider loginProvider = new LoginProvider();

@@ -24,7 +24,7 @@ namespace BLL.Mercos
 
         /// <summary>
         /// Candidate local products: flagged for web sync, not deleted, and not of the
-        /// BeneficiamentoComMovimentoEstoque type.
+        /// SERVICO type.
         /// </summary>
         public static List<Produto> listProdutoForMercos()
         {
@@ -36,7 +36,7 @@ namespace BLL.Mercos
 
             db.param = new List<System.Data.SqlClient.SqlParameter>() {
 
-                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Tipo), System.Data.SqlDbType.VarChar, Util.Extensions.EnumExtension.toStringDescription(Produto.TIPO.BeneficiamentoComMovimentoEstoque)),
+                DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Tipo), System.Data.SqlDbType.VarChar, Util.Extensions.EnumExtension.toStringDescription(Produto.TIPO.SERVICO)),
 
                 DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Status.Excluido.toInt()),
 

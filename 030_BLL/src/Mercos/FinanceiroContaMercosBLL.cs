@@ -66,13 +66,13 @@ namespace BLL.Mercos {
                           DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Data_Alteracao, "IN"), System.Data.SqlDbType.DateTime, MercosBLL.DateRangeToSync.StartDate),
                           DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Data_Alteracao, "FN"), System.Data.SqlDbType.DateTime, MercosBLL.DateRangeToSync.EndDate),
                           DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Pagar_Receber), System.Data.SqlDbType.VarChar, Entity.Financeiro_Conta  .PAGAR_RECEBER.RECEBER.toStringDescription()),
-                          DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Situacao), System.Data.SqlDbType.VarChar, Entity.Financeiro_Conta  .SITUACAO.QUITADO.toStringDescription()),
+                          DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Situacao), System.Data.SqlDbType.VarChar, Entity.Financeiro_Conta  .SITUACAO.QUITADA.toStringDescription()),
                           DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.IdMercos),System.Data.SqlDbType.Int, 0),
-                          DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Tipo), System.Data.SqlDbType.VarChar, Entity.Financeiro_Conta.TIPO.RECEITA.toStringDescription()),
+                          DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Tipo), System.Data.SqlDbType.VarChar, Entity.Financeiro_Conta.TIPO.PARCELAMENTO.toStringDescription()),
                           DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.ClienteDR.Tipo), System.Data.SqlDbType.VarChar, Entity.Cli_For.TIPO.CLIENTE.toStringDescription()), 
                           DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.ClienteDR.IdMercos),System.Data.SqlDbType.Int, 0),
-                          DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.ClienteDR.Status), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.DESATIVADO.toInt()),
-                          DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.DESATIVADO.toInt())
+                          DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.ClienteDR.Status), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.CANCELADO.toInt()),
+                          DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.CANCELADO.toInt())
             };
 
             // Uses listForMercos instead of list so the joined client columns are filled.

@@ -99,7 +99,7 @@ namespace BLL.Mercos
 
         private static void isValidForRunMercos()
         {
-            if (KeysBLL.getSerial(Entity.Keys.TIPO.Mercos, Login.get.Filial).Serie.isEmpty())
+            if (KeysBLL.getSerial(Entity.Keys.TIPO.MERCOS, Login.get.Filial).Serie.isEmpty())
                 throw new ExceptionFP($"Não foi encontrado serial para o módulo do Mercos, verifique!");
 
             if (Login.get.Filial.CompanyTokenMercos.isEmpty())

@@ -301,8 +301,8 @@ namespace BLL.Mercos
                         // It is not silently dropped.
                         if(produtoCerto.SelectedGrade.Ide.isNotEmpty())
                             MovimentoBLL.addOutgoingItem(mov, produtoCerto, vendedor, qtdeGrade.quantidade, tabelaPreco,
-                                Saida_Config.TIPO_LANCA_ITEM.USA_APENAS_DESCONTO.toStringDescription(), item.totalDescontos, true, false, false, item.precoUnitario,
-                                Entity.Movimento_Produto.TIPO.ENTRADA_SAIDA, null, "", false, decimal.Zero, null, true, false, false, false, false, true,
+                                Saida_Config.TIPO_LANCA_ITEM.INCLUIR_NOVO.toStringDescription(), item.totalDescontos, true, false, false, item.precoUnitario,
+                                Entity.Movimento_Produto.TIPO.SAIDA, null, "", false, decimal.Zero, null, true, false, false, false, false, true,
                                 item.totalAcrescimos, Decimal.Zero, Decimal.Zero, Decimal.Zero, Guid.Empty, null, mov.Filial__Codigo);
                         else
                             throw new ExceptionFP(" Grade indisponível para o produto." + Environment.NewLine + "Grade: " + qtdeGrade.cor + " - " + qtdeGrade.tamanho + "." + Environment.NewLine
@@ -314,8 +314,8 @@ namespace BLL.Mercos
                     // The discount is rounded only on the non-grade path. Grade lines pass
                     // item.totalDescontos unrounded.
                     MovimentoBLL.addOutgoingItem(mov, produto, vendedor, item.quantidade, tabelaPreco,
-                                Saida_Config.TIPO_LANCA_ITEM.USA_APENAS_DESCONTO.toStringDescription(), item.totalDescontos.getRound(), true, false, false, item.precoUnitario,
-                                Entity.Movimento_Produto.TIPO.ENTRADA_SAIDA, null, "", false, decimal.Zero, null, true, false, false, false, true, true,
+                                Saida_Config.TIPO_LANCA_ITEM.INCLUIR_NOVO.toStringDescription(), item.totalDescontos.getRound(), true, false, false, item.precoUnitario,
+                                Entity.Movimento_Produto.TIPO.SAIDA, null, "", false, decimal.Zero, null, true, false, false, false, true, true,
                                 item.totalAcrescimos, Decimal.Zero, Decimal.Zero, Decimal.Zero, Guid.Empty, null, mov.Filial__Codigo);
                 }                
             }

@@ -49,7 +49,7 @@ namespace BLL.Mercos
                 System.Data.SqlDbType.Bit, true),
 
                 DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.SituacaoMovimento),
-                System.Data.SqlDbType.Int, Movimento.SITUACAO_MOVIMENTO.Orcamento.toInt())
+                System.Data.SqlDbType.Int, Movimento.SITUACAO_MOVIMENTO.NONE.toInt())
 
             };
 
@@ -70,7 +70,7 @@ namespace BLL.Mercos
                 // Custom statuses are only loaded, and any missing ones created remotely, when at
                 // least one order is past the quote stage; otherwise the empty list makes every
                 // status send a no-op.
-                if (movimentos.Any(i => !i.SituacaoMovimento.Equals(Movimento.SITUACAO_MOVIMENTO.Orcamento.toInt())))
+                if (movimentos.Any(i => !i.SituacaoMovimento.Equals(Movimento.SITUACAO_MOVIMENTO.NONE.toInt())))
                     situacoesMercos = StatusPersonalizadoUploadMercosBLL.initializeStatusPedidoPersonalizado();
 
                 // The first failing order throws out of the loop, so later orders in the same run

@@ -73,9 +73,9 @@ namespace BLL.Mercos
                            {SqlField.get((() => db.tbl.ClasseDR.IdMercos))},
                            {SqlFunction.getSum((() => db.tbl.Estoque_AtualDR.Qtde), (() => db.tbl.Estoque_AtualDR.Qtde))}
                            ";
-			db.join = $@"{SqlJoin.join((() => db.tbl.Unidade_Venda__Ide), (() => db.tbl.UnidadeVendaDR.Ide), db.tbl.UnidadeVendaDR.TABLE_ALIAS, db.tbl.TABLE_ALIAS)}
-                         {SqlJoin.join((() => db.tbl.Classe__Ide), (() => db.tbl.ClasseDR.Ide), db.tbl.ClasseDR.TABLE_ALIAS)}
-                         {SqlJoin.join((() => db.tbl.Estoque_AtualDR.Produto__Ide), (() => db.tbl.Ide), db.tbl.Estoque_AtualDR.TABLE_ALIAS)}
+			db.join = $@"{SqlJoin.join((() => db.tbl.Unidade_Venda__Ide), (() => db.tbl.UnidadeVendaDR.Ide), SqlJoin.TIPO_JOIN.LEFT, db.tbl.UnidadeVendaDR.TABLE_ALIAS, db.tbl.TABLE_ALIAS)}
+                         {SqlJoin.join((() => db.tbl.Classe__Ide), (() => db.tbl.ClasseDR.Ide), SqlJoin.TIPO_JOIN.LEFT, db.tbl.ClasseDR.TABLE_ALIAS)}
+                         {SqlJoin.join((() => db.tbl.Estoque_AtualDR.Produto__Ide), (() => db.tbl.Ide), SqlJoin.TIPO_JOIN.LEFT, db.tbl.Estoque_AtualDR.TABLE_ALIAS)}
                          ";
 			// A product qualifies when it or its stock row changed in the sync window, it is not
 			// an expense item, and it is either flagged for web sync or already has a remote id,
@@ -92,7 +92,7 @@ namespace BLL.Mercos
 				SqlDbParameter.create(SqlFilter.get((() => db.tbl.Ultima_Alteracao), SqlFilter.TIPO_ADDPARAM.FN), SqlDbType.DateTime, MercosBLL.DateRangeToSync.EndDate),
                 SqlDbParameter.create(SqlFilter.get((() => db.tbl.Estoque_AtualDR.Data_Alteracao), SqlFilter.TIPO_ADDPARAM.IN), SqlDbType.DateTime, MercosBLL.DateRangeToSync.StartDate),
 				SqlDbParameter.create(SqlFilter.get((() => db.tbl.Estoque_AtualDR.Data_Alteracao), SqlFilter.TIPO_ADDPARAM.FN), SqlDbType.DateTime, MercosBLL.DateRangeToSync.EndDate),
-                SqlDbParameter.create(SqlFilter.get((() => db.tbl.Tipo)), SqlDbType.VarChar, Entity.Produto.TIPO.DESPESA.toStringDescription()),
+                SqlDbParameter.create(SqlFilter.get((() => db.tbl.Tipo)), SqlDbType.VarChar, Entity.Produto.TIPO.SERVICO.toStringDescription()),
 				SqlDbParameter.create(SqlFilter.get((() => db.tbl.SincronizaWeb)), SqlDbType.Bit, true),
 				SqlDbParameter.create(SqlFilter.get((() => db.tbl.IdMercos)), SqlDbType.Int, 0)
 			};

@@ -120,7 +120,7 @@ namespace BLL.Mercos
                 SqlDbParameter.create(SqlFilter.get(()=> db.tbl.DataAlteracao, "IN"),  System.Data.SqlDbType.DateTime,  MercosBLL.DateRangeToSync.StartDate),
                 SqlDbParameter.create(SqlFilter.get(()=> db.tbl.DataAlteracao, "FN"),  System.Data.SqlDbType.DateTime,  MercosBLL.DateRangeToSync.EndDate),
                 SqlDbParameter.create(SqlFilter.get(()=> db.tbl.IdMercos), System.Data.SqlDbType.Int, 0),
-                SqlDbParameter.create(SqlFilter.get(()=> db.tbl.ProdutoDR.Tipo), System.Data.SqlDbType.VarChar, Produto.TIPO.KIT.toStringDescription()),
+                SqlDbParameter.create(SqlFilter.get(()=> db.tbl.ProdutoDR.Tipo), System.Data.SqlDbType.VarChar, Produto.TIPO.SERVICO.toStringDescription()),
                 SqlDbParameter.create(SqlFilter.get(()=> db.tbl.ProdutoDR.SincronizaWeb), System.Data.SqlDbType.Bit, true),
                 SqlDbParameter.create(SqlFilter.get(()=> db.tbl.ProdutoDR.IdMercos), System.Data.SqlDbType.Int, 0),
                 SqlDbParameter.create(SqlFilter.get(()=> db.tbl.ProdutoDR.Status), System.Data.SqlDbType.Int, Registro.Status.EXCLUIDO.toInt()),

@@ -24,7 +24,7 @@ namespace BLL.Mercos
         {
             try
             {
-                if (!movimento.SituacaoMovimento.Equals(Movimento.SITUACAO_MOVIMENTO.Orcamento.toInt()) &&
+                if (!movimento.SituacaoMovimento.Equals(Movimento.SITUACAO_MOVIMENTO.NONE.toInt()) &&
                 movimentoResponse.isNotCancelado() &&
                 situacoesMercos.Any(i => i.SituacaoId.Equals(movimento.SituacaoMovimento)))
                 {

@@ -42,7 +42,7 @@ namespace BLL.NuvemShop
             fCliFor.Numero = orderResponse.customer.default_address.number.isNotEmpty() ? orderResponse.customer.default_address.number.formatMaxLenght(60) : Login.@get.Filial.Num;
             // Duplicate checking is turned off because the match is by store id, not by document
             // number.
-            Cli_ForBLL.save(fCliFor, Cli_For.VALIDACAO_CADASTRO_CLIENTE.NaoValidarDuplicidade, true, false);
+            Cli_ForBLL.save(fCliFor, Cli_For.VALIDACAO_CADASTRO_CLIENTE.BASICA, true, false);
             return fCliFor;
 
         }

@@ -71,7 +71,7 @@ namespace BLL.NuvemShop
                 // This local shadows the static logHistory, so the running log does not get this
                 // message; it goes only to the saved log before the rethrow.
                 string logHistory = $"Erro: {Entity.Extensions.getExceptionMessage(e)}{Environment.NewLine}";
-                LogBLL.save(Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Log_Info, logHistory, Tela.TelaErroNuvemShop, false); 
+                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Log_Info, logHistory, Tela.TelaErroNuvemShop, false); 
                 throw;
             }
         }
@@ -100,7 +100,7 @@ namespace BLL.NuvemShop
             if (!configNuvemShop.isNuvemShop)
                 throw new Util.Exceptions.ExceptionFP("A cydaro do NuvemShop está desativada.");
 
-            if (KeysBLL.getSerial(Keys.TIPO.Bridge_NuvemShop, Login.@get.Filial).Serie.isEmpty())
+            if (KeysBLL.getSerial(Keys.TIPO.NuvemShop, Login.@get.Filial).Serie.isEmpty())
                 throw new Util.Exceptions.ExceptionFP("Não foi encontrado serial para o módulo do NuvemShop, verifique!");
         }
 
@@ -147,7 +147,7 @@ namespace BLL.NuvemShop
         {
             // Writes one combined entry, and only when at least one history has text.
             if (errorHistory.isNotEmpty() || errorSkipHistory.isNotEmpty())
-                LogBLL.save(Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Log_Info, errorHistory + " " + errorSkipHistory, Tela.TelaErroNuvemShop, false);
+                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Log_Info, errorHistory + " " + errorSkipHistory, Tela.TelaErroNuvemShop, false);
         }
     }
 }

@@ -58,7 +58,7 @@ namespace BLL.NuvemShop
             {
                 // A NotFound response is treated as "no more orders" and is not logged as a
                 // failure.
-                if (!Entity.Extensions.getExceptionMessage(e).Contains(StatusCode.NotFound.toInt().ToString()))
+                if (!Entity.Extensions.getExceptionMessage(e).Contains(System.Net.HttpStatusCode.NotFound.toInt().ToString()))
                 {
                     string skipMsg = $"{NuvemShopBLL.step}{">------ Falha ao realizar o download de movimentos:"}{Environment.NewLine}";
                     NuvemShopBLL.logHistory += skipMsg;
@@ -180,9 +180,9 @@ namespace BLL.NuvemShop
                 movimento.Vendedor = Login.@get.Bridge.FuncionarioNuvemShop;
                 movimento.Cli_For = CustomerNuvemShopBLL.convertCustomerIntoCliForFromOrderResponse(orderResponse.customer.Id, orderResponse);
                 movimento.Filial__Codigo = Login.@get.Bridge.FilialPadrao;
-                movimento.Tipo = Entity.Movimento.TIPO_MOVIMENTO.Saida.toStringDescription();
+                movimento.Tipo = Entity.Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription();
                 movimento.Operacao = Login.@get.Bridge.OperacaoPadraoNuvemShop;
-                movimento.Tipo_Operacao = Entity.Operacao.TIPO.Saida.toStringDescription();
+                movimento.Tipo_Operacao = Entity.Operacao.TIPO.VENDA.toStringDescription();
                 movimento.Caixa = Login.@get.CaixaMov.CaixaObj;
                 movimento.Caixa_MovIde = Login.@get.CaixaMov.Ide;
                 movimento.Observacao = orderResponse.owner_note;
@@ -198,7 +198,7 @@ namespace BLL.NuvemShop
                         movimento.Vendedor,
                         productRequest.quantity,
                         TabelaPrecoBLL.get(Login.@get.Bridge.TabelaPrecoNuvemShop__Ide),
-                        Entity.Configs.Saida_Config.TIPO_LANCA_ITEM.Nao_Alterar_Atual.toStringDescription(),
+                        Entity.Configs.Saida_Config.TIPO_LANCA_ITEM.INCLUIR_NOVO.toStringDescription(),
                         decimal.Zero, true, false, false,
                         productRequest.price,
                         Movimento_Produto.TIPO.Saida,
@@ -210,7 +210,7 @@ namespace BLL.NuvemShop
                     MovimentoBLL.aplicaDescontoVenda(movimento, orderResponse.discount.toDecimal(), orderResponse.discount.toDecimal() / orderResponse.subtotal.toDecimal() * 100, true);
 
                 if (orderResponse.shipping_cost_customer.toDecimal().isGreaterThanZero())
-                    MovimentoBLL.setTaxaDeliveryAndSaveMovimento(movimento, Entity.Configs.Gourmet_Config.COBRANCA_TAXA_ENTREGA.Nao_Cobrar, orderResponse.shipping_cost_customer.toDecimal());
+                    MovimentoBLL.setTaxaDeliveryAndSaveMovimento(movimento, Entity.Configs.Gourmet_Config.COBRANCA_TAXA_ENTREGA.DESATIVADO, orderResponse.shipping_cost_customer.toDecimal());
 
                 MovimentoNuvemShopStatus movimentoNuvemShopStatus = MovimentoNuvemShopStatusBLL.createOrderStatusNuvemShop(movimento, orderResponse);
 
@@ -218,7 +218,7 @@ namespace BLL.NuvemShop
 
                 // An order already cancelled in the store is only marked here; the actual reversal
                 // happens later in cancelarMovimentosMarcadosParaCancelar.
-                if (orderResponse.status.Equals(OrderStatusNuvemShop.Cancelado.toStringDescription()))
+                if (orderResponse.status.Equals(OrderStatusNuvemShop.Cancelled.toStringDescription()))
                     MovimentoNuvemShopStatusBLL.setOrderStatusToCancel(movimentoNuvemShopStatus);
 
                 DbHelper.instance.Commit();
@@ -248,7 +248,7 @@ namespace BLL.NuvemShop
                 if (fMovimentoStatus.Ide.isEmpty())
                     fMovimentoStatus = MovimentoNuvemShopStatusBLL.createOrderStatusNuvemShop(movimento, orderResponse);
 
-                if (orderResponse.status.Equals(OrderStatusNuvemShop.Cancelado.toStringDescription()))
+                if (orderResponse.status.Equals(OrderStatusNuvemShop.Cancelled.toStringDescription()))
                     MovimentoNuvemShopStatusBLL.setOrderStatusToCancel(fMovimentoStatus);
 
                 setOrderPayment(orderResponse, movimento, fMovimentoStatus);
@@ -282,16 +282,16 @@ namespace BLL.NuvemShop
                 {
                     verificaEstoqueFromMovimento(movimento, orderResponse, movimentoNuvemShopStatus);
                     movimento.Operacao = setOperacaoTipoBaixaEstoque(movimento, orderResponse);
-                    MovimentoBLL.save(movimento, true, false, true, Movimento.LIBERAR_MOVIMENTO.Variavel, false, false, true, true, true, true, false, false);
+                    MovimentoBLL.save(movimento, true, false, true, Movimento.LIBERAR_MOVIMENTO.LIBERADO, false, false, true, true, true, true, false, false);
                 }
 
-                MovimentoBLL.efetivarSaida(movimento, Movimento_Financeiro.TIPO.Recebimento_Contra_Pedido_Envio_Financeiro);
+                MovimentoBLL.efetivarSaida(movimento, Movimento_Financeiro.TIPO.OUTRO);
             }
             else if (orderResponse.isPending() & isNuvemShop)
             {
                 verificaEstoqueFromMovimento(movimento, orderResponse, movimentoNuvemShopStatus);
                 movimento.Operacao = setOperacaoTipoBaixaEstoque(movimento, orderResponse);
-                MovimentoBLL.save(movimento, true, false, true, Movimento.LIBERAR_MOVIMENTO.Variavel, false, false, true, true, true, true, false, false);
+                MovimentoBLL.save(movimento, true, false, true, Movimento.LIBERAR_MOVIMENTO.LIBERADO, false, false, true, true, true, true, false, false);
             }
 
             else if (orderResponse.isAbandoned() || orderResponse.isRefunded() || orderResponse.isVoided())
@@ -301,11 +301,11 @@ namespace BLL.NuvemShop
                 if (isNuvemShop)
                 {
                     movimento.Operacao = setOperacaoTipoBaixaEstoque(movimento, orderResponse);
-                    MovimentoBLL.save(movimento, true, false, true, Movimento.LIBERAR_MOVIMENTO.Variavel, false, false, true, true, true, true, false, false);
+                    MovimentoBLL.save(movimento, true, false, true, Movimento.LIBERAR_MOVIMENTO.LIBERADO, false, false, true, true, true, true, false, false);
                 }
 
                 if (movimento.isNotEfetivado())
-                    MovimentoBLL.efetivarSaida(movimento, Movimento_Financeiro.TIPO.Recebimento_Contra_Pedido_Envio_Financeiro);
+                    MovimentoBLL.efetivarSaida(movimento, Movimento_Financeiro.TIPO.OUTRO);
 
                 MovimentoNuvemShopStatusBLL.setOrderStatusToCancel(movimentoNuvemShopStatus);
             }
@@ -340,7 +340,7 @@ namespace BLL.NuvemShop
         public static Operacao setOperacaoTipoBaixaEstoque(Movimento movimento, OrderResponse orderResponse)
         {
             movimento.Operacao.Estoque = true;
-            movimento.Operacao.Tipo_Baixa_Estoque = Operacao.TIPO_BAIXA_ESTOQUE.BaixaFisico.toInt();
+            movimento.Operacao.Tipo_Baixa_Estoque = Operacao.TIPO_BAIXA_ESTOQUE.AO_GRAVAR.toInt();
             return movimento.Operacao;
         }
     }

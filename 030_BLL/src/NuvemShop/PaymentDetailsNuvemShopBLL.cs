@@ -52,25 +52,25 @@ namespace BLL.NuvemShop
             // Bank deposit and manual both map to the bank account method; an empty or unknown
             // method falls to "other".
             if (orderResponse.payment_details.method.isNotEmpty()
-                && orderResponse.payment_details.method.Equals(TypesPaymentMethodNuvemShop.cash_on_delivery.toStringDescription()))
+                && orderResponse.payment_details.method.Equals(TypesPaymentMethodNuvemShop.Cash.toStringDescription()))
                 formaPagamento = Login.get.Bridge.FormaPagamentoNuvemShopDinheiro;
 
             else if (orderResponse.payment_details.method.isNotEmpty()
-                && (orderResponse.payment_details.method.Equals(TypesPaymentMethodNuvemShop.bank_deposit.toStringDescription())
-                    || orderResponse.payment_details.method.Equals(TypesPaymentMethodNuvemShop.manual.toStringDescription())
+                && (orderResponse.payment_details.method.Equals(TypesPaymentMethodNuvemShop.WireTransfer.toStringDescription())
+                    || orderResponse.payment_details.method.Equals(TypesPaymentMethodNuvemShop.BankDebit.toStringDescription())
                 ))
                 formaPagamento = Login.get.Bridge.FormaPagamentoNuvemShopContaBancaria;
 
             else if (orderResponse.payment_details.method.isNotEmpty()
-                && orderResponse.payment_details.method.Equals(TypesPaymentMethodNuvemShop.credit_card.toStringDescription()))
+                && orderResponse.payment_details.method.Equals(TypesPaymentMethodNuvemShop.CreditCard.toStringDescription()))
                 formaPagamento = Login.get.Bridge.FormaPagamentoNuvemShopCartaoCredito;
 
             else if (orderResponse.payment_details.method.isNotEmpty()
-                && orderResponse.payment_details.method.Equals(TypesPaymentMethodNuvemShop.debit_card.toStringDescription()))
+                && orderResponse.payment_details.method.Equals(TypesPaymentMethodNuvemShop.DebitCard.toStringDescription()))
                 formaPagamento = Login.get.Bridge.FormaPagamentoNuvemShopCartaoDebito;
 
             else if (orderResponse.payment_details.method.isNotEmpty()
-                && orderResponse.payment_details.method.Equals(TypesPaymentMethodNuvemShop.ticket.toStringDescription()))
+                && orderResponse.payment_details.method.Equals(TypesPaymentMethodNuvemShop.Ticket.toStringDescription()))
                 formaPagamento = Login.get.Bridge.FormaPagamentoNuvemShopBoleto;
 
             else

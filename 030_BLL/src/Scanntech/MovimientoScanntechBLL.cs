@@ -43,7 +43,7 @@ namespace BLL.Scanntech
                     var list = listMovimentosToSend();
                     if (!list.Any()) break;
 
-                    foreach (var obj in list.Where(j => j.SincronizadoScanntech.Equals(MovimentoEnumerators.SyncScanntech.NaoEnviado.toInt())))
+                    foreach (var obj in list.Where(j => j.SincronizadoScanntech.Equals(MovimentoEnumerators.SyncScanntech.None.toInt())))
                     {
                         // Kept outside the loop so the catch can name the row that failed. The
                         // first failure aborts all remaining rows, including the whole
@@ -65,7 +65,7 @@ namespace BLL.Scanntech
 
                     // Rows already marked EnviadoCancelamento are skipped, so a cancellation is
                     // sent at most once through this path.
-                    foreach (var obj in list.Where(k => k.Desefetivado && !k.SincronizadoScanntech.Equals(MovimentoEnumerators.SyncScanntech.EnviadoCancelamento.toInt())))
+                    foreach (var obj in list.Where(k => k.Desefetivado && !k.SincronizadoScanntech.Equals(MovimentoEnumerators.SyncScanntech.SyncCancelamento.toInt())))
                     {
                         ide = obj.Ide.ToString();
                         sendMovimento(obj, true);
@@ -136,7 +136,7 @@ namespace BLL.Scanntech
             // The status is written only after the response passes validResponse. If this update
             // fails after a successful send, the row stays eligible and is sent again on the next
             // run.
-            updateSincronizadoScanntech(obj, cancelamento ? MovimentoEnumerators.SyncScanntech.EnviadoCancelamento : MovimentoEnumerators.SyncScanntech.Enviado);
+            updateSincronizadoScanntech(obj, cancelamento ? MovimentoEnumerators.SyncScanntech.SyncCancelamento : MovimentoEnumerators.SyncScanntech.SyncMovimento);
         }
 
         private static void updateSincronizadoScanntech(Movimento obj, MovimentoEnumerators.SyncScanntech syncScanntech)
@@ -167,8 +167,8 @@ namespace BLL.Scanntech
             db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Filial__Codigo), SqlDbType.Int, Login.get.Filial.Codigo));
             db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data), SqlDbType.DateTime, ScanntechBLL.DateToSync.Date));
             db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Efetivado), SqlDbType.Bit, true));
-            db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.DESATIVADO.toInt()));
-            db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.SincronizadoScanntech), SqlDbType.Int, MovimentoEnumerators.SyncScanntech.EnviadoCancelamento.toInt()));
+            db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.CANCELADO.toInt()));
+            db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.SincronizadoScanntech), SqlDbType.Int, MovimentoEnumerators.SyncScanntech.SyncCancelamento.toInt()));
 
             return db.count();
         }
@@ -190,18 +190,18 @@ namespace BLL.Scanntech
             db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Filial__Codigo), SqlDbType.Int, Login.get.Filial.Codigo));
             db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data), SqlDbType.DateTime, ScanntechBLL.DateToSync.Date));
             db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Efetivado), SqlDbType.Bit, true));
-            db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.DESATIVADO.toInt()));
+            db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.CANCELADO.toInt()));
 
             if (filtrarCancelados)
             {
                 db.where += $" AND {SqlFilter.notEqual(() => db.tbl.SincronizadoScanntech)} AND \r\n                                    {SqlFilter.equal(() => db.tbl.Desefetivado)}";
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.SincronizadoScanntech), SqlDbType.Int, MovimentoEnumerators.SyncScanntech.EnviadoCancelamento.toInt()));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.SincronizadoScanntech), SqlDbType.Int, MovimentoEnumerators.SyncScanntech.SyncCancelamento.toInt()));
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Desefetivado), SqlDbType.Bit, true));
             }
             else
             {
                 db.where += $" AND {SqlFilter.equal(() => db.tbl.SincronizadoScanntech)}";
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.SincronizadoScanntech), SqlDbType.Int, MovimentoEnumerators.SyncScanntech.NaoEnviado.toInt()));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.SincronizadoScanntech), SqlDbType.Int, MovimentoEnumerators.SyncScanntech.None.toInt()));
             }
 
             // A fixed order by Id keeps skip and take paging repeatable between calls.
@@ -235,7 +235,7 @@ namespace BLL.Scanntech
             db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo_Operacao), SqlDbType.VarChar, Operacao.TIPO.VENDA.toStringDescription()));
             db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Filial__Codigo), SqlDbType.Int, Login.get.Filial.Codigo));
             db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Efetivado), SqlDbType.Bit, true));
-            db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.DESATIVADO.toInt()));
+            db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.CANCELADO.toInt()));
 
             // The OR group is wrapped in parentheses so it does not bind to the AND conditions
             // before it.

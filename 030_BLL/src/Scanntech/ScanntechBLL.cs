@@ -106,7 +106,7 @@ namespace BLL.Scanntech
         private static void validRunScanntech()
         {
             if (!configScanntech.isScanntech) throw new ExceptionFP("A cydaro do Scanntech está desativada.");
-            if (KeysBLL.getSerial(Entity.Keys.TIPO.SERIAL_SCANNTECH, Login.get.Filial).Serie.isEmpty()) throw new ExceptionFP("Não encontramos serial do Scanntech, verifique!");
+            if (KeysBLL.getSerial(Entity.Keys.TIPO.Scanntech, Login.get.Filial).Serie.isEmpty()) throw new ExceptionFP("Não encontramos serial do Scanntech, verifique!");
             ConnectionScanntechCore.isValid();
         }
         public static string  getDefaultUrls() => Login.get.DebugMode ? API.DEFAULT_URLS_SANDBOX.Replace(";", Environment.NewLine) : API.DEFAULT_URLS__SANDBOX_PRODUCAO.Replace(";", Environment.NewLine);

@@ -115,7 +115,7 @@ namespace BLL.TelriBex
                             Observacao = pedido.ObsGeraisPedido,
                             Caixa = Login.get.CaixaMov.CaixaObj,
                             Caixa_MovIde = Login.get.CaixaMov.Ide,
-                            RetiradaLoja = pedido.retira.Equals(MovimentoEnumerators.RetiradaLojaEnumerator.SIM.toInt().ToString())
+                            RetiradaLoja = pedido.retira.Equals(MovimentoEnumerators.RetiradaLojaEnumerator.Balcao.toInt().ToString())
                         };
 
                         if (pedido.Vendedor.isNotEmpty())
@@ -127,7 +127,7 @@ namespace BLL.TelriBex
                         if (pedido.HorarioRetirada.isNotEmpty())
                             movimento.Observacao += "Retirada: " + pedido.HorarioRetirada;
 
-                        if (pedido.TravaPedido.Equals(OutroEnumerators.TravaPedidoCcm.SIM.toStringDescription()))
+                        if (pedido.TravaPedido.Equals(OutroEnumerators.TravaPedidoCcm.Travado.toStringDescription()))
                             movimento.Observacao += "ATENÇÃO: " + pedido.TravaMotivo;
 
                         ClienteTelriBexBLL.convertClienteTelriBexToCliFor(movimento, pedido, clientes);
@@ -199,13 +199,13 @@ namespace BLL.TelriBex
                         Observacao = pedido.ObsGeraisPedido,
                         Caixa = Login.get.CaixaMov.CaixaObj,
                         Caixa_MovIde = Login.get.CaixaMov.Ide,
-                        RetiradaLoja = pedido.retira.Equals(MovimentoEnumerators.RetiradaLojaEnumerator.SIM.toInt().ToString())
+                        RetiradaLoja = pedido.retira.Equals(MovimentoEnumerators.RetiradaLojaEnumerator.Balcao.toInt().ToString())
                     };
 
                     if (pedido.HorarioRetirada.isNotEmpty())
                         movimento.Observacao += "Retirada: " + pedido.HorarioRetirada;
 
-                    if (pedido.TravaPedido.Equals(OutroEnumerators.TravaPedidoCcm.SIM.toStringDescription()))
+                    if (pedido.TravaPedido.Equals(OutroEnumerators.TravaPedidoCcm.Travado.toStringDescription()))
                         movimento.Observacao += "ATENÇÃO: " + pedido.TravaMotivo;
 
                     ClienteTelriBexBLL.convertClienteTelriBexToCliFor(movimento, pedido, clientes);
@@ -215,14 +215,14 @@ namespace BLL.TelriBex
                     if (Login.get.Gourmet.Produto_Couvert_Ativo.isNotEmpty())
                     {
                         var qtde = qtdePessoas.atLeastOne();
-                        MovimentoBLL.addOutgoingItem(movimento, ProdutoBLL.get(Login.get.Gourmet.Produto_Couvert_Ativo), movimento.Vendedor, qtde, tabela, Entity.Configs.Saida_Config.TIPO_LANCA_ITEM.toStringDescription(), 0, true, false, true, 0, Movimento_Produto.TIPO.FASTMENU, null, "", false, 0, null, true, true, false, false, false, true, 0, 0, 0, 0, default(Guid), null, 0, default(Guid), false);
+                        MovimentoBLL.addOutgoingItem(movimento, ProdutoBLL.get(Login.get.Gourmet.Produto_Couvert_Ativo), movimento.Vendedor, qtde, tabela, Entity.Configs.Saida_Config.TIPO_LANCA_ITEM.INCLUIR_NOVO.toStringDescription(), 0, true, false, true, 0, Movimento_Produto.TIPO.SAIDA, null, "", false, 0, null, true, true, false, false, false, true, 0, 0, 0, 0, default(Guid), null, 0, default(Guid), false);
                     }
                 }
                 else
                 {
                     movimento = mov;
                     movimento.Observacao = pedido.ObsGeraisPedido;
-                    movimento.RetiradaLoja = pedido.retira.Equals(MovimentoEnumerators.RetiradaLojaEnumerator.SIM.toInt().ToString());
+                    movimento.RetiradaLoja = pedido.retira.Equals(MovimentoEnumerators.RetiradaLojaEnumerator.Balcao.toInt().ToString());
                 }
 
                 convertItemElneMexToMovimentoProduto(pedido);
@@ -244,7 +244,7 @@ namespace BLL.TelriBex
                         Mesa__Ide = MesaBLL.getByNumero(pedido.Mesa).Ide,
                         Data_Abertura = DateTime.Now,
                         Data_Abertura_Original = movimento.Data,
-                        StatusMesa = Movimento_Mesa.STATUS_MESA.MESA_OCUPADA.toInt(),
+                        StatusMesa = Movimento_Mesa.STATUS_MESA.ABERTA.toInt(),
                         Qtde_Pessoas = qtdePessoas.atLeastOne(),
                         Garcom = Login.get.User
                     };
@@ -294,7 +294,7 @@ namespace BLL.TelriBex
                         // parts are attached beneath it. Otherwise the code is matched in the
                         // preloaded list, and an empty product makes the validation below fail.
                         produto = item.partes.Any() ? produtoParte : produtos.FirstOrDefault(i => i.Codigo.Equals(item.CodPdv)) ?? new Entity.Produto();
-                        produto.Tipo_Promocao = Entity.ProdutoPromocao.TIPO.PRECO.toInt();
+                        produto.Tipo_Promocao = Entity.ProdutoPromocao.TIPO.NONE.toInt();
 
                         // Manufactured products need their composition loaded before the line is
                         // added. An empty Guid counts as not loaded.
@@ -317,10 +317,10 @@ namespace BLL.TelriBex
                             vendedor: movimento.Vendedor,
                             quantidade: item.Quantidade,
                             tabelaPreco: movimento.TabelaPreco,
-                            tipoProcesso: Entity.Configs.Saida_Config.TIPO_LANCA_ITEM.toStringDescription(),
+                            tipoProcesso: Entity.Configs.Saida_Config.TIPO_LANCA_ITEM.INCLUIR_NOVO.toStringDescription(),
                             desconto_percentual: 0,
                             valor_unitario: item.ValorUnit,
-                            tipo: Movimento_Produto.TIPO.FASTMENU,
+                            tipo: Movimento_Produto.TIPO.SAIDA,
                             filial__Codigo: filialVenda
                             );
 
@@ -338,7 +338,7 @@ namespace BLL.TelriBex
 
                                 if (produtoParte == null) throw new ExceptionFP("Produto não encontrado");
 
-                                produto.Tipo_Promocao = Entity.ProdutoPromocao.TIPO.PRECO.toInt();
+                                produto.Tipo_Promocao = Entity.ProdutoPromocao.TIPO.NONE.toInt();
 
                                 Movimento_Produto combKit = Movimento_ProdutoBLL.criaMovProdCombinadoOuKit(produtoParte, movProd, movimento, movProd.Vendedor, movimento.TabelaPreco, parte.ObsParte);
                                 Movimento_ProdutoBLL.incluirCombinadoOuKit(movimento, movProd, combKit, false, false, false);
@@ -360,7 +360,7 @@ namespace BLL.TelriBex
                                 if (produtoBorda == null) throw new ExceptionFP("Produto não encontrado");
 
                                 // Each border is added with quantity 1 at the part's own price.
-                                Movimento_Produto movProdBorda = Movimento_MesaBLL.criaMovimentoProdutoAdicional(produtoBorda, movProd.Ide, Entity.Adicional.TIPO_ADICIONAL.ADICIONAL.toInt(), movProd.Vendedor, movimento, movimento.TabelaPreco, 1, parte.ValorUnit, "", false, true, null, 0);
+                                Movimento_Produto movProdBorda = Movimento_MesaBLL.criaMovimentoProdutoAdicional(produtoBorda, movProd.Ide, Entity.Adicional.TIPO_ADICIONAL.COM.toInt(), movProd.Vendedor, movimento, movimento.TabelaPreco, 1, parte.ValorUnit, "", false, true, null, 0);
 
                                 Movimento_ProdutoBLL.incluirAdicional(movimento, movProd, movProdBorda, false, false);
                             }
@@ -393,7 +393,7 @@ namespace BLL.TelriBex
                             {
                                 var produtoAdicional = ProdutoBLL.get(adicional.CodPdv);
 
-                                Movimento_Produto prodAdic = Movimento_MesaBLL.criaMovimentoProdutoAdicional(produtoAdicional, movProd.Ide, Entity.Adicional.TIPO_ADICIONAL.ADICIONAL.toInt(), movProd.Vendedor, movimento, movimento.TabelaPreco, adicional.Quantidade, adicional.ValorUnit, "", false, true, null, 0);
+                                Movimento_Produto prodAdic = Movimento_MesaBLL.criaMovimentoProdutoAdicional(produtoAdicional, movProd.Ide, Entity.Adicional.TIPO_ADICIONAL.COM.toInt(), movProd.Vendedor, movimento, movimento.TabelaPreco, adicional.Quantidade, adicional.ValorUnit, "", false, true, null, 0);
 
                                 Movimento_ProdutoBLL.incluirAdicional(movimento, movProd, prodAdic, false, false);
                             }
@@ -426,7 +426,7 @@ namespace BLL.TelriBex
                     {
                         produto = produtos.FirstOrDefault(i => i.Codigo.Equals(brinde.CodPdv)) ?? new Entity.Produto();
 
-                        produto.Tipo_Promocao = Entity.ProdutoPromocao.TIPO.PRECO.toInt();
+                        produto.Tipo_Promocao = Entity.ProdutoPromocao.TIPO.NONE.toInt();
 
                         // Gifts are forced to one unit at 0.01 so they pass the zero-value check
                         // and still appear as sale lines.
@@ -435,7 +435,7 @@ namespace BLL.TelriBex
 
                         isValidProdutoElneMex(pedido, brinde);
 
-                        Movimento_Produto movProd = MovimentoBLL.addOutgoingItem(movimento, produto, movimento.Vendedor, brinde.Quantidade, movimento.TabelaPreco, Entity.Configs.Saida_Config.TIPO_LANCA_ITEM.toStringDescription(), valor_unitario: brinde.ValorUnit, tipo: Movimento_Produto.TIPO.FASTMENU);
+                        Movimento_Produto movProd = MovimentoBLL.addOutgoingItem(movimento, produto, movimento.Vendedor, brinde.Quantidade, movimento.TabelaPreco, Entity.Configs.Saida_Config.TIPO_LANCA_ITEM.INCLUIR_NOVO.toStringDescription(), valor_unitario: brinde.ValorUnit, tipo: Movimento_Produto.TIPO.SAIDA);
                         movProd.Complemento = brinde.Descricao;
                         movProd.Valor_Unit = brinde.ValorUnit;
                         movProd.Valor_Total = brinde.ValorUnit * brinde.Quantidade;
@@ -445,7 +445,7 @@ namespace BLL.TelriBex
                         // When the items' unit prices add up to no more than one cent per gift,
                         // the gift value is paid in cash so the sale balances.
                         if (pedido.itens.Sum(i => i.ValorUnit) <= pedido.brindes.Count() * .01m)
-                            MovimentoBLL.efetuaPagamento(movimento, Movimento_Financeiro.TIPO.FASTMENU, false, false, false, getFormaPagamentoDinheiroElneMex(), movProd.Valor_Total, true, 0, false, true);
+                            MovimentoBLL.efetuaPagamento(movimento, Movimento_Financeiro.TIPO.OUTRO, false, false, false, getFormaPagamentoDinheiroElneMex(), movProd.Valor_Total, true, 0, false, true);
                     }
                     catch (Exception e)
                     {
@@ -465,7 +465,7 @@ namespace BLL.TelriBex
                         valor_financeiro += movProd.Valor_Final;
                     }
 
-                    MovimentoBLL.efetuaPagamento(movimento, Movimento_Financeiro.TIPO.FASTMENU, false, false, false, getFormaPagamentoDinheiroElneMex(), valor_financeiro, true, 0, false, true);
+                    MovimentoBLL.efetuaPagamento(movimento, Movimento_Financeiro.TIPO.OUTRO, false, false, false, getFormaPagamentoDinheiroElneMex(), valor_financeiro, true, 0, false, true);
                 }
 
                 // An order total of zero with gifts takes the gifts' value instead. For example,
@@ -541,7 +541,7 @@ namespace BLL.TelriBex
                 if (TelriBexBLL.configTelriBex.FormaPagamentoCreditoClienteTelriBex.Codigo.isEmpty())
                     throw new ExceptionFP("Sem forma para recebimento em crédito de cliente configurada.");
 
-                MovimentoBLL.efetuaPagamento(movimento, Movimento_Financeiro.TIPO.FASTMENU, false, false, false, TelriBexBLL.configTelriBex.FormaPagamentoCreditoClienteTelriBex, pedido.CreditoUtilizado);
+                MovimentoBLL.efetuaPagamento(movimento, Movimento_Financeiro.TIPO.OUTRO, false, false, false, TelriBexBLL.configTelriBex.FormaPagamentoCreditoClienteTelriBex, pedido.CreditoUtilizado);
             }
 
             // Only the part not already covered by active financial entries, such as customer
@@ -549,7 +549,7 @@ namespace BLL.TelriBex
             if (pedido.ValorTotal > movimento.FinanceiroOnlyAtivos.Sum(i => i.Valor))
                 MovimentoBLL.efetuaPagamento(
                     movimento,
-                    Movimento_Financeiro.TIPO.FASTMENU,
+                    Movimento_Financeiro.TIPO.OUTRO,
                     false,
                     false,
                     false,
@@ -621,7 +621,7 @@ namespace BLL.TelriBex
                     Observacao = pedido.ObsGeraisPedido,
                     Caixa = Login.get.CaixaMov.CaixaObj,
                     Caixa_MovIde = Login.get.CaixaMov.Ide,
-                    RetiradaLoja = pedido.retira.Equals(MovimentoEnumerators.RetiradaLojaEnumerator.SIM.toInt().ToString())
+                    RetiradaLoja = pedido.retira.Equals(MovimentoEnumerators.RetiradaLojaEnumerator.Balcao.toInt().ToString())
                 };
 
                 ClienteTelriBexBLL.convertClienteTelriBexToCliFor(movimento, pedido, clientes);

@@ -49,7 +49,7 @@ namespace BLL.TelriBex
             db.where = $@"({SqlFilter.equal(() => db.tbl.SincronizarNuvemShop)} OR
                            {SqlFilter.notEqual(() => db.tbl.IdTelriBex)} ) AND 
                           {SqlFilter.equal(() => db.tbl.ProdutoPrecoDR.TabelaPreco__Ide)} AND
-                          {SqlFilter.notInForString(() => db.tbl.Tipo, new List<string> { Produto.TIPO.PRODUTO.toString(), Produto.TIPO.PIZZA.toString() })}";//Não pesquisar pizza
+                          {SqlFilter.notInForString(() => db.tbl.Tipo, new List<string> { Produto.TIPO.NONE.toStringDescription(), Produto.TIPO.SERVICO.toStringDescription() })}";//Não pesquisar pizza
             db.param = new List<SqlParameter>()
             {
                 SqlDbParameter.create(SqlFilter.get(()=>db.tbl.SincronizarNuvemShop), System.Data.SqlDbType.Bit, true),
@@ -61,7 +61,7 @@ namespace BLL.TelriBex
                 SqlDbParameter.create(SqlFilter.get(()=>db.tbl.Estoque_AtualDR.Filial), System.Data.SqlDbType.Int, Login.get.Filial.Codigo),
                 SqlDbParameter.create(SqlFilter.get(()=>db.tbl.Estoque_AtualDR.Data_Alteracao), System.Data.SqlDbType.DateTime, Login.get.Bridge.TelriBexLastSync),
                 SqlDbParameter.create(SqlFilter.get(()=>db.tbl.FotoDR.Principal), System.Data.SqlDbType.Bit, true),
-                SqlDbParameter.create(SqlFilter.get(()=>db.tbl.FotoDR.Status), System.Data.SqlDbType.Int, Login.STATUS.EXCLUIDO.toInt()),
+                SqlDbParameter.create(SqlFilter.get(()=>db.tbl.FotoDR.Status), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.EXCLUIDO.toInt()),
             };
 
             //Controle de estoque

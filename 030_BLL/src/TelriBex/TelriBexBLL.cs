@@ -25,10 +25,10 @@ namespace BLL.TelriBex
         #region Métodos : 
         private static void isValidForRunTelriBex(Bridge_Config config)
         {
-            if (config.isTelriBex.isFalse())
+            if (!config.isTelriBex)
                 throw new ExceptionFP($@"{"> A cydaro do TelriBex está desativada."}");
 
-            if (KeysBLL.getSerial(TIPO.MODULO_TELRIBEX, Login.get.Filial).Serie.isEmpty())
+            if (KeysBLL.getSerial(TIPO.TelriBex, Login.get.Filial).Serie.isEmpty())
                 throw new ExceptionFP($@"{"Não foi encontrado serial para o módulo do TelriBex, verifique!"}");
 
             if (config.TokenTelriBex.isEmpty())

@@ -17,7 +17,7 @@ namespace BLL.WS
         {
             Usuarios_Ativos_LogBLL.validTokenDroid(paramWS);
             AdministradoraCartaoResponseWs response = new AdministradoraCartaoResponseWs() { Token = paramWS.Token };
-            List<AdministradoraCartao> listAdministradora = AdministradoraCartaoBLL.listOnlyAtivos(parameter.IsPix ? Entity.Enumerators.FinanceiroContaEnumerators.AdministradoraCartaoEnumerators.FiltrarTipoPix.exibirSomenteTipoPix : Entity.Enumerators.FinanceiroContaEnumerators.AdministradoraCartaoEnumerators.FiltrarTipoPix.naoExibirPix);
+            List<AdministradoraCartao> listAdministradora = AdministradoraCartaoBLL.listOnlyAtivos(parameter.IsPix ? Entity.Enumerators.FinanceiroContaEnumerators.AdministradoraCartaoEnumerators.FiltrarTipoPix.ComPix : Entity.Enumerators.FinanceiroContaEnumerators.AdministradoraCartaoEnumerators.FiltrarTipoPix.SemPix);
             response.AdministradoraCartao = CommonWsBLL.useMapperForViewModel<Entity.Models.View.DroidViewModels.AdministradoraCartaoDroidViewModel, Entity.AdministradoraCartao>(listAdministradora);
 
             return response;

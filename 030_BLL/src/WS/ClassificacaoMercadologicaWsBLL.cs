@@ -12,7 +12,7 @@ namespace BLL.WS
         {
             // The null check must come before the TabelaPadrao access, which would otherwise
             // throw.
-            if (Login.get.Gourmet.valIsNull()) throw new ExceptionFP("Não foi possível identificar as configurações do Gourmet.");
+            if (Login.get.Gourmet == null) throw new ExceptionFP("Não foi possível identificar as configurações do Gourmet.");
             if (Login.get.Gourmet.TabelaPadrao.isEmpty()) throw new ExceptionFP("Não foi possível definir a tabela de preço padrão.");
         }
 

@@ -48,7 +48,7 @@ namespace BLL.WS
             /*  Seta como não pode efetivar para nao imprimir notas fiscais no saveOnlyMovimentoWithGenSeq */
             MovimentoBLL.isEfetivado(movimento, false);
 
-            MovimentoBLL.saveOnlyMovimentoWithGenSeq(movimento, false, false, Entity.Movimento.LIBERAR_MOVIMENTO.NAO, true);
+            MovimentoBLL.saveOnlyMovimentoWithGenSeq(movimento, false, false, Entity.Movimento.LIBERAR_MOVIMENTO.BLOQUEADO, true);
 
             return string.Empty;
         }

@@ -29,7 +29,7 @@ namespace BLL.WS
             /* Vai para resposta */
             AreaImpressaoResponseWS retorno = new AreaImpressaoResponseWS(paramWS.Token);
 
-            List<Entity.Area_Impressao> areasImpressao = Area_ImpressaoBLL.listAreasImpressaoGourmetDroid();            
+            var areasImpressao = Area_ImpressaoBLL.listAreasImpressaoGourmetDroid();            
 
             /* Seta valor em retorno */
             retorno.AreasImpressao = areasImpressao;

@@ -34,7 +34,7 @@ namespace BLL.WS
             /* Vai para resposta */
             MesaResponseWS retorno = new MesaResponseWS(paramWS.Token);
 
-            retorno.Mesas = MesaBLL.listMesasComandas(Login.get.Gourmet.Setores, "", ideMesaAssociada, 0, 0, Mesa.FILTRO_TIPO_MESA.Comanda);
+            retorno.Mesas = MesaBLL.listMesasComandas(Login.get.Gourmet.Setores, "", ideMesaAssociada, 0, 0, Mesa.FILTRO_TIPO_MESA.COMANDA);
 
             return retorno;
         }
@@ -69,7 +69,7 @@ namespace BLL.WS
         {
             Usuarios_Ativos_LogBLL.validTokenDroid(paramWS);
 
-            var mesa = MesaBLL.getAndValidMesa(numeroMesa, (int)ModoAberturaComandaEnumerator.Automatica);
+            var mesa = MesaBLL.getAndValidMesa(numeroMesa, (int)ModoAberturaComandaEnumerator.AbrirSemProduto);
 
             MesaBLL.updateAbertoSemProdutos(mesa, true);
 

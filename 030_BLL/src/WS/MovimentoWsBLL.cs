@@ -43,7 +43,7 @@ namespace BLL.WS
 
             var obj = new MovimentoResponseWs(paramWS.Token);
             var movimento = MovimentoBLL.get(ide);
-            movimento.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFCE_65;
+            movimento.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFCe;
             if (movimento.isNotSaida())
                 throw new ExceptionFP("Movimento não corresponde a uma saída.");
 
@@ -150,7 +150,7 @@ namespace BLL.WS
             var obj = new MovimentoResponseWs(paramWS.Token);
             var movProdPrincipal = Movimento_ProdutoBLL.getAndValidMovimentoProduto(ideMovProdPrincipal, ideMovimento);
 
-            if (tipoAdicional.Equals(Adicional.TIPO_ADICIONAL.POSITIVO.toInt()))
+            if (tipoAdicional.Equals(Adicional.TIPO_ADICIONAL.COM.toInt()))
                 Movimento_ProdutoBLL.validQtdeAdicionaisLancados(movProdPrincipal);
 
             return obj;
@@ -276,7 +276,7 @@ namespace BLL.WS
         {
             Gourmet_ConfigBLL.validConfigImprimeItemAuto();
 
-            if (Login.get.Gourmet.ImprimeItemAuto.Equals(TipoImpressaoAutomaticaItem.ITEM_COM_SELECAO.toInt()) && ideMovProd.isNotEmpty() && ideMovimento.isNotEmpty())
+            if (Login.get.Gourmet.ImprimeItemAuto.Equals(TipoImpressaoAutomaticaItem.AoIncluirItem.toInt()) && ideMovProd.isNotEmpty() && ideMovimento.isNotEmpty())
             {
                 Usuarios_Ativos_LogBLL.validTokenDroid(paramWS);
                 Gourmet_ConfigBLL.validUserLogado();
@@ -479,15 +479,15 @@ namespace BLL.WS
             var movimento = MovimentoBLL.get(ideMovimento);
             PermissionValidatorBLL.valPermissao(Tela.ImpressaoTicket);
 
-            var hasImpressaoAutomaticaAoEfetivar = verificaImpressaoAutomaticaAoEfetivar ? new List<int> { TipoImpressaoAutomaticaMovimento.TICKET_PRE_VENDA.toInt(), TipoImpressaoAutomaticaMovimento.TICKET_LIVRE.toInt(), TipoImpressaoAutomaticaMovimento.TICKET_E_NFCE.toInt() }.Contains(Login.get.Gourmet.ImprimeMovAuto) || movimento.FinanceiroOnlyAtivos.Any(i => i.Forma_Pagamento.TicketAutomatico) : false;
+            var hasImpressaoAutomaticaAoEfetivar = verificaImpressaoAutomaticaAoEfetivar ? new List<int> { TipoImpressaoAutomaticaMovimento.Ticket.toInt(), TipoImpressaoAutomaticaMovimento.TicketCfe.toInt(), TipoImpressaoAutomaticaMovimento.TicketNfce.toInt() }.Contains(Login.get.Gourmet.ImprimeMovAuto) || movimento.FinanceiroOnlyAtivos.Any(i => i.Forma_Pagamento.TicketAutomatico) : false;
             var hasConferenciaAuto = verificaImpressaoAutomaticaAoEntrarEmConferencia ? Login.get.Gourmet.ImprimeConferenciaAuto : false;
 
             if (impressaoAvulsa | hasConferenciaAuto | hasImpressaoAutomaticaAoEfetivar)
             {
                 if (modeloDroid.Equals(1))
-                    TicketBLL.printTermica_Ticket(movimento, string.Empty, LayoutImpressao.TIPO_IMPRESSAO_TICKET.CONFERENCIA, false, false, true, false);
+                    TicketBLL.printTermica_Ticket(movimento, string.Empty, LayoutImpressao.TIPO_IMPRESSAO_TICKET.GERAL, false, false, true, false);
                 else
-                    obj.ConteudoTicketForImpressaoPos = TicketBLL.createContentTicketForImpressaoPosDroid(movimento, modeloDroid, LayoutImpressao.TIPO_IMPRESSAO_TICKET.VENDAS_MOVIMENTO_GOURMET, movimento.FinanceiroOnlyAtivos.Where(i => i.Forma_Pagamento.LayoutTicket__Ide.isNotEmpty()).Select(i => i.Forma_Pagamento).FirstOrDefault());
+                    obj.ConteudoTicketForImpressaoPos = TicketBLL.createContentTicketForImpressaoPosDroid(movimento, modeloDroid, LayoutImpressao.TIPO_IMPRESSAO_TICKET.PosDroid, movimento.FinanceiroOnlyAtivos.Where(i => i.Forma_Pagamento.LayoutTicket__Ide.isNotEmpty()).Select(i => i.Forma_Pagamento).FirstOrDefault());
 
                 MovimentoBLL.setImpressaoData(movimento);
             }
@@ -516,7 +516,7 @@ namespace BLL.WS
 
             var obj = new MovimentoResponseWs(paramWS.Token);
             var movimento = MovimentoBLL.get(ideMovimento);
-            Login.get.CaixaMov = Financeiro_Caixa_MovBLL.getCaixaAbertoByUsuario(Login.get.User, FinanceiroContaEnumerators.CaixaMovEnumerators.FiltrarCaixa.UTILIZA_DATA_ATUAL);
+            Login.get.CaixaMov = Financeiro_Caixa_MovBLL.getCaixaAbertoByUsuario(Login.get.User, FinanceiroContaEnumerators.CaixaMovEnumerators.FiltrarCaixa.CaixaWeb);
             if (movimento.Operacao.Financeiro)
             {
                 if (movimento.getValorRestanteVenda.isGreaterThanZero())
@@ -564,7 +564,7 @@ namespace BLL.WS
                 paramBusca.DataMovimentoRange.StartDate = dataInicial.toDateTimeOnlyDate();
                 paramBusca.DataMovimentoRange.EndDate = dataFinal.toDateTimeOnlyDate();
 
-                paramBusca.CaixaMov = apenasUsuarioLogado || !PermissionValidatorBLL.valPermissao(Tela.PermiteBuscarMovimentoOutrosCaixasPDV, funcionario: null) ? Financeiro_Caixa_MovBLL.getCaixaAbertoByUsuario(Login.get.User, FinanceiroContaEnumerators.CaixaMovEnumerators.FiltrarCaixa.UTILIZA_DATA_ATUAL) : new Financeiro_Caixa_Mov();
+                paramBusca.CaixaMov = apenasUsuarioLogado || !PermissionValidatorBLL.valPermissao(Tela.PermiteBuscarMovimentoOutrosCaixasPDV, funcionario: null) ? Financeiro_Caixa_MovBLL.getCaixaAbertoByUsuario(Login.get.User, FinanceiroContaEnumerators.CaixaMovEnumerators.FiltrarCaixa.CaixaWeb) : new Financeiro_Caixa_Mov();
 
                 paramBusca.Skip = skip;
                 paramBusca.Take = take;
@@ -582,11 +582,11 @@ namespace BLL.WS
 
             var obj = new MovimentoResponseWs(parameterWs.Token);
             var movimento = MovimentoBLL.get(ideMovimento);
-            var hasImpressaoAutomaticaAoEfetivar = new List<int> { TipoImpressaoAutomaticaMovimento.TICKET_NAO_FISCAL.toInt(), TipoImpressaoAutomaticaMovimento.TICKET_E_NFCE.toInt() }.Contains(Login.get.Gourmet.ImprimeMovAuto) || movimento.FinanceiroOnlyAtivos.Any(i => i.Forma_Pagamento.SelfSendNfce);
+            var hasImpressaoAutomaticaAoEfetivar = new List<int> { TipoImpressaoAutomaticaMovimento.Nfce.toInt(), TipoImpressaoAutomaticaMovimento.TicketNfce.toInt() }.Contains(Login.get.Gourmet.ImprimeMovAuto) || movimento.FinanceiroOnlyAtivos.Any(i => i.Forma_Pagamento.SelfSendNfce);
 
             if (envioAvulso | hasImpressaoAutomaticaAoEfetivar)
             {
-                movimento.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFCE_65;
+                movimento.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFCe;
                 if (movimento.NFCe_Identificador.isEmpty() && movimento.NFe_Identificador.isNotEmpty() && (movimento.NFe.isAutorizada() || movimento.NFe.isPendente()))
                     PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteEmitirNfceComNfe);
 
@@ -616,9 +616,9 @@ namespace BLL.WS
 
             var obj = new MovimentoResponseWs(parameterWs.Token);
             var movimento = MovimentoBLL.get(ideMovimento);
-            movimento.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFCE_65;           
+            movimento.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFCe;           
 
-            var hasImpressaoAutomaticaAoEfetivar = verificaImpressaoAutomatica ? new List<int> { TipoImpressaoAutomaticaMovimento.TICKET_NAO_FISCAL.toInt(), TipoImpressaoAutomaticaMovimento.TICKET_E_NFCE.toInt() }.Contains(Login.get.Gourmet.ImprimeMovAuto) || movimento.FinanceiroOnlyAtivos.Any(i => i.Forma_Pagamento.SelfSendNfce) ? !Login.get.Gourmet.NaoImprimirNFCeAuto : false : false;
+            var hasImpressaoAutomaticaAoEfetivar = verificaImpressaoAutomatica ? new List<int> { TipoImpressaoAutomaticaMovimento.Nfce.toInt(), TipoImpressaoAutomaticaMovimento.TicketNfce.toInt() }.Contains(Login.get.Gourmet.ImprimeMovAuto) || movimento.FinanceiroOnlyAtivos.Any(i => i.Forma_Pagamento.SelfSendNfce) ? !Login.get.Gourmet.NaoImprimirNFCeAuto : false : false;
             var permissao = MovimentoBLL.getPermissaoReimpressaoByMovimento(movimento);
 
             if (PermissionValidatorBLL.valPermissaoNegativaBoolean(permissao) || movimento.NFCe.isNotImpresso())
@@ -649,7 +649,7 @@ namespace BLL.WS
                 throw new ExceptionFP("Justificativa deve ter mais de 15 caracteres");
 
             var movimento = MovimentoBLL.get(ideMovimento);
-            movimento.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFCE_65;
+            movimento.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFCe;
 
             var xmlCancelamento = NfCancelamentoBLL.getXMLCancelamento(justificativaCancelamento, movimento);
             var xmlCancelamentoAssinado = NfCancelamentoBLL.AssinarXML(Login.get.Filial, xmlCancelamento, movimento, false);

@@ -36,6 +36,8 @@ namespace Entity.Enumerators.Tef
         [Description("Gertec Sitef Pos Android")]
         GertecSitefPosAndroid = 51,
         [Description("PagBank Pos Android")]
-        PagbankPosAndroid = 52
+        PagbankPosAndroid = 52,
+        [Description("Cielo Pos Android")]
+        Cielo = 53
     }
 }
