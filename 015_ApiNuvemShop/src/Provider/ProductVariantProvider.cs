@@ -27,5 +27,12 @@ namespace ApiNuvemShop.Provider
             addUriPath(requestUri, request.Id.ToString());
             return requestPut<ProductVariantResponse, ProductVariantRequest>(requestUri, request);
         }
+
+        public ProductVariantResponse deleteVariant(ProductVariantRequest request)
+        {
+            var requestUri = getUri(request);
+            addUriPath(requestUri, request.Id.ToString());
+            return requestDelete<ProductVariantResponse>(requestUri);
+        }
     }
 }

@@ -82,4 +82,9 @@ namespace ApiMercos.Providers
 
         public BaseResponseMercos setStatusPedido(int idPedido, AlterarStatusPedidoMercosRequest request) => request<BaseResponseMercos>(HttpMethod.Put, url($"pedidos/{idPedido}/status_customizado"), request);
     }
+
+    public class UsuarioProvider : Api
+    {
+        public List<UsuarioResponse> listUsuarios() => requestList<UsuarioResponse>(url("usuarios"));
+    }
 }

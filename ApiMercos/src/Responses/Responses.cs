@@ -163,4 +163,14 @@ namespace ApiMercos.Responses
         public string tamanho { get; set; }
         public decimal quantidade { get; set; }
     }
+
+    /// <summary>
+    /// A user (sales representative) of the Mercos account.
+    /// </summary>
+    public class UsuarioResponse
+    {
+        public int id { get; set; }
+        public string nome { get; set; }
+        public string email { get; set; }
+    }
 }
