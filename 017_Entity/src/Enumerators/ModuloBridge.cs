@@ -23,5 +23,9 @@ namespace Entity.Enumerators
         /// be widened to include it.
         /// </summary>
         ALL = 0b111,
+
+        // The names the Bridge's timers use for the same modules.
+        CCM = CcmPedido,
+        IFOOD = IFood,
     }
 }
