@@ -115,12 +115,12 @@ namespace BLL.BotXml
         {
             int newDocsInSincronization = 0;
             //Envio do documento autorizado
-            if (registro.hasPendenciaEnvioAutorizado((int)TipoBotXmlEnumerator.MELLEVIA))
-                newDocsInSincronization += postXml(configFilial, registro, (int)TipoEnvioDfeBotXmlEnumerator.AUTORIZADO, progress, isManifesto);
+            if (registro.hasPendenciaEnvioAutorizado((int)TipoBotXmlEnumerator.Mellevia))
+                newDocsInSincronization += postXml(configFilial, registro, (int)TipoEnvioDfeBotXmlEnumerator.Autorizado, progress, isManifesto);
 
             //Envio do documento cancelado
-            if (registro.hasPendenciaEnvioCancelado((int)TipoBotXmlEnumerator.MELLEVIA))
-                newDocsInSincronization += postXml(configFilial, registro, (int)TipoEnvioDfeBotXmlEnumerator.CANCELADO, progress, isManifesto);
+            if (registro.hasPendenciaEnvioCancelado((int)TipoBotXmlEnumerator.Mellevia))
+                newDocsInSincronization += postXml(configFilial, registro, (int)TipoEnvioDfeBotXmlEnumerator.Cancelado, progress, isManifesto);
 
             return newDocsInSincronization;
         }

@@ -29,7 +29,7 @@ namespace BLL.BotXml
         /// Integration type used to ask each record which uploads are still pending for this
         /// portal.
         /// </summary>
-        private static readonly int TipoIntegracaoPortalContador = BotXmlEnumerators.TipoBotXmlEnumerator.TIPO_BOTXML_PORTAL_CONTADOR.toInt();
+        private static readonly int TipoIntegracaoPortalContador = BotXmlEnumerators.TipoBotXmlEnumerator.PortalContador.toInt();
 
         /// <summary>
         /// Walks the unsent documents page by page. Each page handles every document type in a
@@ -134,15 +134,15 @@ namespace BLL.BotXml
             int count = 0;
 
             if (registro.hasPendenciaEnvioAutorizado(TipoIntegracaoPortalContador))
-                count += postXml(configFilial, registro, (int)BotXmlEnumerators.TipoEnvioDfeBotXmlEnumerator.TipoEnvioAutorizado, progress, isManifesto);
+                count += postXml(configFilial, registro, (int)BotXmlEnumerators.TipoEnvioDfeBotXmlEnumerator.Autorizado, progress, isManifesto);
 
             if (registro.hasPendenciaEnvioCancelado(TipoIntegracaoPortalContador))
-                count += postXml(configFilial, registro, (int)BotXmlEnumerators.TipoEnvioDfeBotXmlEnumerator.TipoEnvioCancelado, progress, isManifesto);
+                count += postXml(configFilial, registro, (int)BotXmlEnumerators.TipoEnvioDfeBotXmlEnumerator.Cancelado, progress, isManifesto);
 
             // No isManifesto is passed here, so a successful voided upload is recorded through
             // Movimento_NFeBLL even for an acknowledgement.
             if (registro.hasPendenciaEnvioInutilizado(TipoIntegracaoPortalContador))
-                count += postXml(configFilial, registro, (int)BotXmlEnumerators.TipoEnvioDfeBotXmlEnumerator.TipoEnvioInutilizado, progress);
+                count += postXml(configFilial, registro, (int)BotXmlEnumerators.TipoEnvioDfeBotXmlEnumerator.Inutilizado, progress);
 
             return count;
         }
@@ -156,10 +156,10 @@ namespace BLL.BotXml
             int count = 0;
 
             if (registro.hasPendenciaEnvioAutorizado(TipoIntegracaoPortalContador))
-                count += postXml(configFilial, registro, (int)BotXmlEnumerators.TipoEnvioDfeBotXmlEnumerator.TipoEnvioAutorizado, progress);
+                count += postXml(configFilial, registro, (int)BotXmlEnumerators.TipoEnvioDfeBotXmlEnumerator.Autorizado, progress);
 
             if (registro.hasPendenciaEnvioCancelado(TipoIntegracaoPortalContador))
-                count += postXml(configFilial, registro, (int)BotXmlEnumerators.TipoEnvioDfeBotXmlEnumerator.TipoEnvioCancelado, progress);
+                count += postXml(configFilial, registro, (int)BotXmlEnumerators.TipoEnvioDfeBotXmlEnumerator.Cancelado, progress);
 
             return count;
         }
