@@ -19,9 +19,9 @@ namespace BLL.Catraca.SolidTicketGate
     /// </summary>
     public class SolidTicketGateBLL
     {
-        public static void createFileComandaComConsumo(Mesa comanda) => createFile(comanda.Numero, EstadoComandaEnumerator.Consumido);
+        public static void createFileComandaComConsumo(Mesa comanda) => createFile(comanda.Numero, EstadoComandaEnumerator.ComandaComConsumo);
         
-        public static void createFileComandaLiberada(Mesa comanda) => createFile(comanda.Numero, EstadoComandaEnumerator.Liberada);
+        public static void createFileComandaLiberada(Mesa comanda) => createFile(comanda.Numero, EstadoComandaEnumerator.ComandaLivre);
 
         /// <summary>
         /// Writes the content to a temporary file and then renames it, so the gate never reads a

@@ -53,59 +53,59 @@ namespace BLL.Catraca.TopData
             {
                 switch (catracaAtual.EstadoAtual)
                 {
-                    case EstadoCatracaTopDataEnumerator.NaoConectado:
+                    case EstadoCatracaTopDataEnumerator.Conectar:
                         conectaCatraca(catracaAtual);
                         break;
 
-                    case EstadoCatracaTopDataEnumerator.ReconectaCatraca:
+                    case EstadoCatracaTopDataEnumerator.Reconectar:
                         reconectaCatraca(catracaAtual);
                         break;
-                    case EstadoCatracaTopDataEnumerator.RecebeVersaoFirmware:
+                    case EstadoCatracaTopDataEnumerator.ReceberFirmware:
                         recebeFirmware(catracaAtual);
                         break;
-                    case EstadoCatracaTopDataEnumerator.EnviaCfgOffLine:
+                    case EstadoCatracaTopDataEnumerator.EnviarConfiguracaoOffline:
                         enviaConfiguracaoOffline(catracaAtual);
                         break;
-                    case EstadoCatracaTopDataEnumerator.EnviaMensagemOffLine:
+                    case EstadoCatracaTopDataEnumerator.EnviarMsgOfflineCatraca:
                         enviaMensagemOffline(catracaAtual);
                         break;
-                    case EstadoCatracaTopDataEnumerator.EnviaDataHora:
+                    case EstadoCatracaTopDataEnumerator.EnviarDataHora:
                         enviaDataHora(catracaAtual);
                         break;
-                    case EstadoCatracaTopDataEnumerator.EnviaCfgMudancaAutomatica:
+                    case EstadoCatracaTopDataEnumerator.EnviarConfigMudOnlineOffline:
                         enviaConfiguracaoMudancaAutomatica(catracaAtual);
                         break;
-                    case EstadoCatracaTopDataEnumerator.EnviaCfgOnLine:
+                    case EstadoCatracaTopDataEnumerator.EnviarConfiguracaoOnline:
                         enviaConfiguracaoOnline(catracaAtual);
                         break;
-                    case EstadoCatracaTopDataEnumerator.EnviaMensagemPadrao:
+                    case EstadoCatracaTopDataEnumerator.EnviarMsgPadrao:
                         enviaMensagemPadrao(catracaAtual);
                         break;
-                    case EstadoCatracaTopDataEnumerator.ConfiguraEntradasOnLine:
+                    case EstadoCatracaTopDataEnumerator.ConfigurarEntradasOnline:
                         configuraEntradasOnline(catracaAtual);
                         break;
-                    case EstadoCatracaTopDataEnumerator.SolicitaPingOnLine:
+                    case EstadoCatracaTopDataEnumerator.PingOnline:
                         enviaPingOnline(catracaAtual);
                         break;
                     case EstadoCatracaTopDataEnumerator.Polling:
                         polling(catracaAtual);
                         break;
-                    case EstadoCatracaTopDataEnumerator.ValidaAcesso:
+                    case EstadoCatracaTopDataEnumerator.ValidarAcesso:
                         validaAcesso(catracaAtual);
                         break;
-                    case EstadoCatracaTopDataEnumerator.LiberaGiroCatraca:
+                    case EstadoCatracaTopDataEnumerator.LiberarCatraca:
                         liberaGiroCatraca(catracaAtual);
                         break;
-                    case EstadoCatracaTopDataEnumerator.MonitoraGiro:
+                    case EstadoCatracaTopDataEnumerator.MonitoraGiroCatraca:
                         monitoraGiroCatraca(catracaAtual);
                         break;
-                    case EstadoCatracaTopDataEnumerator.EnviaMensagemAcessoNegado:
+                    case EstadoCatracaTopDataEnumerator.EnviarMsgAcessoNegado:
                         enviaMensagemAcessoNegado(catracaAtual);
                         break;
-                    case EstadoCatracaTopDataEnumerator.EsperaFecharMensagem:
+                    case EstadoCatracaTopDataEnumerator.AguardaTempoMensagem:
                         aguardaTempoMensagem(catracaAtual);
                         break;
-                    case EstadoCatracaTopDataEnumerator.EnviaMensagemUrna:
+                    case EstadoCatracaTopDataEnumerator.EnviarMsgUrna:
                         enviaMensagemUrna(catracaAtual);
                         break;
                     case EstadoCatracaTopDataEnumerator.MonitoraUrna:
@@ -130,13 +130,13 @@ namespace BLL.Catraca.TopData
                     return;
                     catraca.TempoInicialPingOnLine = DateTime.Now;
                 if (dllExecutadaComSucesso(codigoRetorno))
-                    catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.RecebeVersaoFirmware;
+                    catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.ReceberFirmware;
                 else
                     verificaQtdeTentativasRealizadas(catraca, codigoRetorno);
             }
             catch
             {
-                catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.NaoConectado;
+                catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.Conectar;
                 throw;
             }
         }
@@ -152,13 +152,13 @@ namespace BLL.Catraca.TopData
                 var codigoRetorno = hasConexaoCatraca(catraca.Numero);
                 catraca.TempoInicialPingOnLine = DateTime.Now;
                 if (dllExecutadaComSucesso(codigoRetorno))
-                    catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.RecebeVersaoFirmware;
+                    catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.ReceberFirmware;
                 else
                     verificaQtdeTentativasRealizadas(catraca, codigoRetorno);
             }
             catch
             {
-                catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.NaoConectado;
+                catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.Conectar;
                 throw;
             }
         }
@@ -197,13 +197,13 @@ namespace BLL.Catraca.TopData
                 byte AdmitLeitoresSerial = 0;
                 byte retornoDLL = EasyInnerDLL.ReceberVersaoFirmware6xx(catraca.Numero, ref Ciclos, ref Versao, ref TipoInteracao, ref TipoEntrada, ref Joystick, ref TecladoTipo, ref AdmitLeitoresSerial);
                 if (dllExecutadaComSucesso(retornoDLL))
-                    catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.EnviaCfgOffLine;
+                    catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.EnviarConfiguracaoOffline;
                 else
                 verificaQtdeTentativasRealizadas(catraca, retornoDLL);
             }
             catch
             {
-                catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.NaoConectado;
+                catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.Conectar;
                 throw;
             }
         }
@@ -220,15 +220,15 @@ namespace BLL.Catraca.TopData
         {
             try
             {
-                montaConfiguracao(catraca, ModoComunicacaoCatracaTopDataEnumerator.OffLine);
+                montaConfiguracao(catraca, ModoComunicacaoCatracaTopDataEnumerator.Offline);
                 if (dllExecutadaComSucesso(EasyInnerDLL.EnviarConfiguracoes(catraca.Numero)) && dllExecutadaComSucesso(EasyInnerDLL.DefinirTipoListaAcesso(0)))
-                    catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.EnviaMensagemOffLine;
+                    catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.EnviarMsgOfflineCatraca;
                 else if (catraca.Tentativas++ > 3)
-                    catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.ReconectaCatraca;
+                    catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.Reconectar;
             }
             catch
             {
-                catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.NaoConectado;
+                catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.Conectar;
                 throw;
             }
 
@@ -244,7 +244,7 @@ namespace BLL.Catraca.TopData
             EasyInnerDLL.DefinirPadraoCartao(((PadraoCartaoTopDataEnumerator)catraca.PadraoCartao).toByte());
             EasyInnerDLL.DefinirQuantidadeDigitosCartao(catraca.QtdDigitos.toByte());
             EasyInnerDLL.RegistrarAcessoNegado(0);
-            if (modo.Equals(ModoComunicacaoCatracaTopDataEnumerator.OffLine))
+            if (modo.Equals(ModoComunicacaoCatracaTopDataEnumerator.Offline))
                 EasyInnerDLL.ConfigurarInnerOffLine();
             else
                 EasyInnerDLL.ConfigurarInnerOnLine();
@@ -267,13 +267,13 @@ namespace BLL.Catraca.TopData
         {
             switch ((TipoAcionamentoEnumerator)catraca.Acionamento)
             {
-                case TipoAcionamentoEnumerator.CatracaEntSai: //CatracaEntSai
+                case TipoAcionamentoEnumerator.CatracaEntradaAndSaida: //CatracaEntSai
                     setCatracaEntradaAndSaida(catraca.DoisLeitores);
                     break;
-                case TipoAcionamentoEnumerator.CatracaEntOuSai:   //CatracaEntOuSai
+                case TipoAcionamentoEnumerator.CatracaEntrada:   //CatracaEntOuSai
                     setOnlyEntradaOrSaida(catraca.IsInvertida);
                     break;
-                case TipoAcionamentoEnumerator.CatracaSaiOuEnt:   //CatracaSaiOuEnt
+                case TipoAcionamentoEnumerator.CatracaSaida:   //CatracaSaiOuEnt
                     // The same helper as CatracaEntOuSai, with the inversion flag flipped.
                     // SaiOuEnt is the mirror image of EntOuSai.
                     setOnlyEntradaOrSaida(!catraca.IsInvertida);
@@ -284,10 +284,10 @@ namespace BLL.Catraca.TopData
                 case TipoAcionamentoEnumerator.CatracaEntradaLiberada:   //CatracaEntradaLiberada
                     setEntradaLiberada(catraca.IsInvertida);
                     break;
-                case TipoAcionamentoEnumerator.CatracaDoisSentidos:    //Catraca2Sentidos
+                case TipoAcionamentoEnumerator.CatracaLiberadaDoisSentidos:    //Catraca2Sentidos
                     setCatracaLiberadaDoisSentidos(catraca.DoisLeitores);
                     break;
-                case TipoAcionamentoEnumerator.Urna:    //Urna
+                case TipoAcionamentoEnumerator.CatracaComUrna:    //Urna
                     setCatracaUrna();
                     break;
             }
@@ -295,87 +295,87 @@ namespace BLL.Catraca.TopData
 
         private static void setColetor(bool hasDoisLeitores)
         {
-            EasyInnerDLL.ConfigurarAcionamento1(FuncaoAcionamentoCatracaTopDataEnumerator.Catraca_E.toByte(), 5);
-            EasyInnerDLL.ConfigurarAcionamento2(FuncaoAcionamentoCatracaTopDataEnumerator.Catraca_E.toByte(), 5);
-            EasyInnerDLL.ConfigurarLeitor1(OperacaoRegistroCatracaTopDataEnumerator.Bilhetes.toByte());
-            EasyInnerDLL.ConfigurarLeitor2(hasDoisLeitores ? OperacaoRegistroCatracaTopDataEnumerator.Permissao_Saida.toByte() : OperacaoRegistroCatracaTopDataEnumerator.Bilhetes.toByte());
+            EasyInnerDLL.ConfigurarAcionamento1(FuncaoAcionamentoCatracaTopDataEnumerator.AcionaRegistroEntrada.toByte(), 5);
+            EasyInnerDLL.ConfigurarAcionamento2(FuncaoAcionamentoCatracaTopDataEnumerator.AcionaRegistroEntrada.toByte(), 5);
+            EasyInnerDLL.ConfigurarLeitor1(OperacaoRegistroCatracaTopDataEnumerator.Desativado.toByte());
+            EasyInnerDLL.ConfigurarLeitor2(hasDoisLeitores ? OperacaoRegistroCatracaTopDataEnumerator.SomenteSaida.toByte() : OperacaoRegistroCatracaTopDataEnumerator.Desativado.toByte());
         }
         private static void setCatracaEntradaAndSaida(bool hasDoisLeitores)
         {
-            EasyInnerDLL.ConfigurarAcionamento1(FuncaoAcionamentoCatracaTopDataEnumerator.Catraca_E.toByte(), 5);
-            EasyInnerDLL.ConfigurarAcionamento2(FuncaoAcionamentoCatracaTopDataEnumerator.Liberado.toByte(), 0);
-            EasyInnerDLL.ConfigurarLeitor1(OperacaoRegistroCatracaTopDataEnumerator.Marcacao.toByte());
-            EasyInnerDLL.ConfigurarLeitor2(hasDoisLeitores ? OperacaoRegistroCatracaTopDataEnumerator.Marcacao.toByte() : OperacaoRegistroCatracaTopDataEnumerator.Bilhetes.toByte());
+            EasyInnerDLL.ConfigurarAcionamento1(FuncaoAcionamentoCatracaTopDataEnumerator.AcionaRegistroEntrada.toByte(), 5);
+            EasyInnerDLL.ConfigurarAcionamento2(FuncaoAcionamentoCatracaTopDataEnumerator.NaoUtilizado.toByte(), 0);
+            EasyInnerDLL.ConfigurarLeitor1(OperacaoRegistroCatracaTopDataEnumerator.EntradaAndSaida.toByte());
+            EasyInnerDLL.ConfigurarLeitor2(hasDoisLeitores ? OperacaoRegistroCatracaTopDataEnumerator.EntradaAndSaida.toByte() : OperacaoRegistroCatracaTopDataEnumerator.Desativado.toByte());
         }
 
         private static void setOnlyEntradaOrSaida(bool isCatracaInvertida)
         {
             if (isCatracaInvertida)
             {
-                EasyInnerDLL.ConfigurarAcionamento1(FuncaoAcionamentoCatracaTopDataEnumerator.Lib_Saida_Normal.toByte(), 5);
-                EasyInnerDLL.ConfigurarLeitor1(OperacaoRegistroCatracaTopDataEnumerator.Permissao_Saida.toByte());
+                EasyInnerDLL.ConfigurarAcionamento1(FuncaoAcionamentoCatracaTopDataEnumerator.CatracaSaidaLiberada.toByte(), 5);
+                EasyInnerDLL.ConfigurarLeitor1(OperacaoRegistroCatracaTopDataEnumerator.SomenteSaida.toByte());
             }
             else
             {
-                EasyInnerDLL.ConfigurarAcionamento1(FuncaoAcionamentoCatracaTopDataEnumerator.Catraca_S.toByte(), 5);
-                EasyInnerDLL.ConfigurarLeitor1(OperacaoRegistroCatracaTopDataEnumerator.Permissao_Entrada.toByte());
+                EasyInnerDLL.ConfigurarAcionamento1(FuncaoAcionamentoCatracaTopDataEnumerator.AcionaRegistroSaida.toByte(), 5);
+                EasyInnerDLL.ConfigurarLeitor1(OperacaoRegistroCatracaTopDataEnumerator.SomenteEntrada.toByte());
             }
-            EasyInnerDLL.ConfigurarAcionamento2(FuncaoAcionamentoCatracaTopDataEnumerator.Liberado.toByte(), 0);
-            EasyInnerDLL.ConfigurarLeitor2(OperacaoRegistroCatracaTopDataEnumerator.Bilhetes.toByte());
+            EasyInnerDLL.ConfigurarAcionamento2(FuncaoAcionamentoCatracaTopDataEnumerator.NaoUtilizado.toByte(), 0);
+            EasyInnerDLL.ConfigurarLeitor2(OperacaoRegistroCatracaTopDataEnumerator.Desativado.toByte());
         }
 
         private static void setEntradaLiberada(bool isCatracaInvertida)
         {
             if (isCatracaInvertida)
             {
-                EasyInnerDLL.ConfigurarAcionamento1(FuncaoAcionamentoCatracaTopDataEnumerator.Lib_Entrada_Normal.toByte(), 5);
-                EasyInnerDLL.ConfigurarLeitor1(OperacaoRegistroCatracaTopDataEnumerator.Permissao_Entrada.toByte());
+                EasyInnerDLL.ConfigurarAcionamento1(FuncaoAcionamentoCatracaTopDataEnumerator.CatracaEntradaLiberada.toByte(), 5);
+                EasyInnerDLL.ConfigurarLeitor1(OperacaoRegistroCatracaTopDataEnumerator.SomenteEntrada.toByte());
             }
             else
             {
-                EasyInnerDLL.ConfigurarAcionamento1(FuncaoAcionamentoCatracaTopDataEnumerator.Lib_Entrada_21.toByte(), 5);
-                EasyInnerDLL.ConfigurarLeitor1(OperacaoRegistroCatracaTopDataEnumerator.Permissao_Saida.toByte());
+                EasyInnerDLL.ConfigurarAcionamento1(FuncaoAcionamentoCatracaTopDataEnumerator.CatracaSaidaLiberada.toByte(), 5);
+                EasyInnerDLL.ConfigurarLeitor1(OperacaoRegistroCatracaTopDataEnumerator.SomenteSaida.toByte());
             }
-            EasyInnerDLL.ConfigurarLeitor2(OperacaoRegistroCatracaTopDataEnumerator.Bilhetes.toByte());
+            EasyInnerDLL.ConfigurarLeitor2(OperacaoRegistroCatracaTopDataEnumerator.Desativado.toByte());
         }
 
         private static void setSaidaLiberada(bool isCatracaInvertida)
         {
             if (isCatracaInvertida)
             {
-                EasyInnerDLL.ConfigurarAcionamento1(FuncaoAcionamentoCatracaTopDataEnumerator.Lib_Entrada_21.toByte(), 5);
-                EasyInnerDLL.ConfigurarLeitor1(OperacaoRegistroCatracaTopDataEnumerator.Permissao_Saida.toByte());
+                EasyInnerDLL.ConfigurarAcionamento1(FuncaoAcionamentoCatracaTopDataEnumerator.CatracaSaidaLiberada.toByte(), 5);
+                EasyInnerDLL.ConfigurarLeitor1(OperacaoRegistroCatracaTopDataEnumerator.SomenteSaida.toByte());
             }
             else
             {
-                EasyInnerDLL.ConfigurarAcionamento1(FuncaoAcionamentoCatracaTopDataEnumerator.Lib_Entrada_Normal.toByte(), 5);
-                EasyInnerDLL.ConfigurarLeitor1(OperacaoRegistroCatracaTopDataEnumerator.Permissao_Entrada.toByte());
+                EasyInnerDLL.ConfigurarAcionamento1(FuncaoAcionamentoCatracaTopDataEnumerator.CatracaEntradaLiberada.toByte(), 5);
+                EasyInnerDLL.ConfigurarLeitor1(OperacaoRegistroCatracaTopDataEnumerator.SomenteEntrada.toByte());
             }
-            EasyInnerDLL.ConfigurarLeitor2(OperacaoRegistroCatracaTopDataEnumerator.Bilhetes.toByte());
+            EasyInnerDLL.ConfigurarLeitor2(OperacaoRegistroCatracaTopDataEnumerator.Desativado.toByte());
         }
 
         private static void setCatracaLiberadaDoisSentidos(bool hasDoisLeitores)
         {
-            EasyInnerDLL.ConfigurarAcionamento1(FuncaoAcionamentoCatracaTopDataEnumerator.Lib_2S_AutoMarc.toByte(), 5);
-            EasyInnerDLL.ConfigurarAcionamento2(FuncaoAcionamentoCatracaTopDataEnumerator.Liberado.toByte(), 0);
-            EasyInnerDLL.ConfigurarLeitor1(OperacaoRegistroCatracaTopDataEnumerator.Marcacao.toByte());
-            EasyInnerDLL.ConfigurarLeitor2(hasDoisLeitores ? OperacaoRegistroCatracaTopDataEnumerator.Marcacao.toByte() : OperacaoRegistroCatracaTopDataEnumerator.Bilhetes.toByte());
+            EasyInnerDLL.ConfigurarAcionamento1(FuncaoAcionamentoCatracaTopDataEnumerator.CatracaLiberadaDoisSentidosMarcacaoRegistro.toByte(), 5);
+            EasyInnerDLL.ConfigurarAcionamento2(FuncaoAcionamentoCatracaTopDataEnumerator.NaoUtilizado.toByte(), 0);
+            EasyInnerDLL.ConfigurarLeitor1(OperacaoRegistroCatracaTopDataEnumerator.EntradaAndSaida.toByte());
+            EasyInnerDLL.ConfigurarLeitor2(hasDoisLeitores ? OperacaoRegistroCatracaTopDataEnumerator.EntradaAndSaida.toByte() : OperacaoRegistroCatracaTopDataEnumerator.Desativado.toByte());
         }
 
         private static void setLiberadaDoisSentidosAndMarcaRegistro(bool hasDoisLeitores)
         {
-            EasyInnerDLL.ConfigurarAcionamento1(FuncaoAcionamentoCatracaTopDataEnumerator.Lib_2Sentidos.toByte(), 5);
-            EasyInnerDLL.ConfigurarAcionamento2(FuncaoAcionamentoCatracaTopDataEnumerator.Liberado.toByte(), 0);
-            EasyInnerDLL.ConfigurarLeitor1(OperacaoRegistroCatracaTopDataEnumerator.Marcacao.toByte());
-            EasyInnerDLL.ConfigurarLeitor2(hasDoisLeitores ? OperacaoRegistroCatracaTopDataEnumerator.Marcacao.toByte() : OperacaoRegistroCatracaTopDataEnumerator.Bilhetes.toByte());
+            EasyInnerDLL.ConfigurarAcionamento1(FuncaoAcionamentoCatracaTopDataEnumerator.CatracaLiberadaDoisSentidos.toByte(), 5);
+            EasyInnerDLL.ConfigurarAcionamento2(FuncaoAcionamentoCatracaTopDataEnumerator.NaoUtilizado.toByte(), 0);
+            EasyInnerDLL.ConfigurarLeitor1(OperacaoRegistroCatracaTopDataEnumerator.EntradaAndSaida.toByte());
+            EasyInnerDLL.ConfigurarLeitor2(hasDoisLeitores ? OperacaoRegistroCatracaTopDataEnumerator.EntradaAndSaida.toByte() : OperacaoRegistroCatracaTopDataEnumerator.Desativado.toByte());
         }
 
         private static void setCatracaUrna()
         {
-            EasyInnerDLL.ConfigurarAcionamento1(FuncaoAcionamentoCatracaTopDataEnumerator.Catraca_E.toByte(), 5);
-            EasyInnerDLL.ConfigurarAcionamento2(FuncaoAcionamentoCatracaTopDataEnumerator.Lib_Saida_Normal.toByte(), 0);
-            EasyInnerDLL.ConfigurarLeitor1(OperacaoRegistroCatracaTopDataEnumerator.Permissao_Entrada.toByte());
-            EasyInnerDLL.ConfigurarLeitor2(OperacaoRegistroCatracaTopDataEnumerator.Permissao_Saida.toByte());
+            EasyInnerDLL.ConfigurarAcionamento1(FuncaoAcionamentoCatracaTopDataEnumerator.AcionaRegistroEntrada.toByte(), 5);
+            EasyInnerDLL.ConfigurarAcionamento2(FuncaoAcionamentoCatracaTopDataEnumerator.CatracaSaidaLiberada.toByte(), 0);
+            EasyInnerDLL.ConfigurarLeitor1(OperacaoRegistroCatracaTopDataEnumerator.SomenteEntrada.toByte());
+            EasyInnerDLL.ConfigurarLeitor2(OperacaoRegistroCatracaTopDataEnumerator.SomenteSaida.toByte());
         }
 
         /// <summary>
@@ -389,14 +389,14 @@ namespace BLL.Catraca.TopData
             // EntSai and DoisSentidos both accept either direction, so inversion does not affect
             // them.
             if (catracaAcionaDoisSentidos(catraca.Acionamento))
-                EasyInnerDLL.DefinirFuncaoDefaultLeitoresProximidade(TipoRegistroEnumerator.DoisSentidos.toByte());
+                EasyInnerDLL.DefinirFuncaoDefaultLeitoresProximidade(TipoRegistroEnumerator.ConformeSentidoDoGiro.toByte());
             else
             {
-                if (catraca.Acionamento.Equals(TipoAcionamentoEnumerator.CatracaEntOuSai.toInt()) ||
+                if (catraca.Acionamento.Equals(TipoAcionamentoEnumerator.CatracaEntrada.toInt()) ||
                     catraca.Acionamento.Equals(TipoAcionamentoEnumerator.CatracaSaidaLiberada.toInt()))
-                    EasyInnerDLL.DefinirFuncaoDefaultLeitoresProximidade(catraca.IsInvertida ? TipoRegistroEnumerator.AceitaEntradaRejeitaSaida.toByte() : TipoRegistroEnumerator.AceitaSaidaRejeitaEntrada.toByte());
+                    EasyInnerDLL.DefinirFuncaoDefaultLeitoresProximidade(catraca.IsInvertida ? TipoRegistroEnumerator.SempreComoEntrada.toByte() : TipoRegistroEnumerator.SempreComoSaida.toByte());
                 else
-                    EasyInnerDLL.DefinirFuncaoDefaultLeitoresProximidade(catraca.IsInvertida ? TipoRegistroEnumerator.AceitaSaidaRejeitaEntrada.toByte() : TipoRegistroEnumerator.AceitaEntradaRejeitaSaida.toByte());
+                    EasyInnerDLL.DefinirFuncaoDefaultLeitoresProximidade(catraca.IsInvertida ? TipoRegistroEnumerator.SempreComoSaida.toByte() : TipoRegistroEnumerator.SempreComoEntrada.toByte());
             }
             EasyInnerDLL.DefinirFuncaoDefaultSensorBiometria(0);
         }
@@ -404,7 +404,7 @@ namespace BLL.Catraca.TopData
         /// <summary>
         /// Acionamento is stored as an int, so the enum values are converted before the comparison.
         /// </summary>
-        private static bool catracaAcionaDoisSentidos(int tipoAcionamento) => tipoAcionamento.Equals(TipoAcionamentoEnumerator.CatracaEntSai.toInt()) || tipoAcionamento.Equals(TipoAcionamentoEnumerator.CatracaDoisSentidos.toInt());
+        private static bool catracaAcionaDoisSentidos(int tipoAcionamento) => tipoAcionamento.Equals(TipoAcionamentoEnumerator.CatracaEntradaAndSaida.toInt()) || tipoAcionamento.Equals(TipoAcionamentoEnumerator.CatracaLiberadaDoisSentidos.toInt());
 
         private static void enviaMensagemOffline(CatracaTopData catraca)
         {
@@ -413,7 +413,7 @@ namespace BLL.Catraca.TopData
                 // && binds tighter than ||, so this reads as !IsInvertida || (EntSai &&
                 // IsInvertida). In effect, only an inverted turnstile outside EntSai mode gets the
                 // swapped entry and exit texts below.
-                if (!catraca.IsInvertida || catraca.Acionamento.Equals(TipoAcionamentoEnumerator.CatracaEntSai.toInt()) && catraca.IsInvertida)
+                if (!catraca.IsInvertida || catraca.Acionamento.Equals(TipoAcionamentoEnumerator.CatracaEntradaAndSaida.toInt()) && catraca.IsInvertida)
                 {
                     EasyInnerDLL.DefinirMensagemEntradaOffLine(1, "Modo Offline entrada bloqueada");
                     EasyInnerDLL.DefinirMensagemSaidaOffLine(1, "Modo Offline saida bloqueada");
@@ -427,13 +427,13 @@ namespace BLL.Catraca.TopData
                 EasyInnerDLL.DefinirMensagemPadraoOffLine(1, "  Modo Offline  ");
                 var retornoDLL = EasyInnerDLL.EnviarMensagensOffLine(catraca.Numero);
                 if (dllExecutadaComSucesso(retornoDLL))
-                    catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.EnviaDataHora;
+                    catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.EnviarDataHora;
                 else
                     verificaQtdeTentativasRealizadas(catraca, retornoDLL);
             }
             catch
             {
-                catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.NaoConectado;
+                catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.Conectar;
                 throw;
             }
         }
@@ -448,13 +448,13 @@ namespace BLL.Catraca.TopData
                 var retornoDLL = EasyInnerDLL.EnviarRelogio(catraca.Numero, date.Day.toByte(), date.Month.toByte(), date.Year.ToString().formatMaxLenght(2, 2).toByte(),
                                                             date.Hour.toByte(), date.Minute.toByte(), date.Second.toByte());
                 if (dllExecutadaComSucesso(retornoDLL))
-                    catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.EnviaCfgMudancaAutomatica;
+                    catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.EnviarConfigMudOnlineOffline;
                 else
                     verificaQtdeTentativasRealizadas(catraca, retornoDLL);
             }
             catch
             {
-                catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.NaoConectado;
+                catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.Conectar;
                 throw;
             }
         }
@@ -473,13 +473,13 @@ namespace BLL.Catraca.TopData
                 // The online entry mode uses the same reader-behaviour byte as
                 // configuraEntradasOnline, so the two stay consistent.
                 EasyInnerDLL.DefinirEntradasMudancaOnLine(configuraComportamentoLeitores(catraca));
-                EasyInnerDLL.DefinirEntradasMudancaOffLine(catraca.permiteTeclado(), OperacaoRegistroCatracaTopDataEnumerator.Bilhetes.toByte(),        OperacaoRegistroCatracaTopDataEnumerator.Bilhetes.toByte(), 0);
+                EasyInnerDLL.DefinirEntradasMudancaOffLine(catraca.permiteTeclado(), OperacaoRegistroCatracaTopDataEnumerator.Desativado.toByte(),        OperacaoRegistroCatracaTopDataEnumerator.Desativado.toByte(), 0);
                 EasyInnerDLL.DefinirMensagemPadraoMudancaOffLine(1, "  Modo Offline  ");
                 EasyInnerDLL.DefinirMensagemPadraoMudancaOnLine(1, "  Modo Online  ");
                 var retornoDLL = EasyInnerDLL.EnviarConfiguracoesMudancaAutomaticaOnLineOffLine(catraca.Numero);
                 if (dllExecutadaComSucesso(retornoDLL))
                 {
-                    catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.EnviaCfgOnLine;
+                    catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.EnviarConfiguracaoOnline;
                     catraca.TempoColeta = DateTime.Now;
                     catraca.TentativasColeta = 0;
                 }
@@ -488,7 +488,7 @@ namespace BLL.Catraca.TopData
             }
             catch
             {
-                catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.NaoConectado;
+                catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.Conectar;
                 throw;
             }
         }
@@ -533,16 +533,16 @@ namespace BLL.Catraca.TopData
         {
             try
             {
-                montaConfiguracao(catraca, ModoComunicacaoCatracaTopDataEnumerator.OnLine);                
+                montaConfiguracao(catraca, ModoComunicacaoCatracaTopDataEnumerator.Online);                
                 var retornoDLL = EasyInnerDLL.EnviarConfiguracoes(catraca.Numero);
                 if(dllExecutadaComSucesso(retornoDLL))
-                    catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.EnviaMensagemPadrao;
+                    catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.EnviarMsgPadrao;
                 else
                     verificaQtdeTentativasRealizadas(catraca, retornoDLL);
             }
             catch
             {
-                catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.NaoConectado;
+                catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.Conectar;
                 throw;
             }
         }
@@ -558,13 +558,13 @@ namespace BLL.Catraca.TopData
             {
                 var retornoDLL = EasyInnerDLL.EnviarMensagemPadraoOnLine(catraca.Numero, 1, "  Modo Online  ");
                 if (dllExecutadaComSucesso(retornoDLL))
-                    catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.ConfiguraEntradasOnLine;
+                    catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.ConfigurarEntradasOnline;
                 else
                     verificaQtdeTentativasRealizadas(catraca, retornoDLL);
             }
             catch
             {
-                catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.ReconectaCatraca;
+                catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.Reconectar;
                 throw;
             }
         }
@@ -584,7 +584,7 @@ namespace BLL.Catraca.TopData
             }
             catch
             {
-                catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.NaoConectado;
+                catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.Conectar;
                 throw;
             }
         }
@@ -623,14 +623,14 @@ namespace BLL.Catraca.TopData
                     catraca.BilheteOnline.Minuto = minuto;
                     catraca.BilheteOnline.Segundo = segundo;
                     montarBilheteLido(catraca);
-                    catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.ValidaAcesso;
+                    catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.ValidarAcesso;
                 }
                 else
                     catraca.verificaTempoSemResposta(false);
             }
             catch
             {
-                catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.NaoConectado;
+                catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.Conectar;
                 throw;
             }
         }
@@ -644,8 +644,8 @@ namespace BLL.Catraca.TopData
             // The length passed is QtdDigitos when the pattern is Normal or when QtdDigitos is
             // shorter than the raw string. Otherwise it is the raw length. Example: a non-Normal
             // pattern, QtdDigitos 10, raw length 8 keeps 8.
-            var bilheteModificado = BilheteBinario.formatMaxLenght(!(!catraca.PadraoCartao.Equals(PadraoCartaoTopDataEnumerator.Normal.toInt()) && catraca.QtdDigitos >= BilheteBinario.Length) ? catraca.QtdDigitos : BilheteBinario.Length);
-            if (catraca.PadraoCartao.Equals(PadraoCartaoTopDataEnumerator.Normal.toInt()))
+            var bilheteModificado = BilheteBinario.formatMaxLenght(!(!catraca.PadraoCartao.Equals(PadraoCartaoTopDataEnumerator.TopData.toInt()) && catraca.QtdDigitos >= BilheteBinario.Length) ? catraca.QtdDigitos : BilheteBinario.Length);
+            if (catraca.PadraoCartao.Equals(PadraoCartaoTopDataEnumerator.TopData.toInt()))
             {  //RETIRANDO O BIT DE PARIDADE DO INICIO DO CÓDIGO E O CHECKSUM DO FIM
                 // For the Normal pattern, the code is put together from the character at index 13
                 // followed by the four characters at indexes 4 to 7. The string therefore needs at
@@ -683,7 +683,7 @@ namespace BLL.Catraca.TopData
         {
             if (Movimento_MesaBLL.comandaIsNotCadastradaOrExistsAnyMovimentoAberto(catraca.BilheteOnline.Cartao.ToString()))
             { //SE COMANDA NÃO INCLUIDA
-                catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.EnviaMensagemAcessoNegado;
+                catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.EnviarMsgAcessoNegado;
                 return;
             }
             setDirecaoLiberacao(catraca);
@@ -697,28 +697,28 @@ namespace BLL.Catraca.TopData
         /// </summary>
         private static void setDirecaoLiberacao(CatracaTopData catraca)
         {
-            catraca.DirecaoLiberacao = LadoLiberacaoGiroCatracaTopDataEnumerator.AguardandoAcao;
+            catraca.DirecaoLiberacao = LadoLiberacaoGiroCatracaTopDataEnumerator.None;
             if (catraca.isEntrada() || catraca.isSaidaLiberada())
             {
-                catraca.DirecaoLiberacao = catraca.IsInvertida ? LadoLiberacaoGiroCatracaTopDataEnumerator.LiberaDaDireita : LadoLiberacaoGiroCatracaTopDataEnumerator.LiberaDaEsquerda;
-                catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.LiberaGiroCatraca;
+                catraca.DirecaoLiberacao = catraca.IsInvertida ? LadoLiberacaoGiroCatracaTopDataEnumerator.LiberaEntradaInvertida : LadoLiberacaoGiroCatracaTopDataEnumerator.LiberaEntrada;
+                catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.LiberarCatraca;
             }
             else if (catraca.isSaida() || catraca.isEntradaLiberada())
             {
-                catraca.DirecaoLiberacao = catraca.IsInvertida ? LadoLiberacaoGiroCatracaTopDataEnumerator.LiberaSaidaDaDireita : LadoLiberacaoGiroCatracaTopDataEnumerator.LiberaSaidaDaEsquerda;
-                catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.LiberaGiroCatraca;
+                catraca.DirecaoLiberacao = catraca.IsInvertida ? LadoLiberacaoGiroCatracaTopDataEnumerator.LiberaSaidaInvertida : LadoLiberacaoGiroCatracaTopDataEnumerator.LiberaSaida;
+                catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.LiberarCatraca;
             }
-            else if (catraca.Acionamento.Equals(TipoAcionamentoEnumerator.Urna.toInt()) && catraca.DoisLeitores)
+            else if (catraca.Acionamento.Equals(TipoAcionamentoEnumerator.CatracaComUrna.toInt()) && catraca.DoisLeitores)
             {
                 // Fires relay 2 before the deposit prompt. monitoraUrna then waits for the
                 // SensorRele2 event.
                 EasyInnerDLL.AcionarRele2(catraca.Numero);
-                catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.EnviaMensagemUrna;
+                catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.EnviarMsgUrna;
             }
             else
             {//CatracaDoisSentidos
                 EasyInnerDLL.EnviarMensagemPadraoOnLine(catraca.Numero, 0, "Acesso liberado!");
-                catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.LiberaGiroCatraca;
+                catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.LiberarCatraca;
 
             }
         }
@@ -741,7 +741,7 @@ namespace BLL.Catraca.TopData
             }
             catch
             {
-                catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.NaoConectado;
+                catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.Conectar;
                 throw;
             }
         }
@@ -762,16 +762,16 @@ namespace BLL.Catraca.TopData
             byte retornoDLL = EasyInnerDLL.ReceberDadosOnLine(catraca.Numero, ref TipoInteracao, ref Complemento, new StringBuilder(), ref dia, ref mes, ref ano, ref hora, ref minuto, ref segundo);
             if (dllExecutadaComSucesso(retornoDLL))
             {
-                if (TipoInteracao.Equals(OrigemInteracaoCatracaTopDataEnumerator.SensorRele2.toByte()))
+                if (TipoInteracao.Equals(OrigemInteracaoCatracaTopDataEnumerator.Urna.toByte()))
                 {
-                    catraca.DirecaoLiberacao = catraca.IsInvertida ? LadoLiberacaoGiroCatracaTopDataEnumerator.LiberaSaidaDaDireita : LadoLiberacaoGiroCatracaTopDataEnumerator.LiberaSaidaDaEsquerda;
-                    catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.LiberaGiroCatraca;
+                    catraca.DirecaoLiberacao = catraca.IsInvertida ? LadoLiberacaoGiroCatracaTopDataEnumerator.LiberaSaidaInvertida : LadoLiberacaoGiroCatracaTopDataEnumerator.LiberaSaida;
+                    catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.LiberarCatraca;
                 }
-                else if (TipoInteracao.Equals(OrigemInteracaoCatracaTopDataEnumerator.Expired.toByte()))
+                else if (TipoInteracao.Equals(OrigemInteracaoCatracaTopDataEnumerator.FimTempoAcionamento.toByte()))
                 {
                     EasyInnerDLL.AcionarBipLongo(catraca.Numero);
                     catraca.TempoInicialMensagem = DateTime.Now;
-                    catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.EnviaMensagemAcessoNegado;
+                    catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.EnviarMsgAcessoNegado;
                 }
             }
             else
@@ -783,7 +783,7 @@ namespace BLL.Catraca.TopData
                 {
                     EasyInnerDLL.AcionarBipLongo(catraca.Numero);
                     catraca.TempoInicialMensagem = DateTime.Now;
-                    catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.EnviaMensagemAcessoNegado;
+                    catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.EnviarMsgAcessoNegado;
                 }
             }
         }
@@ -801,14 +801,14 @@ namespace BLL.Catraca.TopData
                 {
                     catraca.CountPingFail = 0;
                     catraca.TempoInicialPingOnLine = DateTime.Now;
-                    catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.MonitoraGiro;
+                    catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.MonitoraGiroCatraca;
                 }
                 else
                     verificaQtdeTentativasRealizadas(catraca, retornoDLL);
             }
             catch
             {
-                catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.NaoConectado;
+                catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.Conectar;
                 throw;
             }
         }
@@ -821,22 +821,22 @@ namespace BLL.Catraca.TopData
         private static byte setGiroLiberacao(CatracaTopData catraca)
         {
             EasyInnerDLL.AcionarBipCurto(catraca.Numero);
-            if (catraca.DirecaoLiberacao.Equals(LadoLiberacaoGiroCatracaTopDataEnumerator.LiberaDaEsquerda))
+            if (catraca.DirecaoLiberacao.Equals(LadoLiberacaoGiroCatracaTopDataEnumerator.LiberaEntrada))
             {//LIBERA ENTRADA
                 EasyInnerDLL.EnviarMensagemPadraoOnLine(catraca.Numero, 0, "      Entrada       liberada!");
                 return EasyInnerDLL.LiberarCatracaEntrada(catraca.Numero);
             }
-            else if (catraca.DirecaoLiberacao.Equals(LadoLiberacaoGiroCatracaTopDataEnumerator.LiberaDaDireita))
+            else if (catraca.DirecaoLiberacao.Equals(LadoLiberacaoGiroCatracaTopDataEnumerator.LiberaEntradaInvertida))
             {//LIBERA ENTRADA
                 EasyInnerDLL.EnviarMensagemPadraoOnLine(catraca.Numero, 0, "      Entrada       liberada!");
                 return EasyInnerDLL.LiberarCatracaEntradaInvertida(catraca.Numero);
             }
-            else if (catraca.DirecaoLiberacao.Equals(LadoLiberacaoGiroCatracaTopDataEnumerator.LiberaSaidaDaEsquerda))
+            else if (catraca.DirecaoLiberacao.Equals(LadoLiberacaoGiroCatracaTopDataEnumerator.LiberaSaida))
             {//LIBERA SAIDA
                 EasyInnerDLL.EnviarMensagemPadraoOnLine(catraca.Numero, 0, "      Saída         liberada!");
                 return EasyInnerDLL.LiberarCatracaSaida(catraca.Numero);
             }
-            else if (catraca.DirecaoLiberacao.Equals(LadoLiberacaoGiroCatracaTopDataEnumerator.LiberaSaidaDaDireita))
+            else if (catraca.DirecaoLiberacao.Equals(LadoLiberacaoGiroCatracaTopDataEnumerator.LiberaSaidaInvertida))
             {//LIBERA SAIDA
                 EasyInnerDLL.EnviarMensagemPadraoOnLine(catraca.Numero, 0, "      Saída         liberada!");
                 return EasyInnerDLL.LiberarCatracaSaidaInvertida(catraca.Numero);
@@ -865,7 +865,7 @@ namespace BLL.Catraca.TopData
             byte retornoDLL = EasyInnerDLL.ReceberDadosOnLine(catraca.Numero, ref TipoInteracao, ref Complemento, new StringBuilder(), ref dia, ref mes, ref ano, ref hora, ref minuto, ref segundo);
             if (dllExecutadaComSucesso(retornoDLL))
             {
-                catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.EnviaMensagemPadrao;
+                catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.EnviarMsgPadrao;
             }
             else
                 catraca.verificaTempoSemResposta(false);
@@ -885,7 +885,7 @@ namespace BLL.Catraca.TopData
                 if (catraca.InnerNetAcesso)
                     EasyInnerDLL.LigarLedVermelho(catraca.Numero);
                 catraca.TempoInicialMensagem = DateTime.Now;
-                catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.EsperaFecharMensagem;
+                catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.AguardaTempoMensagem;
             }
             else
                 verificaQtdeTentativasRealizadas(catraca, retornoDLL);
@@ -902,12 +902,12 @@ namespace BLL.Catraca.TopData
                 {
                     if (catraca.InnerNetAcesso)
                         EasyInnerDLL.DesligarLedVermelho(catraca.Numero);
-                    catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.EnviaMensagemPadrao;
+                    catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.EnviarMsgPadrao;
                 }
             }
             catch
             {
-                catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.NaoConectado;
+                catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.Conectar;
                 throw;
             }
         }
@@ -923,7 +923,7 @@ namespace BLL.Catraca.TopData
         {
             if (catraca.Tentativas++ > 3)
             {
-                catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.ReconectaCatraca;
+                catraca.EstadoAtual = EstadoCatracaTopDataEnumerator.Reconectar;
                 erros.AppendLine(catraca.newLineError(((RetornoGeralFuncoesCatracaEnumerator)codigoRetorno).toStringDescription()));
             }
         }
@@ -931,7 +931,7 @@ namespace BLL.Catraca.TopData
         /// Success is one specific driver code. Every other value, including unknown ones, counts
         /// as failure.
         /// </summary>
-        public static bool dllExecutadaComSucesso(byte codigoRetorno) => codigoRetorno.Equals(RetornoGeralFuncoesCatracaEnumerator.Sucesso.toByte());
+        public static bool dllExecutadaComSucesso(byte codigoRetorno) => codigoRetorno.Equals(RetornoGeralFuncoesCatracaEnumerator.ExecutadoComSucesso.toByte());
         #endregion
     }
 }
