@@ -1,0 +1,97 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using System.IO;
+using BLL;
+using BLL.Bridge;
+using DAL;
+using DALCore.Databases.SqlRecords;
+using Entity;
+using Entity.Configs;
+using Newtonsoft.Json;
+using Tests.DAL;
+using Util.Collections;
+using Xunit;
+
+namespace Tests.BLL.Int
+{
+    /// <summary>
+    /// One table of the Bridge copy as BridgeBLL runs it, between two databases of the SQL Server
+    /// stand-in: the local one (ArqID.txt) and the Bridge server's (ArqIDServidor.txt, a database
+    /// made here from the base schema and reached as an attached file).
+    /// </summary>
+    public class BridgeSyncTests
+    {
+        const string BancoServidor = "BridgeServidorTeste";
+
+        static readonly SqlConnectionStringBuilder servidor = new SqlConnectionStringBuilder(
+            Environment.GetEnvironmentVariable("SQLSERVER_CONNECTION") ?? "Data Source=127.0.0.1,14330;User ID=sa;Password=Erp#Local1");
+
+        static void executar(string banco, string sql)
+        {
+            using (var con = new SqlConnection(new SqlConnectionStringBuilder(servidor.ConnectionString) { InitialCatalog = banco }.ConnectionString))
+            using (var cmd = new SqlCommand(sql, con) { CommandTimeout = 600 })
+            {
+                con.Open();
+                cmd.ExecuteNonQuery();
+            }
+        }
+
+        static void criarBancoServidor()
+        {
+            SqlConnection.ClearAllPools();
+            executar("master", "DROP DATABASE " + BancoServidor);
+            executar("master", "CREATE DATABASE " + BancoServidor);
+            executar(BancoServidor, File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Schema", "UpdateAutomatic.sql")));
+            File.WriteAllText(Path.Combine(Path.GetDirectoryName(typeof(Connection).Assembly.Location), "ArqIDServidor.txt"), JsonConvert.SerializeObject(new
+            {
+                servidor.DataSource,
+                User = servidor.UserID,
+                servidor.Password,
+                AttachFile = BancoServidor + ".mdf",
+                Timeout = 30
+            }));
+        }
+
+        static Cest lerCest(Guid ide)
+        {
+            var db = new CestDAL();
+            db.where = SqlFilter.equal(() => db.tbl.Ide);
+            db.param = new List<SqlParameter> { SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, ide) };
+            return db.get();
+        }
+
+        [Fact]
+        public void a_tax_code_changed_here_is_copied_to_the_server_database()
+        {
+            criarBancoServidor();
+            ArqIDLocal.write();
+            var cest = new Cest { Ide = Guid.NewGuid(), Codigo = new Random().Next(1000000, 9999999).ToString(), NCM = "22021000", Nome = "Cest da filial", DataAlteracao = DateTime.Now };
+            new CestDAL().save(cest);
+
+            try
+            {
+                // A Bridge that has synced before (uploads wait for a first sync).
+                Login.get.Bridge = new Bridge_Config { BridgeLastSync = DateTime.Now.AddDays(-1) };
+                BridgeBLL.DateRangeToSync = new DateRangeVr(DateTime.Now.AddHours(-1), DateTime.Now.AddHours(1));
+                BridgeBLL.errorHistory = string.Empty;
+
+                new CestSyncBridgeBLL().sync();
+
+                Assert.Empty(BridgeBLL.errorHistory);
+                Connection.Instance.changeToBridge();
+                var copiada = lerCest(cest.Ide);
+                Assert.Equal(cest.Codigo, copiada.Codigo);
+                Assert.Equal("Cest da filial", copiada.Nome);
+            }
+            finally
+            {
+                Connection.Instance.changeToLocal();
+                var db = new CestDAL();
+                db.where = SqlFilter.inForGuidOnlyField(() => db.tbl.Ide, new List<Guid> { cest.Ide });
+                db.del();
+            }
+        }
+    }
+}
