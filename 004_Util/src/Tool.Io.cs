@@ -62,5 +62,16 @@ namespace Util
                 return output.ToArray();
             }
         }
+
+        /// <summary>
+        /// The file's content in a new MemoryStream positioned at its start (for a mail
+        /// attachment); with apagarArquivo the file is deleted once read.
+        /// </summary>
+        public static MemoryStream genMemoryStream(string caminhoArquivo, bool apagarArquivo)
+        {
+            var ms = new MemoryStream(File.ReadAllBytes(caminhoArquivo));
+            if (apagarArquivo) File.Delete(caminhoArquivo);
+            return ms;
+        }
     }
 }

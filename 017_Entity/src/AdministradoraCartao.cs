@@ -16,7 +16,12 @@ namespace Entity
         /// The enum values are the character codes of 'D' and 'C', and Tipo stores the one-letter
         /// Description string, not the number.
         /// </summary>
-        public enum TIPO_CARTAO { [Description("D")] DEBITO = 'D', [Description("C")] CREDITO = 'C', [Description("C")] CRÉDITO = CREDITO }
+        public enum TIPO_CARTAO { [Description("D")] DEBITO = 'D', [Description("C")] CREDITO = 'C', [Description("C")] CRÉDITO = CREDITO,
+            // The names the SPED and SINTEGRA code uses for the same values.
+            [Description("C")]
+            Credito = CREDITO,
+            [Description("D")]
+            Debito = DEBITO, }
 
         public int Codigo { get; set; }
         public string Nome { get; set; }

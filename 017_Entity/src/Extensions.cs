@@ -1663,6 +1663,18 @@ namespace Entity
                 str.Append(valor.GetValueOrDefault().ToString("ddMMyyyy") + "|");
         }
         public static void writeSPEDField(this StringBuilder str, DateTime valor) => str.Append(valor.ToString("ddMMyyyy") + "|");
+        /// <summary>
+        /// The form the ICMS-ST restitution records call with named arguments. obrigatorio marks
+        /// the record's type field, the one every line must open with, so it opens the line with
+        /// its pipe. Text is cut to maximumSize; other values are written as the typed overloads
+        /// write them.
+        /// </summary>
+        public static void writeSPEDField(this StringBuilder str, object valor, bool obrigatorio = false, int maximumSize = 255)
+        {
+            if (valor is decimal d) { if (obrigatorio) str.Append("|"); str.writeSPEDField(d); }
+            else if (valor is DateTime dt) { if (obrigatorio) str.Append("|"); str.writeSPEDField(dt); }
+            else str.writeSPEDField(valor?.ToString(), obrigatorio, maximumSize);
+        }
 
         /// <summary>
         /// A null row yields a new T created through its parameterless constructor, so callers

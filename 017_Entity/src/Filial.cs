@@ -794,7 +794,22 @@ namespace Entity
             [System.ComponentModel.Description("Cumulativo")]
             CUMULATIVO = 2,
             [System.ComponentModel.Description("Não-cumulativo e cumulativo")]
-            AMBOS = 3
+            AMBOS = 3,
+            // The names the SPED and SINTEGRA code uses for the same values.
+            [System.ComponentModel.Description("Não-cumulativo")]
+            NaoCumulativa = NAO_CUMULATIVO,
+            [System.ComponentModel.Description("Não-cumulativo")]
+            Regime_Nao_Cumulativo = NAO_CUMULATIVO,
+            [System.ComponentModel.Description("Não-cumulativo")]
+            LUCRO_REAL = NAO_CUMULATIVO,
+            [System.ComponentModel.Description("Não-cumulativo")]
+            SEM_APURACAO = NAO_CUMULATIVO,
+            [System.ComponentModel.Description("Cumulativo")]
+            Cumulativa = CUMULATIVO,
+            [System.ComponentModel.Description("Cumulativo")]
+            LUCRO_PRESUMIDO = CUMULATIVO,
+            [System.ComponentModel.Description("Não-cumulativo e cumulativo")]
+            Regime_Aprop_Nao_Cumulativo = AMBOS,
         }
         public enum TIPO_REGIME_CUMULATIVO
         {
@@ -803,7 +818,10 @@ namespace Entity
             [System.ComponentModel.Description("Regime de competência- Escrituração consolidada")]
             REGIME_COMPETENCIA_CONSOLIDADA = 2,
             [System.ComponentModel.Description("Regime de competência - Escrituração detalhada")]
-            REGIME_COMPETENCIA_DETALHADA = 9
+            REGIME_COMPETENCIA_DETALHADA = 9,
+            // The names the SPED and SINTEGRA code uses for the same values.
+            [System.ComponentModel.Description("Regime de competência - Escrituração detalhada")]
+            Demais_Empresas_Nao_Incluidas_No_Item_08 = REGIME_COMPETENCIA_DETALHADA,
         }
         public enum METODO_APROPRIACAO_CREDITO
         {
@@ -811,6 +829,9 @@ namespace Entity
             APROPRIACAO_DIRETA = 1,
             [System.ComponentModel.Description("Rateio proporcional (Receita Bruta)")]
             RATEIO_PROPORCIONAL = 2,
+            // The names the SPED and SINTEGRA code uses for the same values.
+            [System.ComponentModel.Description("Apropriação direta")]
+            Metodo_De_Apropriacao_Direta = APROPRIACAO_DIRETA,
         }
         public enum TIPO_CONTRIBUICAO_APURADA
         {
@@ -898,7 +919,12 @@ namespace Entity
             [System.ComponentModel.Description("B")]
             PERFIL_B = 1,
             [System.ComponentModel.Description("C")]
-            PERFIL_C = 2
+            PERFIL_C = 2,
+            // The names the SPED and SINTEGRA code uses for the same values.
+            [System.ComponentModel.Description("A")]
+            A = PERFIL_A,
+            [System.ComponentModel.Description("B")]
+            B = PERFIL_B,
         }
         public enum PROCESSO_EMISSAO
         {

@@ -29,6 +29,17 @@ namespace Entity
             CFE = 59,
             [Description("NFC-e")]
             NFCE = 65,
+            // The names the SPED and SINTEGRA code uses for the same values.
+            [Description("Energia Elétrica")]
+            EnergiaEletrica = ENERGIA_ELETRICA,
+            [Description("Comunicação")]
+            Comunicacao = COMUNICACAO,
+            [Description("Telecomunicações")]
+            Telecomunicacao = TELECOMUNICACAO,
+            [Description("NF-e")]
+            NFe_NFCe = NFE,
+            [Description("CT-e")]
+            CTeCTeOS = CTE,
         }
         public enum MODALIDADE_FRETE
         {
@@ -40,6 +51,9 @@ namespace Entity
             FOB = 2,
             [Description("Outros")]
             OUTROS = 3,
+            // The names the SPED and SINTEGRA code uses for the same values.
+            [Description(" ")]
+            SemFrete = NENHUMA,
         }
         public enum PAGAR_RECEBER
         {
@@ -112,6 +126,15 @@ namespace Entity
             Pix = 'X',
             [Description("M")]
             PagamentoFornecedorCredito = 'M',
+            // The card payment ('T') under the names the SPED code uses for the card sales it totals.
+            [Description("T")]
+            APAGAR = CARTAO,
+            [Description("T")]
+            ABATEBAIXA_DIG_INFORMACAO = CARTAO,
+            [Description("T")]
+            Crédito = CARTAO,
+            [Description("T")]
+            Débito = CARTAO,
         }
         public enum TIPO_CONTA
         {

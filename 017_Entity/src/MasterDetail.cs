@@ -432,6 +432,9 @@ namespace Entity
 			NFeRecebimento,
 			[Description("COT")]
 			Cotacao,
+			// The names the SPED and SINTEGRA code uses for the same values.
+			[Description("NFR")]
+			RECEBIMENTO_ELETRONICO = NFeRecebimento,
 		}
 
 		/// <summary>

@@ -59,7 +59,20 @@ namespace Entity
             /// B
             /// </summary>
             [System.ComponentModel.Description("B")]
-            AjusteOuComplementarSaida = 'B'
+            AjusteOuComplementarSaida = 'B',
+            // The names the SPED and SINTEGRA code uses for the same values.
+            [System.ComponentModel.Description("E")]
+            Entrada = ENTRADA,
+            [System.ComponentModel.Description("S")]
+            Saida = SAIDA,
+            [System.ComponentModel.Description("S")]
+            Cupom = SAIDA,
+            [System.ComponentModel.Description("S")]
+            NOTA_FISCAL_ELETRONICA = SAIDA,
+            [System.ComponentModel.Description("S")]
+            VENDA_PRODUTO = SAIDA,
+            [System.ComponentModel.Description("E")]
+            MOVIMENTO_ENTRADA_SAIDA = ENTRADA,
         }
 
         #endregion
@@ -132,7 +145,14 @@ namespace Entity
             [System.ComponentModel.Description("Pré-venda")]
             PRE_VENDA = 3,
             [System.ComponentModel.Description("Pré-venda")]
-            NOTA_ACERTO = PRE_VENDA
+            NOTA_ACERTO = PRE_VENDA,
+            // The names the SPED and SINTEGRA code uses for the same values.
+            [System.ComponentModel.Description("Emissão própria")]
+            Propria = PROPRIO,
+            [System.ComponentModel.Description("Emissão própria")]
+            Proprio = PROPRIO,
+            [System.ComponentModel.Description("Terceiros")]
+            Terceiros = TERCEIROS,
         }
 
         #endregion
@@ -390,7 +410,12 @@ namespace Entity
             /// screens that list descriptions display the shorter text.
             /// </summary>
             [System.ComponentModel.Description("Recebimento")]
-            AutorizacaoRecebimento = 3
+            AutorizacaoRecebimento = 3,
+            // The names the SPED and SINTEGRA code uses for the same values.
+            [System.ComponentModel.Description("Emissão nota (original)")]
+            NotaEntradaEmissao = EmissaoNota,
+            [System.ComponentModel.Description("Recebimento")]
+            NotaEntradaRecebimento = AutorizacaoRecebimento,
         }
         #endregion
 

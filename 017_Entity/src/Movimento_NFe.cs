@@ -27,7 +27,9 @@ namespace Entity
             Ajuste,
             Devolucao,
             Credito,
-            Debito
+            Debito,
+            // The names the SPED and SINTEGRA code uses for the same values.
+            DEVOLUCAO = Devolucao,
         }
 
         public enum TIPO_DOCUMENTO
@@ -53,7 +55,14 @@ namespace Entity
             [Description("NFCe")]
             NFCE = NFCe,
             [Description("CFe")]
-            CFE = CFe
+            CFE = CFe,
+            // The names the SPED and SINTEGRA code uses for the same values.
+            [Description("NFe")]
+            MODELO_55 = NFe,
+            [Description("NFe")]
+            Nota_Fiscal_Eletronica = NFe,
+            [Description("CFe")]
+            SAT = CFe,
         }
 
         public enum TIPO_EMISSAO
@@ -91,7 +100,16 @@ namespace Entity
             [Description("E")]
             ENCERRADA = (byte)'E',
             [Description("D")]
-            Denegada = (byte)'D'
+            Denegada = (byte)'D',
+            // The names the SPED and SINTEGRA code uses for the same values.
+            [Description("A")]
+            AUTORIZADO_USO = AUTORIZADA,
+            [Description("A")]
+            Autorizado = AUTORIZADA,
+            [Description("C")]
+            Cancelado = CANCELADA,
+            [Description("I")]
+            Inutilizado = INUTILIZADA,
         }
 
         public enum SITUACAO_BUSCA_VENDA

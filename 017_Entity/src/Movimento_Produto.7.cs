@@ -291,6 +291,9 @@ namespace Entity
             AjusteComplementarEntrada = 71,
             [Description("AS")]
             AjusteComplementarSaida = 72,
+            // The names the SPED and SINTEGRA code uses for the same values.
+            [Description("I")]
+            Formacao_de_Produto = INDUSTRIA,
         }
 
         #endregion

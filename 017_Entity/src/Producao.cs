@@ -31,7 +31,12 @@ namespace Entity
             [Description("Fabricação")]
             FABRICACAO = 1,
             [Description("Desagregação")]
-            DESAGREGACAO = 2
+            DESAGREGACAO = 2,
+            // The names the SPED and SINTEGRA code uses for the same values.
+            [Description("Fabricação")]
+            PRODUCAO = FABRICACAO,
+            [Description("Desagregação")]
+            DESMONTAGEM = DESAGREGACAO,
         }
         
         public Guid Ide { get; set; }

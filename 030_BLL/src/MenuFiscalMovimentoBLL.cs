@@ -9,6 +9,7 @@ using System.Data.SqlClient;
 using Util.Extensions;
 using Util.Enumerators;
 using System.Data;
+using PdvEnumerators = Entity.Enumerators.PdvEnumerators;
 
 namespace BLL
 {

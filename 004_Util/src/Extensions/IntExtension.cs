@@ -108,6 +108,11 @@ namespace Util.Extensions
             return !valor.Equals(novoValor);
         }
 
+        public static bool isEquals(this int valor, int novoValor)
+        {
+            return valor.Equals(novoValor);
+        }
+
         public static int toNegativeValue(this int value)
         {
             return Math.Abs(value) * -1;

@@ -46,6 +46,13 @@ namespace Entity.Sintegra
             /// </summary>
             [Description("4")]
             INUTILIZADA = 6,
+            // The names the SPED and SINTEGRA code uses for the same values.
+            [Description("N")]
+            Emitida = NORMAL,
+            [Description("S")]
+            xmlCancelado = CANCELADA,
+            [Description("4")]
+            DANFE_Inutilizada = INUTILIZADA,
         }
         /// <summary>
         /// The Description text is the label shown for the operation scope choice.
@@ -58,6 +65,11 @@ namespace Entity.Sintegra
             INTERESTADUAL_COM_OU_SEM_ST = 2,
             [Description("Totalidade das operações do informante")]
             TODAS_OPERACOES = 3,
+            // The names the SPED and SINTEGRA code uses for the same values.
+            [Description("Totalidade das operações do informante")]
+            Todas = TODAS_OPERACOES,
+            [Description("Interestaduais - somente operações sujeitas ao regime de ST")]
+            Entrada = INTERESTADUAL_COM_ST,
         }
         #endregion
 

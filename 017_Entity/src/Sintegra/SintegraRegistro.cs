@@ -179,7 +179,12 @@ namespace Entity.Sintegra
             PROPRIO = 1,
 
             [Description("T")]
-            TERCEIRO = 2
+            TERCEIRO = 2,
+            // The names the SPED and SINTEGRA code uses for the same values.
+            [Description("P")]
+            Proprio = PROPRIO,
+            [Description("T")]
+            Terceiros = TERCEIRO,
         }
 
         public int Tipo { get; set; }
@@ -504,7 +509,10 @@ namespace Entity.Sintegra
             TERCEIROS = 2,
 
             [Description("Mercadorias de propriedade de terceiros em poder do Informante")]
-            DE_TERCEIROS_EM_PODER_DO_INFORMANTE = 3
+            DE_TERCEIROS_EM_PODER_DO_INFORMANTE = 3,
+            // The names the SPED and SINTEGRA code uses for the same values.
+            [Description("Mercadorias de propriedade do Informante e em seu poder")]
+            Outros = INFORMANTE,
         }
 
         public int Tipo { get; set; } // Tipo 2

@@ -35,7 +35,7 @@ namespace BLL.AjusteSped
                 if (Login.get.FiltroEntradasSpedSintegra.Equals(Movimento.FiltroDataEntradaSpedSintegraEnumerator.NotaEntradaEmissao))
                 {
 
-                    db.@where += " AND " + SqlFilter.betweenOnlyDate(() => db.tbl.MovimentoDR.Nota_Entrada_Emissao, OPR_AND_LABEL_IN: "IN", OPR_AND_LABEL_FN: "FN");
+                    db.@where += " AND " + SqlFilter.betweenOnlyDate(() => db.tbl.MovimentoDR.Nota_Entrada_Emissao, aliasForDataIN: "IN", aliasForDataFN: "FN");
 
                     db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Nota_Entrada_Emissao, "IN"), SqlDbType.DateTime, periodo.StartDate));
                     db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Nota_Entrada_Emissao, "FN"), SqlDbType.DateTime, periodo.EndDate));
@@ -43,7 +43,7 @@ namespace BLL.AjusteSped
                 }
                 else if (Login.get.FiltroEntradasSpedSintegra.Equals(Movimento.FiltroDataEntradaSpedSintegraEnumerator.NotaEntradaRecebimento))
                 {
-                    db.@where += " AND " + SqlFilter.betweenOnlyDate(() => db.tbl.MovimentoDR.NotaEntradaRecebimento, OPR_AND_LABEL_IN: "IN", OPR_AND_LABEL_FN: "FN");
+                    db.@where += " AND " + SqlFilter.betweenOnlyDate(() => db.tbl.MovimentoDR.NotaEntradaRecebimento, aliasForDataIN: "IN", aliasForDataFN: "FN");
 
                     db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.NotaEntradaRecebimento, "IN"), SqlDbType.DateTime, periodo.StartDate));
                     db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.NotaEntradaRecebimento, "FN"), SqlDbType.DateTime, periodo.EndDate));
@@ -52,7 +52,7 @@ namespace BLL.AjusteSped
                 {
                     // Any other filter setting falls back to the movement date column, with its
                     // own parameter labels.
-                    db.@where += " AND " + SqlFilter.betweenOnlyDate(() => db.tbl.MovimentoDR.Data, OPR_AND_LABEL_IN: "EntradaIN", OPR_AND_LABEL_FN: "EntradaFN");
+                    db.@where += " AND " + SqlFilter.betweenOnlyDate(() => db.tbl.MovimentoDR.Data, aliasForDataIN: "EntradaIN", aliasForDataFN: "EntradaFN");
                     db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Data, "EntradaIN"), SqlDbType.DateTime, periodo.StartDate));
                     db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Data, "EntradaFN"), SqlDbType.DateTime, periodo.EndDate));
                 }

@@ -63,7 +63,10 @@ namespace Entity.Enumerators.MovimentoEnumerators
         /// Nenhum frete.
         /// </summary>
         [Description("Sem frete")]
-        SemFrete = 9
+        SemFrete = 9,
         #endregion
+        // The names the SPED and SINTEGRA code uses for the same values.
+        [Description("Sem frete")]
+        Sem_Obrigatoriedade = SemFrete,
     }
 }

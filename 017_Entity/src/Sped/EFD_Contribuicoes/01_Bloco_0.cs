@@ -85,14 +85,23 @@ namespace Entity.Sped.EFD_Contribuicoes
         {
             VERSAO_4 = 4,
             VERSAO_5 = 5,
-            VERSAO_6 = 6
+            VERSAO_6 = 6,
+            // The names the SPED code uses for the same values.
+            Numero_04 = VERSAO_4,
+            Numero_05 = VERSAO_5,
+            COD005 = VERSAO_5,
+            Versao_005 = VERSAO_5,
+            Numero_06 = VERSAO_6,
         }
         public enum TIPO_ESCRITURACAO
         {
             [System.ComponentModel.Description("Original")]
             ESCRITURACAO_ORIGINAL = 0,
             [System.ComponentModel.Description("Retificadora")]
-            ESCRITURACAO_RETIFICADORA = 1
+            ESCRITURACAO_RETIFICADORA = 1,
+            // The names the SPED code uses for the same values.
+            [System.ComponentModel.Description("Original")]
+            ORIGINAL = ESCRITURACAO_ORIGINAL,
         }
         public enum INDICADOR_SITUACAO_ESPECIAL
         {
@@ -105,7 +114,10 @@ namespace Entity.Sped.EFD_Contribuicoes
             [System.ComponentModel.Description("Incorporação")]
             INCORPORAÇÃO = 3,
             [System.ComponentModel.Description("Encerramento")]
-            ENCERRAMENTO = 4
+            ENCERRAMENTO = 4,
+            // The names the SPED code uses for the same values.
+            [System.ComponentModel.Description("Abertura")]
+            Abertura_Inicio_Atividades = ABERTURA,
         }
     }
 

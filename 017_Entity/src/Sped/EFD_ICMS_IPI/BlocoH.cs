@@ -71,7 +71,13 @@ namespace Entity.Sped.EFD_ICMS_IPI
             BAIXA_CADASTRAL,
             ALTERACAO_REGIME,
             POR_FISCOS,
-            CONTROLE_SUBSTITUICAO_TRIBUTARIA
+            CONTROLE_SUBSTITUICAO_TRIBUTARIA,
+            // The names the SPED code uses for the same values.
+            DEVOLUCAO = MUDANCA_TRIBUTACAO,
+            RECUPERACAO = BAIXA_CADASTRAL,
+            DETERIORADOS = ALTERACAO_REGIME,
+            OUTRAS_ENTRADAS = POR_FISCOS,
+            LEILAO = CONTROLE_SUBSTITUICAO_TRIBUTARIA,
         }
         
         public string REG_001 { get; set; }
@@ -99,7 +105,9 @@ namespace Entity.Sped.EFD_ICMS_IPI
         {
             INFORMANTE = 0,
             INFORMANTE_COM_TERCEIRO = 1,
-            TERCEIRO_COM_INFORMANTE = 2
+            TERCEIRO_COM_INFORMANTE = 2,
+            // The names the SPED code uses for the same values.
+            MODULO = INFORMANTE,
         }
 
         public RegistroH010()

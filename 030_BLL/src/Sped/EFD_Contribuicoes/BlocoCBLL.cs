@@ -14,6 +14,7 @@ using Entity;
 using Util;
 using Util.Collections;
 using Util.Extensions;
+using TIPO_EMISSAO = Entity.Movimento.TIPO_EMISSAO;
 
 namespace BLL.Sped.EFD_Contribuicoes
 {

@@ -11,6 +11,7 @@ using System.Text;
 using Util;
 using Util.Extensions;
 using Entity.Enumerators.SpedEnumerators.BlocoKEnumerators;
+using EstoqueEnumerators = Entity.Enumerators.EstoqueEnumerators;
 
 namespace BLL.Sped.EFD_ICMS_IPI
 {

@@ -43,5 +43,12 @@ namespace Entity.Enumerators.EstoqueEnumerators.EntradaEnumerators
         Nfce = 65,
 
         #endregion
+        // The names the SPED and SINTEGRA code uses for the same values.
+        [Description("NF-e")]
+        NFe = Nfe,
+        [Description("1/1A")]
+        NotaFiscal = Modelo1,
+        [Description("1/1A")]
+        Nota_Fiscal_ECF = Modelo1,
     }
 }

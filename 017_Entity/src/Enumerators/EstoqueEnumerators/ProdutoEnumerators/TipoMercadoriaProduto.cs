@@ -125,5 +125,8 @@ namespace Entity.Enumerators.EstoqueEnumerators.ProdutoEnumerators
         [Description("Outras")]
         Outras = 99,
         #endregion
+        // The names the SPED and menu fiscal code uses for the same values.
+        [Description("Mercadoria para revenda")]
+        MercadoriaParaRevenda = MercadoriaRevenda,
     }
 }

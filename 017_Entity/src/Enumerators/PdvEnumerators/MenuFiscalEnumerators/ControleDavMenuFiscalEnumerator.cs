@@ -12,6 +12,11 @@ namespace Entity.Enumerators.PdvEnumerators.MenuFiscalEnumerators
         [Description("DAV em aberto")]
         DavAberto = 1,
         [Description("DAV sem associação de DF-e")]
-        DavSemDfe = 2
+        DavSemDfe = 2,
+        // The names the SPED and menu fiscal code uses for the same values.
+        [Description("DAV em aberto")]
+        Pendente = DavAberto,
+        [Description("DAV sem associação de DF-e")]
+        NotaFiscal = DavSemDfe,
     }
 }

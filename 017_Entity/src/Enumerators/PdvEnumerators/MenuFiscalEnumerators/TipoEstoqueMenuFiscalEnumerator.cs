@@ -13,5 +13,8 @@ namespace Entity.Enumerators.PdvEnumerators.MenuFiscalEnumerators
         EstoqueTotal = 1,
         [Description("Estoque parcial")]
         EstoqueParcial = 2,
+        // The names the SPED and menu fiscal code uses for the same values.
+        [Description("Estoque parcial")]
+        LoadStockFilterProduct_Class = EstoqueParcial,
     }
 }

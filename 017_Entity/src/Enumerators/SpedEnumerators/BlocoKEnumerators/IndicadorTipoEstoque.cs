@@ -16,6 +16,9 @@ namespace Entity.Enumerators.SpedEnumerators.BlocoKEnumerators
         [Description("Terceiros")]
         Terceiros = 1,
         [Description("Informante")]
-        Informante = 2
+        Informante = 2,
+        // The names the SPED and SINTEGRA code uses for the same values.
+        [Description("Própria")]
+        PropriedadeInformante = Propria,
     }
 }

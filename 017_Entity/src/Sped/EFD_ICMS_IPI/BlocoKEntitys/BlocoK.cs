@@ -19,6 +19,9 @@ namespace Entity.Sped.EFD_ICMS_IPI.BlocoKEntitys
             Completo = 0,
             [Description("Restrito aos saldos de estoque")]
             RestritoSaldosEstoque = 0,
+            // The names the SPED code uses for the same values.
+            [Description("Simplificado")]
+            v015 = Simplificado,
         }
     
         /// <summary>
