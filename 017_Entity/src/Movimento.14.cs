@@ -137,13 +137,15 @@ namespace Entity
             [System.ComponentModel.Description("Terceiros")]
             TERCEIROS = 1,
 
-            // Whether the movement has an invoice (fiscal) or is a pre-sale without one.
+            // Whether the movement has an invoice of its own (fiscal, the issuer's own emission)
+            // or none (a pre-sale or a typed-in entry note: a third party's), as the SPED and
+            // SINTEGRA code compares them with PROPRIO and TERCEIROS.
             [System.ComponentModel.Description("Fiscal")]
-            FISCAL = 2,
+            FISCAL = PROPRIO,
             [System.ComponentModel.Description("Fiscal")]
             NORMAL = FISCAL,
             [System.ComponentModel.Description("Pré-venda")]
-            PRE_VENDA = 3,
+            PRE_VENDA = TERCEIROS,
             [System.ComponentModel.Description("Pré-venda")]
             NOTA_ACERTO = PRE_VENDA,
             // The names the SPED and SINTEGRA code uses for the same values.

@@ -193,7 +193,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         public string EX_IPI_009 { get; set; } //C(003) - N
         public string COD_GEN_010 { get; set; } //N(002) - N
         public string COD_LST_011 { get; set; } //C(005) - N
-        public decimal ALIQ_ICMS_012 { get; set; } //N(006) 2 N
+        public decimal? ALIQ_ICMS_012 { get; set; } //N(006) 2 N
         public string CEST_013 { get; set; } //N(007) - N
         public List<Registro0205> R0205 { get; set; }
         public Registro0206 R0206 { get; set; }

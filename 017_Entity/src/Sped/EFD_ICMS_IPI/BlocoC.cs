@@ -363,7 +363,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
     public class RegistroC170
     {
         public string REG_001 { get; set; }
-        public string NUM_ITEM_002 { get; set; }
+        public int NUM_ITEM_002 { get; set; }
         public string COD_ITEM_003 { get; set; }
         public string DESCR_COMPL_004 { get; set; }
         public decimal QTD_005 { get; set; }
@@ -390,13 +390,13 @@ namespace Entity.Sped.EFD_ICMS_IPI
         public decimal VL_BC_PIS_026 { get; set; }
         public decimal ALIQ_PIS_027 { get; set; }
         public decimal? QUANT_BC_PIS_028 { get; set; }
-        public decimal ALIQ_PIS_029 { get; set; }
+        public decimal? ALIQ_PIS_029 { get; set; }
         public decimal VL_PIS_030 { get; set; }
         public string CST_COFINS_031 { get; set; }
         public decimal VL_BC_COFINS_032 { get; set; }
         public decimal ALIQ_COFINS_033 { get; set; }
         public decimal? QUANT_BC_COFINS_034 { get; set; }
-        public decimal ALIQ_COFINS_035 { get; set; }
+        public decimal? ALIQ_COFINS_035 { get; set; }
         public decimal VL_COFINS_036 { get; set; }
         public string COD_CTA_037 { get; set; }
         public decimal VL_ABAT_NT_038 { get; set; }
