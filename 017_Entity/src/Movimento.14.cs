@@ -73,6 +73,10 @@ namespace Entity
             VENDA_PRODUTO = SAIDA,
             [System.ComponentModel.Description("E")]
             MOVIMENTO_ENTRADA_SAIDA = ENTRADA,
+            [System.ComponentModel.Description("T")]
+            TRANSF_ENTRADA = TRANSFERENCIA,
+            [System.ComponentModel.Description("T")]
+            TRANSF_SAIDA = TRANSFERENCIA,
         }
 
         #endregion
@@ -418,6 +422,14 @@ namespace Entity
             NotaEntradaEmissao = EmissaoNota,
             [System.ComponentModel.Description("Recebimento")]
             NotaEntradaRecebimento = AutorizacaoRecebimento,
+            [System.ComponentModel.Description("Emissão nota (original)")]
+            DATA_ENTRADA = EmissaoNota,
+            [System.ComponentModel.Description("Recebimento")]
+            DATA_RECEBIMENTO_PRODUTO = AutorizacaoRecebimento,
+            [System.ComponentModel.Description("Recebimento")]
+            CHAVE_ACESSO = AutorizacaoRecebimento,
+            [System.ComponentModel.Description("Gravação")]
+            DATA_EMISSAO = Gravacao,
         }
         #endregion
 

@@ -70,6 +70,10 @@ namespace Entity.Sintegra
             Todas = TODAS_OPERACOES,
             [Description("Interestaduais - somente operações sujeitas ao regime de ST")]
             Entrada = INTERESTADUAL_COM_ST,
+            [Description("Interestaduais - operações com ou sem ST")]
+            INTERESTADUAL = INTERESTADUAL_COM_OU_SEM_ST,
+            [Description("Interestaduais - somente operações sujeitas ao regime de ST")]
+            INTERNACIONAL = INTERESTADUAL_COM_ST,
         }
         #endregion
 

@@ -19,5 +19,10 @@ namespace Entity.Enumerators.SintegraSpedEnumerators
         EmissaoNota = 2,
         [Description("Autorização")]
         AutorizacaoRecebimento = 3,
+        // The names the SPED and SINTEGRA code uses for the same values.
+        [Description("Gravação")]
+        DATA_MOVIMENTO = Gravacao,
+        [Description("Emissão nota (original)")]
+        DATA_EMISSAO_NOTA = EmissaoNota,
     }
 }
