@@ -305,7 +305,7 @@ namespace BLL {
         }
 
         /// <summary>
-        /// The CNPJ is padded to 14 digits and the fax to 12 digits. EstruturaArquivo is fixed at
+        /// The CNPJ is padded to 14 digits and the fax to the 10 digits of its field. EstruturaArquivo is fixed at
         /// 3.
         /// </summary>
         public static Registro10 loadRegistro10(DateRangeVr dateRange, int codigoFinalidade) {
@@ -316,7 +316,7 @@ namespace BLL {
             r.NomeContribuinete = Login.get.Filial.Razao;
             r.Municipio = Login.get.Filial.Cidade;
             r.UnidadeFederacao = Login.get.Filial.UF.ToUpper();
-            r.Fax = Login.get.Filial.Telefone.filterChar().formatString(12, '0', false);
+            r.Fax = Login.get.Filial.Telefone.filterChar().formatString(10, '0', false);
             r.DataInicial = dateRange.StartDate;
             r.DataFinal = dateRange.EndDate;
 
