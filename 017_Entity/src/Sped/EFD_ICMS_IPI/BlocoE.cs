@@ -29,7 +29,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
 
     public class RegistroE001
     {
-        public string REG_001 { get; set; }
+        public string REG_001 => "E001";
         public int IND_MOV_002 { get; set; }
 
         public int QuantRegistros => (REG_001.isEmpty() ? 0 : 1);
@@ -38,7 +38,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
 
     public class RegistroE100
     {
-        public string REG_001 { get; set; }
+        public string REG_001 => "E100";
         public DateTime DT_INI_002 { get; set; }
         public DateTime DT_FIN_003 { get; set; }
         public RegistroE110 e110 { get; set; }
@@ -54,7 +54,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
 
     public class RegistroE110
     {
-        public string REG_001 { get; set; }
+        public string REG_001 => "E110";
         public decimal VL_TOT_DEBITOS_002 { get; set; }
         public decimal VL_AJ_DEBITOS_003 { get; set; }
         public decimal VL_TOT_AJ_DEBITOS_004 { get; set; }
@@ -86,7 +86,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
 
     public class RegistroE111
     {
-        public string REG_001 { get; set; }
+        public string REG_001 => "E111";
         public string COD_AJ_APUR_002 { get; set; }
         public string DESCR_COMPL_AJ_003 { get; set; }
         public decimal VL_AJ_APUR_004 { get; set; }
@@ -105,7 +105,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
 
     public class RegistroE112
     {
-        public string REG_001 { get; set; }
+        public string REG_001 => "E112";
         public string NUM_DA_002 { get; set; }
         public string NUM_PROC_003 { get; set; }
         public string IND_PROC_004 { get; set; }
@@ -118,7 +118,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
 
     public class RegistroE113
     {
-        public string REG_001 { get; set; }
+        public string REG_001 => "E113";
         public string COD_PART_002 { get; set; }
         public string COD_MOD_003 { get; set; }
         public string SER_004 { get; set; }
@@ -135,7 +135,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
 
     public class RegistroE115
     {
-        public string REG_001 { get; set; }
+        public string REG_001 => "E115";
         public string COD_INF_ADIC_002 { get; set; }
         public decimal VL_INF_ADIC_003 { get; set; }
         public string DESCR_COMPL_AJ_004 { get; set; }
@@ -159,7 +159,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
             RECOLHIMENTO_ICMS_OUTRA_UF = 999
         }
 
-        public string REG_001 { get; set; }
+        public string REG_001 => "E116";
         public string COD_OR_002 { get; set; }
         public decimal VL_OR_003 { get; set; }
         public DateTime DT_VCTO_004 { get; set; }
@@ -176,7 +176,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
 
     public class RegistroE200
     {
-        public string REG_001 { get; set; }
+        public string REG_001 => "E200";
         public string UF_002 { get; set; }
         public DateTime DT_INI_003 { get; set; }
         public DateTime DT_FIN_004 { get; set; }
@@ -193,7 +193,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
 
     public class RegistroE210
     {
-        public string REG_001 { get; set; }
+        public string REG_001 => "E210";
         public int IND_MOV_ST_002 { get; set; }
         public decimal VL_SLD_CRED_ANT_ST_003 { get; set; }
         public decimal VL_DEVOL_ST_004 { get; set; }
@@ -223,7 +223,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
 
     public class RegistroE220
     {
-        public string REG_001 { get; set; }
+        public string REG_001 => "E220";
         public string COD_AJ_APUR_002 { get; set; }
         public string DESCR_COMPL_AJ_003 { get; set; }
         public decimal VL_AJ_APUR_004 { get; set; }
@@ -242,7 +242,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
 
     public class RegistroE230
     {
-        public string REG_001 { get; set; }
+        public string REG_001 => "E230";
         public string NUM_DA_002 { get; set; }
         public string NUM_PROC_003 { get; set; }
         public int IND_PROC_004 { get; set; }
@@ -255,7 +255,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
 
     public class RegistroE240
     {
-        public string REG_001 { get; set; }
+        public string REG_001 => "E240";
         public string COD_PART_002 { get; set; }
         public string COD_MOD_003 { get; set; }
         public string SER_004 { get; set; }
@@ -272,7 +272,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
 
     public class RegistroE250
     {
-        public string REG_001 { get; set; }
+        public string REG_001 => "E250";
         public string COD_OR_002 { get; set; }
         public decimal VL_OR_003 { get; set; }
         public DateTime DT_VCTO_004 { get; set; }
@@ -289,7 +289,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
 
     public class RegistroE300
     {
-        public string REG_001 { get; set; }
+        public string REG_001 => "E300";
         public string UF_002 { get; set; }
         public DateTime DT_INI_003 { get; set; }
         public DateTime DT_FIN_004 { get; set; }
@@ -306,7 +306,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
 
     public class RegistroE310
     {
-        public string REG_001 { get; set; }
+        public string REG_001 => "E310";
         public int IND_MOV_FCP_DIFAL_002 { get; set; }
         public decimal VL_SLD_CRED_ANT_DIFAL_003 { get; set; }
         public decimal VL_TOT_DEBITOS_DIFAL_004 { get; set; }
@@ -343,7 +343,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
 
     public class RegistroE311
     {
-        public string REG_001 { get; set; }
+        public string REG_001 => "E311";
         public string COD_AJ_APUR_002 { get; set; }
         public string DESCR_COMPL_AJ_003 { get; set; }
         public decimal VL_AJ_APUR_004 { get; set; }
@@ -362,7 +362,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
 
     public class RegistroE312
     {
-        public string REG_001 { get; set; }
+        public string REG_001 => "E312";
         public string NUM_DA_002 { get; set; }
         public string NUM_PROC_003 { get; set; }
         public int IND_PROC_004 { get; set; }
@@ -375,7 +375,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
 
     public class RegistroE313
     {
-        public string REG_001 { get; set; }
+        public string REG_001 => "E313";
         public string COD_PART_002 { get; set; }
         public string COD_MOD_003 { get; set; }
         public string SER_004 { get; set; }
@@ -392,7 +392,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
 
     public class RegistroE316
     {
-        public string REG_001 { get; set; }
+        public string REG_001 => "E316";
         public string COD_OR_002 { get; set; }
         public decimal VL_OR_003 { get; set; }
         public DateTime DT_VCTO_004 { get; set; }
@@ -417,7 +417,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
             MENSAL = 0
         }
 
-        public string REG_001 { get; set; }
+        public string REG_001 => "E500";
         public string IND_APUR_002 { get; set; }
         public DateTime DT_INI_003 { get; set; }
         public DateTime DT_FIN_004 { get; set; }
@@ -436,7 +436,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
 
     public class RegistroE510
     {
-        public string REG_001 { get; set; }
+        public string REG_001 => "E510";
         public int CFOP_002 { get; set; }
         public string CST_IPI_003 { get; set; }
         public decimal VL_CONT_IPI_004 { get; set; }
