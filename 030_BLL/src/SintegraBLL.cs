@@ -381,9 +381,9 @@ namespace BLL {
                            r.ValorOutras = gp.Sum(i => i.mp.ValorOutro);
                            r.AliquotaIcms = gp.Key.ICMS_Perc;
                            // A note issued by the branch itself is always reported as Emitida,
-                           // whatever its NFe status; only third-party notes keep their own
-                           // status.
-                           r.SituacaoNota = movimento.getTipoEmissaoSintegra.Equals(Movimento.TIPO_EMISSAO.Propria) ? Sintegra.SITUACAO_DOC_FISCAL.Emitida.toStringDescription() : movimento.DadosNFe.getNFeSituacaoForSintegra;
+                           // whatever its NFe status; third-party notes keep their own status,
+                           // and one typed in with no NF-e status of its own is Emitida too.
+                           r.SituacaoNota = movimento.getTipoEmissaoSintegra.Equals(Movimento.TIPO_EMISSAO.Propria) || movimento.DadosNFe.getNFeSituacaoForSintegra.isEmpty() ? Sintegra.SITUACAO_DOC_FISCAL.Emitida.toStringDescription() : movimento.DadosNFe.getNFeSituacaoForSintegra;
                            return r;
                        }).ToList();
                     lr.AddRange(lr50);
@@ -434,7 +434,7 @@ namespace BLL {
                        r.ValorIpi = gp.Sum(i => i.mp.Valor_IPI);
                        r.ValorIsencao = gp.Sum(i => i.mp.getValorIsencaoSintegra);
                        r.ValorOutras = gp.Sum(i => i.mp.ValorOutro);
-                       r.SituacaoNota = movimento.getTipoEmissaoSintegra.Equals(Movimento.TIPO_EMISSAO.Propria) ? Sintegra.SITUACAO_DOC_FISCAL.Emitida.toStringDescription() : movimento.DadosNFe.getNFeSituacaoForSintegra;
+                       r.SituacaoNota = movimento.getTipoEmissaoSintegra.Equals(Movimento.TIPO_EMISSAO.Propria) || movimento.DadosNFe.getNFeSituacaoForSintegra.isEmpty() ? Sintegra.SITUACAO_DOC_FISCAL.Emitida.toStringDescription() : movimento.DadosNFe.getNFeSituacaoForSintegra;
                        return r;
                    }).ToList());
             }
@@ -465,7 +465,7 @@ namespace BLL {
                        // value otherwise.
                        r.IcmsRetido = gp.Sum(i => i.mps.ValorIcmsStRet.isZero() ? i.mps.Valor_ICMS_ST : i.mps.ValorIcmsStRet);
                        r.DespesasAcessorias = 0;
-                       r.SituacaoNota = movimento.getTipoEmissaoSintegra.Equals(Movimento.TIPO_EMISSAO.Propria) ? Sintegra.SITUACAO_DOC_FISCAL.Emitida.toStringDescription() : movimento.DadosNFe.getNFeSituacaoForSintegra;
+                       r.SituacaoNota = movimento.getTipoEmissaoSintegra.Equals(Movimento.TIPO_EMISSAO.Propria) || movimento.DadosNFe.getNFeSituacaoForSintegra.isEmpty() ? Sintegra.SITUACAO_DOC_FISCAL.Emitida.toStringDescription() : movimento.DadosNFe.getNFeSituacaoForSintegra;
                        r.Brancos = string.Empty;
                        return r;
                    }).ToList());
