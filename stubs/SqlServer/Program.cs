@@ -28,10 +28,13 @@ public sealed class Server
     }
 
     /// <summary>BIT columns are boolean, and SQL Server assigns 0 and 1 to them (and their values to
-    /// int columns). A restored dump needs this before its tables are made.</summary>
+    /// int columns), also as decimals (a DR that passes a bit as SqlDbType.Decimal). A restored
+    /// dump needs this before its tables are made.</summary>
     public const string Casts =
         "UPDATE pg_cast SET castcontext = 'a' WHERE castsource = 'integer'::regtype AND casttarget = 'boolean'::regtype;" +
-        "UPDATE pg_cast SET castcontext = 'a' WHERE castsource = 'boolean'::regtype AND casttarget = 'integer'::regtype;";
+        "UPDATE pg_cast SET castcontext = 'a' WHERE castsource = 'boolean'::regtype AND casttarget = 'integer'::regtype;" +
+        "CREATE OR REPLACE FUNCTION tsql_numeric_bit(numeric) RETURNS boolean LANGUAGE sql IMMUTABLE AS 'SELECT $1 <> 0';" +
+        "DO $$ BEGIN CREATE CAST (numeric AS boolean) WITH FUNCTION tsql_numeric_bit(numeric) AS ASSIGNMENT; EXCEPTION WHEN duplicate_object THEN NULL; END $$;";
 
     /// <summary>Creates setup.sql's functions, operators and views in one database.</summary>
     public void Setup(string pgDatabase, bool castsOnly = false)
