@@ -17,6 +17,7 @@ namespace DAL.DataRecords
             Ide = DALCore.Databases.SqlRecords.SqlFunction.getIndex(() => Ide, dr);
             Movimento__Ide = DALCore.Databases.SqlRecords.SqlFunction.getIndex(() => Movimento__Ide, dr);
             Tipo = DALCore.Databases.SqlRecords.SqlFunction.getIndex(() => Tipo, dr);
+            Linha = DALCore.Databases.SqlRecords.SqlFunction.getIndex(() => Linha, dr);
             Qtde = DALCore.Databases.SqlRecords.SqlFunction.getIndex(() => Qtde, dr);
             Valor_Total = DALCore.Databases.SqlRecords.SqlFunction.getIndex(() => Valor_Total, dr);
             Valor_Seguro = DALCore.Databases.SqlRecords.SqlFunction.getIndex(() => Valor_Seguro, dr);
@@ -126,6 +127,7 @@ namespace DAL.DataRecords
             result.PercCredICMS = dr.toDecimal(Perc_Cred_ICMS);
             result.ValorCredICMS = dr.toDecimal(Valor_Cred_ICMS);
             result.Complemento = dr.toString(Complemento);
+            result.Linha = dr.toInt(Linha);
             // CFOP is read as an integer, while the CST and CSOSN codes below are read as strings.
             result.Cfop = dr.toInt(CFOP);
             result.vFCP = dr.toDecimal(vFCP);

@@ -1,0 +1,90 @@
+using System;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using BLL.Sped;
+using Entity;
+using Entity.Enumerators.SintegraSpedEnumerators;
+using Tests.DAL;
+using Util.Collections;
+using Xunit;
+
+namespace Tests.BLL.Sped
+{
+    /// <summary>
+    /// The SPED EFD ICMS/IPI job as the SPED program runs it: gerarSPED over the month of
+    /// SpedSintegraDados on the SQL Server stand-in.
+    /// </summary>
+    public class SpedIcmsIpiTests
+    {
+        [Fact]
+        public void the_file_of_a_month_with_two_sales_and_a_purchase_holds_blocks_0_and_C_and_block_9_counts_its_lines()
+        {
+            ArqIDLocal.write();
+            var d = new SpedSintegraDados();
+            Login.get.Filial = d.Filial;
+            Login.get.FiltroEntradasSpedSintegra = Movimento.FiltroDataEntradaSpedSintegraEnumerator.Gravacao;
+            Login.get.FiltroSaidasSpedSintegra = FiltroDataSaidaSpedSintegraEnumerator.Gravacao;
+            var pasta = Path.Combine(Path.GetTempPath(), "sped" + d.Filial.Codigo);
+            SpedBLL.errorHistory.Clear();
+
+            SpedBLL.gerarSPED(pasta, new DateRangeVr(SpedSintegraDados.Inicio, SpedSintegraDados.Fim), (int)SpedBLL.MODELO_SPED.EFD_ICMS_IPI, false, SpedSintegraDados.Fim, 1,
+                new BackgroundWorker { WorkerReportsProgress = true }, false);
+
+            Assert.Empty(SpedBLL.errorHistory);
+            // The program writes caminho + "\SPED_ICMS_IPI_...": beside the folder, under Mono.
+            var arquivo = Directory.GetFiles(pasta, "SPED_ICMS_IPI_*").Concat(Directory.GetFiles(Path.GetDirectoryName(pasta), Path.GetFileName(pasta) + "\\SPED_ICMS_IPI_*")).Single();
+            var linhas = File.ReadAllLines(arquivo, System.Text.Encoding.Default);
+            string part(Cli_For c) => (c.Codigo).ToString();
+
+            // Block 0: the informant (layout 018 of 2024, profile A, other activity), its
+            // accountant, and only what the rest of the file refers to: the own NF-e keep no items
+            // (C170), so the sold notebook, the sale operation and their references go.
+            Assert.Equal(new[]
+            {
+                "|0000|018|0|01012024|31012024|LOJA TESTE LTDA|12345678000195||SC|251234567|4205407|||A|1|",
+                "|0001|0|",
+                "|0005|LOJA|88000000|RUA A|100|SALA 1|CENTRO|4833334444||loja@teste.com|",
+                "|0100|MARIA CONTADORA|12345678909|SC012345||88000100|RUA C|1||CENTRO|4833330000||maria@contab.com|4205407|",
+                "|0150|" + part(d.Cliente1) + "|CLIENTE UM LTDA|01058|98765432000110||254000111|4205407||RUA B|5||CENTRO|",
+                "|0150|" + part(d.Cliente2) + "|CLIENTE DOIS|01058||11144477735||4205407||RUA B|5||CENTRO|",
+                "|0150|" + part(d.Fornecedor) + "|FORNECEDOR SA|01058|11222333000181||253999888|4205407||RUA B|5||CENTRO|",
+                "|0190|UN|UNIDADE|",
+                "|0200|" + d.Caneta.Codigo + "|CANETA AZUL|||UN|00|96081000||96||||",
+                "|0400|" + d.Compra.Operacao__Codigo + "|COMPRA|",
+            }, linhas.Take(10).ToArray());
+            Assert.Equal(new[] { "|0450|1|", "|0450|2|" }, linhas.Skip(10).Take(2).Select(l => l.Substring(0, 8)));
+            Assert.Equal("|0990|13|", linhas[12]);
+
+            // Block C: the sales are exits (1) of own issue (0), the purchase an entry (0) of a third
+            // party (1); each note has one C190 per CST, CFOP and rate.
+            var blocoC = linhas.SkipWhile(l => !l.StartsWith("|C001|")).TakeWhile(l => !l.StartsWith("|D001|")).ToList();
+            Assert.Equal(new[]
+            {
+                "|C001|0|",
+                "|C100|1|0|" + part(d.Cliente1) + "|55|00|1|101|42240112345678000195550010000001011123456789|10012024|10012024|50,00|2|0,00|0,00|50,00|9|0,00|0,00|0,00|50,00|8,50|0,00|0,00|0,00|0,00|0,00|0,00|0,00|",
+                "|C110|1|",
+                "|C190|000|5102|17,00|50,00|50,00|8,50|0,00|0,00|0,00|0,00||",
+                "|C100|1|0|" + part(d.Cliente2) + "|55|00|1|102|42240112345678000195550010000001021123456789|15012024|15012024|10,00|2|0,00|0,00|10,00|9|0,00|0,00|0,00|10,00|1,70|0,00|0,00|0,00|0,00|0,00|0,00|0,00|",
+                "|C110|2|",
+                "|C190|000|5102|17,00|10,00|10,00|1,70|0,00|0,00|0,00|0,00||",
+                "|C100|0|1|" + part(d.Fornecedor) + "|55|00|1|555|42240111222333000181550010000005551123456789|05012024|05012024|50,00|2|0,00|0,00|50,00|9|0,00|0,00|0,00|50,00|8,50|0,00|0,00|0,00|0,00|0,00|0,00|0,00|",
+                "|C170|1|" + d.Caneta.Codigo + "||10,00000|UN|50,00|0,00|0|000|1102|" + d.Compra.Operacao__Codigo + "|50,00|17,00|8,50|0,00|0,00|0,00|0|||0,00|0,00|0,00|01|0,00|0,0000|||0,00|01|0,00|0,0000|||0,00||0,00|",
+                "|C190|000|1102|17,00|50,00|50,00|8,50|0,00|0,00|0,00|0,00||",
+                "|C990|11|",
+            }, blocoC.Select(l => l.StartsWith("|C110|") ? l.Substring(0, 8) : l));
+
+            // Block 9: one 9900 per record type with its number of lines, then the lines of block
+            // 9 and of the whole file.
+            var bloco9 = linhas.SkipWhile(l => !l.StartsWith("|9001|")).ToList();
+            Assert.Equal("|9001|0|", bloco9.First());
+            var declarados = bloco9.Where(l => l.StartsWith("|9900|")).Select(l => l.Split('|')).ToDictionary(c => c[2], c => int.Parse(c[3]));
+            var existentes = linhas.GroupBy(l => l.Split('|')[1]).ToDictionary(g => g.Key, g => g.Count());
+            Assert.Equal(existentes.OrderBy(i => i.Key), declarados.OrderBy(i => i.Key));
+            Assert.Equal(3, declarados["C100"]);
+            Assert.Equal(1, declarados["C170"]);
+            Assert.Equal("|9990|" + bloco9.Count + "|", bloco9[bloco9.Count - 2]);
+            Assert.Equal("|9999|" + linhas.Length + "|", linhas.Last());
+        }
+    }
+}

@@ -1,0 +1,149 @@
+using System;
+using System.Collections.Generic;
+using DAL;
+using Entity;
+using Util.Extensions;
+
+namespace Tests.BLL.Sped
+{
+    /// <summary>
+    /// One month of a branch of its own (a code no other test uses) on the SQL Server stand-in: two
+    /// NF-e sales (101: 2 x 10.00 and 1 x 30.00; 102: 1 x 10.00) and one purchase typed in from a
+    /// supplier's NF-e (555: 10 x 5.00), all of CST 00 at 17% ICMS, in January 2024.
+    /// The SPED/SINTEGRA movement query joins each movement to its five DF-e rows, each item to
+    /// its product's grade, size, colour, CEST and composition, always inner: a movement without a
+    /// DF-e of a kind points at the empty row (Ide 00000000-...), which is made here as the
+    /// database the code was written for holds it.
+    /// </summary>
+    public class SpedSintegraDados
+    {
+        public readonly Filial Filial;
+        public readonly Cli_For Cliente1, Cliente2, Fornecedor;
+        public readonly Produto Caneta, Caderno;
+        public readonly Movimento Venda1, Venda2, Compra;
+
+        public static readonly DateTime Inicio = new DateTime(2024, 1, 1), Fim = new DateTime(2024, 1, 31, 23, 59, 59);
+
+        public SpedSintegraDados()
+        {
+            int codigo = 70000 + new Random().Next(20000);
+            salvarVazios();
+
+            var cidade = new Cidades { Ide = Guid.NewGuid(), Cidade = "FLORIANOPOLIS T" + codigo, UF = "SC", Cod_UF = 42, Cod_Cidade = 4205407 };
+            new CidadesDAL().save(cidade);
+            var pais = new Pais { Ide = Guid.NewGuid(), Codigo = 1058, Codigo__Pais = "1058", Nome = "BRASIL" };
+            new PaisDAL().save(pais);
+
+            Filial = new Filial
+            {
+                Codigo = codigo, Nome = "LOJA TESTE", Razao = "LOJA TESTE LTDA", Fantasia = "LOJA", CNPJ = "12.345.678/0001-95", Inscricao_Estadual = "251.234.567",
+                Inscricao_Municipal = "", UF = "SC", Cidade = cidade.Cidade, Endereco = "RUA A", Num = "100", Comp = "SALA 1", Bairro = "CENTRO", CEP = "88000-000",
+                Telefone = "(48) 3333-4444", Email = "loja@teste.com", Contato = "JOAO",
+                RegimeTributario = Entity.Enumerators.DfeEnumerators.RegimeTributarioEnumerator.Normal.toInt(),
+                Nome_Contador = "MARIA CONTADORA", CPF_Contador = "123.456.789-09", CRC_Contador = "SC012345", CEP_Contador = "88000-100", Endereco_Contador = "RUA C",
+                Numero_Contador = "1", Bairro_Contador = "CENTRO", Telefone_Contador = "4833330000", Email_Contador = "maria@contab.com",
+                Cidade_Contador = cidade.Cidade, UF_Contador = "SC", Ind_Perfil = Filial.PERFIL_APRESENTACAO_SPED.PERFIL_A.toInt(), Ind_Atividade = 1
+            };
+            new FilialDAL().save(Filial);
+
+            Cliente1 = cliFor(codigo * 10 + 1, "CLIENTE UM LTDA", "98.765.432/0001-10", "254.000.111", Cli_For.FISICA_JURIDICA.JURIDICA, cidade, pais);
+            Cliente2 = cliFor(codigo * 10 + 2, "CLIENTE DOIS", "111.444.777-35", "", Cli_For.FISICA_JURIDICA.FISICA, cidade, pais);
+            Fornecedor = cliFor(codigo * 10 + 3, "FORNECEDOR SA", "11.222.333/0001-81", "253.999.888", Cli_For.FISICA_JURIDICA.JURIDICA, cidade, pais);
+
+            var unidade = new UnidadeMedida { Ide = Guid.NewGuid(), Codigo = "UN", Nome = "UNIDADE" };
+            new UnidadeMedidaDAL().save(unidade);
+            var grupo = new Grupo { Ide = Guid.NewGuid(), Codigo = codigo, Nome = "PAPELARIA" };
+            new GrupoDAL().save(grupo);
+            Caneta = produto(codigo + "01", "CANETA AZUL", "96081000", unidade, grupo);
+            Caderno = produto(codigo + "02", "CADERNO", "48202000", unidade, grupo);
+
+            var venda = new Operacao { Ide = Guid.NewGuid(), Codigo = codigo, Nome = "VENDA", Entrada_Saida = "S", Tipo = Operacao.TIPO.VENDA.toStringDescription() };
+            var compra = new Operacao { Ide = Guid.NewGuid(), Codigo = codigo + 1, Nome = "COMPRA", Entrada_Saida = "E", Tipo = Operacao.TIPO.COMPRA.toStringDescription() };
+            new OperacaoDAL().save(venda);
+            new OperacaoDAL().save(compra);
+
+            Venda1 = movimento(Movimento.TIPO_MOVIMENTO.SAIDA, venda, Cliente1, new DateTime(2024, 1, 10), 101, (Caneta, 2m, 10m, 5102), (Caderno, 1m, 30m, 5102));
+            Venda2 = movimento(Movimento.TIPO_MOVIMENTO.SAIDA, venda, Cliente2, new DateTime(2024, 1, 15), 102, (Caneta, 1m, 10m, 5102));
+            Compra = movimento(Movimento.TIPO_MOVIMENTO.ENTRADA, compra, Fornecedor, new DateTime(2024, 1, 5), 555, (Caneta, 10m, 5m, 1102));
+        }
+
+        /// <summary>
+        /// The empty rows the inner joins meet when a reference is not set; each is made once.
+        /// </summary>
+        static void salvarVazios()
+        {
+            new Movimento_NFeDAL().save(new Movimento_NFe { Ide = Guid.Empty });
+            new CestDAL().save(new Cest { Ide = Guid.Empty });
+            new TamanhoDAL().save(new Tamanho { Ide = Guid.Empty });
+            new CorDAL().save(new Cor { Ide = Guid.Empty });
+        }
+
+        Cli_For cliFor(long codigo, string nome, string documento, string inscricao, Cli_For.FISICA_JURIDICA pessoa, Cidades cidade, Pais pais)
+        {
+            var c = new Cli_For
+            {
+                Ide = Guid.NewGuid(), Codigo = codigo, Nome = nome, CNPJ = documento, Inscricao = inscricao, FisicaJuridica = pessoa.toStringDescription(),
+                Tipo_IE = pessoa == Cli_For.FISICA_JURIDICA.JURIDICA ? Entity.Enumerators.DfeEnumerators.TipoIe.CONTRIBUINTE.toStringDescription() : Entity.Enumerators.DfeEnumerators.TipoIe.NAO_CONTRIBUINTE.toStringDescription()
+            };
+            c.Endereco = "RUA B"; c.Numero = "5"; c.Bairro = "CENTRO"; c.UF = cidade.UF; c.Cidade = cidade.Cidade; c.Pais = pais;
+            new Cli_ForDAL().save(c);
+            return c;
+        }
+
+        Produto produto(string codigo, string nome, string ncm, UnidadeMedida unidade, Grupo grupo)
+        {
+            var p = new Produto { Ide = Guid.NewGuid(), Codigo = codigo, Nome = nome, NCM = ncm, Unidade = unidade, objGrupo = grupo, Tipo = Produto.TIPO.NORMAL.toStringDescription() };
+            new ProdutoDAL().save(p);
+            // Its own grade (code = product code) and an empty composition, which every product of
+            // the query has.
+            var grade = new ProdutoGrade { Ide = Guid.NewGuid(), Produto__Ide = p.Ide, Produto__Codigo = p.Codigo, Codigo = p.Codigo };
+            new ProdutoGradeDAL().save(grade);
+            p.SelectedGrade = grade;
+            new ProdutoComposicaoDAL().save(new ProdutoComposicao { Ide = Guid.NewGuid(), Produto = p });
+            return p;
+        }
+
+        Movimento movimento(Movimento.TIPO_MOVIMENTO tipo, Operacao operacao, Cli_For cliFor, DateTime data, int numero, params (Produto produto, decimal qtde, decimal unitario, int cfop)[] itens)
+        {
+            var m = new Movimento { Ide = Guid.NewGuid(), Sequencia = numero, Tipo = tipo.toStringDescription(), Data = data, Filial__Codigo = Filial.Codigo, Operacao__Ide = operacao.Ide, Operacao__Codigo = operacao.Codigo, Cli_For__Ide = cliFor.Ide, Efetivado = true, Efetivado_Data = data };
+            decimal total = 0, icms = 0;
+            int linha = 0;
+            foreach (var i in itens)
+            {
+                var valor = i.qtde * i.unitario;
+                var mp = new Movimento_Produto
+                {
+                    Ide = Guid.NewGuid(), Movimento__Ide = m.Ide, Linha = ++linha, Tipo = (tipo == Movimento.TIPO_MOVIMENTO.SAIDA ? Movimento_Produto.TIPO.SAIDA : Movimento_Produto.TIPO.ENTRADA).toStringDescription(),
+                    Produto = i.produto, Qtde = i.qtde, Valor_Total = valor, Valor_Final = valor, CFOP = i.cfop, ICMS_CST = "00", Origem_Mercadoria = 0,
+                    Base_ICMS = valor, ICMS_Perc = 17, Valor_ICMS = Math.Round(valor * 0.17m, 2), PIS_CST = "01", COFINS_CST = "01"
+                };
+                mp.Produto__Codigo_Grade = i.produto.SelectedGrade.Codigo;
+                new Movimento_ProdutoDAL().save(mp);
+                total += valor; icms += mp.Valor_ICMS;
+            }
+            m.Total_Final = m.Total_Produtos = m.Base_ICMS = total;
+            m.Valor_ICMS = icms;
+            if (tipo == Movimento.TIPO_MOVIMENTO.SAIDA)
+            {
+                var nfe = new Movimento_NFe
+                {
+                    Ide = Guid.NewGuid(), Movimento__Ide = m.Ide, Filial = Filial.Codigo, Modelo = 55, Serie = 1, Numero_Nota = numero, Codigo_Status = 100, Tipo_Emissao = 1,
+                    Chave_Acesso = "42240112345678000195550010000" + numero.ToString().PadLeft(5, '0') + "1" + "12345678" + "9",
+                    Data_Emissao = data, Data_Autorizacao = data, Data_Saida = data
+                };
+                new Movimento_NFeDAL().save(nfe);
+                m.NFe_Identificador = nfe.Ide;
+            }
+            else
+            {
+                m.Nota_Entrada = numero;
+                m.Nota_Entrada_Modelo = 55;
+                m.Nota_Entrada_Serie = 1;
+                m.Nota_Entrada_Chave_Acesso = "4224011122233300018155001000000" + numero + "1123456789";
+                m.Nota_Entrada_Emissao = data;
+            }
+            new MovimentoDAL().save(m);
+            return m;
+        }
+    }
+}
