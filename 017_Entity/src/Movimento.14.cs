@@ -59,7 +59,24 @@ namespace Entity
             /// B
             /// </summary>
             [System.ComponentModel.Description("B")]
-            AjusteOuComplementarSaida = 'B'
+            AjusteOuComplementarSaida = 'B',
+            // The names the SPED and SINTEGRA code uses for the same values.
+            [System.ComponentModel.Description("E")]
+            Entrada = ENTRADA,
+            [System.ComponentModel.Description("S")]
+            Saida = SAIDA,
+            [System.ComponentModel.Description("S")]
+            Cupom = SAIDA,
+            [System.ComponentModel.Description("S")]
+            NOTA_FISCAL_ELETRONICA = SAIDA,
+            [System.ComponentModel.Description("S")]
+            VENDA_PRODUTO = SAIDA,
+            [System.ComponentModel.Description("E")]
+            MOVIMENTO_ENTRADA_SAIDA = ENTRADA,
+            [System.ComponentModel.Description("T")]
+            TRANSF_ENTRADA = TRANSFERENCIA,
+            [System.ComponentModel.Description("T")]
+            TRANSF_SAIDA = TRANSFERENCIA,
         }
 
         #endregion
@@ -124,15 +141,24 @@ namespace Entity
             [System.ComponentModel.Description("Terceiros")]
             TERCEIROS = 1,
 
-            // Whether the movement has an invoice (fiscal) or is a pre-sale without one.
+            // Whether the movement has an invoice of its own (fiscal, the issuer's own emission)
+            // or none (a pre-sale or a typed-in entry note: a third party's), as the SPED and
+            // SINTEGRA code compares them with PROPRIO and TERCEIROS.
             [System.ComponentModel.Description("Fiscal")]
-            FISCAL = 2,
+            FISCAL = PROPRIO,
             [System.ComponentModel.Description("Fiscal")]
             NORMAL = FISCAL,
             [System.ComponentModel.Description("Pré-venda")]
-            PRE_VENDA = 3,
+            PRE_VENDA = TERCEIROS,
             [System.ComponentModel.Description("Pré-venda")]
-            NOTA_ACERTO = PRE_VENDA
+            NOTA_ACERTO = PRE_VENDA,
+            // The names the SPED and SINTEGRA code uses for the same values.
+            [System.ComponentModel.Description("Emissão própria")]
+            Propria = PROPRIO,
+            [System.ComponentModel.Description("Emissão própria")]
+            Proprio = PROPRIO,
+            [System.ComponentModel.Description("Terceiros")]
+            Terceiros = TERCEIROS,
         }
 
         #endregion
@@ -390,7 +416,20 @@ namespace Entity
             /// screens that list descriptions display the shorter text.
             /// </summary>
             [System.ComponentModel.Description("Recebimento")]
-            AutorizacaoRecebimento = 3
+            AutorizacaoRecebimento = 3,
+            // The names the SPED and SINTEGRA code uses for the same values.
+            [System.ComponentModel.Description("Emissão nota (original)")]
+            NotaEntradaEmissao = EmissaoNota,
+            [System.ComponentModel.Description("Recebimento")]
+            NotaEntradaRecebimento = AutorizacaoRecebimento,
+            [System.ComponentModel.Description("Emissão nota (original)")]
+            DATA_ENTRADA = EmissaoNota,
+            [System.ComponentModel.Description("Recebimento")]
+            DATA_RECEBIMENTO_PRODUTO = AutorizacaoRecebimento,
+            [System.ComponentModel.Description("Recebimento")]
+            CHAVE_ACESSO = AutorizacaoRecebimento,
+            [System.ComponentModel.Description("Gravação")]
+            DATA_EMISSAO = Gravacao,
         }
         #endregion
 
