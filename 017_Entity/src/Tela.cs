@@ -137,7 +137,9 @@ namespace Entity
         public enum TELA
         {
             GERAL,
-            TELA_GALNOVIA
+            TELA_GALNOVIA,
+            // The names callers also use for these values.
+            FINANCEIRO_CONTA = 1000
         }
 
        
