@@ -393,7 +393,7 @@ namespace BLL
             var filial = Login.get.Filial;
             postBackOffice("exportxml", new ExportXmlInputModel
             {
-                Serial = KeysBLL.getSerial(Keys.TIPO.serial, null).Serie,
+                Serial = KeysBLL.getSerial(Keys.TIPO.MIBEVIO, null).Serie,
                 EmailContador = filial.Contador_Email,
                 EmailContador2 = filial.Contador_Email2,
                 NomeContador = filial.Contador_Nome,
@@ -424,7 +424,7 @@ namespace BLL
 
             postBackOffice("pendencianf", new PendenciaNfInputModel
             {
-                Serial = KeysBLL.getSerial(Keys.TIPO.serial, null).Serie,
+                Serial = KeysBLL.getSerial(Keys.TIPO.MIBEVIO, null).Serie,
                 Email1 = filial.Email,
                 Email2 = filial.EmailComercial,
                 TotalNotaPendente = pendentes,
