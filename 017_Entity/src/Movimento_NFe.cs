@@ -27,7 +27,9 @@ namespace Entity
             Ajuste,
             Devolucao,
             Credito,
-            Debito
+            Debito,
+            // The names the SPED and SINTEGRA code uses for the same values.
+            DEVOLUCAO = Devolucao,
         }
 
         public enum TIPO_DOCUMENTO
@@ -54,6 +56,13 @@ namespace Entity
             NFCE = NFCe,
             [Description("CFe")]
             CFE = CFe,
+            // The names the SPED and SINTEGRA code uses for the same values.
+            [Description("NFe")]
+            MODELO_55 = NFe,
+            [Description("NFe")]
+            Nota_Fiscal_Eletronica = NFe,
+            [Description("CFe")]
+            SAT = CFe,
             [System.ComponentModel.Description("NFSe")] nfse = NFSe,
             [System.ComponentModel.Description("MDFe")] mdfe = MDFE,
             [System.ComponentModel.Description("NFSe")] NFES_NFSE = NFSe,
@@ -97,6 +106,15 @@ namespace Entity
             ENCERRADA = (byte)'E',
             [Description("D")]
             Denegada = (byte)'D',
+            // The names the SPED and SINTEGRA code uses for the same values.
+            [Description("A")]
+            AUTORIZADO_USO = AUTORIZADA,
+            [Description("A")]
+            Autorizado = AUTORIZADA,
+            [Description("C")]
+            Cancelado = CANCELADA,
+            [Description("I")]
+            Inutilizado = INUTILIZADA,
             [System.ComponentModel.Description("D")] NFE_DENEGADA = Denegada
         }
 

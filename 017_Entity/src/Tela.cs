@@ -136,7 +136,10 @@ namespace Entity
 
         public enum TELA
         {
-            GERAL
+            GERAL,
+            TELA_GALNOVIA,
+            // The names callers also use for these values.
+            FINANCEIRO_CONTA = 1000
         }
 
        

@@ -305,7 +305,7 @@ namespace BLL {
         }
 
         /// <summary>
-        /// The CNPJ is padded to 14 digits and the fax to 12 digits. EstruturaArquivo is fixed at
+        /// The CNPJ is padded to 14 digits and the fax to the 10 digits of its field. EstruturaArquivo is fixed at
         /// 3.
         /// </summary>
         public static Registro10 loadRegistro10(DateRangeVr dateRange, int codigoFinalidade) {
@@ -316,7 +316,7 @@ namespace BLL {
             r.NomeContribuinete = Login.get.Filial.Razao;
             r.Municipio = Login.get.Filial.Cidade;
             r.UnidadeFederacao = Login.get.Filial.UF.ToUpper();
-            r.Fax = Login.get.Filial.Telefone.filterChar().formatString(12, '0', false);
+            r.Fax = Login.get.Filial.Telefone.filterChar().formatString(10, '0', false);
             r.DataInicial = dateRange.StartDate;
             r.DataFinal = dateRange.EndDate;
 
@@ -381,9 +381,9 @@ namespace BLL {
                            r.ValorOutras = gp.Sum(i => i.mp.ValorOutro);
                            r.AliquotaIcms = gp.Key.ICMS_Perc;
                            // A note issued by the branch itself is always reported as Emitida,
-                           // whatever its NFe status; only third-party notes keep their own
-                           // status.
-                           r.SituacaoNota = movimento.getTipoEmissaoSintegra.Equals(Movimento.TIPO_EMISSAO.Propria) ? Sintegra.SITUACAO_DOC_FISCAL.Emitida.toStringDescription() : movimento.DadosNFe.getNFeSituacaoForSintegra;
+                           // whatever its NFe status; third-party notes keep their own status,
+                           // and one typed in with no NF-e status of its own is Emitida too.
+                           r.SituacaoNota = movimento.getTipoEmissaoSintegra.Equals(Movimento.TIPO_EMISSAO.Propria) || movimento.DadosNFe.getNFeSituacaoForSintegra.isEmpty() ? Sintegra.SITUACAO_DOC_FISCAL.Emitida.toStringDescription() : movimento.DadosNFe.getNFeSituacaoForSintegra;
                            return r;
                        }).ToList();
                     lr.AddRange(lr50);
@@ -434,7 +434,7 @@ namespace BLL {
                        r.ValorIpi = gp.Sum(i => i.mp.Valor_IPI);
                        r.ValorIsencao = gp.Sum(i => i.mp.getValorIsencaoSintegra);
                        r.ValorOutras = gp.Sum(i => i.mp.ValorOutro);
-                       r.SituacaoNota = movimento.getTipoEmissaoSintegra.Equals(Movimento.TIPO_EMISSAO.Propria) ? Sintegra.SITUACAO_DOC_FISCAL.Emitida.toStringDescription() : movimento.DadosNFe.getNFeSituacaoForSintegra;
+                       r.SituacaoNota = movimento.getTipoEmissaoSintegra.Equals(Movimento.TIPO_EMISSAO.Propria) || movimento.DadosNFe.getNFeSituacaoForSintegra.isEmpty() ? Sintegra.SITUACAO_DOC_FISCAL.Emitida.toStringDescription() : movimento.DadosNFe.getNFeSituacaoForSintegra;
                        return r;
                    }).ToList());
             }
@@ -465,7 +465,7 @@ namespace BLL {
                        // value otherwise.
                        r.IcmsRetido = gp.Sum(i => i.mps.ValorIcmsStRet.isZero() ? i.mps.Valor_ICMS_ST : i.mps.ValorIcmsStRet);
                        r.DespesasAcessorias = 0;
-                       r.SituacaoNota = movimento.getTipoEmissaoSintegra.Equals(Movimento.TIPO_EMISSAO.Propria) ? Sintegra.SITUACAO_DOC_FISCAL.Emitida.toStringDescription() : movimento.DadosNFe.getNFeSituacaoForSintegra;
+                       r.SituacaoNota = movimento.getTipoEmissaoSintegra.Equals(Movimento.TIPO_EMISSAO.Propria) || movimento.DadosNFe.getNFeSituacaoForSintegra.isEmpty() ? Sintegra.SITUACAO_DOC_FISCAL.Emitida.toStringDescription() : movimento.DadosNFe.getNFeSituacaoForSintegra;
                        r.Brancos = string.Empty;
                        return r;
                    }).ToList());

@@ -25,10 +25,10 @@ namespace BLL.TelriBex
         #region Métodos : 
         private static void isValidForRunTelriBex(Bridge_Config config)
         {
-            if (config.isTelriBex.isFalse())
+            if (!config.isTelriBex)
                 throw new ExceptionFP($@"{"> A cydaro do TelriBex está desativada."}");
 
-            if (KeysBLL.getSerial(TIPO.MODULO_TELRIBEX, Login.get.Filial).Serie.isEmpty())
+            if (KeysBLL.getSerial(TIPO.TelriBex, Login.get.Filial).Serie.isEmpty())
                 throw new ExceptionFP($@"{"Não foi encontrado serial para o módulo do TelriBex, verifique!"}");
 
             if (config.TokenTelriBex.isEmpty())
@@ -80,24 +80,24 @@ namespace BLL.TelriBex
             var pedidosTelriBexPendentes = MovimentoBLL.listPedidosTelriBexPendentes();
             var retiradaProntoDeliveryStatus = new List<int>
             {
-                Movimento_Delivery_Status.DELIVERY_STATUS.PRONTO.toInt(),
-                Movimento_Delivery_Status.DELIVERY_STATUS.SAIU.toInt(),
-                Movimento_Delivery_Status.DELIVERY_STATUS.PRONTO_INTERESSE_ENTREGADOR.toInt()
+                Movimento_Delivery_Status.DELIVERY_STATUS.PRONTO_PARA_ENTREGA.toInt(),
+                Movimento_Delivery_Status.DELIVERY_STATUS.SAIU_PARA_ENTREGA.toInt(),
+                Movimento_Delivery_Status.DELIVERY_STATUS.AguardandoEntregador.toInt()
             };
             foreach (var pedido in pedidosTelriBexPendentes)
             {
                 try
                 {
-                    if (pedido.Delivery_Status.Equals(Movimento_Delivery_Status.DELIVERY_STATUS.PREPARANDO.toInt()))
+                    if (pedido.Delivery_Status.Equals(Movimento_Delivery_Status.DELIVERY_STATUS.PREPARACAO.toInt()))
                         insertLog($@">------ Pedido: {pedido.NroPedidoTelriBex}{Environment.NewLine} Sequência: {pedido.getSeqOrIde}{Environment.NewLine} Confirmação: {PedidosBLL.confirmPreparacao(pedido.NroPedidoTelriBex)}");
 
-                    else if (!pedido.RetiradaLoja && pedido.Delivery_Status.Equals(Movimento_Delivery_Status.DELIVERY_STATUS.SAIU.toInt()))
+                    else if (!pedido.RetiradaLoja && pedido.Delivery_Status.Equals(Movimento_Delivery_Status.DELIVERY_STATUS.SAIU_PARA_ENTREGA.toInt()))
                         insertLog($@">------ Pedido: {pedido.NroPedidoTelriBex}{Environment.NewLine} Sequência: {pedido.getSeqOrIde}{Environment.NewLine} Saiu para entrega: {PedidosBLL.confirmDespacho(pedido.NroPedidoTelriBex)}");
 
                     else if (pedido.RetiradaLoja && retiradaProntoDeliveryStatus.Contains(pedido.Delivery_Status))
                         insertLog($@">------ Pedido: {pedido.NroPedidoTelriBex}{Environment.NewLine} Sequência: {pedido.getSeqOrIde}{Environment.NewLine} Pronto: {PedidosBLL.confirmPedidoPronto(pedido.NroPedidoTelriBex)}");
 
-                    else if (pedido.Delivery_Status.Equals(Movimento_Delivery_Status.DELIVERY_STATUS.ENTREGUE.toInt()))
+                    else if (pedido.Delivery_Status.Equals(Movimento_Delivery_Status.DELIVERY_STATUS.BAIXA.toInt()))
                         insertLog($@">------ Pedido: {pedido.NroPedidoTelriBex}{Environment.NewLine} Sequência: {pedido.getSeqOrIde}{Environment.NewLine} Recebido: {PedidosBLL.confirmRecebimento(pedido.NroPedidoTelriBex)}");
 
                     else if (pedido.Delivery_Status.Equals(Movimento_Delivery_Status.DELIVERY_STATUS.CANCELADO.toInt()))
