@@ -93,7 +93,7 @@ namespace BLL
 
         public static void isValidDelete(int codigo)
         {
-            if (MovimentoBLL.valExisteMovByOperacao(codigo))
+            if (MovimentoBLL.valExisteMovByOperacao(get(codigo).Ide))
                 throw new ExceptionFP("Existem movimentos utilizando esta operação. Não foi possível excluir.");
             if (ClasseImpostoOperacaoBLL.existsOperacao(codigo))
                 throw new ExceptionFP("Existe classe de imposto atribuída a essa operação.");
