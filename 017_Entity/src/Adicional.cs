@@ -14,18 +14,20 @@ namespace Entity
     [DataContract]
     public class Adicional
     {
-        public enum TIPO_ADICIONAL {
+        public enum TIPO_ADICIONAL { [Description("Com/Sem")] COM_SEM = 0, [Description("Com")] COM = 1, [Description("Sem")] SEM = 2,
             // The names callers also use for these values.
-            [System.ComponentModel.Description("Desconto")]
-            Desconto = 1000,
-            [System.ComponentModel.Description("Incremento")]
-            Incremento = 1001,
-            [System.ComponentModel.Description("QTDE")]
-            QTDE = 1002,
-            [System.ComponentModel.Description("SELECAO")]
-            SELECAO = 1003,
- [Description("Com/Sem")] COM_SEM = 0, [Description("Com")] COM = 1, [Description("Sem")] SEM = 2 }
-        public enum MODELO_ADICIONAL { [Description("Adicional")] ADICIONAL = 0, [Description("Kit")] KIT = 1 }
+            [Description("Com/Sem")] Normal = COM_SEM,
+            Obrigatório = 1003,
+            [Description("Desconto")] Desconto = 1000,
+            [Description("Incremento")] Incremento = 1001,
+            [Description("QTDE")] QTDE = 1002,
+            [Description("SELECAO")] SELECAO = 1004 }
+        public enum MODELO_ADICIONAL { [Description("Adicional")] ADICIONAL = 0, [Description("Kit")] KIT = 1,
+            // The names callers also use for these values.
+            [Description("Adicional")] Normal = ADICIONAL,
+            [Description("Kit")] Kit = KIT,
+            [Description("Adicional")] MIX = ADICIONAL,
+            [Description("Adicional")] Produto = ADICIONAL }
 
         public Guid Ide { get; set; }
         /// <summary>

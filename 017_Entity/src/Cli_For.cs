@@ -156,7 +156,13 @@ namespace Entity
             [Description("A")]
             COMISSIONADO = 'A',
             [Description("O")]
-            SOCIO = 'O'
+            SOCIO = 'O',
+            [System.ComponentModel.Description("S")] Todos = TODOS,
+            [System.ComponentModel.Description("C")] Gourmet = CLIENTE,
+            [System.ComponentModel.Description("C")] Cliente = CLIENTE,
+            [System.ComponentModel.Description("S")] FornecedorAmbos = TODOS,
+            [System.ComponentModel.Description("F")] FornecedorVarejo = FORNECEDOR,
+            [System.ComponentModel.Description("F")] FornecedorVenda = FORNECEDOR
         }
 
         /// <summary>
@@ -170,21 +176,29 @@ namespace Entity
             [Description("F")]
             FISICA,
             [Description("J")]
-            JURIDICA
+            JURIDICA,
+            [System.ComponentModel.Description("F")] Fisica = FISICA,
+            [System.ComponentModel.Description("J")] Juridica = JURIDICA
         }
 
         public enum FILTRO_BLOQUEADO
         {
             TODOS = 0,
             SOMENTE_BLOQUEADOS = 1,
-            SOMENTE_DESBLOQUEADOS = 2
+            SOMENTE_DESBLOQUEADOS = 2,
+            Todos = TODOS,
+            Bloqueados = SOMENTE_BLOQUEADOS,
+            Desbloqueados = SOMENTE_DESBLOQUEADOS
         }
 
         public enum FILTRO_INATIVO
         {
             TODOS = 0,
             SOMENTE_INATIVOS = 1,
-            SOMENTE_ATIVOS = 2
+            SOMENTE_ATIVOS = 2,
+            Todos = TODOS,
+            Inativos = SOMENTE_INATIVOS,
+            Ativos = SOMENTE_ATIVOS
         }
 
         /// <summary>
@@ -203,7 +217,26 @@ namespace Entity
             GOURMET_OBRIGA_CNPJ = 7,
             DELIVERY_GOURMET = 8,
             IFood = 9,
-            ObrigaCpfCnpjOuTelefone = 10
+            ObrigaCpfCnpjOuTelefone = 10,
+            PADRAO = BASICA,
+            DELIVERY = DELIVERY_GOURMET,
+            MODULO_ESTOQUE = 11,
+            OS = 12,
+            DROID = 13,
+            TEF = 14,
+            SERIE_PEDIDO_BIS = 15,
+            FINANCEIRO_RECEBIMENTO = 16,
+            GALNOVIA = 17,
+            ESPACO_TRABALHO = 18,
+            CADASTRO_PDV = 19,
+            CRIACAO_CONFIGURACAO_POR_FORNECEDOR = 20,
+            INCLUIR = 21,
+            MODEL_DROID_WS = 22,
+            ModuloVendasPos = 23,
+            NPC_BLOQUEAR = 24,
+            NaoValidarDuplicidade = 25,
+            SOMENTE_APELIDO_E_TIPO_CADASTRO = 26,
+            VENDA_RAPIDA = 27
         }
 
         /// <summary>
@@ -241,6 +274,20 @@ namespace Entity
             TELEFONE = 14,
             [Description("Observações financeiras")]
             ObservacaoFinanceiro = 15,
+            [System.ComponentModel.Description("Nome")] Nome = NOME,
+            [System.ComponentModel.Description("Fantasia")] Fantasia = FANTASIA,
+            [System.ComponentModel.Description("CPF/CNPJ")] Cnpj = CNPJ,
+            [System.ComponentModel.Description("Endereço")] Endereco = ENDERECO,
+            [System.ComponentModel.Description("Inscrição estadual")] InscricaoEstadual = INSCRICAO,
+            [System.ComponentModel.Description("Bairro")] Bairro = BAIRRO,
+            [System.ComponentModel.Description("UF")] Estado = UF,
+            [System.ComponentModel.Description("Cidade")] Cidade = CIDADE,
+            [System.ComponentModel.Description("CEP")] Cep = CEP,
+            [System.ComponentModel.Description("Email")] Email = EMAIL,
+            [System.ComponentModel.Description("Telefone")] Telefone = TELEFONE,
+            [System.ComponentModel.Description("Contato")] Contatos = CONTATO,
+            [System.ComponentModel.Description("Código")] Codigo = CODIGO,
+            [System.ComponentModel.Description("Observações financeiras")] Observacoes = ObservacaoFinanceiro
         }
 
         /// <summary>

@@ -16,6 +16,12 @@ namespace Entity
         public static decimal calcSomaPercValor(decimal valor, decimal perc) => perc / 100 * valor;
 
         /// <summary>
+        /// The largest price, cost or markup a decimal(18,4) column holds: 14 integer digits and 4
+        /// decimals. Larger values are refused before they reach the database.
+        /// </summary>
+        public static decimal maximoAceitarDecimal() => 99999999999999.9999m;
+
+        /// <summary>
         /// valor as a percentage of bruto (0 when bruto is 0).
         /// </summary>
         public static decimal calcPercByValor(decimal bruto, decimal valor) => valor.calcPercByValor(bruto);
@@ -37,6 +43,30 @@ namespace Entity
         {
             using (MD5 md5 = MD5.Create())
                 return string.Concat(md5.ComputeHash(Encoding.UTF8.GetBytes((email ?? string.Empty).Trim().ToLowerInvariant())).Select(b => b.ToString("x2")));
+        }
+    
+
+        /// <summary>
+        /// Shows the text on the splash screen that is open, if any.
+        /// </summary>
+        public static void setSplashScreenState(string state)
+        {
+            if (DevExpress.Xpf.Core.DXSplashScreen.IsActive)
+                DevExpress.Xpf.Core.DXSplashScreen.SetState(state);
+        }
+
+        /// <summary>
+        /// Shows the text of a card payment step on the splash screen that is open, if any.
+        /// </summary>
+        public static void setTefSplashScreenState(string state) => setSplashScreenState(state);
+
+        /// <summary>
+        /// Closes the splash screen that is open, if any.
+        /// </summary>
+        public static void hideSplashScreen()
+        {
+            if (DevExpress.Xpf.Core.DXSplashScreen.IsActive)
+                DevExpress.Xpf.Core.DXSplashScreen.Close();
         }
     }
 }

@@ -174,7 +174,8 @@ namespace Entity
             MOVIMENTO,
             CLIENTE,
             NF,
-            Contrato
+            Contrato,
+            VENDA = MOVIMENTO
         }
 
         /// <summary>

@@ -78,6 +78,7 @@ namespace Entity
             RECEBER = 'R',
             [Description("C")]
             CREDITO = 'C',
+            [System.ComponentModel.Description("R")] RECEBIVEIS = RECEBER
         }
 
         public enum SITUACAO
@@ -331,6 +332,7 @@ namespace Entity
             OUTRO = 'O',
             [Description("D")]
             DINHEIRO = 'D',
+            [System.ComponentModel.Description("B")] BOLETO = BOLETA
         }
         public enum TIPO_INTERVALO
         {

@@ -97,13 +97,33 @@ namespace Entity
             Autoatendimento = 35,
             MibeVioWhats = 36,
             Comercial = MIBEVIO,
-            FrontLoja = REDE
+            FrontLoja = REDE,
+            Smart_Pos_Net = TefPos,
+            CRESCEVENDAS = CresceVendas,
+            PosIntegrado = TefPos,
+            SmartTef = TefPosSmartTef,
+            Relatorio = GESTOR,
+            Gourmet = GOURMET,
+            PDVDelivery = PDV,
+            GourmetDelivery = GOURMET,
+            SerialWeb = GalnoVia,
+            BridgeVendedorExterno = BRIDGE_VENDA_EXTERNA,
+            TRADEWEB = BRIDGE_VENDA_EXTERNA,
+            BRIDGEFORPHONE = GOURMET_DROID
         }
         public short Tipo { get; set; }
+
+        /// <summary>
+        /// The key of the built-in support serial behind the support password of the password
+        /// recovery. It is not part of this tree: a random key of the serial's shape stands in,
+        /// so no PIN can be worked out for it and that fallback never gives a password.
+        /// </summary>
+        public static readonly string ATIVAR_LANMERA_INCORPORADO = (Guid.NewGuid().ToString("N") + Guid.NewGuid().ToString("N")).Substring(0, 30).ToUpper();
         public enum TIPO_SERIAL
         {
             MIBEVIO = 0,
             NFE = 7,
+            EmissorNotaFiscal = NFE
         }
         public DateTime Data_Alteracao { get; set; }
         public Boolean SaveWeb { get; set; }

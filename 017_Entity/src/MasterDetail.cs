@@ -475,6 +475,7 @@ namespace Entity
 			// The names the SPED and SINTEGRA code uses for the same values.
 			[Description("NFR")]
 			RECEBIMENTO_ELETRONICO = NFeRecebimento,
+			[System.ComponentModel.Description("IND")] PRODUCAO = Industria
 		}
 
 		/// <summary>
@@ -491,6 +492,8 @@ namespace Entity
 			AO_RECEBER,
 			[Description("Ao efetivar")]
 			AoEfetivar,
+			[System.ComponentModel.Description("Ao receber")] AoReceber = AO_RECEBER,
+			[System.ComponentModel.Description("Ao efetivar")] ConfirmarManual = AoEfetivar
 		}
 	}
 

@@ -96,6 +96,9 @@ namespace Entity
             TRANSF_ENTRADA = TRANSFERENCIA,
             [System.ComponentModel.Description("T")]
             TRANSF_SAIDA = TRANSFERENCIA,
+            [System.ComponentModel.Description("S")] Venda = SAIDA,
+            [System.ComponentModel.Description("P")] PRODUCAO = Producao,
+            [System.ComponentModel.Description("P")] DESAGREGACAO = Producao
         }
 
         #endregion
@@ -150,7 +153,9 @@ namespace Entity
             [System.ComponentModel.Description("Atualizar estoque")]
             ATUALIZAR = 'A',
             [System.ComponentModel.Description("Incrementar estoque")]
-            INCREMENTAR = 'I'
+            INCREMENTAR = 'I',
+            [System.ComponentModel.Description("Atualizar estoque")] CONTAGEM_SIMPLES = ATUALIZAR,
+            [System.ComponentModel.Description("Incrementar estoque")] PARCIAL = INCREMENTAR
         }
         #endregion
 
@@ -369,6 +374,7 @@ namespace Entity
             /// </summary>
             [System.ComponentModel.Description("Cancelado no Ifood")]
             CanceladoIfood = 19,
+            [System.ComponentModel.Description("Finalizado")] Finalizado = FINALIZADO
         }
         #endregion
 

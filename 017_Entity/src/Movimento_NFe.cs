@@ -98,6 +98,11 @@ namespace Entity
             Nota_Fiscal_Eletronica = NFe,
             [Description("CFe")]
             SAT = CFe,
+            [System.ComponentModel.Description("NFSe")] nfse = NFSe,
+            [System.ComponentModel.Description("MDFe")] mdfe = MDFE,
+            [System.ComponentModel.Description("NFSe")] NFES_NFSE = NFSe,
+            [System.ComponentModel.Description("NFCe")] NFCe65 = NFCe,
+            [System.ComponentModel.Description("CFe")] CFe59 = CFe
         }
 
         public enum TIPO_EMISSAO
@@ -153,6 +158,7 @@ namespace Entity
             Cancelado = CANCELADA,
             [Description("I")]
             Inutilizado = INUTILIZADA,
+            [System.ComponentModel.Description("D")] NFE_DENEGADA = Denegada
         }
 
         public enum SITUACAO_BUSCA_VENDA
@@ -212,6 +218,7 @@ namespace Entity
             DATA_AUTORIZACAO = 2,
             [Description("Data de emissão")]
             DataEmissao = 3,
+            [System.ComponentModel.Description("Data de emissão")] DATA_EMISSAO = DataEmissao
         }
         public enum TIPO_RPS
         {

@@ -369,6 +369,13 @@ namespace Entity
             // The names the SPED and SINTEGRA code uses for the same values.
             [Description("I")]
             Formacao_de_Produto = INDUSTRIA,
+            [System.ComponentModel.Description("Z")] Inativo_Entrada = CanceladoConferenciaEntrada,
+            [System.ComponentModel.Description("F")] Inativo_Saida = CanceladoConferenciaSaida,
+            [System.ComponentModel.Description("I")] Elaborado = INDUSTRIA,
+            [System.ComponentModel.Description("C")] Exclusao = CANCELADO,
+            [System.ComponentModel.Description("S")] Bonificado = SAIDA,
+            [System.ComponentModel.Description("C")] Cancelado = CANCELADO,
+            [System.ComponentModel.Description("C")] EXCLUIDO = CANCELADO
         }
 
         #endregion

@@ -16,6 +16,7 @@ using Util.Exceptions;
 using Util.Extensions;
 using FinanceiroContaEnumerators = Entity.Enumerators.FinanceiroContaEnumerators;
 using System.Data.SqlClient;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace BLL
 {
@@ -174,7 +175,7 @@ namespace BLL
 
             LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Delete, Tela.AdministradoraCartao.logApagou(pk.ToString()), Tela.AdministradoraCartao);
 
-            CommonBLL.CommonBLL.verifBlockedByModoBridge();
+            CommonBLL.verifBlockedByModoBridge();
 
             // get skips rows already marked as deleted.
             var obj = get(pk);

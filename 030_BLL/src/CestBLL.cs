@@ -16,6 +16,7 @@ using Util.Exceptions;
 using Util.Extensions;
 using Util.Enumerators;
 using Util;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace BLL
 {
@@ -318,7 +319,7 @@ namespace BLL
                         if(cest.Ide.isNotEmpty())
                             break;
 
-                        if (item.NCM.Split(';').Any(n => n.removeCaracteresExcetoOnlyNumero().Equals(ncmTratado)))
+                        if (item.NCM.Split(';').Any(n => n.filterChar().Equals(ncmTratado)))
                             cest = item;
                     }
 
@@ -334,7 +335,7 @@ namespace BLL
         {
             var db = new CestDAL();
 
-            db.where = $@"{SqlFilter.like<int>(() => db.tbl.NCM, removeCaracteresEspeciais: true, keys: new List<string>() { "." })} AND
+            db.where = $@"{SqlFilter.like<int>(() => db.tbl.NCM, removeCaracteres: new List<string>() { "." })} AND
                           {SqlFilter.equal<int>(() => db.tbl.Inativo)} AND
                           {SqlFilter.notEqual<int>(() => db.tbl.Status)}";
 
@@ -354,7 +355,7 @@ namespace BLL
             if (!new Regex("^[0-9]{1,8}$").IsMatch(NcmIncluir))
                 throw new ExceptionFP("NCM inválido");
 
-            if (codCest.isNotEmpty() || itemsNCM.join(";").Contains($";{NcmIncluir};"))
+            if (codCest.isNotEmpty() || (";" + itemsNCM.join(";") + ";").Contains($";{NcmIncluir};"))
                 throw new ExceptionFP($"NCM já está vinculado a outro CEST" + $" ({(codCest.isEmpty() ? codAtual : codCest)})");
         }
 

@@ -557,7 +557,8 @@ namespace BLL
         public static List<ItemCombobox> importClasseImpostoPopularComboBox()
         {
             var listCombobox = new List<ItemCombobox>();
-            foreach (ClasseImpostoImportCampos item in Enum.GetValues(typeof(ClasseImpostoImportCampos)))
+            // Each field once (Codigo is an alias of CodigoPrincipal).
+            foreach (ClasseImpostoImportCampos item in Enum.GetValues(typeof(ClasseImpostoImportCampos)).Cast<ClasseImpostoImportCampos>().Distinct())
             {
                 itemCombo = new ItemCombobox();
                 itemCombo.Text = item.toStringDescription();
@@ -601,7 +602,7 @@ namespace BLL
                     // The column number comes from the digits in the grid column name built in
                     // importProdutoDataTable, so "coluna12" gives 12. That makes it a direct index
                     // into each split row.
-                    int codigoColuna = colunas[i].removeCaracteresExcetoOnlyNumero().toInt();
+                    int codigoColuna = colunas[i].filterChar().toInt();
                     // If several columns are mapped to the same field, the last one wins. An
                     // unmapped field returns -1, and the per-field checks in the import skip those
                     // fields.

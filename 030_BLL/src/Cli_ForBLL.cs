@@ -21,6 +21,7 @@ using Util.Exceptions;
 using Util.Extensions;
 using static Entity.Configs.Saida_Config;
 using Status = Util.Enumerators.Registro.Status;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace BLL
 {
@@ -1985,7 +1986,7 @@ namespace BLL
         /// Brazil's 55 prefix is added unless the number starts with "+". Example: "(11)
         /// 91234-5678" gives "5511912345678".
         /// </summary>
-        private static string getNumeroCelular(string celular) => (celular.StartsWith("+") ? string.Empty : "55") + celular.removeCaracteresExcetoOnlyNumero();
+        private static string getNumeroCelular(string celular) => (celular.StartsWith("+") ? string.Empty : "55") + celular.filterChar();
 
         /// <summary>
         /// Busca e preenche o cliente. Se não encontra, cria e salva.

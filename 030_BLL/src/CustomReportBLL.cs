@@ -204,7 +204,7 @@ namespace BLL
                     if (search_criteria.Substring(0, 1).Equals("*"))
                     {
                         var valueList = search_criteria.ToUpper().Substring(1).Split('*').ToList();
-                        db.where += $" AND ({SqlFilter.likeAll(() => db.tbl.Nome, valueList, true, ignoreParamIfNull : true)})";
+                        db.where += $" AND ({SqlFilter.likeAll(() => db.tbl.Nome, valueList, true)})";
                     }
                     else
                     {
@@ -334,7 +334,7 @@ namespace BLL
                     Obrigatorio = !filter.StartsWith($"@{FilterCustomReport.OptionalParam}"),
                     Nome = filter.ToUpper(),
                     Label = formatFilterNome(filter),
-                    Tipo = filter.Contains("#") ? filter.Substring(filter.IndexOf("#") + 1).ToUpper().toEnumValue<FilterCustomReport.TipoParametro>() : FilterCustomReport.TipoParametro.STRING,
+                    Tipo = filter.Contains("#") ? filter.Substring(filter.IndexOf("#") + 1).ToUpper().toEnum<FilterCustomReport.TipoParametro>() : FilterCustomReport.TipoParametro.STRING,
                 });
             return filters;
         }

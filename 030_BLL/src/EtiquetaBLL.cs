@@ -14,6 +14,8 @@ using System.Threading.Tasks;
 using Util.Enumerators;
 using Util.Exceptions;
 using Util.Extensions;
+using EstoqueEnumerators = Entity.Enumerators.EstoqueEnumerators;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace BLL {
     /// <summary>

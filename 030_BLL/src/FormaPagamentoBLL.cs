@@ -14,6 +14,8 @@ using Util.CustomClasses;
 using Util.Enumerators;
 using Util.Exceptions;
 using Util.Extensions;
+using FormaPagamentoEnumerators = Entity.Enumerators.FormaPagamentoEnumerators;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace BLL
 {

@@ -9,6 +9,7 @@ using Util.Exceptions;
 using Util.Extensions;
 using Entity;
 using Entity.Enumerators;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace BLL
 {
@@ -863,7 +864,7 @@ namespace BLL
                 if (listMesaAssociada.Any())
                 {
                     foreach (var mesaAssociada in listMesaAssociada)
-                        retorno.Where(i => i.MovimentoMesaAssociadaIde.Equals(mesaAssociada.MovimentoMesaIde)).ForEach(i => i.NumeroMesaAssociada = mesaAssociada.Numero);
+                        retorno.Where(i => i.MovimentoMesaAssociadaIde.Equals(mesaAssociada.MovimentoMesaIde)).ToList().ForEach(i => i.NumeroMesaAssociada = mesaAssociada.Numero);
                 }
             }
 

@@ -6,6 +6,7 @@ using Entity.Enumerators;
 using System;
 
 using Util.Exceptions;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace BLL
 {
@@ -41,6 +42,12 @@ namespace BLL
             // gives an empty text, so only the code prefix appears.
             throw new ExceptionFP(concatMessageExceptionAndPermissao(getMessageErro(type), tela.Codigo));
         }
+        /// <summary>
+        /// The "Permite..." rights of a screen are of the Permitir kind: the check without a kind is
+        /// that one.
+        /// </summary>
+        public static bool valPermissaoBool(Tela tela) => valPermissaoBool(tela, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
+
         /// <summary>
         /// Non-throwing check for the logged-in user; an inactive user gets false instead of an
         /// exception.

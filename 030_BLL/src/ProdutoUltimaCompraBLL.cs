@@ -8,6 +8,9 @@ using System.Data.SqlClient;
 using System.Windows.Forms;
 using Util;
 using Util.Exceptions;
+using DALCore.Databases.SqlRecords;
+using Util.Extensions;
+using DALCore.Databases;
 
 namespace BLL
 {

@@ -14,6 +14,7 @@ using Entity.Enumerators;
 using Util.Enumerators;
 using TipoPermissionEnumerator = Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator;
 using Status = Util.Enumerators.Registro.Status;
+using ComercialEnumerators = Entity.Enumerators.ComercialEnumerators;
 
 namespace BLL
 {
@@ -368,7 +369,8 @@ namespace BLL
             {
                 List<int> situacoes;
                 if (situacao.Equals(EnumExtension.toInt(Romaneio.SITUACAO.EmAberto)))
-                    situacoes = new List<int> { EnumExtension.toInt(Romaneio.SITUACAO.Finalizado), EnumExtension.toInt(Romaneio.SITUACAO.Lancado), EnumExtension.toInt(Romaneio.SITUACAO.Saida) };
+                    // Open: not yet concluded nor cancelled, as countRomaneioEmAberto counts them.
+                    situacoes = new List<int> { EnumExtension.toInt(Romaneio.SITUACAO.ANDAMENTO), EnumExtension.toInt(Romaneio.SITUACAO.SEPARACAO), EnumExtension.toInt(Romaneio.SITUACAO.TRANSPORTE) };
                 else
                     situacoes = new List<int> { situacao };
 
@@ -400,7 +402,8 @@ namespace BLL
             {
                 List<int> situacoes;
                 if (situacao.Equals(EnumExtension.toInt(Romaneio.SITUACAO.EmAberto)))
-                    situacoes = new List<int> { EnumExtension.toInt(Romaneio.SITUACAO.Finalizado), EnumExtension.toInt(Romaneio.SITUACAO.Lancado), EnumExtension.toInt(Romaneio.SITUACAO.Saida) };
+                    // Open: not yet concluded nor cancelled, as countRomaneioEmAberto counts them.
+                    situacoes = new List<int> { EnumExtension.toInt(Romaneio.SITUACAO.ANDAMENTO), EnumExtension.toInt(Romaneio.SITUACAO.SEPARACAO), EnumExtension.toInt(Romaneio.SITUACAO.TRANSPORTE) };
                 else
                     situacoes = new List<int> { situacao };
 

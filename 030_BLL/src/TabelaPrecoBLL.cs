@@ -22,6 +22,8 @@ using System.Linq;
 using System.Linq.Expressions;
 using Entity.Models;
 using BLL.Configs;
+using static Util.Enumerators.Registro;
+using TabelaPrecoEnumerators = Entity.Enumerators.EstoqueEnumerators.TabelaPrecoEnumerators;
 
 namespace BLL
 {
@@ -159,7 +161,7 @@ namespace BLL
             {
                 DbHelper.instance.BeginTransaction();
                 PermissionValidatorBLL.valPermissao(Tela.Tabela_Preco, TipoPermissionEnumerator.Gravar);
-                LogBLL.save(TipoPermissionEnumerator.Gravar, Tela.Tabela_Preco.logGravou(NomeEntidade: obj.Nome), Tela.Tabela_Preco);
+                LogBLL.save(TipoPermissionEnumerator.Gravar, Tela.Tabela_Preco.logGravou(codigo: obj.Nome), Tela.Tabela_Preco);
                 save(obj);
                 DbHelper.instance.Commit();
             }
@@ -183,7 +185,7 @@ namespace BLL
 
                 PermissionValidatorBLL.valPermissao(Tela.Tabela_Preco, TipoPermissionEnumerator.Apagar);
                 DbHelper.instance.BeginTransaction();
-                LogBLL.save(TipoPermissionEnumerator.Apagar, Tela.Tabela_Preco.logApagou(CodigoEntidade: ide.ToString()), Tela.Tabela_Preco);
+                LogBLL.save(TipoPermissionEnumerator.Apagar, Tela.Tabela_Preco.logApagou(codigo: ide.ToString()), Tela.Tabela_Preco);
                 // Without the bridge the row is physically removed; with it the table is only
                 // marked deleted and saved, so the change can still be carried over by sync.
                 if (!Login.get.BridgeOn)
@@ -569,7 +571,7 @@ namespace BLL
                 return new List<TabelaPreco>();
 
             var db = new TabelaPrecoDAL();
-            db.where = SqlFilter.inForGuid<TabelaPrecoDR>(p => db.tbl.Ide, ideCest) + $@" AND 
+            db.where = SqlFilter.inForGuid(() => db.tbl.Ide, ideCest.ToList()) + $@" AND 
                             " + SqlFilter.notEqual<TabelaPrecoDR>(p => db.tbl.Status);
             db.param = new List<SqlParameter> { SqlDbParameter.create(SqlFilter.get<TabelaPrecoDR>(p => db.tbl.Status), SqlDbType.Int, Status.Excluido.toInt()) };
             return db.list();

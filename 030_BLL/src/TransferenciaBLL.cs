@@ -10,6 +10,7 @@ namespace BLL
     using Entity.Models.View.TransferenciaViewModels;
     using System;
     using System.Linq;
+    using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
     using Util;
     using Util.Collections;
     using Util.Enumerators;
@@ -210,7 +211,7 @@ namespace BLL
             // the margin. Fractional products use MargemErroFracionado; all others use
             // MargemErroQuantidade.
             if (selObj.Efetivado && selObj.Confirmacao_Recebimento &&
-                PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Tela.Exigir_Conferencia_Transf) &&
+                PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Tela.Exigir_Conferencia_Transf, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir) &&
                 selObj.TransferenciaProdutoOnlyNaoCancelado.Any(i =>
                     i.Qtde.isZero() ||
                     (i.Produto.Fracionado ?
@@ -351,7 +352,7 @@ namespace BLL
                 // The outgoing stock posting is written before Situacao changes and before save
                 // runs. Inside efetivarTransaction, a failure in any later step rolls back the
                 // posting as well.
-                saveMovimento(obj, Operacao.TIPO.Saída);
+                saveMovimento(obj, Operacao.TIPO.TRANSFERENCIA_SAIDA);
 
                 obj.Situacao = (int)Transferencia.SITUACAO.Separacao;
 
@@ -420,7 +421,7 @@ namespace BLL
             foreach(var mov in movimentos)
             {
                 mov.Operacao.Estoque = true;
-                if(mov.Tipo_Operacao.Equals(Operacao.TIPO.Entrada.toStringDescription()))
+                if(mov.Tipo_Operacao.Equals(Operacao.TIPO.TRANSFERENCIA_ENTRADA.toStringDescription()))
                     MovimentoBLL.desefetivarEntrada(mov);
                 else MovimentoBLL.desefetivarSaida(mov, Tela.Transferencia);
             }
@@ -491,7 +492,7 @@ namespace BLL
                 // non-posted transfer never adds stock at the destination.
                 if (obj.Efetivado)
                 {
-                    saveMovimento(obj, Operacao.TIPO.Entrada);
+                    saveMovimento(obj, Operacao.TIPO.TRANSFERENCIA_ENTRADA);
                 }
 
             }
@@ -526,14 +527,14 @@ namespace BLL
 
             bool semEstoque = true;
 
-            if (tipo == Operacao.TIPO.Saída)
+            if (tipo == Operacao.TIPO.TRANSFERENCIA_SAIDA)
             {
                 m.Filial = obj.Origem;
                 // Only the outgoing side reads the screen setting that allows products without
                 // stock. The incoming side always passes true.
                 semEstoque = Transferencia_ConfigBLL.get().Produto_Sem_Estoque;
             }
-            else if(tipo == Operacao.TIPO.Entrada)
+            else if(tipo == Operacao.TIPO.TRANSFERENCIA_ENTRADA)
                 m.Filial = obj.Destino;
             else throw new ExceptionFP("Não foi possível determinar o tipo da operação");
 
@@ -848,21 +849,19 @@ namespace BLL
         {
             var db = new DAL.Repositorys.TransferenciaRepository();
             var ativo = (int)Registro.Status.Ativo;
-            System.Linq.Expressions.Expression<Func<TransferenciaWrapper, bool>> predicate = null;
+            int filial = Login.get.Filial.Codigo;
 
-            System.Linq.Expressions.Expression <Func<TransferenciaWrapper, bool>> statusCondition = i => i.Transferencia.Status == ativo;
-            System.Linq.Expressions.Expression <Func<TransferenciaWrapper, bool>> datesCondition = i => (System.Data.Entity.DbFunctions.TruncateTime(i.Transferencia.Data) >= datain.Date && System.Data.Entity.DbFunctions.TruncateTime(i.Transferencia.Data) <= datafn.Date);
-
-            predicate = datesCondition;
-            predicate = predicate.And(statusCondition);
-            // A branch sees all transfers it sent, but only the posted transfers sent to it.
-            predicate = predicate.And(i => i.Origem.Codigo == Login.get.Filial.Codigo || (i.Destino.Codigo == Login.get.Filial.Codigo && i.Transferencia.Efetivado == true));
-
-            if (seq != 0) predicate = predicate.And(i => i.Transferencia.Sequencia == seq);
-
-            // ToList runs the query immediately. The returned IQueryable works in memory, so later
-            // filters do not reach the database.
-            return db.list(predicate).ToList().AsQueryable();
+            // Active transfers dated in the period (whole days) that leave this branch, or that
+            // arrive here and were already effected; with a sequence, only that one. The
+            // repository reads the rows and filters them in memory, so the IQueryable returned
+            // works on that list.
+            return db.Get(i => i.Status == ativo
+                            && i.Data.Date >= datain.Date && i.Data.Date <= datafn.Date
+                            && (i.Origem.Codigo == filial || (i.Destino.Codigo == filial && i.Efetivado == true))
+                            && (seq == 0 || i.Sequencia == seq))
+                     .Select(i => new TransferenciaWrapper { Transferencia = i })
+                     .ToList()
+                     .AsQueryable();
         }
 
         public static System.Collections.Generic.List<TransferenciaGridViewModel> list(DateRangeVr periodo, int sequencia)

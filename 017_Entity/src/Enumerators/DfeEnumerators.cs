@@ -91,11 +91,12 @@ namespace Entity.Enumerators
         /// </summary>
         public enum TipoIssqnMunicipalEnumerator
         {
+            None = 0,
+            EXIGIVEL_R_RETENCAO = 1001,
             // The names callers also use for these values.
             ExigibilidadeSuspensa = 1000,
-            ImuneDeIss = 1001,
-            TributadoIsenta = 1002,
-            None = 0
+            ImuneDeIss = 1003,
+            TributadoIsenta = 1002
         }
 
         /// <summary>

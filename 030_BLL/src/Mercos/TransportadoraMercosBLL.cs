@@ -4,6 +4,8 @@ using ApiMercos.Requests;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using Util.Extensions;
+using Entity;
 
 namespace BLL.Mercos {
     /// <summary>

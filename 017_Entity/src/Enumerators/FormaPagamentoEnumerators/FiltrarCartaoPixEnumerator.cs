@@ -28,6 +28,11 @@ namespace Entity.Enumerators.FormaPagamentoEnumerators
         /// <summary>
         /// Mostrar apenas pix e cartão.
         /// </summary>
-        CartaoAndPix
+        CartaoAndPix,
+        NONE = None,
+        CARTAO = OnlyCartao,
+        PIX = OnlyPix,
+        QRCODE_PIX_SAQUE = OnlyPixSaque,
+        QRCODE_TROCO = CartaoAndPix
     }
 }

@@ -6,7 +6,8 @@ public enum PermissaoAcessoFilial {
     // The names callers also use for these values.
     DIRETORIA = Relatorio,
     Acessar = 0,
-    Relatorio = 1
+    Relatorio = 1,
+    AcessoAVendasEFinanceiro = Acessar
 }
 
 /// <summary>

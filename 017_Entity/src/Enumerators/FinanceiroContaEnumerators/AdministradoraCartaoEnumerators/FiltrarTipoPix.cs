@@ -18,6 +18,8 @@ namespace Entity.Enumerators.FinanceiroContaEnumerators.AdministradoraCartaoEnum
         /// <summary>
         /// Sem Pix.
         /// </summary>
-        SemPix
+        SemPix,
+        Todos = None,
+        Sim = ComPix
     }
 }
