@@ -408,7 +408,7 @@ namespace BLL.Configs
             // there instead of skipping ahead to now.
             Login.get.Bridge.BridgeLastSync =
                 (BridgeBLL.DateRangeToSync.StartDate.Date.Equals(DateTime.Now.Date)
-                    || BridgeBLL.DateRangeToSync.StartDate.Date.Equals(Tool.getDefaultDateTime().Date))
+                    || BridgeBLL.DateRangeToSync.StartDate.Date.Equals(Util.Tool.getDefaultDateTime().Date))
                     ? lastSync : BridgeBLL.DateRangeToSync.StartDate.endOfDay();
 
             ConfiguracaoBLL.save(new Configuracao
@@ -707,7 +707,7 @@ namespace BLL.Configs
         /// </summary>
         public static void saveAuthorizationDataNuvemShop(TokenResponse response)
         {
-            Login.get.Bridge.AccessTokenNuvemShop = response.AccessToken.Criptografar();
+            Login.get.Bridge.AccessTokenNuvemShop = Crypto.Criptografar(response.AccessToken);
             Login.get.Bridge.UserIdNuvemShop = response.UserId;
             ConfiguracaoBLL.save(new Configuracao
             {
@@ -941,7 +941,7 @@ namespace BLL.Configs
             }, true);
 
             Connection.Instance.changeToBridge();
-            Usuarios_Ativos_LogBLL.updateToken(TIPO.BRIDGE, Login.get.Machine_Mac, Login.get.Filial);
+            Usuarios_Ativos_LogBLL.updateToken(Keys.TIPO.BRIDGE, Login.get.Machine_Mac, Login.get.Filial);
             Connection.Instance.changeToLocal();
         }
 
@@ -994,10 +994,10 @@ namespace BLL.Configs
         /// the process as never run.
         /// </summary>
         public static DateTime getLastSyncScanntechFechamento() =>
-            DateTime.TryParse(ConfiguracaoBLL.getValor(0, "ScanntechLastSyncFechamento", configTela), out DateTime dateTime) ? dateTime : Tool.getDefaultDateTime();
+            DateTime.TryParse(ConfiguracaoBLL.getValor(0, "ScanntechLastSyncFechamento", configTela), out DateTime dateTime) ? dateTime : Util.Tool.getDefaultDateTime();
 
         public static DateTime getLastSyncScanntechReenvio() =>
-            DateTime.TryParse(ConfiguracaoBLL.getValor(0, "ScanntechLastSyncReenvio", configTela), out DateTime dateTime) ? dateTime : Tool.getDefaultDateTime();
+            DateTime.TryParse(ConfiguracaoBLL.getValor(0, "ScanntechLastSyncReenvio", configTela), out DateTime dateTime) ? dateTime : Util.Tool.getDefaultDateTime();
 
         /// <summary>
         /// The private token is fetched from storage at most once per login, and only when it is

@@ -67,7 +67,7 @@ namespace BLL.Configs
         {
             try
             {
-                PermissionValidatorBLL.valPermissao(Entity.Tela.ConfigurarBuscaCliFor);
+                PermissionValidatorBLL.valPermissao(Entity.Tela.ConfigurarBuscaCliFor, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
 
                 DbHelper.instance.BeginTransaction();
 

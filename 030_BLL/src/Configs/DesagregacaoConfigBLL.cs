@@ -21,7 +21,7 @@ namespace BLL.Configs
 
             // Unlike save, the lookup is by screen only with no branch filter, so rows saved by
             // several branches are all read and the last one with a given key wins.
-            var list = Configs.ConfiguracaoBLL.listByTela(retorno.TELA);
+            var list = BLL.ConfiguracaoBLL.listByTela(retorno.TELA);
 
             foreach (var item in list)
             {

@@ -17,7 +17,7 @@ namespace BLL.Configs
 
             // Read by screen only, not by branch, so the last stored row for a key wins whatever
             // branch saved it.
-            var list = Configs.ConfiguracaoBLL.listByTela(retorno.TELA);
+            var list = BLL.ConfiguracaoBLL.listByTela(retorno.TELA);
 
             foreach (var item in list)
             {

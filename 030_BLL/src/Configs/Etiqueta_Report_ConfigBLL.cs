@@ -80,7 +80,7 @@ namespace BLL.Configs
             Entity.Configs.Etiqueta_Report_Config retorno = new Entity.Configs.Etiqueta_Report_Config();
             
             // Options with no stored row keep the defaults of a new Etiqueta_Report_Config.
-            var list = Configs.ConfiguracaoBLL.listByTelaFilialPadrao(Entity.Login.get.Filial.Codigo, Etiqueta_Report_Config.TELA);
+            var list = BLL.ConfiguracaoBLL.listByTelaFilialPadrao(Entity.Login.get.Filial.Codigo, Etiqueta_Report_Config.TELA);
 
             foreach (var item in list)
             {

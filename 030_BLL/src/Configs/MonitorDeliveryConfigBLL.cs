@@ -63,7 +63,7 @@ namespace BLL.Configs
         {
             Entity.Configs.MonitorDeliveryConfig retorno = new Entity.Configs.MonitorDeliveryConfig();
 
-            var list = Configs.ConfiguracaoBLL.listByTelaFilialPadrao(Entity.Login.get.Filial.Codigo, retorno.TELA);
+            var list = BLL.ConfiguracaoBLL.listByTelaFilialPadrao(Entity.Login.get.Filial.Codigo, retorno.TELA);
 
             foreach (var item in list)
             {

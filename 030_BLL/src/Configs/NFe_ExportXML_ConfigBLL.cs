@@ -45,14 +45,14 @@ namespace BLL.Configs
             config.Tela = obj.TELA;
             config.Config = Tool.GETNAME(() => obj.CaminhoPadrao);
             config.Valor = obj.CaminhoPadrao.ToString();
-            ConfiguracaoBLL.save(config, saveEspecifica: true);
+            ConfiguracaoBLL.save(config);
 
             config = new Configuracao();
             config.Filial = Login.get.Filial.Codigo;
             config.Tela = obj.TELA;
             config.Config = Tool.GETNAME(() => obj.TipoRelatorioData);
             config.Valor = obj.TipoRelatorioData.ToString();
-            ConfiguracaoBLL.save(config, saveEspecifica: true);
+            ConfiguracaoBLL.save(config);
         }
     }
 }

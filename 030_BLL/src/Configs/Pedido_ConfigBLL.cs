@@ -78,7 +78,7 @@ namespace BLL.Configs
                 config.Valor = obj.IdeDefault.ToString();
                 // This setting is written before the transaction opens, so a failure while saving
                 // fields rolls back the fields but leaves the IdeDefault setting stored.
-                ConfiguracaoBLL.save(config, saveEspecifica: true);
+                ConfiguracaoBLL.save(config);
 
                 DALCore.Databases.DbHelper.instance.BeginTransaction();
 
@@ -145,7 +145,7 @@ namespace BLL.Configs
                 }
 
                 config.Valor = obj.IdeDefault.ToString();
-                ConfiguracaoBLL.save(config, saveEspecifica: true);
+                ConfiguracaoBLL.save(config);
 
                 // Existing fields are cleared first so the import replaces the layout rather than
                 // merging into it.

@@ -2,6 +2,7 @@ using Entity.Configs;
 using static Entity.Login;
 using System;
 using System.Linq.Expressions;
+using Util.Extensions;
 
 namespace BLL.Configs
 {
@@ -76,7 +77,7 @@ namespace BLL.Configs
             Entity.Configs.ProdutoImportConfig retorno = new Entity.Configs.ProdutoImportConfig();
 
             // Keys with no stored row keep the defaults of a new ProdutoImportConfig.
-            var list = Configs.ConfiguracaoBLL.listByTelaFilialPadrao(filial, retorno.TELA);
+            var list = BLL.ConfiguracaoBLL.listByTelaFilialPadrao(filial, retorno.TELA);
 
             // Each row is tested against every key with no else, so a row matches at most one and
             // is still compared thirty-one times. If the list holds the same key twice, the later

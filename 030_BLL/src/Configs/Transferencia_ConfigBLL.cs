@@ -45,35 +45,35 @@ namespace BLL.Configs
             // Booleans are stored through ToString and read back with toBool in get(), so the two
             // must stay compatible.
             config.Valor = obj.Produto_Sem_Estoque.ToString();
-            ConfiguracaoBLL.save(config, saveEspecifica: true);
+            ConfiguracaoBLL.save(config);
 
             config = new Configuracao();
             config.Filial = Login.get.Filial.Codigo;
             config.Tela = obj.TELA;
             config.Config = Tool.GETNAME(() => obj.Transferencia_Com_Preco);
             config.Valor = obj.Transferencia_Com_Preco.ToString();
-            ConfiguracaoBLL.save(config, saveEspecifica: true);
+            ConfiguracaoBLL.save(config);
 
             config = new Configuracao();
             config.Filial = Login.get.Filial.Codigo;
             config.Tela = obj.TELA;
             config.Config = Tool.GETNAME(() => obj.Mostrar_Tabela_Custo);
             config.Valor = obj.Mostrar_Tabela_Custo.ToString();
-            ConfiguracaoBLL.save(config, saveEspecifica: true);
+            ConfiguracaoBLL.save(config);
 
             config = new Configuracao();
             config.Filial = Login.get.Filial.Codigo;
             config.Tela = obj.TELA;
             config.Config = Tool.GETNAME(() => obj.QtdeManual);
             config.Valor = obj.QtdeManual.ToString();
-            ConfiguracaoBLL.save(config, saveEspecifica: true);
+            ConfiguracaoBLL.save(config);
 
             config = new Configuracao();
             config.Filial = Login.get.Filial.Codigo;
             config.Tela = obj.TELA;
             config.Config = "TabelaPreco__Ide";
             config.Valor = obj.TabelaPreco__Ide.ToString();
-            ConfiguracaoBLL.save(config, saveEspecifica: true);
+            ConfiguracaoBLL.save(config);
         }
     }
 }

@@ -25,7 +25,7 @@ namespace BLL.Configs
             config.Tela = "VERIFICAR_SITUACAO_EMPRESA";
             config.Config = "BLOQUEADO";
             config.Valor = JsonConvert.SerializeObject(obj);
-            ConfiguracaoBLL.save(config, saveEspecifica: true);
+            ConfiguracaoBLL.save(config);
         }
 
         public static VerificarSituacaoEmpresaConfig get(Filial filial)
