@@ -28,6 +28,11 @@ namespace Entity
         public int Status { get; set; }
         public DateTime DataAlteracao { get; set; }
         public bool SaveWeb { get; set; }
+        /// <summary>
+        /// The account's portfolios (ContaBancariaCarteira rows of this account), loaded and saved
+        /// with it by ContaBancariaBLL; not a column of the account.
+        /// </summary>
+        public System.Collections.Generic.List<ContaBancariaCarteira> Carteiras { get; set; } = new System.Collections.Generic.List<ContaBancariaCarteira>();
 
         public string getCodigoNome() => $"{Codigo} - {Nome}";
 

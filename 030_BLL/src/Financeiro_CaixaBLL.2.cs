@@ -53,23 +53,11 @@ namespace BLL {
         /// </summary>
         [Obsolete("Método substituído pelo getSaldoFinal(). Necessita refatorar as referências.")]
         public static Financeiro_Caixa old_getSaldoFinal(int filial, int caixa, DateTime data, DAL.Repositorys.UnitOfWork unitOfWork = null, string tipo=null) {
-            var db = new DAL.Financeiro_CaixaDAL();
-            Expression<Func<Financeiro_Caixa, bool>> Expression = null;
-
-            // TruncateTime on both bounds limits the match to the calendar day of data, whatever
-            // time either side carries.
-            Expression = (i => System.Data.Entity.DbFunctions.TruncateTime(i.Data) >= data.Date && System.Data.Entity.DbFunctions.TruncateTime(i.Data) <= data.Date);
-            Expression = Expression.And(i => i.Filial__Codigo == filial);
-            Expression = Expression.And(i => i.Caixa__Codigo == caixa);
-
-            // Apenas as aberturas manuais
-            Expression = Expression.And(i => i.Caixa_MovIde.Equals(Guid.Empty));
-
-            // Possível filtragem pelo tipo de movimentação
-            if (!string.IsNullOrEmpty(tipo))
-                Expression = Expression.And(i => i.Tipo_Movimentacao.Equals(tipo));
-
-            return db.getSaldoFinal(Expression, unitOfWork);
+            // The calendar day of data, the branch and register, the manual openings only (no
+            // Caixa_MovIde) and optionally one kind of movement, summed into one entry: the same
+            // filters getSaldoFinalCaixaContinuo applies. The unit of work shares the one
+            // connection, so the sum also sees the entries written in its transaction.
+            return getSaldoFinalCaixaContinuo(filial, caixa, data, tipo ?? "");
         }
 
         /// <summary>

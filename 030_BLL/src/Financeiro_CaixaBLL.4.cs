@@ -354,7 +354,9 @@ namespace BLL
         [Obsolete("Método substituído pelo getUltimoSaldoDinheiroCaixaUsuario(). Necessita refatorar as referências")]
         public static Decimal getUltimoSaldoDinheiroCaixaUsuarioLinq(UnitOfWork unitOfWork)
         {
-            return db.sumUltimoSaldoDinheiroCaixaUsuario(unitOfWork);
+            // The cash of the logged-in user's open session, as getUltimoSaldoDinheiroCaixaUsuario
+            // sums it; the unit of work shares the one connection, so its pending entries count.
+            return getUltimoSaldoDinheiroCaixaUsuario();
         }
     }
 }

@@ -155,16 +155,16 @@ namespace BLL
 
             // Branch, movement and register are LEFT joins, but the register-user join is INNER,
             // so entries with no matching user row are dropped.
-            db.join = SqlJoin.join<Financeiro_CaixaDR>(SqlJoin.TIPO_JOIN.LEFT,
+            db.join = SqlJoin.join<Financeiro_CaixaDR>(join: SqlJoin.TIPO_JOIN.LEFT,
                                                        tableJoin: db.tbl.FilialDR.TABLE_ALIAS,
                                                        fieldJoinPrincipal: () => db.tbl.Filial__Codigo,
                                                        fieldJoin: () => db.tbl.FilialDR.Codigo,
                                                        tableJoinPrincipal: db.tbl.TABLE_ALIAS) + @$"
-                         {SqlJoin.join<Financeiro_CaixaDR>(SqlJoin.TIPO_JOIN.LEFT,
+                         {SqlJoin.join<Financeiro_CaixaDR>(join: SqlJoin.TIPO_JOIN.LEFT,
                                                            tableJoin: db.tbl.Financeiro_Caixa_MovDR.TABLE_ALIAS,
                                                            fieldJoinPrincipal: () => db.tbl.Caixa_MovIde,
                                                            fieldJoin: () => db.tbl.Financeiro_Caixa_MovDR.Ide)} 
-                         {SqlJoin.join<Financeiro_CaixaDR>(SqlJoin.TIPO_JOIN.LEFT,
+                         {SqlJoin.join<Financeiro_CaixaDR>(join: SqlJoin.TIPO_JOIN.LEFT,
                                                            tableJoin: db.tbl.CaixaDR.TABLE_ALIAS,
                                                            fieldJoinPrincipal: () => db.tbl.Caixa__Ide,
                                                            fieldJoin: () => db.tbl.CaixaDR.Ide)} 
