@@ -187,35 +187,22 @@ namespace BLL {
         /// ones.
         /// </summary>
         public static List<Financeiro_Conta> listBoletasByMovimento(Guid movimentoIde) {
-            Expression<Func<Financeiro_Conta, bool>> whereClause = null;
-
-            Expression<Func<Financeiro_Conta, bool>> movimentoIdeExpression = null;
-            Expression<Func<Financeiro_Conta, bool>> _pagarReceberExpression = null;
-            Expression<Func<Financeiro_Conta, bool>> _situacaoExpression = null;
-            Expression<Func<Financeiro_Conta, bool>> _tipoContaExpression = null;
-            Expression<Func<Financeiro_Conta, bool>> _statusExpression = null;
-
-            // The codes are single characters turned into strings so that they compare against the
-            // string columns.
-            var pr = 'R'.ToString();
-            var sit = 'A'.ToString();
-            var tipo = 'B'.ToString();
-            var apagado = Registro.Status.APAGADO.toInt();
-
-            movimentoIdeExpression    = (i => i.Movimento__Ide.Equals(movimentoIde));
-            _pagarReceberExpression   = (i => i.Pagar_Receber.Equals(pr));
-            _situacaoExpression       = (i => i.Situacao.Equals(sit));
-            _tipoContaExpression      = (i => i.Tipo_Conta.Equals(tipo));
-            _statusExpression         = (i => !i.Status.Equals(apagado));
-
-
-            whereClause = movimentoIdeExpression.And(_pagarReceberExpression)
-                                                .And(_situacaoExpression)
-                                                .And(_tipoContaExpression)
-                                                .And(_statusExpression);
-
-            var list = db.Get(whereClause).ToList();
-            return fillList(list);
+            Financeiro_ContaDAL db = new Financeiro_ContaDAL();
+            db.where = SqlFilter.equal(() => db.tbl.Movimento__Ide) + " AND " +
+                       SqlFilter.equal(() => db.tbl.Pagar_Receber) + " AND " +
+                       SqlFilter.equal(() => db.tbl.Situacao) + " AND " +
+                       SqlFilter.equal(() => db.tbl.Tipo_Conta) + " AND " +
+                       SqlFilter.notEqual(() => db.tbl.Status);
+            // The codes are the one-character values the string columns hold: receivable (R),
+            // open (A), boleto (B).
+            db.param = new List<SqlParameter>() {
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento__Ide), SqlDbType.UniqueIdentifier, movimentoIde),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Pagar_Receber), SqlDbType.VarChar, Financeiro_Conta.PAGAR_RECEBER.R.toStringDescription()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Situacao), SqlDbType.VarChar, Financeiro_Conta.SITUACAO.ABERTA.toStringDescription()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo_Conta), SqlDbType.VarChar, Financeiro_Conta.TIPO_CONTA.BOLETA.toStringDescription()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.APAGADO.toInt())
+            };
+            return fillList(db.list());
         }
     }
 }

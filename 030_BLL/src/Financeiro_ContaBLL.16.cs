@@ -151,7 +151,7 @@ namespace BLL
         {
             var db = new Financeiro_ContaDAL();
 
-            db.select = DAL.DataRecords.Financeiro_ContaDR.FIELD_ALL + ",\r\n" + 
+            db.select = db.tbl.allFields() + ",\r\n" + 
                         SqlField.get(() => db.tbl.ClienteDR.Nome) + ",\r\n" +
                         SqlField.get(() => db.tbl.PlanoConta1DR.Nome) + ",\r\n" +
                         SqlField.get(() => db.tbl.Pagar_Receber) + ",\r\n" +

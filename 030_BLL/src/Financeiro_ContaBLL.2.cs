@@ -428,10 +428,12 @@ namespace BLL
 
         public static int nextCodigoControle()
         {
-            // Max on an empty result throws, so at least one row with Controle >= 0 must exist;
-            // for example a highest value of 41 returns 42.
-            int ultimoCodigo = Financeiro_ContaBLL.db.Get(i => i.Controle >= 0).Max(i => i.Controle);
-            return ultimoCodigo + 1;
+            // The highest Controle plus one (41 gives 42); with no account yet, 1.
+            var db = new Financeiro_ContaDAL();
+            db.field = SqlField.tableAndField(() => db.tbl.Controle);
+            db.where = SqlFilter.greaterEqual(() => db.tbl.Controle);
+            db.param = new List<SqlParameter> { SqlDbParameter.create(SqlFilter.get(() => db.tbl.Controle), SqlDbType.Int, 0) };
+            return db.getLast() + 1;
         }
 
         #endregion

@@ -110,9 +110,9 @@ namespace BLL
                 db.where = db.where + " AND " + equal(() => db.tbl.Cli_For__Ide);
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Cli_For__Ide), SqlDbType.UniqueIdentifier, recebiveisSuperBuscaParameter.Cliente.Ide));
             }
-            if (recebiveisSuperBuscaParameter.Descricao.isNotEmpty() && recebiveisSuperBuscaParameter.Descricao.Substring(0, 1).Equals(Util.Globalization.Strings.Asterisco))
+            if (recebiveisSuperBuscaParameter.Descricao.isNotEmpty() && recebiveisSuperBuscaParameter.Descricao.Substring(0, 1).Equals("*"))
             {
-                List<String> splitText = recebiveisSuperBuscaParameter.Descricao.ToUpper().Substring(1).Split(Util.Globalization.Strings.AsteriscoChar).ToList();
+                List<String> splitText = recebiveisSuperBuscaParameter.Descricao.ToUpper().Substring(1).Split('*').ToList();
                 db.where += " AND " + SqlFilter.likeAll(() => db.tbl.Descricao, splitText);
             }
             else if (recebiveisSuperBuscaParameter.Descricao.isNotEmpty())

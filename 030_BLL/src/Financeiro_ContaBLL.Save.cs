@@ -203,6 +203,11 @@ namespace BLL
                 fcTroco.Parcelamento_Carne = 0;
                 fcTroco.Parcelamento_Carteira = 0;
                 fcTroco.Pix = 0;
+                // The clone also carries the voucher card and bank account totals: zeroed too, so
+                // the change entry does not count the receipt's card or deposit a second time.
+                fcTroco.CartaoVoucher = 0;
+                fcTroco.ContaBancaria = 0;
+                fcTroco.Troco = 0;
                 fcTroco.Outros = troco * -1;
 
                 fcTroco.Descricao = "Gerado do recebimento de recebíveis";

@@ -329,7 +329,7 @@ namespace BLL
                 
                 // The GNRE JSON is stored only when a GNRE number is present. Otherwise any
                 // earlier data is overwritten with an empty string.
-                obj.DadosGnre = (obj.Gnre?.NumeroGnre.isNotEmpty()).orFalse() ? obj.Gnre.toJson() : string.Empty;
+                obj.DadosGnre = (obj.Gnre?.NumeroGnre.isNotEmpty() ?? false) ? obj.Gnre.toJson() : string.Empty;
 
                 if (valNotExists(obj))
                     db.insert(obj);
@@ -399,7 +399,7 @@ namespace BLL
             // The concurrency and permission checks run before the transaction opens, so a refusal
             // leaves nothing to roll back.
             checkAlteracao(conta);
-            PermissionValidatorBLL.valPermissao(Entity.Tela.Conta_Pagar, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Adicionar);
+            PermissionValidatorBLL.valPermissao(Entity.Tela.Conta_Pagar, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Adicionar);
 
             try
             {
@@ -407,7 +407,7 @@ namespace BLL
                 saveContaPagar(conta);
                 // The log is written inside the transaction, so it is rolled back together with
                 // the entry.
-                LogBLL.save(Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Adicionar,
+                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Adicionar,
                     Tela.Conta_Pagar.logGravou($"{conta.Ide} - Valor: {conta.Valor.toStringFormat(2)} - Venc: {conta.Vencimento.toStringFormat()}"), Tela.Caixa);
                 DbHelper.instance.Commit();
             }
@@ -478,7 +478,7 @@ namespace BLL
                 // The log is written in the same transaction, so a failed save leaves no log
                 // record.
                 var savedConta = saveLancamento(conta, "");
-                LogBLL.save(Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Adicionar,
+                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Adicionar,
                  Tela.Recebiveis_Lanc.logGravou($"Ide: {conta.Ide}"), Tela.Recebiveis_Lanc, conta.Ide);
                 DbHelper.instance.Commit();
                 return savedConta;

@@ -354,7 +354,7 @@ namespace BLL
         /// carteira's sequence, which moves on, and the receivable is written) when salvar; else
         /// only reads the next number.
         /// </summary>
-        public static void gerarNossoNumeroBoletos(Movimento movimento, bool salvar)
+        public static void gerarNossoNumeroBoletos(Movimento movimento, bool salvar = true)
         {
             foreach (var boleto in Financeiro_ContaBLL.listBoletasByMovimento(movimento.Ide).Where(i => i.Nosso_Numero.isEmpty() && i.Conta_Corrente_Carteira__Ide.isNotEmpty()))
             {
