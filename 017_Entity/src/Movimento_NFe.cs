@@ -192,26 +192,30 @@ namespace Entity
             AUTORIZACAO_DFE = DATA_AUTORIZACAO,
             [Description("Data de autorização")]
             AUTORIZADA = DATA_AUTORIZACAO,
-            [Description("Data de autorização")]
-            EMISSAO_SEFAZ = DATA_AUTORIZACAO,
+            // The SEFAZ issue date is the document's emission date (MovimentoBLL's NF-e report
+            // filters NFeDR.Data_Emissao under this name).
+            [Description("Data de emissão")]
+            EMISSAO_SEFAZ = DataEmissao,
             [Description("Data de emissão")]
             EMISSAO = DataEmissao,
             [Description("Data de emissão")]
             emissao = DataEmissao,
             [Description("Data de emissão")]
             EMISSAO_DFE = DataEmissao,
-            [Description("Data de emissão")]
-            EMISSAO_NF = DataEmissao,
-            [Description("Data de emissão")]
-            RELATORIO = DataEmissao,
+            // The reports filter the movement's own date (Movimento.Data) under these names.
+            [Description("Data da venda")]
+            EMISSAO_NF = DATA_VENDA,
+            [Description("Data da venda")]
+            RELATORIO = DATA_VENDA,
             [Description("Data da venda")]
             EMISSAO_MOVIMENTO = DATA_VENDA,
             [Description("Data da venda")]
             LANCTO = DATA_VENDA,
             [Description("Data da venda")]
             Lancamento = DATA_VENDA,
-            [Description("Data da venda")]
-            SISTEMA = DATA_VENDA,
+            // The report under this name filters the document's emission date (NFeDR.Data_Emissao).
+            [Description("Data de emissão")]
+            SISTEMA = DataEmissao,
             [Description("Data da venda")]
             DATA_VENDA = 1,
             [Description("Data de autorização")]

@@ -157,6 +157,6 @@ namespace BLL
         /// The filter runs on a thread-pool thread. The flag is inverted because the inner call
         /// takes "show receipts".
         /// </summary>
-        public static Task<List<Movimento>> listPedidosEmEsperaAsync(bool hideRecebimentos, bool autoConfirmIntegracoes, Movimento_Delivery_Status.FILTRO_QUERY status = Movimento_Delivery_Status.FILTRO_QUERY.PedidosEmAberto) => Task.Run(() => listPedidosEmEspera(status, !hideRecebimentos, autoConfirmIntegracoes));
+        public static Task<List<Movimento>> listPedidosEmEsperaAsync(bool hideRecebimentos, bool autoConfirmIntegracoes, Movimento_Delivery_Status.FILTRO_QUERY status = Movimento_Delivery_Status.FILTRO_QUERY.PedidosEmAberto) => Task.Run(() => listPedidosEmEspera(!hideRecebimentos, autoConfirmIntegracoes, status));
     }
 }

@@ -172,7 +172,7 @@ namespace BLL
                     else
                     {
                         calcFreteItens(selObject, false, false);//Caso contrario, recalcula-se frete
-                        save(selObject, true, false, validaValor, autosave: true);
+                        save(selObject, true, false, habilitaValidacaoMovimento: validaValor);
                     }
                 }
                 if (tipo.Equals(Movimento_Produto.TIPO.CANCELAMENTO_ITEM) && tela != null) LogBLL.save(TipoPermissionEnumerator.UPDATE, tela.logPermitiu("Cancelou Item " + selMov_Prod.Ide + " - Filial" + Login.get.Filial.Codigo + " Ide " + selObject.Ide.ToString())
@@ -244,7 +244,7 @@ namespace BLL
                 movimento.calcTotais();
                 // An order with no entry or exit items is not saved.
                 if (salvarMovAutomaticamente && movimento.ProdutosOnlyEntradaSaida.Any()) 
-                    saveTransaction(movimento, true, autosave: false, verificarEstoque: verificarEstoque, LIBERAR_OPERACAO_TIPO: Movimento.LIBERAR_MOVIMENTO.NAO);
+                    saveTransaction(movimento, true, validarEstoque: verificarEstoque, liberarMovimento: Movimento.LIBERAR_MOVIMENTO.NAO);
             }
             catch
             {
@@ -278,7 +278,7 @@ namespace BLL
 
             // This iterates over Produtos, not ProdutosOnlyEntradaSaida, so every item is
             // recalculated under the new operation.
-            movimento.Produtos.ForEach(i => { new Movimento_ProdutoBLL().calcularTotais(movimento, i, useDescontoAteCalculoDoPercVlrComissao: true); });
+            movimento.Produtos.ForEach(i => { new Movimento_ProdutoBLL().calcularTotais(movimento, i); });
             movimento.calcTotais();
         }
         #endregion

@@ -24,9 +24,8 @@ namespace BLL
         /// </summary>
         public static void updateEfetivar(Entity.Movimento obj)
         {
-            DAL.MovimentoDAL db = new DAL.MovimentoDAL()
-            {
-                field = $@"
+            var db = new DAL.MovimentoDAL();
+            db.field = $@"
                          {SqlFilter.equalOnlyField(() => db.tbl.Data_Alteracao)},
                          {SqlFilter.equalOnlyField(() => db.tbl.Efetivado)},
                          {SqlFilter.equalOnlyField(() => db.tbl.Efetivado_Data)},
@@ -46,9 +45,8 @@ namespace BLL
                          {SqlFilter.equalOnlyField(() => db.tbl.Efetivado_Por__Ide)},
                          {SqlFilter.equalOnlyField(() => db.tbl.Efetivado_Estoque_Por__Ide)},
                          {SqlFilter.equalOnlyField(() => db.tbl.Efetivado_Financeiro_Por__Ide)}
-                         ",
-                where = $@"{SqlFilter.equalOnlyField(() => db.tbl.Ide)}"
-            };
+                         ";
+            db.where = $@"{SqlFilter.equalOnlyField(() => db.tbl.Ide)}";
 
             // Every column in the field list and the Ide in the where clause need a parameter with
             // the same name; a column without one makes the statement fail.
@@ -88,9 +86,8 @@ namespace BLL
         /// </summary>
         public static void updateDesefetivar(Entity.Movimento obj)
         {
-            DAL.MovimentoDAL db = new DAL.MovimentoDAL()
-            {
-                field = $@"
+            var db = new DAL.MovimentoDAL();
+            db.field = $@"
                          {SqlFilter.equalOnlyField(() => db.tbl.Data_Alteracao)},
                          {SqlFilter.equalOnlyField(() => db.tbl.Desefetivado)},
                          {SqlFilter.equalOnlyField(() => db.tbl.Desefetivado_Data)},
@@ -102,9 +99,8 @@ namespace BLL
                          {SqlFilter.equalOnlyField(() => db.tbl.Desefetivado_Machine_Mac)},
                          {SqlFilter.equalOnlyField(() => db.tbl.MotivoCancelamento__Ide)},
                          {SqlFilter.equalOnlyField(() => db.tbl.MotivoCancelamento__Codigo)}
-                         ",
-                where = $@"{SqlFilter.equalOnlyField(() => db.tbl.Ide)}"
-            };
+                         ";
+            db.where = $@"{SqlFilter.equalOnlyField(() => db.tbl.Ide)}";
 
             List<SqlParameter> param = new List<SqlParameter>();
             {
@@ -169,16 +165,14 @@ namespace BLL
         /// </summary>
         public static void updateDadosImpressao(Entity.Movimento obj)
         {
-            DAL.MovimentoDAL db = new DAL.MovimentoDAL()
-            {
-                field = $@"
+            var db = new DAL.MovimentoDAL();
+            db.field = $@"
                          {SqlFilter.equalOnlyField(() => db.tbl.TicketImpressoData)},
                          {SqlFilter.equalOnlyField(() => db.tbl.TicketImpressoPor__Ide)},
                          {SqlFilter.equalOnlyField(() => db.tbl.Data_Alteracao)},
-                         {SqlFilter.equalOnlyField(() => db.tbl.TicketImpresso)}",
-                where = $@"{SqlFilter.equalOnlyField(() => db.tbl.Ide)} AND
-                          {SqlFilter.notEqualOnlyField(() => db.tbl.Status)}"
-            };
+                         {SqlFilter.equalOnlyField(() => db.tbl.TicketImpresso)}";
+            db.where = $@"{SqlFilter.equalOnlyField(() => db.tbl.Ide)} AND
+                          {SqlFilter.notEqualOnlyField(() => db.tbl.Status)}";
 
             List<SqlParameter> param = new List<SqlParameter>();
             {
@@ -202,14 +196,12 @@ namespace BLL
         /// </summary>
         public static void updateDadosImpressaoDav(Entity.Movimento obj)
         {
-            DAL.MovimentoDAL db = new DAL.MovimentoDAL()
-            {
-                field = $@"
+            var db = new DAL.MovimentoDAL();
+            db.field = $@"
                          {SqlFilter.equalOnlyField(() => db.tbl.DavImpressoData)},
-                         {SqlFilter.equalOnlyField(() => db.tbl.Data_Alteracao)}",
-                where = $@"{SqlFilter.equalOnlyField(() => db.tbl.Ide)} AND
-                          {SqlFilter.notEqualOnlyField(() => db.tbl.Status)}"
-            };
+                         {SqlFilter.equalOnlyField(() => db.tbl.Data_Alteracao)}";
+            db.where = $@"{SqlFilter.equalOnlyField(() => db.tbl.Ide)} AND
+                          {SqlFilter.notEqualOnlyField(() => db.tbl.Status)}";
 
             List<SqlParameter> param = new List<SqlParameter>();
             {

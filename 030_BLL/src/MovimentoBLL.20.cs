@@ -132,9 +132,10 @@ namespace BLL
                 if (qtdeFaltou   && produtoPedido.isQtdeFaltou()) lstMovimentoProdutoConferenciaRetorno.Add(produtoPedido);
             }
 
-            // Entry products whose Produto.Qtde is zero or less are the ones treated as not
-            // present in the order; ToList() fixes the set before Qtde is changed inside the loop.
-            foreach (var produtoEntrada in movimentoEntrada.ProdutosAgrupadosConferenciaEntrada().Where(produto => produto.Produto.Qtde.isZeroOrLess()).ToList())
+            // Entry products not present in the order (no ordered line of the same product);
+            // ToList() fixes the set before Qtde is changed inside the loop.
+            var produtosPedido = movimentoPedido.ProdutosAgrupadosConferenciaEntrada().Select(i => i.Produto.Ide).ToList();
+            foreach (var produtoEntrada in movimentoEntrada.ProdutosAgrupadosConferenciaEntrada().Where(produto => !produtosPedido.Contains(produto.Produto.Ide)).ToList())
             {
                 // Takes the Linha of the first uncancelled conference row for this product, so two
                 // invoices carrying the same product reuse one line number instead of a duplicate;

@@ -82,9 +82,9 @@ namespace BLL
             db.join = $@"{SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.OperacaoDR.TABLE_ALIAS, () => db.tbl.Operacao__Ide, () => db.tbl.OperacaoDR.Ide, db.tbl.TABLE_ALIAS)}
                          {SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.Cli_ForDR.TABLE_ALIAS, () => db.tbl.Cli_For__Ide, () => db.tbl.Cli_ForDR.Ide)}
                          {SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.VendedorDR.TABLE_ALIAS, () => db.tbl.Vendedor__Ide, () => db.tbl.VendedorDR.Ide)}
-                         {SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.NFeDR.TABLE_ALIAS, () => db.tbl.NFe_Identificador, () => db.tbl.NFeDR.Ide,tableAlias: "NFe")} 
-                         {SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.NFCeDR.TABLE_ALIAS, () => db.tbl.NFCe_Identificador, () => db.tbl.NFCeDR.Ide,tableAlias: "NFCe")}  
-                         {SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.CFeDR.TABLE_ALIAS, () => db.tbl.CFeIdentificador, () => db.tbl.CFeDR.Ide,tableAlias: "CFe")}";
+                         {SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.NFeDR.TABLE_ALIAS, () => db.tbl.NFe_Identificador, () => db.tbl.NFeDR.Ide, customJoinField: "NFe")} 
+                         {SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.NFCeDR.TABLE_ALIAS, () => db.tbl.NFCe_Identificador, () => db.tbl.NFCeDR.Ide, customJoinField: "NFCe")}  
+                         {SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.CFeDR.TABLE_ALIAS, () => db.tbl.CFeIdentificador, () => db.tbl.CFeDR.Ide, customJoinField: "CFe")}";
 
             if (parameter.Complemento.isNotEmpty())
             {

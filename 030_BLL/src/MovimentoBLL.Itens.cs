@@ -444,9 +444,10 @@ namespace BLL
         /// proportion to their totals; assumirInformado keeps the freight as typed, reducao
         /// lowers each item's discount instead.
         /// </summary>
-        public static void calcFreteItens(Movimento movimento, bool assumirInformado = true, bool reducao = false, List<Movimento_Produto> itensNaoCalcFrete = null)
+        public static void calcFreteItens(Movimento movimento, bool assumirInformado = true, bool reducao = false, List<Guid> itensNaoCalcFrete = null)
         {
-            var itens = movimento.ProdutosOnlyEntradaSaida.Where(i => itensNaoCalcFrete == null || !itensNaoCalcFrete.Any(j => j.Ide.Equals(i.Ide))).ToList();
+            // itensNaoCalcFrete: the Ides of the items picked up in store, which bear no freight.
+            var itens = movimento.ProdutosOnlyEntradaSaida.Where(i => itensNaoCalcFrete == null || !itensNaoCalcFrete.Contains(i.Ide)).ToList();
             movimento.ProdutosOnlyEntradaSaida.ForEach(i => i.Valor_Frete = 0);
             decimal total = itens.Sum(i => i.Valor_Total);
             decimal frete = assumirInformado ? movimento.Valor_Frete : movimento.calcValorFreteCliente();

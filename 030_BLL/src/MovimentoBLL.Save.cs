@@ -176,10 +176,14 @@ namespace BLL
             db.updateField();
         }
 
-        /// <summary>Saves the header (totals recomputed) and one item only.</summary>
-        public static Movimento saveLight(Movimento movimento, Movimento_Produto item)
+        /// <summary>
+        /// Saves the header (totals recomputed) and one item only; validarValor first checks the
+        /// movement's values (isValid's total rule) as a full save does.
+        /// </summary>
+        public static Movimento saveLight(Movimento movimento, Movimento_Produto item, bool validarValor = false)
         {
             movimento.calcTotais();
+            if (validarValor) isValid(movimento, false, false, false, true);
             saveCabecalho(movimento, default(LIBERAR_MOVIMENTO), false, false, true);
             item.Movimento__Ide = movimento.Ide;
             Movimento_ProdutoBLL.save(item, false);

@@ -405,6 +405,9 @@ namespace BLL
             Codigo_Status = nfe.Codigo_Status
         };
 
+        /// <summary>The orders waiting in one status, receipts included (the Gourmet order panel).</summary>
+        public static List<Movimento> listPedidosEmEspera(Movimento_Delivery_Status.FILTRO_QUERY status) => listPedidosEmEspera(true, false, status);
+
         /// <summary>Orders waiting (not posted) for the order screens: deliveries and integrations by status.</summary>
         private static List<Movimento> listPedidosEmEspera(bool mostrarRecebimentos, bool autoConfirmIntegracoes, Movimento_Delivery_Status.FILTRO_QUERY status)
         {

@@ -36,14 +36,12 @@ namespace BLL
         /// </summary>
         public static bool valNotExists(NFe_WebService obj)
         {
-            NfeWebServiceDAL db = new NfeWebServiceDAL()
-            {
-                where = SqlFilter.equal(() => db.tbl.Ide) ?? "",
-                param = new List<SqlParameter>()
+            var db = new NfeWebServiceDAL();
+            db.where = SqlFilter.equal(() => db.tbl.Ide) ?? "";
+            db.param = new List<SqlParameter>()
                 {
                      SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), System.Data.SqlDbType.UniqueIdentifier, obj.Ide),
-                }
-            };
+                };
 
             return db.notExists();
         }
@@ -100,19 +98,17 @@ namespace BLL
         /// </summary>
         public static NFe_WebService get(string uf, int ambiente, NFe_WebService.Servico_ID servico)
         {
-            NfeWebServiceDAL db = new NfeWebServiceDAL()
-            {
-                where = SqlFilter.equal(() => db.tbl.UF) + @" AND
+            var db = new NfeWebServiceDAL();
+            db.where = SqlFilter.equal(() => db.tbl.UF) + @" AND
                           " + SqlFilter.equal(() => db.tbl.Ambiente) + @" AND
-                          " + SqlFilter.equal(() => db.tbl.Servico),
-                param = new List<SqlParameter>()
+                          " + SqlFilter.equal(() => db.tbl.Servico);
+            db.param = new List<SqlParameter>()
                 {
                     SqlDbParameter.create(SqlFilter.get(() => db.tbl.UF), System.Data.SqlDbType.VarChar, uf),
                     SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ambiente), System.Data.SqlDbType.Int, ambiente),
                     SqlDbParameter.create(SqlFilter.get(() => db.tbl.Servico), System.Data.SqlDbType.VarChar, servico.ToString()),
-                },
-                orderby = SqlOrderBy.descending(() => db.tbl.Versao) ?? ""
-            };
+                };
+            db.orderby = SqlOrderBy.descending(() => db.tbl.Versao) ?? "";
 
             // The service is compared by its enum name as text, so renaming an enum member stops
             // matching stored rows.
@@ -124,21 +120,19 @@ namespace BLL
         /// </summary>
         public static NFe_WebService get(string uf, int codCidade, int ambiente, NFe_WebService.Servico_ID servico)
         {
-            NfeWebServiceDAL db = new NfeWebServiceDAL()
-            {
-                where = SqlFilter.equal(() => db.tbl.UF) + @" AND
+            var db = new NfeWebServiceDAL();
+            db.where = SqlFilter.equal(() => db.tbl.UF) + @" AND
                           " + SqlFilter.equal(() => db.tbl.CodCidade) + @" AND
                           " + SqlFilter.equal(() => db.tbl.Ambiente) + @" AND
-                          " + SqlFilter.equal(() => db.tbl.Servico),
-                param = new List<SqlParameter>()
+                          " + SqlFilter.equal(() => db.tbl.Servico);
+            db.param = new List<SqlParameter>()
                 {
                     SqlDbParameter.create(SqlFilter.get(() => db.tbl.UF), System.Data.SqlDbType.VarChar, uf),
                     SqlDbParameter.create(SqlFilter.get(() => db.tbl.CodCidade), System.Data.SqlDbType.Int, codCidade),
                     SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ambiente), System.Data.SqlDbType.Int, ambiente),
                     SqlDbParameter.create(SqlFilter.get(() => db.tbl.Servico), System.Data.SqlDbType.VarChar, servico.ToString()),
-                },
-                orderby = SqlOrderBy.descending(() => db.tbl.Versao) ?? ""
-            };
+                };
+            db.orderby = SqlOrderBy.descending(() => db.tbl.Versao) ?? "";
 
             return db.getOrderBy();
         }
@@ -148,15 +142,13 @@ namespace BLL
         /// </summary>
         public static List<NFe_WebService> listAllBridge(DateRangeVr dateRange)
         {
-            NfeWebServiceDAL db = new NfeWebServiceDAL()
-            {
-                where = "(" + SqlFilter.between(() => db.tbl.Data_Alteracao, null, "IN", "FN") + ")",
-                param = new List<SqlParameter>()
+            var db = new NfeWebServiceDAL();
+            db.where = "(" + SqlFilter.between(() => db.tbl.Data_Alteracao, null, "IN", "FN") + ")";
+            db.param = new List<SqlParameter>()
                 {
                     SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data_Alteracao, "IN"), System.Data.SqlDbType.DateTime, dateRange.StartDate),
                     SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data_Alteracao, "FN"), System.Data.SqlDbType.DateTime, dateRange.EndDate),
-                }
-            };
+                };
 
             return db.list();
         }
@@ -175,10 +167,8 @@ namespace BLL
             // Returns early on an empty list so no IN filter with no values is built.
             if (listIdesNFeWebService.isEmpty()) return new List<NFe_WebService>();
 
-            NfeWebServiceDAL db = new NfeWebServiceDAL()
-            {
-                where = SqlFilter.inForGuid(() => db.tbl.Ide, listIdesNFeWebService) ?? ""
-            };
+            var db = new NfeWebServiceDAL();
+            db.where = SqlFilter.inForGuid(() => db.tbl.Ide, listIdesNFeWebService) ?? "";
 
             return db.list();
         }
