@@ -56,7 +56,7 @@ namespace BLL
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo), System.Data.SqlDbType.VarChar, TIPO_MOVIMENTO.NOTA_FISCAL_CONSUMIDOR.toStringDescription()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFCeDR.Modelo), System.Data.SqlDbType.Int, MODELO.NFC_e_65.toInt()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFCeDR.Numero_Nota), System.Data.SqlDbType.Int, 0),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFCeDR.Tipo_Emissao), System.Data.SqlDbType.Int, TIPO_EMISSAO.CONTINGENCIA.toInt()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFCeDR.Tipo_Emissao), System.Data.SqlDbType.Int, Movimento_NFe.TIPO_EMISSAO.ContingenciaOffLine.toInt()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFCeDR.Inutilizada), System.Data.SqlDbType.Bit, false)
             };
 

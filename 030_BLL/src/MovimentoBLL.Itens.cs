@@ -94,7 +94,10 @@ namespace BLL
 
             var mp = new Movimento_Produto
             {
-                Ide = movimento_produto_ide.isNotEmpty() ? movimento_produto_ide : Guid.NewGuid(),
+                // Always a new line: movimento_produto_ide names the line the item comes from (a
+                // loaned line being settled, kept by its MovimentoEmprestimoAcerto), and reusing
+                // it as this line's Ide would collide with that line's row.
+                Ide = Guid.NewGuid(),
                 Tipo = tipo.toStringDescription(),
                 Movimento__Ide = movimento.Ide,
                 Produto = produto,
@@ -139,8 +142,13 @@ namespace BLL
         /// sale by the table; salvarProdutoFornecedor links the product to the supplier.
         /// </summary>
         public static Movimento_Produto addIncomingItem(Movimento movimento, Produto produto, Funcionario vendedor, Entrada_Config config, decimal qtde, decimal valor,
-            decimal descValor, string complemento, TabelaPreco tabela, bool salvarProdutoFornecedor = true)
+            decimal descValor, string complemento, TabelaPreco tabela, bool salvarProdutoFornecedor = true, bool alterar_lote = true, bool addMedicao = false,
+            Guid Movimento_ProdutoImposto_ide = default(Guid), Entity.Models.View.FuncionarioViewModels.FuncionarioForComissaoViewModel movimentoAcertoEmprestimoVendedor = null,
+            Guid movimento_produto_ide = default(Guid), bool Grupo = false)
         {
+            // The loan settlement's form: its second seller (movimentoAcertoEmprestimoVendedor)
+            // goes on the line; the loaned line (movimento_produto_ide) stays linked through the
+            // settlement, and lots, measurement and tax line are not touched by an entry line.
             if (produto == null || produto.Ide.isEmpty()) throw new ExceptionFP("Produto não encontrado.");
             Movimento_ProdutoBLL.carregaObjsProdutos(produto);
             var mp = new Movimento_Produto
@@ -157,6 +165,7 @@ namespace BLL
                 Complemento = complemento ?? string.Empty,
                 Data_Lancamento = DateTime.Now
             };
+            if (movimentoAcertoEmprestimoVendedor != null) mp.Vendedor2 = movimentoAcertoEmprestimoVendedor;
             var linha = addItem(movimento, mp, Saida_Config.TIPO_LANCA_ITEM.INCLUIR_NOVO.toStringDescription(), addItemNaoPermitido: true);
             if (salvarProdutoFornecedor && movimento.Cli_For.Ide.isNotEmpty())
                 Produto_FornecedoresBLL.setFornecedorByEntrada(linha, movimento.Cli_For);

@@ -86,7 +86,11 @@ namespace BLL
         {
             MovimentoEmprestimoAcertoDAL db = new MovimentoEmprestimoAcertoDAL();
             db.select = $@"{db.tbl.allFields()},
-                           {db.tbl.MovimentoProdutoDR.selectJoinProdutoAndGrade()},
+                           {db.tbl.MovimentoProdutoDR.allFields()},
+                           {db.tbl.MovimentoProdutoDR.ProdutoDR.allFields()},
+                           {db.tbl.MovimentoProdutoDR.ProdutoGradeDR.allFields()},
+                           {db.tbl.MovimentoProdutoDR.ProdutoGradeDR.CorDR.allFields()},
+                           {db.tbl.MovimentoProdutoDR.ProdutoGradeDR.TamanhoDR.allFields()},
                            {db.tbl.MovimentoDR.allFields()}";
             // These are all inner joins, so a settlement whose product, grade, color or size row
             // is missing is left out of the list.
@@ -105,7 +109,29 @@ namespace BLL
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.remove.toInt())
             };
 
-            List<MovimentoEmprestimoAcerto> lst = db.listJoin();
+            // Each settlement with its loaned line, that line's product, grade, colour and size,
+            // and its movement, as the joins above read them.
+            var mp = db.tbl.MovimentoProdutoDR;
+            List<MovimentoEmprestimoAcerto> lst = db.listJoin(dr =>
+            {
+                db.tbl.buildIndex(dr);
+                mp.buildIndex(dr);
+                mp.ProdutoDR.buildIndex(dr);
+                mp.ProdutoGradeDR.buildIndex(dr);
+                mp.ProdutoGradeDR.CorDR.buildIndex(dr);
+                mp.ProdutoGradeDR.TamanhoDR.buildIndex(dr);
+                db.tbl.MovimentoDR.buildIndex(dr);
+            }, dr =>
+            {
+                var acerto = db.tbl.fill(dr);
+                acerto.MovimentoProduto = mp.fill(dr);
+                acerto.MovimentoProduto.Produto = mp.ProdutoDR.fill(dr);
+                acerto.MovimentoProduto.Produto.SelectedGrade = mp.ProdutoGradeDR.fill(dr);
+                acerto.MovimentoProduto.Produto.SelectedGrade.Cor = mp.ProdutoGradeDR.CorDR.fill(dr);
+                acerto.MovimentoProduto.Produto.SelectedGrade.Tamanho = mp.ProdutoGradeDR.TamanhoDR.fill(dr);
+                acerto.Movimento = db.tbl.MovimentoDR.fill(dr);
+                return acerto;
+            });
             // Product details are filled in after the query for each returned row.
             lst.ForEach(i => ProdutoBLL.fillForMovimento(i.MovimentoProduto.Produto));
             return lst;

@@ -25,6 +25,7 @@ using BLL.Configs;
 using Entity.Models.View.MedicaoViewModels;
 using ConfiguracaoEnumerators = Entity.Enumerators.ConfiguracaoEnumerators;
 using MedicaoEnumerators = Entity.Enumerators.MedicaoEnumerators;
+using EmprestimoEnumerators = Entity.Enumerators.EmprestimoEnumerators;
 using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace BLL
@@ -547,10 +548,10 @@ namespace BLL
                         " + SqlJoin.join<int>(SqlJoin.TIPO_JOIN.JOIN, db.tbl.MovimentoEmprestimoAcertoDR.TABLE_ALIAS, () => db.tbl.Ide, () => db.tbl.MovimentoEmprestimoAcertoDR.MovimentoEmprestimo__Ide, db.tbl.TABLE_ALIAS) + @"
                         " + SqlJoin.join(SqlJoin.TIPO_JOIN.JOIN, db.tbl.UsuarioAcertoDR.TABLE_ALIAS, () => db.tbl.UsuarioAcerto__Ide, () => db.tbl.UsuarioAcertoDR.Ide, "") + @"
                         " + SqlJoin.join<int>(SqlJoin.TIPO_JOIN.JOIN, db.tbl.MovimentoDevolucaoDR.TABLE_ALIAS, () => db.tbl.MovimentoDevolvido__Ide, () => db.tbl.MovimentoDevolucaoDR.Ide, "", null, "Devolucao") + @"
-                        " + SqlJoin.join<string>(SqlJoin.TIPO_JOIN.JOIN, db.tbl.MovimentoDevolucaoDR.OperacaoDR.TABLE_ALIAS, () => db.tbl.MovimentoDevolucaoDR.Operacao__Codigo, () => db.tbl.MovimentoDevolucaoDR.OperacaoDR.Codigo, "", "Devolucao", "Devolucao") + @"
+                        " + SqlJoin.join<int>(SqlJoin.TIPO_JOIN.JOIN, db.tbl.MovimentoDevolucaoDR.OperacaoDR.TABLE_ALIAS, () => db.tbl.MovimentoDevolucaoDR.Operacao__Codigo, () => db.tbl.MovimentoDevolucaoDR.OperacaoDR.Codigo, "", "Devolucao", "Devolucao") + @"
                         " + SqlJoin.join<int>(SqlJoin.TIPO_JOIN.JOIN, db.tbl.MovimentoDevolucaoDR.Cli_ForDR.TABLE_ALIAS, () => db.tbl.MovimentoDevolucaoDR.Cli_For__Ide, () => db.tbl.MovimentoDevolucaoDR.Cli_ForDR.Ide, "", "Devolucao", "Devolucao") + @"
                         " + SqlJoin.join<int>(SqlJoin.TIPO_JOIN.JOIN, db.tbl.MovimentoVendaDR.TABLE_ALIAS, () => db.tbl.MovimentoVenda__Ide, () => db.tbl.MovimentoVendaDR.Ide, "", null, "Venda") + @"
-                        " + SqlJoin.join<string>(SqlJoin.TIPO_JOIN.JOIN, db.tbl.MovimentoVendaDR.OperacaoDR.TABLE_ALIAS, () => db.tbl.MovimentoVendaDR.Operacao__Codigo, () => db.tbl.MovimentoVendaDR.OperacaoDR.Codigo, "", "Venda", "Venda") + @"
+                        " + SqlJoin.join<int>(SqlJoin.TIPO_JOIN.JOIN, db.tbl.MovimentoVendaDR.OperacaoDR.TABLE_ALIAS, () => db.tbl.MovimentoVendaDR.Operacao__Codigo, () => db.tbl.MovimentoVendaDR.OperacaoDR.Codigo, "", "Venda", "Venda") + @"
                         " + SqlJoin.join<int>(SqlJoin.TIPO_JOIN.JOIN, db.tbl.MovimentoVendaDR.Cli_ForDR.TABLE_ALIAS, () => db.tbl.MovimentoVendaDR.Cli_For__Ide, () => db.tbl.MovimentoVendaDR.Cli_ForDR.Ide, "", "Venda", "Venda") + @"
                         " + SqlJoin.join<int>(SqlJoin.TIPO_JOIN.JOIN, db.tbl.PessoaMedicaoDR.TABLE_ALIAS, () => db.tbl.PessoaMedicao__Ide, () => db.tbl.PessoaMedicaoDR.Ide, "", null, "Medicao") + @"
                         ";
@@ -1032,8 +1033,7 @@ namespace BLL
 
         public static ObservableCollection<MedicaoItem> listMedicaoItemMedicaoJaGravada(List<MedicaoItem> itensBrutoMedicaoItem, DateRangeVr selDateRange)
         {
-            ObservableCollection<MedicaoItem> itensMedicaoItemJaAjustadosParaGrid = new ObservableCollection<MedicaoItem>();
-            itensMedicaoItemJaAjustadosParaGrid.AddRange(itensBrutoMedicaoItem.OrderBy(i => i.MovimentoSequencia).ThenBy(i => i.MovimentoProdutoItem).ThenBy(i => i.MovimentoEmprestimoAcertoDataAlteracao).ToList());
+            ObservableCollection<MedicaoItem> itensMedicaoItemJaAjustadosParaGrid = new ObservableCollection<MedicaoItem>(itensBrutoMedicaoItem.OrderBy(i => i.MovimentoSequencia).ThenBy(i => i.MovimentoProdutoItem).ThenBy(i => i.MovimentoEmprestimoAcertoDataAlteracao).ToList());
 
             return itensMedicaoItemJaAjustadosParaGrid;
         }

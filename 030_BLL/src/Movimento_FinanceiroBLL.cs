@@ -184,7 +184,7 @@ namespace BLL
         public static void delTroco(Guid movimentoIde, UnitOfWork unitOfWork)
         {
             char tipo = 'R';
-            db.Delete("Movimento_Financeiro", string.Format("Movimento__Ide = '{0}' AND Tipo = '{1}'", movimentoIde, tipo), unitOfWork.Context);
+            db.Delete("Movimento_Financeiro", string.Format("Movimento__Ide = '{0}' AND Tipo = '{1}'", movimentoIde, tipo));
             db.Commit();
         }
 
@@ -639,10 +639,25 @@ namespace BLL
             if (financeiroAdicionar.Any(i => i.Forma_Pagamento.isChequeOrParcelado()))
             {
                 decimal valorParcelamento = movimento.Recebido_Parcelamento + movimento.Recebido_Cheques + (formaPagamento.isChequeOrParcelado() ? formaPagamento.getValorTotalParcelasSemEntrada(formaPagamentoParcela.Parcela) : 0);
-                bool clienteEmAtraso = (saidaConfig is null ? Login.get.isPdv() ? (Saida_Config)Login.get.PDV : Login.get.Gourmet : (Saida_Config)saidaConfig).ClienteAtraso;
-                Guid ClientePadrao = (saidaConfig is null ? Login.get.isPdv() ? (Saida_Config)Login.get.PDV : Login.get.Gourmet : (Saida_Config)saidaConfig).ClientePadrao;
-                bool VerificarLimiteCredito = (saidaConfig is null ? Login.get.isPdv() ? (Saida_Config)Login.get.PDV : Login.get.Gourmet : (Saida_Config)saidaConfig).VerificarLimiteCredito;
-                bool NaoVenderSemLimite = (saidaConfig is null ? Login.get.isPdv() ? (Saida_Config)Login.get.PDV : Login.get.Gourmet : (Saida_Config)saidaConfig).NaoVenderSemLimite;
+                // The sale screen's own configuration when given; else the PDV's, else the
+                // Gourmet's (Gourmet_Config is not a Saida_Config, so its fields are read directly).
+                bool clienteEmAtraso, VerificarLimiteCredito, NaoVenderSemLimite;
+                Guid ClientePadrao;
+                if (saidaConfig != null || Login.get.isPdv())
+                {
+                    Saida_Config config = saidaConfig ?? Login.get.PDV;
+                    clienteEmAtraso = config.ClienteAtraso;
+                    ClientePadrao = config.ClientePadrao;
+                    VerificarLimiteCredito = config.VerificarLimiteCredito;
+                    NaoVenderSemLimite = config.NaoVenderSemLimite;
+                }
+                else
+                {
+                    clienteEmAtraso = Login.get.Gourmet.ClienteAtraso;
+                    ClientePadrao = Login.get.Gourmet.ClientePadrao;
+                    VerificarLimiteCredito = Login.get.Gourmet.VerificarLimiteCredito;
+                    NaoVenderSemLimite = Login.get.Gourmet.NaoVenderSemLimite;
+                }
 
                 if (movimento.Liberou_Saida == false && clienteEmAtraso && Cli_ForBLL.checkEmAtrasoByBridge(movimento.Cli_For, (ClientePadrao)))
                 {

@@ -38,6 +38,9 @@ namespace BLL
     /// </summary>
     public class Movimento_MesaBLL
     {
+        /// <summary>The kind of movement a table or tab order is: a sale (S).</summary>
+        private const Entity.Movimento.TIPO_MOVIMENTO TIPO_MOVIMENTO_PEDIDO = Entity.Movimento.TIPO_MOVIMENTO.SAIDA;
+
         /// <summary>
         /// Shared repository used only by the Entity Framework style members (get with UnitOfWork,
         /// listByBridge, list, the old_* methods). The ADO.NET members build their own
@@ -1327,7 +1330,7 @@ namespace BLL
             {
                 string tipoMesa = "mesa";
 
-                if (o.Mesa.Tipo.Equals(Mesa.MESA_OU_COMANDA.Comanda.toInt()))
+                if (o.Mesa.Tipo.Equals(Entity.Mesa.TIPO_MESA.Comanda.toInt()))
                     tipoMesa = "comanda";
 
                 string      log     = conferencia ? $"Colocou a {tipoMesa} {o.Mesa.Numero} em conferência" : $"Cancelou a conferência da {tipoMesa} {o.Mesa.Numero}";

@@ -534,10 +534,10 @@ namespace BLL
 
                 // INNER joins mean an order missing its type, situation, or either employee yields
                 // no row at all.
-                db.join = SqlJoin.join<OS_Tipo>(SqlJoin.TIPO_JOIN.INNER, db.tbl.OS_TipoDR.TABLE_ALIAS, () => db.tbl.OS_Tipo__Ide, () => db.tbl.OS_TipoDR.Ide, db.tbl.TABLE_ALIAS) + @"
-                             " + SqlJoin.join<OS_Situacao>(SqlJoin.TIPO_JOIN.INNER, db.tbl.OS_SituacaoDR.TABLE_ALIAS, () => db.tbl.OS_Situacao__Ide, () => db.tbl.OS_SituacaoDR.Ide) + @"
-                             " + SqlJoin.join<Funcionario>(SqlJoin.TIPO_JOIN.INNER, db.tbl.Cadastro_FuncionarioDR.TABLE_ALIAS, () => db.tbl.Cadastro_Funcionario__Ide, () => db.tbl.Cadastro_FuncionarioDR.Ide, "", null, "FunCadOS") + @"
-                             " + SqlJoin.join<Funcionario>(SqlJoin.TIPO_JOIN.INNER, db.tbl.Alteracao_FuncionarioDR.TABLE_ALIAS, () => db.tbl.Alteracao_Funcionario__Ide, () => db.tbl.Alteracao_FuncionarioDR.Ide, "", null, "FunAltOS");
+                db.join = SqlJoin.join<int>(SqlJoin.TIPO_JOIN.INNER, db.tbl.OS_TipoDR.TABLE_ALIAS, () => db.tbl.OS_Tipo__Ide, () => db.tbl.OS_TipoDR.Ide, db.tbl.TABLE_ALIAS) + @"
+                             " + SqlJoin.join<int>(SqlJoin.TIPO_JOIN.INNER, db.tbl.OS_SituacaoDR.TABLE_ALIAS, () => db.tbl.OS_Situacao__Ide, () => db.tbl.OS_SituacaoDR.Ide) + @"
+                             " + SqlJoin.join<int>(SqlJoin.TIPO_JOIN.INNER, db.tbl.Cadastro_FuncionarioDR.TABLE_ALIAS, () => db.tbl.Cadastro_Funcionario__Ide, () => db.tbl.Cadastro_FuncionarioDR.Ide, "", null, "FunCadOS") + @"
+                             " + SqlJoin.join<int>(SqlJoin.TIPO_JOIN.INNER, db.tbl.Alteracao_FuncionarioDR.TABLE_ALIAS, () => db.tbl.Alteracao_Funcionario__Ide, () => db.tbl.Alteracao_FuncionarioDR.Ide, "", null, "FunAltOS");
 
                 db.where = $@"({SqlFilter.equal(() => db.tbl.Ide)})";
 

@@ -57,5 +57,15 @@ namespace Util.Collections
         /// </summary>
         public int totalDaysIntPositive(TipoArredondamento tipoArredondamento) =>
             ((decimal)Math.Abs((EndDate - StartDate).TotalDays)).getRound(0, tipoArredondamento).toInt();
+
+        /// <summary>
+        /// The order check, made only when an end date is given (not unset nor the default
+        /// date): an open-ended range always passes.
+        /// </summary>
+        public void isValidRangeIfEndDateIsvalid()
+        {
+            if (EndDate != DateTime.MinValue && !EndDate.isDefaultDate() && StartDate > EndDate)
+                throw new Exception(DateRangeConstant.START_UPPER_END_DATE);
+        }
     }
 }

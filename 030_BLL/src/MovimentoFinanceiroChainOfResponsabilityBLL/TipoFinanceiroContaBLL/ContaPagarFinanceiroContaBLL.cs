@@ -45,7 +45,7 @@ namespace BLL.MovimentoFinanceiroChainOfResponsabilityBLL.TipoFinanceiroContaBLL
                 if (movimentoFinanceiro.TokenBridge.isNotEmpty() && movimentoFinanceiro.TokenBridge.Equals(Bridge_ConfigBLL.getPrivateTokenBridgeGalnoViaForLogin()))
                     financeiroConta.TokenBridge = movimentoFinanceiro.TokenBridge;
                 // The current-account balance is not updated here.
-                Financeiro_ContaBLL.save(financeiroConta, isAtualizarSaldoContaCorrente: false);
+                Financeiro_ContaBLL.save(financeiroConta);
             }
             else
                 base.handler(movimentoFinanceiro, financeiroConta, financeiroCaixa, movimento, idesFinanceiroContaParaBaixar, possuiRenegociavel);

@@ -63,7 +63,7 @@ namespace BLL.MovimentoFinanceiroChainOfResponsabilityBLL.TipoFinanceiroContaBLL
                 // The token is copied only when it matches this login's private bridge token.
                 if (movimentoFinanceiro.TokenBridge.isNotEmpty() && movimentoFinanceiro.TokenBridge.Equals(Bridge_ConfigBLL.getPrivateTokenBridgeGalnoViaForLogin()))
                     financeiroConta.TokenBridge = movimentoFinanceiro.TokenBridge;
-                Financeiro_ContaBLL.save(financeiroConta, isAtualizarSaldoContaCorrente: false);
+                Financeiro_ContaBLL.save(financeiroConta);
             }
             else
                 base.handler(movimentoFinanceiro, financeiroConta, financeiroCaixa, movimento, idesFinanceiroContaParaBaixar, possuiRenegociavel);

@@ -39,7 +39,7 @@ namespace BLL.MovimentoFinanceiroChainOfResponsabilityBLL.TipoFinanceiroContaBLL
                     financeiroConta.Descricao = (financeiroConta.Pagar_Receber.Equals(PAGAR_RECEBER.Receber.toStringDescription()) ? "Recebimento" : "Pagamento") + " em Dinheiro - "
                         + (financeiroConta.Pagar_Receber.Equals(PAGAR_RECEBER.Receber.toStringDescription()) ? "Saída" : "Entrada") + " " + movimento.getSeqOrIde
                         + (movimentoFinanceiro.Descricao.isNotEmpty() ? ". " + movimentoFinanceiro.Descricao : string.Empty);
-                Financeiro_ContaBLL.save(financeiroConta, isAtualizarSaldoContaCorrente: false);
+                Financeiro_ContaBLL.save(financeiroConta);
             }
             else
                 base.handler(movimentoFinanceiro, financeiroConta, financeiroCaixa, movimento, idesFinanceiroContaParaBaixar, possuiRenegociavel);

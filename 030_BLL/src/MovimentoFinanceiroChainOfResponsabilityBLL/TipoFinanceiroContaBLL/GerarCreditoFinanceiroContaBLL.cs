@@ -19,7 +19,7 @@ namespace BLL.MovimentoFinanceiroChainOfResponsabilityBLL.TipoFinanceiroContaBLL
             {
                 financeiroConta = Financeiro_ContaBLL.gerarFinanceiroContaCreditoCliente(financeiroConta, movimentoFinanceiro, financeiroCaixa.Ide, movimento, financeiroCaixa, financeiroConta.Cliente);
 
-                Financeiro_ContaBLL.save(financeiroConta, isAtualizarSaldoContaCorrente: false);
+                Financeiro_ContaBLL.save(financeiroConta);
             }
             else
                 base.handler(movimentoFinanceiro, financeiroConta, financeiroCaixa, null, idesFinanceiroContaParaBaixar, possuiRenegociavel);

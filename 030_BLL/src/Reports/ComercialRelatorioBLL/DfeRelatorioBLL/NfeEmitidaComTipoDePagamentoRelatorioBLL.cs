@@ -47,8 +47,8 @@ namespace BLL.Reports.ComercialRelatorioBLL.DfeRelatorioBLL
             {
                db.where +=
                     $@" AND { SqlField.tableAndField(() => db.tbl.MovimentoDR.Ide)} IN ( 
-                    SELECT { SqlField.get(() => new Movimento_FinanceiroDR(db.tbl.MovimentoDR).Movimento__Ide, "MovimentoFinanceiroFilter")} 
-                    FROM {new Movimento_FinanceiroDR(db.tbl.MovimentoDR).customTable_Alias("MovimentoFinanceiroFilter")} 
+                    SELECT { SqlField.get(() => new Movimento_FinanceiroDR().Movimento__Ide, "MovimentoFinanceiroFilter")} 
+                    FROM {new Movimento_FinanceiroDR().customTable_Alias("MovimentoFinanceiroFilter")} 
                     WHERE { SqlFilter.inForString(() => db.tbl.MovimentoDR.Movimento_FinanceiroDR.Tipo ,parameter.TipoRecebimentoFiltro, "MovimentoFinanceiroFilter")})";
             }
 
