@@ -5,6 +5,7 @@ using BLL.ImpostoBLL;
 using DALCore.Databases;
 using Entity;
 using Entity.Configs;
+using Entity.Enumerators;
 using Entity.Models.Input.GalnoViaInputModels;
 using Util;
 using Util.Enumerators;
@@ -173,22 +174,103 @@ namespace BLL
         }
 
         /// <summary>
-        /// The sale screens' form: a sale line by the screen's launch rule (comportamento), with
-        /// its discount value; a delivery freight value passed in valorFrete is spread over the
-        /// movement's items.
+        /// The sale screens' form (sale, service order, return, delivery): a line of the product
+        /// by the screen's launch rule (comportamento) — grouped with an equal line when
+        /// agruparItens, else always a new one — with its discount (descValor), the unit value
+        /// typed (valorCampanha; the table's price when zero), or the final value (valorFinal);
+        /// its kind (modeloEnum), composition, complement, the operation's commission rule
+        /// (blnSomaTotalComissao), surcharge, dimensions, second seller and the branch whose
+        /// stock it moves (filialCodigoEstoque). permiteValorZero lets a zero-priced product in
+        /// (operations that are not sales); prodSemEstoque lets it in without stock. Editing
+        /// (ideMovimentoProdutoParaAtualizar) replaces that line, keeping its Ide and position.
+        /// With fixarFrete the fixed carrier (movimentoTransportadora) is copied onto the
+        /// movement and its freight spread again over the items.
         /// </summary>
         public static Movimento_Produto addItemForSaida(Movimento movimento, Produto produto, Funcionario vendedor, decimal qtde, TabelaPreco tabela, string comportamento,
-            decimal descValor = 0, bool prodSemEstoque = true, bool blnGerarFinanceiroAutomatico = false, bool validarValorZero = false, decimal valorCampanha = 0,
-            Movimento_Produto.TIPO tipo = Movimento_Produto.TIPO.SAIDA, decimal valorFrete = 0, string complemento = "")
+            decimal descValor = 0, bool prodSemEstoque = true, bool permiteValorZero = false, bool blnGerarFinanceiroAutomatico = false, decimal valorCampanha = 0,
+            Movimento_Produto.TIPO modeloEnum = Movimento_Produto.TIPO.SAIDA, ProdutoComposicao composicao = null, string strComplemento = "",
+            bool blnSomaTotalComissao = false, decimal valorFinal = 0, TipoBuscaProduto? tipoBuscaProduto = null, bool agruparItens = true,
+            bool addMedicao = false, bool validarTipoParaSomenteInformacaoPedido = false, bool lancarImpostoManual = false, bool fixarFrete = false,
+            Movimento movimentoTransportadora = null, decimal acrescimo = 0, decimal dimensaoLargura = 0, decimal dimensaoAltura = 0,
+            decimal dimensaoProfundidade = 0, Guid ideMovimentoProdutoParaAtualizar = default(Guid),
+            Entity.Models.View.FuncionarioViewModels.FuncionarioForComissaoViewModel vendedor2 = null, int filialCodigoEstoque = 0)
         {
-            var linha = addOutgoingItem(movimento, produto, vendedor, qtde, tabela, comportamento, descValor, prodSemEstoque, !validarValorZero, false,
-                valorCampanha, tipo, null, complemento);
-            if (valorFrete.isGreaterThanZero())
+            Movimento_Produto emEdicao = ideMovimentoProdutoParaAtualizar.isNotEmpty()
+                ? movimento.Produtos.FirstOrDefault(i => i.Ide.Equals(ideMovimentoProdutoParaAtualizar))
+                : null;
+            if (emEdicao != null) movimento.Produtos.Remove(emEdicao);
+
+            string processo = agruparItens && emEdicao == null ? comportamento : Saida_Config.TIPO_LANCA_ITEM.INCLUIR_NOVO.toStringDescription();
+            Movimento_Produto linha;
+            try
             {
-                movimento.Valor_Frete += valorFrete;
+                linha = addOutgoingItem(movimento, produto, vendedor, qtde, tabela, processo, 0, prodSemEstoque, permiteValorZero, false,
+                    valorCampanha, modeloEnum, composicao, strComplemento, true, valorFinal, null, false, addMedicao,
+                    acrescimo_valor: acrescimo, desconto_valor: descValor, movimentoAcertoEmprestimoVendedor: vendedor2, filial__Codigo: filialCodigoEstoque);
+            }
+            catch
+            {
+                // The line being edited goes back as it was when the new one is refused.
+                if (emEdicao != null) movimento.Produtos.Add(emEdicao);
+                throw;
+            }
+
+            linha.SomaComissao = blnSomaTotalComissao;
+            linha.DimensaoLargura = dimensaoLargura;
+            linha.DimensaoAltura = dimensaoAltura;
+            linha.DimensaoProfundidade = dimensaoProfundidade;
+            if (filialCodigoEstoque.isNotZero()) linha.FilialEfetivaEstoque = filialCodigoEstoque;
+            if (emEdicao != null)
+            {
+                linha.Ide = emEdicao.Ide;
+                linha.Linha = emEdicao.Linha;
+                linha.xPed = emEdicao.xPed;
+                linha.nItemPed = emEdicao.nItemPed;
+            }
+
+            if (fixarFrete && movimentoTransportadora != null)
+            {
+                copyTransportadora(movimentoTransportadora, movimento);
                 calcFreteItens(movimento, true);
             }
+            else movimento.calcTotais();
             return linha;
+        }
+
+        /// <summary>
+        /// Copies the carrier and freight data of one movement onto another (the carrier fixed on
+        /// the sale screen, carried to the next sales): carrier, its document and address, plate,
+        /// volumes, weights, who pays the freight and its value.
+        /// </summary>
+        public static void copyTransportadora(Movimento origem, Movimento destino)
+        {
+            if (origem == null || destino == null) return;
+            destino.Transportadora_ID = origem.Transportadora_ID;
+            destino.Transp_Por = origem.Transp_Por;
+            destino.Transp_Fisica_Juridica = origem.Transp_Fisica_Juridica;
+            destino.Transp_CNPJ = origem.Transp_CNPJ;
+            destino.Transp_Nome = origem.Transp_Nome;
+            destino.Transp_Tipo_IE = origem.Transp_Tipo_IE;
+            destino.Transp_IE = origem.Transp_IE;
+            destino.Transp_Endereco = origem.Transp_Endereco;
+            destino.Transp_Numero = origem.Transp_Numero;
+            destino.Transp_Complemento = origem.Transp_Complemento;
+            destino.Transp_Bairro = origem.Transp_Bairro;
+            destino.Transp_Cidade = origem.Transp_Cidade;
+            destino.Transp_UF = origem.Transp_UF;
+            destino.TransportadoraCep = origem.TransportadoraCep;
+            destino.Transp_Placa = origem.Transp_Placa;
+            destino.Transp_Placa_UF = origem.Transp_Placa_UF;
+            destino.Transp_RNTC = origem.Transp_RNTC;
+            destino.Transp_Qtde = origem.Transp_Qtde;
+            destino.Transp_Especie = origem.Transp_Especie;
+            destino.Transp_Marca = origem.Transp_Marca;
+            destino.Transp_Numeracao = origem.Transp_Numeracao;
+            destino.Peso_Liquido = origem.Peso_Liquido;
+            destino.Peso_Bruto = origem.Peso_Bruto;
+            destino.Frete_Tipo = origem.Frete_Tipo;
+            destino.Pagamento_Frete = origem.Pagamento_Frete;
+            destino.Valor_Frete = origem.Valor_Frete;
         }
 
         /// <summary>
@@ -354,16 +436,29 @@ namespace BLL
         /// quantity replaces or adds by the app's rule). Returns an error text, empty when added.
         /// </summary>
         public static string addItemContagemForMobileTransaction(Movimento movimento, ContagemEstoqueForAddItemInputModel inputModel)
+            => addItensContagemForMobileTransaction(movimento, new List<ContagemEstoqueForAddItemInputModel> { inputModel });
+
+        /// <summary>
+        /// The count items the mobile app sends together, added to the count all or none (one
+        /// transaction). Returns an error text, empty when all were added.
+        /// </summary>
+        public static string addItemContagemForMobileTransaction(Movimento movimento, ContagemEstoqueForAddItemForMobileInputModel inputModel)
+            => addItensContagemForMobileTransaction(movimento, inputModel.Itens);
+
+        private static string addItensContagemForMobileTransaction(Movimento movimento, List<ContagemEstoqueForAddItemInputModel> itens)
         {
             try
             {
                 DbHelper.instance.BeginTransaction();
                 var salvo = get(movimento.Ide);
                 if (salvo.Ide.isNotEmpty()) { salvo.Vendedor = movimento.Vendedor; movimento = salvo; }
-                var produto = ProdutoBLL.getOnlyProduto(inputModel.Produto__Ide);
-                if (produto.Ide.isEmpty()) throw new ExceptionFP("Produto não encontrado.");
-                produto.SelectedGrade.Ide = inputModel.ProdutoGrade__Ide;
-                addInventoryItem(movimento, produto, inputModel.Qtde, (TIPO_ATUALIZACAO_ITEM)inputModel.TipoAtualizacaoItem);
+                foreach (var inputModel in itens ?? new List<ContagemEstoqueForAddItemInputModel>())
+                {
+                    var produto = ProdutoBLL.getOnlyProduto(inputModel.Produto__Ide);
+                    if (produto.Ide.isEmpty()) throw new ExceptionFP("Produto não encontrado.");
+                    produto.SelectedGrade.Ide = inputModel.ProdutoGrade__Ide;
+                    addInventoryItem(movimento, produto, inputModel.Qtde, (TIPO_ATUALIZACAO_ITEM)inputModel.TipoAtualizacaoItem);
+                }
                 DbHelper.instance.Commit();
                 return string.Empty;
             }

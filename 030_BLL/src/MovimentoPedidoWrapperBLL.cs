@@ -203,13 +203,13 @@ namespace BLL
             var padraoCusto = TabelaPrecoBLL.getTabela_Padrao_Custo();
             foreach (var item in parameter.MovimentoPedidoWrapper)
             {
-                foreach (var field in parameter.ConfigTela.getFieldsPedido())
+                foreach (var field in parameter.ConfigTela.getFieldsPedido(Pedido_Config.TIPO_FIELD.PEDIDO))
                 {
                     var type = typeof(MovimentoPedidoWrapper);
                     // Each configured pedido field maps by position to a wrapper property: the
                     // first field fills Pedido_1, the second Pedido_2, and so on. Reordering the
                     // configured fields therefore moves quantities between columns.
-                    var prop = type.GetProperty($"Pedido_{parameter.ConfigTela.getFieldsPedido().FindIndex(i => i.Equals(field)) + 1}");
+                    var prop = type.GetProperty($"Pedido_{parameter.ConfigTela.getFieldsPedido(Pedido_Config.TIPO_FIELD.PEDIDO).FindIndex(i => i.Equals(field)) + 1}");
                     // The branch number is the text after the first dot of the field name. For
                     // example, "Filial.3" gives "3". A field with no dot yields the whole name,
                     // because IndexOf returns -1 and Substring then starts at 0.
@@ -440,7 +440,7 @@ namespace BLL
                 // movimento's own branch when Pedido_Filial is 0.
                 if (clubCotacao != null)
                 {
-                    var cotacaoEdit = cotacaoList.FirstOrDefault(i => i.Movimento__Ide.Equals(mov.Ide)) ?? new ClubCotacao
+                    var cotacaoEdit = cotacaoList.FirstOrDefault(i => i.Movimento__Ide.Equals(mov.Ide)) ?? new Entity.ClubCotacao
                     {
                         Ide = Guid.NewGuid(),
                         Movimento__Ide = mov.Ide,

@@ -1809,7 +1809,7 @@ namespace BLL
         }
 
         // Anotação: Ao chamar esse método, sempre chamar logo depois o método Movimento_ProdutoBLL.incluirAdicional
-        public static Entity.Movimento_Produto criaMovimentoProdutoAdicional(Entity.Produto produto, Guid ideRelacionado, int tipoAdicional, Entity.Funcionario selVendedor, Entity.Movimento selObject, Entity.TabelaPreco selTabela, int qtd = 1, decimal vUnit = 0, string observacao = "", bool keepValorUnit = false, bool adicionalPermiteRemover = true, FuncionarioForComissaoViewModel vendedor2 = null, int filialEfetivaEstoque = 0)
+        public static Entity.Movimento_Produto criaMovimentoProdutoAdicional(Entity.Produto produto, Guid ideRelacionado, int tipoAdicional, Entity.Funcionario selVendedor, Entity.Movimento selObject, Entity.TabelaPreco selTabela, decimal qtd = 1, decimal vUnit = 0, string observacao = "", bool keepValorUnit = false, bool adicionalPermiteRemover = true, FuncionarioForComissaoViewModel vendedor2 = null, int filialEfetivaEstoque = 0)
         {
             Movimento_ProdutoBLL.carregaObjsProdutos(produto);
 
