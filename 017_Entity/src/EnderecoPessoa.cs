@@ -56,6 +56,15 @@ namespace Entity
 
         public bool isNotValidaEnderecoNFe() => !isValidaEnderecoNFe();
 
+        /// <summary>
+        /// The address can go in an NFS-e's service taker block (whose elements are each
+        /// optional): at least the street, and the state with its city (name or IBGE code).
+        /// </summary>
+        public bool isValidaEnderecoNFSe() => Logradouro.isNotEmpty() && Uf.isNotEmpty() && (Cidade.isNotEmpty() || (Cidades != null && Cidades.Cod_Cidade > 0));
+
+        /// <summary>The street and number are given but not the district.</summary>
+        public bool isLogradouroCompletoAndBairroIsEmpty() => Logradouro.isNotEmpty() && Numero.isNotEmpty() && Bairro.isEmpty();
+
         public EnderecoPessoa()
         {
             Cidades = new Cidades();

@@ -260,10 +260,10 @@ namespace BLL
                 DadosNFe.Codigo_Status = int.Parse(xmlReturnAuto.GetElementsByTagName("cStat").Item(0).InnerText);
                 DadosNFe.Descricao_Status = xmlReturnAuto.GetElementsByTagName("xMotivo").Item(0).InnerText;
 
-                // An event registered and linked to the invoice wraps the event's own result in
-                // the second cStat/xMotivo. Only that inner code decides whether the cancellation
+                // A processed batch (retEnvEvento cStat 128) wraps the event's own result in the
+                // second cStat/xMotivo (its retEvento). Only that inner code decides whether the cancellation
                 // data is stored.
-                if (DadosNFe.Codigo_Status.Equals(RetornoRecepcaoEventoEnumerator.EventoRegistradoVinculadoANF.toInt()))
+                if (DadosNFe.Codigo_Status.Equals(RetornoRecepcaoEventoEnumerator.LoteEventoProcessado.toInt()))
                 {
                     DadosNFe.Codigo_Status = int.Parse(xmlReturnAuto.GetElementsByTagName("cStat").Item(1).InnerText);
                     DadosNFe.Descricao_Status = xmlReturnAuto.GetElementsByTagName("xMotivo").Item(1).InnerText;

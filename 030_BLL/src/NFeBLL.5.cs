@@ -86,7 +86,7 @@ namespace BLL
             {
                 // Signs the infNFe element. Both XML fields hold the signed document before
                 // sending.
-                xmlAssinado = NfBLL.AssinarXML(obj.Filial, xml, "infNFe", obj);
+                xmlAssinado = NfBLL.AssinarXML(obj.Filial, xml, "infNFe", obj, true);
 
                 //salva o nfeproc,  propriedade depracated na salvamento do método  
                 obj.Dados_NFe.XML_Autorizacao = xmlAssinado;

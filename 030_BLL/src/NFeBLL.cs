@@ -19,7 +19,7 @@ namespace BLL
             {
                 // The writer is a UTF-8 string writer, so the XML declaration, when present,
                 // reports UTF-8 instead of the UTF-16 a plain StringWriter would give.
-                using (System.IO.TextWriter textWriter = new CustomClasses.Utf8StringWriter())
+                using (System.IO.TextWriter textWriter = new Util.CustomClasses.Utf8StringWriter())
                 {
                     using (System.Xml.XmlTextWriter xml = new System.Xml.XmlTextWriter(textWriter))
                     {
@@ -82,7 +82,7 @@ namespace BLL
         {
             try
             {
-                using (System.IO.TextWriter textWriter = new CustomClasses.Utf8StringWriter())
+                using (System.IO.TextWriter textWriter = new Util.CustomClasses.Utf8StringWriter())
                 {
                     using (System.Xml.XmlTextWriter xml = new System.Xml.XmlTextWriter(textWriter))
                     {
@@ -178,7 +178,7 @@ namespace BLL
         {
             try
             {
-                using (System.IO.TextWriter textWriter = new CustomClasses.Utf8StringWriter())
+                using (System.IO.TextWriter textWriter = new Util.CustomClasses.Utf8StringWriter())
                 {
                     using (System.Xml.XmlTextWriter xml = new System.Xml.XmlTextWriter(textWriter))
                     {
@@ -246,7 +246,7 @@ namespace BLL
         {
             try
             {
-                using (System.IO.TextWriter textWriter = new CustomClasses.Utf8StringWriter())
+                using (System.IO.TextWriter textWriter = new Util.CustomClasses.Utf8StringWriter())
                 {
                     using (System.Xml.XmlTextWriter xml = new System.Xml.XmlTextWriter(textWriter))
                     {
@@ -299,7 +299,7 @@ namespace BLL
         {
             try
             {
-                using (System.IO.TextWriter textWriter = new CustomClasses.Utf8StringWriter())
+                using (System.IO.TextWriter textWriter = new Util.CustomClasses.Utf8StringWriter())
                 {
                     using (System.Xml.XmlTextWriter xml = new System.Xml.XmlTextWriter(textWriter))
                     {

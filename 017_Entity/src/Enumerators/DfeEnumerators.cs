@@ -129,7 +129,11 @@ namespace Entity.Enumerators
         public enum RetornoRecepcaoEventoEnumerator
         {
             AutorizadoParaUso = 100,
+            // retEnvEvento: the batch of events was processed; each event's own result is in its retEvento.
+            LoteEventoProcessado = 128,
             EventoRegistradoVinculadoNfe = 135,
+            // retEvento: the event was registered but not linked to an NF-e (CC-e accepted all the same).
+            EventoRegistradoNaoVinculadoNfe = 136,
             EventoRegistradoVinculadoANF = EventoRegistradoVinculadoNfe,
             AutorizadoParaUsoPoremForaDoPrazo = 150,
             CancelamentoForaPrazo = 155,
@@ -306,6 +310,51 @@ namespace Entity.Enumerators
             DecisaoJudicial = 1,
             [Description("2 - Exigibilidade suspensa por processo administrativo")]
             ProcessoAdministrativo = 2
+        }
+
+        /// <summary>motRedAdRem: why the ad rem rate of a single-phase ICMS item is reduced.</summary>
+        public enum MotivoReducaoAdRemEnumerator
+        {
+            [Description("1 - Transporte coletivo de passageiros")]
+            TransporteColetivoPassageiros = 1,
+            [Description("9 - Outros")]
+            OutrosCasos = 9
+        }
+
+        /// <summary>tPag: the payment means of a detPag group, its two-digit code as description.</summary>
+        public enum MeioPagamentoNf
+        {
+            [Description("01")] Dinheiro = 1,
+            [Description("02")] Cheque = 2,
+            [Description("03")] CartaoCredito = 3,
+            [Description("04")] CartaoDebito = 4,
+            [Description("05")] CreditoLoja = 5,
+            [Description("10")] ValeAlimentacao = 10,
+            [Description("11")] ValeRefeicao = 11,
+            [Description("12")] ValePresente = 12,
+            [Description("13")] ValeCombustivel = 13,
+            [Description("15")] BoletoBancario = 15,
+            [Description("16")] DepositoBancario = 16,
+            [Description("17")] PixDinamico = 17,
+            [Description("18")] TransferenciaBancaria = 18,
+            [Description("19")] ProgramaFidelidade = 19,
+            [Description("20")] PixEstatico = 20,
+            [Description("21")] CreditoEmLoja = 21,
+            [Description("22")] PagamentoEletronicoNaoInformado = 22,
+            [Description("90")] SemPagamento = 90,
+            [Description("99")] Outros = 99
+        }
+
+        /// <summary>
+        /// The kind of Pix written in the NFC-e's "tPix" observation (obsCont): a charge of the
+        /// sale (QR code of the receipt) or a plain transfer.
+        /// </summary>
+        public enum TipoPagamentoPixEnumerator
+        {
+            [Description("Pix cobrança")]
+            PixCobranca = 1,
+            [Description("Pix transferência")]
+            PixTransferencia = 2
         }
     }
 }
