@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Util;
 using Util.Enumerators;
 using Util.Extensions;
@@ -60,6 +61,12 @@ namespace Entity
         public string SaveVersao { get; set; }
         public DateTime DataAlteracao { get; set; }
         public int Status { get; set; }
+
+        /// <summary>The route state's abbreviation (UFPer), from the UF code kept in UFPercurso.</summary>
+        public string getUFPercurso => ((Util.Enumerators.UF)UFPercurso).toStringDescription();
+
+        /// <summary>The driver's CPF as the MDF-e takes it: its 11 digits, no punctuation.</summary>
+        public string getFormatCondutorCPF => new string((CondutorCPF ?? string.Empty).Where(char.IsDigit).ToArray()).PadLeft(11, '0');
 
         public MovimentoMDFe()
         {
