@@ -87,16 +87,38 @@ namespace Entity.Enumerators
         }
 
         /// <summary>
-        /// tribISSQN of a service; None is a service without it.
+        /// tribISSQN of a service, the code the NFS-e (DPS) carries as is: 1 taxable, 2 immunity
+        /// (with its tpImunidade), 3 export of the service, 4 no incidence; None is a service
+        /// without it. A suspended requirement (exigSusp, with tpSusp) is a taxable operation.
         /// </summary>
         public enum TipoIssqnMunicipalEnumerator
         {
+            [Description("")]
             None = 0,
-            EXIGIVEL_R_RETENCAO = 1001,
-            // The names callers also use for these values.
-            ExigibilidadeSuspensa = 1000,
-            ImuneDeIss = 1003,
-            TributadoIsenta = 1002
+            [Description("1 - Operação tributável")]
+            OperacaoTributavel = 1,
+            [Description("2 - Imunidade")]
+            Imunidade = 2,
+            [Description("3 - Exportação de serviço")]
+            ExportacaoServico = 3,
+            [Description("4 - Não incidência")]
+            NaoIncidencia = 4,
+            // The names callers also use for these values (they were stand-in numbers 1000-1003,
+            // which no NFS-e accepts as tribISSQN): the immunity rules of the ISS tab and of the
+            // NFS-e writer (tpImunidade only with immunity), the suspension group of a taxable
+            // operation.
+            [Description("2 - Imunidade")]
+            EXIGIVEL_R_RETENCAO = Imunidade,
+            [Description("2 - Imunidade")]
+            imunidade = Imunidade,
+            [Description("2 - Imunidade")]
+            ImuneDeIss = Imunidade,
+            [Description("2 - Imunidade")]
+            TributadoIsenta = Imunidade,
+            [Description("1 - Operação tributável")]
+            ExigibilidadeSuspensa = OperacaoTributavel,
+            [Description("1 - Operação tributável")]
+            exigibilidadeSuspensa = OperacaoTributavel
         }
 
         /// <summary>

@@ -5,6 +5,7 @@ using System.Net.Sockets;
 using System.Security.Cryptography.X509Certificates;
 using BLL.NFe.SOAP;
 using BLL.NFe.XML.MDFe;
+using BLL.NFe.XML.NFSe;
 using Util.CustomClasses;
 using Util;
 using Util.Exceptions;
@@ -30,13 +31,14 @@ namespace BLL.NFe.XML {
             }
         }
         /// <summary>
-        /// NFS-e cancellation signs infPedReg inside pedRegEvento; the other models sign infEvento.
+        /// NFS-e cancellation signs its request by the branch's integration (infPedReg of the national
+        /// event, InfPedidoCancelamento of the municipal one); the other models sign infEvento.
         /// </summary>
         public static string AssinarXML(Filial filial, string pArquivoXML, Entity.Movimento selObj, bool assinar_para_envio) {
             if(selObj.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.MDFE))
                 return NfBLL.AssinarXML(filial, pArquivoXML, "infEvento", selObj, assinar_para_envio);
             else if(selObj.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.NFSE))
-                return NfseBLL.signXML(filial, pArquivoXML, "pedRegEvento", "infPedReg");
+                return BLL.NFe.XML.NFSe.NfseCancelamentoBLL.assinar(filial, pArquivoXML);
             else
                 return NfBLL.AssinarXML(filial, pArquivoXML, "infEvento", selObj, assinar_para_envio);
         }
