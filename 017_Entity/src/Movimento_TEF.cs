@@ -69,6 +69,13 @@ namespace Entity
         /// </summary>
         public bool isPixShipayPendente() => ModeloTEF.Equals(Enumerators.Tef.ModeloTef.PixShipay.toInt()) && Arq_Confirmacao_Venda.isEmpty();
 
+        /// <summary>The model the transaction was made with (as the branch's isTef... checks read it).</summary>
+        public bool isPixShipay() => ModeloTEF.Equals(Enumerators.Tef.ModeloTef.PixShipay.toInt());
+        public bool isTefPosIntegrado() => ModeloTEF.Equals(Enumerators.Tef.ModeloTef.PosIntegrado.toInt());
+        public bool isTefPayGoApi() => ModeloTEF.Equals(Enumerators.Tef.ModeloTef.PayGoApi.toInt());
+        public bool isSkyTefDll() => ModeloTEF.Equals(Enumerators.Tef.ModeloTef.SiTefDll.toInt());
+        public bool isDestaxaDll() => ModeloTEF.Equals(Enumerators.Tef.ModeloTef.DestaxaDll.toInt());
+
         public Movimento_TEF()
         {
             Ide = Guid.Empty;

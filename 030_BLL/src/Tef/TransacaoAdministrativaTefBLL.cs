@@ -227,7 +227,7 @@ namespace BLL.Tef
                     // An unsaved movement gets a fresh Ide for printing only.
                     movimentoTef.Ide = movimentoTef.Ide.genGuidIfEmpty();
 
-                    PrintTefBLL.printTEF(movimentoTef, copias: 1, pagarBancoHoras: false);
+                    PrintTefBLL.printTEF(movimentoTef, vias: 1, reloadComprovantes: false);
                     break;
                 default:
                     if ((lstInfos.Where(i => i.PwInfo.Equals(PWINFO.ComprovanteImpresso)).FirstOrDefault()?.Value ?? string.Empty).isNotEmpty())

@@ -25,8 +25,10 @@ namespace Entity.Enumerators.Tef
         PayGo = Paygo,
         [Description("Stone Pos Android")]
         StonePos = StonePosAndroid,
-        [System.ComponentModel.Description("SkyTef")]
-        SkyTef = 1000,
+        // SkyTef is the SiTef DLL (CliSiTef), as Filial.isTefSkyTefDll reads it; its stand-in
+        // number 1000 matched no branch's model, so the Pix withdrawal was never offered.
+        [System.ComponentModel.Description("SiTef DLL")]
+        SkyTef = SiTefDll,
         [Description("")]
         None = 0,
         [Description("GetCard")]
