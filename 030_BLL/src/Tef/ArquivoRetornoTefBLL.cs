@@ -219,7 +219,7 @@ namespace BLL.Tef
         /// </summary>
         public static void carregarComprovantesTefApi(Movimento_TEF tef)
         {
-            if (tef.ModeloTEF.Equals(Entity.Enumerators.Tef.ModeloTef.Paygo.toInt()))
+            if (tef.ModeloTEF.Equals(Entity.Enumerators.Tef.ModeloTef.PayGoApi.toInt()))
                 ArquivoRetornoPaygoBLL.carregarComprovantesTefApi(tef);
         }
 
