@@ -46,8 +46,10 @@ public enum TipoData
     DataAprovacao = Data,
     [Description("Data")]
     DataBaixa = Data,
-    [Description("Data")]
-    DataBaixaEstoque = Data,
+    // The stock posting date of the items (RelMovimentosBLL filters Efetivado_Estoque_Data under
+    // this name), not the movement's own date.
+    [Description("Data e hora efetivado")]
+    DataBaixaEstoque = DataHoraEfetivado,
     [Description("Data")]
     Entregue = Data,
     [Description("Data")]

@@ -17,6 +17,9 @@ namespace Entity.Reports
         public decimal Comissao { get; set; }
         public decimal ComissaoVendedor2 { get; set; }
 
+        /// <summary>The grade of the sold line (read into Produto.SelectedGrade).</summary>
+        public Guid Movimento_Produto__ProdutoGrade__Ide => Produto.SelectedGrade.Ide;
+
         public RelComissoesPorProduto()
         {
             Produto = new Produto();

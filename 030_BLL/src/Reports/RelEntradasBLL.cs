@@ -298,7 +298,7 @@ namespace BLL.Reports
             else if (parameter.OrderBy.Equals(RelEntradaParameter.ORDENACAO.POR_FORNECEDOR_RECEBIMENTO))
                 listResult = listResult.OrderBy(i => i.Fornecedor.Nome).ThenBy(i => i.Data).ThenBy(i => i.Movimento_Produto.Linha).ToList();
             else if (parameter.OrderBy.Equals(RelEntradaParameter.ORDENACAO.POR_FORNECEDOR_ORD_NOME_PRODUTO))
-                listResult = listResult.OrderBy(i => i.Fornecedor.Nome).ThenBy(i => i.Data).ThenBy(i => i.Produto_Nome).ToList();
+                listResult = listResult.OrderBy(i => i.Fornecedor.Nome).ThenBy(i => i.Data).ThenBy(i => i.Produto.Nome).ToList();
             else if (parameter.OrderBy.Equals(RelEntradaParameter.ORDENACAO.POR_DATA))
                 listResult = listResult.OrderBy(i => i.Movimento.Data).ToList();
             else if(parameter.OrderBy.Equals(RelEntradaParameter.ORDENACAO.POR_DATA_EMISSAO))

@@ -49,31 +49,31 @@ namespace BLL.Reports
                             {SqlField.tableAndField(() => data.tbl.ProdutoDR.Codigo)},
                             {SqlField.tableAndField(() => data.tbl.ProdutoDR.Ide)},
                             {SqlField.tableAndField(() => data.tbl.Movimento_ProdutoDR.Produto__Codigo_Grade)}";
-            if (parameter.agrupamento.Equals(ProdutoEnumerators.AgrupamentoClassificacaoMercadologicaEnumerator.Classe))
+            if (parameter.agrupamento.Equals(Entity.Enumerators.ProdutoEnumerators.AgrupamentoClassificacaoMercadologicaEnumerator.Classe))
             {
                 data.select = $"{data.select}, {SqlField.tableAndField(() => data.tbl.ClasseDR.Codigo)} AS {SqlField.asTableAndField(() => data.tbl.Codigo)}, {SqlField.tableAndField(() => data.tbl.ClasseDR.Nome)} AS {SqlField.asTableAndField(() => data.tbl.Nome)}";
                 data.join = $"{data.join}{SqlJoin.join(SqlJoin.TIPO_JOIN.left, data.tbl.ClasseDR.TABLE_ALIAS, () => data.tbl.ProdutoDR.Classe__Ide, () => data.tbl.ClasseDR.Ide)}";
                 data.groupby = $"{data.groupby}, {SqlField.tableAndField(() => data.tbl.ClasseDR.Codigo)}, {SqlField.tableAndField(() => data.tbl.ClasseDR.Nome)}";
             }
-            else if (parameter.agrupamento.Equals(ProdutoEnumerators.AgrupamentoClassificacaoMercadologicaEnumerator.Subclasse))
+            else if (parameter.agrupamento.Equals(Entity.Enumerators.ProdutoEnumerators.AgrupamentoClassificacaoMercadologicaEnumerator.Subclasse))
             {
                 data.select = $"{data.select}, {SqlField.tableAndField(() => data.tbl.SubclasseDR.Codigo)} AS {SqlField.asTableAndField(() => data.tbl.Codigo)}, {SqlField.tableAndField(() => data.tbl.SubclasseDR.Nome)} AS {SqlField.asTableAndField(() => data.tbl.Nome)}";
                 data.join = $"{data.join}{SqlJoin.join(SqlJoin.TIPO_JOIN.left, data.tbl.SubclasseDR.TABLE_ALIAS, () => data.tbl.ProdutoDR.Subclasse__Ide, () => data.tbl.SubclasseDR.Ide)}";
                 data.groupby = $"{data.groupby}, {SqlField.tableAndField(() => data.tbl.SubclasseDR.Codigo)}, {SqlField.tableAndField(() => data.tbl.SubclasseDR.Nome)}";
             }
-            else if (parameter.agrupamento.Equals(ProdutoEnumerators.AgrupamentoClassificacaoMercadologicaEnumerator.Grupo))
+            else if (parameter.agrupamento.Equals(Entity.Enumerators.ProdutoEnumerators.AgrupamentoClassificacaoMercadologicaEnumerator.Grupo))
             {
                 data.select = $"{data.select}, {SqlField.tableAndField(() => data.tbl.GrupoDR.Codigo)} AS {SqlField.asTableAndField(() => data.tbl.Codigo)}, {SqlField.tableAndField(() => data.tbl.GrupoDR.Nome)} AS {SqlField.asTableAndField(() => data.tbl.Nome)}";
                 data.join = $"{data.join}{SqlJoin.join(SqlJoin.TIPO_JOIN.left, data.tbl.GrupoDR.TABLE_ALIAS, () => data.tbl.ProdutoDR.Grupo__Ide, () => data.tbl.GrupoDR.Ide)}";
                 data.groupby = $"{data.groupby}, {SqlField.tableAndField(() => data.tbl.GrupoDR.Codigo)}, {SqlField.tableAndField(() => data.tbl.GrupoDR.Nome)}";
             }
-            else if (parameter.agrupamento.Equals(ProdutoEnumerators.AgrupamentoClassificacaoMercadologicaEnumerator.Familia))
+            else if (parameter.agrupamento.Equals(Entity.Enumerators.ProdutoEnumerators.AgrupamentoClassificacaoMercadologicaEnumerator.Familia))
             {
                 data.select = $"{data.select}, {SqlField.tableAndField(() => data.tbl.FamiliaDR.Codigo)} AS {SqlField.asTableAndField(() => data.tbl.Codigo)}, {SqlField.tableAndField(() => data.tbl.FamiliaDR.Nome)} AS {SqlField.asTableAndField(() => data.tbl.Nome)}";
                 data.join = $"{data.join}{SqlJoin.join(SqlJoin.TIPO_JOIN.left, data.tbl.FamiliaDR.TABLE_ALIAS, () => data.tbl.ProdutoDR.Familia__Ide, () => data.tbl.FamiliaDR.Ide)}";
                 data.groupby = $"{data.groupby}, {SqlField.tableAndField(() => data.tbl.FamiliaDR.Codigo)}, {SqlField.tableAndField(() => data.tbl.FamiliaDR.Nome)}";
             }
-            else if (parameter.agrupamento.Equals(ProdutoEnumerators.AgrupamentoClassificacaoMercadologicaEnumerator.Marca))
+            else if (parameter.agrupamento.Equals(Entity.Enumerators.ProdutoEnumerators.AgrupamentoClassificacaoMercadologicaEnumerator.Marca))
             {
                 data.select = $"{data.select}, {SqlField.tableAndField(() => data.tbl.MarcaDR.Codigo)} AS {SqlField.asTableAndField(() => data.tbl.Codigo)}, {SqlField.tableAndField(() => data.tbl.MarcaDR.Nome)} AS {SqlField.asTableAndField(() => data.tbl.Nome)}";
                 data.join = $"{data.join}{SqlJoin.join(SqlJoin.TIPO_JOIN.left, data.tbl.MarcaDR.TABLE_ALIAS, () => data.tbl.ProdutoDR.Marca, () => data.tbl.MarcaDR.Ide)}";

@@ -31,7 +31,7 @@ namespace BLL.Reports.ComercialRelatorioBLL.GraficoRelatorioBLL
             db.select =
             $@"CONVERT(VARCHAR(2), {SqlField.tableAndField(() => db.tbl.MovimentoDR.Data)}, 108) AS {SqlField.asTableAndField(() => db.tbl.Hora)},
                            SUM((CASE WHEN {SqlField.tableAndField(() => db.tbl.MovimentoDR.Tipo_Operacao)} = '{Operacao.TIPO.Venda.toStringDescription()}' THEN 1 ELSE -1 END)) AS {SqlField.asTableAndField(() => db.tbl.QtdeVenda)},               
-                           {SqlFunction.getSum(() => db.tbl.MovimentoDR.Total_Final,null, null, "CASE " + SqlField.tableAndField(() => db.tbl.MovimentoDR.Tipo_Operacao) + " WHEN '" + Operacao.TIPO.Venda.toStringDescription() + "' THEN " + SqlField.tableAndField(() => db.tbl.MovimentoDR.Total_Final) + " ELSE " + SqlField.tableAndField(() => db.tbl.MovimentoDR.Total_Final) + " * - 1 END", true, columnAlias: SqlField.asTableAndField(() => db.tbl.ValorFinalVenda))}
+                           {SqlFunction.getSum(() => db.tbl.MovimentoDR.Total_Final,null, null, "CASE " + SqlField.tableAndField(() => db.tbl.MovimentoDR.Tipo_Operacao) + " WHEN '" + Operacao.TIPO.Venda.toStringDescription() + "' THEN " + SqlField.tableAndField(() => db.tbl.MovimentoDR.Total_Final) + " ELSE " + SqlField.tableAndField(() => db.tbl.MovimentoDR.Total_Final) + " * - 1 END", true, customAlias: SqlField.asTableAndField(() => db.tbl.ValorFinalVenda))}
                            ";
 
             db.join = db.tbl.MovimentoDR.TABLE_ALIAS;

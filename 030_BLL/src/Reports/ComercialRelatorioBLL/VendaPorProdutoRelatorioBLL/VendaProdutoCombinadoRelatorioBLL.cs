@@ -67,17 +67,12 @@ namespace BLL.Reports.ComercialRelatorioBLL.VendaPorProdutoRelatorioBLL
 
             switch (parameter.TipoData)
             {
-                // Only EMISSAO pushes the end date to endOfDay. SAIDA and EFETIVACAO pass EndDate
-                // as given, so their upper bound depends on the time part the caller supplies.
+                // The issue and exit dates are both the movement's Data (SAIDA is the same TipoData
+                // value as EMISSAO): the whole last day is kept. EFETIVACAO passes EndDate as given.
                 case TipoData.EMISSAO:
                     db.where += " AND " + SqlFilter.between(() => db.tbl.MovimentoDR.Data, "IN", "FN");
                     db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Data, "IN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.StartDate));
                     db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Data, "FN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate.endOfDay()));
-                    break;
-                case TipoData.SAIDA:
-                    db.where += " AND " + SqlFilter.between(() => db.tbl.MovimentoDR.Data, "IN", "FN");
-                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Data, "IN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.StartDate));
-                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Data, "FN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate));
                     break;
                 case TipoData.EFETIVACAO:
                     db.where += " AND " + SqlFilter.between(() => db.tbl.MovimentoDR.Movimento_ProdutoDR.Efetivado_Estoque_Data, "IN", "FN");

@@ -56,7 +56,7 @@ namespace BLL.Reports.FinanceiroRelatorioBLL.RecebivelRelatorioBLL
             db.param = new List<System.Data.SqlClient.SqlParameter>()
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.FinanceiroContaDR.Quitacao, "IN"), System.Data.SqlDbType.DateTime, parameter.ReportBase.DateRange.StartDate),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.FinanceiroContaDR.Quitacao, "FN"), System.Data.SqlDbType.DateTime, Extensions.DateTimeExtension.endOfDay(parameter.ReportBase.DateRange.EndDate)),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.FinanceiroContaDR.Quitacao, "FN"), System.Data.SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate.endOfDay()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.FinanceiroContaDR.Status), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.TODOS.toInt()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.FinanceiroCaixaDR.Tipo_Movimentacao), System.Data.SqlDbType.VarChar, Entity.Financeiro_Caixa.TIPO_MOVIMENTACAO.RECEBIMENTO.toStringDescription()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.FinanceiroContaDR.Tipo), System.Data.SqlDbType.VarChar, parameter.Tipo),
