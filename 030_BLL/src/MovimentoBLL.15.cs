@@ -139,7 +139,7 @@ namespace BLL
         /// <param name="mesa"></param>
         /// <param name="carregaItens"></param>
         /// <returns></returns>
-        public static Movimento getLastByMesaOnlyIfOpen(Mesa mesa, bool carregaItens = true)
+        public static Movimento getLastByMesaOnlyIfOpen(Mesa mesa, bool carregaItens = true, bool isConsiderarData = false)
         {
             // Validation happens before any lookup, so an empty or inactive table never reaches
             // the database.
@@ -155,6 +155,10 @@ namespace BLL
             // An empty Ide means no open movement for the table; a new blank movement is returned
             // so that the caller can start a new sale.
             movimento = ideMovAberto.isEmpty() ? new Movimento() : get(ideMovAberto);
+            // With isConsiderarData (the app), an order left open since before yesterday is refused,
+            // as getAndValidMovimento refuses another day's movement.
+            if (isConsiderarData && movimento.Ide.isNotEmpty() && movimento.Data.Date < DateTime.Now.Date.AddDays(-1))
+                throw new ExceptionFP("A mesa/comanda tem um movimento de outro dia em aberto.");
             movimento.Items_Carregados = carregaItens;
 
             return loadProdutosToGourmet(movimento);

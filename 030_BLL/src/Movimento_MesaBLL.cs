@@ -1495,6 +1495,14 @@ namespace BLL
             }
         }
 
+        /// <summary>
+        /// The app's form (orders sent by the waiter's phone): the item at the label value
+        /// (valorEtiqueta, the line's total when given) with the waiter's second seller.
+        /// </summary>
+        public static Entity.Movimento_Produto lancaDemaisItens(Entity.Movimento movimento, Entity.Produto selProduto, Entity.Funcionario garcom, Entity.TabelaPreco selTabela, decimal qtde,
+            decimal valorEtiqueta, FuncionarioForComissaoViewModel vendedor = null)
+            => lancaDemaisItens(movimento, selProduto, garcom, selTabela, qtde, 0, valorEtiqueta, vendedor);
+
         // qtdeComponenteTela = para caso o produto lançado for uma composição, enviar a quantidade informada na tela.
         public static Entity.Movimento_Produto lancaDemaisItens(Entity.Movimento movimento, Entity.Produto selProduto, Entity.Funcionario vendedor, Entity.TabelaPreco selTabela, decimal qtde, decimal qtdeComponenteTela, decimal valorFinal = 0, FuncionarioForComissaoViewModel vendedor2 = null)
         {
@@ -1595,8 +1603,18 @@ namespace BLL
             return result;
         }
 
+        /// <summary>
+        /// The app's form of the first item of a table or tab (the phone sends the waiter as
+        /// garcom and his second seller as vendedor): stock checked, printed at once.
+        /// </summary>
+        public static Entity.Movimento lancaPrimeiroItemTransaction(Entity.Mesa selMesa, Entity.Produto selProduto, Entity.Funcionario garcom, Entity.Cli_For cliente, Entity.Operacao operacao,
+            Entity.TabelaPreco selTabela, decimal qtde, int qtdePessoasNaMesa, Entity.Movimento_Mesa selMovMesa_Associada, decimal qtdeComponenteTela, Entity.Cli_For_Contato selContato,
+            bool isLancarImpressao, decimal valorEtiqueta = 0, Entity.Mesa mesaAssociada = null, FuncionarioForComissaoViewModel vendedor = null)
+            => lancaPrimeiroItemTransaction(selMesa, selProduto, garcom, cliente, operacao, selTabela, qtde, qtdePessoasNaMesa, selMovMesa_Associada, qtdeComponenteTela,
+                selContato, true, valorEtiqueta, mesaAssociada, vendedor, isLancarImpressao);
+
         // qtdeComponenteTela = para caso o produto lançado for uma composição, enviar a quantidade informada na tela.
-        public static Entity.Movimento lancaPrimeiroItemTransaction(Entity.Mesa selMesa, Entity.Produto selProduto, Entity.Funcionario vendedor, Entity.Cli_For cliente, Entity.Operacao operacao, Entity.TabelaPreco selTabela, decimal qtde, int qtdePessoasNaMesa, Entity.Movimento_Mesa selMovMesa_Associada, decimal qtdeComponenteTela, Entity.Cli_For_Contato selContato = null, bool verifEstoque = true, decimal valorFinal = 0, Entity.Mesa mesaAssociar = null, FuncionarioForComissaoViewModel vendedor2 = null)
+        public static Entity.Movimento lancaPrimeiroItemTransaction(Entity.Mesa selMesa, Entity.Produto selProduto, Entity.Funcionario vendedor, Entity.Cli_For cliente, Entity.Operacao operacao, Entity.TabelaPreco selTabela, decimal qtde, int qtdePessoasNaMesa, Entity.Movimento_Mesa selMovMesa_Associada, decimal qtdeComponenteTela, Entity.Cli_For_Contato selContato = null, bool verifEstoque = true, decimal valorEtiqueta = 0, Entity.Mesa mesaAssociada = null, FuncionarioForComissaoViewModel selVendedor2 = null, bool isLancarImpressao = false)
         {
             Entity.Movimento             result     = new Entity.Movimento();
             Entity.Movimento_Produto     produto    = new Entity.Movimento_Produto();
@@ -1613,7 +1631,7 @@ namespace BLL
                     Tipo            = TIPO_MOVIMENTO_PEDIDO.toStringDescription(),
                     Filial          = Login.get.copyFilial,
                     Vendedor        = vendedor,
-                    Vendedor2       = vendedor2 ?? new FuncionarioForComissaoViewModel(),
+                    Vendedor2       = selVendedor2 ?? new FuncionarioForComissaoViewModel(),
                     Cli_For         = cliente,
                     Operacao        = operacao,
                     TabelaPreco     = selTabela,
@@ -1630,7 +1648,7 @@ namespace BLL
 
                 // The items are added in memory before abrirMovimentoMesa saves the movement, so
                 // the first save already contains them.
-                produto = addCouvertEItem(result, selMesa, selProduto, vendedor, selTabela, qtde, composicao, qtdePessoasNaMesa, valorFinal, vendedor2);
+                produto = addCouvertEItem(result, selMesa, selProduto, vendedor, selTabela, qtde, composicao, qtdePessoasNaMesa, valorEtiqueta, selVendedor2);
 
                 if (selMovMesa_Associada.Ide.isNotEmpty())
                     result = abrirMovimentoMesa(selMesa, Login.get.Filial, result, qtdePessoasNaMesa, selMovMesa_Associada, verifEstoque, false);
@@ -1638,13 +1656,14 @@ namespace BLL
                     result = abrirMovimentoMesa(selMesa, Login.get.Filial, result, qtdePessoasNaMesa, verifEstoque: verifEstoque, permiteMovimentoSemProduto: false);
                 
                 // Fator que associa a comanda a mesa selecionada ao invés de abrir na mesa informada, usado na aba Mesa - botão Ins
-                if (mesaAssociar?.Ide.isNotEmpty() ?? false)
-                    associarMesa(result.Movimento_Mesa, result.Ide, mesaAssociar);
+                if (mesaAssociada?.Ide.isNotEmpty() ?? false)
+                    associarMesa(result.Movimento_Mesa, result.Ide, mesaAssociada);
 
                 DbHelper.instance.Commit();
                 bloqueiaComanda(selMesa);
-                // Imprime o item standard caso o usuário não solicite tela para composição
-                if (!Login.get.Gourmet.SolicitarTelaComplemento || !produto.Produto.Complemento)
+                // Imprime o item standard caso o usuário não solicite tela para composição; with
+                // isLancarImpressao (the app, which has no complement screen) it always goes.
+                if (isLancarImpressao || !Login.get.Gourmet.SolicitarTelaComplemento || !produto.Produto.Complemento)
                     MovimentoBLL.verificaImpressaoAutomatica(result, produto);
             }
             catch (Exception)
