@@ -1,0 +1,105 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using System.Linq;
+using DAL;
+using DALCore.Databases.SqlRecords;
+using Entity;
+using Entity.Parameters.Reports.Estoque;
+using Entity.Reports;
+using Util.Enumerators;
+using Util.Extensions;
+
+namespace BLL
+{
+    /// <summary>
+    /// The inventory register (model P7): each product's stock in the branch on a date and its
+    /// value in a price table.
+    /// </summary>
+    public class RelModeloP7BLL
+    {
+        /// <summary>
+        /// The stock on the date: the branch's current stock (its grades added together) less the
+        /// entries posted after that day plus the exits posted after it (other line kinds do not
+        /// move the stock book). Inactive products are left out when asked; negative and zero
+        /// stocks only when asked; products only of the chosen tax classes when any. The unit
+        /// value is the product's price in the report's table. Ordered by quantity, code or name.
+        /// </summary>
+        public static List<RelModeloP7> list(RelModeloP7Parameter parameter)
+        {
+            int filial = parameter.Filial?.Codigo ?? Login.get.Filial.Codigo;
+
+            var estoque = new Estoque_AtualDAL();
+            estoque.where = SqlFilter.equal(() => estoque.tbl.Filial) + " AND " + SqlFilter.notEqual(() => estoque.tbl.Status);
+            estoque.param = new List<SqlParameter>
+            {
+                SqlDbParameter.create(SqlFilter.get(() => estoque.tbl.Filial), SqlDbType.Int, filial),
+                SqlDbParameter.create(SqlFilter.get(() => estoque.tbl.Status), SqlDbType.Int, Registro.Status.Apagado.toInt())
+            };
+            var atual = estoque.list().GroupBy(i => i.Produto__Ide).ToDictionary(g => g.Key, g => g.Sum(i => i.Qtde));
+            if (!atual.Any()) return new List<RelModeloP7>();
+
+            var posteriores = movimentacaoPosterior(filial, parameter.Data);
+
+            var produtos = ProdutoBLL.listProdutosByIde(atual.Keys.ToList())
+                                     .Where(p => p.Status != Registro.Status.Apagado.toInt() && p.Controlar_Estoque)
+                                     .Where(p => !parameter.NaoIncluirProdutosInativos || !p.Inativo)
+                                     .ToList();
+            if (parameter.ListClasseImposto != null && parameter.ListClasseImposto.Any())
+            {
+                var classes = parameter.ListClasseImposto.Select(c => c.Ide).ToList();
+                produtos = produtos.Where(p => classes.Contains(p.ClasseImposto__Ide)).ToList();
+            }
+
+            var precos = parameter.TabelaPreco != null && parameter.TabelaPreco.Ide.isNotEmpty()
+                ? ProdutoPrecoBLL.listPrecosByTabela(produtos.Select(p => p.Ide).ToList(), parameter.TabelaPreco.Ide)
+                                 .GroupBy(i => i.Produto__Ide).ToDictionary(g => g.Key, g => g.First().Preco)
+                : new Dictionary<Guid, decimal>();
+
+            var linhas = produtos.Select(p => new RelModeloP7
+            {
+                Produto = p,
+                Qtde = calcQtdeNaData(atual[p.Ide], posteriores.TryGetValue(p.Ide, out var mov) ? mov.entradas : 0, posteriores.TryGetValue(p.Ide, out var mov2) ? mov2.saidas : 0),
+                ValorUnitario = precos.TryGetValue(p.Ide, out var preco) ? preco : 0
+            })
+            .Where(l => (parameter.EstoqueNegativo || l.Qtde >= 0) && (parameter.ProdutosZerados || l.Qtde != 0))
+            .ToList();
+
+            switch (parameter.OrderBy)
+            {
+                case (int)RelModeloP7Parameter.ORDEM.QTDE: return linhas.OrderBy(l => l.Qtde).ThenBy(l => l.Produto.Nome).ToList();
+                case (int)RelModeloP7Parameter.ORDEM.NOME: return linhas.OrderBy(l => l.Produto.Nome).ToList();
+                default: return linhas.OrderBy(l => l.Produto.Codigo_Ordenacao).ThenBy(l => l.Produto.Codigo).ToList();
+            }
+        }
+
+        /// <summary>The stock on a past date: today's less what came in after it plus what went out after it.</summary>
+        public static decimal calcQtdeNaData(decimal qtdeAtual, decimal entradasPosteriores, decimal saidasPosteriores)
+            => qtdeAtual - entradasPosteriores + saidasPosteriores;
+
+        /// <summary>
+        /// The quantities of each product posted to the branch's stock after the date's day
+        /// (entry and exit lines, not deleted nor cancelled).
+        /// </summary>
+        private static Dictionary<Guid, (decimal entradas, decimal saidas)> movimentacaoPosterior(int filial, DateTime data)
+        {
+            var db = new Movimento_ProdutoDAL();
+            db.where = SqlFilter.equal(() => db.tbl.Filial__Codigo) + " AND " +
+                       SqlFilter.equal(() => db.tbl.Efetivado_Estoque) + " AND " +
+                       SqlFilter.greater(() => db.tbl.Efetivado_Estoque_Data) + " AND " +
+                       SqlFilter.notEqual(() => db.tbl.Status);
+            db.param = new List<SqlParameter>
+            {
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Filial__Codigo), SqlDbType.Int, filial),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Efetivado_Estoque), SqlDbType.Bit, true),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Efetivado_Estoque_Data), SqlDbType.DateTime, data.endOfDay()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Apagado.toInt())
+            };
+            return db.list()
+                     .Where(i => i.isEntrada() || i.isSaida())
+                     .GroupBy(i => i.Produto__Ide)
+                     .ToDictionary(g => g.Key, g => (g.Where(i => i.isEntrada()).Sum(i => i.Qtde), g.Where(i => i.isSaida()).Sum(i => i.Qtde)));
+        }
+    }
+}
