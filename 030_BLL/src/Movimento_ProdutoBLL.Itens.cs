@@ -509,7 +509,19 @@ namespace BLL
             item.calcComissao(item.getPercComissaoByProdutoTipo, item.getPercentualComissaoByProdutoTipoVendedor2());
 
             if (calcularValorTotalRateado || calcularDescontoViaRateado)
-                MovimentoBLL.diluirDesconto(movimento, movimento.Total_Desconto, 0);
+            {
+                // The sale items' discounts spread again over their totals: the same amount,
+                // proportional to each item (it passed the discount as the percentage and no
+                // amount, so the whole spread came off the largest item again).
+                var itens = movimento.ProdutosOnlyEntradaSaida.Where(i => i.isSaida()).ToList();
+                decimal desconto = itens.Sum(i => i.Desc_Valor);
+                decimal total = itens.Sum(i => i.Valor_Total);
+                if (total.isGreaterThanZero() && desconto.isNotZero())
+                {
+                    itens.ForEach(i => i.Desc_Valor = 0);
+                    MovimentoBLL.diluirDesconto(movimento, desconto.calcPercByValor(total, 6), desconto);
+                }
+            }
 
             movimento.calcTotais();
         }
