@@ -26,13 +26,19 @@ namespace Tests.BLL.Fin
         [Fact]
         public void the_file_header_and_the_p_segment_carry_bank_account_and_slip_in_their_columns()
         {
+            var empresa = new Empresa { Nome = "LOJA TESTE", Convenio = "1", DigitoConvenio = 9 };
+            empresa.Inscricao = new Inscricao { Tipo = 2, Numero = "12345678000195" };
+            empresa.ContaCorrente.Agencia = new Agencia { Codigo = 3069, Dv = "0" };
+            empresa.ContaCorrente.Conta = new Conta { Numero = 12345, Dv = "6" };
             var cnab = new Cnab240LayoutRemessa();
-            cnab.Header.Controle = new Controle { Banco = 756, Lote = 0, Registro = 0 };
-            cnab.Header.Empresa.Inscricao = new Inscricao { Tipo = 2, Numero = "12345678000195" };
-            cnab.Header.Empresa.ContaCorrente.Agencia = new Agencia { Codigo = 3069, Dv = "0" };
-            cnab.Header.Empresa.ContaCorrente.Conta = new Conta { Numero = 12345, Dv = "6" };
-            cnab.Header.Empresa.Nome = "LOJA TESTE";
-            cnab.Header.Arquivo = new Arquivo { Codigo = 1, DataHoraGeracao = new DateTime(2024, 3, 5, 14, 30, 0), Sequencia = 7, Layout = 81 };
+            cnab.Header = new Cnab240Header
+            {
+                Controle = new Controle { Banco = 756, Lote = 0, Registro = 0 },
+                Cnab = string.Empty, Empresa = empresa, NomeBanco = string.Empty, Cnab2 = string.Empty,
+                Arquivo = new Arquivo { Codigo = 1, DataHoraGeracao = new DateTime(2024, 3, 5, 14, 30, 0), Sequencia = 7, Layout = 81 },
+                ReservadoBanco = string.Empty, ReservadoEmpresa = string.Empty, Cnab3 = string.Empty
+            };
+            cnab.HeaderLote.Empresa = empresa;
             cnab.HeaderLote.Controle = new Controle { Banco = 756, Lote = 1, Registro = 1 };
 
             var p = new Cnab240SegmentoP
@@ -46,9 +52,7 @@ namespace Tests.BLL.Fin
             };
             p.ContaCorrente.Agencia = new Agencia { Codigo = 3069, Dv = "0" };
             p.ContaCorrente.Conta = new Conta { Numero = 12345, Dv = "6" };
-            p.Empresa.ContaCorrente.Agencia = new Agencia { Codigo = 3069, Dv = "0" };
-            p.Empresa.Convenio = "1";
-            p.Empresa.DigitoConvenio = 9;
+            p.Empresa = empresa;
             p.NossoNumero = new NossoNumero { NumTitulo = 1, Parcela = 1, Modalidade = 1, TipoFormulario = 4, Espaco = string.Empty };
             p.Cnab240SegmentoQ = new Cnab240SegmentoQ();
             p.Cnab240SegmentoQ.Cnab240SegmentoR = new Cnab240SegmentoR();

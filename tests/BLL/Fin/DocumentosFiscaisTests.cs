@@ -4,6 +4,7 @@ using BLL;
 using BLL.NFe.XML.MDFe;
 using Entity;
 using Util.Exceptions;
+using Util.Extensions;
 using Xunit;
 
 namespace Tests.BLL.Fin

@@ -4,6 +4,7 @@ using System.Linq;
 using BLL;
 using Entity;
 using Entity.Reports;
+using Util.Extensions;
 using Xunit;
 
 namespace Tests.BLL.Fin
