@@ -332,7 +332,7 @@ namespace BLL
                 .Where(i => !i.isDinheiroComJurosOuDesconto(i.ParcelaOnlyAtivo.FirstOrDefault())).ToList();
         }
 
-        public static List<FormaPagamento> listOnlyAtivoAndUtilizarComoEntrada(string searchDescricao)
+        public static List<FormaPagamento> listOnlyAtivoAndUtilizarComoEntrada(string searchDescricao = "")
         {
             return listJoin(searchDescricao, false, false, true, FormaPagamentoEnumerators.FiltrarCartaoPixEnumerator.NONE);
         }

@@ -46,7 +46,10 @@ namespace BLL
         /// The "Permite..." rights of a screen are of the Permitir kind: the check without a kind is
         /// that one.
         /// </summary>
-        public static bool valPermissaoBool(Tela tela) => valPermissaoBool(tela, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
+        public static bool valPermissaoBool(Tela tela, Funcionario funcionario = null) => funcionario == null ? valPermissaoBool(tela, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir) : valPermissaoBool(tela, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, funcionario);
+        public static bool valPermissao(Tela tela, Funcionario funcionario = null) => valPermissao(tela, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, funcionario);
+        public static bool valPermissaoNegativa(Tela tela, Funcionario funcionario = null) => valPermissaoNegativa(tela, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, funcionario ?? Login.get.User);
+        public static bool valPermissaoNegativaBoolean(Tela tela, Funcionario funcionario = null) => valPermissaoNegativaBoolean(tela, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, funcionario);
 
         /// <summary>
         /// Non-throwing check for the logged-in user; an inactive user gets false instead of an
@@ -234,7 +237,7 @@ namespace BLL
         /// <summary>
         /// Maps a permission type to its denial text; an unknown type gives string.Empty.
         /// </summary>
-        public static string getMessageErro(PermissionValidatorEnumerators.TipoPermissionEnumerator tipo)
+        public static string getMessageErro(PermissionValidatorEnumerators.TipoPermissionEnumerator tipo = PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir)
         {
             switch (tipo)
             {

@@ -501,8 +501,8 @@ namespace BLL.WS
             var funcionario = FuncionarioBLL.get(ideVendedor);
             PermissionValidatorBLL.valPermissao(Tela.Juntar_Mesas, funcionario: funcionario);
             var obj = new MovimentoResponseWs(paramWS.Token);
-            var mesaDescricaoDestino = MesaBLL.get(numeroMesaDestino, valorDefaultReturn: true);
-            var mesa = MesaBLL.get(numeroMesaOrigem, valorDefaultReturn: true);
+            var mesaDescricaoDestino = MesaBLL.get(numeroMesaDestino);
+            var mesa = MesaBLL.get(numeroMesaOrigem);
             obj = getMovimentoOrMovimentoMesa(obj, mesa);
             obj.Movimento = Movimento_MesaBLL.juntarMesasTransaction(obj.Movimento, funcionario, mesaDescricaoDestino);
 

@@ -28,7 +28,7 @@ namespace Tests.BLL.Sped
             var pasta = Path.Combine(Path.GetTempPath(), "sintegra" + d.Filial.Codigo);
             Sintegra_ConfigBLL.save(new Sintegra_Config
             {
-                CaminhoPadrao = pasta, NaturezaOperacao = Entity.Sintegra.Sintegra.TIPO_NATUREZA_OPERACAO.TODAS_OPERACOES.toInt(), OperacaoPadrao = d.Venda1.Operacao__Codigo,
+                CaminhoPadrao = pasta, NaturezaOperacao = global::Entity.Sintegra.Sintegra.TIPO_NATUREZA_OPERACAO.TODAS_OPERACOES.toInt(), OperacaoPadrao = d.Venda1.Operacao__Codigo,
                 Uf = "SC", FiltroDataEntrada = Movimento.FiltroDataEntradaSpedSintegraEnumerator.Gravacao.toInt(), FiltroDataSaida = Movimento.FiltroDataEntradaSpedSintegraEnumerator.Gravacao.toInt()
             });
 

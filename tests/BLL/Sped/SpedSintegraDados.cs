@@ -39,7 +39,7 @@ namespace Tests.BLL.Sped
                 Codigo = codigo, Nome = "LOJA TESTE", Razao = "LOJA TESTE LTDA", Fantasia = "LOJA", CNPJ = "12.345.678/0001-95", Inscricao_Estadual = "251.234.567",
                 Inscricao_Municipal = "", UF = "SC", Cidade = cidade.Cidade, Endereco = "RUA A", Num = "100", Comp = "SALA 1", Bairro = "CENTRO", CEP = "88000-000",
                 Telefone = "(48) 3333-4444", Email = "loja@teste.com", Contato = "JOAO",
-                RegimeTributario = Entity.Enumerators.DfeEnumerators.RegimeTributarioEnumerator.Normal.toInt(),
+                RegimeTributario = global::Entity.Enumerators.DfeEnumerators.RegimeTributarioEnumerator.Normal.toInt(),
                 Nome_Contador = "MARIA CONTADORA", CPF_Contador = "123.456.789-09", CRC_Contador = "SC012345", CEP_Contador = "88000-100", Endereco_Contador = "RUA C",
                 Numero_Contador = "1", Bairro_Contador = "CENTRO", Telefone_Contador = "4833330000", Email_Contador = "maria@contab.com",
                 Cidade_Contador = cidade.Cidade, UF_Contador = "SC", Ind_Perfil = Filial.PERFIL_APRESENTACAO_SPED.PERFIL_A.toInt(), Ind_Atividade = 1
@@ -83,7 +83,7 @@ namespace Tests.BLL.Sped
             var c = new Cli_For
             {
                 Ide = Guid.NewGuid(), Codigo = codigo, Nome = nome, CNPJ = documento, Inscricao = inscricao, FisicaJuridica = pessoa.toStringDescription(),
-                Tipo_IE = pessoa == Cli_For.FISICA_JURIDICA.JURIDICA ? Entity.Enumerators.DfeEnumerators.TipoIe.CONTRIBUINTE.toStringDescription() : Entity.Enumerators.DfeEnumerators.TipoIe.NAO_CONTRIBUINTE.toStringDescription()
+                Tipo_IE = pessoa == Cli_For.FISICA_JURIDICA.JURIDICA ? global::Entity.Enumerators.DfeEnumerators.TipoIe.CONTRIBUINTE.toStringDescription() : global::Entity.Enumerators.DfeEnumerators.TipoIe.NAO_CONTRIBUINTE.toStringDescription()
             };
             c.Endereco = "RUA B"; c.Numero = "5"; c.Bairro = "CENTRO"; c.UF = cidade.UF; c.Cidade = cidade.Cidade; c.Pais = pais;
             new Cli_ForDAL().save(c);

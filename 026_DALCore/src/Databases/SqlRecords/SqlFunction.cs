@@ -121,7 +121,8 @@ namespace DALCore.Databases.SqlRecords
         {
             string fieldFunction = string.Empty;
 
-            //Os parametros memberExpression e field são opcionais, porém tem que ter umas dos dois
+            //Os parametros memberExpression e field são opcionais: sem nenhum dos dois, soma o próprio aliasField
+            if (memberExpression == null && string.IsNullOrEmpty(field)) memberExpression = aliasField;
             if (memberExpression != null && string.IsNullOrEmpty(field))
             {
                 var member = ((MemberExpression)memberExpression.Body).Member;
