@@ -31,15 +31,14 @@ namespace Tests.Ws
         {
             var con = new SqlConnectionStringBuilder(SqlServerFixture.Con);
             var arqID = JsonConvert.SerializeObject(new { Nome = "Default", con.DataSource, User = con.UserID, con.Password, Timeout = 30, Filial__Codigo = 1, Selected = true });
-            var tests = Path.GetDirectoryName(typeof(WsSiteFixture).Assembly.Location);
+            var tests = AppDomain.CurrentDomain.BaseDirectory;
             var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "ws-site-" + Guid.NewGuid().ToString("N"))).FullName;
             foreach (var file in Directory.GetFiles(tests))
                 File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
             File.WriteAllText(Path.Combine(folder, "ArqID.txt"), arqID);
 
             // The tables, saved as the back office saves them, under the branch of the ArqID.
-            File.WriteAllText(Path.Combine(tests, "ArqID.txt"), arqID);
-            Connection.Instance.changeToLocal();
+            Tests.DAL.ArqIDLocal.write();
             Login.get.Filial = FilialBLL.get(1);
             foreach (var numero in new[] { 901, 902 })
                 if (MesaBLL.getByNumero(numero).Ide == Guid.Empty)
@@ -100,7 +99,7 @@ namespace Tests.Ws
         [Fact]
         public void the_table_list_behind_the_device_check_holds_the_saved_tables()
         {
-            Login.get.Gourmet = BLL.Configs.Gourmet_ConfigBLL.get(true, true);
+            Login.get.Gourmet = global::BLL.Configs.Gourmet_ConfigBLL.get(true, true);
 
             var mesas = MesaBLL.listMesasComandas(Login.get.Gourmet.Setores, tipoFiltro: Mesa.FILTRO_TIPO_MESA.MESA);
 
