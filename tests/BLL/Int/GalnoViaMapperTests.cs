@@ -33,6 +33,8 @@ namespace Tests.BLL.Int
         [Fact]
         public void every_cloud_sync_table_has_the_maps_of_the_directions_it_syncs()
         {
+            // The sync runs after the login, whose branch the settings records take.
+            global::Entity.Login.get.Filial = new global::Entity.Filial { Codigo = 1 };
             BaseGalnoViaMapper.Initialize();
             var configuracao = BaseGalnoViaMapper.mappers.ConfigurationProvider;
             var faltam = new List<string>();
@@ -67,7 +69,7 @@ namespace Tests.BLL.Int
                     confere(viewModel, entidade);
             }
 
-            Assert.Empty(faltam);
+            Assert.True(faltam.Count == 0, string.Join("\n", faltam));
         }
     }
 }
