@@ -211,7 +211,7 @@ namespace Catraca
         {
             // The COMERCIAL pattern always uses 14 digits, so the field is forced to 14 and
             // locked.
-            if (cbPadraoCartao.getIntValue().Equals(PadraoCartaoTopDataEnumerator.COMERCIAL.toInt()))
+            if (cbPadraoCartao.getIntValue().Equals(PadraoCartaoTopDataEnumerator.TopData.toInt()))
             {
                 txtQtdeDigitosCartao.EditValue = 14;
                 txtQtdeDigitosCartao.IsEnabled = false;

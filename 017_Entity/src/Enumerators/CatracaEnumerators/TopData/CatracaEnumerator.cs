@@ -22,7 +22,11 @@ public enum TipoLeitorEnumerator {
     [Description("Proximidade Wiegand Facility Code SEM separador")]
     WiegandFcSemSeparador				= 6,
     [Description("Proximidade Wiegand Facility Code COM separador")]
-    WiegandFcComSeparador				= 7
+    WiegandFcComSeparador				= 7,
+    [Description("Leitor único")]
+    LEITOR_UNICO						= 8,
+    [Description("Não configurado")]
+    NOT_CONFIGURED						= 9
 }
 
 /// <summary>
@@ -36,9 +40,6 @@ public enum TipoRegistroEnumerator {
 	ConformeSentidoDoGiro				= 12
 }
 
-/// <summary>
-/// The value 7 is skipped, so CatracaComUrna is 8.
-/// </summary>
 public enum TipoAcionamentoEnumerator {
     [Description("Catraca entrada e saída")]
     CatracaEntradaAndSaida				= 1,
@@ -52,6 +53,8 @@ public enum TipoAcionamentoEnumerator {
     CatracaEntradaLiberada				= 5,
     [Description("Catraca liberada 2 sentidos")]
     CatracaLiberadaDoisSentidos			= 6,
+    [Description("FP TI inviolável")]
+    FP_TI_INVIOLAVEL					= 7,
     [Description("Catraca com urna")]
     CatracaComUrna						= 8
 }
@@ -63,5 +66,7 @@ public enum TipoConexaoCatracaEnumerator {
     [Description("TCP/IP com porta variável")]
     TcpIpComPortaVariavel				= 1,
     [Description("TCP/IP com porta fixa")]
-    TcpIpComPortaFixa					= 2
+    TcpIpComPortaFixa					= 2,
+    [Description("USB")]
+    USB									= 3
 }
