@@ -88,8 +88,9 @@ namespace Conversor
                 o => ClasseImpostoBLL.saveTransaction(o), o => o.Codigo + " " + o.Nome);
 
         /// <summary>
-        /// The four category tables of the old database (code column Cod_CategN), then the
-        /// classifications that join them.
+        /// The four category tables of the old database (code column Cod_CategN, as the
+        /// classifications name it; description column ctNDescricao), then the classifications
+        /// that join them.
         /// </summary>
         public static void converterClassificacao(List<string> story)
         {
