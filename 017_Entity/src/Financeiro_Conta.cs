@@ -197,6 +197,8 @@ namespace Entity
             [Description("P")]
             CONTAS_A_RECEBER = PARCELAMENTO,
             [Description("P")]
+            RECEBER = PARCELAMENTO,
+            [Description("P")]
             RECEBIMENTO = PARCELAMENTO,
             [Description("P")]
             PARCELA_CAUCAO = PARCELAMENTO,
@@ -206,6 +208,8 @@ namespace Entity
             TipoPix = Pix,
             [Description("G")]
             CONTATAREAPAGAR = CONTA_PAGAR,
+            [Description("G")]
+            PAGAR = CONTA_PAGAR,
             [Description("G")]
             DSP = CONTA_PAGAR,
             [Description("G")]
@@ -308,6 +312,8 @@ namespace Entity
             PARCELAMENTO = CARTEIRA,
             [Description("C")]
             RECEBIVEL = CARTEIRA,
+            [Description("C")]
+            CLIENTE = CARTEIRA,
             [Description("O")]
             REGULAR = OUTRO,
             [Description("D")]

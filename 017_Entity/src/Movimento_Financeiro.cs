@@ -44,6 +44,8 @@ namespace Entity
             CartaoCredito = CARTAO,
             [Description("T")]
             TEF = CARTAO,
+            [Description("T")]
+            DEBITO = CARTAO,
             [Description("I")]
             ContaBancaria = CONTA_BANCARIA,
             [Description("I")]

@@ -1,6 +1,5 @@
 using System;
 using System.Windows;
-using MibeVio.Comercial;
 using Entity;
 using Util.Extensions;
 using WpfKb.Controls;

@@ -53,9 +53,9 @@ namespace WebPrinter
                 logInfo("TEF inicializado");
 
                 // "valor" arrives in cents: "1250" becomes 12.50, rounded to two places.
-                decimal valor = DecimalExtensions.getRound(StringExtension.toDecimal(queryArgs["valor"]) / 100, 2);
+                decimal valor = DecimalExtensions.getRound(ObjectExtension.toDecimal(queryArgs["valor"]) / 100, 2);
                 string formaPagamento = queryArgs["forma_pagamento"];
-                int parcela = StringExtension.toInt(queryArgs["parcela"]);
+                int parcela = ObjectExtension.toInt(queryArgs["parcela"]);
                 logInfo("Argumentos processados", $"Pedido={codigoPedido}; Valor={valor}; FormaPagamento={formaPagamento}; Parcela={parcela}");
 
                 logInfo("Configurando integração com TelriBex");
@@ -97,7 +97,7 @@ namespace WebPrinter
                 logInfo("Financeiro adicionado ao movimento", getFinanceiroLog(financeiro));
 
                 logInfo("Criando janela de envio TEF");
-                Window win = App.criaWindow(new SaidaUI_EnviarTEF(movimento, fp, valor, Movimento_Financeiro.TIPO.DEBITO, isEfetivacaoNovoFluxoReservaEstoque: false, false, 0, false, false, financeiro, false), this);
+                Window win = App.criaWindow(new SaidaUI_EnviarTEF(movimento, fp, valor, Movimento_Financeiro.TIPO.DEBITO, clienteAtraso: false, false, 0, false, false, financeiro, false), this);
                 logInfo("Abrindo janela de envio TEF");
                 executouComSucesso = win.ShowDialog();
                 logInfo("Janela de envio TEF finalizada", $"ExecutouComSucesso={executouComSucesso}; {getFinanceiroLog(financeiro)}; {getTefLog(financeiro)}");
@@ -112,7 +112,7 @@ namespace WebPrinter
                     logInfo("Movimento marcado temporariamente como apagado", getMovimentoLog(movimento));
 
                     logInfo("Salvando movimento da transação delivery", getMovimentoLog(movimento));
-                    DeliveryBLL.saveMovimentoForDeliveryTransaction(movimento);
+                    DeliveryBLL.saveMovimentoForDeliveryTransaction(movimento, movimento.Valor_Frete);
                     logInfo("Movimento da transação delivery salvo", getMovimentoLog(movimento));
 
                     logInfo("Enviando confirmação de pagamento ao TelriBex", $"Pedido={codigoPedido}; {getFinanceiroLog(financeiro)}");

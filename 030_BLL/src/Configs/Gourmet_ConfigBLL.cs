@@ -490,7 +490,7 @@ namespace BLL.Configs
         /// named in the XML instead of the logged-in branch. Rows whose name matches no branch
         /// below are ignored.
         /// </summary>
-        public static Gourmet_Config get(bool filialPadrao, bool droid = false)
+        public static Gourmet_Config get(bool filialPadrao = false, bool droid = false)
         {
             // The XML must be read first, because its FilialPadrao decides which branch's database
             // rows are loaded on the next line.

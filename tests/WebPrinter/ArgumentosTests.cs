@@ -1,0 +1,48 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
+using Entity;
+using WebPrinter;
+using Xunit;
+
+namespace Tests.WebPrinter
+{
+    /// <summary>
+    /// A payment request as the webprinterapp: protocol hands it over: App.ParseQueryString splits
+    /// it and TefUI's flow reads the order, the value in cents, the payment form and the
+    /// instalments, which it writes to its log before it takes the payment.
+    /// </summary>
+    public class ArgumentosTests
+    {
+        [Fact]
+        public void the_order_value_in_cents_payment_form_and_instalments_are_read_from_the_url()
+        {
+            Dictionary<string, string> args = App.ParseQueryString("webprinterapp://pagamento/?codigo_pedido=4521&VALOR=1250&forma_pagamento=CRT&parcela=3&sobra");
+
+            Assert.Equal(new[] { "codigo_pedido", "VALOR", "forma_pagamento", "parcela" }, args.Keys.ToArray());
+            Assert.Equal("1250", args["valor"]);
+
+            // The flow stops at the TelriBex settings (none here), after the arguments are read.
+            Login.get.Filial = new Filial { Codigo = 1, Ativar_TEF = false };
+            Login.get.Bridge = null;
+            Login.get.DebugMode = false;
+            string id = Guid.NewGuid().ToString("N");
+            var janela = (TefUI)FormatterServices.GetUninitializedObject(typeof(TefUI));
+            typeof(TefUI).GetField("config", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(janela, new global::Entity.Configs.WebPrinterConfig { Filial = 1 });
+            typeof(TefUI).GetField("logCorrelationId", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(janela, id);
+            try { typeof(TefUI).GetMethod("handleArgs", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(janela, new object[] { args }); }
+            catch (TargetInvocationException) { }
+
+            string log = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "log", "WebPrinter", DateTime.Now.ToString("yyyyMMdd") + ".txt");
+            string linha = File.ReadAllLines(log).Single(i => i.Contains("[" + id + "]") && i.Contains("Argumentos processados"));
+            var campos = linha.Substring(linha.IndexOf(" - ") + 3).Split(new[] { "; " }, StringSplitOptions.None).Select(i => i.Split('=')).ToDictionary(i => i[0], i => i[1]);
+            Assert.Equal("4521", campos["Pedido"]);
+            Assert.Equal(12.50m, decimal.Parse(campos["Valor"]));
+            Assert.Equal("CRT", campos["FormaPagamento"]);
+            Assert.Equal("3", campos["Parcela"]);
+        }
+    }
+}
