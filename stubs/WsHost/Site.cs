@@ -40,6 +40,11 @@ namespace WsHost
 
         public static void Main(string[] args)
         {
+            // Under Mono each open host keeps two pool threads waiting for its requests, and past its
+            // minimum the pool grows by about one thread a second: the first request would wait some
+            // 25 seconds for one. The pool reads its minimum when it starts, after this line.
+            if (Environment.GetEnvironmentVariable("MONO_THREADS_PER_CPU") == null)
+                Environment.SetEnvironmentVariable("MONO_THREADS_PER_CPU", "20");
             var folder = args.Length > 0 ? args[0] : ".";
             var port = args.Length > 1 ? int.Parse(args[1]) : 8080;
             using (var site = new Site(folder, port))

@@ -1,5 +1,6 @@
 using System;
 using System.Data.SqlClient;
+using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -20,25 +21,31 @@ namespace Tests.Ws
 {
     /// <summary>
     /// The ws site (ws.dll and its .svc files, Global.asax and Web.config, laid beside the tests)
-    /// served by the IIS stand-in (stubs/WsHost) from a copy of the test folder whose ArqID.txt
-    /// points at the SQL Server stand-in; two tables saved through the BLL.
+    /// served by the IIS stand-in (stubs/WsHost, a process of its own as IIS is) from a copy of the
+    /// test folder whose ArqID.txt points at the SQL Server stand-in; two tables saved through the BLL.
     /// </summary>
     public sealed class WsSiteFixture : IDisposable
     {
-        public readonly WsHost.Site Site;
+        private readonly Process host;
+        private readonly string install;
 
         public WsSiteFixture()
         {
             var con = new SqlConnectionStringBuilder(SqlServerFixture.Con);
             var arqID = JsonConvert.SerializeObject(new { Nome = "Default", con.DataSource, User = con.UserID, con.Password, Timeout = 30, Filial__Codigo = 1, Selected = true });
             var tests = AppDomain.CurrentDomain.BaseDirectory;
-            var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "ws-site-" + Guid.NewGuid().ToString("N"))).FullName;
+            // The site sits in a folder of the install, whose parent holds the Gourmet's settings.
+            install = Path.Combine(Path.GetTempPath(), "ws-site-" + Guid.NewGuid().ToString("N"));
+            var folder = Directory.CreateDirectory(Path.Combine(install, "ws")).FullName;
             foreach (var file in Directory.GetFiles(tests))
                 File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
             File.WriteAllText(Path.Combine(folder, "ArqID.txt"), arqID);
 
-            // The tables, saved as the back office saves them, under the branch of the ArqID.
+            // The branch of the ArqID (the Gourmet's default, 1) and the tables under it, saved as the
+            // back office saves them.
             Tests.DAL.ArqIDLocal.write();
+            if (FilialBLL.get(1).Codigo == 0)
+                FilialBLL.save(new Filial { Codigo = 1, Nome = "LOJA TESTE" }, create: true);
             Login.get.Filial = FilialBLL.get(1);
             foreach (var numero in new[] { 901, 902 })
                 if (MesaBLL.getByNumero(numero).Ide == Guid.Empty)
@@ -48,14 +55,21 @@ namespace Tests.Ws
             probe.Start();
             var port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
-            Site = new WsHost.Site(folder, port);
+            host = Process.Start(new ProcessStartInfo("mono", $"\"{Path.Combine(folder, "WsHost.exe")}\" \"{folder}\" {port}") { UseShellExecute = false, RedirectStandardOutput = true });
+            // It prints its addresses once every service is open.
+            host.StandardOutput.ReadLine();
 
             ConnectionWSCore.get.Host = "127.0.0.1";
             ConnectionWSCore.get.Port = port;
             ConnectionWSCore.get.Token = Guid.NewGuid();
         }
 
-        public void Dispose() => Site.Dispose();
+        public void Dispose()
+        {
+            host.Kill();
+            host.WaitForExit();
+            Directory.Delete(install, true);
+        }
     }
 
     public class WsTests : IClassFixture<WsSiteFixture>

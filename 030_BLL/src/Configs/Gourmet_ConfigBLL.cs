@@ -23,20 +23,19 @@ namespace BLL.Configs
         /// </summary>
         private static string gourmetConfigFileName = "Gourmet_Configs.txt";
         /// <summary>
-        /// The main path concatenates the base directory and the file name directly, so it relies
-        /// on AppDomain.BaseDirectory ending with a separator.
+        /// The main path is the file beside the executable, in the base directory.
         /// </summary>
-        private static string pathGourmetConfig = Path.GetFullPath(AppDomain.CurrentDomain.BaseDirectory + gourmetConfigFileName);
+        private static string pathGourmetConfig = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, gourmetConfigFileName));
         /// <summary>
         /// This path points to the parent of the base directory. getPathConfig tries it first when
         /// the caller passes droid.
         /// </summary>
-        private static string alternativePathGourmetConfig = Path.GetFullPath(AppDomain.CurrentDomain.BaseDirectory + @"\..\" + gourmetConfigFileName);
+        private static string alternativePathGourmetConfig = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", gourmetConfigFileName));
         /// <summary>
         /// This path points to a bin subfolder under the base directory. getPathConfig uses it only
         /// as the droid fallback, and only when it holds a non-empty file.
         /// </summary>
-        private static string devPathGourmetConfig = Path.GetFullPath(AppDomain.CurrentDomain.BaseDirectory + @"\bin\" + gourmetConfigFileName);
+        private static string devPathGourmetConfig = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "bin", gourmetConfigFileName));
 
         /// <summary>
         /// This flag becomes true once the XML file has supplied ImprimeMovAuto. From then on, get
