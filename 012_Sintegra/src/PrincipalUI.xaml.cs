@@ -5,6 +5,7 @@ using Entity;
 using MibeVio;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
@@ -41,8 +42,13 @@ namespace Sintegra {
                 txtDataFN.EditValue = DateTime.Now.AddMonths(-1).endOfMonth();
                 txtDataInventario.IsEnabled = false;
 
+                cbFiltroDataEntradas.Items.AddRange(EnumExtends<Movimento.FiltroDataEntradaSpedSintegraEnumerator>.toList(true, false).Distinct().Select(i => ((Enum)i).getItemFromEnum()).ToArray());
+                cbFiltroDataSaidas.Items.AddRange(EnumExtends<Entity.Enumerators.SintegraSpedEnumerators.FiltroDataSaidaSpedSintegraEnumerator>.toList(true, false).Distinct().Select(i => ((Enum)i).getItemFromEnum()).ToArray());
+                cbFiltroFinalidade.Items.AddRange(EnumExtends<FinalidadeArquivo>.toList(true, false).Select(i => ((Enum)i).getItemFromEnum()).ToArray());
+
                 cbFiltroDataEntradas.selectIndexFromIntValue(config.FiltroDataEntrada);
                 cbFiltroDataSaidas.selectIndexFromIntValue(config.FiltroDataSaida);
+                cbFiltroFinalidade.selectIndexFromIntValue(config.FiltroFinalidade);
 
                 txtFilial.EditValue = Login.get.Filial.Codigo;
                 lblFilial__Nome.Label = Login.get.Filial.Nome;

@@ -73,6 +73,10 @@ namespace SPED {
 
                 this.txtDataInventario.IsEnabled = false;
 
+                this.cbFiltroDataEntradas.Items.AddRange(EnumExtends<Movimento.FiltroDataEntradaSpedSintegraEnumerator>.toList(true, false).Distinct().Select(i => ((Enum)i).getItemFromEnum()).ToArray());
+                this.cbFiltroDataSaidas.Items.AddRange(EnumExtends<Entity.Enumerators.SintegraSpedEnumerators.FiltroDataSaidaSpedSintegraEnumerator>.toList(true, false).Distinct().Select(i => ((Enum)i).getItemFromEnum()).ToArray());
+                this.cbMotivoInventario.Items.AddRange(EnumExtends<Entity.Sped.EFD_ICMS_IPI.RegistroH005.MOTIVO>.toList(true, false).Distinct().Select(i => ((Enum)i).getItemFromEnum()).ToArray());
+
                 this.cbFiltroDataEntradas.selectIndexFromIntValue(config.FiltroDataEntrada);
                 this.cbFiltroDataSaidas.selectIndexFromIntValue(config.FiltroDataSaida);
 

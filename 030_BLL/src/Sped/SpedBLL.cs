@@ -30,7 +30,12 @@ namespace BLL.Sped
             [Description("Escrituração Fiscal Digital - ICMS E IPI")]
             EFD_ICMS_IPI = 1,
             [Description("Escrituração Fiscal Digital - CONTRIBUIÇÕES - PIS E COFINS")]
-            EFD_CONTRIBUICOES = 2
+            EFD_CONTRIBUICOES = 2,
+            // The names the SPED program uses for the same values.
+            [Description("Escrituração Fiscal Digital - ICMS E IPI")]
+            Icms_Ipi = EFD_ICMS_IPI,
+            [Description("Escrituração Fiscal Digital - CONTRIBUIÇÕES - PIS E COFINS")]
+            Pis_Cofins = EFD_CONTRIBUICOES
         }
 
         public enum IND_MOV

@@ -66,17 +66,28 @@ namespace Entity.Sped.EFD_ICMS_IPI
         /// </summary>
         public enum MOTIVO
         {
+            [System.ComponentModel.Description("No final no período")]
             FINAL = 1,
+            [System.ComponentModel.Description("Na mudança de forma de tributação da mercadoria (ICMS)")]
             MUDANCA_TRIBUTACAO,
+            [System.ComponentModel.Description("Na solicitação da baixa cadastral, paralisação temporária e outras situações")]
             BAIXA_CADASTRAL,
+            [System.ComponentModel.Description("Na alteração de regime de pagamento - condição do contribuinte")]
             ALTERACAO_REGIME,
+            [System.ComponentModel.Description("Por determinação dos fiscos")]
             POR_FISCOS,
+            [System.ComponentModel.Description("Para controle das mercadorias sujeitas ao regime de substituição tributária")]
             CONTROLE_SUBSTITUICAO_TRIBUTARIA,
             // The names the SPED code uses for the same values.
+            [System.ComponentModel.Description("Na mudança de forma de tributação da mercadoria (ICMS)")]
             DEVOLUCAO = MUDANCA_TRIBUTACAO,
+            [System.ComponentModel.Description("Na solicitação da baixa cadastral, paralisação temporária e outras situações")]
             RECUPERACAO = BAIXA_CADASTRAL,
+            [System.ComponentModel.Description("Na alteração de regime de pagamento - condição do contribuinte")]
             DETERIORADOS = ALTERACAO_REGIME,
+            [System.ComponentModel.Description("Por determinação dos fiscos")]
             OUTRAS_ENTRADAS = POR_FISCOS,
+            [System.ComponentModel.Description("Para controle das mercadorias sujeitas ao regime de substituição tributária")]
             LEILAO = CONTROLE_SUBSTITUICAO_TRIBUTARIA,
         }
         
