@@ -109,7 +109,8 @@ namespace Entity
             SerialWeb = GalnoVia,
             BridgeVendedorExterno = BRIDGE_VENDA_EXTERNA,
             TRADEWEB = BRIDGE_VENDA_EXTERNA,
-            BRIDGEFORPHONE = GOURMET_DROID
+            BRIDGEFORPHONE = GOURMET_DROID,
+            VENDA = MIBEVIO
         }
         public short Tipo { get; set; }
 

@@ -27,7 +27,11 @@ namespace Entity
             DESPESA = 1,
             [Description("Receita")]
             RECEITA = 2,
-            [System.ComponentModel.Description("None")] Todos = NONE
+            [System.ComponentModel.Description("None")] Todos = NONE,
+            [Description("Despesa")]
+            PAGAMENTO = DESPESA,
+            [Description("Receita")]
+            RECEBIMENTO = RECEITA
         }
 
         public Guid Ide { get; set; }

@@ -412,7 +412,7 @@ namespace Bridge
             // While the pending mode (Pendencia) is selected, the period combo offers only "never
             // clean" and "days". If no valid value is left after the reload, it falls back to
             // Days.
-            if (cbTipoBotXml.getSelectedFromListInt().containsBitWise(TipoBotXmlEnumerator.Pendencia.toInt()))
+            if (cbTipoBotXml.getSelectedFromListInt(false).containsBitWise(TipoBotXmlEnumerator.Pendencia.toInt()))
             {
                 // Obriga a só ter a opção de Dias e nunca limpar a fila enquanto por pendencia ativo
                 cbBot_Periodo.Items.AddRange(new ItemCombobox[] { TipoPeriodoBotXmlEnumerator.NuncaLimpar.getItemFromEnum(), TipoPeriodoBotXmlEnumerator.Dias.getItemFromEnum() });

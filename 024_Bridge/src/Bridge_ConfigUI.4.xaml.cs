@@ -7,6 +7,7 @@ using MibeVio.Configuracoes.Components;
 using MibeVio.Financeiro;
 using Entity;
 using Entity.Configs;
+using static Entity.Keys;
 
 using System;
 using System.Windows;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
@@ -25,6 +26,78 @@ namespace Bridge
     /// </summary>
     public partial class Bridge_ConfigUI : DXWindow
     {
+        public Entity.Configs.Bridge_Config selObject = new Entity.Configs.Bridge_Config();
+        private readonly bool firstLogin;
+        private Filial filialPadraoSelected = new Filial();
+
+        // The objects each integration's search fields show; loaded from selObject by fillForm.
+        private Operacao selOperacaoIfood = new Operacao(), selOperacaoCcmPedido = new Operacao(), selOperacaoTelriBex = new Operacao(), operacaoPadraoNuvemShop = new Operacao();
+        private Funcionario selFuncionarioIfood = new Funcionario(), selFuncionarioCcmPedido = new Funcionario(), selFuncionarioTelriBex = new Funcionario(), funcionarioNuvemShop = new Funcionario();
+        private Produto selProdutoGenericoIfood = new Produto(), selProdutoParteCcmPedido = new Produto(), selProdutoParteTelriBex = new Produto();
+        private PlanoConta1 selPlanoContaPagamentoCalvaTro = new PlanoConta1(), selPlanoContaRecebimentoCalvaTro = new PlanoConta1();
+        private Entity.Configs.BridgeConfigIFood selBridgeConfigIFood = new Entity.Configs.BridgeConfigIFood();
+        private Entity.Configs.BridgeConfigBotXml bridgeConfigBotXmls = new Entity.Configs.BridgeConfigBotXml();
+        private List<string> cpfCnpjAutorizado = new List<string>();
+        private List<Filial> filiais = new List<Filial>();
+        private static readonly Entity.Parameter.SuperBuscaProdutoParameter superBuscaProdutoParameter = new Entity.Parameter.SuperBuscaProdutoParameter(false, false, false, false);
+
+        // The combos' sources, kept so that the saved choices can be found in them.
+        private List<FormaPagamento> listFormasPagamento = new List<FormaPagamento>();
+        private List<TabelaPreco> listTabelaPrecoIfood = new List<TabelaPreco>(), listTabelaPrecoCcmPedido = new List<TabelaPreco>(), listTabelaPrecoTelriBex = new List<TabelaPreco>(),
+            listTabelaPrecoNuvemShop = new List<TabelaPreco>(), listTabelaPrecoPromocaoScanntech = new List<TabelaPreco>();
+        private readonly System.Collections.ObjectModel.ObservableCollection<DevExpress.Xpf.Editors.ListBoxEditItem> tabelaForSyncGalnoViaCollection = new System.Collections.ObjectModel.ObservableCollection<DevExpress.Xpf.Editors.ListBoxEditItem>();
+
+        /// <summary>
+        /// The NuvemShop fields read the settings being edited.
+        /// </summary>
+        private Entity.Configs.Bridge_Config ModelBaseNuvemShop => selObject;
+
+        /// <summary>
+        /// With firstLogin the window is the first activation's setup: closing it without saving
+        /// ends the Bridge.
+        /// </summary>
+        public Bridge_ConfigUI(bool firstLogin)
+        {
+            this.firstLogin = firstLogin;
+            InitializeComponent();
+            Closed += DXWindow_Closed;
+            fillForm();
+        }
+
+        public void Dispose()
+        {
+        }
+
+        /// <summary>
+        /// The MibeVio Web tables the sync may copy, one list item each.
+        /// </summary>
+        private void fillCollectionsForGalnoVia()
+        {
+            tabelaForSyncGalnoViaCollection.Clear();
+            EnumExtends<Entity.Enumerators.BridgeEnumerators.GalnoViaEnumerators.TabelaSyncGalnoVia>.toListBoxEditItem(true).ForEach(i => tabelaForSyncGalnoViaCollection.Add(i));
+            listTabelaForSyncGalnoVia.ItemsSource = tabelaForSyncGalnoViaCollection;
+        }
+
+        /// <summary>
+        /// The authorization code is asked for only while the store has no access token.
+        /// </summary>
+        private void habilitaComponentesNuvemShop()
+        {
+            bool autorizado = selObject.AccessTokenNuvemShop.isNotEmpty();
+            llgAuthorizationCode.IsEnabled = btnAutorizarNuvemShop.IsEnabled = !autorizado;
+            btnResetarTokenNuvemShop.IsEnabled = autorizado;
+        }
+
+        /// <summary>
+        /// Once a verification link is generated, the link and the code of the store being added
+        /// are typed in and authorized; before that only the link can be asked for.
+        /// </summary>
+        private void habilitaComponentesIFood(Entity.Configs.BridgeConfigIFood config)
+        {
+            bool codigoGerado = config.VerificationUrlComplete.isNotEmpty();
+            btnObterAuthorizationCodeIFood.IsEnabled = !codigoGerado;
+            txtAuthorizationCodeIFood.IsEnabled = txtIdLojaIFood.IsEnabled = btnAutorizarTokenIFood.IsEnabled = codigoGerado;
+        }
 
         #region Common Functions
          

@@ -40,7 +40,7 @@ namespace Bridge
 
         private void fillCbTabelaPreco()
         {
-            cbTabelaPrecoIfood.ItemsSource = listTabelaPrecoIfood = TabelaPrecoBLL.listAll(disableUpdates: false, skipLoadFrom: false);
+            cbTabelaPrecoIfood.ItemsSource = listTabelaPrecoIfood = TabelaPrecoBLL.listAll(false);
 
             cbTabelaPrecoIfood.RefreshData();
         }
@@ -58,20 +58,20 @@ namespace Bridge
                 // integration flags are set here first because every block below checks them to
                 // decide which fields to copy.
                 selObject.setModoSync(
-                    modoSync: chkAtivarBridge.IsChecked.Value ? cbxModoSincronizacao.getIntValue() : 0,
-                    isMultiNf: chkAtivarMultiNf.IsChecked.Value,
-                    isIfood: chkAtivarIfood.IsChecked.Value,
-                    isMercos: chkAtivarMercos.IsChecked.Value,
-                    isScanntech: chkAtivarScanntech.IsChecked.Value,
-                    isCcmPedido: chkAtivarCcmPedido.IsChecked.Value,
-                    isMDe: chkAtivarMDe.IsChecked.Value,
-                    isNuvemShop: chkAtivarNuvemShop.IsChecked.Value,
-                    isImendes: chkAtivarImendes.IsChecked.Value,
-                    isGalnoVia: chkAtivarGalnoVia.IsChecked.Value,
-                    isTelriBex: chkAtivarTelriBex.IsChecked.Value,
-                    isBotXml: chkAtivarBotXml.IsChecked.Value,
-                    isCalvaTro: chkAtivarCalvaTro.IsChecked.Value,
-                    isCresceVendas: chkAtivarCresceVendas.IsChecked.Value);
+                    modoBridge: chkAtivarBridge.IsChecked.Value ? cbxModoSincronizacao.getIntValue() : 0,
+                    multiNf: chkAtivarMultiNf.IsChecked.Value,
+                    iFood: chkAtivarIfood.IsChecked.Value,
+                    mercos: chkAtivarMercos.IsChecked.Value,
+                    scanntech: chkAtivarScanntech.IsChecked.Value,
+                    ccmPedido: chkAtivarCcmPedido.IsChecked.Value,
+                    mde: chkAtivarMDe.IsChecked.Value,
+                    nuvemShop: chkAtivarNuvemShop.IsChecked.Value,
+                    imendes: chkAtivarImendes.IsChecked.Value,
+                    galnoVia: chkAtivarGalnoVia.IsChecked.Value,
+                    telriBex: chkAtivarTelriBex.IsChecked.Value,
+                    botXml: chkAtivarBotXml.IsChecked.Value,
+                    calvaTro: chkAtivarCalvaTro.IsChecked.Value,
+                    cresceVendas: chkAtivarCresceVendas.IsChecked.Value);
 
                 selObject.ModoAbertura = cbxModoAbertura.getIntValue();
 
@@ -248,11 +248,11 @@ namespace Bridge
                     selObject.UfsImendes = cbUfImendes.SelectedItems.Cast<ItemCombobox>().Sum(i => i.Value.toInt());
                     selObject.CfopVendaImendes = txtCfopVendaImendes.getIntValue();
                     selObject.CfopCompraImendes = txtCfopCompraImendes.getIntValue();
-                    selObject.CaracteristicaTributariaImendes = cbCaracteristicaTributariaDestinoImendes.getIntValue(extensionBase: false);
-                    selObject.FinalidadeImendes = cbFinalidadeDestinoImendes.getIntValue(extensionBase: false);
-                    selObject.CaracteristicaTributariaImendesCompra = cbCaracteristicaTributariaDestinoImendesCompra.getIntValue(extensionBase: false);
-                    selObject.FinalidadeImendesCompra = cbFinalidadeDestinoImendesCompra.getIntValue(extensionBase: false);
-                    selObject.VersaoImendes = cbVersaoImendes.getIntValue(extensionBase: false);
+                    selObject.CaracteristicaTributariaImendes = cbCaracteristicaTributariaDestinoImendes.getIntValue(false);
+                    selObject.FinalidadeImendes = cbFinalidadeDestinoImendes.getIntValue(false);
+                    selObject.CaracteristicaTributariaImendesCompra = cbCaracteristicaTributariaDestinoImendesCompra.getIntValue(false);
+                    selObject.FinalidadeImendesCompra = cbFinalidadeDestinoImendesCompra.getIntValue(false);
+                    selObject.VersaoImendes = cbVersaoImendes.getIntValue(false);
                     // When no default operation is chosen, 0 is stored instead of the previous
                     // value.
                     if (cbOperacaoVendaPadraoImendes.SelectedItem is ItemCombobox _OperacaoVendaPadraoImendes)
@@ -304,7 +304,7 @@ namespace Bridge
 
                 // Reloads the config from storage instead of reusing selObject, so the session
                 // holds whatever save actually wrote.
-                Login.get.Bridge = BLL.Configs.Bridge_ConfigBLL.get(createIfNoneExists: false);
+                Login.get.Bridge = BLL.Configs.Bridge_ConfigBLL.get();
                                 
                 // Changes are only written here; the running service reads them again only after a
                 // restart.
@@ -365,7 +365,7 @@ namespace Bridge
             // Switches to the local connection first so the config below is read from the local
             // database.
             Connection.Instance.changeToLocal();
-            selObject = BLL.Configs.Bridge_ConfigBLL.get(createIfNoneExists: false);
+            selObject = BLL.Configs.Bridge_ConfigBLL.get();
 
             // Every field group starts disabled; only the fill and habilita methods that follow
             // turn back on the groups of active integrations.
@@ -460,7 +460,7 @@ namespace Bridge
 
         private void fillTabelaPrecoPromocaoScanntech()
         {
-            listTabelaPrecoPromocaoScanntech = TabelaPrecoBLL.listAll(disableUpdates: false, skipLoadFrom: false);
+            listTabelaPrecoPromocaoScanntech = TabelaPrecoBLL.listAll(false);
             cbTabelaPromocao.ItemsSource = listTabelaPrecoPromocaoScanntech;
             cbTabelaPromocao.RefreshData();
         }

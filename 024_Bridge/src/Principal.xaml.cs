@@ -11,31 +11,16 @@ using System.Windows;
 using System.Windows.Media;
 using System.Windows.Threading;
 using Entity;
-using Config_TransportadorasUI = MibeVio.Configuracoes.Windows.Config_Transportadoras.Config_TransportadorasUI;
-using Config_FormasPagamentoUI = MibeVio.Configuracoes.Windows.Config_FormasPagamento.Config_FormasPagamentoUI;
-using Config_ModeloImpConfigUI = MibeVio.Configuracoes.Windows.Config_ModeloImpConfig.Config_ModeloImpConfigUI;
-using Config_ModeloNotaFiscalUI = MibeVio.Configuracoes.Windows.Config_ModeloNotaFiscal.Config_ModeloNotaFiscalUI;
 using Usuarios_Ativos_LogBLL = BLL.Usuarios_Ativos_LogBLL;
-using Usuarios_Ativos_TelasBLL = BLL.Usuarios_Ativos_TelasBLL;
-using Usuarios_Ativos_VersoesBLL = BLL.Usuarios_Ativos_VersoesBLL;
-using Config_ReceitaEstadualUI = MibeVio.Configuracoes.Windows.Config_ReceitaEstadual.Config_ReceitaEstadualUI;
-using Config_IncidenciasFiscaisUI = MibeVio.Configuracoes.Windows.Config_IncidenciasFiscais.Config_IncidenciasFiscaisUI;
-using Config_IncFisCompativeisUI = MibeVio.Configuracoes.Windows.Config_IncFisCompativeis.Config_IncFisCompativeisUI;
-using Config_NatOperacaoUI = MibeVio.Configuracoes.Windows.Config_NatOperacao.Config_NatOperacaoUI;
-using Config_UFUI = MibeVio.Configuracoes.Windows.Config_UF.Config_UFUI;
-using Config_CFOPUI = MibeVio.Configuracoes.Windows.Config_CFOP.Config_CFOPUI;
-using Config_CRTUI = MibeVio.Configuracoes.Windows.Config_CRT.Config_CRTUI;
-using Config_CEnqIPIUI = MibeVio.Configuracoes.Windows.Config_CEnqIPI.Config_CEnqIPIUI;
-using Config_PadronizaRazaoSocialUI = MibeVio.Configuracoes.Windows.Config_PadronizaRazaoSocial.Config_PadronizaRazaoSocialUI;
 using DevExpress.Xpf.Bars;
 using BLL.Configs;
 using BLL;
+using BLL.CalvaTro;
 using DevExpress.Xpf.Grid;
 using Util;
 using Util.CustomClasses;
 using Util.Exceptions;
 using Util.Extensions;
-using ScanntechService = Util.Windows.ScanntechService;
 
 namespace Bridge
 {
@@ -44,6 +29,67 @@ namespace Bridge
     /// </summary>
     public partial class PrincipalUI : DXRibbonWindow
     {
+        /// <summary>
+        /// The jobs of the ribbon pages; each page's buttons, status panel and history are chosen by it.
+        /// </summary>
+        public enum TIPO { BRIDGE, IFOOD, MERCOS, SCANNTECH, CCM_PEDIDO, TelriBex, MDE, MULTI_NF, NUVEMSHOP, GalnoVia, Imendes, BotXml, CalvaTro, CresceVendas }
+
+        // The jobs that run on a BackgroundWorker, each configured once by configWorkers.
+        private readonly System.ComponentModel.BackgroundWorker workerBridge = new System.ComponentModel.BackgroundWorker(), workerMultiNF = new System.ComponentModel.BackgroundWorker(),
+            workerIfood = new System.ComponentModel.BackgroundWorker(), workerMercos = new System.ComponentModel.BackgroundWorker(), workerScanntech = new System.ComponentModel.BackgroundWorker(),
+            workerCcmPedido = new System.ComponentModel.BackgroundWorker(), workerTelriBex = new System.ComponentModel.BackgroundWorker(), workerMDe = new System.ComponentModel.BackgroundWorker(),
+            workerNuvemShop = new System.ComponentModel.BackgroundWorker(), workerImendes = new System.ComponentModel.BackgroundWorker();
+
+        // The jobs that run as tasks.
+        private Task taskGalnoVia, taskBotXml, taskCalvaTro, taskCresceVendas;
+        private System.Threading.CancellationTokenSource cancellationTokenSourceGalnoVia = new System.Threading.CancellationTokenSource(), cancellationTokenSourceCresceVendas = new System.Threading.CancellationTokenSource();
+
+        // One timer a job; each configTimer* sets its interval from the Bridge settings.
+        private readonly System.Timers.Timer timerBridge = new System.Timers.Timer(), timerMultiNf = new System.Timers.Timer(), timerIfood = new System.Timers.Timer(),
+            timerMercos = new System.Timers.Timer(), timerScanntech = new System.Timers.Timer(), timerCcmPedido = new System.Timers.Timer(), timerTelriBex = new System.Timers.Timer(),
+            timerPingTelriBex = new System.Timers.Timer(), timerMDe = new System.Timers.Timer(), timerNuvemShop = new System.Timers.Timer(), timerGalnoVia = new System.Timers.Timer(),
+            timerImendes = new System.Timers.Timer(), timerBotXml = new System.Timers.Timer(), timerCalvaTro = new System.Timers.Timer(), timerCresceVendas = new System.Timers.Timer();
+
+        // The date each job syncs from on its next run.
+        private DateTime initialDateToSync, initialDateToSyncIfood, initialDateToSyncScanntech, initialDateToSyncCcmPedido, initialDateToSyncTelriBex, initialDateToSyncNuvemShop,
+            initialDateToSyncGalnoVia, initialDateToSyncImendes, initialDateToSyncBotXml, initialDateToSyncCalvaTro, initialDateToSyncCresceVendas;
+
+        private readonly System.Windows.Forms.NotifyIcon notIcon = new System.Windows.Forms.NotifyIcon();
+        private bool firstLogin, statServidor, cydaroCancelada, requestReenvioXml, validaClickBotao, validaBotaoIFoodFechar;
+        // Only a first activation that is not finished leaves the Bridge unconfigured.
+        private bool configurado = true;
+        private string textBridgeStatus = string.Empty;
+        private Brush corBridgeStatus = Brushes.Black;
+        private List<MovimentoDeliveryIfoodConhecimento> listMovimentoDeliveryIfoodConhecimentos = new List<MovimentoDeliveryIfoodConhecimento>();
+
+        public PrincipalUI()
+        {
+            InitializeComponent();
+            MibeVio.App.initializeSplashScreen("Inicializando componentes...");
+            configWorkers();
+        }
+
+        /// <summary>
+        /// Starts the first run of every active job once the window is up; each job's timer is
+        /// armed again when its run ends.
+        /// </summary>
+        private void initializeModules()
+        {
+            initializeBridge();
+            initializeMultiNf();
+            initializeIfood();
+            initializeMercos();
+            initializeScanntech();
+            initializeCcmPedido();
+            initializeTelriBex();
+            initializeMDe();
+            initializeNuvemShop();
+            initializeImendes();
+            if (Login.get.Bridge.isGalnoVia) initializeGalnoViaSync();
+            if (Login.get.Bridge.isBotXml) initializeBotXmlSync();
+            if (Login.get.Bridge.isCalvaTro) initializeCalvaTroSync();
+            if (Login.get.Bridge.isCresceVendas) initializeCresceVendasSync();
+        }
 
         #region Funçoes GalnoVia
 
@@ -125,6 +171,54 @@ namespace Bridge
                 throw new ExceptionFP("Uma cydaro do bot xml já está em execução no momento");
         }
         
+        /// <summary>
+        /// Runs the XML bot from initialDateToSyncBotXml; a resend asked for on the ribbon is
+        /// passed on and cleared when the run ends.
+        /// </summary>
+        private void startBotXml(Boolean forceSync = false)
+        {
+            var progress = new Progress<int>(percent => fillLabelForReportProgressBotXml());
+            bool reenviarXml = requestReenvioXml;
+            taskBotXml = Task.Factory.StartNew(() =>
+            {
+                try
+                {
+                    BotXmlBLL.runSyncBotXml(progress, initialDateToSyncBotXml, forceSync, reenviarXml);
+                }
+                catch (Exception ex)
+                {
+                    string log = "Erro: " + ex.getExceptionMessage() + Environment.NewLine;
+                    BotXmlBLL.logHistory += log;
+                    BotXmlBLL.errorHistory += log;
+                }
+                finally
+                {
+                    doneBotXml();
+                }
+            });
+        }
+
+        private void fillLabelForReportProgressBotXml() => Dispatcher.BeginInvoke(DispatcherPriority.Background, new Action(() =>
+        {
+            lblHistoricoBotXml.Text = BotXmlBLL.logHistory;
+            lblErrosBotXml.Text = BotXmlBLL.errorHistory;
+            if (biBotXml.IsChecked.Value)
+                groupBoxErros.Visibility = svErrorBotXml.Visibility = lblErrosBotXml.Visibility = BotXmlBLL.errorHistory.isNotEmpty() ? Visibility.Visible : Visibility.Collapsed;
+        }));
+
+        private void doneBotXml()
+        {
+            Dispatcher.BeginInvoke(DispatcherPriority.Background, new Action(() =>
+            {
+                requestReenvioXml = false;
+                updateLastDateSyncBotXml();
+                activeProgBar();
+                enableButtons(true, TIPO.BotXml);
+                configTimerBotXml(true);
+            }));
+            fillLabelForReportProgressBotXml();
+        }
+
         private void setupWindowForBotXml()
         {
             setupStatusBotXml(Visibility.Visible);
@@ -173,6 +267,48 @@ namespace Bridge
             }
             else
                throw new ExceptionFP("Uma cydaro do bot xml já está em execução no momento");
+        }
+
+        /// <summary>
+        /// CalvaTroBLL holds no sync of its own yet, only the check of the connection to the club
+        /// integrator's database, so a run checks that connection and reports it.
+        /// </summary>
+        private void startCalvaTro(Boolean forceSync = false)
+        {
+            taskCalvaTro = Task.Factory.StartNew(() =>
+            {
+                try
+                {
+                    CalvaTroBLL.step++;
+                    CalvaTroBLL.logHistory += $"{CalvaTroBLL.step}> Verificando conexão com o banco de dados do CalvaTro...{Environment.NewLine}";
+                    CalvaTroBLL.verificaConexao(Login.get.Bridge.BridgeConfigCalvaTro);
+                    CalvaTroBLL.logHistory += $"{CalvaTroBLL.step}> Conexão com o CalvaTro verificada.{Environment.NewLine}";
+                }
+                catch (Exception ex)
+                {
+                    string log = "Erro: " + ex.getExceptionMessage() + Environment.NewLine;
+                    CalvaTroBLL.logHistory += log;
+                    CalvaTroBLL.errorHistory += log;
+                }
+                finally
+                {
+                    doneCalvaTro();
+                }
+            });
+        }
+
+        private void doneCalvaTro()
+        {
+            Dispatcher.BeginInvoke(DispatcherPriority.Background, new Action(() =>
+            {
+                lblHistoricoCalvaTro.Text = CalvaTroBLL.logHistory;
+                lblErrosCalvaTro.Text = CalvaTroBLL.errorHistory;
+                if (biCalvaTro.IsChecked.Value)
+                    groupBoxErros.Visibility = svErrorCalvaTro.Visibility = lblErrosCalvaTro.Visibility = CalvaTroBLL.errorHistory.isNotEmpty() ? Visibility.Visible : Visibility.Collapsed;
+                activeProgBar();
+                enableButtons(true, TIPO.CalvaTro);
+                configTimerCalvaTro(true);
+            }));
         }
 
         private void setupWindowForCalvaTro()
@@ -537,7 +673,7 @@ namespace Bridge
             {
                 Connection.Instance.changeToLocal();
                 Login.get.Bridge = BLL.Configs.Bridge_ConfigBLL.get(false);
-                FuncionarioBLL.startLogin(Login.get.Bridge.FilialPadraoObj.Clone(), FuncionarioBLL.getComPermissao(1), VersionMibeVio.version(), null, true, true, false, false, true, false);
+                FuncionarioBLL.startLogin(DeepCopyByExpressionTrees.deepCloneByExpressionTree(Login.get.Bridge.FilialPadraoObj, null), FuncionarioBLL.getComPermissao(1), VersionMibeVio.version(), null, true, true, false, false, true, false);
             }
 
             // Gourmet settings are loaded lazily and only for the two order channels that need
@@ -610,7 +746,7 @@ namespace Bridge
                     // If setup is abandoned the exception is shown in the status bar and the
                     // window stays unconfigured.
                     if (startupConfigsBridge(true))
-                        FuncionarioBLL.startLogin(Login.get.Bridge.FilialPadraoObj.Clone(), FuncionarioBLL.getComPermissao(1),VersionMibeVio.version(), null, true, true, false, false, true, false);
+                        FuncionarioBLL.startLogin(DeepCopyByExpressionTrees.deepCloneByExpressionTree(Login.get.Bridge.FilialPadraoObj, null), FuncionarioBLL.getComPermissao(1),VersionMibeVio.version(), null, true, true, false, false, true, false);
                     else
                         throw new Exception("Necessário finalizar a configuração para utilizar o módulo Bridge.");
                 }

@@ -24,6 +24,7 @@ using System.Threading;
 using DevExpress.Xpf.Printing;
 using static DevExpress.Utils.HashCodeHelper.Primitives;
 using BLL.Configs;
+using DevExpress.Xpf.Ribbon;
 
 namespace Bridge
 {
@@ -786,7 +787,7 @@ namespace Bridge
             setProgBarVisibility(biNuvemShop, workerNuvemShop, progBarNuvemShop);
             setProgBarVisibility(biGalnoVia, taskGalnoVia, progBarGalnoVia);
             setProgBarVisibility(biImendes, workerImendes, progBarImendes);
-            setProgBarVisibility(biBotXml, workerBotXml, progBarBotXml);
+            setProgBarVisibility(biBotXml, taskBotXml, progBarBotXml);
             setProgBarVisibility(biCalvaTro, taskCalvaTro, progBarCalvaTro);
             setProgBarVisibility(biCresceVendas, taskCresceVendas, progBarCresceVendas);
         }

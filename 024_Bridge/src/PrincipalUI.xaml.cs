@@ -12,6 +12,7 @@ using System.Threading.Tasks;
 using System.Windows.Controls;
 using Entity;
 using Util.Exceptions;
+using Util.Extensions;
 using BLL.Mercos;
 using BLL.CcmPedido;
 using BLL.TelriBex;
@@ -375,7 +376,7 @@ namespace Bridge
                 if (filial.Codigo.isGreaterThanZero())
                 {
                     FuncionarioBLL.startLogin(filial, FuncionarioBLL.getComPermissao(1), VersionMibeVio.version(), null,
-                        loginBridge: true, loginComProtecao: true, pegoConnectionComercial: false);
+                        exceptionPassword: true, isSyncBridge: true, server: false);
                 }
 
                 //Validando conexão. Quando dá certo, inicializo as configurações.
@@ -394,7 +395,7 @@ namespace Bridge
                 CommonVr.setSplashScreenState("Iniciando módulo bridge...");
                 updateLastDateSync();
                 CommonVr.setSplashScreenState("Validando status da máquina atual...");
-                configTimers(timerBridgeOnly: false);
+                configTimers();
             }
             else if (!configurado)
             {
@@ -560,7 +561,7 @@ namespace Bridge
                 validStatusMaquina(Login.get.Bridge.Ativado);
                 workerBridge.ReportProgress(30);
                 BridgeBLL.runSyncBridge(workerBridge, initialDateToSync);
-                bStatusRefresh();
+                bStatusRefresh(string.Empty);
             }
             else throw new Exception("Necessário efetuar a configuração inicial do Bridge. Reinicie o módulo ou acesse o menu configurar.");
 

@@ -93,7 +93,13 @@ namespace Util.Enumerators
         /// EX has no counterpart in UfForBitwise, so it cannot be part of a combined state set.
         /// </summary>
         [Description("EX")]
-        EX = 99
+        EX = 99,
+
+        /// <summary>
+        /// No state given.
+        /// </summary>
+        [Description("Não informado")]
+        NaoInformado = 0
     }
 
     /// <summary>

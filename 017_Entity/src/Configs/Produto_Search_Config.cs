@@ -34,6 +34,9 @@ namespace Entity.Configs
 
             [Description("Produção")]
             PRODUCAO = 8,
+            // The name the Bridge's product searches use for the product register's search.
+            [Description("Cadastro produto")]
+            BUSCA_CADASTRO = CADASTRO_PRODUTO,
         }
 
         public WINDOWS_PROD_SEARCH WindowsType { get; set; }

@@ -206,7 +206,7 @@ namespace DevExpress.Xpf.Editors
     public class HyperlinkEditRequestNavigationEventArgs : RoutedEventArgs
     {
         public HyperlinkEditRequestNavigationEventArgs(object navigationUrl) { NavigationUrl = navigationUrl; }
-        public object NavigationUrl { get; }
+        public object NavigationUrl { get; set; }
     }
 
     public class HyperlinkEdit : BaseEdit

@@ -26,5 +26,9 @@ namespace Entity.Enumerators.BridgeEnumerators
         /// 8192.
         /// </summary>
         CresceVendas = 0b100000000000000,
+        // The names the Bridge settings give the two Bridge modes: one PDV syncing its
+        // differences, or a branch of several syncing page by page with its head office.
+        Diferenca = Pdv,
+        Pagina = MultiLoja,
     }
 }

@@ -24,6 +24,8 @@ namespace Entity.Enumerators.BridgeEnumerators.BotXmlEnumerators
         /// Mellevia = 64 is the highest bit in use.
         /// </summary>
         [Description("Mellevia")]
-        Mellevia = 0b1000000
+        Mellevia = 0b1000000,
+        [Description("Pendência")]
+        Pendencia = 0b10000000
     }
 }

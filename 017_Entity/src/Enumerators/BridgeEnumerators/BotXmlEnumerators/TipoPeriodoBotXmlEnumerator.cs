@@ -13,6 +13,11 @@ namespace Entity.Enumerators.BridgeEnumerators.BotXmlEnumerators
         [Description("Periódico - data")]
         PeriodicoData = 1,
         [Description("Periódico - hora")]
-        PeriodicoHora = 2
+        PeriodicoHora = 2,
+        [Description("Nunca limpar")]
+        NuncaLimpar = 3,
+        // The name the Bridge settings use for the period counted in days.
+        [Description("Periódico - data")]
+        Dias = PeriodicoData
     }
 }

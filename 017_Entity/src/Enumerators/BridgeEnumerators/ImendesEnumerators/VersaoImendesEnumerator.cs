@@ -13,5 +13,7 @@ public enum VersaoImendesEnumerator {
     [Description("IMendes v2.0")]
     ImendesV20  = 1,
     [Description("IMendes v3.0")]
-    ImendesV30  = 2
+    ImendesV30  = 2,
+    [Description("IMendes v3.0")]
+    V30 = ImendesV30
 }
