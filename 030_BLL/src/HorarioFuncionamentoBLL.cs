@@ -48,5 +48,33 @@ namespace BLL
         /// True when the module has no opening hours at all.
         /// </summary>
         public static bool horarioFuncionamentoVazio(ModuloBridge modulo) => !listByModulo(modulo).Any();
+
+        /// <summary>
+        /// The branch's opening hours of every module (the Bridge's opening hours window).
+        /// </summary>
+        public static List<HorarioFuncionamento> list() => listByModulo(ModuloBridge.ALL);
+
+        /// <summary>
+        /// Saves a row of the logged-in branch; a new row gets its Ide here.
+        /// </summary>
+        public static void save(HorarioFuncionamento obj)
+        {
+            if (obj.DiaSemana.isZero() || obj.Modulo.isZero())
+                throw new Util.Exceptions.ExceptionFP("Informe os dias da semana e os módulos do horário de funcionamento.");
+
+            if (obj.Ide.isEmpty()) obj.Ide = Guid.NewGuid();
+            obj.Filial__Codigo = Login.get.Filial.Codigo;
+            obj.DataAlteracao = DateTime.Now;
+            new HorarioFuncionamentoDAL().save(obj);
+        }
+
+        /// <summary>
+        /// The row stays, marked deleted, so the lists skip it.
+        /// </summary>
+        public static void del(HorarioFuncionamento obj)
+        {
+            obj.Status = Registro.Status.Apagado.toInt();
+            save(obj);
+        }
     }
 }
