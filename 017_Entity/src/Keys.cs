@@ -123,7 +123,11 @@ namespace Entity
         {
             MIBEVIO = 0,
             NFE = 7,
-            EmissorNotaFiscal = NFE
+            EmissorNotaFiscal = NFE,
+            GALNOVIA = 24,
+            TODOS = -1,
+            Todos = TODOS,
+            AppGourmet = 4
         }
         public DateTime Data_Alteracao { get; set; }
         public Boolean SaveWeb { get; set; }

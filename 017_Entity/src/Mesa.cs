@@ -24,7 +24,9 @@ namespace Entity
             INDIVIDUAL,
             [Description("Sequencia")]
             SEQUENCIA,
-            [System.ComponentModel.Description("Sequencia")] MesaComandaSequencia = SEQUENCIA
+            [System.ComponentModel.Description("Sequencia")] MesaComandaSequencia = SEQUENCIA,
+            [Description("Individual")] NORMAL = INDIVIDUAL,
+            [Description("Sequencia")] EM_SEQUENCIA = SEQUENCIA
         }
 
         public enum TIPO_MESA

@@ -98,7 +98,8 @@ namespace Entity
             TRANSF_SAIDA = TRANSFERENCIA,
             [System.ComponentModel.Description("S")] Venda = SAIDA,
             [System.ComponentModel.Description("P")] PRODUCAO = Producao,
-            [System.ComponentModel.Description("P")] DESAGREGACAO = Producao
+            [System.ComponentModel.Description("P")] DESAGREGACAO = Producao,
+            [System.ComponentModel.Description("S")] SAIDAS = SAIDA
         }
 
         #endregion

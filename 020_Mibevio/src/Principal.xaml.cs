@@ -2,6 +2,7 @@
 
 using BLL;
 using BLL.PlugNotas;
+using DevExpress.Xpf.Ribbon;
 using Entity;
 using Entity.Designer;
 using MibeVio.CRM;

@@ -1,13 +1,14 @@
 namespace Entity.Enumerators
 {
     /// <summary>
-    /// Screen variants. Values are implicit, 0 to 3, so Principal is the default.
+    /// Screen variants. Values are implicit, 0 to 4, so Principal is the default.
     /// </summary>
     public enum ViewTipo
     {
         Principal,
         Mdfe,
         Gourmet,
-        Transporte
+        Transporte,
+        Outro
     }
 }

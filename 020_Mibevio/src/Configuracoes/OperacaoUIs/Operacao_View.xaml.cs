@@ -9,7 +9,6 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using Util.Extensions;
-using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Configuracoes.OperacaoUIs
 {

@@ -1,0 +1,19 @@
+using System.Windows;
+
+namespace MibeVio.Interfaces
+{
+    /// <summary>
+    /// A control that App.criaWindow puts in a window of its own: the window takes its start
+    /// position, style, icon, resize mode, title and size from it.
+    /// </summary>
+    public interface IBuildable
+    {
+        WindowStartupLocation WindowStartupLocation { get; }
+        WindowStyle WindowStyle { get; }
+        bool ShowIcon { get; }
+        ResizeMode ResizeMode { get; }
+        string Title { get; }
+        double WindowWidth { get; }
+        double WindowHeight { get; }
+    }
+}
