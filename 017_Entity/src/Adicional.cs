@@ -27,7 +27,8 @@ namespace Entity
             [Description("Adicional")] Normal = ADICIONAL,
             [Description("Kit")] Kit = KIT,
             [Description("Adicional")] MIX = ADICIONAL,
-            [Description("Adicional")] Produto = ADICIONAL }
+            [Description("Adicional")] Produto = ADICIONAL,
+    [System.ComponentModel.Description("Adicional")] PRODUTO = ADICIONAL }
 
         public Guid Ide { get; set; }
         /// <summary>

@@ -888,7 +888,8 @@ namespace Entity
             COMPLETO = 0,
             RESUMIDO = 1,
             PERSONALIZADO = 2,
-            LAYOUT_IMPRESSAO = PERSONALIZADO
+            LAYOUT_IMPRESSAO = PERSONALIZADO,
+            CFE = PERSONALIZADO
         }
         public enum RESPONSAVEL_TECNICO
         {
@@ -899,7 +900,10 @@ namespace Entity
             [System.ComponentModel.Description("Partner")]
             PARTNER,
             [System.ComponentModel.Description("Personalizado")]
-            PERSONALIZADO
+            PERSONALIZADO,
+            [System.ComponentModel.Description("")] EU_MESMO = NENHUM,
+            [System.ComponentModel.Description("Exemplo Sistemas")] SELVEDOR = MELLETIA,
+            [System.ComponentModel.Description("Personalizado")] OUTRA_EMPRESA = PERSONALIZADO
         }
         public enum TIPO_EMITENTE
         {
@@ -949,26 +953,31 @@ namespace Entity
             PADRAO = 0,
             [System.ComponentModel.Description("Personalizado")]
             PERSONALIZADO = 1,
-            [System.ComponentModel.Description("Personalizado")] LAYOUT_IMPRESSAO = PERSONALIZADO
+            [System.ComponentModel.Description("Personalizado")] LAYOUT_IMPRESSAO = PERSONALIZADO,
+            [System.ComponentModel.Description("Personalizado")] CUPOM_NAO_FISCAL = PERSONALIZADO
         }
 
         public enum TIPO_INTEGRACAO_NFSE {
             [System.ComponentModel.Description("Webservice")]
             WEBSERVICE = 1,
             [System.ComponentModel.Description("Terceiro")]
-            TERCEIRO = 2
+            TERCEIRO = 2,
+            [System.ComponentModel.Description("Terceiro")] API = TERCEIRO
         }
         public enum BOT_PERIODO
         {
             INICIO_MES = 0,
             A_CADA_X_DIA = 1,
-            TODO_INICIO_DO_MES = INICIO_MES
+            TODO_INICIO_DO_MES = INICIO_MES,
+            MANUAL = 2
         }
         public enum BOT_COMPORTAMENTO
         {
             NAO_FAZER_NADA = 0,
             INUTILIZAR = 1,
-            AUTORIZAR = 2
+            AUTORIZAR = 2,
+            RESNVIAR_NFISCAL = AUTORIZAR,
+            INUTILIZAR_NFISCAL = INUTILIZAR
         }
         public enum MODO_DE_ENVIO
         {

@@ -109,7 +109,18 @@ namespace Entity
             SerialWeb = GalnoVia,
             BridgeVendedorExterno = BRIDGE_VENDA_EXTERNA,
             TRADEWEB = BRIDGE_VENDA_EXTERNA,
-            BRIDGEFORPHONE = GOURMET_DROID
+            BRIDGEFORPHONE = GOURMET_DROID,
+            MibeVio = MIBEVIO,
+            DIGITACAO = MIBEVIO,
+            BOTH = MIBEVIO,
+            serial = MIBEVIO,
+            SERIE = MIBEVIO,
+            rede = REDE,
+            CAIXA = PDV,
+            CAIXA_FRENTE = REDE,
+            sintegra = SINTEGRA,
+            sped = SPED,
+            CHAVE_API_PLUGNOTAS = 37
         }
         public short Tipo { get; set; }
 
@@ -127,7 +138,13 @@ namespace Entity
             GALNOVIA = 24,
             TODOS = -1,
             Todos = TODOS,
-            AppGourmet = 4
+            AppGourmet = 4,
+            PRODUCAO = 2,
+            NONE = -2,
+            BLOQUEADO = -3,
+            COMPLETO = -4,
+            PLUS = -5,
+            MD = -6
         }
         public DateTime Data_Alteracao { get; set; }
         public Boolean SaveWeb { get; set; }

@@ -67,7 +67,8 @@ namespace Entity
             centralizado = CENTRO,
             ESQUERDA = 0,
             DIREITA,
-            CENTRO
+            CENTRO,
+            Esquerda = ESQUERDA
         }
 
         public Guid Ide { get; set; }

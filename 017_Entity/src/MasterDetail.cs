@@ -493,7 +493,8 @@ namespace Entity
 			[Description("Ao efetivar")]
 			AoEfetivar,
 			[System.ComponentModel.Description("Ao receber")] AoReceber = AO_RECEBER,
-			[System.ComponentModel.Description("Ao efetivar")] ConfirmarManual = AoEfetivar
+			[System.ComponentModel.Description("Ao efetivar")] ConfirmarManual = AoEfetivar,
+			[System.ComponentModel.Description("Ao gravar")] Normal = AO_GRAVAR
 		}
 	}
 

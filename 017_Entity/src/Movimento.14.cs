@@ -99,7 +99,8 @@ namespace Entity
             [System.ComponentModel.Description("S")] Venda = SAIDA,
             [System.ComponentModel.Description("P")] PRODUCAO = Producao,
             [System.ComponentModel.Description("P")] DESAGREGACAO = Producao,
-            [System.ComponentModel.Description("S")] SAIDAS = SAIDA
+            [System.ComponentModel.Description("S")] SAIDAS = SAIDA,
+            [System.ComponentModel.Description("E")] ENTRADAS = ENTRADA
         }
 
         #endregion
@@ -422,7 +423,8 @@ namespace Entity
             [System.ComponentModel.Description("C")]
             COMPLETO = 'C',
             [System.ComponentModel.Description("X")]
-            EXPORTAR_XML = 'X'
+            EXPORTAR_XML = 'X',
+            PERSONALIZADO = 'P'
         }
         #endregion
 
@@ -565,7 +567,8 @@ namespace Entity
             ListHistoricoCliente = 1000,
             SAIDAS = 1,
             OS = 2,
-            TESOURARIA_DETALHADO = 3
+            TESOURARIA_DETALHADO = 3,
+            VENDA = SAIDAS
         }
         #endregion
 

@@ -88,7 +88,11 @@ namespace Entity
             [System.ComponentModel.Description("Cancelado")] CANCELAR = CANCELADO,
             [System.ComponentModel.Description("Aguardando entregador")] AGUARDANDO_CONFIMACAO_ENTREGADOR = AguardandoEntregador,
             [System.ComponentModel.Description("Aguardando retirada")] RETIRADA = AGUARDANDO_RETIRADA,
-            [System.ComponentModel.Description("Solicitando can. entregador")] CANCELANDO_SOLICITACAO_ENTREGADOR = AguardandoCancelamentoEntregador
+            [System.ComponentModel.Description("Solicitando can. entregador")] CANCELANDO_SOLICITACAO_ENTREGADOR = AguardandoCancelamentoEntregador,
+            [System.ComponentModel.Description("Em preparação")] ACEITO = PREPARACAO,
+            [System.ComponentModel.Description("Saiu para entrega")] EM_ENTREGA = SAIU_PARA_ENTREGA,
+            [System.ComponentModel.Description("Pendente")] ENVIADO_IFOOD = AGUARDANDO_CONFIRMACAO,
+            [System.ComponentModel.Description("Solicitando cancelar")] SOLICITADO_CANCELAMENTO_IFOOD = SOLICITANDO_CANCELAMENTO
         }
 
         /// <summary>
@@ -103,7 +107,12 @@ namespace Entity
             BAIXADOS = 4,
             CANCELADOS = 5,
             CONFIRMACAO = 6,
-            CANCELAMENTO = 7
+            CANCELAMENTO = 7,
+            EM_ANDAMENTO = PREPARACAO,
+            EM_ENTREGA = ENTREGA,
+            FINALIZADOS = BAIXADOS,
+            AGUARDANDO_CONFIRMACAO = CONFIRMACAO,
+            AGUARDANDO_CANCELAMENTO = CANCELAMENTO
         }
         /// <summary>
         /// Labels for a display tile, kept separate from the stored delivery stage.

@@ -102,7 +102,8 @@ namespace Entity
             [System.ComponentModel.Description("MDFe")] mdfe = MDFE,
             [System.ComponentModel.Description("NFSe")] NFES_NFSE = NFSe,
             [System.ComponentModel.Description("NFCe")] NFCe65 = NFCe,
-            [System.ComponentModel.Description("CFe")] CFe59 = CFe
+            [System.ComponentModel.Description("CFe")] CFe59 = CFe,
+            [System.ComponentModel.Description("NFCe")] NFC_E = NFCe
         }
 
         public enum TIPO_EMISSAO
@@ -158,7 +159,9 @@ namespace Entity
             Cancelado = CANCELADA,
             [Description("I")]
             Inutilizado = INUTILIZADA,
-            [System.ComponentModel.Description("D")] NFE_DENEGADA = Denegada
+            [System.ComponentModel.Description("D")] NFE_DENEGADA = Denegada,
+            [System.ComponentModel.Description("T")] Enviado_Contigencia = CONTINGENCIA,
+            [System.ComponentModel.Description("P")] Transmissao_Falha = PENDENTE
         }
 
         public enum SITUACAO_BUSCA_VENDA
@@ -222,7 +225,8 @@ namespace Entity
             DATA_AUTORIZACAO = 2,
             [Description("Data de emissão")]
             DataEmissao = 3,
-            [System.ComponentModel.Description("Data de emissão")] DATA_EMISSAO = DataEmissao
+            [System.ComponentModel.Description("Data de emissão")] DATA_EMISSAO = DataEmissao,
+            [System.ComponentModel.Description("Data da venda")] DATA_CADASTRO = DATA_VENDA
         }
         public enum TIPO_RPS
         {

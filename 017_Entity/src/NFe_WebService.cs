@@ -77,7 +77,41 @@ namespace Entity
             RecepcaoEventoNFeContingencia = 33,
             AutorizacaoNFeContingencia = 34,
             RetAutorizacaoNFeContingencia = 35,
-            ConsultarGtin = 36
+            ConsultarGtin = 36,
+            NFeConsulta = Consulta,
+            NFeInutilizacao = Inutilizacao,
+            NFeAutorizacao = Autorizacao,
+            NFeRetornoAutorizacao = RetAutorizacao,
+            NFeStatusServico = StatusServico,
+            NFeRecepcaoEventoSistema = RecepcaoEventoNacional,
+            NFeConsultaDestinados = Destinados,
+            NFeDownload = DownloadNFe,
+            NFCeAutorizacao = AutorizacaoNFCe,
+            NFCeChaveUrl = ChaveURL,
+            NFCeConsultaDestinados = DestinadosNFCe,
+            NFCeDownload = DownloadNFCe,
+            NFCeInutilizacao = InutilizacaoNFCe,
+            NFCeRecepcaoEvento = RecepcaoEventoNFCe,
+            NFCeRetornoAutorizacao = RetAutorizacaoNFCe,
+            NFCeStatusServico = StatusServicoNFCe,
+            NFCeUrlQRcode = QRcodeURL,
+            MDFeAutorizacao = AutorizacaoMDFE,
+            MDFeConsulta = ConsultaMDFE,
+            MDFeConsultaDestinados = DestinadosMDFE,
+            MDFeConsultaNaoEnc = ConsultaNaoEncerradoMDFE,
+            MDFeDownload = DownloadMDFE,
+            MDFeInutilizacao = InutilizacaoMDFE,
+            MDFeRecepcaoEvento = RecepcaoEventoMDFE,
+            MDFeRetornoAutorizacao = RetAutorizacaoMDFE,
+            MDFeStatusServico = StatusServicoMDFE,
+            MDFeUrlQRcode = QRCodeMdfe,
+            NFSeAutorizacao = AutorizacaoNFSE,
+            CTeConsulta = 37,
+            CTeInutilizacao = 38,
+            CTeAutorizacao = 39,
+            CTeRetornoAutorizacao = 40,
+            CTeStatusServico = 41,
+            CTeRecepcaoEvento = 42
         }
 
         public enum TIPO
@@ -86,7 +120,12 @@ namespace Entity
             NFCE = 1,
             MDFE = 2,
             NFSE=3,
-            NFeContingencia=4
+            NFeContingencia=4,
+            NFe = NFE,
+            NFCe = NFCE,
+            MDFe = MDFE,
+            NFSe = NFSE,
+            CTe = 5
         }
 
         public int ID { get; set; }

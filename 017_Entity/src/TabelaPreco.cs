@@ -96,7 +96,8 @@ namespace Entity
             TabelaCusto = 1,
             TabelaVenda = 2,
             Todas = None,
-            Custo = TabelaCusto
+            Custo = TabelaCusto,
+            NULL = None
         }
     }
 }

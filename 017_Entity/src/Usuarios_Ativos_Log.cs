@@ -124,6 +124,7 @@ namespace Entity
             PENDENTE = 80,
             [Description("I")]
             INATIVO = 73,
+            [System.ComponentModel.Description("I")] DESATIVADO = INATIVO
         }
 
     }

@@ -36,7 +36,8 @@ namespace Entity
             CAMINHAO = 4,
             [Description("Reboque")]
             Reboque = 5,
-            [System.ComponentModel.Description("Reboque")] Reboque_7 = Reboque
+            [System.ComponentModel.Description("Reboque")] Reboque_7 = Reboque,
+            [System.ComponentModel.Description("Reboque")] REBOQUE = Reboque
         }
 
         public enum TIPO_COMBUSTIVEL

@@ -1,9 +1,11 @@
+extern alias UpdateServiceCopies;
 using BLL;
 using DAL;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.LayoutControl;
 using Entity;
+using UpdateService = UpdateServiceCopies::UpdateService;
 using static Entity.Keys;
 using System;
 using System.Collections.Generic;

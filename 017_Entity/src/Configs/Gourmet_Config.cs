@@ -481,6 +481,7 @@ namespace Entity.Configs
 
             [Description("Incorporado")]
             INCORPORADO = 3,
+            [System.ComponentModel.Description("Maximizado")] Expandido = MAXIMIZADO
         }
         public enum TIPO_GERAR_SENHA
         {

@@ -34,6 +34,8 @@ namespace Entity.Configs
 
             [Description("Produção")]
             PRODUCAO = 8,
+            [System.ComponentModel.Description("Gourmet")] GOURMET_SEARCH_FAVORITO = GOURMET,
+            [System.ComponentModel.Description("Padrão")] SearchByProduto = PADRAO
         }
 
         public WINDOWS_PROD_SEARCH WindowsType { get; set; }

@@ -268,7 +268,9 @@ namespace Entity.Configs {
             [Description("Envio automático de NFC-e")] NF = 1,
             [Description("Limpar tela automaticamente")] LIMPAR = 2,
             [Description("Impressão automática de Ticket")] TICKET = 3,
-            [Description("Envio automático de CF-e")] CFE = 5
+            [Description("Envio automático de CF-e")] CFE = 5,
+            [System.ComponentModel.Description("Envio automático de CF-e")] Cfe = CFE,
+            [System.ComponentModel.Description("Envio automático de NFC-e")] Nfce = NF
         }
         #endregion
     }

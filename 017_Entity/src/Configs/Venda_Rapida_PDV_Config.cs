@@ -809,7 +809,8 @@ namespace Entity.Configs
         /// </summary>
         public enum MODO_ABERTURA
         {
-            DEFAULT, NORMAL, MAXIMIZADO
+            DEFAULT, NORMAL, MAXIMIZADO,
+            Expandido = MAXIMIZADO
         }
     }
 }

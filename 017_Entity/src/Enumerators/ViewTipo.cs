@@ -9,6 +9,8 @@ namespace Entity.Enumerators
         Mdfe,
         Gourmet,
         Transporte,
-        Outro
+        Outro,
+        menu = Principal,
+        Visualizacao = 5
     }
 }

@@ -36,6 +36,7 @@ namespace DevExpress.Xpf.Core
         public static void Show<T>(WindowStartupLocation startupLocation, SplashScreenOwner owner = null, SplashScreenClosingMode closingMode = SplashScreenClosingMode.Default) => IsActive = true;
         public static void SetState(object state) => State = state;
         public static void Close() => IsActive = false;
+        public static void Show(Func<object, Window> windowCreator, Func<object, object> splashScreenCreator, object[] windowCreatorParameter, object[] splashScreenCreatorParameter) => IsActive = true;
     }
 
     public class SplashScreenOwner

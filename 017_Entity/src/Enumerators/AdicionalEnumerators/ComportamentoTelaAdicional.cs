@@ -14,5 +14,7 @@ namespace Entity.Enumerators.AdicionalEnumerators
         Produto = 1,
         [Description("Classificação Mercadológica")]
         ClassificacaoMercadologica = 2,
+        [System.ComponentModel.Description("Produto")] PRODUTO = Produto,
+        [System.ComponentModel.Description("Classificação Mercadológica")] CLASSE_MERCAD = ClassificacaoMercadologica
     }
 }

@@ -59,6 +59,11 @@ namespace Entity.Enumerators.Tef
         [Description("PagBank Pos Android")]
         PagbankPosAndroid = 52,
         [Description("Cielo Pos Android")]
-        Cielo = 53
+        Cielo = 53,
+        HISHOP = 12,
+        HIPAY = 13,
+        TECNOFI = 14,
+        ANYCUSTOM = 15,
+        TECNOSPEED_SAT = 16
     }
 }

@@ -30,5 +30,6 @@ namespace Entity.Enumerators.TransporteEnumerators
         DezEixos = 13,
         [Description("14 - Veículo comercial acima de 10 eixos")]
         AcimaDeDezEixos = 14,
+        [System.ComponentModel.Description("")] NENHUM = None
     }
 }

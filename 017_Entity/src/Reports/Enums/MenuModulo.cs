@@ -16,7 +16,8 @@ namespace Entity.Reports.Enums
         [Description("CRM")]
         CRM = 4,
         [Description("Personalizados")]
-        PERSONALIZADOS = 5
+        PERSONALIZADOS = 5,
+        [System.ComponentModel.Description("Personalizados")] MeusRelatorios = PERSONALIZADOS
     }
 
 }

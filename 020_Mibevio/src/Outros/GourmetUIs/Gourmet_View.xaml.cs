@@ -1,4 +1,5 @@
 using DevExpress.Xpf.Bars;
+using Entity;
 using System;
 using System.Windows.Controls;
 using Util.Extensions;

@@ -11,5 +11,6 @@ public enum OpcaoInicializar {
     PendenciasInicio,
     GraficoComercial,
     AjusteCreditoVencido,
-    VerificarSituacaoEmpresa
+    VerificarSituacaoEmpresa,
+    PM3956 = 7
 }

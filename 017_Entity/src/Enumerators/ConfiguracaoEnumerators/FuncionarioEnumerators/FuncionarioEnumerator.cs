@@ -17,7 +17,10 @@ public enum ThemeFuncionario {
     [Description("VS2019Light")]
     Light   = 0,
     [Description("VS2019Dark")]
-    Dark    = 1
+    Dark    = 1,
+    [System.ComponentModel.Description("VS2019Light")] Padrao = Light,
+    [System.ComponentModel.Description("VS2019Light")] PADRAO = Light,
+    [System.ComponentModel.Description("VS2019Light")] None = Light
 }
 
 /// <summary>

@@ -12,4 +12,7 @@ public enum OperacaoTipoEntradaSaidaEnumerator {
     Entrada = 'E',
     [Description("S")]
     Saida = 'S',
+    [System.ComponentModel.Description("E")] ENTRADA = Entrada,
+    [System.ComponentModel.Description("E")] E = Entrada,
+    [System.ComponentModel.Description("S")] S = Saida
 }

@@ -18,6 +18,8 @@ namespace Entity.Enumerators.PdvEnumerators.MenuFiscalEnumerators
         [Description("Mesas abertas")]
         MesasAbertas = 4,
         [Description("Controle dos DAV")]
-        ControleDav = 5
+        ControleDav = 5,
+        [System.ComponentModel.Description("Saídas identificadas pelo CPF/CNPJ")] Saidas = SaidaIdentificada,
+        [System.ComponentModel.Description("Requisições externas registradas")] Requisicao = RequisicoesExternas
     }
 }

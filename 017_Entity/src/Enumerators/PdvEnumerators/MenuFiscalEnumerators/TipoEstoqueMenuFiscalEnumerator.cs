@@ -16,5 +16,6 @@ namespace Entity.Enumerators.PdvEnumerators.MenuFiscalEnumerators
         // The names the SPED and menu fiscal code uses for the same values.
         [Description("Estoque parcial")]
         LoadStockFilterProduct_Class = EstoqueParcial,
+        [System.ComponentModel.Description("Estoque parcial")] Parcial = EstoqueParcial
     }
 }

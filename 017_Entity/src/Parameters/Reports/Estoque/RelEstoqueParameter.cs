@@ -24,7 +24,8 @@ namespace Entity.Parameters.Reports.Estoque
             [Description("Codigo")]
             CODIGO = 2,
             [Description("Nome")]
-            NOME = 3
+            NOME = 3,
+            CLASSIFICACAO = 4
         }
         public enum ORDEM_REL_PRODUTO_VENCER
         {            

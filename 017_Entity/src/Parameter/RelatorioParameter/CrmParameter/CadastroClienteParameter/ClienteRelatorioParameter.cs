@@ -65,7 +65,8 @@ namespace Entity.Parameter.RelatorioParameter.CrmParameter.CadastroClienteParame
             [Description("Total")]
             TOTAL = 5,
             [Description("Lembrete")]
-            LEMBRETE = 6
+            LEMBRETE = 6,
+            [System.ComponentModel.Description("Dia nascimento")] Aniversario = DIA_NASCIMENTO
         }
     }
 }
