@@ -73,7 +73,9 @@ namespace Entity
             MovimentoProdutoEncomenda = 54,
             Entrada = 55,
             MovimentoProdutoEntrega = 56,
-            Sorteio = 57
+            Sorteio = 57,
+            CabecalhoPage = 58,
+            RodapePage = 59
         }
 
         /// <summary>

@@ -258,7 +258,8 @@ namespace Entity
             RECEBIVEL_TROCO,
             FORMA_PAGAMENTO_MARCADA_IMPRESSAO,
             MENSAGEM_FISCO,
-            Contato
+            Contato,
+            CUSTOM = TEXTO_PERSONALIZADO
         }
 
         /// <summary>
@@ -327,7 +328,20 @@ namespace Entity
             Servicos,
             AdicionaisCabecalho,
             Adicionais,
-            Sorteio
+            Sorteio,
+            CARACTER_LINHA = CHARACTERES_LINHA,
+            PRODUTOS = ITENS,
+            PRODUTOS_CABECALHO = ITEMS_CAB,
+            SERVICOS = Servicos,
+            SERVICOS_CABECALHO = ServicosCabecalho,
+            ADICIONAIS = Adicionais,
+            ADICIONAIS_CABECALHO = AdicionaisCabecalho,
+            ADICIONAIS_INSUMO = ADICIONAIS_INSUMOS,
+            ADICIONAIS_INSUMO_CABECALHO = ADICIONAIS_INSUMOS_CAB,
+            INSUMO_CABECALHO = INSUMOS_CAB,
+            TROCA_CABECALHO = TROCA_CAB,
+            SORTEIO = Sorteio,
+            LINHA = 33
         }
         
         /// <summary>
@@ -350,7 +364,10 @@ namespace Entity
             COZINHA,
             [Description("Sorteio")]
             Sorteio,
-            RECEBIVEL = RECEBIVEIS
+            RECEBIVEL = RECEBIVEIS,
+            [Description("Ticket")] Venda = TICKET,
+            [Description("Expedição")] Expedicao = 6,
+            [Description("Devolução")] Devolucao = 7
         }
         
         public enum TIPO_IMPRESSAO_TICKET
@@ -395,7 +412,8 @@ namespace Entity
             NAO_FISCAL = GERAL,
             Consumidor = GERAL,
             SORTEIO = Sorteio,
-            TICKET_SORTEIO = Sorteio
+            TICKET_SORTEIO = Sorteio,
+            ORCAMENTO = GERAL
         }
         
         public enum TIPO_PAGINACAO
