@@ -162,7 +162,8 @@ namespace Entity
             [System.ComponentModel.Description("C")] Cliente = CLIENTE,
             [System.ComponentModel.Description("S")] FornecedorAmbos = TODOS,
             [System.ComponentModel.Description("F")] FornecedorVarejo = FORNECEDOR,
-            [System.ComponentModel.Description("F")] FornecedorVenda = FORNECEDOR
+            [System.ComponentModel.Description("F")] FornecedorVenda = FORNECEDOR,
+            NULL = 0
         }
 
         /// <summary>
@@ -178,7 +179,8 @@ namespace Entity
             [Description("J")]
             JURIDICA,
             [System.ComponentModel.Description("F")] Fisica = FISICA,
-            [System.ComponentModel.Description("J")] Juridica = JURIDICA
+            [System.ComponentModel.Description("J")] Juridica = JURIDICA,
+            [System.ComponentModel.Description("")] TODOS = NONE
         }
 
         public enum FILTRO_BLOQUEADO

@@ -977,7 +977,8 @@ namespace Entity
             INUTILIZAR = 1,
             AUTORIZAR = 2,
             RESNVIAR_NFISCAL = AUTORIZAR,
-            INUTILIZAR_NFISCAL = INUTILIZAR
+            INUTILIZAR_NFISCAL = INUTILIZAR,
+            BUSCAR = 3
         }
         public enum MODO_DE_ENVIO
         {

@@ -78,7 +78,8 @@ namespace Entity
             RECEBER = 'R',
             [Description("C")]
             CREDITO = 'C',
-            [System.ComponentModel.Description("R")] RECEBIVEIS = RECEBER
+            [System.ComponentModel.Description("R")] RECEBIVEIS = RECEBER,
+            [System.ComponentModel.Description("P")] EMITIR_CONTA = PAGAR
         }
 
         public enum SITUACAO
@@ -290,6 +291,7 @@ namespace Entity
             Crédito = CARTAO,
             [Description("T")]
             Débito = CARTAO,
+            [System.ComponentModel.Description("G")] CONTAS_NORMAIS = CONTA_PAGAR
         }
         public enum TIPO_CONTA
         {

@@ -161,7 +161,9 @@ namespace Entity
             Inutilizado = INUTILIZADA,
             [System.ComponentModel.Description("D")] NFE_DENEGADA = Denegada,
             [System.ComponentModel.Description("T")] Enviado_Contigencia = CONTINGENCIA,
-            [System.ComponentModel.Description("P")] Transmissao_Falha = PENDENTE
+            [System.ComponentModel.Description("P")] Transmissao_Falha = PENDENTE,
+            [System.ComponentModel.Description("T")] CONTIGENCIA = CONTINGENCIA,
+            [System.ComponentModel.Description("A")] AUTORIZADA_USO = AUTORIZADA
         }
 
         public enum SITUACAO_BUSCA_VENDA

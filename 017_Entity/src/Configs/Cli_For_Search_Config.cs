@@ -28,6 +28,7 @@ namespace Entity.Configs
             PADRAO,
             [Description("Ordem de Serviço")]
             Os,
+            NULL = -1
         }
         public WINDOWS_CLI_FOR_SEARCH WindowsType { get; set; }
 

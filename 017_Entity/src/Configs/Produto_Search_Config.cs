@@ -35,7 +35,8 @@ namespace Entity.Configs
             [Description("Produção")]
             PRODUCAO = 8,
             [System.ComponentModel.Description("Gourmet")] GOURMET_SEARCH_FAVORITO = GOURMET,
-            [System.ComponentModel.Description("Padrão")] SearchByProduto = PADRAO
+            [System.ComponentModel.Description("Padrão")] SearchByProduto = PADRAO,
+            PARAMETRIZADA = 9
         }
 
         public WINDOWS_PROD_SEARCH WindowsType { get; set; }

@@ -39,6 +39,7 @@ namespace Entity.Enumerators
         /// from the current date.
         /// </summary>
         [Description("Customizado")]
-        Customizado
+        Customizado,
+        [System.ComponentModel.Description("Hoje")] CTRLP = Hoje
     }
 }

@@ -24,6 +24,7 @@ namespace Entity.Enumerators
         TicketNfce = 5,
 
         [Description("Ticket + CFe")]
-        TicketCfe = 6
+        TicketCfe = 6,
+        [System.ComponentModel.Description("NFCe")] Automatica = Nfce
     }
 }

@@ -686,11 +686,11 @@ namespace MibeVio.Configuracoes
                     BLL.FilialBLL.sendFilialNFSe(filial, updateRPS);
                 }
 
-                JalviVel.hideSplashScreen();
+                CommonVr.hideSplashScreen();
             }
             catch (Exception ex)
             {
-                JalviVel.hideSplashScreen();
+                CommonVr.hideSplashScreen();
                 MessageBox.Show(ex.getExceptionMessage());
             }
         }
@@ -1470,7 +1470,7 @@ namespace MibeVio.Configuracoes
             }
             finally
             {
-                JalviVel.hideSplashScreen();
+                CommonVr.hideSplashScreen();
             }
         }
 
@@ -1540,13 +1540,13 @@ namespace MibeVio.Configuracoes
                 {
                     App.initializeSplashScreen("Consultando certificado digital atrelado à este CPF.");
                     this.lblIdCertificado.Content = BLL.PlugNotas.CertificadoPlugNotasBLL.getIdCertificadosByCNPJ(txtCNPJ.DisplayText);
-                    JalviVel.hideSplashScreen();
+                    CommonVr.hideSplashScreen();
                 }
 
             }
             catch (Exception ex)
             {
-                JalviVel.hideSplashScreen();
+                CommonVr.hideSplashScreen();
                 MessageBox.Show(ex.getExceptionMessage());
             }
         }
@@ -1578,12 +1578,12 @@ namespace MibeVio.Configuracoes
                     filial.NfseIdCertificado = idCertificado;
                     BLL.FilialBLL.upIdCertificado(filial);
 
-                    JalviVel.hideSplashScreen();
+                    CommonVr.hideSplashScreen();
                 }
             }
             catch (Exception ex)
             {
-                JalviVel.hideSplashScreen();
+                CommonVr.hideSplashScreen();
                 MessageBox.Show(ex.getExceptionMessage());
             }
         }
@@ -1611,12 +1611,12 @@ namespace MibeVio.Configuracoes
                     _filial.NfseRpsLote = this.txtLoteRpsNfse.getIntValue();
                     this.updateFilialNfse(_filial, true);
 
-                    JalviVel.hideSplashScreen();
+                    CommonVr.hideSplashScreen();
                 }
             }
             catch (Exception ex)
             {
-                JalviVel.hideSplashScreen();
+                CommonVr.hideSplashScreen();
 
                 MessageBox.Show(ex.getExceptionMessage());
             }

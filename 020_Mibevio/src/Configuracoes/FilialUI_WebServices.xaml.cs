@@ -1,3 +1,4 @@
+using Entity;
 using System;
 using System.Windows;
 using System.Windows.Controls;

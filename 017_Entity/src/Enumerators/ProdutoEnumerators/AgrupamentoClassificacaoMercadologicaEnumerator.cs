@@ -20,6 +20,7 @@ namespace Entity.Enumerators.ProdutoEnumerators
         [Description("Família")]
         Familia = 3,
         [Description("Marca")]
-        Marca = 4
+        Marca = 4,
+        [System.ComponentModel.Description("Classe")] CLASSIFICACAO = Classe
     }
 }

@@ -149,13 +149,13 @@ namespace MibeVio.Configuracoes.EmailUIs
                 if(!emailLog.Ide.Equals(Guid.Empty))
                 {
                     // Incoming and outgoing documents both open in SaidaUI.
-                    if ((emailLog.Relacionado_Tipo.Equals(Tipo.Email_Relacionado.Movimento_Entrada) || emailLog.Relacionado_Tipo.Equals(Tipo.Email_Relacionado.Movimento_Saida)) && !emailLog.Relacionado_Ide.Equals(Guid.Empty))
+                    if ((emailLog.Relacionado_Tipo.Equals((int)Email_Log.RELACIONADO_TIPO.MOVIMENTO)) && !emailLog.Relacionado_Ide.Equals(Guid.Empty))
                     {
                         var mov = MovimentoBLL.get(emailLog.Relacionado_Ide, 0);
                         MibeVio.Comercial.SaidaUI entradaDet = new MibeVio.Comercial.SaidaUI(mov, false);
                         entradaDet.ShowDialog();
                     }
-                    else if (emailLog.Relacionado_Tipo.Equals(Tipo.Email_Relacionado.Cli_For) && !emailLog.Relacionado_Ide.Equals(Guid.Empty))
+                    else if (emailLog.Relacionado_Tipo.Equals((int)Email_Log.RELACIONADO_TIPO.CLIENTE) && !emailLog.Relacionado_Ide.Equals(Guid.Empty))
                     {
                         var cli = Cli_ForBLL.get(emailLog.Relacionado_Ide);
                         MibeVio.CRM.ClienteUI cliDet = new MibeVio.CRM.ClienteUI(cli, false, true, false);

@@ -846,7 +846,7 @@ namespace MibeVio.Configuracoes.FuncionarioUIs
             {
                 // Hides the splash in every case, including an empty postal code where it was
                 // never shown.
-                JalviVel.hideSplashScreen();
+                CommonVr.hideSplashScreen();
             }
         }
 

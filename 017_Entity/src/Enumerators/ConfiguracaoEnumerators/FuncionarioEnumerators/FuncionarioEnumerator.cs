@@ -20,7 +20,9 @@ public enum ThemeFuncionario {
     Dark    = 1,
     [System.ComponentModel.Description("VS2019Light")] Padrao = Light,
     [System.ComponentModel.Description("VS2019Light")] PADRAO = Light,
-    [System.ComponentModel.Description("VS2019Light")] None = Light
+    [System.ComponentModel.Description("VS2019Light")] None = Light,
+    [Description("Seven")]
+    Seven   = 2
 }
 
 /// <summary>

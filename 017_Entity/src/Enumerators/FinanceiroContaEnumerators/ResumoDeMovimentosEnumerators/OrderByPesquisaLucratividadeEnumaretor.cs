@@ -12,6 +12,8 @@ namespace Entity.Enumerators.FinanceiroContaEnumerators.ResumoDeMovimentosEnumer
         Lucratividade = Lucro,
         [Description("Qtde")]
         Quantidade = Qtde,
+        [Description("Nome")]
+        PRODUTO_ASCENDENTE = Nome,
         #region Lucro
 
         /// <summary>

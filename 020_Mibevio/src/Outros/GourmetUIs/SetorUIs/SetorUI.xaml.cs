@@ -24,6 +24,12 @@ namespace MibeVio.Outros.GourmetUIs.SetorUIs
         public Setor obj = new Setor();
 
         Setor_View formPai;
+        /// <summary>
+        /// A new sector from another screen (the favourites), read back from obj.
+        /// </summary>
+        public SetorUI() : this((Setor_View)null)
+        {
+        }
         public SetorUI(Setor_View pai)
         {
             formPai = pai;

@@ -26,5 +26,9 @@ namespace Entity.Enumerators.EstoqueEnumerators.ProdutoEnumerators.ProdutoGradeE
         Cor,
 
         #endregion
+
+        // The grid axis the branch settings start with.
+        [Description("Tamanho")]
+        VERTICAL = Tamanho
     }
 }

@@ -84,7 +84,7 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Etiqueta_ReportUIs.Produto {
             try {
                 this.bStatus.Content = "Aguarde, salvando...";
                 selObject.Nome = this.txtNome.Text;
-                selObject.Tipo = TIPO.Produto.toInt();
+                selObject.Tipo = EtiquetaReport.TIPO.Produto.toInt();
                 selObject.Impressora = this.cbImpressora.getStringValue();
                 // Only overwrite the stored layout when a report is loaded or designed in this
                 // session; with a null selReport an edit of name or printer keeps the existing

@@ -34,7 +34,7 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Etiqueta_ReportUIs.Produto {
         private async Task<DevExpress.Xpf.Data.FetchRowsResult> FetchRowsAsync(DevExpress.Xpf.Data.FetchRowsAsyncEventArgs e) {
             // Pages come from the current name filter and sort, taking Linhas rows per request
             // from the row offset the grid sends in e.Skip.
-            System.Collections.Generic.List<EtiquetaReport> issues = await EtiquetaReportBLL.list(strNome, TIPO.Produto, customOrderBy(e), e.Skip, Login.get.User.Linhas);
+            System.Collections.Generic.List<EtiquetaReport> issues = await EtiquetaReportBLL.list(strNome, EtiquetaReport.TIPO.Produto, customOrderBy(e), e.Skip, Login.get.User.Linhas);
             object[] collection = issues.ToArray();
             // A full page means more rows may follow; a short page, including an empty one, tells
             // the grid the list has ended.
