@@ -22,7 +22,8 @@ namespace Entity
             Carne = 4,
             CARNE_RAPIDO = Carne,
             DAV = 5,
-            OS = 6
+            OS = 6,
+            Produto = Principal
         }
 
         public Guid Ide { get; set; }
@@ -44,5 +45,15 @@ namespace Entity
             Status = Registro.Status.Ativo.toInt();
             SaveWeb = false;
         }
+
+        // The printer, the DAV kind and the photo options of a label layout (columns of EtiquetaReport).
+        public string Impressora { get; set; } = string.Empty;
+        public int TipoDav { get; set; }
+        public bool CarregarFotos { get; set; }
+        public bool CarregarFotosDoProduto { get; set; }
+
+        public bool isTipoNfe() => Tipo.Equals(TIPO.NFe.toInt());
+        public bool isTipoCarne() => Tipo.Equals(TIPO.Carne.toInt());
+        public bool isTipoEntrega() => Tipo.Equals(TIPO.Entrega.toInt());
     }
 }

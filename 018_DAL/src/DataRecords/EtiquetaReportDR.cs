@@ -17,6 +17,10 @@ namespace DAL.DataRecords
         public int Nome;
         public int Tipo;
         public int PreVisualizar;
+        public int Impressora;
+        public int TipoDav;
+        public int CarregarFotos;
+        public int CarregarFotosDoProduto;
         public int Report;
         public int DataAlteracao;
         public int Status;
@@ -29,6 +33,10 @@ namespace DAL.DataRecords
             SqlDbParameter.create(SqlFilter.get(() => Nome), SqlDbType.VarChar, obj.Nome),
             SqlDbParameter.create(SqlFilter.get(() => Tipo), SqlDbType.Int, obj.Tipo),
             SqlDbParameter.create(SqlFilter.get(() => PreVisualizar), SqlDbType.Bit, obj.PreVisualizar),
+            SqlDbParameter.create(SqlFilter.get(() => Impressora), SqlDbType.VarChar, obj.Impressora),
+            SqlDbParameter.create(SqlFilter.get(() => TipoDav), SqlDbType.Int, obj.TipoDav),
+            SqlDbParameter.create(SqlFilter.get(() => CarregarFotos), SqlDbType.Bit, obj.CarregarFotos),
+            SqlDbParameter.create(SqlFilter.get(() => CarregarFotosDoProduto), SqlDbType.Bit, obj.CarregarFotosDoProduto),
             SqlDbParameter.create(SqlFilter.get(() => Report), SqlDbType.VarBinary, obj.Report),
             SqlDbParameter.create(SqlFilter.get(() => DataAlteracao), SqlDbType.DateTime, obj.DataAlteracao),
             SqlDbParameter.create(SqlFilter.get(() => Status), SqlDbType.Int, obj.Status),
@@ -39,6 +47,10 @@ namespace DAL.DataRecords
                     {SqlField.onlyField(() => Nome)},
                     {SqlField.onlyField(() => Tipo)},
                     {SqlField.onlyField(() => PreVisualizar)},
+                    {SqlField.onlyField(() => Impressora)},
+                    {SqlField.onlyField(() => TipoDav)},
+                    {SqlField.onlyField(() => CarregarFotos)},
+                    {SqlField.onlyField(() => CarregarFotosDoProduto)},
                     {SqlField.onlyField(() => Report)},
                     {SqlField.onlyField(() => DataAlteracao)},
                     {SqlField.onlyField(() => Status)}
@@ -49,6 +61,10 @@ namespace DAL.DataRecords
                     {SqlFilter.get(() => Nome)},
                     {SqlFilter.get(() => Tipo)},
                     {SqlFilter.get(() => PreVisualizar)},
+                    {SqlFilter.get(() => Impressora)},
+                    {SqlFilter.get(() => TipoDav)},
+                    {SqlFilter.get(() => CarregarFotos)},
+                    {SqlFilter.get(() => CarregarFotosDoProduto)},
                     {SqlFilter.get(() => Report)},
                     {SqlFilter.get(() => DataAlteracao)},
                     {SqlFilter.get(() => Status)}
@@ -59,6 +75,10 @@ namespace DAL.DataRecords
                     {SqlFilter.equalOnlyField(() => Nome)},
                     {SqlFilter.equalOnlyField(() => Tipo)},
                     {SqlFilter.equalOnlyField(() => PreVisualizar)},
+                    {SqlFilter.equalOnlyField(() => Impressora)},
+                    {SqlFilter.equalOnlyField(() => TipoDav)},
+                    {SqlFilter.equalOnlyField(() => CarregarFotos)},
+                    {SqlFilter.equalOnlyField(() => CarregarFotosDoProduto)},
                     {SqlFilter.equalOnlyField(() => Report)},
                     {SqlFilter.equalOnlyField(() => DataAlteracao)},
                     {SqlFilter.equalOnlyField(() => Status)}
@@ -74,6 +94,10 @@ namespace DAL.DataRecords
             __entity.Nome = dr.toString(Nome);
             __entity.Tipo = dr.toInt(Tipo);
             __entity.PreVisualizar = dr.toBool(PreVisualizar);
+            __entity.Impressora = dr.toString(Impressora);
+            __entity.TipoDav = dr.toInt(TipoDav);
+            __entity.CarregarFotos = dr.toBool(CarregarFotos);
+            __entity.CarregarFotosDoProduto = dr.toBool(CarregarFotosDoProduto);
             __entity.Report = dr.toByteArray(Report);
             __entity.DataAlteracao = dr.toDateTime(DataAlteracao);
             __entity.Status = dr.toInt(Status);
@@ -88,6 +112,10 @@ namespace DAL.DataRecords
             this.Nome = SqlFunction.getIndex(() => this.Nome, dr, alias);
             this.Tipo = SqlFunction.getIndex(() => this.Tipo, dr, alias);
             this.PreVisualizar = SqlFunction.getIndex(() => this.PreVisualizar, dr, alias);
+            this.Impressora = SqlFunction.getIndex(() => this.Impressora, dr, alias);
+            this.TipoDav = SqlFunction.getIndex(() => this.TipoDav, dr, alias);
+            this.CarregarFotos = SqlFunction.getIndex(() => this.CarregarFotos, dr, alias);
+            this.CarregarFotosDoProduto = SqlFunction.getIndex(() => this.CarregarFotosDoProduto, dr, alias);
             this.Report = SqlFunction.getIndex(() => this.Report, dr, alias);
             this.DataAlteracao = SqlFunction.getIndex(() => this.DataAlteracao, dr, alias);
             this.Status = SqlFunction.getIndex(() => this.Status, dr, alias);
@@ -100,6 +128,10 @@ namespace DAL.DataRecords
                 {SqlField.get(() => Nome, alias)},
                 {SqlField.get(() => Tipo, alias)},
                 {SqlField.get(() => PreVisualizar, alias)},
+                {SqlField.get(() => Impressora, alias)},
+                {SqlField.get(() => TipoDav, alias)},
+                {SqlField.get(() => CarregarFotos, alias)},
+                {SqlField.get(() => CarregarFotosDoProduto, alias)},
                 {SqlField.get(() => Report, alias)},
                 {SqlField.get(() => DataAlteracao, alias)},
                 {SqlField.get(() => Status, alias)}
