@@ -49,6 +49,8 @@ namespace Entity.Parameter
         public Guid Fornecedor__Ide { get; set; }
         public string NaturezaPisCofins { get; set; }
         public Area_Impressao AreaImpressao { get; set; }
+        /// <summary>The head-office (matriz) filter choice the kit register passes (false); no search reads it yet.</summary>
+        public bool IsFilterMatriz { get; set; }
 
         #region Construtores
 
@@ -56,8 +58,9 @@ namespace Entity.Parameter
         /// The class lists, brand list, ClasseImposto, UnidadeVenda and ClassificacaoMercadologica
         /// are left null here. Consumers must accept null for them.
         /// </summary>
-        public SuperBuscaProdutoParameter(bool? insumo = false, bool? inativo = false, bool? bloqueado = false, bool? couvert = false)
+        public SuperBuscaProdutoParameter(bool? insumo = false, bool? inativo = false, bool? bloqueado = false, bool? couvert = false, bool isFilterMatriz = true)
         {
+            IsFilterMatriz = isFilterMatriz;
             Insumo = insumo;
             Inativo = inativo;
             Bloqueado = bloqueado;

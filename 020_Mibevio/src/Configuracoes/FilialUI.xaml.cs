@@ -380,7 +380,7 @@ namespace MibeVio.Configuracoes
                 // "11.222.333/0001-81" becomes 14 digits.
                 if (uf.isEmpty() || uf.Length < 14)
                     throw new ExceptionFP("CNPJ do responsável técnico obrigatório");
-                if (uf.isNotValidCpfCnpj())
+                if (Util.Tool.isNotValidCpfCnpj(uf))
                     throw new ExceptionFP("CPF do responsável técnico inválido");
                 if (this.txtRespTec_Email.DisplayText.isEmpty())
                     throw new ExceptionFP("Email do responsável técnico obrigatório");

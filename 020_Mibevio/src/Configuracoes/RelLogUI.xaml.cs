@@ -50,8 +50,8 @@ namespace MibeVio.Configuracoes {
 
             // Permission is checked and the access is logged before the lists are filled. A denied
             // user never reaches the combo setup.
-            PermissionValidatorBLL.valPermissao(Tela.RelatorioLog, tipoBusca: PermissionValidatorEnumerators.TipoPermissionEnumerator.NORMAL);
-            LogBLL.save(tipo: PermissionValidatorEnumerators.TipoPermissionEnumerator.NORMAL, log: Tela.RelatorioLog.logAcessou(), objeto: Tela.RelatorioLog, ignoraMetodo: false);
+            PermissionValidatorBLL.valPermissao(Tela.RelatorioLog, type: PermissionValidatorEnumerators.TipoPermissionEnumerator.NORMAL);
+            LogBLL.save(tipo: PermissionValidatorEnumerators.TipoPermissionEnumerator.NORMAL, log: Tela.RelatorioLog.logAcessou(), tela: Tela.RelatorioLog, ignoraMetodo: false);
 
             var listTelas = Tela.TelasOrderByNome;
             // AddRange changes the list returned by Tela.TelasOrderByNome itself. Whether that
@@ -129,7 +129,7 @@ namespace MibeVio.Configuracoes {
 
         private void callFuncionarioSearch(string start_filtro) {
 
-            using (var frmBusca = new MibeVio.Configuracoes.FuncionarioUIs.FuncionarioUI_Search(start_filtro, tipo_busca: MibeVio.Configuracoes.FuncionarioUIs.FuncionarioUI_Search.TIPO_BUSCA_VENDEDOR.MIBEVIO)) {
+            using (var frmBusca = new MibeVio.Configuracoes.FuncionarioUIs.FuncionarioUI_Search(start_filtro, tipo: MibeVio.Configuracoes.FuncionarioUIs.FuncionarioUI_Search.TIPO_BUSCA_VENDEDOR.MIBEVIO)) {
                 bool? showD = frmBusca.ShowDialog();
                 txtFuncionario.Text = frmBusca.selectedObject.Codigo.ToString();
                 lblFuncionario__Nome.Label = frmBusca.selectedObject.Nome;

@@ -296,7 +296,7 @@ namespace Mibevio.Outros
         {
             // Re-resolves the product from whatever text is typed each time focus leaves. This
             // replaces any product picked earlier through search, grade or variation.
-            selProduto = ProdutoBLL.getByCodigoForMovimentoMenuFiscal(txtProduto.getStringValue());
+            selProduto = ProdutoBLL.getAllCodigoForMovimento(txtProduto.getStringValue());
             fillProduto(selProduto);
         }
 

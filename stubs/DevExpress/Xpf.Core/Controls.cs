@@ -181,5 +181,6 @@ namespace DevExpress.Xpf.Core.Native
     public static class WpfSvgRenderer
     {
         public static ImageSource CreateImageSource(Uri uri, object options = null) => null;
+        public static ImageSource CreateImageSource(Uri uri, object palette, object size, object state, object fill, object stroke, bool autoSize, bool applyFill) => null;
     }
 }

@@ -343,7 +343,7 @@ namespace MibeVio.Configuracoes.FuncionarioUIs
                 // The add permission is checked only after all fields are copied, so a refusal
                 // still leaves the entity filled but writes nothing.
                 PermissionValidatorBLL.valPermissao(Tela.Funcionario, TipoPermissionEnumerator.Add);
-                LogBLL.save(TipoPermissionEnumerator.Add, logEnumerator: Tela.Funcionario.logGravou(funcionario.Codigo.ToString()), imageEnumerator: Tela.Funcionario, guardNotify: false);
+                LogBLL.save(TipoPermissionEnumerator.Add, log: Tela.Funcionario.logGravou(funcionario.Codigo.ToString()), tela: Tela.Funcionario, ignoraMetodo: false);
                 FuncionarioBLL.saveTransaction(funcionario);
                 this.txtCodigo.IsEnabled = false;
                 // saveTransaction sets the Ide for a new record, so the identifier is shown only

@@ -37,7 +37,7 @@ namespace MibeVio.Configuracoes.FuncionarioUIs
         private void clearForm()
         {
             txtCodigo.EditValue = string.Empty;
-            resetContent(bStatus);
+            bStatus.resetContent();
             txtCodigo.Focus();
         }
 
@@ -45,7 +45,7 @@ namespace MibeVio.Configuracoes.FuncionarioUIs
         {
             try
             {
-                resetContent(bStatus);
+                bStatus.resetContent();
 
                 // Clones the record with the typed code and opens the editor as a modal dialog;
                 // this window closes only after that dialog closes. If the clone fails the window

@@ -136,7 +136,7 @@ namespace MibeVio.Configuracoes.FuncionarioUIs
 
             // The column sort is translated to the table alias used in BLL queries. e.Skip and
             // Linhas define the page window.
-            var list = FuncionarioBLL.list(strNome, e.getOrderBy(FuncionarioBLL.getOnlyTableAlias()), e.Skip, Login.get.User.Linhas, onlyAtivos, onlyVendedores, customFilter : customFilter);
+            var list = FuncionarioBLL.list(strNome, e.getOrderBy(FuncionarioBLL.getOnlyTableAlias()), e.Skip, Login.get.User.Linhas, onlyAtivos, onlyVendedores, gridFilter: customFilter);
             var rows = list.ToArray();
             return new DevExpress.Xpf.Data.FetchRowsResult(rows, list.Count.Equals(Login.get.User.Linhas), null);
         }

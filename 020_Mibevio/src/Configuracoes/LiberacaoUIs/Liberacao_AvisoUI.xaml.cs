@@ -33,7 +33,7 @@ namespace MibeVio.Configuracoes.LiberacaoUIs
         {
             InitializeComponent();
 
-            DevExpress.Xpf.Core.ThemeManager.SetThemeName(this, User.get().getTheme());
+            DevExpress.Xpf.Core.ThemeManager.SetThemeName(this, Login.get.User.getTheme());
 
             // dias counts days left when zero or positive and days since expiry when negative,
             // e.g. -3 shows "vencida há 3 dias".
@@ -42,7 +42,7 @@ namespace MibeVio.Configuracoes.LiberacaoUIs
             {
                 // Only looked up once expired; otherwise the new config keeps BloquearPartner at
                 // its default, which checkConfirmarLiberacao relies on.
-                configSituacaoBloqueioPartner = VerificarSituacaoEmpresaConfigBLL.verificarUltimaSituacao(Filial.getFilial(), false);
+                configSituacaoBloqueioPartner = VerificarSituacaoEmpresaConfigBLL.verificarUltimaSituacao(Login.get.Filial, false);
                 lblMensagem.Text = configSituacaoBloqueioPartner.BloquearPartner ? "Licença de Uso vencida" : string.Format("Licença de Uso vencida há {0} dias", dias*-1);
                 // -1 to -5 is a warning, -6 the last day, and anything lower blocked, matching the
                 // three labels.
@@ -76,7 +76,7 @@ namespace MibeVio.Configuracoes.LiberacaoUIs
 
                 // Only hidden when not blocked, the filial asks for the check at start-up and the
                 // online check finds a payment; otherwise the warning stays up.
-                if (!configSituacaoBloqueioPartner.BloquearPartner && Filial.getFilial().isInicializarConfirmarLiberacao() && KeysBLL.autoCheckPagamentoLiberacao())
+                if (!configSituacaoBloqueioPartner.BloquearPartner && Login.get.Filial.isInicializarConfirmarLiberacao() && KeysBLL.autoCheckPagamentoLiberacao())
                 {
                     this.Hide();
                 }
@@ -115,12 +115,12 @@ namespace MibeVio.Configuracoes.LiberacaoUIs
                 if (!DevExpress.Xpf.Core.DXSplashScreen.IsActive) DevExpress.Xpf.Core.DXSplashScreen.Show<MibeVio.SplashScreen_View>(WindowStartupLocation.CenterScreen);
                 DevExpress.Xpf.Core.DXSplashScreen.SetState("Aguarde estamos verificando se existe uma Liberação de Uso válida");
                 // Its ValidadeFinal is used only when the company-situation check is off.
-                VerificarLiberacaoViewModel ret = KeysBLL.confirmarPagamentoLiberacao(Filial.getFilial(), NHibernateValores.SerialPrincipal);
-                if (Entity.Login.User.get().Filial.isVerificarSituacaoEmpresa())
+                VerificarLiberacaoViewModel ret = KeysBLL.confirmarPagamentoLiberacao(Login.get.Filial, KeysBLL.getSerial(Keys.TIPO.SERIE, Login.get.Filial));
+                if (Entity.Login.get.User.Filial.isVerificarSituacaoEmpresa())
                 {
                     // With the check on, the fresh online situation decides; passing true here,
                     // unlike the constructor's false, is part of that.
-                    VerificarSituacaoEmpresaConfig configSituacaoBloqueioPartner = VerificarSituacaoEmpresaConfigBLL.verificarUltimaSituacao(Filial.getFilial(), true);
+                    VerificarSituacaoEmpresaConfig configSituacaoBloqueioPartner = VerificarSituacaoEmpresaConfigBLL.verificarUltimaSituacao(Login.get.Filial, true);
                     CommonVr.hideSplashScreen();
                     // Thrown so the dialog stays open and the message shows through the
                     // ExceptionFP catch.
@@ -156,7 +156,7 @@ namespace MibeVio.Configuracoes.LiberacaoUIs
         {
             try
             {
-                LiberacaoPagamentoUI ba = new LiberacaoPagamentoUI(Filial.getFilial(), NHibernateValores.SerialPrincipal);
+                LiberacaoPagamentoUI ba = new LiberacaoPagamentoUI(Login.get.Filial, KeysBLL.getSerial(Keys.TIPO.SERIE, Login.get.Filial));
                 ba.ShowDialog();
 
                 int? dias = KeysBLL.countDias_Liberacao();

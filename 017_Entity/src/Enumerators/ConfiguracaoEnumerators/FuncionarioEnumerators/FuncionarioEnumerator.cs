@@ -7,7 +7,8 @@ public enum PermissaoAcessoFilial {
     DIRETORIA = Relatorio,
     Acessar = 0,
     Relatorio = 1,
-    AcessoAVendasEFinanceiro = Acessar
+    AcessoAVendasEFinanceiro = Acessar,
+    RELATORIOS = Relatorio
 }
 
 /// <summary>

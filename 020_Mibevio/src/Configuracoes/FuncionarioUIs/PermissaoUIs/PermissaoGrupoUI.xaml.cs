@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using DevExpress.Xpf.Editors;
 using Entity;
+using Entity.Enumerators.PermissionValidatorEnumerators;
 using BLL;
 using Util;
 using System.Windows.Input;
@@ -522,7 +523,7 @@ namespace MibeVio.Configuracoes.FuncionarioUIs.PermissaoUIs
                     {
                         // Only the first character of the chosen type is passed on, so the Saída
                         // and Entrada entries must start with different letters.
-                        selOperacao = OperacaoBLL.get(num, cbTipo.getStringValue().First());
+                        selOperacao = OperacaoBLL.get(num, (ConfiguracaoEnumerators.OperacaoEnumerators.OperacaoTipoEntradaSaidaEnumerator)cbTipo.getStringValue().First());
                         lblNomeOperacao.Label = selOperacao.Nome;
 
                         // An unknown code for the chosen type comes back with Codigo 0. The box is

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Effects;
@@ -222,7 +223,7 @@ namespace MibeVio.Configuracoes.FuncionarioUIs.PermissaoUIs
         void linq_GetQueryable(object sender, DevExpress.Data.Linq.GetQueryableEventArgs e)
         {
             ormDataContext context = new ormDataContext();
-            e.QueryableSource = PermissaoGrupoBLL.list(strNome);
+            e.QueryableSource = PermissaoGrupoBLL.list(strNome).AsQueryable();
             e.Tag = context;
         }
 

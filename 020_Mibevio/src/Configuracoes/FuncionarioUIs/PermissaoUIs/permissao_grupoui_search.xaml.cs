@@ -2,6 +2,7 @@ using BLL;
 using DevExpress.Data.Linq;
 using Entity;
 using System;
+using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 
@@ -55,7 +56,7 @@ namespace MibeVio.Configuracoes.FuncionarioUIs.PermissaoUIs
             // This context only travels through Tag so that DismissQueryable can dispose it; the
             // query itself comes from PermissaoGrupoBLL.list.
             ormDataContext c = new ormDataContext();
-            e.QueryableSource = PermissaoGrupoBLL.list(this.filtro);
+            e.QueryableSource = PermissaoGrupoBLL.list(this.filtro).AsQueryable();
             e.Tag = c;
         }
 

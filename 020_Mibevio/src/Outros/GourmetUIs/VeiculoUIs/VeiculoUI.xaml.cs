@@ -69,7 +69,7 @@ namespace MibeVio.Outros.GourmetUIs.VeiculoUIs
             biImportarPlaca.IsVisible = Login.get.Filial.TokenApiPlacas.isNotEmpty();
 
             Entity.Extensions.fillFrom_TIPO_COMBUSTIVEL(cbCombustivel);
-            cbCategoriaVeicular.fillByEnum<CategoriaCombinacaoVeicularEnumerator>(externalItems: false);
+            cbCategoriaVeicular.fillByEnum<CategoriaCombinacaoVeicularEnumerator>();
 
             BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.Veiculo);
             BLL.LogBLL.save(TipoPermissionEnumerator.ACESSAR, Tela.Veiculo.logAcessou(), Tela.Veiculo, false);
@@ -200,7 +200,7 @@ namespace MibeVio.Outros.GourmetUIs.VeiculoUIs
                     // ReboquesRelacionados holds a JSON array of trailer Ide values, written by
                     // saveForm. The grid is refilled from those Guids, and a null or empty string
                     // leaves the list empty.
-                    if (o.ReboquesRelacionados.isNotEmpty()) listVeiculoByIde.AddRange(BLL.VeiculoBLL.listVeiculoByIde(JsonConvert.DeserializeObject<List<Guid>>(o.ReboquesRelacionados)));
+                    if (o.ReboquesRelacionados.isNotEmpty()) BLL.VeiculoBLL.listVeiculoByIde(JsonConvert.DeserializeObject<List<Guid>>(o.ReboquesRelacionados)).ForEach(listVeiculoByIde.Add);
 
                     // Once a record is loaded its code is locked, so a save updates that record
                     // instead of moving it to another code.
@@ -251,21 +251,21 @@ namespace MibeVio.Outros.GourmetUIs.VeiculoUIs
                 validSaveForm();
 
                 obj.Codigo = txtCodigo.getIntValue();
-                obj.Tipo = cbTipoVeiculo.getIntValue(external: false);
+                obj.Tipo = cbTipoVeiculo.getIntValue();
 
                 obj.Marca = txtMarca.DisplayText;
                 obj.Modelo = txtModelo.DisplayText;
                 obj.RNTC = txtRNTC.DisplayText;
-                obj.Combustivel = cbCombustivel.getIntValue(external: false);
+                obj.Combustivel = cbCombustivel.getIntValue();
 
                 obj.Placa = txtPlaca.DisplayText;
                 obj.Placa_UF = txtUFPlaca.DisplayText;
                 obj.Ano_Modelo = txtAnoModelo.DisplayText;
                 obj.Ano_Fabricacao = txtAnoFabricacao.DisplayText;
 
-                obj.Modalidade = cbModalidade.getIntValue(external: false);
-                obj.TipoRodado = cbTipoRodado.getIntValue(external: false);
-                obj.TipoCarroceria = cbTipoCarroceria.getIntValue(external: false);
+                obj.Modalidade = cbModalidade.getIntValue();
+                obj.TipoRodado = cbTipoRodado.getIntValue();
+                obj.TipoCarroceria = cbTipoCarroceria.getIntValue();
                 obj.Renavam = txtRenavam.DisplayText;
                 obj.CodigoInternoVeiculo = txtCodigoInternoVeiculo.DisplayText;
 
@@ -273,10 +273,10 @@ namespace MibeVio.Outros.GourmetUIs.VeiculoUIs
                 obj.CapacidadeM3 = txtCapacidadeM3.getDecimalValue();
                 obj.Tara = txtTara.getDecimalValue();
 
-                obj.CategoriaVeicular = cbCategoriaVeicular.getIntValue(external: false);
+                obj.CategoriaVeicular = cbCategoriaVeicular.getIntValue();
                 // Only the Ide of each trailer is stored, in grid order. fillForm turns these back
                 // into vehicles through listVeiculoByIde.
-                obj.ReboquesRelacionados = listVeiculoByIde.Select(i => i.Ide).ToJson();
+                obj.ReboquesRelacionados = listVeiculoByIde.Select(i => i.Ide).toJson();
 
                 VeiculoBLL.saveLog(obj);
 
@@ -451,7 +451,7 @@ namespace MibeVio.Outros.GourmetUIs.VeiculoUIs
         /// </summary>
         private void cbTipoVeiculo_EditValueChanged(object sender, EditValueChangedEventArgs e)
         {
-            liReboque.Visibility = lgInformacoesVeiculo.Visibility = liTipoRodado.Visibility = cbTipoVeiculo.getIntValue(external: false).Equals((int)Veiculo.TIPO_VEICULO.REBOQUE).toVisibilityInverse();
+            liReboque.Visibility = lgInformacoesVeiculo.Visibility = liTipoRodado.Visibility = cbTipoVeiculo.getIntValue().Equals((int)Veiculo.TIPO_VEICULO.REBOQUE).toVisibilityInverse();
         }
 
         private void txtReboque_PreviewKeyDown(object sender, KeyEventArgs e)
