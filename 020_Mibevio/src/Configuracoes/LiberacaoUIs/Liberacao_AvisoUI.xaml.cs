@@ -116,7 +116,7 @@ namespace MibeVio.Configuracoes.LiberacaoUIs
                 DevExpress.Xpf.Core.DXSplashScreen.SetState("Aguarde estamos verificando se existe uma Liberação de Uso válida");
                 // Its ValidadeFinal is used only when the company-situation check is off.
                 VerificarLiberacaoViewModel ret = KeysBLL.confirmarPagamentoLiberacao(Login.get.Filial, KeysBLL.getSerial(Keys.TIPO.SERIE, Login.get.Filial));
-                if (Entity.Login.get.User.Filial.isVerificarSituacaoEmpresa())
+                if (Entity.Login.get.Filial.isVerificarSituacaoEmpresa())
                 {
                     // With the check on, the fresh online situation decides; passing true here,
                     // unlike the constructor's false, is part of that.
