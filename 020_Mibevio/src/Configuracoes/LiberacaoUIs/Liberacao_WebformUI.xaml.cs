@@ -2,6 +2,7 @@ using System.Windows;
 using DevExpress.Xpf.Ribbon;
 using Entity;
 using System;
+using mshtml;
 using System.Diagnostics;
 using Util.Exceptions;
 using System.Windows.Input;
