@@ -1760,7 +1760,7 @@ namespace MibeVio
                         DevExpress.Xpf.Core.DXSplashScreen.Show<SplashScreen_View>();
                         CommonVr.setSplashScreenState("Efetuando troca de usuário no sistema...");
                         var funcionario = FuncionarioBLL.getComPermissao(fs.selectedObject.Codigo);
-                        FuncionarioBLL.startLogin(Login.get.Filial, funcionario, Util.VersionMibeVio.version(), validModuloAdmin: true);
+                        FuncionarioBLL.startLogin(Login.get.Filial, funcionario, Util.VersionMibeVio.version(), mibevio: true);
                         Usuarios_AtivosBLL.insertCurrent(Keys.TIPO.rede, 0, "");
                         fillBottomTrocarFilialFuncionario();
                         updateTheme();
