@@ -28,7 +28,7 @@ namespace BLL.Reports
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Filial), SqlDbType.Int, Login.get.Filial.Codigo)
             };
             db.orderby = SqlOrderBy.ascending(() => db.tbl.Validade) ?? "";
-            return db.list();
+            return db.listOrderBy();
         }
     }
 }
