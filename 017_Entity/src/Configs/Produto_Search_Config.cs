@@ -37,6 +37,9 @@ namespace Entity.Configs
             // The name the Bridge's product searches use for the product register's search.
             [Description("Cadastro produto")]
             BUSCA_CADASTRO = CADASTRO_PRODUTO,
+            [System.ComponentModel.Description("Gourmet")] GOURMET_SEARCH_FAVORITO = GOURMET,
+            [System.ComponentModel.Description("Padrão")] SearchByProduto = PADRAO,
+            PARAMETRIZADA = 9
         }
 
         public WINDOWS_PROD_SEARCH WindowsType { get; set; }

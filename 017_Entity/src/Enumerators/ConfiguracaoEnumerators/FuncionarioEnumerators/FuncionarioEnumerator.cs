@@ -7,7 +7,8 @@ public enum PermissaoAcessoFilial {
     DIRETORIA = Relatorio,
     Acessar = 0,
     Relatorio = 1,
-    AcessoAVendasEFinanceiro = Acessar
+    AcessoAVendasEFinanceiro = Acessar,
+    RELATORIOS = Relatorio
 }
 
 /// <summary>
@@ -17,7 +18,12 @@ public enum ThemeFuncionario {
     [Description("VS2019Light")]
     Light   = 0,
     [Description("VS2019Dark")]
-    Dark    = 1
+    Dark    = 1,
+    [System.ComponentModel.Description("VS2019Light")] Padrao = Light,
+    [System.ComponentModel.Description("VS2019Light")] PADRAO = Light,
+    [System.ComponentModel.Description("VS2019Light")] None = Light,
+    [Description("Seven")]
+    Seven   = 2
 }
 
 /// <summary>
