@@ -5,8 +5,6 @@ namespace MibeVio.Interfaces
     /// <summary>
     /// A control that is shown in a window of its own (App.criaWindow): the window takes its
     /// place, style, icon, resize mode, title and size from the control.
-    /// A control that App.criaWindow puts in a window of its own: the window takes its start
-    /// position, style, icon, resize mode, title and size from it.
     /// </summary>
     public interface IBuildable
     {
