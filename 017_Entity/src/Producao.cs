@@ -23,7 +23,14 @@ namespace Entity
             [Description("Pós produção")]
             POS_PRODUCAO = 2,
             [Description("Concluído")]
-            CONCLUIDO = 3
+            CONCLUIDO = 3,
+            // The names the production order screen uses for the same values.
+            [Description("Pré produção")]
+            PREFABRICACAO = PRE_PRODUCAO,
+            [Description("Pós produção")]
+            POSFABRICACAO = POS_PRODUCAO,
+            [Description("Concluído")]
+            CONCLUIDA = CONCLUIDO,
         }
 
         public enum TIPO

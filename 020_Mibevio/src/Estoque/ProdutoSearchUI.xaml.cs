@@ -27,7 +27,7 @@ namespace MibeVio.Estoque
         /// Search state is static, so every open instance of this window shares it and a new
         /// instance starts from the values the last one left.
         /// </summary>
-        private static List<Util.Enumerators.FieldsForSearch> listFields = new();
+        private static List<Entity.FieldsForSearch> listFields = new();
         private static InfiniteSource source;
         private static List<Produto> issues;
         private static List<ProdutoPesquisaPadraoViewModel> issuesPadrao;

@@ -7,6 +7,7 @@ using System.Collections.ObjectModel;
 using System.Dynamic;
 using System.ComponentModel;
 using DevExpress.Xpf.Core;
+using DevExpress.Xpf.Ribbon;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.LayoutControl;
@@ -85,7 +86,7 @@ namespace MibeVio.Estoque
         private Entity.Foto fotoToDelete = new Entity.Foto();
         public List<Entity.TipoVariacao> listTipoVariacao = TipoVariacaoBLL.listAll();
         private Entity.CampanhaPromocional campanhaProduto = new Entity.CampanhaPromocional();
-        private List<ProdutoViewModel.ProdutoEstoqueMinimoGridViewModel> estoques = new List<ProdutoViewModel.ProdutoEstoqueMinimoGridViewModel>();
+        private List<Entity.Models.View.ProdutoViewModel.ProdutoEstoqueMinimoGridViewModel> estoques = new List<Entity.Models.View.ProdutoViewModel.ProdutoEstoqueMinimoGridViewModel>();
         public List<Entity.ProdutoUltimaCompra> dadosUltimaCompra = new List<Entity.ProdutoUltimaCompra>();
         public BackgroundWorker workerImendes = null;
         private string erroWorkerImendes = string.Empty;

@@ -20,8 +20,6 @@ using DALCore;
 using MibeVio.Estoque.ProdutoUIs;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Core.Native;
-using BarcodeWrapper = Entity.Produto.BarcodeWrapper;
-using App = Classes.App;
 using ConstantManager;
 
 namespace MibeVio.Estoque

@@ -11,6 +11,7 @@ using Entity;
 using Entity.Parameter;
 using System.Collections.ObjectModel;
 using DevExpress.Xpf.Core;
+using DevExpress.Xpf.Ribbon;
 using DevExpress.Xpf.WindowsUI;
 using System.Threading.Tasks;
 using DAL;
@@ -27,10 +28,6 @@ namespace MibeVio.Estoque
 {
     public partial class ProdutoUI : DXRibbonWindow, INotifyPropertyChanged
         {
-        public Entity.Produto obj;
-        Entity.Classificacao_Mercadologica? selCombinado_Classificacao;
-        public ObservableCollection<ProdutoValidade> itemsValidade = new ObservableCollection<ProdutoValidade>();
-        Entity.CampanhaPromocional? campanhaProduto;
 
         /// <summary>
         /// Works backward from the final promotional price typed by the user to a fixed-value
@@ -111,11 +108,6 @@ namespace MibeVio.Estoque
                 MessageBox.Show(ex.getExceptionMessage(), "Erro");
             }
         }
-        /// <summary>
-        /// Static, so the last product search filter is shared by every instance of this window and
-        /// survives it being closed.
-        /// </summary>
-        private static SuperBuscaProdutoParameter? superBuscaProdutoParameter;
         private void searchClassificacaoCombinado_Click(object sender, RoutedEventArgs e)
         {
             try
@@ -315,7 +307,7 @@ namespace MibeVio.Estoque
 
                 if (WinUIMessageBox.Show(System.Windows.Window.GetWindow(this), "Tem certeza que deseja prosseguir?", "Para que as novas promoções sejam aplicadas,\n todas as promoções anteriores dos produtos selecionados serão excluídas.", MessageBoxButton.YesNo, MessageBoxImage.None, MessageBoxResult.None, MessageBoxOptions.None).Equals(MessageBoxResult.Yes))
                 {
-                    using (ProdutoSearchUI ProdutoSearchUI = new ProdutoSearchUI(string.Empty, superBuscaProdutoParameter, Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.SELECT_ONLY_LIST, true))
+                    using (ProdutoSearchUI ProdutoSearchUI = new ProdutoSearchUI(string.Empty, superBuscaProdutoParameter, Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.SELECT_ONLY_LIST, true))
                     {
                         var result = ProdutoSearchUI.ShowDialog();
                         if (result.Value)

@@ -60,7 +60,7 @@ namespace MibeVio.Estoque
 
         private static FetchRowsResult fetchRowsResult;
 
-        private static List<Util.Enumerators.FieldsForSearch> listFields = new List<Util.Enumerators.FieldsForSearch>();
+        private static List<Entity.FieldsForSearch> listFields = new List<Entity.FieldsForSearch>();
         private static bool gridCarregada;
         private Principal winPai;
 
@@ -243,7 +243,7 @@ namespace MibeVio.Estoque
                 // The combobox values are strings of enum integers built in fillCbFields, and they
                 // are converted back here. An unchecked combo leaves EditValue null and throws
                 // before the list is replaced.
-                listFields = cbFields.getIntValues().Cast<Util.Enumerators.FieldsForSearch>().ToList();
+                listFields = cbFields.getIntValues().Cast<Entity.FieldsForSearch>().ToList();
             }
             catch (Exception ex)
             {
@@ -259,8 +259,8 @@ namespace MibeVio.Estoque
                 var ListItemCollection = cbFields.Items;
                 // Each item's Value is the enum's integer as a string. selectIndexFromStringValues
                 // and getIntValues rely on that same string form.
-                var items = Enum.GetValues(typeof(Util.Enumerators.FieldsForSearch))
-                    .OfType<Util.Enumerators.FieldsForSearch>()
+                var items = Enum.GetValues(typeof(Entity.FieldsForSearch))
+                    .OfType<Entity.FieldsForSearch>()
                     .ToList()
                     .Select(i => new Util.CustomClasses.ItemCombobox
                     {

@@ -77,7 +77,7 @@ namespace MibeVio.Estoque.Contagem_EstoqueUIs
 
         #endregion
 
-        private Configs.Contagem_Config configContagem;
+        private Entity.Configs.Contagem_Config configContagem;
         private TabelaPreco selTabela;
         private bool autoRefreshList = false;  
         private SuperBuscaProdutoParameter superBuscaProdutoParameter = new SuperBuscaProdutoParameter(produtoProprio: null, pesquisaListaPreco: false, verificaPrecoCotacaoCompra: false, verificaFornecedorEmailCotação: false);

@@ -4,7 +4,6 @@ using DevExpress.Xpf.Editors;
 using MibeVio.Configuracoes.Components;
 using MibeVio.Estoque.Classificacao_MercadologicaUIs;
 using MibeVio.Estoque.UnidadesUI;
-using MibeVio.Outros.GourmetUIs.Area_ImpressaoUIs;
 using Entity;
 using Entity.Parameter;
 using System;

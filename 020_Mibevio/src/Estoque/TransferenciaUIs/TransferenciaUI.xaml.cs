@@ -1059,7 +1059,7 @@ namespace MibeVio.Estoque.TransferenciaUIs
         /// </summary>
         /// <param name="telaPermissao">Tela que deve ser validada</param>
         /// <returns>Retorna se o usuário que foi informado na tela possui permissão</returns>
-        public bool callLiberarPassword(Tela telaPermissao, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator type = Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.editar, bool validaPermissaoNegativa = false)
+        public bool callLiberarPassword(Tela telaPermissao, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator type = Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.editar, bool validaPermissaoNegativa = false)
         {
             bool result = false;
             try

@@ -633,7 +633,7 @@ namespace MibeVio.Estoque.EntradaUIs.PedidoUIs
             this.desfazerConferencia();
         }
 
-        private bool callLiberarPassword(Tela telaPermissao, PermissionValidatorEnumerators.TipoPermissionEnumerator type = PermissionValidatorEnumerators.TipoPermissionEnumerator.Valida, bool validaPermissaoNegativa = false)
+        private bool callLiberarPassword(Tela telaPermissao, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator type = Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Valida, bool validaPermissaoNegativa = false)
         {
             var liberarVenda = new Venda_RapidaUI_ExigeSenhaUser(telaPermissao, type, validaPermissaoNegativa);
             liberarVenda.ShowDialog();

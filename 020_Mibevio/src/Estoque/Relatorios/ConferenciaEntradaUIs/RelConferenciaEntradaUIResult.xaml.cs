@@ -65,7 +65,7 @@ namespace MibeVio.Estoque.Relatorios.ConferenciaEntradaUIs
             }
         }
 
-        public bool callLiberarSenhaConferencia(Tela telaPermissao, PermissionValidatorEnumerators.TipoPermissionEnumerator type = PermissionValidatorEnumerators.TipoPermissionEnumerator.ImprimirMenu, bool validaPermissaoNegativa = false)
+        public bool callLiberarSenhaConferencia(Tela telaPermissao, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator type = Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.ImprimirMenu, bool validaPermissaoNegativa = false)
         {
             // ShowDialog blocks until the password window closes; blnValidado is read only after
             // that, so closing without validating counts as refused.
