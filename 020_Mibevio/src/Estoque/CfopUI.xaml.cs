@@ -19,6 +19,7 @@ using System.Windows;
 using System.Windows.Input;
 using Util;
 using Util.Extensions;
+using OperacaoEnumerators = Entity.Enumerators.ConfiguracaoEnumerators.OperacaoEnumerators;
 
 namespace MibeVio.Estoque
 {

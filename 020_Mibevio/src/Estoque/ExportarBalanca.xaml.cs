@@ -10,6 +10,7 @@ using Entity.Configs;
 using System.Windows.Media.Animation;
 using Entity.Enumerators.EstoqueEnumerators;
 using System.ComponentModel;
+using BalancaEnumerators = Entity.Enumerators.EstoqueEnumerators.ProdutoEnumerators.BalancaEnumerators;
 
 namespace MibeVio.Estoque
 {

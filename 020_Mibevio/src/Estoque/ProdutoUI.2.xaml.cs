@@ -34,6 +34,7 @@ using DevExpress.XtraPrinting.Native;
 using Entity.Enumerators;
 using Entity.Enumerators.EstoqueEnumerators;
 using static Entity.Enumerators.DfeEnumerators;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Estoque
 {

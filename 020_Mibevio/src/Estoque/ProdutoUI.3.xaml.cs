@@ -23,6 +23,7 @@ namespace MibeVio.Estoque
     using DevExpress.Xpf.Ribbon;
     using DevExpress.Xpf.Bars;
     using DevExpress.Xpf.Editors;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
     /// <summary>
     /// Interaction logic for ProdutoUI.xaml

@@ -21,6 +21,7 @@ using MibeVio.Estoque.ProdutoUIs;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Core.Native;
 using ConstantManager;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Estoque
 {

@@ -17,6 +17,7 @@ using Util.CustomClasses;
 using Util.Exceptions;
 using Util.Extensions;
 using NotaAjusteComplementarUI = MibeVio.Comercial.SaidaUIs.NotaAjusteComplementarUI;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Estoque
 {

@@ -7,6 +7,7 @@ using BLL;
 using Util;
 using Util.Exceptions;
 using Entity;
+using Enumerators = Entity.Enumerators;
 
 namespace MibeVio.Estoque
 {

@@ -10,6 +10,7 @@ using DevExpress.Utils.Localization;
 using Entity;
 using BLL;
 using Util.Exceptions;
+using Enumerators = Entity.Enumerators;
 
 namespace MibeVio.Estoque
 {

@@ -15,6 +15,7 @@ using DevExpress.Xpf.Printing;
 using DevExpress.XtraReports.UI;
 using Util;
 using DevExpress.Utils;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Estoque.Carga_TributariaUIs
 {

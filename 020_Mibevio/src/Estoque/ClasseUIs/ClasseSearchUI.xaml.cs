@@ -81,7 +81,7 @@ namespace MibeVio.Estoque.ClasseUIs
                 if (gridControl.GetSelectedRowHandles().Length != 1)
                     throw new Util.Exceptions.ExceptionFP("Selecione um registro");
 
-                // Reads the display text of column 0 (Ide) and parses it back to an int, so
+                // Reads the display text of column 0 (Codigo) and parses it back to an int, so
                 // reordering the columns or formatting that column breaks the parse.
                 var OrderIdent = gridControl.GetCellDisplayText(int.Parse(gridControl.GetSelectedRowHandles().GetValue(0).ToString()), gridControl.Columns[0]).ToString();
 

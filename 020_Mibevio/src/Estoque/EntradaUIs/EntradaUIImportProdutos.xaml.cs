@@ -25,6 +25,8 @@ using static Entity.Movimento;
 using CheckEdit = DevExpress.Xpf.Editors.CheckEdit;
 using HyperlinkEdit = DevExpress.Xpf.Editors.HyperlinkEdit;
 using static Entity.Extensions;
+using OperacaoEnumerators = Entity.Enumerators.ConfiguracaoEnumerators.OperacaoEnumerators;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Estoque.EntradaUIs
 {

@@ -21,6 +21,8 @@ using Entity.Configs;
 using System.Windows.Documents;
 using MibeVio.Configuracoes;
 using Util.Collections;
+using OperacaoEnumerators = Entity.Enumerators.ConfiguracaoEnumerators.OperacaoEnumerators;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Estoque.EntradaUIs
 {

@@ -15,6 +15,7 @@ using System.Linq.Expressions;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Threading;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Estoque.IndustriaUIs
 {

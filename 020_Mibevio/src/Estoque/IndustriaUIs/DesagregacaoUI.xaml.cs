@@ -14,6 +14,7 @@ using System.Windows.Input;
 using Util.Exceptions;
 using Util.Extensions;
 using static DevExpress.Xpf.Grid.DataControlBase;
+using OperacaoEnumerators = Entity.Enumerators.ConfiguracaoEnumerators.OperacaoEnumerators;
 
 namespace MibeVio.Estoque.IndustriaUIs
 {

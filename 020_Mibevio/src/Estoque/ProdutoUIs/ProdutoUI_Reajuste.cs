@@ -21,6 +21,8 @@ using Util.CustomClasses;
 using Util.Enumerators;
 using Util.Exceptions;
 using Util.Extensions;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
+using TabelaPrecoEnumerators = Entity.Enumerators.EstoqueEnumerators.TabelaPrecoEnumerators;
 
 namespace MibeVio.Estoque.ProdutoUIs
 {

@@ -26,6 +26,7 @@ using Util;
 using Util.CustomClasses;
 using Util.Exceptions;
 using Util.Extensions;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 #endregion
 

@@ -8,6 +8,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
 using Util.Exceptions;
+using Enumerators = Entity.Enumerators;
 
 namespace MibeVio.Estoque.TransferenciaUIs
 {

@@ -20,6 +20,7 @@ using BLL.Configs;
 using Util.CustomClasses;
 using DevExpress.Xpf.Core;
 using static Entity.Extensions;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Estoque.EntradaUIs.ClubCotacaoUIs
 {

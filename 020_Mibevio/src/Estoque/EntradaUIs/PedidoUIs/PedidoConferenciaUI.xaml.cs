@@ -27,6 +27,8 @@ using Util.CustomClasses;
 using Util.Extensions;
 using DevExpress.Xpf.Bars;
 using Util.Exceptions;
+using ConfiguracaoEnumerators = Entity.Enumerators.ConfiguracaoEnumerators;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Estoque.EntradaUIs.PedidoUIs
 {

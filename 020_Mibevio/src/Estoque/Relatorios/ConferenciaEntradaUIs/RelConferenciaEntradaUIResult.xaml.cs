@@ -11,6 +11,7 @@ using Entity;
 using Entity.Enumerators;
 using Entity.Parameter.RelatorioParameter.EstoqueParameter.EntradaParameter;
 using Entity.Parameters.Reports;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 #endregion
 
 namespace MibeVio.Estoque.Relatorios.ConferenciaEntradaUIs

@@ -31,6 +31,8 @@ using Entity.Parameter.RelatorioParameter.EstoqueParameter.ProdutoParameter;
 using Entity.Parameters.Reports;
 using static Entity.Parameters.Reports.Estoque.RelEstoqueInventarioParameter;
 using Entity.Collections;
+using FuncionarioEnumerators = Entity.Enumerators.ConfiguracaoEnumerators.FuncionarioEnumerators;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 
 namespace MibeVio.Estoque.Relatorios.EstoqueUIs {
