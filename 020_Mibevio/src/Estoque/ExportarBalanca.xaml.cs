@@ -11,6 +11,7 @@ using System.Windows.Media.Animation;
 using Entity.Enumerators.EstoqueEnumerators;
 using System.ComponentModel;
 using BalancaEnumerators = Entity.Enumerators.EstoqueEnumerators.ProdutoEnumerators.BalancaEnumerators;
+using Util.Extensions;
 
 namespace MibeVio.Estoque
 {

@@ -35,6 +35,7 @@ using Entity.Enumerators;
 using Entity.Enumerators.EstoqueEnumerators;
 using static Entity.Enumerators.DfeEnumerators;
 using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
+using Util.Extensions;
 
 namespace MibeVio.Estoque
 {

@@ -22,6 +22,7 @@ using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Core.Native;
 using ConstantManager;
 using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
+using Util.Extensions;
 
 namespace MibeVio.Estoque
 {

@@ -21,6 +21,7 @@ using System.Windows.Interop;
 using System.Windows.Input;
 using Util.Exceptions;
 using Util.Enumerators;
+using Util.Extensions;
 
 #nullable enable
 

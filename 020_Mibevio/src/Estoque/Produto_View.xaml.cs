@@ -33,6 +33,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Util.Exceptions;
+using Util.Extensions;
 
 namespace MibeVio.Estoque
 {

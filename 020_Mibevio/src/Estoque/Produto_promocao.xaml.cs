@@ -19,6 +19,7 @@ using System.Windows.Media.Media3D;
 using System.Windows.Xps;
 using Util;
 using Util.Exceptions;
+using Util.Extensions;
 
 namespace MibeVio.Estoque
 {

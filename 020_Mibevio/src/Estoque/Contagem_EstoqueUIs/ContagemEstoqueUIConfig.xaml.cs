@@ -7,6 +7,7 @@ using System;
 using System.Linq;
 using System.Windows;
 using Util.Exceptions;
+using Util.Extensions;
 
 namespace MibeVio.Estoque.Contagem_EstoqueUIs
 {

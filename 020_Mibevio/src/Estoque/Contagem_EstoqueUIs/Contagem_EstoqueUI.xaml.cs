@@ -43,6 +43,7 @@ using Entity.Parameters.Reports.Estoque;
 using MibeVio.Comercial.SaidaUIs;
 using MibeVio.Estoque.Relatorios.EstoqueUIs;
 using Entity.Enumerators.PermissionValidatorEnumerators;
+using MibeVio.Estoque.FamiliaUIs;
 
 namespace MibeVio.Estoque.Contagem_EstoqueUIs
 {

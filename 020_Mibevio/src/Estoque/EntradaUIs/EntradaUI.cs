@@ -20,6 +20,7 @@ using DevExpress.Xpf.Grid;
 using DevExpress.XtraReports.UI;
 using MibeVio.Comercial.SaidaUIs;
 using DevExpress.XtraReports;
+using Util.Extensions;
 
 namespace MibeVio.Estoque.EntradaUIs {
     public partial class EntradaUI : ThemedWindow {

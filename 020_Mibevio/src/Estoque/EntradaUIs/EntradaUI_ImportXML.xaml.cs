@@ -22,6 +22,8 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Documents;
 using System.Windows.Input;
 using System.Xml;
+using Entity;
+using Util.Extensions;
 
 namespace MibeVio.Estoque.EntradaUIs
 {

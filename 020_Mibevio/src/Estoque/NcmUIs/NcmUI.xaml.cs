@@ -5,6 +5,7 @@ using System;
 using System.Windows;
 using System.Windows.Input;
 using Util.Exceptions;
+using Util.Extensions;
 
 namespace MibeVio.Estoque.NcmUIs
 {

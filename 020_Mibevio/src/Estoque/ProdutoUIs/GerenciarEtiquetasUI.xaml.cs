@@ -16,6 +16,9 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
+using Entity;
+using Util.Extensions;
+using MibeVio.Estoque.FamiliaUIs;
 
 namespace MibeVio.Estoque.ProdutoUIs
 {

@@ -23,6 +23,7 @@ using Util.Exceptions;
 using Util.Extensions;
 using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 using TabelaPrecoEnumerators = Entity.Enumerators.EstoqueEnumerators.TabelaPrecoEnumerators;
+using MibeVio.Estoque.FamiliaUIs;
 
 namespace MibeVio.Estoque.ProdutoUIs
 {

@@ -12,6 +12,7 @@ using static Entity.Extensions;
 using static Util.Extensions.IntExtension;
 using static Util.Extensions.ObjectExtension;
 using static Util.Extensions.StringExtension;
+using Util.Extensions;
 
 namespace MibeVio.Estoque.ProdutoUIs {
 	public partial class ProdutosUI_GradeAdd : DevExpress.Xpf.Core.ThemedWindow {

@@ -12,6 +12,7 @@ using System.Windows;
 using System.Windows.Input;
 using static BLL.PermissionValidatorBLL;
 using static Entity.CommonVr;
+using Util.Extensions;
 
 namespace MibeVio.Estoque.TabelaPrecoUIs
 {

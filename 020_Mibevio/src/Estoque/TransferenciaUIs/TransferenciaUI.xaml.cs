@@ -9,6 +9,7 @@ using System.Windows.Input;
 using System.Windows.Threading;
 using Util.Exceptions;
 using Enumerators = Entity.Enumerators;
+using Util.Extensions;
 
 namespace MibeVio.Estoque.TransferenciaUIs
 {

@@ -3,6 +3,7 @@ using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Core;
 using System;
 using System.Windows;
+using Entity;
 
 namespace MibeVio.Estoque.UnidadesUI
 {

@@ -33,6 +33,7 @@ using static Entity.Parameters.Reports.Estoque.RelEstoqueInventarioParameter;
 using Entity.Collections;
 using FuncionarioEnumerators = Entity.Enumerators.ConfiguracaoEnumerators.FuncionarioEnumerators;
 using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
+using MibeVio.Estoque.FamiliaUIs;
 
 
 namespace MibeVio.Estoque.Relatorios.EstoqueUIs {
