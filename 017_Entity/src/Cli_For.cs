@@ -162,7 +162,12 @@ namespace Entity
             [System.ComponentModel.Description("C")] Cliente = CLIENTE,
             [System.ComponentModel.Description("S")] FornecedorAmbos = TODOS,
             [System.ComponentModel.Description("F")] FornecedorVarejo = FORNECEDOR,
-            [System.ComponentModel.Description("F")] FornecedorVenda = FORNECEDOR
+            [System.ComponentModel.Description("F")] FornecedorVenda = FORNECEDOR,
+            // The names the Estoque screens use for the same values.
+            CLIENTESEFORNECEDOR = TODOS,
+            ENTRADA_XML_WINDOW_SEARCH = FORNECEDOR,
+            FornPro = FORNECEDOR,
+            Fornecedor = FORNECEDOR,
         }
 
         /// <summary>

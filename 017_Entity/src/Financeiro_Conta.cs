@@ -332,7 +332,9 @@ namespace Entity
             OUTRO = 'O',
             [Description("D")]
             DINHEIRO = 'D',
-            [System.ComponentModel.Description("B")] BOLETO = BOLETA
+            [System.ComponentModel.Description("B")] BOLETO = BOLETA,
+            // The names the Estoque screens use for the same values.
+            AVISTA = DINHEIRO,
         }
         public enum TIPO_INTERVALO
         {
@@ -397,7 +399,9 @@ namespace Entity
             TROCO = 10006,
             RECEB_VARIAS_CONTAS = 10007,
             Cashback = 10008,
-            PixSaque = 10009
+            PixSaque = 10009,
+            // The names the Estoque screens use for the same values.
+            PlanoConta1 = COMPRAS,
         }
         public enum TIPO_RETIRADA_CHEQUE
         {

@@ -109,7 +109,13 @@ namespace Entity
             SerialWeb = GalnoVia,
             BridgeVendedorExterno = BRIDGE_VENDA_EXTERNA,
             TRADEWEB = BRIDGE_VENDA_EXTERNA,
-            BRIDGEFORPHONE = GOURMET_DROID
+            BRIDGEFORPHONE = GOURMET_DROID,
+            // The names the Estoque screens use for the same values.
+            Club_Cotação = ClubCotacao,
+            CODIGO_PROMOCAO_PRODUTO = PROMOCAO,
+            Inicio = MIBEVIO,
+            Visao = MIBEVIO,
+            ALL = MIBEVIO,
         }
         public short Tipo { get; set; }
 
@@ -123,7 +129,23 @@ namespace Entity
         {
             MIBEVIO = 0,
             NFE = 7,
-            EmissorNotaFiscal = NFE
+            EmissorNotaFiscal = NFE,
+            // The names the Estoque screens use for the same values.
+            AD = MIBEVIO,
+            ALL = MIBEVIO,
+            COMERCIAL_MIBEVIO = MIBEVIO,
+            ClubCotacao = MIBEVIO,
+            EMPRESA = MIBEVIO,
+            ESTOQUE = MIBEVIO,
+            EntradaUI_SuperBusca = MIBEVIO,
+            FULL = MIBEVIO,
+            MODULO1 = MIBEVIO,
+            NAO_VALIDAR = MIBEVIO,
+            NENHUM = MIBEVIO,
+            NãoImplementado = MIBEVIO,
+            PRIMARY_KEY = MIBEVIO,
+            STORE = MIBEVIO,
+            Todos = MIBEVIO,
         }
         public DateTime Data_Alteracao { get; set; }
         public Boolean SaveWeb { get; set; }

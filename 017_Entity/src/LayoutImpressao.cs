@@ -258,7 +258,9 @@ namespace Entity
             RECEBIVEL_TROCO,
             FORMA_PAGAMENTO_MARCADA_IMPRESSAO,
             MENSAGEM_FISCO,
-            Contato
+            Contato,
+            // The names the Estoque screens use for the same values.
+            Texto = TEXTO_PERSONALIZADO,
         }
 
         /// <summary>
@@ -327,7 +329,9 @@ namespace Entity
             Servicos,
             AdicionaisCabecalho,
             Adicionais,
-            Sorteio
+            Sorteio,
+            // The names the Estoque screens use for the same values.
+            LayOutPedido = CABECALHO,
         }
         
         /// <summary>
@@ -395,7 +399,10 @@ namespace Entity
             NAO_FISCAL = GERAL,
             Consumidor = GERAL,
             SORTEIO = Sorteio,
-            TICKET_SORTEIO = Sorteio
+            TICKET_SORTEIO = Sorteio,
+            // The names the Estoque screens use for the same values.
+            MOVIMENTO = GERAL,
+            Pedido = GERAL,
         }
         
         public enum TIPO_PAGINACAO

@@ -475,7 +475,14 @@ namespace Entity
 			// The names the SPED and SINTEGRA code uses for the same values.
 			[Description("NFR")]
 			RECEBIMENTO_ELETRONICO = NFeRecebimento,
-			[System.ComponentModel.Description("IND")] PRODUCAO = Industria
+			[System.ComponentModel.Description("IND")] PRODUCAO = Industria,
+			// The names the Estoque screens use for the same values.
+			DEVOLUCAO_COMPRA = DEVOLUCAO_FORNECEDOR,
+			DevolucaoParcialEmprestimo = ACERTO_EMPRESTIMO_ENTRADA,
+			ENTRADA_EMPRESTIMO = EMPRESTIMO_ENTRADA,
+			Pedido = PEDIDO_DE_COMPRA,
+			Pedido_Compra = PEDIDO_DE_COMPRA,
+			SAIDA_DEVOLUCAO_EMPRESTIMO = ACERTO_EMPRESTIMO_SAIDA,
 		}
 
 		/// <summary>

@@ -125,7 +125,9 @@ namespace Entity
             INCREMENTAR = 2,
             [System.ComponentModel.Description("Atualizar quantidades")] SUBTRAIR = ATUALIZAR,
             [System.ComponentModel.Description("Atualizar quantidades")] INSERIR = ATUALIZAR,
-            [System.ComponentModel.Description("Incrementar quantidades")] ADICIONAR = INCREMENTAR
+            [System.ComponentModel.Description("Incrementar quantidades")] ADICIONAR = INCREMENTAR,
+            // The names the Estoque screens use for the same values.
+            Atualizado = ATUALIZAR,
         }
         #endregion
 
@@ -155,7 +157,9 @@ namespace Entity
             [System.ComponentModel.Description("Incrementar estoque")]
             INCREMENTAR = 'I',
             [System.ComponentModel.Description("Atualizar estoque")] CONTAGEM_SIMPLES = ATUALIZAR,
-            [System.ComponentModel.Description("Incrementar estoque")] PARCIAL = INCREMENTAR
+            [System.ComponentModel.Description("Incrementar estoque")] PARCIAL = INCREMENTAR,
+            // The names the Estoque screens use for the same values.
+            SALVAR_SEM_CONFERIR = ATUALIZAR,
         }
         #endregion
 
@@ -218,7 +222,9 @@ namespace Entity
             INATIVO = 0,
             BLOQUEADO = 1,
             LIBERADO = 2,
-            CANCELADO_LIBERACAO = 3
+            CANCELADO_LIBERACAO = 3,
+            // The names the Estoque screens use for the same values.
+            Preenchido = LIBERADO,
         }
         #endregion
 
@@ -259,6 +265,9 @@ namespace Entity
             /// that never sets the type gets grouped orders.
             /// </summary>
             POR_FILIAL = -1,
+            // The names the Estoque screens use for the same values.
+            Compra = AGRUPADO,
+            Cotacao = 1,
         }
 
         #endregion
@@ -374,7 +383,11 @@ namespace Entity
             /// </summary>
             [System.ComponentModel.Description("Cancelado no Ifood")]
             CanceladoIfood = 19,
-            [System.ComponentModel.Description("Finalizado")] Finalizado = FINALIZADO
+            [System.ComponentModel.Description("Finalizado")] Finalizado = FINALIZADO,
+            // The names the Estoque screens use for the same values.
+            CONFERENCIA_FINALIZADA = CONFERIDO,
+            CONFERENCIA_INICIANDO = Conferindo,
+            EFETIVADO_CONFERIDO = CONFERIDO,
         }
         #endregion
 
@@ -475,6 +488,8 @@ namespace Entity
             CHAVE_ACESSO = AutorizacaoRecebimento,
             [System.ComponentModel.Description("Gravação")]
             DATA_EMISSAO = Gravacao,
+            // The names the Estoque screens use for the same values.
+            DataEntradaStrategy = Gravacao,
         }
         #endregion
 
@@ -548,7 +563,11 @@ namespace Entity
             /// use Apagado exactly.
             /// </summary>
             [System.ComponentModel.Description("Apagado")]
-            Apagado = 4
+            Apagado = 4,
+            // The names the Estoque screens use for the same values.
+            Efetivada = EFETIVADOS,
+            ListarTodos = TODOS,
+            Operacao = TODOS,
 
         } 
         #endregion

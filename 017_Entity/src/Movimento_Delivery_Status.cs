@@ -88,7 +88,11 @@ namespace Entity
             [System.ComponentModel.Description("Cancelado")] CANCELAR = CANCELADO,
             [System.ComponentModel.Description("Aguardando entregador")] AGUARDANDO_CONFIMACAO_ENTREGADOR = AguardandoEntregador,
             [System.ComponentModel.Description("Aguardando retirada")] RETIRADA = AGUARDANDO_RETIRADA,
-            [System.ComponentModel.Description("Solicitando can. entregador")] CANCELANDO_SOLICITACAO_ENTREGADOR = AguardandoCancelamentoEntregador
+            [System.ComponentModel.Description("Solicitando can. entregador")] CANCELANDO_SOLICITACAO_ENTREGADOR = AguardandoCancelamentoEntregador,
+            // The names the Estoque screens use for the same values.
+            AGUARDANDO_ENTREGADOR = AguardandoEntregador,
+            CONFIRMADO = PREPARACAO,
+            INICIADO = PREPARACAO,
         }
 
         /// <summary>
@@ -103,7 +107,10 @@ namespace Entity
             BAIXADOS = 4,
             CANCELADOS = 5,
             CONFIRMACAO = 6,
-            CANCELAMENTO = 7
+            CANCELAMENTO = 7,
+            // The names the Estoque screens use for the same values.
+            AGUARDANDO_CANCELAMENTO = CANCELAMENTO,
+            AGUARDANDO_CONFIRMACAO = CONFIRMACAO,
         }
         /// <summary>
         /// Labels for a display tile, kept separate from the stored delivery stage.

@@ -171,7 +171,9 @@ namespace Entity
             B = DINHEIRO_ENTRADA_GERADO_TROCA_MAIOR,
             [Description("X")]
             X = Pix,
-            [System.ComponentModel.Description("R")] RECEBIMENTO_DELIVERY = TROCO
+            [System.ComponentModel.Description("R")] RECEBIMENTO_DELIVERY = TROCO,
+            // The names the Estoque screens use for the same values.
+            CREDITO = CREDITO_CLIENTE,
         }
 
         public enum FINALIDADE
@@ -186,7 +188,10 @@ namespace Entity
             [Description("Pagamento")]
             PAGAMENTO = 1,
             [Description("Frete")]
-            FRETE = 2
+            FRETE = 2,
+            // The names the Estoque screens use for the same values.
+            PEDIDO = PAGAMENTO,
+            Pagamento = PAGAMENTO,
         }
 
         /// <summary>

@@ -102,7 +102,9 @@ namespace Entity
             [System.ComponentModel.Description("MDFe")] mdfe = MDFE,
             [System.ComponentModel.Description("NFSe")] NFES_NFSE = NFSe,
             [System.ComponentModel.Description("NFCe")] NFCe65 = NFCe,
-            [System.ComponentModel.Description("CFe")] CFe59 = CFe
+            [System.ComponentModel.Description("CFe")] CFe59 = CFe,
+            // The names the Estoque screens use for the same values.
+            _55 = NFe,
         }
 
         public enum TIPO_EMISSAO
@@ -158,7 +160,13 @@ namespace Entity
             Cancelado = CANCELADA,
             [Description("I")]
             Inutilizado = INUTILIZADA,
-            [System.ComponentModel.Description("D")] NFE_DENEGADA = Denegada
+            [System.ComponentModel.Description("D")] NFE_DENEGADA = Denegada,
+            // The names the Estoque screens use for the same values.
+            AUTORIZADO = AUTORIZADA,
+            Autorizada = AUTORIZADA,
+            DENEGADA = Denegada,
+            INUTILIZACAO = INUTILIZADA,
+            NAO_ENVIADO = PENDENTE,
         }
 
         public enum SITUACAO_BUSCA_VENDA

@@ -74,7 +74,15 @@ namespace Entity
             [Description("Operacao nao Realizada")]
             OPERACAO_NAO_REALIZADA,
             [System.ComponentModel.Description("Confirmacao da Operacao")] ConfirmacaoOperacao = CONFIRMACAO_OPERACAO,
-            [System.ComponentModel.Description("Ciencia da Operacao")] Ciencia = CIENCIA_OPERACAO
+            [System.ComponentModel.Description("Ciencia da Operacao")] Ciencia = CIENCIA_OPERACAO,
+            // The names the Estoque screens use for the same values.
+            Ciência_da_Operação = CIENCIA_OPERACAO,
+            Confirmada = CONFIRMACAO_OPERACAO,
+            Confirmação_da_Operação = CONFIRMACAO_OPERACAO,
+            Desconhecimento = DESCONHECIMENTO_OPERACAO,
+            Desconhecimento_da_Operação = DESCONHECIMENTO_OPERACAO,
+            NaoRealizado = OPERACAO_NAO_REALIZADA,
+            Operação_não_Realizada = OPERACAO_NAO_REALIZADA,
         }
         /// <summary>
         /// Each Description holds the numeric event code as text, matching the string form of
@@ -111,7 +119,14 @@ namespace Entity
             [System.ComponentModel.Description("210210")] CienciaEmitido = CIENCIA_OPERACAO,
             [System.ComponentModel.Description("210220")] Desconhecimento = DESCONHECIMENTO_OPERACAO,
             [System.ComponentModel.Description("210240")] OperacaoNaoRealizada = OPERACAO_NAO_REALIZADA,
-            [System.ComponentModel.Description("110111")] Cancelamento = CANCELAMENTO_NFE
+            [System.ComponentModel.Description("110111")] Cancelamento = CANCELAMENTO_NFE,
+            // The names the Estoque screens use for the same values.
+            Ciência_da_Emissão = CIENCIA_OPERACAO,
+            Confirmada = CONFIRMACAO_OPERACAO,
+            Confirmação_da_Operação = CONFIRMACAO_OPERACAO,
+            Desconhecimento_da_Operação = DESCONHECIMENTO_OPERACAO,
+            NaoRealizado = OPERACAO_NAO_REALIZADA,
+            Operação_não_Realizada = OPERACAO_NAO_REALIZADA,
         }
     }
 }

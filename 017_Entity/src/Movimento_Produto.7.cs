@@ -375,7 +375,12 @@ namespace Entity
             [System.ComponentModel.Description("C")] Exclusao = CANCELADO,
             [System.ComponentModel.Description("S")] Bonificado = SAIDA,
             [System.ComponentModel.Description("C")] Cancelado = CANCELADO,
-            [System.ComponentModel.Description("C")] EXCLUIDO = CANCELADO
+            [System.ComponentModel.Description("C")] EXCLUIDO = CANCELADO,
+            // The names the Estoque screens use for the same values.
+            ENTRADA_DESEMISSAO_CUPOM = ENTRADA,
+            MovDEstoqueSaida = SAIDA,
+            Pedido = ENTRADA,
+            ProdutoNaoCadastrado = ENTRADA,
         }
 
         #endregion

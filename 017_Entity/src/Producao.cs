@@ -44,6 +44,9 @@ namespace Entity
             PRODUCAO = FABRICACAO,
             [Description("Desagregação")]
             DESMONTAGEM = DESAGREGACAO,
+            // The names the Estoque screens use for the same values.
+            Desagrega = DESAGREGACAO,
+            ORDEM_PRODUCAO = FABRICACAO,
         }
         
         public Guid Ide { get; set; }

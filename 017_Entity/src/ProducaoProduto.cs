@@ -18,7 +18,10 @@ namespace Entity
             INSUMO = 73,
 
             [System.ComponentModel.Description("P")]
-            PERDA = 80
+            PERDA = 80,
+            // The names the Estoque screens use for the same values.
+            PRODUCAO_INSUMO = INSUMO,
+            PRODUCAO_INSUMO_PERDA = PERDA,
         }
 
         [Key]

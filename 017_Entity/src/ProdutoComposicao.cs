@@ -47,6 +47,10 @@ namespace Entity
             FABRICACAO,
             [Description("Desagregação")]
             DESAGREGACAO,
+            // The names the Estoque screens use for the same values.
+            Composicao = FABRICACAO,
+            Desagregacao = DESAGREGACAO,
+            Fabricacao = FABRICACAO,
         }
 
         /* Como podemos ter a mesma linha de insumo com a mesma tabela 2 vezes, 

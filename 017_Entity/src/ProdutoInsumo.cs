@@ -72,7 +72,11 @@ namespace Entity
             [Description("Insumo")]INSUMO = 1,
             [Description("Produto final")]PRODUTO_FINAL = 2,
             [Description("Perda")]PERDA = 3,
-    [System.ComponentModel.Description("Produto final")] SAIDA = PRODUTO_FINAL
+    [System.ComponentModel.Description("Produto final")] SAIDA = PRODUTO_FINAL,
+            // The names the Estoque screens use for the same values.
+            Insumo = INSUMO,
+            Perda = PERDA,
+            ProdutoFinal = PRODUTO_FINAL,
         }
 
         public decimal Desagregacao__Qtde { get; set; }

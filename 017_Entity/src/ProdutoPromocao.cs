@@ -207,7 +207,23 @@ namespace Entity
             AtacarejoCada = ATACAREJO_A_CADA,
             AtacarejoPorTemporAPartir = ATACAREJO_A_PARTIR_POR_TEMPO,
             AtacarejoPorTemporCada = ATACAREJO_A_CADA_POR_TEMPO,
-            LevePague = LEVE_PAGUE
+            LevePague = LEVE_PAGUE,
+            // The names the Estoque screens use for the same values.
+            REGRESSIVA = ATACAREJO_A_CADA,
+            FIDELIDADE = ATACAREJO_A_CADA_POR_TEMPO,
+            PROGRESSIVA = ATACAREJO_A_PARTIR,
+            FIXA = ATACAREJO_A_PARTIR_POR_TEMPO,
+            COMBO = PROMOCAO_QTDE,
+            MEIO_A_MEIO = PROMOCAO_QTDE,
+            APENAS_O_2 = LEVE_PAGUE,
+            PORCENTO = 100,
+            COMPRE_X_E_GANHE_Y = 101,
+            PACK_QUANTITATIVO = 102,
+            APARTIR_DIA_E_HORA = 103,
+            DIA_HORA = 104,
+            PRODUTO_SIMILAR_QTDE_UPGRADE_ITENS_MENORES = 105,
+            PRODUTO_SIMILAR_QTDE_UPGRADE_ITENS_MAIORES = 106,
+            COMPRAR_ITEM_E_PAGAR_COM_OUTROS_ITENS = 107,
         }
     }
 }

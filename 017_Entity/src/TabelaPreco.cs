@@ -96,7 +96,10 @@ namespace Entity
             TabelaCusto = 1,
             TabelaVenda = 2,
             Todas = None,
-            Custo = TabelaCusto
+            Custo = TabelaCusto,
+            // The names the Estoque screens use for the same values.
+            PRECO_CUSTO = TabelaCusto,
+            PRECO_VENDA = TabelaVenda,
         }
     }
 }

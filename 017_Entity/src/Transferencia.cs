@@ -35,7 +35,11 @@ namespace Entity
             Cancelada = 5,
             [System.ComponentModel.Description("Andamento")] EmAberto = ANDAMENTO,
             [System.ComponentModel.Description("Separação")] Separacao = SEPARACAO,
-            [System.ComponentModel.Description("Concluída")] Concluido = CONCLUIDA
+            [System.ComponentModel.Description("Concluída")] Concluido = CONCLUIDA,
+            // The names the Estoque screens use for the same values.
+            Desefetivado = Cancelada,
+            Efetivado = CONCLUIDA,
+            Recebido = CONCLUIDA,
         }
 
         public Guid Ide { get; set; }

@@ -76,7 +76,11 @@ namespace Util.Enumerators
 
             /// <summary>Any state: a filter value that no record holds.</summary>
             Todos = 99,
-            TODOS = Todos
+            TODOS = Todos,
+            // The names the Estoque screens use for the same values.
+            Added = Ativo,
+            ExcluidoLogico = Apagado,
+            REGISTRO_EXCLUIDO = Apagado,
         }
     }
 }

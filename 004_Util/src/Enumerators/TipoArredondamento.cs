@@ -31,6 +31,10 @@ namespace Util.Enumerators
         [System.ComponentModel.Description("Padrão")] Aritmetico = Padrao,
         [System.ComponentModel.Description("Padrão")] SemArredondamento = Padrao,
         [System.ComponentModel.Description("Padrão")] Customizado = Padrao,
-        [System.ComponentModel.Description("Arredondar para cima")] Inteligente = ParaCima
+        [System.ComponentModel.Description("Arredondar para cima")] Inteligente = ParaCima,
+        // The names the Estoque screens use for the same values.
+        Acima = ParaCima,
+        Diante = ParaCima,
+        Off = Padrao,
     }
 }

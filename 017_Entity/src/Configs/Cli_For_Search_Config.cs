@@ -28,6 +28,19 @@ namespace Entity.Configs
             PADRAO,
             [Description("Ordem de Serviço")]
             Os,
+            // The names the Estoque screens use for the same values.
+            E = OUTROS,
+            ENTRADA = OUTROS,
+            FORNECEDOR_SEARCH = OUTROS,
+            FORNECEDOR_TELA_RELATORIO_ESTOQUE = OUTROS,
+            Financeiro = OUTROS,
+            PRODUTO = OUTROS,
+            Pedido_Pesquisar_Fornecedor = OUTROS,
+            RELATORIO = OUTROS,
+            SEARCH_ENTRADA_XML_WINDOW_SEARCH = OUTROS,
+            NENHUM = PADRAO,
+            NONE = PADRAO,
+            VENDA = SAIDAS,
         }
         public WINDOWS_CLI_FOR_SEARCH WindowsType { get; set; }
 

@@ -481,6 +481,8 @@ namespace Entity.Configs
 
             [Description("Incorporado")]
             INCORPORADO = 3,
+            // The names the Estoque screens use for the same values.
+            LISTA_MESAS = JANELA,
         }
         public enum TIPO_GERAR_SENHA
         {

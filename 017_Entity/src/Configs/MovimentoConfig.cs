@@ -26,7 +26,11 @@ namespace Entity.Configs
             [Description("Ordem de serviço view")]
             OrdemServicoView,
             [Description("Entrada view")]
-            EntradaView
+            EntradaView,
+            // The names the Estoque screens use for the same values.
+            ENTRADAS_VIEW = EntradaView,
+            SaidasView = SAIDAS_VIEW,
+            PRODUTO = HISTORICO_PRODUTO,
 
         }
         public WINDOWS_MOVIMENTO_CONFIG WindowsType { get; set; }

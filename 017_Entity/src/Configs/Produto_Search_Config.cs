@@ -34,6 +34,23 @@ namespace Entity.Configs
 
             [Description("Produção")]
             PRODUCAO = 8,
+            // The names the Estoque screens use for the same values.
+            BUSCAR_WINDOWS = PADRAO,
+            BUSCA_PRODUTOS = PADRAO,
+            COMPLETO_COM_FILTROS = PADRAO,
+            MULTIPLE = PADRAO,
+            NENHUMA = PADRAO,
+            PADRAO_SEM_FILTROS_SEM_ROLAGEM_SUPERINTEGRADO = PADRAO,
+            SELECT_ONLY_LIST = PADRAO,
+            focoFrmTransferencia = PADRAO,
+            EntrarEntidade = ENTRADA,
+            MOVIMENTO_ENTRADA = ENTRADA,
+            Pedido_NovoItem = ENTRADA,
+            SEARCH_ENTRADA_XML_WINDOW_SEARCH = ENTRADA,
+            COMPOSICAO = PRODUCAO,
+            PRODUTO_VIEW = CADASTRO_PRODUTO,
+            Produto = CADASTRO_PRODUTO,
+            VENDA = SAIDA,
         }
 
         public WINDOWS_PROD_SEARCH WindowsType { get; set; }

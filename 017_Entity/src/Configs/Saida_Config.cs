@@ -56,7 +56,9 @@ namespace Entity.Configs {
             [Description("I")]
             INCREMENTAR = 'I',
             [System.ComponentModel.Description("N")] CODIGO = INCLUIR_NOVO,
-            [System.ComponentModel.Description("N")] Novo = INCLUIR_NOVO
+            [System.ComponentModel.Description("N")] Novo = INCLUIR_NOVO,
+            // The names the Estoque screens use for the same values.
+            Quantidade = ATUALIZAR_QTDE,
         }
         public enum ETIQUETA_RETORNO {
             [Description("RETORNA DA ETIQUETA EM PREÇO TOTAL")]
@@ -268,7 +270,10 @@ namespace Entity.Configs {
             [Description("Envio automático de NFC-e")] NF = 1,
             [Description("Limpar tela automaticamente")] LIMPAR = 2,
             [Description("Impressão automática de Ticket")] TICKET = 3,
-            [Description("Envio automático de CF-e")] CFE = 5
+            [Description("Envio automático de CF-e")] CFE = 5,
+            // The names the Estoque screens use for the same values.
+            CUPOM_AUTOMATICO = TICKET,
+            CUPOM_AUTOMATICO_SEFAZ = CFE,
         }
         #endregion
     }

@@ -809,7 +809,9 @@ namespace Entity.Configs
         /// </summary>
         public enum MODO_ABERTURA
         {
-            DEFAULT, NORMAL, MAXIMIZADO
+            DEFAULT, NORMAL, MAXIMIZADO,
+            // The names the Estoque screens use for the same values.
+            TELA_EM_BRANCO = DEFAULT,
         }
     }
 }

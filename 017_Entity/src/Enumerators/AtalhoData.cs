@@ -39,6 +39,8 @@ namespace Entity.Enumerators
         /// from the current date.
         /// </summary>
         [Description("Customizado")]
-        Customizado
+        Customizado,
+        // The names the Estoque screens use for the same values.
+        VendasMensal = EsseMes,
     }
 }

@@ -29,6 +29,11 @@ namespace Entity.Enumerators
         [Description("Kit")]
         Kit,
         [Description("Busca de produtos a desagregar")]
-        ProdutoDesagregar
+        ProdutoDesagregar,
+        // The names the Estoque screens use for the same values.
+        INSUMO = Insumo,
+        PRODUTO = Produto,
+        PorCodigo = Geral,
+        PorCodigoForMovimento = Geral,
     }
 }

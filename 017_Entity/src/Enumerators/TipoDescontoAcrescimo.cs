@@ -12,6 +12,8 @@ namespace Entity.Enumerators
         [Description("Movimento produto")]
         MovimentoProduto = 2,
         [Description("Financeiro conta")]
-        FinanceiroConta = 3
+        FinanceiroConta = 3,
+        // The names the Estoque screens use for the same values.
+        DESCONTO = Movimento,
     }
 }

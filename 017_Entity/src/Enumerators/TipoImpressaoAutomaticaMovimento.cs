@@ -24,6 +24,9 @@ namespace Entity.Enumerators
         TicketNfce = 5,
 
         [Description("Ticket + CFe")]
-        TicketCfe = 6
+        TicketCfe = 6,
+        // The names the Estoque screens use for the same values.
+        APOS_INTEGRAR = 7,
+        APOS_CONFIRMAR_PDV = 8,
     }
 }

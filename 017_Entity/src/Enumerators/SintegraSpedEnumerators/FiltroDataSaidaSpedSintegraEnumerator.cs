@@ -24,5 +24,7 @@ namespace Entity.Enumerators.SintegraSpedEnumerators
         DATA_MOVIMENTO = Gravacao,
         [Description("Emissão nota (original)")]
         DATA_EMISSAO_NOTA = EmissaoNota,
+        // The names the Estoque screens use for the same values.
+        DataSaidaStrategy = Gravacao,
     }
 }

@@ -74,6 +74,9 @@ namespace Entity.Reports.Enums
 
         [Description("Gráficos financeiro")]
         GraficoFinanceiro = 27,
+        // The names the Estoque screens use for the same values.
+        Estoque = ESTOQUE_ENTRADA,
+        PRODUTO = PRODUTOS,
     }
 
 }

@@ -7,7 +7,11 @@ public enum PermissaoAcessoFilial {
     DIRETORIA = Relatorio,
     Acessar = 0,
     Relatorio = 1,
-    AcessoAVendasEFinanceiro = Acessar
+    AcessoAVendasEFinanceiro = Acessar,
+    // The names the Estoque screens use for the same values.
+    BLOQUEAR = Relatorio,
+    COM_RESTRICAO = Relatorio,
+    Verificacao = Relatorio,
 }
 
 /// <summary>

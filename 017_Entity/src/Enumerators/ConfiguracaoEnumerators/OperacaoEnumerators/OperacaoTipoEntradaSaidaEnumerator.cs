@@ -12,4 +12,8 @@ public enum OperacaoTipoEntradaSaidaEnumerator {
     Entrada = 'E',
     [Description("S")]
     Saida = 'S',
+    // The names the Estoque screens use for the same values.
+    ENTRADA = Entrada,
+    OperacaoTipoEntradaSaidaEnumerator_E = Entrada,
+    OperacaoTipoEntradaSaidaEnumerator_S = Saida,
 }

@@ -46,5 +46,7 @@ namespace Entity.Enumerators.EstoqueEnumerators.EntradaEnumerators
         Quantidade = 3,
 
         #endregion
+        // The names the Estoque screens use for the same values.
+        VALOR_FIXO = CustoUnitario,
     }
 }

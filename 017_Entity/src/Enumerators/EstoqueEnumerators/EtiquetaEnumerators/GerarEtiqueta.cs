@@ -26,6 +26,9 @@ namespace Entity.Enumerators.EstoqueEnumerators.EtiquetaEnumerators
         PorQtde = 1,
 
         #endregion
-        [System.ComponentModel.Description("Baseado na quantidade lançada no movimento")] QuantidadeTotal = PorMovimento
+        [System.ComponentModel.Description("Baseado na quantidade lançada no movimento")] QuantidadeTotal = PorMovimento,
+        // The names the Estoque screens use for the same values.
+        GerarPorQuantidade = PorQtde,
+        comBase = PorMovimento,
     }
 }

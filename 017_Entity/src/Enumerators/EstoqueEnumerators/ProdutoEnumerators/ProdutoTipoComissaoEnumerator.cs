@@ -36,5 +36,9 @@ namespace Entity.Enumerators.EstoqueEnumerators.ProdutoEnumerators
         Variavel,
 
         #endregion
+        // The names the Estoque screens use for the same values.
+        FIXA = Fixa,
+        VARIAVEL = Variavel,
+        ParComissao = None,
     }
 }

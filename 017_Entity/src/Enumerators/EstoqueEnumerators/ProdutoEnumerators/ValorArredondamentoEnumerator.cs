@@ -82,6 +82,8 @@ namespace Entity.Enumerators.EstoqueEnumerators.ProdutoEnumerators
         [System.ComponentModel.Description("0,50")] _50cents = CinquentaCentavos,
         [System.ComponentModel.Description("0,90")] _9090 = NoventaCentavos,
         [System.ComponentModel.Description("0,99")] _9999 = NoventaNoveCentavos,
-        [System.ComponentModel.Description("1,00")] _0100 = UmReal
+        [System.ComponentModel.Description("1,00")] _0100 = UmReal,
+        // The names the Estoque screens use for the same values.
+        Centena = UmReal,
     }
 }

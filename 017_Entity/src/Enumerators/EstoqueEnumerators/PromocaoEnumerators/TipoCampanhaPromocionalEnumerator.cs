@@ -36,6 +36,8 @@ namespace Entity.Enumerators.EstoqueEnumerators.PromocaoEnumerators
         CampanhaPorClasse,
 
         #endregion
-        [System.ComponentModel.Description("Por produto")] Padrao = CampanhaPorProduto
+        [System.ComponentModel.Description("Por produto")] Padrao = CampanhaPorProduto,
+        // The names the Estoque screens use for the same values.
+        Classe = CampanhaPorClasse,
     }
 }

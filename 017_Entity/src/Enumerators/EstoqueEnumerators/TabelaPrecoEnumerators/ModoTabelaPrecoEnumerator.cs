@@ -38,6 +38,11 @@ namespace Entity.Enumerators.EstoqueEnumerators.TabelaPrecoEnumerators
         #endregion
         Simples = Padrao,
         [System.ComponentModel.Description("Calculada")] Calculada = Calculado,
-        [System.ComponentModel.Description("")] Nenhum = None
+        [System.ComponentModel.Description("")] Nenhum = None,
+        // The names the Estoque screens use for the same values.
+        Venda = Padrao,
+        Preco_De_Venda = Padrao,
+        GERENCIADOR = Calculado,
+        PERCENTUAL = Calculado,
     }
 }

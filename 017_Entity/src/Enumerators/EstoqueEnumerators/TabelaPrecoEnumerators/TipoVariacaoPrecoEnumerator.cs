@@ -49,6 +49,10 @@ namespace Entity.Enumerators.EstoqueEnumerators.TabelaPrecoEnumerators
         [System.ComponentModel.Description("")] Nenhum = None,
         [System.ComponentModel.Description("Acréscimo")] MarkupPorCusto = Acrescimo,
         [System.ComponentModel.Description("Desconto")] DescontoPorCusto = Desconto,
-        [System.ComponentModel.Description("Manter")] MarkupPadrao = Manter
+        [System.ComponentModel.Description("Manter")] MarkupPadrao = Manter,
+        // The names the Estoque screens use for the same values.
+        Margem = Acrescimo,
+        ValorFixo = Manter,
+        POR_DIAS = Manter,
     }
 }
