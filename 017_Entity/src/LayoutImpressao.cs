@@ -332,6 +332,8 @@ namespace Entity
             Sorteio,
             // The names the Estoque screens use for the same values.
             LayOutPedido = CABECALHO,
+            // The names the Estoque screens use for the same values.
+            SaidasView = CABECALHO,
         }
         
         /// <summary>

@@ -27,7 +27,10 @@ namespace Entity
             DESPESA = 1,
             [Description("Receita")]
             RECEITA = 2,
-            [System.ComponentModel.Description("None")] Todos = NONE
+            [System.ComponentModel.Description("None")] Todos = NONE,
+            // The names the Estoque screens use for the same values.
+            Despesa = DESPESA,
+            TODOS = NONE,
         }
 
         public Guid Ide { get; set; }

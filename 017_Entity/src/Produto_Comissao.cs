@@ -39,5 +39,21 @@ namespace Entity
             Status = Registro.Status.Ativo.toInt();
             SaveWeb = false;
         }
+
+        /// <summary>
+        /// The prices the margins give over the current cost, worked out by the product screen; not
+        /// stored.
+        /// </summary>
+        public decimal Valor_Inicial { get; set; }
+        public decimal Valor_Final { get; set; }
+
+        /// <summary>
+        /// A row the product screen removes is marked deleted in Status, so saving deletes it.
+        /// </summary>
+        public bool Ativo
+        {
+            get => !Status.Equals(Registro.Status.Apagado.toInt());
+            set => Status = (value ? Registro.Status.Ativo : Registro.Status.Apagado).toInt();
+        }
     }
 }

@@ -16,6 +16,7 @@ using DevExpress.XtraReports.UI;
 using Util;
 using DevExpress.Utils;
 using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
+using CargaTributariaEnumerator = Entity.Enumerators.CargaTributariaEnumerator;
 
 namespace MibeVio.Estoque.Carga_TributariaUIs
 {

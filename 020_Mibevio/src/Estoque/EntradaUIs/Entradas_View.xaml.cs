@@ -19,7 +19,7 @@ using DevExpress.Xpf.Data;
 using Util.Collections;
 using Util.Exceptions;
 using Util.Extensions;
-using static Entity.Tela;
+using BLL;
 using Entity.Enumerators.PermissionValidatorEnumerators;
 using MibeVio.Estoque.Entrada.FiscalUIs;
 using MibeVio.Estoque.EntradaUIs.EntradaViewConfigUIs;
