@@ -483,6 +483,8 @@ namespace Entity
 			Pedido = PEDIDO_DE_COMPRA,
 			Pedido_Compra = PEDIDO_DE_COMPRA,
 			SAIDA_DEVOLUCAO_EMPRESTIMO = ACERTO_EMPRESTIMO_SAIDA,
+			// The names the Estoque screens use for the same values.
+			PEDIDO_COMPRA = PEDIDO_DE_COMPRA,
 		}
 
 		/// <summary>

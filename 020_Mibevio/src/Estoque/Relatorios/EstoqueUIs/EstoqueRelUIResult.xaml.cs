@@ -1,0 +1,83 @@
+using System;
+using System.Collections;
+using BLL;
+using BLL.Reports;
+using BLL.Reports.EstoqueRelatorioBLL.ProdutoRelatorioBLL;
+using DevExpress.Xpf.Core;
+using DevExpress.XtraReports.UI;
+using Entity;
+using Entity.Parameter.RelatorioParameter.EstoqueParameter.ProdutoParameter;
+using Entity.Parameters.Reports;
+using Entity.Parameters.Reports.Estoque;
+using Util.Exceptions;
+
+namespace MibeVio.Estoque.Relatorios.EstoqueUIs
+{
+    /// <summary>
+    /// The preview of the stock reports: each parameter type maps to the list its BLL returns,
+    /// shown in the plain stock report layout.
+    /// </summary>
+    public partial class EstoqueRelUIResult : ThemedWindow
+    {
+        public EstoqueRelUIResult(ParameterReportBase parameter)
+        {
+            InitializeComponent();
+            show(MakeFactory(parameter));
+        }
+
+        /// <summary>
+        /// The items of a purchase order; with distribuicao the title says it is the distribution
+        /// among the branches.
+        /// </summary>
+        public EstoqueRelUIResult(Movimento movimento, bool distribuicao)
+        {
+            InitializeComponent();
+            show(itensMovimento((distribuicao ? "Distribuição do pedido " : "Pedido ") + movimento.Sequencia, movimento, Guid.Empty));
+        }
+
+        /// <summary>
+        /// The items of a stock count with the prices of the chosen table.
+        /// </summary>
+        public EstoqueRelUIResult(Movimento movimento, TabelaPreco tabelaPreco)
+        {
+            InitializeComponent();
+            show(itensMovimento("Contagem de estoque " + movimento.Sequencia, movimento, (tabelaPreco ?? new TabelaPreco()).Ide));
+        }
+
+        private void show(XtraReport report)
+        {
+            report.CreateDocument();
+            DocumentPreview.DocumentSource = report;
+        }
+
+        private static XtraReport itensMovimento(string titulo, Movimento movimento, Guid tabelaPreco) =>
+            new EstoqueListaRelatorioSource(titulo, Movimento_ProdutoBLL.listByMovimentoForContagem(movimento.Ide, tabelaPreco),
+                ("Produto__Codigo", "Código"), ("Produto.Nome", "Produto"), ("Qtde", "Qtde"), ("Valor_Unit", "Valor unitário"), ("Valor_Total", "Valor total"));
+
+        private static XtraReport inventario(string titulo, RelEstoqueParameter parameter) =>
+            new EstoqueListaRelatorioSource(titulo, ProdutoBLL.listInventarioForSpedAndSintegra((parameter.TabelaPreco ?? new TabelaPreco()).Ide, parameter.Filial, DateTime.Now, DateTime.Now),
+                ("Codigo", "Código"), ("Nome", "Produto"), ("Ncm", "NCM"), ("Custo1", "Custo"));
+
+        /// <summary>
+        /// Each parameter type maps to one report; any other type throws, so the window never
+        /// opens with no report.
+        /// </summary>
+        private static XtraReport MakeFactory(ParameterReportBase parameter)
+        {
+            if (parameter is RelEstoqueInventarioDuasTabelasParameter) return inventario("Inventário em duas tabelas", (RelEstoqueParameter)parameter);
+            else if (parameter is RelEstoqueInventarioPorFilialParameter) return inventario("Inventário por filial", (RelEstoqueParameter)parameter);
+            else if (parameter is RelEstoqueInventarioParameter) return inventario("Inventário", (RelEstoqueParameter)parameter);
+            else if (parameter is RelEstoqueProdutoComprarParameter p1)
+                return new EstoqueListaRelatorioSource("Produtos a comprar", RelProdutosComprarBLL.list(p1), ("Produto.Codigo", "Código"), ("Produto.Nome", "Produto"));
+            else if (parameter is RelModeloP7Parameter p2)
+                return new EstoqueListaRelatorioSource("Modelo P7", RelModeloP7BLL.list(p2), ("Produto.Codigo", "Código"), ("Produto.Nome", "Produto"), ("NCM", "NCM"), ("Qtde", "Qtde"), ("ValorUnitario", "Valor unitário"), ("ValorTotal", "Valor total"));
+            else if (parameter is RelEstoqueNcmInvalidoParameter p3)
+                return new EstoqueListaRelatorioSource("Produtos com NCM inválido", ProdutoBLL.listByNcmInvalido(p3), ("Codigo", "Código"), ("Nome", "Produto"), ("NCM", "NCM"));
+            else if (parameter is InventarioProdutoPorMultiplasFiliaisParameter p4)
+                return new EstoqueListaRelatorioSource("Inventário por múltiplas filiais", InventarioProdutoPorMultiplasFiliaisBLL.list(p4), ("Produto.Codigo", "Código"), ("Produto.Nome", "Produto"), ("Filial", "Filial"), ("QtdeEstoque", "Qtde"));
+            else if (parameter is EstoqueContagemRelatorioParameters p5)
+                return itensMovimento("Diferenças da contagem " + p5.mov.Sequencia, p5.mov, (p5.tabelaPreco ?? new TabelaPreco()).Ide);
+            else throw new ExceptionFP("Modelo do relatório não encontrado.");
+        }
+    }
+}
