@@ -36,12 +36,12 @@ namespace MibeVio.Estoque.Relatorios.EstoqueUIs
         }
 
         /// <summary>
-        /// The items of a stock count with the prices of the chosen table.
+        /// A stock count with the prices of the chosen table (RelEntradasBLL.getContagem).
         /// </summary>
         public EstoqueRelUIResult(Movimento movimento, TabelaPreco tabelaPreco)
         {
             InitializeComponent();
-            show(itensMovimento("Contagem de estoque " + movimento.Sequencia, movimento, (tabelaPreco ?? new TabelaPreco()).Ide));
+            show(contagem("Contagem de estoque " + movimento.Sequencia, RelEntradasBLL.getContagem(movimento, tabelaPreco)));
         }
 
         private void show(XtraReport report)
@@ -53,6 +53,9 @@ namespace MibeVio.Estoque.Relatorios.EstoqueUIs
         private static XtraReport itensMovimento(string titulo, Movimento movimento, Guid tabelaPreco) =>
             new EstoqueListaRelatorioSource(titulo, Movimento_ProdutoBLL.listByMovimentoForContagem(movimento.Ide, tabelaPreco),
                 ("Produto__Codigo", "Código"), ("Produto.Nome", "Produto"), ("Qtde", "Qtde"), ("Valor_Unit", "Valor unitário"), ("Valor_Total", "Valor total"));
+
+        private static XtraReport contagem(string titulo, IEnumerable linhas) =>
+            new EstoqueListaRelatorioSource(titulo, linhas, ("Produto.Codigo", "Código"), ("Produto.Nome", "Produto"), ("Estoque_Atual", "Estoque"), ("Movimento_Produto.Qtde", "Contado"), ("Valor_Compra", "Valor"), ("Total_Compra", "Total"));
 
         private static XtraReport inventario(string titulo, RelEstoqueParameter parameter) =>
             new EstoqueListaRelatorioSource(titulo, ProdutoBLL.listInventarioForSpedAndSintegra((parameter.TabelaPreco ?? new TabelaPreco()).Ide, parameter.Filial, DateTime.Now, DateTime.Now),
@@ -76,7 +79,7 @@ namespace MibeVio.Estoque.Relatorios.EstoqueUIs
             else if (parameter is InventarioProdutoPorMultiplasFiliaisParameter p4)
                 return new EstoqueListaRelatorioSource("Inventário por múltiplas filiais", InventarioProdutoPorMultiplasFiliaisBLL.list(p4), ("Produto.Codigo", "Código"), ("Produto.Nome", "Produto"), ("Filial", "Filial"), ("QtdeEstoque", "Qtde"));
             else if (parameter is EstoqueContagemRelatorioParameters p5)
-                return itensMovimento("Diferenças da contagem " + p5.mov.Sequencia, p5.mov, (p5.tabelaPreco ?? new TabelaPreco()).Ide);
+                return contagem("Diferenças da contagem " + p5.mov.Sequencia, RelEntradasBLL.getContagemComDiferenca(p5.mov, p5.tabelaPreco, p5.tipoDiferencaContagem));
             else throw new ExceptionFP("Modelo do relatório não encontrado.");
         }
     }

@@ -1,0 +1,35 @@
+using BLL.Reports;
+using DevExpress.Xpf.Core;
+using DevExpress.XtraReports.UI;
+using Entity.Parameters.Reports;
+using Entity.Parameters.Reports.Estoque;
+using Util.Exceptions;
+
+namespace MibeVio.Estoque.Relatorios.EntradasUIs
+{
+    /// <summary>
+    /// The preview of the entry reports: the summarised one lists RelEntradasBLL.listResumido,
+    /// the others RelEntradasBLL.list.
+    /// </summary>
+    public partial class RelEntradaUIResult : ThemedWindow
+    {
+        public RelEntradaUIResult(ParameterReportBase parameter)
+        {
+            InitializeComponent();
+            XtraReport report = MakeFactory(parameter);
+            report.CreateDocument();
+            DocumentPreview.DocumentSource = report;
+        }
+
+        private static XtraReport MakeFactory(ParameterReportBase parameter)
+        {
+            if (parameter is RelEntradaResumidoParameter p1)
+                return new EstoqueListaRelatorioSource("Entradas resumido", RelEntradasBLL.listResumido(p1),
+                    ("Produto.Codigo", "Código"), ("Produto.Nome", "Produto"), ("Valor_Compra", "Valor de compra"), ("Total_Compra", "Total"), ("Estoque_Atual", "Estoque"));
+            else if (parameter is RelEntradaParameter p2)
+                return new EstoqueListaRelatorioSource("Entradas", RelEntradasBLL.list(p2),
+                    ("Data", "Data"), ("Movimento.Sequencia", "Entrada"), ("Produto.Codigo", "Código"), ("Produto.Nome", "Produto"), ("Valor_Compra", "Valor de compra"), ("Total_Compra", "Total"));
+            else throw new ExceptionFP("Modelo do relatório não encontrado.");
+        }
+    }
+}
