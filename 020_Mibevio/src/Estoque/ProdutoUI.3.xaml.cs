@@ -24,6 +24,7 @@ namespace MibeVio.Estoque
     using DevExpress.Xpf.Bars;
     using DevExpress.Xpf.Editors;
 using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
+using ProdutoEnumerators = Entity.Enumerators.EstoqueEnumerators.ProdutoEnumerators;
 
     /// <summary>
     /// Interaction logic for ProdutoUI.xaml

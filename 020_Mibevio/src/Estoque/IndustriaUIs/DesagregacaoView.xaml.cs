@@ -153,7 +153,7 @@ namespace MibeVio.Estoque.IndustriaUIs
         }
         private FetchRowsResult FetchRows(FetchRowsEventArgs e)
         {
-            var items = BLL.ProducaoBLL.list(filter: strFiltro, tipo: TIPO.Desagrega, orderBy: CustomOrderBy(e), skip: e.Skip);
+            var items = BLL.ProducaoBLL.list(search_criteria: strFiltro, tipo: TIPO.Desagrega, order_by: CustomOrderBy(e), skip: e.Skip);
             var rows = items.ToArray();
             // A full page (row count equal to the user's Linhas setting) means more rows may
             // exist. A shorter page ends scrolling. For example, with Linhas 50, a page of 50 asks

@@ -24,6 +24,7 @@ using Util.Extensions;
 using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 using TabelaPrecoEnumerators = Entity.Enumerators.EstoqueEnumerators.TabelaPrecoEnumerators;
 using MibeVio.Estoque.FamiliaUIs;
+using ProdutoEnumerators = Entity.Enumerators.EstoqueEnumerators.ProdutoEnumerators;
 
 namespace MibeVio.Estoque.ProdutoUIs
 {
