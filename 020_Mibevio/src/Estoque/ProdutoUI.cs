@@ -28,7 +28,7 @@ namespace MibeVio.Estoque
         /// With close set, the window closes after a successful save; a failed save leaves it open
         /// with the error in the status bar.
         /// </summary>
-        private void saveFormTransaction(bool close)
+        private void saveFormTransaction(bool closeWindow = true)
         {
             try
             {
@@ -287,7 +287,7 @@ namespace MibeVio.Estoque
                     bbilVariavel.IsVisible = true;
                     tabVariante.Visibility = Visibility.Visible;
                 }
-                if (close)
+                if (closeWindow)
                 {
                     if (closeOnDialog)
                         DialogResult = true;

@@ -29,7 +29,7 @@ namespace MibeVio.Estoque.ProdutoUIs
         /// Throws ExceptionFP on an empty Guid. Permission is already checked by initializeWindow
         /// at this point.
         /// </summary>
-        public ProdutoUI_Clonar(Guid ideProduto, Produto_View pai)
+        public ProdutoUI_Clonar(Guid ideProduto, Produto_View pai = null)
         {
             this.initializeWindow();
             formPai = pai;

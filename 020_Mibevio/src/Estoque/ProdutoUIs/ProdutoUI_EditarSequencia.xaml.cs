@@ -387,7 +387,7 @@ namespace MibeVio.Estoque.ProdutoUIs
                 }
                 else if (campos.Equals(CamposForAlteracaoLoteEnumerator.CydaroFiliais))
                 {
-                    BLL.ProdutoBLL.updateCamposEmLote(campos, null, cbListFilialEstoque.getSelectedFromListInt(), loProdutos);
+                    BLL.ProdutoBLL.updateCamposEmLote(campos, null, cbListFilialEstoque.getSelectedFromListInt(true), loProdutos);
                 }
                 else if (campos.Equals(CamposForAlteracaoLoteEnumerator.TipoItemSped))
                 {

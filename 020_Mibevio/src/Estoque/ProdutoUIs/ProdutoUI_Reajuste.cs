@@ -273,7 +273,7 @@ namespace MibeVio.Estoque.ProdutoUIs
             {
                 // Labels are queued for every listed product with 1 as the second argument, under
                 // the logged user.
-                BLL.EtiquetaBLL.criarEtiquetas(listProdutoLancados, 1, Login.get.User);
+                BLL.EtiquetaBLL.criarEtiquetas(listProdutoLancados, 1, Login.get.User, Guid.Empty);
                 this.bStatus.Content = "As impressões de etiqueta foram agendadas com sucesso!";
             }
             catch (Exception ex)

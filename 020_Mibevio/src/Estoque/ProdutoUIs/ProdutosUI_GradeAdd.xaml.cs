@@ -47,8 +47,8 @@ namespace MibeVio.Estoque.ProdutoUIs {
 
 		public ProdutosUI_GradeAdd() {
 			InitializeComponent();
-			gridControlTamanho.ItemsSource = listAllTamanho = TamanhoBLL.list();
-			gridControlCor.ItemsSource = listAllCor = CorBLL.list();
+			gridControlTamanho.ItemsSource = listAllTamanho = TamanhoBLL.list(string.Empty);
+			gridControlCor.ItemsSource = listAllCor = CorBLL.list(string.Empty);
 			validVisibility();
 			DataContext = this;
 		}
@@ -117,7 +117,7 @@ namespace MibeVio.Estoque.ProdutoUIs {
 			}
 		}
 		static FetchRowsResult FetchRowsCor(FetchRowsEventArgs e) {
-			var res = CorBLL.list(orderBy: e.getOrderBy(), skip: e.Skip, take: Login.get.User.Linhas);
+			var res = CorBLL.list(string.Empty, order_by: e.getOrderBy(), skip: e.Skip, take: Login.get.User.Linhas);
 			object[] lines = res.ToArray();
 			// A full page is taken to mean more rows may follow. With 50 per page, 50 rows
 			// returned asks for another fetch, 37 stops; an exact multiple costs one extra empty
@@ -131,7 +131,7 @@ namespace MibeVio.Estoque.ProdutoUIs {
 				corUI.ShowDialog();
 				// The list is reloaded only when the form reports a created colour, so cancelling
 				// keeps the current rows and selection.
-				if(corUI.corCreated != null) gridControlCor.ItemsSource = listAllCor = CorBLL.list();
+				if(corUI.corCreated != null) gridControlCor.ItemsSource = listAllCor = CorBLL.list(string.Empty);
 			} catch (Exception ex) {
 				bStatus.Content = ex.getExceptionMessage();
 			}
@@ -155,7 +155,7 @@ namespace MibeVio.Estoque.ProdutoUIs {
 				// A name that is null or empty and a code that converts to zero are rejected. The
 				// failed edit is cancelled and the message is shown in the status bar instead of
 				// the grid's error marker.
-				if(e.Column.Equals(tableView.Grid.Columns[columnNome]) && (e.Value == null || isEmpty(e.Value.toString()))) throw new ExceptionFP("Nome é obrigatório.");
+				if(e.Column.Equals(tableView.Grid.Columns[columnNome]) && (e.Value == null || e.Value.toString().isEmpty())) throw new ExceptionFP("Nome é obrigatório.");
 				else if(e.Column.Equals(tableView.Grid.Columns[columnCodigo]) && e.Value.toInt().isZero()) throw new ExceptionFP("O código da cor é inválido");
 				// Existing rows are committed on each valid cell so that every edit saves straight
 				// away. The new-item row is left open until the whole row is validated.
@@ -250,7 +250,7 @@ namespace MibeVio.Estoque.ProdutoUIs {
 			}
 		}
 		static FetchRowsResult FetchRowsTamanho(FetchRowsEventArgs e) {
-			var res = TamanhoBLL.list(orderBy: e.getOrderBy(), skip: e.Skip, take: Login.get.User.Linhas);
+			var res = TamanhoBLL.list(string.Empty, order_by: e.getOrderBy(), skip: e.Skip, take: Login.get.User.Linhas);
 			object[] lines = res.ToArray();
 			return new FetchRowsResult(lines, res.Count == Login.get.User.Linhas);
 		}
@@ -260,7 +260,7 @@ namespace MibeVio.Estoque.ProdutoUIs {
 				TamanhoUI tamanhoUI = new TamanhoUI();
 				tamanhoUI.ShowDialog();
 				// The list is reloaded only when a size was created in the form.
-				if(tamanhoUI.tamanhoCreated != null) gridControlTamanho.ItemsSource = listAllTamanho = TamanhoBLL.list();
+				if(tamanhoUI.tamanhoCreated != null) gridControlTamanho.ItemsSource = listAllTamanho = TamanhoBLL.list(string.Empty);
 			} catch (Exception ex) {
 				bStatus.Content = ex.getExceptionMessage();
 			}
@@ -286,7 +286,7 @@ namespace MibeVio.Estoque.ProdutoUIs {
 			DevExpress.Xpf.Grid.TableView tableView = sender as DevExpress.Xpf.Grid.TableView;
 			try {
 				bStatus.resetContent();
-				if(e.Column.Equals(tableView.Grid.Columns[columnNome]) && (e.Value == null || isEmpty(e.Value.toString()))) throw new ExceptionFP("Nome é obrigatório");
+				if(e.Column.Equals(tableView.Grid.Columns[columnNome]) && (e.Value == null || e.Value.toString().isEmpty())) throw new ExceptionFP("Nome é obrigatório");
 				else if(e.Column.Equals(tableView.Grid.Columns[columnCodigo]) && e.Value.toInt().isZero()) throw new ExceptionFP("O código do tamanho é inválido");
 				if(!e.RowHandle.Equals(DevExpress.Xpf.Grid.GridControl.NewItemRowHandle)) tableView.CommitEditing();
 			} catch (Exception ex) {
