@@ -1,0 +1,86 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using Entity;
+using Util.Exceptions;
+using Util.Extensions;
+
+namespace BLL
+{
+    /// <summary>
+    /// What the stock screens (counts, entry and transfer conferences, purchase order conference,
+    /// delivery monitor) ask of movements.
+    /// </summary>
+    public partial class MovimentoBLL
+    {
+        /// <summary>
+        /// The products read from a data collector file, one line per reading: the code (any of
+        /// the product's codes) and, after a ';', ',', tab or space, the quantity (1 when the line
+        /// has none). Readings of the same product are added up in QtdeColetada; the codes no
+        /// product has come back in naoEncontrados.
+        /// </summary>
+        public static List<Produto> readArquivoColetor(string caminhoArquivo, out List<string> naoEncontrados)
+        {
+            if (caminhoArquivo.isEmpty() || !File.Exists(caminhoArquivo))
+                throw new ExceptionFP("Informe o arquivo do coletor.");
+
+            naoEncontrados = new List<string>();
+            var produtos = new List<Produto>();
+            foreach (string linha in File.ReadAllLines(caminhoArquivo))
+            {
+                string[] campos = linha.Trim().Split(new[] { ';', ',', '\t', ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                if (campos.Length == 0) continue;
+
+                string codigo = campos[0].Trim();
+                decimal qtde = 1;
+                if (campos.Length > 1 && !decimal.TryParse(campos[1].Replace(',', '.'), NumberStyles.Number, CultureInfo.InvariantCulture, out qtde))
+                    qtde = 1;
+
+                Produto produto = produtos.FirstOrDefault(i => codigo.Equals(i.Codigo) || codigo.Equals(i.Codigo_EAN));
+                if (produto == null)
+                {
+                    produto = ProdutoBLL.getAllCodigoForMovimento(codigo);
+                    if (produto == null || produto.Ide.isEmpty())
+                    {
+                        naoEncontrados.Add(codigo);
+                        continue;
+                    }
+                    produto = produtos.FirstOrDefault(i => i.Ide.Equals(produto.Ide)) ?? addProdutoColetado(produtos, produto);
+                }
+                produto.QtdeColetada += qtde;
+            }
+            return produtos;
+        }
+
+        private static Produto addProdutoColetado(List<Produto> produtos, Produto produto)
+        {
+            produto.QtdeColetada = 0;
+            produtos.Add(produto);
+            return produto;
+        }
+
+        /// <summary>
+        /// The delivery monitor edits one order at a time.
+        /// </summary>
+        public static void validEditPedido(List<Movimento> pedidos)
+        {
+            if (pedidos == null || !pedidos.Any())
+                throw new ExceptionFP("Selecione um pedido.");
+            if (pedidos.Count > 1)
+                throw new ExceptionFP("Selecione apenas um pedido.");
+        }
+
+        /// <summary>
+        /// A purchase order is conferred against a saved entry that is not yet effectivated.
+        /// </summary>
+        public static void isValidPedidoConferencia(Movimento entrada)
+        {
+            if (entrada == null || entrada.Ide.isEmpty())
+                throw new ExceptionFP("Salve a entrada antes de conferir o pedido.");
+            if (entrada.isEfetivado())
+                throw new ExceptionFP("A entrada já está efetivada.");
+        }
+    }
+}
