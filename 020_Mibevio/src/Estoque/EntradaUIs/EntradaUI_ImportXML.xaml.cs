@@ -323,7 +323,7 @@ namespace MibeVio.Estoque.EntradaUIs
 
         private void fillCbFisica()
         {
-            if ((cbFisica.SelectedItem ?? new Util.CustomClasses.ItemCombobox()).Value.Equals("F"))
+            if (((Util.CustomClasses.ItemCombobox)cbFisica.SelectedItem ?? new Util.CustomClasses.ItemCombobox()).Value.Equals("F"))
                 txtCNPJFor.Mask = "###.###.###-##";
             else
                 txtCNPJFor.Mask = ">AA.AAA.AAA/AAAA-00";
@@ -1773,7 +1773,7 @@ namespace MibeVio.Estoque.EntradaUIs
 
         private void cbxTipoArredondamento_SelectedIndexChanged(object sender, RoutedEventArgs e)
         {
-            if ((cbxTipoArredondamento.SelectedItem ?? new Util.CustomClasses.ItemCombobox()).Value.Equals("0"))
+            if (((Util.CustomClasses.ItemCombobox)cbxTipoArredondamento.SelectedItem ?? new Util.CustomClasses.ItemCombobox()).Value.Equals("0"))
                 cbxValorArredondamento.IsEnabled = false;
             else
                 cbxValorArredondamento.IsEnabled = true;
