@@ -331,5 +331,14 @@ namespace Entity {
 
         }
 
+        /// <summary>
+        /// The classification as the screens show it: class > subclass > group > family, down to
+        /// the last level filled in.
+        /// </summary>
+        public string Nome =>
+            string.IsNullOrEmpty(Subclasse.Nome) ? Classe.Nome :
+            string.IsNullOrEmpty(Grupo.Nome) ? Classe.Nome + " > " + Subclasse.Nome :
+            string.IsNullOrEmpty(Familia.Nome) ? Classe.Nome + " > " + Subclasse.Nome + " > " + Grupo.Nome :
+            Classe.Nome + " > " + Subclasse.Nome + " > " + Grupo.Nome + " > " + Familia.Nome;
     }
 }

@@ -84,5 +84,12 @@ namespace Entity
             Status = Registro.Status.Ativo.toInt();
             SaveWeb = false;
         }
+
+        /// <summary>
+        /// The address in one line for geocoding, as Cli_For.getEnderecoCompletoForDelivery gives
+        /// the customer's: empty when the street is not filled in.
+        /// </summary>
+        public string getEnderecoCompleto => string.IsNullOrWhiteSpace(Logradouro) ? string.Empty :
+            Logradouro.Trim() + (string.IsNullOrEmpty(Numero) ? string.Empty : " " + Numero.Trim()) + (string.IsNullOrEmpty(Bairro) ? string.Empty : " " + Bairro.Trim()) + (string.IsNullOrEmpty(Cidade) ? string.Empty : " " + Cidade.Trim()) + (string.IsNullOrEmpty(Uf) ? string.Empty : " " + Uf.Trim()) + (string.IsNullOrEmpty(Cep) ? string.Empty : " " + Cep.Trim()) + " BRASIL";
     }
 }

@@ -49,5 +49,24 @@ namespace Entity
             Status = Registro.Status.Ativo.toInt();
             SaveWeb = false;
         }
+
+        /// <summary>
+        /// The product of the row; setting it fills the product fields the row stores. Not
+        /// serialized, so a product and its suppliers do not refer to each other in JSON.
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public Produto Produto
+        {
+            get => produto;
+            set
+            {
+                produto = value ?? new Produto();
+                Produto__Ide = produto.Ide;
+                Produto__Codigo = produto.Codigo;
+            }
+        }
+        private Produto produto = new Produto();
+
+        public bool isAtivo() => !Status.Equals(Registro.Status.Apagado.toInt());
     }
 }

@@ -76,6 +76,11 @@ namespace BLL
                     .ToList();
 
         /// <summary>
+        /// The branch choices of the batch editing screen, from its branch list.
+        /// </summary>
+        public static List<ItemCombobox> createComboForFilialEfetivaEstoque(List<ItemCombobox> filiais) => filiais.ToList();
+
+        /// <summary>
         /// Makes the stock of the products at branch filialEditar move the stock of branch
         /// filialEfetivaEstoque, in one transaction.
         /// </summary>

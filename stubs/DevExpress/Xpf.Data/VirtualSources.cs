@@ -29,7 +29,7 @@ namespace DevExpress.Xpf.Data
         protected FetchEventArgsBase(object source, int skip, int take, SortDefinition[] sortOrder, CriteriaOperator filter) { Source = source; Skip = skip; Take = take; SortOrder = sortOrder ?? new SortDefinition[0]; Filter = filter; }
         public object Source { get; }
         public int Skip { get; }
-        public int Take { get; }
+        public int? Take { get; }
         public object SkipToken { get; set; }
         public SortDefinition[] SortOrder { get; }
         public CriteriaOperator Filter { get; }

@@ -549,7 +549,7 @@ namespace MibeVio.Estoque.ProdutoUIs
                 var tipoData = (Entity.Produto.TIPO_DATA_REAJUSTE)this.cbFiltroItens.getIntValue(false);
                 // Every price table is passed in. Fields left unset contribute their empty new
                 // instances to the filter.
-                var objects = BLL.ProdutoBLL.listProdutoByClassificacao(selClasse, selSubclasse, selGrupo, selFamilia, selMarca, selClassificacao_Mercadologica, BLL.TabelaPrecoBLL.listAll(), this.txtSearch_Data.toDateTime(), tipoData);
+                var objects = BLL.ProdutoBLL.listProdutoByClassificacao(selClasse, selSubclasse, selGrupo, selFamilia, selMarca, selClassificacao_Mercadologica, BLL.TabelaPrecoBLL.listAll(true), this.txtSearch_Data.toDateTime(), tipoData);
 
                 // The labels are created for the logged-in user with Guid.Empty, not for the
                 // employee in txtFuncionario.
