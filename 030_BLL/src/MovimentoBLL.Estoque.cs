@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using DALCore.Databases;
 using Entity;
 using Util.Exceptions;
 using Util.Extensions;
@@ -70,6 +71,26 @@ namespace BLL
                 throw new ExceptionFP("Selecione um pedido.");
             if (pedidos.Count > 1)
                 throw new ExceptionFP("Selecione apenas um pedido.");
+        }
+
+        /// <summary>
+        /// Takes the orders off their courier's batch, each keeping its delivery status, in one
+        /// transaction.
+        /// </summary>
+        public static void desassociarPedidoDoLoteTransaction(List<Movimento> movimentos)
+        {
+            try
+            {
+                DbHelper.instance.BeginTransaction();
+                foreach (var movimento in movimentos)
+                    desassociarPedidoDoLote(movimento, (Movimento_Delivery_Status.DELIVERY_STATUS)movimento.Delivery_Status);
+                DbHelper.instance.Commit();
+            }
+            catch
+            {
+                DbHelper.instance.Rollback();
+                throw;
+            }
         }
 
         /// <summary>

@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using Entity;
 
 namespace BLL
@@ -15,5 +18,11 @@ namespace BLL
         public static string getFieldCst() => nameof(Movimento_Produto.ICMS_CST);
 
         public static string getFieldCsosn() => nameof(Movimento_Produto.CSOSN);
+
+        /// <summary>
+        /// One page of the lines of a stock count, for the count screen's scrolling grid.
+        /// </summary>
+        public static List<Movimento_Produto> listByMovimentoForContagem(Guid ideMovimento, int skip, int take) =>
+            listByMovimentoForContagem(ideMovimento).Skip(skip).Take(take).ToList();
     }
 }
