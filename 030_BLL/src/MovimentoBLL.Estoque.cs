@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Data;
 using DALCore.Databases;
+using DALCore.Databases.SqlRecords;
 using Entity;
 using Util.Exceptions;
 using Util.Extensions;
@@ -91,6 +93,49 @@ namespace BLL
                 DbHelper.instance.Rollback();
                 throw;
             }
+        }
+
+        /// <summary>
+        /// The date an entry's goods were received.
+        /// </summary>
+        public static void updateDataRecebimento(Guid ideMovimento, DateTime dataRecebimento)
+        {
+            updateCampos(ideMovimento, db =>
+            {
+                db.field = SqlFilter.equalOnlyField(() => db.tbl.NotaEntradaRecebimento);
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NotaEntradaRecebimento), SqlDbType.DateTime, dataRecebimento));
+            });
+        }
+
+        /// <summary>
+        /// The commissioned customers of a saved movement; an unsaved one keeps them until it is
+        /// saved.
+        /// </summary>
+        public static void updateClienteComissao(Movimento movimento)
+        {
+            if (movimento.Ide.isEmpty()) return;
+            updateCampos(movimento.Ide, db =>
+            {
+                db.field = $"{SqlFilter.equalOnlyField(() => db.tbl.ClienteComissionado1__Ide)}, {SqlFilter.equalOnlyField(() => db.tbl.ClienteComissionado2__Ide)}";
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.ClienteComissionado1__Ide), SqlDbType.UniqueIdentifier, movimento.ClienteComissionado1__Ide));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.ClienteComissionado2__Ide), SqlDbType.UniqueIdentifier, movimento.ClienteComissionado2__Ide));
+            });
+        }
+
+        /// <summary>
+        /// Removes the movement from the screens (marked deleted) without reverting its stock or
+        /// financial entries, and logs it on the screen's log.
+        /// </summary>
+        public static void apagarMovimento(Movimento movimento, Tela tela)
+        {
+            if (movimento.Ide.isEmpty())
+                throw new ExceptionFP("Nenhum movimento selecionado.");
+            updateCampos(movimento.Ide, db =>
+            {
+                db.field = SqlFilter.equalOnlyField(() => db.tbl.Status);
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt()));
+            });
+            LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Excluir, tela.logApagou(movimento.Sequencia.ToString()), tela);
         }
 
         /// <summary>
