@@ -257,5 +257,15 @@ namespace BLL
         /// For code 12 and message "x" this yields "Permissão 12: x".
         /// </summary>
         public static string concatMessageExceptionAndPermissao(string messageException, int codigoPermissao) => string.Format("Permissão {0}: {1}", codigoPermissao, messageException);
+
+        /// <summary>
+        /// The requirement flags of a Tela of the Permitir kind, the kind the callers that name no
+        /// type check (the ones that do pass names of that same kind).
+        /// </summary>
+        public static bool valPermissaoObrigatoriedadeBool(Tela tela) =>
+            valPermissaoObrigatoriedadeBool(tela, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
+
+        public static bool valPermissaoNegativaObrigatoriedadeBool(Tela tela) =>
+            valPermissaoNegativaObrigatoriedadeBool(tela, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
     }
 }

@@ -392,7 +392,7 @@ namespace MibeVio.Estoque.EntradaUIs
 
                 // The record is marked as entered after the entry window closes, whatever the user
                 // did there.
-                ManifestoDestinatarioBLL.updateGeradoEntrada(new List<Guid> { manifestoDestinatario.Ide });
+                ManifestoDestinatarioBLL.updateGeradoEntrada(new List<Guid> { manifestoDestinatario.Ide }, true);
 
                 updateLinq();
             }
