@@ -679,7 +679,7 @@ namespace MibeVio.Estoque.EntradaUIs
 
                 // Builds the order parameters from a one-month window ending today, the current
                 // order configuration and this single movement wrapped for the order editor.
-                var param = new Entity.Parameters.PedidoParameter(new Util.Collections.DateRangeVr(DateTime.Now.AddMonths(-1).Date, DateTime.Now.Date), BLL.Configs.Pedido_ConfigBLL.get(), new List<Movimento> { selObject }, new Cli_For()) { MovimentoPedidoWrapper = MovimentoPedidoWrapperBLL.convertMovimentoToMovimentoPedidoWrapper(selObject) };
+                var param = new Entity.Parameters.PedidoParameter(new Util.Collections.DateRangeVr(DateTime.Now.AddMonths(-1).Date, DateTime.Now.Date), BLL.Configs.Pedido_ConfigBLL.get(), new List<Movimento> { selObject }, new Cli_For(), false, false) { MovimentoPedidoWrapper = MovimentoPedidoWrapperBLL.convertMovimentoToMovimentoPedidoWrapper(selObject) };
 
                 PedidoUI frm = new PedidoUI(selObject, MovimentoPedidoWrapperBLL.listForPedidoByMovimento(param)) { Owner = this };
                 // The loading splash is closed before the modal editor opens so it does not sit

@@ -77,7 +77,7 @@ namespace MibeVio.Estoque.TabelaPrecoUIs {
         }
 
         void asyncProgress(int progress) => lblStatus.Content = status;
-        void work(CancellationToken token) => BLL.ProdutoPrecoBLL.reajustarCustoMedio(token, progressList, out status, configEntrada.IgnorarDescontoCusto, configEntrada.AdicionarDifalAntecipacaoIcmsCusto);
+        void work(CancellationToken token) => BLL.ProdutoPrecoBLL.reajustarCustoMedio(token, progressList, ref status, configEntrada.IgnorarDescontoCusto, configEntrada.AdicionarDifalAntecipacaoIcmsCusto);
 
         void asyncComplete() {
             lblStatus.Content = "Processo concluído.";

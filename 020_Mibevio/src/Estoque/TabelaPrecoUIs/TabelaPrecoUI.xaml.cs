@@ -181,7 +181,7 @@ namespace MibeVio.Estoque.TabelaPrecoUIs
                 // The base is selected before this table is removed from the list, so a calculated
                 // table can never pick itself as its own base.
                 cbeTabelaBase.SelectedItem = tabelasPrecoVenda.Find(i => i.Ide.Equals(tabelaPreco.TabelaBase__Ide));
-                tabelasPrecoVenda.Remove(i => i.Ide.Equals(tabelaPreco.Ide));
+                tabelasPrecoVenda.RemoveAll(i => i.Ide.Equals(tabelaPreco.Ide));
                 // Manual recalculation is offered only for calculated tables that already exist.
                 biRecalcularPrecos.IsVisible = tabelaPreco.isTabelaCalculada();
 

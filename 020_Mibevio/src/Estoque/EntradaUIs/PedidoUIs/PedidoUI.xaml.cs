@@ -836,7 +836,7 @@ namespace MibeVio.Estoque.EntradaUIs.PedidoUIs
                     }
 
                     // Printer stays empty unless the operation asks for one.
-                    TicketBLL.printTermica_Ticket(m, impressora: impressora, LayoutImpressao.TIPO_IMPRESSAO_TICKET.Pedido, encaixeEstoquePadrao: false);
+                    TicketBLL.printTermica_Ticket(m, printName: impressora, tipoImpressao: LayoutImpressao.TIPO_IMPRESSAO_TICKET.Pedido);
                 }
                 else
                 {
