@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
 using System.Linq;
 using DALCore.Databases;
+using DALCore.Databases.SqlRecords;
 using Entity;
 using Entity.Models.View.ProdutoViewModel;
 using Util.CustomClasses;
@@ -74,6 +77,50 @@ namespace BLL
             estoques.GroupBy(i => i.Filial__Codigo).Select(i => i.First())
                     .Select(i => new ItemCombobox { Text = i.FilialCodigoNome, Value = i.Filial__Codigo.ToString(), ValueInt = i.Filial__Codigo })
                     .ToList();
+
+        /// <summary>
+        /// The stock of a product on each branch (all its variants added up), with the branch's
+        /// name, for the product search details.
+        /// </summary>
+        public static List<Produto_Detalhes> listEstoqueFiliais(Produto produto) =>
+            detalhesPorFilial(estoquesDoProduto(produto.Ide, Guid.Empty));
+
+        /// <summary>
+        /// The stock of one variant of a product on each branch.
+        /// </summary>
+        public static List<Produto_Detalhes> listEstoqueGradeFiliais(ProdutoGrade produtoGrade) =>
+            detalhesPorFilial(estoquesDoProduto(produtoGrade.Produto__Ide, produtoGrade.Ide));
+
+        private static List<Estoque_Atual> estoquesDoProduto(Guid ideProduto, Guid ideGrade)
+        {
+            var db = new DAL.Estoque_AtualDAL();
+            db.where = SqlFilter.equal(() => db.tbl.Produto__Ide) + " AND " + SqlFilter.notEqual(() => db.tbl.Status);
+            db.param = new List<SqlParameter>
+            {
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Produto__Ide), SqlDbType.UniqueIdentifier, ideProduto),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt())
+            };
+            if (ideGrade.isNotEmpty())
+            {
+                db.where += " AND " + SqlFilter.equal(() => db.tbl.ProdutoGrade__Ide);
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.ProdutoGrade__Ide), SqlDbType.UniqueIdentifier, ideGrade));
+            }
+            return db.list();
+        }
+
+        private static List<Produto_Detalhes> detalhesPorFilial(List<Estoque_Atual> estoques)
+        {
+            var filiais = FilialBLL.listOnlyFilial(estoques.Select(i => i.Filial).Distinct().ToList());
+            return estoques.GroupBy(i => i.Filial)
+                           .Select(g => new Produto_Detalhes
+                           {
+                               Codigo__Filial = g.Key,
+                               Nome__Filial = (filiais.FirstOrDefault(f => f.Codigo.Equals(g.Key)) ?? new Filial()).Nome,
+                               Estoque = g.Sum(i => i.Qtde)
+                           })
+                           .OrderBy(i => i.Codigo__Filial)
+                           .ToList();
+        }
 
         /// <summary>
         /// The branch choices of the batch editing screen, from its branch list.
