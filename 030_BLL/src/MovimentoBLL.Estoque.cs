@@ -4,8 +4,10 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Data;
+using System.Data.SqlClient;
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
+using DAL;
 using Entity;
 using Util.Exceptions;
 using Util.Extensions;
@@ -136,6 +138,36 @@ namespace BLL
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt()));
             });
             LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Excluir, tela.logApagou(movimento.Sequencia.ToString()), tela);
+        }
+
+        /// <summary>
+        /// A page of the branch's stock counts: the one with the given sequence, or else those of
+        /// the period (by registration date), newest first unless the grid sorts otherwise.
+        /// </summary>
+        public static List<Movimento> listContagens(DateTime dataIN, DateTime dataFN, Movimento.TIPO_BUSCA_MOVIMENTO tipoBusca, string orderBy, int skip, int take, int filial, int sequencia)
+        {
+            var db = new MovimentoDAL();
+            db.where = SqlFilter.notEqual(() => db.tbl.Status) + " AND " +
+                       SqlFilter.equal(() => db.tbl.Tipo) + " AND " +
+                       SqlFilter.equal(() => db.tbl.Filial__Codigo);
+            db.param = new List<SqlParameter>
+            {
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo), SqlDbType.VarChar, Movimento.TIPO_MOVIMENTO.CONTAGEM.toStringDescription()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Filial__Codigo), SqlDbType.Int, filial)
+            };
+            if (sequencia > 0)
+            {
+                db.where += " AND " + SqlFilter.equal(() => db.tbl.Sequencia);
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Sequencia), SqlDbType.Int, sequencia));
+            }
+            else
+                filterDatas(db, Util.Enumerators.TipoData.DATA_CADASTRO, new Util.Collections.DateRangeVr(dataIN, dataFN));
+
+            db.orderby = orderBy.isEmpty() ? SqlOrderBy.descending(() => db.tbl.Sequencia) : orderBy;
+            db.skip = skip;
+            db.take = take;
+            return db.listOrderByPagination();
         }
 
         /// <summary>
