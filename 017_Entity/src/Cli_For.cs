@@ -163,7 +163,12 @@ namespace Entity
             [System.ComponentModel.Description("S")] FornecedorAmbos = TODOS,
             [System.ComponentModel.Description("F")] FornecedorVarejo = FORNECEDOR,
             [System.ComponentModel.Description("F")] FornecedorVenda = FORNECEDOR,
-            NULL = 0
+            NULL = 0,
+            // The names the Estoque screens use for the same values.
+            CLIENTESEFORNECEDOR = TODOS,
+            ENTRADA_XML_WINDOW_SEARCH = FORNECEDOR,
+            FornPro = FORNECEDOR,
+            Fornecedor = FORNECEDOR,
         }
 
         /// <summary>

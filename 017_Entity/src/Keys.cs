@@ -121,7 +121,13 @@ namespace Entity
             CAIXA_FRENTE = REDE,
             sintegra = SINTEGRA,
             sped = SPED,
-            CHAVE_API_PLUGNOTAS = 37
+            CHAVE_API_PLUGNOTAS = 37,
+            // The names the Estoque screens use for the same values.
+            Club_Cotação = ClubCotacao,
+            CODIGO_PROMOCAO_PRODUTO = PROMOCAO,
+            Inicio = MIBEVIO,
+            Visao = MIBEVIO,
+            ALL = MIBEVIO,
         }
         public short Tipo { get; set; }
 
@@ -145,7 +151,23 @@ namespace Entity
             BLOQUEADO = -3,
             COMPLETO = -4,
             PLUS = -5,
-            MD = -6
+            MD = -6,
+            // The names the Estoque screens use for the same values.
+            AD = MIBEVIO,
+            ALL = MIBEVIO,
+            COMERCIAL_MIBEVIO = MIBEVIO,
+            ClubCotacao = MIBEVIO,
+            EMPRESA = MIBEVIO,
+            ESTOQUE = MIBEVIO,
+            EntradaUI_SuperBusca = MIBEVIO,
+            FULL = MIBEVIO,
+            MODULO1 = MIBEVIO,
+            NAO_VALIDAR = MIBEVIO,
+            NENHUM = MIBEVIO,
+            NãoImplementado = MIBEVIO,
+            PRIMARY_KEY = MIBEVIO,
+            STORE = MIBEVIO,
+            Todos = MIBEVIO,
         }
         public DateTime Data_Alteracao { get; set; }
         public Boolean SaveWeb { get; set; }

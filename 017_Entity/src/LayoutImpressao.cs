@@ -259,7 +259,9 @@ namespace Entity
             FORMA_PAGAMENTO_MARCADA_IMPRESSAO,
             MENSAGEM_FISCO,
             Contato,
-            CUSTOM = TEXTO_PERSONALIZADO
+            CUSTOM = TEXTO_PERSONALIZADO,
+            // The names the Estoque screens use for the same values.
+            Texto = TEXTO_PERSONALIZADO,
         }
 
         /// <summary>
@@ -341,7 +343,11 @@ namespace Entity
             INSUMO_CABECALHO = INSUMOS_CAB,
             TROCA_CABECALHO = TROCA_CAB,
             SORTEIO = Sorteio,
-            LINHA = 33
+            LINHA = 33,
+            // The names the Estoque screens use for the same values.
+            LayOutPedido = CABECALHO,
+            // The names the Estoque screens use for the same values.
+            SaidasView = CABECALHO,
         }
         
         /// <summary>
@@ -413,7 +419,10 @@ namespace Entity
             Consumidor = GERAL,
             SORTEIO = Sorteio,
             TICKET_SORTEIO = Sorteio,
-            ORCAMENTO = GERAL
+            ORCAMENTO = GERAL,
+            // The names the Estoque screens use for the same values.
+            MOVIMENTO = GERAL,
+            Pedido = GERAL,
         }
         
         public enum TIPO_PAGINACAO

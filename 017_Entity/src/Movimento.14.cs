@@ -127,7 +127,9 @@ namespace Entity
             INCREMENTAR = 2,
             [System.ComponentModel.Description("Atualizar quantidades")] SUBTRAIR = ATUALIZAR,
             [System.ComponentModel.Description("Atualizar quantidades")] INSERIR = ATUALIZAR,
-            [System.ComponentModel.Description("Incrementar quantidades")] ADICIONAR = INCREMENTAR
+            [System.ComponentModel.Description("Incrementar quantidades")] ADICIONAR = INCREMENTAR,
+            // The names the Estoque screens use for the same values.
+            Atualizado = ATUALIZAR,
         }
         #endregion
 
@@ -157,7 +159,9 @@ namespace Entity
             [System.ComponentModel.Description("Incrementar estoque")]
             INCREMENTAR = 'I',
             [System.ComponentModel.Description("Atualizar estoque")] CONTAGEM_SIMPLES = ATUALIZAR,
-            [System.ComponentModel.Description("Incrementar estoque")] PARCIAL = INCREMENTAR
+            [System.ComponentModel.Description("Incrementar estoque")] PARCIAL = INCREMENTAR,
+            // The names the Estoque screens use for the same values.
+            SALVAR_SEM_CONFERIR = ATUALIZAR,
         }
         #endregion
 
@@ -220,7 +224,9 @@ namespace Entity
             INATIVO = 0,
             BLOQUEADO = 1,
             LIBERADO = 2,
-            CANCELADO_LIBERACAO = 3
+            CANCELADO_LIBERACAO = 3,
+            // The names the Estoque screens use for the same values.
+            Preenchido = LIBERADO,
         }
         #endregion
 
@@ -261,6 +267,9 @@ namespace Entity
             /// that never sets the type gets grouped orders.
             /// </summary>
             POR_FILIAL = -1,
+            // The names the Estoque screens use for the same values.
+            Compra = AGRUPADO,
+            Cotacao = 1,
         }
 
         #endregion
@@ -376,7 +385,11 @@ namespace Entity
             /// </summary>
             [System.ComponentModel.Description("Cancelado no Ifood")]
             CanceladoIfood = 19,
-            [System.ComponentModel.Description("Finalizado")] Finalizado = FINALIZADO
+            [System.ComponentModel.Description("Finalizado")] Finalizado = FINALIZADO,
+            // The names the Estoque screens use for the same values.
+            CONFERENCIA_FINALIZADA = CONFERIDO,
+            CONFERENCIA_INICIANDO = Conferindo,
+            EFETIVADO_CONFERIDO = CONFERIDO,
         }
         #endregion
 
@@ -478,6 +491,8 @@ namespace Entity
             CHAVE_ACESSO = AutorizacaoRecebimento,
             [System.ComponentModel.Description("Gravação")]
             DATA_EMISSAO = Gravacao,
+            // The names the Estoque screens use for the same values.
+            DataEntradaStrategy = Gravacao,
         }
         #endregion
 
@@ -551,7 +566,11 @@ namespace Entity
             /// use Apagado exactly.
             /// </summary>
             [System.ComponentModel.Description("Apagado")]
-            Apagado = 4
+            Apagado = 4,
+            // The names the Estoque screens use for the same values.
+            Efetivada = EFETIVADOS,
+            ListarTodos = TODOS,
+            Operacao = TODOS,
 
         } 
         #endregion

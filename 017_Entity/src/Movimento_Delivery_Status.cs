@@ -92,7 +92,11 @@ namespace Entity
             [System.ComponentModel.Description("Em preparação")] ACEITO = PREPARACAO,
             [System.ComponentModel.Description("Saiu para entrega")] EM_ENTREGA = SAIU_PARA_ENTREGA,
             [System.ComponentModel.Description("Pendente")] ENVIADO_IFOOD = AGUARDANDO_CONFIRMACAO,
-            [System.ComponentModel.Description("Solicitando cancelar")] SOLICITADO_CANCELAMENTO_IFOOD = SOLICITANDO_CANCELAMENTO
+            [System.ComponentModel.Description("Solicitando cancelar")] SOLICITADO_CANCELAMENTO_IFOOD = SOLICITANDO_CANCELAMENTO,
+            // The names the Estoque screens use for the same values.
+            AGUARDANDO_ENTREGADOR = AguardandoEntregador,
+            CONFIRMADO = PREPARACAO,
+            INICIADO = PREPARACAO,
         }
 
         /// <summary>
@@ -112,7 +116,9 @@ namespace Entity
             EM_ENTREGA = ENTREGA,
             FINALIZADOS = BAIXADOS,
             AGUARDANDO_CONFIRMACAO = CONFIRMACAO,
-            AGUARDANDO_CANCELAMENTO = CANCELAMENTO
+            AGUARDANDO_CANCELAMENTO = CANCELAMENTO,
+            // The names the Estoque screens use for the same values.
+            AGUARDANDO_CANCELAMENTO = CANCELAMENTO,
         }
         /// <summary>
         /// Labels for a display tile, kept separate from the stored delivery stage.

@@ -103,7 +103,9 @@ namespace Entity
             [System.ComponentModel.Description("NFSe")] NFES_NFSE = NFSe,
             [System.ComponentModel.Description("NFCe")] NFCe65 = NFCe,
             [System.ComponentModel.Description("CFe")] CFe59 = CFe,
-            [System.ComponentModel.Description("NFCe")] NFC_E = NFCe
+            [System.ComponentModel.Description("NFCe")] NFC_E = NFCe,
+            // The names the Estoque screens use for the same values.
+            _55 = NFe,
         }
 
         public enum TIPO_EMISSAO
@@ -163,7 +165,13 @@ namespace Entity
             [System.ComponentModel.Description("T")] Enviado_Contigencia = CONTINGENCIA,
             [System.ComponentModel.Description("P")] Transmissao_Falha = PENDENTE,
             [System.ComponentModel.Description("T")] CONTIGENCIA = CONTINGENCIA,
-            [System.ComponentModel.Description("A")] AUTORIZADA_USO = AUTORIZADA
+            [System.ComponentModel.Description("A")] AUTORIZADA_USO = AUTORIZADA,
+            // The names the Estoque screens use for the same values.
+            AUTORIZADO = AUTORIZADA,
+            Autorizada = AUTORIZADA,
+            DENEGADA = Denegada,
+            INUTILIZACAO = INUTILIZADA,
+            NAO_ENVIADO = PENDENTE,
         }
 
         public enum SITUACAO_BUSCA_VENDA

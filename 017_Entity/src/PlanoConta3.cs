@@ -31,7 +31,10 @@ namespace Entity
             [Description("Despesa")]
             PAGAMENTO = DESPESA,
             [Description("Receita")]
-            RECEBIMENTO = RECEITA
+            RECEBIMENTO = RECEITA,
+            // The names the Estoque screens use for the same values.
+            Despesa = DESPESA,
+            TODOS = NONE,
         }
 
         public Guid Ide { get; set; }

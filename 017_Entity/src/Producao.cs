@@ -23,7 +23,14 @@ namespace Entity
             [Description("Pós produção")]
             POS_PRODUCAO = 2,
             [Description("Concluído")]
-            CONCLUIDO = 3
+            CONCLUIDO = 3,
+            // The names the production order screen uses for the same values.
+            [Description("Pré produção")]
+            PREFABRICACAO = PRE_PRODUCAO,
+            [Description("Pós produção")]
+            POSFABRICACAO = POS_PRODUCAO,
+            [Description("Concluído")]
+            CONCLUIDA = CONCLUIDO,
         }
 
         public enum TIPO
@@ -37,6 +44,9 @@ namespace Entity
             PRODUCAO = FABRICACAO,
             [Description("Desagregação")]
             DESMONTAGEM = DESAGREGACAO,
+            // The names the Estoque screens use for the same values.
+            Desagrega = DESAGREGACAO,
+            ORDEM_PRODUCAO = FABRICACAO,
         }
         
         public Guid Ide { get; set; }

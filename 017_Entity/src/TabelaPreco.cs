@@ -97,7 +97,10 @@ namespace Entity
             TabelaVenda = 2,
             Todas = None,
             Custo = TabelaCusto,
-            NULL = None
+            NULL = None,
+            // The names the Estoque screens use for the same values.
+            PRECO_CUSTO = TabelaCusto,
+            PRECO_VENDA = TabelaVenda,
         }
     }
 }

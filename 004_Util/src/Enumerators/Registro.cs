@@ -77,7 +77,11 @@ namespace Util.Enumerators
             /// <summary>Any state: a filter value that no record holds.</summary>
             Todos = 99,
             TODOS = Todos,
-            CadastroImportado = 3
+            CadastroImportado = 3,
+            // The names the Estoque screens use for the same values.
+            Added = Ativo,
+            ExcluidoLogico = Apagado,
+            REGISTRO_EXCLUIDO = Apagado,
         }
     }
 }

@@ -481,7 +481,9 @@ namespace Entity.Configs
 
             [Description("Incorporado")]
             INCORPORADO = 3,
-            [System.ComponentModel.Description("Maximizado")] Expandido = MAXIMIZADO
+            [System.ComponentModel.Description("Maximizado")] Expandido = MAXIMIZADO,
+            // The names the Estoque screens use for the same values.
+            LISTA_MESAS = JANELA,
         }
         public enum TIPO_GERAR_SENHA
         {

@@ -56,7 +56,9 @@ namespace Entity.Configs {
             [Description("I")]
             INCREMENTAR = 'I',
             [System.ComponentModel.Description("N")] CODIGO = INCLUIR_NOVO,
-            [System.ComponentModel.Description("N")] Novo = INCLUIR_NOVO
+            [System.ComponentModel.Description("N")] Novo = INCLUIR_NOVO,
+            // The names the Estoque screens use for the same values.
+            Quantidade = ATUALIZAR_QTDE,
         }
         public enum ETIQUETA_RETORNO {
             [Description("RETORNA DA ETIQUETA EM PREÇO TOTAL")]
@@ -270,7 +272,10 @@ namespace Entity.Configs {
             [Description("Impressão automática de Ticket")] TICKET = 3,
             [Description("Envio automático de CF-e")] CFE = 5,
             [System.ComponentModel.Description("Envio automático de CF-e")] Cfe = CFE,
-            [System.ComponentModel.Description("Envio automático de NFC-e")] Nfce = NF
+            [System.ComponentModel.Description("Envio automático de NFC-e")] Nfce = NF,
+            // The names the Estoque screens use for the same values.
+            CUPOM_AUTOMATICO = TICKET,
+            CUPOM_AUTOMATICO_SEFAZ = CFE,
         }
         #endregion
     }

@@ -810,7 +810,9 @@ namespace Entity.Configs
         public enum MODO_ABERTURA
         {
             DEFAULT, NORMAL, MAXIMIZADO,
-            Expandido = MAXIMIZADO
+            Expandido = MAXIMIZADO,
+            // The names the Estoque screens use for the same values.
+            TELA_EM_BRANCO = DEFAULT,
         }
     }
 }

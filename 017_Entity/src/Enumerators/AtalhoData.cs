@@ -40,6 +40,8 @@ namespace Entity.Enumerators
         /// </summary>
         [Description("Customizado")]
         Customizado,
-        [System.ComponentModel.Description("Hoje")] CTRLP = Hoje
+        [System.ComponentModel.Description("Hoje")] CTRLP = Hoje,
+        // The names the Estoque screens use for the same values.
+        VendasMensal = EsseMes,
     }
 }

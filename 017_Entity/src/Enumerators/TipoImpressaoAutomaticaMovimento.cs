@@ -25,6 +25,9 @@ namespace Entity.Enumerators
 
         [Description("Ticket + CFe")]
         TicketCfe = 6,
-        [System.ComponentModel.Description("NFCe")] Automatica = Nfce
+        [System.ComponentModel.Description("NFCe")] Automatica = Nfce,
+        // The names the Estoque screens use for the same values.
+        APOS_INTEGRAR = 7,
+        APOS_CONFIRMAR_PDV = 8,
     }
 }

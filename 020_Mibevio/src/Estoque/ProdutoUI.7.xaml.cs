@@ -20,9 +20,9 @@ using DALCore;
 using MibeVio.Estoque.ProdutoUIs;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Core.Native;
-using BarcodeWrapper = Entity.Produto.BarcodeWrapper;
-using App = Classes.App;
 using ConstantManager;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
+using Util.Extensions;
 
 namespace MibeVio.Estoque
 {

@@ -43,6 +43,7 @@ using Entity.Parameters.Reports.Estoque;
 using MibeVio.Comercial.SaidaUIs;
 using MibeVio.Estoque.Relatorios.EstoqueUIs;
 using Entity.Enumerators.PermissionValidatorEnumerators;
+using MibeVio.Estoque.FamiliaUIs;
 
 namespace MibeVio.Estoque.Contagem_EstoqueUIs
 {
@@ -77,7 +78,7 @@ namespace MibeVio.Estoque.Contagem_EstoqueUIs
 
         #endregion
 
-        private Configs.Contagem_Config configContagem;
+        private Entity.Configs.Contagem_Config configContagem;
         private TabelaPreco selTabela;
         private bool autoRefreshList = false;  
         private SuperBuscaProdutoParameter superBuscaProdutoParameter = new SuperBuscaProdutoParameter(produtoProprio: null, pesquisaListaPreco: false, verificaPrecoCotacaoCompra: false, verificaFornecedorEmailCotação: false);

@@ -21,6 +21,8 @@ using Entity.Configs;
 using System.Windows.Documents;
 using MibeVio.Configuracoes;
 using Util.Collections;
+using OperacaoEnumerators = Entity.Enumerators.ConfiguracaoEnumerators.OperacaoEnumerators;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Estoque.EntradaUIs
 {
@@ -390,7 +392,7 @@ namespace MibeVio.Estoque.EntradaUIs
 
                 // The record is marked as entered after the entry window closes, whatever the user
                 // did there.
-                ManifestoDestinatarioBLL.updateGeradoEntrada(new List<Guid> { manifestoDestinatario.Ide });
+                ManifestoDestinatarioBLL.updateGeradoEntrada(new List<Guid> { manifestoDestinatario.Ide }, true);
 
                 updateLinq();
             }

@@ -21,6 +21,10 @@ using Util.CustomClasses;
 using Util.Enumerators;
 using Util.Exceptions;
 using Util.Extensions;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
+using TabelaPrecoEnumerators = Entity.Enumerators.EstoqueEnumerators.TabelaPrecoEnumerators;
+using MibeVio.Estoque.FamiliaUIs;
+using ProdutoEnumerators = Entity.Enumerators.EstoqueEnumerators.ProdutoEnumerators;
 
 namespace MibeVio.Estoque.ProdutoUIs
 {
@@ -269,7 +273,7 @@ namespace MibeVio.Estoque.ProdutoUIs
             {
                 // Labels are queued for every listed product with 1 as the second argument, under
                 // the logged user.
-                BLL.EtiquetaBLL.criarEtiquetas(listProdutoLancados, 1, Login.get.User);
+                BLL.EtiquetaBLL.criarEtiquetas(listProdutoLancados, 1, Login.get.User, Guid.Empty);
                 this.bStatus.Content = "As impressões de etiqueta foram agendadas com sucesso!";
             }
             catch (Exception ex)

@@ -8,7 +8,11 @@ public enum PermissaoAcessoFilial {
     Acessar = 0,
     Relatorio = 1,
     AcessoAVendasEFinanceiro = Acessar,
-    RELATORIOS = Relatorio
+    RELATORIOS = Relatorio,
+    // The names the Estoque screens use for the same values.
+    BLOQUEAR = Relatorio,
+    COM_RESTRICAO = Relatorio,
+    Verificacao = Relatorio,
 }
 
 /// <summary>

@@ -14,5 +14,9 @@ public enum OperacaoTipoEntradaSaidaEnumerator {
     Saida = 'S',
     [System.ComponentModel.Description("E")] ENTRADA = Entrada,
     [System.ComponentModel.Description("E")] E = Entrada,
-    [System.ComponentModel.Description("S")] S = Saida
+    [System.ComponentModel.Description("S")] S = Saida,
+    // The names the Estoque screens use for the same values.
+    ENTRADA = Entrada,
+    OperacaoTipoEntradaSaidaEnumerator_E = Entrada,
+    OperacaoTipoEntradaSaidaEnumerator_S = Saida,
 }

@@ -27,6 +27,8 @@ using Util.CustomClasses;
 using Util.Extensions;
 using DevExpress.Xpf.Bars;
 using Util.Exceptions;
+using ConfiguracaoEnumerators = Entity.Enumerators.ConfiguracaoEnumerators;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Estoque.EntradaUIs.PedidoUIs
 {
@@ -633,7 +635,7 @@ namespace MibeVio.Estoque.EntradaUIs.PedidoUIs
             this.desfazerConferencia();
         }
 
-        private bool callLiberarPassword(Tela telaPermissao, PermissionValidatorEnumerators.TipoPermissionEnumerator type = PermissionValidatorEnumerators.TipoPermissionEnumerator.Valida, bool validaPermissaoNegativa = false)
+        private bool callLiberarPassword(Tela telaPermissao, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator type = Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Valida, bool validaPermissaoNegativa = false)
         {
             var liberarVenda = new Venda_RapidaUI_ExigeSenhaUser(telaPermissao, type, validaPermissaoNegativa);
             liberarVenda.ShowDialog();

@@ -11,6 +11,7 @@ using Entity;
 using Entity.Enumerators;
 using Entity.Parameter.RelatorioParameter.EstoqueParameter.EntradaParameter;
 using Entity.Parameters.Reports;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 #endregion
 
 namespace MibeVio.Estoque.Relatorios.ConferenciaEntradaUIs
@@ -65,7 +66,7 @@ namespace MibeVio.Estoque.Relatorios.ConferenciaEntradaUIs
             }
         }
 
-        public bool callLiberarSenhaConferencia(Tela telaPermissao, PermissionValidatorEnumerators.TipoPermissionEnumerator type = PermissionValidatorEnumerators.TipoPermissionEnumerator.ImprimirMenu, bool validaPermissaoNegativa = false)
+        public bool callLiberarSenhaConferencia(Tela telaPermissao, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator type = Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.ImprimirMenu, bool validaPermissaoNegativa = false)
         {
             // ShowDialog blocks until the password window closes; blnValidado is read only after
             // that, so closing without validating counts as refused.

@@ -31,6 +31,9 @@ using Entity.Parameter.RelatorioParameter.EstoqueParameter.ProdutoParameter;
 using Entity.Parameters.Reports;
 using static Entity.Parameters.Reports.Estoque.RelEstoqueInventarioParameter;
 using Entity.Collections;
+using FuncionarioEnumerators = Entity.Enumerators.ConfiguracaoEnumerators.FuncionarioEnumerators;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
+using MibeVio.Estoque.FamiliaUIs;
 
 
 namespace MibeVio.Estoque.Relatorios.EstoqueUIs {
