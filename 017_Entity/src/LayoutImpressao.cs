@@ -395,7 +395,11 @@ namespace Entity
             NAO_FISCAL = GERAL,
             Consumidor = GERAL,
             SORTEIO = Sorteio,
-            TICKET_SORTEIO = Sorteio
+            TICKET_SORTEIO = Sorteio,
+            ORCAMENTO_OU_PEDIDO = GERAL,
+            VENDA = GERAL,
+            PEDIDO = GERAL,
+            TICKET_POS_PAPEL_80X210_PRETO_BRANCO = GERAL
         }
         
         public enum TIPO_PAGINACAO

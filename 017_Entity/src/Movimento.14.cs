@@ -564,7 +564,12 @@ namespace Entity
             ListHistoricoCliente = 1000,
             SAIDAS = 1,
             OS = 2,
-            TESOURARIA_DETALHADO = 3
+            TESOURARIA_DETALHADO = 3,
+            Saida = SAIDAS,
+            MOVIMENTO = SAIDAS,
+            Movimento = SAIDAS,
+            OrdemServico = OS,
+            ORDEM_SERVICO = OS
         }
         #endregion
 

@@ -202,18 +202,5 @@ namespace MibeVio.Comercial
             for (int i = 0; i < this.Pages.Count; i++)
                 this.Pages[i].AssignWatermark(markForWatermark);
         }
-
-        /// <summary>
-        /// Releases designer-created components only when disposing explicitly, then lets the base
-        /// report clean up.
-        /// </summary>
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && components != null)
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
-        }
     }
 }

@@ -396,7 +396,6 @@ namespace MibeVio.Comercial
 
         private DevExpress.XtraReports.UI.ReportFooterBand ReportFooter;
 
-        private System.ComponentModel.IContainer components = null;
         /// <summary>
         /// Builds the layout, then binds the report to the service list of a Movimento created
         /// here.

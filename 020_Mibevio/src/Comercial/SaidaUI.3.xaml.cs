@@ -21,11 +21,9 @@ using Util.Exceptions;
 using static System.Net.WebRequestMethods;
 using Entity.Enumerators.ConfiguracaoEnumerators;
 using System.Windows.Markup;
+using DevExpress.Xpf.Core;
 using Cursors = System.Windows.Input.Cursors;
-using Endereco_Model = Entity.Models.NFeModels.Velho.Endereco_Model;
-using SituacaoTributariaPisCofinsEnum = Entity.SituacaoTributariaPisCofinsEnum;
 using static DevExpress.Xpf.Printing.Native.PrintDocumentView;
-using ResultType = MibeVio.TelasLocalizadorObjetos.ResultType;
 
 namespace MibeVio.Comercial
 {

@@ -24,24 +24,19 @@ using System.Linq.Expressions;
 using BLL;
 using DAL;
 using Util;
-using FornecedorXUFForm = MibeVio.Comercial.SaidaUIs.FornecedorXUFForm;
 using Entity.Enumerators.PermissionValidatorEnumerators;
-using GlobalStrings = Entity.GlobalStrings;
 using TextEdit = DevExpress.Xpf.Editors.TextEdit;
 using System.Windows.Media.TextFormatting;
 using System.Windows.Controls;
 using DevExpress.Xpf.Grid;
 using DALCore;
-using Column = DevExpress.Xpf.Grid.Column;
 using StringExtension = Util.Extensions.StringExtension;
 using System.Windows.Markup;
 using Control = System.Windows.Controls.Control;
-using CustomExpression = Entity.CustomExpression;
 using DataGridColumn = System.Windows.Controls.DataGridColumn;
 using DataTable = System.Data.DataTable;
 using MibeVio.Financeiro.CaixaUIs;
 using DataGrid = System.Windows.Controls.DataGrid;
-using Pag_Operacao_CFOP = Entity.Operacao_CFOP;
 
 
 namespace MibeVio.Comercial

@@ -19,6 +19,7 @@ using Util.Extensions;
 using static Entity.Movimento_NFe;
 using Entity.Enumerators;
 using DevExpress.XtraReports.UI;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Comercial
 {

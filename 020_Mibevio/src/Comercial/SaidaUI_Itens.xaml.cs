@@ -23,7 +23,6 @@ using Entity.Reports;
 using DevExpress.XtraReports.UI;
 using MibeVio.Estoque.ImpostoUIs;
 using MibeVio.CRM.PessoaUIs.ReceituarioPessoaUIs;
-using Settings = Entity.Settings;
 using DevExpress.Xpf.Core;
 using MibeVio.Configuracoes.OperacaoUIs;
 using MibeVio.Estoque.ProdutoUIs;

@@ -21,6 +21,7 @@ using System.Windows.Controls;
 using Util.Enumerators;
 using DevExpress.Xpf.Editors;
 using KeyEventArgs = System.Windows.Input.KeyEventArgs;
+using FormaPagamentoEnumerators = Entity.Enumerators.FormaPagamentoEnumerators;
 
 namespace MibeVio.Comercial
 {

@@ -9,6 +9,7 @@ using MibeVio.Outros.GourmetUIs.VeiculoUIs;
 using System;
 using System.Windows.Controls;
 using Util.Extensions;
+using MdfeEnumerator = Entity.Enumerators.ComercialEnumerators.MdfeEnumerator;
 
 namespace MibeVio.Comercial.MdfeUIs
 {

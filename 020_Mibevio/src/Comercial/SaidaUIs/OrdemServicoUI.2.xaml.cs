@@ -20,7 +20,7 @@ using System.Windows.Markup;
 
 namespace MibeVio.Comercial.SaidaUIs
 {
-    public partial class OrdemServicoUI : ThemedWindow, IComponentConnector, IStyleConnector
+    public partial class OrdemServicoUI : ThemedWindow, IComponentConnector
     {
         private void fillItem()
         {

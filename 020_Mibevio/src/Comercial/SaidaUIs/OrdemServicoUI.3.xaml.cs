@@ -16,7 +16,7 @@ using Entity.Models.View.FuncionarioViewModels;
 using DevExpress.Xpf.Printing;
 
 namespace MibeVio.Comercial.SaidaUIs {
-    public partial class OrdemServicoUI : ThemedWindow, System.Windows.Markup.IComponentConnector, System.Windows.Markup.IStyleConnector {
+    public partial class OrdemServicoUI : ThemedWindow, System.Windows.Markup.IComponentConnector {
 
         /// <summary>
         /// Limpa os dados do cliente e seus atributos na OS

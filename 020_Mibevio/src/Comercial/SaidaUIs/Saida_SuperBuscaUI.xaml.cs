@@ -14,6 +14,7 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Threading;
 using Util.Extensions;
+using FuncionarioEnumerators = Entity.Enumerators.ConfiguracaoEnumerators.FuncionarioEnumerators;
 
 namespace MibeVio.Comercial.SaidaUIs
 {

@@ -12,7 +12,6 @@ namespace MibeVio.Comercial.RelatorioUIs.PdvGerencialUIs {
     using DevExpress.XtraReports.UI;
     using Entity;
 
-    using global::Comercial.RelatoriosGerenciaisUIs.ReportsUI.ViewModel.Entregas;
     using Entity.Enumerators.ComercialEnumerators.SaidaEnumerators.RelatoriosGerenciaisEnumerators;
     using Entity.Enumerators.PermissionValidatorEnumerators;
     using static Entity.Keys;
@@ -26,7 +25,6 @@ namespace MibeVio.Comercial.RelatorioUIs.PdvGerencialUIs {
 
     using BLL.Reports;
 
-    using global::Comercial.RelatoriosGerenciaisUIs.ReportsUI.ReportUIs.ReportDefaultUi.Entregas;
 
     using Entity.Reports;
 
