@@ -41,8 +41,9 @@ namespace Entity
             [System.ComponentModel.Description("Número inteiro")] INT = 2,
             [System.ComponentModel.Description("Número decimal")] DECIMAL = 3,
             [System.ComponentModel.Description("Data")] DATE = 4,
-            [System.ComponentModel.Description("Data e hora")] DATE_TIME = 5
+            [System.ComponentModel.Description("Data e hora")] DATE_TIME = 5,
 
+            DATAHORA = DATE_TIME
         }
 
         /// <summary>

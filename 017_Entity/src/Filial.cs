@@ -956,7 +956,10 @@ namespace Entity
             [System.ComponentModel.Description("Webservice")]
             WEBSERVICE = 1,
             [System.ComponentModel.Description("Terceiro")]
-            TERCEIRO = 2
+            TERCEIRO = 2,
+            Webservice = WEBSERVICE,
+            PLUG_NOTAS = TERCEIRO,
+            PlugNotas = TERCEIRO
         }
         public enum BOT_PERIODO
         {

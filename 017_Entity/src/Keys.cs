@@ -112,7 +112,9 @@ namespace Entity
             BRIDGEFORPHONE = GOURMET_DROID,
             VENDAS = MIBEVIO,
             SAIDA = MIBEVIO,
-            CONSULTAR = MIBEVIO
+            CONSULTAR = MIBEVIO,
+            TEF_SMARTTEF = TefPosSmartTef,
+            TEF_STONEPOS = TefPos
         }
         public short Tipo { get; set; }
 

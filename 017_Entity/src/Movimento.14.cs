@@ -98,7 +98,11 @@ namespace Entity
             TRANSF_SAIDA = TRANSFERENCIA,
             [System.ComponentModel.Description("S")] Venda = SAIDA,
             [System.ComponentModel.Description("P")] PRODUCAO = Producao,
-            [System.ComponentModel.Description("P")] DESAGREGACAO = Producao
+            [System.ComponentModel.Description("P")] DESAGREGACAO = Producao,
+            DEVOLUCAO_ENTRADA = ENTRADA,
+            DEVOLUCAO_SAIDA = SAIDA,
+            Entrada_Normal = ENTRADA,
+            Saida_Normal = SAIDA
         }
 
         #endregion
@@ -238,7 +242,12 @@ namespace Entity
 
             GERADO_MOVIMENTO = 3,
 
-            NAO_GERADO_MOVIMENTO = 4
+            NAO_GERADO_MOVIMENTO = 4,
+            TODOS_ITENS = TODOS,
+            ITENS_EFETIVADOS = EFETIVADOS,
+            ITENS_NAO_EFETIVADOS = NAO_EFETIVADOS,
+            ITENS_GERADO_MOVIMENTO = GERADO_MOVIMENTO,
+            ITENS_NAO_GERADO_MOVIMENTO = NAO_GERADO_MOVIMENTO
         }
 
         #endregion
@@ -404,7 +413,10 @@ namespace Entity
             /// O
             /// </summary>
             [System.ComponentModel.Description("O")]
-            SEM_FRETE = 'O'
+            SEM_FRETE = 'O',
+            TRANSPORTADOR = TERCEIROS,
+            REMETENTE_EMITENTE = EMITENTE,
+            DESTINATARIO_REMETENTE = DESTINATARIO
         }
         #endregion
 
@@ -421,7 +433,8 @@ namespace Entity
             [System.ComponentModel.Description("C")]
             COMPLETO = 'C',
             [System.ComponentModel.Description("X")]
-            EXPORTAR_XML = 'X'
+            EXPORTAR_XML = 'X',
+            TUDO = COMPLETO
         }
         #endregion
 

@@ -134,6 +134,7 @@ namespace Entity
             [Description("M")]
             MEDICAO = 1,
 
+            Medicao = MEDICAO
         }
 
         public enum DATA_FILTRO

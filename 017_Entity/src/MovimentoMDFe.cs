@@ -30,7 +30,14 @@ namespace Entity
             Ciot = 7,
             ValePedagio = 8,
             InfoContrato = 9,
-            InfoPagamento = 10
+            InfoPagamento = 10,
+            CARREGAMENTO = CIDADE_CARREGAMENTO,
+            PERCURSO = INF_PERCURSO,
+            NFE = INF_NFE,
+            CIOT_AGREGADO = Ciot,
+            VALE_PEDAGIO = ValePedagio,
+            INFORMACAO_CONTRATO = InfoContrato,
+            INFORMACAO_PAGAMENTO = InfoPagamento
         }
 
         public Guid Ide { get; set; }

@@ -37,7 +37,9 @@ namespace Entity
             [Description("Entrada")]
             ENTRADA = 0,
             [Description("Saída")]
-            SAIDA = 1
+            SAIDA = 1,
+            Entrada = ENTRADA,
+            Saida = SAIDA
         }
 
         public enum MODELO
@@ -102,7 +104,21 @@ namespace Entity
             [System.ComponentModel.Description("MDFe")] mdfe = MDFE,
             [System.ComponentModel.Description("NFSe")] NFES_NFSE = NFSe,
             [System.ComponentModel.Description("NFCe")] NFCe65 = NFCe,
-            [System.ComponentModel.Description("CFe")] CFe59 = CFe
+            [System.ComponentModel.Description("CFe")] CFe59 = CFe,
+            CFESAT = CFe,
+            MODELO_58 = MDFE,
+            MODELO_65 = NFCe,
+            NF55 = NFe,
+            NF59 = CFe,
+            NFCe_65 = NFCe,
+            NFE65 = NFCe,
+            NFce = NFCe,
+            NFe_55 = NFe,
+            _55 = NFe,
+            _55_NFe = NFe,
+            _59 = CFe,
+            _59_CFe = CFe,
+            _65_NFCe = NFCe
         }
 
         public enum TIPO_EMISSAO
@@ -120,7 +136,8 @@ namespace Entity
             ContingenciaSVCAN,
             ContingenciaSVCRS,
             ContingenciaOffLine = 9,
-            NORMAL = Normal
+            NORMAL = Normal,
+            FSDA = ContingenciaFSDA
         }
 
         public enum AMBIENTE
@@ -158,7 +175,12 @@ namespace Entity
             Cancelado = CANCELADA,
             [Description("I")]
             Inutilizado = INUTILIZADA,
-            [System.ComponentModel.Description("D")] NFE_DENEGADA = Denegada
+            [System.ComponentModel.Description("D")] NFE_DENEGADA = Denegada,
+            A = AUTORIZADA,
+            C = CANCELADA,
+            CONTIGENCIA = CONTINGENCIA,
+            EMITIDA_EM_CONTINGENCIA = CONTINGENCIA,
+            DENEGADA = Denegada
         }
 
         public enum SITUACAO_BUSCA_VENDA
@@ -222,7 +244,8 @@ namespace Entity
             DATA_AUTORIZACAO = 2,
             [Description("Data de emissão")]
             DataEmissao = 3,
-            [System.ComponentModel.Description("Data de emissão")] DATA_EMISSAO = DataEmissao
+            [System.ComponentModel.Description("Data de emissão")] DATA_EMISSAO = DataEmissao,
+            LANCAMENTO = DATA_VENDA
         }
         public enum TIPO_RPS
         {
@@ -263,7 +286,10 @@ namespace Entity
             [Description("CANCELADO")]
             CANCELADO = 6,
             [Description("CANCELAMENTO_PENDENTE")]
-            CANCELAMENTO_PENDENTE = 7
+            CANCELAMENTO_PENDENTE = 7,
+            Cancelado = CANCELADO,
+            Erro = REJEITADO,
+            Pendente = NAO_RECEBIDO
         }
 
         public enum TELA_ORIGEM

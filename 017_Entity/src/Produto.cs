@@ -180,7 +180,8 @@ namespace Entity
             LxA = 1,
             [System.ComponentModel.Description("Largura x altura x profundidade")]
             LxAxP = 2,
-            [System.ComponentModel.Description("Não")] UNIDADE = SIMPLES
+            [System.ComponentModel.Description("Não")] UNIDADE = SIMPLES,
+            LARGURA_X_ALTURA_X_PROFUNDIDADE = LxAxP
         }
         #endregion
 

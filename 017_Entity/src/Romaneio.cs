@@ -67,7 +67,9 @@ namespace Entity {
             [System.ComponentModel.Description("Cancelado")] Cancelado = CANCELADO,
             [System.ComponentModel.Description("")] NaoDefinida = NONE,
             [System.ComponentModel.Description("Inativo")] Todos = ONLY_ACTIVE,
-            EmAberto = -2
+            EmAberto = -2,
+            CONCLUIDO = CONCLUIDA,
+            TODAS = ONLY_ACTIVE
         }
 
         #endregion

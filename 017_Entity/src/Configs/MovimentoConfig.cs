@@ -26,8 +26,10 @@ namespace Entity.Configs
             [Description("Ordem de serviço view")]
             OrdemServicoView,
             [Description("Entrada view")]
-            EntradaView
+            EntradaView,
 
+            WindowsSaidasView = SAIDAS_VIEW,
+            PRODUTO = HISTORICO_PRODUTO
         }
         public WINDOWS_MOVIMENTO_CONFIG WindowsType { get; set; }
 

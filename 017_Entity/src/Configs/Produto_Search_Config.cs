@@ -34,6 +34,17 @@ namespace Entity.Configs
 
             [Description("Produção")]
             PRODUCAO = 8,
+            ADD_ITENS = SAIDA,
+            MOV_SAIDA_MANUAL = SAIDA,
+            SAIDA_VENDA = SAIDA,
+            WINDOW_SAIDA = SAIDA,
+            TELA_TROCA_RAPIDA = VENDA_RAPIDA,
+            ENTRADA_COMPRA = ENTRADA,
+            Insumo = PRODUCAO,
+            Produto = CADASTRO_PRODUTO,
+            Comercial_Relatorio_Comissao = PADRAO,
+            RELATORIO_EMPRESTIMO_ENTRADA = PADRAO,
+            RELATORIO_EMPRESTIMO_SAIDA = PADRAO
         }
 
         public WINDOWS_PROD_SEARCH WindowsType { get; set; }

@@ -29,6 +29,15 @@ namespace Entity.Enumerators
         [Description("Kit")]
         Kit,
         [Description("Busca de produtos a desagregar")]
-        ProdutoDesagregar
+        ProdutoDesagregar,
+        All = Geral,
+        ResultadosNaoAgrupados = Geral,
+        ApenasProduto = Produto,
+        SOMENTE_PRODUTOS = Produto,
+        ProdutoOS = Produto,
+        SOMENTE_SERVICOS = Servico,
+        Servicos = Servico,
+        SoServico = Servico,
+        ServicoOS = Servico
     }
 }

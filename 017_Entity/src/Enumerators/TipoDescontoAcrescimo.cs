@@ -12,6 +12,9 @@ namespace Entity.Enumerators
         [Description("Movimento produto")]
         MovimentoProduto = 2,
         [Description("Financeiro conta")]
-        FinanceiroConta = 3
+        FinanceiroConta = 3,
+        Venda = Movimento,
+        Grid = MovimentoProduto,
+        Contas = FinanceiroConta
     }
 }

@@ -21,6 +21,7 @@ using Util.CustomClasses;
 using Util.Extensions;
 using BLL.GridConfig;
 using Entity.Configs;
+using FinanceiroContaEnumerators = Entity.Enumerators.FinanceiroContaEnumerators;
 
 namespace MibeVio.Comercial
 {

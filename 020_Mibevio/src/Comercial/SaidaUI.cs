@@ -21,6 +21,7 @@ using Util.Exceptions;
 using Entity.Enumerators;
 using System.Windows.Threading;
 using System.IO.Compression;
+using ConfiguracaoEnumerators = Entity.Enumerators.ConfiguracaoEnumerators;
 
 namespace MibeVio.Comercial
 {

@@ -8,6 +8,8 @@ using Util.Extensions;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.LayoutControl;
 using Util.Enumerators;
+using EstoqueEnumerators = Entity.Enumerators.EstoqueEnumerators;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Comercial {
 

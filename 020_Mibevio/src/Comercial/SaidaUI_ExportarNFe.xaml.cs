@@ -9,6 +9,7 @@ namespace MibeVio.Comercial
     using BLL;
     using Entity;
     using Entity.Enumerators;
+    using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
     using Util.Extensions;
     using Util.Exceptions;
     using DevExpress.XtraReports.UI;

@@ -22,6 +22,7 @@ using Util.Enumerators;
 using DevExpress.Xpf.Editors;
 using KeyEventArgs = System.Windows.Input.KeyEventArgs;
 using FormaPagamentoEnumerators = Entity.Enumerators.FormaPagamentoEnumerators;
+using FinanceiroContaEnumerators = Entity.Enumerators.FinanceiroContaEnumerators;
 
 namespace MibeVio.Comercial
 {

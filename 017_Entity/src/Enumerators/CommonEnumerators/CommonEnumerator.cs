@@ -11,7 +11,10 @@ public enum CnpjCpfEnumerator {
     [Description("CNPJ")]
     Cnpj  = 1,
     [Description("CPF")]
-    Cpf   = 2
+    Cpf   = 2,
+    BRANCO = None,
+    CNPJ = Cnpj,
+    CPF = Cpf
 }
 
 /// <summary>

@@ -28,5 +28,7 @@ namespace Entity.Enumerators.GourmetEnumerators
         ControlId = 1,
 
         #endregion
+        Desabilitado = Nenhum,
+        NAO_UTILIZA = Nenhum
     }
 }

@@ -37,7 +37,10 @@ namespace Entity.Enumerators.MovimentoEnumerators
         /// <summary>
         /// Usado na consulta de clientes bloqueados.
         /// </summary>
-        ClienteBloqueado = 3
+        ClienteBloqueado = 3,
         #endregion
+        SINCRONIZADO = SyncMovimento,
+        ERRO = ClienteBloqueado,
+        ENFILEIRARAR = None
     }
 }

@@ -18,6 +18,7 @@ namespace Entity.Enumerators.MovimentoProdutoEntregaEnumerators
         [Description("Entrega")]
         Normal = 1,
         [Description("Retirada")]
-        Retirada = 2
+        Retirada = 2,
+        Programada = Normal
     }
 }

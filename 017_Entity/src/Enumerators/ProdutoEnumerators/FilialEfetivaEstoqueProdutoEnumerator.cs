@@ -16,6 +16,9 @@ namespace Entity.Enumerators.ProdutoEnumerators
         /// usar filial atual ao efetivar a nota 
         /// </summary>
         [Description("Atual")]
-        Atual = 0
+        Atual = 0,
+        EmPergunta = Perguntar,
+        SelecionarUI = Perguntar,
+        FilialLogada = Atual
     }
 }

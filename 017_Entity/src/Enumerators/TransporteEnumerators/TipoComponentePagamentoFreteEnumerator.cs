@@ -17,5 +17,6 @@ namespace Entity.Enumerators.TransporteEnumerators
         /// </summary>
         [Description("99 - Outros")]
         Outros = 99,
+        Selecione = None
     }
 }

@@ -13,5 +13,6 @@ namespace Entity.Enumerators.TransporteEnumerators
         /// </summary>
         [Description("04 - Leitura de placa")]
         LeituraPlaca = 4,
+        POSSUI_TAG = Tag
     }
 }

@@ -7,6 +7,7 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using ApiPlacasEnumerators = Entity.Enumerators.ApiPlacasEnumerators;
 
 namespace MibeVio.Comercial.OrdemServicoUIs {
     public partial class DadosOSConfigUI : ThemedWindow, IDisposable {

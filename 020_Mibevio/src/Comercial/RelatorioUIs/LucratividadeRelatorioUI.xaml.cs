@@ -18,6 +18,8 @@ using MibeVio.Estoque.MarcaUIs;
 using MibeVio.Estoque.ClasseUIs;
 using MibeVio.Estoque.SubclasseUIs;
 using MibeVio.Estoque.GrupoUIs;
+using FinanceiroContaEnumerators = Entity.Enumerators.FinanceiroContaEnumerators;
+using ProdutoEnumerators = Entity.Enumerators.ProdutoEnumerators;
 
 namespace MibeVio.Comercial.RelatorioUIs {
     /// <summary>

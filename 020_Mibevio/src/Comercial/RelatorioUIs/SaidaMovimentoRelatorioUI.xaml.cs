@@ -25,6 +25,8 @@ using Util.Collections;
 using Util.Enumerators;
 using Util.Extensions;
 using static BLL.FuncionarioRelatorioFavoritoBLL;
+using ConfiguracaoEnumerators = Entity.Enumerators.ConfiguracaoEnumerators;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Comercial.RelatorioUIs
 {

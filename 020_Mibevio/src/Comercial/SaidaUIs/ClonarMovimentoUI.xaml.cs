@@ -8,6 +8,7 @@ using System;
 using System.Windows;
 using Util.CustomClasses;
 using Util.Extensions;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Comercial.SaidaUIs
 {

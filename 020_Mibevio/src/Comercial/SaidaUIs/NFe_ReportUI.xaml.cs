@@ -21,6 +21,7 @@ using Entity.Reports;
 using Entity.Parameters.Reports.Comercial;
 using Entity.Parameter.RelatorioParameter.ComercialParameter.DfeParameter;
 using Entity.Parameter.RelatorioParameter.ComercialParameter;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Comercial.SaidaUIs
 {

@@ -14,6 +14,7 @@ using Util.Extensions;
 using Entity.Models.View.MovimentoViewModels;
 using Entity.Models.View.FuncionarioViewModels;
 using DevExpress.Xpf.Printing;
+using ProdutoEnumerators = Entity.Enumerators.ProdutoEnumerators;
 
 namespace MibeVio.Comercial.SaidaUIs {
     public partial class OrdemServicoUI : ThemedWindow, System.Windows.Markup.IComponentConnector {

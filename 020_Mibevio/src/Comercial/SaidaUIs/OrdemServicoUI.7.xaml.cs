@@ -15,6 +15,8 @@ using BLL.ApiPlacas;
 using System.Windows.Controls;
 using System.Windows.Threading;
 using DevExpress.Xpf.LayoutControl;
+using ApiPlacasEnumerators = Entity.Enumerators.ApiPlacasEnumerators;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Comercial.SaidaUIs
 {

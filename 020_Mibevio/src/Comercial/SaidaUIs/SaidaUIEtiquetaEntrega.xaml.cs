@@ -6,6 +6,7 @@ using System.Windows.Input;
 using System;
 using DevExpress.Xpf.Core;
 using Util.Extensions;
+using Enumerators = Entity.Enumerators;
 
 namespace MibeVio.Comercial.SaidaUIs
 {

@@ -19,6 +19,8 @@ using MibeVio.Configuracoes.OperacaoUIs;
 using Entity.Configs;
 using MibeVio.CRM;
 using BLL.Configs;
+using ConfiguracaoEnumerators = Entity.Enumerators.ConfiguracaoEnumerators;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Comercial.SaidaUIs
 {

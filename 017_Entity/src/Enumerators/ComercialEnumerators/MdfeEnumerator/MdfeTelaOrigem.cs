@@ -8,4 +8,5 @@ public enum MdfeTelaOrigem {
     Transporte = 2,
     Veiculo = 3,
     Funcionario = 4,
+    Saida = Saidas
 }

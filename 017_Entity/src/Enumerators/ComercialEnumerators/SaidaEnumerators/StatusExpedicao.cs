@@ -15,5 +15,6 @@ public enum StatusExpedicao {
     ExpedicaoFinalizada = 2,
     [System.ComponentModel.Description("N")] NaoExpedido = ExpedicaoNaoIniciada,
     [System.ComponentModel.Description("A")] Expedindo = ExpedicaoEmAndamento,
-    [System.ComponentModel.Description("F")] Expedido = ExpedicaoFinalizada
+    [System.ComponentModel.Description("F")] Expedido = ExpedicaoFinalizada,
+    Expedida = ExpedicaoFinalizada
 }

@@ -17,7 +17,8 @@ public enum ThemeFuncionario {
     [Description("VS2019Light")]
     Light   = 0,
     [Description("VS2019Dark")]
-    Dark    = 1
+    Dark    = 1,
+    NORMAL = Light
 }
 
 /// <summary>
@@ -26,5 +27,8 @@ public enum ThemeFuncionario {
 public enum TipoSearchFuncionario {
     UsuarioAbertura = 0,
     Tecnico         = 1,
-    Vendedor        = 2
+    Vendedor        = 2,
+    USUARIO_ABERTURA = UsuarioAbertura,
+    TECNICO = Tecnico,
+    VENDEDOR = Vendedor
 }

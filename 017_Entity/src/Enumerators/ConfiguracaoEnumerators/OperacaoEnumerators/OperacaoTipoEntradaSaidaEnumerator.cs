@@ -12,4 +12,11 @@ public enum OperacaoTipoEntradaSaidaEnumerator {
     Entrada = 'E',
     [Description("S")]
     Saida = 'S',
+    AMBOS = Todos,
+    E = Entrada,
+    ENTRADA = Entrada,
+    S = Saida,
+    VENDA = Saida,
+    SaidaMercadoria = Saida,
+    OutraSaidaRomaneio = Saida
 }

@@ -22,6 +22,7 @@ using Entity.Enumerators.ConfiguracaoEnumerators;
 using DevExpress.Xpf.LayoutControl;
 using Entity.Configs;
 using Entity.Models.Input.PedidoInputModels;
+using OperacaoEnumerators = Entity.Enumerators.ConfiguracaoEnumerators.OperacaoEnumerators;
 
 namespace MibeVio.Comercial.TransporteUIs.RomaneioUIs
 {

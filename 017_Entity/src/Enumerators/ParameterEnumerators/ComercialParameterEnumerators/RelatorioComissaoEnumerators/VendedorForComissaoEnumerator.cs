@@ -30,6 +30,7 @@ namespace Entity.Enumerators.ParameterEnumerators.ComercialParameterEnumerators.
         [Description("Apenas vendedor 2")]
         Vendedor2 = 2,
         [Description("Ambos vendedores")]
-        Ambos = 3
+        Ambos = 3,
+        Vendedor_da_venda = Vendedor1
     }
 }
