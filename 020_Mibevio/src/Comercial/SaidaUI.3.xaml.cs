@@ -24,6 +24,7 @@ using System.Windows.Markup;
 using DevExpress.Xpf.Core;
 using Cursors = System.Windows.Input.Cursors;
 using static DevExpress.Xpf.Printing.Native.PrintDocumentView;
+using Util.Extensions;
 
 namespace MibeVio.Comercial
 {

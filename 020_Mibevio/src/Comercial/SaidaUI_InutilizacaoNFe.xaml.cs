@@ -12,6 +12,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Util.Exceptions;
 using static Entity.Movimento_NFe;
+using Util.Extensions;
 
 namespace MibeVio.Comercial
 {

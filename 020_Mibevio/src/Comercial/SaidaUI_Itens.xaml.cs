@@ -28,6 +28,7 @@ using MibeVio.Configuracoes.OperacaoUIs;
 using MibeVio.Estoque.ProdutoUIs;
 using DevExpress.Mvvm;
 using DevExpress.Xpf.Printing;
+using Util.Extensions;
 namespace MibeVio.Comercial{
     public partial class SaidaUI : ThemedWindow {
 

@@ -7,6 +7,7 @@ using System.Windows;
 using System.Windows.Input;
 using Util.Exceptions;
 using static Entity.Movimento_NFe;
+using Util.Extensions;
 
 namespace MibeVio.Comercial
 {

@@ -31,6 +31,7 @@ using static Entity.Cli_For;
 using static Entity.MovimentoEmprestimo;
 using static Entity.Operacao;
 using static Entity.Produto;
+using Util.Extensions;
 
 namespace MibeVio.Comercial.AcertoEmprestimoUIs {
     public partial class AcertoEmprestimoUI : ThemedWindow {

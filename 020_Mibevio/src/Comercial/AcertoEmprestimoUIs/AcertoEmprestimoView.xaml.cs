@@ -17,6 +17,7 @@ using System.Windows;
 using System.Windows.Controls;
 using Util.Exceptions;
 using static BLL.MovimentoEmprestimoBLL;
+using Util.Extensions;
 
 namespace MibeVio.Comercial.AcertoEmprestimoUIs
 {

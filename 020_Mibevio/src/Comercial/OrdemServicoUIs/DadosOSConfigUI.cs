@@ -8,6 +8,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using ApiPlacasEnumerators = Entity.Enumerators.ApiPlacasEnumerators;
+using Util.Extensions;
 
 namespace MibeVio.Comercial.OrdemServicoUIs {
     public partial class DadosOSConfigUI : ThemedWindow, IDisposable {

@@ -16,6 +16,7 @@ using Entity;
 using DevExpress.Xpf.Core;
 using Entity.Enumerators;
 using MibeVio.Estoque.TransporteUIs.RomaneioUIs;
+using Util.Extensions;
 
 namespace MibeVio.Comercial.RomaneioUIs
 {

@@ -23,6 +23,7 @@ using MibeVio.Comercial.SaidaUIs;
 using MibeVio.Components;
 using MibeVio.Configuracoes;
 using MibeVio.CRM;
+using Util.Extensions;
 
 namespace MibeVio.Comercial.SaidaUIs
 {

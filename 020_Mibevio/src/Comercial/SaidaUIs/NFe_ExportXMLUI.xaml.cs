@@ -18,6 +18,7 @@ using DAL;
 using DevExpress.XtraReports.UI;
 using System.Diagnostics;
 using MibeVio.Configuracoes;
+using Util.Extensions;
 
 namespace MibeVio.Comercial.SaidaUIs
 {

@@ -17,6 +17,7 @@ using Entity.Models.View.FuncionarioViewModels;
 using Entity.Parameter;
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Core.Native;
+using Util.Extensions;
 
 namespace MibeVio.Comercial.SaidaUIs
 {

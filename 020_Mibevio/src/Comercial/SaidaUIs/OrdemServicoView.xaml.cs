@@ -17,6 +17,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Util;
 using Util.Enumerators;
+using Util.Extensions;
 
 namespace MibeVio.Comercial.SaidaUIs
 {
