@@ -1,0 +1,32 @@
+using System.Collections;
+using DevExpress.Xpf.Core;
+using DevExpress.XtraReports.UI;
+using Entity.Parameters.Reports;
+
+namespace MibeVio.Comercial.RelatorioUIs
+{
+    /// <summary>
+    /// Shows the report of the parameter the report screen filled in; a parameter whose report this
+    /// window does not build is refused.
+    /// </summary>
+    public partial class ComissaoRelatorioUIResult : ThemedWindow
+    {
+        public ComissaoRelatorioUIResult(ParameterReportBase parameter)
+        {
+            InitializeComponent();
+            var report = MakeFactory(parameter);
+            report.CreateDocument();
+            DocumentPreview.DocumentSource = report;
+        }
+
+        private XtraReport MakeFactory(ParameterReportBase parameter)
+        {
+            if (parameter is Entity.Parameters.Reports.Comercial.RelComissaoPorProdutoParameter p0) return lista("Comissões por produto", BLL.Reports.RelComissoesPorProdutoBLL.list(p0));
+            if (parameter is Entity.Parameters.Reports.Comercial.RelComissaoRecebivelNaoEfetivadoParameter p1) return lista("Comissões por recebíveis", BLL.Reports.RelComissoesPorRecebiveisEfetivadoBLL.list(p1));
+            if (parameter is Entity.Parameters.Reports.Comercial.RelComissaoPorVendaParameter p2) return lista("Comissões por venda", BLL.Reports.RelComissoesPorVendaBLL.listVendedor1(p2));
+            throw new Util.Exceptions.ExceptionFP("Modelo do relatório não encontrado.");
+        }
+
+        private static XtraReport lista(string titulo, IList dados) => new RelatorioListaSource(titulo, dados);
+    }
+}
