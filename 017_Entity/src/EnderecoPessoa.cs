@@ -84,5 +84,11 @@ namespace Entity
             Status = Registro.Status.Ativo.toInt();
             SaveWeb = false;
         }
+
+        /// <summary>Street and number, as the DANFE prints the delivery address ("Rua X, 10").</summary>
+        public string getLogradouroAndNumero() => Numero.isNotEmpty() ? Logradouro + ", " + Numero : Logradouro;
+
+        /// <summary>Street, number and complement, as the DANFE prints the customer address.</summary>
+        public string getLogradouroCompleto() => Complemento.isNotEmpty() ? getLogradouroAndNumero() + " - " + Complemento : getLogradouroAndNumero();
     }
 }

@@ -87,7 +87,7 @@ namespace DevExpress.XtraReports.UI
         public List<FormattingRule> FormattingRules { get; } = new List<FormattingRule>();
         public VerticalAnchorStyles AnchorVertical { get; set; }
         public HorizontalAnchorStyles AnchorHorizontal { get; set; }
-        public event EventHandler BeforePrint;
+        public event System.ComponentModel.CancelEventHandler BeforePrint;
         public event EventHandler AfterPrint;
     }
 

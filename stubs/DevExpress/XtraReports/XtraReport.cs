@@ -56,6 +56,20 @@ namespace DevExpress.XtraReports.UI
         public string DataMember { get; set; }
         public string FilterString { get; set; }
         public BandCollection Bands { get; } = new BandCollection();
+        public int CurrentRowIndex { get; set; }
+
+        /// <summary>
+        /// The value of a property (or parameterless method) of the data source's current row.
+        /// </summary>
+        public object GetCurrentColumnValue(string columnName)
+        {
+            object row = DataSource is System.Collections.IList list ? (CurrentRowIndex >= 0 && CurrentRowIndex < list.Count ? list[CurrentRowIndex] : null) : DataSource;
+            if (row == null) return null;
+            var property = row.GetType().GetProperty(columnName);
+            if (property != null) return property.GetValue(row);
+            var method = row.GetType().GetMethod(columnName, Type.EmptyTypes);
+            return method?.Invoke(row, null);
+        }
     }
 
     public class XtraReport : XtraReportBase, ISupportInitialize
