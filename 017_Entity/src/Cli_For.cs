@@ -162,7 +162,11 @@ namespace Entity
             [System.ComponentModel.Description("C")] Cliente = CLIENTE,
             [System.ComponentModel.Description("S")] FornecedorAmbos = TODOS,
             [System.ComponentModel.Description("F")] FornecedorVarejo = FORNECEDOR,
-            [System.ComponentModel.Description("F")] FornecedorVenda = FORNECEDOR
+            [System.ComponentModel.Description("F")] FornecedorVenda = FORNECEDOR,
+            CLIENTE_FORNECEDOR = TODOS,
+            TRANSPORTE = TRANSPORTADORA,
+            EMPRESTIMO = CLIENTE,
+            EXTERNO = CLIENTE
         }
 
         /// <summary>

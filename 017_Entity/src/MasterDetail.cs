@@ -475,7 +475,16 @@ namespace Entity
 			// The names the SPED and SINTEGRA code uses for the same values.
 			[Description("NFR")]
 			RECEBIMENTO_ELETRONICO = NFeRecebimento,
-			[System.ComponentModel.Description("IND")] PRODUCAO = Industria
+			[System.ComponentModel.Description("IND")] PRODUCAO = Industria,
+			[Description("VND")] VENDA_SAIDA = VENDA,
+			[Description("COM")] COMPRA_ENTRADA = COMPRA,
+			[Description("DEV")] DEVOLUCAO_ENTRADA = DEVOLUCAO_CLIENTE,
+			[Description("DEV")] ENTRADA_DEVOLUCAO = DEVOLUCAO_CLIENTE,
+			[Description("EMS")] EMPRESTIMO = EMPRESTIMO_SAIDA,
+			[Description("EMS")] Saida_de_Emprestimo = EMPRESTIMO_SAIDA,
+			[Description("EMS")] Saida_de_Emprestimo_Almox_para_Almox = EMPRESTIMO_SAIDA,
+			[Description("EME")] EMPRESTIMO_COMPRA = EMPRESTIMO_ENTRADA,
+			[Description("AEE")] EMPRESTIMO_DEVOLUCAO_ENTRADA = ACERTO_EMPRESTIMO_ENTRADA
 		}
 
 		/// <summary>

@@ -222,7 +222,17 @@ namespace Entity
             INATIVO = 0,
             BLOQUEADO = 1,
             LIBERADO = 2,
-            CANCELADO_LIBERACAO = 3
+            CANCELADO_LIBERACAO = 3,
+            none = INATIVO,
+            NORMAL = INATIVO,
+            INSERIDO = INATIVO,
+            aguarda = BLOQUEADO,
+            liberado = LIBERADO,
+            L_SERVIDOR = LIBERADO,
+            SINCRONIZADO = LIBERADO,
+            VENDA_OK = LIBERADO,
+            reprovado = CANCELADO_LIBERACAO,
+            C_L_SERVIDOR = CANCELADO_LIBERACAO
         }
         #endregion
 

@@ -28,6 +28,28 @@ namespace Entity.Configs
             PADRAO,
             [Description("Ordem de Serviço")]
             Os,
+            CLIENTE_COMERCIAL_VENDAS = SAIDAS,
+            CLIENTE_SAIDA = SAIDAS,
+            COMERCIAL = SAIDAS,
+            COMERCIAL_FRETE = SAIDAS,
+            WINDOW_SAIDA = SAIDAS,
+            WindowsCliForSaidaMovimento = SAIDAS,
+            Comercial_MovimentoPedido_Cliente = SAIDAS,
+            TELA_RECEBIMENTO = SAIDAS,
+            NFE = SAIDAS,
+            Cliente = PADRAO,
+            DEFAULT = PADRAO,
+            NormalSearch = PADRAO,
+            PESQUISA_ORIGINAL = PADRAO,
+            TODAS = PADRAO,
+            SOMENTE_ATIVO__EXIBE_DESATIVO_LBL = PADRAO,
+            RELATORIO = PADRAO,
+            Vendas_Rel_Vendas_Cliente = PADRAO,
+            MANUTENCAO_CLIENTE = CRM_VIEW,
+            ESTOQUE = OUTROS,
+            CAIXA_LINK_ESQUERDA_NAO = OUTROS,
+            CONSULTA_BRINDE_SIMBOLICO = OUTROS,
+            CliFor_Consulta_Entrega = OUTROS
         }
         public WINDOWS_CLI_FOR_SEARCH WindowsType { get; set; }
 

@@ -74,6 +74,15 @@ namespace Entity.Reports.Enums
 
         [Description("Gráficos financeiro")]
         GraficoFinanceiro = 27,
+        [Description("Gráfico de vendas")] Comercial = COMERCIAL_GRAFICO,
+        [Description("Vendas por produto")] Vendas = COMERCIAL_PRODUTO,
+        [Description("Vendas por clientes")] ComercialRelVendasCliente = COMERCIAL_CLIENTE,
+        [Description("Comissões")] Comercial_Vendas_Comissoes = COMERCIAL_COMISSAO,
+        [Description("Movimentos")] SaidaMovimentos = COMERCIAL_MOVIMENTO,
+        [Description("Empréstimo - Entrada")] Entrada_Estoque = ESTOQUE_ACERTO_EMPRESTIMO,
+        [Description("Empréstimo - Saída")] VendasRelatorio = COMERCIAL_ACERTO_EMPRESTIMO,
+        [Description("Lucratividade")] Financeiro = COMERCIAL_LUCRATIVIDADE,
+        [Description("Nota fiscal")] NF_Emitida = COMERCIAL_NOTA_FISCAL
     }
 
 }

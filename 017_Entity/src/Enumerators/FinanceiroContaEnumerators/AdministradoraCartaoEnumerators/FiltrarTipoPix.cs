@@ -20,6 +20,9 @@ namespace Entity.Enumerators.FinanceiroContaEnumerators.AdministradoraCartaoEnum
         /// </summary>
         SemPix,
         Todos = None,
-        Sim = ComPix
+        Sim = ComPix,
+        NORMAL = None,
+        PIX = ComPix,
+        CARTAO = SemPix
     }
 }

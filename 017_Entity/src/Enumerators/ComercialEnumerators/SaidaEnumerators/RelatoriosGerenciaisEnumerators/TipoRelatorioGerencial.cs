@@ -26,4 +26,13 @@ public enum TipoRelatorioGerencial {
     ExportarArquivoXml = 8,
     [Description("Totalizadores por modelo TEF")]
     TotalizadoresPorModeloTef = 9,
+    RESUMO_NOTA_ESPECIE = ResumoNotaEmitida,
+    RESUMO_NOTA_RECEBIMENTOS = ResumoNotaPorFormaDePagamento,
+    RESUMO_NOTA_RECEBIMENTOS_DIARIO = ResumoDiarioDeNotaPorFormaDePagamento,
+    RESUMO_ENTREGA = EntregaResumido,
+    DETALHADO_ENTREGA = EntregaDetalhado,
+    RelatorioItemCancelados = ItemCancelado,
+    RelatorioResumoProdutosVendidos = ResumoDeProdutoVendido,
+    RelatorioTotalizadorTef = TotalizadoresPorModeloTef,
+    exportarXMLparaCte = ExportarArquivoXml
 }
