@@ -142,14 +142,14 @@ namespace MibeVio.Comercial
         /// <param name="searchInCaixaMov">Busca somente no caixa mov atual</param>
         void callBuscar(bool searchInCaixaMov)
         {
-            dtmData.StartDate = getDateTimeValue(txtSearch_DataIN);
-            dtmData.EndDate = getDateTimeValue(txtSearch_DataFN);
+            dtmData.StartDate = txtSearch_DataIN.getDateTimeValue();
+            dtmData.EndDate = txtSearch_DataFN.getDateTimeValue();
             // An empty or non-numeric sequence presumably turns into 0, which the constructor also
             // uses as the initial value.
             intSequencia = txtSearch_Seq.Text.toInt();
-            serie = getStringValue(txtSerie);
-            rangeNumeroNota.StartInt = getIntValue(txtNotaInicial);
-            rangeNumeroNota.EndInt = getIntValue(txtNotaFinal);
+            serie = txtSerie.getStringValue();
+            rangeNumeroNota.StartInt = txtNotaInicial.getIntValue();
+            rangeNumeroNota.EndInt = txtNotaFinal.getIntValue();
             // "Current cashier" search limits results to the open cash session of the logged user;
             // the general search uses an empty Financeiro_Caixa_Mov as no cash filter.
             if (searchInCaixaMov)

@@ -25,6 +25,7 @@ using DevExpress.Xpf.Core;
 using Cursors = System.Windows.Input.Cursors;
 using static DevExpress.Xpf.Printing.Native.PrintDocumentView;
 using Util.Extensions;
+using Entity.Enumerators.MovimentoEnumerators;
 
 namespace MibeVio.Comercial
 {

@@ -43,6 +43,7 @@ using MibeVio.Estoque.VarianteUIs;
 using Util.Enumerators;
 
 using Entity.Enumerators.ParameterEnumerators.ComercialParameterEnumerators.RelatorioComissaoEnumerators;
+using Entity.Enumerators.ConfiguracaoEnumerators.FuncionarioEnumerators;
 
 namespace MibeVio.Comercial.RelatorioUIs
 {

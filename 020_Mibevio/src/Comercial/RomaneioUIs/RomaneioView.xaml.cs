@@ -17,6 +17,7 @@ using DevExpress.Xpf.Core;
 using Entity.Enumerators;
 using MibeVio.Estoque.TransporteUIs.RomaneioUIs;
 using Util.Extensions;
+using Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Comercial.RomaneioUIs
 {

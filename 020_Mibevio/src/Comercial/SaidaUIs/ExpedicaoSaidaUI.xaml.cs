@@ -747,7 +747,7 @@ namespace MibeVio.Comercial.SaidaUIs
             {
                 if (expedicaoPorMovimento)
                 {
-                    SaidaUIs.SaidaUI saida = new SaidaUIs.SaidaUI(MovimentoBLL.get(gridMovimentoBusca.getIdeFromSelectedItemAndValidateRow()), false);
+                    SaidaUI saida = new SaidaUI(MovimentoBLL.get(gridMovimentoBusca.getIdeFromSelectedItemAndValidateRow()), false);
                     saida.Show();
                 }
                 else

@@ -133,11 +133,11 @@ namespace MibeVio.Comercial.SaidaUIs
         {
             try
             {
-                if (getStringValue(txtCampo1).isNotEmpty())
+                if (txtCampo1.getStringValue().isNotEmpty())
                 {
                     // The value is read before clearForm, since clearing the form resets the field
                     // it comes from.
-                    string numeroOS = getStringValue(txtCampo1);
+                    string numeroOS = txtCampo1.getStringValue();
                     clearForm();
                     // The movement is filled by looking up the typed value in custom field 1, so
                     // the form loads the order that carries that value.
@@ -211,7 +211,7 @@ namespace MibeVio.Comercial.SaidaUIs
             {
                 // The search window is disposed on leaving the using block. Owner keeps it modal
                 // over this window.
-                using (CRM.Cliente_SearchUI ulfCliComissao1 = new CRM.Cliente_SearchUI(getStringValue(txtClienteComissao1), Cli_For.TIPO.Cliente, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.Cliente, null, true) { Owner = this })
+                using (CRM.Cliente_SearchUI ulfCliComissao1 = new CRM.Cliente_SearchUI(txtClienteComissao1.getStringValue(), Cli_For.TIPO.Cliente, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.Cliente, null, true) { Owner = this })
                 {
                     ulfCliComissao1.ShowDialog();
                     // The selected object is assigned whatever way the dialog was closed.
@@ -239,7 +239,7 @@ namespace MibeVio.Comercial.SaidaUIs
             {
                 // On leaving the field, the customer is looked up by the typed code. The
                 // commission is then updated on the movement before the label is refreshed.
-                movimento.ClienteComissionado1 = Cli_ForBLL.get(getLongValue(txtClienteComissao1));
+                movimento.ClienteComissionado1 = Cli_ForBLL.get(txtClienteComissao1.getLongValue());
                 MovimentoBLL.updateClienteComissao(movimento);
                 fillClienteComissao1();
             }
@@ -267,7 +267,7 @@ namespace MibeVio.Comercial.SaidaUIs
             {
                 // The search window is disposed on leaving the using block. Owner keeps it modal
                 // over this window.
-                using (CRM.Cliente_SearchUI ulfCliComissao2 = new CRM.Cliente_SearchUI(getStringValue(txtClienteComissao2), Cli_For.TIPO.Cliente, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.Cliente, null, true) { Owner = this })
+                using (CRM.Cliente_SearchUI ulfCliComissao2 = new CRM.Cliente_SearchUI(txtClienteComissao2.getStringValue(), Cli_For.TIPO.Cliente, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.Cliente, null, true) { Owner = this })
                 {
                     ulfCliComissao2.ShowDialog();
                     // The selected object is assigned whatever way the dialog was closed.
@@ -291,7 +291,7 @@ namespace MibeVio.Comercial.SaidaUIs
             {
                 // On leaving the field, the customer is looked up by the typed code. The
                 // commission is then updated on the movement before the label is refreshed.
-                movimento.ClienteComissionado2 = Cli_ForBLL.get(getLongValue(txtClienteComissao2));
+                movimento.ClienteComissionado2 = Cli_ForBLL.get(txtClienteComissao2.getLongValue());
                 MovimentoBLL.updateClienteComissao(movimento);
                 fillClienteComissao2();
             }
@@ -381,7 +381,7 @@ namespace MibeVio.Comercial.SaidaUIs
         /// </summary>
         private void biHistCliente_ItemClick(object sender, ItemClickEventArgs e) => callHistoricoPorClienteOrCampoPersonalizado("", "");
 
-        private void searchCampoPersonalizado1_Click(object sender, RoutedEventArgs e) => callHistoricoPorClienteOrCampoPersonalizado(getStringValue(txtCampo1), osConfig.Campo1.CampoNome);
+        private void searchCampoPersonalizado1_Click(object sender, RoutedEventArgs e) => callHistoricoPorClienteOrCampoPersonalizado(txtCampo1.getStringValue(), osConfig.Campo1.CampoNome);
 
         private void grbSequencia_MouseDoubleClick(object sender, MouseButtonEventArgs e) => callSearchSeq();
 
@@ -409,14 +409,14 @@ namespace MibeVio.Comercial.SaidaUIs
         {
             // The Down arrow in custom field 1 opens the history filtered by that field's value
             // and name.
-            if (e.Key.Equals(Key.Down)) callHistoricoPorClienteOrCampoPersonalizado(getStringValue(txtCampo1), osConfig.Campo1.CampoNome);
+            if (e.Key.Equals(Key.Down)) callHistoricoPorClienteOrCampoPersonalizado(txtCampo1.getStringValue(), osConfig.Campo1.CampoNome);
         }
 
         private void biTef_ItemClick(object sender, ItemClickEventArgs e)
         {
             try
             {
-                resetContent(bStatus);
+                bStatus.resetContent();
                 // The movement must already be saved before the TEF receipt can be printed.
                 // Otherwise the validation throws and the message goes to the status bar.
                 validMovimentoSalvo();
@@ -424,7 +424,7 @@ namespace MibeVio.Comercial.SaidaUIs
             }
             catch (Exception ex)
             {
-                setExceptionMessage(bStatus, ex);
+                bStatus.setExceptionMessage(ex);
             }
         }
 
@@ -436,7 +436,7 @@ namespace MibeVio.Comercial.SaidaUIs
         {
             try
             {
-                resetContent(bStatus);
+                bStatus.resetContent();
                 // This throws when a photo cannot be attached to the movement, and the dialog is
                 // then never opened.
                 FotoBLL.validFotoForMovimento(movimento);
@@ -448,7 +448,7 @@ namespace MibeVio.Comercial.SaidaUIs
             }
             catch (Exception ex)
             {
-                setExceptionMessage(bStatus, ex);
+                bStatus.setExceptionMessage(ex);
             }
         }
 
@@ -467,7 +467,7 @@ namespace MibeVio.Comercial.SaidaUIs
             }
             catch (Exception ex)
             {
-                setExceptionMessage(bStatus, ex);
+                bStatus.setExceptionMessage(ex);
             }
         }
 

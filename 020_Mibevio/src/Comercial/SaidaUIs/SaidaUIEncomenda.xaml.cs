@@ -12,6 +12,7 @@ using Util;
 using Util.CustomClasses;
 using Util.Exceptions;
 using Util.Extensions;
+using CustomClasses = Util.CustomClasses;
 
 namespace MibeVio.Comercial.SaidaUIs
 {

@@ -40,9 +40,9 @@ namespace MibeVio.Comercial.TransporteUIs.EntregaProgramadaUIs
             {
                 var tiposEntregaPermitidos = new[]
                 {
-                    toInt(TipoEntregaEnumerator.Entrega),
-                    toInt(TipoEntregaEnumerator.Entrega_Terceiro),
-                    toInt(TipoEntregaEnumerator.Acerto_Venda)
+                    TipoEntregaEnumerator.Entrega.toInt(),
+                    TipoEntregaEnumerator.Entrega_Terceiro.toInt(),
+                    TipoEntregaEnumerator.Acerto_Venda.toInt()
                 };
                 // Combo box and TiposEntrega are filled from the same filter, so the two lists
                 // hold the same three delivery types.
