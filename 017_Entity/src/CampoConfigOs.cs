@@ -43,7 +43,7 @@ namespace Entity
             [System.ComponentModel.Description("Data")] DATE = 4,
             [System.ComponentModel.Description("Data e hora")] DATE_TIME = 5,
 
-            DATAHORA = DATE_TIME
+            [System.ComponentModel.Description("Data e hora")] DATAHORA = DATE_TIME
         }
 
         /// <summary>

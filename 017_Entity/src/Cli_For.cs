@@ -163,10 +163,10 @@ namespace Entity
             [System.ComponentModel.Description("S")] FornecedorAmbos = TODOS,
             [System.ComponentModel.Description("F")] FornecedorVarejo = FORNECEDOR,
             [System.ComponentModel.Description("F")] FornecedorVenda = FORNECEDOR,
-            CLIENTE_FORNECEDOR = TODOS,
-            TRANSPORTE = TRANSPORTADORA,
-            EMPRESTIMO = CLIENTE,
-            EXTERNO = CLIENTE
+            [System.ComponentModel.Description("S")] CLIENTE_FORNECEDOR = TODOS,
+            [System.ComponentModel.Description("T")] TRANSPORTE = TRANSPORTADORA,
+            [System.ComponentModel.Description("C")] EMPRESTIMO = CLIENTE,
+            [System.ComponentModel.Description("C")] EXTERNO = CLIENTE
         }
 
         /// <summary>

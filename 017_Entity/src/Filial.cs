@@ -957,9 +957,9 @@ namespace Entity
             WEBSERVICE = 1,
             [System.ComponentModel.Description("Terceiro")]
             TERCEIRO = 2,
-            Webservice = WEBSERVICE,
-            PLUG_NOTAS = TERCEIRO,
-            PlugNotas = TERCEIRO
+            [System.ComponentModel.Description("Webservice")] Webservice = WEBSERVICE,
+            [System.ComponentModel.Description("Terceiro")] PLUG_NOTAS = TERCEIRO,
+            [System.ComponentModel.Description("Terceiro")] PlugNotas = TERCEIRO
         }
         public enum BOT_PERIODO
         {

@@ -99,10 +99,10 @@ namespace Entity
             [System.ComponentModel.Description("S")] Venda = SAIDA,
             [System.ComponentModel.Description("P")] PRODUCAO = Producao,
             [System.ComponentModel.Description("P")] DESAGREGACAO = Producao,
-            DEVOLUCAO_ENTRADA = ENTRADA,
-            DEVOLUCAO_SAIDA = SAIDA,
-            Entrada_Normal = ENTRADA,
-            Saida_Normal = SAIDA
+            [System.ComponentModel.Description("E")] DEVOLUCAO_ENTRADA = ENTRADA,
+            [System.ComponentModel.Description("S")] DEVOLUCAO_SAIDA = SAIDA,
+            [System.ComponentModel.Description("E")] Entrada_Normal = ENTRADA,
+            [System.ComponentModel.Description("S")] Saida_Normal = SAIDA
         }
 
         #endregion
@@ -424,9 +424,9 @@ namespace Entity
             /// </summary>
             [System.ComponentModel.Description("O")]
             SEM_FRETE = 'O',
-            TRANSPORTADOR = TERCEIROS,
-            REMETENTE_EMITENTE = EMITENTE,
-            DESTINATARIO_REMETENTE = DESTINATARIO
+            [System.ComponentModel.Description("T")] TRANSPORTADOR = TERCEIROS,
+            [System.ComponentModel.Description("E")] REMETENTE_EMITENTE = EMITENTE,
+            [System.ComponentModel.Description("D")] DESTINATARIO_REMETENTE = DESTINATARIO
         }
         #endregion
 
@@ -444,7 +444,7 @@ namespace Entity
             COMPLETO = 'C',
             [System.ComponentModel.Description("X")]
             EXPORTAR_XML = 'X',
-            TUDO = COMPLETO
+            [System.ComponentModel.Description("C")] TUDO = COMPLETO
         }
         #endregion
 

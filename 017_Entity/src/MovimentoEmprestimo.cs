@@ -134,7 +134,7 @@ namespace Entity
             [Description("M")]
             MEDICAO = 1,
 
-            Medicao = MEDICAO
+            [System.ComponentModel.Description("M")] Medicao = MEDICAO
         }
 
         public enum DATA_FILTRO

@@ -171,7 +171,13 @@ namespace Entity
             B = DINHEIRO_ENTRADA_GERADO_TROCA_MAIOR,
             [Description("X")]
             X = Pix,
-            [System.ComponentModel.Description("R")] RECEBIMENTO_DELIVERY = TROCO
+            [System.ComponentModel.Description("R")] RECEBIMENTO_DELIVERY = TROCO,
+            [System.ComponentModel.Description("A")] GERAR_CREDITO_DIFERENCA = GERAR_CREDITO,
+            [System.ComponentModel.Description("A")] CREDITO_RAPIDO = GERAR_CREDITO,
+            [System.ComponentModel.Description("R")] Normal = TROCO,
+            [System.ComponentModel.Description("R")] SAIDA = TROCO,
+            [System.ComponentModel.Description("R")] AjusteEComplementar = TROCO,
+            [System.ComponentModel.Description("R")] PERDE_DIFERENCA = TROCO
         }
 
         public enum FINALIDADE

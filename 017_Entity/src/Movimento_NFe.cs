@@ -38,8 +38,8 @@ namespace Entity
             ENTRADA = 0,
             [Description("Saída")]
             SAIDA = 1,
-            Entrada = ENTRADA,
-            Saida = SAIDA
+            [System.ComponentModel.Description("Entrada")] Entrada = ENTRADA,
+            [System.ComponentModel.Description("Saída")] Saida = SAIDA
         }
 
         public enum MODELO
@@ -105,20 +105,20 @@ namespace Entity
             [System.ComponentModel.Description("NFSe")] NFES_NFSE = NFSe,
             [System.ComponentModel.Description("NFCe")] NFCe65 = NFCe,
             [System.ComponentModel.Description("CFe")] CFe59 = CFe,
-            CFESAT = CFe,
-            MODELO_58 = MDFE,
-            MODELO_65 = NFCe,
-            NF55 = NFe,
-            NF59 = CFe,
-            NFCe_65 = NFCe,
-            NFE65 = NFCe,
-            NFce = NFCe,
-            NFe_55 = NFe,
-            _55 = NFe,
-            _55_NFe = NFe,
-            _59 = CFe,
-            _59_CFe = CFe,
-            _65_NFCe = NFCe
+            [System.ComponentModel.Description("CFe")] CFESAT = CFe,
+            [System.ComponentModel.Description("MDFe")] MODELO_58 = MDFE,
+            [System.ComponentModel.Description("NFCe")] MODELO_65 = NFCe,
+            [System.ComponentModel.Description("NFe")] NF55 = NFe,
+            [System.ComponentModel.Description("CFe")] NF59 = CFe,
+            [System.ComponentModel.Description("NFCe")] NFCe_65 = NFCe,
+            [System.ComponentModel.Description("NFCe")] NFE65 = NFCe,
+            [System.ComponentModel.Description("NFCe")] NFce = NFCe,
+            [System.ComponentModel.Description("NFe")] NFe_55 = NFe,
+            [System.ComponentModel.Description("NFe")] _55 = NFe,
+            [System.ComponentModel.Description("NFe")] _55_NFe = NFe,
+            [System.ComponentModel.Description("CFe")] _59 = CFe,
+            [System.ComponentModel.Description("CFe")] _59_CFe = CFe,
+            [System.ComponentModel.Description("NFCe")] _65_NFCe = NFCe
         }
 
         public enum TIPO_EMISSAO
@@ -176,11 +176,11 @@ namespace Entity
             [Description("I")]
             Inutilizado = INUTILIZADA,
             [System.ComponentModel.Description("D")] NFE_DENEGADA = Denegada,
-            A = AUTORIZADA,
-            C = CANCELADA,
-            CONTIGENCIA = CONTINGENCIA,
-            EMITIDA_EM_CONTINGENCIA = CONTINGENCIA,
-            DENEGADA = Denegada
+            [System.ComponentModel.Description("A")] A = AUTORIZADA,
+            [System.ComponentModel.Description("C")] C = CANCELADA,
+            [System.ComponentModel.Description("T")] CONTIGENCIA = CONTINGENCIA,
+            [System.ComponentModel.Description("T")] EMITIDA_EM_CONTINGENCIA = CONTINGENCIA,
+            [System.ComponentModel.Description("D")] DENEGADA = Denegada
         }
 
         public enum SITUACAO_BUSCA_VENDA
@@ -245,7 +245,7 @@ namespace Entity
             [Description("Data de emissão")]
             DataEmissao = 3,
             [System.ComponentModel.Description("Data de emissão")] DATA_EMISSAO = DataEmissao,
-            LANCAMENTO = DATA_VENDA
+            [System.ComponentModel.Description("Data da venda")] LANCAMENTO = DATA_VENDA
         }
         public enum TIPO_RPS
         {
@@ -287,9 +287,9 @@ namespace Entity
             CANCELADO = 6,
             [Description("CANCELAMENTO_PENDENTE")]
             CANCELAMENTO_PENDENTE = 7,
-            Cancelado = CANCELADO,
-            Erro = REJEITADO,
-            Pendente = NAO_RECEBIDO
+            [System.ComponentModel.Description("CANCELADO")] Cancelado = CANCELADO,
+            [System.ComponentModel.Description("REJEITADO")] Erro = REJEITADO,
+            [System.ComponentModel.Description("NAO_RECEBIDO")] Pendente = NAO_RECEBIDO
         }
 
         public enum TELA_ORIGEM

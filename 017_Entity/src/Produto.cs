@@ -181,7 +181,7 @@ namespace Entity
             [System.ComponentModel.Description("Largura x altura x profundidade")]
             LxAxP = 2,
             [System.ComponentModel.Description("Não")] UNIDADE = SIMPLES,
-            LARGURA_X_ALTURA_X_PROFUNDIDADE = LxAxP
+            [System.ComponentModel.Description("Largura x altura x profundidade")] LARGURA_X_ALTURA_X_PROFUNDIDADE = LxAxP
         }
         #endregion
 

@@ -68,8 +68,8 @@ namespace Entity {
             [System.ComponentModel.Description("")] NaoDefinida = NONE,
             [System.ComponentModel.Description("Inativo")] Todos = ONLY_ACTIVE,
             EmAberto = -2,
-            CONCLUIDO = CONCLUIDA,
-            TODAS = ONLY_ACTIVE
+            [System.ComponentModel.Description("Concluído")] CONCLUIDO = CONCLUIDA,
+            [System.ComponentModel.Description("Inativo")] TODAS = ONLY_ACTIVE
         }
 
         #endregion

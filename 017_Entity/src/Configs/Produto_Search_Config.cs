@@ -34,17 +34,17 @@ namespace Entity.Configs
 
             [Description("Produção")]
             PRODUCAO = 8,
-            ADD_ITENS = SAIDA,
-            MOV_SAIDA_MANUAL = SAIDA,
-            SAIDA_VENDA = SAIDA,
-            WINDOW_SAIDA = SAIDA,
-            TELA_TROCA_RAPIDA = VENDA_RAPIDA,
-            ENTRADA_COMPRA = ENTRADA,
-            Insumo = PRODUCAO,
-            Produto = CADASTRO_PRODUTO,
-            Comercial_Relatorio_Comissao = PADRAO,
-            RELATORIO_EMPRESTIMO_ENTRADA = PADRAO,
-            RELATORIO_EMPRESTIMO_SAIDA = PADRAO
+            [System.ComponentModel.Description("Saída")] ADD_ITENS = SAIDA,
+            [System.ComponentModel.Description("Saída")] MOV_SAIDA_MANUAL = SAIDA,
+            [System.ComponentModel.Description("Saída")] SAIDA_VENDA = SAIDA,
+            [System.ComponentModel.Description("Saída")] WINDOW_SAIDA = SAIDA,
+            [System.ComponentModel.Description("Venda rápida")] TELA_TROCA_RAPIDA = VENDA_RAPIDA,
+            [System.ComponentModel.Description("Entrada")] ENTRADA_COMPRA = ENTRADA,
+            [System.ComponentModel.Description("Produção")] Insumo = PRODUCAO,
+            [System.ComponentModel.Description("Cadastro produto")] Produto = CADASTRO_PRODUTO,
+            [System.ComponentModel.Description("Padrão")] Comercial_Relatorio_Comissao = PADRAO,
+            [System.ComponentModel.Description("Padrão")] RELATORIO_EMPRESTIMO_ENTRADA = PADRAO,
+            [System.ComponentModel.Description("Padrão")] RELATORIO_EMPRESTIMO_SAIDA = PADRAO
         }
 
         public WINDOWS_PROD_SEARCH WindowsType { get; set; }

@@ -13,8 +13,8 @@ namespace Entity.Enumerators
         MovimentoProduto = 2,
         [Description("Financeiro conta")]
         FinanceiroConta = 3,
-        Venda = Movimento,
-        Grid = MovimentoProduto,
-        Contas = FinanceiroConta
+        [System.ComponentModel.Description("Movimento")] Venda = Movimento,
+        [System.ComponentModel.Description("Movimento produto")] Grid = MovimentoProduto,
+        [System.ComponentModel.Description("Financeiro conta")] Contas = FinanceiroConta
     }
 }

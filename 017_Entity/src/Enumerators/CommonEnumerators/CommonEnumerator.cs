@@ -12,9 +12,9 @@ public enum CnpjCpfEnumerator {
     Cnpj  = 1,
     [Description("CPF")]
     Cpf   = 2,
-    BRANCO = None,
-    CNPJ = Cnpj,
-    CPF = Cpf
+    [System.ComponentModel.Description("")] BRANCO = None,
+    [System.ComponentModel.Description("CNPJ")] CNPJ = Cnpj,
+    [System.ComponentModel.Description("CPF")] CPF = Cpf
 }
 
 /// <summary>

@@ -46,6 +46,6 @@ namespace Entity.Enumerators.FinanceiroContaEnumerators
         Carne = 'T',
 
         #endregion
-        BOLETO = Boleto
+        [System.ComponentModel.Description("Boleto")] BOLETO = Boleto
     }
 }

@@ -28,7 +28,7 @@ namespace Entity.Enumerators.GourmetEnumerators
         ControlId = 1,
 
         #endregion
-        Desabilitado = Nenhum,
-        NAO_UTILIZA = Nenhum
+        [System.ComponentModel.Description("")] Desabilitado = Nenhum,
+        [System.ComponentModel.Description("")] NAO_UTILIZA = Nenhum
     }
 }

@@ -19,6 +19,6 @@ namespace Entity.Enumerators.MovimentoProdutoEntregaEnumerators
         Normal = 1,
         [Description("Retirada")]
         Retirada = 2,
-        Programada = Normal
+        [System.ComponentModel.Description("Entrega")] Programada = Normal
     }
 }

@@ -17,8 +17,8 @@ namespace Entity.Enumerators.ProdutoEnumerators
         /// </summary>
         [Description("Atual")]
         Atual = 0,
-        EmPergunta = Perguntar,
-        SelecionarUI = Perguntar,
-        FilialLogada = Atual
+        [System.ComponentModel.Description("Perguntar")] EmPergunta = Perguntar,
+        [System.ComponentModel.Description("Perguntar")] SelecionarUI = Perguntar,
+        [System.ComponentModel.Description("Atual")] FilialLogada = Atual
     }
 }

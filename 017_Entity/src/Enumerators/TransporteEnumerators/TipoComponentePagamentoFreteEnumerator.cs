@@ -17,6 +17,6 @@ namespace Entity.Enumerators.TransporteEnumerators
         /// </summary>
         [Description("99 - Outros")]
         Outros = 99,
-        Selecione = None
+        [System.ComponentModel.Description("")] Selecione = None
     }
 }

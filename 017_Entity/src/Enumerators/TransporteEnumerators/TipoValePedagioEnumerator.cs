@@ -13,6 +13,6 @@ namespace Entity.Enumerators.TransporteEnumerators
         /// </summary>
         [Description("04 - Leitura de placa")]
         LeituraPlaca = 4,
-        POSSUI_TAG = Tag
+        [System.ComponentModel.Description("01 - Tag")] POSSUI_TAG = Tag
     }
 }

@@ -10,6 +10,7 @@ using System;
 using System.Windows.Controls;
 using Util.Extensions;
 using MdfeEnumerator = Entity.Enumerators.ComercialEnumerators.MdfeEnumerator;
+using MibeVio.Comercial.TransporteUIs;
 
 namespace MibeVio.Comercial.MdfeUIs
 {

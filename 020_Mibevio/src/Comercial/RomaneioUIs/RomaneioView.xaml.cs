@@ -18,6 +18,7 @@ using Entity.Enumerators;
 using MibeVio.Estoque.TransporteUIs.RomaneioUIs;
 using Util.Extensions;
 using Entity.Enumerators.PermissionValidatorEnumerators;
+using MibeVio.Comercial.TransporteUIs;
 
 namespace MibeVio.Comercial.RomaneioUIs
 {

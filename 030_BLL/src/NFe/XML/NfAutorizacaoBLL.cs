@@ -35,7 +35,7 @@ namespace BLL.NFe.XML {
         /// MDF-e and NF-e are signed on their inf element, while NFS-e signs infDPS inside DPS
         /// through its own signer.
         /// </summary>
-        public static string AssinarXML(Filial filial, string pArquivoXML, Entity.Movimento selObj, bool assinar_para_envio) {
+        public static string AssinarXML(Filial filial, string pArquivoXML, Entity.Movimento selObj, bool assinar_para_envio = false) {
             if(selObj.isMdfe())
                 return NfBLL.AssinarXML(filial, pArquivoXML, "infMDFe", selObj, assinar_para_envio);
             else if(selObj.isNFSe())

@@ -34,7 +34,7 @@ namespace BLL.NFe.XML {
         /// NFS-e cancellation signs its request by the branch's integration (infPedReg of the national
         /// event, InfPedidoCancelamento of the municipal one); the other models sign infEvento.
         /// </summary>
-        public static string AssinarXML(Filial filial, string pArquivoXML, Entity.Movimento selObj, bool assinar_para_envio) {
+        public static string AssinarXML(Filial filial, string pArquivoXML, Entity.Movimento selObj, bool assinar_para_envio = false) {
             if(selObj.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.MDFE))
                 return NfBLL.AssinarXML(filial, pArquivoXML, "infEvento", selObj, assinar_para_envio);
             else if(selObj.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.NFSE))

@@ -16,5 +16,5 @@ public enum StatusExpedicao {
     [System.ComponentModel.Description("N")] NaoExpedido = ExpedicaoNaoIniciada,
     [System.ComponentModel.Description("A")] Expedindo = ExpedicaoEmAndamento,
     [System.ComponentModel.Description("F")] Expedido = ExpedicaoFinalizada,
-    Expedida = ExpedicaoFinalizada
+    [System.ComponentModel.Description("F")] Expedida = ExpedicaoFinalizada
 }

@@ -18,7 +18,7 @@ public enum ThemeFuncionario {
     Light   = 0,
     [Description("VS2019Dark")]
     Dark    = 1,
-    NORMAL = Light
+    [System.ComponentModel.Description("VS2019Light")] NORMAL = Light
 }
 
 /// <summary>

@@ -12,11 +12,11 @@ public enum OperacaoTipoEntradaSaidaEnumerator {
     Entrada = 'E',
     [Description("S")]
     Saida = 'S',
-    AMBOS = Todos,
-    E = Entrada,
-    ENTRADA = Entrada,
-    S = Saida,
-    VENDA = Saida,
-    SaidaMercadoria = Saida,
-    OutraSaidaRomaneio = Saida
+    [System.ComponentModel.Description("")] AMBOS = Todos,
+    [System.ComponentModel.Description("E")] E = Entrada,
+    [System.ComponentModel.Description("E")] ENTRADA = Entrada,
+    [System.ComponentModel.Description("S")] S = Saida,
+    [System.ComponentModel.Description("S")] VENDA = Saida,
+    [System.ComponentModel.Description("S")] SaidaMercadoria = Saida,
+    [System.ComponentModel.Description("S")] OutraSaidaRomaneio = Saida
 }

@@ -25,7 +25,7 @@ namespace Entity.Enumerators.FinanceiroContaEnumerators.ResumoDeMovimentosEnumer
         [Description("Mês atual")]
         MesAtual = 1,
         #endregion
-        Mensal = UltimoAno,
-        Diario = MesAtual
+        [System.ComponentModel.Description("Último ano")] Mensal = UltimoAno,
+        [System.ComponentModel.Description("Mês atual")] Diario = MesAtual
     }
 }

@@ -26,13 +26,13 @@ public enum TipoRelatorioGerencial {
     ExportarArquivoXml = 8,
     [Description("Totalizadores por modelo TEF")]
     TotalizadoresPorModeloTef = 9,
-    RESUMO_NOTA_ESPECIE = ResumoNotaEmitida,
-    RESUMO_NOTA_RECEBIMENTOS = ResumoNotaPorFormaDePagamento,
-    RESUMO_NOTA_RECEBIMENTOS_DIARIO = ResumoDiarioDeNotaPorFormaDePagamento,
-    RESUMO_ENTREGA = EntregaResumido,
-    DETALHADO_ENTREGA = EntregaDetalhado,
-    RelatorioItemCancelados = ItemCancelado,
-    RelatorioResumoProdutosVendidos = ResumoDeProdutoVendido,
-    RelatorioTotalizadorTef = TotalizadoresPorModeloTef,
-    exportarXMLparaCte = ExportarArquivoXml
+    [System.ComponentModel.Description("Resumo de notas emitidas")] RESUMO_NOTA_ESPECIE = ResumoNotaEmitida,
+    [System.ComponentModel.Description("Resumo de notas emitidas por forma de pagamento")] RESUMO_NOTA_RECEBIMENTOS = ResumoNotaPorFormaDePagamento,
+    [System.ComponentModel.Description("Resumo diario de notas emitidas por forma pagamento")] RESUMO_NOTA_RECEBIMENTOS_DIARIO = ResumoDiarioDeNotaPorFormaDePagamento,
+    [System.ComponentModel.Description("Relatório de entregas resumido")] RESUMO_ENTREGA = EntregaResumido,
+    [System.ComponentModel.Description("Relatório de entregas detalhado")] DETALHADO_ENTREGA = EntregaDetalhado,
+    [System.ComponentModel.Description("Itens cancelados")] RelatorioItemCancelados = ItemCancelado,
+    [System.ComponentModel.Description("Resumo de produtos vendidos")] RelatorioResumoProdutosVendidos = ResumoDeProdutoVendido,
+    [System.ComponentModel.Description("Totalizadores por modelo TEF")] RelatorioTotalizadorTef = TotalizadoresPorModeloTef,
+    [System.ComponentModel.Description("Exportação de arquivos XML")] exportarXMLparaCte = ExportarArquivoXml
 }

@@ -31,6 +31,6 @@ namespace Entity.Enumerators.ParameterEnumerators.ComercialParameterEnumerators.
         Vendedor2 = 2,
         [Description("Ambos vendedores")]
         Ambos = 3,
-        Vendedor_da_venda = Vendedor1
+        [System.ComponentModel.Description("Apenas vendedor 1")] Vendedor_da_venda = Vendedor1
     }
 }
