@@ -1,7 +1,14 @@
 using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
 using DAL;
 using DALCore.Databases;
+using DALCore.Databases.SqlRecords;
 using Entity;
+using Util.Collections;
+using Util.Enumerators;
+using Util.Exceptions;
 using Util.Extensions;
 
 namespace BLL
@@ -48,6 +55,71 @@ namespace BLL
                 DbHelper.instance.Rollback();
                 throw;
             }
+        }
+
+        /// <summary>The MDF-e movement with the rows of its trip.</summary>
+        public static Movimento getMDFe(Guid ide)
+        {
+            Movimento movimento = get(ide);
+            var db = new MovimentoMDFeDAL();
+            db.where = SqlFilter.equal(() => db.tbl.Movimento__Ide) + " AND " + SqlFilter.notEqual(() => db.tbl.Status);
+            db.param = new List<SqlParameter>
+            {
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento__Ide), SqlDbType.UniqueIdentifier, ide),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.EXCLUIDO.toInt())
+            };
+            movimento.MovMDFe = db.list();
+            return movimento;
+        }
+
+        /// <summary>Refuses to open, on the MDF-e screen, a movement that is not an MDF-e.</summary>
+        public static void isValidCarregarMovimentoTipoMdfe(Movimento movimento)
+        {
+            if (!movimento.Tipo.Equals(((char)Movimento.TIPO_MOVIMENTO.MDFE).ToString()))
+                throw new ExceptionFP("A sequência informada não é uma MDF-e");
+        }
+
+        /// <summary>
+        /// One page of the logged-in branch's MDF-e of the period (by emission date), with their
+        /// vehicle and document, optionally within a note number range.
+        /// </summary>
+        public static List<Movimento> listMDFe(int skip, int take, DateTime dataIN, DateTime dataFN, int notaInicial, int notaFinal, string orderBy)
+        {
+            var db = new MovimentoDAL();
+            db.select = $"{db.tbl.allFields()}, {db.tbl.VeiculoDR.allFields()}, {db.tbl.MDFeDR.allFields()}";
+            db.join = SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.VeiculoDR.TABLE_ALIAS, () => db.tbl.Veiculo__Ide, () => db.tbl.VeiculoDR.Ide, db.tbl.TABLE_ALIAS) + " " +
+                      SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.MDFeDR.TABLE_ALIAS, () => db.tbl.MDFeIdentificador, () => db.tbl.MDFeDR.Ide);
+            db.where = SqlFilter.equal(() => db.tbl.Filial__Codigo) + " AND " + SqlFilter.equal(() => db.tbl.Tipo) + " AND " + SqlFilter.notEqual(() => db.tbl.Status);
+            db.param = new List<SqlParameter>
+            {
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Filial__Codigo), SqlDbType.Int, Login.get.Filial.Codigo),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo), SqlDbType.VarChar, ((char)Movimento.TIPO_MOVIMENTO.MDFE).ToString()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.EXCLUIDO.toInt())
+            };
+            filterDatas(db, TipoData.Emissao, new DateRangeVr(dataIN, dataFN));
+            if (notaInicial.isGreaterThanZero())
+            {
+                db.where += " AND " + SqlFilter.greaterEqual(() => db.tbl.MDFeDR.Numero_Nota);
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MDFeDR.Numero_Nota), SqlDbType.Int, notaInicial));
+            }
+            if (notaFinal.isGreaterThanZero())
+            {
+                db.where += " AND " + SqlFilter.lessEqual(() => db.tbl.MDFeDR.Numero_Nota, "FN");
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MDFeDR.Numero_Nota, "FN"), SqlDbType.Int, notaFinal));
+            }
+            db.orderby = orderBy.isEmpty() ? SqlOrderBy.descending(() => db.tbl.Data) : orderBy;
+            db.skip = skip;
+            db.take = take;
+            return db.listJoinOrderByPagination(dr => db.tbl.buildIndexListMDFe(dr), db.tbl.fillJoinListMDFe);
+        }
+
+        /// <summary>The column of the MDF-e list that a grid column (by its binding) sorts on.</summary>
+        public static string getCustomOrderByMDFe(string field)
+        {
+            DAL.DataRecords.MovimentoDR tbl = new DAL.DataRecords.MovimentoDR();
+            if (field.StartsWith("Veiculo.") && field.EndsWith("Placa")) return SqlField.tableAndField<Int32>(() => tbl.VeiculoDR.Placa);
+            if (field.StartsWith("MDFe.") && field.EndsWith("Numero_Nota")) return SqlField.tableAndField<Int32>(() => tbl.MDFeDR.Numero_Nota);
+            return "MovimentoCoreDR." + field;
         }
 
         private static void saveMDFeLinhas(Movimento movimento, System.Collections.Generic.List<MovimentoMDFe> linhas)
