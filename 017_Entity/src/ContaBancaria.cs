@@ -54,5 +54,11 @@ namespace Entity
             DataAlteracao = Tool.getDefaultDateTime();
             SaveWeb = false;
         }
+
+        /// <summary>The bank code with its check digit ("001-9"), as payment data asks for it.</summary>
+        public string getBanco_Completo => Banco__Codigo.ToString("000") + (BancoDigito.isNotEmpty() ? "-" + BancoDigito : string.Empty);
+
+        /// <summary>The agency with its check digit ("1234-5").</summary>
+        public string getAgencia_Completa => Agencia + (AgenciaDigito.isNotEmpty() ? "-" + AgenciaDigito : string.Empty);
     }
 }

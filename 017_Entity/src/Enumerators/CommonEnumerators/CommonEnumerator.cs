@@ -31,7 +31,10 @@ public enum DirecaoEnumerator {
 public enum ReturnAllSelectEnumerator {
     ReturnEmpty = 1,
     ReturnDefault = 2,
-    ReturnSelected = 3
+    ReturnSelected = 3,
+    SELECIONE = ReturnSelected,
+    RETURN_ALL = ReturnSelected,
+    Yes = ReturnSelected
 }
 
 /// <summary>

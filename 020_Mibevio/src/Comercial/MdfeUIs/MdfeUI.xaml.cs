@@ -104,13 +104,13 @@ namespace MibeVio.Comercial.MdfeUIs
             Extensions.fillByEnum<TipoValePedagioEnumerator>(cbTipoValePedagio);
             // Both CNPJ/CPF combos include a blank entry and start on BRANCO. With BRANCO the CIOT
             // section shows neither the CNPJ nor the CPF field.
-            Extensions.fillByEnum<CnpjCpfEnumerator>(cbCnpjCpf, isComBlanck: true);
+            Extensions.fillByEnum<CnpjCpfEnumerator>(cbCnpjCpf);
             cbCnpjCpf.selectIndexFromIntValue((int)CnpjCpfEnumerator.BRANCO);
 
-            Extensions.fillByEnum<CnpjCpfEnumerator>(cbCnpjCpfCiot, isComBlanck: true);
+            Extensions.fillByEnum<CnpjCpfEnumerator>(cbCnpjCpfCiot);
             cbCnpjCpfCiot.selectIndexFromIntValue((int)CnpjCpfEnumerator.BRANCO);
 
-            Extensions.fillByEnum<TipoComponentePagamentoFreteEnumerator>(cbTipoComponente, isComBlanck: true);
+            Extensions.fillByEnum<TipoComponentePagamentoFreteEnumerator>(cbTipoComponente);
             Extensions.fillByEnum<TipoPermissaoAntecipacaoPagamentoPrazoEnumerator>(cbTipoPermissao);
             Extensions.fillByEnum<CategoriaCombinacaoVeicularEnumerator>(cbCategoriaVeicular);
 

@@ -144,7 +144,7 @@ namespace MibeVio.Comercial.RelatorioUIs
             // empty first item. Its previous choice is therefore lost unless the branch selects
             // Vendedor_da_venda again.
             cbeVendedoresComissao.Items.Clear();
-            cbeVendedoresComissao.fillByEnum<VendedorForComissaoEnumerator>(addEmptyItem: true);
+            cbeVendedoresComissao.fillByEnum<VendedorForComissaoEnumerator>();
 
 
             // Only some branches call fillEmptyObjects. For ComissaoPorProduto, VendedorAbc and
