@@ -245,7 +245,8 @@ namespace Entity
             [Description("Data de emissão")]
             DataEmissao = 3,
             [System.ComponentModel.Description("Data de emissão")] DATA_EMISSAO = DataEmissao,
-            [System.ComponentModel.Description("Data da venda")] LANCAMENTO = DATA_VENDA
+            [System.ComponentModel.Description("Data da venda")] LANCAMENTO = DATA_VENDA,
+            Data_de_Cadastro_no_Sistema = SISTEMA
         }
         public enum TIPO_RPS
         {

@@ -67,5 +67,9 @@ namespace Util.Collections
             if (EndDate != DateTime.MinValue && !EndDate.isDefaultDate() && StartDate > EndDate)
                 throw new Exception(DateRangeConstant.START_UPPER_END_DATE);
         }
+
+        /// <summary>The names some screens give the two ends of the period.</summary>
+        public DateTime Inicio { get => StartDate; set => StartDate = value; }
+        public DateTime Final { get => EndDate; set => EndDate = value; }
     }
 }

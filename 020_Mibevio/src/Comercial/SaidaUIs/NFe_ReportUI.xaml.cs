@@ -160,10 +160,10 @@ namespace MibeVio.Comercial.SaidaUIs
                 Filial = this.selFilial,
                 SkipValidacao = false,
                 DataRange = new DateRangeVr(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue()),
-                TipoMovimento = Convert.ToChar(cbTipo.getStringValue()),
+                TipoMovimento = (Movimento.TIPO_MOVIMENTO)Convert.ToChar(cbTipo.getStringValue()),
                 Modelo = cbModelo.getIntValue(),
                 Status = cbStatus.getIntValue(),
-                TipoData = cbTipo_Data.getIntValue(),
+                TipoData = (Movimento_NFe.TIPO_DATA_RELATORIO)cbTipo_Data.getIntValue(),
                 OrderBy = cbOrdem.getStringValue(),
             };
 
@@ -199,10 +199,10 @@ namespace MibeVio.Comercial.SaidaUIs
                     Final = txtDataFN.getDateTimeValue(),
                 },
 
-                TipoMovimento = Convert.ToChar(cbTipo.getStringValue()),
+                TipoMovimento = (Movimento.TIPO_MOVIMENTO)Convert.ToChar(cbTipo.getStringValue()),
                 Modelo = cbModelo.getIntValue(),
                 Status = cbStatus.getIntValue(),
-                TipoData = cbTipo_Data.getIntValue(),
+                TipoData = (Movimento_NFe.TIPO_DATA_RELATORIO)cbTipo_Data.getIntValue(),
             };
 
             var form = new NFe_ReportUI_Result(relatorioParameter);
@@ -223,10 +223,10 @@ namespace MibeVio.Comercial.SaidaUIs
                     Final = txtDataFN.getDateTimeValue(),
                 },
 
-                TipoMovimento = Convert.ToChar(cbTipo.getStringValue()),
+                TipoMovimento = (Movimento.TIPO_MOVIMENTO)Convert.ToChar(cbTipo.getStringValue()),
                 Modelo = cbModelo.getIntValue(),
                 Status = cbStatus.getIntValue(),
-                TipoData = cbTipo_Data.getIntValue(),
+                TipoData = (Movimento_NFe.TIPO_DATA_RELATORIO)cbTipo_Data.getIntValue(),
             };
 
             var form = new NFe_ReportUI_Result(relatorioParameter);
@@ -247,10 +247,10 @@ namespace MibeVio.Comercial.SaidaUIs
                     Final = txtDataFN.getDateTimeValue(),
                 },
 
-                TipoMovimento = Convert.ToChar(cbTipo.getStringValue()),
+                TipoMovimento = (Movimento.TIPO_MOVIMENTO)Convert.ToChar(cbTipo.getStringValue()),
                 Modelo = cbModelo.getIntValue(),
                 Status = cbStatus.getIntValue(),
-                TipoData = cbTipo_Data.getIntValue(),
+                TipoData = (Movimento_NFe.TIPO_DATA_RELATORIO)cbTipo_Data.getIntValue(),
             };
 
             var form = new NFe_ReportUI_Result(relatorioParameter);
@@ -271,10 +271,10 @@ namespace MibeVio.Comercial.SaidaUIs
                     Final = txtDataFN.getDateTimeValue(),
                 },
 
-                TipoMovimento = Convert.ToChar(cbTipo.getStringValue()),
+                TipoMovimento = (Movimento.TIPO_MOVIMENTO)Convert.ToChar(cbTipo.getStringValue()),
                 Modelo = cbModelo.getIntValue(),
                 Status = cbStatus.getIntValue(),
-                TipoData = cbTipo_Data.getIntValue(),
+                TipoData = (Movimento_NFe.TIPO_DATA_RELATORIO)cbTipo_Data.getIntValue(),
                 OrderBy = cbOrdem.getStringValue(),
             };
 
@@ -300,10 +300,10 @@ namespace MibeVio.Comercial.SaidaUIs
                     Final = txtDataFN.getDateTimeValue(),
                 },
 
-                TipoMovimento = Convert.ToChar(cbTipo.getStringValue()),
+                TipoMovimento = (Movimento.TIPO_MOVIMENTO)Convert.ToChar(cbTipo.getStringValue()),
                 Modelo = cbModelo.getIntValue(),
                 Status = cbStatus.getIntValue(),
-                TipoData = cbTipo_Data.getIntValue(),
+                TipoData = (Movimento_NFe.TIPO_DATA_RELATORIO)cbTipo_Data.getIntValue(),
             };
 
             var form = new NFe_ReportUI_Result(relatorioParameter);
@@ -322,10 +322,10 @@ namespace MibeVio.Comercial.SaidaUIs
                     Final = txtDataFN.getDateTimeValue(),
                 },
 
-                TipoMovimento = Convert.ToChar(cbTipo.getStringValue()),
+                TipoMovimento = (Movimento.TIPO_MOVIMENTO)Convert.ToChar(cbTipo.getStringValue()),
                 Modelo = cbModelo.getIntValue(),
                 Status = cbStatus.getIntValue(),
-                TipoData = cbTipo_Data.getIntValue(),
+                TipoData = (Movimento_NFe.TIPO_DATA_RELATORIO)cbTipo_Data.getIntValue(),
 
                 OrderBy = cbOrdem.DisplayText,
             };

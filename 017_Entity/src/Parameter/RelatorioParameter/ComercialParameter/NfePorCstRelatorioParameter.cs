@@ -12,5 +12,7 @@ namespace Entity.Parameter.RelatorioParameter.ComercialParameter
             : base(filial, dateRange, tipo, modelo, status, tipoData)
         {
         }
+        /// <summary>The empty filter the report screen fills property by property.</summary>
+        public NfePorCstRelatorioParameter() : this(new Filial(), new DateRangeVr(), Movimento.TIPO_MOVIMENTO.SAIDA, Movimento_NFe.MODELO.NFe, 0, Movimento_NFe.TIPO_DATA_RELATORIO.DATA_VENDA) { }
     }
 }

@@ -119,5 +119,13 @@ namespace Entity.Parameters.Reports.Comercial
             Denegada = 0x06,
         }
         #endregion
+
+        #region [ FILTROS POR PROPRIEDADE ]
+        /// <summary>The branch and period of ReportBase, for screens that fill the filter property by property.</summary>
+        public Filial Filial { get => ReportBase.Filial; set => ReportBase.Filial = value; }
+        public DateRangeVr DataRange { get => ReportBase.DateRange; set => ReportBase.DateRange = value; }
+        /// <summary>The document model as its number (55, 65, 59...).</summary>
+        public int Modelo { get => (int)ModeloDfe; set => ModeloDfe = (Movimento_NFe.MODELO)value; }
+        #endregion
     }
 }

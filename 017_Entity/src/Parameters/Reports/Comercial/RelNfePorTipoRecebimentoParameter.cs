@@ -12,5 +12,7 @@ namespace Entity.Parameters.Reports.Comercial
         {
 
         }
+        /// <summary>The empty filter the report screen fills property by property.</summary>
+        public RelNfePorTipoRecebimentoParameter() : this(new Filial(), new DateRangeVr(), Movimento.TIPO_MOVIMENTO.SAIDA, Movimento_NFe.MODELO.NFe, 0, Movimento_NFe.TIPO_DATA_RELATORIO.DATA_VENDA) { }
     }
 } 

@@ -18,5 +18,7 @@ namespace Entity.Parameter.RelatorioParameter.ComercialParameter.DfeParameter
         {
             TipoRecebimentoFiltro = new List<string>();
         }
+        /// <summary>The empty filter the report screen fills property by property.</summary>
+        public NfeEmitidaComTipoDePagamentoRelatorioParameter() : this(new Filial(), new DateRangeVr(), Movimento.TIPO_MOVIMENTO.SAIDA, Movimento_NFe.MODELO.NFe, 0, Movimento_NFe.TIPO_DATA_RELATORIO.DATA_VENDA) { }
     }
 }
