@@ -10,5 +10,9 @@ namespace Util.Exceptions
         public ExceptionFP() { }
         public ExceptionFP(string message) : base(message) { }
         public ExceptionFP(string message, Exception inner) : base(message, inner) { }
+
+        /// <summary>The messages the movement screens show when an action needs a loaded movement or operation.</summary>
+        public const string Movimento_EncontreOuGraveUmaSequenciaAntes = "Encontre ou grave uma sequência antes";
+        public const string Movimento_EncontreOuGraveUmaOperacaoAntes = "Encontre ou grave uma operação antes";
     }
 }
