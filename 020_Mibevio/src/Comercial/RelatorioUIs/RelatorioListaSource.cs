@@ -10,7 +10,10 @@ namespace MibeVio.Comercial.RelatorioUIs
     /// </summary>
     public class RelatorioListaSource : XtraReport
     {
-        public RelatorioListaSource(string titulo, IList dados)
+        public RelatorioListaSource(string titulo, IList dados) : this(titulo, dados, null) { }
+
+        /// <summary>With campos, only those properties (dotted paths allowed), in that order.</summary>
+        public RelatorioListaSource(string titulo, IList dados, params string[] campos)
         {
             DisplayName = titulo;
             ReportHeaderBand cabecalho = new ReportHeaderBand();
@@ -18,10 +21,10 @@ namespace MibeVio.Comercial.RelatorioUIs
 
             DetailBand detalhe = new DetailBand();
             var tipo = dados.GetType().IsGenericType ? dados.GetType().GetGenericArguments().First() : typeof(object);
-            foreach (var propriedade in tipo.GetProperties())
+            foreach (string nome in campos != null && campos.Length > 0 ? campos : tipo.GetProperties().Select(i => i.Name).ToArray())
             {
                 XRLabel campo = new XRLabel();
-                campo.ExpressionBindings.Add(new ExpressionBinding("BeforePrint", "Text", "[" + propriedade.Name + "]"));
+                campo.ExpressionBindings.Add(new ExpressionBinding("BeforePrint", "Text", "[" + nome + "]"));
                 detalhe.Controls.Add(campo);
             }
 
