@@ -26,6 +26,7 @@ using Cursors = System.Windows.Input.Cursors;
 using static DevExpress.Xpf.Printing.Native.PrintDocumentView;
 using Util.Extensions;
 using Entity.Enumerators.MovimentoEnumerators;
+using ValPermissao = Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator;
 
 namespace MibeVio.Comercial
 {

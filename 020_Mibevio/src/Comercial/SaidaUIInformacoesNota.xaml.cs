@@ -14,6 +14,7 @@ using Util;
 using Util.CustomClasses;
 using Util.Exceptions;
 using Util.Extensions;
+using Entity.Enumerators;
 
 namespace MibeVio.Comercial
 {

@@ -600,7 +600,7 @@ namespace MibeVio.Comercial.MdfeUIs
                 obj.setTipo_NFe_Emissao = MODELO.NFeMDFe;
                 if (obj.Dados_NFe.NFe_Situacao.Equals(SITUACAO.AUTORIZADA.toStringDescription()))
                 {
-                    MibeVio.Comercial.SaidaUIs.SaidaUI_Enviar_EmailNFe email = new MibeVio.Comercial.SaidaUIs.SaidaUI_Enviar_EmailNFe(obj);
+                    MibeVio.Comercial.SaidaUI_Enviar_EmailNFe email = new MibeVio.Comercial.SaidaUI_Enviar_EmailNFe(obj);
                     email.ShowDialog();
                 }
                 else

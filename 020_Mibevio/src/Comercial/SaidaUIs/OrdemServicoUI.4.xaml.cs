@@ -519,7 +519,7 @@ namespace MibeVio.Comercial.SaidaUIs
                 }
                 else
                 {
-                    var UI = new MibeVio.Comercial.SaidaUIs.SaidaUI_EnviarNFe(movimento, false, true, printChave, false, false, false, enviarEmail, false, configTela.ImprimirBoletoComNfe) { Owner = this };
+                    var UI = new MibeVio.Comercial.SaidaUI_EnviarNFe(movimento, false, true, printChave, false, false, false, enviarEmail, false, configTela.ImprimirBoletoComNfe) { Owner = this };
                     UI.ShowDialog();
                     movimento = UI.selObject;
                 }
