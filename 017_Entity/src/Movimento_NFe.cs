@@ -118,7 +118,8 @@ namespace Entity
             [System.ComponentModel.Description("NFe")] _55_NFe = NFe,
             [System.ComponentModel.Description("CFe")] _59 = CFe,
             [System.ComponentModel.Description("CFe")] _59_CFe = CFe,
-            [System.ComponentModel.Description("NFCe")] _65_NFCe = NFCe
+            [System.ComponentModel.Description("NFCe")] _65_NFCe = NFCe,
+            [System.ComponentModel.Description("MDFe")] NFeMDFe = MDFE
         }
 
         public enum TIPO_EMISSAO

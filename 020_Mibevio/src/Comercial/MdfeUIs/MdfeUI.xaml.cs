@@ -322,7 +322,7 @@ namespace MibeVio.Comercial.MdfeUIs
                     // before Equals.
                     if (string.IsNullOrEmpty(obj.Dados_NFe.NFe_Situacao) || obj.Dados_NFe.NFe_Situacao.Equals(((char)SITUACAO.PENDENTE).ToString()))
                     {
-                        SaidaUI_EnviarNFe enviarNFe = new SaidaUI_EnviarNFe(obj, isComImpressao: true);
+                        SaidaUI_EnviarNFe enviarNFe = new SaidaUI_EnviarNFe(obj, false);
                         enviarNFe.ShowDialog();
                         // The dialog returns the movement it worked on, and that object replaces
                         // obj, so later reads see the status the dialog left.
@@ -400,7 +400,7 @@ namespace MibeVio.Comercial.MdfeUIs
                 if (obj.Sequencia.isNotZero())
                 {
                     obj.setTipo_NFe_Emissao = MODELO.NFeMDFe;
-                    SaidaUI_EnviarNFe nfe = new SaidaUI_EnviarNFe(obj, isEnviarXML: true);
+                    SaidaUI_EnviarNFe nfe = new SaidaUI_EnviarNFe(obj, false);
                     nfe.ShowDialog();
                     obj = nfe.selObject;
                     // Only an authorized result marks the movement effective and turns off the
