@@ -37,7 +37,8 @@ namespace Entity
             CIOT_AGREGADO = Ciot,
             VALE_PEDAGIO = ValePedagio,
             INFORMACAO_CONTRATO = InfoContrato,
-            INFORMACAO_PAGAMENTO = InfoPagamento
+            INFORMACAO_PAGAMENTO = InfoPagamento,
+            DOC_ANT = INF_NFE
         }
 
         public Guid Ide { get; set; }

@@ -15,5 +15,8 @@ namespace Entity.Enumerators.TransporteEnumerators
         PermiteAnteciparParcelas = 1,
         [Description("2 - Permite antecipar parcelas mediante confirmação")]
         PermiteAnteciparParcelasMedianteConfirmacao = 2,
+        [Description("0 - Não permite antecipar")] Nenhuma = NaoPermiteAntecipar,
+        [Description("1 - Permite antecipar parcelas")] ANTECIPACAO = PermiteAnteciparParcelas,
+        [Description("2 - Permite antecipar parcelas mediante confirmação")] VALOR_TOTAL = PermiteAnteciparParcelasMedianteConfirmacao
     }
 }
