@@ -99,13 +99,13 @@ namespace BLL
             filterDatas(db, TipoData.Emissao, new DateRangeVr(dataIN, dataFN));
             if (notaInicial.isGreaterThanZero())
             {
-                db.where += " AND " + SqlFilter.greaterEqual(() => db.tbl.MDFeDR.Numero_Nota);
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MDFeDR.Numero_Nota), SqlDbType.Int, notaInicial));
+                db.where += " AND " + SqlFilter.greaterEqual(() => db.tbl.MDFeDR.Numero_Nota, null, "IN");
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MDFeDR.Numero_Nota, null, "IN"), SqlDbType.Int, notaInicial));
             }
             if (notaFinal.isGreaterThanZero())
             {
-                db.where += " AND " + SqlFilter.lessEqual(() => db.tbl.MDFeDR.Numero_Nota, "FN");
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MDFeDR.Numero_Nota, "FN"), SqlDbType.Int, notaFinal));
+                db.where += " AND " + SqlFilter.lessEqual(() => db.tbl.MDFeDR.Numero_Nota, null, "FN");
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MDFeDR.Numero_Nota, null, "FN"), SqlDbType.Int, notaFinal));
             }
             db.orderby = orderBy.isEmpty() ? SqlOrderBy.descending(() => db.tbl.Data) : orderBy;
             db.skip = skip;
@@ -120,6 +120,47 @@ namespace BLL
             if (field.StartsWith("Veiculo.") && field.EndsWith("Placa")) return SqlField.tableAndField<Int32>(() => tbl.VeiculoDR.Placa);
             if (field.StartsWith("MDFe.") && field.EndsWith("Numero_Nota")) return SqlField.tableAndField<Int32>(() => tbl.MDFeDR.Numero_Nota);
             return "MovimentoCoreDR." + field;
+        }
+
+        /// <summary>
+        /// The branch's sales that can be carried by an MDF-e: by date (of the kind given), and
+        /// optionally by sequence, NF-e number range and vehicle plate.
+        /// </summary>
+        public static List<Movimento> listSearchMovByMDFe(int tipoData, DateTime dataIN, DateTime dataFN, int sequencia, int notaInicial, int notaFinal, string placa)
+        {
+            var db = new MovimentoDAL();
+            db.select = db.tbl.allFieldsForJoinSearch();
+            db.join = db.tbl.joinForSearch(Movimento.TIPO_TRATAMENTO_MOVIMENTO.TESOURARIA_DETALHADO);
+            db.where = SqlFilter.equal(() => db.tbl.Filial__Codigo) + " AND " + SqlFilter.equal(() => db.tbl.Tipo) + " AND " + SqlFilter.notEqual(() => db.tbl.Status);
+            db.param = new List<SqlParameter>
+            {
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Filial__Codigo), SqlDbType.Int, Login.get.Filial.Codigo),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo), SqlDbType.VarChar, ((char)Movimento.TIPO_MOVIMENTO.SAIDA).ToString()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.EXCLUIDO.toInt())
+            };
+            filterDatas(db, (TipoData)tipoData, new DateRangeVr(dataIN, dataFN));
+            if (sequencia.isGreaterThanZero())
+            {
+                db.where += " AND " + SqlFilter.equal(() => db.tbl.Sequencia);
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Sequencia), SqlDbType.Int, sequencia));
+            }
+            if (notaInicial.isGreaterThanZero())
+            {
+                db.where += " AND " + SqlFilter.greaterEqual(() => db.tbl.NFeDR.Numero_Nota, DAL.DataRecords.MovimentoDR.aliasNFe, "IN");
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFeDR.Numero_Nota, DAL.DataRecords.MovimentoDR.aliasNFe, "IN"), SqlDbType.Int, notaInicial));
+            }
+            if (notaFinal.isGreaterThanZero())
+            {
+                db.where += " AND " + SqlFilter.lessEqual(() => db.tbl.NFeDR.Numero_Nota, DAL.DataRecords.MovimentoDR.aliasNFe, "FN");
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFeDR.Numero_Nota, DAL.DataRecords.MovimentoDR.aliasNFe, "FN"), SqlDbType.Int, notaFinal));
+            }
+            if (placa.isNotEmpty())
+            {
+                db.where += " AND " + SqlField.tableAndField<int>(() => db.tbl.Veiculo__Ide) + " IN (SELECT Ide FROM Veiculo WHERE Placa = @PlacaMDFe)";
+                db.param.Add(new SqlParameter("@PlacaMDFe", SqlDbType.VarChar) { Value = placa.Trim() });
+            }
+            db.orderby = SqlOrderBy.ascending(() => db.tbl.Data);
+            return db.listJoinOrderBy(db.tbl.buildIndexJoinSearch, db.tbl.fillJoinSearch);
         }
 
         private static void saveMDFeLinhas(Movimento movimento, System.Collections.Generic.List<MovimentoMDFe> linhas)
