@@ -290,6 +290,7 @@ namespace Entity
             Crédito = CARTAO,
             [Description("T")]
             Débito = CARTAO,
+            [Description("X")] PIX = Pix
         }
         public enum TIPO_CONTA
         {

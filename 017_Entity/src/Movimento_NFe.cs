@@ -119,7 +119,10 @@ namespace Entity
             [System.ComponentModel.Description("CFe")] _59 = CFe,
             [System.ComponentModel.Description("CFe")] _59_CFe = CFe,
             [System.ComponentModel.Description("NFCe")] _65_NFCe = NFCe,
-            [System.ComponentModel.Description("MDFe")] NFeMDFe = MDFE
+            [System.ComponentModel.Description("MDFe")] NFeMDFe = MDFE,
+            [System.ComponentModel.Description("NFSe")] _NULL = NFSe,
+            [System.ComponentModel.Description("NFSe")] MODELO_Undefined = NFSe,
+            [System.ComponentModel.Description("NFSe")] INUTILIZADA = NFSe
         }
 
         public enum TIPO_EMISSAO

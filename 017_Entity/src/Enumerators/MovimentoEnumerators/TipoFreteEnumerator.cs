@@ -73,6 +73,7 @@ namespace Entity.Enumerators.MovimentoEnumerators
         // The names the SPED and SINTEGRA code uses for the same values.
         [Description("Sem frete")]
         Sem_Obrigatoriedade = SemFrete,
-        [System.ComponentModel.Description("Sem frete")] Sem_Frete = SemFrete
+        [System.ComponentModel.Description("Sem frete")] Sem_Frete = SemFrete,
+        [System.ComponentModel.Description("Destinatário")] FOB = Destinatario
     }
 }

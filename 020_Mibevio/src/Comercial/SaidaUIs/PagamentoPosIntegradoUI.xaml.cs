@@ -66,19 +66,19 @@ namespace MibeVio.Comercial.SaidaUIs
             // These checks throw from the constructor, so the caller must catch before ShowDialog.
             // If IsEnablePos is false but the filial uses neither POS model, no exception is
             // thrown.
-            if (!Entity.Login.Usuario.Filial.Ativar_TEF)
+            if (!Entity.Login.get.Filial.Ativar_TEF)
                 throw new Util.Exceptions.ExceptionFP("TEF não habilitado para esta filial.");
 
-            if (!Entity.Login.Usuario.IsEnablePos)
+            if (!Entity.Login.get.IsEnablePos)
             {
-                if (Entity.Login.Usuario.Filial.isTefPosIntegrado())
+                if (Entity.Login.get.Filial.isTefPosIntegrado())
                     throw new Util.Exceptions.ExceptionFP(Entity.Keys.getTipo__Nome(Entity.Keys.TIPO.TEF_STONEPOS.toShort()) + " - Serial não cadastrado ou inválido");
 
-                if (Entity.Login.Usuario.Filial.isTefSmartTef())
+                if (Entity.Login.get.Filial.isTefSmartTef())
                     throw new Util.Exceptions.ExceptionFP(Entity.Keys.getTipo__Nome(Entity.Keys.TIPO.TEF_SMARTTEF.toShort()) + " - Serial não cadastrado ou inválido");
             }
 
-            ThemeManager.SetThemeName(this, Entity.Login.Usuario.User.getTheme());
+            ThemeManager.SetThemeName(this, Entity.Login.get.User.getTheme());
         }
 
         private void sendPedido()
@@ -92,9 +92,9 @@ namespace MibeVio.Comercial.SaidaUIs
 
                 financeiro.Movimento_TEF.setTextoVisorPos(movimento, caixa);
 
-                if (Entity.Login.Usuario.Filial.isTefPosIntegrado())
+                if (Entity.Login.get.Filial.isTefPosIntegrado())
                     BLL.Tef.StonePos.TransacaoVendaStonePosBLL.sendPedidoPos(movimento, financeiro, cliente ?? movimento.Cli_For);
-                else if (Entity.Login.Usuario.Filial.isTefSmartTef())
+                else if (Entity.Login.get.Filial.isTefSmartTef())
                     BLL.Tef.SmartTef.TransacaoVendaSmartTefBLL.sendPedidoPos(movimento, financeiro);
                 else
                     throw new Util.Exceptions.ExceptionFP("Modelo TEF POS não identificado");
@@ -121,9 +121,9 @@ namespace MibeVio.Comercial.SaidaUIs
         {
             try
             {
-                if (Entity.Login.Usuario.Filial.isTefPosIntegrado())
+                if (Entity.Login.get.Filial.isTefPosIntegrado())
                     efetuaPagamento(BLL.Tef.StonePos.ConfirmacaoTransacaoStonePosBLL.checkPagamento(movimento, financeiro, efetuarPagamento, troco));
-                else if (Entity.Login.Usuario.Filial.isTefSmartTef())
+                else if (Entity.Login.get.Filial.isTefSmartTef())
                     efetuaPagamento(BLL.Tef.SmartTef.ConfirmacaoTransacaoSmartTefBLL.checkPagamento(movimento, financeiro, efetuarPagamento, troco));
             }
             catch (Exception ex)
@@ -140,9 +140,9 @@ namespace MibeVio.Comercial.SaidaUIs
                 if (BLL.PermissionValidatorBLL.valPermissaoBool(Entity.Tela.Cancelar_TEF, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.LIBERACAO_RESTRITA) ||
                     callLiberarPassword(Entity.Tela.Cancelar_TEF, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.LIBERACAO_RESTRITA))
                 {
-                    if (Entity.Login.Usuario.Filial.isTefPosIntegrado())
+                    if (Entity.Login.get.Filial.isTefPosIntegrado())
                         cancelaPosIntegrado();
-                    else if (Entity.Login.Usuario.Filial.isTefSmartTef())
+                    else if (Entity.Login.get.Filial.isTefSmartTef())
                         cancelaPosSmartTef();
                 }
             }
@@ -196,7 +196,7 @@ namespace MibeVio.Comercial.SaidaUIs
             var blnValidado = false;
 
             // A null PDV falls back to the user-and-password prompt.
-            if (Entity.Login.Usuario.PDV?.UsarSenhaBarras ?? false)
+            if (Entity.Login.get.PDV?.UsarSenhaBarras ?? false)
             {
                 var inputPassword = new Venda_RapidaUI_ExigeSenha(telaPermissao, validaPermissaoNegativa);
                 inputPassword.ShowDialog();

@@ -50,7 +50,7 @@ namespace MibeVio.Comercial.SaidaUIs
             initializeWindow();
 
             this.conteudoQrCode = content;
-            this.imgQrCode.EditValue = (Login.Usuario.Filial.isTefDestaxaDll()) ? Util.Extensions.ByteArrayExtension.hexToByteArray(content) : Entity.Extensions.geraQRCode(content).toByteArray();
+            this.imgQrCode.EditValue = (Login.get.Filial.isTefDestaxaDll()) ? Util.Extensions.ByteArrayExtension.hexToByteArray(content) : Entity.Extensions.geraQRCode(content).toByteArray();
             this.changeWindowBasedOnFullScreenMode(isFullScreen);
         }
 
@@ -135,7 +135,7 @@ namespace MibeVio.Comercial.SaidaUIs
 
         public void initializeWindow()
         {
-            ThemeManager.SetThemeName(this, Entity.Login.Usuario.User?.getTheme() ?? string.Empty);
+            ThemeManager.SetThemeName(this, Entity.Login.get.User?.getTheme() ?? string.Empty);
             InitializeComponent();
 
             if (AppDomain.CurrentDomain.FriendlyName.Contains("WebPrinter"))
@@ -212,7 +212,7 @@ namespace MibeVio.Comercial.SaidaUIs
         {
             try
             {
-                if (isTef && TefInput.IsClosedByUser) Login.Usuario.Executando_TEF = false;
+                if (isTef && TefInput.IsClosedByUser) Login.get.Executando_TEF = false;
                 else if (financeiro != null && financeiro.Movimento_TEF.Codigo_Controle.isNotEmpty() && getOrderTask!=null && !getOrderTask.IsCompleted) {
                     // Cancelar a tarefa
                     CancellationTokenSource.Cancel();
@@ -262,7 +262,7 @@ namespace MibeVio.Comercial.SaidaUIs
         {
             var blnValidado = false;
 
-            if (Login.Usuario.PDV?.UsarSenhaBarras ?? false)
+            if (Login.get.PDV?.UsarSenhaBarras ?? false)
             {
                 var inputPassword = new Venda_RapidaUI_ExigeSenha(telaPermissao, validaPermissaoNegativa);
                 inputPassword.ShowDialog();
