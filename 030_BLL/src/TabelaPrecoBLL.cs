@@ -320,7 +320,7 @@ namespace BLL
         /// Each false flag narrows the list: no cost tables, no average-cost tables, no inactive
         /// tables, or only simple tables.
         /// </summary>
-        public static List<TabelaPreco> listAll(bool mostrarCusto, bool listarInativos = false, bool mostrarCustoMedio = true, bool mostrarCalculadas = true)
+        public static List<TabelaPreco> listAll(bool mostrarCusto = false, bool listarInativos = false, bool mostrarCustoMedio = true, bool mostrarCalculadas = true)
         {
             TabelaPrecoDAL db = new TabelaPrecoDAL();
             db.where = SqlFilter.notEqual<TabelaPrecoDR>(p => db.tbl.Status) + "";

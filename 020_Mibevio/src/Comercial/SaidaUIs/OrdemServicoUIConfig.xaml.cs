@@ -328,7 +328,7 @@ namespace MibeVio.Comercial.SaidaUIs
         {
             // Inactive tables are listed too, so a saved default that was later deactivated is
             // still found at line 146.
-            selTabelaPreco = TabelaPrecoBLL.listAll(onlyAtivos: false);
+            selTabelaPreco = TabelaPrecoBLL.listAll(listarInativos: true);
             cbTabela.ItemsSource = selTabelaPreco;
             cbTabela.RefreshData();
         }
