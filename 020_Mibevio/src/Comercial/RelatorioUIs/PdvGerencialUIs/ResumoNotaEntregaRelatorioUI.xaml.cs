@@ -167,7 +167,7 @@ namespace MibeVio.Comercial.RelatorioUIs.PdvGerencialUIs {
                 validForm();
                 // The model and considered date are read for every report type, even for the
                 // delivery reports, where those combos are hidden.
-                MODELO modelo = (MODELO)cbModeloDfe.getIntValue(allowNull: false);
+                MODELO modelo = (MODELO)cbModeloDfe.getIntValue(returnZeroNoneSelected: true);
                 TIPO_DATA_RELATORIO tipoData = this.cbTipoData.getStringValue().toEnum<TIPO_DATA_RELATORIO>();
 
                 switch (this.tipoRelatorio) {
@@ -187,7 +187,7 @@ namespace MibeVio.Comercial.RelatorioUIs.PdvGerencialUIs {
                     case TipoRelatorioGerencial.RESUMO_NOTA_RECEBIMENTOS: {
                         // Both payment reports build the same parameter and query. Only the print
                         // layout differs.
-                        var param = new RelNfeParameter(Login.get.Filial, new DateRangeVr(dtInicial, dtFinal),  Movimento.TIPO_MOVIMENTO.NOTA_FISCAL_ELETRONICA, modelo, this.cbStatus.getIntValue(allowNull: false), tipoData);
+                        var param = new RelNfeParameter(Login.get.Filial, new DateRangeVr(dtInicial, dtFinal),  Movimento.TIPO_MOVIMENTO.NOTA_FISCAL_ELETRONICA, modelo, this.cbStatus.getIntValue(returnZeroNoneSelected: true), tipoData);
 
                             List<RelVendasPorRecebimento> vendasPorRecebimentos = RelVendasPorRecebimentoBLL.relatNFAutorizadas(param);
 
@@ -195,7 +195,7 @@ namespace MibeVio.Comercial.RelatorioUIs.PdvGerencialUIs {
                             break;
                         }
                     case TipoRelatorioGerencial.RESUMO_NOTA_RECEBIMENTOS_DIARIO: {
-                            var param = new RelNfeParameter(Login.get.Filial, new DateRangeVr(dtInicial, dtFinal), Movimento.TIPO_MOVIMENTO.NOTA_FISCAL_ELETRONICA, modelo, this.cbStatus.getIntValue(allowNull: false), tipoData);
+                            var param = new RelNfeParameter(Login.get.Filial, new DateRangeVr(dtInicial, dtFinal), Movimento.TIPO_MOVIMENTO.NOTA_FISCAL_ELETRONICA, modelo, this.cbStatus.getIntValue(returnZeroNoneSelected: true), tipoData);
 
                             var vendasPorRecebimentos = RelVendasPorRecebimentoBLL.relatNFAutorizadas(param);
 
