@@ -375,7 +375,12 @@ namespace Entity
             [System.ComponentModel.Description("C")] Exclusao = CANCELADO,
             [System.ComponentModel.Description("S")] Bonificado = SAIDA,
             [System.ComponentModel.Description("C")] Cancelado = CANCELADO,
-            [System.ComponentModel.Description("C")] EXCLUIDO = CANCELADO
+            [System.ComponentModel.Description("C")] EXCLUIDO = CANCELADO,
+            [System.ComponentModel.Description("S")] ORDEM_SERVICO = SAIDA,
+            [System.ComponentModel.Description("S")] VENDA_ENTREGA = SAIDA,
+            [System.ComponentModel.Description("S")] P_SAIDA = SAIDA,
+            [System.ComponentModel.Description("E")] TROCA = ENTRADA,
+            [System.ComponentModel.Description("E")] DEVOLUCAO_VENDA_XPF = ENTRADA
         }
 
         #endregion
