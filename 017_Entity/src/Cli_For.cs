@@ -169,6 +169,10 @@ namespace Entity
             ENTRADA_XML_WINDOW_SEARCH = FORNECEDOR,
             FornPro = FORNECEDOR,
             Fornecedor = FORNECEDOR,
+            [System.ComponentModel.Description("S")] CLIENTE_FORNECEDOR = TODOS,
+            [System.ComponentModel.Description("T")] TRANSPORTE = TRANSPORTADORA,
+            [System.ComponentModel.Description("C")] EMPRESTIMO = CLIENTE,
+            [System.ComponentModel.Description("C")] EXTERNO = CLIENTE
         }
 
         /// <summary>

@@ -91,5 +91,10 @@ namespace Entity
         /// </summary>
         public string getEnderecoCompleto => string.IsNullOrWhiteSpace(Logradouro) ? string.Empty :
             Logradouro.Trim() + (string.IsNullOrEmpty(Numero) ? string.Empty : " " + Numero.Trim()) + (string.IsNullOrEmpty(Bairro) ? string.Empty : " " + Bairro.Trim()) + (string.IsNullOrEmpty(Cidade) ? string.Empty : " " + Cidade.Trim()) + (string.IsNullOrEmpty(Uf) ? string.Empty : " " + Uf.Trim()) + (string.IsNullOrEmpty(Cep) ? string.Empty : " " + Cep.Trim()) + " BRASIL";
+        /// <summary>Street and number, as the DANFE prints the delivery address ("Rua X, 10").</summary>
+        public string getLogradouroAndNumero() => Numero.isNotEmpty() ? Logradouro + ", " + Numero : Logradouro;
+
+        /// <summary>Street, number and complement, as the DANFE prints the customer address.</summary>
+        public string getLogradouroCompleto() => Complemento.isNotEmpty() ? getLogradouroAndNumero() + " - " + Complemento : getLogradouroAndNumero();
     }
 }

@@ -962,7 +962,10 @@ namespace Entity
             WEBSERVICE = 1,
             [System.ComponentModel.Description("Terceiro")]
             TERCEIRO = 2,
-            [System.ComponentModel.Description("Terceiro")] API = TERCEIRO
+            [System.ComponentModel.Description("Terceiro")] API = TERCEIRO,
+            [System.ComponentModel.Description("Webservice")] Webservice = WEBSERVICE,
+            [System.ComponentModel.Description("Terceiro")] PLUG_NOTAS = TERCEIRO,
+            [System.ComponentModel.Description("Terceiro")] PlugNotas = TERCEIRO
         }
         public enum BOT_PERIODO
         {

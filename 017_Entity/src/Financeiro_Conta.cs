@@ -295,7 +295,8 @@ namespace Entity
             Crédito = CARTAO,
             [Description("T")]
             Débito = CARTAO,
-            [System.ComponentModel.Description("G")] CONTAS_NORMAIS = CONTA_PAGAR
+            [System.ComponentModel.Description("G")] CONTAS_NORMAIS = CONTA_PAGAR,
+            [Description("X")] PIX = Pix
         }
         public enum TIPO_CONTA
         {

@@ -128,6 +128,11 @@ namespace Entity
             Inicio = MIBEVIO,
             Visao = MIBEVIO,
             ALL = MIBEVIO,
+            VENDAS = MIBEVIO,
+            SAIDA = MIBEVIO,
+            CONSULTAR = MIBEVIO,
+            TEF_SMARTTEF = TefPosSmartTef,
+            TEF_STONEPOS = TefPos
         }
         public short Tipo { get; set; }
 

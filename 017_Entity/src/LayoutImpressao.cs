@@ -423,6 +423,10 @@ namespace Entity
             // The names the Estoque screens use for the same values.
             MOVIMENTO = GERAL,
             Pedido = GERAL,
+            ORCAMENTO_OU_PEDIDO = GERAL,
+            VENDA = GERAL,
+            PEDIDO = GERAL,
+            TICKET_POS_PAPEL_80X210_PRETO_BRANCO = GERAL
         }
         
         public enum TIPO_PAGINACAO

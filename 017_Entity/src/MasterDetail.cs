@@ -485,6 +485,15 @@ namespace Entity
 			SAIDA_DEVOLUCAO_EMPRESTIMO = ACERTO_EMPRESTIMO_SAIDA,
 			// The names the Estoque screens use for the same values.
 			PEDIDO_COMPRA = PEDIDO_DE_COMPRA,
+			[Description("VND")] VENDA_SAIDA = VENDA,
+			[Description("COM")] COMPRA_ENTRADA = COMPRA,
+			[Description("DEV")] DEVOLUCAO_ENTRADA = DEVOLUCAO_CLIENTE,
+			[Description("DEV")] ENTRADA_DEVOLUCAO = DEVOLUCAO_CLIENTE,
+			[Description("EMS")] EMPRESTIMO = EMPRESTIMO_SAIDA,
+			[Description("EMS")] Saida_de_Emprestimo = EMPRESTIMO_SAIDA,
+			[Description("EMS")] Saida_de_Emprestimo_Almox_para_Almox = EMPRESTIMO_SAIDA,
+			[Description("EME")] EMPRESTIMO_COMPRA = EMPRESTIMO_ENTRADA,
+			[Description("AEE")] EMPRESTIMO_DEVOLUCAO_ENTRADA = ACERTO_EMPRESTIMO_ENTRADA
 		}
 
 		/// <summary>

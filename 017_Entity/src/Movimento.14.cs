@@ -100,7 +100,11 @@ namespace Entity
             [System.ComponentModel.Description("P")] PRODUCAO = Producao,
             [System.ComponentModel.Description("P")] DESAGREGACAO = Producao,
             [System.ComponentModel.Description("S")] SAIDAS = SAIDA,
-            [System.ComponentModel.Description("E")] ENTRADAS = ENTRADA
+            [System.ComponentModel.Description("E")] ENTRADAS = ENTRADA,
+            [System.ComponentModel.Description("E")] DEVOLUCAO_ENTRADA = ENTRADA,
+            [System.ComponentModel.Description("S")] DEVOLUCAO_SAIDA = SAIDA,
+            [System.ComponentModel.Description("E")] Entrada_Normal = ENTRADA,
+            [System.ComponentModel.Description("S")] Saida_Normal = SAIDA
         }
 
         #endregion
@@ -227,6 +231,16 @@ namespace Entity
             CANCELADO_LIBERACAO = 3,
             // The names the Estoque screens use for the same values.
             Preenchido = LIBERADO,
+            none = INATIVO,
+            NORMAL = INATIVO,
+            INSERIDO = INATIVO,
+            aguarda = BLOQUEADO,
+            liberado = LIBERADO,
+            L_SERVIDOR = LIBERADO,
+            SINCRONIZADO = LIBERADO,
+            VENDA_OK = LIBERADO,
+            reprovado = CANCELADO_LIBERACAO,
+            C_L_SERVIDOR = CANCELADO_LIBERACAO
         }
         #endregion
 
@@ -246,7 +260,12 @@ namespace Entity
 
             GERADO_MOVIMENTO = 3,
 
-            NAO_GERADO_MOVIMENTO = 4
+            NAO_GERADO_MOVIMENTO = 4,
+            TODOS_ITENS = TODOS,
+            ITENS_EFETIVADOS = EFETIVADOS,
+            ITENS_NAO_EFETIVADOS = NAO_EFETIVADOS,
+            ITENS_GERADO_MOVIMENTO = GERADO_MOVIMENTO,
+            ITENS_NAO_GERADO_MOVIMENTO = NAO_GERADO_MOVIMENTO
         }
 
         #endregion
@@ -419,7 +438,10 @@ namespace Entity
             /// O
             /// </summary>
             [System.ComponentModel.Description("O")]
-            SEM_FRETE = 'O'
+            SEM_FRETE = 'O',
+            [System.ComponentModel.Description("T")] TRANSPORTADOR = TERCEIROS,
+            [System.ComponentModel.Description("E")] REMETENTE_EMITENTE = EMITENTE,
+            [System.ComponentModel.Description("D")] DESTINATARIO_REMETENTE = DESTINATARIO
         }
         #endregion
 
@@ -437,7 +459,8 @@ namespace Entity
             COMPLETO = 'C',
             [System.ComponentModel.Description("X")]
             EXPORTAR_XML = 'X',
-            PERSONALIZADO = 'P'
+            PERSONALIZADO = 'P',
+            [System.ComponentModel.Description("C")] TUDO = COMPLETO
         }
         #endregion
 
@@ -587,7 +610,12 @@ namespace Entity
             SAIDAS = 1,
             OS = 2,
             TESOURARIA_DETALHADO = 3,
-            VENDA = SAIDAS
+            VENDA = SAIDAS,
+            Saida = SAIDAS,
+            MOVIMENTO = SAIDAS,
+            Movimento = SAIDAS,
+            OrdemServico = OS,
+            ORDEM_SERVICO = OS
         }
         #endregion
 

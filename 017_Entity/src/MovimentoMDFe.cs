@@ -30,7 +30,15 @@ namespace Entity
             Ciot = 7,
             ValePedagio = 8,
             InfoContrato = 9,
-            InfoPagamento = 10
+            InfoPagamento = 10,
+            CARREGAMENTO = CIDADE_CARREGAMENTO,
+            PERCURSO = INF_PERCURSO,
+            NFE = INF_NFE,
+            CIOT_AGREGADO = Ciot,
+            VALE_PEDAGIO = ValePedagio,
+            INFORMACAO_CONTRATO = InfoContrato,
+            INFORMACAO_PAGAMENTO = InfoPagamento,
+            DOC_ANT = INF_NFE
         }
 
         public Guid Ide { get; set; }

@@ -176,6 +176,12 @@ namespace Entity
             [System.ComponentModel.Description("R")] RECEBIMENTO_DELIVERY = TROCO,
             // The names the Estoque screens use for the same values.
             CREDITO = CREDITO_CLIENTE,
+            [System.ComponentModel.Description("A")] GERAR_CREDITO_DIFERENCA = GERAR_CREDITO,
+            [System.ComponentModel.Description("A")] CREDITO_RAPIDO = GERAR_CREDITO,
+            [System.ComponentModel.Description("R")] Normal = TROCO,
+            [System.ComponentModel.Description("R")] SAIDA = TROCO,
+            [System.ComponentModel.Description("R")] AjusteEComplementar = TROCO,
+            [System.ComponentModel.Description("R")] PERDE_DIFERENCA = TROCO
         }
 
         public enum FINALIDADE

@@ -37,7 +37,9 @@ namespace Entity
             [Description("Entrada")]
             ENTRADA = 0,
             [Description("Saída")]
-            SAIDA = 1
+            SAIDA = 1,
+            [System.ComponentModel.Description("Entrada")] Entrada = ENTRADA,
+            [System.ComponentModel.Description("Saída")] Saida = SAIDA
         }
 
         public enum MODELO
@@ -106,6 +108,24 @@ namespace Entity
             [System.ComponentModel.Description("NFCe")] NFC_E = NFCe,
             // The names the Estoque screens use for the same values.
             _55 = NFe,
+            [System.ComponentModel.Description("CFe")] CFESAT = CFe,
+            [System.ComponentModel.Description("MDFe")] MODELO_58 = MDFE,
+            [System.ComponentModel.Description("NFCe")] MODELO_65 = NFCe,
+            [System.ComponentModel.Description("NFe")] NF55 = NFe,
+            [System.ComponentModel.Description("CFe")] NF59 = CFe,
+            [System.ComponentModel.Description("NFCe")] NFCe_65 = NFCe,
+            [System.ComponentModel.Description("NFCe")] NFE65 = NFCe,
+            [System.ComponentModel.Description("NFCe")] NFce = NFCe,
+            [System.ComponentModel.Description("NFe")] NFe_55 = NFe,
+            [System.ComponentModel.Description("NFe")] _55 = NFe,
+            [System.ComponentModel.Description("NFe")] _55_NFe = NFe,
+            [System.ComponentModel.Description("CFe")] _59 = CFe,
+            [System.ComponentModel.Description("CFe")] _59_CFe = CFe,
+            [System.ComponentModel.Description("NFCe")] _65_NFCe = NFCe,
+            [System.ComponentModel.Description("MDFe")] NFeMDFe = MDFE,
+            [System.ComponentModel.Description("NFSe")] _NULL = NFSe,
+            [System.ComponentModel.Description("NFSe")] MODELO_Undefined = NFSe,
+            [System.ComponentModel.Description("NFSe")] INUTILIZADA = NFSe
         }
 
         public enum TIPO_EMISSAO
@@ -123,7 +143,8 @@ namespace Entity
             ContingenciaSVCAN,
             ContingenciaSVCRS,
             ContingenciaOffLine = 9,
-            NORMAL = Normal
+            NORMAL = Normal,
+            FSDA = ContingenciaFSDA
         }
 
         public enum AMBIENTE
@@ -172,6 +193,10 @@ namespace Entity
             DENEGADA = Denegada,
             INUTILIZACAO = INUTILIZADA,
             NAO_ENVIADO = PENDENTE,
+            [System.ComponentModel.Description("A")] A = AUTORIZADA,
+            [System.ComponentModel.Description("C")] C = CANCELADA,
+            [System.ComponentModel.Description("T")] EMITIDA_EM_CONTINGENCIA = CONTINGENCIA,
+            [System.ComponentModel.Description("D")] DENEGADA = Denegada
         }
 
         public enum SITUACAO_BUSCA_VENDA
@@ -236,7 +261,9 @@ namespace Entity
             [Description("Data de emissão")]
             DataEmissao = 3,
             [System.ComponentModel.Description("Data de emissão")] DATA_EMISSAO = DataEmissao,
-            [System.ComponentModel.Description("Data da venda")] DATA_CADASTRO = DATA_VENDA
+            [System.ComponentModel.Description("Data da venda")] DATA_CADASTRO = DATA_VENDA,
+            [System.ComponentModel.Description("Data da venda")] LANCAMENTO = DATA_VENDA,
+            Data_de_Cadastro_no_Sistema = SISTEMA
         }
         public enum TIPO_RPS
         {
@@ -277,7 +304,10 @@ namespace Entity
             [Description("CANCELADO")]
             CANCELADO = 6,
             [Description("CANCELAMENTO_PENDENTE")]
-            CANCELAMENTO_PENDENTE = 7
+            CANCELAMENTO_PENDENTE = 7,
+            [System.ComponentModel.Description("CANCELADO")] Cancelado = CANCELADO,
+            [System.ComponentModel.Description("REJEITADO")] Erro = REJEITADO,
+            [System.ComponentModel.Description("NAO_RECEBIDO")] Pendente = NAO_RECEBIDO
         }
 
         public enum TELA_ORIGEM

@@ -381,6 +381,11 @@ namespace Entity
             MovDEstoqueSaida = SAIDA,
             Pedido = ENTRADA,
             ProdutoNaoCadastrado = ENTRADA,
+            [System.ComponentModel.Description("S")] ORDEM_SERVICO = SAIDA,
+            [System.ComponentModel.Description("S")] VENDA_ENTREGA = SAIDA,
+            [System.ComponentModel.Description("S")] P_SAIDA = SAIDA,
+            [System.ComponentModel.Description("E")] TROCA = ENTRADA,
+            [System.ComponentModel.Description("E")] DEVOLUCAO_VENDA_XPF = ENTRADA
         }
 
         #endregion

@@ -32,6 +32,8 @@ namespace Entity.Configs
             SaidasView = SAIDAS_VIEW,
             PRODUTO = HISTORICO_PRODUTO,
 
+            WindowsSaidasView = SAIDAS_VIEW,
+            PRODUTO = HISTORICO_PRODUTO
         }
         public WINDOWS_MOVIMENTO_CONFIG WindowsType { get; set; }
 

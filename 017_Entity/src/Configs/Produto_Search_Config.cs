@@ -57,6 +57,17 @@ namespace Entity.Configs
             PRODUTO_VIEW = CADASTRO_PRODUTO,
             Produto = CADASTRO_PRODUTO,
             VENDA = SAIDA,
+            [System.ComponentModel.Description("Saída")] ADD_ITENS = SAIDA,
+            [System.ComponentModel.Description("Saída")] MOV_SAIDA_MANUAL = SAIDA,
+            [System.ComponentModel.Description("Saída")] SAIDA_VENDA = SAIDA,
+            [System.ComponentModel.Description("Saída")] WINDOW_SAIDA = SAIDA,
+            [System.ComponentModel.Description("Venda rápida")] TELA_TROCA_RAPIDA = VENDA_RAPIDA,
+            [System.ComponentModel.Description("Entrada")] ENTRADA_COMPRA = ENTRADA,
+            [System.ComponentModel.Description("Produção")] Insumo = PRODUCAO,
+            [System.ComponentModel.Description("Cadastro produto")] Produto = CADASTRO_PRODUTO,
+            [System.ComponentModel.Description("Padrão")] Comercial_Relatorio_Comissao = PADRAO,
+            [System.ComponentModel.Description("Padrão")] RELATORIO_EMPRESTIMO_ENTRADA = PADRAO,
+            [System.ComponentModel.Description("Padrão")] RELATORIO_EMPRESTIMO_SAIDA = PADRAO
         }
 
         public WINDOWS_PROD_SEARCH WindowsType { get; set; }

@@ -35,5 +35,14 @@ namespace Entity.Enumerators
         PRODUTO = Produto,
         PorCodigo = Geral,
         PorCodigoForMovimento = Geral,
+        All = Geral,
+        ResultadosNaoAgrupados = Geral,
+        ApenasProduto = Produto,
+        SOMENTE_PRODUTOS = Produto,
+        ProdutoOS = Produto,
+        SOMENTE_SERVICOS = Servico,
+        Servicos = Servico,
+        SoServico = Servico,
+        ServicoOS = Servico
     }
 }

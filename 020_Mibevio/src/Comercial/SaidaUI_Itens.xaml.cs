@@ -23,12 +23,12 @@ using Entity.Reports;
 using DevExpress.XtraReports.UI;
 using MibeVio.Estoque.ImpostoUIs;
 using MibeVio.CRM.PessoaUIs.ReceituarioPessoaUIs;
-using Settings = Entity.Settings;
 using DevExpress.Xpf.Core;
 using MibeVio.Configuracoes.OperacaoUIs;
 using MibeVio.Estoque.ProdutoUIs;
 using DevExpress.Mvvm;
 using DevExpress.Xpf.Printing;
+using Util.Extensions;
 namespace MibeVio.Comercial{
     public partial class SaidaUI : ThemedWindow {
 

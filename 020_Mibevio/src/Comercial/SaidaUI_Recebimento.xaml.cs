@@ -21,6 +21,8 @@ using System.Windows.Controls;
 using Util.Enumerators;
 using DevExpress.Xpf.Editors;
 using KeyEventArgs = System.Windows.Input.KeyEventArgs;
+using FormaPagamentoEnumerators = Entity.Enumerators.FormaPagamentoEnumerators;
+using FinanceiroContaEnumerators = Entity.Enumerators.FinanceiroContaEnumerators;
 
 namespace MibeVio.Comercial
 {

@@ -11,7 +11,10 @@ public enum CnpjCpfEnumerator {
     [Description("CNPJ")]
     Cnpj  = 1,
     [Description("CPF")]
-    Cpf   = 2
+    Cpf   = 2,
+    [System.ComponentModel.Description("")] BRANCO = None,
+    [System.ComponentModel.Description("CNPJ")] CNPJ = Cnpj,
+    [System.ComponentModel.Description("CPF")] CPF = Cpf
 }
 
 /// <summary>
@@ -31,6 +34,9 @@ public enum ReturnAllSelectEnumerator {
     ReturnSelected = 3,
     // The names the Estoque screens use for the same values.
     OnlyIde = ReturnSelected,
+    SELECIONE = ReturnSelected,
+    RETURN_ALL = ReturnSelected,
+    Yes = ReturnSelected
 }
 
 /// <summary>

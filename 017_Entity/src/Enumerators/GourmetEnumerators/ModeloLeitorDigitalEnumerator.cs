@@ -28,5 +28,7 @@ namespace Entity.Enumerators.GourmetEnumerators
         ControlId = 1,
 
         #endregion
+        [System.ComponentModel.Description("")] Desabilitado = Nenhum,
+        [System.ComponentModel.Description("")] NAO_UTILIZA = Nenhum
     }
 }

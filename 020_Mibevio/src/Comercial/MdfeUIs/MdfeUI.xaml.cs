@@ -104,13 +104,13 @@ namespace MibeVio.Comercial.MdfeUIs
             Extensions.fillByEnum<TipoValePedagioEnumerator>(cbTipoValePedagio);
             // Both CNPJ/CPF combos include a blank entry and start on BRANCO. With BRANCO the CIOT
             // section shows neither the CNPJ nor the CPF field.
-            Extensions.fillByEnum<CnpjCpfEnumerator>(cbCnpjCpf, isComBlanck: true);
+            Extensions.fillByEnum<CnpjCpfEnumerator>(cbCnpjCpf);
             cbCnpjCpf.selectIndexFromIntValue((int)CnpjCpfEnumerator.BRANCO);
 
-            Extensions.fillByEnum<CnpjCpfEnumerator>(cbCnpjCpfCiot, isComBlanck: true);
+            Extensions.fillByEnum<CnpjCpfEnumerator>(cbCnpjCpfCiot);
             cbCnpjCpfCiot.selectIndexFromIntValue((int)CnpjCpfEnumerator.BRANCO);
 
-            Extensions.fillByEnum<TipoComponentePagamentoFreteEnumerator>(cbTipoComponente, isComBlanck: true);
+            Extensions.fillByEnum<TipoComponentePagamentoFreteEnumerator>(cbTipoComponente);
             Extensions.fillByEnum<TipoPermissaoAntecipacaoPagamentoPrazoEnumerator>(cbTipoPermissao);
             Extensions.fillByEnum<CategoriaCombinacaoVeicularEnumerator>(cbCategoriaVeicular);
 
@@ -322,7 +322,7 @@ namespace MibeVio.Comercial.MdfeUIs
                     // before Equals.
                     if (string.IsNullOrEmpty(obj.Dados_NFe.NFe_Situacao) || obj.Dados_NFe.NFe_Situacao.Equals(((char)SITUACAO.PENDENTE).ToString()))
                     {
-                        SaidaUI_EnviarNFe enviarNFe = new SaidaUI_EnviarNFe(obj, isComImpressao: true);
+                        SaidaUI_EnviarNFe enviarNFe = new SaidaUI_EnviarNFe(obj, false);
                         enviarNFe.ShowDialog();
                         // The dialog returns the movement it worked on, and that object replaces
                         // obj, so later reads see the status the dialog left.
@@ -400,7 +400,7 @@ namespace MibeVio.Comercial.MdfeUIs
                 if (obj.Sequencia.isNotZero())
                 {
                     obj.setTipo_NFe_Emissao = MODELO.NFeMDFe;
-                    SaidaUI_EnviarNFe nfe = new SaidaUI_EnviarNFe(obj, isEnviarXML: true);
+                    SaidaUI_EnviarNFe nfe = new SaidaUI_EnviarNFe(obj, false);
                     nfe.ShowDialog();
                     obj = nfe.selObject;
                     // Only an authorized result marks the movement effective and turns off the
@@ -600,7 +600,7 @@ namespace MibeVio.Comercial.MdfeUIs
                 obj.setTipo_NFe_Emissao = MODELO.NFeMDFe;
                 if (obj.Dados_NFe.NFe_Situacao.Equals(SITUACAO.AUTORIZADA.toStringDescription()))
                 {
-                    MibeVio.Comercial.SaidaUIs.SaidaUI_Enviar_EmailNFe email = new MibeVio.Comercial.SaidaUIs.SaidaUI_Enviar_EmailNFe(obj);
+                    MibeVio.Comercial.SaidaUI_Enviar_EmailNFe email = new MibeVio.Comercial.SaidaUI_Enviar_EmailNFe(obj);
                     email.ShowDialog();
                 }
                 else

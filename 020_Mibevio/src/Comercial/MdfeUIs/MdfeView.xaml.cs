@@ -9,6 +9,8 @@ using MibeVio.Outros.GourmetUIs.VeiculoUIs;
 using System;
 using System.Windows.Controls;
 using Util.Extensions;
+using MdfeEnumerator = Entity.Enumerators.ComercialEnumerators.MdfeEnumerator;
+using MibeVio.Comercial.TransporteUIs;
 
 namespace MibeVio.Comercial.MdfeUIs
 {

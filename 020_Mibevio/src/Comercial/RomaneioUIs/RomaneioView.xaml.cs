@@ -16,6 +16,9 @@ using Entity;
 using DevExpress.Xpf.Core;
 using Entity.Enumerators;
 using MibeVio.Estoque.TransporteUIs.RomaneioUIs;
+using Util.Extensions;
+using Entity.Enumerators.PermissionValidatorEnumerators;
+using MibeVio.Comercial.TransporteUIs;
 
 namespace MibeVio.Comercial.RomaneioUIs
 {

@@ -21,6 +21,7 @@ using Entity.Reports;
 using Entity.Parameters.Reports.Comercial;
 using Entity.Parameter.RelatorioParameter.ComercialParameter.DfeParameter;
 using Entity.Parameter.RelatorioParameter.ComercialParameter;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Comercial.SaidaUIs
 {
@@ -159,10 +160,10 @@ namespace MibeVio.Comercial.SaidaUIs
                 Filial = this.selFilial,
                 SkipValidacao = false,
                 DataRange = new DateRangeVr(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue()),
-                TipoMovimento = Convert.ToChar(cbTipo.getStringValue()),
+                TipoMovimento = (Movimento.TIPO_MOVIMENTO)Convert.ToChar(cbTipo.getStringValue()),
                 Modelo = cbModelo.getIntValue(),
                 Status = cbStatus.getIntValue(),
-                TipoData = cbTipo_Data.getIntValue(),
+                TipoData = (Movimento_NFe.TIPO_DATA_RELATORIO)cbTipo_Data.getIntValue(),
                 OrderBy = cbOrdem.getStringValue(),
             };
 
@@ -198,10 +199,10 @@ namespace MibeVio.Comercial.SaidaUIs
                     Final = txtDataFN.getDateTimeValue(),
                 },
 
-                TipoMovimento = Convert.ToChar(cbTipo.getStringValue()),
+                TipoMovimento = (Movimento.TIPO_MOVIMENTO)Convert.ToChar(cbTipo.getStringValue()),
                 Modelo = cbModelo.getIntValue(),
                 Status = cbStatus.getIntValue(),
-                TipoData = cbTipo_Data.getIntValue(),
+                TipoData = (Movimento_NFe.TIPO_DATA_RELATORIO)cbTipo_Data.getIntValue(),
             };
 
             var form = new NFe_ReportUI_Result(relatorioParameter);
@@ -222,10 +223,10 @@ namespace MibeVio.Comercial.SaidaUIs
                     Final = txtDataFN.getDateTimeValue(),
                 },
 
-                TipoMovimento = Convert.ToChar(cbTipo.getStringValue()),
+                TipoMovimento = (Movimento.TIPO_MOVIMENTO)Convert.ToChar(cbTipo.getStringValue()),
                 Modelo = cbModelo.getIntValue(),
                 Status = cbStatus.getIntValue(),
-                TipoData = cbTipo_Data.getIntValue(),
+                TipoData = (Movimento_NFe.TIPO_DATA_RELATORIO)cbTipo_Data.getIntValue(),
             };
 
             var form = new NFe_ReportUI_Result(relatorioParameter);
@@ -246,10 +247,10 @@ namespace MibeVio.Comercial.SaidaUIs
                     Final = txtDataFN.getDateTimeValue(),
                 },
 
-                TipoMovimento = Convert.ToChar(cbTipo.getStringValue()),
+                TipoMovimento = (Movimento.TIPO_MOVIMENTO)Convert.ToChar(cbTipo.getStringValue()),
                 Modelo = cbModelo.getIntValue(),
                 Status = cbStatus.getIntValue(),
-                TipoData = cbTipo_Data.getIntValue(),
+                TipoData = (Movimento_NFe.TIPO_DATA_RELATORIO)cbTipo_Data.getIntValue(),
             };
 
             var form = new NFe_ReportUI_Result(relatorioParameter);
@@ -270,10 +271,10 @@ namespace MibeVio.Comercial.SaidaUIs
                     Final = txtDataFN.getDateTimeValue(),
                 },
 
-                TipoMovimento = Convert.ToChar(cbTipo.getStringValue()),
+                TipoMovimento = (Movimento.TIPO_MOVIMENTO)Convert.ToChar(cbTipo.getStringValue()),
                 Modelo = cbModelo.getIntValue(),
                 Status = cbStatus.getIntValue(),
-                TipoData = cbTipo_Data.getIntValue(),
+                TipoData = (Movimento_NFe.TIPO_DATA_RELATORIO)cbTipo_Data.getIntValue(),
                 OrderBy = cbOrdem.getStringValue(),
             };
 
@@ -299,10 +300,10 @@ namespace MibeVio.Comercial.SaidaUIs
                     Final = txtDataFN.getDateTimeValue(),
                 },
 
-                TipoMovimento = Convert.ToChar(cbTipo.getStringValue()),
+                TipoMovimento = (Movimento.TIPO_MOVIMENTO)Convert.ToChar(cbTipo.getStringValue()),
                 Modelo = cbModelo.getIntValue(),
                 Status = cbStatus.getIntValue(),
-                TipoData = cbTipo_Data.getIntValue(),
+                TipoData = (Movimento_NFe.TIPO_DATA_RELATORIO)cbTipo_Data.getIntValue(),
             };
 
             var form = new NFe_ReportUI_Result(relatorioParameter);
@@ -321,10 +322,10 @@ namespace MibeVio.Comercial.SaidaUIs
                     Final = txtDataFN.getDateTimeValue(),
                 },
 
-                TipoMovimento = Convert.ToChar(cbTipo.getStringValue()),
+                TipoMovimento = (Movimento.TIPO_MOVIMENTO)Convert.ToChar(cbTipo.getStringValue()),
                 Modelo = cbModelo.getIntValue(),
                 Status = cbStatus.getIntValue(),
-                TipoData = cbTipo_Data.getIntValue(),
+                TipoData = (Movimento_NFe.TIPO_DATA_RELATORIO)cbTipo_Data.getIntValue(),
 
                 OrderBy = cbOrdem.DisplayText,
             };

@@ -14,9 +14,10 @@ using Util.Extensions;
 using Entity.Models.View.MovimentoViewModels;
 using Entity.Models.View.FuncionarioViewModels;
 using DevExpress.Xpf.Printing;
+using ProdutoEnumerators = Entity.Enumerators.ProdutoEnumerators;
 
 namespace MibeVio.Comercial.SaidaUIs {
-    public partial class OrdemServicoUI : ThemedWindow, System.Windows.Markup.IComponentConnector, System.Windows.Markup.IStyleConnector {
+    public partial class OrdemServicoUI : ThemedWindow, System.Windows.Markup.IComponentConnector {
 
         /// <summary>
         /// Limpa os dados do cliente e seus atributos na OS

@@ -8,5 +8,6 @@ public enum MdfeTelaOrigem {
     Transporte = 2,
     Veiculo = 3,
     Funcionario = 4,
-    Configuracoes = 5
+    Configuracoes = 5,
+    Saida = Saidas
 }

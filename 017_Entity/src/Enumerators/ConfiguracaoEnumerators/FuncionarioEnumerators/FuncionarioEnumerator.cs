@@ -27,7 +27,8 @@ public enum ThemeFuncionario {
     [System.ComponentModel.Description("VS2019Light")] PADRAO = Light,
     [System.ComponentModel.Description("VS2019Light")] None = Light,
     [Description("Seven")]
-    Seven   = 2
+    Seven   = 2,
+    [System.ComponentModel.Description("VS2019Light")] NORMAL = Light
 }
 
 /// <summary>
@@ -36,5 +37,8 @@ public enum ThemeFuncionario {
 public enum TipoSearchFuncionario {
     UsuarioAbertura = 0,
     Tecnico         = 1,
-    Vendedor        = 2
+    Vendedor        = 2,
+    USUARIO_ABERTURA = UsuarioAbertura,
+    TECNICO = Tecnico,
+    VENDEDOR = Vendedor
 }

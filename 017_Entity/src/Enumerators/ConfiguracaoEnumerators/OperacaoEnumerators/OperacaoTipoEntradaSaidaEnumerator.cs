@@ -19,4 +19,8 @@ public enum OperacaoTipoEntradaSaidaEnumerator {
     ENTRADA = Entrada,
     OperacaoTipoEntradaSaidaEnumerator_E = Entrada,
     OperacaoTipoEntradaSaidaEnumerator_S = Saida,
+    [System.ComponentModel.Description("")] AMBOS = Todos,
+    [System.ComponentModel.Description("S")] VENDA = Saida,
+    [System.ComponentModel.Description("S")] SaidaMercadoria = Saida,
+    [System.ComponentModel.Description("S")] OutraSaidaRomaneio = Saida
 }

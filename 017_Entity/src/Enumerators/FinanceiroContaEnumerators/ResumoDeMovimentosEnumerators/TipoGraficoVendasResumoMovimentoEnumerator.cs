@@ -23,7 +23,9 @@ namespace Entity.Enumerators.FinanceiroContaEnumerators.ResumoDeMovimentosEnumer
         /// Mês atual.
         /// </summary>
         [Description("Mês atual")]
-        MesAtual = 1
+        MesAtual = 1,
         #endregion
+        [System.ComponentModel.Description("Último ano")] Mensal = UltimoAno,
+        [System.ComponentModel.Description("Mês atual")] Diario = MesAtual
     }
 }
