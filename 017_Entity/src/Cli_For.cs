@@ -162,7 +162,8 @@ namespace Entity
             [System.ComponentModel.Description("C")] Cliente = CLIENTE,
             [System.ComponentModel.Description("S")] FornecedorAmbos = TODOS,
             [System.ComponentModel.Description("F")] FornecedorVarejo = FORNECEDOR,
-            [System.ComponentModel.Description("F")] FornecedorVenda = FORNECEDOR
+            [System.ComponentModel.Description("F")] FornecedorVenda = FORNECEDOR,
+            [System.ComponentModel.Description("C")] CLIENT = CLIENTE
         }
 
         /// <summary>

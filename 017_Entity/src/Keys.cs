@@ -109,7 +109,10 @@ namespace Entity
             SerialWeb = GalnoVia,
             BridgeVendedorExterno = BRIDGE_VENDA_EXTERNA,
             TRADEWEB = BRIDGE_VENDA_EXTERNA,
-            BRIDGEFORPHONE = GOURMET_DROID
+            BRIDGEFORPHONE = GOURMET_DROID,
+            Desktop = MIBEVIO,
+            FormRoutine = MIBEVIO,
+            NORMAL = MIBEVIO
         }
         public short Tipo { get; set; }
 

@@ -28,6 +28,10 @@ namespace Entity.Configs
             PADRAO,
             [Description("Ordem de Serviço")]
             Os,
+            SELECT_SAIDA_ABERTA,
+            SELECT_COMISSIONADO,
+            SELECT_TABELA,
+            ONLY_DEFINE_CLIENT,
         }
         public WINDOWS_CLI_FOR_SEARCH WindowsType { get; set; }
 

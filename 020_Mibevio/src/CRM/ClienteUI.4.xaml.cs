@@ -12,7 +12,6 @@ using DevExpress.Xpf.Scheduling;
 using Entity;
 using Entity.Enumerators.PermissionValidatorEnumerators;
 using Entity.Enumerators.RelatorioEnumerators;
-using MibeVio.Configuracoes.FuncionarioUIs.FuncionarioFuncaoUIs;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;

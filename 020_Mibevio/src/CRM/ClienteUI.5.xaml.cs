@@ -1,7 +1,5 @@
 using BLL;
 using ConstantManager;
-using MibeVio.CRM.PessoaUIs.EnderoPessoaUIs;
-using MibeVio.Configuracoes.FuncionarioUIs.FuncionarioFuncaoUIs;
 using BLL.BuscaCep;
 using Entity;
 using Entity.Enumerators;
@@ -31,6 +29,7 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Documents;
 using System.Windows.Media.Imaging;
 using BLL.ApiPlacas;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.CRM
 {

@@ -8,7 +8,6 @@ using DevExpress.Xpf.LayoutControl;
 using DevExpress.Xpf.Ribbon;
 using DevExpress.Xpf.Data;
 using MibeVio.GeneralUIs;
-using MibeVio.Outros.GourmetUIs.AreaEntregaUIs;
 using MibeVio.Comercial.SaidaUIs;
 using Entity;
 using Entity.Configs;
@@ -23,7 +22,6 @@ using BLL;
 using BLL.Configs;
 using BLL.GridConfig;
 using BLL.ReceitaWs;
-using MibeVio.CRM.PessoaUIs.EnderoPessoaUIs;
 using System.Windows;
 using System.Windows.Input;
 using DevExpress.Data;
@@ -34,7 +32,7 @@ using Util.Extensions;
 using BLL.BuscaCep;
 using DevExpress.Xpf.Printing;
 using DevExpress.Mvvm;
-using MibeVio.CRM.CidadesUIs;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 #endregion
 
 namespace MibeVio.CRM

@@ -20,10 +20,10 @@ using MibeVio.Comercial.SaidaUIs.SorteioUIs;
 using DevExpress.Xpf.Grid;
 using MibeVio.CRM.RelatoriosUIs.FichaUIs;
 using MibeVio.CRM.ClienteUIs;
-using MibeVio.CRM.CidadesUIs;
 using MibeVio.CRM.PaisesUIs;
 using MibeVio.Configuracoes.LogUIs;
 using DevExpress.Xpf.Core;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.CRM
 {

@@ -33,6 +33,7 @@ namespace Entity.Enumerators.FormaPagamentoEnumerators
         CARTAO = OnlyCartao,
         PIX = OnlyPix,
         QRCODE_PIX_SAQUE = OnlyPixSaque,
-        QRCODE_TROCO = CartaoAndPix
+        QRCODE_TROCO = CartaoAndPix,
+        NaoFiltrar = None
     }
 }

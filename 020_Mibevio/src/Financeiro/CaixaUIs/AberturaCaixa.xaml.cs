@@ -3,8 +3,6 @@ using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
 using Entity;
 using Entity.Enumerators.PermissionValidatorEnumerators;
-using MibeVio.Financeiro.CaixaUIs.CommonUIs;
-using MibeVio.KeyboardsUIs;
 using System;
 using System.Windows;
 using System.Windows.Controls;

@@ -5,6 +5,7 @@ using System;
 using System.Windows;
 using System.Windows.Input;
 using Entity.Enumerators;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Financeiro.CaixaUIs
 {

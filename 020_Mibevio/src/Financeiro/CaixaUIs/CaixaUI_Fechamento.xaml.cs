@@ -1,7 +1,6 @@
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
 using Entity;
-using MibeVio.Financeiro.CaixaUIs.CommonUIs;
 using System;
 using System.Windows;
 using System.Windows.Input;

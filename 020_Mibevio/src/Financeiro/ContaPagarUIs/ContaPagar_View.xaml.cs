@@ -11,7 +11,6 @@ using Entity.Enumerators.PermissionValidatorEnumerators;
 using Entity.Enumerators.ConfiguracaoEnumerators.PlanoContaEnumerators;
 using Entity.Parameter;
 using MibeVio.Financeiro.CentroCustoUIs;
-using MibeVio.Financeiro.MoedaUIs;
 using MibeVio.Financeiro.Relatorios.AnaliseFinanceiraUIs;
 using MibeVio.Financeiro.Relatorios.ContaPagarUIs;
 using MibeVio.Financeiro.Relatorios.ContasPagasUIs;

@@ -17,7 +17,6 @@ using System.Windows.Automation.Peers;
 using Entity.Enumerators;
 using MibeVio.Configuracoes.FuncionarioUIs;
 using DevExpress.Xpf.Editors.Settings;
-using System.Security.Cryptography.Xml;
 using Util.CustomClasses;
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Grid;

@@ -18,6 +18,7 @@ using System.Windows.Input;
 using Util.Collections;
 using Util.Exceptions;
 using Util.Extensions;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Financeiro.CreditoUIs
 {

@@ -13,8 +13,8 @@ using static Entity.Keys;
 using Entity.Enumerators;
 using DevExpress.Xpf.Grid;
 using MibeVio.Financeiro.Relatorios.RecebiveisUIs;
-using MibeVio.Financeiro.MoedaUIs;
 using Entity.Configs;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Financeiro.RecebiveisUIs
 {

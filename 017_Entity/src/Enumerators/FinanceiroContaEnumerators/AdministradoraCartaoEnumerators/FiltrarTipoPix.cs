@@ -20,6 +20,7 @@ namespace Entity.Enumerators.FinanceiroContaEnumerators.AdministradoraCartaoEnum
         /// </summary>
         SemPix,
         Todos = None,
-        Sim = ComPix
+        Sim = ComPix,
+        TODOS = None
     }
 }

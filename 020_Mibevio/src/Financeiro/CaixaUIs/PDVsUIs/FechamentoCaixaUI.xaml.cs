@@ -5,7 +5,6 @@ using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.LayoutControl;
 using DevExpress.Xpf.Printing;
-using MibeVio.Financeiro.CaixaUIs.CommonUIs;
 using Entity;
 using Entity.Enumerators;
 using Entity.Enumerators.PermissionValidatorEnumerators;
@@ -17,7 +16,6 @@ using WpfKb.Controls;
 using System.Data;
 using System.Windows;
 using System;
-using MibeVio.KeyboardsUIs;
 
 #endregion
 

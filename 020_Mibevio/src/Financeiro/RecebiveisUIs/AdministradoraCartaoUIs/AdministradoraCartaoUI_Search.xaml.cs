@@ -10,6 +10,7 @@ using Entity.Enumerators.FinanceiroContaEnumerators.AdministradoraCartaoEnumerat
 using DevExpress.Xpf.Editors;
 using Util.Extensions;
 using DevExpress.Xpf.Core;
+using DevExpress.Xpf.Ribbon;
 using System.Windows.Controls;
 
 namespace MibeVio.Financeiro.RecebiveisUIs.AdministradoraCartaoUIs

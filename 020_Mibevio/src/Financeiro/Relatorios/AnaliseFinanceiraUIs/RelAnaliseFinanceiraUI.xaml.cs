@@ -19,6 +19,7 @@ using Util.CustomClasses;
 using Util.Exceptions;
 using Util.Extensions;
 using Entity.Enumerators.RelatorioEnumerators.DemonstrativoResultadoEnumarators;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Financeiro.Relatorios.AnaliseFinanceiraUIs
 {

@@ -5,7 +5,6 @@ using Entity.Parameters.Reports;
 using Util.Exceptions;
 using Entity;
 using Entity.Parameters.Reports.Financeiro;
-using MibeVio.Financeiro.Relatorios.AnaliseFinanceiraUIs.CaixaUIs;
 using DevExpress.XtraPrinting;
 
 

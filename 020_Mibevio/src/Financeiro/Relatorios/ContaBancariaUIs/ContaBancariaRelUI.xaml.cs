@@ -12,6 +12,7 @@ namespace MibeVio.Financeiro.Relatorios.ContaBancariaUIs {
     using Util.Collections;
     using Util.CustomClasses;
     using Util.Extensions;
+    using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
     public partial class ContaBancariaRelUI : DevExpress.Xpf.Core.ThemedWindow {
         private Filial selFilial = new Filial();

@@ -10,7 +10,6 @@ using MibeVio.Configuracoes.FuncionarioUIs;
 using MibeVio.CRM;
 using MibeVio.Financeiro.RecebiveisUIs.AdministradoraCartaoUIs;
 using MibeVio.Financeiro.RecebiveisUIs.BandeiraCartaoUIs;
-using MibeVio.Financeiro.RecebiveisUIs.RecebivelAbertoRelatorioUIs;
 using Entity;
 using Entity.Configs;
 using Entity.Enumerators.FinanceiroContaEnumerators;
