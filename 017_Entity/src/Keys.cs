@@ -112,7 +112,26 @@ namespace Entity
             BRIDGEFORPHONE = GOURMET_DROID,
             Desktop = MIBEVIO,
             FormRoutine = MIBEVIO,
-            NORMAL = MIBEVIO
+            NORMAL = MIBEVIO,
+            ServerNET = 37,
+            ServerAppNET = 38,
+            SaidaRapida = 39,
+            EntradaRapida = 40,
+            Analitico = MIBEVIO,
+            BINARIO = MIBEVIO,
+            COMERCIAL = MIBEVIO,
+            COMPROMISSO = MIBEVIO,
+            Credito = MIBEVIO,
+            Despesa = MIBEVIO,
+            Financeiro = MIBEVIO,
+            Link = MIBEVIO,
+            PAGAR = MIBEVIO,
+            R0 = MIBEVIO,
+            RECEBER = MIBEVIO,
+            Recebimento = MIBEVIO,
+            SAIDA = MIBEVIO,
+            Saida = MIBEVIO,
+            Salvar = MIBEVIO
         }
         public short Tipo { get; set; }
 
@@ -126,7 +145,14 @@ namespace Entity
         {
             MIBEVIO = 0,
             NFE = 7,
-            EmissorNotaFiscal = NFE
+            EmissorNotaFiscal = NFE,
+            MIBEVIO_CRM = MIBEVIO,
+            NUMBER = MIBEVIO,
+            V = MIBEVIO,
+            None = MIBEVIO,
+            TERMINAL = MIBEVIO,
+            AXWIN32 = MIBEVIO,
+            NORMAL = MIBEVIO
         }
         public DateTime Data_Alteracao { get; set; }
         public Boolean SaveWeb { get; set; }

@@ -27,7 +27,19 @@ namespace Entity
             DESPESA = 1,
             [Description("Receita")]
             RECEITA = 2,
-            [System.ComponentModel.Description("None")] Todos = NONE
+            [System.ComponentModel.Description("None")] Todos = NONE,
+            [System.ComponentModel.Description("None")] TODOS = NONE,
+            [System.ComponentModel.Description("Despesa")] Debito = DESPESA,
+            [System.ComponentModel.Description("Despesa")] Despesa = DESPESA,
+            [System.ComponentModel.Description("Despesa")] SAIDA = DESPESA,
+            [System.ComponentModel.Description("Despesa")] Subconta = DESPESA,
+            [System.ComponentModel.Description("Despesa")] QUATRO = DESPESA,
+            [System.ComponentModel.Description("Despesa")] PLANO = DESPESA,
+            [System.ComponentModel.Description("Despesa")] ANALISE = DESPESA,
+            [System.ComponentModel.Description("Despesa")] n_2_DETALHES = DESPESA,
+            [System.ComponentModel.Description("Receita")] ENTRADA_R = RECEITA,
+            [System.ComponentModel.Description("Receita")] BAIXA = RECEITA,
+            [System.ComponentModel.Description("Receita")] ContabilAnalitico = RECEITA
         }
 
         public Guid Ide { get; set; }
