@@ -163,7 +163,16 @@ namespace Entity
             [System.ComponentModel.Description("S")] FornecedorAmbos = TODOS,
             [System.ComponentModel.Description("F")] FornecedorVarejo = FORNECEDOR,
             [System.ComponentModel.Description("F")] FornecedorVenda = FORNECEDOR,
-            [System.ComponentModel.Description("C")] CLIENT = CLIENTE
+            [System.ComponentModel.Description("C")] CLIENT = CLIENTE,
+            [System.ComponentModel.Description("S")] OTHERS = TODOS,
+            [System.ComponentModel.Description("F")] SUPPLIER = FORNECEDOR,
+            [System.ComponentModel.Description("A")] PARTINER = COMISSIONADO,
+            [System.ComponentModel.Description("T")] CARRIER = TRANSPORTADORA,
+            [System.ComponentModel.Description("O")] MEMBER = SOCIO,
+            [System.ComponentModel.Description("C")] CLIENTES = CLIENTE,
+            [System.ComponentModel.Description("T")] CodigoTransportadora = TRANSPORTADORA,
+            [System.ComponentModel.Description("S")] FISICA_JURIDICA = TODOS,
+            [System.ComponentModel.Description("S")] FIS_JUR = TODOS
         }
 
         /// <summary>
@@ -189,7 +198,10 @@ namespace Entity
             SOMENTE_DESBLOQUEADOS = 2,
             Todos = TODOS,
             Bloqueados = SOMENTE_BLOQUEADOS,
-            Desbloqueados = SOMENTE_DESBLOQUEADOS
+            Desbloqueados = SOMENTE_DESBLOQUEADOS,
+            AMBOS = TODOS,
+            NAO_BLOQUEADOS = SOMENTE_DESBLOQUEADOS,
+            aBloquearVendaDelivery = TODOS
         }
 
         public enum FILTRO_INATIVO
@@ -199,7 +211,10 @@ namespace Entity
             SOMENTE_ATIVOS = 2,
             Todos = TODOS,
             Inativos = SOMENTE_INATIVOS,
-            Ativos = SOMENTE_ATIVOS
+            Ativos = SOMENTE_ATIVOS,
+            mostraSomenteAtivo = SOMENTE_ATIVOS,
+            ATIVOS = SOMENTE_ATIVOS,
+            AMBOS = TODOS
         }
 
         /// <summary>
@@ -320,7 +335,8 @@ namespace Entity
             [Description("Registro no SPC")]
             REGISTRO_NO_SPC = 3,
             [Description("Ocorrência no Banco Central")]
-            OCORRENCIA_BANCO_CENTRAL = 4
+            OCORRENCIA_BANCO_CENTRAL = 4,
+            sem_restricao = NADA_CONSTA
         }
 
         [DataMember]
@@ -445,7 +461,8 @@ namespace Entity
             [Description("Parda")]
             Parda,
             [Description("Preta")]
-            Preta
+            Preta,
+            naoInformado = None
         }
 
         public enum TipoGrauInstrucao
@@ -462,6 +479,7 @@ namespace Entity
             Colegial,
             [Description("Superior completo")]
             Superior,
+            naoInformado = None
         }
 
         public enum TipoSituacaoEstadoCivil
@@ -477,7 +495,8 @@ namespace Entity
             [Description("União estável")]
             UniaoEstavel,
             [Description("Outros")]
-            Outros
+            Outros,
+            naoInformado = None
         }
 
         public enum TipoRegimeComunhao
@@ -489,7 +508,8 @@ namespace Entity
             [Description("Comunhão total de bens")]
             ComunhaoTota,
             [Description("Separação total de bens")]
-            SeparacaoTotal
+            SeparacaoTotal,
+            naoInformado = None
         }
 
         #endregion

@@ -87,7 +87,9 @@ namespace Entity
             PAGAMENTO = 9,
             [System.ComponentModel.Description("RFC")]
             RECEBIMENTO_FECHAMENTO = 10,
-            [System.ComponentModel.Description("TRS")] SANGRIA = TRANSFERENCIA_SAIDA
+            [System.ComponentModel.Description("TRS")] SANGRIA = TRANSFERENCIA_SAIDA,
+            [System.ComponentModel.Description("TRE")] DUMMY = TRANSFERENCIA_ENTRADA,
+            [System.ComponentModel.Description("MM")] MOVIMENTAR = MOVIMENTACAO_MANUAL
         }
         #endregion
         #region Atributos

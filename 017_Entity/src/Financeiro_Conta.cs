@@ -78,7 +78,9 @@ namespace Entity
             RECEBER = 'R',
             [Description("C")]
             CREDITO = 'C',
-            [System.ComponentModel.Description("R")] RECEBIVEIS = RECEBER
+            [System.ComponentModel.Description("R")] RECEBIVEIS = RECEBER,
+            [System.ComponentModel.Description("P")] PAGA = PAGAR,
+            [System.ComponentModel.Description("R")] RECEBE = RECEBER
         }
 
         public enum SITUACAO
@@ -132,6 +134,13 @@ namespace Entity
             Estornado = 'E',
             [Description("T")]
             TODOS = 'T',
+            [System.ComponentModel.Description("A")] Aberta = ABERTA,
+            [System.ComponentModel.Description("A")] Ativo = ABERTA,
+            [System.ComponentModel.Description("A")] PR = ABERTA,
+            [System.ComponentModel.Description("Q")] FECHADA = QUITADA,
+            [System.ComponentModel.Description("Q")] LIQUIDADO = QUITADA,
+            [System.ComponentModel.Description("N")] RENEGOCIADO = RENEGOCIADA,
+            [System.ComponentModel.Description("")] Nenhum = ' ',
         }
         public enum TIPO
         {
@@ -290,6 +299,17 @@ namespace Entity
             Crédito = CARTAO,
             [Description("T")]
             Débito = CARTAO,
+            [System.ComponentModel.Description("P")] CONTA_A_RECEBER = PARCELAMENTO,
+            [System.ComponentModel.Description("P")] Recebimento = PARCELAMENTO,
+            [System.ComponentModel.Description("P")] Recebivel = PARCELAMENTO,
+            [System.ComponentModel.Description("P")] PADRAO = PARCELAMENTO,
+            [System.ComponentModel.Description("I")] CORRENTE = CONTA_BANCARIA,
+            [System.ComponentModel.Description("G")] Normal = CONTA_PAGAR,
+            [System.ComponentModel.Description("X")] PIX = Pix,
+            [System.ComponentModel.Description("T")] RECEBIDO_EM_CARTAO = CARTAO,
+            [System.ComponentModel.Description("C")] RECEBIDO_EM_CHEQUE = CHEQUE,
+            [System.ComponentModel.Description("D")] RECEBIDO_EM_DINHEIRO = DINHEIRO,
+            [System.ComponentModel.Description("T")] T = CARTAO,
         }
         public enum TIPO_CONTA
         {
@@ -332,7 +352,12 @@ namespace Entity
             OUTRO = 'O',
             [Description("D")]
             DINHEIRO = 'D',
-            [System.ComponentModel.Description("B")] BOLETO = BOLETA
+            [System.ComponentModel.Description("B")] BOLETO = BOLETA,
+            [System.ComponentModel.Description("T")] CARNE = CARNET,
+            [System.ComponentModel.Description("B")] FATURAS = BOLETA,
+            [System.ComponentModel.Description("O")] MANUAL = OUTRO,
+            [System.ComponentModel.Description("O")] UNICA = OUTRO,
+            [System.ComponentModel.Description("O")] Pagar = OUTRO
         }
         public enum TIPO_INTERVALO
         {
@@ -342,6 +367,7 @@ namespace Entity
             Mensal = MES,
             MES = 1,
             DIA = 2,
+            DIAS = DIA,
         }
         public enum TELA_LINK
         {
@@ -355,7 +381,8 @@ namespace Entity
             Recebimento = Conta,
             ContaBancariaMov = Conta_Corrente,
             MOV_BILATERAL = Movimento,
-            Movimento = 0, Caixa, Conta, Conta_Corrente, Nao_Definido, Conversor
+            Movimento = 0, Caixa, Conta, Conta_Corrente, Nao_Definido, Conversor,
+            Caixa_Mov = Caixa
         }
         public enum TIPO_LANCAMENTO
         {
@@ -419,6 +446,8 @@ namespace Entity
             DEBITO = 2,
             [Description("Por administradora")]
             ADMINISTRADORA = 3,
+            [Description("Por administradora")]
+            COM_ADMINISTRADORA = ADMINISTRADORA,
         }
 
         public Guid Ide { get; set; }

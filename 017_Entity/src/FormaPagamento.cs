@@ -586,7 +586,9 @@ namespace Entity
         public enum COMPORTAMENTO
         {
             FIXA = 0,
-            VARIAVEL = 1
+            VARIAVEL = 1,
+            EscolherEmQuantasVezes_GerarTodas = FIXA,
+            GerarTodas_EscolherQuantidade = VARIAVEL
         }
         public enum TIPO_FORMA_PAGAMENTO
         {
@@ -602,13 +604,21 @@ namespace Entity
             [System.ComponentModel.Description("I")] Transferencia = CONTA_BANCARIA,
             [System.ComponentModel.Description("P")] PagamentoPrazo = PARCELADO,
             [System.ComponentModel.Description("X")] PIX = Pix,
-            [System.ComponentModel.Description("I")] CONTA_BANCARIA_QR_CODE = CONTA_BANCARIA
+            [System.ComponentModel.Description("I")] CONTA_BANCARIA_QR_CODE = CONTA_BANCARIA,
+            [System.ComponentModel.Description("D")] TipoDinheiro = DINHEIRO,
+            [System.ComponentModel.Description("T")] TipoCartao = CARTAO,
+            [System.ComponentModel.Description("C")] TipoChequ = CHEQUE,
+            [System.ComponentModel.Description("P")] TipoParcelado = PARCELADO,
+            [System.ComponentModel.Description("L")] TipoCreditoCliente = CREDITO_CLIENTE,
+            [System.ComponentModel.Description("I")] TipoContaBancaria = CONTA_BANCARIA,
+            [System.ComponentModel.Description("X")] TipoPix = Pix
         }
         public enum TIPO_INTERVALO
         {
             [Description("D")]DIA = 68,
             [Description("M")]MES = 77,
-            [System.ComponentModel.Description("M")] PADRAO = MES
+            [System.ComponentModel.Description("M")] PADRAO = MES,
+            [System.ComponentModel.Description("M")] M = MES
         }
 
 

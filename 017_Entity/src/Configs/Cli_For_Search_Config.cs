@@ -32,6 +32,26 @@ namespace Entity.Configs
             SELECT_COMISSIONADO,
             SELECT_TABELA,
             ONLY_DEFINE_CLIENT,
+            CADASTRO_CLIENTE = CRM_VIEW,
+            CLIENTE = CRM_VIEW,
+            CRM = CRM_VIEW,
+            CRM_MENU = CRM_VIEW,
+            SEARCH_PESSOA = CRM_VIEW,
+            REL_PESQUISA_PERSONALIZADA_CLIENTE = CRM_VIEW,
+            COMERCIAL = SAIDAS,
+            SAIDA_RAPIDA_CONSUMIDOR = SAIDAS,
+            VENDA_DEV_PAR = SAIDAS,
+            BTN_CONTA_OPERACIONAL_TODOS = PADRAO,
+            CONTA_PAGAR = PADRAO,
+            Cliente_Conta_Receber = PADRAO,
+            ENTRADA_RAPIDA = PADRAO,
+            FILIAL = PADRAO,
+            FINANCEIRO = PADRAO,
+            FINANCEIROCONTA = PADRAO,
+            Financeiro_ContasPR = PADRAO,
+            RECEBER = PADRAO,
+            SUPER_BUSCA_RECEBIVEIS = PADRAO,
+            Search_by_Params = PADRAO
         }
         public WINDOWS_CLI_FOR_SEARCH WindowsType { get; set; }
 

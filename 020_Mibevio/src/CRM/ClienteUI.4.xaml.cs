@@ -24,6 +24,7 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Threading;
 using Util;
+using Util.Extensions;
 using Util.Exceptions;
 using GridControl = DevExpress.Xpf.Grid.GridControl;
 using Style = System.Windows.Style;

@@ -11,6 +11,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using Util;
+using Util.Extensions;
 using Util.CustomClasses;
 using MibeVio.CRM.RelatoriosUIs;
 using MibeVio.CRM.RelatoriosUIs.FichaUIs;

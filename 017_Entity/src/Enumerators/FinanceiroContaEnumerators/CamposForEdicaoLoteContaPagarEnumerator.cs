@@ -150,5 +150,8 @@ namespace Entity.Enumerators.FinanceiroContaEnumerators
         [Description("Entregue")]
         Entregue = 12,
         #endregion
+        [System.ComponentModel.Description("")] Nenhum = None,
+        [System.ComponentModel.Description("Plano de contas")] PlanoConta = PlanoContas,
+        [System.ComponentModel.Description("Entregue")] Controle = Entregue
     }
 }

@@ -37,7 +37,10 @@ namespace Entity.Enumerators.FinanceiroContaEnumerators
         /// <summary>
         /// Transfere para conta bancária.
         /// </summary>
-        TransfereContaBancaria = 3
+        TransfereContaBancaria = 3,
         #endregion
+        Pagar_Conta = RetiraGeraContaPaga,
+        Transferencia_Para_Caixa = TransfereOutroCaixa,
+        Transferencia_Para_Conta_Bancaria = TransfereContaBancaria
     }
 }

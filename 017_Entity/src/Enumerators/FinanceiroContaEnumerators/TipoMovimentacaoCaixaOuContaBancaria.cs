@@ -19,7 +19,9 @@ namespace Entity.Enumerators.FinanceiroContaEnumerators
         /// <summary>
         /// Transfere para conta bancária.
         /// </summary>
-        TransfereContaBancaria
+        TransfereContaBancaria,
         #endregion
+        CAIXA = TransfereOutroCaixa,
+        CONTA_BANCARIA = TransfereContaBancaria
     }
 }

@@ -34,6 +34,7 @@ namespace Entity.Enumerators.FormaPagamentoEnumerators
         PIX = OnlyPix,
         QRCODE_PIX_SAQUE = OnlyPixSaque,
         QRCODE_TROCO = CartaoAndPix,
-        NaoFiltrar = None
+        NaoFiltrar = None,
+        Todos = None
     }
 }

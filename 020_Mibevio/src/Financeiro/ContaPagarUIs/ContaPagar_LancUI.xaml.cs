@@ -14,6 +14,7 @@ using MibeVio.Financeiro.CentroCustoUIs;
 using Entity;
 using Entity.Enumerators;
 using Util;
+using Util.Extensions;
 using Util.Exceptions;
 using Newtonsoft.Json;
 using System;

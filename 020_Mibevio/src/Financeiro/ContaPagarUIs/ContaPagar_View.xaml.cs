@@ -16,6 +16,7 @@ using MibeVio.Financeiro.Relatorios.ContaPagarUIs;
 using MibeVio.Financeiro.Relatorios.ContasPagasUIs;
 using MibeVio.Financeiro.RecebiveisUIs;
 using System;
+using Util.Extensions;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;

@@ -6,6 +6,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Util;
+using Util.Extensions;
 using Entity;
 using System.ComponentModel;
 using BLL;

@@ -12,4 +12,9 @@ public enum PlanoContaTelaOrigem {
     ContaPagar    = 2,
     [Description("Recebíveis")]
     Recebiveis    = 3,
+    [System.ComponentModel.Description("Contas a receber")] CONTA_BANCARIA = ContaBancaria,
+    [System.ComponentModel.Description("Contas a receber")] Carteiras = ContaBancaria,
+    [System.ComponentModel.Description("Contas a pagar")] CONTA_PAGAR = ContaPagar,
+    [System.ComponentModel.Description("Contas a pagar")] ContasAPagar = ContaPagar,
+    [System.ComponentModel.Description("Recebíveis")] RECEBIVEIS = Recebiveis
 }

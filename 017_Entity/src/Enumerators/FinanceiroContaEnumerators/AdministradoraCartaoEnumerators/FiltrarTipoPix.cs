@@ -21,6 +21,10 @@ namespace Entity.Enumerators.FinanceiroContaEnumerators.AdministradoraCartaoEnum
         SemPix,
         Todos = None,
         Sim = ComPix,
-        TODOS = None
+        TODOS = None,
+        Sem = SemPix,
+        Somente = ComPix,
+        SomentePix = ComPix,
+        Todas = None
     }
 }

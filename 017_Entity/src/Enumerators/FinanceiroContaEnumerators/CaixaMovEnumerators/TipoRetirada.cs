@@ -19,7 +19,9 @@ namespace Entity.Enumerators.FinanceiroContaEnumerators.CaixaMovEnumerators
         /// <summary>
         /// Parcial.
         /// </summary>
-        Parcial = 1
+        Parcial = 1,
         #endregion
+        TOTAL = Total,
+        PARCIAL = Parcial
     }
 }

@@ -23,7 +23,8 @@ namespace Entity.Parameters.Reports.Financeiro
             POR_CLIENTE_RESUMIDO = 4,
             POR_DIA_BASE = 5,
             POR_VENDEDOR = 6,
-            POR_PLANO_CONTAS = 7
+            POR_PLANO_CONTAS = 7,
+            DiaBase = POR_DIA_BASE
         }
 
         /// <summary>
@@ -42,7 +43,12 @@ namespace Entity.Parameters.Reports.Financeiro
             [Description("Código")]
             CODIGO = 4,
             [Description("Nome")]
-            NOME = 5
+            NOME = 5,
+            [Description("Nome")] AgrupadoPorCliente = NOME,
+            [Description("Data de vencimento")] AgrupadoPorVencimento = DATA_VENCIMENTO,
+            [Description("Dias corridos")] AgrupadoPorDiasCorridos = 6,
+            [Description("Dias de prorrogação acumulados")] AgrupadoPorDiasProrrogacaoAcumulados = 7,
+            [Description("Multa e juros acumulados")] AgrupadoPorMultaJurosModoAcumulados = 8
         }
 
 #region Campos

@@ -28,7 +28,12 @@ namespace Entity.Parameters.Reports.Financeiro
             QUITACAO = 2,
             VENCIMENTO = 3,
             DIA_BASE = 4,
-            COMPETENCIA = 5
+            COMPETENCIA = 5,
+            DTEMISSAO = EMISSAO,
+            DTVENCIMENTO = VENCIMENTO,
+            DATA_VENCIMENTO = VENCIMENTO,
+            DT_COMPETENCIA = COMPETENCIA,
+            DATA_RENEGOCIADO = 6
         }
 
         /// <summary>
@@ -47,7 +52,8 @@ namespace Entity.Parameters.Reports.Financeiro
             [Description("Quitacao")]
             DATA_QUITACAO = 4,
             [Description("Valor")]
-            VALOR = 5
+            VALOR = 5,
+            [Description("Movimento")] MOVIMENTO = 6
         }
 
         #region Campos

@@ -10,6 +10,7 @@ using Entity.Enumerators;
 
 
 using System;
+using Util.Extensions;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
