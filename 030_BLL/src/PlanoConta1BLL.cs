@@ -241,8 +241,8 @@ namespace BLL
         public static async Task<List<PlanoConta1>> listOnlyAtivo(PlanoConta3.TIPO tipoPlano, string search_criteria, string orderBy, int skip, int take)
             => createDalComJoin(tipoPlano, search_criteria, orderBy, skip, take, true).listJoinOrderByPagination();
 
-        public static async Task<List<PlanoConta1>> listAll(PlanoConta3.TIPO tipoPlano, string search_criteria, string orderBy, int skip, int take)
-            => createDalComJoin(tipoPlano, search_criteria, orderBy, skip, take, false).listJoinOrderByPagination();
+        public static async Task<List<PlanoConta1>> listAll(PlanoConta3.TIPO tipoPlano, string pNome, string pOrderBy, int pSkip, int pNumberofRows)
+            => createDalComJoin(tipoPlano, pNome, pOrderBy, pSkip, pNumberofRows, false).listJoinOrderByPagination();
 
         public static List<PlanoConta1> listAllBridge()
         {

@@ -12,5 +12,9 @@ namespace Entity.Calendario
         public decimal Valor { get; set; }
         public string Tipo { get; set; } = string.Empty;
         public string Situacao { get; set; } = string.Empty;
+        /// <summary>
+        /// Set while a calendar cell shows the item.
+        /// </summary>
+        public bool IsVisible { get; set; }
     }
 }

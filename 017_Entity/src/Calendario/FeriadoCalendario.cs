@@ -10,5 +10,9 @@ namespace Entity.Calendario
         public DateTime Data { get; set; }
         public string Nome { get; set; } = string.Empty;
         public bool Recorrencia { get; set; }
+        /// <summary>
+        /// Set while a calendar cell shows the holiday.
+        /// </summary>
+        public bool IsVisible { get; set; }
     }
 }

@@ -93,5 +93,12 @@ namespace Entity.Reports
             Qtde = qtde;
             QtdMovDia = qtdMovDia;
         }
+
+        /// <summary>
+        /// This payment kind's share of the day's average ticket: summed over the kinds of a day it
+        /// gives the day's total over its movements.
+        /// </summary>
+        public decimal MediaFinal => QtdMovDia == 0 ? 0 : ValorFinal / QtdMovDia;
+        public int QtdFinal => Qtde;
     }
 }

@@ -21,6 +21,8 @@ using Util.Enumerators;
 using Entity.Enumerators.CommonEnumerators;
 using static Entity.Enumerators.DfeEnumerators;
 using ApiImendes;
+using CommonEnumerators = Entity.Enumerators.CommonEnumerators;
+using Enumerators = Util.Enumerators;
 namespace MibeVio.CRM
 {
     /// <summary>

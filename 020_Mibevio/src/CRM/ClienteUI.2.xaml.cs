@@ -24,6 +24,7 @@ using MibeVio.Estoque.ProdutoUIs;
 using DevExpress.Xpf.Grid;
 using MibeVio.Estoque.EntradaUIs;
 using MibeVio.Outros.GourmetUIs.VeiculoUIs;
+using OperacaoEnumerators = Entity.Enumerators.ConfiguracaoEnumerators.OperacaoEnumerators;
 
 namespace MibeVio.CRM
 {

@@ -31,6 +31,7 @@ using System.Windows.Documents;
 using System.Windows.Media.Imaging;
 using BLL.ApiPlacas;
 using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
+using ApiPlacasEnumerators = Entity.Enumerators.ApiPlacasEnumerators;
 
 namespace MibeVio.CRM
 {

@@ -5,6 +5,7 @@ using DevExpress.Xpf.Ribbon;
 using System.Windows.Input;
 using BLL;
 using Entity;
+using Enumerators = Entity.Enumerators;
 
 namespace MibeVio.CRM
 {

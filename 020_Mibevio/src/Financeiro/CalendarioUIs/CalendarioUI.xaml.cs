@@ -16,6 +16,8 @@ using System.Windows.Input;
 using Util;
 using Util.Collections;
 using Util.Extensions;
+using FinanceiroContaEnumerators = Entity.Enumerators.FinanceiroContaEnumerators;
+using CalendarioEnumerators = Entity.Enumerators.CalendarioEnumerators;
 
 namespace MibeVio.Financeiro.CalendarioUIs
 {

@@ -12,6 +12,7 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using Entity.Enumerators;
 using Util.Extensions;
+using FinanceiroContaEnumerators = Entity.Enumerators.FinanceiroContaEnumerators;
 
 namespace MibeVio.Financeiro.CalendarioUIs
 {

@@ -6,6 +6,7 @@ using System.Windows;
 using System.Windows.Controls;
 using Util.Exceptions;
 using Util.Extensions;
+using ContaBancariaMovEnumerators = Entity.Enumerators.ContaBancariaMovEnumerators;
 
 namespace MibeVio.Financeiro.ContaBancariaUIs
 {

@@ -17,6 +17,7 @@ using MibeVio.Configuracoes.ImpressaoUIs.Layout_TicketUIs;
 using MibeVio.Financeiro.CaixaUIs;
 using MibeVio.Financeiro.ContaBancariaUIs;
 using Util.Exceptions;
+using static Entity.LayoutImpressao;
 
 namespace MibeVio.Financeiro.ContaPagarUIs
 {

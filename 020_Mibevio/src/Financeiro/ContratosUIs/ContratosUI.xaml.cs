@@ -34,6 +34,7 @@ using DevExpress.Xpf.Printing;
 using Application = System.Windows.Application;
 using Entity.Enumerators.ContratoEnumerators;
 using MibeVio.CRM;
+using FinanceiroContaEnumerators = Entity.Enumerators.FinanceiroContaEnumerators;
 
 namespace MibeVio.Financeiro.ContratosUIs
 {

@@ -12,6 +12,7 @@ using System.Windows.Input;
 using Util.CustomClasses;
 using Util.Exceptions;
 using Util.Extensions;
+using Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Financeiro.CreditoUIs
 {

@@ -25,6 +25,8 @@ using static Entity.AdministradoraCartao;
 using Entity.Enumerators.FormaPagamentoEnumerators;
 using Util;
 using Util.Exceptions;
+using AdministradoraCartaoEnumerators = Entity.Enumerators.FinanceiroContaEnumerators.AdministradoraCartaoEnumerators;
+using CaixaMovEnumerators = Entity.Enumerators.FinanceiroContaEnumerators.CaixaMovEnumerators;
 
 namespace MibeVio.Financeiro.RecebiveisUIs
 {

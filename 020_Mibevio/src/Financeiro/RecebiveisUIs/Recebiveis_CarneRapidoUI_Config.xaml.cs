@@ -13,6 +13,7 @@ using MibeVio.Financeiro.CaixaUIs;
 using MibeVio.Financeiro.ContaBancariaUIs;
 using Util.Exceptions;
 using Util.Extensions;
+using AdministradoraCartaoEnumerators = Entity.Enumerators.FinanceiroContaEnumerators.AdministradoraCartaoEnumerators;
 
 namespace MibeVio.Financeiro.RecebiveisUIs
 {

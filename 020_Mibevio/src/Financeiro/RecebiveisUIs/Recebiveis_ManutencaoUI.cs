@@ -23,6 +23,7 @@ using MibeVio.Financeiro.RecebiveisUIs.BancoUIs;
 using Util.CustomClasses;
 using Util.Exceptions;
 using Util.Extensions;
+using AdministradoraCartaoEnumerators = Entity.Enumerators.FinanceiroContaEnumerators.AdministradoraCartaoEnumerators;
 
 namespace MibeVio.Financeiro.RecebiveisUIs
 {

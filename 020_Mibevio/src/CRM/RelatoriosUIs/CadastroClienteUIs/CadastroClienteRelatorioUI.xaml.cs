@@ -16,6 +16,7 @@ using Util;
 using Util.Collections;
 using Util.CustomClasses;
 using Util.Extensions;
+using static Entity.Cli_For;
 
 #endregion
 

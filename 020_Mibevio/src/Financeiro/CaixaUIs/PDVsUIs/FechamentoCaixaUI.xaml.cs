@@ -16,6 +16,7 @@ using WpfKb.Controls;
 using System.Data;
 using System.Windows;
 using System;
+using WinSpool = BLL.WinSpool;
 
 #endregion
 

@@ -20,6 +20,7 @@ using Util.Exceptions;
 using Util.Extensions;
 using Entity.Enumerators.RelatorioEnumerators.DemonstrativoResultadoEnumarators;
 using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
+using ConfiguracaoEnumerators = Entity.Enumerators.ConfiguracaoEnumerators;
 
 namespace MibeVio.Financeiro.Relatorios.AnaliseFinanceiraUIs
 {

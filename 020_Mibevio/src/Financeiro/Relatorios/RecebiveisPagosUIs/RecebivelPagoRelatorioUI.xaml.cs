@@ -22,6 +22,7 @@ using Entity.Reports.Enums;
 using Entity.Parameters.Reports.Financeiro;
 using Entity.Parameter.RelatorioParameter.Financeiro.RecebivelPagoRelatorioParameter;
 using BLL;
+using AdministradoraCartaoEnumerators = Entity.Enumerators.FinanceiroContaEnumerators.AdministradoraCartaoEnumerators;
 
 namespace MibeVio.Financeiro.Relatorios.RecebiveisPagosUIs
 {
