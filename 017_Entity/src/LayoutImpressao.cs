@@ -395,7 +395,10 @@ namespace Entity
             NAO_FISCAL = GERAL,
             Consumidor = GERAL,
             SORTEIO = Sorteio,
-            TICKET_SORTEIO = Sorteio
+            TICKET_SORTEIO = Sorteio,
+            Recebimento_Recebivel = Recebiveis,
+            TICKET_RECIBO = Recebiveis,
+            RECIBO_ASSINATURA = Recebiveis
         }
         
         public enum TIPO_PAGINACAO

@@ -475,8 +475,9 @@ namespace Entity
 			// The names the SPED and SINTEGRA code uses for the same values.
 			[Description("NFR")]
 			RECEBIMENTO_ELETRONICO = NFeRecebimento,
-			[System.ComponentModel.Description("IND")] PRODUCAO = Industria
-		}
+			[System.ComponentModel.Description("IND")] PRODUCAO = Industria,
+			ENTRADA_POR_EMPRESTIMO = EMPRESTIMO_ENTRADA
+}
 
 		/// <summary>
 		/// Tipo_Baixa_Estoque stores the integer position of these members, so reordering or

@@ -31,6 +31,8 @@ namespace Entity
             CONTA_PAGAR_VIEW = 2,
             MoedaViewRecebiveis = 3,
             MoedaViewContasPagar = 4,
+            ContasAPagar = CONTA_PAGAR_VIEW,
+            Recebivel = RECEBIVEIS_VIEW
         }
 
         public MoedaCotacao()

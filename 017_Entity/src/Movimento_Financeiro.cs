@@ -171,7 +171,8 @@ namespace Entity
             B = DINHEIRO_ENTRADA_GERADO_TROCA_MAIOR,
             [Description("X")]
             X = Pix,
-            [System.ComponentModel.Description("R")] RECEBIMENTO_DELIVERY = TROCO
+            [System.ComponentModel.Description("R")] RECEBIMENTO_DELIVERY = TROCO,
+            INVALIDO = NONE
         }
 
         public enum FINALIDADE

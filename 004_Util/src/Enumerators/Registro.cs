@@ -76,7 +76,8 @@ namespace Util.Enumerators
 
             /// <summary>Any state: a filter value that no record holds.</summary>
             Todos = 99,
-            TODOS = Todos
+            TODOS = Todos,
+            DESABILITADO = Apagado
         }
     }
 }

@@ -19,6 +19,7 @@ namespace Util.Enumerators
         /// reuse of these.
         /// </summary>
         [Description("Outros")] Outros = 7,
-        [Description("Pet")] Pet = 8
+        [Description("Pet")] Pet = 8,
+        Indefinido = Outros
     }
 }

@@ -448,7 +448,8 @@ namespace Entity.Configs
             [Description("Solicitar valor")]
             SOLICITAR_VALOR,
             [System.ComponentModel.Description("Variável")] AREA_POR_BAIRRO = VARIAVEL,
-            [System.ComponentModel.Description("Solicitar valor")] NA_FORMA_PAGAMENTO = SOLICITAR_VALOR
+            [System.ComponentModel.Description("Solicitar valor")] NA_FORMA_PAGAMENTO = SOLICITAR_VALOR,
+            MESMO_ESTADO_OUTRA_CIDADE = VARIAVEL
         }
         public enum TIPO_INICIA_GOURMET {
             // The names callers also use for these values.

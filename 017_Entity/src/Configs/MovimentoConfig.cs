@@ -26,8 +26,9 @@ namespace Entity.Configs
             [Description("Ordem de serviço view")]
             OrdemServicoView,
             [Description("Entrada view")]
-            EntradaView
-
+            EntradaView,
+            ContaPagar = ContaPagarView,
+            Recebiveis_View = RecebiveisView
         }
         public WINDOWS_MOVIMENTO_CONFIG WindowsType { get; set; }
 

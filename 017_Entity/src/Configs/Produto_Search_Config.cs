@@ -34,6 +34,7 @@ namespace Entity.Configs
 
             [Description("Produção")]
             PRODUCAO = 8,
+            Clientes = PADRAO
         }
 
         public WINDOWS_PROD_SEARCH WindowsType { get; set; }

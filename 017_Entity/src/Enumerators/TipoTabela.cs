@@ -16,6 +16,7 @@ namespace Entity.Enumerators
         [Description("Funcionario")]
         Funcionario,
         [Description("Movimento")]
-        Movimento
+        Movimento,
+        Pessoa = CLIENTE
     }
 }

@@ -11,5 +11,6 @@ public enum TipoTelaCalendario {
     [Description("Quitado")]
     Quitado = 1,
     [Description("Competencia")]
-    Competencia = 2
+    Competencia = 2,
+    [Description("Aberto")] EmAberto = Aberto
 }

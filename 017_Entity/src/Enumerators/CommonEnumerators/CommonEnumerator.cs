@@ -28,7 +28,8 @@ public enum DirecaoEnumerator {
 public enum ReturnAllSelectEnumerator {
     ReturnEmpty = 1,
     ReturnDefault = 2,
-    ReturnSelected = 3
+    ReturnSelected = 3,
+    Yes = ReturnSelected
 }
 
 /// <summary>

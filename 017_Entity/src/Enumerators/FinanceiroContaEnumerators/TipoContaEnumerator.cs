@@ -46,5 +46,6 @@ namespace Entity.Enumerators.FinanceiroContaEnumerators
         Carne = 'T',
 
         #endregion
+        BOLETO = Boleto
     }
 }

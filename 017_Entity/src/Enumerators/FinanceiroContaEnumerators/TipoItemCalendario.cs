@@ -65,5 +65,10 @@ namespace Entity.Enumerators.FinanceiroContaEnumerators
         [Description("Qtde")]
         Quantidade = 5,
         #endregion
+        [Description("R")] receber = Receber,
+        [Description("P")] pagar = Pagar,
+        [Description("Tick.M.")] TicketMedioValor = TicketMedio,
+        [Description("Qtde")] TicketMedioQuantidade = Quantidade,
+        [Description("Valor")] ValorNota = 6
     }
 }

@@ -73,5 +73,6 @@ namespace Entity.Enumerators.MovimentoEnumerators
         // The names the SPED and SINTEGRA code uses for the same values.
         [Description("Sem frete")]
         Sem_Obrigatoriedade = SemFrete,
+        PorConta = Emitente
     }
 }

@@ -7,7 +7,11 @@ public enum PermissaoAcessoFilial {
     DIRETORIA = Relatorio,
     Acessar = 0,
     Relatorio = 1,
-    AcessoAVendasEFinanceiro = Acessar
+    AcessoAVendasEFinanceiro = Acessar,
+    Todas = Relatorio,
+    Permissao = Relatorio,
+    Filtro = Relatorio,
+    Restrito = Relatorio
 }
 
 /// <summary>

@@ -25,6 +25,14 @@ namespace Entity.Enumerators.FinanceiroContaEnumerators.AdministradoraCartaoEnum
         Sem = SemPix,
         Somente = ComPix,
         SomentePix = ComPix,
-        Todas = None
+        Todas = None,
+        CARTAO = SemPix,
+        FiltrarSomenteSemTipoPix = SemPix,
+        NaoFiltrar = None,
+        SomenteTipoPix = ComPix,
+        PIX_NAO_PERMITIDO = SemPix,
+        PIX_PERMITIDO = ComPix,
+        Nao_Filtrar = None,
+        Ignorar = None
     }
 }

@@ -23,7 +23,9 @@ namespace Entity.Enumerators.FinanceiroContaEnumerators.ResumoDeMovimentosEnumer
         /// Mês atual.
         /// </summary>
         [Description("Mês atual")]
-        MesAtual = 1
+        MesAtual = 1,
         #endregion
+        MesMes = UltimoAno,
+        DiaDia = MesAtual
     }
 }

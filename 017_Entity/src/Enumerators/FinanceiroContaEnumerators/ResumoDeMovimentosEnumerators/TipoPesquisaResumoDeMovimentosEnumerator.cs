@@ -38,7 +38,9 @@ namespace Entity.Enumerators.FinanceiroContaEnumerators.ResumoDeMovimentosEnumer
         /// Apenas não DFEs.
         /// </summary>
         [Description("Ticket")]
-        Ticket = 2
+        Ticket = 2,
         #endregion
+        Fiscal = Dfe,
+        TicketPapel = Ticket
     }
 }

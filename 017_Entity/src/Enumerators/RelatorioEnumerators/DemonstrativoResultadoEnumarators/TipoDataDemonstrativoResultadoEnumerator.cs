@@ -19,6 +19,7 @@ namespace Entity.Enumerators.RelatorioEnumerators.DemonstrativoResultadoEnumarat
         [Description("Data Quitação")]
         DataQuitacao = 1,
         [Description("Data Competência")]
-        DataCompetencia = 2
+        DataCompetencia = 2,
+        Vendas = DataCompetencia
     }
 }

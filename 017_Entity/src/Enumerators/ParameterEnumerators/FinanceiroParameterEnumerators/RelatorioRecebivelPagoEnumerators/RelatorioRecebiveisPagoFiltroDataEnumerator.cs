@@ -6,6 +6,7 @@ namespace Entity.Enumerators.ParameterEnumerators.FinanceiroParameterEnumerators
     public enum RelatorioRecebiveisPagoFiltroDataEnumerator
     {
         Quitacao = 0,
-        Emissao = 1
+        Emissao = 1,
+        EMISSAO = Emissao
     }
 }

@@ -65,7 +65,9 @@ namespace Entity.Parameter.RelatorioParameter.CrmParameter.CadastroClienteParame
             [Description("Total")]
             TOTAL = 5,
             [Description("Lembrete")]
-            LEMBRETE = 6
+            LEMBRETE = 6,
+            [Description("Cidade")] CIDADE = 7,
+            [Description("Contato")] CONTATO = 8
         }
     }
 }
