@@ -32,6 +32,7 @@ using System.Windows.Media.Imaging;
 using BLL.ApiPlacas;
 using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 using ApiPlacasEnumerators = Entity.Enumerators.ApiPlacasEnumerators;
+using MibeVio.CRM.CidadesUIs;
 
 namespace MibeVio.CRM
 {

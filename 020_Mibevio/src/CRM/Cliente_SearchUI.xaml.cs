@@ -33,6 +33,7 @@ using BLL.BuscaCep;
 using DevExpress.Xpf.Printing;
 using DevExpress.Mvvm;
 using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
+using MibeVio.CRM.CidadesUIs;
 #endregion
 
 namespace MibeVio.CRM

@@ -24,6 +24,7 @@ using MibeVio.CRM.PaisesUIs;
 using MibeVio.Configuracoes.LogUIs;
 using DevExpress.Xpf.Core;
 using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
+using MibeVio.CRM.CidadesUIs;
 
 namespace MibeVio.CRM
 {

@@ -6,6 +6,7 @@ using System.Windows.Input;
 using BLL;
 using Entity;
 using Enumerators = Entity.Enumerators;
+using MibeVio.CRM.CidadesUIs;
 
 namespace MibeVio.CRM
 {

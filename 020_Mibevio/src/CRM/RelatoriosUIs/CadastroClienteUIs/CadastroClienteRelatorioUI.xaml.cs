@@ -17,6 +17,7 @@ using Util.Collections;
 using Util.CustomClasses;
 using Util.Extensions;
 using static Entity.Cli_For;
+using MibeVio.CRM.CidadesUIs;
 
 #endregion
 

@@ -23,6 +23,7 @@ using Entity.Parameters.Reports.Financeiro;
 using Entity.Parameter.RelatorioParameter.Financeiro.RecebivelPagoRelatorioParameter;
 using BLL;
 using AdministradoraCartaoEnumerators = Entity.Enumerators.FinanceiroContaEnumerators.AdministradoraCartaoEnumerators;
+using MibeVio.CRM.CidadesUIs;
 
 namespace MibeVio.Financeiro.Relatorios.RecebiveisPagosUIs
 {

@@ -20,6 +20,7 @@ using Entity.Parameters.Reports.Financeiro;
 using Util.Extensions;
 using Util.CustomClasses;
 using Util.Exceptions;
+using MibeVio.CRM.CidadesUIs;
 
 namespace MibeVio.Financeiro.Relatorios.RecebiveisUIs{
     public partial class RecebivelAbertoRelatorioUI{
