@@ -398,7 +398,7 @@ namespace MibeVio.CRM
                 // is the name, which it reads from txtNome.
                 if (this.validForm(selectedObject))
                 {
-                    Cli_ForBLL.saveWithValidPermissionTransaction(selectedObject, validacaoclientecadastro: Cli_For.VALIDACAO_CADASTRO_CLIENTE.ModuloVendasPos);
+                    Cli_ForBLL.saveWithValidPermissionTransaction(selectedObject, tipoValidacao: Cli_For.VALIDACAO_CADASTRO_CLIENTE.ModuloVendasPos);
                     // After a save the code is locked and shows the stored value. That value may
                     // be the one generated above when the field was left empty.
                     txtCodigo.IsEnabled = false;

@@ -203,7 +203,7 @@ namespace MibeVio.CRM
       // A blank first entry lets the user clear the mandatory price table. fillForm looks tables
       // up by Ide in this same list, so it must be filled before fillForm runs.
       selTabelaPreco.Add(new TabelaPreco()); //Item vazio
-      selTabelaPreco.AddRange(BLL.TabelaPrecoBLL.listAll());
+      selTabelaPreco.AddRange(BLL.TabelaPrecoBLL.listAll(false));
       cbxTabela.ItemsSource = selTabelaPreco;
 
       cbxTabela.RefreshData();

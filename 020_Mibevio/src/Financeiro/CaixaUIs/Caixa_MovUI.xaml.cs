@@ -1628,7 +1628,7 @@ namespace MibeVio.Financeiro.CaixaUIs
         {
             try
             {
-                Caixa_MovUI_Cartoes ui = new Caixa_MovUI_Cartoes(selCaixa, Financeiro_Conta.TIPO.RECEBIDO_EM_CARTAO, listCartoes);
+                Caixa_MovUI_Cartoes ui = new Caixa_MovUI_Cartoes(selCaixa, Financeiro_Conta.TIPO.RECEBIDO_EM_CARTAO, listCartoes, false);
                 // A cancelled selection dialog leaves the current selection and totals as they
                 // were.
                 if (ui.ShowDialog().Value)
@@ -1678,7 +1678,7 @@ namespace MibeVio.Financeiro.CaixaUIs
         {
             try
             {
-                Caixa_MovUI_Cartoes ui = new Caixa_MovUI_Cartoes(selCaixa, Financeiro_Conta.TIPO.RECEBIDO_EM_CHEQUE, listCheques);
+                Caixa_MovUI_Cartoes ui = new Caixa_MovUI_Cartoes(selCaixa, Financeiro_Conta.TIPO.RECEBIDO_EM_CHEQUE, listCheques, false);
                 ui.ShowDialog();
                 if (ui.DialogResult.Value)
                 {

@@ -93,8 +93,8 @@ namespace MibeVio.Financeiro.ContratosUIs
             selFinanceiroContaContrato.DataFimContrato = FeriadoBLL.proximoDiaUtil(txtFimContrato.getDateTimeValue());
             selFinanceiroContaContrato.DiaBase = txtDiaBase.getIntValue();
             selFinanceiroContaContrato.Intervalo = txtParcIntervalo.getIntValue();
-            selFinanceiroContaContrato.TipoIntervalo = cbParcIntervalo.getIntValue(valIsTitleDefault: false);
-            selFinanceiroContaContrato.SituacaoContrato = cbSituacao.getIntValue(valIsTitleDefault: false);
+            selFinanceiroContaContrato.TipoIntervalo = cbParcIntervalo.getIntValue(false);
+            selFinanceiroContaContrato.SituacaoContrato = cbSituacao.getIntValue(false);
             selFinanceiroContaContrato.TipoRecebivel = cbTipo.getStringEditValue();
             // UltimaGeracao takes the field's date only when its date part differs from the one
             // captured by the last fillForm; otherwise the value is re-read from storage, so a
@@ -313,7 +313,7 @@ namespace MibeVio.Financeiro.ContratosUIs
         {
             try
             {
-                using (CRM.ClienteUI client = new CRM.ClienteUI(newClient: true))
+                using (CRM.ClienteUI client = new CRM.ClienteUI(true))
                 {
                     client.ShowDialog();
                     selCliente = client.selectedObject;
@@ -368,7 +368,7 @@ namespace MibeVio.Financeiro.ContratosUIs
 
         void callSearchVendedor(string start_filtro)
         {
-            using (FuncionarioUI_Search funcionarioUI_Search = new FuncionarioUI_Search(start_filtro, isVendedor: true))
+            using (FuncionarioUI_Search funcionarioUI_Search = new FuncionarioUI_Search(start_filtro, onlyVendedores: true))
             {
                 funcionarioUI_Search.ShowDialog();
                 selVendedor = funcionarioUI_Search.selectedObject;
@@ -849,12 +849,12 @@ namespace MibeVio.Financeiro.ContratosUIs
         /// </summary>
         public void upgradeVisibilidade()
         {
-            if (cbParcIntervalo.getIntValue(valIsTitleDefault: false).Equals(TIPO_INTERVALO.MENSAL.toInt()))
+            if (cbParcIntervalo.getIntValue(false).Equals(TIPO_INTERVALO.MENSAL.toInt()))
             {
                 lyDiaBase.Visibility = Visibility.Collapsed;
                 txtDiaBase.EditValue = string.Empty;
             }
-            else if (cbParcIntervalo.getIntValue(valIsTitleDefault: false).Equals(TIPO_INTERVALO.DIAS.toInt()))
+            else if (cbParcIntervalo.getIntValue(false).Equals(TIPO_INTERVALO.DIAS.toInt()))
                 lyDiaBase.Visibility = Visibility.Visible;
         }
         private void cbParcIntervalo_EditValueChanged(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)

@@ -64,7 +64,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs
             loTipo = BLL.CommonBLL.convertMenuReportItensToItemCombobox(MenuModuloSub.GraficosFinanceiro);
             // Removes the movement-summary chart from the list, leaving only the types that
             // btnImprimir_Click can open.
-            loTipo.Remove(i => i.Value.Equals(MenuReportItem.RelatorioGraficoResumoDeMovimento.Codigo.toString()));
+            loTipo.RemoveAll(i => i.Value.Equals(MenuReportItem.RelatorioGraficoResumoDeMovimento.Codigo.toString()));
             cbTipo.ItemsSource = loTipo;
             fillTipoRel();
             cbTipo.Focus();

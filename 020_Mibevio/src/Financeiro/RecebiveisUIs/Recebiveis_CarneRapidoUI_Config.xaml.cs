@@ -262,7 +262,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs
             // non-Pix ones. The same split applies on LostFocus, so one acquirer cannot fill both
             // fields.
             using (Financeiro.RecebiveisUIs.AdministradoraCartaoUIs.AdministradoraCartaoUI_Search c =
-                new Financeiro.RecebiveisUIs.AdministradoraCartaoUIs.AdministradoraCartaoUI_Search(start_filtro, AdministradoraCartaoEnumerators.FiltrarTipoPix.SomenteTipoPix , pAutoSearch: true, pIsCartao: true) )
+                new Financeiro.RecebiveisUIs.AdministradoraCartaoUIs.AdministradoraCartaoUI_Search(start_filtro, AdministradoraCartaoEnumerators.FiltrarTipoPix.SomenteTipoPix ))
             {
                 c.ShowDialog();
 
@@ -305,7 +305,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs
         private void callSearchAdmin_Cartao(string start_filtro)
         {
             using (Financeiro.RecebiveisUIs.AdministradoraCartaoUIs.AdministradoraCartaoUI_Search c =
-                new Financeiro.RecebiveisUIs.AdministradoraCartaoUIs.AdministradoraCartaoUI_Search(start_filtro, AdministradoraCartaoEnumerators.FiltrarTipoPix.FiltrarSomenteSemTipoPix, pAutoSearch: true, pIsCartao: false))
+                new Financeiro.RecebiveisUIs.AdministradoraCartaoUIs.AdministradoraCartaoUI_Search(start_filtro, AdministradoraCartaoEnumerators.FiltrarTipoPix.FiltrarSomenteSemTipoPix))
             {
                 c.ShowDialog();
 

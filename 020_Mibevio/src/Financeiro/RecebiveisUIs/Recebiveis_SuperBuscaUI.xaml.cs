@@ -182,7 +182,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs
             using (Cliente_SearchUI cliente_SearchUI = new Cliente_SearchUI(start_filtro,
                                                                                     Entity.Cli_For.TIPO.CLIENTE,
                                                                                     Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.FILIAL,
-                                                                                    config: null,
+                                                                                    configSaidaOrOs: null,
                                                                                     winNovoCliForPermitir: true))
             {
                 if (cliente_SearchUI.ShowDialog().Value)
@@ -209,7 +209,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs
         {
             try
             {
-                using (ClienteUI clienteUI = new ClienteUI(winNovoCliForPermitir: true))
+                using (ClienteUI clienteUI = new ClienteUI(true))
                 {
                     if (clienteUI.ShowDialog().Value)
                     {
@@ -280,7 +280,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs
         {
             try
             {
-                using (AdministradoraCartaoUI_Search administradoraCartaoUI_Search = new AdministradoraCartaoUI_Search(start_filtro, AdministradoraCartaoEnumerators.FiltrarTipoPix.Nao_Filtrar, habilitEspecie_separadoPix: true))
+                using (AdministradoraCartaoUI_Search administradoraCartaoUI_Search = new AdministradoraCartaoUI_Search(start_filtro, AdministradoraCartaoEnumerators.FiltrarTipoPix.Nao_Filtrar))
                 {
                     // As with the account lookup, the selection is taken whatever the dialog
                     // returns.

@@ -307,7 +307,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs
                 // Busca + recente no banco de dados
                 gridControl.ItemsSource =
                 Financeiro_ContaBLL.listRecebiveisByTipo(
-                    type: cbTipoData.getIntValue(acceptValueZero: false),
+                    type: cbTipoData.getIntValue(false),
                     dateRange: new Util.Collections.DateRangeVr(this.recebiveisSuperBuscaParameter.DataVencimento.StartDate, this.recebiveisSuperBuscaParameter.DataVencimento.EndDate),
                     tipo: recebiveisSuperBuscaParameter.ListTipo,
                     cliente: recebiveisSuperBuscaParameter.Cliente.Ide,

@@ -8,7 +8,7 @@ namespace Entity.Parameters.Reports.Financeiro
     public class RelContaPagarPorEmissaoParameter : RelContaParameter
     {
         #region [ CONSTRUTOR ]
-        public RelContaPagarPorEmissaoParameter(Filial filial, DateRangeVr dateRange, Cli_For fornecedor, PlanoConta1 planoConta, CentroCusto centroCusto) : base(filial, dateRange, fornecedor, planoConta, centroCusto) { }
+        public RelContaPagarPorEmissaoParameter(Filial filial, DateRangeVr dtPeriodo, Cli_For cliente, PlanoConta1 plano, CentroCusto centroCusto) : base(filial, dtPeriodo, cliente, plano, centroCusto) { }
         #endregion
 
     }

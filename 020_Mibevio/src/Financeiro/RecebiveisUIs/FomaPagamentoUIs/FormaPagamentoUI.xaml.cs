@@ -232,7 +232,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs.FomaPagamentoUIs
                 obj.FinanciadoAdministradora = (bool)chkFinanciamentoAdministradora.IsChecked;
                 obj.SolicitarAutorizacao = (bool)chkSolicitarAutorizacao.IsChecked;
                 obj.Codigo = txtCodigo.DisplayText;
-                obj.FormaPagamentoForSyncIntVirgula = cbListFilialCydaro.getSelectedFromListInt();
+                obj.FormaPagamentoForSyncIntVirgula = cbListFilialCydaro.getSelectedFromListInt(false);
                 FormaPagamentoBLL.saveAndValidePermissaoLogTransaction(obj);
                 bStatus.Content = "Gravado com sucesso!";
                 // After the first save a Pix record locks its type and administrator, as it does

@@ -281,7 +281,7 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisUIs{
         }
 
         private void callSearchCliente(string start_filtro){
-            using(Cliente_SearchUI win = new Cliente_SearchUI(filtro: start_filtro, TipoCliFor: Cli_For.TIPO.Cliente, WindowSearch: Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.REL_PESQUISA_PERSONALIZADA_CLIENTE, origem: null, bSomenteDlg: true)){
+            using(Cliente_SearchUI win = new Cliente_SearchUI(filtro: start_filtro, tipo: Cli_For.TIPO.Cliente, winType: Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.REL_PESQUISA_PERSONALIZADA_CLIENTE, configSaidaOrOs: null, validaBloqueado: true)){
                 win.ShowDialog();
 
                 this.selCliente = win.selectedObject;
@@ -309,7 +309,7 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisUIs{
         }
 
         private void callSearchFuncionario(string start_filtro){
-            using(FuncionarioUI_Search win = new FuncionarioUI_Search(filtro: start_filtro, tipoBuscaVendedor: FuncionarioUI_Search.TIPO_BUSCA_VENDEDOR.MIBEVIO)){
+            using(FuncionarioUI_Search win = new FuncionarioUI_Search(filtro: start_filtro, tipo: FuncionarioUI_Search.TIPO_BUSCA_VENDEDOR.MIBEVIO)){
                 win.ShowDialog();
 
                 selFuncionario = win.selectedObject;
