@@ -307,22 +307,22 @@ namespace MibeVio.Financeiro.RecebiveisUIs
                 // Busca + recente no banco de dados
                 gridControl.ItemsSource =
                 Financeiro_ContaBLL.listRecebiveisByTipo(
-                    type: cbTipoData.getIntValue(false),
-                    dateRange: new Util.Collections.DateRangeVr(this.recebiveisSuperBuscaParameter.DataVencimento.StartDate, this.recebiveisSuperBuscaParameter.DataVencimento.EndDate),
+                    tipoData: cbTipoData.getIntValue(false),
+                    dataRange: new Util.Collections.DateRangeVr(this.recebiveisSuperBuscaParameter.DataVencimento.StartDate, this.recebiveisSuperBuscaParameter.DataVencimento.EndDate),
                     tipo: recebiveisSuperBuscaParameter.ListTipo,
                     cliente: recebiveisSuperBuscaParameter.Cliente.Ide,
-                    codigoFilial: recebiveisSuperBuscaParameter.Filial.Codigo,
+                    filial: recebiveisSuperBuscaParameter.Filial.Codigo,
                     situacao: recebiveisSuperBuscaParameter.ListSituacao,
-                    iPlano: recebiveisSuperBuscaParameter.PlanoConta.Codigo,
-                    numeroBoleto: recebiveisSuperBuscaParameter.NumeroBoleto.ToString(),
-                    administradora: recebiveisSuperBuscaParameter.Administradora.Ide,
+                    plano: recebiveisSuperBuscaParameter.PlanoConta.Codigo,
+                    numBoleto: recebiveisSuperBuscaParameter.NumeroBoleto.ToString(),
+                    admCartao: recebiveisSuperBuscaParameter.Administradora.Ide,
                     caixa: recebiveisSuperBuscaParameter.Caixa.Codigo,
                     sequencia: recebiveisSuperBuscaParameter.Sequencia,
-                    sita: 0,
-                    listIntSitucaoSpc: recebiveisSuperBuscaParameter.listIntSitucaoSpc,
-                    descricao: recebiveisSuperBuscaParameter.Descricao,
-                    cbTipoConta: cbTipoConta.getStringValues(),
-                    vendedorIde: recebiveisSuperBuscaParameter.VendedorIde
+                    codigoBanco: 0,
+                    listIntSituacaoSpc: recebiveisSuperBuscaParameter.listIntSitucaoSpc,
+                    descricaoConta: recebiveisSuperBuscaParameter.Descricao,
+                    tipoConta: cbTipoConta.getStringValues(),
+                    funcionarioIde: recebiveisSuperBuscaParameter.VendedorIde
                 );
             }
             catch (Exception exception)
