@@ -33,6 +33,7 @@ using BLL.ApiPlacas;
 using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 using ApiPlacasEnumerators = Entity.Enumerators.ApiPlacasEnumerators;
 using MibeVio.CRM.CidadesUIs;
+using MibeVio.CRM.PessoaUIs.EnderoPessoaUIs;
 
 namespace MibeVio.CRM
 {

@@ -34,6 +34,7 @@ using DevExpress.Xpf.Printing;
 using DevExpress.Mvvm;
 using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 using MibeVio.CRM.CidadesUIs;
+using MibeVio.CRM.PessoaUIs.EnderoPessoaUIs;
 #endregion
 
 namespace MibeVio.CRM
