@@ -60,5 +60,10 @@ namespace Entity
             LayoutCnab = 0;
             SaveWeb = false;
         }
+
+        /// <summary>
+        /// The wallet as the bank screens show it: its code, wallet and account name.
+        /// </summary>
+        public string getNomeFormat => $"{Codigo} - {Carteira} - {ContaBancaria?.Nome}";
     }
 }

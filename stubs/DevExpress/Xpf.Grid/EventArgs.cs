@@ -173,6 +173,8 @@ namespace DevExpress.Xpf.Grid
         public RowDoubleClickEventArgs(GridViewHitInfoBase hitInfo, MouseButton changedButton) { HitInfo = hitInfo; ChangedButton = changedButton; }
         public GridViewHitInfoBase HitInfo { get; }
         public MouseButton ChangedButton { get; }
+        /// <summary>The view whose row was double-clicked.</summary>
+        public new DataViewBase Source => base.Source as DataViewBase;
     }
 
     public class CustomCellAppearanceEventArgs : RoutedEventArgs

@@ -9,6 +9,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Util.Exceptions;
 using Util.Extensions;
+using MibeVio.Financeiro.CaixaUIs.CommonUIs;
 
 namespace MibeVio.Financeiro.CaixaUIs
 {

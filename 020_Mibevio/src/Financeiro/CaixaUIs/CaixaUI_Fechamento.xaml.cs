@@ -5,6 +5,7 @@ using System;
 using System.Windows;
 using System.Windows.Input;
 using Util.Extensions;
+using MibeVio.Financeiro.CaixaUIs.CommonUIs;
 
 namespace MibeVio.Financeiro.CaixaUIs
 {

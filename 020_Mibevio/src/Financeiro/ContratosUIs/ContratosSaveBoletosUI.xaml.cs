@@ -56,8 +56,8 @@ namespace MibeVio.Financeiro.ContratosUIs {
             try {
                 // The log is cleared only when the label content passes
                 // verificaProgressSaveBoletos. Otherwise a new run keeps the previous history.
-                if (lliProgresso.Content.ToString().verificaProgressSaveBoletos()) clearHistoricoSaveBoletosContrato();
-                contratos.validFinanceirosGeradosFromListContratosForEnvioBoletos();
+                if (FinanceiroContaContratoBLL.verificaProgressSaveBoletos(lliProgresso.Content.ToString())) clearHistoricoSaveBoletosContrato();
+                FinanceiroContaContratoBLL.validFinanceirosGeradosFromListContratosForEnvioBoletos(contratos);
                 // An empty path throws, the catch shows the message in the status bar, and no task
                 // starts.
                 if (txtDestino.EditText.isEmpty()) throw new Util.Exceptions.ExceptionFP("Caminho inválido");

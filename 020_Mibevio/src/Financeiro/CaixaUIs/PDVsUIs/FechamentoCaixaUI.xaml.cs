@@ -17,6 +17,7 @@ using System.Data;
 using System.Windows;
 using System;
 using WinSpool = BLL.WinSpool;
+using MibeVio.Financeiro.CaixaUIs.CommonUIs;
 
 #endregion
 
