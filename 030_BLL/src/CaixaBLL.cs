@@ -150,5 +150,83 @@ namespace BLL
             if (caixa.BloquearFechamentoDeliveryAberto && MesaBLL.verifyDeliveryAberto())
                 throw new ExceptionFP("Existem deliverys em aberto. Finalize-os antes de fechar o caixa.");
         }
+
+        public static void isValid(Caixa obj)
+        {
+            if (obj.Ide.isEmpty())
+                throw new ExceptionFP("Ide é obrigatório.");
+            if (obj.Codigo.isLessThanEqualToZero())
+                throw new ExceptionFP("Código é obrigatório.");
+            if (obj.Nome.isEmpty())
+                throw new ExceptionFP("Nome é obrigatório");
+        }
+
+        public static bool valNotExists(Caixa obj)
+        {
+            CaixaDAL db = new CaixaDAL();
+            db.where = "(" + SqlFilter.equal(() => db.tbl.Ide) + ")";
+            db.param = new List<SqlParameter>()
+            {
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, obj.Ide)
+            };
+
+            return db.notExists();
+        }
+
+        public static void save(Caixa obj)
+        {
+            obj.Ide = obj.Ide.genGuidIfEmpty();
+            isValid(obj);
+            if (!Login.get.IsSyncBridge)
+                obj.Data_Alteracao = DateTime.Now;
+            obj.SaveWeb = false;
+            CaixaDAL db = new CaixaDAL();
+            if (valNotExists(obj))
+                db.insert(obj);
+            else
+                db.update(obj);
+        }
+
+        public static void saveTransaction(Caixa obj)
+        {
+            try
+            {
+                DALCore.Databases.DbHelper.instance.BeginTransaction();
+                if (!Login.get.IsSyncBridge)
+                {
+                    PermissionValidatorBLL.valPermissao(Tela.Caixa, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.GRAVA);
+                    LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.GRAVA, Tela.Caixa.logGravou(obj.Codigo.ToString()), Tela.Caixa);
+                }
+                save(obj);
+                DALCore.Databases.DbHelper.instance.Commit();
+            }
+            catch
+            {
+                DALCore.Databases.DbHelper.instance.Rollback();
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// Marks the register deleted; its movements stay.
+        /// </summary>
+        public static void del(Guid pk)
+        {
+            try
+            {
+                PermissionValidatorBLL.valPermissao(Tela.Caixa, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.APAGA);
+                DALCore.Databases.DbHelper.instance.BeginTransaction();
+                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.APAGA, Tela.Caixa.logApagou(pk.ToString()), Tela.Caixa);
+                var obj = get(pk);
+                obj.Status = Registro.Status.EXCLUIDO.toInt();
+                save(obj);
+                DALCore.Databases.DbHelper.instance.Commit();
+            }
+            catch (Exception)
+            {
+                DALCore.Databases.DbHelper.instance.Rollback();
+                throw;
+            }
+        }
     }
 }
