@@ -68,5 +68,10 @@ namespace Entity
             if (DevExpress.Xpf.Core.DXSplashScreen.IsActive)
                 DevExpress.Xpf.Core.DXSplashScreen.Close();
         }
+
+        /// <summary>
+        /// Opens the system's on-screen keyboard for touch screens.
+        /// </summary>
+        public static void startVirtualKeyboard() => System.Diagnostics.Process.Start("osk.exe");
     }
 }
