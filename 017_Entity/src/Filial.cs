@@ -978,5 +978,13 @@ namespace Entity
             ASSINCRONA = 1
         }
         #endregion
+
+        /// <summary>
+        /// Branch filter values; code 0 stands for every branch.
+        /// </summary>
+        public enum TIPO_FILIAL
+        {
+            TODAS = 0
+        }
     }
 }

@@ -77,5 +77,10 @@ namespace Entity
             TotalFormat = string.Empty;
             Shortcut = string.Empty;
         }
+
+        /// <summary>
+        /// The interest kinds as combo items, each value once.
+        /// </summary>
+        public static System.Collections.Generic.List<Util.CustomClasses.ItemCombobox> createEnumTipoJuros() => Util.Enum<JUROS_TIPO>.toItemCombobox;
     }
 }
