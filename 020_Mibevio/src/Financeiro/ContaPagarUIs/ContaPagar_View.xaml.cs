@@ -23,6 +23,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using MibeVio.Financeiro.MoedaUIs;
 
 namespace MibeVio.Financeiro.ContaPagarUIs {
     public partial class ContaPagar_View : UserControl {
