@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Util.CustomClasses;
@@ -13,5 +14,11 @@ namespace Util
     {
         public static List<ItemCombobox> toItemCombobox =>
             System.Enum.GetValues(typeof(T)).Cast<System.Enum>().Select(i => i.getItemFromEnum()).ToList();
+    /// The values of an enum as combo items: the number as value, the description as text.
+    public static class Enum<T> where T : struct, IConvertible
+            System.Enum.GetValues(typeof(T)).Cast<System.Enum>()
+                .Select(i => new ItemCombobox(Convert.ToInt32(i), i.toStringDescription()))
+                .GroupBy(i => i.ValueInt).Select(g => g.First())
+                .ToList();
     }
 }

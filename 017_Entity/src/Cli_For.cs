@@ -172,7 +172,17 @@ namespace Entity
             [System.ComponentModel.Description("S")] CLIENTE_FORNECEDOR = TODOS,
             [System.ComponentModel.Description("T")] TRANSPORTE = TRANSPORTADORA,
             [System.ComponentModel.Description("C")] EMPRESTIMO = CLIENTE,
-            [System.ComponentModel.Description("C")] EXTERNO = CLIENTE
+            [System.ComponentModel.Description("C")] EXTERNO = CLIENTE,
+            [System.ComponentModel.Description("C")] CLIENT = CLIENTE,
+            [System.ComponentModel.Description("S")] OTHERS = TODOS,
+            [System.ComponentModel.Description("F")] SUPPLIER = FORNECEDOR,
+            [System.ComponentModel.Description("A")] PARTINER = COMISSIONADO,
+            [System.ComponentModel.Description("T")] CARRIER = TRANSPORTADORA,
+            [System.ComponentModel.Description("O")] MEMBER = SOCIO,
+            [System.ComponentModel.Description("C")] CLIENTES = CLIENTE,
+            [System.ComponentModel.Description("T")] CodigoTransportadora = TRANSPORTADORA,
+            [System.ComponentModel.Description("S")] FISICA_JURIDICA = TODOS,
+            [System.ComponentModel.Description("S")] FIS_JUR = TODOS
         }
 
         /// <summary>
@@ -199,7 +209,10 @@ namespace Entity
             SOMENTE_DESBLOQUEADOS = 2,
             Todos = TODOS,
             Bloqueados = SOMENTE_BLOQUEADOS,
-            Desbloqueados = SOMENTE_DESBLOQUEADOS
+            Desbloqueados = SOMENTE_DESBLOQUEADOS,
+            AMBOS = TODOS,
+            NAO_BLOQUEADOS = SOMENTE_DESBLOQUEADOS,
+            aBloquearVendaDelivery = TODOS
         }
 
         public enum FILTRO_INATIVO
@@ -209,7 +222,10 @@ namespace Entity
             SOMENTE_ATIVOS = 2,
             Todos = TODOS,
             Inativos = SOMENTE_INATIVOS,
-            Ativos = SOMENTE_ATIVOS
+            Ativos = SOMENTE_ATIVOS,
+            mostraSomenteAtivo = SOMENTE_ATIVOS,
+            ATIVOS = SOMENTE_ATIVOS,
+            AMBOS = TODOS
         }
 
         /// <summary>
@@ -330,7 +346,8 @@ namespace Entity
             [Description("Registro no SPC")]
             REGISTRO_NO_SPC = 3,
             [Description("Ocorrência no Banco Central")]
-            OCORRENCIA_BANCO_CENTRAL = 4
+            OCORRENCIA_BANCO_CENTRAL = 4,
+            sem_restricao = NADA_CONSTA
         }
 
         [DataMember]
@@ -455,7 +472,8 @@ namespace Entity
             [Description("Parda")]
             Parda,
             [Description("Preta")]
-            Preta
+            Preta,
+            naoInformado = None
         }
 
         public enum TipoGrauInstrucao
@@ -472,6 +490,7 @@ namespace Entity
             Colegial,
             [Description("Superior completo")]
             Superior,
+            naoInformado = None
         }
 
         public enum TipoSituacaoEstadoCivil
@@ -487,7 +506,8 @@ namespace Entity
             [Description("União estável")]
             UniaoEstavel,
             [Description("Outros")]
-            Outros
+            Outros,
+            naoInformado = None
         }
 
         public enum TipoRegimeComunhao
@@ -499,7 +519,8 @@ namespace Entity
             [Description("Comunhão total de bens")]
             ComunhaoTota,
             [Description("Separação total de bens")]
-            SeparacaoTotal
+            SeparacaoTotal,
+            naoInformado = None
         }
 
         #endregion

@@ -79,7 +79,9 @@ namespace Entity
             [Description("C")]
             CREDITO = 'C',
             [System.ComponentModel.Description("R")] RECEBIVEIS = RECEBER,
-            [System.ComponentModel.Description("P")] EMITIR_CONTA = PAGAR
+            [System.ComponentModel.Description("P")] EMITIR_CONTA = PAGAR,
+            [System.ComponentModel.Description("P")] PAGA = PAGAR,
+            [System.ComponentModel.Description("R")] RECEBE = RECEBER
         }
 
         public enum SITUACAO
@@ -133,6 +135,13 @@ namespace Entity
             Estornado = 'E',
             [Description("T")]
             TODOS = 'T',
+            [System.ComponentModel.Description("A")] Aberta = ABERTA,
+            [System.ComponentModel.Description("A")] Ativo = ABERTA,
+            [System.ComponentModel.Description("A")] PR = ABERTA,
+            [System.ComponentModel.Description("Q")] FECHADA = QUITADA,
+            [System.ComponentModel.Description("Q")] LIQUIDADO = QUITADA,
+            [System.ComponentModel.Description("N")] RENEGOCIADO = RENEGOCIADA,
+            [System.ComponentModel.Description("")] Nenhum = ' ',
         }
         public enum TIPO
         {
@@ -296,7 +305,18 @@ namespace Entity
             [Description("T")]
             Débito = CARTAO,
             [System.ComponentModel.Description("G")] CONTAS_NORMAIS = CONTA_PAGAR,
-            [Description("X")] PIX = Pix
+            [Description("X")] PIX = Pix,
+            [System.ComponentModel.Description("P")] CONTA_A_RECEBER = PARCELAMENTO,
+            [System.ComponentModel.Description("P")] Recebimento = PARCELAMENTO,
+            [System.ComponentModel.Description("P")] Recebivel = PARCELAMENTO,
+            [System.ComponentModel.Description("P")] PADRAO = PARCELAMENTO,
+            [System.ComponentModel.Description("I")] CORRENTE = CONTA_BANCARIA,
+            [System.ComponentModel.Description("G")] Normal = CONTA_PAGAR,
+            [System.ComponentModel.Description("X")] PIX = Pix,
+            [System.ComponentModel.Description("T")] RECEBIDO_EM_CARTAO = CARTAO,
+            [System.ComponentModel.Description("C")] RECEBIDO_EM_CHEQUE = CHEQUE,
+            [System.ComponentModel.Description("D")] RECEBIDO_EM_DINHEIRO = DINHEIRO,
+            [System.ComponentModel.Description("T")] T = CARTAO,
         }
         public enum TIPO_CONTA
         {
@@ -344,6 +364,11 @@ namespace Entity
             [System.ComponentModel.Description("B")] BOLETO = BOLETA,
             // The names the Estoque screens use for the same values.
             AVISTA = DINHEIRO,
+            [System.ComponentModel.Description("T")] CARNE = CARNET,
+            [System.ComponentModel.Description("B")] FATURAS = BOLETA,
+            [System.ComponentModel.Description("O")] MANUAL = OUTRO,
+            [System.ComponentModel.Description("O")] UNICA = OUTRO,
+            [System.ComponentModel.Description("O")] Pagar = OUTRO
         }
         public enum TIPO_INTERVALO
         {
@@ -353,6 +378,7 @@ namespace Entity
             Mensal = MES,
             MES = 1,
             DIA = 2,
+            DIAS = DIA,
         }
         public enum TELA_LINK
         {
@@ -366,7 +392,8 @@ namespace Entity
             Recebimento = Conta,
             ContaBancariaMov = Conta_Corrente,
             MOV_BILATERAL = Movimento,
-            Movimento = 0, Caixa, Conta, Conta_Corrente, Nao_Definido, Conversor
+            Movimento = 0, Caixa, Conta, Conta_Corrente, Nao_Definido, Conversor,
+            Caixa_Mov = Caixa
         }
         public enum TIPO_LANCAMENTO
         {
@@ -432,6 +459,8 @@ namespace Entity
             DEBITO = 2,
             [Description("Por administradora")]
             ADMINISTRADORA = 3,
+            [Description("Por administradora")]
+            COM_ADMINISTRADORA = ADMINISTRADORA,
         }
 
         public Guid Ide { get; set; }

@@ -132,7 +132,28 @@ namespace Entity
             SAIDA = MIBEVIO,
             CONSULTAR = MIBEVIO,
             TEF_SMARTTEF = TefPosSmartTef,
-            TEF_STONEPOS = TefPos
+            TEF_STONEPOS = TefPos,
+            Desktop = MIBEVIO,
+            FormRoutine = MIBEVIO,
+            NORMAL = MIBEVIO,
+            ServerNET = 37,
+            ServerAppNET = 38,
+            SaidaRapida = 39,
+            EntradaRapida = 40,
+            Analitico = MIBEVIO,
+            BINARIO = MIBEVIO,
+            COMERCIAL = MIBEVIO,
+            COMPROMISSO = MIBEVIO,
+            Credito = MIBEVIO,
+            Despesa = MIBEVIO,
+            Financeiro = MIBEVIO,
+            Link = MIBEVIO,
+            PAGAR = MIBEVIO,
+            R0 = MIBEVIO,
+            RECEBER = MIBEVIO,
+            Recebimento = MIBEVIO,
+            Saida = MIBEVIO,
+            Salvar = MIBEVIO
         }
         public short Tipo { get; set; }
 
@@ -173,6 +194,13 @@ namespace Entity
             PRIMARY_KEY = MIBEVIO,
             STORE = MIBEVIO,
             Todos = MIBEVIO,
+            MIBEVIO_CRM = MIBEVIO,
+            NUMBER = MIBEVIO,
+            V = MIBEVIO,
+            None = MIBEVIO,
+            TERMINAL = MIBEVIO,
+            AXWIN32 = MIBEVIO,
+            NORMAL = MIBEVIO
         }
         public DateTime Data_Alteracao { get; set; }
         public Boolean SaveWeb { get; set; }

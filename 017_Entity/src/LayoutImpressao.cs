@@ -426,7 +426,10 @@ namespace Entity
             ORCAMENTO_OU_PEDIDO = GERAL,
             VENDA = GERAL,
             PEDIDO = GERAL,
-            TICKET_POS_PAPEL_80X210_PRETO_BRANCO = GERAL
+            TICKET_POS_PAPEL_80X210_PRETO_BRANCO = GERAL,
+            Recebimento_Recebivel = Recebiveis,
+            TICKET_RECIBO = Recebiveis,
+            RECIBO_ASSINATURA = Recebiveis
         }
         
         public enum TIPO_PAGINACAO

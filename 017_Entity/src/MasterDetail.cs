@@ -495,6 +495,7 @@ namespace Entity
 			[Description("EME")] EMPRESTIMO_COMPRA = EMPRESTIMO_ENTRADA,
 			[Description("AEE")] EMPRESTIMO_DEVOLUCAO_ENTRADA = ACERTO_EMPRESTIMO_ENTRADA
 		}
+			ENTRADA_POR_EMPRESTIMO = EMPRESTIMO_ENTRADA
 
 		/// <summary>
 		/// Tipo_Baixa_Estoque stores the integer position of these members, so reordering or

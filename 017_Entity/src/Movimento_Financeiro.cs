@@ -181,7 +181,8 @@ namespace Entity
             [System.ComponentModel.Description("R")] Normal = TROCO,
             [System.ComponentModel.Description("R")] SAIDA = TROCO,
             [System.ComponentModel.Description("R")] AjusteEComplementar = TROCO,
-            [System.ComponentModel.Description("R")] PERDE_DIFERENCA = TROCO
+            [System.ComponentModel.Description("R")] PERDE_DIFERENCA = TROCO,
+            INVALIDO = NONE
         }
 
         public enum FINALIDADE

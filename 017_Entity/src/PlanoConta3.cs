@@ -35,6 +35,18 @@ namespace Entity
             // The names the Estoque screens use for the same values.
             Despesa = DESPESA,
             TODOS = NONE,
+            [System.ComponentModel.Description("None")] TODOS = NONE,
+            [System.ComponentModel.Description("Despesa")] Debito = DESPESA,
+            [System.ComponentModel.Description("Despesa")] Despesa = DESPESA,
+            [System.ComponentModel.Description("Despesa")] SAIDA = DESPESA,
+            [System.ComponentModel.Description("Despesa")] Subconta = DESPESA,
+            [System.ComponentModel.Description("Despesa")] QUATRO = DESPESA,
+            [System.ComponentModel.Description("Despesa")] PLANO = DESPESA,
+            [System.ComponentModel.Description("Despesa")] ANALISE = DESPESA,
+            [System.ComponentModel.Description("Despesa")] n_2_DETALHES = DESPESA,
+            [System.ComponentModel.Description("Receita")] ENTRADA_R = RECEITA,
+            [System.ComponentModel.Description("Receita")] BAIXA = RECEITA,
+            [System.ComponentModel.Description("Receita")] ContabilAnalitico = RECEITA
         }
 
         public Guid Ide { get; set; }

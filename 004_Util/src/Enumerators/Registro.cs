@@ -82,6 +82,7 @@ namespace Util.Enumerators
             Added = Ativo,
             ExcluidoLogico = Apagado,
             REGISTRO_EXCLUIDO = Apagado,
+            DESABILITADO = Apagado
         }
     }
 }

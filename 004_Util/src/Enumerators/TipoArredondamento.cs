@@ -36,5 +36,6 @@ namespace Util.Enumerators
         Acima = ParaCima,
         Diante = ParaCima,
         Off = Padrao,
+        Inteiro = Padrao
     }
 }

@@ -33,7 +33,9 @@ namespace Entity.Configs
             PRODUTO = HISTORICO_PRODUTO,
 
             WindowsSaidasView = SAIDAS_VIEW,
-            PRODUTO = HISTORICO_PRODUTO
+            PRODUTO = HISTORICO_PRODUTO,
+            ContaPagar = ContaPagarView,
+            Recebiveis_View = RecebiveisView
         }
         public WINDOWS_MOVIMENTO_CONFIG WindowsType { get; set; }
 

@@ -67,7 +67,8 @@ namespace Entity.Configs
             [System.ComponentModel.Description("Cadastro produto")] Produto = CADASTRO_PRODUTO,
             [System.ComponentModel.Description("Padrão")] Comercial_Relatorio_Comissao = PADRAO,
             [System.ComponentModel.Description("Padrão")] RELATORIO_EMPRESTIMO_ENTRADA = PADRAO,
-            [System.ComponentModel.Description("Padrão")] RELATORIO_EMPRESTIMO_SAIDA = PADRAO
+            [System.ComponentModel.Description("Padrão")] RELATORIO_EMPRESTIMO_SAIDA = PADRAO,
+            Clientes = PADRAO
         }
 
         public WINDOWS_PROD_SEARCH WindowsType { get; set; }

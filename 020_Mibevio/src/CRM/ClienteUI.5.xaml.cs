@@ -1,7 +1,5 @@
 using BLL;
 using ConstantManager;
-using MibeVio.CRM.PessoaUIs.EnderoPessoaUIs;
-using MibeVio.Configuracoes.FuncionarioUIs.FuncionarioFuncaoUIs;
 using BLL.BuscaCep;
 using Entity;
 using Entity.Enumerators;
@@ -13,6 +11,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using Util;
+using Util.Extensions;
 using Util.CustomClasses;
 using MibeVio.CRM.RelatoriosUIs;
 using MibeVio.CRM.RelatoriosUIs.FichaUIs;
@@ -31,6 +30,10 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Documents;
 using System.Windows.Media.Imaging;
 using BLL.ApiPlacas;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
+using ApiPlacasEnumerators = Entity.Enumerators.ApiPlacasEnumerators;
+using MibeVio.CRM.CidadesUIs;
+using MibeVio.CRM.PessoaUIs.EnderoPessoaUIs;
 
 namespace MibeVio.CRM
 {

@@ -46,6 +46,7 @@ namespace Entity.Enumerators.FinanceiroContaEnumerators
         Carne = 'T',
 
         #endregion
-        [System.ComponentModel.Description("Boleto")] BOLETO = Boleto
+        [System.ComponentModel.Description("Boleto")] BOLETO = Boleto,
+        BOLETO = Boleto
     }
 }

@@ -74,6 +74,7 @@ namespace Entity.Enumerators.MovimentoEnumerators
         [Description("Sem frete")]
         Sem_Obrigatoriedade = SemFrete,
         [System.ComponentModel.Description("Sem frete")] Sem_Frete = SemFrete,
-        [System.ComponentModel.Description("Destinatário")] FOB = Destinatario
+        [System.ComponentModel.Description("Destinatário")] FOB = Destinatario,
+        PorConta = Emitente
     }
 }

@@ -3,14 +3,13 @@ using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
 using Entity;
 using Entity.Enumerators.PermissionValidatorEnumerators;
-using MibeVio.Financeiro.CaixaUIs.CommonUIs;
-using MibeVio.KeyboardsUIs;
 using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Util.Exceptions;
 using Util.Extensions;
+using MibeVio.Financeiro.CaixaUIs.CommonUIs;
 
 namespace MibeVio.Financeiro.CaixaUIs
 {

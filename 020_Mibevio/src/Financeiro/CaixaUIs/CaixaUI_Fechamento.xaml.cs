@@ -1,11 +1,11 @@
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
 using Entity;
-using MibeVio.Financeiro.CaixaUIs.CommonUIs;
 using System;
 using System.Windows;
 using System.Windows.Input;
 using Util.Extensions;
+using MibeVio.Financeiro.CaixaUIs.CommonUIs;
 
 namespace MibeVio.Financeiro.CaixaUIs
 {

@@ -14,6 +14,7 @@ using MibeVio.Financeiro.CentroCustoUIs;
 using Entity;
 using Entity.Enumerators;
 using Util;
+using Util.Extensions;
 using Util.Exceptions;
 using Newtonsoft.Json;
 using System;
@@ -21,6 +22,7 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Financeiro.ContaPagarUIs {
     /// <summary>

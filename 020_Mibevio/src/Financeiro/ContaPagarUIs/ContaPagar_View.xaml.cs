@@ -11,18 +11,19 @@ using Entity.Enumerators.PermissionValidatorEnumerators;
 using Entity.Enumerators.ConfiguracaoEnumerators.PlanoContaEnumerators;
 using Entity.Parameter;
 using MibeVio.Financeiro.CentroCustoUIs;
-using MibeVio.Financeiro.MoedaUIs;
 using MibeVio.Financeiro.Relatorios.AnaliseFinanceiraUIs;
 using MibeVio.Financeiro.Relatorios.ContaPagarUIs;
 using MibeVio.Financeiro.Relatorios.ContasPagasUIs;
 using MibeVio.Financeiro.RecebiveisUIs;
 using System;
+using Util.Extensions;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using MibeVio.Financeiro.MoedaUIs;
 
 namespace MibeVio.Financeiro.ContaPagarUIs {
     public partial class ContaPagar_View : UserControl {

@@ -13,6 +13,10 @@ public enum PermissaoAcessoFilial {
     BLOQUEAR = Relatorio,
     COM_RESTRICAO = Relatorio,
     Verificacao = Relatorio,
+    Todas = Relatorio,
+    Permissao = Relatorio,
+    Filtro = Relatorio,
+    Restrito = Relatorio
 }
 
 /// <summary>

@@ -23,6 +23,19 @@ namespace Entity.Enumerators.FinanceiroContaEnumerators.AdministradoraCartaoEnum
         Sim = ComPix,
         NORMAL = None,
         PIX = ComPix,
-        CARTAO = SemPix
+        CARTAO = SemPix,
+        TODOS = None,
+        Sem = SemPix,
+        Somente = ComPix,
+        SomentePix = ComPix,
+        Todas = None,
+        CARTAO = SemPix,
+        FiltrarSomenteSemTipoPix = SemPix,
+        NaoFiltrar = None,
+        SomenteTipoPix = ComPix,
+        PIX_NAO_PERMITIDO = SemPix,
+        PIX_PERMITIDO = ComPix,
+        Nao_Filtrar = None,
+        Ignorar = None
     }
 }

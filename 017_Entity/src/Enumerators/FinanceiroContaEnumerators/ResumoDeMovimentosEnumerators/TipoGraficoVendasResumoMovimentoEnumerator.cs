@@ -26,6 +26,8 @@ namespace Entity.Enumerators.FinanceiroContaEnumerators.ResumoDeMovimentosEnumer
         MesAtual = 1,
         #endregion
         [System.ComponentModel.Description("Último ano")] Mensal = UltimoAno,
-        [System.ComponentModel.Description("Mês atual")] Diario = MesAtual
+        [System.ComponentModel.Description("Mês atual")] Diario = MesAtual,
+        MesMes = UltimoAno,
+        DiaDia = MesAtual
     }
 }

@@ -16,6 +16,8 @@ using Util;
 using Util.Collections;
 using Util.CustomClasses;
 using Util.Extensions;
+using static Entity.Cli_For;
+using MibeVio.CRM.CidadesUIs;
 
 #endregion
 

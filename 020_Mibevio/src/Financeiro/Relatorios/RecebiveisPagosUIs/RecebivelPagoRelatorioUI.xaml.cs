@@ -22,6 +22,8 @@ using Entity.Reports.Enums;
 using Entity.Parameters.Reports.Financeiro;
 using Entity.Parameter.RelatorioParameter.Financeiro.RecebivelPagoRelatorioParameter;
 using BLL;
+using AdministradoraCartaoEnumerators = Entity.Enumerators.FinanceiroContaEnumerators.AdministradoraCartaoEnumerators;
+using MibeVio.CRM.CidadesUIs;
 
 namespace MibeVio.Financeiro.Relatorios.RecebiveisPagosUIs
 {

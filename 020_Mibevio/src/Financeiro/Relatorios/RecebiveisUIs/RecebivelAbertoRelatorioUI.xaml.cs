@@ -10,7 +10,6 @@ using MibeVio.Configuracoes.FuncionarioUIs;
 using MibeVio.CRM;
 using MibeVio.Financeiro.RecebiveisUIs.AdministradoraCartaoUIs;
 using MibeVio.Financeiro.RecebiveisUIs.BandeiraCartaoUIs;
-using MibeVio.Financeiro.RecebiveisUIs.RecebivelAbertoRelatorioUIs;
 using Entity;
 using Entity.Configs;
 using Entity.Enumerators.FinanceiroContaEnumerators;
@@ -21,6 +20,7 @@ using Entity.Parameters.Reports.Financeiro;
 using Util.Extensions;
 using Util.CustomClasses;
 using Util.Exceptions;
+using MibeVio.CRM.CidadesUIs;
 
 namespace MibeVio.Financeiro.Relatorios.RecebiveisUIs{
     public partial class RecebivelAbertoRelatorioUI{
@@ -281,7 +281,7 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisUIs{
         }
 
         private void callSearchCliente(string start_filtro){
-            using(Cliente_SearchUI win = new Cliente_SearchUI(filtro: start_filtro, TipoCliFor: Cli_For.TIPO.Cliente, WindowSearch: Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.REL_PESQUISA_PERSONALIZADA_CLIENTE, origem: null, bSomenteDlg: true)){
+            using(Cliente_SearchUI win = new Cliente_SearchUI(filtro: start_filtro, tipo: Cli_For.TIPO.Cliente, winType: Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.REL_PESQUISA_PERSONALIZADA_CLIENTE, configSaidaOrOs: null, validaBloqueado: true)){
                 win.ShowDialog();
 
                 this.selCliente = win.selectedObject;
@@ -309,7 +309,7 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisUIs{
         }
 
         private void callSearchFuncionario(string start_filtro){
-            using(FuncionarioUI_Search win = new FuncionarioUI_Search(filtro: start_filtro, tipoBuscaVendedor: FuncionarioUI_Search.TIPO_BUSCA_VENDEDOR.MIBEVIO)){
+            using(FuncionarioUI_Search win = new FuncionarioUI_Search(filtro: start_filtro, tipo: FuncionarioUI_Search.TIPO_BUSCA_VENDEDOR.MIBEVIO)){
                 win.ShowDialog();
 
                 selFuncionario = win.selectedObject;

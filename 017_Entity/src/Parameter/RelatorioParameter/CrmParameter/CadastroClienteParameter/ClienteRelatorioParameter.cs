@@ -66,7 +66,9 @@ namespace Entity.Parameter.RelatorioParameter.CrmParameter.CadastroClienteParame
             TOTAL = 5,
             [Description("Lembrete")]
             LEMBRETE = 6,
-            [System.ComponentModel.Description("Dia nascimento")] Aniversario = DIA_NASCIMENTO
+            [System.ComponentModel.Description("Dia nascimento")] Aniversario = DIA_NASCIMENTO,
+            [Description("Cidade")] CIDADE = 7,
+            [Description("Contato")] CONTATO = 8
         }
     }
 }
