@@ -7,15 +7,11 @@ using Util.Extensions;
 namespace Util
 {
     /// <summary>
-    /// The members of an enum as combo box items (text from the Description, value the number),
-    /// in the order of their values.
+    /// The values of an enum as combo items: the number as value, the description as text.
     /// </summary>
-    public static class Enum<T> where T : struct
+    public static class Enum<T> where T : struct, IConvertible
     {
         public static List<ItemCombobox> toItemCombobox =>
-            System.Enum.GetValues(typeof(T)).Cast<System.Enum>().Select(i => i.getItemFromEnum()).ToList();
-    /// The values of an enum as combo items: the number as value, the description as text.
-    public static class Enum<T> where T : struct, IConvertible
             System.Enum.GetValues(typeof(T)).Cast<System.Enum>()
                 .Select(i => new ItemCombobox(Convert.ToInt32(i), i.toStringDescription()))
                 .GroupBy(i => i.ValueInt).Select(g => g.First())

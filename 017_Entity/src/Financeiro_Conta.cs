@@ -312,7 +312,6 @@ namespace Entity
             [System.ComponentModel.Description("P")] PADRAO = PARCELAMENTO,
             [System.ComponentModel.Description("I")] CORRENTE = CONTA_BANCARIA,
             [System.ComponentModel.Description("G")] Normal = CONTA_PAGAR,
-            [System.ComponentModel.Description("X")] PIX = Pix,
             [System.ComponentModel.Description("T")] RECEBIDO_EM_CARTAO = CARTAO,
             [System.ComponentModel.Description("C")] RECEBIDO_EM_CHEQUE = CHEQUE,
             [System.ComponentModel.Description("D")] RECEBIDO_EM_DINHEIRO = DINHEIRO,

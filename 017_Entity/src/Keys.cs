@@ -193,7 +193,6 @@ namespace Entity
             NãoImplementado = MIBEVIO,
             PRIMARY_KEY = MIBEVIO,
             STORE = MIBEVIO,
-            Todos = MIBEVIO,
             MIBEVIO_CRM = MIBEVIO,
             NUMBER = MIBEVIO,
             V = MIBEVIO,

@@ -493,9 +493,9 @@ namespace Entity
 			[Description("EMS")] Saida_de_Emprestimo = EMPRESTIMO_SAIDA,
 			[Description("EMS")] Saida_de_Emprestimo_Almox_para_Almox = EMPRESTIMO_SAIDA,
 			[Description("EME")] EMPRESTIMO_COMPRA = EMPRESTIMO_ENTRADA,
-			[Description("AEE")] EMPRESTIMO_DEVOLUCAO_ENTRADA = ACERTO_EMPRESTIMO_ENTRADA
-		}
+			[Description("AEE")] EMPRESTIMO_DEVOLUCAO_ENTRADA = ACERTO_EMPRESTIMO_ENTRADA,
 			ENTRADA_POR_EMPRESTIMO = EMPRESTIMO_ENTRADA
+		}
 
 		/// <summary>
 		/// Tipo_Baixa_Estoque stores the integer position of these members, so reordering or

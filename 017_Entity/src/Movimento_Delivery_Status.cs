@@ -118,7 +118,6 @@ namespace Entity
             AGUARDANDO_CONFIRMACAO = CONFIRMACAO,
             AGUARDANDO_CANCELAMENTO = CANCELAMENTO,
             // The names the Estoque screens use for the same values.
-            AGUARDANDO_CANCELAMENTO = CANCELAMENTO,
         }
         /// <summary>
         /// Labels for a display tile, kept separate from the stored delivery stage.

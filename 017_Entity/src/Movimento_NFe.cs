@@ -117,7 +117,6 @@ namespace Entity
             [System.ComponentModel.Description("NFCe")] NFE65 = NFCe,
             [System.ComponentModel.Description("NFCe")] NFce = NFCe,
             [System.ComponentModel.Description("NFe")] NFe_55 = NFe,
-            [System.ComponentModel.Description("NFe")] _55 = NFe,
             [System.ComponentModel.Description("NFe")] _55_NFe = NFe,
             [System.ComponentModel.Description("CFe")] _59 = CFe,
             [System.ComponentModel.Description("CFe")] _59_CFe = CFe,
@@ -196,7 +195,6 @@ namespace Entity
             [System.ComponentModel.Description("A")] A = AUTORIZADA,
             [System.ComponentModel.Description("C")] C = CANCELADA,
             [System.ComponentModel.Description("T")] EMITIDA_EM_CONTINGENCIA = CONTINGENCIA,
-            [System.ComponentModel.Description("D")] DENEGADA = Denegada
         }
 
         public enum SITUACAO_BUSCA_VENDA

@@ -10,16 +10,6 @@ namespace BLL
     public partial class MovimentoBLL
     {
         /// <summary>
-        /// An order of the delivery monitor is edited or cancelled one at a time; zero or several
-        /// selected are both rejected.
-        /// </summary>
-        public static void validEditPedido(List<Movimento> pedidosSelecionados)
-        {
-            if (pedidosSelecionados == null || !pedidosSelecionados.Count.Equals(1))
-                throw new ExceptionFP("Selecione apenas um pedido.");
-        }
-
-        /// <summary>
         /// Unmarks every order of the delivery monitor.
         /// </summary>
         public static void clearSelectedForDelivery(List<Movimento> pedidos) => pedidos.ForEach(i => i.SelectedForDelivery = false);

@@ -57,7 +57,6 @@ namespace Entity.Configs
             PESQUISA_ORIGINAL = PADRAO,
             TODAS = PADRAO,
             SOMENTE_ATIVO__EXIBE_DESATIVO_LBL = PADRAO,
-            RELATORIO = PADRAO,
             Vendas_Rel_Vendas_Cliente = PADRAO,
             MANUTENCAO_CLIENTE = CRM_VIEW,
             ESTOQUE = OUTROS,

@@ -33,7 +33,6 @@ namespace Entity.Configs
             PRODUTO = HISTORICO_PRODUTO,
 
             WindowsSaidasView = SAIDAS_VIEW,
-            PRODUTO = HISTORICO_PRODUTO,
             ContaPagar = ContaPagarView,
             Recebiveis_View = RecebiveisView
         }

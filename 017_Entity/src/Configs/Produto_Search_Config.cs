@@ -64,7 +64,6 @@ namespace Entity.Configs
             [System.ComponentModel.Description("Venda rápida")] TELA_TROCA_RAPIDA = VENDA_RAPIDA,
             [System.ComponentModel.Description("Entrada")] ENTRADA_COMPRA = ENTRADA,
             [System.ComponentModel.Description("Produção")] Insumo = PRODUCAO,
-            [System.ComponentModel.Description("Cadastro produto")] Produto = CADASTRO_PRODUTO,
             [System.ComponentModel.Description("Padrão")] Comercial_Relatorio_Comissao = PADRAO,
             [System.ComponentModel.Description("Padrão")] RELATORIO_EMPRESTIMO_ENTRADA = PADRAO,
             [System.ComponentModel.Description("Padrão")] RELATORIO_EMPRESTIMO_SAIDA = PADRAO,

@@ -47,6 +47,5 @@ namespace Entity.Enumerators.FinanceiroContaEnumerators
 
         #endregion
         [System.ComponentModel.Description("Boleto")] BOLETO = Boleto,
-        BOLETO = Boleto
     }
 }

@@ -16,7 +16,6 @@ public enum OperacaoTipoEntradaSaidaEnumerator {
     [System.ComponentModel.Description("E")] E = Entrada,
     [System.ComponentModel.Description("S")] S = Saida,
     // The names the Estoque screens use for the same values.
-    ENTRADA = Entrada,
     OperacaoTipoEntradaSaidaEnumerator_E = Entrada,
     OperacaoTipoEntradaSaidaEnumerator_S = Saida,
     [System.ComponentModel.Description("")] AMBOS = Todos,

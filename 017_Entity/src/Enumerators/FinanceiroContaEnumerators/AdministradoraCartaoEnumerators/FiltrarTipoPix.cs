@@ -29,7 +29,6 @@ namespace Entity.Enumerators.FinanceiroContaEnumerators.AdministradoraCartaoEnum
         Somente = ComPix,
         SomentePix = ComPix,
         Todas = None,
-        CARTAO = SemPix,
         FiltrarSomenteSemTipoPix = SemPix,
         NaoFiltrar = None,
         SomenteTipoPix = ComPix,
