@@ -165,10 +165,10 @@ namespace Entity
             [System.ComponentModel.Description("F")] FornecedorVenda = FORNECEDOR,
             NULL = 0,
             // The names the Estoque screens use for the same values.
-            CLIENTESEFORNECEDOR = TODOS,
-            ENTRADA_XML_WINDOW_SEARCH = FORNECEDOR,
-            FornPro = FORNECEDOR,
-            Fornecedor = FORNECEDOR,
+            [System.ComponentModel.Description("S")] CLIENTESEFORNECEDOR = TODOS,
+            [System.ComponentModel.Description("F")] ENTRADA_XML_WINDOW_SEARCH = FORNECEDOR,
+            [System.ComponentModel.Description("F")] FornPro = FORNECEDOR,
+            [System.ComponentModel.Description("F")] Fornecedor = FORNECEDOR,
             [System.ComponentModel.Description("S")] CLIENTE_FORNECEDOR = TODOS,
             [System.ComponentModel.Description("T")] TRANSPORTE = TRANSPORTADORA,
             [System.ComponentModel.Description("C")] EMPRESTIMO = CLIENTE,
@@ -347,7 +347,7 @@ namespace Entity
             REGISTRO_NO_SPC = 3,
             [Description("Ocorrência no Banco Central")]
             OCORRENCIA_BANCO_CENTRAL = 4,
-            sem_restricao = NADA_CONSTA
+            [System.ComponentModel.Description("Nada consta")] sem_restricao = NADA_CONSTA
         }
 
         [DataMember]
@@ -473,7 +473,7 @@ namespace Entity
             Parda,
             [Description("Preta")]
             Preta,
-            naoInformado = None
+            [System.ComponentModel.Description("")] naoInformado = None
         }
 
         public enum TipoGrauInstrucao
@@ -490,7 +490,7 @@ namespace Entity
             Colegial,
             [Description("Superior completo")]
             Superior,
-            naoInformado = None
+            [System.ComponentModel.Description("")] naoInformado = None
         }
 
         public enum TipoSituacaoEstadoCivil
@@ -507,7 +507,7 @@ namespace Entity
             UniaoEstavel,
             [Description("Outros")]
             Outros,
-            naoInformado = None
+            [System.ComponentModel.Description("")] naoInformado = None
         }
 
         public enum TipoRegimeComunhao
@@ -520,7 +520,7 @@ namespace Entity
             ComunhaoTota,
             [Description("Separação total de bens")]
             SeparacaoTotal,
-            naoInformado = None
+            [System.ComponentModel.Description("")] naoInformado = None
         }
 
         #endregion

@@ -362,7 +362,7 @@ namespace Entity
             DINHEIRO = 'D',
             [System.ComponentModel.Description("B")] BOLETO = BOLETA,
             // The names the Estoque screens use for the same values.
-            AVISTA = DINHEIRO,
+            [System.ComponentModel.Description("D")] AVISTA = DINHEIRO,
             [System.ComponentModel.Description("T")] CARNE = CARNET,
             [System.ComponentModel.Description("B")] FATURAS = BOLETA,
             [System.ComponentModel.Description("O")] MANUAL = OUTRO,

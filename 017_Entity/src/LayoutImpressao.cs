@@ -370,7 +370,7 @@ namespace Entity
             COZINHA,
             [Description("Sorteio")]
             Sorteio,
-            RECEBIVEL = RECEBIVEIS,
+            [System.ComponentModel.Description("Recebíveis")] RECEBIVEL = RECEBIVEIS,
             [Description("Ticket")] Venda = TICKET,
             [Description("Expedição")] Expedicao = 6,
             [Description("Devolução")] Devolucao = 7

@@ -477,14 +477,14 @@ namespace Entity
 			RECEBIMENTO_ELETRONICO = NFeRecebimento,
 			[System.ComponentModel.Description("IND")] PRODUCAO = Industria,
 			// The names the Estoque screens use for the same values.
-			DEVOLUCAO_COMPRA = DEVOLUCAO_FORNECEDOR,
-			DevolucaoParcialEmprestimo = ACERTO_EMPRESTIMO_ENTRADA,
-			ENTRADA_EMPRESTIMO = EMPRESTIMO_ENTRADA,
-			Pedido = PEDIDO_DE_COMPRA,
-			Pedido_Compra = PEDIDO_DE_COMPRA,
-			SAIDA_DEVOLUCAO_EMPRESTIMO = ACERTO_EMPRESTIMO_SAIDA,
+			[System.ComponentModel.Description("DEF")] DEVOLUCAO_COMPRA = DEVOLUCAO_FORNECEDOR,
+			[System.ComponentModel.Description("AEE")] DevolucaoParcialEmprestimo = ACERTO_EMPRESTIMO_ENTRADA,
+			[System.ComponentModel.Description("EME")] ENTRADA_EMPRESTIMO = EMPRESTIMO_ENTRADA,
+			[System.ComponentModel.Description("PED")] Pedido = PEDIDO_DE_COMPRA,
+			[System.ComponentModel.Description("PED")] Pedido_Compra = PEDIDO_DE_COMPRA,
+			[System.ComponentModel.Description("AES")] SAIDA_DEVOLUCAO_EMPRESTIMO = ACERTO_EMPRESTIMO_SAIDA,
 			// The names the Estoque screens use for the same values.
-			PEDIDO_COMPRA = PEDIDO_DE_COMPRA,
+			[System.ComponentModel.Description("PED")] PEDIDO_COMPRA = PEDIDO_DE_COMPRA,
 			[Description("VND")] VENDA_SAIDA = VENDA,
 			[Description("COM")] COMPRA_ENTRADA = COMPRA,
 			[Description("DEV")] DEVOLUCAO_ENTRADA = DEVOLUCAO_CLIENTE,
@@ -494,7 +494,7 @@ namespace Entity
 			[Description("EMS")] Saida_de_Emprestimo_Almox_para_Almox = EMPRESTIMO_SAIDA,
 			[Description("EME")] EMPRESTIMO_COMPRA = EMPRESTIMO_ENTRADA,
 			[Description("AEE")] EMPRESTIMO_DEVOLUCAO_ENTRADA = ACERTO_EMPRESTIMO_ENTRADA,
-			ENTRADA_POR_EMPRESTIMO = EMPRESTIMO_ENTRADA
+			[System.ComponentModel.Description("EME")] ENTRADA_POR_EMPRESTIMO = EMPRESTIMO_ENTRADA
 		}
 
 		/// <summary>

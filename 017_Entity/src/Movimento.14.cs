@@ -133,7 +133,7 @@ namespace Entity
             [System.ComponentModel.Description("Atualizar quantidades")] INSERIR = ATUALIZAR,
             [System.ComponentModel.Description("Incrementar quantidades")] ADICIONAR = INCREMENTAR,
             // The names the Estoque screens use for the same values.
-            Atualizado = ATUALIZAR,
+            [System.ComponentModel.Description("Atualizar quantidades")] Atualizado = ATUALIZAR,
         }
         #endregion
 
@@ -165,7 +165,7 @@ namespace Entity
             [System.ComponentModel.Description("Atualizar estoque")] CONTAGEM_SIMPLES = ATUALIZAR,
             [System.ComponentModel.Description("Incrementar estoque")] PARCIAL = INCREMENTAR,
             // The names the Estoque screens use for the same values.
-            SALVAR_SEM_CONFERIR = ATUALIZAR,
+            [System.ComponentModel.Description("Atualizar estoque")] SALVAR_SEM_CONFERIR = ATUALIZAR,
         }
         #endregion
 
@@ -406,9 +406,9 @@ namespace Entity
             CanceladoIfood = 19,
             [System.ComponentModel.Description("Finalizado")] Finalizado = FINALIZADO,
             // The names the Estoque screens use for the same values.
-            CONFERENCIA_FINALIZADA = CONFERIDO,
-            CONFERENCIA_INICIANDO = Conferindo,
-            EFETIVADO_CONFERIDO = CONFERIDO,
+            [System.ComponentModel.Description("Conferido")] CONFERENCIA_FINALIZADA = CONFERIDO,
+            [System.ComponentModel.Description("Conferindo")] CONFERENCIA_INICIANDO = Conferindo,
+            [System.ComponentModel.Description("Conferido")] EFETIVADO_CONFERIDO = CONFERIDO,
         }
         #endregion
 
@@ -515,7 +515,7 @@ namespace Entity
             [System.ComponentModel.Description("Gravação")]
             DATA_EMISSAO = Gravacao,
             // The names the Estoque screens use for the same values.
-            DataEntradaStrategy = Gravacao,
+            [System.ComponentModel.Description("Gravação")] DataEntradaStrategy = Gravacao,
         }
         #endregion
 
@@ -591,9 +591,9 @@ namespace Entity
             [System.ComponentModel.Description("Apagado")]
             Apagado = 4,
             // The names the Estoque screens use for the same values.
-            Efetivada = EFETIVADOS,
-            ListarTodos = TODOS,
-            Operacao = TODOS,
+            [System.ComponentModel.Description("Efetivado")] Efetivada = EFETIVADOS,
+            [System.ComponentModel.Description("Todos não apagados")] ListarTodos = TODOS,
+            [System.ComponentModel.Description("Todos não apagados")] Operacao = TODOS,
 
         } 
         #endregion

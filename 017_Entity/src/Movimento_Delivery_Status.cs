@@ -94,9 +94,9 @@ namespace Entity
             [System.ComponentModel.Description("Pendente")] ENVIADO_IFOOD = AGUARDANDO_CONFIRMACAO,
             [System.ComponentModel.Description("Solicitando cancelar")] SOLICITADO_CANCELAMENTO_IFOOD = SOLICITANDO_CANCELAMENTO,
             // The names the Estoque screens use for the same values.
-            AGUARDANDO_ENTREGADOR = AguardandoEntregador,
-            CONFIRMADO = PREPARACAO,
-            INICIADO = PREPARACAO,
+            [System.ComponentModel.Description("Aguardando entregador")] AGUARDANDO_ENTREGADOR = AguardandoEntregador,
+            [System.ComponentModel.Description("Em preparação")] CONFIRMADO = PREPARACAO,
+            [System.ComponentModel.Description("Em preparação")] INICIADO = PREPARACAO,
         }
 
         /// <summary>

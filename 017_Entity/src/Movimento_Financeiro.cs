@@ -175,14 +175,14 @@ namespace Entity
             X = Pix,
             [System.ComponentModel.Description("R")] RECEBIMENTO_DELIVERY = TROCO,
             // The names the Estoque screens use for the same values.
-            CREDITO = CREDITO_CLIENTE,
+            [System.ComponentModel.Description("L")] CREDITO = CREDITO_CLIENTE,
             [System.ComponentModel.Description("A")] GERAR_CREDITO_DIFERENCA = GERAR_CREDITO,
             [System.ComponentModel.Description("A")] CREDITO_RAPIDO = GERAR_CREDITO,
             [System.ComponentModel.Description("R")] Normal = TROCO,
             [System.ComponentModel.Description("R")] SAIDA = TROCO,
             [System.ComponentModel.Description("R")] AjusteEComplementar = TROCO,
             [System.ComponentModel.Description("R")] PERDE_DIFERENCA = TROCO,
-            INVALIDO = NONE
+            [System.ComponentModel.Description("")] INVALIDO = NONE
         }
 
         public enum FINALIDADE
@@ -199,8 +199,8 @@ namespace Entity
             [Description("Frete")]
             FRETE = 2,
             // The names the Estoque screens use for the same values.
-            PEDIDO = PAGAMENTO,
-            Pagamento = PAGAMENTO,
+            [System.ComponentModel.Description("Pagamento")] PEDIDO = PAGAMENTO,
+            [System.ComponentModel.Description("Pagamento")] Pagamento = PAGAMENTO,
         }
 
         /// <summary>

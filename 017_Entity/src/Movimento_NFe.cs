@@ -107,7 +107,7 @@ namespace Entity
             [System.ComponentModel.Description("CFe")] CFe59 = CFe,
             [System.ComponentModel.Description("NFCe")] NFC_E = NFCe,
             // The names the Estoque screens use for the same values.
-            _55 = NFe,
+            [System.ComponentModel.Description("NFe")] _55 = NFe,
             [System.ComponentModel.Description("CFe")] CFESAT = CFe,
             [System.ComponentModel.Description("MDFe")] MODELO_58 = MDFE,
             [System.ComponentModel.Description("NFCe")] MODELO_65 = NFCe,
@@ -187,11 +187,11 @@ namespace Entity
             [System.ComponentModel.Description("T")] CONTIGENCIA = CONTINGENCIA,
             [System.ComponentModel.Description("A")] AUTORIZADA_USO = AUTORIZADA,
             // The names the Estoque screens use for the same values.
-            AUTORIZADO = AUTORIZADA,
-            Autorizada = AUTORIZADA,
-            DENEGADA = Denegada,
-            INUTILIZACAO = INUTILIZADA,
-            NAO_ENVIADO = PENDENTE,
+            [System.ComponentModel.Description("A")] AUTORIZADO = AUTORIZADA,
+            [System.ComponentModel.Description("A")] Autorizada = AUTORIZADA,
+            [System.ComponentModel.Description("D")] DENEGADA = Denegada,
+            [System.ComponentModel.Description("I")] INUTILIZACAO = INUTILIZADA,
+            [System.ComponentModel.Description("P")] NAO_ENVIADO = PENDENTE,
             [System.ComponentModel.Description("A")] A = AUTORIZADA,
             [System.ComponentModel.Description("C")] C = CANCELADA,
             [System.ComponentModel.Description("T")] EMITIDA_EM_CONTINGENCIA = CONTINGENCIA,
@@ -261,7 +261,7 @@ namespace Entity
             [System.ComponentModel.Description("Data de emissão")] DATA_EMISSAO = DataEmissao,
             [System.ComponentModel.Description("Data da venda")] DATA_CADASTRO = DATA_VENDA,
             [System.ComponentModel.Description("Data da venda")] LANCAMENTO = DATA_VENDA,
-            Data_de_Cadastro_no_Sistema = SISTEMA
+            [System.ComponentModel.Description("Data de emissão")] Data_de_Cadastro_no_Sistema = SISTEMA
         }
         public enum TIPO_RPS
         {

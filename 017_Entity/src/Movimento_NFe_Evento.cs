@@ -76,13 +76,13 @@ namespace Entity
             [System.ComponentModel.Description("Confirmacao da Operacao")] ConfirmacaoOperacao = CONFIRMACAO_OPERACAO,
             [System.ComponentModel.Description("Ciencia da Operacao")] Ciencia = CIENCIA_OPERACAO,
             // The names the Estoque screens use for the same values.
-            Ciência_da_Operação = CIENCIA_OPERACAO,
-            Confirmada = CONFIRMACAO_OPERACAO,
-            Confirmação_da_Operação = CONFIRMACAO_OPERACAO,
-            Desconhecimento = DESCONHECIMENTO_OPERACAO,
-            Desconhecimento_da_Operação = DESCONHECIMENTO_OPERACAO,
-            NaoRealizado = OPERACAO_NAO_REALIZADA,
-            Operação_não_Realizada = OPERACAO_NAO_REALIZADA,
+            [System.ComponentModel.Description("Ciencia da Operacao")] Ciência_da_Operação = CIENCIA_OPERACAO,
+            [System.ComponentModel.Description("Confirmacao da Operacao")] Confirmada = CONFIRMACAO_OPERACAO,
+            [System.ComponentModel.Description("Confirmacao da Operacao")] Confirmação_da_Operação = CONFIRMACAO_OPERACAO,
+            [System.ComponentModel.Description("Desconhecimento da Operacao")] Desconhecimento = DESCONHECIMENTO_OPERACAO,
+            [System.ComponentModel.Description("Desconhecimento da Operacao")] Desconhecimento_da_Operação = DESCONHECIMENTO_OPERACAO,
+            [System.ComponentModel.Description("Operacao nao Realizada")] NaoRealizado = OPERACAO_NAO_REALIZADA,
+            [System.ComponentModel.Description("Operacao nao Realizada")] Operação_não_Realizada = OPERACAO_NAO_REALIZADA,
         }
         /// <summary>
         /// Each Description holds the numeric event code as text, matching the string form of
@@ -121,12 +121,12 @@ namespace Entity
             [System.ComponentModel.Description("210240")] OperacaoNaoRealizada = OPERACAO_NAO_REALIZADA,
             [System.ComponentModel.Description("110111")] Cancelamento = CANCELAMENTO_NFE,
             // The names the Estoque screens use for the same values.
-            Ciência_da_Emissão = CIENCIA_OPERACAO,
-            Confirmada = CONFIRMACAO_OPERACAO,
-            Confirmação_da_Operação = CONFIRMACAO_OPERACAO,
-            Desconhecimento_da_Operação = DESCONHECIMENTO_OPERACAO,
-            NaoRealizado = OPERACAO_NAO_REALIZADA,
-            Operação_não_Realizada = OPERACAO_NAO_REALIZADA,
+            [System.ComponentModel.Description("210210")] Ciência_da_Emissão = CIENCIA_OPERACAO,
+            [System.ComponentModel.Description("210200")] Confirmada = CONFIRMACAO_OPERACAO,
+            [System.ComponentModel.Description("210200")] Confirmação_da_Operação = CONFIRMACAO_OPERACAO,
+            [System.ComponentModel.Description("210220")] Desconhecimento_da_Operação = DESCONHECIMENTO_OPERACAO,
+            [System.ComponentModel.Description("210240")] NaoRealizado = OPERACAO_NAO_REALIZADA,
+            [System.ComponentModel.Description("210240")] Operação_não_Realizada = OPERACAO_NAO_REALIZADA,
         }
     }
 }

@@ -33,8 +33,8 @@ namespace Entity
             [Description("Receita")]
             RECEBIMENTO = RECEITA,
             // The names the Estoque screens use for the same values.
-            Despesa = DESPESA,
-            TODOS = NONE,
+            [System.ComponentModel.Description("Despesa")] Despesa = DESPESA,
+            [System.ComponentModel.Description("None")] TODOS = NONE,
             [System.ComponentModel.Description("Despesa")] Debito = DESPESA,
             [System.ComponentModel.Description("Despesa")] SAIDA = DESPESA,
             [System.ComponentModel.Description("Despesa")] Subconta = DESPESA,

@@ -45,8 +45,8 @@ namespace Entity
             [Description("Desagregação")]
             DESMONTAGEM = DESAGREGACAO,
             // The names the Estoque screens use for the same values.
-            Desagrega = DESAGREGACAO,
-            ORDEM_PRODUCAO = FABRICACAO,
+            [System.ComponentModel.Description("Desagregação")] Desagrega = DESAGREGACAO,
+            [System.ComponentModel.Description("Fabricação")] ORDEM_PRODUCAO = FABRICACAO,
         }
         
         public Guid Ide { get; set; }

@@ -20,8 +20,8 @@ namespace Entity
             [System.ComponentModel.Description("P")]
             PERDA = 80,
             // The names the Estoque screens use for the same values.
-            PRODUCAO_INSUMO = INSUMO,
-            PRODUCAO_INSUMO_PERDA = PERDA,
+            [System.ComponentModel.Description("I")] PRODUCAO_INSUMO = INSUMO,
+            [System.ComponentModel.Description("P")] PRODUCAO_INSUMO_PERDA = PERDA,
         }
 
         [Key]

@@ -138,13 +138,13 @@ namespace Entity
             SEM_ALTERACAO_PRECO_DESDE = 3,
             [System.ComponentModel.Description("Com alteração de preço desde...")]
             ComAlteracaoPrecoDesde = 4,
-            None = NAO_FILTRAR,
-            TODOS = NAO_FILTRAR,
-            DATA_REAJUSTE = NAO_FILTRAR,
-            VendaProduto = COMPRADOS_A_PARTIR,
-            CadastroProduto = CADASTRADOS_A_PARTIR,
-            TabelaPreco = SEM_ALTERACAO_PRECO_DESDE,
-            PrecoMedioTabelaPrecoProduto = ComAlteracaoPrecoDesde
+            [System.ComponentModel.Description("Não filtrar")] None = NAO_FILTRAR,
+            [System.ComponentModel.Description("Não filtrar")] TODOS = NAO_FILTRAR,
+            [System.ComponentModel.Description("Não filtrar")] DATA_REAJUSTE = NAO_FILTRAR,
+            [System.ComponentModel.Description("Comprados a partir de...")] VendaProduto = COMPRADOS_A_PARTIR,
+            [System.ComponentModel.Description("Cadastrados a partir de...")] CadastroProduto = CADASTRADOS_A_PARTIR,
+            [System.ComponentModel.Description("Sem alteração de preço desde...")] TabelaPreco = SEM_ALTERACAO_PRECO_DESDE,
+            [System.ComponentModel.Description("Com alteração de preço desde...")] PrecoMedioTabelaPrecoProduto = ComAlteracaoPrecoDesde
         }
 
         public enum INDICADOR_ESCALA

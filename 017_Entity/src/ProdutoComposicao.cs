@@ -48,9 +48,9 @@ namespace Entity
             [Description("Desagregação")]
             DESAGREGACAO,
             // The names the Estoque screens use for the same values.
-            Composicao = FABRICACAO,
-            Desagregacao = DESAGREGACAO,
-            Fabricacao = FABRICACAO,
+            [System.ComponentModel.Description("Fabricação")] Composicao = FABRICACAO,
+            [System.ComponentModel.Description("Desagregação")] Desagregacao = DESAGREGACAO,
+            [System.ComponentModel.Description("Fabricação")] Fabricacao = FABRICACAO,
         }
 
         /* Como podemos ter a mesma linha de insumo com a mesma tabela 2 vezes, 

@@ -74,9 +74,9 @@ namespace Entity
             [Description("Perda")]PERDA = 3,
     [System.ComponentModel.Description("Produto final")] SAIDA = PRODUTO_FINAL,
             // The names the Estoque screens use for the same values.
-            Insumo = INSUMO,
-            Perda = PERDA,
-            ProdutoFinal = PRODUTO_FINAL,
+            [System.ComponentModel.Description("Insumo")] Insumo = INSUMO,
+            [System.ComponentModel.Description("Perda")] Perda = PERDA,
+            [System.ComponentModel.Description("Produto final")] ProdutoFinal = PRODUTO_FINAL,
         }
 
         public decimal Desagregacao__Qtde { get; set; }

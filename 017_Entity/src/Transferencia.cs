@@ -37,9 +37,9 @@ namespace Entity
             [System.ComponentModel.Description("Separação")] Separacao = SEPARACAO,
             [System.ComponentModel.Description("Concluída")] Concluido = CONCLUIDA,
             // The names the Estoque screens use for the same values.
-            Desefetivado = Cancelada,
-            Efetivado = CONCLUIDA,
-            Recebido = CONCLUIDA,
+            [System.ComponentModel.Description("Cancelada")] Desefetivado = Cancelada,
+            [System.ComponentModel.Description("Concluída")] Efetivado = CONCLUIDA,
+            [System.ComponentModel.Description("Concluída")] Recebido = CONCLUIDA,
         }
 
         public Guid Ide { get; set; }

@@ -25,17 +25,17 @@ namespace Util.Enumerators
         [Description("Sábado")]
         Sabado = 64,
         // The other names the callers use for the same days.
-        DOMINGO = Domingo,
-        SEGUNDA = Segunda,
-        TERCA = Terca,
-        QUARTA = Quarta,
-        QUINTA = Quinta,
-        SEXTA = Sexta,
-        SABADO = Sabado,
-        SegundaFeira = Segunda,
-        TercaFeira = Terca,
-        QuartaFeira = Quarta,
-        QuintaFeira = Quinta,
-        SextaFeira = Sexta
+        [System.ComponentModel.Description("Domingo")] DOMINGO = Domingo,
+        [System.ComponentModel.Description("Segunda")] SEGUNDA = Segunda,
+        [System.ComponentModel.Description("Terça")] TERCA = Terca,
+        [System.ComponentModel.Description("Quarta")] QUARTA = Quarta,
+        [System.ComponentModel.Description("Quinta")] QUINTA = Quinta,
+        [System.ComponentModel.Description("Sexta")] SEXTA = Sexta,
+        [System.ComponentModel.Description("Sábado")] SABADO = Sabado,
+        [System.ComponentModel.Description("Segunda")] SegundaFeira = Segunda,
+        [System.ComponentModel.Description("Terça")] TercaFeira = Terca,
+        [System.ComponentModel.Description("Quarta")] QuartaFeira = Quarta,
+        [System.ComponentModel.Description("Quinta")] QuintaFeira = Quinta,
+        [System.ComponentModel.Description("Sexta")] SextaFeira = Sexta
     }
 }

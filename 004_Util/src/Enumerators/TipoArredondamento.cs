@@ -33,9 +33,9 @@ namespace Util.Enumerators
         [System.ComponentModel.Description("Padrão")] Customizado = Padrao,
         [System.ComponentModel.Description("Arredondar para cima")] Inteligente = ParaCima,
         // The names the Estoque screens use for the same values.
-        Acima = ParaCima,
-        Diante = ParaCima,
-        Off = Padrao,
-        Inteiro = Padrao
+        [System.ComponentModel.Description("Arredondar para cima")] Acima = ParaCima,
+        [System.ComponentModel.Description("Arredondar para cima")] Diante = ParaCima,
+        [System.ComponentModel.Description("Padrão")] Off = Padrao,
+        [System.ComponentModel.Description("Padrão")] Inteiro = Padrao
     }
 }

@@ -20,6 +20,6 @@ namespace Util.Enumerators
         /// </summary>
         [Description("Outros")] Outros = 7,
         [Description("Pet")] Pet = 8,
-        Indefinido = Outros
+        [System.ComponentModel.Description("Outros")] Indefinido = Outros
     }
 }

@@ -449,7 +449,7 @@ namespace Entity.Configs
             SOLICITAR_VALOR,
             [System.ComponentModel.Description("Variável")] AREA_POR_BAIRRO = VARIAVEL,
             [System.ComponentModel.Description("Solicitar valor")] NA_FORMA_PAGAMENTO = SOLICITAR_VALOR,
-            MESMO_ESTADO_OUTRA_CIDADE = VARIAVEL
+            [System.ComponentModel.Description("Variável")] MESMO_ESTADO_OUTRA_CIDADE = VARIAVEL
         }
         public enum TIPO_INICIA_GOURMET {
             // The names callers also use for these values.
@@ -484,7 +484,7 @@ namespace Entity.Configs
             INCORPORADO = 3,
             [System.ComponentModel.Description("Maximizado")] Expandido = MAXIMIZADO,
             // The names the Estoque screens use for the same values.
-            LISTA_MESAS = JANELA,
+            [System.ComponentModel.Description("Em janela")] LISTA_MESAS = JANELA,
         }
         public enum TIPO_GERAR_SENHA
         {

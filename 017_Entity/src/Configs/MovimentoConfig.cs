@@ -28,13 +28,13 @@ namespace Entity.Configs
             [Description("Entrada view")]
             EntradaView,
             // The names the Estoque screens use for the same values.
-            ENTRADAS_VIEW = EntradaView,
-            SaidasView = SAIDAS_VIEW,
-            PRODUTO = HISTORICO_PRODUTO,
+            [System.ComponentModel.Description("Entrada view")] ENTRADAS_VIEW = EntradaView,
+            [System.ComponentModel.Description("Saída view")] SaidasView = SAIDAS_VIEW,
+            [System.ComponentModel.Description("Histórico produto")] PRODUTO = HISTORICO_PRODUTO,
 
-            WindowsSaidasView = SAIDAS_VIEW,
-            ContaPagar = ContaPagarView,
-            Recebiveis_View = RecebiveisView
+            [System.ComponentModel.Description("Saída view")] WindowsSaidasView = SAIDAS_VIEW,
+            [System.ComponentModel.Description("Contas a pagar view")] ContaPagar = ContaPagarView,
+            [System.ComponentModel.Description("Recebíveis view")] Recebiveis_View = RecebiveisView
         }
         public WINDOWS_MOVIMENTO_CONFIG WindowsType { get; set; }
 

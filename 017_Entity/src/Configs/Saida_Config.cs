@@ -58,7 +58,7 @@ namespace Entity.Configs {
             [System.ComponentModel.Description("N")] CODIGO = INCLUIR_NOVO,
             [System.ComponentModel.Description("N")] Novo = INCLUIR_NOVO,
             // The names the Estoque screens use for the same values.
-            Quantidade = ATUALIZAR_QTDE,
+            [System.ComponentModel.Description("A")] Quantidade = ATUALIZAR_QTDE,
         }
         public enum ETIQUETA_RETORNO {
             [Description("RETORNA DA ETIQUETA EM PREÇO TOTAL")]
@@ -274,8 +274,8 @@ namespace Entity.Configs {
             [System.ComponentModel.Description("Envio automático de CF-e")] Cfe = CFE,
             [System.ComponentModel.Description("Envio automático de NFC-e")] Nfce = NF,
             // The names the Estoque screens use for the same values.
-            CUPOM_AUTOMATICO = TICKET,
-            CUPOM_AUTOMATICO_SEFAZ = CFE,
+            [System.ComponentModel.Description("Impressão automática de Ticket")] CUPOM_AUTOMATICO = TICKET,
+            [System.ComponentModel.Description("Envio automático de CF-e")] CUPOM_AUTOMATICO_SEFAZ = CFE,
         }
         #endregion
     }

@@ -42,6 +42,6 @@ namespace Entity.Enumerators
         Customizado,
         [System.ComponentModel.Description("Hoje")] CTRLP = Hoje,
         // The names the Estoque screens use for the same values.
-        VendasMensal = EsseMes,
+        [System.ComponentModel.Description("Esse mês")] VendasMensal = EsseMes,
     }
 }

@@ -25,7 +25,7 @@ namespace Entity.Enumerators
         ALL = 0b111,
 
         // The names the Bridge's timers use for the same modules.
-        CCM = CcmPedido,
-        IFOOD = IFood,
+        [System.ComponentModel.Description("CcmPedido")] CCM = CcmPedido,
+        [System.ComponentModel.Description("IFood")] IFOOD = IFood,
     }
 }

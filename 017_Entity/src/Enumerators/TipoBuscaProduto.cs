@@ -31,18 +31,18 @@ namespace Entity.Enumerators
         [Description("Busca de produtos a desagregar")]
         ProdutoDesagregar,
         // The names the Estoque screens use for the same values.
-        INSUMO = Insumo,
-        PRODUTO = Produto,
-        PorCodigo = Geral,
-        PorCodigoForMovimento = Geral,
-        All = Geral,
-        ResultadosNaoAgrupados = Geral,
-        ApenasProduto = Produto,
-        SOMENTE_PRODUTOS = Produto,
-        ProdutoOS = Produto,
-        SOMENTE_SERVICOS = Servico,
-        Servicos = Servico,
-        SoServico = Servico,
-        ServicoOS = Servico
+        [System.ComponentModel.Description("Busca de insumos")] INSUMO = Insumo,
+        [System.ComponentModel.Description("Produto")] PRODUTO = Produto,
+        [System.ComponentModel.Description("Busca Geral")] PorCodigo = Geral,
+        [System.ComponentModel.Description("Busca Geral")] PorCodigoForMovimento = Geral,
+        [System.ComponentModel.Description("Busca Geral")] All = Geral,
+        [System.ComponentModel.Description("Busca Geral")] ResultadosNaoAgrupados = Geral,
+        [System.ComponentModel.Description("Produto")] ApenasProduto = Produto,
+        [System.ComponentModel.Description("Produto")] SOMENTE_PRODUTOS = Produto,
+        [System.ComponentModel.Description("Produto")] ProdutoOS = Produto,
+        [System.ComponentModel.Description("Serviço")] SOMENTE_SERVICOS = Servico,
+        [System.ComponentModel.Description("Serviço")] Servicos = Servico,
+        [System.ComponentModel.Description("Serviço")] SoServico = Servico,
+        [System.ComponentModel.Description("Serviço")] ServicoOS = Servico
     }
 }

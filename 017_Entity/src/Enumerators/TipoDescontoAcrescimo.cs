@@ -14,7 +14,7 @@ namespace Entity.Enumerators
         [Description("Financeiro conta")]
         FinanceiroConta = 3,
         // The names the Estoque screens use for the same values.
-        DESCONTO = Movimento,
+        [System.ComponentModel.Description("Movimento")] DESCONTO = Movimento,
         [System.ComponentModel.Description("Movimento")] Venda = Movimento,
         [System.ComponentModel.Description("Movimento produto")] Grid = MovimentoProduto,
         [System.ComponentModel.Description("Financeiro conta")] Contas = FinanceiroConta

@@ -17,6 +17,6 @@ namespace Entity.Enumerators
         Funcionario,
         [Description("Movimento")]
         Movimento,
-        Pessoa = CLIENTE
+        [System.ComponentModel.Description("CLIENTE")] Pessoa = CLIENTE
     }
 }

@@ -115,6 +115,6 @@ namespace Entity.Enumerators.ApiPlacasEnumerators
         FipeTextoValor = 50,
         [Description("Mês Referência FIPE")]
         FipeMesReferencia = 51,
-        PLACA = Placa
+        [System.ComponentModel.Description("Placa")] PLACA = Placa
     }
 }

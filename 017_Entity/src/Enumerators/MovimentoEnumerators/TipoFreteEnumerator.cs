@@ -75,6 +75,6 @@ namespace Entity.Enumerators.MovimentoEnumerators
         Sem_Obrigatoriedade = SemFrete,
         [System.ComponentModel.Description("Sem frete")] Sem_Frete = SemFrete,
         [System.ComponentModel.Description("Destinatário")] FOB = Destinatario,
-        PorConta = Emitente
+        [System.ComponentModel.Description("Emitente")] PorConta = Emitente
     }
 }

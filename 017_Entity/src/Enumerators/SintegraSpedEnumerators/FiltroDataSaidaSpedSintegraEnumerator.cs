@@ -25,6 +25,6 @@ namespace Entity.Enumerators.SintegraSpedEnumerators
         [Description("Emissão nota (original)")]
         DATA_EMISSAO_NOTA = EmissaoNota,
         // The names the Estoque screens use for the same values.
-        DataSaidaStrategy = Gravacao,
+        [System.ComponentModel.Description("Gravação")] DataSaidaStrategy = Gravacao,
     }
 }

@@ -75,8 +75,8 @@ namespace Entity.Reports.Enums
         [Description("Gráficos financeiro")]
         GraficoFinanceiro = 27,
         // The names the Estoque screens use for the same values.
-        Estoque = ESTOQUE_ENTRADA,
-        PRODUTO = PRODUTOS,
+        [System.ComponentModel.Description("Entrada")] Estoque = ESTOQUE_ENTRADA,
+        [System.ComponentModel.Description("Produtos")] PRODUTO = PRODUTOS,
         [Description("Gráfico de vendas")] Comercial = COMERCIAL_GRAFICO,
         [Description("Vendas por produto")] Vendas = COMERCIAL_PRODUTO,
         [Description("Vendas por clientes")] ComercialRelVendasCliente = COMERCIAL_CLIENTE,

@@ -16,8 +16,8 @@ public enum OperacaoTipoEntradaSaidaEnumerator {
     [System.ComponentModel.Description("E")] E = Entrada,
     [System.ComponentModel.Description("S")] S = Saida,
     // The names the Estoque screens use for the same values.
-    OperacaoTipoEntradaSaidaEnumerator_E = Entrada,
-    OperacaoTipoEntradaSaidaEnumerator_S = Saida,
+    [System.ComponentModel.Description("E")] OperacaoTipoEntradaSaidaEnumerator_E = Entrada,
+    [System.ComponentModel.Description("S")] OperacaoTipoEntradaSaidaEnumerator_S = Saida,
     [System.ComponentModel.Description("")] AMBOS = Todos,
     [System.ComponentModel.Description("S")] VENDA = Saida,
     [System.ComponentModel.Description("S")] SaidaMercadoria = Saida,

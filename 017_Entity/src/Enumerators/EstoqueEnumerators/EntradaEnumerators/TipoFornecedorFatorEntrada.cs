@@ -47,6 +47,6 @@ namespace Entity.Enumerators.EstoqueEnumerators.EntradaEnumerators
 
         #endregion
         // The names the Estoque screens use for the same values.
-        VALOR_FIXO = CustoUnitario,
+        [System.ComponentModel.Description("Custo unitário")] VALOR_FIXO = CustoUnitario,
     }
 }

@@ -28,7 +28,7 @@ namespace Entity.Enumerators.EstoqueEnumerators.EtiquetaEnumerators
         #endregion
         [System.ComponentModel.Description("Baseado na quantidade lançada no movimento")] QuantidadeTotal = PorMovimento,
         // The names the Estoque screens use for the same values.
-        GerarPorQuantidade = PorQtde,
-        comBase = PorMovimento,
+        [System.ComponentModel.Description("Em uma quantidade específica")] GerarPorQuantidade = PorQtde,
+        [System.ComponentModel.Description("Baseado na quantidade lançada no movimento")] comBase = PorMovimento,
     }
 }

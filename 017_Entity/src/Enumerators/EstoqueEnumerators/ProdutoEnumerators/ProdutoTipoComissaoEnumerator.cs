@@ -37,8 +37,8 @@ namespace Entity.Enumerators.EstoqueEnumerators.ProdutoEnumerators
 
         #endregion
         // The names the Estoque screens use for the same values.
-        FIXA = Fixa,
-        VARIAVEL = Variavel,
-        ParComissao = None,
+        [System.ComponentModel.Description("Fixa")] FIXA = Fixa,
+        [System.ComponentModel.Description("Variável")] VARIAVEL = Variavel,
+        [System.ComponentModel.Description("")] ParComissao = None,
     }
 }

@@ -84,6 +84,6 @@ namespace Entity.Enumerators.EstoqueEnumerators.ProdutoEnumerators
         [System.ComponentModel.Description("0,99")] _9999 = NoventaNoveCentavos,
         [System.ComponentModel.Description("1,00")] _0100 = UmReal,
         // The names the Estoque screens use for the same values.
-        Centena = UmReal,
+        [System.ComponentModel.Description("1,00")] Centena = UmReal,
     }
 }

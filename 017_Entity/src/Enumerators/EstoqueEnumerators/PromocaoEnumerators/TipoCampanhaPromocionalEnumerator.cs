@@ -38,6 +38,6 @@ namespace Entity.Enumerators.EstoqueEnumerators.PromocaoEnumerators
         #endregion
         [System.ComponentModel.Description("Por produto")] Padrao = CampanhaPorProduto,
         // The names the Estoque screens use for the same values.
-        Classe = CampanhaPorClasse,
+        [System.ComponentModel.Description("Por classe")] Classe = CampanhaPorClasse,
     }
 }

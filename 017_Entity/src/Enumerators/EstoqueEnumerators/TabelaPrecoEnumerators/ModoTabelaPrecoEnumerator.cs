@@ -36,13 +36,13 @@ namespace Entity.Enumerators.EstoqueEnumerators.TabelaPrecoEnumerators
         Calculado,
 
         #endregion
-        Simples = Padrao,
+        [System.ComponentModel.Description("Padrão")] Simples = Padrao,
         [System.ComponentModel.Description("Calculada")] Calculada = Calculado,
         [System.ComponentModel.Description("")] Nenhum = None,
         // The names the Estoque screens use for the same values.
-        Venda = Padrao,
-        Preco_De_Venda = Padrao,
-        GERENCIADOR = Calculado,
-        PERCENTUAL = Calculado,
+        [System.ComponentModel.Description("Padrão")] Venda = Padrao,
+        [System.ComponentModel.Description("Padrão")] Preco_De_Venda = Padrao,
+        [System.ComponentModel.Description("Calculada")] GERENCIADOR = Calculado,
+        [System.ComponentModel.Description("Calculada")] PERCENTUAL = Calculado,
     }
 }

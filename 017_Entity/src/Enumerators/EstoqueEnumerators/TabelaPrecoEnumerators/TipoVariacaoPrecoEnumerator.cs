@@ -51,8 +51,8 @@ namespace Entity.Enumerators.EstoqueEnumerators.TabelaPrecoEnumerators
         [System.ComponentModel.Description("Desconto")] DescontoPorCusto = Desconto,
         [System.ComponentModel.Description("Manter")] MarkupPadrao = Manter,
         // The names the Estoque screens use for the same values.
-        Margem = Acrescimo,
-        ValorFixo = Manter,
-        POR_DIAS = Manter,
+        [System.ComponentModel.Description("Acréscimo")] Margem = Acrescimo,
+        [System.ComponentModel.Description("Manter")] ValorFixo = Manter,
+        [System.ComponentModel.Description("Manter")] POR_DIAS = Manter,
     }
 }

@@ -27,7 +27,7 @@ namespace Entity.Enumerators.FinanceiroContaEnumerators.ResumoDeMovimentosEnumer
         #endregion
         [System.ComponentModel.Description("Último ano")] Mensal = UltimoAno,
         [System.ComponentModel.Description("Mês atual")] Diario = MesAtual,
-        MesMes = UltimoAno,
-        DiaDia = MesAtual
+        [System.ComponentModel.Description("Último ano")] MesMes = UltimoAno,
+        [System.ComponentModel.Description("Mês atual")] DiaDia = MesAtual
     }
 }

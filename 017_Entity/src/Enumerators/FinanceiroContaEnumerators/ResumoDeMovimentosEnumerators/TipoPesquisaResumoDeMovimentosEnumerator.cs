@@ -40,7 +40,7 @@ namespace Entity.Enumerators.FinanceiroContaEnumerators.ResumoDeMovimentosEnumer
         [Description("Ticket")]
         Ticket = 2,
         #endregion
-        Fiscal = Dfe,
-        TicketPapel = Ticket
+        [System.ComponentModel.Description("Dfe")] Fiscal = Dfe,
+        [System.ComponentModel.Description("Ticket")] TicketPapel = Ticket
     }
 }

@@ -20,6 +20,6 @@ namespace Entity.Enumerators.RelatorioEnumerators.DemonstrativoResultadoEnumarat
         DataQuitacao = 1,
         [Description("Data Competência")]
         DataCompetencia = 2,
-        Vendas = DataCompetencia
+        [System.ComponentModel.Description("Data Competência")] Vendas = DataCompetencia
     }
 }
