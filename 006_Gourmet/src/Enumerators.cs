@@ -11,6 +11,7 @@ namespace Gourmet
         ASSOCIAR_ENTREGADOR = 4,
         ASSOCIAR_ENTREGADOR_GERENCIAMENTO = 5,
         ASSOCIAR_ENTREGADOR_PEDIDO = 6,
+        ASSOCIAR_ENTREGADOR_NOVO_PEDIDO = 7,
     }
 
     /// <summary>

@@ -20,6 +20,8 @@ using Util.Exceptions;
 using Util.Extensions;
 using WpfKb.Controls;
 
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
+
 namespace Gourmet
 {
     /// <summary>

@@ -20,6 +20,8 @@ using Mibevio.Outros;
 using DevExpress.Mvvm.Native;
 
 
+using Theme = Entity.Enumerators.Theme;
+
 namespace Gourmet
 {
     public partial class LoginUI : UserControl

@@ -15,6 +15,8 @@ using System.Windows;
 using System.Windows.Input;
 
 
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
+
 namespace Gourmet {
     /// <summary>
     /// Interaction logic for VendaRapidaUIOpcoesMesaView.xaml

@@ -17,54 +17,6 @@ namespace Gourmet
 {
     public partial class Venda_RapidaUI : UserControl
     {
-        public Principal principal;
-        public RecebimentoUI recebUI;
-        public ClassificacaoMercadologicaUI classifcMercView;
-        public Selecionar_MesaUI selecionaMesaUI;
-        public VendaRapidaUIOpcoesMesaView opcoesView;
-        public Venda_RapidaUI_SelectedItem selectedItemUI;
-        public MibeVio.Comercial.ORIGEM_CANCELAMENTO_NFCE origem;
-
-        #region [ LOCAL VARIABLES ]
-
-        #region [ ENTITYS ]
-
-        public Movimento movimentoOrDesmembrado { get; set; }
-
-        public Movimento selObject;
-
-        private Classificacao_Mercadologica selClassMercad;
-
-        private List<Movimento_Produto> lstProdutosAMover = new List<Movimento_Produto>();
-
-        private Classe selClasse = new Classe();
-
-        private Subclasse selSubClasse = new Subclasse();
-
-        private Grupo selGrupo = new Grupo();
-
-        private Familia selFamilia = new Familia();
-
-        public Mesa selMesa = new Mesa();
-
-        public Produto selProduto = new Produto();
-
-        public Cli_For selCliente = new Cli_For();
-
-        public TabelaPreco selTabela = new TabelaPreco();
-
-        public Funcionario funcLiberacao = new Funcionario();
-
-        public Movimento_Mesa selMovMesa_Associada = new Movimento_Mesa();
-
-        public Movimento_Produto selMov_Prod = new Movimento_Produto();
-
-        #endregion
-        //SOMENTE EM CASO DE PAGAMENTO FRACIONADO
-        public List<Guid> linhasADesmembrar = new List<Guid>();
-
-        #endregion
-
         #region [ METODS ]
 
         #region [ ADICIONAIS/COMBINAÇÃO/KIT ]

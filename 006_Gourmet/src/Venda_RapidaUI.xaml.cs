@@ -210,7 +210,7 @@ namespace Gourmet
 			principal.configHeaderViews(lblPartnerTelefone, lblPartnerNome);
 			// changeTheme calls principal.changeTheme, so this must stay after the principal field
 			// is set or it reads null.
-			changeTheme(Enumerators.Theme.DARK_THEME);
+			changeTheme(Entity.Enumerators.Theme.DARK_THEME);
 			// Brushes for the item frame states: unmarked, marked and combination.
 			frmDesmarcada = (SolidColorBrush)new BrushConverter().ConvertFromString("#FFFEE529");
 			frmMarcada = (SolidColorBrush)new BrushConverter().ConvertFromString("#008542");
@@ -507,7 +507,7 @@ namespace Gourmet
 			fillBotoes(COMPORTAMENTO_BOTOES.MOVIMENTO_EFETIVADO);
 		}
 
-		public void changeTheme(Enumerators.Theme theme)
+		public void changeTheme(Entity.Enumerators.Theme theme)
 		{
 			System.Windows.ResourceDictionary item = new System.Windows.ResourceDictionary
 			{

@@ -44,7 +44,6 @@ using Util.Enumerators;
 
 using Cli_For = Entity.Cli_For;
 using Extensions = Entity.Extensions;
-using SimNao = Entity.SimNao;
 
 
 using Gourmet;
@@ -52,6 +51,8 @@ using Gourmet;
 using WpfKb.Controls;
 using DevExpress.Xpf.Core.Native;
 using DevExpress.XtraPrinting;
+
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace Gourmet
 {
@@ -2581,7 +2582,7 @@ namespace Gourmet
             this.movimento = movimento;
             this.inputViewPai = inputViewPai;
 
-            if (validPermissao(BLL.MovimentoBLL.getPermissaoReimpressaoByMovimento(movimento), BLL.Tipo.Permitido) || 
+            if (validPermissao(BLL.MovimentoBLL.getPermissaoReimpressaoByMovimento(movimento), PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitido) || 
                 BLL.PermissionValidatorBLL.valPermissaoNegativaBoolean(BLL.MovimentoBLL.getPermissaoReimpressaoByMovimento(movimento), PermissionValidatorEnumerators.TipoPermissionEnumerator.Gourmet))
                 verificaTipoTicket();
             else
@@ -2638,7 +2639,7 @@ namespace Gourmet
         /// only after that dialog has granted this exact screen and this exact permission type. A
         /// pending or denied dialog, or one opened for another screen, does not count.
         /// </summary>
-        private bool validPermissao(Tela tela, BLL.Tipo tipo) => liberarPermissaoUI != null && liberarPermissaoUI.Permitido 
+        private bool validPermissao(Tela tela, PermissionValidatorEnumerators.TipoPermissionEnumerator tipo) => liberarPermissaoUI != null && liberarPermissaoUI.Permitido 
                                                                             && liberarPermissaoUI.Tela.Equals(tela) 
                                                                             && liberarPermissaoUI.Tipo.Equals(tipo);
 

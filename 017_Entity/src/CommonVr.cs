@@ -8,7 +8,7 @@ namespace Entity
     /// <summary>
     /// Price arithmetic shared by the screens and entities.
     /// </summary>
-    public static class CommonVr
+    public static partial class CommonVr
     {
         /// <summary>
         /// perc percent of valor, not rounded.
@@ -68,5 +68,10 @@ namespace Entity
             if (DevExpress.Xpf.Core.DXSplashScreen.IsActive)
                 DevExpress.Xpf.Core.DXSplashScreen.Close();
         }
+
+        /// <summary>
+        /// Opens the system's on-screen keyboard for touch screens.
+        /// </summary>
+        public static void startVirtualKeyboard() => System.Diagnostics.Process.Start("osk.exe");
     }
 }

@@ -136,7 +136,13 @@ namespace Entity
         public enum TIPO_GERENCIAR
         {
             GERENCIAR_DELIVERY = 1,
-            PEDIDOS = 2
+            PEDIDOS = 2,
+            // The Gourmet's order lists: the delivery monitor, one courier's orders, the open orders
+            // and the delivery screen it opens on start
+            MONITOR = 3,
+            FORA_DO_MONITOR = 4,
+            EM_ABERTO = 5,
+            DELIVERY = 6
         }
 
         #region metodos

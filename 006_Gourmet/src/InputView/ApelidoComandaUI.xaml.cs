@@ -11,7 +11,6 @@ using Util.Extensions;
 using BLL;
 using Entity.Enumerators;
 using Entity.Enumerators.PermissionValidatorEnumerators;
-using Font = Util.Controls.WindowsPrinter.Font;
 
 namespace Gourmet.InputView {
 

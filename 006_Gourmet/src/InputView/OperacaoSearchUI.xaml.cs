@@ -1,4 +1,3 @@
-using ConstantManager = MibeVio.Enum.ConstantManager;
 using Entity;
 using Entity.Enumerators;
 using DevExpress.Xpf;
@@ -20,6 +19,8 @@ using DevExpress.Xpf.LayoutControl;
 using DevExpress.Xpf.Editors.Settings;
 using static Entity.Extensions;
 using static Entity.CommonVr;
+
+using Theme = Entity.Enumerators.Theme;
 
 namespace Gourmet.InputView
 {

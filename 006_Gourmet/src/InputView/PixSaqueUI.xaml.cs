@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.Effects;
 using BLL;
-using ConstantManager = MibeVio.Enum.ConstantManager;
 using DevExpress.Xpf.Core;
 using Entity;
 using Entity.Enumerators;

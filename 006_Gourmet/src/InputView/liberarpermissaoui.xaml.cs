@@ -14,6 +14,8 @@ using System.Windows.Threading;
 using Util.Extensions;
 using Util.Exceptions;
 
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
+
 namespace Gourmet.InputView
 {
     public partial class LiberarPermissaoUI : UserControl, IDisposable

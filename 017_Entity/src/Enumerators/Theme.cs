@@ -10,6 +10,19 @@ namespace Entity.Enumerators
         White,
         Yellow,
         Black,
-        Green
+        Green,
+        // The Gourmet and PDV touch screens' themes (a style file each under Resources/styles)
+        DEFAULT,
+        DEFAULT_TOUCH,
+        WHITE,
+        LIGTH_BLUE,
+        NORMAL,
+        PADRAO,
+        CINZA,
+        VR,
+        PDV,
+        PDV_DARKSIDE_SPACE_GRAY,
+        DARK_THEME,
+        Gourmet
     }
 }

@@ -1,0 +1,12 @@
+using Entity.Enumerators;
+
+namespace Entity
+{
+    public static partial class CommonVr
+    {
+        /// <summary>
+        /// The style file of a touch screen theme, under the program's Resources/styles.
+        /// </summary>
+        public static string getThemeFileName(Theme theme) => theme + ".xaml";
+    }
+}
