@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Windows;
-using System.Windows.Controls;
 using System.Windows.Media;
+using System;
 using DevExpress.Xpf.Core;
 
 namespace Gourmet
@@ -22,5 +22,31 @@ namespace Gourmet
         public static void valCurrentUserActive() => MibeVio.App.valCurrentUserActive();
 
         public static decimal getDecimalTextBox(string txt) => MibeVio.App.getDecimalTextBox(txt);
+
+        /// <summary>
+        /// Every descendant of depObj of type T, depth first.
+        /// </summary>
+        public static IEnumerable<T> FindVisualChildren<T>(DependencyObject depObj) where T : DependencyObject
+        {
+            if (depObj == null) yield break;
+            for (int i = 0; i < VisualTreeHelper.GetChildrenCount(depObj); i++)
+            {
+                DependencyObject child = VisualTreeHelper.GetChild(depObj, i);
+                if (child is T t) yield return t;
+                foreach (T c in FindVisualChildren<T>(child)) yield return c;
+            }
+        }
+
+        /// <summary>
+        /// Fits the text of the touch screen's buttons to their height, once per screen: answers
+        /// true, which the screen keeps in its buttonResized so the next load skips it.
+        /// </summary>
+        public static bool resizeSimpleButtons(DependencyObject tela, bool buttonResized)
+        {
+            if (buttonResized) return true;
+            foreach (SimpleButton button in FindVisualChildren<SimpleButton>(tela))
+                if (button.ActualHeight > 0) button.FontSize = Math.Max(12, button.ActualHeight / 4);
+            return true;
+        }
     }
 }

@@ -15,7 +15,12 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
 using Util.Extensions;
-
+using CommonEnumerators = Entity.Enumerators.CommonEnumerators;
+using ConfiguracaoEnumerators = Entity.Enumerators.ConfiguracaoEnumerators;
+using EstoqueEnumerators = Entity.Enumerators.EstoqueEnumerators;
+using FinanceiroContaEnumerators = Entity.Enumerators.FinanceiroContaEnumerators;
+using GourmetEnumerators = Entity.Enumerators.GourmetEnumerators;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace Gourmet
 {

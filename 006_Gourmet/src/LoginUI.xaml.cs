@@ -21,6 +21,8 @@ using DevExpress.Mvvm.Native;
 
 
 using Theme = Entity.Enumerators.Theme;
+using ConfiguracaoEnumerators = Entity.Enumerators.ConfiguracaoEnumerators;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace Gourmet
 {

@@ -26,6 +26,8 @@ using MibeVio.Comercial.RelatorioUIs.PdvGerencialUIs;
 using MibeVio.Financeiro.RecebiveisUIs;
 using Entity.Models.Input.PedidoInputModels;
 using Theme = Entity.Enumerators.Theme;
+using GourmetEnumerators = Entity.Enumerators.GourmetEnumerators;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace Gourmet
 {

@@ -20,6 +20,9 @@ using Entity.Factory;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.LayoutControl;
 using MibeVio.Configuracoes.ImpressaoUIs;
+using AdministradoraCartaoEnumerators = Entity.Enumerators.FinanceiroContaEnumerators.AdministradoraCartaoEnumerators;
+using GourmetEnumerators = Entity.Enumerators.GourmetEnumerators;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace Gourmet {
     /// <summary>

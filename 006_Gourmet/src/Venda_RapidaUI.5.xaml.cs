@@ -13,6 +13,8 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using Util.Exceptions;
 using Util.Extensions;
+using EstoqueEnumerators = Entity.Enumerators.EstoqueEnumerators;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace Gourmet
 {

@@ -26,6 +26,7 @@ using ConstantManager;
 using Entity.Models.View.FuncionarioViewModels;
 using Entity.Enumerators.GourmetEnumerators;
 using DAL;
+using TipoPermissionEnumerator = Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator;
 
 namespace Gourmet
 {

@@ -12,6 +12,8 @@ using System.Windows.Threading;
 using Util;
 using Util.Exceptions;
 using Util.Extensions;
+using MovimentoEnumerators = Entity.Enumerators.MovimentoEnumerators;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace Gourmet
 {

@@ -11,6 +11,7 @@ using Util;
 using Util.CustomClasses;
 using Util.Exceptions;
 using Util.Extensions;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace Gourmet
 {

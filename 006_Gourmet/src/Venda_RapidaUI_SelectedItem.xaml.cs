@@ -11,6 +11,7 @@ using System.Windows.Threading;
 using BLL;
 using System.Windows.Media;
 using Gourmet.InputView;
+using Configs = Entity.Configs;
 
 namespace Gourmet
 {

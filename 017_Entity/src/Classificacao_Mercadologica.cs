@@ -121,7 +121,10 @@ namespace Entity {
             PRODUTO = 4,
             FAVORITO = 5,
             Produto = PRODUTO,
-            SECAO = CLASSE
+            SECAO = CLASSE,
+            // The names the Gourmet's callers use
+            ITEM_KIT = 6,
+            MOVIMENTO_PRODUTO = 7
         }
         /// <summary>
         /// Every navigation object is created here so the Id and __Ide pass-throughs can be read

@@ -162,7 +162,9 @@ namespace Entity
             [System.ComponentModel.Description("C")] Cliente = CLIENTE,
             [System.ComponentModel.Description("S")] FornecedorAmbos = TODOS,
             [System.ComponentModel.Description("F")] FornecedorVarejo = FORNECEDOR,
-            [System.ComponentModel.Description("F")] FornecedorVenda = FORNECEDOR
+            [System.ComponentModel.Description("F")] FornecedorVenda = FORNECEDOR,
+            // The names the Gourmet's callers use
+            C = CLIENTE
         }
 
         /// <summary>
@@ -178,7 +180,10 @@ namespace Entity
             [Description("J")]
             JURIDICA,
             [System.ComponentModel.Description("F")] Fisica = FISICA,
-            [System.ComponentModel.Description("J")] Juridica = JURIDICA
+            [System.ComponentModel.Description("J")] Juridica = JURIDICA,
+            // The names the Gourmet's callers use
+            F = FISICA,
+            JURIDICO = JURIDICA
         }
 
         public enum FILTRO_BLOQUEADO

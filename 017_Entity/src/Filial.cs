@@ -968,7 +968,9 @@ namespace Entity
         {
             NAO_FAZER_NADA = 0,
             INUTILIZAR = 1,
-            AUTORIZAR = 2
+            AUTORIZAR = 2,
+            // The names the Gourmet's callers use
+            NaoFazNada = 3
         }
         public enum MODO_DE_ENVIO
         {

@@ -210,7 +210,9 @@ namespace Entity {
             /// <summary>
             /// Caso de uma operação de saque, transforma o PIX em saque e faz a transferencia da conta de saque para a carteira.
             /// </summary>
-            PixSaque
+            PixSaque,
+            // The names the Gourmet's callers use
+            SAIDA = 900
         }
     }
 }

@@ -109,7 +109,13 @@ namespace Entity
             SerialWeb = GalnoVia,
             BridgeVendedorExterno = BRIDGE_VENDA_EXTERNA,
             TRADEWEB = BRIDGE_VENDA_EXTERNA,
-            BRIDGEFORPHONE = GOURMET_DROID
+            BRIDGEFORPHONE = GOURMET_DROID,
+            // The names the Gourmet's callers use
+            TabletPDV = 900,
+            Gourmet_Auto_Atendimento = Autoatendimento,
+            Principal = GOURMET,
+            SISTEMA_GOURMET = GOURMET,
+            SerialAutoatendimento = Autoatendimento
         }
         public short Tipo { get; set; }
 

@@ -395,7 +395,10 @@ namespace Entity
             NAO_FISCAL = GERAL,
             Consumidor = GERAL,
             SORTEIO = Sorteio,
-            TICKET_SORTEIO = Sorteio
+            TICKET_SORTEIO = Sorteio,
+            // The names the Gourmet's callers use
+            Conferencia = 900,
+            TICKET_CONFERENCIA = Conferencia
         }
         
         public enum TIPO_PAGINACAO

@@ -46,7 +46,13 @@ namespace Entity
             ENTREGADOR,
             [System.ComponentModel.Description("Mesa")] Mesa = MESA,
             [System.ComponentModel.Description("Comanda")] Comanda = COMANDA,
-            [System.ComponentModel.Description("Entregador")] Entregador = ENTREGADOR
+            [System.ComponentModel.Description("Entregador")] Entregador = ENTREGADOR,
+            // The names the Gourmet's callers use
+            B2C = 900,
+            ENTREGA = 901,
+            BALCAO = PEDIDO,
+            TIPO_MESA_COMANDA = COMANDA,
+            TIPO_MESA_MESA = MESA
         }
 
         public enum FILTRO_TIPO_MESA
@@ -56,7 +62,10 @@ namespace Entity
             MESA_E_COMANDA = 3,
             MesaComanda = MESA_E_COMANDA,
             Mesa = MESA,
-            Comanda = COMANDA
+            Comanda = COMANDA,
+            // The names the Gourmet's callers use
+            FILTRO_TIPO_MESA_COMANDA = COMANDA,
+            FILTRO_TIPO_MESA_MESA = MESA
         }
         #endregion
 

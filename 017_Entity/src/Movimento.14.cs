@@ -218,7 +218,9 @@ namespace Entity
             INATIVO = 0,
             BLOQUEADO = 1,
             LIBERADO = 2,
-            CANCELADO_LIBERACAO = 3
+            CANCELADO_LIBERACAO = 3,
+            // The names the Gourmet's callers use
+            LIBERA_SAIDA = 900
         }
         #endregion
 
@@ -421,7 +423,9 @@ namespace Entity
             [System.ComponentModel.Description("C")]
             COMPLETO = 'C',
             [System.ComponentModel.Description("X")]
-            EXPORTAR_XML = 'X'
+            EXPORTAR_XML = 'X',
+            // The names the Gourmet's callers use
+            XmlZip = 900
         }
         #endregion
 

@@ -88,7 +88,15 @@ namespace Entity
             [System.ComponentModel.Description("Cancelado")] CANCELAR = CANCELADO,
             [System.ComponentModel.Description("Aguardando entregador")] AGUARDANDO_CONFIMACAO_ENTREGADOR = AguardandoEntregador,
             [System.ComponentModel.Description("Aguardando retirada")] RETIRADA = AGUARDANDO_RETIRADA,
-            [System.ComponentModel.Description("Solicitando can. entregador")] CANCELANDO_SOLICITACAO_ENTREGADOR = AguardandoCancelamentoEntregador
+            [System.ComponentModel.Description("Solicitando can. entregador")] CANCELANDO_SOLICITACAO_ENTREGADOR = AguardandoCancelamentoEntregador,
+            // The names the Gourmet's callers use
+            SALVO = 900,
+            EM_PREPARACAO = PREPARACAO,
+            EM_PREPARO = PREPARACAO,
+            ENVIADO = SAIU_PARA_ENTREGA,
+            PRONTO = PRONTO_PARA_ENTREGA,
+            PRONTO_PRA_ENTREGA = PRONTO_PARA_ENTREGA,
+            SAIUU_PARA_ENTREGA = SAIU_PARA_ENTREGA
         }
 
         /// <summary>
@@ -103,7 +111,13 @@ namespace Entity
             BAIXADOS = 4,
             CANCELADOS = 5,
             CONFIRMACAO = 6,
-            CANCELAMENTO = 7
+            CANCELAMENTO = 7,
+            // The names the Gourmet's callers use
+            PEDIDOS_SALVOS = 8,
+            EM_PREPARO = PREPARACAO,
+            PEDIDOS_CANCELADOS = CANCELADOS,
+            PRONTO_PARA_ENTREGA = PRONTOS,
+            SAIUU_PARA_ENTREGA = ENTREGA
         }
         /// <summary>
         /// Labels for a display tile, kept separate from the stored delivery stage.

@@ -173,7 +173,14 @@ namespace Entity
             B = DINHEIRO_ENTRADA_GERADO_TROCA_MAIOR,
             [Description("X")]
             X = Pix,
-            [System.ComponentModel.Description("R")] RECEBIMENTO_DELIVERY = TROCO
+            [System.ComponentModel.Description("R")] RECEBIMENTO_DELIVERY = TROCO,
+            // The names the Gourmet's callers use
+            CREDITO = 900,
+            PAGAMENTO = 901,
+            RECEBIMENTO = 902,
+            RECEBIMENTO_TROCO_CREDITO = 903,
+            SAQUE = 904,
+            VENDA = 905
         }
 
         public enum FINALIDADE

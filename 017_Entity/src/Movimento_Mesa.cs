@@ -60,7 +60,10 @@ namespace Entity
             [System.ComponentModel.Description("Aberta")] Aberta = ABERTA,
             [System.ComponentModel.Description("Conferência")] EmEndereco = CONFERENCIA,
             [System.ComponentModel.Description("Disponível")] FechadaSemPagar = FECHADA,
-            [System.ComponentModel.Description("Mesclada")] AssociadaSemPagar = MESCLADA
+            [System.ComponentModel.Description("Mesclada")] AssociadaSemPagar = MESCLADA,
+            // The names the Gourmet's callers use
+            EM_CONFERENCIA = CONFERENCIA,
+            FECHADO = Fechado
         }
         public Movimento_Mesa()
         {

@@ -102,7 +102,11 @@ namespace Entity
             [System.ComponentModel.Description("MDFe")] mdfe = MDFE,
             [System.ComponentModel.Description("NFSe")] NFES_NFSE = NFSe,
             [System.ComponentModel.Description("NFCe")] NFCe65 = NFCe,
-            [System.ComponentModel.Description("CFe")] CFe59 = CFe
+            [System.ComponentModel.Description("CFe")] CFe59 = CFe,
+            // The names the Gourmet's callers use
+            CFe_SAT = CFE_SAT,
+            _55 = NFe,
+            _59 = CFe
         }
 
         public enum TIPO_EMISSAO
@@ -158,7 +162,12 @@ namespace Entity
             Cancelado = CANCELADA,
             [Description("I")]
             Inutilizado = INUTILIZADA,
-            [System.ComponentModel.Description("D")] NFE_DENEGADA = Denegada
+            [System.ComponentModel.Description("D")] NFE_DENEGADA = Denegada,
+            // The names the Gourmet's callers use
+            EmDigitacao = 900,
+            Rejeitado = 901,
+            Valido = 902,
+            Autorizada = AUTORIZADA
         }
 
         public enum SITUACAO_BUSCA_VENDA

@@ -375,7 +375,14 @@ namespace Entity
             [System.ComponentModel.Description("C")] Exclusao = CANCELADO,
             [System.ComponentModel.Description("S")] Bonificado = SAIDA,
             [System.ComponentModel.Description("C")] Cancelado = CANCELADO,
-            [System.ComponentModel.Description("C")] EXCLUIDO = CANCELADO
+            [System.ComponentModel.Description("C")] EXCLUIDO = CANCELADO,
+            // The names the Gourmet's callers use
+            B = 900,
+            ITEM_CONBINADO = 901,
+            ITEM_OFERTADO = 902,
+            CANCELAMENTO = CANCELAMENTO_ITEM,
+            COMBINACAO = Combinado,
+            ITEM_KIT = ITEMDEKITVENDAITEM
         }
 
         #endregion

@@ -10,6 +10,8 @@ namespace Util.Enumerators
         [Description("1")]
         Sim = 1,
         [Description("2")]
-        Nao = 2
+        Nao = 2,
+        // The names the Gourmet's callers use
+        Null = 3
     }
 }

@@ -31,6 +31,8 @@ namespace Util.Enumerators
         [System.ComponentModel.Description("Padrão")] Aritmetico = Padrao,
         [System.ComponentModel.Description("Padrão")] SemArredondamento = Padrao,
         [System.ComponentModel.Description("Padrão")] Customizado = Padrao,
-        [System.ComponentModel.Description("Arredondar para cima")] Inteligente = ParaCima
+        [System.ComponentModel.Description("Arredondar para cima")] Inteligente = ParaCima,
+        // The names the Gourmet's callers use
+        ARREDONDAMENTO_AUTOMATICO = 5
     }
 }

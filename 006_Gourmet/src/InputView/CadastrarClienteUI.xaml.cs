@@ -653,13 +653,16 @@ namespace Gourmet.InputView
         {
             SOMENTE_CADASTRO,
             DEFINIR_DELIVERY,
-            GERAR_CREDITO
+            GERAR_CREDITO,
+            ADICIONAR_CLIENTE_FORA
         }
 
         public enum USAR_COMO
         {
             NOME,
-            TELEFONE
+            TELEFONE,
+            ADICIONAR_TELEFONE,
+            NENHUM
         }
     }
 }

@@ -13,6 +13,7 @@ using Util.Exceptions;
 using System.Windows.Input;
 using DevExpress.Xpf.LayoutControl;
 using static Entity.Extensions;
+using FormaPagamentoEnumerators = Entity.Enumerators.FormaPagamentoEnumerators;
 
 namespace Gourmet.InputView
 {

@@ -21,6 +21,7 @@ using static Entity.Extensions;
 using static Entity.CommonVr;
 
 using Theme = Entity.Enumerators.Theme;
+using ConfiguracaoEnumerators = Entity.Enumerators.ConfiguracaoEnumerators;
 
 namespace Gourmet.InputView
 {

@@ -15,6 +15,7 @@ using MibeVio;
 using static Entity.Extensions;
 using Entity.ViewModel;
 using MibeVio.Comercial;
+using FinanceiroContaEnumerators = Entity.Enumerators.FinanceiroContaEnumerators;
 
 namespace Gourmet.InputView
 {

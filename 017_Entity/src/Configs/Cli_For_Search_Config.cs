@@ -28,6 +28,10 @@ namespace Entity.Configs
             PADRAO,
             [Description("Ordem de Serviço")]
             Os,
+            // The names the Gourmet's callers use
+            POR_EMPRESA = 8,
+            SEARCH_PESSOA_BASICO = 9,
+            SEARCH_PESSOA_JURIDICA_BASICO = 10
         }
         public WINDOWS_CLI_FOR_SEARCH WindowsType { get; set; }
 

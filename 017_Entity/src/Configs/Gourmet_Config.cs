@@ -31,6 +31,8 @@ namespace Entity.Configs
 
             [Description("Manualmente")]
             MANUAL,
+            // The names the Gourmet's callers use
+            CARREGAR_SE_ESTIVER_ABERTA = 3
         }
         public int FilialPadrao { get; set; }
         /// <summary>
@@ -432,7 +434,9 @@ namespace Entity.Configs
             PESSOA = 1,
 
             [Description("Por mesa")]
-            MESA
+            MESA,
+            // The names the Gourmet's callers use
+            PORMESA = PorMesa
         }
         public enum COBRANCA_TAXA_ENTREGA
         {
@@ -448,12 +452,19 @@ namespace Entity.Configs
             [Description("Solicitar valor")]
             SOLICITAR_VALOR,
             [System.ComponentModel.Description("Variável")] AREA_POR_BAIRRO = VARIAVEL,
-            [System.ComponentModel.Description("Solicitar valor")] NA_FORMA_PAGAMENTO = SOLICITAR_VALOR
+            [System.ComponentModel.Description("Solicitar valor")] NA_FORMA_PAGAMENTO = SOLICITAR_VALOR,
+            // The names the Gourmet's callers use
+            VALOR = 5,
+            DigitarValor = SOLICITAR_VALOR
         }
         public enum TIPO_INICIA_GOURMET {
             // The names callers also use for these values.
             PDV = CAIXA,
- CAIXA = 1, LANCAMENTO }
+ CAIXA = 1, LANCAMENTO,
+ // The names the Gourmet's callers use
+ Caixa = CAIXA,
+ Lancamento = LANCAMENTO
+}
         public enum APOS_EFETIVAR
         {
             [Description("Manter estado da tela")]
@@ -470,6 +481,16 @@ namespace Entity.Configs
 
             [Description("Retornar para tela de novo pedido")]
             TelaNovoPedido,
+            // The names the Gourmet's callers use
+            PermaneceMesa = 6,
+            RESERVA_ORIGINAL = 7,
+            APOS_EFETIVAR_CHAMA_TELA_MESAS_COMANDAS = TelaMesas,
+            LIMPAR_TELA = Limpar,
+            MANTER_TELA = Manter,
+            PermaneceMovimento = Manter,
+            SelecaoMesa = TelaMesas,
+            VOLTAR_TELA_COMANDA = TelaComandas,
+            VOLTAR_TELA_MESA = TelaMesas
         }
         public enum MODO_ABERTURA
         {
@@ -481,6 +502,11 @@ namespace Entity.Configs
 
             [Description("Incorporado")]
             INCORPORADO = 3,
+            // The names the Gourmet's callers use
+            Autoatendimento = 4,
+            HabilitadoOcultarAbaInferior = 5,
+            JaExibirEmTelaCheia = 6,
+            SomenteTelaCheia = 7
         }
         public enum TIPO_GERAR_SENHA
         {
@@ -500,6 +526,9 @@ namespace Entity.Configs
 
             [Description("Barra lateral")]
             BARRA_LATERAL = 2,
+            // The names the Gourmet's callers use
+            MONITOR_DELIVERY = 3,
+            VIA_MONITOR = 4
         }
         public enum FORMATO_TEMPO_PRE_BLOQUEIO_RESERVA
         {

@@ -34,6 +34,8 @@ namespace Entity.Configs
 
             [Description("Produção")]
             PRODUCAO = 8,
+            // The names the Gourmet's callers use
+            PRODUTO_GOURMET = 9
         }
 
         public WINDOWS_PROD_SEARCH WindowsType { get; set; }

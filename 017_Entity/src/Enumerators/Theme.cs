@@ -23,6 +23,15 @@ namespace Entity.Enumerators
         PDV,
         PDV_DARKSIDE_SPACE_GRAY,
         DARK_THEME,
-        Gourmet
+        Gourmet,
+        GourmetComToolBar,
+        GourmetToolBarLeft,
+        Day,
+        Default,
+        Marrom,
+        Preto,
+        TEMA_2,
+        theme5,
+        windows11Dark
     }
 }

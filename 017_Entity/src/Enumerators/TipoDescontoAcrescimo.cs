@@ -12,6 +12,9 @@ namespace Entity.Enumerators
         [Description("Movimento produto")]
         MovimentoProduto = 2,
         [Description("Financeiro conta")]
-        FinanceiroConta = 3
+        FinanceiroConta = 3,
+        // The names the Gourmet's callers use
+        DescontoItem = MovimentoProduto,
+        DescontoMovimento = Movimento
     }
 }

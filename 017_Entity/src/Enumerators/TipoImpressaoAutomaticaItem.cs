@@ -17,6 +17,8 @@ namespace Entity.Enumerators
         AoIncluirItem = 2,
 
         [Description("Ao fechar pedido ou sair da mesa")]
-        AoFecharPedido = 3
+        AoFecharPedido = 3,
+        // The names the Gourmet's callers use
+        IMPRIME_COZINHA_BALCAO_LANCA_KDS_61 = 900
     }
 }

@@ -24,6 +24,12 @@ namespace Entity.Enumerators
         TicketNfce = 5,
 
         [Description("Ticket + CFe")]
-        TicketCfe = 6
+        TicketCfe = 6,
+        // The names the Gourmet's callers use
+        MAXI_PRINT_NFCE_MAXI_65 = 7,
+        MAXI_PRINT_NFCE_MAXI_69 = 8,
+        NFCE_69 = 9,
+        NFCE_SAT_NFCE_69 = 10,
+        CFE_SAT_59 = Cfe
     }
 }

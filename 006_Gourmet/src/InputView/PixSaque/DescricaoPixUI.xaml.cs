@@ -3,6 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
 using Extensions = Entity.Extensions;
+using Enumerators = Entity.Enumerators;
 
 namespace Gourmet.InputView.PixSaque
 {

@@ -5,6 +5,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
 using Extensions = Entity.Extensions;
+using Enumerators = Entity.Enumerators;
 
 namespace Gourmet.InputView.PixSaque
 {

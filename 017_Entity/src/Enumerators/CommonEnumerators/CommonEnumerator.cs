@@ -28,7 +28,9 @@ public enum DirecaoEnumerator {
 public enum ReturnAllSelectEnumerator {
     ReturnEmpty = 1,
     ReturnDefault = 2,
-    ReturnSelected = 3
+    ReturnSelected = 3,
+    // The names the Gourmet's callers use
+    Sim = 4
 }
 
 /// <summary>

@@ -33,6 +33,8 @@ namespace Entity.Enumerators.FormaPagamentoEnumerators
         CARTAO = OnlyCartao,
         PIX = OnlyPix,
         QRCODE_PIX_SAQUE = OnlyPixSaque,
-        QRCODE_TROCO = CartaoAndPix
+        QRCODE_TROCO = CartaoAndPix,
+        // The names the Gourmet's callers use
+        FILTRAR_CARTAO_PIX = 5
     }
 }

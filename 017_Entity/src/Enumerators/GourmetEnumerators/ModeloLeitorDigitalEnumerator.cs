@@ -28,5 +28,7 @@ namespace Entity.Enumerators.GourmetEnumerators
         ControlId = 1,
 
         #endregion
+        // The names the Gourmet's callers use
+        SEM_LEITOR = 1001
     }
 }

@@ -32,6 +32,10 @@ namespace Entity.Enumerators.GourmetEnumerators
 
         #endregion
         Abrir = AbrirSemProduto,
-        Fechar = FecharSemProduto
+        Fechar = FecharSemProduto,
+        // The names the Gourmet's callers use
+        ADD_ITEM_IN_CARD = 3,
+        APELIDO_CARD = 4,
+        ComandaSemProdutos = AbrirSemProduto
     }
 }

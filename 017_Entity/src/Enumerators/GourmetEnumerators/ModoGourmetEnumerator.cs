@@ -23,7 +23,9 @@ namespace Entity.Enumerators.GourmetEnumerators
         /// Autoatendimento.
         /// </summary>
         [Description("Autoatendimento")]
-        Autoatendimento = 3
+        Autoatendimento = 3,
         #endregion
+        // The names the Gourmet's callers use
+        AUTO_ATENDIMENTO = Autoatendimento
     }
 }

@@ -23,7 +23,10 @@ namespace Entity.Enumerators.GourmetEnumerators
         /// Configurações que limitam as alterações para apenas o nome, situação e observações.
         /// </summary>
         [Description("Após efetivar")]
-        AposEfetivar = 2
+        AposEfetivar = 2,
         #endregion
+        // The names the Gourmet's callers use
+        EditorTelaMesaUI = 3,
+        TIPO_CONFIG_FOR_DISPLAY_TELA_MESA = 4
     }
 }

@@ -73,5 +73,7 @@ namespace Entity.Enumerators.MovimentoEnumerators
         // The names the SPED and SINTEGRA code uses for the same values.
         [Description("Sem frete")]
         Sem_Obrigatoriedade = SemFrete,
+        // The names the Gourmet's callers use
+        EMITENTE = Emitente
     }
 }

@@ -7,7 +7,9 @@ public enum PermissaoAcessoFilial {
     DIRETORIA = Relatorio,
     Acessar = 0,
     Relatorio = 1,
-    AcessoAVendasEFinanceiro = Acessar
+    AcessoAVendasEFinanceiro = Acessar,
+    // The names the Gourmet's callers use
+    Gourmet = 900
 }
 
 /// <summary>

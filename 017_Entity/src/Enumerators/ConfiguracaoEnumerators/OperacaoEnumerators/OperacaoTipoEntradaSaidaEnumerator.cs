@@ -12,4 +12,6 @@ public enum OperacaoTipoEntradaSaidaEnumerator {
     Entrada = 'E',
     [Description("S")]
     Saida = 'S',
+    // The names the Gourmet's callers use
+    TODOS = Todos
 }

@@ -20,6 +20,8 @@ namespace Entity.Enumerators.FinanceiroContaEnumerators.AdministradoraCartaoEnum
         /// </summary>
         SemPix,
         Todos = None,
-        Sim = ComPix
+        Sim = ComPix,
+        // The names the Gourmet's callers use
+        TODOS = Todos
     }
 }
