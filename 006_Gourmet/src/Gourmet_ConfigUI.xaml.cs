@@ -21,6 +21,8 @@ using EstoqueEnumerators = Entity.Enumerators.EstoqueEnumerators;
 using FinanceiroContaEnumerators = Entity.Enumerators.FinanceiroContaEnumerators;
 using GourmetEnumerators = Entity.Enumerators.GourmetEnumerators;
 using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
+using CatracaEnumerators = Entity.Enumerators.CatracaEnumerators;
+using TefEnumerators = Entity.Enumerators.TefEnumerators;
 
 namespace Gourmet
 {

@@ -53,6 +53,7 @@ using DevExpress.Xpf.Core.Native;
 using DevExpress.XtraPrinting;
 
 using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
+using Theme = Entity.Enumerators.Theme;
 
 namespace Gourmet
 {

@@ -11,6 +11,7 @@ using Util.Extensions;
 using BLL;
 using Entity.Enumerators;
 using Entity.Enumerators.PermissionValidatorEnumerators;
+using Theme = Entity.Enumerators.Theme;
 
 namespace Gourmet.InputView {
 

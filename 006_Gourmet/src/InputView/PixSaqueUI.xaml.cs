@@ -16,6 +16,7 @@ using static Entity.Extensions;
 using Entity.ViewModel;
 using MibeVio.Comercial;
 using FinanceiroContaEnumerators = Entity.Enumerators.FinanceiroContaEnumerators;
+using Theme = Entity.Enumerators.Theme;
 
 namespace Gourmet.InputView
 {
