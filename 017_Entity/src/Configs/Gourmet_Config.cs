@@ -505,8 +505,8 @@ namespace Entity.Configs
             // The names the Gourmet's callers use
             Autoatendimento = 4,
             HabilitadoOcultarAbaInferior = 5,
-            JaExibirEmTelaCheia = 6,
-            SomenteTelaCheia = 7
+            JaExibirEmTelaCheia = MAXIMIZADO,
+            SomenteTelaCheia = MAXIMIZADO
         }
         public enum TIPO_GERAR_SENHA
         {

@@ -29,6 +29,6 @@ namespace Entity.Enumerators.GourmetEnumerators
 
         #endregion
         // The names the Gourmet's callers use
-        SEM_LEITOR = 1001
+        SEM_LEITOR = Nenhum
     }
 }
