@@ -442,37 +442,37 @@ namespace Gourmet
                         // follow the same rules as the buttons on the current screen. The branches
                         // are checked in order and only the first match runs, which is why plain
                         // Escape is tested before the Alt combinations.
-                        if (e.Key.Equals(Key.F2) && btnConcluirRecebimento.IsVisible())
+                        if (e.Key.Equals(Key.F2) && btnConcluirRecebimento.IsVisible)
                         {
                             e.Handled = true;
                             callConcluirRecebimento();
                         }
-                        else if (e.Key.Equals(Key.F3) && btnSearchProd.IsVisible())
+                        else if (e.Key.Equals(Key.F3) && btnSearchProd.IsVisible)
                         {
                             e.Handled = true;
                             callSearchProd(classifcMercView.getTxtBarcodeValue());
                         }
-                        else if (e.Key.Equals(Key.F4) && btnFecharMesa.IsVisible())
+                        else if (e.Key.Equals(Key.F4) && btnFecharMesa.IsVisible)
                         {
                             e.Handled = true;
                             callFecharMesa();
                         }
-                        else if (e.Key.Equals(Key.F5) && btnInicio.IsVisible())
+                        else if (e.Key.Equals(Key.F5) && btnInicio.IsVisible)
                         {
                             e.Handled = true;
                             callInicio();
                         }
-                        else if (e.Key.Equals(Key.F9) && btnReceber.IsVisible())
+                        else if (e.Key.Equals(Key.F9) && btnReceber.IsVisible)
                         {
                             e.Handled = true;
                             callReceber();
                         }
-                        else if (e.Key.Equals(Key.F11) && btnClienteSearch.IsVisible())
+                        else if (e.Key.Equals(Key.F11) && btnClienteSearch.IsVisible)
                         {
                             e.Handled = true;
                             callClienteSearch();
                         }
-                        else if (e.Key.Equals(Key.F12) && btnOpcoes.IsVisible())
+                        else if (e.Key.Equals(Key.F12) && btnOpcoes.IsVisible)
                         {
                             e.Handled = true;
                             callOpenOpcoes();
@@ -487,12 +487,12 @@ namespace Gourmet
                             e.Handled = true;
                             callMesaComandaSearch();
                         }
-                        else if (e.SystemKey.Equals(Key.N) && Keyboard.Modifiers.Equals(ModifierKeys.Alt) && btnEmitirNfce.IsVisible())
+                        else if (e.SystemKey.Equals(Key.N) && Keyboard.Modifiers.Equals(ModifierKeys.Alt) && btnEmitirNfce.IsVisible)
                         {
                             e.Handled = true;
                             emitirDfe(Movimento_NFe.MODELO.NFCe);
                         }
-                        else if (e.SystemKey.Equals(Key.T) && e.KeyboardDevice.Modifiers.HasFlag(ModifierKeys.Alt) && btnConfirmarChamadaGarcom.IsVisible())
+                        else if (e.SystemKey.Equals(Key.T) && e.KeyboardDevice.Modifiers.HasFlag(ModifierKeys.Alt) && btnConfirmarChamadaGarcom.IsVisible)
                         {
                             e.Handled = true;
                            
@@ -500,30 +500,30 @@ namespace Gourmet
                             
                         }
                         else if (e.Key.Equals(Key.G) && e.KeyboardDevice.Modifiers.HasFlag(ModifierKeys.Alt)
-                            && e.KeyboardDevice.Modifiers.HasFlag(ModifierKeys.Control) && btnDelivery.IsVisible())
+                            && e.KeyboardDevice.Modifiers.HasFlag(ModifierKeys.Control) && btnDelivery.IsVisible)
                         {
                             e.Handled = true;
                             callSetMovimentoAsDelivery();
                         }
                         else if (e.Key.Equals(Key.K) && e.KeyboardDevice.Modifiers.HasFlag(ModifierKeys.Alt)
-                            && e.KeyboardDevice.Modifiers.HasFlag(ModifierKeys.Control) && btnMonitorDelivery.IsVisible())
+                            && e.KeyboardDevice.Modifiers.HasFlag(ModifierKeys.Control) && btnMonitorDelivery.IsVisible)
                         {
                             e.Handled = true;
                             callMonitorDelivery();
                         }
                         else if (e.Key.Equals(Key.M) && e.KeyboardDevice.Modifiers.HasFlag(ModifierKeys.Alt)
-                            && e.KeyboardDevice.Modifiers.HasFlag(ModifierKeys.Control) && btnBuscarVendas.IsVisible())
+                            && e.KeyboardDevice.Modifiers.HasFlag(ModifierKeys.Control) && btnBuscarVendas.IsVisible)
                         {
                             e.Handled = true;
                             callBuscarVendas();
                         }
                         else if (e.Key.Equals(Key.N) && e.KeyboardDevice.Modifiers.HasFlag(ModifierKeys.Alt)
-                            && e.KeyboardDevice.Modifiers.HasFlag(ModifierKeys.Control) && btnEmitirCfe.IsVisible())
+                            && e.KeyboardDevice.Modifiers.HasFlag(ModifierKeys.Control) && btnEmitirCfe.IsVisible)
                         {
                             e.Handled = true;
                             emitirDfe(Movimento_NFe.MODELO.CFe);
                         }
-                        else if (e.Key.Equals(Key.M) && Keyboard.Modifiers.Equals(ModifierKeys.Control) && btnJuntarMesa.IsVisible())
+                        else if (e.Key.Equals(Key.M) && Keyboard.Modifiers.Equals(ModifierKeys.Control) && btnJuntarMesa.IsVisible)
                         {
                             e.Handled = true;
                             validAndCallJuntarMesa();

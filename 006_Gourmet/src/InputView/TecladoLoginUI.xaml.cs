@@ -30,7 +30,7 @@ namespace Gourmet.InputView
         private List<int[]> pares = new List<int[]>();
         private Funcionario selFuncionario = new Funcionario();
 
-        public TecladoLoginUI(bool incluiVirgula, bool incluiMais)
+        public TecladoLoginUI(bool incluiVirgula = false, bool incluiMais = false)
         {
             InitializeComponent();
             criaTeclados(incluiVirgula, incluiMais);
