@@ -267,8 +267,8 @@ namespace Gourmet
             criaTecladoOnlyNumbers(KeyboardCreditoCliente, incluiVirgula, incluiMais);
             criaTecladoOnlyNumbers(KeyboardTEF, incluiVirgula, incluiMais);
             // The two text keypads are rebuilt every time, though the flags do not affect them.
-            criaTecladoAlpha(KeyboardAlpha);
-            criaTecladoAlpha(KeyboardAlphaSearch);
+            Extensions.criaTecladoAlpha(KeyboardAlpha);
+            Extensions.criaTecladoAlpha(KeyboardAlphaSearch);
         }
 
         private void criaTecladoOnlyNumbers(UniformOnScreenKeyboard keyboard, bool incluiVirgula, bool incluiMais)
