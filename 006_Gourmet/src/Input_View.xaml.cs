@@ -279,6 +279,14 @@ namespace Gourmet
         private bool enableEdicaoAreaEntrega = false;
         private Guid tabelaPrecoIdeSelectedDefault = Guid.Empty;
 
+        // The product search's state: its filters, the price tables of the grid and whether the
+        // grid keeps its default columns (GridProdutoConfigBLL.configDefaultGrid sets it).
+        private Entity.Parameter.SuperBuscaProdutoParameter superBuscaProdutoParameter = new Entity.Parameter.SuperBuscaProdutoParameter();
+        private List<TabelaPreco> tabelasPreco = new List<TabelaPreco>();
+        private bool gridPadrao = true;
+
+        private Movimento selMov = new Movimento();
+
         #endregion
 
 
