@@ -21,7 +21,7 @@ using DevExpress.Mvvm.Native;
 using Util;
 using DevExpress.Data.Filtering;
 using MibeVio.Comercial;
-using Enumerators = Entity.Enumerators;
+using Enumerators = Util.Enumerators;
 
 namespace Gourmet
 {

@@ -896,7 +896,7 @@ namespace Gourmet
                 if (mesaView == null)
                     mesaView = new Mesa_View(this);
 
-                vendaRapidaView = new Venda_RapidaUI(this, comportamentoTela: COMPORTAMENTO_TELA.PEDIDO, callDelivery);
+                vendaRapidaView = new Venda_RapidaUI(this, comportamento: COMPORTAMENTO_TELA.PEDIDO, callDelivery);
 
                 grpUserControl.Children.Clear();
                 grpUserControl.Children.Add(vendaRapidaView);
@@ -920,7 +920,7 @@ namespace Gourmet
                 if (vendaRapidaView == null)
                     vendaRapidaView = new Venda_RapidaUI(this);
 
-                vendaRapidaView = new Venda_RapidaUI(this, comportamento, callDelivery: false);
+                vendaRapidaView = new Venda_RapidaUI(this, comportamento, callDeliveryIfModoFull: false);
                 grpUserControl.Children.Clear();
                 grpUserControl.Children.Add(vendaRapidaView);
             }

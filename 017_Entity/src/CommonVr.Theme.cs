@@ -7,6 +7,6 @@ namespace Entity
         /// <summary>
         /// The style file of a touch screen theme, under the program's Resources/styles.
         /// </summary>
-        public static string getThemeFileName(Theme theme) => theme + ".xaml";
+        public static string getThemeFileName(this Theme theme) => theme + ".xaml";
     }
 }

@@ -32,6 +32,8 @@ namespace Entity.Enumerators
         Preto,
         TEMA_2,
         theme5,
-        windows11Dark
+        windows11Dark,
+        Azul,
+        Temp
     }
 }
