@@ -58,7 +58,7 @@ namespace Gourmet
             btnOutros.Visibility = Visibility.Visible;
             btnVoltar.Visibility = Visibility.Collapsed;
             // Visibility comes from the fiscal menu setting, with hiddenMode false.
-            btnMenuFiscal.Visibility = Gourmet_ConfigBLL.getMenuFiscal().toVisibility(hiddenMode: false);
+            btnMenuFiscal.Visibility = Gourmet_ConfigBLL.getMenuFiscal().toVisibility(hiddenOnFalse: false);
             fillFuncionarios();
             limpaDadosLogin();
         }
