@@ -169,10 +169,10 @@ namespace Gourmet
         /// </summary>
         public void selectLayoutToShow()
         {
-            if (selObject.Movimento_Mesa.StatusMesa.Equals(Entity.Mesa.STATUS_MESA.CONFERENCIA.toInt())
-                    || selMovMesa_Associada.StatusMesa.Equals(Entity.Mesa.STATUS_MESA.CONFERENCIA.toInt()))
+            if (selObject.Movimento_Mesa.StatusMesa.Equals(Entity.Movimento_Mesa.STATUS_MESA.CONFERENCIA.toInt())
+                    || selMovMesa_Associada.StatusMesa.Equals(Entity.Movimento_Mesa.STATUS_MESA.CONFERENCIA.toInt()))
                 callLayConferenciaDeMesa();
-            else if (selObject.Movimento_Mesa.StatusMesa == Entity.Mesa.STATUS_MESA.CANCELADA.toInt())
+            else if (selObject.Movimento_Mesa.StatusMesa == Entity.Movimento_Mesa.STATUS_MESA.CANCELADA.toInt())
                 callLayMesaCancelada();
             else if (selMovMesa_Associada.HasComandasAssociadas)
                 callLayMesaAssociada();

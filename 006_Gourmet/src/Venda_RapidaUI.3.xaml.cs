@@ -235,7 +235,7 @@ namespace Gourmet {
 			// buttons even if it is in conferência.
 			if (isComandaAbertaSemItens) {
                 fillBotoes(COMPORTAMENTO_BOTOES.MESA_SEM_ITENS);
-            } else if (selObject.Movimento_Mesa.StatusMesa.Equals((int) Mesa.STATUS.EM_CONFERENCIA)) {
+            } else if (selObject.Movimento_Mesa.StatusMesa.Equals((int) Movimento_Mesa.STATUS_MESA.CONFERENCIA)) {
                 // A table in conferência shows the payment buttons only when the payment view is
                 // active.
                 if (visaoRecebimento()) {

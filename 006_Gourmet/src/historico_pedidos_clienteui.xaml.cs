@@ -116,7 +116,7 @@ namespace Gourmet
         {
             // A closed table accepts no changes, so clicks on tiles are ignored while it is
             // closed.
-            if (!vendaRapidaUI.selObject.Movimento_Mesa.StatusMesa.Equals((int)Movimento_Mesa.STATUS.MESA_FECHADA))
+            if (!vendaRapidaUI.selObject.Movimento_Mesa.StatusMesa.Equals((int)Movimento_Mesa.STATUS_MESA.FECHADA))
             {
 
                 Movimento_ProdutoWrapper mov = (Movimento_ProdutoWrapper)((Tile)sender).Content;

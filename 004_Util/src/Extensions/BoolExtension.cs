@@ -37,5 +37,7 @@ namespace Util.Extensions
         {
             return (short)(valor ? 0 : 1);
         }
+
+        public static bool isFalse(this bool valor) => !valor;
     }
 }
