@@ -557,9 +557,9 @@ namespace Gourmet
             {
                 Func<MesaWrapper, bool> selFunc;
                 if (abertas)
-                    selFunc = i => (i.StatusMesa == (int)Entity.Mesa.STATUS_MESA.STATUS_MESA_ABERTA);
+                    selFunc = i => (i.StatusMesa == (int)Entity.Movimento_Mesa.STATUS_MESA.ABERTA);
                 else
-                    selFunc = i => ((i.StatusMesa != (int)Entity.Mesa.STATUS_MESA.STATUS_MESA_ABERTA && i.StatusMesa != (int)Entity.Mesa.STATUS_MESA.STATUS_MESA_RESERVADA));
+                    selFunc = i => ((i.StatusMesa != (int)Entity.Movimento_Mesa.STATUS_MESA.ABERTA && i.StatusMesa != (int)Entity.Movimento_Mesa.STATUS_MESA.RESERVADA));
 
                 // The filter runs on lst_Mesa as last loaded, without querying again. "Todas"
                 // reloads from the database.
