@@ -359,9 +359,9 @@ namespace Gourmet
 
             gridControl.Columns.Add(gridNomeCodigoENome);
             
-            // nameof(PlanoConta.Nome) yields "Nome", which matches the FieldName of the name
+            // nameof(PlanoConta1.Nome) yields "Nome", which matches the FieldName of the name
             // column above.
-            gridControl.DefaultSorting = nameof(PlanoConta.Nome);
+            gridControl.DefaultSorting = nameof(PlanoConta1.Nome);
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 using BLL;
 using BLL.Tef;
+using BLL.WinSpool;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.LayoutControl;
 using Entity;
