@@ -553,7 +553,7 @@ namespace Gourmet {
                 qtdInformadaLancaPrimeiroItemPendente = qtd_informada;
                 valorEtiquetaLancaPrimeiroItemPendente = valorEtiqueta;
                 principal.apelidoComandaOrigem = null;
-                principal.callInputUserAndPassword("Abrir Mesa", Input_View.TIPO_INPUT.LiberaLancaPrimeiroItem, Tela.Nao_Permite_Abrir_Mesa, isNegativa: true);
+                principal.callInputUserAndPassword("Abrir Mesa", Input_View.TIPO_INPUT.LiberaLancaPrimeiroItem, Tela.Nao_Permite_Abrir_Mesa, isPermissaoNegativa: true);
             } else
                 executaLancaPrimeiroItem(qtd_informada, valorEtiqueta);
         }

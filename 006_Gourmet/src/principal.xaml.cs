@@ -1382,7 +1382,7 @@ namespace Gourmet
             callInput(titulo, func, tipoInput);
         }
 
-        public void callInputUserAndPassword(string titulo, Input_View.TIPO_INPUT tipoInput, Tela permissao, PermissionValidatorEnumerators.TipoPermissionEnumerator tipoPermissao, bool isPermissaoNegativa = false)
+        public void callInputUserAndPassword(string titulo, Input_View.TIPO_INPUT tipoInput, Tela permissao, PermissionValidatorEnumerators.TipoPermissionEnumerator tipoPermissao = PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, bool isPermissaoNegativa = false)
         {
             callInput(titulo, tipoInput, permissao, tipoPermissao, isPermissaoNegativa);
         }

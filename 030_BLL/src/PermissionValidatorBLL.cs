@@ -257,5 +257,11 @@ namespace BLL
         /// For code 12 and message "x" this yields "Permissão 12: x".
         /// </summary>
         public static string concatMessageExceptionAndPermissao(string messageException, int codigoPermissao) => string.Format("Permissão {0}: {1}", codigoPermissao, messageException);
+
+        /// <summary>
+        /// The mandatory-release check of a screen without a kind is of the Permitir kind, as the
+        /// other checks without a kind.
+        /// </summary>
+        public static bool valPermissaoObrigatoriedadeBool(Tela tela, Funcionario funcionario = null) => valPermissaoObrigatoriedadeBool(tela, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, funcionario);
     }
 }
