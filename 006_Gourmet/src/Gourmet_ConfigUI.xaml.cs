@@ -108,7 +108,7 @@ namespace Gourmet
             cbxModoGourmet.fillByEnum<GourmetEnumerators.ModoGourmetEnumerator>(false, false, false);
 
             cbxLeitorDigitais.fillByEnum<GourmetEnumerators.ModeloLeitorDigitalEnumerator>(false, false, false);
-            cbTipoSetor.listToComboBoxEditItem(BLL.SetorBLL.list(), "Nome", "Ide");
+            cbTipoSetor.listToComboBoxEditItem(BLL.SetorBLL.list(string.Empty), "Nome", "Ide");
             fillcbxImpressoras();
         }
 

@@ -543,7 +543,7 @@ namespace Gourmet
             try
             {
                 gridControl.ItemsSource = MesaBLL.listMesasComandasViewModel(Entity.Login.@get.Gourmet.Setores
-                    , filtro_Tipo_Mesa: FILTRO_TIPO_MESA.FILTRO_TIPO_MESA_COMANDA);
+                    , tipoFiltro: FILTRO_TIPO_MESA.FILTRO_TIPO_MESA_COMANDA);
                 gridControl.UnselectAll();
             }
             catch (Exception ex)
@@ -590,7 +590,7 @@ namespace Gourmet
                 // Both scrollers are collapsed before loading, so only the one chosen below is
                 // shown afterwards.
                 srvMesa.Visibility = srvMesaMap.Visibility = Visibility.Collapsed;
-                lst_Mesa = MesaBLL.listMesasComandas(Entity.Login.@get.Gourmet.Setores, filtro_Tipo_Mesa: FILTRO_TIPO_MESA.FILTRO_TIPO_MESA_MESA);
+                lst_Mesa = MesaBLL.listMesasComandas(Entity.Login.@get.Gourmet.Setores, tipoFiltro: FILTRO_TIPO_MESA.FILTRO_TIPO_MESA_MESA);
 
                 if (mapa)
                 {
