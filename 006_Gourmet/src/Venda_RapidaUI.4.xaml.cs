@@ -691,7 +691,7 @@ namespace Gourmet {
                 // A failure during a split closes the helper screens and ends the split before
                 // rethrowing.
                 if(desmembramentoMesaAtivo) {
-                    callCloseTelasAuxiliares(excetoClassMerc: false);
+                    callCloseTelasAuxiliares(showClassMercView: false);
                     desmembramentoMesaAtivo = false;
                 }
                 throw err;
