@@ -15,7 +15,14 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
 using Util.Extensions;
-
+using CommonEnumerators = Entity.Enumerators.CommonEnumerators;
+using ConfiguracaoEnumerators = Entity.Enumerators.ConfiguracaoEnumerators;
+using EstoqueEnumerators = Entity.Enumerators.EstoqueEnumerators;
+using FinanceiroContaEnumerators = Entity.Enumerators.FinanceiroContaEnumerators;
+using GourmetEnumerators = Entity.Enumerators.GourmetEnumerators;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
+using CatracaEnumerators = Entity.Enumerators.CatracaEnumerators;
+using TefEnumerators = Entity.Enumerators.TefEnumerators;
 
 namespace Gourmet
 {
@@ -101,7 +108,7 @@ namespace Gourmet
             cbxModoGourmet.fillByEnum<GourmetEnumerators.ModoGourmetEnumerator>(false, false, false);
 
             cbxLeitorDigitais.fillByEnum<GourmetEnumerators.ModeloLeitorDigitalEnumerator>(false, false, false);
-            cbTipoSetor.listToComboBoxEditItem(BLL.SetorBLL.list(), "Nome", "Ide");
+            cbTipoSetor.listToComboBoxEditItem(BLL.SetorBLL.list(string.Empty), "Nome", "Ide");
             fillcbxImpressoras();
         }
 

@@ -21,6 +21,7 @@ using DevExpress.Mvvm.Native;
 using Util;
 using DevExpress.Data.Filtering;
 using MibeVio.Comercial;
+using Enumerators = Util.Enumerators;
 
 namespace Gourmet
 {
@@ -266,8 +267,8 @@ namespace Gourmet
             criaTecladoOnlyNumbers(KeyboardCreditoCliente, incluiVirgula, incluiMais);
             criaTecladoOnlyNumbers(KeyboardTEF, incluiVirgula, incluiMais);
             // The two text keypads are rebuilt every time, though the flags do not affect them.
-            criaTecladoAlpha(KeyboardAlpha);
-            criaTecladoAlpha(KeyboardAlphaSearch);
+            Extensions.criaTecladoAlpha(KeyboardAlpha);
+            Extensions.criaTecladoAlpha(KeyboardAlphaSearch);
         }
 
         private void criaTecladoOnlyNumbers(UniformOnScreenKeyboard keyboard, bool incluiVirgula, bool incluiMais)

@@ -124,7 +124,94 @@ namespace Gourmet
             CancelarKit,
             RESERVA_MESA,
             LIBERA_RESERVA_MESA,
-            RETIRADA_COM_CONTA
+            RETIRADA_COM_CONTA,
+
+            BuscaProduto,
+            BuscarMovimentoComEncomenda,
+            CADASTRAR_AREA_ENTREGA,
+            CANCELAMENTO_COMISSAO_ITEM,
+            CANCELAMENTO_COMISSAO_MOVIMENTO,
+            CANCELAMENTO_RECEBIMENTO,
+            CANCELAMENTO_TODOS_RECEBIMENTOS,
+            ENTRADA_CAIXA,
+            GERAR_CREDITO_CLIENTE,
+            GERAR_TEF,
+            INFORMA_DESCRICAO_RETIRADA_COM_CONTA,
+            INFORMA_NUMERO_MESA_OU_COMANDA,
+            INFORMA_NUMERO_MESA_OU_COMANDA_PARA_MOVER_ITENS_JUNTAR_MESAS,
+            INFORMA_NUMERO_MESA_PARA_MESCLAR,
+            INFORMA_OBSERVACAO_PARA_RESERVA_MESA,
+            INFORMA_PESO_BALANCA,
+            INFORMA_PESO_BALANCA_REPETIR_PRODUTO,
+            INFORMA_QTDE_ADICIONAL,
+            INFORMA_QTDE_PESSOAS,
+            INFORMA_QTDE_PESSOAS_PARA_MOVER_ITENS,
+            INFORMA_QTDE_PESSOAS_PARA_RECEBIMENTO,
+            INFORMA_QTDE_PRODUTO,
+            INFORMA_QTDE_REPETIR_PRODUTO,
+            INFORMA_VALOR_FRETE,
+            INFORMA_VALOR_PRODUTO,
+            INFORMA_VALOR_RETIRADA_COM_CONTA,
+            InformaPesoAlterarProduto,
+            InformaQtdeAlterarProduto,
+            LIBERA_ABRIR_GAVETA,
+            LIBERA_ABRIR_MESA,
+            LIBERA_ABRIR_MESA_SEARCH_COMANDA,
+            LIBERA_ABRIR_PEDIDO,
+            LIBERA_ACESSAR_PEDIDO_EM_ESPERA,
+            LIBERA_ALTERAR_QTDE_ITEM,
+            LIBERA_CANCELAMENTO_CFE,
+            LIBERA_CANCELAMENTO_COMISSAO_ITEM,
+            LIBERA_CANCELAMENTO_COMISSAO_MOVIMENTO,
+            LIBERA_CANCELAMENTO_CONFERENCIA_MESA,
+            LIBERA_CANCELAMENTO_CONFERENCIA_MESA_ASSOCIADA,
+            LIBERA_CANCELAMENTO_DELIVERY,
+            LIBERA_CANCELAMENTO_DELIVERY_TELA_GERENCIAR_DELIVERY,
+            LIBERA_CANCELAMENTO_NFCE,
+            LIBERA_CANCELAMENTO_QUALQUER_ITEM,
+            LIBERA_CANCELAMENTO_RECEBIMENTO,
+            LIBERA_CANCELAMENTO_TAXA_DELIVERY,
+            LIBERA_CANCELAMENTO_TODOS_RECEBIMENTOS,
+            LIBERA_CANCELAMENTO_ULTIMO_ITEM,
+            LIBERA_CANCELAR_TRANSITO_DELIVERY,
+            LIBERA_CONSULTAR_MOVIMENTOS,
+            LIBERA_CONSULTA_NOTAS_EM_CONTINGENCIA,
+            LIBERA_DESABILITAR_PRODUTO_COUVERT,
+            LIBERA_DESEFETIVAR_MOVIMENTO,
+            LIBERA_ENTRADA_CAIXA,
+            LIBERA_FECHAMENTO_MESA_NAO_EFETIVADA,
+            LIBERA_GERAR_CREDITO_CLIENTE,
+            LIBERA_HABILITAR_PRODUTO_COUVERT,
+            LIBERA_JUNTAR_MESAS,
+            LIBERA_LIMPAR_TELA_PEDIDO,
+            LIBERA_LIMPAR_TELA_PEDIDO_AO_BUSCAR_VENDA,
+            LIBERA_LIMPAR_TELA_PEDIDO_VOLTAR_P_INICIO,
+            LIBERA_LIMPAR_TELA_PEDIDO_VOLTAR_P_LANCAMENTO,
+            LIBERA_LIMPAR_TELA_PEDIDO_VOLTAR_P_MESA,
+            LIBERA_LIMPAR_TELA_PEDIDO_VOLTAR_P_PEDIDOS_ESPERA,
+            LIBERA_MESA_ASSOCIADA_EM_CONFERENCIA,
+            LIBERA_MESA_EM_CONFERENCIA,
+            LIBERA_MOVER_ITENS,
+            LIBERA_MOVER_PEDIDO_BALCAO_PARA_MESA,
+            LIBERA_PERMISSAO_EDITAR_RESERVA_MESA,
+            LIBERA_PERMISSAO_FINALIZAR_RESERVA_MESA,
+            LIBERA_PERMISSAO_RESERVAR_MESA,
+            LIBERA_REIMPRIMIR_ITEM,
+            LIBERA_RESUMO_CAIXA,
+            LIBERA_RETIRADA_CAIXA,
+            LIBERA_RETIRADA_CAIXA_COM_CONTA,
+            LOGIN,
+            LiberaAbrirComandaVazia,
+            LiberaFechamentoMesaNaoEfetivadaCancelaItem,
+            LiberaFormaPagamentoCliente,
+            LiberaLancaPrimeiroItem,
+            LiberarMenuAdministrativoTef,
+            LiberarReimprimirMesa,
+            LiberarVenda,
+            LoginWithCodigoAndNome,
+            RECEBIMENTO_VALOR,
+            RETIRADA_CAIXA,
+            SOLICITA_VALOR_DELIVERY
         };
 
         public TecladoLoginUI TecladoLogin = new TecladoLoginUI();
@@ -191,6 +278,14 @@ namespace Gourmet
         private List<AreaEntrega> listAreaEntrega = new List<AreaEntrega>();
         private bool enableEdicaoAreaEntrega = false;
         private Guid tabelaPrecoIdeSelectedDefault = Guid.Empty;
+
+        // The product search's state: its filters, the price tables of the grid and whether the
+        // grid keeps its default columns (GridProdutoConfigBLL.configDefaultGrid sets it).
+        private Entity.Parameter.SuperBuscaProdutoParameter superBuscaProdutoParameter = new Entity.Parameter.SuperBuscaProdutoParameter();
+        private List<TabelaPreco> tabelasPreco = new List<TabelaPreco>();
+        private bool gridPadrao = true;
+
+        private Movimento selMov = new Movimento();
 
         #endregion
 

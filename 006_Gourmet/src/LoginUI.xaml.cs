@@ -20,6 +20,10 @@ using Mibevio.Outros;
 using DevExpress.Mvvm.Native;
 
 
+using Theme = Entity.Enumerators.Theme;
+using ConfiguracaoEnumerators = Entity.Enumerators.ConfiguracaoEnumerators;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
+
 namespace Gourmet
 {
     public partial class LoginUI : UserControl
@@ -54,7 +58,7 @@ namespace Gourmet
             btnOutros.Visibility = Visibility.Visible;
             btnVoltar.Visibility = Visibility.Collapsed;
             // Visibility comes from the fiscal menu setting, with hiddenMode false.
-            btnMenuFiscal.Visibility = Gourmet_ConfigBLL.getMenuFiscal().toVisibility(hiddenMode: false);
+            btnMenuFiscal.Visibility = Gourmet_ConfigBLL.getMenuFiscal().toVisibility(hiddenOnFalse: false);
             fillFuncionarios();
             limpaDadosLogin();
         }

@@ -1,5 +1,6 @@
 using BLL;
 using BLL.Tef;
+using BLL.WinSpool;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.LayoutControl;
 using Entity;
@@ -26,6 +27,8 @@ using MibeVio.Comercial.RelatorioUIs.PdvGerencialUIs;
 using MibeVio.Financeiro.RecebiveisUIs;
 using Entity.Models.Input.PedidoInputModels;
 using Theme = Entity.Enumerators.Theme;
+using GourmetEnumerators = Entity.Enumerators.GourmetEnumerators;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace Gourmet
 {
@@ -540,7 +543,7 @@ namespace Gourmet
             try
             {
                 gridControl.ItemsSource = MesaBLL.listMesasComandasViewModel(Entity.Login.@get.Gourmet.Setores
-                    , filtro_Tipo_Mesa: FILTRO_TIPO_MESA.FILTRO_TIPO_MESA_COMANDA);
+                    , tipoFiltro: FILTRO_TIPO_MESA.FILTRO_TIPO_MESA_COMANDA);
                 gridControl.UnselectAll();
             }
             catch (Exception ex)
@@ -555,9 +558,9 @@ namespace Gourmet
             {
                 Func<MesaWrapper, bool> selFunc;
                 if (abertas)
-                    selFunc = i => (i.StatusMesa == (int)Entity.Mesa.STATUS_MESA.STATUS_MESA_ABERTA);
+                    selFunc = i => (i.StatusMesa == (int)Entity.Movimento_Mesa.STATUS_MESA.ABERTA);
                 else
-                    selFunc = i => ((i.StatusMesa != (int)Entity.Mesa.STATUS_MESA.STATUS_MESA_ABERTA && i.StatusMesa != (int)Entity.Mesa.STATUS_MESA.STATUS_MESA_RESERVADA));
+                    selFunc = i => ((i.StatusMesa != (int)Entity.Movimento_Mesa.STATUS_MESA.ABERTA && i.StatusMesa != (int)Entity.Movimento_Mesa.STATUS_MESA.RESERVADA));
 
                 // The filter runs on lst_Mesa as last loaded, without querying again. "Todas"
                 // reloads from the database.
@@ -587,7 +590,7 @@ namespace Gourmet
                 // Both scrollers are collapsed before loading, so only the one chosen below is
                 // shown afterwards.
                 srvMesa.Visibility = srvMesaMap.Visibility = Visibility.Collapsed;
-                lst_Mesa = MesaBLL.listMesasComandas(Entity.Login.@get.Gourmet.Setores, filtro_Tipo_Mesa: FILTRO_TIPO_MESA.FILTRO_TIPO_MESA_MESA);
+                lst_Mesa = MesaBLL.listMesasComandas(Entity.Login.@get.Gourmet.Setores, tipoFiltro: FILTRO_TIPO_MESA.FILTRO_TIPO_MESA_MESA);
 
                 if (mapa)
                 {

@@ -44,7 +44,6 @@ using Util.Enumerators;
 
 using Cli_For = Entity.Cli_For;
 using Extensions = Entity.Extensions;
-using SimNao = Entity.SimNao;
 
 
 using Gourmet;
@@ -52,6 +51,9 @@ using Gourmet;
 using WpfKb.Controls;
 using DevExpress.Xpf.Core.Native;
 using DevExpress.XtraPrinting;
+
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
+using Theme = Entity.Enumerators.Theme;
 
 namespace Gourmet
 {
@@ -894,7 +896,7 @@ namespace Gourmet
                 if (mesaView == null)
                     mesaView = new Mesa_View(this);
 
-                vendaRapidaView = new Venda_RapidaUI(this, comportamentoTela: COMPORTAMENTO_TELA.PEDIDO, callDelivery);
+                vendaRapidaView = new Venda_RapidaUI(this, comportamento: COMPORTAMENTO_TELA.PEDIDO, callDelivery);
 
                 grpUserControl.Children.Clear();
                 grpUserControl.Children.Add(vendaRapidaView);
@@ -918,7 +920,7 @@ namespace Gourmet
                 if (vendaRapidaView == null)
                     vendaRapidaView = new Venda_RapidaUI(this);
 
-                vendaRapidaView = new Venda_RapidaUI(this, comportamento, callDelivery: false);
+                vendaRapidaView = new Venda_RapidaUI(this, comportamento, callDeliveryIfModoFull: false);
                 grpUserControl.Children.Clear();
                 grpUserControl.Children.Add(vendaRapidaView);
             }
@@ -1380,7 +1382,7 @@ namespace Gourmet
             callInput(titulo, func, tipoInput);
         }
 
-        public void callInputUserAndPassword(string titulo, Input_View.TIPO_INPUT tipoInput, Tela permissao, PermissionValidatorEnumerators.TipoPermissionEnumerator tipoPermissao, bool isPermissaoNegativa = false)
+        public void callInputUserAndPassword(string titulo, Input_View.TIPO_INPUT tipoInput, Tela permissao, PermissionValidatorEnumerators.TipoPermissionEnumerator tipoPermissao = PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, bool isPermissaoNegativa = false)
         {
             callInput(titulo, tipoInput, permissao, tipoPermissao, isPermissaoNegativa);
         }
@@ -2581,7 +2583,7 @@ namespace Gourmet
             this.movimento = movimento;
             this.inputViewPai = inputViewPai;
 
-            if (validPermissao(BLL.MovimentoBLL.getPermissaoReimpressaoByMovimento(movimento), BLL.Tipo.Permitido) || 
+            if (validPermissao(BLL.MovimentoBLL.getPermissaoReimpressaoByMovimento(movimento), PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitido) || 
                 BLL.PermissionValidatorBLL.valPermissaoNegativaBoolean(BLL.MovimentoBLL.getPermissaoReimpressaoByMovimento(movimento), PermissionValidatorEnumerators.TipoPermissionEnumerator.Gourmet))
                 verificaTipoTicket();
             else
@@ -2638,7 +2640,7 @@ namespace Gourmet
         /// only after that dialog has granted this exact screen and this exact permission type. A
         /// pending or denied dialog, or one opened for another screen, does not count.
         /// </summary>
-        private bool validPermissao(Tela tela, BLL.Tipo tipo) => liberarPermissaoUI != null && liberarPermissaoUI.Permitido 
+        private bool validPermissao(Tela tela, PermissionValidatorEnumerators.TipoPermissionEnumerator tipo) => liberarPermissaoUI != null && liberarPermissaoUI.Permitido 
                                                                             && liberarPermissaoUI.Tela.Equals(tela) 
                                                                             && liberarPermissaoUI.Tipo.Equals(tipo);
 

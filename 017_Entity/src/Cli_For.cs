@@ -182,7 +182,9 @@ namespace Entity
             [System.ComponentModel.Description("C")] CLIENTES = CLIENTE,
             [System.ComponentModel.Description("T")] CodigoTransportadora = TRANSPORTADORA,
             [System.ComponentModel.Description("S")] FISICA_JURIDICA = TODOS,
-            [System.ComponentModel.Description("S")] FIS_JUR = TODOS
+            [System.ComponentModel.Description("S")] FIS_JUR = TODOS,
+            // The names the Gourmet's callers use
+            C = CLIENTE
         }
 
         /// <summary>
@@ -199,7 +201,10 @@ namespace Entity
             JURIDICA,
             [System.ComponentModel.Description("F")] Fisica = FISICA,
             [System.ComponentModel.Description("J")] Juridica = JURIDICA,
-            [System.ComponentModel.Description("")] TODOS = NONE
+            [System.ComponentModel.Description("")] TODOS = NONE,
+            // The names the Gourmet's callers use
+            F = FISICA,
+            JURIDICO = JURIDICA
         }
 
         public enum FILTRO_BLOQUEADO

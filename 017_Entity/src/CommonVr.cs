@@ -8,7 +8,7 @@ namespace Entity
     /// <summary>
     /// Price arithmetic shared by the screens and entities.
     /// </summary>
-    public static class CommonVr
+    public static partial class CommonVr
     {
         /// <summary>
         /// perc percent of valor, not rounded.

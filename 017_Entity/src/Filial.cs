@@ -981,7 +981,9 @@ namespace Entity
             AUTORIZAR = 2,
             RESNVIAR_NFISCAL = AUTORIZAR,
             INUTILIZAR_NFISCAL = INUTILIZAR,
-            BUSCAR = 3
+            BUSCAR = 3,
+            // The names the Gourmet's callers use
+            NaoFazNada = 3
         }
         public enum MODO_DE_ENVIO
         {

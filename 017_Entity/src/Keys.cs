@@ -153,7 +153,13 @@ namespace Entity
             RECEBER = MIBEVIO,
             Recebimento = MIBEVIO,
             Saida = MIBEVIO,
-            Salvar = MIBEVIO
+            Salvar = MIBEVIO,
+            // The names the Gourmet's callers use
+            TabletPDV = 900,
+            Gourmet_Auto_Atendimento = Autoatendimento,
+            Principal = GOURMET,
+            SISTEMA_GOURMET = GOURMET,
+            SerialAutoatendimento = Autoatendimento
         }
         public short Tipo { get; set; }
 

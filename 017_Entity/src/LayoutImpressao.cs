@@ -429,7 +429,10 @@ namespace Entity
             TICKET_POS_PAPEL_80X210_PRETO_BRANCO = GERAL,
             Recebimento_Recebivel = Recebiveis,
             TICKET_RECIBO = Recebiveis,
-            RECIBO_ASSINATURA = Recebiveis
+            RECIBO_ASSINATURA = Recebiveis,
+            // The names the Gourmet's callers use
+            Conferencia = 900,
+            TICKET_CONFERENCIA = Conferencia
         }
         
         public enum TIPO_PAGINACAO

@@ -240,7 +240,9 @@ namespace Entity
             SINCRONIZADO = LIBERADO,
             VENDA_OK = LIBERADO,
             reprovado = CANCELADO_LIBERACAO,
-            C_L_SERVIDOR = CANCELADO_LIBERACAO
+            C_L_SERVIDOR = CANCELADO_LIBERACAO,
+            // The names the Gourmet's callers use
+            LIBERA_SAIDA = 900
         }
         #endregion
 
@@ -460,7 +462,9 @@ namespace Entity
             [System.ComponentModel.Description("X")]
             EXPORTAR_XML = 'X',
             PERSONALIZADO = 'P',
-            [System.ComponentModel.Description("C")] TUDO = COMPLETO
+            [System.ComponentModel.Description("C")] TUDO = COMPLETO,
+            // The names the Gourmet's callers use
+            XmlZip = 900
         }
         #endregion
 

@@ -97,6 +97,14 @@ namespace Entity
             [System.ComponentModel.Description("Aguardando entregador")] AGUARDANDO_ENTREGADOR = AguardandoEntregador,
             [System.ComponentModel.Description("Em preparação")] CONFIRMADO = PREPARACAO,
             [System.ComponentModel.Description("Em preparação")] INICIADO = PREPARACAO,
+            // The names the Gourmet's callers use
+            SALVO = 900,
+            EM_PREPARACAO = PREPARACAO,
+            EM_PREPARO = PREPARACAO,
+            ENVIADO = SAIU_PARA_ENTREGA,
+            PRONTO = PRONTO_PARA_ENTREGA,
+            PRONTO_PRA_ENTREGA = PRONTO_PARA_ENTREGA,
+            SAIUU_PARA_ENTREGA = SAIU_PARA_ENTREGA
         }
 
         /// <summary>
@@ -118,6 +126,12 @@ namespace Entity
             AGUARDANDO_CONFIRMACAO = CONFIRMACAO,
             AGUARDANDO_CANCELAMENTO = CANCELAMENTO,
             // The names the Estoque screens use for the same values.
+            // The names the Gourmet's callers use
+            PEDIDOS_SALVOS = 8,
+            EM_PREPARO = PREPARACAO,
+            PEDIDOS_CANCELADOS = CANCELADOS,
+            PRONTO_PARA_ENTREGA = PRONTOS,
+            SAIUU_PARA_ENTREGA = ENTREGA
         }
         /// <summary>
         /// Labels for a display tile, kept separate from the stored delivery stage.

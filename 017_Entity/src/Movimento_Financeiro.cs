@@ -182,7 +182,14 @@ namespace Entity
             [System.ComponentModel.Description("R")] SAIDA = TROCO,
             [System.ComponentModel.Description("R")] AjusteEComplementar = TROCO,
             [System.ComponentModel.Description("R")] PERDE_DIFERENCA = TROCO,
-            [System.ComponentModel.Description("")] INVALIDO = NONE
+            [System.ComponentModel.Description("")] INVALIDO = NONE,
+            // The names the Gourmet's callers use
+            CREDITO = 900,
+            PAGAMENTO = 901,
+            RECEBIMENTO = 902,
+            RECEBIMENTO_TROCO_CREDITO = 903,
+            SAQUE = 904,
+            VENDA = 905
         }
 
         public enum FINALIDADE

@@ -124,7 +124,11 @@ namespace Entity
             [System.ComponentModel.Description("MDFe")] NFeMDFe = MDFE,
             [System.ComponentModel.Description("NFSe")] _NULL = NFSe,
             [System.ComponentModel.Description("NFSe")] MODELO_Undefined = NFSe,
-            [System.ComponentModel.Description("NFSe")] INUTILIZADA = NFSe
+            [System.ComponentModel.Description("NFSe")] INUTILIZADA = NFSe,
+            // The names the Gourmet's callers use
+            CFe_SAT = CFE_SAT,
+            _55 = NFe,
+            _59 = CFe
         }
 
         public enum TIPO_EMISSAO
@@ -195,6 +199,11 @@ namespace Entity
             [System.ComponentModel.Description("A")] A = AUTORIZADA,
             [System.ComponentModel.Description("C")] C = CANCELADA,
             [System.ComponentModel.Description("T")] EMITIDA_EM_CONTINGENCIA = CONTINGENCIA,
+            // The names the Gourmet's callers use
+            EmDigitacao = 900,
+            Rejeitado = 901,
+            Valido = 902,
+            Autorizada = AUTORIZADA
         }
 
         public enum SITUACAO_BUSCA_VENDA

@@ -385,7 +385,14 @@ namespace Entity
             [System.ComponentModel.Description("S")] VENDA_ENTREGA = SAIDA,
             [System.ComponentModel.Description("S")] P_SAIDA = SAIDA,
             [System.ComponentModel.Description("E")] TROCA = ENTRADA,
-            [System.ComponentModel.Description("E")] DEVOLUCAO_VENDA_XPF = ENTRADA
+            [System.ComponentModel.Description("E")] DEVOLUCAO_VENDA_XPF = ENTRADA,
+            // The names the Gourmet's callers use
+            B = 900,
+            ITEM_CONBINADO = 901,
+            ITEM_OFERTADO = 902,
+            CANCELAMENTO = CANCELAMENTO_ITEM,
+            COMBINACAO = Combinado,
+            ITEM_KIT = ITEMDEKITVENDAITEM
         }
 
         #endregion

@@ -267,5 +267,8 @@ namespace BLL
 
         public static bool valPermissaoNegativaObrigatoriedadeBool(Tela tela) =>
             valPermissaoNegativaObrigatoriedadeBool(tela, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
+        /// The mandatory-release check of a screen without a kind is of the Permitir kind, as the
+        /// other checks without a kind.
+        public static bool valPermissaoObrigatoriedadeBool(Tela tela, Funcionario funcionario = null) => valPermissaoObrigatoriedadeBool(tela, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, funcionario);
     }
 }

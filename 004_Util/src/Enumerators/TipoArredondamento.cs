@@ -36,6 +36,8 @@ namespace Util.Enumerators
         [System.ComponentModel.Description("Arredondar para cima")] Acima = ParaCima,
         [System.ComponentModel.Description("Arredondar para cima")] Diante = ParaCima,
         [System.ComponentModel.Description("Padrão")] Off = Padrao,
-        [System.ComponentModel.Description("Padrão")] Inteiro = Padrao
+        [System.ComponentModel.Description("Padrão")] Inteiro = Padrao,
+        // The names the Gourmet's callers use
+        ARREDONDAMENTO_AUTOMATICO = 5
     }
 }

@@ -11,7 +11,7 @@ using Util.Extensions;
 using BLL;
 using Entity.Enumerators;
 using Entity.Enumerators.PermissionValidatorEnumerators;
-using Font = Util.Controls.WindowsPrinter.Font;
+using Theme = Entity.Enumerators.Theme;
 
 namespace Gourmet.InputView {
 

@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.Effects;
 using BLL;
-using ConstantManager = MibeVio.Enum.ConstantManager;
 using DevExpress.Xpf.Core;
 using Entity;
 using Entity.Enumerators;
@@ -16,6 +15,8 @@ using MibeVio;
 using static Entity.Extensions;
 using Entity.ViewModel;
 using MibeVio.Comercial;
+using FinanceiroContaEnumerators = Entity.Enumerators.FinanceiroContaEnumerators;
+using Theme = Entity.Enumerators.Theme;
 
 namespace Gourmet.InputView
 {

@@ -85,7 +85,11 @@ namespace Entity.Configs
             [System.ComponentModel.Description("Padrão")] Financeiro_ContasPR = PADRAO,
             [System.ComponentModel.Description("Padrão")] RECEBER = PADRAO,
             [System.ComponentModel.Description("Padrão")] SUPER_BUSCA_RECEBIVEIS = PADRAO,
-            [System.ComponentModel.Description("Padrão")] Search_by_Params = PADRAO
+            [System.ComponentModel.Description("Padrão")] Search_by_Params = PADRAO,
+            // The names the Gourmet's callers use
+            POR_EMPRESA = 8,
+            SEARCH_PESSOA_BASICO = 9,
+            SEARCH_PESSOA_JURIDICA_BASICO = 10
         }
         public WINDOWS_CLI_FOR_SEARCH WindowsType { get; set; }
 

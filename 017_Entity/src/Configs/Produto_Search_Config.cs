@@ -67,7 +67,9 @@ namespace Entity.Configs
             [System.ComponentModel.Description("Padrão")] Comercial_Relatorio_Comissao = PADRAO,
             [System.ComponentModel.Description("Padrão")] RELATORIO_EMPRESTIMO_ENTRADA = PADRAO,
             [System.ComponentModel.Description("Padrão")] RELATORIO_EMPRESTIMO_SAIDA = PADRAO,
-            [System.ComponentModel.Description("Padrão")] Clientes = PADRAO
+            [System.ComponentModel.Description("Padrão")] Clientes = PADRAO,
+            // The names the Gourmet's callers use
+            PRODUTO_GOURMET = 9
         }
 
         public WINDOWS_PROD_SEARCH WindowsType { get; set; }

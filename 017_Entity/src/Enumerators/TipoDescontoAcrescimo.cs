@@ -17,6 +17,9 @@ namespace Entity.Enumerators
         [System.ComponentModel.Description("Movimento")] DESCONTO = Movimento,
         [System.ComponentModel.Description("Movimento")] Venda = Movimento,
         [System.ComponentModel.Description("Movimento produto")] Grid = MovimentoProduto,
-        [System.ComponentModel.Description("Financeiro conta")] Contas = FinanceiroConta
+        [System.ComponentModel.Description("Financeiro conta")] Contas = FinanceiroConta,
+        // The names the Gourmet's callers use
+        DescontoItem = MovimentoProduto,
+        DescontoMovimento = Movimento
     }
 }

@@ -29,5 +29,11 @@ namespace Entity.Enumerators
         // The names the Estoque screens use for the same values.
         APOS_INTEGRAR = 7,
         APOS_CONFIRMAR_PDV = 8,
+        // The names the Gourmet's callers use
+        MAXI_PRINT_NFCE_MAXI_65 = 7,
+        MAXI_PRINT_NFCE_MAXI_69 = 8,
+        NFCE_69 = 9,
+        NFCE_SAT_NFCE_69 = 10,
+        CFE_SAT_59 = Cfe
     }
 }

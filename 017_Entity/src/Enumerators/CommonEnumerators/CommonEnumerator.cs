@@ -36,7 +36,9 @@ public enum ReturnAllSelectEnumerator {
     OnlyIde = ReturnSelected,
     SELECIONE = ReturnSelected,
     RETURN_ALL = ReturnSelected,
-    Yes = ReturnSelected
+    Yes = ReturnSelected,
+    // The names the Gourmet's callers use
+    Sim = 4
 }
 
 /// <summary>

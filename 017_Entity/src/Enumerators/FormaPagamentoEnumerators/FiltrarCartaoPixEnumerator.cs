@@ -35,6 +35,8 @@ namespace Entity.Enumerators.FormaPagamentoEnumerators
         QRCODE_PIX_SAQUE = OnlyPixSaque,
         QRCODE_TROCO = CartaoAndPix,
         NaoFiltrar = None,
-        Todos = None
+        Todos = None,
+        // The names the Gourmet's callers use
+        FILTRAR_CARTAO_PIX = 5
     }
 }

@@ -29,6 +29,8 @@ namespace Entity.Enumerators.GourmetEnumerators
 
         #endregion
         [System.ComponentModel.Description("")] Desabilitado = Nenhum,
-        [System.ComponentModel.Description("")] NAO_UTILIZA = Nenhum
+        [System.ComponentModel.Description("")] NAO_UTILIZA = Nenhum,
+        // The names the Gourmet's callers use
+        SEM_LEITOR = Nenhum
     }
 }

@@ -75,6 +75,8 @@ namespace Entity.Enumerators.MovimentoEnumerators
         Sem_Obrigatoriedade = SemFrete,
         [System.ComponentModel.Description("Sem frete")] Sem_Frete = SemFrete,
         [System.ComponentModel.Description("Destinatário")] FOB = Destinatario,
-        [System.ComponentModel.Description("Emitente")] PorConta = Emitente
+        [System.ComponentModel.Description("Emitente")] PorConta = Emitente,
+        // The names the Gourmet's callers use
+        EMITENTE = Emitente
     }
 }

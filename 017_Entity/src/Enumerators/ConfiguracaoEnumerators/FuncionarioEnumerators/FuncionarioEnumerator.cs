@@ -16,7 +16,9 @@ public enum PermissaoAcessoFilial {
     Todas = Relatorio,
     Permissao = Relatorio,
     Filtro = Relatorio,
-    Restrito = Relatorio
+    Restrito = Relatorio,
+    // The names the Gourmet's callers use
+    Gourmet = 900
 }
 
 /// <summary>

@@ -21,5 +21,7 @@ public enum OperacaoTipoEntradaSaidaEnumerator {
     [System.ComponentModel.Description("")] AMBOS = Todos,
     [System.ComponentModel.Description("S")] VENDA = Saida,
     [System.ComponentModel.Description("S")] SaidaMercadoria = Saida,
-    [System.ComponentModel.Description("S")] OutraSaidaRomaneio = Saida
+    [System.ComponentModel.Description("S")] OutraSaidaRomaneio = Saida,
+    // The names the Gourmet's callers use
+    TODOS = Todos
 }

@@ -35,6 +35,8 @@ namespace Entity.Enumerators.FinanceiroContaEnumerators.AdministradoraCartaoEnum
         PIX_NAO_PERMITIDO = SemPix,
         PIX_PERMITIDO = ComPix,
         Nao_Filtrar = None,
-        Ignorar = None
+        Ignorar = None,
+        // The names the Gourmet's callers use
+        TODOS = Todos
     }
 }
