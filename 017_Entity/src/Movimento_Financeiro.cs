@@ -184,7 +184,6 @@ namespace Entity
             [System.ComponentModel.Description("R")] PERDE_DIFERENCA = TROCO,
             [System.ComponentModel.Description("")] INVALIDO = NONE,
             // The names the Gourmet's callers use
-            CREDITO = 900,
             PAGAMENTO = 901,
             RECEBIMENTO = 902,
             RECEBIMENTO_TROCO_CREDITO = 903,

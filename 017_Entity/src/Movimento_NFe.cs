@@ -127,8 +127,6 @@ namespace Entity
             [System.ComponentModel.Description("NFSe")] INUTILIZADA = NFSe,
             // The names the Gourmet's callers use
             CFe_SAT = CFE_SAT,
-            _55 = NFe,
-            _59 = CFe
         }
 
         public enum TIPO_EMISSAO
@@ -203,7 +201,6 @@ namespace Entity
             EmDigitacao = 900,
             Rejeitado = 901,
             Valido = 902,
-            Autorizada = AUTORIZADA
         }
 
         public enum SITUACAO_BUSCA_VENDA

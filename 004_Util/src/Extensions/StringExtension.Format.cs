@@ -67,11 +67,5 @@ namespace Util.Extensions
 
         public static List<int> splitStringWithVirgulaToListInt(this string valor) =>
             (valor ?? string.Empty).Split(',').Where(i => i.isNotEmpty()).Select(i => int.Parse(i.Trim())).ToList();
-
-        /// <summary>
-        /// The text cut to maxLength characters, its last three "..." when it was longer.
-        /// </summary>
-        public static string formatMaxLenghtWithEllipsis(this string valor, int maxLength) =>
-            (valor ?? string.Empty).Length <= maxLength ? valor ?? string.Empty : valor.Substring(0, System.Math.Max(0, maxLength - 3)) + "...";
     }
 }

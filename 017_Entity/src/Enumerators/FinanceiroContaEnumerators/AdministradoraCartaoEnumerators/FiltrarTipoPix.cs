@@ -37,6 +37,5 @@ namespace Entity.Enumerators.FinanceiroContaEnumerators.AdministradoraCartaoEnum
         Nao_Filtrar = None,
         Ignorar = None,
         // The names the Gourmet's callers use
-        TODOS = Todos
     }
 }
