@@ -7,6 +7,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Core.Native;
+using MibeVio;
 using MibeVio.Comercial.SaidaUIs;
 using System.Windows.Threading;
 using System.IO;

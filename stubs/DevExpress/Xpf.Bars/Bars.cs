@@ -39,6 +39,8 @@ namespace DevExpress.Xpf.Bars
     {
         public static readonly DependencyProperty ContentProperty = Dp.R<BarItem, object>(nameof(Content));
         public object Content { get => GetValue(ContentProperty); set => SetValue(ContentProperty, value); }
+        public static readonly DependencyProperty ContentTemplateProperty = Dp.R<BarItem, DataTemplate>(nameof(ContentTemplate));
+        public DataTemplate ContentTemplate { get => (DataTemplate)GetValue(ContentTemplateProperty); set => SetValue(ContentTemplateProperty, value); }
         public static readonly DependencyProperty GlyphProperty = Dp.R<BarItem, ImageSource>(nameof(Glyph));
         public ImageSource Glyph { get => (ImageSource)GetValue(GlyphProperty); set => SetValue(GlyphProperty, value); }
         public static readonly DependencyProperty LargeGlyphProperty = Dp.R<BarItem, ImageSource>(nameof(LargeGlyph));
