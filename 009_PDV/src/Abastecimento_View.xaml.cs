@@ -5,6 +5,7 @@ using DevExpress.Xpf.LayoutControl;
 using DevExpress.Xpf.WindowsUI;
 using Entity;
 using Entity.Enumerators;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -1,6 +1,7 @@
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;
 using Entity;
+using Enumerators = Entity.Enumerators;
 using System;
 using System.Collections.Generic;
 using System.Windows;

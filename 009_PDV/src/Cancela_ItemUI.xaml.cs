@@ -1,5 +1,6 @@
 using DevExpress.Xpf.Core;
 using Entity;
+using Enumerators = Entity.Enumerators;
 using System;
 using System.Collections.Generic;
 using System.Windows;

@@ -1,4 +1,5 @@
 using System;
+using BLL;
 using System.IO.Ports;
 using System.Threading;
 using System.Threading.Tasks;

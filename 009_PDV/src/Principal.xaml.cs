@@ -8,6 +8,7 @@ using System.Windows.Input;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Core.Native;
 using MibeVio;
+using MonitorDeliveryUIs = MibeVio.Comercial.MonitorDeliveryUIs;
 using MibeVio.Comercial.SaidaUIs;
 using System.Windows.Threading;
 using System.IO;

@@ -20,12 +20,12 @@ using Newtonsoft.Json;
 using Util;
 using Util.Exceptions;
 using static Entity.Movimento;
-using TipoFormaPagto = Entity.Tef.Vero36.RespostaPdv.Modelo.TipoFormaPagto;
 using System.Windows.Controls;
 using static BLL.TabelaPrecoBLL;
 using MibeVio.Comercial.TransporteUIs.EntregaProgramadaUIs;
 using Entity.Enumerators.PdvEnumerators;
 using Entity.Enumerators.PermissionValidatorEnumerators;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 using static BLL.TabelaPrecoBLL;
 using PDV;
 

@@ -5,11 +5,19 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using MibeVio.Comercial;
+using Util;
+using Util.Extensions;
+using Entity;
+using BLL;
+using static Entity.Produto;
+using Util.Exceptions;
+using Entity.Enumerators.PermissionValidatorEnumerators;
+using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
+using Entity.Models.View.FuncionarioViewModels;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Core.Native;
 using DevExpress.Xpf.Editors;
-using Ean = MibeVio.Entity.Ean;
 
 namespace PDV
 {

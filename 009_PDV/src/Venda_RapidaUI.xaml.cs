@@ -10,6 +10,7 @@ using DevExpress.Xpf.Core.Native;
 using Entity;
 using Entity.Enumerators;
 using Entity.Models.View;
+using Entity.Parameter;
 using Entity.Models.View.FuncionarioViewModels;
 using MibeVio.Comercial.SaidaUIs;
 using System;

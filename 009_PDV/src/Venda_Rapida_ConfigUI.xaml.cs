@@ -15,6 +15,7 @@ using Outros = MibeVio.Outros;
 using BLL;
 using BLL.Configs;
 using Entity.Enumerators.ConfiguracaoEnumerators;
+using OperacaoEnumerators = Entity.Enumerators.ConfiguracaoEnumerators.OperacaoEnumerators;
 using Util.Extensions;
 using MibeVio.Configuracoes.OperacaoUIs;
 using System.Drawing.Printing;

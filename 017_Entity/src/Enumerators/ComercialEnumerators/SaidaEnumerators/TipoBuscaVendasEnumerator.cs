@@ -11,5 +11,7 @@ public enum TipoBuscaVendasEnumerator {
     [Description("Pdv")]
     Pdv             = 1,
     [Description("Gourmet")]
-    Gourmet         = 2
+    Gourmet         = 2,
+    [Description("Venda")]
+    Venda           = 3
 }
