@@ -310,6 +310,11 @@ namespace PDV
             this.callOpenSupportApp("rd");
         }
 
+        void btnDistantDesktop_Click(object sender, RoutedEventArgs e)
+        {
+            this.callOpenSupportApp("dd");
+        }
+
         void callOpenSupportApp(string fileName)
         {
             try
