@@ -5,6 +5,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
+using static Entity.Extensions;
 using Util.Extensions;
 
 namespace PDV

@@ -21,10 +21,10 @@ using DevExpress.XtraReports.UI;
 using static Entity.Tela;
 using static Entity.Configs.Saida_Config;
 using Util;
+using Util.Extensions;
 using Entity.Enumerators.PdvEnumerators;
 using Entity.Enumerators.PermissionValidatorEnumerators;
 using static Entity.Login;
-using static BLL.MovimentoBLL;
 using System.Windows.Interop;
 using Util.Exceptions;
 using BLL.CresceVendas;
@@ -198,7 +198,7 @@ namespace PDV
             List<MesaWrapper> mesa;
             // e.Skip is the offset and get.User.Linhas is the page size. Only the sectors of the
             // current PDV are listed.
-            mesa = MesaBLL.listMesasComandas(setores, filtroComandaCodigoOuDesc, new Guid(), e.Skip, get.User.Linhas, Mesa.FILTRO_TIPO_MESA.TODOS, Login.get.PDV.VisualizarComandas);
+            mesa = MesaBLL.listMesasComandas(setores, filtroComandaCodigoOuDesc, new Guid(), e.Skip, get.User.Linhas, Entity.Mesa.FILTRO_TIPO_MESA.TODOS, Login.get.PDV.VisualizarComandas);
 
             object[] arrMesas = mesa.ToArray();
 
@@ -832,7 +832,7 @@ namespace PDV
         #region Chamar Operações
         public void callMotivoCancelamentoMovimentoSearch()
         {
-            MibeVio.Configuracoes.SaidasUIs.CancelarMovimentoSearch cancelarMovimentoSearch = new MibeVio.Configuracoes.SaidasUIs.CancelarMovimentoSearch(MotivoCancelamento.TIPO_CANCELAMENTO.DESEFETIVACAO);
+            MibeVio.Configuracoes.SaidasUIs.CancelarMovimentoSearch cancelarMovimentoSearch = new MibeVio.Configuracoes.SaidasUIs.CancelarMovimentoSearch(Entity.MotivoCancelamento.TIPO_CANCELAMENTO.DESEFETIVACAO);
             cancelarMovimentoSearch.Owner = principal;
 
             using (cancelarMovimentoSearch)

@@ -18,6 +18,7 @@ using DevExpress.Xpf.LayoutControl;
 using MibeVio.Comercial.TransporteUIs;
 using Newtonsoft.Json;
 using Util;
+using Util.Extensions;
 using Util.Exceptions;
 using static Entity.Movimento;
 using System.Windows.Controls;

@@ -488,7 +488,7 @@ namespace PDV
 
         void callSearchPlano(string start_filtro)
         {
-            using (PlanoConta1UISearch form = new PlanoConta1UISearch(start_filtro, PlanoConta3.TIPO.SAIDA, Keys.TIPO.PDV))
+            using (PlanoConta1UISearch form = new PlanoConta1UISearch(start_filtro, Entity.PlanoConta3.TIPO.SAIDA, Keys.TIPO.PDV))
             {
                 form.ShowDialog();
                 selPlano_Conta = form.selObject;
@@ -510,7 +510,7 @@ namespace PDV
             if (!string.IsNullOrEmpty(txtPlano.Text))
             {
                 if (int.TryParse(txtPlano.Text, out _))
-                    selPlano_Conta = PlanoConta1BLL.getTipo(txtPlano.getIntValue(), PlanoConta3.TIPO.SAIDA);
+                    selPlano_Conta = PlanoConta1BLL.getTipo(txtPlano.getIntValue(), Entity.PlanoConta3.TIPO.SAIDA);
                 else
                     selPlano_Conta = new PlanoConta1();
             }
