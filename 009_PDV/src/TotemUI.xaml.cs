@@ -32,7 +32,7 @@ namespace PDV
         Entity.Partner selectedPartner = new Partner();
         public Entity.Produto selectedProduto { get; private set; }
         Produto_Search_Config.WINDOWS_PROD_SEARCH windowsType = Produto_Search_Config.WINDOWS_PROD_SEARCH.VENDA_RAPIDA;
-        Uri logoVr = DevExpress.Utils.AssemblyHelper.GetResourceUri(typeof(ImageConverter).Assembly, @"/Resources/img/pdv/logo_vr.png");
+        Uri logoVr = DevExpress.Utils.AssemblyHelper.GetResourceUri(typeof(MibeVio.ImageConverter).Assembly, @"/Resources/img/pdv/logo_vr.png");
         Entity.TabelaPreco selectedTabela = new TabelaPreco();
         Venda_Rapida_PDV_Config config = BLL.Configs.Venda_Rapida_PDV_ConfigBLL.leXmlPDV_Config();
         SuperBuscaProdutoParameter superBuscaProdutoParameter = new SuperBuscaProdutoParameter(false, false, false, false);

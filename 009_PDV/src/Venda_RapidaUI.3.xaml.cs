@@ -507,7 +507,7 @@ namespace PDV {
             }
         }
 
-        private void setTxtEan(bool clear, bool clearQtde = false) {
+        private void setTxtEan(bool clear = true, bool clearQtde = false) {
             txtEan.Focus();
 
             if (!clear) {

@@ -4,6 +4,7 @@ using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Ribbon;
 using DevExpress.XtraReports.UI;
 using Entity;
+using Enumerators = Entity.Enumerators;
 using MibeVio;
 using System;
 using System.Collections.Generic;

@@ -10,6 +10,7 @@ using DevExpress.Xpf.Core.Native;
 using Entity;
 using Entity.Enumerators;
 using Entity.Models.View;
+using Configs = Entity.Configs;
 using Entity.Parameter;
 using Entity.Models.View.FuncionarioViewModels;
 using MibeVio.Comercial.SaidaUIs;
@@ -54,7 +55,7 @@ namespace PDV
         private Venda_RapidaUI_ExigeSenhaUser pass { get; set; }
         private Produto prodSel = new Produto();
         private byte[] logoFilial;
-        private Uri logoVr = AssemblyHelper.GetResourceUri(typeof(ImageConverter).Assembly, "/Resources/img/pdv/logo_vr.png");
+        private Uri logoVr = AssemblyHelper.GetResourceUri(typeof(MibeVio.ImageConverter).Assembly, "/Resources/img/pdv/logo_vr.png");
         private BalancaBLL balanca;
         private bool _handler = false;
         private string pesoBalanca = string.Empty;
@@ -453,7 +454,7 @@ namespace PDV
         /// credit check and the notes popup. The contact icon follows PessoaContato regardless of
         /// showLabelAndUpdate.
         /// </summary>
-        private void fillCliente(bool showLabelAndUpdate, bool checkSituacao = true)
+        private void fillCliente(bool showLabelAndUpdate = true, bool checkSituacao = true)
         {
             if (showLabelAndUpdate)
             {

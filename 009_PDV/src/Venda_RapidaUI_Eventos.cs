@@ -10,6 +10,7 @@ using MibeVio.GeneralUIs;
 using Entity;
 using Entity.Configs;
 using Entity.Enumerators;
+using Entity.Enumerators.PermissionValidatorEnumerators;
 using Entity.Models.View;
 using Entity.Models.View.FuncionarioViewModels;
 using Entity.Parameter;
