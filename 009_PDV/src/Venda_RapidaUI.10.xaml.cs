@@ -82,7 +82,7 @@ namespace PDV
             {
                 // An empty Ide on the result means the table has no open sale, and every branch
                 // below relies on that meaning.
-                var movMesa = getLastByMesaOnlyIfOpen(mesa);
+                var movMesa = MovimentoBLL.getLastByMesaOnlyIfOpen(mesa);
 
                 //recarregando apenas se a comanda estiver no mesmo atendente
                 if (selObject.Ide.Equals(movMesa.Ide) && selObject.Ide.isNotEmpty())

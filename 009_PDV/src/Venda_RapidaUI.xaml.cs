@@ -327,7 +327,7 @@ namespace PDV
             txtClienteComissionado1.EditValue = string.Empty;
             txtClienteComissionado2.EditValue= string.Empty;
             fillOperacao();
-            movimentosImportados.Clear();
+            listMovimentosImportados.Clear();
             produtosRetirada = new List<Guid>();
         }
 
