@@ -12,6 +12,10 @@ namespace Entity.Enumerators.PdvEnumerators
         [Description("Em janela")]
         Normal = 1,
         [Description("Incorporado")]
-        Incorporado = 2
+        Incorporado = 2,
+        [Description("Autodesligamento")]
+        Autodesligamento = 3,
+        // The names callers also use for these values.
+        Maximizada = Maximizado
     }
 }

@@ -16,6 +16,8 @@ namespace Entity.Enumerators.PdvEnumerators
         [Description("PDV")]
         Pdv = 0,
         [Description("Autoatendimento")]
-        Autoatendimento = 3
+        Autoatendimento = 3,
+        AutoAtendimento = Autoatendimento,
+        AUTOATENDIMENTO = Autoatendimento
     }
 }
