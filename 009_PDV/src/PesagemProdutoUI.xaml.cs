@@ -1,9 +1,11 @@
 using System;
+using BLL;
 using System.IO.Ports;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
+using static Entity.Extensions;
 using Util.Extensions;
 
 namespace PDV

@@ -7,6 +7,8 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Core.Native;
+using MibeVio;
+using MonitorDeliveryUIs = MibeVio.Comercial.MonitorDeliveryUIs;
 using MibeVio.Comercial.SaidaUIs;
 using System.Windows.Threading;
 using System.IO;

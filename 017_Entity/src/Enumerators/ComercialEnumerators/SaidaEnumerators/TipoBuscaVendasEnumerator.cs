@@ -13,5 +13,7 @@ public enum TipoBuscaVendasEnumerator {
     [Description("Gourmet")]
     Gourmet         = 2,
     [Description("NFC-e")]
-    NFC_E           = 3
+    NFC_E           = 3,
+    [Description("Venda")]
+    Venda           = 3
 }
