@@ -184,7 +184,7 @@ namespace Entity
             [System.ComponentModel.Description("S")] FISICA_JURIDICA = TODOS,
             [System.ComponentModel.Description("S")] FIS_JUR = TODOS,
             // The names the Gourmet's callers use
-            C = CLIENTE
+            [System.ComponentModel.Description("C")] C = CLIENTE
         }
 
         /// <summary>
@@ -203,8 +203,8 @@ namespace Entity
             [System.ComponentModel.Description("J")] Juridica = JURIDICA,
             [System.ComponentModel.Description("")] TODOS = NONE,
             // The names the Gourmet's callers use
-            F = FISICA,
-            JURIDICO = JURIDICA
+            [System.ComponentModel.Description("F")] F = FISICA,
+            [System.ComponentModel.Description("J")] JURIDICO = JURIDICA
         }
 
         public enum FILTRO_BLOQUEADO

@@ -52,9 +52,9 @@ namespace Entity
             // The names the Gourmet's callers use
             B2C = 900,
             ENTREGA = 901,
-            BALCAO = PEDIDO,
-            TIPO_MESA_COMANDA = COMANDA,
-            TIPO_MESA_MESA = MESA
+            [System.ComponentModel.Description("Tela de pedido")] BALCAO = PEDIDO,
+            [System.ComponentModel.Description("Comanda")] TIPO_MESA_COMANDA = COMANDA,
+            [System.ComponentModel.Description("Mesa")] TIPO_MESA_MESA = MESA
         }
 
         public enum FILTRO_TIPO_MESA

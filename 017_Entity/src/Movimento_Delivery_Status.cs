@@ -99,12 +99,12 @@ namespace Entity
             [System.ComponentModel.Description("Em preparação")] INICIADO = PREPARACAO,
             // The names the Gourmet's callers use
             SALVO = 900,
-            EM_PREPARACAO = PREPARACAO,
-            EM_PREPARO = PREPARACAO,
-            ENVIADO = SAIU_PARA_ENTREGA,
-            PRONTO = PRONTO_PARA_ENTREGA,
-            PRONTO_PRA_ENTREGA = PRONTO_PARA_ENTREGA,
-            SAIUU_PARA_ENTREGA = SAIU_PARA_ENTREGA
+            [System.ComponentModel.Description("Em preparação")] EM_PREPARACAO = PREPARACAO,
+            [System.ComponentModel.Description("Em preparação")] EM_PREPARO = PREPARACAO,
+            [System.ComponentModel.Description("Saiu para entrega")] ENVIADO = SAIU_PARA_ENTREGA,
+            [System.ComponentModel.Description("Pronto para entrega")] PRONTO = PRONTO_PARA_ENTREGA,
+            [System.ComponentModel.Description("Pronto para entrega")] PRONTO_PRA_ENTREGA = PRONTO_PARA_ENTREGA,
+            [System.ComponentModel.Description("Saiu para entrega")] SAIUU_PARA_ENTREGA = SAIU_PARA_ENTREGA
         }
 
         /// <summary>

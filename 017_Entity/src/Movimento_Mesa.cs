@@ -62,8 +62,8 @@ namespace Entity
             [System.ComponentModel.Description("Disponível")] FechadaSemPagar = FECHADA,
             [System.ComponentModel.Description("Mesclada")] AssociadaSemPagar = MESCLADA,
             // The names the Gourmet's callers use
-            EM_CONFERENCIA = CONFERENCIA,
-            FECHADO = Fechado
+            [System.ComponentModel.Description("Conferência")] EM_CONFERENCIA = CONFERENCIA,
+            [System.ComponentModel.Description("Disponível")] FECHADO = Fechado
         }
         public Movimento_Mesa()
         {

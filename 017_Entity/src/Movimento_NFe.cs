@@ -126,7 +126,7 @@ namespace Entity
             [System.ComponentModel.Description("NFSe")] MODELO_Undefined = NFSe,
             [System.ComponentModel.Description("NFSe")] INUTILIZADA = NFSe,
             // The names the Gourmet's callers use
-            CFe_SAT = CFE_SAT,
+            [System.ComponentModel.Description("CFe")] CFe_SAT = CFE_SAT,
         }
 
         public enum TIPO_EMISSAO

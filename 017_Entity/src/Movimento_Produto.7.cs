@@ -390,9 +390,9 @@ namespace Entity
             B = 900,
             ITEM_CONBINADO = 901,
             ITEM_OFERTADO = 902,
-            CANCELAMENTO = CANCELAMENTO_ITEM,
-            COMBINACAO = Combinado,
-            ITEM_KIT = ITEMDEKITVENDAITEM
+            [System.ComponentModel.Description("C")] CANCELAMENTO = CANCELAMENTO_ITEM,
+            [System.ComponentModel.Description("K")] COMBINACAO = Combinado,
+            [System.ComponentModel.Description("J")] ITEM_KIT = ITEMDEKITVENDAITEM
         }
 
         #endregion

@@ -436,7 +436,7 @@ namespace Entity.Configs
             [Description("Por mesa")]
             MESA,
             // The names the Gourmet's callers use
-            PORMESA = PorMesa
+            [System.ComponentModel.Description("Por mesa")] PORMESA = PorMesa
         }
         public enum COBRANCA_TAXA_ENTREGA
         {
@@ -456,7 +456,7 @@ namespace Entity.Configs
             [System.ComponentModel.Description("Variável")] MESMO_ESTADO_OUTRA_CIDADE = VARIAVEL,
             // The names the Gourmet's callers use
             VALOR = 5,
-            DigitarValor = SOLICITAR_VALOR
+            [System.ComponentModel.Description("Solicitar valor")] DigitarValor = SOLICITAR_VALOR
         }
         public enum TIPO_INICIA_GOURMET {
             // The names callers also use for these values.
@@ -485,13 +485,13 @@ namespace Entity.Configs
             // The names the Gourmet's callers use
             PermaneceMesa = 6,
             RESERVA_ORIGINAL = 7,
-            APOS_EFETIVAR_CHAMA_TELA_MESAS_COMANDAS = TelaMesas,
-            LIMPAR_TELA = Limpar,
-            MANTER_TELA = Manter,
-            PermaneceMovimento = Manter,
-            SelecaoMesa = TelaMesas,
-            VOLTAR_TELA_COMANDA = TelaComandas,
-            VOLTAR_TELA_MESA = TelaMesas
+            [System.ComponentModel.Description("Retornar para tela de mesas")] APOS_EFETIVAR_CHAMA_TELA_MESAS_COMANDAS = TelaMesas,
+            [System.ComponentModel.Description("Limpar tela automaticamente")] LIMPAR_TELA = Limpar,
+            [System.ComponentModel.Description("Manter estado da tela")] MANTER_TELA = Manter,
+            [System.ComponentModel.Description("Manter estado da tela")] PermaneceMovimento = Manter,
+            [System.ComponentModel.Description("Retornar para tela de mesas")] SelecaoMesa = TelaMesas,
+            [System.ComponentModel.Description("Retornar para tela de comandas")] VOLTAR_TELA_COMANDA = TelaComandas,
+            [System.ComponentModel.Description("Retornar para tela de mesas")] VOLTAR_TELA_MESA = TelaMesas
         }
         public enum MODO_ABERTURA
         {
@@ -509,8 +509,8 @@ namespace Entity.Configs
             // The names the Gourmet's callers use
             Autoatendimento = 4,
             HabilitadoOcultarAbaInferior = 5,
-            JaExibirEmTelaCheia = MAXIMIZADO,
-            SomenteTelaCheia = MAXIMIZADO
+            [System.ComponentModel.Description("Maximizado")] JaExibirEmTelaCheia = MAXIMIZADO,
+            [System.ComponentModel.Description("Maximizado")] SomenteTelaCheia = MAXIMIZADO
         }
         public enum TIPO_GERAR_SENHA
         {

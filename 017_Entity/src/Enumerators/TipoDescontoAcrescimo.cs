@@ -19,7 +19,7 @@ namespace Entity.Enumerators
         [System.ComponentModel.Description("Movimento produto")] Grid = MovimentoProduto,
         [System.ComponentModel.Description("Financeiro conta")] Contas = FinanceiroConta,
         // The names the Gourmet's callers use
-        DescontoItem = MovimentoProduto,
-        DescontoMovimento = Movimento
+        [System.ComponentModel.Description("Movimento produto")] DescontoItem = MovimentoProduto,
+        [System.ComponentModel.Description("Movimento")] DescontoMovimento = Movimento
     }
 }

@@ -34,6 +34,6 @@ namespace Entity.Enumerators
         MAXI_PRINT_NFCE_MAXI_69 = 8,
         NFCE_69 = 9,
         NFCE_SAT_NFCE_69 = 10,
-        CFE_SAT_59 = Cfe
+        [System.ComponentModel.Description("CFe")] CFE_SAT_59 = Cfe
     }
 }

@@ -26,6 +26,6 @@ namespace Entity.Enumerators.GourmetEnumerators
         Autoatendimento = 3,
         #endregion
         // The names the Gourmet's callers use
-        AUTO_ATENDIMENTO = Autoatendimento
+        [System.ComponentModel.Description("Autoatendimento")] AUTO_ATENDIMENTO = Autoatendimento
     }
 }

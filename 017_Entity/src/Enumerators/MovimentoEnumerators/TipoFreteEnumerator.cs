@@ -77,6 +77,6 @@ namespace Entity.Enumerators.MovimentoEnumerators
         [System.ComponentModel.Description("Destinatário")] FOB = Destinatario,
         [System.ComponentModel.Description("Emitente")] PorConta = Emitente,
         // The names the Gourmet's callers use
-        EMITENTE = Emitente
+        [System.ComponentModel.Description("Emitente")] EMITENTE = Emitente
     }
 }

@@ -16,6 +16,6 @@ namespace Entity.Enumerators.PdvEnumerators
         [Description("Autodesligamento")]
         Autodesligamento = 3,
         // The names callers also use for these values.
-        Maximizada = Maximizado
+        [System.ComponentModel.Description("Maximizado")] Maximizada = Maximizado
     }
 }

@@ -17,7 +17,7 @@ namespace Entity.Enumerators.PdvEnumerators
         Pdv = 0,
         [Description("Autoatendimento")]
         Autoatendimento = 3,
-        AutoAtendimento = Autoatendimento,
-        AUTOATENDIMENTO = Autoatendimento
+        [System.ComponentModel.Description("Autoatendimento")] AutoAtendimento = Autoatendimento,
+        [System.ComponentModel.Description("Autoatendimento")] AUTOATENDIMENTO = Autoatendimento
     }
 }

@@ -23,5 +23,5 @@ public enum OperacaoTipoEntradaSaidaEnumerator {
     [System.ComponentModel.Description("S")] SaidaMercadoria = Saida,
     [System.ComponentModel.Description("S")] OutraSaidaRomaneio = Saida,
     // The names the Gourmet's callers use
-    TODOS = Todos
+    [System.ComponentModel.Description("")] TODOS = Todos
 }
