@@ -118,7 +118,7 @@ namespace MibeVio.Comercial
             BLL.PermissionValidatorBLL.valPermissao(Tela.Saida, TipoPermissionEnumerator.Visualizar);
             BLL.LogBLL.save(TipoPermissionEnumerator.Visualizar, Tela.Saida.logAcessou());
 
-            this.inicializaTef();
+            inicializaTef();
 
             configTela = BLL.Configs.Saida_ConfigBLL.get();
 

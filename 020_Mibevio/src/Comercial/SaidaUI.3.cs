@@ -156,8 +156,8 @@ namespace MibeVio.Comercial
         {
             try
             {
-                this.clienteHistorico = Guid.Empty;
-                this.idEquipamento = string.Empty;
+                clienteHistorico = Guid.Empty;
+                idEquipamento = string.Empty;
             }
             catch (Exception)
             {
@@ -175,9 +175,9 @@ namespace MibeVio.Comercial
                 // The client id is set after the reset, so the search filters by client only. An
                 // empty Guid means no client is loaded, and the search stops before the grid is
                 // rebound.
-                this.clienteHistorico = this.selObject.Cli_For.Ide;
+                clienteHistorico = this.selObject.Cli_For.Ide;
 
-                if (this.clienteHistorico.Equals(Guid.Empty))
+                if (clienteHistorico.Equals(Guid.Empty))
                     throw new ExceptionFP("Não foi possível selecionar o cliente para pesquisa de histórico");
 
                 this.callBuscarHistorico();
@@ -196,9 +196,9 @@ namespace MibeVio.Comercial
 
                 // The equipment identifier is taken from custom field 1 as it is displayed, so
                 // this search depends on field 1 holding the equipment id.
-                this.idEquipamento = txtCampo1.DisplayText;
+                idEquipamento = txtCampo1.DisplayText;
 
-                if (string.IsNullOrEmpty(this.idEquipamento))
+                if (string.IsNullOrEmpty(idEquipamento))
                     throw new ExceptionFP("Selecione uma orderm de serviço que informe um identificador de equipamento");
 
                 this.callBuscarHistorico();

@@ -399,7 +399,7 @@ namespace MibeVio.Comercial
             try
             {
                 tipoProduto = TipoBuscaProduto.ProdutoOS;
-                superBuscaProdutoParameter.TipoProduto = Produto.TIPO.F_PRODUTO_SERVICO;
+                superBuscaProdutoParameter.TipoProduto = Entity.Produto.TIPO.F_PRODUTO_SERVICO;
                 setLabelProdutos();
                 fillListProdutos();
             }
@@ -420,7 +420,7 @@ namespace MibeVio.Comercial
             try
             {
                 tipoProduto = TipoBuscaProduto.ServicoOS;
-                superBuscaProdutoParameter.TipoProduto = Produto.TIPO.OS_SERVICO;
+                superBuscaProdutoParameter.TipoProduto = Entity.Produto.TIPO.OS_SERVICO;
                 setLabelProdutos();
                 fillListProdutos();
             }
@@ -441,7 +441,7 @@ namespace MibeVio.Comercial
             try
             {
                 tipoProduto = TipoBuscaProduto.All;
-                superBuscaProdutoParameter.TipoProduto = Produto.TIPO.F_PRODUTO_SERVICO;
+                superBuscaProdutoParameter.TipoProduto = Entity.Produto.TIPO.F_PRODUTO_SERVICO;
                 setLabelProdutos();
                 fillListProdutos();
             }
