@@ -161,7 +161,7 @@ namespace MibeVio.Comercial
                   strHistory += "1>   Carregando NF " + nfINI.ToString() + " a NF final " + nfFIN.ToString() + Environment.NewLine;
                   worker.ReportProgress(10);
 
-                  Entity.Movimento mov = BLL.MovimentoBLL.get(Login.get.Filial.Codigo, modelo, serie, varIdNf);
+                  Entity.Movimento mov = BLL.MovimentoBLL.get(Login.get.Filial.Codigo, modelo.toInt(), serie, varIdNf);
                   updateMovimentoInutilizar(mov);
                   if (mov.Ide.isNotEmpty())
                     validOpen(mov);
@@ -234,7 +234,7 @@ namespace MibeVio.Comercial
         {
           for (int i = nfINI; i <= nfFIN; i++)
           {
-            Entity.Movimento mov = BLL.MovimentoBLL.get(Login.get.Filial.Codigo, modelo, serie, i);
+            Entity.Movimento mov = BLL.MovimentoBLL.get(Login.get.Filial.Codigo, modelo.toInt(), serie, i);
             updateMovimentoInutilizar(mov);
             if (mov.Ide.isNotEmpty())
               validOpen(mov);
@@ -299,7 +299,7 @@ namespace MibeVio.Comercial
       // XML, even when that number has no sale of its own.
       if(primeiroMov == null)
       {
-        primeiroMov = BLL.MovimentoBLL.get(Login.get.Filial.Codigo, modelo, serie, notasInutilizar.First().Key);
+        primeiroMov = BLL.MovimentoBLL.get(Login.get.Filial.Codigo, modelo.toInt(), serie, notasInutilizar.First().Key);
         updateMovimentoInutilizar(primeiroMov);
       }
 
@@ -326,7 +326,7 @@ namespace MibeVio.Comercial
           // so the first sale is never fetched twice.
           if (primeiroMov.Ide.isNotEquals(notaInut.Value))
           {
-            primeiroMov = BLL.MovimentoBLL.get(Login.get.Filial.Codigo, modelo, serie, notaInut.Key);
+            primeiroMov = BLL.MovimentoBLL.get(Login.get.Filial.Codigo, modelo.toInt(), serie, notaInut.Key);
             updateMovimentoInutilizar(primeiroMov);
           }
 

@@ -109,6 +109,8 @@ namespace DevExpress.XtraReports.UI
         public void LoadLayout(string path) { }
         public void LoadLayout(Stream stream) { }
         public void LoadLayoutFromXml(Stream stream) { }
+        public List<XRCrossBandControl> CrossBandControls { get; } = new List<XRCrossBandControl>();
+        public float SnapGridSize { get; set; }
     }
 
     public class ReportDesignTool : IDisposable

@@ -77,7 +77,7 @@ namespace MibeVio.Comercial.SaidaUIs
             // loaded.
             chkManterFilialOriginal.IsChecked = importProdutosConfig.ManterFilialOriginal;
             // Only users for whom isMibevio() is true see the button to open a record.
-            btnAbrirMovimento.Visibility = Login.get.isMibevio().ToVisibility();
+            btnAbrirMovimento.Visibility = Login.get.isMibevio().toVisibility();
         }
 
         private void DXRibbonWindow_KeyUp(object sender, System.Windows.Input.KeyEventArgs e)

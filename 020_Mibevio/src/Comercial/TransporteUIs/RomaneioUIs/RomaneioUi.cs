@@ -555,11 +555,11 @@ namespace MibeVio.Comercial.TransporteUIs.RomaneioUIs
 
             // A vehicle with code zero counts as none, so its fields are left blank instead of
             // showing 0.
-            if (obj.Veiculo.Codigo.equalsZero())
+            if (obj.Veiculo.Codigo.isZero())
                 txtVeiculo.EditValue = txtKg.EditValue = txtM3.EditValue = string.Empty;
 
             // Vehicles with no volume capacity hide the m³ field.
-            if (obj.Veiculo.CapacidadeM3.equalsZero())
+            if (obj.Veiculo.CapacidadeM3.isZero())
                 llcCapacidadeM3.Visibility = Visibility.Collapsed;
             else
                 llcCapacidadeM3.Visibility = Visibility.Visible;
