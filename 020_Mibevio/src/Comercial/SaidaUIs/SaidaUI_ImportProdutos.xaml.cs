@@ -1,5 +1,6 @@
 using Entity;
 using Util.Exceptions;
+using Util.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Windows;
