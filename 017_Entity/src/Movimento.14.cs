@@ -571,8 +571,10 @@ namespace Entity
             /// use Apagado exactly.
             /// </summary>
             [System.ComponentModel.Description("Apagado")]
-            Apagado = 4
+            Apagado = 4,
 
+            Apagada = Apagado,
+            Cancelada = Apagado
         } 
         #endregion
 

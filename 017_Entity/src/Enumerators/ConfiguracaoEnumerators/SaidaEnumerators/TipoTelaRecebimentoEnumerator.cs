@@ -11,5 +11,9 @@ public enum TipoTelaRecebimentoEnumerator {
     [Description("Padrão")]
     Padrao = 1,
     [Description("PDV")]
-    Pdv = 2
+    Pdv = 2,
+    [Description("Padrão")] TELA = Padrao,
+    [Description("Padrão")] SaidaUI_Recebimento = Padrao,
+    [Description("PDV")] FORMA_PAGAMENTO = Pdv,
+    [Description("PDV")] SaidaUIRecebimento = Pdv
 }
