@@ -573,8 +573,8 @@ namespace Entity
             [System.ComponentModel.Description("Apagado")]
             Apagado = 4,
 
-            Apagada = Apagado,
-            Cancelada = Apagado
+            [System.ComponentModel.Description("Apagado")] Apagada = Apagado,
+            [System.ComponentModel.Description("Apagado")] Cancelada = Apagado
         } 
         #endregion
 
