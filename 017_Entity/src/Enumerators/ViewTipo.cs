@@ -8,6 +8,9 @@ namespace Entity.Enumerators
         Principal,
         Mdfe,
         Gourmet,
-        Transporte
+        Transporte,
+        // The MDF-e screens open the vehicle and employee views under this name; their way home
+        // leads back to the MDF-e.
+        Outro = Mdfe
     }
 }
