@@ -184,7 +184,8 @@ namespace Entity
             [System.ComponentModel.Description("C")] C = CANCELADA,
             [System.ComponentModel.Description("T")] CONTIGENCIA = CONTINGENCIA,
             [System.ComponentModel.Description("T")] EMITIDA_EM_CONTINGENCIA = CONTINGENCIA,
-            [System.ComponentModel.Description("D")] DENEGADA = Denegada
+            [System.ComponentModel.Description("D")] DENEGADA = Denegada,
+            [System.ComponentModel.Description("A")] _65_RpsAutorizadaComSucesso = AUTORIZADA
         }
 
         public enum SITUACAO_BUSCA_VENDA
