@@ -599,6 +599,8 @@ namespace Entity
             [System.ComponentModel.Description("Todos não apagados")] ListarTodos = TODOS,
             [System.ComponentModel.Description("Todos não apagados")] Operacao = TODOS,
 
+            [System.ComponentModel.Description("Apagado")] Apagada = Apagado,
+            [System.ComponentModel.Description("Apagado")] Cancelada = Apagado
         } 
         #endregion
 

@@ -201,6 +201,8 @@ namespace Entity
             EmDigitacao = 900,
             Rejeitado = 901,
             Valido = 902,
+            [System.ComponentModel.Description("D")] DENEGADA = Denegada,
+            [System.ComponentModel.Description("A")] _65_RpsAutorizadaComSucesso = AUTORIZADA
         }
 
         public enum SITUACAO_BUSCA_VENDA

@@ -11,6 +11,9 @@ namespace Entity.Enumerators
         Transporte,
         Outro,
         menu = Principal,
-        Visualizacao = 5
+        Visualizacao = 5,
+        // The MDF-e screens open the vehicle and employee views under this name; their way home
+        // leads back to the MDF-e.
+        Outro = Mdfe
     }
 }
