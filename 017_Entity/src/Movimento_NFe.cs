@@ -201,7 +201,6 @@ namespace Entity
             EmDigitacao = 900,
             Rejeitado = 901,
             Valido = 902,
-            [System.ComponentModel.Description("D")] DENEGADA = Denegada,
             [System.ComponentModel.Description("A")] _65_RpsAutorizadaComSucesso = AUTORIZADA
         }
 

@@ -14,6 +14,5 @@ namespace Entity.Enumerators
         Visualizacao = 5,
         // The MDF-e screens open the vehicle and employee views under this name; their way home
         // leads back to the MDF-e.
-        Outro = Mdfe
     }
 }
