@@ -30,9 +30,12 @@ public sealed class Server
     /// <summary>BIT columns are boolean, and SQL Server assigns 0 and 1 to them (and their values to
     /// int columns), also as decimals (a DR that passes a bit as SqlDbType.Decimal). A restored
     /// dump needs this before its tables are made.</summary>
-    public const string Casts =
+    /// <summary>The catalog's own casts made implicit on assignment (a dump doesn't carry them).</summary>
+    public const string CatalogCasts =
         "UPDATE pg_cast SET castcontext = 'a' WHERE castsource = 'integer'::regtype AND casttarget = 'boolean'::regtype;" +
-        "UPDATE pg_cast SET castcontext = 'a' WHERE castsource = 'boolean'::regtype AND casttarget = 'integer'::regtype;" +
+        "UPDATE pg_cast SET castcontext = 'a' WHERE castsource = 'boolean'::regtype AND casttarget = 'integer'::regtype;";
+
+    public const string Casts = CatalogCasts +
         "CREATE OR REPLACE FUNCTION tsql_numeric_bit(numeric) RETURNS boolean LANGUAGE sql IMMUTABLE AS 'SELECT $1 <> 0';" +
         "DO $$ BEGIN CREATE CAST (numeric AS boolean) WITH FUNCTION tsql_numeric_bit(numeric) AS ASSIGNMENT; EXCEPTION WHEN duplicate_object THEN NULL; END $$;";
 
@@ -41,7 +44,7 @@ public sealed class Server
     {
         using var c = new NpgsqlConnection(ConnectionString(pgDatabase) + ";Pooling=false");
         c.Open();
-        new NpgsqlCommand(Casts + (castsOnly ? "" : setupSql), c).ExecuteNonQuery();
+        new NpgsqlCommand(castsOnly ? CatalogCasts : Casts + setupSql, c).ExecuteNonQuery();
     }
 
     static void Main(string[] args)
