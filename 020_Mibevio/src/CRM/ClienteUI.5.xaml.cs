@@ -30,7 +30,6 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Documents;
 using System.Windows.Media.Imaging;
 using BLL.ApiPlacas;
-using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 using ApiPlacasEnumerators = Entity.Enumerators.ApiPlacasEnumerators;
 using MibeVio.CRM.CidadesUIs;
 using MibeVio.CRM.PessoaUIs.EnderoPessoaUIs;

@@ -21,7 +21,6 @@ using Util.Exceptions;
 using Entity.Enumerators;
 using System.Windows.Threading;
 using System.IO.Compression;
-using ConfiguracaoEnumerators = Entity.Enumerators.ConfiguracaoEnumerators;
 
 namespace MibeVio.Comercial
 {

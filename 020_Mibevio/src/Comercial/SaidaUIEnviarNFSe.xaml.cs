@@ -20,7 +20,6 @@ using System.Windows.Threading;
 using System.Threading;
 using Newtonsoft.Json;
 using BLL.PlugNotas;
-using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Comercial
 {

@@ -24,7 +24,6 @@ using DevExpress.Xpf.Core;
 using System.Windows.Controls;
 
 using Util;
-using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Comercial
 {

@@ -9,7 +9,6 @@ using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.LayoutControl;
 using Util.Enumerators;
 using EstoqueEnumerators = Entity.Enumerators.EstoqueEnumerators;
-using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Comercial {
 

@@ -11,7 +11,6 @@ using Util.Extensions;
 using Util.Exceptions;
 using System.Linq;
 using static Entity.Enumerators.DfeEnumerators;
-using Enumerators = Entity.Enumerators;
 
 namespace MibeVio.Comercial
 {

@@ -19,7 +19,6 @@ using Util.Extensions;
 using static Entity.Movimento_NFe;
 using Entity.Enumerators;
 using DevExpress.XtraReports.UI;
-using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Comercial
 {

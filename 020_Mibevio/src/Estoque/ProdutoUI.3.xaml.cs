@@ -23,7 +23,6 @@ namespace MibeVio.Estoque
     using DevExpress.Xpf.Ribbon;
     using DevExpress.Xpf.Bars;
     using DevExpress.Xpf.Editors;
-using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 using ProdutoEnumerators = Entity.Enumerators.EstoqueEnumerators.ProdutoEnumerators;
 
     /// <summary>

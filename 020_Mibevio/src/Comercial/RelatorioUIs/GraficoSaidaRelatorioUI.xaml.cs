@@ -22,7 +22,6 @@ using Util;
 using Util.Collections;
 using Util.CustomClasses;
 using Util.Extensions;
-using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Comercial.RelatorioUIs
 {

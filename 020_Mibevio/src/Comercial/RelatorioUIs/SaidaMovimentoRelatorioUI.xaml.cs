@@ -25,8 +25,6 @@ using Util.Collections;
 using Util.Enumerators;
 using Util.Extensions;
 using static BLL.FuncionarioRelatorioFavoritoBLL;
-using ConfiguracaoEnumerators = Entity.Enumerators.ConfiguracaoEnumerators;
-using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Comercial.RelatorioUIs
 {

@@ -5,7 +5,6 @@ using Entity.Enumerators.PermissionValidatorEnumerators;
 using System;
 using System.Windows;
 using Util.Extensions;
-using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Comercial.SaidaUIs
 {

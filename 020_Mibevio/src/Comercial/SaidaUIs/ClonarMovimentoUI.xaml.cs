@@ -8,7 +8,6 @@ using System;
 using System.Windows;
 using Util.CustomClasses;
 using Util.Extensions;
-using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Comercial.SaidaUIs
 {

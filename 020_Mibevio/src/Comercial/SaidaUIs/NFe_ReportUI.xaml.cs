@@ -21,7 +21,6 @@ using Entity.Reports;
 using Entity.Parameters.Reports.Comercial;
 using Entity.Parameter.RelatorioParameter.ComercialParameter.DfeParameter;
 using Entity.Parameter.RelatorioParameter.ComercialParameter;
-using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Comercial.SaidaUIs
 {

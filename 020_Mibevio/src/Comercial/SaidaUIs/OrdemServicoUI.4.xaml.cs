@@ -24,7 +24,6 @@ using Entity.Models.View.FuncionarioViewModels;
 using System.Windows.Controls;
 using Entity.Models.View.MovimentoViewModels;
 using DevExpress.Xpf.Bars;
-using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Comercial.SaidaUIs
 {

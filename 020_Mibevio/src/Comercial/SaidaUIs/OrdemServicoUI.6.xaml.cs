@@ -14,7 +14,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using Entity.Enumerators.ConfiguracaoEnumerators.SaidaEnumerators;
-using Enumerators = Entity.Enumerators;
 
 namespace MibeVio.Comercial.SaidaUIs
 {

@@ -16,7 +16,6 @@ using System.Windows.Controls;
 using System.Windows.Threading;
 using DevExpress.Xpf.LayoutControl;
 using ApiPlacasEnumerators = Entity.Enumerators.ApiPlacasEnumerators;
-using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Comercial.SaidaUIs
 {

@@ -15,7 +15,6 @@ using System.Windows;
 using System.Windows.Input;
 using Util.Exceptions;
 using Util.Extensions;
-using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Comercial.SaidaUIs
 {

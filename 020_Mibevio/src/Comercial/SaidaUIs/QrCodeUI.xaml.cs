@@ -21,7 +21,6 @@ using Util.Exceptions;
 using Util.Extensions;
 using BLL;
 using BLL.Shipay;
-using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Comercial.SaidaUIs
 {

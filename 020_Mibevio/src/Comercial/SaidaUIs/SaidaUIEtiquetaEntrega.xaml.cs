@@ -6,7 +6,6 @@ using System.Windows.Input;
 using System;
 using DevExpress.Xpf.Core;
 using Util.Extensions;
-using Enumerators = Entity.Enumerators;
 
 namespace MibeVio.Comercial.SaidaUIs
 {

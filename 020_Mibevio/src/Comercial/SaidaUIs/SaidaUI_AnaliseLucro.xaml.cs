@@ -18,7 +18,6 @@ using Color = System.Windows.Media.Color;
 using DataGrid = System.Windows.Controls.DataGrid;
 using DataGridCell = System.Windows.Controls.DataGridCell;
 using Keys = System.Windows.Forms.Keys;
-using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 
 // ReSharper disable once CheckNamespace

@@ -19,8 +19,6 @@ using MibeVio.Configuracoes.OperacaoUIs;
 using Entity.Configs;
 using MibeVio.CRM;
 using BLL.Configs;
-using ConfiguracaoEnumerators = Entity.Enumerators.ConfiguracaoEnumerators;
-using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Comercial.SaidaUIs
 {

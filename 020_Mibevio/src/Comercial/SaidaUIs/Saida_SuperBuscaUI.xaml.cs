@@ -15,9 +15,7 @@ using System.Windows.Input;
 using System.Windows.Threading;
 using Util.Extensions;
 using FuncionarioEnumerators = Entity.Enumerators.ConfiguracaoEnumerators.FuncionarioEnumerators;
-using CommonEnumerators = Entity.Enumerators.CommonEnumerators;
 using OperacaoEnumerators = Entity.Enumerators.ConfiguracaoEnumerators.OperacaoEnumerators;
-using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Comercial.SaidaUIs
 {

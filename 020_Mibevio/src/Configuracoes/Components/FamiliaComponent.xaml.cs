@@ -1,3 +1,4 @@
+using MibeVio.Estoque.FamiliaUIs;
 using BLL;
 using Entity;
 using DevExpress.Xpf.Editors;

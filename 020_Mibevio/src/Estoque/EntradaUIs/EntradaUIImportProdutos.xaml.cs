@@ -26,7 +26,6 @@ using CheckEdit = DevExpress.Xpf.Editors.CheckEdit;
 using HyperlinkEdit = DevExpress.Xpf.Editors.HyperlinkEdit;
 using static Entity.Extensions;
 using OperacaoEnumerators = Entity.Enumerators.ConfiguracaoEnumerators.OperacaoEnumerators;
-using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Estoque.EntradaUIs
 {
