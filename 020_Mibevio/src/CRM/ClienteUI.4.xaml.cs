@@ -28,6 +28,7 @@ using Util.Extensions;
 using Util.Exceptions;
 using GridControl = DevExpress.Xpf.Grid.GridControl;
 using Style = System.Windows.Style;
+using MibeVio.Configuracoes.FuncionarioUIs.FuncionarioFuncaoUIs;
 
 #endregion
 

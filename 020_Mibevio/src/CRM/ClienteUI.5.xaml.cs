@@ -33,6 +33,7 @@ using BLL.ApiPlacas;
 using ApiPlacasEnumerators = Entity.Enumerators.ApiPlacasEnumerators;
 using MibeVio.CRM.CidadesUIs;
 using MibeVio.CRM.PessoaUIs.EnderoPessoaUIs;
+using MibeVio.Configuracoes.FuncionarioUIs.FuncionarioFuncaoUIs;
 
 namespace MibeVio.CRM
 {

@@ -15,6 +15,7 @@ using Util.CustomClasses;
 using Util.Exceptions;
 using Util.Extensions;
 using Entity.Enumerators;
+using MibeVio.CRM.CidadesUIs;
 
 namespace MibeVio.Comercial
 {

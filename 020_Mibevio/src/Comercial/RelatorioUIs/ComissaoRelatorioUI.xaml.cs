@@ -44,6 +44,7 @@ using Util.Enumerators;
 
 using Entity.Enumerators.ParameterEnumerators.ComercialParameterEnumerators.RelatorioComissaoEnumerators;
 using Entity.Enumerators.ConfiguracaoEnumerators.FuncionarioEnumerators;
+using MibeVio.Estoque.FamiliaUIs;
 
 namespace MibeVio.Comercial.RelatorioUIs
 {

@@ -20,6 +20,7 @@ using MibeVio.Estoque.SubclasseUIs;
 using MibeVio.Estoque.GrupoUIs;
 using FinanceiroContaEnumerators = Entity.Enumerators.FinanceiroContaEnumerators;
 using ProdutoEnumerators = Entity.Enumerators.ProdutoEnumerators;
+using MibeVio.Estoque.FamiliaUIs;
 
 namespace MibeVio.Comercial.RelatorioUIs {
     /// <summary>

@@ -25,6 +25,7 @@ using Util.Collections;
 using Util.Enumerators;
 using Util.Extensions;
 using static BLL.FuncionarioRelatorioFavoritoBLL;
+using MibeVio.Estoque.FamiliaUIs;
 
 namespace MibeVio.Comercial.RelatorioUIs
 {

@@ -31,6 +31,7 @@ using Util.Collections;
 using Util.CustomClasses;
 using Util.Exceptions;
 using Util.Extensions;
+using MibeVio.Estoque.FamiliaUIs;
 
 namespace MibeVio.Comercial.RelatorioUIs
 {

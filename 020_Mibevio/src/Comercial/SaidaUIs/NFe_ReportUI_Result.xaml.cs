@@ -3,6 +3,7 @@ using System.Windows.Controls;
 using Entity.Parameters.Reports;
 using Util.Exceptions;
 using Entity.Parameters.Reports.Comercial;
+using MibeVio.Comercial.RelatoriosUIs.DfeUIs;
 
 namespace MibeVio.Comercial.SaidaUIs
 {

@@ -16,6 +16,7 @@ using System.Windows.Threading;
 using Util.Extensions;
 using FuncionarioEnumerators = Entity.Enumerators.ConfiguracaoEnumerators.FuncionarioEnumerators;
 using OperacaoEnumerators = Entity.Enumerators.ConfiguracaoEnumerators.OperacaoEnumerators;
+using MibeVio.CRM.CidadesUIs;
 
 namespace MibeVio.Comercial.SaidaUIs
 {

@@ -16,6 +16,7 @@ using Util.Collections;
 using Util.CustomClasses;
 using Util.Extensions;
 using static Entity.ProdutoPromocao;
+using MibeVio.Outros.GourmetUIs.Area_ImpressaoUIs;
 
 namespace MibeVio.Estoque.ProdutoUIs
 {
