@@ -129,7 +129,7 @@ namespace MibeVio.Configuracoes {
 
         private void callFuncionarioSearch(string start_filtro) {
 
-            using (var frmBusca = new MibeVio.Configuracoes.FuncionarioUIs.FuncionarioUI_Search(start_filtro, tipo: MibeVio.Configuracoes.FuncionarioUIs.FuncionarioUI_Search.TIPO_BUSCA_VENDEDOR.MIBEVIO)) {
+            using (var frmBusca = new MibeVio.Configuracoes.FuncionarioUIs.FuncionarioUI_Search(start_filtro, tipo_busca: MibeVio.Configuracoes.FuncionarioUIs.FuncionarioUI_Search.TIPO_BUSCA_VENDEDOR.MIBEVIO)) {
                 bool? showD = frmBusca.ShowDialog();
                 txtFuncionario.Text = frmBusca.selectedObject.Codigo.ToString();
                 lblFuncionario__Nome.Label = frmBusca.selectedObject.Nome;

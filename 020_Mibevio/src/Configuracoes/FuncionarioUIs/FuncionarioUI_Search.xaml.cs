@@ -45,16 +45,17 @@ namespace MibeVio.Configuracoes.FuncionarioUIs {
 
         /// <summary>
         /// requirepassword forces the password step even when the caller is not the PDV or the PDV
-        /// setting is off.
+        /// setting is off. newFilterEnabled, printEnabled and telefoneEnabled switch a new, print and phone
+        /// button that this window does not have, so they change nothing.
         /// </summary>
-        public FuncionarioUI_Search(string filtro, bool? onlyAtivos = null, TIPO_BUSCA_VENDEDOR tipo = TIPO_BUSCA_VENDEDOR.MIBEVIO, bool onlyVendedores = false, bool onlyFilialAcesso = false, bool requirepassword = false, bool onlyEntregadores = false, bool habilitarLoginAutomatico = false) {
+        public FuncionarioUI_Search(string filtro, bool? ativo = null, TIPO_BUSCA_VENDEDOR tipo_busca = TIPO_BUSCA_VENDEDOR.MIBEVIO, bool onlyVendedores = false, bool onlyFilialAcesso = false, bool requirepassword = false, bool onlyEntregadores = false, bool habilitarLoginAutomatico = false, bool newFilterEnabled = true, bool printEnabled = true, bool telefoneEnabled = true) {
             ThemeManager.SetThemeName(this, Login.get?.User?.getTheme() ?? ThemeFuncionario.None.toStringDescription());
             InitializeComponent();
             selectedObject = new Funcionario();
-            calledBy = tipo;
+            calledBy = tipo_busca;
             onlyFilialAtual = onlyFilialAcesso;
             txtBuscar.Text = filtro;
-            onlyAtivo = onlyAtivos;
+            onlyAtivo = ativo;
             onlyVendedor = onlyVendedores;
             onlyEntregador = onlyEntregadores;
             gridControl.ShowLoadingPanel = false;

@@ -309,7 +309,7 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisUIs{
         }
 
         private void callSearchFuncionario(string start_filtro){
-            using(FuncionarioUI_Search win = new FuncionarioUI_Search(filtro: start_filtro, tipo: FuncionarioUI_Search.TIPO_BUSCA_VENDEDOR.MIBEVIO)){
+            using(FuncionarioUI_Search win = new FuncionarioUI_Search(filtro: start_filtro, tipo_busca: FuncionarioUI_Search.TIPO_BUSCA_VENDEDOR.MIBEVIO)){
                 win.ShowDialog();
 
                 selFuncionario = win.selectedObject;
