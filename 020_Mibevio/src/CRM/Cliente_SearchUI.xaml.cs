@@ -34,6 +34,7 @@ using DevExpress.Xpf.Printing;
 using DevExpress.Mvvm;
 using MibeVio.CRM.CidadesUIs;
 using MibeVio.CRM.PessoaUIs.EnderoPessoaUIs;
+using MibeVio.Outros.GourmetUIs.AreaEntregaUIs;
 #endregion
 
 namespace MibeVio.CRM
