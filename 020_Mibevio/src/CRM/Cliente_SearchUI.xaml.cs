@@ -32,9 +32,9 @@ using Util.Extensions;
 using BLL.BuscaCep;
 using DevExpress.Xpf.Printing;
 using DevExpress.Mvvm;
-using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 using MibeVio.CRM.CidadesUIs;
 using MibeVio.CRM.PessoaUIs.EnderoPessoaUIs;
+using MibeVio.Outros.GourmetUIs.AreaEntregaUIs;
 #endregion
 
 namespace MibeVio.CRM

@@ -25,8 +25,7 @@ using Util.Collections;
 using Util.Enumerators;
 using Util.Extensions;
 using static BLL.FuncionarioRelatorioFavoritoBLL;
-using ConfiguracaoEnumerators = Entity.Enumerators.ConfiguracaoEnumerators;
-using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
+using MibeVio.Estoque.FamiliaUIs;
 
 namespace MibeVio.Comercial.RelatorioUIs
 {

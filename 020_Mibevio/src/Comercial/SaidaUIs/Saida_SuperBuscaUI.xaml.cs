@@ -15,9 +15,8 @@ using System.Windows.Input;
 using System.Windows.Threading;
 using Util.Extensions;
 using FuncionarioEnumerators = Entity.Enumerators.ConfiguracaoEnumerators.FuncionarioEnumerators;
-using CommonEnumerators = Entity.Enumerators.CommonEnumerators;
 using OperacaoEnumerators = Entity.Enumerators.ConfiguracaoEnumerators.OperacaoEnumerators;
-using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
+using MibeVio.CRM.CidadesUIs;
 
 namespace MibeVio.Comercial.SaidaUIs
 {
