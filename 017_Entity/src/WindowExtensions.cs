@@ -4,7 +4,7 @@ using System.Windows;
 namespace Entity
 {
     /// <summary>
-    /// Where a window actually stands on the screen, and whether an element shows.
+    /// Where a window actually stands on the screen.
     /// </summary>
     public static class WindowExtensions
     {
@@ -21,10 +21,5 @@ namespace Entity
             var top = typeof(Window).GetField("_actualTop", flags)?.GetValue(window);
             return new Point(left is double l ? l : window.Left, top is double t ? t : window.Top);
         }
-
-        /// <summary>
-        /// Shows the element, or collapses it.
-        /// </summary>
-        public static void SetVisible(this UIElement element, bool visible) => element.Visibility = visible ? Visibility.Visible : Visibility.Collapsed;
     }
 }

@@ -152,5 +152,46 @@ namespace BLL
                 throw;
             }
         }
+
+        /// <summary>
+        /// Reverses a posted stock count: each product's stock goes back to what the count found
+        /// (when the count replaced it) or loses what was counted (when it added), the lines and
+        /// the count are marked reversed (one transaction).
+        /// </summary>
+        public static void desefetivarContagemEstoqueTransaction(Movimento movimento, List<Movimento_Produto> itens)
+        {
+            if (!movimento.isEfetivado() || movimento.Desefetivado) throw new ExceptionFP("A contagem não está efetivada.");
+            bool atualizar = !movimento.Contagem_Comportamento.Equals(Movimento.TIPO_CONTAGEM.INCREMENTAR.toString());
+            try
+            {
+                DbHelper.instance.BeginTransaction();
+                var linhas = itens.Where(i => i.Status != Util.Enumerators.Registro.Status.Apagado.toInt() && i.Efetivado_Estoque && !i.Desefetivado_Estoque).ToList();
+                foreach (var grupo in linhas.GroupBy(i => new { i.Produto.Ide, Grade = i.ProdutoGrade__Ide }))
+                {
+                    var estoque = get(movimento.Filial__Codigo, grupo.First().Produto);
+                    if (estoque.Ide.isNotEmpty())
+                    {
+                        estoque.Qtde = atualizar ? grupo.First().Qtde_Estoque_Atual : estoque.Qtde - grupo.Sum(i => i.Qtde);
+                        save(estoque);
+                    }
+                    foreach (var linha in grupo)
+                    {
+                        Movimento_ProdutoBLL.setaDadosDeEfetivacao(linha, false, false);
+                        Movimento_ProdutoBLL.save(linha, false);
+                    }
+                }
+                movimento.Desefetivado = true;
+                movimento.Desefetivado_Data = DateTime.Now;
+                movimento.Funcionario_Desefetivacao = Login.get.copyUser;
+                movimento.setDefectProperties();
+                MovimentoBLL.updateDesefetivar(movimento);
+                DbHelper.instance.Commit();
+            }
+            catch
+            {
+                DbHelper.instance.Rollback();
+                throw;
+            }
+        }
     }
 }

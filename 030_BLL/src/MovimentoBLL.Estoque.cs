@@ -180,5 +180,113 @@ namespace BLL
             if (entrada.isEfetivado())
                 throw new ExceptionFP("A entrada já está efetivada.");
         }
+
+        /// <summary>
+        /// The entry screen's save: the entry and its items in one transaction, and the movements
+        /// whose products were imported into it marked as imported. Posting stays with the
+        /// payment screen.
+        /// </summary>
+        public static Movimento saveEntradaTransaction(Movimento movimento, List<Guid> listMovimentosImportados) =>
+            saveTransaction(movimento, listMovimentosImportados: listMovimentosImportados);
+
+        /// <summary>
+        /// A movement opened by its sequence on the entry screen must be an entry.
+        /// </summary>
+        public static void isValidCarregarMovimentoTipoEntrada(Movimento movimento)
+        {
+            if (!movimento.isEntrada())
+                throw new ExceptionFP($"A sequência {movimento.Sequencia} não é uma entrada.");
+        }
+
+        /// <summary>
+        /// Products are imported from other movements only into an entry that is not effectivated
+        /// and already has its operation and supplier (their taxes depend on both); a movement
+        /// released to the Bridge server is edited there only.
+        /// </summary>
+        public static void validImportProdutos(Movimento movimento)
+        {
+            if (Login.get.ModoBridge && movimento.Liberar_Movimento.Equals(Convert.ToInt32(Movimento.LIBERAR_MOVIMENTO.L_SERVIDOR)))
+                throw new ExceptionFP("Necessário cancelar a liberação no servidor para poder editar o movimento");
+            if (movimento.isEfetivado())
+                throw new ExceptionFP("Movimento já efetivado");
+            if (movimento.Operacao.Codigo <= 0)
+                throw new ExceptionFP("Operação não encontrada");
+            if (movimento.Cli_For.Codigo.Equals(0))
+                throw new ExceptionFP("Fornecedor não encontrado");
+        }
+
+        /// <summary>
+        /// A courier is requested only for a delivery order that has no request open yet.
+        /// </summary>
+        public static void validAcionarEntregador(Movimento movimento)
+        {
+            if (!movimento.isDelivery())
+                throw new ExceptionFP("O pedido não é um delivery.");
+            if (movimento.isDeliveryIfood())
+                throw new ExceptionFP("O entregador já foi solicitado para este pedido.");
+        }
+
+        /// <summary>
+        /// Only an open courier request is cancelled.
+        /// </summary>
+        public static void isValidCancelarSolicitacaoEntregador(Movimento movimento)
+        {
+            if (!movimento.isDeliveryIfood())
+                throw new ExceptionFP("O pedido não possui solicitação de entregador.");
+        }
+
+        /// <summary>
+        /// A new address is confirmed or refused only while the courier's change of address waits.
+        /// </summary>
+        public static void isValidAlterarEndereco(Movimento movimento)
+        {
+            if (!movimento.isDeliveryIfood() || !movimento.isAguardandoAlteracaoEndereco())
+                throw new ExceptionFP("O pedido não possui alteração de endereço pendente.");
+        }
+
+        /// <summary>
+        /// The products read from the data collector added to the stock count, each with the
+        /// quantity collected, all or none (one transaction).
+        /// </summary>
+        public static void addInventoryItens(Movimento movimento, List<Produto> produtos, Movimento.TIPO_ATUALIZACAO_ITEM tipoAtualizacao, TabelaPreco tabela)
+        {
+            try
+            {
+                DbHelper.instance.BeginTransaction();
+                foreach (var produto in produtos)
+                    addInventoryItem(movimento, produto, produto.QtdeColetada, tipoAtualizacao, tabela);
+                DbHelper.instance.Commit();
+            }
+            catch
+            {
+                DbHelper.instance.Rollback();
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// Zeroes the branch's stock through the count: every product with stock in the branch
+        /// that the count does not hold yet is added with quantity zero (one transaction).
+        /// </summary>
+        public static void zerarEstoque(Movimento movimento)
+        {
+            try
+            {
+                DbHelper.instance.BeginTransaction();
+                foreach (var estoque in Estoque_AtualBLL.listByFilial())
+                {
+                    var produto = estoque.objProduto;
+                    if (movimento.Produtos.Any(i => i.Produto.Ide.Equals(produto.Ide) && i.ProdutoGrade__Ide.Equals(produto.SelectedGrade.Ide) && i.Status != Util.Enumerators.Registro.Status.Apagado.toInt()))
+                        continue;
+                    addInventoryItem(movimento, produto, decimal.Zero, Movimento.TIPO_ATUALIZACAO_ITEM.ATUALIZAR);
+                }
+                DbHelper.instance.Commit();
+            }
+            catch
+            {
+                DbHelper.instance.Rollback();
+                throw;
+            }
+        }
     }
 }

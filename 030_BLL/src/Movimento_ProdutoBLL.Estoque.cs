@@ -1,7 +1,17 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
+using System.Data;
+using System.Data.SqlClient;
+using DAL;
+using DALCore.Databases;
+using DALCore.Databases.SqlRecords;
 using Entity;
+using Entity.Models.View.ProdutoPrecoViewModels;
+using Util.Enumerators;
+using Util.Exceptions;
+using Util.Extensions;
 
 namespace BLL
 {
@@ -24,5 +34,82 @@ namespace BLL
         /// </summary>
         public static List<Movimento_Produto> listByMovimentoForContagem(Guid ideMovimento, int skip, int take) =>
             listByMovimentoForContagem(ideMovimento).Skip(skip).Take(take).ToList();
+
+        /// <summary>
+        /// An entry line that the XML import changed, or whose stock is posted, is not edited
+        /// again on the entry screen.
+        /// </summary>
+        public static void validAlteradoXmlOrEfetivado(Movimento_Produto movimentoProduto)
+        {
+            if (movimentoProduto.AlteradoXml)
+                throw new ExceptionFP("Item alterado na importação do XML, não pode ser editado.");
+            if (movimentoProduto.Efetivado_Estoque)
+                throw new ExceptionFP("Item já efetivado, não pode ser editado.");
+        }
+
+        /// <summary>
+        /// The product's last posted purchase line (an empty line when it was never bought).
+        /// </summary>
+        public static Movimento_Produto getLastCompra(string produtoCodigo) =>
+            listUltimasComprasEntradas(ProdutoBLL.getIdeProduto(produtoCodigo), 0, 1).FirstOrDefault() ?? new Movimento_Produto();
+
+        /// <summary>
+        /// The sequence of the entry of the product's last purchase (0 when there is none).
+        /// </summary>
+        public static int getSequenciaUltimaCompra(string produtoCodigo)
+        {
+            var compra = getLastCompra(produtoCodigo);
+            return compra.Movimento__Ide.isEmpty() ? 0 : MovimentoBLL.listMovimentoByIdes(new List<Guid> { compra.Movimento__Ide }).Select(i => i.Sequencia).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The product of a weighing-scale label and, in qtd, its quantity: after the "2" come
+        /// digitos digits of the product code, then the value, then a check character. Return type
+        /// 0 means the value is the price (two decimals) and the quantity is that over the price
+        /// of the table; otherwise the value is the quantity, with the product's decimals.
+        /// </summary>
+        public static Produto calculaQtdeInsumoByEtiqueta(string leitura, int digitos, int tipoRetorno, Guid tabelaPreco, ref decimal qtd)
+        {
+            string codigo = int.Parse(leitura.Substring(1, digitos)).ToString();
+            int inicioValor = digitos + 1;
+            int len = leitura.Length - inicioValor - 1;
+            Produto produto = ProdutoBLL.getAllCodigoForMovimento(codigo);
+            if (string.IsNullOrEmpty(produto.Codigo)) throw new ExceptionFP("Produto não encontrado");
+            if (tipoRetorno == 0)
+            {
+                decimal preco = produto.getPrecoTabela(tabelaPreco, true);
+                if (preco == 0) throw new ExceptionFP("Produto sem preço unitário");
+                decimal valor = decimal.Round(decimal.Parse(leitura.Substring(inicioValor, len).Insert(len - 2, ","), CultureInfo.GetCultureInfo("pt-BR")), 2, MidpointRounding.AwayFromZero);
+                qtd = valor / preco;
+                if (!produto.Fracionado && !qtd.isInteger()) throw new ExceptionFP("Etiqueta com valor decimal para produto inteiro");
+            }
+            else
+                qtd = decimal.Round(decimal.Parse(leitura.Substring(inicioValor, len).Insert(len - produto.Qtde_Decimal, ","), CultureInfo.GetCultureInfo("pt-BR")), produto.Qtde_Decimal, MidpointRounding.AwayFromZero);
+            return produto;
+        }
+
+        /// <summary>
+        /// The line of the movement with the given number (not deleted), without its joins; an
+        /// empty line when there is none.
+        /// </summary>
+        public static Movimento_Produto getByMovimentoOnlyMovimento_Produto(Movimento movimento, int linha)
+        {
+            var db = new Movimento_ProdutoDAL();
+            db.where = $"{SqlFilter.equal(() => db.tbl.Movimento__Ide)} AND {SqlFilter.equal(() => db.tbl.Linha)} AND {SqlFilter.notEqual(() => db.tbl.Status)}";
+            db.param = new List<SqlParameter>
+            {
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento__Ide), SqlDbType.UniqueIdentifier, movimento.Ide),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Linha), SqlDbType.Int, linha),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Apagado.toInt())
+            };
+            return db.get() ?? new Movimento_Produto();
+        }
+
+        /// <summary>
+        /// The price in the table of each line of the stock count, for the count grid's unit values.
+        /// </summary>
+        public static List<PrecoForContagemViewModel> listPrecoForContagem(Guid tabelaPrecoIde, Guid ideMovimento) =>
+            listByMovimentoForContagem(ideMovimento, tabelaPrecoIde)
+                .Select(i => new PrecoForContagemViewModel { MovimentoProdutoIde = i.Ide, Preco = i.Produto.Preco1 }).ToList();
     }
 }

@@ -7,7 +7,6 @@ using System;
 using System.Windows;
 using System.Windows.Input;
 using Util.Extensions;
-using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Estoque
 {

@@ -6,7 +6,6 @@ using Entity.Enumerators;
 using System;
 using System.Windows;
 using System.Windows.Input;
-using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Estoque
 {

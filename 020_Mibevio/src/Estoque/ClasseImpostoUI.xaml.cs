@@ -14,7 +14,6 @@ using Util.CustomClasses;
 using Util.Exceptions;
 using Util.Extensions;
 using MibeVio.Configuracoes.LogUIs;
-using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Estoque
 {

@@ -34,7 +34,6 @@ using DevExpress.XtraPrinting.Native;
 using Entity.Enumerators;
 using Entity.Enumerators.EstoqueEnumerators;
 using static Entity.Enumerators.DfeEnumerators;
-using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 using Util.Extensions;
 
 namespace MibeVio.Estoque

@@ -18,7 +18,6 @@ using Util.Exceptions;
 using _Produto = Entity.Produto;
 using Entity.Enumerators.EstoqueEnumerators;
 using Util.Extensions;
-using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 using TabelaPrecoEnumerators = Entity.Enumerators.EstoqueEnumerators.TabelaPrecoEnumerators;
 
 namespace MibeVio.Estoque

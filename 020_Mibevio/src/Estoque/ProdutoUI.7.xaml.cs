@@ -21,7 +21,6 @@ using MibeVio.Estoque.ProdutoUIs;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Core.Native;
 using ConstantManager;
-using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 using Util.Extensions;
 
 namespace MibeVio.Estoque

@@ -17,7 +17,6 @@ using Util.CustomClasses;
 using Util.Exceptions;
 using Util.Extensions;
 using NotaAjusteComplementarUI = MibeVio.Comercial.SaidaUIs.NotaAjusteComplementarUI;
-using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Estoque
 {

@@ -7,7 +7,6 @@ using BLL;
 using Util;
 using Util.Exceptions;
 using Entity;
-using Enumerators = Entity.Enumerators;
 
 namespace MibeVio.Estoque
 {

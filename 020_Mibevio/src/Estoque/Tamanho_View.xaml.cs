@@ -10,7 +10,6 @@ using DevExpress.Utils.Localization;
 using Entity;
 using BLL;
 using Util.Exceptions;
-using Enumerators = Entity.Enumerators;
 
 namespace MibeVio.Estoque
 {

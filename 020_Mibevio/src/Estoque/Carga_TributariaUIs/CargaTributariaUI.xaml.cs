@@ -15,7 +15,6 @@ using DevExpress.Xpf.Printing;
 using DevExpress.XtraReports.UI;
 using Util;
 using DevExpress.Utils;
-using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 using CargaTributariaEnumerator = Entity.Enumerators.CargaTributariaEnumerator;
 
 namespace MibeVio.Estoque.Carga_TributariaUIs

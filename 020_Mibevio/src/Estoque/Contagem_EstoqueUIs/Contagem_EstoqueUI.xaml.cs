@@ -81,7 +81,7 @@ namespace MibeVio.Estoque.Contagem_EstoqueUIs
         private Entity.Configs.Contagem_Config configContagem;
         private TabelaPreco selTabela;
         private bool autoRefreshList = false;  
-        private SuperBuscaProdutoParameter superBuscaProdutoParameter = new SuperBuscaProdutoParameter(produtoProprio: null, pesquisaListaPreco: false, verificaPrecoCotacaoCompra: false, verificaFornecedorEmailCotação: false);
+        private SuperBuscaProdutoParameter superBuscaProdutoParameter = new SuperBuscaProdutoParameter(null, false, false, false);
         private List<int> listFiliais = new List<int>();
         private Movimento novoMovimentoGerado = new Movimento();
         int totalProdutos = 0;
@@ -949,7 +949,7 @@ namespace MibeVio.Estoque.Contagem_EstoqueUIs
                                 // grid list. Only registered products go through the cancelling
                                 // transaction.
                                 if (!mp.Tipo.Equals(Movimento_Produto.TIPO.ProdutoNaoCadastrado.toStringDescription()))
-                                    MovimentoBLL.cancelaItemContagemTransaction(selMov, mp, Login.get.copyUser, Tela.Contagem_Estoque, true);
+                                    MovimentoBLL.cancelaItemTransaction(selMov, mp, Login.get.copyUser, Tela.Contagem_Estoque, true);
                                 removeProdutoFromGrid(mp.Ide);
                             }
                         }
@@ -960,7 +960,7 @@ namespace MibeVio.Estoque.Contagem_EstoqueUIs
                             // A line that is not found, with an empty Ide, skips the cancellation.
                             // The grid removal that follows then matches nothing.
                             if (!movProduto.Ide.isEmpty() && movProduto.Tipo != Movimento_Produto.TIPO.ProdutoNaoCadastrado.toStringDescription())
-                                MovimentoBLL.cancelaItemContagemTransaction(selMov, movProduto, Login.get.copyUser, Tela.Contagem_Estoque, true);
+                                MovimentoBLL.cancelaItemTransaction(selMov, movProduto, Login.get.copyUser, Tela.Contagem_Estoque, true);
 
                             removeProdutoFromGrid(movProduto.Ide);
                             // Renumbering is applied only in auto-refresh mode. In paged mode the

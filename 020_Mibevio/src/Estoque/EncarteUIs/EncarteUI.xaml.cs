@@ -377,7 +377,7 @@ namespace MibeVio.Estoque.EncarteUIs
             using var produtoSearch = new ProdutoSearchUI(txtCodigo.getStringValue()
                                                          , superBuscaProdutoParameter
                                                          , Produto_Search_Config.WINDOWS_PROD_SEARCH.BUSCAR_WINDOWS
-                                                         , triggerMultiSelection: true);
+                                                         , retornaListaProdutos: true);
             bStatus.resetContent();
             produtoSearch.ShowDialog();
 

@@ -9,7 +9,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Util.Collections;
 using Util.Extensions;
-using Enumerators = Entity.Enumerators;
 
 namespace MibeVio.Estoque.EncarteUIs
 {

@@ -21,7 +21,6 @@ using MibeVio.Estoque.ImpostoUIs;
 using System.CodeDom;
 using System.Data.OleDb;
 using System.Windows.Controls.Primitives;
-using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Estoque.EntradaUIs
 {

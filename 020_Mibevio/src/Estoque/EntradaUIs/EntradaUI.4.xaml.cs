@@ -22,7 +22,6 @@ using System.Collections.Generic;
 using Util.Exceptions;
 using BLL;
 using MibeVio.Configuracoes.ImpressaoUIs;
-using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Estoque.EntradaUIs
 {

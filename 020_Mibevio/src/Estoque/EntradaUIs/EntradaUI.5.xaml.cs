@@ -30,7 +30,6 @@ using Util.CustomClasses;
 using Util.Exceptions;
 using Util.Extensions;
 using MovimentoBLL = BLL.MovimentoBLL;
-using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Estoque.EntradaUIs
 {

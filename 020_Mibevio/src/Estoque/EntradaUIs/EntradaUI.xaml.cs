@@ -32,7 +32,6 @@ using DevExpress.Utils;
 using DevExpress.Xpf.Docking;
 using DevExpress.Xpf.Printing;
 using Entity.Models.View.MovimentoViewModels;
-using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 
 namespace MibeVio.Estoque.EntradaUIs {

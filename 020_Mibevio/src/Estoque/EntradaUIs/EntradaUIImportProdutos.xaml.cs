@@ -26,7 +26,6 @@ using CheckEdit = DevExpress.Xpf.Editors.CheckEdit;
 using HyperlinkEdit = DevExpress.Xpf.Editors.HyperlinkEdit;
 using static Entity.Extensions;
 using OperacaoEnumerators = Entity.Enumerators.ConfiguracaoEnumerators.OperacaoEnumerators;
-using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Estoque.EntradaUIs
 {
@@ -120,7 +119,7 @@ namespace MibeVio.Estoque.EntradaUIs
                 selOperacao.Codigo,
                 true,
                 sequencia,
-                outrasFiliais: false,
+                false,
                 listMovimentosImportados);
 
             grid.ItemsSource = movs;

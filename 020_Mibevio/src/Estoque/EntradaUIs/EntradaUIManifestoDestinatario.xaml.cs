@@ -22,7 +22,6 @@ using System.Windows.Documents;
 using MibeVio.Configuracoes;
 using Util.Collections;
 using OperacaoEnumerators = Entity.Enumerators.ConfiguracaoEnumerators.OperacaoEnumerators;
-using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Estoque.EntradaUIs
 {

@@ -5,7 +5,6 @@ using Entity;
 using System;
 using System.Windows;
 using System.Windows.Input;
-using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Estoque.GrupoUIs
 {

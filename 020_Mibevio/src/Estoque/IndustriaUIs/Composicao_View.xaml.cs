@@ -15,7 +15,6 @@ using System.Linq.Expressions;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Threading;
-using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Estoque.IndustriaUIs
 {

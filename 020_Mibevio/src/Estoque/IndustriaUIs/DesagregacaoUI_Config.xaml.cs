@@ -11,8 +11,6 @@ using System.Windows;
 using System.Windows.Input;
 using Entity.Enumerators;
 using Util.Extensions;
-using ConfiguracaoEnumerators = Entity.Enumerators.ConfiguracaoEnumerators;
-using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Estoque.IndustriaUIs {
     public partial class DesagregacaoUI_Config {

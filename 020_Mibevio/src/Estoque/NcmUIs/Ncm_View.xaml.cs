@@ -9,7 +9,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Util.Exceptions;
-using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Estoque.NcmUIs
 {

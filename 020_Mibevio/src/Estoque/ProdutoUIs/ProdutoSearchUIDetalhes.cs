@@ -8,7 +8,6 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using Util.Exceptions;
 using Util.Extensions;
-using Enumerators = Entity.Enumerators;
 
 namespace MibeVio.Estoque.ProdutoUIs
 {

@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Util.Extensions;
-using Enumerators = Entity.Enumerators;
 
 namespace MibeVio.Estoque.ProdutoUIs
 {

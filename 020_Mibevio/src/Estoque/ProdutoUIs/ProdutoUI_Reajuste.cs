@@ -21,7 +21,6 @@ using Util.CustomClasses;
 using Util.Enumerators;
 using Util.Exceptions;
 using Util.Extensions;
-using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 using TabelaPrecoEnumerators = Entity.Enumerators.EstoqueEnumerators.TabelaPrecoEnumerators;
 using MibeVio.Estoque.FamiliaUIs;
 using ProdutoEnumerators = Entity.Enumerators.EstoqueEnumerators.ProdutoEnumerators;

@@ -26,7 +26,6 @@ using Util;
 using Util.CustomClasses;
 using Util.Exceptions;
 using Util.Extensions;
-using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 #endregion
 

@@ -34,7 +34,7 @@ namespace MibeVio.Estoque.TabelaPrecoUIs {
             ormDataContext dao = new ormDataContext();
             // Only the tables the current user is permitted to see are listed. showCostPrice is
             // passed through to the BLL filter.
-            e.QueryableSource = TabelaPrecoBLL.listOnlyTabelaPermitida(showCostPrice, User.get()).AsQueryable();
+            e.QueryableSource = TabelaPrecoBLL.listOnlyTabelaPermitida(showCostPrice, Login.get.User).AsQueryable();
             e.Tag = dao;
         }
 

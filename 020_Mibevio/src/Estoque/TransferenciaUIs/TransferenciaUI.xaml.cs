@@ -8,7 +8,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
 using Util.Exceptions;
-using Enumerators = Entity.Enumerators;
 using Util.Extensions;
 
 namespace MibeVio.Estoque.TransferenciaUIs

@@ -20,7 +20,6 @@ using BLL.Configs;
 using Util.CustomClasses;
 using DevExpress.Xpf.Core;
 using static Entity.Extensions;
-using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Estoque.EntradaUIs.ClubCotacaoUIs
 {

@@ -27,8 +27,6 @@ using Util.CustomClasses;
 using Util.Extensions;
 using DevExpress.Xpf.Bars;
 using Util.Exceptions;
-using ConfiguracaoEnumerators = Entity.Enumerators.ConfiguracaoEnumerators;
-using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Estoque.EntradaUIs.PedidoUIs
 {

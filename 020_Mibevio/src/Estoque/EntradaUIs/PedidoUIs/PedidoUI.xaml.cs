@@ -27,7 +27,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Util.CustomClasses;
 using Entity.Enumerators.ConfiguracaoEnumerators.OperacaoEnumerators;
-using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Estoque.EntradaUIs.PedidoUIs
 {

@@ -11,7 +11,6 @@ using Entity;
 using Entity.Enumerators;
 using Entity.Parameter.RelatorioParameter.EstoqueParameter.EntradaParameter;
 using Entity.Parameters.Reports;
-using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 #endregion
 
 namespace MibeVio.Estoque.Relatorios.ConferenciaEntradaUIs

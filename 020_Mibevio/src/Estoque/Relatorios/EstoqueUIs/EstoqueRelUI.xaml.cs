@@ -32,7 +32,6 @@ using Entity.Parameters.Reports;
 using static Entity.Parameters.Reports.Estoque.RelEstoqueInventarioParameter;
 using Entity.Collections;
 using FuncionarioEnumerators = Entity.Enumerators.ConfiguracaoEnumerators.FuncionarioEnumerators;
-using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 using MibeVio.Estoque.FamiliaUIs;
 
 

@@ -12,7 +12,6 @@ using Entity.Enumerators;
 using static Entity.Keys;
 using Entity.Parameter.RelatorioParameter.EstoqueParameter.ProdutoParameter;
 using Util.Extensions;
-using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Estoque.Relatorios.ProdutoUIs
 {

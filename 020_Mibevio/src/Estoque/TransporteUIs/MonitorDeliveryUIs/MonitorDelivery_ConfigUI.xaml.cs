@@ -20,7 +20,7 @@ namespace MibeVio.Estoque.TransporteUIs.MonitorDeliveryUIs {
 
         void initializeWindow() {
             InitializeComponent();
-            ThemeManager.SetThemeName(this, User.get().getTheme());
+            ThemeManager.SetThemeName(this, Login.get.User.getTheme());
             fillConfigs();
         }
 
