@@ -288,5 +288,27 @@ namespace BLL
                 throw;
             }
         }
+
+        /// <summary>
+        /// The product register's quick stock adjustment: a count of the logged-in branch with
+        /// the product alone, at the quantity given, posted at once (one transaction).
+        /// </summary>
+        public static Movimento contagemRapidaTransaction(Produto produto, decimal qtde)
+        {
+            try
+            {
+                DbHelper.instance.BeginTransaction();
+                var contagem = newContagem(Movimento.TIPO_CONTAGEM.ATUALIZAR.toString());
+                addInventoryItem(contagem, produto, qtde, Movimento.TIPO_ATUALIZACAO_ITEM.ATUALIZAR, isAddLast: true);
+                efetivarContagem(contagem);
+                DbHelper.instance.Commit();
+                return contagem;
+            }
+            catch
+            {
+                DbHelper.instance.Rollback();
+                throw;
+            }
+        }
     }
 }

@@ -111,5 +111,35 @@ namespace BLL
         public static List<PrecoForContagemViewModel> listPrecoForContagem(Guid tabelaPrecoIde, Guid ideMovimento) =>
             listByMovimentoForContagem(ideMovimento, tabelaPrecoIde)
                 .Select(i => new PrecoForContagemViewModel { MovimentoProdutoIde = i.Ide, Preco = i.Produto.Preco1 }).ToList();
+
+        /// <summary>
+        /// The product's movement history on the product register: its lines (not deleted) of
+        /// the movements of the period (by movement date), of one branch or (CDFilial 0) of all,
+        /// newest first, each with its movement and product. The grid shows the fields of the
+        /// layout (fields) out of them.
+        /// </summary>
+        public static List<Movimento_ProdutoWrapper> listByProduto(DateTime dataIN, DateTime dataFN, Produto obj, int CDFilial, List<LayoutImpressaoField> fields)
+        {
+            var db = new Movimento_ProdutoDAL();
+            string select = $"{db.tbl.allFields()}, {db.tbl.MovimentoDR.allFields()}, {db.tbl.ProdutoDR.allFields()}";
+            string join = $"{db.tbl.TABLE_ALIAS} {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.MovimentoDR.TABLE_ALIAS, () => db.tbl.Movimento__Ide, () => db.tbl.MovimentoDR.Ide)} " +
+                          $"{SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.ProdutoDR.TABLE_ALIAS, () => db.tbl.Produto__Ide, () => db.tbl.ProdutoDR.Ide)}";
+            string where = $"{SqlFilter.equal(() => db.tbl.Produto__Ide)} AND {SqlFilter.between(() => db.tbl.MovimentoDR.Data)} AND " +
+                           $"{SqlFilter.notEqual(() => db.tbl.Status)} AND {SqlFilter.notEqual(() => db.tbl.MovimentoDR.Status)}";
+            var param = new List<SqlParameter>
+            {
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Produto__Ide), SqlDbType.UniqueIdentifier, obj.Ide),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Data, "IN"), SqlDbType.DateTime, dataIN),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Data, "FN"), SqlDbType.DateTime, dataFN),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Apagado.toInt()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Status), SqlDbType.Int, Registro.Status.Apagado.toInt())
+            };
+            if (CDFilial.isNotZero())
+            {
+                where += $" AND {SqlFilter.equal(() => db.tbl.MovimentoDR.Filial__Codigo)}";
+                param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Filial__Codigo), SqlDbType.Int, CDFilial));
+            }
+            return db.listMovProdJoinForHistoricoCliente(select, join, where, param, SqlOrderBy.descending(() => db.tbl.MovimentoDR.Data));
+        }
     }
 }

@@ -1,6 +1,7 @@
 using DevExpress.Xpf.Grid;
 using Entity;
 using System;
+using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using BLL;
@@ -75,6 +76,57 @@ namespace MibeVio.Estoque
                 obj.IdVariantNuvemShop = txtVariacaoIdNuvemShop.getLongValue();
                 ProdutoBLL.updateIdVariantNuvemShop(obj.Ide, obj.IdVariantNuvemShop);
                 bStatus.Content = "Id da variação NuvemShop salvo.";
+            }
+            catch (Exception ex)
+            {
+                bStatus.Content = ex.getExceptionMessage();
+            }
+        }
+
+        /// <summary>
+        /// A new last-purchase row starts for the logged-in branch, dated today.
+        /// </summary>
+        private void tblDadoUltimaCompra_AddingNewRow(object sender, System.ComponentModel.AddingNewEventArgs e) =>
+            e.NewObject = new ProdutoUltimaCompra { Produto__Ide = obj.Ide, Filial__Codigo = Login.get.Filial.Codigo, Data = DateTime.Now };
+
+        /// <summary>
+        /// A last-purchase row typed by hand is checked and saved at once: a new one is added to
+        /// the product's list, an edited one is saved again.
+        /// </summary>
+        private void tblDadoUltimaCompra_ValidateRow(object sender, GridRowValidationEventArgs e)
+        {
+            if (!(e.Row is ProdutoUltimaCompra row)) return;
+            try
+            {
+                row.Produto__Ide = obj.Ide;
+                if (row.Ide.isNotEmpty() && dadosUltimaCompra.Exists(i => i.Ide.Equals(row.Ide)))
+                    ProdutoUltimaCompraBLL.updateDadosManual(row);
+                else
+                    ProdutoUltimaCompraBLL.validAndAddRow(row, dadosUltimaCompra);
+                bStatus.Content = string.Empty;
+            }
+            catch (Exception ex)
+            {
+                e.SetError(ex.getExceptionMessage());
+            }
+        }
+
+        private void tblDadoUltimaCompra_InvalidRowException(object sender, InvalidRowExceptionEventArgs e)
+        {
+            e.ExceptionMode = ExceptionMode.NoAction;
+            bStatus.Content = e.ErrorText;
+        }
+
+        /// <summary>
+        /// Delete removes the focused last-purchase row.
+        /// </summary>
+        private void tblDadoUltimaCompra_KeyUp(object sender, KeyEventArgs e)
+        {
+            if (!e.Key.Equals(Key.Delete) || tblDadoUltimaCompra.IsEditing || !(gcDadoUltimaCompra.CurrentItem is ProdutoUltimaCompra row)) return;
+            try
+            {
+                ProdutoUltimaCompraBLL.del(row);
+                gcDadoUltimaCompra.ItemsSource = dadosUltimaCompra.Where(i => i.Status.isNotApagado()).ToList();
             }
             catch (Exception ex)
             {
