@@ -6,6 +6,7 @@ using System.Linq;
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
 using Entity;
+using Entity.Models.View.EstoqueAtualViewModels;
 using Entity.Models.View.ProdutoViewModel;
 using Util.CustomClasses;
 using Util.Exceptions;
@@ -192,6 +193,41 @@ namespace BLL
                 DbHelper.instance.Rollback();
                 throw;
             }
+        }
+
+        /// <summary>
+        /// The grid column of the branch choice mapped to the field it sorts by (the branch's
+        /// code, else its name).
+        /// </summary>
+        public static string getCustomOrderBy(string field)
+        {
+            var db = new DAL.FilialDAL();
+            return field.Equals(nameof(FilialEfetivaEstoqueViewModel.Filial__Codigo)) ? SqlField.tableAndField(() => db.tbl.Codigo) : SqlField.tableAndField(() => db.tbl.Nome);
+        }
+
+        /// <summary>
+        /// A page of the active branches (searched by code or name) to choose the one whose stock
+        /// the product posts to; with buscarEstoque, each with the product's stock there.
+        /// </summary>
+        public static List<FilialEfetivaEstoqueViewModel> listForEfetivarEstoqueProduto(Produto produto, bool buscarEstoque, string criterio, string orderBy, int skip, int take) =>
+            FilialBLL.list(criterio, orderBy, skip, take).Select(i => new FilialEfetivaEstoqueViewModel
+            {
+                Filial__Codigo = i.Codigo,
+                Filial__Nome = i.Nome,
+                EstoqueAtualQtde = buscarEstoque ? getEstoque__Qtde(i.Codigo, produto) : decimal.Zero
+            }).ToList();
+
+        /// <summary>
+        /// The count screen's list with the line just counted (its quantity already applied):
+        /// the line of the same Ide replaced, or the line added at the end.
+        /// </summary>
+        public static List<Movimento_Produto> addMovimentoProdutoToList(List<Movimento_Produto> itens, Movimento_Produto item, decimal qtde)
+        {
+            var lista = itens ?? new List<Movimento_Produto>();
+            int indice = lista.FindIndex(i => i.Ide.Equals(item.Ide));
+            if (indice < 0) lista.Add(item);
+            else lista[indice] = item;
+            return lista;
         }
     }
 }
