@@ -310,5 +310,43 @@ namespace BLL
                 throw;
             }
         }
+
+        /// <summary>
+        /// The entry screens' form: an entry line of the product (addIncomingItem) with its box
+        /// count (caixasCom; with usarCaixasCom the quantity given is per box and is multiplied by
+        /// it) and second seller. Editing (ideMovimentoProdutoParaAtualizar) replaces that line,
+        /// keeping its Ide and position; the line being edited goes back when the new one is
+        /// refused.
+        /// </summary>
+        public static Movimento_Produto addItemForEntrada(Movimento movimento, Produto produto, Funcionario vendedor, Entity.Configs.Entrada_Config config, decimal qtde, decimal valor,
+            decimal descValor, string complemento, TabelaPreco tabela, decimal caixasCom, bool usarCaixasCom, bool valorComImposto,
+            Guid ideMovimentoProdutoParaAtualizar, Entity.Models.View.FuncionarioViewModels.FuncionarioForComissaoViewModel vendedor2, bool salvarProdutoFornecedor = true)
+        {
+            Movimento_Produto emEdicao = ideMovimentoProdutoParaAtualizar.isNotEmpty()
+                ? movimento.Produtos.FirstOrDefault(i => i.Ide.Equals(ideMovimentoProdutoParaAtualizar))
+                : null;
+            if (emEdicao != null) movimento.Produtos.Remove(emEdicao);
+
+            Movimento_Produto linha;
+            try
+            {
+                linha = addIncomingItem(movimento, produto, vendedor, config, usarCaixasCom && caixasCom.isGreaterThanZero() ? qtde * caixasCom : qtde, valor, descValor,
+                    complemento, tabela, salvarProdutoFornecedor, movimentoAcertoEmprestimoVendedor: vendedor2);
+            }
+            catch
+            {
+                if (emEdicao != null) movimento.Produtos.Add(emEdicao);
+                throw;
+            }
+
+            linha.Qtde_Caixas_Com = caixasCom.isGreaterThanZero() ? caixasCom : decimal.One;
+            if (emEdicao != null)
+            {
+                linha.Ide = emEdicao.Ide;
+                linha.Linha = emEdicao.Linha;
+            }
+            movimento.calcTotais();
+            return linha;
+        }
     }
 }
