@@ -141,5 +141,26 @@ namespace BLL
             }
             return db.listMovProdJoinForHistoricoCliente(select, join, where, param, SqlOrderBy.descending(() => db.tbl.MovimentoDR.Data));
         }
+
+        /// <summary>
+        /// The XML import's comparison with the product's last three posted purchases: each line
+        /// linked to a product gets their unit and final unit values (zero when there are fewer).
+        /// </summary>
+        public static void updateUltimaCompra(IEnumerable<Movimento_Produto> itens)
+        {
+            foreach (var item in itens.Where(i => i.Produto != null && i.Produto.Ide.isNotEmpty()))
+            {
+                var compras = listUltimasComprasEntradas(item.Produto.Ide, 0, 3);
+                var ultima = compras.ElementAtOrDefault(0) ?? new Movimento_Produto();
+                var penultima = compras.ElementAtOrDefault(1) ?? new Movimento_Produto();
+                var antepenultima = compras.ElementAtOrDefault(2) ?? new Movimento_Produto();
+                item.UltimoValorUnit = ultima.Valor_Unit;
+                item.UltimoPrecoFinal = ultima.Valor_Final_Unitario;
+                item.PenultimoValorUnit = penultima.Valor_Unit;
+                item.PenultimoPrecoFinal = penultima.Valor_Final_Unitario;
+                item.AntepenultimoValorUnit = antepenultima.Valor_Unit;
+                item.AntepenultimoPrecoFinal = antepenultima.Valor_Final_Unitario;
+            }
+        }
     }
 }
