@@ -4,7 +4,7 @@ using System.Windows;
 namespace Entity
 {
     /// <summary>
-    /// Where a window actually stands on the screen, and whether an element shows.
+    /// Where a window actually stands on the screen.
     /// </summary>
     public static class WindowExtensions
     {

@@ -180,5 +180,173 @@ namespace BLL
             if (entrada.isEfetivado())
                 throw new ExceptionFP("A entrada já está efetivada.");
         }
+
+        /// <summary>
+        /// The entry screen's save: the entry and its items in one transaction, and the movements
+        /// whose products were imported into it marked as imported. Posting stays with the
+        /// payment screen.
+        /// </summary>
+        public static Movimento saveEntradaTransaction(Movimento movimento, List<Guid> listMovimentosImportados) =>
+            saveTransaction(movimento, listMovimentosImportados: listMovimentosImportados);
+
+        /// <summary>
+        /// A movement opened by its sequence on the entry screen must be an entry.
+        /// </summary>
+        public static void isValidCarregarMovimentoTipoEntrada(Movimento movimento)
+        {
+            if (!movimento.isEntrada())
+                throw new ExceptionFP($"A sequência {movimento.Sequencia} não é uma entrada.");
+        }
+
+        /// <summary>
+        /// Products are imported from other movements only into an entry that is not effectivated
+        /// and already has its operation and supplier (their taxes depend on both); a movement
+        /// released to the Bridge server is edited there only.
+        /// </summary>
+        public static void validImportProdutos(Movimento movimento)
+        {
+            if (Login.get.ModoBridge && movimento.Liberar_Movimento.Equals(Convert.ToInt32(Movimento.LIBERAR_MOVIMENTO.L_SERVIDOR)))
+                throw new ExceptionFP("Necessário cancelar a liberação no servidor para poder editar o movimento");
+            if (movimento.isEfetivado())
+                throw new ExceptionFP("Movimento já efetivado");
+            if (movimento.Operacao.Codigo <= 0)
+                throw new ExceptionFP("Operação não encontrada");
+            if (movimento.Cli_For.Codigo.Equals(0))
+                throw new ExceptionFP("Fornecedor não encontrado");
+        }
+
+        /// <summary>
+        /// A courier is requested only for a delivery order that has no request open yet.
+        /// </summary>
+        public static void validAcionarEntregador(Movimento movimento)
+        {
+            if (!movimento.isDelivery())
+                throw new ExceptionFP("O pedido não é um delivery.");
+            if (movimento.isDeliveryIfood())
+                throw new ExceptionFP("O entregador já foi solicitado para este pedido.");
+        }
+
+        /// <summary>
+        /// Only an open courier request is cancelled.
+        /// </summary>
+        public static void isValidCancelarSolicitacaoEntregador(Movimento movimento)
+        {
+            if (!movimento.isDeliveryIfood())
+                throw new ExceptionFP("O pedido não possui solicitação de entregador.");
+        }
+
+        /// <summary>
+        /// A new address is confirmed or refused only while the courier's change of address waits.
+        /// </summary>
+        public static void isValidAlterarEndereco(Movimento movimento)
+        {
+            if (!movimento.isDeliveryIfood() || !movimento.isAguardandoAlteracaoEndereco())
+                throw new ExceptionFP("O pedido não possui alteração de endereço pendente.");
+        }
+
+        /// <summary>
+        /// The products read from the data collector added to the stock count, each with the
+        /// quantity collected, all or none (one transaction).
+        /// </summary>
+        public static void addInventoryItens(Movimento movimento, List<Produto> produtos, Movimento.TIPO_ATUALIZACAO_ITEM tipoAtualizacao, TabelaPreco tabela)
+        {
+            try
+            {
+                DbHelper.instance.BeginTransaction();
+                foreach (var produto in produtos)
+                    addInventoryItem(movimento, produto, produto.QtdeColetada, tipoAtualizacao, tabela);
+                DbHelper.instance.Commit();
+            }
+            catch
+            {
+                DbHelper.instance.Rollback();
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// Zeroes the branch's stock through the count: every product with stock in the branch
+        /// that the count does not hold yet is added with quantity zero (one transaction).
+        /// </summary>
+        public static void zerarEstoque(Movimento movimento)
+        {
+            try
+            {
+                DbHelper.instance.BeginTransaction();
+                foreach (var estoque in Estoque_AtualBLL.listByFilial())
+                {
+                    var produto = estoque.objProduto;
+                    if (movimento.Produtos.Any(i => i.Produto.Ide.Equals(produto.Ide) && i.ProdutoGrade__Ide.Equals(produto.SelectedGrade.Ide) && i.Status != Util.Enumerators.Registro.Status.Apagado.toInt()))
+                        continue;
+                    addInventoryItem(movimento, produto, decimal.Zero, Movimento.TIPO_ATUALIZACAO_ITEM.ATUALIZAR);
+                }
+                DbHelper.instance.Commit();
+            }
+            catch
+            {
+                DbHelper.instance.Rollback();
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// The product register's quick stock adjustment: a count of the logged-in branch with
+        /// the product alone, at the quantity given, posted at once (one transaction).
+        /// </summary>
+        public static Movimento contagemRapidaTransaction(Produto produto, decimal qtde)
+        {
+            try
+            {
+                DbHelper.instance.BeginTransaction();
+                var contagem = newContagem(Movimento.TIPO_CONTAGEM.ATUALIZAR.toString());
+                addInventoryItem(contagem, produto, qtde, Movimento.TIPO_ATUALIZACAO_ITEM.ATUALIZAR, isAddLast: true);
+                efetivarContagem(contagem);
+                DbHelper.instance.Commit();
+                return contagem;
+            }
+            catch
+            {
+                DbHelper.instance.Rollback();
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// The entry screens' form: an entry line of the product (addIncomingItem) with its box
+        /// count (caixasCom; with usarCaixasCom the quantity given is per box and is multiplied by
+        /// it) and second seller. Editing (ideMovimentoProdutoParaAtualizar) replaces that line,
+        /// keeping its Ide and position; the line being edited goes back when the new one is
+        /// refused.
+        /// </summary>
+        public static Movimento_Produto addItemForEntrada(Movimento movimento, Produto produto, Funcionario vendedor, Entity.Configs.Entrada_Config config, decimal qtde, decimal valor,
+            decimal descValor, string complemento, TabelaPreco tabela, decimal caixasCom, bool usarCaixasCom, bool valorComImposto,
+            Guid ideMovimentoProdutoParaAtualizar, Entity.Models.View.FuncionarioViewModels.FuncionarioForComissaoViewModel vendedor2, bool salvarProdutoFornecedor = true)
+        {
+            Movimento_Produto emEdicao = ideMovimentoProdutoParaAtualizar.isNotEmpty()
+                ? movimento.Produtos.FirstOrDefault(i => i.Ide.Equals(ideMovimentoProdutoParaAtualizar))
+                : null;
+            if (emEdicao != null) movimento.Produtos.Remove(emEdicao);
+
+            Movimento_Produto linha;
+            try
+            {
+                linha = addIncomingItem(movimento, produto, vendedor, config, usarCaixasCom && caixasCom.isGreaterThanZero() ? qtde * caixasCom : qtde, valor, descValor,
+                    complemento, tabela, salvarProdutoFornecedor, movimentoAcertoEmprestimoVendedor: vendedor2);
+            }
+            catch
+            {
+                if (emEdicao != null) movimento.Produtos.Add(emEdicao);
+                throw;
+            }
+
+            linha.Qtde_Caixas_Com = caixasCom.isGreaterThanZero() ? caixasCom : decimal.One;
+            if (emEdicao != null)
+            {
+                linha.Ide = emEdicao.Ide;
+                linha.Linha = emEdicao.Linha;
+            }
+            movimento.calcTotais();
+            return linha;
+        }
     }
 }

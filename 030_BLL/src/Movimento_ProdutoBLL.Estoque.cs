@@ -1,7 +1,17 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
+using System.Data;
+using System.Data.SqlClient;
+using DAL;
+using DALCore.Databases;
+using DALCore.Databases.SqlRecords;
 using Entity;
+using Entity.Models.View.ProdutoPrecoViewModels;
+using Util.Enumerators;
+using Util.Exceptions;
+using Util.Extensions;
 
 namespace BLL
 {
@@ -24,5 +34,133 @@ namespace BLL
         /// </summary>
         public static List<Movimento_Produto> listByMovimentoForContagem(Guid ideMovimento, int skip, int take) =>
             listByMovimentoForContagem(ideMovimento).Skip(skip).Take(take).ToList();
+
+        /// <summary>
+        /// An entry line that the XML import changed, or whose stock is posted, is not edited
+        /// again on the entry screen.
+        /// </summary>
+        public static void validAlteradoXmlOrEfetivado(Movimento_Produto movimentoProduto)
+        {
+            if (movimentoProduto.AlteradoXml)
+                throw new ExceptionFP("Item alterado na importação do XML, não pode ser editado.");
+            if (movimentoProduto.Efetivado_Estoque)
+                throw new ExceptionFP("Item já efetivado, não pode ser editado.");
+        }
+
+        /// <summary>
+        /// The product's last posted purchase line (an empty line when it was never bought).
+        /// </summary>
+        public static Movimento_Produto getLastCompra(string produtoCodigo) =>
+            listUltimasComprasEntradas(ProdutoBLL.getIdeProduto(produtoCodigo), 0, 1).FirstOrDefault() ?? new Movimento_Produto();
+
+        /// <summary>
+        /// The sequence of the entry of the product's last purchase (0 when there is none).
+        /// </summary>
+        public static int getSequenciaUltimaCompra(string produtoCodigo)
+        {
+            var compra = getLastCompra(produtoCodigo);
+            return compra.Movimento__Ide.isEmpty() ? 0 : MovimentoBLL.listMovimentoByIdes(new List<Guid> { compra.Movimento__Ide }).Select(i => i.Sequencia).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The product of a weighing-scale label and, in qtd, its quantity: after the "2" come
+        /// digitos digits of the product code, then the value, then a check character. Return type
+        /// 0 means the value is the price (two decimals) and the quantity is that over the price
+        /// of the table; otherwise the value is the quantity, with the product's decimals.
+        /// </summary>
+        public static Produto calculaQtdeInsumoByEtiqueta(string leitura, int digitos, int tipoRetorno, Guid tabelaPreco, ref decimal qtd)
+        {
+            string codigo = int.Parse(leitura.Substring(1, digitos)).ToString();
+            int inicioValor = digitos + 1;
+            int len = leitura.Length - inicioValor - 1;
+            Produto produto = ProdutoBLL.getAllCodigoForMovimento(codigo);
+            if (string.IsNullOrEmpty(produto.Codigo)) throw new ExceptionFP("Produto não encontrado");
+            if (tipoRetorno == 0)
+            {
+                decimal preco = produto.getPrecoTabela(tabelaPreco, true);
+                if (preco == 0) throw new ExceptionFP("Produto sem preço unitário");
+                decimal valor = decimal.Round(decimal.Parse(leitura.Substring(inicioValor, len).Insert(len - 2, ","), CultureInfo.GetCultureInfo("pt-BR")), 2, MidpointRounding.AwayFromZero);
+                qtd = valor / preco;
+                if (!produto.Fracionado && !qtd.isInteger()) throw new ExceptionFP("Etiqueta com valor decimal para produto inteiro");
+            }
+            else
+                qtd = decimal.Round(decimal.Parse(leitura.Substring(inicioValor, len).Insert(len - produto.Qtde_Decimal, ","), CultureInfo.GetCultureInfo("pt-BR")), produto.Qtde_Decimal, MidpointRounding.AwayFromZero);
+            return produto;
+        }
+
+        /// <summary>
+        /// The line of the movement with the given number (not deleted), without its joins; an
+        /// empty line when there is none.
+        /// </summary>
+        public static Movimento_Produto getByMovimentoOnlyMovimento_Produto(Movimento movimento, int linha)
+        {
+            var db = new Movimento_ProdutoDAL();
+            db.where = $"{SqlFilter.equal(() => db.tbl.Movimento__Ide)} AND {SqlFilter.equal(() => db.tbl.Linha)} AND {SqlFilter.notEqual(() => db.tbl.Status)}";
+            db.param = new List<SqlParameter>
+            {
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento__Ide), SqlDbType.UniqueIdentifier, movimento.Ide),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Linha), SqlDbType.Int, linha),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Apagado.toInt())
+            };
+            return db.get() ?? new Movimento_Produto();
+        }
+
+        /// <summary>
+        /// The price in the table of each line of the stock count, for the count grid's unit values.
+        /// </summary>
+        public static List<PrecoForContagemViewModel> listPrecoForContagem(Guid tabelaPrecoIde, Guid ideMovimento) =>
+            listByMovimentoForContagem(ideMovimento, tabelaPrecoIde)
+                .Select(i => new PrecoForContagemViewModel { MovimentoProdutoIde = i.Ide, Preco = i.Produto.Preco1 }).ToList();
+
+        /// <summary>
+        /// The product's movement history on the product register: its lines (not deleted) of
+        /// the movements of the period (by movement date), of one branch or (CDFilial 0) of all,
+        /// newest first, each with its movement and product. The grid shows the fields of the
+        /// layout (fields) out of them.
+        /// </summary>
+        public static List<Movimento_ProdutoWrapper> listByProduto(DateTime dataIN, DateTime dataFN, Produto obj, int CDFilial, List<LayoutImpressaoField> fields)
+        {
+            var db = new Movimento_ProdutoDAL();
+            string select = $"{db.tbl.allFields()}, {db.tbl.MovimentoDR.allFields()}, {db.tbl.ProdutoDR.allFields()}";
+            string join = $"{db.tbl.TABLE_ALIAS} {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.MovimentoDR.TABLE_ALIAS, () => db.tbl.Movimento__Ide, () => db.tbl.MovimentoDR.Ide)} " +
+                          $"{SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.ProdutoDR.TABLE_ALIAS, () => db.tbl.Produto__Ide, () => db.tbl.ProdutoDR.Ide)}";
+            string where = $"{SqlFilter.equal(() => db.tbl.Produto__Ide)} AND {SqlFilter.between(() => db.tbl.MovimentoDR.Data)} AND " +
+                           $"{SqlFilter.notEqual(() => db.tbl.Status)} AND {SqlFilter.notEqual(() => db.tbl.MovimentoDR.Status)}";
+            var param = new List<SqlParameter>
+            {
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Produto__Ide), SqlDbType.UniqueIdentifier, obj.Ide),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Data, "IN"), SqlDbType.DateTime, dataIN),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Data, "FN"), SqlDbType.DateTime, dataFN),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Apagado.toInt()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Status), SqlDbType.Int, Registro.Status.Apagado.toInt())
+            };
+            if (CDFilial.isNotZero())
+            {
+                where += $" AND {SqlFilter.equal(() => db.tbl.MovimentoDR.Filial__Codigo)}";
+                param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Filial__Codigo), SqlDbType.Int, CDFilial));
+            }
+            return db.listMovProdJoinForHistoricoCliente(select, join, where, param, SqlOrderBy.descending(() => db.tbl.MovimentoDR.Data));
+        }
+
+        /// <summary>
+        /// The XML import's comparison with the product's last three posted purchases: each line
+        /// linked to a product gets their unit and final unit values (zero when there are fewer).
+        /// </summary>
+        public static void updateUltimaCompra(IEnumerable<Movimento_Produto> itens)
+        {
+            foreach (var item in itens.Where(i => i.Produto != null && i.Produto.Ide.isNotEmpty()))
+            {
+                var compras = listUltimasComprasEntradas(item.Produto.Ide, 0, 3);
+                var ultima = compras.ElementAtOrDefault(0) ?? new Movimento_Produto();
+                var penultima = compras.ElementAtOrDefault(1) ?? new Movimento_Produto();
+                var antepenultima = compras.ElementAtOrDefault(2) ?? new Movimento_Produto();
+                item.UltimoValorUnit = ultima.Valor_Unit;
+                item.UltimoPrecoFinal = ultima.Valor_Final_Unitario;
+                item.PenultimoValorUnit = penultima.Valor_Unit;
+                item.PenultimoPrecoFinal = penultima.Valor_Final_Unitario;
+                item.AntepenultimoValorUnit = antepenultima.Valor_Unit;
+                item.AntepenultimoPrecoFinal = antepenultima.Valor_Final_Unitario;
+            }
+        }
     }
 }

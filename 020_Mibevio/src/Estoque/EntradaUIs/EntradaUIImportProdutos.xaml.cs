@@ -119,7 +119,7 @@ namespace MibeVio.Estoque.EntradaUIs
                 selOperacao.Codigo,
                 true,
                 sequencia,
-                outrasFiliais: false,
+                false,
                 listMovimentosImportados);
 
             grid.ItemsSource = movs;
