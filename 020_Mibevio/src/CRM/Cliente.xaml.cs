@@ -21,8 +21,6 @@ using Util.Enumerators;
 using Entity.Enumerators.CommonEnumerators;
 using static Entity.Enumerators.DfeEnumerators;
 using ApiImendes;
-using CommonEnumerators = Entity.Enumerators.CommonEnumerators;
-using Enumerators = Util.Enumerators;
 namespace MibeVio.CRM
 {
     /// <summary>
@@ -128,7 +126,7 @@ namespace MibeVio.CRM
             txtObsFinanceiro.EditValue = string.Empty;
             txtIdMercos.EditValue = string.Empty;
             txtOsIdentificador1.EditValue = string.Empty;
-            cbeSexo.SelectedIndex = Enumerators.Sexo.Indefinido.toInt();
+            cbeSexo.SelectedIndex = Util.Enumerators.Sexo.Indefinido.toInt();
             txtProfissao.EditValue = string.Empty;
             txtEmpresaTrabalho.EditValue = string.Empty;
             txtCargo.EditValue = string.Empty;

@@ -1,5 +1,6 @@
 #region using
 
+using MibeVio.Configuracoes.FuncionarioUIs.FuncionarioFuncaoUIs;
 using BLL;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Docking;

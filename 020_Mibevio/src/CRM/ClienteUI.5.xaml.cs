@@ -1,3 +1,4 @@
+using MibeVio.Configuracoes.FuncionarioUIs.FuncionarioFuncaoUIs;
 using BLL;
 using ConstantManager;
 using BLL.BuscaCep;
@@ -30,7 +31,6 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Documents;
 using System.Windows.Media.Imaging;
 using BLL.ApiPlacas;
-using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 using ApiPlacasEnumerators = Entity.Enumerators.ApiPlacasEnumerators;
 using MibeVio.CRM.CidadesUIs;
 using MibeVio.CRM.PessoaUIs.EnderoPessoaUIs;

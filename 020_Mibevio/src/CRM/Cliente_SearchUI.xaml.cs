@@ -32,7 +32,6 @@ using Util.Extensions;
 using BLL.BuscaCep;
 using DevExpress.Xpf.Printing;
 using DevExpress.Mvvm;
-using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 using MibeVio.CRM.CidadesUIs;
 using MibeVio.CRM.PessoaUIs.EnderoPessoaUIs;
 #endregion

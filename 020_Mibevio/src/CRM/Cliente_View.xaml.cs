@@ -23,7 +23,6 @@ using MibeVio.CRM.ClienteUIs;
 using MibeVio.CRM.PaisesUIs;
 using MibeVio.Configuracoes.LogUIs;
 using DevExpress.Xpf.Core;
-using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 using MibeVio.CRM.CidadesUIs;
 
 namespace MibeVio.CRM

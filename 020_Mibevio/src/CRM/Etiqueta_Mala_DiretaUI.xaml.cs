@@ -5,7 +5,6 @@ using DevExpress.Xpf.Ribbon;
 using System.Windows.Input;
 using BLL;
 using Entity;
-using Enumerators = Entity.Enumerators;
 using MibeVio.CRM.CidadesUIs;
 
 namespace MibeVio.CRM

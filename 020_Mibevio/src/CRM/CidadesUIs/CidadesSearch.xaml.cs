@@ -1,49 +1,36 @@
-using DevExpress.Xpf.Core;
-using DevExpress.Xpf.Grid;
-using Entity;
-using Entity.Enumerators.ConfiguracaoEnumerators.FuncionarioEnumerators;
-using System;
-using System.Linq;
-using System.Windows;
-using System.Windows.Input;
 using BLL;
 using DevExpress.Xpf.Data;
+using DevExpress.Xpf.Grid;
+using Entity;
+using System;
 using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Input;
 using System.Windows.Threading;
 using Util.Extensions;
 
 namespace MibeVio.CRM.CidadesUIs
 {
     /// <summary>
-    /// Picks one city: the list starts filtered by the text passed in, and the chosen one
-    /// is read back from selObj (empty when the window closes without a choice).
-    /// </summary>
-    public partial class CidadesSearch : DXWindow, IDisposable
-    {
-        public Cidades selObj { get; private set; } = new Cidades();
-        string searchCriteria = string.Empty;
-
-        public CidadesSearch(string filtro)
-        {
-            ThemeManager.SetThemeName(this, Login.get.User?.getTheme() ?? ThemeFuncionario.Padrao.toStringDescription());
-            InitializeComponent();
-            txtBuscar.Text = filtro;
-            txtBuscar.Focus();
-            callBuscar();
-            PreviewKeyUp += (o, e) => { if (e.Key.Equals(Key.Escape)) Close(); };
     /// Buscar Cidade: pages of the list as the search box filters it; the chosen row is read back from
     /// selObj, which stays an empty Cidades when the window closes without a choice.
+    /// </summary>
     public partial class CidadesSearch : DevExpress.Xpf.Core.ThemedWindow, IDisposable
+    {
         public Cidades selObj { get; private set; }
 
         /// <summary>
         /// Static because FetchRows is static and reads it.
+        /// </summary>
         private static string searchCriterio { get; set; }
         /// <summary>
         /// Set on the first Up press at row 0, so it takes a second Up press to move focus back to
         /// the search box.
+        /// </summary>
         private bool firstRow = false;
 
+        public CidadesSearch(string filtro)
+        {
             App.valCurrentUserActive(Entity.Keys.TIPO_SERIAL.MIBEVIO);
             this.InitializeComponent();
 
@@ -53,7 +40,9 @@ namespace MibeVio.CRM.CidadesUIs
             if (filtro.isNotEmpty())
                 this.updateGrid();
             else
+            {
                 this.Dispatcher.Invoke(DispatcherPriority.ContextIdle, new Action(() =>
+                {
                     this.txtBuscar.focusAndSelectAll();
                 }));
             }
@@ -61,58 +50,19 @@ namespace MibeVio.CRM.CidadesUIs
 
         public void Dispose()
         {
+
         }
-
-        private void callBuscar()
-        {
-            searchCriteria = txtBuscar.Text ?? string.Empty;
-            gridControl.ItemsSource = BLL.CidadesBLL.list(searchCriteria, "", 0, Login.get.User.Linhas);
-        }
-
-        private void selectedRowDataGrid()
-        {
-            try
-            {
-                if (tableView1.Grid.GetSelectedRowHandles().Length != 1) throw new Util.Exceptions.ExceptionFP("Selecione um registro");
-                selObj = gridControl.getSelectedItem<Cidades>();
-                DialogResult = true;
-            }
-            catch (Util.Exceptions.ExceptionFP ex)
-            {
-                bStatus.Content = ex.getExceptionMessage();
-            }
-            catch (Exception ex)
-            {
-                MessageBox.Show(ex.getExceptionMessage());
-            }
-        }
-
-        private void btnBuscar_Click(object sender, RoutedEventArgs e) => callBuscar();
-
-        private void txtBuscar_PreviewKeyDown(object sender, KeyEventArgs e)
-        {
-            if (e.Key == Key.Return) callBuscar();
-        }
-
-        private void gridControl_PreviewKeyDown(object sender, KeyEventArgs e)
-        {
-            if (e.Key == Key.Return) selectedRowDataGrid();
-        }
-
-        private void btnSelecionar_Click(object sender, RoutedEventArgs e) => selectedRowDataGrid();
-
-        private void TableView1_RowDoubleClick(object sender, RowDoubleClickEventArgs e) => selectedRowDataGrid();
-
-        private void btnFechar_Click(object sender, RoutedEventArgs e) => Close();
-
 
         private void ThemedWindow_KeyUp(object sender, KeyEventArgs e)
+        {
             if (e.Key.Equals(Key.Escape))
                 this.Close();
+        }
 
         private void btnBuscar_Click(object sender, RoutedEventArgs e) => this.updateGrid();
 
         private void updateGrid()
+        {
             this.bStatus.Content = string.Empty;
 
             searchCriterio = this.txtBuscar.getStringValue();
@@ -120,6 +70,7 @@ namespace MibeVio.CRM.CidadesUIs
             InfiniteSource source = new InfiniteSource() { ElementType = typeof(Cidades) };
             this.Unloaded += (object o, RoutedEventArgs e) => source.Dispose();
             source.FetchRows += (object o, FetchRowsEventArgs e) =>
+            {
                 FetchRowsResult res = FetchRows(e);
                 e.Result = res.Rows;
                 e.HasMoreRows = res.HasMoreRows;
@@ -128,23 +79,35 @@ namespace MibeVio.CRM.CidadesUIs
             this.gridControl.ItemsSource = source;
 
             this.Dispatcher.Invoke(DispatcherPriority.Loaded, new Action(() =>
+            {
                 if (this.gridControl.VisibleRowCount.isGreaterThanZero())
                     this.gridControl.selectFirstItem();
             }));
+        }
 
         /// <summary>
         /// Fetches one page of size Linhas starting at Skip. A full page means more rows may exist.
         /// </summary>
         private static FetchRowsResult FetchRows(FetchRowsEventArgs e)
+        {
             List<Cidades> items = CidadesBLL.list(searchCriterio, e.getOrderBy(""), e.Skip, Login.get.User.Linhas);
             object[] rows = items.ToArray();
 
             return new FetchRowsResult(rows, items.Count.Equals(Login.get.User.Linhas), null);
+        }
 
         private void selectedItemGrid()
+        {
+            try
+            {
                 this.selObj = CidadesBLL.get(this.gridControl.getIdeFromSelectedItemAndValidateRow("Ide"));
                 this.DialogResult = true;
+            }
+            catch (Exception ex)
+            {
                 this.bStatus.Content = ex.getExceptionMessage();
+            }
+        }
 
         private void btnFechar_Click(object sender, RoutedEventArgs e) => this.Close();
 
@@ -153,21 +116,30 @@ namespace MibeVio.CRM.CidadesUIs
         private void tableView_RowDoubleClick(object sender, RowDoubleClickEventArgs e) => this.selectedItemGrid();
 
         private void gridControl_KeyUp(object sender, KeyEventArgs e)
+        {
             if (e.Key.Equals(Key.Enter))
                 this.selectedItemGrid();
             else if (e.Key.Equals(Key.Up) && this.tableView.FocusedRowHandle.isZero() && this.firstRow)
+            {
                 this.firstRow = false;
                 this.txtBuscar.focusAndSelectAll();
+            }
             else if (e.Key.Equals(Key.Up) && this.tableView.FocusedRowHandle.isZero())
                 this.firstRow = true;
             else
                 this.firstRow = false;
+        }
 
+        private void txtBuscar_PreviewKeyDown(object sender, KeyEventArgs e)
+        {
             if (e.Key.Equals(Key.Down))
                 this.gridControl.selectFirstItem();
+        }
 
         private void txtBuscar_KeyUp(object sender, KeyEventArgs e)
+        {
             if (e.Key.Equals(Key.Enter))
                 this.updateGrid();
+        }
     }
 }

@@ -1,106 +1,36 @@
 using DevExpress.Xpf.Bars;
+using DevExpress.Xpf.Data;
 using DevExpress.Xpf.Grid;
+using DevExpress.Xpf.Printing;
+using DevExpress.Xpf.Ribbon;
 using DevExpress.Xpf.WindowsUI;
 using Entity;
-using Entity.Enumerators.PermissionValidatorEnumerators;
 using System;
-using System.Linq;
+using System.Threading.Tasks;
 using System.Windows;
-using System.Windows.Controls;
 using System.Windows.Input;
 using Util.Extensions;
+using Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.CRM.CidadesUIs
 {
-    /// <summary>
-    /// The list of cities (the IBGE table the registers pick from): search by text and delete.
-    /// </summary>
-    public partial class Cidades_View : UserControl
-    {
-        Principal winPai;
-        string searchCriteria = string.Empty;
-
-        public Cidades_View(Principal p)
-        {
-            InitializeComponent();
-            winPai = p;
-            updateGrid();
-            txtBuscar.Focus();
-        }
-
-        public void updateGrid()
-        {
-            gridControl.ItemsSource = BLL.CidadesBLL.list(searchCriteria, "", 0, Login.get.User.Linhas);
-        }
-
-        Cidades selectedObject()
-        {
-            if (tableView1.Grid.GetSelectedRowHandles().Length != 1) throw new Util.Exceptions.ExceptionFP("Selecione um registro.");
-            return gridControl.getSelectedItem<Cidades>();
-        }
-
-        private void biHome_ItemClick(object sender, ItemClickEventArgs e)
-        {
-            try
-            {
-                winPai.documentFrame.Navigate(new Cliente_View(winPai));
-            }
-            catch (Exception ex)
-            {
-                winPai.bResult.Content = ex.getExceptionMessage();
-            }
-        }
-
-
-
-        private void biDelete_ItemClick(object sender, ItemClickEventArgs e)
-        {
-            try
-            {
-                Cidades obj = selectedObject();
-                BLL.PermissionValidatorBLL.valPermissao(Tela.Cidades, TipoPermissionEnumerator.Excluir, null);
-                if (WinUIMessageBox.Show(Window.GetWindow(this), String.Format("Cidade: {0} - UF: {1}", obj.Cidade, obj.UF), "Tem certeza que deseja remover este registro?", MessageBoxButton.OKCancel) == MessageBoxResult.OK)
-                {
-                    BLL.CidadesBLL.del(obj.Ide);
-                    BLL.LogBLL.save(TipoPermissionEnumerator.Excluir, Tela.Cidades.logApagou(String.Format("Cidade: {0} - UF: {1}", obj.Cidade, obj.UF)), Tela.Cidades);
-                    updateGrid();
-                }
-            }
-            catch (Exception ex)
-            {
-                winPai.bResult.Content = ex.getExceptionMessage();
-            }
-        }
-
-        private void callBuscar()
-        {
-            searchCriteria = txtBuscar.Text ?? string.Empty;
-            updateGrid();
-        }
-
-        private void btnBuscar_Click(object sender, RoutedEventArgs e) => callBuscar();
-
-        private void txtBuscar_PreviewKeyDown(object sender, KeyEventArgs e)
-        {
-            if (e.Key == Key.Return) callBuscar();
-        }
-using DevExpress.Xpf.Data;
-using DevExpress.Xpf.Printing;
-using DevExpress.Xpf.Ribbon;
-using System.Threading.Tasks;
-
     public partial class Cidades_View {
         private Principal winPai;
+        /// <summary>
         /// Static so the static FetchRowsAsync can read it; it is shared by every open instance of
         /// this view, so the last search run wins.
+        /// </summary>
         private static string strNome;
 
         #region Windows Default and events
         public Cidades_View(Principal p) {
             App.valCurrentUserActive();
+            InitializeComponent();
+            winPai = p;
             // Each new view starts with an empty filter, which also clears whatever filter another
             // instance left behind.
             strNome = string.Empty;
+        }
 
         private void biDelete_ItemClick(object sender, ItemClickEventArgs e) {
             try {
@@ -117,8 +47,11 @@ using System.Threading.Tasks;
                     // rights still sees the prompt before the error.
                     BLL.CidadesBLL.del(gridControl.getIdeFromSelectedItemAndValidateRow());
                     updateLinq();
+                }
             } catch (Exception ex){
                 winPai.bResult.Content= ex.getExceptionMessage();
+            }
+        }
         #endregion
 
         #region UI
@@ -137,12 +70,15 @@ using System.Threading.Tasks;
                 gridControl.ItemsSource = source;
             } catch (Exception ex){
                 winPai.bResult.Content= ex.getExceptionMessage();
+            }
+        }
 
         static async Task<FetchRowsResult> FetchRowsAsync(FetchRowsAsyncEventArgs e) {
 			var issues = await Task.Run(() => BLL.CidadesBLL.list(strNome, customOrderBy(e), e.Skip, Login.get.User.Linhas));
 			// A page is taken as the last one when it returns fewer rows than the user's page
 			// size; with Linhas = 50, a 50-row page triggers one more fetch, possibly empty.
 			return new FetchRowsResult(issues.ToArray(), hasMoreRows: issues.Count.Equals(Login.get.User.Linhas));
+		}
 
         private static string customOrderBy(FetchRowsAsyncEventArgs e) {
             if (e.SortOrder.Length > 0) {
@@ -152,21 +88,30 @@ using System.Threading.Tasks;
                 // Separator is omitted for the first column, e.g. "Codigo ASC, Nome DESC".
                 string key = orderBy.isEmpty()?string.Empty:", ";
                 orderBy += sortItem.Direction == System.ComponentModel.ListSortDirection.Ascending ? key + name + " ASC" : key + name + " DESC";
+            }
             return orderBy;
             } else {
                 return string.Empty;
+            }
+        }
 
         private void txtBuscar_PreviewKeyDown(object sender, KeyEventArgs e) {
             if (e.Key.Equals(Key.Return)) {
                 updateLinq();
+            }
+        }
 
         private void btnBuscar_Click(object sender, RoutedEventArgs e) {
             updateLinq();
+        }
 
         private void biHome_ItemClick(object sender, ItemClickEventArgs e) {
+            winPai.documentFrame.Navigate(new Cliente_View(winPai));
+        }
 
         private void gridControl_StartSorting(object sender, RoutedEventArgs e) {
 
+        }
         #endregion
     }
 }

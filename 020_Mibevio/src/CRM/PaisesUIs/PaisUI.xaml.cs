@@ -1,84 +1,11 @@
-using DevExpress.Xpf.Core;
-using Entity;
-using Entity.Enumerators.ConfiguracaoEnumerators.FuncionarioEnumerators;
-using Entity.Enumerators.PermissionValidatorEnumerators;
 using System;
 using System.Windows;
-using System.Windows.Input;
+using DevExpress.Xpf.Core;
 using Util.Extensions;
-
-namespace MibeVio.CRM.PaisesUIs
-{
-    /// <summary>
-    /// The register window of one country: a new one takes the next code; saving hands the
-    /// record back in selectedObject and refreshes the list that opened it.
-    /// </summary>
-    public partial class PaisUI : DXWindow, IDisposable
-    {
-        public Pais selectedObject { get; private set; } = new Pais();
-        Pais selObj;
-        Pais_View formPai;
-
-        /// <summary>
-        /// A new country from another screen (the customer register), read back from selectedObject.
-        /// </summary>
-        public PaisUI(bool novo) => initializeWindow(null);
-
-        public PaisUI(Pais_View pai)
-        {
-            formPai = pai;
-            initializeWindow(null);
-        }
-
-        public PaisUI(Pais obj, Pais_View pai)
-        {
-            formPai = pai;
-            initializeWindow(obj);
-        }
-
-        void initializeWindow(Pais obj)
-        {
-            ThemeManager.SetThemeName(this, Login.get.User?.getTheme() ?? ThemeFuncionario.Padrao.toStringDescription());
-            InitializeComponent();
-            BLL.PermissionValidatorBLL.valPermissao(Tela.Pais);
-            selObj = obj ?? new Pais();
-            if (obj == null) selObj.Codigo = BLL.PaisBLL.nextCodigo();
-            fillForm();
-            PreviewKeyUp += (o, e) => { if (e.Key.Equals(Key.Escape)) Close(); };
-        }
-
-        public void Dispose()
-        {
-        }
-
-        void fillForm()
-        {
-            txtCodigo.EditValue = selObj.Codigo;
-            txtCodigoPais.Text = selObj.Codigo__Pais;
-            txtNome.Text = selObj.Nome;
-        }
-
-        private void btnSalvar_Click(object sender, RoutedEventArgs e)
-        {
-            try
-            {
-                BLL.PermissionValidatorBLL.valPermissao(Tela.Pais, TipoPermissionEnumerator.Gravar);
-                selObj.Codigo = txtCodigo.getIntValue();
-                selObj.Codigo__Pais = txtCodigoPais.Text;
-                selObj.Nome = txtNome.Text;
-                BLL.PaisBLL.saveTransaction(selObj);
-                selectedObject = selObj;
-                formPai?.updateLinq();
-                Close();
-            }
-            catch (Exception ex)
-            {
-                bStatus.Content = ex.getExceptionMessage();
-            }
-        }
-
-        private void btnFechar_Click(object sender, RoutedEventArgs e) => Close();
+using Entity;
 using BLL;
+using Entity.Enumerators.PermissionValidatorEnumerators;
+using System.Windows.Input;
 
 namespace MibeVio.CRM.PaisesUIs {
     public partial class PaisUI : ThemedWindow, IDisposable {
@@ -86,7 +13,9 @@ namespace MibeVio.CRM.PaisesUIs {
         private Pais_View winView;
         private bool fecharAoGravar;
 
+        /// <summary>
         /// Present so the window can be used in a using block; it releases nothing.
+        /// </summary>
         public void Dispose() {}
 
         #region Forms and Fill
@@ -95,28 +24,37 @@ namespace MibeVio.CRM.PaisesUIs {
             initializeWindow();
             selectedObject = new Entity.Pais();
             fillForm(selectedObject);
+        }
         public PaisUI(Entity.Pais obj, Pais_View view){
             winView = view;
             initializeWindow();
             selectedObject = obj;
             fillForm(selectedObject);
+        }
 
+        /// <summary>
         /// Opened from another register to add a country: a save closes the window, and the
         /// caller reads selectedObject.
+        /// </summary>
         public PaisUI(bool close) {
             fecharAoGravar = close;
             initializeWindow();
             selectedObject = new Entity.Pais();
             fillForm(selectedObject);
+        }
 
+        /// <summary>
         /// Permission and bridge-mode checks throw from the constructor, so a user who is not
         /// allowed never gets a window.
+        /// </summary>
         private void initializeWindow() {
+            InitializeComponent();
             App.valCurrentUserActive();
 			CommonBLL.verifBlockedByModoBridge();
 			PermissionValidatorBLL.valPermissao(Tela.Pais, TipoPermissionEnumerator.Salvar);
             LogBLL.save(TipoPermissionEnumerator.Salvar, Tela.Pais.logAcessou(), Tela.Pais);
             clearForm();
+        }
 
         private void clearForm() {
             // Replaces the entity too, so the next save inserts a new record instead of updating
@@ -128,6 +66,7 @@ namespace MibeVio.CRM.PaisesUIs {
             txtNome.EditValue = string.Empty;
             txtCodigoPais.EditValue = string.Empty;
 			txtCodigo.Focus();
+        }
 
         private void saveForm(Boolean close) {
             try {
@@ -150,15 +89,20 @@ namespace MibeVio.CRM.PaisesUIs {
                 if (close || fecharAoGravar) Close();
             } catch (Exception ex) {
                 bStatus.Content= ex.getExceptionMessage();
+            }
+        }
 
         private void btnGravar_Click(object sender, RoutedEventArgs e) {
             saveForm(true);
+        }
 
         private void btnSalvarContinue_Click(object sender, RoutedEventArgs e) {
             saveForm(false);
+        }
 
         private void btnLimpar_Click(object sender, RoutedEventArgs e) {
             clearForm();
+        }
 
 		private void fillForm(Entity.Pais selObject) {
             // A zero Codigo means a new record, so the blank form from clearForm is left as it is.
@@ -170,16 +114,22 @@ namespace MibeVio.CRM.PaisesUIs {
                 txtNome.EditValue=obj.Nome;
                 txtCodigoPais.EditValue = obj.Codigo__Pais;
                 txtCodigo.IsEnabled=false;
+            }
+        }
 
 		private void fillForm() {
             // Typing an existing code and leaving the field loads that record and locks the code.
             if (txtCodigo.DisplayText.isNotEmpty()) {
                 Entity.Pais obj = PaisBLL.get(txtCodigo.DisplayText.toInt());
                 fillForm(obj);
+            }
+        }
         #endregion
 
         #region Events
         private void txtCodigo_LostFocus(object sender, RoutedEventArgs e) {
+			fillForm();
+        }
 
         private void newCodigo_Click(object sender, RoutedEventArgs e) {
             // Only a code that is still editable gets a suggested next number, never a record that
@@ -187,6 +137,8 @@ namespace MibeVio.CRM.PaisesUIs {
             if (txtCodigo.IsEnabled){
                 txtCodigo.Text=BLL.PaisBLL.nextCodigo().ToString();
                 txtNome.Focus();
+            }
+        }
 
         private void DXRibbonWindow_KeyUp(object sender, KeyEventArgs e) {
             if (e.Key.Equals(Key.F2)) {
@@ -195,6 +147,8 @@ namespace MibeVio.CRM.PaisesUIs {
                 saveForm(false);
             } else if (e.Key.Equals(Key.F5)) {
                 clearForm();
+            }
+        }
 
         #endregion
     }

@@ -4,7 +4,6 @@ using Entity;
 using System;
 using System.Windows;
 using Util.Extensions;
-using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.CRM.PaisesUIs
 {

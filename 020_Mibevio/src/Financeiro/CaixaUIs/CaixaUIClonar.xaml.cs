@@ -5,7 +5,6 @@ using System;
 using System.Windows;
 using System.Windows.Input;
 using Entity.Enumerators;
-using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Financeiro.CaixaUIs
 {

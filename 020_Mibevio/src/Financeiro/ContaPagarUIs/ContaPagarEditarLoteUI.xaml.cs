@@ -16,7 +16,6 @@ using System.Windows.Input;
 using Util;
 using Util.Exceptions;
 using Util.Extensions;
-using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Financeiro.ContaPagarUIs
 {

@@ -18,7 +18,6 @@ using System.Windows.Input;
 using Util.Collections;
 using Util.Exceptions;
 using Util.Extensions;
-using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Financeiro.CreditoUIs
 {

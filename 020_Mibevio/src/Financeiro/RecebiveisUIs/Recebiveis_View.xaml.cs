@@ -14,7 +14,6 @@ using Entity.Enumerators;
 using DevExpress.Xpf.Grid;
 using MibeVio.Financeiro.Relatorios.RecebiveisUIs;
 using Entity.Configs;
-using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 using MibeVio.Financeiro.MoedaUIs;
 
 namespace MibeVio.Financeiro.RecebiveisUIs

@@ -9,7 +9,6 @@ using DevExpress.Xpf.Ribbon;
 using BLL;
 using Entity.Enumerators;
 using DevExpress.Xpf.Printing;
-using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.CRM.RelatoriosUIs.FichaUIs
 {

@@ -5,7 +5,6 @@ using System;
 using System.Windows;
 using System.Windows.Input;
 using Util.Extensions;
-using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace MibeVio.Financeiro.RecebiveisUIs.AdministradoraCartaoUIs
 {

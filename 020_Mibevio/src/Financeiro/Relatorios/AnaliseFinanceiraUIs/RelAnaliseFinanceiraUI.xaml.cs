@@ -19,8 +19,6 @@ using Util.CustomClasses;
 using Util.Exceptions;
 using Util.Extensions;
 using Entity.Enumerators.RelatorioEnumerators.DemonstrativoResultadoEnumarators;
-using PermissionValidatorEnumerators = Entity.Enumerators.PermissionValidatorEnumerators;
-using ConfiguracaoEnumerators = Entity.Enumerators.ConfiguracaoEnumerators;
 
 namespace MibeVio.Financeiro.Relatorios.AnaliseFinanceiraUIs
 {
