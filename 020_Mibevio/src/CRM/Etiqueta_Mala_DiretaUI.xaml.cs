@@ -6,6 +6,7 @@ using System.Windows.Input;
 using BLL;
 using Entity;
 using MibeVio.CRM.CidadesUIs;
+using static Entity.Parameter.RelatorioParameter.CrmParameter.CadastroClienteParameter.ClienteRelatorioParameter;
 
 namespace MibeVio.CRM
 {

@@ -10,6 +10,7 @@ using System.Windows.Input;
 using Util.Exceptions;
 using Util.Extensions;
 using MibeVio.Financeiro.CaixaUIs.CommonUIs;
+using MibeVio.KeyboardsUIs;
 
 namespace MibeVio.Financeiro.CaixaUIs
 {

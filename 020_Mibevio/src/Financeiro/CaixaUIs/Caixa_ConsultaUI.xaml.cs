@@ -5,6 +5,7 @@ using DevExpress.Xpf.Grid;
 using Entity;
 using Entity.Models.View.FinanceiroCaixaMovViewModels;
 using Entity.Parameter.RelatorioParameter.Financeiro;
+using CaixaRelatorioParameter = Entity.Parameter.RelatorioParameter.Financeiro.CaixaRelatorioParameter;
 using MibeVio.Configuracoes.FuncionarioUIs;
 using MibeVio.Configuracoes.ImpressaoUIs;
 using MibeVio.Financeiro.Relatorios.CaixasUIs;

@@ -18,6 +18,7 @@ using System.Windows;
 using System;
 using WinSpool = BLL.WinSpool;
 using MibeVio.Financeiro.CaixaUIs.CommonUIs;
+using MibeVio.KeyboardsUIs;
 
 #endregion
 

@@ -12,6 +12,7 @@ using Entity;
 using BLL;
 using Util.Enumerators;
 using Entity.Parameters.Reports.Financeiro;
+using CaixaRelatorioParameter = Entity.Parameters.Reports.Financeiro.CaixaRelatorioParameter;
 using Entity.Reports.Enums;
 using Entity.Reports;
 using Entity.Parameters;

@@ -1,0 +1,26 @@
+using System;
+using BLL;
+using DevExpress.Xpf.Core;
+using DevExpress.XtraReports.UI;
+using Entity;
+using MibeVio.Estoque.Relatorios;
+using static Entity.Parameter.RelatorioParameter.CrmParameter.CadastroClienteParameter.ClienteRelatorioParameter;
+
+namespace MibeVio.CRM
+{
+    /// <summary>
+    /// The preview of the mailing labels: name and address of each person RelCadastroClienteBLL.list
+    /// returns for the type, birthday month, group and city chosen.
+    /// </summary>
+    public partial class Etiqueta_Mala_DiretaUI_Print : ThemedWindow
+    {
+        public Etiqueta_Mala_DiretaUI_Print(Cli_For.TIPO tipo, DateTime mes, Grupo_Mala_Direta grupo, Cidades cidade, ORDEM ordem, DateTime dataIN, DateTime dataFN)
+        {
+            InitializeComponent();
+            XtraReport report = new EstoqueListaRelatorioSource("Etiquetas de mala direta", RelCadastroClienteBLL.list(tipo, mes, grupo, cidade, false, ordem),
+                ("Nome", "Nome"), ("Endereco", "Endereço"), ("Bairro", "Bairro"), ("Cidade", "Cidade"), ("UF", "UF"), ("CEP", "CEP"));
+            report.CreateDocument();
+            DocumentPreview.DocumentSource = report;
+        }
+    }
+}
