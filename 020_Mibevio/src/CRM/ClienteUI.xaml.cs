@@ -1,5 +1,6 @@
 using DAL;
 using Entity;
+using TipoMovimentoProduto = Entity.Movimento_Produto.TIPO;
 using Entity.Configs;
 using Entity.Enumerators;
 using Entity.Enumerators.PermissionValidatorEnumerators;

@@ -878,13 +878,13 @@ namespace MibeVio.Financeiro.ContaPagarUIs {
                     // Cancelling the layout dialog is reported as a required-layout message
                     // instead of printing nothing.
                     if (_form.DialogResult.Value) TicketBLL.printTicketRecebivel(
-                        tipoOperacaoFromMovimento: Financeiro_CaixaBLL.getDataFinanceiro_Caixa(selObj.Caixa__Codigo, MovimentoBLL.getTipoOperacaoFromMovimento(selObj.Movimento__Ide)),
-                        lfinc: new List<Financeiro_Conta>() { selObj },
-                        cli: selObj.Cliente,
-                        descontoColocado: 0.00m,
+                        caixa: Financeiro_CaixaBLL.getDataFinanceiro_Caixa(selObj.Caixa__Codigo, MovimentoBLL.getTipoOperacaoFromMovimento(selObj.Movimento__Ide)),
+                        listContas: new List<Financeiro_Conta>() { selObj },
+                        cliente: selObj.Cliente,
+                        troco: 0.00m,
                         vias: 1,
-                        directPrint: false,
-                        layoutImpressaoParam: _form.selObj
+                        visualizarImpressao: true,
+                        layoutImpressao: _form.selObj
                     ); else throw new ExceptionFP("Selecione um layout de ticket!");
                 }
             }
