@@ -1,0 +1,44 @@
+using System;
+using System.IO;
+using System.Windows;
+using BLL.Cnab.Cnab240;
+using DevExpress.Xpf.Core;
+using Microsoft.Win32;
+using Entity;
+using Util.Extensions;
+
+namespace MibeVio.Financeiro.ContaBancariaUIs
+{
+    /// <summary>
+    /// Reads a bank's CNAB 240 return file and lists the slips it confirms
+    /// (Cnab240RetornoBLL.processarRetornoCnab240).
+    /// </summary>
+    public partial class ImportarRetornoUI : ThemedWindow
+    {
+        public ImportarRetornoUI()
+        {
+            InitializeComponent();
+        }
+
+        private void btnArquivo_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                var dialog = new OpenFileDialog { Filter = "Retorno CNAB (*.ret;*.txt)|*.ret;*.txt|Todos (*.*)|*.*" };
+                if (dialog.ShowDialog() != true) return;
+                using (var file = new StreamReader(dialog.FileName))
+                {
+                    var retornos = Cnab240RetornoBLL.processarRetornoCnab240(file);
+                    gridControl.ItemsSource = retornos;
+                    bStatus.Text = retornos.Count + " título(s) no retorno.";
+                }
+            }
+            catch (Exception ex)
+            {
+                bStatus.Text = ex.getExceptionMessage();
+            }
+        }
+
+        private void btnFechar_Click(object sender, RoutedEventArgs e) => Close();
+    }
+}
