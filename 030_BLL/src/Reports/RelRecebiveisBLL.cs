@@ -33,15 +33,23 @@ namespace BLL
             return lista.OrderBy(i => i.Quitacao).ToList();
         }
 
-        static List<Financeiro_Conta> list(Filial filial, Util.Collections.DateRangeVr periodo, string campoData, string tipo, string situacao, Cli_For cliente, Funcionario vendedor, PlanoConta1 planoConta)
+        /// <summary>
+        /// The accounts of the branch in the period by the date named (Emissao, Vencimento or
+        /// Quitacao), receivable ones unless pagarReceber names another side (empty: both).
+        /// </summary>
+        internal static List<Financeiro_Conta> list(Filial filial, Util.Collections.DateRangeVr periodo, string campoData, string tipo, string situacao, Cli_For cliente, Funcionario vendedor, PlanoConta1 planoConta, string pagarReceber = "R")
         {
             var db = new Financeiro_ContaDAL();
-            db.where = SqlFilter.equal(() => db.tbl.Pagar_Receber) + " AND " + SqlFilter.notEqual(() => db.tbl.Status);
+            db.where = SqlFilter.notEqual(() => db.tbl.Status);
             db.param = new List<SqlParameter>
             {
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Pagar_Receber), SqlDbType.VarChar, Financeiro_Conta.PAGAR_RECEBER.R.toStringDescription()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Apagado.toInt())
             };
+            if (pagarReceber.isNotEmpty())
+            {
+                db.where += " AND " + SqlFilter.equal(() => db.tbl.Pagar_Receber);
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Pagar_Receber), SqlDbType.VarChar, pagarReceber));
+            }
 
             if ((filial?.Codigo ?? 0).isNotZero())
             {
