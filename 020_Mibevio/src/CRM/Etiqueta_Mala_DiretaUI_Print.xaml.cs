@@ -1,5 +1,5 @@
 using System;
-using BLL;
+using BLL.Reports.CrmRelatorioBLL.CadastroClienteRelatorioBLL;
 using DevExpress.Xpf.Core;
 using DevExpress.XtraReports.UI;
 using Entity;
@@ -9,7 +9,7 @@ using static Entity.Parameter.RelatorioParameter.CrmParameter.CadastroClientePar
 namespace MibeVio.CRM
 {
     /// <summary>
-    /// The preview of the mailing labels: name and address of each person RelCadastroClienteBLL.list
+    /// The preview of the mailing labels: name and address of each person CadastroClienteRelatorioBLL.listMala_Direta
     /// returns for the type, birthday month, group and city chosen.
     /// </summary>
     public partial class Etiqueta_Mala_DiretaUI_Print : ThemedWindow
@@ -17,7 +17,7 @@ namespace MibeVio.CRM
         public Etiqueta_Mala_DiretaUI_Print(Cli_For.TIPO tipo, DateTime mes, Grupo_Mala_Direta grupo, Cidades cidade, ORDEM ordem, DateTime dataIN, DateTime dataFN)
         {
             InitializeComponent();
-            XtraReport report = new EstoqueListaRelatorioSource("Etiquetas de mala direta", RelCadastroClienteBLL.list(tipo, mes, grupo, cidade, false, ordem),
+            XtraReport report = new EstoqueListaRelatorioSource("Etiquetas de mala direta", CadastroClienteRelatorioBLL.listMala_Direta(tipo, mes, grupo, cidade, ordem, dataIN, dataFN, null, null, null, false),
                 ("Nome", "Nome"), ("Endereco", "Endereço"), ("Bairro", "Bairro"), ("Cidade", "Cidade"), ("UF", "UF"), ("CEP", "CEP"));
             report.CreateDocument();
             DocumentPreview.DocumentSource = report;

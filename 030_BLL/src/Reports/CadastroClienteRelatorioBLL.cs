@@ -10,19 +10,23 @@ using Entity.Parameter.RelatorioParameter.CrmParameter.CadastroClienteParameter;
 using Util.Enumerators;
 using Util.Extensions;
 
-namespace BLL
+namespace BLL.Reports.CrmRelatorioBLL.CadastroClienteRelatorioBLL
 {
     /// <summary>
-    /// The customer register reports and the mailing labels: the people of one type (or all),
-    /// narrowed by city, mailing group, birthday month (a date whose year is 1900 means no month)
+    /// The customer register reports, the mailing labels and the reminders of the start screen:
+    /// the people of one type (or all), narrowed by city, mailing group, birthday month (a date
+    /// whose year is 1900 means no month), reminder date, assigned seller, movements in a period
     /// and, when asked, active ones only, in the chosen order.
     /// </summary>
-    public class RelCadastroClienteBLL
+    public class CadastroClienteRelatorioBLL
     {
         public static List<Cli_For> list(ClienteRelatorioParameter parameter) =>
-            list(parameter.TipoCliente, parameter.DataNascimento, parameter.Grupo, parameter.Cidade, parameter.ShowOnlyAtivos, parameter.Ordem);
+            listMala_Direta(parameter.TipoCliente, parameter.DataNascimento, parameter.Grupo, parameter.Cidade, parameter.Ordem,
+                parameter.DataLembrete?.StartDate ?? default, parameter.DataLembrete?.EndDate ?? default, parameter.Funcionario,
+                parameter.DataMovimentacao?.StartDate, parameter.DataMovimentacao?.EndDate, parameter.ShowOnlyAtivos);
 
-        public static List<Cli_For> list(Cli_For.TIPO tipo, DateTime mesNascimento, Grupo_Mala_Direta grupo, Cidades cidade, bool somenteAtivos, ClienteRelatorioParameter.ORDEM ordem)
+        public static List<Cli_For> listMala_Direta(Cli_For.TIPO tipo, DateTime mesNascimento, Grupo_Mala_Direta grupo, Cidades cidade, ClienteRelatorioParameter.ORDEM ordem,
+            DateTime lembreteIN, DateTime lembreteFN, Funcionario funcionario, DateTime? movimentoIN, DateTime? movimentoFN, bool somenteAtivos)
         {
             var db = new Cli_ForDAL();
             db.where = SqlFilter.notEqual(() => db.tbl.Status);
@@ -44,6 +48,25 @@ namespace BLL
             {
                 db.where += " AND " + SqlFilter.equal(() => db.tbl.Cidade);
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Cidade), SqlDbType.VarChar, cidade.Cidade));
+            }
+            if (lembreteIN.isNotDefaultDate() && lembreteFN.isNotDefaultDate())
+            {
+                db.where += " AND " + SqlFilter.betweenOnlyDate(() => db.tbl.DataLembrete, null, "IN", "FN");
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataLembrete, "IN"), SqlDbType.DateTime, lembreteIN));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataLembrete, "FN"), SqlDbType.DateTime, lembreteFN));
+            }
+            if (funcionario != null && funcionario.Ide.isNotEmpty())
+            {
+                db.where += " AND " + SqlFilter.equal(() => db.tbl.Vendedor_Obrigatorio__Ide);
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Vendedor_Obrigatorio__Ide), SqlDbType.UniqueIdentifier, funcionario.Ide));
+            }
+            if (movimentoIN.HasValue && movimentoFN.HasValue && movimentoIN.Value.isNotDefaultDate() && movimentoFN.Value.isNotDefaultDate())
+            {
+                var mov = new DAL.DataRecords.MovimentoDR();
+                db.where += " AND " + SqlField.tableAndField(() => db.tbl.Ide) + " IN (SELECT " + SqlField.onlyField(() => mov.Cli_For__Ide) + " FROM " + mov.TABLE_NAME +
+                    " WHERE " + SqlField.onlyField(() => mov.Data) + " >= @MovimentoINMalaDireta AND " + SqlField.onlyField(() => mov.Data) + " <= @MovimentoFNMalaDireta)";
+                db.param.Add(SqlDbParameter.create("@MovimentoINMalaDireta", SqlDbType.DateTime, movimentoIN.Value.Date));
+                db.param.Add(SqlDbParameter.create("@MovimentoFNMalaDireta", SqlDbType.DateTime, movimentoFN.Value.endOfDay()));
             }
 
             IEnumerable<Cli_For> lista = db.list();
@@ -67,6 +90,7 @@ namespace BLL
                 case ClienteRelatorioParameter.ORDEM.NOME: return lista.OrderBy(i => i.Nome).ToList();
                 case ClienteRelatorioParameter.ORDEM.DIA_NASCIMENTO: return lista.OrderBy(i => i.Nascimento.Day).ThenBy(i => i.Nome).ToList();
                 case ClienteRelatorioParameter.ORDEM.BAIRRO: return lista.OrderBy(i => i.Bairro).ThenBy(i => i.Nome).ToList();
+                case ClienteRelatorioParameter.ORDEM.LEMBRETE: return lista.OrderBy(i => i.DataLembrete).ThenBy(i => i.Nome).ToList();
                 case ClienteRelatorioParameter.ORDEM.CIDADE: return lista.OrderBy(i => i.Cidade).ThenBy(i => i.Nome).ToList();
                 default: return lista.OrderBy(i => i.Codigo).ToList();
             }
