@@ -1,0 +1,44 @@
+using System;
+using System.Linq;
+using BLL.Reports.CrmRelatorioBLL.CadastroClienteRelatorioBLL;
+using DAL;
+using Entity;
+using Entity.Parameter.RelatorioParameter.CrmParameter.CadastroClienteParameter;
+using Xunit;
+
+namespace Tests.BLL.Crm
+{
+    /// <summary>
+    /// The customer list behind the mailing labels, the register report and the start screen's
+    /// reminders, on the SQL Server stand-in: the city, birthday month and reminder window each
+    /// narrow it.
+    /// </summary>
+    [Collection("ArqID.txt")]
+    public class MalaDiretaTests
+    {
+        [Fact]
+        public void the_mailing_list_keeps_the_customers_of_the_city_born_in_the_month_and_due_a_reminder()
+        {
+            Tests.DAL.ArqIDLocal.write();
+            string cidade = "CIDADE " + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Cli_For cliente(string nome, DateTime nascimento, DateTime lembrete)
+            {
+                var c = new Cli_For { Ide = Guid.NewGuid(), Codigo = new Random().Next(100000, 999999), Nome = nome, Nascimento = nascimento, DataLembrete = lembrete };
+                c.Cidade = cidade;
+                new Cli_ForDAL().save(c);
+                return c;
+            }
+            var marco = cliente("ANA", new DateTime(1980, 3, 10), DateTime.Today);
+            cliente("BIA", new DateTime(1985, 7, 2), DateTime.Today);
+            var marcoSemLembrete = cliente("CAIO", new DateTime(1990, 3, 25), new DateTime(1900, 1, 1));
+
+            var porMes = CadastroClienteRelatorioBLL.listMala_Direta(Cli_For.TIPO.Todos, new DateTime(2024, 3, 1), new Grupo_Mala_Direta(), new Cidades { Cidade = cidade },
+                ClienteRelatorioParameter.ORDEM.NOME, new DateTime(1900, 1, 1), new DateTime(1900, 1, 1), null, null, null, false);
+            Assert.Equal(new[] { marco.Ide, marcoSemLembrete.Ide }, porMes.Select(i => i.Ide));
+
+            var lembretes = CadastroClienteRelatorioBLL.listMala_Direta(Cli_For.TIPO.Todos, new DateTime(2024, 3, 1), new Grupo_Mala_Direta(), new Cidades { Cidade = cidade },
+                ClienteRelatorioParameter.ORDEM.NOME, DateTime.Today.AddDays(-1), DateTime.Today, null, null, null, false);
+            Assert.Equal(new[] { marco.Ide }, lembretes.Select(i => i.Ide));
+        }
+    }
+}
