@@ -1,3 +1,4 @@
+using MibeVio.Configuracoes.FuncionarioUIs.FuncionarioFuncaoUIs;
 using BLL;
 using ConstantManager;
 using BLL.BuscaCep;
