@@ -22,7 +22,7 @@ namespace BLL
     public partial class MovimentoBLL
     {
         /// <summary>The sales imported into the movement being edited (one import of each unless allowed).</summary>
-        private static readonly List<Guid> movimentosImportados = new List<Guid>();
+        public static readonly List<Guid> movimentosImportados = new List<Guid>();
 
         #region Pagamento
 

@@ -48,7 +48,7 @@ namespace MibeVio.Comercial
                 // Unsaved changes block this only while the movement is not yet finalized and the
                 // operation is not blocked in bridge mode; otherwise the order screen opens on the
                 // current state.
-                if (blnAlterado && selObject.isNotEfetivado() && !MovimentoBLL.validOperacaoBloqueadaModoBridgeBool(selObject, false))
+                if (blnAlterado && selObject.isNotEfetivado() && !MovimentoBLL.validOperacaoBloqueadaModoBridge(selObject, false))
                     throw new ExceptionFP("Sequência teve alterações, grave antes de prosseguir");
 
                 PermissionValidatorBLL.valPermissao(Tela.AcessarTelaDeEncomenda);
