@@ -8,6 +8,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
 using Util.Enumerators;
+using Util.Exceptions;
 using Util.Extensions;
 
 namespace BLL
@@ -81,6 +82,79 @@ namespace BLL
                 sendMailTicketServidorProprio(mov, Login.get.Filial.Fantasia, destinatarios, pdf, assuntoEmail, body, bodyTxt, fileData);
             else
                 sendMailTicketByServidor(mov, destinatarios, pdf, servidorEmail, assuntoEmail, body, bodyTxt, fileData);
+        }
+
+        /// <summary>Removes (cancels) the item on the given line of an open sale.</summary>
+        public static void removeProdutoSaida(Movimento movimento, int linha)
+        {
+            Movimento_Produto item = movimento.ProdutosOnlyEntradaSaida.FirstOrDefault(i => i.Linha.Equals(linha));
+            if (item == null) throw new ExceptionFP("Linha " + linha + " não encontrada.");
+            removeProdutosSaida(movimento, new List<Movimento_Produto> { item });
+        }
+
+        /// <summary>Removes (cancels) the given items of an open sale, each in its own transaction.</summary>
+        public static void removeProdutosSaida(Movimento movimento, List<Movimento_Produto> itens)
+        {
+            foreach (Movimento_Produto item in itens)
+                cancelaItemTransaction(movimento, item, Login.get.copyUser, Tela.Permite_Retirar_Item_Saida);
+        }
+
+        /// <summary>Items are removed only from a movement that is neither posted nor merged.</summary>
+        public static void validExcluirProduto(Movimento movimento) => validMovimentoEfetivadoOuMesclado(movimento, true);
+
+        /// <summary>
+        /// True when the customer has a quote (an unposted movement of a quote operation) from the
+        /// last <paramref name="dias"/> days.
+        /// </summary>
+        public static bool verificaOrcamentoEmAbertoCliente(Guid ideCliente, int dias)
+        {
+            MovimentoDAL db = new MovimentoDAL();
+            db.where = SqlFilter.equalOnlyField(() => db.tbl.Cli_For__Ide) + " AND " + SqlFilter.get(() => db.tbl.Efetivado) + " = 0 AND "
+                + SqlFilter.get(() => db.tbl.Data) + " >= @DataInicio AND "
+                + SqlFilter.get(() => db.tbl.Operacao__Ide) + " IN (SELECT Ide FROM Operacao WHERE Tipo = @TipoOrcamento)";
+            db.param = new List<SqlParameter>
+            {
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Cli_For__Ide), SqlDbType.UniqueIdentifier, ideCliente),
+                SqlDbParameter.create("DataInicio", SqlDbType.DateTime, DateTime.Today.AddDays(-dias)),
+                SqlDbParameter.create("TipoOrcamento", SqlDbType.VarChar, Operacao.TIPO.ORCAMENTO.toStringDescription())
+            };
+            return db.exists();
+        }
+
+        /// <summary>Freight values may not be negative, the net weight not exceed the gross, and a plate needs its state.</summary>
+        public static void validSaveFrete(Movimento movimento, decimal pesoBruto, decimal pesoLiquido, string placa, string placaUf, decimal valorFrete)
+        {
+            if (pesoBruto < 0 || pesoLiquido < 0 || valorFrete < 0) throw new ExceptionFP("Peso e valor do frete não podem ser negativos.");
+            if (pesoLiquido > pesoBruto && pesoBruto.isGreaterThanZero()) throw new ExceptionFP("Peso líquido não pode ser maior que o peso bruto.");
+            if (placa.isNotEmpty() && placaUf.isEmpty()) throw new ExceptionFP("Informe a UF da placa do veículo.");
+            movimento.Peso_Bruto = pesoBruto;
+            movimento.Peso_Liquido = pesoLiquido;
+            movimento.Transp_Placa = placa;
+            movimento.Transp_Placa_UF = placaUf;
+        }
+
+        /// <summary>Writes the freight data of a posted movement (its items stay as posted).</summary>
+        public static void updateDadosFrete(Movimento movimento)
+        {
+            updateCampos(movimento.Ide, db =>
+            {
+                db.field = $"{SqlFilter.equalOnlyField(() => db.tbl.Valor_Frete)}, {SqlFilter.equalOnlyField(() => db.tbl.Frete_Tipo)}, {SqlFilter.equalOnlyField(() => db.tbl.Peso_Bruto)}, {SqlFilter.equalOnlyField(() => db.tbl.Peso_Liquido)}, {SqlFilter.equalOnlyField(() => db.tbl.Transp_Placa)}, {SqlFilter.equalOnlyField(() => db.tbl.Transp_Placa_UF)}";
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Valor_Frete), SqlDbType.Decimal, movimento.Valor_Frete));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Frete_Tipo), SqlDbType.Int, movimento.Frete_Tipo));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Peso_Bruto), SqlDbType.Decimal, movimento.Peso_Bruto));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Peso_Liquido), SqlDbType.Decimal, movimento.Peso_Liquido));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Transp_Placa), SqlDbType.VarChar, movimento.Transp_Placa ?? string.Empty));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Transp_Placa_UF), SqlDbType.VarChar, movimento.Transp_Placa_UF ?? string.Empty));
+            });
+        }
+
+        /// <summary>A prescription enters the list only with its number and a valid CPF of the technician, once.</summary>
+        public static void validAndInsertDefensivosAgricolas(DefensivosAgricolas defensivo, List<DefensivosAgricolas> listValidos)
+        {
+            if (defensivo == null || defensivo.nReceituario.isEmpty()) throw new ExceptionFP("Informe o número do receituário.");
+            if (defensivo.CpfResponsavelTecnico.isEmpty()) throw new ExceptionFP("Informe o CPF do responsável técnico.");
+            if (listValidos.Any(i => i != defensivo && i.nReceituario.Equals(defensivo.nReceituario))) throw new ExceptionFP("Receituário já informado.");
+            if (!listValidos.Contains(defensivo)) listValidos.Add(defensivo);
         }
     }
 }
