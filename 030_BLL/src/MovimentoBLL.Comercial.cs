@@ -156,5 +156,40 @@ namespace BLL
             if (listValidos.Any(i => i != defensivo && i.nReceituario.Equals(defensivo.nReceituario))) throw new ExceptionFP("Receituário já informado.");
             if (!listValidos.Contains(defensivo)) listValidos.Add(defensivo);
         }
+
+        /// <summary>
+        /// After the salesperson is changed: with alterarItens the items take the movement's
+        /// salespeople; the commission is then recalculated.
+        /// </summary>
+        public static void recalculaComissaoAoTrocarDeVendedor(Movimento movimento, bool alterarItens)
+        {
+            if (alterarItens)
+                foreach (Movimento_Produto item in movimento.ProdutosOnlyEntradaSaida)
+                {
+                    item.Vendedor = movimento.Vendedor;
+                    item.Vendedor2 = movimento.Vendedor2;
+                }
+            movimento.resetComissao();
+        }
+
+        /// <summary>Only a posted movement, not reversed, has a document to cancel.</summary>
+        public static void validCancelarNf(Movimento movimento)
+        {
+            if (movimento.Desefetivado) throw new ExceptionFP("Sequência já foi desefetivada.");
+            if (!movimento.Efetivado) throw new ExceptionFP("Sequência não efetivada.");
+        }
+
+        /// <summary>The freight's payment needs a freight value.</summary>
+        public static void validFinanceiroFrete(Movimento movimento, Entity.Configs.Entrada_Config config)
+        {
+            if (!movimento.Valor_Frete.isGreaterThanZero()) throw new ExceptionFP("Informe o valor do frete antes de lançar o pagamento.");
+        }
+
+        /// <summary>A TEF payment needs a payment form and a value above zero.</summary>
+        public static void validPagamentoTEF(Movimento movimento, decimal valorPago, FormaPagamento forma)
+        {
+            if (forma == null || forma.Ide.isEmpty()) throw new ExceptionFP("Selecione a forma de pagamento.");
+            if (!valorPago.isGreaterThanZero()) throw new ExceptionFP("Informe o valor a pagar.");
+        }
     }
 }
