@@ -449,7 +449,7 @@ namespace MibeVio.Comercial.RelatorioUIs
         {
             // The full outgoing-operation list is filtered by the checked codes. A checked code
             // with no match in operacoesSaida is dropped silently.
-            selOperacao = operacoesSaida.Where(i => cbOperacao.getSelectedFromListInt().Contains(i.Codigo)).ToList();
+            selOperacao = operacoesSaida.Where(i => cbOperacao.getSelectedFromListInt(false).Contains(i.Codigo)).ToList();
         }
 
         #region Classe
