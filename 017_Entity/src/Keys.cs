@@ -205,7 +205,8 @@ namespace Entity
             None = MIBEVIO,
             TERMINAL = MIBEVIO,
             AXWIN32 = MIBEVIO,
-            NORMAL = MIBEVIO
+            NORMAL = MIBEVIO,
+            NUM_1 = MIBEVIO
         }
         public DateTime Data_Alteracao { get; set; }
         public Boolean SaveWeb { get; set; }

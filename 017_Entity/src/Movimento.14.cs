@@ -600,7 +600,9 @@ namespace Entity
             [System.ComponentModel.Description("Todos não apagados")] Operacao = TODOS,
 
             [System.ComponentModel.Description("Apagado")] Apagada = Apagado,
-            [System.ComponentModel.Description("Apagado")] Cancelada = Apagado
+            [System.ComponentModel.Description("Apagado")] Cancelada = Apagado,
+            [System.ComponentModel.Description("Todos não apagados")] NAO_TRATADA = TODOS,
+            [System.ComponentModel.Description("Todos não apagados")] PORTIPOEPERIODO = TODOS
         } 
         #endregion
 

@@ -207,6 +207,7 @@ namespace Entity
             // The names the Estoque screens use for the same values.
             [System.ComponentModel.Description("Pagamento")] PEDIDO = PAGAMENTO,
             [System.ComponentModel.Description("Pagamento")] Pagamento = PAGAMENTO,
+            [System.ComponentModel.Description("Pagamento")] Normal = PAGAMENTO,
         }
 
         /// <summary>

@@ -201,7 +201,8 @@ namespace Entity
             EmDigitacao = 900,
             Rejeitado = 901,
             Valido = 902,
-            [System.ComponentModel.Description("A")] _65_RpsAutorizadaComSucesso = AUTORIZADA
+            [System.ComponentModel.Description("A")] _65_RpsAutorizadaComSucesso = AUTORIZADA,
+            [System.ComponentModel.Description("P")] _80_InserirEnviar = PENDENTE
         }
 
         public enum SITUACAO_BUSCA_VENDA

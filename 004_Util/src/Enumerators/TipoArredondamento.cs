@@ -38,6 +38,8 @@ namespace Util.Enumerators
         [System.ComponentModel.Description("Padrão")] Off = Padrao,
         [System.ComponentModel.Description("Padrão")] Inteiro = Padrao,
         // The names the Gourmet's callers use
-        ARREDONDAMENTO_AUTOMATICO = 5
+        ARREDONDAMENTO_AUTOMATICO = 5,
+        [Description("Padrão")] Matematico = Padrao,
+        [Description("Padrão")] REGRAS_ANTIGA = Padrao,
     }
 }

@@ -34,7 +34,8 @@ namespace Entity.Configs
 
             [System.ComponentModel.Description("Saída view")] WindowsSaidasView = SAIDAS_VIEW,
             [System.ComponentModel.Description("Contas a pagar view")] ContaPagar = ContaPagarView,
-            [System.ComponentModel.Description("Recebíveis view")] Recebiveis_View = RecebiveisView
+            [System.ComponentModel.Description("Recebíveis view")] Recebiveis_View = RecebiveisView,
+            [System.ComponentModel.Description("Ordem de serviço view")] NUM_5 = OrdemServicoView
         }
         public WINDOWS_MOVIMENTO_CONFIG WindowsType { get; set; }
 

@@ -496,7 +496,7 @@ namespace MibeVio.Comercial.SaidaUIs
                 throw new ExceptionFP("Encontre ou grave uma sequência antes");
         }
 
-        private void enviarDocFiscal(Movimento_NFe.MODELO modeloNota, bool printChave, bool enviarEmail)
+        private void enviarDocFiscal(Movimento_NFe.MODELO modeloNota, bool printChave, bool enviarEmail = false)
         {
             try
             {

@@ -91,7 +91,7 @@ namespace MibeVio.Comercial.SaidaUIs
                 saidaConfig.ValidadeVenda = txtValidadeOrcamento.getIntValue();
 
                 //Configs Caixa.
-                saidaConfig.CaixaPadrao = StringExtension.toInt(txtCaixa.Text);
+                saidaConfig.CaixaPadrao = txtCaixa.Text.toInt();
 
                 //Configs Controle
                 saidaConfig.ClienteAtraso = chkClienteAtraso.IsChecked.Value;

@@ -154,7 +154,7 @@ namespace MibeVio.Comercial.SaidaUIs
 
             this.financeiro.Movimento_TEF = MovimentoTEFBLL.createMovimentoTefForPixShipay(this.financeiro, Codigo_Controle, this.response);
             #if (!Personalizado || PersonalizadoBases || ReadyStock)
-            Movimento_FinanceiroBLL.saveAndAdd(financeiro, movimento);
+            Movimento_FinanceiroBLL.saveAndAdd(financeiro, movimento, true);
             #endif
 
             this.imgQrCode.EditValue = response.getQrCode();

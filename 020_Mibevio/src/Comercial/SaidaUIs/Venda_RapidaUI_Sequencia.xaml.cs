@@ -112,7 +112,7 @@ namespace MibeVio.Comercial.SaidaUIs
             if (txtSeq.getIntValue().isNotZero()  && txtSeq.getStringValue().Length <= 9)
                 cod = txtSeq.getIntValue(); //SE DIGITAR APENAS UM CÓDIGO SEQ.
             else if (txtSeq.getStringValue().StartsWith("*"))
-                codInterno = Util.Extensions.StringExtension.toInt(txtSeq.getStringValue().Substring(1)); //CODIGO DO MOVIMENTO INTERNO
+                codInterno = txtSeq.getStringValue().Substring(1).toInt(); //CODIGO DO MOVIMENTO INTERNO
             else if (txtSeq.getStringValue().Length > 9 && txtSeq.getGuidValue().isNotEmpty())
                 ide = txtSeq.getGuidValue(); //SE DIGITAR O CÓDIGO IDE
             else if (txtSeq.EditValue != null && BigInteger.TryParse(txtSeq.getStringValue(), out BigInteger result))

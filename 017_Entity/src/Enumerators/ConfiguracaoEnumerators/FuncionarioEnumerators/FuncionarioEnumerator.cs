@@ -18,7 +18,8 @@ public enum PermissaoAcessoFilial {
     Filtro = Relatorio,
     Restrito = Relatorio,
     // The names the Gourmet's callers use
-    Gourmet = 900
+    Gourmet = 900,
+    Acessa = Acessar
 }
 
 /// <summary>

@@ -15,5 +15,6 @@ public enum TipoTelaRecebimentoEnumerator {
     [Description("Padrão")] TELA = Padrao,
     [Description("Padrão")] SaidaUI_Recebimento = Padrao,
     [Description("PDV")] FORMA_PAGAMENTO = Pdv,
-    [Description("PDV")] SaidaUIRecebimento = Pdv
+    [Description("PDV")] SaidaUIRecebimento = Pdv,
+    [Description("PDV")] GridFormaPagamento = Pdv
 }

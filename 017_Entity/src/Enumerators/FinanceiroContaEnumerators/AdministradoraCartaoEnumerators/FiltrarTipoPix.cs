@@ -37,5 +37,6 @@ namespace Entity.Enumerators.FinanceiroContaEnumerators.AdministradoraCartaoEnum
         Nao_Filtrar = None,
         Ignorar = None,
         // The names the Gourmet's callers use
+        APENAS_ENTRADA = ComPix,
     }
 }

@@ -1,0 +1,63 @@
+using DAL.Repositorys;
+using Entity;
+using Entity.Parameter;
+using System;
+using System.Linq;
+using System.Threading.Tasks;
+using Util.Exceptions;
+using Util.Extensions;
+
+namespace BLL
+{
+    /// <summary>Members the sales screens (Comercial/SaidaUIs) call.</summary>
+    public partial class MovimentoBLL
+    {
+        /// <summary>
+        /// Reverses a sale as desefetivarSaidaTransaction does, first cancelling its card (TEF)
+        /// payments with the progress shown on the processing window.
+        /// </summary>
+        public static async Task<Movimento> desefetivarSaidaTransactionAsync(Movimento movimento, Tela tela, TefProgressoParameter progressoParameter, bool pendenteCancelarIfood = false)
+        {
+            foreach (Movimento_Financeiro mf in movimento.FinanceiroOnlyAtivos.Where(i => i.Movimento_TEF__Ide.isNotEmpty()))
+                await BLL.Tef.CancelamentoVendaTefBLL.cancelarTEFAsync(mf, progressoParameter);
+
+            return desefetivarSaidaTransaction(movimento, tela, pendenteCancelarIfood);
+        }
+
+        /// <summary>
+        /// The product note child of a service order (the counterpart of
+        /// getDadosNFParaMovServicoRelacionado); no child gives an empty record.
+        /// </summary>
+        public static Movimento getDadosNFParaMovRelacionado(Guid ide)
+        {
+            return new MovimentoRepository().getWithNF(
+                    i => i.Mov.MovimentoRelacionadoPai__Ide == ide && i.Mov.Total_Produtos > 0
+                 )
+                 ?? new Movimento();
+        }
+
+        /// <summary>The logged-in branch's service order of that number.</summary>
+        public static Movimento getByNumeroOS(int numeroOS) => Movimento_OSBLL.getByCodigoOS(Login.get.Filial.Codigo, numeroOS);
+
+        /// <summary>Refuses to open, on a sales screen, a movement that is not an exit.</summary>
+        public static void isValidCarregarMovimentoTipoSaida(Movimento movimento)
+        {
+            if (!movimento.isSaida())
+                throw new ExceptionFP("A sequência informada não é uma saída");
+        }
+
+        /// <summary>Refuses to open, on the adjustment/complementary note screen, any other movement.</summary>
+        public static void isValidCarregarMovimentoTipoAjusteOuComplementar(Movimento movimento)
+        {
+            if (!movimento.isAjusteOuComplementarSaida() && !movimento.isAjusteOuComplementarEntrada())
+                throw new ExceptionFP("A sequência informada não é uma nota de ajuste ou complementar");
+        }
+
+        /// <summary>Marks the items already posted to stock when the operation allows partial posting.</summary>
+        public static void fillColorBaixaParcialEfetivado(Movimento movimento)
+        {
+            foreach (Movimento_Produto mp in movimento.Produtos)
+                mp.setFlagColorForBaixaParcial(movimento.Operacao.Permite_Baixa_Parcial_Estoque);
+        }
+    }
+}
