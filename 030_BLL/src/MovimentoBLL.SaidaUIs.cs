@@ -59,5 +59,30 @@ namespace BLL
             foreach (Movimento_Produto mp in movimento.Produtos)
                 mp.setFlagColorForBaixaParcial(movimento.Operacao.Permite_Baixa_Parcial_Estoque);
         }
+        /// <summary>
+        /// Refuses, on the bridge server, a change to a movement made at a station (its changes
+        /// come from there); deleting (isApagar) is refused in bridge mode at all, as cancelling
+        /// is what undoes the station's pending activities.
+        /// </summary>
+        public static void isValidOperacoesBridge(Movimento movimento, bool isApagar = false)
+        {
+            if (isValidAlterarNoServidorMovimentoFeitoNaEstacao(movimento))
+                throw new ExceptionFP("Operação bloqueada para movimentos gerados em modo bridge.");
+            if (isApagar && Login.get.ModoBridge)
+                throw new ExceptionFP("Em modo bridge o movimento não pode ser apagado, cancele-o.");
+        }
+        /// <summary>The most referenced documents (NFref) the NF-e layout takes.</summary>
+        private const int MAX_NOTAS_REFERENCIADAS = 500;
+
+        /// <summary>Refuses another referenced note once the note holds as many as the NF-e layout takes.</summary>
+        public static void isValidAdicionarMaisNotasReferenciadas(Movimento movimento)
+        {
+            if (movimento.DocumentosReferenciadosOnlyAtivos.Count >= MAX_NOTAS_REFERENCIADAS)
+                throw new ExceptionFP($"A nota já possui o máximo de {MAX_NOTAS_REFERENCIADAS} notas referenciadas");
+        }
+
+        /// <summary>The adjustment/complementary note's observation names the notes it refers to.</summary>
+        public static void criarObservacaoNFeAjusteEComplementar(Movimento movimento) =>
+            movimento.Observacao = movimento.DescricaoNotasReferenciadas();
     }
 }
