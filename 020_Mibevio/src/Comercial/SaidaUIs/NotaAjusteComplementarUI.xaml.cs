@@ -505,7 +505,7 @@ namespace MibeVio.Comercial.SaidaUIs
                     {
                         #region enviar NFe 
 
-                        var ui = new SaidaUI_EnviarNFe(selMovimento);
+                        var ui = new SaidaUI_EnviarNFe(selMovimento, false);
                         ui.ShowDialog();
                         // The send dialog returns the updated movement, which replaces the
                         // screen's record so the new invoice state and number are shown.
@@ -1220,7 +1220,7 @@ namespace MibeVio.Comercial.SaidaUIs
                     {
                         if (!selMovimento.Efetivado) efetivarMovimento();
 
-                        var ui = new SaidaUI_EnviarNFe(selMovimento);
+                        var ui = new SaidaUI_EnviarNFe(selMovimento, false);
                         ui.ShowDialog();
                         selMovimento = ui.selObject;
                         fillDocFiscais();
@@ -1517,7 +1517,7 @@ namespace MibeVio.Comercial.SaidaUIs
                 MovimentoBLL.validFinanceiroNFeAjusteComplementar(selMovimento);
 
                 using (var ui = new EntradaUI_Pagamento(selMovimento,
-                           Movimento_Financeiro.FINALIDADE.Normal))
+                           Movimento_Financeiro.FINALIDADE.Normal, false, false))
                 {
                     ui.ShowDialog();
                     // Refreshes the icons however the payment dialog closes.
