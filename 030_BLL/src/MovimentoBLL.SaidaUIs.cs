@@ -84,5 +84,20 @@ namespace BLL
         /// <summary>The adjustment/complementary note's observation names the notes it refers to.</summary>
         public static void criarObservacaoNFeAjusteEComplementar(Movimento movimento) =>
             movimento.Observacao = movimento.DescricaoNotasReferenciadas();
+        /// <summary>Only an authorized, not yet cancelled NF-e can be cancelled.</summary>
+        public static void isValidCancelarNFe(Movimento movimento)
+        {
+            if (movimento.Dados_NFe.Cancelado)
+                throw new ExceptionFP("A NF-e já está cancelada");
+            if (movimento.Dados_NFe.isNotAutorizada())
+                throw new ExceptionFP("Somente uma NF-e autorizada pode ser cancelada");
+        }
+        /// <summary>Readies a cleared movement for an exit with the default operation and salesperson.</summary>
+        public static void clearMovimentoToSaida(Movimento movimento, Operacao operacaoPadrao, Funcionario vendedorPadrao)
+        {
+            movimento.Tipo = Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription();
+            movimento.Operacao = operacaoPadrao;
+            movimento.Vendedor = vendedorPadrao;
+        }
     }
 }
