@@ -99,5 +99,20 @@ namespace BLL
             movimento.Operacao = operacaoPadrao;
             movimento.Vendedor = vendedorPadrao;
         }
+        /// <summary>
+        /// An exchange refers to the fiscal document (NF-e, NFC-e or CF-e) of the sale it takes
+        /// items from; a sale without one adds nothing.
+        /// </summary>
+        public static void addChaveDfeReferenciaTroca(Movimento troca, Movimento venda)
+        {
+            string chave = new[] { venda.Dados_NFe.Chave_Acesso, venda.NFCe.Chave_Acesso, venda.CFe.Chave_Acesso }.FirstOrDefault(i => i.isNotEmpty());
+            if (chave.isEmpty()) return;
+            addDocumentoReferenciado(troca, new MovimentoDocumentoReferenciado
+            {
+                Tipo = (int)MovimentoDocumentoReferenciado.TIPO_MODELO_REFERENCIADO.NFE,
+                ChaveAcesso = chave,
+                Modelo = chave.Substring(20, 2) // the model's digits in the access key
+            });
+        }
     }
 }
