@@ -2,8 +2,10 @@ using DAL.Repositorys;
 using Entity;
 using Entity.Parameter;
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using Util.Enumerators;
 using Util.Exceptions;
 using Util.Extensions;
 
@@ -113,6 +115,29 @@ namespace BLL
                 ChaveAcesso = chave,
                 Modelo = chave.Substring(20, 2) // the model's digits in the access key
             });
+        }
+        /// <summary>
+        /// The profit analysis prices the selected items (by Ide) at their unit cost plus the
+        /// markup, in cents, as the screen does for one item.
+        /// </summary>
+        public static void calculateMarkupParaMovimento(List<Guid> ides, Movimento movimento, decimal markupPerc) =>
+            alteraPrecoAnaliseLucro(ides, movimento, mp => mp.getCusto_Unit.calcPrecoByMarkup(markupPerc, 2, TipoArredondamento.REGRAS_ANTIGA));
+
+        /// <summary>As calculateMarkupParaMovimento, from a margin (five decimals, as the screen).</summary>
+        public static void calculateMargemParaMovimento(List<Guid> ides, Movimento movimento, decimal margemPerc) =>
+            alteraPrecoAnaliseLucro(ides, movimento, mp => mp.getCusto_Unit.calcPrecoByMargem(margemPerc, 5, TipoArredondamento.REGRAS_ANTIGA));
+
+        /// <summary>Each selected item gets its new unit price, then its totals and taxes as the screen recomputes one row; then the sale's totals.</summary>
+        private static void alteraPrecoAnaliseLucro(List<Guid> ides, Movimento movimento, Func<Movimento_Produto, decimal> preco)
+        {
+            foreach (Movimento_Produto mp in movimento.ProdutosOnlyEntradaSaida.Where(i => ides.Contains(i.Ide)))
+            {
+                mp.Valor_Unit = preco(mp);
+                mp.calcTotaisParaAnaliseLucro();
+                new ImpostoBLL.CalculadoraImpostoStrategyBLL().calcularImposto(movimento, mp);
+                mp.calcTotaisParaAnaliseLucro();
+            }
+            movimento.calcTotais();
         }
     }
 }
