@@ -1,6 +1,7 @@
 using DAL.Repositorys;
 using Entity;
 using Entity.Parameter;
+using Entity.Enumerators.PermissionValidatorEnumerators;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -138,6 +139,19 @@ namespace BLL
                 mp.calcTotaisParaAnaliseLucro();
             }
             movimento.calcTotais();
+        }
+        /// <summary>
+        /// An exchange opens only on a completed sale, with a return operation set and, unless
+        /// the caller has already checked it, the user's permission to insert exchanges.
+        /// </summary>
+        public static void isValidOpenTroca(Movimento original, Operacao operacaoDevolucao, bool skipValidPermissao)
+        {
+            if (!skipValidPermissao)
+                PermissionValidatorBLL.valPermissao(Tela.Troca_Simplificada, TipoPermissionEnumerator.Inserir);
+            if (operacaoDevolucao == null || operacaoDevolucao.Ide.isEmpty())
+                throw new ExceptionFP("Informe a operação padrão de devolução nas configurações");
+            if (!original.isEfetivado())
+                throw new ExceptionFP("Somente uma venda efetivada pode receber troca");
         }
     }
 }
