@@ -632,7 +632,7 @@ namespace MibeVio.Estoque.EntradaUIs
                     selObject = MovimentoBLL.get(selObject.Ide); //carrega o mov do banco de dados
                     if (!selObject.Operacao.Nota) throw new ExceptionFP("Operação não permite a emissão de NF-e");
                     selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.MOD_55;
-                    var fs = new SaidaUI_EnviarNFe(this.selObject);
+                    var fs = new SaidaUI_EnviarNFe(this.selObject, false);
                     fs.ShowDialog();
                     selObject = fs.selObject;
                     fillDocFiscais();

@@ -774,7 +774,7 @@ namespace MibeVio.Estoque.TransporteUIs.MonitorDeliveryUIs
             // reprinted, and only when automatic printing is not switched off.
             if (selMovimento.Dados_NFe.NFe_Situacao.isEmpty() || selMovimento.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.NAO_ENVIADO.toStringDescription()))
             {
-                SaidaUI_EnviarNFe nfeAviso = new SaidaUI_EnviarNFe(selMovimento, edit: true, validToPrintCFe: configNaoImprimirNFCeAuto, calledFromSaida: false, modoContingencia: checkModoContigencia(), trabalharComMultiNf: Login.get.PDV?.TrabalharComMultiNf ?? false, printSeq: printSeq, isDav: false, isCfeSAT: false, isOffline: false);
+                SaidaUI_EnviarNFe nfeAviso = new SaidaUI_EnviarNFe(selMovimento, true, configNaoImprimirNFCeAuto, false, checkModoContigencia(), Login.get.PDV?.TrabalharComMultiNf ?? false, printSeq, false, false);
                 nfeAviso.ShowDialog();
                 // The dialog returns the updated movement, which is used for the credit receipt
                 // check below.
