@@ -316,6 +316,9 @@ namespace Entity
             [System.ComponentModel.Description("C")] RECEBIDO_EM_CHEQUE = CHEQUE,
             [System.ComponentModel.Description("D")] RECEBIDO_EM_DINHEIRO = DINHEIRO,
             [System.ComponentModel.Description("T")] T = CARTAO,
+            [Description("L")]
+            CREDITO_RAPIDO = CREDITO_CLIENTE
+
         }
         public enum TIPO_CONTA
         {

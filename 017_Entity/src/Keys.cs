@@ -206,7 +206,9 @@ namespace Entity
             TERMINAL = MIBEVIO,
             AXWIN32 = MIBEVIO,
             NORMAL = MIBEVIO,
-            NUM_1 = MIBEVIO
+            NUM_1 = MIBEVIO,
+            TRIAL_MODE = MIBEVIO
+
         }
         public DateTime Data_Alteracao { get; set; }
         public Boolean SaveWeb { get; set; }

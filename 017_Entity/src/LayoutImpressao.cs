@@ -262,6 +262,9 @@ namespace Entity
             CUSTOM = TEXTO_PERSONALIZADO,
             // The names the Estoque screens use for the same values.
             Texto = TEXTO_PERSONALIZADO,
+            // A field of its own: the layout tests its name.
+            PULA_LINHA = Contato + 1
+
         }
 
         /// <summary>

@@ -494,7 +494,10 @@ namespace Entity
 			[Description("EMS")] Saida_de_Emprestimo_Almox_para_Almox = EMPRESTIMO_SAIDA,
 			[Description("EME")] EMPRESTIMO_COMPRA = EMPRESTIMO_ENTRADA,
 			[Description("AEE")] EMPRESTIMO_DEVOLUCAO_ENTRADA = ACERTO_EMPRESTIMO_ENTRADA,
-			[System.ComponentModel.Description("EME")] ENTRADA_POR_EMPRESTIMO = EMPRESTIMO_ENTRADA
+			[System.ComponentModel.Description("EME")] ENTRADA_POR_EMPRESTIMO = EMPRESTIMO_ENTRADA,
+			[Description("VND")]
+			NI = VENDA
+
 		}
 
 		/// <summary>

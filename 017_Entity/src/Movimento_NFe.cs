@@ -127,6 +127,8 @@ namespace Entity
             [System.ComponentModel.Description("NFSe")] INUTILIZADA = NFSe,
             // The names the Gourmet's callers use
             [System.ComponentModel.Description("CFe")] CFe_SAT = CFE_SAT,
+            [System.ComponentModel.Description("NFSe")] NFE_NFCE_NFSE = NFSe
+
         }
 
         public enum TIPO_EMISSAO
@@ -145,7 +147,10 @@ namespace Entity
             ContingenciaSVCRS,
             ContingenciaOffLine = 9,
             NORMAL = Normal,
-            FSDA = ContingenciaFSDA
+            FSDA = ContingenciaFSDA,
+            // The NFC-e's DF-e contingency is the offline one (tpEmis 9).
+            CONTINGENCIA_DFE = ContingenciaOffLine
+
         }
 
         public enum AMBIENTE
@@ -202,7 +207,15 @@ namespace Entity
             Rejeitado = 901,
             Valido = 902,
             [System.ComponentModel.Description("A")] _65_RpsAutorizadaComSucesso = AUTORIZADA,
-            [System.ComponentModel.Description("P")] _80_InserirEnviar = PENDENTE
+            [System.ComponentModel.Description("P")] _80_InserirEnviar = PENDENTE,
+            // The names the Comercial screens use
+            EM_DIGITACAO = EmDigitacao,
+            [System.ComponentModel.Description("P")] Nao_Enviado = PENDENTE,
+            Processando = 903,
+            PROCESSANDO = Processando,
+            Transmitida = 904,
+            TRANSMITIDA = Transmitida
+
         }
 
         public enum SITUACAO_BUSCA_VENDA
@@ -269,7 +282,9 @@ namespace Entity
             [System.ComponentModel.Description("Data de emissão")] DATA_EMISSAO = DataEmissao,
             [System.ComponentModel.Description("Data da venda")] DATA_CADASTRO = DATA_VENDA,
             [System.ComponentModel.Description("Data da venda")] LANCAMENTO = DATA_VENDA,
-            [System.ComponentModel.Description("Data de emissão")] Data_de_Cadastro_no_Sistema = SISTEMA
+            [System.ComponentModel.Description("Data de emissão")] Data_de_Cadastro_no_Sistema = SISTEMA,
+            [System.ComponentModel.Description("Data de emissão")] DATA_IMPRESSAO = DataEmissao
+
         }
         public enum TIPO_RPS
         {

@@ -76,7 +76,11 @@ namespace Entity
             [System.ComponentModel.Description("N")] Produto = NORMAL,
             [System.ComponentModel.Description("N")] PRODUTO = NORMAL,
             [System.ComponentModel.Description("G")] Matriz = GRADE,
-            [System.ComponentModel.Description("N")] Kit = NORMAL
+            [System.ComponentModel.Description("N")] Kit = NORMAL,
+            // The names the sale's product search uses: products and services alike, services only.
+            [System.ComponentModel.Description("T")] F_PRODUTO_SERVICO = NONE,
+            [System.ComponentModel.Description("R")] OS_SERVICO = SERVICO
+
         }
 
         public enum TIPO_CODIGO_EAN

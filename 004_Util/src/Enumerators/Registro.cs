@@ -82,7 +82,9 @@ namespace Util.Enumerators
             Added = Ativo,
             ExcluidoLogico = Apagado,
             REGISTRO_EXCLUIDO = Apagado,
-            DESABILITADO = Apagado
+            DESABILITADO = Apagado,
+            EMITIDO = Ativo
+
         }
     }
 }

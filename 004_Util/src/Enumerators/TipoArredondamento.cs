@@ -41,5 +41,7 @@ namespace Util.Enumerators
         ARREDONDAMENTO_AUTOMATICO = 5,
         [Description("Padrão")] Matematico = Padrao,
         [Description("Padrão")] REGRAS_ANTIGA = Padrao,
+        [Description("Padrão")] MidpointAwayFromZero = Padrao
+
     }
 }

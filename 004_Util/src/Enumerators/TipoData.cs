@@ -72,5 +72,13 @@ public enum TipoData
     [Description("Data")] DataLancamento = Data,
     [Description("Data")] EntradaSaida = Data,
     [Description("Data e hora")] MovimentoIntegracao = DataHora,
-    [Description("Data e hora")] Cadastro = DataHora
+    [Description("Data e hora")] Cadastro = DataHora,
+    // The names the Comercial reports use: the plain date, and the dates that carry a time (each
+    // switch over them needs the two time dates apart).
+    [System.ComponentModel.Description("Data")] CompetenciaDevedor = Data,
+    [System.ComponentModel.Description("Data e hora")] Transacao = DataHora,
+    [System.ComponentModel.Description("Data e hora efetivado")] Ultimo = DataHoraEfetivado,
+    [System.ComponentModel.Description("Data e hora")] Data_Lancamento = DataHora,
+    [System.ComponentModel.Description("Data e hora efetivado")] Data_Cancelamento = DataHoraEfetivado
+
 }

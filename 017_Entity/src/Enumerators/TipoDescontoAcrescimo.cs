@@ -20,6 +20,8 @@ namespace Entity.Enumerators
         [System.ComponentModel.Description("Financeiro conta")] Contas = FinanceiroConta,
         // The names the Gourmet's callers use
         [System.ComponentModel.Description("Movimento produto")] DescontoItem = MovimentoProduto,
-        [System.ComponentModel.Description("Movimento")] DescontoMovimento = Movimento
+        [System.ComponentModel.Description("Movimento")] DescontoMovimento = Movimento,
+        [System.ComponentModel.Description("Movimento")] Desconto = Movimento
+
     }
 }

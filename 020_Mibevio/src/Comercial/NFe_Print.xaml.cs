@@ -124,7 +124,7 @@ namespace MibeVio.Comercial
             {
                 var ofdlg = new PrintDialog() { PrinterSettings = printerSettings, UseEXDialog = true };
 
-                if (!ofdlg.ShowDialog().Equals(DialogResult.OK)) return;
+                if (!ofdlg.ShowDialog().Equals(System.Windows.Forms.DialogResult.OK)) return;
             }
 
             using (MemoryStream stream = new MemoryStream())

@@ -692,7 +692,7 @@ namespace MibeVio.Comercial
 
                         if (totalVencido.isGreaterThanZero())
                         {
-                            btnContaEmAberto.Background = new SolidColorBrush("#f44336".hexToColor());
+                            btnContaEmAberto.Background = new SolidColorBrush((System.Windows.Media.Color)System.Windows.Media.ColorConverter.ConvertFromString("#f44336"));
                             btnContaEmAberto.ToolTip = "Total das contas vencidas: " + totalVencido.toCurrencyString();
                         }
                         else if (totalEmAberto.isGreaterThanZero())

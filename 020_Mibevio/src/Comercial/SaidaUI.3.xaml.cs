@@ -370,7 +370,7 @@ namespace MibeVio.Comercial
                     }
                 }
                 else
-                    MovimentoBLL.changeClienteMovimento(selObject, c, configTela.VerificarEstoque, false, false, false, TipoFreteEnumerator.FOB);
+                    MovimentoBLL.changeClienteMovimento(selObject, c, configTela.VerificarEstoque, false, false, false, TipoFreteEnumerator.FOB.toInt());
             }
             catch (ExceptionFP ex)
             {

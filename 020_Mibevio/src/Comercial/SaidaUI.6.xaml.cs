@@ -135,7 +135,7 @@ namespace MibeVio.Comercial
         {
             try
             {
-                using (CRM.Cliente_SearchUI frm = new CRM.Cliente_SearchUI(start_filtro, Cli_For.TIPO.CLIENTE))
+                using (CRM.Cliente_SearchUI frm = new CRM.Cliente_SearchUI(start_filtro, Cli_For.TIPO.CLIENTE, Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.SAIDAS))
                 {
                     frm.Owner = this;
                     frm.ShowDialog();
@@ -210,7 +210,7 @@ namespace MibeVio.Comercial
         {
             try
             {
-                using (CRM.Cliente_SearchUI frm = new CRM.Cliente_SearchUI(start_filtro, Cli_For.TIPO.CLIENTE))
+                using (CRM.Cliente_SearchUI frm = new CRM.Cliente_SearchUI(start_filtro, Cli_For.TIPO.CLIENTE, Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.SAIDAS))
                 {
                     frm.Owner = this;
                     frm.ShowDialog();

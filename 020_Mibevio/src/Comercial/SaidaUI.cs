@@ -135,7 +135,7 @@ namespace MibeVio.Comercial
         {
             produtosRetirada = BLL.MovimentoProdutoEntregaBLL.listApenasNaoEntrega(selObject.Ide);
             BLL.MovimentoBLL.calcFreteItens(selObject, false, false, produtosRetirada);
-            saveForm(saveFinanceiro: false);
+            saveForm(false);
             fillListProdutos();
         }
 

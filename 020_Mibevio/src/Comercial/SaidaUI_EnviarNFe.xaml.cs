@@ -739,7 +739,7 @@ namespace MibeVio.Comercial
                 if (imprimirBoletoAutomaticamente)
                     pdfs = Financeiro_ContaBLL.genPDFBoletos(selObject);
                 
-                EmailNFeBLL.sendEmailNf(selObject, selObject.Cli_For.getEmailNFe, true, report, pdfs: pdfs);
+                EmailNFeBLL.sendEmailNf(selObject, selObject.Cli_For.getEmailNFe, true, report, pdfsBoletos: pdfs);
                 passo++;
                 strStatus = "E-mail enviado";
                 strHistory += string.Format("{0}>   E-mail enviado.", passo) + Environment.NewLine;

@@ -249,7 +249,7 @@ namespace MibeVio.Comercial{
 
         private void callTrocaOperacao() {
             try {
-                using (Configuracoes.OperacaoUIs.OperacaoSearchUI winOperacao = new Configuracoes.OperacaoUIs.OperacaoSearchUI(string.Empty, TipoOperacao.Saida.toString(), "", true, null, false)) {
+                using (Configuracoes.OperacaoUIs.OperacaoSearchUI winOperacao = new Configuracoes.OperacaoUIs.OperacaoSearchUI(string.Empty, Entity.Enumerators.ConfiguracaoEnumerators.OperacaoEnumerators.OperacaoTipoEntradaSaidaEnumerator.VENDA.toString(), "", true, null, false)) {
                     bool? dResult = winOperacao.ShowDialog();
                     // Only a confirmed choice with a non-zero operation code changes the
                     // operation. changeOperacao receives selObject by ref and may replace it.

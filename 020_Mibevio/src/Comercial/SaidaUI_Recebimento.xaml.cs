@@ -118,7 +118,7 @@ namespace MibeVio.Comercial
             txtDinheiro.IsEnabled = txtCredito.IsEnabled = txtPix.IsEnabled = txtAdministradoraCartaoPix.IsEnabled = btnConfirmar.IsEnabled = btnEnviarTef.IsEnabled = this.selObject.isNotEfetivadoFinanceiro();
             //setup
             if (((object)this.configTela == null ? this.ordemServicoConfig.TipoParcelamentoPadrao : this.configTela.TipoParcelamentoPadrao).isNotEquals(FinanceiroContaEnumerators.TipoContaEnumerator.BOLETO.toString()))
-                Entity.Extensions.selectIndexFromStringValue(this.cbParc_Tipo, (object)((object)this.configTela == null ? this.ordemServicoConfig.TipoParcelamentoPadrao : this.configTela.TipoParcelamentoPadrao));
+                Entity.Extensions.selectIndexFromStringValue(this.cbParc_Tipo, (string)((object)this.configTela == null ? this.ordemServicoConfig.TipoParcelamentoPadrao : this.configTela.TipoParcelamentoPadrao));
             // This registers a class-wide handler for every TextEdit in the application, not only
             // this window. Select-all is queued through the dispatcher so it runs after the focus
             // change has finished and is not undone by the mouse click.

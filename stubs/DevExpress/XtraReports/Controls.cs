@@ -149,7 +149,7 @@ namespace DevExpress.XtraReports.UI
 
     public class XRLine : XRControl
     {
-        public int LineWidth { get; set; } = 1;
+        public float LineWidth { get; set; } = 1;
         public LineDirection LineDirection { get; set; }
     }
 

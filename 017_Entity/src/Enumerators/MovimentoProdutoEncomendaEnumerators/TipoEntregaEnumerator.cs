@@ -28,6 +28,9 @@ namespace Entity.Enumerators.MovimentoProdutoEncomendaEnumerators
         [Description("Encomenda - retirada")]
         EncomendaRetirada = 4,
         [System.ComponentModel.Description("Entrega")] ENTREGA_IMEDIATA = Entrega,
-        [System.ComponentModel.Description("Retirada")] RETIRADA_LOJA = Retirada
+        [System.ComponentModel.Description("Retirada")] RETIRADA_LOJA = Retirada,
+        [System.ComponentModel.Description("Entrega")] Entrega_Terceiro = Entrega,
+        [System.ComponentModel.Description("Entrega")] Acerto_Venda = Entrega
+
     }
 }

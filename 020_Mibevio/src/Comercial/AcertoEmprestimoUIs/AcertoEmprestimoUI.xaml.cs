@@ -211,7 +211,7 @@ namespace MibeVio.Comercial.AcertoEmprestimoUIs {
             if (selCliFor.Codigo.isZero()) txtCliente.Text = string.Empty;
         }
         private void callSearchCliente(string start_filtro) {
-            using (Cliente_SearchUI form = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.CLIENTE)) {
+            using (Cliente_SearchUI form = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.CLIENTE, Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.SAIDAS)) {
                 form.ShowDialog();
                 selCliFor = form.selectedObject;
                 fillCliente();
@@ -317,7 +317,7 @@ namespace MibeVio.Comercial.AcertoEmprestimoUIs {
                 foreach (var item in e.SortOrder) {
                     string customOrderByNomeDaColuna = MovimentoBLL.getCustomOrderByName(item.PropertyName);
                     string porVirgula = string.IsNullOrEmpty(result) ? string.Empty : ", ";
-                    result += (item.Direction == DevExpress.Data.ColumnSortOrder.Ascending) ? porVirgula + customOrderByNomeDaColuna + " ASC" : porVirgula + customOrderByNomeDaColuna + " DESC";
+                    result += (item.Direction == System.ComponentModel.ListSortDirection.Ascending) ? porVirgula + customOrderByNomeDaColuna + " ASC" : porVirgula + customOrderByNomeDaColuna + " DESC";
                 }
                 return result;
             } else

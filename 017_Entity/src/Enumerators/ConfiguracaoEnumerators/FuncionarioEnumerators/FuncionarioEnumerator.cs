@@ -19,7 +19,15 @@ public enum PermissaoAcessoFilial {
     Restrito = Relatorio,
     // The names the Gourmet's callers use
     Gourmet = 900,
-    Acessa = Acessar
+    Acessa = Acessar,
+    // The names the Comercial report screens use (the report path of checkFilial).
+    Emitir_relatorio_ate_filial = Relatorio,
+    Movimento = Relatorio,
+    Padrao = Relatorio,
+    Consultar = Relatorio,
+    Nenhum = Relatorio,
+    APENAS_FILIAIS_DEFAULT_FUNCIONARIO = Relatorio
+
 }
 
 /// <summary>

@@ -16,5 +16,8 @@ public enum TipoTelaRecebimentoEnumerator {
     [Description("Padrão")] SaidaUI_Recebimento = Padrao,
     [Description("PDV")] FORMA_PAGAMENTO = Pdv,
     [Description("PDV")] SaidaUIRecebimento = Pdv,
-    [Description("PDV")] GridFormaPagamento = Pdv
+    [Description("PDV")] GridFormaPagamento = Pdv,
+    [Description("Financeiro")]
+    Financeiro = 3
+
 }
