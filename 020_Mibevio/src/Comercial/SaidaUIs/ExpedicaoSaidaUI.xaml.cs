@@ -47,7 +47,7 @@ namespace MibeVio.Comercial.SaidaUIs
 
         public Produto selProduto = new Produto();
 
-        public SuperBuscaProdutoParameter superBuscaProdutoParameter = new SuperBuscaProdutoParameter(isInsumo: false, isServico: false, isKit: false, isMateriaPrima: false);
+        public SuperBuscaProdutoParameter superBuscaProdutoParameter = new SuperBuscaProdutoParameter(false, false, false, false);
 
         public DateRangeVr periodoBuscaMovimento = new DateRangeVr();
         public bool expedicaoPorMovimento = true;

@@ -119,13 +119,13 @@ namespace MibeVio.Comercial.SaidaUIs {
                     strComplemento,
                     movimento.Operacao.TotalSomaComissao,
                     tipoBuscaProduto: tipoProduto,
-                    acrescimo_Valor: acrescimoProduto,
-                    dimensaoLarguraBaixaEstoque: dimensaoLargura,
-                    dimensaoComprimentoBaixaEstoque: dimensaoAltura,
-                    dimensaoEspessuraBaixaEstoque: dimensaoProfundidade,
-                    ideMovimentoProduto: ideMovimentoProdutoParaAtualizar,
+                    acrescimo: acrescimoProduto,
+                    dimensaoLargura: dimensaoLargura,
+                    dimensaoAltura: dimensaoAltura,
+                    dimensaoProfundidade: dimensaoProfundidade,
+                    ideMovimentoProdutoParaAtualizar: ideMovimentoProdutoParaAtualizar,
                     vendedor2: vendedor2,
-                    filialCodigo: filialCodigo
+                    filialCodigoEstoque: filialCodigo
                 );
                 // The edit id is cleared right after the add, so the next add creates a new line
                 // instead of updating the one just edited. clearProduto clears it again as part of

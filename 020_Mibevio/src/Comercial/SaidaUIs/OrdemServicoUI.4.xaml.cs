@@ -55,7 +55,7 @@ namespace MibeVio.Comercial.SaidaUIs
         {
             try
             {
-                using (ProdutoSearchUI UI = new ProdutoSearchUI(this.txtCodigo.getStringValue(), superBuscaProdutoParameter, Produto_Search_Config.WINDOWS_PROD_SEARCH.ADD_ITENS, false, obj: this.cbxTabela.toObj<TabelaPreco>().Ide)
+                using (ProdutoSearchUI UI = new ProdutoSearchUI(this.txtCodigo.getStringValue(), superBuscaProdutoParameter, Produto_Search_Config.WINDOWS_PROD_SEARCH.ADD_ITENS, false, tabelaPrecoIdeSelectedDefault: this.cbxTabela.toObj<TabelaPreco>().Ide)
                 {
                     Owner = this
                 })
@@ -247,7 +247,7 @@ namespace MibeVio.Comercial.SaidaUIs
         {
             // A clone is edited so cancelling the composition dialog leaves selComposicao
             // untouched.
-            Venda_RapidaUI_AlteraComposicao UI = new Venda_RapidaUI_AlteraComposicao((ProdutoComposicao)selComposicao.Clone(), true, this.movimento, this.txtValor_Final.getDecimalValue())
+            Venda_RapidaUI_AlteraComposicao UI = new Venda_RapidaUI_AlteraComposicao((ProdutoComposicao)selComposicao.deepClone(), true, this.movimento, this.txtValor_Final.getDecimalValue())
             {
                 Owner = this
             };

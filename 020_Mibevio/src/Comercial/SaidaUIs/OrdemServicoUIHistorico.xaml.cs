@@ -65,7 +65,7 @@ namespace MibeVio.Comercial.SaidaUIs {
 
         private static FetchRowsResult FetchRows(FetchRowsEventArgs e) {
             var listHistoricoCliente = BLL.Movimento_OSBLL.listHistoricoPorCliente(customOrderBy(e), e.Skip, Login.get.User.Linhas,
-                                                                                    cliente: cliente, valorCampoPersonalizado: valorCampoPersonalizado);
+                                                                                    cliente: cliente, valorCampo: valorCampoPersonalizado);
 
             // A page is assumed to have more rows after it only when it comes back full. With
             // Linhas = 50, 50 rows ask for another page and 37 rows end the scroll.

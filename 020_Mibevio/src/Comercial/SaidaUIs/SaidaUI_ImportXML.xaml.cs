@@ -414,7 +414,7 @@ namespace MibeVio.Comercial.SaidaUIs
             int item = int.Parse(gridProdutos.GetCellDisplayText(int.Parse(tableView1.Grid.GetSelectedRowHandles().GetValue(0).ToString()), tableView1.Grid.Columns[0]));
             Produto prod = ProdutoBLL.searchProdutoCreateInXml(selObj, item);
 
-            MibeVio.Estoque.ProdutoUI p = new MibeVio.Estoque.ProdutoUI((Produto)prod.Clone(), true);
+            MibeVio.Estoque.ProdutoUI p = new MibeVio.Estoque.ProdutoUI((Produto)prod.deepClone(), true);
             p.closeOnDialog = true;
             using (p)
             {
