@@ -1665,7 +1665,7 @@ namespace MibeVio.Comercial.SaidaUIs
             {
                 // A barcode already used in this window is refused; the history is kept for the
                 // window's lifetime.
-                Financeiro_Conta.validCreditoClienteDuplicidadeCodigoBarra(txtValorCredito.DisplayText, movimento.Cli_For, listHistoryCodes, getValorPagarCredito());
+                Financeiro_Conta.validCreditoClienteDuplicidadeCodigoBarra(txtValorCredito.DisplayText, movimento.Cli_For, listHistoryCodes, getValorPagarCredito(), true);
                 listHistoryCodes.Add(txtValorCredito.DisplayText);
                 confirmDetail();
             } catch

@@ -389,7 +389,7 @@ namespace MibeVio.Comercial.SaidaUIs
 
         private void callSearchOperacao(string start_filtro)
         {
-            using (OperacaoSearchUI operacaoSearchUi = new OperacaoSearchUI(start_filtro, ((char)OperacaoEnumerators.OperacaoTipoEntradaSaidaEnumerator.SAIDA).ToString(), "", false, (Funcionario)null, false))
+            using (OperacaoSearchUI operacaoSearchUi = new OperacaoSearchUI(start_filtro, ((char)OperacaoEnumerators.OperacaoTipoEntradaSaidaEnumerator.SAIDA).ToString(), "", false, null, false))
             {
                 operacaoSearchUi.ShowDialog();
                 this.selOperacao = operacaoSearchUi.selectedObject;
