@@ -55,5 +55,6 @@ namespace Entity
         public bool isTipoNfe() => Tipo.Equals(TIPO.NFe.toInt());
         public bool isTipoCarne() => Tipo.Equals(TIPO.Carne.toInt());
         public bool isTipoEntrega() => Tipo.Equals(TIPO.Entrega.toInt());
+        public bool isEtiqueta() => Tipo.Equals(TIPO.TIPO_ETIQUETA.toInt());
     }
 }
