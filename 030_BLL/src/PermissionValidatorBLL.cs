@@ -262,13 +262,9 @@ namespace BLL
         /// The requirement flags of a Tela of the Permitir kind, the kind the callers that name no
         /// type check (the ones that do pass names of that same kind).
         /// </summary>
-        public static bool valPermissaoObrigatoriedadeBool(Tela tela) =>
-            valPermissaoObrigatoriedadeBool(tela, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
-
         public static bool valPermissaoNegativaObrigatoriedadeBool(Tela tela) =>
             valPermissaoNegativaObrigatoriedadeBool(tela, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
-        /// The mandatory-release check of a screen without a kind is of the Permitir kind, as the
-        /// other checks without a kind.
+
         public static bool valPermissaoObrigatoriedadeBool(Tela tela, Funcionario funcionario = null) => valPermissaoObrigatoriedadeBool(tela, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, funcionario);
     }
 }

@@ -57,7 +57,7 @@ namespace Util.Extensions
         /// <summary>
         /// The enum value of the given name (case ignored).
         /// </summary>
-        public static T toEnumValue<T>(this string valor) where T : struct, Enum => (T)Enum.Parse(typeof(T), valor.Trim(), true);
+        public static T toEnumValue<T>(this string valor) where T : struct, Enum => valor.Trim().toEnum<T>();
 
         /// <summary>
         /// The first tamanho characters (the whole text when shorter).
