@@ -304,7 +304,7 @@ namespace MibeVio.Estoque.EntradaUIs
                 // stays on screen after a failure.
                 App.initializeSplashScreen("Carregando movimentos para impressão de etiquetas: ");
 
-                var listMovimentos = MovimentoBLL.listJoinMovimentoByIdes(listIdes);
+                var listMovimentos = MovimentoBLL.listMovimentosToEtiquetaEntrega(listIdes);
 
                 CommonVr.hideSplashScreen();
 
@@ -325,7 +325,7 @@ namespace MibeVio.Estoque.EntradaUIs
                 var listIdes = gridControl.listIdesFromSelectedItemsAndValidateRow();
                 App.initializeSplashScreen("Carregando movimentos para impressão de etiquetas: ");
 
-                var listMovimentos = MovimentoBLL.listJoinMovimentoByIdes(listIdes);
+                var listMovimentos = MovimentoBLL.listMovimentosToEtiquetaEntrega(listIdes);
 
                 CommonVr.hideSplashScreen();
 
