@@ -146,6 +146,11 @@ namespace Entity
             Pix = (int)'X',
             [Description("M")]
             PagamentoFornecedorCredito = (int)'M',
+            // Payment types the NF-e report's payment filter names (NFe_ReportUI).
+            [Description("K")]
+            VALE_COMBUSTIVEL = (int)'K',
+            [Description("Z")]
+            EXCLUIR = (int)'Z',
             // The one-letter names the Scanntech client uses, each the type above with that letter.
             [Description("D")]
             D = DINHEIRO,

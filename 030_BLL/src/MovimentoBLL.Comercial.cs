@@ -159,9 +159,9 @@ namespace BLL
 
         /// <summary>
         /// After the salesperson is changed: with alterarItens the items take the movement's
-        /// salespeople; the commission is then recalculated.
+        /// salespeople; the commission is then recalculated (unless recalcularComissao is false).
         /// </summary>
-        public static void recalculaComissaoAoTrocarDeVendedor(Movimento movimento, bool alterarItens)
+        public static void recalculaComissaoAoTrocarDeVendedor(Movimento movimento, bool alterarItens, bool recalcularComissao = true)
         {
             if (alterarItens)
                 foreach (Movimento_Produto item in movimento.ProdutosOnlyEntradaSaida)
@@ -169,7 +169,7 @@ namespace BLL
                     item.Vendedor = movimento.Vendedor;
                     item.Vendedor2 = movimento.Vendedor2;
                 }
-            movimento.resetComissao();
+            if (recalcularComissao) movimento.resetComissao();
         }
 
         /// <summary>Only a posted movement, not reversed, has a document to cancel.</summary>
