@@ -57,8 +57,8 @@ namespace BLL
 
         /// <summary>
         /// Turns novo (a deep copy of original) into a new, unsaved and unposted movement of the
-        /// new operation: new Ides for it and its items, no sequence, payments or fiscal
-        /// documents; in the original's branch when manterFilialOriginal, else in filial; the
+        /// new operation: new Ides for it and its live items, no sequence, payments, fiscal
+        /// documents, exchange, delivery route, table or service-order number; in the original's branch when manterFilialOriginal, else in filial; the
         /// taxes recomputed when recalcularImpostos.
         /// </summary>
         public static void cloneMovimentoAndChangeOperacao(Movimento novo, Movimento original, Operacao operacao, Filial filial, bool recalcularImpostos, bool manterFilialOriginal)
@@ -76,6 +76,12 @@ namespace BLL
             novo.resetAllEfetivadoValues();
             novo.Desefetivado = false;
             novo.Troca__Ide = Guid.Empty;
+            novo.Troca = null;
+            novo.Delivery = new Delivery();
+            novo.Movimento_Mesa = new Movimento_Mesa();
+            novo.Movimento_OS.Ide = Guid.Empty;
+            novo.Movimento_OS.Codigo_OS = 0;
+            novo.Movimento_OS.Fechada = false;
             novo.Financeiro = new List<Movimento_Financeiro>();
             novo.NFe = new Movimento_NFe();
             novo.NFCe = new Movimento_NFe();
@@ -83,9 +89,12 @@ namespace BLL
             novo.NFSe = new Movimento_NFe();
             novo.DocumentosReferenciados = new List<MovimentoDocumentoReferenciado>();
             novo.Produtos = novo.ProdutosOnlyEntradaSaida;
+            var novosIdes = novo.Produtos.ToDictionary(i => i.Ide, i => Guid.NewGuid());
             foreach (var item in novo.Produtos)
             {
-                item.Ide = Guid.NewGuid();
+                item.Ide = novosIdes[item.Ide];
+                // An add-on or kit line keeps pointing at its main line, under the main line's new Ide.
+                if (item.Relacionado__Ide.isNotEmpty() && novosIdes.ContainsKey(item.Relacionado__Ide)) item.Relacionado__Ide = novosIdes[item.Relacionado__Ide];
                 item.Movimento__Ide = novo.Ide;
                 item.Filial = novo.Filial;
                 item.Tipo = (operacao.isSaida() ? Movimento_Produto.TIPO.SAIDA : Movimento_Produto.TIPO.ENTRADA).toStringDescription();
