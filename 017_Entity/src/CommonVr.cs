@@ -73,5 +73,15 @@ namespace Entity
         /// Opens the system's on-screen keyboard for touch screens.
         /// </summary>
         public static void startVirtualKeyboard() => System.Diagnostics.Process.Start("osk.exe");
+
+        /// <summary>
+        /// The PDV's message box over the owner's window (as the PDV sale screen's own): Yes/No,
+        /// true for Yes; with okOnly an OK box, true for OK.
+        /// </summary>
+        public static bool mensagemPdv(System.Windows.DependencyObject owner, string title, string msg = "", System.Windows.MessageBoxImage mode = System.Windows.MessageBoxImage.None, bool okOnly = false)
+        {
+            System.Windows.MessageBoxResult result = DevExpress.Xpf.WindowsUI.WinUIMessageBox.Show(System.Windows.Window.GetWindow(owner), msg, title, okOnly ? System.Windows.MessageBoxButton.OK : System.Windows.MessageBoxButton.YesNo, mode);
+            return okOnly ? result == System.Windows.MessageBoxResult.OK : result == System.Windows.MessageBoxResult.Yes;
+        }
     }
 }

@@ -76,6 +76,15 @@ namespace Entity
         public bool isSkyTefDll() => ModeloTEF.Equals(Enumerators.Tef.ModeloTef.SiTefDll.toInt());
         public bool isDestaxaDll() => ModeloTEF.Equals(Enumerators.Tef.ModeloTef.DestaxaDll.toInt());
 
+        /// <summary>
+        /// The text the POS terminal shows for the payment: the saved sale's sequence (outside the
+        /// bridge sync), or the cash register when it is paid without a sale.
+        /// </summary>
+        public string TextoVisorPos { get; set; }
+        public void setTextoVisorPos(Movimento movimento, Caixa caixa) =>
+            TextoVisorPos = movimento != null && movimento.Ide.isNotEmpty() && !Login.get.IsSyncBridge ? $"Recebimento {movimento.Sequencia}"
+                          : caixa != null && caixa.Codigo.isNotZero() ? $"Recebimento caixa {caixa.Codigo}" : "Recebimento";
+
         public Movimento_TEF()
         {
             Ide = Guid.Empty;

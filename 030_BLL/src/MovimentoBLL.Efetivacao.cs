@@ -30,9 +30,9 @@ namespace BLL
         /// Receives a payment of the form for the movement: cash (its change by tipoTroco: cash
         /// or customer credit), card/Pix (through TEF when the form uses it), cheque or
         /// instalments (customer arrears and credit limit checked as asked), customer credit,
-        /// and any other form as a single entry. Returns the movement.
+        /// and any other form as a single entry. Returns the amount received.
         /// </summary>
-        public static Movimento efetuaPagamento(Movimento movimento, Movimento_Financeiro.TIPO tipoTroco, bool clienteAtraso, bool verificarLimite, bool naoVenderSemLimite,
+        public static decimal efetuaPagamento(Movimento movimento, Movimento_Financeiro.TIPO tipoTroco, bool clienteAtraso, bool verificarLimite, bool naoVenderSemLimite,
             FormaPagamento formaPagamento, decimal valor, bool saveObj = true, decimal troco = 0, bool imprimir = false, bool ocultarDescricao = false,
             Movimento_TEF movimentoTef = null, TefProgressoParameter progressoParameter = null, bool ocultarJuro = false, bool ocultarExcedente = false, decimal valorTroco = 0)
         {
@@ -53,7 +53,7 @@ namespace BLL
                 pgtoOutro(movimento, formaPagamento, valor, troco, saveObj);
 
             movimento.calcTotais();
-            return movimento;
+            return valor;
         }
 
         /// <summary>How the change of the payment being received is given (cash change or customer credit).</summary>

@@ -60,7 +60,7 @@ namespace MibeVio.Comercial.SaidaUIs
             if (!BLL.PermissionValidatorBLL.valPermissaoBool(Tela.Analise_lucratividade, PermissionValidatorEnumerators.TipoPermissionEnumerator.PROCESSAR)) callExigeSenha();
             BLL.LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.PROCESSAR, Tela.Analise_lucratividade.logAcessou(), Tela.Analise_lucratividade);
             configTela = BLL.Configs.Saida_ConfigBLL.get();
-            selTabelaPreco = BLL.TabelaPrecoBLL.listAll(inVigor:false,loadGrupoProduto:false,loadClientesFornecedores:true, loadListaPrecoProduto:true);
+            selTabelaPreco = BLL.TabelaPrecoBLL.listAll(listarInativos: true);
             cbxTabela.ItemsSource = selTabelaPreco;
             cbxTabela.RefreshData();
             cbxTabela.Text = selObjMov_Novo.Tabela_Preco;

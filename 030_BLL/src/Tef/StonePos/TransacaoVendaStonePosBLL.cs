@@ -20,7 +20,7 @@ namespace BLL.Tef.StonePos {
             CriaPedidoRequest request = new CriaPedidoRequest(financeiro,cliente);
             request.items.Add(new ItemStonePosRequest {
                 amount = financeiro.Valor.convertDecimalToBaseInt(),
-                description = getNomeProduto(movimento),
+                description = financeiro.Movimento_TEF?.TextoVisorPos ?? getNomeProduto(movimento),
                 quantity = "1"
             });
             request.poi_payment_settings.devices_serial_number.Add(getSerial(financeiro));
