@@ -437,7 +437,7 @@ namespace Gourmet
 
                 // With ticket reading off, both dependent options are unchecked and disabled. A
                 // stored true for them is therefore saved back as false.
-                if (!this.selObject.Habilita_Leitura_Comandas) this.chkPedidoSemVendedor.IsEnabled = this.chkPedidoSemComanda.IsEnabled = chkPedidoSemVendedor.IsChecked = chkPedidoSemComanda.IsChecked = false;
+                if (!this.selObject.Habilita_Leitura_Comandas) this.chkPedidoSemVendedor.IsEnabled = this.chkPedidoSemComanda.IsEnabled = (bool)(chkPedidoSemVendedor.IsChecked = chkPedidoSemComanda.IsChecked = false);
                 chkPermiteAssociarMesas.IsChecked = this.selObject.Obriga_Associar_Mesa;
 
                 // The clear-interval field is editable only while clearing the order screen is

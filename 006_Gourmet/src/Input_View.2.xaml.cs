@@ -221,7 +221,7 @@ namespace Gourmet
                 // Change paid as customer credit is sent as RECEBIMENTO. Otherwise the operation
                 // is PAGAMENTO.
                 Movimento_Financeiro.TIPO t = trocoEmCredito ? Movimento_Financeiro.TIPO.RECEBIMENTO : Movimento_Financeiro.TIPO.PAGAMENTO;
-                saidaTEF = new SaidaUI_EnviarTEF(mov, fpg, valorPag, t, clienteAtraso, obrigaCxAberto, trocoValor, true,  isVenda : true);
+                saidaTEF = new SaidaUI_EnviarTEF(mov, fpg, valorPag, t, clienteAtraso, obrigaCxAberto, trocoValor, true,  gerarMovimentoFinanceiroNatela: true);
                 // The end-of-run and error events are the only way the view learns the payment
                 // result, so they are hooked before the control is shown.
                 saidaTEF.TerminouExecucao += new EventHandler(saidaTEF_StatusUpdated);

@@ -353,7 +353,7 @@ namespace Gourmet
                 // caller shows it.
                 PermissionValidatorBLL.valPermissao(Tela.Fechamento_Caixa, PermissionValidatorEnumerators.TipoPermissionEnumerator.FUNCIONARIO);
                 caixa_Mov = Financeiro_Caixa_MovBLL.getCaixaAbertoByUsuario(Entity.Login.@get.User);
-                FechamentoCaixaUI f = new FechamentoCaixaUI(caixa_Mov, modoTouch: Entity.Login.@get.Gourmet.ModoTouch);
+                FechamentoCaixaUI f = new FechamentoCaixaUI(caixa_Mov, touch: Entity.Login.@get.Gourmet.ModoTouch);
                 f.ShowDialog();
 
                 if (f.DialogResult.HasValue && f.DialogResult.Value)
@@ -618,7 +618,7 @@ namespace Gourmet
                 // Items of the sale that was just on screen are sent to the print areas and KDS
                 // only when the caller asks for it, a sale exists, it is tied to a table (the
                 // table Ide is not Guid.Empty), and auto printing is configured per print area.
-                if (imprimeItensComanda && principal.vendaRapidaView.selObject != null && !principal.vendaRapidaView.selObject.Movimento_Mesa.Mesa.Ide.Equals(Guid.Empty) && Entity.Login.@get.Gourmet.ImprimeItemAuto.Equals((int)Gourmet_Config.ImprimeItemAuto_Enum.AREAS_IMPRESSAO))
+                if (imprimeItensComanda && principal.vendaRapidaView.selObject != null && !principal.vendaRapidaView.selObject.Movimento_Mesa.Mesa.Ide.Equals(Guid.Empty) && Entity.Login.@get.Gourmet.ImprimeItemAuto.Equals((int)TipoImpressaoAutomaticaItem.AoFecharPedido))
                     MovimentoBLL.imprimeMovimentoNasAreasDeImpressaoAndLancaKds(
                         principal.vendaRapidaView.selObject, Entity.Login.@get.Gourmet.AreasImpressao, false);
 
@@ -1555,8 +1555,8 @@ namespace Gourmet
             // The timer is stopped before the query runs, so a pause in typing triggers exactly
             // one search. If the query throws, the timer stays stopped until the next keystroke.
             timerSearchComanda.Stop();
-            gridControl.ItemsSource = MesaBLL.listMesasComandasViewModel(Entity.Login.@get.Gourmet.Setores, searchParameter: txtBuscaComanda.getStringValue()
-                                                                            , filtro_Tipo_Mesa: FILTRO_TIPO_MESA.FILTRO_TIPO_MESA_COMANDA);
+            gridControl.ItemsSource = MesaBLL.listMesasComandasViewModel(Entity.Login.@get.Gourmet.Setores, numeroMesa: txtBuscaComanda.getStringValue()
+                                                                            , tipoFiltro: FILTRO_TIPO_MESA.FILTRO_TIPO_MESA_COMANDA);
             gridControl.UnselectAll();
         }
        
@@ -1616,7 +1616,7 @@ namespace Gourmet
                 // The mode must be set before the input opens, because the input later calls
                 // abreMesaOuComandaInformada, which reads the mode and then resets it.
                 modoAberturaComanda = GourmetEnumerators.ModoAberturaComandaEnumerator.APELIDO_CARD.toInt();
-                principal.callInputSelecaoMesaOuComanda();
+                principal.callInputSelecaoMesaOuComanda(0, false);
             }
             catch (Exception ex)
             {

@@ -143,7 +143,7 @@ namespace Gourmet {
                         string valorCampo = BLL.Tef.TefBLL.getCampoAberto(true, false);
                         if (valorCampo.isNotEmpty()) {
                             selObject.Cli_For = Cli_ForBLL.createCliForByCpfTransaction(valorCampo);
-                            principal.vendaRapidaView.informaCliente(principal.vendaRapidaView.selObject.Cli_For, isLoading: true);
+                            principal.vendaRapidaView.informaCliente(principal.vendaRapidaView.selObject.Cli_For, true, true);
                         }
                         else
                             new InformaCpfUI(principal);
@@ -154,7 +154,7 @@ namespace Gourmet {
                         if (valorCampo.isNotEmpty())
                         {
                             selObject.Cli_For = Cli_ForBLL.createCliForByCpfTransaction(string.Empty, valorCampo);
-                            principal.vendaRapidaView.informaCliente(principal.vendaRapidaView.selObject.Cli_For, isLoading: true);
+                            principal.vendaRapidaView.informaCliente(principal.vendaRapidaView.selObject.Cli_For, true, true);
                         }
                         else
                             new InformaCpfUI(principal);
@@ -588,7 +588,7 @@ namespace Gourmet {
         private void lancaPrimeiroItemComandaAberta(decimal qtd_informada = 0, decimal valorEtiqueta = 0) {
             Movimento_Produto movProd = new Movimento_Produto();
             try {
-                selObject = Movimento_MesaBLL.lancaPrimeiroItemComandaAbertaTransaction(selObject, selProduto, selVendedor, selTabela, qtd_informada, classifcMercView.txtQtde.getDecimalValue(), this.movimentoOrDesmembrado.Movimento_Mesa.Qtde_Pessoas, valorEtiqueta, selVendedor2: selVendedor2);
+                selObject = Movimento_MesaBLL.lancaPrimeiroItemComandaAbertaTransaction(selObject, selProduto, selVendedor, selTabela, qtd_informada, classifcMercView.txtQtde.getDecimalValue(), this.movimentoOrDesmembrado.Movimento_Mesa.Qtde_Pessoas, valorEtiqueta, vendedor2: selVendedor2);
                 movProd = selObject.ProdutosOnlyEntradaSaida.LastOrDefault();
                 callMesaAberta();
                 atualizaTelaAposLancarItem(movProd);
@@ -604,7 +604,7 @@ namespace Gourmet {
         private void lancaDemaisItens(decimal qtd_informada, decimal valorEtiqueta = 0) {
             Movimento_Produto movProd = new Movimento_Produto();
             try {             
-                movProd = Movimento_MesaBLL.lancaDemaisItens(selObject, selProduto, selVendedor, selTabela, qtd_informada, classifcMercView.txtQtde.getDecimalValue(), valorEtiqueta, selVendedor2: selVendedor2);
+                movProd = Movimento_MesaBLL.lancaDemaisItens(selObject, selProduto, selVendedor, selTabela, qtd_informada, classifcMercView.txtQtde.getDecimalValue(), valorEtiqueta, vendedor2: selVendedor2);
                 atualizaTelaAposLancarItem(movProd);
             } catch (Exception) {
                 if (selObject.Ide.isNotEmpty())
@@ -734,7 +734,7 @@ namespace Gourmet {
                 // unloaded and the helper screens are closed.
                 if (recebUI != null)
                     unloadRecebimento();                    
-                callCloseTelasAuxiliares(excetoClassMerc:false);
+                callCloseTelasAuxiliares(showClassMercView:false);
             }
         }
     }

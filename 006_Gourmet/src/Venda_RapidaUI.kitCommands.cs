@@ -141,7 +141,7 @@ namespace Gourmet
                     {
                         // Runs before the quantity changes, so a failed check throws and leaves
                         // the line and the split totals as they were.
-                        MovimentoBLL.Movimento_ProdutoBLL.isValidAlterarQtdeDesmembrar(movimento_Produto.Qtde, movimento_Produto.qtdeDesmembrado);
+                        Movimento_ProdutoBLL.isValidAlterarQtdeDesmembrar(movimento_Produto.Qtde, movimento_Produto.qtdeDesmembrado);
 
                         // Adds one unit, or only the remaining fraction when a whole unit would go
                         // past Qtde. Example: Qtde 2.5 with 2 already split adds 0.5, so the split

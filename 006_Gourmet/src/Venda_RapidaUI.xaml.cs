@@ -347,7 +347,7 @@ namespace Gourmet
 				if (comportamentoTela.Equals(COMPORTAMENTO_TELA.PEDIDO))
 				{
 					callMesaFechada();
-					callClassMercadUI(clearPedidoAtual: false);
+					callClassMercadUI(showClassMercView: false);
 					visaoClasses();
 					efetuarFechamento = false;
 					icItens.ItemsSource = null;
@@ -368,7 +368,7 @@ namespace Gourmet
 				fillCabecalho();
 				layNumeroMesa.Visibility = Visibility.Collapsed;
 				// Runs after the layout is chosen so the barcode field ends up focused and empty.
-				setTxtBarCode(getFocus: false, focus: true, cleanText: true);
+				setTxtBarCode(focarQtd: false, clearField: true);
 				// The current mode is refreshed before configAutoatendimento reads it.
 				Login.get.Gourmet.setModoAtual();
 				configAutoatendimento(Login.get.Gourmet.isModoAutoatendimento());
@@ -469,7 +469,7 @@ namespace Gourmet
 				{
 					layNumeroMesa.Visibility = Visibility.Collapsed;
 				}
-				setTxtBarCode(getFocus: false, focus: true, cleanText: true);
+				setTxtBarCode(focarQtd: false, clearField: true);
 				Login.get.Gourmet.setModoAtual();
 				configAutoatendimento(Login.get.Gourmet.isModoAutoatendimento());
 			}

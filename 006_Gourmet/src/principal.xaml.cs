@@ -1428,8 +1428,8 @@ namespace Gourmet
         {
             try
             {
-                vendaRapidaView.informaCliente(inputView.selCliente);
-                vendaRapidaView.setMovimentoAsDelivery();
+                vendaRapidaView.informaCliente(inputView.selCliente, true);
+                vendaRapidaView.setMovimentoAsDelivery(0);
                 confirmAndCloseInput(true);
             }
             catch
@@ -1640,10 +1640,10 @@ namespace Gourmet
                     // The customer is set first. Then the movement either becomes a delivery at
                     // once or first asks for the fee, depending on how the branch charges
                     // delivery.
-                    vendaRapidaView.informaCliente(inputView.selCliente);
+                    vendaRapidaView.informaCliente(inputView.selCliente, true);
 
                         if (!Entity.Login.get.Gourmet.Tipo_Cobranca_Taxa_Entrega.Equals((int)Gourmet_Config.COBRANCA_TAXA_ENTREGA.DigitarValor))
-                            vendaRapidaView.setMovimentoAsDelivery();
+                            vendaRapidaView.setMovimentoAsDelivery(0);
                         else
                             callInputSolicitaValorDelivery(vendaRapidaView.selObject);
                         break;
@@ -1847,7 +1847,7 @@ namespace Gourmet
                     case Input_View.TIPO_INPUT.LiberarReimprimirMesa:
                         if (inputView.Permitido)
                             BLL.MovimentoBLL.imprimeMovimentoNasAreasDeImpressaoAndLancaKds(vendaRapidaView.selObject, Entity.Login.get.Gourmet.AreasImpressao, 
-                                                                                        liberarUsuario: true);
+                                                                                        false, true, true);
                         break;
                 }
 
@@ -1899,7 +1899,7 @@ namespace Gourmet
 
         public void callTelaNotasContingencia()
         {
-            using (ContingenciaUI form = new ContingenciaUI(botaoBloqueado: false, inutilizacao: false, keyTipoContigencia: Entity.Keys.TIPO.TabletPDV) { Owner = GetWindow(this) })
+            using (ContingenciaUI form = new ContingenciaUI(showVisualizar: true, validatePermissao: false, tipo: Entity.Keys.TIPO.TabletPDV) { Owner = GetWindow(this) })
                 form.ShowDialog();
         }
 
@@ -2348,10 +2348,10 @@ namespace Gourmet
                     if (!selMovimento.Items_Carregados)
                     {
                         selMovimento.Items_Carregados = true;
-                        BLL.MovimentoBLL.fillProdutosToGourmet(selMovimento);
+                        BLL.MovimentoBLL.loadProdutosToGourmet(selMovimento);
                     }
 
-                    SaidaUI_EnviarNFe enviarForm = new SaidaUI_EnviarNFe(selMovimento, criaRetorno: true, naoPermiteImprimirNfce: Entity.Login.get.Gourmet.NaoImprimirNFCeAuto, blnInutilizarNFe: false, isModoContingencia: modoContingencia(), blnModoSemPreenchimentoChave: false, printSeq: printSeq)
+                    SaidaUI_EnviarNFe enviarForm = new SaidaUI_EnviarNFe(selMovimento, autoclose: true, naoimprimir: Entity.Login.get.Gourmet.NaoImprimirNFCeAuto, enviarContingencia: modoContingencia(), printMovSequencia: printSeq)
                     {
                         Owner = GetWindow(this)
                     };

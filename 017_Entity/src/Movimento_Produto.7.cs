@@ -227,6 +227,11 @@ namespace Entity
             // The names callers also use for these values.
             [Description("K")]
             Combinado = COMBINADO,
+            [Description("K")]
+            COMBINAÇÃO = COMBINADO,
+            // A service line carries the product-type code for services ("R").
+            [Description("R")]
+            Serviço = MedicaoEmprestimo,
             [Description("A")]
             ItemAdicional = ADICIONAL,
             [Description("S")]

@@ -73,6 +73,7 @@ namespace Entity
             [System.ComponentModel.Description("N")] Normal = NORMAL,
             [System.ComponentModel.Description("G")] GradeProduto = GRADE,
             [System.ComponentModel.Description("R")] Servico = SERVICO,
+            [System.ComponentModel.Description("R")] Serviço = SERVICO,
             [System.ComponentModel.Description("N")] Produto = NORMAL,
             [System.ComponentModel.Description("N")] PRODUTO = NORMAL,
             [System.ComponentModel.Description("G")] Matriz = GRADE,

@@ -426,10 +426,11 @@ namespace BLL
             return list.Where(i => !finais.Contains(i.Delivery_Status) && (mostrarRecebimentos || i.isNotEfetivado())).ToList();
         }
 
-        /// <summary>A table's movement as the Gourmet screen loads it: its items only when asked.</summary>
-        private static Movimento loadProdutosToGourmet(Movimento movimento)
+        /// <summary>A table's movement as the Gourmet screen loads it: its items only when asked (read when it came without them).</summary>
+        public static Movimento loadProdutosToGourmet(Movimento movimento)
         {
             if (!movimento.Items_Carregados) movimento.Produtos = new List<Movimento_Produto>();
+            else if (movimento.Ide.isNotEmpty() && movimento.Produtos.isEmpty()) movimento.Produtos = Movimento_ProdutoBLL.listJoinCompleto(movimento.Ide);
             return movimento;
         }
 

@@ -63,7 +63,7 @@ namespace Gourmet.InputView
         {
             // The same active, local list filtered for card and Pix is fetched on every call,
             // whatever Skip is requested.
-            issuesFormaPagamento = BLL.FormaPagamentoBLL.listOnlyAtivo(String.Empty, isOlyLocal: true, FormaPagamentoEnumerators.FiltrarCartaoPixEnumerator.FILTRAR_CARTAO_PIX);
+            issuesFormaPagamento = BLL.FormaPagamentoBLL.listOnlyAtivo(String.Empty, filtrarTef: false, FormaPagamentoEnumerators.FiltrarCartaoPixEnumerator.FILTRAR_CARTAO_PIX);
             object[] rows = issuesFormaPagamento.ToArray();
             // If the list holds exactly the page size, HasMoreRows is true and the grid fetches
             // again, getting the same rows a second time.

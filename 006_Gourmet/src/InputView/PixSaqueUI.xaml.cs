@@ -81,7 +81,7 @@ namespace Gourmet.InputView
                 // For methods that do not go through the terminal, an empty Movimento_Financeiro
                 // is passed to the transaction.
                 Financeiro_Caixa_MovBLL.pixSaqueTransaction(caixaAberto, Login.get.User, txtValorCreditado.getDecimalValue(), txtValorTotalPix.getDecimalValue(),
-                    txtDescricaoPix.getStringValue(), movimentoFinanceiro, Login.get.Gourmet.ClientePadrao, formaPagamento.AdministradoraCartao);
+                    txtDescricaoPix.getStringValue(), movimentoFinanceiro, Login.get.Gourmet.ClientePadraoObj, formaPagamento.AdministradoraCartao);
 
                 Principal.changeTheme(this, Theme.DEFAULT);
                 principal.showLayoutTelas();

@@ -34,6 +34,7 @@ namespace DevExpress.Xpf.Core
         public static object State { get; private set; }
         public static void Show<T>() => IsActive = true;
         public static void Show<T>(WindowStartupLocation startupLocation, SplashScreenOwner owner = null, SplashScreenClosingMode closingMode = SplashScreenClosingMode.Default) => IsActive = true;
+        public static void Show(Type splashScreenType, WindowStartupLocation startupLocation = WindowStartupLocation.CenterScreen) => IsActive = true;
         public static void SetState(object state) => State = state;
         public static void Close() => IsActive = false;
         public static void Show(Func<object, Window> windowCreator, Func<object, object> splashScreenCreator, object[] windowCreatorParameter, object[] splashScreenCreatorParameter) => IsActive = true;
