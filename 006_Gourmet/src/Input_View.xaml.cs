@@ -242,15 +242,15 @@ namespace Gourmet
         static List<ProdutoPesquisaPadraoViewModel> issuesProdutosPadrao = new List<ProdutoPesquisaPadraoViewModel>();
 
         /// <summary>
-        /// The result wraps the issuesProdutos list itself, so changes to that list show through
-        /// this result without rebuilding it.
+        /// The result starts from the issuesProdutos list as it is (empty); each page is read
+        /// into that list by fetchRowsProduto.
         /// </summary>
-        static FetchRowsResult fetchRowsResultProduto = new FetchRowsResult(issuesProdutos, true);
+        static FetchRowsResult fetchRowsResultProduto = new FetchRowsResult(issuesProdutos.ToArray(), true);
         static bool gridCarregadaProduto = false;
 
         static InfiniteSource sourceCliente = new InfiniteSource((FetchRowsHandler)fetchRowsCliente);
         static List<Cli_For> issuesCliente = new List<Cli_For>();
-        static FetchRowsResult fetchRowsResultCliente = new FetchRowsResult(issuesCliente, true);
+        static FetchRowsResult fetchRowsResultCliente = new FetchRowsResult(issuesCliente.ToArray(), true);
         static bool gridCarregadaCliente = false;
         static Cli_For.TIPO tipoCliente = Cli_For.TIPO.TODOS;
 
