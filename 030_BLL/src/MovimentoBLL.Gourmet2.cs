@@ -47,7 +47,14 @@ namespace BLL
                     movimento = movDesmembrado;
                 }
                 efetivarSaida(movimento, trocoEmCredito ? Movimento_Financeiro.TIPO.GERAR_CREDITO : Movimento_Financeiro.TIPO.TROCO, verificarEstoque);
-                if (movimento.Movimento_Mesa.Ide.isNotEmpty()) Movimento_MesaBLL.fechar(movimento.Movimento_Mesa);
+                if (desmembramentoMesaAtivo)
+                {
+                    // The table stays open with the rest of its items: only the split part's record closes.
+                    movimento.Movimento_Mesa.Data_Fechamento = DateTime.Now;
+                    movimento.Movimento_Mesa.StatusMesa = Movimento_Mesa.STATUS_MESA.Fechado.toInt();
+                    Movimento_MesaBLL.save(movimento.Movimento_Mesa, validMesa: false);
+                }
+                else if (movimento.Movimento_Mesa.Ide.isNotEmpty()) Movimento_MesaBLL.fechar(movimento.Movimento_Mesa);
                 DbHelper.instance.Commit();
             }
             catch
@@ -116,9 +123,7 @@ namespace BLL
             origem.calcTotais();
             destino.calcTotais();
             save(origem, validMesa: true);
-            Movimento_MesaBLL.save(origem.Movimento_Mesa, validMesa: true);
             save(destino, verificarEstoque: false);
-            Movimento_MesaBLL.save(destino.Movimento_Mesa);
             return destino;
         }
 

@@ -103,17 +103,23 @@ namespace BLL
             try
             {
                 DbHelper.instance.BeginTransaction();
+                // An item and its related items go from qtdeAtual to qtdeNova in proportion.
+                void fraciona(Movimento_Produto principal, decimal qtdeNova, decimal qtdeAtual)
+                {
+                    foreach (var parte in movimento.Produtos.Where(i => i.Ide.Equals(principal.Ide) || i.Relacionado__Ide.Equals(principal.Ide)))
+                    {
+                        decimal qtdeParte = parte.Qtde;
+                        parte.Qtde = qtdeParte * qtdeNova / qtdeAtual;
+                        parte.recalculaValoresByNewQtde(parte.Qtde, qtdeParte);
+                    }
+                }
+                item = movimento.Produtos.FirstOrDefault(i => i.Ide.Equals(item.Ide)) ?? item;
                 decimal qtde = item.Qtde;
-                item.Qtde = decimal.One;
-                item.recalculaValoresByNewQtde(item.Qtde, qtde);
+                fraciona(item, decimal.One, qtde);
                 for (decimal resto = qtde - decimal.One; resto.isGreaterThanZero(); resto -= decimal.One)
                 {
                     var novo = createMovProdWithRelacionados(item, movimento, movimento);
-                    if (resto < decimal.One)
-                    {
-                        novo.Qtde = resto;
-                        novo.recalculaValoresByNewQtde(novo.Qtde, decimal.One);
-                    }
+                    if (resto < decimal.One) fraciona(novo, resto, decimal.One);
                     MovimentoProdutoKdsBLL.repetirOrDesmembrarProduto(null, movimento, novo, item.Ide, true);
                 }
                 movimento.recalculeLinhas_Produtos();
