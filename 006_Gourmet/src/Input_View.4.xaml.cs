@@ -171,8 +171,8 @@ namespace Gourmet
         }
 
         /// <summary>
-        /// The fingerprint read: for a password of his own it must be the employee's; for a
-        /// release, the employee must hold the permission (logged).
+        /// The fingerprint read: the login by code logs its employee in; a password of the
+        /// employee's own must be his; a release needs the permission (logged).
         /// </summary>
         private void worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
@@ -181,10 +181,27 @@ namespace Gourmet
                 if (e.Error != null) throw e.Error;
                 if (e.Cancelled || e.Result == null || ((int)e.Result).isZero()) return;
                 var funcionario = FuncionarioBLL.get((int)e.Result);
-                bool senhaPropria = TecladoLogin.layFuncionario.Visibility.Equals(Visibility.Visible);
-                Permitido = senhaPropria ? funcionario.Codigo.Equals(selFuncionario.Codigo) : temPermissao(funcionario);
-                if (!Permitido) throw new ExceptionFP(senhaPropria ? "Digital de outro usuário" : "Usuário sem permissão: " + permissaoTela.Nome);
-                if (!senhaPropria) LogBLL.save(permissaoTipo, permissaoTela.logPermitiu("Liberou a permissão por digital."), permissaoTela, funcionario);
+                switch (Tipo)
+                {
+                    case TIPO_INPUT.LoginWithCodigoAndNome:
+                        selFuncionario = funcionario;
+                        Permitido = true;
+                        confirmar(false);
+                        return;
+                    case TIPO_INPUT.LOGIN:
+                    case TIPO_INPUT.CANCELAMENTO_RECEBIMENTO:
+                    case TIPO_INPUT.CANCELAMENTO_TODOS_RECEBIMENTOS:
+                    case TIPO_INPUT.CANCELAMENTO_COMISSAO_MOVIMENTO:
+                    case TIPO_INPUT.CANCELAMENTO_COMISSAO_ITEM:
+                        Permitido = funcionario.Codigo.Equals(selFuncionario.Codigo);
+                        if (!Permitido) throw new ExceptionFP("Digital de outro usuário");
+                        break;
+                    default:
+                        Permitido = temPermissao(funcionario);
+                        if (!Permitido) throw new ExceptionFP("Usuário sem permissão: " + permissaoTela.Nome);
+                        LogBLL.save(permissaoTipo, permissaoTela.logPermitiu("Liberou a permissão por digital."), permissaoTela, funcionario);
+                        break;
+                }
                 selFuncionarioLiberou = funcionario;
                 confirmar(!Tipo.Equals(TIPO_INPUT.LOGIN), true);
             }
@@ -281,11 +298,12 @@ namespace Gourmet
 
         #region Reserva de mesa
 
-        /// <summary>The reservation of the table: new (fields to fill) or the current one, shown to be finished.</summary>
+        /// <summary>The table's reservation (a new one when it has none): to be filled or edited, or shown to be finished.</summary>
         private void showOnlyReservaMesa(bool editavel, bool liberar)
         {
             layReservaMesa.Visibility = btnConfirmar.Visibility = Visibility.Visible;
-            selMesaReserva = liberar ? MesaReservaBLL.get(principal.vendaRapidaView.selMesa.Reserva__Ide) : new MesaReserva { Data = DateTime.Now.AddHours(1), QtdePessoa = 1 };
+            var mesa = principal.vendaRapidaView.selMesa;
+            selMesaReserva = mesa.Reserva__Ide.isNotEmpty() ? MesaReservaBLL.get(mesa.Reserva__Ide) : new MesaReserva { Data = DateTime.Now.AddHours(1), QtdePessoa = 1 };
             txtDataReservaMesa.EditValue = selMesaReserva.Data.ToString("dd/MM/yyyy");
             txtHoraReservaMesa.EditValue = selMesaReserva.Data.ToString("HH:mm");
             txtQtdePessoasReservaMesa.EditValue = selMesaReserva.QtdePessoa;
@@ -297,21 +315,18 @@ namespace Gourmet
             txtDataReservaMesa.Focus();
         }
 
-        /// <summary>Books the table with the fields typed.</summary>
+        /// <summary>Books the table (or changes its booking) with the fields typed.</summary>
         private void confirmObsReservaMesa()
         {
             if (!DateTime.TryParse(txtDataReservaMesa.getStringValue() + " " + txtHoraReservaMesa.getStringValue(), out DateTime data))
                 throw new ExceptionFP("Informe a data e a hora da reserva");
-            var reserva = new MesaReserva
-            {
-                Ide = Guid.NewGuid(),
-                Mesa__Ide = principal.vendaRapidaView.selMesa.Ide,
-                Data = data,
-                QtdePessoa = txtQtdePessoasReservaMesa.getIntValue(),
-                PreBloqueio = txtPreBloquearReservaMesa.getIntValue(),
-                Obs = txtObsReservaMesa.getStringValue()
-            };
-            principal.vendaRapidaView.selMesa = MesaReservaBLL.addReservaMesa(principal.vendaRapidaView.selMesa, reserva);
+            selMesaReserva.Ide = selMesaReserva.Ide.genGuidIfEmpty();
+            selMesaReserva.Mesa__Ide = principal.vendaRapidaView.selMesa.Ide;
+            selMesaReserva.Data = data;
+            selMesaReserva.QtdePessoa = txtQtdePessoasReservaMesa.getIntValue();
+            selMesaReserva.PreBloqueio = txtPreBloquearReservaMesa.getIntValue();
+            selMesaReserva.Obs = txtObsReservaMesa.getStringValue();
+            principal.vendaRapidaView.selMesa = MesaReservaBLL.addReservaMesa(principal.vendaRapidaView.selMesa, selMesaReserva);
             Tipo = TIPO_INPUT.RESERVA_MESA;
             confirmar();
         }
@@ -407,14 +422,14 @@ namespace Gourmet
             int take = e.Take ?? Login.get.User?.Linhas ?? 50;
             if (busca.gridPadrao && busca.superBuscaProdutoParameter.TabelaPrecoIde.isNotEmpty())
             {
-                issuesProdutosPadrao = ProdutoBLL.listDefault(searchCriteria, string.Empty, e.Skip, take, configTelaProd.Fields, new List<FieldsForSearch>(), busca.superBuscaProdutoParameter);
+                issuesProdutosPadrao = ProdutoBLL.listDefault(searchCriteria, string.Empty, e.Skip, take, configTelaProd?.Fields, new List<FieldsForSearch>(), busca.superBuscaProdutoParameter);
                 e.Result = issuesProdutosPadrao.ToArray();
                 e.HasMoreRows = issuesProdutosPadrao.Count == take;
             }
             else
             {
                 issuesProdutos.Clear();
-                issuesProdutos.AddRange(ProdutoBLL.list(searchCriteria, string.Empty, e.Skip, take, configTelaProd.Fields, new List<FieldsForSearch>(), busca.superBuscaProdutoParameter));
+                issuesProdutos.AddRange(ProdutoBLL.list(searchCriteria, string.Empty, e.Skip, take, configTelaProd?.Fields, new List<FieldsForSearch>(), busca.superBuscaProdutoParameter));
                 e.Result = issuesProdutos.ToArray();
                 e.HasMoreRows = issuesProdutos.Count == take;
             }
