@@ -72,7 +72,7 @@ namespace BLL
             foreach (var item in movimento.ProdutosOnlyEntradaSaida.Where(i => i.isSaida() && i.Relacionado__Ide.isEmpty()))
             {
                 Movimento_ProdutoBLL.carregaObjsProdutos(item.Produto);
-                decimal preco = item.Produto.getPrecoTabela(item.Tabela_Preco);
+                decimal preco = item.Produto.getPrecoTabela(item.Tabela_Preco ?? movimento.TabelaPreco);
                 if (preco.isZero() || preco == item.Valor_Unit) continue;
                 item.Valor_Unit = preco;
                 new Movimento_ProdutoBLL().calcularTotais(movimento, item, true);

@@ -199,15 +199,7 @@ namespace BLL
         {
             int validade = movimento.isOrdemServico() ? OrdemServicoConfigBLL.get().ValidadeVenda : Saida_ConfigBLL.get().ValidadeVenda;
             if (!recalcular || !movimento.needsRecalculate(validade)) return false;
-            bool alterado = false;
-            foreach (var item in movimento.ProdutosOnlyEntradaSaida.Where(i => i.isSaida() && i.Relacionado__Ide.isEmpty()))
-            {
-                decimal preco = item.Produto.getPrecoTabela(item.Tabela_Preco ?? movimento.TabelaPreco, true);
-                if (preco == item.Valor_Unit) continue;
-                item.Valor_Unit = preco;
-                new Movimento_ProdutoBLL().calcularTotais(movimento, item, true);
-                alterado = true;
-            }
+            bool alterado = recalcularProdutosMovimento(movimento, true);
             if (alterado) movimento.calcTotais();
             return alterado;
         }
@@ -246,35 +238,6 @@ namespace BLL
         {
             var cliente = venda.Cli_For.Ide.isNotEmpty() && venda.Cli_For.Ide.isNotEquals(clientePadraoIde) ? venda.Cli_For : original.Cli_For;
             changeClienteMovimento(troca, cliente, clienteComissionado: troca.ClienteComissionado1__Ide.isEmpty());
-        }
-
-        #endregion
-
-        #region Comissão
-
-        /// <summary>
-        /// The sale's commission (added to its total) becomes valorComissao, spread over the items
-        /// by their net value (the last item takes the rounding rest). valorFinal, the items' net
-        /// total with it, can't be below that net total. Saved when the sale is stored.
-        /// </summary>
-        public static void alterarComissao(Movimento movimento, decimal valorFinal, decimal valorComissao)
-        {
-            validMovimentoEfetivadoOuMesclado(movimento, false);
-            if (valorComissao < 0) throw new ExceptionFP("A comissão não pode ser negativa.");
-            var itens = movimento.ProdutosOnlyEntradaSaida.Where(i => i.isSaida()).ToList();
-            if (!itens.Any()) throw new ExceptionFP("Nenhum produto informado no movimento.");
-            decimal liquido = itens.Sum(i => i.Total_Liquido), resto = valorComissao;
-            if (valorFinal < liquido) throw new ExceptionFP("O valor final não pode ser menor que o total dos produtos.");
-            foreach (var item in itens)
-            {
-                item.Calcula_Comissao = false;
-                item.SomaComissao = true;
-                item.ComissaoVendedor2 = 0;
-                item.Comissao = item == itens.Last() ? resto : (liquido.isZero() ? 0 : (valorComissao * item.Total_Liquido / liquido).getRound(2));
-                resto -= item.Comissao;
-            }
-            movimento.calcTotais();
-            if (movimento.Ide.isNotEmpty()) save(movimento, verificarEstoque: false);
         }
 
         #endregion
