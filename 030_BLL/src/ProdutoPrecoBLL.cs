@@ -26,7 +26,7 @@ using Entity.Enumerators.PermissionValidatorEnumerators;
 
 namespace BLL
 {
-    public class ProdutoPrecoBLL
+    public partial class ProdutoPrecoBLL
     {
         public static void isValid(ProdutoPreco obj)
         {

@@ -540,7 +540,7 @@ namespace MibeVio.Estoque.EntradaUIs
         {
             try
             {
-                using (SaidaUI_TrocarOperacao fs = new SaidaUI_TrocarOperacao(operacao, selObject))
+                using (Configuracoes.OperacaoUIs.OperacaoSearchUI fs = new Configuracoes.OperacaoUIs.OperacaoSearchUI(string.Empty, selObject.Operacao.Entrada_Saida))
                 {
                     bool? blnok = fs.ShowDialog();
                     if (blnok.HasValue && blnok.Value)
