@@ -176,7 +176,6 @@ namespace BLL
         /// </summary>
         public static void aplicarFatorFornecedorXmlEntrada(int tipoFator, decimal valorFator, decimal valorFinal, Movimento movimento)
         {
-            if (tipoFator.Equals(TipoFornecedorFatorEntrada.None.toInt())) throw new Util.Exceptions.ExceptionFP("Informe o tipo do fator.");
             valorFator = setValorFator(tipoFator, valorFator);
             foreach (var mp in movimento.ProdutosOnlyEntradaSaida)
             {
