@@ -38,12 +38,8 @@ namespace BLL
         }
 
         /// <summary>A tax cell (ICMS, IPI, PIS, COFINS, FCP) takes no negative value, and a rate (p...) no more than 100%.</summary>
-        public static void validCellToEditImposto(Movimento_Produto mp, string property, string fieldName, decimal valor)
-        {
-            if (!new[] { "ICMS", "IPI", "PIS", "COFINS", "FCP" }.Any(i => fieldName.ToUpper().Contains(i))) return;
-            if (valor.isLessThanZero()) throw new ExceptionFP("O valor do imposto não pode ser negativo.");
-            if (fieldName.StartsWith("p") && valor > 100) throw new ExceptionFP("A alíquota não pode passar de 100%.");
-        }
+        public static void validCellToEditImposto(Movimento_Produto mp, string property, string fieldName, decimal valor) =>
+            mp.validCellToEditImposto(property, fieldName, valor);
 
         /// <summary>The product's posted sale lines entered in the period.</summary>
         private static List<Movimento_Produto> listVendaByProduto(DateRangeVr dateRange, string codigoProduto)
