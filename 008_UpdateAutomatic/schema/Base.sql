@@ -1485,6 +1485,14 @@ CREATE TABLE [dbo].[Fuel_Abastecimento_Online] (
     [Valor] DECIMAL(18,3) NOT NULL
 );
 
+-- The channels' states that the pump controller's program writes (Entity.Fuel_Status), read by
+-- BLL.Fuel_StatusBLL: one row a channel in its order (Id), one letter a side.
+CREATE TABLE [dbo].[Fuel_Status] (
+    [Ide] UNIQUEIDENTIFIER NOT NULL PRIMARY KEY,
+    [Id] INT IDENTITY(1,1) NOT NULL,
+    [Status] VARCHAR(MAX) NULL
+);
+
 CREATE TABLE [dbo].[Funcionario] (
     [Ide] UNIQUEIDENTIFIER NOT NULL PRIMARY KEY,
     [Id] INT IDENTITY(1,1) NOT NULL,

@@ -1239,7 +1239,7 @@ namespace PDV {
 
         public void callImprimirDavNfse() {
             this.Close();
-            this.v.callImprimirDav(imprDavNfse: true);
+            this.v.callImprimirDav(isNfse: true);
         }
 
         /// <summary>

@@ -8,7 +8,7 @@ using System.Windows.Input;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Core.Native;
 using MibeVio;
-using MonitorDeliveryUIs = MibeVio.Comercial.MonitorDeliveryUIs;
+using MonitorDeliveryUIs = MibeVio.Estoque.TransporteUIs.MonitorDeliveryUIs;
 using MibeVio.Comercial.SaidaUIs;
 using System.Windows.Threading;
 using System.IO;
@@ -465,21 +465,21 @@ namespace PDV
 				{
 					strExportXML = passo.ToString() + ">   Verificando NFe pendentes";
 					progress.Report(20);
-					execComportamento(Movimento_NFe.MODELO.NFe, (int)Movimento.SITUACAO.PENDENTE, progress);
+					execComportamento(Movimento_NFe.MODELO.NFe, (int)RelNfeParameter.STATUS_NFE.PENDENTE, progress);
 
 					passo++;
 					strExportXML = passo.ToString() + ">   Verificando NFCe pendentes";
 					progress.Report(20);
-					execComportamento(Movimento_NFe.MODELO.NFCe, (int)Movimento.SITUACAO.PENDENTE, progress);
+					execComportamento(Movimento_NFe.MODELO.NFCe, (int)RelNfeParameter.STATUS_NFE.PENDENTE, progress);
 
 					passo++;
 					strExportXML = passo.ToString() + ">   Verificando NFCe em contigência";
 					progress.Report(20);
-					execComportamento(Movimento_NFe.MODELO.NFCe, (int)Movimento.SITUACAO.CONTINGENCIA, progress);
+					execComportamento(Movimento_NFe.MODELO.NFCe, (int)RelNfeParameter.STATUS_NFE.CONTINGENCIA, progress);
 
 					strExportXML = passo.ToString() + ">   Verificando NFSe pendentes";
 					progress.Report(20);
-					execComportamento(Movimento_NFe.MODELO.NFSe, (int)Movimento.SITUACAO.PENDENTE, progress);
+					execComportamento(Movimento_NFe.MODELO.NFSe, (int)RelNfeParameter.STATUS_NFE.PENDENTE, progress);
 				}
 
 
@@ -687,7 +687,7 @@ namespace PDV
 
 		private void genReportPorRecebimento(Movimento_NFe.MODELO modeloNota)
 		{
-			RelNfePorTipoRecebimentoParameter c = new RelNfePorTipoRecebimentoParameter(Login.get.Filial, new Util.Collections.DateRangeVr(datain, datafn), Movimento.TIPO_MOVIMENTO.VENDA, modeloNota, (int)Movimento.SITUACAO.TODOS, tipoDataRelatorio)
+			RelNfePorTipoRecebimentoParameter c = new RelNfePorTipoRecebimentoParameter(Login.get.Filial, new Util.Collections.DateRangeVr(datain, datafn), Movimento.TIPO_MOVIMENTO.VENDA, modeloNota, (int)RelNfeParameter.STATUS_NFE.TODAS, tipoDataRelatorio)
 			{
 				SkipValidacao = true
 			};
@@ -1026,7 +1026,7 @@ namespace PDV
 			try
 			{
 				verifyPrintTicket();
-				AberturaCaixa aberturaCaixaUI = new AberturaCaixa(Login.get.User, false, abrirAutomaticoIfPendenteUltimoCaixa: true)
+				AberturaCaixa aberturaCaixaUI = new AberturaCaixa(Login.get.User, false)
 				{
 					Owner = this
 				};

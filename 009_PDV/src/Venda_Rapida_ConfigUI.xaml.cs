@@ -125,7 +125,7 @@ namespace PDV
 
             this.cbxAposImprimir.fillByEnum
             <ComportamentoAposImpressaoEnumerator>
-                (showDescription: true);
+                ();
 
             this.cbxTipoCobrancaTaxaEntrega.fillByEnum<Gourmet_Config.COBRANCA_TAXA_ENTREGA>();
 
@@ -134,8 +134,8 @@ namespace PDV
             // TIPOS DE CATRACAS INTEGRADAS AO PDV
             this.cbxTipoCatracaIntegrada.fillByEnum<MarcaCatracaIntegradaPdvEnumerator>();
 
-            this.cbQrCodePinpad.fillByEnum<ComportamentoQrCodePinpadEnumerator>(showDescription: true);
-            this.cbImpressaoComprovanteTef.fillByEnum<ComportamentoImpressaoComprovanteTefEnumerator>(showDescription: true);
+            this.cbQrCodePinpad.fillByEnum<ComportamentoQrCodePinpadEnumerator>();
+            this.cbImpressaoComprovanteTef.fillByEnum<ComportamentoImpressaoComprovanteTefEnumerator>();
 
             this.cbTipoFretePadrao.fillTipoFreteForConfig();
 
@@ -143,7 +143,7 @@ namespace PDV
 
             // Sectors use a multi-select combo, cleared at first so only the saved selection shows
             // after fillForm.
-            this.cbxSetor.listToComboBoxEditItem(SetorBLL.list(), display: "Nome", value: "Ide");
+            this.cbxSetor.listToComboBoxEditItem(SetorBLL.list(string.Empty), "Nome", "Ide");
             this.cbxSetor.UnselectAllItems();
         }
         #endregion

@@ -654,7 +654,7 @@ namespace PDV
                                                                 txtValorTotal.getDecimalValue(),
                                                                 txtDescricao.getStringValue(),
                                                                 movimentoFinanceiro,
-                                                                Login.get.PDV.ClientePadrao,
+                                                                Cli_ForBLL.get(Login.get.PDV.ClientePadrao),
                                                                 formaPagamentoSelected.AdministradoraCartao,
                                                                 chkImprimir.IsChecked.Value);
             }

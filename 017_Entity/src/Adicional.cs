@@ -21,7 +21,14 @@ namespace Entity
             [Description("Desconto")] Desconto = 1000,
             [Description("Incremento")] Incremento = 1001,
             [Description("QTDE")] QTDE = 1002,
-            [Description("SELECAO")] SELECAO = 1004 }
+            [Description("SELECAO")] SELECAO = 1004,
+            // The names the PDV's extras screens use: a plain extra is charged (Com), a combined one
+            // asks whether it is charged (Com/Sem).
+            [Description("Com")] ADICIONAL = COM,
+            [Description("Com/Sem")] COMBINADO = COM_SEM,
+            [Description("Com/Sem")] PERGUNTAR = COM_SEM,
+            [Description("Com")] COBRAR = COM,
+            [Description("Sem")] NAO_COBRAR = SEM }
         public enum MODELO_ADICIONAL { [Description("Adicional")] ADICIONAL = 0, [Description("Kit")] KIT = 1,
             // The names callers also use for these values.
             [Description("Adicional")] Normal = ADICIONAL,

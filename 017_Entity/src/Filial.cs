@@ -983,7 +983,9 @@ namespace Entity
             INUTILIZAR_NFISCAL = INUTILIZAR,
             BUSCAR = 3,
             // The names the Gourmet's callers use
-            NaoFazNada = 3
+            NaoFazNada = 3,
+            // The name the PDV uses for the bot that leaves pending documents alone.
+            BotDesligado = NAO_FAZER_NADA
         }
         public enum MODO_DE_ENVIO
         {

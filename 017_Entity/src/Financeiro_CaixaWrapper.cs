@@ -212,7 +212,13 @@ namespace Entity {
             /// </summary>
             PixSaque,
             // The names the Gourmet's callers use
-            SAIDA = 900
+            SAIDA = 900,
+            // The names the PDV's cash movement screen uses.
+            RETIRADA = EnviarCxDestino,
+            RETIRADA_COM_CONTA = GerarConta,
+            GERAR_CREDITO = GerarCredito,
+            ENTRADA = Entrada,
+            PIX_SAQUE = PixSaque
         }
     }
 }

@@ -159,7 +159,11 @@ namespace Entity
             Gourmet_Auto_Atendimento = Autoatendimento,
             Principal = GOURMET,
             SISTEMA_GOURMET = GOURMET,
-            SerialAutoatendimento = Autoatendimento
+            SerialAutoatendimento = Autoatendimento,
+            // The names the PDV uses: the branch's own serial and the self-service one.
+            FILIAL = MIBEVIO,
+            AUTOATENDIMENTO = Autoatendimento,
+            PDV_AUTO_ATENDIMENTO = Autoatendimento
         }
         public short Tipo { get; set; }
 

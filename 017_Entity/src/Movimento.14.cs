@@ -464,7 +464,9 @@ namespace Entity
             PERSONALIZADO = 'P',
             [System.ComponentModel.Description("C")] TUDO = COMPLETO,
             // The names the Gourmet's callers use
-            XmlZip = 900
+            XmlZip = 900,
+            // The name the PDV's bot uses for the complete export (XML and PDF files).
+            [System.ComponentModel.Description("C")] ArquivosXMLPDF = COMPLETO
         }
         #endregion
 

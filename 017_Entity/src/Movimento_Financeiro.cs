@@ -188,7 +188,9 @@ namespace Entity
             RECEBIMENTO = 902,
             RECEBIMENTO_TROCO_CREDITO = 903,
             SAQUE = 904,
-            VENDA = 905
+            VENDA = 905,
+            // The name the PDV's Pix withdrawal uses: the customer takes the change in cash.
+            [System.ComponentModel.Description("D")] SANGRIA_PIX_ELETRONICO = DINHEIRO
         }
 
         public enum FINALIDADE

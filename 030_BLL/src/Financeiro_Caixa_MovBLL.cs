@@ -504,10 +504,11 @@ namespace BLL
         }
 
         /// <summary>
-        /// Pix withdrawal ("saque"): the customer pays the total by Pix and takes the credited
-        /// amount in cash; one row books both sides, and the difference stays as revenue.
+        /// Pix withdrawal ("saque"): the customer pays valorTotal by Pix and takes valorCreditado
+        /// in cash (the screens pass the Pix amount first, then the cash the till pays out); one
+        /// row books both sides, and the difference stays as revenue.
         /// </summary>
-        public static Financeiro_Caixa pixSaqueTransaction(Financeiro_Caixa_Mov caixaMov, Funcionario func, decimal valorCreditado, decimal valorTotal, string descricao,
+        public static Financeiro_Caixa pixSaqueTransaction(Financeiro_Caixa_Mov caixaMov, Funcionario func, decimal valorTotal, decimal valorCreditado, string descricao,
             Movimento_Financeiro movimentoFinanceiro, Cli_For cliente, AdministradoraCartao administradoraCartao, bool imprimir = true)
         {
             validMovimentacao(caixaMov, valorCreditado);

@@ -89,7 +89,9 @@ namespace Entity.Configs
             // The names the Gourmet's callers use
             POR_EMPRESA = 8,
             SEARCH_PESSOA_BASICO = 9,
-            SEARCH_PESSOA_JURIDICA_BASICO = 10
+            SEARCH_PESSOA_JURIDICA_BASICO = 10,
+            // The name the PDV's configuration uses for its customer search.
+            [System.ComponentModel.Description("Outros")] CONFIGS = OUTROS
         }
         public WINDOWS_CLI_FOR_SEARCH WindowsType { get; set; }
 

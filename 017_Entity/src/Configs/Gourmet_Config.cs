@@ -456,7 +456,10 @@ namespace Entity.Configs
             [System.ComponentModel.Description("Variável")] MESMO_ESTADO_OUTRA_CIDADE = VARIAVEL,
             // The names the Gourmet's callers use
             VALOR = 5,
-            [System.ComponentModel.Description("Solicitar valor")] DigitarValor = SOLICITAR_VALOR
+            [System.ComponentModel.Description("Solicitar valor")] DigitarValor = SOLICITAR_VALOR,
+            // The names the PDV's configuration uses: no fee, or the fixed fee typed per order.
+            [System.ComponentModel.Description("Não cobrar")] NENHUM = DESATIVADO,
+            [System.ComponentModel.Description("Fixa")] POR_PEDIDO = FIXA
         }
         public enum TIPO_INICIA_GOURMET {
             // The names callers also use for these values.

@@ -69,7 +69,12 @@ namespace Entity.Configs
             [System.ComponentModel.Description("Padrão")] RELATORIO_EMPRESTIMO_SAIDA = PADRAO,
             [System.ComponentModel.Description("Padrão")] Clientes = PADRAO,
             // The names the Gourmet's callers use
-            PRODUTO_GOURMET = 9
+            PRODUTO_GOURMET = 9,
+            // The names the PDV's screens use: the product search of its price-check totem, which
+            // shows the product's photo and price.
+            [System.ComponentModel.Description("Padrão")] PRODUTO_SEARCH_UI_PADRAO = PADRAO,
+            [System.ComponentModel.Description("Busca preço")] TOTEM = BUSCA_PRECO,
+            [System.ComponentModel.Description("Busca preço")] PRODUTO_SEARCH_UI_FOTOGRAFIA_VENDA = BUSCA_PRECO
         }
 
         public WINDOWS_PROD_SEARCH WindowsType { get; set; }

@@ -59,6 +59,8 @@ namespace Entity.Configs {
             [System.ComponentModel.Description("N")] Novo = INCLUIR_NOVO,
             // The names the Estoque screens use for the same values.
             [System.ComponentModel.Description("A")] Quantidade = ATUALIZAR_QTDE,
+            // Each fuelling from the forecourt is a line of its own.
+            [System.ComponentModel.Description("N")] PISTA = INCLUIR_NOVO,
         }
         public enum ETIQUETA_RETORNO {
             [Description("RETORNA DA ETIQUETA EM PREÇO TOTAL")]
@@ -260,7 +262,9 @@ namespace Entity.Configs {
         #region ENUMERADORES
         public enum TROCO_MOMENTO {
             SEMPRE = 0,
-            SO_COM_TROCA = 1
+            SO_COM_TROCA = 1,
+            // Change is never turned into credit (TrocoEmCredito off).
+            NUNCA = 2
         }
         public enum APOS_EFETIVAR {
             // The names callers also use for these values.

@@ -31,6 +31,7 @@ namespace Entity.Enumerators.GourmetEnumerators
         [System.ComponentModel.Description("")] Desabilitado = Nenhum,
         [System.ComponentModel.Description("")] NAO_UTILIZA = Nenhum,
         // The names the Gourmet's callers use
-        [System.ComponentModel.Description("")] SEM_LEITOR = Nenhum
+        [System.ComponentModel.Description("")] SEM_LEITOR = Nenhum,
+        [System.ComponentModel.Description("")] Nenhuma = Nenhum
     }
 }

@@ -77,6 +77,8 @@ namespace Entity.Enumerators.MovimentoEnumerators
         [System.ComponentModel.Description("Destinatário")] FOB = Destinatario,
         [System.ComponentModel.Description("Emitente")] PorConta = Emitente,
         // The names the Gourmet's callers use
-        [System.ComponentModel.Description("Emitente")] EMITENTE = Emitente
+        [System.ComponentModel.Description("Emitente")] EMITENTE = Emitente,
+        // The name the PDV's configuration uses when no freight is computed.
+        [System.ComponentModel.Description("Sem frete")] NA = SemFrete
     }
 }

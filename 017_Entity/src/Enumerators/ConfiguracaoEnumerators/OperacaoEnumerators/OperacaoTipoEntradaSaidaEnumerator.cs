@@ -23,5 +23,8 @@ public enum OperacaoTipoEntradaSaidaEnumerator {
     [System.ComponentModel.Description("S")] SaidaMercadoria = Saida,
     [System.ComponentModel.Description("S")] OutraSaidaRomaneio = Saida,
     // The names the Gourmet's callers use
-    [System.ComponentModel.Description("")] TODOS = Todos
+    [System.ComponentModel.Description("")] TODOS = Todos,
+    // The names the PDV's configuration uses: operations of either direction.
+    [System.ComponentModel.Description("")] Todas = Todos,
+    [System.ComponentModel.Description("")] EntrandoSaindo = Todos
 }

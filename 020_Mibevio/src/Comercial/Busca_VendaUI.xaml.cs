@@ -9,7 +9,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 
-namespace Gourmet
+namespace MibeVio.Comercial
 {
     /// <summary>
     /// The sales of a cash session between two dates. The caller reads back what was chosen:
