@@ -43,6 +43,19 @@ namespace BLL
             return list;
         }
 
+        /// <summary>
+        /// Marks the fuelling as sold (Efetivado), once a movement that sells it is saved.
+        /// </summary>
+        public static void efetivar(Fuel_Abastecimento abastecimento)
+        {
+            DataWorker.db.executeNonQuery("UPDATE Fuel_Abastecimento SET Efetivado = @Efetivado WHERE Ide = @Ide", new[]
+            {
+                SqlDbParameter.create("@Efetivado", SqlDbType.Bit, true),
+                SqlDbParameter.create("@Ide", SqlDbType.UniqueIdentifier, abastecimento.Ide)
+            });
+            abastecimento.Efetivado = true;
+        }
+
         public static Fuel_Abastecimento get(Guid ide)
         {
             return list("Ide = @Ide", new List<SqlParameter> { SqlDbParameter.create("@Ide", SqlDbType.UniqueIdentifier, ide) }).FirstOrDefault() ?? new Fuel_Abastecimento();

@@ -101,6 +101,9 @@ namespace BLL
             if (saveUnlibere) movimento.Liberar_Movimento = LIBERAR_MOVIMENTO.INATIVO.toInt();
 
             saveCabecalho(movimento, liberarMovimento, validarLiberacao, fromServerBridge, redefinirNumero);
+            // A fuelling sold by this movement leaves the PDV's list of fuellings to sell.
+            if (movimento.Abastecimento__Ide.isNotEmpty() && !movimento.Abastecimento.Efetivado)
+                Fuel_AbastecimentoBLL.efetivar(movimento.Abastecimento);
 
             if (saveProdutos)
                 foreach (var item in movimento.Produtos)
