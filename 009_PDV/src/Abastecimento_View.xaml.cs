@@ -198,10 +198,9 @@ namespace PDV
             // not one chosen by the operator.
             Canal_Abastecimento_Bico canalBico = BLL.Canal_Abastecimento_BicoBLL.get(abast.Bico);
             Produto produto = BLL.ProdutoBLL.get(canalBico.Produto.Codigo);
-            // The item is added with the fueling's Volume (litres) as its quantity and the PISTA
-            // launch type. ProdSemEstoque from the PDV config decides how items without stock are
-            // handled.
-            MovimentoBLL.addOutgoingItem(selMov, produto, vendedor, abast.Volume, selTabela, Saida_Config.TIPO_LANCA_ITEM.PISTA.toStringDescription(), Decimal.Zero, ((Saida_Config)Login.get.PDV).ProdSemEstoque);
+            // The item is added using the fueling's Valor and the PISTA launch type.
+            // ProdSemEstoque from the PDV config decides how items without stock are handled.
+            MovimentoBLL.addOutgoingItem(selMov, produto, vendedor, abast.Valor, selTabela, Saida_Config.TIPO_LANCA_ITEM.PISTA.toStringDescription(), Decimal.Zero, ((Saida_Config)Login.get.PDV).ProdSemEstoque);
             return selMov;
         }
         #endregion
