@@ -349,7 +349,7 @@ namespace PDV
                 {
                     // Validated before the confirmation so an invalid table fails without asking
                     // the user.
-                    Movimento_MesaBLL.isValid(selObject.Movimento_Mesa);
+                    Movimento_MesaBLL.isValid(selObject.Movimento_Mesa, true);
                     if (!mensagemPdv("Deseja desefetivar essa mesa?", "", MessageBoxImage.None, false))
                         return;
 
@@ -649,7 +649,7 @@ namespace PDV
         {
             try
             {
-                var busca = new BuscarMovimentoUI(new BuscaMovimentoViewModel(), false, buscaEncomenda: true);
+                var busca = new BuscarMovimentoUI(new BuscaMovimentoViewModel(), false, "", isConsultaEncomenda: true);
                 if ((bool)busca.ShowDialog())
                 {
                     selObject = MovimentoBLL.get(busca.movimentoSelected.Ide);

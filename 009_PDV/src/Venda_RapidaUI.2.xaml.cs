@@ -660,11 +660,10 @@ namespace PDV
                 Movimento_Produto movProduto = mov.ProdutosOnlyEntradaSaida.Where(i => i.Linha.Equals(linha)).FirstOrDefault() ?? new Movimento_Produto();
 
                 // With manual saving the cancellation stays in memory; otherwise it is persisted
-                // at once. Linked items are ignored only outside exchange mode.
+                // at once.
                 if (Login.get.PDV.GravarManual)
-                    MovimentoBLL.cancelaItem(mov, movProduto, func, tela, false, motivo: motivoIde, mensagemObs: obs, ignorarProdutoContido: selObject.isNotModoTroca());
-                else MovimentoBLL.cancelaItem(mov, movProduto, func, tela, true, motivo: motivoIde,
-                    ignorarProdutoContido: selObject.isNotModoTroca(), mensagemObs: obs);
+                    MovimentoBLL.cancelaItem(mov, movProduto, func, tela, false, motivoIde: motivoIde, MotivoDescricao: obs);
+                else MovimentoBLL.cancelaItem(mov, movProduto, func, tela, true, motivoIde: motivoIde, MotivoDescricao: obs);
 
                 // After a removal, the sale may fall back from the automatic table to the default
                 // table and be recalculated.

@@ -711,7 +711,7 @@ namespace PDV
                         throw new Exceptions.ExceptionFP("Operação não permite a emissão de NFC-e");
                     selObject.setTipo_NFe_Emissao = modelo;
                     BLL.MovimentoBLL.verificaDeliveryNaoRecebido(selObject, ((Entity.Configs.Saida_Config)Login.@get.PDV).VerificarEstoque);
-                    var frmSaida_Emissao = new SaidaUI_EnviarNFe(selObject, naoImprimirNFCe: Login.@get.PDV.NaoImprimirNFCeAuto, multi_NF_e: Login.@get.PDV.TrabalharComMultiNf, modoContingencia: principal.modoContingencia(), boletoPdvAposNfe: Login.@get.PDV.ImprimirBoletoComNfe) { Owner = principal };
+                    var frmSaida_Emissao = new SaidaUI_EnviarNFe(selObject, true, naoimprimir: Login.@get.PDV.NaoImprimirNFCeAuto, multiNf: Login.@get.PDV.TrabalharComMultiNf, enviarContingencia: principal.modoContingencia(), imprimirBoletoAutomatico: Login.@get.PDV.ImprimirBoletoComNfe) { Owner = principal };
                     frmSaida_Emissao.ShowDialog();
                     // The dialog may change or replace the sale, so its object is taken back.
                     selObject = frmSaida_Emissao.selObject;

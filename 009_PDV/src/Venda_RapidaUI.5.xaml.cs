@@ -428,7 +428,7 @@ namespace PDV
                 // dialog starts with its full record.
                 if (isDelivery && Entity.Login.@get.PDV != null && !selObject.Cli_For.Ide.Equals(Entity.Login.@get.PDV.ClientePadrao))
                     cli = BLL.Cli_ForBLL.@get(selObject.Cli_For.Ide);
-                using (var cliUI = new Cliente_SearchUI(cli, selObject, false, false, isDelivery:isDelivery) { Owner = principal })
+                using (var cliUI = new Cliente_SearchUI(cli, selObject, false, false, isSetDelivery: isDelivery) { Owner = principal })
                 {
                     var r = cliUI.ShowDialog();
                     if ((bool)r)

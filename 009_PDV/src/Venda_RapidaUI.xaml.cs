@@ -66,7 +66,7 @@ namespace PDV
         public const string TROCA_VENDEDOR_MOV_ORIGINAL = "Não é possível alterar o vendedor enquanto a configuração \n'Manter vendedor do movimento' estiver ativa";
         public const string TROCA_VENDEDOR_CLI_OBRIGATORIO = "Não é possível alterar vendedor para clientes com vendedor obrigatório.Verifique sua permissão";
         public Movimento_Produto selMovProd = new Movimento_Produto();
-        private SuperBuscaProdutoParameter superBuscaProdutoParameter { get; set; } = new SuperBuscaProdutoParameter(includeFkEstoque: false);
+        private SuperBuscaProdutoParameter superBuscaProdutoParameter { get; set; } = new SuperBuscaProdutoParameter(false, false, false, false);
         private decimal dimensaoLargura { get; set; } = 0;
         private decimal dimensaoAltura { get; set; } = 0;
         private decimal dimensaoProfundidade { get; set; } = 0;

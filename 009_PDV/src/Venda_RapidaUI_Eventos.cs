@@ -416,8 +416,8 @@ namespace PDV
             {
                 validAlterarVendedor(validManterVendedor);
 
-                using (FuncionarioUI_Search search = new FuncionarioUI_Search(string.Empty, tipoBuscaVendedor: FuncionarioUI_Search.TIPO_BUSCA_VENDEDOR.AMBOS,
-                    filtrarApenasVendedores: true, filtrarVendedoresDaFilial: Login.get.PDV.FiltrarVendedoresDaFilial)
+                using (FuncionarioUI_Search search = new FuncionarioUI_Search(string.Empty, tipo_busca: FuncionarioUI_Search.TIPO_BUSCA_VENDEDOR.AMBOS,
+                    onlyVendedores: true, onlyFilialAcesso: Login.get.PDV.FiltrarVendedoresDaFilial)
                 {
                     Owner = this.principal
                 })
@@ -456,8 +456,8 @@ namespace PDV
             {
                 validAlterarTabela();
 
-                using (FuncionarioUI_Search search = new FuncionarioUI_Search(string.Empty, tipoBuscaVendedor: FuncionarioUI_Search.TIPO_BUSCA_VENDEDOR.AMBOS,
-                    filtrarApenasVendedores: true, filtrarVendedoresDaFilial: Login.get.PDV.FiltrarVendedoresDaFilial)
+                using (FuncionarioUI_Search search = new FuncionarioUI_Search(string.Empty, tipo_busca: FuncionarioUI_Search.TIPO_BUSCA_VENDEDOR.AMBOS,
+                    onlyVendedores: true, onlyFilialAcesso: Login.get.PDV.FiltrarVendedoresDaFilial)
                 { Owner = this.principal })
                 {
                     search.desabFecharTelaSemVendedor();

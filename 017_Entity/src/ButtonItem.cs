@@ -204,7 +204,9 @@ namespace Entity
             /// Selects FormaPagamento__Ide as the identifier. For example, a payment button reports
             /// its Guid string, while the shortcut Sair reports "1".
             /// </summary>
-            FORMA_PAGAMENTO
+            FORMA_PAGAMENTO,
+            // The names the PDV's callers use
+            FormaPagamento = FORMA_PAGAMENTO
         }
 
         /// <summary>

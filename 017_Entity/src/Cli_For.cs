@@ -184,7 +184,9 @@ namespace Entity
             [System.ComponentModel.Description("S")] FISICA_JURIDICA = TODOS,
             [System.ComponentModel.Description("S")] FIS_JUR = TODOS,
             // The names the Gourmet's callers use
-            [System.ComponentModel.Description("C")] C = CLIENTE
+            [System.ComponentModel.Description("C")] C = CLIENTE,
+            // The names the PDV's callers use
+            [System.ComponentModel.Description("S")] Ambos = TODOS
         }
 
         /// <summary>

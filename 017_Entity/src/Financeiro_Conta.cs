@@ -317,8 +317,9 @@ namespace Entity
             [System.ComponentModel.Description("D")] RECEBIDO_EM_DINHEIRO = DINHEIRO,
             [System.ComponentModel.Description("T")] T = CARTAO,
             [Description("L")]
-            CREDITO_RAPIDO = CREDITO_CLIENTE
-
+            CREDITO_RAPIDO = CREDITO_CLIENTE,
+            // The names the PDV's callers use
+            [System.ComponentModel.Description("P")] PrestacaoCredito = PARCELAMENTO
         }
         public enum TIPO_CONTA
         {

@@ -159,7 +159,11 @@ namespace Entity
             Gourmet_Auto_Atendimento = Autoatendimento,
             Principal = GOURMET,
             SISTEMA_GOURMET = GOURMET,
-            SerialAutoatendimento = Autoatendimento
+            SerialAutoatendimento = Autoatendimento,
+            // The names the PDV's callers use
+            ALTERAR = MIBEVIO,
+            PRODUTO = MIBEVIO,
+            Pdv = PDV
         }
         public short Tipo { get; set; }
 

@@ -435,7 +435,10 @@ namespace Entity
             RECIBO_ASSINATURA = Recebiveis,
             // The names the Gourmet's callers use
             Conferencia = 900,
-            TICKET_CONFERENCIA = Conferencia
+            TICKET_CONFERENCIA = Conferencia,
+            // The names the PDV's callers use
+            CONFERENCIA = Conferencia,
+            Ticket = GERAL
         }
         
         public enum TIPO_PAGINACAO

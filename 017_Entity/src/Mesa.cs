@@ -54,7 +54,9 @@ namespace Entity
             ENTREGA = 901,
             [System.ComponentModel.Description("Tela de pedido")] BALCAO = PEDIDO,
             [System.ComponentModel.Description("Comanda")] TIPO_MESA_COMANDA = COMANDA,
-            [System.ComponentModel.Description("Mesa")] TIPO_MESA_MESA = MESA
+            [System.ComponentModel.Description("Mesa")] TIPO_MESA_MESA = MESA,
+            // The names the PDV's callers use
+            [System.ComponentModel.Description("Nenhum")] CONVENCIONAL = NENHUM
         }
 
         public enum FILTRO_TIPO_MESA
@@ -67,7 +69,9 @@ namespace Entity
             Comanda = COMANDA,
             // The names the Gourmet's callers use
             FILTRO_TIPO_MESA_COMANDA = COMANDA,
-            FILTRO_TIPO_MESA_MESA = MESA
+            FILTRO_TIPO_MESA_MESA = MESA,
+            // The names the PDV's callers use
+            TODOS = MESA_E_COMANDA
         }
         #endregion
 

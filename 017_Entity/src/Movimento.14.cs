@@ -104,7 +104,9 @@ namespace Entity
             [System.ComponentModel.Description("E")] DEVOLUCAO_ENTRADA = ENTRADA,
             [System.ComponentModel.Description("S")] DEVOLUCAO_SAIDA = SAIDA,
             [System.ComponentModel.Description("E")] Entrada_Normal = ENTRADA,
-            [System.ComponentModel.Description("S")] Saida_Normal = SAIDA
+            [System.ComponentModel.Description("S")] Saida_Normal = SAIDA,
+            // The names the PDV's callers use
+            [System.ComponentModel.Description("S")] SAIDA_VAREJO = SAIDA
         }
 
         #endregion
@@ -242,7 +244,10 @@ namespace Entity
             reprovado = CANCELADO_LIBERACAO,
             C_L_SERVIDOR = CANCELADO_LIBERACAO,
             // The names the Gourmet's callers use
-            LIBERA_SAIDA = 900
+            LIBERA_SAIDA = 900,
+            // The names the PDV's callers use
+            MANUTENCAO = BLOQUEADO,
+            NenhumaAcao = INATIVO
         }
         #endregion
 

@@ -12,7 +12,7 @@ namespace Entity
         /// Stored in PDV_Mode as an int, so the order of these members sets the stored values;
         /// adding or reordering changes them.
         /// </summary>
-        public enum PDV_MODE { PRODUTO, FINANCEIRO, TOTAL, TROCO, FALTA, DEVOLUCAO_TOTALIZADOR, DESEFETIVADO, PRODUTO_DEVOLUCAO, DEVOLUCAO_TITULO, MODO_TROCA, NAO_RECEBIDO_DELIVERY, RecebidoDelivery, BaixadoDelivery, Cashback, TotalDesconto, Efetivado }
+        public enum PDV_MODE { PRODUTO, FINANCEIRO, TOTAL, TROCO, FALTA, DEVOLUCAO_TOTALIZADOR, DESEFETIVADO, PRODUTO_DEVOLUCAO, DEVOLUCAO_TITULO, MODO_TROCA, NAO_RECEBIDO_DELIVERY, RecebidoDelivery, BaixadoDelivery, Cashback, TotalDesconto, Efetivado, PRODUTO_ENTRADA_SAIDA = PRODUTO, venda = PRODUTO }
         public Guid Ide { get; set; }
         public int PDV_Mode { get; set; }
         public string Linha { get; set; }

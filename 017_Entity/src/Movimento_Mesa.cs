@@ -63,7 +63,10 @@ namespace Entity
             [System.ComponentModel.Description("Mesclada")] AssociadaSemPagar = MESCLADA,
             // The names the Gourmet's callers use
             [System.ComponentModel.Description("Conferência")] EM_CONFERENCIA = CONFERENCIA,
-            [System.ComponentModel.Description("Disponível")] FECHADO = Fechado
+            [System.ComponentModel.Description("Disponível")] FECHADO = Fechado,
+            // The names the PDV's callers use
+            [System.ComponentModel.Description("Conferência")] RECEBIMENTO = CONFERENCIA,
+            [System.ComponentModel.Description("Conferência")] STATUS_CONFERENCIA = CONFERENCIA
         }
         public Movimento_Mesa()
         {

@@ -127,8 +127,12 @@ namespace Entity
             [System.ComponentModel.Description("NFSe")] INUTILIZADA = NFSe,
             // The names the Gourmet's callers use
             [System.ComponentModel.Description("CFe")] CFe_SAT = CFE_SAT,
-            [System.ComponentModel.Description("NFSe")] NFE_NFCE_NFSE = NFSe
-
+            [System.ComponentModel.Description("NFSe")] NFE_NFCE_NFSE = NFSe,
+            // The names the PDV's callers use
+            [System.ComponentModel.Description("NFe")] _55__NFe = NFe,
+            [System.ComponentModel.Description("CFe")] _59__CFe = CFe,
+            [System.ComponentModel.Description("NFCe")] NFC_e = NFCe,
+            [System.ComponentModel.Description("NFSe")] _NFSTipo = NFSe
         }
 
         public enum TIPO_EMISSAO
@@ -214,8 +218,9 @@ namespace Entity
             Processando = 903,
             PROCESSANDO = Processando,
             Transmitida = 904,
-            TRANSMITIDA = Transmitida
-
+            TRANSMITIDA = Transmitida,
+            // The names the PDV's callers use
+            [System.ComponentModel.Description("P")] NaoTransmItida = PENDENTE
         }
 
         public enum SITUACAO_BUSCA_VENDA

@@ -392,7 +392,9 @@ namespace Entity
             ITEM_OFERTADO = 902,
             [System.ComponentModel.Description("C")] CANCELAMENTO = CANCELAMENTO_ITEM,
             [System.ComponentModel.Description("K")] COMBINACAO = Combinado,
-            [System.ComponentModel.Description("J")] ITEM_KIT = ITEMDEKITVENDAITEM
+            [System.ComponentModel.Description("J")] ITEM_KIT = ITEMDEKITVENDAITEM,
+            // The names the PDV's callers use
+            [System.ComponentModel.Description("S")] MANUAL = SAIDA
         }
 
         #endregion

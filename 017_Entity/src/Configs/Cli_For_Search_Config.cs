@@ -89,7 +89,9 @@ namespace Entity.Configs
             // The names the Gourmet's callers use
             POR_EMPRESA = 8,
             SEARCH_PESSOA_BASICO = 9,
-            SEARCH_PESSOA_JURIDICA_BASICO = 10
+            SEARCH_PESSOA_JURIDICA_BASICO = 10,
+            // The names the PDV's callers use
+            [System.ComponentModel.Description("Saída")] _1 = SAIDAS
         }
         public WINDOWS_CLI_FOR_SEARCH WindowsType { get; set; }
 

@@ -456,7 +456,9 @@ namespace Entity.Configs
             [System.ComponentModel.Description("Variável")] MESMO_ESTADO_OUTRA_CIDADE = VARIAVEL,
             // The names the Gourmet's callers use
             VALOR = 5,
-            [System.ComponentModel.Description("Solicitar valor")] DigitarValor = SOLICITAR_VALOR
+            [System.ComponentModel.Description("Solicitar valor")] DigitarValor = SOLICITAR_VALOR,
+            // The names the PDV's callers use
+            [System.ComponentModel.Description("Solicitar valor")] DESEJAR_INFORMAR_VALOR_DA_TAXA_DE_ENTREGA_NA_VENDA = SOLICITAR_VALOR
         }
         public enum TIPO_INICIA_GOURMET {
             // The names callers also use for these values.

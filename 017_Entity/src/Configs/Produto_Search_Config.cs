@@ -69,7 +69,9 @@ namespace Entity.Configs
             [System.ComponentModel.Description("Padrão")] RELATORIO_EMPRESTIMO_SAIDA = PADRAO,
             [System.ComponentModel.Description("Padrão")] Clientes = PADRAO,
             // The names the Gourmet's callers use
-            PRODUTO_GOURMET = 9
+            PRODUTO_GOURMET = 9,
+            // The names the PDV's callers use
+            [System.ComponentModel.Description("PDV")] PDV_PRODSALES_RAPIDA_ACTION = PDV
         }
 
         public WINDOWS_PROD_SEARCH WindowsType { get; set; }

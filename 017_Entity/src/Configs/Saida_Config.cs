@@ -59,6 +59,9 @@ namespace Entity.Configs {
             [System.ComponentModel.Description("N")] Novo = INCLUIR_NOVO,
             // The names the Estoque screens use for the same values.
             [System.ComponentModel.Description("A")] Quantidade = ATUALIZAR_QTDE,
+            // The names the PDV's callers use
+            [System.ComponentModel.Description("N")] MANUAL = INCLUIR_NOVO,
+            [System.ComponentModel.Description("N")] DESCONTO_POR_ITEM = INCLUIR_NOVO
         }
         public enum ETIQUETA_RETORNO {
             [Description("RETORNA DA ETIQUETA EM PREÇO TOTAL")]
@@ -72,7 +75,10 @@ namespace Entity.Configs {
             [Description("NFCe")]
             NFCe= 1,
             [Description("CFe")]
-            CFe = 2
+            CFe = 2,
+            // The names the PDV's callers use
+            [System.ComponentModel.Description("NFCe")] AUTOMATICO = NFCe,
+            [System.ComponentModel.Description("CFe")] AUTOMATICO_CFE = CFe
         }
         #endregion
 
@@ -276,6 +282,11 @@ namespace Entity.Configs {
             // The names the Estoque screens use for the same values.
             [System.ComponentModel.Description("Impressão automática de Ticket")] CUPOM_AUTOMATICO = TICKET,
             [System.ComponentModel.Description("Envio automático de CF-e")] CUPOM_AUTOMATICO_SEFAZ = CFE,
+            // The names the PDV's callers use
+            [System.ComponentModel.Description("Envio automático de NFC-e")] envia_NFCe = NF,
+            [System.ComponentModel.Description("Envio automático de CF-e")] envia_SAT = CFE,
+            [System.ComponentModel.Description("Impressão automática de Ticket")] imprime_ticket = TICKET,
+            [System.ComponentModel.Description("Limpar tela automaticamente")] nao_faz_nada = LIMPAR
         }
         #endregion
     }

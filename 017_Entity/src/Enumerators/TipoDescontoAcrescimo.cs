@@ -21,7 +21,9 @@ namespace Entity.Enumerators
         // The names the Gourmet's callers use
         [System.ComponentModel.Description("Movimento produto")] DescontoItem = MovimentoProduto,
         [System.ComponentModel.Description("Movimento")] DescontoMovimento = Movimento,
-        [System.ComponentModel.Description("Movimento")] Desconto = Movimento
-
+        [System.ComponentModel.Description("Movimento")] Desconto = Movimento,
+        // The names the PDV's callers use
+        [System.ComponentModel.Description("Movimento")] PorCancelamento = Movimento,
+        [System.ComponentModel.Description("Movimento produto")] PorItem = MovimentoProduto
     }
 }

@@ -19,6 +19,9 @@ namespace Entity.Enumerators
         [Description("Ao fechar pedido ou sair da mesa")]
         AoFecharPedido = 3,
         // The names the Gourmet's callers use
-        IMPRIME_COZINHA_BALCAO_LANCA_KDS_61 = 900
+        IMPRIME_COZINHA_BALCAO_LANCA_KDS_61 = 900,
+        // The names the PDV's callers use
+        [System.ComponentModel.Description("Ao incluir o item")] LANCAR_ITEM_TRANCAR_TELA = AoIncluirItem,
+        [System.ComponentModel.Description("Ao fechar pedido ou sair da mesa")] FECHAR_TELA = AoFecharPedido
     }
 }

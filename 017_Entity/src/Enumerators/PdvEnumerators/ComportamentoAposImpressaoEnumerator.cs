@@ -13,5 +13,8 @@ namespace Entity.Enumerators.PdvEnumerators
         ManterEstadoTela = 1,
         [Description("Limpar tela")]
         LimparTela = 2,
+        // The names the PDV's callers use
+        [System.ComponentModel.Description("Limpar tela")] NOVO_MOVIMENTO = LimparTela,
+        [System.ComponentModel.Description("Limpar tela")] FechaMovimento = LimparTela
     }
 }

@@ -19,6 +19,9 @@ namespace Entity.Enumerators.ProdutoEnumerators
         Atual = 0,
         [System.ComponentModel.Description("Perguntar")] EmPergunta = Perguntar,
         [System.ComponentModel.Description("Perguntar")] SelecionarUI = Perguntar,
-        [System.ComponentModel.Description("Atual")] FilialLogada = Atual
+        [System.ComponentModel.Description("Atual")] FilialLogada = Atual,
+        // The names the PDV's callers use
+        [System.ComponentModel.Description("Perguntar")] PERGUNTAR_AO_VENDEDOR = Perguntar,
+        [System.ComponentModel.Description("Atual")] ALEATORIO = Atual
     }
 }

@@ -64,7 +64,10 @@ namespace MibeVio.Comercial.SaidaUIs
         public enum TIPO
         {
             OUTRAS_OPCOES,
-            RECEBIMENTO_RAPIDO
+            RECEBIMENTO_RAPIDO,
+            // The names the PDV's callers use
+            todosCredito = OUTRAS_OPCOES,
+            RECEBIMENTO = RECEBIMENTO_RAPIDO
         }
         private bool skipKeyInitializeWindow = false;
         private bool verificarEstoqueAoEfetivar = false;

@@ -26,7 +26,9 @@ namespace MibeVio.Comercial.SaidaUIs
             [Description("PDV")]
             PDV = 2,
             [Description("OS")]
-            OS = 3
+            OS = 3,
+            // The names the PDV's callers use
+            [System.ComponentModel.Description("PDV")] EFETIVADO = PDV
         }
 
         #region CONSTRUTOR

@@ -26,7 +26,10 @@ namespace MibeVio.Configuracoes.FuncionarioUIs {
         /// PDV makes the window refuse to close until a selection is made, and lets the PDV setting
         /// require the seller's password.
         /// </summary>
-        public enum TIPO_BUSCA_VENDEDOR { PDV = 1, MIBEVIO = 2, TODOS = 3 };
+        public enum TIPO_BUSCA_VENDEDOR { PDV = 1, MIBEVIO = 2, TODOS = 3,
+ // The names the PDV's callers use
+ AMBOS = TODOS
+};
 
         private string searchCriteria;
         private bool requirePassword = false;

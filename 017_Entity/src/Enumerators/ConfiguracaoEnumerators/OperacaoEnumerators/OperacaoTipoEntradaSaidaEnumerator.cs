@@ -23,5 +23,7 @@ public enum OperacaoTipoEntradaSaidaEnumerator {
     [System.ComponentModel.Description("S")] SaidaMercadoria = Saida,
     [System.ComponentModel.Description("S")] OutraSaidaRomaneio = Saida,
     // The names the Gourmet's callers use
-    [System.ComponentModel.Description("")] TODOS = Todos
+    [System.ComponentModel.Description("")] TODOS = Todos,
+    // The names the PDV's callers use
+    [System.ComponentModel.Description("S")] SAIDA_VAREJO = Saida
 }

@@ -34,5 +34,7 @@ public enum TipoRelatorioGerencial {
     [System.ComponentModel.Description("Itens cancelados")] RelatorioItemCancelados = ItemCancelado,
     [System.ComponentModel.Description("Resumo de produtos vendidos")] RelatorioResumoProdutosVendidos = ResumoDeProdutoVendido,
     [System.ComponentModel.Description("Totalizadores por modelo TEF")] RelatorioTotalizadorTef = TotalizadoresPorModeloTef,
-    [System.ComponentModel.Description("Exportação de arquivos XML")] exportarXMLparaCte = ExportarArquivoXml
+    [System.ComponentModel.Description("Exportação de arquivos XML")] exportarXMLparaCte = ExportarArquivoXml,
+    // The names the PDV's callers use
+    [System.ComponentModel.Description("Itens cancelados")] ItensCanceladosAcimaDoValorPermitido = ItemCancelado
 }
