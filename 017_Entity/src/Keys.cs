@@ -161,8 +161,8 @@ namespace Entity
             SISTEMA_GOURMET = GOURMET,
             SerialAutoatendimento = Autoatendimento,
             // The names the PDV's callers use
-            ALTERAR = MIBEVIO,
-            PRODUTO = MIBEVIO,
+            ALTERAR = PDV,
+            PRODUTO = PDV,
             Pdv = PDV
         }
         public short Tipo { get; set; }

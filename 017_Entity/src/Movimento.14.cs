@@ -246,7 +246,7 @@ namespace Entity
             // The names the Gourmet's callers use
             LIBERA_SAIDA = 900,
             // The names the PDV's callers use
-            MANUTENCAO = BLOQUEADO,
+            MANUTENCAO = INATIVO,
             NenhumaAcao = INATIVO
         }
         #endregion

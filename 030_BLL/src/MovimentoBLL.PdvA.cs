@@ -30,20 +30,18 @@ namespace BLL
 
         private static Movimento loadMovimentoVizinho(int filial, int id, int operacao, bool anterior)
         {
-            var movimento = getComplete(db =>
+            var db = createDalForMovimentoComplete();
+            string filtroId = anterior ? SqlFilter.less(() => db.tbl.Id) : SqlFilter.greater(() => db.tbl.Id);
+            db.where = $"{SqlFilter.equal(() => db.tbl.Filial__Codigo)} AND {SqlFilter.equal(() => db.tbl.Operacao__Codigo)} AND {SqlFilter.notEqual(() => db.tbl.Status)} AND {filtroId}";
+            db.param.AddRange(new List<SqlParameter>
             {
-                string filtroId = anterior ? SqlFilter.less(() => db.tbl.Id) : SqlFilter.greater(() => db.tbl.Id);
-                db.where = $"{SqlFilter.equal(() => db.tbl.Filial__Codigo)} AND {SqlFilter.equal(() => db.tbl.Operacao__Codigo)} AND {SqlFilter.notEqual(() => db.tbl.Status)} AND {filtroId}";
-                db.param.AddRange(new List<SqlParameter>
-                {
-                    SqlDbParameter.create(SqlFilter.get(() => db.tbl.Filial__Codigo), SqlDbType.Int, filial),
-                    SqlDbParameter.create(SqlFilter.get(() => db.tbl.Operacao__Codigo), SqlDbType.Int, operacao),
-                    SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Apagado.toInt()),
-                    SqlDbParameter.create(SqlFilter.get(() => db.tbl.Id), SqlDbType.Int, id.isZero() ? int.MaxValue : id)
-                });
-                db.orderby = anterior ? SqlOrderBy.descending<int>(() => db.tbl.Id) : SqlOrderBy.ascending<int>(() => db.tbl.Id);
-                db.take = 1;
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Filial__Codigo), SqlDbType.Int, filial),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Operacao__Codigo), SqlDbType.Int, operacao),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Apagado.toInt()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Id), SqlDbType.Int, id.isZero() ? int.MaxValue : id)
             });
+            db.orderby = anterior ? SqlOrderBy.descending<int>(() => db.tbl.Id) : SqlOrderBy.ascending<int>(() => db.tbl.Id);
+            var movimento = fill(db.getJoinOrderBy());
             if (movimento.Ide.isEmpty()) throw new ExceptionFP(anterior ? "Não existe movimento anterior." : "Não existe próximo movimento.");
             return movimento;
         }
@@ -60,7 +58,7 @@ namespace BLL
         #region Gravação
 
         /// <summary>
-        /// The PDV's save of the whole sale (items marked as in maintenance for the Bridge).
+        /// The PDV's save of the whole sale, as its item add saves it (negative stock allowed).
         /// Without forceGravar nothing is written when saving is manual or the sale has no item.
         /// </summary>
         public static Movimento saveForPdv(Movimento movimento, bool forceGravar, List<Guid> listMovimentosImportados = null)
