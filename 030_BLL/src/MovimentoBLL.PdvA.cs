@@ -74,7 +74,7 @@ namespace BLL
         public static void trocaVendedorRecalculandoComissaoProdutoAndSaveForPdv(Movimento movimento)
         {
             recalculaComissaoAoTrocarDeVendedor(movimento, true);
-            if (movimento.Ide.isNotEmpty()) saveTransaction(movimento, true, false, false);
+            if (movimento.Ide.isNotEmpty()) saveForPdv(movimento, true);
         }
 
         /// <summary>Zeroes the commission of every item and saves a stored sale, logged under the releasing employee.</summary>
