@@ -163,7 +163,11 @@ namespace Entity
             // The names the PDV uses: the branch's own serial and the self-service one.
             FILIAL = MIBEVIO,
             AUTOATENDIMENTO = Autoatendimento,
-            PDV_AUTO_ATENDIMENTO = Autoatendimento
+            PDV_AUTO_ATENDIMENTO = Autoatendimento,
+            // The names the PDV's callers use
+            ALTERAR = PDV,
+            PRODUTO = PDV,
+            Pdv = PDV
         }
         public short Tipo { get; set; }
 

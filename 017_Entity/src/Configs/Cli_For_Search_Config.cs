@@ -91,7 +91,9 @@ namespace Entity.Configs
             SEARCH_PESSOA_BASICO = 9,
             SEARCH_PESSOA_JURIDICA_BASICO = 10,
             // The name the PDV's configuration uses for its customer search.
-            [System.ComponentModel.Description("Outros")] CONFIGS = OUTROS
+            [System.ComponentModel.Description("Outros")] CONFIGS = OUTROS,
+            // The names the PDV's callers use
+            [System.ComponentModel.Description("Saída")] _1 = SAIDAS
         }
         public WINDOWS_CLI_FOR_SEARCH WindowsType { get; set; }
 

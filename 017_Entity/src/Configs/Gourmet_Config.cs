@@ -459,7 +459,9 @@ namespace Entity.Configs
             [System.ComponentModel.Description("Solicitar valor")] DigitarValor = SOLICITAR_VALOR,
             // The names the PDV's configuration uses: no fee, or the fixed fee typed per order.
             [System.ComponentModel.Description("Não cobrar")] NENHUM = DESATIVADO,
-            [System.ComponentModel.Description("Fixa")] POR_PEDIDO = FIXA
+            [System.ComponentModel.Description("Fixa")] POR_PEDIDO = FIXA,
+            // The names the PDV's callers use
+            [System.ComponentModel.Description("Solicitar valor")] DESEJAR_INFORMAR_VALOR_DA_TAXA_DE_ENTREGA_NA_VENDA = SOLICITAR_VALOR
         }
         public enum TIPO_INICIA_GOURMET {
             // The names callers also use for these values.

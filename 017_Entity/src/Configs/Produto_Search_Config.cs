@@ -74,7 +74,9 @@ namespace Entity.Configs
             // shows the product's photo and price.
             [System.ComponentModel.Description("Padrão")] PRODUTO_SEARCH_UI_PADRAO = PADRAO,
             [System.ComponentModel.Description("Busca preço")] TOTEM = BUSCA_PRECO,
-            [System.ComponentModel.Description("Busca preço")] PRODUTO_SEARCH_UI_FOTOGRAFIA_VENDA = BUSCA_PRECO
+            [System.ComponentModel.Description("Busca preço")] PRODUTO_SEARCH_UI_FOTOGRAFIA_VENDA = BUSCA_PRECO,
+            // The names the PDV's callers use
+            [System.ComponentModel.Description("PDV")] PDV_PRODSALES_RAPIDA_ACTION = PDV
         }
 
         public WINDOWS_PROD_SEARCH WindowsType { get; set; }

@@ -26,5 +26,7 @@ public enum OperacaoTipoEntradaSaidaEnumerator {
     [System.ComponentModel.Description("")] TODOS = Todos,
     // The names the PDV's configuration uses: operations of either direction.
     [System.ComponentModel.Description("")] Todas = Todos,
-    [System.ComponentModel.Description("")] EntrandoSaindo = Todos
+    [System.ComponentModel.Description("")] EntrandoSaindo = Todos,
+    // The names the PDV's callers use
+    [System.ComponentModel.Description("S")] SAIDA_VAREJO = Saida
 }
