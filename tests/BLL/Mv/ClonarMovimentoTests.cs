@@ -1,0 +1,51 @@
+using System;
+using System.Linq;
+using BLL;
+using Entity;
+using Util.CustomClasses;
+using Xunit;
+
+namespace Tests.BLL.Mv
+{
+    /// <summary>
+    /// Cloning a posted and paid sale under another operation (ClonarMovimentoUI.callClonar, in
+    /// the logged-in branch): a deep copy turned into a new, unposted, unpaid movement.
+    /// </summary>
+    [Collection("ArqID.txt")]
+    public class ClonarMovimentoTests
+    {
+        [Fact]
+        public void the_clone_has_new_ides_the_new_operation_the_same_items_and_no_posting_nor_payment()
+        {
+            Tests.BLL.Core.CoreLogin.entrar(superusuario: true);
+            var caneta = MovimentoDados.produto("CANETA");
+            var caderno = MovimentoDados.produto("CADERNO");
+            var original = MovimentoDados.movimento(MovimentoDados.operacao("VENDA", "S", Operacao.TIPO.VENDA), (caneta, 2m, 3.5m), (caderno, 1m, 12m));
+            original.Sequencia = 41;
+            original.Efetivado = original.EfetivadoEstoque = true;
+            original.Efetivado_Data = DateTime.Now;
+            original.Produtos.ForEach(i => i.Efetivado_Estoque = true);
+            original.Financeiro.Add(new Movimento_Financeiro { Ide = Guid.NewGuid(), Movimento__Ide = original.Ide, Valor = 19m, Linha = 1 });
+            var pedido = MovimentoDados.operacao("ORCAMENTO", "S", Operacao.TIPO.ORCAMENTO);
+
+            MovimentoBLL.validOpenClonarMovimentoUI(original);
+            var novo = original.deepCloneByExpressionTree();
+            MovimentoBLL.cloneMovimentoAndChangeOperacao(novo, original, pedido, Login.get.copyFilial, false, false);
+
+            Assert.NotEqual(original.Ide, novo.Ide);
+            Assert.Equal(0, novo.Sequencia);
+            Assert.Equal(pedido.Ide, novo.Operacao.Ide);
+            Assert.Equal(pedido.Tipo, novo.Tipo_Operacao);
+            Assert.False(novo.isEfetivado());
+            Assert.False(novo.isEfetivadoEstoque());
+            Assert.Empty(novo.Financeiro);
+            Assert.Equal(original.Produtos.Select(i => (i.Produto.Ide, i.Qtde, i.Valor_Total)), novo.Produtos.Select(i => (i.Produto.Ide, i.Qtde, i.Valor_Total)));
+            Assert.Empty(novo.Produtos.Select(i => i.Ide).Intersect(original.Produtos.Select(i => i.Ide)));
+            Assert.All(novo.Produtos, i => Assert.Equal((novo.Ide, false), (i.Movimento__Ide, i.Efetivado_Estoque)));
+            Assert.Equal(original.Total_Final, novo.Total_Final);
+            // The original is left as it was.
+            Assert.True(original.isEfetivado());
+            Assert.Single(original.Financeiro);
+        }
+    }
+}

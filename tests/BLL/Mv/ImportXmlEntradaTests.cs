@@ -1,0 +1,81 @@
+using System;
+using System.Linq;
+using BLL;
+using DAL;
+using Entity;
+using Xunit;
+
+namespace Tests.BLL.Mv
+{
+    /// <summary>
+    /// The purchase NF-e import (EntradaUI_ImportXML): the supplier's XML read into the entry by
+    /// MovimentoBLL.XMLToMovEntrada (fillXML), the duplicate check for a registered supplier, the
+    /// note's CSTs and CFOPs, then the confirmation (confirmImportacao): each line tied to its
+    /// product by the user takes the entry CFOP, and the product keeps the supplier's code.
+    /// </summary>
+    [Collection("ArqID.txt")]
+    public class ImportXmlEntradaTests
+    {
+        const string Xml = @"<?xml version=""1.0"" encoding=""UTF-8""?>
+<nfeProc xmlns=""http://www.portalfiscal.inf.br/nfe"" versao=""4.00""><NFe><infNFe Id=""NFe{CHAVE}"" versao=""4.00"">
+<ide><cUF>42</cUF><natOp>VENDA</natOp><mod>55</mod><serie>3</serie><nNF>{NUMERO}</nNF><dhEmi>2024-03-05T10:00:00-03:00</dhEmi><tpNF>1</tpNF></ide>
+<emit><CNPJ>{CNPJ}</CNPJ><xNome>FORNECEDOR XML LTDA</xNome><enderEmit><xLgr>RUA DAS FLORES</xLgr><nro>10</nro><xBairro>CENTRO</xBairro><xMun>JOINVILLE</xMun><UF>SC</UF><CEP>89200000</CEP></enderEmit><IE>254000111</IE><CRT>3</CRT></emit>
+<det nItem=""1""><prod><cProd>FX-01</cProd><cEAN>SEM GTIN</cEAN><xProd>PARAFUSO</xProd><NCM>73181500</NCM><CFOP>5102</CFOP><uCom>UN</uCom><qCom>2.5000</qCom><vUnCom>10.4000</vUnCom><vProd>26.00</vProd><cEANTrib>SEM GTIN</cEANTrib><uTrib>UN</uTrib><qTrib>2.5000</qTrib><vUnTrib>10.4000</vUnTrib><indTot>1</indTot></prod>
+<imposto><ICMS><ICMS00><orig>0</orig><CST>00</CST><modBC>3</modBC><vBC>26.00</vBC><pICMS>17.00</pICMS><vICMS>4.42</vICMS></ICMS00></ICMS></imposto></det>
+<det nItem=""2""><prod><cProd>FX-02</cProd><cEAN>SEM GTIN</cEAN><xProd>PORCA</xProd><NCM>73181600</NCM><CFOP>5102</CFOP><uCom>UN</uCom><qCom>4.0000</qCom><vUnCom>2.5000</vUnCom><vProd>10.00</vProd><cEANTrib>SEM GTIN</cEANTrib><uTrib>UN</uTrib><qTrib>4.0000</qTrib><vUnTrib>2.5000</vUnTrib><indTot>1</indTot></prod>
+<imposto><ICMS><ICMS00><orig>0</orig><CST>00</CST><modBC>3</modBC><vBC>10.00</vBC><pICMS>17.00</pICMS><vICMS>1.70</vICMS></ICMS00></ICMS></imposto></det>
+<total><ICMSTot><vProd>36.00</vProd><vNF>36.00</vNF></ICMSTot></total>
+<cobr><dup><nDup>001</nDup><dVenc>2024-04-05</dVenc><vDup>36.00</vDup></dup></cobr>
+</infNFe></NFe><protNFe versao=""4.00""><infProt><chNFe>{CHAVE}</chNFe><cStat>100</cStat></infProt></protNFe></nfeProc>";
+
+        [Fact]
+        public void the_note_its_supplier_items_and_bill_are_read_into_the_entry()
+        {
+            Tests.BLL.Core.CoreLogin.entrar(superusuario: true);
+            int numero = MovimentoDados.codigo();
+            string cnpj = "4" + numero.ToString().PadLeft(13, '7');
+            string chave = "4224031122233300018155003" + numero.ToString().PadLeft(9, '0') + "1123456789";
+            var fornecedor = new Cli_For { Ide = Guid.NewGuid(), Codigo = numero, Nome = "FORNECEDOR XML LTDA", CNPJ = cnpj.Substring(0, 2) + "." + cnpj.Substring(2, 3) + "." + cnpj.Substring(5, 3) + "/" + cnpj.Substring(8, 4) + "-" + cnpj.Substring(12) };
+            new Cli_ForDAL().save(fornecedor);
+            var parafuso = MovimentoDados.produto("PARAFUSO");
+            var porca = MovimentoDados.produto("PORCA");
+
+            string xml = Xml.Replace("{CHAVE}", chave).Replace("{NUMERO}", numero.ToString()).Replace("{CNPJ}", cnpj);
+            var entrada = MovimentoDados.movimento(MovimentoDados.operacao("COMPRA", "E", Operacao.TIPO.COMPRA));
+            MovimentoBLL.XMLToMovEntrada(ref entrada, xml, "Codigo", false, false, false);
+
+            Assert.Equal(numero, entrada.Nota_Entrada);
+            Assert.Equal(3, entrada.Nota_Entrada_Serie);
+            Assert.Equal(55, entrada.Nota_Entrada_Modelo);
+            Assert.Equal(chave, entrada.Nota_Entrada_Chave_Acesso);
+            // The issuer is the registered supplier, found by its CNPJ.
+            Assert.Equal(fornecedor.Ide, entrada.Cli_For.Ide);
+            Assert.False(MovimentoBLL.valExisteNotaEntrada((Movimento_NFe.MODELO)entrada.Nota_Entrada_Modelo, entrada.Nota_Entrada_Serie, entrada.Nota_Entrada, entrada.Cli_For__Ide));
+
+            var itens = entrada.ProdutosOnlyEntradaSaida;
+            Assert.Equal(new[] { "FX-01", "FX-02" }, itens.Select(i => i.Produto__Codigo_XML));
+            Assert.Equal(new[] { 2.5m, 4m }, itens.Select(i => i.Qtde));
+            Assert.Equal(new[] { 10.4m, 2.5m }, itens.Select(i => i.Valor_Unit));
+            Assert.Equal(new[] { 26m, 10m }, itens.Select(i => i.Valor_Total));
+            Assert.Equal(new[] { 5102, 5102 }, itens.Select(i => i.CFOP));
+            Assert.Equal("00", itens[0].ICMS_CST);
+            Assert.Equal(4.42m, itens[0].Valor_ICMS);
+
+            var parcela = Assert.Single(entrada.Financeiro);
+            Assert.Equal("001", parcela.Parcelamento_Numero);
+            Assert.Equal(36m, parcela.Valor);
+            Assert.Equal(new DateTime(2024, 4, 5), parcela.Vencimento);
+
+            // The user ties each line to its product in the grid (callSearchProduto), then confirms.
+            itens[0].Produto = ProdutoBLL.get(parafuso.Ide);
+            itens[1].Produto = ProdutoBLL.get(porca.Ide);
+            // The CFOPs are read joined to their tax class: a CFOP without one points at the empty
+            // class (code 0), which the database the code was written for holds.
+            new ClasseImpostoDAL().save(new ClasseImposto { Ide = Guid.Empty, Nome = "" });
+            var tabela = new TabelaPreco { Ide = Guid.NewGuid(), Nome = "VAREJO" };
+            MovimentoBLL.confirmImportXmlEntrada(entrada, CstBLL.getListCstFromMovimento(entrada), CfopBLL.getListCfopFromMovimento(entrada, xml), tabela, new global::Entity.Configs.Entrada_Config());
+            Assert.All(itens, i => Assert.Equal((1102, 5102, tabela.Ide), (i.CFOP, i.CFOP_Original, i.Tabela_Preco.Ide)));
+            Assert.Equal("FX-02", Produto_FornecedoresBLL.list(porca).Single(i => i.Cli_For__Ide == fornecedor.Ide).Codigo_Fornecedor);
+        }
+    }
+}
