@@ -421,13 +421,16 @@ namespace BLL
 
         #region Consultas simples
 
+        /// <summary>
+        /// Refuses a movement already posted in the database (its callers call it as a check);
+        /// false when it is not.
+        /// </summary>
         public static bool isEfetivado(Movimento movimento, bool validTotal = false)
         {
-            if (movimento.Ide.isEmpty()) return false;
-            bool efetivado = isEfetivadoDb(movimento.Ide);
-            if (efetivado && validTotal && movimento.Total_Final != get(movimento.Ide, 1).Total_Final)
+            if (movimento.Ide.isEmpty() || !isEfetivadoDb(movimento.Ide)) return false;
+            if (validTotal && movimento.Total_Final != get(movimento.Ide, 1).Total_Final)
                 throw new ExceptionFP("O movimento foi alterado em outro terminal. Recarregue o movimento.");
-            return efetivado;
+            throw new ExceptionFP("Movimento já efetivado");
         }
 
         /// <summary>Whether the stored movement is posted (not reversed).</summary>
