@@ -108,6 +108,7 @@ namespace Gourmet
             cbxModoGourmet.fillByEnum<GourmetEnumerators.ModoGourmetEnumerator>(false, false, false);
 
             cbxLeitorDigitais.fillByEnum<GourmetEnumerators.ModeloLeitorDigitalEnumerator>(false, false, false);
+            cbTipoEtiqueta.fillByEnum<Saida_Config.ETIQUETA_RETORNO>();
             cbTipoSetor.listToComboBoxEditItem(BLL.SetorBLL.list(string.Empty), "Nome", "Ide");
             fillcbxImpressoras();
         }

@@ -561,7 +561,7 @@ namespace PDV
 
                 // One item per enum value, whose Value is the integer as a string so getIntValues
                 // can cast it back.
-                items.AddRange(Enum.GetValues(typeof(FieldsForSearch)).OfType<FieldsForSearch>().ToList().Select(i => new ItemCombobox
+                items.AddRange(Enum.GetValues(typeof(FieldsForSearch)).Cast<System.Enum>().Distinct().OfType<FieldsForSearch>().ToList().Select(i => new ItemCombobox
                 {
                     Text = ((FieldsForSearch)i).toStringDescription(),
                     Value = ((FieldsForSearch)i).toInt().ToString()

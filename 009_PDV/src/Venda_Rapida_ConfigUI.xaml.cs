@@ -140,6 +140,11 @@ namespace PDV
             this.cbTipoFretePadrao.fillTipoFreteForConfig();
 
             this.cbxModoPdv.fillByEnum<ModoPdvEnumerator>();
+            this.cbxLeitorDigitais.fillByEnum<Entity.Enumerators.GourmetEnumerators.ModeloLeitorDigitalEnumerator>();
+            this.cbeTrocoMomento.fillByEnum<Saida_Config.TROCO_MOMENTO>();
+            this.cbTipoEmissaoAoInformarCpf.fillByEnum<Saida_Config.EMISSAO_AO_INFORMAR_CPF>();
+            this.cbTipoEtiqueta.fillByEnum<Saida_Config.ETIQUETA_RETORNO>();
+            this.cbxModoAbertura.fillByEnum<Entity.Enumerators.PdvEnumerators.ModoAbertura>();
 
             // Sectors use a multi-select combo, cleared at first so only the saved selection shows
             // after fillForm.

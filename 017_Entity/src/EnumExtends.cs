@@ -20,7 +20,7 @@ namespace Entity
         public static List<ListBoxEditItem> toListBoxEditItem(bool skipZero = false)
         {
             List<ListBoxEditItem> items = new List<ListBoxEditItem>();
-            foreach (System.Enum item in System.Enum.GetValues(typeof(T)).Cast<System.Enum>())
+            foreach (System.Enum item in System.Enum.GetValues(typeof(T)).Cast<System.Enum>().Distinct())
             {
                 if (skipZero && item.toInt().isZero())
                     continue;
@@ -44,7 +44,7 @@ namespace Entity
         /// </summary>
         public static List<T> toList(bool skipZero = false, bool orderByDescription = true)
         {
-            var q = System.Enum.GetValues(typeof(T)).Cast<System.Enum>();
+            var q = System.Enum.GetValues(typeof(T)).Cast<System.Enum>().Distinct();
             if (skipZero)
             {
                 q = q.Where(t => t.toStringDescription().isNotEmpty() && t.toInt().isGreaterThanZero());

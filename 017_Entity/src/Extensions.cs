@@ -239,7 +239,7 @@ namespace Entity
         }
         public static void fillFrom_TIPO_COBRANCA_COUVERT(this ComboBoxEdit cbe)
         {
-            foreach (var tipoData in Enum.GetValues(typeof(Configs.Gourmet_Config.TIPO_COBRANCA_COUVERT)))
+            foreach (var tipoData in Enum.GetValues(typeof(Configs.Gourmet_Config.TIPO_COBRANCA_COUVERT)).Cast<System.Enum>().Distinct())
             {
                 var item = new ItemCombobox
                 {
@@ -252,7 +252,7 @@ namespace Entity
         }
         public static void fillFrom_APOS_EFETIVAR_ToGourmet(this ComboBoxEdit cbe)
         {
-            foreach (var tipoData in Enum.GetValues(typeof(Configs.Gourmet_Config.APOS_EFETIVAR)))
+            foreach (var tipoData in Enum.GetValues(typeof(Configs.Gourmet_Config.APOS_EFETIVAR)).Cast<System.Enum>().Distinct())
             {
                 var item = new ItemCombobox
                 {
@@ -265,7 +265,7 @@ namespace Entity
         }
         public static void fillFrom_APOS_EFETIVAR_ToPdv(this ComboBoxEdit cbe)
         {
-            foreach (var tipoData in Enum.GetValues(typeof(Configs.Saida_Config.APOS_EFETIVAR)))
+            foreach (var tipoData in Enum.GetValues(typeof(Configs.Saida_Config.APOS_EFETIVAR)).Cast<System.Enum>().Distinct())
             {
                 var item = new ItemCombobox
                 {
@@ -278,7 +278,7 @@ namespace Entity
         }
         public static void fillFrom_TIPO_DATA_REAJUSTE(this ComboBoxEdit cbe)
         {
-            foreach (var tipoData in Enum.GetValues(typeof(Produto.TIPO_DATA_REAJUSTE)))
+            foreach (var tipoData in Enum.GetValues(typeof(Produto.TIPO_DATA_REAJUSTE)).Cast<System.Enum>().Distinct())
             {
                 var item = new ItemCombobox
                 {
@@ -291,7 +291,7 @@ namespace Entity
         }
         public static void fillFrom_TIPO_IMPRESSAO_AUTO_ITEM(this ComboBoxEdit cbe)
         {
-            foreach (var tipoData in Enum.GetValues(typeof(TipoImpressaoAutomaticaItem)))
+            foreach (var tipoData in Enum.GetValues(typeof(TipoImpressaoAutomaticaItem)).Cast<System.Enum>().Distinct())
             {
                 var item = new ItemCombobox
                 {
@@ -304,7 +304,7 @@ namespace Entity
         }
         public static void fillFrom_TIPO_IMPRESSAO_AUTO_MOV(this ComboBoxEdit cbe)
         {
-            foreach (var tipoData in Enum.GetValues(typeof(TipoImpressaoAutomaticaMovimento)))
+            foreach (var tipoData in Enum.GetValues(typeof(TipoImpressaoAutomaticaMovimento)).Cast<System.Enum>().Distinct())
             {
                 var item = new ItemCombobox
                 {
@@ -317,7 +317,7 @@ namespace Entity
         }
         public static void fillFrom_MODO_ABERTURA(this ComboBoxEdit cbe)
         {
-            foreach (var tipoData in Enum.GetValues(typeof(Gourmet_Config.MODO_ABERTURA)))
+            foreach (var tipoData in Enum.GetValues(typeof(Gourmet_Config.MODO_ABERTURA)).Cast<System.Enum>().Distinct())
             {
                 var item = new ItemCombobox
                 {
@@ -330,7 +330,7 @@ namespace Entity
         }
         public static void fillFrom_STATUS_MESA(this ComboBoxEdit cbe)
         {
-            foreach (var tipoData in Enum.GetValues(typeof(Movimento_Mesa.STATUS_MESA)))
+            foreach (var tipoData in Enum.GetValues(typeof(Movimento_Mesa.STATUS_MESA)).Cast<System.Enum>().Distinct())
             {
                 var item = new ItemCombobox
                 {
@@ -343,7 +343,7 @@ namespace Entity
         }
         public static void fillFrom_TIPO_MESA(this ComboBoxEdit cbe)
         {
-            foreach (var tipoData in Enum.GetValues(typeof(Mesa.TIPO_MESA)))
+            foreach (var tipoData in Enum.GetValues(typeof(Mesa.TIPO_MESA)).Cast<System.Enum>().Distinct())
             {
                 var item = new ItemCombobox
                 {
@@ -360,7 +360,7 @@ namespace Entity
         }
         public static void fillFrom_TIPO_ADICIONAL(this ComboBoxEdit cbe)
         {
-            foreach (var tipoData in Enum.GetValues(typeof(Adicional.TIPO_ADICIONAL)))
+            foreach (var tipoData in Enum.GetValues(typeof(Adicional.TIPO_ADICIONAL)).Cast<System.Enum>().Distinct())
             {
                 var item = new ItemCombobox
                 {
@@ -390,7 +390,7 @@ namespace Entity
         }
         public static void fillFrom_COBRANCA_TAXA_ENTREGA(this ComboBoxEdit cbe)
         {
-            foreach (var tipoData in Enum.GetValues(typeof(Gourmet_Config.COBRANCA_TAXA_ENTREGA)))
+            foreach (var tipoData in Enum.GetValues(typeof(Gourmet_Config.COBRANCA_TAXA_ENTREGA)).Cast<System.Enum>().Distinct())
             {
                 var item = new ItemCombobox
                 {
@@ -429,7 +429,7 @@ namespace Entity
         }
         public static void fillFrom_TIPO_VEICULO(this ComboBoxEdit cbe)
         {
-            foreach (var tipoData in Enum.GetValues(typeof(Veiculo.TIPO_VEICULO)))
+            foreach (var tipoData in Enum.GetValues(typeof(Veiculo.TIPO_VEICULO)).Cast<System.Enum>().Distinct())
             {
                 var item = new ItemCombobox
                 {
@@ -494,7 +494,7 @@ namespace Entity
         }
         public static void fillFrom_PERFIL_SPED(this ComboBoxEdit cbe)
         {
-            foreach (var tipoData in Enum.GetValues(typeof(Filial.PERFIL_APRESENTACAO_SPED)))
+            foreach (var tipoData in Enum.GetValues(typeof(Filial.PERFIL_APRESENTACAO_SPED)).Cast<System.Enum>().Distinct())
             {
                 var item = new ItemCombobox
                 {
@@ -520,7 +520,7 @@ namespace Entity
         }
         public static void fillFrom_REGIME_INCIDENCIA_TRIBUTARIA(this ComboBoxEdit cbe)
         {
-            foreach (var tipoData in Enum.GetValues(typeof(Filial.REGIME_INCIDENCIA_TRIBUTARIA)))
+            foreach (var tipoData in Enum.GetValues(typeof(Filial.REGIME_INCIDENCIA_TRIBUTARIA)).Cast<System.Enum>().Distinct())
             {
                 var item = new ItemCombobox
                 {
@@ -579,7 +579,7 @@ namespace Entity
         }
         public static void fillFrom_TIPO_BAIXA_ESTOQUE(this ComboBoxEdit cbe)
         {
-            foreach (var tipoData in Enum.GetValues(typeof(Operacao.TIPO_BAIXA_ESTOQUE)))
+            foreach (var tipoData in Enum.GetValues(typeof(Operacao.TIPO_BAIXA_ESTOQUE)).Cast<System.Enum>().Distinct())
             {
                 var item = new ItemCombobox
                 {
@@ -644,7 +644,7 @@ namespace Entity
         public static void fillShortcutData(this ComboBoxEdit cbe)
         {
             cbe.Items.Clear();
-            foreach (var tipoData in Enum.GetValues(typeof(AtalhoData)))
+            foreach (var tipoData in Enum.GetValues(typeof(AtalhoData)).Cast<System.Enum>().Distinct())
             {
                 var item = new ItemCombobox
                 {
@@ -662,7 +662,7 @@ namespace Entity
         public static void fillFrom_TIPO_DATA_COMPLETO(this ComboBoxEdit cbe)
         {
             cbe.Items.Clear();
-            foreach (var tipoData in Enum.GetValues(typeof(TipoData)))
+            foreach (var tipoData in Enum.GetValues(typeof(TipoData)).Cast<System.Enum>().Distinct())
             {
                 var item = new ItemCombobox
                 {
@@ -678,7 +678,7 @@ namespace Entity
         public static void fillFrom_TIPO_DATA(this ComboBoxEdit cbe)
         {
             cbe.Items.Clear();
-            foreach (var tipoData in Enum.GetValues(typeof(TipoData)))
+            foreach (var tipoData in Enum.GetValues(typeof(TipoData)).Cast<System.Enum>().Distinct())
             {
                 var item = new ItemCombobox
                 {
@@ -693,7 +693,7 @@ namespace Entity
         public static void fillFrom_TIPO_BUSCA_MOVIMENTO(this ComboBoxEdit cbe, bool visualizarOpcaoApagado = true, bool visualizarOpcaoDesefetivado = true, bool isBuscaMovimento = false)
         {
             cbe.Items.Clear();
-            foreach (var tipoData in Enum.GetValues(typeof(Movimento.TIPO_BUSCA_MOVIMENTO)))
+            foreach (var tipoData in Enum.GetValues(typeof(Movimento.TIPO_BUSCA_MOVIMENTO)).Cast<System.Enum>().Distinct())
             {
                 var item = new ItemCombobox
                 {
@@ -714,7 +714,7 @@ namespace Entity
         }
         public static void fillFrom_MODELO_SAT(this ComboBoxEdit cbe)
         {
-            foreach (var tipoData in Enum.GetValues(typeof(Filial.MODELO_SAT)))
+            foreach (var tipoData in Enum.GetValues(typeof(Filial.MODELO_SAT)).Cast<System.Enum>().Distinct())
             {
                 var item = new ItemCombobox
                 {
@@ -727,7 +727,7 @@ namespace Entity
         }
         public static void fillFrom_TECNICO_RESPONSAVEL(this ComboBoxEdit cbe)
         {
-            foreach (var tipoData in Enum.GetValues(typeof(Filial.RESPONSAVEL_TECNICO)))
+            foreach (var tipoData in Enum.GetValues(typeof(Filial.RESPONSAVEL_TECNICO)).Cast<System.Enum>().Distinct())
             {
                 var item = new ItemCombobox
                 {
@@ -768,7 +768,7 @@ namespace Entity
         public static void fillFrom_TIPO_DATA_RELATORIO(this ComboBoxEdit cbe)
         {
             cbe.Items.Clear();
-            foreach (var tipoData in Enum.GetValues(typeof(Movimento_NFe.TIPO_DATA_RELATORIO)))
+            foreach (var tipoData in Enum.GetValues(typeof(Movimento_NFe.TIPO_DATA_RELATORIO)).Cast<System.Enum>().Distinct())
             {
                 var item = new ItemCombobox
                 {
@@ -784,7 +784,7 @@ namespace Entity
         public static void fillFrom_filtroCartao(this ComboBoxEdit cbe)
         {
             cbe.Items.Clear();
-            foreach (var tipoData in Enum.GetValues(typeof(Financeiro_Conta.FILTRO_CARTAO)))
+            foreach (var tipoData in Enum.GetValues(typeof(Financeiro_Conta.FILTRO_CARTAO)).Cast<System.Enum>().Distinct())
             {
                 var item = new ItemCombobox
                 {
@@ -800,7 +800,7 @@ namespace Entity
         public static void fillFrom_SituacaoSpc(this ComboBoxEdit cbe)
         {
             cbe.Items.Clear();
-            foreach (var tipoData in Enum.GetValues(typeof(Cli_For.SITUACAO_SPC)))
+            foreach (var tipoData in Enum.GetValues(typeof(Cli_For.SITUACAO_SPC)).Cast<System.Enum>().Distinct())
             {
                 var item = new ItemCombobox
                 {
@@ -829,7 +829,7 @@ namespace Entity
         public static void fillFrom_ModeloImpressaoNfce(this ComboBoxEdit cbe)
         {
             cbe.Items.Clear();
-            foreach (var tipoData in Enum.GetValues(typeof(Filial.MODELO_IMPRESSAO_NFCE)))
+            foreach (var tipoData in Enum.GetValues(typeof(Filial.MODELO_IMPRESSAO_NFCE)).Cast<System.Enum>().Distinct())
             {
                 var item = new ItemCombobox
                 {
@@ -845,7 +845,7 @@ namespace Entity
         public static void fillFrom_TIPO_NATUREZA_OPERACAO(this ComboBoxEdit cbe)
         {
             cbe.insertEmptyValue();
-            foreach (var tipoData in Enum.GetValues(typeof(Sintegra.Sintegra.TIPO_NATUREZA_OPERACAO)))
+            foreach (var tipoData in Enum.GetValues(typeof(Sintegra.Sintegra.TIPO_NATUREZA_OPERACAO)).Cast<System.Enum>().Distinct())
             {
                 var item = new ItemCombobox
                 {

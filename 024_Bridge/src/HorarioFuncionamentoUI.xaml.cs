@@ -23,7 +23,7 @@ namespace Bridge
         {
             public HorarioFuncionamento Registro { get; set; }
             public string Dias => Tool.Dia_Semana(Registro.DiaSemana);
-            public string Modulos => string.Join(", ", Enum.GetValues(typeof(ModuloBridge)).Cast<ModuloBridge>()
+            public string Modulos => string.Join(", ", Enum.GetValues(typeof(ModuloBridge)).Cast<System.Enum>().Distinct().Cast<ModuloBridge>()
                 .Where(i => !i.Equals(ModuloBridge.None) && !i.Equals(ModuloBridge.ALL) && Registro.Modulo.containsBitwise(i.toInt())).Select(i => i.toStringDescription()));
             public string Abertura => Registro.HorarioAbertura.ToString("HH:mm");
             public string Fechamento => Registro.HorarioFechamento.ToString("HH:mm");

@@ -40,7 +40,7 @@ namespace BLL.Reports
             var itens = MenuReportItem.Reports.Where(i => i.Codigo.isNotZero()).ToList();
             itens.AddRange(CustomReportBLL.listAll().Select(MenuReportItem.getByCustomReport).Select(i => { i.MenuModulo = MenuModulo.PERSONALIZADOS; return i; }));
 
-            return Enum.GetValues(typeof(MenuModulo)).Cast<MenuModulo>()
+            return Enum.GetValues(typeof(MenuModulo)).Cast<System.Enum>().Distinct().Cast<MenuModulo>()
                 .Select(modulo => new MenuReportModulo
                 {
                     Nome = modulo.toStringDescription(),

@@ -642,7 +642,7 @@ namespace BLL
             // by the CUSTO_TABELA and LUCRO_TABELA_CUSTO defaults.
             string tabelaPrecoDescription = $"Tabela {tabelaPrecos.FirstOrDefault(i => !i.Custo).Nome}";
 
-            foreach (ProdutoImportCampos item in Enum.GetValues(typeof(ProdutoImportCampos)))
+            foreach (ProdutoImportCampos item in Enum.GetValues(typeof(ProdutoImportCampos)).Cast<System.Enum>().Distinct())
             {
                 if (index.Equals(item.toInt()))
                 {

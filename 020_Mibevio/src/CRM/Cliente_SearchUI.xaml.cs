@@ -223,7 +223,7 @@ namespace MibeVio.CRM
             {
                 cbTipo.Items.Clear();
 
-                foreach (Cli_For.TIPO e in Enum.GetValues(typeof(Cli_For.TIPO)))
+                foreach (Cli_For.TIPO e in Enum.GetValues(typeof(Cli_For.TIPO)).Cast<System.Enum>().Distinct())
                 {
                     if (e.Equals(Cli_For.TIPO.OTHERS))
                         continue;
@@ -268,7 +268,7 @@ namespace MibeVio.CRM
             {
                 cbFields.Items.Clear();
                 cbFields.SelectedItems.Clear();
-                foreach (Cli_For.FIELDS_FOR_SEARCH e in Enum.GetValues(typeof(Cli_For.FIELDS_FOR_SEARCH)))
+                foreach (Cli_For.FIELDS_FOR_SEARCH e in Enum.GetValues(typeof(Cli_For.FIELDS_FOR_SEARCH)).Cast<System.Enum>().Distinct())
                 {
                     ItemCombobox i = new ItemCombobox
                     {

@@ -351,7 +351,7 @@ namespace MibeVio.CRM
             try
             {
                 cbTipo.Items.Clear();
-                foreach (Cli_For.TIPO item in Enum.GetValues(typeof(Cli_For.TIPO)))
+                foreach (Cli_For.TIPO item in Enum.GetValues(typeof(Cli_For.TIPO)).Cast<System.Enum>().Distinct())
                 {
                     if (!item.Equals(Cli_For.TIPO.TODOS))
                     {
@@ -383,7 +383,7 @@ namespace MibeVio.CRM
                 cbFields.Items.Clear();
                 cbFields.SelectedItems.Clear();
 
-                foreach (Cli_For.FIELDS_FOR_SEARCH item in Enum.GetValues(typeof(Cli_For.FIELDS_FOR_SEARCH)))
+                foreach (Cli_For.FIELDS_FOR_SEARCH item in Enum.GetValues(typeof(Cli_For.FIELDS_FOR_SEARCH)).Cast<System.Enum>().Distinct())
                 {
                     ItemCombobox i = new ItemCombobox()
                     {

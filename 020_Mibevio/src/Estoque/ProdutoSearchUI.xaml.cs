@@ -503,7 +503,7 @@ namespace MibeVio.Estoque
             try
             {
                 var items = cbFields.Items;
-                var newSource = Enum.GetValues(typeof(FieldsForSearch)).OfType<FieldsForSearch>()
+                var newSource = Enum.GetValues(typeof(FieldsForSearch)).Cast<System.Enum>().Distinct().OfType<FieldsForSearch>()
                     .ToList().Select(i => new Util.CustomClasses.ItemCombobox
                     {
                         Text = i.toStringDescription(),

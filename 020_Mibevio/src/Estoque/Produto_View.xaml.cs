@@ -260,7 +260,7 @@ namespace MibeVio.Estoque
                 var ListItemCollection = cbFields.Items;
                 // Each item's Value is the enum's integer as a string. selectIndexFromStringValues
                 // and getIntValues rely on that same string form.
-                var items = Enum.GetValues(typeof(Entity.FieldsForSearch))
+                var items = Enum.GetValues(typeof(Entity.FieldsForSearch)).Cast<System.Enum>().Distinct()
                     .OfType<Entity.FieldsForSearch>()
                     .ToList()
                     .Select(i => new Util.CustomClasses.ItemCombobox

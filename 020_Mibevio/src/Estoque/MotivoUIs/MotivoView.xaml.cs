@@ -23,7 +23,7 @@ namespace MibeVio.Estoque.MotivoUIs
             App.valCurrentUserActive(Login.get.TipoSerial);
             InitializeComponent();
             winPai = p;
-            cbTipo.Items.AddRange(Enum.GetValues(typeof(MotivoCancelamento.TIPO_CANCELAMENTO)).Cast<MotivoCancelamento.TIPO_CANCELAMENTO>().Where(i => i > 0).Distinct()
+            cbTipo.Items.AddRange(Enum.GetValues(typeof(MotivoCancelamento.TIPO_CANCELAMENTO)).Cast<System.Enum>().Distinct().Cast<MotivoCancelamento.TIPO_CANCELAMENTO>().Where(i => i > 0).Distinct()
                 .Select(i => new ItemCombobox { Text = i.toStringDescription(), Value = i.toInt().ToString() }).ToArray());
             fillForm(new MotivoCancelamento());
             updateList();

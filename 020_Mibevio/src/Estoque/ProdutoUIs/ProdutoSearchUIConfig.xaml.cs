@@ -22,7 +22,7 @@ namespace MibeVio.Estoque.ProdutoUIs
         {
             InitializeComponent();
             config = BuscaProdutoConfigBLL.get(Login.get.Filial?.Codigo ?? 1, windowsType);
-            cbFields.Items.AddRange(Enum.GetValues(typeof(FieldsForSearch)).OfType<FieldsForSearch>()
+            cbFields.Items.AddRange(Enum.GetValues(typeof(FieldsForSearch)).Cast<System.Enum>().Distinct().OfType<FieldsForSearch>()
                 .Select(i => new Util.CustomClasses.ItemCombobox { Text = i.toStringDescription(), Value = i.toInt().ToString() }).ToArray());
             cbFields.selectIndexFromStringValues(config.FieldsForSearch.ConvertAll(i => i.ToString()));
             chkNaoBuscarAutomaticamente.IsChecked = config.NaoBuscarAutomaticamente;
