@@ -81,8 +81,9 @@ namespace BLL
         }
 
         /// <summary>
-        /// The change of the sale as its own entry (taken out of the cash when posted): cash change, or customer credit when the
-        /// payment asked for change as credit (GERAR_CREDITO). A change of zero adds nothing.
+        /// The change of the sale as its own entry (taken out of the cash when posted): cash
+        /// change, or customer credit when the payment asked for change as credit
+        /// (GERAR_CREDITO). A change of zero adds nothing.
         /// </summary>
         public static Movimento_Financeiro createTroco(Movimento movimento, decimal troco, bool saveObj)
         {
