@@ -211,8 +211,8 @@ namespace Entity {
             /// Caso de uma operação de saque, transforma o PIX em saque e faz a transferencia da conta de saque para a carteira.
             /// </summary>
             PixSaque,
-            // The names the Gourmet's callers use
-            SAIDA = 900,
+            // The name the Gourmet's withdrawal uses: the PDV's RETIRADA, sent to the destination register.
+            SAIDA = EnviarCxDestino,
             // The names the PDV's cash movement screen uses.
             RETIRADA = EnviarCxDestino,
             RETIRADA_COM_CONTA = GerarConta,

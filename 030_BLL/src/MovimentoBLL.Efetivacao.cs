@@ -81,7 +81,7 @@ namespace BLL
         }
 
         /// <summary>
-        /// The change of the sale as a negative entry: cash change, or customer credit when the
+        /// The change of the sale as an entry of its amount (the payment check refuses negatives): cash change, or customer credit when the
         /// payment asked for change as credit (GERAR_CREDITO). A change of zero adds nothing.
         /// </summary>
         public static Movimento_Financeiro createTroco(Movimento movimento, decimal troco, bool saveObj)
@@ -96,7 +96,7 @@ namespace BLL
                 Tipo = (credito ? Movimento_Financeiro.TIPO.GERAR_CREDITO : Movimento_Financeiro.TIPO.TROCO).toStringDescription(),
                 Linha = movimento.FinanceiroOnlyAtivos.Count(i => i.Tipo.Equals(Movimento_Financeiro.TIPO.TROCO.toStringDescription())) + 1,
                 Total_Linhas = 1,
-                Valor = troco.toNegativeValue(),
+                Valor = troco,
                 Forma_Pagamento = movimento.FinanceiroOnlyAtivos.FirstOrDefault(i => i.Forma_Pagamento.isDinheiro())?.Forma_Pagamento
                                   ?? new FormaPagamento { Tipo = FormaPagamento.TIPO_FORMA_PAGAMENTO.DINHEIRO.toInt() },
                 Vencimento = DateTime.Now.Date
@@ -129,7 +129,7 @@ namespace BLL
 
             trocoAtual = tipoTroco;
             decimal troco = movimento.getTrocoValor();
-            if (movimento.Operacao.Financeiro && troco.isGreaterThanZero() && !movimento.FinanceiroOnlyAtivos.Any(i => i.Valor.isLessThanZero()))
+            if (movimento.Operacao.Financeiro && troco.isGreaterThanZero() && !movimento.FinanceiroOnlyAtivos.Any(i => i.isTroco() || i.isGerarCredito()))
                 createTroco(movimento, troco, true);
 
             var caixaMov = Login.get.CaixaMov.Ide.isNotEmpty() ? Login.get.CaixaMov : Financeiro_Caixa_MovBLL.getCaixaAbertoByUsuario(Login.get.User);
@@ -192,7 +192,7 @@ namespace BLL
             {
                 DbHelper.instance.BeginTransaction();
                 trocoAtual = pixTroco ? Movimento_Financeiro.TIPO.TROCO : tipoTroco;
-                if (troco.isGreaterThanZero() && !movimento.FinanceiroOnlyAtivos.Any(i => i.Valor.isLessThanZero()))
+                if (troco.isGreaterThanZero() && !movimento.FinanceiroOnlyAtivos.Any(i => i.isTroco() || i.isGerarCredito()))
                     createTroco(movimento, troco, true);
                 efetivarSaida(movimento, tipoTroco, verificarEstoque, validarAdministradora);
                 DbHelper.instance.Commit();

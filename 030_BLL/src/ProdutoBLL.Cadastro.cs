@@ -77,13 +77,16 @@ namespace BLL
 
         /// <summary>
         /// The product a screen picks by a typed code (any of its codes), with its unit and tax
-        /// class; an empty Produto when none has it.
+        /// class and its prices (the full load its callers read prices from); an empty Produto when none has it.
         /// </summary>
         public static Produto get(string codigo)
         {
             Produto produto = getAllCodigoForMovimento_OnlyProduto(codigo);
             if (produto.Ide.isNotEmpty())
+            {
                 fillUnidadeEClasseImposto(produto);
+                produto.Precos = ProdutoPrecoBLL.list(produto.Ide);
+            }
             return produto;
         }
 
@@ -91,7 +94,10 @@ namespace BLL
         {
             Produto produto = getOnlyProduto(ide) ?? new Produto();
             if (produto.Ide.isNotEmpty())
+            {
                 fillUnidadeEClasseImposto(produto);
+                produto.Precos = ProdutoPrecoBLL.list(produto.Ide);
+            }
             return produto;
         }
 

@@ -1,0 +1,94 @@
+using System;
+using System.Collections.Generic;
+using BLL;
+using BLL.Configs;
+using Entity;
+using Util.Extensions;
+
+namespace Tests.Gourmet
+{
+    /// <summary>
+    /// A branch of its own as the Gourmet leaves it after login (Gourmet_ConfigBLL.setConfig and
+    /// LoginUI): its settings with a default price table, sale operation and customer, a waiter,
+    /// a dish and a drink priced on that table, a cash payment form and an open cash session.
+    /// </summary>
+    class GourmetLoja
+    {
+        public TabelaPreco Tabela;
+        public Operacao Operacao;
+        public Cli_For Cliente;
+        public Produto Prato, Bebida, Couvert;
+        public FormaPagamento Dinheiro;
+        public Financeiro_Caixa_Mov CaixaMov;
+        static readonly Random sorteio = new Random();
+
+        public GourmetLoja()
+        {
+            Tests.DAL.ArqIDLocal.write();
+            int filial = 7000 + sorteio.Next(999);
+            var usuario = new Funcionario { Ide = Guid.NewGuid(), Codigo = 70000 + sorteio.Next(9000), Nome = "GARCOM", Apelido = "GARCOM",
+                Permissao_Grupo = new Permissao_Grupo { Ide = Guid.NewGuid(), Nome = "GRUPO GOURMET", Superusuario = true } };
+            Login.get.User = usuario;
+            Login.get.Garcom = usuario;
+            Login.get.Filial = new Filial { Codigo = filial, Nome = "LOJA GOURMET" };
+            Login.get.IsSyncBridge = false;
+            Login.get.Machine_Name = Environment.MachineName;
+            Login.get.Machine_Mac = "00:11:22:33:44:55";
+
+            Tabela = new TabelaPreco { Ide = Guid.NewGuid(), Nome = "TABELA GOURMET " + filial };
+            TabelaPrecoBLL.saveTransaction(Tabela);
+            Operacao = new Operacao { Codigo = 7000 + sorteio.Next(999), Nome = "VENDA GOURMET " + filial, Entrada_Saida = "S", Tipo = Operacao.TIPO.VENDA.toStringDescription(), Financeiro = true };
+            OperacaoBLL.save(Operacao);
+            Cliente = new Cli_For { Ide = Guid.NewGuid(), Nome = "CONSUMIDOR" };
+
+            Login.get.Gourmet = Gourmet_ConfigBLL.get();
+            Login.get.Gourmet.TabelaPadraoObj = Tabela;
+            Login.get.Gourmet.OperacaoPadraoObj = Operacao;
+            Login.get.Gourmet.ClientePadraoObj = Cliente;
+            Login.get.Gourmet.ProdSemEstoque = true;
+            Login.get.Gourmet.VerificarEstoque = false;
+
+            Prato = produto("PRATO", 30.00m);
+            Bebida = produto("BEBIDA", 6.50m);
+            Couvert = produto("COUVERT", 5.00m, couvert: true);
+
+            Dinheiro = new FormaPagamento { Ide = Guid.NewGuid(), Codigo = "D" + sorteio.Next(99), Descricao = "DINHEIRO " + filial, Tipo = FormaPagamento.TIPO_FORMA_PAGAMENTO.DINHEIRO.toInt() };
+
+            // The chart of accounts of cash sales, part of every install's data.
+            int planoCaixa = Financeiro_Conta.Plano_Conta__Padrao.Caixa.toInt();
+            if ((PlanoConta1BLL.get(planoCaixa)?.Codigo ?? 0) == 0)
+                PlanoConta1BLL.save(new PlanoConta1 { Codigo = planoCaixa, Nome = "VENDAS A VISTA", PlanoConta2 = new PlanoConta2 { Ide = Guid.NewGuid(), Codigo = 1 } });
+
+            var caixa = new Caixa { Ide = Guid.NewGuid(), Codigo = 900 + sorteio.Next(99), Nome = "CAIXA GOURMET " + filial };
+            new global::DAL.CaixaDAL().save(caixa);
+            CaixaMov = new Financeiro_Caixa_Mov { Filial = filial, CaixaObj = caixa, Abertura_UsuarioObj = usuario };
+            Financeiro_Caixa_MovBLL.zerarCaixaEAbrirTransaction(false, CaixaMov, 50.00m, "abertura");
+            Login.get.CaixaMov = CaixaMov;
+        }
+
+        Produto produto(string nome, decimal preco, bool couvert = false)
+        {
+            var p = new Produto { Ide = Guid.NewGuid(), Codigo = (7000000 + sorteio.Next(999999)).ToString(), Nome = nome, Produto_Couvert = couvert,
+                Unidade = new UnidadeMedida { Ide = Guid.NewGuid() }, ClasseImposto = new ClasseImposto { Ide = Guid.NewGuid() } };
+            p.Precos = new List<ProdutoPreco> { new ProdutoPreco { Ide = Guid.NewGuid(), Produto__Ide = p.Ide, Produto__Codigo = p.Codigo, TabelaPreco = Tabela, Preco = preco } };
+            ProdutoBLL.saveTransaction(p);
+            return ProdutoBLL.get(p.Codigo);
+        }
+
+        public Mesa mesa()
+        {
+            var m = new Mesa { Numero = 7000 + sorteio.Next(999), Tipo = Mesa.TIPO_MESA.MESA.toInt() };
+            MesaBLL.save(m);
+            return MesaBLL.getByNumero(m.Numero);
+        }
+
+        /// <summary>The first item opens the table (Venda_RapidaUI.executaLancaPrimeiroItem), the next go on it (lancaDemaisItens).</summary>
+        public Movimento abrirMesa(Mesa mesa, int pessoas, decimal qtdePrato, decimal qtdeBebida)
+        {
+            var mov = Movimento_MesaBLL.lancaPrimeiroItemTransaction(mesa, Prato, Login.get.Garcom, Login.get.Gourmet.ClientePadraoObj, Login.get.Gourmet.OperacaoPadraoObj,
+                Login.get.Gourmet.TabelaPadraoObj, qtdePrato, pessoas, new Movimento_Mesa(), 0, new Cli_For_Contato(), !Login.get.Gourmet.ProdSemEstoque, 0, selVendedor2: Login.get.Vendedor2);
+            Movimento_MesaBLL.lancaDemaisItens(mov, Bebida, Login.get.Garcom, Login.get.Gourmet.TabelaPadraoObj, qtdeBebida, 0, 0, vendedor2: Login.get.Vendedor2);
+            return mov;
+        }
+    }
+}
