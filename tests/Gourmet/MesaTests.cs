@@ -45,5 +45,56 @@ namespace Tests.Gourmet
             Assert.Equal(12.00m, gravado.FinanceiroOnlyAtivos.Where(i => i.isTroco()).Sum(i => i.Valor));
             Assert.Equal(138.00m, Financeiro_Caixa_MovBLL.getSaldo(loja.CaixaMov.Ide).Dinheiro);
         }
+    
+        /// <summary>
+        /// Splitting the bill (btnAddQtd on a part of the dishes and on all the drinks, then
+        /// btnConfDesmembrMesa): the chosen part goes to a movement of its own on the table and
+        /// is received there (RecebimentoUI with desmembramentoMesaAtivo), the rest stays open.
+        /// </summary>
+        [Fact]
+        public void a_split_bill_takes_the_chosen_items_and_is_received_apart_from_the_table()
+        {
+            var loja = new GourmetLoja();
+            var mesa = loja.mesa();
+            var mov = loja.abrirMesa(mesa, pessoas: 2, qtdePrato: 3, qtdeBebida: 2);
+            var prato = mov.ProdutosOnlyEntradaSaida.Single(i => i.Produto__Ide.Equals(loja.Prato.Ide));
+            var bebida = mov.ProdutosOnlyEntradaSaida.Single(i => i.Produto__Ide.Equals(loja.Bebida.Ide));
+            prato.qtdeDesmembrado = 1;
+            bebida.qtdeDesmembrado = 2;
+            var linhas = new List<Guid> { prato.Ide, bebida.Ide };
+            var movDesmembrado = new Movimento();
+
+            MovimentoBLL.confirmaDesmembramentoMesa(ref mov, ref movDesmembrado, linhas);
+
+            // 1 x 30.00 + 2 x 6.50 apart; 2 x 30.00 left on the table.
+            Assert.Equal(43.00m, movDesmembrado.Total_Final);
+            Assert.Equal(60.00m, MovimentoBLL.get(mov.Ide).Total_Final);
+            var parte = MovimentoBLL.get(movDesmembrado.Ide);
+            Assert.Equal(43.00m, parte.Total_Final);
+            Assert.Equal(new[] { 1m, 2m }, parte.ProdutosOnlyEntradaSaida.OrderBy(i => i.Qtde).Select(i => i.Qtde));
+
+            MovimentoBLL.efetuaPagamento(movDesmembrado, Movimento_Financeiro.TIPO.RECEBIMENTO, false, false, false, loja.Dinheiro, 43.00m, true, 0, false, true);
+            MovimentoBLL.concluiRecebimentoGourmetTransaction(movDesmembrado, ref movDesmembrado, ref mov, linhas, true, false, Login.get.Gourmet.VerificarEstoque);
+
+            Assert.True(MovimentoBLL.isEfetivadoDb(movDesmembrado.Ide));
+            Assert.False(MovimentoBLL.isEfetivadoDb(mov.Ide));
+            Assert.True(Movimento_MesaBLL.verificaMesaAberta(mesa));
+            Assert.Equal(60.00m, mov.Total_Final);
+        }
+
+        /// <summary>An item of three split into units (Venda_RapidaUI.desmembraItem): three lines of one, the total kept.</summary>
+        [Fact]
+        public void an_item_split_into_units_gives_one_line_per_unit()
+        {
+            var loja = new GourmetLoja();
+            var mov = loja.abrirMesa(loja.mesa(), pessoas: 1, qtdePrato: 3, qtdeBebida: 1);
+            var prato = mov.ProdutosOnlyEntradaSaida.Single(i => i.Produto__Ide.Equals(loja.Prato.Ide));
+
+            mov = Movimento_ProdutoBLL.desmembraItem(mov, prato);
+
+            var gravado = MovimentoBLL.get(mov.Ide);
+            Assert.Equal(new[] { 1m, 1m, 1m }, gravado.ProdutosOnlyEntradaSaida.Where(i => i.Produto__Ide.Equals(loja.Prato.Ide)).Select(i => i.Qtde));
+            Assert.Equal(96.50m, gravado.Total_Final);
+        }
     }
 }
