@@ -552,11 +552,13 @@ namespace BLL
         {
             // itensNaoCalcFrete: the Ides of the items picked up in store, which bear no freight.
             var itens = movimento.ProdutosOnlyEntradaSaida.Where(i => itensNaoCalcFrete == null || !itensNaoCalcFrete.Contains(i.Ide)).ToList();
-            movimento.ProdutosOnlyEntradaSaida.ForEach(i => i.Valor_Frete = 0);
+            // The item's final value carries its freight (as getTotal_Com_Impostos does).
+            movimento.ProdutosOnlyEntradaSaida.ForEach(i => { i.Valor_Final -= i.Valor_Frete; i.Valor_Frete = 0; });
             decimal total = itens.Sum(i => i.Valor_Total);
             decimal frete = assumirInformado ? movimento.Valor_Frete : movimento.calcValorFreteCliente();
             if (total.isZero() || frete.isZero()) { movimento.calcTotais(); return; }
             rateia(itens, frete, (i, v) => i.Valor_Frete = v);
+            itens.ForEach(i => i.Valor_Final += i.Valor_Frete);
             movimento.calcTotais();
             movimento.Valor_Frete = frete;
         }

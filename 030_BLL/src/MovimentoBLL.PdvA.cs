@@ -83,7 +83,8 @@ namespace BLL
             try
             {
                 DbHelper.instance.BeginTransaction();
-                movimento.ProdutosOnlyEntradaSaida.ForEach(i => i.resetComissaoGeral());
+                // A commission summed into the bill leaves the item's final value with it.
+                movimento.ProdutosOnlyEntradaSaida.ForEach(i => { if (i.SomaComissao) i.Valor_Final -= i.getTotalComissao(); i.resetComissaoGeral(); });
                 movimento.calcTotais();
                 if (movimento.Ide.isNotEmpty()) save(movimento, true, false, false, verificarEstoque: false);
                 LogBLL.save(TipoPermissionEnumerator.Acessar, Tela.CancelarComissao.logPermitiu("Cancelou comissão do movimento: Filial" + Login.get.Filial.Codigo + " Sequência " + movimento.Sequencia), Tela.CancelarComissao, funcionario, movimento.Ide);

@@ -26,18 +26,21 @@ namespace Tests.Gourmet
         {
             Tests.DAL.ArqIDLocal.write();
             int filial = 7000 + sorteio.Next(999);
+            string nome = Guid.NewGuid().ToString("N").Substring(0, 8);
             var usuario = new Funcionario { Ide = Guid.NewGuid(), Codigo = 70000 + sorteio.Next(9000), Nome = "GARCOM", Apelido = "GARCOM",
                 Permissao_Grupo = new Permissao_Grupo { Ide = Guid.NewGuid(), Nome = "GRUPO GOURMET", Superusuario = true } };
             Login.get.User = usuario;
             Login.get.Garcom = usuario;
             Login.get.Filial = new Filial { Codigo = filial, Nome = "LOJA GOURMET" };
             Login.get.IsSyncBridge = false;
+            // The Gourmet's login loads no PDV settings.
+            Login.get.PDV = null;
             Login.get.Machine_Name = Environment.MachineName;
             Login.get.Machine_Mac = "00:11:22:33:44:55";
 
-            Tabela = new TabelaPreco { Ide = Guid.NewGuid(), Nome = "TABELA GOURMET " + filial };
+            Tabela = new TabelaPreco { Ide = Guid.NewGuid(), Nome = "TABELA GOURMET " + nome };
             TabelaPrecoBLL.saveTransaction(Tabela);
-            Operacao = new Operacao { Codigo = 7000 + sorteio.Next(999), Nome = "VENDA GOURMET " + filial, Entrada_Saida = "S", Tipo = Operacao.TIPO.VENDA.toStringDescription(), Financeiro = true };
+            Operacao = new Operacao { Codigo = 7000 + sorteio.Next(999), Nome = "VENDA GOURMET " + nome, Entrada_Saida = "S", Tipo = Operacao.TIPO.VENDA.toStringDescription(), Financeiro = true };
             OperacaoBLL.save(Operacao);
             Cliente = new Cli_For { Ide = Guid.NewGuid(), Nome = "CONSUMIDOR" };
 
@@ -52,14 +55,14 @@ namespace Tests.Gourmet
             Bebida = produto("BEBIDA", 6.50m);
             Couvert = produto("COUVERT", 5.00m, couvert: true);
 
-            Dinheiro = new FormaPagamento { Ide = Guid.NewGuid(), Codigo = "D" + sorteio.Next(99), Descricao = "DINHEIRO " + filial, Tipo = FormaPagamento.TIPO_FORMA_PAGAMENTO.DINHEIRO.toInt() };
+            Dinheiro = new FormaPagamento { Ide = Guid.NewGuid(), Codigo = "D" + sorteio.Next(99), Descricao = "DINHEIRO " + nome, Tipo = FormaPagamento.TIPO_FORMA_PAGAMENTO.DINHEIRO.toInt() };
 
             // The chart of accounts of cash sales, part of every install's data.
             int planoCaixa = Financeiro_Conta.Plano_Conta__Padrao.Caixa.toInt();
             if ((PlanoConta1BLL.get(planoCaixa)?.Codigo ?? 0) == 0)
                 PlanoConta1BLL.save(new PlanoConta1 { Codigo = planoCaixa, Nome = "VENDAS A VISTA", PlanoConta2 = new PlanoConta2 { Ide = Guid.NewGuid(), Codigo = 1 } });
 
-            var caixa = new Caixa { Ide = Guid.NewGuid(), Codigo = 900 + sorteio.Next(99), Nome = "CAIXA GOURMET " + filial };
+            var caixa = new Caixa { Ide = Guid.NewGuid(), Codigo = 900 + sorteio.Next(99), Nome = "CAIXA GOURMET " + nome };
             new global::DAL.CaixaDAL().save(caixa);
             CaixaMov = new Financeiro_Caixa_Mov { Filial = filial, CaixaObj = caixa, Abertura_UsuarioObj = usuario };
             Financeiro_Caixa_MovBLL.zerarCaixaEAbrirTransaction(false, CaixaMov, 50.00m, "abertura");

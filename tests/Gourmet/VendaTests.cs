@@ -1,0 +1,66 @@
+using System.Linq;
+using BLL;
+using Entity;
+using Entity.Configs;
+using Util.Extensions;
+using Xunit;
+using COBRANCA = Entity.Configs.Gourmet_Config.COBRANCA_TAXA_ENTREGA;
+
+namespace Tests.Gourmet
+{
+    /// <summary>The Gourmet's jobs on an order without a table: its delivery and its commission.</summary>
+    [Collection("ArqID.txt")]
+    public class VendaTests
+    {
+        /// <summary>
+        /// The order made a delivery (Venda_RapidaUI.setMovimentoAsDelivery, with the value typed
+        /// in SOLICITA_VALOR_DELIVERY or 0): the branch's fixed fee, or the typed one, is the
+        /// order's freight and the order is a delivery in preparation.
+        /// </summary>
+        [Theory]
+        [InlineData(COBRANCA.FIXA, 0, 7.00)]
+        [InlineData(COBRANCA.SOLICITAR_VALOR, 9.50, 9.50)]
+        public void a_delivery_carries_its_fee_as_freight(COBRANCA cobranca, decimal digitado, decimal taxa)
+        {
+            var loja = new GourmetLoja();
+            Login.get.Gourmet.Tipo_Cobranca_Taxa_Entrega = cobranca.toInt();
+            Login.get.Gourmet.Valor_Taxa_Entrega = 7.00m;
+            var mov = loja.abrirMesa(new Mesa(), pessoas: 1, qtdePrato: 1, qtdeBebida: 1);
+
+            MovimentoBLL.setMovimentoAsDeliveryTransaction(mov, (Gourmet_Config.COBRANCA_TAXA_ENTREGA)Login.get.Gourmet.Tipo_Cobranca_Taxa_Entrega, digitado);
+
+            var gravado = MovimentoBLL.get(mov.Ide);
+            Assert.True(gravado.isDelivery());
+            Assert.Equal(Movimento_Delivery_Status.DELIVERY_STATUS.PREPARACAO.toInt(), gravado.Delivery_Status);
+            Assert.Equal(taxa, gravado.Valor_Frete);
+            // 30.00 + 6.50 and the fee.
+            Assert.Equal(36.50m + taxa, gravado.Total_Final);
+        }
+
+        /// <summary>
+        /// The commission typed on ComissaoUI (alterarComissao, 10% of 36.50 = 3.65) is shared by
+        /// the items and added to the total; cancelling it (cancelaComissaoMovimento's
+        /// cancelarComissaoTransaction) takes it off again.
+        /// </summary>
+        [Fact]
+        public void a_typed_commission_is_shared_by_the_items_and_its_cancel_takes_it_off()
+        {
+            var loja = new GourmetLoja();
+            // The waiter's service charge is added to the bill.
+            loja.Operacao.TotalSomaComissao = true;
+            var mov = loja.abrirMesa(loja.mesa(), pessoas: 1, qtdePrato: 1, qtdeBebida: 1);
+
+            MovimentoBLL.alterarComissao(mov, 36.50m + 3.65m, 3.65m);
+
+            var gravado = MovimentoBLL.get(mov.Ide);
+            Assert.Equal(3.65m, gravado.ProdutosOnlyEntradaSaida.Sum(i => i.Comissao));
+            Assert.Equal(40.15m, gravado.Total_Final);
+
+            MovimentoBLL.cancelarComissaoTransaction(mov, Login.get.User);
+
+            gravado = MovimentoBLL.get(mov.Ide);
+            Assert.Equal(0m, gravado.ProdutosOnlyEntradaSaida.Sum(i => i.Comissao));
+            Assert.Equal(36.50m, gravado.Total_Final);
+        }
+    }
+}
