@@ -231,7 +231,7 @@ namespace BLL
             var db = new DAL.Financeiro_CaixaDAL();
             // The day runs from midnight to end of day, so 14:30 on a given date matches every
             // entry of that calendar date.
-            db.@where = $@"{SqlFilter.between<int>(() => db.tbl.Data, "IN", "FN")} AND 
+            db.@where = $@"{SqlFilter.between<int>(() => db.tbl.Data)} AND 
                           {SqlFilter.equal<int>(() => db.tbl.Filial__Codigo)} AND 
                           {SqlFilter.equal<int>(() => db.tbl.Caixa__Codigo)} AND
                           {SqlFilter.equal<int>(() => db.tbl.Caixa_MovIde)}";
@@ -297,7 +297,7 @@ namespace BLL
                 // the close of datafn; without it, every entry up to data counts.
                 if (datafn != null || datafn.HasValue == true)
                 {
-                    db.where += $" AND {SqlFilter.between<int>(() => db.tbl.Data, "IN", "FN")}";
+                    db.where += $" AND {SqlFilter.between<int>(() => db.tbl.Data)}";
                     db.param.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.Data, "IN"), SqlDbType.DateTime, (object)data));
                     db.param.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.Data, "FN"), SqlDbType.DateTime, (object)datafn.Value.endOfDay()));
                 }

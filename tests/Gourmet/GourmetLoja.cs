@@ -25,13 +25,16 @@ namespace Tests.Gourmet
         public GourmetLoja()
         {
             Tests.DAL.ArqIDLocal.write();
-            int filial = 7000 + sorteio.Next(999);
+            // A branch of the register (codes 1 to 99), as its cash sessions are read joined to it.
+            int filial = 60 + sorteio.Next(40);
+            if (FilialBLL.get(filial).Codigo == 0)
+                FilialBLL.save(new Filial { Codigo = filial, Nome = "LOJA GOURMET " + filial }, create: true);
             string nome = Guid.NewGuid().ToString("N").Substring(0, 8);
             var usuario = new Funcionario { Ide = Guid.NewGuid(), Codigo = 70000 + sorteio.Next(9000), Nome = "GARCOM", Apelido = "GARCOM",
                 Permissao_Grupo = new Permissao_Grupo { Ide = Guid.NewGuid(), Nome = "GRUPO GOURMET", Superusuario = true } };
             Login.get.User = usuario;
             Login.get.Garcom = usuario;
-            Login.get.Filial = new Filial { Codigo = filial, Nome = "LOJA GOURMET" };
+            Login.get.Filial = FilialBLL.get(filial);
             Login.get.IsSyncBridge = false;
             // The Gourmet's login loads no PDV settings.
             Login.get.PDV = null;
@@ -40,8 +43,10 @@ namespace Tests.Gourmet
 
             Tabela = new TabelaPreco { Ide = Guid.NewGuid(), Nome = "TABELA GOURMET " + nome };
             TabelaPrecoBLL.saveTransaction(Tabela);
-            Operacao = new Operacao { Codigo = 7000 + sorteio.Next(999), Nome = "VENDA GOURMET " + nome, Entrada_Saida = "S", Tipo = Operacao.TIPO.VENDA.toStringDescription(), Financeiro = true };
-            OperacaoBLL.save(Operacao);
+            // The branch's sale operation (codes 1 to 9999), kept from run to run.
+            Operacao = OperacaoBLL.get(9000 + filial);
+            if (Operacao == null || Operacao.Codigo == 0)
+                OperacaoBLL.save(Operacao = new Operacao { Codigo = 9000 + filial, Nome = "VENDA GOURMET " + filial, Entrada_Saida = "S", Tipo = Operacao.TIPO.VENDA.toStringDescription(), Financeiro = true });
             Cliente = new Cli_For { Ide = Guid.NewGuid(), Nome = "CONSUMIDOR" };
 
             Login.get.Gourmet = Gourmet_ConfigBLL.get();
@@ -50,6 +55,8 @@ namespace Tests.Gourmet
             Login.get.Gourmet.ClientePadraoObj = Cliente;
             Login.get.Gourmet.ProdSemEstoque = true;
             Login.get.Gourmet.VerificarEstoque = false;
+            // No cover charge until a test enables it (the branch is shared by the runs).
+            Login.get.Gourmet.Produto_Couvert_Ativo = string.Empty;
 
             Prato = produto("PRATO", 30.00m);
             Bebida = produto("BEBIDA", 6.50m);
@@ -80,7 +87,7 @@ namespace Tests.Gourmet
 
         public Mesa mesa()
         {
-            var m = new Mesa { Numero = 7000 + sorteio.Next(999), Tipo = Mesa.TIPO_MESA.MESA.toInt() };
+            var m = new Mesa { Numero = 10000 + sorteio.Next(89999), Tipo = Mesa.TIPO_MESA.MESA.toInt() };
             MesaBLL.save(m);
             return MesaBLL.getByNumero(m.Numero);
         }
