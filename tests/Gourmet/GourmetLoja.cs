@@ -69,7 +69,7 @@ namespace Tests.Gourmet
             if ((PlanoConta1BLL.get(planoCaixa)?.Codigo ?? 0) == 0)
                 PlanoConta1BLL.save(new PlanoConta1 { Codigo = planoCaixa, Nome = "VENDAS A VISTA", PlanoConta2 = new PlanoConta2 { Ide = Guid.NewGuid(), Codigo = 1 } });
 
-            var caixa = new Caixa { Ide = Guid.NewGuid(), Codigo = 900 + sorteio.Next(99), Nome = "CAIXA GOURMET " + nome };
+            var caixa = new Caixa { Ide = Guid.NewGuid(), Codigo = 100000 + sorteio.Next(899999), Nome = "CAIXA GOURMET " + nome };
             new global::DAL.CaixaDAL().save(caixa);
             CaixaMov = new Financeiro_Caixa_Mov { Filial = filial, CaixaObj = caixa, Abertura_UsuarioObj = usuario };
             Financeiro_Caixa_MovBLL.zerarCaixaEAbrirTransaction(false, CaixaMov, 50.00m, "abertura");
