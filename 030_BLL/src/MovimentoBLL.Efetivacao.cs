@@ -130,7 +130,7 @@ namespace BLL
 
             trocoAtual = tipoTroco;
             decimal troco = movimento.getTrocoValor();
-            if (movimento.Operacao.Financeiro && troco.isGreaterThanZero() && !movimento.FinanceiroOnlyAtivos.Any(i => i.isTroco() || i.isGerarCreditoOrDevolveDinheiro()))
+            if (movimento.Operacao.Financeiro && troco.isGreaterThanZero() && !movimento.FinanceiroOnlyAtivos.Any(i => i.isTroco() || i.isGerarCredito()))
                 createTroco(movimento, troco, true);
 
             var caixaMov = Login.get.CaixaMov.Ide.isNotEmpty() ? Login.get.CaixaMov : Financeiro_Caixa_MovBLL.getCaixaAbertoByUsuario(Login.get.User);
@@ -193,7 +193,7 @@ namespace BLL
             {
                 DbHelper.instance.BeginTransaction();
                 trocoAtual = pixTroco ? Movimento_Financeiro.TIPO.TROCO : tipoTroco;
-                if (troco.isGreaterThanZero() && !movimento.FinanceiroOnlyAtivos.Any(i => i.isTroco() || i.isGerarCreditoOrDevolveDinheiro()))
+                if (troco.isGreaterThanZero() && !movimento.FinanceiroOnlyAtivos.Any(i => i.isTroco() || i.isGerarCredito()))
                     createTroco(movimento, troco, true);
                 efetivarSaida(movimento, tipoTroco, verificarEstoque, validarAdministradora);
                 DbHelper.instance.Commit();
