@@ -528,7 +528,7 @@ namespace BLL
             var db = new AdministradoraCartaoDAL();
 
             //É necessário o Between por conta do horário. Muitos registros ficam com hora diferente de 00:00:00
-            db.where = SqlFilter.between(() => db.tbl.DataAlteracao, "IN", "FN") ?? "";
+            db.where = SqlFilter.between(() => db.tbl.DataAlteracao) ?? "";
             db.param = new List<SqlParameter>()
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, "IN"), SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate),

@@ -439,7 +439,7 @@ namespace BLL
         {
             FormaPagamentoDAL db = new FormaPagamentoDAL();
 
-            db.where = SqlFilter.between(() => db.tbl.DataAlteracao, "IN", "FN") ?? "";
+            db.where = SqlFilter.between(() => db.tbl.DataAlteracao) ?? "";
 
             db.param = new List<SqlParameter>() {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, "IN"), SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate),

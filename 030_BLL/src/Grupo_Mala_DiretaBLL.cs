@@ -126,7 +126,7 @@ namespace BLL
         public static List<Grupo_Mala_Direta> listAllBridge()
         {
             Grupo_Mala_DiretaDAL db = new Grupo_Mala_DiretaDAL();
-            db.where = SqlFilter.between(() => db.tbl.Data_Alteracao, "IN", "FN") ?? "";
+            db.where = SqlFilter.between(() => db.tbl.Data_Alteracao) ?? "";
             db.param = new List<SqlParameter>
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data_Alteracao, "IN"), System.Data.SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate),

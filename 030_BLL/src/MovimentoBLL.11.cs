@@ -68,7 +68,7 @@ namespace BLL
 
             if (dateRange.StartDate.isNotDefaultDate() && dateRange.EndDate.isNotDefaultDate())
             {
-                db.where += " AND " + SqlFilter.between(() => db.tbl.Data, "IN", "FN");
+                db.where += " AND " + SqlFilter.between(() => db.tbl.Data);
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data, "IN"), SqlDbType.DateTime, dateRange.StartDate.Date));
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data, "FN"), SqlDbType.DateTime, dateRange.EndDate.endOfDay()));
             }

@@ -130,7 +130,7 @@ namespace BLL
         public static int countMovimentoConferenciaPedido()
         {
             MovimentoConferenciaPedidoDAL db = new MovimentoConferenciaPedidoDAL();
-            db.where = "(" + SqlFilter.between<int>(() => db.tbl.DataAlteracao, "IN", "FN") + ")";
+            db.where = "(" + SqlFilter.between<int>(() => db.tbl.DataAlteracao) + ")";
             db.param = new List<SqlParameter>{ 
                 SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.DataAlteracao, "IN"), SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate),
                 SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.DataAlteracao, "FN"), SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate) };
@@ -143,7 +143,7 @@ namespace BLL
         public static List<MovimentoConferenciaPedido> listAllBridge()
         {
             MovimentoConferenciaPedidoDAL db = new MovimentoConferenciaPedidoDAL();
-            db.where = "(" + SqlFilter.between<int>(() => db.tbl.DataAlteracao, "IN", "FN") + ")";
+            db.where = "(" + SqlFilter.between<int>(() => db.tbl.DataAlteracao) + ")";
             db.param = new List<SqlParameter>{ 
                 SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.DataAlteracao, "IN"), SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate),
                 SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.DataAlteracao, "FN"), SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate) };

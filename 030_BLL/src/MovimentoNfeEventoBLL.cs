@@ -79,7 +79,7 @@ namespace BLL
         public static int countMovimentoNfeEvento()
         {
             MovimentoNfeEventoDAL db = new MovimentoNfeEventoDAL();
-            db.where = SqlFilter.between<int>(() => db.tbl.Data_Alteracao, "IN", "FN") ?? "";
+            db.where = SqlFilter.between<int>(() => db.tbl.Data_Alteracao) ?? "";
             db.param = new List<SqlParameter>{
                 SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.Data_Alteracao, "IN"), SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate),
                 SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.Data_Alteracao, "FN"), SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate) };
@@ -93,7 +93,7 @@ namespace BLL
         public static List<Movimento_NFe_Evento> listByBridge()
         {
             MovimentoNfeEventoDAL db = new MovimentoNfeEventoDAL();
-            db.where = SqlFilter.between<int>(() => db.tbl.Data_Alteracao, "IN", "FN") ?? "";
+            db.where = SqlFilter.between<int>(() => db.tbl.Data_Alteracao) ?? "";
             db.param = new List<SqlParameter>{ 
                 SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.Data_Alteracao, "IN"), SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate),
                 SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.Data_Alteracao, "FN"), SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate) };

@@ -267,7 +267,7 @@ namespace BLL
         public static List<TipoVariacao> listAllBridge()
         {
             TipoVariacaoDAL db = new TipoVariacaoDAL();
-            db.where = SqlFilter.between(() => db.tbl.DataAlteracao, "IN", "FN") ?? "";
+            db.where = SqlFilter.between(() => db.tbl.DataAlteracao) ?? "";
             db.param = new List<SqlParameter>
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, "IN"), SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate),

@@ -821,7 +821,7 @@ namespace BLL
 
             // The sync window covers posted transfers that this branch sent or receives. The IN
             // and FN suffixes tell the two date parameters apart.
-            db.where = SqlFilter.between(() => db.tbl.Data_Alteracao, "IN", "FN") +
+            db.where = SqlFilter.between(() => db.tbl.Data_Alteracao) +
                 " AND\r\n                          (" + SqlFilter.equal(() => db.tbl.Filial_Destino) + " OR " + SqlFilter.equal(() => db.tbl.Filial_Origem) + ") AND\r\n                          " + SqlFilter.equal(() => db.tbl.Efetivado);
             db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data_Alteracao, "IN"), System.Data.SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate));
             db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data_Alteracao, "FN"), System.Data.SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate));

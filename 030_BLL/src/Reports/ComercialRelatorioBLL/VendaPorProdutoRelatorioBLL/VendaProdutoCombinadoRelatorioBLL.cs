@@ -70,12 +70,12 @@ namespace BLL.Reports.ComercialRelatorioBLL.VendaPorProdutoRelatorioBLL
                 // The issue and exit dates are both the movement's Data (SAIDA is the same TipoData
                 // value as EMISSAO): the whole last day is kept. EFETIVACAO passes EndDate as given.
                 case TipoData.EMISSAO:
-                    db.where += " AND " + SqlFilter.between(() => db.tbl.MovimentoDR.Data, "IN", "FN");
+                    db.where += " AND " + SqlFilter.between(() => db.tbl.MovimentoDR.Data);
                     db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Data, "IN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.StartDate));
                     db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Data, "FN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate.endOfDay()));
                     break;
                 case TipoData.EFETIVACAO:
-                    db.where += " AND " + SqlFilter.between(() => db.tbl.MovimentoDR.Movimento_ProdutoDR.Efetivado_Estoque_Data, "IN", "FN");
+                    db.where += " AND " + SqlFilter.between(() => db.tbl.MovimentoDR.Movimento_ProdutoDR.Efetivado_Estoque_Data);
                     db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Movimento_ProdutoDR.Efetivado_Estoque_Data, "IN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.StartDate));
                     db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Movimento_ProdutoDR.Efetivado_Estoque_Data, "FN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate));
                     break;
