@@ -671,13 +671,9 @@ namespace PDV
             }
         }
 
-        public bool mensagemPdv(string title, string msg = "", MessageBoxImage mode = MessageBoxImage.None, bool okOnly = false)
-        {
-            MessageBoxResult result = WinUIMessageBox.Show(Window.GetWindow(this), msg, title, okOnly == true ? MessageBoxButton.OK : MessageBoxButton.YesNo, mode);
-            // With okOnly set, the result is true when OK was pressed; otherwise it is true only
-            // for Yes.
-            return okOnly == true ? result == MessageBoxResult.OK : result == MessageBoxResult.Yes;
-        }
+        // With okOnly set, the result is true when OK was pressed; otherwise it is true only for Yes.
+        public bool mensagemPdv(string title, string msg = "", MessageBoxImage mode = MessageBoxImage.None, bool okOnly = false) =>
+            Entity.CommonVr.mensagemPdv(this, title, msg, mode, okOnly);
 
         private void retornaPrincipal()
         {
