@@ -12,7 +12,7 @@ PGDATA="${PGDATA:-/tmp/erp-sqlserver-pg}"
 LOG="${SQLSERVER_LOG:-/tmp/erp-sqlserver.log}"
 BIN="$(ls -d /usr/lib/postgresql/*/bin | sort -V | tail -1)"
 
-PIDFILE=/tmp/erp-sqlserver.pid
+PIDFILE="/tmp/erp-sqlserver-$PORT.pid"
 
 as_pg() { if [ "$(id -u)" = 0 ]; then runuser -u postgres -- "$@"; else "$@"; fi; }
 stop_standin() { if [ -f "$PIDFILE" ]; then kill "$(cat "$PIDFILE")" 2>/dev/null || true; rm -f "$PIDFILE"; sleep 0.5; fi; }

@@ -17,7 +17,7 @@ namespace Tests.DAL
         public static void write()
         {
             var arquivo = Path.Combine(Path.GetDirectoryName(typeof(Connection).Assembly.Location), "ArqID.txt");
-            File.WriteAllText(arquivo, "{\"Nome\":\"Default\",\"DataSource\":\"127.0.0.1,14330\",\"User\":\"sa\",\"Password\":\"Erp#Local1\",\"Timeout\":30,\"Filial__Codigo\":1,\"Selected\":true}");
+            File.WriteAllText(arquivo, "{\"Nome\":\"Default\",\"DataSource\":\"127.0.0.1," + (System.Environment.GetEnvironmentVariable("SQLSERVER_PORT") ?? "14330") + "\",\"User\":\"sa\",\"Password\":\"Erp#Local1\",\"Timeout\":30,\"Filial__Codigo\":1,\"Selected\":true}");
             Connection.Instance.changeToLocal();
         }
     }
