@@ -174,7 +174,7 @@ namespace BLL
                                                            fieldJoin: () => db.tbl.Usuario_CaixaDR.Ide)}";
             db.where = $@" {SqlFilter.equal<Financeiro_CaixaDR>(() => db.tbl.Filial__Codigo)}
                        AND {SqlFilter.notEqual<Financeiro_CaixaDR>(() => db.tbl.Tipo_Movimentacao)}
-                       AND {SqlFilter.between<Financeiro_CaixaDR>(() => db.tbl.Financeiro_Caixa_MovDR.Fechamento, "IN", "FN")}
+                       AND {SqlFilter.between<Financeiro_CaixaDR>(() => db.tbl.Financeiro_Caixa_MovDR.Fechamento)}
                        AND {SqlFilter.notEqual<Financeiro_CaixaDR>(() => db.tbl.CaixaDR.Status)}";
 
             db.param = new List<SqlParameter>() {

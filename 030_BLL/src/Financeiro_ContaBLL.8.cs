@@ -126,7 +126,7 @@ namespace BLL
 
             if (recebiveisSuperBuscaParameter.DataVencimento.StartDate.isNotDefaultDate() && recebiveisSuperBuscaParameter.DataVencimento.EndDate.isNotDefaultDate())
             {
-                db.where = db.where + " AND " + SqlFilter.betweenOnlyDate(() => db.tbl.Vencimento, SqlFilter.IDENTIFIER_PARAM.IN, SqlFilter.IDENTIFIER_PARAM.FN);
+                db.where = db.where + " AND " + SqlFilter.betweenOnlyDate(() => db.tbl.Vencimento);
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Vencimento, SqlFilter.IDENTIFIER_PARAM.IN), SqlDbType.DateTime, recebiveisSuperBuscaParameter.DataVencimento.StartDate));
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Vencimento, SqlFilter.IDENTIFIER_PARAM.FN), SqlDbType.DateTime, recebiveisSuperBuscaParameter.DataVencimento.EndDate));
             }

@@ -129,7 +129,7 @@ namespace BLL
 
                         // The BETWEEN includes both ends. The start and end values are added under
                         // the "IN" and "FN" names it expects.
-                        db.where += " AND (" + SqlFilter.between( () => db.tbl.Data, "IN", "FN" ) + ")";
+                        db.where += " AND (" + SqlFilter.between( () => db.tbl.Data) + ")";
 
                         db.param.Add( SqlDbParameter.create( SqlFilter.get( () => db.tbl.Data, "IN" ), SqlDbType.DateTime, parameter.ReportBase.DateRange.StartDate ) );
                         db.param.Add( SqlDbParameter.create( SqlFilter.get( () => db.tbl.Data, "FN" ), SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate ) );
@@ -143,8 +143,8 @@ namespace BLL
                         // date alone.
                         if ( statusNaoConsideradosAutorizados.Contains( parameter.Status ) )
                         {
-                            db.where += " AND (" + SqlFilter.between( () => db.tbl.NFeDR.Data_Autorizacao, "IN", "FN" ) + @" 
-                                OR (" + SqlFilter.between( () => db.tbl.NFeDR.Data_Emissao, "IN", "FN" ) + @" AND " + SqlFilter.equal( () => db.tbl.NFeDR.Data_Autorizacao ) + @"))";
+                            db.where += " AND (" + SqlFilter.between( () => db.tbl.NFeDR.Data_Autorizacao) + @" 
+                                OR (" + SqlFilter.between( () => db.tbl.NFeDR.Data_Emissao) + @" AND " + SqlFilter.equal( () => db.tbl.NFeDR.Data_Autorizacao ) + @"))";
 
                             db.param.Add( SqlDbParameter.create( SqlFilter.get( () => db.tbl.NFeDR.Data_Autorizacao, "IN" ), SqlDbType.DateTime, parameter.ReportBase.DateRange.StartDate ) );
                             db.param.Add( SqlDbParameter.create( SqlFilter.get( () => db.tbl.NFeDR.Data_Autorizacao, "FN" ), SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate   ) );
@@ -159,7 +159,7 @@ namespace BLL
                         }
                         else
                         {
-                            db.where += " AND (" + SqlFilter.between( () => db.tbl.NFeDR.Data_Autorizacao, "IN", "FN" ) + ")";
+                            db.where += " AND (" + SqlFilter.between( () => db.tbl.NFeDR.Data_Autorizacao) + ")";
 
                             db.param.Add( SqlDbParameter.create( SqlFilter.get( () => db.tbl.NFeDR.Data_Autorizacao, "IN" ), SqlDbType.DateTime, parameter.ReportBase.DateRange.StartDate ) );
                             db.param.Add( SqlDbParameter.create( SqlFilter.get( () => db.tbl.NFeDR.Data_Autorizacao, "FN" ), SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate   ) );
@@ -169,7 +169,7 @@ namespace BLL
                     // No case matches for any other TipoData value, so the query then has no date
                     // filter at all.
                     case Movimento_NFe.TIPO_DATA_RELATORIO.SISTEMA: 
-                        db.where += " AND (" + SqlFilter.between( () => db.tbl.NFeDR.Data_Emissao, "IN", "FN" ) + ")";
+                        db.where += " AND (" + SqlFilter.between( () => db.tbl.NFeDR.Data_Emissao) + ")";
 
                         db.param.Add( SqlDbParameter.create( SqlFilter.get( () => db.tbl.NFeDR.Data_Emissao, "IN" ), SqlDbType.DateTime, parameter.ReportBase.DateRange.StartDate ) );
                         db.param.Add( SqlDbParameter.create( SqlFilter.get( () => db.tbl.NFeDR.Data_Emissao, "FN" ), SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate   ) );

@@ -301,7 +301,7 @@ namespace BLL
         public static List<ProdutoGrade> listAllBridge()
         {
             var db = new ProdutoGradeDAL();
-            db.where = SqlFilter.between<ProdutoGrade>(() => db.tbl.AlteracaoData, "IN","FN") ?? "";
+            db.where = SqlFilter.between<ProdutoGrade>(() => db.tbl.AlteracaoData) ?? "";
             db.param = new List<SqlParameter>{
                         SqlDbParameter.create<ProdutoGrade>(()=>db.tbl.AlteracaoData,"IN", SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate),
                         SqlDbParameter.create<ProdutoGrade>(()=>db.tbl.AlteracaoData,"FN", SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate),

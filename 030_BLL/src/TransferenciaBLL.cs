@@ -889,7 +889,7 @@ namespace BLL
 
             // AND binds tighter than OR, so the condition reads: origin is this branch, or
             // (destination is this branch and posted). This matches the rule in the other list.
-            db.where = SqlFilter.betweenOnlyDate(() => db.tbl.Data, "IN", "FN") + @" AND
+            db.where = SqlFilter.betweenOnlyDate(() => db.tbl.Data) + @" AND
                           " + SqlFilter.notEqual(() => db.tbl.Status) + @" AND 
                           (" + SqlFilter.equal(() => db.tbl.OrigemDR.Codigo, "origem") + @" OR
                            " + SqlFilter.equal(() => db.tbl.DestinoDR.Codigo, "destino") + @" AND " + SqlFilter.equal(() => db.tbl.Efetivado) + ")";

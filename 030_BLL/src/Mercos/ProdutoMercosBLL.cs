@@ -81,7 +81,7 @@ namespace BLL.Mercos
 			// an expense item, and it is either flagged for web sync or already has a remote id,
 			// so unflagged products that were sent before still get their removal update.
 			db.where = $@"{SqlFilter.equal((() => db.tbl.Estoque_AtualDR.Filial))} AND
-                          ({SqlFilter.between((() => db.tbl.Ultima_Alteracao), SqlFilter.TIPO_ADDPARAM.IN, SqlFilter.TIPO_ADDPARAM.FN)} OR {SqlFilter.between((() => db.tbl.Estoque_AtualDR.Data_Alteracao), SqlFilter.TIPO_ADDPARAM.IN, SqlFilter.TIPO_ADDPARAM.FN)}) AND
+                          ({SqlFilter.between((() => db.tbl.Ultima_Alteracao))} OR {SqlFilter.between((() => db.tbl.Estoque_AtualDR.Data_Alteracao))}) AND
                           {SqlFilter.notEqual((() => db.tbl.Tipo))} AND
                           ({SqlFilter.equal((() => db.tbl.SincronizaWeb))} OR {SqlFilter.notEqual((() => db.tbl.IdMercos))})";
 

@@ -45,7 +45,7 @@ namespace BLL.Mercos
 		{
 			var db = new TabelaPrecoDAL();
 			// Only tables changed within the sync window whose cost flag is not set are sent.
-			db.where = $@"{SqlFilter.between((() => db.tbl.DataAlteracao), SqlFilter.TIPO_ADDPARAM.IN, SqlFilter.TIPO_ADDPARAM.FN)} AND
+			db.where = $@"{SqlFilter.between((() => db.tbl.DataAlteracao))} AND
                           {SqlFilter.notEqual((() => db.tbl.Custo))}";
 			db.param = new List<SqlParameter>()
 			{

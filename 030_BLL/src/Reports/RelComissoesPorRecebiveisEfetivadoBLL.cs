@@ -51,7 +51,7 @@ namespace BLL.Reports
             db.where = $@"{SqlFilter.notEqual(()=> db.tbl.Financeiro_ContaDR.Status)} AND
                           {SqlFilter.equal(()=> db.tbl.Financeiro_ContaDR.Pagar_Receber)} AND
                           {SqlFilter.equal(()=> db.tbl.Financeiro_ContaDR.Situacao)} AND
-                          {SqlFilter.betweenOnlyDate(()=> db.tbl.Financeiro_ContaDR.Quitacao, "IN", "FN")} AND
+                          {SqlFilter.betweenOnlyDate(()=> db.tbl.Financeiro_ContaDR.Quitacao)} AND
                           {SqlFilter.inForString(()=> db.tbl.Financeiro_ContaDR.Tipo, lstTipoContaReceber)}
                          ";
 

@@ -27,7 +27,7 @@ namespace BLL.Reports.FinanceiroRelatorioBLL.AnaliseFinanceiraRelatorioBLL
             // payable or receivable, are summed; the IN and FN names must match the parameters
             // built below.
             db.where = SqlFilter.notEqual(() => db.tbl.Status) + @" AND
-                          " + SqlFilter.betweenOnlyDate(() => db.tbl.Quitacao, "IN", "FN") + @" AND
+                          " + SqlFilter.betweenOnlyDate(() => db.tbl.Quitacao) + @" AND
                           " + SqlFilter.equal(() => db.tbl.Filial__Codigo) + @" AND
                           " + SqlFilter.equal(() => db.tbl.Situacao) + @" AND
                           " + SqlFilter.inForString(() => db.tbl.Pagar_Receber, new System.Collections.Generic.List<string>() { Financeiro_Conta.PAGAR_RECEBER.PAGAR.toString(), Financeiro_Conta.PAGAR_RECEBER.RECEBER.toString() });
