@@ -441,7 +441,7 @@ public sealed class Session
             kinds[i] = type == typeof(int) ? 'i' : type == typeof(long) ? 'l' : type == typeof(short) ? 's' : type == typeof(bool) ? 'b'
                 : type == typeof(double) ? 'd' : type == typeof(float) ? 'f' : type == typeof(Guid) ? 'g' : type == typeof(byte[]) ? 'B'
                 : type == typeof(TimeOnly) || (type == typeof(TimeSpan) && pgType.StartsWith("time")) ? 't'
-                : type == typeof(DateTime) ? (pgType == "date" ? 'D' : 'T')
+                : type == typeof(DateOnly) || (type == typeof(DateTime) && pgType == "date") ? 'D' : type == typeof(DateTime) ? 'T'
                 : type == typeof(decimal) && rows.All(r => r[i] is null or decimal) ? 'm' : 'S';
             if (kinds[i] == 'm')
             {
@@ -506,7 +506,7 @@ public sealed class Session
             case 'f': w.U8(4).U32(BitConverter.SingleToInt32Bits((float)v)); break;
             case 'g': w.U8(16).Raw(((Guid)v).ToByteArray()); break;
             case 't': w.U8(5); for (long ticks = v is TimeOnly to ? to.Ticks : ((TimeSpan)v).Ticks, k = 0; k < 5; k++) w.U8((int)(ticks >> (int)(8 * k))); break;
-            case 'D': { int days = (int)(((DateTime)v).Date - DateTime.MinValue).TotalDays; w.U8(3).U8(days).U8(days >> 8).U8(days >> 16); break; }
+            case 'D': { int days = v is DateOnly d0 ? d0.DayNumber : (int)(((DateTime)v).Date - DateTime.MinValue).TotalDays; w.U8(3).U8(days).U8(days >> 8).U8(days >> 16); break; }
             case 'T':
                 {
                     var dt = (DateTime)v;
