@@ -311,7 +311,7 @@ public sealed class Session
             args.Add(p);
             return "$" + names.Count;
         });
-        if (sql != null) Run(sql, args, x.S.ToUpperInvariant() switch { "SELECT" => 0xC1, "INSERT" => 0xC3, "DELETE" => 0xC4, "UPDATE" => 0xC5, "WITH" => 0xC1, _ => 0 });
+        if (sql != null) Run(sql, args, x.S.ToUpperInvariant() switch { "SELECT" => 0xC1, "INSERT" => 0xC3, "DELETE" => 0xC4, "UPDATE" => 0xC5, "WITH" => 0xC1, "MERGE" => 0x117, _ => 0 });
     }
 
     /// <summary>Runs an IF condition; the result, or null after an error.</summary>

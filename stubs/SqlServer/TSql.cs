@@ -304,7 +304,7 @@ public static class TSql
             if (first != null && first.Is("INSERT", "WITH") && !selectDone && !stmt.Any(s => s.Is("VALUES"))) { selectDone = true; return true; }
             return false;
         }
-        if (x.Is("SET")) { if (first != null && first.Is("UPDATE") && !setDone) { setDone = true; return true; } return first != null && first.Is("ALTER"); }
+        if (x.Is("SET")) { if (first != null && ((first.Is("UPDATE") && !setDone) || (first.Is("MERGE") && prev.Is("UPDATE")))) { setDone = true; return true; } return first != null && first.Is("ALTER"); }
         if (x.Is("IF")) return prev != null && prev.Is("TABLE", "INDEX", "VIEW", "COLUMN", "CONSTRAINT", "PROCEDURE", "FUNCTION");
         if (x.Is("WITH")) return !(pos + 2 < t.Count && t[pos + 1].IsName && t[pos + 2].Is("AS"));
         if (x.Is("EXEC", "EXECUTE")) return first != null && first.Is("INSERT");
@@ -328,6 +328,7 @@ public static class TSql
         if (t[0].Is("WITH")) t = DeleteFromCte(t);
         t = Output(t);
         if (t[0].Is("UPDATE")) t = Update(t);
+        if (t[0].Is("MERGE")) t = Merge(t);
         t = Expr(t);
         return Emit(t);
     }
@@ -601,16 +602,16 @@ public static class TSql
         if (from >= end) from = -1;
         if (where >= end) where = -1;
         var target = t.GetRange(1, set - 1);
-        var assigns = Split(t, set + 1, from >= 0 ? from : where >= 0 ? where : end);
-        foreach (var a in assigns)
-            while (a.Count > 3 && a[0].IsName && a[1].K == K.Dot && a[2].IsName) a.RemoveRange(0, 2);
+        var assigns = Assigns(t, set + 1, from >= 0 ? from : where >= 0 ? where : end);
         var items = new List<(List<Tok> lead, List<Tok> item, List<Tok> on)>();
         var conds = new List<List<Tok>>();
         if (from >= 0)
         {
             items = FromItems(t.GetRange(from + 1, (where >= 0 ? where : end) - from - 1));
-            // The target named again in FROM (by table or alias) is the row being updated.
-            int k = target.Count != 1 ? -1 : items.FindIndex(f => f.item.Count > 0 && f.item[^1].S.Equals(target[0].S, StringComparison.OrdinalIgnoreCase));
+            // The target named again in FROM (by alias, or by its table under an alias of its own) is the row being updated.
+            bool Named(Tok x) => x.S.Equals(target[0].S, StringComparison.OrdinalIgnoreCase);
+            int k = target.Count != 1 ? -1 : items.FindIndex(f => f.item.Count > 0 && Named(f.item[^1]));
+            if (k < 0 && target.Count == 1 && items.Count(f => f.item.Count > 0 && Named(f.item[0])) == 1) k = items.FindIndex(f => f.item.Count > 0 && Named(f.item[0]));
             if (k >= 0)
             {
                 target = items[k].item;
@@ -645,6 +646,26 @@ public static class TSql
         }
         r.AddRange(t.GetRange(end, t.Count - end));
         return r;
+    }
+
+    /// <summary>The SET assignments in t[from..to), their targets without a table prefix.</summary>
+    static List<List<Tok>> Assigns(List<Tok> t, int from, int to)
+    {
+        var assigns = Split(t, from, to);
+        foreach (var a in assigns)
+            while (a.Count > 3 && a[0].IsName && a[1].K == K.Dot && a[2].IsName) a.RemoveRange(0, 2);
+        return assigns;
+    }
+
+    /// <summary>MERGE t AS a … WHEN MATCHED THEN UPDATE SET a.x = … → MERGE INTO t AS a … UPDATE SET x = ….</summary>
+    static List<Tok> Merge(List<Tok> t)
+    {
+        if (!t[1].Is("INTO")) t.Insert(1, W("INTO"));
+        int set = At0(t, 2, "SET");
+        if (set < 0) return t;
+        int end = At0(t, set, "WHEN");
+        if (end < 0) end = t.Count;
+        return t.Take(set + 1).Concat(Join(Assigns(t, set + 1, end), Comma)).Concat(t.Skip(end)).ToList();
     }
 
     /// <summary>Splits a FROM list into items: the joining words before, the table and alias, and the ON condition.</summary>
