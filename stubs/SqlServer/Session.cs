@@ -578,6 +578,8 @@ public sealed class Session
             return;
         }
         if (!File.Exists(file)) throw new SqlError(3201, $"Cannot open backup device '{file}'. Operating system error 2(The system cannot find the file specified.).");
+        // The media is read before the database is touched: a file that is no backup leaves it as it was.
+        Tool("pg_restore", $"-l -f /dev/null \"{file}\"", 3241, $"The media family on device '{file}' is incorrectly formed. SQL Server cannot process this media family. RESTORE DATABASE is terminating abnormally.");
         bool mine = this.pgdb == pgdb;
         if (mine) { if (tran > 0) tran = 0; pg.Dispose(); pg = null; }
         NpgsqlConnection.ClearAllPools();
