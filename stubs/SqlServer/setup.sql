@@ -12,6 +12,9 @@ CREATE OR REPLACE FUNCTION tsql_bit_ne(integer, boolean) RETURNS boolean LANGUAG
 CREATE OR REPLACE FUNCTION tsql_concat(text, text) RETURNS text LANGUAGE sql IMMUTABLE AS 'SELECT $1 || $2';
 -- Numbers compared with LIKE as text, as SQL Server converts them.
 CREATE OR REPLACE FUNCTION tsql_like(numeric, text) RETURNS boolean LANGUAGE sql IMMUTABLE AS 'SELECT $1::text LIKE $2';
+CREATE OR REPLACE FUNCTION tsql_like(uuid, uuid) RETURNS boolean LANGUAGE sql IMMUTABLE AS 'SELECT $1::text LIKE $2::text';
+-- Text compared with a whole number: SQL Server converts the text to int.
+CREATE OR REPLACE FUNCTION tsql_text_eq(text, integer) RETURNS boolean LANGUAGE sql IMMUTABLE AS 'SELECT $1::integer = $2';
 DO $$ BEGIN CREATE OPERATOR = (LEFTARG = boolean, RIGHTARG = integer, FUNCTION = tsql_bit_eq, COMMUTATOR = =);
   EXCEPTION WHEN duplicate_function THEN NULL; END $$;
 DO $$ BEGIN CREATE OPERATOR = (LEFTARG = integer, RIGHTARG = boolean, FUNCTION = tsql_bit_eq, COMMUTATOR = =);
@@ -25,9 +28,16 @@ DO $$ BEGIN CREATE OPERATOR + (LEFTARG = text, RIGHTARG = text, FUNCTION = tsql_
   EXCEPTION WHEN duplicate_function THEN NULL; END $$;
 DO $$ BEGIN CREATE OPERATOR ~~ (LEFTARG = numeric, RIGHTARG = text, FUNCTION = tsql_like);
   EXCEPTION WHEN duplicate_function THEN NULL; END $$;
+DO $$ BEGIN CREATE OPERATOR ~~ (LEFTARG = uuid, RIGHTARG = uuid, FUNCTION = tsql_like);
+  EXCEPTION WHEN duplicate_function THEN NULL; END $$;
+DO $$ BEGIN CREATE OPERATOR = (LEFTARG = text, RIGHTARG = integer, FUNCTION = tsql_text_eq);
+  EXCEPTION WHEN duplicate_function THEN NULL; END $$;
 
 CREATE OR REPLACE FUNCTION isnull(anycompatible, anycompatible) RETURNS anycompatible LANGUAGE sql IMMUTABLE AS 'SELECT coalesce($1, $2)';
 CREATE OR REPLACE FUNCTION isnull(boolean, integer) RETURNS boolean LANGUAGE sql IMMUTABLE AS 'SELECT coalesce($1, $2 <> 0)';
+-- The second value takes the first's type: a number as text, or as days since 1900-01-01.
+CREATE OR REPLACE FUNCTION isnull(text, integer) RETURNS text LANGUAGE sql IMMUTABLE AS 'SELECT coalesce($1, $2::text)';
+CREATE OR REPLACE FUNCTION isnull(timestamp, integer) RETURNS timestamp LANGUAGE sql IMMUTABLE AS $$SELECT coalesce($1, timestamp '1900-01-01' + $2 * interval '1 day')$$;
 CREATE OR REPLACE FUNCTION getdate() RETURNS timestamp LANGUAGE sql STABLE AS 'SELECT statement_timestamp()::timestamp';
 CREATE OR REPLACE FUNCTION sysdatetime() RETURNS timestamp LANGUAGE sql STABLE AS 'SELECT statement_timestamp()::timestamp';
 CREATE OR REPLACE FUNCTION getutcdate() RETURNS timestamp LANGUAGE sql STABLE AS $$SELECT statement_timestamp() AT TIME ZONE 'UTC'$$;
@@ -177,6 +187,9 @@ CREATE OR REPLACE VIEW sys.default_constraints AS
 -- PostgreSQL keeps no transaction log of a database's own to truncate: each is in simple recovery.
 CREATE OR REPLACE VIEW sys.databases AS
   SELECT datname::citext AS name, oid::integer AS database_id, 'SIMPLE'::citext AS recovery_model_desc FROM pg_database WHERE datallowconn;
+-- The database as one data file, its size in 8 KB pages.
+CREATE OR REPLACE VIEW sys.database_files AS
+  SELECT 1 AS file_id, current_database()::citext AS name, 'ROWS'::citext AS type_desc, ((pg_database_size(current_database()) + 8191) / 8192)::integer AS size;
 -- The server login of the local system account; createdate is when this cluster was made.
 CREATE OR REPLACE VIEW sys.syslogins AS
   SELECT '\x010100000000000512000000'::bytea AS sid, 'NT AUTHORITY\SYSTEM'::citext AS name,
