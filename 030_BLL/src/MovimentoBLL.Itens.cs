@@ -506,17 +506,25 @@ namespace BLL
         }
 
         /// <summary>
-        /// A discount on the whole sale (negative value: a surcharge), spread over its items in
-        /// proportion to their totals; substituir replaces the items' discounts instead of
-        /// adding to them.
+        /// A discount on the whole sale (desconto false, or a negative value: a surcharge),
+        /// spread over its items in proportion to their totals; it replaces the items' discounts
+        /// (a surcharge, their surcharges).
         /// </summary>
-        public static void aplicaDescontoVenda(Movimento movimento, decimal valor, decimal percentual = 0, bool substituir = true)
+        public static void aplicaDescontoVenda(Movimento movimento, decimal valor, decimal percentual = 0, bool desconto = true)
         {
             var itens = movimento.ProdutosOnlyEntradaSaida.Where(i => i.isSaida()).ToList();
             decimal total = itens.Sum(i => i.Valor_Total);
             if (total.isZero()) return;
             if (valor.isZero() && percentual.isNotZero()) valor = total.calcValorDesconto(percentual);
-            if (substituir) itens.ForEach(i => i.Desc_Valor = 0);
+            if (valor.isLessThanZero()) { valor = -valor; desconto = !desconto; }
+            if (!desconto)
+            {
+                rateia(itens, valor, (i, v) => i.Valor_Outro = v);
+                itens.ForEach(i => i.Valor_Final = i.getTotal_Com_Impostos + (i.SomaComissao ? i.getTotalComissao() : 0));
+                movimento.calcTotais();
+                return;
+            }
+            itens.ForEach(i => i.Desc_Valor = 0);
             diluirDesconto(movimento, valor.calcPercByValor(total, 6), valor);
         }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using ApiIfood.Responses.Order;
 using BLL;
 using Entity;
 using Entity.Reports;
@@ -63,6 +64,29 @@ namespace Tests.BLL.Fin
             Assert.Equal(10.00m, x.Desc_Valor + y.Desc_Valor + z.Desc_Valor);
             Assert.Equal(3.34m, x.Desc_Valor);
             Assert.Equal(3.33m, y.Desc_Valor);
+        }
+
+        /// <summary>
+        /// An iFood order (OrderIfoodBLL): the store's cart coupon (BenefitIfoodBLL.parseBenefits,
+        /// sponsor OTHER) of 3.00 on 30.00, then the order's additional fee of 1.99
+        /// (TaxaAdicionalIFoodBLL.inserirTaxas): the fee is the sale's surcharge, the coupon stays
+        /// its discount, 28.99.
+        /// </summary>
+        [Fact]
+        public void an_ifood_fee_is_a_surcharge_on_the_order_and_keeps_its_coupon()
+        {
+            var movimento = new Movimento();
+            movimento.Produtos.AddRange(new[] { item(10.00m), item(20.00m) });
+            movimento.calcTotais();
+            var cupom = new OrderBenefit { value = 3.00m, target = "CART" };
+            cupom.sponsorshipValues.Add(new OrderSponsorshipValues { name = "OTHER", value = 3.00m });
+            global::BLL.Ifood.Order.BenefitIfoodBLL.parseBenefits(movimento, new List<OrderBenefit> { cupom });
+
+            global::BLL.Ifood.Order.TaxaAdicionalIFoodBLL.inserirTaxas(movimento, new List<OrderAdditionalFees> { new OrderAdditionalFees { value = 1.99m } });
+
+            Assert.Equal(3.00m, movimento.Total_Desconto);
+            Assert.Equal(1.99m, movimento.Valor_Outro);
+            Assert.Equal(28.99m, movimento.Total_Final);
         }
 
         [Fact]
