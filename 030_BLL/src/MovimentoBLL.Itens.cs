@@ -46,7 +46,7 @@ namespace BLL
             Movimento_Produto linha;
             if (existente != null)
             {
-                existente.recalculaValoresByNewQtde(existente.Qtde, existente.Qtde + item.Qtde);
+                existente.recalculaValoresByNewQtde(existente.Qtde + item.Qtde, existente.Qtde);
                 existente.Qtde += item.Qtde;
                 existente.Desc_Valor += item.Desc_Valor;
                 linha = existente;

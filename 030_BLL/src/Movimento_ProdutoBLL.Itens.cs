@@ -549,7 +549,7 @@ namespace BLL
             var item = movimento.Produtos.First(i => i.Ide.Equals(ideMovProd));
             isValidForRepetirItemOrAlterarQtdeItem(item, movimento);
             if (qtde.isLessThanEqualToZero()) throw new ExceptionFP("A quantidade deve ser maior que zero.");
-            item.recalculaValoresByNewQtde(item.Qtde, qtde);
+            item.recalculaValoresByNewQtde(qtde, item.Qtde);
             item.Qtde = qtde;
             new Movimento_ProdutoBLL().calcularTotais(movimento, item, true);
             save(item, false);
@@ -715,7 +715,7 @@ namespace BLL
                 if (vendedor != null) novo.Vendedor = vendedor;
                 if (qtde.isGreaterThanZero() && qtde != novo.Qtde)
                 {
-                    novo.recalculaValoresByNewQtde(novo.Qtde, qtde);
+                    novo.recalculaValoresByNewQtde(qtde, novo.Qtde);
                     novo.Qtde = qtde;
                 }
                 new Movimento_ProdutoBLL().calcularTotais(movimento, novo, true);
