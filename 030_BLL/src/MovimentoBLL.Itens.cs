@@ -547,7 +547,7 @@ namespace BLL
             }
             var maior = itens.OrderByDescending(i => i.Valor_Total).First();
             maior.Desc_Valor += valorTotal - distribuido;
-            itens.ForEach(i => i.Valor_Final = i.Valor_Total - i.Desc_Valor);
+            itens.ForEach(i => i.Valor_Final = i.getTotal_Com_Impostos + (i.SomaComissao ? i.getTotalComissao() : 0));
             movimento.calcTotais();
         }
 

@@ -496,8 +496,9 @@ namespace BLL
         }
 
         /// <summary>
-        /// Recomputes an item and then the movement: the item's total and final value (with its
-        /// discount when calcularTotalComDesconto), its commission, and the movement's totals.
+        /// Recomputes an item and then the movement: the item's total, its commission and final
+        /// value (less its discount, when calcularTotalComDesconto, with its surcharge, freight,
+        /// taxes and a summed commission), and the movement's totals.
         /// calcularValorTotalRateado spreads the movement's discount over its items again;
         /// calcularDescontoViaRateado takes each item's discount from that spread.
         /// </summary>
@@ -505,8 +506,8 @@ namespace BLL
         {
             item.Valor_Total = (item.Qtde * item.Valor_Unit).getRound(2);
             if (!calcularTotalComDesconto) item.Desc_Valor = 0;
-            item.Valor_Final = item.Valor_Total - item.Desc_Valor;
             item.calcComissao(item.getPercComissaoByProdutoTipo, item.getPercentualComissaoByProdutoTipoVendedor2());
+            item.Valor_Final = item.getTotal_Com_Impostos + (item.SomaComissao ? item.getTotalComissao() : 0);
 
             if (calcularValorTotalRateado || calcularDescontoViaRateado)
             {
@@ -543,15 +544,23 @@ namespace BLL
             if (gravar) save(item, false);
         }
 
-        /// <summary>Changes the item's quantity (as typed) and recomputes it and the movement.</summary>
+        /// <summary>Changes the item's quantity (as typed) and recomputes it and the movement, its freight spread again.</summary>
         public static Movimento_Produto atualizaQtdeProduto(Movimento movimento, Guid ideMovProd, decimal qtde)
         {
             var item = movimento.Produtos.First(i => i.Ide.Equals(ideMovProd));
             isValidForRepetirItemOrAlterarQtdeItem(item, movimento);
             if (qtde.isLessThanEqualToZero()) throw new ExceptionFP("A quantidade deve ser maior que zero.");
+            decimal frete = movimento.Valor_Frete;
             item.recalculaValoresByNewQtde(qtde, item.Qtde);
             item.Qtde = qtde;
             new Movimento_ProdutoBLL().calcularTotais(movimento, item, true);
+            // The sale's freight (a delivery fee) is spread again over the new totals.
+            if (frete.isNotZero())
+            {
+                movimento.Valor_Frete = frete;
+                MovimentoBLL.calcFreteItens(movimento);
+                movimento.ProdutosOnlyEntradaSaida.Where(i => i.Ide.isNotEquals(item.Ide)).ToList().ForEach(i => save(i, false));
+            }
             save(item, false);
             return item;
         }

@@ -38,6 +38,30 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
+        /// A delivery with the branch's fixed fee of 6.00, its drinks given 1.00 off
+        /// (Desconto_PDV on the item) and their quantity changed from 2 to 3
+        /// (principal.callAlterarQtdeProduto): the discount follows the quantity (1.50) and the
+        /// fee stays 6.00 on the bill: 30.00 + 19.50 - 1.50 + 6.00.
+        /// </summary>
+        [Fact]
+        public void a_quantity_change_keeps_the_delivery_fee_and_scales_the_items_discount()
+        {
+            var loja = new GourmetLoja();
+            Login.get.Gourmet.Tipo_Cobranca_Taxa_Entrega = COBRANCA.FIXA.toInt();
+            Login.get.Gourmet.Valor_Taxa_Entrega = 6.00m;
+            var mov = loja.abrirMesa(new Mesa(), pessoas: 1, qtdePrato: 1, qtdeBebida: 2);
+            MovimentoBLL.setMovimentoAsDeliveryTransaction(mov, COBRANCA.FIXA, 0);
+            var bebida = mov.ProdutosOnlyEntradaSaida.Single(i => i.Produto__Ide.Equals(loja.Bebida.Ide));
+            Movimento_ProdutoBLL.aplicarDesconto(mov, bebida, 1.00m, true, false);
+
+            Movimento_ProdutoBLL.atualizaQtdeProduto(mov, bebida.Ide, 3);
+
+            Assert.Equal(1.50m, bebida.Desc_Valor);
+            Assert.Equal(6.00m, mov.Valor_Frete);
+            Assert.Equal(54.00m, mov.Total_Final);
+        }
+
+        /// <summary>
         /// The commission typed on ComissaoUI (alterarComissao, 10% of 36.50 = 3.65) is shared by
         /// the items and added to the total; cancelling it (cancelaComissaoMovimento's
         /// cancelarComissaoTransaction) takes it off again.
