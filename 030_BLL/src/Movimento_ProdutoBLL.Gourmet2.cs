@@ -26,7 +26,7 @@ namespace BLL
             {
                 DbHelper.instance.BeginTransaction();
                 incluirAdicional(movimento, principal, adicional, verificaEstoque: Login.get.Gourmet.VerificarEstoque, validPermissionIfInBufferMode_Lancar: true);
-                MovimentoBLL.saveLight(movimento, adicional);
+                MovimentoBLL.saveLight(movimento, principal);
                 DbHelper.instance.Commit();
                 return principal;
             }

@@ -631,7 +631,8 @@ namespace BLL
 
         /// <summary>
         /// Hangs an add-on on the main item (its remark only, when observacao) and recomputes the
-        /// movement; returns the main item.
+        /// movement; a charged add-on (Com) adds its total to the main item's unit price, as the
+        /// order imports price their lines. Returns the main item.
         /// </summary>
         public static Movimento_Produto incluirAdicional(Movimento movimento, Movimento_Produto principal, Movimento_Produto adicional, bool observacao = false, bool verificaEstoque = false, bool validPermissionIfInBufferMode_Lancar = false)
         {
@@ -640,7 +641,15 @@ namespace BLL
             if (observacao) { adicional.Valor_Unit = 0; adicional.Desc_Valor = 0; }
             adicionaFilho(movimento, principal, adicional, verificaEstoque);
             if (!principal.Adicionais.Contains(adicional)) principal.Adicionais.Add(adicional);
+            if (adicional.isAdicionalTipoCom()) cobraAdicional(movimento, principal, adicional.Valor_Total);
             return principal;
+        }
+
+        /// <summary>The main item's unit price takes (or gives back) a charged add-on's total, and the item and the movement are recomputed.</summary>
+        private static void cobraAdicional(Movimento movimento, Movimento_Produto principal, decimal valor)
+        {
+            principal.Valor_Unit += valor;
+            new Movimento_ProdutoBLL().calcularTotais(movimento, principal, true);
         }
 
         /// <summary>Hangs a combo or kit part on the main item and recomputes the movement; returns the main item.</summary>
@@ -661,10 +670,16 @@ namespace BLL
         private static Movimento_Produto removeFilho(Movimento movimento, Movimento_Produto principal, Movimento_Produto filho, Movimento_Produto.TIPO tipoCancelado)
         {
             validItemCancelado(principal);
+            bool cobrado = isTipo(filho, Movimento_Produto.TIPO.ADICIONAL) && filho.isAdicionalTipoCom();
+            if (cobrado) cobraAdicional(movimento, principal, -filho.Valor_Total);
             filho.Tipo = tipoCancelado.toStringDescription();
             filho.Cancelado_Data = DateTime.Now;
             movimento.calcTotais();
-            if (filho.Ide.isNotEmpty() && getOnly(filho.Ide).Ide.isNotEmpty()) save(filho, false);
+            if (filho.Ide.isNotEmpty() && getOnly(filho.Ide).Ide.isNotEmpty())
+            {
+                if (cobrado) MovimentoBLL.saveLight(movimento, principal);
+                else save(filho, false);
+            }
             return principal;
         }
 

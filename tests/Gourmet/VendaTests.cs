@@ -62,6 +62,33 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
+        /// A charged add-on (Com) of 6.50 hung on the dish of 30.00
+        /// (Venda_RapidaUI.incluiAdicionalCombinadoOuKit): the dish and the bill take its value;
+        /// removed again (removeAdicionalKitOuCombinado), they give it back.
+        /// </summary>
+        [Fact]
+        public void a_charged_add_on_is_billed_on_its_item()
+        {
+            var loja = new GourmetLoja();
+            var mov = loja.abrirMesa(loja.mesa(), pessoas: 1, qtdePrato: 1, qtdeBebida: 1);
+            var prato = mov.ProdutosOnlyEntradaSaida.Single(i => i.Produto__Ide.Equals(loja.Prato.Ide));
+            var adicional = Movimento_MesaBLL.criaMovimentoProdutoAdicional(loja.Bebida, prato.Ide, Adicional.TIPO_ADICIONAL.COM.toInt(), Login.get.Garcom, mov,
+                Login.get.Gourmet.TabelaPadraoObj, 1, 0m, "", false, true, null, 0);
+
+            Movimento_ProdutoBLL.incluirAdicionalTransaction(mov, prato, adicional);
+
+            // 30.00 + 6.50 of the add-on, and the drink's 6.50.
+            Assert.Equal(43.00m, mov.Total_Final);
+            Assert.Equal(43.00m, MovimentoBLL.get(mov.Ide).Total_Final);
+            Assert.Equal(36.50m, MovimentoBLL.get(mov.Ide).ProdutosOnlyEntradaSaida.Single(i => i.Ide.Equals(prato.Ide)).Valor_Final);
+
+            Movimento_ProdutoBLL.removeAdicional(mov, prato, adicional);
+
+            Assert.Equal(36.50m, mov.Total_Final);
+            Assert.Equal(36.50m, MovimentoBLL.get(mov.Ide).Total_Final);
+        }
+
+        /// <summary>
         /// The commission typed on ComissaoUI (alterarComissao, 10% of 36.50 = 3.65) is shared by
         /// the items and added to the total; cancelling it (cancelaComissaoMovimento's
         /// cancelarComissaoTransaction) takes it off again.
