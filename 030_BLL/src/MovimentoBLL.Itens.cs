@@ -553,8 +553,9 @@ namespace BLL
 
         /// <summary>
         /// Spreads the movement's freight over its items (not the ones picked up in store) in
-        /// proportion to their totals; assumirInformado keeps the freight as typed, reducao
-        /// lowers each item's discount instead.
+        /// proportion to their totals; assumirInformado keeps the freight as typed, else it is
+        /// the customer's (fixed value and percentage) when the customer has one, as typed when
+        /// not; reducao lowers each item's discount instead.
         /// </summary>
         public static void calcFreteItens(Movimento movimento, bool assumirInformado = true, bool reducao = false, List<Guid> itensNaoCalcFrete = null)
         {
@@ -563,7 +564,7 @@ namespace BLL
             // The item's final value carries its freight (as getTotal_Com_Impostos does).
             movimento.ProdutosOnlyEntradaSaida.ForEach(i => { i.Valor_Final -= i.Valor_Frete; i.Valor_Frete = 0; });
             decimal total = itens.Sum(i => i.Valor_Total);
-            decimal frete = assumirInformado ? movimento.Valor_Frete : movimento.calcValorFreteCliente();
+            decimal frete = assumirInformado || (movimento.Cli_For.Frete_Valor.isZero() && movimento.Cli_For.Frete_Perc.isZero()) ? movimento.Valor_Frete : movimento.calcValorFreteCliente();
             if (total.isZero() || frete.isZero()) { movimento.calcTotais(); return; }
             rateia(itens, frete, (i, v) => i.Valor_Frete = v);
             itens.ForEach(i => i.Valor_Final += i.Valor_Frete);

@@ -44,8 +44,9 @@ namespace MibeVio.Comercial.SaidaUIs
                 // the dialog stays open.
                 selObj.Valor_Outro = Decimal.Parse(txValor.DisplayText);
 
-                // Spreads the new charge over the items; the value is already stored in selObj
-                // even if this call fails.
+                // Spreads the new charge over the items as their surcharge, then the freight
+                // again; the value is already stored in selObj even if these calls fail.
+                BLL.MovimentoBLL.aplicaDescontoVenda(selObj, selObj.Valor_Outro, 0, false);
                 BLL.MovimentoBLL.calcFreteItens(selObj, false, false, null);
 
                 Close();

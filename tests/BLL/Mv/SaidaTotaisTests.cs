@@ -1,0 +1,85 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using BLL;
+using Entity;
+using Util.Extensions;
+using Xunit;
+using Entity.Enumerators.MovimentoEnumerators;
+
+namespace Tests.BLL.Mv
+{
+    /// <summary>
+    /// The totals of a sale on SaidaUI: its items (SaidaUI_Itens with the unit price typed), the
+    /// freight typed on SaidaUIFrete and the accessory expenses on SaidaUI_DespesasAcessorias,
+    /// for a customer with no freight of their own.
+    /// </summary>
+    [Collection("ArqID.txt")]
+    public class SaidaTotaisTests
+    {
+        Produto caderno, caneta;
+
+        /// <summary>A new sale of 2 x 8.50 (and, with caneta, 1 x 3.00).</summary>
+        Movimento novaVenda(bool comCaneta)
+        {
+            Tests.BLL.Core.CoreLogin.entrar(superusuario: true);
+            Login.get.Machine_Name = Environment.MachineName;
+            Login.get.Machine_Mac = "00:11:22:33:44:55";
+            Login.get.AppVersion = "1.0.0";
+            var venda = MovimentoDados.movimento(MovimentoDados.operacao("VENDA", "S", Operacao.TIPO.VENDA));
+            venda.Cli_For = new Cli_For { Ide = Guid.NewGuid(), Codigo = MovimentoDados.codigo(), Nome = "CLIENTE SEM FRETE" };
+            new global::DAL.Cli_ForDAL().save(venda.Cli_For);
+            caderno = MovimentoDados.produto("CADERNO");
+            caneta = MovimentoDados.produto("CANETA");
+            string novo = global::Entity.Configs.Saida_Config.TIPO_LANCA_ITEM.INCLUIR_NOVO.toStringDescription();
+            MovimentoBLL.addItemForSaida(venda, caderno, venda.Vendedor, 2, venda.TabelaPreco, novo, valorCampanha: 8.50m);
+            if (comCaneta) MovimentoBLL.addItemForSaida(venda, caneta, venda.Vendedor, 1, venda.TabelaPreco, novo, valorCampanha: 3.00m);
+            return venda;
+        }
+
+        /// <summary>
+        /// SaidaUIFrete confirmed on the open sale of 17.00 with the freight kind and 5.00 typed,
+        /// then 3.00 of accessory expenses: both are spread over the items and the sale comes to
+        /// 22.00, then 25.00.
+        /// </summary>
+        [Fact]
+        public void a_typed_freight_and_accessory_expenses_reach_the_items_and_the_total()
+        {
+            var venda = novaVenda(comCaneta: false);
+            Assert.Equal(17.00m, venda.Total_Final);
+
+            venda.Pagamento_Frete = venda.Frete_Tipo = TipoFreteEnumerator.Emitente.toInt();
+            venda.Valor_Frete = 5.00m;
+            MovimentoBLL.calcFreteItens(venda, false, false, new List<Guid>());
+            Assert.Equal(5.00m, venda.ProdutosOnlyEntradaSaida.Sum(i => i.Valor_Frete));
+            Assert.Equal(22.00m, venda.Total_Final);
+
+            venda.Valor_Outro = 3.00m;
+            MovimentoBLL.aplicaDescontoVenda(venda, venda.Valor_Outro, 0, false);
+            MovimentoBLL.calcFreteItens(venda, false, false, null);
+            Assert.Equal(3.00m, venda.ProdutosOnlyEntradaSaida.Sum(i => i.Valor_Outro));
+            Assert.Equal(5.00m, venda.Valor_Frete);
+            Assert.Equal(25.00m, venda.Total_Final);
+        }
+
+        /// <summary>
+        /// An item cancelled (cancelaItem, saved) on a saved sale of 20.00 with 5.00 of freight
+        /// typed: the freight stays whole on the item left, 17.00 + 5.00.
+        /// </summary>
+        [Fact]
+        public void cancelling_an_item_keeps_the_typed_freight_on_the_rest()
+        {
+            var venda = novaVenda(comCaneta: true);
+            venda.Pagamento_Frete = venda.Frete_Tipo = TipoFreteEnumerator.Emitente.toInt();
+            venda.Valor_Frete = 5.00m;
+            MovimentoBLL.calcFreteItens(venda, false, false, new List<Guid>());
+            MovimentoBLL.saveTransaction(venda, validarEstoque: false);
+
+            MovimentoBLL.cancelaItem(venda, venda.ProdutosOnlyEntradaSaida.Single(i => i.Produto__Ide.Equals(caneta.Ide)), Login.get.User, Tela.Saida, true);
+
+            Assert.Equal(5.00m, venda.Valor_Frete);
+            Assert.Equal(22.00m, venda.Total_Final);
+            Assert.Equal(22.00m, MovimentoBLL.get(venda.Ide).Total_Final);
+        }
+    }
+}
