@@ -645,20 +645,22 @@ namespace BLL
         /// <summary>
         /// Changes the movement's customer: their required price table (recomputing the items),
         /// their discount and surcharge percentages, commissioned parties when
-        /// clienteComissionado, and freight when calcularFrete; saves when salvar.
+        /// clienteComissionado, the freight kind given (tipoFrete) and freight when calcularFrete;
+        /// saves when salvar.
         /// </summary>
         public static Movimento changeClienteMovimento(Movimento movimento, Cli_For cliente, bool verificarEstoque = false, bool salvar = false,
-            bool clienteComissionado = false, bool calcularFrete = false, int casasDecimais = 2)
+            bool clienteComissionado = false, bool calcularFrete = false, int? tipoFrete = null)
         {
             if (movimento.isEfetivado()) throw new ExceptionFP("Não é possível alterar o cliente de um movimento efetivado.");
             movimento.Cli_For = cliente;
+            if (tipoFrete.HasValue) movimento.Frete_Tipo = tipoFrete.Value;
             if (cliente.Tabela_Obrigatoria.Ide.isNotEmpty() && cliente.Tabela_Obrigatoria.Ide.isNotEquals(movimento.TabelaPreco.Ide))
             {
                 movimento.TabelaPreco = cliente.Tabela_Obrigatoria;
                 foreach (var item in movimento.ProdutosOnlyEntradaSaida.Where(i => i.isSaida() && i.Relacionado__Ide.isEmpty()))
                 {
                     item.Tabela_Preco = cliente.Tabela_Obrigatoria;
-                    item.Valor_Unit = item.Produto.getPrecoTabela(cliente.Tabela_Obrigatoria).getRound(casasDecimais);
+                    item.Valor_Unit = item.Produto.getPrecoTabela(cliente.Tabela_Obrigatoria);
                     new Movimento_ProdutoBLL().calcularTotais(movimento, item, true);
                 }
             }
