@@ -46,7 +46,7 @@ namespace BLL
             Movimento_Produto linha;
             if (existente != null)
             {
-                existente.recalculaValoresByNewQtde(existente.Qtde, existente.Qtde + item.Qtde);
+                existente.recalculaValoresByNewQtde(existente.Qtde + item.Qtde, existente.Qtde);
                 existente.Qtde += item.Qtde;
                 existente.Desc_Valor += item.Desc_Valor;
                 linha = existente;
@@ -506,17 +506,25 @@ namespace BLL
         }
 
         /// <summary>
-        /// A discount on the whole sale (negative value: a surcharge), spread over its items in
-        /// proportion to their totals; substituir replaces the items' discounts instead of
-        /// adding to them.
+        /// A discount on the whole sale (desconto false, or a negative value: a surcharge),
+        /// spread over its items in proportion to their totals; it replaces the items' discounts
+        /// (a surcharge, their surcharges).
         /// </summary>
-        public static void aplicaDescontoVenda(Movimento movimento, decimal valor, decimal percentual = 0, bool substituir = true)
+        public static void aplicaDescontoVenda(Movimento movimento, decimal valor, decimal percentual = 0, bool desconto = true)
         {
             var itens = movimento.ProdutosOnlyEntradaSaida.Where(i => i.isSaida()).ToList();
             decimal total = itens.Sum(i => i.Valor_Total);
             if (total.isZero()) return;
             if (valor.isZero() && percentual.isNotZero()) valor = total.calcValorDesconto(percentual);
-            if (substituir) itens.ForEach(i => i.Desc_Valor = 0);
+            if (valor.isLessThanZero()) { valor = -valor; desconto = !desconto; }
+            if (!desconto)
+            {
+                rateia(itens, valor, (i, v) => i.Valor_Outro = v);
+                itens.ForEach(i => i.Valor_Final = i.getTotal_Com_Impostos + (i.SomaComissao ? i.getTotalComissao() : 0));
+                movimento.calcTotais();
+                return;
+            }
+            itens.ForEach(i => i.Desc_Valor = 0);
             diluirDesconto(movimento, valor.calcPercByValor(total, 6), valor);
         }
 
@@ -539,14 +547,15 @@ namespace BLL
             }
             var maior = itens.OrderByDescending(i => i.Valor_Total).First();
             maior.Desc_Valor += valorTotal - distribuido;
-            itens.ForEach(i => i.Valor_Final = i.Valor_Total - i.Desc_Valor);
+            itens.ForEach(i => i.Valor_Final = i.getTotal_Com_Impostos + (i.SomaComissao ? i.getTotalComissao() : 0));
             movimento.calcTotais();
         }
 
         /// <summary>
         /// Spreads the movement's freight over its items (not the ones picked up in store) in
-        /// proportion to their totals; assumirInformado keeps the freight as typed, reducao
-        /// lowers each item's discount instead.
+        /// proportion to their totals; assumirInformado keeps the freight as typed, else it is
+        /// the customer's (fixed value and percentage) when the customer has one, as typed when
+        /// not; reducao lowers each item's discount instead.
         /// </summary>
         public static void calcFreteItens(Movimento movimento, bool assumirInformado = true, bool reducao = false, List<Guid> itensNaoCalcFrete = null)
         {
@@ -555,7 +564,7 @@ namespace BLL
             // The item's final value carries its freight (as getTotal_Com_Impostos does).
             movimento.ProdutosOnlyEntradaSaida.ForEach(i => { i.Valor_Final -= i.Valor_Frete; i.Valor_Frete = 0; });
             decimal total = itens.Sum(i => i.Valor_Total);
-            decimal frete = assumirInformado ? movimento.Valor_Frete : movimento.calcValorFreteCliente();
+            decimal frete = assumirInformado || (movimento.Cli_For.Frete_Valor.isZero() && movimento.Cli_For.Frete_Perc.isZero()) ? movimento.Valor_Frete : movimento.calcValorFreteCliente();
             if (total.isZero() || frete.isZero()) { movimento.calcTotais(); return; }
             rateia(itens, frete, (i, v) => i.Valor_Frete = v);
             itens.ForEach(i => i.Valor_Final += i.Valor_Frete);
@@ -636,20 +645,22 @@ namespace BLL
         /// <summary>
         /// Changes the movement's customer: their required price table (recomputing the items),
         /// their discount and surcharge percentages, commissioned parties when
-        /// clienteComissionado, and freight when calcularFrete; saves when salvar.
+        /// clienteComissionado, the freight kind given (tipoFrete) and freight when calcularFrete;
+        /// saves when salvar.
         /// </summary>
         public static Movimento changeClienteMovimento(Movimento movimento, Cli_For cliente, bool verificarEstoque = false, bool salvar = false,
-            bool clienteComissionado = false, bool calcularFrete = false, int casasDecimais = 2)
+            bool clienteComissionado = false, bool calcularFrete = false, int? tipoFrete = null)
         {
             if (movimento.isEfetivado()) throw new ExceptionFP("Não é possível alterar o cliente de um movimento efetivado.");
             movimento.Cli_For = cliente;
+            if (tipoFrete.HasValue) movimento.Frete_Tipo = tipoFrete.Value;
             if (cliente.Tabela_Obrigatoria.Ide.isNotEmpty() && cliente.Tabela_Obrigatoria.Ide.isNotEquals(movimento.TabelaPreco.Ide))
             {
                 movimento.TabelaPreco = cliente.Tabela_Obrigatoria;
                 foreach (var item in movimento.ProdutosOnlyEntradaSaida.Where(i => i.isSaida() && i.Relacionado__Ide.isEmpty()))
                 {
                     item.Tabela_Preco = cliente.Tabela_Obrigatoria;
-                    item.Valor_Unit = item.Produto.getPrecoTabela(cliente.Tabela_Obrigatoria).getRound(casasDecimais);
+                    item.Valor_Unit = item.Produto.getPrecoTabela(cliente.Tabela_Obrigatoria);
                     new Movimento_ProdutoBLL().calcularTotais(movimento, item, true);
                 }
             }

@@ -496,8 +496,9 @@ namespace BLL
         }
 
         /// <summary>
-        /// Recomputes an item and then the movement: the item's total and final value (with its
-        /// discount when calcularTotalComDesconto), its commission, and the movement's totals.
+        /// Recomputes an item and then the movement: the item's total, its commission and final
+        /// value (less its discount, when calcularTotalComDesconto, with its surcharge, freight,
+        /// taxes and a summed commission), and the movement's totals.
         /// calcularValorTotalRateado spreads the movement's discount over its items again;
         /// calcularDescontoViaRateado takes each item's discount from that spread.
         /// </summary>
@@ -505,8 +506,8 @@ namespace BLL
         {
             item.Valor_Total = (item.Qtde * item.Valor_Unit).getRound(2);
             if (!calcularTotalComDesconto) item.Desc_Valor = 0;
-            item.Valor_Final = item.Valor_Total - item.Desc_Valor;
             item.calcComissao(item.getPercComissaoByProdutoTipo, item.getPercentualComissaoByProdutoTipoVendedor2());
+            item.Valor_Final = item.getTotal_Com_Impostos + (item.SomaComissao ? item.getTotalComissao() : 0);
 
             if (calcularValorTotalRateado || calcularDescontoViaRateado)
             {
@@ -543,15 +544,23 @@ namespace BLL
             if (gravar) save(item, false);
         }
 
-        /// <summary>Changes the item's quantity (as typed) and recomputes it and the movement.</summary>
+        /// <summary>Changes the item's quantity (as typed) and recomputes it and the movement, its freight spread again.</summary>
         public static Movimento_Produto atualizaQtdeProduto(Movimento movimento, Guid ideMovProd, decimal qtde)
         {
             var item = movimento.Produtos.First(i => i.Ide.Equals(ideMovProd));
             isValidForRepetirItemOrAlterarQtdeItem(item, movimento);
             if (qtde.isLessThanEqualToZero()) throw new ExceptionFP("A quantidade deve ser maior que zero.");
-            item.recalculaValoresByNewQtde(item.Qtde, qtde);
+            decimal frete = movimento.Valor_Frete;
+            item.recalculaValoresByNewQtde(qtde, item.Qtde);
             item.Qtde = qtde;
             new Movimento_ProdutoBLL().calcularTotais(movimento, item, true);
+            // The sale's freight (a delivery fee) is spread again over the new totals.
+            if (frete.isNotZero())
+            {
+                movimento.Valor_Frete = frete;
+                MovimentoBLL.calcFreteItens(movimento);
+                movimento.ProdutosOnlyEntradaSaida.Where(i => i.Ide.isNotEquals(item.Ide)).ToList().ForEach(i => save(i, false));
+            }
             save(item, false);
             return item;
         }
@@ -622,7 +631,8 @@ namespace BLL
 
         /// <summary>
         /// Hangs an add-on on the main item (its remark only, when observacao) and recomputes the
-        /// movement; returns the main item.
+        /// movement; a charged add-on (Com) adds its total to the main item's unit price, as the
+        /// order imports price their lines. Returns the main item.
         /// </summary>
         public static Movimento_Produto incluirAdicional(Movimento movimento, Movimento_Produto principal, Movimento_Produto adicional, bool observacao = false, bool verificaEstoque = false, bool validPermissionIfInBufferMode_Lancar = false)
         {
@@ -631,7 +641,15 @@ namespace BLL
             if (observacao) { adicional.Valor_Unit = 0; adicional.Desc_Valor = 0; }
             adicionaFilho(movimento, principal, adicional, verificaEstoque);
             if (!principal.Adicionais.Contains(adicional)) principal.Adicionais.Add(adicional);
+            if (adicional.isAdicionalTipoCom()) cobraAdicional(movimento, principal, adicional.Valor_Total);
             return principal;
+        }
+
+        /// <summary>The main item's unit price takes (or gives back) a charged add-on's total, and the item and the movement are recomputed.</summary>
+        private static void cobraAdicional(Movimento movimento, Movimento_Produto principal, decimal valor)
+        {
+            principal.Valor_Unit += valor;
+            new Movimento_ProdutoBLL().calcularTotais(movimento, principal, true);
         }
 
         /// <summary>Hangs a combo or kit part on the main item and recomputes the movement; returns the main item.</summary>
@@ -652,10 +670,16 @@ namespace BLL
         private static Movimento_Produto removeFilho(Movimento movimento, Movimento_Produto principal, Movimento_Produto filho, Movimento_Produto.TIPO tipoCancelado)
         {
             validItemCancelado(principal);
+            bool cobrado = isTipo(filho, Movimento_Produto.TIPO.ADICIONAL) && filho.isAdicionalTipoCom();
+            if (cobrado) cobraAdicional(movimento, principal, -filho.Valor_Total);
             filho.Tipo = tipoCancelado.toStringDescription();
             filho.Cancelado_Data = DateTime.Now;
             movimento.calcTotais();
-            if (filho.Ide.isNotEmpty() && getOnly(filho.Ide).Ide.isNotEmpty()) save(filho, false);
+            if (filho.Ide.isNotEmpty() && getOnly(filho.Ide).Ide.isNotEmpty())
+            {
+                if (cobrado) MovimentoBLL.saveLight(movimento, principal);
+                else save(filho, false);
+            }
             return principal;
         }
 
@@ -715,7 +739,7 @@ namespace BLL
                 if (vendedor != null) novo.Vendedor = vendedor;
                 if (qtde.isGreaterThanZero() && qtde != novo.Qtde)
                 {
-                    novo.recalculaValoresByNewQtde(novo.Qtde, qtde);
+                    novo.recalculaValoresByNewQtde(qtde, novo.Qtde);
                     novo.Qtde = qtde;
                 }
                 new Movimento_ProdutoBLL().calcularTotais(movimento, novo, true);
