@@ -70,12 +70,13 @@ namespace BLL
 
         /// <summary>
         /// Refuses to go on when this machine's session of the kind in the logged-in branch was
-        /// removed (another station disconnected it, or the seats were freed).
+        /// removed (another station disconnected it, or the seats were freed). BOTH accepts a
+        /// session of either MibeVio kind (MIBEVIO or REDE, which Principal registers).
         /// </summary>
         public static void valCurrentLogin(TIPO tipo)
         {
             var db = new Usuarios_AtivosDAL();
-            db.where = "(" + SqlFilter.equal(() => db.tbl.MAC) + ") AND (" + SqlFilter.equal(() => db.tbl.Tipo) + ") AND (" + SqlFilter.equal(() => db.tbl.Filial__Codigo) + ")";
+            db.where = "(" + SqlFilter.equal(() => db.tbl.MAC) + ") AND (" + SqlFilter.equal(() => db.tbl.Tipo) + (tipo.Equals(TIPO.BOTH) ? " OR " + SqlFilter.inForInt(() => db.tbl.Tipo, new List<int> { TIPO.REDE.toInt() }) : "") + ") AND (" + SqlFilter.equal(() => db.tbl.Filial__Codigo) + ")";
             db.param = new List<SqlParameter>()
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MAC), SqlDbType.VarChar, macAtual),
