@@ -127,13 +127,12 @@ namespace BLL
         }
 
         /// <summary>
-        /// Profiles are matched by DataSource only; the nome argument is not used. When one profile
-        /// is left, it is saved back in the single-object form without a name, and it is never
-        /// removed.
+        /// The profile is matched by its DataSource and its name. When one profile is left, it is
+        /// saved back in the single-object form without a name, and it is never removed.
         /// </summary>
         public static void removerConexao(List<ArqID> conexoes, string datasource, string nome)
         {
-            var conexaoRemover = conexoes.Find(c => c.DataSource.Equals(datasource));
+            var conexaoRemover = conexoes.Find(c => c.DataSource.Equals(datasource) && c.Nome == nome);
 
             if (conexaoRemover != null)
             {

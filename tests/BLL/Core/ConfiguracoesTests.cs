@@ -30,5 +30,26 @@ namespace Tests.BLL.Core
             Usuarios_AtivosBLL.delCurrentFilialLogada(TIPO.rede);
             Assert.Throws<ExceptionFP>(() => Usuarios_AtivosBLL.valCurrentLogin(TIPO.BOTH));
         }
+
+        [Fact]
+        public void removing_a_connection_profile_removes_that_one_only()
+        {
+            try
+            {
+                // The tests load each assembly from a copy of its own: the profiles file goes beside BLL's.
+                System.IO.File.Copy(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(Connection).Assembly.Location), "ArqID.txt"), ArqIDBLL.getDefaultFullPath(), true);
+                var atual = ArqIDBLL.getConexaoAtual();
+                foreach (var nome in new[] { "Loja", "Deposito" })
+                    ArqIDBLL.criarNovaConexao(ArqIDBLL.listarConexoes(), ArqIDBLL.validarConexao(new ArqID { Nome = nome, DataSource = atual.DataSource, User = atual.User, Password = atual.Password, Timeout = 30 }));
+
+                ArqIDBLL.removerConexao(ArqIDBLL.listarConexoes(), atual.DataSource, "Deposito");
+
+                Assert.Equal(new[] { "Default", "Loja" }, ArqIDBLL.listarConexoes().Select(i => i.Nome));
+            }
+            finally
+            {
+                System.IO.File.Delete(ArqIDBLL.getDefaultFullPath());
+            }
+        }
     }
 }
