@@ -119,7 +119,7 @@ namespace BLL {
 
                 if (!Login.get.BridgeOn) {
                     var db = new DAL.Servidor_EmailDAL();
-                    db.@where = $@"({SqlFilter.notEqual<int>(() => db.tbl.Status)}) AND
+                    db.@where = $@"({SqlFilter.notEqualOnlyField<int>(() => db.tbl.Status)}) AND
                                   ({SqlFilter.equalOnlyField<int>(() => db.tbl.Codigo)})";
                     db.param = new List<SqlParameter>() {
                         SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.Status), System.Data.SqlDbType.Int, (int)Util.Enumerators.Registro.Status.CodigoNaoEncontrado),
@@ -191,7 +191,7 @@ namespace BLL {
                     db.where += $@" AND ((" + SqlFilter.like<int>(() => db.tbl.Nome) + $@")
                         OR (" + SqlFilter.like<int>(() => db.tbl.Codigo) + "))";
                     db.param.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.Nome), System.Data.SqlDbType.VarChar, search_criteria + "%"));
-                    db.param.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.Codigo), System.Data.SqlDbType.Int, search_criteria + "%"));
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.Codigo), System.Data.SqlDbType.VarChar, search_criteria + "%"));
                 }
             }
 

@@ -49,6 +49,7 @@ namespace MibeVio.Configuracoes
         void fillForm()
         {
             txtCodigo.EditValue = selObj.Codigo;
+            txtConfiguracao.Text = selObj.Configuracao;
             txtNome.Text = selObj.Nome;
             txtServidor.Text = selObj.Servidor;
             txtPorta.EditValue = selObj.Porta;
@@ -67,6 +68,7 @@ namespace MibeVio.Configuracoes
             {
                 BLL.PermissionValidatorBLL.valPermissao(Tela.Servidor_Email, TipoPermissionEnumerator.Gravar);
                 selObj.Codigo = txtCodigo.getIntValue();
+                selObj.Configuracao = txtConfiguracao.Text;
                 selObj.Nome = txtNome.Text;
                 selObj.Servidor = txtServidor.Text;
                 selObj.Porta = txtPorta.getIntValue();

@@ -51,5 +51,17 @@ namespace Tests.BLL.Core
                 System.IO.File.Delete(ArqIDBLL.getDefaultFullPath());
             }
         }
+
+        [Fact]
+        public void a_new_mail_server_is_saved_listed_and_deleted()
+        {
+            var obj = new Servidor_Email { Codigo = Servidor_EmailBLL.nextCodigo(), Configuracao = "LOJA", Nome = "SMTP " + Guid.NewGuid().ToString("N").Substring(0, 8), Servidor = "127.0.0.1", Porta = 2525, Email = "loja@example.com" };
+            Servidor_EmailBLL.saveTransaction(obj);
+            var listado = Servidor_EmailBLL.list(obj.Nome, "", 0, 50).Single();
+            Assert.Equal("LOJA", listado.Configuracao);
+
+            Servidor_EmailBLL.del(listado.Codigo);
+            Assert.Empty(Servidor_EmailBLL.list(obj.Nome, "", 0, 50));
+        }
     }
 }
