@@ -90,7 +90,7 @@ namespace BLL
             db.skip = skip;
             db.take = take;
             db.orderby = (!String.IsNullOrEmpty(order_by) ? order_by : SqlOrderBy.ascending(() => db.tbl.Codigo)) ?? "";
-            db.where = "(" + SqlFilter.notEqual(() => db.tbl.Codigo, "zero") + ")";
+            db.where = "(" + SqlFilter.notEqual(() => db.tbl.Codigo, null, "zero") + ")";
             db.param = new List<SqlParameter>
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo, "zero"), System.Data.SqlDbType.Int, 0)

@@ -11,7 +11,7 @@ namespace Tests.BLL.Crm
     /// <summary>
     /// The customer list behind the mailing labels, the register report and the start screen's
     /// reminders, on the SQL Server stand-in: the city, birthday month and reminder window each
-    /// narrow it.
+    /// narrow it; and the mailing groups page.
     /// </summary>
     [Collection("ArqID.txt")]
     public class MalaDiretaTests
@@ -39,6 +39,17 @@ namespace Tests.BLL.Crm
             var lembretes = CadastroClienteRelatorioBLL.listMala_Direta(Cli_For.TIPO.Todos, new DateTime(2024, 3, 1), new Grupo_Mala_Direta(), new Cidades { Cidade = cidade },
                 ClienteRelatorioParameter.ORDEM.NOME, DateTime.Today.AddDays(-1), DateTime.Today, null, null, null, false);
             Assert.Equal(new[] { marco.Ide }, lembretes.Select(i => i.Ide));
+        }
+
+        [Fact]
+        public void the_mailing_groups_page_lists_a_new_group_and_finds_it_by_name()
+        {
+            Tests.BLL.Core.CoreLogin.entrar(superusuario: true);
+            var grupo = new Grupo_Mala_Direta { Codigo = global::BLL.Grupo_Mala_DiretaBLL.nextCodigo(), Nome = "GRUPO " + Guid.NewGuid().ToString("N").Substring(0, 8) };
+            global::BLL.Grupo_Mala_DiretaBLL.saveTransaction(grupo);
+
+            Assert.Contains(grupo.Codigo, global::BLL.Grupo_Mala_DiretaBLL.list("", "", 0, int.MaxValue).Select(i => i.Codigo));
+            Assert.Equal(new[] { grupo.Codigo }, global::BLL.Grupo_Mala_DiretaBLL.list(grupo.Nome, "", 0, 50).Select(i => i.Codigo));
         }
     }
 }
