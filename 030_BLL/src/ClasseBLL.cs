@@ -326,7 +326,7 @@ namespace BLL
         {
             var db = new ClasseDAL();
             db.field = $"{SqlField.tableAndField(() => db.tbl.Codigo)}";
-            db.where = $@"({SqlFilter.greater(() => db.tbl.Codigo, "min")}) AND ({SqlFilter.less(() => db.tbl.Codigo)}) AND ({SqlFilter.notEqual(() => db.tbl.Status)})";
+            db.where = $@"({SqlFilter.greater(() => db.tbl.Codigo, null, "min")}) AND ({SqlFilter.less(() => db.tbl.Codigo)}) AND ({SqlFilter.notEqual(() => db.tbl.Status)})";
             db.param = new List<SqlParameter>()
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, (int)Status.CancelaExcluido),
