@@ -63,5 +63,22 @@ namespace Tests.BLL.Core
             Servidor_EmailBLL.del(listado.Codigo);
             Assert.Empty(Servidor_EmailBLL.list(obj.Nome, "", 0, 50));
         }
+
+        [Fact]
+        public void a_work_day_of_eight_to_six_with_an_hour_break_saves_nine_hours()
+        {
+            var tipo = new TipoJornadaTrabalho { Codigo = TipoJornadaTrabalhoBLL.getLastCodigo(), Descricao = "TIPO TESTE" };
+            TipoJornadaTrabalhoBLL.save(tipo);
+            DateTime hora(int h) => global::Util.Tool.getDefaultDateTime().Date.AddHours(h);
+            var obj = new JornadaTrabalho { Codigo = JornadaTrabalhoBLL.getLastCodigo(), Descricao = "COMERCIAL", objTipoJornadaTrabalho = TipoJornadaTrabalhoBLL.get(tipo.Codigo),
+                TipoIntervalo = global::Entity.Enumerators.ConfiguracaoEnumerators.JornadaTrabalhoEnumerators.IntervaloTipo.Fixo.toInt(),
+                EntradaSegunda = hora(8), IntervaloInicioSegunda = hora(12), IntervaloFimSegunda = hora(13), SaidaSegunda = hora(18) };
+            obj.TotalHorasSegunda = JornadaTrabalhoBLL.calcTotais(obj, obj.IntervaloInicioSegunda.TimeOfDay, obj.EntradaSegunda.TimeOfDay, obj.SaidaSegunda.TimeOfDay, obj.IntervaloFimSegunda.TimeOfDay, (obj.IntervaloFimSegunda - obj.IntervaloInicioSegunda).toHora());
+            JornadaTrabalhoBLL.saveComLogTransaction(obj);
+
+            var lida = JornadaTrabalhoBLL.get(obj.Codigo);
+            Assert.Equal(9.00m, lida.TotalHorasSegunda);
+            Assert.Equal(1.00m, lida.TotalIntervaloSegunda);
+        }
     }
 }

@@ -37,6 +37,7 @@ namespace MibeVio.Configuracoes.FuncionarioUIs.JornadaTrabalhoUIs
         {
             ThemeManager.SetThemeName(this, Login.get.User?.getTheme() ?? ThemeFuncionario.Padrao.toStringDescription());
             InitializeComponent();
+            cmbTipoIntervalo.fillByEnum<Entity.Enumerators.ConfiguracaoEnumerators.JornadaTrabalhoEnumerators.IntervaloTipo>(skipZero: true);
             BLL.PermissionValidatorBLL.valPermissao(Tela.JornadaTrabalho);
             selObj = obj ?? new JornadaTrabalho();
             if (obj == null) selObj.Codigo = BLL.JornadaTrabalhoBLL.getLastCodigo();
@@ -53,6 +54,7 @@ namespace MibeVio.Configuracoes.FuncionarioUIs.JornadaTrabalhoUIs
             txtCodigo.EditValue = selObj.Codigo;
             txtDescricao.Text = selObj.Descricao;
             txtTipoJornada.EditValue = selObj.objTipoJornadaTrabalho.Codigo;
+            cmbTipoIntervalo.selectIndexFromIntValue(selObj.TipoIntervalo);
             txtEntradaDomingo.Text = selObj.EntradaDomingo.ToString("HH:mm");
             txtIntervaloInicioDomingo.Text = selObj.IntervaloInicioDomingo.ToString("HH:mm");
             txtIntervaloFimDomingo.Text = selObj.IntervaloFimDomingo.ToString("HH:mm");
@@ -119,6 +121,20 @@ namespace MibeVio.Configuracoes.FuncionarioUIs.JornadaTrabalhoUIs
                 selObj.IntervaloInicioSabado = selObj.IntervaloInicioSabado.Date + TimeSpan.Parse(txtIntervaloInicioSabado.Text);
                 selObj.IntervaloFimSabado = selObj.IntervaloFimSabado.Date + TimeSpan.Parse(txtIntervaloFimSabado.Text);
                 selObj.SaidaSabado = selObj.SaidaSabado.Date + TimeSpan.Parse(txtSaidaSabado.Text);
+                selObj.TipoIntervalo = cmbTipoIntervalo.getIntValue(false);
+                // Each day's hours and break (its length, the start and end typed) from the times.
+                void dia(DateTime entrada, DateTime inicio, DateTime fim, DateTime saida, Action<decimal, decimal> totais)
+                {
+                    decimal intervalo = (fim.TimeOfDay - inicio.TimeOfDay).toHora();
+                    totais(BLL.JornadaTrabalhoBLL.calcTotais(selObj, inicio.TimeOfDay, entrada.TimeOfDay, saida.TimeOfDay, fim.TimeOfDay, intervalo), intervalo);
+                }
+                dia(selObj.EntradaDomingo, selObj.IntervaloInicioDomingo, selObj.IntervaloFimDomingo, selObj.SaidaDomingo, (h, i) => { selObj.TotalHorasDomingo = h; selObj.TotalIntervaloDomingo = i; });
+                dia(selObj.EntradaSegunda, selObj.IntervaloInicioSegunda, selObj.IntervaloFimSegunda, selObj.SaidaSegunda, (h, i) => { selObj.TotalHorasSegunda = h; selObj.TotalIntervaloSegunda = i; });
+                dia(selObj.EntradaTerca, selObj.IntervaloInicioTerca, selObj.IntervaloFimTerca, selObj.SaidaTerca, (h, i) => { selObj.TotalHorasTerca = h; selObj.TotalIntervaloTerca = i; });
+                dia(selObj.EntradaQuarta, selObj.IntervaloInicioQuarta, selObj.IntervaloFimQuarta, selObj.SaidaQuarta, (h, i) => { selObj.TotalHorasQuarta = h; selObj.TotalIntervaloQuarta = i; });
+                dia(selObj.EntradaQuinta, selObj.IntervaloInicioQuinta, selObj.IntervaloFimQuinta, selObj.SaidaQuinta, (h, i) => { selObj.TotalHorasQuinta = h; selObj.TotalIntervaloQuinta = i; });
+                dia(selObj.EntradaSexta, selObj.IntervaloInicioSexta, selObj.IntervaloFimSexta, selObj.SaidaSexta, (h, i) => { selObj.TotalHorasSexta = h; selObj.TotalIntervaloSexta = i; });
+                dia(selObj.EntradaSabado, selObj.IntervaloInicioSabado, selObj.IntervaloFimSabado, selObj.SaidaSabado, (h, i) => { selObj.TotalHorasSabado = h; selObj.TotalIntervaloSabado = i; });
                 BLL.JornadaTrabalhoBLL.saveComLogTransaction(selObj);
                 jornadaTrabalho = selObj;
                 formPai?.updateGrid();
