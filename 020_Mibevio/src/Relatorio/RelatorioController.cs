@@ -34,6 +34,7 @@ namespace MibeVio.Relatorio
                 case MenuModuloSub.COMERCIAL_COMISSAO: return new Comercial.RelatorioUIs.ComissaoRelatorioUI(codigo);
                 case MenuModuloSub.COMERCIAL_PRODUTO: return new Comercial.RelatorioUIs.VendaProdutoRelatorioUI(codigo);
                 case MenuModuloSub.COMERCIAL_NOTA_FISCAL: return new Comercial.SaidaUIs.NFe_ReportUI(codigo);
+                case MenuModuloSub.COMERCIAL_OS: return new Comercial.RelatorioUIs.OrdemServicoUIs.OrdemServicoRelatorioUI();
                 case MenuModuloSub.COMERCIAL_ACERTO_EMPRESTIMO: return new Comercial.RelatorioUIs.AcertoEmprestimoUIs.AcertoEmprestimoRelatorioUI(OperacaoTipoEntradaSaidaEnumerator.Saida, codigo);
                 case MenuModuloSub.ESTOQUE_ACERTO_EMPRESTIMO: return new Comercial.RelatorioUIs.AcertoEmprestimoUIs.AcertoEmprestimoRelatorioUI(OperacaoTipoEntradaSaidaEnumerator.Entrada, codigo);
                 case MenuModuloSub.ESTOQUE_INVENTARIO:

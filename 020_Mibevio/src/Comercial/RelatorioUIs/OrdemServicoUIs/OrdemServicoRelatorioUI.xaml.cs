@@ -28,7 +28,8 @@ namespace MibeVio.Comercial.RelatorioUIs.OrdemServicoUIs
                 lblStatus.Text = string.Empty;
                 var parameter = new SaidasViewSuperBuscaParameter
                 {
-                    DateRange = new DateRangeVr(txtDataIN.DateTime, txtDataFN.DateTime),
+                    // The last day is taken whole, as the service-order view takes it.
+                    DateRange = new DateRangeVr(txtDataIN.DateTime, txtDataFN.DateTime.endOfDay()),
                     TipoVisualizacaoMovimento = Movimento.TIPO_TRATAMENTO_MOVIMENTO.OrdemServico,
                     Take = int.MaxValue
                 };
