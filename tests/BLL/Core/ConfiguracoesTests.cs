@@ -80,5 +80,25 @@ namespace Tests.BLL.Core
             Assert.Equal(9.00m, lida.TotalHorasSegunda);
             Assert.Equal(1.00m, lida.TotalIntervaloSegunda);
         }
+
+        [Fact]
+        public void the_vehicles_page_lists_the_vehicles_not_deleted_and_finds_them_by_plate()
+        {
+            Veiculo veiculo(string placa)
+            {
+                var v = new Veiculo { Codigo = VeiculoBLL.nextCodigo(), Tipo = Veiculo.TIPO_VEICULO.CARRO.toInt(), Placa = placa, Marca = "FIAT", Modelo = "UNO" };
+                VeiculoBLL.saveLog(v);
+                return v;
+            }
+            string placa = "T" + new Random().Next(100000, 999999);
+            var ativo = veiculo(placa + "A");
+            var apagado = veiculo(placa + "B");
+            VeiculoBLL.del(apagado.Ide);
+
+            var todos = VeiculoBLL.list("", true).Select(i => i.Ide).ToList();
+            Assert.Contains(ativo.Ide, todos);
+            Assert.DoesNotContain(apagado.Ide, todos);
+            Assert.Equal(new[] { ativo.Ide }, VeiculoBLL.list(placa, true).Select(i => i.Ide));
+        }
     }
 }

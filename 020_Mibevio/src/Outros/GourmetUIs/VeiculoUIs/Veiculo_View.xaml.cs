@@ -32,7 +32,7 @@ namespace MibeVio.Outros.GourmetUIs.VeiculoUIs
 
         public void updateGrid()
         {
-            gridControl.ItemsSource = BLL.VeiculoBLL.list(searchCriteria).ToList();
+            gridControl.ItemsSource = BLL.VeiculoBLL.list(searchCriteria, true).ToList();
         }
 
         public void updateLinq() => updateGrid();
