@@ -1,6 +1,7 @@
 // Stand-in for DevExpress (DevExpress.XtraReports.UI, .Parameters, DevExpress.DataAccess): the report,
 // its bands, parameters, print and design tools. A report holds its bands, data source and parameters; creating,
-// printing, previewing and exporting the document is a renderer's work, and does nothing here.
+// printing, previewing and exporting the document is a renderer's work, and does nothing here. Saving the
+// layout writes its root element (the report's type and name), which is what a blank report's layout holds.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -103,9 +104,9 @@ namespace DevExpress.XtraReports.UI
         public void ExportToPdf(string path) { }
         public void ExportToPdf(Stream stream) { }
         public void ExportToPdf(Stream stream, PdfExportOptions options) { }
-        public void SaveLayout(string path) { }
-        public void SaveLayout(Stream stream) { }
-        public void SaveLayoutToXml(Stream stream) { }
+        public void SaveLayout(string path) { using (var stream = File.Create(path)) SaveLayout(stream); }
+        public void SaveLayout(Stream stream) => SaveLayoutToXml(stream);
+        public void SaveLayoutToXml(Stream stream) => new System.Xml.Linq.XElement("XtraReportsLayoutSerializer", new System.Xml.Linq.XAttribute("ControlType", GetType().FullName), new System.Xml.Linq.XAttribute("Name", Name ?? "")).Save(stream);
         public void LoadLayout(string path) { }
         public void LoadLayout(Stream stream) { }
         public void LoadLayoutFromXml(Stream stream) { }

@@ -100,5 +100,18 @@ namespace Tests.BLL.Core
             Assert.DoesNotContain(apagado.Ide, todos);
             Assert.Equal(new[] { ativo.Ide }, VeiculoBLL.list(placa, true).Select(i => i.Ide));
         }
+
+        [Fact]
+        public void a_custom_report_with_a_required_parameter_is_saved_and_run_with_its_value()
+        {
+            var obj = new CustomReport { Nome = "REL " + Guid.NewGuid().ToString("N").Substring(0, 8), ComandoSql = "SELECT Nome FROM Filial WHERE Codigo = @FILIAL#INT", Report = new XtraReport().toByteArray() };
+            CustomReportBLL.saveTransaction(obj);
+
+            var salvo = CustomReportBLL.listAll().Single(i => i.Ide == obj.Ide);
+            var filtros = CustomReportBLL.listFilterByQuery(salvo.ComandoSql);
+            Assert.Throws<ExceptionFP>(() => CustomReportBLL.isValidFilter(filtros));
+            filtros.Single().Value = 1;
+            Assert.Equal(1, CustomReportBLL.listCustom(salvo.ComandoSql, filtros).Columns.Count);
+        }
     }
 }

@@ -36,7 +36,8 @@ namespace MibeVio.Configuracoes.CustomReportUIs
             {
                 selObj.Nome = txtNome.Text;
                 selObj.ComandoSql = txtComandoSql.Text;
-                CustomReportBLL.isValidFilter(CustomReportBLL.listFilterByQuery(selObj.ComandoSql));
+                // A new report takes a blank layout; its @parameters get their values when it runs.
+                if (selObj.Report.Length.isZero()) selObj.Report = new DevExpress.XtraReports.UI.XtraReport().toByteArray();
                 CustomReportBLL.saveTransaction(selObj);
                 formPai?.updateGrid();
                 Close();
