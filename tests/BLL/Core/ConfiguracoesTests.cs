@@ -113,5 +113,18 @@ namespace Tests.BLL.Core
             filtros.Single().Value = 1;
             Assert.Equal(1, CustomReportBLL.listCustom(salvo.ComandoSql, filtros).Columns.Count);
         }
+
+        [Fact]
+        public void the_fuel_settings_keep_a_valid_port_and_interval_of_the_branch()
+        {
+            Assert.Equal("Porta inválida", Assert.Throws<ExceptionFP>(() => Fuel_ConfigBLL.save(new Fuel_Config { Porta = "COM1", Intervalo_Atualizacao = 500 })).Message);
+            Assert.Throws<ExceptionFP>(() => Fuel_ConfigBLL.save(new Fuel_Config { Porta = "4001", Intervalo_Atualizacao = 1001 }));
+
+            Fuel_ConfigBLL.save(new Fuel_Config { Porta = "4001", Intervalo_Atualizacao = 500 });
+
+            var lida = Fuel_ConfigBLL.get();
+            Assert.Equal("4001", lida.Porta);
+            Assert.Equal(500, lida.Intervalo_Atualizacao);
+        }
     }
 }
