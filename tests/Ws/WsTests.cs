@@ -120,5 +120,19 @@ namespace Tests.Ws
             Assert.Contains(mesas, m => m.Mesa.Numero == 901);
             Assert.Contains(mesas, m => m.Mesa.Numero == 902);
         }
+
+        /// <summary>
+        /// Behind the device check, the payment forms of a receipt reach the app as its view models
+        /// (FormaPagamentoWsBLL: entity → view model maps the droid mapper makes on first use).
+        /// </summary>
+        [Fact]
+        public void the_payment_forms_behind_the_device_check_reach_the_app_as_its_view_models()
+        {
+            var formas = new System.Collections.Generic.List<FormaPagamento> { new FormaPagamento { Ide = Guid.NewGuid() } };
+
+            var droid = global::BLL.WS.CommonWsBLL.useMapperForViewModel<global::Entity.Models.View.DroidViewModels.FormaPagamentoDroidViewModel, FormaPagamento>(formas);
+
+            Assert.Equal(formas[0].Ide, Assert.Single(droid).Ide);
+        }
     }
 }

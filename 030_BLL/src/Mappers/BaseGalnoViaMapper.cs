@@ -21,7 +21,6 @@ namespace BLL.Mappers
                     // values they show; left to AutoMapper's Get prefix they would stand in for
                     // the value of the same name (Sexo <- getSexo), so they are not mapped.
                     i.ShouldMapProperty = property => property.GetGetMethod() != null && !property.Name.StartsWith("get");
-                    i.ShouldMapMethod = method => !method.Name.StartsWith("get");
 
                     // Every member of every map is skipped when its source value is null, so
                     // mapping onto an existing object keeps the destination's current value

@@ -16,6 +16,10 @@ namespace BLL.Mappers.GourmetDroid
             {
                 MapperConfiguration config = new MapperConfiguration(i =>
                 {
+                    // The entity → view model maps are made on first use; a view model member the
+                    // entity lacks (ContaBancariaDroidViewModel.Carteira) keeps its default.
+                    i.ValidateInlineMaps = false;
+
                     //Condição para não mapear campos nulos
 
                     i.ForAllMaps(
