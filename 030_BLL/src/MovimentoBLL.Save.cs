@@ -241,11 +241,20 @@ namespace BLL
             {
                 DbHelper.instance.BeginTransaction();
                 var dfe = movimento.Dados_NFe;
+                // A new document takes its branch's next number for its model (a SAT coupon gets
+                // its number from the device, an NFS-e from its service); the movement points at it.
+                if (dfe.Ide.isEmpty() && !movimento.isCfe() && !movimento.isNFSe())
+                    dfe.Numero_Nota = FilialBLL.upLastNumeroDfe(movimento.Filial, movimento.setTipo_NFe_Emissao);
                 dfe.Ide = dfe.Ide.genGuidIfEmpty();
                 dfe.Movimento__Ide = movimento.Ide;
                 dfe.setSaveProperties();
                 Movimento_NFeBLL.save(dfe);
                 movimento.Dados_NFe = dfe;
+                if (movimento.isNfce()) movimento.NFCe_Identificador = dfe.Ide;
+                else if (movimento.isMdfe()) movimento.MDFeIdentificador = dfe.Ide;
+                else if (movimento.isCfe()) movimento.CFeIdentificador = dfe.Ide;
+                else if (movimento.isNFSe()) movimento.NFSeIdentificador = dfe.Ide;
+                else movimento.NFe_Identificador = dfe.Ide;
                 updateCamposNfe(movimento);
                 if (saveMovimento) saveCabecalho(movimento, default(LIBERAR_MOVIMENTO), false, false, false);
                 DbHelper.instance.Commit();

@@ -1,0 +1,58 @@
+using System;
+using System.Linq;
+using BLL;
+using BLL.NFe.XML;
+using Entity;
+using Xunit;
+
+namespace Tests.BLL.Com
+{
+    /// <summary>
+    /// Issuing a saved sale's fiscal document as SaidaUI_EnviarNFe does before it signs and sends
+    /// (the certificate and SEFAZ stay outside): the new document is saved first, numbered from
+    /// the branch's counter for its model, and the sale points at it.
+    /// </summary>
+    [Collection("ArqID.txt")]
+    public class EmissaoDfeTests
+    {
+        [Fact]
+        public void a_new_nfe_takes_the_branchs_next_number_and_its_xml_carries_the_access_key()
+        {
+            var loja = new ComercialLoja();
+            var venda = loja.venda((loja.produto("CANETA"), 2m, 10m));
+
+            var sel = MovimentoBLL.get(venda.Ide);
+            sel.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFE;
+            MovimentoBLL.isValidSendDfe(sel);
+            sel.isValidNF();
+            MovimentoBLL.saveNfeTransaction(sel, false);
+            Financeiro_ContaBLL.updateNumeroNFeSequenciaInFinanceiroConta(sel);
+            sel.Dados_NFe.Chave_Acesso = sel.genChave_AcessoNF();
+            string xml = NfAutorizacaoBLL.getXML(sel);
+
+            int numero = loja.Filial.NFe_Numero + 1;
+            Assert.Equal(numero, sel.NFe.Numero_Nota);
+            Assert.Equal(numero, FilialBLL.get(loja.Filial.Codigo).NFe_Numero);
+            Assert.Equal(44, sel.NFe.Chave_Acesso.Length);
+            Assert.Contains("NFe" + sel.NFe.Chave_Acesso, xml);
+            Assert.Contains($"<nNF>{numero}</nNF>", xml);
+        }
+
+        [Fact]
+        public void a_sales_nfce_is_linked_from_the_sale_and_found_by_the_pdvs_fiscal_menu()
+        {
+            var loja = new ComercialLoja();
+            var venda = loja.venda((loja.produto("CADERNO"), 1m, 30m));
+
+            var sel = MovimentoBLL.get(venda.Ide);
+            sel.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFCE;
+            MovimentoBLL.saveNfeTransaction(sel, false);
+
+            var lida = MovimentoBLL.get(venda.Ide);
+            Assert.Equal(sel.NFCe.Ide, lida.NFCe_Identificador);
+            Assert.Equal(loja.Filial.NFCe_Numero + 1, lida.NFCe.Numero_Nota);
+            var nfces = MenuFiscalMovimentoBLL.listSaidasPorMesCpfCnpj(DateTime.Today, DateTime.Today.AddDays(1), loja.Cliente, loja.Cliente.CNPJ, loja.Filial.Codigo);
+            Assert.Equal(venda.Ide, Assert.Single(nfces).Ide);
+        }
+    }
+}
