@@ -100,6 +100,10 @@ namespace BLL
             if (calcularTotais) movimento.calcTotais();
             if (saveUnlibere) movimento.Liberar_Movimento = LIBERAR_MOVIMENTO.INATIVO.toInt();
 
+            // A service order's record (with its checks while the movement is open) gets its Ide
+            // and number before the header that points at it.
+            if (movimento.isOrdemServico() || movimento.Movimento_OS.Ide.isNotEmpty())
+                Movimento_OSBLL.save(movimento.Movimento_OS, movimento.isOrdemServico() && movimento.isNotEfetivado());
             saveCabecalho(movimento, liberarMovimento, validarLiberacao, fromServerBridge, redefinirNumero);
             // A fuelling sold by this movement leaves the PDV's list of fuellings to sell.
             if (movimento.Abastecimento__Ide.isNotEmpty() && !movimento.Abastecimento.Efetivado)
@@ -129,9 +133,6 @@ namespace BLL
 
             if (saveMesa && movimento.Movimento_Mesa.Ide.isNotEmpty())
                 Movimento_MesaBLL.save(movimento.Movimento_Mesa, validarLiberacao, fromServerBridge, validMesa);
-
-            if (movimento.Movimento_OS.Ide.isNotEmpty())
-                Movimento_OSBLL.save(movimento.Movimento_OS, false);
 
             if (saveDocumentos)
                 foreach (var documento in movimento.DocumentosReferenciados)

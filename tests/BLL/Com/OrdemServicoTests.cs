@@ -1,0 +1,47 @@
+using System;
+using BLL;
+using DAL;
+using Entity;
+using Entity.Parameter;
+using Util.Exceptions;
+using Util.Extensions;
+using Xunit;
+
+namespace Tests.BLL.Com
+{
+    /// <summary>
+    /// A service order saved from the sale screen (SaidaUI.saveForm: the OS fields, then
+    /// MovimentoBLL.saveTransaction) under an operation that opens service orders: its OS record
+    /// is checked, numbered and found by number and in the customer's OS history.
+    /// </summary>
+    [Collection("ArqID.txt")]
+    public class OrdemServicoTests
+    {
+        [Fact]
+        public void a_new_service_order_is_checked_numbered_and_found_by_its_number()
+        {
+            var loja = new ComercialLoja();
+            var operacao = new Operacao { Ide = Guid.NewGuid(), Codigo = loja.Venda.Codigo + 100, Nome = "ORDEM DE SERVICO", Entrada_Saida = "S",
+                Tipo = Operacao.TIPO.VENDA.toStringDescription(), Permite_Abertura_OS = true };
+            new OperacaoDAL().save(operacao);
+            var tipo = new OS_Tipo { Nome = "CONSERTO" };
+            OS_TipoBLL.save(tipo);
+            var situacao = new OS_Situacao { Nome = "ABERTA", Cor = "#FFFF0000" };
+            OS_SituacaoBLL.save(situacao);
+            var os = Tests.BLL.Mv.MovimentoDados.movimento(operacao, (loja.produto("TROCA DE TELA"), 1m, 150m));
+            os.Cli_For = loja.Cliente;
+            var campos = new CamposOrdemServicoParaSalvarParameter { Prioridade = Movimento_OS.PRIORIDADE.NORMAL.toInt(), OsTipo = tipo, OsSituacao = situacao, DataCadastro = DateTime.Now };
+
+            os.Movimento_OS.fillCamposOrdemServicoParaSalvar(campos);
+            Assert.Equal("Problema relatado é obrigatório.", Assert.Throws<ExceptionFP>(() => MovimentoBLL.saveTransaction(os, true, false, true, Movimento.LIBERAR_MOVIMENTO.none, false, false, true)).Message);
+
+            campos.ProblemaRelatado = "TELA QUEBRADA";
+            os.Movimento_OS.fillCamposOrdemServicoParaSalvar(campos);
+            MovimentoBLL.saveTransaction(os, true, false, true, Movimento.LIBERAR_MOVIMENTO.none, false, false, true);
+
+            Assert.True(os.Movimento_OS.Codigo_OS > 0);
+            Assert.Equal(os.Ide, MovimentoBLL.getByNumeroOS(os.Movimento_OS.Codigo_OS).Ide);
+            Assert.Equal(os.Ide, Assert.Single(Movimento_OSBLL.listHistoricoSQL("", 0, 10, loja.Cliente.Ide)).Ide);
+        }
+    }
+}
