@@ -391,7 +391,7 @@ namespace BLL
                            {SqlField.get(() => db.tbl.MovimentoDR.Cli_ForDR.Cidade)},
                            {SqlField.get(() => db.tbl.MovimentoDR.Cli_ForDR.Bairro)}";
 
-            db.join = $@"{SqlJoin.join(SqlJoin.TIPO_JOIN.INNER_JOIN, db.tbl.MovimentoDR.TABLE_ALIAS, () => db.tbl.Movimento__Ide, () => db.tbl.MovimentoDR.Ide)}
+            db.join = $@"{SqlJoin.join(SqlJoin.TIPO_JOIN.INNER_JOIN, db.tbl.MovimentoDR.TABLE_ALIAS, () => db.tbl.Movimento__Ide, () => db.tbl.MovimentoDR.Ide, db.tbl.TABLE_ALIAS)}
                          {SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT_JOIN, db.tbl.MovimentoDR.Cli_ForDR.TABLE_ALIAS, () => db.tbl.MovimentoDR.Cli_For__Ide, () => db.tbl.MovimentoDR.Cli_ForDR.Ide)}
                          {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER_JOIN, db.tbl.MovimentoDR.Movimento_ProdutoDR.TABLE_ALIAS, () => db.tbl.MovimentoProduto__Ide, () => db.tbl.MovimentoDR.Movimento_ProdutoDR.Ide)}
                          {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER_JOIN, db.tbl.MovimentoDR.Movimento_ProdutoDR.ProdutoDR.TABLE_ALIAS, () => db.tbl.Produto__Ide, () => db.tbl.MovimentoDR.Movimento_ProdutoDR.ProdutoDR.Ide)}
