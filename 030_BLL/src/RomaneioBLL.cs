@@ -60,6 +60,13 @@ namespace BLL
 
         public static void save(Romaneio obj)
         {
+            // Who changed the situation, and when (the manifest is read joined to that employee).
+            if (!Login.get.IsSyncBridge && obj.Situacao != get(obj.Ide).Situacao)
+            {
+                obj.SituacaoData = DateTime.Now;
+                obj.SituacaoAlteradoPor = Login.get.copyUser;
+            }
+
             if (obj.Ide.isEmpty())
                 obj.Ide = Guid.NewGuid();
 
