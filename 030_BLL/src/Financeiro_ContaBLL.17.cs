@@ -55,12 +55,15 @@ namespace BLL
         /// </summary>
         public static void updateCamposEmLote(Entity.Enumerators.FinanceiroContaEnumerators.CamposForEdicaoLoteContaPagarEnumerator campo, object novoCampo, List<Financeiro_Conta> contasPagar, object oldCampo = null)
         {
+            // A transaction already open (recalculandoValorFinalEmLote) is joined and left to its
+            // caller to end.
+            bool propria = DbHelper.instance.isNotActive;
             try
             {
                 // An empty selection returns before any transaction is opened.
                 if (contasPagar.isEmpty()) return;
 
-                DbHelper.instance.BeginTransaction();
+                if (propria) DbHelper.instance.BeginTransaction();
                 var db = new Financeiro_ContaDAL();
                 // The update is limited to the selected Ides and skips rows whose Status is
                 // Deleted, so deleted accounts in the selection are never touched.
@@ -158,13 +161,13 @@ namespace BLL
                 if (!campo.Equals(FinanceiroContaEnumerators.CamposForEdicaoLoteContaPagarEnumerator.ValorFinal))
                     db.updateField();
 
-                DbHelper.instance.Commit();
+                if (propria) DbHelper.instance.Commit();
             }
             catch (Exception)
             {
                 // Rollback before rethrowing so no partial batch stays pending, and the caller
                 // still sees the original exception.
-                DbHelper.instance.Rollback();
+                if (propria) DbHelper.instance.Rollback();
                 throw;
             }
         }
@@ -189,7 +192,7 @@ namespace BLL
                 {
                     // The final amount is recalculated with interest and discount from the
                     // reloaded values before saving.
-                    c.getValorFinalCalculadoJurosDesconto();
+                    c.Valor_Final = c.getValorFinalCalculadoJurosDesconto();
                     save(c, false, false);
                 }
 

@@ -14,8 +14,6 @@ namespace Entity.Enumerators.FinanceiroContaEnumerators
         DataVencimento = Vencimento,
         [Description("Nota")]
         NotaEntrada = Nota,
-        [Description("Valor")]
-        ValorFinal = Valor,
         [Description("Plano de contas")]
         PlanoContaPagamento = PlanoContas,
         [Description("Entregue")]
@@ -150,6 +148,12 @@ namespace Entity.Enumerators.FinanceiroContaEnumerators
         [Description("Entregue")]
         Entregue = 12,
         #endregion
+
+        /// <summary>
+        /// Valor final (o valor com juros e desconto, recalculado ao alterar o valor).
+        /// </summary>
+        [Description("Valor final")]
+        ValorFinal = 13,
         [System.ComponentModel.Description("")] Nenhum = None,
         [System.ComponentModel.Description("Plano de contas")] PlanoConta = PlanoContas,
         [System.ComponentModel.Description("Entregue")] Controle = Entregue
