@@ -100,6 +100,10 @@ namespace BLL
             if (calcularTotais) movimento.calcTotais();
             if (saveUnlibere) movimento.Liberar_Movimento = LIBERAR_MOVIMENTO.INATIVO.toInt();
 
+            // A service order's record (with its checks while the movement is open) gets its Ide
+            // and number before the header that points at it.
+            if (movimento.isOrdemServico() || movimento.Movimento_OS.Ide.isNotEmpty())
+                Movimento_OSBLL.save(movimento.Movimento_OS, movimento.isOrdemServico() && movimento.isNotEfetivado());
             saveCabecalho(movimento, liberarMovimento, validarLiberacao, fromServerBridge, redefinirNumero);
             // A fuelling sold by this movement leaves the PDV's list of fuellings to sell.
             if (movimento.Abastecimento__Ide.isNotEmpty() && !movimento.Abastecimento.Efetivado)
@@ -129,9 +133,6 @@ namespace BLL
 
             if (saveMesa && movimento.Movimento_Mesa.Ide.isNotEmpty())
                 Movimento_MesaBLL.save(movimento.Movimento_Mesa, validarLiberacao, fromServerBridge, validMesa);
-
-            if (movimento.Movimento_OS.Ide.isNotEmpty())
-                Movimento_OSBLL.save(movimento.Movimento_OS, false);
 
             if (saveDocumentos)
                 foreach (var documento in movimento.DocumentosReferenciados)
@@ -241,11 +242,20 @@ namespace BLL
             {
                 DbHelper.instance.BeginTransaction();
                 var dfe = movimento.Dados_NFe;
+                // A new document takes its branch's next number for its model (a SAT coupon gets
+                // its number from the device, an NFS-e from its service); the movement points at it.
+                if (dfe.Ide.isEmpty() && !movimento.isCfe() && !movimento.isNFSe())
+                    dfe.Numero_Nota = FilialBLL.upLastNumeroDfe(movimento.Filial, movimento.setTipo_NFe_Emissao);
                 dfe.Ide = dfe.Ide.genGuidIfEmpty();
                 dfe.Movimento__Ide = movimento.Ide;
                 dfe.setSaveProperties();
                 Movimento_NFeBLL.save(dfe);
                 movimento.Dados_NFe = dfe;
+                if (movimento.isNfce()) movimento.NFCe_Identificador = dfe.Ide;
+                else if (movimento.isMdfe()) movimento.MDFeIdentificador = dfe.Ide;
+                else if (movimento.isCfe()) movimento.CFeIdentificador = dfe.Ide;
+                else if (movimento.isNFSe()) movimento.NFSeIdentificador = dfe.Ide;
+                else movimento.NFe_Identificador = dfe.Ide;
                 updateCamposNfe(movimento);
                 if (saveMovimento) saveCabecalho(movimento, default(LIBERAR_MOVIMENTO), false, false, false);
                 DbHelper.instance.Commit();
