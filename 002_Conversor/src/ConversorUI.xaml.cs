@@ -81,7 +81,7 @@ namespace Conversor
 
         public static void converterEstoque(List<string> story) =>
             converter<Estoque_Atual>(story, "Estoque", EstoqueFacilDAL.count(), i => EstoqueFacilDAL.listAll(i, PAGINA),
-                o => Estoque_AtualBLL.save(o), o => o.Produto);
+                o => { o.Filial = Login.get.Filial.Codigo; Estoque_AtualBLL.save(o); }, o => o.Produto);
 
         public static void converterClassesImposto(List<string> story) =>
             converter<ClasseImposto>(story, "Classes de imposto", ClassesImpostoFacilDAL.count(), i => ClassesImpostoFacilDAL.listAll(i, PAGINA),
@@ -104,7 +104,12 @@ namespace Conversor
                 o => FamiliaBLL.saveTransaction(o), o => o.Codigo + " " + o.Nome);
             converter<Classificacao_Mercadologica>(story, "Classificações mercadológicas", ClassMercFacilDAL.count("classificacao_mercadologica"),
                 i => ClassMercFacilDAL.listAll(i, PAGINA, "classificacao_mercadologica", "Cod_Categ1", string.Empty),
-                o => Classificacao_MercadologicaBLL.saveTransaction(o), o => o.Classe.Codigo + "." + o.Subclasse.Codigo + "." + o.Grupo.Codigo + "." + o.Familia.Codigo);
+                o =>
+                {
+                    o.Classe = ClasseBLL.get(o.Classe.Codigo); o.Subclasse = SubclasseBLL.get(o.Subclasse.Codigo);
+                    o.Grupo = GrupoBLL.get(o.Grupo.Codigo); o.Familia = FamiliaBLL.get(o.Familia.Codigo);
+                    Classificacao_MercadologicaBLL.saveTransaction(o);
+                }, o => o.Classe.Codigo + "." + o.Subclasse.Codigo + "." + o.Grupo.Codigo + "." + o.Familia.Codigo);
         }
 
         private void btnClassificacao_Click(object sender, RoutedEventArgs e) => executar(converterClassificacao);

@@ -36,13 +36,8 @@ namespace Tests.Conversor
         }
 
         /// <summary>The old database with one person and one company, and Facil.ini pointing at it.</summary>
-        private static void criarBanco(long pessoa, long empresa)
-        {
-            using (var con = new MySqlConnection("SERVER=127.0.0.1;UID=facil;PASSWORD=<password>;"))
-            {
-                con.Open();
-                new MySqlCommand($@"DROP DATABASE IF EXISTS {BANCO}; CREATE DATABASE {BANCO}; USE {BANCO};
-                    CREATE TABLE ufs (Cod_UF INT PRIMARY KEY, ufsUF VARCHAR(2));
+        private static void criarBanco(long pessoa, long empresa) =>
+            banco(BANCO, @"CREATE TABLE ufs (Cod_UF INT PRIMARY KEY, ufsUF VARCHAR(2));
                     CREATE TABLE cidades (Cod_Cidade INT PRIMARY KEY, Cod_UF INT, cidCidade VARCHAR(60));
                     CREATE TABLE clientes (cod_cliente INT PRIMARY KEY, Cod_Cidade INT, cliNome_Cliente VARCHAR(60), cliRazao_Social VARCHAR(60),
                         cliRua VARCHAR(60), cliComplem VARCHAR(60), cliBairro VARCHAR(60), cliNumero VARCHAR(10), cliCEP VARCHAR(9),
@@ -53,19 +48,30 @@ namespace Tests.Conversor
                     INSERT INTO cidades VALUES (4106902, 41, 'CURITIBA');
                     INSERT INTO clientes VALUES
                         (@pessoa, 4106902, 'MARIA DA SILVA', '', 'RUA XV', '', 'CENTRO', '10', '80020-000', 1, '', '', '', '4133330000', '', '', '', '1980-05-01', '2010-01-02', 0, 0),
-                        (@empresa, 4106902, 'BOM PRECO', 'MERCADO BOM PRECO LTDA', 'RUA XV', '', 'CENTRO', '20', '80020-000', 0, '', 'ISENTO', '', '', '', '', '', NULL, NULL, 0, 1500.50);", con)
-                { Parameters = { new MySqlParameter("@pessoa", pessoa), new MySqlParameter("@empresa", empresa) } }.ExecuteNonQuery();
+                        (@empresa, 4106902, 'BOM PRECO', 'MERCADO BOM PRECO LTDA', 'RUA XV', '', 'CENTRO', '20', '80020-000', 0, '', 'ISENTO', '', '', '', '', '', NULL, NULL, 0, 1500.50);",
+                new MySqlParameter("@pessoa", pessoa), new MySqlParameter("@empresa", empresa));
+
+        /// <summary>The old database made anew with the given tables, and Facil.ini pointing at it.</summary>
+        internal static void banco(string nome, string sql, params MySqlParameter[] parametros)
+        {
+            using (var con = new MySqlConnection("SERVER=127.0.0.1;UID=facil;PASSWORD=<password>;"))
+            {
+                con.Open();
+                var cmd = new MySqlCommand($"DROP DATABASE IF EXISTS {nome}; CREATE DATABASE {nome}; USE {nome};" + sql, con);
+                cmd.Parameters.AddRange(parametros);
+                cmd.ExecuteNonQuery();
             }
             // The path as ConnectionFacilDAL builds it from USERPROFILE.
             Environment.SetEnvironmentVariable("USERPROFILE", Path.Combine(Path.GetTempPath(), "conversor-teste"));
             var ini = Environment.GetEnvironmentVariable("USERPROFILE") + "\\AppData\\Roaming\\FACIL\\Facil.ini";
             Directory.CreateDirectory(Path.GetDirectoryName(ini));
-            File.WriteAllText(ini, "[Sistema]\r\nServidor=127.0.0.1\r\nBanco=" + BANCO + "\r\n");
+            File.WriteAllText(ini, "[Sistema]\r\nServidor=127.0.0.1\r\nBanco=" + nome + "\r\n");
             // Off Windows, Mono looks for kernel32's stand-in (libkernel32.so) beside Conversor.exe,
-            // which the test runner loads from a shadow copy.
+            // which the test runner loads from a shadow copy; copied once (not over the loaded one).
             var kernel32 = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "libkernel32.so");
-            if (File.Exists(kernel32))
-                File.Copy(kernel32, Path.Combine(Path.GetDirectoryName(typeof(ConversorUI).Assembly.Location), "libkernel32.so"), true);
+            var destino = Path.Combine(Path.GetDirectoryName(typeof(ConversorUI).Assembly.Location), "libkernel32.so");
+            if (File.Exists(kernel32) && !File.Exists(destino))
+                File.Copy(kernel32, destino);
         }
     }
 }
