@@ -975,10 +975,8 @@ namespace BLL.Sped.EFD_Contribuicoes
                         txt.writeSPEDField(r.NUM_008, false, 255);
                         txt.writeSPEDField(r.COMPL_009, false, 60);
                         txt.writeSPEDField(r.BAIRRO_010, false, 60);
-                        // The phone is stored as digits only and converted to int when written. A
-                        // phone longer than an int can hold relies on toInt's own handling.
-                        txt.writeSPEDField(r.FONE_011.toInt(), 11);
-                        txt.writeSPEDField(r.FAX_012.toInt(), 11);
+                        txt.writeSPEDField(r.FONE_011, false, 11);
+                        txt.writeSPEDField(r.FAX_012, false, 11);
                         txt.writeSPEDField(r.EMAIL_013, false, 255);
                         txt.writeSPEDField(r.COD_MUN_014, 7);
                         file.WriteLine(txt);
