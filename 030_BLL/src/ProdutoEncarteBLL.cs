@@ -82,6 +82,10 @@ namespace BLL
         public static List<ProdutoEncarte> list(string search_criteria, string order_by, int skip, int take)
         {
             var db = new ProdutoEncarteDAL();
+            // The product's fields filter and order the list: its table is joined and read (fillJoin).
+            var produto = ((DALCore.DataRecords.ProdutoEncarteCoreDR)db.tbl).ProdutoDR;
+            db.select = db.tbl.allFields() + ", " + produto.allFields();
+            db.join = SqlJoin.join<int>(SqlJoin.TIPO_JOIN._L_JOIN, produto.TABLE_ALIAS, () => db.tbl.Produto__Ide, () => produto.Ide, db.tbl.TABLE_ALIAS);
             db.where = $"({SqlFilter.notEqual(() => db.tbl.Status)})";
 
             db.orderby = order_by.isNotEmpty() ? order_by : SqlOrderBy.ascending(() => db.tbl.ProdutoDR.Codigo) ?? "";
@@ -114,7 +118,7 @@ namespace BLL
             db.skip = skip;
             db.take = take;
 
-            return db.listOrderByPagination();
+            return db.listJoinOrderByPagination();
         }
        
         public static List<ProdutoEncarte> listAllBridge()

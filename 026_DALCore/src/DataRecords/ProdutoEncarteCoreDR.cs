@@ -139,7 +139,7 @@ namespace DALCore.DataRecords {
                 {SqlField.get(() => PrecoEncarte, alias)},
                 {SqlField.get(() => DataAlteracao, alias)},
                 {SqlField.get(() => Status, alias)},
-                {SqlField.get(() => SaveWeb, alias)},
+                {SqlField.get(() => SaveWeb, alias)}
                 ";
         }
         public override string TABLE_NAME { get; } = "ProdutoEncarte";
