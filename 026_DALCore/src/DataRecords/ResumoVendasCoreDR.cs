@@ -237,6 +237,6 @@ namespace DALCore.DataRecords
 		 * Função: Retorna o nome da tabela com apelido para join
 		 * Criação : gerado pelo esqueleto
 		 */
-		public override string TABLE_ALIAS => "ResumoVendas AS ResumoVendasDR";
+		public override string TABLE_ALIAS => "ResumoVendas AS ResumoVendasCoreDR";
 	}
 } 
