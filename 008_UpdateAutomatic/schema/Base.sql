@@ -2,8 +2,8 @@
 -- (Util.VersionManager.dbVersion): one table for each table that the DataRecords (DALCore, DAL)
 -- and the upgrade steps in ../src name, with the columns those steps have added by version 706,
 -- and the version row that UpdateAutomatic and VersionBLL read (Configuracao: Filial 0,
--- Tela 'GERAL', Config 'Version'). On a database made from this file the upgrade loop has no
--- step left to run.
+-- Tela 'GERAL', Config 'Version'), then the rows the code takes for granted (at the end). On a
+-- database made from this file the upgrade loop has no step left to run.
 -- Keys: the column(s) each DataRecord's PK finds the row by (Ide for nearly all tables). Id is
 -- IDENTITY where the DataRecord reads it and never inserts it, as the steps create it.
 -- Types: the DataRecords' SqlDbTypes, with the lengths, precisions, NOT NULL and defaults that
@@ -4076,3 +4076,45 @@ CREATE TABLE [dbo].[Veiculo] (
 
 INSERT INTO [dbo].[Configuracao] ([Filial], [Tela], [Config], [Valor], [Data_Alteracao], [Status], [SaveWeb])
 VALUES (0, 'GERAL', 'Version', '706', '1900-01-01', 0, 0);
+
+-- The rows the code takes for granted. An optional link holds the empty key when nothing is set,
+-- and the first commit's INNER JOINs on such links (labels, scheduled repricing, product
+-- variations, the XML purchase import, SPED) meet the row of that key: active, code 0 where a
+-- join goes by code (classification levels, tax class, colour, size), no name.
+INSERT INTO [dbo].[Movimento] ([Ide], [Cli_For__Ide], [Observacao], [Transp_Complemento], [Peso_Liquido], [Peso_Bruto], [EfetivadoEstoqueData], [EfetivadoFinanceiroData],
+    [Transferencia__Ide], [SincronizadoScanntech], [EntregaEndereco__Ide], [CobrancaEndereco__Ide], [PessoaContatoRecebedor__Ide], [PessoaContato__Ide], [ConferidoPor__Ide])
+VALUES ('00000000-0000-0000-0000-000000000000', '00000000-0000-0000-0000-000000000000', '', '', 0, 0, '1900-01-01', '1900-01-01',
+    '00000000-0000-0000-0000-000000000000', 0, '00000000-0000-0000-0000-000000000000', '00000000-0000-0000-0000-000000000000', '00000000-0000-0000-0000-000000000000',
+    '00000000-0000-0000-0000-000000000000', '00000000-0000-0000-0000-000000000000');
+INSERT INTO [dbo].[Movimento_NFe] ([Ide], [Exportada], [Digest_Value]) VALUES ('00000000-0000-0000-0000-000000000000', 0, '');
+INSERT INTO [dbo].[Classes] ([Ide], [Codigo], [Nome], [Status]) VALUES ('00000000-0000-0000-0000-000000000000', 0, '', 0);
+INSERT INTO [dbo].[Subclasses] ([Ide], [Codigo], [Nome], [Status]) VALUES ('00000000-0000-0000-0000-000000000000', 0, '', 0);
+INSERT INTO [dbo].[Grupo] ([Ide], [Codigo], [Nome], [Status]) VALUES ('00000000-0000-0000-0000-000000000000', 0, '', 0);
+INSERT INTO [dbo].[Familias] ([Ide], [Codigo], [Nome], [Status]) VALUES ('00000000-0000-0000-0000-000000000000', 0, '', 0);
+INSERT INTO [dbo].[Classificacao_Mercadologica] ([Ide], [ClasseId], [SubclasseId], [GrupoId], [FamiliaId], [Status], [Classe__Ide], [Subclasse__Ide], [Grupo__Ide], [Familia__Ide], [Setor__Ide])
+VALUES ('00000000-0000-0000-0000-000000000000', 0, 0, 0, 0, 0, '00000000-0000-0000-0000-000000000000', '00000000-0000-0000-0000-000000000000',
+    '00000000-0000-0000-0000-000000000000', '00000000-0000-0000-0000-000000000000', '00000000-0000-0000-0000-000000000000');
+INSERT INTO [dbo].[Marca] ([Ide], [Codigo], [Nome], [Data_Alteracao], [Status]) VALUES ('00000000-0000-0000-0000-000000000000', 0, '', '1900-01-01', 0);
+INSERT INTO [dbo].[Cor] ([Ide], [Codigo], [Nome], [Status]) VALUES ('00000000-0000-0000-0000-000000000000', 0, '', 0);
+INSERT INTO [dbo].[Tamanho] ([Ide], [Codigo], [Nome], [Status]) VALUES ('00000000-0000-0000-0000-000000000000', 0, '', 0);
+INSERT INTO [dbo].[UnidadeMedida] ([Ide], [Codigo], [Nome], [QtdeFracionada], [Status]) VALUES ('00000000-0000-0000-0000-000000000000', '', '', 0, 0);
+INSERT INTO [dbo].[InformacaoNutricional] ([Ide], [Status]) VALUES ('00000000-0000-0000-0000-000000000000', 0);
+INSERT INTO [dbo].[Area_Impressao] ([Ide], [Codigo], [Nome], [Status], [Data_Alteracao]) VALUES ('00000000-0000-0000-0000-000000000000', 0, '', 0, '1900-01-01');
+INSERT INTO [dbo].[TipoVariacao] ([Ide], [Codigo], [DataAlteracao], [Status]) VALUES ('00000000-0000-0000-0000-000000000000', 0, '1900-01-01', 0);
+INSERT INTO [dbo].[Variacao] ([Ide], [Codigo], [TipoVariacao__Ide], [DataAlteracao], [Status])
+VALUES ('00000000-0000-0000-0000-000000000000', 0, '00000000-0000-0000-0000-000000000000', '1900-01-01', 0);
+INSERT INTO [dbo].[ClasseImposto] ([Ide], [Codigo], [Nome]) VALUES ('00000000-0000-0000-0000-000000000000', 0, '');
+INSERT INTO [dbo].[Cest] ([Ide], [Codigo], [NCM], [Nome], [Inativo]) VALUES ('00000000-0000-0000-0000-000000000000', '', '', '', 0);
+
+-- The unit a product line takes when its own is unknown (UnidadeMedidaBLL.checkPossibilidadesUNs),
+-- the plan accounts of Financeiro_Conta.Plano_Conta__Padrao that the code reads by their code
+-- (purchases, cash, cheque and card sales, instalments) and register 1, which the imports take
+-- when a line names none.
+INSERT INTO [dbo].[UnidadeMedida] ([Ide], [Codigo], [Nome], [QtdeFracionada], [Status]) VALUES (NEWID(), 'UNID', 'UNIDADE', 0, 0);
+INSERT INTO [dbo].[PlanoConta1] ([Ide], [Codigo], [PlanoConta2__Ide], [Nome], [Fixo], [Inativo], [Status])
+VALUES (NEWID(), 1, '00000000-0000-0000-0000-000000000000', 'COMPRAS', 1, 0, 0),
+       (NEWID(), 10001, '00000000-0000-0000-0000-000000000000', 'AVISTA', 1, 0, 0),
+       (NEWID(), 10002, '00000000-0000-0000-0000-000000000000', 'CHEQUE', 1, 0, 0),
+       (NEWID(), 10003, '00000000-0000-0000-0000-000000000000', 'CARTAO', 1, 0, 0),
+       (NEWID(), 10004, '00000000-0000-0000-0000-000000000000', 'PARCELADO', 1, 0, 0);
+INSERT INTO [dbo].[Caixas] ([Ide], [Codigo], [Nome], [CaixaDestino__Ide]) VALUES (NEWID(), 1, 'CAIXA 1', '00000000-0000-0000-0000-000000000000');

@@ -64,11 +64,6 @@ namespace Tests.Gourmet
 
             Dinheiro = new FormaPagamento { Ide = Guid.NewGuid(), Codigo = "D" + sorteio.Next(99), Descricao = "DINHEIRO " + nome, Tipo = FormaPagamento.TIPO_FORMA_PAGAMENTO.DINHEIRO.toInt() };
 
-            // The chart of accounts of cash sales, part of every install's data.
-            int planoCaixa = Financeiro_Conta.Plano_Conta__Padrao.Caixa.toInt();
-            if ((PlanoConta1BLL.get(planoCaixa)?.Codigo ?? 0) == 0)
-                PlanoConta1BLL.save(new PlanoConta1 { Codigo = planoCaixa, Nome = "VENDAS A VISTA", PlanoConta2 = new PlanoConta2 { Ide = Guid.NewGuid(), Codigo = 1 } });
-
             var caixa = new Caixa { Ide = Guid.NewGuid(), Codigo = 100000 + sorteio.Next(899999), Nome = "CAIXA GOURMET " + nome };
             new global::DAL.CaixaDAL().save(caixa);
             CaixaMov = new Financeiro_Caixa_Mov { Filial = filial, CaixaObj = caixa, Abertura_UsuarioObj = usuario };

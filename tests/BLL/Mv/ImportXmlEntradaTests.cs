@@ -69,9 +69,6 @@ namespace Tests.BLL.Mv
             // The user ties each line to its product in the grid (callSearchProduto), then confirms.
             itens[0].Produto = ProdutoBLL.get(parafuso.Ide);
             itens[1].Produto = ProdutoBLL.get(porca.Ide);
-            // The CFOPs are read joined to their tax class: a CFOP without one points at the empty
-            // class (code 0), which the database the code was written for holds.
-            new ClasseImpostoDAL().save(new ClasseImposto { Ide = Guid.Empty, Nome = "" });
             var tabela = new TabelaPreco { Ide = Guid.NewGuid(), Nome = "VAREJO" };
             MovimentoBLL.confirmImportXmlEntrada(entrada, CstBLL.getListCstFromMovimento(entrada), CfopBLL.getListCfopFromMovimento(entrada, xml), tabela, new global::Entity.Configs.Entrada_Config());
             Assert.All(itens, i => Assert.Equal((1102, 5102, tabela.Ide), (i.CFOP, i.CFOP_Original, i.Tabela_Preco.Ide)));

@@ -12,8 +12,7 @@ namespace Tests.BLL.Sped
     /// supplier's NF-e (555: 10 x 5.00), all of CST 00 at 17% ICMS, in January 2024.
     /// The SPED/SINTEGRA movement query joins each movement to its five DF-e rows, each item to
     /// its product's grade, size, colour, CEST and composition, always inner: a movement without a
-    /// DF-e of a kind points at the empty row (Ide 00000000-...), which is made here as the
-    /// database the code was written for holds it.
+    /// DF-e of a kind points at the empty row (Ide 00000000-...), which Base.sql holds.
     /// </summary>
     public class SpedSintegraDados
     {
@@ -27,7 +26,6 @@ namespace Tests.BLL.Sped
         public SpedSintegraDados()
         {
             int codigo = 70000 + new Random().Next(20000);
-            salvarVazios();
 
             var cidade = new Cidades { Ide = Guid.NewGuid(), Cidade = "FLORIANOPOLIS T" + codigo, UF = "SC", Cod_UF = 42, Cod_Cidade = 4205407 };
             new CidadesDAL().save(cidade);
@@ -65,17 +63,6 @@ namespace Tests.BLL.Sped
             Venda1 = movimento(Movimento.TIPO_MOVIMENTO.SAIDA, venda, Cliente1, new DateTime(2024, 1, 10), 101, (Caneta, 2m, 10m, 5102), (Caderno, 1m, 30m, 5102));
             Venda2 = movimento(Movimento.TIPO_MOVIMENTO.SAIDA, venda, Cliente2, new DateTime(2024, 1, 15), 102, (Caneta, 1m, 10m, 5102));
             Compra = movimento(Movimento.TIPO_MOVIMENTO.ENTRADA, compra, Fornecedor, new DateTime(2024, 1, 5), 555, (Caneta, 10m, 5m, 1102));
-        }
-
-        /// <summary>
-        /// The empty rows the inner joins meet when a reference is not set; each is made once.
-        /// </summary>
-        static void salvarVazios()
-        {
-            new Movimento_NFeDAL().save(new Movimento_NFe { Ide = Guid.Empty });
-            new CestDAL().save(new Cest { Ide = Guid.Empty });
-            new TamanhoDAL().save(new Tamanho { Ide = Guid.Empty });
-            new CorDAL().save(new Cor { Ide = Guid.Empty });
         }
 
         Cli_For cliFor(long codigo, string nome, string documento, string inscricao, Cli_For.FISICA_JURIDICA pessoa, Cidades cidade, Pais pais)
