@@ -126,7 +126,7 @@ namespace BLL
         {
             Produto produto = getOnlyProduto(ide) ?? new Produto();
             if (produto.Ide.isNotEmpty())
-                produto.Fotos = FotoBLL.list(produto.Ide);
+                produto.Fotos = FotoBLL.list(produto.Foto__RelacionadoIde);
             return produto;
         }
 
@@ -248,21 +248,23 @@ namespace BLL
         }
 
         /// <summary>
-        /// Everything the product screen edits: unit, tax class, prices, additional codes,
-        /// suppliers, commissions, promotions, photos, validities, nutritional information and
-        /// the related group.
+        /// Everything the product screen edits: unit, tax class, prices (a row per table the
+        /// user may see), additional codes, suppliers, commissions, promotions, photos,
+        /// validities, nutritional information and the related group.
         /// </summary>
         public static Produto fillForEdit(Produto produto)
         {
             if (produto == null || produto.Ide.isEmpty()) return produto;
             fillUnidadeEClasseImposto(produto);
             produto.Precos = ProdutoPrecoBLL.list(produto.Ide);
+            addPrecosTabelasPermitidas(produto);
             produto.CodigoAdicional = ProdutoCodigoAdicionalBLL.list(produto.Ide);
             produto.Fornecedores = Produto_FornecedoresBLL.list(produto);
             produto.Comissoes = Produto_ComissaoBLL.listByIdesProduto(new List<Guid> { produto.Ide });
             produto.Promocao = ProdutoPromocaoBLL.listByProduto(produto.Ide);
-            produto.Fotos = FotoBLL.list(produto.Ide);
+            produto.Fotos = FotoBLL.list(produto.Foto__RelacionadoIde);
             produto.ProdutoValidade = ProdutoValidadeBLL.list(produto.Ide);
+            produto.ProdutoImendes = ProdutoImendesBLL.getByProduto(produto.Ide) ?? produto.ProdutoImendes;
             if (produto.InformacaoNutricional__Ide.isNotEmpty())
                 produto.InformacaoNutricional = InformacaoNutricionalBLL.get(produto.InformacaoNutricional__Ide) ?? produto.InformacaoNutricional;
             produto.Relacionados = listRelacionadosProdutos(produto);
@@ -416,7 +418,7 @@ namespace BLL
 
             Produto mesmoCodigo = getOnlyProduto(obj.Codigo) ?? new Produto();
             if (mesmoCodigo.Ide.isNotEmpty() && !mesmoCodigo.Ide.Equals(obj.Ide))
-                throw new ExceptionFP($"Código {obj.Codigo} já utilizado pelo produto {mesmoCodigo.Nome}.");
+                throw new ExceptionFP("Código principal já cadastrado para outro produto.");
 
             if (validarEan && obj.Codigo_EAN.isNotEmpty())
             {
@@ -447,8 +449,10 @@ namespace BLL
         /// Saves the product and its children in one transaction: with validarPermissao the
         /// user's right to record products is checked; the codes and sort keys are completed; a
         /// new product gets its Ide and registration date. With somenteProduto only the row is
-        /// written; otherwise its prices, additional codes, suppliers, commissions, related group
-        /// and promotions follow. A log line records the save.
+        /// written; otherwise its nutrition facts (before the row, which points at them), prices,
+        /// additional codes, suppliers, commissions, validities, photos (removed ones marked
+        /// deleted), iMendes record, related group and promotions follow. A log line records the
+        /// save.
         /// </summary>
         public static void saveTransaction(Produto obj, bool validarPermissao = false, bool validarEan = false, bool bloquearEan = false, bool somenteProduto = false)
         {
@@ -501,6 +505,8 @@ namespace BLL
             obj.Ide = obj.Ide.genGuidIfEmpty();
             if (novo || obj.Data_Cadastro.isDefaultDate() || obj.Data_Cadastro == DateTime.MinValue)
                 obj.Data_Cadastro = DateTime.Now;
+            if (!somenteProduto)
+                saveInformacaoNutricional(obj);
             saveLight(obj);
 
             if (!somenteProduto)
@@ -508,6 +514,7 @@ namespace BLL
                 foreach (ProdutoPreco preco in obj.Precos ?? new List<ProdutoPreco>())
                 {
                     preco.Produto__Ide = obj.Ide;
+                    preco.Produto__Codigo = obj.Codigo;
                     ProdutoPrecoBLL.save(preco, obj);
                 }
                 foreach (ProdutoCodigoAdicional codigo in obj.CodigoAdicional ?? new List<ProdutoCodigoAdicional>())
@@ -524,6 +531,18 @@ namespace BLL
                 {
                     comissao.Produto__Ide = obj.Ide;
                     Produto_ComissaoBLL.save(comissao);
+                }
+                foreach (ProdutoValidade validade in obj.ProdutoValidade ?? new List<ProdutoValidade>())
+                {
+                    validade.Produto__Ide = obj.Ide;
+                    validade.Produto__Codigo = obj.Codigo;
+                    ProdutoValidadeBLL.save(validade);
+                }
+                FotoBLL.save(obj);
+                if (obj.ProdutoImendes.habilitadoParaSalvar() || obj.ProdutoImendes.Ide.isNotEmpty())
+                {
+                    obj.ProdutoImendes.Produto__Ide = obj.Ide;
+                    ProdutoImendesBLL.save(obj.ProdutoImendes);
                 }
                 // The other members of the related group take the group's id.
                 foreach (Produto relacionado in obj.Relacionados ?? new List<Produto>())

@@ -20,7 +20,7 @@ namespace BLL
     {
         /// <summary>
         /// A new product for the product screen, with the unit, tax class and CEST that the
-        /// product settings give as defaults.
+        /// product settings give as defaults, and a price row per table the user may see.
         /// </summary>
         public static Produto createProdutoBaseParaCadastro()
         {
@@ -32,8 +32,17 @@ namespace BLL
                 produto.ClasseImposto = ClasseImpostoBLL.get(config.ClasseImposto__Ide) ?? produto.ClasseImposto;
             if (config.CEST__Ide.isNotEmpty())
                 produto.CESTobj = CestBLL.get(config.CEST__Ide) ?? produto.CESTobj;
+            addPrecosTabelasPermitidas(produto);
             return produto;
         }
+
+        /// <summary>
+        /// An empty price row for each table the user may see that the product has no row in:
+        /// the product screen's price grid lists only the product's rows and adds none.
+        /// </summary>
+        private static void addPrecosTabelasPermitidas(Produto produto) =>
+            TabelaPrecoBLL.listOnlyTabelaPermitida(true, Login.get.User).Where(t => !produto.PrecosOnlyAtivo.Any(i => i.TabelaPreco__Ide.Equals(t.Ide)))
+                .ToList().ForEach(t => produto.Precos.Add(new ProdutoPreco { TabelaPreco = t }));
 
         /// <summary>
         /// The product with everything the product screen edits, its prices marked as not changed

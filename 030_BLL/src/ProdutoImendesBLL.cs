@@ -32,5 +32,13 @@ namespace BLL
             if (valNotExists(obj)) db.insert(obj);
             else db.update(obj);
         }
+
+        public static ProdutoImendes getByProduto(Guid produtoIde)
+        {
+            var db = new ProdutoImendesDAL();
+            db.where = "(" + SqlFilter.equal(() => db.tbl.Produto__Ide) + ")";
+            db.param = new List<SqlParameter>() { SqlDbParameter.create(SqlFilter.get(() => db.tbl.Produto__Ide), SqlDbType.UniqueIdentifier, produtoIde) };
+            return db.get();
+        }
     }
 }

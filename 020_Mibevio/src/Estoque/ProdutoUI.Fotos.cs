@@ -113,6 +113,7 @@ namespace MibeVio.Estoque
                 selFoto.Ide = selFoto.Ide.genGuidIfEmpty();
                 selFoto.RelacionadoIde = obj.Foto__RelacionadoIde;
                 selFoto.Tabela__Ide = obj.Ide;
+                selFoto.Tabela = (int)Entity.Enumerators.TipoTabela.PRODUTO;
                 selFoto.Principal = chkFotoPrincipal.IsChecked == true;
 
                 if (rbtFotoImagem.IsChecked.Value)

@@ -1,0 +1,76 @@
+using System;
+using System.Linq;
+using BLL;
+using BLL.Configs;
+using DAL;
+using Entity;
+using Entity.Enumerators;
+using Util.Exceptions;
+using Util.Extensions;
+using Xunit;
+
+namespace Tests.BLL.Est
+{
+    /// <summary>
+    /// The product register (ProdutoUI): a new product shows a price row per permitted table,
+    /// its save writes the prices, nutrition facts, validity dates, photos and iMendes record,
+    /// reading it back for editing brings them all (a photo removed is gone after the next save),
+    /// and a second product with the same code is refused with the text the screen recognises.
+    /// </summary>
+    [Collection("ArqID.txt")]
+    public class ProdutoCadastroTests
+    {
+        [Fact]
+        public void a_product_is_saved_whole_with_a_price_row_per_table()
+        {
+            Tests.BLL.Core.CoreLogin.entrar(superusuario: true);
+            var config = ProdutoConfigBLL.get();
+            var varejo = new TabelaPreco { Ide = Guid.NewGuid(), Nome = "VAREJO" };
+            new TabelaPrecoDAL().save(varejo);
+
+            // clearForm and the form's fields, the price grid, a validity row and a photo.
+            var obj = ProdutoBLL.createProdutoBaseParaCadastro();
+            obj.Codigo = Tests.BLL.Mv.MovimentoDados.codigo().ToString();
+            obj.Nome = "IOGURTE";
+            new UnidadeMedidaDAL().save(obj.Unidade = new UnidadeMedida { Ide = Guid.NewGuid(), Codigo = "UN", Nome = "UNIDADE" });
+            new ClasseImpostoDAL().save(obj.ClasseImposto = new ClasseImposto { Ide = Guid.NewGuid(), Nome = "TRIBUTADO" });
+            obj.Validade_Dias = 30;
+            obj.ProdutoImendes.TipoRefeicao = true;
+            obj.InformacaoNutricional.Porcao = 170;
+            obj.InformacaoNutricional.ValorCalorico = 120;
+            var grid = obj.PrecosOnlyAtivo.Where(i => TabelaPrecoBLL.listOnlyTabelaPermitida(true, Login.get.User).Select(j => j.Ide).Contains(i.TabelaPreco__Ide)).ToList();
+            grid.Single(i => i.TabelaPreco__Ide == varejo.Ide).Preco = 10.40m;
+            obj.Precos = grid;
+            obj.ProdutoValidade.Add(new ProdutoValidade { Ide = Guid.NewGuid(), Produto__Ide = obj.Ide, Produto__Codigo = obj.Codigo, Validade = DateTime.Today.AddDays(30), DataAlteracao = DateTime.Now });
+            obj.Foto__RelacionadoIde = Guid.NewGuid();
+            var foto = new Foto { Ide = Guid.NewGuid(), RelacionadoIde = obj.Foto__RelacionadoIde, Tabela__Ide = obj.Ide, Tabela = (int)TipoTabela.PRODUTO, Principal = true, FotoAtualizada = true };
+            foto.setImagem(new byte[] { 1, 2, 3 });
+            Foto.addOrUpdateFoto(obj.Fotos, foto);
+            ProdutoBLL.saveForProdutoUITransaction(obj, config);
+
+            // A table created after the save still gets its row when the product is opened.
+            var atacado = new TabelaPreco { Ide = Guid.NewGuid(), Nome = "ATACADO" };
+            new TabelaPrecoDAL().save(atacado);
+            var lido = ProdutoBLL.getFullProdutoAndMarcarPrecosComoNaoAlterados(obj.Codigo);
+            Assert.Equal(10.40m, lido.PrecosOnlyAtivo.Single(i => i.TabelaPreco__Ide == varejo.Ide).Preco);
+            Assert.Contains(lido.PrecosOnlyAtivo, i => i.TabelaPreco__Ide == atacado.Ide);
+            Assert.Equal((170, 120), (lido.InformacaoNutricional.Porcao, lido.InformacaoNutricional.ValorCalorico));
+            Assert.Equal(DateTime.Today.AddDays(30), Assert.Single(lido.ProdutoValidade).Validade);
+            Assert.Equal(new byte[] { 1, 2, 3 }, Assert.Single(lido.Fotos).Imagem);
+            Assert.True(lido.ProdutoImendes.TipoRefeicao);
+
+            // btnRemoverImagemUrl_Click, then the save.
+            Foto.removerFotoLista(lido.Fotos, lido.Fotos[0]);
+            ProdutoBLL.saveForProdutoUITransaction(lido, config);
+            Assert.Empty(ProdutoBLL.getFullProdutoAndMarcarPrecosComoNaoAlterados(obj.Codigo).Fotos);
+
+            var outro = ProdutoBLL.createProdutoBaseParaCadastro();
+            outro.Codigo = obj.Codigo;
+            outro.Nome = "IOGURTE 2";
+            outro.Unidade = obj.Unidade;
+            outro.ClasseImposto = obj.ClasseImposto;
+            var erro = Assert.Throws<ExceptionFP>(() => { ProdutoBLL.saveForProdutoUITransaction(outro, config); });
+            Assert.Equal("Código principal já cadastrado para outro produto.", erro.Message);
+        }
+    }
+}
