@@ -18,7 +18,7 @@ namespace BLL
         {
             var db = new ProdutoPrecoHistoricoDAL();
             db.select = db.tbl.allFields();
-            db.join = db.tbl.Movimento_ProdutoDR.TABLE_ALIAS + " " + db.tbl.joinDefultMovimento();
+            db.join = db.tbl.joinDefultMovimento();
             db.where = $@"{SqlFilter.equal(() => db.tbl.Movimento_ProdutoDR.Produto__Ide)} AND {SqlFilter.equal(() => db.tbl.Movimento_ProdutoDR.Tabela_Preco__Ide)} AND
                           {SqlFilter.notEqual(() => db.tbl.Movimento_ProdutoDR.Status)} AND {SqlFilter.notEqual(() => db.tbl.MovimentoDR.Status)}";
             db.param = new List<SqlParameter>

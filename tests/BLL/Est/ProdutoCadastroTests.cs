@@ -72,5 +72,21 @@ namespace Tests.BLL.Est
             var erro = Assert.Throws<ExceptionFP>(() => { ProdutoBLL.saveForProdutoUITransaction(outro, config); });
             Assert.Equal("Código principal já cadastrado para outro produto.", erro.Message);
         }
+
+        /// <summary>The price history of a table (ProdutoPrecoHistoricoUI): the product's sale lines at that table.</summary>
+        [Fact]
+        public void the_price_history_lists_the_sale_lines_of_the_table()
+        {
+            Tests.BLL.Core.CoreLogin.entrar(superusuario: true);
+            var queijo = Tests.BLL.Mv.MovimentoDados.produto("QUEIJO");
+            var tabela = new TabelaPreco { Ide = Guid.NewGuid(), Nome = "VAREJO" };
+            new TabelaPrecoDAL().save(tabela);
+            var venda = Tests.BLL.Mv.MovimentoDados.movimento(Tests.BLL.Mv.MovimentoDados.operacao("VENDA", "S", Operacao.TIPO.VENDA), (queijo, 2.5m, 10.40m));
+            venda.Produtos[0].Tabela_Preco = tabela;
+            MovimentoBLL.saveTransaction(venda, validarEstoque: false);
+
+            var linha = Assert.Single(ProdutoPrecoHistoricoBLL.list(queijo.Ide, tabela.Ide));
+            Assert.Equal((venda.Ide, 10.40m, 2.5m), (linha.Movimento__Ide, linha.Preco, linha.Qtde));
+        }
     }
 }
