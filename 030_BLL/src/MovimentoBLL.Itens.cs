@@ -378,12 +378,16 @@ namespace BLL
         /// <summary>
         /// Posts a stock count: for each product counted, the stock becomes what was counted
         /// (behaviour A) or grows by it (I); each line records the stock it found; then the
-        /// count is marked posted. Saves the count first.
+        /// count is marked posted. Saves the count first. A count loaded without its lines (as
+        /// its search reopens it) posts the lines saved on it.
         /// </summary>
         public static Movimento efetivarContagem(Movimento movimento)
         {
             if (movimento.isEfetivado()) throw new ExceptionFP("A contagem já está efetivada.");
             bool atualizar = !movimento.Contagem_Comportamento.Equals(TIPO_CONTAGEM.INCREMENTAR.toString());
+
+            if (movimento.Produtos.isEmpty())
+                movimento.Produtos = Movimento_ProdutoBLL.listByMovimentoForContagem(movimento.Ide);
 
             saveOnlyMovimentoWithGenSeq(movimento, true);
             var linhas = movimento.Produtos.Where(i => i.Status != Registro.Status.Apagado.toInt()).ToList();

@@ -1,0 +1,64 @@
+using System;
+using BLL;
+using DAL;
+using Entity;
+using Util.Extensions;
+using Xunit;
+
+namespace Tests.BLL.Est
+{
+    /// <summary>
+    /// Stock counts: a count reopened from its search (Contagem_EstoqueUI) posts the lines saved
+    /// on it; merging products (ProdutoMesclarUI) moves their stock onto the destination's own.
+    /// </summary>
+    [Collection("ArqID.txt")]
+    public class ContagemTests
+    {
+        static Produto produto(string nome, decimal estoque)
+        {
+            var p = Tests.BLL.Mv.MovimentoDados.produto(nome);
+            var atual = Estoque_AtualBLL.get(Login.get.Filial.Codigo, p);
+            atual.Qtde = estoque;
+            Estoque_AtualBLL.save(atual);
+            return p;
+        }
+
+        /// <summary>
+        /// A login to branch 1 of the register (the merge counts in every active branch, a count
+        /// reopened takes its branch from the register), naming the machine and version, which
+        /// the posted lines record.
+        /// </summary>
+        static void entrar()
+        {
+            Tests.BLL.Core.CoreLogin.entrar(superusuario: true, filial: 1);
+            if (FilialBLL.get(1).Codigo == 0)
+                FilialBLL.save(Login.get.Filial, create: true);
+            Login.get.Machine_Name = Environment.MachineName;
+            Login.get.Machine_Mac = "00:11:22:33:44:55";
+            Login.get.AppVersion = "1.0.0";
+        }
+
+        static decimal estoque(Produto p) => Estoque_AtualBLL.get(Login.get.Filial.Codigo, p).Qtde;
+
+        [Fact]
+        public void a_count_reopened_from_the_search_posts_its_lines()
+        {
+            entrar();
+            var arroz = produto("ARROZ", 12m);
+            var tabela = new TabelaPreco { Ide = Guid.NewGuid(), Nome = "VAREJO" };
+            // A count's lines are read joined to their grade, colour and size: a product without
+            // grade points at the empty ones, which the database the code was written for holds.
+            new ProdutoGradeDAL().save(new ProdutoGrade { Ide = Guid.Empty });
+            new CorDAL().save(new Cor { Ide = Guid.Empty });
+            new TamanhoDAL().save(new Tamanho { Ide = Guid.Empty });
+
+            var contagem = MovimentoBLL.newContagem(Movimento.TIPO_CONTAGEM.ATUALIZAR.toString());
+            MovimentoBLL.addInventoryItem(contagem, arroz, 7m, Movimento.TIPO_ATUALIZACAO_ITEM.ATUALIZAR, tabela);
+            var reaberta = MovimentoBLL.getMovimentoByContagemEstoque(contagem.Ide);
+            MovimentoBLL.efetivarContagemTransaction(reaberta);
+
+            Assert.Equal(7m, estoque(arroz));
+            Assert.True(MovimentoBLL.getMovimentoByContagemEstoque(contagem.Ide).isEfetivado());
+        }
+    }
+}
