@@ -132,7 +132,7 @@ namespace Entity
             [System.ComponentModel.Description("Incrementar quantidades")]
             INCREMENTAR = 2,
             [System.ComponentModel.Description("Atualizar quantidades")] SUBTRAIR = ATUALIZAR,
-            [System.ComponentModel.Description("Atualizar quantidades")] INSERIR = ATUALIZAR,
+            [System.ComponentModel.Description("Incrementar quantidades")] INSERIR = INCREMENTAR,
             [System.ComponentModel.Description("Incrementar quantidades")] ADICIONAR = INCREMENTAR,
             // The names the Estoque screens use for the same values.
             [System.ComponentModel.Description("Atualizar quantidades")] Atualizado = ATUALIZAR,
@@ -167,7 +167,7 @@ namespace Entity
             [System.ComponentModel.Description("Atualizar estoque")] CONTAGEM_SIMPLES = ATUALIZAR,
             [System.ComponentModel.Description("Incrementar estoque")] PARCIAL = INCREMENTAR,
             // The names the Estoque screens use for the same values.
-            [System.ComponentModel.Description("Atualizar estoque")] SALVAR_SEM_CONFERIR = ATUALIZAR,
+            [System.ComponentModel.Description("Incrementar estoque")] SALVAR_SEM_CONFERIR = INCREMENTAR,
         }
         #endregion
 

@@ -379,7 +379,8 @@ namespace BLL
         /// Posts a stock count: for each product counted, the stock becomes what was counted
         /// (behaviour A) or grows by it (I); each line records the stock it found; then the
         /// count is marked posted. Saves the count first. A count loaded without its lines (as
-        /// its search reopens it) posts the lines saved on it.
+        /// its search reopens it) posts the lines saved on it; a line the caller also added to
+        /// the list (isAddLast) counts once.
         /// </summary>
         public static Movimento efetivarContagem(Movimento movimento)
         {
@@ -390,7 +391,7 @@ namespace BLL
                 movimento.Produtos = Movimento_ProdutoBLL.listByMovimentoForContagem(movimento.Ide);
 
             saveOnlyMovimentoWithGenSeq(movimento, true);
-            var linhas = movimento.Produtos.Where(i => i.Status != Registro.Status.Apagado.toInt()).ToList();
+            var linhas = movimento.Produtos.Where(i => i.Status != Registro.Status.Apagado.toInt()).Distinct().ToList();
             foreach (var grupo in linhas.GroupBy(i => new { i.Produto.Ide, Grade = i.ProdutoGrade__Ide }))
             {
                 var produto = grupo.First().Produto;

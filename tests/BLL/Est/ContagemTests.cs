@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using BLL;
 using DAL;
 using Entity;
@@ -59,6 +60,20 @@ namespace Tests.BLL.Est
 
             Assert.Equal(7m, estoque(arroz));
             Assert.True(MovimentoBLL.getMovimentoByContagemEstoque(contagem.Ide).isEfetivado());
+        }
+
+        [Fact]
+        public void merged_products_add_their_stock_to_the_destination()
+        {
+            entrar();
+            var pacote = produto("FEIJAO PACOTE", 2m);
+            var destino = produto("FEIJAO", 5m);
+
+            ProdutoBLL.mesclarProdutosTransaction(new List<Produto> { pacote }, ProdutoBLL.getAllCodigoForMovimento_OnlyProduto(destino.Codigo),
+                false, true, true, true, Movimento.TIPO_CONTAGEM.SALVAR_SEM_CONFERIR.toString(), false);
+
+            Assert.Equal((0m, 7m), (estoque(pacote), estoque(destino)));
+            Assert.True(ProdutoBLL.get(pacote.Ide).Inativo);
         }
     }
 }
