@@ -33,8 +33,10 @@ namespace Entity
             CONCLUIDA = 4,
             [Description("Cancelada")]
             Cancelada = 5,
-            [System.ComponentModel.Description("Andamento")] EmAberto = ANDAMENTO,
-            [System.ComponentModel.Description("Separação")] Separacao = SEPARACAO,
+            // The names TransferenciaBLL uses: the situation a reversal leaves (EmAberto) and the
+            // one a posted transfer takes (Separacao), as its save's checks allow them.
+            [System.ComponentModel.Description("Cancelada")] EmAberto = Cancelada,
+            [System.ComponentModel.Description("Transporte")] Separacao = TRANSPORTE,
             [System.ComponentModel.Description("Concluída")] Concluido = CONCLUIDA,
             // The names the Estoque screens use for the same values.
             [System.ComponentModel.Description("Cancelada")] Desefetivado = Cancelada,

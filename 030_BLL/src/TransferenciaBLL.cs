@@ -316,9 +316,9 @@ namespace BLL
             }
             else if (AllowUpdate)
             {
-                // When the incoming copy says EmAberto while the stored copy is in a later stage,
-                // the stock postings are reversed before overwriting. This keeps stock in line
-                // with a transfer that was sent back to open.
+                // When the incoming copy is reversed (EmAberto) while the stored copy is at an
+                // earlier stage, the stock postings are reversed before overwriting. This keeps
+                // stock in line with a transfer reversed elsewhere.
                 if (obj.Situacao.Equals(EnumExtension.toInt(Transferencia.SITUACAO.EmAberto)) &&
                     obj.Situacao > old.Situacao)
                     desefetivarTransferencia(old);

@@ -156,7 +156,7 @@ namespace BLL
 
             Movimento_ProdutoBLL.save(entMp, true, true, false, false, false, false);
 
-            Estoque_AtualBLL.inventoryAdjustment(obj, entMp, !semEstoque, obj.Tipo_Operacao.Equals(Operacao.TIPO.TRANSFERENCIA_ENTRADA.toStringDescription()), true, false, false, true, false, false, null, false, false);
+            Estoque_AtualBLL.inventoryAdjustment(obj, entMp, !semEstoque, obj.Tipo_Operacao.Equals(Operacao.TIPO.TRANSFERENCIA_SAIDA.toStringDescription()), true, false, false, true, false, false, null, false, false);
         }
 
 

@@ -1,0 +1,71 @@
+using System;
+using System.Linq;
+using BLL;
+using BLL.Configs;
+using DAL;
+using Entity;
+using Util.Collections;
+using Xunit;
+
+namespace Tests.BLL.Est
+{
+    /// <summary>
+    /// A transfer between branches (TransferenciaUI, listed by Transferencia_View): saved, it is
+    /// listed for the day; posted without receipt confirmation, the stock leaves the origin and
+    /// enters the destination; reversed, both come back.
+    /// </summary>
+    [Collection("ArqID.txt")]
+    public class TransferenciaTests
+    {
+        static Produto produto(string nome)
+        {
+            var p = Tests.BLL.Mv.MovimentoDados.produto(nome);
+            var atual = Estoque_AtualBLL.get(1, p);
+            atual.Qtde = 10m;
+            Estoque_AtualBLL.save(atual);
+            return ProdutoBLL.getAllCodigoForMovimento(p.Codigo);
+        }
+
+        static (decimal, decimal) estoque(int filial, Produto cafe, Produto acucar) =>
+            (Estoque_AtualBLL.get(filial, cafe).Qtde, Estoque_AtualBLL.get(filial, acucar).Qtde);
+
+        [Fact]
+        public void a_transfer_is_listed_posted_from_origin_to_destination_and_reversed()
+        {
+            // Branches 1 and 2 of the register; the user, as the list joins the transfer to it.
+            Tests.BLL.Core.CoreLogin.entrar(superusuario: true, filial: 1);
+            Login.get.Machine_Name = Environment.MachineName;
+            Login.get.Machine_Mac = "00:11:22:33:44:55";
+            Login.get.AppVersion = "1.0.0";
+            foreach (int codigo in new[] { 1, 2 })
+                if (FilialBLL.get(codigo).Codigo == 0)
+                    FilialBLL.save(new Filial { Codigo = codigo, Nome = "LOJA " + codigo }, create: true);
+            new FuncionarioDAL().save(Login.get.User);
+            var cafe = produto("CAFE");
+            var acucar = produto("ACUCAR");
+            var config = Transferencia_ConfigBLL.get();
+
+            // clearForm, the destination, two items, fillObject and the save.
+            var transferencia = new Transferencia { Origem = Login.get.copyFilial, Data = DateTime.Now, Confirmacao_Recebimento = Login.get.BridgeOn };
+            transferencia.Destino = FilialBLL.get(2);
+            TransferenciaBLL.addItem(transferencia, cafe, config, 3m, 0m);
+            TransferenciaBLL.addItem(transferencia, acucar, config, 2m, 0m);
+            transferencia.Funcionario__Ide = Login.get.User.Ide;
+            TransferenciaBLL.saveTransaction(transferencia, true);
+            Assert.Contains(TransferenciaBLL.list(new DateRangeVr(DateTime.Today, DateTime.Today), 0), i => i.Ide == transferencia.Ide);
+
+            // callEfetivar
+            TransferenciaBLL.saveTransaction(transferencia, true);
+            TransferenciaBLL.ajustaFilialCydaroNosProdutosSemFilialDestino(transferencia);
+            transferencia = TransferenciaBLL.efetivarTransaction(transferencia);
+            Assert.Equal((7m, 8m), estoque(1, cafe, acucar));
+            Assert.Equal((3m, 2m), estoque(2, cafe, acucar));
+
+            // callDesefetivar
+            TransferenciaBLL.desefetivarTransferenciaTransaction(transferencia);
+            Assert.Equal((10m, 10m), estoque(1, cafe, acucar));
+            Assert.Equal((0m, 0m), estoque(2, cafe, acucar));
+            Assert.True(TransferenciaBLL.get(transferencia.Ide).Desefetivado);
+        }
+    }
+}
