@@ -240,7 +240,7 @@ namespace BLL
         /// ignorarDescontoCusto, ICMS difal/antecipation added when asked) and the payables of
         /// its payments (with the invoice number as fatura).
         /// </summary>
-        public static Movimento efetivarEntrada(Movimento movimento, bool atualizaCustosOutrasOperacoes = false, bool adicionarDifalAntecipacaoIcmsCusto = false, Entrada_Config config = null, string fatura = "", bool ignorarDescontoCusto = false)
+        public static Movimento efetivarEntrada(Movimento movimento, bool ignorarDescontoCusto = false, bool adicionarDifalAntecipacaoIcmsCusto = false, Entrada_Config config = null, string fatura = "", bool atualizaCustosOutrasOperacoes = false)
         {
             if (movimento.isEfetivado() && !movimento.Desefetivado) throw new ExceptionFP("Movimento já efetivado.");
             movimento.Efetivado = true;

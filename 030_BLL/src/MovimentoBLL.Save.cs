@@ -288,7 +288,7 @@ namespace BLL
         {
             save(movimento, verificarEstoque: false);
             if (movimento.isNotEfetivado())
-                efetivarEntrada(movimento, atualizaCustosOutrasOperacoes);
+                efetivarEntrada(movimento, atualizaCustosOutrasOperacoes: atualizaCustosOutrasOperacoes);
             return movimento;
         }
 
