@@ -294,9 +294,9 @@ namespace BLL
         {
             var db = new ClasseDAL();
             db.tbl.Classificacao_MercadologicaCoreDR = new Classificacao_MercadologicaCoreDR();
-            db.select = SqlFilter.get(() => db.tbl.Codigo) + @", 
-                           " + SqlFilter.get(() => db.tbl.Nome) + @",
-                           " + SqlFilter.get(() => db.tbl.FotoDR.Foto);
+            db.select = SqlField.get(() => db.tbl.Codigo) + @", 
+                           " + SqlField.get(() => db.tbl.Nome) + @",
+                           " + SqlField.get(() => db.tbl.FotoDR.Foto);
             db.where = $@"{SqlFilter.notEqual(() => db.tbl.Status)} AND
                           {SqlFilter.notEqual(() => db.tbl.Classificacao_MercadologicaCoreDR.Status)} AND
                           {SqlFilter.inForInt(() => db.tbl.Classificacao_MercadologicaCoreDR.Filial, Classificacao_Mercadologica.getFiltroFilial())}";
@@ -307,7 +307,7 @@ namespace BLL
                 db.where += " AND " + SqlFilter.inForGuid(() => db.tbl.Classificacao_MercadologicaCoreDR.Setor__Ide, Classificacao_Mercadologica.getFiltroSetor());
             }
 
-            db.join = SqlJoin.join<int>(SqlJoin.TIPO_JOIN.CROSS, db.tbl.Classificacao_MercadologicaCoreDR.TABLE_ALIAS, () => db.tbl.Classificacao_MercadologicaCoreDR.Classe__Ide, () => db.tbl.Ide) + @"
+            db.join = SqlJoin.join<int>(SqlJoin.TIPO_JOIN.CROSS, db.tbl.Classificacao_MercadologicaCoreDR.TABLE_ALIAS, () => db.tbl.Classificacao_MercadologicaCoreDR.Classe__Ide, () => db.tbl.Ide, db.tbl.TABLE_ALIAS) + @"
                          " + SqlJoin.join<int>(SqlJoin.TIPO_JOIN.INNER, db.tbl.FotoDR.TABLE_ALIAS, () => db.tbl.FotoDR.CodigoClasse, () => db.tbl.Codigo, "");
             db.param = new List<SqlParameter>()
             {
@@ -326,7 +326,7 @@ namespace BLL
         {
             var db = new ClasseDAL();
             db.field = $"{SqlField.tableAndField(() => db.tbl.Codigo)}";
-            db.where = $@"({SqlFilter.greater(() => db.tbl.Codigo, "min")}) AND ({SqlFilter.less(() => db.tbl.Codigo)}) AND ({SqlFilter.notEqual(() => db.tbl.Status)})";
+            db.where = $@"({SqlFilter.greater(() => db.tbl.Codigo, aliasParameter: "min")}) AND ({SqlFilter.less(() => db.tbl.Codigo)}) AND ({SqlFilter.notEqual(() => db.tbl.Status)})";
             db.param = new List<SqlParameter>()
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, (int)Status.CancelaExcluido),

@@ -120,7 +120,7 @@ namespace BLL {
         public static int nextCodigo() {
             PlanoConta2DAL db = new PlanoConta2DAL();
             db.field = SqlField.tableAndField<int>(() => db.tbl.Codigo) ?? "";
-            db.where = SqlFilter.greater<int>(() => db.tbl.Codigo, "min") + @" AND 
+            db.where = SqlFilter.greater<int>(() => db.tbl.Codigo, aliasParameter: "min") + @" AND 
                           " + SqlFilter.less<int>(() => db.tbl.Codigo) + @" AND
                           " + SqlFilter.notEqual<int>(() => db.tbl.Status);
             db.param = new List<SqlParameter>() {
