@@ -298,7 +298,7 @@ namespace BLL
         {
             save(movimento, verificarEstoque: false);
             if (movimento.isNotEfetivado())
-                efetivarEntrada(movimento, atualizaCustosOutrasOperacoes);
+                efetivarEntrada(movimento, atualizaCustosOutrasOperacoes: atualizaCustosOutrasOperacoes);
             return movimento;
         }
 
