@@ -4079,7 +4079,7 @@ VALUES (0, 'GERAL', 'Version', '706', '1900-01-01', 0, 0);
 
 -- The rows the code takes for granted. An optional link holds the empty key when nothing is set,
 -- and the first commit's INNER JOINs on such links (labels, scheduled repricing, product
--- variations, the XML purchase import, SPED) meet the row of that key: active, code 0 where a
+-- variations, the XML purchase import, SPED, lines of a product without grade) meet the row of that key: active, code 0 where a
 -- join goes by code (classification levels, tax class, colour, size), no name.
 INSERT INTO [dbo].[Movimento] ([Ide], [Cli_For__Ide], [Observacao], [Transp_Complemento], [Peso_Liquido], [Peso_Bruto], [EfetivadoEstoqueData], [EfetivadoFinanceiroData],
     [Transferencia__Ide], [SincronizadoScanntech], [EntregaEndereco__Ide], [CobrancaEndereco__Ide], [PessoaContatoRecebedor__Ide], [PessoaContato__Ide], [ConferidoPor__Ide])
@@ -4097,6 +4097,8 @@ VALUES ('00000000-0000-0000-0000-000000000000', 0, 0, 0, 0, 0, '00000000-0000-00
 INSERT INTO [dbo].[Marca] ([Ide], [Codigo], [Nome], [Data_Alteracao], [Status]) VALUES ('00000000-0000-0000-0000-000000000000', 0, '', '1900-01-01', 0);
 INSERT INTO [dbo].[Cor] ([Ide], [Codigo], [Nome], [Status]) VALUES ('00000000-0000-0000-0000-000000000000', 0, '', 0);
 INSERT INTO [dbo].[Tamanho] ([Ide], [Codigo], [Nome], [Status]) VALUES ('00000000-0000-0000-0000-000000000000', 0, '', 0);
+INSERT INTO [dbo].[ProdutoGrade] ([Ide], [Codigo], [Tamanho__Codigo], [Cor__Codigo], [Status], [Produto__Ide], [Tamanho__Ide], [Cor__Ide])
+VALUES ('00000000-0000-0000-0000-000000000000', '', 0, 0, 0, '00000000-0000-0000-0000-000000000000', '00000000-0000-0000-0000-000000000000', '00000000-0000-0000-0000-000000000000');
 INSERT INTO [dbo].[UnidadeMedida] ([Ide], [Codigo], [Nome], [QtdeFracionada], [Status]) VALUES ('00000000-0000-0000-0000-000000000000', '', '', 0, 0);
 INSERT INTO [dbo].[InformacaoNutricional] ([Ide], [Status]) VALUES ('00000000-0000-0000-0000-000000000000', 0);
 INSERT INTO [dbo].[Area_Impressao] ([Ide], [Codigo], [Nome], [Status], [Data_Alteracao]) VALUES ('00000000-0000-0000-0000-000000000000', 0, '', 0, '1900-01-01');

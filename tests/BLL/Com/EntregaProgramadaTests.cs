@@ -25,9 +25,6 @@ namespace Tests.BLL.Com
         public void a_scheduled_delivery_of_a_posted_sale_is_listed_by_its_delivery_date()
         {
             var loja = new ComercialLoja();
-            new ProdutoGradeDAL().save(new ProdutoGrade { Ide = Guid.Empty });
-            new CorDAL().save(new Cor { Ide = Guid.Empty });
-            new TamanhoDAL().save(new Tamanho { Ide = Guid.Empty });
             var venda = loja.venda((loja.produto("SOFA"), 2m, 900m));
             MovimentoBLL.efetivarSaidaTransaction(venda, Movimento_Financeiro.TIPO.TROCO, false);
             var entrega = DateTime.Today.AddDays(3);

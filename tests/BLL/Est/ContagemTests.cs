@@ -47,11 +47,6 @@ namespace Tests.BLL.Est
             entrar();
             var arroz = produto("ARROZ", 12m);
             var tabela = new TabelaPreco { Ide = Guid.NewGuid(), Nome = "VAREJO" };
-            // A count's lines are read joined to their grade, colour and size: a product without
-            // grade points at the empty ones, which the database the code was written for holds.
-            new ProdutoGradeDAL().save(new ProdutoGrade { Ide = Guid.Empty });
-            new CorDAL().save(new Cor { Ide = Guid.Empty });
-            new TamanhoDAL().save(new Tamanho { Ide = Guid.Empty });
 
             var contagem = MovimentoBLL.newContagem(Movimento.TIPO_CONTAGEM.ATUALIZAR.toString());
             MovimentoBLL.addInventoryItem(contagem, arroz, 7m, Movimento.TIPO_ATUALIZACAO_ITEM.ATUALIZAR, tabela);
