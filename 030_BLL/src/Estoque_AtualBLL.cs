@@ -19,7 +19,7 @@ namespace BLL
 {
     public partial class Estoque_AtualBLL
     {
-        private static Estoque_AtualRepository db;
+        private static Estoque_AtualRepository db = new Estoque_AtualRepository();
 
         public static void isValid(Estoque_Atual o)
         {

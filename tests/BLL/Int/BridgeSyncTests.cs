@@ -1,15 +1,19 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Data;
 using System.Data.SqlClient;
 using System.IO;
 using BLL;
 using BLL.Bridge;
+using BLL.Configs;
 using DAL;
 using DALCore.Databases.SqlRecords;
 using Entity;
 using Entity.Configs;
+using Entity.Enumerators.BridgeEnumerators.MibeVioEnumerators;
 using Newtonsoft.Json;
+using Tests.BLL.Core;
 using Tests.DAL;
 using Util.Collections;
 using Xunit;
@@ -90,6 +94,37 @@ namespace Tests.BLL.Int
                 Connection.Instance.changeToLocal();
                 var db = new CestDAL();
                 db.where = SqlFilter.inForGuidOnlyField(() => db.tbl.Ide, new List<Guid> { cest.Ide });
+                db.del();
+            }
+        }
+        [Fact]
+        public void the_stock_copy_brings_the_server_stock_here_and_saves_the_last_sync()
+        {
+            criarBancoServidor();
+            CoreLogin.entrar(true);
+            Login.get.IsSyncBridge = true;
+            var estoque = new Estoque_Atual { Ide = Guid.NewGuid(), Filial = Login.get.Filial.Codigo, Produto = "EST" + new Random().Next(99999), Produto__Ide = Guid.NewGuid(), Qtde = 7, Data_Alteracao = DateTime.Now };
+            Connection.Instance.changeToBridge();
+            new Estoque_AtualDAL().insert(estoque);
+            Connection.Instance.changeToLocal();
+
+            try
+            {
+                // The Bridge screen's choice "Estoque" copies the stock table alone.
+                Login.get.Bridge = new Bridge_Config { TabelaSyncBridge = (int)TabelaBridge.Estoque };
+                BridgeBLL.errorHistory = string.Empty;
+
+                BridgeBLL.runSyncBridge(new BackgroundWorker { WorkerReportsProgress = true }, DateTime.Now.AddMinutes(-10));
+
+                Assert.Empty(BridgeBLL.errorHistory);
+                Assert.Equal(7, Estoque_AtualBLL.get(estoque.Ide).Qtde);
+                Assert.StartsWith(DateTime.Now.ToString("dd/MM/yyyy"), ConfiguracaoBLL.getValor(0, "BridgeLastSync", Bridge_ConfigBLL.configTela));
+            }
+            finally
+            {
+                Login.get.IsSyncBridge = false;
+                var db = new Estoque_AtualDAL();
+                db.where = SqlFilter.inForGuidOnlyField(() => db.tbl.Ide, new List<Guid> { estoque.Ide });
                 db.del();
             }
         }
