@@ -1,0 +1,59 @@
+using System;
+using System.ComponentModel;
+using System.Linq;
+using BLL.Mercos;
+using DAL;
+using Entity;
+using Entity.Configs;
+using Newtonsoft.Json.Linq;
+using Tests.BLL.Core;
+using Tests.BLL.Mv;
+using Tests.Helpers;
+using Util.Collections;
+using Util.Extensions;
+using Xunit;
+
+namespace Tests.BLL.Int
+{
+    /// <summary>
+    /// The Mercos uploads as MercosBLL.runSyncMercos runs them behind its serial check: a price
+    /// table and a product already known to Mercos, changed in the sync window, are sent again
+    /// (a listener on 127.0.0.1 plays Mercos).
+    /// </summary>
+    public class MercosUploadTests
+    {
+        [Fact]
+        public void a_price_table_and_a_product_changed_in_the_window_are_sent_to_mercos()
+        {
+            CoreLogin.entrar(true);
+            // Rows of a moment of their own, so the window holds these alone.
+            var quando = new DateTime(2001, 1, 1).AddMinutes(new Random().Next(500000));
+            int idTabela = MovimentoDados.codigo(), idProduto = MovimentoDados.codigo();
+            new TabelaPrecoDAL().save(new TabelaPreco { Ide = Guid.NewGuid(), Nome = "TABELA MERCOS", DataAlteracao = quando, IdMercos = idTabela });
+            var produto = new Produto { Ide = Guid.NewGuid(), Codigo = MovimentoDados.codigo().ToString(), Nome = "PRODUTO MERCOS", Tipo = Produto.TIPO.NORMAL.toStringDescription(), Ultima_Alteracao = quando, IdMercos = idProduto, SincronizaWeb = true };
+            new ProdutoDAL().save(produto);
+            new Estoque_AtualDAL().insert(new Estoque_Atual { Ide = Guid.NewGuid(), Filial = Login.get.Filial.Codigo, Produto = produto.Codigo, Produto__Ide = produto.Ide, Qtde = 3, Data_Alteracao = quando });
+
+            using (var mercos = new LocalHttpServer((200, "{}")))
+            {
+                Login.get.Filial.CompanyTokenMercos = Guid.NewGuid();
+                Login.get.Bridge = new Bridge_Config { UrlBaseIntegracaoMercos = mercos.Url + "/api/" };
+                MercosBLL.worker = new BackgroundWorker { WorkerReportsProgress = true };
+                MercosBLL.errorHistory = string.Empty;
+                MercosBLL.fillTokenAndUrl();
+                MercosBLL.DateRangeToSync = new DateRangeVr(quando.AddMinutes(-1), quando.AddMinutes(1));
+
+                TabelaPrecoMercosBLL.upTabelaPreco(MercosBLL.worker);
+                ProdutoMercosBLL.upProduto(MercosBLL.worker);
+
+                Assert.Empty(MercosBLL.errorHistory);
+                var tabela = mercos.Requests.Single(r => r.PathAndQuery == "/api/v1/tabelas_preco/" + idTabela);
+                Assert.Equal("PUT", tabela.Method);
+                Assert.Equal("TABELA MERCOS", (string)JObject.Parse(tabela.Body)["nome"]);
+                var enviado = JObject.Parse(mercos.Requests.Single(r => r.PathAndQuery == "/api/v1/produtos/" + idProduto).Body);
+                Assert.Equal(produto.Codigo, (string)enviado["codigo"]);
+                Assert.False((bool)enviado["excluido"]);
+            }
+        }
+    }
+}
