@@ -31,10 +31,10 @@ namespace BLL.NuvemShop
             totalEnviados = 0;
             var produtos = ProdutoBLL.listProdutosForNuvemShopSync(ideTabelaPreco);
 
-            foreach (var produto in produtos.Where(i => i.ProdutoVariacao.ProdutoFilho__Ide.isEmpty()))
+            foreach (var produto in produtos.Where(i => i.ProdutoVariacao.ProdutoVariante__Ide.isEmpty()))
                 send(produto, () => sendProduct(produto));
 
-            foreach (var produto in produtos.Where(i => i.ProdutoVariacao.ProdutoFilho__Ide.isNotEmpty()))
+            foreach (var produto in produtos.Where(i => i.ProdutoVariacao.ProdutoVariante__Ide.isNotEmpty()))
                 send(produto, () =>
                 {
                     produto.IdProdutoPaiNuvemShop = ProdutoBLL.getIdPaiNuvemShopByProdutoIde(produto.ProdutoIde);
