@@ -41,7 +41,7 @@ namespace BLL.TelriBex
                            " + SqlField.get(() => db.tbl.Ide) + @",
                            " + SqlField.get(() => db.tbl.SincronizarNuvemShop) + @",
                            " + SqlField.get(() => db.tbl.IdTelriBex) + ",";
-            db.join = SqlJoin.get(() => db.tbl.ProdutoPrecoDR, () => db.tbl.Ide, () => db.tbl.ProdutoPrecoDR.Produto__Ide) + @"
+            db.join = db.tbl.TABLE_ALIAS + SqlJoin.get(() => db.tbl.ProdutoPrecoDR, () => db.tbl.Ide, () => db.tbl.ProdutoPrecoDR.Produto__Ide) + @"
                          " + SqlJoin.get(() => db.tbl.ClasseDR, () => db.tbl.Classe__Ide, () => db.tbl.ClasseDR.Ide) + @"
                          " + SqlJoin.get(() => db.tbl.FotoDR, () => db.tbl.Foto__RelacionadoIde, () => db.tbl.FotoDR.RelacionadoIde)
                              + $" AND {SqlFilter.equal(() => db.tbl.FotoDR.Principal)}" +
