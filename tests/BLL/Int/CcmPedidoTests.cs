@@ -1,0 +1,58 @@
+using System;
+using System.ComponentModel;
+using System.Linq;
+using ApiCcmPedido;
+using BLL;
+using BLL.CcmPedido;
+using DAL;
+using Entity;
+using Entity.Configs;
+using Newtonsoft.Json;
+using Tests.Gourmet;
+using Tests.Helpers;
+using Util.Extensions;
+using Xunit;
+
+namespace Tests.BLL.Int
+{
+    /// <summary>
+    /// The CCM order download as CcmPedidoBLL.runSyncCcmPedido makes it behind its serial check:
+    /// an order of the branch paid in cash (a form with no card administrator) is saved as a
+    /// delivery sale and confirmed to CCM (a listener on 127.0.0.1).
+    /// </summary>
+    public class CcmPedidoTests
+    {
+        [Fact]
+        public void an_order_paid_in_cash_is_saved_as_a_delivery_sale_and_confirmed()
+        {
+            var loja = new GourmetLoja();
+            var dinheiro = new FormaPagamento { Ide = Guid.NewGuid(), Codigo = "C" + new Random().Next(99999), Descricao = "DINHEIRO CCM", Tipo = FormaPagamento.TIPO_FORMA_PAGAMENTO.DINHEIRO.toInt() };
+            new FormaPagamentoDAL().save(dinheiro);
+            int nroPedido = new Random().Next(100000, 999999);
+            var pedido = new
+            {
+                nroPedido = nroPedido.ToString(), CodigoFilial = Login.get.Filial.Codigo.ToString(), retira = "0", DataHoraPedido = DateTime.Now.ToString("s"),
+                ValorTotal = 60.00m, TrocoPara = "0", PagamentoOnline = "0", CodPdvPagamento = dinheiro.Codigo, DescricaoPagamento = "Dinheiro",
+                cliente = new { codigo = nroPedido.ToString(), nome = "CLIENTE CCM", telefone = "11999990000" },
+                endereco = new { rua = "RUA A", numero = "1", bairro = "CENTRO", cidade = "SAO PAULO", estado = "SP", cep = "01001000" },
+                itens = new[] { new { Codigo = "1", CodPdv = loja.Prato.Codigo, NomeItem = "PRATO", ObsItem = "", Quantidade = 2, ValorUnit = 30.00m } }
+            };
+
+            using (var ccm = new LocalHttpServer((200, JsonConvert.SerializeObject(new { pedidos = new[] { pedido } })), (200, "ok")))
+            {
+                // The settings the CCM tab saves, read by MovimentoCcmPedidoBLL when first used.
+                CcmPedidoBLL.configCcm = Login.get.Bridge = new Bridge_Config { VendedorCcm = Login.get.User, OperacaoCcm = loja.Operacao, TabelaCcm = loja.Tabela, FilialPadrao = Login.get.Filial.Codigo };
+                CcmPedidoBLL.worker = new BackgroundWorker { WorkerReportsProgress = true };
+                CcmPedidoBLL.logHistory = CcmPedidoBLL.errorHistory = string.Empty;
+                ConnectionCcmPedidosCore.singleton.UrlBase = ccm.Url + "/wsccm?token=";
+                ConnectionCcmPedidosCore.singleton.UrlMesageiro = ccm.Url + "/mensageiro?token=";
+                ConnectionCcmPedidosCore.singleton.TokenCcmPedido = "TOKEN";
+
+                PedidosBLL.getCcmPedido();
+
+                Assert.Contains(ccm.Requests, r => r.PathAndQuery == "/wsccm?token=TOKEN" && r.Body.Contains("\"importarPedido\"") && r.Body.Contains(nroPedido.ToString()));
+            }
+            Assert.True(MovimentoBLL.existsByNroPedidoCCM(Guid.Empty, nroPedido));
+        }
+    }
+}
