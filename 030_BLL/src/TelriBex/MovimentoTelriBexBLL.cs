@@ -520,7 +520,7 @@ namespace BLL.TelriBex
         {
             FormaPagamento formaPagamento = pedido.PagamentoOnline.toInt().isZero()
                 ? formaPagamentos.FirstOrDefault(i => i.Codigo.Equals(pedido.CodPdvPagamento))
-                : TelriBexBLL.configTelriBex.FormaPgtoOnlineCcm;
+                : TelriBexBLL.configTelriBex.FormaPgtoOnlineTelriBex;
 
             if (formaPagamento == null)
                 throw new ExceptionFP("A forma de pagamento solicitada não foi encontrada. " + Environment.NewLine +
@@ -666,7 +666,7 @@ namespace BLL.TelriBex
                     pedido = new ApiTelriBex.Providers.PedidoProvider().getPedido(codigoPedido);
                     FormaPagamento fmp = pedido.PagamentoOnline.toInt().isZero()
                         ? formaPagamentos.FirstOrDefault(f => f.Codigo.Equals(pedido.CodPdvPagamento))
-                        : TelriBexBLL.configTelriBex.FormaPgtoOnlineCcm;
+                        : TelriBexBLL.configTelriBex.FormaPgtoOnlineTelriBex;
 
                     if (fmp == null)
                     {

@@ -4,11 +4,13 @@ using System.Linq;
 using BLL;
 using BLL.TelriBex;
 using DAL;
+using Newtonsoft.Json;
 using Entity;
 using Entity.Configs;
 using Newtonsoft.Json.Linq;
 using Tests.BLL.Core;
 using Tests.BLL.Mv;
+using Tests.Gourmet;
 using Tests.Helpers;
 using Util.Extensions;
 using Xunit;
@@ -55,6 +57,37 @@ namespace Tests.BLL.Int
                 Assert.Equal("GET /Api/TelriBex/Table/CallWaiter", telribex.Requests[1].Method + " " + telribex.Requests[1].PathAndQuery);
             }
             Assert.NotEmpty(ProdutoBLL.get(produto.Ide).IdTelriBex);
+        }
+
+        [Fact]
+        public void an_order_paid_online_is_saved_with_the_telribex_online_payment_form()
+        {
+            var loja = new GourmetLoja();
+            var online = new FormaPagamento { Ide = Guid.NewGuid(), Codigo = "T" + new Random().Next(99999), Descricao = "ONLINE TELRIBEX", Tipo = FormaPagamento.TIPO_FORMA_PAGAMENTO.DINHEIRO.toInt() };
+            new FormaPagamentoDAL().save(online);
+            int nroPedido = new Random().Next(100000, 999999);
+            var pedido = new
+            {
+                nroPedido = nroPedido.ToString(), CodigoFilial = Login.get.Filial.Codigo, retira = "0", DataHoraPedido = DateTime.Now.ToString("s"), ValorTotal = 30.00m,
+                TrocoPara = "0", PagamentoOnline = "1", CodPdvPagamento = "PIX", DescricaoPagamento = "Pago no site", TravaPedido = "", ObsGeraisPedido = "",
+                cliente = new { codigo = nroPedido.ToString(), nome = "CLIENTE TELRIBEX", telefone = "11999990000" },
+                endereco = new { rua = "RUA B", numero = "2", bairro = "CENTRO", cidade = "SAO PAULO", estado = "SP", cep = "01001000" },
+                itens = new[] { new { Codigo = "1", CodPdv = loja.Prato.Codigo, NomeItem = "PRATO", ObsItem = "", Quantidade = 1, ValorUnit = 30.00m } }
+            };
+
+            using (var telribex = new LocalHttpServer((200, JsonConvert.SerializeObject(new { pedidos = new[] { pedido } })), (200, "{\"mensagem\":\"ok\"}")))
+            {
+                // The settings the TelriBex tab saves, read by MovimentoTelriBexBLL when first used.
+                var config = configurar(telribex.Url, loja.Tabela);
+                config.VendedorTelriBex = Login.get.User;
+                config.OperacaoTelriBex = loja.Operacao;
+                config.FormaPgtoOnlineTelriBex = online;
+
+                PedidosBLL.getTelriBex();
+            }
+
+            var venda = MovimentoBLL.getByNroPedidoTelriBex(nroPedido.ToString());
+            Assert.Equal(online.Ide, MovimentoBLL.get(venda.Ide).FinanceiroOnlyAtivos.Single().Forma_Pagamento.Ide);
         }
     }
 }
