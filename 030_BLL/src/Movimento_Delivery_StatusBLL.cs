@@ -206,10 +206,10 @@ namespace BLL
             db.tbl.MovimentoDR = new MovimentoCoreDR();
 
             List<int> listStatusDelivery = new List<int> {
-                Movimento_Delivery_Status.DELIVERY_STATUS.AguardandoEntrega.toInt(),
-                Movimento_Delivery_Status.DELIVERY_STATUS.Cancelada.toInt(),
-                Movimento_Delivery_Status.DELIVERY_STATUS.Entregando.toInt(),
-                Movimento_Delivery_Status.DELIVERY_STATUS.Entregue.toInt()
+                Movimento_Delivery_Status.DELIVERY_STATUS.PREPARACAO.toInt(),
+                Movimento_Delivery_Status.DELIVERY_STATUS.AGUARDANDO_RETIRADA.toInt(),
+                Movimento_Delivery_Status.DELIVERY_STATUS.SAIU_PARA_ENTREGA.toInt(),
+                Movimento_Delivery_Status.DELIVERY_STATUS.SOLICITANDO_CANCELAMENTO.toInt()
             };
 
             db.select = $@"{db.tbl.allFields()}, {db.tbl.MovimentoDR.allFields()}";
