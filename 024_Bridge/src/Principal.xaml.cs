@@ -270,8 +270,8 @@ namespace Bridge
         }
 
         /// <summary>
-        /// CalvaTroBLL holds no sync of its own yet, only the check of the connection to the club
-        /// integrator's database, so a run checks that connection and reports it.
+        /// Runs the CalvaTro sync from initialDateToSyncCalvaTro: the payments received in the club
+        /// integrator's database since then are posted here.
         /// </summary>
         private void startCalvaTro(Boolean forceSync = false)
         {
@@ -279,10 +279,7 @@ namespace Bridge
             {
                 try
                 {
-                    CalvaTroBLL.step++;
-                    CalvaTroBLL.logHistory += $"{CalvaTroBLL.step}> Verificando conexão com o banco de dados do CalvaTro...{Environment.NewLine}";
-                    CalvaTroBLL.verificaConexao(Login.get.Bridge.BridgeConfigCalvaTro);
-                    CalvaTroBLL.logHistory += $"{CalvaTroBLL.step}> Conexão com o CalvaTro verificada.{Environment.NewLine}";
+                    CalvaTroBLL.runSyncCalvaTro(initialDateToSyncCalvaTro);
                 }
                 catch (Exception ex)
                 {

@@ -7,6 +7,7 @@ using DAL;
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
 using Entity;
+using Entity.Parameter;
 using Util.Enumerators;
 using Util.Exceptions;
 using Util.Extensions;
@@ -128,6 +129,29 @@ namespace BLL
             }
 
             Financeiro_CaixaBLL.addSaldoDinheiroCaixaPdvOrGourmet(financeiroCaixa);
+        }
+
+        /// <summary>
+        /// A receipt of the CalvaTro integration, in one transaction: the register entry of the
+        /// parameter's register (in its open session) takes the cash, recorded as a settled
+        /// receivable of the parameter's customer, seller and plan account
+        /// (Financeiro_Conta.initializeFinanceiroContaFromCalvaTroParameter).
+        /// </summary>
+        public static void efetivaRecebimentoRecebiveisTransaction(CalvaTroEfetivacaoRecebivelParameter parameter)
+        {
+            criaFinanceiroCaixaParaBaixa(parameter, "Cliente: " + parameter.Cliente.Nome);
+            try
+            {
+                DbHelper.instance.BeginTransaction();
+                efetivarManutencaoDinheiro(parameter, parameter.ContasParaQuitar.Select(i => i.Ide).ToList());
+                Financeiro_CaixaBLL.setMovCaixa(parameter.FinanceiroCaixa);
+                DbHelper.instance.Commit();
+            }
+            catch
+            {
+                DbHelper.instance.Rollback();
+                throw;
+            }
         }
 
         /// <summary>
