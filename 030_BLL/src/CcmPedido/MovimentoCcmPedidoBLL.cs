@@ -30,14 +30,13 @@ namespace BLL.CcmPedido
         static Produto produto = new Produto();
         static Movimento movimento = new Movimento();
         /// <summary>
-        /// Seller, operation, price table and the parts product are read from
-        /// CcmPedidoBLL.configCcm once, when the type is first used. Later changes to that config
-        /// are not seen by these fields.
+        /// Seller, operation, price table and the parts product of CcmPedidoBLL.configCcm, the
+        /// settings of the run in progress.
         /// </summary>
-        static Funcionario vendedor = CcmPedidoBLL.configCcm.VendedorCcm;
-        static Operacao operacao = CcmPedidoBLL.configCcm.OperacaoCcm;
-        static TabelaPreco tabela = CcmPedidoBLL.configCcm.TabelaCcm;
-        static Produto produtoParte = CcmPedidoBLL.configCcm.ProdutoParteCcm;
+        static Funcionario vendedor => CcmPedidoBLL.configCcm.VendedorCcm;
+        static Operacao operacao => CcmPedidoBLL.configCcm.OperacaoCcm;
+        static TabelaPreco tabela => CcmPedidoBLL.configCcm.TabelaCcm;
+        static Produto produtoParte => CcmPedidoBLL.configCcm.ProdutoParteCcm;
 
         private static List<Cli_For> listClientes(List<Int32> codigos)
         {

@@ -28,10 +28,10 @@ namespace BLL.TelriBex
         private static Entity.Produto produto = new Entity.Produto();
         private static Entity.Movimento movimento = new Entity.Movimento();
         private static Entity.Movimento_Mesa movimentoMesa = new Entity.Movimento_Mesa();
-        private static Entity.Funcionario vendedor = TelriBexBLL.configTelriBex.VendedorTelriBex;
-        private static Entity.Operacao operacao = TelriBexBLL.configTelriBex.OperacaoTelriBex;
-        private static Entity.TabelaPreco tabela = TelriBexBLL.configTelriBex.TabelaTelriBex;
-        private static Entity.Produto produtoParte = TelriBexBLL.configTelriBex.ProdutoParteTelriBex;
+        private static Entity.Funcionario vendedor => TelriBexBLL.configTelriBex.VendedorTelriBex;
+        private static Entity.Operacao operacao => TelriBexBLL.configTelriBex.OperacaoTelriBex;
+        private static Entity.TabelaPreco tabela => TelriBexBLL.configTelriBex.TabelaTelriBex;
+        private static Entity.Produto produtoParte => TelriBexBLL.configTelriBex.ProdutoParteTelriBex;
 
         private static List<Cli_For> listClientes(List<int> codigos)
         {

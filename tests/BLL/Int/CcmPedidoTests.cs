@@ -40,7 +40,7 @@ namespace Tests.BLL.Int
 
             using (var ccm = new LocalHttpServer((200, JsonConvert.SerializeObject(new { pedidos = new[] { pedido } })), (200, "ok")))
             {
-                // The settings the CCM tab saves, read by MovimentoCcmPedidoBLL when first used.
+                // The settings the CCM tab saves.
                 CcmPedidoBLL.configCcm = Login.get.Bridge = new Bridge_Config { VendedorCcm = Login.get.User, OperacaoCcm = loja.Operacao, TabelaCcm = loja.Tabela, FilialPadrao = Login.get.Filial.Codigo };
                 CcmPedidoBLL.worker = new BackgroundWorker { WorkerReportsProgress = true };
                 CcmPedidoBLL.logHistory = CcmPedidoBLL.errorHistory = string.Empty;

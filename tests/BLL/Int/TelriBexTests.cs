@@ -77,7 +77,7 @@ namespace Tests.BLL.Int
 
             using (var telribex = new LocalHttpServer((200, JsonConvert.SerializeObject(new { pedidos = new[] { pedido } })), (200, "{\"mensagem\":\"ok\"}")))
             {
-                // The settings the TelriBex tab saves, read by MovimentoTelriBexBLL when first used.
+                // The settings the TelriBex tab saves.
                 var config = configurar(telribex.Url, loja.Tabela);
                 config.VendedorTelriBex = Login.get.User;
                 config.OperacaoTelriBex = loja.Operacao;
