@@ -28,10 +28,10 @@ namespace BLL.TelriBex
         private static Entity.Produto produto = new Entity.Produto();
         private static Entity.Movimento movimento = new Entity.Movimento();
         private static Entity.Movimento_Mesa movimentoMesa = new Entity.Movimento_Mesa();
-        private static Entity.Funcionario vendedor = TelriBexBLL.configTelriBex.VendedorTelriBex;
-        private static Entity.Operacao operacao = TelriBexBLL.configTelriBex.OperacaoTelriBex;
-        private static Entity.TabelaPreco tabela = TelriBexBLL.configTelriBex.TabelaTelriBex;
-        private static Entity.Produto produtoParte = TelriBexBLL.configTelriBex.ProdutoParteTelriBex;
+        private static Entity.Funcionario vendedor => TelriBexBLL.configTelriBex.VendedorTelriBex;
+        private static Entity.Operacao operacao => TelriBexBLL.configTelriBex.OperacaoTelriBex;
+        private static Entity.TabelaPreco tabela => TelriBexBLL.configTelriBex.TabelaTelriBex;
+        private static Entity.Produto produtoParte => TelriBexBLL.configTelriBex.ProdutoParteTelriBex;
 
         private static List<Cli_For> listClientes(List<int> codigos)
         {
@@ -520,7 +520,7 @@ namespace BLL.TelriBex
         {
             FormaPagamento formaPagamento = pedido.PagamentoOnline.toInt().isZero()
                 ? formaPagamentos.FirstOrDefault(i => i.Codigo.Equals(pedido.CodPdvPagamento))
-                : TelriBexBLL.configTelriBex.FormaPgtoOnlineCcm;
+                : TelriBexBLL.configTelriBex.FormaPgtoOnlineTelriBex;
 
             if (formaPagamento == null)
                 throw new ExceptionFP("A forma de pagamento solicitada não foi encontrada. " + Environment.NewLine +
@@ -666,7 +666,7 @@ namespace BLL.TelriBex
                     pedido = new ApiTelriBex.Providers.PedidoProvider().getPedido(codigoPedido);
                     FormaPagamento fmp = pedido.PagamentoOnline.toInt().isZero()
                         ? formaPagamentos.FirstOrDefault(f => f.Codigo.Equals(pedido.CodPdvPagamento))
-                        : TelriBexBLL.configTelriBex.FormaPgtoOnlineCcm;
+                        : TelriBexBLL.configTelriBex.FormaPgtoOnlineTelriBex;
 
                     if (fmp == null)
                     {
