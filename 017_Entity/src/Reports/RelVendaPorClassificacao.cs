@@ -3,11 +3,22 @@ using System;
 namespace Entity.Reports
 {
     /// <summary>
-    /// The sales by classification report; AGRUPAMENTO is the classification level it groups by.
+    /// A class of the level the sales by classification report groups by (AGRUPAMENTO): its code,
+    /// name and the quantity and value sold, net of returns.
     /// </summary>
     [Serializable]
     public class RelVendaPorClassificacao
     {
+        public int Codigo { get; set; }
+        public string Nome { get; set; }
+        public decimal Qtde { get; set; }
+        public decimal Valor { get; set; }
+
+        public RelVendaPorClassificacao()
+        {
+            Nome = string.Empty;
+        }
+
         public enum AGRUPAMENTO
         {
             CLASSE = 1,

@@ -2,6 +2,7 @@ using System.Collections;
 using DevExpress.Xpf.Core;
 using DevExpress.XtraReports.UI;
 using Entity.Parameters.Reports;
+using Entity.Parameters.Reports.Comercial;
 
 namespace MibeVio.Comercial.RelatorioUIs
 {
@@ -26,6 +27,22 @@ namespace MibeVio.Comercial.RelatorioUIs
             if (parameter is Entity.Parameters.Reports.Comercial.RelVendasTicketMedioParameter p2) return lista("Ticket médio", BLL.Reports.RelTicketMedioBLL.listTicketMedio(p2));
             if (parameter is Entity.Parameter.RelatorioParameter.ComercialParameter.VendaPorPeriodoParameter.VendaPorPeriodoRelatorioParameter p3) return lista("Vendas por período", BLL.Reports.ComercialRelatorioBLL.VendaPorPeriodoRelatorioBLL.VendaPorPeriodoRelatorioBLL.fillList(p3));
             if (parameter is Entity.Parameter.RelatorioParameter.ComercialParameter.VendaPorProdutoParameter.VendaProdutoCombinadoParameter p4) return lista("Produtos combinados", BLL.Reports.ComercialRelatorioBLL.VendaPorProdutoRelatorioBLL.VendaProdutoCombinadoRelatorioBLL.listCombinadosComKit(p4));
+            if (parameter is RelVendasRomaneioParameter p5) return lista("Romaneio de compra", BLL.Reports.RelVendasRomaneioCompraBLL.list(p5));
+            if (parameter is RelVendaPorRecebimentoAgrupadoParameter p6) return lista("Vendas por tipo de recebimento agrupado", BLL.Reports.RelVendasPorRecebimentoBLL.listAgrupadoCaixa(p6));
+            if (parameter is RelVendasPorRecebimentoDiarioParameter p7) return new VendaProdutoRelatorioUISourcePorRecebimento(p7);
+            if (parameter is RelTotalizadorVendaParameter p8) return lista("Totalizador de vendas", BLL.Reports.RelTotalizadorVendasBLL.list(p8));
+            if (parameter is RelVendasDiariasPorDescontoParameter p9) return lista("Vendas diárias com desconto", BLL.Reports.RelVendasPorDescontoBLL.listDiario(p9));
+            if (parameter is RelVendasMensaisPorDescontoParameter p10) return lista("Vendas mensais com desconto", BLL.Reports.RelVendasPorDescontoBLL.listMensal(p10));
+            if (parameter is RelVendasPorProdutoComDescontoParameter p11) return lista("Produtos com desconto", BLL.Reports.RelVendasPorDescontoBLL.listPorProduto(p11));
+            if (parameter is RelVendasPorProdutoDiarioParameter p12) return lista("Produtos diários", BLL.Reports.RelVendasPorProdutoDiarioBLL.list(p12));
+            if (parameter is RelVendasPorProdutoSemanalParameter p13) return lista("Produtos por dia da semana", BLL.Reports.RelVendasPorProdutoSemanalBLL.list(p13));
+            if (parameter is RelVendasProdutosCanceladosParameter p14) return lista("Produtos cancelados", BLL.Reports.RelVendasProdutosCanceladosBLL.list(p14));
+            if (parameter is RelVendaPorProdutoAbcParameter p15) return lista("Produtos ABC", BLL.Reports.RelVendaProdutoAbcBLL.list(p15));
+            if (parameter is RelVendaPorClassificacaoParameter p16) return lista("Vendas por classificação", BLL.Reports.RelVendaPorClassificacaoBLL.list(p16));
+            if (parameter is RelVendasPorFormaPagamentoParameter p17) return lista("Vendas por forma de pagamento", BLL.Reports.RelVendasPorFormaPagamentoBLL.list(p17));
+            if (parameter is RelVendaDiaSemanaDetalhadoParameter p18) return lista("Vendas por dia da semana", BLL.Reports.RelVendasDiaSemanaBLL.list(p18));
+            if (parameter is RelVendasPorProdutoComAcrescimoParameter p19) return lista("Produtos com acréscimo", BLL.Reports.RelVendasPorDescontoBLL.listPorProdutoComAcrescimo(p19));
+            if (parameter is RelPromocaoScanntechParameter p20) return lista("Promoções Scanntech", BLL.Reports.RelPromocaoScanntechBLL.list(p20));
             throw new Util.Exceptions.ExceptionFP("Modelo do relatório não encontrado.");
         }
 
