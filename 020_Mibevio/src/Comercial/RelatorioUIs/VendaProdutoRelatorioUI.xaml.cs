@@ -162,6 +162,8 @@ namespace MibeVio.Comercial.RelatorioUIs
             cbShortcutData.fillShortcutData();
             cbOrdem.ItemsSource = RelVendaProdutoParameter.getOrdemCombobox();
             cbPisCofins.fillByEnum<Entity.Enumerators.EstoqueEnumerators.ClasseImpostoOperacaoEnumerators.TipoCstPisCofinsEnumerator>(true, false);
+            cbAgrupar.fillByEnum<Entity.Reports.RelVendaPorClassificacao.AGRUPAMENTO>();
+            cbAgrupar.SelectedIndex = 0;
             // The default branch comes from the copy held by the login session. fillFilial must
             // run after it, so the code box and name label show that branch.
             selFilial = Login.get.copyFilial;
@@ -594,8 +596,8 @@ namespace MibeVio.Comercial.RelatorioUIs
             new VendaProdutoRelatorioUIResult(param).Show();
         }
         /// <summary>
-        /// The classification report takes its grouping from cbAgrupar. In this window that combo
-        /// is never filled, so getIntValue(false) decides what is cast.
+        /// The classification report takes its grouping (class, subclass, group, family or brand)
+        /// from cbAgrupar.
         /// </summary>
         private void callPorClassificacao()
         {
