@@ -291,10 +291,10 @@ namespace BLL
         {
             var db = new Financeiro_Caixa_MovDAL();
             var funcionarioDR = db.tbl.Abertura_UsuarioObjDR;
-            db.select = SqlField.tableAndField(() => db.tbl.Ide) + ", " + SqlField.tableAndField(() => db.tbl.Mov_Caixa) + ", " +
-                        SqlField.tableAndField(() => db.tbl.CaixaDR.Nome) + ", " + SqlField.tableAndField(() => db.tbl.Abertura) + ", " +
-                        SqlField.tableAndField(() => db.tbl.Fechamento) + ", " + SqlField.tableAndField(() => funcionarioDR.Nome) + ", " +
-                        SqlField.tableAndField(() => db.tbl.MachineName);
+            db.select = SqlField.get(() => db.tbl.Ide) + ", " + SqlField.get(() => db.tbl.Mov_Caixa) + ", " +
+                        SqlField.get(() => db.tbl.CaixaDR.Nome) + ", " + SqlField.get(() => db.tbl.Abertura) + ", " +
+                        SqlField.get(() => db.tbl.Fechamento) + ", " + SqlField.get(() => funcionarioDR.Nome) + ", " +
+                        SqlField.get(() => db.tbl.MachineName);
             db.join = SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.CaixaDR.TABLE_ALIAS, () => db.tbl.Caixa__Ide, () => db.tbl.CaixaDR.Ide, db.tbl.TABLE_ALIAS) +
                       SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, funcionarioDR.TABLE_ALIAS, () => db.tbl.Abertura_Usuario__Ide, () => funcionarioDR.Ide);
             db.where = SqlFilter.equal(() => db.tbl.Filial);
