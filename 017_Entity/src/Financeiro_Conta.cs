@@ -160,8 +160,8 @@ namespace Entity
             Conta_Corrente_Pagamento = CONTA_BANCARIA,
             [Description("F")]
             Cheque_Pagamento = PagamentoFornecedorChequeCliente,
-            [Description("D")]
-            Dinheiro_Pagamento = DINHEIRO,
+            [Description("W")]
+            Dinheiro_Pagamento = DINHEIRO_ENTRADA,
             [Description("G")]
             Pagamento = CONTA_PAGAR,
             [Description("M")]
@@ -230,8 +230,8 @@ namespace Entity
             CTRE = Contrato,
             [Description("O")]
             AJUSTE = OUTRO,
-            [Description("O")]
-            FINANCEIRO = OUTRO,
+            [Description("D")]
+            FINANCEIRO = DINHEIRO,
             [Description("O")]
             INTEGRACAO = OUTRO,
             [Description("")]
@@ -310,7 +310,7 @@ namespace Entity
             [System.ComponentModel.Description("P")] Recebimento = PARCELAMENTO,
             [System.ComponentModel.Description("P")] Recebivel = PARCELAMENTO,
             [System.ComponentModel.Description("P")] PADRAO = PARCELAMENTO,
-            [System.ComponentModel.Description("I")] CORRENTE = CONTA_BANCARIA,
+            [System.ComponentModel.Description("G")] CORRENTE = CONTA_PAGAR,
             [System.ComponentModel.Description("G")] Normal = CONTA_PAGAR,
             [System.ComponentModel.Description("T")] RECEBIDO_EM_CARTAO = CARTAO,
             [System.ComponentModel.Description("C")] RECEBIDO_EM_CHEQUE = CHEQUE,
