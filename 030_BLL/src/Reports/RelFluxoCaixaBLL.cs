@@ -18,7 +18,7 @@ namespace BLL
                 parameter.CliFor, parameter.Vendedor, parameter.PlanoConta, string.Empty).OrderBy(i => i.Vencimento).ToList();
 
         public static List<Financeiro_Conta> listEfetivado(AnaliseFinanceiraRelatorioParameter parameter) =>
-            RelRecebiveisBLL.list(parameter.ReportBase?.Filial, parameter.ReportBase?.DateRange, "Quitacao", null, null,
+            RelRecebiveisBLL.list(parameter.ReportBase?.Filial, parameter.ReportBase?.DateRange, "Quitacao", null, parameter.Situacao,
                 parameter.CliFor, parameter.Vendedor, parameter.PlanoConta, string.Empty).OrderBy(i => i.Quitacao).ToList();
 
         /// <summary>One seller's settled receivables and the commission they earn at the seller's sale rate.</summary>
@@ -35,7 +35,7 @@ namespace BLL
         /// at the seller's sale commission rate; accounts without a seller are left out.
         /// </summary>
         public static List<ComissaoVendedor> listComissoesEfetivados(AnaliseFinanceiraRelatorioParameter parameter) =>
-            RelRecebiveisBLL.list(parameter.ReportBase?.Filial, parameter.ReportBase?.DateRange, "Quitacao", null, null,
+            RelRecebiveisBLL.list(parameter.ReportBase?.Filial, parameter.ReportBase?.DateRange, "Quitacao", null, parameter.Situacao,
                 parameter.CliFor, parameter.Vendedor, parameter.PlanoConta)
             .Where(i => i.Vendedor__Ide.isNotEmpty())
             .GroupBy(i => i.Vendedor__Ide)

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using BLL;
 using DAL;
 using Entity;
@@ -34,6 +35,28 @@ namespace Tests.BLL.Fin
             var c = new Cli_For { Ide = Guid.NewGuid(), Codigo = codigo(), Nome = nome, Tipo = tipo.toStringDescription() };
             new Cli_ForDAL().save(c);
             return c;
+        }
+
+        /// <summary>A receivable of the customer as Recebiveis_LancUI saves it (installment kind, wallet).</summary>
+        public static Financeiro_Conta receber(Cli_For cliente, Caixa caixa, decimal valor, DateTime vencimento)
+        {
+            var c = new Financeiro_Conta
+            {
+                Filial = Login.get.Filial, Caixa = caixa, Cliente = cliente, Vendedor = Login.get.copyUser, Plano_Conta = new PlanoConta1 { Codigo = 10001 }, Descricao = "RECEBIVEL", Emissao = DateTime.Today, Vencimento = vencimento,
+                DataCompetencia = vencimento, Valor = valor, ValorLiquido = valor, Valor_Final = valor, Situacao = Financeiro_Conta.SITUACAO.ABERTA.toStringDescription(),
+                Pagar_Receber = Financeiro_Conta.PAGAR_RECEBER.RECEBER.toStringDescription(), Tipo = Financeiro_Conta.TIPO.PARCELAMENTO.toStringDescription(),
+                Tipo_Conta = Financeiro_Conta.TIPO_CONTA.CARTEIRA.toStringDescription()
+            };
+            return Financeiro_ContaBLL.saveLancamentoCheckAlteracaoTransaction(c);
+        }
+
+        /// <summary>Recebiveis_ManutencaoUI's confirmation: the accounts received in cash, with the change given.</summary>
+        public static void receberEmDinheiro(Caixa caixa, Cli_For cliente, decimal dinheiro, decimal troco, params Financeiro_Conta[] contas)
+        {
+            var lista = contas.Select(i => Financeiro_ContaBLL.get(i.Ide, true)).ToList();
+            var financeiroCaixa = new Financeiro_Caixa();
+            Financeiro_ContaBLL.efetivaRecebimentoRecebiveisTransaction(ref lista, ref financeiroCaixa, false, 0, null, DateTime.Now, 0, 0, null, null, null,
+                cliente, new Funcionario(), new PlanoConta1(), caixa, DateTime.Now, dinheiro, troco, 0, null, new Movimento());
         }
     }
 }
