@@ -24,7 +24,7 @@ namespace BLL
 
         #region LISTAS
         /// <summary>
-        /// Lists paid, regular receivables of the current login's branch for one collection wallet.
+        /// Lists open boleto receivables of the current login's branch for one collection wallet.
         /// A row is included only if it already has a bank sequence number (Nosso_Numero not
         /// empty), was created between datain and datafn by date only, and is not marked APAGADO.
         /// Results are paged with skip/take and passed through fillList.
@@ -35,13 +35,13 @@ namespace BLL
             // Each clause here needs a parameter below with the same name from SqlFilter.get.
             // Adding a clause without its parameter, or the reverse, leaves the query with an
             // unbound or unused name.
-            db.where = SqlFilter.equal(() => db.tbl.Conta_Corrente_Carteira__Ide) + " AND" +
-                       SqlFilter.equal(() => db.tbl.Pagar_Receber) + " AND" +
-                       SqlFilter.equal(() => db.tbl.Situacao) + " AND" +
-                       SqlFilter.equal(() => db.tbl.Tipo_Conta) + " AND" +
-                       SqlFilter.notEqual(() => db.tbl.Nosso_Numero) + " AND" +
-                       SqlFilter.betweenOnlyDate(() => db.tbl.Data_Criacao) + " AND" +
-                       SqlFilter.notEqual(() => db.tbl.Status) + " AND" +
+            db.where = SqlFilter.equal(() => db.tbl.Conta_Corrente_Carteira__Ide) + " AND " +
+                       SqlFilter.equal(() => db.tbl.Pagar_Receber) + " AND " +
+                       SqlFilter.equal(() => db.tbl.Situacao) + " AND " +
+                       SqlFilter.equal(() => db.tbl.Tipo_Conta) + " AND " +
+                       SqlFilter.notEqual(() => db.tbl.Nosso_Numero) + " AND " +
+                       SqlFilter.betweenOnlyDate(() => db.tbl.Data_Criacao) + " AND " +
+                       SqlFilter.notEqual(() => db.tbl.Status) + " AND " +
                        SqlFilter.equal(() => db.tbl.Filial__Codigo);
 
             DAL.Financeiro_ContaDAL de = db;
@@ -52,8 +52,8 @@ namespace BLL
 
             param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Conta_Corrente_Carteira__Ide), SqlDbType.UniqueIdentifier, carteiraIde));
             param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Pagar_Receber), SqlDbType.VarChar, Financeiro_Conta.PAGAR_RECEBER.RECEBER.toStringDescription()));
-            param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Situacao), SqlDbType.VarChar, Financeiro_Conta.SITUACAO.PAGO.toStringDescription()));
-            param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo_Conta), SqlDbType.VarChar, Financeiro_Conta.TIPO_CONTA.REGULAR.toStringDescription()));
+            param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Situacao), SqlDbType.VarChar, Financeiro_Conta.SITUACAO.ABERTA.toStringDescription()));
+            param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo_Conta), SqlDbType.VarChar, Financeiro_Conta.TIPO_CONTA.BOLETA.toStringDescription()));
             // The notEqual clause is bound to an empty string, so rows whose Nosso_Numero is empty
             // are left out.
             param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Nosso_Numero), SqlDbType.VarChar, string.Empty));

@@ -3,6 +3,7 @@ using System.Linq;
 using BLL;
 using DAL;
 using Entity;
+using Entity.Cnab;
 using Util.Extensions;
 
 namespace Tests.BLL.Fin
@@ -38,14 +39,15 @@ namespace Tests.BLL.Fin
         }
 
         /// <summary>A receivable of the customer as Recebiveis_LancUI saves it (installment kind, wallet).</summary>
-        public static Financeiro_Conta receber(Cli_For cliente, Caixa caixa, decimal valor, DateTime vencimento)
+        public static Financeiro_Conta receber(Cli_For cliente, Caixa caixa, decimal valor, DateTime vencimento, ContaBancariaCarteira carteira = null)
         {
             var c = new Financeiro_Conta
             {
                 Filial = Login.get.Filial, Caixa = caixa, Cliente = cliente, Vendedor = Login.get.copyUser, Plano_Conta = new PlanoConta1 { Codigo = 10001 }, Descricao = "RECEBIVEL", Emissao = DateTime.Today, Vencimento = vencimento,
                 DataCompetencia = vencimento, Valor = valor, ValorLiquido = valor, Valor_Final = valor, Situacao = Financeiro_Conta.SITUACAO.ABERTA.toStringDescription(),
                 Pagar_Receber = Financeiro_Conta.PAGAR_RECEBER.RECEBER.toStringDescription(), Tipo = Financeiro_Conta.TIPO.PARCELAMENTO.toStringDescription(),
-                Tipo_Conta = Financeiro_Conta.TIPO_CONTA.CARTEIRA.toStringDescription()
+                Tipo_Conta = (carteira == null ? Financeiro_Conta.TIPO_CONTA.CARTEIRA : Financeiro_Conta.TIPO_CONTA.BOLETA).toStringDescription(),
+                ContaCorrenteCarteira = carteira ?? new ContaBancariaCarteira()
             };
             return Financeiro_ContaBLL.saveLancamentoCheckAlteracaoTransaction(c);
         }
@@ -57,6 +59,32 @@ namespace Tests.BLL.Fin
             var financeiroCaixa = new Financeiro_Caixa();
             Financeiro_ContaBLL.efetivaRecebimentoRecebiveisTransaction(ref lista, ref financeiroCaixa, false, 0, null, DateTime.Now, 0, 0, null, null, null,
                 cliente, new Funcionario(), new PlanoConta1(), caixa, DateTime.Now, dinheiro, troco, 0, null, new Movimento());
+        }
+
+        /// <summary>
+        /// The branch of the login saved (name and CNPJ, which the bank files carry), the bank
+        /// and a bank account of it with one wallet saved as ContaBancariaUI saves them.
+        /// </summary>
+        public static ContaBancariaCarteira carteira(int banco, string agencia, string conta, string convenio, CnabRemessa.LayoutCnab layout)
+        {
+            Login.get.Filial = new Filial { Codigo = Login.get.Filial.Codigo, Nome = "LOJA BOLETO", Razao = "LOJA BOLETO LTDA", CNPJ = "12.345.678/0001-95", UF = "SC", Carencia = 0 };
+            new FilialDAL().save(Login.get.Filial);
+            if ((BancoBLL.get(banco)?.Codigo ?? 0) == 0)
+                BancoBLL.save(new Banco { Codigo = banco, Nome = "BANCO " + banco });
+            var contaBancaria = new ContaBancaria { Filial = Login.get.Filial, Codigo = codigo(), Nome = "CONTA " + banco, Banco = new Banco { Codigo = banco },
+                Agencia = agencia, AgenciaDigito = "0", Conta = conta, ContaDigito = "1" };
+            contaBancaria.Carteiras.Add(new ContaBancariaCarteira { Carteira = "1", CarteiraVariacao = "19", Convenio = convenio, ConvenioDigito = "9", Cedente = convenio,
+                LayoutCnab = layout.toInt(), NossoNumero = "0", MensagemBoleto1 = "NAO RECEBER APOS 30 DIAS" });
+            ContaBancariaBLL.saveTransaction(contaBancaria);
+            return contaBancaria.Carteiras[0];
+        }
+
+        /// <summary>A boleto receivable of the wallet (Recebiveis_LancUI), with its slip number as printing the slip gives it.</summary>
+        public static Financeiro_Conta boleto(Cli_For cliente, Caixa caixa, ContaBancariaCarteira carteira, decimal valor)
+        {
+            var c = receber(cliente, caixa, valor, DateTime.Today.AddDays(10), carteira);
+            Financeiro_ContaBLL.gerarNossoNumero(c);
+            return c;
         }
     }
 }
