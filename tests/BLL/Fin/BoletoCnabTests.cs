@@ -19,6 +19,21 @@ namespace Tests.BLL.Fin
     public class BoletoCnabTests
     {
         [Fact]
+        public void a_bank_account_keeps_the_wallets_saved_with_it()
+        {
+            FinDados.abrirCaixa(0m);
+            var carteira = FinDados.carteira(756, "3069", "12345", "19", CnabRemessa.LayoutCnab.Cnab240);
+
+            var lida = ContaBancariaBLL.get(carteira.ContaBancaria__Ide);
+            var salva = Assert.Single(lida.Carteiras);
+            Assert.Equal(("19", CnabRemessa.LayoutCnab.Cnab240.toInt(), "NAO RECEBER APOS 30 DIAS"), (salva.Convenio, salva.LayoutCnab, salva.MensagemBoleto1));
+            // Edited in the grid and saved again: the same wallet, changed.
+            salva.MensagemBoleto1 = "APOS O VENCIMENTO MULTA DE 2%";
+            ContaBancariaBLL.saveTransaction(lida);
+            Assert.Equal("APOS O VENCIMENTO MULTA DE 2%", Assert.Single(ContaBancariaBLL.get(lida.Ide).Carteiras).MensagemBoleto1);
+        }
+
+        [Fact]
         public void the_remittance_lists_the_wallets_open_slips_and_writes_them()
         {
             var sessao = FinDados.abrirCaixa(0m);

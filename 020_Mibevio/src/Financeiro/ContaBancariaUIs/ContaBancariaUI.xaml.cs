@@ -1,7 +1,9 @@
 using BLL;
 using Entity;
+using Entity.Cnab;
 using MibeVio.Financeiro.RecebiveisUIs.BancoUIs;
 using System;
+using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using Util.Extensions;
@@ -9,7 +11,8 @@ using Util.Extensions;
 namespace MibeVio.Financeiro.ContaBancariaUIs
 {
     /// <summary>
-    /// Register of a bank account of the login branch; a save refreshes the list it was opened
+    /// Register of a bank account of the login branch with its wallets (the agreement, layout and
+    /// slip messages that boletos and CNAB files read); a save refreshes the list it was opened
     /// from.
     /// </summary>
     public partial class ContaBancariaUI : DevExpress.Xpf.Core.ThemedWindow, IDisposable
@@ -41,6 +44,7 @@ namespace MibeVio.Financeiro.ContaBancariaUIs
         private void initializeWindow()
         {
             InitializeComponent();
+            this.cbLayoutCnab.ItemsSource = new[] { CnabRemessa.LayoutCnab.Cnab240, CnabRemessa.LayoutCnab.Cnab400 }.Select(i => new { Valor = i.toInt(), Nome = i.ToString() }).ToList();
 
             App.valCurrentUserActive(Entity.Keys.TIPO_SERIAL.MIBEVIO);
             CommonBLL.verifBlockedByModoBridge();
@@ -61,6 +65,7 @@ namespace MibeVio.Financeiro.ContaBancariaUIs
             this.txtContaDigito.EditValue = string.Empty;
             this.chkInativo.IsChecked = false;
             this.fillBanco();
+            this.gridCarteiras.ItemsSource = this.selectedObject.Carteiras;
             this.bStatus.Content = string.Empty;
             this.txtCodigo.focusAndSelectAll();
         }
@@ -80,7 +85,8 @@ namespace MibeVio.Financeiro.ContaBancariaUIs
                 this.selectedObject.ContaDigito = this.txtContaDigito.getStringValue();
                 this.selectedObject.Inativo = this.chkInativo.IsChecked == true;
 
-                ContaBancariaBLL.save(this.selectedObject);
+                ContaBancariaBLL.saveTransaction(this.selectedObject);
+                this.gridCarteiras.RefreshData();
 
                 this.txtCodigo.IsEnabled = false;
                 this.bStatus.Content = "Gravado.";
@@ -113,6 +119,7 @@ namespace MibeVio.Financeiro.ContaBancariaUIs
             this.txtContaDigito.EditValue = this.selectedObject.ContaDigito;
             this.chkInativo.IsChecked = this.selectedObject.Inativo;
             this.fillBanco();
+            this.gridCarteiras.ItemsSource = this.selectedObject.Carteiras;
         }
 
         private void fillBanco()
