@@ -39,6 +39,11 @@ CREATE OR REPLACE FUNCTION datalength(text) RETURNS integer LANGUAGE sql IMMUTAB
 CREATE OR REPLACE FUNCTION datalength(bytea) RETURNS integer LANGUAGE sql IMMUTABLE AS 'SELECT length($1)';
 CREATE OR REPLACE FUNCTION datalength(uuid) RETURNS integer LANGUAGE sql IMMUTABLE AS 'SELECT 16';
 CREATE OR REPLACE FUNCTION charindex(text, text) RETURNS integer LANGUAGE sql IMMUTABLE AS 'SELECT strpos(lower($2), lower($1))';
+-- PATINDEX: the position of the first match of a LIKE pattern (%, _ and [...] classes), 0 when none.
+CREATE OR REPLACE FUNCTION patindex(text, text) RETURNS integer LANGUAGE sql IMMUTABLE AS $$
+  SELECT coalesce((SELECT length(m[1]) + 1 FROM regexp_match($2, '^(' || CASE WHEN left($1, 1) = '%' THEN '.*?' ELSE '' END || ')' ||
+    replace(replace(regexp_replace(regexp_replace(regexp_replace($1, '^%', ''), '%$', ''), '([.$*+?(){}|\\])', '\\\1', 'g'), '%', '.*'), '_', '.') ||
+    CASE WHEN right($1, 1) = '%' THEN '' ELSE '$' END, 'is') m), 0)$$;
 CREATE OR REPLACE FUNCTION replicate(text, integer) RETURNS text LANGUAGE sql IMMUTABLE AS 'SELECT repeat($1, $2)';
 CREATE OR REPLACE FUNCTION space(integer) RETURNS text LANGUAGE sql IMMUTABLE AS $$SELECT repeat(' ', $1)$$;
 CREATE OR REPLACE FUNCTION "right"(numeric, integer) RETURNS text LANGUAGE sql IMMUTABLE AS 'SELECT "right"($1::text, $2)';
