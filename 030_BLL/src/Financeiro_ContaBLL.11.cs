@@ -78,6 +78,26 @@ namespace BLL
             list = db.listOrderByPagination();
             return fillList(list);
         }
+
+        /// <summary>
+        /// The open boleto receivable of one of the wallets with the slip number given (the number
+        /// a bank's return names it by); null when there is none.
+        /// </summary>
+        public static Financeiro_Conta getBoletoAberto(List<Guid> carteiras, string nossoNumero)
+        {
+            if (carteiras.isEmpty()) return null;
+            var db = new DAL.Financeiro_ContaDAL();
+            db.where = SqlFilter.inForGuid(() => db.tbl.Conta_Corrente_Carteira__Ide, carteiras) + " AND " + SqlFilter.equal(() => db.tbl.Nosso_Numero) + " AND " +
+                       SqlFilter.equal(() => db.tbl.Situacao) + " AND " + SqlFilter.notEqual(() => db.tbl.Status);
+            db.param = new List<SqlParameter>
+            {
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Nosso_Numero), SqlDbType.VarChar, nossoNumero),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Situacao), SqlDbType.VarChar, Financeiro_Conta.SITUACAO.ABERTA.toStringDescription()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Util.Enumerators.Registro.Status.APAGADO.toInt())
+            };
+            var conta = db.get();
+            return conta == null || conta.Ide.isEmpty() ? null : get(conta.Ide, true);
+        }
         #endregion
 
         #region GERAR HTML BOLETOS

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using BLL;
 using BLL.Cnab;
+using BLL.Cnab.Cnab240;
 using Entity;
 using Entity.Cnab;
 using Util.Extensions;
@@ -52,6 +53,41 @@ namespace Tests.BLL.Fin
             var segmentoP = File.ReadAllLines($"{pasta}\\{nome}.REM").Single(l => l.Substring(13, 1) == "P");
             Assert.Equal(aberto.Nosso_Numero.PadLeft(9, '0'), segmentoP.Substring(37, 9));
             Assert.Equal("000000000015075", segmentoP.Substring(85, 15));
+        }
+
+        static string linha(params (int coluna, string texto)[] campos)
+        {
+            var l = new System.Text.StringBuilder(new string(' ', 240));
+            foreach (var (coluna, texto) in campos)
+                for (int i = 0; i < texto.Length; i++) l[coluna + i] = texto[i];
+            return l.ToString();
+        }
+
+        [Fact]
+        public void a_settlement_in_the_return_settles_its_slip_through_the_bank_account()
+        {
+            var sessao = FinDados.abrirCaixa(0m);
+            var cliente = FinDados.pessoa("CLIENTE RETORNO", Cli_For.TIPO.CLIENTE);
+            var conta = FinDados.codigo().ToString();
+            var carteira = FinDados.carteira(756, "3069", conta, "19", CnabRemessa.LayoutCnab.Cnab240);
+            var boleto = FinDados.boleto(cliente, sessao.CaixaObj, carteira, 150.75m);
+            var quitacao = DateTime.Today.ToString("ddMMyyyy");
+            // Sicoob's return (FEBRABAN 240): the file header with the beneficiary's agency and
+            // account, then the T segment (occurrence 06, settlement) and its U segment.
+            var retorno = string.Join("\r\n",
+                linha((0, "75600000"), (17, "2"), (18, "12345678000195"), (52, "030690"), (58, conta.PadLeft(12, '0') + "1")),
+                linha((0, "7560001"), (7, "3"), (13, "T"), (15, "06"), (37, boleto.Nosso_Numero.PadLeft(9, '0')), (57, "1"), (73, quitacao), (81, "000000000015075")),
+                linha((0, "7560001"), (7, "3"), (13, "U"), (77, "000000000015075"), (137, quitacao)));
+
+            // ImportarRetornoUI: the file read, its settlements settled.
+            var lidos = Cnab240RetornoBLL.processarRetornoCnab240(new StreamReader(new MemoryStream(System.Text.Encoding.ASCII.GetBytes(retorno))));
+            Assert.Equal(CnabRetorno.TipoOcorrenciaRetorno.Liquidacao.ToString(), Assert.Single(lidos).CodOcorrencia);
+            Assert.Equal(boleto.Ide, Assert.Single(Cnab240RetornoBLL.baixarRetornoTransaction(lidos)).Ide);
+
+            var baixado = Financeiro_ContaBLL.get(boleto.Ide, true);
+            Assert.True(baixado.isQuitado());
+            Assert.Equal((150.75m, DateTime.Today), (baixado.Valor_Quitado, baixado.Quitacao.Date));
+            Assert.Equal(150.75m, ContaBancariaMovBLL.list(ContaBancariaBLL.get(carteira.ContaBancaria__Ide), new global::Util.Collections.DateRangeVr(DateTime.Today, DateTime.Today), 0).Sum(i => i.Valor));
         }
     }
 }

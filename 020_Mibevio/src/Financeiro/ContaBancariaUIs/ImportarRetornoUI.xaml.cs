@@ -10,8 +10,9 @@ using Util.Extensions;
 namespace MibeVio.Financeiro.ContaBancariaUIs
 {
     /// <summary>
-    /// Reads a bank's CNAB 240 return file and lists the slips it confirms
-    /// (Cnab240RetornoBLL.processarRetornoCnab240).
+    /// Reads a bank's CNAB 240 return file, lists the slips it settles
+    /// (Cnab240RetornoBLL.processarRetornoCnab240) and settles their accounts
+    /// (Cnab240RetornoBLL.baixarRetornoTransaction).
     /// </summary>
     public partial class ImportarRetornoUI : ThemedWindow
     {
@@ -30,7 +31,7 @@ namespace MibeVio.Financeiro.ContaBancariaUIs
                 {
                     var retornos = Cnab240RetornoBLL.processarRetornoCnab240(file);
                     gridControl.ItemsSource = retornos;
-                    bStatus.Text = retornos.Count + " título(s) no retorno.";
+                    bStatus.Text = retornos.Count + " título(s) liquidado(s) no retorno, " + Cnab240RetornoBLL.baixarRetornoTransaction(retornos).Count + " conta(s) baixada(s).";
                 }
             }
             catch (Exception ex)

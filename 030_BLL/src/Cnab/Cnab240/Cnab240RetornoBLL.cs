@@ -1,10 +1,13 @@
 using BLL.Cnab.Cnab240.BB;
 using BLL.Cnab.Cnab240.Sicoob;
 using BLL.Cnab.Cnab240.Sicredi;
+using DALCore.Databases;
+using Entity;
 using Entity.Cnab;
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Util.Extensions;
 
 namespace BLL.Cnab.Cnab240
@@ -19,8 +22,8 @@ namespace BLL.Cnab.Cnab240
         private static CnabRetorno cnabRetornoHeader = new CnabRetorno();
         private static CnabRetorno boleto = new CnabRetorno();
         /// <summary>
-        /// Reads a 240-column return file and returns only the slips whose occurrence is "entry
-        /// confirmed". Lines of any other length are skipped. Column 8 holds the record type, and
+        /// Reads a 240-column return file and returns only the slips whose occurrence is a
+        /// settlement. Lines of any other length are skipped. Column 8 holds the record type, and
         /// column 14 holds the segment letter.
         /// </summary>
         public static List<CnabRetorno> processarRetornoCnab240(StreamReader file)
@@ -46,12 +49,49 @@ namespace BLL.Cnab.Cnab240
                         cnabRetorno.DigitoContaCorrenteBeneficiario = boleto.DigitoContaCorrenteBeneficiario;
                         cnabRetorno.CodCedenteBeneficiario = boleto.CodCedenteBeneficiario;
 
-                        if (cnabRetorno.CodOcorrencia.Equals(CnabRetorno.TipoOcorrenciaRetorno.EntradaConfirmada.ToString()))
+                        if (cnabRetorno.CodOcorrencia.Equals(CnabRetorno.TipoOcorrenciaRetorno.Liquidacao.ToString()))
                             processamento.Add(cnabRetorno);
                     }
                 }
             }
             return processamento;
+        }
+
+        /// <summary>
+        /// Settles the open boleto of each settlement read (found by its slip number among the
+        /// wallets of the bank account of the file header's agency and account) by a credit of the
+        /// amount received to that account on the settlement date, as a bank entry settles the
+        /// accounts associated with it. Returns the accounts settled; a slip without an open
+        /// account is left out.
+        /// </summary>
+        public static List<Financeiro_Conta> baixarRetornoTransaction(List<CnabRetorno> retornos)
+        {
+            var baixadas = new List<Financeiro_Conta>();
+            try
+            {
+                DbHelper.instance.BeginTransaction();
+                foreach (var retorno in retornos)
+                {
+                    var contaBancaria = ContaBancariaBLL.get(retorno.CodAgenciaBeneficiario.ToString(), retorno.ContaCorrenteBeneficiario.ToString());
+                    var conta = Financeiro_ContaBLL.getBoletoAberto(ContaBancariaCarteiraBLL.list(contaBancaria.Ide).Select(i => i.Ide).ToList(), retorno.NossoNumero.ToString());
+                    if (conta == null) continue;
+                    var mov = new ContaBancariaMov
+                    {
+                        Ide = Guid.NewGuid(), ContaBancaria = contaBancaria, Data = retorno.DataQuitacaoTitulo.isDefaultDate() ? DateTime.Today : retorno.DataQuitacaoTitulo,
+                        Valor = retorno.ValTotalRecebido.isZero() ? conta.Valor_Final : retorno.ValTotalRecebido, Descricao = "Liquidação do boleto " + conta.Nosso_Numero
+                    };
+                    ContaBancariaMovBLL.save(mov);
+                    ContaBancariaMovBLL.associarContas(mov, conta.singleItemAsList());
+                    baixadas.Add(conta);
+                }
+                DbHelper.instance.Commit();
+            }
+            catch
+            {
+                DbHelper.instance.Rollback();
+                throw;
+            }
+            return baixadas;
         }
         /// <summary>
         /// Selects the bank parser from the first three characters of the line, which hold the bank
