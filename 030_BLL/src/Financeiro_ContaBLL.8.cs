@@ -33,7 +33,7 @@ namespace BLL
                 db.where = equal(() => db.tbl.Cli_For__Ide) + " AND \r\n                              " + equal(() => db.tbl.Pagar_Receber) + " AND  \r\n                              " + notEqual(() => db.tbl.Status);
                 db.param = new List<SqlParameter>() {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Cli_For__Ide), SqlDbType.UniqueIdentifier, cliente.Ide),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Pagar_Receber), SqlDbType.VarChar, PAGAR_RECEBER.RECEBER.toStringDescription()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Pagar_Receber), SqlDbType.VarChar, PAGAR_RECEBER.CREDITO.toStringDescription()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Util.Enumerators.Registro.Status.EXCLUIDO.toInt()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Filial__Codigo), SqlDbType.Int, Entity.Login.get.Filial.Codigo)
             };
@@ -95,7 +95,7 @@ namespace BLL
                 
 
             db.param = new List<SqlParameter>() {
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Pagar_Receber), SqlDbType.VarChar, PAGAR_RECEBER.RECEBER.toStringDescription()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Pagar_Receber), SqlDbType.VarChar, PAGAR_RECEBER.CREDITO.toStringDescription()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Util.Enumerators.Registro.Status.EXCLUIDO.toInt())
             };
 

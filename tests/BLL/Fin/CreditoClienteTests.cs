@@ -1,0 +1,48 @@
+using System;
+using System.Globalization;
+using System.Linq;
+using BLL;
+using Entity;
+using Entity.Parameter;
+using Xunit;
+
+namespace Tests.BLL.Fin
+{
+    /// <summary>
+    /// A customer's credits as CreditoUI_Lancar saves them: the credit available that the
+    /// receiving and paying windows read, and the Credito_View grid. Under the shops' culture
+    /// (pt-BR), which the sum's reading (text to decimal) takes for granted.
+    /// </summary>
+    [Collection("ArqID.txt")]
+    public class CreditoClienteTests : IDisposable
+    {
+        readonly CultureInfo cultura = CultureInfo.CurrentCulture;
+
+        public CreditoClienteTests() => CultureInfo.CurrentCulture = new CultureInfo("pt-BR");
+
+        public void Dispose() => CultureInfo.CurrentCulture = cultura;
+
+        [Fact]
+        public void two_credits_add_up_to_the_credit_available_and_are_listed()
+        {
+            FinDados.abrirCaixa(0m);
+            var cliente = FinDados.pessoa("CLIENTE CREDITO", Cli_For.TIPO.CLIENTE);
+            foreach (var valor in new[] { 40m, 25.50m })
+                Financeiro_ContaBLL.saveTransaction(new Financeiro_Conta
+                {
+                    Filial = Login.get.Filial, Cliente = cliente, Plano_Conta = new PlanoConta1 { Codigo = 10001 }, Descricao = "CREDITO",
+                    Pagar_Receber = "C", Tipo = "L", Tipo_Conta = "O", Situacao = "Q", Emissao = DateTime.Today, Vencimento = DateTime.Today,
+                    Vencimento_Original = DateTime.Today, Quitacao = DateTime.Today, Quitacao_Original = DateTime.Today, Valor = valor, Valor_Final = valor, Valor_Quitado = valor
+                });
+            // A receivable of the customer is no credit.
+            FinDados.receber(cliente, new Caixa { Codigo = 1 }, 99m, DateTime.Today);
+
+            Assert.Equal(65.50m, Financeiro_ContaBLL.getTotalCreditoServer(cliente));
+
+            var busca = new RecebiveisSuperBuscaParameter { Filial = Login.get.copyFilial, Cliente = cliente, Take = 50 };
+            busca.DataVencimento.StartDate = DateTime.Today.AddYears(-1);
+            busca.DataVencimento.EndDate = DateTime.Today;
+            Assert.Equal(new[] { 25.50m, 40m }, Financeiro_ContaBLL.listByCredito(busca).Select(i => i.FC.Valor).OrderBy(i => i));
+        }
+    }
+}
