@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using BLL.Reports.FinanceiroRelatorioBLL.AnaliseFinanceiraRelatorioBLL;
+using Entity.Parameter.RelatorioParameter.Financeiro.GraficoRelatorioParameter;
 using BLL;
 using Entity;
 using Entity.Parameters.Reports.Financeiro;
@@ -34,6 +37,31 @@ namespace Tests.BLL.Fin
                 Situacao = Financeiro_Conta.SITUACAO.FECHADA.toStringDescription(), CliFor = cliente, PlanoConta = new PlanoConta1()
             };
             Assert.Equal(60m, RelFluxoCaixaBLL.listEfetivado(parametro).Sum(i => i.Valor_Quitado));
+        }
+
+        [Fact]
+        public void the_monthly_balance_chart_sums_what_was_received_and_paid_in_the_month()
+        {
+            var sessao = FinDados.abrirCaixa(500m);
+            var cliente = FinDados.pessoa("CLIENTE GRAFICO", Cli_For.TIPO.CLIENTE);
+            var recebivel = FinDados.receber(cliente, sessao.CaixaObj, 60m, DateTime.Today);
+            FinDados.receberEmDinheiro(sessao.CaixaObj, cliente, 60m, 0m, recebivel);
+            var fornecedor = FinDados.pessoa("FORNECEDOR GRAFICO", Cli_For.TIPO.FORNECEDOR);
+            var conta = new Financeiro_Conta
+            {
+                Ide = Guid.NewGuid(), Filial = Login.get.Filial, Pagar_Receber = Financeiro_Conta.PAGAR_RECEBER.PAGAR.toStringDescription(),
+                Tipo = Financeiro_Conta.TIPO.CORRENTE.toStringDescription(), Tipo_Conta = Financeiro_Conta.TIPO_CONTA.MANUAL.toStringDescription(),
+                Situacao = Financeiro_Conta.SITUACAO.ABERTA.toStringDescription(), Cliente = fornecedor, Plano_Conta = new PlanoConta1 { Codigo = 1 }, Vendedor = Login.get.copyUser,
+                Descricao = "LUZ", Emissao = DateTime.Now, Vencimento = DateTime.Today, Valor = 100m, ValorLiquido = 100m, Valor_Final = 100m
+            };
+            Financeiro_ContaBLL.saveTransactionContaPagar(new List<Financeiro_Conta> { conta });
+            Financeiro_ContaBLL.efetivaPagamentoContaPagarTransaction(new List<Financeiro_Conta> { Financeiro_ContaBLL.get(conta.Ide, true) }, new ContaBancaria(), 0, DateTime.Now,
+                new List<Financeiro_Conta>(), new List<Movimento_Financeiro>(), fornecedor, Login.get.copyUser, new PlanoConta1 { Codigo = 1 }, sessao.CaixaObj, DateTime.Now, 100m, 0, 100m, 0, 0, 0);
+
+            // GraficoFinanceiroUI.callGraficoBalancoMensal: the year up to this month.
+            var mes = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1);
+            var linhas = GraficoBalancoMensalRelatorioBLL.listMensal(new GraficoBalancoMensalRelatorioParameter(Login.get.Filial, new DateRangeVr(mes.AddMonths(-11), mes.AddMonths(1).AddDays(-1))));
+            Assert.Equal(new[] { ("P", mes, 100m), ("R", mes, 60m) }, linhas.Select(i => (i.Nome, i.Quitacao, i.Valor)));
         }
     }
 }
