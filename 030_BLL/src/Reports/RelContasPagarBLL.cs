@@ -13,8 +13,8 @@ namespace BLL
 {
     /// <summary>
     /// The payables report: the branch's payable accounts of the period by the chosen date
-    /// (issue, settlement, due, competence), narrowed by situation, supplier, account plan and
-    /// cost centre, with their related records.
+    /// (issue, settlement, due, competence), narrowed by situation, supplier, account plan,
+    /// cost centre and delivery status, with their related records.
     /// </summary>
     public class RelContasPagarBLL
     {
@@ -82,6 +82,11 @@ namespace BLL
             {
                 db.where += " AND " + SqlFilter.equal(() => db.tbl.Centro_Custo__Ide);
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Centro_Custo__Ide), SqlDbType.UniqueIdentifier, parameter.CentroCusto.Ide));
+            }
+            if (parameter.SituacaoEntrega != RelContaParameter.EntregueNaoEntregue.Todos)
+            {
+                db.where += " AND " + SqlFilter.equal(() => db.tbl.ConfirmacaoEntregue);
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.ConfirmacaoEntregue), SqlDbType.Bit, parameter.SituacaoEntrega == RelContaParameter.EntregueNaoEntregue.Entregue));
             }
 
             var lista = Financeiro_ContaBLL.fillList(db.list());

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
@@ -14,24 +15,40 @@ namespace BLL
     /// <summary>
     /// The receivables reports: the branch's receivable accounts, open ones by due date (or issue
     /// date for the by-issue report), paid ones by settlement date, narrowed by type, situation,
-    /// customer, seller and account plan, with their related records.
+    /// customer, seller, account plan, card administrator, card type and brand, installment kinds
+    /// and the customer's city, with their related records.
     /// </summary>
     public class RelRecebiveisBLL
     {
         public static List<Financeiro_Conta> listAberto(RecebivelAbertoRelatorioParameter parameter)
         {
             bool porEmissao = parameter is RecebivelAbertoPorEmissaoRelatorioParameter;
-            var lista = list(parameter.ReportBase?.Filial, parameter.ReportBase?.DateRange, porEmissao ? "Emissao" : "Vencimento",
-                parameter.Tipo, parameter.Situacao, parameter.Cliente, parameter.Vendedor, parameter.PlanoConta);
+            var lista = filtrar(list(parameter.ReportBase?.Filial, parameter.ReportBase?.DateRange, porEmissao ? "Emissao" : "Vencimento",
+                parameter.Tipo, parameter.Situacao, parameter.Cliente, parameter.Vendedor, parameter.PlanoConta), parameter.Tipo, parameter.AdministradoraCartao,
+                parameter.TiposParcelamento, (Financeiro_Conta.FILTRO_CARTAO)parameter.TipoCartao, parameter.Cidade, parameter.BandeiraCartao);
             return lista.OrderBy(i => porEmissao ? i.Emissao : i.Vencimento).ToList();
         }
 
         public static List<Financeiro_Conta> listPago(RecebivelPagoRelatorioParameter parameter)
         {
-            var lista = list(parameter.ReportBase?.Filial, parameter.ReportBase?.DateRange, "Quitacao",
-                parameter.Tipo, parameter.Situacao, parameter.Cliente, parameter.Vendedor, parameter.PlanoConta);
+            var lista = filtrar(list(parameter.ReportBase?.Filial, parameter.ReportBase?.DateRange, "Quitacao",
+                parameter.Tipo, parameter.Situacao, parameter.Cliente, parameter.Vendedor, parameter.PlanoConta), parameter.Tipo, parameter.AdminCartao,
+                parameter.TiposParcelamento, parameter.TipoCartao, parameter.Cidade, parameter.BandeiraCartao);
             return lista.OrderBy(i => i.Quitacao).ToList();
         }
+
+        /// <summary>
+        /// The accounts of the card administrator, of the installment kinds (installment accounts),
+        /// of credit or debit administrators, of customers of the city and of the card brand the
+        /// report window chose; a choice left empty keeps them all.
+        /// </summary>
+        static IEnumerable<Financeiro_Conta> filtrar(List<Financeiro_Conta> lista, string tipo, AdministradoraCartao administradora, List<string> tiposParcelamento,
+            Financeiro_Conta.FILTRO_CARTAO tipoCartao, Cidades cidade, BandeiraCartao bandeira) =>
+            lista.Where(i => (administradora?.Ide ?? Guid.Empty).isEmpty() || i.AdministradoraCartao__Ide.Equals(administradora.Ide))
+                 .Where(i => (tiposParcelamento?.isEmpty() ?? true) || tipo != Financeiro_Conta.TIPO.PARCELAMENTO.toStringDescription() || tiposParcelamento.Contains(i.Tipo_Conta))
+                 .Where(i => tipoCartao == Financeiro_Conta.FILTRO_CARTAO.CREDITO ? i.AdministradoraCartao.isCredito() : tipoCartao != Financeiro_Conta.FILTRO_CARTAO.DEBITO || i.AdministradoraCartao.isDebito())
+                 .Where(i => (cidade?.Cidade).isEmpty() || cidade.Cidade.Equals(i.Cliente.Cidade, StringComparison.OrdinalIgnoreCase))
+                 .Where(i => (bandeira?.Ide ?? Guid.Empty).isEmpty() || i.AdministradoraCartao.Bandeira__Ide.Equals(bandeira.Ide));
 
         /// <summary>
         /// The accounts of the branch in the period by the date named (Emissao, Vencimento or

@@ -31,22 +31,24 @@ namespace Tests.BLL.Fin
             return sessao;
         }
 
-        public static Cli_For pessoa(string nome, Cli_For.TIPO tipo)
+        public static Cli_For pessoa(string nome, Cli_For.TIPO tipo, string cidade = "")
         {
-            var c = new Cli_For { Ide = Guid.NewGuid(), Codigo = codigo(), Nome = nome, Tipo = tipo.toStringDescription() };
+            var c = new Cli_For { Ide = Guid.NewGuid(), Codigo = codigo(), Nome = nome, Tipo = tipo.toStringDescription(), Cidade = cidade };
             new Cli_ForDAL().save(c);
             return c;
         }
 
-        /// <summary>A receivable of the customer as Recebiveis_LancUI saves it (installment kind, wallet).</summary>
-        public static Financeiro_Conta receber(Cli_For cliente, Caixa caixa, decimal valor, DateTime vencimento, ContaBancariaCarteira carteira = null)
+        /// <summary>A receivable of the customer as Recebiveis_LancUI saves it (kind, card administrator, installment kind, wallet).</summary>
+        public static Financeiro_Conta receber(Cli_For cliente, Caixa caixa, decimal valor, DateTime vencimento, ContaBancariaCarteira carteira = null,
+            Financeiro_Conta.TIPO tipo = Financeiro_Conta.TIPO.PARCELAMENTO, AdministradoraCartao administradora = null)
         {
             var c = new Financeiro_Conta
             {
                 Filial = Login.get.Filial, Caixa = caixa, Cliente = cliente, Vendedor = Login.get.copyUser, Plano_Conta = new PlanoConta1 { Codigo = 10001 }, Descricao = "RECEBIVEL", Emissao = DateTime.Today, Vencimento = vencimento,
                 DataCompetencia = vencimento, Valor = valor, ValorLiquido = valor, Valor_Final = valor, Situacao = Financeiro_Conta.SITUACAO.ABERTA.toStringDescription(),
-                Pagar_Receber = Financeiro_Conta.PAGAR_RECEBER.RECEBER.toStringDescription(), Tipo = Financeiro_Conta.TIPO.PARCELAMENTO.toStringDescription(),
-                Tipo_Conta = (carteira == null ? Financeiro_Conta.TIPO_CONTA.CARTEIRA : Financeiro_Conta.TIPO_CONTA.BOLETA).toStringDescription(),
+                Pagar_Receber = Financeiro_Conta.PAGAR_RECEBER.RECEBER.toStringDescription(), Tipo = tipo.toStringDescription(),
+                AdministradoraCartao = administradora ?? new AdministradoraCartao(), Tipo_Conta = (tipo != Financeiro_Conta.TIPO.PARCELAMENTO ? Financeiro_Conta.TIPO_CONTA.UNICA
+                    : carteira == null ? Financeiro_Conta.TIPO_CONTA.CARTEIRA : Financeiro_Conta.TIPO_CONTA.BOLETA).toStringDescription(),
                 ContaCorrenteCarteira = carteira ?? new ContaBancariaCarteira()
             };
             return Financeiro_ContaBLL.saveLancamentoCheckAlteracaoTransaction(c);

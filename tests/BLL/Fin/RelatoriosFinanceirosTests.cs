@@ -5,6 +5,7 @@ using BLL.Reports.FinanceiroRelatorioBLL.AnaliseFinanceiraRelatorioBLL;
 using Entity.Parameter.RelatorioParameter.Financeiro.GraficoRelatorioParameter;
 using BLL;
 using Entity;
+using DAL;
 using Entity.Parameters.Reports.Financeiro;
 using Util.Collections;
 using Util.Extensions;
@@ -62,6 +63,66 @@ namespace Tests.BLL.Fin
             var mes = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1);
             var linhas = GraficoBalancoMensalRelatorioBLL.listMensal(new GraficoBalancoMensalRelatorioParameter(Login.get.Filial, new DateRangeVr(mes.AddMonths(-11), mes.AddMonths(1).AddDays(-1))));
             Assert.Equal(new[] { ("P", mes, 100m), ("R", mes, 60m) }, linhas.Select(i => (i.Nome, i.Quitacao, i.Valor)));
+        }
+
+        [Fact]
+        public void the_payables_report_takes_the_delivery_status_the_window_sets()
+        {
+            FinDados.abrirCaixa(0m);
+            var fornecedor = FinDados.pessoa("FORNECEDOR ENTREGA", Cli_For.TIPO.FORNECEDOR);
+            var contas = new[] { true, false }.Select(entregue => new Financeiro_Conta
+            {
+                Ide = Guid.NewGuid(), Filial = Login.get.Filial, Pagar_Receber = Financeiro_Conta.PAGAR_RECEBER.PAGAR.toStringDescription(),
+                Tipo = Financeiro_Conta.TIPO.CORRENTE.toStringDescription(), Tipo_Conta = Financeiro_Conta.TIPO_CONTA.MANUAL.toStringDescription(),
+                Situacao = Financeiro_Conta.SITUACAO.ABERTA.toStringDescription(), Cliente = fornecedor, Plano_Conta = new PlanoConta1 { Codigo = 1 }, Vendedor = Login.get.copyUser,
+                Descricao = "MERCADORIA", Emissao = DateTime.Now, Vencimento = DateTime.Today, Valor = entregue ? 70m : 30m, ValorLiquido = entregue ? 70m : 30m, Valor_Final = entregue ? 70m : 30m, ConfirmacaoEntregue = entregue
+            }).ToList();
+            Financeiro_ContaBLL.saveTransactionContaPagar(contas);
+
+            // ContaPagarRelUI.callPrintPorVencimento with "Não entregue".
+            var parametro = new RelContaPagarPorVencimentoParameter(Login.get.Filial, new DateRangeVr(DateTime.Today, DateTime.Today), fornecedor, new PlanoConta1(), new CentroCusto())
+            {
+                TipoFiltroData = RelContaParameter.FILTRO_DATA.DTVENCIMENTO, SituacaoEntrega = RelContaParameter.EntregueNaoEntregue.NaoEntregue
+            };
+            Assert.Equal(30m, Assert.Single(RelContasPagarBLL.listContaRelatorio(parametro)).Valor);
+        }
+
+        [Fact]
+        public void the_receivables_report_takes_the_card_city_and_installment_filters_the_window_sets()
+        {
+            var sessao = FinDados.abrirCaixa(0m);
+            var joinville = FinDados.pessoa("CLIENTE JOINVILLE", Cli_For.TIPO.CLIENTE, "JOINVILLE");
+            var blumenau = FinDados.pessoa("CLIENTE BLUMENAU", Cli_For.TIPO.CLIENTE, "BLUMENAU");
+            AdministradoraCartao administradora(string tipo)
+            {
+                var bandeira = new BandeiraCartao { Ide = Guid.NewGuid(), Codigo = FinDados.codigo(), Nome = "BANDEIRA " + tipo };
+                new BandeiraCartaoDAL().save(bandeira);
+                var a = new AdministradoraCartao { Ide = Guid.NewGuid(), Codigo = FinDados.codigo(), Nome = "ADM " + tipo, Tipo = tipo, BandeiraCartao = bandeira };
+                new AdministradoraCartaoDAL().save(a);
+                return a;
+            }
+            var credito = administradora("C");
+            var debito = administradora("D");
+            FinDados.receber(joinville, sessao.CaixaObj, 100m, DateTime.Today, null, Financeiro_Conta.TIPO.CARTAO, credito);
+            FinDados.receber(blumenau, sessao.CaixaObj, 50m, DateTime.Today, null, Financeiro_Conta.TIPO.CARTAO, debito);
+            FinDados.receber(joinville, sessao.CaixaObj, 30m, DateTime.Today);
+            FinDados.boleto(joinville, sessao.CaixaObj, FinDados.carteira(756, "3069", "12345", "19", global::Entity.Cnab.CnabRemessa.LayoutCnab.Cnab240), 20m);
+
+            // RecebivelAbertoRelatorioUI.callPorVencimento, the card kind "T" or the installment kind "P".
+            decimal[] aberto(string tipo = "T", AdministradoraCartao adm = null, List<string> parcelamentos = null,
+                Financeiro_Conta.FILTRO_CARTAO tipoCartao = Financeiro_Conta.FILTRO_CARTAO.TODOS, Cidades cidade = null, BandeiraCartao bandeira = null) =>
+                RelRecebiveisBLL.listAberto(new RecebivelAbertoPorVencimentoRelatorioParameter(Login.get.Filial, new DateRangeVr(DateTime.Today, DateTime.Today.AddDays(10)), new Funcionario(),
+                    adm ?? new AdministradoraCartao(), Financeiro_Conta.SITUACAO.Aberta.toStringDescription(), 0, tipo, parcelamentos ?? new List<string>(), (int)tipoCartao, false,
+                    new PlanoConta1(), RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO.NONE, cidade ?? new Cidades(), new Cli_For(), bandeira ?? new BandeiraCartao()))
+                .Select(i => i.Valor).OrderBy(i => i).ToArray();
+
+            Assert.Equal(new[] { 50m, 100m }, aberto());
+            Assert.Equal(new[] { 100m }, aberto(tipoCartao: Financeiro_Conta.FILTRO_CARTAO.CREDITO));
+            Assert.Equal(new[] { 50m }, aberto(adm: debito, tipoCartao: Financeiro_Conta.FILTRO_CARTAO.ADMINISTRADORA));
+            Assert.Equal(new[] { 50m }, aberto(cidade: new Cidades { Cidade = "BLUMENAU" }));
+            Assert.Equal(new[] { 100m }, aberto(bandeira: credito.BandeiraCartao));
+            Assert.Equal(new[] { 20m, 30m }, aberto("P"));
+            Assert.Equal(new[] { 20m }, aberto("P", parcelamentos: new List<string> { "B" }));
         }
     }
 }
