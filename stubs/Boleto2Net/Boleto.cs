@@ -2,8 +2,9 @@
 // the FEBRABAN layout. The 44-digit barcode is bank (3), currency 9, general check digit
 // (modulo 11), due-date factor (4), value in cents (10) and the bank's 25-digit free field; the
 // digitable line splits it in five fields, the first three with a modulo 10 check digit each.
-// The free field is the bank's own: Banco do Brasil (001, 6- and 7-digit agreements), Bradesco
-// (237) and Itaú (341) are laid out here; other banks are refused.
+// The free field is the bank's own: Banco do Brasil (001, 6- and 7-digit agreements), Caixa
+// (104, SIGCB), Bradesco (237), Itaú (341), Sicredi (748) and Sicoob (756) are laid out here;
+// other banks are refused.
 using System;
 using System.Linq;
 
@@ -20,7 +21,7 @@ namespace Boleto2Net
         {
             Codigo = codigo;
             Nome = nome;
-            Digito = Boleto.Modulo11Banco(codigo.ToString("000"));
+            Digito = Boleto.Modulo11(codigo.ToString("000"));
         }
 
         /// <summary>
@@ -32,8 +33,11 @@ namespace Boleto2Net
             switch (codigo)
             {
                 case 1: return new Banco(1, "Banco do Brasil S.A.");
+                case 104: return new Banco(104, "Caixa Econômica Federal");
                 case 237: return new Banco(237, "Banco Bradesco S.A.");
                 case 341: return new Banco(341, "Itaú Unibanco S.A.");
+                case 748: return new Banco(748, "Banco Cooperativo Sicredi S.A.");
+                case 756: return new Banco(756, "Banco Cooperativo do Brasil S.A. - Sicoob");
                 default: throw new NotImplementedException("Banco " + codigo.ToString("000") + " não implementado.");
             }
         }
@@ -48,7 +52,7 @@ namespace Boleto2Net
             string agencia = Boleto.Digitos(conta.Agencia), numero = Boleto.Digitos(conta.Conta);
             if (agencia.Length == 0 || agencia.Length > 4) throw new InvalidOperationException("Agência inválida: " + conta.Agencia);
             if (numero.Length == 0) throw new InvalidOperationException("Conta inválida: " + conta.Conta);
-            if (Codigo == 1 && Boleto.Digitos(Cedente.Codigo).Length == 0) throw new InvalidOperationException("Convênio do cedente não informado.");
+            if (Codigo != 237 && Codigo != 341 && Boleto.Digitos(Cedente.Codigo).Length == 0) throw new InvalidOperationException("Convênio do cedente não informado.");
             Cedente.CodigoFormatado = agencia.PadLeft(4, '0') + Sufixo(conta.DigitoAgencia) + " / " + numero + Sufixo(conta.DigitoConta);
         }
 
@@ -75,8 +79,45 @@ namespace Boleto2Net
                         return convenio + Boleto.Ajusta(nosso, 5, "nosso número") + agencia + Boleto.Ajusta(numeroConta, 8, "conta") + Boleto.Ajusta(carteira, 2, "carteira");
                     throw new InvalidOperationException("Convênio do Banco do Brasil de " + convenio.Length + " dígitos não suportado.");
                 }
+                case 104:
+                {
+                    // SIGCB: beneficiary code and its check digit, the 15 digits of the slip
+                    // number in three runs with the kind (1 registered, 2 not) and the issuer (4,
+                    // the beneficiary) between them, and the field's check digit.
+                    string codigo = Boleto.Ajusta(Boleto.Digitos(Cedente.Codigo), 6, "código do beneficiário"), n = Boleto.Ajusta(nosso, 15, "nosso número");
+                    string livre = codigo + Boleto.Modulo11(codigo) + n.Substring(0, 3) + (conta.TipoFormaCadastramento == TipoFormaCadastramento.SemRegistro ? "2" : "1") +
+                                   n.Substring(3, 3) + "4" + n.Substring(6, 9);
+                    return livre + Boleto.Modulo11(livre);
+                }
                 case 237:
                     return agencia + Boleto.Ajusta(carteira, 2, "carteira") + Boleto.Ajusta(nosso, 11, "nosso número") + Boleto.Ajusta(numeroConta, 7, "conta") + "0";
+                case 748:
+                {
+                    // Sicredi: kind (1 registered, 3 not), simple wallet (1), the slip number
+                    // (year of issue, byte 2 of the beneficiary's numbering, five digits, check
+                    // digit), cooperative, post (the account's operation), beneficiary code, 1 for
+                    // a value in the barcode, 0, and the field's check digit.
+                    string cooperativa = agencia, posto = Boleto.Ajusta(Boleto.Digitos(conta.OperacaoConta), 2, "posto");
+                    string codigo = Boleto.Ajusta(Boleto.Digitos(Cedente.Codigo), 5, "código do beneficiário");
+                    string n = nosso.Length == 8 ? nosso : boleto.DataEmissao.ToString("yy") + "2" + Boleto.Ajusta(nosso, 5, "nosso número");
+                    string livre = (conta.TipoFormaCadastramento == TipoFormaCadastramento.SemRegistro ? "3" : "1") + "1" + n + Boleto.Modulo11(cooperativa + posto + codigo + n) +
+                                   cooperativa + posto + codigo + "10";
+                    return livre + Boleto.Modulo11(livre);
+                }
+                case 756:
+                {
+                    // Sicoob: wallet, cooperative, modality (the wallet's variation), the
+                    // beneficiary code with its digit, the slip number with its check digit
+                    // (weights 3, 1, 9, 7) and installment 001.
+                    string cliente = Boleto.Digitos(Cedente.Codigo) + Boleto.Digitos(Cedente.CodigoDV);
+                    string n = Boleto.Ajusta(nosso, 7, "nosso número");
+                    string pesos = "3197", campo = agencia + cliente.PadLeft(10, '0') + n;
+                    int soma = 0;
+                    for (int i = 0; i < campo.Length; i++) soma += (campo[i] - '0') * (pesos[i % 4] - '0');
+                    int resto = soma % 11;
+                    return Boleto.Ajusta(carteira, 1, "carteira") + agencia + Boleto.Ajusta(Boleto.Digitos(boleto.VariacaoCarteira), 2, "modalidade") +
+                           Boleto.Ajusta(cliente, 7, "código do beneficiário") + n + (resto < 2 ? 0 : 11 - resto) + "001";
+                }
                 default: // 341
                 {
                     string c = Boleto.Ajusta(carteira, 3, "carteira"), n = Boleto.Ajusta(nosso, 8, "nosso número"), ct = Boleto.Ajusta(numeroConta, 5, "conta");
@@ -188,7 +229,10 @@ namespace Boleto2Net
             return dv == 0 || dv == 10 || dv == 11 ? 1 : dv;
         }
 
-        internal static int Modulo11Banco(string numero)
+        /// <summary>
+        /// Modulo 11 check digit with weights 2 to 9 from the right; a result of 10 or 11 gives 0.
+        /// </summary>
+        internal static int Modulo11(string numero)
         {
             int dv = 11 - SomaModulo11(numero) % 11;
             return dv >= 10 ? 0 : dv;

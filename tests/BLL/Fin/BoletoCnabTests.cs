@@ -89,5 +89,23 @@ namespace Tests.BLL.Fin
             Assert.Equal((150.75m, DateTime.Today), (baixado.Valor_Quitado, baixado.Quitacao.Date));
             Assert.Equal(150.75m, ContaBancariaMovBLL.list(ContaBancariaBLL.get(carteira.ContaBancaria__Ide), new global::Util.Collections.DateRangeVr(DateTime.Today, DateTime.Today), 0).Sum(i => i.Valor));
         }
+
+        [Theory]
+        [InlineData(104, "123456", "10491.23456 60000.100044 00000.000133 7 96820000015075")]
+        [InlineData(748, "12345", "74891.12420 00001.030691 00123.451064 8 96820000015075")]
+        [InlineData(756, "19", "75691.30698 19000.019901 00000.140012 5 96820000015075")]
+        public void a_slip_of_caixa_sicredi_and_sicoob_carries_its_banks_free_field(int banco, string convenio, string linhaDigitavel)
+        {
+            var sessao = FinDados.abrirCaixa(0m);
+            var cliente = FinDados.pessoa("CLIENTE BOLETO " + banco, Cli_For.TIPO.CLIENTE);
+            var boleto = FinDados.boleto(cliente, sessao.CaixaObj, FinDados.carteira(banco, "3069", "12345", convenio, CnabRemessa.LayoutCnab.Cnab400), 150.75m);
+            boleto = Financeiro_ContaBLL.get(boleto.Ide, true);
+            boleto.Emissao = new DateTime(2024, 3, 5);
+            boleto.Vencimento = new DateTime(2024, 4, 10);
+            Financeiro_ContaBLL.save(boleto);
+
+            // Recebiveis_LancUI's print: the slip of slip number 1, 150.75, due 2024-04-10.
+            Assert.Contains(linhaDigitavel, Financeiro_ContaBLL.genHTMLBoleto(Financeiro_ContaBLL.get(boleto.Ide, true)));
+        }
     }
 }
