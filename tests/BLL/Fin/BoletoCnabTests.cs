@@ -1,0 +1,111 @@
+using System;
+using System.IO;
+using System.Linq;
+using BLL;
+using BLL.Cnab;
+using BLL.Cnab.Cnab240;
+using Entity;
+using Entity.Cnab;
+using Util.Extensions;
+using Xunit;
+
+namespace Tests.BLL.Fin
+{
+    /// <summary>
+    /// The bank-slip jobs of the bank account screens: a wallet registered with its account
+    /// (ContaBancariaUI), the remittance of its open slips (ExportarRemessaUI) and the return that
+    /// settles them (ImportarRetornoUI).
+    /// </summary>
+    [Collection("ArqID.txt")]
+    public class BoletoCnabTests
+    {
+        [Fact]
+        public void a_bank_account_keeps_the_wallets_saved_with_it()
+        {
+            FinDados.abrirCaixa(0m);
+            var carteira = FinDados.carteira(756, "3069", "12345", "19", CnabRemessa.LayoutCnab.Cnab240);
+
+            var lida = ContaBancariaBLL.get(carteira.ContaBancaria__Ide);
+            var salva = Assert.Single(lida.Carteiras);
+            Assert.Equal(("19", CnabRemessa.LayoutCnab.Cnab240.toInt(), "NAO RECEBER APOS 30 DIAS"), (salva.Convenio, salva.LayoutCnab, salva.MensagemBoleto1));
+            // Edited in the grid and saved again: the same wallet, changed.
+            salva.MensagemBoleto1 = "APOS O VENCIMENTO MULTA DE 2%";
+            ContaBancariaBLL.saveTransaction(lida);
+            Assert.Equal("APOS O VENCIMENTO MULTA DE 2%", Assert.Single(ContaBancariaBLL.get(lida.Ide).Carteiras).MensagemBoleto1);
+        }
+
+        [Fact]
+        public void the_remittance_lists_the_wallets_open_slips_and_writes_them()
+        {
+            var sessao = FinDados.abrirCaixa(0m);
+            var cliente = FinDados.pessoa("CLIENTE BOLETO", Cli_For.TIPO.CLIENTE);
+            var carteira = FinDados.carteira(756, "3069", "12345", "19", CnabRemessa.LayoutCnab.Cnab240);
+            var aberto = FinDados.boleto(cliente, sessao.CaixaObj, carteira, 150.75m);
+            var pago = FinDados.boleto(cliente, sessao.CaixaObj, carteira, 80m);
+            FinDados.receberEmDinheiro(sessao.CaixaObj, cliente, 80m, 0m, pago);
+
+            var lista = Financeiro_ContaBLL.listBoletasProcessadas(carteira.Ide, DateTime.Today, DateTime.Today, 0, 50, "");
+            Assert.Equal(aberto.Ide, Assert.Single(lista).Ide);
+
+            var pasta = Path.Combine(Path.GetTempPath(), "remessa" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(pasta);
+            string nome = CnabRemessaBLL.gerarCNAB(ContaBancariaCarteiraBLL.get(carteira.Ide), lista, pasta);
+            var segmentoP = File.ReadAllLines($"{pasta}\\{nome}.REM").Single(l => l.Substring(13, 1) == "P");
+            Assert.Equal(aberto.Nosso_Numero.PadLeft(9, '0'), segmentoP.Substring(37, 9));
+            Assert.Equal("000000000015075", segmentoP.Substring(85, 15));
+        }
+
+        static string linha(params (int coluna, string texto)[] campos)
+        {
+            var l = new System.Text.StringBuilder(new string(' ', 240));
+            foreach (var (coluna, texto) in campos)
+                for (int i = 0; i < texto.Length; i++) l[coluna + i] = texto[i];
+            return l.ToString();
+        }
+
+        [Fact]
+        public void a_settlement_in_the_return_settles_its_slip_through_the_bank_account()
+        {
+            var sessao = FinDados.abrirCaixa(0m);
+            var cliente = FinDados.pessoa("CLIENTE RETORNO", Cli_For.TIPO.CLIENTE);
+            var conta = FinDados.codigo().ToString();
+            var carteira = FinDados.carteira(756, "3069", conta, "19", CnabRemessa.LayoutCnab.Cnab240);
+            var boleto = FinDados.boleto(cliente, sessao.CaixaObj, carteira, 150.75m);
+            var quitacao = DateTime.Today.ToString("ddMMyyyy");
+            // Sicoob's return (FEBRABAN 240): the file header with the beneficiary's agency and
+            // account, then the T segment (occurrence 06, settlement) and its U segment.
+            var retorno = string.Join("\r\n",
+                linha((0, "75600000"), (17, "2"), (18, "12345678000195"), (52, "030690"), (58, conta.PadLeft(12, '0') + "1")),
+                linha((0, "7560001"), (7, "3"), (13, "T"), (15, "06"), (37, boleto.Nosso_Numero.PadLeft(9, '0')), (57, "1"), (73, quitacao), (81, "000000000015075")),
+                linha((0, "7560001"), (7, "3"), (13, "U"), (77, "000000000015075"), (137, quitacao)));
+
+            // ImportarRetornoUI: the file read, its settlements settled.
+            var lidos = Cnab240RetornoBLL.processarRetornoCnab240(new StreamReader(new MemoryStream(System.Text.Encoding.ASCII.GetBytes(retorno))));
+            Assert.Equal(CnabRetorno.TipoOcorrenciaRetorno.Liquidacao.ToString(), Assert.Single(lidos).CodOcorrencia);
+            Assert.Equal(boleto.Ide, Assert.Single(Cnab240RetornoBLL.baixarRetornoTransaction(lidos)).Ide);
+
+            var baixado = Financeiro_ContaBLL.get(boleto.Ide, true);
+            Assert.True(baixado.isQuitado());
+            Assert.Equal((150.75m, DateTime.Today), (baixado.Valor_Quitado, baixado.Quitacao.Date));
+            Assert.Equal(150.75m, ContaBancariaMovBLL.list(ContaBancariaBLL.get(carteira.ContaBancaria__Ide), new global::Util.Collections.DateRangeVr(DateTime.Today, DateTime.Today), 0).Sum(i => i.Valor));
+        }
+
+        [Theory]
+        [InlineData(104, "123456", "10491.23456 60000.100044 00000.000133 7 96820000015075")]
+        [InlineData(748, "12345", "74891.12420 00001.030691 00123.451064 8 96820000015075")]
+        [InlineData(756, "19", "75691.30698 19000.019901 00000.140012 5 96820000015075")]
+        public void a_slip_of_caixa_sicredi_and_sicoob_carries_its_banks_free_field(int banco, string convenio, string linhaDigitavel)
+        {
+            var sessao = FinDados.abrirCaixa(0m);
+            var cliente = FinDados.pessoa("CLIENTE BOLETO " + banco, Cli_For.TIPO.CLIENTE);
+            var boleto = FinDados.boleto(cliente, sessao.CaixaObj, FinDados.carteira(banco, "3069", "12345", convenio, CnabRemessa.LayoutCnab.Cnab400), 150.75m);
+            boleto = Financeiro_ContaBLL.get(boleto.Ide, true);
+            boleto.Emissao = new DateTime(2024, 3, 5);
+            boleto.Vencimento = new DateTime(2024, 4, 10);
+            Financeiro_ContaBLL.save(boleto);
+
+            // Recebiveis_LancUI's print: the slip of slip number 1, 150.75, due 2024-04-10.
+            Assert.Contains(linhaDigitavel, Financeiro_ContaBLL.genHTMLBoleto(Financeiro_ContaBLL.get(boleto.Ide, true)));
+        }
+    }
+}

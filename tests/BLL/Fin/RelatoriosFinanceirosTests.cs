@@ -1,0 +1,128 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using BLL.Reports.FinanceiroRelatorioBLL.AnaliseFinanceiraRelatorioBLL;
+using Entity.Parameter.RelatorioParameter.Financeiro.GraficoRelatorioParameter;
+using BLL;
+using Entity;
+using DAL;
+using Entity.Parameters.Reports.Financeiro;
+using Util.Collections;
+using Util.Extensions;
+using Xunit;
+
+namespace Tests.BLL.Fin
+{
+    /// <summary>
+    /// The Financeiro reports as their windows ask for them, over accounts received (and
+    /// reversed) through the receiving window's BLL call.
+    /// </summary>
+    [Collection("ArqID.txt")]
+    public class RelatoriosFinanceirosTests
+    {
+        [Fact]
+        public void the_settled_cash_flow_leaves_out_a_reversed_receipt()
+        {
+            var sessao = FinDados.abrirCaixa(0m);
+            var cliente = FinDados.pessoa("CLIENTE FLUXO", Cli_For.TIPO.CLIENTE);
+            var a = FinDados.receber(cliente, sessao.CaixaObj, 60m, DateTime.Today);
+            var b = FinDados.receber(cliente, sessao.CaixaObj, 70m, DateTime.Today);
+            FinDados.receberEmDinheiro(sessao.CaixaObj, cliente, 60m, 0m, a);
+            FinDados.receberEmDinheiro(sessao.CaixaObj, cliente, 100m, 30m, b);
+            Assert.Equal(130m, Financeiro_Caixa_MovBLL.getSaldo(sessao.Ide).Dinheiro);
+            Financeiro_ContaBLL.estornarFinanceiroContaTransaction(Financeiro_ContaBLL.get(b.Ide, true));
+
+            // RelAnaliseFinanceiraUI.callFluxoCaixaEfetivadoDetalhado
+            var parametro = new RelAnaliseFinanceiraCaixaEfetivadoDetalhadoParameter(0, Login.get.Filial, new DateRangeVr(DateTime.Today, DateTime.Today))
+            {
+                Situacao = Financeiro_Conta.SITUACAO.FECHADA.toStringDescription(), CliFor = cliente, PlanoConta = new PlanoConta1()
+            };
+            Assert.Equal(60m, RelFluxoCaixaBLL.listEfetivado(parametro).Sum(i => i.Valor_Quitado));
+        }
+
+        [Fact]
+        public void the_monthly_balance_chart_sums_what_was_received_and_paid_in_the_month()
+        {
+            var sessao = FinDados.abrirCaixa(500m);
+            var cliente = FinDados.pessoa("CLIENTE GRAFICO", Cli_For.TIPO.CLIENTE);
+            var recebivel = FinDados.receber(cliente, sessao.CaixaObj, 60m, DateTime.Today);
+            FinDados.receberEmDinheiro(sessao.CaixaObj, cliente, 60m, 0m, recebivel);
+            var fornecedor = FinDados.pessoa("FORNECEDOR GRAFICO", Cli_For.TIPO.FORNECEDOR);
+            var conta = new Financeiro_Conta
+            {
+                Ide = Guid.NewGuid(), Filial = Login.get.Filial, Pagar_Receber = Financeiro_Conta.PAGAR_RECEBER.PAGAR.toStringDescription(),
+                Tipo = Financeiro_Conta.TIPO.CORRENTE.toStringDescription(), Tipo_Conta = Financeiro_Conta.TIPO_CONTA.MANUAL.toStringDescription(),
+                Situacao = Financeiro_Conta.SITUACAO.ABERTA.toStringDescription(), Cliente = fornecedor, Plano_Conta = new PlanoConta1 { Codigo = 1 }, Vendedor = Login.get.copyUser,
+                Descricao = "LUZ", Emissao = DateTime.Now, Vencimento = DateTime.Today, Valor = 100m, ValorLiquido = 100m, Valor_Final = 100m
+            };
+            Financeiro_ContaBLL.saveTransactionContaPagar(new List<Financeiro_Conta> { conta });
+            Financeiro_ContaBLL.efetivaPagamentoContaPagarTransaction(new List<Financeiro_Conta> { Financeiro_ContaBLL.get(conta.Ide, true) }, new ContaBancaria(), 0, DateTime.Now,
+                new List<Financeiro_Conta>(), new List<Movimento_Financeiro>(), fornecedor, Login.get.copyUser, new PlanoConta1 { Codigo = 1 }, sessao.CaixaObj, DateTime.Now, 100m, 0, 100m, 0, 0, 0);
+
+            // GraficoFinanceiroUI.callGraficoBalancoMensal: the year up to this month.
+            var mes = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1);
+            var linhas = GraficoBalancoMensalRelatorioBLL.listMensal(new GraficoBalancoMensalRelatorioParameter(Login.get.Filial, new DateRangeVr(mes.AddMonths(-11), mes.AddMonths(1).AddDays(-1))));
+            Assert.Equal(new[] { ("P", mes, 100m), ("R", mes, 60m) }, linhas.Select(i => (i.Nome, i.Quitacao, i.Valor)));
+        }
+
+        [Fact]
+        public void the_payables_report_takes_the_delivery_status_the_window_sets()
+        {
+            FinDados.abrirCaixa(0m);
+            var fornecedor = FinDados.pessoa("FORNECEDOR ENTREGA", Cli_For.TIPO.FORNECEDOR);
+            var contas = new[] { true, false }.Select(entregue => new Financeiro_Conta
+            {
+                Ide = Guid.NewGuid(), Filial = Login.get.Filial, Pagar_Receber = Financeiro_Conta.PAGAR_RECEBER.PAGAR.toStringDescription(),
+                Tipo = Financeiro_Conta.TIPO.CORRENTE.toStringDescription(), Tipo_Conta = Financeiro_Conta.TIPO_CONTA.MANUAL.toStringDescription(),
+                Situacao = Financeiro_Conta.SITUACAO.ABERTA.toStringDescription(), Cliente = fornecedor, Plano_Conta = new PlanoConta1 { Codigo = 1 }, Vendedor = Login.get.copyUser,
+                Descricao = "MERCADORIA", Emissao = DateTime.Now, Vencimento = DateTime.Today, Valor = entregue ? 70m : 30m, ValorLiquido = entregue ? 70m : 30m, Valor_Final = entregue ? 70m : 30m, ConfirmacaoEntregue = entregue
+            }).ToList();
+            Financeiro_ContaBLL.saveTransactionContaPagar(contas);
+
+            // ContaPagarRelUI.callPrintPorVencimento with "Não entregue".
+            var parametro = new RelContaPagarPorVencimentoParameter(Login.get.Filial, new DateRangeVr(DateTime.Today, DateTime.Today), fornecedor, new PlanoConta1(), new CentroCusto())
+            {
+                TipoFiltroData = RelContaParameter.FILTRO_DATA.DTVENCIMENTO, SituacaoEntrega = RelContaParameter.EntregueNaoEntregue.NaoEntregue
+            };
+            Assert.Equal(30m, Assert.Single(RelContasPagarBLL.listContaRelatorio(parametro)).Valor);
+        }
+
+        [Fact]
+        public void the_receivables_report_takes_the_card_city_and_installment_filters_the_window_sets()
+        {
+            var sessao = FinDados.abrirCaixa(0m);
+            var joinville = FinDados.pessoa("CLIENTE JOINVILLE", Cli_For.TIPO.CLIENTE, "JOINVILLE");
+            var blumenau = FinDados.pessoa("CLIENTE BLUMENAU", Cli_For.TIPO.CLIENTE, "BLUMENAU");
+            AdministradoraCartao administradora(string tipo)
+            {
+                var bandeira = new BandeiraCartao { Ide = Guid.NewGuid(), Codigo = FinDados.codigo(), Nome = "BANDEIRA " + tipo };
+                new BandeiraCartaoDAL().save(bandeira);
+                var a = new AdministradoraCartao { Ide = Guid.NewGuid(), Codigo = FinDados.codigo(), Nome = "ADM " + tipo, Tipo = tipo, BandeiraCartao = bandeira };
+                new AdministradoraCartaoDAL().save(a);
+                return a;
+            }
+            var credito = administradora("C");
+            var debito = administradora("D");
+            FinDados.receber(joinville, sessao.CaixaObj, 100m, DateTime.Today, null, Financeiro_Conta.TIPO.CARTAO, credito);
+            FinDados.receber(blumenau, sessao.CaixaObj, 50m, DateTime.Today, null, Financeiro_Conta.TIPO.CARTAO, debito);
+            FinDados.receber(joinville, sessao.CaixaObj, 30m, DateTime.Today);
+            FinDados.boleto(joinville, sessao.CaixaObj, FinDados.carteira(756, "3069", "12345", "19", global::Entity.Cnab.CnabRemessa.LayoutCnab.Cnab240), 20m);
+
+            // RecebivelAbertoRelatorioUI.callPorVencimento, the card kind "T" or the installment kind "P".
+            decimal[] aberto(string tipo = "T", AdministradoraCartao adm = null, List<string> parcelamentos = null,
+                Financeiro_Conta.FILTRO_CARTAO tipoCartao = Financeiro_Conta.FILTRO_CARTAO.TODOS, Cidades cidade = null, BandeiraCartao bandeira = null) =>
+                RelRecebiveisBLL.listAberto(new RecebivelAbertoPorVencimentoRelatorioParameter(Login.get.Filial, new DateRangeVr(DateTime.Today, DateTime.Today.AddDays(10)), new Funcionario(),
+                    adm ?? new AdministradoraCartao(), Financeiro_Conta.SITUACAO.Aberta.toStringDescription(), 0, tipo, parcelamentos ?? new List<string>(), (int)tipoCartao, false,
+                    new PlanoConta1(), RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO.NONE, cidade ?? new Cidades(), new Cli_For(), bandeira ?? new BandeiraCartao()))
+                .Select(i => i.Valor).OrderBy(i => i).ToArray();
+
+            Assert.Equal(new[] { 50m, 100m }, aberto());
+            Assert.Equal(new[] { 100m }, aberto(tipoCartao: Financeiro_Conta.FILTRO_CARTAO.CREDITO));
+            Assert.Equal(new[] { 50m }, aberto(adm: debito, tipoCartao: Financeiro_Conta.FILTRO_CARTAO.ADMINISTRADORA));
+            Assert.Equal(new[] { 50m }, aberto(cidade: new Cidades { Cidade = "BLUMENAU" }));
+            Assert.Equal(new[] { 100m }, aberto(bandeira: credito.BandeiraCartao));
+            Assert.Equal(new[] { 20m, 30m }, aberto("P"));
+            Assert.Equal(new[] { 20m }, aberto("P", parcelamentos: new List<string> { "B" }));
+        }
+    }
+}
