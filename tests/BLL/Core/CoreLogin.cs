@@ -17,6 +17,8 @@ namespace Tests.BLL.Core
             Login.get.User = usuario;
             Login.get.Filial = new Filial { Codigo = filial > 0 ? filial : 900 + new Random().Next(99), Nome = "LOJA TESTE" };
             Login.get.IsSyncBridge = false;
+            // A new login has no cash session open (an earlier test's would take its sales).
+            Login.get.CaixaMov = new Financeiro_Caixa_Mov();
             return usuario;
         }
     }
