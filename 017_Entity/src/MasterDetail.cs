@@ -485,8 +485,9 @@ namespace Entity
 			[System.ComponentModel.Description("AES")] SAIDA_DEVOLUCAO_EMPRESTIMO = ACERTO_EMPRESTIMO_SAIDA,
 			// The names the Estoque screens use for the same values.
 			[System.ComponentModel.Description("PED")] PEDIDO_COMPRA = PEDIDO_DE_COMPRA,
-			[Description("VND")] VENDA_SAIDA = VENDA,
-			[Description("COM")] COMPRA_ENTRADA = COMPRA,
+			// The names the loan settlement windows give the exit and entry loans they settle.
+			[Description("EMS")] VENDA_SAIDA = EMPRESTIMO_SAIDA,
+			[Description("EME")] COMPRA_ENTRADA = EMPRESTIMO_ENTRADA,
 			[Description("DEV")] DEVOLUCAO_ENTRADA = DEVOLUCAO_CLIENTE,
 			[Description("DEV")] ENTRADA_DEVOLUCAO = DEVOLUCAO_CLIENTE,
 			[Description("EMS")] EMPRESTIMO = EMPRESTIMO_SAIDA,
