@@ -61,6 +61,7 @@ namespace BLL
                 if (!movimento.Produtos.Contains(item)) movimento.Produtos.Add(item);
                 linha = item;
             }
+            if (movimento.Operacao.isEmprestimo()) linha.EmprestimoTotalPendente = linha.Qtde;
 
             new Movimento_ProdutoBLL().calcularTotais(movimento, linha, true);
             if (validarEstoque && linha.isSaida()) Estoque_AtualBLL.checkEstoque(linha, movimento.Filial__Codigo);
