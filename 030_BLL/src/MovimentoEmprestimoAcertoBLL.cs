@@ -92,14 +92,14 @@ namespace BLL
                            {db.tbl.MovimentoProdutoDR.ProdutoGradeDR.CorDR.allFields()},
                            {db.tbl.MovimentoProdutoDR.ProdutoGradeDR.TamanhoDR.allFields()},
                            {db.tbl.MovimentoDR.allFields()}";
-            // These are all inner joins, so a settlement whose product, grade, color or size row
-            // is missing is left out of the list.
+            // The loaned line, its movement and product are required; grade, colour and size are
+            // LEFT joins, so a product without a grade keeps its settlement rows.
             db.join = $@" {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER_JOIN, db.tbl.MovimentoProdutoDR.TABLE_ALIAS, () => db.tbl.MovimentoProdutoDR.Ide, () => db.tbl.MovimentoProduto__Ide, db.tbl.TABLE_ALIAS)}                         
                           {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER_JOIN, db.tbl.MovimentoDR.TABLE_ALIAS, () => db.tbl.MovimentoProdutoDR.Movimento__Ide, () => db.tbl.MovimentoDR.Ide, "")}
                           {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER_JOIN, db.tbl.MovimentoProdutoDR.ProdutoDR.TABLE_ALIAS, () => db.tbl.MovimentoProdutoDR.Produto__Codigo, () => db.tbl.MovimentoProdutoDR.ProdutoDR.Codigo, "")}
-                          {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER_JOIN, db.tbl.MovimentoProdutoDR.ProdutoGradeDR.TABLE_ALIAS, () => db.tbl.MovimentoProdutoDR.Produto__Codigo_Grade, () => db.tbl.MovimentoProdutoDR.ProdutoGradeDR.Codigo, "")}
-                          {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER_JOIN, db.tbl.MovimentoProdutoDR.ProdutoGradeDR.CorDR.TABLE_ALIAS, () => db.tbl.MovimentoProdutoDR.ProdutoGradeDR.Cor__Ide, () => db.tbl.MovimentoProdutoDR.ProdutoGradeDR.CorDR.Ide, "")}
-                          {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER_JOIN, db.tbl.MovimentoProdutoDR.ProdutoGradeDR.TamanhoDR.TABLE_ALIAS, () => db.tbl.MovimentoProdutoDR.ProdutoGradeDR.Tamanho__Ide, () => db.tbl.MovimentoProdutoDR.ProdutoGradeDR.TamanhoDR.Ide, "")}";
+                          {SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.MovimentoProdutoDR.ProdutoGradeDR.TABLE_ALIAS, () => db.tbl.MovimentoProdutoDR.Produto__Codigo_Grade, () => db.tbl.MovimentoProdutoDR.ProdutoGradeDR.Codigo, "")}
+                          {SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.MovimentoProdutoDR.ProdutoGradeDR.CorDR.TABLE_ALIAS, () => db.tbl.MovimentoProdutoDR.ProdutoGradeDR.Cor__Ide, () => db.tbl.MovimentoProdutoDR.ProdutoGradeDR.CorDR.Ide, "")}
+                          {SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.MovimentoProdutoDR.ProdutoGradeDR.TamanhoDR.TABLE_ALIAS, () => db.tbl.MovimentoProdutoDR.ProdutoGradeDR.Tamanho__Ide, () => db.tbl.MovimentoProdutoDR.ProdutoGradeDR.TamanhoDR.Ide, "")}";
             // Removed settlements are excluded.
             db.where = $@"{SqlFilter.equal(() => db.tbl.MovimentoEmprestimo__Ide)} AND 
                           {SqlFilter.notEqual(() => db.tbl.Status)}";

@@ -317,21 +317,20 @@ namespace DAL.DataRecords
         }
         public string joinProdutoAndGrade()
         {
-            // All four joins are INNER. The grade join also excludes CANCELADO rows in its ON
-            // clause, so lines whose grade is cancelled, or which have no grade, colour or size,
-            // drop out of the result.
+            // The product is required; grade, colour and size are LEFT joins, so a product
+            // without a grade keeps its lines. A cancelled grade is not joined (its ON clause).
             return $@"
                                                  {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER,
                                                             ProdutoDR.TABLE_ALIAS,
                                                             () => Produto__Ide, () => ProdutoDR.Ide,
                                                             TABLE_ALIAS)}
-                                                 {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER,
+                                                 {SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT,
                                                             ProdutoDR.ProdutoGradeDR.TABLE_ALIAS,
                                                             () => ProdutoGrade__Ide, () => ProdutoDR.ProdutoGradeDR.Ide)} AND ({SqlField.tableAndField(() => ProdutoGradeDR.Status)} <> {Util.Enumerators.Registro.Status.CANCELADO.toInt()})
-                                                 {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER,
+                                                 {SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT,
                                                             ProdutoDR.ProdutoGradeDR.CorDR.TABLE_ALIAS,
                                                             () => ProdutoDR.ProdutoGradeDR.Cor__Ide, () => ProdutoDR.ProdutoGradeDR.CorDR.Ide)}
-                                                 {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER,
+                                                 {SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT,
                                                             ProdutoDR.ProdutoGradeDR.TamanhoDR.TABLE_ALIAS,
                                                             () => ProdutoDR.ProdutoGradeDR.Tamanho__Ide, () => ProdutoDR.ProdutoGradeDR.TamanhoDR.Ide)}
                                                  ";
