@@ -292,7 +292,7 @@ namespace Entity
             INSUMO_CORTESIA = 1007,
             [System.ComponentModel.Description("INSUMO_SEM_CONTROLE_ESTOQUE")]
             INSUMO_SEM_CONTROLE_ESTOQUE = 1008,
-            [System.ComponentModel.Description("PROD_DADO_EM_EMPRESTIMO")]
+            [System.ComponentModel.Description("S")]
             PROD_DADO_EM_EMPRESTIMO = 1009,
             [System.ComponentModel.Description("PROD_ENTREGUE_POR_EMPRESTIMO")]
             PROD_ENTREGUE_POR_EMPRESTIMO = 1010,
