@@ -161,8 +161,9 @@ namespace BLL
 
                 List<MovimentoEmprestimoAcerto> listAcertos = new List<MovimentoEmprestimoAcerto>();
 
-                // Sale and purchase settle the sold quantities. Loan return and loan out settle
-                // the returned quantities. Any other operation type is rejected.
+                // Sale and purchase settle the sold quantities. The loan returns (an entry for an
+                // exit loan, an exit for an entry loan) settle the returned quantities. Any other
+                // operation type is rejected.
                 List<string> operacoes = new List<string>
                 {
                     Operacao.TIPO.ENTRADA_COMPRA.toStringDescription(),
@@ -172,7 +173,7 @@ namespace BLL
                 List<string> operacoesSaida = new List<string>
                 {
                     Operacao.TIPO.ENTRADA_DEVOLUCAO_EMPRESTIMO.toStringDescription(),
-                    Operacao.TIPO.SAIDA_EMPRESTIMO.toStringDescription()
+                    Operacao.TIPO.ACERTO_EMPRESTIMO_SAIDA.toStringDescription()
                 };
 
                 // After saving, only these operation types go through the entry step.

@@ -56,7 +56,7 @@ namespace MibeVio.Comercial.AcertoEmprestimoUIs {
         // To instance
         private OperacaoTipoEntradaSaidaEnumerator selTipoEntradaOuSaida = OperacaoTipoEntradaSaidaEnumerator.SAIDA;
         private Operacao.TIPO searchTipoOperacao = Operacao.TIPO.VENDA;
-        private Operacao.TIPO searchTipoOperacaoDevolucao = Operacao.TIPO.DEVOLUCAO;
+        private Operacao.TIPO searchTipoOperacaoDevolucao = Operacao.TIPO.ACERTO_EMPRESTIMO_ENTRADA;
         public virtual ObservableCollection<MovimentoEmprestimoAcerto> items { get; set; } = new ObservableCollection<MovimentoEmprestimoAcerto>();
         private AcertoEmprestimoConfig config = new AcertoEmprestimoConfig();
         private SuperBuscaProdutoParameter superBuscaProdutoParameter = new SuperBuscaProdutoParameter(false, false, false, false);
@@ -769,14 +769,14 @@ namespace MibeVio.Comercial.AcertoEmprestimoUIs {
             lblOpVendaCompra.Label = "Venda";
             colVendido.Header = "Vendido";
             searchTipoOperacao = Entity.Operacao.TIPO.VENDA;
-            searchTipoOperacaoDevolucao = Entity.Operacao.TIPO.DEVOLUCAO;
+            searchTipoOperacaoDevolucao = Entity.Operacao.TIPO.ACERTO_EMPRESTIMO_ENTRADA;
             if (selTipoEntradaOuSaida.Equals(OperacaoTipoEntradaSaidaEnumerator.ENTRADA)) {
                 selTipoOperacao = Entity.Operacao.TIPO.COMPRA_ENTRADA;
                 Title = "Acerto Empréstimo - Entrada";
                 lblOpVendaCompra.Label = "Compra";
                 colVendido.Header = "Comprado";
                 searchTipoOperacao = Entity.Operacao.TIPO.COMPRA;
-                searchTipoOperacaoDevolucao = Entity.Operacao.TIPO.DEVOLUCAO_ENTRADA;
+                searchTipoOperacaoDevolucao = Entity.Operacao.TIPO.ACERTO_EMPRESTIMO_SAIDA;
             }
         }
         private void getOperacoesFromConfig() {

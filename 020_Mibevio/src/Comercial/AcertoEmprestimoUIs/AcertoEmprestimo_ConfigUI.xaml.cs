@@ -103,7 +103,7 @@ namespace MibeVio.Comercial.AcertoEmprestimoUIs
             {
                 searchEntradaSaida = OperacaoTipoEntradaSaidaEnumerator.E;
                 searchTipoOperacao = Operacao.TIPO.ENTRADA_COMPRA;
-                searchTipoOperacaoDevolucao = Operacao.TIPO.ENTRADA_DEVOLUCAO;
+                searchTipoOperacaoDevolucao = Operacao.TIPO.ACERTO_EMPRESTIMO_SAIDA;
 
                 this.Title = "Configuração empréstimo - Entrada";
                 lblOpVendaCompra.Label = "Compra";
