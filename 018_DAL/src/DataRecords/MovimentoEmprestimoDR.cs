@@ -115,10 +115,10 @@ namespace DAL.DataRecords
         #endregion
 
         /// <summary>
-        /// Every join is INNER. A loan appears only if it has at least one settlement row, a linked
-        /// product line and movement, a return movement with a customer, a sale movement with a
-        /// customer and a measuring person. If any of these is missing, the loan is dropped rather
-        /// than returned with empty fields.
+        /// A loan appears only if it has at least one settlement row with its product line and
+        /// movement (INNER joins). Its return and sale movements, their customers and the measuring
+        /// person are LEFT joins: a settlement may lack a sale or a return, and never has a
+        /// measuring person, so those come back as empty fields.
         /// </summary>
         public string joinToAcertoView()
         {
@@ -129,11 +129,11 @@ namespace DAL.DataRecords
                                               {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, MovimentoEmprestimoAcertoDR.TABLE_ALIAS, () => Ide, () => MovimentoEmprestimoAcertoDR.MovimentoEmprestimo__Ide, TABLE_ALIAS)}
                                               {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, MovimentoProdutoDR.TABLE_ALIAS, () => MovimentoEmprestimoAcertoDR.MovimentoProduto__Ide, () => MovimentoEmprestimoAcertoDR.MovimentoProdutoDR.Ide)}
                                               {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, MovimentoEmprestimoAcertoDR.MovimentoDR.TABLE_ALIAS, () => MovimentoEmprestimoAcertoDR.MovimentoProdutoDR.Movimento__Ide, () => MovimentoEmprestimoAcertoDR.MovimentoDR.Ide)}
-                                              {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, MovimentoDevolucaoDR.TABLE_ALIAS, () => MovimentoDevolvido__Ide, () => MovimentoDevolucaoDR.Ide, customJoinField: "Devolucao")}
-                                              {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, MovimentoDevolucaoDR.Cli_ForDR.TABLE_ALIAS, () => MovimentoDevolucaoDR.Cli_For__Ide, () => MovimentoDevolucaoDR.Cli_ForDR.Ide, customFromField: "Devolucao", customJoinField:"Devolucao")}
-                                              {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, MovimentoVendaDR.TABLE_ALIAS, () => MovimentoVenda__Ide, () => MovimentoVendaDR.Ide, customJoinField:"Venda")}
-                                              {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, MovimentoVendaDR.Cli_ForDR.TABLE_ALIAS, () => MovimentoVendaDR.Cli_For__Ide, () => MovimentoVendaDR.Cli_ForDR.Ide, customFromField: "Venda", customJoinField: "Venda")}
-                                              {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, PessoaMedicaoDR.TABLE_ALIAS, () => PessoaMedicao__Ide, () => PessoaMedicaoDR.Ide, customJoinField: "Medicao")}
+                                              {SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, MovimentoDevolucaoDR.TABLE_ALIAS, () => MovimentoDevolvido__Ide, () => MovimentoDevolucaoDR.Ide, customJoinField: "Devolucao")}
+                                              {SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, MovimentoDevolucaoDR.Cli_ForDR.TABLE_ALIAS, () => MovimentoDevolucaoDR.Cli_For__Ide, () => MovimentoDevolucaoDR.Cli_ForDR.Ide, customFromField: "Devolucao", customJoinField:"Devolucao")}
+                                              {SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, MovimentoVendaDR.TABLE_ALIAS, () => MovimentoVenda__Ide, () => MovimentoVendaDR.Ide, customJoinField:"Venda")}
+                                              {SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, MovimentoVendaDR.Cli_ForDR.TABLE_ALIAS, () => MovimentoVendaDR.Cli_For__Ide, () => MovimentoVendaDR.Cli_ForDR.Ide, customFromField: "Venda", customJoinField: "Venda")}
+                                              {SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, PessoaMedicaoDR.TABLE_ALIAS, () => PessoaMedicao__Ide, () => PessoaMedicaoDR.Ide, customJoinField: "Medicao")}
                                               ";
         }
         /// <summary>

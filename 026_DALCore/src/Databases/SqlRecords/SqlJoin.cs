@@ -27,14 +27,16 @@ namespace DALCore.Databases.SqlRecords
             [Description("FULL")]
             FULL = 3,
 
-            // Other names the callers give the same joins. A plain (JOIN, NENHUM, SIMPLES, EQUAL,
-            // _JOIN) join is an inner join; CROSS is written with an ON, so it joins as INNER too;
-            // the optional (OPC) join keeps the rows that have no match, as a LEFT join does.
+            // Other names the callers give the same joins. A plain (NENHUM, SIMPLES, EQUAL, _JOIN)
+            // join is an inner join; CROSS is written with an ON, so it joins as INNER too; the
+            // optional (OPC) join and JOIN (its callers join optional rows: a settlement's sale or
+            // return, a sale's NF-e/NFC-e/CF-e, a product's class or brand) keep the rows that
+            // have no match, as a LEFT join does.
             [Description("LEFT")] LEFT_JOIN = LEFT, [Description("LEFT")] Left = LEFT, [Description("LEFT")] left = LEFT,
-            [Description("LEFT")] _L_JOIN = LEFT, [Description("LEFT")] INNER_JOIN_OPC = LEFT,
+            [Description("LEFT")] _L_JOIN = LEFT, [Description("LEFT")] INNER_JOIN_OPC = LEFT, [Description("LEFT")] JOIN = LEFT,
             [Description("RIGHT")] RIGHT_JOIN = RIGHT, [Description("RIGHT")] Right = RIGHT,
             [Description("INNER")] INNER_JOIN = INNER, [Description("INNER")] INNERJOIN = INNER, [Description("INNER")] InnerJoin = INNER,
-            [Description("INNER")] Inner = INNER, [Description("INNER")] inner = INNER, [Description("INNER")] JOIN = INNER,
+            [Description("INNER")] Inner = INNER, [Description("INNER")] inner = INNER,
             [Description("INNER")] NENHUM = INNER, [Description("INNER")] SIMPLES = INNER, [Description("INNER")] EQUAL = INNER,
             [Description("INNER")] _JOIN = INNER, [Description("INNER")] CROSS = INNER
         }
