@@ -10,8 +10,10 @@ public enum TipoData
     // The names callers also use for these values.
     [Description("Data e hora")]
     CADASTRO = Cadastro,
-    [Description("Data e hora")]
-    DataCadastro = Cadastro,
+    // The plain date: the receipts report groups and filters it by day (the date and time go
+    // by the timestamp).
+    [Description("Data")]
+    DataCadastro = Data,
     [Description("Data e hora")]
     DATA_CADASTRO = Cadastro,
     [Description("Data e hora")]

@@ -85,9 +85,9 @@ namespace Tests.BLL.Rel
             Assert.Equal(new[] { (venda1.Sequencia, 18m, "RUA C", "JOINVILLE"), (venda2.Sequencia, 33m, "RUA C", "JOINVILLE") }.OrderBy(i => i.Item1),
                 romaneio.Select(i => (i.Sequencia, i.Total, i.Endereco, i.Cidade)));
 
-            var agrupado = RelVendasPorRecebimentoBLL.listAgrupadoCaixa(new RelVendaPorRecebimentoAgrupadoParameter(filial, hoje) { Operacao = operacoes, TipoData = TipoData.Data_Lancamento });
+            var agrupado = RelVendasPorRecebimentoBLL.listAgrupadoCaixa(new RelVendaPorRecebimentoAgrupadoParameter(filial, hoje) { Operacao = operacoes, TipoData = TipoData.Data });
             Assert.Equal((caixa.Codigo, 51m), (Assert.Single(agrupado).Caixa.Codigo, agrupado[0].Total_Diario.Sum(i => i.Dinheiro)));
-            var diario = RelVendasPorRecebimentoBLL.list(new RelVendasPorRecebimentoDiarioParameter(filial, hoje) { Operacao = operacoes, TipoData = TipoData.Data_Lancamento });
+            var diario = RelVendasPorRecebimentoBLL.list(new RelVendasPorRecebimentoDiarioParameter(filial, hoje) { Operacao = operacoes, TipoData = TipoData.Data });
             Assert.Equal(51m, Assert.Single(diario).Dinheiro);
 
             var totalizador = RelTotalizadorVendasBLL.list(new RelTotalizadorVendaParameter(filial, hoje) { Operacao = operacoes, TipoData = TipoData.Data, ExibirEstoque = true });
