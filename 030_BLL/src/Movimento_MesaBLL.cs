@@ -288,12 +288,12 @@ namespace BLL
                            $"{db.tbl.Mesa_AssociadaDR.MesaDR.allFields(db.tbl.aliasMesaMovMesaAssoc)}," +
                            $"{db.tbl.GarcomDR.allFields()}";
 
-                // Every join is INNER. A record with no associated table, or no opening waiter,
-                // matching those joins is not returned by this query.
+                // The sector and the associated table are joined LEFT (a table may have no sector, an
+                // ordinary table has no associated one); a record with no opening waiter is not returned.
                 db.join = $"{SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.MesaDR.TABLE_ALIAS, () => db.tbl.Mesa__Ide, () => db.tbl.MesaDR.Ide, db.tbl.TABLE_ALIAS)} " +
-                          $"{SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.MesaDR.SetorDR.TABLE_ALIAS, () => db.tbl.MesaDR.SetorIde, () => db.tbl.MesaDR.SetorDR.Ide)} " +
-                          $"{SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.Mesa_AssociadaDR.TABLE_ALIAS, () => db.tbl.Mesa_Associada__Ide, () => db.tbl.Mesa_AssociadaDR.Ide, customJoinField: db.tbl.aliasMovMesaAssoc)} " +
-                          $"{SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.Mesa_AssociadaDR.MesaDR.TABLE_ALIAS, () => db.tbl.Mesa_AssociadaDR.Mesa__Ide, () => db.tbl.Mesa_AssociadaDR.MesaDR.Ide, customFromField: db.tbl.aliasMovMesaAssoc, customJoinField: db.tbl.aliasMesaMovMesaAssoc)} " +
+                          $"{SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.MesaDR.SetorDR.TABLE_ALIAS, () => db.tbl.MesaDR.SetorIde, () => db.tbl.MesaDR.SetorDR.Ide)} " +
+                          $"{SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.Mesa_AssociadaDR.TABLE_ALIAS, () => db.tbl.Mesa_Associada__Ide, () => db.tbl.Mesa_AssociadaDR.Ide, customJoinField: db.tbl.aliasMovMesaAssoc)} " +
+                          $"{SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.Mesa_AssociadaDR.MesaDR.TABLE_ALIAS, () => db.tbl.Mesa_AssociadaDR.Mesa__Ide, () => db.tbl.Mesa_AssociadaDR.MesaDR.Ide, customFromField: db.tbl.aliasMovMesaAssoc, customJoinField: db.tbl.aliasMesaMovMesaAssoc)} " +
                           $"{SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.GarcomDR.TABLE_ALIAS, () => db.tbl.Garcom_Abertura__Ide, () => db.tbl.GarcomDR.Ide)} ";
 
                 db.where = $"({SqlFilter.equal(() => db.tbl.Ide)})";

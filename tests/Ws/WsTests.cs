@@ -134,5 +134,31 @@ namespace Tests.Ws
 
             Assert.Equal(formas[0].Ide, Assert.Single(droid).Ide);
         }
+
+        /// <summary>
+        /// Behind the device check, a table opened from the app (addPrimeiroItemWS), its second item
+        /// (addDemaisItensWS: the sale read back and saved by lancaDemaisItens) and the conference
+        /// (setMesaConferencia): the sale keeps its table, which stays open and goes to conference.
+        /// </summary>
+        [Fact]
+        public void a_table_opened_from_the_app_keeps_its_table_after_the_second_item()
+        {
+            var loja = new Tests.Gourmet.GourmetLoja();
+            new global::DAL.FuncionarioDAL().save(Login.get.Garcom);
+            var mesa = loja.mesa();
+            var vendedor = FuncionarioBLL.getVendedorForComissao(Login.get.Garcom.Vendedor2Preferencial__Ide);
+            var aberto = Movimento_MesaBLL.lancaPrimeiroItemTransaction(mesa, loja.Prato, Login.get.Garcom, loja.Cliente, loja.Operacao, loja.Tabela, 1, 1, new Movimento_Mesa(), 0, null,
+                isLancarImpressao: true, valorEtiqueta: 0, mesaAssociada: new Mesa(), vendedor: vendedor);
+
+            var movimento = MovimentoBLL.getAndValidMovimento(aberto.Ide);
+            Movimento_MesaBLL.lancaDemaisItens(movimento, loja.Bebida, Login.get.Garcom, loja.Tabela, 1, valorEtiqueta: 0, vendedor: vendedor);
+
+            Assert.True(Movimento_MesaBLL.verificaMesaAberta(mesa));
+            movimento = MovimentoBLL.getLastByMesaOnlyIfOpen(mesa);
+            Assert.Equal(mesa.Numero, movimento.Movimento_Mesa.Mesa.Numero);
+            Assert.True(movimento.Movimento_Mesa.getMov_Mesa_Nao_Fechada);
+            MovimentoBLL.setaMesaEmConferencia(movimento, Login.get.Garcom, true);
+            Assert.Equal(Movimento_Mesa.STATUS_MESA.CONFERENCIA.toInt(), MovimentoBLL.getWithMovMesa(aberto.Ide).Movimento_Mesa.StatusMesa);
+        }
     }
 }
