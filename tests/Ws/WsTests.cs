@@ -136,6 +136,23 @@ namespace Tests.Ws
         }
 
         /// <summary>
+        /// Behind the device check, the till the app opens (abrirCaixa: not a web till) is the one
+        /// its closing screen and fecharCaixa look up (FiltrarCaixa.ListSozinho), and it is closed.
+        /// </summary>
+        [Fact]
+        public void the_till_opened_from_the_app_is_closed_from_the_app()
+        {
+            var loja = new Tests.Gourmet.GourmetLoja();
+            new global::DAL.FuncionarioDAL().save(Login.get.User);
+
+            var caixaMov = Financeiro_Caixa_MovBLL.getCaixaAbertoByUsuario(Login.get.User, global::Entity.Enumerators.FinanceiroContaEnumerators.CaixaMovEnumerators.FiltrarCaixa.ListSozinho);
+            Assert.Equal(loja.CaixaMov.Ide, caixaMov.Ide);
+            Financeiro_Caixa_MovBLL.fechamentoCaixaTransaction(caixaMov, 50.00m, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0);
+
+            Assert.False(Financeiro_Caixa_MovBLL.hasCaixaMovAbertoByUsuario(Login.get.User));
+        }
+
+        /// <summary>
         /// Behind the device check, a table opened from the app (addPrimeiroItemWS), its second item
         /// (addDemaisItensWS: the sale read back and saved by lancaDemaisItens) and the conference
         /// (setMesaConferencia): the sale keeps its table, which stays open and goes to conference.

@@ -50,7 +50,7 @@ namespace BLL.WS
             /* Vai para resposta */
             FecharCaixaInitializeTelaResponseWs retorno = new FecharCaixaInitializeTelaResponseWs();
 
-            Entity.Financeiro_Caixa_Mov caixaMov = Financeiro_Caixa_MovBLL.getCaixaAbertoByUsuario(FuncionarioBLL.getAndValidFuncionario(parameterWs.User__Ide), Entity.Enumerators.FinanceiroContaEnumerators.CaixaMovEnumerators.FiltrarCaixa.CaixaWeb);
+            Entity.Financeiro_Caixa_Mov caixaMov = Financeiro_Caixa_MovBLL.getCaixaAbertoByUsuario(FuncionarioBLL.getAndValidFuncionario(parameterWs.User__Ide), Entity.Enumerators.FinanceiroContaEnumerators.CaixaMovEnumerators.FiltrarCaixa.ListSozinho);
             Guid idFuncionario = caixaMov.Abertura_Usuario__Ide;
             Entity.Caixa caixa = CaixaBLL.get(caixaMov.Caixa__Ide);
             SaldoFinalCaixaMovViewModel saldoFinalCaixaMov = Financeiro_CaixaBLL.getUltimoSaldoByCaixaMov(caixaMov.Ide);
@@ -142,7 +142,7 @@ namespace BLL.WS
             if (Login.get.User.CryptoSenha.ToUpper().isNotEquals(parameter.Senha))
                 throw new Exception("Senha incorreta.");
 
-            Entity.Financeiro_Caixa_Mov caixaMov = Financeiro_Caixa_MovBLL.getCaixaAbertoByUsuario(Login.get.User, Entity.Enumerators.FinanceiroContaEnumerators.CaixaMovEnumerators.FiltrarCaixa.CaixaWeb);
+            Entity.Financeiro_Caixa_Mov caixaMov = Financeiro_Caixa_MovBLL.getCaixaAbertoByUsuario(Login.get.User, Entity.Enumerators.FinanceiroContaEnumerators.CaixaMovEnumerators.FiltrarCaixa.ListSozinho);
 
             Financeiro_Caixa_MovBLL.fechamentoCaixaTransaction(
                 caixaMov,
