@@ -71,7 +71,7 @@ namespace BLL.WS
             // by the app.
             obj.Limite_Credito = cliForConfig.getLimiteCredito(obj);
 
-            Cli_ForBLL.saveTransaction(obj, VALIDACAO_CADASTRO_CLIENTE.GOURMET, true, true);
+            Cli_ForBLL.saveTransaction(obj, VALIDACAO_CADASTRO_CLIENTE.MODEL_DROID_WS, true, true);
 
             return new ClienteResponseWS(paramWs.Token);
         }
