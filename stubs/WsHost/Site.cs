@@ -9,12 +9,16 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Reflection;
 using System.Reflection.Emit;
 using System.ServiceModel;
+using System.ServiceModel.Channels;
+using System.ServiceModel.Dispatcher;
 using System.ServiceModel.Web;
 using System.Text.RegularExpressions;
 using System.Threading;
+using System.Xml;
 
 namespace WsHost
 {
@@ -93,7 +97,46 @@ namespace WsHost
         {
             var host = new WebServiceHost(service, new Uri(address));
             host.Open();
+            foreach (ChannelDispatcher dispatcher in host.ChannelDispatchers)
+                dispatcher.ErrorHandlers.Add(new BadRequest());
             hosts.Add(host);
+        }
+
+        /// <summary>
+        /// A request whose error escapes its operation's processing (a malformed query value) gets
+        /// from Mono a SOAP fault that its web encoder can't write, and that write ends the process.
+        /// As IIS does, the host answers it 400 Bad Request, with the error's message (a JSON
+        /// string). An error within the operation's processing keeps Mono's own fault (500).
+        /// </summary>
+        private class BadRequest : IErrorHandler
+        {
+            public bool HandleError(Exception error) => false;
+
+            public void ProvideFault(Exception error, MessageVersion version, ref Message fault)
+            {
+                if (OperationContext.Current != null)
+                    return;
+                fault = Message.CreateMessage(version, null, new JsonString(error.Message));
+                fault.Properties[WebBodyFormatMessageProperty.Name] = new WebBodyFormatMessageProperty(WebContentFormat.Json);
+                var http = new HttpResponseMessageProperty { StatusCode = HttpStatusCode.BadRequest };
+                http.Headers[HttpResponseHeader.ContentType] = "application/json; charset=utf-8";
+                fault.Properties[HttpResponseMessageProperty.Name] = http;
+            }
+        }
+
+        private class JsonString : BodyWriter
+        {
+            private readonly string text;
+
+            public JsonString(string text) : base(true) => this.text = text;
+
+            protected override void OnWriteBodyContents(XmlDictionaryWriter writer)
+            {
+                writer.WriteStartElement("root");
+                writer.WriteAttributeString("type", "string");
+                writer.WriteString(text);
+                writer.WriteEndElement();
+            }
         }
 
         private static string attribute(string file, string name) => Regex.Match(File.ReadAllText(file), name + "=\"([^\"]+)\"").Groups[1].Value;

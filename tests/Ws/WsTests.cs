@@ -93,6 +93,21 @@ namespace Tests.Ws
         }
 
         /// <summary>
+        /// A request with a malformed query value (ideMovimento=None) is refused with 400 Bad
+        /// Request, as IIS refuses it, and the site goes on answering.
+        /// </summary>
+        [Fact]
+        public void a_malformed_query_value_is_refused_and_the_site_goes_on()
+        {
+            var url = $"http://127.0.0.1:{ConnectionWSCore.get.Port}/MovimentoWS.svc/getMovimentoByIde?token={Guid.NewGuid()}&droidVersion=1&ideMovimento=None";
+
+            var erro = Assert.Throws<WebException>(() => new WebClient().DownloadString(url));
+
+            Assert.Equal(HttpStatusCode.BadRequest, ((HttpWebResponse)erro.Response).StatusCode);
+            Assert.False(new LoginDroid().checkServidor().hasError());
+        }
+
+        /// <summary>
         /// The table list is licensed per device (Usuarios_Ativos_LogBLL.validTokenDroid): a device
         /// that holds no licence gets the refusal in the response's Error, as ApiDroid parses it,
         /// and no table.
