@@ -9,9 +9,7 @@ namespace Util
     {
         private static FileVersionInfo fileMibeVio()
         {
-            // The path is built by plain concatenation, so BaseDirectory must end with a
-            // separator, which AppDomain normally supplies.
-            String caminhoComNomeExecutavel = AppDomain.CurrentDomain.BaseDirectory + "MibeVio.exe";
+            String caminhoComNomeExecutavel = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MibeVio.exe");
 
             // Every public member re-reads the file, so each call hits the disk and can throw
             // ExceptionFP when the executable is absent.

@@ -203,7 +203,7 @@ namespace UpdateAutomatic
                     // same file.
                     string dataAtual = DateTime.Now.Date.ToString("yyyy-MM-dd");
                     string strBackupName = "Backup_" + dataAtual + ".zip";
-                    string filePath = AppDomain.CurrentDomain.BaseDirectory + strBackupName;
+                    string filePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, strBackupName);
                     AtualizaBancoBLL.gerarBakcup(filePath, "", true);
                 }
 

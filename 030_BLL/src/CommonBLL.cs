@@ -49,14 +49,14 @@ namespace BLL
         {
             // The parent folder is checked first, then the bin subfolder. An exception is thrown
             // only when neither holds MibeVio.exe.
-            string caminho = Path.GetFullPath(AppDomain.CurrentDomain.BaseDirectory + "\\..\\MibeVio.exe");
+            string caminho = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "MibeVio.exe"));
             if (File.Exists(caminho))
             {
                 return getVersionInFile(caminho);
             }
             else
             {
-                caminho = Path.GetFullPath(AppDomain.CurrentDomain.BaseDirectory + "\\bin\\MibeVio.exe");
+                caminho = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "bin", "MibeVio.exe"));
                 if (File.Exists(caminho))
                 {
                     return getVersionInFile(caminho);

@@ -63,11 +63,12 @@ namespace Tests.UpdateAutomatic
             }));
         }
 
-        private static List<string> rodar()
+        private static List<string> rodar(bool gerarBackup = false)
         {
             UpdateAutomaticUI.logHistory.Clear();
             UpdateAutomaticUI.strHistory = string.Empty;
             var janela = FormatterServices.GetUninitializedObject(typeof(UpdateAutomaticUI));
+            typeof(UpdateAutomaticUI).GetField("gerarBackup", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(janela, gerarBackup);
             typeof(UpdateAutomaticUI).GetMethod("work", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(janela, new object[] { new Progress<int>() });
             return UpdateAutomaticUI.logHistory.ToList();
         }
@@ -98,6 +99,25 @@ namespace Tests.UpdateAutomatic
 
             Assert.DoesNotContain(log, l => l.Contains("Erro") || l.Contains("Atualizando banco para versão"));
             Assert.Equal(depois, esquema());
+        }
+
+        /// <summary>
+        /// -a (MibeVio, Patrol) checks the backup: the database's backup is zipped into the
+        /// program's folder, named by the day, before the steps run.
+        /// </summary>
+        [Fact]
+        public void the_automatic_update_zips_the_backup_into_the_programs_folder()
+        {
+            criarBanco(706);
+            var zip = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Backup_" + DateTime.Now.Date.ToString("yyyy-MM-dd") + ".zip");
+            File.Delete(zip);
+
+            var log = rodar(gerarBackup: true);
+
+            Assert.DoesNotContain(log, l => l.Contains("Erro"));
+            using (var arquivo = System.IO.Compression.ZipFile.OpenRead(zip))
+                Assert.Equal(Path.ChangeExtension(Path.GetFileName(zip), ".bak"), Assert.Single(arquivo.Entries).Name);
+            File.Delete(zip);
         }
 
         [Fact]

@@ -34,11 +34,13 @@ namespace Tests.Ws
             var con = new SqlConnectionStringBuilder(SqlServerFixture.Con);
             var arqID = JsonConvert.SerializeObject(new { Nome = "Default", con.DataSource, User = con.UserID, con.Password, Timeout = 30, Filial__Codigo = 1, Selected = true });
             var tests = AppDomain.CurrentDomain.BaseDirectory;
-            // The site sits in a folder of the install, whose parent holds the Gourmet's settings.
+            // The site sits in a folder of the install, whose parent holds the Gourmet's settings
+            // and MibeVio.exe.
             install = Path.Combine(Path.GetTempPath(), "ws-site-" + Guid.NewGuid().ToString("N"));
             var folder = Directory.CreateDirectory(Path.Combine(install, "ws")).FullName;
             foreach (var file in Directory.GetFiles(tests))
                 File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
+            File.Copy(Path.Combine(tests, "MibeVio.exe"), Path.Combine(install, "MibeVio.exe"));
             File.WriteAllText(Path.Combine(folder, "ArqID.txt"), arqID);
 
             // The branch of the ArqID (the Gourmet's default, 1) and the tables under it, saved as the
@@ -120,6 +122,19 @@ namespace Tests.Ws
             Assert.True(resposta.hasError());
             Assert.Contains("Gourmet Droid", resposta.Error);
             Assert.Empty(resposta.Mesas);
+        }
+
+        /// <summary>
+        /// Opening the till from the app (abrirCaixa) reads MibeVio's version beside the site
+        /// (CommonBLL.getMibeVioVersionToDroid), then checks the device: a device without licence
+        /// is refused there.
+        /// </summary>
+        [Fact]
+        public void the_app_opening_the_till_finds_mibevio_and_reaches_the_device_check()
+        {
+            var resposta = new AbrirCaixaProvider().confimar(new AbrirCaixaRequest { Token = ConnectionWSCore.get.Token, SaldoInicial = 50 });
+
+            Assert.Contains("Gourmet Droid", resposta.Error);
         }
 
         /// <summary>
