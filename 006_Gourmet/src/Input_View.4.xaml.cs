@@ -84,6 +84,62 @@ namespace Gourmet
 
         #endregion
 
+        #region Botões
+
+        /// <summary>A touched button's work, caught as the keys' (UserControl_KeyUp).</summary>
+        private void executaBotao(Action acao)
+        {
+            try
+            {
+                acao();
+            }
+            catch (ExceptionFP ex)
+            {
+                principal.setResult(ex);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.getExceptionMessage());
+            }
+        }
+
+        private void btnVoltar_Click(object sender, RoutedEventArgs e) => executaBotao(callVoltar);
+
+        private void btnConfirmar_Click(object sender, RoutedEventArgs e) => executaBotao(callConfirmar);
+
+        /// <summary>The search's row, as Enter takes it.</summary>
+        private void btnSelecionar_Click(object sender, RoutedEventArgs e) => executaBotao(selectedRowDataGrid);
+
+        /// <summary>Clears the customer's observation shown (VERIFICA_OBS_CLIENTE: clear and confirm).</summary>
+        private void btnApagarObs_Click(object sender, RoutedEventArgs e) => txtObs.EditValue = string.Empty;
+
+        /// <summary>The weight of the scale (INFORMA_PESO_BALANCA*), as the PDV reads it.</summary>
+        private void btnLerPesoBalanca_Click(object sender, RoutedEventArgs e) => executaBotao(() =>
+        {
+            if (balanca == null) throw new ExceptionFP("Balança não configurada");
+            TecladoLogin.spinEdit.EditValue = balanca.Read();
+        });
+
+        /// <summary>The product search's filters (the PDV's super search), then the search again with them.</summary>
+        private void btnSuperBusca_Click(object sender, RoutedEventArgs e) => executaBotao(() =>
+        {
+            using (var superBusca = new MibeVio.Estoque.ProdutoUIs.ProdutoSearchUISuperBusca(superBuscaProdutoParameter))
+                superBusca.ShowDialog();
+            showSearchProduto();
+        });
+
+        /// <summary>The customer of the row, in the edit mode of the search's kind.</summary>
+        private void btnEditar_Click(object sender, RoutedEventArgs e) => executaBotao(() =>
+        {
+            gridControl.validSelectedRow();
+            var cliente = Cli_ForBLL.get(((Cli_For)gridControl.SelectedItem).Ide);
+            if (Tipo.Equals(TIPO_INPUT.SEARCH_CLIENTE_TO_DELIVERY)) principal.callInputEditCliente_To_Delivery(cliente);
+            else if (Tipo.Equals(TIPO_INPUT.SEARCH_CLIENTE_GERAR_CREDITO)) principal.callInputEditCliente_Gerar_Credito(cliente);
+            else principal.callInputEditCliente(cliente);
+        });
+
+        #endregion
+
         #region Senhas e liberações
 
         /// <summary>The employee of the code typed, refused when none has it or the password is wrong.</summary>

@@ -113,5 +113,30 @@ namespace Tests.Gourmet
             Assert.Equal(0m, gravado.ProdutosOnlyEntradaSaida.Sum(i => i.Comissao));
             Assert.Equal(36.50m, gravado.Total_Final);
         }
+
+        /// <summary>
+        /// The self-service pay button (btnReceber_Click: callReceber, callReceberVenda's checks
+        /// and save, then RecebimentoUI's payment and conclusion) posts the order; paid, it leaves
+        /// nothing to pay, which shows the new-order button (configAutoatendimento).
+        /// </summary>
+        [Fact]
+        public void a_self_service_order_paid_at_the_kiosk_is_posted_and_leaves_nothing_to_pay()
+        {
+            var loja = new GourmetLoja();
+            var mov = loja.abrirMesa(new Mesa(), pessoas: 1, qtdePrato: 1, qtdeBebida: 1);
+
+            MovimentoBLL.validMovimentoEfetivadoOuMesclado(mov, true);
+            Financeiro_Caixa_MovBLL.validCaixaAberto();
+            MovimentoBLL.isValidFechamento(mov);
+            MovimentoBLL.save(mov, true, false, true, Movimento.LIBERAR_MOVIMENTO.LIBERA_SAIDA, true, false, true, true, true, true, false, false);
+            ProdutoPromocaoBLL.calcPromocaoMovimento(mov);
+            MovimentoBLL.efetuaPagamento(mov, Movimento_Financeiro.TIPO.RECEBIMENTO, false, false, false, loja.Dinheiro, 36.50m, true, 0, false, false);
+            var movDesmembrado = new Movimento();
+            MovimentoBLL.concluiRecebimentoGourmetTransaction(mov, ref movDesmembrado, ref mov, new System.Collections.Generic.List<System.Guid>(), false, false, Login.get.Gourmet.VerificarEstoque);
+
+            Assert.True(MovimentoBLL.isEfetivadoDb(mov.Ide));
+            Assert.True(mov.getValorRestanteVenda.isLessThanEqualToZero());
+            Assert.Equal(86.50m, Financeiro_Caixa_MovBLL.getSaldo(loja.CaixaMov.Ide).Dinheiro);
+        }
     }
 }
