@@ -58,6 +58,9 @@ namespace BLL
             try
             {
                 obj.Ide = obj.Ide.genGuidIfEmpty();
+                // The window adds its page settings as fields without an Ide; each field gets its
+                // own before the fields are checked.
+                obj.Fields.ForEach(i => i.Ide = i.Ide.genGuidIfEmpty());
                 isValid(obj);
 
                 DbHelper.instance.BeginTransaction();
