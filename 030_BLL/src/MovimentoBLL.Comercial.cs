@@ -74,7 +74,9 @@ namespace BLL
             if (enviarCopiaParaEmailFilial && Login.get.Filial.Email.isNotEmpty())
                 destinatarios += ";" + Login.get.Filial.Email;
 
-            string bodyTxt = mensagem ?? string.Empty;
+            // The mail log refuses an empty message, so a mail without one goes out (and is logged)
+            // with a line naming its attachment.
+            string bodyTxt = mensagem.isNotEmpty() ? mensagem : "Segue em anexo o movimento " + mov.Sequencia + ".";
             string body = bodyTxt.Replace(Environment.NewLine, "<br>");
             var fileData = new List<FileData> { new FileData { FileName = "Movimento_" + mov.Sequencia + ".pdf", Content = pdf, ContentType = "application/pdf" } };
 
