@@ -178,41 +178,6 @@ namespace Entity
 
 		public enum CUSTOM_FIELDS
         {
-            // The names callers also use for these values.
-            BARCODE_CFE = CHAVE_ACESSO_CODEBAR_CFE,
-            BARCODE_CFE_CANCELADA = CHAVE_ACESSO_CODEBAR_CFE_CANCELAMENTO,
-            CHAVE_ACESSO_CFE = CHAVE_ACESSO_FORMATADA_CFE,
-            CHAVE_ACESSO_CFE_CANCELADA = CHAVE_ACESSO_FORMATADA_CFE_CANCELAMENTO,
-            CHAVE_ACESSO_NFCE = CHAVE_ACESSO_FORMATADA_NFCE,
-            QRCODE_CFE = QR_CODE_CFE,
-            QRCODE_CFE_CANCELADA = QR_CODE_CFE_CANCELAMENTO,
-            QRCODE_NFCE = QR_CODE_NFCE,
-            QRCODE_NFCE_MAIS_INFOS = QR_CODE_MAIS_INFOS,
-            DETALHAR_PAGAMENTO = DETALHAR_PAGAMENTOS,
-            IDE_CODEBAR = ID_CODEBAR,
-            FORMAS_PAGAMENTO_MARCADA_IMPRESSAO = FORMA_PAGAMENTO_MARCADA_IMPRESSAO,
-            LIMITE_CREDITO_DISPONIVEL_MENOS_VENDA_ATUAL = LimiteCreditoDisponivelMenosVendaAtual,
-            LIMITE_CREDITO_UTILIZADO_MAIS_VENDA_ATUAL = LimiteCreditoUtilizadoMaisVendaAtual,
-            SALDO_DEVEDOR_ATUAL = SALDO_DEVEDOR,
-            saldo_devedor = SALDO_DEVEDOR,
-            caixaMovIde = CAIXA_MOV_IDE,
-            limite_credito_disponivel = LIMITE_CREDITO_DISPONIVEL,
-            TIPO_EMISSAO_NFCE = EMISSAO_NORMAL_CONTINGENCIA_NFCE,
-            imagem_logo = FILIAL_LOGO,
-            imagem_logo_emitente = FILIAL_LOGO,
-            nome_impressao = TEXTO_PERSONALIZADO,
-            ContaBanc = RecebivelContaBancaria,
-            DinheiroCFCX = RECEBIVEL_DINHEIRO,
-            ChequeCFCX = RECEBIVEL_CHEQUE,
-            CartaoCFCX = RECEBIVEL_CARTAO,
-            CartaoCreditoCFCX = RECEBIVEL_CARTAO_CREDITO,
-            CartaoDebitoCFCX = RECEBIVEL_CARTAO_DEBITO,
-            BoletoCFCX = RECEBIVEL_BOLETO,
-            CarneCFCX = RECEBIVEL_CARNE,
-            CarteiraCFCX = RECEBIVEL_CARTEIRA,
-            PixCFCX = RecebivelPix,
-            OutrosCFCX = RECEBIVEL_OUTROS,
-            TrocoCFCX = RECEBIVEL_TROCO,
             SEPARADOR = 0,
             TEXTO_PERSONALIZADO,
             RESUMO_PAGAMENTO,
@@ -259,12 +224,8 @@ namespace Entity
             FORMA_PAGAMENTO_MARCADA_IMPRESSAO,
             MENSAGEM_FISCO,
             Contato,
-            CUSTOM = TEXTO_PERSONALIZADO,
-            // The names the Estoque screens use for the same values.
-            Texto = TEXTO_PERSONALIZADO,
             // A field of its own: the layout tests its name.
             PULA_LINHA = Contato + 1
-
         }
 
         /// <summary>
@@ -273,34 +234,6 @@ namespace Entity
         /// </summary>
         public enum GRUPO
         {
-            // The names callers also use for these values.
-            ADICIONAL_PRODUTO = AdicionaisCabecalho,
-            ADICIONAL_PRODUTO_ITEM = Adicionais,
-            INSUMO = INSUMOS_CAB,
-            INSUMO_ITEM = INSUMOS,
-            INSUMO_ADICIONAL = ADICIONAIS_INSUMOS_CAB,
-            INSUMO_ADICIONAL_ITEM = ADICIONAIS_INSUMOS,
-            ITEM = ITENS,
-            PRODUTO = ITEMS_CAB,
-            PRODUTO_ITEM = ITENS,
-            SERVICO = ServicosCabecalho,
-            SERVICO_ITEM = Servicos,
-            TROCA_ITEM = TROCA,
-            ITENS_RECEBIVEIS = ITENS_RECEBIVEIS_CABECALHO,
-            ITENS_RECEBIVEIS_ITEM = RECEBIVEIS,
-            CUSTOM_RECEBIMENTO = CUSTOM_MOVIMENTO,
-            RECUO_DIREITA = MARGEM_DIREITA,
-            recuo_direita = MARGEM_DIREITA,
-            RECUO_ESQUERDA = MARGEM_ESQUERDA,
-            recuo_esquerda = MARGEM_ESQUERDA,
-            largura_pagina = LARGURA_PAGINA,
-            largura_pagina_auto = LARGURA_PAGINA,
-            largura_papel = LARGURA_PAGINA,
-            TIPO_IMPRESSORA = TIPO,
-            tipo_impressao = TIPO,
-            IMPRESSORA = TIPO,
-            cabecalho_recebivel = RECEBIVEIS_CABECALHO,
-            THE_END = RODAPE,
             NONE = 0,
             CHARACTERES_LINHA = 1,
             TIPO,
@@ -333,24 +266,7 @@ namespace Entity
             Servicos,
             AdicionaisCabecalho,
             Adicionais,
-            Sorteio,
-            CARACTER_LINHA = CHARACTERES_LINHA,
-            PRODUTOS = ITENS,
-            PRODUTOS_CABECALHO = ITEMS_CAB,
-            SERVICOS = Servicos,
-            SERVICOS_CABECALHO = ServicosCabecalho,
-            ADICIONAIS = Adicionais,
-            ADICIONAIS_CABECALHO = AdicionaisCabecalho,
-            ADICIONAIS_INSUMO = ADICIONAIS_INSUMOS,
-            ADICIONAIS_INSUMO_CABECALHO = ADICIONAIS_INSUMOS_CAB,
-            INSUMO_CABECALHO = INSUMOS_CAB,
-            TROCA_CABECALHO = TROCA_CAB,
-            SORTEIO = Sorteio,
-            LINHA = 33,
-            // The names the Estoque screens use for the same values.
-            LayOutPedido = CABECALHO,
-            // The names the Estoque screens use for the same values.
-            SaidasView = CABECALHO,
+            Sorteio
         }
         
         /// <summary>
@@ -447,7 +363,8 @@ namespace Entity
             Paginado = PAGINADO,
             Paginado_Droid = PosAndPaginado,
             BOBINA = CONTINUO,
-            ETIQUETA = PAGINADO,
+            // The POS terminal's ticket, of which only the lines are taken.
+            ETIQUETA = PosAndPaginado,
             CONTINUO = 0,
             PAGINADO,
             PosAndPaginado

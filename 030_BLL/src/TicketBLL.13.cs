@@ -41,10 +41,10 @@ namespace BLL
 
         public static void printDadosSorteio(Sorteio sorteio)
         {
-            // Only active fields of the THE_END group are used, ordered by line and then position,
+            // Only active fields of the Sorteio group are used, ordered by line and then position,
             // so fields sharing a line are joined left to right before that line is printed.
             var fields = layout.FieldsOnlyAtivo()
-                                .Where(i => i.Grupo.Equals((int)Entity.LayoutImpressao.GRUPO.THE_END))
+                                .Where(i => i.Grupo.Equals((int)Entity.LayoutImpressao.GRUPO.Sorteio))
                                 .OrderBy(i => i.Linha)
                                 .ThenBy(i => i.Posicao)
                                 .ToList();

@@ -31,17 +31,17 @@ namespace BLL
 
             if (field.Nome.Equals(CUSTOM_FIELDS.RESUMO_PAGAMENTO.ToString()))
                 printResumoPagamento(field, selObj);
-            else if (field.Nome.Equals(CUSTOM_FIELDS.FORMAS_PAGAMENTO_MARCADA_IMPRESSAO.ToString()))
+            else if (field.Nome.Equals(CUSTOM_FIELDS.FORMA_PAGAMENTO_MARCADA_IMPRESSAO.ToString()))
                 printFormaPagamentoMarcadaImpressao(field, selObj);
             else if (field.Nome.Equals(CUSTOM_FIELDS.CHAVE_ACESSO_CODEBAR.ToString()))
                 printChaveAcessoCodebar(selObj);
             else if (field.Nome.Equals(CUSTOM_FIELDS.PARCELAS_CODEBAR.ToString()))
                 printParcelasCodebar(field, selObj);
-            else if (field.Nome.Equals(CUSTOM_FIELDS.DETALHAR_PAGAMENTO.ToString()))
+            else if (field.Nome.Equals(CUSTOM_FIELDS.DETALHAR_PAGAMENTOS.ToString()))
                 printDetalharPagamento(field, selObj);
             else if (field.Nome.Equals(CUSTOM_FIELDS.SEQUENCIA_CODEBAR.ToString()))
                 printSequenciaCodebar(field, selObj);
-            else if (field.Nome.Equals(CUSTOM_FIELDS.IDE_CODEBAR.ToString()))
+            else if (field.Nome.Equals(CUSTOM_FIELDS.ID_CODEBAR.ToString()))
                 printIdCodebar(field, selObj);
 
             else if (field.Nome.Equals(CUSTOM_FIELDS.PARTNER_LOGO.ToString()))
@@ -53,28 +53,28 @@ namespace BLL
 
             else if (field.Nome.Equals(CUSTOM_FIELDS.URL_CONSULTA_NFCE.ToString()))
                 printUrlConsultaNfce(selObj);
-            else if (field.Nome.Equals(CUSTOM_FIELDS.CHAVE_ACESSO_NFCE.ToString()))
+            else if (field.Nome.Equals(CUSTOM_FIELDS.CHAVE_ACESSO_FORMATADA_NFCE.ToString()))
                 printChaveAcessoFormatada(selObj, false);
-            else if (field.Nome.Equals(CUSTOM_FIELDS.TIPO_EMISSAO_NFCE.ToString()))
+            else if (field.Nome.Equals(CUSTOM_FIELDS.EMISSAO_NORMAL_CONTINGENCIA_NFCE.ToString()))
                 printTipoEmissaoNfce(selObj);
-            else if (field.Nome.Equals(CUSTOM_FIELDS.QRCODE_NFCE.ToString()))
+            else if (field.Nome.Equals(CUSTOM_FIELDS.QR_CODE_NFCE.ToString()))
                 printQrCode(NfBLL.getURL_QRCode(selObj), Login.get.Filial.NFCe_Tam_QrCode);
-            else if (field.Nome.Equals(CUSTOM_FIELDS.QRCODE_NFCE_MAIS_INFOS.ToString()))
+            else if (field.Nome.Equals(CUSTOM_FIELDS.QR_CODE_MAIS_INFOS.ToString()))
                 printQrCodeNfceMaisInfos(selObj);
 
-            else if (field.Nome.Equals(CUSTOM_FIELDS.BARCODE_CFE.ToString()))
+            else if (field.Nome.Equals(CUSTOM_FIELDS.CHAVE_ACESSO_CODEBAR_CFE.ToString()))
                 printBarCodeCfe(selObj, false);
-            else if (field.Nome.Equals(CUSTOM_FIELDS.BARCODE_CFE_CANCELADA.ToString()))
+            else if (field.Nome.Equals(CUSTOM_FIELDS.CHAVE_ACESSO_CODEBAR_CFE_CANCELAMENTO.ToString()))
                 printBarCodeCfe(selObj, true);
-            else if (field.Nome.Equals(CUSTOM_FIELDS.CHAVE_ACESSO_CFE.ToString()))
+            else if (field.Nome.Equals(CUSTOM_FIELDS.CHAVE_ACESSO_FORMATADA_CFE.ToString()))
                 printChaveAcessoFormatada(selObj, false);
-            else if (field.Nome.Equals(CUSTOM_FIELDS.CHAVE_ACESSO_CFE_CANCELADA.ToString()))
+            else if (field.Nome.Equals(CUSTOM_FIELDS.CHAVE_ACESSO_FORMATADA_CFE_CANCELAMENTO.ToString()))
                 printChaveAcessoFormatada(selObj, true);
             else if (field.Nome.Equals(CUSTOM_FIELDS.INFO_CANCELAMENTO_CFE.ToString()))
                 printInfoCancelamentoCfe(selObj);
-            else if (field.Nome.Equals(CUSTOM_FIELDS.QRCODE_CFE.ToString()))
+            else if (field.Nome.Equals(CUSTOM_FIELDS.QR_CODE_CFE.ToString()))
                 printQrCode(CFeBLL.getURL_QRCode(selObj, false), Entity.Login.get.Filial.CFeTamQrCode);
-            else if (field.Nome.Equals(CUSTOM_FIELDS.QRCODE_CFE_CANCELADA.ToString()))
+            else if (field.Nome.Equals(CUSTOM_FIELDS.QR_CODE_CFE_CANCELAMENTO.ToString()))
                 printQrCodeCancelamentoCfe(selObj);
 
             else if (field.Nome.Equals(CUSTOM_FIELDS.CREDITO_CLIENTE.ToString()))
@@ -82,11 +82,11 @@ namespace BLL
             else if (field.Nome.Equals(CUSTOM_FIELDS.RECEITUARIO.ToString()))
                 printReceituario(selObj);
 
-            else if (field.Nome.Equals(CUSTOM_FIELDS.SALDO_DEVEDOR_ATUAL.ToString()))
+            else if (field.Nome.Equals(CUSTOM_FIELDS.SALDO_DEVEDOR.ToString()))
                 printSaldoDevedor(field, selObj.Cli_For);
-            else if (field.Nome.Equals(CUSTOM_FIELDS.LIMITE_CREDITO_DISPONIVEL_MENOS_VENDA_ATUAL.ToString()))
+            else if (field.Nome.Equals(CUSTOM_FIELDS.LimiteCreditoDisponivelMenosVendaAtual.ToString()))
                 printLimiteCreditoDisponivelMenosVendaAtual(field, selObj);
-            else if (field.Nome.Equals(CUSTOM_FIELDS.LIMITE_CREDITO_UTILIZADO_MAIS_VENDA_ATUAL.ToString()))
+            else if (field.Nome.Equals(CUSTOM_FIELDS.LimiteCreditoUtilizadoMaisVendaAtual.ToString()))
                 printLimiteCreditoUtilizadoMaisVendaAtual(field, selObj);
 
             else if (field.Linha > currentLine)
@@ -105,32 +105,32 @@ namespace BLL
             var listFieldsForNotContinueCase = new List<string>()
             {
                 CUSTOM_FIELDS.RESUMO_PAGAMENTO.ToString(),
-                CUSTOM_FIELDS.FORMAS_PAGAMENTO_MARCADA_IMPRESSAO.ToString(),
+                CUSTOM_FIELDS.FORMA_PAGAMENTO_MARCADA_IMPRESSAO.ToString(),
                 CUSTOM_FIELDS.CHAVE_ACESSO_CODEBAR.ToString(),
                 CUSTOM_FIELDS.PARCELAS_CODEBAR.ToString(),
-                CUSTOM_FIELDS.DETALHAR_PAGAMENTO.ToString(),
+                CUSTOM_FIELDS.DETALHAR_PAGAMENTOS.ToString(),
                 CUSTOM_FIELDS.SEQUENCIA_CODEBAR.ToString(),
-                CUSTOM_FIELDS.IDE_CODEBAR.ToString(),
+                CUSTOM_FIELDS.ID_CODEBAR.ToString(),
                 CUSTOM_FIELDS.PARTNER_LOGO.ToString(),
                 CUSTOM_FIELDS.MELLETIA_LOGO.ToString(),
                 CUSTOM_FIELDS.FILIAL_LOGO.ToString(),
                 CUSTOM_FIELDS.URL_CONSULTA_NFCE.ToString(),
-                CUSTOM_FIELDS.CHAVE_ACESSO_NFCE.ToString(),
-                CUSTOM_FIELDS.TIPO_EMISSAO_NFCE.ToString(),
-                CUSTOM_FIELDS.QRCODE_NFCE.ToString(),
-                CUSTOM_FIELDS.QRCODE_NFCE_MAIS_INFOS.ToString(),
-                CUSTOM_FIELDS.BARCODE_CFE.ToString(),
-                CUSTOM_FIELDS.BARCODE_CFE_CANCELADA.ToString(),
-                CUSTOM_FIELDS.CHAVE_ACESSO_CFE.ToString(),
-                CUSTOM_FIELDS.CHAVE_ACESSO_CFE_CANCELADA.ToString(),
+                CUSTOM_FIELDS.CHAVE_ACESSO_FORMATADA_NFCE.ToString(),
+                CUSTOM_FIELDS.EMISSAO_NORMAL_CONTINGENCIA_NFCE.ToString(),
+                CUSTOM_FIELDS.QR_CODE_NFCE.ToString(),
+                CUSTOM_FIELDS.QR_CODE_MAIS_INFOS.ToString(),
+                CUSTOM_FIELDS.CHAVE_ACESSO_CODEBAR_CFE.ToString(),
+                CUSTOM_FIELDS.CHAVE_ACESSO_CODEBAR_CFE_CANCELAMENTO.ToString(),
+                CUSTOM_FIELDS.CHAVE_ACESSO_FORMATADA_CFE.ToString(),
+                CUSTOM_FIELDS.CHAVE_ACESSO_FORMATADA_CFE_CANCELAMENTO.ToString(),
                 CUSTOM_FIELDS.INFO_CANCELAMENTO_CFE.ToString(),
-                CUSTOM_FIELDS.QRCODE_CFE.ToString(),
-                CUSTOM_FIELDS.QRCODE_CFE_CANCELADA.ToString(),
+                CUSTOM_FIELDS.QR_CODE_CFE.ToString(),
+                CUSTOM_FIELDS.QR_CODE_CFE_CANCELAMENTO.ToString(),
                 CUSTOM_FIELDS.CREDITO_CLIENTE.ToString(),
                 CUSTOM_FIELDS.RECEITUARIO.ToString(),
-                CUSTOM_FIELDS.SALDO_DEVEDOR_ATUAL.ToString(),
-                CUSTOM_FIELDS.LIMITE_CREDITO_UTILIZADO_MAIS_VENDA_ATUAL.ToString(),
-                CUSTOM_FIELDS.LIMITE_CREDITO_DISPONIVEL_MENOS_VENDA_ATUAL.ToString()
+                CUSTOM_FIELDS.SALDO_DEVEDOR.ToString(),
+                CUSTOM_FIELDS.LimiteCreditoUtilizadoMaisVendaAtual.ToString(),
+                CUSTOM_FIELDS.LimiteCreditoDisponivelMenosVendaAtual.ToString()
             };
 
             // Prints the accumulated line only when this field is the last one on its line,
@@ -178,7 +178,7 @@ namespace BLL
             {
                 movTroca = MovimentoBLL.get(selObj.Troca__Ide);
 
-                var fields = layout.FieldsOnlyAtivo().Where(i => i.Grupo.Equals(LayoutImpressao.GRUPO.TROCA.toInt()))
+                var fields = layout.FieldsOnlyAtivo().Where(i => i.Grupo.Equals(LayoutImpressao.GRUPO.TROCA_CAB.toInt()))
                 .OrderBy(i => i.Linha).ThenBy(i => i.Posicao).ToList();
 
                 // Unlike the header, this group uses a local buffer, so it never changes the
@@ -200,13 +200,13 @@ namespace BLL
                         printDefault(texto, field);
                 }
 
-                fields = layout.FieldsOnlyAtivo().Where(i => i.Grupo.Equals(LayoutImpressao.GRUPO.TROCA_ITEM.toInt()))
+                fields = layout.FieldsOnlyAtivo().Where(i => i.Grupo.Equals(LayoutImpressao.GRUPO.TROCA.toInt()))
                 .OrderBy(i => i.Linha).ThenBy(i => i.Posicao).ToList();
 
                 line = 0;
                 texto = string.Empty;
 
-                // Prints the TROCA_ITEM fields once for each entry or exit product of the
+                // Prints the TROCA fields once for each entry or exit product of the
                 // exchange.
                 foreach (var item in movTroca.ProdutosOnlyEntradaSaida)
                 {
@@ -236,12 +236,12 @@ namespace BLL
 
         #region Itens Recebíveis
         /// <summary>
-        /// Prints the receivables summary from the ITENS_RECEBIVEIS group, then repeats the
-        /// ITENS_RECEBIVEIS_ITEM fields for each FinanceiroConta entry.
+        /// Prints the receivables summary from the ITENS_RECEBIVEIS_CABECALHO group, then repeats the
+        /// RECEBIVEIS fields for each FinanceiroConta entry.
         /// </summary>
         private static void printItensRecebiveis(Financeiro_CaixaWrapper selObj)
         {
-            var fields = layout.FieldsOnlyAtivo().Where(i => i.Grupo.Equals(LayoutImpressao.GRUPO.ITENS_RECEBIVEIS.toInt()))
+            var fields = layout.FieldsOnlyAtivo().Where(i => i.Grupo.Equals(LayoutImpressao.GRUPO.ITENS_RECEBIVEIS_CABECALHO.toInt()))
                 .OrderBy(i => i.Linha).ThenBy(i => i.Posicao).ToList();
 
             var line = 0;
@@ -261,7 +261,7 @@ namespace BLL
                     printDefault(texto, field);
             }
 
-            fields = layout.FieldsOnlyAtivo().Where(i => i.Grupo.Equals(LayoutImpressao.GRUPO.ITENS_RECEBIVEIS_ITEM.toInt()))
+            fields = layout.FieldsOnlyAtivo().Where(i => i.Grupo.Equals(LayoutImpressao.GRUPO.RECEBIVEIS.toInt()))
                 .OrderBy(i => i.Linha).ThenBy(i => i.Posicao).ToList();
 
             line = 0;
@@ -356,10 +356,10 @@ namespace BLL
         {
             if (itens.Any())
             {
-                var fields = listLayoutFieldsOrderedByGrupo(layout, LayoutImpressao.GRUPO.PRODUTO);
+                var fields = listLayoutFieldsOrderedByGrupo(layout, LayoutImpressao.GRUPO.ITEMS_CAB);
                 printCabecalhoItens(fields, selObj);
 
-                fields = listLayoutFieldsOrderedByGrupo(layout, LayoutImpressao.GRUPO.PRODUTO_ITEM);
+                fields = listLayoutFieldsOrderedByGrupo(layout, LayoutImpressao.GRUPO.ITENS);
                 foreach (var item in itens)
                 {
                     printConteudoItens(fields, item);
@@ -376,10 +376,10 @@ namespace BLL
         {
             if (itens.Any())
             {
-                var fields = listLayoutFieldsOrderedByGrupo(layout, LayoutImpressao.GRUPO.SERVICO);
+                var fields = listLayoutFieldsOrderedByGrupo(layout, LayoutImpressao.GRUPO.ServicosCabecalho);
                 printCabecalhoItens(fields, selObj);
 
-                fields = listLayoutFieldsOrderedByGrupo(layout, LayoutImpressao.GRUPO.SERVICO_ITEM);
+                fields = listLayoutFieldsOrderedByGrupo(layout, LayoutImpressao.GRUPO.Servicos);
                 foreach (var item in itens)
                     printConteudoItens(fields, item);
             }
@@ -399,10 +399,10 @@ namespace BLL
             // print with no rows after it.
             if ((item.Produto.Fabricado && item.Composicao.AlterarComposicao) || selObj.ProdutosNaoCancelados.Any(i => i.Relacionado__Ide.Equals(item.Ide)))
             {
-                var fields = listLayoutFieldsOrderedByGrupo(layout, LayoutImpressao.GRUPO.INSUMO_ADICIONAL);
+                var fields = listLayoutFieldsOrderedByGrupo(layout, LayoutImpressao.GRUPO.ADICIONAIS_INSUMOS_CAB);
                 printCabecalhoItens(fields, selObj);
 
-                fields = listLayoutFieldsOrderedByGrupo(layout, LayoutImpressao.GRUPO.INSUMO_ADICIONAL_ITEM);
+                fields = listLayoutFieldsOrderedByGrupo(layout, LayoutImpressao.GRUPO.ADICIONAIS_INSUMOS);
                 var adicionais = selObj.ProdutosNaoCancelados.Where(i => i.Relacionado__Ide.Equals(item.Ide)).ToList();
 
                 foreach (var adicional in adicionais)
@@ -419,10 +419,10 @@ namespace BLL
         {
             if ((item.Produto.Fabricado && item.Composicao.AlterarComposicao) || isNaoCanceladoAndInsumo(item, selObj))
             {
-                var fields = listLayoutFieldsOrderedByGrupo(layout, LayoutImpressao.GRUPO.INSUMO);
+                var fields = listLayoutFieldsOrderedByGrupo(layout, LayoutImpressao.GRUPO.INSUMOS_CAB);
                 printCabecalhoItens(fields, selObj);
 
-                fields = listLayoutFieldsOrderedByGrupo(layout, LayoutImpressao.GRUPO.INSUMO_ITEM);
+                fields = listLayoutFieldsOrderedByGrupo(layout, LayoutImpressao.GRUPO.INSUMOS);
                 var insumos = selObj.ProdutosNaoCancelados.Where(i => i.Relacionado__Ide.Equals(item.Ide) && isItemInAreaInsumo(i.Tipo)).ToList();
 
                 foreach (var insumo in insumos)
@@ -442,10 +442,10 @@ namespace BLL
             // item.AdicionaisNaoCancelados.
             if (item.AdicionaisNaoCancelados.Any() && selObj.ProdutosNaoCancelados.Any(i => i.Relacionado__Ide.Equals(item.Ide) && i.isAdicional()))
             {
-                var fields = listLayoutFieldsOrderedByGrupo(layout, LayoutImpressao.GRUPO.ADICIONAL_PRODUTO);
+                var fields = listLayoutFieldsOrderedByGrupo(layout, LayoutImpressao.GRUPO.AdicionaisCabecalho);
                 printCabecalhoItens(fields, selObj);
 
-                fields = listLayoutFieldsOrderedByGrupo(layout, LayoutImpressao.GRUPO.ADICIONAL_PRODUTO_ITEM);
+                fields = listLayoutFieldsOrderedByGrupo(layout, LayoutImpressao.GRUPO.Adicionais);
                 var adicionais = item.AdicionaisNaoCancelados;
 
                 foreach (var adicional in adicionais)

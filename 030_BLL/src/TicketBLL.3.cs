@@ -16,26 +16,26 @@ namespace BLL {
         /// </summary>
         /// <param name="selObj"></param>
         private static void printRodapeRecebivel(Financeiro_CaixaWrapper selObj) {
-            // Footer for the cash-register takings. Only active fields of the CUSTOM_RECEBIMENTO
+            // Footer for the cash-register takings. Only active fields of the RECEBIVEIS_RODAPE
             // group are used, sorted by line and then position, so a line's text builds up left to
             // right before it is printed.
-            var printField = layout.FieldsOnlyAtivo().Where(i => i.Grupo.Equals((int)LayoutImpressao.GRUPO.CUSTOM_RECEBIMENTO)).OrderBy(i => i.Linha).ThenBy(i => i.Posicao).ToList();
+            var printField = layout.FieldsOnlyAtivo().Where(i => i.Grupo.Equals((int)LayoutImpressao.GRUPO.RECEBIVEIS_RODAPE)).OrderBy(i => i.Linha).ThenBy(i => i.Posicao).ToList();
 
             var linhaAtual = 0;
             var textoLinha = string.Empty;
             foreach (var field in printField) {
-                if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.DinheiroCFCX.ToString()))        printValorIfGreaterThanZero(field, "Dinheiro", selObj.Financeiro_Caixa.Dinheiro);
-                else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.ChequeCFCX.ToString()))     printValorIfGreaterThanZero(field, "Cheque", selObj.Financeiro_Caixa.Cheque);
-                else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.CartaoCFCX.ToString()))     printValorIfGreaterThanZero(field, "Cartão", selObj.Financeiro_Caixa.Cartao);
-                else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.CartaoCreditoCFCX.ToString())) printValorIfGreaterThanZero(field, "   Crédito", selObj.Financeiro_Caixa.Cartao_Credito);
-                else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.CartaoDebitoCFCX.ToString())) printValorIfGreaterThanZero(field, "   Débito", selObj.Financeiro_Caixa.Cartao_Debito);
-                else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.BoletoCFCX.ToString()))      printValorIfGreaterThanZero(field, "Boleto", selObj.Financeiro_Caixa.Parcelamento_Boleto);
-                else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.CarneCFCX.ToString()))       printValorIfGreaterThanZero(field, "Carnê", selObj.Financeiro_Caixa.Parcelamento_Carne);
-                else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.CarteiraCFCX.ToString()))    printValorIfGreaterThanZero(field, "Carteira", selObj.Financeiro_Caixa.Parcelamento_Carteira);
-                else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.PixCFCX.ToString()))         printValorIfGreaterThanZero(field, "Pix", selObj.Financeiro_Caixa.Pix);
-                else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.ContaBanc.ToString()))       printValorIfGreaterThanZero(field, "Conta Banc.", selObj.Financeiro_Caixa.ContaBancaria);
-                else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.OutrosCFCX.ToString()))      printValorIfGreaterThanZero(field, "Outros", selObj.Financeiro_Caixa.Outros);
-                else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.TrocoCFCX.ToString()))       printValorIfGreaterThanZero(field, "Troco", selObj.Financeiro_Caixa.Troco);
+                if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.RECEBIVEL_DINHEIRO.ToString()))        printValorIfGreaterThanZero(field, "Dinheiro", selObj.Financeiro_Caixa.Dinheiro);
+                else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.RECEBIVEL_CHEQUE.ToString()))     printValorIfGreaterThanZero(field, "Cheque", selObj.Financeiro_Caixa.Cheque);
+                else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.RECEBIVEL_CARTAO.ToString()))     printValorIfGreaterThanZero(field, "Cartão", selObj.Financeiro_Caixa.Cartao);
+                else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.RECEBIVEL_CARTAO_CREDITO.ToString())) printValorIfGreaterThanZero(field, "   Crédito", selObj.Financeiro_Caixa.Cartao_Credito);
+                else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.RECEBIVEL_CARTAO_DEBITO.ToString())) printValorIfGreaterThanZero(field, "   Débito", selObj.Financeiro_Caixa.Cartao_Debito);
+                else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.RECEBIVEL_BOLETO.ToString()))      printValorIfGreaterThanZero(field, "Boleto", selObj.Financeiro_Caixa.Parcelamento_Boleto);
+                else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.RECEBIVEL_CARNE.ToString()))       printValorIfGreaterThanZero(field, "Carnê", selObj.Financeiro_Caixa.Parcelamento_Carne);
+                else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.RECEBIVEL_CARTEIRA.ToString()))    printValorIfGreaterThanZero(field, "Carteira", selObj.Financeiro_Caixa.Parcelamento_Carteira);
+                else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.RecebivelPix.ToString()))         printValorIfGreaterThanZero(field, "Pix", selObj.Financeiro_Caixa.Pix);
+                else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.RecebivelContaBancaria.ToString()))       printValorIfGreaterThanZero(field, "Conta Banc.", selObj.Financeiro_Caixa.ContaBancaria);
+                else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.RECEBIVEL_OUTROS.ToString()))      printValorIfGreaterThanZero(field, "Outros", selObj.Financeiro_Caixa.Outros);
+                else if (field.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.RECEBIVEL_TROCO.ToString()))       printValorIfGreaterThanZero(field, "Troco", selObj.Financeiro_Caixa.Troco);
                 else if (field.Linha > linhaAtual) {
                     // The first field of a new line replaces the pending text, so text from the
                     // previous line never carries over into the next one.
@@ -47,18 +47,18 @@ namespace BLL {
                 // This list must match the takings branches above. A name that has a branch but is
                 // missing here would also reach printDefault through the line-ending check.
                 List<string> fieldCustoms = new List<string>() {
-                    LayoutImpressao.CUSTOM_FIELDS.DinheiroCFCX.ToString(),
-                    LayoutImpressao.CUSTOM_FIELDS.ChequeCFCX.ToString(),
-                    LayoutImpressao.CUSTOM_FIELDS.CartaoCFCX.ToString(),
-                    LayoutImpressao.CUSTOM_FIELDS.CartaoCreditoCFCX.ToString(),
-                    LayoutImpressao.CUSTOM_FIELDS.CartaoDebitoCFCX.ToString(),
-                    LayoutImpressao.CUSTOM_FIELDS.BoletoCFCX.ToString(),
-                    LayoutImpressao.CUSTOM_FIELDS.CarneCFCX.ToString(),
-                    LayoutImpressao.CUSTOM_FIELDS.CarteiraCFCX.ToString(),
-                    LayoutImpressao.CUSTOM_FIELDS.PixCFCX.ToString(),
-                    LayoutImpressao.CUSTOM_FIELDS.ContaBanc.ToString(),
-                    LayoutImpressao.CUSTOM_FIELDS.OutrosCFCX.ToString(),
-                    LayoutImpressao.CUSTOM_FIELDS.TrocoCFCX.ToString(),
+                    LayoutImpressao.CUSTOM_FIELDS.RECEBIVEL_DINHEIRO.ToString(),
+                    LayoutImpressao.CUSTOM_FIELDS.RECEBIVEL_CHEQUE.ToString(),
+                    LayoutImpressao.CUSTOM_FIELDS.RECEBIVEL_CARTAO.ToString(),
+                    LayoutImpressao.CUSTOM_FIELDS.RECEBIVEL_CARTAO_CREDITO.ToString(),
+                    LayoutImpressao.CUSTOM_FIELDS.RECEBIVEL_CARTAO_DEBITO.ToString(),
+                    LayoutImpressao.CUSTOM_FIELDS.RECEBIVEL_BOLETO.ToString(),
+                    LayoutImpressao.CUSTOM_FIELDS.RECEBIVEL_CARNE.ToString(),
+                    LayoutImpressao.CUSTOM_FIELDS.RECEBIVEL_CARTEIRA.ToString(),
+                    LayoutImpressao.CUSTOM_FIELDS.RecebivelPix.ToString(),
+                    LayoutImpressao.CUSTOM_FIELDS.RecebivelContaBancaria.ToString(),
+                    LayoutImpressao.CUSTOM_FIELDS.RECEBIVEL_OUTROS.ToString(),
+                    LayoutImpressao.CUSTOM_FIELDS.RECEBIVEL_TROCO.ToString(),
                 };
 
                 // A line is printed only at its last field, when no other field on the same line

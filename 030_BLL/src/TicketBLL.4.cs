@@ -504,8 +504,8 @@ namespace BLL
                 marginWidth = e.MarginBounds.Width;
                 marginLeft = e.MarginBounds.Left;
                 // Left and right indents default to 1 when the layout has no field for them.
-                recuoEsquerda = layout.FieldsOnlyAtivo().FirstOrDefault(i => i.Grupo.Equals(LayoutImpressao.GRUPO.RECUO_ESQUERDA.toInt()))?.Tamanho ?? 1;
-                recuoDireita = layout.FieldsOnlyAtivo().FirstOrDefault(i => i.Grupo.Equals(LayoutImpressao.GRUPO.RECUO_DIREITA.toInt()))?.Tamanho ?? 1;
+                recuoEsquerda = layout.FieldsOnlyAtivo().FirstOrDefault(i => i.Grupo.Equals(LayoutImpressao.GRUPO.MARGEM_ESQUERDA.toInt()))?.Tamanho ?? 1;
+                recuoDireita = layout.FieldsOnlyAtivo().FirstOrDefault(i => i.Grupo.Equals(LayoutImpressao.GRUPO.MARGEM_DIREITA.toInt()))?.Tamanho ?? 1;
 
                 // Base line height is the measured height of the bold normal font. Spacing between
                 // lines depends on the printer's Graphics.

@@ -111,15 +111,15 @@ namespace BLL
 
                 // Settings missing from the layout fall back to a blank field, so they read as its
                 // default Tamanho and not as null.
-                width = (layout.FieldsOnlyAtivo().FirstOrDefault(i => i.Grupo.Equals(Entity.LayoutImpressao.GRUPO.largura_papel.toInt())) 
+                width = (layout.FieldsOnlyAtivo().FirstOrDefault(i => i.Grupo.Equals(Entity.LayoutImpressao.GRUPO.CHARACTERES_LINHA.toInt())) 
                             ?? new LayoutImpressaoField()).Tamanho;
-                // A print for the POS device always runs paged, whatever tipo_impressao the layout
+                // A print for the POS device always runs paged, whatever paging the layout
                 // sets.
-                tipoTicket = impressaoDroid ? TIPO_PAGINACAO.Paginado_Droid.toInt() : (layout.FieldsOnlyAtivo().FirstOrDefault(i => i.Grupo.Equals(GRUPO.tipo_impressao.toInt())) ?? new LayoutImpressaoField()).Tamanho;
-                recuoEsquerda = (layout.FieldsOnlyAtivo().FirstOrDefault(i => i.Grupo.Equals(GRUPO.recuo_esquerda.toInt())) ?? new LayoutImpressaoField()).Tamanho;
-                alturaPagina = (layout.FieldsOnlyAtivo().FirstOrDefault(i => i.Grupo.Equals(GRUPO.largura_pagina_auto.toInt())) ?? new LayoutImpressaoField()).Tamanho;
-                larguraPagina = (layout.FieldsOnlyAtivo().FirstOrDefault(i => i.Grupo.Equals(GRUPO.largura_pagina.toInt())) ?? new LayoutImpressaoField()).Tamanho;
-                recuoDireita = (layout.FieldsOnlyAtivo().FirstOrDefault(i => i.Grupo.Equals(GRUPO.recuo_direita.toInt())) ?? new LayoutImpressaoField()).Tamanho;
+                tipoTicket = impressaoDroid ? TIPO_PAGINACAO.Paginado_Droid.toInt() : (layout.FieldsOnlyAtivo().FirstOrDefault(i => i.Grupo.Equals(GRUPO.TIPO.toInt())) ?? new LayoutImpressaoField()).Tamanho;
+                recuoEsquerda = (layout.FieldsOnlyAtivo().FirstOrDefault(i => i.Grupo.Equals(GRUPO.MARGEM_ESQUERDA.toInt())) ?? new LayoutImpressaoField()).Tamanho;
+                alturaPagina = (layout.FieldsOnlyAtivo().FirstOrDefault(i => i.Grupo.Equals(GRUPO.ALTURA_PAGINA.toInt())) ?? new LayoutImpressaoField()).Tamanho;
+                larguraPagina = (layout.FieldsOnlyAtivo().FirstOrDefault(i => i.Grupo.Equals(GRUPO.LARGURA_PAGINA.toInt())) ?? new LayoutImpressaoField()).Tamanho;
+                recuoDireita = (layout.FieldsOnlyAtivo().FirstOrDefault(i => i.Grupo.Equals(GRUPO.MARGEM_DIREITA.toInt())) ?? new LayoutImpressaoField()).Tamanho;
                 orderField = (CAMPO_ORDENACAO) layout.OrdenacaoItens;
                 fontSize = 8;
                 // Validation runs before the print date is stamped, so a ticket that fails
@@ -158,12 +158,12 @@ namespace BLL
                 if (string.IsNullOrEmpty(printName))
                     printName = Impressoras.printTicket;
 
-                width = (layout.FieldsOnlyAtivo().FirstOrDefault(i => i.Grupo.Equals(GRUPO.largura_papel.toInt())) ?? new LayoutImpressaoField()).Tamanho;
-                tipoTicket = (layout.FieldsOnlyAtivo().FirstOrDefault(i => i.Grupo.Equals(GRUPO.tipo_impressao.toInt())) ?? new LayoutImpressaoField()).Tamanho;
-                recuoEsquerda = (layout.FieldsOnlyAtivo().FirstOrDefault(i => i.Grupo.Equals(GRUPO.recuo_esquerda.toInt())) ?? new LayoutImpressaoField()).Tamanho;
-                alturaPagina = (layout.FieldsOnlyAtivo().FirstOrDefault(i => i.Grupo.Equals(GRUPO.largura_pagina_auto.toInt())) ?? new LayoutImpressaoField()).Tamanho;
-                larguraPagina = (layout.FieldsOnlyAtivo().FirstOrDefault(i => i.Grupo.Equals(GRUPO.largura_pagina.toInt())) ?? new LayoutImpressaoField()).Tamanho;
-                recuoDireita = (layout.FieldsOnlyAtivo().FirstOrDefault(i => i.Grupo.Equals(GRUPO.recuo_direita.toInt())) ?? new LayoutImpressaoField()).Tamanho;
+                width = (layout.FieldsOnlyAtivo().FirstOrDefault(i => i.Grupo.Equals(GRUPO.CHARACTERES_LINHA.toInt())) ?? new LayoutImpressaoField()).Tamanho;
+                tipoTicket = (layout.FieldsOnlyAtivo().FirstOrDefault(i => i.Grupo.Equals(GRUPO.TIPO.toInt())) ?? new LayoutImpressaoField()).Tamanho;
+                recuoEsquerda = (layout.FieldsOnlyAtivo().FirstOrDefault(i => i.Grupo.Equals(GRUPO.MARGEM_ESQUERDA.toInt())) ?? new LayoutImpressaoField()).Tamanho;
+                alturaPagina = (layout.FieldsOnlyAtivo().FirstOrDefault(i => i.Grupo.Equals(GRUPO.ALTURA_PAGINA.toInt())) ?? new LayoutImpressaoField()).Tamanho;
+                larguraPagina = (layout.FieldsOnlyAtivo().FirstOrDefault(i => i.Grupo.Equals(GRUPO.LARGURA_PAGINA.toInt())) ?? new LayoutImpressaoField()).Tamanho;
+                recuoDireita = (layout.FieldsOnlyAtivo().FirstOrDefault(i => i.Grupo.Equals(GRUPO.MARGEM_DIREITA.toInt())) ?? new LayoutImpressaoField()).Tamanho;
                 orderField = (CAMPO_ORDENACAO)layout.OrdenacaoItens;
                 fontSize = 8;
 
@@ -195,8 +195,8 @@ namespace BLL
                 marginWidth = e.MarginBounds.Width;
                 marginLeft = e.MarginBounds.Left;
                 // Unlike printTicket, indents missing from the layout fall back to 1 here.
-                recuoEsquerda = (layout.FieldsOnlyAtivo().FirstOrDefault(i => i.Grupo.Equals(GRUPO.recuo_esquerda.toInt()))?.Tamanho ?? 1);
-                recuoDireita = (layout.FieldsOnlyAtivo().FirstOrDefault(i => i.Grupo.Equals(GRUPO.recuo_direita.toInt()))?.Tamanho ?? 1);
+                recuoEsquerda = (layout.FieldsOnlyAtivo().FirstOrDefault(i => i.Grupo.Equals(GRUPO.MARGEM_ESQUERDA.toInt()))?.Tamanho ?? 1);
+                recuoDireita = (layout.FieldsOnlyAtivo().FirstOrDefault(i => i.Grupo.Equals(GRUPO.MARGEM_DIREITA.toInt()))?.Tamanho ?? 1);
                 // The line height is the measured height of the bold font and is rounded up. Each
                 // print pass resets height to it, so every copy starts at the top.
                 heightDefault = (int)Math.Ceiling(g.MeasureString("###", printFontNormal).Height);
@@ -348,7 +348,7 @@ namespace BLL
         static void printCabecalhoRecebivel(Financeiro_CaixaWrapper selObj)
         {
             var printLinhas = layout.FieldsOnlyAtivo()
-                .Where(i => i.Grupo.Equals(GRUPO.cabecalho_recebivel.toInt()))
+                .Where(i => i.Grupo.Equals(GRUPO.RECEBIVEIS_CABECALHO.toInt()))
                 .OrderBy(i => i.Linha)
                 .ThenBy(i => i.Posicao).ToList();
 
@@ -357,17 +357,17 @@ namespace BLL
             string linhaConcat = string.Empty;
             foreach (var field in printLinhas)
             {
-                if (field.Nome.Equals(CUSTOM_FIELDS.nome_impressao.ToString()))
+                if (field.Nome.Equals(CUSTOM_FIELDS.DATA_IMPRESSAO.ToString()))
                     printDataImpressao(field);
-                else if (field.Nome.Equals(CUSTOM_FIELDS.imagem_logo.ToString()))
+                else if (field.Nome.Equals(CUSTOM_FIELDS.MELLETIA_LOGO.ToString()))
                     printMelleTiaLogo();
-                else if (field.Nome.Equals(CUSTOM_FIELDS.imagem_logo_emitente.ToString()))
+                else if (field.Nome.Equals(CUSTOM_FIELDS.FILIAL_LOGO.ToString()))
                     printFilialLogo(selObj.Filial.Codigo);
-                else if (field.Nome.Equals(CUSTOM_FIELDS.limite_credito_disponivel.ToString()))
+                else if (field.Nome.Equals(CUSTOM_FIELDS.LIMITE_CREDITO_DISPONIVEL.ToString()))
                     printLimiteCreditoDisponivel(field, selObj.Cliente);
-                else if (field.Nome.Equals(CUSTOM_FIELDS.saldo_devedor.ToString()))
+                else if (field.Nome.Equals(CUSTOM_FIELDS.SALDO_DEVEDOR.ToString()))
                     printSaldoDevedor(field, selObj.Cliente);
-                else if (field.Nome.Equals(CUSTOM_FIELDS.caixaMovIde.ToString()))
+                else if (field.Nome.Equals(CUSTOM_FIELDS.CAIXA_MOV_IDE.ToString()))
                     printCaixaMovIde(field, selObj.Financeiro_Caixa.Caixa_MovIde);
                 else if (field.Linha > linha)
                 {
@@ -380,12 +380,12 @@ namespace BLL
 
                 var teste2 = new List<string>()
                 {
-                    CUSTOM_FIELDS.nome_impressao.ToString(),
-                    CUSTOM_FIELDS.imagem_logo.ToString(),
-                    CUSTOM_FIELDS.imagem_logo_emitente.ToString(),
-                    CUSTOM_FIELDS.limite_credito_disponivel.ToString(),
-                    CUSTOM_FIELDS.saldo_devedor.ToString(),
-                    CUSTOM_FIELDS.caixaMovIde.ToString()
+                    CUSTOM_FIELDS.DATA_IMPRESSAO.ToString(),
+                    CUSTOM_FIELDS.MELLETIA_LOGO.ToString(),
+                    CUSTOM_FIELDS.FILIAL_LOGO.ToString(),
+                    CUSTOM_FIELDS.LIMITE_CREDITO_DISPONIVEL.ToString(),
+                    CUSTOM_FIELDS.SALDO_DEVEDOR.ToString(),
+                    CUSTOM_FIELDS.CAIXA_MOV_IDE.ToString()
                 };
                 // Prints only when no other field follows on the same Linha. Special fields are
                 // skipped here, because they already printed themselves above.

@@ -82,15 +82,15 @@ namespace BLL
 
             // When the layout has no active field for a group, the fallback empty field supplies
             // its default Tamanho. The validations below catch the zero values this produces.
-            width = (layout.FieldsOnlyAtivo().FirstOrDefault(i => i.Grupo.Equals(LayoutImpressao.GRUPO.IMPRESSORA.toInt())) ?? new LayoutImpressaoField()).Tamanho; //LARGURA DA LINHA
-            tipoTicket = (layout.FieldsOnlyAtivo().FirstOrDefault(i => i.Grupo.Equals(LayoutImpressao.GRUPO.TIPO_IMPRESSORA.toInt())) ?? new LayoutImpressaoField()).Tamanho; //PAGINADO OU CONTINUO
-            recuoEsquerda = (layout.FieldsOnlyAtivo().FirstOrDefault(i => i.Grupo.Equals(LayoutImpressao.GRUPO.RECUO_ESQUERDA.toInt())) ?? new LayoutImpressaoField()).Tamanho; //RECUO ESQUERDA MM
+            width = (layout.FieldsOnlyAtivo().FirstOrDefault(i => i.Grupo.Equals(LayoutImpressao.GRUPO.CHARACTERES_LINHA.toInt())) ?? new LayoutImpressaoField()).Tamanho; //LARGURA DA LINHA
+            tipoTicket = (layout.FieldsOnlyAtivo().FirstOrDefault(i => i.Grupo.Equals(LayoutImpressao.GRUPO.TIPO.toInt())) ?? new LayoutImpressaoField()).Tamanho; //PAGINADO OU CONTINUO
+            recuoEsquerda = (layout.FieldsOnlyAtivo().FirstOrDefault(i => i.Grupo.Equals(LayoutImpressao.GRUPO.MARGEM_ESQUERDA.toInt())) ?? new LayoutImpressaoField()).Tamanho; //RECUO ESQUERDA MM
             alturaPagina = (layout.FieldsOnlyAtivo().FirstOrDefault(i => i.Grupo.Equals(LayoutImpressao.GRUPO.ALTURA_PAGINA.toInt())) ?? new LayoutImpressaoField()).Tamanho; //ALTURA MM
             // Zero height is rejected here even for continuous tickets, unlike isValidForPrint,
             // which only requires it for paginated ones.
             if (alturaPagina.isZero()) throw new ExceptionFP("Não permite altura zero.");
             larguraPagina = (layout.FieldsOnlyAtivo().FirstOrDefault(i => i.Grupo.Equals(LayoutImpressao.GRUPO.LARGURA_PAGINA.toInt())) ?? new LayoutImpressaoField()).Tamanho; //LARGURA MM
-            recuoDireita = (layout.FieldsOnlyAtivo().FirstOrDefault(i => i.Grupo.Equals(LayoutImpressao.GRUPO.RECUO_DIREITA.toInt())) ?? new LayoutImpressaoField()).Tamanho; //RECUO DIREITA MM
+            recuoDireita = (layout.FieldsOnlyAtivo().FirstOrDefault(i => i.Grupo.Equals(LayoutImpressao.GRUPO.MARGEM_DIREITA.toInt())) ?? new LayoutImpressaoField()).Tamanho; //RECUO DIREITA MM
             orderField = (LayoutImpressao.CAMPO_ORDENACAO)layout.OrdenacaoItens;
             // The font size is always 8 and is not read from the layout.
             fontSize = 8; //TAMANHO DA FONTE
@@ -373,12 +373,12 @@ namespace BLL
                 throw new Exception("Não foi possível identificar o layout de impressão.");
             if (printName.isEmpty()) throw new Exception("Não existe impressora configurada para impressão de Ticket");
 
-            width = (layout.FieldsOnlyAtivo().FirstOrDefault(i => i.Grupo.Equals(LayoutImpressao.GRUPO.IMPRESSORA.toInt())) ?? new LayoutImpressaoField()).Tamanho; //LARGURA DA LINHA
-            tipoTicket = (layout.FieldsOnlyAtivo().FirstOrDefault(i => i.Grupo.Equals(LayoutImpressao.GRUPO.TIPO_IMPRESSORA.toInt())) ?? new LayoutImpressaoField()).Tamanho; //PAGINADO OU CONTINUO
-            recuoEsquerda = (layout.FieldsOnlyAtivo().FirstOrDefault(i=>i.Grupo.Equals(LayoutImpressao.GRUPO.RECUO_ESQUERDA.toInt())) ?? new LayoutImpressaoField()).Tamanho; //RECUO ESQUERDA MM
+            width = (layout.FieldsOnlyAtivo().FirstOrDefault(i => i.Grupo.Equals(LayoutImpressao.GRUPO.CHARACTERES_LINHA.toInt())) ?? new LayoutImpressaoField()).Tamanho; //LARGURA DA LINHA
+            tipoTicket = (layout.FieldsOnlyAtivo().FirstOrDefault(i => i.Grupo.Equals(LayoutImpressao.GRUPO.TIPO.toInt())) ?? new LayoutImpressaoField()).Tamanho; //PAGINADO OU CONTINUO
+            recuoEsquerda = (layout.FieldsOnlyAtivo().FirstOrDefault(i=>i.Grupo.Equals(LayoutImpressao.GRUPO.MARGEM_ESQUERDA.toInt())) ?? new LayoutImpressaoField()).Tamanho; //RECUO ESQUERDA MM
             alturaPagina = (layout.FieldsOnlyAtivo().FirstOrDefault(i=>i.Grupo.Equals(LayoutImpressao.GRUPO.ALTURA_PAGINA.toInt())) ?? new LayoutImpressaoField()).Tamanho; //ALTURA MM
             larguraPagina = (layout.FieldsOnlyAtivo().FirstOrDefault(i=>i.Grupo.Equals(LayoutImpressao.GRUPO.LARGURA_PAGINA.toInt())) ?? new LayoutImpressaoField()).Tamanho; //LARGURA MM
-            recuoDireita = (layout.FieldsOnlyAtivo().FirstOrDefault(i=>i.Grupo.Equals(LayoutImpressao.GRUPO.RECUO_DIREITA.toInt())) ?? new LayoutImpressaoField()).Tamanho; //RECUO DIREITA MM
+            recuoDireita = (layout.FieldsOnlyAtivo().FirstOrDefault(i=>i.Grupo.Equals(LayoutImpressao.GRUPO.MARGEM_DIREITA.toInt())) ?? new LayoutImpressaoField()).Tamanho; //RECUO DIREITA MM
             orderField = (LayoutImpressao.CAMPO_ORDENACAO)layout.OrdenacaoItens;
             fontSize = 8; //TAMANHO DA FONTE
             // One receipt prints per copy. Two is the default, and zero or less prints nothing.

@@ -26,7 +26,7 @@ namespace BLL.Configs
         public static void validateAndAddField(Entity.Configs.MovimentoConfig obj, Object row, DevExpress.Xpf.Grid.GridRowValidationEventArgs e)
         {
             Entity.LayoutImpressaoField field = row as Entity.LayoutImpressaoField;
-            field.Grupo = Entity.LayoutImpressao.GRUPO.ITEM.toInt();
+            field.Grupo = Entity.LayoutImpressao.GRUPO.ITENS.toInt();
             field.LayoutImpressao__Ide = obj.getIdeDefault();
             field.Linha = 1;
             

@@ -64,9 +64,9 @@ namespace MibeVio.Comercial.OrdemServicoUIs
 
         private void fillGrids()
         {
-            // Only active fields in the PRODUTO group are shown; inactive or other-group entries
+            // Only active fields in the ITEMS_CAB group are shown; inactive or other-group entries
             // stay in objFields.Fields and are still saved.
-            itemsProd = new ObservableCollection<LayoutImpressaoField>(objFields.Fields.FindAll(i => i.Grupo.Equals(LayoutImpressao.GRUPO.PRODUTO.toInt()) && i.Status.Equals(Util.Enumerators.Registro.Status.ATIVO.toInt())));
+            itemsProd = new ObservableCollection<LayoutImpressaoField>(objFields.Fields.FindAll(i => i.Grupo.Equals(LayoutImpressao.GRUPO.ITEMS_CAB.toInt()) && i.Status.Equals(Util.Enumerators.Registro.Status.ATIVO.toInt())));
 
             gridControl.ItemsSource = itemsProd;
             gridControl.RefreshData();

@@ -213,7 +213,7 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Layout_TicketUIs
 
                 // Page settings have no columns of their own. Each one is stored as a
                 // LayoutImpressaoField whose Grupo marks the setting and whose Tamanho holds the
-                // value. For example, 48 characters per line becomes a CARACTER_LINHA field with
+                // value. For example, 48 characters per line becomes a CHARACTERES_LINHA field with
                 // Tamanho = 48.
                 setCharacteresLinha();
                 setLinhas();
@@ -314,15 +314,15 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Layout_TicketUIs
             // The existing setting field is reused when there is one. A new one is appended only
             // while its Ide is Guid.Empty, so repeated saves update a single entry instead of
             // adding duplicates.
-            LayoutImpressaoField char_linha = obj.Fields.FirstOrDefault(i => i.Grupo.Equals((int)LayoutImpressao.GRUPO.CARACTER_LINHA)) ?? new LayoutImpressaoField();
+            LayoutImpressaoField char_linha = obj.Fields.FirstOrDefault(i => i.Grupo.Equals((int)LayoutImpressao.GRUPO.CHARACTERES_LINHA)) ?? new LayoutImpressaoField();
             // Linha and Posicao are fixed at 1 so the pseudo-field passes the same non-zero rule
             // that the grid cells enforce.
             char_linha.Linha = 1;
             char_linha.Posicao = 1;
-            char_linha.Nome = LayoutImpressao.GRUPO.CARACTER_LINHA.ToString();
+            char_linha.Nome = LayoutImpressao.GRUPO.CHARACTERES_LINHA.ToString();
             char_linha.Tamanho = txtCharacterLinha.getIntValue();
             char_linha.Alinhamento = (int)LayoutImpressaoField.ALINHAMENTO.Esquerda;
-            char_linha.Grupo = (int)LayoutImpressao.GRUPO.CARACTER_LINHA;
+            char_linha.Grupo = (int)LayoutImpressao.GRUPO.CHARACTERES_LINHA;
             if (char_linha.Ide.Equals(Guid.Empty))
             {
                 obj.Fields.Add(char_linha);
@@ -334,15 +334,15 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Layout_TicketUIs
         /// </summary>
         private void setLinhas()
         {
-            LayoutImpressaoField linhas = obj.Fields.FirstOrDefault(i => i.Grupo.Equals((int)LayoutImpressao.GRUPO.LINHA)) ?? new LayoutImpressaoField();
+            LayoutImpressaoField linhas = obj.Fields.FirstOrDefault(i => i.Grupo.Equals((int)LayoutImpressao.GRUPO.TIPO)) ?? new LayoutImpressaoField();
             linhas.Linha = 1;
             linhas.Posicao = 1;
-            linhas.Nome = LayoutImpressao.GRUPO.LINHA.ToString();
+            linhas.Nome = LayoutImpressao.GRUPO.TIPO.ToString();
             // The pagination combo's int value is stored in Tamanho. fillForm reads it back as a
             // string through selectIndexFromStringValue.
             linhas.Tamanho = cbTipoPaginacao.getIntValue();
             linhas.Alinhamento = (int)LayoutImpressaoField.ALINHAMENTO.Esquerda;
-            linhas.Grupo = (int)LayoutImpressao.GRUPO.LINHA;
+            linhas.Grupo = (int)LayoutImpressao.GRUPO.TIPO;
             if (linhas.Ide.Equals(Guid.Empty))
             {
                 obj.Fields.Add(linhas);
@@ -439,19 +439,19 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Layout_TicketUIs
             gcCabecalho.ItemsSource = itemsCab;
             gcCabecalho.RefreshData();
 
-            itemsProdCab = new ObservableCollection<LayoutImpressaoField>(obj.Fields.FindAll(i => i.Grupo.Equals((int)GRUPO.PRODUTOS_CABECALHO) && i.Status.Equals((int)Util.Enumerators.Registro.Status.Ativo)));
+            itemsProdCab = new ObservableCollection<LayoutImpressaoField>(obj.Fields.FindAll(i => i.Grupo.Equals((int)GRUPO.ITEMS_CAB) && i.Status.Equals((int)Util.Enumerators.Registro.Status.Ativo)));
             gcProdCab.ItemsSource = itemsProdCab;
             gcProdCab.RefreshData();
 
-            itemsProd = new ObservableCollection<LayoutImpressaoField>(obj.Fields.FindAll(i => i.Grupo.Equals((int)GRUPO.PRODUTOS) && i.Status.Equals((int)Util.Enumerators.Registro.Status.Ativo)));
+            itemsProd = new ObservableCollection<LayoutImpressaoField>(obj.Fields.FindAll(i => i.Grupo.Equals((int)GRUPO.ITENS) && i.Status.Equals((int)Util.Enumerators.Registro.Status.Ativo)));
             gcProduto.ItemsSource = itemsProd;
             gcProduto.RefreshData();
 
-            itemsServicoCab = new ObservableCollection<LayoutImpressaoField>(obj.Fields.FindAll(i => i.Grupo.Equals((int)GRUPO.SERVICOS_CABECALHO) && i.Status.Equals((int)Util.Enumerators.Registro.Status.Ativo)));
+            itemsServicoCab = new ObservableCollection<LayoutImpressaoField>(obj.Fields.FindAll(i => i.Grupo.Equals((int)GRUPO.ServicosCabecalho) && i.Status.Equals((int)Util.Enumerators.Registro.Status.Ativo)));
             gcServicoCab.ItemsSource = itemsServicoCab;
             gcServicoCab.RefreshData();
 
-            itemsServico = new ObservableCollection<LayoutImpressaoField>(obj.Fields.FindAll(i => i.Grupo.Equals((int)GRUPO.SERVICOS) && i.Status.Equals((int)Util.Enumerators.Registro.Status.Ativo)));
+            itemsServico = new ObservableCollection<LayoutImpressaoField>(obj.Fields.FindAll(i => i.Grupo.Equals((int)GRUPO.Servicos) && i.Status.Equals((int)Util.Enumerators.Registro.Status.Ativo)));
             gcServico.ItemsSource = itemsServico;
             gcServico.RefreshData();
 
@@ -459,7 +459,7 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Layout_TicketUIs
             gcRod.ItemsSource = itemsRod;
             gcRod.RefreshData();
 
-            itemsTrocaCab = new ObservableCollection<LayoutImpressaoField>(obj.Fields.FindAll(i => i.Grupo.Equals((int)GRUPO.TROCA_CABECALHO) && i.Status.Equals((int)Util.Enumerators.Registro.Status.Ativo)));
+            itemsTrocaCab = new ObservableCollection<LayoutImpressaoField>(obj.Fields.FindAll(i => i.Grupo.Equals((int)GRUPO.TROCA_CAB) && i.Status.Equals((int)Util.Enumerators.Registro.Status.Ativo)));
             gcTrocaCab.ItemsSource = itemsTrocaCab;
             gcTrocaCab.RefreshData();
 
@@ -467,27 +467,27 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Layout_TicketUIs
             gcTroca.ItemsSource = itemsTroca;
             gcTroca.RefreshData();
 
-            itemsInsumoCab = new ObservableCollection<LayoutImpressaoField>(obj.Fields.FindAll(i => i.Grupo.Equals((int)GRUPO.INSUMO_CABECALHO) && i.Status.Equals((int)Util.Enumerators.Registro.Status.Ativo)));
+            itemsInsumoCab = new ObservableCollection<LayoutImpressaoField>(obj.Fields.FindAll(i => i.Grupo.Equals((int)GRUPO.INSUMOS_CAB) && i.Status.Equals((int)Util.Enumerators.Registro.Status.Ativo)));
             gcInsumoCab.ItemsSource = itemsInsumoCab;
             gcInsumoCab.RefreshData();
 
-            itemsInsumo = new ObservableCollection<LayoutImpressaoField>(obj.Fields.FindAll(i => i.Grupo.Equals((int)GRUPO.INSUMO) && i.Status.Equals((int)Util.Enumerators.Registro.Status.Ativo)));
+            itemsInsumo = new ObservableCollection<LayoutImpressaoField>(obj.Fields.FindAll(i => i.Grupo.Equals((int)GRUPO.INSUMOS) && i.Status.Equals((int)Util.Enumerators.Registro.Status.Ativo)));
             gcInsumo.ItemsSource = itemsInsumo;
             gcInsumo.RefreshData();
 
-            itemsAdicionaisCab = new ObservableCollection<LayoutImpressaoField>(obj.Fields.FindAll(i => i.Grupo.Equals((int)GRUPO.ADICIONAIS_CABECALHO) && i.Status.Equals((int)Util.Enumerators.Registro.Status.Ativo)));
+            itemsAdicionaisCab = new ObservableCollection<LayoutImpressaoField>(obj.Fields.FindAll(i => i.Grupo.Equals((int)GRUPO.AdicionaisCabecalho) && i.Status.Equals((int)Util.Enumerators.Registro.Status.Ativo)));
             gcAdicionaisCab.ItemsSource = itemsAdicionaisCab;
             gcAdicionaisCab.RefreshData();
 
-            itemsAdicionais = new ObservableCollection<LayoutImpressaoField>(obj.Fields.FindAll(i => i.Grupo.Equals((int)GRUPO.ADICIONAIS) && i.Status.Equals((int)Util.Enumerators.Registro.Status.Ativo)));
+            itemsAdicionais = new ObservableCollection<LayoutImpressaoField>(obj.Fields.FindAll(i => i.Grupo.Equals((int)GRUPO.Adicionais) && i.Status.Equals((int)Util.Enumerators.Registro.Status.Ativo)));
             gcAdicionais.ItemsSource = itemsAdicionais;
             gcAdicionais.RefreshData();
 
-            itemsAdicionaisInsumoCab = new ObservableCollection<LayoutImpressaoField>(obj.Fields.FindAll(i => i.Grupo.Equals((int)GRUPO.ADICIONAIS_INSUMO_CABECALHO) && i.Status.Equals((int)Util.Enumerators.Registro.Status.Ativo)));
+            itemsAdicionaisInsumoCab = new ObservableCollection<LayoutImpressaoField>(obj.Fields.FindAll(i => i.Grupo.Equals((int)GRUPO.ADICIONAIS_INSUMOS_CAB) && i.Status.Equals((int)Util.Enumerators.Registro.Status.Ativo)));
             gcAdicionaisInsumoCab.ItemsSource = itemsAdicionaisInsumoCab;
             gcAdicionaisInsumoCab.RefreshData();
 
-            itemsAdicionaisInsumo = new ObservableCollection<LayoutImpressaoField>(obj.Fields.FindAll(i => i.Grupo.Equals((int)GRUPO.ADICIONAIS_INSUMO) && i.Status.Equals((int)Util.Enumerators.Registro.Status.Ativo)));
+            itemsAdicionaisInsumo = new ObservableCollection<LayoutImpressaoField>(obj.Fields.FindAll(i => i.Grupo.Equals((int)GRUPO.ADICIONAIS_INSUMOS) && i.Status.Equals((int)Util.Enumerators.Registro.Status.Ativo)));
             gcAdicionaisInsumo.ItemsSource = itemsAdicionaisInsumo;
             gcAdicionaisInsumo.RefreshData();
 
@@ -509,7 +509,7 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Layout_TicketUIs
 
             // Sorteio uses FieldsOnlyAtivo instead of an inline status filter. The result is
             // handed to the component, not bound to a GridControl here.
-            itemsSorteio = new ObservableCollection<LayoutImpressaoField>(obj.FieldsOnlyAtivo().FindAll(i => i.Grupo.Equals((int)GRUPO.SORTEIO)));
+            itemsSorteio = new ObservableCollection<LayoutImpressaoField>(obj.FieldsOnlyAtivo().FindAll(i => i.Grupo.Equals((int)GRUPO.Sorteio)));
             compSorteio.updateSource(itemsSorteio);
         }
 
@@ -522,8 +522,8 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Layout_TicketUIs
             cbTipo.selectIndexFromIntValue(obj.Tipo);
             // A missing setting field falls back to a fresh LayoutImpressaoField, so its default
             // Tamanho is shown rather than throwing.
-            txtCharacterLinha.EditValue = (obj.Fields.FirstOrDefault(i => i.Grupo.Equals((int)LayoutImpressao.GRUPO.CARACTER_LINHA)) ?? new LayoutImpressaoField()).Tamanho;
-            cbTipoPaginacao.selectIndexFromStringValue((obj.Fields.FirstOrDefault(i => i.Grupo.Equals((int)LayoutImpressao.GRUPO.LINHA)) ?? new LayoutImpressaoField()).Tamanho.ToString());
+            txtCharacterLinha.EditValue = (obj.Fields.FirstOrDefault(i => i.Grupo.Equals((int)LayoutImpressao.GRUPO.CHARACTERES_LINHA)) ?? new LayoutImpressaoField()).Tamanho;
+            cbTipoPaginacao.selectIndexFromStringValue((obj.Fields.FirstOrDefault(i => i.Grupo.Equals((int)LayoutImpressao.GRUPO.TIPO)) ?? new LayoutImpressaoField()).Tamanho.ToString());
             txtMargemEsquerda.EditValue = (obj.Fields.FirstOrDefault(i => i.Grupo.Equals((int)LayoutImpressao.GRUPO.MARGEM_ESQUERDA)) ?? new LayoutImpressaoField()).Tamanho;
             txtMargemDireita.EditValue = (obj.Fields.FirstOrDefault(i => i.Grupo.Equals((int)LayoutImpressao.GRUPO.MARGEM_DIREITA)) ?? new LayoutImpressaoField()).Tamanho;
             txtAlturaPagina.EditValue = (obj.Fields.FirstOrDefault(i => i.Grupo.Equals((int)LayoutImpressao.GRUPO.ALTURA_PAGINA)) ?? new LayoutImpressaoField()).Tamanho;
@@ -617,7 +617,7 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Layout_TicketUIs
         /// </summary>
         private void tableView1_ValidateRow(object sender, GridRowValidationEventArgs e)
         {
-            validateRow(LayoutImpressao.GRUPO.PRODUTOS, sender, e);
+            validateRow(LayoutImpressao.GRUPO.ITENS, sender, e);
         }
 
         /// <summary>
@@ -625,7 +625,7 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Layout_TicketUIs
         /// </summary>
         private void tableProdCabView_ValidateRow(object sender, GridRowValidationEventArgs e)
         {
-            validateRow(LayoutImpressao.GRUPO.PRODUTOS_CABECALHO, sender, e);
+            validateRow(LayoutImpressao.GRUPO.ITEMS_CAB, sender, e);
         }
 
         /// <summary>
@@ -633,7 +633,7 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Layout_TicketUIs
         /// </summary>
         private void tableServicoCabView1_ValidateRow(object sender, GridRowValidationEventArgs e)
         {
-            validateRow(LayoutImpressao.GRUPO.SERVICOS_CABECALHO, sender, e);
+            validateRow(LayoutImpressao.GRUPO.ServicosCabecalho, sender, e);
         }
 
         /// <summary>
@@ -641,7 +641,7 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Layout_TicketUIs
         /// </summary>
         private void tableViewServico_ValidateRow(object sender, GridRowValidationEventArgs e)
         {
-            validateRow(LayoutImpressao.GRUPO.SERVICOS, sender, e);
+            validateRow(LayoutImpressao.GRUPO.Servicos, sender, e);
         }
 
         /// <summary>
@@ -649,7 +649,7 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Layout_TicketUIs
         /// </summary>
         private void tableTrocaCabView1_ValidateRow(object sender, GridRowValidationEventArgs e)
         {
-            validateRow(LayoutImpressao.GRUPO.TROCA_CABECALHO, sender, e);
+            validateRow(LayoutImpressao.GRUPO.TROCA_CAB, sender, e);
         }
 
         /// <summary>
@@ -665,7 +665,7 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Layout_TicketUIs
         /// </summary>
         private void tableInsumoCabView1_ValidateRow(object sender, GridRowValidationEventArgs e)
         {
-            validateRow(LayoutImpressao.GRUPO.INSUMO_CABECALHO, sender, e);
+            validateRow(LayoutImpressao.GRUPO.INSUMOS_CAB, sender, e);
         }
 
         /// <summary>
@@ -673,7 +673,7 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Layout_TicketUIs
         /// </summary>
         private void tableInsumoView1_ValidateRow(object sender, GridRowValidationEventArgs e)
         {
-            validateRow(LayoutImpressao.GRUPO.INSUMO, sender, e);
+            validateRow(LayoutImpressao.GRUPO.INSUMOS, sender, e);
         }
 
         /// <summary>
@@ -681,7 +681,7 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Layout_TicketUIs
         /// </summary>
         private void tableAdicionaisCabView1_ValidateRow(object sender, GridRowValidationEventArgs e)
         {
-            validateRow(LayoutImpressao.GRUPO.ADICIONAIS_CABECALHO, sender, e);
+            validateRow(LayoutImpressao.GRUPO.AdicionaisCabecalho, sender, e);
         }
 
         /// <summary>
@@ -689,7 +689,7 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Layout_TicketUIs
         /// </summary>
         private void tableAdicionaisView1_ValidateRow(object sender, GridRowValidationEventArgs e)
         {
-            validateRow(LayoutImpressao.GRUPO.ADICIONAIS, sender, e);
+            validateRow(LayoutImpressao.GRUPO.Adicionais, sender, e);
         }
 
         /// <summary>
@@ -697,7 +697,7 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Layout_TicketUIs
         /// </summary>
         private void tableAdicionaisInsumoCabView1_ValidateRow(object sender, GridRowValidationEventArgs e)
         {
-            validateRow(LayoutImpressao.GRUPO.ADICIONAIS_INSUMO_CABECALHO, sender, e);
+            validateRow(LayoutImpressao.GRUPO.ADICIONAIS_INSUMOS_CAB, sender, e);
         }
 
         /// <summary>
@@ -705,7 +705,7 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Layout_TicketUIs
         /// </summary>
         private void tableAdicionaisInsumoView1_ValidateRow(object sender, GridRowValidationEventArgs e)
         {
-            validateRow(LayoutImpressao.GRUPO.ADICIONAIS_INSUMO, sender, e);
+            validateRow(LayoutImpressao.GRUPO.ADICIONAIS_INSUMOS, sender, e);
         }
 
         /// <summary>
@@ -777,7 +777,7 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Layout_TicketUIs
         /// </summary>
         private void compSorteio_ValidateRow(object sender, GridRowValidationEventArgs e)
         {
-            validateRow(LayoutImpressao.GRUPO.SORTEIO, sender, e);
+            validateRow(LayoutImpressao.GRUPO.Sorteio, sender, e);
         }
         #endregion
 
@@ -888,13 +888,13 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Layout_TicketUIs
             try
             {
                 TableView table = sender as TableView;
-                // Texto can only be edited on a CUSTOM field. For other fields, and for a row that
+                // Texto can only be edited on a TEXTO_PERSONALIZADO field. For other fields, and for a row that
                 // has no object yet, it is blanked and the editor is refused.
                 if (e.Column.Equals(table.Grid.Columns["Texto"]))
                 {
                     var row = table.Grid.GetRow(e.RowHandle);
                     newItem = row as LayoutImpressaoField;
-                    if (newItem == null || !newItem.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.CUSTOM.ToString()))
+                    if (newItem == null || !newItem.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.TEXTO_PERSONALIZADO.ToString()))
                     {
                         table.Grid.SetCellValue(e.RowHandle, table.Grid.Columns["Texto"], string.Empty);
                         e.Cancel = true;
@@ -904,9 +904,9 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Layout_TicketUIs
                 {
                     var row = table.Grid.GetRow(e.RowHandle);
                     newItem = row as LayoutImpressaoField;
-                    // Tamanho follows the opposite rule: it is locked to 0 on CUSTOM fields and on
+                    // Tamanho follows the opposite rule: it is locked to 0 on TEXTO_PERSONALIZADO fields and on
                     // rows that have no object yet, and is editable otherwise.
-                    if (newItem == null || newItem.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.CUSTOM.ToString()))
+                    if (newItem == null || newItem.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.TEXTO_PERSONALIZADO.ToString()))
                     {
                         table.Grid.SetCellValue(e.RowHandle, table.Grid.Columns["Tamanho"], 0);
                         e.Cancel = true;
@@ -939,8 +939,8 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Layout_TicketUIs
                 newItem.LayoutImpressao__Ide = obj.Ide;
 
                 // Texto and Tamanho are kept mutually exclusive. A named field loses its text, and
-                // a CUSTOM field loses its size, in both the object and the grid cell.
-                if (!newItem.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.CUSTOM.ToString()))
+                // a TEXTO_PERSONALIZADO field loses its size, in both the object and the grid cell.
+                if (!newItem.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.TEXTO_PERSONALIZADO.ToString()))
                 {
                     newItem.Texto = string.Empty;
                     table.Grid.SetCellValue(e.RowHandle, table.Grid.Columns.FirstOrDefault(i => i is GridColumn && ((GridColumn)i).FieldName.Equals("Texto")), string.Empty);

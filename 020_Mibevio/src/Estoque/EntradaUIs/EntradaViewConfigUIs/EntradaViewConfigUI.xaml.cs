@@ -92,10 +92,10 @@ namespace MibeVio.Estoque.EntradaUIs.EntradaViewConfigUIs
 
         private void fillGrids()
         {
-            // Only active SaidasView-group fields are listed, so removed fields disappear from the
+            // Only active CABECALHO-group fields are listed, so removed fields disappear from the
             // grid after refresh.
             this.itemsProd = new ObservableCollection<Entity.LayoutImpressaoField>(
-                this.objFields.Fields.FindAll(i => i.Grupo.Equals(GrupoLayout.SaidasView.toInt()) && i.Status.Equals(Util.Enumerators.Registro.Status.Ativo.toInt())));
+                this.objFields.Fields.FindAll(i => i.Grupo.Equals(GrupoLayout.CABECALHO.toInt()) && i.Status.Equals(Util.Enumerators.Registro.Status.Ativo.toInt())));
             this.gridControl.ItemsSource = itemsProd;
             this.gridControl.RefreshData();
         }
@@ -151,9 +151,9 @@ namespace MibeVio.Estoque.EntradaUIs.EntradaViewConfigUIs
             {
                 var row = this.tableView1.Grid.GetRow(e.RowHandle);
                 this.newItem = (row as Entity.LayoutImpressaoField);
-                // A Texto custom field always has Tamanho 0, and its editor is blocked from
+                // A TEXTO_PERSONALIZADO field always has Tamanho 0, and its editor is blocked from
                 // opening.
-                if (this.newItem.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.Texto.ToString()))
+                if (this.newItem.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.TEXTO_PERSONALIZADO.ToString()))
                 {
                     this.gridControl.SetCellValue(e.RowHandle,
                         this.gridControl.Columns["Tamanho"], 0);

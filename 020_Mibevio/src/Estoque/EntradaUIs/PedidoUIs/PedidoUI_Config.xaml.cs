@@ -132,7 +132,7 @@ namespace MibeVio.Estoque.EntradaUIs.PedidoUIs
             // Only active rows of the order layout group are shown; deleted rows stay in
             // obj.Fields with a non-active status so they are still passed to save.
             this.itemsProd = new ObservableCollection<Entity.LayoutImpressaoField>(
-                this.obj.Fields.FindAll(i => i.Grupo.Equals(GrupoLayout.LayOutPedido.toInt()) && i.Status.Equals(Util.Enumerators.Registro.Status.Ativo.toInt())));
+                this.obj.Fields.FindAll(i => i.Grupo.Equals(GrupoLayout.CABECALHO.toInt()) && i.Status.Equals(Util.Enumerators.Registro.Status.Ativo.toInt())));
 
             this.gcProduto.ItemsSource = itemsProd;
             this.gcProduto.RefreshData();
@@ -242,7 +242,7 @@ namespace MibeVio.Estoque.EntradaUIs.PedidoUIs
                 newItem = (row as Entity.LayoutImpressaoField);
                 // Group, layout id and line are always forced here, so the grid cannot set them;
                 // Linha is always 1.
-                newItem.Grupo = GrupoLayout.LayOutPedido.toInt();
+                newItem.Grupo = GrupoLayout.CABECALHO.toInt();
                 newItem.LayoutImpressao__Ide = this.obj.IdeDefault;
                 newItem.Linha = 1;
 
@@ -275,9 +275,9 @@ namespace MibeVio.Estoque.EntradaUIs.PedidoUIs
             {
                 var row = this.tableView1.Grid.GetRow(e.RowHandle);
                 this.newItem = (row as Entity.LayoutImpressaoField);
-                // A Texto custom field always has Tamanho 0, and its editor is blocked from
+                // A TEXTO_PERSONALIZADO field always has Tamanho 0, and its editor is blocked from
                 // opening.
-                if (this.newItem.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.Texto.ToString()))
+                if (this.newItem.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.TEXTO_PERSONALIZADO.ToString()))
                 {
                     this.gcProduto.SetCellValue(e.RowHandle, this.gcProduto.Columns["Tamanho"], 0);
                     e.Cancel = true;
