@@ -192,8 +192,8 @@ namespace ImportarArquivoTexto
 
                             // QUITADO needs both a settlement date after the default date and a
                             // nonzero paid value. If either is missing, the entry stays ABERTO.
-                            if (conta.Quitacao > Tool.getDefaultDateTime() && conta.Valor_Quitado.isNotZero()) conta.Situacao = Financeiro_Conta.SITUACAO.QUITADO.ToString();
-                            else conta.Situacao = Financeiro_Conta.SITUACAO.ABERTO.ToString();
+                            if (conta.Quitacao > Tool.getDefaultDateTime() && conta.Valor_Quitado.isNotZero()) conta.Situacao = Financeiro_Conta.SITUACAO.QUITADA.ToString();
+                            else conta.Situacao = Financeiro_Conta.SITUACAO.ABERTA.ToString();
 
                             // The paid amount decides the final value. For example, Valor 100 and
                             // paid 90 give Desconto 10; paid 110 gives Juros 10. Valor_Final

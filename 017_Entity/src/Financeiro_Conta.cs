@@ -86,45 +86,6 @@ namespace Entity
 
         public enum SITUACAO
         {
-            // The names callers also use for these values.
-            [Description("A")]
-            A = ABERTA,
-            [Description("A")]
-            ABERTO = ABERTA,
-            [Description("A")]
-            AT = ABERTA,
-            [Description("A")]
-            Aberto = ABERTA,
-            [Description("A")]
-            EMABERTO = ABERTA,
-            [Description("A")]
-            EM_ABERTO = ABERTA,
-            [Description("A")]
-            PAGAR = ABERTA,
-            [Description("A")]
-            VENCIDO = ABERTA,
-            [Description("A")]
-            PARCIAL = ABERTA,
-            [Description("E")]
-            E = Estornado,
-            [Description("N")]
-            N = RENEGOCIADA,
-            [Description("N")]
-            Renegociado = RENEGOCIADA,
-            [Description("Q")]
-            Q = QUITADA,
-            [Description("Q")]
-            QUITADO = QUITADA,
-            [Description("Q")]
-            Quitado = QUITADA,
-            [Description("Q")]
-            PAGO = QUITADA,
-            [Description("Q")]
-            Pagas = QUITADA,
-            [Description("Q")]
-            BAIXADO = QUITADA,
-            [Description("Q")]
-            Concluido = QUITADA,
             [Description("A")]
             ABERTA = 'A',
             [Description("N")]
@@ -135,13 +96,7 @@ namespace Entity
             Estornado = 'E',
             [Description("T")]
             TODOS = 'T',
-            [System.ComponentModel.Description("A")] Aberta = ABERTA,
-            [System.ComponentModel.Description("A")] Ativo = ABERTA,
-            [System.ComponentModel.Description("A")] PR = ABERTA,
-            [System.ComponentModel.Description("Q")] FECHADA = QUITADA,
-            [System.ComponentModel.Description("Q")] LIQUIDADO = QUITADA,
-            [System.ComponentModel.Description("N")] RENEGOCIADO = RENEGOCIADA,
-            [System.ComponentModel.Description("")] Nenhum = ' ',
+            [System.ComponentModel.Description("")] Nenhum = ' '
         }
         public enum TIPO
         {
@@ -385,18 +340,7 @@ namespace Entity
         }
         public enum TELA_LINK
         {
-            // The names callers also use for these values.
-            CAIXA = Caixa,
-            Financeiro_Caixa = Caixa,
-            TELA_CAIXA = Caixa,
-            CONTAS_A_RECEBER = Conta,
-            CONTA_FINANCEIRA = Conta,
-            FINANCEIRO_RECEBIMENTO_CONSULTA = Conta,
-            Recebimento = Conta,
-            ContaBancariaMov = Conta_Corrente,
-            MOV_BILATERAL = Movimento,
-            Movimento = 0, Caixa, Conta, Conta_Corrente, Nao_Definido, Conversor,
-            Caixa_Mov = Caixa
+            Movimento, Caixa, Conta, Conta_Corrente, Nao_Definido, Conversor
         }
         public enum TIPO_LANCAMENTO
         {

@@ -39,7 +39,7 @@ namespace BLL
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.FinanceiroContaDR.Filial__Codigo), SqlDbType.Int, Login.get.Filial.Codigo),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.FinanceiroContaDR.Status), SqlDbType.Int, Util.Enumerators.Registro.Status.Excluido.toInt()),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.FinanceiroContaDR.Situacao), SqlDbType.VarChar, (emAberto ? Financeiro_Conta.SITUACAO.ABERTO : Financeiro_Conta.SITUACAO.QUITADO).toStringDescription())
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.FinanceiroContaDR.Situacao), SqlDbType.VarChar, (emAberto ? Financeiro_Conta.SITUACAO.ABERTA : Financeiro_Conta.SITUACAO.QUITADA).toStringDescription())
             };
             if (emAberto)
             {

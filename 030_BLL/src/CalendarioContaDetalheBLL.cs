@@ -59,7 +59,7 @@ namespace BLL
                                AND " + SqlFilter.between(() => db.tbl.FinanceiroContaDR.Vencimento, null, "IN", "FN") + @"
                 ";
 
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.FinanceiroContaDR.Situacao), SqlDbType.VarChar, Financeiro_Conta.SITUACAO.ABERTO.toStringDescription()));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.FinanceiroContaDR.Situacao), SqlDbType.VarChar, Financeiro_Conta.SITUACAO.ABERTA.toStringDescription()));
                 // Passing the date as given plus endOfDay makes the range cover the whole day, for
                 // example from 00:00 on the 5th to the end of the 5th. If date carries a time,
                 // entries earlier that day are left out.
@@ -72,7 +72,7 @@ namespace BLL
                                AND (" + SqlFilter.between(() => db.tbl.FinanceiroContaDR.Quitacao, null, "IN", "FN") + @")
                 ";
 
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.FinanceiroContaDR.Situacao), SqlDbType.VarChar, Financeiro_Conta.SITUACAO.QUITADO.toStringDescription()));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.FinanceiroContaDR.Situacao), SqlDbType.VarChar, Financeiro_Conta.SITUACAO.QUITADA.toStringDescription()));
                 // The settlement filter uses the same day range as the due-date filter above, but
                 // it is applied to Quitacao.
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.FinanceiroContaDR.Quitacao, "IN"), SqlDbType.DateTime, date));

@@ -362,7 +362,7 @@ namespace BLL
                 Vencimento_Original = contaMov.Data,
                 Emissao = contaMov.Data,
                 Descricao = contaMov.Descricao,
-                Situacao = Financeiro_Conta.SITUACAO.Pagas.toStringDescription(),
+                Situacao = Financeiro_Conta.SITUACAO.QUITADA.toStringDescription(),
                 Pagar_Receber = Financeiro_Conta.PAGAR_RECEBER.Pagar.toStringDescription(),
                 Tipo = tipo.toStringDescription(),
                 FuncionarioQuitacao = Login.get.User,
@@ -518,7 +518,7 @@ namespace BLL
 
             foreach (var item in financeiroContas)
             {
-                if (item.Tela_Destino.Equals(Financeiro_Conta.TELA_LINK.ContaBancariaMov.ToString()) && item.Ide_Destino.Equals(contaBancariaMov.Ide))
+                if (item.Tela_Destino.Equals(Financeiro_Conta.TELA_LINK.Conta_Corrente.ToString()) && item.Ide_Destino.Equals(contaBancariaMov.Ide))
                     Financeiro_ContaBLL.desefetivaQuitacaoForContaBancaria(item);
             }
 

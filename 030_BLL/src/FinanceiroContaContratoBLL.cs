@@ -517,7 +517,7 @@ namespace BLL
                         Plano_Conta = contrato.FinanceiroConta.Plano_Conta,
                         Centro_Custo = contrato.FinanceiroConta.Centro_Custo,
                         Tipo_Conta = contrato.FinanceiroConta.Tipo_Conta,
-                        Situacao = Financeiro_Conta.SITUACAO.Aberto.toStringDescription(),
+                        Situacao = Financeiro_Conta.SITUACAO.ABERTA.toStringDescription(),
                         Vencimento = FeriadoBLL.proximoDiaUtil(getVencimentoRecebivel(new Financeiro_Conta(), contrato, tipoGeracao, datasPeriodoGeracao)),
                         TokenBridge = contrato.FinanceiroConta.TokenBridge
                     };

@@ -26,7 +26,7 @@ namespace BLL {
         /// and card-issuer data, for tax-file export.
         /// </summary>
         public static List<Financeiro_Conta> listContaPagaForSintegra(DateRangeVr rangeEntrada) {
-            List<string> listTipoConta = new List<string>() { Financeiro_Conta.SITUACAO.A.toStringDescription(), Financeiro_Conta.SITUACAO.Q.toStringDescription() };
+            List<string> listTipoConta = new List<string>() { Financeiro_Conta.SITUACAO.ABERTA.toStringDescription(), Financeiro_Conta.SITUACAO.QUITADA.toStringDescription() };
             Financeiro_ContaDAL db = new Financeiro_ContaDAL();
             db.select = $@"{db.tbl.allFields()}, {db.tbl.ClienteDR.allFields()}, {db.tbl.ClienteDR.CidadesDR.allFields()}, {db.tbl.ClienteDR.PaisDR.allFields()}, {db.tbl.AdministradoraCartaoDR.allFields()}";
             // All four joins are INNER, so an entry is left out when its client, the client's city
@@ -88,7 +88,7 @@ namespace BLL {
                 param = new List<SqlParameter>() {
                     SqlDbParameter.create(SqlFilter.get(() => db.tbl.Cli_For__Ide), SqlDbType.UniqueIdentifier, cliente),
                     SqlDbParameter.create(SqlFilter.get(() => db.tbl.Pagar_Receber), SqlDbType.VarChar, Financeiro_Conta.PAGAR_RECEBER.R.toStringDescription()),
-                    SqlDbParameter.create(SqlFilter.get(() => db.tbl.Situacao), SqlDbType.VarChar, Financeiro_Conta.SITUACAO.A.toStringDescription()),
+                    SqlDbParameter.create(SqlFilter.get(() => db.tbl.Situacao), SqlDbType.VarChar, Financeiro_Conta.SITUACAO.ABERTA.toStringDescription()),
                     SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.APAGADO.toInt())
                 };
                 db.param = param;
@@ -121,7 +121,7 @@ namespace BLL {
             db.param = new List<SqlParameter>() {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Cli_For__Ide), SqlDbType.UniqueIdentifier, cliente.Ide),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Pagar_Receber), SqlDbType.VarChar, Financeiro_Conta.PAGAR_RECEBER.R.toStringDescription()),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Situacao), SqlDbType.VarChar, Financeiro_Conta.SITUACAO.A.toStringDescription()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Situacao), SqlDbType.VarChar, Financeiro_Conta.SITUACAO.ABERTA.toStringDescription()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.APAGADO.toInt())
             };
 
@@ -168,7 +168,7 @@ namespace BLL {
         public static bool isEstornavel(Financeiro_Conta financeiroConta) {
             Financeiro_ContaDAL db = new Financeiro_ContaDAL();
 
-            List<string> listaSituacao = new List<string> { Financeiro_Conta.SITUACAO.Q.toStringDescription(), Financeiro_Conta.SITUACAO.N.toStringDescription() };
+            List<string> listaSituacao = new List<string> { Financeiro_Conta.SITUACAO.QUITADA.toStringDescription(), Financeiro_Conta.SITUACAO.RENEGOCIADA.toStringDescription() };
             db.where = $@"{SqlFilter.equal(() => db.tbl.Ide)} AND
                           {SqlFilter.inForString(() => db.tbl.Situacao, listaSituacao)}";
 

@@ -52,7 +52,7 @@ namespace BLL
 
             param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Conta_Corrente_Carteira__Ide), SqlDbType.UniqueIdentifier, carteiraIde));
             param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Pagar_Receber), SqlDbType.VarChar, Financeiro_Conta.PAGAR_RECEBER.RECEBER.toStringDescription()));
-            param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Situacao), SqlDbType.VarChar, Financeiro_Conta.SITUACAO.PAGO.toStringDescription()));
+            param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Situacao), SqlDbType.VarChar, Financeiro_Conta.SITUACAO.QUITADA.toStringDescription()));
             param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo_Conta), SqlDbType.VarChar, Financeiro_Conta.TIPO_CONTA.REGULAR.toStringDescription()));
             // The notEqual clause is bound to an empty string, so rows whose Nosso_Numero is empty
             // are left out.

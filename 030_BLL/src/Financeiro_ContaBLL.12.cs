@@ -419,9 +419,9 @@ namespace BLL
             item.Parcela_Numero = 1;
             item.Parcela_Descricao = "1/1";
             item.Data_Criacao = DateTime.Now.Date;
-            item.Tela_Origem = Financeiro_Conta.TELA_LINK.TELA_CAIXA.ToString();
+            item.Tela_Origem = Financeiro_Conta.TELA_LINK.Caixa.ToString();
             item.Ide_Origem = caixa.Ide;
-            item.Tela_Destino = Financeiro_Conta.TELA_LINK.TELA_CAIXA.ToString();
+            item.Tela_Destino = Financeiro_Conta.TELA_LINK.Caixa.ToString();
             item.Ide_Destino = caixa.Ide;
             // Two links are added: one under the register, and one with the new entry as parent
             // and the register as child.

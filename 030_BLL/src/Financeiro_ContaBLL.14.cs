@@ -205,7 +205,7 @@ namespace BLL
         internal static void setBaixaContaRecebivel(Financeiro_Conta financeiroConta, Financeiro_Caixa financeiroCaixa, string situacao, string tipoReceb, System.DateTime dataPagamento, Caixa caixa)
         {
             financeiroConta.Tipo_Recebimento = tipoReceb;
-            financeiroConta.Tela_Destino = TELA_LINK.FINANCEIRO_RECEBIMENTO_CONSULTA.ToString();
+            financeiroConta.Tela_Destino = TELA_LINK.Conta.ToString();
             financeiroConta.Caixa = caixa;
             financeiroConta.Ide_Destino = financeiroCaixa.Ide;
             financeiroConta.Quitacao = dataPagamento;
@@ -269,7 +269,7 @@ namespace BLL
 
             criaFinanceiroCaixaParaBaixa(ref c, financeiroConta.Caixa, new List<Financeiro_Conta>() { financeiroConta }, movimento == null ? financeiroConta.Descricao : "Cliente: " + movimento.Cli_For.Nome);
             // The payment date is the due date, not today, and the type is INTEGRACAO.
-            setBaixaContaRecebivel(financeiroConta, c, SITUACAO.QUITADO.toStringDescription(), TIPO.INTEGRACAO.toStringDescription(), financeiroConta.Vencimento, financeiroConta.Caixa);
+            setBaixaContaRecebivel(financeiroConta, c, SITUACAO.QUITADA.toStringDescription(), TIPO.INTEGRACAO.toStringDescription(), financeiroConta.Vencimento, financeiroConta.Caixa);
             // The bank entry uses the account of the selected card installment and the
             // recalculated final value. It must run after setBaixaContaRecebivel has filled
             // discount, fine and interest.

@@ -112,7 +112,7 @@ namespace BLL
             x.Pagar_Receber = PAGAR_RECEBER.CREDITO.toStringDescription();
             x.Tipo = TIPO.AJUSTE.toStringDescription();
             x.Tipo_Conta = TIPO_CONTA.PARCELAMENTO.toStringDescription();
-            x.Situacao = SITUACAO.QUITADO.toStringDescription();
+            x.Situacao = SITUACAO.QUITADA.toStringDescription();
             x.Vencimento_Original = finConta.DataCompetencia;
             x.Quitacao_Original = finConta.DataCompetencia;
             // Adjustments are always posted to chart-of-accounts entry 10004.
@@ -204,7 +204,7 @@ namespace BLL
                     Pagar_Receber = PAGAR_RECEBER.PAGAR.toStringDescription(),
                     Tipo = TIPO.TAXA.toStringDescription(),
                     Tipo_Conta = TIPO_CONTA.PARCELAMENTO.toStringDescription(),
-                    Situacao = SITUACAO.QUITADO.toStringDescription(),
+                    Situacao = SITUACAO.QUITADA.toStringDescription(),
                     ValorLiquido = cartaoFinanceiroConta.getValorTaxa,
                     Valor = (cartaoFinanceiroConta.getValorTaxa),
                     Valor_Final = (cartaoFinanceiroConta.getValorTaxa),
@@ -224,7 +224,7 @@ namespace BLL
                     Ide_Origem = cartaoFinanceiroConta.Ide_Destino,
                     Descricao = string.Format("Taxa cartão seq: {0} - parc. {1}", cartaoFinanceiroConta.getSeqOrIde(), cartaoFinanceiroConta.Parcela_Numero),
                     Movimento__Ide = cartaoFinanceiroConta.Movimento__Ide,
-                    Tela_Origem = Financeiro_Conta.TELA_LINK.CONTAS_A_RECEBER.ToString(),
+                    Tela_Origem = Financeiro_Conta.TELA_LINK.Conta.ToString(),
                     Tela_Destino = string.Empty,
                     Vendedor = cartaoFinanceiroConta.Vendedor,
                     Sequencia = cartaoFinanceiroConta.Sequencia,

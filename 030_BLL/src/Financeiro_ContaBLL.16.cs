@@ -39,7 +39,7 @@ namespace BLL
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Cli_For__Ide),     System.Data.SqlDbType.UniqueIdentifier,          cliente.Ide),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Pagar_Receber),    System.Data.SqlDbType.VarChar,          Financeiro_Conta.PAGAR_RECEBER.RECEBER.toStringDescription()),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Situacao),         System.Data.SqlDbType.VarChar,          Financeiro_Conta.SITUACAO.EM_ABERTO.toStringDescription()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Situacao),         System.Data.SqlDbType.VarChar,          Financeiro_Conta.SITUACAO.ABERTA.toStringDescription()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status),           System.Data.SqlDbType.Int,              Registro.Status.OnLine.toInt()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Vencimento),       System.Data.SqlDbType.DateTime,         DateTime.Now),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Valor),            System.Data.SqlDbType.Decimal,          0)

@@ -60,7 +60,7 @@ namespace BLL
                 // it is still part of the returned list.
                 if (item.Ide_Destino.Equals(item.Ide_Origem))
                 {
-                    item.Situacao = Financeiro_Conta.SITUACAO.E.toStringDescription();
+                    item.Situacao = Financeiro_Conta.SITUACAO.Estornado.toStringDescription();
                     continue;
                 }
 
@@ -87,7 +87,7 @@ namespace BLL
             foreach (Financeiro_Conta item in lstOrigem)
             {
                 item.FuncionarioQuitacao = contaOriginal.FuncionarioQuitacao;
-                item.Situacao = Financeiro_Conta.SITUACAO.E.toStringDescription();
+                item.Situacao = Financeiro_Conta.SITUACAO.Estornado.toStringDescription();
                 Financeiro_CaixaBLL.estonarFinanceiroCaixaByFinanceiroConta(item);
                 apagaFinanceiroContaByIde(item);
             }
@@ -107,7 +107,7 @@ namespace BLL
         /// </summary>
         private static void setSituacaoEstornado(Financeiro_Conta financeiroConta)
         {
-            financeiroConta.Situacao = Financeiro_Conta.SITUACAO.E.toStringDescription();
+            financeiroConta.Situacao = Financeiro_Conta.SITUACAO.Estornado.toStringDescription();
             financeiroConta.Funcionario_Alteracao__Ide = Login.get.User.Ide;
             financeiroConta.FuncionarioEstorno = Login.get.copyUser;
             financeiroConta.FuncionarioEstorno__Ide = Login.get.User.Ide;
@@ -141,7 +141,7 @@ namespace BLL
             Financeiro_Conta novoFinanceiroContaAberto = contaOriginal.deepCloneByExpressionTree();
             novoFinanceiroContaAberto.Ide = Guid.NewGuid();
             novoFinanceiroContaAberto.Tipo_Recebimento = string.Empty;
-            novoFinanceiroContaAberto.Situacao = Financeiro_Conta.SITUACAO.A.toStringDescription();
+            novoFinanceiroContaAberto.Situacao = Financeiro_Conta.SITUACAO.ABERTA.toStringDescription();
             novoFinanceiroContaAberto.Tela_Destino = string.Empty;
             novoFinanceiroContaAberto.Ide_Origem = contaOriginal.Ide_Origem;
             // An empty destination together with situation A makes the copy an open, unsettled
@@ -375,7 +375,7 @@ namespace BLL
             // A new Ide is always assigned, so the instance passed in becomes a new record.
             financeiroConta.Ide = Guid.NewGuid();
             financeiroConta.setDadosSavesAoCriarNovoFinanceiroContaIfoodCcmBridge();
-            financeiroConta.Tela_Origem = Financeiro_Conta.TELA_LINK.MOV_BILATERAL.ToString();
+            financeiroConta.Tela_Origem = Financeiro_Conta.TELA_LINK.Movimento.ToString();
             financeiroConta.Filial.Codigo = (movimento == null) ? financeiroCaixa.Filial.Codigo : movimento.Filial.Codigo;
             financeiroConta.Ide_Origem = (movimento == null) ? financeiroCaixa.Ide : movimento.Ide;
             financeiroConta.Caixa = (movimento == null) ? financeiroCaixa.Caixa : movimento.Caixa;
@@ -391,7 +391,7 @@ namespace BLL
             financeiroConta.Pagar_Receber = Financeiro_Conta.PAGAR_RECEBER.C.toStringDescription();
             financeiroConta.Tipo = Financeiro_Conta.TIPO.L.toStringDescription();
             financeiroConta.Tipo_Conta = Financeiro_Conta.TIPO_CONTA.O.toStringDescription();
-            financeiroConta.Situacao = Financeiro_Conta.SITUACAO.Q.toStringDescription();
+            financeiroConta.Situacao = Financeiro_Conta.SITUACAO.QUITADA.toStringDescription();
             financeiroConta.FuncionarioQuitacao = Login.get.copyUser;
 
             financeiroConta.Emissao = financeiroConta.Vencimento = financeiroConta.Quitacao_Original = financeiroConta.Vencimento_Original = DateTime.Now.Date;

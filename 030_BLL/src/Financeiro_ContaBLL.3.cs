@@ -39,7 +39,7 @@ namespace BLL
             // the placeholders that SqlFilter.equal/notEqual wrote into the where text above.
             db.param = new List<SqlParameter>()
             {
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Situacao), SqlDbType.VarChar, Entity.Financeiro_Conta.SITUACAO.EMABERTO.toStringDescription()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Situacao), SqlDbType.VarChar, Entity.Financeiro_Conta.SITUACAO.ABERTA.toStringDescription()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, (Status.Apagado).toInt()),
             };
 
@@ -61,7 +61,7 @@ namespace BLL
 
             db.param = new List<SqlParameter>()
             {
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Situacao), SqlDbType.VarChar, Entity.Financeiro_Conta.SITUACAO.EMABERTO.toStringDescription()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Situacao), SqlDbType.VarChar, Entity.Financeiro_Conta.SITUACAO.ABERTA.toStringDescription()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, (Status.Apagado).toInt()),
             };
 

@@ -122,7 +122,7 @@ namespace BLL
 
             dao.param = new List<SqlParameter> {SqlDbParameter.create(SqlFilter.get(() => dao.tbl.Status), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.EXCLUIDO.toInt()),
                                                 SqlDbParameter.create(SqlFilter.get(() => dao.tbl.Pagar_Receber), System.Data.SqlDbType.VarChar, Financeiro_Conta.PAGAR_RECEBER.RECEBER.toStringDescription()),
-                                                SqlDbParameter.create(SqlFilter.get(() => dao.tbl.Situacao), System.Data.SqlDbType.VarChar, Financeiro_Conta.SITUACAO.ABERTO.toStringDescription()),
+                                                SqlDbParameter.create(SqlFilter.get(() => dao.tbl.Situacao), System.Data.SqlDbType.VarChar, Financeiro_Conta.SITUACAO.ABERTA.toStringDescription()),
                                                 SqlDbParameter.create(SqlFilter.get(() => dao.tbl.Filial__Codigo), System.Data.SqlDbType.Int, Login.get.Filial.Codigo)};
 
             return dao.count();
@@ -144,7 +144,7 @@ namespace BLL
 
             dao.param = new List<SqlParameter> { SqlDbParameter.create(SqlFilter.get(() => dao.tbl.Status), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.EXCLUIDO.toInt()),
                                                 SqlDbParameter.create(SqlFilter.get(() => dao.tbl.Pagar_Receber), System.Data.SqlDbType.VarChar, Financeiro_Conta.PAGAR_RECEBER.PAGAR.toStringDescription()),
-                                                SqlDbParameter.create(SqlFilter.get(() => dao.tbl.Situacao), System.Data.SqlDbType.VarChar, Financeiro_Conta.SITUACAO.ABERTO.toStringDescription()),
+                                                SqlDbParameter.create(SqlFilter.get(() => dao.tbl.Situacao), System.Data.SqlDbType.VarChar, Financeiro_Conta.SITUACAO.ABERTA.toStringDescription()),
                                                 SqlDbParameter.create(SqlFilter.get(() => dao.tbl.Filial__Codigo), System.Data.SqlDbType.Int, Login.get.Filial.Codigo)};
 
             return dao.count();
@@ -172,7 +172,7 @@ namespace BLL
 
             dao.param = new List<SqlParameter> { SqlDbParameter.create(SqlFilter.get(() => dao.tbl.Status), System.Data.SqlDbType.Int, Util.Enumerators.Registro.Status.EXCLUIDO.toInt()),
                                                      SqlDbParameter.create(SqlFilter.get(() => dao.tbl.Pagar_Receber), System.Data.SqlDbType.VarChar, Financeiro_Conta.PAGAR_RECEBER.RECEBER.toStringDescription()),
-                                                     SqlDbParameter.create(SqlFilter.get(() => dao.tbl.Situacao), System.Data.SqlDbType.VarChar, Financeiro_Conta.SITUACAO.ABERTO.toStringDescription()),
+                                                     SqlDbParameter.create(SqlFilter.get(() => dao.tbl.Situacao), System.Data.SqlDbType.VarChar, Financeiro_Conta.SITUACAO.ABERTA.toStringDescription()),
                                                      SqlDbParameter.create(SqlFilter.get(() => dao.tbl.Tipo), System.Data.SqlDbType.VarChar, tipo),
                                                      SqlDbParameter.create(SqlFilter.get(() => dao.tbl.Caixa__Codigo), System.Data.SqlDbType.Int, codigoCaixa),
                                                      SqlDbParameter.create(SqlFilter.get(() => dao.tbl.Filial__Codigo), System.Data.SqlDbType.Int, Login.get.Filial.Codigo)};

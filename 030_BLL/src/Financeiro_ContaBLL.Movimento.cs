@@ -96,11 +96,11 @@ namespace BLL
         /// </summary>
         public static void efetivaQuitacaoForContaBancaria(Financeiro_Conta conta, ContaBancariaMov contaBancariaMov)
         {
-            conta.Situacao = Financeiro_Conta.SITUACAO.Q.toStringDescription();
+            conta.Situacao = Financeiro_Conta.SITUACAO.QUITADA.toStringDescription();
             conta.Quitacao = conta.Quitacao_Original = contaBancariaMov.Data;
             conta.Valor_Quitado = conta.Valor_Final;
             conta.Tipo_Recebimento = Financeiro_Conta.TIPO.CONTA_BANCARIA.toStringDescription();
-            conta.Tela_Destino = Financeiro_Conta.TELA_LINK.ContaBancariaMov.ToString();
+            conta.Tela_Destino = Financeiro_Conta.TELA_LINK.Conta_Corrente.ToString();
             conta.Ide_Destino = contaBancariaMov.Ide;
             conta.FuncionarioQuitacao = Login.get.copyUser;
             conta.Quitacao_Filial__Codigo = Login.get.Filial.Codigo;
@@ -109,7 +109,7 @@ namespace BLL
         /// <summary>Undoes that settlement: the account is open again (with nothing paid) and saved.</summary>
         public static void desefetivaQuitacaoForContaBancaria(Financeiro_Conta conta)
         {
-            conta.Situacao = Financeiro_Conta.SITUACAO.A.toStringDescription();
+            conta.Situacao = Financeiro_Conta.SITUACAO.ABERTA.toStringDescription();
             conta.Quitacao = conta.Quitacao_Original = Util.Tool.getDefaultDateTime();
             conta.Valor_Quitado = 0;
             conta.Tipo_Recebimento = string.Empty;

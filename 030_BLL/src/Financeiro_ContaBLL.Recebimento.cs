@@ -79,7 +79,7 @@ namespace BLL
                 throw new ExceptionFP(string.Format("A conta de vencimento {0} e valor R$ {1:n} consta como baixada.", jaBaixada.Vencimento.ToShortDateString(), jaBaixada.Valor));
 
             bool possuiRenegociavel = possuiRecebimentoRenegociavel(cheques, cartoes, parcelas, pix, dinheiro, valorContaBancaria);
-            string situacao = possuiRenegociavel ? SITUACAO.Renegociado.toStringDescription() : SITUACAO.Quitado.toStringDescription();
+            string situacao = possuiRenegociavel ? SITUACAO.RENEGOCIADA.toStringDescription() : SITUACAO.QUITADA.toStringDescription();
             string tipoRecebimento = getTipoRecebimento(dinheiro, credito, valorContaBancaria, cheques, cartoes, parcelas, pix);
 
             criaFinanceiroCaixaParaBaixa(ref financeiroCaixa, caixa, contasParaQuitar, "Cliente: " + (cliente?.Nome ?? string.Empty));

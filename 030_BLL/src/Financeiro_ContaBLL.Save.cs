@@ -292,8 +292,8 @@ namespace BLL
             // Instalments make the settlement a renegotiation rather than a plain payoff; this
             // flag also decides the situacao written to every account.
             bool possuiRenegociavel = parcelasTotal.isNotZero();
-            var situacao = possuiRenegociavel ? SITUACAO.Renegociado.toStringDescription() : SITUACAO.Quitado.toStringDescription();
-            var tela = TELA_LINK.Recebimento.ToString();
+            var situacao = possuiRenegociavel ? SITUACAO.RENEGOCIADA.toStringDescription() : SITUACAO.QUITADA.toStringDescription();
+            var tela = TELA_LINK.Conta.ToString();
 
             decimal totalDesconto = 0;
             decimal totalMulta = 0;
@@ -375,7 +375,7 @@ namespace BLL
                                 Filial = Login.get.Filial.Codigo,
                                 Tipo = Financeiro_Conta.TIPO.Pagamento.toStringDescription(),
                                 Tipo_Recebimento = Financeiro_Conta.TIPO.Dinheiro_Pagamento.toStringDescription(),
-                                Situacao = SITUACAO.Quitado.toStringDescription(),
+                                Situacao = SITUACAO.QUITADA.toStringDescription(),
                                 Linha = 1,
                                 Total_Linhas = 1,
                                 Vencimento = DateTime.Now,
@@ -407,7 +407,7 @@ namespace BLL
                                 Filial = Login.get.Filial.Codigo,
                                 Tipo = Financeiro_Conta.TIPO.Pagamento.toStringDescription(),
                                 Tipo_Recebimento = Financeiro_Conta.TIPO.Conta_Corrente_Pagamento.toStringDescription(),
-                                Situacao = SITUACAO.Quitado.toStringDescription(),
+                                Situacao = SITUACAO.QUITADA.toStringDescription(),
                                 Linha = 1,
                                 Total_Linhas = 1,
                                 Vencimento = DateTime.Now,
@@ -437,7 +437,7 @@ namespace BLL
                                     Filial = Login.get.Filial.Codigo,
                                     Tipo = Financeiro_Conta.TIPO.Pagamento.toStringDescription(),
                                     Tipo_Recebimento = Financeiro_Conta.TIPO.Credito_Manutencao.toStringDescription(),
-                                    Situacao = SITUACAO.Quitado.toStringDescription(),
+                                    Situacao = SITUACAO.QUITADA.toStringDescription(),
                                     Linha = 1,
                                     Total_Linhas = 1,
                                     Vencimento = DateTime.Now,
@@ -478,7 +478,7 @@ namespace BLL
                         Filial = Login.get.Filial.Codigo,
                         Tipo = Financeiro_Conta.TIPO.Credito_Manutencao.toStringDescription(),
                         Tipo_Recebimento = Financeiro_Conta.TIPO.Credito_Manutencao.toStringDescription(),
-                        Situacao = SITUACAO.Quitado.toStringDescription(),
+                        Situacao = SITUACAO.QUITADA.toStringDescription(),
                         Linha = 1,
                         Total_Linhas = 1,
                         Vencimento = DateTime.Now,
@@ -493,7 +493,7 @@ namespace BLL
                 {
                     if (DXSplashScreen.IsActive) DXSplashScreen.SetState("Baixando cheques...");
 
-                    ctr.Situacao = SITUACAO.Quitado.toStringDescription();
+                    ctr.Situacao = SITUACAO.QUITADA.toStringDescription();
                     ctr.Quitacao = dataPagamento;
                     ctr.Quitacao_Original = ctr.Quitacao;
                     ctr.FuncionarioQuitacao = usuario;

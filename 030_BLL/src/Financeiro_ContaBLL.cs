@@ -272,7 +272,7 @@ namespace BLL
         {
             var db = new Financeiro_ContaDAL();
 
-            var listSituacao = new List<string>() { Financeiro_Conta.SITUACAO.EM_ABERTO.toStringDescription(), Financeiro_Conta.SITUACAO.VENCIDO.toStringDescription() };
+            var listSituacao = new List<string>() { Financeiro_Conta.SITUACAO.ABERTA.toStringDescription(), Financeiro_Conta.SITUACAO.ABERTA.toStringDescription() };
             var listTipoException = new List<string>() { Financeiro_Conta.TIPO.BOLETO.toStringDescription(), Financeiro_Conta.TIPO.CARNE.toStringDescription() };
             string isValidSituacaoEmAberto = SqlFilter.inForString(() => db.tbl.Situacao, listSituacao);
             // Card administrators in the skip list count only while the entry is exactly
@@ -304,7 +304,7 @@ namespace BLL
                 // The Situacao parameter is added only in this branch, because only the skip-list
                 // filter uses the equal-to-Situacao placeholder.
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Situacao),
-                       SqlDbType.VarChar, Financeiro_Conta.SITUACAO.EM_ABERTO.toStringDescription())
+                       SqlDbType.VarChar, Financeiro_Conta.SITUACAO.ABERTA.toStringDescription())
                     );
             }
             else

@@ -444,7 +444,7 @@ namespace BLL
                     Movimento_Financeiro financeiroDev = new Movimento_Financeiro();
                     financeiroDev.Movimento__Ide = obj.Troca.Ide;
                     financeiroDev.Tipo = troco.toStringDescription();
-                    financeiroDev.Situacao = Financeiro_Conta.SITUACAO.Concluido.toStringDescription();
+                    financeiroDev.Situacao = Financeiro_Conta.SITUACAO.QUITADA.toStringDescription();
                     financeiroDev.Linha = 1;
                     financeiroDev.Total_Linhas = 1;
                     financeiroDev.Vencimento = DateTime.Now.Date;
@@ -457,7 +457,7 @@ namespace BLL
                     Movimento_Financeiro financeiroTroca = new Movimento_Financeiro();
                     financeiroTroca.Movimento__Ide = obj.Troca.Ide;
                     financeiroTroca.Tipo = Movimento_Financeiro.TIPO.TrocaCredito.toStringDescription();
-                    financeiroTroca.Situacao = Financeiro_Conta.SITUACAO.Concluido.toStringDescription();
+                    financeiroTroca.Situacao = Financeiro_Conta.SITUACAO.QUITADA.toStringDescription();
                     financeiroTroca.Linha = 1;
                     financeiroTroca.Total_Linhas = 1;
                     financeiroTroca.Vencimento = DateTime.Now.Date;
@@ -471,7 +471,7 @@ namespace BLL
                     Movimento_Financeiro financeiro = new Movimento_Financeiro();
                     financeiro.Movimento__Ide = obj.Troca.Ide;
                     financeiro.Tipo = Movimento_Financeiro.TIPO.TrocaCredito.toStringDescription();
-                    financeiro.Situacao = Financeiro_Conta.SITUACAO.Concluido.toStringDescription();
+                    financeiro.Situacao = Financeiro_Conta.SITUACAO.QUITADA.toStringDescription();
                     financeiro.Linha = 1;
                     financeiro.Total_Linhas = 1;
                     financeiro.Vencimento = DateTime.Now.Date;

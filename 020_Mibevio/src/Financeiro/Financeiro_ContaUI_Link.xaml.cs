@@ -138,7 +138,7 @@ namespace MibeVio.Financeiro
                     gridFinanceiro.RefreshData();
                 }
                 //Preenche TabControl Financeiro_Caixa
-                else if (i != null && i.Tela_Origem.Equals(Financeiro_Conta.TELA_LINK.Financeiro_Caixa.ToString()))
+                else if (i != null && i.Tela_Origem.Equals(Financeiro_Conta.TELA_LINK.Caixa.ToString()))
                     preencherAbaFinanceiroCaixa(Financeiro_CaixaBLL.get(i.Ide_Origem));
 
                 if (i != null)

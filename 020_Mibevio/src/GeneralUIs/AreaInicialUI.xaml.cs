@@ -271,7 +271,7 @@ namespace MibeVio.GeneralUIs
                 // for the logged-in branch are loaded. All other filters are left empty or zero.
                 this.gridRecebiveis.ItemsSource = (object)BLL.Financeiro_ContaBLL.listRecebiveisByTipo(CommonEnumerators.TipoDataFinanceiroEnumerators.Emissao.toInt(), new Util.Collections.DateRangeVr(dataInicial, DateTime.Now.Date), new List<string>(), Guid.Empty, Entity.Login.get.Filial.Codigo, new List<string>()
       {
-        Financeiro_Conta.SITUACAO.VENCIDO.toStringDescription()
+        Financeiro_Conta.SITUACAO.ABERTA.toStringDescription()
       }, 0, "", Guid.Empty, 0, (Util.Collections.DateRangeVr)null, 0, 0, (List<int>)null, "", (List<string>)null, Guid.Empty);
                 this.guiaRecebiveisLoaded = true;
                 CommonVr.hideSplashScreen();
@@ -392,7 +392,7 @@ namespace MibeVio.GeneralUIs
                 Util.Collections.DateRangeVr finDateRange = new Util.Collections.DateRangeVr(iniApagarReceber, date);
                 Financeiro_Conta.PAGAR_RECEBER pagarReceber = Financeiro_Conta.PAGAR_RECEBER.EMITIR_CONTA;
                 List<string> status = new List<string>();
-                status.Add(Financeiro_Conta.SITUACAO.VENCIDO.toStringDescription());
+                status.Add(Financeiro_Conta.SITUACAO.ABERTA.toStringDescription());
                 string stringDescription = Financeiro_Conta.TIPO.CONTAS_NORMAIS.toStringDescription();
                 DateTime dtStart = new DateTime();
                 DateTime dtEnd = new DateTime();

@@ -56,7 +56,7 @@ namespace BLL.Designer
             // each payment card are all read from it.
             List<RelTicketMedio> listTicket = RelTicketMedioBLL.listTicketMedio(new RelVendasTicketMedioParameter(Login.get.Filial, dateRange));
             List<RelMovContaBancaria> listContaBanco = RelMovContaBancariaBLL.list(new RelMovContaBancariaParameter(Login.get.Filial, dateRange) { MostrarSaldo = RelMovContaBancariaParameter.MOSTRAR_SALDO.COM_SALDO });
-            List<Financeiro_Conta> listPagar = RelContasPagarBLL.listContaRelatorio(new RelContaPagaQuitacaoParameter(Login.get.Filial, dateRange, new Cli_For(), new PlanoConta1(), new CentroCusto() ) { Situacao = Financeiro_Conta.SITUACAO.Quitado.toStringDescription() });
+            List<Financeiro_Conta> listPagar = RelContasPagarBLL.listContaRelatorio(new RelContaPagaQuitacaoParameter(Login.get.Filial, dateRange, new Cli_For(), new PlanoConta1(), new CentroCusto() ) { Situacao = Financeiro_Conta.SITUACAO.QUITADA.toStringDescription() });
             // Fetched over yesterday's range but never read in this method.
             List<Financeiro_Caixa> listMovimentacao = Financeiro_CaixaBLL.listMovimentacao(Login.get.Filial, new Caixa(), dateRange.StartDate, dateRange.EndDate.endOfDay());
 

@@ -14,7 +14,7 @@ namespace BLL
     public class RelFluxoCaixaBLL
     {
         public static List<Financeiro_Conta> listAberto(AnaliseFinanceiraRelatorioParameter parameter) =>
-            RelRecebiveisBLL.list(parameter.ReportBase?.Filial, parameter.ReportBase?.DateRange, "Vencimento", null, Financeiro_Conta.SITUACAO.Aberto.toStringDescription(),
+            RelRecebiveisBLL.list(parameter.ReportBase?.Filial, parameter.ReportBase?.DateRange, "Vencimento", null, Financeiro_Conta.SITUACAO.ABERTA.toStringDescription(),
                 parameter.CliFor, parameter.Vendedor, parameter.PlanoConta, string.Empty).OrderBy(i => i.Vencimento).ToList();
 
         public static List<Financeiro_Conta> listEfetivado(AnaliseFinanceiraRelatorioParameter parameter) =>

@@ -367,7 +367,7 @@ namespace MibeVio.Comercial.RelatorioUIs
             var loParameters = new RelComissaoRecebivelNaoEfetivadoParameter(selFilial, new DateRangeVr(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue()), selFuncionario, (TipoData)cbTipo_Data.getIntValue(), cbeVendedoresComissao.getIntValue());
             // This report is always limited to accounts in the Aberto situation. The user cannot
             // change that here.
-            loParameters.Situacao = Financeiro_Conta.SITUACAO.Aberto.toStringDescription();
+            loParameters.Situacao = Financeiro_Conta.SITUACAO.ABERTA.toStringDescription();
             // OrderBy is read from cbOrdem even though fillTipoRel hides the Ordem row for this
             // report. The combo's current value is sent as it stands.
             loParameters.OrderBy = cbOrdem.getIntValue();

@@ -723,8 +723,8 @@ namespace MibeVio.Financeiro.CaixaUIs
                                 if (Financeiro_ContaBLL.verifContaJaBaixada(fin.Ide))
                                     throw new ExceptionFP($"A conta do cliente {fin.Cliente.Codigo} com vencimento em {fin.Vencimento.ToShortDateString()} e valor R$ {fin.Valor.ToString("n")} consta como baixada");
                                 fin.Tipo_Recebimento = Financeiro_Conta.TIPO.RECEBIDO_EM_DINHEIRO.toStringDescription();
-                                fin.Situacao = Financeiro_Conta.SITUACAO.Q.toStringDescription();
-                                fin.Tela_Destino = Financeiro_Conta.TELA_LINK.Caixa_Mov.ToString();
+                                fin.Situacao = Financeiro_Conta.SITUACAO.QUITADA.toStringDescription();
+                                fin.Tela_Destino = Financeiro_Conta.TELA_LINK.Caixa.ToString();
                                 fin.Caixa = selCaixa;
                                 // Ide_Destino points the settled receivable at the bank movement
                                 // created for it.
@@ -788,8 +788,8 @@ namespace MibeVio.Financeiro.CaixaUIs
                                 if (Financeiro_ContaBLL.verifContaJaBaixada(fin.Ide))
                                     throw new ExceptionFP($"A conta do cliente {fin.Cliente.Codigo} com vencimento em {fin.Vencimento.ToShortDateString()} e valor R$ {fin.Valor.ToString("n")} consta como baixada");
                                 fin.Tipo_Recebimento = Financeiro_Conta.TIPO.RECEBIDO_EM_DINHEIRO.toStringDescription();
-                                fin.Situacao = Financeiro_Conta.SITUACAO.Q.toStringDescription();
-                                fin.Tela_Destino = Financeiro_Conta.TELA_LINK.Caixa_Mov.ToString();
+                                fin.Situacao = Financeiro_Conta.SITUACAO.QUITADA.toStringDescription();
+                                fin.Tela_Destino = Financeiro_Conta.TELA_LINK.Caixa.ToString();
                                 fin.Caixa = selCaixa;
                                 fin.Ide_Destino = contaBancariaMovCt.Ide;
                                 fin.Quitacao = DateTime.Now;
@@ -846,8 +846,8 @@ namespace MibeVio.Financeiro.CaixaUIs
                                 if (Financeiro_ContaBLL.verifContaJaBaixada(fin.Ide))
                                     throw new ExceptionFP($"A conta do cliente {fin.Cliente.Codigo} com vencimento em {fin.Vencimento.ToShortDateString()} e valor R$ {fin.Valor.ToString("n")} consta como baixada");
                                 fin.Tipo_Recebimento = Financeiro_Conta.TIPO.RECEBIDO_EM_DINHEIRO.toStringDescription();
-                                fin.Situacao = Financeiro_Conta.SITUACAO.Q.toStringDescription();
-                                fin.Tela_Destino = Financeiro_Conta.TELA_LINK.Caixa_Mov.ToString();
+                                fin.Situacao = Financeiro_Conta.SITUACAO.QUITADA.toStringDescription();
+                                fin.Tela_Destino = Financeiro_Conta.TELA_LINK.Caixa.ToString();
                                 fin.Caixa = selCaixa;
                                 fin.Ide_Destino = contaBancariaMovPix.Ide;
                                 fin.Quitacao = DateTime.Now;

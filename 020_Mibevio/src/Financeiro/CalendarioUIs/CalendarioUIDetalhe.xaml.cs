@@ -22,7 +22,7 @@ namespace MibeVio.Financeiro.CalendarioUIs
             {
                 if (item == null)
                     return;
-                bool aberto = item.Situacao.Equals(Financeiro_Conta.SITUACAO.ABERTO.toStringDescription());
+                bool aberto = item.Situacao.Equals(Financeiro_Conta.SITUACAO.ABERTA.toStringDescription());
                 gridControl.ItemsSource = CalendarioContaDetalheBLL.listFluxoCaixaDetahe(item.Data.Date, aberto)
                     .Where(i => item.Tipo.isEmpty() || i.PagarReceber.Equals(item.Tipo))
                     .ToList();

@@ -62,7 +62,7 @@ namespace MibeVio.Financeiro.ContaPagarUIs
             , new System.Collections.Generic.List<string>() { Financeiro_Conta.TIPO.CH.toStringDescription() }
             , ideCliente
             , 0
-            , new System.Collections.Generic.List<string>() { Financeiro_Conta.SITUACAO.PR.toStringDescription() }
+            , new System.Collections.Generic.List<string>() { Financeiro_Conta.SITUACAO.ABERTA.toStringDescription() }
             , 0
             , string.Empty
             , Guid.Empty

@@ -118,7 +118,7 @@ namespace MibeVio.Financeiro.ContratosUIs
             selFinanceiroContaContrato.FinanceiroConta.Vencimento = FeriadoBLL.proximoDiaUtil(txtFimContrato.getDateTimeValue());
             selFinanceiroContaContrato.FinanceiroConta.Vendedor = selVendedor;
             selFinanceiroContaContrato.FinanceiroConta.Caixa = selCaixa;
-            selFinanceiroContaContrato.FinanceiroConta.Situacao = Financeiro_Conta.SITUACAO.ABERTO.toStringDescription();
+            selFinanceiroContaContrato.FinanceiroConta.Situacao = Financeiro_Conta.SITUACAO.ABERTA.toStringDescription();
             selFinanceiroContaContrato.FinanceiroConta.Plano_Conta = selPlanoConta;
             selFinanceiroContaContrato.FinanceiroConta.Centro_Custo = selCentroCusto;
 

@@ -204,7 +204,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs
                         dtmVencIN,
                         dtmVencFN,
                         Financeiro_Conta.TIPO.Recebivel.toStringDescription(),
-                        Financeiro_Conta.SITUACAO.Aberto.toStringDescription(),
+                        Financeiro_Conta.SITUACAO.ABERTA.toStringDescription(),
                         this.selCliente.Ide,
                         this.dtmEmiIN,
                         this.dtmEmiFN,

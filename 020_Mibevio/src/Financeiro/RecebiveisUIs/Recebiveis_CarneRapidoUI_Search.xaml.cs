@@ -27,7 +27,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs
             try
             {
                 gridControl.ItemsSource = Financeiro_ContaBLL.listRecebiveisCarneRapido(Util.Tool.getDefaultDateTime(), Util.Tool.getDefaultDateTime(),
-                    Financeiro_Conta.TIPO.Recebivel.toStringDescription(), Financeiro_Conta.SITUACAO.Aberto.toStringDescription(), Guid.Empty,
+                    Financeiro_Conta.TIPO.Recebivel.toStringDescription(), Financeiro_Conta.SITUACAO.ABERTA.toStringDescription(), Guid.Empty,
                     Util.Tool.getDefaultDateTime(), Util.Tool.getDefaultDateTime(), Guid.Empty, txtSequencia.getIntValue());
             }
             catch (Exception ex)

@@ -366,7 +366,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs
             decimal valorfinal = (valor - desconto) + juros + multa;
             txtValor_Final.EditValue = valorfinal;
             // Zerar valor quitado quando conta aberta
-            if (((cbSituacao.SelectedItem as ItemCombobox)?? new ItemCombobox()).Value.Equals(Financeiro_Conta.SITUACAO.ABERTO.toStringDescription()))
+            if (((cbSituacao.SelectedItem as ItemCombobox)?? new ItemCombobox()).Value.Equals(Financeiro_Conta.SITUACAO.ABERTA.toStringDescription()))
                 txtValor_Quitado.EditValue = 0;
             // Herdar Lançamento de recebimento de boleto de carne rápido automático
             if (herdaCCMov)

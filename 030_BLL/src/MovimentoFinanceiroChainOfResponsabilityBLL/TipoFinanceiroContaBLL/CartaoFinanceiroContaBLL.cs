@@ -22,9 +22,9 @@ namespace BLL.MovimentoFinanceiroChainOfResponsabilityBLL.TipoFinanceiroContaBLL
                 // Freight uses the payment's freight account; otherwise the entry's own account is
                 // kept if its code is above zero, else the default sale account.
                 financeiroConta.Plano_Conta = PlanoConta1BLL.get(movimentoFinanceiro.isFinalidadeFrete() ? movimentoFinanceiro.PlanoContaFrete__Codigo : financeiroConta.Plano_Conta.Codigo.isGreaterThanZero() ? financeiroConta.Plano_Conta.Codigo : Plano_Conta__Padrao.PedidoVenda.toInt());
-                financeiroConta.Tela_Destino = TELA_LINK.CAIXA.ToString();
+                financeiroConta.Tela_Destino = TELA_LINK.Caixa.ToString();
                 financeiroConta.Ide_Destino = financeiroCaixa.Ide;
-                financeiroConta.Situacao = SITUACAO.ABERTO.toStringDescription();
+                financeiroConta.Situacao = SITUACAO.ABERTA.toStringDescription();
                 // Due date is pushed by the administrator's days; Vencimento_Original copies the
                 // shifted value, not the first one.
                 financeiroConta.Vencimento = financeiroConta.Vencimento.AddDays(movimentoFinanceiro.AdministradoraCartao.Dias);
@@ -100,7 +100,7 @@ namespace BLL.MovimentoFinanceiroChainOfResponsabilityBLL.TipoFinanceiroContaBLL
                     // from instalment i.
                     financeiroContaNew.AdministradoraCartao.ParcelaSelecionada = financeiroContaNew.AdministradoraCartao.getParcela(movimentoFinanceiro.Cartao_Qtde);
                     financeiroContaNew.Parcela_Numero = i;
-                    financeiroContaNew.Situacao = SITUACAO.ABERTO.toStringDescription();
+                    financeiroContaNew.Situacao = SITUACAO.ABERTA.toStringDescription();
                     financeiroContaNew.Ide = Guid.NewGuid();
                     financeiroContaNew.setDadosSavesAoCriarNovoFinanceiroContaIfoodCcmBridge();
                     financeiroContaNew.Valor = financeiroConta.Valor;

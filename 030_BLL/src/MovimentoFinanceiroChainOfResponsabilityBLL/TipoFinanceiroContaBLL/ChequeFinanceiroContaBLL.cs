@@ -48,8 +48,8 @@ namespace BLL.MovimentoFinanceiroChainOfResponsabilityBLL.TipoFinanceiroContaBLL
                 financeiroConta.Tipo_Recebimento = TIPO.BOLETO.toStringDescription();
                 financeiroConta.Tipo_Conta = TIPO_CONTA.CAIXA.toStringDescription();
                 financeiroConta.Plano_Conta = PlanoConta1BLL.get(movimentoFinanceiro.isFinalidadeFrete() ? movimentoFinanceiro.PlanoContaFrete__Codigo : financeiroConta.Plano_Conta.Codigo.isGreaterThanZero() ? financeiroConta.Plano_Conta.Codigo : Plano_Conta__Padrao.RecebimentoAntecipado.toInt());
-                financeiroConta.Situacao = SITUACAO.BAIXADO.toStringDescription();
-                financeiroConta.Tela_Destino = TELA_LINK.CONTA_FINANCEIRA.ToString();
+                financeiroConta.Situacao = SITUACAO.QUITADA.toStringDescription();
+                financeiroConta.Tela_Destino = TELA_LINK.Conta.ToString();
                 financeiroConta.Ide_Destino = financeiroCaixa.Ide;
                 financeiroConta.Quitacao = financeiroConta.Quitacao_Original = DateTime.Now;
                 financeiroConta.Valor_Quitado = financeiroConta.Valor_Final;
@@ -153,10 +153,10 @@ namespace BLL.MovimentoFinanceiroChainOfResponsabilityBLL.TipoFinanceiroContaBLL
                     financeiroConta.Plano_Conta = PlanoConta1BLL.get(movimentoFinanceiro.isFinalidadeFrete() ? movimentoFinanceiro.PlanoContaFrete__Codigo : financeiroConta.Plano_Conta.Codigo.isGreaterThanZero() ? financeiroConta.Plano_Conta.Codigo : Plano_Conta__Padrao.PedidoVenda.toInt());
                     financeiroConta.Quitacao = financeiroConta.Quitacao_Original = DateTime.Now;
                     financeiroConta.Valor_Quitado = financeiroConta.Valor_Final;
-                    financeiroConta.Tela_Destino = TELA_LINK.CONTA_FINANCEIRA.ToString();
+                    financeiroConta.Tela_Destino = TELA_LINK.Conta.ToString();
                     financeiroConta.Ide_Destino = financeiroCaixa.Ide;
                     financeiroConta.Tipo_Recebimento = TIPO.BOLETO.toStringDescription();
-                    financeiroConta.Situacao = SITUACAO.BAIXADO.toStringDescription();
+                    financeiroConta.Situacao = SITUACAO.QUITADA.toStringDescription();
 
                     if (movimentoFinanceiro.TokenBridge.isNotEmpty() && movimentoFinanceiro.TokenBridge.Equals(Bridge_ConfigBLL.getPrivateTokenBridgeGalnoViaForLogin()))
                         financeiroConta.TokenBridge = movimentoFinanceiro.TokenBridge;

@@ -24,7 +24,7 @@ namespace BLL.MovimentoFinanceiroChainOfResponsabilityBLL.TipoFinanceiroContaBLL
                 financeiroConta.Tipo = (TIPO.CONTATAREAPAGAR).toStringDescription();
                 financeiroConta.Tipo_Conta = movimentoFinanceiro.Tipo_Parcelamento;
                 // An empty status on the payment line defaults to "to pay".
-                financeiroConta.Situacao = movimentoFinanceiro.Situacao.isEmpty() ? SITUACAO.PAGAR.toStringDescription() : movimentoFinanceiro.Situacao;
+                financeiroConta.Situacao = movimentoFinanceiro.Situacao.isEmpty() ? SITUACAO.ABERTA.toStringDescription() : movimentoFinanceiro.Situacao;
                 financeiroConta.Tipo_Recebimento = movimentoFinanceiro.Tipo_Recebimento;
                 // Freight lines always use the freight account; otherwise an account already set
                 // is kept, and only a zero code falls back to the default payables account.
@@ -35,7 +35,7 @@ namespace BLL.MovimentoFinanceiroChainOfResponsabilityBLL.TipoFinanceiroContaBLL
                 // fully paid now by the current user.
                 if (financeiroConta.isQuitado())
                 {
-                    financeiroConta.Tela_Destino = TELA_LINK.Financeiro_Caixa.ToString();
+                    financeiroConta.Tela_Destino = TELA_LINK.Caixa.ToString();
                     financeiroConta.Ide_Destino = financeiroCaixa.Ide;
                     financeiroConta.Quitacao = financeiroConta.Quitacao_Original = DateTime.Now;
                     financeiroConta.Valor_Quitado = financeiroConta.Valor_Final;

@@ -26,7 +26,7 @@ namespace BLL.MovimentoFinanceiroChainOfResponsabilityBLL.TipoFinanceiroContaBLL
                 financeiroConta.Pagar_Receber = PAGAR_RECEBER.Credito.toStringDescription();
                 financeiroConta.Tipo = TIPO.CREDITOTIPOFINANCEIROCONTA.toStringDescription();
                 financeiroConta.Tipo_Conta = TIPO_CONTA.CREDITO.toStringDescription();
-                financeiroConta.Situacao = SITUACAO.QUITADO.toStringDescription();
+                financeiroConta.Situacao = SITUACAO.QUITADA.toStringDescription();
                 financeiroConta.Quitacao_Original = financeiroConta.Vencimento_Original = financeiroConta.Vencimento = DateTime.Now;
                 // Competence date is reset to the default date, not to now.
                 financeiroConta.DataCompetencia = Tool.getDefaultDateTime();

@@ -27,10 +27,10 @@ namespace BLL.MovimentoFinanceiroChainOfResponsabilityBLL.TipoFinanceiroContaBLL
                 financeiroConta.Quitacao = DateTime.Now;
                 financeiroConta.Quitacao_Original = DateTime.Now;
                 financeiroConta.Valor_Quitado = financeiroConta.Valor_Final;
-                financeiroConta.Tela_Destino = TELA_LINK.Financeiro_Caixa.ToString();
+                financeiroConta.Tela_Destino = TELA_LINK.Caixa.ToString();
                 financeiroConta.Ide_Destino = financeiroCaixa.Ide;
                 financeiroConta.Tipo_Recebimento = TIPO.DINHEIRO.toStringDescription();
-                financeiroConta.Situacao = SITUACAO.QUITADO.toStringDescription();
+                financeiroConta.Situacao = SITUACAO.QUITADA.toStringDescription();
                 if (movimentoFinanceiro.TokenBridge.isNotEmpty() && movimentoFinanceiro.TokenBridge.Equals(Bridge_ConfigBLL.getPrivateTokenBridgeGalnoViaForLogin()))
                     financeiroConta.TokenBridge = movimentoFinanceiro.TokenBridge;
                 // A receivable paid in cash comes from an outgoing movement and a payable from an

@@ -158,7 +158,7 @@ namespace MibeVio.Financeiro.Relatorios.AnaliseFinanceiraUIs
             {
                 // The realised reports filter on the FECHADA situation and the open reports on
                 // ABERTA. This value is what separates the two families of reports.
-                Situacao = Financeiro_Conta.SITUACAO.FECHADA.toStringDescription(),
+                Situacao = Financeiro_Conta.SITUACAO.QUITADA.toStringDescription(),
                 CentroCusto =	this.selCentroCusto,
                 CliFor =		this.txtCliente.Pessoa,
                 PlanoConta =	this.selPlanoConta
@@ -171,7 +171,7 @@ namespace MibeVio.Financeiro.Relatorios.AnaliseFinanceiraUIs
         {
             var param = new RelAnaliseFinanceiraFluxoCaixaEfetivadoResumidoParameter(MenuReportItem.AnaliseFinanceiraFluxoCaixaResumido.Codigo, this.selFilial, new Util.Collections.DateRangeVr(this.txtDataIN.getDateTimeValue(), this.txtDataFN.getDateTimeValue()))
             {
-                Situacao =      Financeiro_Conta.SITUACAO.FECHADA.toStringDescription(),
+                Situacao =      Financeiro_Conta.SITUACAO.QUITADA.toStringDescription(),
                 CentroCusto =	this.selCentroCusto,
                 CliFor =		this.txtCliente.Pessoa,
                 PlanoConta =	this.selPlanoConta
@@ -213,7 +213,7 @@ namespace MibeVio.Financeiro.Relatorios.AnaliseFinanceiraUIs
                 // The commissions report takes the seller and situation but no account, cost
                 // centre or client. This matches the fields fillFiltros hides for it.
                 Vendedor =      this.selVendedor,
-                Situacao =      Financeiro_Conta.SITUACAO.FECHADA.toStringDescription()
+                Situacao =      Financeiro_Conta.SITUACAO.QUITADA.toStringDescription()
             };
             var relResult = new RelAnaliseFinanceiraUIResult(param);
             relResult.Show();

@@ -31,7 +31,7 @@ namespace MibeVio.Financeiro.Relatorios.ContaPagarUIs
         /// This is shared by every instance, and every report here filters on the active state
         /// only.
         /// </summary>
-        static string situacao = Financeiro_Conta.SITUACAO.Ativo.toStringDescription();
+        static string situacao = Financeiro_Conta.SITUACAO.ABERTA.toStringDescription();
         private FuncionarioRelatorioFavorito relFavorito = new FuncionarioRelatorioFavorito();
         private List<Grupo_Mala_Direta> selGrupoMalaDireta = new List<Grupo_Mala_Direta>();
         private List<ItemCombobox> loTipo = new List<ItemCombobox>();

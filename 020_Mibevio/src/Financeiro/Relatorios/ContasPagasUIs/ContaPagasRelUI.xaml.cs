@@ -175,7 +175,7 @@ namespace MibeVio.Financeiro.Relatorios.ContasPagasUIs
         {
             // This is the only grouping that filters on the renegotiated situation. All others use
             // Nenhum.
-            situacao = Entity.Financeiro_Conta.SITUACAO.RENEGOCIADO.toStringDescription();
+            situacao = Entity.Financeiro_Conta.SITUACAO.RENEGOCIADA.toStringDescription();
             var filtro = new Entity.Parameters.Reports.Financeiro.RelContaPagaRenegociacaoParameter(selFilial, new Util.Collections.DateRangeVr(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue()), selCliente, selPlanoConta, selCentroCusto)
             {
                 Situacao = situacao,

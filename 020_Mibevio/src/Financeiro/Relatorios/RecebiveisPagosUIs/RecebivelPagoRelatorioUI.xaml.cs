@@ -228,7 +228,7 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisPagosUIs
 				selCliente,
 				selFuncionario,
 				new DateRangeVr(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue()),
-				Financeiro_Conta.SITUACAO.LIQUIDADO.toStringDescription(),
+				Financeiro_Conta.SITUACAO.QUITADA.toStringDescription(),
 				selPlanoConta,
 				selCidade,
 				bandeiraCartaoSelecionada)
@@ -254,7 +254,7 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisPagosUIs
 				selCliente,
 				selFuncionario,
 				new DateRangeVr(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue()),
-				Financeiro_Conta.SITUACAO.RENEGOCIADO.toStringDescription(),
+				Financeiro_Conta.SITUACAO.RENEGOCIADA.toStringDescription(),
 				selPlanoConta,
 				selCidade,
 				bandeiraCartaoSelecionada)
@@ -278,7 +278,7 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisPagosUIs
 				selCliente,
 				selFuncionario,
 				new DateRangeVr(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue()),
-				Financeiro_Conta.SITUACAO.LIQUIDADO.toStringDescription(),
+				Financeiro_Conta.SITUACAO.QUITADA.toStringDescription(),
 				selPlanoConta,
 				selCidade,
 				bandeiraCartaoSelecionada)
@@ -302,7 +302,7 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisPagosUIs
 				selCliente,
 				selFuncionario,
 				new DateRangeVr(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue()),
-				Financeiro_Conta.SITUACAO.LIQUIDADO.toStringDescription(),
+				Financeiro_Conta.SITUACAO.QUITADA.toStringDescription(),
 				selPlanoConta,
 				selCidade,
 				bandeiraCartaoSelecionada)
@@ -327,7 +327,7 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisPagosUIs
 				selCliente,
 				selFuncionario,
 				new DateRangeVr(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue()),
-				Financeiro_Conta.SITUACAO.RENEGOCIADO.toStringDescription(),
+				Financeiro_Conta.SITUACAO.RENEGOCIADA.toStringDescription(),
 				selPlanoConta,
 				selCidade,
 				bandeiraCartaoSelecionada)
@@ -351,7 +351,7 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisPagosUIs
 				selCliente,
 				selFuncionario,
 				new DateRangeVr(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue()),
-				Financeiro_Conta.SITUACAO.LIQUIDADO.toStringDescription(),
+				Financeiro_Conta.SITUACAO.QUITADA.toStringDescription(),
 				selPlanoConta,
 				selCidade,
 				bandeiraCartaoSelecionada)
@@ -379,7 +379,7 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisPagosUIs
 				selCliente,
 				selFuncionario,
 				new DateRangeVr(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue()),
-				Financeiro_Conta.SITUACAO.LIQUIDADO.toStringDescription(),
+				Financeiro_Conta.SITUACAO.QUITADA.toStringDescription(),
 				selPlanoConta,
 				selCidade,
 				bandeiraCartaoSelecionada)
@@ -404,7 +404,7 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisPagosUIs
 				selCliente,
 				selFuncionario,
 				new DateRangeVr(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue()),
-				Financeiro_Conta.SITUACAO.LIQUIDADO.toStringDescription(),
+				Financeiro_Conta.SITUACAO.QUITADA.toStringDescription(),
 				selPlanoConta,
 				selCidade,
 				bandeiraCartaoSelecionada)
@@ -428,7 +428,7 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisPagosUIs
 				selCliente,
 				selFuncionario,
 				new DateRangeVr(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue()),
-				Financeiro_Conta.SITUACAO.LIQUIDADO.toStringDescription(),
+				Financeiro_Conta.SITUACAO.QUITADA.toStringDescription(),
 				selPlanoConta,
 				selCidade,
 				bandeiraCartaoSelecionada)
@@ -456,7 +456,7 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisPagosUIs
 				selCliente,
 				selFuncionario,
 				new DateRangeVr(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue()),
-				Financeiro_Conta.SITUACAO.LIQUIDADO.toStringDescription(),
+				Financeiro_Conta.SITUACAO.QUITADA.toStringDescription(),
 				selPlanoConta,
 				selCidade,
 				bandeiraCartaoSelecionada)
@@ -481,7 +481,7 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisPagosUIs
 				selCliente,
 				selFuncionario,
 				new DateRangeVr(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue()),
-				Financeiro_Conta.SITUACAO.LIQUIDADO.toStringDescription(),
+				Financeiro_Conta.SITUACAO.QUITADA.toStringDescription(),
 				selPlanoConta,
 				selCidade,
 				bandeiraCartaoSelecionada)
@@ -508,7 +508,7 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisPagosUIs
 				selCliente,
 				selFuncionario,
 				new DateRangeVr(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue()),
-				Financeiro_Conta.SITUACAO.LIQUIDADO.toStringDescription(),
+				Financeiro_Conta.SITUACAO.QUITADA.toStringDescription(),
 				selPlanoConta,
 				selCidade,
 				bandeiraCartaoSelecionada)

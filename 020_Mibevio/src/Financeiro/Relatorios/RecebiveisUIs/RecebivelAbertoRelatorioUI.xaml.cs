@@ -179,19 +179,19 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisUIs{
         private void callPorVencimento(){
             // The same filter set is passed to every report type. Entities left empty (code 0) are
             // how an unused filter is expressed, and the situation is always "open".
-            var param = new RecebivelAbertoPorVencimentoRelatorioParameter(selFilial, new DateRangeVr(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue()), selFuncionario, selAdministradora, Financeiro_Conta.SITUACAO.Aberta.toStringDescription(), MenuReportItem.RecebiveisAbertoPorVencimento.Codigo, cbTipo.getStringValue(), listTiposParcelamento, cbCartao.getIntValue(false), chkIncluiInativo.IsChecked.Value, selPlanoConta, (RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO)cbOrdem.getIntValue(false), selCidade, selCliente, bandeiraCartaoSelecionada);
+            var param = new RecebivelAbertoPorVencimentoRelatorioParameter(selFilial, new DateRangeVr(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue()), selFuncionario, selAdministradora, Financeiro_Conta.SITUACAO.ABERTA.toStringDescription(), MenuReportItem.RecebiveisAbertoPorVencimento.Codigo, cbTipo.getStringValue(), listTiposParcelamento, cbCartao.getIntValue(false), chkIncluiInativo.IsChecked.Value, selPlanoConta, (RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO)cbOrdem.getIntValue(false), selCidade, selCliente, bandeiraCartaoSelecionada);
             param.isValid();
             new RecebivelAbertoRelatorioResult(param).Show();
         }
 
         private void callPorEmissao(){
-            var param = new RecebivelAbertoPorEmissaoRelatorioParameter(selFilial, new DateRangeVr(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue()), selFuncionario, selAdministradora, Financeiro_Conta.SITUACAO.Aberta.toStringDescription(), MenuReportItem.RecebiveisAbertoPorEmissao.Codigo, cbTipo.getStringValue(), listTiposParcelamento, cbCartao.getIntValue(false), chkIncluiInativo.IsChecked.Value, selPlanoConta, (RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO)cbOrdem.getIntValue(false), selCidade, selCliente, bandeiraCartaoSelecionada);
+            var param = new RecebivelAbertoPorEmissaoRelatorioParameter(selFilial, new DateRangeVr(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue()), selFuncionario, selAdministradora, Financeiro_Conta.SITUACAO.ABERTA.toStringDescription(), MenuReportItem.RecebiveisAbertoPorEmissao.Codigo, cbTipo.getStringValue(), listTiposParcelamento, cbCartao.getIntValue(false), chkIncluiInativo.IsChecked.Value, selPlanoConta, (RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO)cbOrdem.getIntValue(false), selCidade, selCliente, bandeiraCartaoSelecionada);
             param.isValid();
             new RecebivelAbertoRelatorioResult(param).Show();
         }
 
         private void callPorCliente(){
-            var param = new RecebivelAbertoPorClienteRelatorioParameter(selFilial, new DateRangeVr(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue()), selFuncionario, selAdministradora, Financeiro_Conta.SITUACAO.Aberta.toStringDescription(), MenuReportItem.RecebiveisAbertoPorCliente.Codigo, cbTipo.getStringValue(), listTiposParcelamento, cbCartao.getIntValue(false), chkIncluiInativo.IsChecked.Value, selPlanoConta, (RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO)cbOrdem.getIntValue(false), selCidade, selCliente, bandeiraCartaoSelecionada){
+            var param = new RecebivelAbertoPorClienteRelatorioParameter(selFilial, new DateRangeVr(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue()), selFuncionario, selAdministradora, Financeiro_Conta.SITUACAO.ABERTA.toStringDescription(), MenuReportItem.RecebiveisAbertoPorCliente.Codigo, cbTipo.getStringValue(), listTiposParcelamento, cbCartao.getIntValue(false), chkIncluiInativo.IsChecked.Value, selPlanoConta, (RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO)cbOrdem.getIntValue(false), selCidade, selCliente, bandeiraCartaoSelecionada){
                 // The by-client report also carries the client and the mailing group. The group is
                 // the blank code-0 entry when none is chosen.
                 Cliente = this.selCliente,
@@ -203,7 +203,7 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisUIs{
         }
 
         private void callPorClienteResumido(){
-            var param = new RecebivelAbertoPorClienteResumidoRelatorioParameter(selFilial, new DateRangeVr(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue()), selFuncionario, selAdministradora, Financeiro_Conta.SITUACAO.Aberta.toStringDescription(), MenuReportItem.RecebiveisAbertoPorClienteResumido.Codigo, cbTipo.getStringValue(), listTiposParcelamento, cbCartao.getIntValue(false), chkIncluiInativo.IsChecked.Value, selPlanoConta, (RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO)cbOrdem.getIntValue(false), selCidade, selCliente, bandeiraCartaoSelecionada);
+            var param = new RecebivelAbertoPorClienteResumidoRelatorioParameter(selFilial, new DateRangeVr(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue()), selFuncionario, selAdministradora, Financeiro_Conta.SITUACAO.ABERTA.toStringDescription(), MenuReportItem.RecebiveisAbertoPorClienteResumido.Codigo, cbTipo.getStringValue(), listTiposParcelamento, cbCartao.getIntValue(false), chkIncluiInativo.IsChecked.Value, selPlanoConta, (RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO)cbOrdem.getIntValue(false), selCidade, selCliente, bandeiraCartaoSelecionada);
             param.isValid();
             new RecebivelAbertoRelatorioResult(param).Show();
         }
@@ -212,7 +212,7 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisUIs{
             // The Dia Base report does not use the date range, so it gets a placeholder range of
             // today to today. The real filter is the DiaBase range set below, which validForm has
             // already checked as non-zero and ordered (start no greater than end).
-            var param = new RecebivelAbertoPorDiaBaseRelatorioParameter(selFilial, new DateRangeVr(System.DateTime.Now, System.DateTime.Now), selFuncionario, selAdministradora, Financeiro_Conta.SITUACAO.Aberta.toStringDescription(), (int)RecebivelAbertoRelatorioParameter.REL_AGRUPAMENTO.DiaBase, cbTipo.getStringValue(), listTiposParcelamento, cbCartao.getIntValue(false), chkIncluiInativo.IsChecked.Value, selPlanoConta, (RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO)cbOrdem.getIntValue(false), selCidade, selCliente, bandeiraCartaoSelecionada){
+            var param = new RecebivelAbertoPorDiaBaseRelatorioParameter(selFilial, new DateRangeVr(System.DateTime.Now, System.DateTime.Now), selFuncionario, selAdministradora, Financeiro_Conta.SITUACAO.ABERTA.toStringDescription(), (int)RecebivelAbertoRelatorioParameter.REL_AGRUPAMENTO.DiaBase, cbTipo.getStringValue(), listTiposParcelamento, cbCartao.getIntValue(false), chkIncluiInativo.IsChecked.Value, selPlanoConta, (RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO)cbOrdem.getIntValue(false), selCidade, selCliente, bandeiraCartaoSelecionada){
                 DiaBase = new IntRangeVr(txtDiaBaseIN.getIntValue(), txtDiaBaseFN.getIntValue()),
             };
 
@@ -221,19 +221,19 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisUIs{
         }
 
         private void callPorVendedor(){
-            var param = new RecebivelAbertoPorVendedorRelatorioParameter(selFilial, new DateRangeVr(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue()), selFuncionario, selAdministradora, Financeiro_Conta.SITUACAO.Aberta.toStringDescription(), MenuReportItem.RecebiveisAbertoPorVendedor.Codigo, cbTipo.getStringValue(), listTiposParcelamento, cbCartao.getIntValue(false), chkIncluiInativo.IsChecked.Value, selPlanoConta, (RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO)cbOrdem.getIntValue(false), selCidade, selCliente, bandeiraCartaoSelecionada);
+            var param = new RecebivelAbertoPorVendedorRelatorioParameter(selFilial, new DateRangeVr(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue()), selFuncionario, selAdministradora, Financeiro_Conta.SITUACAO.ABERTA.toStringDescription(), MenuReportItem.RecebiveisAbertoPorVendedor.Codigo, cbTipo.getStringValue(), listTiposParcelamento, cbCartao.getIntValue(false), chkIncluiInativo.IsChecked.Value, selPlanoConta, (RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO)cbOrdem.getIntValue(false), selCidade, selCliente, bandeiraCartaoSelecionada);
             param.isValid();
             new RecebivelAbertoRelatorioResult(param).Show();
         }
 
         private void callPorPlanoContas(){
-            var param = new RecebivelAbertoPorPlanoContasRelatorioParameter(selFilial, new DateRangeVr(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue()), selFuncionario, selAdministradora, Financeiro_Conta.SITUACAO.Aberta.toStringDescription(), MenuReportItem.RecebiveisAbertoPorPlanoConta.Codigo, cbTipo.getStringValue(), listTiposParcelamento, cbCartao.getIntValue(false), chkIncluiInativo.IsChecked.Value, selPlanoConta, (RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO)cbOrdem.getIntValue(false), selCidade, selCliente, bandeiraCartaoSelecionada);
+            var param = new RecebivelAbertoPorPlanoContasRelatorioParameter(selFilial, new DateRangeVr(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue()), selFuncionario, selAdministradora, Financeiro_Conta.SITUACAO.ABERTA.toStringDescription(), MenuReportItem.RecebiveisAbertoPorPlanoConta.Codigo, cbTipo.getStringValue(), listTiposParcelamento, cbCartao.getIntValue(false), chkIncluiInativo.IsChecked.Value, selPlanoConta, (RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO)cbOrdem.getIntValue(false), selCidade, selCliente, bandeiraCartaoSelecionada);
             param.isValid();
             new RecebivelAbertoRelatorioResult(param).Show();
         }
 
         private void callPorAdminCartao(){
-            var param = new RecebivelAbertoPorAdminCartaoRelatorioParameter(selFilial, new DateRangeVr(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue()), selFuncionario, selAdministradora, Financeiro_Conta.SITUACAO.Aberta.toStringDescription(), MenuReportItem.RecebiveisAbertoPorPlanoConta.Codigo, cbTipo.getStringValue(), listTiposParcelamento, cbCartao.getIntValue(false), chkIncluiInativo.IsChecked.Value, selPlanoConta, (RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO)cbOrdem.getIntValue(false), selCidade, selCliente, bandeiraCartaoSelecionada);
+            var param = new RecebivelAbertoPorAdminCartaoRelatorioParameter(selFilial, new DateRangeVr(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue()), selFuncionario, selAdministradora, Financeiro_Conta.SITUACAO.ABERTA.toStringDescription(), MenuReportItem.RecebiveisAbertoPorPlanoConta.Codigo, cbTipo.getStringValue(), listTiposParcelamento, cbCartao.getIntValue(false), chkIncluiInativo.IsChecked.Value, selPlanoConta, (RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO)cbOrdem.getIntValue(false), selCidade, selCliente, bandeiraCartaoSelecionada);
             param.isValid();
             new RecebivelAbertoRelatorioResult(param).Show();
         }

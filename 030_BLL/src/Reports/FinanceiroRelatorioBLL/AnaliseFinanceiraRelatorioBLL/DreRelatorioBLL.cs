@@ -159,14 +159,14 @@ namespace BLL.Reports.FinanceiroRelatorioBLL.AnaliseFinanceiraRelatorioBLL
                 {
                     db.where += " AND " + SqlFilter.equal(() => db.tbl.FinanceiroContaDR.Situacao);
                     db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.FinanceiroContaDR.Situacao), System.Data.SqlDbType.VarChar,
-                        Financeiro_Conta.SITUACAO.QUITADO.toStringDescription()));
+                        Financeiro_Conta.SITUACAO.QUITADA.toStringDescription()));
                 }
                 else
                 {
                     List<string> arrSituacao = new List<string>()
                     {
-                        Financeiro_Conta.SITUACAO.EMABERTO.toStringDescription(),
-                        Financeiro_Conta.SITUACAO.QUITADO.toStringDescription()
+                        Financeiro_Conta.SITUACAO.ABERTA.toStringDescription(),
+                        Financeiro_Conta.SITUACAO.QUITADA.toStringDescription()
                     };
                     // Accrual basis without the settled-only option accepts both open and settled
                     // bills. The values go to inForString directly, so no parameter is added here.
@@ -186,7 +186,7 @@ namespace BLL.Reports.FinanceiroRelatorioBLL.AnaliseFinanceiraRelatorioBLL
                     parameter.ReportBase.DateRange.EndDate));
                 
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.FinanceiroContaDR.Situacao), System.Data.SqlDbType.VarChar,
-                    Financeiro_Conta.SITUACAO.QUITADO.toStringDescription()));
+                    Financeiro_Conta.SITUACAO.QUITADA.toStringDescription()));
             }
 
             // Sorts by level 3, then 2, then 1, which the grouping below relies on for the display

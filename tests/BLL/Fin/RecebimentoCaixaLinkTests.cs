@@ -1,0 +1,58 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using BLL;
+using DAL;
+using Entity;
+using Util.Extensions;
+using Xunit;
+
+namespace Tests.BLL.Fin
+{
+    /// <summary>
+    /// A receivable received at an open register with a new instalment for it (Recebiveis'
+    /// receipt, efetivaRecebimentoRecebiveisTransaction) on the SQL Server stand-in, then followed by its
+    /// links as Financeiro_ContaUI_Link follows them: the screen each entry came from and went to
+    /// is stored as the TELA_LINK name the first commit's rows carry.
+    /// </summary>
+    [Collection("ArqID.txt")]
+    public class RecebimentoCaixaLinkTests
+    {
+        [Fact]
+        public void a_receivable_received_at_the_register_is_followed_by_its_links()
+        {
+            var usuario = Core.CoreLogin.entrar(true);
+            Login.get.Machine_Name = Environment.MachineName;
+            Login.get.Machine_Mac = "00:11:22:33:44:55";
+            var caixa = new Caixa { Ide = Guid.NewGuid(), Codigo = 900 + new Random().Next(99), Nome = "CAIXA RECIBO" };
+            new CaixaDAL().save(caixa);
+            Financeiro_Caixa_MovBLL.zerarCaixaEAbrirTransaction(false, new Financeiro_Caixa_Mov { Filial = Login.get.Filial.Codigo, CaixaObj = caixa, Abertura_UsuarioObj = usuario }, 0, "abertura");
+            var cliente = new Cli_For { Ide = Guid.NewGuid(), Codigo = 990000 + new Random().Next(9999), Nome = "CLIENTE CAIXA" };
+            new Cli_ForDAL().save(cliente);
+            var plano = new PlanoConta1 { Ide = Guid.NewGuid(), Codigo = 90000 + new Random().Next(9999), Nome = "RECEBIMENTOS" };
+            new PlanoContaDAL().save(plano);
+            var conta = new Financeiro_Conta
+            {
+                Ide = Guid.NewGuid(), Filial = Login.get.copyFilial, Pagar_Receber = Financeiro_Conta.PAGAR_RECEBER.RECEBER.toStringDescription(),
+                Tipo = Financeiro_Conta.TIPO.PARCELAMENTO.toStringDescription(), Situacao = Financeiro_Conta.SITUACAO.ABERTA.toStringDescription(), Cliente = cliente,
+                Emissao = DateTime.Today, Vencimento = DateTime.Today, Valor = 30, Valor_Final = 30, Caixa = caixa, Plano_Conta = plano
+            };
+            Financeiro_ContaBLL.save(conta);
+
+            var contas = new List<Financeiro_Conta> { conta };
+            var parcela = new Movimento_Financeiro { Filial = Login.get.Filial.Codigo, Tipo = Financeiro_Conta.TIPO.PARCELAMENTO.toStringDescription(), Linha = 1, Valor = 30, Vencimento = DateTime.Today.AddDays(30),
+                Tipo_Parcelamento = Financeiro_Conta.TIPO_CONTA.CARTEIRA.toStringDescription() };
+            Financeiro_Caixa recibo = null;
+            Financeiro_ContaBLL.efetivaRecebimentoRecebiveisTransaction(ref contas, ref recibo, false, 0, null, DateTime.Today, 0, 0, null, null, new List<Movimento_Financeiro> { parcela },
+                cliente, usuario, plano, caixa, DateTime.Today, 0, 0, 0, null, null);
+
+            var recebida = Financeiro_ContaBLL.getOnlyFinanceiroConta(conta.Ide);
+            Assert.Equal(("Conta", recibo.Ide), (recebida.Tela_Destino, recebida.Ide_Destino));
+            var nova = Financeiro_Caixa_LinkBLL.listContasFilho(recibo.Ide).Single(i => i.Ide != conta.Ide);
+            Assert.Equal(("Caixa", recibo.Ide, 30m), (nova.Tela_Origem, nova.Ide_Origem, nova.Valor));
+            // The link window shows the register receipt for an entry that came from the register.
+            Assert.Equal(Financeiro_Conta.TELA_LINK.Caixa.ToString(), nova.Tela_Origem);
+            Assert.Equal(recibo.Ide, Financeiro_CaixaBLL.get(nova.Ide_Origem).Ide);
+        }
+    }
+}
