@@ -827,9 +827,9 @@ namespace Gourmet
                 }
                 else if (buscaVendaUI.efetuarCancelamento)
                 {
-                    if (buscaVendaUI.parameter.ModeloNf.Equals(Movimento_NFe.MODELO.NFCE))
+                    if (buscaVendaUI.parameter.ModeloNf.Equals(Movimento_NFe.MODELO.NFCe))
                         principal.vendaRapidaView.cancelaNfceByBuscaVenda();
-                    else if (buscaVendaUI.parameter.ModeloNf.Equals(Movimento_NFe.MODELO.SAT))
+                    else if (buscaVendaUI.parameter.ModeloNf.Equals(Movimento_NFe.MODELO.CFe))
                         principal.vendaRapidaView.cancelaCfeByBuscaVenda();
                     else
                         throw new Util.Exceptions.ExceptionFP("Não definido o modelo de nota");

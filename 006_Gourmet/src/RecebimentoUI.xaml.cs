@@ -509,9 +509,9 @@ namespace Gourmet {
 
                 // The model 65 document takes precedence; model 59 is sent only when 65 was not.
                 if ((selMovimento.Efetivado && (forceSendNfce || TiposNfce.Contains(Login.get.Gourmet.ImprimeMovAuto) || selMovimento.FinanceiroOnlyAtivos.Any(i => i.Forma_Pagamento.SelfSendNfce))))
-                    vendaRapida.principal.sendDfe(selMovimento, Movimento_NFe.MODELO._65, false, this);
+                    vendaRapida.principal.sendDfe(selMovimento, Movimento_NFe.MODELO.NFCe, false, this);
                 else if ((selMovimento.Efetivado && (forceSendCfe || TiposCFE.Contains(Login.get.Gourmet.ImprimeMovAuto) || selMovimento.FinanceiroOnlyAtivos.Any(i => i.Forma_Pagamento.SelfSendCfe))))
-                    vendaRapida.principal.sendDfe(selMovimento, Movimento_NFe.MODELO._59, false, this);
+                    vendaRapida.principal.sendDfe(selMovimento, Movimento_NFe.MODELO.CFe, false, this);
 
                 // The ticket is printed when ImprimeMovAuto is in TiposTicket or any active
                 // payment method requests it.

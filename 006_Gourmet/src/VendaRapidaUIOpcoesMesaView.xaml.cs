@@ -358,7 +358,7 @@ namespace Gourmet {
             }
         }
 
-        private void btnPrintCfe_Click(object sender, RoutedEventArgs e) => vendaRapidaUi.emitirDfe(Movimento_NFe.MODELO.CFe_SAT);
+        private void btnPrintCfe_Click(object sender, RoutedEventArgs e) => vendaRapidaUi.emitirDfe(Movimento_NFe.MODELO.CFe);
 
         private void btnPrintCancelaCfe_Click(object sender, RoutedEventArgs e) => callCancelarCFe();
 
@@ -669,7 +669,7 @@ namespace Gourmet {
             else if (e.Key.Equals(Key.F) && e.KeyboardDevice.Modifiers.HasFlag(ModifierKeys.Alt) & e.KeyboardDevice.Modifiers.HasFlag(ModifierKeys.Control))
                 callCancelaMesa();
             else if (e.Key.Equals(Key.N) && e.KeyboardDevice.Modifiers.HasFlag(ModifierKeys.Alt) & e.KeyboardDevice.Modifiers.HasFlag(ModifierKeys.Control))
-                vendaRapidaUi.emitirDfe(Movimento_NFe.MODELO.CFe_SAT);
+                vendaRapidaUi.emitirDfe(Movimento_NFe.MODELO.CFe);
             else if (e.Key.Equals(Key.Q) && e.KeyboardDevice.Modifiers.HasFlag(ModifierKeys.Alt) & e.KeyboardDevice.Modifiers.HasFlag(ModifierKeys.Control))
                 callCancelarConferencia();
             else if (e.Key.Equals(Key.X) && e.KeyboardDevice.Modifiers.HasFlag(ModifierKeys.Alt) & e.KeyboardDevice.Modifiers.HasFlag(ModifierKeys.Control))

@@ -191,7 +191,7 @@ namespace Gourmet
                     validCancelNFCe(movimentoSelec);
 
                 //se for autorizada
-                if (movimentoSelec.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.Autorizada.toStringDescription()))
+                if (movimentoSelec.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.AUTORIZADA.toStringDescription()))
                 {
                     if (PermissionValidatorBLL.valPermissaoBool(Tela.Cancelar_NFCe, TipoPermissionEnumerator.Gourmet, Login.get.User))
                         principal.callInputJustificarCancelNFCe(Login.get.User);
@@ -314,7 +314,7 @@ namespace Gourmet
             if (mov.Ide.Equals(Guid.Empty))
                 throw new ExceptionFP("Encontre ou grave uma sequência antes");
             //validar se essa nota foi autorizada ou se apenas salva no banco
-            if (!mov.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.Autorizada.toStringDescription()))
+            if (!mov.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.AUTORIZADA.toStringDescription()))
                 throw new ExceptionFP("Nota Fiscal deve estar Autorizada para ser cancelada");
         }
 
@@ -330,7 +330,7 @@ namespace Gourmet
                     validCancelNFCe(movimentoSelec);//valida a se o pedido é uma NFe
 
                 //se for autorizada
-                if (movimentoSelec.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.Autorizada.toStringDescription()))
+                if (movimentoSelec.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.AUTORIZADA.toStringDescription()))
                 {
                     //se o usuario logado tiver a permissao pode cancelar sem solicitar senha
                     if (PermissionValidatorBLL.valPermissaoBool(Tela.Cancelar_CFe, TipoPermissionEnumerator.Gourmet, Login.get.User))

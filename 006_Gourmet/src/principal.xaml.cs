@@ -92,7 +92,7 @@ namespace Gourmet
         private int passo = 0;
         DateTime datain = new DateTime(1900, 1, 1);
         DateTime datafn = new DateTime(1900, 1, 1);
-        Movimento.TIPO_MOVIMENTO tipo = Movimento.TIPO_MOVIMENTO.Saida;
+        Movimento.TIPO_MOVIMENTO tipo = Movimento.TIPO_MOVIMENTO.SAIDA;
         public Movimento_NFe.TIPO_DATA_RELATORIO tipoDataRelatorio;
         public DateTime HoraModoContingencia = Tool.getDefaultDateTime();
 
@@ -281,17 +281,17 @@ namespace Gourmet
                 {
                     strExportXML = passo.ToString() + ">   Verificando NFe pendentes";
                     progress.Report(20);
-                    execComportamento(Movimento_NFe.MODELO._55, 5, progress);
+                    execComportamento(Movimento_NFe.MODELO.NFe, 5, progress);
 
                     passo++;
                     strExportXML = passo.ToString() + ">   Verificando NFCe pendentes";
                     progress.Report(20);
-                    execComportamento(Movimento_NFe.MODELO._65, 5, progress);
+                    execComportamento(Movimento_NFe.MODELO.NFCe, 5, progress);
 
                     passo++;
                     strExportXML = passo.ToString() + ">   Verificando NFCe em contigência";
                     progress.Report(20);
-                    execComportamento(Movimento_NFe.MODELO._65, 4, progress);
+                    execComportamento(Movimento_NFe.MODELO.NFCe, 4, progress);
 
                     strExportXML = passo.ToString() + ">   Verificando NFSe pendentes";
                     progress.Report(20);
@@ -309,66 +309,66 @@ namespace Gourmet
                 #region NF-e
                 strExportXML = passo.ToString() + ">   Gerando arquivos NF-e ";
                 progress.Report(20);
-                listNfe = BLL.Movimento_NFeBLL.genXML(Entity.Login.get.Filial, tipo, status, datain, datafn, botTempPath, Movimento_NFe.MODELO._55, tipoDataRelatorio).ToList();
+                listNfe = BLL.Movimento_NFeBLL.genXML(Entity.Login.get.Filial, tipo, status, datain, datafn, botTempPath, Movimento_NFe.MODELO.NFe, tipoDataRelatorio).ToList();
 
                 passo++;
                 strExportXML = passo.ToString() + ">   Gerando relatório de NF-e emitidas ";
                 progress.Report(20);
-                genReport(Movimento_NFe.MODELO._55);
+                genReport(Movimento_NFe.MODELO.NFe);
 
                 passo++;
                 strExportXML = passo.ToString() + ">   Gerando relatório de NF-e emitidas por tipo de recebimento";
                 progress.Report(20);
-                genReportPorRecebimento(Movimento_NFe.MODELO._55);
+                genReportPorRecebimento(Movimento_NFe.MODELO.NFe);
 
                 passo++;
                 strExportXML = passo.ToString() + ">   Gerando relatório de NF-e de saida emitidas agrupadas por CFOP";
                 progress.Report(20);
-                genReportPorCFOP(Movimento_NFe.MODELO._55);
+                genReportPorCFOP(Movimento_NFe.MODELO.NFe);
                 #endregion
 
                 #region NFC-e
                 passo++;
                 strExportXML = passo.ToString() + ">   Gerando arquivos NFC-e ";
                 progress.Report(20);
-                listNfce = BLL.Movimento_NFeBLL.genXML(Entity.Login.get.Filial, tipo, status, datain, datafn, botTempPath, Movimento_NFe.MODELO._65, tipoDataRelatorio).ToList();
+                listNfce = BLL.Movimento_NFeBLL.genXML(Entity.Login.get.Filial, tipo, status, datain, datafn, botTempPath, Movimento_NFe.MODELO.NFCe, tipoDataRelatorio).ToList();
 
                 passo++;
                 strExportXML = passo.ToString() + ">   Gerando relatório de NFC-e emitidas ";
                 progress.Report(20);
-                genReport(Movimento_NFe.MODELO._65);
+                genReport(Movimento_NFe.MODELO.NFCe);
 
                 passo++;
                 strExportXML = passo.ToString() + ">   Gerando relatório de NFC-e emitidas por tipo de recebimento";
                 progress.Report(20);
-                genReportPorRecebimento(Movimento_NFe.MODELO._65);
+                genReportPorRecebimento(Movimento_NFe.MODELO.NFCe);
 
                 passo++;
                 strExportXML = passo.ToString() + ">   Gerando relatório de NFC-e de saida emitidas agrupadas por CFOP";
                 progress.Report(20);
-                genReportPorCFOP(Movimento_NFe.MODELO._65);
+                genReportPorCFOP(Movimento_NFe.MODELO.NFCe);
                 #endregion
 
                 #region CFe
                 passo++;
                 strExportXML = passo.ToString() + ">   Gerando arquivos CF-e ";
                 progress.Report(20);
-                listCfe = BLL.Movimento_NFeBLL.genXML(Entity.Login.get.Filial, tipo, status, datain, datafn, botTempPath, Movimento_NFe.MODELO._59, tipoDataRelatorio).ToList();
+                listCfe = BLL.Movimento_NFeBLL.genXML(Entity.Login.get.Filial, tipo, status, datain, datafn, botTempPath, Movimento_NFe.MODELO.CFe, tipoDataRelatorio).ToList();
 
                 passo++;
                 strExportXML = passo.ToString() + ">   Gerando relatório de CF-e emitidas ";
                 progress.Report(20);
-                genReport(Movimento_NFe.MODELO._59);
+                genReport(Movimento_NFe.MODELO.CFe);
 
                 passo++;
                 strExportXML = passo.ToString() + ">   Gerando relatório de CF-e emitidas por tipo de recebimento";
                 progress.Report(20);
-                genReportPorRecebimento(Movimento_NFe.MODELO._59);
+                genReportPorRecebimento(Movimento_NFe.MODELO.CFe);
 
                 passo++;
                 strExportXML = passo.ToString() + ">   Gerando relatório de CF-e de saida emitidas agrupadas por CFOP";
                 progress.Report(20);
-                genReportPorCFOP(Movimento_NFe.MODELO._59);
+                genReportPorCFOP(Movimento_NFe.MODELO.CFe);
 
                 #endregion
 
@@ -378,7 +378,7 @@ namespace Gourmet
                 progress.Report(20);
                 // Incoming NF-e XML goes to the Entrada subfolder, while the recipient manifest
                 // XML goes to the main bot folder.
-                BLL.Movimento_NFeBLL.genXML(Entity.Login.get.Filial, Movimento.TIPO_MOVIMENTO.Entrada, status, datain, datafn, strDestinoEntrada, Movimento_NFe.MODELO._55, tipoDataRelatorio);
+                BLL.Movimento_NFeBLL.genXML(Entity.Login.get.Filial, Movimento.TIPO_MOVIMENTO.ENTRADA, status, datain, datafn, strDestinoEntrada, Movimento_NFe.MODELO.NFe, tipoDataRelatorio);
                 BLL.ManifestoDestinatarioBLL.genXML(Entity.Login.get.Filial, new DateRangeVr(datain, datafn), botTempPath);
                 #endregion export entrada nfe
 
@@ -387,12 +387,12 @@ namespace Gourmet
                 passo++;
                 strExportXML = passo.ToString() + ">   Gerando relatório de NF-e de entrada";
                 progress.Report(20);
-                genReport(Movimento_NFe.MODELO._55, tipo: Movimento.TIPO_MOVIMENTO.Entrada);
+                genReport(Movimento_NFe.MODELO.NFe, tipo: Movimento.TIPO_MOVIMENTO.ENTRADA);
 
                 passo++;
                 strExportXML = passo.ToString() + ">   Gerando relatório de NF-e de entrada emitidas agrupadas por CFOP";
                 progress.Report(20);
-                genReportPorCFOP(Movimento_NFe.MODELO._55, Movimento.TIPO_MOVIMENTO.Entrada);
+                genReportPorCFOP(Movimento_NFe.MODELO.NFe, Movimento.TIPO_MOVIMENTO.ENTRADA);
 
                 #endregion reports entradas
 
@@ -450,9 +450,9 @@ namespace Gourmet
                 datain = DateTime.Today.startOfMonth();
                 datafn = DateTime.Today.endOfMonth();
 
-                processVerificarPendencias(progress, BLL.MovimentoBLL.listNFe_BySituacao(Entity.Login.get.Filial, tipo, this.status, datain, datafn, Movimento_NFe.MODELO._55, tipoDataRelatorio),
-                                            BLL.MovimentoBLL.listNFe_BySituacao(Entity.Login.get.Filial, tipo, this.status, datain, datafn, Movimento_NFe.MODELO._65, tipoDataRelatorio),
-                                            BLL.MovimentoBLL.listNFe_BySituacao(Entity.Login.get.Filial, tipo, this.status, datain, datafn, Movimento_NFe.MODELO._59, tipoDataRelatorio), datain, datafn);
+                processVerificarPendencias(progress, BLL.MovimentoBLL.listNFe_BySituacao(Entity.Login.get.Filial, tipo, this.status, datain, datafn, Movimento_NFe.MODELO.NFe, tipoDataRelatorio),
+                                            BLL.MovimentoBLL.listNFe_BySituacao(Entity.Login.get.Filial, tipo, this.status, datain, datafn, Movimento_NFe.MODELO.NFCe, tipoDataRelatorio),
+                                            BLL.MovimentoBLL.listNFe_BySituacao(Entity.Login.get.Filial, tipo, this.status, datain, datafn, Movimento_NFe.MODELO.CFe, tipoDataRelatorio), datain, datafn);
             }
         }
 
@@ -509,7 +509,7 @@ namespace Gourmet
         /// and incoming ones to the Entrada subfolder. When lo is null, the report parameter
         /// receives no preset source.
         /// </summary>
-        private void genReport(Movimento_NFe.MODELO modeloNota, IEnumerable<Movimento> lo = null, Movimento.TIPO_MOVIMENTO tipo = Movimento.TIPO_MOVIMENTO.Saida)
+        private void genReport(Movimento_NFe.MODELO modeloNota, IEnumerable<Movimento> lo = null, Movimento.TIPO_MOVIMENTO tipo = Movimento.TIPO_MOVIMENTO.SAIDA)
         {
             RelNfeEmitidaParameter param = new RelNfeEmitidaParameter(Entity.Login.get.Filial, new DateRangeVr(datain, datafn), tipo, modeloNota, status, tipoDataRelatorio)
             {
@@ -526,7 +526,7 @@ namespace Gourmet
 
             string fileName = @"\rel_" + modeloNota.ToString() + ".pdf";
 
-            using (FileStream fileStream = new FileStream(tipo.Equals(Movimento.TIPO_MOVIMENTO.Saida) ? botTempPath + fileName : strDestinoEntrada + fileName, FileMode.Create, FileAccess.Write))
+            using (FileStream fileStream = new FileStream(tipo.Equals(Movimento.TIPO_MOVIMENTO.SAIDA) ? botTempPath + fileName : strDestinoEntrada + fileName, FileMode.Create, FileAccess.Write))
             {
                 // The whole PDF is buffered in one array, so a report must fit in an int-sized
                 // length.
@@ -539,7 +539,7 @@ namespace Gourmet
 
         private void genReportPorRecebimento(Movimento_NFe.MODELO modeloNota) //relatorios por tipo de recebimento
         {
-            RelNfePorTipoRecebimentoParameter param = new RelNfePorTipoRecebimentoParameter(Entity.Login.get.Filial, new DateRangeVr(datain, datafn), Movimento.TIPO_MOVIMENTO.Saida, modeloNota, 3, tipoDataRelatorio)
+            RelNfePorTipoRecebimentoParameter param = new RelNfePorTipoRecebimentoParameter(Entity.Login.get.Filial, new DateRangeVr(datain, datafn), Movimento.TIPO_MOVIMENTO.SAIDA, modeloNota, 3, tipoDataRelatorio)
             {
                 SkipValidacao = true
             };
@@ -559,7 +559,7 @@ namespace Gourmet
             }
         }
 
-        private void genReportPorCFOP(Movimento_NFe.MODELO modeloNota, Movimento.TIPO_MOVIMENTO tipo = Movimento.TIPO_MOVIMENTO.Saida)
+        private void genReportPorCFOP(Movimento_NFe.MODELO modeloNota, Movimento.TIPO_MOVIMENTO tipo = Movimento.TIPO_MOVIMENTO.SAIDA)
         {
             RelNfePorCfopParameter param = new RelNfePorCfopParameter(Entity.Login.get.Filial, new DateRangeVr(datain, datafn), tipo, modeloNota, status, tipoDataRelatorio)
             {
@@ -575,7 +575,7 @@ namespace Gourmet
             // the same model do not overwrite each other.
             string fileName = @"\relPorCFOP_" + tipo.ToString() + "_" + modeloNota.ToString() + ".pdf";
 
-            using (FileStream fileStream = new FileStream(tipo.Equals(Movimento.TIPO_MOVIMENTO.Saida) ? botTempPath + fileName : strDestinoEntrada + fileName, FileMode.Create, FileAccess.Write))
+            using (FileStream fileStream = new FileStream(tipo.Equals(Movimento.TIPO_MOVIMENTO.SAIDA) ? botTempPath + fileName : strDestinoEntrada + fileName, FileMode.Create, FileAccess.Write))
             {
                 byte[] bytes = new byte[stream.Length];
                 stream.Read(bytes, 0, (int)stream.Length);
@@ -584,7 +584,7 @@ namespace Gourmet
             }
         }
 
-        private void genReportNfseEmitidas(Movimento_NFe.MODELO modeloNota, Movimento.TIPO_MOVIMENTO tipo = Movimento.TIPO_MOVIMENTO.Saida)
+        private void genReportNfseEmitidas(Movimento_NFe.MODELO modeloNota, Movimento.TIPO_MOVIMENTO tipo = Movimento.TIPO_MOVIMENTO.SAIDA)
         {
             RelNfseParameter param = new RelNfseParameter(Entity.Login.get.Filial, new DateRangeVr(datain, datafn), tipo, modeloNota, status, tipoDataRelatorio)
             {
@@ -598,7 +598,7 @@ namespace Gourmet
 
             string fileName = @"\relListagem" + modeloNota.ToString() + ".pdf";
 
-            using (FileStream fileStream = new FileStream(tipo.Equals(Movimento.TIPO_MOVIMENTO.Saida) ? botTempPath + fileName : strDestinoEntrada + fileName, FileMode.Create, FileAccess.Write))
+            using (FileStream fileStream = new FileStream(tipo.Equals(Movimento.TIPO_MOVIMENTO.SAIDA) ? botTempPath + fileName : strDestinoEntrada + fileName, FileMode.Create, FileAccess.Write))
             {
                 byte[] bytes = new byte[stream.Length];
                 stream.Read(bytes, 0, (int)stream.Length);
@@ -2408,13 +2408,13 @@ namespace Gourmet
                     && list.Contains(mov.NFCe.NFe_Situacao)
                     && (Entity.Login.get.Gourmet.ImprimeMovAuto.Equals(Entity.Enumerators.TipoImpressaoAutomaticaMovimento.Nfce.toInt())
                         || mov.FinanceiroOnlyAtivos.Where(i => i.Forma_Pagamento.SelfSendNfce).Any()))
-                    sendDfe(mov, Movimento_NFe.MODELO._65, true, inputViewPai);
+                    sendDfe(mov, Movimento_NFe.MODELO.NFCe, true, inputViewPai);
 
                 else if (mov.Efetivado
                     && list.Contains(mov.CFe.NFe_Situacao)
                     && (Entity.Login.get.Gourmet.ImprimeMovAuto.Equals(Entity.Enumerators.TipoImpressaoAutomaticaMovimento.Cfe.toInt())
                         || mov.FinanceiroOnlyAtivos.Where(i => i.Forma_Pagamento.SelfSendCfe).Any()))
-                    sendDfe(mov, Movimento_NFe.MODELO._59, true, inputViewPai);
+                    sendDfe(mov, Movimento_NFe.MODELO.CFe, true, inputViewPai);
             }
         }
 

@@ -821,7 +821,7 @@ namespace PDV {
             this.Close();
             // NFC-e is sent as model 65 and NF-e (callNfe) as model 55, both through the same
             // callNf.
-            v.callNf(Movimento_NFe.MODELO._65);
+            v.callNf(Movimento_NFe.MODELO.NFCe);
         }
 
         public void callExportarNFCe() {
@@ -970,7 +970,7 @@ namespace PDV {
 
         public void callNfe() {
             this.Close();
-            v.callNf(Movimento_NFe.MODELO._55);
+            v.callNf(Movimento_NFe.MODELO.NFe);
         }
 
         public void callExportarNfe() {

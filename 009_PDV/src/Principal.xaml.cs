@@ -75,7 +75,7 @@ namespace PDV
 		int passo = 0;
 		DateTime datain = new DateTime(1900, 1, 1);
 		DateTime datafn = new DateTime(1900, 1, 1);
-		Movimento.TIPO_MOVIMENTO tipo = Movimento.TIPO_MOVIMENTO.VENDA;
+		Movimento.TIPO_MOVIMENTO tipo = Movimento.TIPO_MOVIMENTO.SAIDA;
 		public DateTime HoraModoContingencia = new DateTime(1900, 1, 1);
 
 		#endregion
@@ -655,7 +655,7 @@ namespace PDV
 				cont++;
 			}
 		}
-		private void genReport(Movimento_NFe.MODELO modeloNota, IEnumerable<Movimento> lo = null, Movimento.TIPO_MOVIMENTO tipo = Movimento.TIPO_MOVIMENTO.VENDA)
+		private void genReport(Movimento_NFe.MODELO modeloNota, IEnumerable<Movimento> lo = null, Movimento.TIPO_MOVIMENTO tipo = Movimento.TIPO_MOVIMENTO.SAIDA)
 		{
 			RelNfeEmitidaParameter b = new RelNfeEmitidaParameter(Login.get.Filial, new Util.Collections.DateRangeVr(datain, datafn), tipo, modeloNota, this.status, tipoDataRelatorio)
 			{
@@ -675,7 +675,7 @@ namespace PDV
 			string strNameFile = @"\rel_" + modeloNota.ToString() + ".pdf";
 			// Only VENDA documents go to the root temp folder. Any other movement type, such as
 			// ENTRADA, goes to the Entrada subfolder.
-			using (FileStream fs = new FileStream(tipo.Equals(Movimento.TIPO_MOVIMENTO.VENDA) ? botTempPath + strNameFile : strDestinoEntrada + strNameFile,
+			using (FileStream fs = new FileStream(tipo.Equals(Movimento.TIPO_MOVIMENTO.SAIDA) ? botTempPath + strNameFile : strDestinoEntrada + strNameFile,
 				FileMode.Create, FileAccess.Write))
 			{
 				byte[] bytes = new byte[ms.Length];
@@ -687,7 +687,7 @@ namespace PDV
 
 		private void genReportPorRecebimento(Movimento_NFe.MODELO modeloNota)
 		{
-			RelNfePorTipoRecebimentoParameter c = new RelNfePorTipoRecebimentoParameter(Login.get.Filial, new Util.Collections.DateRangeVr(datain, datafn), Movimento.TIPO_MOVIMENTO.VENDA, modeloNota, (int)RelNfeParameter.STATUS_NFE.TODAS, tipoDataRelatorio)
+			RelNfePorTipoRecebimentoParameter c = new RelNfePorTipoRecebimentoParameter(Login.get.Filial, new Util.Collections.DateRangeVr(datain, datafn), Movimento.TIPO_MOVIMENTO.SAIDA, modeloNota, (int)RelNfeParameter.STATUS_NFE.TODAS, tipoDataRelatorio)
 			{
 				SkipValidacao = true
 			};
@@ -706,7 +706,7 @@ namespace PDV
 			}
 		}
 
-		private void genReportPorCFOP(Movimento_NFe.MODELO modeloNota, Movimento.TIPO_MOVIMENTO tipo = Movimento.TIPO_MOVIMENTO.VENDA)
+		private void genReportPorCFOP(Movimento_NFe.MODELO modeloNota, Movimento.TIPO_MOVIMENTO tipo = Movimento.TIPO_MOVIMENTO.SAIDA)
 		{
 			RelNfePorCfopParameter d = new RelNfePorCfopParameter(Login.get.Filial, new Util.Collections.DateRangeVr(datain, datafn), tipo, modeloNota, this.status, tipoDataRelatorio)
 			{
@@ -719,7 +719,7 @@ namespace PDV
 			ms.Seek(0, System.IO.SeekOrigin.Begin);
 
 			string strNameFile = @"\relPorCFOP_" + tipo.ToString() + "_" + modeloNota.ToString() + ".pdf";
-			using (FileStream fs = new FileStream(tipo.Equals(Movimento.TIPO_MOVIMENTO.VENDA) ? botTempPath + strNameFile : strDestinoEntrada + strNameFile,
+			using (FileStream fs = new FileStream(tipo.Equals(Movimento.TIPO_MOVIMENTO.SAIDA) ? botTempPath + strNameFile : strDestinoEntrada + strNameFile,
 				FileMode.Create, FileAccess.Write))
 			{
 				byte[] bytes = new byte[ms.Length];
@@ -729,7 +729,7 @@ namespace PDV
 			}
 		}
 
-		private void genReportNfseEmitidas(Movimento_NFe.MODELO modeloNota, Movimento.TIPO_MOVIMENTO tipo = Movimento.TIPO_MOVIMENTO.VENDA)
+		private void genReportNfseEmitidas(Movimento_NFe.MODELO modeloNota, Movimento.TIPO_MOVIMENTO tipo = Movimento.TIPO_MOVIMENTO.SAIDA)
 		{
 			RelNfseParameter c = new RelNfseParameter(Login.get.Filial, new Util.Collections.DateRangeVr(datain, datafn), tipo, modeloNota, this.status, tipoDataRelatorio)
 			{
@@ -742,7 +742,7 @@ namespace PDV
 			ms.Seek(0, System.IO.SeekOrigin.Begin);
 
 			string strNameFile = @"\relListagem" + modeloNota.ToString() + ".pdf";
-			using (FileStream fs = new FileStream(tipo.Equals(Movimento.TIPO_MOVIMENTO.VENDA) ? botTempPath + strNameFile : strDestinoEntrada + strNameFile,
+			using (FileStream fs = new FileStream(tipo.Equals(Movimento.TIPO_MOVIMENTO.SAIDA) ? botTempPath + strNameFile : strDestinoEntrada + strNameFile,
 				FileMode.Create, FileAccess.Write))
 			{
 				byte[] bytes = new byte[ms.Length];

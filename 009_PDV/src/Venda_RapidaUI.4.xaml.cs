@@ -703,7 +703,7 @@ namespace PDV
                     validEnviaNFe();
                     // Model 65 (NFC-e) is allowed only when the operation permits a fiscal
                     // receipt.
-                    if (modelo.Equals(Entity.Movimento_NFe.MODELO._65) && !selObject.Operacao.CupomFiscal)
+                    if (modelo.Equals(Entity.Movimento_NFe.MODELO.NFCe) && !selObject.Operacao.CupomFiscal)
                         throw new Exceptions.ExceptionFP("Operação não permite a emissão de NFC-e");
                     selObject.setTipo_NFe_Emissao = modelo;
                     BLL.MovimentoBLL.verificaDeliveryNaoRecebido(selObject, ((Entity.Configs.Saida_Config)Login.@get.PDV).VerificarEstoque);

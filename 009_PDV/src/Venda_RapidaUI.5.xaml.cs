@@ -33,7 +33,7 @@ namespace PDV
 
                 // The model must be set to NF-e before reading Dados_NFe, because the status
                 // checks below read the data for that model.
-                selObject.setTipo_NFe_Emissao = Entity.Movimento_NFe.MODELO._55__NFe;
+                selObject.setTipo_NFe_Emissao = Entity.Movimento_NFe.MODELO.NFe;
 
                 if (selObject.Dados_NFe.isNotAutorizada())
                     throw new Util.Exceptions.ExceptionFP("Nota Fiscal deve estar Autorizada para ser cancelada");
@@ -77,7 +77,7 @@ namespace PDV
                 if (selObject.Ide.isEmpty())
                     throw new Util.Exceptions.ExceptionFP("Encontre ou grave uma sequência antes");
 
-                selObject.setTipo_NFe_Emissao = Entity.Movimento_NFe.MODELO._55__NFe;
+                selObject.setTipo_NFe_Emissao = Entity.Movimento_NFe.MODELO.NFe;
 
                 // Only authorized or cancelled notes have anything to export.
                 if (selObject.Dados_NFe.isAutorizada() || selObject.Dados_NFe.isCancelada())
@@ -100,10 +100,10 @@ namespace PDV
             {
                 if (selObject.Ide.isNotEmpty())
                 {
-                    selObject.setTipo_NFe_Emissao = Entity.Movimento_NFe.MODELO._NFSTipo;
+                    selObject.setTipo_NFe_Emissao = Entity.Movimento_NFe.MODELO.NFSe;
                     // For NFS-e, the status is compared to the description text of Autorizado, not
                     // to an enum value.
-                    if (selObject.Dados_NFe.NFe_Situacao.Equals(Entity.Movimento_NFe.SITUACAO.Autorizado.toStringDescription()) == false)
+                    if (selObject.Dados_NFe.NFe_Situacao.Equals(Entity.Movimento_NFe.SITUACAO.AUTORIZADA.toStringDescription()) == false)
                         throw new global::Util.Exceptions.ExceptionFP("Nota Fiscal deve estar Autorizada para ser cancelada");
                     var saidaUICancelarNFe = new SaidaUI_CancelarNFe(selObject);
                     saidaUICancelarNFe.ShowDialog();
@@ -126,11 +126,11 @@ namespace PDV
             {
                 if (selObject.Ide.isNotEmpty())
                 {
-                    selObject.setTipo_NFe_Emissao = Entity.Movimento_NFe.MODELO._NFSTipo;
+                    selObject.setTipo_NFe_Emissao = Entity.Movimento_NFe.MODELO.NFSe;
                     validEnviaNFe();
                     // A note with no status or one not yet transmitted goes to sending. An
                     // authorized note is printed. Any other status is refused.
-                    if (selObject.Dados_NFe.NFe_Situacao.isEmpty() || selObject.Dados_NFe.NFe_Situacao.Equals(Entity.Movimento_NFe.SITUACAO.NaoTransmItida.toStringDescription()))
+                    if (selObject.Dados_NFe.NFe_Situacao.isEmpty() || selObject.Dados_NFe.NFe_Situacao.Equals(Entity.Movimento_NFe.SITUACAO.PENDENTE.toStringDescription()))
                     {
                         var nfseEnviar = new SaidaUIEnviarNFSe(selObject, true);
                         nfseEnviar.ShowDialog();
@@ -139,7 +139,7 @@ namespace PDV
                         selObject = nfseEnviar.selObject;
                         principal.setIconsFooter(selObject, false);
                     }
-                    else if (selObject.Dados_NFe.NFe_Situacao.Equals(Entity.Movimento_NFe.SITUACAO.Autorizado.toStringDescription()))
+                    else if (selObject.Dados_NFe.NFe_Situacao.Equals(Entity.Movimento_NFe.SITUACAO.AUTORIZADA.toStringDescription()))
                     {
                         var nfsePrint = new NFe_Print(selObject);
                         nfsePrint.ShowDialog();
@@ -167,7 +167,7 @@ namespace PDV
                     // checks have passed.
                     if (selObject.Operacao.PermiteEmitirCfe is false)
                         throw new Util.Exceptions.ExceptionFP("Operação não permite a emissão de CF-e");
-                    selObject.setTipo_NFe_Emissao = Entity.Movimento_NFe.MODELO._59__CFe;
+                    selObject.setTipo_NFe_Emissao = Entity.Movimento_NFe.MODELO.CFe;
                     BLL.MovimentoBLL.verificaDeliveryNaoRecebido(selObject, Entity.Login.@get.PDV.VerificarEstoque);
                     var cfe = new SaidaUI_EnviarNFe(selObject, true, Entity.Login.@get.PDV.NaoImprimirNFCeAuto, false, principal.modoContingencia(), Entity.Login.@get.PDV.TrabalharComMultiNf) { Owner = principal };
                     cfe.ShowDialog();
@@ -199,7 +199,7 @@ namespace PDV
                 if (selObject.Ide.isEmpty())
                     throw new Util.Exceptions.ExceptionFP("Encontre ou grave uma sequência antes");
 
-                selObject.setTipo_NFe_Emissao = Entity.Movimento_NFe.MODELO._59__CFe;
+                selObject.setTipo_NFe_Emissao = Entity.Movimento_NFe.MODELO.CFe;
 
                 // For CF-e, status "A" is taken as authorized and "C" as cancelled, matching the
                 // check in callExportarCfe.
@@ -238,7 +238,7 @@ namespace PDV
                 if (selObject.Ide.isEmpty())
                     throw new Util.Exceptions.ExceptionFP("Encontre ou grave uma sequência antes");
 
-                selObject.setTipo_NFe_Emissao = Entity.Movimento_NFe.MODELO._59__CFe;
+                selObject.setTipo_NFe_Emissao = Entity.Movimento_NFe.MODELO.CFe;
 
                 if (selObject.Dados_NFe.NFe_Situacao.Equals('A'.ToString()) || selObject.Dados_NFe.NFe_Situacao.Equals('C'.ToString()))
                 {

@@ -298,7 +298,7 @@ namespace PDV
 
                 // The document model is set to NFC-e before the situation check, so the export
                 // dialog always receives the sale marked as a consumer invoice.
-                this.selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFC_e;
+                this.selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFCe;
                 // Only situation "A" or "C" can be exported, matching the authorized or cancelled
                 // message in the else branch.
                 if (this.selObject.Dados_NFe.NFe_Situacao.Equals('A'.ToString()) || this.selObject.Dados_NFe.NFe_Situacao.Equals('C'.ToString()))

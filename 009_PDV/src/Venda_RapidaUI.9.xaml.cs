@@ -459,7 +459,7 @@ namespace PDV
 
                 // The emission model is set to NFC-e before reading Dados_NFe, so the status
                 // checked belongs to the consumer invoice.
-                selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFC_e;
+                selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFCe;
 
                 // Only an invoice with status "A" can be cancelled.
                 if (!selObject.Dados_NFe.NFe_Situacao.Equals('A'.ToString()))

@@ -393,7 +393,7 @@ namespace PDV
             if (!Login.get.User.Permissao_Grupo.Superusuario && Login.get.User.Permissao_Grupo.TabelasIdeOnlyAtivo().isNotEmpty() && (!Login.get.User.Permissao_Grupo.TabelasIdeOnlyAtivo().Contains(Login.get.PDV.TabelaPadrao) || principal.selClientePadrao.Tabela_Obrigatoria__Ide.isNotEmpty() && !Login.get.User.Permissao_Grupo.TabelasIdeOnlyAtivo().Contains(principal.selClientePadrao.Tabela_Obrigatoria__Ide))) throw new ExceptionFP("Usuário logado não possui acesso à tabela selecionada");
             selObject = new Movimento
             {
-                Tipo = Movimento.TIPO_MOVIMENTO.SAIDA_VAREJO.toStringDescription(),
+                Tipo = Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription(),
                 Filial = Login.get.copyFilial,
                 Operacao = principal.selOperacaoPadrao,
                 Cli_For = principal.selClientePadrao,

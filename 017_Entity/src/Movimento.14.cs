@@ -13,25 +13,6 @@ namespace Entity
         /// </summary>
         public enum TIPO_MOVIMENTO
         {
-            // The names callers also use for these values.
-            [System.ComponentModel.Description("E")]
-            EntradaComNota = ENTRADA,
-            [System.ComponentModel.Description("E")]
-            PedidoCompra = ENTRADA,
-            [System.ComponentModel.Description("E")]
-            RECEBER = ENTRADA,
-            [System.ComponentModel.Description("S")]
-            VENDA = SAIDA,
-            [System.ComponentModel.Description("S")]
-            CONSUMO = SAIDA,
-            [System.ComponentModel.Description("S")]
-            ORDEM_SERVICO = SAIDA,
-            [System.ComponentModel.Description("S")]
-            NFCE = SAIDA,
-            [System.ComponentModel.Description("S")]
-            NOTA_FISCAL_CONSUMIDOR = SAIDA,
-            [System.ComponentModel.Description("S")]
-            CUPOM_SAT = SAIDA,
             /// <summary>
             /// E
             /// </summary>
@@ -78,35 +59,7 @@ namespace Entity
             /// B
             /// </summary>
             [System.ComponentModel.Description("B")]
-            AjusteOuComplementarSaida = 'B',
-            // The names the SPED and SINTEGRA code uses for the same values.
-            [System.ComponentModel.Description("E")]
-            Entrada = ENTRADA,
-            [System.ComponentModel.Description("S")]
-            Saida = SAIDA,
-            [System.ComponentModel.Description("S")]
-            Cupom = SAIDA,
-            [System.ComponentModel.Description("S")]
-            NOTA_FISCAL_ELETRONICA = SAIDA,
-            [System.ComponentModel.Description("S")]
-            VENDA_PRODUTO = SAIDA,
-            [System.ComponentModel.Description("E")]
-            MOVIMENTO_ENTRADA_SAIDA = ENTRADA,
-            [System.ComponentModel.Description("T")]
-            TRANSF_ENTRADA = TRANSFERENCIA,
-            [System.ComponentModel.Description("T")]
-            TRANSF_SAIDA = TRANSFERENCIA,
-            [System.ComponentModel.Description("S")] Venda = SAIDA,
-            [System.ComponentModel.Description("P")] PRODUCAO = Producao,
-            [System.ComponentModel.Description("P")] DESAGREGACAO = Producao,
-            [System.ComponentModel.Description("S")] SAIDAS = SAIDA,
-            [System.ComponentModel.Description("E")] ENTRADAS = ENTRADA,
-            [System.ComponentModel.Description("E")] DEVOLUCAO_ENTRADA = ENTRADA,
-            [System.ComponentModel.Description("S")] DEVOLUCAO_SAIDA = SAIDA,
-            [System.ComponentModel.Description("E")] Entrada_Normal = ENTRADA,
-            [System.ComponentModel.Description("S")] Saida_Normal = SAIDA,
-            // The names the PDV's callers use
-            [System.ComponentModel.Description("S")] SAIDA_VAREJO = SAIDA
+            AjusteOuComplementarSaida = 'B'
         }
 
         #endregion

@@ -44,41 +44,6 @@ namespace Entity
 
         public enum MODELO
         {
-            // The names callers also use for these values.
-            [Description("MDFe")]
-            MDF_E = MDFE,
-            [Description("NFe")]
-            NFE = NFe,
-            [Description("NFe")]
-            NFe55 = NFe,
-            [Description("NFe")]
-            NFe_Modelo55 = NFe,
-            [Description("NFe")]
-            MODELO_55_NFE = NFe,
-            [Description("NFe")]
-            MOD_55 = NFe,
-            [Description("NFe")]
-            modelo_55 = NFe,
-            [Description("NFe")]
-            NFE_SAT_FE = NFe,
-            [Description("NFSe")]
-            NFSE = NFSe,
-            [Description("NFSe")]
-            MODELO_NFS_E = NFSe,
-            [Description("CFe")]
-            CFE_SAT = CFe,
-            [Description("CFe")]
-            MODELO_59 = CFe,
-            [Description("CFe")]
-            MODELO_59_SAT = CFe,
-            [Description("NFCe")]
-            MODELO_65_NFCE = NFCe,
-            [Description("NFCe")]
-            NFC_e_65 = NFCe,
-            [Description("NFCe")]
-            NFCe_Modelo65 = NFCe,
-            [Description("NFCe")]
-            _65 = NFCe,
             [Description("NFSe")]
             NFSe = -1,
             [Description("NFe")]
@@ -88,51 +53,7 @@ namespace Entity
             [Description("CFe")]
             CFe = 59,
             [Description("NFCe")]
-            NFCe = 65,
-            [Description("NFCe")]
-            NFCE = NFCe,
-            [Description("CFe")]
-            CFE = CFe,
-            // The names the SPED and SINTEGRA code uses for the same values.
-            [Description("NFe")]
-            MODELO_55 = NFe,
-            [Description("NFe")]
-            Nota_Fiscal_Eletronica = NFe,
-            [Description("CFe")]
-            SAT = CFe,
-            [System.ComponentModel.Description("NFSe")] nfse = NFSe,
-            [System.ComponentModel.Description("MDFe")] mdfe = MDFE,
-            [System.ComponentModel.Description("NFSe")] NFES_NFSE = NFSe,
-            [System.ComponentModel.Description("NFCe")] NFCe65 = NFCe,
-            [System.ComponentModel.Description("CFe")] CFe59 = CFe,
-            [System.ComponentModel.Description("NFCe")] NFC_E = NFCe,
-            // The names the Estoque screens use for the same values.
-            [System.ComponentModel.Description("NFe")] _55 = NFe,
-            [System.ComponentModel.Description("CFe")] CFESAT = CFe,
-            [System.ComponentModel.Description("MDFe")] MODELO_58 = MDFE,
-            [System.ComponentModel.Description("NFCe")] MODELO_65 = NFCe,
-            [System.ComponentModel.Description("NFe")] NF55 = NFe,
-            [System.ComponentModel.Description("CFe")] NF59 = CFe,
-            [System.ComponentModel.Description("NFCe")] NFCe_65 = NFCe,
-            [System.ComponentModel.Description("NFCe")] NFE65 = NFCe,
-            [System.ComponentModel.Description("NFCe")] NFce = NFCe,
-            [System.ComponentModel.Description("NFe")] NFe_55 = NFe,
-            [System.ComponentModel.Description("NFe")] _55_NFe = NFe,
-            [System.ComponentModel.Description("CFe")] _59 = CFe,
-            [System.ComponentModel.Description("CFe")] _59_CFe = CFe,
-            [System.ComponentModel.Description("NFCe")] _65_NFCe = NFCe,
-            [System.ComponentModel.Description("MDFe")] NFeMDFe = MDFE,
-            [System.ComponentModel.Description("NFSe")] _NULL = NFSe,
-            [System.ComponentModel.Description("NFSe")] MODELO_Undefined = NFSe,
-            [System.ComponentModel.Description("NFSe")] INUTILIZADA = NFSe,
-            // The names the Gourmet's callers use
-            [System.ComponentModel.Description("CFe")] CFe_SAT = CFE_SAT,
-            [System.ComponentModel.Description("NFSe")] NFE_NFCE_NFSE = NFSe,
-            // The names the PDV's callers use
-            [System.ComponentModel.Description("NFe")] _55__NFe = NFe,
-            [System.ComponentModel.Description("CFe")] _59__CFe = CFe,
-            [System.ComponentModel.Description("NFCe")] NFC_e = NFCe,
-            [System.ComponentModel.Description("NFSe")] _NFSTipo = NFSe
+            NFCe = 65
         }
 
         public enum TIPO_EMISSAO
@@ -183,44 +104,12 @@ namespace Entity
             ENCERRADA = (byte)'E',
             [Description("D")]
             Denegada = (byte)'D',
-            // The names the SPED and SINTEGRA code uses for the same values.
-            [Description("A")]
-            AUTORIZADO_USO = AUTORIZADA,
-            [Description("A")]
-            Autorizado = AUTORIZADA,
-            [Description("C")]
-            Cancelado = CANCELADA,
-            [Description("I")]
-            Inutilizado = INUTILIZADA,
-            [System.ComponentModel.Description("D")] NFE_DENEGADA = Denegada,
-            [System.ComponentModel.Description("T")] Enviado_Contigencia = CONTINGENCIA,
-            [System.ComponentModel.Description("P")] Transmissao_Falha = PENDENTE,
-            [System.ComponentModel.Description("T")] CONTIGENCIA = CONTINGENCIA,
-            [System.ComponentModel.Description("A")] AUTORIZADA_USO = AUTORIZADA,
-            // The names the Estoque screens use for the same values.
-            [System.ComponentModel.Description("A")] AUTORIZADO = AUTORIZADA,
-            [System.ComponentModel.Description("A")] Autorizada = AUTORIZADA,
-            [System.ComponentModel.Description("D")] DENEGADA = Denegada,
-            [System.ComponentModel.Description("I")] INUTILIZACAO = INUTILIZADA,
-            [System.ComponentModel.Description("P")] NAO_ENVIADO = PENDENTE,
-            [System.ComponentModel.Description("A")] A = AUTORIZADA,
-            [System.ComponentModel.Description("C")] C = CANCELADA,
-            [System.ComponentModel.Description("T")] EMITIDA_EM_CONTINGENCIA = CONTINGENCIA,
             // The names the Gourmet's callers use
             EmDigitacao = 900,
             Rejeitado = 901,
             Valido = 902,
-            [System.ComponentModel.Description("A")] _65_RpsAutorizadaComSucesso = AUTORIZADA,
-            [System.ComponentModel.Description("P")] _80_InserirEnviar = PENDENTE,
-            // The names the Comercial screens use
-            EM_DIGITACAO = EmDigitacao,
-            [System.ComponentModel.Description("P")] Nao_Enviado = PENDENTE,
             Processando = 903,
-            PROCESSANDO = Processando,
-            Transmitida = 904,
-            TRANSMITIDA = Transmitida,
-            // The names the PDV's callers use
-            [System.ComponentModel.Description("P")] NaoTransmItida = PENDENTE
+            Transmitida = 904
         }
 
         public enum SITUACAO_BUSCA_VENDA

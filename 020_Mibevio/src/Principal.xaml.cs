@@ -69,7 +69,7 @@ namespace MibeVio
         private DateTime datain = new DateTime(1900, 1, 1);
         private DateTime datafn = new DateTime(1900, 1, 1);
 
-        private Entity.Movimento.TIPO_MOVIMENTO tipo = Entity.Movimento.TIPO_MOVIMENTO.SAIDAS;
+        private Entity.Movimento.TIPO_MOVIMENTO tipo = Entity.Movimento.TIPO_MOVIMENTO.SAIDA;
         #endregion Variables - Export Method
 
         static Principal()
@@ -417,7 +417,7 @@ namespace MibeVio
                     passo++;
                     strExportXML = passo + ">   Verificando NFCe em contigência";
                     progress.Report(20);
-                    execComportamento(Entity.Movimento_NFe.MODELO.NFCe, (int)Entity.Movimento_NFe.SITUACAO.CONTIGENCIA, progress);
+                    execComportamento(Entity.Movimento_NFe.MODELO.NFCe, (int)Entity.Movimento_NFe.SITUACAO.CONTINGENCIA, progress);
 
                     strExportXML = passo + ">   Verificando NFSe pendentes";
                     progress.Report(20);
@@ -443,7 +443,7 @@ namespace MibeVio
                 passo++;
                 strExportXML = passo + ">   Gerando relatório de NF-e emitidas ";
                 progress.Report(20);
-                genReport(Entity.Movimento_NFe.MODELO.NFe, new Util.Collections.DateRangeVr(datain, datafn), (int)status, tipoDataRelatorio, null, Entity.Movimento.TIPO_MOVIMENTO.SAIDAS, null, true);
+                genReport(Entity.Movimento_NFe.MODELO.NFe, new Util.Collections.DateRangeVr(datain, datafn), (int)status, tipoDataRelatorio, null, Entity.Movimento.TIPO_MOVIMENTO.SAIDA, null, true);
 
                 passo++;
                 strExportXML = passo + ">   Gerando relatório de NF-e emitidas por tipo de recebimento";
@@ -453,7 +453,7 @@ namespace MibeVio
                 passo++;
                 strExportXML = passo + ">   Gerando relatório de NF-e de saida emitidas agrupadas por CFOP";
                 progress.Report(20);
-                genReportPorCFOP(Entity.Movimento_NFe.MODELO.NFe, new Util.Collections.DateRangeVr(datain, datafn), (int)status, tipoDataRelatorio, Entity.Movimento.TIPO_MOVIMENTO.SAIDAS, null, true);
+                genReportPorCFOP(Entity.Movimento_NFe.MODELO.NFe, new Util.Collections.DateRangeVr(datain, datafn), (int)status, tipoDataRelatorio, Entity.Movimento.TIPO_MOVIMENTO.SAIDA, null, true);
                 #endregion Nfe
 
                 #region Nfce
@@ -465,7 +465,7 @@ namespace MibeVio
                 passo++;
                 strExportXML = passo + ">   Gerando relatório de NFC-e emitidas ";
                 progress.Report(20);
-                genReport(Entity.Movimento_NFe.MODELO.NFCe, new Util.Collections.DateRangeVr(datain, datafn), (int)status, tipoDataRelatorio, null, Entity.Movimento.TIPO_MOVIMENTO.SAIDAS, null, true);
+                genReport(Entity.Movimento_NFe.MODELO.NFCe, new Util.Collections.DateRangeVr(datain, datafn), (int)status, tipoDataRelatorio, null, Entity.Movimento.TIPO_MOVIMENTO.SAIDA, null, true);
 
                 passo++;
                 strExportXML = passo + ">   Gerando relatório de NFC-e emitidas por tipo de recebimento";
@@ -475,7 +475,7 @@ namespace MibeVio
                 passo++;
                 strExportXML = passo + ">   Gerando relatório de NFC-e de saida emitidas agrupadas por CFOP";
                 progress.Report(20);
-                genReportPorCFOP(Entity.Movimento_NFe.MODELO.NFCe, new Util.Collections.DateRangeVr(datain, datafn), (int)status, tipoDataRelatorio, Entity.Movimento.TIPO_MOVIMENTO.SAIDAS, null, true);
+                genReportPorCFOP(Entity.Movimento_NFe.MODELO.NFCe, new Util.Collections.DateRangeVr(datain, datafn), (int)status, tipoDataRelatorio, Entity.Movimento.TIPO_MOVIMENTO.SAIDA, null, true);
                 #endregion Nfce
 
                 #region Cfe
@@ -487,7 +487,7 @@ namespace MibeVio
                 passo++;
                 strExportXML = passo + ">   Gerando relatório de CF-e emitidas ";
                 progress.Report(20);
-                genReport(Entity.Movimento_NFe.MODELO.CFe, new Util.Collections.DateRangeVr(datain, datafn), (int)status, tipoDataRelatorio, null, Entity.Movimento.TIPO_MOVIMENTO.SAIDAS, null, true);
+                genReport(Entity.Movimento_NFe.MODELO.CFe, new Util.Collections.DateRangeVr(datain, datafn), (int)status, tipoDataRelatorio, null, Entity.Movimento.TIPO_MOVIMENTO.SAIDA, null, true);
 
                 passo++;
                 strExportXML = passo + ">   Gerando relatório de CF-e emitidas por tipo de recebimento";
@@ -497,7 +497,7 @@ namespace MibeVio
                 passo++;
                 strExportXML = passo + ">   Gerando relatório de CF-e de saida emitidas agrupadas por CFOP";
                 progress.Report(20);
-                genReportPorCFOP(Entity.Movimento_NFe.MODELO.CFe, new Util.Collections.DateRangeVr(datain, datafn), (int)status, tipoDataRelatorio, Entity.Movimento.TIPO_MOVIMENTO.SAIDAS, null, true);
+                genReportPorCFOP(Entity.Movimento_NFe.MODELO.CFe, new Util.Collections.DateRangeVr(datain, datafn), (int)status, tipoDataRelatorio, Entity.Movimento.TIPO_MOVIMENTO.SAIDA, null, true);
                 #endregion Cfe
 
                 #region Nfe Entrada
@@ -506,19 +506,19 @@ namespace MibeVio
                 progress.Report(20);
                 // Incoming XML goes to strDestinoEntrada, not the temp path. The manifest XML
                 // below goes to the temp path.
-                Movimento_NFeBLL.genXML(Login.get.Filial, Entity.Movimento.TIPO_MOVIMENTO.ENTRADAS, (int)status, datain, datafn, BotXmlBLL.strDestinoEntrada, Entity.Movimento_NFe.MODELO.NFe, tipoDataRelatorio);
+                Movimento_NFeBLL.genXML(Login.get.Filial, Entity.Movimento.TIPO_MOVIMENTO.ENTRADA, (int)status, datain, datafn, BotXmlBLL.strDestinoEntrada, Entity.Movimento_NFe.MODELO.NFe, tipoDataRelatorio);
 
                 BLL.ManifestoDestinatarioBLL.genXML(Login.get.Filial, new Util.Collections.DateRangeVr(datain, datafn), BotXmlBLL.botTempPath);
 
                 passo++;
                 strExportXML = passo + ">   Gerando relatório de NF-e de entrada";
                 progress.Report(20);
-                genReport(Entity.Movimento_NFe.MODELO.NFe, new Util.Collections.DateRangeVr(datain, datafn), (int)status, tipoDataRelatorio, null, Entity.Movimento.TIPO_MOVIMENTO.ENTRADAS, null, true);
+                genReport(Entity.Movimento_NFe.MODELO.NFe, new Util.Collections.DateRangeVr(datain, datafn), (int)status, tipoDataRelatorio, null, Entity.Movimento.TIPO_MOVIMENTO.ENTRADA, null, true);
 
                 passo++;
                 strExportXML = passo + ">   Gerando relatório de NF-e de entrada emitidas agrupadas por CFOP";
                 progress.Report(20);
-                genReportPorCFOP(Entity.Movimento_NFe.MODELO.NFe, new Util.Collections.DateRangeVr(datain, datafn), (int)status, tipoDataRelatorio, Entity.Movimento.TIPO_MOVIMENTO.ENTRADAS, null, true);
+                genReportPorCFOP(Entity.Movimento_NFe.MODELO.NFe, new Util.Collections.DateRangeVr(datain, datafn), (int)status, tipoDataRelatorio, Entity.Movimento.TIPO_MOVIMENTO.ENTRADA, null, true);
                 #endregion Nfe Entrada
 
                 #region enviando email    
@@ -659,7 +659,7 @@ namespace MibeVio
         /// also writes rel_&lt;model&gt;.pdf: outgoing notes go to the bot temp path, others to
         /// strDestinoEntrada. When filialBotXml is null, the logged-in branch is used.
         /// </summary>
-        public static byte[] genReport(Entity.Movimento_NFe.MODELO modeloNota, Util.Collections.DateRangeVr periodo, int status, Entity.Movimento_NFe.TIPO_DATA_RELATORIO tipoDataRelatorio, IEnumerable<Movimento> lo = null, Entity.Movimento.TIPO_MOVIMENTO tipo = Movimento.TIPO_MOVIMENTO.SAIDAS, Filial filialBotXml = null, bool createFile = true)
+        public static byte[] genReport(Entity.Movimento_NFe.MODELO modeloNota, Util.Collections.DateRangeVr periodo, int status, Entity.Movimento_NFe.TIPO_DATA_RELATORIO tipoDataRelatorio, IEnumerable<Movimento> lo = null, Entity.Movimento.TIPO_MOVIMENTO tipo = Movimento.TIPO_MOVIMENTO.SAIDA, Filial filialBotXml = null, bool createFile = true)
         {
             DevExpress.XtraReports.UI.XtraReport xtraReport;
             Entity.Parameters.Reports.Comercial.RelNfeEmitidaParameter nfeEmitidaParams = new Entity.Parameters.Reports.Comercial.RelNfeEmitidaParameter(filialBotXml ?? Login.get.Filial, periodo, tipo, modeloNota, status, tipoDataRelatorio)
@@ -678,7 +678,7 @@ namespace MibeVio
             if (createFile)
             {
                 string _fileName = @"\rel_" + modeloNota.ToString() + ".pdf";
-                string _filePath = (tipo.Equals(Movimento.TIPO_MOVIMENTO.SAIDAS)) ? BotXmlBLL.botTempPath + _fileName : BotXmlBLL.strDestinoEntrada + _fileName;
+                string _filePath = (tipo.Equals(Movimento.TIPO_MOVIMENTO.SAIDA)) ? BotXmlBLL.botTempPath + _fileName : BotXmlBLL.strDestinoEntrada + _fileName;
 
                 // The folder check is meant for the incoming path. If strDestinoEntrada is null,
                 // it becomes "" and Contains is always true. Directory.Exists(null) returns false,
@@ -706,7 +706,7 @@ namespace MibeVio
         {
             // Unlike the other two reports, this one always filters on authorised notes and
             // outgoing movements, whatever status is used elsewhere.
-            Entity.Parameters.Reports.Comercial.RelNfePorTipoRecebimentoParameter nfePorFormaPagto = new Entity.Parameters.Reports.Comercial.RelNfePorTipoRecebimentoParameter(filialBotXml ?? Login.get.Filial, periodo, Movimento.TIPO_MOVIMENTO.SAIDAS, modeloNota, (int)Movimento_NFe.SITUACAO.AUTORIZADA_USO, tipoDataRelatorio) { SkipValidacao = true };
+            Entity.Parameters.Reports.Comercial.RelNfePorTipoRecebimentoParameter nfePorFormaPagto = new Entity.Parameters.Reports.Comercial.RelNfePorTipoRecebimentoParameter(filialBotXml ?? Login.get.Filial, periodo, Movimento.TIPO_MOVIMENTO.SAIDA, modeloNota, (int)Movimento_NFe.SITUACAO.AUTORIZADA, tipoDataRelatorio) { SkipValidacao = true };
             Comercial.RelatorioUIs.RelVendasPorRecebimentoAgrupadoPorCaixaSource report = new Comercial.RelatorioUIs.RelVendasPorRecebimentoAgrupadoPorCaixaSource(nfePorFormaPagto);
 
             System.IO.MemoryStream ms = new System.IO.MemoryStream();
@@ -728,7 +728,7 @@ namespace MibeVio
             return ms.ToArray();
         }
 
-        public static byte[] genReportPorCFOP(Entity.Movimento_NFe.MODELO modeloNota, Util.Collections.DateRangeVr periodo, int status, Entity.Movimento_NFe.TIPO_DATA_RELATORIO tipoDataRelatorio, Movimento.TIPO_MOVIMENTO tipo = Movimento.TIPO_MOVIMENTO.SAIDAS, Filial filialBotXml = null, bool createFile = true)
+        public static byte[] genReportPorCFOP(Entity.Movimento_NFe.MODELO modeloNota, Util.Collections.DateRangeVr periodo, int status, Entity.Movimento_NFe.TIPO_DATA_RELATORIO tipoDataRelatorio, Movimento.TIPO_MOVIMENTO tipo = Movimento.TIPO_MOVIMENTO.SAIDA, Filial filialBotXml = null, bool createFile = true)
         {
             Entity.Parameters.Reports.Comercial.RelNfePorCfopParameter nfePorCfopParameter = new Entity.Parameters.Reports.Comercial.RelNfePorCfopParameter(filialBotXml ?? Login.get.Filial, periodo, tipo, modeloNota, status, tipoDataRelatorio) { SkipValidacao = true };
             Comercial.SaidaUIs.NFe_CFOP_ReportUI_Source report = new Comercial.SaidaUIs.NFe_CFOP_ReportUI_Source(nfePorCfopParameter);
@@ -744,7 +744,7 @@ namespace MibeVio
                 // incoming CFOP reports for NF-e do not overwrite each other.
                 string _fileName = @"\relPorCFOP_" + tipo.ToString() + "_" + modeloNota.ToString() + ".pdf";
 
-                using (System.IO.FileStream fsEntrada = new System.IO.FileStream((tipo.Equals(Movimento.TIPO_MOVIMENTO.SAIDAS)) ? BotXmlBLL.botTempPath + _fileName : BotXmlBLL.strDestinoEntrada + _fileName, System.IO.FileMode.Create, System.IO.FileAccess.Write))
+                using (System.IO.FileStream fsEntrada = new System.IO.FileStream((tipo.Equals(Movimento.TIPO_MOVIMENTO.SAIDA)) ? BotXmlBLL.botTempPath + _fileName : BotXmlBLL.strDestinoEntrada + _fileName, System.IO.FileMode.Create, System.IO.FileAccess.Write))
                 {
                     byte[] bytes = new byte[ms.Length];
                     ms.Read(bytes, 0, (int)ms.Length);
@@ -760,7 +760,7 @@ namespace MibeVio
         /// Writes the NFS-e listing PDF for the current datain–datafn fields. It always writes a
         /// file and returns nothing.
         /// </summary>
-        private void genReportNfseEmitidas(Entity.Movimento_NFe.MODELO modeloNota, Movimento.TIPO_MOVIMENTO tipo = Movimento.TIPO_MOVIMENTO.SAIDAS)
+        private void genReportNfseEmitidas(Entity.Movimento_NFe.MODELO modeloNota, Movimento.TIPO_MOVIMENTO tipo = Movimento.TIPO_MOVIMENTO.SAIDA)
         {
             Entity.Parameters.Reports.Comercial.RelNfseParameter nfePorFormaPagto = new Entity.Parameters.Reports.Comercial.RelNfseParameter(Login.get.Filial, new Util.Collections.DateRangeVr(datain, datafn), tipo, modeloNota, status, tipoDataRelatorio) { SkipValidacao = true };
             Comercial.SaidaUIs.NFSeReportSource report = new Comercial.SaidaUIs.NFSeReportSource(nfePorFormaPagto);
@@ -772,7 +772,7 @@ namespace MibeVio
 
             string _fileName = @"\relListagem" + modeloNota.ToString() + ".pdf";
 
-            using (System.IO.FileStream fsEntrada = new System.IO.FileStream((tipo.Equals(Movimento.TIPO_MOVIMENTO.SAIDAS)) ? BotXmlBLL.botTempPath + _fileName : BotXmlBLL.strDestinoEntrada + _fileName, System.IO.FileMode.Create, System.IO.FileAccess.Write))
+            using (System.IO.FileStream fsEntrada = new System.IO.FileStream((tipo.Equals(Movimento.TIPO_MOVIMENTO.SAIDA)) ? BotXmlBLL.botTempPath + _fileName : BotXmlBLL.strDestinoEntrada + _fileName, System.IO.FileMode.Create, System.IO.FileAccess.Write))
             {
                 byte[] bytes = new byte[ms.Length];
                 ms.Read(bytes, 0, (int)ms.Length);

@@ -67,10 +67,10 @@ namespace BLL
         {
             var body = "Segue em anexo cópia " + (danfe.isNotEmpty() ? " da " + danfe : "do ") + (enviarBoleto ? ", " : " e ") + " XML da " + nota + (enviarBoleto ? " e PDFs dos boletos" : "") + @". <br><br><br>
                              <b>Num. " + nota + ":</b> " + mov.Dados_NFe.Numero_Nota.ToString("###,###,###") + @" <br>
-                             " + (!mov.Dados_NFe.Modelo.Equals(Movimento_NFe.MODELO.nfse.toInt()) ? "<b> Chave " + nota + ":</b> " + mov.Dados_NFe.Chave_Acesso + @" <br>" : string.Empty) + @"
-                             " + (!mov.Dados_NFe.Modelo.Equals(Movimento_NFe.MODELO.mdfe.toInt()) ? "<b>Destinatário:</b> " + mov.Cli_For.Nome + @"<br>" : string.Empty) + @"
-                             " + (!mov.Dados_NFe.Modelo.Equals(Movimento_NFe.MODELO.nfse.toInt()) ? "<b>Protocolo autorização:</b> " + mov.Dados_NFe.Protocolo_Autorizacao + @" <br>" : string.Empty) + @"
-                             " + (!mov.Dados_NFe.Modelo.Equals(Movimento_NFe.MODELO.mdfe.toInt()) ? "<b>Valor total:</b> R$ " + mov.Total_Final.ToString("n") + @" <br>" : string.Empty) + @"
+                             " + (!mov.Dados_NFe.Modelo.Equals(Movimento_NFe.MODELO.NFSe.toInt()) ? "<b> Chave " + nota + ":</b> " + mov.Dados_NFe.Chave_Acesso + @" <br>" : string.Empty) + @"
+                             " + (!mov.Dados_NFe.Modelo.Equals(Movimento_NFe.MODELO.MDFE.toInt()) ? "<b>Destinatário:</b> " + mov.Cli_For.Nome + @"<br>" : string.Empty) + @"
+                             " + (!mov.Dados_NFe.Modelo.Equals(Movimento_NFe.MODELO.NFSe.toInt()) ? "<b>Protocolo autorização:</b> " + mov.Dados_NFe.Protocolo_Autorizacao + @" <br>" : string.Empty) + @"
+                             " + (!mov.Dados_NFe.Modelo.Equals(Movimento_NFe.MODELO.MDFE.toInt()) ? "<b>Valor total:</b> R$ " + mov.Total_Final.ToString("n") + @" <br>" : string.Empty) + @"
                              <br><br> 
                              Cordialmente,<br>
                              Departamento Comercial <br><br> 

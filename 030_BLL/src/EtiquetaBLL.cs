@@ -692,7 +692,7 @@ namespace BLL {
             var watermark = new Watermark();
             watermark.Text = "Pré-visualização " + Environment.NewLine + " Sem valor fiscal";
 
-            if (situacaoNota.Equals(Movimento_NFe.SITUACAO.NFE_DENEGADA.ToString()))
+            if (situacaoNota.Equals(Movimento_NFe.SITUACAO.Denegada.ToString()))
                 watermark.Text = "NF-e Denegada";
 
             watermark.TextDirection = DirectionMode.ForwardDiagonal;

@@ -1179,19 +1179,19 @@ namespace BLL
             // The increment and the read happen in one UPDATE with OUTPUT INSERTED. The number
             // returned is the value the database stored. For example, 100 becomes 101, and 101 is
             // returned.
-            if (modelo == Movimento_NFe.MODELO.NFE)
+            if (modelo == Movimento_NFe.MODELO.NFe)
                 db.field = SqlField.onlyField<int>(() => db.tbl.NFe_Numero) + " = (" + SqlField.onlyField<int>(() => db.tbl.NFe_Numero) + @" + 1)
                               OUTPUT INSERTED." + SqlField.onlyField<int>(() => db.tbl.NFe_Numero);
-            else if (modelo == Movimento_NFe.MODELO.NFCE)
+            else if (modelo == Movimento_NFe.MODELO.NFCe)
                 db.field = SqlField.onlyField<int>(() => db.tbl.NFCe_Numero) + " = (" + SqlField.onlyField<int>(() => db.tbl.NFCe_Numero) + @" + 1)
                               OUTPUT INSERTED." + SqlField.onlyField<int>(() => db.tbl.NFCe_Numero);
             else if (modelo == Movimento_NFe.MODELO.MDFE)
                 db.field = SqlField.onlyField<int>(() => db.tbl.MDFe_Numero) + " = (" + SqlField.onlyField<int>(() => db.tbl.MDFe_Numero) + @" + 1)
                               OUTPUT INSERTED." + SqlField.onlyField<int>(() => db.tbl.MDFe_Numero);
-            else if (modelo == Movimento_NFe.MODELO.CFE)
+            else if (modelo == Movimento_NFe.MODELO.CFe)
                 db.field = SqlField.onlyField<int>(() => db.tbl.CFeNumero) + " = (" + SqlField.onlyField<int>(() => db.tbl.CFeNumero) + @" + 1)
                               OUTPUT INSERTED." + SqlField.onlyField<int>(() => db.tbl.CFeNumero);
-            else if (modelo.Equals(Movimento_NFe.MODELO.NFES_NFSE))
+            else if (modelo.Equals(Movimento_NFe.MODELO.NFSe))
                 db.field = SqlField.onlyField<int>(() => db.tbl.NfseRpsNumero) + " = (" + SqlField.onlyField<int>(() => db.tbl.NfseRpsNumero) + @" + 1)
                               OUTPUT INSERTED." + SqlField.onlyField<int>(() => db.tbl.NfseRpsNumero);
             else throw new ExceptionFP("Impossível identificar o tipo de Nota Eletrônica ao gravar o ultimo número no cadastro de filiais.");

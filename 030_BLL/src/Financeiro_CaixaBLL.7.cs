@@ -305,7 +305,7 @@ namespace BLL
             List<System.Data.SqlClient.SqlParameter> sqlParameterList = db.param;
             List<System.Data.SqlClient.SqlParameter> list = new List<System.Data.SqlClient.SqlParameter>()
             {
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.FinanceiroCaixaDR.MovimentoDR.Tipo), System.Data.SqlDbType.VarChar, Movimento.TIPO_MOVIMENTO.RECEBER.toStringDescription()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.FinanceiroCaixaDR.MovimentoDR.Tipo), System.Data.SqlDbType.VarChar, Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.FinanceiroCaixaDR.MovimentoDR.Movimento_FinanceiroDR.Tipo), System.Data.SqlDbType.VarChar, Financeiro_Conta.TIPO.DINHEIRO.toStringDescription()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.FinanceiroCaixaDR.MovimentoDR.Status), System.Data.SqlDbType.Int, EnumExtension.toInt(Util.Enumerators.Registro.Status.__NI__)),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.FinanceiroCaixaDR.MovimentoDR.Efetivado), System.Data.SqlDbType.Bit, true),

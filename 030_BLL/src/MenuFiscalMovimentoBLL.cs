@@ -29,7 +29,7 @@ namespace BLL
             db.param = new List<System.Data.SqlClient.SqlParameter>
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Filial__Codigo), System.Data.SqlDbType.Int, codigoFilial),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo), System.Data.SqlDbType.VarChar, Movimento.TIPO_MOVIMENTO.Saida.toStringDescription()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo), System.Data.SqlDbType.VarChar, Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Desefetivado), System.Data.SqlDbType.Bit, false),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data, SqlFilter.PART_VALUE_IN), System.Data.SqlDbType.DateTime, dateRangeVr.StartDate),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data, SqlFilter.PART_VALUE_FN), System.Data.SqlDbType.DateTime, dateRangeVr.EndDate),
@@ -56,7 +56,7 @@ namespace BLL
             db.param = new List<System.Data.SqlClient.SqlParameter>
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Filial__Codigo), SqlDbType.Int, filialCodigo),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo), SqlDbType.VarChar, Movimento.TIPO_MOVIMENTO.Saida.toStringDescription()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo), SqlDbType.VarChar, Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFCe_Identificador), SqlDbType.UniqueIdentifier, Guid.Empty),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data, SqlFilter.PART_VALUE_IN), SqlDbType.DateTime, dataIn),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data, SqlFilter.PART_VALUE_FN), SqlDbType.DateTime, dataFn),

@@ -578,7 +578,7 @@ namespace BLL
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_MesaDR.Movimento_Pai__Ide), System.Data.SqlDbType.UniqueIdentifier, Guid.Empty),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Registro.Status.Excluido.toInt()),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo), System.Data.SqlDbType.VarChar, Entity.Movimento.TIPO_MOVIMENTO.Venda.toStringDescription()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo), System.Data.SqlDbType.VarChar, Entity.Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_MesaDR.Data_Fechamento, null, "DataCase"), System.Data.SqlDbType.Date, Util.Tool.getDefaultDateTime())
             };
             return db;
@@ -598,7 +598,7 @@ namespace BLL
             db.param = new System.Collections.Generic.List<System.Data.SqlClient.SqlParameter>()
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_MesaDR.Mesa__Ide), System.Data.SqlDbType.UniqueIdentifier, Guid.Empty),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo), System.Data.SqlDbType.VarChar, Entity.Movimento.TIPO_MOVIMENTO.Venda.toStringDescription()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo), System.Data.SqlDbType.VarChar, Entity.Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Registro.Status.Excluido.toInt())
             };
             return db;

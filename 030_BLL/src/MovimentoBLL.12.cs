@@ -58,19 +58,19 @@ namespace BLL
             // The model decides which identifier column on the movement joins to the document
             // table. An inner join drops movements that have no document of the chosen model. Any
             // other model throws before a query can be built.
-            if (parameter.ModeloDfe.Equals(Entity.Movimento_NFe.MODELO.NFE))
+            if (parameter.ModeloDfe.Equals(Entity.Movimento_NFe.MODELO.NFe))
             {
                 db.join = SqlJoin.join(SqlJoin.TIPO_JOIN.JOIN, db.tbl.NFeDR.TABLE_ALIAS, () => db.tbl.NFe_Identificador, () => db.tbl.NFeDR.Ide, db.tbl.TABLE_ALIAS) ?? "";
             }
-            else if (parameter.ModeloDfe.Equals(Entity.Movimento_NFe.MODELO.NFCE))
+            else if (parameter.ModeloDfe.Equals(Entity.Movimento_NFe.MODELO.NFCe))
             {
                 db.join = SqlJoin.join(SqlJoin.TIPO_JOIN.JOIN, db.tbl.NFeDR.TABLE_ALIAS, () => db.tbl.NFCe_Identificador, () => db.tbl.NFeDR.Ide, db.tbl.TABLE_ALIAS) ?? "";
             }
-            else if (parameter.ModeloDfe.Equals(Entity.Movimento_NFe.MODELO.CFE))
+            else if (parameter.ModeloDfe.Equals(Entity.Movimento_NFe.MODELO.CFe))
             {
                 db.join = SqlJoin.join(SqlJoin.TIPO_JOIN.JOIN, db.tbl.NFeDR.TABLE_ALIAS, () => db.tbl.CFeIdentificador, () => db.tbl.NFeDR.Ide, db.tbl.TABLE_ALIAS) ?? "";
             }
-            else if (parameter.ModeloDfe.Equals(Entity.Movimento_NFe.MODELO.NFSE))
+            else if (parameter.ModeloDfe.Equals(Entity.Movimento_NFe.MODELO.NFSe))
             {
                 db.join = SqlJoin.join(SqlJoin.TIPO_JOIN.JOIN, db.tbl.NFeDR.TABLE_ALIAS, () => db.tbl.NFSeIdentificador, () => db.tbl.NFeDR.Ide, db.tbl.TABLE_ALIAS) ?? "";
             }
@@ -247,7 +247,7 @@ namespace BLL
 
                 // Numero_Nota > 0 is required for every model except NFSE, which keeps rows
                 // without a number.
-                if (!parameter.ModeloDfe.Equals(Entity.Movimento_NFe.MODELO.NFSE))
+                if (!parameter.ModeloDfe.Equals(Entity.Movimento_NFe.MODELO.NFSe))
                 {
                     db.where += " AND " + SqlFilter.greater(() => db.tbl.NFeDR.Numero_Nota);
                     db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFeDR.Numero_Nota), SqlDbType.Int, 0));
@@ -266,7 +266,7 @@ namespace BLL
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFeDR.Tipo_Emissao), SqlDbType.Int, Entity.Movimento_NFe.TIPO_EMISSAO.ENTRADA.toInt()));
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFeDR.Inutilizada), SqlDbType.Bit, "False"));
 
-                if (!parameter.ModeloDfe.Equals(Entity.Movimento_NFe.MODELO.NFSE))
+                if (!parameter.ModeloDfe.Equals(Entity.Movimento_NFe.MODELO.NFSe))
                 {
                     db.where += " AND " + SqlFilter.greater(() => db.tbl.NFeDR.Numero_Nota);
                     db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFeDR.Numero_Nota), SqlDbType.Int, 0));

@@ -71,19 +71,19 @@ namespace BLL
             // The movement column joined to the document table depends on the model. An INNER join
             // keeps only movements linked to a document of that model. Any model not listed here
             // throws before any SQL is built.
-            if ( parameter.ModeloDfe.Equals( Movimento_NFe.MODELO.MODELO_55_NFE ) )
+            if ( parameter.ModeloDfe.Equals( Movimento_NFe.MODELO.NFe ) )
 
                 db.join = SqlJoin.join( SqlJoin.TIPO_JOIN.INNER, db.tbl.NFeDR.TABLE_ALIAS, () => db.tbl.NFe_Identificador, () => db.tbl.NFeDR.Ide, db.tbl.TABLE_ALIAS ) ?? "";
 
-            else if ( parameter.ModeloDfe.Equals( Movimento_NFe.MODELO.MODELO_65_NFCE ) )
+            else if ( parameter.ModeloDfe.Equals( Movimento_NFe.MODELO.NFCe ) )
 
                 db.join = SqlJoin.join( SqlJoin.TIPO_JOIN.INNER, db.tbl.NFeDR.TABLE_ALIAS, () => db.tbl.NFCe_Identificador, () => db.tbl.NFeDR.Ide, db.tbl.TABLE_ALIAS ) ?? "";
 
-            else if ( parameter.ModeloDfe.Equals( Movimento_NFe.MODELO.MODELO_59_SAT ) )
+            else if ( parameter.ModeloDfe.Equals( Movimento_NFe.MODELO.CFe ) )
 
                 db.join = SqlJoin.join( SqlJoin.TIPO_JOIN.INNER, db.tbl.NFeDR.TABLE_ALIAS, () => db.tbl.CFeIdentificador, () => db.tbl.NFeDR.Ide, db.tbl.TABLE_ALIAS ) ?? "";
 
-            else if ( parameter.ModeloDfe.Equals( Movimento_NFe.MODELO.MODELO_NFS_E ) )
+            else if ( parameter.ModeloDfe.Equals( Movimento_NFe.MODELO.NFSe ) )
 
                 db.join = SqlJoin.join( SqlJoin.TIPO_JOIN.INNER, db.tbl.NFeDR.TABLE_ALIAS, () => db.tbl.NFSeIdentificador, () => db.tbl.NFeDR.Ide, db.tbl.TABLE_ALIAS ) ?? "";
 

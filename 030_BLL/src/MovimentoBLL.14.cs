@@ -86,7 +86,7 @@ namespace BLL
             // Commission is signed by movement type: sales add their commission and every other
             // type subtracts it. For example a sale of 5 and another movement of 2 give 3.
             db.select = SqlFunction.getSum(() => db.tbl.Total_Comissao, null, null,
-                        "CASE " + SqlField.tableAndField(() => db.tbl.Tipo) + " WHEN '" + Movimento.TIPO_MOVIMENTO.VENDA.toStringDescription() + "' THEN " + SqlField.tableAndField(() => db.tbl.Total_Comissao) + " ELSE  " + SqlField.tableAndField(() => db.tbl.Total_Comissao) + " * - 1 END", true, "", true) ?? "";
+                        "CASE " + SqlField.tableAndField(() => db.tbl.Tipo) + " WHEN '" + Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription() + "' THEN " + SqlField.tableAndField(() => db.tbl.Total_Comissao) + " ELSE  " + SqlField.tableAndField(() => db.tbl.Total_Comissao) + " * - 1 END", true, "", true) ?? "";
 
             // Unlike the discount query, this one does not filter on operation type. Every
             // effectivated and not de-effectivated movement in the sessions counts.

@@ -45,7 +45,7 @@ namespace BLL
                 // and the window end are kept.
                 db.param = new List<SqlParameter>() 
                 { 
-                    SqlDbParameter.create(SqlFilter.get(()=>db.tbl.Tipo),SqlDbType.VarChar,Movimento.TIPO_MOVIMENTO.CONSUMO.toStringDescription()),
+                    SqlDbParameter.create(SqlFilter.get(()=>db.tbl.Tipo),SqlDbType.VarChar,Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription()),
                     SqlDbParameter.create(SqlFilter.get(()=>db.tbl.Movimento_MesaDR.Data_Fechamento),SqlDbType.DateTime,new DateTime(1900,01,01)),
                     SqlDbParameter.create(SqlFilter.get(()=>db.tbl.Efetivado),SqlDbType.Bit,"False"),
                     SqlDbParameter.create(SqlFilter.get(()=>db.tbl.Desefetivado),SqlDbType.Bit,"False"),

@@ -175,8 +175,8 @@ namespace BLL
             newMov.Financeiro.Clear();
             newMov.Movimento_OS = new Movimento_OS();
             newMov.NFCe_Identificador = newMov.NFe_Identificador = Guid.Empty;
-            newMov.NFe = new Movimento_NFe() { Modelo = Movimento_NFe.MODELO.NFe_Modelo55.toInt() };
-            newMov.NFCe = new Movimento_NFe() { Modelo = Movimento_NFe.MODELO.NFCe_Modelo65.toInt(), Tipo_Documento = 1 };
+            newMov.NFe = new Movimento_NFe() { Modelo = Movimento_NFe.MODELO.NFe.toInt() };
+            newMov.NFCe = new Movimento_NFe() { Modelo = Movimento_NFe.MODELO.NFCe.toInt(), Tipo_Documento = 1 };
 
             // Every kept item gets a new Ide. Items whose Relacionado__Ide pointed at the old Ide
             // are repointed to the new one, so links between lines survive inside the copy. The

@@ -76,7 +76,7 @@ namespace BLL
             parms2.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.Sequencia), SqlDbType.Int, sequencia));
             // Tipo is compared as text, so the enum's description string is sent as VarChar even
             // though the generic argument is int.
-            parms2.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.Tipo), SqlDbType.VarChar, Movimento.TIPO_MOVIMENTO.Saida.toStringDescription()));
+            parms2.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.Tipo), SqlDbType.VarChar, Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription()));
             // The annulled status value is passed to the notEqual filter, so it excludes annulled
             // records rather than selecting them.
             parms2.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Anulado.toInt()));
@@ -108,7 +108,7 @@ namespace BLL
             var parms = db.param;
             var parms2 = new List<SqlParameter>();
             parms2.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.Id), SqlDbType.Int, id));
-            parms2.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.Tipo), SqlDbType.VarChar, Movimento.TIPO_MOVIMENTO.Saida.toStringDescription()));
+            parms2.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.Tipo), SqlDbType.VarChar, Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription()));
             parms2.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Anulado.toInt()));
             parms2.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.Filial__Codigo), SqlDbType.Int, filial));
 
@@ -137,7 +137,7 @@ namespace BLL
             var parms2 = new List<SqlParameter>();
             parms2.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.Filial__Codigo), SqlDbType.Int, filial));
             parms2.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.Sequencia), SqlDbType.Int, sequencia));
-            parms2.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.Tipo), SqlDbType.VarChar, Movimento.TIPO_MOVIMENTO.Entrada.toStringDescription()));
+            parms2.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.Tipo), SqlDbType.VarChar, Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription()));
             parms2.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Anulado.toInt()));
 
             parms.AddRange(parms2);
@@ -272,7 +272,7 @@ namespace BLL
             parms.Add(SqlDbParameter.create(SqlFilter.get<int>(() => tbl.Transferencia__Ide), SqlDbType.UniqueIdentifier, transfIde));
             // The type here is the enum's underlying char value turned into a one-character
             // string.
-            parms.Add(SqlDbParameter.create(SqlFilter.get<int>(() => tbl.Tipo), SqlDbType.VarChar, ((char)Movimento.TIPO_MOVIMENTO.Saida).ToString()));
+            parms.Add(SqlDbParameter.create(SqlFilter.get<int>(() => tbl.Tipo), SqlDbType.VarChar, ((char)Movimento.TIPO_MOVIMENTO.SAIDA).ToString()));
 
             return new DAL.MovimentoDAL().getJoinNF(fields, join, where, parms, order);
         }

@@ -69,7 +69,7 @@ namespace BLL
             var db = new MovimentoDAL();
 
             db.tbl.Movimento_ProdutoDR = new DAL.DataRecords.Movimento_ProdutoDR();
-            var tipoMovimentoList = new List<string>() { Movimento.TIPO_MOVIMENTO.Entrada.toStringDescription(), Movimento.TIPO_MOVIMENTO.EntradaComNota.toStringDescription() };
+            var tipoMovimentoList = new List<string>() { Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription(), Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription() };
 
             db.select = $@"{db.tbl.allFields()},
                            {db.tbl.OperacaoDR.allFields()},

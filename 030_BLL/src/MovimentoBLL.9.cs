@@ -53,8 +53,8 @@ namespace BLL
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data, "IN"), System.Data.SqlDbType.DateTime, data.StartDate),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data, "FN"), System.Data.SqlDbType.DateTime, data.EndDate),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Filial__Codigo), System.Data.SqlDbType.Int, Login.get.Filial.Codigo),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo), System.Data.SqlDbType.VarChar, TIPO_MOVIMENTO.NOTA_FISCAL_CONSUMIDOR.toStringDescription()),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFCeDR.Modelo), System.Data.SqlDbType.Int, MODELO.NFC_e_65.toInt()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo), System.Data.SqlDbType.VarChar, TIPO_MOVIMENTO.SAIDA.toStringDescription()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFCeDR.Modelo), System.Data.SqlDbType.Int, MODELO.NFCe.toInt()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFCeDR.Numero_Nota), System.Data.SqlDbType.Int, 0),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFCeDR.Tipo_Emissao), System.Data.SqlDbType.Int, Movimento_NFe.TIPO_EMISSAO.ContingenciaOffLine.toInt()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFCeDR.Inutilizada), System.Data.SqlDbType.Bit, false)

@@ -32,9 +32,9 @@ namespace BLL
             movimentoDAL.join = movimentoDAL.tbl.joinForSped();
 
             List<string> list_Tipo_Movimento_1 = new List<string>() {Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription(),
-                                                                     Movimento.TIPO_MOVIMENTO.TRANSF_ENTRADA.toStringDescription() };
+                                                                     Movimento.TIPO_MOVIMENTO.TRANSFERENCIA.toStringDescription() };
             List<string> list_Tipo_Movimento_2 = new List<string>() { Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription(),
-                                                                     Movimento.TIPO_MOVIMENTO.TRANSF_SAIDA.toStringDescription()};
+                                                                     Movimento.TIPO_MOVIMENTO.TRANSFERENCIA.toStringDescription()};
 
 
             // Keeps active movements that carry an NFe, NFCe or CFe identifier, or an input note

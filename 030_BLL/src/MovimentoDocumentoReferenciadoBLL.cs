@@ -217,7 +217,7 @@ namespace BLL
                 Ide = Guid.NewGuid(),
                 Tipo = MovimentoDocumentoReferenciado.TIPO_MODELO_REFERENCIADO.NFE.toInt(),
                 ChaveAcesso = chaveAcesso,
-                Modelo = Movimento_NFe.MODELO.MOD_55.toInt().ToString()
+                Modelo = Movimento_NFe.MODELO.NFe.toInt().ToString()
             };
             // Keys of any other length keep the NF-e defaults above and leave UF, period, CNPJ,
             // series and number unset, so isValidAdd then only requires the key itself to be

@@ -108,7 +108,7 @@ namespace BLL
             if (texto.Length < 15) throw new ExceptionFP("Carta de Correção deve ter mais de 15 caracteres");
             if (texto.Length > 1000) throw new ExceptionFP("Carta de Correção deve ter no máximo 1000 caracteres");
             if (movimento?.Dados_NFe == null || movimento.Dados_NFe.Ide.isEmpty()) throw new ExceptionFP("Nota fiscal não encontrada.");
-            if (!movimento.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.NFe55)) throw new ExceptionFP("Carta de Correção é permitida apenas para NF-e (modelo 55).");
+            if (!movimento.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.NFe)) throw new ExceptionFP("Carta de Correção é permitida apenas para NF-e (modelo 55).");
             if (!movimento.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.AUTORIZADA.toStringDescription())) throw new ExceptionFP("Carta de Correção é permitida apenas para notas Autorizadas");
             if (movimento.Dados_NFe.getChaveAcesso.isEmpty()) throw new ExceptionFP("Nota fiscal sem chave de acesso.");
             if (sequencia > MAX_CARTAS_CORRECAO) throw new ExceptionFP($"A nota já tem {MAX_CARTAS_CORRECAO} cartas de correção, o máximo permitido.");
@@ -131,7 +131,7 @@ namespace BLL
                     writer.WriteStartElement("infEvento");
                     writer.WriteAttributeString("Id", "ID" + TIPO_EVENTO_CARTA_CORRECAO + chaveNFe + sequencia.ToString("00"));
                     writer.WriteElementString("cOrgao", filial.Cidades.Cod_UF.ToString());
-                    writer.WriteElementString("tpAmb", filial.getNFe_Ambiente(Movimento_NFe.MODELO.NFe55).ToString());
+                    writer.WriteElementString("tpAmb", filial.getNFe_Ambiente(Movimento_NFe.MODELO.NFe).ToString());
                     writer.WriteElementString(filial.getTagCpfCnpjXML(), filial.getFormatCNPJ(false));
                     writer.WriteElementString("chNFe", chaveNFe);
                     writer.WriteElementString("dhEvento", dataEvento.toNFeDateTime(filial.Fuso_Horario));
@@ -193,8 +193,8 @@ namespace BLL
             historico += "4>   Enviando para a Sefaz" + Environment.NewLine;
             progress?.Report(60);
             var certificado = filial.getCertificado();
-            string url = NfeWebServiceBLL.get(filial.UF, filial.getNFe_Ambiente(Movimento_NFe.MODELO.NFe55),
-                movimento.Dados_NFe.isSVCAnOuSVCRs ? Servico_ID.nfeCancelamentoSVCAnSVCRS : Servico_ID.RecepcaoEvento).URL;
+            string url = NfeWebServiceBLL.get(filial.UF, filial.getNFe_Ambiente(Movimento_NFe.MODELO.NFe),
+                movimento.Dados_NFe.isSVCAnOuSVCRs ? Servico_ID.RecepcaoEventoNFeContingencia : Servico_ID.RecepcaoEvento).URL;
             string lote = movimento.Dados_NFe.Lote.isNotEmpty() ? movimento.Dados_NFe.Lote : "1";
             string envEvento = "<envEvento xmlns=\"http://www.portalfiscal.inf.br/nfe\" versao=\"1.00\"><idLote>" + lote + "</idLote>" + xmlAssinado + "</envEvento>";
 

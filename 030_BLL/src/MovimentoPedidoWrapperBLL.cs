@@ -335,7 +335,7 @@ namespace BLL
             var mov = listMovimentos.FirstOrDefault(i => i.Pedido_Filial.Equals(filial) || i.Pedido_Filial.Equals(tipoPedido)) ?? new Movimento
             {
                 Ide = Guid.NewGuid(),
-                Tipo = Movimento.TIPO_MOVIMENTO.PedidoCompra.toStringDescription(),
+                Tipo = Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription(),
                 Tipo_Operacao = operacao.Tipo,
                 Filial = Login.get.Filial,
                 Operacao = operacao,
@@ -358,7 +358,7 @@ namespace BLL
                 var itemMov = mov.Produtos.FirstOrDefault(i => i.Produto.Codigo.Equals(item.Produto.Codigo) && i.Pedido_Filial.Equals(filial) && !i.Tipo.Equals(Movimento_Produto.TIPO.Cancelado_.toStringDescription())) ?? new Movimento_Produto()
                 {
                     Movimento__Ide = mov.Ide,
-                    Tipo = Movimento.TIPO_MOVIMENTO.PedidoCompra.toStringDescription(),
+                    Tipo = Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription(),
                     Filial = mov.Filial,
                     Sequencia = mov.Sequencia,
                     Vendedor = Login.get.copyUser,
@@ -421,7 +421,7 @@ namespace BLL
                 var mov = listMovimentos.FirstOrDefault(i => i.Pedido_Filial.Equals(filial) || i.Pedido_Filial.Equals(tipoPedido)) ?? new Movimento
                 {
                     Ide = Guid.NewGuid(),
-                    Tipo = Movimento.TIPO_MOVIMENTO.PedidoCompra.toStringDescription(),
+                    Tipo = Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription(),
                     Tipo_Operacao = operacao.Tipo,
                     Filial = Login.get.Filial,
                     Operacao = operacao,
@@ -465,7 +465,7 @@ namespace BLL
                     var itemMov = mov.Produtos.FirstOrDefault(i => i.Produto.Codigo.Equals(item.Produto.Codigo) && i.Pedido_Filial.Equals(filial) && i.isNotCancelado()) ?? new Movimento_Produto()
                     {
                         Movimento__Ide = mov.Ide,
-                        Tipo = Movimento.TIPO_MOVIMENTO.PedidoCompra.toStringDescription(),
+                        Tipo = Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription(),
                         Filial = mov.Filial,
                         Sequencia = mov.Sequencia,
                         Vendedor = Login.get.copyUser,

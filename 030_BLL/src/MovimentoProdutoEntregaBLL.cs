@@ -699,7 +699,7 @@ namespace BLL
                 Cli_For = Cli_ForBLL.get(item.Cliente__Ide, false),
                 Operacao = operacaoNovoMovimento,
                 Tipo_Operacao = operacaoNovoMovimento.Tipo,
-                Tipo = Movimento.TIPO_MOVIMENTO.Saida.toString(),
+                Tipo = Movimento.TIPO_MOVIMENTO.SAIDA.toString(),
                 TabelaPreco = tabelaPrecoVendaPadrao,
                 Observacao = movimentoOriginal.Observacao,
                 Frete_Tipo = movimentoOriginal.Frete_Tipo,

@@ -584,13 +584,13 @@ namespace BLL
         /// </summary>
         public static void isValidEmissao(Movimento movimento)
         {
-            if (movimento.Dados_NFe.Modelo.Equals((int)Movimento_NFe.MODELO.NFE_SAT_FE) && !movimento.Operacao.CupomFiscal)
+            if (movimento.Dados_NFe.Modelo.Equals((int)Movimento_NFe.MODELO.NFe) && !movimento.Operacao.CupomFiscal)
                 throw new ExceptionFP("Operação não permite a emissão de " + movimento.Dados_NFe.getModelo.toStringDescription());
-            if (movimento.Dados_NFe.Modelo.Equals((int)Movimento_NFe.MODELO.NFE) && !movimento.Operacao.Nota)
+            if (movimento.Dados_NFe.Modelo.Equals((int)Movimento_NFe.MODELO.NFe) && !movimento.Operacao.Nota)
                 throw new ExceptionFP("Operação não permite a emissão de " + movimento.Dados_NFe.getModelo.toStringDescription());
-            if (movimento.Dados_NFe.Modelo.Equals((int)Movimento_NFe.MODELO.CFE_SAT) && !movimento.Operacao.PermiteEmitirCfe)
+            if (movimento.Dados_NFe.Modelo.Equals((int)Movimento_NFe.MODELO.CFe) && !movimento.Operacao.PermiteEmitirCfe)
                 throw new ExceptionFP("Operação não permite a emissão de " + movimento.Dados_NFe.getModelo.toStringDescription());
-            if (movimento.Dados_NFe.Modelo.Equals((int)Movimento_NFe.MODELO.NFSE) && !movimento.Operacao.PermiteEmitirNFSe)
+            if (movimento.Dados_NFe.Modelo.Equals((int)Movimento_NFe.MODELO.NFSe) && !movimento.Operacao.PermiteEmitirNFSe)
                 throw new ExceptionFP("Operação não permite a emissão de " + movimento.Dados_NFe.getModelo.toStringDescription());
 
             if (MovimentoBLL.isDesefetivadoOrApagadoDb(movimento.Ide))
@@ -664,7 +664,7 @@ namespace BLL
                           {SqlFilter.monthEqual(() => db.tbl.Data_Autorizacao)} AND
                           {SqlFilter.yearEqual(() => db.tbl.Data_Autorizacao, null, "year")}";
             db.param = new List<SqlParameter>() {
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Modelo), System.Data.SqlDbType.Int, (int)Movimento_NFe.MODELO.NFSE),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Modelo), System.Data.SqlDbType.Int, (int)Movimento_NFe.MODELO.NFSe),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data_Autorizacao), System.Data.SqlDbType.Int, DateTime.Now.Month),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data_Autorizacao, null, "year"), System.Data.SqlDbType.Int, DateTime.Now.Year),
             };
@@ -677,7 +677,7 @@ namespace BLL
         /// </summary>
         public static void validEnviarNotaContingencia(Movimento movimento)
         {
-            if (movimento.setTipo_NFe_Emissao.Equals(Movimento_NFe.MODELO.CFE_SAT))
+            if (movimento.setTipo_NFe_Emissao.Equals(Movimento_NFe.MODELO.CFe))
                 throw new ExceptionFP("Não é possível emissão de CF-e-SAT em contingência.");
             if (MovimentoBLL.isDesefetivadoOrApagadoDb(movimento.Ide))
                 throw new ExceptionFP("Movimento desefetivado ou apagado!");
@@ -693,7 +693,7 @@ namespace BLL
                             AND {SqlFilter.equal(() => db.tbl.Modelo)}";
             db.param = new List<SqlParameter>() {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento__Ide), System.Data.SqlDbType.UniqueIdentifier, ide),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Modelo), System.Data.SqlDbType.Int, (int)Movimento_NFe.MODELO.NFE),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Modelo), System.Data.SqlDbType.Int, (int)Movimento_NFe.MODELO.NFe),
             };
             return db.get();
         }

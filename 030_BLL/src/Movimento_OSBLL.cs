@@ -592,7 +592,7 @@ namespace BLL
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Filial__Codigo), System.Data.SqlDbType.Int, filial),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_OSDR.Codigo_OS), System.Data.SqlDbType.Int, codigoOS),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo), System.Data.SqlDbType.VarChar, Movimento.TIPO_MOVIMENTO.ORDEM_SERVICO.toStringDescription()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo), System.Data.SqlDbType.VarChar, Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, (int)Registro.Status.DELETADO)
             });
 

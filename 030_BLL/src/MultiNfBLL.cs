@@ -58,9 +58,9 @@ namespace BLL
 
                         // Each movement is tried as all three models. sendDfe skips any model that
                         // is not pending.
-                        sendDfe(obj, Movimento_NFe.MODELO.NFCe65, worker);
-                        sendDfe(obj, Movimento_NFe.MODELO.NFe55, worker);
-                        sendDfe(obj, Movimento_NFe.MODELO.CFe59, worker);
+                        sendDfe(obj, Movimento_NFe.MODELO.NFCe, worker);
+                        sendDfe(obj, Movimento_NFe.MODELO.NFe, worker);
+                        sendDfe(obj, Movimento_NFe.MODELO.CFe, worker);
                     }
                 }
                 step += 1;

@@ -413,7 +413,7 @@ namespace BLL
                             writer.WriteEndElement();
                             // The recipient's IE is written only on model 55, and only when it is
                             // non-empty.
-                            if (o.Dados_NFe.Modelo.Equals((Int32)Movimento_NFe.MODELO.modelo_55) && StringExtension.isNotEmpty(o.Cli_For.getFormatInscricaoEstadual))
+                            if (o.Dados_NFe.Modelo.Equals((Int32)Movimento_NFe.MODELO.NFe) && StringExtension.isNotEmpty(o.Cli_For.getFormatInscricaoEstadual))
                             {
                                 writer.WriteStartElement("IE");
                                 writer.WriteString(o.Cli_For.getFormatInscricaoEstadual);
@@ -1894,7 +1894,7 @@ namespace BLL
                                 }
 
                                 //PISST
-                                if (i.isPisCofinsCstSt() && o.Dados_NFe.Modelo.Equals((int)Movimento_NFe.MODELO.modelo_55))
+                                if (i.isPisCofinsCstSt() && o.Dados_NFe.Modelo.Equals((int)Movimento_NFe.MODELO.NFe))
                                 {
                                     writer.WriteStartElement("PISST");
                                     writer.WriteStartElement("vBC");
@@ -1961,7 +1961,7 @@ namespace BLL
                                 }
 
                                 //COFINSST
-                                if (i.isPisCofinsCstSt() && o.Dados_NFe.Modelo.Equals((int)Movimento_NFe.MODELO.modelo_55))
+                                if (i.isPisCofinsCstSt() && o.Dados_NFe.Modelo.Equals((int)Movimento_NFe.MODELO.NFe))
                                 {
                                     writer.WriteStartElement("COFINSST");
                                     writer.WriteStartElement("vBC");
@@ -2863,7 +2863,7 @@ namespace BLL
                             writer.WriteEndElement();
                         }
                         //Inicio - Veiculo Placa
-                        if (!String.IsNullOrEmpty(o.Transp_Placa) && o.Dados_NFe.Modelo.Equals((Int32)Entity.Movimento_NFe.MODELO.modelo_55))
+                        if (!String.IsNullOrEmpty(o.Transp_Placa) && o.Dados_NFe.Modelo.Equals((Int32)Entity.Movimento_NFe.MODELO.NFe))
                         {
                             writer.WriteStartElement("veicTransp");
                             writer.WriteStartElement("placa");

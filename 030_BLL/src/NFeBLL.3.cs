@@ -60,7 +60,7 @@ namespace BLL
                 //Recuperando certificado do cliente
                 System.Security.Cryptography.X509Certificates.X509Certificate2 certificado = filial.getCertificado();
                 //Recuperando URL Webservice do cliente de acordo com o dados retornado da Receita Federal                                                                                   
-                string URLWebserviceNFeStatus = NfeWebServiceBLL.get(filial.UF, filial.getNFe_Ambiente(tipo_nfe), Servico_ID.status).URL;
+                string URLWebserviceNFeStatus = NfeWebServiceBLL.get(filial.UF, filial.getNFe_Ambiente(tipo_nfe), Servico_ID.StatusServico).URL;
                 //Executar o envio do XML e guardar o retorno
                 string returnNFeRecibo = string.Empty;
                 string soapXmlStatus = soapXmlStatusServico(filial.Cidades.Cod_UF.ToString(), filial.getNFe_Ambiente(tipo_nfe));
@@ -108,11 +108,11 @@ namespace BLL
                 // the NFe service.
                 if (tipo == Movimento_NFe.MODELO.NFCe)
                 {
-                    servicoId = Servico_ID.nfceInutilizacao;
+                    servicoId = Servico_ID.InutilizacaoNFCe;
                 }
                 else
                 {
-                    servicoId = Servico_ID.inutilizacao;
+                    servicoId = Servico_ID.Inutilizacao;
                 }
 
                 //Recuperando URL Webservice do cliente de acordo com o dados retornado da Receita Federal
@@ -199,15 +199,15 @@ namespace BLL
 
                 Servico_ID servicoId;
 
-                if (modelo == Movimento_NFe.MODELO.NFe55)
+                if (modelo == Movimento_NFe.MODELO.NFe)
                 {
                     // Invoices issued in SVC-AN/SVC-RS contingency must be cancelled on the
                     // contingency endpoint rather than the state's normal one.
-                    servicoId = dadosNFe.isSVCAnOuSVCRs ? Servico_ID.nfeCancelamentoSVCAnSVCRS : Servico_ID.cancelamento;
+                    servicoId = dadosNFe.isSVCAnOuSVCRs ? Servico_ID.RecepcaoEventoNFeContingencia : Servico_ID.RecepcaoEvento;
                 }
                 else if (modelo == Movimento_NFe.MODELO.NFCe)
                 {
-                    servicoId = Servico_ID.nfceCancelamento;
+                    servicoId = Servico_ID.RecepcaoEventoNFCe;
                 }
                 else
                 {
@@ -306,13 +306,13 @@ namespace BLL
                 System.Security.Cryptography.X509Certificates.X509Certificate2 certificado = filial.getCertificado();
 
                 Servico_ID servicoId;
-                if (selObj.Dados_NFe.getModelo == Movimento_NFe.MODELO.NFe55)
+                if (selObj.Dados_NFe.getModelo == Movimento_NFe.MODELO.NFe)
                 {
-                    servicoId = selObj.Dados_NFe.isSVCAnOuSVCRs ? Servico_ID.nfeAutorizacaoLoteSVCAnSVCRS : Servico_ID.autorizacao;
+                    servicoId = selObj.Dados_NFe.isSVCAnOuSVCRs ? Servico_ID.AutorizacaoNFeContingencia : Servico_ID.Autorizacao;
                 }
                 else if (selObj.Dados_NFe.getModelo == Movimento_NFe.MODELO.NFCe)
                 {
-                    servicoId = Servico_ID.nfceAutorizacao;
+                    servicoId = Servico_ID.AutorizacaoNFCe;
                 }
                 else
                 {
@@ -421,13 +421,13 @@ namespace BLL
                 System.Security.Cryptography.X509Certificates.X509Certificate2 certificado = filial.getCertificado();
 
                 Servico_ID servicoId;
-                if (selObj.Dados_NFe.getModelo == Movimento_NFe.MODELO.NFe55)
+                if (selObj.Dados_NFe.getModelo == Movimento_NFe.MODELO.NFe)
                 {
-                    servicoId = selObj.Dados_NFe.isSVCAnOuSVCRs ? Servico_ID.nfeAutorizacaoLoteSVCAnSVCRS : Servico_ID.autorizacao;
+                    servicoId = selObj.Dados_NFe.isSVCAnOuSVCRs ? Servico_ID.AutorizacaoNFeContingencia : Servico_ID.Autorizacao;
                 }
                 else if (selObj.Dados_NFe.getModelo == Movimento_NFe.MODELO.NFCe)
                 {
-                    servicoId = Servico_ID.nfceAutorizacao;
+                    servicoId = Servico_ID.AutorizacaoNFCe;
                 }
                 else
                 {
@@ -496,7 +496,7 @@ namespace BLL
 
                         // The receipt query goes to a different service than the send, and
                         // contingency batches must use the matching contingency endpoint.
-                        Servico_ID servicoId1 = selObj.Dados_NFe.isSVCAnOuSVCRs ? Servico_ID.nfeRetAutorizacaoLoteSVCAnSVCRS : Servico_ID.retAutorizacao;
+                        Servico_ID servicoId1 = selObj.Dados_NFe.isSVCAnOuSVCRs ? Servico_ID.RetAutorizacaoNFeContingencia : Servico_ID.RetAutorizacao;
                         //Recuperando URL Webservice do cliente de acordo com o dados retornado da Receita Federal                                                                                   
                         URLWebserviceNFe = NfeWebServiceBLL.get(filial.UF, filial.getNFe_Ambiente(selObj.Dados_NFe.getModelo), servicoId1).URL;
 
@@ -600,14 +600,14 @@ namespace BLL
                 System.Security.Cryptography.X509Certificates.X509Certificate2 certificado = filial.getCertificado();
 
                 Servico_ID servicoId;
-                if (selObj.Dados_NFe.getModelo == Movimento_NFe.MODELO.NFe55)
+                if (selObj.Dados_NFe.getModelo == Movimento_NFe.MODELO.NFe)
                 {
                     // Contingency invoices are queried on the SVC-AN/SVC-RS endpoint.
-                    servicoId = selObj.Dados_NFe.isSVCAnOuSVCRs ? Servico_ID.nfeConsultaProtocoloSVCAnSVCRS : Servico_ID.consulta;
+                    servicoId = selObj.Dados_NFe.isSVCAnOuSVCRs ? Servico_ID.ConsultaNFeContingencia : Servico_ID.Consulta;
                 }
                 else if (selObj.Dados_NFe.getModelo == Movimento_NFe.MODELO.NFCe)
                 {
-                    servicoId = Servico_ID.nfceConsulta;
+                    servicoId = Servico_ID.ConsultaNFCe;
                 }
                 else
                 {

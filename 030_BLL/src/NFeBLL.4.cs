@@ -231,7 +231,7 @@ namespace BLL
                     // picks up the branch's current certificate and configured URL.
                     X509Certificate2 certificado = filial.getCertificado();
 
-                    Servico_ID servico_ID = Entity.NFe_WebService.Servico_ID.DistribuicaoDeFls;
+                    Servico_ID servico_ID = Entity.NFe_WebService.Servico_ID.Destinados;
 
                     string url = NfeWebServiceBLL.get(filial.UF, filial.NFe_Ambiente, servico_ID).URL;
 

@@ -46,7 +46,7 @@ namespace BLL
                 // For an already saved note, the emission and exit dates and the access key are
                 // rebuilt, except when the status is 'T' or the model is 59.
                 if (!obj.Dados_NFe.NFe_Situacao.Equals('T'.ToString()) &&
-                        obj.setTipo_NFe_Emissao != Movimento_NFe.MODELO.MODELO_59)
+                        obj.setTipo_NFe_Emissao != Movimento_NFe.MODELO.CFe)
                 {
                     obj.Dados_NFe.Data_Emissao = DateTime.Now;
                     obj.Dados_NFe.Data_Saida = obj.getData_SaidaForNFe(obj.Dados_NFe.Data_Emissao);
@@ -57,7 +57,7 @@ namespace BLL
 
             string xml = NfAutorizacaoBLL.getXML(obj);
 
-            if (obj.setTipo_NFe_Emissao == Movimento_NFe.MODELO.MODELO_59)
+            if (obj.setTipo_NFe_Emissao == Movimento_NFe.MODELO.CFe)
             {
                 obj.Dados_NFe.XML_Documento = xml;
                 CFeRespostaSat CFeResposta = CFeBLL.EmissaoCFe(xml);

@@ -631,7 +631,7 @@ namespace BLL
                 movimento.Ide = Guid.NewGuid();
                 movimento.Filial__Codigo = producao.Filial__Codigo;
                 movimento.Sequencia = producao.Sequencia;
-                movimento.Tipo = Movimento.TIPO_MOVIMENTO.PRODUCAO.toStringDescription();
+                movimento.Tipo = Movimento.TIPO_MOVIMENTO.Producao.toStringDescription();
                 movimento.Tipo_Operacao = Operacao.TIPO.PRODUCAO.toStringDescription();
                 movimento.Operador = Login.get.User;
                 movimento.Vendedor = Login.get.User;
@@ -755,7 +755,7 @@ namespace BLL
             movimento.Ide = Guid.NewGuid();
             movimento.Filial__Codigo = Login.get.Filial.Codigo;
             movimento.Sequencia = FilialBLL.upLastSequencia(0);
-            movimento.Tipo = Movimento.TIPO_MOVIMENTO.DESAGREGACAO.toStringDescription();
+            movimento.Tipo = Movimento.TIPO_MOVIMENTO.Producao.toStringDescription();
             movimento.Operacao = operacao;
             movimento.Tipo_Operacao = operacao.Tipo;
             movimento.Operador = movimento.Vendedor = Login.get.User;

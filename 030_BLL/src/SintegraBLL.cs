@@ -30,7 +30,7 @@ namespace BLL {
         /// </summary>
         private static Sintegra_Config config = new Sintegra_Config();
         public static List<string> logHistory = new List<string>(), errorHistory = new List<string>();
-        public static List<string> situacoesNfe = new List<string> { Movimento_NFe.SITUACAO.Autorizado.toStringDescription(), Movimento_NFe.SITUACAO.Cancelado.toStringDescription(), Movimento_NFe.SITUACAO.Inutilizado.toStringDescription() };
+        public static List<string> situacoesNfe = new List<string> { Movimento_NFe.SITUACAO.AUTORIZADA.toStringDescription(), Movimento_NFe.SITUACAO.CANCELADA.toStringDescription(), Movimento_NFe.SITUACAO.INUTILIZADA.toStringDescription() };
         /// <summary>
         /// nomeArquivo keeps the full path of the last written file. enviarEmailEmissao attaches
         /// that file, so sending before a successful generation has nothing to attach.
@@ -177,7 +177,7 @@ namespace BLL {
 
             // Mixed && and || here: the period test applies to both branches because the whole
             // status test is in its own parentheses.
-            var nfe = listMovimentos.Where(i => (i.NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.Autorizado.toStringDescription()) || new[] {
+            var nfe = listMovimentos.Where(i => (i.NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.AUTORIZADA.toStringDescription()) || new[] {
             Movimento_NFe.MODELO.NFe.toInt(),  Entity.Enumerators.EstoqueEnumerators.EntradaEnumerators.ModeloNotaEntradaEnumerator.NFe.toInt()
             }.Contains(i.NotaEntradaModelo) && i.NotaEntrada.isNotZero()) && (i.getDataForSintegraOrSped >= periodo.StartDate && i.getDataForSintegraOrSped <= periodo.EndDate)).ToList();
             // Registro 51 is built only when IPI is requested. Otherwise the list keeps whatever
@@ -224,7 +224,7 @@ namespace BLL {
             if (modelo.Equals(Movimento_NFe.MODELO.NFCe.toInt()))
                 movimentoCliente = movimentos.Where(i => (i.NFCeIdentificador.isNotEmpty() && situacoesNfe.Contains(i.NFCe.NFe_Situacao)) || i.NotaEntradaModelo.Equals(modelo.toInt()) && i.NotaEntrada.isNotZero()).ToList();
             else
-                movimentoCliente = movimentos.Where(i => i.NFeIdentificador.isNotEmpty() && ((i.Tipo.Equals(Movimento.TIPO_MOVIMENTO.Saida.toStringDescription()) && situacoesNfe.Contains(i.NFe.NFe_Situacao)) || (i.Tipo.Equals(Movimento.TIPO_MOVIMENTO.Entrada.toStringDescription()) && i.NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.Autorizado.toStringDescription())))
+                movimentoCliente = movimentos.Where(i => i.NFeIdentificador.isNotEmpty() && ((i.Tipo.Equals(Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription()) && situacoesNfe.Contains(i.NFe.NFe_Situacao)) || (i.Tipo.Equals(Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription()) && i.NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.AUTORIZADA.toStringDescription())))
                  || i.NotaEntradaModelo.Equals(modelo) && i.NotaEntrada.isNotZero()).ToList();
 
             return movimentoCliente;
@@ -369,9 +369,9 @@ namespace BLL {
                            r.Uf = movimento.CliFor.getUfForSintegra;
                            // For entries, the typed model, series and number win over the NFe
                            // data. Zero falls back to the NFe values.
-                           r.Modelo = movimento.Tipo.Equals(Movimento.TIPO_MOVIMENTO.Entrada.toStringDescription()) ? (movimento.NotaEntradaModelo.isZero() ? movimento.DadosNFe.Modelo : movimento.NotaEntradaModelo) : movimento.DadosNFe.Modelo;
-                           r.Serie = (movimento.Tipo.Equals(Movimento.TIPO_MOVIMENTO.Entrada.toStringDescription()) ? (movimento.NotaEntradaSerie.isZero() ? movimento.DadosNFe.Serie : movimento.NotaEntradaSerie) : movimento.DadosNFe.Serie).ToString();
-                           r.Numero = movimento.Tipo.Equals(Movimento.TIPO_MOVIMENTO.Entrada.toStringDescription()) ? (movimento.NotaEntrada.isZero() ? movimento.DadosNFe.NumeroNota : movimento.NotaEntrada) : movimento.DadosNFe.NumeroNota;
+                           r.Modelo = movimento.Tipo.Equals(Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription()) ? (movimento.NotaEntradaModelo.isZero() ? movimento.DadosNFe.Modelo : movimento.NotaEntradaModelo) : movimento.DadosNFe.Modelo;
+                           r.Serie = (movimento.Tipo.Equals(Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription()) ? (movimento.NotaEntradaSerie.isZero() ? movimento.DadosNFe.Serie : movimento.NotaEntradaSerie) : movimento.DadosNFe.Serie).ToString();
+                           r.Numero = movimento.Tipo.Equals(Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription()) ? (movimento.NotaEntrada.isZero() ? movimento.DadosNFe.NumeroNota : movimento.NotaEntrada) : movimento.DadosNFe.NumeroNota;
                            r.Cfop = gp.Key.getCfopCorrigido;
                            r.Emitente = movimento.getTipoEmissaoSintegra.Equals(Movimento.TIPO_EMISSAO.Propria) ? Registro50.TIPO_EMITENTE.Proprio.toStringDescription() : Registro50.TIPO_EMITENTE.Terceiros.toStringDescription();
                            r.ValorTotal = gp.Sum(i => i.mp.Valor_Final);
@@ -390,9 +390,9 @@ namespace BLL {
                 } else if (tiposNotasVazias.Contains(movimento.DadosNFe.getNFeSituacaoForSintegra)) {
                     lr.Add(new Registro50() {
                         Tipo = 50, Cnpj = new string('0', 14), DataEmissaoOrRecebimento = movimento.getDataForSintegraOrSped,
-                        Modelo = movimento.Tipo.Equals(Movimento.TIPO_MOVIMENTO.Entrada.toStringDescription()) ? (movimento.NotaEntradaModelo.isZero() ? movimento.DadosNFe.Modelo : movimento.NotaEntradaModelo) : movimento.DadosNFe.Modelo,
-                        Serie = (movimento.Tipo.Equals(Movimento.TIPO_MOVIMENTO.Entrada.toStringDescription()) ? (movimento.NotaEntradaSerie.isZero() ? movimento.DadosNFe.Serie : movimento.NotaEntradaSerie) : movimento.DadosNFe.Serie).ToString(),
-                        Numero = movimento.Tipo.Equals(Movimento.TIPO_MOVIMENTO.Entrada.toStringDescription()) ? (movimento.NotaEntrada.isZero() ? movimento.DadosNFe.NumeroNota : movimento.NotaEntrada) : movimento.DadosNFe.NumeroNota,
+                        Modelo = movimento.Tipo.Equals(Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription()) ? (movimento.NotaEntradaModelo.isZero() ? movimento.DadosNFe.Modelo : movimento.NotaEntradaModelo) : movimento.DadosNFe.Modelo,
+                        Serie = (movimento.Tipo.Equals(Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription()) ? (movimento.NotaEntradaSerie.isZero() ? movimento.DadosNFe.Serie : movimento.NotaEntradaSerie) : movimento.DadosNFe.Serie).ToString(),
+                        Numero = movimento.Tipo.Equals(Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription()) ? (movimento.NotaEntrada.isZero() ? movimento.DadosNFe.NumeroNota : movimento.NotaEntrada) : movimento.DadosNFe.NumeroNota,
                         Emitente = movimento.getTipoEmissaoSintegra.Equals(Movimento.TIPO_EMISSAO.Propria) ? Registro50.TIPO_EMITENTE.Proprio.toStringDescription() : Registro50.TIPO_EMITENTE.Terceiros.toStringDescription(),
                         SituacaoNota = movimento.DadosNFe.getNFeSituacaoForSintegra
                     });
@@ -427,8 +427,8 @@ namespace BLL {
                        r.InscricaoEstadual = movimento.CliFor.getInscricaoEstadualForSintegra;
                        r.DataEmissaoOrRecebimento = movimento.getDataForSintegraOrSped;
                        r.Uf = movimento.CliFor.getUfForSintegra;
-                       r.Serie = (movimento.Tipo.Equals(Movimento.TIPO_MOVIMENTO.Entrada.toStringDescription()) ? (movimento.NotaEntradaSerie.isZero() ? movimento.DadosNFe.Serie : movimento.NotaEntradaSerie) : movimento.DadosNFe.Serie).ToString();
-                       r.Numero = movimento.Tipo.Equals(Movimento.TIPO_MOVIMENTO.Entrada.toStringDescription()) ? (movimento.NotaEntrada.isZero() ? movimento.DadosNFe.NumeroNota : movimento.NotaEntrada) : movimento.DadosNFe.NumeroNota;
+                       r.Serie = (movimento.Tipo.Equals(Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription()) ? (movimento.NotaEntradaSerie.isZero() ? movimento.DadosNFe.Serie : movimento.NotaEntradaSerie) : movimento.DadosNFe.Serie).ToString();
+                       r.Numero = movimento.Tipo.Equals(Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription()) ? (movimento.NotaEntrada.isZero() ? movimento.DadosNFe.NumeroNota : movimento.NotaEntrada) : movimento.DadosNFe.NumeroNota;
                        r.Cfop = gp.Key.getCfopCorrigido;
                        r.ValorTotal = gp.Sum(i => i.mp.ValorTotal);
                        r.ValorIpi = gp.Sum(i => i.mp.Valor_IPI);
@@ -455,9 +455,9 @@ namespace BLL {
                        r.InscricaoEstadual = movimento.CliFor.getInscricaoEstadualForSintegra;
                        r.DataEmissaoOrRecebimento = movimento.getDataForSintegraOrSped;
                        r.Uf = movimento.CliFor.getUfForSintegra;
-                       r.Modelo = movimento.Tipo.Equals(Movimento.TIPO_MOVIMENTO.Entrada.toStringDescription()) ? (movimento.NotaEntradaModelo.isZero() ? movimento.DadosNFe.Modelo : movimento.NotaEntradaModelo) : movimento.DadosNFe.Modelo;
-                       r.Serie = (movimento.Tipo.Equals(Movimento.TIPO_MOVIMENTO.Entrada.toStringDescription()) ? (movimento.NotaEntradaSerie.isZero() ? movimento.DadosNFe.Serie : movimento.NotaEntradaSerie) : movimento.DadosNFe.Serie).ToString();
-                       r.Numero = movimento.Tipo.Equals(Movimento.TIPO_MOVIMENTO.Entrada.toStringDescription()) ? (movimento.NotaEntrada.isZero() ? movimento.DadosNFe.NumeroNota : movimento.NotaEntrada) : movimento.DadosNFe.NumeroNota;
+                       r.Modelo = movimento.Tipo.Equals(Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription()) ? (movimento.NotaEntradaModelo.isZero() ? movimento.DadosNFe.Modelo : movimento.NotaEntradaModelo) : movimento.DadosNFe.Modelo;
+                       r.Serie = (movimento.Tipo.Equals(Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription()) ? (movimento.NotaEntradaSerie.isZero() ? movimento.DadosNFe.Serie : movimento.NotaEntradaSerie) : movimento.DadosNFe.Serie).ToString();
+                       r.Numero = movimento.Tipo.Equals(Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription()) ? (movimento.NotaEntrada.isZero() ? movimento.DadosNFe.NumeroNota : movimento.NotaEntrada) : movimento.DadosNFe.NumeroNota;
                        r.Cfop = gp.Key.getCfopCorrigido;
                        r.Emitente = movimento.getTipoEmissaoSintegra.Equals(Movimento.TIPO_EMISSAO.Propria) ? Registro50.TIPO_EMITENTE.Proprio.toStringDescription() : Registro50.TIPO_EMITENTE.Terceiros.toStringDescription();
                        r.BaseIcmsSt = gp.Sum(i => i.mps.Base_ICMS_ST);
@@ -489,9 +489,9 @@ namespace BLL {
                 lr.AddRange(movimento.ProdutosOnlyEntradaSaida.Select(mp => {
                     Registro54 r = new Registro54 { Tipo = 54 };
                     r.Cnpj = (movimento.CliFor.getUfForSintegra.Equals(UF.EX.toStringDescription()) ? string.Empty : movimento.CliFor.Cnpj.removeCaracteresEspeciais()).formatString(14, '0', false);
-                    r.Modelo = movimento.Tipo.Equals(Movimento.TIPO_MOVIMENTO.Entrada.toStringDescription()) ? (movimento.NotaEntradaModelo.isZero() ? movimento.DadosNFe.Modelo : movimento.NotaEntradaModelo) : movimento.DadosNFe.Modelo;
-                    r.Serie = (movimento.Tipo.Equals(Movimento.TIPO_MOVIMENTO.Entrada.toStringDescription()) ? (movimento.NotaEntradaSerie.isZero() ? movimento.DadosNFe.Serie : movimento.NotaEntradaSerie) : movimento.DadosNFe.Serie).ToString();
-                    r.Numero = movimento.Tipo.Equals(Movimento.TIPO_MOVIMENTO.Entrada.toStringDescription()) ? (movimento.NotaEntrada.isZero() ? movimento.DadosNFe.NumeroNota : movimento.NotaEntrada) : movimento.DadosNFe.NumeroNota;
+                    r.Modelo = movimento.Tipo.Equals(Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription()) ? (movimento.NotaEntradaModelo.isZero() ? movimento.DadosNFe.Modelo : movimento.NotaEntradaModelo) : movimento.DadosNFe.Modelo;
+                    r.Serie = (movimento.Tipo.Equals(Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription()) ? (movimento.NotaEntradaSerie.isZero() ? movimento.DadosNFe.Serie : movimento.NotaEntradaSerie) : movimento.DadosNFe.Serie).ToString();
+                    r.Numero = movimento.Tipo.Equals(Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription()) ? (movimento.NotaEntrada.isZero() ? movimento.DadosNFe.NumeroNota : movimento.NotaEntrada) : movimento.DadosNFe.NumeroNota;
                     r.Cfop = mp.getCfopCorrigido;
                     r.Cst = mp.getCstOrCsosnForSintegra;
                     // The item line number goes into a 3-digit field.
@@ -511,9 +511,9 @@ namespace BLL {
                     lr.Add(new Registro54() {
                         Tipo = 54,
                         Cnpj = (movimento.CliFor.getUfForSintegra.Equals(UF.EX.toStringDescription()) ? string.Empty : movimento.CliFor.Cnpj.removeCaracteresEspeciais()).formatString(14, '0', false),
-                        Modelo = movimento.Tipo.Equals(Movimento.TIPO_MOVIMENTO.Entrada.toStringDescription()) ? (movimento.NotaEntradaModelo.isZero() ? movimento.DadosNFe.Modelo : movimento.NotaEntradaModelo) : movimento.DadosNFe.Modelo,
-                        Serie = (movimento.Tipo.Equals(Movimento.TIPO_MOVIMENTO.Entrada.toStringDescription()) ? (movimento.NotaEntradaSerie.isZero() ? movimento.DadosNFe.Serie : movimento.NotaEntradaSerie) : movimento.DadosNFe.Serie).ToString(),
-                        Numero = movimento.Tipo.Equals(Movimento.TIPO_MOVIMENTO.Entrada.toStringDescription()) ? (movimento.NotaEntrada.isZero() ? movimento.DadosNFe.NumeroNota : movimento.NotaEntrada) : movimento.DadosNFe.NumeroNota,
+                        Modelo = movimento.Tipo.Equals(Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription()) ? (movimento.NotaEntradaModelo.isZero() ? movimento.DadosNFe.Modelo : movimento.NotaEntradaModelo) : movimento.DadosNFe.Modelo,
+                        Serie = (movimento.Tipo.Equals(Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription()) ? (movimento.NotaEntradaSerie.isZero() ? movimento.DadosNFe.Serie : movimento.NotaEntradaSerie) : movimento.DadosNFe.Serie).ToString(),
+                        Numero = movimento.Tipo.Equals(Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription()) ? (movimento.NotaEntrada.isZero() ? movimento.DadosNFe.NumeroNota : movimento.NotaEntrada) : movimento.DadosNFe.NumeroNota,
                         Cfop = movimento.ProdutosOnlyEntradaSaida[0].getCfopCorrigido,
                         Cst = string.Empty,
                         NumeroItem = 991,
@@ -532,9 +532,9 @@ namespace BLL {
                     lr.Add(new Registro54() {
                         Tipo = 54,
                         Cnpj = (movimento.CliFor.getUfForSintegra.Equals(UF.EX.toStringDescription()) ? string.Empty : movimento.CliFor.Cnpj.removeCaracteresEspeciais()).formatString(14, '0', false),
-                        Modelo = movimento.Tipo.Equals(Movimento.TIPO_MOVIMENTO.Entrada.toStringDescription()) ? (movimento.NotaEntradaModelo.isZero() ? movimento.DadosNFe.Modelo : movimento.NotaEntradaModelo) : movimento.DadosNFe.Modelo,
-                        Serie = (movimento.Tipo.Equals(Movimento.TIPO_MOVIMENTO.Entrada.toStringDescription()) ? (movimento.NotaEntradaSerie.isZero() ? movimento.DadosNFe.Serie : movimento.NotaEntradaSerie) : movimento.DadosNFe.Serie).ToString(),
-                        Numero = movimento.Tipo.Equals(Movimento.TIPO_MOVIMENTO.Entrada.toStringDescription()) ? (movimento.NotaEntrada.isZero() ? movimento.DadosNFe.NumeroNota : movimento.NotaEntrada) : movimento.DadosNFe.NumeroNota,
+                        Modelo = movimento.Tipo.Equals(Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription()) ? (movimento.NotaEntradaModelo.isZero() ? movimento.DadosNFe.Modelo : movimento.NotaEntradaModelo) : movimento.DadosNFe.Modelo,
+                        Serie = (movimento.Tipo.Equals(Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription()) ? (movimento.NotaEntradaSerie.isZero() ? movimento.DadosNFe.Serie : movimento.NotaEntradaSerie) : movimento.DadosNFe.Serie).ToString(),
+                        Numero = movimento.Tipo.Equals(Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription()) ? (movimento.NotaEntrada.isZero() ? movimento.DadosNFe.NumeroNota : movimento.NotaEntrada) : movimento.DadosNFe.NumeroNota,
                         Cfop = movimento.ProdutosOnlyEntradaSaida[0].getCfopCorrigido,
                         Cst = string.Empty,
                         NumeroItem = 999,
@@ -592,7 +592,7 @@ namespace BLL {
                 .Select(i => i.ICMS_Perc).GroupBy(i => i).Select(i => i.FirstOrDefault()).ToList();
 
             foreach (decimal aliq in codigosAliq)
-                lr.AddRange(listMovimentos.Where(i => i.Tipo.Equals(Movimento.TIPO_MOVIMENTO.Saida.toStringDescription()))
+                lr.AddRange(listMovimentos.Where(i => i.Tipo.Equals(Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription()))
                    .GroupBy(m => new { Date = m.getDataForSintegraOrSped.isNotDefaultDate() ? m.getDataForSintegraOrSped.Date : m.Data.Date, m.NFCe.Serie }, m => new { m })
                    .Select(gp => new Registro61 {
                        Tipo = 61,

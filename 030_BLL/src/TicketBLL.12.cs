@@ -305,7 +305,7 @@ namespace BLL
                     printDefault(selObj.InformacoesDoFiscoTicketNfc);
 
                 printCenter("Consulte pela Chave de Acesso em: ", printFontNormal);
-                printDefault(NfeWebServiceBLL.get(Login.get.Filial.UF, Login.get.Filial.NFCe_Ambiente, Entity.NFe_WebService.Servico_ID.NFCeConsulta).URL, printFontNormal);
+                printDefault(NfeWebServiceBLL.get(Login.get.Filial.UF, Login.get.Filial.NFCe_Ambiente, Entity.NFe_WebService.Servico_ID.ConsultaNFCe).URL, printFontNormal);
                 printCenter(selObj.Dados_NFe.getChave_Acesso_Formatada, printFontNormal);
 
                 if (selObj.Dados_NFe.xMsg.isNotEmpty())

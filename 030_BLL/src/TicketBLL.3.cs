@@ -286,7 +286,7 @@ namespace BLL {
         private static void printChaveAcessoCodebar(Movimento selObj) {
             // The access-key barcode is printed only for model 65 documents that have both an Ide
             // and an access key set.
-            if (selObj.Dados_NFe.Modelo.Equals((int)Movimento_NFe.MODELO._65) && selObj.Dados_NFe.Ide.isNotEmpty() && selObj.Dados_NFe.Chave_Acesso.isNotEmpty()) {
+            if (selObj.Dados_NFe.Modelo.Equals((int)Movimento_NFe.MODELO.NFCe) && selObj.Dados_NFe.Ide.isNotEmpty() && selObj.Dados_NFe.Chave_Acesso.isNotEmpty()) {
                 // The key is split at character 22 into two barcodes printed one under the other,
                 // so each stays narrow enough for the ticket. The second one takes the rest of the
                 // key.
@@ -369,7 +369,7 @@ namespace BLL {
             Font fontMensagem = new Font("Courier New", 6, FontStyle.Bold);
             // The lookup address is chosen by the branch's state and NFC-e environment, so a
             // change to either setting changes the printed address.
-            printCenter(NfeWebServiceBLL.get(Login.get.Filial.UF, Login.get.Filial.NFCe_Ambiente, NFe_WebService.Servico_ID.URLCONSULTAQRCODE).URL, fontMensagem);
+            printCenter(NfeWebServiceBLL.get(Login.get.Filial.UF, Login.get.Filial.NFCe_Ambiente, NFe_WebService.Servico_ID.ChaveURL).URL, fontMensagem);
         }
         #endregion methods
     }

@@ -147,7 +147,7 @@ namespace DAL.DataRecords
             var mov = this.fill(dr);
             // Rows in this list are treated as NFCe, so the emission type is set before the
             // receipt is attached.
-            mov.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFCE;
+            mov.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFCe;
             mov.NFCe = NFCeDR.fill(dr);
             mov.Cli_For = Cli_ForDR.fill(dr);
             return mov;

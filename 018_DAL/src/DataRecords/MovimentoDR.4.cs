@@ -133,7 +133,7 @@ namespace DAL.DataRecords
 
             // Any sale without an NFC-e identifier is tagged as CF-e, including sales that have
             // neither document, so only an NFC-e identifier switches the model.
-            movimento.setTipo_NFe_Emissao = movimento.NFCe_Identificador.isNotEmpty() ? Movimento_NFe.MODELO.NFCE : Movimento_NFe.MODELO.CFE;
+            movimento.setTipo_NFe_Emissao = movimento.NFCe_Identificador.isNotEmpty() ? Movimento_NFe.MODELO.NFCe : Movimento_NFe.MODELO.CFe;
 
             return movimento;
         }

@@ -384,7 +384,7 @@ namespace MibeVio.Comercial
             // Model 65 with emission type 9 marks the note as an offline consumer invoice; the
             // access key is regenerated after these are set because they feed into it, and the
             // note is saved before it is sent.
-            selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO._65;
+            selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFCe;
             selObject.Dados_NFe.Tipo_Emissao = 9;
             selObject.Dados_NFe.Chave_Acesso = selObject.genChave_AcessoNF();
             MovimentoBLL.saveNfeTransaction(selObject);

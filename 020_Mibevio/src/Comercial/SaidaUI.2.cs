@@ -36,7 +36,7 @@ namespace MibeVio.Comercial
                 {
                     // The model is set before the status is read, so the note data for this model
                     // is the one checked.
-                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFE;
+                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFe;
                     // The status is stored as a one-character string, so the enum value is cast to
                     // char before the comparison.
                     if (!selObject.Dados_NFe.NFe_Situacao.Equals(((char)Movimento_NFe.SITUACAO.AUTORIZADA).ToString())) throw new ExceptionFP("Só é permitido emitir Carta de Correção para notas Autorizadas");
@@ -62,7 +62,7 @@ namespace MibeVio.Comercial
             {
                 if (!string.IsNullOrEmpty(lblSequencia.Label.ToString()))
                 {
-                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFCE;
+                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFCe;
                     if (!selObject.Dados_NFe.NFe_Situacao.Equals(((char)Movimento_NFe.SITUACAO.AUTORIZADA).ToString())) throw new ExceptionFP("Nota Fiscal deve estar Autorizada para ser cancelada");
                     PermissionValidatorBLL.valPermissao(Tela.Cancelar_NFCe, PermissionValidatorEnumerators.TipoPermissionEnumerator.FILIAL);
                     SaidaUI_CancelarNFe f = new SaidaUI_CancelarNFe(selObject);
@@ -108,7 +108,7 @@ namespace MibeVio.Comercial
             {
                 if (Util.Extensions.StringExtension.isNotEmpty(lblSequencia.Label.ToString()))
                 {
-                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFCE;
+                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFCe;
                     // Export accepts more states than cancellation: authorized, cancelled,
                     // contingency and denied notes can all be exported.
                     if (selObject.Dados_NFe.isAutorizada() || selObject.Dados_NFe.isCancelada() || selObject.Dados_NFe.isContingencia() || selObject.Dados_NFe.isDenegada())
@@ -132,7 +132,7 @@ namespace MibeVio.Comercial
             {
                 if (!string.IsNullOrEmpty(lblSequencia.Label.ToString()))
                 {
-                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFCE;
+                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFCe;
                     // Clear the old status so a leftover message is not mistaken for this action's
                     // outcome.
                     bStatus.Content = string.Empty;

@@ -416,7 +416,7 @@ namespace MibeVio.Comercial
                     if (!this.selObject.Operacao.PermiteEmitirCfe)
                         throw new ExceptionFP("Operação não permite a emissão de CF-e");
 
-                    this.selObject.setTipo_NFe_Emissao = Entity.Movimento_NFe.MODELO._59;
+                    this.selObject.setTipo_NFe_Emissao = Entity.Movimento_NFe.MODELO.CFe;
 
                     SaidaUI_EnviarNFe ui = new SaidaUI_EnviarNFe(this.selObject, false, true, this.configTela.PrintChaveAcesso, false, false, false, false, false, false);
                     ui.ShowDialog();
@@ -446,7 +446,7 @@ namespace MibeVio.Comercial
                 {
                     // Requires status code 6000 on the model-59 data before cancelling. Permission
                     // is checked after that status check.
-                    this.selObject.setTipo_NFe_Emissao = Entity.Movimento_NFe.MODELO._59;
+                    this.selObject.setTipo_NFe_Emissao = Entity.Movimento_NFe.MODELO.CFe;
 
                     if (!this.selObject.Dados_NFe.Codigo_Status.Equals(6000))
                         throw new ExceptionFP("Cupom Fiscal Eletrônico deve estar Autorizado para ser cancelado");
@@ -515,11 +515,11 @@ namespace MibeVio.Comercial
             {
                 if (!string.IsNullOrEmpty(lblSequencia.Label.ToString()))
                 {
-                    this.selObject.setTipo_NFe_Emissao = Entity.Movimento_NFe.MODELO._59;
+                    this.selObject.setTipo_NFe_Emissao = Entity.Movimento_NFe.MODELO.CFe;
 
                     // E-mail is only allowed when the coupon situation is A, compared as that
                     // enum's single character.
-                    if (this.selObject.Dados_NFe.NFe_Situacao.Equals(((char)Entity.Movimento_NFe.SITUACAO.A).ToString()))
+                    if (this.selObject.Dados_NFe.NFe_Situacao.Equals(((char)Entity.Movimento_NFe.SITUACAO.AUTORIZADA).ToString()))
                     {
                         SaidaUI_Enviar_EmailNFe ui = new SaidaUI_Enviar_EmailNFe(this.selObject);
                         ui.ShowDialog();
@@ -560,7 +560,7 @@ namespace MibeVio.Comercial
                     if (!this.selObject.Operacao.PermiteEmitirCfe)
                         throw new ExceptionFP("Operação não permite a emissão de CF-e");
 
-                    this.selObject.setTipo_NFe_Emissao = Entity.Movimento_NFe.MODELO._59;
+                    this.selObject.setTipo_NFe_Emissao = Entity.Movimento_NFe.MODELO.CFe;
 
                     // With no situation yet, the coupon is first sent through the send dialog in
                     // print mode. A coupon that is already A or C is only checked for print
@@ -576,8 +576,8 @@ namespace MibeVio.Comercial
                     }
                     else
                     {
-                        if (this.selObject.Dados_NFe.NFe_Situacao.Equals(Entity.Movimento_NFe.SITUACAO.A.toStringDescription())
-                            || this.selObject.Dados_NFe.NFe_Situacao.Equals(Entity.Movimento_NFe.SITUACAO.C.toStringDescription()))
+                        if (this.selObject.Dados_NFe.NFe_Situacao.Equals(Entity.Movimento_NFe.SITUACAO.AUTORIZADA.toStringDescription())
+                            || this.selObject.Dados_NFe.NFe_Situacao.Equals(Entity.Movimento_NFe.SITUACAO.CANCELADA.toStringDescription()))
                             NFe_Print.checkPermissaoImpressaoNfceCfe(this.selObject);
                         else
                             throw new ExceptionFP("Cupom Fiscal Eletrônico deve estar autorizado para impressão");
@@ -602,11 +602,11 @@ namespace MibeVio.Comercial
             {
                 if (!string.IsNullOrEmpty(lblSequencia.Label.ToString()))
                 {
-                    this.selObject.setTipo_NFe_Emissao = Entity.Movimento_NFe.MODELO._59;
+                    this.selObject.setTipo_NFe_Emissao = Entity.Movimento_NFe.MODELO.CFe;
 
                     // Export accepts only situations A or C, compared as the enum's character.
-                    if (this.selObject.Dados_NFe.NFe_Situacao.Equals(((char)Entity.Movimento_NFe.SITUACAO.A).ToString()) ||
-                        this.selObject.Dados_NFe.NFe_Situacao.Equals(((char)Entity.Movimento_NFe.SITUACAO.C).ToString()))
+                    if (this.selObject.Dados_NFe.NFe_Situacao.Equals(((char)Entity.Movimento_NFe.SITUACAO.AUTORIZADA).ToString()) ||
+                        this.selObject.Dados_NFe.NFe_Situacao.Equals(((char)Entity.Movimento_NFe.SITUACAO.CANCELADA).ToString()))
                     {
                         SaidaUI_ExportarNFe ui = new SaidaUI_ExportarNFe(this.selObject);
                         ui.ShowDialog();
@@ -803,7 +803,7 @@ namespace MibeVio.Comercial
                 {
                     this.validEnviaNFe();
 
-                    this.selObject.setTipo_NFe_Emissao = Entity.Movimento_NFe.MODELO.NFSE;
+                    this.selObject.setTipo_NFe_Emissao = Entity.Movimento_NFe.MODELO.NFSe;
 
                     SaidaUIEnviarNFSe ui = new SaidaUIEnviarNFSe(this.selObject, false);
                     ui.ShowDialog();
@@ -828,9 +828,9 @@ namespace MibeVio.Comercial
             {
                 if (lblSequencia.Label.ToString().isNotEmpty())
                 {
-                    this.selObject.setTipo_NFe_Emissao = Entity.Movimento_NFe.MODELO.NFSE;
+                    this.selObject.setTipo_NFe_Emissao = Entity.Movimento_NFe.MODELO.NFSe;
 
-                    if (this.selObject.Dados_NFe.NFe_Situacao.Equals(Entity.Movimento_NFe.SITUACAO.A.toStringDescription()))
+                    if (this.selObject.Dados_NFe.NFe_Situacao.Equals(Entity.Movimento_NFe.SITUACAO.AUTORIZADA.toStringDescription()))
                     {
                         SaidaUI_Enviar_EmailNFe ui = new SaidaUI_Enviar_EmailNFe(this.selObject);
                         ui.ShowDialog();
@@ -854,7 +854,7 @@ namespace MibeVio.Comercial
             {
                 if (lblSequencia.Label.ToString().isNotEmpty())
                 {
-                    this.selObject.setTipo_NFe_Emissao = Entity.Movimento_NFe.MODELO.NFSE;
+                    this.selObject.setTipo_NFe_Emissao = Entity.Movimento_NFe.MODELO.NFSe;
 
                     // Cancelling an NFS-e always calls callDesefetivar on success, with no
                     // bridge-server branch, unlike the CF-e cancellation.

@@ -37,7 +37,7 @@ namespace MibeVio.Comercial
                 {
                     // The emission model must be set before the dialog is built, because the
                     // dialog receives this same object and reads its model.
-                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFE_NFCE_NFSE;
+                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFSe;
                     SaidaUI_ExportarNFe nfUI = new SaidaUI_ExportarNFe(selObject);
                     nfUI.ShowDialog();
                 }
@@ -70,12 +70,12 @@ namespace MibeVio.Comercial
                 {
                     // The model is set before validEnviaNFe so the validation applies the NFS-e
                     // rules, not those of another document model.
-                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFE_NFCE_NFSE;
+                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFSe;
                     validEnviaNFe();
 
                     // An empty situation is handled the same as "em digitação". A movement that
                     // was never sent therefore goes to the send dialog, not to printing.
-                    if (selObject.Dados_NFe.NFe_Situacao.isEmpty() || selObject.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.EM_DIGITACAO.toStringDescription()))
+                    if (selObject.Dados_NFe.NFe_Situacao.isEmpty() || selObject.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.EmDigitacao.toStringDescription()))
                     {
                         SaidaUIEnviarNFSe frm = new SaidaUIEnviarNFSe(selObject, true);
                         frm.ShowDialog();

@@ -374,7 +374,7 @@ namespace MibeVio.Comercial
             // With the option on, a legal-entity customer receives model 55 (NF-e) instead of
             // model 65 (NFC-e).
             if (selObject.FinanceiroOnlyAtivos.Exists(i => i.Forma_Pagamento?.SelfSendNfce == true))
-                this.callNfce(configTela.AlterarNfceParaNfeCasoCnpj && this.selObject.Cli_For.isPessoaJuridica() ? Movimento_NFe.MODELO._55 : Movimento_NFe.MODELO._65);
+                this.callNfce(configTela.AlterarNfceParaNfeCasoCnpj && this.selObject.Cli_For.isPessoaJuridica() ? Movimento_NFe.MODELO.NFe : Movimento_NFe.MODELO.NFCe);
             else if (selObject.FinanceiroOnlyAtivos.Exists(i => i.Forma_Pagamento?.SelfSendCfe == true))
                 this.callCfe();
             else if (selObject.FinanceiroOnlyAtivos.Exists(i => i.Forma_Pagamento?.TicketAutomatico == true))

@@ -372,7 +372,7 @@ namespace MibeVio.Comercial
                 {
                     backgroudColor = new LinearGradientBrush(Color.FromRgb(44, 79, 37), Color.FromRgb(69, 112, 63), new System.Windows.Point(0.5, 0.5), new System.Windows.Point(0.5, 1));
                 }
-                else if (NFe_Situacao.Equals(((char)Movimento_NFe.SITUACAO.CONTIGENCIA).ToString()))
+                else if (NFe_Situacao.Equals(((char)Movimento_NFe.SITUACAO.CONTINGENCIA).ToString()))
                 {
                     backgroudColor = new LinearGradientBrush(Color.FromRgb(255, 175, 75), Color.FromRgb(255, 146, 10), new System.Windows.Point(0.5, 0.5), new System.Windows.Point(0.5, 1));
                 }
@@ -384,7 +384,7 @@ namespace MibeVio.Comercial
                 {
                     backgroudColor = new LinearGradientBrush(Color.FromRgb(69, 72, 77), Color.FromRgb(0, 0, 0), new System.Windows.Point(0.5, 0.5), new System.Windows.Point(0.5, 1));
                 }
-                else if (NFe_Situacao.Equals(Movimento_NFe.SITUACAO.PROCESSANDO.toStringDescription()))
+                else if (NFe_Situacao.Equals(Movimento_NFe.SITUACAO.Processando.toStringDescription()))
                 {
                     // A status that matches no branch keeps the empty default brush, so borders
                     // and text lose their colour.
@@ -419,7 +419,7 @@ namespace MibeVio.Comercial
                 {
                     backgroudColor = new LinearGradientBrush(Color.FromRgb(44, 79, 37), Color.FromRgb(69, 112, 63), new System.Windows.Point(0.5, 0.5), new System.Windows.Point(0.5, 1));
                 }
-                else if (NFCe_Situacao.Equals(((char)Movimento_NFe.SITUACAO.CONTIGENCIA).ToString()))
+                else if (NFCe_Situacao.Equals(((char)Movimento_NFe.SITUACAO.CONTINGENCIA).ToString()))
                 {
                     backgroudColor = new LinearGradientBrush(Color.FromRgb(255, 175, 75), Color.FromRgb(255, 146, 10), new System.Windows.Point(0.5, 0.5), new System.Windows.Point(0.5, 1));
                 }
@@ -431,11 +431,11 @@ namespace MibeVio.Comercial
                 {
                     backgroudColor = new LinearGradientBrush(Color.FromRgb(69, 72, 77), Color.FromRgb(0, 0, 0), new System.Windows.Point(0.5, 0.5), new System.Windows.Point(0.5, 1));
                 }
-                else if (NFCe_Situacao.Equals(((char)Movimento_NFe.SITUACAO.TRANSMITIDA).ToString()))
+                else if (NFCe_Situacao.Equals(((char)Movimento_NFe.SITUACAO.Transmitida).ToString()))
                 {
                     backgroudColor = new LinearGradientBrush(Color.FromRgb(20, 154, 255), Color.FromRgb(29, 100, 148), new System.Windows.Point(0.5, 0.5), new System.Windows.Point(0.5, 1));
                 }
-                else if (NFCe_Situacao.Equals(Movimento_NFe.SITUACAO.PROCESSANDO.toStringDescription()))
+                else if (NFCe_Situacao.Equals(Movimento_NFe.SITUACAO.Processando.toStringDescription()))
                 {
                     backgroudColor = new LinearGradientBrush(Color.FromRgb(0, 0, 200), Color.FromRgb(0, 0, 255), new System.Windows.Point(0.5, 0.5), new System.Windows.Point(0.5, 1));
                 }
@@ -468,7 +468,7 @@ namespace MibeVio.Comercial
                 {
                     backgroudColor = new LinearGradientBrush(Color.FromRgb(44, 79, 37), Color.FromRgb(69, 112, 63), new System.Windows.Point(0.5, 0.5), new System.Windows.Point(0.5, 1));
                 }
-                else if (CFe_Situacao.Equals(((char)Movimento_NFe.SITUACAO.CONTIGENCIA).ToString()))
+                else if (CFe_Situacao.Equals(((char)Movimento_NFe.SITUACAO.CONTINGENCIA).ToString()))
                 {
                     backgroudColor = new LinearGradientBrush(Color.FromRgb(255, 175, 75), Color.FromRgb(255, 146, 10), new System.Windows.Point(0.5, 0.5), new System.Windows.Point(0.5, 1));
                 }
@@ -476,7 +476,7 @@ namespace MibeVio.Comercial
                 {
                     backgroudColor = new LinearGradientBrush(Color.FromRgb(242, 0, 0), Color.FromRgb(201, 0, 0), new System.Windows.Point(0.5, 0.5), new System.Windows.Point(0.5, 1));
                 }
-                else if (CFe_Situacao.Equals(((char)Movimento_NFe.SITUACAO.TRANSMITIDA).ToString()))
+                else if (CFe_Situacao.Equals(((char)Movimento_NFe.SITUACAO.Transmitida).ToString()))
                 {
                     backgroudColor = new LinearGradientBrush(Color.FromRgb(20, 154, 255), Color.FromRgb(29, 100, 148), new System.Windows.Point(0.5, 0.5), new System.Windows.Point(0.5, 1));
                 }
@@ -514,7 +514,7 @@ namespace MibeVio.Comercial
                 {
                     backgroudColor = new LinearGradientBrush(Color.FromRgb(44, 79, 37), Color.FromRgb(69, 112, 63), new System.Windows.Point(0.5, 0.5), new System.Windows.Point(0.5, 1));
                 }
-                else if (NFSe_Situacao.Equals(Movimento_NFe.SITUACAO.CONTIGENCIA.toStringDescription()))
+                else if (NFSe_Situacao.Equals(Movimento_NFe.SITUACAO.CONTINGENCIA.toStringDescription()))
                 {
                     backgroudColor = new LinearGradientBrush(Color.FromRgb(255, 175, 75), Color.FromRgb(255, 146, 10), new System.Windows.Point(0.5, 0.5), new System.Windows.Point(0.5, 1));
                 }

@@ -61,7 +61,7 @@ namespace MibeVio.Comercial
           lblJustificativa.Visibility = txtJustificativa.Visibility = Visibility.Visible;
 
 
-            if (mov.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.MODELO_59))
+            if (mov.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.CFe))
             {
                 Title = "Cancelar CF-e";
                 gpbNFe_Status.Visibility = lblHistorico.Visibility = Visibility.Visible;
@@ -85,13 +85,13 @@ namespace MibeVio.Comercial
         {
             // The 15-character minimum applies only to NF-e/NFC-e/NFS-e; a model 59 coupon can be
             // cancelled with an empty reason.
-            if (txtJustificativa.Text.Length < 15 && !mov.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.MODELO_59))
+            if (txtJustificativa.Text.Length < 15 && !mov.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.CFe))
                 throw new ExceptionFP("Justificativa deve ter mais de 15 caracteres");
 
-            else if (!mov.Dados_NFe.NFe_Situacao.Equals("A") && !mov.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.MODELO_59))
+            else if (!mov.Dados_NFe.NFe_Situacao.Equals("A") && !mov.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.CFe))
                 throw new ExceptionFP("Nota Fiscal deve estar Autorizada para ser cancelada");
 
-            else if (!mov.Dados_NFe.Codigo_Status.Equals(6000) && mov.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.MODELO_59))
+            else if (!mov.Dados_NFe.Codigo_Status.Equals(6000) && mov.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.CFe))
                 throw new ExceptionFP("Cupom Fiscal deve estar Autorizado para ser cancelado");
         }
 
@@ -99,7 +99,7 @@ namespace MibeVio.Comercial
         {
             // An undefined model means a service invoice, sent by the branch's integration type:
             // PlugNotas first, then the national service, otherwise the municipal web service.
-            if (mov.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.MODELO_Undefined))
+            if (mov.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.NFSe))
             {
                 if (Login.get.Filial.NfseTipoIntegracao == (int)Filial.TIPO_INTEGRACAO_NFSE.PLUG_NOTAS)
                     callCancelNfseTerceiros();
@@ -128,7 +128,7 @@ namespace MibeVio.Comercial
                 string XMLCancelSigned = string.Empty;
                 // A model 59 cancellation is sent unsigned; only the other models go through
                 // AssinarXML.
-                if (!mov.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.MODELO_59))
+                if (!mov.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.CFe))
                     XMLCancelSigned = NfCancelamentoBLL.AssinarXML(Login.get.Filial, XMLCancelamento, mov);
                 else
                     XMLCancelSigned = XMLCancelamento;
@@ -138,7 +138,7 @@ namespace MibeVio.Comercial
                 worker.ReportProgress(30);
 
                 Movimento_NFe mov_NFe_Ret = new Movimento_NFe();
-                if (!mov.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.MODELO_59))
+                if (!mov.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.CFe))
                     mov_NFe_Ret = NfCancelamentoBLL.NFCancelamentoEnviar(XMLCancelSigned, mov.Dados_NFe.Lote, mov);
                 else
                     mov_NFe_Ret = NfCancelamentoBLL.NFCancelamentoEnviar(XMLCancelSigned, mov.Dados_NFe.Lote, mov, "CFe" + mov.Dados_NFe.Chave_Acesso);
@@ -154,7 +154,7 @@ namespace MibeVio.Comercial
 
                     mov_NFe.Cancelado = true;
 
-                    if (mov.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.MODELO_59))
+                    if (mov.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.CFe))
                     {
                         mov_NFe.Data_Cancelamento = mov_NFe_Ret.Data_Cancelamento;
                         mov_NFe.Hora_Cancelamento = mov_NFe_Ret.Hora_Cancelamento;

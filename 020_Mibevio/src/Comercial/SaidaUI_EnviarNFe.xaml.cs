@@ -209,7 +209,7 @@ namespace MibeVio.Comercial
 
                 // A CF-e-SAT has no contingency mode, so this is rejected before anything is saved
                 // or generated.
-                if (selObject.setTipo_NFe_Emissao.Equals(MODELO.CFESAT) && blnEnviarContingencia)
+                if (selObject.setTipo_NFe_Emissao.Equals(MODELO.CFe) && blnEnviarContingencia)
                     throw new ExceptionFP("Não é possível emissão de CF-e-SAT em contingência.");
 
                 // No record yet: the document is created and numbered in the database first. If
@@ -253,8 +253,8 @@ namespace MibeVio.Comercial
                     }
                 }
                 // caso seja diferente do que estiver no banco do BD, para nao ficar como um documento emitido
-                else if (!selObject.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.EMITIDA_EM_CONTINGENCIA.toStringDescription()) &&
-                    !selObject.setTipo_NFe_Emissao.Equals(MODELO.CFESAT))
+                else if (!selObject.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.CONTINGENCIA.toStringDescription()) &&
+                    !selObject.setTipo_NFe_Emissao.Equals(MODELO.CFe))
                 {
                     dataEmissaoOriginal = selObject.Dados_NFe.Data_Emissao;
                     dataEmissaoAtual = DateTime.Now;
@@ -283,10 +283,10 @@ namespace MibeVio.Comercial
                 // In Multi-NF mode the external sender transmits the document, and this window
                 // only polls for the result. An explicit contingency send skips this path, except
                 // for CF-e-SAT.
-                if (blnMultiNf && (!blnEnviarContingencia || selObject.Dados_NFe.getModelo.Equals(MODELO.CFESAT)))
+                if (blnMultiNf && (!blnEnviarContingencia || selObject.Dados_NFe.getModelo.Equals(MODELO.CFe)))
                 {
                     // Se moov retornar indisponíveis fica EMITIDA_EM_CONTINGENCIA e não conseguiria depois usar a nota
-                    if (selObject.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.EMITIDA_EM_CONTINGENCIA.toStringDescription()))
+                    if (selObject.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.CONTINGENCIA.toStringDescription()))
                     {
                         passo++;
                         strStatus = "Documento fiscal emitido em contingência.";
@@ -316,7 +316,7 @@ namespace MibeVio.Comercial
 
                 // A SAT device signs and transmits the coupon itself, so there is no signing step
                 // here.
-                if (selObject.setTipo_NFe_Emissao == MODELO.CFESAT)
+                if (selObject.setTipo_NFe_Emissao == MODELO.CFe)
                 {
                     strStatus = "Transmitindo cupom...";
                     strHistory += string.Format("{0}>   Transmitindo cupom", passo) + Environment.NewLine;
@@ -584,7 +584,7 @@ namespace MibeVio.Comercial
 
                     if (selObject.setTipo_NFe_Emissao == MODELO.NFCe && !blnNaoImprimir)
                         TicketBLL.printTermicaNfce(selObject, printChaveAcesso);
-                    else if (selObject.setTipo_NFe_Emissao == MODELO.CFESAT && !blnNaoImprimir)
+                    else if (selObject.setTipo_NFe_Emissao == MODELO.CFe && !blnNaoImprimir)
                         TicketBLL.printCfe(selObject);
                     else if (blnNaoImprimir)
                         setupButtons(SaidaUI_EnviarNFe.TIPO_BUTTONS.SUCESSO);
@@ -597,7 +597,7 @@ namespace MibeVio.Comercial
                             this.Close();
                     }));
                 }
-                else if (!selObject.Dados_NFe.getModelo.Equals(MODELO.CFESAT) && !selObject.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.AUTORIZADA.toStringDescription()) && selObject.Dados_NFe.Numero_Nota.isZero())
+                else if (!selObject.Dados_NFe.getModelo.Equals(MODELO.CFe) && !selObject.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.AUTORIZADA.toStringDescription()) && selObject.Dados_NFe.Numero_Nota.isZero())
                 {
                     strStatus = string.Format("O documento fiscal {0}-{1} se encontra {2}.", selObject.Dados_NFe.Serie, selObject.Dados_NFe.Numero_Nota, selObject.Dados_NFe.getNFe_Situacao.ToLower());
                     strHistory += string.Format("{0}>   {1}{2}", passo, strStatus, Environment.NewLine);
@@ -685,7 +685,7 @@ namespace MibeVio.Comercial
 
         private void returnDfeAutorizado()
         {
-            if (selObject.setTipo_NFe_Emissao == MODELO.CFESAT)
+            if (selObject.setTipo_NFe_Emissao == MODELO.CFe)
             {
                 strStatus = "Cupom Fiscal Eletrônico autorizado";
                 strHistory += string.Format("{0}>   Cupom Fiscal Eletrônico autorizado e disponível para impressão.", passo) + Environment.NewLine;
@@ -923,7 +923,7 @@ namespace MibeVio.Comercial
         {
             try
             {
-                if (selObject.setTipo_NFe_Emissao.Equals(MODELO.CFESAT))
+                if (selObject.setTipo_NFe_Emissao.Equals(MODELO.CFe))
                 {
                     Movimento_NFeBLL.copiarXmlParaValidador(selObject, xml_sat);
                     System.Diagnostics.Process.Start("http://bematechpartners.com.br/wp01/validador_XML_Web/index2.html");
@@ -1028,7 +1028,7 @@ namespace MibeVio.Comercial
 
                     // A CF-e-SAT cannot use contingency, so the button is disabled for it. That
                     // button is only visible for an NFC-e.
-                    if (!selObject.setTipo_NFe_Emissao.Equals(MODELO.CFESAT))
+                    if (!selObject.setTipo_NFe_Emissao.Equals(MODELO.CFe))
                         btnEnviar_Contingencia.Focus();
                     else
                         btnEnviar_Contingencia.IsEnabled = false;

@@ -47,7 +47,7 @@ namespace MibeVio.Comercial
             gpbNFe_Status.Visibility = Visibility.Collapsed;
             // The PDF option is offered only for model 65 documents; for other models the checkbox
             // stays collapsed but its IsChecked value is still read on send.
-            if (obj.Dados_NFe.Modelo.Equals(Movimento_NFe.MODELO.MODELO_65.toInt()))
+            if (obj.Dados_NFe.Modelo.Equals(Movimento_NFe.MODELO.NFCe.toInt()))
             {
                 chkEnviarPdf.Visibility = Visibility.Visible;
                 hiperLinkPdf.Visibility = Visibility.Visible;

@@ -55,9 +55,9 @@ namespace MibeVio.Comercial
             // Built but never read.
             List<Int32> listModelosNaoGerarPDF = new List<Int32>()
             {
-                Movimento_NFe.MODELO.MODELO_55.toInt(),
-                Movimento_NFe.MODELO.MODELO_58.toInt(),
-                Movimento_NFe.MODELO.INUTILIZADA.toInt()
+                Movimento_NFe.MODELO.NFe.toInt(),
+                Movimento_NFe.MODELO.MDFE.toInt(),
+                Movimento_NFe.MODELO.NFSe.toInt()
             };
         }
 
@@ -128,10 +128,10 @@ namespace MibeVio.Comercial
 
                 // Cancellation XML is written next to the main XML with a separate prefix; model
                 // 59 uses "ADC" instead of "Cancelamento_Digest_".
-                if (selMov.Dados_NFe.Cancelado && !selMov.Dados_NFe.Modelo.Equals(Movimento_NFe.MODELO.INUTILIZADA.toInt()))
+                if (selMov.Dados_NFe.Cancelado && !selMov.Dados_NFe.Modelo.Equals(Movimento_NFe.MODELO.NFSe.toInt()))
                 {
                     var prefix = "Cancelamento_Digest_";
-                    if (selMov.Dados_NFe.Modelo == (int)Movimento_NFe.MODELO.MODELO_59) prefix = "ADC";
+                    if (selMov.Dados_NFe.Modelo == (int)Movimento_NFe.MODELO.CFe) prefix = "ADC";
 
                     Encoding utf8 = new UTF8Encoding();
                     msNfe = new System.IO.MemoryStream(utf8.GetBytes(selMov.Dados_NFe.getXML_Full_Canc));
@@ -146,7 +146,7 @@ namespace MibeVio.Comercial
 
                 // Voided ranges are exported by Movimento_NFeBLL into the same folder; the
                 // trailing separator is appended here.
-                if (selMov.Dados_NFe.Inutilizada && !selMov.Dados_NFe.Modelo.Equals(Movimento_NFe.MODELO.INUTILIZADA.toInt()))
+                if (selMov.Dados_NFe.Inutilizada && !selMov.Dados_NFe.Modelo.Equals(Movimento_NFe.MODELO.NFSe.toInt()))
                 {
                     Movimento_NFeBLL.exportXMLInutilizado(selMov, strDestino + "\\");
                 }
@@ -161,11 +161,11 @@ namespace MibeVio.Comercial
                     if (selMov.isNotNfce())
                     {
                         XtraReport rpt = new XtraReport();
-                        if (selMov.Dados_NFe.Modelo == (int)Movimento_NFe.MODELO.MODELO_58)
+                        if (selMov.Dados_NFe.Modelo == (int)Movimento_NFe.MODELO.MDFE)
                         {
                             rpt = new MdfeReport(this.selMov);
                         }
-                        else if (selMov.Dados_NFe.Modelo.Equals(Movimento_NFe.MODELO.INUTILIZADA.toInt()) && selMov.Filial.isNfseNacional() && selMov.Dados_NFe.Chave_Acesso.isNotEmpty())
+                        else if (selMov.Dados_NFe.Modelo.Equals(Movimento_NFe.MODELO.NFSe.toInt()) && selMov.Filial.isNfseNacional() && selMov.Dados_NFe.Chave_Acesso.isNotEmpty())
                         {
                             rpt = new NFSeNacionalReport(this.selMov);
                         }

@@ -35,8 +35,8 @@ namespace MibeVio.Comercial
     {
       if (varUnicaNF && mov.Dados_NFe.Numero_Nota.isZero())
         throw new ExceptionFP("Não conseguimos localizar o número da nota, verifique se gerou a nota.");
-      if (!mov.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.Autorizado.toStringDescription())
-        && !mov.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.Nao_Enviado.toStringDescription()))
+      if (!mov.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.AUTORIZADA.toStringDescription())
+        && !mov.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.PENDENTE.toStringDescription()))
         throw new ExceptionFP("Não é permitido inutilizar notas Canceladas, Autorizadas, já Inutilizadas ou Não Enviadas.");
     }
 
@@ -59,13 +59,13 @@ namespace MibeVio.Comercial
       this.modelo = obj.setTipo_NFe_Emissao;
       if (obj.Ide.isNotEmpty())
       {
-        if (obj.setTipo_NFe_Emissao.Equals(Movimento_NFe.MODELO.NFe_55))
+        if (obj.setTipo_NFe_Emissao.Equals(Movimento_NFe.MODELO.NFe))
         {
           cbTipoNF.SelectedIndex = 0;
           txtSerie.Text = obj.NFe__Serie.ToString();
           txtNotaIni.Text = obj.NFe__Numero_Nota.ToString();
           txtNotaFin.Text = obj.NFe__Numero_Nota.ToString();
-        } else if (obj.setTipo_NFe_Emissao.Equals(Movimento_NFe.MODELO.NFCe_65))
+        } else if (obj.setTipo_NFe_Emissao.Equals(Movimento_NFe.MODELO.NFCe))
         {
           cbTipoNF.SelectedIndex = 1;
           txtSerie.Text = obj.NFCe__Serie.ToString();
@@ -393,12 +393,12 @@ namespace MibeVio.Comercial
       if (cbTipoNF.SelectedIndex == 0)
       {
         txtSerie.Text = Login.get.Filial.NFe_Serie.ToString();
-        modelo = Entity.Movimento_NFe.MODELO.NFe_55;
+        modelo = Entity.Movimento_NFe.MODELO.NFe;
       }
       else
       {
         txtSerie.Text = Login.get.Filial.NFCe_Serie.ToString();
-        modelo = Entity.Movimento_NFe.MODELO.NFCe_65;
+        modelo = Entity.Movimento_NFe.MODELO.NFCe;
       }
 
     }

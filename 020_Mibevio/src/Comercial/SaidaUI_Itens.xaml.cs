@@ -296,7 +296,7 @@ namespace MibeVio.Comercial{
 
                     if (!selObject.Operacao.Nota) throw new ExceptionFP("Operação não permite a emissão de NF-e");
 
-                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFE;
+                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFe;
 
                     validEnviaNFe();
 
@@ -318,7 +318,7 @@ namespace MibeVio.Comercial{
                 if (!string.IsNullOrEmpty(lblSequencia.Label.ToString())) {
                     validEnviaNFe();
 
-                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFE;
+                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFe;
 
                     SaidaUI_EnviarNFe win = new SaidaUI_EnviarNFe(selObject, false, true, false, false, false, false, configTela.EnvioEmailAutomaticamenteNFe, false, configTela.ImprimirBoletoComNfe);
                     win.ShowDialog();
@@ -334,7 +334,7 @@ namespace MibeVio.Comercial{
                 bStatus.Content = ex.getExceptionMessage();
             }
         }
-        private void biEnviarNFCe_ItemClick(object sender, ItemClickEventArgs e) => callNfce(Movimento_NFe.MODELO.NFCE);
+        private void biEnviarNFCe_ItemClick(object sender, ItemClickEventArgs e) => callNfce(Movimento_NFe.MODELO.NFCe);
 
         private void callNfce(Movimento_NFe.MODELO modelo) {
             try {
@@ -390,7 +390,7 @@ namespace MibeVio.Comercial{
                 if (!string.IsNullOrEmpty(lblSequencia.Label.ToString())) {
                     if (!selObject.Operacao.Nota) throw new ExceptionFP("Operação não permite a emissão de NF-e");
 
-                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFE;
+                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFe;
 
                     validEnviaNFe();
 
@@ -433,7 +433,7 @@ namespace MibeVio.Comercial{
         private void biEmailNFe_ItemClick(object sender, ItemClickEventArgs e) {
             try {
                 if (string.IsNullOrEmpty(lblSequencia.Label.ToString()) == false) {
-                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFE;
+                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFe;
 
                     if (selObject.Dados_NFe.isAutorizada() || selObject.Dados_NFe.isCancelada() || selObject.Dados_NFe.isContingencia() || selObject.Dados_NFe.isDenegada()) {
                         SaidaUI_Enviar_EmailNFe win = new SaidaUI_Enviar_EmailNFe(selObject);
@@ -457,7 +457,7 @@ namespace MibeVio.Comercial{
 
                     if (!selObject.Operacao.CupomFiscal) throw new ExceptionFP("Operação não permite a emissão de NFC-e");
 
-                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFCE;
+                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFCe;
 
                     //Envia a nota
                     if (String.IsNullOrEmpty(selObject.Dados_NFe.NFe_Situacao) || selObject.Dados_NFe.NFe_Situacao.Equals('P'.ToString())) {
@@ -484,7 +484,7 @@ namespace MibeVio.Comercial{
         private void biEmailNFCe_ItemClick(object sender, ItemClickEventArgs e) {
             try {
                 if (string.IsNullOrEmpty(lblSequencia.Label.ToString()) == false) {
-                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFCE;
+                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFCe;
 
                     if (selObject.Dados_NFe.isAutorizada() || selObject.Dados_NFe.isCancelada() || selObject.Dados_NFe.isContingencia() || selObject.Dados_NFe.isDenegada()) {
                         SaidaUI_Enviar_EmailNFe win = new SaidaUI_Enviar_EmailNFe(selObject);
@@ -504,7 +504,7 @@ namespace MibeVio.Comercial{
         private void biCancelarNFe_ItemClick(object sender, ItemClickEventArgs e) {
             try {
                 if (string.IsNullOrEmpty(lblSequencia.Label.ToString()) == false) {
-                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFE;
+                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFe;
 
                     // Only situation 'A' can be cancelled. After a confirmed cancellation the
                     // movement is reversed, and fillDocFiscais in finally refreshes the documents
@@ -533,7 +533,7 @@ namespace MibeVio.Comercial{
         private void biExportarNFe_ItemClick(object sender, ItemClickEventArgs e) {
             try {
                 if (!string.IsNullOrEmpty(lblSequencia.Label.ToString())) {
-                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFE;
+                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFe;
 
                     SaidaUI_ExportarNFe win = new SaidaUI_ExportarNFe(selObject);
                     win.ShowDialog();
@@ -547,7 +547,7 @@ namespace MibeVio.Comercial{
         private void biInutilizarNFe_ItemClick(object sender, ItemClickEventArgs e) {
             try {
                 if (!string.IsNullOrEmpty(lblSequencia.Label.ToString())) {
-                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFE;
+                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFe;
 
                     bStatus.Content = string.Empty;
                     PermissionValidatorBLL.valPermissao(Tela.InutilizarNF);

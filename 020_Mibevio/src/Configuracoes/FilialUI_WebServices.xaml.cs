@@ -45,75 +45,75 @@ namespace MibeVio.Configuracoes
             lblObject__UF.Label = selectedObject.UF;
             int ambiente = 0;
 
-            if (tipo.Equals(Entity.NFe_WebService.TIPO.NFe.ToString()))
+            if (tipo.Equals(Entity.NFe_WebService.TIPO.NFE.ToString()))
             {
-                this.tipoNFe = Entity.Movimento_NFe.MODELO.NFE;
+                this.tipoNFe = Entity.Movimento_NFe.MODELO.NFe;
                 lblObjectNFeAmbiente.Label = selectedObject.NFe_Ambiente;
                 lblObjectNFeAmbienteDesc.Label = selectedObject.getNFe_Ambiente_Desc();
 
                 ambiente = selectedObject.NFe_Ambiente;
-                this.txtServicoConsulta.EditValue = this.getURL(Entity.NFe_WebService.Servico_ID.NFeConsulta, ambiente);
-                this.txtServicoInutilizacao.EditValue = this.getURL(Entity.NFe_WebService.Servico_ID.NFeInutilizacao, ambiente);
-                this.txtServicoAutorizacao.EditValue = this.getURL(Entity.NFe_WebService.Servico_ID.NFeAutorizacao, ambiente);
-                this.txtServicoRetornoAutorizacao.EditValue = this.getURL(Entity.NFe_WebService.Servico_ID.NFeRetornoAutorizacao, ambiente);
-                this.txtServicoStatusServico.EditValue = this.getURL(Entity.NFe_WebService.Servico_ID.NFeStatusServico, ambiente);
-                this.txtServicoRecepcaoEvento.EditValue = this.getURL(Entity.NFe_WebService.Servico_ID.NFeRecepcaoEvento, ambiente);
-                this.txtServicoRecepcaoEventoNacional.EditValue = this.getURL(Entity.NFe_WebService.Servico_ID.NFeRecepcaoEventoSistema, ambiente);
+                this.txtServicoConsulta.EditValue = this.getURL(Entity.NFe_WebService.Servico_ID.Consulta, ambiente);
+                this.txtServicoInutilizacao.EditValue = this.getURL(Entity.NFe_WebService.Servico_ID.Inutilizacao, ambiente);
+                this.txtServicoAutorizacao.EditValue = this.getURL(Entity.NFe_WebService.Servico_ID.Autorizacao, ambiente);
+                this.txtServicoRetornoAutorizacao.EditValue = this.getURL(Entity.NFe_WebService.Servico_ID.RetAutorizacao, ambiente);
+                this.txtServicoStatusServico.EditValue = this.getURL(Entity.NFe_WebService.Servico_ID.StatusServico, ambiente);
+                this.txtServicoRecepcaoEvento.EditValue = this.getURL(Entity.NFe_WebService.Servico_ID.RecepcaoEvento, ambiente);
+                this.txtServicoRecepcaoEventoNacional.EditValue = this.getURL(Entity.NFe_WebService.Servico_ID.RecepcaoEventoNacional, ambiente);
                 // If the branch's UF has no stored URL for the national event reception, a default
                 // from NfeWebServiceBLL is shown instead. Saving the form then writes that default
                 // as a real row, because saveForm persists whatever the field displays.
                 if (this.txtServicoRecepcaoEventoNacional.getStringValue().isEmpty())
                     this.txtServicoRecepcaoEventoNacional.EditValue = BLL.NfeWebServiceBLL.getDefaultRecepcaoEventoNacional(ambiente);
 
-                this.txtServicoConsultaDestinados.EditValue = this.getURL(Entity.NFe_WebService.Servico_ID.NFeConsultaDestinados, ambiente);
-                this.txtServicoDownloadNFe.EditValue = this.getURL(Entity.NFe_WebService.Servico_ID.NFeDownload, ambiente);
+                this.txtServicoConsultaDestinados.EditValue = this.getURL(Entity.NFe_WebService.Servico_ID.Destinados, ambiente);
+                this.txtServicoDownloadNFe.EditValue = this.getURL(Entity.NFe_WebService.Servico_ID.DownloadNFe, ambiente);
                 this.txtServicoConsultarGtin.EditValue = this.getURL(Entity.NFe_WebService.Servico_ID.ConsultarGtin, ambiente);
                 // Fields this type does not use are blanked. Otherwise text left over from the
                 // previously selected type would stay in hidden editors. A later change could make
                 // those editors visible again, and the stale text would then be shown or saved.
                 this.txtServicoUrlQRcode.EditValue = this.txtServicoConsultaNaoEnc.EditValue = this.txtServicoChaveUrl.EditValue = string.Empty;
             }
-            else if (tipo.Equals(Entity.NFe_WebService.TIPO.MDFe.ToString()))
+            else if (tipo.Equals(Entity.NFe_WebService.TIPO.MDFE.ToString()))
             {
                 this.tipoNFe = Entity.Movimento_NFe.MODELO.MDFE;
                 lblObjectNFeAmbiente.Label = selectedObject.MDFe_Ambiente;
                 lblObjectNFeAmbienteDesc.Label = selectedObject.getMDFe_Ambiente_Desc();
 
                 ambiente = selectedObject.MDFe_Ambiente;
-                this.txtServicoConsulta.EditValue = this.getURL(Entity.NFe_WebService.Servico_ID.MDFeConsulta, ambiente);
-                this.txtServicoInutilizacao.EditValue = this.getURL(Entity.NFe_WebService.Servico_ID.MDFeInutilizacao, ambiente);
-                this.txtServicoAutorizacao.EditValue = this.getURL(Entity.NFe_WebService.Servico_ID.MDFeAutorizacao, ambiente);
-                this.txtServicoRetornoAutorizacao.EditValue = this.getURL(Entity.NFe_WebService.Servico_ID.MDFeRetornoAutorizacao, ambiente);
-                this.txtServicoStatusServico.EditValue = this.getURL(Entity.NFe_WebService.Servico_ID.MDFeStatusServico, ambiente);
-                this.txtServicoRecepcaoEvento.EditValue = this.getURL(Entity.NFe_WebService.Servico_ID.MDFeRecepcaoEvento, ambiente);
-                this.txtServicoConsultaDestinados.EditValue = this.getURL(Entity.NFe_WebService.Servico_ID.MDFeConsultaDestinados, ambiente);
-                this.txtServicoDownloadNFe.EditValue = this.getURL(Entity.NFe_WebService.Servico_ID.MDFeDownload, ambiente);
-                this.txtServicoConsultaNaoEnc.EditValue = this.getURL(Entity.NFe_WebService.Servico_ID.MDFeConsultaNaoEnc, ambiente);
-                this.txtServicoUrlQRcode.EditValue = this.getURL(Entity.NFe_WebService.Servico_ID.MDFeUrlQRcode, ambiente);
+                this.txtServicoConsulta.EditValue = this.getURL(Entity.NFe_WebService.Servico_ID.ConsultaMDFE, ambiente);
+                this.txtServicoInutilizacao.EditValue = this.getURL(Entity.NFe_WebService.Servico_ID.InutilizacaoMDFE, ambiente);
+                this.txtServicoAutorizacao.EditValue = this.getURL(Entity.NFe_WebService.Servico_ID.AutorizacaoMDFE, ambiente);
+                this.txtServicoRetornoAutorizacao.EditValue = this.getURL(Entity.NFe_WebService.Servico_ID.RetAutorizacaoMDFE, ambiente);
+                this.txtServicoStatusServico.EditValue = this.getURL(Entity.NFe_WebService.Servico_ID.StatusServicoMDFE, ambiente);
+                this.txtServicoRecepcaoEvento.EditValue = this.getURL(Entity.NFe_WebService.Servico_ID.RecepcaoEventoMDFE, ambiente);
+                this.txtServicoConsultaDestinados.EditValue = this.getURL(Entity.NFe_WebService.Servico_ID.DestinadosMDFE, ambiente);
+                this.txtServicoDownloadNFe.EditValue = this.getURL(Entity.NFe_WebService.Servico_ID.DownloadMDFE, ambiente);
+                this.txtServicoConsultaNaoEnc.EditValue = this.getURL(Entity.NFe_WebService.Servico_ID.ConsultaNaoEncerradoMDFE, ambiente);
+                this.txtServicoUrlQRcode.EditValue = this.getURL(Entity.NFe_WebService.Servico_ID.QRCodeMdfe, ambiente);
                 this.txtServicoRecepcaoEventoNacional.EditValue = this.txtServicoChaveUrl.EditValue = string.Empty;
             }
-            else if (tipo.Equals(Entity.NFe_WebService.TIPO.NFCe.ToString()))
+            else if (tipo.Equals(Entity.NFe_WebService.TIPO.NFCE.ToString()))
             {
-                this.tipoNFe = Entity.Movimento_NFe.MODELO.NFCE;
+                this.tipoNFe = Entity.Movimento_NFe.MODELO.NFCe;
                 lblObjectNFeAmbiente.Label = selectedObject.NFCe_Ambiente;
                 lblObjectNFeAmbienteDesc.Label = selectedObject.getNFCe_Ambiente_Desc();
 
                 ambiente = selectedObject.NFCe_Ambiente;
-                this.txtServicoConsulta.EditValue = this.getURL(Entity.NFe_WebService.Servico_ID.NFCeConsulta, ambiente);
-                this.txtServicoInutilizacao.EditValue = this.getURL(Entity.NFe_WebService.Servico_ID.NFCeInutilizacao, ambiente);
-                this.txtServicoAutorizacao.EditValue = this.getURL(Entity.NFe_WebService.Servico_ID.NFCeAutorizacao, ambiente);
-                this.txtServicoRetornoAutorizacao.EditValue = this.getURL(Entity.NFe_WebService.Servico_ID.NFCeRetornoAutorizacao, ambiente);
-                this.txtServicoStatusServico.EditValue = this.getURL(Entity.NFe_WebService.Servico_ID.NFCeStatusServico, ambiente);
-                this.txtServicoRecepcaoEvento.EditValue = this.getURL(Entity.NFe_WebService.Servico_ID.NFCeRecepcaoEvento, ambiente);
-                this.txtServicoConsultaDestinados.EditValue = this.getURL(Entity.NFe_WebService.Servico_ID.NFCeConsultaDestinados, ambiente);
-                this.txtServicoDownloadNFe.EditValue = this.getURL(Entity.NFe_WebService.Servico_ID.NFCeDownload, ambiente);
-                this.txtServicoUrlQRcode.EditValue = this.getURL(Entity.NFe_WebService.Servico_ID.NFCeUrlQRcode, ambiente);
-                this.txtServicoChaveUrl.EditValue = this.getURL(Entity.NFe_WebService.Servico_ID.NFCeChaveUrl, ambiente);
+                this.txtServicoConsulta.EditValue = this.getURL(Entity.NFe_WebService.Servico_ID.ConsultaNFCe, ambiente);
+                this.txtServicoInutilizacao.EditValue = this.getURL(Entity.NFe_WebService.Servico_ID.InutilizacaoNFCe, ambiente);
+                this.txtServicoAutorizacao.EditValue = this.getURL(Entity.NFe_WebService.Servico_ID.AutorizacaoNFCe, ambiente);
+                this.txtServicoRetornoAutorizacao.EditValue = this.getURL(Entity.NFe_WebService.Servico_ID.RetAutorizacaoNFCe, ambiente);
+                this.txtServicoStatusServico.EditValue = this.getURL(Entity.NFe_WebService.Servico_ID.StatusServicoNFCe, ambiente);
+                this.txtServicoRecepcaoEvento.EditValue = this.getURL(Entity.NFe_WebService.Servico_ID.RecepcaoEventoNFCe, ambiente);
+                this.txtServicoConsultaDestinados.EditValue = this.getURL(Entity.NFe_WebService.Servico_ID.DestinadosNFCe, ambiente);
+                this.txtServicoDownloadNFe.EditValue = this.getURL(Entity.NFe_WebService.Servico_ID.DownloadNFCe, ambiente);
+                this.txtServicoUrlQRcode.EditValue = this.getURL(Entity.NFe_WebService.Servico_ID.QRcodeURL, ambiente);
+                this.txtServicoChaveUrl.EditValue = this.getURL(Entity.NFe_WebService.Servico_ID.ChaveURL, ambiente);
                 this.txtServicoRecepcaoEventoNacional.EditValue = this.txtServicoConsultaNaoEnc.EditValue = string.Empty;
             }
-            else if (tipo.Equals(Entity.NFe_WebService.TIPO.NFSe.ToString()))
+            else if (tipo.Equals(Entity.NFe_WebService.TIPO.NFSE.ToString()))
             {
-                this.tipoNFe = Entity.Movimento_NFe.MODELO.NFSE;
+                this.tipoNFe = Entity.Movimento_NFe.MODELO.NFSe;
                 // NFSe has no environment stored on the branch. Debug mode selects homologation
                 // and otherwise production, and saveForm must compute it the same way or the save
                 // would target a different row than the one shown.
@@ -124,7 +124,7 @@ namespace MibeVio.Configuracoes
                 this.txtServicoConsulta.EditValue = this.txtServicoInutilizacao.EditValue = string.Empty;
                 // Only the authorization URL exists for NFSe. getURLServico looks it up by UF plus
                 // the branch's city code rather than by UF alone.
-                this.txtServicoAutorizacao.EditValue = this.getURLServico(Entity.NFe_WebService.Servico_ID.NFSeAutorizacao, ambiente);
+                this.txtServicoAutorizacao.EditValue = this.getURLServico(Entity.NFe_WebService.Servico_ID.AutorizacaoNFSE, ambiente);
 
                 this.txtServicoRetornoAutorizacao.EditValue = this.txtServicoStatusServico.EditValue = this.txtServicoRecepcaoEvento.EditValue =
                 this.txtServicoConsultaDestinados.EditValue = this.txtServicoDownloadNFe.EditValue = this.txtServicoUrlQRcode.EditValue =
@@ -135,7 +135,7 @@ namespace MibeVio.Configuracoes
                 // This branch takes its environment and labels from the branch's NFe settings, and
                 // tipoNFe is set the same way as for NFe. Changing one without the other would
                 // make display and save disagree, since saveForm also uses NFe_Ambiente for CTe.
-                this.tipoNFe = Entity.Movimento_NFe.MODELO.NFE;
+                this.tipoNFe = Entity.Movimento_NFe.MODELO.NFe;
                 lblObjectNFeAmbiente.Label = selectedObject.NFe_Ambiente;
                 lblObjectNFeAmbienteDesc.Label = selectedObject.getNFe_Ambiente_Desc();
 
@@ -175,19 +175,19 @@ namespace MibeVio.Configuracoes
             this.llyServicoChaveUrl.Visibility = System.Windows.Visibility.Visible;
             this.llyServicoConsultarGtin.Visibility = System.Windows.Visibility.Visible;
 
-            if (tipo.Equals(Entity.NFe_WebService.TIPO.NFe.ToString()))
+            if (tipo.Equals(Entity.NFe_WebService.TIPO.NFE.ToString()))
             {
                 this.llyServicoUrlQRcode.Visibility = this.llyServicoConsultaNaoEnc.Visibility = this.llyServicoChaveUrl.Visibility = System.Windows.Visibility.Collapsed;
             }
-            else if (tipo.Equals(Entity.NFe_WebService.TIPO.NFCe.ToString()))
+            else if (tipo.Equals(Entity.NFe_WebService.TIPO.NFCE.ToString()))
             {
                 this.llyServicoConsultaNaoEnc.Visibility = this.llyServicoRecepcaoEventoNacional.Visibility = this.llyServicoConsultarGtin.Visibility = System.Windows.Visibility.Collapsed;
             }
-            else if (tipo.Equals(Entity.NFe_WebService.TIPO.MDFe.ToString()))
+            else if (tipo.Equals(Entity.NFe_WebService.TIPO.MDFE.ToString()))
             {
                 this.llyServicoChaveUrl.Visibility = this.llyServicoRecepcaoEventoNacional.Visibility = this.llyServicoConsultarGtin.Visibility = System.Windows.Visibility.Collapsed;
             }
-            else if (tipo.Equals(Entity.NFe_WebService.TIPO.NFSe.ToString()))
+            else if (tipo.Equals(Entity.NFe_WebService.TIPO.NFSE.ToString()))
             {
                 // NFSe shows only the authorization row, matching the single URL that fillForm
                 // loads and saveForm writes.
@@ -229,7 +229,7 @@ namespace MibeVio.Configuracoes
             // The lookup key must match the one used when loading. NFSe rows are keyed by UF, city
             // code, environment and service, and every other type by UF, environment and service.
             // A mismatch would create a duplicate row instead of updating the displayed one.
-            if (this.cbTipo.getStringValue().Equals(Entity.NFe_WebService.TIPO.NFSe.ToString()))
+            if (this.cbTipo.getStringValue().Equals(Entity.NFe_WebService.TIPO.NFSE.ToString()))
                 select = BLL.NfeWebServiceBLL.get(this.selectedObject.UF, this.selectedObject.Cidades.Cod_Cidade, ambiente, servico);
             else
                 select = BLL.NfeWebServiceBLL.get(this.selectedObject.UF, ambiente, servico);
@@ -271,52 +271,52 @@ namespace MibeVio.Configuracoes
                 // Each type saves exactly the services fillForm loaded for it, each with the same
                 // environment. Adding a field means updating fillForm, mostraCampos and this list
                 // together.
-                if ((this.cbTipo.SelectedItem as Util.CustomClasses.ItemCombobox ?? new Util.CustomClasses.ItemCombobox()).Value.Equals(Entity.NFe_WebService.TIPO.NFe.ToString()))
+                if ((this.cbTipo.SelectedItem as Util.CustomClasses.ItemCombobox ?? new Util.CustomClasses.ItemCombobox()).Value.Equals(Entity.NFe_WebService.TIPO.NFE.ToString()))
                 {
                     // Every saveURL call is a separate save. If one throws, the earlier services
                     // of this type remain saved and the later ones are skipped.
-                    this.saveURL(this.txtServicoConsulta.DisplayText, selectedObject.NFe_Ambiente, Entity.NFe_WebService.Servico_ID.NFeConsulta);
-                    this.saveURL(this.txtServicoInutilizacao.DisplayText, selectedObject.NFe_Ambiente, Entity.NFe_WebService.Servico_ID.NFeInutilizacao);
-                    this.saveURL(this.txtServicoAutorizacao.DisplayText, selectedObject.NFe_Ambiente, Entity.NFe_WebService.Servico_ID.NFeAutorizacao);
-                    this.saveURL(this.txtServicoRetornoAutorizacao.DisplayText, selectedObject.NFe_Ambiente, Entity.NFe_WebService.Servico_ID.NFeRetornoAutorizacao);
-                    this.saveURL(this.txtServicoStatusServico.DisplayText, selectedObject.NFe_Ambiente, Entity.NFe_WebService.Servico_ID.NFeStatusServico);
-                    this.saveURL(this.txtServicoRecepcaoEvento.DisplayText, selectedObject.NFe_Ambiente, Entity.NFe_WebService.Servico_ID.NFeRecepcaoEvento);
-                    this.saveURL(this.txtServicoRecepcaoEventoNacional.DisplayText, selectedObject.NFe_Ambiente, Entity.NFe_WebService.Servico_ID.NFeRecepcaoEventoSistema);
-                    this.saveURL(this.txtServicoConsultaDestinados.DisplayText, selectedObject.NFe_Ambiente, Entity.NFe_WebService.Servico_ID.NFeConsultaDestinados);
-                    this.saveURL(this.txtServicoDownloadNFe.DisplayText, selectedObject.NFe_Ambiente, Entity.NFe_WebService.Servico_ID.NFeDownload);
+                    this.saveURL(this.txtServicoConsulta.DisplayText, selectedObject.NFe_Ambiente, Entity.NFe_WebService.Servico_ID.Consulta);
+                    this.saveURL(this.txtServicoInutilizacao.DisplayText, selectedObject.NFe_Ambiente, Entity.NFe_WebService.Servico_ID.Inutilizacao);
+                    this.saveURL(this.txtServicoAutorizacao.DisplayText, selectedObject.NFe_Ambiente, Entity.NFe_WebService.Servico_ID.Autorizacao);
+                    this.saveURL(this.txtServicoRetornoAutorizacao.DisplayText, selectedObject.NFe_Ambiente, Entity.NFe_WebService.Servico_ID.RetAutorizacao);
+                    this.saveURL(this.txtServicoStatusServico.DisplayText, selectedObject.NFe_Ambiente, Entity.NFe_WebService.Servico_ID.StatusServico);
+                    this.saveURL(this.txtServicoRecepcaoEvento.DisplayText, selectedObject.NFe_Ambiente, Entity.NFe_WebService.Servico_ID.RecepcaoEvento);
+                    this.saveURL(this.txtServicoRecepcaoEventoNacional.DisplayText, selectedObject.NFe_Ambiente, Entity.NFe_WebService.Servico_ID.RecepcaoEventoNacional);
+                    this.saveURL(this.txtServicoConsultaDestinados.DisplayText, selectedObject.NFe_Ambiente, Entity.NFe_WebService.Servico_ID.Destinados);
+                    this.saveURL(this.txtServicoDownloadNFe.DisplayText, selectedObject.NFe_Ambiente, Entity.NFe_WebService.Servico_ID.DownloadNFe);
                     this.saveURL(this.txtServicoConsultarGtin.DisplayText, selectedObject.NFe_Ambiente, Entity.NFe_WebService.Servico_ID.ConsultarGtin);
                 }
-                else if ((this.cbTipo.SelectedItem as Util.CustomClasses.ItemCombobox ?? new Util.CustomClasses.ItemCombobox()).Value.Equals(Entity.NFe_WebService.TIPO.MDFe.ToString()))
+                else if ((this.cbTipo.SelectedItem as Util.CustomClasses.ItemCombobox ?? new Util.CustomClasses.ItemCombobox()).Value.Equals(Entity.NFe_WebService.TIPO.MDFE.ToString()))
                 {
-                    this.saveURL(this.txtServicoConsulta.DisplayText, selectedObject.MDFe_Ambiente, Entity.NFe_WebService.Servico_ID.MDFeConsulta);
-                    this.saveURL(this.txtServicoInutilizacao.DisplayText, selectedObject.MDFe_Ambiente, Entity.NFe_WebService.Servico_ID.MDFeInutilizacao);
-                    this.saveURL(this.txtServicoAutorizacao.DisplayText, selectedObject.MDFe_Ambiente, Entity.NFe_WebService.Servico_ID.MDFeAutorizacao);
-                    this.saveURL(this.txtServicoRetornoAutorizacao.DisplayText, selectedObject.MDFe_Ambiente, Entity.NFe_WebService.Servico_ID.MDFeRetornoAutorizacao);
-                    this.saveURL(this.txtServicoStatusServico.DisplayText, selectedObject.MDFe_Ambiente, Entity.NFe_WebService.Servico_ID.MDFeStatusServico);
-                    this.saveURL(this.txtServicoRecepcaoEvento.DisplayText, selectedObject.MDFe_Ambiente, Entity.NFe_WebService.Servico_ID.MDFeRecepcaoEvento);
-                    this.saveURL(this.txtServicoConsultaDestinados.DisplayText, selectedObject.MDFe_Ambiente, Entity.NFe_WebService.Servico_ID.MDFeConsultaDestinados);
-                    this.saveURL(this.txtServicoDownloadNFe.DisplayText, selectedObject.MDFe_Ambiente, Entity.NFe_WebService.Servico_ID.MDFeDownload);
-                    this.saveURL(this.txtServicoConsultaNaoEnc.DisplayText, selectedObject.MDFe_Ambiente, Entity.NFe_WebService.Servico_ID.MDFeConsultaNaoEnc);
-                    this.saveURL(this.txtServicoUrlQRcode.DisplayText, selectedObject.MDFe_Ambiente, Entity.NFe_WebService.Servico_ID.MDFeUrlQRcode);
+                    this.saveURL(this.txtServicoConsulta.DisplayText, selectedObject.MDFe_Ambiente, Entity.NFe_WebService.Servico_ID.ConsultaMDFE);
+                    this.saveURL(this.txtServicoInutilizacao.DisplayText, selectedObject.MDFe_Ambiente, Entity.NFe_WebService.Servico_ID.InutilizacaoMDFE);
+                    this.saveURL(this.txtServicoAutorizacao.DisplayText, selectedObject.MDFe_Ambiente, Entity.NFe_WebService.Servico_ID.AutorizacaoMDFE);
+                    this.saveURL(this.txtServicoRetornoAutorizacao.DisplayText, selectedObject.MDFe_Ambiente, Entity.NFe_WebService.Servico_ID.RetAutorizacaoMDFE);
+                    this.saveURL(this.txtServicoStatusServico.DisplayText, selectedObject.MDFe_Ambiente, Entity.NFe_WebService.Servico_ID.StatusServicoMDFE);
+                    this.saveURL(this.txtServicoRecepcaoEvento.DisplayText, selectedObject.MDFe_Ambiente, Entity.NFe_WebService.Servico_ID.RecepcaoEventoMDFE);
+                    this.saveURL(this.txtServicoConsultaDestinados.DisplayText, selectedObject.MDFe_Ambiente, Entity.NFe_WebService.Servico_ID.DestinadosMDFE);
+                    this.saveURL(this.txtServicoDownloadNFe.DisplayText, selectedObject.MDFe_Ambiente, Entity.NFe_WebService.Servico_ID.DownloadMDFE);
+                    this.saveURL(this.txtServicoConsultaNaoEnc.DisplayText, selectedObject.MDFe_Ambiente, Entity.NFe_WebService.Servico_ID.ConsultaNaoEncerradoMDFE);
+                    this.saveURL(this.txtServicoUrlQRcode.DisplayText, selectedObject.MDFe_Ambiente, Entity.NFe_WebService.Servico_ID.QRCodeMdfe);
                 }
-                else if ((this.cbTipo.SelectedItem as Util.CustomClasses.ItemCombobox ?? new Util.CustomClasses.ItemCombobox()).Value.Equals(Entity.NFe_WebService.TIPO.NFCe.ToString()))
+                else if ((this.cbTipo.SelectedItem as Util.CustomClasses.ItemCombobox ?? new Util.CustomClasses.ItemCombobox()).Value.Equals(Entity.NFe_WebService.TIPO.NFCE.ToString()))
                 {
-                    this.saveURL(this.txtServicoConsulta.DisplayText, selectedObject.NFCe_Ambiente, Entity.NFe_WebService.Servico_ID.NFCeConsulta);
-                    this.saveURL(this.txtServicoInutilizacao.DisplayText, selectedObject.NFCe_Ambiente, Entity.NFe_WebService.Servico_ID.NFCeInutilizacao);
-                    this.saveURL(this.txtServicoAutorizacao.DisplayText, selectedObject.NFCe_Ambiente, Entity.NFe_WebService.Servico_ID.NFCeAutorizacao);
-                    this.saveURL(this.txtServicoRetornoAutorizacao.DisplayText, selectedObject.NFCe_Ambiente, Entity.NFe_WebService.Servico_ID.NFCeRetornoAutorizacao);
-                    this.saveURL(this.txtServicoStatusServico.DisplayText, selectedObject.NFCe_Ambiente, Entity.NFe_WebService.Servico_ID.NFCeStatusServico);
-                    this.saveURL(this.txtServicoRecepcaoEvento.DisplayText, selectedObject.NFCe_Ambiente, Entity.NFe_WebService.Servico_ID.NFCeRecepcaoEvento);
-                    this.saveURL(this.txtServicoConsultaDestinados.DisplayText, selectedObject.NFCe_Ambiente, Entity.NFe_WebService.Servico_ID.NFCeConsultaDestinados);
-                    this.saveURL(this.txtServicoDownloadNFe.DisplayText, selectedObject.NFCe_Ambiente, Entity.NFe_WebService.Servico_ID.NFCeDownload);
-                    this.saveURL(this.txtServicoUrlQRcode.DisplayText, selectedObject.NFCe_Ambiente, Entity.NFe_WebService.Servico_ID.NFCeUrlQRcode);
-                    this.saveURL(this.txtServicoChaveUrl.DisplayText, selectedObject.NFCe_Ambiente, Entity.NFe_WebService.Servico_ID.NFCeChaveUrl);
+                    this.saveURL(this.txtServicoConsulta.DisplayText, selectedObject.NFCe_Ambiente, Entity.NFe_WebService.Servico_ID.ConsultaNFCe);
+                    this.saveURL(this.txtServicoInutilizacao.DisplayText, selectedObject.NFCe_Ambiente, Entity.NFe_WebService.Servico_ID.InutilizacaoNFCe);
+                    this.saveURL(this.txtServicoAutorizacao.DisplayText, selectedObject.NFCe_Ambiente, Entity.NFe_WebService.Servico_ID.AutorizacaoNFCe);
+                    this.saveURL(this.txtServicoRetornoAutorizacao.DisplayText, selectedObject.NFCe_Ambiente, Entity.NFe_WebService.Servico_ID.RetAutorizacaoNFCe);
+                    this.saveURL(this.txtServicoStatusServico.DisplayText, selectedObject.NFCe_Ambiente, Entity.NFe_WebService.Servico_ID.StatusServicoNFCe);
+                    this.saveURL(this.txtServicoRecepcaoEvento.DisplayText, selectedObject.NFCe_Ambiente, Entity.NFe_WebService.Servico_ID.RecepcaoEventoNFCe);
+                    this.saveURL(this.txtServicoConsultaDestinados.DisplayText, selectedObject.NFCe_Ambiente, Entity.NFe_WebService.Servico_ID.DestinadosNFCe);
+                    this.saveURL(this.txtServicoDownloadNFe.DisplayText, selectedObject.NFCe_Ambiente, Entity.NFe_WebService.Servico_ID.DownloadNFCe);
+                    this.saveURL(this.txtServicoUrlQRcode.DisplayText, selectedObject.NFCe_Ambiente, Entity.NFe_WebService.Servico_ID.QRcodeURL);
+                    this.saveURL(this.txtServicoChaveUrl.DisplayText, selectedObject.NFCe_Ambiente, Entity.NFe_WebService.Servico_ID.ChaveURL);
                 }
-                else if (this.cbTipo.getStringValue().Equals(Entity.NFe_WebService.TIPO.NFSe.ToString()))
+                else if (this.cbTipo.getStringValue().Equals(Entity.NFe_WebService.TIPO.NFSE.ToString()))
                 {
                     // Must stay identical to the environment chosen in fillForm for NFSe.
                     int ambiente = Entity.Login.get.DebugMode ? Entity.Movimento_NFe.AMBIENTE.HOMOLOGACAO.toInt() : Entity.Movimento_NFe.AMBIENTE.PRODUCAO.toInt();
-                    this.saveURL(this.txtServicoAutorizacao.DisplayText, ambiente, Entity.NFe_WebService.Servico_ID.NFSeAutorizacao);
+                    this.saveURL(this.txtServicoAutorizacao.DisplayText, ambiente, Entity.NFe_WebService.Servico_ID.AutorizacaoNFSE);
                 }
                 else if (this.cbTipo.getStringValue().Equals(Entity.NFe_WebService.TIPO.CTe.ToString()))
                 {

@@ -90,7 +90,7 @@ namespace BLL.Reports
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Status), SqlDbType.Int, Util.Enumerators.Registro.Status.Excluido.toInt()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.Vendedor__Ide), SqlDbType.UniqueIdentifier, parameter.Vendedor.Ide),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.Vendedor2__Ide), SqlDbType.UniqueIdentifier, parameter.Vendedor.Ide),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Tipo), SqlDbType.VarChar, Entity.Movimento.TIPO_MOVIMENTO.VENDA.toStringDescription())
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Tipo), SqlDbType.VarChar, Entity.Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription())
              };
 
             // The seller restriction applies only when a seller is chosen; otherwise all sellers

@@ -27,9 +27,9 @@ namespace BLL.Reports
                            {SqlField.get(() => data.tbl.ProdutoDR.Codigo)},
                            {SqlField.get(() => data.tbl.ProdutoDR.Ide)},
                            {SqlField.get(() => data.tbl.Movimento_ProdutoDR.Produto__Codigo_Grade)},
-                           {SqlFunction.getSum(() => data.tbl.Qtde, field: $"CASE {SqlField.tableAndField(() => data.tbl.Movimento_ProdutoDR.Tipo)} WHEN '{Movimento.TIPO_MOVIMENTO.Saida.toStringDescription()}' THEN {SqlField.tableAndField(() => data.tbl.Movimento_ProdutoDR.Qtde)} ELSE  {SqlField.tableAndField(() => data.tbl.Movimento_ProdutoDR.Qtde)} * - 1 END")},
-                           {SqlFunction.getSum(() => data.tbl.Valor, field: $"CASE {SqlField.tableAndField(() => data.tbl.Movimento_ProdutoDR.Tipo)} WHEN '{Movimento.TIPO_MOVIMENTO.Saida.toStringDescription()}' THEN {SqlField.tableAndField(() => data.tbl.Movimento_ProdutoDR.Valor_Final)} ELSE  {SqlField.tableAndField(() => data.tbl.Movimento_ProdutoDR.Valor_Final)} * - 1 END")},
-                           {SqlFunction.getSum(() => data.tbl.Custo, field: $"CASE {SqlField.tableAndField(() => data.tbl.Movimento_ProdutoDR.Tipo)} WHEN '{Movimento.TIPO_MOVIMENTO.Saida.toStringDescription()}' THEN {SqlField.tableAndField(() => data.tbl.Movimento_ProdutoDR.Total_Custo)} ELSE  {SqlField.tableAndField(() => data.tbl.Movimento_ProdutoDR.Total_Custo)} * - 1 END")}";
+                           {SqlFunction.getSum(() => data.tbl.Qtde, field: $"CASE {SqlField.tableAndField(() => data.tbl.Movimento_ProdutoDR.Tipo)} WHEN '{Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription()}' THEN {SqlField.tableAndField(() => data.tbl.Movimento_ProdutoDR.Qtde)} ELSE  {SqlField.tableAndField(() => data.tbl.Movimento_ProdutoDR.Qtde)} * - 1 END")},
+                           {SqlFunction.getSum(() => data.tbl.Valor, field: $"CASE {SqlField.tableAndField(() => data.tbl.Movimento_ProdutoDR.Tipo)} WHEN '{Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription()}' THEN {SqlField.tableAndField(() => data.tbl.Movimento_ProdutoDR.Valor_Final)} ELSE  {SqlField.tableAndField(() => data.tbl.Movimento_ProdutoDR.Valor_Final)} * - 1 END")},
+                           {SqlFunction.getSum(() => data.tbl.Custo, field: $"CASE {SqlField.tableAndField(() => data.tbl.Movimento_ProdutoDR.Tipo)} WHEN '{Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription()}' THEN {SqlField.tableAndField(() => data.tbl.Movimento_ProdutoDR.Total_Custo)} ELSE  {SqlField.tableAndField(() => data.tbl.Movimento_ProdutoDR.Total_Custo)} * - 1 END")}";
             data.join = $@"{SqlJoin.join(SqlJoin.TIPO_JOIN.inner, data.tbl.MovimentoDR.TABLE_ALIAS, () => data.tbl.Movimento_ProdutoDR.Movimento__Ide, () => data.tbl.MovimentoDR.Ide, data.tbl.Movimento_ProdutoDR.TABLE_ALIAS)}
                          {SqlJoin.join(SqlJoin.TIPO_JOIN.inner, data.tbl.ProdutoDR.TABLE_ALIAS, () => data.tbl.Movimento_ProdutoDR.Produto__Ide, () => data.tbl.ProdutoDR.Ide)} ";
             data.where = $@"{SqlFilter.equal(() => data.tbl.MovimentoDR.Filial__Codigo)} AND 
@@ -99,7 +99,7 @@ namespace BLL.Reports
                 foreach (RelLucratividade r in result)
                 {
                     decimal custo = ProdutoPrecoBLL.get(r.Produto__Ide, parameter.TabelaPrecoCusto.Ide).Preco.getRound();
-                    r.Custo = (r.Tipo.Equals(Movimento.TIPO_MOVIMENTO.Saida.toStringDescription()) ? custo : custo * -1) * r.Qtde;
+                    r.Custo = (r.Tipo.Equals(Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription()) ? custo : custo * -1) * r.Qtde;
                     r.Lucro = r.Valor - r.Custo;
                 }
             }

@@ -37,19 +37,19 @@ namespace BLL.Reports
                            " + SqlField.get(() => db.tbl.Cli_ForDR.Nome) + @",
                            " + SqlFunction.getSum(() => db.tbl.Qtde, null, null,
                                 "CASE " + SqlField.tableAndField(() => db.tbl.Movimento_ProdutoDR.Tipo) +
-                                " WHEN '" + TIPO_MOVIMENTO.Saida.toStringDescription() + "' THEN " +
+                                " WHEN '" + TIPO_MOVIMENTO.SAIDA.toStringDescription() + "' THEN " +
                                 SqlField.tableAndField(() => db.tbl.Movimento_ProdutoDR.Qtde) +
                                 " ELSE " + SqlField.tableAndField(() => db.tbl.Movimento_ProdutoDR.Qtde) + " * - 1 END",
                                 true, "", true) + @",
                            " + SqlFunction.getSum(() => db.tbl.Valor, null, null,
                                 "CASE " + SqlField.tableAndField(() => db.tbl.Movimento_ProdutoDR.Tipo) +
-                                " WHEN '" + TIPO_MOVIMENTO.Saida.toStringDescription() + "' THEN " +
+                                " WHEN '" + TIPO_MOVIMENTO.SAIDA.toStringDescription() + "' THEN " +
                                 SqlField.tableAndField(() => db.tbl.Movimento_ProdutoDR.Valor_Final) +
                                 " ELSE " + SqlField.tableAndField(() => db.tbl.Movimento_ProdutoDR.Valor_Final) + " * - 1 END",
                                 true, "", true) + @",
                            " + SqlFunction.getSum(() => db.tbl.Custo, null, null,
                                 "CASE " + SqlField.tableAndField(() => db.tbl.Movimento_ProdutoDR.Tipo) +
-                                " WHEN '" + TIPO_MOVIMENTO.Saida.toStringDescription() + "' THEN " +
+                                " WHEN '" + TIPO_MOVIMENTO.SAIDA.toStringDescription() + "' THEN " +
                                 SqlField.tableAndField(() => db.tbl.Movimento_ProdutoDR.Total_Custo) +
                                 " ELSE " + SqlField.tableAndField(() => db.tbl.Movimento_ProdutoDR.Total_Custo) + " * - 1 END",
                                 true, "", true) + @"

@@ -21,8 +21,8 @@ namespace BLL.Reports
             // positive Tipo means changing both CASE expressions together.
             db.select = $"{SqlField.get(() => db.tbl.ProdutoDR.Codigo)},\r\n" +
                         $"{SqlField.get(() => db.tbl.ProdutoDR.Nome)},\r\n" +
-                        $"{SqlFunction.getSum(() => db.tbl.Qtde, null, null, $"CASE {SqlField.tableAndField(() => db.tbl.Movimento_ProdutoDR.Tipo)} WHEN '{Entity.Movimento.TIPO_MOVIMENTO.CUPOM_SAT.toStringDescription()}' THEN {SqlField.tableAndField(() => db.tbl.Movimento_ProdutoDR.Qtde)} ELSE  {SqlField.tableAndField(() => db.tbl.Movimento_ProdutoDR.Qtde)} * - 1 END")},\r\n" +
-                        $"{SqlFunction.getSum(() => db.tbl.Valor, null, null, $"CASE {SqlField.tableAndField(() => db.tbl.Movimento_ProdutoDR.Tipo)} WHEN '{Entity.Movimento.TIPO_MOVIMENTO.CUPOM_SAT.toStringDescription()}' THEN {SqlField.tableAndField(() => db.tbl.Movimento_ProdutoDR.Valor_Final)} ELSE  {SqlField.tableAndField(() => db.tbl.Movimento_ProdutoDR.Valor_Final)} * - 1 END")}";
+                        $"{SqlFunction.getSum(() => db.tbl.Qtde, null, null, $"CASE {SqlField.tableAndField(() => db.tbl.Movimento_ProdutoDR.Tipo)} WHEN '{Entity.Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription()}' THEN {SqlField.tableAndField(() => db.tbl.Movimento_ProdutoDR.Qtde)} ELSE  {SqlField.tableAndField(() => db.tbl.Movimento_ProdutoDR.Qtde)} * - 1 END")},\r\n" +
+                        $"{SqlFunction.getSum(() => db.tbl.Valor, null, null, $"CASE {SqlField.tableAndField(() => db.tbl.Movimento_ProdutoDR.Tipo)} WHEN '{Entity.Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription()}' THEN {SqlField.tableAndField(() => db.tbl.Movimento_ProdutoDR.Valor_Final)} ELSE  {SqlField.tableAndField(() => db.tbl.Movimento_ProdutoDR.Valor_Final)} * - 1 END")}";
 
             // The first join carries the Movimento_Produto alias and the second passes an empty
             // one, so the product join attaches to the same FROM source. Both are inner joins, so

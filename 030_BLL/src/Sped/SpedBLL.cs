@@ -156,13 +156,13 @@ namespace BLL.Sped
             // voided or unprotocolled non-55 model, return, then regular. A cancelled return
             // therefore reports as cancelled, and an unprotocolled model 55 note falls through to
             // the later checks.
-            if (dadosNF.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.AUTORIZADO_USO.toStringDescription()))
+            if (dadosNF.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.AUTORIZADA.toStringDescription()))
                 return (int)CodigoSituacaoDfe.NFeAutorizada;
             else
                 if (dadosNF.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.CANCELADA.toStringDescription()))
                 return (int)CodigoSituacaoDfe.NFeRegularCancelada;
             else
-                    if ((dadosNF.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.INUTILIZADA.toStringDescription()) || dadosNF.ProtocoloAutorizacao.isEmpty()) && dadosNF.Modelo.isNotEquals((int)Movimento_NFe.MODELO.MODELO_55))
+                    if ((dadosNF.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.INUTILIZADA.toStringDescription()) || dadosNF.ProtocoloAutorizacao.isEmpty()) && dadosNF.Modelo.isNotEquals((int)Movimento_NFe.MODELO.NFe))
                 return (int)CodigoSituacaoDfe.NFeInutilizacao;
             else
                         if (dadosNF.Finalidade.isEquals((int)Movimento_NFe.FINALIDADE.DEVOLUCAO))

@@ -71,7 +71,7 @@ namespace MibeVio.Comercial.MdfeUIs
             initializeWindow();
             clearForm();
             obj = o;
-            obj.setTipo_NFe_Emissao = MODELO.NFeMDFe;
+            obj.setTipo_NFe_Emissao = MODELO.MDFE;
             fillForm();
         }
         /// <summary>
@@ -317,7 +317,7 @@ namespace MibeVio.Comercial.MdfeUIs
             {
                 if (obj.Sequencia > 0)
                 {
-                    obj.setTipo_NFe_Emissao = MODELO.NFeMDFe;
+                    obj.setTipo_NFe_Emissao = MODELO.MDFE;
                     // A null NFe_Situacao takes this branch too, because IsNullOrEmpty is tested
                     // before Equals.
                     if (string.IsNullOrEmpty(obj.Dados_NFe.NFe_Situacao) || obj.Dados_NFe.NFe_Situacao.Equals(((char)SITUACAO.PENDENTE).ToString()))
@@ -399,7 +399,7 @@ namespace MibeVio.Comercial.MdfeUIs
             {
                 if (obj.Sequencia.isNotZero())
                 {
-                    obj.setTipo_NFe_Emissao = MODELO.NFeMDFe;
+                    obj.setTipo_NFe_Emissao = MODELO.MDFE;
                     SaidaUI_EnviarNFe nfe = new SaidaUI_EnviarNFe(obj, false);
                     nfe.ShowDialog();
                     obj = nfe.selObject;
@@ -443,7 +443,7 @@ namespace MibeVio.Comercial.MdfeUIs
             {
                 if (obj.Sequencia != 0)
                 {
-                    obj.setTipo_NFe_Emissao = MODELO.NFeMDFe;
+                    obj.setTipo_NFe_Emissao = MODELO.MDFE;
                     if (obj.Dados_NFe.NFe_Situacao.Equals(((char)SITUACAO.ENCERRADA).ToString()))
                         throw new ExceptionFP("MDF-e já encerrada");
 
@@ -485,7 +485,7 @@ namespace MibeVio.Comercial.MdfeUIs
             {
                 if (obj.Sequencia != 0)
                 {
-                    obj.setTipo_NFe_Emissao = MODELO.NFeMDFe;
+                    obj.setTipo_NFe_Emissao = MODELO.MDFE;
                     if (!obj.Dados_NFe.NFe_Situacao.Equals(((char)SITUACAO.AUTORIZADA).ToString()))
                         throw new ExceptionFP("MDF-e deve estar Autorizada para ser cancelada");
 
@@ -524,7 +524,7 @@ namespace MibeVio.Comercial.MdfeUIs
                 saveForm();
                 if (obj.Sequencia != 0)
                 {
-                    obj.setTipo_NFe_Emissao = MODELO.NFeMDFe;
+                    obj.setTipo_NFe_Emissao = MODELO.MDFE;
                     if (!obj.Dados_NFe.NFe_Situacao.Equals(((char)SITUACAO.AUTORIZADA).ToString()))
                         throw new ExceptionFP("MDF-e deve estar Autorizada para adicionar condutor");
 
@@ -570,7 +570,7 @@ namespace MibeVio.Comercial.MdfeUIs
             {
                 if (obj.Sequencia != 0)
                 {
-                    obj.setTipo_NFe_Emissao = MODELO.NFeMDFe;
+                    obj.setTipo_NFe_Emissao = MODELO.MDFE;
                     if (obj.Dados_NFe.NFe_Situacao.Equals(((char)SITUACAO.AUTORIZADA).ToString()) ||
                         obj.Dados_NFe.NFe_Situacao.Equals(((char)SITUACAO.ENCERRADA).ToString()) ||
                         obj.Dados_NFe.NFe_Situacao.Equals(((char)SITUACAO.CANCELADA).ToString()))
@@ -597,7 +597,7 @@ namespace MibeVio.Comercial.MdfeUIs
         {
             try
             {
-                obj.setTipo_NFe_Emissao = MODELO.NFeMDFe;
+                obj.setTipo_NFe_Emissao = MODELO.MDFE;
                 if (obj.Dados_NFe.NFe_Situacao.Equals(SITUACAO.AUTORIZADA.toStringDescription()))
                 {
                     MibeVio.Comercial.SaidaUI_Enviar_EmailNFe email = new MibeVio.Comercial.SaidaUI_Enviar_EmailNFe(obj);
@@ -1119,7 +1119,7 @@ namespace MibeVio.Comercial.MdfeUIs
                       new Point(0.5, 0.5),
                       new Point(0.5, 1));
                 }
-                else if (obj.Dados_NFe.NFe_Situacao.Equals(((char)SITUACAO.DENEGADA).ToString()))
+                else if (obj.Dados_NFe.NFe_Situacao.Equals(((char)SITUACAO.Denegada).ToString()))
                 {
                     myLinearGradientBrush = new LinearGradientBrush(
                       Color.FromRgb(69, 72, 77),

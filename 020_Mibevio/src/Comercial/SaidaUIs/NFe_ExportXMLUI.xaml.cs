@@ -193,10 +193,10 @@ namespace MibeVio.Comercial.SaidaUIs
                 if (modelo.isZero())
                 {
                     //Gera Todas Modelos
-                    this.geraXmlAndPdfIfTipoExportIsCompleto(Movimento_NFe.MODELO.NF55);
-                    this.geraXmlAndPdfIfTipoExportIsCompleto(Movimento_NFe.MODELO.NFE65);
-                    this.geraXmlAndPdfIfTipoExportIsCompleto(Movimento_NFe.MODELO.NF59);
-                    this.geraXmlAndPdfIfTipoExportIsCompleto(Movimento_NFe.MODELO.NFSE);
+                    this.geraXmlAndPdfIfTipoExportIsCompleto(Movimento_NFe.MODELO.NFe);
+                    this.geraXmlAndPdfIfTipoExportIsCompleto(Movimento_NFe.MODELO.NFCe);
+                    this.geraXmlAndPdfIfTipoExportIsCompleto(Movimento_NFe.MODELO.CFe);
+                    this.geraXmlAndPdfIfTipoExportIsCompleto(Movimento_NFe.MODELO.NFSe);
                 }
                 else
                     this.geraXmlAndPdfIfTipoExportIsCompleto((Movimento_NFe.MODELO)modelo);
@@ -280,7 +280,7 @@ namespace MibeVio.Comercial.SaidaUIs
                 this.genReportPorCFOP(modelo);
                 // Only NFSE gets a fourth report; the other three reports are produced for every
                 // model.
-                if (modelo.Equals(Movimento_NFe.MODELO.NFSE))
+                if (modelo.Equals(Movimento_NFe.MODELO.NFSe))
                 {
                     passo++;
                     strHistory += passo.ToString() + " >   Gerando relatório de " + modelo.toStringDescription() + " emitidas" + Environment.NewLine;
@@ -325,10 +325,10 @@ namespace MibeVio.Comercial.SaidaUIs
                     tipo = Movimento.TIPO_MOVIMENTO.ENTRADA;
                 else if (this.cbTipo.getStringValue().Equals("S"))
                     tipo = Movimento.TIPO_MOVIMENTO.SAIDA;
-                else if (this.cbTipo.getStringValue().Equals(Movimento.TIPO_MOVIMENTO.DEVOLUCAO_ENTRADA.toStringDescription()))
-                    tipo = Movimento.TIPO_MOVIMENTO.DEVOLUCAO_ENTRADA;
-                else if (this.cbTipo.getStringValue().Equals(Movimento.TIPO_MOVIMENTO.DEVOLUCAO_SAIDA.toStringDescription()))
-                    tipo = Movimento.TIPO_MOVIMENTO.DEVOLUCAO_SAIDA;
+                else if (this.cbTipo.getStringValue().Equals(Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription()))
+                    tipo = Movimento.TIPO_MOVIMENTO.ENTRADA;
+                else if (this.cbTipo.getStringValue().Equals(Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription()))
+                    tipo = Movimento.TIPO_MOVIMENTO.SAIDA;
                 else
                     throw new ExceptionFP("Não foi possível identificar o tipo de movimentação");
 

@@ -400,7 +400,7 @@ namespace MibeVio.Comercial.SaidaUIs
                 cbTipo.IsEnabled = false;
                 // The movement type is chosen by the description of the VENDA movement, not by a
                 // literal letter.
-                cbTipo.selectIndexFromStringValue(Movimento.TIPO_MOVIMENTO.VENDA.toStringDescription());
+                cbTipo.selectIndexFromStringValue(Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription());
                 // Only this report shows the payment-type filter, which
                 // callImprimirComTipoDePagamento reads.
                 this.llyTipoRecebimento.Visibility = Visibility.Visible;

@@ -977,8 +977,8 @@ namespace MibeVio.Comercial.SaidaUIs
 
             selMovimento.Tipo = tipoEntradaSaida.Equals(Entity.Enumerators.ConfiguracaoEnumerators
                 .OperacaoEnumerators.OperacaoTipoEntradaSaidaEnumerator.Entrada)
-                ? Movimento.TIPO_MOVIMENTO.Entrada_Normal.toStringDescription()
-                : Movimento.TIPO_MOVIMENTO.Saida_Normal.toStringDescription();
+                ? Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription()
+                : Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription();
             // The document type follows the window's direction and is stored as an int.
             selMovimento.Dados_NFe.Tipo_Documento = tipoEntradaSaida.Equals(Entity.Enumerators
                 .ConfiguracaoEnumerators.OperacaoEnumerators.OperacaoTipoEntradaSaidaEnumerator

@@ -630,9 +630,9 @@ namespace MibeVio.Comercial.SaidaUIs
             {
                 validSequencia();
 
-                OperacaoBLL.validEnviar(Movimento_NFe.MODELO.NFce, movimento);
+                OperacaoBLL.validEnviar(Movimento_NFe.MODELO.NFCe, movimento);
 
-                movimento.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFce;
+                movimento.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFCe;
 
                 if (movimento.Dados_NFe.NFe_Situacao.isEmpty() || movimento.Dados_NFe.isPendente())
                 {

@@ -343,17 +343,17 @@ namespace MibeVio.Comercial.SaidaUIs
         /// NFC-e and CF-e take the print-access-key setting. NF-e passes false for it and takes the
         /// automatic e-mail setting instead.
         /// </summary>
-        private void biEnviarNFCe_ItemClick(object sender, ItemClickEventArgs e) => enviarDocFiscal(Movimento_NFe.MODELO._65, configTela.PrintChaveAcesso);
+        private void biEnviarNFCe_ItemClick(object sender, ItemClickEventArgs e) => enviarDocFiscal(Movimento_NFe.MODELO.NFCe, configTela.PrintChaveAcesso);
 
-        private void biEnviarNFe_ItemClick(object sender, ItemClickEventArgs e) => enviarDocFiscal(Movimento_NFe.MODELO._55, false, configTela.EnvioEmailAutomaticamenteNFe);
+        private void biEnviarNFe_ItemClick(object sender, ItemClickEventArgs e) => enviarDocFiscal(Movimento_NFe.MODELO.NFe, false, configTela.EnvioEmailAutomaticamenteNFe);
 
-        private void biEnviarCFeSat_ItemClick(object sender, ItemClickEventArgs e) => enviarDocFiscal(Movimento_NFe.MODELO._59, configTela.PrintChaveAcesso);
+        private void biEnviarCFeSat_ItemClick(object sender, ItemClickEventArgs e) => enviarDocFiscal(Movimento_NFe.MODELO.CFe, configTela.PrintChaveAcesso);
 
-        private void biCancelarNFCe_ItemClick(object sender, ItemClickEventArgs e) => cancelarDocFiscal(Movimento_NFe.MODELO._65, Tela.Cancelar_NFCe, strCancelaNFCe);
+        private void biCancelarNFCe_ItemClick(object sender, ItemClickEventArgs e) => cancelarDocFiscal(Movimento_NFe.MODELO.NFCe, Tela.Cancelar_NFCe, strCancelaNFCe);
 
-        private void biCancelarNFe_ItemClick(object sender, ItemClickEventArgs e) => cancelarDocFiscal(Movimento_NFe.MODELO._55, Tela.Cancelar_NFe, strCancelaNFe);
+        private void biCancelarNFe_ItemClick(object sender, ItemClickEventArgs e) => cancelarDocFiscal(Movimento_NFe.MODELO.NFe, Tela.Cancelar_NFe, strCancelaNFe);
 
-        private void biCancelarCFeSat_ItemClick(object sender, ItemClickEventArgs e) => cancelarDocFiscal(Movimento_NFe.MODELO._59, Tela.Cancelar_CFe, strCancelaCFe);
+        private void biCancelarCFeSat_ItemClick(object sender, ItemClickEventArgs e) => cancelarDocFiscal(Movimento_NFe.MODELO.CFe, Tela.Cancelar_CFe, strCancelaCFe);
 
         private void biPrintNFe_ItemClick(object sender, ItemClickEventArgs e) => printNFe();
 

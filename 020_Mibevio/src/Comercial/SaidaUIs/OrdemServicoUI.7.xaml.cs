@@ -90,9 +90,9 @@ namespace MibeVio.Comercial.SaidaUIs
         private void runDfeBasedOnFormaPagamento()
         {
             // NFCe, ao final da OS a nota será emitida automaticamente de acordo com as formas de pagamentos realizadas no Movimento_Financeiro
-            if (movimento.FinanceiroOnlyAtivos.Exists(i => i.Forma_Pagamento?.SelfSendNfce ?? false)) enviarDocFiscal(configTela.AlterarNfceParaNfeCasoCnpj && movimento.Cli_For.isPessoaJuridica() ? Movimento_NFe.MODELO._55_NFe : Movimento_NFe.MODELO._65_NFCe, configTela.PrintChaveAcesso, false);
+            if (movimento.FinanceiroOnlyAtivos.Exists(i => i.Forma_Pagamento?.SelfSendNfce ?? false)) enviarDocFiscal(configTela.AlterarNfceParaNfeCasoCnpj && movimento.Cli_For.isPessoaJuridica() ? Movimento_NFe.MODELO.NFe : Movimento_NFe.MODELO.NFCe, configTela.PrintChaveAcesso, false);
             // CFe, ao final da OS a nota será emitida automaticamente de acordo com as formas de pagamentos realizadas no Movimento_Financeiro
-            else if (movimento.FinanceiroOnlyAtivos.Exists(i => i.Forma_Pagamento?.SelfSendCfe ?? false)) enviarDocFiscal(Movimento_NFe.MODELO._59_CFe, configTela.PrintChaveAcesso, false);
+            else if (movimento.FinanceiroOnlyAtivos.Exists(i => i.Forma_Pagamento?.SelfSendCfe ?? false)) enviarDocFiscal(Movimento_NFe.MODELO.CFe, configTela.PrintChaveAcesso, false);
             else if (movimento.FinanceiroOnlyAtivos.Exists(i => i.Forma_Pagamento?.TicketAutomatico ?? false)) callImprimirTicketOS();
         }
 
@@ -105,7 +105,7 @@ namespace MibeVio.Comercial.SaidaUIs
         /// MODELO._NULL selects the service invoice (NFS-e) path. The emit, e-mail, export and
         /// print paths all set or pass this same model.
         /// </summary>
-        private void sendNFSe() => enviarDocFiscal(Movimento_NFe.MODELO._NULL, false, false);
+        private void sendNFSe() => enviarDocFiscal(Movimento_NFe.MODELO.NFSe, false, false);
 
         private void biEmailNFSe_ItemClick(object sender, ItemClickEventArgs e)
         {
@@ -120,10 +120,10 @@ namespace MibeVio.Comercial.SaidaUIs
                 // invoice action is allowed without one.
                 if (lblSequencia.Label.ToString().isNotEmpty())
                 {
-                    movimento.setTipo_NFe_Emissao = Movimento_NFe.MODELO._NULL;
+                    movimento.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFSe;
                     // E-mail is allowed only when the RPS status is "authorised successfully"; a
                     // cancelled invoice cannot be e-mailed, even though it can be printed.
-                    if (movimento.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO._65_RpsAutorizadaComSucesso.toStringDescription()))
+                    if (movimento.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.AUTORIZADA.toStringDescription()))
                     {
                         SaidaUI_Enviar_EmailNFe wd = new SaidaUI_Enviar_EmailNFe(movimento);
                         wd.ShowDialog();
@@ -142,7 +142,7 @@ namespace MibeVio.Comercial.SaidaUIs
         {
             // Cancelling requires the CancelarNfse screen permission; strCancelaNfse is passed
             // through to cancelarDocFiscal.
-            cancelarDocFiscal(Movimento_NFe.MODELO._NULL, Tela.CancelarNfse, strCancelaNfse);
+            cancelarDocFiscal(Movimento_NFe.MODELO.NFSe, Tela.CancelarNfse, strCancelaNfse);
         }
 
         private void exportNFSe()
@@ -151,7 +151,7 @@ namespace MibeVio.Comercial.SaidaUIs
             {
                 if (lblSequencia.Label.ToString().isNotEmpty())
                 {
-                    movimento.setTipo_NFe_Emissao = Movimento_NFe.MODELO._NULL;
+                    movimento.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFSe;
                     SaidaUI_ExportarNFe wd = new SaidaUI_ExportarNFe(movimento);
                     wd.ShowDialog();
                 }
@@ -251,10 +251,10 @@ namespace MibeVio.Comercial.SaidaUIs
             {
                 if (lblSequencia.Label.ToString().isNotEmpty())
                 {
-                    movimento.setTipo_NFe_Emissao = Movimento_NFe.MODELO._NULL;
+                    movimento.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFSe;
                     // With no status yet, or status "insert/send", the print button opens the
                     // sending window in its print mode rather than printing.
-                    if (movimento.Dados_NFe.NFe_Situacao.isEmpty() || movimento.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO._80_InserirEnviar.toStringDescription()))
+                    if (movimento.Dados_NFe.NFe_Situacao.isEmpty() || movimento.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.PENDENTE.toStringDescription()))
                     {
                         SaidaUIEnviarNFSe wd = new SaidaUIEnviarNFSe(movimento, true);
                         wd.ShowDialog();
@@ -263,7 +263,7 @@ namespace MibeVio.Comercial.SaidaUIs
                         movimento = wd.selObject;
                         fillDocFiscais();
                     }
-                    else if (movimento.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO._65_RpsAutorizadaComSucesso.toStringDescription()) || movimento.Dados_NFe.isCancelada())
+                    else if (movimento.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.AUTORIZADA.toStringDescription()) || movimento.Dados_NFe.isCancelada())
                     {
                         NFe_Print wd = new NFe_Print(movimento);
                         wd.ShowDialog();

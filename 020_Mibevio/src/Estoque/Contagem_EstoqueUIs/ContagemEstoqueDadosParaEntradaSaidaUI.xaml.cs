@@ -40,12 +40,12 @@ namespace MibeVio.Estoque.Contagem_EstoqueUIs
             {
                 // The operation picker is filtered to the same direction as the movement type.
                 ocOperacao.tipoEntradaSaida = OperacaoTipoEntradaSaidaEnumerator.Saida;
-                movimento.Tipo = Movimento.TIPO_MOVIMENTO.Saida.toStringDescription();
+                movimento.Tipo = Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription();
             }
             else
             {
                 ocOperacao.tipoEntradaSaida = OperacaoTipoEntradaSaidaEnumerator.Entrada;
-                movimento.Tipo = Movimento.TIPO_MOVIMENTO.Entrada.toStringDescription();
+                movimento.Tipo = Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription();
             }
         }
 

@@ -104,7 +104,7 @@ namespace MibeVio.Estoque.EntradaUIs
                     //Inutilizado
                     backgroundColor = new System.Windows.Media.LinearGradientBrush(System.Windows.Media.Color.FromRgb(69, 72, 77), System.Windows.Media.Color.FromRgb(0, 0, 0), new System.Windows.Point(0.5, 0.5), new System.Windows.Point(0.5, 1));
                 }
-                else if (selObject.NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.DENEGADA.toStringDescription()))
+                else if (selObject.NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.Denegada.toStringDescription()))
                 {
                     //denegada negada
                     backgroundColor = new System.Windows.Media.LinearGradientBrush(System.Windows.Media.Color.FromRgb(0, 0, 200), System.Windows.Media.Color.FromRgb(0, 0, 255), new System.Windows.Point(0.5, 0.5), new System.Windows.Point(0.5, 1));

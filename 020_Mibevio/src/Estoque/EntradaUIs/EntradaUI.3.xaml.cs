@@ -600,7 +600,7 @@ namespace MibeVio.Estoque.EntradaUIs
                 {
                     if (!selObject.Operacao.Nota) throw new ExceptionFP("Operação não permite a emissão de NF-e");
                     // The electronic invoice is always issued as model 55 from this window.
-                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.MOD_55;
+                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFe;
                     validEnviaNFe();
                     var fs = new NFe_Print(selObject);
                     fs.ShowDialog();
@@ -631,7 +631,7 @@ namespace MibeVio.Estoque.EntradaUIs
                     // replaces it.
                     selObject = MovimentoBLL.get(selObject.Ide); //carrega o mov do banco de dados
                     if (!selObject.Operacao.Nota) throw new ExceptionFP("Operação não permite a emissão de NF-e");
-                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.MOD_55;
+                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFe;
                     var fs = new SaidaUI_EnviarNFe(this.selObject, false);
                     fs.ShowDialog();
                     selObject = fs.selObject;
@@ -685,7 +685,7 @@ namespace MibeVio.Estoque.EntradaUIs
                 {
                     selObject = MovimentoBLL.get(selObject.Ide); //carrega o mov do banco de dados
                     if (!selObject.Operacao.Nota) throw new ExceptionFP("Operação não permite a emissão de NF-e");
-                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.MOD_55;
+                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFe;
                     validEnviaNFe();
                     // An invoice with no status or status 'P' has not been sent yet, so printing
                     // sends it first; otherwise it may only be printed once authorised, cancelled,

@@ -101,7 +101,7 @@ namespace MibeVio.Estoque.EntradaUIs
                 {
                     // Each NF-e action forces the emission type to model 55 before acting, since
                     // the shared Saida dialogs work from that setting.
-                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO._55;
+                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFe;
                     // E-mail is allowed for authorized, cancelled, contingency or denied invoices,
                     // not only authorized ones as the message says.
                     if (selObject.Dados_NFe.isAutorizada() || selObject.Dados_NFe.isCancelada() || selObject.Dados_NFe.isContingencia() || selObject.Dados_NFe.isDenegada())
@@ -131,10 +131,10 @@ namespace MibeVio.Estoque.EntradaUIs
             {
                 if (!string.IsNullOrEmpty(lblSequencia.Label.ToString()))
                 {
-                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO._55;
+                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFe;
                     // Cancelling and correction letters require the status to be exactly the
                     // Autorizada status code; contingency or other states are refused.
-                    if (!selObject.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.Autorizada.getChar().ToString()))
+                    if (!selObject.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.AUTORIZADA.getChar().ToString()))
                         throw new ExceptionFP("Nota Fiscal deve estar Autorizada para ser cancelada");
                     //checkPermissao
                     PermissionValidatorBLL.valPermissao(Tela.Cancelar_NFe);
@@ -170,7 +170,7 @@ namespace MibeVio.Estoque.EntradaUIs
             {
                 if (!string.IsNullOrEmpty(lblSequencia.Label.ToString()))
                 {
-                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO._55;
+                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFe;
                     SaidaUI_ExportarNFe x = new SaidaUI_ExportarNFe(selObject);
                     x.ShowDialog();
                 }
@@ -189,7 +189,7 @@ namespace MibeVio.Estoque.EntradaUIs
             {
                 if (!string.IsNullOrEmpty(lblSequencia.Label.ToString()))
                 {
-                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO._55;
+                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFe;
                     PermissionValidatorBLL.valPermissao(Tela.InutilizarNF);
                     // The access is logged before the dialog opens, so it is recorded even if the
                     // user closes it without voiding numbers.
@@ -217,8 +217,8 @@ namespace MibeVio.Estoque.EntradaUIs
             {
                 if (!string.IsNullOrEmpty(lblSequencia.Label.ToString()))
                 {
-                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO._55;
-                    if (!selObject.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.Autorizada.getChar().ToString()))
+                    selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFe;
+                    if (!selObject.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.AUTORIZADA.getChar().ToString()))
                         throw new ExceptionFP("Só é permitido emitir Carta de Correção para notas Autorizadas");
 
                     SaidaUI_CartaCorrecaoNFe x = new SaidaUI_CartaCorrecaoNFe(selObject);

@@ -178,7 +178,7 @@ namespace MibeVio.Estoque.EntradaUIs {
             // A deep clone gives each new movement its own Vendedor2 instance. Edits to one entry
             // then never reach the cached default.
             selObject.Vendedor2 = vendedor2UserLogado.deepCloneByExpressionTree();
-            selObject.Tipo = Movimento.TIPO_MOVIMENTO.Entrada.toStringDescription();
+            selObject.Tipo = Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription();
             selObject.Filial = Login.get.copyFilial;
             selObject.Operacao = OperacaoPadrao;
             fieldVendedor.IsEnabled = fieldVendedor2.IsEnabled = true;

@@ -101,7 +101,7 @@ namespace MibeVio.Estoque.EntradaUIs
         /// </summary>
         public void updateLinq()
         {
-            string tipoMovimento = Movimento.TIPO_MOVIMENTO.Entrada.toStringDescription();
+            string tipoMovimento = Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription();
             TIPO_BUSCA_MOVIMENTO tipoBusca = TIPO_BUSCA_MOVIMENTO.Operacao;
             dataIN = txtSearch_DataIN.getDateTimeValue();
             dataFN = txtSearch_DataFN.getDateTimeValue();

@@ -31,7 +31,7 @@ namespace BLL.MovimentoFinanceiroChainOfResponsabilityBLL.TipoFinanceiroContaBLL
                 // Competence date is reset to the default date, not to now.
                 financeiroConta.DataCompetencia = Tool.getDefaultDateTime();
                 if (movimento != null)
-                    financeiroConta.Descricao = "Usado na " + (movimento.Tipo.Equals(Movimento.TIPO_MOVIMENTO.Saida.toStringDescription())
+                    financeiroConta.Descricao = "Usado na " + (movimento.Tipo.Equals(Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription())
                             ? "Saída" : "Entrada") + ": " + movimento.getSeqOrIde + (movimentoFinanceiro.Descricao.isNotEmpty() ? ". " + movimentoFinanceiro.Descricao : string.Empty);
                 else
                     financeiroConta.Descricao = "Usado na " +

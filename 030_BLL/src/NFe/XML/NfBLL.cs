@@ -112,7 +112,7 @@ namespace BLL.NFe.XML
 
                 // For NFC-e sent for issue, infNFeSupl must go before Signature, so it is appended
                 // first; it needs the digest, which exists only after ComputeSignature.
-                if (selObj.Dados_NFe.Modelo.Equals(Movimento_NFe.MODELO.NFCE.toInt()) & assinar_para_envio)
+                if (selObj.Dados_NFe.Modelo.Equals(Movimento_NFe.MODELO.NFCe.toInt()) & assinar_para_envio)
                 {
                     var doc_qrCode_padrao = new XmlDocument();
                     var xmlQrCode = adicionarTagQrCode(xmlDigitalSignature.OuterXml, "infNFe", selObj);
@@ -149,7 +149,7 @@ namespace BLL.NFe.XML
             string xml = arqXML;
 
             // For models other than NFC-e the input is returned unchanged.
-            if (selObj.Dados_NFe.Modelo.Equals(Movimento_NFe.MODELO.NFCE.toInt()))
+            if (selObj.Dados_NFe.Modelo.Equals(Movimento_NFe.MODELO.NFCe.toInt()))
             {
                 try
                 {
@@ -176,7 +176,7 @@ namespace BLL.NFe.XML
                             writer.WriteRaw(getURL_QRCode(objMov));
                             writer.WriteEndElement();
                             writer.WriteStartElement("urlChave");
-                            writer.WriteRaw(NfeWebServiceBLL.get(selObj.Filial.UF, selObj.Filial.getNFe_Ambiente(Movimento_NFe.MODELO.NFCE), NFe_WebService.Servico_ID.NFeRecepcaoEvento).URL);
+                            writer.WriteRaw(NfeWebServiceBLL.get(selObj.Filial.UF, selObj.Filial.getNFe_Ambiente(Movimento_NFe.MODELO.NFCe), NFe_WebService.Servico_ID.RecepcaoEvento).URL);
                             writer.WriteEndElement();
                             writer.WriteEndElement();
                             writer.Close();
@@ -300,7 +300,7 @@ namespace BLL.NFe.XML
 
         public static string getUrlQrCode2ComParametro(Movimento selObj)
         {
-            string url = NfeWebServiceBLL.get(selObj.Filial.UF, selObj.Filial.getNFe_Ambiente(Movimento_NFe.MODELO.NFCE), NFe_WebService.Servico_ID.NfceQrCode).URL;
+            string url = NfeWebServiceBLL.get(selObj.Filial.UF, selObj.Filial.getNFe_Ambiente(Movimento_NFe.MODELO.NFCe), NFe_WebService.Servico_ID.QRcodeURL).URL;
             if (!url.EndsWith("?")) url += "?";
             if (!url.EndsWith("p=")) url += "p=";
             return url;

@@ -22,9 +22,9 @@ namespace BLL.NFe.XML {
         public static string getXMLCancelamento(string justificativa, Entity.Movimento selObj) {
             if(selObj.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.MDFE)) {
                 return MdfeCancelamentoBLL.getXMLCancelamento(justificativa, selObj);
-            }else if(selObj.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.CFE)) {
+            }else if(selObj.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.CFe)) {
                 return CFeBLL.getXML_Cancelamento(selObj);
-            }else if (selObj.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.NFSE)) {
+            }else if (selObj.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.NFSe)) {
                 return NfseCancelamentoBLL.getXmlCancelamento(justificativa, selObj);
             }else {
                 return NFeBLL.getXML_Cancelamento(justificativa, selObj);
@@ -37,7 +37,7 @@ namespace BLL.NFe.XML {
         public static string AssinarXML(Filial filial, string pArquivoXML, Entity.Movimento selObj, bool assinar_para_envio = false) {
             if(selObj.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.MDFE))
                 return NfBLL.AssinarXML(filial, pArquivoXML, "infEvento", selObj, assinar_para_envio);
-            else if(selObj.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.NFSE))
+            else if(selObj.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.NFSe))
                 return BLL.NFe.XML.NFSe.NfseCancelamentoBLL.assinar(filial, pArquivoXML);
             else
                 return NfBLL.AssinarXML(filial, pArquivoXML, "infEvento", selObj, assinar_para_envio);
@@ -48,9 +48,9 @@ namespace BLL.NFe.XML {
         public static Entity.Movimento_NFe NFCancelamentoEnviar(string pArquivoXML, string lote, Entity.Movimento selObj, string pcChaveCf = null) {
             if(selObj.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.MDFE))
                 return MdfeCancelamentoBLL.CancelamentoMDFe(pArquivoXML);
-            else if(selObj.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.CFE))
+            else if(selObj.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.CFe))
                 return CFeBLL.CancelamentoCFe(pArquivoXML, pcChaveCf).MovimentoNFe;
-            else if (selObj.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.NFSE) && selObj.Filial.isNfseWebService())
+            else if (selObj.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.NFSe) && selObj.Filial.isNfseWebService())
                 return NfseCancelamentoBLL.sendCancelamento(selObj);
             else if (selObj.isNFSe() && selObj.Filial.isNfseNacional())
                 return NfseCancelamentoBLL.sendCancelamentoNacional(selObj);

@@ -51,7 +51,7 @@ namespace BLL.NFe.XML {
                 throw new ExceptionFP("Não foi encontrado um certificado válido!");
 
             X509Certificate2 certificado = filial.getCertificado();
-            string url = NfeWebServiceBLL.get(filial.UF, filial.getNFe_Ambiente(Movimento_NFe.MODELO.NFE), NFe_WebService.Servico_ID.NfeConsultaGtin).URL;
+            string url = NfeWebServiceBLL.get(filial.UF, filial.getNFe_Ambiente(Movimento_NFe.MODELO.NFe), NFe_WebService.Servico_ID.ConsultarGtin).URL;
 
             string response = string.Empty;
             var request = xmlProdutoGtin(codigoProduto);

@@ -20,7 +20,7 @@ namespace BLL.NFe.XML
         /// </summary>
         public static string getXMLEvento(Filial filial, Entity.Movimento_NFe.MODELO modelo, string cUFOrgao, string tipoEvento, string descEvento, string chaveNFe)
         {
-            if(modelo.Equals(Movimento_NFe.MODELO.NFE) || modelo.Equals(Movimento_NFe.MODELO.NFCE))
+            if(modelo.Equals(Movimento_NFe.MODELO.NFe) || modelo.Equals(Movimento_NFe.MODELO.NFCe))
                 return NfeEventoBLL.getXMLEnvioEvento(filial, cUFOrgao, tipoEvento, descEvento, chaveNFe);
             else
                 return string.Empty;

@@ -337,7 +337,7 @@ namespace BLL.Sped.EFD_Contribuicoes
                          // both cases its SPED date must fall inside the period, inclusive at both
                          // ends.
                          return (i.NFe.NumeroNota.isNotZero() && i.getDataForSintegraOrSped >= periodo.StartDate && i.getDataForSintegraOrSped <= periodo.EndDate)
-                             || (i.NotaEntrada.isNotZero() && ((i.NotaEntradaModelo.Equals(Entity.Movimento_NFe.MODELO.Nota_Fiscal_Eletronica.toInt()) && i.NotaEntradaChaveAcesso.isNotEmpty()) || i.NotaEntradaModelo.Equals(Entity.Enumerators.EstoqueEnumerators.EntradaEnumerators.ModeloNotaEntradaEnumerator.Nota_Fiscal_ECF.toInt())) && i.getDataForSintegraOrSped >= periodo.StartDate && i.getDataForSintegraOrSped <= periodo.EndDate);
+                             || (i.NotaEntrada.isNotZero() && ((i.NotaEntradaModelo.Equals(Entity.Movimento_NFe.MODELO.NFe.toInt()) && i.NotaEntradaChaveAcesso.isNotEmpty()) || i.NotaEntradaModelo.Equals(Entity.Enumerators.EstoqueEnumerators.EntradaEnumerators.ModeloNotaEntradaEnumerator.Nota_Fiscal_ECF.toInt())) && i.getDataForSintegraOrSped >= periodo.StartDate && i.getDataForSintegraOrSped <= periodo.EndDate);
                      }).ToList()
                   .ForEach(delegate (MovimentoSpedViewModel i)
                   {

@@ -206,7 +206,7 @@ namespace BLL.Sped.EFD_Contribuicoes
                 // A record counts as an output only when the movement is a receipt-type sale and
                 // has an issued document model. Every other case, including purchases, is written
                 // as an input.
-                c100.IND_OPER_002 = movimento.Tipo.Equals(TIPO_MOVIMENTO.Cupom.toStringDescription()) && dadosNfe.Modelo.isNotZero() ? Entity.Sped.EFD_ICMS_IPI.BlocoC.IND_OPER.Saida.toInt() : Entity.Sped.EFD_ICMS_IPI.BlocoC.IND_OPER.Entrada.toInt();
+                c100.IND_OPER_002 = movimento.Tipo.Equals(TIPO_MOVIMENTO.SAIDA.toStringDescription()) && dadosNfe.Modelo.isNotZero() ? Entity.Sped.EFD_ICMS_IPI.BlocoC.IND_OPER.Saida.toInt() : Entity.Sped.EFD_ICMS_IPI.BlocoC.IND_OPER.Entrada.toInt();
                 // A record counts as own issue only when both the movement says so and a document
                 // model exists. Purchases always fall to third-party issue.
                 c100.IND_EMIT_003 = movimento.getTipoEmissao.Equals(TIPO_EMISSAO.Proprio) && dadosNfe.Modelo.isNotZero() ? (int)TIPO_EMISSAO.Proprio : (int)TIPO_EMISSAO.Terceiros;
@@ -1667,7 +1667,7 @@ namespace BLL.Sped.EFD_Contribuicoes
                 };
 
                 // Only receipt-type movements with a CF-e number are considered here.
-                foreach (var movimento in movimentos.Where(i => i.Tipo.Equals((TIPO_MOVIMENTO.Cupom.toStringDescription())) && i.CFe.NumeroNota.isNotZero()))
+                foreach (var movimento in movimentos.Where(i => i.Tipo.Equals((TIPO_MOVIMENTO.SAIDA.toStringDescription())) && i.CFe.NumeroNota.isNotZero()))
                 {
                     // The model is set to CF-e before the date is read, so the bookkeeping date
                     // reflects the receipt.

@@ -18,12 +18,12 @@ namespace BLL.Sped.EFD_Contribuicoes
             BlocoM blocoM = new BlocoM();
             try {
                 // Purchases are the products of totalised entry/exit movements.
-                List<MovimentoProdutoSpedViewModel> produtoEntradas = listMovimentos.Where(i => i.TotalizaSPED && i.Tipo.Equals(Entity.Movimento.TIPO_MOVIMENTO.MOVIMENTO_ENTRADA_SAIDA.toStringDescription())).SelectMany(i => i.ProdutosOnlyEntradaSaida).ToList();
+                List<MovimentoProdutoSpedViewModel> produtoEntradas = listMovimentos.Where(i => i.TotalizaSPED && i.Tipo.Equals(Entity.Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription())).SelectMany(i => i.ProdutosOnlyEntradaSaida).ToList();
                 // Sales come from NF-e, NFC-e and CF-e documents, each with its own totalise flag.
                 // Only documents with a nonzero number count.
-                List<MovimentoProdutoSpedViewModel> produtoSaidas = listMovimentos.Where(i => i.NFe.TotalizaSPED && i.Tipo.Equals(Entity.Movimento.TIPO_MOVIMENTO.NOTA_FISCAL_ELETRONICA.toStringDescription()) && i.NFe.NumeroNota.isNotZero()).SelectMany(i => i.ProdutosOnlyEntradaSaida).ToList();
-                produtoSaidas.AddRange(listMovimentos.Where(i => i.NFCe.TotalizaSPED && i.Tipo.Equals(Entity.Movimento.TIPO_MOVIMENTO.NOTA_FISCAL_ELETRONICA.toStringDescription()) && i.NFCe.NumeroNota.isNotZero()).SelectMany(i => i.ProdutosOnlyEntradaSaida).ToList());
-                produtoSaidas.AddRange(listMovimentos.Where(i => i.CFe.TotalizaSPED && i.Tipo.Equals(Entity.Movimento.TIPO_MOVIMENTO.NOTA_FISCAL_ELETRONICA.toStringDescription()) && i.CFe.NumeroNota.isNotZero()).SelectMany(i => i.ProdutosOnlyEntradaSaida).ToList());
+                List<MovimentoProdutoSpedViewModel> produtoSaidas = listMovimentos.Where(i => i.NFe.TotalizaSPED && i.Tipo.Equals(Entity.Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription()) && i.NFe.NumeroNota.isNotZero()).SelectMany(i => i.ProdutosOnlyEntradaSaida).ToList();
+                produtoSaidas.AddRange(listMovimentos.Where(i => i.NFCe.TotalizaSPED && i.Tipo.Equals(Entity.Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription()) && i.NFCe.NumeroNota.isNotZero()).SelectMany(i => i.ProdutosOnlyEntradaSaida).ToList());
+                produtoSaidas.AddRange(listMovimentos.Where(i => i.CFe.TotalizaSPED && i.Tipo.Equals(Entity.Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription()) && i.CFe.NumeroNota.isNotZero()).SelectMany(i => i.ProdutosOnlyEntradaSaida).ToList());
 
                 loadRegistroM200(blocoM, produtoEntradas, produtoSaidas, VERSAO_SPED);
                 // M400 and M800 use only sales, while M200 and M600 also need purchases for their

@@ -110,7 +110,7 @@ namespace BLL.Sped.EFD_ICMS_IPI
                 RegistroC100 c100 = new RegistroC100
                 {
                     REG_001 = "C100",
-                    IND_OPER_002 = movimento.Tipo.Equals(Movimento.TIPO_MOVIMENTO.Cupom.toStringDescription()) && dadosNfe.Modelo.isNotZero() ? BlocoC.IND_OPER.Saida.toInt() : BlocoC.IND_OPER.Entrada.toInt(),
+                    IND_OPER_002 = movimento.Tipo.Equals(Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription()) && dadosNfe.Modelo.isNotZero() ? BlocoC.IND_OPER.Saida.toInt() : BlocoC.IND_OPER.Entrada.toInt(),
                     IND_EMIT_003 = propria ? (int)Movimento.TIPO_EMISSAO.Proprio : (int)Movimento.TIPO_EMISSAO.Terceiros,
                     COD_MOD_005 = propria ? dadosNfe.Modelo : movimento.NotaEntradaModelo,
                     COD_SIT_006 = dadosNfe.Modelo.isNotZero() ? SpedBLL.sitNFe(dadosNfe) : SpedBLL.sitNFeTerceiros(movimento),

@@ -714,10 +714,10 @@ namespace BLL.Sped.EFD_ICMS_IPI {
 
                 // Only product sales with a nonzero receipt number qualify. Sales with no CF-e
                 // number are left out of C800 entirely.
-                foreach (MovimentoSpedViewModel mov in movimentos.Where(i => i.Tipo.Equals(Movimento.TIPO_MOVIMENTO.VENDA_PRODUTO.toStringDescription()) && i.CFe.NumeroNota.isNotZero())) {
+                foreach (MovimentoSpedViewModel mov in movimentos.Where(i => i.Tipo.Equals(Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription()) && i.CFe.NumeroNota.isNotZero())) {
                     // This runs before the period check, so every qualifying movement is marked as
                     // a SAT model, including those that end up outside the period.
-                    mov.setTipo_NFe_Emissao = Movimento_NFe.MODELO.SAT;
+                    mov.setTipo_NFe_Emissao = Movimento_NFe.MODELO.CFe;
 
                     // Both bounds are inclusive, so a sale dated exactly on StartDate or EndDate
                     // is included.

@@ -175,7 +175,7 @@ namespace MibeVio.Comercial.RelatorioUIs.PdvGerencialUIs {
                         // Notes are printed in ascending note number order, not in date order.
                         var notas = MovimentoBLL.listNFe_BySituacao(
                             Login.get.Filial, 
-                            Movimento.TIPO_MOVIMENTO.NOTA_FISCAL_ELETRONICA, 
+                            Movimento.TIPO_MOVIMENTO.SAIDA, 
                             this.cbStatus.getIntValue(false), 
                             dtInicial, dtFinal, 
                             modelo, tipoData, false)
@@ -187,7 +187,7 @@ namespace MibeVio.Comercial.RelatorioUIs.PdvGerencialUIs {
                     case TipoRelatorioGerencial.RESUMO_NOTA_RECEBIMENTOS: {
                         // Both payment reports build the same parameter and query. Only the print
                         // layout differs.
-                        var param = new RelNfeParameter(Login.get.Filial, new DateRangeVr(dtInicial, dtFinal),  Movimento.TIPO_MOVIMENTO.NOTA_FISCAL_ELETRONICA, modelo, this.cbStatus.getIntValue(returnZeroNoneSelected: true), tipoData);
+                        var param = new RelNfeParameter(Login.get.Filial, new DateRangeVr(dtInicial, dtFinal),  Movimento.TIPO_MOVIMENTO.SAIDA, modelo, this.cbStatus.getIntValue(returnZeroNoneSelected: true), tipoData);
 
                             List<RelVendasPorRecebimento> vendasPorRecebimentos = RelVendasPorRecebimentoBLL.relatNFAutorizadas(param);
 
@@ -195,7 +195,7 @@ namespace MibeVio.Comercial.RelatorioUIs.PdvGerencialUIs {
                             break;
                         }
                     case TipoRelatorioGerencial.RESUMO_NOTA_RECEBIMENTOS_DIARIO: {
-                            var param = new RelNfeParameter(Login.get.Filial, new DateRangeVr(dtInicial, dtFinal), Movimento.TIPO_MOVIMENTO.NOTA_FISCAL_ELETRONICA, modelo, this.cbStatus.getIntValue(returnZeroNoneSelected: true), tipoData);
+                            var param = new RelNfeParameter(Login.get.Filial, new DateRangeVr(dtInicial, dtFinal), Movimento.TIPO_MOVIMENTO.SAIDA, modelo, this.cbStatus.getIntValue(returnZeroNoneSelected: true), tipoData);
 
                             var vendasPorRecebimentos = RelVendasPorRecebimentoBLL.relatNFAutorizadas(param);
 

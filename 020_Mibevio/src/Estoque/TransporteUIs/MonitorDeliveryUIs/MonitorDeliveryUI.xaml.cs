@@ -747,7 +747,7 @@ namespace MibeVio.Estoque.TransporteUIs.MonitorDeliveryUIs
             List<string> situacoesNaoEnviarNuvem = new List<string>()
             {
                 string.Empty,
-                Movimento_NFe.SITUACAO.NAO_ENVIADO.toStringDescription()
+                Movimento_NFe.SITUACAO.PENDENTE.toStringDescription()
             };
 
             var imprimeForGourmetEfetivar = Login.get.Gourmet != null && Login.get.Gourmet.ImprimeMovAuto.Equals(Entity.Enumerators.TipoImpressaoAutomaticaMovimento.APOS_CONFIRMAR_PDV.toInt());
@@ -759,10 +759,10 @@ namespace MibeVio.Estoque.TransporteUIs.MonitorDeliveryUIs
             // situation or NAO_ENVIADO means the document was never sent. A payment method set to
             // send by itself forces the document regardless of the print settings.
             if ((mov.Efetivado && situacoesNaoEnviarNuvem.Contains(mov.NFCe.NFe_Situacao) && imprimeForGourmetEfetivar) || (mov.Efetivado && situacoesNaoEnviarNuvem.Contains(mov.NFCe.NFe_Situacao) && imprimeForPdvEfetivar) || mov.FinanceiroOnlyAtivos.Any(i => i.Forma_Pagamento.SelfSendNfce))
-                sendDfe(mov, Entity.Movimento_NFe.MODELO.NFCE, true);
+                sendDfe(mov, Entity.Movimento_NFe.MODELO.NFCe, true);
 
             else if ((mov.Efetivado && situacoesNaoEnviarNuvem.Contains(mov.CFe.NFe_Situacao) && imprimeForGourmetFiscalizar) || (mov.Efetivado && situacoesNaoEnviarNuvem.Contains(mov.CFe.NFe_Situacao) && imprimeForPdvFiscalizar) || mov.FinanceiroOnlyAtivos.Any(i => i.Forma_Pagamento.SelfSendCfe))
-                sendDfe(mov, Entity.Movimento_NFe.MODELO.CFE, true);
+                sendDfe(mov, Entity.Movimento_NFe.MODELO.CFe, true);
         }
 
         public void sendDfe(Entity.Movimento selMovimento, Entity.Movimento_NFe.MODELO modeloDfe, bool printSeq)
@@ -772,7 +772,7 @@ namespace MibeVio.Estoque.TransporteUIs.MonitorDeliveryUIs
 
             // A document that was never sent opens the emission dialog. One already sent is only
             // reprinted, and only when automatic printing is not switched off.
-            if (selMovimento.Dados_NFe.NFe_Situacao.isEmpty() || selMovimento.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.NAO_ENVIADO.toStringDescription()))
+            if (selMovimento.Dados_NFe.NFe_Situacao.isEmpty() || selMovimento.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.PENDENTE.toStringDescription()))
             {
                 SaidaUI_EnviarNFe nfeAviso = new SaidaUI_EnviarNFe(selMovimento, true, configNaoImprimirNFCeAuto, false, checkModoContigencia(), Login.get.PDV?.TrabalharComMultiNf ?? false, printSeq, false, false);
                 nfeAviso.ShowDialog();
@@ -784,8 +784,8 @@ namespace MibeVio.Estoque.TransporteUIs.MonitorDeliveryUIs
             {
                 var situacoesForImpressao = new List<string>
                     {
-                        Movimento_NFe.SITUACAO.AUTORIZADO.toStringDescription(),
-                        Movimento_NFe.SITUACAO.INUTILIZACAO.toStringDescription()
+                        Movimento_NFe.SITUACAO.AUTORIZADA.toStringDescription(),
+                        Movimento_NFe.SITUACAO.INUTILIZADA.toStringDescription()
                     };
 
                 if (situacoesForImpressao.Contains(selMovimento.Dados_NFe.NFe_Situacao) && (selMovimento.Dados_NFe.isNfce() || selMovimento.Dados_NFe.isCfe()))

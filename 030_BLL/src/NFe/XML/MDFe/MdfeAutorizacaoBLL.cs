@@ -663,7 +663,7 @@ namespace BLL.NFe.XML.MDFe
 
                 X509Certificate2 certificado = emissor.getCertificado();
 
-                Entity.NFe_WebService.Servico_ID servico_ID = Entity.NFe_WebService.Servico_ID.MDFE_RECEPCAO;
+                Entity.NFe_WebService.Servico_ID servico_ID = Entity.NFe_WebService.Servico_ID.AutorizacaoMDFE;
                 // The endpoint is chosen by the issuer's state, its environment for this model,
                 // and the reception service.
                 string url = NfeWebServiceBLL.get(emissor.UF, emissor.getNFe_Ambiente(selObj.Dados_NFe.getModelo), servico_ID).URL;
@@ -797,7 +797,7 @@ namespace BLL.NFe.XML.MDFe
         {
             // Builds the QR code URL from the consultation address plus the key and environment.
             // For example, base "u", key K and environment 2 give "u?chMDFe=K&tpAmb=2".
-            return string.Format("{0}?chMDFe={1}&tpAmb={2}", NfeWebServiceBLL.get(obj.Filial.UF, obj.Filial.getNFe_Ambiente(Movimento_NFe.MODELO.MDF_E), Entity.NFe_WebService.Servico_ID.MDFE_CONSULTA_QR_CODE).URL, obj.Dados_NFe.Chave_Acesso, obj.Filial.getNFe_Ambiente(Movimento_NFe.MODELO.MDF_E));
+            return string.Format("{0}?chMDFe={1}&tpAmb={2}", NfeWebServiceBLL.get(obj.Filial.UF, obj.Filial.getNFe_Ambiente(Movimento_NFe.MODELO.MDFE), Entity.NFe_WebService.Servico_ID.QRCodeMdfe).URL, obj.Dados_NFe.Chave_Acesso, obj.Filial.getNFe_Ambiente(Movimento_NFe.MODELO.MDFE));
 
         }
     }

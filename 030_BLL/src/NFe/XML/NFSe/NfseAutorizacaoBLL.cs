@@ -272,7 +272,7 @@ namespace BLL.NFe.XML.NFSe
                 // Only the NFSe model has a service mapping here. Any other model stops before any
                 // network call.
                 if (mov.Dados_NFe.getModelo.Equals(Movimento_NFe.MODELO.NFSe))
-                    NFeServico = NFe_WebService.Servico_ID.NFSE_AUTORIZACAO;
+                    NFeServico = NFe_WebService.Servico_ID.AutorizacaoNFSE;
                 else
                     throw new ExceptionFP("Não foi possível identificar o tipo de serviço para a URL de envio da NFSe");
                 string URLNFe = NfeWebServiceBLL.get(filial.UF, filial.Cidades.Cod_Cidade, filial.getNFe_Ambiente(mov.Dados_NFe.getModelo), NFeServico).URL;

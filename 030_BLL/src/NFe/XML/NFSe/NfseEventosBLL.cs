@@ -101,7 +101,7 @@ namespace BLL.NFe.XML.NFSe
             {
                 Filial filial = Login.get.copyFilial;
                 var cert = filial.getCertificado();
-                string url = NfeWebServiceBLL.get(filial.UF, filial.Cidades.Cod_Cidade, filial.getNFe_Ambiente(movimento.Dados_NFe.getModelo), NFe_WebService.Servico_ID.NFSE_AUTORIZACAO).URL;
+                string url = NfeWebServiceBLL.get(filial.UF, filial.Cidades.Cod_Cidade, filial.getNFe_Ambiente(movimento.Dados_NFe.getModelo), NFe_WebService.Servico_ID.AutorizacaoNFSE).URL;
 
                 System.Net.ServicePointManager.Expect100Continue = true;
                 System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
@@ -240,7 +240,7 @@ namespace BLL.NFe.XML.NFSe
             {
                 Filial filial = Login.get.copyFilial;
                 var cert = filial.getCertificado();
-                string url = NfeWebServiceBLL.get(filial.UF, filial.Cidades.Cod_Cidade, filial.getNFe_Ambiente(movimento.Dados_NFe.getModelo), NFe_WebService.Servico_ID.NFSE_AUTORIZACAO).URL;
+                string url = NfeWebServiceBLL.get(filial.UF, filial.Cidades.Cod_Cidade, filial.getNFe_Ambiente(movimento.Dados_NFe.getModelo), NFe_WebService.Servico_ID.AutorizacaoNFSE).URL;
 
                 System.Net.ServicePointManager.Expect100Continue = true;
                 System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;

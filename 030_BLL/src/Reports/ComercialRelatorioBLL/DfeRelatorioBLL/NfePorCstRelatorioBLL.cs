@@ -46,7 +46,7 @@ namespace BLL.Reports.ComercialRelatorioBLL.DfeRelatorioBLL
                 db.join += SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.MovimentoDR.NFeDR.TABLE_ALIAS, () => db.tbl.MovimentoDR.NFe_Identificador, () => db.tbl.MovimentoDR.NFeDR.Ide);
             else if (parameter.ModeloDfe == Movimento_NFe.MODELO.NFCe)
                 db.join += SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.MovimentoDR.NFeDR.TABLE_ALIAS, () => db.tbl.MovimentoDR.NFCe_Identificador, () => db.tbl.MovimentoDR.NFeDR.Ide);
-            else if (parameter.ModeloDfe == Movimento_NFe.MODELO.SAT)
+            else if (parameter.ModeloDfe == Movimento_NFe.MODELO.CFe)
                 db.join += SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.MovimentoDR.NFeDR.TABLE_ALIAS, () => db.tbl.MovimentoDR.CFeIdentificador, () => db.tbl.MovimentoDR.NFeDR.Ide);
             else if (parameter.ModeloDfe == Movimento_NFe.MODELO.NFSe)
                 db.join += SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.MovimentoDR.NFeDR.TABLE_ALIAS, () => db.tbl.MovimentoDR.NFSeIdentificador, () => db.tbl.MovimentoDR.NFeDR.Ide);

@@ -100,7 +100,7 @@ namespace BLL.Reports.ComercialRelatorioBLL.GraficoRelatorioBLL
             {
                 db.join = db.join + " AND " + SqlField.tableAndField(() => db.tbl.MovimentoDR.NFCe_Identificador) + " = " + SqlField.tableAndField(() => db.tbl.MovimentoDR.NFCeDR.Ide);
             }
-            else if (parameter.TipoNota.Equals(((int)Movimento_NFe.MODELO.SAT).toInt()))
+            else if (parameter.TipoNota.Equals(((int)Movimento_NFe.MODELO.CFe).toInt()))
             {
                 db.join = db.join + " AND " + SqlField.tableAndField(() => db.tbl.MovimentoDR.CFeIdentificador) + " = " + SqlField.tableAndField(() => db.tbl.MovimentoDR.CFeDR.Ide);
             }
