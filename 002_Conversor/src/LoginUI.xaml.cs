@@ -91,7 +91,7 @@ namespace Conversor
 
                     // Reached only if every earlier call returned without throwing. Otherwise
                     // nothing is logged and the dialog stays open.
-                    LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.USER, "Entrou no sistema de conversor", new Tela() { Nome = "Principal" }, false);
+                    LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, "Entrou no sistema de conversor", new Tela() { Nome = "Principal" }, false);
 
                     // Closes the dialog and makes ShowDialog in App_Startup return true.
                     DialogResult = true;

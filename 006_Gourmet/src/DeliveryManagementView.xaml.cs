@@ -30,11 +30,11 @@ namespace Gourmet
 
         public void callCancelaDelivery()
         {
-            if (PermissionValidatorBLL.valPermissaoBool(Tela.Cancelar_Delivery, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gourmet, Login.get.User))
+            if (PermissionValidatorBLL.valPermissaoBool(Tela.Cancelar_Delivery, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Login.get.User))
                 cancelaDelivery(Login.get.User);
             else
                 principal.callInputUserAndPassword("Cancelar delivery", Input_View.TIPO_INPUT.LIBERA_CANCELAMENTO_DELIVERY_TELA_GERENCIAR_DELIVERY, Tela.Cancelar_Delivery,
-                    PermissionValidatorEnumerators.TipoPermissionEnumerator.Gourmet, false);
+                    PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, false);
         }
 
         public void cancelaDelivery(Funcionario funcionario)

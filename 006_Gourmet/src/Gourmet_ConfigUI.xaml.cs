@@ -57,9 +57,9 @@ namespace Gourmet
             InitializeComponent();
 
             // The access check and the access log run before any configuration data is read.
-            BLL.PermissionValidatorBLL.valPermissao(Tela.Config_Gourmet, PermissionValidatorEnumerators.TipoPermissionEnumerator.AcessarTela);
+            BLL.PermissionValidatorBLL.valPermissao(Tela.Config_Gourmet, PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar);
 
-            BLL.LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.AcessarTela, Tela.Config_Gourmet.logAcessou(), Tela.Config_Gourmet);
+            BLL.LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, Tela.Config_Gourmet.logAcessou(), Tela.Config_Gourmet);
             
             // The price tables must be loaded before fillForm, because fillForm looks up the
             // default table in this list.

@@ -337,9 +337,9 @@ namespace Gourmet
         /// </summary>
         public void callLiberaReservaMesa(bool validarPermissao)
         {
-            if (validarPermissao && !PermissionValidatorBLL.valPermissaoBool(Tela.MesaReserva, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gourmet, Login.get.User))
+            if (validarPermissao && !PermissionValidatorBLL.valPermissaoBool(Tela.MesaReserva, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Login.get.User))
             {
-                principal.callInputUserAndPassword("Finalizar reserva", TIPO_INPUT.LIBERA_PERMISSAO_FINALIZAR_RESERVA_MESA, Tela.MesaReserva, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gourmet);
+                principal.callInputUserAndPassword("Finalizar reserva", TIPO_INPUT.LIBERA_PERMISSAO_FINALIZAR_RESERVA_MESA, Tela.MesaReserva, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
                 return;
             }
             principal.vendaRapidaView.selMesa = MesaReservaBLL.liberarReservaMesa(principal.vendaRapidaView.selMesa);

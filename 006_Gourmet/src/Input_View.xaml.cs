@@ -46,7 +46,7 @@ namespace Gourmet
         public bool Permitido { get; private set; }
         private Principal principal;
         public Entity.Tela permissaoTela = new Tela();
-        private TipoPermissionEnumerator permissaoTipo = TipoPermissionEnumerator.NULL;
+        private TipoPermissionEnumerator permissaoTipo = TipoPermissionEnumerator.Acessar;
         private bool permissaoNegativa = false;
 
         private bool enableUpdateCliente = false;

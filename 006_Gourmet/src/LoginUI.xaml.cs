@@ -160,7 +160,7 @@ namespace Gourmet
 
             if (!PermissionValidatorBLL.valPermissaoBool(
                 Entity.Tela.Modulo_Gourmet, 
-                PermissionValidatorEnumerators.TipoPermissionEnumerator.Principal, 
+                PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, 
                 f))
             {
                 throw new ExceptionFP("Este usuário não possui acesso ao módulo Gourmet");

@@ -207,7 +207,7 @@ namespace Gourmet
         /// </summary>
         private void habilitaBtnConfig()
         {
-            if (!PermissionValidatorBLL.valPermissaoBool(Tela.Config_Gourmet, PermissionValidatorEnumerators.TipoPermissionEnumerator.FUNCIONARIO, Entity.Login.@get.User))
+            if (!PermissionValidatorBLL.valPermissaoBool(Tela.Config_Gourmet, PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, Entity.Login.@get.User))
                 btnConfig.Visibility = Visibility.Collapsed;
             else
                 btnConfig.Visibility = Visibility.Visible;
@@ -300,7 +300,7 @@ namespace Gourmet
             {
                 // This is a negative permission: false means the user may not receive payments, so
                 // both register buttons are hidden.
-                if (!PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.Nao_Permite_Recebimento, PermissionValidatorEnumerators.TipoPermissionEnumerator.HERDAR, null))
+                if (!PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.Nao_Permite_Recebimento, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, null))
                 {
                     btnAbreCaixa.Visibility = btnFechaCaixa.Visibility = Visibility.Collapsed;
                 }
@@ -351,7 +351,7 @@ namespace Gourmet
             {
                 // The close is blocked by an exception when the user lacks permission, and the
                 // caller shows it.
-                PermissionValidatorBLL.valPermissao(Tela.Fechamento_Caixa, PermissionValidatorEnumerators.TipoPermissionEnumerator.FUNCIONARIO);
+                PermissionValidatorBLL.valPermissao(Tela.Fechamento_Caixa, PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar);
                 caixa_Mov = Financeiro_Caixa_MovBLL.getCaixaAbertoByUsuario(Entity.Login.@get.User);
                 FechamentoCaixaUI f = new FechamentoCaixaUI(caixa_Mov, touch: Entity.Login.@get.Gourmet.ModoTouch);
                 f.ShowDialog();
@@ -399,7 +399,7 @@ namespace Gourmet
             {
                 // A missing permission only skips the report. The close still goes on.
                 PermissionValidatorBLL.valPermissao(Tela.RelatorioResumoCaixaPdvGourmetNoFechamento
-                  , PermissionValidatorEnumerators.TipoPermissionEnumerator.FUNCIONARIO);
+                  , PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar);
 
                 TicketBLL.printTermica_FechamentoCaixa(caixa_Mov.Ide);
 
@@ -477,7 +477,7 @@ namespace Gourmet
             validGerarCreditoCliente(cx_Aberto);
 
             Financeiro_ContaBLL.gerarCreditoCliente(funcLiberacao, valor, cliente, cx_Aberto.CaixaObj, cx_Aberto);
-            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.HERDAR, "Gerar crédito cliente", Tela.Gerar_Credito_Via_Entrada_PDV, funcLiberacao, cx_Aberto.Ide);
+            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, "Gerar crédito cliente", Tela.Gerar_Credito_Via_Entrada_PDV, funcLiberacao, cx_Aberto.Ide);
 
             // The approver is cleared after use, so the next operation cannot reuse someone else's
             // approval.
@@ -530,12 +530,12 @@ namespace Gourmet
         {
             // Without permission a supervisor login is asked for, tagged LIBERA_RESUMO_CAIXA, so
             // the summary prints after approval.
-            if (PermissionValidatorBLL.valPermissaoBool(Tela.RelatorioResumoCaixaPdvGourmet, PermissionValidatorEnumerators.TipoPermissionEnumerator.FUNCIONARIO,
+            if (PermissionValidatorBLL.valPermissaoBool(Tela.RelatorioResumoCaixaPdvGourmet, PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar,
                 Entity.Login.@get.User))
                 Financeiro_Caixa_MovBLL.printResumoCaixa(Entity.Login.@get.User);
             else
                 principal.callInputUserAndPassword("Resumo de caixa", Input_View.TIPO_INPUT.LIBERA_RESUMO_CAIXA, Tela.RelatorioResumoCaixaPdvGourmet
-                    , PermissionValidatorEnumerators.TipoPermissionEnumerator.FUNCIONARIO);
+                    , PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar);
         }
 
         public void updateListComandas()
@@ -777,11 +777,11 @@ namespace Gourmet
         {
             try
             {
-                if (PermissionValidatorBLL.valPermissaoBool(Tela.Permite_Abrir_Gaveta_PDV, PermissionValidatorEnumerators.TipoPermissionEnumerator.HERDAR, Entity.Login.@get.User))
+                if (PermissionValidatorBLL.valPermissaoBool(Tela.Permite_Abrir_Gaveta_PDV, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Entity.Login.@get.User))
                     abrirGaveta(Entity.Login.@get.User);
                 else
                     principal.callInputUserAndPassword("Abrir gaveta", Input_View.TIPO_INPUT.LIBERA_ABRIR_GAVETA, Tela.Permite_Abrir_Gaveta_PDV
-                    , PermissionValidatorEnumerators.TipoPermissionEnumerator.HERDAR);
+                    , PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
             }
             catch (Exception ex)
             {
@@ -793,7 +793,7 @@ namespace Gourmet
         {
             try
             {
-                LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.HERDAR, "Gaveta Aberta.", Tela.Permite_Abrir_Gaveta_PDV, f);
+                LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, "Gaveta Aberta.", Tela.Permite_Abrir_Gaveta_PDV, f);
                 Driver.AcionaGavetaNF();
             }
             catch (Exception ex)
@@ -869,11 +869,11 @@ namespace Gourmet
         {
             try
             {
-                if (PermissionValidatorBLL.valPermissaoBool(Tela.BuscaVendas, PermissionValidatorEnumerators.TipoPermissionEnumerator.FUNCIONARIO, Entity.Login.@get.User))
+                if (PermissionValidatorBLL.valPermissaoBool(Tela.BuscaVendas, PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, Entity.Login.@get.User))
                     buscaVendas();
                 else
                     principal.callInputUserAndPassword("Consultar Movimentos", Input_View.TIPO_INPUT.LIBERA_CONSULTAR_MOVIMENTOS, Tela.BuscaVendas
-                    , PermissionValidatorEnumerators.TipoPermissionEnumerator.FUNCIONARIO);
+                    , PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar);
             }
             catch (Exception)
             {
@@ -966,11 +966,11 @@ namespace Gourmet
                     // A negative permission check: true means nothing blocks opening a table.
                     // Otherwise a supervisor login is asked for. A table that is already open
                     // skips the check entirely.
-                    if (PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.Nao_Permite_Abrir_Mesa, PermissionValidatorEnumerators.TipoPermissionEnumerator.HERDAR, null))
+                    if (PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.Nao_Permite_Abrir_Mesa, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, null))
                         principal.callVendaRapidaUI(selObject);
                     else
                         principal.callInputUserAndPassword("Abrir Mesa", Input_View.TIPO_INPUT.LIBERA_ABRIR_MESA, Tela.Nao_Permite_Abrir_Mesa
-                            , PermissionValidatorEnumerators.TipoPermissionEnumerator.HERDAR, true);
+                            , PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, true);
 
                 }
                 else
@@ -1087,11 +1087,11 @@ namespace Gourmet
             principal.clearResult();
             try
             {
-                if (BLL.PermissionValidatorBLL.valPermissaoBool(Tela.Habilita_Couvert_Gourmet, PermissionValidatorEnumerators.TipoPermissionEnumerator.HERDAR, Entity.Login.@get.User))
+                if (BLL.PermissionValidatorBLL.valPermissaoBool(Tela.Habilita_Couvert_Gourmet, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Entity.Login.@get.User))
                     callHabilitaCouvert(Entity.Login.@get.User);
                 else
                     principal.callInputUserAndPassword("Habilitar cobrança de Couvert", Input_View.TIPO_INPUT.LIBERA_HABILITAR_PRODUTO_COUVERT, Tela.Habilita_Couvert_Gourmet
-                    , PermissionValidatorEnumerators.TipoPermissionEnumerator.HERDAR);
+                    , PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
             }
             catch (Exception ex)
             {
@@ -1104,11 +1104,11 @@ namespace Gourmet
             principal.clearResult();
             try
             {
-                if (BLL.PermissionValidatorBLL.valPermissaoBool(Tela.Desabilita_Couvert_Gourmet, PermissionValidatorEnumerators.TipoPermissionEnumerator.HERDAR, Entity.Login.@get.User))
+                if (BLL.PermissionValidatorBLL.valPermissaoBool(Tela.Desabilita_Couvert_Gourmet, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Entity.Login.@get.User))
                     callDesabilitaCouvert(Entity.Login.@get.User);
                 else
                     principal.callInputUserAndPassword("Desabilitar cobrança de Couvert", Input_View.TIPO_INPUT.LIBERA_DESABILITAR_PRODUTO_COUVERT, Tela.Desabilita_Couvert_Gourmet
-                    , PermissionValidatorEnumerators.TipoPermissionEnumerator.HERDAR);
+                    , PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
             }
             catch (Exception ex)
             {
@@ -1162,11 +1162,11 @@ namespace Gourmet
         {
             // The same negative-permission pattern as opening a table. True means a new order can
             // be opened directly.
-            if (PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.Nao_Permite_Abrir_Pedido, PermissionValidatorEnumerators.TipoPermissionEnumerator.HERDAR, null))
+            if (PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.Nao_Permite_Abrir_Pedido, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, null))
                 principal.callVendaRapidaUI(false);
             else
                 principal.callInputUserAndPassword("Abrir Pedido", Input_View.TIPO_INPUT.LIBERA_ABRIR_PEDIDO, Tela.Nao_Permite_Abrir_Pedido
-                    , PermissionValidatorEnumerators.TipoPermissionEnumerator.HERDAR, true);
+                    , PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, true);
         }
 
         private void btnComandas_Click(object sender, RoutedEventArgs e)
@@ -1200,11 +1200,11 @@ namespace Gourmet
             principal.clearResult();
             try
             {
-                if (PermissionValidatorBLL.valPermissaoBool(Tela.Creditar_Caixa, PermissionValidatorEnumerators.TipoPermissionEnumerator.HERDAR, Entity.Login.@get.User))
+                if (PermissionValidatorBLL.valPermissaoBool(Tela.Creditar_Caixa, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Entity.Login.@get.User))
                     callEntradaCaixa(Entity.Login.@get.User);
                 else
                     principal.callInputUserAndPassword("Efetuar entrada de caixa", Input_View.TIPO_INPUT.LIBERA_ENTRADA_CAIXA, Tela.Creditar_Caixa
-                    , PermissionValidatorEnumerators.TipoPermissionEnumerator.HERDAR);
+                    , PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
             }
             catch (Exception ex)
             {
@@ -1217,11 +1217,11 @@ namespace Gourmet
             principal.clearResult();
             try
             {
-                if (PermissionValidatorBLL.valPermissaoBool(Tela.Retirada_Caixa, PermissionValidatorEnumerators.TipoPermissionEnumerator.HERDAR, Entity.Login.@get.User))
+                if (PermissionValidatorBLL.valPermissaoBool(Tela.Retirada_Caixa, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Entity.Login.@get.User))
                     callRetiradaCaixa(Entity.Login.@get.User);
                 else
                     principal.callInputUserAndPassword("Efetuar retirada de caixa", Input_View.TIPO_INPUT.LIBERA_RETIRADA_CAIXA, Tela.Retirada_Caixa
-                    , PermissionValidatorEnumerators.TipoPermissionEnumerator.HERDAR);
+                    , PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
             }
             catch (Exception ex)
             {
@@ -1234,11 +1234,11 @@ namespace Gourmet
             principal.clearResult();
             try
             {
-                if (PermissionValidatorBLL.valPermissaoBool(Tela.Retirada_Caixa, PermissionValidatorEnumerators.TipoPermissionEnumerator.HERDAR, Entity.Login.@get.User))
+                if (PermissionValidatorBLL.valPermissaoBool(Tela.Retirada_Caixa, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Entity.Login.@get.User))
                     callRetiradaCaixaComContaPaga(Entity.Login.@get.User);
                 else
                     principal.callInputUserAndPassword("Efetuar retirada de caixa", Input_View.TIPO_INPUT.LIBERA_RETIRADA_CAIXA_COM_CONTA, Tela.Retirada_Caixa
-                    , PermissionValidatorEnumerators.TipoPermissionEnumerator.HERDAR);
+                    , PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
 
             }
             catch (Exception ex)
@@ -1252,11 +1252,11 @@ namespace Gourmet
             principal.clearResult();
             try
             {
-                if (PermissionValidatorBLL.valPermissaoBool(Tela.Gerar_Credito_Via_Entrada_PDV, PermissionValidatorEnumerators.TipoPermissionEnumerator.HERDAR, Entity.Login.@get.User))
+                if (PermissionValidatorBLL.valPermissaoBool(Tela.Gerar_Credito_Via_Entrada_PDV, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Entity.Login.@get.User))
                     callGerarCreditoCliente(Entity.Login.@get.User);
                 else
                     principal.callInputUserAndPassword("Gerar crédito para cliente", Input_View.TIPO_INPUT.LIBERA_GERAR_CREDITO_CLIENTE, Tela.Gerar_Credito_Via_Entrada_PDV
-                    , PermissionValidatorEnumerators.TipoPermissionEnumerator.HERDAR);
+                    , PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
             }
             catch (Exception ex)
             {
@@ -1402,11 +1402,11 @@ namespace Gourmet
             {
                 // valPermissao is used as a bool here. The login prompt is reached only if it
                 // returns false without throwing.
-                if (PermissionValidatorBLL.valPermissao(Tela.Enviar_Contingencia_NFCe, PermissionValidatorEnumerators.TipoPermissionEnumerator.HERDAR))
+                if (PermissionValidatorBLL.valPermissao(Tela.Enviar_Contingencia_NFCe, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir))
                     principal.callTelaNotasContingencia();
                 else
                     principal.callInputUserAndPassword("Acessar notas em contingência", Input_View.TIPO_INPUT.LIBERA_CONSULTA_NOTAS_EM_CONTINGENCIA
-                        , Tela.Enviar_Contingencia_NFCe, PermissionValidatorEnumerators.TipoPermissionEnumerator.HERDAR);
+                        , Tela.Enviar_Contingencia_NFCe, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
             }
             catch (Exception ex)
             {
@@ -1462,11 +1462,11 @@ namespace Gourmet
             {
                 // Negative permission again. True means the TEF admin menu opens without asking
                 // for a supervisor.
-                if (PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteAbrirMenuAdministrativo, PermissionValidatorEnumerators.TipoPermissionEnumerator.HERDAR, Entity.Login.@get.User))
+                if (PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteAbrirMenuAdministrativo, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Entity.Login.@get.User))
                     callMenuAdminitrativoTef();
                 else
                     principal.callInputUserAndPassword("Menu administrativo TEF", Input_View.TIPO_INPUT.LiberarMenuAdministrativoTef, Tela.NaoPermiteAbrirMenuAdministrativo
-                        , PermissionValidatorEnumerators.TipoPermissionEnumerator.HERDAR, true);
+                        , PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, true);
             }
             catch (Exception ex)
             {
@@ -1481,7 +1481,7 @@ namespace Gourmet
         {
             try
             {
-                if (PermissionValidatorBLL.valPermissaoBool(Tela.Carne_Rapido, PermissionValidatorEnumerators.TipoPermissionEnumerator.FUNCIONARIO, Entity.Login.@get.User))
+                if (PermissionValidatorBLL.valPermissaoBool(Tela.Carne_Rapido, PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, Entity.Login.@get.User))
                     callCarneRapido();
                 else
                 {
@@ -1490,14 +1490,14 @@ namespace Gourmet
                     // from here.
                     if (Entity.Login.@get.Gourmet.UsarSenhaBarras)
                     {
-                        Venda_RapidaUI_ExigeSenha senha = new Venda_RapidaUI_ExigeSenha(Tela.Carne_Rapido, false, PermissionValidatorEnumerators.TipoPermissionEnumerator.FUNCIONARIO);
+                        Venda_RapidaUI_ExigeSenha senha = new Venda_RapidaUI_ExigeSenha(Tela.Carne_Rapido, false, PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar);
                         senha.ShowDialog();
                         if (senha.blnValidado)
                             callCarneRapido();
                     }
                     else
                         liberarPermissao = new LiberarPermissaoUI(principal, this, "Carnê rápido", Tela.Carne_Rapido,
-                            PermissionValidatorEnumerators.TipoPermissionEnumerator.FUNCIONARIO, false
+                            PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, false
                             , LiberarPermissaoUI.RETORNAR_PARA.INPUT_VIEW_PAI);
                 }
 
@@ -1631,7 +1631,7 @@ namespace Gourmet
             {
                 // This throws when the permission is missing, so the Pix withdrawal screen is
                 // never built.
-                PermissionValidatorBLL.valPermissao(Tela.PermiteRealizarPixSaque, PermissionValidatorEnumerators.TipoPermissionEnumerator.HERDAR);
+                PermissionValidatorBLL.valPermissao(Tela.PermiteRealizarPixSaque, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
                 new InputView.PixSaqueUI(principal);
             }
             catch (Exception ex)

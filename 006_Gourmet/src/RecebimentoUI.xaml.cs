@@ -150,7 +150,7 @@ namespace Gourmet {
                     movFinPix.Movimento__Ide = selMovimento.Ide;
                     // When this permission check returns true, the method returns before the QR
                     // code dialog and nothing is saved.
-                    if (BLL.PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Tela.NaoPermiteEfetivarFinanceiroMovimento, PermissionValidatorEnumerators.TipoPermissionEnumerator.Liberar))
+                    if (BLL.PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Tela.NaoPermiteEfetivarFinanceiroMovimento, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir))
                         return;
                     var qrCodeUI = new MibeVio.Comercial.SaidaUIs.QrCodeUI(selMovimento, movFinPix);
                     // Closing the QR dialog without confirming throws, so the catch below reports
@@ -298,7 +298,7 @@ namespace Gourmet {
                 BLL.MovimentoBLL.validMovimentoEfetivadoOuMesclado(selMovimento);
                 if (vendaRapida.desmembramentoMesaAtivo) {
                     BLL.Movimento_FinanceiroBLL.delByLinha(vendaRapida.selObject, selMovFin.Ide);
-                    BLL.LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Liberar, Tela.Cancela_Recebimento_Gourmet.logPermitiu("Cancelou recebimento de movimento desmembrado: Filial" + Login.get.Filial.Codigo + " Ide " + vendaRapida.selObject.Ide), Tela.Cancela_Recebimento_Gourmet, f, vendaRapida.selObject.Movimento_Mesa.Ide);
+                    BLL.LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Tela.Cancela_Recebimento_Gourmet.logPermitiu("Cancelou recebimento de movimento desmembrado: Filial" + Login.get.Filial.Codigo + " Ide " + vendaRapida.selObject.Ide), Tela.Cancela_Recebimento_Gourmet, f, vendaRapida.selObject.Movimento_Mesa.Ide);
                 } else {
                     DAL.Repositorys.UnitOfWork uow = null;
 
@@ -308,7 +308,7 @@ namespace Gourmet {
                         selMovimento = BLL.MovimentoBLL.removeFinanceiro(selMovimento, selMovFin.Ide, true);
                         uow = new DAL.Repositorys.UnitOfWork();
                         uow.BeginTransaction();
-                        BLL.LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Liberar, Tela.Cancela_Recebimento_Gourmet.logPermitiu("Cancelou recebimento: Filial" + Login.get.Filial.Codigo + " Ide " + vendaRapida.selObject.Ide), Tela.Cancela_Recebimento_Gourmet, f, vendaRapida.selObject.Movimento_Mesa.Ide, uow);
+                        BLL.LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Tela.Cancela_Recebimento_Gourmet.logPermitiu("Cancelou recebimento: Filial" + Login.get.Filial.Codigo + " Ide " + vendaRapida.selObject.Ide), Tela.Cancela_Recebimento_Gourmet, f, vendaRapida.selObject.Movimento_Mesa.Ide, uow);
 
                         uow.CommitAndSave();
                     } catch (Exception ex) {
@@ -336,7 +336,7 @@ namespace Gourmet {
             try {
                 if (vendaRapida.desmembramentoMesaAtivo) {
                     selMovimento.Financeiro.Clear();
-                    BLL.LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Liberar, Tela.Cancela_Recebimento_Gourmet.logPermitiu("Cancelou recebimento de movimento desmembrado: Filial" + Login.get.Filial.Codigo + " Ide " + vendaRapida.selObject.Ide), Tela.Cancela_Recebimento_Gourmet, f, vendaRapida.selObject.Movimento_Mesa.Ide);
+                    BLL.LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Tela.Cancela_Recebimento_Gourmet.logPermitiu("Cancelou recebimento de movimento desmembrado: Filial" + Login.get.Filial.Codigo + " Ide " + vendaRapida.selObject.Ide), Tela.Cancela_Recebimento_Gourmet, f, vendaRapida.selObject.Movimento_Mesa.Ide);
                 } else {
                     DAL.Repositorys.UnitOfWork uow = null;
 
@@ -344,7 +344,7 @@ namespace Gourmet {
                         selMovimento = BLL.MovimentoBLL.removeAllFinanceiro(selMovimento, true);
                         uow = new DAL.Repositorys.UnitOfWork();
                         uow.BeginTransaction();
-                        BLL.LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Liberar, Tela.Cancela_Recebimento_Gourmet.logPermitiu("Cancelou recebimento: Filial" + Login.get.Filial.Codigo + " Ide " + vendaRapida.selObject.Ide), Tela.Cancela_Recebimento_Gourmet, f, vendaRapida.selObject.Movimento_Mesa.Ide, uow);
+                        BLL.LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Tela.Cancela_Recebimento_Gourmet.logPermitiu("Cancelou recebimento: Filial" + Login.get.Filial.Codigo + " Ide " + vendaRapida.selObject.Ide), Tela.Cancela_Recebimento_Gourmet, f, vendaRapida.selObject.Movimento_Mesa.Ide, uow);
 
                         uow.CommitAndSave();
                     } catch (Exception ex) {
@@ -569,10 +569,10 @@ namespace Gourmet {
             try {
                 // Users with the permission confirm with their own password; others need a
                 // supervisor's user and password.
-                if (BLL.PermissionValidatorBLL.valPermissaoBool(Tela.Cancela_Recebimento_Gourmet, PermissionValidatorEnumerators.TipoPermissionEnumerator.Liberar, Entity.Login.get.User))
+                if (BLL.PermissionValidatorBLL.valPermissaoBool(Tela.Cancela_Recebimento_Gourmet, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Entity.Login.get.User))
                     vendaRapida.principal.callInputPassword("Cancelar recebimento", Login.get.copyUser, Input_View.TIPO_INPUT.CANCELAMENTO_RECEBIMENTO);
                 else
-                    vendaRapida.principal.callInputUserAndPassword("Cancelar recebimento", Input_View.TIPO_INPUT.LIBERA_CANCELAMENTO_RECEBIMENTO, Tela.Cancela_Recebimento_Gourmet, PermissionValidatorEnumerators.TipoPermissionEnumerator.Liberar);
+                    vendaRapida.principal.callInputUserAndPassword("Cancelar recebimento", Input_View.TIPO_INPUT.LIBERA_CANCELAMENTO_RECEBIMENTO, Tela.Cancela_Recebimento_Gourmet, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
             } catch (Exception ex) {
                 vendaRapida.principal.setResult(ex);
             }
@@ -637,8 +637,8 @@ namespace Gourmet {
                 // Customer credit uses its own input screen instead of the direct payment.
                 if (selFormaPgto.isCreditoCliente()) {
                     vendaRapida.principal.callInputPgtoCreditoCliente(selMovimento, txtValor.getDecimalValue());
-                } else if (lstGuid.isNotEmpty() && !lstGuid.Contains(selFormaPgto.Ide) && !BLL.PermissionValidatorBLL.valPermissaoBool(Tela.PermiteLiberarFormaPagamentoCliente, PermissionValidatorEnumerators.TipoPermissionEnumerator.Liberar))
-                    vendaRapida.principal.callInputUserAndPassword(Tela.PermiteLiberarFormaPagamentoCliente.Nome, Input_View.TIPO_INPUT.LiberaFormaPagamentoCliente, Tela.PermiteLiberarFormaPagamentoCliente, PermissionValidatorEnumerators.TipoPermissionEnumerator.Liberar);
+                } else if (lstGuid.isNotEmpty() && !lstGuid.Contains(selFormaPgto.Ide) && !BLL.PermissionValidatorBLL.valPermissaoBool(Tela.PermiteLiberarFormaPagamentoCliente, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir))
+                    vendaRapida.principal.callInputUserAndPassword(Tela.PermiteLiberarFormaPagamentoCliente.Nome, Input_View.TIPO_INPUT.LiberaFormaPagamentoCliente, Tela.PermiteLiberarFormaPagamentoCliente, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
                 else
                     efetuaPagamentoBD(txtValor.getDecimalValue());
             } catch (Exception ex) {

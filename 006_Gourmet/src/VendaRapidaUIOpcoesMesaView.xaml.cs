@@ -178,12 +178,12 @@ namespace Gourmet {
             try {
                 MesaBLL.validMesaForOperacoesGourmet(vendaRapidaUi.selMesa);
                 vendaRapidaUi.validMovimentoEfetivadoOuMesclado();
-                var podeLiberar = PermissionValidatorBLL.valPermissaoBool(Tela.Fecha_Mesa_Nao_Efetivada_Gourmet, (PermissionValidatorEnumerators.TipoPermissionEnumerator)PermissionValidatorEnumerators.TipoPermissionEnumerator.Gourmet, Login.get.User);
+                var podeLiberar = PermissionValidatorBLL.valPermissaoBool(Tela.Fecha_Mesa_Nao_Efetivada_Gourmet, (PermissionValidatorEnumerators.TipoPermissionEnumerator)PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Login.get.User);
                 if (podeLiberar)
                     vendaRapidaUi.fechaMesaNaoEfetivada(Login.get.User, false, false, Tela.Fecha_Mesa_Nao_Efetivada_Gourmet);
                 else
                     vendaRapidaUi.principal.callInputUserAndPassword("Cancelar Mesa", Input_View.TIPO_INPUT.LIBERA_FECHAMENTO_MESA_NAO_EFETIVADA, Tela.Fecha_Mesa_Nao_Efetivada_Gourmet,
-                        (PermissionValidatorEnumerators.TipoPermissionEnumerator)PermissionValidatorEnumerators.TipoPermissionEnumerator.Gourmet, false);
+                        (PermissionValidatorEnumerators.TipoPermissionEnumerator)PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, false);
             } catch (Exception ex) {
                 vendaRapidaUi.principal.setResult(ex);
             }
@@ -196,12 +196,12 @@ namespace Gourmet {
                 // Reset before the permission check, so an approver from an earlier release is not
                 // reused for this cancellation.
                 vendaRapidaUi.funcLiberacao = new Funcionario();
-                var podeLiberar = PermissionValidatorBLL.valPermissaoBool(Tela.Cancelar_Taxa_Delivery, (PermissionValidatorEnumerators.TipoPermissionEnumerator)PermissionValidatorEnumerators.TipoPermissionEnumerator.Gourmet, Login.get.User);
+                var podeLiberar = PermissionValidatorBLL.valPermissaoBool(Tela.Cancelar_Taxa_Delivery, (PermissionValidatorEnumerators.TipoPermissionEnumerator)PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Login.get.User);
                 if (podeLiberar)
                     vendaRapidaUi.callCancelarTaxaDelivery(Login.get.User);
                 else
                     vendaRapidaUi.principal.callInputUserAndPassword("Cancelar taxa de delivery", Input_View.TIPO_INPUT.LIBERA_CANCELAMENTO_TAXA_DELIVERY, Tela.Cancelar_Taxa_Delivery,
-                        (PermissionValidatorEnumerators.TipoPermissionEnumerator)PermissionValidatorEnumerators.TipoPermissionEnumerator.Gourmet, false);
+                        (PermissionValidatorEnumerators.TipoPermissionEnumerator)PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, false);
                 // Refreshes an open payment screen so it reflects the removed delivery fee. It is
                 // also refreshed when only the approval prompt was opened.
                 if (vendaRapidaUi.recebUI != null)
@@ -426,12 +426,12 @@ namespace Gourmet {
                 // Origin is set before the check, so the reversal is tagged as a Gourmet origin,
                 // whether it runs now or after the approval prompt.
                 vendaRapidaUi.origem = MibeVio.Comercial.ORIGEM_CANCELAMENTO_NFCE.GOURMET;
-                var podeDesefetivar = PermissionValidatorBLL.valPermissaoBool(Tela.Desefetivar_Saida, (PermissionValidatorEnumerators.TipoPermissionEnumerator)PermissionValidatorEnumerators.TipoPermissionEnumerator.Gourmet, Login.get.User);
+                var podeDesefetivar = PermissionValidatorBLL.valPermissaoBool(Tela.Desefetivar_Saida, (PermissionValidatorEnumerators.TipoPermissionEnumerator)PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Login.get.User);
                 if (podeDesefetivar)
                     vendaRapidaUi.desefetivarMovimento(Login.get.User);
                 else
                     vendaRapidaUi.principal.callInputUserAndPassword("Desfetivar Movimento", Input_View.TIPO_INPUT.LIBERA_DESEFETIVAR_MOVIMENTO, Tela.Desefetivar_Saida,
-                        (PermissionValidatorEnumerators.TipoPermissionEnumerator)PermissionValidatorEnumerators.TipoPermissionEnumerator.Gourmet, false);
+                        (PermissionValidatorEnumerators.TipoPermissionEnumerator)PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, false);
             } catch (Exception ex) {
                 vendaRapidaUi.principal.setResult(ex);
 
@@ -456,12 +456,12 @@ namespace Gourmet {
         private void btnCancelarDelivery_Click(object sender, RoutedEventArgs e) {
             try {
                 vendaRapidaUi.funcLiberacao = new Funcionario();
-                var podeLiberar = PermissionValidatorBLL.valPermissaoBool(Tela.Cancelar_Delivery, (PermissionValidatorEnumerators.TipoPermissionEnumerator)PermissionValidatorEnumerators.TipoPermissionEnumerator.Gourmet, Login.get.User);
+                var podeLiberar = PermissionValidatorBLL.valPermissaoBool(Tela.Cancelar_Delivery, (PermissionValidatorEnumerators.TipoPermissionEnumerator)PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Login.get.User);
                 if (podeLiberar)
                     vendaRapidaUi.callCancelarDelivery(Login.get.User);
                 else
                     vendaRapidaUi.principal.callInputUserAndPassword("Cancelar delivery", Input_View.TIPO_INPUT.LIBERA_CANCELAMENTO_DELIVERY, Tela.Cancelar_Delivery,
-                        (PermissionValidatorEnumerators.TipoPermissionEnumerator)PermissionValidatorEnumerators.TipoPermissionEnumerator.Gourmet, false);
+                        (PermissionValidatorEnumerators.TipoPermissionEnumerator)PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, false);
             } catch (Exception ex) {
                 vendaRapidaUi.principal.setResult(ex);
             }
@@ -523,13 +523,13 @@ namespace Gourmet {
                     throw new Exception("Não é possível alterar comissão de um movimento com vendedor 2 atribuído");
                 // Allowed if a release granted through liberaPermissao matches this screen and
                 // type, or if the logged user already has the permission.
-                if (validPermissao(Tela.AlterarComissao, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gourmet) || PermissionValidatorBLL.valPermissaoBool(Tela.AlterarComissao, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gourmet))
+                if (validPermissao(Tela.AlterarComissao, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir) || PermissionValidatorBLL.valPermissaoBool(Tela.AlterarComissao, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir))
                     new InputView.ComissaoUI(vendaRapidaUi.principal);
                 else {
                     // Barcode-password mode uses a modal dialog. The commission screen opens only
                     // if it validates.
                     if (Login.get.Gourmet.UsarSenhaBarras) {
-                        var ui = new MibeVio.Comercial.SaidaUIs.Venda_RapidaUI_ExigeSenha(Tela.AlterarComissao, false, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gourmet);
+                        var ui = new MibeVio.Comercial.SaidaUIs.Venda_RapidaUI_ExigeSenha(Tela.AlterarComissao, false, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
                         ui.ShowDialog();
                         if (ui.blnValidado)
                             new InputView.ComissaoUI(vendaRapidaUi.principal);
@@ -537,7 +537,7 @@ namespace Gourmet {
                         // Otherwise a non-modal approval panel is opened. On confirmation it calls
                         // btnComissao_Click again, and the re-entry passes through validPermissao.
                         liberaPermissao = new Gourmet.InputView.LiberarPermissaoUI(vendaRapidaUi.principal, this, $"Alterar comissão", Tela.AlterarComissao, 
-                        (PermissionValidatorEnumerators.TipoPermissionEnumerator)PermissionValidatorEnumerators.TipoPermissionEnumerator.Gourmet, false,
+                        (PermissionValidatorEnumerators.TipoPermissionEnumerator)PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, false,
                         LiberarPermissaoUI.RETORNAR_PARA.OPCOES_VENDA_RAPIDA);
                         // A handler is added each time this path runs. Several approval attempts
                         // can therefore re-run callComissao more than once.
@@ -725,7 +725,7 @@ namespace Gourmet {
 
         private void btnImprimirItensMesa_Click(object sender, RoutedEventArgs e) {
             try {
-                if (PermissionValidatorBLL.valPermissaoBool(Tela.ReimpressaoMesaCozinha, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gourmet, Login.get.User)) {
+                if (PermissionValidatorBLL.valPermissaoBool(Tela.ReimpressaoMesaCozinha, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Login.get.User)) {
                     // Reloads and validates the movement before reprinting, so the kitchen gets
                     // the stored items, not unsaved screen state.
                     vendaRapidaUi.selObject = MovimentoBLL.getAndValidMovimento(vendaRapidaUi.selObject.Ide, true);
@@ -733,7 +733,7 @@ namespace Gourmet {
                 }
                 else
                     vendaRapidaUi.principal.callInputUserAndPassword("Reimprimir mesa cozinha", Input_View.TIPO_INPUT.LiberarReimprimirMesa,
-                                                            Tela.ReimpressaoMesaCozinha, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gourmet, false);
+                                                            Tela.ReimpressaoMesaCozinha, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, false);
             }
             catch (Exception ex) {
                 vendaRapidaUi.principal.setResult(ex);

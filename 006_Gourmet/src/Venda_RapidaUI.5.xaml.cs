@@ -46,14 +46,14 @@ namespace Gourmet
             try
             {
                 validConferenciaMesaComAssociacao();
-                if (PermissionValidatorBLL.valPermissaoBool(Tela.Fechar_Mesa, PermissionValidatorEnumerators.TipoPermissionEnumerator.ProcessarPermissoesME, Login.get.User))
+                if (PermissionValidatorBLL.valPermissaoBool(Tela.Fechar_Mesa, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Login.get.User))
                     setaMesaAndComandasEmConferencia(Login.get.User, true);
                 else
                     principal.callInputUserAndPassword(
                     "Fechar mesa associada",
                     Input_View.TIPO_INPUT.LIBERA_MESA_ASSOCIADA_EM_CONFERENCIA,
                     Tela.Fechar_Mesa,
-                    PermissionValidatorEnumerators.TipoPermissionEnumerator.ProcessarPermissoesME,
+                    PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir,
                     false);
             }
             catch (Exception) { throw; }
@@ -140,25 +140,25 @@ namespace Gourmet
 
         private void callColocaMesaEmConferencia()
         {
-            if (PermissionValidatorBLL.valPermissaoBool(Tela.Fechar_Mesa, PermissionValidatorEnumerators.TipoPermissionEnumerator.ProcessarPermissoesME, Login.get.User))
+            if (PermissionValidatorBLL.valPermissaoBool(Tela.Fechar_Mesa, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Login.get.User))
                 setaMesaEmConferencia(Login.get.User, true);
             else
                 principal.callInputUserAndPassword("Fechar mesa", 
                   Input_View.TIPO_INPUT.LIBERA_MESA_EM_CONFERENCIA,
                     Tela.Fechar_Mesa,
-                    PermissionValidatorEnumerators.TipoPermissionEnumerator.ProcessarPermissoesME,
+                    PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir,
                     false);    
         }
 
         public void callCancelaConferenciaDeMesa()
         {
-            if (PermissionValidatorBLL.valPermissaoBool(Tela.Cancelar_Fechar_Mesa, PermissionValidatorEnumerators.TipoPermissionEnumerator.ProcessarPermissoesME, Login.get.User))
+            if (PermissionValidatorBLL.valPermissaoBool(Tela.Cancelar_Fechar_Mesa, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Login.get.User))
                 setaMesaEmConferencia(Login.get.User, false);
             else
                 principal.callInputUserAndPassword("Cancelar conferência de mesa",
                    Input_View.TIPO_INPUT.LIBERA_CANCELAMENTO_CONFERENCIA_MESA,
                    Tela.Cancelar_Fechar_Mesa,
-                   PermissionValidatorEnumerators.TipoPermissionEnumerator.ProcessarPermissoesME,
+                   PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir,
                    false);
 
             // The barcode field is reset in both branches, including while the supervisor login is
@@ -174,10 +174,10 @@ namespace Gourmet
             try
             {
                 validConferenciaMesaComAssociacao();
-                if (PermissionValidatorBLL.valPermissaoBool(Tela.Cancelar_Fechar_Mesa, PermissionValidatorEnumerators.TipoPermissionEnumerator.ProcessarPermissoesME, Login.get.User))
+                if (PermissionValidatorBLL.valPermissaoBool(Tela.Cancelar_Fechar_Mesa, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Login.get.User))
                     setaMesaAndComandasEmConferencia(Login.get.User, false);
                 else
-                    principal.callInputUserAndPassword( "Cancelar fechamento de mesa associada", Input_View.TIPO_INPUT.LIBERA_CANCELAMENTO_CONFERENCIA_MESA_ASSOCIADA, Tela.Cancelar_Fechar_Mesa, PermissionValidatorEnumerators.TipoPermissionEnumerator.ProcessarPermissoesME, false);
+                    principal.callInputUserAndPassword( "Cancelar fechamento de mesa associada", Input_View.TIPO_INPUT.LIBERA_CANCELAMENTO_CONFERENCIA_MESA_ASSOCIADA, Tela.Cancelar_Fechar_Mesa, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, false);
                 setTxtBarCode(false, true, true, false, true);
             }
             catch { throw; }
@@ -343,13 +343,13 @@ namespace Gourmet
             // discarded; every other case goes on directly.
             if(Util.Extensions.GuidExtension.isEmpty(selObject.Movimento_Mesa.Mesa.Ide) && Util.Extensions.GuidExtension.isNotEmpty(selObject.Ide))
             {
-                if(selObject.Efetivado || PermissionValidatorBLL.valPermissaoBool(Tela.Fecha_Pedido_Nao_Efetivado_Gourmet, PermissionValidatorEnumerators.TipoPermissionEnumerator.ProcessarPermissoesME, Login.get.User))
+                if(selObject.Efetivado || PermissionValidatorBLL.valPermissaoBool(Tela.Fecha_Pedido_Nao_Efetivado_Gourmet, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Login.get.User))
                     principal.callNewPedido(selObject);
                 else
                 principal.callInputUserAndPassword("Limpar Pedido",
                 Input_View.TIPO_INPUT.LIBERA_LIMPAR_TELA_PEDIDO,
                 Tela.Fecha_Pedido_Nao_Efetivado_Gourmet,
-                PermissionValidatorEnumerators.TipoPermissionEnumerator.ProcessarPermissoesME,
+                PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir,
                 false);
             }
             else
@@ -368,13 +368,13 @@ namespace Gourmet
             
             if(Util.Extensions.GuidExtension.isEmpty(selObject.Movimento_Mesa.Mesa.Ide) && Util.Extensions.GuidExtension.isNotEmpty(selObject.Ide))
             {
-                if(selObject.Efetivado || PermissionValidatorBLL.valPermissaoBool(Tela.Fecha_Pedido_Nao_Efetivado_Gourmet, PermissionValidatorEnumerators.TipoPermissionEnumerator.ProcessarPermissoesME, Login.get.User))
+                if(selObject.Efetivado || PermissionValidatorBLL.valPermissaoBool(Tela.Fecha_Pedido_Nao_Efetivado_Gourmet, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Login.get.User))
                     callLogin();
                 else
                 principal.callInputUserAndPassword("Limpar Pedido",
                 Input_View.TIPO_INPUT.LIBERA_LIMPAR_TELA_PEDIDO_VOLTAR_P_INICIO,
                 Tela.Fecha_Pedido_Nao_Efetivado_Gourmet,
-                PermissionValidatorEnumerators.TipoPermissionEnumerator.ProcessarPermissoesME,
+                PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir,
                 false);
             }
             else
@@ -409,13 +409,13 @@ namespace Gourmet
 
             if (Util.Extensions.GuidExtension.isEmpty(selObject.Movimento_Mesa.Mesa.Ide) && Util.Extensions.GuidExtension.isNotEmpty(selObject.Ide))
             {
-                if (selObject.Efetivado || PermissionValidatorBLL.valPermissaoBool(Tela.Fecha_Pedido_Nao_Efetivado_Gourmet, PermissionValidatorEnumerators.TipoPermissionEnumerator.ProcessarPermissoesME, Login.get.User))
+                if (selObject.Efetivado || PermissionValidatorBLL.valPermissaoBool(Tela.Fecha_Pedido_Nao_Efetivado_Gourmet, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Login.get.User))
                     closeAndRetornaInicio();
                 else
                     principal.callInputUserAndPassword("Limpar Pedido",
                     Input_View.TIPO_INPUT.LIBERA_LIMPAR_TELA_PEDIDO_VOLTAR_P_LANCAMENTO,
                     Tela.Fecha_Pedido_Nao_Efetivado_Gourmet,
-                    PermissionValidatorEnumerators.TipoPermissionEnumerator.ProcessarPermissoesME,
+                    PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir,
                     false);
             }
             else
@@ -426,13 +426,13 @@ namespace Gourmet
         {
             if (selObject.Movimento_Mesa.Mesa.Ide.Equals(Guid.Empty) && !selObject.Ide.Equals(Guid.Empty))
             {
-                if (selObject.Efetivado || PermissionValidatorBLL.valPermissaoBool(Tela.Fecha_Pedido_Nao_Efetivado_Gourmet, PermissionValidatorEnumerators.TipoPermissionEnumerator.ProcessarPermissoesME, Login.get.User))
+                if (selObject.Efetivado || PermissionValidatorBLL.valPermissaoBool(Tela.Fecha_Pedido_Nao_Efetivado_Gourmet, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Login.get.User))
                     principal.callOpenBuscarVendas(this.selObject);
                 else
                     principal.callInputUserAndPassword("Limpar Pedido",
                     Input_View.TIPO_INPUT.LIBERA_LIMPAR_TELA_PEDIDO_AO_BUSCAR_VENDA,
                     Tela.Fecha_Pedido_Nao_Efetivado_Gourmet,
-                    PermissionValidatorEnumerators.TipoPermissionEnumerator.ProcessarPermissoesME,
+                    PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir,
                     false);
             }
             else
@@ -613,7 +613,7 @@ namespace Gourmet
             {
                 // This is a negative permission: true means the user is not barred from product
                 // search.
-                if (PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteConsultaProdutos, PermissionValidatorEnumerators.TipoPermissionEnumerator.ProcessarPermissoesME, Login.get.User))
+                if (PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteConsultaProdutos, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Login.get.User))
                 {
                     this.principal.callInputSearchProduto();
                     this.principal.inputView.searchProduto(filtroBuscaProduto);
@@ -622,7 +622,7 @@ namespace Gourmet
                     this.principal.callInputUserAndPassword("Consultar produtos",
                     Input_View.TIPO_INPUT.BuscaProduto,
                     Tela.NaoPermiteConsultaProdutos,
-                    PermissionValidatorEnumerators.TipoPermissionEnumerator.ProcessarPermissoesME,
+                    PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir,
                     true);
             }
             catch (ExceptionFP ex)
@@ -656,26 +656,26 @@ namespace Gourmet
                 // to a table, under a different permission.
                 if (Util.Extensions.GuidExtension.isNotEmpty(selObject.Movimento_Mesa.Mesa.Ide))
                 {
-                    if (PermissionValidatorBLL.valPermissaoBool(Tela.Juntar_Mesas, PermissionValidatorEnumerators.TipoPermissionEnumerator.ProcessarPermissoesME, Login.get.User))
+                    if (PermissionValidatorBLL.valPermissaoBool(Tela.Juntar_Mesas, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Login.get.User))
                         callJuntarMesas(Login.get.User);
                     else
                         principal.callInputUserAndPassword(
                         "Juntar mesas",
                         Input_View.TIPO_INPUT.LIBERA_JUNTAR_MESAS,
                         Tela.Juntar_Mesas,
-                        PermissionValidatorEnumerators.TipoPermissionEnumerator.ProcessarPermissoesME,
+                        PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir,
                         false);
                 }
                 else
                 {
-                    if (PermissionValidatorBLL.valPermissaoBool(Tela.MoverBalcaoParaMesa, PermissionValidatorEnumerators.TipoPermissionEnumerator.ProcessarPermissoesME, Login.get.User))
+                    if (PermissionValidatorBLL.valPermissaoBool(Tela.MoverBalcaoParaMesa, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Login.get.User))
                         callJuntarMesas(Login.get.User);
                     else
                         principal.callInputUserAndPassword(
                         "Mover pedidos balcão para mesa",
                         Input_View.TIPO_INPUT.LIBERA_JUNTAR_MESAS,
                         Tela.MoverBalcaoParaMesa,
-                        PermissionValidatorEnumerators.TipoPermissionEnumerator.ProcessarPermissoesME,
+                        PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir,
                         false);
                 }
             }
@@ -700,7 +700,7 @@ namespace Gourmet
         private void callClienteSearch()
         {
             // The visibility check passes null as the user.
-            PermissionValidatorBLL.valPermissao(Tela.ClienteFornecedor, PermissionValidatorEnumerators.TipoPermissionEnumerator.Visualizar, null);
+            PermissionValidatorBLL.valPermissao(Tela.ClienteFornecedor, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, null);
             // This local list hides the principal field; from here on principal is the list, and
             // the field needs this.principal.
             List<COMPORTAMENTO_TELA> principal = new List<COMPORTAMENTO_TELA>

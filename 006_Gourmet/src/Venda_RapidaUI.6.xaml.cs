@@ -162,8 +162,8 @@ namespace Gourmet
                                 if (selObject.Movimento_Mesa.Mesa.Ide.isEmpty()
                                 && selObject.Ide.isNotEmpty()
                                 && !selObject.Efetivado
-                                && !PermissionValidatorBLL.valPermissaoBool(Tela.Fecha_Pedido_Nao_Efetivado_Gourmet, TipoPermissionEnumerator.NAO_PERMITIDO, Login.get.User))
-                                    principal.callInputUserAndPassword("Limpar Pedido", Input_View.TIPO_INPUT.LIBERA_LIMPAR_TELA_PEDIDO_VOLTAR_P_MESA, Tela.Fecha_Pedido_Nao_Efetivado_Gourmet, TipoPermissionEnumerator.NAO_PERMITIDO);
+                                && !PermissionValidatorBLL.valPermissaoBool(Tela.Fecha_Pedido_Nao_Efetivado_Gourmet, TipoPermissionEnumerator.Permitir, Login.get.User))
+                                    principal.callInputUserAndPassword("Limpar Pedido", Input_View.TIPO_INPUT.LIBERA_LIMPAR_TELA_PEDIDO_VOLTAR_P_MESA, Tela.Fecha_Pedido_Nao_Efetivado_Gourmet, TipoPermissionEnumerator.Permitir);
                                 else
                                     abrirMesa();
                             }
@@ -303,10 +303,10 @@ namespace Gourmet
                 // release; a table already open is entered directly.
                 if (!Movimento_MesaBLL.verificaMesaAberta(selMesa))
                 {
-                    if (PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.Nao_Permite_Abrir_Mesa, TipoPermissionEnumerator.NAO_PERMITIDO))
+                    if (PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.Nao_Permite_Abrir_Mesa, TipoPermissionEnumerator.Permitir))
                         configInicial(selMesa);
                     else
-                        principal.callInputUserAndPassword("Abrir Mesa", Input_View.TIPO_INPUT.LIBERA_ABRIR_MESA_SEARCH_COMANDA, Tela.Nao_Permite_Abrir_Mesa, TipoPermissionEnumerator.NAO_PERMITIDO, true);
+                        principal.callInputUserAndPassword("Abrir Mesa", Input_View.TIPO_INPUT.LIBERA_ABRIR_MESA_SEARCH_COMANDA, Tela.Nao_Permite_Abrir_Mesa, TipoPermissionEnumerator.Permitir, true);
                 }
                 else
                 {
@@ -453,7 +453,7 @@ namespace Gourmet
         {
             // When a cancellation reason is mandatory, the reason screen is opened instead of
             // cancelling here.
-            if (PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Tela.MotivoCancelamentoMovimento, TipoPermissionEnumerator.NAO_PERMITIDO))
+            if (PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Tela.MotivoCancelamentoMovimento, TipoPermissionEnumerator.Permitir))
                 new InputView.MotivoCancelamentoSearchUI(principal, MotivoCancelamento.TIPO_CANCELAMENTO.CANCELAR_NOTA.toInt(), movimento);
             else
                 cancelaMovimento(movimento);
@@ -463,7 +463,7 @@ namespace Gourmet
         public void desefetivarMovimento(Funcionario f)
         {
             Movimento mov = setaMovimentoPelaOrigem();
-            if (PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Tela.MotivoCancelamentoMovimento, TipoPermissionEnumerator.NAO_PERMITIDO))
+            if (PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Tela.MotivoCancelamentoMovimento, TipoPermissionEnumerator.Permitir))
                 if (origem.Equals(ORIGEM_CANCELAMENTO_NFCE.GOURMET))
                     new InputView.MotivoCancelamentoSearchUI(principal, MotivoCancelamento.TIPO_CANCELAMENTO.CANCELAR_NOTA.toInt(), mov);
                 else
@@ -791,7 +791,7 @@ namespace Gourmet
                 // Sending out orders still in preparation needs its own permission; valPermissao
                 // throws when it is missing.
                 if (listPedidosSelecionadosForDelivery.Exists(i => i.Delivery_Status.Equals(Movimento_Delivery_Status.DELIVERY_STATUS.EM_PREPARACAO.toInt())))
-                    PermissionValidatorBLL.valPermissao(Tela.Gerar_Entrega_Pedidos_Em_Preparacao, TipoPermissionEnumerator.NAO_PERMITIDO);
+                    PermissionValidatorBLL.valPermissao(Tela.Gerar_Entrega_Pedidos_Em_Preparacao, TipoPermissionEnumerator.Permitir);
 
                 // When any order has no courier, or the couriers differ, a courier must be chosen;
                 // otherwise the shared courier is reused.
@@ -923,10 +923,10 @@ namespace Gourmet
         {
             // Without access permission, a supervisor login is asked for before showing waiting
             // orders.
-            if (PermissionValidatorBLL.valPermissaoBool(Tela.AcessarPedidosEmEsperaGourmet, TipoPermissionEnumerator.ACESSAR, Login.get.User))
+            if (PermissionValidatorBLL.valPermissaoBool(Tela.AcessarPedidosEmEsperaGourmet, TipoPermissionEnumerator.Permitir, Login.get.User))
                 principal.callTelaPedidosEmEspera(selObject);
             else
-                principal.callInputUserAndPassword("Acessar pedidos em espera", Input_View.TIPO_INPUT.LIBERA_ACESSAR_PEDIDO_EM_ESPERA, Tela.AcessarPedidosEmEsperaGourmet, TipoPermissionEnumerator.ACESSAR);
+                principal.callInputUserAndPassword("Acessar pedidos em espera", Input_View.TIPO_INPUT.LIBERA_ACESSAR_PEDIDO_EM_ESPERA, Tela.AcessarPedidosEmEsperaGourmet, TipoPermissionEnumerator.Permitir);
         }
     }
 }

@@ -45,13 +45,13 @@ namespace Gourmet
                             //ver se é efetivado ou não
                             if (selObject.Efetivado ||
                                 PermissionValidatorBLL.valPermissaoBool(Entity.Tela.Fecha_Pedido_Nao_Efetivado_Gourmet,
-                                    TipoPermissionEnumerator.Gourmet, Login.get.User))
+                                    TipoPermissionEnumerator.Permitir, Login.get.User))
                             {
                                 callPedidosEmEspera();
                             }
                             else
                             {
-                                principal.callInputUserAndPassword("Limpar Pedido", Input_View.TIPO_INPUT.LIBERA_LIMPAR_TELA_PEDIDO_VOLTAR_P_PEDIDOS_ESPERA, Tela.Fecha_Pedido_Nao_Efetivado_Gourmet, TipoPermissionEnumerator.Gourmet);
+                                principal.callInputUserAndPassword("Limpar Pedido", Input_View.TIPO_INPUT.LIBERA_LIMPAR_TELA_PEDIDO_VOLTAR_P_PEDIDOS_ESPERA, Tela.Fecha_Pedido_Nao_Efetivado_Gourmet, TipoPermissionEnumerator.Permitir);
                             }
                         }
                         else
@@ -145,7 +145,7 @@ namespace Gourmet
                 // tax cancellation has actually succeeded.
                 if (movimentoSelec.Dados_NFe.Cancelado)
                 {
-                    LogBLL.save(TipoPermissionEnumerator.Gourmet, "Cancelou NFC-e saída Filial " + movimentoSelec.Filial.Codigo.ToString() + " Ide " + movimentoSelec.Ide.ToString(), Tela.Cancelar_NFCe, f);
+                    LogBLL.save(TipoPermissionEnumerator.Permitir, "Cancelou NFC-e saída Filial " + movimentoSelec.Filial.Codigo.ToString() + " Ide " + movimentoSelec.Ide.ToString(), Tela.Cancelar_NFCe, f);
                     desefetivarMovimento(Login.get.copyUser);
                 }
             }
@@ -167,7 +167,7 @@ namespace Gourmet
 
                 if (movimentoSelec.Dados_NFe.Cancelado)
                 {
-                    LogBLL.save(TipoPermissionEnumerator.Gourmet, "Cancelou CF-e saída Filial " + movimentoSelec.Filial.Codigo.ToString() + " Ide " + movimentoSelec.Ide.ToString(), Tela.Cancelar_CFe, f);
+                    LogBLL.save(TipoPermissionEnumerator.Permitir, "Cancelou CF-e saída Filial " + movimentoSelec.Filial.Codigo.ToString() + " Ide " + movimentoSelec.Ide.ToString(), Tela.Cancelar_CFe, f);
                     desefetivarMovimento(movimentoSelec);
                 }
             }
@@ -193,17 +193,17 @@ namespace Gourmet
                 //se for autorizada
                 if (movimentoSelec.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.AUTORIZADA.toStringDescription()))
                 {
-                    if (PermissionValidatorBLL.valPermissaoBool(Tela.Cancelar_NFCe, TipoPermissionEnumerator.Gourmet, Login.get.User))
+                    if (PermissionValidatorBLL.valPermissaoBool(Tela.Cancelar_NFCe, TipoPermissionEnumerator.Permitir, Login.get.User))
                         principal.callInputJustificarCancelNFCe(Login.get.User);
                     else
-                        principal.callInputUserAndPassword("Cancelar NFCe", Input_View.TIPO_INPUT.LIBERA_CANCELAMENTO_NFCE, Tela.Cancelar_NFCe, TipoPermissionEnumerator.Gourmet);
+                        principal.callInputUserAndPassword("Cancelar NFCe", Input_View.TIPO_INPUT.LIBERA_CANCELAMENTO_NFCE, Tela.Cancelar_NFCe, TipoPermissionEnumerator.Permitir);
                 }
                 else //se nao 
                 {
-                    if (PermissionValidatorBLL.valPermissaoBool(Tela.Desefetivar_Saida, TipoPermissionEnumerator.Gourmet, Login.get.User))
+                    if (PermissionValidatorBLL.valPermissaoBool(Tela.Desefetivar_Saida, TipoPermissionEnumerator.Permitir, Login.get.User))
                         desefetivarMovimento(Login.get.User);
                     else
-                        principal.callInputUserAndPassword("Desefetivar saída", Input_View.TIPO_INPUT.LIBERA_DESEFETIVAR_MOVIMENTO, Tela.Desefetivar_Saida, TipoPermissionEnumerator.Gourmet);
+                        principal.callInputUserAndPassword("Desefetivar saída", Input_View.TIPO_INPUT.LIBERA_DESEFETIVAR_MOVIMENTO, Tela.Desefetivar_Saida, TipoPermissionEnumerator.Permitir);
                 }
             }
             catch (Exception)
@@ -224,10 +224,10 @@ namespace Gourmet
             {
                 movimentoSelec.FirstOrDefault().setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFCe;
 
-                if (PermissionValidatorBLL.valPermissaoBool(Tela.Cancelar_NFCe, TipoPermissionEnumerator.Gourmet, Login.get.User))
+                if (PermissionValidatorBLL.valPermissaoBool(Tela.Cancelar_NFCe, TipoPermissionEnumerator.Permitir, Login.get.User))
                     principal.callInputJustificarCancelNFCe(Login.get.User);
                 else
-                    principal.callInputUserAndPassword("Cancelar NFCe", Input_View.TIPO_INPUT.LIBERA_CANCELAMENTO_NFCE, Tela.Cancelar_NFCe, TipoPermissionEnumerator.Gourmet);
+                    principal.callInputUserAndPassword("Cancelar NFCe", Input_View.TIPO_INPUT.LIBERA_CANCELAMENTO_NFCE, Tela.Cancelar_NFCe, TipoPermissionEnumerator.Permitir);
             }
             else
                 callDesefetivarMovimentos();
@@ -240,10 +240,10 @@ namespace Gourmet
 
             if (movimentoSelec.Any(i => i.Dados_NFe.isAutorizada()))
             {
-                if (PermissionValidatorBLL.valPermissaoBool(Tela.Cancelar_CFe, TipoPermissionEnumerator.Gourmet, Login.get.User))
+                if (PermissionValidatorBLL.valPermissaoBool(Tela.Cancelar_CFe, TipoPermissionEnumerator.Permitir, Login.get.User))
                     cancelaCFe(Login.get.User);
                 else
-                    principal.callInputUserAndPassword("Cancelar CFe", Input_View.TIPO_INPUT.LIBERA_CANCELAMENTO_CFE, Tela.Cancelar_CFe, TipoPermissionEnumerator.Gourmet);
+                    principal.callInputUserAndPassword("Cancelar CFe", Input_View.TIPO_INPUT.LIBERA_CANCELAMENTO_CFE, Tela.Cancelar_CFe, TipoPermissionEnumerator.Permitir);
             }
             else
                 callDesefetivarMovimentos();
@@ -251,10 +251,10 @@ namespace Gourmet
 
         void callDesefetivarMovimentos()
         {
-            if (PermissionValidatorBLL.valPermissaoBool(Tela.Desefetivar_Saida, TipoPermissionEnumerator.Gourmet, Login.get.User))
+            if (PermissionValidatorBLL.valPermissaoBool(Tela.Desefetivar_Saida, TipoPermissionEnumerator.Permitir, Login.get.User))
                 desefetivarMovimentos(false);
             else
-                principal.callInputUserAndPassword("Desefetivar saída", Input_View.TIPO_INPUT.LIBERA_DESEFETIVAR_MOVIMENTO, Tela.Desefetivar_Saida, TipoPermissionEnumerator.Gourmet);
+                principal.callInputUserAndPassword("Desefetivar saída", Input_View.TIPO_INPUT.LIBERA_DESEFETIVAR_MOVIMENTO, Tela.Desefetivar_Saida, TipoPermissionEnumerator.Permitir);
         }
 
         public void desefetivarMovimentos(bool movimentoDaVenda = false)
@@ -270,7 +270,7 @@ namespace Gourmet
             // When a cancellation reason is mandatory, the reason search screen takes over the
             // flow with movimentosDesefetivacao. Otherwise the movements are cancelled straight
             // away with no reason attached.
-            if (PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Tela.MotivoCancelamentoMovimento, TipoPermissionEnumerator.Gourmet))
+            if (PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Tela.MotivoCancelamentoMovimento, TipoPermissionEnumerator.Permitir))
                 new Gourmet.InputView.MotivoCancelamentoSearchUI(principal, MotivoCancelamento.TIPO_CANCELAMENTO.Movimento.toInt(), null, movimentosDesefetivacao);
             else
                 cancelaMovimentos(movimentosDesefetivacao);
@@ -333,17 +333,17 @@ namespace Gourmet
                 if (movimentoSelec.Dados_NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.AUTORIZADA.toStringDescription()))
                 {
                     //se o usuario logado tiver a permissao pode cancelar sem solicitar senha
-                    if (PermissionValidatorBLL.valPermissaoBool(Tela.Cancelar_CFe, TipoPermissionEnumerator.Gourmet, Login.get.User))
+                    if (PermissionValidatorBLL.valPermissaoBool(Tela.Cancelar_CFe, TipoPermissionEnumerator.Permitir, Login.get.User))
                         cancelaCFe(Login.get.User);
                     else
-                        principal.callInputUserAndPassword("Cancelar CFe", Input_View.TIPO_INPUT.LIBERA_CANCELAMENTO_CFE, Tela.Cancelar_CFe, TipoPermissionEnumerator.Gourmet);
+                        principal.callInputUserAndPassword("Cancelar CFe", Input_View.TIPO_INPUT.LIBERA_CANCELAMENTO_CFE, Tela.Cancelar_CFe, TipoPermissionEnumerator.Permitir);
                 }
                 else //se nao 
                 {
-                    if (PermissionValidatorBLL.valPermissaoBool(Tela.Desefetivar_Saida, TipoPermissionEnumerator.Gourmet, Login.get.User))
+                    if (PermissionValidatorBLL.valPermissaoBool(Tela.Desefetivar_Saida, TipoPermissionEnumerator.Permitir, Login.get.User))
                         desefetivarMovimento(Login.get.User);
                     else
-                        principal.callInputUserAndPassword("Desefetivar saída", Input_View.TIPO_INPUT.LIBERA_DESEFETIVAR_MOVIMENTO, Tela.Desefetivar_Saida, TipoPermissionEnumerator.Gourmet);
+                        principal.callInputUserAndPassword("Desefetivar saída", Input_View.TIPO_INPUT.LIBERA_DESEFETIVAR_MOVIMENTO, Tela.Desefetivar_Saida, TipoPermissionEnumerator.Permitir);
                 }
             }
             catch (Exception)
@@ -545,10 +545,10 @@ namespace Gourmet
         {
                     try
                     {
-                        if (BLL.PermissionValidatorBLL.valPermissaoBool(Tela.MesaReserva, TipoPermissionEnumerator.Gourmet, Login.get.User))
+                        if (BLL.PermissionValidatorBLL.valPermissaoBool(Tela.MesaReserva, TipoPermissionEnumerator.Permitir, Login.get.User))
                             principal.callInputReservaMesa();
                         else
-                            principal.callInputUserAndPassword("Reservar mesa", Input_View.TIPO_INPUT.LIBERA_PERMISSAO_RESERVAR_MESA, Tela.MesaReserva, TipoPermissionEnumerator.Gourmet);
+                            principal.callInputUserAndPassword("Reservar mesa", Input_View.TIPO_INPUT.LIBERA_PERMISSAO_RESERVAR_MESA, Tela.MesaReserva, TipoPermissionEnumerator.Permitir);
                     }
                     catch (Exception ex)
                     {
@@ -698,7 +698,7 @@ namespace Gourmet
         {
             // The dialog is modal. Any caller that should not continue on a failed login relies on
             // the exception thrown below, not on a return value.
-            Venda_RapidaUI_ExigeSenhaUser login = new Venda_RapidaUI_ExigeSenhaUser(telaPermissao, TipoPermissionEnumerator.Gourmet, validaPermissaoNegativa);
+            Venda_RapidaUI_ExigeSenhaUser login = new Venda_RapidaUI_ExigeSenhaUser(telaPermissao, TipoPermissionEnumerator.Permitir, validaPermissaoNegativa);
             login.ShowDialog();
 
             if (!login.blnValidado)

@@ -403,7 +403,7 @@ namespace Gourmet
             {
                 // When a cancellation reason is mandatory, the reason screen takes over and the
                 // item is not cancelled here.
-                if (PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Tela.MotivoCancelamentoItem, PermissionValidatorEnumerators.TipoPermissionEnumerator.CANCELAMENTO_ITEM))
+                if (PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Tela.MotivoCancelamentoItem, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir))
                     new InputView.MotivoCancelamentoSearchUI(principal, (int)MotivoCancelamento.TIPO_CANCELAMENTO.CANCELAMENTO_ITEM, null, null, func, tela);
                 else
                 {
@@ -795,7 +795,7 @@ namespace Gourmet
         {
             if (ignoraConfirmacao || principal.callMensagemYesNo($"Deseja realmente cancelar a {selObject.Movimento_Mesa.Mesa.getTipoMesa} {selObject.Movimento_Mesa.Mesa.Numero}?"))
             {
-                if (validCancelamentoItem && PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Tela.MotivoCancelamentoItem, PermissionValidatorEnumerators.TipoPermissionEnumerator.CANCELAMENTO_ITEM)) new InputView.MotivoCancelamentoSearchUI(principal, (int)MotivoCancelamento.TIPO_CANCELAMENTO.CANCELAMENTO_MESA, null, null, null, tela);
+                if (validCancelamentoItem && PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Tela.MotivoCancelamentoItem, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir)) new InputView.MotivoCancelamentoSearchUI(principal, (int)MotivoCancelamento.TIPO_CANCELAMENTO.CANCELAMENTO_MESA, null, null, null, tela);
                 else
                 {
                     Movimento_MesaBLL.fechaMesaNaoEfetivadaTransaction(selObject, f, Login.get.Gourmet.AreasImpressao);

@@ -233,9 +233,9 @@ namespace Gourmet
             try
             {
                 validRecebimento();
-                if (PermissionValidatorBLL.valPermissaoBool(Tela.Cancela_Recebimento_Gourmet, PermissionValidatorEnumerators.TipoPermissionEnumerator.PORME, Login.get.User))
+                if (PermissionValidatorBLL.valPermissaoBool(Tela.Cancela_Recebimento_Gourmet, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Login.get.User))
                     principal.callInputPassword("Cancelar todos os recebimentos", Login.get.copyUser, Input_View.TIPO_INPUT.CANCELAMENTO_TODOS_RECEBIMENTOS);
-                else principal.callInputUserAndPassword("Cancelar todos os recebimentos", Input_View.TIPO_INPUT.LIBERA_CANCELAMENTO_TODOS_RECEBIMENTOS, Tela.Cancela_Recebimento_Gourmet, PermissionValidatorEnumerators.TipoPermissionEnumerator.PORME);
+                else principal.callInputUserAndPassword("Cancelar todos os recebimentos", Input_View.TIPO_INPUT.LIBERA_CANCELAMENTO_TODOS_RECEBIMENTOS, Tela.Cancela_Recebimento_Gourmet, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
             }
             #region catch/finaly
             catch (System.Exception ex)
@@ -349,9 +349,9 @@ namespace Gourmet
 
                 validCallMoverItens();
 
-                if (PermissionValidatorBLL.valPermissaoBool(Tela.Mover_Itens, PermissionValidatorEnumerators.TipoPermissionEnumerator.PORME, Login.get.User))
+                if (PermissionValidatorBLL.valPermissaoBool(Tela.Mover_Itens, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Login.get.User))
                     callMoverItens(Login.get.User);
-                else principal.callInputUserAndPassword("Mover itens", Input_View.TIPO_INPUT.LIBERA_MOVER_ITENS, Tela.Mover_Itens, PermissionValidatorEnumerators.TipoPermissionEnumerator.PORME);
+                else principal.callInputUserAndPassword("Mover itens", Input_View.TIPO_INPUT.LIBERA_MOVER_ITENS, Tela.Mover_Itens, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
             }
             #region catch/finaly
             catch (System.Exception ex)
@@ -552,7 +552,7 @@ namespace Gourmet
                 // product can have its own ExigeSenha flag.
                 if (prod.isVariante())
                 {
-                    if (prod.ExigeSenha && PermissionValidatorBLL.valPermissaoNegativaObrigatoriedadeBool(Tela.LiberarProdutoComSenha, PermissionValidatorEnumerators.TipoPermissionEnumerator.PORME, null))
+                    if (prod.ExigeSenha && PermissionValidatorBLL.valPermissaoNegativaObrigatoriedadeBool(Tela.LiberarProdutoComSenha, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, null))
                     {
                         if (Login.get.Gourmet.UsarSenhaBarras)
                         {
@@ -582,7 +582,7 @@ namespace Gourmet
                     }
                 }
 
-                if (prod.ExigeSenha && PermissionValidatorBLL.valPermissaoNegativaObrigatoriedadeBool(Tela.LiberarProdutoComSenha, PermissionValidatorEnumerators.TipoPermissionEnumerator.PORME, null))
+                if (prod.ExigeSenha && PermissionValidatorBLL.valPermissaoNegativaObrigatoriedadeBool(Tela.LiberarProdutoComSenha, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, null))
                 {
                     if (Login.get.Gourmet.UsarSenhaBarras)
                     {
@@ -726,7 +726,7 @@ namespace Gourmet
                 // the payment request is remembered for informaClienteComandaVaziaLiberado.
                 if (selObject.Ide.isEmpty() && selMesa.Ide.isNotEmpty() && selMesa.isComanda())
                 {
-                    if (Movimento_MesaBLL.verificaMesaAberta(selMesa) || PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.Nao_Permite_Abrir_Mesa, PermissionValidatorEnumerators.TipoPermissionEnumerator.PORME))
+                    if (Movimento_MesaBLL.verificaMesaAberta(selMesa) || PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.Nao_Permite_Abrir_Mesa, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir))
                     {
                         selObject = Movimento_MesaBLL.atrelaClienteComandaTransaction(selMesa, cliente);
                         callMesaAberta();
@@ -738,7 +738,7 @@ namespace Gourmet
                         // The origin tab nickname is cleared so the release flow does not treat
                         // this as a tab being moved.
                         principal.apelidoComandaOrigem = null;
-                        principal.callInputUserAndPassword("Abrir Mesa", Input_View.TIPO_INPUT.LiberaAbrirComandaVazia, Tela.Nao_Permite_Abrir_Mesa, PermissionValidatorEnumerators.TipoPermissionEnumerator.PORME, true);
+                        principal.callInputUserAndPassword("Abrir Mesa", Input_View.TIPO_INPUT.LiberaAbrirComandaVazia, Tela.Nao_Permite_Abrir_Mesa, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, true);
                         return;
                     } 
                 }

@@ -288,14 +288,14 @@ namespace Gourmet
                 // Users with the reimpression permission print at once; others must have a
                 // supervisor authorize through the login dialog, which continues the print
                 // afterwards.
-                if (PermissionValidatorBLL.valPermissaoBool(Tela.Reimpressao_Item, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.LiberadoSemSenha, Login.get.User))
+                if (PermissionValidatorBLL.valPermissaoBool(Tela.Reimpressao_Item, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Login.get.User))
                 {
                     MovimentoBLL.imprimeItemNasAreasDeImpressaAndLancaKds(vendaRapidaUi.selObject, vendaRapidaUi.selMov_Prod, TIPO_IMPRESSAO_ITEM.REIMPRESSAO, Login.get.Gourmet.AreasImpressao,
                         false, false, false);
                 }
                 else
                 {
-                    vendaRapidaUi.principal.callInputUserAndPassword("Reimprimir item", Input_View.TIPO_INPUT.LIBERA_REIMPRIMIR_ITEM, Tela.Reimpressao_Item, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.LiberadoSemSenha);
+                    vendaRapidaUi.principal.callInputUserAndPassword("Reimprimir item", Input_View.TIPO_INPUT.LIBERA_REIMPRIMIR_ITEM, Tela.Reimpressao_Item, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
                 }
 
                 // Refreshed after printing so the button shows the new print date and user.
@@ -1003,8 +1003,8 @@ namespace Gourmet
                 // An unprinted item carries the default date; configButtons tests this directly as
                 // year 1900.
                 bool isPrinted = !vendaRapidaUi.selMov_Prod.Impressao_Data.isDefaultDate();
-                bool hasPermissionToPrinted = PermissionValidatorBLL.valPermissaoBool(Tela.AlterarQtdeItem, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.LiberadoSemSenha, Login.get.User);
-                bool hasPermissionNaoPrinted = PermissionValidatorBLL.valPermissaoBool(Tela.AlterarQtdeItemNaoImpresso, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.LiberadoSemSenha, Login.get.User);
+                bool hasPermissionToPrinted = PermissionValidatorBLL.valPermissaoBool(Tela.AlterarQtdeItem, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Login.get.User);
+                bool hasPermissionNaoPrinted = PermissionValidatorBLL.valPermissaoBool(Tela.AlterarQtdeItemNaoImpresso, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Login.get.User);
 
                 // Reads as hasPermissionToPrinted || (!isPrinted && hasPermissionNaoPrinted):
                 // permission for printed items also covers unprinted ones, while the unprinted
@@ -1019,7 +1019,7 @@ namespace Gourmet
                     // permission when the item was printed or when the user already holds the
                     // unprinted one, else the unprinted-item permission.
                     Tela newTela = isPrinted || hasPermissionNaoPrinted ? Tela.AlterarQtdeItem : Tela.AlterarQtdeItemNaoImpresso;
-                    vendaRapidaUi.principal.callInputUserAndPassword(newTela.Nome, Input_View.TIPO_INPUT.LIBERA_ALTERAR_QTDE_ITEM, newTela, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.LiberadoSemSenha);
+                    vendaRapidaUi.principal.callInputUserAndPassword(newTela.Nome, Input_View.TIPO_INPUT.LIBERA_ALTERAR_QTDE_ITEM, newTela, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
                 }
             }
             catch (Exception ex)

@@ -844,8 +844,8 @@ namespace Gourmet
                 // Both jobs are skipped when the user has the negative permission
                 // Nao_Permite_Gerar_XML_Automatico. Each job also needs its own BotXml validity
                 // check, and the pending check receives the export decision.
-                runExport = BLL.PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.Nao_Permite_Gerar_XML_Automatico, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gourmet) && BLL.BotXmlBLL.checkValidExportXML();
-                runPendencias = BLL.PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.Nao_Permite_Gerar_XML_Automatico, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gourmet) && BLL.BotXmlBLL.checkValidVerificarPendencias(runExport);
+                runExport = BLL.PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.Nao_Permite_Gerar_XML_Automatico, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir) && BLL.BotXmlBLL.checkValidExportXML();
+                runPendencias = BLL.PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.Nao_Permite_Gerar_XML_Automatico, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir) && BLL.BotXmlBLL.checkValidVerificarPendencias(runExport);
 
                 // The bot status panel is shown only when one of the two jobs will actually run.
                 if (runExport || runPendencias)
@@ -1015,10 +1015,10 @@ namespace Gourmet
 
         public void callOpenNewPedido()
         {
-            if (BLL.PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.Nao_Permite_Abrir_Pedido, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gourmet))
+            if (BLL.PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.Nao_Permite_Abrir_Pedido, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir))
                 callVendaRapidaUI(false);
             else
-                callInputUserAndPassword("Abrir Pedido", Input_View.TIPO_INPUT.LIBERA_ABRIR_PEDIDO, Tela.Nao_Permite_Abrir_Pedido, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gourmet, true);
+                callInputUserAndPassword("Abrir Pedido", Input_View.TIPO_INPUT.LIBERA_ABRIR_PEDIDO, Tela.Nao_Permite_Abrir_Pedido, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, true);
         }
         #endregion
 
@@ -1194,7 +1194,7 @@ namespace Gourmet
 
         public void callInputSearchClienteParaComanda(ApelidoComandaUI apelidoComandaOrigem)
         {
-            BLL.PermissionValidatorBLL.valPermissao(Tela.ClienteFornecedor, PermissionValidatorEnumerators.TipoPermissionEnumerator.MibeVio);
+            BLL.PermissionValidatorBLL.valPermissao(Tela.ClienteFornecedor, PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar);
 
             callInputSearchCliente();
             this.apelidoComandaOrigem = apelidoComandaOrigem;
@@ -1392,7 +1392,7 @@ namespace Gourmet
             callInput(Entity.Tela.Cancelar_TEF.Nome,
                         Input_View.TIPO_INPUT.GERAR_TEF,
                         Tela.Cancelar_TEF,
-                        PermissionValidatorEnumerators.TipoPermissionEnumerator.Gourmet,
+                        PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir,
                         mov,
                         fpg,
                         valorPag,
@@ -1831,7 +1831,7 @@ namespace Gourmet
                         if (inputView.Permitido)
                         {
                             Entity.Tela tela = Entity.Tela.NaoPermiteConsultaProdutos;
-                            BLL.LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gourmet, tela.logPermitiu("Liberou a consulta de produtos"), tela);
+                            BLL.LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, tela.logPermitiu("Liberou a consulta de produtos"), tela);
                             vendaRapidaView.principal.callInputSearchProduto();
                             inputView.searchProduto(vendaRapidaView.classifcMercView.getTxtBarcodeValue());
                         }
@@ -2152,7 +2152,7 @@ namespace Gourmet
                     if (DXSplashScreen.IsActive)
                         DXSplashScreen.Close();
 
-                    if (BLL.PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.Nao_Exibir_Aviso_Vencimento, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gourmet) || dias < 0)
+                    if (BLL.PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.Nao_Exibir_Aviso_Vencimento, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir) || dias < 0)
                     {
                         Liberacao_AvisoUI liberacao_AvisoUI =
                               new Liberacao_AvisoUI(dias) { Owner = GetWindow(this) };
@@ -2583,8 +2583,8 @@ namespace Gourmet
             this.movimento = movimento;
             this.inputViewPai = inputViewPai;
 
-            if (validPermissao(BLL.MovimentoBLL.getPermissaoReimpressaoByMovimento(movimento), PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitido) || 
-                BLL.PermissionValidatorBLL.valPermissaoNegativaBoolean(BLL.MovimentoBLL.getPermissaoReimpressaoByMovimento(movimento), PermissionValidatorEnumerators.TipoPermissionEnumerator.Gourmet))
+            if (validPermissao(BLL.MovimentoBLL.getPermissaoReimpressaoByMovimento(movimento), PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar) || 
+                BLL.PermissionValidatorBLL.valPermissaoNegativaBoolean(BLL.MovimentoBLL.getPermissaoReimpressaoByMovimento(movimento), PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir))
                 verificaTipoTicket();
             else
             {
@@ -2602,7 +2602,7 @@ namespace Gourmet
                     liberarPermissaoUI = new LiberarPermissaoUI(this, inputViewPai,
                                                                                     "Impressão de DF-e",
                                                                                     BLL.MovimentoBLL.getPermissaoReimpressaoByMovimento(movimento),
-                                                                                    PermissionValidatorEnumerators.TipoPermissionEnumerator.Gourmet,
+                                                                                    PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir,
                                                                                     true,
                                                                                     LiberarPermissaoUI.RETORNAR_PARA.INPUT_VIEW_PAI);
                     // Both the click and the key press lead back into

@@ -56,7 +56,7 @@ namespace PDV
                 linha = gridProdutos.getIntValueFromSelectedItemAndValidateRow("Linha");
                 //Cancelar certeza
                 bool buscaValidador = BLL.PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Tela.MotivoCancelamentoItem,
-                    Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Obrigatoriedade);
+                    Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
                 if (buscaValidador)
                 {
                     // In code mode the reason dialog receives the line number already chosen and

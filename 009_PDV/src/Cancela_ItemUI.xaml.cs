@@ -136,11 +136,11 @@ namespace PDV
                 if (cbMotivoCancelamento.DisplayText.isEmpty() &&
                     ((tipoMotivo.Equals(MotivoCancelamento.TIPO_CANCELAMENTO.ITEM)
                                 && BLL.PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Tela.MotivoCancelamentoItem,
-                        Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Obrigatoriedade, selFuncionario))
+                        Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, selFuncionario))
                     ||
                         (tipoMotivo.Equals(MotivoCancelamento.TIPO_CANCELAMENTO.MOVIMENTO)
                             && BLL.PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Tela.MotivoCancelamentoMovimento,
-                        Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Obrigatoriedade, selFuncionario))))
+                        Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, selFuncionario))))
                 {
                     cbMotivoCancelamento.focusAndSelectAll();
                     throw new ExceptionFP("É obrigatório selecionar o motivo do cancelamento.");
@@ -148,11 +148,11 @@ namespace PDV
                 else if (cbMotivoCancelamento.DisplayText.isEmpty() &&
                     ((tipoMotivo.Equals(MotivoCancelamento.TIPO_CANCELAMENTO.DESCONTOITEM)
                     && BLL.PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Tela.MotivoDescontoItem,
-                        Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Obrigatoriedade, selFuncionario))
+                        Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, selFuncionario))
                         ||
                         (tipoMotivo.Equals(MotivoCancelamento.TIPO_CANCELAMENTO.DESCONTOMOVIMENTO)
                         && BLL.PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Tela.MotivoDescontoMovimento,
-                        Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Obrigatoriedade, selFuncionario))))
+                        Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, selFuncionario))))
                 {
                     cbMotivoCancelamento.focusAndSelectAll();
                     throw new ExceptionFP("É obrigatório selecionar o motivo do desconto.");
@@ -161,7 +161,7 @@ namespace PDV
                 // Superusers never have to enter notes. Focus goes to the reason combo even though
                 // the missing value is the notes.
                 if(!selFuncionario.Permissao_Grupo.Superusuario && BLL.PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Tela.ObsCancelamento,
-                        Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Obrigatoriedade, selFuncionario) && txtObs.DisplayText.isEmpty())
+                        Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, selFuncionario) && txtObs.DisplayText.isEmpty())
                 {
                     cbMotivoCancelamento.focusAndSelectAll();
                     throw new ExceptionFP("O campo de observação é obrigatório.");

@@ -138,7 +138,7 @@ namespace PDV
                     // login is aborted.
                     if (MovimentoBLL.validDataUltimoMovimentoAndPermissao(filial))
                     {
-                        if (!this.callLiberarPassword(Tela.Permite_Data_Anterior_Ultima_Movimentacao, TipoPermissionEnumerator.Vb, false))
+                        if (!this.callLiberarPassword(Tela.Permite_Data_Anterior_Ultima_Movimentacao, TipoPermissionEnumerator.Permitir, false))
                             throw new ExceptionFP("Data do sistema anterior à data do último movimento");
                     }
                     if (Login.get.PDV.TabelaParaAtacado.isNotEmpty())
@@ -243,7 +243,7 @@ namespace PDV
         /// <summary>
         /// Método lida com o chamado da tela de LiberarCredential na tela de login
         /// </summary>
-        private bool callLiberarPassword(Tela telaPermissao, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator type = TipoPermissionEnumerator.Vb, bool validaPermissaoNegativa  = false)
+        private bool callLiberarPassword(Tela telaPermissao, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator type = TipoPermissionEnumerator.Permitir, bool validaPermissaoNegativa  = false)
         {
             bool acesso = false;
 
@@ -253,7 +253,7 @@ namespace PDV
             acesso = login.blnValidado;
 
             if (acesso)
-                LogBLL.save(TipoPermissionEnumerator.Vb, Tela.Permite_Data_Anterior_Ultima_Movimentacao.logPermitiu("Permitiu logar com data anterior à ultima movimentação"), Tela.Permite_Data_Anterior_Ultima_Movimentacao, login.userLiberou);
+                LogBLL.save(TipoPermissionEnumerator.Permitir, Tela.Permite_Data_Anterior_Ultima_Movimentacao.logPermitiu("Permitiu logar com data anterior à ultima movimentação"), Tela.Permite_Data_Anterior_Ultima_Movimentacao, login.userLiberou);
 
             return acesso;
         }

@@ -300,8 +300,8 @@ namespace PDV
 
 			// Both background jobs depend on the negative permission allowing automatic XML
 			// generation. Pending-document checks also depend on whether an export is due.
-			runExport = BLL.PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.Nao_Permite_Gerar_XML_Automatico, TipoPermissionEnumerator.Todos) && BLL.BotXmlBLL.checkValidExportXML();
-			runPendencias = BLL.PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.Nao_Permite_Gerar_XML_Automatico, TipoPermissionEnumerator.Todos) && checkValidVerificarPendencias(runExport);
+			runExport = BLL.PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.Nao_Permite_Gerar_XML_Automatico, TipoPermissionEnumerator.Permitir) && BLL.BotXmlBLL.checkValidExportXML();
+			runPendencias = BLL.PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.Nao_Permite_Gerar_XML_Automatico, TipoPermissionEnumerator.Permitir) && checkValidVerificarPendencias(runExport);
 			if (runExport || runPendencias)
 				caixaAbertoView.llgBot.Visibility = Visibility.Visible;
 			else
@@ -857,7 +857,7 @@ namespace PDV
 					if (DXSplashScreen.IsActive)
 						DXSplashScreen.Close();
 
-					if (BLL.PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.Nao_Exibir_Aviso_Vencimento, TipoPermissionEnumerator.Todos)
+					if (BLL.PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.Nao_Exibir_Aviso_Vencimento, TipoPermissionEnumerator.Permitir)
 						|| dias < 0)
 					{
 						Liberacao_AvisoUI liberacaoAvisoUI = new Liberacao_AvisoUI(dias)
@@ -891,8 +891,8 @@ namespace PDV
 				// A register opened on an earlier day forces closing unless the user is allowed or
 				// a supervisor password is given. Otherwise the open register is resumed.
 				if (validaFin.Abertura.Date < DateTime.Now.Date && 
-					!BLL.PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermitirUtilizarCaixaDiaAnterior, TipoPermissionEnumerator.Todos) && 
-					!callLiberarPassword(Tela.NaoPermitirUtilizarCaixaDiaAnterior, TipoPermissionEnumerator.Todos, true))
+					!BLL.PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermitirUtilizarCaixaDiaAnterior, TipoPermissionEnumerator.Permitir) && 
+					!callLiberarPassword(Tela.NaoPermitirUtilizarCaixaDiaAnterior, TipoPermissionEnumerator.Permitir, true))
 					callFechamentoCaixa();
 				else
 					callCaixaAberto();
@@ -948,11 +948,11 @@ namespace PDV
 				{
 					Owner = this
 				};
-				if (BLL.PermissionValidatorBLL.valPermissaoBool(Tela.BuscaVendas, TipoPermissionEnumerator.Usuario, Login.get.User))
+				if (BLL.PermissionValidatorBLL.valPermissaoBool(Tela.BuscaVendas, TipoPermissionEnumerator.Acessar, Login.get.User))
 					buscaVendaUI.ShowDialog();
 				else
 				{
-					if (callLiberarPassword(Tela.BuscaVendas, TipoPermissionEnumerator.Usuario))
+					if (callLiberarPassword(Tela.BuscaVendas, TipoPermissionEnumerator.Acessar))
 						buscaVendaUI.ShowDialog();
 					else
 						return;
@@ -989,9 +989,9 @@ namespace PDV
 		{
 			try
 			{
-				BLL.PermissionValidatorBLL.valPermissao(Tela.Tela_Abastecimento, TipoPermissionEnumerator.Usuario);
+				BLL.PermissionValidatorBLL.valPermissao(Tela.Tela_Abastecimento, TipoPermissionEnumerator.Acessar);
 
-				BLL.LogBLL.save(TipoPermissionEnumerator.Usuario, Tela.Tela_Abastecimento.logAcessou(), Tela.Tela_Abastecimento, false);
+				BLL.LogBLL.save(TipoPermissionEnumerator.Acessar, Tela.Tela_Abastecimento.logAcessou(), Tela.Tela_Abastecimento, false);
 				this.abastecimentoView = new Abastecimento_View(this);
 				this.abastecimentoView.initializeWindow();
 				this.grpUserControl.Children.Clear();
@@ -1074,7 +1074,7 @@ namespace PDV
 			{
 				verifyPrintTicket();
 				callContingenciaWindow();
-				if (BLL.PermissionValidatorBLL.valPermissaoBool(Tela.Fechamento_Caixa, TipoPermissionEnumerator.Usuario) || callLiberarPassword(Tela.Fechamento_Caixa, TipoPermissionEnumerator.Usuario, false))
+				if (BLL.PermissionValidatorBLL.valPermissaoBool(Tela.Fechamento_Caixa, TipoPermissionEnumerator.Acessar) || callLiberarPassword(Tela.Fechamento_Caixa, TipoPermissionEnumerator.Acessar, false))
 				{
 					FechamentoCaixaUI fechamento = new FechamentoCaixaUI(Login.get.CaixaMov, false)
 					{
@@ -1117,12 +1117,12 @@ namespace PDV
 
 		void callRelatorioFechamento()
 		{
-			if (BLL.PermissionValidatorBLL.valPermissaoBool(Tela.RelatorioResumoCaixaPdvGourmetNoFechamento, TipoPermissionEnumerator.Usuario) ||
-				callLiberarPassword(Tela.RelatorioResumoCaixaPdvGourmetNoFechamento, TipoPermissionEnumerator.Usuario))
+			if (BLL.PermissionValidatorBLL.valPermissaoBool(Tela.RelatorioResumoCaixaPdvGourmetNoFechamento, TipoPermissionEnumerator.Acessar) ||
+				callLiberarPassword(Tela.RelatorioResumoCaixaPdvGourmetNoFechamento, TipoPermissionEnumerator.Acessar))
 				TicketBLL.printTermica_FechamentoCaixa(Login.get.CaixaMov.Ide);
 		}
 
-		private bool callLiberarPassword(Tela telaPermissao, TipoPermissionEnumerator type = TipoPermissionEnumerator.Todos, bool validaPermissaoNegativa = false)
+		private bool callLiberarPassword(Tela telaPermissao, TipoPermissionEnumerator type = TipoPermissionEnumerator.Permitir, bool validaPermissaoNegativa = false)
 		{
 			bool blnretorno = false;
 
@@ -1401,7 +1401,7 @@ namespace PDV
 
 		public void callMonitorDelivery()
 		{
-			PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteAbrirMonitorDeliveryPDV, TipoPermissionEnumerator.Todos);
+			PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteAbrirMonitorDeliveryPDV, TipoPermissionEnumerator.Permitir);
 
 			MonitorDeliveryUIs.MonitorDeliveryUI monitorWindow = Application.Current.Windows.OfType<MonitorDeliveryUIs.MonitorDeliveryUI>().FirstOrDefault();
 

@@ -479,8 +479,8 @@ namespace PDV
                 // sale window.
                 if(windowsType == Produto_Search_Config.WINDOWS_PROD_SEARCH.PRODUTO_SEARCH_UI_FOTOGRAFIA_VENDA && Login.get.PDV.HabilitarDetalhesProdutosInicial)
                     detalhesProdutos();
-                else if (PermissionValidatorBLL.valPermissaoBool(Tela.Consulta_Detalhes_Produtos, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.NoOne) ||
-                (vendaUI?.callLiberarPassword(Tela.Consulta_Detalhes_Produtos, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.NoOne) == true))
+                else if (PermissionValidatorBLL.valPermissaoBool(Tela.Consulta_Detalhes_Produtos, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar) ||
+                (vendaUI?.callLiberarPassword(Tela.Consulta_Detalhes_Produtos, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar) == true))
                         detalhesProdutos();
             }
             catch(Exception ex)

@@ -239,7 +239,7 @@ namespace PDV
                 this.bStatus.Content = string.Empty;
                 // Commission cancel always needs supervisor approval; the approving user is passed
                 // on so the cancel is recorded against them.
-                if (this.telaVenda.callLiberarPassword(Tela.CancelarComissao, TipoPermissionEnumerator.Liberar, false, true, string.Empty))
+                if (this.telaVenda.callLiberarPassword(Tela.CancelarComissao, TipoPermissionEnumerator.Permitir, false, true, string.Empty))
                 {
                     MovimentoBLL.cancelarComissaoProdutoTransaction(telaVenda.selObject, this.movimentoProdutoPai, telaVenda.userLiberou);
                 }
@@ -261,7 +261,7 @@ namespace PDV
 
                 // Staff with their own reprint permission print at once; others must get a
                 // supervisor password approval first.
-                if (PermissionValidatorBLL.valPermissaoBool(Tela.Reimpressao_Item, TipoPermissionEnumerator.Liberar) || this.telaVenda.callLiberarPassword(Tela.Reimpressao_Item, TipoPermissionEnumerator.Liberar, false, false, string.Empty))
+                if (PermissionValidatorBLL.valPermissaoBool(Tela.Reimpressao_Item, TipoPermissionEnumerator.Permitir) || this.telaVenda.callLiberarPassword(Tela.Reimpressao_Item, TipoPermissionEnumerator.Permitir, false, false, string.Empty))
                 {
                     MovimentoBLL.imprimeItemNasAreasDeImpressaAndLancaKds(telaVenda.selObject, movimentoProdutoPai, TIPO_IMPRESSAO_ITEM.Reimpresso, Login.get.PDV.AreasImpressao, false, true, false);
                 }

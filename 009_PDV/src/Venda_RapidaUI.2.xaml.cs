@@ -528,7 +528,7 @@ namespace PDV
         /// <summary>
         /// Valida solicitação de liberação e retorna se o usuário é valido ou não
         /// </summary>
-        public bool callLiberarPassword(Tela telaPermissao, PermissionValidatorEnumerators.TipoPermissionEnumerator type = PermissionValidatorEnumerators.TipoPermissionEnumerator.PERMITE, bool validaPermissaoNegativa = false, bool saveLog = false, string customLogMenssagem = "")
+        public bool callLiberarPassword(Tela telaPermissao, PermissionValidatorEnumerators.TipoPermissionEnumerator type = PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, bool validaPermissaoNegativa = false, bool saveLog = false, string customLogMenssagem = "")
         {
             bool retorno = false;
 
@@ -545,7 +545,7 @@ namespace PDV
                     userLiberou = pass.userLiberou;
 
                     if (saveLog && pass.blnValidado)
-                        LogBLL.save(TipoPermissionEnumerator.PERMITE, customLogMenssagem, telaPermissao, pass.userLiberou);
+                        LogBLL.save(TipoPermissionEnumerator.Permitir, customLogMenssagem, telaPermissao, pass.userLiberou);
 
                     retorno = pass.blnValidado;
                 }
@@ -570,7 +570,7 @@ namespace PDV
                     userLiberou = pass.userLiberou;
 
                     if (saveLog && pass.blnValidado)
-                        LogBLL.save(TipoPermissionEnumerator.PERMITE, customLogMenssagem, telaPermissao, pass.userLiberou);
+                        LogBLL.save(TipoPermissionEnumerator.Permitir, customLogMenssagem, telaPermissao, pass.userLiberou);
                 }
                 catch (Exception ex)
                 {

@@ -37,8 +37,8 @@ namespace PDV {
                 }
 
                 if (BLL.PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteConsultaProdutos,
-                                                                                TipoPermissionEnumerator.Visualizar, null) ||
-                    callLiberarPassword(Tela.NaoPermiteConsultaProdutos, TipoPermissionEnumerator.Visualizar, true)) {
+                                                                                TipoPermissionEnumerator.Permitir, null) ||
+                    callLiberarPassword(Tela.NaoPermiteConsultaProdutos, TipoPermissionEnumerator.Permitir, true)) {
 
                     string strEan = txtEan.DisplayText;
                     // A "**" prefix drops only the first asterisk, so the dialog gets the text
@@ -109,8 +109,8 @@ namespace PDV {
         public void callTotem() {
             try {
                 if (BLL.PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteConsultaProdutosTotem,
-                                                                                TipoPermissionEnumerator.Visualizar, null) ||
-                    callLiberarPassword(Tela.NaoPermiteConsultaProdutosTotem, TipoPermissionEnumerator.Visualizar, true)) {
+                                                                                TipoPermissionEnumerator.Permitir, null) ||
+                    callLiberarPassword(Tela.NaoPermiteConsultaProdutosTotem, TipoPermissionEnumerator.Permitir, true)) {
 
                     TotemUI window = new TotemUI(principal, Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.PDV_PRODSALES_RAPIDA_ACTION, null) { Owner = principal };
                     window.ShowDialog();
@@ -331,7 +331,7 @@ namespace PDV {
                             // The switch is refused when the customer has a mandatory salesperson
                             // and the user lacks the permission to override it. It is also refused
                             // when the configuration keeps the movement's salesperson.
-                            if(!BLL.PermissionValidatorBLL.valPermissaoBool(Tela.Altera_Vendedor_Obrigatorio_Cliente,TipoPermissionEnumerator.Visualizar, Entity.Login.get.User) && !selObject.Cli_For.Vendedor_Obrigatorio.Codigo.Equals(0)) {
+                            if(!BLL.PermissionValidatorBLL.valPermissaoBool(Tela.Altera_Vendedor_Obrigatorio_Cliente,TipoPermissionEnumerator.Permitir, Entity.Login.get.User) && !selObject.Cli_For.Vendedor_Obrigatorio.Codigo.Equals(0)) {
                                 throw new ExceptionFP(TROCA_VENDEDOR_CLI_OBRIGATORIO);
                             }
 

@@ -33,7 +33,7 @@ namespace PDV
                 validCliente();
                 // Blocks the add when the user's permission for this screen denies launching
                 // products.
-                BLL.PermissionValidatorBLL.valPermissaoNegativa(Entity.Tela.NaoPermiteLancarProdutosPDV, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.GRAVAR);
+                BLL.PermissionValidatorBLL.valPermissaoNegativa(Entity.Tela.NaoPermiteLancarProdutosPDV, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
                 checkFaturamentoPendente(selObject, prodSel);
                 if (prodSel.isGrade())
                 {
@@ -49,8 +49,8 @@ namespace PDV
                 {
                     // The password prompt comes before the variation picker, so a product that
                     // requires a password cannot reach variant selection without it.
-                    if (prodSel.ExigeSenha && BLL.PermissionValidatorBLL.valPermissaoNegativaObrigatoriedadeBool(Entity.Tela.LiberarProdutoComSenha, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.GRAVAR))
-                        callLiberarPassword(Entity.Tela.LiberarProdutoComSenha, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.GRAVAR);
+                    if (prodSel.ExigeSenha && BLL.PermissionValidatorBLL.valPermissaoNegativaObrigatoriedadeBool(Entity.Tela.LiberarProdutoComSenha, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir))
+                        callLiberarPassword(Entity.Tela.LiberarProdutoComSenha, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
                     bool result = callVariacaoProduto(prodSel);
                     if (!result)
                         throw new Exceptions.ExceptionFP("Produto variante. Pressione seta para cima para escolher as variações.");
@@ -170,8 +170,8 @@ namespace PDV
 
                 // Password release is required again here, because grade and plain products do not
                 // pass through the variant branch above.
-                if (prodSel.ExigeSenha && BLL.PermissionValidatorBLL.valPermissaoNegativaObrigatoriedadeBool(Entity.Tela.LiberarProdutoComSenha, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.GRAVAR))
-                    callLiberarPassword(Entity.Tela.LiberarProdutoComSenha, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.GRAVAR);
+                if (prodSel.ExigeSenha && BLL.PermissionValidatorBLL.valPermissaoNegativaObrigatoriedadeBool(Entity.Tela.LiberarProdutoComSenha, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir))
+                    callLiberarPassword(Entity.Tela.LiberarProdutoComSenha, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
 
                 Entity.Movimento_Produto movProd = new Entity.Movimento_Produto();
                 Entity.ProdutoComposicao composicao = new Entity.ProdutoComposicao();
@@ -588,8 +588,8 @@ namespace PDV
                     {
                         if (mensagemPdv("Deseja cancelar a conferência de mesa?"))
                         {
-                            if (BLL.PermissionValidatorBLL.valPermissaoBool(Entity.Tela.Cancelar_Fechar_Mesa, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.GRAVAR, Entity.Login.@get.User)
-                                || callLiberarPassword(Entity.Tela.Cancelar_Fechar_Mesa, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.GRAVAR))
+                            if (BLL.PermissionValidatorBLL.valPermissaoBool(Entity.Tela.Cancelar_Fechar_Mesa, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Entity.Login.@get.User)
+                                || callLiberarPassword(Entity.Tela.Cancelar_Fechar_Mesa, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir))
                             {
                                 BLL.MovimentoBLL.cancelaConferenciaMesa(selObject, selVendedor);
                                 selObject.ModoRecebimento = false;
@@ -602,9 +602,9 @@ namespace PDV
                     {
                         // passo true means the action is restricted; a granted password clears the
                         // restriction.
-                        bool passo = BLL.PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Entity.Tela.NaoPermiteCancelarModoRecebimento, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.GRAVAR);
+                        bool passo = BLL.PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Entity.Tela.NaoPermiteCancelarModoRecebimento, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
                         if (passo)
-                            passo = !callLiberarPassword(Entity.Tela.NaoPermiteCancelarModoRecebimento, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.GRAVAR, true, false);
+                            passo = !callLiberarPassword(Entity.Tela.NaoPermiteCancelarModoRecebimento, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, true, false);
                         if (!passo && mensagemPdv("Deseja cancelar o modo recebimento?"))
                         {
                             ProcessamentoModalUI.removeAllFinanceiro(this, selObject, progressoParameter);
@@ -646,7 +646,7 @@ namespace PDV
                     // sale open.
                     if (Login.@get.PDV.ExigeSenhaFecharTela && selObject.ProdutosOnlyEntradaSaida.Any())
                     {
-                        if (callLiberarPassword(Tela.Permite_Fechar_Saida, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.GRAVAR))
+                        if (callLiberarPassword(Tela.Permite_Fechar_Saida, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir))
                             passo = true;
                         else
                             passo = false;

@@ -40,9 +40,9 @@ namespace PDV
 
                 // Without the permission, another user can authorize by password. If that fails,
                 // the method returns silently without an error message.
-                if (BLL.PermissionValidatorBLL.valPermissaoBool(Entity.Tela.Cancelar_NFe, TipoPermissionEnumerator.PDV, userCancela) is false)
+                if (BLL.PermissionValidatorBLL.valPermissaoBool(Entity.Tela.Cancelar_NFe, TipoPermissionEnumerator.Permitir, userCancela) is false)
                 {
-                    if (callLiberarPassword(Entity.Tela.Cancelar_NFe, TipoPermissionEnumerator.PDV))
+                    if (callLiberarPassword(Entity.Tela.Cancelar_NFe, TipoPermissionEnumerator.Permitir))
                         userCancela = userLiberou;
                     else
                         return;
@@ -56,7 +56,7 @@ namespace PDV
                 // cancellation reason asked for.
                 if (selObject.Dados_NFe.Cancelado)
                 {
-                    BLL.LogBLL.save(TipoPermissionEnumerator.PDV, Entity.Tela.Cancelar_NFe.logPermitiu($"Cancelou NF-e saída Filial {selObject.Filial.Codigo} Ide {selObject.Ide}"), Entity.Tela.Cancelar_NFe);
+                    BLL.LogBLL.save(TipoPermissionEnumerator.Permitir, Entity.Tela.Cancelar_NFe.logPermitiu($"Cancelou NF-e saída Filial {selObject.Filial.Codigo} Ide {selObject.Ide}"), Entity.Tela.Cancelar_NFe);
                     callMotivoCancelamentoMovimentoSearch();
                 }
 
@@ -206,9 +206,9 @@ namespace PDV
                 if (selObject.Dados_NFe.NFe_Situacao.Equals('A'.ToString()) == false)
                     throw new Util.Exceptions.ExceptionFP("CFe deve estar Autorizado para ser cancelado");
 
-                if (BLL.PermissionValidatorBLL.valPermissaoBool(Entity.Tela.Cancelar_CFe, TipoPermissionEnumerator.PDV, userCancela) is false)
+                if (BLL.PermissionValidatorBLL.valPermissaoBool(Entity.Tela.Cancelar_CFe, TipoPermissionEnumerator.Permitir, userCancela) is false)
                 {
-                    if (callLiberarPassword(Entity.Tela.Cancelar_CFe, TipoPermissionEnumerator.PDV))
+                    if (callLiberarPassword(Entity.Tela.Cancelar_CFe, TipoPermissionEnumerator.Permitir))
                         userCancela = userLiberou;
                     else
                         return;
@@ -219,7 +219,7 @@ namespace PDV
 
                 if (selObject.Dados_NFe.Cancelado)
                 {
-                    BLL.LogBLL.save(TipoPermissionEnumerator.PDV, $"Cancelou CF-e saída Filial {selObject.Filial.Codigo.ToString()} Ide {selObject.Ide.ToString()}", Entity.Tela.Cancelar_CFe);
+                    BLL.LogBLL.save(TipoPermissionEnumerator.Permitir, $"Cancelou CF-e saída Filial {selObject.Filial.Codigo.ToString()} Ide {selObject.Ide.ToString()}", Entity.Tela.Cancelar_CFe);
                     callMotivoCancelamentoMovimentoSearch();
                 }
 
@@ -264,7 +264,7 @@ namespace PDV
 
             if (BLL.MovimentoBLL.validPermiteImprimirTicketDeVendaNaoEfetivado(selObject) &&
                 callLiberarPassword(Entity.Tela.ExigirEfetivacaoImpressaoTicketVenda,
-                TipoPermissionEnumerator.PDV, true, true) == false)
+                TipoPermissionEnumerator.Permitir, true, true) == false)
             {
                 throw new Util.Exceptions.ExceptionFP(Entity.Tela.ExigirEfetivacaoImpressaoTicketVenda.Nome);
             }
@@ -275,21 +275,21 @@ namespace PDV
             BLL.MovimentoBLL.validPrintTicketOrDav(selObject);
 
             if (BLL.MovimentoBLL.validPermiteImprimirDavDeVenda(selObject) &&
-                callLiberarPassword(Entity.Tela.ImpressaoDav, TipoPermissionEnumerator.PDV, true, true) == false)
+                callLiberarPassword(Entity.Tela.ImpressaoDav, TipoPermissionEnumerator.Permitir, true, true) == false)
             {
                 throw new Util.Exceptions.ExceptionFP(Entity.Tela.ImpressaoDav.Nome);
             }
 
             if (BLL.MovimentoBLL.validPermiteImprimirDavDeVendaNaoEfetivado(selObject) &&
                 callLiberarPassword(Entity.Tela.ExigirEfetivacaoImpressaoDavMovimento,
-                TipoPermissionEnumerator.PDV, true, true) == false)
+                TipoPermissionEnumerator.Permitir, true, true) == false)
             {
                 throw new Util.Exceptions.ExceptionFP(Entity.Tela.ExigirEfetivacaoImpressaoDavMovimento.Nome);
             }
 
             if (BLL.MovimentoBLL.validPermiteReimpressaoDav(selObject) &&
                 callLiberarPassword(Entity.Tela.NaoPermiteReimprimirDav,
-                TipoPermissionEnumerator.PDV, true, true) == false)
+                TipoPermissionEnumerator.Permitir, true, true) == false)
             {
                 throw new Util.Exceptions.ExceptionFP(Entity.Tela.NaoPermiteReimprimirDav.Nome);
             }
@@ -316,7 +316,7 @@ namespace PDV
                 if (validPermissao)
                 {
                     if (BLL.MovimentoBLL.validPermitePrimeiraImpressaoTicket(selObject) &&
-                    callLiberarPassword(Entity.Tela.ImpressaoTicket, TipoPermissionEnumerator.PDV, false, true) is false)
+                    callLiberarPassword(Entity.Tela.ImpressaoTicket, TipoPermissionEnumerator.Permitir, false, true) is false)
                         throw new Util.Exceptions.ExceptionFP(Entity.Tela.ImpressaoTicket.Nome);
 
 
@@ -324,7 +324,7 @@ namespace PDV
                     // TicketImpressoData is set.
                     if (BLL.MovimentoBLL.validPermiteReimpressaoAndPrimeiraImpressaoTicket(selObject) &&
                         selObject.TicketImpressoData.isNotDefaultDate() &&
-                        callLiberarPassword(Entity.Tela.NaoPermiteReimpressaoTicket, TipoPermissionEnumerator.PDV, true, true) is false)
+                        callLiberarPassword(Entity.Tela.NaoPermiteReimpressaoTicket, TipoPermissionEnumerator.Permitir, true, true) is false)
                         throw new Util.Exceptions.ExceptionFP(Entity.Tela.NaoPermiteReimpressaoTicket.Nome + " ou " + Entity.Tela.ImpressaoTicket.Nome);
                 }
 
@@ -543,14 +543,14 @@ namespace PDV
             {
                 // This passes null as the user, unlike the cancel methods. Both branches open the
                 // same dialog, and the second one is reached only through a password release.
-                if (BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.Enviar_Contingencia_NFCe, TipoPermissionEnumerator.PDV, null))
+                if (BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.Enviar_Contingencia_NFCe, TipoPermissionEnumerator.Permitir, null))
                 {
                     var UI = new ContingenciaUI(false, false, Entity.Keys.TIPO.PDV) { Owner = principal };
                     UI.ShowDialog();
                 }
                 else
                 {
-                    if (callLiberarPassword(Entity.Tela.Enviar_Contingencia_NFCe, TipoPermissionEnumerator.PDV))
+                    if (callLiberarPassword(Entity.Tela.Enviar_Contingencia_NFCe, TipoPermissionEnumerator.Permitir))
                     {
                         var UI = new ContingenciaUI(false, false, Entity.Keys.TIPO.PDV) { Owner = principal };
                         UI.ShowDialog();
@@ -570,8 +570,8 @@ namespace PDV
             {
                 // The options screen opens unless the negative permission blocks it and no
                 // password release is given.
-                if (BLL.PermissionValidatorBLL.valPermissaoNegativaBoolean(Entity.Tela.NaoPermiteAbrirOutrasOpcoesPdv, TipoPermissionEnumerator.PDV)
-                    || callLiberarPassword(Entity.Tela.NaoPermiteAbrirOutrasOpcoesPdv, TipoPermissionEnumerator.PDV, true))
+                if (BLL.PermissionValidatorBLL.valPermissaoNegativaBoolean(Entity.Tela.NaoPermiteAbrirOutrasOpcoesPdv, TipoPermissionEnumerator.Permitir)
+                    || callLiberarPassword(Entity.Tela.NaoPermiteAbrirOutrasOpcoesPdv, TipoPermissionEnumerator.Permitir, true))
                 {
                     using (var oOUI = new OutrasOpcoes(this) { Owner = principal })
                     {

@@ -112,7 +112,7 @@ namespace PDV {
 
                         // For a whole-sale discount, a reason is asked for only when the
                         // permission makes it mandatory.
-                        if (BLL.PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Entity.Tela.MotivoDescontoMovimento, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Pdv))
+                        if (BLL.PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Entity.Tela.MotivoDescontoMovimento, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir))
                         {
                             CancelarMovimentoSearch sw = new CancelarMovimentoSearch(Entity.MotivoCancelamento.TIPO_CANCELAMENTO.CancelarDesAc);
                             sw.Owner = principal;
@@ -165,8 +165,8 @@ namespace PDV {
 
                 // Access is granted if the user has no blocking permission, or if someone releases
                 // it by password.
-                if (BLL.PermissionValidatorBLL.valPermissaoNegativaBoolean(Entity.Tela.NaoPermiteAbrirMenuAdministrativo, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Pdv, null)
-                    || this.callLiberarPassword(Entity.Tela.NaoPermiteAbrirMenuAdministrativo, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Pdv))
+                if (BLL.PermissionValidatorBLL.valPermissaoNegativaBoolean(Entity.Tela.NaoPermiteAbrirMenuAdministrativo, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, null)
+                    || this.callLiberarPassword(Entity.Tela.NaoPermiteAbrirMenuAdministrativo, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir))
                 {
                     BLL.Tef.TransacaoAdministrativaTefBLL.efetuar(this.progressoParameter);
                 }
@@ -181,7 +181,7 @@ namespace PDV {
         {
             try
             {
-                this.callLiberarPassword(Entity.Tela.CancelarComissao, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Pdv, false);
+                this.callLiberarPassword(Entity.Tela.CancelarComissao, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, false);
 
                 // The commission is cancelled on behalf of the user recorded by the password
                 // release above.
@@ -201,7 +201,7 @@ namespace PDV {
             {
                 this.validAlterarComissao();
 
-                if (BLL.PermissionValidatorBLL.valPermissaoBool(Entity.Tela.AlterarComissao, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Pdv) || this.callLiberarPassword(Entity.Tela.AlterarComissao, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Pdv, false))
+                if (BLL.PermissionValidatorBLL.valPermissaoBool(Entity.Tela.AlterarComissao, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir) || this.callLiberarPassword(Entity.Tela.AlterarComissao, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, false))
                 {
                     Window win = MibeVio.App.criaWindow(new ComissaoUI(this.selObject), this.principal);
                     win.Owner = principal;
@@ -609,9 +609,9 @@ namespace PDV {
                     // A payment form that needs authorization is blocked here only where the
                     // permission makes it mandatory. A refused password ends the payment without
                     // an error.
-                    if (forma.SolicitarAutorizacao && BLL.PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Entity.Tela.NaoPermiteReceberFormasComAutorizacao, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Pdv))
+                    if (forma.SolicitarAutorizacao && BLL.PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Entity.Tela.NaoPermiteReceberFormasComAutorizacao, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir))
                     {
-                        if (!this.callLiberarPassword(Entity.Tela.NaoPermiteReceberFormasComAutorizacao, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Pdv, true, true, "Permitiu recebimento forma " + forma.Descricao + " no movimento " + selObject.getSeqOrIde))
+                        if (!this.callLiberarPassword(Entity.Tela.NaoPermiteReceberFormasComAutorizacao, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, true, true, "Permitiu recebimento forma " + forma.Descricao + " no movimento " + selObject.getSeqOrIde))
                             return;
                     }
 
@@ -694,11 +694,11 @@ namespace PDV {
 
                 // The release is logged under the user who entered the password, with the sale
                 // sequence and the branch code.
-                if (this.callLiberarPassword(Entity.Tela.Liberar_Venda, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Pdv, false, false))
+                if (this.callLiberarPassword(Entity.Tela.Liberar_Venda, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, false, false))
                 {
                     selObject.Liberou_Saida = true;
                     this.selObject.Liberou_User = this.userLiberou;
-                    BLL.LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Pdv, Entity.Tela.Liberar_Venda.logPermitiu("Liberou Saída " + selObject.getSeqOrIde + " Filial " + selObject.Filial.Codigo.ToString()), Entity.Tela.Liberar_Venda, this.selObject.Liberou_User, this.selObject.Ide);
+                    BLL.LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Entity.Tela.Liberar_Venda.logPermitiu("Liberou Saída " + selObject.getSeqOrIde + " Filial " + selObject.Filial.Codigo.ToString()), Entity.Tela.Liberar_Venda, this.selObject.Liberou_User, this.selObject.Ide);
                 } 
                 
                 // The footer icons are refreshed even when the password is refused.

@@ -358,7 +358,7 @@ namespace PDV
                 {
                     // A user who has the negative permission is stopped here by the exception,
                     // before any state is changed.
-                    PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteAtivarModoRecebimentoPDV, PermissionValidatorEnumerators.TipoPermissionEnumerator.Usuario);
+                    PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteAtivarModoRecebimentoPDV, PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar);
                     if (Login.get.PDV.VerificarEstoqueAntesRecebimento)
                     {
                         MovimentoBLL.checkEstoque(selObject);

@@ -226,7 +226,7 @@ namespace PDV
                 // logs that a supervisor allowed the table change.
                 if (!PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteTrocarTabelaPrecoPDV))
                 {
-                    if (callLiberarPassword(Tela.NaoPermiteTrocarTabelaPrecoPDV, TipoPermissionEnumerator.negativa, true, true, "Permitiu usuário trocar tabela de preço PDV."))
+                    if (callLiberarPassword(Tela.NaoPermiteTrocarTabelaPrecoPDV, TipoPermissionEnumerator.Permitir, true, true, "Permitiu usuário trocar tabela de preço PDV."))
                         callTabela();
                 }
                 else callTabela();
@@ -259,7 +259,7 @@ namespace PDV
             {
                 // This is a negative permission, so users without the restriction pass at once.
                 // Setting mudaQtd makes the next EAN entry act as a quantity multiplier.
-                if (PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPodeLancarQtdeAsteriscoPdv) || callLiberarPassword(Tela.NaoPodeLancarQtdeAsteriscoPdv, TipoPermissionEnumerator.negativa, true))
+                if (PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPodeLancarQtdeAsteriscoPdv) || callLiberarPassword(Tela.NaoPodeLancarQtdeAsteriscoPdv, TipoPermissionEnumerator.Permitir, true))
                 {
                     mudaQtd = true;
                     setTxtEan(true);
@@ -331,7 +331,7 @@ namespace PDV
             // (mesa not null) it is waived only when IgnorarExigeSenhaParaMesaComanda is also on.
             if (Login.get.PDV.ExigeSenhaFecharTela)
                 if (mesa == null || (mesa != null && !Login.get.PDV.IgnorarExigeSenhaParaMesaComanda))
-                    return callLiberarPassword(Tela.Permite_Fechar_Saida, TipoPermissionEnumerator.negativa);
+                    return callLiberarPassword(Tela.Permite_Fechar_Saida, TipoPermissionEnumerator.Permitir);
 
             return true;
         }
@@ -381,9 +381,9 @@ namespace PDV
                 // user is replaced by the supervisor who released the action, but only
                 // callMotivoCancelamentoMovimentoSearch follows. The reversal itself is not called
                 // here.
-                if (!PermissionValidatorBLL.valPermissaoBool(Tela.Desefetivar_Saida, TipoPermissionEnumerator.negativa, user))
+                if (!PermissionValidatorBLL.valPermissaoBool(Tela.Desefetivar_Saida, TipoPermissionEnumerator.Permitir, user))
                 {
-                    if (callLiberarPassword(Tela.Desefetivar_Saida, TipoPermissionEnumerator.negativa))
+                    if (callLiberarPassword(Tela.Desefetivar_Saida, TipoPermissionEnumerator.Permitir))
                         user = userLiberou;
                     else return;
                 }
@@ -465,9 +465,9 @@ namespace PDV
                 if (!selObject.Dados_NFe.NFe_Situacao.Equals('A'.ToString()))
                     throw new ExceptionFP("Nota Fiscal deve estar Autorizada para ser cancelada");
 
-                if (!PermissionValidatorBLL.valPermissaoBool(Tela.Cancelar_NFCe, TipoPermissionEnumerator.negativa, user))
+                if (!PermissionValidatorBLL.valPermissaoBool(Tela.Cancelar_NFCe, TipoPermissionEnumerator.Permitir, user))
                 {
-                    if (callLiberarPassword(Tela.Cancelar_NFCe, TipoPermissionEnumerator.negativa))
+                    if (callLiberarPassword(Tela.Cancelar_NFCe, TipoPermissionEnumerator.Permitir))
                         user = userLiberou;
                     else return;
                 }
@@ -479,7 +479,7 @@ namespace PDV
                 // actually cancelled the invoice. Closing it without cancelling changes nothing.
                 if (selObject.Dados_NFe.Cancelado)
                 {
-                    LogBLL.save(TipoPermissionEnumerator.negativa, "Cancelou NFC-e saída Filial " + selObject.Filial.Codigo + " Ide " + selObject.Ide, Tela.Cancelar_NFCe);
+                    LogBLL.save(TipoPermissionEnumerator.Permitir, "Cancelou NFC-e saída Filial " + selObject.Filial.Codigo + " Ide " + selObject.Ide, Tela.Cancelar_NFCe);
                     callMotivoCancelamentoMovimentoSearch();
                 }
 
@@ -497,7 +497,7 @@ namespace PDV
             {
                 selObject.isValidModoTroca();
 
-                if (PermissionValidatorBLL.valPermissaoBool(Tela.Trocar_Operacao, TipoPermissionEnumerator.negativa, Login.get.User) || callLiberarPassword(Tela.Trocar_Operacao, TipoPermissionEnumerator.negativa))
+                if (PermissionValidatorBLL.valPermissaoBool(Tela.Trocar_Operacao, TipoPermissionEnumerator.Permitir, Login.get.User) || callLiberarPassword(Tela.Trocar_Operacao, TipoPermissionEnumerator.Permitir))
                 {
                     using (var ui = new MibeVio.Configuracoes.OperacaoUIs.OperacaoSearchUI(string.Empty, OperacaoTipoEntradaSaidaEnumerator.Saida.toString()) { Owner = principal })
                     {

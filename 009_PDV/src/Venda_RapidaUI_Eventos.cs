@@ -142,7 +142,7 @@ namespace PDV
                             {
                                 if (!selObject.ModoRecebimento)
                                 {
-                                    bool boolObrigatorioSenhaCanItem = PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Tela.MotivoCancelamentoItem, TipoPermissionEnumerator.PDV);
+                                    bool boolObrigatorioSenhaCanItem = PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Tela.MotivoCancelamentoItem, TipoPermissionEnumerator.Permitir);
                                     this.cancelaItem(boolObrigatorioSenhaCanItem, false);
                                 }
                                 else
@@ -167,14 +167,14 @@ namespace PDV
                                 {
                                     //Outra forma de liberar quantidade antes da leitura adicionar ProdutoUI
                                     bool naoPodeDigitarQtePdvLiberada = PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPodeLancarQtdeAsteriscoPdv,
-                                        TipoPermissionEnumerator.PDV);
+                                        TipoPermissionEnumerator.Permitir);
 
                                     // The quantity prefix is accepted when the user is not blocked
                                     // by NaoPodeLancarQtdeAsteriscoPdv, or when another user
                                     // authorises it by password; otherwise the typed text is left
                                     // as it is.
                                     if (naoPodeDigitarQtePdvLiberada || callLiberarPassword(Tela.NaoPodeLancarQtdeAsteriscoPdv, 
-                                        TipoPermissionEnumerator.PDV, true))
+                                        TipoPermissionEnumerator.Permitir, true))
                                     {
                                         // Only reached when the text contains "*" but does not
                                         // start with it, so pos is at least 1 and the prefix
@@ -212,7 +212,7 @@ namespace PDV
                                 }
                                 else if (this.txtEan.DisplayText.StartsWith(ATALHO_PDV.BuscaCodigoCancelamento.toStringDescription()))
                                 {
-                                    cancelaItem(PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Tela.MotivoCancelamentoItem, TipoPermissionEnumerator.PDV), true);
+                                    cancelaItem(PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Tela.MotivoCancelamentoItem, TipoPermissionEnumerator.Permitir), true);
                                 }
                                 else
                                     if (!selObject.ModoRecebimento)
@@ -264,12 +264,12 @@ namespace PDV
             Funcionario liberador = Login.get.User;
 
             if (!PermissionValidatorBLL.valPermissaoBool(Tela.TrocaAvulsa,
-                TipoPermissionEnumerator.PDV, liberador))
+                TipoPermissionEnumerator.Permitir, liberador))
             {
-                if (callLiberarPassword(Tela.TrocaAvulsa, TipoPermissionEnumerator.PDV))
+                if (callLiberarPassword(Tela.TrocaAvulsa, TipoPermissionEnumerator.Permitir))
                 {
                     liberador = this.userLiberou;
-                    LogBLL.save(TipoPermissionEnumerator.PDV, $"Autorizou modo troca PDV para usuário: {Login.get.User.Codigo} - Movimento: {selObject.getSeqOrIde}", Tela.TrocaAvulsa, liberador);
+                    LogBLL.save(TipoPermissionEnumerator.Permitir, $"Autorizou modo troca PDV para usuário: {Login.get.User.Codigo} - Movimento: {selObject.getSeqOrIde}", Tela.TrocaAvulsa, liberador);
                 }
                 else
                 {
@@ -295,12 +295,12 @@ namespace PDV
                     // permission prompt is shown.
                     MovimentoBLL.isEfetivado(selObject);
 
-                    bool obrigaCanFinPdv = PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Tela.NaoPermiteRemoverPagamento, TipoPermissionEnumerator.PDV);
+                    bool obrigaCanFinPdv = PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Tela.NaoPermiteRemoverPagamento, TipoPermissionEnumerator.Permitir);
 
                     // When a password is required, a successful authorisation clears the block; if
                     // it is refused, nothing is removed.
                     if (obrigaCanFinPdv)
-                        obrigaCanFinPdv = !callLiberarPassword(Tela.NaoPermiteRemoverPagamento, TipoPermissionEnumerator.PDV, true);
+                        obrigaCanFinPdv = !callLiberarPassword(Tela.NaoPermiteRemoverPagamento, TipoPermissionEnumerator.Permitir, true);
 
                     if (!obrigaCanFinPdv)
                         ProcessamentoModalUI.removeFinanceiro(this, selObject, selObject.FinanceiroOnlyAtivos.OrderBy(i => i.Data_Alteracao).Last().Ide, progressoParameter);
@@ -325,7 +325,7 @@ namespace PDV
         {
             try
             {
-                if (PermissionValidatorBLL.valPermissaoBool(Tela.Permite_Abrir_Gaveta_PDV, TipoPermissionEnumerator.PDV, func) || callLiberarPassword(Tela.Permite_Abrir_Gaveta_PDV, TipoPermissionEnumerator.PDV))
+                if (PermissionValidatorBLL.valPermissaoBool(Tela.Permite_Abrir_Gaveta_PDV, TipoPermissionEnumerator.Permitir, func) || callLiberarPassword(Tela.Permite_Abrir_Gaveta_PDV, TipoPermissionEnumerator.Permitir))
                     CommonBLL.openGaveta(func);
             }
             catch (Exception ex)
@@ -352,9 +352,9 @@ namespace PDV
         {
             try
             {
-                if (PermissionValidatorBLL.valPermissaoBool(Tela.Retirada_Caixa, TipoPermissionEnumerator.PDV, func))
+                if (PermissionValidatorBLL.valPermissaoBool(Tela.Retirada_Caixa, TipoPermissionEnumerator.Permitir, func))
                     movimentacaoCaixa(func, false);
-                else if (callLiberarPassword(Tela.Retirada_Caixa, TipoPermissionEnumerator.PDV,
+                else if (callLiberarPassword(Tela.Retirada_Caixa, TipoPermissionEnumerator.Permitir,
                      false, false, ""))
                     movimentacaoCaixa(userLiberou, false);
 
@@ -373,9 +373,9 @@ namespace PDV
         {
             try
             {
-                if (PermissionValidatorBLL.valPermissaoBool(Tela.Creditar_Caixa, TipoPermissionEnumerator.PDV, func))
+                if (PermissionValidatorBLL.valPermissaoBool(Tela.Creditar_Caixa, TipoPermissionEnumerator.Permitir, func))
                     movimentacaoCaixa(func, true);
-                else if (callLiberarPassword(Tela.Creditar_Caixa, TipoPermissionEnumerator.PDV,
+                else if (callLiberarPassword(Tela.Creditar_Caixa, TipoPermissionEnumerator.Permitir,
                      false, false, ""))
                     movimentacaoCaixa(userLiberou, true);
             }
@@ -400,12 +400,12 @@ namespace PDV
             if (validManterVendedor && Login.get.PDV.ManterVendedorDoMovimento)
                 throw new ExceptionFP(TROCA_VENDEDOR_MOV_ORIGINAL);
 
-            if (!PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteInformarVendedorPDV, TipoPermissionEnumerator.PDV, Login.get.User))
+            if (!PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteInformarVendedorPDV, TipoPermissionEnumerator.Permitir, Login.get.User))
                 throw new ExceptionFP("Este usuário não possui permissão para trocar o vendedor.");
 
             // A customer with a required salesperson (Codigo not zero) blocks the change unless
             // the user holds Altera_Vendedor_Obrigatorio_Cliente.
-            if (!PermissionValidatorBLL.valPermissaoBool(Tela.Altera_Vendedor_Obrigatorio_Cliente, TipoPermissionEnumerator.PDV, Login.get.User)
+            if (!PermissionValidatorBLL.valPermissaoBool(Tela.Altera_Vendedor_Obrigatorio_Cliente, TipoPermissionEnumerator.Permitir, Login.get.User)
                     && !selObject.Cli_For.Vendedor_Obrigatorio.Codigo.Equals(0))
                 throw new ExceptionFP(TROCA_VENDEDOR_CLI_OBRIGATORIO);
         }
@@ -492,7 +492,7 @@ namespace PDV
         {
             try
             {
-                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteDefinirVendaDeliveryPDV, TipoPermissionEnumerator.PDV);
+                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteDefinirVendaDeliveryPDV, TipoPermissionEnumerator.Permitir);
 
                 decimal taxaEntrega = 0;
 
@@ -585,7 +585,7 @@ namespace PDV
             {
                 // A sale with no salesperson gets selVendedor unless the customer has a required
                 // salesperson and the user lacks permission to override it.
-                if (selObject.Cli_For.Vendedor_Obrigatorio.Ide.isNotEmpty() && PermissionValidatorBLL.valPermissaoBool(Tela.Altera_Vendedor_Obrigatorio_Cliente, TipoPermissionEnumerator.PDV, Login.get.User))
+                if (selObject.Cli_For.Vendedor_Obrigatorio.Ide.isNotEmpty() && PermissionValidatorBLL.valPermissaoBool(Tela.Altera_Vendedor_Obrigatorio_Cliente, TipoPermissionEnumerator.Permitir, Login.get.User))
                     selObject.Vendedor = selVendedor;
                 else if(selObject.Cli_For.Vendedor_Obrigatorio.Ide.isEmpty())
                     selObject.Vendedor = selVendedor;
@@ -622,7 +622,7 @@ namespace PDV
         {
             // Throws before anything is created when the user lacks permission, so no credit and
             // no receipt are produced.
-            PermissionValidatorBLL.valPermissao(Tela.Gerar_Credito_Via_Entrada_PDV, TipoPermissionEnumerator.PDV, func);
+            PermissionValidatorBLL.valPermissao(Tela.Gerar_Credito_Via_Entrada_PDV, TipoPermissionEnumerator.Permitir, func);
 
             Financeiro_Conta c = new Financeiro_Conta()
             {

@@ -93,8 +93,8 @@ namespace PDV
 
             // Access is checked before anything is loaded. A missing permission throws out of the
             // constructor, so the window is never shown.
-            PermissionValidatorBLL.valPermissao(Tela.Venda_Rapida_PDV_Config, TipoPermissionEnumerator.Acesso);
-            LogBLL.save(TipoPermissionEnumerator.Acesso, Tela.Venda_Rapida_PDV_Config.logAcessou(), Tela.Venda_Rapida_PDV_Config, false);
+            PermissionValidatorBLL.valPermissao(Tela.Venda_Rapida_PDV_Config, TipoPermissionEnumerator.Acessar);
+            LogBLL.save(TipoPermissionEnumerator.Acessar, Tela.Venda_Rapida_PDV_Config.logAcessou(), Tela.Venda_Rapida_PDV_Config, false);
 
             selTabelaPreco = TabelaPrecoBLL.listAll();
             cbxTabela.ItemsSource = selTabelaPreco;
@@ -563,7 +563,7 @@ namespace PDV
 
                 // Permission is checked again just before saving. A failure throws into the catch
                 // below, so nothing is written or logged.
-                PermissionValidatorBLL.valPermissao(Tela.Venda_Rapida_PDV_Config, TipoPermissionEnumerator.Acesso);
+                PermissionValidatorBLL.valPermissao(Tela.Venda_Rapida_PDV_Config, TipoPermissionEnumerator.Acessar);
 
                 selObject.SolicitarTelefone = this.chkSolicitarTelefone.IsChecked.Value;
                 selObject.LeituraPinpadAutomatica = this.chkLeituraPinpadAutomatica.IsChecked.Value;
@@ -594,7 +594,7 @@ namespace PDV
                 // open with the user's edits.
                 Venda_Rapida_PDV_ConfigBLL.save(selObject);
 
-                LogBLL.save(TipoPermissionEnumerator.Alterar, "Gravou configurações da tela de Venda Rapida", Tela.Venda_Rapida_PDV_Config, false);
+                LogBLL.save(TipoPermissionEnumerator.Gravar, "Gravou configurações da tela de Venda Rapida", Tela.Venda_Rapida_PDV_Config, false);
 
                 // The running terminals read these settings at start-up, so changes apply only
                 // after a restart.

@@ -53,7 +53,7 @@ namespace PDV
             InitializeComponent();
             this.vendaRapidaUI = vendaRapidaUI;
 
-            chkImprimir.IsEnabled = PermissionValidatorBLL.valPermissaoBool(Tela.DesmarcarOpçãoImprimirPDV, TipoPermissionEnumerator.ACESSAR);
+            chkImprimir.IsEnabled = PermissionValidatorBLL.valPermissaoBool(Tela.DesmarcarOpçãoImprimirPDV, TipoPermissionEnumerator.Permitir);
             atualizaSaldo();
             this.entrada = entrada;
             this.funcionarioLiberou = funcionarioLiberou;
@@ -68,7 +68,7 @@ namespace PDV
         /// </summary>
         void atualizaSaldo()
         {
-            if (PermissionValidatorBLL.valPermissaoBool(PodeVerSaldoNoFechamentoCaixa, TipoPermissionEnumerator.ACESSAR))
+            if (PermissionValidatorBLL.valPermissaoBool(PodeVerSaldoNoFechamentoCaixa, TipoPermissionEnumerator.Permitir))
             {
                 liSaldoDinheiro.Visibility = Visibility.Visible;
                 txtSaldoDinheiro.EditValue = Financeiro_CaixaBLL.getUltimoSaldoDinheiroCaixaUsuario();
@@ -159,8 +159,8 @@ namespace PDV
                 Financeiro_CaixaBLL.efetuarRetiradaComContaPagaTransaction(Login.get.CaixaMov, selFornecedor, caixa, selPlano_Conta, txtDescricao.getStringValue(), txtValorTotal.getDecimalValue(), funcionarioLiberou, chkImprimir.IsChecked.Value);
             }
             else if (tipo.Equals(Financeiro_CaixaWrapper.TipoMovimentacaoCaixa.GERAR_CREDITO) &&
-                (PermissionValidatorBLL.valPermissaoBool(Gerar_Credito_Via_Entrada_PDV, TipoPermissionEnumerator.ACESSAR) ||
-                vendaRapidaUI.callLiberarPassword(Gerar_Credito_Via_Entrada_PDV, TipoPermissionEnumerator.ACESSAR, false, false, "")))
+                (PermissionValidatorBLL.valPermissaoBool(Gerar_Credito_Via_Entrada_PDV, TipoPermissionEnumerator.Permitir) ||
+                vendaRapidaUI.callLiberarPassword(Gerar_Credito_Via_Entrada_PDV, TipoPermissionEnumerator.Permitir, false, false, "")))
             {
                 Financeiro_ContaBLL.gerarCreditoCliente(funcionarioLiberou, txtValorTotal.getDecimalValue(), movimento.Cli_For, caixa, Login.get.CaixaMov, chkImprimir.IsChecked.Value, txtDescricao.getStringValue());
             }
@@ -672,7 +672,7 @@ namespace PDV
         {
             try
             {
-                PermissionValidatorBLL.valPermissao(PermiteRealizarPixSaque, TipoPermissionEnumerator.ACESSAR, null);
+                PermissionValidatorBLL.valPermissao(PermiteRealizarPixSaque, TipoPermissionEnumerator.Permitir, null);
 
                 layBtnPixSaque.Visibility = Visibility.Collapsed;
                 liValorCreditadoPixSaque.Visibility = Visibility.Visible;
@@ -680,7 +680,7 @@ namespace PDV
                 // credited >= debited rule by default. Users without the change permission cannot
                 // edit it.
                 txtValorCreditado.EditValue = txtValorTotal.getDecimalValue();
-                txtValorCreditado.IsEnabled = PermissionValidatorBLL.valPermissaoBool(PermiteAlterarValorCreditadoPixSaque, TipoPermissionEnumerator.ACESSAR);
+                txtValorCreditado.IsEnabled = PermissionValidatorBLL.valPermissaoBool(PermiteAlterarValorCreditadoPixSaque, TipoPermissionEnumerator.Permitir);
 
                 pixSaque = true;
             }

@@ -354,7 +354,7 @@ namespace PDV {
                 // Closing without a CPF/CNPJ needs a permission. If the check throws, the close is
                 // cancelled and the reason is shown in the status bar.
                 if(selObject.CNPJ.isEmpty())
-                    PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteFinalizarVendaSemCpfCnpj, TipoPermissionEnumerator.EMITIR_CUPOM);
+                    PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteFinalizarVendaSemCpfCnpj, TipoPermissionEnumerator.Permitir);
                 // The flag is re-armed on close so the next opening swallows its first key release
                 // again.
                 this.skipKeyInitializeWindow = true;

@@ -230,7 +230,7 @@ namespace MibeVio
         /// The log entry always records Permite_Data_Anterior_Ultima_Movimentacao, whatever
         /// telaPermissao is passed in.
         /// </summary>
-        bool callLiberarPassword(Tela telaPermissao, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator type = Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.PERMITE, bool validaPermissaoNegativa = false)
+        bool callLiberarPassword(Tela telaPermissao, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator type = Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, bool validaPermissaoNegativa = false)
         {
             bool result = false;
             Venda_RapidaUI_ExigeSenhaUser win = new Venda_RapidaUI_ExigeSenhaUser(telaPermissao, type, validaPermissaoNegativa);
@@ -240,7 +240,7 @@ namespace MibeVio
 
             if (result)
                 LogBLL.save(
-                    Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.PERMITE,
+                    Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir,
                     Tela.Permite_Data_Anterior_Ultima_Movimentacao.logPermitiu("Permitiu logar com data anterior à ultima movimentação"),
                     Tela.Permite_Data_Anterior_Ultima_Movimentacao,
                     win.userLiberou);

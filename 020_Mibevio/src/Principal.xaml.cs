@@ -97,11 +97,11 @@ namespace MibeVio
             navBar.ActiveGroup = navBar.Groups["Inicio"];
             // The export runs only when the bot is enabled, the negative permission that forbids
             // automatic XML is not set, and the bot decides the export is due.
-            runExport = Login.get.Filial.isInicializarBot() && PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.Nao_Permite_Gerar_XML_Automatico, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.MODULO) && BotXmlBLL.checkValidExportXML();
+            runExport = Login.get.Filial.isInicializarBot() && PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.Nao_Permite_Gerar_XML_Automatico, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir) && BotXmlBLL.checkValidExportXML();
             // checkValidVerificarPendencias receives the export decision. Pending items are
             // checked on their own only in the else branch of processExportXML, that is, only when
             // runExport is false.
-            runPendencias = Login.get.Filial.isInicializarBot() && PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.Nao_Permite_Gerar_XML_Automatico, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.MODULO) && BotXmlBLL.checkValidVerificarPendencias(runExport);
+            runPendencias = Login.get.Filial.isInicializarBot() && PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.Nao_Permite_Gerar_XML_Automatico, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir) && BotXmlBLL.checkValidVerificarPendencias(runExport);
 
 
             inicioView = new Configuracoes.MenuUIs.Inicio_View(this);
@@ -115,7 +115,7 @@ namespace MibeVio
 
             // Pending items load by themselves at start-up only when the branch enables it and the
             // negative permission does not forbid it.
-            AutoLoadPendencias = Login.get.Filial.isInicializarPendenciasInicio() && PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteCarregarPendenciaNaInicializacao, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.MODULO);
+            AutoLoadPendencias = Login.get.Filial.isInicializarPendenciasInicio() && PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteCarregarPendenciaNaInicializacao, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
 
             // The start view is shown before the window is rendered. Background loading starts
             // later, in ContentRendered.
@@ -137,7 +137,7 @@ namespace MibeVio
         /// </summary>
         private void fillShowPendencias()
         {
-            allowShowPendencias = PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteVisualizarPendenciasNaInicializacao, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.MODULO);
+            allowShowPendencias = PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteVisualizarPendenciasNaInicializacao, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
         }
 
         public void fillPendenciaSistema()
@@ -197,7 +197,7 @@ namespace MibeVio
 
                 strStatus = forceUpdate ? "Atualização concluída!" : String.Empty;
 
-                if (PermissionValidatorBLL.valPermissaoBool(Tela.AgendaInicial, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.MODULO) && Login.get.User.ExibirAgendaInicial)
+                if (PermissionValidatorBLL.valPermissaoBool(Tela.AgendaInicial, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir) && Login.get.User.ExibirAgendaInicial)
                 {
                     callAgendaMibevio();
                 }
@@ -920,7 +920,7 @@ namespace MibeVio
                 if (diasParaVencimento <= 7)
                 {
                     CommonVr.hideSplashScreen();
-                    if (PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.Nao_Exibir_Aviso_Vencimento, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.MODULO) || diasParaVencimento < 0)
+                    if (PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.Nao_Exibir_Aviso_Vencimento, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir) || diasParaVencimento < 0)
                     {
                         Configuracoes.LiberacaoUIs.Liberacao_AvisoUI aviso = new Configuracoes.LiberacaoUIs.Liberacao_AvisoUI(diasParaVencimento) { Owner = this };
                         aviso.ShowDialog();
@@ -1401,7 +1401,7 @@ namespace MibeVio
         {
             try
             {
-                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteAbrirBackup, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.MODULO);
+                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteAbrirBackup, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
                 openProgramExterno("ProgramaBackup", validUser: false);
             }
             catch (Exception ex)
@@ -1414,7 +1414,7 @@ namespace MibeVio
         {
             try
             {
-                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteAbrirBuscaPreco, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.MODULO);
+                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteAbrirBuscaPreco, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
                 openProgramExterno("BuscaPreco", Entity.Login.get.Filial.Codigo, Login.get.User.Ide, "-l");
             }
             catch (Exception ex)
@@ -1427,7 +1427,7 @@ namespace MibeVio
         {
             try
             {
-                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteAbrirBridge, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.MODULO);
+                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteAbrirBridge, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
                 openProgramExterno("Bridge");
             }
             catch (Exception ex)
@@ -1440,7 +1440,7 @@ namespace MibeVio
         {
             try
             {
-                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteAbrirImportarArquivoTexto, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.MODULO);
+                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteAbrirImportarArquivoTexto, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
                 openProgramExterno("ImportarArquivoTexto");
             }
             catch (Exception ex)
@@ -1453,7 +1453,7 @@ namespace MibeVio
         {
             try
             {
-                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteAbrirPDV, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.MODULO);
+                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteAbrirPDV, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
                 openProgramExterno("PDV");
             }
             catch (Exception ex)
@@ -1482,7 +1482,7 @@ namespace MibeVio
         {
             try
             {
-                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteAbrirUtilitarioBanco, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.MODULO);
+                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteAbrirUtilitarioBanco, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
                 openProgramExterno("UtilitarioBD");
             }
             catch (Exception ex)
@@ -1495,7 +1495,7 @@ namespace MibeVio
         {
             try
             {
-                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteAbrirMonitorKds, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.MODULO);
+                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteAbrirMonitorKds, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
                 openProgramExterno("MonitorKds");
             }
             catch (Exception ex)
@@ -1508,7 +1508,7 @@ namespace MibeVio
         {
             try
             {
-                PermissionValidatorBLL.valPermissaoNegativa(Entity.Tela.NaoPermiteAbrirCatraca, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.MODULO);
+                PermissionValidatorBLL.valPermissaoNegativa(Entity.Tela.NaoPermiteAbrirCatraca, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
                 openProgramExterno("Catraca", Entity.Login.get.Filial.Codigo, Entity.Login.get.User.Ide, "-l", validUser: true);
             }
             catch (Exception ex)
@@ -1629,7 +1629,7 @@ namespace MibeVio
                 // The module needs its own serial for this branch. The serial is checked before
                 // the permission.
                 if (KeysBLL.getSerial(Keys.TIPO.sintegra, Login.get.Filial).Serie.isEmpty()) throw new Util.Exceptions.ExceptionFP("Não foi encontrado serial para o módulo do Sintegra, verifique!");
-                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteAbrirSintegra, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.MODULO);
+                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteAbrirSintegra, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
                 openProgramExterno("Sintegra", Login.get.Filial.Codigo, Login.get.User.Ide, "-l", validUser: true);
             }
             catch (Exception ex)
@@ -1848,7 +1848,7 @@ namespace MibeVio
             try
             {
                 bResult.Content = String.Empty;
-                PermissionValidatorBLL.valPermissao(Tela.AgendaInicial, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.MODULO);
+                PermissionValidatorBLL.valPermissao(Tela.AgendaInicial, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
                 callAgendaMibevio();
             }
             catch (Exception ex)
@@ -1927,7 +1927,7 @@ namespace MibeVio
         {
             try
             {
-                PermissionValidatorBLL.valPermissao(Tela.PermiteAcessarModuloRelatorio, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.FUNCIONARIO);
+                PermissionValidatorBLL.valPermissao(Tela.PermiteAcessarModuloRelatorio, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar);
                 fillMenuRelatorio();
             }
             catch (Exception ex)
@@ -1942,7 +1942,7 @@ namespace MibeVio
 
             // Without the permission the tree is set to an empty list, which hides menus from an
             // earlier user.
-            if (PermissionValidatorBLL.valPermissaoBool(Entity.Tela.PermiteAcessarModuloRelatorio, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.FUNCIONARIO))
+            if (PermissionValidatorBLL.valPermissaoBool(Entity.Tela.PermiteAcessarModuloRelatorio, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar))
             {
                 lo.Add(BLL.Reports.MenuReportItemBLL.createMenuFavorito());
                 lo.AddRange(BLL.Reports.MenuReportItemBLL.createMenuReport());
@@ -1981,7 +1981,7 @@ namespace MibeVio
             try
             {
                 bResult.Content = String.Empty;
-                PermissionValidatorBLL.valPermissao(Entity.Tela.AcessarTelaCalendarioContas, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.FUNCIONARIO);
+                PermissionValidatorBLL.valPermissao(Entity.Tela.AcessarTelaCalendarioContas, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar);
                 var cal = new MibeVio.Financeiro.CalendarioUIs.CalendarioUI();
                 cal.Show();
             }
@@ -2010,7 +2010,7 @@ namespace MibeVio
             try
             {
                 bResult.Content = String.Empty;
-                PermissionValidatorBLL.valPermissaoNegativa(Entity.Tela.Benchmark, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.MODULO);
+                PermissionValidatorBLL.valPermissaoNegativa(Entity.Tela.Benchmark, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
 
                 GeneralUIs.BenchmarkUI benchmarkUI = new GeneralUIs.BenchmarkUI();
                 benchmarkUI.Show();
@@ -2108,7 +2108,7 @@ namespace MibeVio
             try
             {
                 if (KeysBLL.getSerial(Keys.TIPO.sped, Login.get.Filial).Serie.isEmpty()) throw new Util.Exceptions.ExceptionFP("Não foi encontrado serial para o módulo do SPED, verifique!");
-                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteAbrirSped, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.MODULO);
+                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteAbrirSped, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
                 openProgramExterno("SPED", Login.get.Filial.Codigo, Login.get.User.Ide, "-l", validUser: true);
             }
             catch (Exception ex)

@@ -657,7 +657,7 @@ namespace Bridge
 
                     // The log entry is written only after a reset that did not throw, so a failed
                     // reset leaves no success record.
-                    BLL.LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.UPDATE,
+                    BLL.LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar,
                                     "Resetou banco para bridge.",
                                     Entity.Tela.Configuracao_Bridge);
 

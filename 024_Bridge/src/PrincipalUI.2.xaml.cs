@@ -157,7 +157,7 @@ namespace Bridge
                 // The final false argument is passed unchanged to LogBLL.save. Nuvem Shop's DoWork
                 // has no equivalent call, so its failures are saved only by
                 // saveLogAllErrorNuvemShop when the job completes.
-                LogBLL.save(TipoPermissionEnumerator.TelaErro, strMsgErro, Tela.TelaErroTelriBex, false);
+                LogBLL.save(TipoPermissionEnumerator.Acessar, strMsgErro, Tela.TelaErroTelriBex, false);
             }
             finally
             {
@@ -255,7 +255,7 @@ namespace Bridge
                 ManifestoDestinatarioBLL.logHistory += strMsgErro;
                 ManifestoDestinatarioBLL.errorHistory += strMsgErro;
 
-                LogBLL.save(TipoPermissionEnumerator.TelaErro, strMsgErro, Tela.TelaErroMDe, false);
+                LogBLL.save(TipoPermissionEnumerator.Acessar, strMsgErro, Tela.TelaErroMDe, false);
             }
             finally
             {
@@ -557,7 +557,7 @@ namespace Bridge
                 ImendesBLL.logHistory += strMsgErro;
                 ImendesBLL.errorHistory += strMsgErro;
 
-                LogBLL.save(TipoPermissionEnumerator.TelaErro, strMsgErro, Tela.TelaErroImendes, false);
+                LogBLL.save(TipoPermissionEnumerator.Acessar, strMsgErro, Tela.TelaErroImendes, false);
             }
             finally
             {

@@ -59,7 +59,7 @@ namespace Bridge
                 String log = "Erro: " + e.getExceptionMessage() + Environment.NewLine;
                 BLL.CresceVendas.CresceVendasBLL.logHistory += log;
                 BLL.CresceVendas.CresceVendasBLL.errorHistory += log;
-                BLL.LogBLL.save(TipoPermissionEnumerator.Sincronizacao, log, Tela.TelaErroCresceVendas);
+                BLL.LogBLL.save(TipoPermissionEnumerator.Acessar, log, Tela.TelaErroCresceVendas);
             }
             finally
             {

@@ -242,7 +242,7 @@ namespace Bridge
                 BLL.MultiNfBLL.errorHistory += error;
                 // Unlike the other modules, the MultiNF error is also written to the persistent
                 // log under its own screen code.
-                BLL.LogBLL.save(TipoPermissionEnumerator.EDIT, error, Tela.TelaErroMultiNF, false);
+                BLL.LogBLL.save(TipoPermissionEnumerator.Permitir, error, Tela.TelaErroMultiNF, false);
             }
             finally
             {
@@ -710,7 +710,7 @@ namespace Bridge
                 BLL.CcmPedido.CcmPedidoBLL.logHistory += error;
                 BLL.CcmPedido.CcmPedidoBLL.errorHistory += error;
                 // CCM errors are also saved to the persistent log under the CCM error screen code.
-                BLL.LogBLL.save(TipoPermissionEnumerator.EDIT, error, Tela.TelaErroCcm, false);
+                BLL.LogBLL.save(TipoPermissionEnumerator.Permitir, error, Tela.TelaErroCcm, false);
             }
             finally
             {

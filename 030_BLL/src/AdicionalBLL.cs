@@ -163,15 +163,15 @@ namespace BLL
             try
             {
                 if (modelo.Equals(Adicional.MODELO_ADICIONAL.Normal))
-                    PermissionValidatorBLL.valPermissao(Tela.Adicional_Produto, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.EXCLUIR);
+                    PermissionValidatorBLL.valPermissao(Tela.Adicional_Produto, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar);
                 else
-                    PermissionValidatorBLL.valPermissao(Tela.Cadastrar_Kit, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.EXCLUIR);
+                    PermissionValidatorBLL.valPermissao(Tela.Cadastrar_Kit, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar);
 
                 // The soft deletes and the log entry commit or roll back together; any exception
                 // rolls back and is rethrown unchanged.
                 DbHelper.instance.BeginTransaction();
                 AdicionalBLL.delByProduto(codProduto, modelo);
-                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.EXCLUIR, Tela.Adicional_Produto.logApagou("Deletados adicionais para o produto:" + codProduto), Tela.Adicional_Produto, false);
+                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar, Tela.Adicional_Produto.logApagou("Deletados adicionais para o produto:" + codProduto), Tela.Adicional_Produto, false);
                 DbHelper.instance.Commit();
             }
             catch (ExceptionFP ex)
@@ -190,10 +190,10 @@ namespace BLL
         {
             try
             {
-                PermissionValidatorBLL.valPermissao(Tela.Adicional_Produto, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.EXCLUIR);
+                PermissionValidatorBLL.valPermissao(Tela.Adicional_Produto, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar);
                 DbHelper.instance.BeginTransaction();
                 AdicionalBLL.delByClassificacaoMercadologica(ideClassMercad);
-                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.EXCLUIR, Tela.Adicional_C_Mercadologica.logApagou(string.Format("Ide: {0}", ideClassMercad)), Tela.Adicional_C_Mercadologica, ideClassMercad);
+                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar, Tela.Adicional_C_Mercadologica.logApagou(string.Format("Ide: {0}", ideClassMercad)), Tela.Adicional_C_Mercadologica, ideClassMercad);
                 DbHelper.instance.Commit();
             }
             catch (ExceptionFP ex)
@@ -752,7 +752,7 @@ namespace BLL
                     else
                         AdicionalBLL.save(item);
                 }
-                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.GRAVAR, Tela.Cadastrar_Kit.logGravou("Gravados adicionais para o produto " + selProduto.Codigo), Tela.Cadastrar_Kit, false);
+                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Tela.Cadastrar_Kit.logGravou("Gravados adicionais para o produto " + selProduto.Codigo), Tela.Cadastrar_Kit, false);
                 DbHelper.instance.Commit();
             }
             catch (ExceptionFP ex)

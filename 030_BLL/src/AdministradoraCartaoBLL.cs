@@ -114,9 +114,9 @@ namespace BLL
 
                 if (!Login.get.IsSyncBridge)
                 {
-                    PermissionValidatorBLL.valPermissao(Tela.AdministradoraCartao, PermissionValidatorEnumerators.TipoPermissionEnumerator.Update);
+                    PermissionValidatorBLL.valPermissao(Tela.AdministradoraCartao, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
 
-                    LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Update, Tela.AdministradoraCartao.logGravou(obj.Codigo.ToString()), Tela.AdministradoraCartao);
+                    LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar, Tela.AdministradoraCartao.logGravou(obj.Codigo.ToString()), Tela.AdministradoraCartao);
                 }
 
                 // save runs before saveParcelas because save may generate obj.Ide, which every
@@ -171,9 +171,9 @@ namespace BLL
         {
             isValidDelete(pk);
 
-            PermissionValidatorBLL.valPermissao(Tela.AdministradoraCartao, PermissionValidatorEnumerators.TipoPermissionEnumerator.Delete);
+            PermissionValidatorBLL.valPermissao(Tela.AdministradoraCartao, PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar);
 
-            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Delete, Tela.AdministradoraCartao.logApagou(pk.ToString()), Tela.AdministradoraCartao);
+            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar, Tela.AdministradoraCartao.logApagou(pk.ToString()), Tela.AdministradoraCartao);
 
             CommonBLL.verifBlockedByModoBridge();
 

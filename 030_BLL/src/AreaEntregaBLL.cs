@@ -93,13 +93,13 @@ namespace BLL
                 if (!Login.get.IsSyncBridge)
                     PermissionValidatorBLL.valPermissao(
                         tela: Tela.AreaEntrega,
-                        type: TipoPermissionEnumerator.gravar);
+                        type: TipoPermissionEnumerator.Gravar);
                 foreach (AreaEntrega i in lo)
                 {
                     save(i);
 
                     if (!Login.get.IsSyncBridge)
-                        LogBLL.save(TipoPermissionEnumerator.gravar,
+                        LogBLL.save(TipoPermissionEnumerator.Gravar,
                                    Tela.AreaEntrega.logGravou(i.Ide.ToString()),
                                    Tela.AreaEntrega, false);
                 }
@@ -257,8 +257,8 @@ namespace BLL
             {
                 // The permission check and the log entry come before the status change. A failed
                 // permission check stops the delete before anything is written.
-                PermissionValidatorBLL.valPermissao(Tela.AreaEntrega, TipoPermissionEnumerator.excluir);
-                LogBLL.save(TipoPermissionEnumerator.excluir,
+                PermissionValidatorBLL.valPermissao(Tela.AreaEntrega, TipoPermissionEnumerator.Apagar);
+                LogBLL.save(TipoPermissionEnumerator.Apagar,
                                     Tela.AreaEntrega.logApagou(pk.ToString()),
                                     Tela.AreaEntrega, false);
 

@@ -202,8 +202,8 @@ namespace BLL
                 DbHelper.instance.BeginTransaction();
                 if (!Login.get.IsSyncBridge)
                 {
-                    PermissionValidatorBLL.valPermissao(Tela.Area_Impressao, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.INSERIR);
-                    LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.INSERIR, Tela.Area_Impressao.logGravou(obj.Codigo.ToString()), Tela.Area_Impressao, false);
+                    PermissionValidatorBLL.valPermissao(Tela.Area_Impressao, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
+                    LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar, Tela.Area_Impressao.logGravou(obj.Codigo.ToString()), Tela.Area_Impressao, false);
                 }
                 save(obj);
                 DbHelper.instance.Commit();
@@ -245,10 +245,10 @@ namespace BLL
             {
                 // Permission and product-usage checks run before the transaction opens, so a
                 // refusal needs nothing written to the database.
-                PermissionValidatorBLL.valPermissao(Tela.Area_Impressao, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.EXCLUIR);
+                PermissionValidatorBLL.valPermissao(Tela.Area_Impressao, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar);
                 isValidForDelete(ide);
                 DbHelper.instance.BeginTransaction();
-                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.EXCLUIR, Tela.Area_Impressao.logApagou(ide.ToString()), Tela.Area_Impressao, false);
+                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar, Tela.Area_Impressao.logApagou(ide.ToString()), Tela.Area_Impressao, false);
                 // Deletion is soft: the row is reloaded and saved with Status set to
                 // Registro.Status.ALL, which keeps it in the table but hides it from the get and
                 // list queries.

@@ -85,8 +85,8 @@ namespace BLL
                 isValidDelete(ideBandeira);
 
                 DALCore.Databases.DbHelper.instance.BeginTransaction();
-                PermissionValidatorBLL.valPermissao(Entity.Tela.BandeiraCartao, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.DELETE);
-                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.DELETE, Entity.Tela.BandeiraCartao.logApagou(ideBandeira.ToString()), Entity.Tela.BandeiraCartao);
+                PermissionValidatorBLL.valPermissao(Entity.Tela.BandeiraCartao, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar);
+                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar, Entity.Tela.BandeiraCartao.logApagou(ideBandeira.ToString()), Entity.Tela.BandeiraCartao);
 
                 var obj = get(ideBandeira);
 

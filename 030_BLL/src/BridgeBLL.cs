@@ -292,7 +292,7 @@ namespace BLL
         public static void saveLogAllErrorBridge()
         {
             if (errorHistory.isNotEmpty())
-                LogBLL.save(TipoPermissionEnumerator.ERROR, errorHistory, Tela.TelaErroBridge, false);
+                LogBLL.save(TipoPermissionEnumerator.Acessar, errorHistory, Tela.TelaErroBridge, false);
         }
     }
 }

@@ -194,8 +194,8 @@ namespace BLL
                 DALCore.Databases.DbHelper.instance.BeginTransaction();
                 if (!Login.get.IsSyncBridge)
                 {
-                    PermissionValidatorBLL.valPermissao(Tela.Caixa, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.GRAVA);
-                    LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.GRAVA, Tela.Caixa.logGravou(obj.Codigo.ToString()), Tela.Caixa);
+                    PermissionValidatorBLL.valPermissao(Tela.Caixa, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
+                    LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar, Tela.Caixa.logGravou(obj.Codigo.ToString()), Tela.Caixa);
                 }
                 save(obj);
                 DALCore.Databases.DbHelper.instance.Commit();
@@ -214,9 +214,9 @@ namespace BLL
         {
             try
             {
-                PermissionValidatorBLL.valPermissao(Tela.Caixa, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.APAGA);
+                PermissionValidatorBLL.valPermissao(Tela.Caixa, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar);
                 DALCore.Databases.DbHelper.instance.BeginTransaction();
-                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.APAGA, Tela.Caixa.logApagou(pk.ToString()), Tela.Caixa);
+                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar, Tela.Caixa.logApagou(pk.ToString()), Tela.Caixa);
                 var obj = get(pk);
                 obj.Status = Registro.Status.EXCLUIDO.toInt();
                 save(obj);

@@ -83,8 +83,8 @@ namespace BLL
                 DbHelper.instance.BeginTransaction();
                 if ( !Login.get.IsSyncBridge )
                 {
-                    PermissionValidatorBLL.valPermissao( Tela.CentroCusto, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.GRAVA );
-                    LogBLL.save( Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.GRAVA, Tela.CentroCusto.logGravou( obj.Ide.ToString() ), Tela.CentroCusto );
+                    PermissionValidatorBLL.valPermissao( Tela.CentroCusto, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar );
+                    LogBLL.save( Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar, Tela.CentroCusto.logGravou( obj.Ide.ToString() ), Tela.CentroCusto );
                 }
                 save( obj );
                 DbHelper.instance.Commit();
@@ -102,9 +102,9 @@ namespace BLL
             {
                 isValidDelete( pk );
 
-                PermissionValidatorBLL.valPermissao( Tela.CentroCusto, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.APAGA );
+                PermissionValidatorBLL.valPermissao( Tela.CentroCusto, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar );
                 DbHelper.instance.BeginTransaction();
-                LogBLL.save( Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.APAGA, Tela.CentroCusto.logApagou( pk.ToString() ), Tela.CentroCusto );
+                LogBLL.save( Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar, Tela.CentroCusto.logApagou( pk.ToString() ), Tela.CentroCusto );
                 var obj = get( pk );
                 obj.Status = Registro.Status.EXCLUIDO.toInt();
                 save( obj );

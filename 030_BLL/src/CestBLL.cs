@@ -97,7 +97,7 @@ namespace BLL
         public static void SaveAndValidPermissao(Cest obj)
         {
             if (!Login.get.IsSyncBridge)
-                PermissionValidatorBLL.valPermissao(Tela.Cest, PermissionValidatorEnumerators.TipoPermissionEnumerator.Alteracao);
+                PermissionValidatorBLL.valPermissao(Tela.Cest, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
             save(obj);
         }
 
@@ -107,11 +107,11 @@ namespace BLL
             {
                 isValidDelete(pk);
 
-                PermissionValidatorBLL.valPermissao(Tela.Cest, PermissionValidatorEnumerators.TipoPermissionEnumerator.Exclusao);
+                PermissionValidatorBLL.valPermissao(Tela.Cest, PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar);
 
                 DbHelper.instance.BeginTransaction();
 
-                LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Exclusao, Tela.Ncm.logApagou(pk.ToString()), Tela.Ncm,false);
+                LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar, Tela.Ncm.logApagou(pk.ToString()), Tela.Ncm,false);
 
                 var obj = get(pk);
                 obj.Status = Registro.Status.Apagado.toInt();

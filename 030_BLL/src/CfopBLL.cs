@@ -118,11 +118,11 @@ namespace BLL
             try
             {
                 isValidDelete(pk);
-                PermissionValidatorBLL.valPermissao(Tela.CFOP, TipoPermissionEnumerator.exclui, null);
+                PermissionValidatorBLL.valPermissao(Tela.CFOP, TipoPermissionEnumerator.Apagar, null);
 
                 DbHelper.instance.BeginTransaction();
 
-                LogBLL.save(TipoPermissionEnumerator.exclui, Tela.CFOP.logApagou(pk.ToString()), Tela.CFOP, false);
+                LogBLL.save(TipoPermissionEnumerator.Apagar, Tela.CFOP.logApagou(pk.ToString()), Tela.CFOP, false);
                 Cfop del = get(pk);
                 del.Status = Registro.Status.deleted.toInt();
                 save(del);

@@ -114,7 +114,7 @@ namespace BLL
         {
             if (Entity.Login.get.IsSyncBridge == false)
                 BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.Cidades,
-                    Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.SALVAR, null);
+                    Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar, null);
 
             save(obj);
         }

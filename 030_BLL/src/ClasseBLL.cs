@@ -96,8 +96,8 @@ namespace BLL
                 DbHelper.instance.BeginTransaction();
                 if (!Login.get.IsSyncBridge)
                 {
-                    PermissionValidatorBLL.valPermissao(Entity.Tela.Classe, TipoPermissionEnumerator.Alterar);
-                    LogBLL.save(TipoPermissionEnumerator.Alterar, Entity.Tela.Classe.logGravou(obj.Codigo.ToString()), Entity.Tela.Classe, false);
+                    PermissionValidatorBLL.valPermissao(Entity.Tela.Classe, TipoPermissionEnumerator.Gravar);
+                    LogBLL.save(TipoPermissionEnumerator.Gravar, Entity.Tela.Classe.logGravou(obj.Codigo.ToString()), Entity.Tela.Classe, false);
                 }
                 save(obj);
                 DbHelper.instance.Commit();

@@ -90,7 +90,7 @@ namespace BLL
                 // Operations are left out of serialization on both sides, so the difference log
                 // compares only the class's own fields.
                 oldClasseImposto.SerializeOperacoes = classeImposto.SerializeOperacoes = false;
-                LogBLL.save(TipoPermissionEnumerator.Diferenca, Tela.ClasseImposto, classeImposto.Ide, classeImposto, oldClasseImposto);
+                LogBLL.save(TipoPermissionEnumerator.Avancado, Tela.ClasseImposto, classeImposto.Ide, classeImposto, oldClasseImposto);
             }
 
             LogBLL.save(TipoPermissionEnumerator.Gravar, Tela.ClasseImposto.logGravou(classeImposto.Ide.ToString()), Tela.ClasseImposto);
@@ -176,12 +176,12 @@ namespace BLL
             try
             {
                 CommonBLL.verifBlockedByModoBridge();
-                PermissionValidatorBLL.valPermissao(Tela.ClasseImposto, TipoPermissionEnumerator.Excluir);
+                PermissionValidatorBLL.valPermissao(Tela.ClasseImposto, TipoPermissionEnumerator.Apagar);
                 isValidDelete(ideClasseImposto);
 
                 DbHelper.instance.BeginTransaction();
 
-                LogBLL.save(TipoPermissionEnumerator.Excluir, Tela.ClasseImposto.logApagou(ideClasseImposto.ToString()), Tela.ClasseImposto);
+                LogBLL.save(TipoPermissionEnumerator.Apagar, Tela.ClasseImposto.logApagou(ideClasseImposto.ToString()), Tela.ClasseImposto);
 
                 //Classe de imposto não tem como excluir fisicamente, até que sejá definido outra solução.
                 ClasseImposto classeImposto = get(ideClasseImposto);

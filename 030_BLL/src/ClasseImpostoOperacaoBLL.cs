@@ -159,9 +159,9 @@ namespace BLL
         public static void save(ClasseImposto classeImposto, ClasseImpostoOperacao classeImpostoOperacao,
             bool skipValidForDelete = false)
         {
-            PermissionValidatorBLL.valPermissao(Tela.ClasseImposto, TipoPermissionEnumerator.Grava);
+            PermissionValidatorBLL.valPermissao(Tela.ClasseImposto, TipoPermissionEnumerator.Gravar);
             save(classeImpostoOperacao, skipValidForDelete);
-            LogBLL.save(TipoPermissionEnumerator.Grava,
+            LogBLL.save(TipoPermissionEnumerator.Gravar,
                 Tela.ClasseImposto.logGravou(classeImposto.Codigo.ToString()), Tela.ClasseImposto);
             // UF rows are saved after the operation so that each one carries the operation's final
             // Ide, including a freshly generated one.
@@ -197,7 +197,7 @@ namespace BLL
                 // The flag is set to false on both the old and the new object so that they are
                 // serialized the same way before they are compared in the log.
                 old.SerializeOperacao = classeImpostoOperacao.SerializeOperacao = false;
-                LogBLL.save(TipoPermissionEnumerator.InsereAltera, Tela.ClasseImposto,
+                LogBLL.save(TipoPermissionEnumerator.Avancado, Tela.ClasseImposto,
                     classeImpostoOperacao.Ide
                     , classeImpostoOperacao, old);
             }
@@ -471,9 +471,9 @@ namespace BLL
                 string retorno = "Classes: ";
                 List<int> classeDuplicadas = [];
 
-                PermissionValidatorBLL.valPermissao(Tela.ClasseImposto, TipoPermissionEnumerator.Grava);
+                PermissionValidatorBLL.valPermissao(Tela.ClasseImposto, TipoPermissionEnumerator.Gravar);
                 DbHelper.instance.BeginTransaction();
-                LogBLL.save(TipoPermissionEnumerator.Grava, Tela.ClasseImposto.logPermitiu(
+                LogBLL.save(TipoPermissionEnumerator.Gravar, Tela.ClasseImposto.logPermitiu(
                     $"Copiou a Op. {classeImpostoOperacao.Operacao.Codigo} para as classes de imposto: {string.Join(",", classeImpostoSelecionadas.Select(classe => classe.Codigo))}"),
                     Tela.ClasseImposto);
                 var ufsCopia = classeImpostoOperacao.Ufs.Select(i => i.Uf).ToList();

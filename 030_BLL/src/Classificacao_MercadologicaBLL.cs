@@ -249,7 +249,7 @@ namespace BLL
                     AdicionalBLL.save(adicional, Tela.Adicional_C_Mercadologica);
                 }
 
-                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.GRAVAR,
+                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir,
                             Tela.Adicional_C_Mercadologica.logGravou($"Gravados adicionais para a classificação mercadológica:" + $" {classificacaoMercadologica.Ide}"),
                             Tela.Adicional_C_Mercadologica,
                             classificacaoMercadologica.Ide);

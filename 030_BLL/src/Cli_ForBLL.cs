@@ -69,7 +69,7 @@ namespace BLL
                     var configCli = CliForConfigBLL.get();
                     // When the permission is granted, every configurable field becomes required
                     // for the contexts in the list, whatever the individual config switches say.
-                    bool liberouPorPermissao = PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Tela.ObrigaDigitarTodosDadosCliente, PermissionValidatorEnumerators.TipoPermissionEnumerator.EXECUTAR);
+                    bool liberouPorPermissao = PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Tela.ObrigaDigitarTodosDadosCliente, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
 
                     if (tipoValidacao.Equals(Cli_For.VALIDACAO_CADASTRO_CLIENTE.OS) && (liberouPorPermissao || configCli.ObrigatorioFantasia) && obj.Fantasia.isEmpty())
                         throw new ExceptionFP("Fantasia é obrigatório");
@@ -526,10 +526,10 @@ namespace BLL
                 // insert there is no stored row to read.
                 Cli_For clienteOld = get(cliente.Ide);
                 clearRegistroLogAvancado(cliente, clienteOld);
-                LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.ALTERAR, Tela.Cliente, cliente.Ide, cliente, clienteOld);
+                LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar, Tela.Cliente, cliente.Ide, cliente, clienteOld);
             }
 
-            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.GRAVAR, cliente.getTipoTelaGravarApagar.logGravou($"{cliente.Codigo} - ide: {cliente.Ide}"), cliente.getTipoTelaGravarApagar);
+            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, cliente.getTipoTelaGravarApagar.logGravou($"{cliente.Codigo} - ide: {cliente.Ide}"), cliente.getTipoTelaGravarApagar);
         }
 
         private static void removeRelacionadoIde(Cli_For cliente)
@@ -1623,7 +1623,7 @@ namespace BLL
         {
             // Without the permission, a customer's mandatory seller can only be kept. Choosing
             // another seller throws. An inactive seller is always rejected.
-            if (!PermissionValidatorBLL.valPermissaoBool(Tela.Altera_Vendedor_Obrigatorio_Cliente, PermissionValidatorEnumerators.TipoPermissionEnumerator.EXECUTAR, Login.get.User) && o.Vendedor_Obrigatorio.Codigo.isNotZero() && !o.Vendedor_Obrigatorio.Codigo.Equals(f.Codigo))
+            if (!PermissionValidatorBLL.valPermissaoBool(Tela.Altera_Vendedor_Obrigatorio_Cliente, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Login.get.User) && o.Vendedor_Obrigatorio.Codigo.isNotZero() && !o.Vendedor_Obrigatorio.Codigo.Equals(f.Codigo))
                 throw new ExceptionFP("Não é possível alterar vendedor para clientes com vendedor obrigatório. Verifique sua permissão");
 
             if (f.Inativo)
@@ -1663,7 +1663,7 @@ namespace BLL
 
                     decimal limiteCredito = getlimiteCreditoAtualizado(mov.Cli_For.Ide);
 
-                    if (exibirAlertaSpc && mov.Cli_For.consultaSPCVencida && !PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteRecebimentoClienteSPCVencido, PermissionValidatorEnumerators.TipoPermissionEnumerator.EXECUTAR))
+                    if (exibirAlertaSpc && mov.Cli_For.consultaSPCVencida && !PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteRecebimentoClienteSPCVencido, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir))
                         throw new ExceptionFP("Não é possível vender para cliente com consulta vencida do SPC.");
 
                     if (clienteAtraso && Financeiro_ContaBLL.checkClienteContaAtraso(mov.Cli_For.Ide))
@@ -1867,31 +1867,31 @@ namespace BLL
                 throw new ExceptionFP("Movimento em modo recebimento. \nNão é permitido trocar para cliente que tenha desconto, ou tabela, ou vendedor obrigatório.");
         }
 
-        public static void isValidAcessarPessoa(Cli_For cliFor) => PermissionValidatorBLL.valPermissaoNegativa(cliFor.getTipoTelaAcessar, PermissionValidatorEnumerators.TipoPermissionEnumerator.EXECUTAR);
+        public static void isValidAcessarPessoa(Cli_For cliFor) => PermissionValidatorBLL.valPermissaoNegativa(cliFor.getTipoTelaAcessar, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
 
         public static void isValidApagarLog(Cli_For cliente)
         {
-            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.APAGAR,
+            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar,
                        cliente.getTipoTelaGravarApagar.logApagou($"{cliente.Codigo} - ide: {cliente.Ide}"), cliente.getTipoTelaGravarApagar);
 
-            PermissionValidatorBLL.valPermissao(cliente.getTipoTelaGravarApagar, PermissionValidatorEnumerators.TipoPermissionEnumerator.APAGAR);
+            PermissionValidatorBLL.valPermissao(cliente.getTipoTelaGravarApagar, PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar);
         }
 
         public static void isValidPermissaoGravar(Cli_For cliente)
         {
-            PermissionValidatorBLL.valPermissao(cliente.getTipoTelaGravarApagar, PermissionValidatorEnumerators.TipoPermissionEnumerator.GRAVAR);
+            PermissionValidatorBLL.valPermissao(cliente.getTipoTelaGravarApagar, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
         }
 
         public static void isValidPermissaoAlterarClientePadrao(Cli_For cliente)
         {
             // Only the default customer (code 1) needs the extra permission to be edited.
             if (cliente.Codigo.Equals(1))
-                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteEditarClientePadrao, PermissionValidatorEnumerators.TipoPermissionEnumerator.EXECUTAR);
+                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteEditarClientePadrao, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
         }
 
         public static void isValidPermissaoApagar(Cli_For cliente)
         {
-            PermissionValidatorBLL.valPermissao(cliente.getTipoTelaGravarApagar, PermissionValidatorEnumerators.TipoPermissionEnumerator.APAGAR);
+            PermissionValidatorBLL.valPermissao(cliente.getTipoTelaGravarApagar, PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar);
         }
 
         public static bool verificaClienteAtrasado(Movimento movimento, bool verificaAtraso, Guid clientePadrao)

@@ -133,7 +133,7 @@ namespace BLL
             {
                 Cli_For_Grupo_Mala_DiretaDAL db = new Cli_For_Grupo_Mala_DiretaDAL();
 
-                PermissionValidatorBLL.valPermissao(Tela.Grupo_Mala_Direta, PermissionValidatorEnumerators.TipoPermissionEnumerator.DELETAR);
+                PermissionValidatorBLL.valPermissao(Tela.Grupo_Mala_Direta, PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar);
                 isValid(obj);
                 // The transaction is begun after the permission and validity checks, so a failure
                 // there throws before any transaction exists, yet the catch below still calls

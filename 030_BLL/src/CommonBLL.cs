@@ -396,7 +396,7 @@ namespace BLL
         {
             // The opening is logged under the employee before the drawer is triggered, so every
             // trigger attempt has a log entry.
-            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.GAVETA_ABERTA, "Gaveta Aberta.", Tela.Permite_Abrir_Gaveta_PDV, funcionario);
+            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, "Gaveta Aberta.", Tela.Permite_Abrir_Gaveta_PDV, funcionario);
             WinSpool.Driver.AcionaGavetaNF();
         }
 

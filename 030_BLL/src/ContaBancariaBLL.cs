@@ -60,7 +60,7 @@ namespace BLL {
         public static void saveTransaction(ContaBancaria obj) {
             try {
                 DbHelper.instance.BeginTransaction();
-                PermissionValidatorBLL.valPermissao(Tela.ContaBancaria, PermissionValidatorEnumerators.TipoPermissionEnumerator.save);
+                PermissionValidatorBLL.valPermissao(Tela.ContaBancaria, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
                 ContaBancariaBLL.save(obj);
 
                     // Portfolios are saved inside the same transaction as the account, after it,

@@ -104,7 +104,7 @@ namespace BLL
 
                 // The audit log entry is written inside the transaction, so it is rolled back if
                 // the deletion fails.
-                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Del, Tela.ContaBancariaMov.logApagou(conta.Ide.ToString()), Tela.ContaBancariaMov, false);
+                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar, Tela.ContaBancariaMov.logApagou(conta.Ide.ToString()), Tela.ContaBancariaMov, false);
 
                 // With BridgeOn the row is marked as deleted and saved again rather than removed.
                 // That keeps the deletion visible to whatever reads the Status column.
@@ -578,7 +578,7 @@ namespace BLL
         /// </summary>
         public static void transferirValorTransaction(ContaBancaria contaOrigem, ContaBancaria contaDestino, DateTime dataTransferencia, decimal valor, ContaBancariaMov movimentacaoBancaria = null)
         {
-            PermissionValidatorBLL.valPermissao(Tela.TransferenciaContaBancaria, PermissionValidatorEnumerators.TipoPermissionEnumerator.Insert);
+            PermissionValidatorBLL.valPermissao(Tela.TransferenciaContaBancaria, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
 
             isValidTransferirValor(contaOrigem, contaDestino, dataTransferencia, valor);
 
@@ -625,7 +625,7 @@ namespace BLL
                     Financeiro_Caixa_LinkBLL.save(linkContaOrigemDestino);
                 }
 
-                LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Save, $"Efetuou transferência de R$ {valor.toStringFormat()} entre as contas {contaOrigem.getCodigoNome()} e {contaDestino.getCodigoNome()}", Tela.TransferenciaContaBancaria, false);
+                LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar, $"Efetuou transferência de R$ {valor.toStringFormat()} entre as contas {contaOrigem.getCodigoNome()} e {contaDestino.getCodigoNome()}", Tela.TransferenciaContaBancaria, false);
                 DALCore.Databases.DbHelper.instance.Commit();
             }
             catch (Exception)
@@ -637,7 +637,7 @@ namespace BLL
 
         public static void transferirValorParaCaixaTransaction(ContaBancaria contaOrigem, Caixa caixaDestino, decimal valor)
         {
-            PermissionValidatorBLL.valPermissao(Tela.TransferenciaContaBancaria, PermissionValidatorEnumerators.TipoPermissionEnumerator.Insert);
+            PermissionValidatorBLL.valPermissao(Tela.TransferenciaContaBancaria, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
 
             isValidTransferirValorParaCaixa(contaOrigem, caixaDestino, DateTime.Now, valor);
 
@@ -690,7 +690,7 @@ namespace BLL
 
                 Financeiro_Caixa_LinkBLL.save(linkContaOrigemDestino);
 
-                LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Save, $"Efetuou transferência de R$ {valor.toStringFormat()} da conta {contaOrigem.getCodigoNome()} para o caixa {caixaDestino.Codigo} - {caixaDestino.Nome}", Tela.TransferenciaContaBancaria, false);
+                LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar, $"Efetuou transferência de R$ {valor.toStringFormat()} da conta {contaOrigem.getCodigoNome()} para o caixa {caixaDestino.Codigo} - {caixaDestino.Nome}", Tela.TransferenciaContaBancaria, false);
                 DALCore.Databases.DbHelper.instance.Commit();
             }
             catch

@@ -69,8 +69,8 @@ namespace BLL
                 DALCore.Databases.DbHelper.instance.BeginTransaction();
                 if (!Login.get.IsSyncBridge)
                 {
-                    PermissionValidatorBLL.valPermissao(Tela.Cor, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Entrar);
-                    LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Entrar, Tela.Cor.logGravou(obj.Codigo.ToString()), Tela.Cor);
+                    PermissionValidatorBLL.valPermissao(Tela.Cor, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar);
+                    LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, Tela.Cor.logGravou(obj.Codigo.ToString()), Tela.Cor);
                 }
                 save(obj);
                 DALCore.Databases.DbHelper.instance.Commit();

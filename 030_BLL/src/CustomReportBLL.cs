@@ -126,8 +126,8 @@ namespace BLL
                 DbHelper.instance.BeginTransaction();
                 if (!Login.get.IsSyncBridge)
                 {
-                    PermissionValidatorBLL.valPermissao(Tela.CustomReport, TipoPermissionEnumerator.Inserir);
-                    LogBLL.save(TipoPermissionEnumerator.Inserir, Tela.CustomReport.logGravou(obj.Ide.ToString()), Tela.CustomReport);
+                    PermissionValidatorBLL.valPermissao(Tela.CustomReport, TipoPermissionEnumerator.Gravar);
+                    LogBLL.save(TipoPermissionEnumerator.Gravar, Tela.CustomReport.logGravou(obj.Ide.ToString()), Tela.CustomReport);
                 }
                 save(obj);
                 DbHelper.instance.Commit();
@@ -146,9 +146,9 @@ namespace BLL
             try
             {
                 isValidDelete(pk);
-                PermissionValidatorBLL.valPermissao(Tela.CustomReport, TipoPermissionEnumerator.Deletar);
+                PermissionValidatorBLL.valPermissao(Tela.CustomReport, TipoPermissionEnumerator.Apagar);
                 DbHelper.instance.BeginTransaction();
-                LogBLL.save(TipoPermissionEnumerator.Deletar, Tela.CustomReport.logApagou(pk.ToString()), Tela.CustomReport);
+                LogBLL.save(TipoPermissionEnumerator.Apagar, Tela.CustomReport.logApagou(pk.ToString()), Tela.CustomReport);
                 if (!Login.get.BridgeOn) /* Apaga o registro */
                 {
                     CustomReportDAL db = new CustomReportDAL();

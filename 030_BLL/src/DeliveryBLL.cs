@@ -92,7 +92,7 @@ namespace BLL
             // This check runs before the empty-list check, so an empty list never triggers it.
             // Write-off (BAIXAR) of an order that was not dispatched (CONFIRMAR_SAIDA) and is not
             // a store pickup needs the PermiteDarBaixaNoPedidoSemDespachar permission.
-            if (listPedidosSelecionadosForDelivery.Any(pedido => !pedido.Delivery_Status.Equals(Movimento_Delivery_Status.DELIVERY_STATUS.CONFIRMAR_SAIDA.toInt()) && !pedido.RetiradaLoja) && !PermissionValidatorBLL.valPermissaoBool(Tela.PermiteDarBaixaNoPedidoSemDespachar, PermissionValidatorEnumerators.TipoPermissionEnumerator.EDITAR, Login.get.User) && newStatus.Equals(Movimento_Delivery_Status.DELIVERY_STATUS.BAIXAR))
+            if (listPedidosSelecionadosForDelivery.Any(pedido => !pedido.Delivery_Status.Equals(Movimento_Delivery_Status.DELIVERY_STATUS.CONFIRMAR_SAIDA.toInt()) && !pedido.RetiradaLoja) && !PermissionValidatorBLL.valPermissaoBool(Tela.PermiteDarBaixaNoPedidoSemDespachar, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Login.get.User) && newStatus.Equals(Movimento_Delivery_Status.DELIVERY_STATUS.BAIXAR))
                 throw new ExceptionFP("Usuário não tem permissão para dar baixa sem antes despachar o pedido.");
 
             if (listPedidosSelecionadosForDelivery.isEmpty())
@@ -115,15 +115,15 @@ namespace BLL
             // user must not hold the negative permissions that block settlement or receipt.
             if (newStatus.Equals(Movimento_Delivery_Status.DELIVERY_STATUS.BAIXAR) && listPedidosSelecionadosForDelivery.Any(i => !i.EfetivadoFinanceiro))
             {
-                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteEfetivarFinanceiroMovimento, PermissionValidatorEnumerators.TipoPermissionEnumerator.EDITAR);
-                PermissionValidatorBLL.valPermissaoNegativa(Tela.Nao_Permite_Recebimento, PermissionValidatorEnumerators.TipoPermissionEnumerator.EDITAR);
+                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteEfetivarFinanceiroMovimento, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
+                PermissionValidatorBLL.valPermissaoNegativa(Tela.Nao_Permite_Recebimento, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
             }
 
             // Dispatching or batching an order that is still being prepared needs its own
             // permission.
             if (newStatus.Equals(Movimento_Delivery_Status.DELIVERY_STATUS.CONFIRMAR_SAIDA) || newStatus.Equals(Movimento_Delivery_Status.DELIVERY_STATUS.AGUARDANDO_ENTREGA_LOTE))
                 if (listPedidosSelecionadosForDelivery.Exists(i => i.Delivery_Status.Equals(Movimento_Delivery_Status.DELIVERY_STATUS.PREPARANDO.toInt())))
-                    PermissionValidatorBLL.valPermissao(Tela.Gerar_Entrega_Pedidos_Em_Preparacao, PermissionValidatorEnumerators.TipoPermissionEnumerator.EDITAR);
+                    PermissionValidatorBLL.valPermissao(Tela.Gerar_Entrega_Pedidos_Em_Preparacao, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
         }
         /// <summary>
         /// Allowed status transitions for Ifood orders, checked in order; the first match throws.
@@ -847,7 +847,7 @@ namespace BLL
             movimento.calcTotais();
             MovimentoBLL.updateDeliveryStatus(movimento, Movimento_Delivery_Status.DELIVERY_STATUS.CANCELAR, false);
             baixaDeliveryIfNecessary(new Delivery(), new List<Movimento>() { movimento });
-            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.EDITAR, Tela.Cancelar_Delivery.logPermitiu("Cancelou delivery do movimento " + movimento.getSeqOrIde), Tela.Cancelar_Delivery, funcionario, movimento.Ide);
+            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Tela.Cancelar_Delivery.logPermitiu("Cancelou delivery do movimento " + movimento.getSeqOrIde), Tela.Cancelar_Delivery, funcionario, movimento.Ide);
         }
 
         public static void cancelaDeliverySemCancelarTaxa(Movimento movimento, bool pendenteCancelarIfood)
@@ -931,7 +931,7 @@ namespace BLL
                 MovimentoBLL.calcFreteItens(movimento, false, false);
                 movimento.calcTotais();
                 MovimentoBLL.save(movimento, true, false, true, Movimento.LIBERAR_MOVIMENTO.NAO, true, false, true, true, true, true, false, false);
-                LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.EDITAR, Tela.Cancelar_Taxa_Delivery.logPermitiu($"Cancelou a taxa de delivery do movimento {movimento.Ide}"), Tela.Cancelar_Taxa_Delivery, funcionario, movimento.Ide);
+                LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Tela.Cancelar_Taxa_Delivery.logPermitiu($"Cancelou a taxa de delivery do movimento {movimento.Ide}"), Tela.Cancelar_Taxa_Delivery, funcionario, movimento.Ide);
             }
             catch (Exception)
             {

@@ -260,7 +260,7 @@ namespace BLL
         {
             try
             {
-                PermissionValidatorBLL.valPermissao(Tela.AtivarDesativarEncarte, TipoPermissionEnumerator.EspecificaTela);
+                PermissionValidatorBLL.valPermissao(Tela.AtivarDesativarEncarte, TipoPermissionEnumerator.Permitir);
                 isValidAtivarEncarte(encarte);
 
                 fillEncarteCompleto(encarte, true);
@@ -290,7 +290,7 @@ namespace BLL
         {
             try
             {
-                PermissionValidatorBLL.valPermissao(Tela.AtivarDesativarEncarte, TipoPermissionEnumerator.EspecificaTela);
+                PermissionValidatorBLL.valPermissao(Tela.AtivarDesativarEncarte, TipoPermissionEnumerator.Permitir);
                 fillEncarteCompleto(encarte, true);
 
                 DbHelper.instance.BeginTransaction();

@@ -419,7 +419,7 @@ namespace BLL
             {
                 // When this permission applies, production orders may drive input stock to zero or
                 // below.
-                bool permiteEfetivarComEstoqueNegativoOuZerado = PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteEfetivarOrdemProducaoComEstoqueZeradoNegativo, TipoPermissionEnumerator.PermissionEstoque);
+                bool permiteEfetivarComEstoqueNegativoOuZerado = PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteEfetivarOrdemProducaoComEstoqueZeradoNegativo, TipoPermissionEnumerator.Permitir);
 
                 foreach (var produto in produtos)
                 {

@@ -84,18 +84,18 @@ namespace BLL {
                 //Quantidade de permissões de impressão configurado
                 if (MovimentoBLL.validPermiteImprimirDavDeVenda(mov)) {
                     throw new ExceptionFP(PermissionValidatorBLL.concatMessageExceptionAndPermissao(
-                        PermissionValidatorBLL.getMessageErro(PermissionValidatorEnumerators.TipoPermissionEnumerator.Deletar),
+                        PermissionValidatorBLL.getMessageErro(PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar),
                         Tela.ImpressaoDav.Codigo));
                 }
                 //Permissão forçar impressão apenas de efetivados
                 if (MovimentoBLL.validPermiteImprimirDavDeVendaNaoEfetivado(mov)) {
                     throw new ExceptionFP(PermissionValidatorBLL.concatMessageExceptionAndPermissao(
-                        PermissionValidatorBLL.getMessageErro(PermissionValidatorEnumerators.TipoPermissionEnumerator.Deletar),
+                        PermissionValidatorBLL.getMessageErro(PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar),
                         Tela.ExigirEfetivacaoImpressaoDavMovimento.Codigo));
                 }
                 if (MovimentoBLL.validPermiteReimpressaoDav(mov)) {
                     throw new ExceptionFP(PermissionValidatorBLL.concatMessageExceptionAndPermissao(
-                                        PermissionValidatorBLL.getMessageErro(PermissionValidatorEnumerators.TipoPermissionEnumerator.Deletar),
+                                        PermissionValidatorBLL.getMessageErro(PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar),
                                         Tela.NaoPermiteReimprimirDav.Codigo));
                 }
             }
@@ -129,8 +129,8 @@ namespace BLL {
             try {
                 DbHelper.instance.BeginTransaction();
                 if (!Login.get.IsSyncBridge) {
-                    PermissionValidatorBLL.valPermissao(Tela.Etiqueta, PermissionValidatorEnumerators.TipoPermissionEnumerator.Alterar);
-                    LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Alterar, Tela.Etiqueta.logGravou(obj.Ide.ToString()), Tela.Etiqueta, false);
+                    PermissionValidatorBLL.valPermissao(Tela.Etiqueta, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
+                    LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar, Tela.Etiqueta.logGravou(obj.Ide.ToString()), Tela.Etiqueta, false);
                 }
                 save(obj);
 
@@ -490,12 +490,12 @@ namespace BLL {
         /// </summary>
         public static void criarEtiquetas(List<Produto> listProdutos, int qtde, Funcionario funcionario, Guid movimentoIde) {
             try {
-                PermissionValidatorBLL.valPermissao(Tela.Etiqueta, PermissionValidatorEnumerators.TipoPermissionEnumerator.Alterar);
+                PermissionValidatorBLL.valPermissao(Tela.Etiqueta, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
                 DbHelper.instance.BeginTransaction();
 
                 listProdutos.ForEach(prod => {
                     var etiqueta = criaEtiqueta(prod, 1, Login.get.User, Guid.Empty);
-                    LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Alterar, Tela.Etiqueta.logGravou(prod.Codigo), Tela.Etiqueta, etiqueta.Ide);
+                    LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar, Tela.Etiqueta.logGravou(prod.Codigo), Tela.Etiqueta, etiqueta.Ide);
                 });
 
 
@@ -512,7 +512,7 @@ namespace BLL {
         /// </summary>
         public static void criarEtiquetasClassificao(List<Produto> listProdutos, int qtde, Funcionario funcionario, Guid movimentoIde) {
             try {
-                PermissionValidatorBLL.valPermissao(Tela.Etiqueta, PermissionValidatorEnumerators.TipoPermissionEnumerator.Alterar);
+                PermissionValidatorBLL.valPermissao(Tela.Etiqueta, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
                 DbHelper.instance.BeginTransaction();
 
                 listProdutos.ForEach(prod => {
@@ -742,11 +742,11 @@ namespace BLL {
             if (funcionario == null || funcionario.Ide.isEmpty())
                 funcionario = Login.get.copyUser;
 
-            PermissionValidatorBLL.valPermissao(Tela.Etiqueta, PermissionValidatorEnumerators.TipoPermissionEnumerator.Alterar);
+            PermissionValidatorBLL.valPermissao(Tela.Etiqueta, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
 
             foreach (var prod in loProdutos) {
                 var etiqueta = criaEtiqueta(prod, qtde, funcionario, Guid.Empty);
-                LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Alterar, Tela.Etiqueta.logGravou(prod.Codigo), Tela.Etiqueta, etiqueta.Ide);
+                LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar, Tela.Etiqueta.logGravou(prod.Codigo), Tela.Etiqueta, etiqueta.Ide);
             }
         }
 

@@ -125,12 +125,12 @@ namespace BLL
             {
                 // The permission check is done before BeginTransaction, so a denied user opens no
                 // transaction.
-                PermissionValidatorBLL.valPermissao(Tela.Etiqueta_Report, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.EDITAR);
+                PermissionValidatorBLL.valPermissao(Tela.Etiqueta_Report, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
 
                 DbHelper.instance.BeginTransaction();
 
                 save(o);
-                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.INSERIR, Tela.Etiqueta_Report.logAcessou(), Tela.Etiqueta_Report, o.Ide);
+                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar, Tela.Etiqueta_Report.logAcessou(), Tela.Etiqueta_Report, o.Ide);
 
                 DbHelper.instance.Commit();
             }
@@ -305,7 +305,7 @@ namespace BLL
         {
             try
             {
-                PermissionValidatorBLL.valPermissao(Tela.Etiqueta_Report, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.APAGAR);
+                PermissionValidatorBLL.valPermissao(Tela.Etiqueta_Report, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar);
 
                 // Usage checks run before the transaction starts. A layout still referenced by an
                 // operation or a carnê configuration is never deleted.
@@ -319,7 +319,7 @@ namespace BLL
 
                 DbHelper.instance.BeginTransaction();
                 del(ide);
-                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.APAGAR, Tela.Etiqueta_Report.logApagou(ide.ToString()), Tela.Etiqueta_Report, ide);
+                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar, Tela.Etiqueta_Report.logApagou(ide.ToString()), Tela.Etiqueta_Report, ide);
                 DbHelper.instance.Commit();
             }
             catch (Exception)

@@ -82,8 +82,8 @@ namespace BLL
                     obj.DataAlteracao = DateTime.Now;
                     obj.SaveWeb = false;
 
-                    PermissionValidatorBLL.valPermissao(Entity.Tela.Familia, TipoPermissionEnumerator.Cadastrar);
-                    LogBLL.save(TipoPermissionEnumerator.Cadastrar, Tela.Familia.logGravou(obj.Codigo.ToString()), Tela.Familia);
+                    PermissionValidatorBLL.valPermissao(Entity.Tela.Familia, TipoPermissionEnumerator.Gravar);
+                    LogBLL.save(TipoPermissionEnumerator.Gravar, Tela.Familia.logGravou(obj.Codigo.ToString()), Tela.Familia);
                 }
 
                 if (valNotExists(obj))
@@ -119,8 +119,8 @@ namespace BLL
                 DbHelper.instance.BeginTransaction();
                 Familia fam = @get(pk);
 
-                PermissionValidatorBLL.valPermissao(Entity.Tela.Familia, TipoPermissionEnumerator.Descadastrar);
-                LogBLL.save(TipoPermissionEnumerator.Descadastrar, Tela.Familia.logApagou(pk.ToString()), Tela.Familia);
+                PermissionValidatorBLL.valPermissao(Entity.Tela.Familia, TipoPermissionEnumerator.Apagar);
+                LogBLL.save(TipoPermissionEnumerator.Apagar, Tela.Familia.logApagou(pk.ToString()), Tela.Familia);
 
                 Familia obj = @get(pk);
                 obj.Status = Registro.Status.Excluido.toInt();

@@ -227,7 +227,7 @@ namespace BLL
                 }
             }
 
-            PermissionValidatorBLL.valPermissao(Tela.Feriados, TipoPermissionEnumerator.Salvar);
+            PermissionValidatorBLL.valPermissao(Tela.Feriados, TipoPermissionEnumerator.Gravar);
         }
 
         public static bool isSabadoFimDeSemana(DateTime data)

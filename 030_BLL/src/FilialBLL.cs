@@ -211,7 +211,7 @@ namespace BLL
 
                 // The first Bridge sync writes no audit log entry.
                 if (!firstSyncBridge)
-                    LogBLL.save(TipoPermissionEnumerator.Alterar, Tela.Filial.logGravou(obj.Codigo.ToString()), Tela.Filial);
+                    LogBLL.save(TipoPermissionEnumerator.Gravar, Tela.Filial.logGravou(obj.Codigo.ToString()), Tela.Filial);
 
                 DbHelper.instance.Commit();
             }

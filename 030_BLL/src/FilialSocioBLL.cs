@@ -96,7 +96,7 @@ namespace BLL
             // Permission is checked once for the whole list, and only off the bridge; del still
             // checks delete permission for each removed item, even on the bridge.
             if (Login.get.isNotSyncBridge())
-                PermissionValidatorBLL.valPermissao(Tela.FilialSocio, PermissionValidatorEnumerators.TipoPermissionEnumerator.Save, null);
+                PermissionValidatorBLL.valPermissao(Tela.FilialSocio, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar, null);
 
             foreach (var fSocio in listaFilialSocio)
             {
@@ -119,8 +119,8 @@ namespace BLL
                 DbHelper.instance.BeginTransaction();
                 if (!Login.get.IsSyncBridge)
                 {
-                    PermissionValidatorBLL.valPermissao(Tela.FilialSocio, PermissionValidatorEnumerators.TipoPermissionEnumerator.Save, null);
-                    LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Save, Tela.FilialSocio.logGravou(obj.Ide.ToString()), Tela.FilialSocio);
+                    PermissionValidatorBLL.valPermissao(Tela.FilialSocio, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar, null);
+                    LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar, Tela.FilialSocio.logGravou(obj.Ide.ToString()), Tela.FilialSocio);
                 }
                 save(obj);
                 DbHelper.instance.Commit();
@@ -135,10 +135,10 @@ namespace BLL
         public static void del(Entity.FilialSocio obj)
         {
             isValidDelete(obj);
-            PermissionValidatorBLL.valPermissao(Tela.FilialSocio, PermissionValidatorEnumerators.TipoPermissionEnumerator.Del, null);
+            PermissionValidatorBLL.valPermissao(Tela.FilialSocio, PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar, null);
 
             // The delete is logged before the row is changed, and is logged even on the bridge.
-            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Del, Tela.FilialSocio.logApagou(obj.Ide.ToString()), Tela.FilialSocio);
+            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar, Tela.FilialSocio.logApagou(obj.Ide.ToString()), Tela.FilialSocio);
             
             // Without the bridge the row is physically removed; with it the row is only marked
             // Apagado and saved, so the deletion is still there to sync out. The reads in this
@@ -167,7 +167,7 @@ namespace BLL
         /// </summary>
         public static Entity.FilialSocio setStatusToApagado(Entity.FilialSocio obj)
         {
-            PermissionValidatorBLL.valPermissao(Tela.FilialSocio, PermissionValidatorEnumerators.TipoPermissionEnumerator.Del, null);
+            PermissionValidatorBLL.valPermissao(Tela.FilialSocio, PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar, null);
             isValidDelete(obj);
             obj.Status = Registro.Status.Apagado.toInt();
             return obj;

@@ -134,8 +134,8 @@ namespace BLL
 
                 if (!Login.get.IsSyncBridge)
                 {
-                    PermissionValidatorBLL.valPermissao(Entity.Tela.AcessarTelaDeContratos, PermissionValidatorEnumerators.TipoPermissionEnumerator.AlterarJ);
-                    LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.AlterarJ, Entity.Tela.AcessarTelaDeContratos.logGravou(obj.Ide.ToString()), Entity.Tela.AcessarTelaDeContratos);
+                    PermissionValidatorBLL.valPermissao(Entity.Tela.AcessarTelaDeContratos, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
+                    LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar, Entity.Tela.AcessarTelaDeContratos.logGravou(obj.Ide.ToString()), Entity.Tela.AcessarTelaDeContratos);
                 }
 
                 save(obj);
@@ -157,12 +157,12 @@ namespace BLL
         {
             try
             {
-                PermissionValidatorBLL.valPermissao(Entity.Tela.AcessarTelaDeContratos, PermissionValidatorEnumerators.TipoPermissionEnumerator.ApagarJ);
+                PermissionValidatorBLL.valPermissao(Entity.Tela.AcessarTelaDeContratos, PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar);
                 FinanceiroContaContrato financeiroContaContrato = get(pk);
 
                 DbHelper.instance.BeginTransaction();
 
-                LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.ApagarJ, Entity.Tela.AcessarTelaDeContratos.logApagou(pk.ToString()), Entity.Tela.AcessarTelaDeContratos);
+                LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar, Entity.Tela.AcessarTelaDeContratos.logApagou(pk.ToString()), Entity.Tela.AcessarTelaDeContratos);
                 financeiroContaContrato.Status = Registro.Status.Excluido.toInt();
 
                 save(financeiroContaContrato);
@@ -352,7 +352,7 @@ namespace BLL
         public static void validDadosForGeracaoContrato(List<FinanceiroContaContrato> contratos, int tipoGeracao)
         {
             if (!contratos.Any()) throw new ExceptionFP("Adicione algum contrato para geração dos recebíveis");
-            PermissionValidatorBLL.valPermissao(Entity.Tela.Recebiveis_Lanc, PermissionValidatorEnumerators.TipoPermissionEnumerator.AlterarJ);
+            PermissionValidatorBLL.valPermissao(Entity.Tela.Recebiveis_Lanc, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
         }
 
         /// <summary>

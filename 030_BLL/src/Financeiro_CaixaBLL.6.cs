@@ -226,7 +226,7 @@ namespace BLL
                 movimentacaoCaixa.Caixa_MovIde = Financeiro_Caixa_MovBLL.getIdeCaixa_MovAbertoByCaixa(caixa_Mov.CaixaObj.Caixa_Destino);
                 setMovCaixa(movimentacaoCaixa);
 
-                LogBLL.save(TipoPermissionEnumerator.SangriaCaixa, descricao, Tela.Retirada_Caixa, func, caixa_Mov.Ide);
+                LogBLL.save(TipoPermissionEnumerator.Permitir, descricao, Tela.Retirada_Caixa, func, caixa_Mov.Ide);
                 DbHelper.instance.Commit();
 
                 // Printing happens only after Commit, so a printer failure reaches the catch,
@@ -281,7 +281,7 @@ namespace BLL
                     setInicializarCaixa(financeiroCaixa.Filial.Codigo, financeiroCaixa.Caixa, DateTime.Now, Login.get.User);
 
                 save(financeiroCaixa);
-                LogBLL.save(TipoPermissionEnumerator.SangriaCaixa, descricao, Tela.Retirada_Caixa, funcionario, financeiroCaixaMov.Ide);
+                LogBLL.save(TipoPermissionEnumerator.Permitir, descricao, Tela.Retirada_Caixa, funcionario, financeiroCaixaMov.Ide);
                 
 
                 DbHelper.instance.Commit();
@@ -338,7 +338,7 @@ namespace BLL
                 var retiradaDinheiro = Financeiro_Caixa_MovBLL.retirada(caixa_Mov, func, valor, imprimir, descricao, planoConta, fornecedor);
                 var conta = Financeiro_ContaBLL.genContaDinheiro(retiradaDinheiro, caixa, fornecedor, planoConta, descricao, valor);
 
-                LogBLL.save(TipoPermissionEnumerator.SangriaCaixa, "Retirada de Caixa", Tela.Retirada_Caixa, func, caixa_Mov.Ide);
+                LogBLL.save(TipoPermissionEnumerator.Permitir, "Retirada de Caixa", Tela.Retirada_Caixa, func, caixa_Mov.Ide);
                 Financeiro_ContaBLL.save(conta, false, false);
                 DbHelper.instance.Commit();
 

@@ -445,7 +445,7 @@ namespace BLL
             fundo.Dinheiro = valor;
             Financeiro_CaixaBLL.save(fundo);
 
-            LogBLL.save(TipoPermissionEnumerator.Editar, "Abertura do caixa " + obj.Caixa + " (movimento " + obj.Mov_Caixa + ") com fundo de troco " + valor.ToString("n2"),
+            LogBLL.save(TipoPermissionEnumerator.Gravar, "Abertura do caixa " + obj.Caixa + " (movimento " + obj.Mov_Caixa + ") com fundo de troco " + valor.ToString("n2"),
                 Tela.Caixa_Mov, obj.Abertura_UsuarioObj, obj.Ide);
         }
 
@@ -486,7 +486,7 @@ namespace BLL
             {
                 DbHelper.instance.BeginTransaction();
                 Financeiro_CaixaBLL.save(entrada);
-                LogBLL.save(TipoPermissionEnumerator.Editar, entrada.Descricao + ": " + valor.ToString("n2"), Tela.Creditar_Caixa, func, caixaMov.Ide);
+                LogBLL.save(TipoPermissionEnumerator.Gravar, entrada.Descricao + ": " + valor.ToString("n2"), Tela.Creditar_Caixa, func, caixaMov.Ide);
                 DbHelper.instance.Commit();
             }
             catch
@@ -526,7 +526,7 @@ namespace BLL
             {
                 DbHelper.instance.BeginTransaction();
                 Financeiro_CaixaBLL.save(saque);
-                LogBLL.save(TipoPermissionEnumerator.Editar, saque.Descricao + ": pix " + valorTotal.ToString("n2") + ", dinheiro " + valorCreditado.ToString("n2"),
+                LogBLL.save(TipoPermissionEnumerator.Gravar, saque.Descricao + ": pix " + valorTotal.ToString("n2") + ", dinheiro " + valorCreditado.ToString("n2"),
                     Tela.Retirada_Caixa, func, caixaMov.Ide);
                 DbHelper.instance.Commit();
             }
@@ -629,7 +629,7 @@ namespace BLL
                 obj.Fechamento = DateTime.Now;
                 save(obj);
 
-                LogBLL.save(TipoPermissionEnumerator.Editar, "Fechamento do caixa " + obj.Caixa + " (movimento " + obj.Mov_Caixa + "). " + obj.getLogAlteracaoConfere(),
+                LogBLL.save(TipoPermissionEnumerator.Gravar, "Fechamento do caixa " + obj.Caixa + " (movimento " + obj.Mov_Caixa + "). " + obj.getLogAlteracaoConfere(),
                     Tela.Fechamento_Caixa, obj.Fechamento_UsuarioObj, obj.Ide);
 
                 DbHelper.instance.Commit();

@@ -399,7 +399,7 @@ namespace BLL
             // The concurrency and permission checks run before the transaction opens, so a refusal
             // leaves nothing to roll back.
             checkAlteracao(conta);
-            PermissionValidatorBLL.valPermissao(Entity.Tela.Conta_Pagar, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Adicionar);
+            PermissionValidatorBLL.valPermissao(Entity.Tela.Conta_Pagar, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
 
             try
             {
@@ -407,7 +407,7 @@ namespace BLL
                 saveContaPagar(conta);
                 // The log is written inside the transaction, so it is rolled back together with
                 // the entry.
-                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Adicionar,
+                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar,
                     Tela.Conta_Pagar.logGravou($"{conta.Ide} - Valor: {conta.Valor.toStringFormat(2)} - Venc: {conta.Vencimento.toStringFormat()}"), Tela.Caixa);
                 DbHelper.instance.Commit();
             }
@@ -478,7 +478,7 @@ namespace BLL
                 // The log is written in the same transaction, so a failed save leaves no log
                 // record.
                 var savedConta = saveLancamento(conta, "");
-                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Adicionar,
+                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar,
                  Tela.Recebiveis_Lanc.logGravou($"Ide: {conta.Ide}"), Tela.Recebiveis_Lanc, conta.Ide);
                 DbHelper.instance.Commit();
                 return savedConta;

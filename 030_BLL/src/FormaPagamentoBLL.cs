@@ -236,11 +236,11 @@ namespace BLL
         {
             try
             {
-                PermissionValidatorBLL.valPermissao(Tela.Forma_Pagamento, PermissionValidatorEnumerators.TipoPermissionEnumerator.INCLUIR);
+                PermissionValidatorBLL.valPermissao(Tela.Forma_Pagamento, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
                 DbHelper.instance.BeginTransaction();
 
                 save(obj);
-                LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.EDIT, Tela.Forma_Pagamento.logGravou(obj.Ide.ToString()), Tela.Forma_Pagamento);
+                LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Tela.Forma_Pagamento.logGravou(obj.Ide.ToString()), Tela.Forma_Pagamento);
 
                 DbHelper.instance.Commit();
             }
@@ -263,12 +263,12 @@ namespace BLL
                 FormaPagamentoDAL db = new FormaPagamentoDAL();
 
                 isValidDelete(pk);
-                PermissionValidatorBLL.valPermissao(Tela.Forma_Pagamento, PermissionValidatorEnumerators.TipoPermissionEnumerator.APAGAR);
+                PermissionValidatorBLL.valPermissao(Tela.Forma_Pagamento, PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar);
                 DbHelper.instance.BeginTransaction();
 
                 // The log is written inside the same transaction, so a failed delete also undoes
                 // its log entry.
-                LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.DELETE, Tela.Forma_Pagamento.logApagou(pk.ToString()), Tela.Forma_Pagamento);
+                LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar, Tela.Forma_Pagamento.logApagou(pk.ToString()), Tela.Forma_Pagamento);
                 del(pk);
                 FormaPagamentoParcelaBLL.delByIdeFormaPagamento(pk);
 

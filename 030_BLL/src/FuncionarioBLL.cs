@@ -143,7 +143,7 @@ namespace BLL
             if (!f.Liberado)
                 throw new ExceptionFP("Funcionário não liberado para uso do sistema");
 
-            if (!PermissionValidatorBLL.valPermissaoBool(Tela.Modulo_Gourmet, TipoPermissionEnumerator.Acesso, f))
+            if (!PermissionValidatorBLL.valPermissaoBool(Tela.Modulo_Gourmet, TipoPermissionEnumerator.Acessar, f))
                 throw new ExceptionFP("Este usuário não possui acesso ao módulo Gourmet");
 
             if (Login.get.Filial.Inativo)
@@ -960,7 +960,7 @@ namespace BLL
                     throw new ExceptionFP("Caixa bloqueado pelo usuário " + bloqueadoPorUser);
 
                 if (mibevio)
-                    PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermitirEntradaMibevio, TipoPermissionEnumerator.Cadastro, funcionario);
+                    PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermitirEntradaMibevio, TipoPermissionEnumerator.Permitir, funcionario);
 
                 Login.get.Filial = filial;
                 Login.get.User = funcionario;
@@ -1009,9 +1009,9 @@ namespace BLL
                 throw new ExceptionFP("Usuário ou senha incorreto.");
 
             if (!bloqueadoPor.Equals(Guid.Empty) && permiteEntrarBloqueado)
-                LogBLL.save(TipoPermissionEnumerator.Acesso, funcionario.Apelido + " entrou no sistema bloqueado por " + bloqueadoPor, new Tela { Nome = "Principal" });
+                LogBLL.save(TipoPermissionEnumerator.Acessar, funcionario.Apelido + " entrou no sistema bloqueado por " + bloqueadoPor, new Tela { Nome = "Principal" });
             else
-                LogBLL.save(TipoPermissionEnumerator.Acesso, "Entrou no sistema", new Tela { Nome = "Principal" });
+                LogBLL.save(TipoPermissionEnumerator.Acessar, "Entrou no sistema", new Tela { Nome = "Principal" });
 
             if (isBloqueadoPorFuncionarioLocalmenteLogado)
             {
@@ -1160,7 +1160,7 @@ namespace BLL
         private static String ShowSenhaAndSaveLog(Filial filial, Funcionario funcionario, string senhaLiberacaoUtilizada, string versionApp)
         {
             String desc = "Recuperado a senha do funcionário " + funcionario.Codigo + " - Ide " + funcionario.Ide + ": senha liberação: " + senhaLiberacaoUtilizada.removeCaracteresEspeciaisExcetoPonto();
-            Log log = new Log(filial, funcionario, TipoPermissionEnumerator.Cadastro.ToString(), Tela.Funcionario.Nome, desc, versionApp);
+            Log log = new Log(filial, funcionario, TipoPermissionEnumerator.Permitir.ToString(), Tela.Funcionario.Nome, desc, versionApp);
             LogBLL.save(log);
             return funcionario.CryptoSenha;
         }
@@ -1271,7 +1271,7 @@ namespace BLL
             if (funcionario.CryptoSenha.isEmpty())
                 throw new ExceptionFP("Não é possível ativar login automatico com usuário sem senha informada");
 
-            PermissionValidatorBLL.valPermissao(Tela.PermiteAtivarLoginAutomatico, TipoPermissionEnumerator.Cadastro, funcionario);
+            PermissionValidatorBLL.valPermissao(Tela.PermiteAtivarLoginAutomatico, TipoPermissionEnumerator.Permitir, funcionario);
             funcionario.checkFilial(PermissaoAcessoFilial.AcessoAVendasEFinanceiro, Login.get.Filial);
         }
 
@@ -1289,14 +1289,14 @@ namespace BLL
         {
             validConfigurarLoginAutomatico(funcionario);
             ArqIDBLL.saveLoginAutomatico(funcionario);
-            LogBLL.save(TipoPermissionEnumerator.Cadastro, "Usuário " + Login.get.User.Codigo + " ativou login automático para o usuário " + funcionario.Ide, Tela.PermiteAtivarLoginAutomatico, funcionario);
+            LogBLL.save(TipoPermissionEnumerator.Permitir, "Usuário " + Login.get.User.Codigo + " ativou login automático para o usuário " + funcionario.Ide, Tela.PermiteAtivarLoginAutomatico, funcionario);
         }
 
         private static void removeLoginAutomatico(Funcionario funcionario)
         {
-            PermissionValidatorBLL.valPermissao(Tela.PermiteAtivarLoginAutomatico, TipoPermissionEnumerator.Cadastro, funcionario);
+            PermissionValidatorBLL.valPermissao(Tela.PermiteAtivarLoginAutomatico, TipoPermissionEnumerator.Permitir, funcionario);
             ArqIDBLL.saveLoginAutomatico(new Funcionario());
-            LogBLL.save(TipoPermissionEnumerator.Cadastro, "Usuário " + Login.get.User.Codigo + " desativou login automático para o usuário " + funcionario.Ide, Tela.PermiteAtivarLoginAutomatico, funcionario);
+            LogBLL.save(TipoPermissionEnumerator.Permitir, "Usuário " + Login.get.User.Codigo + " desativou login automático para o usuário " + funcionario.Ide, Tela.PermiteAtivarLoginAutomatico, funcionario);
         }
 
         public static void startLoginAutomaticoByMibevio()
@@ -1306,7 +1306,7 @@ namespace BLL
             Filial filial = FilialBLL.get(arq.Filial__Codigo);
             Funcionario funcionario = getComPermissao(arq.Funcionario__Ide);
 
-            PermissionValidatorBLL.valPermissao(Tela.PermiteAtivarLoginAutomatico, TipoPermissionEnumerator.Cadastro, funcionario);
+            PermissionValidatorBLL.valPermissao(Tela.PermiteAtivarLoginAutomatico, TipoPermissionEnumerator.Permitir, funcionario);
             startLogin(filial, funcionario, VersionMibeVio.version(), Crypto.Descriptografar(arq.Funcionario__Password), false, false, true, false, true, true);
         }
 
@@ -1316,7 +1316,7 @@ namespace BLL
             Filial filial = FilialBLL.get(arq.Filial__Codigo);
             Funcionario funcionario = getComPermissao(arq.Funcionario__Ide);
 
-            PermissionValidatorBLL.valPermissao(Tela.PermiteAtivarLoginAutomatico, TipoPermissionEnumerator.Cadastro, funcionario);
+            PermissionValidatorBLL.valPermissao(Tela.PermiteAtivarLoginAutomatico, TipoPermissionEnumerator.Permitir, funcionario);
             startLoginByPdv(filial, funcionario, VersionMibeVio.version(), Crypto.Descriptografar(arq.Funcionario__Password), sendAnalytics);
 
             if (!Login.get.PDV.SolicVendLimparTela)
@@ -1334,7 +1334,7 @@ namespace BLL
             if (!validSenhaNormal(funcionario, Crypto.Descriptografar(arq.Funcionario__Password)))
                 throw new ExceptionFP("Senha inválida");
 
-            PermissionValidatorBLL.valPermissao(Tela.PermiteAtivarLoginAutomatico, TipoPermissionEnumerator.Cadastro, funcionario);
+            PermissionValidatorBLL.valPermissao(Tela.PermiteAtivarLoginAutomatico, TipoPermissionEnumerator.Permitir, funcionario);
 
             sendAnalyticsToBackOffice(sendAnalytics);
 
@@ -1361,7 +1361,7 @@ namespace BLL
         public static Funcionario cloneFuncionario(Funcionario funcionario, int novoCodigo)
         {
             PermissionValidatorBLL.valPermissao(Tela.Funcionario, TipoPermissionEnumerator.Gravar);
-            PermissionValidatorBLL.valPermissao(Tela.FuncionarioClonar, TipoPermissionEnumerator.Cadastro);
+            PermissionValidatorBLL.valPermissao(Tela.FuncionarioClonar, TipoPermissionEnumerator.Permitir);
 
             funcionario.Ide = Guid.NewGuid();
             funcionario.Codigo = novoCodigo;

@@ -64,8 +64,8 @@ namespace BLL
 
                 if (!Login.get.IsSyncBridge)
                 {
-                    PermissionValidatorBLL.valPermissao(Tela.FuncionarioFuncao, TipoPermissionEnumerator.INC);
-                    LogBLL.save(TipoPermissionEnumerator.INC, Tela.FuncionarioFuncao.logGravou(obj.Ide.ToString()), Tela.FuncionarioFuncao, false);
+                    PermissionValidatorBLL.valPermissao(Tela.FuncionarioFuncao, TipoPermissionEnumerator.Gravar);
+                    LogBLL.save(TipoPermissionEnumerator.Gravar, Tela.FuncionarioFuncao.logGravou(obj.Ide.ToString()), Tela.FuncionarioFuncao, false);
                 }
 
                 save(obj);
@@ -86,7 +86,7 @@ namespace BLL
                 isValidDelete(ideFuncionarioFuncao);
                 DbHelper.instance.BeginTransaction();
 
-                LogBLL.save(TipoPermissionEnumerator.DEL, Tela.FuncionarioFuncao.logApagou(ideFuncionarioFuncao.ToString()), Tela.FuncionarioFuncao, false);
+                LogBLL.save(TipoPermissionEnumerator.Apagar, Tela.FuncionarioFuncao.logApagou(ideFuncionarioFuncao.ToString()), Tela.FuncionarioFuncao, false);
 
                 if (!Login.get.BridgeOn)
                 {

@@ -70,8 +70,8 @@ namespace BLL
 
                 if (Entity.Login.get.IsSyncBridge == false)
                 {
-                    PermissionValidatorBLL.valPermissao(Entity.Tela.FuncionarioSetor, TipoPermissionEnumerator.Editar, null);
-                    LogBLL.save(TipoPermissionEnumerator.Editar, Entity.Tela.FuncionarioSetor.logGravou(obj.Ide.ToString()), Entity.Tela.FuncionarioSetor, false);
+                    PermissionValidatorBLL.valPermissao(Entity.Tela.FuncionarioSetor, TipoPermissionEnumerator.Gravar, null);
+                    LogBLL.save(TipoPermissionEnumerator.Gravar, Entity.Tela.FuncionarioSetor.logGravou(obj.Ide.ToString()), Entity.Tela.FuncionarioSetor, false);
                 }
 
                 save(obj);
@@ -93,7 +93,7 @@ namespace BLL
 
                 DbHelper.instance.BeginTransaction();
 
-                LogBLL.save(TipoPermissionEnumerator.Excluir, Tela.FuncionarioSetor.logApagou(ideFuncionarioFuncao.ToString()), Tela.FuncionarioSetor, false);
+                LogBLL.save(TipoPermissionEnumerator.Apagar, Tela.FuncionarioSetor.logApagou(ideFuncionarioFuncao.ToString()), Tela.FuncionarioSetor, false);
 
                 if (Entity.Login.get.BridgeOn == false)
                 {

@@ -49,8 +49,8 @@ namespace BLL
 
                 if (!Login.get.IsSyncBridge)
                 {
-                    PermissionValidatorBLL.valPermissao(Tela.Grupo_Mala_Direta, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.SaveOrUpdate);
-                    LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.SaveOrUpdate, Tela.Grupo_Mala_Direta.logGravou(obj.Codigo.ToString()), Tela.Grupo_Mala_Direta);
+                    PermissionValidatorBLL.valPermissao(Tela.Grupo_Mala_Direta, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
+                    LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar, Tela.Grupo_Mala_Direta.logGravou(obj.Codigo.ToString()), Tela.Grupo_Mala_Direta);
                 }
 
                 save(obj);
@@ -140,10 +140,10 @@ namespace BLL
         {
             try
             {
-                PermissionValidatorBLL.valPermissao(Tela.Grupo_Mala_Direta, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Del);
+                PermissionValidatorBLL.valPermissao(Tela.Grupo_Mala_Direta, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar);
 
                 DbHelper.instance.BeginTransaction();
-                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Del, Tela.Grupo_Mala_Direta.logApagou(codigo.ToString()), Tela.Grupo_Mala_Direta);
+                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar, Tela.Grupo_Mala_Direta.logApagou(codigo.ToString()), Tela.Grupo_Mala_Direta);
                 Grupo_Mala_DiretaDAL db = new Grupo_Mala_DiretaDAL();
                 db.where = "(" + SqlFilter.equalOnlyField(() => db.tbl.Codigo) + ")";
                 db.param = new List<SqlParameter>

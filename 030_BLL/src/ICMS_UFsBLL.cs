@@ -105,9 +105,9 @@ namespace BLL
         {
             try
             {
-                BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.ICMS_UFs, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Del);
+                BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.ICMS_UFs, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar);
                 DALCore.Databases.DbHelper.instance.BeginTransaction();
-                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Del, Entity.Tela.ICMS_UFs.logApagou(pk.ToString()), Entity.Tela.ICMS_UFs);
+                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar, Entity.Tela.ICMS_UFs.logApagou(pk.ToString()), Entity.Tela.ICMS_UFs);
 
                 Entity.ICMS_UFs obj = get(pk);
 

@@ -92,9 +92,9 @@ namespace BLL
             try
             {
                 isValidDelete(pk);
-                PermissionValidatorBLL.valPermissao(Tela.JornadaTrabalho, TipoPermissionEnumerator.Delete, null);
+                PermissionValidatorBLL.valPermissao(Tela.JornadaTrabalho, TipoPermissionEnumerator.Apagar, null);
                 DALCore.Databases.DbHelper.instance.BeginTransaction();
-                LogBLL.save(TipoPermissionEnumerator.Delete, Tela.JornadaTrabalho.logApagou(pk.ToString()), Tela.JornadaTrabalho, false);
+                LogBLL.save(TipoPermissionEnumerator.Apagar, Tela.JornadaTrabalho.logApagou(pk.ToString()), Tela.JornadaTrabalho, false);
                 delete(pk);
                 DALCore.Databases.DbHelper.instance.Commit();
             }
@@ -180,8 +180,8 @@ namespace BLL
 
                 if (!Login.get.IsSyncBridge) // sync bridge
                 {
-                    PermissionValidatorBLL.valPermissao(Tela.JornadaTrabalho, TipoPermissionEnumerator.Update, null);
-                    LogBLL.save(TipoPermissionEnumerator.Update, Tela.JornadaTrabalho.logGravou(obj.Ide.ToString()), Tela.JornadaTrabalho, false);
+                    PermissionValidatorBLL.valPermissao(Tela.JornadaTrabalho, TipoPermissionEnumerator.Gravar, null);
+                    LogBLL.save(TipoPermissionEnumerator.Gravar, Tela.JornadaTrabalho.logGravou(obj.Ide.ToString()), Tela.JornadaTrabalho, false);
                 }
 
 

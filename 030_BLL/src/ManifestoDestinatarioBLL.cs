@@ -877,7 +877,7 @@ namespace BLL
             {
                 logHistory += $"Erro: {log}{Environment.NewLine}";
                 errorHistory += $"Erro: {log}{Environment.NewLine}";
-                LogBLL.save(TipoPermissionEnumerator.Undefined, log, Tela.TelaErroMDe, false);
+                LogBLL.save(TipoPermissionEnumerator.Acessar, log, Tela.TelaErroMDe, false);
             }
             else
                 logHistory += $"{++step} - Filial: {filial.Codigo} - {log}{Environment.NewLine}";

@@ -37,8 +37,8 @@ namespace BLL
                 marca.Data_Alteracao = DateTime.Now;
                 marca.SaveWeb = false;
 
-                PermissionValidatorBLL.valPermissao(Entity.Tela.Marca, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Write);
-                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Write, Entity.Tela.Marca.logGravou(marca.Codigo.ToString()), Entity.Tela.Marca);
+                PermissionValidatorBLL.valPermissao(Entity.Tela.Marca, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
+                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar, Entity.Tela.Marca.logGravou(marca.Codigo.ToString()), Entity.Tela.Marca);
             }
 
             // The existence lookup matches on id only and ignores status, so saving a soft-deleted
@@ -96,8 +96,8 @@ namespace BLL
                 // transaction, so any failure rolls back the log entry too.
                 DbHelper.instance.BeginTransaction();
 
-                PermissionValidatorBLL.valPermissao(Entity.Tela.Marca, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Lock);
-                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Lock, Entity.Tela.Marca.logApagou(ideMarca.ToString()), Entity.Tela.Marca);
+                PermissionValidatorBLL.valPermissao(Entity.Tela.Marca, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar);
+                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar, Entity.Tela.Marca.logApagou(ideMarca.ToString()), Entity.Tela.Marca);
 
                 Entity.Marca marca = get(ideMarca);
                 // Deleting is a soft delete. The status is set and the brand goes back through

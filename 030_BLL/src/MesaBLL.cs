@@ -188,7 +188,7 @@ namespace BLL
 
                     LogBLL.save
                         (
-                            PermissionValidatorEnumerators.TipoPermissionEnumerator.Edit,
+                            PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir,
                             Tela.Mesa.logGravou($"{(Mesa.TIPO_MESA)obj.Tipo} -" + $" Número: {inicio} até {fim}, Limite: {obj.Limite}, Lugares: {obj.Lugares}, SetorIde: {obj.SetorIde}"),
                             Tela.PermiteCadastrarSequenciaMesas, false
                         );
@@ -206,14 +206,14 @@ namespace BLL
                     if (obj.Equals(Mesa.TIPO_MESA.Entregador))
                         LogBLL.save
                         (
-                            PermissionValidatorEnumerators.TipoPermissionEnumerator.Edit,
+                            PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir,
                             Tela.Mesa.logGravou($"{(Mesa.TIPO_MESA)obj.Tipo} -" + $" Número: {obj.Numero}, Entregador: {obj.Funcionario.Ide}"),
                             Tela.Mesa, false
                         );
                     else
                         LogBLL.save
                        (
-                           PermissionValidatorEnumerators.TipoPermissionEnumerator.Edit,
+                           PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir,
                            Tela.Mesa.logGravou($"{(Mesa.TIPO_MESA)obj.Tipo} -" + $" Número: {obj.Numero}, Limite: {obj.Limite}, Lugares: {obj.Lugares}, SetorIde: {obj.SetorIde}"),
                            Tela.Mesa, false
                        );
@@ -266,7 +266,7 @@ namespace BLL
 
                 CommonBLL.verifBlockedByModoBridge();
 
-                PermissionValidatorBLL.valPermissao(Tela.Mesa, PermissionValidatorEnumerators.TipoPermissionEnumerator.Delete, null);
+                PermissionValidatorBLL.valPermissao(Tela.Mesa, PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar, null);
                 isValidDelete(ide);
                 DALCore.Databases.DbHelper.instance.BeginTransaction();
                 // get excludes deleted rows, so deleting an already-deleted Ide returns an empty

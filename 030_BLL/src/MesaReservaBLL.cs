@@ -120,7 +120,7 @@ namespace BLL
                 DALCore.Databases.DbHelper.instance.BeginTransaction();
                 // Rows that arrive through sync are not logged again.
                 if (!Login.get.IsSyncBridge)
-                    LogBLL.save(TipoPermissionEnumerator.INSERIR, Tela.MesaReserva.logGravou(reserva.Ide.ToString()), Tela.MesaReserva);
+                    LogBLL.save(TipoPermissionEnumerator.Gravar, Tela.MesaReserva.logGravou(reserva.Ide.ToString()), Tela.MesaReserva);
                 save(reserva);
                 MesaBLL.setMesaReserva(mesa);
                 DALCore.Databases.DbHelper.instance.Commit();
@@ -144,9 +144,9 @@ namespace BLL
         {
             try
             {
-                PermissionValidatorBLL.valPermissao(Tela.MesaReserva, TipoPermissionEnumerator.EXCLUIR);
+                PermissionValidatorBLL.valPermissao(Tela.MesaReserva, TipoPermissionEnumerator.Apagar);
                 DALCore.Databases.DbHelper.instance.BeginTransaction();
-                LogBLL.save(TipoPermissionEnumerator.EXCLUIR, Tela.MesaReserva.logApagou(pk.ToString()), Tela.MesaReserva);
+                LogBLL.save(TipoPermissionEnumerator.Apagar, Tela.MesaReserva.logApagou(pk.ToString()), Tela.MesaReserva);
                 // With the bridge on, the row is marked removed and saved instead of being
                 // deleted, so the removal still reaches the other side through the sync.
                 if (!Login.get.BridgeOn)

@@ -107,13 +107,13 @@ namespace BLL
                 isValidDelete(obj);
                 CommonBLL.verifBlockedByModoBridge();
 
-                PermissionValidatorBLL.valPermissao(Tela.Moeda, TipoPermissionEnumerator.Excluir);
+                PermissionValidatorBLL.valPermissao(Tela.Moeda, TipoPermissionEnumerator.Apagar);
 
                 DALCore.Databases.DbHelper.instance.BeginTransaction();
 
-                LogBLL.save(TipoPermissionEnumerator.Excluir, Tela.Moeda.logApagou(obj.Ide.ToString()), Tela.Moeda);
+                LogBLL.save(TipoPermissionEnumerator.Apagar, Tela.Moeda.logApagou(obj.Ide.ToString()), Tela.Moeda);
 
-                LogBLL.save(TipoPermissionEnumerator.Excluir, Tela.Moeda.logApagou(obj.Currency__Code), Tela.Moeda);
+                LogBLL.save(TipoPermissionEnumerator.Apagar, Tela.Moeda.logApagou(obj.Currency__Code), Tela.Moeda);
 
                 if (!Login.get.BridgeOn)
                 {

@@ -99,10 +99,10 @@ namespace BLL
             try
             {
                 // The permission check runs before the transaction is opened.
-                PermissionValidatorBLL.valPermissao(Tela.MoedaCotacao, TipoPermissionEnumerator.Excluir);
+                PermissionValidatorBLL.valPermissao(Tela.MoedaCotacao, TipoPermissionEnumerator.Apagar);
                 DbHelper.instance.BeginTransaction();
 
-                LogBLL.save(TipoPermissionEnumerator.Excluir, Tela.MoedaCotacao.logApagou(pk.ToString()), Tela.MoedaCotacao);
+                LogBLL.save(TipoPermissionEnumerator.Apagar, Tela.MoedaCotacao.logApagou(pk.ToString()), Tela.MoedaCotacao);
 
                 if (!Login.get.BridgeOn)
                 {

@@ -51,7 +51,7 @@ namespace BLL
 
         public static void SaveAndValidPermissao(MotivoCancelamento obj)
         {
-            if (!Login.get.IsSyncBridge) PermissionValidatorBLL.valPermissao(Tela.MotivoCancelamento, PermissionValidatorEnumerators.TipoPermissionEnumerator.SaveOrUpdate);
+            if (!Login.get.IsSyncBridge) PermissionValidatorBLL.valPermissao(Tela.MotivoCancelamento, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
             save(obj);
         }
         public static void saveTransaction(MotivoCancelamento obj)
@@ -75,7 +75,7 @@ namespace BLL
             {
                 isValidDelete(pk);
                 DALCore.Databases.DbHelper.instance.BeginTransaction();
-                if (!Login.get.IsSyncBridge) PermissionValidatorBLL.valPermissao(Tela.MotivoCancelamento, PermissionValidatorEnumerators.TipoPermissionEnumerator.Delete);
+                if (!Login.get.IsSyncBridge) PermissionValidatorBLL.valPermissao(Tela.MotivoCancelamento, PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar);
                 if (!Login.get.BridgeOn)
                 {
                     MotivoCancelamentoDAL db = new MotivoCancelamentoDAL();

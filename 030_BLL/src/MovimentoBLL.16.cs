@@ -175,7 +175,7 @@ namespace BLL
                         save(selObject, true, false, habilitaValidacaoMovimento: validaValor);
                     }
                 }
-                if (tipo.Equals(Movimento_Produto.TIPO.CANCELAMENTO_ITEM) && tela != null) LogBLL.save(TipoPermissionEnumerator.UPDATE, tela.logPermitiu("Cancelou Item " + selMov_Prod.Ide + " - Filial" + Login.get.Filial.Codigo + " Ide " + selObject.Ide.ToString())
+                if (tipo.Equals(Movimento_Produto.TIPO.CANCELAMENTO_ITEM) && tela != null) LogBLL.save(TipoPermissionEnumerator.Gravar, tela.logPermitiu("Cancelou Item " + selMov_Prod.Ide + " - Filial" + Login.get.Filial.Codigo + " Ide " + selObject.Ide.ToString())
                     , tela, funcionario, selObject.Ide);
             }
             catch
@@ -260,7 +260,7 @@ namespace BLL
         #region changeOrcamentoToVenda
         public static void changeOrcamentoToVenda(Movimento movimento, Operacao novaOperacao)
         {
-            PermissionValidatorBLL.valPermissao(Tela.Transformar_Orc_Vnd, TipoPermissionEnumerator.UPDATE, null);
+            PermissionValidatorBLL.valPermissao(Tela.Transformar_Orc_Vnd, TipoPermissionEnumerator.Gravar, null);
             // Validation and permission checks run before any field is changed, so a rejected
             // conversion leaves the order untouched.
             validMovimentoNotEditableDb(movimento, true);

@@ -150,7 +150,7 @@ namespace BLL
 
             // Importing the same source movement twice is refused unless the user holds the
             // managerial permission. The Guid is recorded even when a repeat is allowed.
-            if (movimentosImportados.Contains(_movOrigemPreImported) && !PermissionValidatorBLL.valPermissaoBool(Tela.PermiteImportarProdutosDoMesmoMovimento, TipoPermissionEnumerator.Gerencial))
+            if (movimentosImportados.Contains(_movOrigemPreImported) && !PermissionValidatorBLL.valPermissaoBool(Tela.PermiteImportarProdutosDoMesmoMovimento, TipoPermissionEnumerator.Permitir))
                 throw new Exception($"Sequência {movOrigem.Sequencia} já importada no movimento.");
 
             // The Guid is added before any line is copied, so a failure partway through still

@@ -137,7 +137,7 @@ namespace BLL
                 db.field = SqlFilter.equalOnlyField(() => db.tbl.Status);
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt()));
             });
-            LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Excluir, tela.logApagou(movimento.Sequencia.ToString()), tela);
+            LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar, tela.logApagou(movimento.Sequencia.ToString()), tela);
         }
 
         /// <summary>

@@ -13,7 +13,7 @@ namespace BLL
         {
             movimento.Liberou_Saida = true;
             movimento.Liberou_User = funcionario;
-            LogBLL.save(TipoPermissionEnumerator.Gourmet, Tela.Liberar_Venda.logPermitiu("Liberou Saída " + movimento.getSeqOrIde + " Filial " + movimento.Filial.Codigo.ToString()), Tela.Liberar_Venda, funcionario, movimento.Ide);
+            LogBLL.save(TipoPermissionEnumerator.Permitir, Tela.Liberar_Venda.logPermitiu("Liberou Saída " + movimento.getSeqOrIde + " Filial " + movimento.Filial.Codigo.ToString()), Tela.Liberar_Venda, funcionario, movimento.Ide);
         }
 
         /// <summary>

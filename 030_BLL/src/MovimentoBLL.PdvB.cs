@@ -24,7 +24,7 @@ namespace BLL
                 movimento.calcTotais();
                 Movimento_ProdutoBLL.save(item, false);
                 saveCabecalho(movimento, default(LIBERAR_MOVIMENTO), false, false, false);
-                LogBLL.save(TipoPermissionEnumerator.Liberar, Tela.CancelarComissao.logPermitiu("Cancelou comissão do item " + item.Produto.getCodigoENome + " da sequência " + movimento.Sequencia),
+                LogBLL.save(TipoPermissionEnumerator.Permitir, Tela.CancelarComissao.logPermitiu("Cancelou comissão do item " + item.Produto.getCodigoENome + " da sequência " + movimento.Sequencia),
                     Tela.CancelarComissao, funcionario, movimento.Ide);
                 DbHelper.instance.Commit();
             }

@@ -147,7 +147,7 @@ namespace BLL
         public static void isValidOpenTroca(Movimento original, Operacao operacaoDevolucao, bool skipValidPermissao)
         {
             if (!skipValidPermissao)
-                PermissionValidatorBLL.valPermissao(Tela.Troca_Simplificada, TipoPermissionEnumerator.Inserir);
+                PermissionValidatorBLL.valPermissao(Tela.Troca_Simplificada, TipoPermissionEnumerator.Gravar);
             if (operacaoDevolucao == null || operacaoDevolucao.Ide.isEmpty())
                 throw new ExceptionFP("Informe a operação padrão de devolução nas configurações");
             if (!original.isEfetivado())

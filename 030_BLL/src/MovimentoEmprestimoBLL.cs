@@ -93,7 +93,7 @@ namespace BLL
             // the user's denials.
             if (obj.hasAnyPendente)
             {
-                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteEfetivarAcertoEmprestimoComProdutoPendente, PermissionValidatorEnumerators.TipoPermissionEnumerator.AccessTyped);
+                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteEfetivarAcertoEmprestimoComProdutoPendente, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
             }
         }
 
@@ -124,8 +124,8 @@ namespace BLL
 
                 DbHelper.instance.BeginTransaction();
 
-                PermissionValidatorBLL.valPermissao(Tela.PermiteEfetivarEmprestimo, PermissionValidatorEnumerators.TipoPermissionEnumerator.AccessTyped);
-                LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Access, Tela.PermiteEfetivarEmprestimo.logPermitiu("Efetivou o empréstimo " + obj.Sequencia.ToString()), Tela.PermiteEfetivarEmprestimo, false);
+                PermissionValidatorBLL.valPermissao(Tela.PermiteEfetivarEmprestimo, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
+                LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, Tela.PermiteEfetivarEmprestimo.logPermitiu("Efetivou o empréstimo " + obj.Sequencia.ToString()), Tela.PermiteEfetivarEmprestimo, false);
 
                 // Setting the change date makes the finalized record fall inside the next sync
                 // window.
@@ -149,11 +149,11 @@ namespace BLL
         {
             try
             {
-                PermissionValidatorBLL.valPermissao(Tela.AcertoEmprestimo, PermissionValidatorEnumerators.TipoPermissionEnumerator.Access);
+                PermissionValidatorBLL.valPermissao(Tela.AcertoEmprestimo, PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar);
 
                 if (obj.hasAnyPendente)
                 {
-                    PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteEfetivarAcertoEmprestimoComProdutoPendente, PermissionValidatorEnumerators.TipoPermissionEnumerator.AccessTyped);
+                    PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteEfetivarAcertoEmprestimoComProdutoPendente, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
                 }
 
                 DbHelper.instance.BeginTransaction();
@@ -394,14 +394,14 @@ namespace BLL
                 // Obs: esse método está chamando para medição e acerto devido a usar o mesmo objeto, pode gerar exceção abaixo.
                 if (obj.Tipo.Equals(MovimentoEmprestimo.TIPO.ACERTO))
                 {
-                    PermissionValidatorBLL.valPermissao(Tela.AcertoEmprestimo, PermissionValidatorEnumerators.TipoPermissionEnumerator.Access);
+                    PermissionValidatorBLL.valPermissao(Tela.AcertoEmprestimo, PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar);
                 }
                 else if (obj.Tipo.Equals(MovimentoEmprestimo.TIPO.MEDICAO))
                 {
-                    PermissionValidatorBLL.valPermissao(Tela.MedicoesEmprestimo, PermissionValidatorEnumerators.TipoPermissionEnumerator.Access);
+                    PermissionValidatorBLL.valPermissao(Tela.MedicoesEmprestimo, PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar);
                 }
 
-                LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Access, Tela.AcertoEmprestimo.logGravou($"{obj.Sequencia.ToString()} para o cliente {cliente.Codigo}"), Tela.AcertoEmprestimo, false);
+                LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, Tela.AcertoEmprestimo.logGravou($"{obj.Sequencia.ToString()} para o cliente {cliente.Codigo}"), Tela.AcertoEmprestimo, false);
             }
 
             save(obj);
@@ -439,8 +439,8 @@ namespace BLL
                 {
                     obj.DataAlteracao = DateTime.Now;
 
-                    PermissionValidatorBLL.valPermissao(Tela.MedicoesEmprestimo, PermissionValidatorEnumerators.TipoPermissionEnumerator.Access);
-                    LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Access, Tela.MedicoesEmprestimo.logGravou($"{obj.Sequencia} para o cliente {cliente.Codigo}"), Tela.MedicoesEmprestimo, false);
+                    PermissionValidatorBLL.valPermissao(Tela.MedicoesEmprestimo, PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar);
+                    LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, Tela.MedicoesEmprestimo.logGravou($"{obj.Sequencia} para o cliente {cliente.Codigo}"), Tela.MedicoesEmprestimo, false);
                 }
 
                 // The Ide must exist before the items are saved, since each item is linked to it.
@@ -1125,7 +1125,7 @@ namespace BLL
 
                 DbHelper.instance.BeginTransaction();
 
-                LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.AccessTotalAccess, Tela.MedicoesEmprestimo.logApagou($"{medicao.Sequencia} - {medicao.Ide}"), Tela.MedicoesEmprestimo, false);
+                LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, Tela.MedicoesEmprestimo.logApagou($"{medicao.Sequencia} - {medicao.Ide}"), Tela.MedicoesEmprestimo, false);
 
                 // Deletion is a status change, so the record stays stored but is hidden from the
                 // queries in this class.

@@ -1026,7 +1026,7 @@ namespace BLL
                 // One permission log entry is written per returned item. These calls happen before
                 // the transaction starts.
                 LogBLL.save(
-                    PermissionValidatorEnumerators.TipoPermissionEnumerator.ROL,
+                    PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir,
                     Tela.PodeUsarAjusteRapidoEstoque.logPermitiu(
                         $"Retornou estoque na entrega programada do item {item.Produto.Produto__CodigoPadraoFilial} qtde retornada {item.QtdeMovimentar} cliente {item.Cliente__Codigo}"
                         ), Tela.PermitirRetornarItemEntregaProgramada);
@@ -1124,7 +1124,7 @@ namespace BLL
                     tabelaPrecoVendaPadrao, true);
 
                 LogBLL.save(
-                    PermissionValidatorEnumerators.TipoPermissionEnumerator.ROL,
+                    PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir,
                     Tela.PermitrBaixarPendenciaEntregaProgramada.logPermitiu(
                         $"Ajustou pendência do item {item.Produto.Produto__CodigoPadraoFilial} qtde ajustada {item.QtdeMovimentar} cliente {item.Cliente__Codigo}"
                         ), Tela.PermitrBaixarPendenciaEntregaProgramada);
@@ -1311,7 +1311,7 @@ namespace BLL
                     DbHelper.instance.BeginTransaction();
 
                     LogBLL.save(
-                        PermissionValidatorEnumerators.TipoPermissionEnumerator.ROL,
+                        PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir,
                         Tela.EntregaProgramadaPermiteTrocarGrade.logPermitiu(
                             $"Trocou grade do MovimentoProduto {itemEntregaProgramada.Ide} da grade {codigoGradeOriginal} ide {ideGradeOriginal} para {produtoGradeNovo.SelectedGrade.getCodigo} ide {produtoGradeNovo.SelectedGrade.Ide}"
                             ), Tela.EntregaProgramadaPermiteTrocarGrade);
@@ -1379,7 +1379,7 @@ namespace BLL
                 // The log entry is written inside the transaction, so a rollback also discards the
                 // record of the swap.
                 LogBLL.save(
-                    PermissionValidatorEnumerators.TipoPermissionEnumerator.ROL,
+                    PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir,
                     Tela.EntregaProgramadaPermiteTrocarGrade.logPermitiu(
                         $"Trocou grade do MovimentoProduto {itemEntregaProgramada.Ide} da grade {codigoGradeOriginal} ide {ideGradeOriginal} para {produtoGradeNovo.SelectedGrade.getCodigo} ide {produtoGradeNovo.SelectedGrade.Ide}"
                         ), Tela.EntregaProgramadaPermiteTrocarGrade);

@@ -199,7 +199,7 @@ namespace BLL
             try
             {
                 DbHelper.instance.BeginTransaction();
-                LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.EXCLUIR, Tela.Saida.logApagou($"Movimento financeiro do Movimento: {movimento.Ide} - IdeMF: {movimentoFinanceiro.Ide} - Valor: {movimentoFinanceiro.Valor} - Tipo: {movimentoFinanceiro.Tipo}"), Tela.Saida, false);
+                LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar, Tela.Saida.logApagou($"Movimento financeiro do Movimento: {movimento.Ide} - IdeMF: {movimentoFinanceiro.Ide} - Valor: {movimentoFinanceiro.Valor} - Tipo: {movimentoFinanceiro.Tipo}"), Tela.Saida, false);
                 delByIdeOrUpdateStatus(movimentoFinanceiro.Ide);
                 DbHelper.instance.Commit();
                 movimento.Financeiro.RemoveAll(i => i.Ide.Equals(movimentoFinanceiro.Ide));

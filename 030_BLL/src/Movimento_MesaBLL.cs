@@ -409,7 +409,7 @@ namespace BLL
                 Login.get.Gourmet.Produto_Couvert_Ativo = produto.Codigo;
                 Login.get.Gourmet.Produto_Couvert_AtivoObj = ProdutoBLL.get(produto.Codigo);
 
-                LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Liberacao,
+                LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir,
                    Habilita_Couvert_Gourmet.logPermitiu($"Habilitou cobrança de couvert no Gourmet. Código do Produto: {produto.Codigo}"),
                    Habilita_Couvert_Gourmet,
                    funcLiberacao);
@@ -515,7 +515,7 @@ namespace BLL
                     Valor = string.Empty
                 }, true);
 
-                LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Liberacao,
+                LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir,
                    Desabilita_Couvert_Gourmet.logPermitiu($"Desabilitou cobrança de couvert no Gourmet."),
                    Desabilita_Couvert_Gourmet,
                    funcLiberacao);
@@ -923,7 +923,7 @@ namespace BLL
                         }
 
                         save(movOrigem.Movimento_Mesa, validMesa: true);
-                        LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Liberacao, Tela.Juntar_Mesas.logPermitiu($"Transferiu os itens do movimento {movOrigem.Ide} para a mesa {movOrigem.Movimento_Mesa.Mesa.Ide}"), Tela.Juntar_Mesas, f, movOrigem.Movimento_Mesa.Ide);
+                        LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Tela.Juntar_Mesas.logPermitiu($"Transferiu os itens do movimento {movOrigem.Ide} para a mesa {movOrigem.Movimento_Mesa.Mesa.Ide}"), Tela.Juntar_Mesas, f, movOrigem.Movimento_Mesa.Ide);
 
                         // When KDS mode is on, the kitchen display is pointed at the new table.
                         if (MovimentoProdutoKdsBLL.modoKdsIsAtivo())
@@ -1001,7 +1001,7 @@ namespace BLL
                         save(movOrigem.Movimento_Mesa, validMesa: true);
                         save(movMesaDestino.Movimento_Mesa, validMesa: true);
 
-                        LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Liberacao, Tela.Juntar_Mesas.logPermitiu($"Mesclou a mesa do movimento {movOrigem.Ide} para o movimento {movMesaDestino.Ide}"), Tela.Juntar_Mesas, f, movOrigem.Movimento_Mesa.Ide);
+                        LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Tela.Juntar_Mesas.logPermitiu($"Mesclou a mesa do movimento {movOrigem.Ide} para o movimento {movMesaDestino.Ide}"), Tela.Juntar_Mesas, f, movOrigem.Movimento_Mesa.Ide);
                     }
                 }
                 else
@@ -1014,7 +1014,7 @@ namespace BLL
                         movOrigem.Movimento_Mesa.Mesa = mesaDestino;
                         movOrigem.Movimento_Mesa.Data_Abertura = DateTime.Now;
                         save(movOrigem.Movimento_Mesa, validMesa: true);
-                        LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Liberacao, Tela.Juntar_Mesas.logPermitiu($"Transferiu as comandas da mesa {mesaOriIde} para a mesa {movOrigem.Movimento_Mesa.Mesa.Ide}"), Tela.Juntar_Mesas, f, movOrigem.Movimento_Mesa.Mesa.Ide);
+                        LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Tela.Juntar_Mesas.logPermitiu($"Transferiu as comandas da mesa {mesaOriIde} para a mesa {movOrigem.Movimento_Mesa.Mesa.Ide}"), Tela.Juntar_Mesas, f, movOrigem.Movimento_Mesa.Mesa.Ide);
 
                         if (MovimentoProdutoKdsBLL.modoKdsIsAtivo())
                             MovimentoProdutoKdsBLL.changeMesaAtual(mesaDestino, movOrigem.Ide);
@@ -1040,7 +1040,7 @@ namespace BLL
                         }
                         save(movOrigem.Movimento_Mesa, validMesa: true);
 
-                        LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Liberacao, Tela.Juntar_Mesas.logPermitiu($"Mesclou a mesa {movOrigem.Movimento_Mesa.Mesa.Ide} com a mesa destino {mesaDestino.Ide}"), Tela.Juntar_Mesas, f, movOrigem.Movimento_Mesa.Ide);
+                        LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Tela.Juntar_Mesas.logPermitiu($"Mesclou a mesa {movOrigem.Movimento_Mesa.Mesa.Ide} com a mesa destino {mesaDestino.Ide}"), Tela.Juntar_Mesas, f, movOrigem.Movimento_Mesa.Ide);
                     }
                 }
 
@@ -1200,7 +1200,7 @@ namespace BLL
                     MovimentoBLL.save(mov,                    validMesa: true);
                     Movimento_MesaBLL.save(mov.Movimento_Mesa,           validMesa: true);
 
-                    LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Liberacao, Tela.Mover_Itens.logPermitiu($"Transferiu itens do movimento {movOrigem.Ide} para o movimento {mov.Ide}"), Tela.Mover_Itens, f, movOrigem.Movimento_Mesa.Ide);
+                    LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Tela.Mover_Itens.logPermitiu($"Transferiu itens do movimento {movOrigem.Ide} para o movimento {mov.Ide}"), Tela.Mover_Itens, f, movOrigem.Movimento_Mesa.Ide);
 
                     DbHelper.instance.Commit();
 
@@ -1274,7 +1274,7 @@ namespace BLL
                 MovimentoBLL.save(movDestino,             validMesa: true);
                 Movimento_MesaBLL.save(movDestino.Movimento_Mesa,    validMesa: true);
 
-                LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Liberacao, Tela.Mover_Itens.logPermitiu($"Transferiu itens do movimento {movOrigem.Ide} para o movimento {movDestino.Ide}"), Tela.Mover_Itens, f, movOrigem.Movimento_Mesa.Ide);
+                LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Tela.Mover_Itens.logPermitiu($"Transferiu itens do movimento {movOrigem.Ide} para o movimento {movDestino.Ide}"), Tela.Mover_Itens, f, movOrigem.Movimento_Mesa.Ide);
 
                 DbHelper.instance.Commit();
 
@@ -1357,7 +1357,7 @@ namespace BLL
                 }
 
                 // The log uses the logged-in user; func is not used here.
-                LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Liberacao, tela.logPermitiu(log), tela, Login.get.User, o.Ide);
+                LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, tela.logPermitiu(log), tela, Login.get.User, o.Ide);
             }
             catch (Exception)
             {
@@ -1954,9 +1954,9 @@ namespace BLL
                 MesaBLL.resetComandaAbertaSemProdutos(movimento.Movimento_Mesa.Mesa);
 
             if (searchMesaAssociada)
-                LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Liberacao, Tela.Fecha_Mesa_Nao_Efetivada_Gourmet.logPermitiu($"Fechou mesa não efetivada na Filial {Login.get.Filial.Codigo.ToString()} Ide {movimento.Ide}"), Tela.Fecha_Mesa_Nao_Efetivada_Gourmet, f, movimento.Movimento_Mesa.Ide);
+                LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Tela.Fecha_Mesa_Nao_Efetivada_Gourmet.logPermitiu($"Fechou mesa não efetivada na Filial {Login.get.Filial.Codigo.ToString()} Ide {movimento.Ide}"), Tela.Fecha_Mesa_Nao_Efetivada_Gourmet, f, movimento.Movimento_Mesa.Ide);
             else
-                LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Liberacao, Tela.Fecha_Pedido_Nao_Efetivado_Gourmet.logPermitiu($"Fechou pedido não efetivado na Filial {Login.get.Filial.Codigo.ToString()} Ide {movimento.Ide}"), Tela.Fecha_Pedido_Nao_Efetivado_Gourmet, f, movimento.Movimento_Mesa.Ide);
+                LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Tela.Fecha_Pedido_Nao_Efetivado_Gourmet.logPermitiu($"Fechou pedido não efetivado na Filial {Login.get.Filial.Codigo.ToString()} Ide {movimento.Ide}"), Tela.Fecha_Pedido_Nao_Efetivado_Gourmet, f, movimento.Movimento_Mesa.Ide);
         }
 
         /// <summary>

@@ -309,7 +309,7 @@ namespace BLL
         {
             var movimentoOs = movimento.Movimento_OS;
             // The permission check runs before anything is loaded or changed.
-            PermissionValidatorBLL.valPermissao(Tela.Fechar_OS, PermissionValidatorEnumerators.TipoPermissionEnumerator.HABILITAR, null);
+            PermissionValidatorBLL.valPermissao(Tela.Fechar_OS, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, null);
 
             var situacaoFechamento = OS_SituacaoBLL.get(ideSituacaoFechamento);
 
@@ -326,7 +326,7 @@ namespace BLL
 
             // The audit entry is written only after the update succeeds. It records the code and
             // the sequence.
-            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.EDITAR,
+            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir,
                 $"Fechou O.S. {movimentoOs.Codigo_OS} da sequência {movimento.Sequencia}",
                 Tela.Fechar_OS,
                 Login.get.User,
@@ -358,7 +358,7 @@ namespace BLL
         {
             var movimentoOs = movimento.Movimento_OS;
 
-            PermissionValidatorBLL.valPermissao(Tela.Reabrir_OS, PermissionValidatorEnumerators.TipoPermissionEnumerator.HABILITAR, null);
+            PermissionValidatorBLL.valPermissao(Tela.Reabrir_OS, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, null);
 
             var situacao = OS_SituacaoBLL.get(ideSituacaoReabertura);
 
@@ -370,7 +370,7 @@ namespace BLL
 
             updateOsFecharOuReabrir(movimento);
 
-            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.EDITAR,
+            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir,
                 $"Reabriu O.S. {movimentoOs.Codigo_OS} da sequência {movimento.Sequencia}",
                 Tela.Reabrir_OS,
                 Login.get.User,

@@ -812,7 +812,7 @@ namespace BLL
         {
             validItemCancelado(item);
             if (!itemImpresso || item.isNotImpresso()) return true;
-            if (PermissionValidatorBLL.valPermissaoBool(tela, TipoPermissionEnumerator.Criar, funcionario)) return true;
+            if (PermissionValidatorBLL.valPermissaoBool(tela, TipoPermissionEnumerator.Permitir, funcionario)) return true;
             if (throwException) throw new ExceptionFP(PermissionValidatorBLL.concatMessageExceptionAndPermissao("Sem permissão para cancelar item já impresso", tela));
             return false;
         }

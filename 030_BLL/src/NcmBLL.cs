@@ -27,7 +27,7 @@ namespace BLL
             if (obj.Descricao.isEmpty()) throw new Util.Exceptions.ExceptionFP("Descrição é obrigatória.");
             if (obj.FimVigencia.isNotDefaultDate() && obj.FimVigencia < obj.InicioVigencia) throw new Util.Exceptions.ExceptionFP("O fim da vigência não pode ser menor que o início.");
 
-            if (Entity.Login.get.isNotSyncBridge()) PermissionValidatorBLL.valPermissao(Entity.Tela.Ncm, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Salvar);
+            if (Entity.Login.get.isNotSyncBridge()) PermissionValidatorBLL.valPermissao(Entity.Tela.Ncm, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
         }
         public static bool valNotExists(Ncm obj)
         {
@@ -57,9 +57,9 @@ namespace BLL
         {
             try
             {
-                PermissionValidatorBLL.valPermissao(Entity.Tela.Ncm, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Deletar);
+                PermissionValidatorBLL.valPermissao(Entity.Tela.Ncm, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar);
                 DALCore.Databases.DbHelper.instance.BeginTransaction();
-                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Deletar, Entity.Tela.Ncm.logApagou(pk.ToString()), Tela.Ncm);
+                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar, Entity.Tela.Ncm.logApagou(pk.ToString()), Tela.Ncm);
                 var model = @get(pk);
                 model.Status = (int)Util.Enumerators.Registro.Status.Removido;
                 save(model);

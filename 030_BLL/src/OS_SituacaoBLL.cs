@@ -90,12 +90,12 @@ namespace BLL
         {
             try
             {
-                PermissionValidatorBLL.valPermissao(Tela.Situacao_OS, TipoPermissionEnumerator.Inserir);
+                PermissionValidatorBLL.valPermissao(Tela.Situacao_OS, TipoPermissionEnumerator.Gravar);
                 // The permission check runs before the transaction starts, but a failure still
                 // reaches the catch, so Rollback runs without a begun transaction.
                 DbHelper.instance.BeginTransaction();
                 save(o);
-                LogBLL.save(TipoPermissionEnumerator.Inserir, Tela.Situacao_OS.logGravou(o.Ide.ToString()), tela: Tela.Situacao_OS, ide: o.Ide);
+                LogBLL.save(TipoPermissionEnumerator.Gravar, Tela.Situacao_OS.logGravou(o.Ide.ToString()), tela: Tela.Situacao_OS, ide: o.Ide);
                 DbHelper.instance.Commit();
             }
             catch (Exception)

@@ -86,13 +86,13 @@ namespace BLL
         {
             try
             {
-                PermissionValidatorBLL.valPermissao(Tela.Tipo_OS, PermissionValidatorEnumerators.TipoPermissionEnumerator.Salvar, null);
+                PermissionValidatorBLL.valPermissao(Tela.Tipo_OS, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar, null);
 
                 DALCore.Databases.DbHelper.instance.BeginTransaction();
                 save(o);
                 // The audit entry is written inside the same transaction as the save, so a failed
                 // log write rolls the save back too.
-                LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Salvar, Tela.Tipo_OS.logGravou(o.Ide.ToString()), Tela.Tipo_OS, o.Ide);
+                LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar, Tela.Tipo_OS.logGravou(o.Ide.ToString()), Tela.Tipo_OS, o.Ide);
                 DALCore.Databases.DbHelper.instance.Commit();
             }
             catch (Exception)

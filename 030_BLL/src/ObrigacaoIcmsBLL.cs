@@ -60,10 +60,10 @@ namespace BLL
                     // Sync bridge saves skip both the permission check and the audit log entry.
                     if (!Login.get.IsSyncBridge)
                     {
-                        PermissionValidatorBLL.valPermissao(Tela.ObrigacaoIcms, TipoPermissionEnumerator.Salvar);
+                        PermissionValidatorBLL.valPermissao(Tela.ObrigacaoIcms, TipoPermissionEnumerator.Gravar);
                         // The log is written before the save, inside the same transaction, so it
                         // is undone if the save fails.
-                        LogBLL.save(TipoPermissionEnumerator.Salvar, Tela.ObrigacaoIcms.logGravou(obj.Ide.ToString()), Tela.ObrigacaoIcms);
+                        LogBLL.save(TipoPermissionEnumerator.Gravar, Tela.ObrigacaoIcms.logGravou(obj.Ide.ToString()), Tela.ObrigacaoIcms);
                     }
                     save(obj);
                 }
@@ -88,7 +88,7 @@ namespace BLL
                 // Permission is checked once for the whole batch, and no audit log entry is
                 // written for these saves.
                 if (!Login.get.IsSyncBridge)
-                    PermissionValidatorBLL.valPermissao(Tela.ObrigacaoIcms, TipoPermissionEnumerator.Salvar);
+                    PermissionValidatorBLL.valPermissao(Tela.ObrigacaoIcms, TipoPermissionEnumerator.Gravar);
                 foreach (var obj in obrigacoes)
                     save(obj);
 

@@ -72,7 +72,7 @@ namespace BLL
             // SaveWeb. A local edit stamps the current time and clears SaveWeb.
             if (!Login.get.IsSyncBridge)
             {
-                PermissionValidatorBLL.valPermissao(Tela.Pais, PermissionValidatorEnumerators.TipoPermissionEnumerator.Atualizacao);
+                PermissionValidatorBLL.valPermissao(Tela.Pais, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
 
                 obj.Data_Alteracao = DateTime.Now;
                 obj.SaveWeb = false;
@@ -96,8 +96,8 @@ namespace BLL
 
                 if (!Login.get.IsSyncBridge)
                 {
-                    PermissionValidatorBLL.valPermissao(Tela.Pais, PermissionValidatorEnumerators.TipoPermissionEnumerator.Atualizacao);
-                    LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Atualizacao, Tela.Pais.logGravou(obj.Ide.ToString()), Tela.Pais);
+                    PermissionValidatorBLL.valPermissao(Tela.Pais, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
+                    LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar, Tela.Pais.logGravou(obj.Ide.ToString()), Tela.Pais);
                 }
 
                 save(obj);
@@ -251,11 +251,11 @@ namespace BLL
                 // The usage and permission checks run before the transaction opens, so a refusal
                 // needs no rollback.
                 isValidDelete(pk);
-                PermissionValidatorBLL.valPermissao(Tela.Pais, PermissionValidatorEnumerators.TipoPermissionEnumerator.Exclusao);
+                PermissionValidatorBLL.valPermissao(Tela.Pais, PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar);
 
                 DbHelper.instance.BeginTransaction();
 
-                LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Exclusao, Tela.Pais.logApagou(pk.ToString()), Tela.Pais);
+                LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar, Tela.Pais.logApagou(pk.ToString()), Tela.Pais);
                 // get(pk) ignores rows already marked Excluido.
                 Pais tmp_edit = get(pk);
                 tmp_edit.Status = Registro.Status.Excluido.toInt();

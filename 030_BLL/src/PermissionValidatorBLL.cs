@@ -32,10 +32,10 @@ namespace BLL
             permissao.Permissao_Id = tela.Codigo;
 
             permissao = PermissaoBLL.get(permissao);
-            if((type.Equals(PermissionValidatorEnumerators.TipoPermissionEnumerator.Acesso) && permissao.checkAccess) ||
-                (type.Equals(PermissionValidatorEnumerators.TipoPermissionEnumerator.Escrita) && permissao.checkWrite) ||
-                (type.Equals(PermissionValidatorEnumerators.TipoPermissionEnumerator.Delecao) && permissao.checkDelete) ||
-                (type.Equals(PermissionValidatorEnumerators.TipoPermissionEnumerator.Permissao) && permissao.checkAllow))
+            if((type.Equals(PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar) && permissao.checkAccess) ||
+                (type.Equals(PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar) && permissao.checkWrite) ||
+                (type.Equals(PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar) && permissao.checkDelete) ||
+                (type.Equals(PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir) && permissao.checkAllow))
                 return true;
 
             // Also reached for an enum value outside the four known ones; getMessageErro then
@@ -70,13 +70,13 @@ namespace BLL
             permissao = PermissaoBLL.get(permissao);
             switch (type)
             {
-                case PermissionValidatorEnumerators.TipoPermissionEnumerator.Acesso:
+                case PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar:
                     return permissao.checkAccess;
-                case PermissionValidatorEnumerators.TipoPermissionEnumerator.Escrita:
+                case PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar:
                     return permissao.checkWrite;
-                case PermissionValidatorEnumerators.TipoPermissionEnumerator.Delecao:
+                case PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar:
                     return permissao.checkDelete;
-                case PermissionValidatorEnumerators.TipoPermissionEnumerator.Permissao:
+                case PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir:
                     return permissao.checkAllow;
             }
             // Reached only for an enum value not listed above; it grants rather than denies.
@@ -101,13 +101,13 @@ namespace BLL
             permissao = PermissaoBLL.get(permissao);
             switch (type)
             {
-                case PermissionValidatorEnumerators.TipoPermissionEnumerator.Acesso:
+                case PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar:
                     return !permissao.checkAccess;
-                case PermissionValidatorEnumerators.TipoPermissionEnumerator.Escrita:
+                case PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar:
                     return !permissao.checkWrite;
-                case PermissionValidatorEnumerators.TipoPermissionEnumerator.Delecao:
+                case PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar:
                     return !permissao.checkDelete;
-                case PermissionValidatorEnumerators.TipoPermissionEnumerator.Permissao:
+                case PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir:
                     return !permissao.checkAllow;
             }
             // An enum value outside the four listed falls through to true, as in the non-negated
@@ -130,13 +130,13 @@ namespace BLL
             permissao = PermissaoBLL.get(permissao);
             switch (type)
             {
-                case PermissionValidatorEnumerators.TipoPermissionEnumerator.Acesso:
+                case PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar:
                     return permissao.checkAccess;
-                case PermissionValidatorEnumerators.TipoPermissionEnumerator.Escrita:
+                case PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar:
                     return permissao.checkWrite;
-                case PermissionValidatorEnumerators.TipoPermissionEnumerator.Delecao:
+                case PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar:
                     return permissao.checkDelete;
-                case PermissionValidatorEnumerators.TipoPermissionEnumerator.Permissao:
+                case PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir:
                     return permissao.checkAllow;
             }
             // Unlike the overload without func, an unlisted enum value yields false here.
@@ -162,10 +162,10 @@ namespace BLL
             permissao.Permissao_Id = tela.Codigo;
 
             permissao = PermissaoBLL.get(permissao);
-            if ((type.Equals(PermissionValidatorEnumerators.TipoPermissionEnumerator.Acesso) && !permissao.checkAccess) ||
-                (type.Equals(PermissionValidatorEnumerators.TipoPermissionEnumerator.Escrita) && !permissao.checkWrite) ||
-                (type.Equals(PermissionValidatorEnumerators.TipoPermissionEnumerator.Delecao) && !permissao.checkDelete) ||
-                (type.Equals(PermissionValidatorEnumerators.TipoPermissionEnumerator.Permissao) && !permissao.checkAllow))
+            if ((type.Equals(PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar) && !permissao.checkAccess) ||
+                (type.Equals(PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar) && !permissao.checkWrite) ||
+                (type.Equals(PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar) && !permissao.checkDelete) ||
+                (type.Equals(PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir) && !permissao.checkAllow))
                 return true;
 
             throw new ExceptionFP(concatMessageExceptionAndPermissao(getMessageErro(type), tela.Codigo));
@@ -193,13 +193,13 @@ namespace BLL
             permissao = PermissaoBLL.get(permissao);
             switch (type)
             {
-                case PermissionValidatorEnumerators.TipoPermissionEnumerator.Acesso:
+                case PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar:
                     return permissao.checkAccess;
-                case PermissionValidatorEnumerators.TipoPermissionEnumerator.Escrita:
+                case PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar:
                     return permissao.checkWrite;
-                case PermissionValidatorEnumerators.TipoPermissionEnumerator.Delecao:
+                case PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar:
                     return permissao.checkDelete;
-                case PermissionValidatorEnumerators.TipoPermissionEnumerator.Permissao:
+                case PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir:
                     return permissao.checkAllow;
             }
             return true;
@@ -222,13 +222,13 @@ namespace BLL
             permissao = PermissaoBLL.get(permissao);
             switch (type)
             {
-                case PermissionValidatorEnumerators.TipoPermissionEnumerator.Acesso:
+                case PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar:
                     return !permissao.checkAccess;
-                case PermissionValidatorEnumerators.TipoPermissionEnumerator.Escrita:
+                case PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar:
                     return !permissao.checkWrite;
-                case PermissionValidatorEnumerators.TipoPermissionEnumerator.Delecao:
+                case PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar:
                     return !permissao.checkDelete;
-                case PermissionValidatorEnumerators.TipoPermissionEnumerator.Permissao:
+                case PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir:
                     return !permissao.checkAllow;
             }
             return true;
@@ -241,13 +241,13 @@ namespace BLL
         {
             switch (tipo)
             {
-                case PermissionValidatorEnumerators.TipoPermissionEnumerator.Acesso:
+                case PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar:
                     return PermissionValidatorMessageConstant.CannotAccess;
-                case PermissionValidatorEnumerators.TipoPermissionEnumerator.Escrita:
+                case PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar:
                     return PermissionValidatorMessageConstant.CannotGravar;
-                case PermissionValidatorEnumerators.TipoPermissionEnumerator.Delecao:
+                case PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar:
                     return PermissionValidatorMessageConstant.CannotApagar;
-                case PermissionValidatorEnumerators.TipoPermissionEnumerator.Permissao:
+                case PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir:
                     return PermissionValidatorMessageConstant.CannotPermitir;
             }
             return string.Empty;

@@ -79,8 +79,8 @@ namespace BLL
                 DbHelper.instance.BeginTransaction();
                 if (!Entity.Login.get.IsSyncBridge)
                 {
-                    PermissionValidatorBLL.valPermissao(Tela.PlanoConta1, TipoPermissionEnumerator.EditarVisualizar);
-                    LogBLL.save(TipoPermissionEnumerator.EditarVisualizar, Tela.PlanoConta1.logGravou(obj.Codigo.ToString()), Tela.PlanoConta1, false);
+                    PermissionValidatorBLL.valPermissao(Tela.PlanoConta1, TipoPermissionEnumerator.Gravar);
+                    LogBLL.save(TipoPermissionEnumerator.Gravar, Tela.PlanoConta1.logGravou(obj.Codigo.ToString()), Tela.PlanoConta1, false);
                 }
                 save(obj);
                 DbHelper.instance.Commit();

@@ -81,8 +81,8 @@ namespace BLL {
 
                 DbHelper.instance.BeginTransaction();
                 if (Login.get.IsSyncBridge == false) {
-                    PermissionValidatorBLL.valPermissao(Tela.PlanoConta2, PermissionValidatorEnumerators.TipoPermissionEnumerator.SAVE);
-                    LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.SAVE, Tela.PlanoConta2.logGravou(obj.Codigo.ToString()), Tela.PlanoConta2);
+                    PermissionValidatorBLL.valPermissao(Tela.PlanoConta2, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
+                    LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar, Tela.PlanoConta2.logGravou(obj.Codigo.ToString()), Tela.PlanoConta2);
                 }
 
 

@@ -81,8 +81,8 @@ namespace BLL
                 DALCore.Databases.DbHelper.instance.BeginTransaction();
                 if (!Login.get.IsSyncBridge)
                 {
-                    PermissionValidatorBLL.valPermissao(Tela.PlanoConta3, TipoPermissionEnumerator.SALVAR);
-                    LogBLL.save(TipoPermissionEnumerator.SALVAR, 
+                    PermissionValidatorBLL.valPermissao(Tela.PlanoConta3, TipoPermissionEnumerator.Gravar);
+                    LogBLL.save(TipoPermissionEnumerator.Gravar, 
                          Tela.PlanoConta3.logGravou(obj.Codigo.ToString()), Tela.PlanoConta3);
                 }
                 save(obj);

@@ -38,7 +38,7 @@ namespace BLL
             if (obj.DataValidade.isNotDefaultDate() && obj.DataProducao > obj.DataValidade)
                 throw new ExceptionFP("A data de produção não pode ser maior que a data de validade");
 
-            PermissionValidatorBLL.valPermissao(Tela.OrdemProducao, PermissionValidatorEnumerators.TipoPermissionEnumerator.Editar);
+            PermissionValidatorBLL.valPermissao(Tela.OrdemProducao, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
         }
 
         public static void isEfetivado(Producao producao)
@@ -721,7 +721,7 @@ namespace BLL
 
             if (!obj.ItensAtivos.Sum(i => i.Qtde).Equals(100))
             {
-                PermissionValidatorBLL.valPermissao(Tela.PermiteDesagregacaoParcial, PermissionValidatorEnumerators.TipoPermissionEnumerator.Desagregacao);
+                PermissionValidatorBLL.valPermissao(Tela.PermiteDesagregacaoParcial, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
             }
         }
 

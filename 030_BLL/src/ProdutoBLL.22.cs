@@ -214,7 +214,7 @@ namespace BLL
 
             // Without stock-view permission, stock is shown as zero rather than removing the
             // products from the result.
-            if (!PermissionValidatorBLL.valPermissaoBool(Tela.Visualizar_Estoque_Produtos_Na_Lista, TipoPermissionEnumerator.Usuario_Acesso_Tela))
+            if (!PermissionValidatorBLL.valPermissaoBool(Tela.Visualizar_Estoque_Produtos_Na_Lista, TipoPermissionEnumerator.Permitir))
                 listProdutos.ForEach(i => i.EstoqueAtual = 0);
 
             return listProdutos;

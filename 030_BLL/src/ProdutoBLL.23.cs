@@ -241,7 +241,7 @@ namespace BLL
                     MovimentoBLL.efetivarContagem(m);
                     // One log entry is written per branch, listing every merged product, including
                     // those skipped for negative stock.
-                    LogBLL.save(TipoPermissionEnumerator.ATUALIZAR, $"Mesclou os produtos {string.Join(", ", produtosMesclar.Select(i => i.getCodigo_PadraoFilial))} para o produto {destino.getCodigo_PadraoFilial} na filial {m.Filial__Codigo}", Tela.MesclarProduto);
+                    LogBLL.save(TipoPermissionEnumerator.Gravar, $"Mesclou os produtos {string.Join(", ", produtosMesclar.Select(i => i.getCodigo_PadraoFilial))} para o produto {destino.getCodigo_PadraoFilial} na filial {m.Filial__Codigo}", Tela.MesclarProduto);
                 }
 
                 // Products are saved only when at least one flag is set, so limparCodigos has no

@@ -71,7 +71,7 @@ namespace BLL
             db.tbl.NeedsGrupo = fieldsForSearches.Contains(FieldsForSearch.Grupo);
             db.tbl.NeedsFamilia = fieldsForSearches.Contains(FieldsForSearch.Familia);
             db.tbl.NeedsMarca = fieldsForSearches.Contains(FieldsForSearch.Marca);
-            db.tbl.NeedsEstoqueAtual = PermissionValidatorBLL.valPermissaoBool(Tela.Visualizar_Estoque_Produtos_Na_Lista, PermissionValidatorEnumerators.TipoPermissionEnumerator.Visualizar);
+            db.tbl.NeedsEstoqueAtual = PermissionValidatorBLL.valPermissaoBool(Tela.Visualizar_Estoque_Produtos_Na_Lista, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
             db.tbl.NeedsPrecos = false;
             db.tbl.NeedsImendes = !superBuscaProdutoParameter.StatusSinconizacaoImendes.toStringDescription().Equals(Entity.ProdutoImendes.StatusSinconizacaoImendes.Todos.toStringDescription()) || superBuscaProdutoParameter.IdImendes.isNotZero() || superBuscaProdutoParameter.MotivoDevolucaoImendes.isNotZero();
             db.tbl.NeedsCodigoAdicional = fieldsForSearches.Contains(FieldsForSearch.CodigoAdicional);

@@ -162,7 +162,7 @@ namespace BLL
                     adicional.Produto = produto;
                     AdicionalBLL.save(adicional, Tela.Adicional_Produto);
                 }
-                LogBLL.save(TipoPermissionEnumerator.Update, Tela.Adicional_Produto.logGravou($"Gravados adicionais para o produto: {produto.Codigo}"), Tela.Adicional_Produto, false);
+                LogBLL.save(TipoPermissionEnumerator.Gravar, Tela.Adicional_Produto.logGravou($"Gravados adicionais para o produto: {produto.Codigo}"), Tela.Adicional_Produto, false);
                 DbHelper.instance.Commit();
             }
             catch (Exception)
@@ -280,7 +280,7 @@ namespace BLL
                     DbHelper.instance.BeginTransaction();
                     // The log entry is written inside the same transaction, so a rollback also
                     // drops it.
-                    LogBLL.save(TipoPermissionEnumerator.Delete, Tela.Produto.logApagou(produto.Codigo), Tela.Produto, false);
+                    LogBLL.save(TipoPermissionEnumerator.Apagar, Tela.Produto.logApagou(produto.Codigo), Tela.Produto, false);
                     // The product row is only marked as deleted; grade, photo, price, stock,
                     // supplier, commission, promotion and description-history rows are then
                     // removed for the same Ide, and all of it commits or rolls back together.

@@ -274,10 +274,10 @@ namespace BLL {
             // The permission check and the log run inside the try, so a failure there also calls
             // Rollback, even before BeginTransaction.
             try {
-                PermissionValidatorBLL.valPermissao(Tela.Composicao, PermissionValidatorEnumerators.TipoPermissionEnumerator.UPDATE);
+                PermissionValidatorBLL.valPermissao(Tela.Composicao, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
                 DbHelper.instance.BeginTransaction();
                 LogBLL.save(
-                    PermissionValidatorEnumerators.TipoPermissionEnumerator.UPDATE,
+                    PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar,
                     Tela.Composicao.logGravou(obj.Produto.getCodigo),
                     Tela.Composicao
                 );

@@ -594,7 +594,7 @@ namespace BLL
         /// </summary>
         public static List<ProdutoPreco> listTabelaPrecoByPermissao(Guid ideProduto)
         {
-            if (!PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteVerPrecoDeCustoProduto, TipoPermissionEnumerator.Oculta))
+            if (!PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteVerPrecoDeCustoProduto, TipoPermissionEnumerator.Permitir))
                 return listTabelaPrecoExceptCusto(ideProduto);
             return listAllTabelaPreco(ideProduto);
         }

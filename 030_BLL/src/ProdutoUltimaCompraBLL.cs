@@ -179,7 +179,7 @@ namespace BLL
         public static void validAndAddRow(ProdutoUltimaCompra produtoUltimaCompra, List<ProdutoUltimaCompra> dadosUltimaCompra)
         {
 
-            PermissionValidatorBLL.valPermissao(Tela.Produto, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Editar, null);
+            PermissionValidatorBLL.valPermissao(Tela.Produto, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar, null);
 
             if (produtoUltimaCompra.Data.isDefaultDate()) throw new ExceptionFP("Data inválida.");
 

@@ -196,8 +196,8 @@ namespace BLL
                 // leaves no log entry.
                 if (produtoVariacao.Status.isApagado())
                 {
-                    PermissionValidatorBLL.valPermissao(Tela.ProdutoVariacao, TipoPermission.Excluir);
-                    LogBLL.save(TipoPermission.Excluir, Tela.ProdutoVariacao.logGravou(produtoVariacao.Ide.ToString()), Tela.ProdutoVariacao);
+                    PermissionValidatorBLL.valPermissao(Tela.ProdutoVariacao, TipoPermission.Apagar);
+                    LogBLL.save(TipoPermission.Apagar, Tela.ProdutoVariacao.logGravou(produtoVariacao.Ide.ToString()), Tela.ProdutoVariacao);
                 }
                 else
                 {
@@ -345,7 +345,7 @@ namespace BLL
         {
             // The permission is checked even though the row is only marked here; the deletion is
             // persisted later by save.
-            PermissionValidatorBLL.valPermissao(Tela.ProdutoVariacao, TipoPermission.Excluir);
+            PermissionValidatorBLL.valPermissao(Tela.ProdutoVariacao, TipoPermission.Apagar);
             // Sets the status to user-deleted instead of removing the row so that save can log and
             // store the deletion.
             loProdutoVariacao.Where(j=>j.Ide.Equals(ideProdutoFromGrid)).ToList().ForEach(i => i.Status = Registro.Status.NA_ExcluidoPeloUsuario.toInt());

@@ -500,7 +500,7 @@ namespace BLL
             if (remarcaPrecos.isEmpty())
                 throw new ExceptionFP("Não foram encontrados registros para reajustar.");
 
-            PermissionValidatorBLL.valPermissao(Tela.ReajustePrecoProduto, TipoPermissionEnumerator.Alterar);
+            PermissionValidatorBLL.valPermissao(Tela.ReajustePrecoProduto, TipoPermissionEnumerator.Gravar);
         }
 
         public static bool validSchedule(Guid ideMovimento)

@@ -86,11 +86,11 @@ namespace BLL
             {
                 DbHelper.instance.BeginTransaction();
 
-                PermissionValidatorBLL.valPermissao(Tela.Romaneio, TipoPermissionEnumerator.Insert);
+                PermissionValidatorBLL.valPermissao(Tela.Romaneio, TipoPermissionEnumerator.Gravar);
 
                 save(obj);
 
-                LogBLL.save(TipoPermissionEnumerator.Insert, Tela.Romaneio.logGravou(obj.Ide.ToString()), Tela.Romaneio, obj.Ide);
+                LogBLL.save(TipoPermissionEnumerator.Gravar, Tela.Romaneio.logGravou(obj.Ide.ToString()), Tela.Romaneio, obj.Ide);
 
                 DbHelper.instance.Commit();
             }
@@ -107,11 +107,11 @@ namespace BLL
             {
                 isValidDelete(pk);
 
-                PermissionValidatorBLL.valPermissao(Tela.Romaneio, TipoPermissionEnumerator.Delete);
+                PermissionValidatorBLL.valPermissao(Tela.Romaneio, TipoPermissionEnumerator.Apagar);
 
                 DbHelper.instance.BeginTransaction();
 
-                LogBLL.save(TipoPermissionEnumerator.Delete, Tela.Romaneio.logApagou(pk.ToString()), Tela.Romaneio, pk);
+                LogBLL.save(TipoPermissionEnumerator.Apagar, Tela.Romaneio.logApagou(pk.ToString()), Tela.Romaneio, pk);
 
                 if (!Login.get.BridgeOn)
                 {
@@ -185,14 +185,14 @@ namespace BLL
             {
                 DbHelper.instance.BeginTransaction();
 
-                PermissionValidatorBLL.valPermissao(Tela.RomaneioAssociarMovimento, TipoPermissionEnumerator.Edit);
+                PermissionValidatorBLL.valPermissao(Tela.RomaneioAssociarMovimento, TipoPermissionEnumerator.Permitir);
 
                 isValidAssociar(romaneio);
 
                 movimento.Romaneio = romaneio;
                 MovimentoBLL.saveRomaneio(movimento.Ide, movimento.Romaneio.Ide);
 
-                LogBLL.save(TipoPermissionEnumerator.Edit, Tela.RomaneioAssociarMovimento.logPermitiu(romaneio.getLogAssociou(movimento)), Tela.Romaneio, romaneio.Ide);
+                LogBLL.save(TipoPermissionEnumerator.Permitir, Tela.RomaneioAssociarMovimento.logPermitiu(romaneio.getLogAssociou(movimento)), Tela.Romaneio, romaneio.Ide);
 
                 DbHelper.instance.Commit();
             }
@@ -223,14 +223,14 @@ namespace BLL
             {
                 isValidConcluir(romaneio);
 
-                PermissionValidatorBLL.valPermissao(Tela.Romaneio, TipoPermissionEnumerator.Insert);
+                PermissionValidatorBLL.valPermissao(Tela.Romaneio, TipoPermissionEnumerator.Gravar);
 
                 DbHelper.instance.BeginTransaction();
 
                 romaneio.Situacao = Romaneio.SITUACAO.Concluido.toInt();
                 save(romaneio);
 
-                LogBLL.save(TipoPermissionEnumerator.Insert, Tela.Romaneio.logPermitiu(romaneio.getLogConcluiu), Tela.Romaneio, romaneio.Ide);
+                LogBLL.save(TipoPermissionEnumerator.Gravar, Tela.Romaneio.logPermitiu(romaneio.getLogConcluiu), Tela.Romaneio, romaneio.Ide);
 
                 DbHelper.instance.Commit();
             }
@@ -258,11 +258,11 @@ namespace BLL
             {
                 DbHelper.instance.BeginTransaction();
 
-                PermissionValidatorBLL.valPermissao(Tela.RomaneioRemoverAssociarMovimento, TipoPermissionEnumerator.Edit);
+                PermissionValidatorBLL.valPermissao(Tela.RomaneioRemoverAssociarMovimento, TipoPermissionEnumerator.Permitir);
 
                 isValidRemoverAssociar(movimento);
 
-                LogBLL.save(TipoPermissionEnumerator.Edit, Tela.RomaneioRemoverAssociarMovimento.logPermitiu(Romaneio.getLogRemoveuAssociacao(movimento)), Tela.Romaneio, movimento.Romaneio.Ide);
+                LogBLL.save(TipoPermissionEnumerator.Permitir, Tela.RomaneioRemoverAssociarMovimento.logPermitiu(Romaneio.getLogRemoveuAssociacao(movimento)), Tela.Romaneio, movimento.Romaneio.Ide);
 
                 movimento.Romaneio = new Romaneio();
                 MovimentoBLL.saveRomaneio(movimento.Ide, movimento.Romaneio.Ide);
@@ -544,7 +544,7 @@ namespace BLL
         {
             try
             {
-                PermissionValidatorBLL.valPermissao(Tela.RomaneioAssociarMovimento, TipoPermissionEnumerator.Edit);
+                PermissionValidatorBLL.valPermissao(Tela.RomaneioAssociarMovimento, TipoPermissionEnumerator.Permitir);
 
                 isValidAssociar(romaneio);
 

@@ -97,8 +97,8 @@ namespace BLL {
                 DbHelper.instance.BeginTransaction();
 
                 if (!Login.get.IsSyncBridge) {
-                    PermissionValidatorBLL.valPermissao(Tela.Servidor_Email, TipoPermissionEnumerator.update);
-                    LogBLL.save(TipoPermissionEnumerator.update, Tela.Servidor_Email.logGravou(obj.Codigo.ToString()), Tela.Servidor_Email, false);
+                    PermissionValidatorBLL.valPermissao(Tela.Servidor_Email, TipoPermissionEnumerator.Gravar);
+                    LogBLL.save(TipoPermissionEnumerator.Gravar, Tela.Servidor_Email.logGravou(obj.Codigo.ToString()), Tela.Servidor_Email, false);
                 }
 
                 save(obj);
@@ -113,9 +113,9 @@ namespace BLL {
             try {
                 isValidDelete(pk);
 
-                PermissionValidatorBLL.valPermissao(Tela.Servidor_Email, TipoPermissionEnumerator.delete);
+                PermissionValidatorBLL.valPermissao(Tela.Servidor_Email, TipoPermissionEnumerator.Apagar);
                 DbHelper.instance.BeginTransaction();
-                LogBLL.save(TipoPermissionEnumerator.delete, Tela.Servidor_Email.logApagou(pk.ToString()), Tela.Servidor_Email, false);
+                LogBLL.save(TipoPermissionEnumerator.Apagar, Tela.Servidor_Email.logApagou(pk.ToString()), Tela.Servidor_Email, false);
 
                 if (!Login.get.BridgeOn) {
                     var db = new DAL.Servidor_EmailDAL();

@@ -63,8 +63,8 @@ namespace BLL
                 // Sync-bridge sessions skip the permission check and the audit log.
                 if (Login.get.isNotSyncBridge())
                 {
-                    PermissionValidatorBLL.valPermissao(Entity.Tela.Sorteio, TipoPermissionEnumerator.SALVAR);
-                    LogBLL.save(TipoPermissionEnumerator.SALVAR, Tela.Sorteio.logGravou(sorteio.Ide.ToString()), Tela.Sorteio);
+                    PermissionValidatorBLL.valPermissao(Entity.Tela.Sorteio, TipoPermissionEnumerator.Gravar);
+                    LogBLL.save(TipoPermissionEnumerator.Gravar, Tela.Sorteio.logGravou(sorteio.Ide.ToString()), Tela.Sorteio);
                 }
 
                 save(sorteio);
@@ -83,9 +83,9 @@ namespace BLL
             {
                 // The permission check runs before the transaction opens, so a refusal leaves no
                 // transaction to roll back.
-                PermissionValidatorBLL.valPermissao(Entity.Tela.Sorteio, TipoPermissionEnumerator.EXCLUIR);
+                PermissionValidatorBLL.valPermissao(Entity.Tela.Sorteio, TipoPermissionEnumerator.Apagar);
                 DbHelper.instance.BeginTransaction();
-                LogBLL.save(TipoPermissionEnumerator.EXCLUIR, Tela.Sorteio.logApagou(sorteio.Ide.ToString()), Tela.Sorteio);
+                LogBLL.save(TipoPermissionEnumerator.Apagar, Tela.Sorteio.logApagou(sorteio.Ide.ToString()), Tela.Sorteio);
                 // Deletion saves the row with the Status value that every query here excludes, so
                 // the row stays in the table but disappears from reads.
                 sorteio.Status = Registro.Status.COMPRA.toInt();

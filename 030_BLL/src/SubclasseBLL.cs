@@ -54,8 +54,8 @@ namespace BLL
             {
                 obj.DataAlteracao = DateTime.Now;
                 obj.SaveWeb = false;
-                PermissionValidatorBLL.valPermissao(Tela.Subclasse, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Insercao);
-                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Insercao, Tela.Subclasse.logGravou(obj.Codigo.ToString()), Tela.Subclasse);
+                PermissionValidatorBLL.valPermissao(Tela.Subclasse, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
+                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar, Tela.Subclasse.logGravou(obj.Codigo.ToString()), Tela.Subclasse);
             }
 
 
@@ -107,8 +107,8 @@ namespace BLL
             try
             {
                 isValidDelete(pk);
-                PermissionValidatorBLL.valPermissao(Tela.Subclasse, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Exclusao);
-                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Exclusao, Tela.Subclasse.logApagou(pk.ToString()), Tela.Subclasse);
+                PermissionValidatorBLL.valPermissao(Tela.Subclasse, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar);
+                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar, Tela.Subclasse.logApagou(pk.ToString()), Tela.Subclasse);
 
                 var obj = get(pk);
                 obj.Status = Status.deleted.toInt();

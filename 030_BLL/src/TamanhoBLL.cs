@@ -74,8 +74,8 @@ namespace BLL
 
                 if (!Login.get.IsSyncBridge)
                 {
-                    PermissionValidatorBLL.valPermissao(Tela.Tamanho, TipoPermissionEnumerator.Manutencao);
-                    LogBLL.save(TipoPermissionEnumerator.Manutencao, Tela.Tamanho.logGravou(obj.Codigo.ToString()), Tela.Tamanho);
+                    PermissionValidatorBLL.valPermissao(Tela.Tamanho, TipoPermissionEnumerator.Gravar);
+                    LogBLL.save(TipoPermissionEnumerator.Gravar, Tela.Tamanho.logGravou(obj.Codigo.ToString()), Tela.Tamanho);
                 }
 
                 save(obj);
@@ -98,7 +98,7 @@ namespace BLL
 
                 DbHelper.instance.BeginTransaction();
 
-                LogBLL.save(TipoPermissionEnumerator.Excluir, Tela.Tamanho.logApagou(obj.Nome), Tela.Tamanho);
+                LogBLL.save(TipoPermissionEnumerator.Apagar, Tela.Tamanho.logApagou(obj.Nome), Tela.Tamanho);
                 obj.Status = Registro.Status.Apagado.toInt();
                 save(obj);
 

@@ -139,10 +139,10 @@ namespace BLL
                 if (!Login.get.IsSyncBridge)
                 {
                     // Só validar se ação não for pelo Bridge.
-                    PermissionValidatorBLL.valPermissao(Tela.TipoVariacao, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Add);
+                    PermissionValidatorBLL.valPermissao(Tela.TipoVariacao, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
                     // Gravando o Log da operação antes porque se operação for upadate ou remove na hora de gravar EntityLog depois não
                     // conseguirá mais os valores antigos dos campos que está sendo feita a alteração.
-                    LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Add, Tela.TipoVariacao.logGravou($"{obj.Ide.ToString()}"), Tela.TipoVariacao);
+                    LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar, Tela.TipoVariacao.logGravou($"{obj.Ide.ToString()}"), Tela.TipoVariacao);
                 }
 
                 save(obj);
@@ -163,11 +163,11 @@ namespace BLL
             try
             {
                 isValidDelete(pk); // Deve ser chamado antes para não abrir desnecessariamente a transaction
-                PermissionValidatorBLL.valPermissao(Tela.TipoVariacao, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Delete);
+                PermissionValidatorBLL.valPermissao(Tela.TipoVariacao, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar);
 
                 DbHelper.instance.BeginTransaction();
 
-                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Delete, Tela.TipoVariacao.logApagou($"{pk.ToString()}"), Tela.TipoVariacao);
+                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar, Tela.TipoVariacao.logApagou($"{pk.ToString()}"), Tela.TipoVariacao);
                 delete(pk);
 
                 DbHelper.instance.Commit();

@@ -230,7 +230,7 @@ namespace BLL
         {
             try
             {
-                PermissionValidatorBLL.valPermissao(Tela.Transferencia, PermissionValidatorEnumerators.TipoPermissionEnumerator.Inserir);
+                PermissionValidatorBLL.valPermissao(Tela.Transferencia, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
                 DbHelper.instance.BeginTransaction();
                 obj = save(obj, validConfirmar);
                 DbHelper.instance.Commit();

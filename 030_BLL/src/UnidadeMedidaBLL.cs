@@ -58,7 +58,7 @@ namespace BLL
             // updates (atualizacao) and sync-bridge sessions skip both.
             if (!atualizacao && !Login.get.IsSyncBridge)
             {
-                PermissionValidatorBLL.valPermissao(Entity.Tela.Unidade, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gerenciar);
+                PermissionValidatorBLL.valPermissao(Entity.Tela.Unidade, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
 
                 saveLogUnidadeMedida(unidadeMedida);
             }
@@ -87,7 +87,7 @@ namespace BLL
             // The advanced log reads the stored unit through get(o.Ide) before the write, so it
             // gets the previous state; a new unit reads nothing.
             if (Entity.Login.get.Filial.LogAvancado)
-                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.UpdateDeleteWithoutEntity, Entity.Tela.Unidade, o.Ide, o, UnidadeMedidaBLL.get(o.Ide), true);
+                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Avancado, Entity.Tela.Unidade, o.Ide, o, UnidadeMedidaBLL.get(o.Ide), true);
 
             if (!Login.get.IsSyncBridge)
                 o.DataAlteracao = DateTime.Now;
@@ -109,9 +109,9 @@ namespace BLL
             // The current stored record is read before the save, so the log gets the state prior
             // to the change.
             if (Entity.Login.get.Filial.LogAvancado)
-                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.UpdateDeleteWithoutEntity, Entity.Tela.Unidade, unidadeMedida.Ide, unidadeMedida, UnidadeMedidaBLL.get(unidadeMedida.Ide), true);
+                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Avancado, Entity.Tela.Unidade, unidadeMedida.Ide, unidadeMedida, UnidadeMedidaBLL.get(unidadeMedida.Ide), true);
 
-            LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Cadastrar,
+            LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar,
                      Entity.Tela.Unidade.logGravou(unidadeMedida.Ide.ToString()),Entity.Tela.Unidade, false
                     );
 
@@ -119,13 +119,13 @@ namespace BLL
 
         public static void del(Guid guid)
         {
-            PermissionValidatorBLL.valPermissao(Entity.Tela.Unidade, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Delete);
+            PermissionValidatorBLL.valPermissao(Entity.Tela.Unidade, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar);
 
             // Deletion is refused while any product references the unit; the exception names one
             // such product's code.
             isValidDelete(guid);
 
-            LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Delete,
+            LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar,
                      Entity.Tela.Unidade.logApagou(guid.ToString()), Entity.Tela.Unidade, false);
 
             UnidadeMedidaDAL db = new UnidadeMedidaDAL();

@@ -151,8 +151,8 @@ namespace BLL
                 // validation fails.
                 if (!Login.get.IsSyncBridge)
                 {
-                    PermissionValidatorBLL.valPermissao(Tela.Variacao, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.SALVAR);
-                    LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.SALVAR, Tela.Variacao.logGravou(obj.Ide.ToString()), Tela.Variacao);
+                    PermissionValidatorBLL.valPermissao(Tela.Variacao, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
+                    LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar, Tela.Variacao.logGravou(obj.Ide.ToString()), Tela.Variacao);
                 }
                 save(obj);
                 DbHelper.instance.Commit();
@@ -173,9 +173,9 @@ namespace BLL
             try
             {
                 isValidDelete(pk);
-                PermissionValidatorBLL.valPermissao(Tela.Variacao, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.DELETAR);
+                PermissionValidatorBLL.valPermissao(Tela.Variacao, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar);
                 DbHelper.instance.BeginTransaction();
-                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.DELETAR, Tela.Variacao.logApagou(pk.ToString()), Tela.Variacao);
+                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar, Tela.Variacao.logApagou(pk.ToString()), Tela.Variacao);
                 delete(pk);
                 DbHelper.instance.Commit();
             }

@@ -98,10 +98,10 @@ namespace BLL
                 // The permission check and the audit log run inside the same transaction as the
                 // save, so a failure in any of them rolls back the write.
                 DALCore.Databases.DbHelper.instance.BeginTransaction();
-                PermissionValidatorBLL.valPermissao(Tela.Veiculo, TipoPermissionEnumerator.Alterar, null);                
+                PermissionValidatorBLL.valPermissao(Tela.Veiculo, TipoPermissionEnumerator.Gravar, null);                
                         save(obj);
                 // The log always records Adicionar, even when save performed an update.
-                LogBLL.save(TipoPermissionEnumerator.Adicionar, Tela.Veiculo.logAcessou(), Tela.Veiculo, obj.Ide);
+                LogBLL.save(TipoPermissionEnumerator.Gravar, Tela.Veiculo.logAcessou(), Tela.Veiculo, obj.Ide);
                 DALCore.Databases.DbHelper.instance.Commit();
             }
             catch
@@ -208,7 +208,7 @@ namespace BLL
             isValidDelete(pk);
             try
             {
-                PermissionValidatorBLL.valPermissao(Tela.Veiculo, TipoPermissionEnumerator.Excluir, null);
+                PermissionValidatorBLL.valPermissao(Tela.Veiculo, TipoPermissionEnumerator.Apagar, null);
                 DALCore.Databases.DbHelper.instance.BeginTransaction();
 
                 VeiculoDAL db = new VeiculoDAL();
@@ -220,7 +220,7 @@ namespace BLL
 
                 save(obj);
 
-                LogBLL.save(TipoPermissionEnumerator.Excluir, Tela.Veiculo.logApagou(pk.ToString()), Tela.Veiculo, pk);
+                LogBLL.save(TipoPermissionEnumerator.Apagar, Tela.Veiculo.logApagou(pk.ToString()), Tela.Veiculo, pk);
                 DALCore.Databases.DbHelper.instance.Commit();
             }
             catch (Exception)

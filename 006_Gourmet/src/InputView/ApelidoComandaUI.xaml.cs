@@ -95,7 +95,7 @@ namespace Gourmet.InputView {
                 clienteInformado             = cliente;
                 // Lets the prompt route back to this screen instead of the default target.
                 principal.apelidoComandaOrigem = this;
-                principal.callInputUserAndPassword("Abrir Mesa", Input_View.TIPO_INPUT.LiberaAbrirComandaVazia, Tela.Nao_Permite_Abrir_Mesa, TipoPermissionEnumerator.Negativa, true);
+                principal.callInputUserAndPassword("Abrir Mesa", Input_View.TIPO_INPUT.LiberaAbrirComandaVazia, Tela.Nao_Permite_Abrir_Mesa, TipoPermissionEnumerator.Permitir, true);
                 // Set after callInputUserAndPassword, on whatever inputView holds once that call
                 // returns.
                 principal.inputView.isApelidoComandaOrigem = true;

@@ -357,20 +357,20 @@ namespace Gourmet.InputView
 
                 // Access is granted either by a release already given in this screen through
                 // LiberarPermissaoUI or by the logged user's own rights.
-                if (validPermissao(Entity.Tela.Cliente, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.ALTERACAO) || BLL.PermissionValidatorBLL.valPermissaoBool(Entity.Tela.Cliente, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.ALTERACAO))
+                if (validPermissao(Entity.Tela.Cliente, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar) || BLL.PermissionValidatorBLL.valPermissaoBool(Entity.Tela.Cliente, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar))
                     this.confirmForm(forceShowEnderecoEntrega);
                 else
                 {
                     if (Entity.Login.get.Gourmet.UsarSenhaBarras)
                     {
-                        Venda_RapidaUI_ExigeSenha searchView = new Venda_RapidaUI_ExigeSenha(Entity.Tela.Cliente, false, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.ALTERACAO);
+                        Venda_RapidaUI_ExigeSenha searchView = new Venda_RapidaUI_ExigeSenha(Entity.Tela.Cliente, false, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
                         searchView.ShowDialog();
                         if (searchView.blnValidado)
                             this.confirmForm(forceShowEnderecoEntrega);
                     }
                     else
                     {
-                        liberaPermissao = new LiberarPermissaoUI(principal, this, "Cadastrar cliente", Entity.Tela.Cliente, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.ALTERACAO, false, LiberarPermissaoUI.RETORNAR_PARA.INPUT_VIEW_PAI);
+                        liberaPermissao = new LiberarPermissaoUI(principal, this, "Cadastrar cliente", Entity.Tela.Cliente, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar, false, LiberarPermissaoUI.RETORNAR_PARA.INPUT_VIEW_PAI);
                         // Once the release screen grants access it raises the click again. On that
                         // second pass validPermissao returns true and confirmForm runs.
                         liberaPermissao.ButtonClick += btnCadastrarCliente_Click;
@@ -583,20 +583,20 @@ namespace Gourmet.InputView
 
                 // This uses the same release pattern as customer save, but checked against the
                 // delivery-area screen.
-                if (validPermissao(Entity.Tela.AreaEntrega, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.ALTERACAO) || BLL.PermissionValidatorBLL.valPermissaoBool(Entity.Tela.AreaEntrega, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.ALTERACAO))
+                if (validPermissao(Entity.Tela.AreaEntrega, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar) || BLL.PermissionValidatorBLL.valPermissaoBool(Entity.Tela.AreaEntrega, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar))
                     callAddAreaEntrega();
                 else
                 {
                     if (Entity.Login.get.Gourmet.UsarSenhaBarras)
                     {
-                        Venda_RapidaUI_ExigeSenha searchView = new Venda_RapidaUI_ExigeSenha(Entity.Tela.AreaEntrega, false, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.ALTERACAO);
+                        Venda_RapidaUI_ExigeSenha searchView = new Venda_RapidaUI_ExigeSenha(Entity.Tela.AreaEntrega, false, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
                         searchView.ShowDialog();
                         if (searchView.blnValidado)
                             callAddAreaEntrega();
                     }
                     else
                     {
-                        liberaPermissao = new LiberarPermissaoUI(principal, this, "Editar área de entrega", Entity.Tela.AreaEntrega, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.ALTERACAO, false, LiberarPermissaoUI.RETORNAR_PARA.INPUT_VIEW_PAI);
+                        liberaPermissao = new LiberarPermissaoUI(principal, this, "Editar área de entrega", Entity.Tela.AreaEntrega, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar, false, LiberarPermissaoUI.RETORNAR_PARA.INPUT_VIEW_PAI);
                         liberaPermissao.ButtonClick += btnInsertAreaEntrega_Click;
                         liberaPermissao.KeyPress += btnInsertAreaEntrega_Click;
                     }

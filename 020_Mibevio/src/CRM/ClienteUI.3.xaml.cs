@@ -545,7 +545,7 @@ namespace MibeVio.CRM
                     // Replacing an existing non-zero limit needs manager release; the permission
                     // check throws, so the limit is left unchanged when it is refused.
                     if (txtLimiteCredito.getDecimalValue().isNotZero())
-                        BLL.PermissionValidatorBLL.valPermissaoNegativa(Entity.Tela.NaoPodeAlterarLimite, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.SomenteLiberacaoGerente);
+                        BLL.PermissionValidatorBLL.valPermissaoNegativa(Entity.Tela.NaoPodeAlterarLimite, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
                     // Limit is salary times percentage over 100, rounded to cents: 2500.00 at 30
                     // gives 750.00.
                     decimal fLimite = Math.Round(fSalario * (decimal)configTela.PercentualSalario / 100, 2);

@@ -146,7 +146,7 @@ namespace MibeVio.CRM
         {
             // This runs before any change. If permission is refused, the exception leaves the list
             // untouched.
-            PermissionValidatorBLL.valPermissao(Tela.PessoaReceituario, TipoPermissionEnumerator.PermissionDelete);
+            PermissionValidatorBLL.valPermissao(Tela.PessoaReceituario, TipoPermissionEnumerator.Apagar);
             
             var selectedRow = gridReceituario.GetSelectedRowHandles();
 
@@ -176,7 +176,7 @@ namespace MibeVio.CRM
         {
             // Permission is checked at the start and checked again before the record is committed
             // to the list.
-            PermissionValidatorBLL.valPermissao(Tela.PessoaReceituario, TipoPermissionEnumerator.PermissionInclude);
+            PermissionValidatorBLL.valPermissao(Tela.PessoaReceituario, TipoPermissionEnumerator.Gravar);
 
             var pessoaReceituarioDetalhe = new PessoaReceituarioDetalhes();
             pessoa.Data = txtData.getDateTimeValue();
@@ -264,7 +264,7 @@ namespace MibeVio.CRM
 
             #endregion
 
-            PermissionValidatorBLL.valPermissao(Tela.PessoaReceituario, TipoPermissionEnumerator.PermissionInclude);
+            PermissionValidatorBLL.valPermissao(Tela.PessoaReceituario, TipoPermissionEnumerator.Gravar);
             // An empty Ide marks a prescription that was never added. A record opened through
             // editReceituario already has an Ide and is already in the list, so it is only
             // refreshed, not added twice.

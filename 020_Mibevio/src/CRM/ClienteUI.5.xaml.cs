@@ -447,7 +447,7 @@ namespace MibeVio.CRM
                 // Opening the prescription tab needs query permission. If the check throws, the
                 // tab change is cancelled and the error is shown in the status bar.
                 if (e.NewSelectedItem != null && (e.NewSelectedItem as DevExpress.Xpf.Core.DXTabItem).Name.Equals(tabReceituario.Name))
-                    PermissionValidatorBLL.valPermissao(Entity.Tela.PessoaReceituario, PermissionValidatorEnumerators.TipoPermissionEnumerator.Consultar, null);
+                    PermissionValidatorBLL.valPermissao(Entity.Tela.PessoaReceituario, PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, null);
             }
             catch (Exception ex)
             {

@@ -142,23 +142,23 @@ namespace MibeVio.CRM
       fillCbAreaEntrega();
 
       //Validação da Permissao
-      BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.ClienteFornecedor, TipoPermissionEnumerator.visualizacao);
-      BLL.LogBLL.save(TipoPermissionEnumerator.visualizacao, Entity.Tela.ClienteFornecedor.logAcessou(), Entity.Tela.ClienteFornecedor);
+      BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.ClienteFornecedor, TipoPermissionEnumerator.Acessar);
+      BLL.LogBLL.save(TipoPermissionEnumerator.Acessar, Entity.Tela.ClienteFornecedor.logAcessou(), Entity.Tela.ClienteFornecedor);
 
       // The "negative" permissions name what a user is denied: each control is enabled only when
       // the user is not denied that action.
-      tabItemFinanceiro.IsEnabled = BLL.PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.CliForNaoAlteraAbaFinanceira, TipoPermissionEnumerator.desconto);
-      this.chkInativo.IsEnabled = BLL.PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteInativarClienteFornecedor, TipoPermissionEnumerator.desconto);
-      this.chkBloqueado.IsEnabled = BLL.PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteBloquearClienteFornecedor, TipoPermissionEnumerator.desconto);
-      this.chkNao_Mala_Direta.IsEnabled = BLL.PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteRemoverClienteFornecedorMalaDireta, TipoPermissionEnumerator.desconto);
+      tabItemFinanceiro.IsEnabled = BLL.PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.CliForNaoAlteraAbaFinanceira, TipoPermissionEnumerator.Permitir);
+      this.chkInativo.IsEnabled = BLL.PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteInativarClienteFornecedor, TipoPermissionEnumerator.Permitir);
+      this.chkBloqueado.IsEnabled = BLL.PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteBloquearClienteFornecedor, TipoPermissionEnumerator.Permitir);
+      this.chkNao_Mala_Direta.IsEnabled = BLL.PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteRemoverClienteFornecedorMalaDireta, TipoPermissionEnumerator.Permitir);
       this.chkSolicitaContatoSaida.IsChecked = configTela.SolicitaContatoSaida;
 
-      if (BLL.PermissionValidatorBLL.valPermissaoBool(Tela.PermiteVisualizarSenha, TipoPermissionEnumerator.desconto))
+      if (BLL.PermissionValidatorBLL.valPermissaoBool(Tela.PermiteVisualizarSenha, TipoPermissionEnumerator.Permitir))
         this.txtSenhaVenda.ShowPasswordButtonVisibility = DevExpress.Xpf.Editors.ShowPasswordButtonVisibility.FormView;
 
       // The sale password stays editable unless the user is denied the right to change it; showing
       // the password button is governed by a separate permission above.
-      this.txtSenhaVenda.IsReadOnly = !BLL.PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermitirAlterarSenhaCliente, TipoPermissionEnumerator.desconto);
+      this.txtSenhaVenda.IsReadOnly = !BLL.PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermitirAlterarSenhaCliente, TipoPermissionEnumerator.Permitir);
 
       selGrupos = BLL.Grupo_Mala_DiretaBLL.listAll();
       cbGrupo.ItemsSource = selGrupos;
@@ -196,7 +196,7 @@ namespace MibeVio.CRM
 
     private void setAlteracaoLimite()
     {
-      txtLimiteCredito.IsEnabled = BLL.PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPodeAlterarLimite, TipoPermissionEnumerator.desconto);
+      txtLimiteCredito.IsEnabled = BLL.PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPodeAlterarLimite, TipoPermissionEnumerator.Permitir);
     }
 
     void fillComboTabelas()

@@ -1332,7 +1332,7 @@ namespace MibeVio.CRM
             {
                 // Without the change permission, a supervisor password is asked for. If it is
                 // refused, nothing happens.
-                if (PermissionValidatorBLL.valPermissaoBool(Tela.AreaEntrega, PermissionValidatorEnumerators.TipoPermissionEnumerator.ALTERAR, Login.get.User) || callLiberarPassword(Tela.AreaEntrega, PermissionValidatorEnumerators.TipoPermissionEnumerator.ALTERAR, false))
+                if (PermissionValidatorBLL.valPermissaoBool(Tela.AreaEntrega, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar, Login.get.User) || callLiberarPassword(Tela.AreaEntrega, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar, false))
                     callAddAreaEntrega();
                 else
                     return;
@@ -1497,7 +1497,7 @@ namespace MibeVio.CRM
         /// Returns true when a password authorises the action. The bar-code password window is used
         /// when the PDV is set for it, and the user password window otherwise.
         /// </summary>
-        public bool callLiberarPassword(Tela telaPermissao, PermissionValidatorEnumerators.TipoPermissionEnumerator type = PermissionValidatorEnumerators.TipoPermissionEnumerator.ACESSAR_ACAO, bool validaPermissaoNegativa = false)
+        public bool callLiberarPassword(Tela telaPermissao, PermissionValidatorEnumerators.TipoPermissionEnumerator type = PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, bool validaPermissaoNegativa = false)
         {
             bool blnPass = false;
             Funcionario fn = new Funcionario();
@@ -1506,7 +1506,7 @@ namespace MibeVio.CRM
             {
                 if (Login.get.PDV != null && Login.get.PDV.UsarSenhaBarras)
                 {
-                    Venda_RapidaUI_ExigeSenha win = new Venda_RapidaUI_ExigeSenha(telaPermissao, validaPermissaoNegativa, PermissionValidatorEnumerators.TipoPermissionEnumerator.ACESSAR_ACAO)
+                    Venda_RapidaUI_ExigeSenha win = new Venda_RapidaUI_ExigeSenha(telaPermissao, validaPermissaoNegativa, PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar)
                     {
                         Owner = this
                     };
@@ -1534,7 +1534,7 @@ namespace MibeVio.CRM
 
             // Each granted release is logged against the delivery area screen.
             if (blnPass)
-                LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.ALTERAR, Tela.AreaEntrega.logPermitiu("Permitiu alterar informações sobre área de entrega"), Tela.AreaEntrega, fn);
+                LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar, Tela.AreaEntrega.logPermitiu("Permitiu alterar informações sobre área de entrega"), Tela.AreaEntrega, fn);
 
             return blnPass;
         }

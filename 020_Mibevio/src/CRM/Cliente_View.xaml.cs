@@ -288,15 +288,15 @@ namespace MibeVio.CRM
             try
             {
                 if (cbTipo.SelectedItems.Cast<ItemCombobox>().Any(i => i.Value.Equals(Cli_For.TIPO.CLIENTE.toStringDescription())))
-                    PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarCliente, PermissionValidatorEnumerators.TipoPermissionEnumerator.PESQUISAR);
+                    PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarCliente, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
                 if (cbTipo.SelectedItems.Cast<ItemCombobox>().Any(i => i.Value.Equals(Cli_For.TIPO.FORNECEDOR.toStringDescription())))
-                    PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarFornecedor, PermissionValidatorEnumerators.TipoPermissionEnumerator.PESQUISAR);
+                    PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarFornecedor, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
                 if (cbTipo.SelectedItems.Cast<ItemCombobox>().Any(i => i.Value.Equals(Cli_For.TIPO.COMISSIONADO.toStringDescription())))
-                    PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarComissionado, PermissionValidatorEnumerators.TipoPermissionEnumerator.PESQUISAR);
+                    PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarComissionado, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
                 if (cbTipo.SelectedItems.Cast<ItemCombobox>().Any(i => i.Value.Equals(Cli_For.TIPO.TRANSPORTADORA.toStringDescription())))
-                    PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarTransportadora, PermissionValidatorEnumerators.TipoPermissionEnumerator.PESQUISAR);
+                    PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarTransportadora, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
                 if (cbTipo.SelectedItems.Cast<ItemCombobox>().Any(i => i.Value.Equals(Cli_For.TIPO.SOCIO.toStringDescription())))
-                    PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarSocio, PermissionValidatorEnumerators.TipoPermissionEnumerator.PESQUISAR);
+                    PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarSocio, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
 
                 // Must be set before RefreshRows, because the fetch reads the static filter and
                 // not the text box.
@@ -367,7 +367,7 @@ namespace MibeVio.CRM
 
                 // Without this permission the type selection is locked to the pre-checked types.
                 if (!PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteAlterarTipoClienteNasPesquisas,
-                    PermissionValidatorEnumerators.TipoPermissionEnumerator.PESQUISAR))
+                    PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir))
                     cbTipo.IsEnabled = false;
             }
             catch (Exception ex)

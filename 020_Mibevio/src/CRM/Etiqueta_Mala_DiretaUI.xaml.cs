@@ -27,7 +27,7 @@ namespace MibeVio.CRM
                 (Tela.Print_Etiquetas_MalaDireta);
 
             LogBLL.save
-                (Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.READ,
+                (Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar,
                  Tela.Print_Etiquetas_MalaDireta.logAcessou(),
                  Tela.Print_Etiquetas_MalaDireta,
                  false);

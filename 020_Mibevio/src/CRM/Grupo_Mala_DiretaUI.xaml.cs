@@ -50,8 +50,8 @@ namespace MibeVio.CRM {
             InitializeComponent();
             App.valCurrentUserActive();
 			CommonBLL.verifBlockedByModoBridge();
-			PermissionValidatorBLL.valPermissao(Tela.Grupo_Mala_Direta, TipoPermissionEnumerator.Salvar);
-            LogBLL.save(TipoPermissionEnumerator.Salvar, Tela.Grupo_Mala_Direta.logAcessou(), Tela.Grupo_Mala_Direta);
+			PermissionValidatorBLL.valPermissao(Tela.Grupo_Mala_Direta, TipoPermissionEnumerator.Gravar);
+            LogBLL.save(TipoPermissionEnumerator.Gravar, Tela.Grupo_Mala_Direta.logAcessou(), Tela.Grupo_Mala_Direta);
             clearForm();
         }
 

@@ -50,7 +50,7 @@ namespace MibeVio.Comercial
             {
                 // For notes that are neither authorised nor in contingency, the print, save and
                 // export buttons are removed unless the user has the pre-preview print permission.
-                if (!selObject.Dados_NFe.isAutorizada() && !selObject.Dados_NFe.isContingencia() && !PermissionValidatorBLL.valPermissaoBool(Tela.Permite_Imprimir_PreVisualizacaoNF, TipoPermissionEnumerator.Imprimir))
+                if (!selObject.Dados_NFe.isAutorizada() && !selObject.Dados_NFe.isContingencia() && !PermissionValidatorBLL.valPermissaoBool(Tela.Permite_Imprimir_PreVisualizacaoNF, TipoPermissionEnumerator.Permitir))
                 {
                     DocumentPreview.CommandProvider.RibbonActions.Add(new RemoveAction() { ElementName = "printGroup" });
                     DocumentPreview.CommandProvider.RibbonActions.Add(new RemoveAction() { ElementName = "bPrint" });
@@ -181,7 +181,7 @@ namespace MibeVio.Comercial
 
                 if (Login.get.isNotMibevio())
                 {
-                    Venda_RapidaUI_ExigeSenhaUser frm = new Venda_RapidaUI_ExigeSenhaUser(tela, TipoPermissionEnumerator.Imprimir, true);
+                    Venda_RapidaUI_ExigeSenhaUser frm = new Venda_RapidaUI_ExigeSenhaUser(tela, TipoPermissionEnumerator.Permitir, true);
                     frm.ShowDialog();
 
                     if (frm.blnValidado) imprimirNfceCfe(movimento, printChaveAcesso);

@@ -64,7 +64,7 @@ namespace MibeVio.Comercial
                 {
                     selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFCe;
                     if (!selObject.Dados_NFe.NFe_Situacao.Equals(((char)Movimento_NFe.SITUACAO.AUTORIZADA).ToString())) throw new ExceptionFP("Nota Fiscal deve estar Autorizada para ser cancelada");
-                    PermissionValidatorBLL.valPermissao(Tela.Cancelar_NFCe, PermissionValidatorEnumerators.TipoPermissionEnumerator.FILIAL);
+                    PermissionValidatorBLL.valPermissao(Tela.Cancelar_NFCe, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
                     SaidaUI_CancelarNFe f = new SaidaUI_CancelarNFe(selObject);
                     f.ShowDialog();
                     // Everything after this point depends on the dialog having actually cancelled
@@ -74,7 +74,7 @@ namespace MibeVio.Comercial
                     {
                         // The cancellation is logged before the reversal, so it is recorded even
                         // if the reversal throws.
-                        LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.FILIAL, "Cancelou NFC-e saída Filial " + selObject.Filial.Codigo + " Ide " + selObject.Ide, Tela.Cancelar_NFCe);
+                        LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, "Cancelou NFC-e saída Filial " + selObject.Filial.Codigo + " Ide " + selObject.Ide, Tela.Cancelar_NFCe);
                         // Reversal runs here only when this station is not a bridge server or the
                         // movement has no bridge token. Otherwise the user is told to reverse it
                         // on the terminal.
@@ -136,9 +136,9 @@ namespace MibeVio.Comercial
                     // Clear the old status so a leftover message is not mistaken for this action's
                     // outcome.
                     bStatus.Content = string.Empty;
-                    BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.InutilizarNF, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.FILIAL);
+                    BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.InutilizarNF, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
                     // Access is logged only after the permission check has passed.
-                    LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.SEMPERMISSION, Tela.InutilizarNF.logAcessou(), Tela.InutilizarNF);
+                    LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, Tela.InutilizarNF.logAcessou(), Tela.InutilizarNF);
                     SaidaUI_InutilizacaoNFe f = new SaidaUI_InutilizacaoNFe(selObject, true);
                     f.ShowDialog();
                     fillDocFiscais();
@@ -286,10 +286,10 @@ namespace MibeVio.Comercial
 
         private void callDesefetivar()
         {
-            PermissionValidatorBLL.valPermissao(Tela.Desefetivar_Saida, PermissionValidatorEnumerators.TipoPermissionEnumerator.FILIAL);
+            PermissionValidatorBLL.valPermissao(Tela.Desefetivar_Saida, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
             // A cancellation reason is required only when the permission rule makes it mandatory.
             // Otherwise the reversal runs straight away.
-            if (PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Tela.MotivoCancelamentoMovimento, PermissionValidatorEnumerators.TipoPermissionEnumerator.FILIAL))
+            if (PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Tela.MotivoCancelamentoMovimento, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir))
             {
                 // The check fails early when no reasons of the outbound type exist, rather than
                 // opening an empty picker.
@@ -424,7 +424,7 @@ namespace MibeVio.Comercial
                     {
                         // Permission is checked after confirmation, so the warning is always shown
                         // first.
-                        PermissionValidatorBLL.valPermissao(Tela.Apagar_Saida, PermissionValidatorEnumerators.TipoPermissionEnumerator.FILIAL);
+                        PermissionValidatorBLL.valPermissao(Tela.Apagar_Saida, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
                         BLL.MovimentoBLL.apagarMovimento(selObject, Tela.Saida);
                         clearForm();
                         bStatus.Content = "Apagado com sucesso";
@@ -464,7 +464,7 @@ namespace MibeVio.Comercial
             BLL.MovimentoBLL.isValidOperacoesBridge(selObject); //feito somente validação das operações pois o processamento da senha é feito no bridge server ao criar a request
             // The dialog is kept in a field because callers read the approving user from it after
             // this returns.
-            pass = new MibeVio.Comercial.SaidaUIs.Venda_RapidaUI_ExigeSenhaUser(telaPermissao, TipoPermissionEnumerator.FILIAL);
+            pass = new MibeVio.Comercial.SaidaUIs.Venda_RapidaUI_ExigeSenhaUser(telaPermissao, TipoPermissionEnumerator.Permitir);
             pass.ShowDialog();
             result = pass.blnValidado;
             return result;
@@ -486,7 +486,7 @@ namespace MibeVio.Comercial
                 // The log entry is written only for a successful release and records the approving
                 // user and the movement Ide.
                 if (liberaBool)
-                    LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.FILIAL, Tela.Liberar_Venda.logPermitiu("Liberou Saída " + selObject.getSeqOrIde + " Filial " + selObject.Filial.Codigo), Tela.Liberar_Venda, selObject.Liberou_User, selObject.Ide);
+                    LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Tela.Liberar_Venda.logPermitiu("Liberou Saída " + selObject.getSeqOrIde + " Filial " + selObject.Filial.Codigo), Tela.Liberar_Venda, selObject.Liberou_User, selObject.Ide);
             }
             catch (ExceptionFP ex)
             {
@@ -548,7 +548,7 @@ namespace MibeVio.Comercial
 
                 // A password is asked for only when the product requires it and the permission
                 // rule for this branch makes it mandatory.
-                if (selProduto.ExigeSenha && PermissionValidatorBLL.valPermissaoNegativaObrigatoriedadeBool(Tela.LiberarProdutoComSenha, PermissionValidatorEnumerators.TipoPermissionEnumerator.FILIAL))
+                if (selProduto.ExigeSenha && PermissionValidatorBLL.valPermissaoNegativaObrigatoriedadeBool(Tela.LiberarProdutoComSenha, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir))
                     callExigeSenhaUser(Tela.LiberarProdutoComSenha, false);
 
                 SaidaUILancarImposto f = new SaidaUILancarImposto(newProduto, selObject);

@@ -115,8 +115,8 @@ namespace MibeVio.Comercial
 
             // Runs before any data is loaded, so a user without view permission never gets
             // defaults or a price list fetched for this screen.
-            BLL.PermissionValidatorBLL.valPermissao(Tela.Saida, TipoPermissionEnumerator.Visualizar);
-            BLL.LogBLL.save(TipoPermissionEnumerator.Visualizar, Tela.Saida.logAcessou());
+            BLL.PermissionValidatorBLL.valPermissao(Tela.Saida, TipoPermissionEnumerator.Permitir);
+            BLL.LogBLL.save(TipoPermissionEnumerator.Permitir, Tela.Saida.logAcessou());
 
             inicializaTef();
 
@@ -128,7 +128,7 @@ namespace MibeVio.Comercial
 
             // Cost price tables are offered only when the screen configuration allows them and the
             // user is not under the restriction that hides cost prices.
-            this.selTabelaPreco = BLL.TabelaPrecoBLL.listOnlyTabelaPermitida((configTela.MostrarTabelaCusto && BLL.PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteVerPrecoDeCustoProduto, TipoPermissionEnumerator.UsarDesconto)), Login.get.User);
+            this.selTabelaPreco = BLL.TabelaPrecoBLL.listOnlyTabelaPermitida((configTela.MostrarTabelaCusto && BLL.PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteVerPrecoDeCustoProduto, TipoPermissionEnumerator.Permitir)), Login.get.User);
             this.cbxTabela.ItemsSource = selTabelaPreco;
             this.cbxTabela.RefreshData();
 
@@ -443,7 +443,7 @@ namespace MibeVio.Comercial
                 // bindings refresh before the validations run.
                 this.tableView1.UpdateRow();
                 App.DoEvents();
-                BLL.PermissionValidatorBLL.valPermissao(Tela.Saida, TipoPermissionEnumerator.Inserir);
+                BLL.PermissionValidatorBLL.valPermissao(Tela.Saida, TipoPermissionEnumerator.Gravar);
                 BLL.MovimentoBLL.isValidSaidaDevolucaoWithDocReferenciado(selObject);
                 BLL.MovimentoBLL.validMovimentoEfetivadoOuMesclado(selObject);
 
@@ -490,7 +490,7 @@ namespace MibeVio.Comercial
                 // The log uses the Ide while no sequence number has been assigned yet (sequence
                 // 0).
                 string logValor = selObject.Sequencia.Equals(0) ? selObject.Ide.ToString() : selObject.Sequencia.ToString();
-                BLL.LogBLL.save(TipoPermissionEnumerator.Inserir, Tela.Saida.logGravou(logValor));
+                BLL.LogBLL.save(TipoPermissionEnumerator.Gravar, Tela.Saida.logGravou(logValor));
 
                 this.lblSequencia.Label = selObject.Sequencia.ToString();
                 this.lblCodigoOS.Label = selObject.Movimento_OS.Codigo_OS;

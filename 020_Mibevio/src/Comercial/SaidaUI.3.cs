@@ -451,7 +451,7 @@ namespace MibeVio.Comercial
                     if (!this.selObject.Dados_NFe.Codigo_Status.Equals(6000))
                         throw new ExceptionFP("Cupom Fiscal Eletrônico deve estar Autorizado para ser cancelado");
 
-                    PermissionValidatorBLL.valPermissao(Tela.Cancelar_CFe, TipoPermissionEnumerator.Update);
+                    PermissionValidatorBLL.valPermissao(Tela.Cancelar_CFe, TipoPermissionEnumerator.Gravar);
 
                     SaidaUI_CancelarNFe ui = new SaidaUI_CancelarNFe(this.selObject);
                     ui.ShowDialog();
@@ -460,7 +460,7 @@ namespace MibeVio.Comercial
                     // the log entry only happen when the cancellation actually succeeded.
                     if (this.selObject.Dados_NFe.Cancelado)
                     {
-                        LogBLL.save(TipoPermissionEnumerator.Update, string.Format("Cancelou CF-e saída Filial {0} Ide {1}", this.selObject.Filial.Codigo.ToString(), this.selObject.Ide.ToString()), Tela.Cancelar_NFCe);
+                        LogBLL.save(TipoPermissionEnumerator.Gravar, string.Format("Cancelou CF-e saída Filial {0} Ide {1}", this.selObject.Filial.Codigo.ToString(), this.selObject.Ide.ToString()), Tela.Cancelar_NFCe);
 
                         // In bridge-server mode the movement is not desefetivado here; the user is
                         // told to do it at the terminal.
@@ -860,14 +860,14 @@ namespace MibeVio.Comercial
                     // bridge-server branch, unlike the CF-e cancellation.
                     MovimentoBLL.validCancelarNf(this.selObject);
 
-                    PermissionValidatorBLL.valPermissao(Tela.CancelarNfse, TipoPermissionEnumerator.Update);
+                    PermissionValidatorBLL.valPermissao(Tela.CancelarNfse, TipoPermissionEnumerator.Gravar);
 
                     SaidaUI_CancelarNFe ui = new SaidaUI_CancelarNFe(this.selObject);
                     ui.ShowDialog();
 
                     if (this.selObject.Dados_NFe.Cancelado)
                     {
-                        LogBLL.save(TipoPermissionEnumerator.Update, string.Format("Cancelou NFS-e saída Filial {0} Ide {1}", this.selObject.Filial.Codigo, this.selObject.Ide), Tela.CancelarNfse);
+                        LogBLL.save(TipoPermissionEnumerator.Gravar, string.Format("Cancelou NFS-e saída Filial {0} Ide {1}", this.selObject.Filial.Codigo, this.selObject.Ide), Tela.CancelarNfse);
 
                         this.callDesefetivar();
                     }

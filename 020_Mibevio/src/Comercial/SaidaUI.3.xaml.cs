@@ -164,7 +164,7 @@ namespace MibeVio.Comercial
             // Both salesperson fields stay editable unless the customer has a mandatory
             // salesperson; in that case the user needs UPDATE permission on
             // Altera_Vendedor_Obrigatorio_Cliente.
-            fieldVendedor.IsEnabled = fieldVendedor2.IsEnabled = selObject.Cli_For.Vendedor_Obrigatorio.Ide.isEmpty() || PermissionValidatorBLL.valPermissaoBool(Tela.Altera_Vendedor_Obrigatorio_Cliente, ValPermissao.UPDATE, Login.get.User);
+            fieldVendedor.IsEnabled = fieldVendedor2.IsEnabled = selObject.Cli_For.Vendedor_Obrigatorio.Ide.isEmpty() || PermissionValidatorBLL.valPermissaoBool(Tela.Altera_Vendedor_Obrigatorio_Cliente, ValPermissao.Gravar, Login.get.User);
         }
 
         private void verificaTabelaPrecoObrigatoria()
@@ -256,7 +256,7 @@ namespace MibeVio.Comercial
                 MovimentoBLL.changeClienteMovimento(selObject, new_cliente, configTela.VerificarEstoque, false, configTela.HabilitarClienteComissionado1, configTela.CalcularFreteAutomatico, configTela.TipoFretePadrao);
                 currentFrete = selObject.Valor_Frete;
                 lblCliente__Nome.Label = selObject.Cli_For.Nome;
-                LogBLL.save(TipoPermissionEnumerator.SELECT, $"Funcionário {Login.get.copyUser.Apelido} acessou a tela de edição dos dados do cliente: {selObject.Cli_For.Ide} no movimento: {selObject.Ide}", Tela.Saida, selObject.Ide);
+                LogBLL.save(TipoPermissionEnumerator.Acessar, $"Funcionário {Login.get.copyUser.Apelido} acessou a tela de edição dos dados do cliente: {selObject.Cli_For.Ide} no movimento: {selObject.Ide}", Tela.Saida, selObject.Ide);
                 fillCliente();
             }
             catch (System.Exception ex)
@@ -675,7 +675,7 @@ namespace MibeVio.Comercial
             {
                 // Without the permission, a customer whose mandatory salesperson has a non-zero
                 // code rejects any manual change.
-                if (!PermissionValidatorBLL.valPermissaoBool(Tela.Altera_Vendedor_Obrigatorio_Cliente, ValPermissao.UPDATE, Login.get.User) 
+                if (!PermissionValidatorBLL.valPermissaoBool(Tela.Altera_Vendedor_Obrigatorio_Cliente, ValPermissao.Gravar, Login.get.User) 
                     && !selObject.Cli_For.Vendedor_Obrigatorio.Codigo.Equals(0))
                     throw new ExceptionFP("Não é possível alterar vendedor para clientes com vendedor obrigatório. Verifique sua permissão");
 

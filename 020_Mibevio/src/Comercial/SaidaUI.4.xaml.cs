@@ -168,7 +168,7 @@ namespace MibeVio.Comercial
                     // not reopened for the same product. It is reset once the picker has run.
                     if (selProduto.isVariante() && !isWindowClosing)
                     {
-                        if (selProduto.ExigeSenha && PermissionValidatorBLL.valPermissaoNegativaObrigatoriedadeBool(Tela.LiberarProdutoComSenha, TipoPermissionEnumerator.Desconto))
+                        if (selProduto.ExigeSenha && PermissionValidatorBLL.valPermissaoNegativaObrigatoriedadeBool(Tela.LiberarProdutoComSenha, TipoPermissionEnumerator.Permitir))
                             callExigeSenhaUser(Tela.LiberarProdutoComSenha, false);
 
                         // Cancelling the picker aborts the fill, and the message shows in the

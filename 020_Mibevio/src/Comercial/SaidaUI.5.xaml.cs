@@ -102,8 +102,8 @@ namespace MibeVio.Comercial
                     throw new Exception("Só é possivel liberar movimentos bloqueados");
 
                 MovimentoBLL.saveTransaction(selObject, true, false, true, LIBERAR_MOVIMENTO.L_SERVIDOR);
-                PermissionValidatorBLL.valPermissao(Tela.Liberar_Edicao_Servidor, TipoPermissionEnumerator.None);
-                LogBLL.save(TipoPermissionEnumerator.None, String.Format("Funcionário {0} liberou o movimento {1}", Login.get.copyUser.Apelido, selObject.Ide), Tela.Liberar_Edicao_Servidor, false);
+                PermissionValidatorBLL.valPermissao(Tela.Liberar_Edicao_Servidor, TipoPermissionEnumerator.Permitir);
+                LogBLL.save(TipoPermissionEnumerator.Permitir, String.Format("Funcionário {0} liberou o movimento {1}", Login.get.copyUser.Apelido, selObject.Ide), Tela.Liberar_Edicao_Servidor, false);
 
                 bStatus.Content = "Alterações no movimento liberadas para o servidor";
             }
@@ -133,8 +133,8 @@ namespace MibeVio.Comercial
                     throw new Exception("Só é possivel cancelar a liberação de movimentos liberados para o servidor");
 
                 MovimentoBLL.saveTransaction(selObject, true, true, true, LIBERAR_MOVIMENTO.C_L_SERVIDOR);
-                PermissionValidatorBLL.valPermissao(Tela.Cancelar_Edicao_Servidor, TipoPermissionEnumerator.None);
-                LogBLL.save(TipoPermissionEnumerator.None, String.Format("Funcionário {0} cancelou a liberação do movimento {1}",
+                PermissionValidatorBLL.valPermissao(Tela.Cancelar_Edicao_Servidor, TipoPermissionEnumerator.Permitir);
+                LogBLL.save(TipoPermissionEnumerator.Permitir, String.Format("Funcionário {0} cancelou a liberação do movimento {1}",
                                                             Login.get.copyUser.Apelido, selObject.Ide),
                                                             Tela.Cancelar_Edicao_Servidor, false);
                 bStatus.Content = "Alterações no movimento bloqueadas no servidor";

@@ -269,7 +269,7 @@ namespace MibeVio.Comercial
         {
             try
             {
-                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteAbrirMenuAdministrativo, TipoPermissionEnumerator.TELA);
+                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteAbrirMenuAdministrativo, TipoPermissionEnumerator.Permitir);
                 TransacaoAdministrativaTefBLL.efetuar(progressoParameter);
             }
             catch (Exception exception)
@@ -387,7 +387,7 @@ namespace MibeVio.Comercial
             {
                 if (e.Key.Equals(Key.Delete))
                 {
-                    PermissionValidatorBLL.valPermissao(Tela.PermiteApagarFinanceiroLancadoMovimento, TipoPermissionEnumerator.TELA);
+                    PermissionValidatorBLL.valPermissao(Tela.PermiteApagarFinanceiroLancadoMovimento, TipoPermissionEnumerator.Permitir);
                     gridResumoFormaPagamento.validRegistroSelecionado();
 
                     //remove uma forma de pagamento
@@ -416,7 +416,7 @@ namespace MibeVio.Comercial
 
                 if (selObject.isNotEfetivadoFinanceiro() && selObject.FinanceiroOnlyAtivos.isNotEmpty())
                 {
-                    PermissionValidatorBLL.valPermissao(Tela.PermiteApagarFinanceiroLancadoMovimento, TipoPermissionEnumerator.TELA);
+                    PermissionValidatorBLL.valPermissao(Tela.PermiteApagarFinanceiroLancadoMovimento, TipoPermissionEnumerator.Permitir);
 
                     ProcessamentoModalUI.removeAllFinanceiro(this, selObject, progressoParameter);
                     // The local list is cleared after the modal removal so the grid has no stale

@@ -176,7 +176,7 @@ namespace MibeVio.Comercial
                 progressList.Report(10);
 
                 // Throws for users blocked from issuing NFS-e; the catch below shows the message.
-                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoEmitirNfse, PermissionValidatorEnumerators.TipoPermissionEnumerator.TODOS);
+                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoEmitirNfse, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
 
                 Movimento_NFeBLL.isValidEmissao(selObject);
                 selObject.isValidNF();

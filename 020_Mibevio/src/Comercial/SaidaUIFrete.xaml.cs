@@ -1040,11 +1040,11 @@ namespace MibeVio.Comercial
 
             // Liberou_Saida overrides the permission check. The document must still be open, and
             // the client must be one with no fixed freight.
-            this.cbeFreteTipo.IsEnabled = (BLL.PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteAlterarTipoFrete, PermissionValidatorEnumerators.TipoPermissionEnumerator.TELA, null)
+            this.cbeFreteTipo.IsEnabled = (BLL.PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteAlterarTipoFrete, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, null)
                 || movimento.Liberou_Saida) && movimento.isNotEfetivado() && movimento.Cli_For.isSemFrete();
             // The value is editable only when the client has neither a fixed freight value nor a
             // freight percentage, on top of the same permission and open-document rules.
-            this.txtValorFrete.IsEnabled = (BLL.PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteAlterarValorFrete, PermissionValidatorEnumerators.TipoPermissionEnumerator.TELA, null)
+            this.txtValorFrete.IsEnabled = (BLL.PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteAlterarValorFrete, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, null)
                 || movimento.Liberou_Saida) && movimento.isNotEfetivado() && movimento.Cli_For.Frete_Valor.isZero() && movimento.Cli_For.Frete_Perc.isZero();
 
         }

@@ -30,7 +30,7 @@ namespace MibeVio.Comercial {
 
             // The permission is checked right after the controls are built and before any item
             // data is loaded or shown.
-            PermissionValidatorBLL.valPermissao(Entity.Tela.LancarImpostoManualmente, PermissionValidatorEnumerators.TipoPermissionEnumerator.Alterar,null);
+            PermissionValidatorBLL.valPermissao(Entity.Tela.LancarImpostoManualmente, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar,null);
 
             movimentoProduto = movProd;
             movimento = _movimento;

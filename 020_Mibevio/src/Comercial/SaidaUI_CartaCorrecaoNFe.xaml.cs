@@ -65,7 +65,7 @@ namespace MibeVio.Comercial {
       private void validForm() {
          // Permission is checked before any text rule, so a user without access is rejected before
          // seeing length errors.
-         PermissionValidatorBLL.valPermissao(Entity.Tela.MovimentoNFeCartaCorrecao, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.ListarAlterar, null);
+         PermissionValidatorBLL.valPermissao(Entity.Tela.MovimentoNFeCartaCorrecao, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, null);
          // The check rejects fewer than 15 characters, so exactly 15 passes even though the
          // message says "more than 15".
          if (this.txtCartaCorrecao.Text.Length < 15) throw new ExceptionFP("Carta de Correção deve ter mais de 15 caracteres");

@@ -34,8 +34,8 @@ namespace MibeVio.Comercial
         public SaidaUI_Config()
         {
             InitializeComponent();
-            PermissionValidatorBLL.valPermissao(Tela.Saida_Config, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acesso);
-            LogBLL.save(Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acesso, Tela.Saida_Config.logAcessou(), Tela.Saida_Config);
+            PermissionValidatorBLL.valPermissao(Tela.Saida_Config, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar);
+            LogBLL.save(Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, Tela.Saida_Config.logAcessou(), Tela.Saida_Config);
             // Access is checked and logged, and the config is loaded before any combo is filled.
             // fillForm runs last because it selects items in lists filled above.
             saidaConfig = BLL.Configs.Saida_ConfigBLL.get();
@@ -268,7 +268,7 @@ namespace MibeVio.Comercial
                 saidaConfig.AlterarNfceParaNfeCasoCnpj = chkAlterarNfceParaNfeCasoCnpj.IsChecked.Value;
 
                 BLL.Configs.Saida_ConfigBLL.save(saidaConfig);
-                BLL.LogBLL.save(Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Edicao, "Gravou configurações da tela de Saídas", Tela.Saida_Config);
+                BLL.LogBLL.save(Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar, "Gravou configurações da tela de Saídas", Tela.Saida_Config);
                 // The new settings are read when the sales screen opens, so already open screens
                 // keep the old values until reopened.
                 MessageBox.Show("Para que as configurações sejam aplicadas feche e abra a tela novamente");
@@ -287,7 +287,7 @@ namespace MibeVio.Comercial
 
             // Edit permission is checked at confirm time, separately from the access permission
             // checked when the window opened.
-            PermissionValidatorBLL.valPermissao(Tela.Saida_Config, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Edicao);
+            PermissionValidatorBLL.valPermissao(Tela.Saida_Config, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
             // Automatic freight needs a real freight type. The unticking handler resets the type
             // to Sem_Frete, so ticking automatic freight again requires picking another type
             // before saving.

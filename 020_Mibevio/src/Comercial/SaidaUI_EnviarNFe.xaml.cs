@@ -70,12 +70,12 @@ namespace MibeVio.Comercial
             if (obj.isNfe())
                 BLL.PermissionValidatorBLL.valPermissaoNegativa(
                     Tela.NaoEmitirNfe,
-                    PermissionValidatorEnumerators.TipoPermissionEnumerator.SaidaPerspective
+                    PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir
                 );
             else if (obj.isNfce() || obj.isCfe())
                 BLL.PermissionValidatorBLL.valPermissaoNegativa(
                     Tela.NaoEmitirNfceCfe,
-                    PermissionValidatorEnumerators.TipoPermissionEnumerator.SaidaPerspective
+                    PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir
                 );
 
             // Blocks a second kind of fiscal document for the same movement when one of another
@@ -100,12 +100,12 @@ namespace MibeVio.Comercial
             {
                 bool isPermitido = BLL.PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(
                     Tela.NaoPermiteEmitirNfceComNfe,
-                    PermissionValidatorEnumerators.TipoPermissionEnumerator.SaidaPerspective
+                    PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir
                 );
                 // When the permission check returns true, emission goes on only if a user releases
                 // it with a password; otherwise the constructor throws and the window is never
                 // built.
-                if (isPermitido && !callLiberarPassword(Tela.NaoPermiteEmitirNfceComNfe, PermissionValidatorEnumerators.TipoPermissionEnumerator.SaidaPerspective))
+                if (isPermitido && !callLiberarPassword(Tela.NaoPermiteEmitirNfceComNfe, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir))
                     throw new ExceptionFP("Não é possível emitir nota fiscal");
             }
 
@@ -1069,13 +1069,13 @@ namespace MibeVio.Comercial
                 // no PDV. The default is a user password. Any error counts as not released.
                 if (Login.get.PDV?.UsarSenhaBarras ?? (Login.get.Gourmet?.UsarSenhaBarras ?? false))
                 {
-                    var wind = new Venda_RapidaUI_ExigeSenha(tela, false, PermissionValidatorEnumerators.TipoPermissionEnumerator.SaidaPerspective);
+                    var wind = new Venda_RapidaUI_ExigeSenha(tela, false, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
                     wind.ShowDialog();
                     isOk = wind.blnValidado;
                 }
                 else
                 {
-                    var wind = new Venda_RapidaUI_ExigeSenhaUser(Tela.NaoPermiteEmitirNfceComNfe, PermissionValidatorEnumerators.TipoPermissionEnumerator.SaidaPerspective);
+                    var wind = new Venda_RapidaUI_ExigeSenhaUser(Tela.NaoPermiteEmitirNfceComNfe, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
                     wind.ShowDialog();
                     isOk = wind.blnValidado;
                 }

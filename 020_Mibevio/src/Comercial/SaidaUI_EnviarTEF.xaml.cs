@@ -424,7 +424,7 @@ namespace MibeVio.Comercial
             strHistory = strHistory + $"{passo}>   Solicitando cancelamento da operação TEF" + Environment.NewLine;
             worker.ReportProgress(50);
 
-            if (callAbortTef(Tela.Cancelar_TEF, TipoPermissionEnumerator.Total))
+            if (callAbortTef(Tela.Cancelar_TEF, TipoPermissionEnumerator.Permitir))
             {
                 Login.get.Executando_TEF = false;
                 if (TerminouExecucao != null)
@@ -447,9 +447,9 @@ namespace MibeVio.Comercial
         /// always uses Cancelar_TEF/Total. The dialogs are only shown when the current user lacks
         /// that permission.
         /// </summary>
-        static bool callLiberarPassword(Tela telaPermissao, TipoPermissionEnumerator type = TipoPermissionEnumerator.Total, bool validaPermissaoNegativa = false)
+        static bool callLiberarPassword(Tela telaPermissao, TipoPermissionEnumerator type = TipoPermissionEnumerator.Permitir, bool validaPermissaoNegativa = false)
         {
-            bool valido = PermissionValidatorBLL.valPermissaoBool(Tela.Cancelar_TEF, TipoPermissionEnumerator.Total);
+            bool valido = PermissionValidatorBLL.valPermissaoBool(Tela.Cancelar_TEF, TipoPermissionEnumerator.Permitir);
 
             if (!valido)
             {
@@ -459,7 +459,7 @@ namespace MibeVio.Comercial
                 {
                     try
                     {
-                        pass = new MibeVio.Comercial.SaidaUIs.Venda_RapidaUI_ExigeSenha(telaPermissao, validaPermissaoNegativa, TipoPermissionEnumerator.Total);
+                        pass = new MibeVio.Comercial.SaidaUIs.Venda_RapidaUI_ExigeSenha(telaPermissao, validaPermissaoNegativa, TipoPermissionEnumerator.Permitir);
                         pass.Topmost = true;
                         pass.Owner = owner;
                         pass.ShowDialog();
@@ -487,7 +487,7 @@ namespace MibeVio.Comercial
         /// Turns any authorisation failure into "not allowed" and writes the message to the history
         /// instead of letting it propagate.
         /// </summary>
-        bool callAbortTef(Tela telaPermissao, TipoPermissionEnumerator type = TipoPermissionEnumerator.Total, bool validaPermissaoNegativa = false)
+        bool callAbortTef(Tela telaPermissao, TipoPermissionEnumerator type = TipoPermissionEnumerator.Permitir, bool validaPermissaoNegativa = false)
         {
             try
             {

@@ -40,7 +40,7 @@ namespace MibeVio.Comercial
             InitializeComponent();
             // Checked before anything else is wired up; if the user lacks the export permission
             // the window is not built.
-            PermissionValidatorBLL.valPermissao(Tela.NFe_ExportXML, PermissionValidatorEnumerators.TipoPermissionEnumerator.BUTTON);
+            PermissionValidatorBLL.valPermissao(Tela.NFe_ExportXML, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
             this.selMov = obj;
             gpbNFe_Status.Visibility = Visibility.Collapsed;
             btnAbrirDestino.Visibility = Visibility.Collapsed;

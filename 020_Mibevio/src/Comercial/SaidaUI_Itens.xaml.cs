@@ -73,7 +73,7 @@ namespace MibeVio.Comercial{
                 // Products that require a password ask for a user release only when the permission
                 // check returns true. callExigeSenhaUser throws if the release is not validated,
                 // and that stops the add before any stock or item change.
-                if (selProduto.ExigeSenha && PermissionValidatorBLL.valPermissaoNegativaObrigatoriedadeBool(Tela.LiberarProdutoComSenha, TipoPermissionEnumerator.EnableControl))
+                if (selProduto.ExigeSenha && PermissionValidatorBLL.valPermissaoNegativaObrigatoriedadeBool(Tela.LiberarProdutoComSenha, TipoPermissionEnumerator.Permitir))
                     callExigeSenhaUser(Tela.LiberarProdutoComSenha);
                 // This can open a dialog and can throw. It is resolved before the item is added so
                 // that a cancelled choice leaves the movement untouched.
@@ -147,7 +147,7 @@ namespace MibeVio.Comercial{
         /// throws when validation does not pass, so callers can treat a normal return as approval.
         /// </summary>
         public void callExigeSenhaUser(Tela telaPermissao, bool validaPermissaoNegativa = false) {
-            SaidaUIs.Venda_RapidaUI_ExigeSenhaUser winValidarSenha = new SaidaUIs.Venda_RapidaUI_ExigeSenhaUser(telaPermissao, TipoPermissionEnumerator.EnableControl, validaPermissaoNegativa);
+            SaidaUIs.Venda_RapidaUI_ExigeSenhaUser winValidarSenha = new SaidaUIs.Venda_RapidaUI_ExigeSenhaUser(telaPermissao, TipoPermissionEnumerator.Permitir, validaPermissaoNegativa);
             winValidarSenha.ShowDialog();
             userLiberou = winValidarSenha.userLiberou;
             if (!winValidarSenha.blnValidado) throw new ExceptionFP("Este usuário não pode executar essa função.");
@@ -517,7 +517,7 @@ namespace MibeVio.Comercial{
                     win.ShowDialog();
 
                     if (selObject.Dados_NFe.Cancelado) {
-                        LogBLL.save(TipoPermissionEnumerator.EnableControl, string.Concat("Cancelou NF-e saída Filial ", selObject.Filial.Codigo.ToString(), " Ide ", selObject.Ide.ToString()), Tela.Cancelar_NFCe);
+                        LogBLL.save(TipoPermissionEnumerator.Permitir, string.Concat("Cancelou NF-e saída Filial ", selObject.Filial.Codigo.ToString(), " Ide ", selObject.Ide.ToString()), Tela.Cancelar_NFCe);
                         callDesefetivar();
                     }
                 } else {
@@ -553,7 +553,7 @@ namespace MibeVio.Comercial{
                     PermissionValidatorBLL.valPermissao(Tela.InutilizarNF);
                     // Access is logged only after the permission check passes, because
                     // valPermissao throws first otherwise.
-                    LogBLL.save(TipoPermissionEnumerator.Nothing, Tela.InutilizarNF.logAcessou(), Tela.InutilizarNF);
+                    LogBLL.save(TipoPermissionEnumerator.Acessar, Tela.InutilizarNF.logAcessou(), Tela.InutilizarNF);
 
                     SaidaUI_InutilizacaoNFe win = new SaidaUI_InutilizacaoNFe(selObject, true);
                     win.ShowDialog();

@@ -191,9 +191,9 @@ namespace MibeVio.Comercial
                 // denied permission throws before any filter changes, so the grid is not
                 // refreshed.
                 if (saidasParameter.TipoVisualizacaoMovimento.Equals(Movimento.TIPO_TRATAMENTO_MOVIMENTO.OrdemServico))
-                    PermissionValidatorBLL.valPermissao(Tela.BuscarOrdemServico, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.SELECT);
+                    PermissionValidatorBLL.valPermissao(Tela.BuscarOrdemServico, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar);
                 else
-                    PermissionValidatorBLL.valPermissao(Tela.BuscaVendas, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.SELECT);
+                    PermissionValidatorBLL.valPermissao(Tela.BuscaVendas, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar);
                 //
                 // Fill parameters
                 if (!isSuperBusca)
@@ -281,8 +281,8 @@ namespace MibeVio.Comercial
                 Movimento movimento = new Movimento();
                 // VALIDATE permission is checked first. The access is logged only if that check
                 // passes.
-                PermissionValidatorBLL.valPermissao(Tela.InutilizarNF, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.VALIDATE);
-                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.SELECT, Tela.InutilizarNF.logAcessou(), Tela.InutilizarNF, false);
+                PermissionValidatorBLL.valPermissao(Tela.InutilizarNF, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
+                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, Tela.InutilizarNF.logAcessou(), Tela.InutilizarNF, false);
                 //
                 SaidaUI_InutilizacaoNFe ui = new SaidaUI_InutilizacaoNFe(movimento, false);
                 ui.Show();

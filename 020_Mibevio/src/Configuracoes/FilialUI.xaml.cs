@@ -78,8 +78,8 @@ namespace MibeVio.Configuracoes
             InitializeComponent();
 
 
-            BLL.PermissionValidatorBLL.valPermissao(Tela.Filial, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Select);
-            BLL.LogBLL.save(Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Select, Tela.Filial.logAcessou());
+            BLL.PermissionValidatorBLL.valPermissao(Tela.Filial, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar);
+            BLL.LogBLL.save(Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, Tela.Filial.logAcessou());
 
             fillCombos();
             clearForm();
@@ -413,7 +413,7 @@ namespace MibeVio.Configuracoes
             {
                 if (!validForm()) return;
 
-                BLL.PermissionValidatorBLL.valPermissao(Tela.Filial, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Update);
+                BLL.PermissionValidatorBLL.valPermissao(Tela.Filial, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
 
                 Filial filial = createFilial();
 

@@ -30,8 +30,8 @@ namespace MibeVio.Configuracoes
             this.InitializeComponent();
 
             // The access is logged only after the Load permission check has been passed.
-            BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.NFe_WebServices, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Load);
-            BLL.LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Load,
+            BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.NFe_WebServices, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar);
+            BLL.LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar,
                             Entity.Tela.NFe_WebServices.logAcessou(),
                             Entity.Tela.NFe_WebServices,
                             false);
@@ -266,7 +266,7 @@ namespace MibeVio.Configuracoes
                 // The Update permission is checked before anything is written. Any exception, from
                 // this check or from a save, ends in the catch below and its message goes to the
                 // status bar.
-                BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.NFe_WebServices, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Update);
+                BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.NFe_WebServices, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
 
                 // Each type saves exactly the services fillForm loaded for it, each with the same
                 // environment. Adding a field means updating fillForm, mostraCampos and this list

@@ -31,8 +31,8 @@ namespace MibeVio.Configuracoes
 
             // The insert-permission check runs before the access is logged, so the log records
             // only a screen that passed the check.
-            BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.Filial, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Inserir, null);
-            BLL.LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Inserir, Entity.Tela.Filial.logAcessou(), Entity.Tela.Filial, false);
+            BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.Filial, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar, null);
+            BLL.LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar, Entity.Tela.Filial.logAcessou(), Entity.Tela.Filial, false);
 
             this.clearForm();
         }

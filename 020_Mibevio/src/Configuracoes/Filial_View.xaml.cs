@@ -165,7 +165,7 @@ namespace MibeVio.Configuracoes
             try{
                 // Needs view permission and a single selected row before the password check, so
                 // the password lookup only runs for the chosen branch.
-                PermissionValidatorBLL.valPermissao(Tela.Configuracao_Bridge,TipoPermissionEnumerator.Visualizar);
+                PermissionValidatorBLL.valPermissao(Tela.Configuracao_Bridge,TipoPermissionEnumerator.Permitir);
                 validSelectedRow();
 
                 string nCodigoFilial = gridControl.GetCellDisplayText(int.Parse(tableView1.Grid.GetSelectedRowHandles().GetValue(0).ToString()), tableView1.Grid.Columns[0]).ToString();

@@ -50,8 +50,8 @@ namespace MibeVio.Configuracoes {
 
             // Permission is checked and the access is logged before the lists are filled. A denied
             // user never reaches the combo setup.
-            PermissionValidatorBLL.valPermissao(Tela.RelatorioLog, type: PermissionValidatorEnumerators.TipoPermissionEnumerator.NORMAL);
-            LogBLL.save(tipo: PermissionValidatorEnumerators.TipoPermissionEnumerator.NORMAL, log: Tela.RelatorioLog.logAcessou(), tela: Tela.RelatorioLog, ignoraMetodo: false);
+            PermissionValidatorBLL.valPermissao(Tela.RelatorioLog, type: PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar);
+            LogBLL.save(tipo: PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, log: Tela.RelatorioLog.logAcessou(), tela: Tela.RelatorioLog, ignoraMetodo: false);
 
             var listTelas = Tela.TelasOrderByNome;
             // AddRange changes the list returned by Tela.TelasOrderByNome itself. Whether that

@@ -46,7 +46,7 @@ namespace MibeVio.Configuracoes {
 
             // Uses a negative permission: holding NaoPermiteInformarSerie blocks this screen.
             PermissionValidatorBLL
-                .valPermissaoNegativa(Tela.NaoPermiteInformarSerie, type: PermissionValidatorEnumerators.TipoPermissionEnumerator.SELECT);
+                .valPermissaoNegativa(Tela.NaoPermiteInformarSerie, type: PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar);
 
             InitializeComponent();
 

@@ -85,12 +85,12 @@ namespace MibeVio.Configuracoes
             try
             {
                 Servidor_Email obj = selectedObject();
-                BLL.PermissionValidatorBLL.valPermissao(Tela.Servidor_Email, TipoPermissionEnumerator.Excluir, null);
+                BLL.PermissionValidatorBLL.valPermissao(Tela.Servidor_Email, TipoPermissionEnumerator.Apagar, null);
                 if (WinUIMessageBox.Show(Window.GetWindow(this), String.Format("Código: {0} - Nome: {1}", obj.Codigo, obj.Nome), "Tem certeza que deseja remover este registro?", MessageBoxButton.OKCancel) == MessageBoxResult.OK)
                 {
                     BLL.Servidor_EmailBLL.isValidDelete(obj.Codigo);
                     BLL.Servidor_EmailBLL.del(obj.Codigo);
-                    BLL.LogBLL.save(TipoPermissionEnumerator.Excluir, Tela.Servidor_Email.logApagou(String.Format("Código: {0} - Nome: {1}", obj.Codigo, obj.Nome)), Tela.Servidor_Email);
+                    BLL.LogBLL.save(TipoPermissionEnumerator.Apagar, Tela.Servidor_Email.logApagou(String.Format("Código: {0} - Nome: {1}", obj.Codigo, obj.Nome)), Tela.Servidor_Email);
                     updateGrid();
                 }
             }

@@ -32,7 +32,7 @@ namespace MibeVio.Estoque
         {
             try
             {
-                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarCest, PermissionValidatorEnumerators.TipoPermissionEnumerator.Selecionar);
+                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarCest, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
 
                 strNome = txtSearch_Nome.Text;
 
@@ -120,7 +120,7 @@ namespace MibeVio.Estoque
                 CommonBLL.verifBlockedByModoBridge();
                 validSelectedRow();
 
-                PermissionValidatorBLL.valPermissao(Tela.Cest, PermissionValidatorEnumerators.TipoPermissionEnumerator.Excluir);
+                PermissionValidatorBLL.valPermissao(Tela.Cest, PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar);
 
                 var ide = gridControl.getStringValueFromSelectedItem("Ide");
                 var codigo = gridControl.getStringValueFromSelectedItem("Codigo");
@@ -128,8 +128,8 @@ namespace MibeVio.Estoque
 
                 if (WinUIMessageBox.Show(Window.GetWindow(this), codigo + " - " + nome, "Tem certeza que deseja remover o item?", MessageBoxButton.OKCancel, MessageBoxImage.None, MessageBoxResult.None, MessageBoxOptions.None) == MessageBoxResult.OK)
                 {
-                    PermissionValidatorBLL.valPermissao(Tela.Cest, PermissionValidatorEnumerators.TipoPermissionEnumerator.Excluir);
-                    LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Excluir, Tela.Cest.logApagou(codigo.ToString()), Tela.Cest);
+                    PermissionValidatorBLL.valPermissao(Tela.Cest, PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar);
+                    LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar, Tela.Cest.logApagou(codigo.ToString()), Tela.Cest);
 
                     CestBLL.del(ide.toGuid());
                     updateLinq();

@@ -36,7 +36,7 @@ namespace MibeVio.Estoque
         {
             try
             {
-                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarCfop, PermissionValidatorEnumerators.TipoPermissionEnumerator.Selecionar);
+                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarCfop, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
 
                 searchCriterio = txtSearch_Nome.Text;
 
@@ -110,7 +110,7 @@ namespace MibeVio.Estoque
                 CommonBLL.verifBlockedByModoBridge();
                 validSelectedRow();
 
-                PermissionValidatorBLL.valPermissao(Tela.CFOP, PermissionValidatorEnumerators.TipoPermissionEnumerator.Excluir);
+                PermissionValidatorBLL.valPermissao(Tela.CFOP, PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar);
 
                 string codigo = gridControl.GetCellDisplayText(int.Parse(tableView1.Grid.GetSelectedRowHandles().GetValue(0).ToString()), tableView1.Grid.Columns[0]).ToString();
                 string razao = gridControl.GetCellDisplayText(int.Parse(tableView1.Grid.GetSelectedRowHandles().GetValue(0).ToString()), tableView1.Grid.Columns[1]).ToString();

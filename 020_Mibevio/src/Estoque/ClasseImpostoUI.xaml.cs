@@ -44,8 +44,8 @@ namespace MibeVio.Estoque
             // gets the exception from the constructor and the window never shows data.
             App.valCurrentUserActive(Login.get.TipoSerial);
             CommonBLL.verifBlockedByModoBridge();
-            PermissionValidatorBLL.valPermissao(Tela.ClasseImposto, PermissionValidatorEnumerators.TipoPermissionEnumerator.acesso);
-            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.acesso, Tela.ClasseImposto.logAcessou(), Tela.ClasseImposto);
+            PermissionValidatorBLL.valPermissao(Tela.ClasseImposto, PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar);
+            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, Tela.ClasseImposto.logAcessou(), Tela.ClasseImposto);
 
             clearForm();
 

@@ -41,7 +41,7 @@ namespace MibeVio.Estoque
             {
                 // Checked on every refresh. A denial throws, and the catch shows the message while
                 // the grid keeps its previous source.
-                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarClasseImposto, PermissionValidatorEnumerators.TipoPermissionEnumerator.VER_REGISTRO_DE);
+                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarClasseImposto, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
 
                 // The text is captured only here, so pages loaded while scrolling keep the last
                 // searched criterion even if the box is edited in the meantime.
@@ -128,7 +128,7 @@ namespace MibeVio.Estoque
             {
                 // The permission is checked before the prompt, so a user without delete rights
                 // never sees the confirmation.
-                PermissionValidatorBLL.valPermissao(Tela.ClasseImposto, PermissionValidatorEnumerators.TipoPermissionEnumerator.EXCLUIR_REGISTRO_DE);
+                PermissionValidatorBLL.valPermissao(Tela.ClasseImposto, PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar);
 
                 if (WinUIMessageBox.Show(Window.GetWindow(this), gridControl.getStringValueFromSelectedItem("Codigo") + " - " + gridControl.getStringValueFromSelectedItem("Nome"),
                     "Tem certeza que deseja remover o item?", MessageBoxButton.OKCancel).Equals(MessageBoxResult.OK))

@@ -48,9 +48,9 @@ namespace MibeVio.Estoque
             this.InitializeComponent();
             App.valCurrentUserActive(Login.get.TipoSerial);
             CommonBLL.verifBlockedByModoBridge();
-            PermissionValidatorBLL.valPermissao(Tela.Cor, PermissionValidatorEnumerators.TipoPermissionEnumerator.INCLUIR_REGISTRO_DE);
+            PermissionValidatorBLL.valPermissao(Tela.Cor, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
             // Records the access only after the permission check has passed.
-            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.INCLUIR_REGISTRO_DE, Tela.Cor.logAcessou(), Tela.Cor);
+            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar, Tela.Cor.logAcessou(), Tela.Cor);
             clearForm();
         }
 

@@ -46,7 +46,7 @@ namespace MibeVio.Estoque
             {
                 // Throws when the negative permission is set, so the grid keeps its previous
                 // source and the message goes to the status bar.
-                BLL.PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarCor, PermissionValidatorEnumerators.TipoPermissionEnumerator.Visualizar);
+                BLL.PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarCor, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
                 strNome = txtSearch_Nome.Text;
 
                 // The grid loads rows lazily from this source; each new search builds a fresh
@@ -132,7 +132,7 @@ namespace MibeVio.Estoque
                 BLL.CommonBLL.verifBlockedByModoBridge();
                 validSelectedRow();
                 winPai.bResult.Content = string.Empty;
-                BLL.PermissionValidatorBLL.valPermissao(Tela.Cor, PermissionValidatorEnumerators.TipoPermissionEnumerator.Excluir);
+                BLL.PermissionValidatorBLL.valPermissao(Tela.Cor, PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar);
                 string Codigo = gridControl.getStringValueFromSelectedItem("Codigo");
                 string Nome = gridControl.getStringValueFromSelectedItem("Nome");
                 var result = WinUIMessageBox.Show(Window.GetWindow(this), Codigo + " - " + Nome, $"Tem certeza que deseja remover o item?", MessageBoxButton.OKCancel, MessageBoxImage.None, MessageBoxResult.None, MessageBoxOptions.None);

@@ -162,8 +162,8 @@ namespace MibeVio.Estoque
             // The bridge-mode block and the access permission are checked before anything is
             // loaded. The access is logged only after the permission check has passed.
             CommonBLL.verifBlockedByModoBridge();
-            PermissionValidatorBLL.valPermissao(Tela.Produto, PermissionValidatorEnumerators.TipoPermissionEnumerator.Acesso);
-            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Acesso,
+            PermissionValidatorBLL.valPermissao(Tela.Produto, PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar);
+            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar,
                 Tela.Produto.logAcessou(), Tela.Produto, false);
 
             // The window is its own binding source, so public members such as Filiais and

@@ -307,7 +307,7 @@ using ProdutoEnumerators = Entity.Enumerators.EstoqueEnumerators.ProdutoEnumerat
             // The margin column is shown only when the user does not have the permission that
             // hides product cost prices.
             tableColumnMargem.Visible = PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteVerPrecoDeCustoProduto,
-                                                                                           PermissionValidatorEnumerators.TipoPermissionEnumerator.Nenhum);
+                                                                                           PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar);
 
             fillInformacaoNutricional(true);
 

@@ -34,7 +34,7 @@ namespace MibeVio.Estoque
 
         private void validForm()
         {
-            PermissionValidatorBLL.valPermissao(Tela.Produto, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Produtos);
+            PermissionValidatorBLL.valPermissao(Tela.Produto, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar);
             // Conversion factor rules run before the commission and fuel checks, so their messages
             // take precedence.
             validFatorConversao();

@@ -65,7 +65,7 @@ namespace MibeVio.Estoque
 
                 // Throws when the user lacks the quick stock adjustment permission, so nothing
                 // below runs.
-                PermissionValidatorBLL.valPermissao(Tela.PodeUsarAjusteRapidoEstoque, PermissionValidatorEnumerators.TipoPermissionEnumerator.SEARCH);
+                PermissionValidatorBLL.valPermissao(Tela.PodeUsarAjusteRapidoEstoque, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
 
                 if (this.txtNovoEstoque.EditValue == null)
                     throw new ExceptionFP("Informe um valor");
@@ -73,7 +73,7 @@ namespace MibeVio.Estoque
                 // The adjustment runs before the log entry. If it throws, no log line is written
                 // and the typed value stays in the box.
                 MovimentoBLL.contagemRapidaTransaction(obj, this.txtNovoEstoque.getDecimalValue());
-                LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.SEARCH, Tela.PodeUsarAjusteRapidoEstoque.logPermitiu($"Ajustou estoque rápido item {obj.getCodigo} para {this.txtNovoEstoque.getDecimalValue()}"), Tela.PodeUsarAjusteRapidoEstoque);
+                LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Tela.PodeUsarAjusteRapidoEstoque.logPermitiu($"Ajustou estoque rápido item {obj.getCodigo} para {this.txtNovoEstoque.getDecimalValue()}"), Tela.PodeUsarAjusteRapidoEstoque);
 
                 // Clears the box only after a successful adjustment, so pressing the button again
                 // cannot repeat the same count by accident.
@@ -248,7 +248,7 @@ namespace MibeVio.Estoque
             {
                 // This is a negative permission. It throws when the user is restricted from seeing
                 // cost prices, and that restriction also blocks price composition.
-                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVerPrecoDeCustoProduto, PermissionValidatorEnumerators.TipoPermissionEnumerator.SEARCH);
+                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVerPrecoDeCustoProduto, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
 
                 this.gridPrecos.validSelectedRow();
 
@@ -288,7 +288,7 @@ namespace MibeVio.Estoque
         {
             try
             {
-                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVerPrecoDeCustoProduto, PermissionValidatorEnumerators.TipoPermissionEnumerator.SEARCH);
+                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVerPrecoDeCustoProduto, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
                 this.bStatus.resetContent();
 
                 // Commits any value still in an open cell editor. Without this, the cost would be
@@ -410,7 +410,7 @@ namespace MibeVio.Estoque
         {
             // The default cost and the commission cost are filled only when the user is allowed to
             // see cost prices.
-            if (PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteVerPrecoDeCustoProduto, PermissionValidatorEnumerators.TipoPermissionEnumerator.SEARCH))
+            if (PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteVerPrecoDeCustoProduto, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir))
             {
                 ProdutoPrecoBLL.fillCustoPadrao(obj.PrecosOnlyAtivo);
                 fillCustoPadraoForComissao();

@@ -183,7 +183,7 @@ namespace MibeVio.Estoque
 
             // The permission check runs after the branch and type checks, so those messages come
             // first when several conditions fail.
-            PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermitiVisualizarHistoricoProduto, PermissionValidatorEnumerators.TipoPermissionEnumerator.Tela);
+            PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermitiVisualizarHistoricoProduto, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
 
             ProdutoComposicao header = ProdutoComposicaoBLL.getHeaderComposicao(obj.Ide);
 

@@ -265,7 +265,7 @@ namespace MibeVio.Estoque
         {
             this.validSelectedRow("FND");
             bStatus.Content = string.Empty;
-            PermissionValidatorBLL.valPermissao(Entity.Tela.Produto, PermissionValidatorEnumerators.TipoPermissionEnumerator.Alteracao);
+            PermissionValidatorBLL.valPermissao(Entity.Tela.Produto, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
 
             Guid ide = gridFornecedores.getValueFromRow<Guid>(tableviewFornecedor, "Ide");
             // Single throws when no link has the selected Ide.
@@ -286,7 +286,7 @@ namespace MibeVio.Estoque
             {
                 this.validSelectedRow("FND");
                 bStatus.Content = string.Empty;
-                PermissionValidatorBLL.valPermissao(Entity.Tela.Produto, PermissionValidatorEnumerators.TipoPermissionEnumerator.Alteracao);
+                PermissionValidatorBLL.valPermissao(Entity.Tela.Produto, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
 
                 Guid ideForn = gridFornecedores.getValueFromRow<Guid>(tableviewFornecedor, "Ide");
                 fillFormFornecedores(ideForn);

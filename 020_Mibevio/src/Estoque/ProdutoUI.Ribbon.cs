@@ -117,7 +117,7 @@ namespace MibeVio.Estoque
             try
             {
                 if (!(gcDadoUltimaCompra.CurrentItem is ProdutoUltimaCompra origem)) throw new ExceptionFP("Selecione um registro.");
-                PermissionValidatorBLL.valPermissao(Tela.Produto, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Editar, null);
+                PermissionValidatorBLL.valPermissao(Tela.Produto, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar, null);
                 var outros = dadosUltimaCompra.Where(i => i.Status.isNotApagado() && !i.Ide.Equals(origem.Ide)).ToList();
                 foreach (var item in outros)
                 {

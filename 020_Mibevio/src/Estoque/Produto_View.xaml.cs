@@ -387,7 +387,7 @@ namespace MibeVio.Estoque
             try
             {
                 BLL.CommonBLL.verifBlockedByModoBridge();
-                BLL.PermissionValidatorBLL.valPermissao(Tela.Produto, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Excluir);
+                BLL.PermissionValidatorBLL.valPermissao(Tela.Produto, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar);
                 // The Ide is read from the grid row, but the product is reloaded from the BLL so
                 // the relationship check and the confirmation text use stored data.
                 var Ide = gridControl.getIdeFromSelectedItemAndValidateRow("Ide");
@@ -1064,7 +1064,7 @@ namespace MibeVio.Estoque
         {
             try
             {
-                BLL.PermissionValidatorBLL.valPermissao(Tela.Encarte, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Todos);
+                BLL.PermissionValidatorBLL.valPermissao(Tela.Encarte, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
                 winPai.documentFrame.Navigate(new EncarteView(winPai));
             }
             catch (Exception ex)

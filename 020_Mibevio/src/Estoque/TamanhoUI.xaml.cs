@@ -58,10 +58,10 @@ namespace MibeVio.Estoque
             // window is never built when access is denied.
             App.valCurrentUserActive(Login.get.TipoSerial);
             CommonBLL.verifBlockedByModoBridge();
-            PermissionValidatorBLL.valPermissao(Tela.Tamanho, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.PERMISSAO_PESQUISAR, null);
+            PermissionValidatorBLL.valPermissao(Tela.Tamanho, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, null);
             // Logs the access using the search permission type, even when the window opens for add
             // or edit.
-            LogBLL.save(Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.PERMISSAO_PESQUISAR, Tela.Tamanho.logAcessou(), Tela.Tamanho, false);
+            LogBLL.save(Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, Tela.Tamanho.logAcessou(), Tela.Tamanho, false);
             clearForm();
         }
 

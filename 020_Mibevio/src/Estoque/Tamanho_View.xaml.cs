@@ -64,7 +64,7 @@ namespace MibeVio.Estoque
             {
                 // Throws if the user has the permission that blocks viewing sizes; the grid then
                 // keeps its current source.
-                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarTamanho, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.PERMISSAO_SELECIONAR);
+                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarTamanho, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
                 strNome = txtSearch_Nome.Text;
                 var source = new InfiniteSource { ElementType = typeof(Tamanho) };
                 // Adds one Unloaded handler per refresh, so every source made here is disposed
@@ -149,7 +149,7 @@ namespace MibeVio.Estoque
                 CommonBLL.verifBlockedByModoBridge();
                 validSelectedRow();
                 winPai.bResult.Content = string.Empty;
-                PermissionValidatorBLL.valPermissao(Tela.Tamanho, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.PERMISSAO_EXCLUIR, null);
+                PermissionValidatorBLL.valPermissao(Tela.Tamanho, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar, null);
                 string codigo = gridControl.getStringValueFromSelectedItem("Codigo");
                 string nome = gridControl.getStringValueFromSelectedItem("Nome");
                 // Text shown is "codigo - nome"; only OK goes on to delete, and Cancel or closing

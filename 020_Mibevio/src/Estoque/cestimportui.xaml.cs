@@ -30,7 +30,7 @@ namespace MibeVio.Estoque
         {
             BLL.CommonBLL.verifBlockedByModoBridge();
             InitializeComponent();
-            BLL.PermissionValidatorBLL.valPermissao(Tela.Cest, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acesso);
+            BLL.PermissionValidatorBLL.valPermissao(Tela.Cest, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar);
         }
 
         private void work(IProgress<int> progress)

@@ -52,8 +52,8 @@ namespace MibeVio.Estoque
             // Access is checked before the window is used; a failing check throws out of the
             // constructor and the window never opens.
             BLL.CommonBLL.verifBlockedByModoBridge();
-            BLL.PermissionValidatorBLL.valPermissao(Tela.Cest, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acesso);
-            BLL.LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acesso, Tela.Cest.logAcessou(), Tela.Cest, false);
+            BLL.PermissionValidatorBLL.valPermissao(Tela.Cest, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar);
+            BLL.LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, Tela.Cest.logAcessou(), Tela.Cest, false);
 
             clearForm();
         }

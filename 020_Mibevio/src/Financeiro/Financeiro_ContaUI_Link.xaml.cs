@@ -65,7 +65,7 @@ namespace MibeVio.Financeiro
             InitializeComponent();
 
             PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarHistoricoMovimento,
-                Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acesso);
+                Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar);
             //Valida Usuário Ativo na Thread atual
             if (!Login.get.ModoBridge)
                 App.valCurrentUserActive(tipo, Keys.TIPO_SERIAL.V);

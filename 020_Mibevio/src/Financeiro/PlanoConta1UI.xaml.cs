@@ -36,8 +36,8 @@ namespace MibeVio.Financeiro {
             InitializeComponent();
             App.valCurrentUserActive();
 			CommonBLL.verifBlockedByModoBridge();
-			PermissionValidatorBLL.valPermissao(Tela.PlanoConta1, TipoPermissionEnumerator.Salvar);
-            LogBLL.save(TipoPermissionEnumerator.Salvar, Tela.PlanoConta1.logAcessou(), Tela.PlanoConta1);
+			PermissionValidatorBLL.valPermissao(Tela.PlanoConta1, TipoPermissionEnumerator.Gravar);
+            LogBLL.save(TipoPermissionEnumerator.Gravar, Tela.PlanoConta1.logAcessou(), Tela.PlanoConta1);
             clearForm();
         }
 

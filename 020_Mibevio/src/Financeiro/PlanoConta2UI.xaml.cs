@@ -36,8 +36,8 @@ namespace MibeVio.Financeiro {
             InitializeComponent();
             App.valCurrentUserActive();
 			CommonBLL.verifBlockedByModoBridge();
-			PermissionValidatorBLL.valPermissao(Tela.PlanoConta2, TipoPermissionEnumerator.Salvar);
-            LogBLL.save(TipoPermissionEnumerator.Salvar, Tela.PlanoConta2.logAcessou(), Tela.PlanoConta2);
+			PermissionValidatorBLL.valPermissao(Tela.PlanoConta2, TipoPermissionEnumerator.Gravar);
+            LogBLL.save(TipoPermissionEnumerator.Gravar, Tela.PlanoConta2.logAcessou(), Tela.PlanoConta2);
             clearForm();
         }
 

@@ -36,8 +36,8 @@ namespace MibeVio.Financeiro {
             InitializeComponent();
             App.valCurrentUserActive();
 			CommonBLL.verifBlockedByModoBridge();
-			PermissionValidatorBLL.valPermissao(Tela.PlanoConta3, TipoPermissionEnumerator.Salvar);
-            LogBLL.save(TipoPermissionEnumerator.Salvar, Tela.PlanoConta3.logAcessou(), Tela.PlanoConta3);
+			PermissionValidatorBLL.valPermissao(Tela.PlanoConta3, TipoPermissionEnumerator.Gravar);
+            LogBLL.save(TipoPermissionEnumerator.Gravar, Tela.PlanoConta3.logAcessou(), Tela.PlanoConta3);
             clearForm();
         }
 

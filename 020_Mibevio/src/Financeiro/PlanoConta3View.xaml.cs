@@ -74,10 +74,10 @@ namespace MibeVio.Financeiro
                 .Equals(MessageBoxResult.OK)) {
                     // Permission is checked only after the user confirms, so a user without delete
                     // rights still sees the prompt before the error.
-                    BLL.PermissionValidatorBLL.valPermissao(Tela.PlanoConta3, TipoPermissionEnumerator.Excluir);
+                    BLL.PermissionValidatorBLL.valPermissao(Tela.PlanoConta3, TipoPermissionEnumerator.Apagar);
                     // The log is written before the delete, so a failed delete still leaves a
                     // deletion entry in the log.
-                    BLL.LogBLL.save(TipoPermissionEnumerator.Excluir, Tela.PlanoConta3.logApagou(gridControl.getIntValueFromSelectedItem("Codigo").ToString()), Tela.PlanoConta3);
+                    BLL.LogBLL.save(TipoPermissionEnumerator.Apagar, Tela.PlanoConta3.logApagou(gridControl.getIntValueFromSelectedItem("Codigo").ToString()), Tela.PlanoConta3);
                     BLL.PlanoConta3BLL.del(gridControl.getIdeFromSelectedItemAndValidateRow());
                     updateLinq();
                 }
@@ -92,7 +92,7 @@ namespace MibeVio.Financeiro
             try {
                 // Negative check: viewing is refused when the user holds the
                 // NaoPermiteVisualizarNiveisPlanoConta permission, not when they lack one.
-                BLL.PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarNiveisPlanoConta, TipoPermissionEnumerator.Visualizar);
+                BLL.PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarNiveisPlanoConta, TipoPermissionEnumerator.Permitir);
                 // Captured before the source is built, because every page fetch reads the filter
                 // from this static field.
                 strNome = txtBuscar.Text;

@@ -63,7 +63,7 @@ namespace MibeVio.GeneralUIs
             chkDesabilitarExibicao.IsChecked = new bool?(!Entity.Login.get.User.ExibirAgendaInicial);
             // The cost columns show only when the permission check returns true. Both columns
             // always share the same visibility.
-            colCusto.Visible = colCustoTotal.Visible = BLL.PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteVerPrecoDeCustoProduto, PermissionValidatorEnumerators.TipoPermissionEnumerator.Ao_Abrir, (Funcionario)null);
+            colCusto.Visible = colCustoTotal.Visible = BLL.PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteVerPrecoDeCustoProduto, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, (Funcionario)null);
             refreshDiaDeOntem();
         }
 
@@ -433,7 +433,7 @@ namespace MibeVio.GeneralUIs
                 // the cost column visibility. When it returns false, the tab is hidden and the
                 // stock tab is selected and loaded in its place, so the window never opens on a
                 // hidden tab.
-                if (BLL.PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteVisualizarDiaDeOntemNaAgenda, PermissionValidatorEnumerators.TipoPermissionEnumerator.Ao_Abrir, (Funcionario)null))
+                if (BLL.PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteVisualizarDiaDeOntemNaAgenda, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, (Funcionario)null))
                 {
                     this.tbItemDiaDeOntem.Visibility = Visibility.Visible;
                     App.initializeSplashScreen("Atualizando agenda...");

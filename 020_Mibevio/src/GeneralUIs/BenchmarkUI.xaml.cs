@@ -266,8 +266,8 @@ namespace MibeVio.GeneralUIs
             // benchmark data is loaded.
             App.valCurrentUserActive(Keys.TIPO_SERIAL.MD);
             CommonBLL.verifBlockedByModoBridge();
-            PermissionValidatorBLL.valPermissaoNegativa(Tela.Benchmark, PermissionValidatorEnumerators.TipoPermissionEnumerator.acessar);
-            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.btnNovo, Tela.Benchmark.logAcessou(), Tela.Benchmark);
+            PermissionValidatorBLL.valPermissaoNegativa(Tela.Benchmark, PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar);
+            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, Tela.Benchmark.logAcessou(), Tela.Benchmark);
             fillGauges();
         }
 

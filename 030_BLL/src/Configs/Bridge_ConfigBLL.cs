@@ -693,9 +693,9 @@ namespace BLL.Configs
             if(!primeiroLogin)
             {
                 if (situacaoAtual)
-                    LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Temporario, "Desativou modo bridge", Entity.Tela.Configuracao_Bridge, false);
+                    LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, "Desativou modo bridge", Entity.Tela.Configuracao_Bridge, false);
                 else
-                    LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Temporario, "Ativou modo bridge", Entity.Tela.Configuracao_Bridge, false);
+                    LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, "Ativou modo bridge", Entity.Tela.Configuracao_Bridge, false);
             }
 
             return Login.get.Bridge.DataAtivacao;

@@ -38,11 +38,11 @@ namespace BLL.Configs
         {
 			// The permission check comes first so an unauthorised user gets no validation
 			// feedback, and nothing is written or logged.
-			PermissionValidatorBLL.valPermissao(Tela.CliForConfig, TipoPermissionEnumerator.EDITAR);
+			PermissionValidatorBLL.valPermissao(Tela.CliForConfig, TipoPermissionEnumerator.Permitir);
 			isValid(obj);
             ConfiguracaoBLL.saveJson(obj, -1);
 			// The log entry is written only after the JSON save returns without throwing.
-			LogBLL.save(TipoPermissionEnumerator.EDITAR, "Gravou configurações da tela de clientes e fornecedores", Tela.CliForConfig);
+			LogBLL.save(TipoPermissionEnumerator.Permitir, "Gravou configurações da tela de clientes e fornecedores", Tela.CliForConfig);
 		}
     }
 }

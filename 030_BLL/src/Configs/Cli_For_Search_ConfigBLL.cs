@@ -81,7 +81,7 @@ namespace BLL.Configs
 
                 // The log entry is written inside the transaction, so it is kept only if the
                 // fields are.
-                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Administracao, Entity.Tela.ConfigurarBuscaCliFor.logGravou("Gravou configurações da busca de clientes/fornecedores"), Entity.Tela.ConfigurarBuscaCliFor,false);
+                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Entity.Tela.ConfigurarBuscaCliFor.logGravou("Gravou configurações da busca de clientes/fornecedores"), Entity.Tela.ConfigurarBuscaCliFor,false);
 
                 DbHelper.instance.Commit();
             }

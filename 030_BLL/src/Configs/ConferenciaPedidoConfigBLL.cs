@@ -44,7 +44,7 @@ namespace BLL.Configs
             {
                 // The permission check runs before BeginTransaction, so a refusal needs no
                 // rollback.
-                PermissionValidatorBLL.valPermissao(Tela.SalvarConfiguracaoPadraoConferenciaPedido, TipoPermissionEnumerator.ALTERAR);
+                PermissionValidatorBLL.valPermissao(Tela.SalvarConfiguracaoPadraoConferenciaPedido, TipoPermissionEnumerator.Gravar);
 
                 DbHelper.instance.BeginTransaction();
                 var config = new Configuracao()

@@ -23,7 +23,7 @@ namespace BLL.Configs
             try
             {
                 PermissionValidatorBLL.valPermissao(Tela.SalvarConfiguracaoPadraoConferenciaTransferencia, 
-                    Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.ALTERAR);
+                    Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
 
                 DbHelper.instance.BeginTransaction();
 

@@ -28,7 +28,7 @@ namespace BLL.Configs
 				DbHelper.instance.Commit();
 				// The log runs after Commit; if logging throws, Rollback is still called on an
 				// already committed transaction.
-				LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.EDITAR, Tela.ContaPagarViewConfig.logGravou("Gravado com sucesso!"), Tela.ContaPagarViewConfig);
+				LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Tela.ContaPagarViewConfig.logGravou("Gravado com sucesso!"), Tela.ContaPagarViewConfig);
 			}
 			catch (Exception)
 			{

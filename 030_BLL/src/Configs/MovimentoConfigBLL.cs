@@ -111,7 +111,7 @@ namespace BLL.Configs
         {
             // Permission is checked before the transaction opens, so a denied user causes no
             // database work.
-            PermissionValidatorBLL.valPermissao(Entity.Tela.SaidasViewConfig, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.UPDATE);
+            PermissionValidatorBLL.valPermissao(Entity.Tela.SaidasViewConfig, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
             try
             {
                 DALCore.Databases.DbHelper.instance.BeginTransaction();
@@ -124,7 +124,7 @@ namespace BLL.Configs
 
                 // The log entry is written inside the transaction, so it is rolled back together
                 // with the fields if the commit fails.
-                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.UPDATE, Entity.Tela.SaidasViewConfig.logGravou("SaidasViewConfig"), Entity.Tela.SaidasViewConfig);
+                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar, Entity.Tela.SaidasViewConfig.logGravou("SaidasViewConfig"), Entity.Tela.SaidasViewConfig);
 
                 DALCore.Databases.DbHelper.instance.Commit();
             }

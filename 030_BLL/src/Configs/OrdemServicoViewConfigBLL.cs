@@ -22,7 +22,7 @@ namespace BLL.Configs
         /// </summary>
         public static void saveTransaction(MovimentoConfig obj)
         {
-            PermissionValidatorBLL.valPermissao(Tela.OrdemServicoConfig, TIPO_PERMISSAO.EDITAR);
+            PermissionValidatorBLL.valPermissao(Tela.OrdemServicoConfig, TIPO_PERMISSAO.Permitir);
             try
             {
                 // The field saves and the log entry share one transaction, so either all of them
@@ -38,7 +38,7 @@ namespace BLL.Configs
 
                 // The log is written inside the transaction, so it is rolled back if a field save
                 // fails.
-                LogBLL.save(TIPO_PERMISSAO.EDITAR, Tela.OrdemServicoConfig.logGravou("OrdemServicoConfig"),
+                LogBLL.save(TIPO_PERMISSAO.Permitir, Tela.OrdemServicoConfig.logGravou("OrdemServicoConfig"),
                     Tela.OrdemServicoConfig);
                 DbHelper.instance.Commit();
             }

@@ -27,7 +27,7 @@ namespace BLL.Configs
                 });
                 DbHelper.instance.Commit();
                 // The log entry is written only after Commit has returned.
-                LogBLL.save(TipoPermissionEnumerator.EDITAR, Tela.RecebiveisViewConfig.logGravou("Gravado com sucesso!"), Tela.RecebiveisViewConfig);
+                LogBLL.save(TipoPermissionEnumerator.Permitir, Tela.RecebiveisViewConfig.logGravou("Gravado com sucesso!"), Tela.RecebiveisViewConfig);
             }
             catch (Exception)
             {

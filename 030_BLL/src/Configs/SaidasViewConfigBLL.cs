@@ -32,7 +32,7 @@ namespace BLL.Configs
         {
             // The permission check runs before BeginTransaction, so a denied user never opens a
             // transaction.
-            PermissionValidatorBLL.valPermissao(Tela.SaidasViewConfig, TipoPermissionEnumerator.EDITAR);
+            PermissionValidatorBLL.valPermissao(Tela.SaidasViewConfig, TipoPermissionEnumerator.Permitir);
             try
             {
                 DbHelper.instance.BeginTransaction();
@@ -46,7 +46,7 @@ namespace BLL.Configs
                 ConfiguracaoBLL.save(config, true);
                 // The log is written inside the transaction, so a logging failure rolls back the
                 // saved setting too.
-                LogBLL.save(TipoPermissionEnumerator.EDITAR, Tela.SaidasViewConfig.logGravou(nameof(SaidasViewConfig)), Tela.SaidasViewConfig);
+                LogBLL.save(TipoPermissionEnumerator.Permitir, Tela.SaidasViewConfig.logGravou(nameof(SaidasViewConfig)), Tela.SaidasViewConfig);
                 DbHelper.instance.Commit();
             }
             catch (Exception)

@@ -355,7 +355,7 @@ namespace BLL.CresceVendas
             {
                 insertLog(ex.getExceptionMessage(), true);
                 string logArquivo = "Erro: " + ex.getExceptionMessage() + Environment.NewLine;
-                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.EXCEPTION, logArquivo, Tela.TelaErroCresceVendas, false);
+                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, logArquivo, Tela.TelaErroCresceVendas, false);
             }
         }
 

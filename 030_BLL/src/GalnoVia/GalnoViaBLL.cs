@@ -102,7 +102,7 @@ namespace BLL.GalnoVia
             }
             catch (Exception ex)
             {
-                LogBLL.save(TipoPermissionEnumerator.ERROR, "Erro: " + ex.getExceptionMessage() + Environment.NewLine, Tela.TelaErroGalnoVia, false);
+                LogBLL.save(TipoPermissionEnumerator.Acessar, "Erro: " + ex.getExceptionMessage() + Environment.NewLine, Tela.TelaErroGalnoVia, false);
                 throw;
             }
         }
@@ -283,7 +283,7 @@ namespace BLL.GalnoVia
         public static void saveLogAllErrorGalnoVia()
         {
             if (errorHistory.isNotEmpty())
-                LogBLL.save(TipoPermissionEnumerator.ERROR, errorHistory, Tela.TelaErroGalnoVia, false);
+                LogBLL.save(TipoPermissionEnumerator.Acessar, errorHistory, Tela.TelaErroGalnoVia, false);
         }
     }
 }

@@ -29,7 +29,7 @@ namespace BLL.GridConfig
             // Cost-price table ids are listed only when the negative-permission check for viewing
             // cost prices returns false. Any saved field whose property name parses to one of
             // these ids gets no column.
-            if (!PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteVerPrecoDeCustoProduto, TipoPermissionEnumerator.Consulta)) idesCusto = TabelaPrecoBLL.listIdesCusto();
+            if (!PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteVerPrecoDeCustoProduto, TipoPermissionEnumerator.Permitir)) idesCusto = TabelaPrecoBLL.listIdesCusto();
             if (configTela.Fields.Any())
             {
                 // Reset here so the flag ends up true only if the loop below finds the
@@ -144,7 +144,7 @@ namespace BLL.GridConfig
                     Width = double.Parse("120"),
                     AllowSorting = DevExpress.Utils.DefaultBoolean.True,
                     HorizontalHeaderContentAlignment = HorizontalAlignment.Right,
-                    Visible = PermissionValidatorBLL.valPermissaoBool(Tela.Visualizar_Estoque_Produtos_Na_Lista, TipoPermissionEnumerator.Consulta)
+                    Visible = PermissionValidatorBLL.valPermissaoBool(Tela.Visualizar_Estoque_Produtos_Na_Lista, TipoPermissionEnumerator.Permitir)
                 };
                 grid.Columns.Add(colEstoque);
                 colEstoque.ActualEditSettings.HorizontalContentAlignment = EditSettingsHorizontalAlignment.Right;
@@ -273,7 +273,7 @@ namespace BLL.GridConfig
             {
                 // The selector list is rebuilt with the cost-price permission result, so the
                 // tables offered follow the same cost rule as the columns.
-                tabelasPreco = TabelaPrecoBLL.listAll(PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteVerPrecoDeCustoProduto, TipoPermissionEnumerator.Consulta), false, true, true);
+                tabelasPreco = TabelaPrecoBLL.listAll(PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteVerPrecoDeCustoProduto, TipoPermissionEnumerator.Permitir), false, true, true);
                 cbxTabela.ItemsSource = tabelasPreco;
                 cbxTabela.RefreshData();
                 // When a preferred table id is given but not found, an empty TabelaPreco is
@@ -282,7 +282,7 @@ namespace BLL.GridConfig
                 lyiTabela.Visibility = Visibility.Visible;
                 // The selector is visible but enabled only when the negative permission for
                 // changing the table check passes.
-                lyiTabela.IsEnabled = PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteTrocarTabela, TipoPermissionEnumerator.Consulta);
+                lyiTabela.IsEnabled = PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteTrocarTabela, TipoPermissionEnumerator.Permitir);
                 gridControl.DefaultSorting = "Nome";
                 // Ide is the key field used when the grid restores its saved state.
                 gridControl.RestoreStateKeyFieldName = "Ide";

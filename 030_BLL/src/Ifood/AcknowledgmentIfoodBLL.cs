@@ -232,7 +232,7 @@ namespace BLL.Ifood
             {
                 Movimento mov = MovimentoBLL.getByReferenceIfoodInDelivery(movimentoDeliveryIfoodConhecimento.CorrelationId);
                 string message = string.Format("Alterado endereço de entrega do movimento {0}. Antigo: {1} Novo: {2}",mov.Sequencia, mov.Delivery.EnderecoAntigo__Ide, mov.EntregaEndereco__Ide);
-                Log log = new Log(Login.get.Filial, Login.get.User, PermissionValidatorEnumerators.TipoPermissionEnumerator.maintenance.ToString(), "Monitor Delivery",
+                Log log = new Log(Login.get.Filial, Login.get.User, PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar.ToString(), "Monitor Delivery",
                 message, Login.get.AppVersion);
                 LogBLL.save(log);
                 // The previous address is cleared once the change is accepted, so a later redirect

@@ -77,7 +77,7 @@ namespace BLL.Ifood
                     logHistory += erro;
                     errorHistory += erro;
 
-                    LogBLL.save(TipoPermissionEnumerator.TELA, erro, Tela.TelaErroIfood, false);
+                    LogBLL.save(TipoPermissionEnumerator.Permitir, erro, Tela.TelaErroIfood, false);
                 }
             }
 
@@ -195,7 +195,7 @@ namespace BLL.Ifood
         public static void saveLogAllErrorIfood()
         {
             if (errorHistory.isNotEmpty() || errorSkipHistory.isNotEmpty())
-                LogBLL.save(TipoPermissionEnumerator.TELA, errorHistory + " " + errorSkipHistory, Tela.TelaErroIfood, false);
+                LogBLL.save(TipoPermissionEnumerator.Permitir, errorHistory + " " + errorSkipHistory, Tela.TelaErroIfood, false);
         }
     }
 }

@@ -118,7 +118,7 @@ namespace BLL.Imendes
 
             evalReponse(responses, operacaoCompra, operacaoVenda);
 
-            Log log = new Log(Login.get.Filial, Login.get.User, TipoPermissionEnumerator.ImportarProdutos.ToString(), "IMendes", Newtonsoft.Json.JsonConvert.SerializeObject(responses.cabecalho), appVersion);
+            Log log = new Log(Login.get.Filial, Login.get.User, TipoPermissionEnumerator.Gravar.ToString(), "IMendes", Newtonsoft.Json.JsonConvert.SerializeObject(responses.cabecalho), appVersion);
             LogBLL.save(log);
         }
 
@@ -183,7 +183,7 @@ namespace BLL.Imendes
 
                 // Only the sale header is saved to the log; the purchase header is written to the
                 // progress log only.
-                Log log = new Log(Login.get.Filial, Login.get.User, TipoPermissionEnumerator.ImportarProdutos.ToString(), "IMendes", Newtonsoft.Json.JsonConvert.SerializeObject(responsesVenda.cabecalho), appVersion);
+                Log log = new Log(Login.get.Filial, Login.get.User, TipoPermissionEnumerator.Gravar.ToString(), "IMendes", Newtonsoft.Json.JsonConvert.SerializeObject(responsesVenda.cabecalho), appVersion);
                 LogBLL.save(log);
             }
         }

@@ -91,7 +91,7 @@ namespace BLL.Mercos
             catch (Exception exception)
             {
                 string message = "Erro: " + exception.getExceptionMessage() + Environment.NewLine;
-                LogBLL.save(TipoPermissionEnumerator.sistema, message, Entity.Tela.TelaErroMercos);
+                LogBLL.save(TipoPermissionEnumerator.Acessar, message, Entity.Tela.TelaErroMercos);
                 // Rethrown after logging so the caller's worker still sees the failure.
                 throw;
             }
@@ -197,7 +197,7 @@ namespace BLL.Mercos
         public static void saveLogAllErrorMercos()
         {
             if(errorHistory.isNotEmpty())
-                LogBLL.save(TipoPermissionEnumerator.sistema, errorHistory, Entity.Tela.TelaErroMercos);
+                LogBLL.save(TipoPermissionEnumerator.Acessar, errorHistory, Entity.Tela.TelaErroMercos);
         }
     }
 }

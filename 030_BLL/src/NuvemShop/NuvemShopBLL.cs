@@ -71,7 +71,7 @@ namespace BLL.NuvemShop
                 // This local shadows the static logHistory, so the running log does not get this
                 // message; it goes only to the saved log before the rethrow.
                 string logHistory = $"Erro: {Entity.Extensions.getExceptionMessage(e)}{Environment.NewLine}";
-                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Log_Info, logHistory, Tela.TelaErroNuvemShop, false); 
+                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, logHistory, Tela.TelaErroNuvemShop, false); 
                 throw;
             }
         }
@@ -147,7 +147,7 @@ namespace BLL.NuvemShop
         {
             // Writes one combined entry, and only when at least one history has text.
             if (errorHistory.isNotEmpty() || errorSkipHistory.isNotEmpty())
-                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Log_Info, errorHistory + " " + errorSkipHistory, Tela.TelaErroNuvemShop, false);
+                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, errorHistory + " " + errorSkipHistory, Tela.TelaErroNuvemShop, false);
         }
     }
 }

@@ -88,7 +88,7 @@ namespace BLL.Scanntech
             catch (Exception ex)
             {
                 string newError = "Erro: " + ex.getExceptionMessage() + Environment.NewLine;
-                LogBLL.save(TipoPermissionEnumerator.ERROR, newError, Tela.TelaErroScanntech, false);
+                LogBLL.save(TipoPermissionEnumerator.Acessar, newError, Tela.TelaErroScanntech, false);
                 throw;
             }
         }       
@@ -164,7 +164,7 @@ namespace BLL.Scanntech
         /// </summary>
         public static void saveLogAllErrorScanntech()
         {
-            if (errorHistory.isNotEmpty()) LogBLL.save(TipoPermissionEnumerator.ERROR, errorHistory, Tela.TelaErroScanntech, false);     
+            if (errorHistory.isNotEmpty()) LogBLL.save(TipoPermissionEnumerator.Acessar, errorHistory, Tela.TelaErroScanntech, false);     
         }        
     }
 }

@@ -33,8 +33,8 @@ namespace BLL.WS
             ClienteResponseWS response = new ClienteResponseWS(paramWs.Token);
             // Listing needs view permission on customers and must not carry the negative
             // permission that hides them.
-            PermissionValidatorBLL.valPermissao(Tela.ClienteFornecedor, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Visualizar);
-            PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarCliente, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.CupomFiscal);
+            PermissionValidatorBLL.valPermissao(Tela.ClienteFornecedor, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
+            PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarCliente, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
 
             response.Clientes = Cli_ForBLL.listClienteDroidByNome(nome);
 
@@ -59,7 +59,7 @@ namespace BLL.WS
             Usuarios_Ativos_LogBLL.validTokenDroid(paramWs);
             CliForConfig cliForConfig = CliForConfigBLL.get();
             Cli_For obj = new Cli_For();
-            PermissionValidatorBLL.valPermissao(Tela.Cliente, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Novo);
+            PermissionValidatorBLL.valPermissao(Tela.Cliente, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
             // The object built from the input replaces the one created above.
             obj = Cli_For.fromDroid(clienteInputModel);
 
@@ -109,7 +109,7 @@ namespace BLL.WS
 
             // The no-open-table permission is checked only when the table is not yet open; adding
             // a customer to an open tab skips it.
-            if (!Movimento_MesaBLL.verificaMesaAberta(mesa)) PermissionValidatorBLL.valPermissaoNegativa(Tela.Nao_Permite_Abrir_Mesa, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.CupomFiscal, vendedor);
+            if (!Movimento_MesaBLL.verificaMesaAberta(mesa)) PermissionValidatorBLL.valPermissaoNegativa(Tela.Nao_Permite_Abrir_Mesa, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, vendedor);
 
             Movimento_MesaBLL.atrelaClienteComandaTransaction(mesa, cliFor);
             return new ClienteResponseWS(paramWs.Token);

@@ -78,7 +78,7 @@ namespace BLL.WS
             retorno.Funcionario = FuncionarioBLL.getForMobile(ide.toGuid());
 
             /* Adiciona configurador de alterar preco caso tenha permissão */
-            retorno.Funcionario.PermiteReajustePreco = PermissionValidatorBLL.valPermissaoBool(Entity.Tela.ReajustePrecoProduto, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gerais);
+            retorno.Funcionario.PermiteReajustePreco = PermissionValidatorBLL.valPermissaoBool(Entity.Tela.ReajustePrecoProduto, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar);
 
             return retorno;
         }

@@ -549,7 +549,7 @@ namespace BLL.WS
             var funcionario = FuncionarioBLL.getAndValidFuncionario(ideVendedor);
             var obj = new MovimentoResponseWs(parameterWS.Token);
             
-            if (PermissionValidatorBLL.valPermissao(Tela.BuscaVendas, PermissionValidatorEnumerators.TipoPermissionEnumerator.PADRAO, funcionario))
+            if (PermissionValidatorBLL.valPermissao(Tela.BuscaVendas, PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, funcionario))
             {
                 var paramBusca = new BuscaVendaParameter();
                 paramBusca.Cliente.Ide = ideCliente;

@@ -51,8 +51,8 @@ namespace MibeVio.CRM.PaisesUIs {
             InitializeComponent();
             App.valCurrentUserActive();
 			CommonBLL.verifBlockedByModoBridge();
-			PermissionValidatorBLL.valPermissao(Tela.Pais, TipoPermissionEnumerator.Salvar);
-            LogBLL.save(TipoPermissionEnumerator.Salvar, Tela.Pais.logAcessou(), Tela.Pais);
+			PermissionValidatorBLL.valPermissao(Tela.Pais, TipoPermissionEnumerator.Gravar);
+            LogBLL.save(TipoPermissionEnumerator.Gravar, Tela.Pais.logAcessou(), Tela.Pais);
             clearForm();
         }
 

@@ -16,7 +16,7 @@ namespace MibeVio.CRM.PaisesUIs
         {
             App.valCurrentUserActive();
             InitializeComponent();
-            PermissionValidatorBLL.valPermissao(Tela.Pais, PermissionValidatorEnumerators.TipoPermissionEnumerator.Salvar);
+            PermissionValidatorBLL.valPermissao(Tela.Pais, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
         }
 
         private void btnImportar_Click(object sender, RoutedEventArgs e)

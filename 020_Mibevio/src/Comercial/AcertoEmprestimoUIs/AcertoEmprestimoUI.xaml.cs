@@ -92,8 +92,8 @@ namespace MibeVio.Comercial.AcertoEmprestimoUIs {
             CommonBLL.verifBlockedByModoBridge();
             // Throws when the user lacks query permission, which aborts opening the window; the
             // access log entry is written only after the check passes.
-            PermissionValidatorBLL.valPermissao(Tela.AcertoEmprestimo, TipoPermissionEnumerator.CONSULTA);
-            LogBLL.save(TipoPermissionEnumerator.CONSULTA, Tela.AcertoEmprestimo.logAcessou(), Tela.AcertoEmprestimo);
+            PermissionValidatorBLL.valPermissao(Tela.AcertoEmprestimo, TipoPermissionEnumerator.Acessar);
+            LogBLL.save(TipoPermissionEnumerator.Acessar, Tela.AcertoEmprestimo.logAcessou(), Tela.AcertoEmprestimo);
             // Each scanned product counts as returned by default; F8/F9 switch between returned
             // and sold.
             radioDevolvido.IsChecked = true;
@@ -998,7 +998,7 @@ namespace MibeVio.Comercial.AcertoEmprestimoUIs {
             bStatus.Content = string.Empty;
             // Printing the summary needs its own report permission, checked for the logged-in
             // user.
-            if (PermissionValidatorBLL.valPermissao(Tela.PermiteImprimirResumoEmprestimo, TipoPermissionEnumerator.RELACAO_IMPRESSAO, Login.get.copyUser)) {
+            if (PermissionValidatorBLL.valPermissao(Tela.PermiteImprimirResumoEmprestimo, TipoPermissionEnumerator.Permitir, Login.get.copyUser)) {
                 var frmMask = new AcertoEmprestimoRelatorioUIResult(selObj.Ide);
                 frmMask.Show();
             }

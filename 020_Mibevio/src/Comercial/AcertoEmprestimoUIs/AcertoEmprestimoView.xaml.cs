@@ -186,7 +186,7 @@ namespace MibeVio.Comercial.AcertoEmprestimoUIs
 
             // With no print permission nothing happens and no message is shown; the status was
             // already cleared above.
-            if (BLL.PermissionValidatorBLL.valPermissao(Tela.PermiteImprimirResumoEmprestimo, TipoPermissionEnumerator.AlterarImprimir, Login.get.copyUser))
+            if (BLL.PermissionValidatorBLL.valPermissao(Tela.PermiteImprimirResumoEmprestimo, TipoPermissionEnumerator.Permitir, Login.get.copyUser))
             {
                 validSelectedRow();
                 new AcertoEmprestimoRelatorioUIResult(gcMovEmprestimos.getValueFromRow<System.Guid>(tblViewMovEmprestimos, "Ide", -1)).Show();
@@ -213,7 +213,7 @@ namespace MibeVio.Comercial.AcertoEmprestimoUIs
             {
                 // Throws when the user holds the deny-view permission; the catch shows the message
                 // and the grid keeps its previous source.
-                BLL.PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarEmprestimo, TipoPermissionEnumerator.AlterarImprimir);
+                BLL.PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarEmprestimo, TipoPermissionEnumerator.Permitir);
                 InfiniteSource source = new InfiniteSource();
                 source.ElementType = typeof(MovimentoEmprestimo);
 
@@ -369,7 +369,7 @@ namespace MibeVio.Comercial.AcertoEmprestimoUIs
                 // Checked before the permission check and before the status is cleared, so a
                 // blocked mode stops the delete first.
                 BLL.CommonBLL.verifBlockedByModoBridge();
-                BLL.PermissionValidatorBLL.valPermissao(Tela.MedicoesEmprestimo, TipoPermissionEnumerator.Excluir);
+                BLL.PermissionValidatorBLL.valPermissao(Tela.MedicoesEmprestimo, TipoPermissionEnumerator.Apagar);
                 windowsPrincipal.setResult(string.Empty);
 
                 this.gcMovEmprestimos.validRegistroSelecionado();

@@ -84,8 +84,8 @@ namespace MibeVio.Comercial.MdfeUIs
             App.valCurrentUserActive();
             CommonBLL.verifBlockedByModoBridge();
             InitializeComponent();
-            PermissionValidatorBLL.valPermissao(Tela.MDFe, TipoPermissionEnumerator.ACESSO);
-            LogBLL.save(TipoPermissionEnumerator.ACESSO, Tela.MDFe.logAcessou(), Tela.MDFe);
+            PermissionValidatorBLL.valPermissao(Tela.MDFe, TipoPermissionEnumerator.Acessar);
+            LogBLL.save(TipoPermissionEnumerator.Acessar, Tela.MDFe.logAcessou(), Tela.MDFe);
 
             // Index 0 is an empty Funcionario. clearCamposCondutor selects it, and an empty Ide
             // means the driver is typed in by hand (see cbCondutores_SelectedIndexChanged and
@@ -266,7 +266,7 @@ namespace MibeVio.Comercial.MdfeUIs
         {
             try
             {
-                PermissionValidatorBLL.valPermissao(Tela.MDFe, TipoPermissionEnumerator.INCLUIR);
+                PermissionValidatorBLL.valPermissao(Tela.MDFe, TipoPermissionEnumerator.Gravar);
 
                 obj.Data_Saida = txtInicioViagem.getDateTimeValue();
                 obj.Observacao = txtObs.getStringValue();
@@ -450,13 +450,13 @@ namespace MibeVio.Comercial.MdfeUIs
                     if (!obj.Dados_NFe.NFe_Situacao.Equals(((char)SITUACAO.AUTORIZADA).ToString()))
                         throw new ExceptionFP("MDF-e deve estar Autorizada para ser encerrada");
 
-                    PermissionValidatorBLL.valPermissao(Tela.EncerrarMDFe, TipoPermissionEnumerator.ALTERAR);
+                    PermissionValidatorBLL.valPermissao(Tela.EncerrarMDFe, TipoPermissionEnumerator.Gravar);
                     SaidaUI_EncerrarMDFe e = new SaidaUI_EncerrarMDFe(obj);
                     e.ShowDialog();
                     // The log entry is written only if the dialog left Encerrado set on obj, so
                     // cancelling the dialog leaves no log.
                     if (obj.Dados_NFe.Encerrado)
-                        LogBLL.save(TipoPermissionEnumerator.ALTERAR, "Encerrou MDF-e Filial " + obj.Filial.Codigo + " Ide " + obj.Ide, Tela.EncerrarMDFe);
+                        LogBLL.save(TipoPermissionEnumerator.Gravar, "Encerrou MDF-e Filial " + obj.Filial.Codigo + " Ide " + obj.Ide, Tela.EncerrarMDFe);
 
                     fillDocFiscais();
                 }
@@ -489,11 +489,11 @@ namespace MibeVio.Comercial.MdfeUIs
                     if (!obj.Dados_NFe.NFe_Situacao.Equals(((char)SITUACAO.AUTORIZADA).ToString()))
                         throw new ExceptionFP("MDF-e deve estar Autorizada para ser cancelada");
 
-                    PermissionValidatorBLL.valPermissao(Tela.CancelarMDFe, TipoPermissionEnumerator.ALTERAR);
+                    PermissionValidatorBLL.valPermissao(Tela.CancelarMDFe, TipoPermissionEnumerator.Gravar);
                     SaidaUI_CancelarNFe cnfe = new SaidaUI_CancelarNFe(obj);
                     cnfe.ShowDialog();
                     if (obj.Dados_NFe.Cancelado)
-                        LogBLL.save(TipoPermissionEnumerator.ALTERAR, "Cancelou MDF-e Filial " + obj.Filial.Codigo + " Ide " + obj.Ide, Tela.CancelarMDFe);
+                        LogBLL.save(TipoPermissionEnumerator.Gravar, "Cancelou MDF-e Filial " + obj.Filial.Codigo + " Ide " + obj.Ide, Tela.CancelarMDFe);
 
                     fillDocFiscais();
                 }
@@ -520,7 +520,7 @@ namespace MibeVio.Comercial.MdfeUIs
         {
             try
             {
-                PermissionValidatorBLL.valPermissao(Tela.AdicionarCondutorMDFe, TipoPermissionEnumerator.ALTERAR);
+                PermissionValidatorBLL.valPermissao(Tela.AdicionarCondutorMDFe, TipoPermissionEnumerator.Gravar);
                 saveForm();
                 if (obj.Sequencia != 0)
                 {

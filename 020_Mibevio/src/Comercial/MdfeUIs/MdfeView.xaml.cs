@@ -195,7 +195,7 @@ namespace MibeVio.Comercial.MdfeUIs
         {
             try
             {
-                BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.EncerrarMDFe, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Editar);
+                BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.EncerrarMDFe, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
                 SaidaUI_EncerrarMDFe enc = new SaidaUI_EncerrarMDFe();
                 enc.ShowDialog();
             }

@@ -50,7 +50,7 @@ namespace MibeVio.Comercial.OrdemServicoUIs {
             BLL.CommonBLL.verifBlockedByModoBridge();
 
             BLL.PermissionValidatorBLL.valPermissao(Tela.ConfigurarCamposOS);
-            BLL.LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Visualizacao, Tela.ConfigurarCamposOS.logAcessou(), Entity.Tela.ConfigurarCamposOS);
+            BLL.LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, Tela.ConfigurarCamposOS.logAcessou(), Entity.Tela.ConfigurarCamposOS);
 
             clearForm();
         } 

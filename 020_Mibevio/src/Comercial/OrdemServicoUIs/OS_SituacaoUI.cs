@@ -62,7 +62,7 @@ namespace MibeVio.Comercial.OrdemServicoUIs
             App.valCurrentUserActive();
             InitializeComponent();
             BLL.PermissionValidatorBLL.valPermissao(Tela.Situacao_OS);
-            BLL.LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Visualizacao, Tela.Situacao_OS.logAcessou(), Entity.Tela.Situacao_OS);
+            BLL.LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, Tela.Situacao_OS.logAcessou(), Entity.Tela.Situacao_OS);
             
             this.formPai = formPai;
             clearForm();

@@ -168,11 +168,11 @@ namespace MibeVio.Comercial.OrdemServicoUIs
             // still sees the prompt before the refusal.
             if (WinUIMessageBox.Show(Window.GetWindow(this), nome, "Tem certeza que deseja remover o item?", MessageBoxButton.OKCancel, MessageBoxImage.None, MessageBoxResult.None, MessageBoxOptions.None).Equals(MessageBoxResult.OK))
             {
-                PermissionValidatorBLL.valPermissao(Tela.Situacao_OS, TipoPermissionEnumerator.Delete);
+                PermissionValidatorBLL.valPermissao(Tela.Situacao_OS, TipoPermissionEnumerator.Apagar);
 
                 // The log entry is written before the delete, so a failed delete still leaves a
                 // log record.
-                LogBLL.save(TipoPermissionEnumerator.Delete, Tela.Situacao_OS.logApagou(id.ToString()), Tela.Situacao_OS);
+                LogBLL.save(TipoPermissionEnumerator.Apagar, Tela.Situacao_OS.logApagou(id.ToString()), Tela.Situacao_OS);
                 OS_SituacaoBLL.del(id);
                 updateGrid();
             }

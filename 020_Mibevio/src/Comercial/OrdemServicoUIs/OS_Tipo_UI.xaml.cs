@@ -59,8 +59,8 @@ namespace MibeVio.Comercial.OrdemServicoUIs
             InitializeComponent();
             // Throws from the constructor when Explore is denied, so the caller's catch reports
             // the error and no window opens.
-            PermissionValidatorBLL.valPermissao(Tela.Tipo_OS, TipoPermissionEnumerator.Explore);
-            LogBLL.save(TipoPermissionEnumerator.Explore, Tela.Tipo_OS.logAcessou(), Tela.Tipo_OS);
+            PermissionValidatorBLL.valPermissao(Tela.Tipo_OS, TipoPermissionEnumerator.Acessar);
+            LogBLL.save(TipoPermissionEnumerator.Acessar, Tela.Tipo_OS.logAcessou(), Tela.Tipo_OS);
             this.formPai = formPai;
             clearForm();
         }

@@ -192,11 +192,11 @@ namespace MibeVio.Comercial.OrdemServicoUIs
                 {
                     // Delete permission is checked after confirmation, so the prompt appears even
                     // for users who lack it.
-                    PermissionValidatorBLL.valPermissao(Tela.Tipo_OS, TipoPermissionEnumerator.Delete);
+                    PermissionValidatorBLL.valPermissao(Tela.Tipo_OS, TipoPermissionEnumerator.Apagar);
 
                     // The log is written before the delete, so a failed delete still leaves a
                     // delete entry.
-                    LogBLL.save(TipoPermissionEnumerator.Delete, Tela.Tipo_OS.logApagou(id.ToString()), Tela.Tipo_OS);
+                    LogBLL.save(TipoPermissionEnumerator.Apagar, Tela.Tipo_OS.logApagou(id.ToString()), Tela.Tipo_OS);
 
                     OS_TipoBLL.del(id);
                     // Reloads with the current search box text, which may differ from the last

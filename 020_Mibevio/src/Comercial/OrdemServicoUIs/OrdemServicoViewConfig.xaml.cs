@@ -40,8 +40,8 @@ namespace MibeVio.Comercial.OrdemServicoUIs
             InitializeComponent();
 
             // Checks permission before the access log and before any data is loaded.
-            PermissionValidatorBLL.valPermissao(Tela.OrdemServicoViewConfig, TipoPermissionEnumerator.ACESSAR, null);
-            LogBLL.save(TipoPermissionEnumerator.ACESSAR, Tela.OrdemServicoViewConfig.logAcessou(), Tela.OrdemServicoViewConfig, false);
+            PermissionValidatorBLL.valPermissao(Tela.OrdemServicoViewConfig, TipoPermissionEnumerator.Permitir, null);
+            LogBLL.save(TipoPermissionEnumerator.Permitir, Tela.OrdemServicoViewConfig.logAcessou(), Tela.OrdemServicoViewConfig, false);
 
 
             // Overwritten by fillForm below; this only gives objFields a value before the load.

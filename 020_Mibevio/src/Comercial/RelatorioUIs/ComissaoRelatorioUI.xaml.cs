@@ -89,7 +89,7 @@ namespace MibeVio.Comercial.RelatorioUIs
             // The report list is built only once both have passed.
             App.valCurrentUserActive();
             PermissionValidatorBLL.valPermissao(Tela.Rel_Comissoes);
-            LogBLL.save(TipoPermissionEnumerator.Permitido, Tela.Rel_Comissoes.logAcessou(), Tela.Rel_Comissoes, false);
+            LogBLL.save(TipoPermissionEnumerator.Acessar, Tela.Rel_Comissoes.logAcessou(), Tela.Rel_Comissoes, false);
             // The selectable reports come from the menu items of the commissions submenu, so this
             // combo only offers reports defined there. Each item's Value is the report code as a
             // string, which the int constructor matches against.

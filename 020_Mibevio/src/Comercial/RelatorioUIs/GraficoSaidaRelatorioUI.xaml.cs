@@ -72,7 +72,7 @@ namespace MibeVio.Comercial.RelatorioUIs
 
             // Checks the screen permission and writes the access log before any data is loaded.
             PermissionValidatorBLL.valPermissao(Tela.SaidaRelGráficos);
-            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Visualizar, Tela.SaidaRelGráficos.logAcessou(), Tela.SaidaRelGráficos);
+            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Tela.SaidaRelGráficos.logAcessou(), Tela.SaidaRelGráficos);
 
             // The report types come from the Comercial menu items, so only types listed there can
             // be chosen.

@@ -61,9 +61,9 @@ namespace MibeVio.Comercial.RelatorioUIs
         {
             this.InitializeComponent();
             App.valCurrentUserActive();
-            PermissionValidatorBLL.valPermissao(Entity.Tela.Saida_Rel_Vendas_Cliente, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Consultar);
+            PermissionValidatorBLL.valPermissao(Entity.Tela.Saida_Rel_Vendas_Cliente, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar);
             //
-            LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Consultar, Entity.Tela.Saida_Rel_Vendas_Cliente.logAcessou(), Entity.Tela.Saida_Rel_Vendas_Cliente);
+            LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, Entity.Tela.Saida_Rel_Vendas_Cliente.logAcessou(), Entity.Tela.Saida_Rel_Vendas_Cliente);
             //
             loTipo = CommonBLL.convertMenuReportItensToItemCombobox(MenuModuloSub.ComercialRelVendasCliente);
 

@@ -141,7 +141,7 @@ namespace MibeVio.Comercial.RelatorioUIs
             InitializeComponent();
             App.valCurrentUserActive();
             BLL.PermissionValidatorBLL.valPermissao(Tela.Saida_Rel_Vendas);
-            LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.ACESSOU, Tela.Saida_Rel_Vendas.logAcessou(), Tela.Saida_Rel_Vendas, false);
+            LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, Tela.Saida_Rel_Vendas.logAcessou(), Tela.Saida_Rel_Vendas, false);
             selFilial = new Filial();
             selOperacao = new List<Operacao>();
             cbTipo_Data.fillFrom_TIPO_DATA_COMPLETO();

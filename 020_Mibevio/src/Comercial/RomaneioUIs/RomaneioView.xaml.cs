@@ -120,7 +120,7 @@ namespace MibeVio.Comercial.RomaneioUIs
             {
                 // This check runs before anything else, so a user without view permission keeps
                 // the previous grid contents and sees only the error message.
-                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarRomaneio, TipoPermissionEnumerator.NoVisualizarOById);
+                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarRomaneio, TipoPermissionEnumerator.Permitir);
 
                 // Filters are copied from the editors only when a search runs, so a page fetched
                 // later still uses the values of the last search.

@@ -31,7 +31,7 @@ namespace MibeVio.Comercial.SaidaUIs
             txtCstPisCofinsAtual.EditValue = movimentoProduto.PIS_CST;
             txtCstIssAtual.EditValue = movimentoProduto.IssCst;
             txtCstIpiAtual.EditValue = movimentoProduto.IPI_CST;
-            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Visualizar, Tela.AjustarCfopCstDoItem.logAcessou(), Tela.AjustarCfopCstDoItem);
+            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Tela.AjustarCfopCstDoItem.logAcessou(), Tela.AjustarCfopCstDoItem);
         }
         private void biSalvar_Click(object sender, RoutedEventArgs e) => ajustarInformacoes();
         /// <summary>
@@ -43,7 +43,7 @@ namespace MibeVio.Comercial.SaidaUIs
         {
             try
             {
-                PermissionValidatorBLL.valPermissao(Tela.AjustarCfopCstDoItem, PermissionValidatorEnumerators.TipoPermissionEnumerator.Editar, null);
+                PermissionValidatorBLL.valPermissao(Tela.AjustarCfopCstDoItem, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar, null);
                 movimentoProduto.CFOP = txtCfopNovo.getIntValue().isGreaterThanZero() ? txtCfopNovo.getIntValue() : movimentoProduto.CFOP;
                 movimentoProduto.ICMS_CST = txtCstIcmsNovo.getStringValue().isNotEmpty() ? txtCstIcmsNovo.getStringValue() : movimentoProduto.ICMS_CST;
                 movimentoProduto.CSOSN = txtCsosnNovo.getStringValue().isNotEmpty() ? txtCsosnNovo.getStringValue() : movimentoProduto.CSOSN;

@@ -50,7 +50,7 @@ namespace MibeVio.Comercial.SaidaUIs
         public BuscarMovimentoUI(BuscaMovimentoViewModel movimento, bool permitirMultiplaSelecao, string tipoBuscaEntradaSaida, bool buscarTodasFiliais = false, bool isConsultaEncomenda = false, bool showFilterCidade = false, bool showFiltroRomaneio = false)
         {
             InitializeComponent();
-            BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.BuscaVendas, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.None);
+            BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.BuscaVendas, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
             DevExpress.Xpf.Core.ThemeManager.SetThemeName(this, Login.get.User.getTheme());
 
             // The branch starts as a copy of the logged-in branch, so the first search filters by

@@ -25,7 +25,7 @@ namespace MibeVio.Comercial.SaidaUIs
         public ClonarMovimentoUI(Movimento movimentoOriginal, bool validarEstoque = true)
         {
             MovimentoBLL.validOpenClonarMovimentoUI(movimentoOriginal);
-            PermissionValidatorBLL.valPermissao(Tela.PermiteClonarMovimento, PermissionValidatorEnumerators.TipoPermissionEnumerator.Visualizar);
+            PermissionValidatorBLL.valPermissao(Tela.PermiteClonarMovimento, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
             AnalyticsBLL.saveAnalytics(Tela.PermiteClonarMovimento);
             ThemeManager.SetThemeName(this, Login.get.User.getTheme());
             InitializeComponent();
@@ -55,7 +55,7 @@ namespace MibeVio.Comercial.SaidaUIs
                 // the form is cleared so the window stays open for further clones.
                 if (txtFilial.Filial.Codigo.isNotEquals(Login.get.Filial.Codigo))
                 {
-                    PermissionValidatorBLL.valPermissao(Tela.PermiteAlterarFilialDoClone, PermissionValidatorEnumerators.TipoPermissionEnumerator.Administrador);
+                    PermissionValidatorBLL.valPermissao(Tela.PermiteAlterarFilialDoClone, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
                     movimentoNovo.Sequencia = FilialBLL.upLastSequencia(txtFilial.Filial.Codigo);
                     // Stock is validated only when the caller allowed it and the new operation is
                     // an exit.

@@ -230,11 +230,11 @@ namespace MibeVio.Comercial.SaidaUIs
                 if (selMov.Ide.isEmpty())
                     throw new ExceptionFP("Movimento deve estar gravado para liberar.");
 
-                if (callLiberarPassword(Tela.Liberar_Venda, TipoPermissionEnumerator.Admin))
+                if (callLiberarPassword(Tela.Liberar_Venda, TipoPermissionEnumerator.Permitir))
                 {
                     selMov.Liberou_Saida = true;
                     selMov.Liberou_User = userLiberou;
-                    LogBLL.save(TipoPermissionEnumerator.Admin, Tela.Liberar_Venda.logPermitiu("Liberou Saída " + selMov.getSeqOrIde + " Filial " + selMov.Filial.Codigo), Tela.Liberar_Venda, selMov.Liberou_User, selMov.Ide);
+                    LogBLL.save(TipoPermissionEnumerator.Permitir, Tela.Liberar_Venda.logPermitiu("Liberou Saída " + selMov.getSeqOrIde + " Filial " + selMov.Filial.Codigo), Tela.Liberar_Venda, selMov.Liberou_User, selMov.Ide);
                 }
             }
             catch (Exception ex)
@@ -243,7 +243,7 @@ namespace MibeVio.Comercial.SaidaUIs
             }
         }
 
-        public bool callLiberarPassword(Tela telaPermissao, TipoPermissionEnumerator type = TipoPermissionEnumerator.Admin, bool validaPermissaoNegativa = false, bool saveLog = false, string customLogMenssagem = "")
+        public bool callLiberarPassword(Tela telaPermissao, TipoPermissionEnumerator type = TipoPermissionEnumerator.Permitir, bool validaPermissaoNegativa = false, bool saveLog = false, string customLogMenssagem = "")
         {
             bool blnValidado = false;
 
@@ -260,7 +260,7 @@ namespace MibeVio.Comercial.SaidaUIs
                     this.userLiberou = uiExigeSenha.userLiberou;
 
                     if (saveLog && uiExigeSenha.blnValidado)
-                        LogBLL.save(TipoPermissionEnumerator.Admin, customLogMenssagem, telaPermissao, uiExigeSenha.userLiberou);
+                        LogBLL.save(TipoPermissionEnumerator.Permitir, customLogMenssagem, telaPermissao, uiExigeSenha.userLiberou);
 
                     blnValidado = uiExigeSenha.blnValidado;
                 }
@@ -282,7 +282,7 @@ namespace MibeVio.Comercial.SaidaUIs
                     blnValidado = pass.blnValidado;
                     userLiberou = pass.userLiberou;
                     if (saveLog && pass.blnValidado)
-                        LogBLL.save(TipoPermissionEnumerator.Admin, customLogMenssagem, telaPermissao, pass.userLiberou);
+                        LogBLL.save(TipoPermissionEnumerator.Permitir, customLogMenssagem, telaPermissao, pass.userLiberou);
                 }
                 catch (Exception ex)
                 {
@@ -376,7 +376,7 @@ namespace MibeVio.Comercial.SaidaUIs
                     {
                         // The surcharge permission is demanded only while the sale is unreleased.
                         if (!selMov.Liberou_Saida == true)
-                            PermissionValidatorBLL.valPermissao(Tela.Permite_Aplicar_Acrescimo_Na_Venda, TipoPermissionEnumerator.Admin);
+                            PermissionValidatorBLL.valPermissao(Tela.Permite_Aplicar_Acrescimo_Na_Venda, TipoPermissionEnumerator.Permitir);
                     }
                     else if (desconto && valor.isNotZero())
                         selMov.validPossibilidadeDesconto(valorUnitOriginal.isGreaterThanZero() ? txtValor_Unit.getDecimalValue() - valorUnitOriginal : 0);
@@ -392,7 +392,7 @@ namespace MibeVio.Comercial.SaidaUIs
                             // default cost table; going below it needs the negative permission
                             // unless the sale was already released by a supervisor.
                             if (vl_final < selMovProd.Produto.getPrecoTabela(Login.get.TabelaPrecoCustoPadrao__Ide, true) && !selMov.Liberou_Saida == true)
-                                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVenderAbaixoDoCusto, TipoPermissionEnumerator.Admin);
+                                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVenderAbaixoDoCusto, TipoPermissionEnumerator.Permitir);
 
                             decimal valorUnit = App.getDecimalTextBox(txtValor_Unit.DisplayText);
                             selMovProd.Valor_Unit = valorUnit;

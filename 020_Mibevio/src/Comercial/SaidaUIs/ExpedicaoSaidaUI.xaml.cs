@@ -98,7 +98,7 @@ namespace MibeVio.Comercial.SaidaUIs
             funcionarioComponent.Funcionario = Login.get.User;
             // Changing the responsible employee is allowed only with its permission. Otherwise the
             // logged user set above stays the responsible.
-            liFuncionarioResponsavel.Visibility = PermissionValidatorBLL.valPermissaoBool(Tela.PermiteAlterarFuncionarioResponsavelExpedicao, TipoPermissionEnumerator.Acesso) ?
+            liFuncionarioResponsavel.Visibility = PermissionValidatorBLL.valPermissaoBool(Tela.PermiteAlterarFuncionarioResponsavelExpedicao, TipoPermissionEnumerator.Acessar) ?
                 Visibility.Visible : Visibility.Collapsed;
             setWindow();
         }
@@ -205,7 +205,7 @@ namespace MibeVio.Comercial.SaidaUIs
             {
                 // Without the divergence permission, only lines with an expedited quantity above
                 // zero are listed, so items not yet counted stay hidden.
-                if (!PermissionValidatorBLL.valPermissaoBool(Tela.PermiteVerDivergenciaNaExpedicao, TipoPermissionEnumerator.Acesso))
+                if (!PermissionValidatorBLL.valPermissaoBool(Tela.PermiteVerDivergenciaNaExpedicao, TipoPermissionEnumerator.Acessar))
                     grdProdutosExpedicao.ItemsSource = expedicao.ProdutosExpedidos.Where(i => i.QuantidadeExpedida.isGreaterThanZero());
                 else
                     grdProdutosExpedicao.ItemsSource = expedicao.ProdutosExpedidos;
@@ -537,7 +537,7 @@ namespace MibeVio.Comercial.SaidaUIs
 
         private void upgradeGridRomaneio()
         {
-            PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarRomaneio, TipoPermissionEnumerator.Acesso);
+            PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarRomaneio, TipoPermissionEnumerator.Acessar);
 
             // FetchRowsRomaneio is static and reads only these static fields, so the filters are
             // copied here at search time. Editing the inputs afterwards does not change the pages
@@ -688,7 +688,7 @@ namespace MibeVio.Comercial.SaidaUIs
 
             // The ordered quantity, balance and status columns appear only with the divergence
             // permission. This matches the row filter in fillGridProdutosParaExpedicao.
-            colQtde.Visible = colSaldo.Visible = colCor.Visible = PermissionValidatorBLL.valPermissaoBool(Tela.PermiteVerDivergenciaNaExpedicao, TipoPermissionEnumerator.Acesso);
+            colQtde.Visible = colSaldo.Visible = colCor.Visible = PermissionValidatorBLL.valPermissaoBool(Tela.PermiteVerDivergenciaNaExpedicao, TipoPermissionEnumerator.Acessar);
         }
 
         private void txtFilial_PreviewKeyDown(object sender, KeyEventArgs e)

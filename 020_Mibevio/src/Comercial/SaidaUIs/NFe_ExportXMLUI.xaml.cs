@@ -46,8 +46,8 @@ namespace MibeVio.Comercial.SaidaUIs
         {
             ThemeManager.SetThemeName(this, Login.get.User.getTheme());
             InitializeComponent();
-            PermissionValidatorBLL.valPermissao(Tela.NFe_ExportXML, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.ESCRITA);
-            LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.ESCRITA, Tela.NFe_ExportXML.logAcessou(), Tela.NFe_ExportXML, false);
+            PermissionValidatorBLL.valPermissao(Tela.NFe_ExportXML, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
+            LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Tela.NFe_ExportXML.logAcessou(), Tela.NFe_ExportXML, false);
             //init
             selFilial = new Filial();
             // The status box and "Abrir destino" stay hidden until the first export attempt.

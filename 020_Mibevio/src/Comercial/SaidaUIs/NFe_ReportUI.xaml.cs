@@ -67,8 +67,8 @@ namespace MibeVio.Comercial.SaidaUIs
 
             // The permission check comes before the access is logged, so a user without read
             // permission does not get an access entry.
-            PermissionValidatorBLL.valPermissao(Tela.Relatorio_NFe, PermissionValidatorEnumerators.TipoPermissionEnumerator.Leitura);
-            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Leitura, Tela.Relatorio_NFe.logAcessou(), Tela.Relatorio_NFe);
+            PermissionValidatorBLL.valPermissao(Tela.Relatorio_NFe, PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar);
+            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, Tela.Relatorio_NFe.logAcessou(), Tela.Relatorio_NFe);
 
             // Keeps selFilial non-null until the login branch replaces it below.
             this.selFilial = new Filial();

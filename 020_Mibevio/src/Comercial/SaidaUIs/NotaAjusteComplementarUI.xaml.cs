@@ -61,7 +61,7 @@ namespace MibeVio.Comercial.SaidaUIs
 
             PermissionValidatorBLL.valPermissao(Tela.AjusteComplementar,
                 Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator
-                    .Visualizar);
+                    .Permitir);
 
             tipoEntradaSaida = tipoOperacaoSaidaouEntrada;
             // The XAML title ends in "de ", so this yields "NF-e de ajuste/complementar de
@@ -102,7 +102,7 @@ namespace MibeVio.Comercial.SaidaUIs
 
             PermissionValidatorBLL.valPermissao(Tela.AjusteComplementar,
                 Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator
-                    .Visualizar);
+                    .Permitir);
 
             selMovimento = movimento;
             tipoEntradaSaida = tipoOperacaoSaidaouEntrada;
@@ -259,7 +259,7 @@ namespace MibeVio.Comercial.SaidaUIs
 
                 // The access is logged even when the user closes the editor without changes.
                 LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator
-                        .Editar,
+                        .Gravar,
                     $"Funcionário {Login.get.copyUser.Apelido} acessou a tela de edição dos dados do cliente: {selMovimento.Cli_For.Ide} no movimento: {selMovimento.Ide}",
                     Tela.Saida, selMovimento.Ide);
 
@@ -782,7 +782,7 @@ namespace MibeVio.Comercial.SaidaUIs
                 //usuario pode Inserir ou Editar?
                 PermissionValidatorBLL.valPermissao(Tela.AjusteComplementar,
                     Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator
-                        .Editar);
+                        .Gravar);
 
                 #endregion
 
@@ -808,7 +808,7 @@ namespace MibeVio.Comercial.SaidaUIs
                     ? selMovimento.Ide.ToString()
                     : selMovimento.Sequencia.ToString();
                 LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator
-                    .Editar, Tela.Saida.logGravou(req), Tela.Saida);
+                    .Gravar, Tela.Saida.logGravou(req), Tela.Saida);
 
                 lblSequencia.Label = selMovimento.Sequencia.ToString();
 
@@ -1127,12 +1127,12 @@ namespace MibeVio.Comercial.SaidaUIs
 
                 PermissionValidatorBLL.valPermissao(Tela.DesafetivarAjusteComplementar,
                     Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator
-                        .Excluir);
+                        .Apagar);
 
                 if (PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(
                         Tela.MotivoCancelamentoMovimento,
                         Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator
-                            .Excluir))
+                            .Apagar))
                 {
                     if (!MotivoCancelamentoBLL.existsByTipo(
                         MotivoCancelamento.TIPO_CANCELAMENTO.MovimentoEfetivado.toInt()))
@@ -1274,7 +1274,7 @@ namespace MibeVio.Comercial.SaidaUIs
                     MovimentoBLL.isValidCancelarNFe(selMovimento);
                     PermissionValidatorBLL.valPermissao(Tela.Cancelar_NFe,
                         Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator
-                            .Excluir);
+                            .Apagar);
 
                     #endregion
 
@@ -1286,7 +1286,7 @@ namespace MibeVio.Comercial.SaidaUIs
                     if (selMovimento.Dados_NFe.Cancelado)
                     {
                         LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators
-                                .TipoPermissionEnumerator.Excluir,
+                                .TipoPermissionEnumerator.Apagar,
                             $"Cancelou NF-e Ajuste/Complementar Filial: {selMovimento.Filial.Codigo}, Ide: {selMovimento.Ide}",
                             Tela.Cancelar_NFe);
                         // Goes through the same motive and permission rules as a manual reversal.
@@ -1364,9 +1364,9 @@ namespace MibeVio.Comercial.SaidaUIs
                     bStatus.Content = string.Empty;
                     PermissionValidatorBLL.valPermissao(Tela.InutilizarNF,
                         Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator
-                            .Excluir);
+                            .Apagar);
                     LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators
-                            .TipoPermissionEnumerator.Visualizar, Tela.InutilizarNF.logAcessou(),
+                            .TipoPermissionEnumerator.Permitir, Tela.InutilizarNF.logAcessou(),
                         Tela.InutilizarNF);
 
                     #endregion
@@ -1485,7 +1485,7 @@ namespace MibeVio.Comercial.SaidaUIs
                 // may delete that rule are let through.
                 PermissionValidatorBLL.valPermissaoNegativa(Tela.Nao_Permite_Recebimento,
                     Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator
-                        .Excluir); //ou puder excluir o permite recebimento e abrir modal de recebimento tembem
+                        .Apagar); //ou puder excluir o permite recebimento e abrir modal de recebimento tembem
 
                 #endregion
 

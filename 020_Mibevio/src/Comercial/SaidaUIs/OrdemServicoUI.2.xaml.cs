@@ -377,7 +377,7 @@ namespace MibeVio.Comercial.SaidaUIs
                 // The salesperson and edit-permission checks run before anything on the movement
                 // is changed. A failure leaves the movement untouched.
                 PermissionValidatorBLL.valPermissao(Tela.TelaOrdemServico, Entity.Enumerators.PermissionValidatorEnumerators
-                    .TipoPermissionEnumerator.Editar);
+                    .TipoPermissionEnumerator.Gravar);
 
                 #endregion
 

@@ -281,7 +281,7 @@ namespace MibeVio.Comercial.SaidaUIs
                 // The password prompt runs after the item is built but before the tax dialog; a
                 // failure here throws into the catch and rolls the movement back.
                 if (selProduto.ExigeSenha &&
-                    PermissionValidatorBLL.valPermissaoNegativaObrigatoriedadeBool(Tela.LiberarProdutoComSenha, PermissionValidatorEnumerators.TipoPermissionEnumerator.Saida))
+                    PermissionValidatorBLL.valPermissaoNegativaObrigatoriedadeBool(Tela.LiberarProdutoComSenha, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir))
                     callExigeSenhaUser(Tela.LiberarProdutoComSenha);
 
                 var UI = new SaidaUILancarImposto(movProd, this.movimento) { Owner = this };
@@ -487,7 +487,7 @@ namespace MibeVio.Comercial.SaidaUIs
 
         private void saveLogCancelamento(string msg)
         {
-            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Saida, String.Format("{0} {1} Ide {2}", msg, movimento.Filial__Codigo, movimento.Ide), Tela.Cancelar_NFCe);
+            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, String.Format("{0} {1} Ide {2}", msg, movimento.Filial__Codigo, movimento.Ide), Tela.Cancelar_NFCe);
         }
 
         private void validSequencia()

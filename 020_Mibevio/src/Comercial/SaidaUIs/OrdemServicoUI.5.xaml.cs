@@ -121,7 +121,7 @@ namespace MibeVio.Comercial.SaidaUIs
         public void callExigeSenhaUser(Entity.Tela telaPermissao, bool validaPermissaoNegativa = false)
         {
             Venda_RapidaUI_ExigeSenhaUser compraV_validSenha =
-                new Venda_RapidaUI_ExigeSenhaUser(telaPermissao, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Exibir, validaPermissaoNegativa);
+                new Venda_RapidaUI_ExigeSenhaUser(telaPermissao, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, validaPermissaoNegativa);
             compraV_validSenha.ShowDialog();
             userLiberou = compraV_validSenha.userLiberou;
             // Throwing is how callers learn the user was refused, so any caller has to catch
@@ -673,7 +673,7 @@ namespace MibeVio.Comercial.SaidaUIs
 
             // The salesperson fields stay locked while the customer has a mandatory salesperson,
             // unless the user has permission to change it.
-            fieldVendedorMovimento.IsEnabled = fieldVendedor2Movimento.IsEnabled = movimento.Cli_For.Vendedor_Obrigatorio.Ide.isEmpty() || PermissionValidatorBLL.valPermissaoBool(Entity.Tela.Altera_Vendedor_Obrigatorio_Cliente, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Exibir, Login.get.User);
+            fieldVendedorMovimento.IsEnabled = fieldVendedor2Movimento.IsEnabled = movimento.Cli_For.Vendedor_Obrigatorio.Ide.isEmpty() || PermissionValidatorBLL.valPermissaoBool(Entity.Tela.Altera_Vendedor_Obrigatorio_Cliente, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Login.get.User);
         }
 
         private void verificaTabelaPrecoObrigatoria()

@@ -29,7 +29,7 @@ namespace MibeVio.Comercial.SaidaUIs
                 {
                     // The permission check runs before the row is validated, so a user without
                     // rights gets the permission error even when no row is selected.
-                    PermissionValidatorBLL.valPermissao(Tela.PermiteApagarFinanceiroLancadoMovimento, PermissionValidatorEnumerators.TipoPermissionEnumerator.Valida, null);
+                    PermissionValidatorBLL.valPermissao(Tela.PermiteApagarFinanceiroLancadoMovimento, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, null);
 
                     gridResumoFormaPagamento.validRegistroSelecionado();
                     Movimento_Financeiro item = gridResumoFormaPagamento.getSelectedItem<Movimento_Financeiro>();
@@ -54,7 +54,7 @@ namespace MibeVio.Comercial.SaidaUIs
                 if (movimento.isEfetivadoFinanceiro()) throw new ExceptionFP("Movimento já efetivado.");
                 if (movimento.isNotEfetivadoFinanceiro() && movimento.FinanceiroOnlyAtivos.isNotEmpty())
                 {
-                    PermissionValidatorBLL.valPermissao(Tela.PermiteApagarFinanceiroLancadoMovimento, PermissionValidatorEnumerators.TipoPermissionEnumerator.Valida, null);
+                    PermissionValidatorBLL.valPermissao(Tela.PermiteApagarFinanceiroLancadoMovimento, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, null);
                     ProcessamentoModalUI.removeAllFinanceiro(this, movimento, null);
                     // The local list is cleared after removeAllFinanceiro so the grid, rebound
                     // below from FinanceiroOnlyAtivos, shows no payments.

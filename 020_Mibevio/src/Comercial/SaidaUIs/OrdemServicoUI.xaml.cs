@@ -93,7 +93,7 @@ namespace MibeVio.Comercial.SaidaUIs
         public void initializeComponent() {
             App.valCurrentUserActive();
             InitializeComponent();
-            PermissionValidatorBLL.valPermissao(Tela.TelaOrdemServico, TipoPermissionEnumerator.Acesso);
+            PermissionValidatorBLL.valPermissao(Tela.TelaOrdemServico, TipoPermissionEnumerator.Acessar);
             configTela = OrdemServicoConfigBLL.get();
             SaidaUI.inicializaTef();
             // The default operation, seller and customer depend on configTela, so they must be
@@ -157,7 +157,7 @@ namespace MibeVio.Comercial.SaidaUIs
         private void fillComboTabelaPreco() {
             // The cost table is offered only when the screen setting allows it and the negative
             // permission check passes for the user; both must hold, so either one alone hides it.
-            listTabelaPreco = TabelaPrecoBLL.listOnlyTabelaPermitida(configTela.MostrarTabelaCusto && PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteVerPrecoDeCustoProduto, TipoPermissionEnumerator.Limitado), Login.get.User);
+            listTabelaPreco = TabelaPrecoBLL.listOnlyTabelaPermitida(configTela.MostrarTabelaCusto && PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteVerPrecoDeCustoProduto, TipoPermissionEnumerator.Permitir), Login.get.User);
             cbxTabela.ItemsSource = listTabelaPreco;
             cbxTabela.RefreshData();
         }

@@ -39,7 +39,7 @@ namespace MibeVio.Comercial.SaidaUIs
             PermissionValidatorBLL.valPermissao(Tela.OrdemServicoConfig);
 
             // The access is logged after the view-permission check at line 44.
-            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.BD, Tela.OrdemServicoConfig.logAcessou(), Tela.OrdemServicoConfig);
+            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, Tela.OrdemServicoConfig.logAcessou(), Tela.OrdemServicoConfig);
 
             ordemServicoConfig = OrdemServicoConfigBLL.get();
 
@@ -62,7 +62,7 @@ namespace MibeVio.Comercial.SaidaUIs
             {
                 // Opening the window needs only view permission. Writing needs BD_UPDATE, and that
                 // is checked only here at save.
-                PermissionValidatorBLL.valPermissao(Tela.OrdemServicoConfig,  PermissionValidatorEnumerators.TipoPermissionEnumerator.BD_UPDATE);
+                PermissionValidatorBLL.valPermissao(Tela.OrdemServicoConfig,  PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
 
                 // Each save builds a fresh config instead of editing the loaded one. Any property
                 // not assigned below is saved with the OrdemServicoConfig default.

@@ -137,8 +137,8 @@ namespace MibeVio.Comercial.SaidaUIs
             try
             {
                 // The password prompt appears only when the logged user lacks the permission.
-                if (BLL.PermissionValidatorBLL.valPermissaoBool(Entity.Tela.Cancelar_TEF, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.LIBERACAO_RESTRITA) ||
-                    callLiberarPassword(Entity.Tela.Cancelar_TEF, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.LIBERACAO_RESTRITA))
+                if (BLL.PermissionValidatorBLL.valPermissaoBool(Entity.Tela.Cancelar_TEF, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir) ||
+                    callLiberarPassword(Entity.Tela.Cancelar_TEF, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir))
                 {
                     if (Entity.Login.get.Filial.isTefPosIntegrado())
                         cancelaPosIntegrado();
@@ -191,7 +191,7 @@ namespace MibeVio.Comercial.SaidaUIs
                 e.Cancel = true;
         }
 
-        private bool callLiberarPassword(Entity.Tela telaPermissao, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator type = Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.LIBERACAO_RESTRITA, bool validaPermissaoNegativa = false)
+        private bool callLiberarPassword(Entity.Tela telaPermissao, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator type = Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, bool validaPermissaoNegativa = false)
         {
             var blnValidado = false;
 

@@ -243,8 +243,8 @@ namespace MibeVio.Comercial.SaidaUIs
 
         private void btnConfirmarPix_Click(object sender, RoutedEventArgs e)
         {
-            if(PermissionValidatorBLL.valPermissaoBool(Tela.PermiteConfirmarRecebimentoPixIntegracao, PermissionValidatorEnumerators.TipoPermissionEnumerator.LIBERACAO_RESTRITA) || 
-                this.callLiberarPassword(Tela.PermiteConfirmarRecebimentoPixIntegracao, PermissionValidatorEnumerators.TipoPermissionEnumerator.LIBERACAO_RESTRITA))
+            if(PermissionValidatorBLL.valPermissaoBool(Tela.PermiteConfirmarRecebimentoPixIntegracao, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir) || 
+                this.callLiberarPassword(Tela.PermiteConfirmarRecebimentoPixIntegracao, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir))
             {
                 this.bypassPixConfirmation = true;
                 this.DialogResult = true;
@@ -257,7 +257,7 @@ namespace MibeVio.Comercial.SaidaUIs
             this.Close();
         }
 
-        private bool callLiberarPassword(Tela telaPermissao, PermissionValidatorEnumerators.TipoPermissionEnumerator type = PermissionValidatorEnumerators.TipoPermissionEnumerator.LIBERACAO_RESTRITA, bool validaPermissaoNegativa = false)
+        private bool callLiberarPassword(Tela telaPermissao, PermissionValidatorEnumerators.TipoPermissionEnumerator type = PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, bool validaPermissaoNegativa = false)
         {
             var blnValidado = false;
 

@@ -74,23 +74,23 @@ namespace MibeVio.Comercial.SaidaUIs
         /// </summary>
         public void callLiberarPasswordForClienteSenha() 
         {
-            if (PermissionValidatorBLL.valPermissaoBool(Tela.PermiteLiberarClienteSenhaVenda, TipoPermissionEnumerator.Venda)) 
+            if (PermissionValidatorBLL.valPermissaoBool(Tela.PermiteLiberarClienteSenhaVenda, TipoPermissionEnumerator.Permitir)) 
             {
                 // The log is written after DialogResult closes the window, so a failure while
                 // saving the log cannot keep the dialog open.
                 this.DialogResult = true;
-                LogBLL.save(TipoPermissionEnumerator.Venda, string.Format("Senha do cliente {0} - {1} liberada", this.cli_For.Codigo, this.cli_For.Ide), Tela.PermiteLiberarClienteSenhaVenda, false);
+                LogBLL.save(TipoPermissionEnumerator.Permitir, string.Format("Senha do cliente {0} - {1} liberada", this.cli_For.Codigo, this.cli_For.Ide), Tela.PermiteLiberarClienteSenhaVenda, false);
             }
             else if (Login.get.isPdv() && Login.get.PDV.UsarSenhaBarras) 
             {
-                Venda_RapidaUI_ExigeSenha passPdv = new Venda_RapidaUI_ExigeSenha(Tela.PermiteLiberarClienteSenhaVenda, false, TipoPermissionEnumerator.Venda);
+                Venda_RapidaUI_ExigeSenha passPdv = new Venda_RapidaUI_ExigeSenha(Tela.PermiteLiberarClienteSenhaVenda, false, TipoPermissionEnumerator.Permitir);
                 try
                 {
                     passPdv.ShowDialog();
 
                     // If validation fails the dialog simply stays open with no message.
                     if(passPdv.blnValidado) { 
-                        LogBLL.save(TipoPermissionEnumerator.Venda, string.Format("Senha do cliente {0} - {1} liberada", this.cli_For.Codigo, this.cli_For.Ide), Tela.PermiteLiberarClienteSenhaVenda, false);
+                        LogBLL.save(TipoPermissionEnumerator.Permitir, string.Format("Senha do cliente {0} - {1} liberada", this.cli_For.Codigo, this.cli_For.Ide), Tela.PermiteLiberarClienteSenhaVenda, false);
                         this.DialogResult = passPdv.blnValidado;
                     }
                 } catch (Exception ex)
@@ -103,12 +103,12 @@ namespace MibeVio.Comercial.SaidaUIs
             {
                 try
                 {
-                    this.pass = new Venda_RapidaUI_ExigeSenhaUser(Tela.PermiteLiberarClienteSenhaVenda, TipoPermissionEnumerator.Venda, false);
+                    this.pass = new Venda_RapidaUI_ExigeSenhaUser(Tela.PermiteLiberarClienteSenhaVenda, TipoPermissionEnumerator.Permitir, false);
                     this.pass.ShowDialog();
 
                     if (pass.blnValidado) 
                     { 
-                        LogBLL.save(TipoPermissionEnumerator.Venda, string.Format("Senha do cliente {0} - {1} liberada", this.cli_For.Codigo, this.cli_For.Ide), Tela.PermiteLiberarClienteSenhaVenda, false);
+                        LogBLL.save(TipoPermissionEnumerator.Permitir, string.Format("Senha do cliente {0} - {1} liberada", this.cli_For.Codigo, this.cli_For.Ide), Tela.PermiteLiberarClienteSenhaVenda, false);
                         this.DialogResult = pass.blnValidado; 
                     }
                 }

@@ -79,7 +79,7 @@ namespace MibeVio.Comercial.SaidaUIs
             {
                 // Permission is checked on save only; the order and delivery actions change data
                 // in memory until this point.
-                PermissionValidatorBLL.valPermissao(Tela.AcessarTelaDeEncomenda, TipoPermissionEnumerator.Alterar);
+                PermissionValidatorBLL.valPermissao(Tela.AcessarTelaDeEncomenda, TipoPermissionEnumerator.Gravar);
 
                 isValidSaveForm();
                 // Cancelled products go in as well, so the BLL can handle their orders along with

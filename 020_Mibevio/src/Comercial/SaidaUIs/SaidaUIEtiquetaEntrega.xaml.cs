@@ -33,7 +33,7 @@ namespace MibeVio.Comercial.SaidaUIs
             this.changeVisibilityQuantidadeEtiqueta();
             // The number of copies can be edited only when the negative permission
             // NaoPermiteEditarViasDav does not apply.
-            this.txtQtde_Etiqueta.IsReadOnly = !BLL.PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteEditarViasDav, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Menu);
+            this.txtQtde_Etiqueta.IsReadOnly = !BLL.PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteEditarViasDav, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
         }
 
         private void callImpressao()
@@ -93,7 +93,7 @@ namespace MibeVio.Comercial.SaidaUIs
                 this.cbModelo.SelectedItem = this.selEtiquetas.FirstOrDefault(i => i.Ide.Equals(ideDavPadrao));
                 // Preselected from the operation, the template stays locked unless
                 // PermiteAlterarDavPadrao is granted.
-                this.cbModelo.IsEnabled = BLL.PermissionValidatorBLL.valPermissaoBool(Tela.PermiteAlterarDavPadrao, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Menu);
+                this.cbModelo.IsEnabled = BLL.PermissionValidatorBLL.valPermissaoBool(Tela.PermiteAlterarDavPadrao, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
 
                 // etiq was read before SelectedItem changed, so these values come from the
                 // previous selection.

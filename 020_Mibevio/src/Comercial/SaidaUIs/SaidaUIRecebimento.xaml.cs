@@ -112,7 +112,7 @@ namespace MibeVio.Comercial.SaidaUIs
             cbContaBancariaCarteira.ItemsSource = ContaBancariaCarteiraBLL.listAllAtivo();
             // Details are editable unless the negative permission applies, or when the sale's
             // release flag is set.
-            permiteAlterarDetalheRecebimento = PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteAlterarDetalhesNoRecebimento, PermissionValidatorEnumerators.TipoPermissionEnumerator.COMERCIO, Login.get.User) || movimento.Liberou_Saida;
+            permiteAlterarDetalheRecebimento = PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteAlterarDetalhesNoRecebimento, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Login.get.User) || movimento.Liberou_Saida;
             txtAdministradoraCartao__Codigo.IsEnabled = txtAdministradoraCartaoCodigoPix.IsEnabled = permiteAlterarDetalheRecebimento;
             
 
@@ -289,7 +289,7 @@ namespace MibeVio.Comercial.SaidaUIs
                 // A payment-service PIX with no sale confirmation file is still waiting, so the
                 // summary is shown instead of finalising.
                 if (movimento.FinanceiroOnlyAtivos.Exists(i=>i.Movimento_TEF.isPixShipay() && i.Movimento_TEF.Arq_Confirmacao_Venda.isEmpty())) showFormaLancadaTile();
-                else if (!PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Tela.NaoPermiteEfetivarFinanceiroMovimento, PermissionValidatorEnumerators.TipoPermissionEnumerator.COMERCIO) && movimento.isNotDelivery() && movimento.hasNotCartaoSemAdministradoraOuTefSemProcessamento()) efetivaVenda(false);
+                else if (!PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Tela.NaoPermiteEfetivarFinanceiroMovimento, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir) && movimento.isNotDelivery() && movimento.hasNotCartaoSemAdministradoraOuTefSemProcessamento()) efetivaVenda(false);
             }
             catch (Exception ex)
             {
@@ -364,7 +364,7 @@ namespace MibeVio.Comercial.SaidaUIs
         }
 
         //Metodo para liberar operações por senha do master ou do funcionário
-        public Boolean callLiberarPassword(Tela telaPermissao, PermissionValidatorEnumerators.TipoPermissionEnumerator tipoPermissao = PermissionValidatorEnumerators.TipoPermissionEnumerator.COMERCIO, bool validaPermissaoNegativa = false, bool saveLog = false, string customLogMenssagem = "")
+        public Boolean callLiberarPassword(Tela telaPermissao, PermissionValidatorEnumerators.TipoPermissionEnumerator tipoPermissao = PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, bool validaPermissaoNegativa = false, bool saveLog = false, string customLogMenssagem = "")
         {
             try
             {
@@ -372,14 +372,14 @@ namespace MibeVio.Comercial.SaidaUIs
                 {
                     Venda_RapidaUI_ExigeSenha passwordUI = new Venda_RapidaUI_ExigeSenha(telaPermissao, validaPermissaoNegativa) { Owner = this };
                     passwordUI.ShowDialog();
-                    if (saveLog && passwordUI.blnValidado) LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.COMERCIO, customLogMenssagem, telaPermissao, passwordUI.userLiberou);
+                    if (saveLog && passwordUI.blnValidado) LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, customLogMenssagem, telaPermissao, passwordUI.userLiberou);
                     return passwordUI.blnValidado;
                 }
                 else
                 {
                     Venda_RapidaUI_ExigeSenhaUser passwordUI = new Venda_RapidaUI_ExigeSenhaUser(telaPermissao, tipoPermissao, validaPermissaoNegativa) { Owner = this };
                     passwordUI.ShowDialog();
-                    if (saveLog && passwordUI.blnValidado) LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.COMERCIO, customLogMenssagem, telaPermissao, passwordUI.userLiberou);
+                    if (saveLog && passwordUI.blnValidado) LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, customLogMenssagem, telaPermissao, passwordUI.userLiberou);
                     return passwordUI.blnValidado;
                 }
             }
@@ -401,9 +401,9 @@ namespace MibeVio.Comercial.SaidaUIs
                 if(selFormaPagamento.Ide.isNotEmpty())
                 {
                     FormaPagamentoBLL.isValidForUse(selFormaPagamento, loFormaPagamento);
-                    if (selFormaPagamento.SolicitarAutorizacao && PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Tela.NaoPermiteReceberFormasComAutorizacao, PermissionValidatorEnumerators.TipoPermissionEnumerator.COMERCIO) && WindowsTipo.Equals(TIPO.OUTRAS_OPCOES))
+                    if (selFormaPagamento.SolicitarAutorizacao && PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Tela.NaoPermiteReceberFormasComAutorizacao, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir) && WindowsTipo.Equals(TIPO.OUTRAS_OPCOES))
                     {
-                        if (!callLiberarPassword(Tela.NaoPermiteReceberFormasComAutorizacao, PermissionValidatorEnumerators.TipoPermissionEnumerator.COMERCIO, true, true, "Permitiu recebimento forma " + selFormaPagamento.Descricao + " no movimento " + this.movimento.getSeqOrIde)) return;
+                        if (!callLiberarPassword(Tela.NaoPermiteReceberFormasComAutorizacao, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, true, true, "Permitiu recebimento forma " + selFormaPagamento.Descricao + " no movimento " + this.movimento.getSeqOrIde)) return;
                     }
                     if (WindowsTipo.Equals(TIPO.OUTRAS_OPCOES)) checkInformarCliente(this);
                     FormaPagamentoBLL.isValidRecebimento(selFormaPagamento, movimento, txtValorReceber.getDecimalValue());
@@ -825,7 +825,7 @@ namespace MibeVio.Comercial.SaidaUIs
             if (this.txtAdministradoraCartao__Codigo.IsEnabled)
             {
                 txtAdministradoraCartao__Codigo.focusAndSelectAll();
-                if (txtAdministradoraCartao__Codigo.DisplayText.isEmpty() && !PermissionValidatorBLL.valPermissaoBool(Tela.PermiteAdicionarFormaDePagamentoSemAdministradora, PermissionValidatorEnumerators.TipoPermissionEnumerator.COMERCIO)) callSearchAdmCartao(txtAdministradoraCartao__Codigo.DisplayText);
+                if (txtAdministradoraCartao__Codigo.DisplayText.isEmpty() && !PermissionValidatorBLL.valPermissaoBool(Tela.PermiteAdicionarFormaDePagamentoSemAdministradora, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir)) callSearchAdmCartao(txtAdministradoraCartao__Codigo.DisplayText);
             }
             else txtCartao_Numero.focusAndSelectAll();
         }
@@ -835,7 +835,7 @@ namespace MibeVio.Comercial.SaidaUIs
             if (this.txtAdministradoraCartaoCodigoPix.IsEnabled)
             {
                 txtAdministradoraCartaoCodigoPix.focusAndSelectAll();
-                if (txtAdministradoraCartaoCodigoPix.getStringValue().isEmpty() && !PermissionValidatorBLL.valPermissaoBool(Tela.PermiteAdicionarFormaDePagamentoSemAdministradora, PermissionValidatorEnumerators.TipoPermissionEnumerator.COMERCIO)) callSearchAdmCartaoPix(txtAdministradoraCartaoCodigoPix.getStringValue());
+                if (txtAdministradoraCartaoCodigoPix.getStringValue().isEmpty() && !PermissionValidatorBLL.valPermissaoBool(Tela.PermiteAdicionarFormaDePagamentoSemAdministradora, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir)) callSearchAdmCartaoPix(txtAdministradoraCartaoCodigoPix.getStringValue());
             }
         }
 
@@ -1112,7 +1112,7 @@ namespace MibeVio.Comercial.SaidaUIs
             {
                 Movimento_FinanceiroBLL.isValidForAddMovimentoFinanceiroToMovimento(movimento, selFinanceiroAdicionarParaEfetivar, selFormaPagamento, selParcelaEntrada, this.selFormaPagamento.ValorRecebidoDinheiro, configMibevio, true);
                 Movimento_Financeiro movimentoFinanceiroProcessarTef = entrada ? selFinanceiroAdicionarEntrada.FirstOrDefault() : selFinanceiroAdicionar.FirstOrDefault();
-                if (PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Tela.NaoPermiteEfetivarFinanceiroMovimento, PermissionValidatorEnumerators.TipoPermissionEnumerator.COMERCIO)) return;
+                if (PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Tela.NaoPermiteEfetivarFinanceiroMovimento, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir)) return;
                 
                 if (Login.get.Filial.isTefPosPc()) callPosIntegrado(movimentoFinanceiroProcessarTef);
                 else callTefAndShowAdm(movimentoFinanceiroProcessarTef, formaPagamento, entrada);
@@ -1253,7 +1253,7 @@ namespace MibeVio.Comercial.SaidaUIs
                     // The to-be-finalised list is a deep clone, so reverting on failure works on
                     // its own copies and not on the rows bound to the summary grid.
                     selFinanceiroAdicionarParaEfetivar = new List<Movimento_Financeiro>(selFinanceiroAdicionar.deepCloneByExpressionTree());
-                    bool validarAdministradora = !PermissionValidatorBLL.valPermissaoBool(Tela.PermiteAdicionarFormaDePagamentoSemAdministradora, PermissionValidatorEnumerators.TipoPermissionEnumerator.COMERCIO);
+                    bool validarAdministradora = !PermissionValidatorBLL.valPermissaoBool(Tela.PermiteAdicionarFormaDePagamentoSemAdministradora, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
 
                     // Only a new payment, one with an empty financial Ide, is added to the sale.
                     // An edited one is already part of movimento.Financeiro.
@@ -1601,8 +1601,8 @@ namespace MibeVio.Comercial.SaidaUIs
             {
                 try
                 {
-                    bool operacaoBloqueada = PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Tela.NaoPermiteRemoverPagamento, PermissionValidatorEnumerators.TipoPermissionEnumerator.COMERCIO);
-                    if (operacaoBloqueada) operacaoBloqueada = !callLiberarPassword(Tela.NaoPermiteRemoverPagamento, PermissionValidatorEnumerators.TipoPermissionEnumerator.COMERCIO, true);
+                    bool operacaoBloqueada = PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Tela.NaoPermiteRemoverPagamento, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
+                    if (operacaoBloqueada) operacaoBloqueada = !callLiberarPassword(Tela.NaoPermiteRemoverPagamento, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, true);
                     if (!operacaoBloqueada)
                     {
                         ProcessamentoModalUI.removeFinanceiro(this, movimento, gridParcelasResumo.getIdeFromSelectedItemAndValidateRow("Ide"));
@@ -1885,7 +1885,7 @@ namespace MibeVio.Comercial.SaidaUIs
             {
                 Movimento_FinanceiroBLL.isValidForAddMovimentoFinanceiroToMovimento(movimento, selFinanceiroAdicionarParaEfetivar, selFormaPagamento, selParcelaEntrada, this.selFormaPagamento.ValorRecebidoDinheiro, configMibevio, true);
                 Movimento_Financeiro financeiroAdicionar = entrada ? selFinanceiroAdicionarEntrada.FirstOrDefault() : selFinanceiroAdicionar.FirstOrDefault();
-                if (PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Tela.NaoPermiteEfetivarFinanceiroMovimento, PermissionValidatorEnumerators.TipoPermissionEnumerator.COMERCIO)) return;
+                if (PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Tela.NaoPermiteEfetivarFinanceiroMovimento, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir)) return;
                 QrCodeUI telaQrCode = new QrCodeUI(movimento, financeiroAdicionar);
 
                 // A null result from ShowDialog counts as success here, because the ?? applies to
@@ -1906,7 +1906,7 @@ namespace MibeVio.Comercial.SaidaUIs
         private void isValidFormaPagamentoCliente(FormaPagamento formaPagamento)
         {
             var list = movimento.Cli_For.getListFormaPagamento();
-            if (list.isNotEmpty() && !list.Contains(formaPagamento.Ide) && !PermissionValidatorBLL.valPermissaoBool(Tela.PermiteLiberarFormaPagamentoCliente, PermissionValidatorEnumerators.TipoPermissionEnumerator.COMERCIO) && !callLiberarPassword(Tela.PermiteLiberarFormaPagamentoCliente, PermissionValidatorEnumerators.TipoPermissionEnumerator.COMERCIO, false, false, $"Liberou recebimento da forma de pagamento {formaPagamento.Ide} para o cliente {movimento.Cli_For.getCodigoNome}")) throw new ExceptionFP(PermissionValidatorBLL.concatMessageExceptionAndPermissao(Tela.PermiteLiberarFormaPagamentoCliente.Nome, Tela.PermiteLiberarFormaPagamentoCliente.Codigo));
+            if (list.isNotEmpty() && !list.Contains(formaPagamento.Ide) && !PermissionValidatorBLL.valPermissaoBool(Tela.PermiteLiberarFormaPagamentoCliente, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir) && !callLiberarPassword(Tela.PermiteLiberarFormaPagamentoCliente, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, false, false, $"Liberou recebimento da forma de pagamento {formaPagamento.Ide} para o cliente {movimento.Cli_For.getCodigoNome}")) throw new ExceptionFP(PermissionValidatorBLL.concatMessageExceptionAndPermissao(Tela.PermiteLiberarFormaPagamentoCliente.Nome, Tela.PermiteLiberarFormaPagamentoCliente.Codigo));
         }
     }
 }

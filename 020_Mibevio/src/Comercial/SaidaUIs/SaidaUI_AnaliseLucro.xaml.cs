@@ -57,8 +57,8 @@ namespace MibeVio.Comercial.SaidaUIs
             // Without PROCESSAR permission a password prompt is shown. If it is refused,
             // callExigeSenha throws out of the constructor, so the window is never built and the
             // caller gets the exception.
-            if (!BLL.PermissionValidatorBLL.valPermissaoBool(Tela.Analise_lucratividade, PermissionValidatorEnumerators.TipoPermissionEnumerator.PROCESSAR)) callExigeSenha();
-            BLL.LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.PROCESSAR, Tela.Analise_lucratividade.logAcessou(), Tela.Analise_lucratividade);
+            if (!BLL.PermissionValidatorBLL.valPermissaoBool(Tela.Analise_lucratividade, PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar)) callExigeSenha();
+            BLL.LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, Tela.Analise_lucratividade.logAcessou(), Tela.Analise_lucratividade);
             configTela = BLL.Configs.Saida_ConfigBLL.get();
             selTabelaPreco = BLL.TabelaPrecoBLL.listAll(listarInativos: true);
             cbxTabela.ItemsSource = selTabelaPreco;
@@ -129,7 +129,7 @@ namespace MibeVio.Comercial.SaidaUIs
                 // DialogResult becomes true only when F2 or Save was used and VISUALIZAR
                 // permission is granted. Otherwise the window closes with no positive result, and
                 // the caller keeps its own sale.
-                if (DiagResult && BLL.PermissionValidatorBLL.valPermissao(Tela.Analise_lucratividade, PermissionValidatorEnumerators.TipoPermissionEnumerator.VISUALIZAR)) DialogResult = DiagResult;
+                if (DiagResult && BLL.PermissionValidatorBLL.valPermissao(Tela.Analise_lucratividade, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir)) DialogResult = DiagResult;
                 Close();
             }
             catch (ExceptionFP ex)
@@ -732,7 +732,7 @@ namespace MibeVio.Comercial.SaidaUIs
 
         private void callExigeSenha()
         {
-            SaidaUIs.Venda_RapidaUI_ExigeSenhaUser exigeSenha = new SaidaUIs.Venda_RapidaUI_ExigeSenhaUser(Tela.Analise_lucratividade, PermissionValidatorEnumerators.TipoPermissionEnumerator.EDITAR, false);
+            SaidaUIs.Venda_RapidaUI_ExigeSenhaUser exigeSenha = new SaidaUIs.Venda_RapidaUI_ExigeSenhaUser(Tela.Analise_lucratividade, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, false);
             exigeSenha.ShowDialog();
             // Failing the password check throws, so the caller stops. It asks for EDITAR
             // permission, not PROCESSAR.

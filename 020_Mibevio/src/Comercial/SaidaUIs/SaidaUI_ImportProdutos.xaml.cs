@@ -58,8 +58,8 @@ namespace MibeVio.Comercial.SaidaUIs
             DevExpress.Xpf.Core.ThemeManager.SetThemeName(this, Login.get.User.getTheme()); //Tema da Interface
             InitializeComponent();
             App.valCurrentUserActive(tipoTela);
-            PermissionValidatorBLL.valPermissao(Tela.ImportarProdutosMovimento, PermissionValidatorEnumerators.TipoPermissionEnumerator.ACESSAR);
-            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.ACESSO_TELA, Tela.ImportarProdutosMovimento.logAcessou(), Tela.ImportarProdutosMovimento);
+            PermissionValidatorBLL.valPermissao(Tela.ImportarProdutosMovimento, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
+            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, Tela.ImportarProdutosMovimento.logAcessou(), Tela.ImportarProdutosMovimento);
             // The branch filter starts at the user's logged-in branch; clearing the field or
             // typing a non-number gives an empty Filial, with code 0.
             selFilial = Login.get.Filial;

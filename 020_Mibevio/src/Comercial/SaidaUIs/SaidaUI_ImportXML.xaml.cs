@@ -45,8 +45,8 @@ namespace MibeVio.Comercial.SaidaUIs
             // Adjustment invoices skip the permission check and the access log.
             if (!notaAjuste)
             {
-                PermissionValidatorBLL.valPermissao(Tela.Permite_ImportarProdutosXML_Saida, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Inclusao);
-                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar_recurso, Tela.Permite_ImportarProdutosXML_Saida.logAcessou(), Tela.Permite_ImportarProdutosXML_Saida);
+                PermissionValidatorBLL.valPermissao(Tela.Permite_ImportarProdutosXML_Saida, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
+                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, Tela.Permite_ImportarProdutosXML_Saida.logAcessou(), Tela.Permite_ImportarProdutosXML_Saida);
             }
             obj.Cli_For = Cli_ForBLL.fillDadosPadrao(obj.Cli_For);
             // Works on a deep clone, so the caller's Movimento is untouched until confirmation;

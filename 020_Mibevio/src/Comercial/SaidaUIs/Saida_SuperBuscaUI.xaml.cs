@@ -173,7 +173,7 @@ namespace MibeVio.Comercial.SaidaUIs
             this.fillCampoPersonalizado();
             // Whether the payment-method filter can be edited depends on this permission check,
             // which is made against a null Funcionario.
-            this.cbFormaPagamento.IsEnabled = BLL.PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoFiltrarFormaPagamentoBuscaMovimento, PermissionValidatorEnumerators.TipoPermissionEnumerator.OPERACAO, (Funcionario)null);
+            this.cbFormaPagamento.IsEnabled = BLL.PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoFiltrarFormaPagamentoBuscaMovimento, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, (Funcionario)null);
         }
 
         /// <summary>

@@ -121,7 +121,7 @@ namespace MibeVio.Comercial.SaidaUIs {
         private void ThemedWindow_KeyUp(object sender, KeyEventArgs e) {
             // The window closes only if the cancel permission check passes; otherwise Escape is
             // ignored.
-            if(e.Key.Equals(Key.Escape) && cancelar(Entity.Tela.Cancelar_TEF, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Venda, false)) { 
+            if(e.Key.Equals(Key.Escape) && cancelar(Entity.Tela.Cancelar_TEF, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, false)) { 
                 Entity.Login.get.Executando_TEF = false;
                 this.Close();
             } else if(e.Key.Equals(Key.Return)) { callOk(); }

@@ -102,14 +102,14 @@ namespace MibeVio.Comercial.SaidaUIs
             selProduto = new Produto();
 
             tabelaPadraoPDV = tabela;
-            selTabelaPreco = TabelaPrecoBLL.listAll(mostrarCusto && PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteVerPrecoDeCustoProduto, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.BOTAO, null), false, true, true);
+            selTabelaPreco = TabelaPrecoBLL.listAll(mostrarCusto && PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteVerPrecoDeCustoProduto, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, null), false, true, true);
             cbxTabela.ItemsSource = this.selTabelaPreco;
             cbxTabela.RefreshData();
 
             fieldVendedor.Funcionario = objOriginal.Vendedor;
             fieldVendedor2.fromFuncionarioForComissao(objOriginal.Vendedor2);
             fieldVendedor.IsEnabled = fieldVendedor2.IsEnabled =
-                PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteAlterarVendedorTrocaRapida, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.BOTAO, null);
+                PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteAlterarVendedorTrocaRapida, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, null);
 
             fillForm();
             // An existing exchange that already has items opens directly on the manual-items
@@ -220,7 +220,7 @@ namespace MibeVio.Comercial.SaidaUIs
 
             // The item-entry area appears only with the manual exchange permission, or when
             // permission checks are skipped.
-            lygItemAdd.Visibility = PermissionValidatorBLL.valPermissaoBool(Tela.TrocaAvulsa, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.BOTAO) || skipValidPermissao ? Visibility.Visible : Visibility.Collapsed;
+            lygItemAdd.Visibility = PermissionValidatorBLL.valPermissaoBool(Tela.TrocaAvulsa, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir) || skipValidPermissao ? Visibility.Visible : Visibility.Collapsed;
         }
         #endregion
         #region "Eventos Mov."
@@ -574,7 +574,7 @@ namespace MibeVio.Comercial.SaidaUIs
                 TabelaPreco tabela = (TabelaPreco)cbxTabela.SelectedItem;
                 // Products that require a password need an authorizing user unless the current
                 // user is exempt. A refusal throws and the item is not added.
-                if (selProduto.ExigeSenha && PermissionValidatorBLL.valPermissaoNegativaObrigatoriedadeBool(Tela.LiberarProdutoComSenha, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.BOTAO))
+                if (selProduto.ExigeSenha && PermissionValidatorBLL.valPermissaoNegativaObrigatoriedadeBool(Tela.LiberarProdutoComSenha, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir))
                     callExigeSenhaUser(Tela.LiberarProdutoComSenha);
                 MovimentoBLL.addTradeItem(this.selObjTroca, this.selProduto, this.selObjTroca.Vendedor, this.txtQtde.getDecimalValue(), this.txtValor_Unit.getDecimalValue(), tabela, this.selComposicao, 0, selObjTroca.Vendedor2);
                 fillListProdutos();
@@ -589,7 +589,7 @@ namespace MibeVio.Comercial.SaidaUIs
 
         public void callExigeSenhaUser(Tela telaPermissao, bool validaPermissaoNegativa = false)
         {
-            Venda_RapidaUI_ExigeSenhaUser f = new Venda_RapidaUI_ExigeSenhaUser(telaPermissao, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.BOTAO, validaPermissaoNegativa);
+            Venda_RapidaUI_ExigeSenhaUser f = new Venda_RapidaUI_ExigeSenhaUser(telaPermissao, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, validaPermissaoNegativa);
             f.ShowDialog();
             this.userLiberou = f.userLiberou;
             if (!f.blnValidado) throw new ExceptionFP("Este usuário não pode executar essa função.");

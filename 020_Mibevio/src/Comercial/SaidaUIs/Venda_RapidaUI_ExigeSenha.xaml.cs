@@ -22,12 +22,12 @@ namespace MibeVio.Comercial.SaidaUIs
         public bool blnValidado = false;
         private Tela telaPermissao;
         private bool permissaoNegativa;
-        TipoPermissionEnumerator tipoPermissao = TipoPermissionEnumerator.Editar;
+        TipoPermissionEnumerator tipoPermissao = TipoPermissionEnumerator.Gravar;
         public bool skipKeyInitializeWindow = false;
         public Funcionario userLiberou;
         private readonly BackgroundWorker worker = new BackgroundWorker();
 
-        public Venda_RapidaUI_ExigeSenha(Tela telaPermissao, bool validaPermissaoNegativa = false, TipoPermissionEnumerator tipoPermissao = TipoPermissionEnumerator.Editar)
+        public Venda_RapidaUI_ExigeSenha(Tela telaPermissao, bool validaPermissaoNegativa = false, TipoPermissionEnumerator tipoPermissao = TipoPermissionEnumerator.Gravar)
         {
             permissaoNegativa = validaPermissaoNegativa;
             InitializeComponent();

@@ -27,7 +27,7 @@ namespace MibeVio.Comercial.SaidaUIs
         public bool skipKeyInitializeWindow = false;
 
         #region CONSTRUTOR
-        public Venda_RapidaUI_ExigeSenhaUser(Tela tela, TipoPermissionEnumerator type = TipoPermissionEnumerator.COMPLETO, bool validaPermissaoNegativa = false)
+        public Venda_RapidaUI_ExigeSenhaUser(Tela tela, TipoPermissionEnumerator type = TipoPermissionEnumerator.Permitir, bool validaPermissaoNegativa = false)
         {
             this.permissaoNegativa = validaPermissaoNegativa;
             tipoPermissao = type;
@@ -100,7 +100,7 @@ namespace MibeVio.Comercial.SaidaUIs
                 if (usuario.CryptoSenha.ToUpper().Equals(senha.ToUpper()))
                 {
                     this.blnValidado = true;
-                    LogBLL.save(TipoPermissionEnumerator.COMPLETO, "Liberou a permissão.", this.telaPermissao, usuario);
+                    LogBLL.save(TipoPermissionEnumerator.Permitir, "Liberou a permissão.", this.telaPermissao, usuario);
                     this.Close();
                 }
                 else

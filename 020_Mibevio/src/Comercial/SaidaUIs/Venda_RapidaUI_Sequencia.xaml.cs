@@ -36,7 +36,7 @@ namespace MibeVio.Comercial.SaidaUIs
         {
             InitializeComponent();
 
-            PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteLerSequencia, TipoPermissionEnumerator.COMPLETO);
+            PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteLerSequencia, TipoPermissionEnumerator.Permitir);
 
             this.tipoBusca = tipo;
 
@@ -45,7 +45,7 @@ namespace MibeVio.Comercial.SaidaUIs
 
             if (this.tipoBusca.Equals(TIPO_BUSCA_SEQUENCIA.OS))
             {
-                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteLerCodigoOS, TipoPermissionEnumerator.COMPLETO);
+                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteLerCodigoOS, TipoPermissionEnumerator.Permitir);
                 this.Title = "Informe o número da OS";
                 txtSeq.NullText = "Número OS";
             }

@@ -83,7 +83,7 @@ namespace MibeVio.Comercial.SaidaUIs {
 			ThemeManager.SetThemeName(this, Login.get.User.getTheme());
 			InitializeComponent();
 			PermissionValidatorBLL.valPermissao(Tela.Composicao);
-			LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessou, Tela.Composicao.logAcessou(), Tela.Composicao);
+			LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, Tela.Composicao.logAcessou(), Tela.Composicao);
 			clearForm();
 			// Registered per class, so every TextEdit in the application selects all its text on
 			// focus, not just the editors in this window. SelectAll is queued through the
@@ -133,7 +133,7 @@ namespace MibeVio.Comercial.SaidaUIs {
 			btnConfirmar.IsEnabled = selMov.isNotEfetivado();
 			// Cost columns are shown to superusers, or when the negative permission check returns
 			// true.
-			colCusto.Visible = colCustoCalculado.Visible = Login.get.User.Permissao_Grupo.Superusuario || PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteVerPrecoDeCustoProduto, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.ConsultaDeTela);
+			colCusto.Visible = colCustoCalculado.Visible = Login.get.User.Permissao_Grupo.Superusuario || PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteVerPrecoDeCustoProduto, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
 
 			configTelaDesagruparItens();
 			fillListInsumos();

@@ -103,7 +103,7 @@ namespace MibeVio.Configuracoes.ArqIdUIs
             // The permission check runs before InitializeComponent, so a denied user never gets a
             // built window. The access log is written only after the check passes.
             PermissionValidatorBLL.valPermissao(Tela.CriptografarArqId);
-            LogBLL.save(TipoPermissionEnumerator.Visualizar, Tela.CriptografarArqId.logAcessou(), Tela.CriptografarArqId);
+            LogBLL.save(TipoPermissionEnumerator.Permitir, Tela.CriptografarArqId.logAcessou(), Tela.CriptografarArqId);
             InitializeComponent();
         }
         private void btnCriptografarArqId_Click(object sender, EventArgs e)

@@ -23,7 +23,7 @@ namespace MibeVio.Configuracoes.CertificadoUIs
             InitializeComponent();
             // Throws from the constructor when the user cannot view certificates or the bridge
             // mode blocks it, so the window is never filled.
-            PermissionValidatorBLL.valPermissao(Tela.Certificado, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.View);
+            PermissionValidatorBLL.valPermissao(Tela.Certificado, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar);
             CommonBLL.verifBlockedByModoBridge();
             this.fillForm(this.filial);
         }
@@ -87,7 +87,7 @@ namespace MibeVio.Configuracoes.CertificadoUIs
                 }
 
                 // The log entry is written even when the save dialog was cancelled.
-                LogBLL.save(TipoPermissionEnumerator.Export,
+                LogBLL.save(TipoPermissionEnumerator.Permitir,
                     Tela.Certificado.logPermitiu($"Exportado {this.lblCertNome.Content} validade {this.lblCertValidade.Content}"),
                     Tela.Certificado,
                     false);
@@ -135,7 +135,7 @@ namespace MibeVio.Configuracoes.CertificadoUIs
                     CertificadoBLL.save(cert);
                     this.bStatus.Content = "Importado com sucesso";
 
-                    LogBLL.save(TipoPermissionEnumerator.Export, Tela.Certificado.logPermitiu($"Importado {this.lblCertNome.Content} validade {this.lblCertValidade.Content}"), Tela.Certificado, false);
+                    LogBLL.save(TipoPermissionEnumerator.Permitir, Tela.Certificado.logPermitiu($"Importado {this.lblCertNome.Content} validade {this.lblCertValidade.Content}"), Tela.Certificado, false);
                     
                     this.lycLabels.Visibility = System.Windows.Visibility.Visible;
                 }

@@ -29,8 +29,8 @@ namespace MibeVio.Configuracoes.EmailUIs
         {
             App.valCurrentUserActive(Login.get.TipoSerial);
             InitializeComponent();
-            PermissionValidatorBLL.valPermissao(Tela.Log_Email, PermissionValidatorEnumerators.TipoPermissionEnumerator.Visualizar);
-            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Visualizar, Tela.Log_Email.logAcessou(), Tela.Log_Email, false);
+            PermissionValidatorBLL.valPermissao(Tela.Log_Email, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
+            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Tela.Log_Email.logAcessou(), Tela.Log_Email, false);
             // Starts on the logged-in user's branch and today's date for both ends, so one click
             // on Visualizar lists today's e-mails.
             this.selFilial = Login.get.Filial;

@@ -76,8 +76,8 @@ namespace MibeVio.Configuracoes.FeriadosUIs
             InitializeComponent();
             // A view permission failure throws from the constructor, so the window is never
             // created. The access log is written only after the check passes.
-            PermissionValidatorBLL.valPermissao(Tela.Feriados, PermissionValidatorEnumerators.TipoPermissionEnumerator.Visualizar);
-            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Visualizar, Tela.Feriados.logAcessou(), Tela.Feriados, false);
+            PermissionValidatorBLL.valPermissao(Tela.Feriados, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
+            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Tela.Feriados.logAcessou(), Tela.Feriados, false);
 
             // Branch 0 is added first so it is at index 0, which both init and clearForm select as
             // the default.

@@ -97,7 +97,7 @@ namespace MibeVio.Configuracoes.FeriadosUIs
                 winPai.bResult.resetContent();
                 // Permission is checked after the row check and before the confirmation, so a user
                 // without delete rights never sees the dialog.
-                PermissionValidatorBLL.valPermissao(Tela.Feriados, TipoPermissionEnumerator.Delete);
+                PermissionValidatorBLL.valPermissao(Tela.Feriados, TipoPermissionEnumerator.Apagar);
                 if (WinUIMessageBox.Show(Window.GetWindow(this), "Feriado - " + gridControl.getStringValueFromSelectedItem("Nome"), "Tem certeza que deseja remover o item?", MessageBoxButton.OKCancel).Equals(MessageBoxResult.OK))
                 {
                     FeriadoBLL.delete(gridControl.getGuidValueFromSelectedItem("Ide"));

@@ -51,8 +51,8 @@ namespace MibeVio.Configuracoes.FilialUIs
             App.valCurrentUserActive(TIPO_SERIAL.COMPLETO);
             // The access log entry is written only after the user and permission checks on the
             // lines above return without an exception.
-            PermissionValidatorBLL.valPermissao(Tela.AcessarExportarConfiguracoes, PermissionValidatorEnumerators.TipoPermissionEnumerator.SISTEMA, null);
-            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.SISTEMA, Tela.AcessarExportarConfiguracoes.logAcessou(), Tela.AcessarExportarConfiguracoes, false);
+            PermissionValidatorBLL.valPermissao(Tela.AcessarExportarConfiguracoes, PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, null);
+            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, Tela.AcessarExportarConfiguracoes.logAcessou(), Tela.AcessarExportarConfiguracoes, false);
         }
 
         private void biExportar_ItemClick(object sender, ItemClickEventArgs e)

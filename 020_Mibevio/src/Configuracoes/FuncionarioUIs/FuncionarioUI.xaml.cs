@@ -59,7 +59,7 @@ namespace MibeVio.Configuracoes.FuncionarioUIs
             App.valCurrentUserActive(Login.get.TipoSerial);
             InitializeComponent();
             PermissionValidatorBLL.valPermissao(Tela.Funcionario);
-            LogBLL.save(TipoPermissionEnumerator.View, Tela.Funcionario.logAcessou(), Tela.Funcionario, false);
+            LogBLL.save(TipoPermissionEnumerator.Acessar, Tela.Funcionario.logAcessou(), Tela.Funcionario, false);
             Extensions.fillShortcutData(cbShortcutData);
             clearForm();
 
@@ -342,8 +342,8 @@ namespace MibeVio.Configuracoes.FuncionarioUIs
                 funcionario.Vendedor2Preferencial__Ide = txtPreferenciaVendedor2.Funcionario.Ide;
                 // The add permission is checked only after all fields are copied, so a refusal
                 // still leaves the entity filled but writes nothing.
-                PermissionValidatorBLL.valPermissao(Tela.Funcionario, TipoPermissionEnumerator.Add);
-                LogBLL.save(TipoPermissionEnumerator.Add, log: Tela.Funcionario.logGravou(funcionario.Codigo.ToString()), tela: Tela.Funcionario, ignoraMetodo: false);
+                PermissionValidatorBLL.valPermissao(Tela.Funcionario, TipoPermissionEnumerator.Gravar);
+                LogBLL.save(TipoPermissionEnumerator.Gravar, log: Tela.Funcionario.logGravou(funcionario.Codigo.ToString()), tela: Tela.Funcionario, ignoraMetodo: false);
                 FuncionarioBLL.saveTransaction(funcionario);
                 this.txtCodigo.IsEnabled = false;
                 // saveTransaction sets the Ide for a new record, so the identifier is shown only

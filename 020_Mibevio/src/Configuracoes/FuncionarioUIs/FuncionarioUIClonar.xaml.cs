@@ -29,7 +29,7 @@ namespace MibeVio.Configuracoes.FuncionarioUIs
             App.valCurrentUserActive(default);
             InitializeComponent();
 
-            LogBLL.save(Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.VISUALIZAR, Tela.FuncionarioClonar.logAcessou(), Tela.FuncionarioClonar);
+            LogBLL.save(Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Tela.FuncionarioClonar.logAcessou(), Tela.FuncionarioClonar);
 
             clearForm();
         }

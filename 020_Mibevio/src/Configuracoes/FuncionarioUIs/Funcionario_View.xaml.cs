@@ -78,7 +78,7 @@ namespace MibeVio.Configuracoes.FuncionarioUIs
         {
             try
             {
-                BLL.PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarFuncionario, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.baixar);
+                BLL.PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarFuncionario, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
 
                 // Must be read before the new source is attached, because attaching it starts
                 // fetches that read strNome.
@@ -208,7 +208,7 @@ namespace MibeVio.Configuracoes.FuncionarioUIs
             try
             {
                 validSelectedRow();
-                PermissionValidatorBLL.valPermissao(Tela.Funcionario, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.deletar);
+                PermissionValidatorBLL.valPermissao(Tela.Funcionario, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar);
 
                 // Codigo and Nome come from the selected item, while Ide is read from the row at
                 // handle -1.
@@ -223,10 +223,10 @@ namespace MibeVio.Configuracoes.FuncionarioUIs
                 {
                     // The permission is checked again after the user confirms, so the check
                     // applies at the moment of deletion and not only before the prompt.
-                    PermissionValidatorBLL.valPermissao(Tela.Funcionario, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.deletar);
+                    PermissionValidatorBLL.valPermissao(Tela.Funcionario, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar);
                     // The log entry is written before the delete call, using the code and name
                     // read from the grid.
-                    LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.deletar, Tela.Funcionario.logApagou(codigo + " - " + nome), Tela.Funcionario, false);
+                    LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar, Tela.Funcionario.logApagou(codigo + " - " + nome), Tela.Funcionario, false);
 
                     FuncionarioBLL.del(FuncionarioBLL.get(ide));
                     updateGrid();
@@ -337,7 +337,7 @@ namespace MibeVio.Configuracoes.FuncionarioUIs
         {
             try
             {
-                BLL.PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteSincronizarDigitais, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.baixar);
+                BLL.PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteSincronizarDigitais, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
                 // The splash screen is hidden on both the success path and the exception path, so
                 // a failed sync does not leave it showing.
                 App.initializeSplashScreen($"Sincronizando as digitais de funcionários.");

@@ -41,7 +41,7 @@ namespace MibeVio.Configuracoes.LogUIs
             App.valCurrentUserActive(Login.@get.TipoSerial);
             // The permission check runs before any log is listed, so a user without view rights
             // never reaches the query.
-            PermissionValidatorBLL.valPermissao(Tela.LogAvancado, TipoPermissionEnumerator.Visualizar);
+            PermissionValidatorBLL.valPermissao(Tela.LogAvancado, TipoPermissionEnumerator.Permitir);
 
             // Identificador is set before the first load so FetchRows reads this item; with an
             // empty Guid no grid is loaded at construction.

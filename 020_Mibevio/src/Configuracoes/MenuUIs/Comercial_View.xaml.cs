@@ -106,7 +106,7 @@ namespace MibeVio.Configuracoes.MenuUIs
 
             // Panels stay collapsed unless this check returns true and the branch enables the
             // commercial chart.
-            if (PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.Widget_Comercial, TipoPermissionEnumerator.VISUALIZACAO))
+            if (PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.Widget_Comercial, TipoPermissionEnumerator.Permitir))
             {
                 if (Login.get.Filial.isInicializarGraficoComercial())
                 {

@@ -47,7 +47,7 @@ namespace MibeVio.Configuracoes.OperacaoUIs
         {
             try
             {
-                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarOperacao, PermissionValidatorEnumerators.TipoPermissionEnumerator.RECORDSEARCH);
+                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarOperacao, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
 
                 this.criteria = txtSearch_Nome.getStringValue();
 
@@ -122,7 +122,7 @@ namespace MibeVio.Configuracoes.OperacaoUIs
                 validSelectedRow();
                 CommonBLL.verifBlockedByModoBridge();
 
-                PermissionValidatorBLL.valPermissao(Tela.Operacao, PermissionValidatorEnumerators.TipoPermissionEnumerator.DELETAR);
+                PermissionValidatorBLL.valPermissao(Tela.Operacao, PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar);
 
                 String codigo = gridControl.getStringValueFromSelectedItem("Codigo");
                 String descricao = gridControl.getStringValueFromSelectedItem("Nome");
@@ -136,7 +136,7 @@ namespace MibeVio.Configuracoes.OperacaoUIs
                     // The audit entry is written only after the delete succeeds; if del throws, no
                     // log entry is made and the grid is not refreshed.
                     OperacaoBLL.del(gridControl.getIdeFromSelectedItemAndValidateRow("Ide"));
-                    LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.DELETAR,
+                    LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar,
                                 Tela.Operacao.logApagou(Tela.Operacao.logApagou(codigo)),
                                 Tela.Operacao);
                     refreshGrid();

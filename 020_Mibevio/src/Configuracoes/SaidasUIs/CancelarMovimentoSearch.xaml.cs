@@ -242,13 +242,13 @@ namespace MibeVio.Configuracoes.SaidasUIs
                 //Motivo Cancelar Movimento
                 if (tipoMotivoDesconto.Equals(MotivoCancelamento.TIPO_CANCELAMENTO.CANCELAR))
                 {
-                    if (PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Tela.MotivoCancelamentoMovimento, TipoPermissionEnumerator.MostrarAvisos))
+                    if (PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Tela.MotivoCancelamentoMovimento, TipoPermissionEnumerator.Permitir))
                         throw new ExceptionFP("Obrigatório motivo para cancelar movimento.");
                 }
 
                 //Motivo de Desconto em Movimento
                 if (tipoMotivoDesconto.Equals(MotivoCancelamento.TIPO_CANCELAMENTO.DESCONTO_ITENS) && 
-                    PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Tela.MotivoDescontoMovimento, TipoPermissionEnumerator.MostrarAvisos))
+                    PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Tela.MotivoDescontoMovimento, TipoPermissionEnumerator.Permitir))
                     throw new ExceptionFP("Obrigatório motivo para desconto no movimento.");
             }
         }

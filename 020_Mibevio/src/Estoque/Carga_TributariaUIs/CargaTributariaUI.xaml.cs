@@ -59,8 +59,8 @@ namespace MibeVio.Estoque.Carga_TributariaUIs
             App.valCurrentUserActive(Login.get.TipoSerial);
             InitializeComponent();
             BLL.CommonBLL.verifBlockedByModoBridge();
-            PermissionValidatorBLL.valPermissao(Tela.Carga_Tributaria, PermissionValidatorEnumerators.TipoPermissionEnumerator.Entrar);
-            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Entrar, Tela.Carga_Tributaria.logAcessou(), Tela.Carga_Tributaria);
+            PermissionValidatorBLL.valPermissao(Tela.Carga_Tributaria, PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar);
+            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, Tela.Carga_Tributaria.logAcessou(), Tela.Carga_Tributaria);
 
             cbTabela.fillByEnum<CargaTributariaEnumerator.TipoTabelaTributaria>();
 

@@ -163,8 +163,8 @@ namespace MibeVio.Estoque.Carga_TributariaUIs
                 {
                     // The delete permission is checked only after the user confirms, and the log
                     // entry is written before the record is removed.
-                    PermissionValidatorBLL.valPermissao(Tela.Carga_Tributaria, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Excluir);
-                    LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Excluir, Tela.Carga_Tributaria.logApagou(gID.ToString()), Tela.Carga_Tributaria);
+                    PermissionValidatorBLL.valPermissao(Tela.Carga_Tributaria, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar);
+                    LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar, Tela.Carga_Tributaria.logApagou(gID.ToString()), Tela.Carga_Tributaria);
                     Carga_TributariaBLL.del(gID);
                     updateLinq();
                 }

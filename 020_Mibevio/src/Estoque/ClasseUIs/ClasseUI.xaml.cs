@@ -40,8 +40,8 @@ namespace MibeVio.Estoque.ClasseUIs
             this.InitializeComponent();
             App.valCurrentUserActive(Login.get.TipoSerial);
             CommonBLL.verifBlockedByModoBridge();
-            PermissionValidatorBLL.valPermissao(Tela.Classe, PermissionValidatorEnumerators.TipoPermissionEnumerator.INCLUIR_REGISTRO_DE);
-            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.INCLUIR_REGISTRO_DE, Tela.Classe.logAcessou(), Tela.Classe);
+            PermissionValidatorBLL.valPermissao(Tela.Classe, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
+            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar, Tela.Classe.logAcessou(), Tela.Classe);
             clearForm();
         }
 

@@ -37,7 +37,7 @@ namespace MibeVio.Estoque.ClasseUIs
         {
             try
             {
-                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarClasse, TipoPermissionEnumerator.Menu);
+                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarClasse, TipoPermissionEnumerator.Permitir);
                 // Cleared only after the permission check, so a denial message stays visible.
                 winPai.bResult.Content = String.Empty;
                 strNome = txtSearch_Nome.Text;
@@ -128,7 +128,7 @@ namespace MibeVio.Estoque.ClasseUIs
             {
                 CommonBLL.verifBlockedByModoBridge();
                 validSelectedRow();
-                PermissionValidatorBLL.valPermissao(Tela.Classe, TipoPermissionEnumerator.Permissao, null);
+                PermissionValidatorBLL.valPermissao(Tela.Classe, TipoPermissionEnumerator.Permitir, null);
                 String cod = gridControl.GetCellDisplayText(int.Parse(tableView1.Grid.GetSelectedRowHandles().GetValue(0).ToString()), tableView1.Grid.Columns[0]).ToString();
                 String codNome = gridControl.GetCellDisplayText(int.Parse(tableView1.Grid.GetSelectedRowHandles().GetValue(0).ToString()), tableView1.Grid.Columns[1]).ToString();
                 // The prompt shows code then name, taken from Columns[0] and Columns[1].

@@ -51,9 +51,9 @@ namespace MibeVio.Estoque.Classificacao_MercadologicaUIs
         {
             InitializeComponent();
             BLL.CommonBLL.verifBlockedByModoBridge();
-            BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.Classificacao_Mercadologica, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.INCLUSAO);
+            BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.Classificacao_Mercadologica, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
             // The access is logged only after both checks have passed.
-            BLL.LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.INCLUSAO, Entity.Tela.Classificacao_Mercadologica.logAcessou(), Entity.Tela.Setor);
+            BLL.LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar, Entity.Tela.Classificacao_Mercadologica.logAcessou(), Entity.Tela.Setor);
             clearForm();
 
             // The handler is registered for the TextEdit class, not this window, so every TextEdit
@@ -176,7 +176,7 @@ namespace MibeVio.Estoque.Classificacao_MercadologicaUIs
             {
                 // Saving needs ALTERACAO, not the INCLUSAO that opening checked, so a user may be
                 // able to open the screen and still fail to save.
-                BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.Classificacao_Mercadologica, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.ALTERACAO);
+                BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.Classificacao_Mercadologica, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
 
                 obj.Filial = this.ocFilial.Filial.Codigo;
                 // A null sector is replaced by an empty Setor so the save never gets a null Setor.
@@ -185,7 +185,7 @@ namespace MibeVio.Estoque.Classificacao_MercadologicaUIs
                 // obj is passed by ref, so the saved record may be replaced, for example with
                 // generated ids, before the log line below reads them.
                 BLL.Classificacao_MercadologicaBLL.save(ref obj);
-                BLL.LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.ALTERACAO, Entity.Tela.Setor.logGravou("ClasseID: " + obj.ClasseId + ", SubclasseID: " + obj.SubclasseId + ", GrupoID: " + obj.GrupoId + ", Familia: " + obj.FamiliaId), Entity.Tela.Classificacao_Mercadologica);
+                BLL.LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar, Entity.Tela.Setor.logGravou("ClasseID: " + obj.ClasseId + ", SubclasseID: " + obj.SubclasseId + ", GrupoID: " + obj.GrupoId + ", Familia: " + obj.FamiliaId), Entity.Tela.Classificacao_Mercadologica);
                 bStatus.Content = "Gravado";
 
                 if (close) this.Close();

@@ -65,7 +65,7 @@ namespace MibeVio.Estoque.Classificacao_MercadologicaUIs
         {
             try
             {
-                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarClassificacaoMercadologica, TipoPermissionEnumerator.Visualizar); ;
+                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarClassificacaoMercadologica, TipoPermissionEnumerator.Permitir); ;
                 criteria = txtSearch_Nome.Text;
 
                 var source = new InfiniteSource { ElementType = typeof(Classificacao_Mercadologica), AreSourceRowsThreadSafe = true };
@@ -188,7 +188,7 @@ namespace MibeVio.Estoque.Classificacao_MercadologicaUIs
                 CommonBLL.verifBlockedByModoBridge();
                 validSelectedRow();
                 winPai.bResult.Content = string.Empty;
-                PermissionValidatorBLL.valPermissao(Tela.Classificacao_Mercadologica, TipoPermissionEnumerator.Deletar, null);
+                PermissionValidatorBLL.valPermissao(Tela.Classificacao_Mercadologica, TipoPermissionEnumerator.Apagar, null);
                 String ide = gridControl.GetCellDisplayText(Int32.Parse(tableView1.Grid.GetSelectedRowHandles().GetValue(0).ToString()), tableView1.Grid.Columns[0]).ToString();
                 String nivel1 = gridControl.GetCellDisplayText(Int32.Parse(tableView1.Grid.GetSelectedRowHandles().GetValue(0).ToString()), tableView1.Grid.Columns[1]).ToString();
                 String nivel2 = gridControl.GetCellDisplayText(Int32.Parse(tableView1.Grid.GetSelectedRowHandles().GetValue(0).ToString()), tableView1.Grid.Columns[2]).ToString();
@@ -216,7 +216,7 @@ namespace MibeVio.Estoque.Classificacao_MercadologicaUIs
                     // The log entry is written only after del returns; if del throws, nothing is
                     // logged and the grid is not refreshed.
                     Classificacao_MercadologicaBLL.del(new Guid(ide));
-                    LogBLL.save(TipoPermissionEnumerator.Deletar, Tela.Classificacao_Mercadologica.logApagou("Ide: " + ide + " " + nivel), Tela.Mesa, false);
+                    LogBLL.save(TipoPermissionEnumerator.Apagar, Tela.Classificacao_Mercadologica.logApagou("Ide: " + ide + " " + nivel), Tela.Mesa, false);
                     updateGrid();
                 }
             }

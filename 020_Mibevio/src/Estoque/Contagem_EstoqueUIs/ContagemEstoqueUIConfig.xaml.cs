@@ -21,8 +21,8 @@ namespace MibeVio.Estoque.Contagem_EstoqueUIs
 
         public ContagemEstoqueUIConfig(Saida_Config saidaConfig)
         {  
-            BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.AcessarTelaDeContagemConfig, TipoPermissionEnumerator.SemPermissao);
-            BLL.LogBLL.save(TipoPermissionEnumerator.SemPermissao, Entity.Tela.AcessarTelaDeContagemConfig.logAcessou(), Entity.Tela.AcessarTelaDeContagemConfig, false);
+            BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.AcessarTelaDeContagemConfig, TipoPermissionEnumerator.Acessar);
+            BLL.LogBLL.save(TipoPermissionEnumerator.Acessar, Entity.Tela.AcessarTelaDeContagemConfig.logAcessou(), Entity.Tela.AcessarTelaDeContagemConfig, false);
             // The permission check and the access log both run before InitializeComponent, so a
             // denied user fails before any control or config is loaded.
             InitializeComponent();

@@ -112,8 +112,8 @@ namespace MibeVio.Estoque.Contagem_EstoqueUIs
             // throws before any data is loaded. The access log is written only if both pass.
             App.valCurrentUserActive(Keys.TIPO_SERIAL.AD);
             InitializeComponent();
-            PermissionValidatorBLL.valPermissao(Tela.Contagem_Estoque, TipoPermissionEnumerator.Acesso);
-            LogBLL.save(TipoPermissionEnumerator.Acesso, Tela.Contagem_Estoque.logAcessou(), Tela.Contagem_Estoque);
+            PermissionValidatorBLL.valPermissao(Tela.Contagem_Estoque, TipoPermissionEnumerator.Acessar);
+            LogBLL.save(TipoPermissionEnumerator.Acessar, Tela.Contagem_Estoque.logAcessou(), Tela.Contagem_Estoque);
 
             cbTipoEfetivacao.Items.AddRange(EnumExtends<Movimento.TIPO_CONTAGEM>.toList().Select(i => i.getItemFromCharEnum()).ToArray());
             cbTipoAtualizacao.Items.AddRange(EnumExtends<Movimento.TIPO_ATUALIZACAO_ITEM>.toList().Select(i => i.getItemFromEnum()).ToArray());
@@ -278,9 +278,9 @@ namespace MibeVio.Estoque.Contagem_EstoqueUIs
             }
             // Without the effectuate permission, another user must authorize in the password
             // dialog. That user then replaces Vendedor on the movement.
-            if (!PermissionValidatorBLL.valPermissaoBool(Tela.Contagem_Estoque_Efetivar, TipoPermissionEnumerator.Criar, Login.get.User))
+            if (!PermissionValidatorBLL.valPermissaoBool(Tela.Contagem_Estoque_Efetivar, TipoPermissionEnumerator.Permitir, Login.get.User))
             {
-                MibeVio.Comercial.SaidaUIs.Venda_RapidaUI_ExigeSenhaUser ExigeSenhaUI = new MibeVio.Comercial.SaidaUIs.Venda_RapidaUI_ExigeSenhaUser(Tela.Contagem_Estoque_Efetivar, TipoPermissionEnumerator.Criar, false);
+                MibeVio.Comercial.SaidaUIs.Venda_RapidaUI_ExigeSenhaUser ExigeSenhaUI = new MibeVio.Comercial.SaidaUIs.Venda_RapidaUI_ExigeSenhaUser(Tela.Contagem_Estoque_Efetivar, TipoPermissionEnumerator.Permitir, false);
                 ExigeSenhaUI.ShowDialog();
                 if (!ExigeSenhaUI.blnValidado)
                     throw new ExceptionFP("Usuário sem permissao para efetivar ajuste de estoque.");
@@ -295,9 +295,9 @@ namespace MibeVio.Estoque.Contagem_EstoqueUIs
                 throw new ExceptionFP("Contagem de estoque já desefetivada.");
             // The same authorization rule applies to reversal. The authorizing user becomes
             // Vendedor.
-            if (!PermissionValidatorBLL.valPermissaoBool(Tela.PermiteDesefetivarContagemDeEstoque, TipoPermissionEnumerator.Criar, Login.get.User))
+            if (!PermissionValidatorBLL.valPermissaoBool(Tela.PermiteDesefetivarContagemDeEstoque, TipoPermissionEnumerator.Permitir, Login.get.User))
             {
-                MibeVio.Comercial.SaidaUIs.Venda_RapidaUI_ExigeSenhaUser ExigeSenhaUI = new MibeVio.Comercial.SaidaUIs.Venda_RapidaUI_ExigeSenhaUser(Tela.PermiteDesefetivarContagemDeEstoque, TipoPermissionEnumerator.Criar, false);
+                MibeVio.Comercial.SaidaUIs.Venda_RapidaUI_ExigeSenhaUser ExigeSenhaUI = new MibeVio.Comercial.SaidaUIs.Venda_RapidaUI_ExigeSenhaUser(Tela.PermiteDesefetivarContagemDeEstoque, TipoPermissionEnumerator.Permitir, false);
                 ExigeSenhaUI.ShowDialog();
                 if (!ExigeSenhaUI.blnValidado)
                     throw new ExceptionFP("Usuário sem permissao para desefetivar contagem de estoque.");
@@ -319,7 +319,7 @@ namespace MibeVio.Estoque.Contagem_EstoqueUIs
         {
             // The stock and difference columns are shown only when the user lacks the negative
             // permission that hides stock differences.
-            colProdutoDivergencia.Visible = colProdutoEstoque.Visible = PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteVisualizarDiferencaEstoqueNaContagem, TipoPermissionEnumerator.Criar, null);
+            colProdutoDivergencia.Visible = colProdutoEstoque.Visible = PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteVisualizarDiferencaEstoqueNaContagem, TipoPermissionEnumerator.Permitir, null);
         }
 
         #endregion
@@ -496,7 +496,7 @@ namespace MibeVio.Estoque.Contagem_EstoqueUIs
                     // The reversal receives listMP. In paged mode that may be only the last page
                     // fetched.
                     Estoque_AtualBLL.desefetivarContagemEstoqueTransaction(this.selMov, this.listMP);
-                    LogBLL.save(TipoPermissionEnumerator.Criar, $"Desefetivou a contagem de estoque {selMov.getSeqOrIde} da filial {selMov.Filial__Codigo}", Tela.PermiteDesefetivarContagemDeEstoque, Login.get.User);
+                    LogBLL.save(TipoPermissionEnumerator.Permitir, $"Desefetivou a contagem de estoque {selMov.getSeqOrIde} da filial {selMov.Filial__Codigo}", Tela.PermiteDesefetivarContagemDeEstoque, Login.get.User);
 
                     this.bStatus.Content = "Contagem desefetivada!";
                 }
@@ -927,7 +927,7 @@ namespace MibeVio.Estoque.Contagem_EstoqueUIs
             {
                 this.validExcluirProduto();
                 // Removal needs the item-removal permission and a count that is not effectuated.
-                PermissionValidatorBLL.valPermissao(Tela.Permite_Retirar_Item_Contagem, TipoPermissionEnumerator.Criar);
+                PermissionValidatorBLL.valPermissao(Tela.Permite_Retirar_Item_Contagem, TipoPermissionEnumerator.Permitir);
                 this.fillListProdutos();
                 using (Popup_Remove PR = new Popup_Remove(false))
                 {
@@ -1460,7 +1460,7 @@ namespace MibeVio.Estoque.Contagem_EstoqueUIs
             try
             {
                 BLL.PermissionValidatorBLL.valPermissaoNegativa(Entity.Tela.NaoPermiteVisualizarDiferencaEstoqueNaContagem,
-                TipoPermissionEnumerator.Criar);
+                TipoPermissionEnumerator.Permitir);
 
                 EstoqueContagemRelatorioParameters estoqueContagemRelatorioParameters = new EstoqueContagemRelatorioParameters
                 {

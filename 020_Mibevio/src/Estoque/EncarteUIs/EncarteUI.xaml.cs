@@ -51,7 +51,7 @@ namespace MibeVio.Estoque.EncarteUIs
 
             // Cost column and cost field are shown only when the user lacks the negative
             // permission that hides cost prices.
-            colCusto.Visible = BLL.PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteVerPrecoDeCustoProduto, TipoPermissionEnumerator.Tela);
+            colCusto.Visible = BLL.PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteVerPrecoDeCustoProduto, TipoPermissionEnumerator.Permitir);
 
             llyCustoProduto.Visibility = colCusto.Visible.toVisibility();
             fillTipoData();

@@ -176,7 +176,7 @@ namespace MibeVio.Estoque.EncarteUIs
                 //Verificar
                 BLL.CommonBLL.verifBlockedByModoBridge();
                 //Validar Permissão
-                BLL.PermissionValidatorBLL.valPermissao(Tela.ClonarEncarte, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.INSERIR);
+                BLL.PermissionValidatorBLL.valPermissao(Tela.ClonarEncarte, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
 
                 gridControl.validSelectedRow();
                 Encarte encarte = gridControl.getSelectedItem<Encarte>();

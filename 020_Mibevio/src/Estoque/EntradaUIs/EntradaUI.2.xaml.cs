@@ -217,7 +217,7 @@ namespace MibeVio.Estoque.EntradaUIs
                 MovimentoBLL.alteraVendedorObrigatorio(selObject, true, configTela.HabilitarVendedor2);
                 fillFuncionario();
             }
-            fieldVendedor.IsEnabled = fieldVendedor2.IsEnabled = selObject.Cli_For.Vendedor_Obrigatorio.Ide.isEmpty() || BLL.PermissionValidatorBLL.valPermissaoBool(Entity.Tela.Altera_Vendedor_Obrigatorio_Cliente, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.MODIFICAR, Entity.Login.get.User);
+            fieldVendedor.IsEnabled = fieldVendedor2.IsEnabled = selObject.Cli_For.Vendedor_Obrigatorio.Ide.isEmpty() || BLL.PermissionValidatorBLL.valPermissaoBool(Entity.Tela.Altera_Vendedor_Obrigatorio_Cliente, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Entity.Login.get.User);
         }
 
 

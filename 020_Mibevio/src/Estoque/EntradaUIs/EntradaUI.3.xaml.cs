@@ -454,7 +454,7 @@ namespace MibeVio.Estoque.EntradaUIs
         }
         public void callExigeSenhaUser(Tela telaPermissao, bool validaPermissaoNegativa = false)
         {
-            var fs = new Venda_RapidaUI_ExigeSenhaUser(telaPermissao, PermissionValidatorEnumerators.TipoPermissionEnumerator.DIRETA, validaPermissaoNegativa);
+            var fs = new Venda_RapidaUI_ExigeSenhaUser(telaPermissao, PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, validaPermissaoNegativa);
             fs.ShowDialog();
             userLiberou = fs.userLiberou;
             // The approving user is recorded even when validation fails, before the exception is

@@ -144,7 +144,7 @@ namespace MibeVio.Estoque.EntradaUIs
                     // cancelled; closing the dialog without cancelling keeps the entry effective.
                     if (selObject.Dados_NFe.Cancelado)
                     {
-                        LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.ACL, "Cancelou NF-e saída Filial " + selObject.Filial.Codigo + " Ide " + selObject.Ide, Tela.Cancelar_NFCe);
+                        LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, "Cancelou NF-e saída Filial " + selObject.Filial.Codigo + " Ide " + selObject.Ide, Tela.Cancelar_NFCe);
                         // Permission is checked again inside callDesefetivar, and the user is
                         // still asked to confirm the reversal.
                         callDesefetivar(true);
@@ -193,7 +193,7 @@ namespace MibeVio.Estoque.EntradaUIs
                     PermissionValidatorBLL.valPermissao(Tela.InutilizarNF);
                     // The access is logged before the dialog opens, so it is recorded even if the
                     // user closes it without voiding numbers.
-                    LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.ACL, Tela.InutilizarNF.logAcessou(), Tela.InutilizarNF);
+                    LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, Tela.InutilizarNF.logAcessou(), Tela.InutilizarNF);
                     SaidaUI_InutilizacaoNFe x = new SaidaUI_InutilizacaoNFe(selObject, true);
                     x.ShowDialog();
                     fillDocFiscais();
@@ -309,7 +309,7 @@ namespace MibeVio.Estoque.EntradaUIs
                         MovimentoBLL.desefetivarEntradaTransaction(selObject);
 
                         fillIconEfetivado();
-                        LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.ACL, "Desefetivou entrada Filial " + selObject.Filial.Codigo + " Ide " + selObject.Ide, Tela.Desefetivar_Entrada);
+                        LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, "Desefetivou entrada Filial " + selObject.Filial.Codigo + " Ide " + selObject.Ide, Tela.Desefetivar_Entrada);
                         bStatus.Content = "Desefetivado com sucesso";
                     }
                     else
@@ -412,7 +412,7 @@ namespace MibeVio.Estoque.EntradaUIs
                     {
                         // Requires the delete (EXC) permission on the Entrada screen, separate
                         // from the desefetivar permission.
-                        PermissionValidatorBLL.valPermissao(Tela.Entrada, PermissionValidatorEnumerators.TipoPermissionEnumerator.EXC);
+                        PermissionValidatorBLL.valPermissao(Tela.Entrada, PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar);
 
                         MovimentoBLL.apagarMovimento(selObject, Tela.Entrada);
                         clearForm();

@@ -69,7 +69,7 @@ public partial class EntradaUI : DevExpress.Xpf.Core.ThemedWindow
             selObject.Cli_For = Cli_ForBLL.get(selObject.Cli_For.Ide);
             lblCliente__Nome.Label = selObject.Cli_For.Nome;
 
-            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Cadastro, string.Format("Funcionário {0} acessou a tela de edição dos dados do cliente: {1} no movimento: {2}", Login.get.copyUser.Apelido, selObject.Cli_For.Ide, selObject.Ide),
+            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, string.Format("Funcionário {0} acessou a tela de edição dos dados do cliente: {1} no movimento: {2}", Login.get.copyUser.Apelido, selObject.Cli_For.Ide, selObject.Ide),
                 Tela.Saida, selObject.Ide);
         }
         catch (Exception ex)
@@ -228,7 +228,7 @@ public partial class EntradaUI : DevExpress.Xpf.Core.ThemedWindow
             // Asks for the password only when the product requires one and the user's permission
             // makes it mandatory. It runs after the item was added, so an exception here still
             // triggers the restore in the catch.
-            if (selProduto.ExigeSenha && PermissionValidatorBLL.valPermissaoNegativaObrigatoriedadeBool(Tela.LiberarProdutoComSenha, PermissionValidatorEnumerators.TipoPermissionEnumerator.Obrigatoriedade))
+            if (selProduto.ExigeSenha && PermissionValidatorBLL.valPermissaoNegativaObrigatoriedadeBool(Tela.LiberarProdutoComSenha, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir))
                 callExigeSenhaUser(Tela.LiberarProdutoComSenha);
 
             SaidaUILancarImposto saidaUILancarImposto = new SaidaUILancarImposto(movProd, selObject);
@@ -534,7 +534,7 @@ public partial class EntradaUI : DevExpress.Xpf.Core.ThemedWindow
     {
         try
         {
-            PermissionValidatorBLL.valPermissao(Tela.PermiteEditarItensMovimento, PermissionValidatorEnumerators.TipoPermissionEnumerator.Obrigatoriedade);
+            PermissionValidatorBLL.valPermissao(Tela.PermiteEditarItensMovimento, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
             
             var ide = Extensions.getIdeFromSelectedItemAndValidateRow(gridControl, "Ide");
             
@@ -595,7 +595,7 @@ public partial class EntradaUI : DevExpress.Xpf.Core.ThemedWindow
             if (selObject.Ide.isEmpty())
                 throw new ExceptionFP("Encontre ou grave uma sequência antes");
             
-            PermissionValidatorBLL.valPermissao(Tela.VisualizarProdutosEncomendadosNaEntrada, PermissionValidatorEnumerators.TipoPermissionEnumerator.Obrigatoriedade);
+            PermissionValidatorBLL.valPermissao(Tela.VisualizarProdutosEncomendadosNaEntrada, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
             EntradaUIProdutosEncomenda p = new EntradaUIProdutosEncomenda(selObject.ProdutosOnlyEntradaSaida);
             p.ShowDialog();
         }
@@ -712,7 +712,7 @@ public partial class EntradaUI : DevExpress.Xpf.Core.ThemedWindow
         {
             bStatus.resetContent();
 
-            if (!PermissionValidatorBLL.valPermissaoBool(Tela.Altera_Vendedor_Obrigatorio_Cliente, PermissionValidatorEnumerators.TipoPermissionEnumerator.Obrigatoriedade,
+            if (!PermissionValidatorBLL.valPermissaoBool(Tela.Altera_Vendedor_Obrigatorio_Cliente, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir,
                     Login.get.User) && !selObject.Cli_For.Vendedor_Obrigatorio.Codigo.Equals(0))
                 throw new ExceptionFP("Não é possível alterar vendedor para clientes com vendedor obrigatório. Verifique sua permissão");
 
@@ -797,7 +797,7 @@ public partial class EntradaUI : DevExpress.Xpf.Core.ThemedWindow
     {
         try
         {
-            PermissionValidatorBLL.valPermissao(Tela.PermiteVisualizarPendenciaNaEntrada, PermissionValidatorEnumerators.TipoPermissionEnumerator.Obrigatoriedade);
+            PermissionValidatorBLL.valPermissao(Tela.PermiteVisualizarPendenciaNaEntrada, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
             EntradaUIProdutoPendenteEntregaProgramada produtosPendentesEntregaProgramada = new EntradaUIProdutoPendenteEntregaProgramada(selObject);
 
             if (produtosPendentesEntregaProgramada.itensPendentes.isEmpty())
@@ -818,7 +818,7 @@ public partial class EntradaUI : DevExpress.Xpf.Core.ThemedWindow
     {
         try
         {
-            PermissionValidatorBLL.valPermissao(Tela.PermiteAlterarDataRecebimentoNaTelaDeEntrada, PermissionValidatorEnumerators.TipoPermissionEnumerator.Obrigatoriedade);
+            PermissionValidatorBLL.valPermissao(Tela.PermiteAlterarDataRecebimentoNaTelaDeEntrada, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
             selecionarBotaoDataRecebimento();
             txtNotaEntradaRecebimento.IsEnabled = true;
             txtNotaEntradaRecebimento.Focus();
@@ -843,7 +843,7 @@ public partial class EntradaUI : DevExpress.Xpf.Core.ThemedWindow
             txtNotaEntradaRecebimento.IsEnabled = false;
             bStatus.Content = "A data de recebimento foi alterada.";
           
-            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Cadastro,  Tela.Entrada.logGravou(selObject.getSeqOrIde), Tela.Entrada, false);
+            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir,  Tela.Entrada.logGravou(selObject.getSeqOrIde), Tela.Entrada, false);
         }
         catch (Exception ex)
         {

@@ -106,7 +106,7 @@ namespace MibeVio.Estoque.EntradaUIs {
             // after it passes.
             PermissionValidatorBLL.valPermissao(Tela.Entrada);
 
-            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.AcessarTela, Tela.Entrada.logAcessou(), Tela.Entrada);
+            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, Tela.Entrada.logAcessou(), Tela.Entrada);
             configTela = BLL.Configs.Entrada_ConfigBLL.get();
             bloqueiaCampoCaixasComByPermissao();
             if(configTela.AbrirMaximizado)

@@ -61,11 +61,11 @@ namespace MibeVio.Estoque.EntradaUIs
 
             // The Qtde column shows for superusers, or when the user lacks the permission that
             // hides items in this check.
-            colQtdeConf.Visible = Login.get.User.Permissao_Grupo.Superusuario || !PermissionValidatorBLL.valPermissaoBool(Tela.NaoPermiteVerItensNaConferenciaDaEntrada, TipoPermissionEnumerator.Dinamica);
+            colQtdeConf.Visible = Login.get.User.Permissao_Grupo.Superusuario || !PermissionValidatorBLL.valPermissaoBool(Tela.NaoPermiteVerItensNaConferenciaDaEntrada, TipoPermissionEnumerator.Permitir);
             // Assigning EditValue raises chkQtdManual_EditValueChanged, which writes the same
             // value back into configTela.
             chkQtdManual.EditValue = configTela.QtdeManualEntrada;
-            chkExibirSomenteDivergentes.IsVisible = PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteVerItensNaConferenciaDaEntrada, TipoPermissionEnumerator.Dinamica);
+            chkExibirSomenteDivergentes.IsVisible = PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteVerItensNaConferenciaDaEntrada, TipoPermissionEnumerator.Permitir);
 
             fillForm();
         }
@@ -274,7 +274,7 @@ namespace MibeVio.Estoque.EntradaUIs
             // checks below it.
             if (exibirOnlyDivergentes)
                 ItemSouceMovimentoProduto = selMov.ProdutosAgrupadosConferenciaEntrada().Where(i => i.isDivergenteConferenciaEntrada()).ToList();
-            else if (PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteVerItensNaConferenciaDaEntrada, TipoPermissionEnumerator.Dinamica) 
+            else if (PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteVerItensNaConferenciaDaEntrada, TipoPermissionEnumerator.Permitir) 
                 || selMov.SituacaoMovimento.Equals(Movimento.SITUACAO_MOVIMENTO.CONFERENCIA_FINALIZADA.toInt()))
                 ItemSouceMovimentoProduto = selMov.ProdutosAgrupadosConferenciaEntrada();
             else
@@ -537,7 +537,7 @@ namespace MibeVio.Estoque.EntradaUIs
 
         private void validConferencia()
         {
-            if (selMov.isEfetivado() && !PermissionValidatorBLL.valPermissaoBool(Tela.PermiteFazerConferenciaDeMovimentoEfetivado, TipoPermissionEnumerator.Dinamica))
+            if (selMov.isEfetivado() && !PermissionValidatorBLL.valPermissaoBool(Tela.PermiteFazerConferenciaDeMovimentoEfetivado, TipoPermissionEnumerator.Permitir))
                 throw new ExceptionFP("Operação já efetivada não é permitido alterar");
         }
 

@@ -72,10 +72,10 @@ namespace MibeVio.Estoque.EntradaUIs
             // permission failure thrown here stops the window from opening.
             App.valCurrentUserActive();
 
-            PermissionValidatorBLL.valPermissao(Tela.ImportarProdutosMovimento, TipoPermissionEnumerator.Consulta);
+            PermissionValidatorBLL.valPermissao(Tela.ImportarProdutosMovimento, TipoPermissionEnumerator.Permitir);
 
             LogBLL.save(
-                PermissionValidatorEnumerators.TipoPermissionEnumerator.Consulta,
+                PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir,
                 Tela.ImportarProdutosMovimento.logAcessou(),
                 Tela.ImportarProdutosMovimento,
                 false);

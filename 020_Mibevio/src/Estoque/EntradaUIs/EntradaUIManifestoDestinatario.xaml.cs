@@ -62,8 +62,8 @@ namespace MibeVio.Estoque.EntradaUIs
             if (configTela.GerarEntradaEfetiva)
                 colGeradoEntrada.FieldName = "GeradoEntradaEfetivada";
 
-            PermissionValidatorBLL.valPermissao(Tela.ManifestoDestinatario, PermissionValidatorEnumerators.TipoPermissionEnumerator.ACESSAR);
-            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Acesso, Tela.ManifestoDestinatario.logAcessou(), Tela.ManifestoDestinatario);
+            PermissionValidatorBLL.valPermissao(Tela.ManifestoDestinatario, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
+            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, Tela.ManifestoDestinatario.logAcessou(), Tela.ManifestoDestinatario);
 
             updateLinq();
 

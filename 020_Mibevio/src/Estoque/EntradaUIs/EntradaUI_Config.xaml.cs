@@ -110,7 +110,7 @@ namespace MibeVio.Estoque.EntradaUIs
                 validForm();
                 // Edit permission is checked only on confirm, after form validation, so a user
                 // with access only can open the window but not save.
-                PermissionValidatorBLL.valPermissao(Tela.EntradaConfig, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Editar);
+                PermissionValidatorBLL.valPermissao(Tela.EntradaConfig, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
                 Entity.Configs.Entrada_Config config = new Entity.Configs.Entrada_Config()
                 {
                     Codigo_Padrao = Extensions.getStringValue(cbxCodigo),
@@ -150,7 +150,7 @@ namespace MibeVio.Estoque.EntradaUIs
                     config.NaoIntegraIpiBcDifal = false;
 
                 BLL.Configs.Entrada_ConfigBLL.save(config);
-                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Editar, "Gravou configurações da tela de Entrada", Tela.EntradaConfig);
+                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar, "Gravou configurações da tela de Entrada", Tela.EntradaConfig);
                 // Saved settings are not pushed into an open goods-receipt screen; the user must
                 // reopen it.
                 System.Windows.MessageBox.Show("Para que as configurações sejam aplicadas fecha e abra a tela novamente");

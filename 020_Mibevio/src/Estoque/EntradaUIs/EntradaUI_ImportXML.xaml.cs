@@ -136,7 +136,7 @@ namespace MibeVio.Estoque.EntradaUIs
             // The tabs stay disabled until an XML has been read successfully.
             tabDados.IsEnabled = false;
             
-            tableView1.AllowEditing = BLL.PermissionValidatorBLL.valPermissaoBool(Entity.Tela.PermiteAlterarXmlEntrada, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.EDIT);
+            tableView1.AllowEditing = BLL.PermissionValidatorBLL.valPermissaoBool(Entity.Tela.PermiteAlterarXmlEntrada, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
         }
 
         private void validOpenWindow()
@@ -479,7 +479,7 @@ namespace MibeVio.Estoque.EntradaUIs
                     Entity.CommonVr.hideSplashScreen();
                     // Going ahead requires either the edit permission or a password release; the
                     // message box then only warns that an entry for this note already exists.
-                    if (BLL.PermissionValidatorBLL.valPermissaoBool(Entity.Tela.PermiteEntradaNotaDuplicada, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.EDIT)
+                    if (BLL.PermissionValidatorBLL.valPermissaoBool(Entity.Tela.PermiteEntradaNotaDuplicada, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir)
                         || callLiberarPassword(Entity.Tela.PermiteEntradaNotaDuplicada))
                     {
                         MessageBox.Show("Já foi feito uma entrada referente a esta nota fiscal.");
@@ -1882,7 +1882,7 @@ namespace MibeVio.Estoque.EntradaUIs
         #endregion
 
         #region Liberação senha
-        public bool callLiberarPassword(Entity.Tela telaPermissao, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator type = Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.EDIT,
+        public bool callLiberarPassword(Entity.Tela telaPermissao, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator type = Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir,
             bool validaPermissaoNegativa = false)
         {
             bool validado = false;

@@ -23,8 +23,8 @@ namespace MibeVio.Estoque.EntradaUIs
             InitializeComponent();
             // Permission check comes before any data is loaded, so a user without query rights
             // gets no populated form.
-            BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.ReajustePrecoEntradaConfig, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Consultar);
-            BLL.LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Consultar, Entity.Tela.ReajustePrecoEntradaConfig.logAcessou(), Entity.Tela.ReajustePrecoEntradaConfig);
+            BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.ReajustePrecoEntradaConfig, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar);
+            BLL.LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, Entity.Tela.ReajustePrecoEntradaConfig.logAcessou(), Entity.Tela.ReajustePrecoEntradaConfig);
             BLL.ProdutoPrecoBLL.fillComboBoxFormaArredondamento(cbxTipoArredondamento);
             // Runs before the value combo is filled, so its selection here finds no item yet;
             // fillForm selects the stored value afterwards.

@@ -183,7 +183,7 @@ namespace MibeVio.Estoque.EntradaUIs
             {
                 // Throws when the user is restricted from viewing entries, so no query is started
                 // and the message goes to the result bar.
-                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarEntradas, TipoPermissionEnumerator.RESTRINGIR_VISUALIZACAO);
+                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarEntradas, TipoPermissionEnumerator.Permitir);
 
                 entradaParameter.Filial              = Login.get.Filial.Codigo;
                 entradaParameter.DateRange.StartDate = txtSearch_DataIN.getDateTimeValue();

@@ -40,8 +40,8 @@ namespace MibeVio.Estoque.FamiliaUIs
             this.InitializeComponent();
             App.valCurrentUserActive(Login.get.TipoSerial);
             CommonBLL.verifBlockedByModoBridge();
-            PermissionValidatorBLL.valPermissao(Tela.Familia, PermissionValidatorEnumerators.TipoPermissionEnumerator.INCLUIR_REGISTRO_DE);
-            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.INCLUIR_REGISTRO_DE, Tela.Familia.logAcessou(), Tela.Familia);
+            PermissionValidatorBLL.valPermissao(Tela.Familia, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
+            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar, Tela.Familia.logAcessou(), Tela.Familia);
             clearForm();
         }
 

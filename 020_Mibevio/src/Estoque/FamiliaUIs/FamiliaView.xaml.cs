@@ -37,7 +37,7 @@ namespace MibeVio.Estoque.FamiliaUIs
         {
             try
             {
-                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarFamilia, TipoPermissionEnumerator.Menu);
+                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarFamilia, TipoPermissionEnumerator.Permitir);
                 // Cleared only after the permission check, so a denial message stays visible.
                 winPai.bResult.Content = String.Empty;
                 strNome = txtSearch_Nome.Text;
@@ -128,7 +128,7 @@ namespace MibeVio.Estoque.FamiliaUIs
             {
                 CommonBLL.verifBlockedByModoBridge();
                 validSelectedRow();
-                PermissionValidatorBLL.valPermissao(Tela.Familia, TipoPermissionEnumerator.Permissao, null);
+                PermissionValidatorBLL.valPermissao(Tela.Familia, TipoPermissionEnumerator.Permitir, null);
                 String cod = gridControl.GetCellDisplayText(int.Parse(tableView1.Grid.GetSelectedRowHandles().GetValue(0).ToString()), tableView1.Grid.Columns[0]).ToString();
                 String codNome = gridControl.GetCellDisplayText(int.Parse(tableView1.Grid.GetSelectedRowHandles().GetValue(0).ToString()), tableView1.Grid.Columns[1]).ToString();
                 // The prompt shows code then name, taken from Columns[0] and Columns[1].

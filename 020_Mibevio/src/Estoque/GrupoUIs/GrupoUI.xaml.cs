@@ -40,8 +40,8 @@ namespace MibeVio.Estoque.GrupoUIs
             this.InitializeComponent();
             App.valCurrentUserActive(Login.get.TipoSerial);
             CommonBLL.verifBlockedByModoBridge();
-            PermissionValidatorBLL.valPermissao(Tela.Grupo, PermissionValidatorEnumerators.TipoPermissionEnumerator.INCLUIR_REGISTRO_DE);
-            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.INCLUIR_REGISTRO_DE, Tela.Grupo.logAcessou(), Tela.Grupo);
+            PermissionValidatorBLL.valPermissao(Tela.Grupo, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
+            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar, Tela.Grupo.logAcessou(), Tela.Grupo);
             clearForm();
         }
 

@@ -67,7 +67,7 @@ namespace MibeVio.Estoque.GrupoUIs
         {
             try
             {
-                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarGrupo, TipoPermissionEnumerator.VISUALIZAR);
+                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarGrupo, TipoPermissionEnumerator.Permitir);
                 GrupoView.strNome = this.txtSearch_Nome.Text;
 
                 InfiniteSource trans = new InfiniteSource() { ElementType = typeof(Grupo) };
@@ -160,7 +160,7 @@ namespace MibeVio.Estoque.GrupoUIs
                 // is reported first.
                 this.validSelectedRow();
                 this.winPai.bResult.Content = string.Empty;
-                PermissionValidatorBLL.valPermissao(Tela.Grupo, TipoPermissionEnumerator.DELETAR);
+                PermissionValidatorBLL.valPermissao(Tela.Grupo, TipoPermissionEnumerator.Apagar);
                 string ide = this.gridControl.GetCellDisplayText(int.Parse(this.tableView1.Grid.GetSelectedRowHandles().GetValue(0).ToString()), this.tableView1.Grid.Columns[0]).ToString();
                 // The second column supplies the name shown in the confirmation prompt, so the
                 // prompt reads as "code - name".

@@ -55,8 +55,8 @@ namespace MibeVio.Estoque.ImpostoUIs
             App.valCurrentUserActive(Entity.Login.get.TipoSerial);
             InitializeComponent();
             BLL.CommonBLL.verifBlockedByModoBridge();
-            BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.ICMS_UFs, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.validarSePossuiPermissaoAInclusao);
-            BLL.LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.validarSePossuiPermissaoAInclusao, Tela.ICMS_UFs.logAcessou(), Tela.ICMS_UFs, false);
+            BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.ICMS_UFs, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
+            BLL.LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar, Tela.ICMS_UFs.logAcessou(), Tela.ICMS_UFs, false);
             // clearForm preselects the origin from the branch UF, so an empty UF is rejected
             // before that happens.
             if (string.IsNullOrEmpty(Entity.Login.get.Filial.UF))
@@ -98,8 +98,8 @@ namespace MibeVio.Estoque.ImpostoUIs
                 obj.AliquotaEstrangeira = txtAliquotaEstrangeira.getDecimalValue();
                 // Every save marks the record with Normal status.
                 obj.Status = Util.Enumerators.Registro.Status.Normal.toInt();
-                BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.ICMS_UFs, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.validarSePossuiPermissaoAAlteracao);
-                BLL.LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.validarSePossuiPermissaoAAlteracao, Tela.ICMS_UFs.logGravou("ICMS UF origem " + obj.Origem + " - UF destino " + obj.Destino), Tela.ICMS_UFs, false);
+                BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.ICMS_UFs, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
+                BLL.LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar, Tela.ICMS_UFs.logGravou("ICMS UF origem " + obj.Origem + " - UF destino " + obj.Destino), Tela.ICMS_UFs, false);
                 BLL.ICMS_UFsBLL.save(obj);
                 bStatus.Content = "Gravado";
                 if (close)

@@ -28,8 +28,8 @@ namespace MibeVio.Estoque.ImpostoUIs
             // window is built.
             InitializeComponent();
             BLL.CommonBLL.verifBlockedByModoBridge();
-            BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.ICMS_UFs_Import, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.validarSePossuiPermissaoAConsulta);
-            BLL.LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.validarSePossuiPermissaoAConsulta, Entity.Tela.ICMS_UFs_Import.logPermitiu("Importou ICMS dos destinatários"), Entity.Tela.ICMS_UFs_Import, false);
+            BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.ICMS_UFs_Import, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
+            BLL.LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Entity.Tela.ICMS_UFs_Import.logPermitiu("Importou ICMS dos destinatários"), Entity.Tela.ICMS_UFs_Import, false);
             btnFechar.Visibility = Visibility.Collapsed;
             worker.DoWork += worker_DoWork;
             worker.WorkerReportsProgress = true;

@@ -100,7 +100,7 @@ namespace MibeVio.Estoque.ImpostoUIs
             {
                 BLL.CommonBLL.verifBlockedByModoBridge();
                 validSelectedRow();
-                BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.ICMS_UFs, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.validarSePossuiPermissaoAExclusao);
+                BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.ICMS_UFs, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar);
                 // Columns 0 and 2 are Ide and Destino in the XAML, so reordering the grid columns
                 // breaks this.
                 var ide = gridControl.GetCellDisplayText(int.Parse(tableView1.Grid.GetSelectedRowHandles().GetValue(0).ToString()), tableView1.Grid.Columns[0]).ToString();
@@ -111,7 +111,7 @@ namespace MibeVio.Estoque.ImpostoUIs
                 {
                     // The log entry is written only after the delete has succeeded.
                     BLL.ICMS_UFsBLL.del(Guid.Parse(ide));
-                    BLL.LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.validarSePossuiPermissaoAExclusao, Tela.ICMS_UFs.logApagou("ICMS destino " + ufDestino), Tela.ICMS_UFs, false);
+                    BLL.LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar, Tela.ICMS_UFs.logApagou("ICMS destino " + ufDestino), Tela.ICMS_UFs, false);
                     updateGrid();
                 }
             }
@@ -173,7 +173,7 @@ namespace MibeVio.Estoque.ImpostoUIs
             {
                 // This check fails when the user holds the NaoPermiteVisualizarIcmsUfs
                 // restriction.
-                BLL.PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarIcmsUfs, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.validarSePossuiPermissaoAConsulta);
+                BLL.PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarIcmsUfs, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
                 // The search text is copied when the search runs; later edits to the text box have
                 // no effect until the next search.
                 criteria = txtSearch_Nome.getStringValue();

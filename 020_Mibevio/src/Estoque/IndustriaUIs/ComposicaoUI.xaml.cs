@@ -82,7 +82,7 @@ namespace MibeVio.Estoque.IndustriaUIs
 
 			// Cost columns are shown to superusers, or to users without the restriction that hides
 			// cost prices.
-			colCusto.Visible = colCustoCalculado.Visible = (Login.get.User.Permissao_Grupo.Superusuario) || PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteVerPrecoDeCustoProduto, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.EspecialSair);
+			colCusto.Visible = colCustoCalculado.Visible = (Login.get.User.Permissao_Grupo.Superusuario) || PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteVerPrecoDeCustoProduto, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
 
 			clearForm();
 

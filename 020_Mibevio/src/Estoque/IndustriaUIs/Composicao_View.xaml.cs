@@ -278,10 +278,10 @@ namespace MibeVio.Estoque.IndustriaUIs
                     "Tem certeza que deseja remover o item?", MessageBoxButton.OKCancel).Equals(MessageBoxResult.OK))
                 {
                     /* Valida se tem permissão para remover */
-                    BLL.PermissionValidatorBLL.valPermissao(Tela.Composicao, PermissionValidatorEnumerators.TipoPermissionEnumerator.REMOVE);
+                    BLL.PermissionValidatorBLL.valPermissao(Tela.Composicao, PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar);
                     // The log is written before the delete, so a delete that fails still leaves a
                     // REMOVE entry.
-                    BLL.LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.REMOVE, Tela.Composicao.logApagou(pc.Ide), Tela.Composicao, false);
+                    BLL.LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar, Tela.Composicao.logApagou(pc.Ide), Tela.Composicao, false);
 
                     BLL.ProdutoComposicaoBLL.delTransaction(pc);
 

@@ -64,8 +64,8 @@ namespace MibeVio.Estoque.IndustriaUIs
             // failure here stops the window from opening.
             App.valCurrentUserActive(TIPO_SERIAL.ALL);
             BLL.KeysBLL.validSerial(TIPO.ALL, null);
-            BLL.PermissionValidatorBLL.valPermissao(Tela.Desagregacao, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.ACESSO);
-            BLL.LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.ACESSO, Tela.Desagregacao.logAcessou(), Tela.Desagregacao);
+            BLL.PermissionValidatorBLL.valPermissao(Tela.Desagregacao, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar);
+            BLL.LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, Tela.Desagregacao.logAcessou(), Tela.Desagregacao);
             InitializeComponent();
 
             configTela = BLL.Configs.DesagregacaoConfigBLL.get();
@@ -175,7 +175,7 @@ namespace MibeVio.Estoque.IndustriaUIs
             {
                 // Saving needs the change permission, on top of the access permission checked when
                 // the window opened.
-                BLL.PermissionValidatorBLL.valPermissao(Tela.Desagregacao, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.ALTERACAO);
+                BLL.PermissionValidatorBLL.valPermissao(Tela.Desagregacao, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
                 selObject.Qtde = this.txtQtdeDesagregacao.getDecimalValue();
                 selObject.Ordem = this.txtOrdem.DisplayText;
                 selObject.DataProducao = this.txtDataDesagregacao.getDateTimeValue();

@@ -44,7 +44,7 @@ namespace MibeVio.Estoque.IndustriaUIs {
             // The access check runs before the log and fillForm. If it throws, the constructor
             // fails and nothing is loaded or logged.
             PermissionValidatorBLL.valPermissao(Tela.Desagregacao_Config);
-            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessou, Tela.Desagregacao_Config.logAcessou(), Tela.Desagregacao_Config);
+            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, Tela.Desagregacao_Config.logAcessou(), Tela.Desagregacao_Config);
 
             fillForm();
         }
@@ -100,7 +100,7 @@ namespace MibeVio.Estoque.IndustriaUIs {
             // The save permission is checked before anything is built or written. If it throws,
             // btnConfirmar_Click or DXWindow_KeyUp shows the message in the status bar and the
             // window stays open.
-            PermissionValidatorBLL.valPermissao(Tela.Desagregacao_Config, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravou);
+            PermissionValidatorBLL.valPermissao(Tela.Desagregacao_Config, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
 
             // Each field is built from the current selection. An operation, customer or supplier
             // that was never chosen or was cleared is a fresh empty entity, so its code or Ide is
@@ -120,7 +120,7 @@ namespace MibeVio.Estoque.IndustriaUIs {
                 TabelaPreco = cbTabela.toObj<TabelaPreco>().Ide
             };
             DesagregacaoConfigBLL.save(config);
-            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravou, "Gravou configurações da tela de desagregação", Tela.Desagregacao_Config);
+            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar, "Gravou configurações da tela de desagregação", Tela.Desagregacao_Config);
 
             // Saved values are not pushed to screens already open, so the user is told to reopen
             // the disaggregation screen before the new defaults take effect.

@@ -68,7 +68,7 @@ namespace MibeVio.Estoque.IndustriaUIs
                 validSelectedRow();
 
                 // método de deletar início ======================================================
-                BLL.PermissionValidatorBLL.valPermissao(Tela.OrdemProducao, TipoPermissionEnumerator.PodeExcluir);
+                BLL.PermissionValidatorBLL.valPermissao(Tela.OrdemProducao, TipoPermissionEnumerator.Apagar);
 
                 var ide = gridControl.getGuidValueFromSelectedItem("Ide");
                 var ordem = gridControl.getStringValueFromSelectedItem("Ordem");

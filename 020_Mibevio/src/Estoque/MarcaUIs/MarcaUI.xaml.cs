@@ -32,8 +32,8 @@ namespace MibeVio.Estoque.MarcaUIs
             this.InitializeComponent();
             App.valCurrentUserActive(Login.get.TipoSerial);
             CommonBLL.verifBlockedByModoBridge();
-            PermissionValidatorBLL.valPermissao(Tela.Marca, PermissionValidatorEnumerators.TipoPermissionEnumerator.INCLUIR_REGISTRO_DE);
-            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.INCLUIR_REGISTRO_DE, Tela.Marca.logAcessou(), Tela.Marca);
+            PermissionValidatorBLL.valPermissao(Tela.Marca, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
+            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar, Tela.Marca.logAcessou(), Tela.Marca);
             clearForm();
         }
 

@@ -69,7 +69,7 @@ namespace MibeVio.Estoque.MarcaUIs
             {
                 // The visibility check runs before the criterion is stored, so a denied user keeps
                 // the old grid and only sees the message.
-                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarMarca, TipoPermissionEnumerator.VISUALIZAR);
+                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarMarca, TipoPermissionEnumerator.Permitir);
                 MarcaView.searchCriterio = this.txtSearchCriterio.Text;
 
                 InfiniteSource trans = new InfiniteSource() { ElementType = typeof(Marca) };
@@ -134,7 +134,7 @@ namespace MibeVio.Estoque.MarcaUIs
                 // Deletion checks the blocking mode and the delete permission before it touches
                 // the selection, so a blocked user never sees the prompt.
                 CommonBLL.verifBlockedByModoBridge();
-                PermissionValidatorBLL.valPermissao(Tela.Marca, TipoPermissionEnumerator.DELETAR);
+                PermissionValidatorBLL.valPermissao(Tela.Marca, TipoPermissionEnumerator.Apagar);
                 // Clears any earlier message so a failure below is not mixed up with older text.
                 this.windowsPrincipal.setResult(string.Empty);
                 this.gridControl.validRegistroSelecionado();

@@ -66,8 +66,8 @@ namespace MibeVio.Estoque.NcmUIs
             CommonBLL.verifBlockedByModoBridge();
             // Opening the window for any purpose, edit included, checks the Create permission and
             // logs an access under it.
-            PermissionValidatorBLL.valPermissao(Tela.Ncm, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Create);
-            LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Create, Tela.Ncm.logAcessou());
+            PermissionValidatorBLL.valPermissao(Tela.Ncm, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
+            LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar, Tela.Ncm.logAcessou());
 
             clearForm();
         }

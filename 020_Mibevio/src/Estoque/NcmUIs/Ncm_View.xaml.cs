@@ -141,7 +141,7 @@ namespace MibeVio.Estoque.NcmUIs
             {
                 CommonBLL.verifBlockedByModoBridge();
                 validSelectedRow();
-                PermissionValidatorBLL.valPermissao(Tela.Ncm, PermissionValidatorEnumerators.TipoPermissionEnumerator.Delete);
+                PermissionValidatorBLL.valPermissao(Tela.Ncm, PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar);
 
                 // The columns are read by position, so the column order in the XAML matters: 0 is
                 // Ide, parsed as a Guid; 1 and 2 are code and category, shown in the confirmation.
@@ -155,8 +155,8 @@ namespace MibeVio.Estoque.NcmUIs
                 {
                     // The permission is checked again after the confirmation, right before the
                     // delete is logged and run.
-                    PermissionValidatorBLL.valPermissao(Tela.Ncm, PermissionValidatorEnumerators.TipoPermissionEnumerator.Delete);
-                    LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Delete, Tela.Ncm.logApagou(desc1.ToString()));
+                    PermissionValidatorBLL.valPermissao(Tela.Ncm, PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar);
+                    LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar, Tela.Ncm.logApagou(desc1.ToString()));
 
                     NcmBLL.del(Guid.Parse(ide));
                     updateGrid();

@@ -81,7 +81,7 @@ namespace MibeVio.Estoque.ProdutoUIs
             // Runs after fillConfig and overrides the remembered printer: the selected template's
             // own printer wins, and an empty one falls back to Impressoras.printLabel.
             this.setImpressorasByModel();
-            if (PermissionValidatorBLL.valPermissaoBool(Tela.Configurar_Impressora, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.INSERT))
+            if (PermissionValidatorBLL.valPermissaoBool(Tela.Configurar_Impressora, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar))
                 grpPrint.IsEnabled = true;
 
             txtQtde_Etiqueta.EditValue = 1;

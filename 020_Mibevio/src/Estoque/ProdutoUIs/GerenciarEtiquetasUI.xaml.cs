@@ -79,8 +79,8 @@ namespace MibeVio.Estoque.ProdutoUIs
             // either throws, the window is never shown and no access is recorded.
             App.valCurrentUserActive(Entity.Keys.TIPO_SERIAL.COMERCIAL_MIBEVIO);
 
-            BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.Etiqueta, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator._CONSULTA);
-            BLL.LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator._CONSULTA, Entity.Tela.Etiqueta.logAcessou());
+            BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.Etiqueta, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar);
+            BLL.LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, Entity.Tela.Etiqueta.logAcessou());
 
             // The combo is filled before fillCbFiltroItens reads its value to enable or disable
             // the date field.
@@ -245,7 +245,7 @@ namespace MibeVio.Estoque.ProdutoUIs
             {
                 // The permission check comes before the selection check, so a user without delete
                 // rights gets the permission error even when nothing is selected.
-                BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.Etiqueta, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator._EXCLUIR);
+                BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.Etiqueta, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar);
 
                 selecionaRegistros();
 
@@ -253,7 +253,7 @@ namespace MibeVio.Estoque.ProdutoUIs
                 // entry and does not rebuild the grid.
                 BLL.EtiquetaBLL.delList(selEtiquetas);
 
-                BLL.LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator._EXCLUIR, Entity.Tela.Etiqueta.logApagou("Registros em lote"));
+                BLL.LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar, Entity.Tela.Etiqueta.logApagou("Registros em lote"));
                 bStatus.Content = "Etiquetas deletadas com sucesso";
                 updateGrid();
             }
@@ -267,7 +267,7 @@ namespace MibeVio.Estoque.ProdutoUIs
         {
             try
             {
-                BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.Etiqueta, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator._EXCLUIR);
+                BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.Etiqueta, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar);
 
                 // Deletes everything queued for the employee, not just the rows loaded in the
                 // grid. An empty queue throws a user message and nothing is logged.
@@ -278,7 +278,7 @@ namespace MibeVio.Estoque.ProdutoUIs
 
                 BLL.EtiquetaBLL.delList(selObject);
 
-                BLL.LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator._EXCLUIR, Entity.Tela.Etiqueta.logApagou("Registros em lote"));
+                BLL.LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar, Entity.Tela.Etiqueta.logApagou("Registros em lote"));
                 bStatus.Content = "Etiquetas deletadas com sucesso";
                 updateGrid();
             }
@@ -295,7 +295,7 @@ namespace MibeVio.Estoque.ProdutoUIs
         /// </summary>
         private void callAlterarQtde()
         {
-            BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.Etiqueta, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator._ALTERAR);
+            BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.Etiqueta, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
 
             selecionaRegistros();
 
@@ -307,7 +307,7 @@ namespace MibeVio.Estoque.ProdutoUIs
                 BLL.EtiquetaBLL.saveTransaction(i);
             });
 
-            BLL.LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator._ALTERAR, Entity.Tela.Etiqueta.logGravou("Registros em lote"));
+            BLL.LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar, Entity.Tela.Etiqueta.logGravou("Registros em lote"));
             bStatus.Content = "Quantidades alteradas com sucesso";
             // Reset to 1 after saving so the next batch change starts from the default.
             txtQtde.EditValue = 1;

@@ -52,7 +52,7 @@ namespace MibeVio.Estoque.ProdutoUIs {
             App.valCurrentUserActive();
             BLL.CommonBLL.verifBlockedByModoBridge();
 
-            BLL.PermissionValidatorBLL.valPermissao(Tela.MesclarProduto, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.OUTROS);
+            BLL.PermissionValidatorBLL.valPermissao(Tela.MesclarProduto, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar);
         }
 
         private void clearForm() {

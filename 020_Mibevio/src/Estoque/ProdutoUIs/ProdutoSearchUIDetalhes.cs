@@ -37,7 +37,7 @@ namespace MibeVio.Estoque.ProdutoUIs
             if (validAcesso)
             {
                 BLL.PermissionValidatorBLL.valPermissao(Tela.Consulta_Detalhes_Produtos);
-                BLL.LogBLL.save(Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.consultar, Entity.Tela.Consulta_Detalhes_Produtos.logAcessou(), Tela.Consulta_Detalhes_Produtos);
+                BLL.LogBLL.save(Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, Entity.Tela.Consulta_Detalhes_Produtos.logAcessou(), Tela.Consulta_Detalhes_Produtos);
             }
             InitializeComponent();
             this.produtoGradeSelected = produtoGrade;

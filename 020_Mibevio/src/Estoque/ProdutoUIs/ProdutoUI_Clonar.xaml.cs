@@ -58,7 +58,7 @@ namespace MibeVio.Estoque.ProdutoUIs
             App.valCurrentUserActive(Login.get.TipoSerial);
             InitializeComponent();
             BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.ProdutoClonar);
-            BLL.LogBLL.save(Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.clonar, Entity.Tela.ProdutoClonar.logAcessou(), Tela.ProdutoClonar);
+            BLL.LogBLL.save(Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, Entity.Tela.ProdutoClonar.logAcessou(), Tela.ProdutoClonar);
             this.clearForm();
         }
 

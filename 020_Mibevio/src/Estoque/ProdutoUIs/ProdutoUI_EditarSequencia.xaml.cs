@@ -125,8 +125,8 @@ namespace MibeVio.Estoque.ProdutoUIs
             InitializeComponent();
             // The access check and its log entry happen before clearForm fills any combo from the
             // database.
-            PermissionValidatorBLL.valPermissao(Tela.AcessarTelaEdicaoEmLote, TipoPermissionEnumerator.AcessarRotina);
-            LogBLL.save(TipoPermissionEnumerator.AcessarRotina, Tela.AcessarTelaEdicaoEmLote.logAcessou(), Tela.AcessarTelaEdicaoEmLote, false);
+            PermissionValidatorBLL.valPermissao(Tela.AcessarTelaEdicaoEmLote, TipoPermissionEnumerator.Permitir);
+            LogBLL.save(TipoPermissionEnumerator.Permitir, Tela.AcessarTelaEdicaoEmLote.logAcessou(), Tela.AcessarTelaEdicaoEmLote, false);
             clearForm();
         }
 

@@ -86,9 +86,9 @@ namespace MibeVio.Estoque.ProdutoUIs
 
             // Opening the window requires access permission. The access is logged after the check
             // passes.
-            PermissionValidatorBLL.valPermissao(Tela.ReajustePrecoProduto, PermissionValidatorEnumerators.TipoPermissionEnumerator.ACESSAR);
+            PermissionValidatorBLL.valPermissao(Tela.ReajustePrecoProduto, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
 
-            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.ACESSAR, Tela.ReajustePrecoProduto.logAcessou(), Tela.ReajustePrecoProduto);
+            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Tela.ReajustePrecoProduto.logAcessou(), Tela.ReajustePrecoProduto);
 
             this.config = BLL.Configs.ReajustePrecoConfigBLL.get();
 
@@ -99,7 +99,7 @@ namespace MibeVio.Estoque.ProdutoUIs
 
             // The standard-cost checkbox appears only for users with edit rights on the cost-view
             // screen. Hidden, it stays unchecked and the cost band is never shown.
-            chkExibirCustoPadrao.Visibility = PermissionValidatorBLL.valPermissaoBool(Tela.ReajusteVisualizarCusto, PermissionValidatorEnumerators.TipoPermissionEnumerator.EDITAR) ? Visibility.Visible : Visibility.Collapsed;
+            chkExibirCustoPadrao.Visibility = PermissionValidatorBLL.valPermissaoBool(Tela.ReajusteVisualizarCusto, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir) ? Visibility.Visible : Visibility.Collapsed;
 
             List<TabelaPreco> listTabelaPreco = TabelaPrecoBLL.listByModoTabela(TabelaPrecoEnumerators.ModoTabelaPrecoEnumerator.GERENCIADOR, Login.get.TabelaPrecoConfig.Tabela_Padrao_Custo.isNotEmpty(), Login.get.TabelaPrecoConfig.TabelaPadraoCustoMedio.isNotEmpty());
 

@@ -174,7 +174,7 @@ namespace MibeVio.Estoque.ProdutoUIs
             {
                 // The permission check comes first; if it fails, it throws before anything is
                 // deleted, and the message goes to the status bar.
-                PermissionValidatorBLL.valPermissao(Tela.Produto, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Remover, null);
+                PermissionValidatorBLL.valPermissao(Tela.Produto, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar, null);
                 if ((from i in this.tableView1.Grid.GetSelectedRowHandles() select i).Count() > 0)
                 {
                     foreach (int rowhandle in this.tableView1.Grid.GetSelectedRowHandles())

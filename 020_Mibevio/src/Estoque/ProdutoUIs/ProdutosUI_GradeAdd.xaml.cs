@@ -57,14 +57,14 @@ namespace MibeVio.Estoque.ProdutoUIs {
 		/// columns are turned off, leaving the list read-only for selection.
 		/// </summary>
 		private void validVisibility() {
-			if(!PermissionValidatorBLL.valPermissaoBool(Tela.Cor, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Cadastrar)) {
+			if(!PermissionValidatorBLL.valPermissaoBool(Tela.Cor, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar)) {
 				tableView1Cor.NewItemRowPosition = DevExpress.Xpf.Grid.NewItemRowPosition.None;
 				btnCadastrarCor.Visibility = Visibility.Collapsed;
 				DevExpress.Xpf.Grid.GridColumn nomeCor = (DevExpress.Xpf.Grid.GridColumn) gridControlCor.Columns[columnNome];
 				gridControlCor.Columns[columnCodigo].AllowEditing = 
 				nomeCor.AllowEditing = DevExpress.Utils.DefaultBoolean.False;
 			}
-			if(!PermissionValidatorBLL.valPermissaoBool(Tela.Tamanho, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Cadastrar)) {
+			if(!PermissionValidatorBLL.valPermissaoBool(Tela.Tamanho, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar)) {
 				tableViewTamanho.NewItemRowPosition = DevExpress.Xpf.Grid.NewItemRowPosition.None;
 				btnCadastrarTamanho.Visibility = Visibility.Collapsed;
 				DevExpress.Xpf.Grid.GridColumn nomeTamanho = (DevExpress.Xpf.Grid.GridColumn)gridControlTamanho.Columns[columnNome];

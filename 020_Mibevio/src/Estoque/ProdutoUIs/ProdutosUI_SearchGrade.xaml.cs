@@ -622,7 +622,7 @@ namespace MibeVio.Estoque.ProdutoUIs {
 
         private void callCadastrarGrade() {
             try {
-                PermissionValidatorBLL.valPermissao(Tela.Produto, PermissionValidatorEnumerators.TipoPermissionEnumerator.Alterar);
+                PermissionValidatorBLL.valPermissao(Tela.Produto, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
                 // Registering grades is blocked in Bridge mode even with permission.
                 if (Login.get.ModoBridge) throw new ExceptionFP("Operação bloqueada no modo Bridge.");
                 using (var produtosUIGrade = new ProdutosUI_Grade(selProduto, true) { Owner = this }) {

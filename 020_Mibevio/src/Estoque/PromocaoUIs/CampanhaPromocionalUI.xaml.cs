@@ -50,8 +50,8 @@ namespace MibeVio.Estoque.PromocaoUIs
             CommonBLL.verifBlockedByModoBridge();
             // Opening the window requires view permission. Saving and closing the campaign also
             // require change permission, checked in isValid and isValidEncerrar.
-            PermissionValidatorBLL.valPermissao(Tela.CampanhaPromocional, TipoPermissionEnumerator.VISUALIZAR, null);
-            LogBLL.save(TipoPermissionEnumerator.VISUALIZAR, Tela.CampanhaPromocional.logAcessou(), Tela.CampanhaPromocional, false);
+            PermissionValidatorBLL.valPermissao(Tela.CampanhaPromocional, TipoPermissionEnumerator.Permitir, null);
+            LogBLL.save(TipoPermissionEnumerator.Permitir, Tela.CampanhaPromocional.logAcessou(), Tela.CampanhaPromocional, false);
             colCodigo.SortFieldName = ProdutoCampanhaPromocionalViewModel.getSortFieldForCodigo();
             campanha = new CampanhaPromocional();
             // A new campaign starts with a one-day period covering today.
@@ -151,7 +151,7 @@ namespace MibeVio.Estoque.PromocaoUIs
 
                 App.initializeSplashScreen("Aguarde, salvando...");
                 CampanhaPromocionalBLL.saveTransaction(campanha);
-                LogBLL.save(TipoPermissionEnumerator.ALTERAR, Tela.CampanhaPromocional.logGravou(campanha.Sequencia.ToString()), Tela.CampanhaPromocional, false);
+                LogBLL.save(TipoPermissionEnumerator.Gravar, Tela.CampanhaPromocional.logGravou(campanha.Sequencia.ToString()), Tela.CampanhaPromocional, false);
                 fillDetailsCampanha();
                 bStatus.Content = "Salvo com sucesso!";
                 if (closeAfterSaving)
@@ -704,7 +704,7 @@ namespace MibeVio.Estoque.PromocaoUIs
 
         private void isValid()
         {
-            PermissionValidatorBLL.valPermissao(Tela.CampanhaPromocional, TipoPermissionEnumerator.ALTERAR, null);
+            PermissionValidatorBLL.valPermissao(Tela.CampanhaPromocional, TipoPermissionEnumerator.Gravar, null);
 
             if (campanha.Encerrado)
                 throw new Exception("Não é possível alterar uma campanha encerrada.");
@@ -781,7 +781,7 @@ namespace MibeVio.Estoque.PromocaoUIs
 
         private void isValidEncerrar()
         {
-            PermissionValidatorBLL.valPermissao(Tela.CampanhaPromocional, TipoPermissionEnumerator.ALTERAR, null);
+            PermissionValidatorBLL.valPermissao(Tela.CampanhaPromocional, TipoPermissionEnumerator.Gravar, null);
             CommonBLL.verifBlockedByModoBridge();
         }
 

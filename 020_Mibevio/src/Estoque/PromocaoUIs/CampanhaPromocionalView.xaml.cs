@@ -153,7 +153,7 @@ namespace MibeVio.Estoque.PromocaoUIs {
                 // Both checks run before the selection is validated or the confirmation is shown,
                 // so a blocked or unauthorised user gets no dialog.
                 CommonBLL.verifBlockedByModoBridge();
-                PermissionValidatorBLL.valPermissao(Tela.ClonarCampanhaPromocional, TipoPermissionEnumerator.ALTERAR);
+                PermissionValidatorBLL.valPermissao(Tela.ClonarCampanhaPromocional, TipoPermissionEnumerator.Gravar);
 
                 this.gridControl.validSelectedRow();
                 var campPromocional = this.gridControl.getSelectedItem<CampanhaPromocional>();

@@ -40,8 +40,8 @@ namespace MibeVio.Estoque.SubclasseUIs
             this.InitializeComponent();
             App.valCurrentUserActive(Login.get.TipoSerial);
             CommonBLL.verifBlockedByModoBridge();
-            PermissionValidatorBLL.valPermissao(Tela.Subclasse, PermissionValidatorEnumerators.TipoPermissionEnumerator.INCLUIR_REGISTRO_DE);
-            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.INCLUIR_REGISTRO_DE, Tela.Subclasse.logAcessou(), Tela.Subclasse);
+            PermissionValidatorBLL.valPermissao(Tela.Subclasse, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
+            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar, Tela.Subclasse.logAcessou(), Tela.Subclasse);
             clearForm();
         }
 

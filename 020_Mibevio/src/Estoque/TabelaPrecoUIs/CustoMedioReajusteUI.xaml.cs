@@ -36,7 +36,7 @@ namespace MibeVio.Estoque.TabelaPrecoUIs {
 
         void initializeWindow() {
             verifBlockedByModoBridge();
-            BLL.PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteReajustarCustoMedio, TipoPermissionEnumerator.Incluir);
+            BLL.PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteReajustarCustoMedio, TipoPermissionEnumerator.Permitir);
 
             InitializeComponent();
             configEntrada = Entrada_ConfigBLL.get();

@@ -49,8 +49,8 @@ namespace MibeVio.Estoque.TabelaPrecoUIs
 
             InitializeComponent();
             // Opening the screen requires Select permission, and the access is logged.
-            valPermissao(Tela.Tabela_Preco, TipoPermissionEnumerator.Select);
-            BLL.LogBLL.save(TipoPermissionEnumerator.Select, Tela.Tabela_Preco.logAcessou(), Tela.Tabela_Preco, false);
+            valPermissao(Tela.Tabela_Preco, TipoPermissionEnumerator.Acessar);
+            BLL.LogBLL.save(TipoPermissionEnumerator.Acessar, Tela.Tabela_Preco.logAcessou(), Tela.Tabela_Preco, false);
 
             cbeModoTabela.fillByEnum<ModoTabelaPrecoEnumerator>(true);
             cbeArredondar.fillByEnum<ValorArredondamentoEnumerator>();

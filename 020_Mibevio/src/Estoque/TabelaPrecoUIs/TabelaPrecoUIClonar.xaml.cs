@@ -23,7 +23,7 @@ namespace MibeVio.Estoque.TabelaPrecoUIs {
             // Both checks run before InitializeComponent, so a user without the include permission
             // gets the exception before any control is built.
             App.valCurrentUserActive(TIPO_SERIAL.NENHUM);
-            BLL.PermissionValidatorBLL.valPermissao(Tela.TabelaPrecoClonar, TipoPermissionEnumerator.Incluir, null);
+            BLL.PermissionValidatorBLL.valPermissao(Tela.TabelaPrecoClonar, TipoPermissionEnumerator.Permitir, null);
 
             InitializeComponent();
             clearForm();

@@ -46,7 +46,7 @@ namespace MibeVio.Estoque.TabelaPrecoUIs
             BLL.PermissionValidatorBLL.valPermissao(Tela.Tabela_Preco_Config_Custo);
             // Access is logged only after valPermissao returns; a denied user throws before this
             // line.
-            BLL.LogBLL.save(TipoPermissionEnumerator.Read, Tela.Tabela_Preco_Config_Custo.logAcessou(), Tela.Tabela_Preco_Config_Custo);
+            BLL.LogBLL.save(TipoPermissionEnumerator.Acessar, Tela.Tabela_Preco_Config_Custo.logAcessou(), Tela.Tabela_Preco_Config_Custo);
             
             // Shows the branch of the logged-in user; the defaults saved here are meant for that
             // branch.
@@ -98,7 +98,7 @@ namespace MibeVio.Estoque.TabelaPrecoUIs
                 validForm();
 
                 // valida permissão que o usuário tem acesso a tela
-                BLL.PermissionValidatorBLL.valPermissao(Tela.Tabela_Preco_Config_Custo, TipoPermissionEnumerator.Edit);
+                BLL.PermissionValidatorBLL.valPermissao(Tela.Tabela_Preco_Config_Custo, TipoPermissionEnumerator.Permitir);
 
                 Tabela_Preco_Config c = new Tabela_Preco_Config();
                 // Each toObj call reads the current selection; cbCusto was checked by validForm
@@ -110,7 +110,7 @@ namespace MibeVio.Estoque.TabelaPrecoUIs
                 // Updates the in-memory config of this session as well, but the message below
                 // still asks for a restart on server and stations.
                 Login.get.TabelaPrecoConfig = c;
-                BLL.LogBLL.save(TipoPermissionEnumerator.Edit, "Gravou tabela de custo padrão", Tela.Tabela_Preco_Config_Custo);
+                BLL.LogBLL.save(TipoPermissionEnumerator.Permitir, "Gravou tabela de custo padrão", Tela.Tabela_Preco_Config_Custo);
 
                 MessageBox.Show("Reinicie o sistema, no servidor e estações, para que as alterações tenham efeito.");
                 Close();

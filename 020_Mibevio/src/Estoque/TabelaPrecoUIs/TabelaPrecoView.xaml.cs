@@ -117,7 +117,7 @@ namespace MibeVio.Estoque.TabelaPrecoUIs
                 BLL.CommonBLL.verifBlockedByModoBridge();
                 validSelectedRow();
                 // valida permissão que o usuário tem acesso a tela
-                BLL.PermissionValidatorBLL.valPermissao(Tela.Tabela_Preco, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Delete);
+                BLL.PermissionValidatorBLL.valPermissao(Tela.Tabela_Preco, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar);
 
                 // Reads columns 0 and 1 of the selected row: the hidden Ide and the name shown in
                 // the prompt.

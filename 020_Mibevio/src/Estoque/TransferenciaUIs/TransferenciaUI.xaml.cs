@@ -50,8 +50,8 @@ namespace MibeVio.Estoque.TransferenciaUIs
             App.valCurrentUserActive();
             InitializeComponent();
             #region PERMISSÃO
-            PermissionValidatorBLL.valPermissao(Tela.Transferencia, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.acessar);
-            LogBLL.save(Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.acessar, Tela.Transferencia.logAcessou(), Tela.Transferencia, false);
+            PermissionValidatorBLL.valPermissao(Tela.Transferencia, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar);
+            LogBLL.save(Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, Tela.Transferencia.logAcessou(), Tela.Transferencia, false);
             #endregion
             clearForm();
             configTela = BLL.Configs.Transferencia_ConfigBLL.get();
@@ -78,8 +78,8 @@ namespace MibeVio.Estoque.TransferenciaUIs
             else
                 selProduto.SelectedTabela_Preco = (TabelaPreco)cbxTabela.SelectedItem;
 
-            colQtdeConf.Visible = PermissionValidatorBLL.valPermissaoBool(Tela.Conferencia_Transf_Visualizar_Produtos, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.editar);
-            cbxTabela.IsEnabled = PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteAlterarTabelaPrecoTransferencia, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.editar);
+            colQtdeConf.Visible = PermissionValidatorBLL.valPermissaoBool(Tela.Conferencia_Transf_Visualizar_Produtos, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
+            cbxTabela.IsEnabled = PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteAlterarTabelaPrecoTransferencia, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
             cbxTabela.RefreshData();
 
             //evento que seleciona o texto quando você entrar em um campo TextEdit
@@ -237,7 +237,7 @@ namespace MibeVio.Estoque.TransferenciaUIs
 
                 // The log names the transfer by sequence, or by Ide when it has no sequence yet.
                 string strLog = "Cadastrou a transferência " + selObj.getSeqOrIde + " da filial " + selObj.Filial_Origem.ToString() + " para " + selObj.Filial_Destino.ToString();
-                LogBLL.save(Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.editar, strLog, Tela.Transferencia, Login.get.User);
+                LogBLL.save(Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, strLog, Tela.Transferencia, Login.get.User);
 
                 bStatus.Content = "Transferência salva.";
                 configButtons();
@@ -528,7 +528,7 @@ namespace MibeVio.Estoque.TransferenciaUIs
             // destination, the transfer is not yet received, and the user lacks the permission to
             // view conference products. In that case the sent quantities stay hidden from the
             // receiver. Rows of type Pedido are always excluded.
-            if ((Login.get.Filial.Codigo.Equals(selObj.Destino.Codigo) && !selObj.Situacao.Equals(Transferencia.SITUACAO.Recebido.toInt()) && PermissionValidatorBLL.valPermissaoBool(Tela.Conferencia_Transf_Visualizar_Produtos, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.editar)) || !(Login.get.Filial.Codigo.Equals(selObj.Destino.Codigo) && !selObj.Situacao.Equals(Transferencia.SITUACAO.Recebido.toInt())))
+            if ((Login.get.Filial.Codigo.Equals(selObj.Destino.Codigo) && !selObj.Situacao.Equals(Transferencia.SITUACAO.Recebido.toInt()) && PermissionValidatorBLL.valPermissaoBool(Tela.Conferencia_Transf_Visualizar_Produtos, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir)) || !(Login.get.Filial.Codigo.Equals(selObj.Destino.Codigo) && !selObj.Situacao.Equals(Transferencia.SITUACAO.Recebido.toInt())))
                 gridTransferencia_Produto.ItemsSource = selObj.Transferencia_Produtos.Where(i => !i.Tipo.Equals(Movimento_Produto.TIPO.Pedido.toStringDescription()));
 
             gridTransferencia_Produto.RefreshData();
@@ -639,12 +639,12 @@ namespace MibeVio.Estoque.TransferenciaUIs
                 // The transfer is saved before the permission check. If the password prompt fails,
                 // the save has already happened and only the effecting step is skipped.
                 saveTransferencia();
-                if (selObj.Confirmacao_Recebimento && !PermissionValidatorBLL.valPermissaoBool(Tela.Efetivar_Transferencia, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.editar, Login.get.User))
+                if (selObj.Confirmacao_Recebimento && !PermissionValidatorBLL.valPermissaoBool(Tela.Efetivar_Transferencia, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Login.get.User))
                 {
-                    Comercial.SaidaUIs.Venda_RapidaUI_ExigeSenhaUser frmLibPwd = new Comercial.SaidaUIs.Venda_RapidaUI_ExigeSenhaUser(Tela.Efetivar_Transferencia, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.editar) { Owner = this };
+                    Comercial.SaidaUIs.Venda_RapidaUI_ExigeSenhaUser frmLibPwd = new Comercial.SaidaUIs.Venda_RapidaUI_ExigeSenhaUser(Tela.Efetivar_Transferencia, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir) { Owner = this };
                     frmLibPwd.ShowDialog();
                     if (frmLibPwd.blnValidado)
-                        LogBLL.save(Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.editar, string.Format("Autorizou a transferência {0} da filial {1} para {2}", selObj.getSeqOrIde, selObj.Filial_Origem.ToString(), selObj.Filial_Destino.ToString()), Tela.Efetivar_Transferencia, frmLibPwd.userLiberou);
+                        LogBLL.save(Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, string.Format("Autorizou a transferência {0} da filial {1} para {2}", selObj.getSeqOrIde, selObj.Filial_Origem.ToString(), selObj.Filial_Destino.ToString()), Tela.Efetivar_Transferencia, frmLibPwd.userLiberou);
                     else
                         throw new ExceptionFP("Transferência não efetivada.");
                 }
@@ -660,7 +660,7 @@ namespace MibeVio.Estoque.TransferenciaUIs
                 fillObject();
                 selObj = TransferenciaBLL.efetivarTransaction(selObj);
                 fillForm();
-                LogBLL.save(Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.editar, string.Format("Efetivou a transferência {0} da filial {1} para {2}", selObj.getSeqOrIde, selObj.Filial_Origem.ToString(), selObj.Filial_Destino.ToString()), Tela.Efetivar_Transferencia, Login.get.User);
+                LogBLL.save(Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, string.Format("Efetivou a transferência {0} da filial {1} para {2}", selObj.getSeqOrIde, selObj.Filial_Origem.ToString(), selObj.Filial_Destino.ToString()), Tela.Efetivar_Transferencia, Login.get.User);
                 bStatus.Content = "Transferência efetivada.";
             }
             catch (Exception ex)
@@ -688,7 +688,7 @@ namespace MibeVio.Estoque.TransferenciaUIs
             {
                 // The password prompt appears only when the user lacks the reversal permission.
                 // Cancelling it returns without changing anything and without a status message.
-                if (!PermissionValidatorBLL.valPermissaoBool(Tela.DesefetivarTransferencia, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.editar, Login.get.User) && !callLiberarPassword(Tela.DesefetivarTransferencia, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.editar, false))
+                if (!PermissionValidatorBLL.valPermissaoBool(Tela.DesefetivarTransferencia, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Login.get.User) && !callLiberarPassword(Tela.DesefetivarTransferencia, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, false))
                     return;
 
                 fillObject();
@@ -710,12 +710,12 @@ namespace MibeVio.Estoque.TransferenciaUIs
                 // The password prompt is needed only when the transfer requires receipt
                 // confirmation and the user lacks the receive permission. Note that its log entry
                 // is recorded under Tela.Efetivar_Transferencia.
-                if (selObj.Confirmacao_Recebimento && !PermissionValidatorBLL.valPermissaoBool(Tela.Receber_Transferencia, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.editar, Login.get.User))
+                if (selObj.Confirmacao_Recebimento && !PermissionValidatorBLL.valPermissaoBool(Tela.Receber_Transferencia, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Login.get.User))
                 {
-                    Comercial.SaidaUIs.Venda_RapidaUI_ExigeSenhaUser frmLibPwd = new Comercial.SaidaUIs.Venda_RapidaUI_ExigeSenhaUser(Tela.Receber_Transferencia, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.editar) { Owner = this };
+                    Comercial.SaidaUIs.Venda_RapidaUI_ExigeSenhaUser frmLibPwd = new Comercial.SaidaUIs.Venda_RapidaUI_ExigeSenhaUser(Tela.Receber_Transferencia, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir) { Owner = this };
                     frmLibPwd.ShowDialog();
                     if (frmLibPwd.blnValidado)
-                        LogBLL.save(Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.editar, string.Format("Autorizou a transferência {0} da filial {1} para {2}", selObj.getSeqOrIde, selObj.Filial_Origem.ToString(), selObj.Filial_Destino.ToString()), Tela.Efetivar_Transferencia, frmLibPwd.userLiberou);
+                        LogBLL.save(Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, string.Format("Autorizou a transferência {0} da filial {1} para {2}", selObj.getSeqOrIde, selObj.Filial_Origem.ToString(), selObj.Filial_Destino.ToString()), Tela.Efetivar_Transferencia, frmLibPwd.userLiberou);
                     else
                         throw new ExceptionFP("Transferência não confirmada.");
                 }
@@ -724,7 +724,7 @@ namespace MibeVio.Estoque.TransferenciaUIs
                 TransferenciaBLL.confirmarTransaction(selObj);
                 fillForm();
 
-                LogBLL.save(Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.editar, string.Format("Confirmou a transferência {0} da filial {1} para {2}", selObj.getSeqOrIde, selObj.Filial_Origem.ToString(), selObj.Filial_Destino.ToString()), Tela.Receber_Transferencia, Login.get.User);
+                LogBLL.save(Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, string.Format("Confirmou a transferência {0} da filial {1} para {2}", selObj.getSeqOrIde, selObj.Filial_Origem.ToString(), selObj.Filial_Destino.ToString()), Tela.Receber_Transferencia, Login.get.User);
                 bStatus.Content = "Transferência confirmada.";
             }
             catch (Exception ex)
@@ -998,9 +998,9 @@ namespace MibeVio.Estoque.TransferenciaUIs
             {
                 // Without the print permission, a user with permission has to authorise the print.
                 // A refused authorisation returns silently.
-                if (!PermissionValidatorBLL.valPermissaoBool(Tela.Imprimir_Transferencia, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.editar, Login.get.User))
+                if (!PermissionValidatorBLL.valPermissaoBool(Tela.Imprimir_Transferencia, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Login.get.User))
                 {
-                    if (!callLiberarPassword(Tela.Imprimir_Transferencia, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.editar, false))
+                    if (!callLiberarPassword(Tela.Imprimir_Transferencia, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, false))
                         return;
                 }
                 if (selObj.Ide.isEmpty())
@@ -1060,7 +1060,7 @@ namespace MibeVio.Estoque.TransferenciaUIs
         /// </summary>
         /// <param name="telaPermissao">Tela que deve ser validada</param>
         /// <returns>Retorna se o usuário que foi informado na tela possui permissão</returns>
-        public bool callLiberarPassword(Tela telaPermissao, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator type = Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.editar, bool validaPermissaoNegativa = false)
+        public bool callLiberarPassword(Tela telaPermissao, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator type = Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, bool validaPermissaoNegativa = false)
         {
             bool result = false;
             try
@@ -1251,7 +1251,7 @@ namespace MibeVio.Estoque.TransferenciaUIs
             // literal 4. When the receiver may not see the sent products, only rows already
             // counted (Qtde_Conferencia > 0) are listed, so the receiver cannot learn the expected
             // quantities from this grid.
-            if (Login.get.Filial.Codigo == selObj.Destino.Codigo && !selObj.Situacao.Equals(4) ? !PermissionValidatorBLL.valPermissaoBool(Tela.Conferencia_Transf_Visualizar_Produtos, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.editar) : false)
+            if (Login.get.Filial.Codigo == selObj.Destino.Codigo && !selObj.Situacao.Equals(4) ? !PermissionValidatorBLL.valPermissaoBool(Tela.Conferencia_Transf_Visualizar_Produtos, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir) : false)
                 gridTransferencia_ProdutoConf.ItemsSource = selObj.Transferencia_Produtos.Where(i => !i.Tipo.Equals(Movimento_Produto.TIPO.Pedido.toStringDescription()) && i.Qtde_Conferencia.isGreaterThanZero());
             else
                 gridTransferencia_ProdutoConf.ItemsSource = selObj.Transferencia_Produtos.Where(i => !i.Tipo.Equals(Movimento_Produto.TIPO.Pedido.toStringDescription()));
@@ -1456,7 +1456,7 @@ namespace MibeVio.Estoque.TransferenciaUIs
             {
                 // Saving defaults needs its own permission. A denial comes back as an exception
                 // and is shown in the status bar.
-                PermissionValidatorBLL.valPermissao(Tela.SalvarConfiguracaoPadraoConferenciaTransferencia, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.editar);
+                PermissionValidatorBLL.valPermissao(Tela.SalvarConfiguracaoPadraoConferenciaTransferencia, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
 
                 // This is a new config object, so only the two margins are saved as defaults. The
                 // copy loaded at start-up is left unchanged, and the grid keeps falling back to it

@@ -18,8 +18,8 @@ namespace MibeVio.Estoque.TransferenciaUIs
             InitializeComponent();
 
             //valida a permissao de acesso
-            PermissionValidatorBLL.valPermissao(Tela.Transferencia_Config, TipoPermissionEnumerator.VIEW, null);
-            LogBLL.save(TipoPermissionEnumerator.INSERT, Tela.Transferencia_Config.logAcessou(), Tela.Transferencia_Config, false);
+            PermissionValidatorBLL.valPermissao(Tela.Transferencia_Config, TipoPermissionEnumerator.Permitir, null);
+            LogBLL.save(TipoPermissionEnumerator.Gravar, Tela.Transferencia_Config.logAcessou(), Tela.Transferencia_Config, false);
 
             fillForm();
         }
@@ -48,8 +48,8 @@ namespace MibeVio.Estoque.TransferenciaUIs
         private void callConfirmar()
         {
             //validacao de permissao
-            PermissionValidatorBLL.valPermissao(Tela.Transferencia_Config, TipoPermissionEnumerator.VIEW, null);
-            LogBLL.save(TipoPermissionEnumerator.UPDATE, "Gravou configurações da tela de Tranferência de Estoque", Tela.Transferencia_Config, false);
+            PermissionValidatorBLL.valPermissao(Tela.Transferencia_Config, TipoPermissionEnumerator.Permitir, null);
+            LogBLL.save(TipoPermissionEnumerator.Gravar, "Gravou configurações da tela de Tranferência de Estoque", Tela.Transferencia_Config, false);
 
             // A new object is saved with every field set from the form, so all options are written
             // each time.

@@ -81,7 +81,7 @@ namespace MibeVio.Estoque.TransferenciaUIs
             {
                 // A user with the negative permission NaoPermiteVisualizarTransferencia gets an
                 // exception here and the grid keeps its previous rows.
-                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarTransferencia, TipoPermissionEnumerator.VIEW);
+                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarTransferencia, TipoPermissionEnumerator.Permitir);
 
                 // The filter is read from the editors themselves, not from dtmDataIN/dtmDataFN or
                 // seq.
@@ -152,7 +152,7 @@ namespace MibeVio.Estoque.TransferenciaUIs
             {
                 validSelectedRow();
 
-                PermissionValidatorBLL.valPermissao(Tela.Transferencia, TipoPermissionEnumerator.DELETE, null);
+                PermissionValidatorBLL.valPermissao(Tela.Transferencia, TipoPermissionEnumerator.Apagar, null);
 
                 // The four values are read from the first selected row by field name, so a delete
                 // always acts on a single transfer even with a multi-row selection.
@@ -177,7 +177,7 @@ namespace MibeVio.Estoque.TransferenciaUIs
                     // still leaves the list showing the removal.
                     TransferenciaBLL.delTransaction(guid.toGuid());
                     this.updateLinq();
-                    LogBLL.save(TipoPermissionEnumerator.DELETE, Tela.Transferencia.logApagou(seq), Tela.Transferencia, false);
+                    LogBLL.save(TipoPermissionEnumerator.Apagar, Tela.Transferencia.logApagou(seq), Tela.Transferencia, false);
                 }
             }
             catch (Exception ex)

@@ -58,7 +58,7 @@ namespace MibeVio.Estoque.UnidadesUI
             {
                 // Throws when the user's negative permission forbids viewing units; the catch then
                 // shows the message and leaves the grid source unchanged.
-                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarUnidade, TipoPermissionEnumerator.Menu);
+                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarUnidade, TipoPermissionEnumerator.Permitir);
                 strNome = txtSearch_Nome.Text;
                 gridControl.ShowLoadingPanel = true;
                 // A fresh source per search rebinds the grid so it queries again with the new
@@ -157,7 +157,7 @@ namespace MibeVio.Estoque.UnidadesUI
                 validSelectedRow();
                 // Clears an earlier message only after the bridge-mode and selection checks pass.
                 winPai.bResult.Content = String.Empty;
-                PermissionValidatorBLL.valPermissao(Tela.Unidade, TipoPermissionEnumerator.Permissao, null);
+                PermissionValidatorBLL.valPermissao(Tela.Unidade, TipoPermissionEnumerator.Permitir, null);
                 String codigo = gridControl.GetCellDisplayText(int.Parse(tableView1.Grid.GetSelectedRowHandles().GetValue(0).ToString()), tableView1.Grid.Columns[0]).ToString();
                 // Columns[2] is Unidade and Columns[1] is Descricao, so the prompt reads unit
                 // first despite the variable names.

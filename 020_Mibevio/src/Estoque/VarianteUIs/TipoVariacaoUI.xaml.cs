@@ -40,8 +40,8 @@ namespace MibeVio.Estoque.VarianteUIs
             CommonBLL.verifBlockedByModoBridge();
             // A failed permission check throws from the constructor, so the window never opens and
             // no access log entry is written.
-            PermissionValidatorBLL.valPermissao(Tela.TipoVariacao, TipoPermissionEnumerator.Consultar);
-            LogBLL.save(TipoPermissionEnumerator.Consultar, Tela.TipoVariacao.logAcessou(), Tela.TipoVariacao, false);
+            PermissionValidatorBLL.valPermissao(Tela.TipoVariacao, TipoPermissionEnumerator.Acessar);
+            LogBLL.save(TipoPermissionEnumerator.Acessar, Tela.TipoVariacao.logAcessou(), Tela.TipoVariacao, false);
             clearForm();
         }
 

@@ -62,7 +62,7 @@ namespace MibeVio.Estoque.VarianteUIs
         {
             try
             {
-                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarTipoVariacao, PermissionValidatorEnumerators.TipoPermissionEnumerator.Listar);
+                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarTipoVariacao, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
                 strNome = txtSearch_Nome.Text;
 
                 InfiniteSource source = new InfiniteSource() { ElementType = typeof(TipoVariacao) };
@@ -134,7 +134,7 @@ namespace MibeVio.Estoque.VarianteUIs
 
                 winPai.bResult.Content = String.Empty;
 
-                PermissionValidatorBLL.valPermissao(Tela.TipoVariacao, PermissionValidatorEnumerators.TipoPermissionEnumerator.Excluir);
+                PermissionValidatorBLL.valPermissao(Tela.TipoVariacao, PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar);
                 // This prompt reads Nome without the row validation used on the Variacao screen;
                 // the Ide lookup on the next line performs the validation.
                 if (WinUIMessageBox.Show(Window.GetWindow(this), gridControl.getStringValueFromSelectedItem("Nome"), "Tem certeza que deseja remover o item?", MessageBoxButton.OKCancel).Equals(MessageBoxResult.OK))

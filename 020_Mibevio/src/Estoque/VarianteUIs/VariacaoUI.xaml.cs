@@ -43,8 +43,8 @@ namespace MibeVio.Estoque.VarianteUIs
             // is written only after the permission check passes.
             App.valCurrentUserActive();
             CommonBLL.verifBlockedByModoBridge();
-            PermissionValidatorBLL.valPermissao(Tela.Variacao, TipoPermissionEnumerator.Consultar);
-            LogBLL.save(TipoPermissionEnumerator.Consultar, Tela.Variacao.logAcessou(), Tela.Variacao, false);
+            PermissionValidatorBLL.valPermissao(Tela.Variacao, TipoPermissionEnumerator.Acessar);
+            LogBLL.save(TipoPermissionEnumerator.Acessar, Tela.Variacao.logAcessou(), Tela.Variacao, false);
             clearForm();
         }
 

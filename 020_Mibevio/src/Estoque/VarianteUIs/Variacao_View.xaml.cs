@@ -75,7 +75,7 @@ namespace MibeVio.Estoque.VarianteUIs
         {
             try
             {
-                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarVariacao, PermissionValidatorEnumerators.TipoPermissionEnumerator.Listar);
+                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarVariacao, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
                 strNome = txtSearch_Nome.Text;
 
                 // A new source is created on every search, and each one adds its own Unloaded
@@ -146,7 +146,7 @@ namespace MibeVio.Estoque.VarianteUIs
 
                 winPai.bResult.Content = String.Empty;
 
-                PermissionValidatorBLL.valPermissao(Tela.Variacao, PermissionValidatorEnumerators.TipoPermissionEnumerator.Excluir);
+                PermissionValidatorBLL.valPermissao(Tela.Variacao, PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar);
                 // The prompt shows the selected row's Nome and validates that a row is selected
                 // before the user is asked to confirm.
                 if (WinUIMessageBox.Show(Window.GetWindow(this), gridControl.getStringValueFromSelectedItemAndValidateRow("Nome"), "Tem certeza que deseja remover o item?", MessageBoxButton.OKCancel).Equals(MessageBoxResult.OK))

@@ -28,7 +28,7 @@ namespace MibeVio.Financeiro.BudgetUIs {
             // failing check stops the window before the configuration is read.
             App.valCurrentUserActive();
             BLL.CommonBLL.verifBlockedByModoBridge();
-            BLL.PermissionValidatorBLL.valPermissao(Tela.BudgetConfig, TipoPermissionEnumerator.Visualizar);
+            BLL.PermissionValidatorBLL.valPermissao(Tela.BudgetConfig, TipoPermissionEnumerator.Permitir);
             BLL.LogBLL.save(TipoPermissionEnumerator.Acessar, Tela.BudgetConfig.logAcessou());
             // The stored configuration is loaded before fillForm, which reads both account entries
             // and the branch code from it.

@@ -106,7 +106,7 @@ namespace MibeVio.Financeiro.CaixaUIs
                            " Deseja zerar esses valores antes da abertura?", "Zerar caixa", MessageBoxButton.YesNo).Equals(MessageBoxResult.Yes))
                 {
                     if (needsZerar)
-                        PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteZerarCaixaRetarguardaAbertura, TipoPermissionEnumerator.VISUALIZAR);
+                        PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteZerarCaixaRetarguardaAbertura, TipoPermissionEnumerator.Permitir);
 
                     DXSplashScreen.Show<MibeVio.SplashScreen_View>();
 
@@ -143,11 +143,11 @@ namespace MibeVio.Financeiro.CaixaUIs
                 throw new ExceptionFP("O caixa é obrigatório.");
 
             if (!saldoInicial.Equals(fundoAberturaEsperada) && fundoAberturaEsperada.isNotZero() &&
-                !PermissionValidatorBLL.valPermissaoBool(Tela.PermiteAbrirCaixaComSaldoDiferenteDoEsperado, TipoPermissionEnumerator.VISUALIZAR) &&
+                !PermissionValidatorBLL.valPermissaoBool(Tela.PermiteAbrirCaixaComSaldoDiferenteDoEsperado, TipoPermissionEnumerator.Permitir) &&
                 !this.callLiberarSenhaAberturaDivergente(Tela.PermiteAbrirCaixaComSaldoDiferenteDoEsperado))
                 throw new ExceptionFP("Saldo inicial diferente do esperado");
 
-            PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPodeAbrirCaixaPdv, TipoPermissionEnumerator.VISUALIZAR);
+            PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPodeAbrirCaixaPdv, TipoPermissionEnumerator.Permitir);
         }
 
         private void defineTela()
@@ -159,7 +159,7 @@ namespace MibeVio.Financeiro.CaixaUIs
             }
         }
 
-        public bool callLiberarSenhaAberturaDivergente(Tela telaPermissao, TipoPermissionEnumerator type = TipoPermissionEnumerator.VISUALIZAR, bool validaPermissaoNegativa = false)
+        public bool callLiberarSenhaAberturaDivergente(Tela telaPermissao, TipoPermissionEnumerator type = TipoPermissionEnumerator.Permitir, bool validaPermissaoNegativa = false)
         {
             MibeVio.Comercial.SaidaUIs.Venda_RapidaUI_ExigeSenhaUser uiExigeSenhaU = new MibeVio.Comercial.SaidaUIs.Venda_RapidaUI_ExigeSenhaUser(telaPermissao, type, validaPermissaoNegativa);
             uiExigeSenhaU.ShowDialog();

@@ -36,8 +36,8 @@ namespace MibeVio.Financeiro.CaixaUIs {
             InitializeComponent();
             App.valCurrentUserActive();
 			CommonBLL.verifBlockedByModoBridge();
-			PermissionValidatorBLL.valPermissao(Tela.Caixa, TipoPermissionEnumerator.Salvar);
-            LogBLL.save(TipoPermissionEnumerator.Salvar, Tela.Caixa.logAcessou(), Tela.Caixa);
+			PermissionValidatorBLL.valPermissao(Tela.Caixa, TipoPermissionEnumerator.Gravar);
+            LogBLL.save(TipoPermissionEnumerator.Gravar, Tela.Caixa.logAcessou(), Tela.Caixa);
             clearForm();
         }
 

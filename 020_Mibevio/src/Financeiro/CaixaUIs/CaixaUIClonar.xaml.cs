@@ -30,8 +30,8 @@ namespace MibeVio.Financeiro.CaixaUIs
 
             App.valCurrentUserActive(Login.get.TipoSerial);
             InitializeComponent();
-            PermissionValidatorBLL.valPermissao(Tela.CaixaClonar, PermissionValidatorEnumerators.TipoPermissionEnumerator.HistoriouCriou, null);
-            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.HistoriouCriou, Tela.CaixaClonar.logAcessou(), Tela.CaixaClonar, false);
+            PermissionValidatorBLL.valPermissao(Tela.CaixaClonar, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, null);
+            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Tela.CaixaClonar.logAcessou(), Tela.CaixaClonar, false);
             clearForm();
         }
 

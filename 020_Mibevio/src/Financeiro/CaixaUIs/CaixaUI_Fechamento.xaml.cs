@@ -20,9 +20,9 @@ namespace MibeVio.Financeiro.CaixaUIs
             InitializeComponent();
             // Both screen permissions are checked before anything is loaded, so a user lacking
             // either one never gets the data read below.
-            BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.Fechamento_Caixa, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acesso);
-            BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.FechamentoCaixaPeloCaixasAbertos, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acesso);
-            BLL.LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acesso, Entity.Tela.Fechamento_Caixa.logAcessou(), Entity.Tela.Fechamento_Caixa);
+            BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.Fechamento_Caixa, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar);
+            BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.FechamentoCaixaPeloCaixasAbertos, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar);
+            BLL.LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, Entity.Tela.Fechamento_Caixa.logAcessou(), Entity.Tela.Fechamento_Caixa);
             this.formPai = formPai;
             selObject = obj;
             selCaixa = BLL.CaixaBLL.get(selObject.Caixa);
@@ -115,7 +115,7 @@ namespace MibeVio.Financeiro.CaixaUIs
             // the same enabled state as the note.
             if(selObject.isFechado())
             {   
-                txtObs.IsEnabled = btnConfirmar.IsEnabled = BLL.PermissionValidatorBLL.valPermissaoBool(Entity.Tela.PermiteAlterarFechamentoCaixa, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Alteracao);
+                txtObs.IsEnabled = btnConfirmar.IsEnabled = BLL.PermissionValidatorBLL.valPermissaoBool(Entity.Tela.PermiteAlterarFechamentoCaixa, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
                 // This chain copies txtObs.IsEnabled, so it must run after the permission line
                 // above.
                 txtConferirContaBancaria.IsEnabled = txtConferirCartaoVoucher.IsEnabled = txtConferirPix.IsEnabled = txtConfOutros.IsEnabled = txtConfCarteira.IsEnabled = txtConfCarne.IsEnabled = txtConfBoleto.IsEnabled = txtConfCartaoDebito.IsEnabled = txtConfCartaoCredito.IsEnabled = txtConfCheque.IsEnabled = txtConfDinheiro.IsEnabled = txtObs.IsEnabled;

@@ -57,8 +57,8 @@ namespace MibeVio.Financeiro.CaixaUIs
             // logged or loaded. The access log is only written after the permission check returns.
             App.valCurrentUserActive(Login.get.TipoSerial);
             InitializeComponent();
-            PermissionValidatorBLL.valPermissao(Entity.Tela.Caixas_Abertos, TipoPermissionEnumerator.View);
-            LogBLL.save(TipoPermissionEnumerator.View, Tela.Caixas_Abertos.logAcessou(), Tela.Caixas_Abertos, false);
+            PermissionValidatorBLL.valPermissao(Entity.Tela.Caixas_Abertos, TipoPermissionEnumerator.Acessar);
+            LogBLL.save(TipoPermissionEnumerator.Acessar, Tela.Caixas_Abertos.logAcessou(), Tela.Caixas_Abertos, false);
             callBuscaCxAbertos();
         }
 

@@ -69,10 +69,10 @@ namespace MibeVio.Financeiro.CaixaUIs
             InitializeComponent();
             PermissionValidatorBLL.valPermissao(
                 Tela.Caixa_Mov,
-                Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Nenhum,
+                Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar,
                 null);
             LogBLL.save(
-               Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Nenhum,
+               Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar,
                Tela.Caixa_Mov.logAcessou(),
                Tela.Caixa_Mov,
                false

@@ -22,7 +22,7 @@ namespace MibeVio.Financeiro.CaixaUIs
 
             PermissionValidatorBLL.valPermissao(Tela.RelatorioResumoCaixaPdvGourmetNoFechamento);
 
-            LogBLL.save(TipoPermissionEnumerator.ACESSAR, Tela.RelatorioResumoCaixaPdvGourmetNoFechamento.logAcessou(), Tela.RelatorioResumoCaixaPdvGourmetNoFechamento);
+            LogBLL.save(TipoPermissionEnumerator.Permitir, Tela.RelatorioResumoCaixaPdvGourmetNoFechamento.logAcessou(), Tela.RelatorioResumoCaixaPdvGourmetNoFechamento);
             selCaixa = Login.get.User.CaixaPadrao;
 
             fillCaixa();

@@ -36,8 +36,8 @@ namespace MibeVio.Financeiro.CentroCustoUIs {
             InitializeComponent();
             App.valCurrentUserActive();
 			CommonBLL.verifBlockedByModoBridge();
-			PermissionValidatorBLL.valPermissao(Tela.CentroCusto, TipoPermissionEnumerator.Salvar);
-            LogBLL.save(TipoPermissionEnumerator.Salvar, Tela.CentroCusto.logAcessou(), Tela.CentroCusto);
+			PermissionValidatorBLL.valPermissao(Tela.CentroCusto, TipoPermissionEnumerator.Gravar);
+            LogBLL.save(TipoPermissionEnumerator.Gravar, Tela.CentroCusto.logAcessou(), Tela.CentroCusto);
             clearForm();
         }
 

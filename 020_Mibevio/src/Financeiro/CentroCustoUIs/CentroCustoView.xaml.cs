@@ -90,7 +90,7 @@ namespace MibeVio.Financeiro.CentroCustoUIs
             {
                 // Holding NaoPermiteVisualizarCentroCusto blocks loading. The error goes to the
                 // status bar and the grid keeps its old source.
-                BLL.PermissionValidatorBLL.valPermissaoNegativa(Entity.Tela.NaoPermiteVisualizarCentroCusto, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Visualizar);
+                BLL.PermissionValidatorBLL.valPermissaoNegativa(Entity.Tela.NaoPermiteVisualizarCentroCusto, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
                 // The name filter is captured before the new source is bound, because fetches read
                 // strNome and not the text box.
                 strNome = txtSearch_Nome.Text;

@@ -45,8 +45,8 @@ namespace MibeVio.Financeiro.ContaBancariaUIs
             App.valCurrentUserActive(Entity.Keys.TIPO_SERIAL.MIBEVIO);
             CommonBLL.verifBlockedByModoBridge();
 
-            PermissionValidatorBLL.valPermissao(Tela.ContaBancaria, PermissionValidatorEnumerators.TipoPermissionEnumerator.Visualizar);
-            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Visualizar, Tela.ContaBancaria.logAcessou(), Tela.ContaBancaria);
+            PermissionValidatorBLL.valPermissao(Tela.ContaBancaria, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
+            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Tela.ContaBancaria.logAcessou(), Tela.ContaBancaria);
         }
 
         private void clearForm()
@@ -69,7 +69,7 @@ namespace MibeVio.Financeiro.ContaBancariaUIs
         {
             try
             {
-                PermissionValidatorBLL.valPermissao(Tela.ContaBancaria, PermissionValidatorEnumerators.TipoPermissionEnumerator.Editar);
+                PermissionValidatorBLL.valPermissao(Tela.ContaBancaria, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
 
                 this.selectedObject.Filial = Login.get.Filial;
                 this.selectedObject.Codigo = this.txtCodigo.getIntValue();

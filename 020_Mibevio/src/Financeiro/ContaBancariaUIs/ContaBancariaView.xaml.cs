@@ -97,7 +97,7 @@ namespace MibeVio.Financeiro.ContaBancariaUIs
                 // Clears the previous status message before the permission check can write a new
                 // one.
                 this.winPai.bResult.Content = String.Empty;
-                BLL.PermissionValidatorBLL.valPermissao(Tela.ContaBancaria, TipoPermissionEnumerator.Excluir);
+                BLL.PermissionValidatorBLL.valPermissao(Tela.ContaBancaria, TipoPermissionEnumerator.Apagar);
 
                 // Cells are read by column position, so colIde, colCodigo and colNome must stay
                 // the first three columns in the XAML. The Ide text must parse as a Guid below.
@@ -112,7 +112,7 @@ namespace MibeVio.Financeiro.ContaBancariaUIs
                     BLL.ContaBancariaBLL.del(Guid.Parse(Ide));
                     // The log text holds Ide, code and name, because the row no longer exists
                     // after deletion.
-                    BLL.LogBLL.save(TipoPermissionEnumerator.Excluir, Tela.ContaBancaria.logApagou(Ide + " - " + codigo + " - " + nome), Tela.ContaBancaria, false);
+                    BLL.LogBLL.save(TipoPermissionEnumerator.Apagar, Tela.ContaBancaria.logApagou(Ide + " - " + codigo + " - " + nome), Tela.ContaBancaria, false);
                     this.updateLinq();
                 }
             }
@@ -165,7 +165,7 @@ namespace MibeVio.Financeiro.ContaBancariaUIs
             {
                 this.validSelectedRow();
                 this.winPai.bResult.Content = String.Empty;
-                BLL.PermissionValidatorBLL.valPermissao(Tela.ContaBancaria, TipoPermissionEnumerator.Editar);
+                BLL.PermissionValidatorBLL.valPermissao(Tela.ContaBancaria, TipoPermissionEnumerator.Gravar);
 
                 // Column 0 is Ide. The account is loaded fresh from the BLL by its Guid rather
                 // than taken from the grid row.
@@ -190,7 +190,7 @@ namespace MibeVio.Financeiro.ContaBancariaUIs
                 // Throws when the user holds the "does not allow viewing bank accounts"
                 // permission. The catch below then reports it in the status bar and the grid keeps
                 // its previous source.
-                BLL.PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarContaBancaria, TipoPermissionEnumerator.Salvar);
+                BLL.PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarContaBancaria, TipoPermissionEnumerator.Gravar);
 
                 // Stored before the source is built, because every later page fetch, including
                 // scrolling, reads this value rather than the text box.
@@ -285,7 +285,7 @@ namespace MibeVio.Financeiro.ContaBancariaUIs
                 this.winPai.bResult.Content = String.Empty;
                 // Exporting and importing bank files both require Edit permission on their own
                 // screens, not on the account screen.
-                BLL.PermissionValidatorBLL.valPermissao(Tela.Exportar_Cnab, TipoPermissionEnumerator.Editar);
+                BLL.PermissionValidatorBLL.valPermissao(Tela.Exportar_Cnab, TipoPermissionEnumerator.Gravar);
 
                 ExportarRemessaUI ini = new ExportarRemessaUI();
                 // ShowDialog blocks this screen until the export window closes. The import below
@@ -307,7 +307,7 @@ namespace MibeVio.Financeiro.ContaBancariaUIs
             try
             {
                 this.winPai.bResult.Content = String.Empty;
-                BLL.PermissionValidatorBLL.valPermissao(Tela.Importar_Cnab, TipoPermissionEnumerator.Editar);
+                BLL.PermissionValidatorBLL.valPermissao(Tela.Importar_Cnab, TipoPermissionEnumerator.Gravar);
 
                 ImportarRetornoUI ini = new ImportarRetornoUI();
                 ini.Show();

@@ -53,8 +53,8 @@ namespace MibeVio.Financeiro.ContaPagarUIs
 
             InitializeComponent();
 
-            PermissionValidatorBLL.valPermissao(Tela.AcessarTelaEdicaoLoteContaPagar, PermissionValidatorEnumerators.TipoPermissionEnumerator.View, null);
-            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.View, Tela.AcessarTelaEdicaoLoteContaPagar.logAcessou(), Tela.AcessarTelaEdicaoLoteContaPagar);
+            PermissionValidatorBLL.valPermissao(Tela.AcessarTelaEdicaoLoteContaPagar, PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, null);
+            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, Tela.AcessarTelaEdicaoLoteContaPagar.logAcessou(), Tela.AcessarTelaEdicaoLoteContaPagar);
 
             clearForm();
         }

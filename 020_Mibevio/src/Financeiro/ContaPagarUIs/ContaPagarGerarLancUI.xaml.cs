@@ -29,7 +29,7 @@ namespace MibeVio.Financeiro.ContaPagarUIs
             try
             {
                 bStatus.Text = string.Empty;
-                PermissionValidatorBLL.valPermissao(Tela.Conta_Pagar, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Adicionar);
+                PermissionValidatorBLL.valPermissao(Tela.Conta_Pagar, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
                 var fornecedor = Cli_ForBLL.get(txtCliente.getLongValue());
                 var plano = PlanoConta1BLL.getTipo(txtPlano.getIntValue(), PlanoConta3.TIPO.QUATRO);
                 int quantidade = txtQuantidade.getIntValue();

@@ -76,8 +76,8 @@ namespace MibeVio.Financeiro.ContaPagarUIs {
         private void initializeWindow() {
             App.valCurrentUserActive(Entity.Keys.TIPO_SERIAL.MIBEVIO);
             InitializeComponent();
-            PermissionValidatorBLL.valPermissao(Tela.Conta_Pagar, PermissionValidatorEnumerators.TipoPermissionEnumerator.ACESSAR);
-            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.ACESSAR, Tela.Conta_Pagar.logAcessou(), Tela.Conta_Pagar, false);
+            PermissionValidatorBLL.valPermissao(Tela.Conta_Pagar, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
+            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Tela.Conta_Pagar.logAcessou(), Tela.Conta_Pagar, false);
             clearForm();
         }
 
@@ -304,7 +304,7 @@ namespace MibeVio.Financeiro.ContaPagarUIs {
                 txtPagamento.EditValue = selObj.Quitacao;
                 // The payment date is editable only when the user does not hold the restriction
                 // that blocks changing it.
-                txtPagamento.IsEnabled = PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteAlterarDataPagamentoContaPagar, PermissionValidatorEnumerators.TipoPermissionEnumerator.GRAVAR); ;
+                txtPagamento.IsEnabled = PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteAlterarDataPagamentoContaPagar, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir); ;
                 // On a loaded entry the situation is read-only. It changes through payment,
                 // reversal or maintenance, not through this combo.
                 cbSituacao.selectIndexFromStringValue(selObj.Situacao); cbSituacao.IsEnabled = false;
@@ -402,7 +402,7 @@ namespace MibeVio.Financeiro.ContaPagarUIs {
                 lgEstorno.IsEnabled = false;
             }
             else{
-                txtPagamento.IsEnabled = PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteAlterarDataPagamentoContaPagar, PermissionValidatorEnumerators.TipoPermissionEnumerator.GRAVAR); ;
+                txtPagamento.IsEnabled = PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteAlterarDataPagamentoContaPagar, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir); ;
                 lgQuitado.IsEnabled = true;
             }
         }
@@ -833,7 +833,7 @@ namespace MibeVio.Financeiro.ContaPagarUIs {
                 // a refusal arrives as an exception shown below.
                 if (WinUIMessageBox.Show(Window.GetWindow(this), "Deseja estornar a conta com suas movimentações?", "Tem certeza que deseja prosseguir?", MessageBoxButton.YesNo).Equals(MessageBoxResult.Yes))
                 {
-                    PermissionValidatorBLL.valPermissao(Tela.EstornarFinanceiroConta, PermissionValidatorEnumerators.TipoPermissionEnumerator.GRAVAR);
+                    PermissionValidatorBLL.valPermissao(Tela.EstornarFinanceiroConta, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
                     // The BLL returns the reversed entry, which replaces selObj before the form is
                     // redrawn.
                     selObj = Financeiro_ContaBLL.estornarFinanceiroContaTransaction(selObj);
@@ -872,7 +872,7 @@ namespace MibeVio.Financeiro.ContaPagarUIs {
 
         private void callImprimirRecibo() {
             try {
-                PermissionValidatorBLL.valPermissao(Tela.ImprimirContaPagar, PermissionValidatorEnumerators.TipoPermissionEnumerator.GRAVAR);
+                PermissionValidatorBLL.valPermissao(Tela.ImprimirContaPagar, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
                 using(LayoutImpressaoUISearch _form = new LayoutImpressaoUISearch(LayoutImpressao.TIPO_IMPRESSAO_TICKET.TICKET_RECIBO) { Owner = this }) {
                     _form.ShowDialog();
                     // Cancelling the layout dialog is reported as a required-layout message

@@ -205,7 +205,7 @@ namespace MibeVio.Financeiro.ContaPagarUIs {
                 this.validSelectedRowExclusao();
                 // The permission check comes after the selection check, so a user with no rows
                 // selected sees the selection message first.
-                PermissionValidatorBLL.valPermissao(Tela.Conta_Pagar, TipoPermissionEnumerator.Delete);
+                PermissionValidatorBLL.valPermissao(Tela.Conta_Pagar, TipoPermissionEnumerator.Apagar);
 
                 List<Financeiro_Conta> lstDel = this.gridControl.getListSelectedItens<Financeiro_Conta>();
                 String desc = String.Empty;
@@ -224,7 +224,7 @@ namespace MibeVio.Financeiro.ContaPagarUIs {
                     Financeiro_ContaBLL.delList(lstDel.Select(i => i.Ide).ToList());
 
                     foreach (Financeiro_Conta i in lstDel)
-                        LogBLL.save(TipoPermissionEnumerator.Delete, Tela.Conta_Pagar.logApagou(string.Format("Ide: {0} - Data: {1} - Fornecedor: {2} - Valor: {3}", i.Ide, i.Vencimento, i.Cliente__Nome, i.Valor)), Tela.Conta_Pagar);
+                        LogBLL.save(TipoPermissionEnumerator.Apagar, Tela.Conta_Pagar.logApagou(string.Format("Ide: {0} - Data: {1} - Fornecedor: {2} - Valor: {3}", i.Ide, i.Vencimento, i.Cliente__Nome, i.Valor)), Tela.Conta_Pagar);
 
                     // The grid is reloaded so the deleted rows disappear. If the reload fails, for
                     // example because no status is checked, the success message is not shown.

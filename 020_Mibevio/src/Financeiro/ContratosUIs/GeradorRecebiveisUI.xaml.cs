@@ -64,7 +64,7 @@ namespace MibeVio.Financeiro.ContratosUIs
             // Both checks throw to block access, and they run from the constructor, so a denied
             // user never gets a window.
             BLL.CommonBLL.verifBlockedByModoBridge(); 
-            BLL.PermissionValidatorBLL.valPermissao(Tela.AcessarTelaDoGeradorDeRecebiveis, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.ALLOW, null);
+            BLL.PermissionValidatorBLL.valPermissao(Tela.AcessarTelaDoGeradorDeRecebiveis, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, null);
         }
 
         /// <summary>

@@ -48,9 +48,9 @@ namespace MibeVio.Financeiro.CreditoUIs
             App.valCurrentUserActive();
             InitializeComponent();
 
-            PermissionValidatorBLL.valPermissao(Tela.Credito_Cliente, TipoPermissionEnumerator.Consultar);
+            PermissionValidatorBLL.valPermissao(Tela.Credito_Cliente, TipoPermissionEnumerator.Acessar);
 
-            LogBLL.save(TipoPermissionEnumerator.Consultar, Tela.Credito_Cliente.logAcessou(), Tela.Credito_Cliente, false);
+            LogBLL.save(TipoPermissionEnumerator.Acessar, Tela.Credito_Cliente.logAcessou(), Tela.Credito_Cliente, false);
 
             clearForm();
 
@@ -149,11 +149,11 @@ namespace MibeVio.Financeiro.CreditoUIs
                 // open is stopped before writing. The exception is shown in the status bar.
                 App.valCurrentUserActive();
 
-                PermissionValidatorBLL.valPermissao(Tela.Credito_Cliente, TipoPermissionEnumerator.Inserir);
+                PermissionValidatorBLL.valPermissao(Tela.Credito_Cliente, TipoPermissionEnumerator.Gravar);
 
                 Financeiro_ContaBLL.saveTransaction(creditoCliente);
 
-                LogBLL.save(TipoPermissionEnumerator.Inserir, Tela.Credito_Cliente.logGravou(string.Format("Cliente: {0} - Data: {1} - Valor: {2}", creditoCliente.Cliente.Codigo, creditoCliente.Vencimento.ToShortDateString(), creditoCliente.Valor.toIntOrDecimalString())), Tela.Credito_Cliente, creditoCliente.Ide);
+                LogBLL.save(TipoPermissionEnumerator.Gravar, Tela.Credito_Cliente.logGravou(string.Format("Cliente: {0} - Data: {1} - Valor: {2}", creditoCliente.Cliente.Codigo, creditoCliente.Vencimento.ToShortDateString(), creditoCliente.Valor.toIntOrDecimalString())), Tela.Credito_Cliente, creditoCliente.Ide);
 
                 bStatus.Content = "Salvo com sucesso!";
 

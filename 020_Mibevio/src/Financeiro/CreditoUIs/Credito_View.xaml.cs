@@ -89,7 +89,7 @@ namespace MibeVio.Financeiro.CreditoUIs
             {
                 // A negative permission is checked first: holding NaoPermiteVisualizarCredito
                 // blocks the search. When it blocks, the grid keeps its previous source.
-                BLL.PermissionValidatorBLL.valPermissaoNegativa(Entity.Tela.NaoPermiteVisualizarCredito, PermissionValidatorEnumerators.TipoPermissionEnumerator.Visualizar);
+                BLL.PermissionValidatorBLL.valPermissaoNegativa(Entity.Tela.NaoPermiteVisualizarCredito, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
                 // The search parameter is a shared field, so settings from the advanced search
                 // persist. Only the due-date range is replaced here, taken from the two date
                 // boxes.

@@ -60,7 +60,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs
             // window is never filled.
             App.valCurrentUserActive();
             BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.GraficoFinanceiro);
-            BLL.LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessou, Entity.Tela.GraficoFinanceiro.logAcessou(), Entity.Tela.GraficoFinanceiro);
+            BLL.LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, Entity.Tela.GraficoFinanceiro.logAcessou(), Entity.Tela.GraficoFinanceiro);
             loTipo = BLL.CommonBLL.convertMenuReportItensToItemCombobox(MenuModuloSub.GraficosFinanceiro);
             // Removes the movement-summary chart from the list, leaving only the types that
             // btnImprimir_Click can open.

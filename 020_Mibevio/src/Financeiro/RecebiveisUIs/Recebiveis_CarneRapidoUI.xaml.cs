@@ -90,7 +90,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs
                 MibeVio.Comercial.SaidaUI.inicializaTef();
                 this.changeToBridge();
 
-                BLL.LogBLL.save(TipoPermissionEnumerator.acesso, Tela.Carne_Rapido.logAcessou(), Tela.Carne_Rapido, false);
+                BLL.LogBLL.save(TipoPermissionEnumerator.Acessar, Tela.Carne_Rapido.logAcessou(), Tela.Carne_Rapido, false);
 
                 configTela = BLL.Configs.Recebiveis_CarneRapido_ConfigBLL.get();
                 selAdminCartao = BLL.AdministradoraCartaoBLL.get(configTela.CartaoPadrao, AdministradoraCartaoEnumerators.FiltrarTipoPix.Todos);
@@ -1289,9 +1289,9 @@ namespace MibeVio.Financeiro.RecebiveisUIs
 
             // If the user lacks permission, a supervisor password is asked for. userLiberou is
             // whoever authorised it.
-            if (BLL.PermissionValidatorBLL.valPermissaoBool(Tela.Alterar_Juros, TipoPermissionEnumerator.edicao, Login.get.User))
+            if (BLL.PermissionValidatorBLL.valPermissaoBool(Tela.Alterar_Juros, TipoPermissionEnumerator.Permitir, Login.get.User))
                 this.alteraJurosEDesc(Login.get.User);
-            else if (callLiberarPassword(Tela.Alterar_Juros, TipoPermissionEnumerator.edicao))
+            else if (callLiberarPassword(Tela.Alterar_Juros, TipoPermissionEnumerator.Permitir))
                 this.alteraJurosEDesc(this.userLiberou);
         }
 
@@ -1313,9 +1313,9 @@ namespace MibeVio.Financeiro.RecebiveisUIs
             {
                 this.validAnyRowSelected();
 
-                if (BLL.PermissionValidatorBLL.valPermissaoBool(Tela.Cancelar_Juros, TipoPermissionEnumerator.edicao, Login.get.User))
+                if (BLL.PermissionValidatorBLL.valPermissaoBool(Tela.Cancelar_Juros, TipoPermissionEnumerator.Permitir, Login.get.User))
                     this.cancelaJurosEDesc(Login.get.User);
-                else if (callLiberarPassword(Tela.Cancelar_Juros, TipoPermissionEnumerator.edicao))
+                else if (callLiberarPassword(Tela.Cancelar_Juros, TipoPermissionEnumerator.Permitir))
                     this.cancelaJurosEDesc(this.userLiberou);
             }
             catch (Exception)
@@ -1352,9 +1352,9 @@ namespace MibeVio.Financeiro.RecebiveisUIs
                     gridControl.SelectAll();
                 }
 
-                if (BLL.PermissionValidatorBLL.valPermissaoBool(Tela.Imprimir_Contas, TipoPermissionEnumerator.edicao, Login.get.User))
+                if (BLL.PermissionValidatorBLL.valPermissaoBool(Tela.Imprimir_Contas, TipoPermissionEnumerator.Permitir, Login.get.User))
                     this.imprimeContas(Login.get.User);
-                else if (callLiberarPassword(Tela.Imprimir_Contas, TipoPermissionEnumerator.edicao))
+                else if (callLiberarPassword(Tela.Imprimir_Contas, TipoPermissionEnumerator.Permitir))
                     this.imprimeContas(this.userLiberou);
             }
             catch (Exception)
@@ -1460,7 +1460,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs
         ///     TRUE
         ///     FALSE
         /// </returns>
-        public bool callLiberarPassword(Tela telaPermissao, TipoPermissionEnumerator type = TipoPermissionEnumerator.edicao, bool validaPermissaoNegativa = false)
+        public bool callLiberarPassword(Tela telaPermissao, TipoPermissionEnumerator type = TipoPermissionEnumerator.Permitir, bool validaPermissaoNegativa = false)
         {
             try
             {

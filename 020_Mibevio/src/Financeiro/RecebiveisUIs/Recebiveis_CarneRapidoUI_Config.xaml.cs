@@ -48,8 +48,8 @@ namespace MibeVio.Financeiro.RecebiveisUIs
             InitializeComponent();
 
             // The permission check comes before the access log and before any data is loaded.
-            PermissionValidatorBLL.valPermissao(Tela.Carne_Rapido_Config, TipoPermissionEnumerator.Visualizar);
-            LogBLL.save(TipoPermissionEnumerator.Visualizar, Tela.Carne_Rapido_Config.logAcessou(), Tela.Carne_Rapido_Config);
+            PermissionValidatorBLL.valPermissao(Tela.Carne_Rapido_Config, TipoPermissionEnumerator.Permitir);
+            LogBLL.save(TipoPermissionEnumerator.Permitir, Tela.Carne_Rapido_Config.logAcessou(), Tela.Carne_Rapido_Config);
             
             fillForm();
         }
@@ -176,7 +176,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs
                 
                 Recebiveis_CarneRapido_ConfigBLL.save(c);
 
-                LogBLL.save(TipoPermissionEnumerator.Alterar, "Gravou configurações da tela de Recebíveis - Carnê Rápido", Tela.Carne_Rapido_Config);
+                LogBLL.save(TipoPermissionEnumerator.Gravar, "Gravou configurações da tela de Recebíveis - Carnê Rápido", Tela.Carne_Rapido_Config);
 
                 // The settings are read when the receivables screen opens, so an open screen keeps
                 // the old values until it is reopened.

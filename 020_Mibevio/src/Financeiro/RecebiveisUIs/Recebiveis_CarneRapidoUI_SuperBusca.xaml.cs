@@ -48,7 +48,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs
             selFilial = BLL.FilialBLL.get(codFilial);
             // Branch stays read-only unless the user holds the query permission for changing it;
             // the branch passed in by the caller is still shown.
-            txtFilial.IsEnabled = BLL.PermissionValidatorBLL.valPermissaoBool(Tela.PermiteAlterarFilialSuperBuscaCarneRapido, BLL_Enum.PermissionValidatorEnumerators.TipoPermissionEnumerator.Consulta);
+            txtFilial.IsEnabled = BLL.PermissionValidatorBLL.valPermissaoBool(Tela.PermiteAlterarFilialSuperBuscaCarneRapido, BLL_Enum.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
             #endregion
 
             dtmVencIN = vencin;

@@ -81,8 +81,8 @@ namespace MibeVio.Financeiro.RecebiveisUIs
             InitializeComponent();
             App.valCurrentUserActive(Entity.Keys.TIPO_SERIAL.TERMINAL);
             if (Login.get.ModoBridge && selObj.Ide != Guid.Empty) throw new ExceptionFP("Operação bloqueada no modo Bridge.");
-            PermissionValidatorBLL.valPermissao(Tela.Recebiveis_Lanc, TipoPermissionEnumerator.VISUALIZAR);
-            LogBLL.save(TipoPermissionEnumerator.VISUALIZAR, Tela.Recebiveis_Lanc.logAcessou(), Tela.Recebiveis_Lanc, false);
+            PermissionValidatorBLL.valPermissao(Tela.Recebiveis_Lanc, TipoPermissionEnumerator.Permitir);
+            LogBLL.save(TipoPermissionEnumerator.Permitir, Tela.Recebiveis_Lanc.logAcessou(), Tela.Recebiveis_Lanc, false);
             clearForm();
         }
         /// <summary>
@@ -220,7 +220,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs
                 }
                 // The permission is checked after the fields are copied but before anything is
                 // saved. A denied user leaves selObj changed in memory only.
-                PermissionValidatorBLL.valPermissao(Tela.Recebiveis_Lanc, TipoPermissionEnumerator.ALTERAR);
+                PermissionValidatorBLL.valPermissao(Tela.Recebiveis_Lanc, TipoPermissionEnumerator.Gravar);
                 // Passa para BLL
 
                 selObj = Financeiro_ContaBLL.saveLancamentoCheckAlteracaoTransaction(selObj);
@@ -313,7 +313,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs
                 txtPagamento.EditValue = selObj.Quitacao;
                 // The payment date can be edited unless the user carries the negative permission
                 // that forbids changing it.
-                txtPagamento.IsEnabled = PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteAlterarDataPagamentoRecebiveis, TipoPermissionEnumerator.ESTORNAR);
+                txtPagamento.IsEnabled = PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteAlterarDataPagamentoRecebiveis, TipoPermissionEnumerator.Permitir);
                 cbSituacao.selectIndexFromStringValue(selObj.Situacao);
                 cbSituacao.IsEnabled = false;
                 txtDataEstorno.EditValue = selObj.DataEstorno;
@@ -901,7 +901,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs
                 // account together with its movements.
                 if (WinUIMessageBox.Show(Window.GetWindow(this), "Deseja estornar a conta com suas movimentações?", "Tem certeza que deseja prosseguir?", MessageBoxButton.YesNo).Equals(MessageBoxResult.Yes))
                 {
-                    PermissionValidatorBLL.valPermissao(Tela.EstornarFinanceiroConta, TipoPermissionEnumerator.ESTORNAR);
+                    PermissionValidatorBLL.valPermissao(Tela.EstornarFinanceiroConta, TipoPermissionEnumerator.Permitir);
                     // The record returned by the transaction replaces selObj, and the form is
                     // re-rendered to show the reversed state and button visibility.
                     selObj = Financeiro_ContaBLL.estornarFinanceiroContaTransaction(selObj);
@@ -1011,7 +1011,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs
         {
             try
             {
-                PermissionValidatorBLL.valPermissao(Tela.Imprimir_Contas, TipoPermissionEnumerator.ESTORNAR);
+                PermissionValidatorBLL.valPermissao(Tela.Imprimir_Contas, TipoPermissionEnumerator.Permitir);
 
                 LayoutImpressaoUISearch LayoutImpressaoUISearchForIndividual = new LayoutImpressaoUISearch(Entity.LayoutImpressao.TIPO_IMPRESSAO_TICKET.RECIBO_ASSINATURA) { Owner = this };
                 using (LayoutImpressaoUISearch LayoutImpressaoUISearchForIndividuald = LayoutImpressaoUISearchForIndividual)

@@ -81,8 +81,8 @@ namespace MibeVio.Financeiro.RecebiveisUIs
             // Validation runs on the caller's original list, not the copy; both hold the same data
             // at this point, so the result is the same.
             BLL.Financeiro_ContaBLL.isValidContasParaManutencao(list);
-            BLL.PermissionValidatorBLL.valPermissao(Tela.Conta_Pagar_Manutencao, TipoPermissionEnumerator.INCLUIR);
-            BLL.LogBLL.save(TipoPermissionEnumerator.INCLUIR, Tela.Conta_Pagar_Manutencao.logAcessou(), Tela.Conta_Pagar_Manutencao);
+            BLL.PermissionValidatorBLL.valPermissao(Tela.Conta_Pagar_Manutencao, TipoPermissionEnumerator.Gravar);
+            BLL.LogBLL.save(TipoPermissionEnumerator.Gravar, Tela.Conta_Pagar_Manutencao.logAcessou(), Tela.Conta_Pagar_Manutencao);
 
             // The client field and the store credit tab are usable only when every receivable
             // belongs to the same client; with mixed clients the credit is forced to zero and the
@@ -118,7 +118,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs
             selPlano_Conta = planoConta1.Codigo.isZero() ? BLL.PlanoConta1BLL.getTipo(configTela.PlanoPadrao, Entity.PlanoConta3.TIPO.RECEITA) : planoConta1;
             fillPlano();
             txtPagamento.EditValue = DateTime.Now;
-            txtPagamento.IsEnabled = BLL.PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteAlterarDataPagamentoRecebiveis, TipoPermissionEnumerator.INCLUIROUALTERAR);
+            txtPagamento.IsEnabled = BLL.PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteAlterarDataPagamentoRecebiveis, TipoPermissionEnumerator.Permitir);
 
             Financeiro_Caixa_Mov xxx = BLL.Financeiro_Caixa_MovBLL.getCaixaAbertoByUsuario(Login.get.User);
             // An open cash session for the user takes precedence over the user's default cash box;
@@ -1280,8 +1280,8 @@ namespace MibeVio.Financeiro.RecebiveisUIs
             {
                 // Without the permission a supervisor password is asked; a refusal leaves interest
                 // and fines as they were.
-                if (BLL.PermissionValidatorBLL.valPermissaoBool(Tela.Cancelar_Juros, TipoPermissionEnumerator.INCLUIROUALTERAR, Login.get.User) == false)
-                    if (callLiberarPassword(Tela.Cancelar_Juros, TipoPermissionEnumerator.INCLUIROUALTERAR) == false) return;
+                if (BLL.PermissionValidatorBLL.valPermissaoBool(Tela.Cancelar_Juros, TipoPermissionEnumerator.Permitir, Login.get.User) == false)
+                    if (callLiberarPassword(Tela.Cancelar_Juros, TipoPermissionEnumerator.Permitir) == false) return;
                 // Works on the local copy, then totals are recomputed from it.
                 BLL.Financeiro_ContaBLL.cancelarJurosEDescontos(lo);
                 refreshValores();
@@ -1296,7 +1296,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs
             }
         }
 
-        public bool callLiberarPassword(Tela telaPermissao, TipoPermissionEnumerator type = TipoPermissionEnumerator.INCLUIROUALTERAR, bool validaPermissaoNegativa = false)
+        public bool callLiberarPassword(Tela telaPermissao, TipoPermissionEnumerator type = TipoPermissionEnumerator.Permitir, bool validaPermissaoNegativa = false)
         {
             try
             {
@@ -1306,7 +1306,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs
                 if (Login.get.PDV != null && Login.get.PDV.UsarSenhaBarras)
                 {
 
-                    Venda_RapidaUI_ExigeSenha popup = new Venda_RapidaUI_ExigeSenha(telaPermissao, validaPermissaoNegativa, TipoPermissionEnumerator.INCLUIROUALTERAR)
+                    Venda_RapidaUI_ExigeSenha popup = new Venda_RapidaUI_ExigeSenha(telaPermissao, validaPermissaoNegativa, TipoPermissionEnumerator.Permitir)
                     {
                         Owner = this
                     };

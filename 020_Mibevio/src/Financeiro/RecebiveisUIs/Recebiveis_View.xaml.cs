@@ -107,7 +107,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs
             {
                 // This is a negative permission: holding NaoPermiteVisualizarRecebiveis blocks the
                 // grid from loading.
-                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarRecebiveis, PermissionValidatorEnumerators.TipoPermissionEnumerator.VisualizarGrid);
+                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarRecebiveis, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
 
                 CommonBLL.verifBlockedByModoBridge();
 
@@ -170,7 +170,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs
             {
                 // Deletion accepts one or more rows, unlike edit, which requires exactly one.
                 validSelectedRowExclusao();
-                PermissionValidatorBLL.valPermissao(Tela.Recebiveis_Lanc, PermissionValidatorEnumerators.TipoPermissionEnumerator.Excluir, null);
+                PermissionValidatorBLL.valPermissao(Tela.Recebiveis_Lanc, PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar, null);
 
                 List<Financeiro_Conta> selectedList = gridControl.getListSelectedItens<Financeiro_Conta>();
                 string RecebivelData = string.Empty;
@@ -190,7 +190,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs
 
                     foreach (var fc in selectedList)
                     {
-                        LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Excluir, Tela.Recebiveis_Lanc.logApagou(string.Format("Ide: {0} - Data: {1} - Cli/For: {2} - Valor: {3}", fc.Ide, fc.Vencimento.ToShortDateString(), fc.Cliente__Nome, fc.Valor)), Tela.Recebiveis_Lanc, false);
+                        LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar, Tela.Recebiveis_Lanc.logApagou(string.Format("Ide: {0} - Data: {1} - Cli/For: {2} - Valor: {3}", fc.Ide, fc.Vencimento.ToShortDateString(), fc.Cliente__Nome, fc.Valor)), Tela.Recebiveis_Lanc, false);
 
                         // When no child entry matches as a fee, the fallback is a new entity with
                         // an empty Ide, and the check below skips the extra delete.
@@ -198,7 +198,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs
                         if (!financeiro_ContaTaxa.Ide.isEmpty())
                         {
                             Financeiro_ContaBLL.del(financeiro_ContaTaxa.Ide);
-                            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Excluir, Tela.Recebiveis_Lanc.logApagou(string.Format("Ide: {0} - Data: {1} - Cli/For: {2} - Valor: {3}", financeiro_ContaTaxa.Ide, financeiro_ContaTaxa.Vencimento, financeiro_ContaTaxa.Cliente__Nome, financeiro_ContaTaxa.Valor)), Tela.Recebiveis_Lanc, false);
+                            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar, Tela.Recebiveis_Lanc.logApagou(string.Format("Ide: {0} - Data: {1} - Cli/For: {2} - Valor: {3}", financeiro_ContaTaxa.Ide, financeiro_ContaTaxa.Vencimento, financeiro_ContaTaxa.Cliente__Nome, financeiro_ContaTaxa.Valor)), Tela.Recebiveis_Lanc, false);
                         }
                     }
 

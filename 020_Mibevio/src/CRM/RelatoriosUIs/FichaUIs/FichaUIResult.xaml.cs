@@ -22,7 +22,7 @@ namespace MibeVio.CRM.RelatoriosUIs.FichaUIs
         {
             // The permission check runs before the window is built, so a refused permission stops
             // the constructor before any report is created.
-            PermissionValidatorBLL.valPermissao(Tela.PermiteImprimirFicha, PermissionValidatorEnumerators.TipoPermissionEnumerator.Saida);
+            PermissionValidatorBLL.valPermissao(Tela.PermiteImprimirFicha, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
             InitializeComponent();
             this.Parameter = parameter;
             callFichaReport();

@@ -342,8 +342,8 @@ namespace MibeVio.Comercial.AcertoEmprestimoUIs.Medicao
             InitializeComponent();
             CommonBLL.verifBlockedByModoBridge();
 
-            PermissionValidatorBLL.valPermissao(Entity.Tela.MedicoesEmprestimo, TipoPermissionEnumerator.COM_PERMISSAO_DE_ACESSO, null);
-            LogBLL.save(TipoPermissionEnumerator.COM_PERMISSAO_DE_ACESSO, Entity.Tela.MedicoesEmprestimo.logAcessou(), Entity.Tela.MedicoesEmprestimo, false);
+            PermissionValidatorBLL.valPermissao(Entity.Tela.MedicoesEmprestimo, TipoPermissionEnumerator.Acessar, null);
+            LogBLL.save(TipoPermissionEnumerator.Acessar, Entity.Tela.MedicoesEmprestimo.logAcessou(), Entity.Tela.MedicoesEmprestimo, false);
 
             cbShortcutData.fillShortcutData();
         }

@@ -80,7 +80,7 @@ namespace MibeVio.Comercial.RelatorioUIs.AcertoEmprestimoUIs
             InitializeComponent();
             App.valCurrentUserActive();
             BLL.PermissionValidatorBLL.valPermissao(Tela.AcessarRelatorioEmprestimoMedicao);
-            BLL.LogBLL.save(TipoPermissionEnumerator.Full, Tela.AcessarRelatorioEmprestimoMedicao.logAcessou(), Tela.AcessarRelatorioEmprestimoMedicao);
+            BLL.LogBLL.save(TipoPermissionEnumerator.Acessar, Tela.AcessarRelatorioEmprestimoMedicao.logAcessou(), Tela.AcessarRelatorioEmprestimoMedicao);
 
             selTipoEntradaOuSaida = tipoEntradaOuSaida;
 

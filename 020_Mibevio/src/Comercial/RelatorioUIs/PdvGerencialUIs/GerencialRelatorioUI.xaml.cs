@@ -81,10 +81,10 @@ namespace MibeVio.Comercial.RelatorioUIs.PdvGerencialUIs
                 // instead of showing an error.
                 if (tipo.Equals(TipoRelatorioGerencial.RelatorioItemCancelados))
                 {
-                    if (PermissionValidatorBLL.valPermissaoBool(Tela.Rel_Item_Cancelado_PDV, TipoPermissionEnumerator.Pdv))
+                    if (PermissionValidatorBLL.valPermissaoBool(Tela.Rel_Item_Cancelado_PDV, TipoPermissionEnumerator.Permitir))
                     {
                         // The access is logged only when permission was granted.
-                        LogBLL.save(TipoPermissionEnumerator.Pdv, Tela.Rel_Item_Cancelado_PDV.logAcessou(), Tela.Rel_Item_Cancelado_PDV);
+                        LogBLL.save(TipoPermissionEnumerator.Permitir, Tela.Rel_Item_Cancelado_PDV.logAcessou(), Tela.Rel_Item_Cancelado_PDV);
                         TicketBLL.printTermica_ItensCancelados(caixa_Mov);
                     }
                     else
@@ -98,7 +98,7 @@ namespace MibeVio.Comercial.RelatorioUIs.PdvGerencialUIs
                     ResumoProdutoVendidoRelatorioUI produtovendido = new ResumoProdutoVendidoRelatorioUI(tipoKey);
                     produtovendido.ShowDialog();
                 }
-                else if (tipo.Equals(TipoRelatorioGerencial.exportarXMLparaCte) && PermissionValidatorBLL.valPermissao(Tela.NFe_ExportXML, TipoPermissionEnumerator.Saida))
+                else if (tipo.Equals(TipoRelatorioGerencial.exportarXMLparaCte) && PermissionValidatorBLL.valPermissao(Tela.NFe_ExportXML, TipoPermissionEnumerator.Permitir))
                 {
                     try
                     {

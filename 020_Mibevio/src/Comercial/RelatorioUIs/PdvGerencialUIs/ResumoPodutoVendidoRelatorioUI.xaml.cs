@@ -37,8 +37,8 @@ namespace MibeVio.Comercial.RelatorioUIs.PdvGerencialUIs
             // Checks the user and the permission before any dates are filled; a failure throws out
             // of the constructor, so the window is never shown.
             App.valCurrentUserActive(tipoKey);
-            PermissionValidatorBLL.valPermissao(Tela.RelResumo_ProdutosVendidos, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Pdv);
-            LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Pdv, Entity.Tela.RelResumo_ProdutosVendidos.logAcessou(), Entity.Tela.RelResumo_ProdutosVendidos);
+            PermissionValidatorBLL.valPermissao(Tela.RelResumo_ProdutosVendidos, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
+            LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Entity.Tela.RelResumo_ProdutosVendidos.logAcessou(), Entity.Tela.RelResumo_ProdutosVendidos);
             
             setDefaultDates();
             txtSearch_DataIN.Focus();

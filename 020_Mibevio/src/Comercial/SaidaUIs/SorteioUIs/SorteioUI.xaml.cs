@@ -32,7 +32,7 @@ namespace MibeVio.Comercial.SaidaUIs.SorteioUIs {
         private void initializeWindow() {
             CommonBLL.verifBlockedByModoBridge();
             DevExpress.Xpf.Core.ThemeManager.SetThemeName(this, Login.get.User.getTheme());
-            PermissionValidatorBLL.valPermissao(Tela.Sorteio, TipoPermissionEnumerator.Operacao, null);
+            PermissionValidatorBLL.valPermissao(Tela.Sorteio, TipoPermissionEnumerator.Acessar, null);
             InitializeComponent();
             clearForm();
             txtDataIn.EditValue = txtDataFn.EditValue = DateTime.Today;

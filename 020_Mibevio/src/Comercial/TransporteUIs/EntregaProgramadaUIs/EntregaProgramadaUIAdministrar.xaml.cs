@@ -45,14 +45,14 @@ namespace MibeVio.Comercial.TransporteUIs.EntregaProgramadaUIs
             CommonBLL.verifBlockedByModoBridge();
             // Runs after the bridge-mode check and before the access is logged.
             PermissionValidatorBLL.valPermissao(Tela.EntregaProgramada);
-            LogBLL.save(TipoPermissionEnumerator.Acesso, Tela.EntregaProgramada.logAcessou(), Tela.EntregaProgramada, false);
+            LogBLL.save(TipoPermissionEnumerator.Acessar, Tela.EntregaProgramada.logAcessou(), Tela.EntregaProgramada, false);
             this.TiposEntrega = EnumExtends<TipoEntregaEnumerator>.getRangeItemComboBoxByEnum().ToList();
             cbTipoData.ItemsSource = EnumExtends<TipoDataMovimentoProdutoEntregaEnumerator>.getRangeItemComboBoxByEnum(false, false).ToList();
             // Editing of these columns follows the user's permissions. Bulk changes check the same
             // permission again on click.
-            gcDataEntrega.AllowEditing = gcTipoEntrega.AllowEditing = Extensions.toDevExpressDefaultBoolean(PermissionValidatorBLL.valPermissaoBool(Tela.PermitirAlterarDadosEntregaProgramada, TipoPermissionEnumerator.EditarLiberar));
-            gcQtdePendenteReservar.AllowEditing = Extensions.toDevExpressDefaultBoolean(PermissionValidatorBLL.valPermissaoBool(Tela.PermitirAlteraraPendenciaEntregaProgramada, TipoPermissionEnumerator.EditarLiberar));
-            gcQtdeEntregue.AllowEditing = Extensions.toDevExpressDefaultBoolean(PermissionValidatorBLL.valPermissaoBool(Tela.PermitirAlteraraEntregaEntregaProgramada, TipoPermissionEnumerator.EditarLiberar));
+            gcDataEntrega.AllowEditing = gcTipoEntrega.AllowEditing = Extensions.toDevExpressDefaultBoolean(PermissionValidatorBLL.valPermissaoBool(Tela.PermitirAlterarDadosEntregaProgramada, TipoPermissionEnumerator.Permitir));
+            gcQtdePendenteReservar.AllowEditing = Extensions.toDevExpressDefaultBoolean(PermissionValidatorBLL.valPermissaoBool(Tela.PermitirAlteraraPendenciaEntregaProgramada, TipoPermissionEnumerator.Permitir));
+            gcQtdeEntregue.AllowEditing = Extensions.toDevExpressDefaultBoolean(PermissionValidatorBLL.valPermissaoBool(Tela.PermitirAlteraraEntregaEntregaProgramada, TipoPermissionEnumerator.Permitir));
   
             // Both dates start at today. Nothing is loaded until a search runs.
             txtDataFN.EditValue = txtDataIn.EditValue = DateTime.Now.Date;
@@ -86,7 +86,7 @@ namespace MibeVio.Comercial.TransporteUIs.EntregaProgramadaUIs
         {
             try {
                 bStatus.resetContent();
-                PermissionValidatorBLL.valPermissao(Tela.PermitirAlterarDadosEntregaProgramada, TipoPermissionEnumerator.EditarLiberar);
+                PermissionValidatorBLL.valPermissao(Tela.PermitirAlterarDadosEntregaProgramada, TipoPermissionEnumerator.Permitir);
                 if (MessageBox.Show("Tem certeza de que deseja alterar todos os selecionados?", "Alterar selecionados", MessageBoxButton.YesNo).Equals(MessageBoxResult.No))
                     return;
 
@@ -110,7 +110,7 @@ namespace MibeVio.Comercial.TransporteUIs.EntregaProgramadaUIs
                 // row before the list is filtered.
                 tableView.CommitEditing();
 
-                PermissionValidatorBLL.valPermissao(Tela.PermitirRetornarItemEntregaProgramada, TipoPermissionEnumerator.EditarLiberar);
+                PermissionValidatorBLL.valPermissao(Tela.PermitirRetornarItemEntregaProgramada, TipoPermissionEnumerator.Permitir);
                 if (MessageBox.Show("Tem certeza de que deseja retornar o estoque de todas as movimentações informadas?", "Retornar estoque das movimentações", MessageBoxButton.YesNo).Equals(MessageBoxResult.No))
                     return;
 
@@ -138,7 +138,7 @@ namespace MibeVio.Comercial.TransporteUIs.EntregaProgramadaUIs
                 bStatus.resetContent();
                 tableView.CommitEditing();
 
-                PermissionValidatorBLL.valPermissao(Tela.PermitrBaixarPendenciaEntregaProgramada, TipoPermissionEnumerator.EditarLiberar);
+                PermissionValidatorBLL.valPermissao(Tela.PermitrBaixarPendenciaEntregaProgramada, TipoPermissionEnumerator.Permitir);
                 if (MessageBox.Show("Tem certeza de que deseja baixar as pendências de todas as movimentações informadas?", "Baixar estoque das entregas pendentes", MessageBoxButton.YesNo).Equals(MessageBoxResult.No))
                     return;
 
@@ -392,7 +392,7 @@ namespace MibeVio.Comercial.TransporteUIs.EntregaProgramadaUIs
         {
             try {
                 bStatus.resetContent();
-                PermissionValidatorBLL.valPermissao(Tela.EntregaProgramadaPermiteTrocarGrade, TipoPermissionEnumerator.EditarLiberar);
+                PermissionValidatorBLL.valPermissao(Tela.EntregaProgramadaPermiteTrocarGrade, TipoPermissionEnumerator.Permitir);
 
                 var rowSelected = gridControl.getSelectedItemAndValidateRow<AdministrarEntregaProgramadaViewModel>();
                 var produto = MovimentoProdutoEntregaBLL.getProdutoComGrade(rowSelected);

@@ -35,7 +35,7 @@ namespace MibeVio.Comercial.TransporteUIs.EntregaProgramadaUIs
 
             // Restriction applies only to orders without freight and only when the negative
             // permission does not exempt this user.
-            var hasRule = movimento.isSemFrete() && !PermissionValidatorBLL.valPermissaoNegativaBoolean(NaoPermiteAlterarTipoEntregaProgramada, TipoPermissionEnumerator.All);
+            var hasRule = movimento.isSemFrete() && !PermissionValidatorBLL.valPermissaoNegativaBoolean(NaoPermiteAlterarTipoEntregaProgramada, TipoPermissionEnumerator.Permitir);
             if (hasRule)
             {
                 var tiposEntregaPermitidos = new[]

@@ -237,7 +237,7 @@ namespace MibeVio.Comercial.TransporteUIs.RomaneioUIs
             txtData.EditValue = obj.Data.isDefaultDate() ? DateTime.Now : obj.Data;
             // The date can be changed only with the PermiteAlterarDataRomaneio edit permission,
             // and never once the manifest is CONCLUIDO.
-            txtData.IsEnabled = PermissionValidatorBLL.valPermissaoBool(Entity.Tela.PermiteAlterarDataRomaneio, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Editar)
+            txtData.IsEnabled = PermissionValidatorBLL.valPermissaoBool(Entity.Tela.PermiteAlterarDataRomaneio, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar)
                 && obj.Situacao.isNotEquals((int)Romaneio.SITUACAO.CONCLUIDO);
 
             gridProdutos.ItemsSource = obj.MovimentoRelacionado;

@@ -87,12 +87,12 @@ namespace MibeVio.Configuracoes.FuncionarioUIs.FuncionarioFuncaoUIs
             try
             {
                 FuncionarioFuncao obj = selectedObject();
-                BLL.PermissionValidatorBLL.valPermissao(Tela.FuncionarioFuncao, TipoPermissionEnumerator.Excluir, null);
+                BLL.PermissionValidatorBLL.valPermissao(Tela.FuncionarioFuncao, TipoPermissionEnumerator.Apagar, null);
                 if (WinUIMessageBox.Show(Window.GetWindow(this), String.Format("Código: {0} - Função: {1}", obj.Codigo, obj.Nome), "Tem certeza que deseja remover este registro?", MessageBoxButton.OKCancel) == MessageBoxResult.OK)
                 {
                     BLL.FuncionarioFuncaoBLL.isValidDelete(obj.Ide);
                     BLL.FuncionarioFuncaoBLL.del(obj.Ide);
-                    BLL.LogBLL.save(TipoPermissionEnumerator.Excluir, Tela.FuncionarioFuncao.logApagou(String.Format("Código: {0} - Função: {1}", obj.Codigo, obj.Nome)), Tela.FuncionarioFuncao);
+                    BLL.LogBLL.save(TipoPermissionEnumerator.Apagar, Tela.FuncionarioFuncao.logApagou(String.Format("Código: {0} - Função: {1}", obj.Codigo, obj.Nome)), Tela.FuncionarioFuncao);
                     updateGrid();
                 }
             }

@@ -87,12 +87,12 @@ namespace MibeVio.Configuracoes.FuncionarioUIs.FuncionarioSetorUIs
             try
             {
                 FuncionarioSetor obj = selectedObject();
-                BLL.PermissionValidatorBLL.valPermissao(Tela.FuncionarioSetor, TipoPermissionEnumerator.Excluir, null);
+                BLL.PermissionValidatorBLL.valPermissao(Tela.FuncionarioSetor, TipoPermissionEnumerator.Apagar, null);
                 if (WinUIMessageBox.Show(Window.GetWindow(this), String.Format("Código: {0} - Setor: {1}", obj.Codigo, obj.Nome), "Tem certeza que deseja remover este registro?", MessageBoxButton.OKCancel) == MessageBoxResult.OK)
                 {
                     BLL.FuncionarioSetorBLL.isValidDelete(obj.Ide);
                     BLL.FuncionarioSetorBLL.del(obj.Ide);
-                    BLL.LogBLL.save(TipoPermissionEnumerator.Excluir, Tela.FuncionarioSetor.logApagou(String.Format("Código: {0} - Setor: {1}", obj.Codigo, obj.Nome)), Tela.FuncionarioSetor);
+                    BLL.LogBLL.save(TipoPermissionEnumerator.Apagar, Tela.FuncionarioSetor.logApagou(String.Format("Código: {0} - Setor: {1}", obj.Codigo, obj.Nome)), Tela.FuncionarioSetor);
                     updateGrid();
                 }
             }

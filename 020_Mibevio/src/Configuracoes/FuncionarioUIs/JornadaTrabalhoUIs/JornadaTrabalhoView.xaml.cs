@@ -87,11 +87,11 @@ namespace MibeVio.Configuracoes.FuncionarioUIs.JornadaTrabalhoUIs
             try
             {
                 JornadaTrabalho obj = selectedObject();
-                BLL.PermissionValidatorBLL.valPermissao(Tela.JornadaTrabalho, TipoPermissionEnumerator.Excluir, null);
+                BLL.PermissionValidatorBLL.valPermissao(Tela.JornadaTrabalho, TipoPermissionEnumerator.Apagar, null);
                 if (WinUIMessageBox.Show(Window.GetWindow(this), String.Format("Código: {0} - Jornada de trabalho: {1}", obj.Codigo, obj.Descricao), "Tem certeza que deseja remover este registro?", MessageBoxButton.OKCancel) == MessageBoxResult.OK)
                 {
                     BLL.JornadaTrabalhoBLL.delWithTransaction(obj.Ide);
-                    BLL.LogBLL.save(TipoPermissionEnumerator.Excluir, Tela.JornadaTrabalho.logApagou(String.Format("Código: {0} - Jornada de trabalho: {1}", obj.Codigo, obj.Descricao)), Tela.JornadaTrabalho);
+                    BLL.LogBLL.save(TipoPermissionEnumerator.Apagar, Tela.JornadaTrabalho.logApagou(String.Format("Código: {0} - Jornada de trabalho: {1}", obj.Codigo, obj.Descricao)), Tela.JornadaTrabalho);
                     updateGrid();
                 }
             }

@@ -87,11 +87,11 @@ namespace MibeVio.Configuracoes.FuncionarioUIs.JornadaTrabalhoUIs
             try
             {
                 TipoJornadaTrabalho obj = selectedObject();
-                BLL.PermissionValidatorBLL.valPermissao(Tela.TipoJornadaTrabalho, TipoPermissionEnumerator.Excluir, null);
+                BLL.PermissionValidatorBLL.valPermissao(Tela.TipoJornadaTrabalho, TipoPermissionEnumerator.Apagar, null);
                 if (WinUIMessageBox.Show(Window.GetWindow(this), String.Format("Código: {0} - Tipo de jornada: {1}", obj.Codigo, obj.Descricao), "Tem certeza que deseja remover este registro?", MessageBoxButton.OKCancel) == MessageBoxResult.OK)
                 {
                     BLL.TipoJornadaTrabalhoBLL.delWithTransaction(obj.Ide);
-                    BLL.LogBLL.save(TipoPermissionEnumerator.Excluir, Tela.TipoJornadaTrabalho.logApagou(String.Format("Código: {0} - Tipo de jornada: {1}", obj.Codigo, obj.Descricao)), Tela.TipoJornadaTrabalho);
+                    BLL.LogBLL.save(TipoPermissionEnumerator.Apagar, Tela.TipoJornadaTrabalho.logApagou(String.Format("Código: {0} - Tipo de jornada: {1}", obj.Codigo, obj.Descricao)), Tela.TipoJornadaTrabalho);
                     updateGrid();
                 }
             }

@@ -79,7 +79,7 @@ namespace MibeVio.Configuracoes.FuncionarioUIs.PermissaoUIs
                 fillObjSave();
                 // fillObjSave runs before the change permission check, so selObj already holds the
                 // screen state even when that check refuses the save.
-                PermissionValidatorBLL.valPermissao(Tela.Grupo_Permissoes, TipoPermissionEnumerator.Alterar);
+                PermissionValidatorBLL.valPermissao(Tela.Grupo_Permissoes, TipoPermissionEnumerator.Gravar);
                 PermissaoGrupoBLL.saveTransaction(selObj, false, true);
                 setStatusBar("Gravado com sucesso!");
 

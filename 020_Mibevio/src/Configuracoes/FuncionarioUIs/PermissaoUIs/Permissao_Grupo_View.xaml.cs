@@ -106,7 +106,7 @@ namespace MibeVio.Configuracoes.FuncionarioUIs.PermissaoUIs
                 CommonBLL.verifBlockedByModoBridge();
                 this.validSelectedRow();
                 setStatusBar(String.Empty);
-                PermissionValidatorBLL.valPermissao(Tela.Grupo_Permissoes, PermissionValidatorEnumerators.TipoPermissionEnumerator.Deletar);
+                PermissionValidatorBLL.valPermissao(Tela.Grupo_Permissoes, PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar);
                 Guid id = this.gridControl.getValueFromRow<Guid>(this.tblGruposPermissoes, "Permissao_Grupo.Ide", -1);
                 int codigoId = this.gridControl.getValueFromRow<int>(this.tblGruposPermissoes, "Permissao_Grupo.Codigo", -1);
                 string nomeGrupo = this.gridControl.getValueFromRow<string>(this.tblGruposPermissoes, "Permissao_Grupo.Nome", -1);
@@ -123,7 +123,7 @@ namespace MibeVio.Configuracoes.FuncionarioUIs.PermissaoUIs
                     PermissaoGrupoBLL.del(PermissaoGrupoBLL.get(id));
                     // The log is written only after the delete returns. A failed delete skips both
                     // the log and the refresh.
-                    LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Deletar, Tela.Grupo_Permissoes.logApagou($"{id} - {nomeGrupo}"), Tela.Grupo_Permissoes, false);
+                    LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar, Tela.Grupo_Permissoes.logApagou($"{id} - {nomeGrupo}"), Tela.Grupo_Permissoes, false);
                     updateLinq();
                 }
             }
@@ -190,7 +190,7 @@ namespace MibeVio.Configuracoes.FuncionarioUIs.PermissaoUIs
         {
             try
             {
-                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarGrupoPermissao, PermissionValidatorEnumerators.TipoPermissionEnumerator.Visualizar);
+                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarGrupoPermissao, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
 
                 // Captures the search text now. linq_GetQueryable reads this field later, possibly
                 // off the UI thread, so it must not touch the textbox.

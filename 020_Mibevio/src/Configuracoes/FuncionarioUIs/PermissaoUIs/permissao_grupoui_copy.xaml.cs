@@ -45,8 +45,8 @@ namespace MibeVio.Configuracoes.FuncionarioUIs.PermissaoUIs
 
             // The ALTERAR permission on the group screen is checked before the access is logged,
             // so a denied user leaves no access entry.
-            PermissionValidatorBLL.valPermissao(Tela.Grupo_Permissoes, TipoPermissionEnumerator.ALTERAR, null);
-            LogBLL.save(TipoPermissionEnumerator.ALTERAR, Tela.Clonar_Grupo_Permissao.logAcessou(), Tela.Clonar_Grupo_Permissao, false);
+            PermissionValidatorBLL.valPermissao(Tela.Grupo_Permissoes, TipoPermissionEnumerator.Gravar, null);
+            LogBLL.save(TipoPermissionEnumerator.Gravar, Tela.Clonar_Grupo_Permissao.logAcessou(), Tela.Clonar_Grupo_Permissao, false);
 
             this.txtGrupoCola.EditValue = this.selGrupoCola.Codigo.ToString();
             this.lblGrupo_NomeCola.Label = this.selGrupoCola.Nome;

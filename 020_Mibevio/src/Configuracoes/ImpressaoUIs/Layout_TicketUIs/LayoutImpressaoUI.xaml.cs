@@ -95,8 +95,8 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Layout_TicketUIs
             // add custom fields in obeject
             fields = BLL.FieldBLL.createListFields(Field.TipoFields.Padrao);
             this.DataContext = fields;
-            BLL.PermissionValidatorBLL.valPermissao(Tela.Layout_Ticket, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Ler);
-            BLL.LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Ler, Tela.Layout_Ticket.logAcessou());
+            BLL.PermissionValidatorBLL.valPermissao(Tela.Layout_Ticket, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar);
+            BLL.LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, Tela.Layout_Ticket.logAcessou());
             clearForm();
             //eventManager Handler aplicado iniciado TextEdits com o texto selecionado, evitando código em todos eles
             EventManager.RegisterClassHandler(typeof(TextEdit), TextEdit.GotFocusEvent, new RoutedEventHandler((s, args) =>

@@ -149,7 +149,7 @@ namespace MibeVio.Estoque.Entrada.FiscalUIs
         /// </summary>
         private void saveConfigSped()
         {
-            PermissionValidatorBLL.valPermissao(Tela.CfopCstConfig, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Alterar, null);
+            PermissionValidatorBLL.valPermissao(Tela.CfopCstConfig, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar, null);
 
             createAllConfigFields();
 

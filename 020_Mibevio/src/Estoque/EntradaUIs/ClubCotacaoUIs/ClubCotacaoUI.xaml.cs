@@ -119,7 +119,7 @@ namespace MibeVio.Estoque.EntradaUIs.ClubCotacaoUIs
         }
         private void isValidSendCotacao()
         {
-            valPermissao(Tela.PermiteEnviarCotacao, PermissionValidatorEnumerators.TipoPermissionEnumerator.Liberar);
+            valPermissao(Tela.PermiteEnviarCotacao, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
             if (configEnvio.isEmpty())
                 throw new ExceptionFP("Configuração de autenticação desta filial não encontrada");
         }
@@ -165,7 +165,7 @@ namespace MibeVio.Estoque.EntradaUIs.ClubCotacaoUIs
         {
             try
             {
-                valPermissao(Tela.PermiteImportarCotacao, PermissionValidatorEnumerators.TipoPermissionEnumerator.Liberar);
+                valPermissao(Tela.PermiteImportarCotacao, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
                 gridPedido.validRegistroSelecionado();
                 HeaderPedidoClubCotacaoViewModel selectedItem = gridPedido.getSelectedItem<HeaderPedidoClubCotacaoViewModel>();
                 // Fire-and-forget: the button returns at once and errors surface only in the

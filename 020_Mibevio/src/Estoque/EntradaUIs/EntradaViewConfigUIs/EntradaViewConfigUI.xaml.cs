@@ -38,8 +38,8 @@ namespace MibeVio.Estoque.EntradaUIs.EntradaViewConfigUIs
 
             // Permission and log use the SaidasViewConfig screen and only need view permission,
             // unlike the order config window, which needs edit permission.
-            BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.SaidasViewConfig, TipoPermissionEnumerator.Consulta);
-            BLL.LogBLL.save(TipoPermissionEnumerator.Consulta, Entity.Tela.SaidasViewConfig.logAcessou(), Entity.Tela.SaidasViewConfig);
+            BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.SaidasViewConfig, TipoPermissionEnumerator.Permitir);
+            BLL.LogBLL.save(TipoPermissionEnumerator.Permitir, Entity.Tela.SaidasViewConfig.logAcessou(), Entity.Tela.SaidasViewConfig);
 
             // The constructor creates this instance for the SaidasView window, and fillForm then
             // replaces it with the stored config.

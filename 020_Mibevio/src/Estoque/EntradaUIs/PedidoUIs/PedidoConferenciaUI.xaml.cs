@@ -91,28 +91,28 @@ namespace MibeVio.Estoque.EntradaUIs.PedidoUIs
             // everyone else, each kind of difference is checked separately. A supervisor password
             // is asked for only when the negative permission for that case applies, and an
             // approved password lets the close go on.
-            if (!PermissionValidatorBLL.valPermissaoBool(Tela.ConcluirConferenciaPedido, PermissionValidatorEnumerators.TipoPermissionEnumerator.Valida))
+            if (!PermissionValidatorBLL.valPermissaoBool(Tela.ConcluirConferenciaPedido, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir))
             {
 
                 // These checks run in a fixed order: items not found, then shortages, then lower
                 // prices. Each one can show its own password prompt, so one close can ask up to
                 // three times. The first refusal throws and stops the rest.
                 if (this.listProdutosQtdeDiferenca.Any(produto => produto.isQtdeNaoConsta()))
-                    if (PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.ConcluirConferenciaPedidoItensNaoEncontrado, PermissionValidatorEnumerators.TipoPermissionEnumerator.Valida))
+                    if (PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.ConcluirConferenciaPedidoItensNaoEncontrado, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir))
                         if (!callLiberarPassword(Tela.ConcluirConferenciaPedidoItensNaoEncontrado))
                             throw new ExceptionFP("Não é possível concluir conferência de pedido com item não encontrado.");
 
                 // This looks only at the quantity list, so it sees only items that survived the
                 // current filter checkboxes.
                 if (this.listProdutosQtdeDiferenca.Any(produto => produto.isQtdeFaltou()))
-                    if (PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.ConcluirConferenciaPedidoItensFaltando, PermissionValidatorEnumerators.TipoPermissionEnumerator.Valida))
+                    if (PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.ConcluirConferenciaPedidoItensFaltando, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir))
                         if (!callLiberarPassword(Tela.ConcluirConferenciaPedidoItensFaltando))
                             throw new ExceptionFP("Não é possível concluir conferência de pedido com itens faltando.");
 
                 // This looks only at the value list, so lower-price items are seen only while
                 // their filter is checked.
                 if (this.listProdutosValorDiferenca.Any(produto => produto.isValorMenorPreco()))
-                    if (PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.ConcluirConferenciaPedidoItensMenorPreco, PermissionValidatorEnumerators.TipoPermissionEnumerator.Valida))
+                    if (PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.ConcluirConferenciaPedidoItensMenorPreco, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir))
                         if (!callLiberarPassword(Tela.ConcluirConferenciaPedidoItensMenorPreco))
                             throw new ExceptionFP("Não é possível concluir conferência com itens com preço menor que o pedido.");
             }
@@ -138,7 +138,7 @@ namespace MibeVio.Estoque.EntradaUIs.PedidoUIs
             this.carregarProdutosFiltrados();
 
             // Saving default margins requires its own permission.
-            this.groupConfigPadrao.IsEnabled = PermissionValidatorBLL.valPermissaoBool(Tela.SalvarConfiguracaoPadraoConferenciaPedido, PermissionValidatorEnumerators.TipoPermissionEnumerator.Valida);
+            this.groupConfigPadrao.IsEnabled = PermissionValidatorBLL.valPermissaoBool(Tela.SalvarConfiguracaoPadraoConferenciaPedido, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
         }
 
         public void fillForm()
@@ -464,7 +464,7 @@ namespace MibeVio.Estoque.EntradaUIs.PedidoUIs
                 this.colQtdeDiferencaValor.Visible =
                 this.colQtdeDiferencaPerc.Visible = 
                     this.colValorDiferencaValor.Visible =
-                    this.colValorDiferencaPerc.Visible = PermissionValidatorBLL.valPermissaoBool(Tela.PermitirVisualizarDiferencasPedido, PermissionValidatorEnumerators.TipoPermissionEnumerator.Valida);
+                    this.colValorDiferencaPerc.Visible = PermissionValidatorBLL.valPermissaoBool(Tela.PermitirVisualizarDiferencasPedido, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
 
             // The number of decimals in the totals is the largest Qtde_Decimal in the list. For
             // example, a largest value of 3 builds "{0:n3}". The doubled braces keep a literal
@@ -512,7 +512,7 @@ namespace MibeVio.Estoque.EntradaUIs.PedidoUIs
             this.biConcluir.IsVisible = true;
             this.biDesfazer.IsVisible = false;
             // The defaults group is enabled again only if the user has the save permission.
-            this.groupConfigPadrao.IsEnabled = PermissionValidatorBLL.valPermissaoBool(Tela.SalvarConfiguracaoPadraoConferenciaPedido, PermissionValidatorEnumerators.TipoPermissionEnumerator.Valida);
+            this.groupConfigPadrao.IsEnabled = PermissionValidatorBLL.valPermissaoBool(Tela.SalvarConfiguracaoPadraoConferenciaPedido, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
 
             this.selMovimentoPedido = new Movimento();
             this.listProdutosQtdeDiferenca = new List<Movimento_Produto>();
@@ -633,7 +633,7 @@ namespace MibeVio.Estoque.EntradaUIs.PedidoUIs
             this.desfazerConferencia();
         }
 
-        private bool callLiberarPassword(Tela telaPermissao, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator type = Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Valida, bool validaPermissaoNegativa = false)
+        private bool callLiberarPassword(Tela telaPermissao, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator type = Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, bool validaPermissaoNegativa = false)
         {
             var liberarVenda = new Venda_RapidaUI_ExigeSenhaUser(telaPermissao, type, validaPermissaoNegativa);
             liberarVenda.ShowDialog();
@@ -641,7 +641,7 @@ namespace MibeVio.Estoque.EntradaUIs.PedidoUIs
             // The log entry is written only when the password was accepted. It records which user
             // approved it.
             if (liberarVenda.blnValidado)
-                LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Valida, Tela.Liberar_Venda.logPermitiu(string.Format("Liberou Concluir Pedido {0} Filial {1}", this.selMovimento.getSeqOrIde, this.selMovimento.Filial.Codigo)), Tela.Liberar_Venda, liberarVenda.userLiberou, this.selMovimento.Ide);
+                LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Tela.Liberar_Venda.logPermitiu(string.Format("Liberou Concluir Pedido {0} Filial {1}", this.selMovimento.getSeqOrIde, this.selMovimento.Filial.Codigo)), Tela.Liberar_Venda, liberarVenda.userLiberou, this.selMovimento.Ide);
 
             return liberarVenda.blnValidado;
         }

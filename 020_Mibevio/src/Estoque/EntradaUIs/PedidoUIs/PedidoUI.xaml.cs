@@ -199,7 +199,7 @@ namespace MibeVio.Estoque.EntradaUIs.PedidoUIs
 
             // A user whose menu has the no-purchase-order permission is refused here, before the
             // screen loads its grid settings.
-            PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermitePedidoCompra, PermissionValidatorEnumerators.TipoPermissionEnumerator.MenuUsuario);
+            PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermitePedidoCompra, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
 
             configTela = Pedido_ConfigBLL.get();
 

@@ -67,12 +67,12 @@ namespace MibeVio.Estoque.EntradaUIs.PedidoUIs
 
             // Opening this window requires edit permission, not just view permission; the access
             // is logged only after the check passes.
-            BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.Configurar_Pedido, TipoPermissionEnumerator.Alteracao);
-            BLL.LogBLL.save(TipoPermissionEnumerator.Consulta, Entity.Tela.Configurar_Pedido.logAcessou(), Entity.Tela.Configurar_Pedido);
+            BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.Configurar_Pedido, TipoPermissionEnumerator.Gravar);
+            BLL.LogBLL.save(TipoPermissionEnumerator.Permitir, Entity.Tela.Configurar_Pedido.logAcessou(), Entity.Tela.Configurar_Pedido);
 
             // Without view permission on ClubCotacao the tab stays disabled, so clubConfig is
             // never loaded and its login is never saved.
-            this.tabClubCotacao.IsEnabled = BLL.PermissionValidatorBLL.valPermissaoBool(Entity.Tela.ClubCotacao, TipoPermissionEnumerator.Consulta);
+            this.tabClubCotacao.IsEnabled = BLL.PermissionValidatorBLL.valPermissaoBool(Entity.Tela.ClubCotacao, TipoPermissionEnumerator.Permitir);
 
             this.fillForm();
 

@@ -47,8 +47,8 @@ namespace MibeVio.Estoque.Relatorios.ConferenciaEntradaUIs
             {
                 // The password dialog opens only when the user lacks the permission, because &&
                 // stops at the first false; a supervisor's approval then lets printing go ahead.
-                if (!PermissionValidatorBLL.valPermissaoBool(Tela.PermiteImprimirDivergenciaDetalhada, PermissionValidatorEnumerators.TipoPermissionEnumerator.ImprimirMenu) &&
-                    !callLiberarSenhaConferencia(Tela.PermiteImprimirDivergenciaDetalhada, PermissionValidatorEnumerators.TipoPermissionEnumerator.ImprimirMenu))
+                if (!PermissionValidatorBLL.valPermissaoBool(Tela.PermiteImprimirDivergenciaDetalhada, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir) &&
+                    !callLiberarSenhaConferencia(Tela.PermiteImprimirDivergenciaDetalhada, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir))
                 {
                     throw new Util.Exceptions.ExceptionFP("Sem permissão para imprimir as divergências.");
                 }
@@ -57,15 +57,15 @@ namespace MibeVio.Estoque.Relatorios.ConferenciaEntradaUIs
             // MakeFactory to reject as an unknown report model.
             if (parameter is RelConferenciaEntradaItensDivergentesParameter)
             {
-                if (!PermissionValidatorBLL.valPermissaoBool(Tela.PermiteImprimirItensDivergentes, PermissionValidatorEnumerators.TipoPermissionEnumerator.ImprimirMenu) &&
-                    !callLiberarSenhaConferencia(Tela.PermiteImprimirItensDivergentes, PermissionValidatorEnumerators.TipoPermissionEnumerator.ImprimirMenu))
+                if (!PermissionValidatorBLL.valPermissaoBool(Tela.PermiteImprimirItensDivergentes, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir) &&
+                    !callLiberarSenhaConferencia(Tela.PermiteImprimirItensDivergentes, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir))
                 {
                     throw new Util.Exceptions.ExceptionFP("Sem permissão para imprimir as divergências.");
                 }
             }
         }
 
-        public bool callLiberarSenhaConferencia(Tela telaPermissao, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator type = Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.ImprimirMenu, bool validaPermissaoNegativa = false)
+        public bool callLiberarSenhaConferencia(Tela telaPermissao, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator type = Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, bool validaPermissaoNegativa = false)
         {
             // ShowDialog blocks until the password window closes; blnValidado is read only after
             // that, so closing without validating counts as refused.

@@ -84,8 +84,8 @@ namespace MibeVio.Estoque.Relatorios.EntradasUIs {
             fillTipoRel();
             // The permission check runs after the combo is filled and before the access log entry.
             // An exception here leaves the constructor, so the access is not logged.
-            PermissionValidatorBLL.valPermissao(Tela.Relatorio_Entradas, TipoPermissionEnumerator.ACESSO);
-            LogBLL.save(TipoPermissionEnumerator.ACESSO, Tela.Relatorio_Entradas.logAcessou(), Tela.Relatorio_Entradas);
+            PermissionValidatorBLL.valPermissao(Tela.Relatorio_Entradas, TipoPermissionEnumerator.Acessar);
+            LogBLL.save(TipoPermissionEnumerator.Acessar, Tela.Relatorio_Entradas.logAcessou(), Tela.Relatorio_Entradas);
             // clearForm runs last and resets every filter. Any value set before this call is
             // overwritten, except the report type.
             clearForm();

@@ -71,8 +71,8 @@ namespace MibeVio.Estoque.Relatorios.EstoqueUIs {
             InitializeComponent();
             // Runs before any data is loaded, so a user without the view permission never gets the
             // price lists or the branch lists.
-            PermissionValidatorBLL.valPermissao(Tela.Relatorio_Estoque, PermissionValidatorEnumerators.TipoPermissionEnumerator.Visualizar);
-            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Visualizar, Tela.Relatorio_Estoque.logAcessou(), Tela.Relatorio_Estoque);
+            PermissionValidatorBLL.valPermissao(Tela.Relatorio_Estoque, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
+            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Tela.Relatorio_Estoque.logAcessou(), Tela.Relatorio_Estoque);
             loTipo = CommonBLL.convertMenuReportItensToItemCombobox(MenuModuloSub.Estoque);
             cbTipo.ItemsSource = ordenarRelatorio(loTipo);
             fillTipoRel();

@@ -55,12 +55,12 @@ namespace MibeVio.Estoque.Relatorios.PedidosUIs
             // report, and only when the report permission is missing; the quantities report skips
             // both checks.
             if (parameter is RelConferenciaPedidoDivergenciasParameter &&
-                !PermissionValidatorBLL.valPermissaoBool(Tela.RelatorioDivergenciaConferenciaPedido, TipoPermissionEnumerator.relatorio)
+                !PermissionValidatorBLL.valPermissaoBool(Tela.RelatorioDivergenciaConferenciaPedido, TipoPermissionEnumerator.Permitir)
                 && !callLiberarSenhaConferencia(Tela.RelatorioDivergenciaConferenciaPedido))
                     throw new ExceptionFP("Sem permissão para refazer conferência!");
         }        
 
-        public bool callLiberarSenhaConferencia(Tela telaPermissao, TipoPermissionEnumerator type = TipoPermissionEnumerator.relatorio, bool validaPermissaoNegativa = false)
+        public bool callLiberarSenhaConferencia(Tela telaPermissao, TipoPermissionEnumerator type = TipoPermissionEnumerator.Permitir, bool validaPermissaoNegativa = false)
         {
             var f = new Venda_RapidaUI_ExigeSenhaUser(telaPermissao, type, validaPermissaoNegativa);
             // ShowDialog blocks until the prompt closes, so blnValidado is read only after the

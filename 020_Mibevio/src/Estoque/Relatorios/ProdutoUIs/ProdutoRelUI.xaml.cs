@@ -60,8 +60,8 @@ namespace MibeVio.Estoque.Relatorios.ProdutoUIs
 
             // The permission check runs after the combos are filled, and the access log is only
             // written when this check returns without throwing.
-            BLL.PermissionValidatorBLL.valPermissao(Tela.RelatorioProdutos,PermissionValidatorEnumerators.TipoPermissionEnumerator.ACESSAR);
-            BLL.LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.ACESSAR, Tela.RelatorioProdutos.logAcessou(), Tela.RelatorioProdutos);
+            BLL.PermissionValidatorBLL.valPermissao(Tela.RelatorioProdutos,PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
+            BLL.LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Tela.RelatorioProdutos.logAcessou(), Tela.RelatorioProdutos);
 
             // selFilial stays null until this point, so it must be assigned before fillFilial or
             // any validation dereferences it. The branch is copied from the login and not shared

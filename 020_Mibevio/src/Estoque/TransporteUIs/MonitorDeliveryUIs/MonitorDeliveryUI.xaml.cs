@@ -704,8 +704,8 @@ namespace MibeVio.Estoque.TransporteUIs.MonitorDeliveryUIs
                 List<Movimento> movsToSendDfe = new List<Movimento>();
                 App.initializeSplashScreen("Efetivando financeiro....");
 
-                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteEfetivarFinanceiroMovimento, TipoPermissionEnumerator.EDIT);
-                PermissionValidatorBLL.valPermissaoNegativa(Tela.Nao_Permite_Recebimento, TipoPermissionEnumerator.EDIT);
+                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteEfetivarFinanceiroMovimento, TipoPermissionEnumerator.Permitir);
+                PermissionValidatorBLL.valPermissaoNegativa(Tela.Nao_Permite_Recebimento, TipoPermissionEnumerator.Permitir);
 
                 List<Guid> movimentosJaEfetivados = listPedidosSelecionadosForDelivery.Where(i => i.isEfetivadoFinanceiro()).Select(i => i.Ide).ToList();
 
@@ -1291,7 +1291,7 @@ namespace MibeVio.Estoque.TransporteUIs.MonitorDeliveryUIs
 
                 Movimento movimento = listPedidosSelecionadosForDelivery.FirstOrDefault() ?? new Movimento();
 
-                if (!PermissionValidatorBLL.valPermissaoBool(Tela.Cancelar_Delivery, TipoPermissionEnumerator.EDIT))
+                if (!PermissionValidatorBLL.valPermissaoBool(Tela.Cancelar_Delivery, TipoPermissionEnumerator.Permitir))
                 {
                     if (!callLiberarPassword(Tela.Cancelar_Delivery))
                         return;
@@ -1313,7 +1313,7 @@ namespace MibeVio.Estoque.TransporteUIs.MonitorDeliveryUIs
                                 motivo = fs.motivoSelecionado;
                     }
                 }
-                else if (PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Tela.MotivoCancelamentoMovimento, TipoPermissionEnumerator.EDIT))
+                else if (PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Tela.MotivoCancelamentoMovimento, TipoPermissionEnumerator.Permitir))
                     callBuscarMotivoCancelamento(movimento);
 
                 DeliveryBLL.cancelDeliveryFromMonitorDeliveryTransaction(movimento, motivo, isCancelaSolicitacaoEntregador);
@@ -1427,10 +1427,10 @@ namespace MibeVio.Estoque.TransporteUIs.MonitorDeliveryUIs
 
                 MovimentoBLL.isValidCancelarSolicitacaoEntregador(movimento);
 
-                if (PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Tela.MotivoCancelamentoMovimento, TipoPermissionEnumerator.EDIT))
+                if (PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Tela.MotivoCancelamentoMovimento, TipoPermissionEnumerator.Permitir))
                     callBuscarMotivoCancelamento(movimento);
 
-                if (!PermissionValidatorBLL.valPermissaoBool(Tela.Cancelar_Delivery, TipoPermissionEnumerator.EDIT))
+                if (!PermissionValidatorBLL.valPermissaoBool(Tela.Cancelar_Delivery, TipoPermissionEnumerator.Permitir))
                 {
                     if (!callLiberarPassword(Tela.Cancelar_Delivery))
                         return;
@@ -1567,7 +1567,7 @@ namespace MibeVio.Estoque.TransporteUIs.MonitorDeliveryUIs
             try
             {
                 clearStatusBar();
-                if (!PermissionValidatorBLL.valPermissaoBool(Tela.Lote, TipoPermissionEnumerator.VIEW))
+                if (!PermissionValidatorBLL.valPermissaoBool(Tela.Lote, TipoPermissionEnumerator.Permitir))
                 {
                     if (!callLiberarPassword(Tela.Lote))
                         return;
@@ -1597,7 +1597,7 @@ namespace MibeVio.Estoque.TransporteUIs.MonitorDeliveryUIs
                 MovimentoBLL.validEditPedido(listPedidosSelecionadosForDelivery);
                 Movimento movimento = listPedidosSelecionadosForDelivery.FirstOrDefault() ?? new Movimento();
 
-                if (!PermissionValidatorBLL.valPermissaoBool(Tela.ReimpressaoMesaCozinha, TipoPermissionEnumerator.EDIT))
+                if (!PermissionValidatorBLL.valPermissaoBool(Tela.ReimpressaoMesaCozinha, TipoPermissionEnumerator.Permitir))
                 {
                     if (!callLiberarPassword(Tela.ReimpressaoMesaCozinha))
                         return;
@@ -1697,7 +1697,7 @@ namespace MibeVio.Estoque.TransporteUIs.MonitorDeliveryUIs
             try
             {
                 clearStatusBar();
-                if (!PermissionValidatorBLL.valPermissaoBool(Tela.Lote, TipoPermissionEnumerator.DELETE))
+                if (!PermissionValidatorBLL.valPermissaoBool(Tela.Lote, TipoPermissionEnumerator.Apagar))
                 {
                     if (!callLiberarPassword(Tela.Lote))
                         return;
@@ -1730,7 +1730,7 @@ namespace MibeVio.Estoque.TransporteUIs.MonitorDeliveryUIs
             try
             {
                 clearStatusBar();
-                if (!PermissionValidatorBLL.valPermissaoBool(Tela.Lote, TipoPermissionEnumerator.DELETE))
+                if (!PermissionValidatorBLL.valPermissaoBool(Tela.Lote, TipoPermissionEnumerator.Apagar))
                 {
                     if (!callLiberarPassword(Tela.Lote))
                         return;
@@ -1802,7 +1802,7 @@ namespace MibeVio.Estoque.TransporteUIs.MonitorDeliveryUIs
             {
                 // This prompt always checks EDIT, even when the permission that failed was VIEW or
                 // DELETE.
-                Venda_RapidaUI_ExigeSenhaUser usuarioExigeSincronizacao = new Venda_RapidaUI_ExigeSenhaUser(tela, TipoPermissionEnumerator.EDIT, false) { Owner = this };
+                Venda_RapidaUI_ExigeSenhaUser usuarioExigeSincronizacao = new Venda_RapidaUI_ExigeSenhaUser(tela, TipoPermissionEnumerator.Permitir, false) { Owner = this };
                 usuarioExigeSincronizacao.ShowDialog();
 
                 if (!usuarioExigeSincronizacao.blnValidado)

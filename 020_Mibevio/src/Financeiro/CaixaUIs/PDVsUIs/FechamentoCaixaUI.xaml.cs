@@ -43,7 +43,7 @@ namespace MibeVio.Financeiro.CaixaUIs.PDVsUIs
             InitializeComponent();
             ThemeManager.SetThemeName(this, Entity.Login.get.User.getTheme());
 
-            chkImprimir.IsEnabled = PermissionValidatorBLL.valPermissaoBool(Tela.DesmarcarOpçãoImprimirPDV, TipoPermissionEnumerator.Tela);
+            chkImprimir.IsEnabled = PermissionValidatorBLL.valPermissaoBool(Tela.DesmarcarOpçãoImprimirPDV, TipoPermissionEnumerator.Permitir);
 
             selObject = obj;
             selCaixa  = CaixaBLL.get(selObject.Caixa);
@@ -66,7 +66,7 @@ namespace MibeVio.Financeiro.CaixaUIs.PDVsUIs
             txtCaixa.Text = selCaixa.Codigo.ToString();
             lblCaixa__Nome.Label = selCaixa.Nome;
 
-            if (PermissionValidatorBLL.valPermissaoBool(Tela.PodeVerSaldoNoFechamentoCaixa, TipoPermissionEnumerator.Tela))
+            if (PermissionValidatorBLL.valPermissaoBool(Tela.PodeVerSaldoNoFechamentoCaixa, TipoPermissionEnumerator.Permitir))
             {
                 lygDisponivel.Visibility = System.Windows.Visibility.Visible;
                 SaldoFinalCaixaMovViewModel saldoCaixaMov = Financeiro_CaixaBLL.getUltimoSaldoByCaixaMov(selObject.Ide, false);

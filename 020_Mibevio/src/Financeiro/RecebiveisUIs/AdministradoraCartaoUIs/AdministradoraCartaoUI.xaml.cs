@@ -50,8 +50,8 @@ namespace MibeVio.Financeiro.RecebiveisUIs.AdministradoraCartaoUIs
             App.valCurrentUserActive(Entity.Keys.TIPO_SERIAL.MIBEVIO);
             CommonBLL.verifBlockedByModoBridge();
 
-            PermissionValidatorBLL.valPermissao(Tela.AdministradoraCartao, PermissionValidatorEnumerators.TipoPermissionEnumerator.Visualizar);
-            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Visualizar, Tela.AdministradoraCartao.logAcessou(), Tela.AdministradoraCartao);
+            PermissionValidatorBLL.valPermissao(Tela.AdministradoraCartao, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
+            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Tela.AdministradoraCartao.logAcessou(), Tela.AdministradoraCartao);
         }
 
         private void clearForm()
@@ -82,7 +82,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs.AdministradoraCartaoUIs
         {
             try
             {
-                PermissionValidatorBLL.valPermissao(Tela.AdministradoraCartao, PermissionValidatorEnumerators.TipoPermissionEnumerator.Editar);
+                PermissionValidatorBLL.valPermissao(Tela.AdministradoraCartao, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
 
                 this.selectedObject.Codigo = this.txtCodigo.getIntValue();
                 this.selectedObject.Nome = this.txtNome.getStringValue();

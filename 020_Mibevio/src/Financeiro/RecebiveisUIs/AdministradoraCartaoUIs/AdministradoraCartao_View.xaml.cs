@@ -165,7 +165,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs.AdministradoraCartaoUIs
                 this.winPai.bResult.Content = string.Empty;
                 // The Del permission is checked before the confirmation box, so an unauthorized
                 // user is never asked to confirm.
-                BLL.PermissionValidatorBLL.valPermissao(Tela.AdministradoraCartao, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Del);
+                BLL.PermissionValidatorBLL.valPermissao(Tela.AdministradoraCartao, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar);
                 var a = gridControl.getSelectedItem<AdministradoraCartao>();
                 var res = DevExpress.Xpf.WindowsUI.WinUIMessageBox.Show(Window.GetWindow(this), string.Format("{0} - {1}", a.Codigo, a.Nome), "Tem certeza que deseja remover o item?", MessageBoxButton.OKCancel);
 

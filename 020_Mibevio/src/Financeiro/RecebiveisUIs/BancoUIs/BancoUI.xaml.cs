@@ -21,8 +21,8 @@ namespace MibeVio.Financeiro.RecebiveisUIs.BancoUIs {
       this.InitializeComponent();
       // Opening the window needs Novo permission, and the access is logged before anything else
       // happens.
-      BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.Banco, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Novo);
-      BLL.LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Novo, Entity.Tela.Banco.logAcessou(), Entity.Tela.Banco);
+      BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.Banco, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
+      BLL.LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar, Entity.Tela.Banco.logAcessou(), Entity.Tela.Banco);
       BLL.CommonBLL.verifBlockedByModoBridge();
       this.clearForm();
     }
@@ -39,10 +39,10 @@ namespace MibeVio.Financeiro.RecebiveisUIs.BancoUIs {
       try {
         this.banco.Codigo          = this.txtCodigo.getIntValue();
         this.banco.Nome            = this.txtNome.getStringValue();
-        BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.Banco, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Alterar);
+        BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.Banco, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
         // The permission check comes before the log and the save. If it throws, nothing is logged
         // or saved and the message goes to the status bar.
-        BLL.LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Alterar, Entity.Tela.Banco.logGravou(this.banco.Codigo.ToString()), Entity.Tela.Banco);
+        BLL.LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar, Entity.Tela.Banco.logGravou(this.banco.Codigo.ToString()), Entity.Tela.Banco);
         BLL.BancoBLL.save(this.banco);
         // With the code disabled, the plus button stops issuing new codes until Novo (F5) clears
         // the form.

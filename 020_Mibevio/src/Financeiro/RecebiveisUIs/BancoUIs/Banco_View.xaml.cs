@@ -29,7 +29,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs.BancoUIs {
       try {
         // A negative check: having the NaoPermiteVisualizarBanco screen permission blocks the
         // listing. The error then shows in the parent's status bar.
-        BLL.PermissionValidatorBLL.valPermissaoNegativa(Entity.Tela.NaoPermiteVisualizarBanco, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Visualizar);
+        BLL.PermissionValidatorBLL.valPermissaoNegativa(Entity.Tela.NaoPermiteVisualizarBanco, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
 
         strNome                       = this.txtSearch_Nome.getStringValue();
         // The loading panel is switched off at the start of each reload, and again if the reload

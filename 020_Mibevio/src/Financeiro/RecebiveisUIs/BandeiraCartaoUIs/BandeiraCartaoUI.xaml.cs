@@ -50,8 +50,8 @@ namespace MibeVio.Financeiro.RecebiveisUIs.BandeiraCartaoUIs
             App.valCurrentUserActive(Entity.Keys.TIPO_SERIAL.MIBEVIO);
             CommonBLL.verifBlockedByModoBridge();
 
-            PermissionValidatorBLL.valPermissao(Tela.BandeiraCartao, PermissionValidatorEnumerators.TipoPermissionEnumerator.Visualizar);
-            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Visualizar, Tela.BandeiraCartao.logAcessou(), Tela.BandeiraCartao);
+            PermissionValidatorBLL.valPermissao(Tela.BandeiraCartao, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
+            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Tela.BandeiraCartao.logAcessou(), Tela.BandeiraCartao);
         }
 
         private void clearForm()
@@ -72,7 +72,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs.BandeiraCartaoUIs
         {
             try
             {
-                PermissionValidatorBLL.valPermissao(Tela.BandeiraCartao, PermissionValidatorEnumerators.TipoPermissionEnumerator.Editar);
+                PermissionValidatorBLL.valPermissao(Tela.BandeiraCartao, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
 
                 this.bandeiraCartao.Codigo = this.txtCodigo.getIntValue();
                 this.bandeiraCartao.Nome = this.txtNome.getStringValue();

@@ -78,7 +78,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs.FomaPagamentoUIs
             // the type combo would have no items to select.
             adicionaItens();
             PermissionValidatorBLL.valPermissao(Tela.Forma_Pagamento);
-            LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.visualizar, Tela.Forma_Pagamento.logAcessou(), Tela.Forma_Pagamento, false);
+            LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, Tela.Forma_Pagamento.logAcessou(), Tela.Forma_Pagamento, false);
             listTickets.AddRange(LayoutImpressaoBLL.listTicket(LayoutImpressao.TIPO_IMPRESSAO_TICKET.PDV));
             cbTipoImpressaoTicket.ItemsSource = listTickets;
             cbTipoImpressaoTicket.RefreshData();

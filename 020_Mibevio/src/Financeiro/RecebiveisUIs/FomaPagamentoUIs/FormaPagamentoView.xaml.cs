@@ -75,7 +75,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs.FomaPagamentoUIs
                 CommonBLL.verifBlockedByModoBridge();
 
                 validSelectedRow();
-                PermissionValidatorBLL.valPermissao(Entity.Tela.Forma_Pagamento, PermissionValidatorEnumerators.TipoPermissionEnumerator.Excluir);
+                PermissionValidatorBLL.valPermissao(Entity.Tela.Forma_Pagamento, PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar);
                 // Reads the id and name from the first and second grid columns by position, so
                 // reordering the columns in the XAML changes what gets deleted and logged.
                 string ide = this.gridControl.GetCellDisplayText(int.Parse(this.tableView1.Grid.GetSelectedRowHandles().GetValue(0).ToString()), this.tableView1.Grid.Columns[0]).ToString();
@@ -90,7 +90,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs.FomaPagamentoUIs
 
                     // The audit entry is written only after delTransaction returns; a failed
                     // delete throws into the catch and logs nothing.
-                    LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Excluir, Entity.Tela.Forma_Pagamento.logApagou(nome), Tela.Forma_Pagamento);
+                    LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar, Entity.Tela.Forma_Pagamento.logApagou(nome), Tela.Forma_Pagamento);
 
                     this.updateLinq();
 
@@ -113,7 +113,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs.FomaPagamentoUIs
         {
             try
             {
-                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarFormaPagamento, PermissionValidatorEnumerators.TipoPermissionEnumerator.Negativa);
+                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarFormaPagamento, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
 
                 this.strFiltro = txtSearch_Nome.Text;
                 this.gridControl.ShowLoadingPanel = false;

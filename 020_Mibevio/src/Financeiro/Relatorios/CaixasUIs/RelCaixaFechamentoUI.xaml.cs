@@ -62,7 +62,7 @@ namespace MibeVio.Financeiro.Relatorios.CaixasUIs {
             // Opening the window requires permission for this screen. The opening is then logged
             // for the same screen.
             PermissionValidatorBLL.valPermissao(Tela.Caixa_RelFechamento);
-            LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.ABRIU_TELA, Tela.Caixa_RelFechamento.logAcessou(), Tela.Caixa_RelFechamento);
+            LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, Tela.Caixa_RelFechamento.logAcessou(), Tela.Caixa_RelFechamento);
 
             // The first favourite state always uses the plain closing report, before any type is
             // picked.

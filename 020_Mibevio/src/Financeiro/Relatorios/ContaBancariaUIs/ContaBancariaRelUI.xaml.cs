@@ -36,7 +36,7 @@ namespace MibeVio.Financeiro.Relatorios.ContaBancariaUIs {
             this.InitializeComponent();
             PermissionValidatorBLL.valPermissao(Tela.RelatorioContaBAncaria);
             // The access log entry is written only after valPermissao has returned.
-            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.tpAcesso, Tela.RelatorioContaBAncaria.logAcessou(), Tela.RelatorioContaBAncaria);
+            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, Tela.RelatorioContaBAncaria.logAcessou(), Tela.RelatorioContaBAncaria);
             loTipo = CommonBLL.convertMenuReportItensToItemCombobox(MenuModuloSub.FinanceiroContaBancaria);
             this.cbTipo.ItemsSource = loTipo;
             // With nothing selected yet, neither code matches, so the favourite buttons keep their

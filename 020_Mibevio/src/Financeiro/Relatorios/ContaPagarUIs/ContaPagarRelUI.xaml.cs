@@ -59,9 +59,9 @@ namespace MibeVio.Financeiro.Relatorios.ContaPagarUIs
             // from the serial or permission check stops construction and the window never appears.
             App.valCurrentUserActive(Keys.TIPO_SERIAL.NORMAL);
             this.InitializeComponent();
-            PermissionValidatorBLL.valPermissao(Tela.Conta_Pagar_Rel, TipoPermissionEnumerator.Usar, null);
+            PermissionValidatorBLL.valPermissao(Tela.Conta_Pagar_Rel, TipoPermissionEnumerator.Acessar, null);
             // The access is logged only after the permission check has passed.
-            LogBLL.save(TipoPermissionEnumerator.Usar, Tela.Conta_Pagar_Rel.logAcessou(), Tela.Conta_Pagar_Rel, false);
+            LogBLL.save(TipoPermissionEnumerator.Acessar, Tela.Conta_Pagar_Rel.logAcessou(), Tela.Conta_Pagar_Rel, false);
             loTipo = CommonBLL.convertMenuReportItensToItemCombobox(MenuModuloSub.Financeiro_ContaPagar);
             this.cbAgrupamento.ItemsSource = this.loTipo;
             // Every selection starts as an empty entity with Codigo 0 rather than null, so the

@@ -54,7 +54,7 @@ namespace MibeVio.Financeiro.Relatorios.ContasPagasUIs
             // Permission is validated before the access is logged, so only screens the user may
             // open are recorded as accessed.
             BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.Conta_Pagar_Rel);
-            BLL.LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.ACESSAR, Entity.Tela.Conta_Pagar_Rel.logAcessou(), Entity.Tela.Conta_Pagar_Rel, false);
+            BLL.LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Entity.Tela.Conta_Pagar_Rel.logAcessou(), Entity.Tela.Conta_Pagar_Rel, false);
 
             // The grouping list comes from the report menu items of this module; each item's Value
             // is the report code as text.

@@ -67,7 +67,7 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisUIs{
             InitializeComponent();
 
             PermissionValidatorBLL.valPermissao(Tela.Recebiveis_Rel);
-            LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.View, Tela.Recebiveis_Rel.logAcessou(), Tela.Recebiveis_Rel);
+            LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, Tela.Recebiveis_Rel.logAcessou(), Tela.Recebiveis_Rel);
 
             loAgrupamento = CommonBLL.convertMenuReportItensToItemCombobox(MenuModuloSub.RecebiveisAbertos);
             cbAgrupamento.ItemsSource = loAgrupamento;

@@ -86,11 +86,11 @@ namespace MibeVio.Outros.GourmetUIs.AdicionalUIs
             try
             {
                 Classificacao_Mercadologica obj = selectedObject();
-                BLL.PermissionValidatorBLL.valPermissao(Tela.Adicional_C_Mercadologica, TipoPermissionEnumerator.Excluir, null);
+                BLL.PermissionValidatorBLL.valPermissao(Tela.Adicional_C_Mercadologica, TipoPermissionEnumerator.Apagar, null);
                 if (WinUIMessageBox.Show(Window.GetWindow(this), String.Format("Classe: {0} - Subclasse: {1}", obj.Classe.Nome, obj.Subclasse.Nome), "Tem certeza que deseja remover este registro?", MessageBoxButton.OKCancel) == MessageBoxResult.OK)
                 {
                     BLL.AdicionalBLL.delByClassificacaoMercadologicaTransaction(obj.Ide);
-                    BLL.LogBLL.save(TipoPermissionEnumerator.Excluir, Tela.Adicional_C_Mercadologica.logApagou(String.Format("Classe: {0} - Subclasse: {1}", obj.Classe.Nome, obj.Subclasse.Nome)), Tela.Adicional_C_Mercadologica);
+                    BLL.LogBLL.save(TipoPermissionEnumerator.Apagar, Tela.Adicional_C_Mercadologica.logApagou(String.Format("Classe: {0} - Subclasse: {1}", obj.Classe.Nome, obj.Subclasse.Nome)), Tela.Adicional_C_Mercadologica);
                     updateGrid();
                 }
             }

@@ -103,7 +103,7 @@ namespace MibeVio.Outros.GourmetUIs.AdicionalUIs
 
                 // The change permission is checked at save time, on top of the view permission
                 // checked when the window opened.
-                PermissionValidatorBLL.valPermissao(comportamento.Equals(Entity.Enumerators.AdicionalEnumerators.ComportamentoTelaAdicional.PRODUTO) ? Tela.Adicional_Produto : Tela.Adicional_C_Mercadologica, PermissionValidatorEnumerators.TipoPermissionEnumerator.ALTERAR, null);
+                PermissionValidatorBLL.valPermissao(comportamento.Equals(Entity.Enumerators.AdicionalEnumerators.ComportamentoTelaAdicional.PRODUTO) ? Tela.Adicional_Produto : Tela.Adicional_C_Mercadologica, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar, null);
 
                 switch (this.comportamento)
                 {
@@ -157,13 +157,13 @@ namespace MibeVio.Outros.GourmetUIs.AdicionalUIs
             // Each mode checks and logs access against its own screen.
             if (comportamento.Equals(Entity.Enumerators.AdicionalEnumerators.ComportamentoTelaAdicional.PRODUTO))
             {
-                PermissionValidatorBLL.valPermissao(Tela.Adicional_Produto, PermissionValidatorEnumerators.TipoPermissionEnumerator.CONSULTAR, null);
-                LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.CONSULTAR, Tela.Adicional_Produto.logAcessou(), Tela.Adicional_Produto);
+                PermissionValidatorBLL.valPermissao(Tela.Adicional_Produto, PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, null);
+                LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, Tela.Adicional_Produto.logAcessou(), Tela.Adicional_Produto);
             }
             else if (comportamento.Equals(Entity.Enumerators.AdicionalEnumerators.ComportamentoTelaAdicional.CLASSE_MERCAD))
             {
-                PermissionValidatorBLL.valPermissao(Tela.Adicional_C_Mercadologica, PermissionValidatorEnumerators.TipoPermissionEnumerator.CONSULTAR, null);
-                LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.CONSULTAR, Tela.Adicional_C_Mercadologica.logAcessou(), Tela.Adicional_C_Mercadologica);
+                PermissionValidatorBLL.valPermissao(Tela.Adicional_C_Mercadologica, PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, null);
+                LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, Tela.Adicional_C_Mercadologica.logAcessou(), Tela.Adicional_C_Mercadologica);
             }
 
             // The type list has to be filled before clearForm, because
@@ -775,7 +775,7 @@ namespace MibeVio.Outros.GourmetUIs.AdicionalUIs
                     {
                         if (ui.ShowDialog().Value)
                         {
-                            PermissionValidatorBLL.valPermissao(Tela.Adicional_Produto, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.ALTERAR, null);
+                            PermissionValidatorBLL.valPermissao(Tela.Adicional_Produto, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar, null);
 
                             // Only the rows selected in the grid are copied. They are fetched
                             // again by their Ide, so entries that were added but not yet saved may
@@ -796,7 +796,7 @@ namespace MibeVio.Outros.GourmetUIs.AdicionalUIs
                     {
                         if (ui.ShowDialog().Value)
                         {
-                            PermissionValidatorBLL.valPermissao(Tela.Adicional_C_Mercadologica, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.ALTERAR, null);
+                            PermissionValidatorBLL.valPermissao(Tela.Adicional_C_Mercadologica, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar, null);
 
                             List<Adicional> listAdicional = AdicionalBLL.listByProdutosAdicionais(gridAdicional.listIdesFromSelectedRows());
 

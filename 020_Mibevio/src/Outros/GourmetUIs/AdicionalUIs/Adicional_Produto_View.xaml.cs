@@ -86,11 +86,11 @@ namespace MibeVio.Outros.GourmetUIs.AdicionalUIs
             try
             {
                 Produto obj = selectedObject();
-                BLL.PermissionValidatorBLL.valPermissao(Tela.Adicional_Produto, TipoPermissionEnumerator.Excluir, null);
+                BLL.PermissionValidatorBLL.valPermissao(Tela.Adicional_Produto, TipoPermissionEnumerator.Apagar, null);
                 if (WinUIMessageBox.Show(Window.GetWindow(this), String.Format("Código: {0} - Nome: {1}", obj.Codigo, obj.Nome), "Tem certeza que deseja remover este registro?", MessageBoxButton.OKCancel) == MessageBoxResult.OK)
                 {
                     BLL.AdicionalBLL.delByProdutoTransaction(obj.Codigo, Adicional.MODELO_ADICIONAL.ADICIONAL);
-                    BLL.LogBLL.save(TipoPermissionEnumerator.Excluir, Tela.Adicional_Produto.logApagou(String.Format("Código: {0} - Nome: {1}", obj.Codigo, obj.Nome)), Tela.Adicional_Produto);
+                    BLL.LogBLL.save(TipoPermissionEnumerator.Apagar, Tela.Adicional_Produto.logApagou(String.Format("Código: {0} - Nome: {1}", obj.Codigo, obj.Nome)), Tela.Adicional_Produto);
                     updateGrid();
                 }
             }

@@ -86,11 +86,11 @@ namespace MibeVio.Outros.GourmetUIs.Area_ImpressaoUIs
             try
             {
                 Area_Impressao obj = selectedObject();
-                BLL.PermissionValidatorBLL.valPermissao(Tela.Area_Impressao, TipoPermissionEnumerator.Excluir, null);
+                BLL.PermissionValidatorBLL.valPermissao(Tela.Area_Impressao, TipoPermissionEnumerator.Apagar, null);
                 if (WinUIMessageBox.Show(Window.GetWindow(this), String.Format("Código: {0} - Nome: {1}", obj.Codigo, obj.Nome), "Tem certeza que deseja remover este registro?", MessageBoxButton.OKCancel) == MessageBoxResult.OK)
                 {
                     BLL.Area_ImpressaoBLL.del(obj.Ide);
-                    BLL.LogBLL.save(TipoPermissionEnumerator.Excluir, Tela.Area_Impressao.logApagou(String.Format("Código: {0} - Nome: {1}", obj.Codigo, obj.Nome)), Tela.Area_Impressao);
+                    BLL.LogBLL.save(TipoPermissionEnumerator.Apagar, Tela.Area_Impressao.logApagou(String.Format("Código: {0} - Nome: {1}", obj.Codigo, obj.Nome)), Tela.Area_Impressao);
                     updateGrid();
                 }
             }

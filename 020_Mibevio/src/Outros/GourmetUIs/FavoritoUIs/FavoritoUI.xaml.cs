@@ -67,8 +67,8 @@ namespace MibeVio.Outros.GourmetUIs.FavoritoUIs
             App.valCurrentUserActive();
             InitializeComponent();
             clearForm();
-            PermissionValidatorBLL.valPermissao(Tela.Favorito, TipoPermissionEnumerator.Access);
-            LogBLL.save(TipoPermissionEnumerator.Access, Tela.Favorito.logAcessou(), Tela.Favorito);
+            PermissionValidatorBLL.valPermissao(Tela.Favorito, TipoPermissionEnumerator.Acessar);
+            LogBLL.save(TipoPermissionEnumerator.Acessar, Tela.Favorito.logAcessou(), Tela.Favorito);
             // Registered as a class handler, so every TextEdit in the application selects its text
             // on focus, not only those in this window. BeginInvoke delays the selection until
             // focus handling finishes, otherwise the caret placement would undo it.
@@ -394,7 +394,7 @@ namespace MibeVio.Outros.GourmetUIs.FavoritoUIs
                 if (!selSetor.Ide.Equals(Guid.Empty))
                 {
                     selSetor.Ordem = cbOrdenacao.EditValue.toString();
-                    PermissionValidatorBLL.valPermissao(Tela.Favorito, TipoPermissionEnumerator.Write);
+                    PermissionValidatorBLL.valPermissao(Tela.Favorito, TipoPermissionEnumerator.Gravar);
                     SetorBLL.save(selSetor);
                 }
             }
@@ -407,11 +407,11 @@ namespace MibeVio.Outros.GourmetUIs.FavoritoUIs
         private void saveFormProduto()
         {
 
-            PermissionValidatorBLL.valPermissao(Tela.Favorito, TipoPermissionEnumerator.Write);
+            PermissionValidatorBLL.valPermissao(Tela.Favorito, TipoPermissionEnumerator.Gravar);
             selObj.Setor__Ide = selSetor.Ide;
             Favorito_ProdutoBLL.save(ref selObj);
             // The log records the sector's Ordem, which is the sort mode, not the item's position.
-            LogBLL.save(TipoPermissionEnumerator.Write, Tela.Favorito.logGravou("Ide: " + selObj.Ide + ", Setor__Ide: " + selSetor.Ide.ToString() + ", Ordem: " + selSetor.Ordem), Tela.Favorito);
+            LogBLL.save(TipoPermissionEnumerator.Gravar, Tela.Favorito.logGravou("Ide: " + selObj.Ide + ", Setor__Ide: " + selSetor.Ide.ToString() + ", Ordem: " + selSetor.Ordem), Tela.Favorito);
         }
 
         #endregion

@@ -64,7 +64,7 @@ namespace MibeVio.Outros.GourmetUIs.KitUIs
             BLL.CommonBLL.verifBlockedByModoBridge();
 
             BLL.PermissionValidatorBLL.valPermissao(Tela.Cadastrar_Kit);
-            BLL.LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acesso, Tela.Cadastrar_Kit.logAcessou(), Tela.Cadastrar_Kit);
+            BLL.LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, Tela.Cadastrar_Kit.logAcessou(), Tela.Cadastrar_Kit);
         }
 
         private void fillForm()

@@ -86,11 +86,11 @@ namespace MibeVio.Outros.GourmetUIs.KitUIs
             try
             {
                 Produto obj = selectedObject();
-                BLL.PermissionValidatorBLL.valPermissao(Tela.Cadastrar_Kit, TipoPermissionEnumerator.Excluir, null);
+                BLL.PermissionValidatorBLL.valPermissao(Tela.Cadastrar_Kit, TipoPermissionEnumerator.Apagar, null);
                 if (WinUIMessageBox.Show(Window.GetWindow(this), String.Format("Código: {0} - Nome: {1}", obj.Codigo, obj.Nome), "Tem certeza que deseja remover este registro?", MessageBoxButton.OKCancel) == MessageBoxResult.OK)
                 {
                     BLL.AdicionalBLL.delByProdutoTransaction(obj.Codigo, Adicional.MODELO_ADICIONAL.Kit);
-                    BLL.LogBLL.save(TipoPermissionEnumerator.Excluir, Tela.Cadastrar_Kit.logApagou(String.Format("Código: {0} - Nome: {1}", obj.Codigo, obj.Nome)), Tela.Cadastrar_Kit);
+                    BLL.LogBLL.save(TipoPermissionEnumerator.Apagar, Tela.Cadastrar_Kit.logApagou(String.Format("Código: {0} - Nome: {1}", obj.Codigo, obj.Nome)), Tela.Cadastrar_Kit);
                     updateGrid();
                 }
             }

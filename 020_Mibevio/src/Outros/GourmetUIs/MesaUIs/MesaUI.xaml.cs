@@ -70,7 +70,7 @@ namespace MibeVio.Outros.GourmetUIs.MesaUIs
             App.valCurrentUserActive();
             InitializeComponent();
             PermissionValidatorBLL.valPermissao(Entity.Tela.Mesa);
-            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.ACESSO, Tela.Mesa.logAcessou(), Tela.Mesa, false);
+            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, Tela.Mesa.logAcessou(), Tela.Mesa, false);
             // clearForm must come before fillTela, because clearForm resets the number label,
             // button text and "Até" field that telaCadastroEmSequencia then overrides.
             this.clearForm();
@@ -119,7 +119,7 @@ namespace MibeVio.Outros.GourmetUIs.MesaUIs
 
                 // The save permission is checked on every attempt, not just on opening. A denial
                 // lands in the catch and the window stays open.
-                PermissionValidatorBLL.valPermissao(Tela.Mesa, PermissionValidatorEnumerators.TipoPermissionEnumerator.SAVE);
+                PermissionValidatorBLL.valPermissao(Tela.Mesa, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
                 // The numbers are passed apart from obj. In sequence mode txtNumero is the start
                 // of the range and txtNumeroFinal its end; in normal mode the end field is hidden.
                 MesaBLL.save(obj, this.tipoTela, txtNumero.getIntValue(), txtNumeroFinal.getIntValue());
@@ -192,7 +192,7 @@ namespace MibeVio.Outros.GourmetUIs.MesaUIs
         {
             if (tipoTela.Equals(Mesa.TIPO_CADASTRO.EM_SEQUENCIA))
             {
-                PermissionValidatorBLL.valPermissao(Tela.PermiteCadastrarSequenciaMesas, PermissionValidatorEnumerators.TipoPermissionEnumerator.LIBERADO);
+                PermissionValidatorBLL.valPermissao(Tela.PermiteCadastrarSequenciaMesas, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
                 this.telaCadastroEmSequencia();
                 // In sequence mode the turnstile group is disabled, and rdbCartao_Checked also
                 // keeps it collapsed.

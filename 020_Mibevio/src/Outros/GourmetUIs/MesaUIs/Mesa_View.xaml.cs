@@ -86,11 +86,11 @@ namespace MibeVio.Outros.GourmetUIs.MesaUIs
             try
             {
                 Mesa obj = selectedObject();
-                BLL.PermissionValidatorBLL.valPermissao(Tela.Mesa, TipoPermissionEnumerator.Excluir, null);
+                BLL.PermissionValidatorBLL.valPermissao(Tela.Mesa, TipoPermissionEnumerator.Apagar, null);
                 if (WinUIMessageBox.Show(Window.GetWindow(this), String.Format("Número: {0}", obj.Numero), "Tem certeza que deseja remover este registro?", MessageBoxButton.OKCancel) == MessageBoxResult.OK)
                 {
                     BLL.MesaBLL.del(obj.Ide);
-                    BLL.LogBLL.save(TipoPermissionEnumerator.Excluir, Tela.Mesa.logApagou(String.Format("Número: {0}", obj.Numero)), Tela.Mesa);
+                    BLL.LogBLL.save(TipoPermissionEnumerator.Apagar, Tela.Mesa.logApagou(String.Format("Número: {0}", obj.Numero)), Tela.Mesa);
                     updateGrid();
                 }
             }

@@ -52,8 +52,8 @@ namespace MibeVio.Outros.GourmetUIs.SetorUIs
             BLL.CommonBLL.verifBlockedByModoBridge();
             // Checks the Novo permission in both constructors, so opening an existing record to
             // edit also needs Novo.
-            BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.Setor, TipoPermissionEnumerator.Novo, null);
-            BLL.LogBLL.save(TipoPermissionEnumerator.Novo, Entity.Tela.Setor.logAcessou(), Entity.Tela.Setor);
+            BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.Setor, TipoPermissionEnumerator.Gravar, null);
+            BLL.LogBLL.save(TipoPermissionEnumerator.Gravar, Entity.Tela.Setor.logAcessou(), Entity.Tela.Setor);
             clearForm();
             // Registers a class-wide handler for every TextEdit in the application, and adds
             // another each time a window opens; focused editors select their whole text.
@@ -91,10 +91,10 @@ namespace MibeVio.Outros.GourmetUIs.SetorUIs
                 obj.Nome = txtNome.DisplayText;
 
                 // Permission is checked after the form is read but before anything is stored.
-                BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.Setor, TipoPermissionEnumerator.Salvar, null);
+                BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.Setor, TipoPermissionEnumerator.Gravar, null);
                 BLL.SetorBLL.save(obj);
                 // Logged after save so Ide and Data_Alteracao show the values save leaves on obj.
-                BLL.LogBLL.save(TipoPermissionEnumerator.Salvar, Entity.Tela.Setor.logGravou("Ide: " + obj.Ide + " Codigo: " + obj.Codigo + " Setor: " + obj.Nome + " Data Alteracao: " + obj.Data_Alteracao), Entity.Tela.Setor);
+                BLL.LogBLL.save(TipoPermissionEnumerator.Gravar, Entity.Tela.Setor.logGravou("Ide: " + obj.Ide + " Codigo: " + obj.Codigo + " Setor: " + obj.Nome + " Data Alteracao: " + obj.Data_Alteracao), Entity.Tela.Setor);
                 bStatus.Content = "Gravado";
                 if (close)
                     this.Close();

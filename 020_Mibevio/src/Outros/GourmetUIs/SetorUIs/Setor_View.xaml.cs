@@ -118,7 +118,7 @@ namespace MibeVio.Outros.GourmetUIs.SetorUIs
                 validSelectedRow();
                 // Permission is checked before the confirmation dialog, so a user without Excluir
                 // never sees it.
-                BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.Setor, TipoPermissionEnumerator.Excluir, null);
+                BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.Setor, TipoPermissionEnumerator.Apagar, null);
                 var obj = gridControl.getSelectedItem<Entity.Setor>();
                 var r = WinUIMessageBox.Show(Window.GetWindow(this), String.Format("Código: {0} - Nome: {1}", obj.Codigo, obj.Nome), "Tem certeza que deseja remover este setor?", MessageBoxButton.OKCancel);
                 if (r == MessageBoxResult.OK)
@@ -126,7 +126,7 @@ namespace MibeVio.Outros.GourmetUIs.SetorUIs
                     // The log entry is written only after the delete returns, so a failed delete
                     // logs nothing and the grid is not reloaded.
                     BLL.SetorBLL.delTransaction(obj.Ide);
-                    BLL.LogBLL.save(TipoPermissionEnumerator.Excluir, Entity.Tela.Setor.logApagou(String.Format("Ide: {0} Código: {1} Setor: {2}", obj.Ide, obj.Codigo, obj.Nome)), Entity.Tela.Setor);
+                    BLL.LogBLL.save(TipoPermissionEnumerator.Apagar, Entity.Tela.Setor.logApagou(String.Format("Ide: {0} Código: {1} Setor: {2}", obj.Ide, obj.Codigo, obj.Nome)), Entity.Tela.Setor);
                     updateGrid();
                 }
             }

@@ -72,7 +72,7 @@ namespace MibeVio.Outros.GourmetUIs.VeiculoUIs
             cbCategoriaVeicular.fillByEnum<CategoriaCombinacaoVeicularEnumerator>();
 
             BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.Veiculo);
-            BLL.LogBLL.save(TipoPermissionEnumerator.ACESSAR, Tela.Veiculo.logAcessou(), Tela.Veiculo, false);
+            BLL.LogBLL.save(TipoPermissionEnumerator.Permitir, Tela.Veiculo.logAcessou(), Tela.Veiculo, false);
 
             clearForm();
 

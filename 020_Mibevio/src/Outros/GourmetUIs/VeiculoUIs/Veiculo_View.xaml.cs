@@ -89,11 +89,11 @@ namespace MibeVio.Outros.GourmetUIs.VeiculoUIs
             try
             {
                 Veiculo obj = selectedObject();
-                BLL.PermissionValidatorBLL.valPermissao(Tela.Veiculo, TipoPermissionEnumerator.Excluir, null);
+                BLL.PermissionValidatorBLL.valPermissao(Tela.Veiculo, TipoPermissionEnumerator.Apagar, null);
                 if (WinUIMessageBox.Show(Window.GetWindow(this), String.Format("Código: {0} - Placa: {1}", obj.Codigo, obj.Placa), "Tem certeza que deseja remover este registro?", MessageBoxButton.OKCancel) == MessageBoxResult.OK)
                 {
                     BLL.VeiculoBLL.del(obj.Ide);
-                    BLL.LogBLL.save(TipoPermissionEnumerator.Excluir, Tela.Veiculo.logApagou(String.Format("Código: {0} - Placa: {1}", obj.Codigo, obj.Placa)), Tela.Veiculo);
+                    BLL.LogBLL.save(TipoPermissionEnumerator.Apagar, Tela.Veiculo.logApagou(String.Format("Código: {0} - Placa: {1}", obj.Codigo, obj.Placa)), Tela.Veiculo);
                     updateGrid();
                 }
             }

@@ -31,7 +31,7 @@ namespace MibeVio.Comercial.RelatorioUIs.AcertoEmprestimoUIs.MedicoesEmprestimoU
             // Without the invoice preview print permission (view level), the ribbon's print group
             // and its print, direct print, save and export buttons are removed, so the user can
             // only look at the note.
-            if (!PermissionValidatorBLL.valPermissaoBool(Tela.Permite_Imprimir_PreVisualizacaoNF, TipoPermissionEnumerator.view))
+            if (!PermissionValidatorBLL.valPermissaoBool(Tela.Permite_Imprimir_PreVisualizacaoNF, TipoPermissionEnumerator.Permitir))
             {
                 DocumentPreview.CommandProvider.RibbonActions.Add(new RemoveAction() { ElementName = "printGroup" });
                 DocumentPreview.CommandProvider.RibbonActions.Add(new RemoveAction() { ElementName = "bPrint" });

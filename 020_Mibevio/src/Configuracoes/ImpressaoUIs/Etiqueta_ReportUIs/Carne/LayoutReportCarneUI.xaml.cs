@@ -63,10 +63,10 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Etiqueta_ReportUIs.Carne
             App.valCurrentUserActive(default);
             InitializeComponent();
 
-            valPermissaoNegativa(NaoPermiteVisualizarLayoutCarne, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.VISUALIZAR);
+            valPermissaoNegativa(NaoPermiteVisualizarLayoutCarne, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
 
             // Logs the opening of the screen with the MODIFICAR permission type.
-            save(Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.MODIFICAR, Tela.Etiqueta_Report.logAcessou(), Etiqueta_Report);
+            save(Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Tela.Etiqueta_Report.logAcessou(), Etiqueta_Report);
 
             clearForm();
 

@@ -91,7 +91,7 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Etiqueta_ReportUIs.Carne
         {
             try
             {
-                valPermissaoNegativa(Tela.NaoPermiteVisualizarLayoutCarne, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.VISUALIZAR);
+                valPermissaoNegativa(Tela.NaoPermiteVisualizarLayoutCarne, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
 
                 // The search text is copied here, so typing only affects results after Buscar or
                 // Enter.

@@ -50,7 +50,7 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Etiqueta_ReportUIs.Entrega
             App.valCurrentUserActive();
             InitializeComponent();
             PermissionValidatorBLL.valPermissao(Tela.Etiqueta_Report);
-            LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Visualizar, Tela.Etiqueta_Report.logAcessou(), Tela.Etiqueta_Report);
+            LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Tela.Etiqueta_Report.logAcessou(), Tela.Etiqueta_Report);
             // Fills the DAV type combo from TipoDavEnumerator; fillForm selects an item by its int
             // value.
             cbTipoDav.fillByEnum<TipoDavEnumerator>(true, false, false);

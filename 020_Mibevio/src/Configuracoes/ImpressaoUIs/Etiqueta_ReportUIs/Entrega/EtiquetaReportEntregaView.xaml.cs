@@ -137,7 +137,7 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Etiqueta_ReportUIs.Entrega
         {
             try
             {
-                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarEtiqueta, PermissionValidatorEnumerators.TipoPermissionEnumerator.Buscar);
+                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarEtiqueta, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
 
                 strNome = txtSearch_Nome.Text;
 

@@ -40,8 +40,8 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Etiqueta_ReportUIs.Produto {
         private void initializeWindow() {
             App.valCurrentUserActive(TIPO_SERIAL.PRODUCAO);
             InitializeComponent();
-            PermissionValidatorBLL.valPermissao(Etiqueta_Report, PermissionValidatorEnumerators.TipoPermissionEnumerator.Update);
-            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Update, Etiqueta_Report.logAcessou(), Etiqueta_Report, false);
+            PermissionValidatorBLL.valPermissao(Etiqueta_Report, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
+            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar, Etiqueta_Report.logAcessou(), Etiqueta_Report, false);
             clearForm();
             // SelectAll is queued through the dispatcher so it runs after the focus click has
             // placed the caret; called directly, that click would clear the selection.

@@ -61,7 +61,7 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Etiqueta_ReportUIs.Produto {
         #region Functions
         public void updateGrid() {
             try {
-                PermissionValidatorBLL.valPermissaoNegativa(NaoPermiteVisualizarEtiqueta, PermissionValidatorEnumerators.TipoPermissionEnumerator.Search);
+                PermissionValidatorBLL.valPermissaoNegativa(NaoPermiteVisualizarEtiqueta, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
                 // The filter is copied into strNome so later page requests use the text from the
                 // time of the search, not text typed after it.
                 strNome = txtSearch_Nome.Text;
