@@ -863,7 +863,7 @@ namespace Gourmet
             try
             {
                 // Searches clients only, using the per-company search mode.
-                using (var winCliente = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.CLIENTE, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.POR_EMPRESA, null, true))
+                using (var winCliente = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.CLIENTE, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.SELECT_TABELA, null, true))
                 {
                     winCliente.ShowDialog();
                     selCli_For = winCliente.selectedObject;

@@ -274,7 +274,7 @@ namespace Gourmet
             {
                 // Only SEARCH_CLIENTE uses the basic person setup. Every other Tipo, supplier
                 // searches included, gets the legal-entity setup.
-                Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH windowsEnum = Tipo.Equals(TIPO_INPUT.SEARCH_CLIENTE) ? Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.SEARCH_PESSOA_BASICO : Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.SEARCH_PESSOA_JURIDICA_BASICO;
+                Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH windowsEnum = Tipo.Equals(TIPO_INPUT.SEARCH_CLIENTE) ? Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.ONLY_DEFINE_CLIENT : Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.SEARCH_PESSOA_JURIDICA_BASICO;
                 configTelaCliFor = Cli_For_Search_ConfigBLL.get(windowsEnum);
 
                 // Columns are cleared first so this setup does not stack on columns from an
@@ -307,7 +307,7 @@ namespace Gourmet
                 legendaEstoqueIdeal.Visibility = buscaProdutosConfig.EstoqueIdealAbaixo.toVisibility(false);
                 legendaEstoqueMinimo.Visibility = buscaProdutosConfig.EstoqueMinimoAbaixo.toVisibility(false);
 
-                configTelaProd = Produto_Search_ConfigBLL.get(Produto_Search_Config.WINDOWS_PROD_SEARCH.PRODUTO_GOURMET);
+                configTelaProd = Produto_Search_ConfigBLL.get(Produto_Search_Config.WINDOWS_PROD_SEARCH.PARAMETRIZADA);
 
                 // estoqueComposicao and gridPadrao are passed by ref and may be replaced by the
                 // configuration helpers.

@@ -221,7 +221,7 @@ namespace Gourmet
 
                     // With no waiter prompt, a counter-type default table opens quick sale. Any
                     // other table type opens the table search.
-                    if (Login.get.Gourmet.TipoMesa_Padrao.Equals(Mesa.TIPO_MESA.BALCAO.toInt()))
+                    if (Login.get.Gourmet.TipoMesa_Padrao.Equals(Mesa.TIPO_MESA.PEDIDO.toInt()))
                         principal.callVendaRapidaUI(false);
                     else
                         principal.callMesaSearch(1);

@@ -91,7 +91,7 @@ namespace Gourmet
             // return after finishing a sale, the after-finish setting chooses.
             if (tipoConfig.Equals(GourmetEnumerators.TipoConfigForDisplayTelaMesaEnumerator.TIPO_CONFIG_FOR_DISPLAY_TELA_MESA.toInt()))
             {
-                if (Entity.Login.@get.Gourmet.TipoMesa_Padrao.Equals(Mesa.TIPO_MESA.TIPO_MESA_COMANDA.toInt()))
+                if (Entity.Login.@get.Gourmet.TipoMesa_Padrao.Equals(Mesa.TIPO_MESA.COMANDA.toInt()))
                     callComandas();
                 else
                     callMesas(false);
@@ -1450,7 +1450,7 @@ namespace Gourmet
 
             // Keyboard focus goes to whichever list matches the default table type, so arrow keys
             // work at once.
-            if (Entity.Login.@get.Gourmet.TipoMesa_Padrao.Equals(Mesa.TIPO_MESA.TIPO_MESA_MESA.toInt()))
+            if (Entity.Login.@get.Gourmet.TipoMesa_Padrao.Equals(Mesa.TIPO_MESA.MESA.toInt()))
                 srvMesa.Focus();
             else
                 tableView1.Focus();

@@ -196,7 +196,7 @@ namespace Gourmet
             selCliente = selObject.Cli_For;
             // The seller is taken from the order only for counter tables or when orders without a
             // seller are allowed.
-            if (selMesa.Tipo.Equals(Entity.Mesa.TIPO_MESA.BALCAO.toInt())
+            if (selMesa.Tipo.Equals(Entity.Mesa.TIPO_MESA.PEDIDO.toInt())
                     || !Entity.Login.get.Gourmet.Nao_Permite_Pedido_Sem_Vendedor)
             {
                 // Uses the order's seller when no waiter is logged in or a seller is already
@@ -411,7 +411,7 @@ namespace Gourmet
         {
             // When a seller is required on non-counter tables, a missing seller is shown as a
             // prompt instead of falling back to the waiter.
-            if (Entity.Login.get.Gourmet.Nao_Permite_Pedido_Sem_Vendedor && !selMesa.Tipo.Equals(Entity.Mesa.TIPO_MESA.BALCAO.toInt()))
+            if (Entity.Login.get.Gourmet.Nao_Permite_Pedido_Sem_Vendedor && !selMesa.Tipo.Equals(Entity.Mesa.TIPO_MESA.PEDIDO.toInt()))
                 txtVendedor.Text = selVendedor.Codigo.isZero() ? "Insira um vendedor" : selVendedor.Nome.ToUpper();
             else
             {

@@ -23,7 +23,7 @@ namespace Gourmet {
 			// Without this, buttons from the previous state would stay visible.
 			hideAllButtons();
 
-			List<int> tipos = new List<int>() { (int)Mesa.TIPO_MESA.MESA, (int)Mesa.TIPO_MESA.BALCAO };
+			List<int> tipos = new List<int>() { (int)Mesa.TIPO_MESA.MESA, (int)Mesa.TIPO_MESA.PEDIDO };
 			Login log = Login.get;
 
 			switch (comportamento) {

@@ -654,7 +654,7 @@ namespace Gourmet
         }
         private void txtTituloSelecionarMesas_PreviewMouseDown(object sender, MouseButtonEventArgs e)
         {
-            List<int> lstTipoMesa = new List<int>() { Mesa.TIPO_MESA.Comanda.toInt(), Mesa.TIPO_MESA.B2C.toInt(), Mesa.TIPO_MESA.Mesa.toInt() };
+            List<int> lstTipoMesa = new List<int>() { Mesa.TIPO_MESA.COMANDA.toInt(), Mesa.TIPO_MESA.B2C.toInt(), Mesa.TIPO_MESA.MESA.toInt() };
 
             if (lstTipoMesa.Contains(selMesa.Tipo)) principal.callInputSelecaoMesaParaMoverItens_JuntarMesas();
         }

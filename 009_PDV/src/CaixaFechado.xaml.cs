@@ -132,7 +132,7 @@ namespace PDV
                 // still opens afterwards.
                 login();
 
-                TotemUI totemUI = new TotemUI(principal, Produto_Search_Config.WINDOWS_PROD_SEARCH.TOTEM, null);
+                TotemUI totemUI = new TotemUI(principal, Produto_Search_Config.WINDOWS_PROD_SEARCH.BUSCA_PRECO, null);
                 totemUI.Owner = principal;
                 totemUI.ShowDialog();
 

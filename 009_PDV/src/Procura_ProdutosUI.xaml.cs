@@ -52,7 +52,7 @@ namespace PDV
         Venda_RapidaUI vendaUI;
         static List<FieldsForSearch> listFields = new List<FieldsForSearch>();
         static string filtroBusca;
-        Produto_Search_Config.WINDOWS_PROD_SEARCH windowsType = Produto_Search_Config.WINDOWS_PROD_SEARCH.PRODUTO_SEARCH_UI_PADRAO;
+        Produto_Search_Config.WINDOWS_PROD_SEARCH windowsType = Produto_Search_Config.WINDOWS_PROD_SEARCH.PADRAO;
         static Produto_Search_Config configTela;
         bool estoqueComposicao = false;
         static SuperBuscaProdutoParameter superBuscaProdutoParameter= new SuperBuscaProdutoParameter(false, false, false, false);
@@ -119,7 +119,7 @@ namespace PDV
             // Runs immediately with skipTimer true, so the initial filter is searched without the
             // 300 ms typing delay.
             callBuscar();
-            if (tela.Equals(Produto_Search_Config.WINDOWS_PROD_SEARCH.PRODUTO_SEARCH_UI_FOTOGRAFIA_VENDA))
+            if (tela.Equals(Produto_Search_Config.WINDOWS_PROD_SEARCH.BUSCA_PRECO))
             {
                 if (!Login.get.PDV.HabilitarDetalhesProdutosInicial)
                     btnDetalhes.Visibility = System.Windows.Visibility.Collapsed;
@@ -477,7 +477,7 @@ namespace PDV
                 // In the photo sale screen with initial details turned on, details open without
                 // checking permission; otherwise permission is required, or a password through the
                 // sale window.
-                if(windowsType == Produto_Search_Config.WINDOWS_PROD_SEARCH.PRODUTO_SEARCH_UI_FOTOGRAFIA_VENDA && Login.get.PDV.HabilitarDetalhesProdutosInicial)
+                if(windowsType == Produto_Search_Config.WINDOWS_PROD_SEARCH.BUSCA_PRECO && Login.get.PDV.HabilitarDetalhesProdutosInicial)
                     detalhesProdutos();
                 else if (PermissionValidatorBLL.valPermissaoBool(Tela.Consulta_Detalhes_Produtos, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar) ||
                 (vendaUI?.callLiberarPassword(Tela.Consulta_Detalhes_Produtos, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar) == true))

@@ -48,7 +48,7 @@ namespace PDV {
                                             : txtEan.DisplayText;
 
                     var window = new Procura_ProdutosUI(strSuperBusca,
-                                                               Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.PDV_PRODSALES_RAPIDA_ACTION,
+                                                               Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.PDV,
                                                                superBuscaProdutoParameter,
                                                                this, selTabela.Ide) { Owner = principal };
 
@@ -112,7 +112,7 @@ namespace PDV {
                                                                                 TipoPermissionEnumerator.Permitir, null) ||
                     callLiberarPassword(Tela.NaoPermiteConsultaProdutosTotem, TipoPermissionEnumerator.Permitir, true)) {
 
-                    TotemUI window = new TotemUI(principal, Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.PDV_PRODSALES_RAPIDA_ACTION, null) { Owner = principal };
+                    TotemUI window = new TotemUI(principal, Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.PDV, null) { Owner = principal };
                     window.ShowDialog();
                 } else {
                     mudaQtd = false;

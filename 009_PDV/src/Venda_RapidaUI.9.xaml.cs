@@ -106,7 +106,7 @@ namespace PDV
             {
                 // The commissioned client is written back even when the search is closed without a
                 // choice, so selectedObject from a cancelled search is what gets stored.
-                using (var searchCliente = new Cliente_SearchUI(string.Empty, Cli_For.TIPO.Ambos, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH._1, null, true))
+                using (var searchCliente = new Cliente_SearchUI(string.Empty, Cli_For.TIPO.Ambos, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.SAIDAS, null, true))
                 {
                     searchCliente.ShowDialog();
                     
@@ -132,7 +132,7 @@ namespace PDV
         {
             try
             {
-                using (var searchCliente = new Cliente_SearchUI(string.Empty, Cli_For.TIPO.Ambos, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH._1, null, true))
+                using (var searchCliente = new Cliente_SearchUI(string.Empty, Cli_For.TIPO.Ambos, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.SAIDAS, null, true))
                 {
                     searchCliente.ShowDialog();
 

@@ -436,7 +436,7 @@ namespace PDV
             if (!ignoreFillCliente) fillCliente(bySearch);
             txtMesa.EditValue= selObject.Movimento_Mesa.Mesa.Numero;
             // Movements without a table show the conventional table type as the label.
-            lblMesa.Label = selObject.Movimento_Mesa.Mesa__Ide.isEmpty() ? Mesa.TIPO_MESA.CONVENCIONAL.toStringDescription() : selObject.Movimento_Mesa.Mesa.getTipoMesa;
+            lblMesa.Label = selObject.Movimento_Mesa.Mesa__Ide.isEmpty() ? Mesa.TIPO_MESA.NENHUM.toStringDescription() : selObject.Movimento_Mesa.Mesa.getTipoMesa;
             setTxtEan(true, false);
             principal.setIconsFooter(selObject, byPassClearStatusText);
             // Reloaded on each refresh so the pickup list matches the current movement's delivery

@@ -765,7 +765,7 @@ namespace PDV
         }
         private void callSearchCliente(string start_filtro)
         {
-            using (MibeVio.CRM.Cliente_SearchUI form = new MibeVio.CRM.Cliente_SearchUI(start_filtro, Cli_For.TIPO.CLIENTE, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.CONFIGS, null, true))
+            using (MibeVio.CRM.Cliente_SearchUI form = new MibeVio.CRM.Cliente_SearchUI(start_filtro, Cli_For.TIPO.CLIENTE, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.OUTROS, null, true))
             {
                 form.ShowDialog();
                 selCli_For = form.selectedObject;

@@ -457,7 +457,7 @@ namespace PDV
         {
             try
             {
-                Cliente_SearchUI form = new Cliente_SearchUI(new Cli_For(), new Movimento(), false, false, Cli_For.TIPO.FORNECEDOR, WINDOWS_CLI_FOR_SEARCH.FINANCEIRO, false, null);
+                Cliente_SearchUI form = new Cliente_SearchUI(new Cli_For(), new Movimento(), false, false, Cli_For.TIPO.FORNECEDOR, WINDOWS_CLI_FOR_SEARCH.PADRAO, false, null);
                 form.Owner = this;
                 // The selection is replaced either way: cancelling the search clears any supplier
                 // chosen earlier.

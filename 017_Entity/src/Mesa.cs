@@ -31,9 +31,6 @@ namespace Entity
 
         public enum TIPO_MESA
         {
-            // The names callers also use for these values.
-            [Description("Tela de pedido")]
-            CLIENTE = PEDIDO,
             [System.ComponentModel.Description("Jogo")]
             Jogo = 1000,
             [Description("Nenhum")]
@@ -46,17 +43,9 @@ namespace Entity
             PEDIDO,
             [Description("Entregador")]
             ENTREGADOR,
-            [System.ComponentModel.Description("Mesa")] Mesa = MESA,
-            [System.ComponentModel.Description("Comanda")] Comanda = COMANDA,
-            [System.ComponentModel.Description("Entregador")] Entregador = ENTREGADOR,
             // The names the Gourmet's callers use
             B2C = 900,
-            ENTREGA = 901,
-            [System.ComponentModel.Description("Tela de pedido")] BALCAO = PEDIDO,
-            [System.ComponentModel.Description("Comanda")] TIPO_MESA_COMANDA = COMANDA,
-            [System.ComponentModel.Description("Mesa")] TIPO_MESA_MESA = MESA,
-            // The names the PDV's callers use
-            [System.ComponentModel.Description("Nenhum")] CONVENCIONAL = NENHUM
+            ENTREGA = 901
         }
 
         public enum FILTRO_TIPO_MESA

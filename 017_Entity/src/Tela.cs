@@ -128,9 +128,6 @@ namespace Entity
 
         public enum CONFIGS
         {
-            // The names callers also use for these values.
-            DATA_INICIO_AJUSTE_CREDITO = InicioAjusteCredito,
-            DATA_ULTIMO_AJUSTE_CREDITO = UltimoAjusteCredito,
             VERIFICADO_CREDITOS_VENCIDOS_ATE = 1000,
             VERIFICADO_CREDITOS_VENCIDOS_DESDE = 1001,
             EXPORT_XML = 0,

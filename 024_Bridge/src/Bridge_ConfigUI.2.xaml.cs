@@ -38,7 +38,7 @@ namespace Bridge
         {
             // The dialog's selectedObject is assigned even if the search is closed without
             // choosing, so cancelling can replace the current iFood product.
-            using (MibeVio.Estoque.ProdutoSearchUI SearchUI = new MibeVio.Estoque.ProdutoSearchUI(start_filtro, superBuscaProdutoParameter, Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.BUSCA_CADASTRO))
+            using (MibeVio.Estoque.ProdutoSearchUI SearchUI = new MibeVio.Estoque.ProdutoSearchUI(start_filtro, superBuscaProdutoParameter, Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.CADASTRO_PRODUTO))
             {
                 SearchUI.ShowDialog();
                 selProdutoGenericoIfood = SearchUI.selectedObject;
@@ -247,7 +247,7 @@ namespace Bridge
         {
             try
             {
-                using (MibeVio.Estoque.ProdutoSearchUI SearchUI = new MibeVio.Estoque.ProdutoSearchUI(codigoParte, superBuscaProdutoParameter, Produto_Search_Config.WINDOWS_PROD_SEARCH.BUSCA_CADASTRO, true))
+                using (MibeVio.Estoque.ProdutoSearchUI SearchUI = new MibeVio.Estoque.ProdutoSearchUI(codigoParte, superBuscaProdutoParameter, Produto_Search_Config.WINDOWS_PROD_SEARCH.CADASTRO_PRODUTO, true))
                 {
                     // Unlike the operation and salesperson searches, the part product is replaced
                     // only when the dialog returns true, so cancelling keeps the previous part.
@@ -398,7 +398,7 @@ namespace Bridge
         {
             try
             {
-                using (MibeVio.Estoque.ProdutoSearchUI SearchUI = new MibeVio.Estoque.ProdutoSearchUI(codigoParte, superBuscaProdutoParameter, Produto_Search_Config.WINDOWS_PROD_SEARCH.BUSCA_CADASTRO, true))
+                using (MibeVio.Estoque.ProdutoSearchUI SearchUI = new MibeVio.Estoque.ProdutoSearchUI(codigoParte, superBuscaProdutoParameter, Produto_Search_Config.WINDOWS_PROD_SEARCH.CADASTRO_PRODUTO, true))
                 {
                     // The VR part product changes only on a confirmed selection; cancel keeps the
                     // current one.

@@ -25,7 +25,7 @@ namespace BLL
             {
                 Filial = Entity.Login.get.Filial.Codigo,
                 Tela = Tela.TELA.FINANCEIRO_CONTA.ToString(),
-                Config = Tela.CONFIGS.DATA_ULTIMO_AJUSTE_CREDITO.ToString(),
+                Config = Tela.CONFIGS.UltimoAjusteCredito.ToString(),
                 Valor = dataUltimoAjusteCredito.ToShortDateString()
             };
             ConfiguracaoBLL.save(x, true);
@@ -37,7 +37,7 @@ namespace BLL
             {
                 Filial = Entity.Login.get.Filial.Codigo,
                 Tela = Tela.TELA.FINANCEIRO_CONTA.ToString(),
-                Config = Tela.CONFIGS.DATA_INICIO_AJUSTE_CREDITO.ToString(),
+                Config = Tela.CONFIGS.InicioAjusteCredito.ToString(),
                 Valor = dataInicioAjusteCredito.ToShortDateString()
             };
             ConfiguracaoBLL.save(x, true);

@@ -203,7 +203,7 @@ namespace BLL
                     save(obj);
                     // This compares the Mesa object itself to an enum value, not obj.Tipo, so the
                     // courier log branch depends on Mesa.Equals.
-                    if (obj.Equals(Mesa.TIPO_MESA.Entregador))
+                    if (obj.Equals(Mesa.TIPO_MESA.ENTREGADOR))
                         LogBLL.save
                         (
                             PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir,
@@ -552,8 +552,8 @@ namespace BLL
             var db = new DAL.MovimentoDAL();
             var listTipoBuscados = new System.Collections.Generic.List<int>()
             {
-                Entity.Mesa.TIPO_MESA.Comanda.toInt(),
-                Entity.Mesa.TIPO_MESA.Mesa.toInt()
+                Entity.Mesa.TIPO_MESA.COMANDA.toInt(),
+                Entity.Mesa.TIPO_MESA.MESA.toInt()
             };
             var listStatusBuscados = new System.Collections.Generic.List<int>()
             {
@@ -642,7 +642,7 @@ namespace BLL
                           " + SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT_JOIN, db.tbl.MovimentoDR.TABLE_ALIAS, () => db.tbl.Movimento_MesaDR.Ide, () => db.tbl.MovimentoDR.Movimento_Mesa__Ide, "");
             db.where = SqlFilter.notEqual(() => db.tbl.Status) + @" AND 
                           " + SqlFilter.equal(() => db.tbl.Movimento_MesaDR.StatusMesa) + @" AND 
-                          " + SqlFilter.inForInt(() => db.tbl.Tipo, new System.Collections.Generic.List<int> { Mesa.TIPO_MESA.Mesa.toInt(), Mesa.TIPO_MESA.Comanda.toInt() });
+                          " + SqlFilter.inForInt(() => db.tbl.Tipo, new System.Collections.Generic.List<int> { Mesa.TIPO_MESA.MESA.toInt(), Mesa.TIPO_MESA.COMANDA.toInt() });
             if (setores.isNotEmpty())
                 db.where += @" AND " + SqlFilter.inForGuid(() => db.tbl.SetorIde, Entity.Login.get.Gourmet.Setores);
 
@@ -780,13 +780,13 @@ namespace BLL
                 db.where += @") OR (" + SqlFilter.equal(() => db.tbl.Tipo, null, "Comanda") + @" 
                                 AND " + SqlFilter.inForInt(() => db.tbl.Movimento_MesaDR.StatusMesa, listStatusFiltrarComanda) + @"
                                  OR " + SqlFilter.equal(() => db.tbl.AbertaSemProduto) + ")";
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo, null, "Mesa"), System.Data.SqlDbType.Int, Entity.Mesa.TIPO_MESA.Mesa.toInt()));
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo, null, "Comanda"), System.Data.SqlDbType.Int, Entity.Mesa.TIPO_MESA.Comanda.toInt()));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo, null, "Mesa"), System.Data.SqlDbType.Int, Entity.Mesa.TIPO_MESA.MESA.toInt()));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo, null, "Comanda"), System.Data.SqlDbType.Int, Entity.Mesa.TIPO_MESA.COMANDA.toInt()));
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.AbertaSemProduto), System.Data.SqlDbType.Bit, true));
             }
             else if (tipoFiltro.Equals(Mesa.FILTRO_TIPO_MESA.Mesa))
             {
-                db.where += @" AND (" + SqlFilter.inForInt(() => db.tbl.Tipo, new System.Collections.Generic.List<int> { Entity.Mesa.TIPO_MESA.Mesa.toInt() }) + @")";
+                db.where += @" AND (" + SqlFilter.inForInt(() => db.tbl.Tipo, new System.Collections.Generic.List<int> { Entity.Mesa.TIPO_MESA.MESA.toInt() }) + @")";
                 if (setores.Any(i => i.isNotEquals(Guid.Empty)))
                 {
                     db.where += @" AND (" + SqlFilter.inForGuid(() => db.tbl.SetorIde, setores) + @" OR " + SqlFilter.equal(() => db.tbl.SetorIde) + ")";
@@ -795,7 +795,7 @@ namespace BLL
             }
             else if (tipoFiltro.Equals(Mesa.FILTRO_TIPO_MESA.Comanda))
             {
-                db.where += @" AND (" + SqlFilter.inForInt(() => db.tbl.Tipo, new System.Collections.Generic.List<int> { Entity.Mesa.TIPO_MESA.Comanda.toInt() }) + @" 
+                db.where += @" AND (" + SqlFilter.inForInt(() => db.tbl.Tipo, new System.Collections.Generic.List<int> { Entity.Mesa.TIPO_MESA.COMANDA.toInt() }) + @" 
                                 AND (" + SqlFilter.inForInt(() => db.tbl.Movimento_MesaDR.StatusMesa, listStatusFiltrarComanda) + @") OR " + SqlFilter.equal(() => db.tbl.AbertaSemProduto) + ")";
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.AbertaSemProduto), System.Data.SqlDbType.Bit, true));
             }
@@ -960,7 +960,7 @@ namespace BLL
                           " + SqlFilter.notEqual(() => db.tbl.Inativo);
             db.param = new System.Collections.Generic.List<System.Data.SqlClient.SqlParameter>()
                 {
-                    SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo), System.Data.SqlDbType.Int, Entity.Mesa.TIPO_MESA.Entregador.toInt()),
+                    SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo), System.Data.SqlDbType.Int, Entity.Mesa.TIPO_MESA.ENTREGADOR.toInt()),
                     SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Registro.Status.Excluido.toInt()),
                     SqlDbParameter.create(SqlFilter.get(() => db.tbl.Inativo), System.Data.SqlDbType.Bit, true)
                 };

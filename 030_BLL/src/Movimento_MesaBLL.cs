@@ -1330,7 +1330,7 @@ namespace BLL
             {
                 string tipoMesa = "mesa";
 
-                if (o.Mesa.Tipo.Equals(Entity.Mesa.TIPO_MESA.Comanda.toInt()))
+                if (o.Mesa.Tipo.Equals(Entity.Mesa.TIPO_MESA.COMANDA.toInt()))
                     tipoMesa = "comanda";
 
                 string      log     = conferencia ? $"Colocou a {tipoMesa} {o.Mesa.Numero} em conferência" : $"Cancelou a conferência da {tipoMesa} {o.Mesa.Numero}";

@@ -11,7 +11,6 @@ namespace Entity.Configs
     {
         public enum WINDOWS_CLI_FOR_SEARCH
         {
-
             [Description("CRM view")]
             CRM_VIEW,
             [Description("Saída")]
@@ -29,71 +28,9 @@ namespace Entity.Configs
             [Description("Ordem de Serviço")]
             Os,
             NULL = -1,
-            // The names the Estoque screens use for the same values.
-            [System.ComponentModel.Description("Outros")] E = OUTROS,
-            [System.ComponentModel.Description("Outros")] ENTRADA = OUTROS,
-            [System.ComponentModel.Description("Outros")] FORNECEDOR_SEARCH = OUTROS,
-            [System.ComponentModel.Description("Outros")] FORNECEDOR_TELA_RELATORIO_ESTOQUE = OUTROS,
-            [System.ComponentModel.Description("Outros")] Financeiro = OUTROS,
-            [System.ComponentModel.Description("Outros")] PRODUTO = OUTROS,
-            [System.ComponentModel.Description("Outros")] Pedido_Pesquisar_Fornecedor = OUTROS,
-            [System.ComponentModel.Description("Outros")] RELATORIO = OUTROS,
-            [System.ComponentModel.Description("Outros")] SEARCH_ENTRADA_XML_WINDOW_SEARCH = OUTROS,
-            [System.ComponentModel.Description("Padrão")] NENHUM = PADRAO,
-            [System.ComponentModel.Description("Padrão")] NONE = PADRAO,
-            [System.ComponentModel.Description("Saída")] VENDA = SAIDAS,
-            [System.ComponentModel.Description("Saída")] CLIENTE_COMERCIAL_VENDAS = SAIDAS,
-            [System.ComponentModel.Description("Saída")] CLIENTE_SAIDA = SAIDAS,
-            [System.ComponentModel.Description("Saída")] COMERCIAL = SAIDAS,
-            [System.ComponentModel.Description("Saída")] COMERCIAL_FRETE = SAIDAS,
-            [System.ComponentModel.Description("Saída")] WINDOW_SAIDA = SAIDAS,
-            [System.ComponentModel.Description("Saída")] WindowsCliForSaidaMovimento = SAIDAS,
-            [System.ComponentModel.Description("Saída")] Comercial_MovimentoPedido_Cliente = SAIDAS,
-            [System.ComponentModel.Description("Saída")] TELA_RECEBIMENTO = SAIDAS,
-            [System.ComponentModel.Description("Saída")] NFE = SAIDAS,
-            [System.ComponentModel.Description("Padrão")] Cliente = PADRAO,
-            [System.ComponentModel.Description("Padrão")] DEFAULT = PADRAO,
-            [System.ComponentModel.Description("Padrão")] NormalSearch = PADRAO,
-            [System.ComponentModel.Description("Padrão")] PESQUISA_ORIGINAL = PADRAO,
-            [System.ComponentModel.Description("Padrão")] TODAS = PADRAO,
-            [System.ComponentModel.Description("Padrão")] SOMENTE_ATIVO__EXIBE_DESATIVO_LBL = PADRAO,
-            [System.ComponentModel.Description("Padrão")] Vendas_Rel_Vendas_Cliente = PADRAO,
-            [System.ComponentModel.Description("CRM view")] MANUTENCAO_CLIENTE = CRM_VIEW,
-            [System.ComponentModel.Description("Outros")] ESTOQUE = OUTROS,
-            [System.ComponentModel.Description("Outros")] CAIXA_LINK_ESQUERDA_NAO = OUTROS,
-            [System.ComponentModel.Description("Outros")] CONSULTA_BRINDE_SIMBOLICO = OUTROS,
-            [System.ComponentModel.Description("Outros")] CliFor_Consulta_Entrega = OUTROS,
-            [System.ComponentModel.Description("Padrão")] SELECT_SAIDA_ABERTA,
-            [System.ComponentModel.Description("Ordem de Serviço")] SELECT_COMISSIONADO,
-            SELECT_TABELA,
-            ONLY_DEFINE_CLIENT,
-            [System.ComponentModel.Description("CRM view")] CADASTRO_CLIENTE = CRM_VIEW,
-            [System.ComponentModel.Description("CRM view")] CLIENTE = CRM_VIEW,
-            [System.ComponentModel.Description("CRM view")] CRM = CRM_VIEW,
-            [System.ComponentModel.Description("CRM view")] CRM_MENU = CRM_VIEW,
-            [System.ComponentModel.Description("CRM view")] SEARCH_PESSOA = CRM_VIEW,
-            [System.ComponentModel.Description("CRM view")] REL_PESQUISA_PERSONALIZADA_CLIENTE = CRM_VIEW,
-            [System.ComponentModel.Description("Saída")] SAIDA_RAPIDA_CONSUMIDOR = SAIDAS,
-            [System.ComponentModel.Description("Saída")] VENDA_DEV_PAR = SAIDAS,
-            [System.ComponentModel.Description("Padrão")] BTN_CONTA_OPERACIONAL_TODOS = PADRAO,
-            [System.ComponentModel.Description("Padrão")] CONTA_PAGAR = PADRAO,
-            [System.ComponentModel.Description("Padrão")] Cliente_Conta_Receber = PADRAO,
-            [System.ComponentModel.Description("Padrão")] ENTRADA_RAPIDA = PADRAO,
-            [System.ComponentModel.Description("Padrão")] FILIAL = PADRAO,
-            [System.ComponentModel.Description("Padrão")] FINANCEIRO = PADRAO,
-            [System.ComponentModel.Description("Padrão")] FINANCEIROCONTA = PADRAO,
-            [System.ComponentModel.Description("Padrão")] Financeiro_ContasPR = PADRAO,
-            [System.ComponentModel.Description("Padrão")] RECEBER = PADRAO,
-            [System.ComponentModel.Description("Padrão")] SUPER_BUSCA_RECEBIVEIS = PADRAO,
-            [System.ComponentModel.Description("Padrão")] Search_by_Params = PADRAO,
-            // The names the Gourmet's callers use
-            POR_EMPRESA = 8,
-            SEARCH_PESSOA_BASICO = 9,
-            SEARCH_PESSOA_JURIDICA_BASICO = 10,
-            // The name the PDV's configuration uses for its customer search.
-            [System.ComponentModel.Description("Outros")] CONFIGS = OUTROS,
-            // The names the PDV's callers use
-            [System.ComponentModel.Description("Saída")] _1 = SAIDAS
+            SELECT_TABELA = 8,
+            ONLY_DEFINE_CLIENT = 9,
+            SEARCH_PESSOA_JURIDICA_BASICO = 10
         }
         public WINDOWS_CLI_FOR_SEARCH WindowsType { get; set; }
 

@@ -12,7 +12,6 @@ namespace Entity.Configs
     {
         public enum WINDOWS_MOVIMENTO_CONFIG
         {
-
             [Description("Padrão")]
             PADRAO,
             [Description("Histórico produto")]
@@ -26,16 +25,7 @@ namespace Entity.Configs
             [Description("Ordem de serviço view")]
             OrdemServicoView,
             [Description("Entrada view")]
-            EntradaView,
-            // The names the Estoque screens use for the same values.
-            [System.ComponentModel.Description("Entrada view")] ENTRADAS_VIEW = EntradaView,
-            [System.ComponentModel.Description("Saída view")] SaidasView = SAIDAS_VIEW,
-            [System.ComponentModel.Description("Histórico produto")] PRODUTO = HISTORICO_PRODUTO,
-
-            [System.ComponentModel.Description("Saída view")] WindowsSaidasView = SAIDAS_VIEW,
-            [System.ComponentModel.Description("Contas a pagar view")] ContaPagar = ContaPagarView,
-            [System.ComponentModel.Description("Recebíveis view")] Recebiveis_View = RecebiveisView,
-            [System.ComponentModel.Description("Ordem de serviço view")] NUM_5 = OrdemServicoView
+            EntradaView
         }
         public WINDOWS_MOVIMENTO_CONFIG WindowsType { get; set; }
 

@@ -34,49 +34,7 @@ namespace Entity.Configs
 
             [Description("Produção")]
             PRODUCAO = 8,
-            // The name the Bridge's product searches use for the product register's search.
-            [Description("Cadastro produto")]
-            BUSCA_CADASTRO = CADASTRO_PRODUTO,
-            [System.ComponentModel.Description("Gourmet")] GOURMET_SEARCH_FAVORITO = GOURMET,
-            [System.ComponentModel.Description("Padrão")] SearchByProduto = PADRAO,
-            PARAMETRIZADA = 9,
-            // The names the Estoque screens use for the same values.
-            [System.ComponentModel.Description("Padrão")] BUSCAR_WINDOWS = PADRAO,
-            [System.ComponentModel.Description("Padrão")] BUSCA_PRODUTOS = PADRAO,
-            [System.ComponentModel.Description("Padrão")] COMPLETO_COM_FILTROS = PADRAO,
-            [System.ComponentModel.Description("Padrão")] MULTIPLE = PADRAO,
-            [System.ComponentModel.Description("Padrão")] NENHUMA = PADRAO,
-            [System.ComponentModel.Description("Padrão")] PADRAO_SEM_FILTROS_SEM_ROLAGEM_SUPERINTEGRADO = PADRAO,
-            [System.ComponentModel.Description("Padrão")] SELECT_ONLY_LIST = PADRAO,
-            [System.ComponentModel.Description("Padrão")] focoFrmTransferencia = PADRAO,
-            [System.ComponentModel.Description("Entrada")] EntrarEntidade = ENTRADA,
-            [System.ComponentModel.Description("Entrada")] MOVIMENTO_ENTRADA = ENTRADA,
-            [System.ComponentModel.Description("Entrada")] Pedido_NovoItem = ENTRADA,
-            [System.ComponentModel.Description("Entrada")] SEARCH_ENTRADA_XML_WINDOW_SEARCH = ENTRADA,
-            [System.ComponentModel.Description("Produção")] COMPOSICAO = PRODUCAO,
-            [System.ComponentModel.Description("Cadastro produto")] PRODUTO_VIEW = CADASTRO_PRODUTO,
-            [System.ComponentModel.Description("Cadastro produto")] Produto = CADASTRO_PRODUTO,
-            [System.ComponentModel.Description("Saída")] VENDA = SAIDA,
-            [System.ComponentModel.Description("Saída")] ADD_ITENS = SAIDA,
-            [System.ComponentModel.Description("Saída")] MOV_SAIDA_MANUAL = SAIDA,
-            [System.ComponentModel.Description("Saída")] SAIDA_VENDA = SAIDA,
-            [System.ComponentModel.Description("Saída")] WINDOW_SAIDA = SAIDA,
-            [System.ComponentModel.Description("Venda rápida")] TELA_TROCA_RAPIDA = VENDA_RAPIDA,
-            [System.ComponentModel.Description("Entrada")] ENTRADA_COMPRA = ENTRADA,
-            [System.ComponentModel.Description("Produção")] Insumo = PRODUCAO,
-            [System.ComponentModel.Description("Padrão")] Comercial_Relatorio_Comissao = PADRAO,
-            [System.ComponentModel.Description("Padrão")] RELATORIO_EMPRESTIMO_ENTRADA = PADRAO,
-            [System.ComponentModel.Description("Padrão")] RELATORIO_EMPRESTIMO_SAIDA = PADRAO,
-            [System.ComponentModel.Description("Padrão")] Clientes = PADRAO,
-            // The names the Gourmet's callers use
-            PRODUTO_GOURMET = 9,
-            // The names the PDV's screens use: the product search of its price-check totem, which
-            // shows the product's photo and price.
-            [System.ComponentModel.Description("Padrão")] PRODUTO_SEARCH_UI_PADRAO = PADRAO,
-            [System.ComponentModel.Description("Busca preço")] TOTEM = BUSCA_PRECO,
-            [System.ComponentModel.Description("Busca preço")] PRODUTO_SEARCH_UI_FOTOGRAFIA_VENDA = BUSCA_PRECO,
-            // The names the PDV's callers use
-            [System.ComponentModel.Description("PDV")] PDV_PRODSALES_RAPIDA_ACTION = PDV
+            PARAMETRIZADA = 9
         }
 
         public WINDOWS_PROD_SEARCH WindowsType { get; set; }

@@ -130,7 +130,7 @@ namespace MibeVio.CRM
         /// Used for a sale in progress: the movement is validated first, so an invalid one throws
         /// before any control is built.
         /// </summary>
-        public Cliente_SearchUI(Cli_For cliSelecionado, Movimento m, bool fill = false, bool obrigaCNPJ = false, Cli_For.TIPO tipo = Cli_For.TIPO.CLIENT, WINDOWS_CLI_FOR_SEARCH winType = WINDOWS_CLI_FOR_SEARCH.SELECT_SAIDA_ABERTA, bool isSetDelivery = false, Saida_Config configSaidaOrOs = null)
+        public Cliente_SearchUI(Cli_For cliSelecionado, Movimento m, bool fill = false, bool obrigaCNPJ = false, Cli_For.TIPO tipo = Cli_For.TIPO.CLIENT, WINDOWS_CLI_FOR_SEARCH winType = WINDOWS_CLI_FOR_SEARCH.PADRAO, bool isSetDelivery = false, Saida_Config configSaidaOrOs = null)
         {
             this.windowsType = winType;
             MovimentoBLL.isValidOperacoesBridge(m);
@@ -184,7 +184,7 @@ namespace MibeVio.CRM
 
             switch (windowsType)
             {
-                case WINDOWS_CLI_FOR_SEARCH.SELECT_SAIDA_ABERTA:
+                case WINDOWS_CLI_FOR_SEARCH.PADRAO:
                     if (fillCampos) { callNewClientePDV(); fillCliente(); } // preeche campos
                     // preenche cidade e uf padrão caso não tenha sido preenchido
                     if (this.selectedObject.Ide.isEmpty())
@@ -313,14 +313,14 @@ namespace MibeVio.CRM
         /// </summary>
         void validCliente()
         {
-            List<WINDOWS_CLI_FOR_SEARCH> listWindowsTypeNaoPermite = new List<WINDOWS_CLI_FOR_SEARCH> { WINDOWS_CLI_FOR_SEARCH.SELECT_COMISSIONADO, WINDOWS_CLI_FOR_SEARCH.SELECT_TABELA, WINDOWS_CLI_FOR_SEARCH.SELECT_SAIDA_ABERTA };
+            List<WINDOWS_CLI_FOR_SEARCH> listWindowsTypeNaoPermite = new List<WINDOWS_CLI_FOR_SEARCH> { WINDOWS_CLI_FOR_SEARCH.Os, WINDOWS_CLI_FOR_SEARCH.SELECT_TABELA, WINDOWS_CLI_FOR_SEARCH.PADRAO };
 
             // A blocked client passes only when validaBloqueado is false, or when all of these
             // hold: the window type is in the list above, the screen config allows blocked
             // clients, and, for SELECT_SAIDA_ABERTA, the PDV allows them too. A null config or PDV
             // counts as not allowed.
             if (selectedObject.Bloqueado && validaBloqueado)
-                if (!listWindowsTypeNaoPermite.Contains(windowsType) || !(this.configTelaSaidaOrOs?.ClienteBloqueado ?? false) || (windowsType.Equals(WINDOWS_CLI_FOR_SEARCH.SELECT_SAIDA_ABERTA) && !(Login.get.PDV?.ClienteBloqueado ?? false)))
+                if (!listWindowsTypeNaoPermite.Contains(windowsType) || !(this.configTelaSaidaOrOs?.ClienteBloqueado ?? false) || (windowsType.Equals(WINDOWS_CLI_FOR_SEARCH.PADRAO) && !(Login.get.PDV?.ClienteBloqueado ?? false)))
                 {
                     selectedObject = new Cli_For();
                     throw new ExceptionFP("Cliente bloqueado.");
@@ -596,7 +596,7 @@ namespace MibeVio.CRM
             {
                 // In a PDV sale, opening the full registration needs its own permission; without
                 // it the method throws before any window opens.
-                if (windowsType.Equals(WINDOWS_CLI_FOR_SEARCH.SELECT_SAIDA_ABERTA)) // Controle :> Cadastro no PDV
+                if (windowsType.Equals(WINDOWS_CLI_FOR_SEARCH.PADRAO)) // Controle :> Cadastro no PDV
                     PermissionValidatorBLL.valPermissao(Tela.Permite_Acessar_Cadastro_Cliente_No_PDV);
 
 

@@ -59,7 +59,7 @@ namespace MibeVio.CRM
         /// </summary>
         private static bool gridCarregada;
         Principal winPai;
-        private Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH winType = Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.CADASTRO_CLIENTE;
+        private Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH winType = Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.CRM_VIEW;
         private static List<int> listIntSitucaoSpc = new List<int>();
 
         public Entity.Configs.BuscaClienteConfig buscaClienteConfig = BuscaClienteConfigBLL.get(Login.get.Filial.Codigo);

@@ -30,7 +30,7 @@ namespace MibeVio.Comercial
         public List<Int32> listOperacaoCodigo = new List<Int32>();
         public Funcionario selVendedor = new Funcionario();
         public Cli_For selCliente = new Cli_For();
-        public Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH winType = Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.DEFAULT;
+        public Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH winType = Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.PADRAO;
         public string observacao = string.Empty;
 
         #endregion

@@ -191,7 +191,7 @@ namespace MibeVio.Comercial
 
         private void callSearchCliente(string start_filtro)
         {
-            using (Cliente_SearchUI search = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.CLIENTE, Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.WINDOW_SAIDA, configTela))
+            using (Cliente_SearchUI search = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.CLIENTE, Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.SAIDAS, configTela))
             {
                 search.Owner = this;
                 search.ShowDialog();
@@ -732,7 +732,7 @@ namespace MibeVio.Comercial
             try
             {
                 // The product search is limited to the price list currently selected in the combo.
-                using (ProdutoSearchUI search = new ProdutoSearchUI(start_filtro, superBuscaProdutoParameter, Produto_Search_Config.WINDOWS_PROD_SEARCH.WINDOW_SAIDA, false, cbxTabela.toObj<TabelaPreco>().Ide))
+                using (ProdutoSearchUI search = new ProdutoSearchUI(start_filtro, superBuscaProdutoParameter, Produto_Search_Config.WINDOWS_PROD_SEARCH.SAIDA, false, cbxTabela.toObj<TabelaPreco>().Ide))
                 {
                     search.ShowDialog();
                     selProduto = search.selectedObject;

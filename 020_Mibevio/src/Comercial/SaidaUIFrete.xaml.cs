@@ -140,7 +140,7 @@ namespace MibeVio.Comercial
 
         private void callSearchCliente()
         {
-            using (Cliente_SearchUI search = new Cliente_SearchUI(txtTransportadora.DisplayText, Cli_For.TIPO.TRANSPORTE, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.COMERCIAL_FRETE, null, true))
+            using (Cliente_SearchUI search = new Cliente_SearchUI(txtTransportadora.DisplayText, Cli_For.TIPO.TRANSPORTE, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.SAIDAS, null, true))
             {
                 search.ShowDialog();
                 fillTransportadora(search.selectedObject);

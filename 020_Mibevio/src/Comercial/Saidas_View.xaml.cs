@@ -70,7 +70,7 @@ namespace MibeVio.Comercial
             // Recreated here because the field is static and would otherwise carry filters from a
             // view that was closed earlier.
             saidasParameter = new Entity.Parameter.SaidasViewSuperBuscaParameter();
-            saidasParameter.ConfigFields = MovimentoConfigBLL.get(MovimentoConfig.WINDOWS_MOVIMENTO_CONFIG.WindowsSaidasView);
+            saidasParameter.ConfigFields = MovimentoConfigBLL.get(MovimentoConfig.WINDOWS_MOVIMENTO_CONFIG.SAIDAS_VIEW);
             saidasParameter.TipoVisualizacaoMovimento = tv;
             //
             cbTipoData.fillFrom_TIPO_DATA_COMPLETO();

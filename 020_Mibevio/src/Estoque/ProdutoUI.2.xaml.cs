@@ -173,7 +173,7 @@ namespace MibeVio.Estoque
             currentTab = tabBasico.Name;
 
             config = ProdutoConfigBLL.get();
-            configHistorico = MovimentoConfigBLL.get(Entity.Configs.MovimentoConfig.WINDOWS_MOVIMENTO_CONFIG.PRODUTO);
+            configHistorico = MovimentoConfigBLL.get(Entity.Configs.MovimentoConfig.WINDOWS_MOVIMENTO_CONFIG.HISTORICO_PRODUTO);
             // The default cost table configuration is validated before the promotion table list is
             // filled.
             BLL.Configs.Tabela_Preco_ConfigBLL.valTabelaCustoPadraoConfigurada();

@@ -334,7 +334,7 @@ namespace MibeVio.Estoque
         {
             try
             {
-                using (CRM.Cliente_SearchUI ui = new CRM.Cliente_SearchUI(start_filtro, Cli_For.TIPO.FornPro, Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.PRODUTO))
+                using (CRM.Cliente_SearchUI ui = new CRM.Cliente_SearchUI(start_filtro, Cli_For.TIPO.FornPro, Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.OUTROS))
                 {
                     var nullable = ui.ShowDialog();
                     selFornecedor = ui.selectedObject;

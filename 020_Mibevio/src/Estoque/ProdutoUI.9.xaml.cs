@@ -308,7 +308,7 @@ namespace MibeVio.Estoque
 
                 if (WinUIMessageBox.Show(System.Windows.Window.GetWindow(this), "Tem certeza que deseja prosseguir?", "Para que as novas promoções sejam aplicadas,\n todas as promoções anteriores dos produtos selecionados serão excluídas.", MessageBoxButton.YesNo, MessageBoxImage.None, MessageBoxResult.None, MessageBoxOptions.None).Equals(MessageBoxResult.Yes))
                 {
-                    using (ProdutoSearchUI ProdutoSearchUI = new ProdutoSearchUI(string.Empty, superBuscaProdutoParameter, Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.SELECT_ONLY_LIST, true))
+                    using (ProdutoSearchUI ProdutoSearchUI = new ProdutoSearchUI(string.Empty, superBuscaProdutoParameter, Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.PADRAO, true))
                     {
                         var result = ProdutoSearchUI.ShowDialog();
                         if (result.Value)

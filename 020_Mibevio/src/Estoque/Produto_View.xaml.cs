@@ -81,11 +81,11 @@ namespace MibeVio.Estoque
             App.valCurrentUserActive(Login.get.TipoSerial);
             // configTela is static and is read by FetchRows and the export, so it must be loaded
             // before configureGrid and before any fetch.
-            configTela = BLL.Configs.Produto_Search_ConfigBLL.get(Produto_Search_Config.WINDOWS_PROD_SEARCH.PRODUTO_VIEW);
+            configTela = BLL.Configs.Produto_Search_ConfigBLL.get(Produto_Search_Config.WINDOWS_PROD_SEARCH.CADASTRO_PRODUTO);
             // A fresh advanced-search parameter per screen clears any criteria left in the static
             // by a previous instance.
             superBuscaProdutoParameter = new SuperBuscaProdutoParameter(null, false, false, null);
-            buscaProdutosConfig = BLL.Configs.BuscaProdutoConfigBLL.get(Login.get.Filial.Codigo, Produto_Search_Config.WINDOWS_PROD_SEARCH.PRODUTO_VIEW);
+            buscaProdutosConfig = BLL.Configs.BuscaProdutoConfigBLL.get(Login.get.Filial.Codigo, Produto_Search_Config.WINDOWS_PROD_SEARCH.CADASTRO_PRODUTO);
             configureGrid();
             txtSearch_Nome.Focus();
             // The loading panel is turned off; infinite paging fetches rows as the user scrolls.
@@ -102,7 +102,7 @@ namespace MibeVio.Estoque
             {
                 // gridPadrao and estoqueComposicao are passed by ref, so the grid configuration
                 // decides which row type setGrid will later build.
-                BLL.GridConfig.GridProdutoConfigBLL.configureGrid(BLL.Configs.Produto_Search_ConfigBLL.get(Produto_Search_Config.WINDOWS_PROD_SEARCH.PRODUTO_VIEW), ref estoqueComposicao, gridControl, buscaProdutosConfig);
+                BLL.GridConfig.GridProdutoConfigBLL.configureGrid(BLL.Configs.Produto_Search_ConfigBLL.get(Produto_Search_Config.WINDOWS_PROD_SEARCH.CADASTRO_PRODUTO), ref estoqueComposicao, gridControl, buscaProdutosConfig);
                 BLL.GridConfig.GridProdutoConfigBLL.configDefaultGrid(gridControl, tableView1, lyiTabela, cbxTabela, configTela, superBuscaProdutoParameter, ref gridPadrao, tabelasPreco, tabelaPrecoIdeSelectedDefault, buscaProdutosConfig);
             }
             catch (Exception ex)
@@ -291,7 +291,7 @@ namespace MibeVio.Estoque
         {
             try
             {
-                ProdutoSearchUIConfig ProdutoSearchUIConfig = new ProdutoSearchUIConfig(Produto_Search_Config.WINDOWS_PROD_SEARCH.PRODUTO_VIEW);
+                ProdutoSearchUIConfig ProdutoSearchUIConfig = new ProdutoSearchUIConfig(Produto_Search_Config.WINDOWS_PROD_SEARCH.CADASTRO_PRODUTO);
                 ProdutoSearchUIConfig.ShowDialog();
                 // Only a flag is cleared here. The new configuration takes effect at the next
                 // search, when setGrid rebuilds the source.

@@ -52,7 +52,7 @@ namespace MibeVio.Financeiro
 
         private void callSearchCliente(string filtro)
         {
-            using (CRM.Cliente_SearchUI ui = new CRM.Cliente_SearchUI(filtro, Cli_For.TIPO.TODOS, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.FINANCEIROCONTA))
+            using (CRM.Cliente_SearchUI ui = new CRM.Cliente_SearchUI(filtro, Cli_For.TIPO.TODOS, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.PADRAO))
             {
                 ui.ShowDialog();
                 selCliente = ui.selectedObject ?? new Cli_For();

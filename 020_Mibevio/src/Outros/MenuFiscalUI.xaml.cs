@@ -216,7 +216,7 @@ namespace Mibevio.Outros
             // window opens. This also affects anything that reads Login.get.User afterwards, such
             // as the theme lookup in the constructor.
             Login.get.User = new Entity.Funcionario();
-            using (ProdutoSearchUI view = new ProdutoSearchUI(start_filtro, superBuscaProdutoParameter, Produto_Search_Config.WINDOWS_PROD_SEARCH.SearchByProduto, false))
+            using (ProdutoSearchUI view = new ProdutoSearchUI(start_filtro, superBuscaProdutoParameter, Produto_Search_Config.WINDOWS_PROD_SEARCH.PADRAO, false))
             {
                 view.ShowDialog();
                 selProduto = view.selectedObject;

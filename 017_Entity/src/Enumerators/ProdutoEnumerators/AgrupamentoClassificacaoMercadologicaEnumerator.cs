@@ -20,7 +20,6 @@ namespace Entity.Enumerators.ProdutoEnumerators
         [Description("Família")]
         Familia = 3,
         [Description("Marca")]
-        Marca = 4,
-        [System.ComponentModel.Description("Classe")] CLASSIFICACAO = Classe
+        Marca = 4
     }
 }

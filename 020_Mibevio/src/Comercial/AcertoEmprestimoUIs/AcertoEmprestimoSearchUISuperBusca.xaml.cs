@@ -75,7 +75,7 @@ namespace MibeVio.Comercial.AcertoEmprestimoUIs
 
         void callSearchCliente(String startFiltro)
         {
-            using (Cliente_SearchUI cliente_SearchUI = new Cliente_SearchUI(startFiltro, TIPO.Cliente, WINDOWS_CLI_FOR_SEARCH.CAIXA_LINK_ESQUERDA_NAO))
+            using (Cliente_SearchUI cliente_SearchUI = new Cliente_SearchUI(startFiltro, TIPO.Cliente, WINDOWS_CLI_FOR_SEARCH.OUTROS))
             {
 
                 cliente_SearchUI.ShowDialog();

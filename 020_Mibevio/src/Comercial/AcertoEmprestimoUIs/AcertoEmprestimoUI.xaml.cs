@@ -346,7 +346,7 @@ namespace MibeVio.Comercial.AcertoEmprestimoUIs {
             }
         }
         private void callSearchProduto(string start_filtro) {
-            var windowsProdSearch = selTipoOperacao.Equals(Entity.Operacao.TIPO.VENDA_SAIDA) ? Produto_Search_Config.WINDOWS_PROD_SEARCH.ENTRADA_COMPRA : Produto_Search_Config.WINDOWS_PROD_SEARCH.SAIDA_VENDA;
+            var windowsProdSearch = selTipoOperacao.Equals(Entity.Operacao.TIPO.VENDA_SAIDA) ? Produto_Search_Config.WINDOWS_PROD_SEARCH.ENTRADA : Produto_Search_Config.WINDOWS_PROD_SEARCH.SAIDA;
             using (ProdutoSearchUI searchUI = new ProdutoSearchUI(start_filtro, superBuscaProdutoParameter, windowsProdSearch, false)) {
                 searchUI.ShowDialog();
                 selProduto = searchUI.selectedObject;

@@ -45,7 +45,7 @@ namespace MibeVio.Comercial.OrdemServicoUIs
 
 
             // Overwritten by fillForm below; this only gives objFields a value before the load.
-            objFields = new Entity.Configs.MovimentoConfig(MovimentoConfig.WINDOWS_MOVIMENTO_CONFIG.PRODUTO);
+            objFields = new Entity.Configs.MovimentoConfig(MovimentoConfig.WINDOWS_MOVIMENTO_CONFIG.HISTORICO_PRODUTO);
 
 
             this.fields = FieldBLL.createListFields(Field.TipoFields.PRODUTO);
@@ -58,7 +58,7 @@ namespace MibeVio.Comercial.OrdemServicoUIs
         private void fillForm()
         {
             // Always reloaded from storage, so any unsaved changes in objFields are dropped.
-            objFields = MovimentoConfigBLL.get(MovimentoConfig.WINDOWS_MOVIMENTO_CONFIG.PRODUTO);
+            objFields = MovimentoConfigBLL.get(MovimentoConfig.WINDOWS_MOVIMENTO_CONFIG.HISTORICO_PRODUTO);
             fillGrids();
         }
 

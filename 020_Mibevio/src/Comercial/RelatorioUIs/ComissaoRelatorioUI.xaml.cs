@@ -826,7 +826,7 @@ namespace MibeVio.Comercial.RelatorioUIs
         }
         void callSearchCliente(string filtro)
         {
-            using (Cliente_SearchUI loUI = new Cliente_SearchUI(filtro, Cli_For.TIPO.Cliente, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.Comercial_MovimentoPedido_Cliente))
+            using (Cliente_SearchUI loUI = new Cliente_SearchUI(filtro, Cli_For.TIPO.Cliente, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.SAIDAS))
             {
                 loUI.ShowDialog();
 
@@ -964,7 +964,7 @@ namespace MibeVio.Comercial.RelatorioUIs
         {
             // The search uses the four-false SuperBuscaProdutoParameter built once for this
             // window, together with the commission-report search configuration.
-            using (ProdutoSearchUI loUI = new ProdutoSearchUI(startFiltro, superBuscaProdutoParameter, Produto_Search_Config.WINDOWS_PROD_SEARCH.Comercial_Relatorio_Comissao))
+            using (ProdutoSearchUI loUI = new ProdutoSearchUI(startFiltro, superBuscaProdutoParameter, Produto_Search_Config.WINDOWS_PROD_SEARCH.PADRAO))
             {
                 loUI.ShowDialog();
 

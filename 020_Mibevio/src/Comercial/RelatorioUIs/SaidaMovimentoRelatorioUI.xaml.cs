@@ -766,7 +766,7 @@ namespace MibeVio.Comercial.RelatorioUIs
 
         private void callClienteSearch(string start_filtro)
         {
-            using (Cliente_SearchUI oReturn = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.Cliente, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.MANUTENCAO_CLIENTE, null, true))
+            using (Cliente_SearchUI oReturn = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.Cliente, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.CRM_VIEW, null, true))
             {
                 // Owner is set only for this dialog, so it stays above this window.
                 oReturn.Owner = this;

@@ -424,7 +424,7 @@ namespace MibeVio.Comercial.RelatorioUIs
         {
             // The search is limited to customers and opened with the sales-by-customer search
             // setup.
-            using (MibeVio.CRM.Cliente_SearchUI uiSearch = new MibeVio.CRM.Cliente_SearchUI(start_filtro, Cli_For.TIPO.CLIENTE, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.Vendas_Rel_Vendas_Cliente, null, true))
+            using (MibeVio.CRM.Cliente_SearchUI uiSearch = new MibeVio.CRM.Cliente_SearchUI(start_filtro, Cli_For.TIPO.CLIENTE, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.PADRAO, null, true))
             {
                 // Only the customer search sets an owner, which keeps that dialog tied to this
                 // window.

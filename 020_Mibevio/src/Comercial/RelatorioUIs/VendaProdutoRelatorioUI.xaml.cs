@@ -1753,7 +1753,7 @@ namespace MibeVio.Comercial.RelatorioUIs
         /// </summary>
         private void callClienteSearch(string start_filtro)
         {
-            using (Cliente_SearchUI child = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.CLIENTE_FORNECEDOR, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.COMERCIAL, null, true))
+            using (Cliente_SearchUI child = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.CLIENTE_FORNECEDOR, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.SAIDAS, null, true))
             {
                 child.Owner = this;
                 child.ShowDialog();
@@ -1784,7 +1784,7 @@ namespace MibeVio.Comercial.RelatorioUIs
         /// </summary>
         private void callSearchFornecedor(string start_filtro)
         {
-            using (Cliente_SearchUI child = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.FORNECEDOR, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.ESTOQUE))
+            using (Cliente_SearchUI child = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.FORNECEDOR, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.OUTROS))
             {
                 child.ShowDialog();
                 selFornecedor = child.selectedObject;

@@ -213,7 +213,7 @@ namespace MibeVio.Comercial.SaidaUIs
         {
             try
             {
-                using (var temp = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.Cliente, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.NormalSearch, null, true))
+                using (var temp = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.Cliente, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.PADRAO, null, true))
                 {
                     temp.ShowDialog();
                     selCliente = temp.selectedObject;

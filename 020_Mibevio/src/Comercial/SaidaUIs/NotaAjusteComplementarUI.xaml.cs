@@ -320,7 +320,7 @@ namespace MibeVio.Comercial.SaidaUIs
         private void callClienteSearch(string startFiltro)
         {
             using (var ui = new Cliente_SearchUI(startFiltro, Cli_For.TIPO.Cliente,
-                Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.WindowsCliForSaidaMovimento, null, true))
+                Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.SAIDAS, null, true))
             {
                 ui.Owner = this;
                 ui.ShowDialog();

@@ -55,7 +55,7 @@ namespace MibeVio.Comercial.SaidaUIs
         {
             try
             {
-                using (ProdutoSearchUI UI = new ProdutoSearchUI(this.txtCodigo.getStringValue(), superBuscaProdutoParameter, Produto_Search_Config.WINDOWS_PROD_SEARCH.ADD_ITENS, false, tabelaPrecoIdeSelectedDefault: this.cbxTabela.toObj<TabelaPreco>().Ide)
+                using (ProdutoSearchUI UI = new ProdutoSearchUI(this.txtCodigo.getStringValue(), superBuscaProdutoParameter, Produto_Search_Config.WINDOWS_PROD_SEARCH.SAIDA, false, tabelaPrecoIdeSelectedDefault: this.cbxTabela.toObj<TabelaPreco>().Ide)
                 {
                     Owner = this
                 })

@@ -624,7 +624,7 @@ namespace MibeVio.Comercial.SaidaUIs
             try
             {
                 using (MibeVio.CRM.Cliente_SearchUI form = new MibeVio.CRM.Cliente_SearchUI(txtCliente.getStringValue(),
-                    Entity.Cli_For.TIPO.CLIENTE, Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.NFE, configTela, true))
+                    Entity.Cli_For.TIPO.CLIENTE, Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.SAIDAS, configTela, true))
                 {
                     form.Owner = this;
                     form.ShowDialog();

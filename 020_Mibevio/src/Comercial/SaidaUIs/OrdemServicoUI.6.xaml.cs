@@ -210,7 +210,7 @@ namespace MibeVio.Comercial.SaidaUIs
             {
                 // The search window is disposed on leaving the using block. Owner keeps it modal
                 // over this window.
-                using (CRM.Cliente_SearchUI ulfCliComissao1 = new CRM.Cliente_SearchUI(txtClienteComissao1.getStringValue(), Cli_For.TIPO.Cliente, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.Cliente, null, true) { Owner = this })
+                using (CRM.Cliente_SearchUI ulfCliComissao1 = new CRM.Cliente_SearchUI(txtClienteComissao1.getStringValue(), Cli_For.TIPO.Cliente, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.PADRAO, null, true) { Owner = this })
                 {
                     ulfCliComissao1.ShowDialog();
                     // The selected object is assigned whatever way the dialog was closed.
@@ -266,7 +266,7 @@ namespace MibeVio.Comercial.SaidaUIs
             {
                 // The search window is disposed on leaving the using block. Owner keeps it modal
                 // over this window.
-                using (CRM.Cliente_SearchUI ulfCliComissao2 = new CRM.Cliente_SearchUI(txtClienteComissao2.getStringValue(), Cli_For.TIPO.Cliente, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.Cliente, null, true) { Owner = this })
+                using (CRM.Cliente_SearchUI ulfCliComissao2 = new CRM.Cliente_SearchUI(txtClienteComissao2.getStringValue(), Cli_For.TIPO.Cliente, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.PADRAO, null, true) { Owner = this })
                 {
                     ulfCliComissao2.ShowDialog();
                     // The selected object is assigned whatever way the dialog was closed.

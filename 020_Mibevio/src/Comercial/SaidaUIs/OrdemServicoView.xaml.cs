@@ -54,7 +54,7 @@ namespace MibeVio.Comercial.SaidaUIs
             saidasParameter = new SaidasViewSuperBuscaParameter();
             // The grid layout comes from this configuration, so configureGrid must run after it is
             // assigned.
-            saidasParameter.ConfigFields = MovimentoConfigBLL.get(MovimentoConfig.WINDOWS_MOVIMENTO_CONFIG.NUM_5);
+            saidasParameter.ConfigFields = MovimentoConfigBLL.get(MovimentoConfig.WINDOWS_MOVIMENTO_CONFIG.OrdemServicoView);
             saidasParameter.TipoVisualizacaoMovimento = Movimento.TIPO_TRATAMENTO_MOVIMENTO.ORDEM_SERVICO;
             configureGrid();
         }

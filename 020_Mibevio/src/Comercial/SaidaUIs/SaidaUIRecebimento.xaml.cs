@@ -1358,7 +1358,7 @@ namespace MibeVio.Comercial.SaidaUIs
             if (selFormaPagamento.SolicitarCliente && movimento.Cli_For.Ide.Equals(getCurrentConfig().ClientePadrao) && movimento.isNotOrdemServico())
             {
                 MovimentoBLL.validMovimentoEfetivadoOuMesclado(this.movimento, false);
-                MibeVio.CRM.Cliente_SearchUI telaNavegacao = new MibeVio.CRM.Cliente_SearchUI(new Cli_For(), movimento, false, false, Cli_For.TIPO.CLIENTE, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.PESQUISA_ORIGINAL, false, configMibevio);
+                MibeVio.CRM.Cliente_SearchUI telaNavegacao = new MibeVio.CRM.Cliente_SearchUI(new Cli_For(), movimento, false, false, Cli_For.TIPO.CLIENTE, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.PADRAO, false, configMibevio);
                 telaNavegacao.Owner = owner;
                 if (telaNavegacao.ShowDialog().Value)
                 {

@@ -289,7 +289,7 @@ namespace MibeVio.Comercial.SaidaUIs
 
         private void callSearchCliente(string start_filtro)
         {
-            using (Cliente_SearchUI win = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.CLIENTE, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.CLIENTE_COMERCIAL_VENDAS, null, true))
+            using (Cliente_SearchUI win = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.CLIENTE, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.SAIDAS, null, true))
             {
                 win.ShowDialog();
                 selCliente = win.selectedObject;

@@ -239,7 +239,7 @@ namespace MibeVio.Comercial.SaidaUIs
         #region Methods
         void callSearchProduto()
         {
-            using (ProdutoSearchUI searchUI = new ProdutoSearchUI(string.Empty, superBuscaProdutoParameter, Produto_Search_Config.WINDOWS_PROD_SEARCH.MOV_SAIDA_MANUAL))
+            using (ProdutoSearchUI searchUI = new ProdutoSearchUI(string.Empty, superBuscaProdutoParameter, Produto_Search_Config.WINDOWS_PROD_SEARCH.SAIDA))
             {
                 searchUI.ShowDialog();
                 // selectedObject is read even when the search is closed without a choice.

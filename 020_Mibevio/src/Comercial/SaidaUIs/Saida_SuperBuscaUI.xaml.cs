@@ -263,7 +263,7 @@ namespace MibeVio.Comercial.SaidaUIs
 
         private void callSearchCliente(string start_filtro)
         {
-            using (Cliente_SearchUI clienteSearchUi = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.CLIENTE, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.CLIENTE_SAIDA, (Saida_Config)null, true))
+            using (Cliente_SearchUI clienteSearchUi = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.CLIENTE, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.SAIDAS, (Saida_Config)null, true))
             {
                 clienteSearchUi.ShowDialog();
                 this.selCliente = clienteSearchUi.selectedObject;

@@ -82,7 +82,7 @@ namespace MibeVio.Comercial.SaidaUIs
             // never shown.
             if (isClienteDevolucaoObrigatorio && obj.Cli_For__Ide.Equals(clientePadraoIde))
             {
-                MibeVio.CRM.Cliente_SearchUI f = new MibeVio.CRM.Cliente_SearchUI(new Cli_For(), obj, false, false, Cli_For.TIPO.CLIENTE, Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.TELA_RECEBIMENTO, false);
+                MibeVio.CRM.Cliente_SearchUI f = new MibeVio.CRM.Cliente_SearchUI(new Cli_For(), obj, false, false, Cli_For.TIPO.CLIENTE, Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.SAIDAS, false);
                 if (f.ShowDialog().Value)
                 {
                     this.clienteDevolucao = f.selectedObject;
@@ -231,7 +231,7 @@ namespace MibeVio.Comercial.SaidaUIs
             try
             {
                 bStatus.Content = string.Empty;
-                using (ProdutoSearchUI f = new ProdutoSearchUI(txtCodigo.DisplayText, superBuscaProdutoParameter, Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.TELA_TROCA_RAPIDA, false, cbxTabela.toObj<TabelaPreco>().Ide))
+                using (ProdutoSearchUI f = new ProdutoSearchUI(txtCodigo.DisplayText, superBuscaProdutoParameter, Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.VENDA_RAPIDA, false, cbxTabela.toObj<TabelaPreco>().Ide))
                 {
                     f.ShowDialog();
                     selProduto = f.selectedObject;
@@ -1179,7 +1179,7 @@ namespace MibeVio.Comercial.SaidaUIs
         {
             try
             {
-                using (MibeVio.CRM.Cliente_SearchUI f = new MibeVio.CRM.Cliente_SearchUI(this.txtCliente.DisplayText, Cli_For.TIPO.CLIENTE, Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.TODAS, null, true))
+                using (MibeVio.CRM.Cliente_SearchUI f = new MibeVio.CRM.Cliente_SearchUI(this.txtCliente.DisplayText, Cli_For.TIPO.CLIENTE, Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.PADRAO, null, true))
                 {
                     f.ShowDialog();
                     selCliente = f.selectedObject;
@@ -1300,7 +1300,7 @@ namespace MibeVio.Comercial.SaidaUIs
         {
             try
             {
-                using (MibeVio.CRM.Cliente_SearchUI f = new MibeVio.CRM.Cliente_SearchUI(start_filtro, Cli_For.TIPO.FORNECEDOR, Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.SOMENTE_ATIVO__EXIBE_DESATIVO_LBL, null, true))
+                using (MibeVio.CRM.Cliente_SearchUI f = new MibeVio.CRM.Cliente_SearchUI(start_filtro, Cli_For.TIPO.FORNECEDOR, Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.PADRAO, null, true))
                 {
                     f.Owner = this;
                     f.ShowDialog();
@@ -1357,7 +1357,7 @@ namespace MibeVio.Comercial.SaidaUIs
         {
             try
             {
-                using (MibeVio.CRM.Cliente_SearchUI f = new MibeVio.CRM.Cliente_SearchUI(start_filtro, Cli_For.TIPO.FORNECEDOR, Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.SOMENTE_ATIVO__EXIBE_DESATIVO_LBL, null, true))
+                using (MibeVio.CRM.Cliente_SearchUI f = new MibeVio.CRM.Cliente_SearchUI(start_filtro, Cli_For.TIPO.FORNECEDOR, Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.PADRAO, null, true))
                 {
                     f.Owner = this;
                     f.ShowDialog();

@@ -235,7 +235,7 @@ namespace MibeVio.Comercial.SaidaUIs {
 			bStatus.Content = string.Empty;
 			// A new Guid is passed each time. selectedObject becomes selInsumo as returned by the
 			// search, and fillInsumo is called even when no selection is made.
-			using(ProdutoSearchUI s = new ProdutoSearchUI(start_filtro, superBuscaProdutoParameter, Produto_Search_Config.WINDOWS_PROD_SEARCH.Insumo, false, new System.Guid())) {
+			using(ProdutoSearchUI s = new ProdutoSearchUI(start_filtro, superBuscaProdutoParameter, Produto_Search_Config.WINDOWS_PROD_SEARCH.PRODUCAO, false, new System.Guid())) {
 				s.ShowDialog();
 				selInsumo = s.selectedObject;
 				fillInsumo();

@@ -45,7 +45,7 @@ namespace MibeVio.Configuracoes.MenuUIs
         private string strStatus = string.Empty;
 
         private const int clickDelta = 200;
-        private AgrupamentoClassificacaoMercadologicaEnumerator agruparClassificacaoMercadologica = AgrupamentoClassificacaoMercadologicaEnumerator.CLASSIFICACAO;
+        private AgrupamentoClassificacaoMercadologicaEnumerator agruparClassificacaoMercadologica = AgrupamentoClassificacaoMercadologicaEnumerator.Classe;
 
         private DateTime periodoVenda = DateTime.Now.Date;
 

@@ -870,7 +870,7 @@ namespace MibeVio.Estoque.Contagem_EstoqueUIs
 
         private void callSearchProduto(string start_filtro)
         {
-            using (ProdutoSearchUI PSUI = new ProdutoSearchUI(start_filtro, superBuscaProdutoParameter, Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.EntrarEntidade))
+            using (ProdutoSearchUI PSUI = new ProdutoSearchUI(start_filtro, superBuscaProdutoParameter, Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.ENTRADA))
             {
                 PSUI.ShowDialog();
                 this.selProduto = PSUI.selectedObject;

@@ -376,7 +376,7 @@ namespace MibeVio.Estoque.EncarteUIs
         {
             using var produtoSearch = new ProdutoSearchUI(txtCodigo.getStringValue()
                                                          , superBuscaProdutoParameter
-                                                         , Produto_Search_Config.WINDOWS_PROD_SEARCH.BUSCAR_WINDOWS
+                                                         , Produto_Search_Config.WINDOWS_PROD_SEARCH.PADRAO
                                                          , retornaListaProdutos: true);
             bStatus.resetContent();
             produtoSearch.ShowDialog();

@@ -246,7 +246,7 @@ namespace MibeVio.Estoque.EntradaUIs
         /// </summary>
         private void callSearchCliente(string start_filtro)
         {
-            using (Cliente_SearchUI tela = new Cliente_SearchUI(start_filtro, Entity.Cli_For.TIPO.FORNECEDOR, Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.E, null,true))
+            using (Cliente_SearchUI tela = new Cliente_SearchUI(start_filtro, Entity.Cli_For.TIPO.FORNECEDOR, Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.OUTROS, null,true))
             {
                 bool? result = tela.ShowDialog();
                 selObject.Cli_For = tela.selectedObject;
@@ -417,7 +417,7 @@ namespace MibeVio.Estoque.EntradaUIs
 
         private void callSearchProduto(string start_filtro)
         {
-            using (ProdutoSearchUI produtoUISearch = new ProdutoSearchUI(start_filtro, superBuscaProdutoParameter, Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.MOVIMENTO_ENTRADA, false, cbxTabela.toObj<TabelaPreco>().Ide))
+            using (ProdutoSearchUI produtoUISearch = new ProdutoSearchUI(start_filtro, superBuscaProdutoParameter, Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.ENTRADA, false, cbxTabela.toObj<TabelaPreco>().Ide))
             {
                 produtoUISearch.ShowDialog();
                 selProduto = produtoUISearch.selectedObject;

@@ -281,7 +281,7 @@ public partial class EntradaUI : DevExpress.Xpf.Core.ThemedWindow
     {
         try
         {
-            using (Cliente_SearchUI search = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.CLIENTESEFORNECEDOR, Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.Financeiro))
+            using (Cliente_SearchUI search = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.CLIENTESEFORNECEDOR, Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.OUTROS))
             {
                 search.Owner = this;
                 search.ShowDialog();
@@ -344,7 +344,7 @@ public partial class EntradaUI : DevExpress.Xpf.Core.ThemedWindow
     {
         try
         {
-            using (Cliente_SearchUI search = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.CLIENTESEFORNECEDOR, Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.Financeiro))
+            using (Cliente_SearchUI search = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.CLIENTESEFORNECEDOR, Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.OUTROS))
             {
                 search.Owner = this;
                 search.ShowDialog();

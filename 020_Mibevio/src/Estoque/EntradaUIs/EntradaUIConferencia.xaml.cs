@@ -159,7 +159,7 @@ namespace MibeVio.Estoque.EntradaUIs
             {
                 superBuscaProdutoParameter.configBuscaInlcuirInsumo();
 
-                using (var searchProduto = new ProdutoSearchUI(txtCodProdutoConf.getStringValue(), superBuscaProdutoParameter, Produto_Search_Config.WINDOWS_PROD_SEARCH.BUSCA_PRODUTOS))
+                using (var searchProduto = new ProdutoSearchUI(txtCodProdutoConf.getStringValue(), superBuscaProdutoParameter, Produto_Search_Config.WINDOWS_PROD_SEARCH.PADRAO))
                 {
                     searchProduto.Owner = this;
                     searchProduto.ShowDialog();

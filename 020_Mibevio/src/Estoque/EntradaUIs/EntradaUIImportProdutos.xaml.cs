@@ -237,7 +237,7 @@ namespace MibeVio.Estoque.EntradaUIs
         {
             try
             {
-                using (CRM.Cliente_SearchUI uiSearch = new CRM.Cliente_SearchUI(start_filtro, Cli_For.TIPO.CLIENTE, WINDOWS_CLI_FOR_SEARCH.NONE, null, true))
+                using (CRM.Cliente_SearchUI uiSearch = new CRM.Cliente_SearchUI(start_filtro, Cli_For.TIPO.CLIENTE, WINDOWS_CLI_FOR_SEARCH.PADRAO, null, true))
                 {
                     uiSearch.ShowDialog();
                     selCliente = uiSearch.selectedObject;

@@ -590,7 +590,7 @@ namespace MibeVio.Estoque.EntradaUIs
             try
             {
                 using (ProdutoSearchUI uiSearch = new ProdutoSearchUI(string.Empty, superBuscaProdutoParameter,
-                    Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.SEARCH_ENTRADA_XML_WINDOW_SEARCH))
+                    Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.ENTRADA))
                 {
                     uiSearch.ShowDialog();
                     Entity.Produto prod = BLL.ProdutoBLL.get(uiSearch.selectedObject.Ide);
@@ -696,7 +696,7 @@ namespace MibeVio.Estoque.EntradaUIs
                 Guid antigoFornecedor = selObj.Cli_For.Ide;
 
                 using (CRM.Cliente_SearchUI uiSearch = new CRM.Cliente_SearchUI(start_filtro,
-                    Entity.Cli_For.TIPO.ENTRADA_XML_WINDOW_SEARCH, Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.SEARCH_ENTRADA_XML_WINDOW_SEARCH))
+                    Entity.Cli_For.TIPO.ENTRADA_XML_WINDOW_SEARCH, Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.OUTROS))
                 {
                     uiSearch.ShowDialog();
                     selObj.Cli_For = uiSearch.selectedObject;

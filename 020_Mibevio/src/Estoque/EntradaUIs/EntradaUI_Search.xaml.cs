@@ -117,7 +117,7 @@ namespace MibeVio.Estoque.EntradaUIs
 
         private void callSearchFornecedor(string start_filtro)
         {
-            using (Cliente_SearchUI csui = new CRM.Cliente_SearchUI(start_filtro, Cli_For.TIPO.FORNECEDOR, Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.ENTRADA, null, true))
+            using (Cliente_SearchUI csui = new CRM.Cliente_SearchUI(start_filtro, Cli_For.TIPO.FORNECEDOR, Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.OUTROS, null, true))
             {
                 csui.ShowDialog();
                 // The dialog's selectedObject is taken even when it is closed without a choice.

@@ -253,7 +253,7 @@ namespace MibeVio.Estoque.EntradaUIs
         //New
         private void callSearchCliente(string start_filtro)
         {
-            using (Cliente_SearchUI libipesa = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.CLIENTE, Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.NENHUM, (Entity.Configs.Saida_Config)null, true))
+            using (Cliente_SearchUI libipesa = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.CLIENTE, Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.PADRAO, (Entity.Configs.Saida_Config)null, true))
             {
                 libipesa.ShowDialog();
                 selCliente = libipesa.selectedObject;

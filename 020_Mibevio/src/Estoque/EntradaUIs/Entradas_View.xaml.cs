@@ -50,7 +50,7 @@ namespace MibeVio.Estoque.EntradaUIs
             // Same end-of-day rule as the search: today at 23:59:59, so the initial range covers
             // all of today.
             entradaParameter.DateRange.EndDate   = DateTime.Now.Date.AddDays(1).AddSeconds(-1);
-            entradaParameter.ConfigFields        = MovimentoConfigBLL.get(MovimentoConfig.WINDOWS_MOVIMENTO_CONFIG.ENTRADAS_VIEW);
+            entradaParameter.ConfigFields        = MovimentoConfigBLL.get(MovimentoConfig.WINDOWS_MOVIMENTO_CONFIG.EntradaView);
             configureGrid();
 
             // The loading panel stays hidden until a fetch actually starts.
@@ -194,7 +194,7 @@ namespace MibeVio.Estoque.EntradaUIs
                 entradaParameter.Sequencia           = txtSearch_Seq.getIntValue();
                 // Config fields are re-read on each search so that changes made through Configurar
                 // take effect on the next search.
-                entradaParameter.ConfigFields        = MovimentoConfigBLL.get(MovimentoConfig.WINDOWS_MOVIMENTO_CONFIG.ENTRADAS_VIEW);
+                entradaParameter.ConfigFields        = MovimentoConfigBLL.get(MovimentoConfig.WINDOWS_MOVIMENTO_CONFIG.EntradaView);
 
                 // A new source is created on every search, replacing the grid's items; each search
                 // also adds another Unloaded handler, and each handler disposes whatever source

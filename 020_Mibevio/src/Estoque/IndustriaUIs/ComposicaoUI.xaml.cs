@@ -308,7 +308,7 @@ namespace MibeVio.Estoque.IndustriaUIs
 			try
 			{
 				bStatus.Content = String.Empty;
-				using (ProdutoSearchUI frm = new ProdutoSearchUI(start_filtro, superBuscaProdutoParameter, Produto_Search_Config.WINDOWS_PROD_SEARCH.COMPOSICAO, false, cbxTabela.toObj<TabelaPreco>().Ide))
+				using (ProdutoSearchUI frm = new ProdutoSearchUI(start_filtro, superBuscaProdutoParameter, Produto_Search_Config.WINDOWS_PROD_SEARCH.PRODUCAO, false, cbxTabela.toObj<TabelaPreco>().Ide))
 				{
 					frm.ShowDialog();
 					// && binds tighter than ||. The main-product branch runs when principal is set

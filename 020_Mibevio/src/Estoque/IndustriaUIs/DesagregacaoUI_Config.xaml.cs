@@ -300,7 +300,7 @@ namespace MibeVio.Estoque.IndustriaUIs {
         private void callSearchCliente(string start_filtro) {
             // The dialog result is not checked here. selectedObject is taken even when the dialog
             // is dismissed, so whatever the dialog returns on cancel becomes the selection.
-            using (MibeVio.CRM.Cliente_SearchUI UI = new MibeVio.CRM.Cliente_SearchUI(start_filtro, Cli_For.TIPO.CLIENTE, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.VENDA, null)) {
+            using (MibeVio.CRM.Cliente_SearchUI UI = new MibeVio.CRM.Cliente_SearchUI(start_filtro, Cli_For.TIPO.CLIENTE, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.SAIDAS, null)) {
                 UI.ShowDialog();
                 selCliente = UI.selectedObject;
                 fillCliente();
@@ -353,7 +353,7 @@ namespace MibeVio.Estoque.IndustriaUIs {
         private void callSearchFornecedor(string start_filtro) {
             // This uses the same customer search window and VENDA search config as the customer
             // field, with the type switched to FORNECEDOR.
-            using (MibeVio.CRM.Cliente_SearchUI UI = new MibeVio.CRM.Cliente_SearchUI(start_filtro, Cli_For.TIPO.FORNECEDOR, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.VENDA, null)) {
+            using (MibeVio.CRM.Cliente_SearchUI UI = new MibeVio.CRM.Cliente_SearchUI(start_filtro, Cli_For.TIPO.FORNECEDOR, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.SAIDAS, null)) {
                 UI.ShowDialog();
                 selFornecedor = UI.selectedObject;
                 fillFornecedor();

@@ -697,7 +697,7 @@ namespace MibeVio.Estoque.ProdutoUIs
         {
             try
             {
-                using (ProdutoSearchUI form = new ProdutoSearchUI(Entity.Extensions.getStringValue(this.txtCodProduto), superBuscaProdutoParameter, Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.VENDA))
+                using (ProdutoSearchUI form = new ProdutoSearchUI(Entity.Extensions.getStringValue(this.txtCodProduto), superBuscaProdutoParameter, Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.SAIDA))
                 {
                     form.ShowDialog();
                     this.selProduto = form.selectedObject;

@@ -100,7 +100,7 @@ namespace MibeVio.Estoque.ProdutoUIs {
             try {
                 bStatus.resetContent();
 
-                using ProdutoSearchUI screenSearch = new ProdutoSearchUI(string.Empty, this.superBuscaProdutoParameter, Produto_Search_Config.WINDOWS_PROD_SEARCH.PADRAO_SEM_FILTROS_SEM_ROLAGEM_SUPERINTEGRADO, true);
+                using ProdutoSearchUI screenSearch = new ProdutoSearchUI(string.Empty, this.superBuscaProdutoParameter, Produto_Search_Config.WINDOWS_PROD_SEARCH.PADRAO, true);
                 screenSearch.ShowDialog();
 
                 // The search window hands back either a multi-selection or a single object. Both
@@ -231,7 +231,7 @@ namespace MibeVio.Estoque.ProdutoUIs {
         private void callSearchProduto(string start_filtro) {
             bStatus.resetContent();
 
-            using ProdutoSearchUI screenSearch = new ProdutoSearchUI(start_filtro, this.superBuscaProdutoParameter, Produto_Search_Config.WINDOWS_PROD_SEARCH.COMPLETO_COM_FILTROS, false);
+            using ProdutoSearchUI screenSearch = new ProdutoSearchUI(start_filtro, this.superBuscaProdutoParameter, Produto_Search_Config.WINDOWS_PROD_SEARCH.PADRAO, false);
             screenSearch.ShowDialog();
 
             selProduto = screenSearch.selectedObject;

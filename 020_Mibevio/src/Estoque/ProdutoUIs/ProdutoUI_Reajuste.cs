@@ -520,7 +520,7 @@ namespace MibeVio.Estoque.ProdutoUIs
 
                 // The search may return a multi-selection, which is added in bulk, or a single
                 // product, which only fills the field.
-                ProdutoSearchUI prodSearch = new ProdutoSearchUI(start_filtro, this.superBuscaProdutoParameter, Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.NENHUMA, true);
+                ProdutoSearchUI prodSearch = new ProdutoSearchUI(start_filtro, this.superBuscaProdutoParameter, Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.PADRAO, true);
 
                 Boolean result = prodSearch.ShowDialog() == true;
 

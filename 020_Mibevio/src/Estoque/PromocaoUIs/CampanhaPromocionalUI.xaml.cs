@@ -607,7 +607,7 @@ namespace MibeVio.Estoque.PromocaoUIs
         private void buscaProduto()
         {
             using ProdutoSearchUI produtoSearchUi = new ProdutoSearchUI(txtCodigo.getStringValue(),
-                superBuscaProdutoParameter, Produto_Search_Config.WINDOWS_PROD_SEARCH.MULTIPLE, true);
+                superBuscaProdutoParameter, Produto_Search_Config.WINDOWS_PROD_SEARCH.PADRAO, true);
             bStatus.resetContent();
             produtoSearchUi.ShowDialog();
 

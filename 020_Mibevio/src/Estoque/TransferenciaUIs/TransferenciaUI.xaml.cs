@@ -311,7 +311,7 @@ namespace MibeVio.Estoque.TransferenciaUIs
             try
             {
                 superBuscaProdutoParameter.configBuscaInlcuirInsumo();
-                using (ProdutoSearchUI frmProSearch = new ProdutoSearchUI(txtCodProduto.getStringValue(), superBuscaProdutoParameter, Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.focoFrmTransferencia, false, cbxTabela.toObj<TabelaPreco>().Ide))
+                using (ProdutoSearchUI frmProSearch = new ProdutoSearchUI(txtCodProduto.getStringValue(), superBuscaProdutoParameter, Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.PADRAO, false, cbxTabela.toObj<TabelaPreco>().Ide))
                 {
                     frmProSearch.Owner = this;
                     frmProSearch.ShowDialog();
@@ -1149,7 +1149,7 @@ namespace MibeVio.Estoque.TransferenciaUIs
             try
             {
                 superBuscaProdutoParameter.configBuscaInlcuirInsumo();
-                using (ProdutoSearchUI frmProSearch = new ProdutoSearchUI(txtCodProdutoConf.DisplayText, superBuscaProdutoParameter, Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.focoFrmTransferencia, false, cbxTabela.toObj<TabelaPreco>().Ide))
+                using (ProdutoSearchUI frmProSearch = new ProdutoSearchUI(txtCodProdutoConf.DisplayText, superBuscaProdutoParameter, Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.PADRAO, false, cbxTabela.toObj<TabelaPreco>().Ide))
                 {
                     frmProSearch.Owner = this;
                     frmProSearch.ShowDialog();

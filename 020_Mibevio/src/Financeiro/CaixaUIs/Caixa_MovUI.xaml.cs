@@ -1175,7 +1175,7 @@ namespace MibeVio.Financeiro.CaixaUIs
 
         private void callSearchCliente(string start_filtro)
         {
-            using (CRM.Cliente_SearchUI ui = new CRM.Cliente_SearchUI(start_filtro, Cli_For.TIPO.FORNECEDOR, Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.RECEBER, null, true))
+            using (CRM.Cliente_SearchUI ui = new CRM.Cliente_SearchUI(start_filtro, Cli_For.TIPO.FORNECEDOR, Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.PADRAO, null, true))
             {
                 Nullable<Boolean> result = ui.ShowDialog();
                 selCli_For = ui.selectedObject;

@@ -503,7 +503,7 @@ namespace MibeVio.Financeiro.ContaPagarUIs
 
         void callSearchCliente(string start_filtro)
         {
-            using (MibeVio.CRM.Cliente_SearchUI c = new MibeVio.CRM.Cliente_SearchUI(start_filtro, Cli_For.TIPO.Todos, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.BTN_CONTA_OPERACIONAL_TODOS, null, true))
+            using (MibeVio.CRM.Cliente_SearchUI c = new MibeVio.CRM.Cliente_SearchUI(start_filtro, Cli_For.TIPO.Todos, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.PADRAO, null, true))
             {
                 c.ShowDialog();
                 //

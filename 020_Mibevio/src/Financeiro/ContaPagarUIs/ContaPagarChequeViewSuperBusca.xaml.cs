@@ -69,7 +69,7 @@ namespace MibeVio.Financeiro.ContaPagarUIs
 
         private void callClienteSearch(string startFiltro)
         {
-            using (var consultaCliente = new Cliente_SearchUI(startFiltro, Cli_For.TIPO.CLIENTE, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.FINANCEIRO, null, true))
+            using (var consultaCliente = new Cliente_SearchUI(startFiltro, Cli_For.TIPO.CLIENTE, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.PADRAO, null, true))
             {
                 consultaCliente.Owner = this;
                 consultaCliente.ShowDialog();

@@ -20,7 +20,7 @@ namespace MibeVio.Financeiro.ContaPagarUIs
         {
             App.valCurrentUserActive();
             InitializeComponent();
-            config = MovimentoConfigBLL.get(MovimentoConfig.WINDOWS_MOVIMENTO_CONFIG.ContaPagar);
+            config = MovimentoConfigBLL.get(MovimentoConfig.WINDOWS_MOVIMENTO_CONFIG.ContaPagarView);
             gridControl.ItemsSource = config.Fields;
         }
 

@@ -492,7 +492,7 @@ namespace MibeVio.Financeiro.ContaPagarUIs {
         private void callSearchCliente(string start_filtro){
             // The search is limited to suppliers, uses the payables search configuration, and
             // starts from the typed text.
-            using (var _searchForm = new CRM.Cliente_SearchUI(start_filtro, Cli_For.TIPO.FORNECEDOR, Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.CONTA_PAGAR, null, true)) {
+            using (var _searchForm = new CRM.Cliente_SearchUI(start_filtro, Cli_For.TIPO.FORNECEDOR, Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.PADRAO, null, true)) {
                 _searchForm.ShowDialog();
                 selObj.Cliente = _searchForm.selectedObject;
                 fillCliente();

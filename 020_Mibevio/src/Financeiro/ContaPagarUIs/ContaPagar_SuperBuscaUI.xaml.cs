@@ -179,7 +179,7 @@ namespace MibeVio.Financeiro.ContaPagarUIs
         private void callSearchCliente(string start_filtro)
         {
             // The search is limited to people of type CLIENTE.
-            using (CRM.Cliente_SearchUI clientSearch = new CRM.Cliente_SearchUI(start_filtro, Entity.Cli_For.TIPO.CLIENTE, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.SEARCH_PESSOA, null, true))
+            using (CRM.Cliente_SearchUI clientSearch = new CRM.Cliente_SearchUI(start_filtro, Entity.Cli_For.TIPO.CLIENTE, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.CRM_VIEW, null, true))
             {
                 clientSearch.ShowDialog();
 

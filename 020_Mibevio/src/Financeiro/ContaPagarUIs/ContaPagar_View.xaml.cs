@@ -60,7 +60,7 @@ namespace MibeVio.Financeiro.ContaPagarUIs {
 
             // The grid layout comes from the stored configuration for the accounts payable screen.
             // It is applied once, at construction.
-            this.configFields = MovimentoConfigBLL.get(MovimentoConfig.WINDOWS_MOVIMENTO_CONFIG.ContaPagar);
+            this.configFields = MovimentoConfigBLL.get(MovimentoConfig.WINDOWS_MOVIMENTO_CONFIG.ContaPagarView);
             this.configureGrid();
 
         }

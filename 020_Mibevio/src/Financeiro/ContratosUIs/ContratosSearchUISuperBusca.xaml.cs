@@ -60,7 +60,7 @@ namespace MibeVio.Financeiro.ContratosUIs
             using (MibeVio.CRM.Cliente_SearchUI cliente_SearchUI = new MibeVio.CRM.Cliente_SearchUI(
                 startFiltro
                 , Cli_For.TIPO.CLIENTE
-                , Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.COMERCIAL
+                , Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.SAIDAS
                 , null
                 , true))
             {

@@ -290,7 +290,7 @@ namespace MibeVio.Financeiro.ContratosUIs
 
         void callSearchCliente(string startFiltro)
         {
-            using (CRM.Cliente_SearchUI clienteSearch = new CRM.Cliente_SearchUI(startFiltro, Cli_For.TIPO.CLIENTES, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.FINANCEIROCONTA))
+            using (CRM.Cliente_SearchUI clienteSearch = new CRM.Cliente_SearchUI(startFiltro, Cli_For.TIPO.CLIENTES, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.PADRAO))
             {
                 clienteSearch.ShowDialog();
                 selCliente = clienteSearch.selectedObject;

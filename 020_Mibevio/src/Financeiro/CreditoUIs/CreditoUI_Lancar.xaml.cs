@@ -321,7 +321,7 @@ namespace MibeVio.Financeiro.CreditoUIs
 
         private void callSearchCliente(string start_filtro)
         {
-            using (CRM.Cliente_SearchUI p = new CRM.Cliente_SearchUI(start_filtro, Cli_For.TIPO.CLIENTE, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.Financeiro_ContasPR, null, true))
+            using (CRM.Cliente_SearchUI p = new CRM.Cliente_SearchUI(start_filtro, Cli_For.TIPO.CLIENTE, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.PADRAO, null, true))
             {
                 p.ShowDialog();
                 creditoCliente.Cliente = p.selectedObject;

@@ -20,7 +20,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs
         {
             App.valCurrentUserActive();
             InitializeComponent();
-            config = MovimentoConfigBLL.get(MovimentoConfig.WINDOWS_MOVIMENTO_CONFIG.Recebiveis_View);
+            config = MovimentoConfigBLL.get(MovimentoConfig.WINDOWS_MOVIMENTO_CONFIG.RecebiveisView);
             gridControl.ItemsSource = config.Fields;
         }
 

@@ -1057,11 +1057,11 @@ namespace MibeVio.Financeiro.RecebiveisUIs
             Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH windows;
 
             if (this.tipoKey.Equals(Keys.TIPO.SaidaRapida))
-                windows = Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.SAIDA_RAPIDA_CONSUMIDOR;
+                windows = Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.SAIDAS;
             else if (this.tipoKey.Equals(Keys.TIPO.EntradaRapida))
-                windows = Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.ENTRADA_RAPIDA;
+                windows = Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.PADRAO;
             else
-                windows = Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.CRM_MENU;
+                windows = Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.CRM_VIEW;
 
             using (Cliente_SearchUI cliSearchUI = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.Cliente, windows))
             {

@@ -416,7 +416,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs
             try
             {
                 MibeVio.Estoque.ProdutoSearchUI u = new Estoque.ProdutoSearchUI(start_filtro,
-                new Entity.Parameter.SuperBuscaProdutoParameter(false, false, false, false), Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.Clientes, false);
+                new Entity.Parameter.SuperBuscaProdutoParameter(false, false, false, false), Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.PADRAO, false);
                 u.ShowDialog();
 
                 selProduto = u.selectedObject;

@@ -155,7 +155,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs
         }
         private void callSearchCliente(string start_filtro)
         {
-            using (CRM.Cliente_SearchUI c = new CRM.Cliente_SearchUI(start_filtro, Cli_For.TIPO.CLIENTE, Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.SUPER_BUSCA_RECEBIVEIS, null, true))
+            using (CRM.Cliente_SearchUI c = new CRM.Cliente_SearchUI(start_filtro, Cli_For.TIPO.CLIENTE, Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.PADRAO, null, true))
             {
                 c.ShowDialog();
                 selCliente = c.selectedObject;

@@ -548,7 +548,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs
         }
         private void callSearchCliente(string start_filtro)
         {
-            using (MibeVio.CRM.Cliente_SearchUI Cli_ForUI_SearchFor = new MibeVio.CRM.Cliente_SearchUI(start_filtro, Entity.Cli_For.TIPO.CLIENTE, Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.RECEBER))
+            using (MibeVio.CRM.Cliente_SearchUI Cli_ForUI_SearchFor = new MibeVio.CRM.Cliente_SearchUI(start_filtro, Entity.Cli_For.TIPO.CLIENTE, Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.PADRAO))
             {
                 Cli_ForUI_SearchFor.ShowDialog();
                 this.selObj.Cliente = Cli_ForUI_SearchFor.selectedObject;

@@ -974,7 +974,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs
 
         void callSearchCliente(string start_filtro)
         {
-            using (Cliente_SearchUI frm = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.FIS_JUR, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.CLIENTE, null, true))
+            using (Cliente_SearchUI frm = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.FIS_JUR, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.CRM_VIEW, null, true))
             {
                 bool? result = frm.ShowDialog();
                 selCli_For = frm.selectedObject;

@@ -181,7 +181,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs
         {
             using (Cliente_SearchUI cliente_SearchUI = new Cliente_SearchUI(start_filtro,
                                                                                     Entity.Cli_For.TIPO.CLIENTE,
-                                                                                    Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.FILIAL,
+                                                                                    Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.PADRAO,
                                                                                     configSaidaOrOs: null))
             {
                 if (cliente_SearchUI.ShowDialog().Value)

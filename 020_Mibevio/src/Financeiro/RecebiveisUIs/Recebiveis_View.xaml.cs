@@ -62,7 +62,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs
             this.gridControl.ShowLoadingPanel = false;
 
             // Pegando configuração para exbir os campos na grid e na busca
-            configFields = MovimentoConfigBLL.get(MovimentoConfig.WINDOWS_MOVIMENTO_CONFIG.Recebiveis_View);
+            configFields = MovimentoConfigBLL.get(MovimentoConfig.WINDOWS_MOVIMENTO_CONFIG.RecebiveisView);
 
             // Verificando as colunas que serão inicializadas com base na configuração
             configureGrid();

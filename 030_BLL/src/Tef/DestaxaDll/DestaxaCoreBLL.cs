@@ -532,13 +532,13 @@ namespace BLL.Tef.DestaxaDll
 
             if (DestaxaEnumerators.TipoColetaDestaxaEnumerator.Confidencial.Equals(tipo))
                 return getRegexColetaConfidencial(mascaraInput, tipo);
-            if (DestaxaEnumerators.TipoColetaDestaxaEnumerator.Alfabetico.Equals(tipo))
+            if (DestaxaEnumerators.TipoColetaDestaxaEnumerator.Alfabetica.Equals(tipo))
                 return getRegexColetaPosicional(mascaraInput, tipo, isOnlyAlphabetic: true);
-            if (DestaxaEnumerators.TipoColetaDestaxaEnumerator.DataTempo.Equals(tipo))
+            if (DestaxaEnumerators.TipoColetaDestaxaEnumerator.DataHora.Equals(tipo))
                 return getRegexColetaDataHora(mascaraInput, tipo);
             if (DestaxaEnumerators.TipoColetaDestaxaEnumerator.Numerica.Equals(tipo))
                 return getRegexColetaNumerica(mascaraInput, tipo);
-            if (DestaxaEnumerators.TipoColetaDestaxaEnumerator.AlfaNumerico.Equals(tipo))
+            if (DestaxaEnumerators.TipoColetaDestaxaEnumerator.Alfanumerica.Equals(tipo))
                 return getRegexColetaPosicional(mascaraInput, tipo, isOnlyAlphabetic: false);
 
             // Any other collection type cannot be validated, so the prompt is refused instead of
@@ -550,13 +550,13 @@ namespace BLL.Tef.DestaxaDll
         {
             if (DestaxaEnumerators.TipoColetaDestaxaEnumerator.Confidencial.Equals(tipo))
                 return "*...*";
-            if (DestaxaEnumerators.TipoColetaDestaxaEnumerator.Alfabetico.Equals(tipo))
+            if (DestaxaEnumerators.TipoColetaDestaxaEnumerator.Alfabetica.Equals(tipo))
                 return "A...A";
-            if (DestaxaEnumerators.TipoColetaDestaxaEnumerator.DataTempo.Equals(tipo))
+            if (DestaxaEnumerators.TipoColetaDestaxaEnumerator.DataHora.Equals(tipo))
                 return "dd/MM/yy";
             if (DestaxaEnumerators.TipoColetaDestaxaEnumerator.Numerica.Equals(tipo))
                 return ".";
-            if (DestaxaEnumerators.TipoColetaDestaxaEnumerator.AlfaNumerico.Equals(tipo))
+            if (DestaxaEnumerators.TipoColetaDestaxaEnumerator.Alfanumerica.Equals(tipo))
                 return "X...X";
 
             throw getColetaDestaxaNaoSuportadaException(tipo.toStringDescription(), string.Empty);
@@ -760,7 +760,7 @@ namespace BLL.Tef.DestaxaDll
             try
             {
                 DestaxaEnumerators.TipoColetaDestaxaEnumerator tipoColeta = tipo.toEnumValue<DestaxaEnumerators.TipoColetaDestaxaEnumerator>();
-                if (DestaxaEnumerators.TipoColetaDestaxaEnumerator.Invalido.Equals(tipoColeta))
+                if (DestaxaEnumerators.TipoColetaDestaxaEnumerator.None.Equals(tipoColeta))
                     throw getColetaDestaxaNaoSuportadaException(tipo, mascara);
 
                 return tipoColeta;

@@ -65,8 +65,8 @@ namespace BLL.Tef.SmartTef
         /// </summary>
         public static PaymentMethodEnumerator getPaymentMethod(FormaPagamento formaPagamento)
         {
-            if (formaPagamento.isPix()) return PaymentMethodEnumerator.Pix;
-            else if (formaPagamento.isCartao()) return formaPagamento.AdministradoraCartao.isCredito() ? PaymentMethodEnumerator.CreditCard : PaymentMethodEnumerator.DebitCard;
+            if (formaPagamento.isPix()) return PaymentMethodEnumerator.PagamentoInstantaneoPIX;
+            else if (formaPagamento.isCartao()) return formaPagamento.AdministradoraCartao.isCredito() ? PaymentMethodEnumerator.CartaoCredito : PaymentMethodEnumerator.CartaoDebito;
             else throw new ExceptionFP($"Tipo de pagamento não encontrado: {formaPagamento.getNomeTipo()}");
         }
     }

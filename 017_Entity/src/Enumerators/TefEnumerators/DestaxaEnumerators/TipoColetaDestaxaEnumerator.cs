@@ -7,15 +7,6 @@ namespace Entity.Enumerators.TefEnumerators.DestaxaEnumerators
     /// </summary>
     public enum TipoColetaDestaxaEnumerator
     {
-        // The names callers also use for these values.
-        [Description("X")]
-        AlfaNumerico = Alfanumerica,
-        [Description("A")]
-        Alfabetico = Alfabetica,
-        [Description("D")]
-        DataTempo = DataHora,
-        [Description("")]
-        Invalido = None,
         /// <summary>
         /// The description is the one-character collection type code; "*" means the input must be
         /// masked.
@@ -31,6 +22,6 @@ namespace Entity.Enumerators.TefEnumerators.DestaxaEnumerators
         [Description("N")]
         Numerica = 4,
         [Description("X")]
-        Alfanumerica = 5,
+        Alfanumerica = 5
     }
 }

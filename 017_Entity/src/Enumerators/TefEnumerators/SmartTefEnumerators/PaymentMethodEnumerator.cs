@@ -5,10 +5,6 @@ namespace Entity.Enumerators.TefEnumerators.SmartTefEnumerators
     /// </summary>
     public enum PaymentMethodEnumerator
     {
-        // The names callers also use for these values.
-        CreditCard = CartaoCredito,
-        DebitCard = CartaoDebito,
-        Pix = PagamentoInstantaneoPIX,
         CartaoDebito = 0,
         CartaoCredito = 1,
         PagamentoInstantaneoPIX = 2

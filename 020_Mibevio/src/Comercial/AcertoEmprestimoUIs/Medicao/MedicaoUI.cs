@@ -204,7 +204,7 @@ namespace MibeVio.Comercial.AcertoEmprestimoUIs.Medicao
         {
             try
             {
-                using(Cliente_SearchUI ui = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.EXTERNO, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.CONSULTA_BRINDE_SIMBOLICO, null, true))
+                using(Cliente_SearchUI ui = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.EXTERNO, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.OUTROS, null, true))
                 {
                     ui.ShowDialog();
                     selCliFor = ui.selectedObject;

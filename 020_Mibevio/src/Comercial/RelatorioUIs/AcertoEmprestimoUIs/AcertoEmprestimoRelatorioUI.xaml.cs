@@ -334,7 +334,7 @@ namespace MibeVio.Comercial.RelatorioUIs.AcertoEmprestimoUIs
         {
             try
             {
-                using (var UI = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.EMPRESTIMO, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.RELATORIO, null, true))
+                using (var UI = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.EMPRESTIMO, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.OUTROS, null, true))
                 {
                     UI.Owner = this;
                     UI.ShowDialog();
@@ -421,7 +421,7 @@ namespace MibeVio.Comercial.RelatorioUIs.AcertoEmprestimoUIs
         {
             try
             {
-                var config = selTipoEntradaOuSaida.Equals(OperacaoTipoEntradaSaidaEnumerator.Entrada) ? Produto_Search_Config.WINDOWS_PROD_SEARCH.RELATORIO_EMPRESTIMO_ENTRADA : Produto_Search_Config.WINDOWS_PROD_SEARCH.RELATORIO_EMPRESTIMO_SAIDA;
+                var config = selTipoEntradaOuSaida.Equals(OperacaoTipoEntradaSaidaEnumerator.Entrada) ? Produto_Search_Config.WINDOWS_PROD_SEARCH.PADRAO : Produto_Search_Config.WINDOWS_PROD_SEARCH.PADRAO;
                 using (var UI = new ProdutoSearchUI(start_filtro, superBuscaProdutoParameter, config))
                 {
                     UI.ShowDialog();

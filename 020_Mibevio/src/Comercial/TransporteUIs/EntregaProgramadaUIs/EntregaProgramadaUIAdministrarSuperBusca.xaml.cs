@@ -93,7 +93,7 @@ namespace MibeVio.Comercial.TransporteUIs.EntregaProgramadaUIs
         {
             try
             {
-                using (ProdutoSearchUI produtoSearchUI = new ProdutoSearchUI(produtoRelacionado, new SuperBuscaProdutoParameter(), Produto_Search_Config.WINDOWS_PROD_SEARCH.Produto))
+                using (ProdutoSearchUI produtoSearchUI = new ProdutoSearchUI(produtoRelacionado, new SuperBuscaProdutoParameter(), Produto_Search_Config.WINDOWS_PROD_SEARCH.CADASTRO_PRODUTO))
                 {
                     if (produtoSearchUI.ShowDialog().Value)
                     {
@@ -141,7 +141,7 @@ namespace MibeVio.Comercial.TransporteUIs.EntregaProgramadaUIs
 
         private void callSearchCliente(string start_filtro)
         {
-            using (MibeVio.CRM.Cliente_SearchUI cliente_SearchUI = new MibeVio.CRM.Cliente_SearchUI(start_filtro, TIPO.Cliente, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.CliFor_Consulta_Entrega))
+            using (MibeVio.CRM.Cliente_SearchUI cliente_SearchUI = new MibeVio.CRM.Cliente_SearchUI(start_filtro, TIPO.Cliente, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.OUTROS))
             {
                 cliente_SearchUI.ShowDialog();
                 // Assigned whether or not the search was confirmed, unlike the product search

@@ -43,7 +43,7 @@ namespace MibeVio.Estoque.EntradaUIs.EntradaViewConfigUIs
 
             // The constructor creates this instance for the SaidasView window, and fillForm then
             // replaces it with the stored config.
-            this.objFields = new Entity.Configs.MovimentoConfig(Entity.Configs.MovimentoConfig.WINDOWS_MOVIMENTO_CONFIG.SaidasView);
+            this.objFields = new Entity.Configs.MovimentoConfig(Entity.Configs.MovimentoConfig.WINDOWS_MOVIMENTO_CONFIG.SAIDAS_VIEW);
             this.fields = BLL.FieldBLL.createListFields(Field.TipoFields.EntradaViewField);
             this.DataContext = fields;
 
@@ -53,7 +53,7 @@ namespace MibeVio.Estoque.EntradaUIs.EntradaViewConfigUIs
 
         private void fillForm()
         {
-            this.objFields = BLL.Configs.MovimentoConfigBLL.get(Entity.Configs.MovimentoConfig.WINDOWS_MOVIMENTO_CONFIG.SaidasView);
+            this.objFields = BLL.Configs.MovimentoConfigBLL.get(Entity.Configs.MovimentoConfig.WINDOWS_MOVIMENTO_CONFIG.SAIDAS_VIEW);
             this.fillGrids();
         }
 

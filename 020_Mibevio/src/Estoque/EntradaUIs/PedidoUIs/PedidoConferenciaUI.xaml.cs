@@ -390,7 +390,7 @@ namespace MibeVio.Estoque.EntradaUIs.PedidoUIs
         {
             try
             {
-                using (Cliente_SearchUI cliente = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.Fornecedor, Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.FORNECEDOR_SEARCH, null, true))
+                using (Cliente_SearchUI cliente = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.Fornecedor, Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.OUTROS, null, true))
                 {
                     cliente.ShowDialog();
                     // The supplier picked in the dialog replaces the current supplier.

@@ -496,7 +496,7 @@ namespace MibeVio.Estoque.EntradaUIs.PedidoUIs
 
         private void callSearchFornecedor(string start_filtro)
         {
-            using (Cliente_SearchUI searchUI = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.Fornecedor, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.Pedido_Pesquisar_Fornecedor))
+            using (Cliente_SearchUI searchUI = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.Fornecedor, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.OUTROS))
             {
                 bool? result = searchUI.ShowDialog();
 
@@ -560,7 +560,7 @@ namespace MibeVio.Estoque.EntradaUIs.PedidoUIs
 
         private void callSearchFornecedorProduto(string start_filtro)
         {
-            using (Cliente_SearchUI searchUI = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.Fornecedor, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.Pedido_Pesquisar_Fornecedor))
+            using (Cliente_SearchUI searchUI = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.Fornecedor, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.OUTROS))
             {
                 searchUI.ShowDialog();
 
@@ -1350,7 +1350,7 @@ namespace MibeVio.Estoque.EntradaUIs.PedidoUIs
             try
             {
                 isValidProsseguir();
-                ProdutoSearchUI search = new ProdutoSearchUI(start_filtro,superBuscaProdutoParameter,Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.Pedido_NovoItem,true);
+                ProdutoSearchUI search = new ProdutoSearchUI(start_filtro,superBuscaProdutoParameter,Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.ENTRADA,true);
                 List<Produto> produtos = new List<Produto>();
 
                 if (search.ShowDialog().Value)

@@ -379,7 +379,7 @@ namespace MibeVio.Estoque.Relatorios.EntradasUIs {
         private void callFornecedorSearch(string start_filtro) {
             using (var wCliFor = new Cliente_SearchUI(start_filtro, 
                                                       Cli_For.TIPO.FORNECEDOR, 
-                                                      Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.RELATORIO,
+                                                      Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.OUTROS,
                                                       null,
                                                       true)) {
                 // The supplier search is the only search dialog given this window as its Owner.

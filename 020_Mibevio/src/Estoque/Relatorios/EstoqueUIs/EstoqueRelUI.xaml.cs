@@ -693,7 +693,7 @@ namespace MibeVio.Estoque.Relatorios.EstoqueUIs {
             lblFornecedor__Nome.Label = selFornecedor.Nome;
         }
         private void callSearchFornecedor(string start_filtro) {
-            using (Cliente_SearchUI search = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.FORNECEDOR, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.FORNECEDOR_TELA_RELATORIO_ESTOQUE, null, true)) {
+            using (Cliente_SearchUI search = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.FORNECEDOR, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.OUTROS, null, true)) {
                 search.ShowDialog();
                 selFornecedor = search.selectedObject;
                 fillFornecedor(true);

@@ -451,7 +451,7 @@ namespace MibeVio.Estoque.Relatorios.ProdutoUIs
 
         private void callSearchProduto(string start_filtro)
         {
-            using (ProdutoSearchUI win = new ProdutoSearchUI(start_filtro, superBuscaProdutoParameter, Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.Produto))
+            using (ProdutoSearchUI win = new ProdutoSearchUI(start_filtro, superBuscaProdutoParameter, Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.CADASTRO_PRODUTO))
             {
                 win.ShowDialog();
                 selProduto = win.selectedObject;

@@ -342,7 +342,7 @@ namespace MibeVio.Financeiro.Relatorios.ContaPagarUIs
         private void callSearchCliente(string start_filtro)
         {
             // Only suppliers are searched, using the search configuration for receivables.
-            using (Cliente_SearchUI getUI = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.FORNECEDOR, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.Cliente_Conta_Receber, null, true))
+            using (Cliente_SearchUI getUI = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.FORNECEDOR, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.PADRAO, null, true))
             {
                 getUI.ShowDialog();
                 this.selCliente = getUI.selectedObject;

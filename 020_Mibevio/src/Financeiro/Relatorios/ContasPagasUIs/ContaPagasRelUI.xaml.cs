@@ -364,7 +364,7 @@ namespace MibeVio.Financeiro.Relatorios.ContasPagasUIs
 
         void callSearchCliente(string start_filtro)
         {
-            using (CRM.Cliente_SearchUI wCliente_SearchUI = new CRM.Cliente_SearchUI(start_filtro, Entity.Cli_For.TIPO.CodigoTransportadora, Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.Search_by_Params))
+            using (CRM.Cliente_SearchUI wCliente_SearchUI = new CRM.Cliente_SearchUI(start_filtro, Entity.Cli_For.TIPO.CodigoTransportadora, Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.PADRAO))
             {
                 wCliente_SearchUI.ShowDialog();
                 selCliente = wCliente_SearchUI.selectedObject;

@@ -192,7 +192,7 @@ namespace MibeVio.Financeiro.Relatorios.CreditoUIs
 
         private void callSearchCliente(string start_filtro)
         {
-            using (Cliente_SearchUI util = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.FISICA_JURIDICA, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.CRM, null, true))
+            using (Cliente_SearchUI util = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.FISICA_JURIDICA, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.CRM_VIEW, null, true))
             {
                 util.ShowDialog();
                 // Assigned even when the search closes without a choice; fillCliente then reads

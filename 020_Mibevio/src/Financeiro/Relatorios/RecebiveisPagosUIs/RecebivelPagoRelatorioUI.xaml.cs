@@ -666,7 +666,7 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisPagosUIs
 		{
 			// The client search is limited to clients and uses the sales/return configuration of
 			// the search window.
-			using (var ui_search = new MibeVio.CRM.Cliente_SearchUI(start_filtro, Cli_For.TIPO.CLIENTE, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.VENDA_DEV_PAR))
+			using (var ui_search = new MibeVio.CRM.Cliente_SearchUI(start_filtro, Cli_For.TIPO.CLIENTE, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.SAIDAS))
 			{
 				ui_search.ShowDialog();
 				selCliente = ui_search.selectedObject;

@@ -281,7 +281,7 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisUIs{
         }
 
         private void callSearchCliente(string start_filtro){
-            using(Cliente_SearchUI win = new Cliente_SearchUI(filtro: start_filtro, tipo: Cli_For.TIPO.Cliente, winType: Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.REL_PESQUISA_PERSONALIZADA_CLIENTE, configSaidaOrOs: null, validaBloqueado: true)){
+            using(Cliente_SearchUI win = new Cliente_SearchUI(filtro: start_filtro, tipo: Cli_For.TIPO.Cliente, winType: Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.CRM_VIEW, configSaidaOrOs: null, validaBloqueado: true)){
                 win.ShowDialog();
 
                 this.selCliente = win.selectedObject;

@@ -95,7 +95,7 @@ namespace MibeVio.Outros.GourmetUIs.FavoritoUIs
             {
                 bStatus.Content = String.Empty;
 
-                using (ProdutoSearchUI telaProdutoSearch = new ProdutoSearchUI(start_filtro, superBuscaProdutoParameter, Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.GOURMET_SEARCH_FAVORITO))
+                using (ProdutoSearchUI telaProdutoSearch = new ProdutoSearchUI(start_filtro, superBuscaProdutoParameter, Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.GOURMET))
                 {
                     telaProdutoSearch.ShowDialog();
                     // selectedObject is assigned whether or not the search ended with a choice;

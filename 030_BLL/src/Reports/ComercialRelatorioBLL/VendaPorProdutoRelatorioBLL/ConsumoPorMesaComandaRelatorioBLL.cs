@@ -52,7 +52,7 @@ namespace BLL.Reports.ComercialRelatorioBLL.VendaPorProdutoRelatorioBLL
             db.param = new List<SqlParameter>
             {
                 create(SqlFilter.get(() => db.tbl.MovimentoDR.Filial__Codigo), SqlDbType.Int,         parameter.ReportBase.Filial.Codigo),
-                create(SqlFilter.get(() => db.tbl.MesaDR.Tipo), SqlDbType.Int,                        TIPO_MESA.CLIENTE.toInt()),
+                create(SqlFilter.get(() => db.tbl.MesaDR.Tipo), SqlDbType.Int,                        TIPO_MESA.PEDIDO.toInt()),
                 create(SqlFilter.get(() => db.tbl.MovimentoDR.Efetivado), SqlDbType.Bit,              true),
                 create(SqlFilter.get(() => db.tbl.MovimentoDR.Desefetivado), SqlDbType.Bit,           false),
                 create(SqlFilter.get(() => db.tbl.MovimentoDR.Status), SqlDbType.Int,                 Status.INATIVO.toInt()),
