@@ -41,7 +41,7 @@ namespace BLL
                 {
                     var pdfName = string.Format("ticket{0}", selObj.Ide);
                     pdfFile = Path.Combine(Environment.CurrentDirectory, pdfName + ".pdf");
-                    // Label tickets skip the check for the PDF printer.
+                    // The POS terminal's ticket skips the check for the PDF printer.
                     if (!tipoTicket.Equals(EnumExtension.toInt(TIPO_PAGINACAO.ETIQUETA)) && !Tool.validImpressoraInstalled("Microsoft Print to PDF"))
                         throw new ExceptionFP("Impressora não encontrada.");
 
@@ -74,8 +74,8 @@ namespace BLL
                 printRodape(selObj, null);
                 printImgRodape();
                 
-                // Label tickets stop after building the lines and return no file path; nothing is
-                // sent to the printer here.
+                // The POS terminal's ticket stops after building the lines and returns no file path;
+                // only its lines are taken, nothing is sent to the printer here.
                 if (tipoTicket.Equals(EnumExtension.toInt(TIPO_PAGINACAO.ETIQUETA)))
                     return string.Empty;
                 
