@@ -33,16 +33,16 @@ namespace PDV
 
                 // The model must be set to NF-e before reading Dados_NFe, because the status
                 // checks below read the data for that model.
-                selObject.setTipo_NFe_Emissao = Entity.Movimento_NFe.MODELO._55__NFe;
+                selObject.setTipo_NFe_Emissao = Entity.Movimento_NFe.MODELO.NFe;
 
                 if (selObject.Dados_NFe.isNotAutorizada())
                     throw new Util.Exceptions.ExceptionFP("Nota Fiscal deve estar Autorizada para ser cancelada");
 
                 // Without the permission, another user can authorize by password. If that fails,
                 // the method returns silently without an error message.
-                if (BLL.PermissionValidatorBLL.valPermissaoBool(Entity.Tela.Cancelar_NFe, TipoPermissionEnumerator.PDV, userCancela) is false)
+                if (BLL.PermissionValidatorBLL.valPermissaoBool(Entity.Tela.Cancelar_NFe, TipoPermissionEnumerator.Permitir, userCancela) is false)
                 {
-                    if (callLiberarPassword(Entity.Tela.Cancelar_NFe, TipoPermissionEnumerator.PDV))
+                    if (callLiberarPassword(Entity.Tela.Cancelar_NFe, TipoPermissionEnumerator.Permitir))
                         userCancela = userLiberou;
                     else
                         return;
@@ -56,7 +56,7 @@ namespace PDV
                 // cancellation reason asked for.
                 if (selObject.Dados_NFe.Cancelado)
                 {
-                    BLL.LogBLL.save(TipoPermissionEnumerator.PDV, Entity.Tela.Cancelar_NFe.logPermitiu($"Cancelou NF-e saída Filial {selObject.Filial.Codigo} Ide {selObject.Ide}"), Entity.Tela.Cancelar_NFe);
+                    BLL.LogBLL.save(TipoPermissionEnumerator.Permitir, Entity.Tela.Cancelar_NFe.logPermitiu($"Cancelou NF-e saída Filial {selObject.Filial.Codigo} Ide {selObject.Ide}"), Entity.Tela.Cancelar_NFe);
                     callMotivoCancelamentoMovimentoSearch();
                 }
 
@@ -77,7 +77,7 @@ namespace PDV
                 if (selObject.Ide.isEmpty())
                     throw new Util.Exceptions.ExceptionFP("Encontre ou grave uma sequência antes");
 
-                selObject.setTipo_NFe_Emissao = Entity.Movimento_NFe.MODELO._55__NFe;
+                selObject.setTipo_NFe_Emissao = Entity.Movimento_NFe.MODELO.NFe;
 
                 // Only authorized or cancelled notes have anything to export.
                 if (selObject.Dados_NFe.isAutorizada() || selObject.Dados_NFe.isCancelada())
@@ -100,10 +100,10 @@ namespace PDV
             {
                 if (selObject.Ide.isNotEmpty())
                 {
-                    selObject.setTipo_NFe_Emissao = Entity.Movimento_NFe.MODELO._NFSTipo;
+                    selObject.setTipo_NFe_Emissao = Entity.Movimento_NFe.MODELO.NFSe;
                     // For NFS-e, the status is compared to the description text of Autorizado, not
                     // to an enum value.
-                    if (selObject.Dados_NFe.NFe_Situacao.Equals(Entity.Movimento_NFe.SITUACAO.Autorizado.toStringDescription()) == false)
+                    if (selObject.Dados_NFe.NFe_Situacao.Equals(Entity.Movimento_NFe.SITUACAO.AUTORIZADA.toStringDescription()) == false)
                         throw new global::Util.Exceptions.ExceptionFP("Nota Fiscal deve estar Autorizada para ser cancelada");
                     var saidaUICancelarNFe = new SaidaUI_CancelarNFe(selObject);
                     saidaUICancelarNFe.ShowDialog();
@@ -126,11 +126,11 @@ namespace PDV
             {
                 if (selObject.Ide.isNotEmpty())
                 {
-                    selObject.setTipo_NFe_Emissao = Entity.Movimento_NFe.MODELO._NFSTipo;
+                    selObject.setTipo_NFe_Emissao = Entity.Movimento_NFe.MODELO.NFSe;
                     validEnviaNFe();
                     // A note with no status or one not yet transmitted goes to sending. An
                     // authorized note is printed. Any other status is refused.
-                    if (selObject.Dados_NFe.NFe_Situacao.isEmpty() || selObject.Dados_NFe.NFe_Situacao.Equals(Entity.Movimento_NFe.SITUACAO.NaoTransmItida.toStringDescription()))
+                    if (selObject.Dados_NFe.NFe_Situacao.isEmpty() || selObject.Dados_NFe.NFe_Situacao.Equals(Entity.Movimento_NFe.SITUACAO.PENDENTE.toStringDescription()))
                     {
                         var nfseEnviar = new SaidaUIEnviarNFSe(selObject, true);
                         nfseEnviar.ShowDialog();
@@ -139,7 +139,7 @@ namespace PDV
                         selObject = nfseEnviar.selObject;
                         principal.setIconsFooter(selObject, false);
                     }
-                    else if (selObject.Dados_NFe.NFe_Situacao.Equals(Entity.Movimento_NFe.SITUACAO.Autorizado.toStringDescription()))
+                    else if (selObject.Dados_NFe.NFe_Situacao.Equals(Entity.Movimento_NFe.SITUACAO.AUTORIZADA.toStringDescription()))
                     {
                         var nfsePrint = new NFe_Print(selObject);
                         nfsePrint.ShowDialog();
@@ -167,7 +167,7 @@ namespace PDV
                     // checks have passed.
                     if (selObject.Operacao.PermiteEmitirCfe is false)
                         throw new Util.Exceptions.ExceptionFP("Operação não permite a emissão de CF-e");
-                    selObject.setTipo_NFe_Emissao = Entity.Movimento_NFe.MODELO._59__CFe;
+                    selObject.setTipo_NFe_Emissao = Entity.Movimento_NFe.MODELO.CFe;
                     BLL.MovimentoBLL.verificaDeliveryNaoRecebido(selObject, Entity.Login.@get.PDV.VerificarEstoque);
                     var cfe = new SaidaUI_EnviarNFe(selObject, true, Entity.Login.@get.PDV.NaoImprimirNFCeAuto, false, principal.modoContingencia(), Entity.Login.@get.PDV.TrabalharComMultiNf) { Owner = principal };
                     cfe.ShowDialog();
@@ -199,16 +199,16 @@ namespace PDV
                 if (selObject.Ide.isEmpty())
                     throw new Util.Exceptions.ExceptionFP("Encontre ou grave uma sequência antes");
 
-                selObject.setTipo_NFe_Emissao = Entity.Movimento_NFe.MODELO._59__CFe;
+                selObject.setTipo_NFe_Emissao = Entity.Movimento_NFe.MODELO.CFe;
 
                 // For CF-e, status "A" is taken as authorized and "C" as cancelled, matching the
                 // check in callExportarCfe.
                 if (selObject.Dados_NFe.NFe_Situacao.Equals('A'.ToString()) == false)
                     throw new Util.Exceptions.ExceptionFP("CFe deve estar Autorizado para ser cancelado");
 
-                if (BLL.PermissionValidatorBLL.valPermissaoBool(Entity.Tela.Cancelar_CFe, TipoPermissionEnumerator.PDV, userCancela) is false)
+                if (BLL.PermissionValidatorBLL.valPermissaoBool(Entity.Tela.Cancelar_CFe, TipoPermissionEnumerator.Permitir, userCancela) is false)
                 {
-                    if (callLiberarPassword(Entity.Tela.Cancelar_CFe, TipoPermissionEnumerator.PDV))
+                    if (callLiberarPassword(Entity.Tela.Cancelar_CFe, TipoPermissionEnumerator.Permitir))
                         userCancela = userLiberou;
                     else
                         return;
@@ -219,7 +219,7 @@ namespace PDV
 
                 if (selObject.Dados_NFe.Cancelado)
                 {
-                    BLL.LogBLL.save(TipoPermissionEnumerator.PDV, $"Cancelou CF-e saída Filial {selObject.Filial.Codigo.ToString()} Ide {selObject.Ide.ToString()}", Entity.Tela.Cancelar_CFe);
+                    BLL.LogBLL.save(TipoPermissionEnumerator.Permitir, $"Cancelou CF-e saída Filial {selObject.Filial.Codigo.ToString()} Ide {selObject.Ide.ToString()}", Entity.Tela.Cancelar_CFe);
                     callMotivoCancelamentoMovimentoSearch();
                 }
 
@@ -238,7 +238,7 @@ namespace PDV
                 if (selObject.Ide.isEmpty())
                     throw new Util.Exceptions.ExceptionFP("Encontre ou grave uma sequência antes");
 
-                selObject.setTipo_NFe_Emissao = Entity.Movimento_NFe.MODELO._59__CFe;
+                selObject.setTipo_NFe_Emissao = Entity.Movimento_NFe.MODELO.CFe;
 
                 if (selObject.Dados_NFe.NFe_Situacao.Equals('A'.ToString()) || selObject.Dados_NFe.NFe_Situacao.Equals('C'.ToString()))
                 {
@@ -264,7 +264,7 @@ namespace PDV
 
             if (BLL.MovimentoBLL.validPermiteImprimirTicketDeVendaNaoEfetivado(selObject) &&
                 callLiberarPassword(Entity.Tela.ExigirEfetivacaoImpressaoTicketVenda,
-                TipoPermissionEnumerator.PDV, true, true) == false)
+                TipoPermissionEnumerator.Permitir, true, true) == false)
             {
                 throw new Util.Exceptions.ExceptionFP(Entity.Tela.ExigirEfetivacaoImpressaoTicketVenda.Nome);
             }
@@ -275,21 +275,21 @@ namespace PDV
             BLL.MovimentoBLL.validPrintTicketOrDav(selObject);
 
             if (BLL.MovimentoBLL.validPermiteImprimirDavDeVenda(selObject) &&
-                callLiberarPassword(Entity.Tela.ImpressaoDav, TipoPermissionEnumerator.PDV, true, true) == false)
+                callLiberarPassword(Entity.Tela.ImpressaoDav, TipoPermissionEnumerator.Permitir, true, true) == false)
             {
                 throw new Util.Exceptions.ExceptionFP(Entity.Tela.ImpressaoDav.Nome);
             }
 
             if (BLL.MovimentoBLL.validPermiteImprimirDavDeVendaNaoEfetivado(selObject) &&
                 callLiberarPassword(Entity.Tela.ExigirEfetivacaoImpressaoDavMovimento,
-                TipoPermissionEnumerator.PDV, true, true) == false)
+                TipoPermissionEnumerator.Permitir, true, true) == false)
             {
                 throw new Util.Exceptions.ExceptionFP(Entity.Tela.ExigirEfetivacaoImpressaoDavMovimento.Nome);
             }
 
             if (BLL.MovimentoBLL.validPermiteReimpressaoDav(selObject) &&
                 callLiberarPassword(Entity.Tela.NaoPermiteReimprimirDav,
-                TipoPermissionEnumerator.PDV, true, true) == false)
+                TipoPermissionEnumerator.Permitir, true, true) == false)
             {
                 throw new Util.Exceptions.ExceptionFP(Entity.Tela.NaoPermiteReimprimirDav.Nome);
             }
@@ -316,7 +316,7 @@ namespace PDV
                 if (validPermissao)
                 {
                     if (BLL.MovimentoBLL.validPermitePrimeiraImpressaoTicket(selObject) &&
-                    callLiberarPassword(Entity.Tela.ImpressaoTicket, TipoPermissionEnumerator.PDV, false, true) is false)
+                    callLiberarPassword(Entity.Tela.ImpressaoTicket, TipoPermissionEnumerator.Permitir, false, true) is false)
                         throw new Util.Exceptions.ExceptionFP(Entity.Tela.ImpressaoTicket.Nome);
 
 
@@ -324,7 +324,7 @@ namespace PDV
                     // TicketImpressoData is set.
                     if (BLL.MovimentoBLL.validPermiteReimpressaoAndPrimeiraImpressaoTicket(selObject) &&
                         selObject.TicketImpressoData.isNotDefaultDate() &&
-                        callLiberarPassword(Entity.Tela.NaoPermiteReimpressaoTicket, TipoPermissionEnumerator.PDV, true, true) is false)
+                        callLiberarPassword(Entity.Tela.NaoPermiteReimpressaoTicket, TipoPermissionEnumerator.Permitir, true, true) is false)
                         throw new Util.Exceptions.ExceptionFP(Entity.Tela.NaoPermiteReimpressaoTicket.Nome + " ou " + Entity.Tela.ImpressaoTicket.Nome);
                 }
 
@@ -543,14 +543,14 @@ namespace PDV
             {
                 // This passes null as the user, unlike the cancel methods. Both branches open the
                 // same dialog, and the second one is reached only through a password release.
-                if (BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.Enviar_Contingencia_NFCe, TipoPermissionEnumerator.PDV, null))
+                if (BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.Enviar_Contingencia_NFCe, TipoPermissionEnumerator.Permitir, null))
                 {
                     var UI = new ContingenciaUI(false, false, Entity.Keys.TIPO.PDV) { Owner = principal };
                     UI.ShowDialog();
                 }
                 else
                 {
-                    if (callLiberarPassword(Entity.Tela.Enviar_Contingencia_NFCe, TipoPermissionEnumerator.PDV))
+                    if (callLiberarPassword(Entity.Tela.Enviar_Contingencia_NFCe, TipoPermissionEnumerator.Permitir))
                     {
                         var UI = new ContingenciaUI(false, false, Entity.Keys.TIPO.PDV) { Owner = principal };
                         UI.ShowDialog();
@@ -570,8 +570,8 @@ namespace PDV
             {
                 // The options screen opens unless the negative permission blocks it and no
                 // password release is given.
-                if (BLL.PermissionValidatorBLL.valPermissaoNegativaBoolean(Entity.Tela.NaoPermiteAbrirOutrasOpcoesPdv, TipoPermissionEnumerator.PDV)
-                    || callLiberarPassword(Entity.Tela.NaoPermiteAbrirOutrasOpcoesPdv, TipoPermissionEnumerator.PDV, true))
+                if (BLL.PermissionValidatorBLL.valPermissaoNegativaBoolean(Entity.Tela.NaoPermiteAbrirOutrasOpcoesPdv, TipoPermissionEnumerator.Permitir)
+                    || callLiberarPassword(Entity.Tela.NaoPermiteAbrirOutrasOpcoesPdv, TipoPermissionEnumerator.Permitir, true))
                 {
                     using (var oOUI = new OutrasOpcoes(this) { Owner = principal })
                     {

@@ -393,7 +393,7 @@ namespace PDV
             if (!Login.get.User.Permissao_Grupo.Superusuario && Login.get.User.Permissao_Grupo.TabelasIdeOnlyAtivo().isNotEmpty() && (!Login.get.User.Permissao_Grupo.TabelasIdeOnlyAtivo().Contains(Login.get.PDV.TabelaPadrao) || principal.selClientePadrao.Tabela_Obrigatoria__Ide.isNotEmpty() && !Login.get.User.Permissao_Grupo.TabelasIdeOnlyAtivo().Contains(principal.selClientePadrao.Tabela_Obrigatoria__Ide))) throw new ExceptionFP("Usuário logado não possui acesso à tabela selecionada");
             selObject = new Movimento
             {
-                Tipo = Movimento.TIPO_MOVIMENTO.SAIDA_VAREJO.toStringDescription(),
+                Tipo = Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription(),
                 Filial = Login.get.copyFilial,
                 Operacao = principal.selOperacaoPadrao,
                 Cli_For = principal.selClientePadrao,
@@ -436,7 +436,7 @@ namespace PDV
             if (!ignoreFillCliente) fillCliente(bySearch);
             txtMesa.EditValue= selObject.Movimento_Mesa.Mesa.Numero;
             // Movements without a table show the conventional table type as the label.
-            lblMesa.Label = selObject.Movimento_Mesa.Mesa__Ide.isEmpty() ? Mesa.TIPO_MESA.CONVENCIONAL.toStringDescription() : selObject.Movimento_Mesa.Mesa.getTipoMesa;
+            lblMesa.Label = selObject.Movimento_Mesa.Mesa__Ide.isEmpty() ? Mesa.TIPO_MESA.NENHUM.toStringDescription() : selObject.Movimento_Mesa.Mesa.getTipoMesa;
             setTxtEan(true, false);
             principal.setIconsFooter(selObject, byPassClearStatusText);
             // Reloaded on each refresh so the pickup list matches the current movement's delivery

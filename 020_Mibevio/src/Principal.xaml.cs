@@ -69,7 +69,7 @@ namespace MibeVio
         private DateTime datain = new DateTime(1900, 1, 1);
         private DateTime datafn = new DateTime(1900, 1, 1);
 
-        private Entity.Movimento.TIPO_MOVIMENTO tipo = Entity.Movimento.TIPO_MOVIMENTO.SAIDAS;
+        private Entity.Movimento.TIPO_MOVIMENTO tipo = Entity.Movimento.TIPO_MOVIMENTO.SAIDA;
         #endregion Variables - Export Method
 
         static Principal()
@@ -97,11 +97,11 @@ namespace MibeVio
             navBar.ActiveGroup = navBar.Groups["Inicio"];
             // The export runs only when the bot is enabled, the negative permission that forbids
             // automatic XML is not set, and the bot decides the export is due.
-            runExport = Login.get.Filial.isInicializarBot() && PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.Nao_Permite_Gerar_XML_Automatico, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.MODULO) && BotXmlBLL.checkValidExportXML();
+            runExport = Login.get.Filial.isInicializarBot() && PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.Nao_Permite_Gerar_XML_Automatico, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir) && BotXmlBLL.checkValidExportXML();
             // checkValidVerificarPendencias receives the export decision. Pending items are
             // checked on their own only in the else branch of processExportXML, that is, only when
             // runExport is false.
-            runPendencias = Login.get.Filial.isInicializarBot() && PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.Nao_Permite_Gerar_XML_Automatico, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.MODULO) && BotXmlBLL.checkValidVerificarPendencias(runExport);
+            runPendencias = Login.get.Filial.isInicializarBot() && PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.Nao_Permite_Gerar_XML_Automatico, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir) && BotXmlBLL.checkValidVerificarPendencias(runExport);
 
 
             inicioView = new Configuracoes.MenuUIs.Inicio_View(this);
@@ -115,7 +115,7 @@ namespace MibeVio
 
             // Pending items load by themselves at start-up only when the branch enables it and the
             // negative permission does not forbid it.
-            AutoLoadPendencias = Login.get.Filial.isInicializarPendenciasInicio() && PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteCarregarPendenciaNaInicializacao, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.MODULO);
+            AutoLoadPendencias = Login.get.Filial.isInicializarPendenciasInicio() && PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteCarregarPendenciaNaInicializacao, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
 
             // The start view is shown before the window is rendered. Background loading starts
             // later, in ContentRendered.
@@ -137,7 +137,7 @@ namespace MibeVio
         /// </summary>
         private void fillShowPendencias()
         {
-            allowShowPendencias = PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteVisualizarPendenciasNaInicializacao, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.MODULO);
+            allowShowPendencias = PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteVisualizarPendenciasNaInicializacao, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
         }
 
         public void fillPendenciaSistema()
@@ -197,7 +197,7 @@ namespace MibeVio
 
                 strStatus = forceUpdate ? "Atualização concluída!" : String.Empty;
 
-                if (PermissionValidatorBLL.valPermissaoBool(Tela.AgendaInicial, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.MODULO) && Login.get.User.ExibirAgendaInicial)
+                if (PermissionValidatorBLL.valPermissaoBool(Tela.AgendaInicial, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir) && Login.get.User.ExibirAgendaInicial)
                 {
                     callAgendaMibevio();
                 }
@@ -417,7 +417,7 @@ namespace MibeVio
                     passo++;
                     strExportXML = passo + ">   Verificando NFCe em contigência";
                     progress.Report(20);
-                    execComportamento(Entity.Movimento_NFe.MODELO.NFCe, (int)Entity.Movimento_NFe.SITUACAO.CONTIGENCIA, progress);
+                    execComportamento(Entity.Movimento_NFe.MODELO.NFCe, (int)Entity.Movimento_NFe.SITUACAO.CONTINGENCIA, progress);
 
                     strExportXML = passo + ">   Verificando NFSe pendentes";
                     progress.Report(20);
@@ -443,7 +443,7 @@ namespace MibeVio
                 passo++;
                 strExportXML = passo + ">   Gerando relatório de NF-e emitidas ";
                 progress.Report(20);
-                genReport(Entity.Movimento_NFe.MODELO.NFe, new Util.Collections.DateRangeVr(datain, datafn), (int)status, tipoDataRelatorio, null, Entity.Movimento.TIPO_MOVIMENTO.SAIDAS, null, true);
+                genReport(Entity.Movimento_NFe.MODELO.NFe, new Util.Collections.DateRangeVr(datain, datafn), (int)status, tipoDataRelatorio, null, Entity.Movimento.TIPO_MOVIMENTO.SAIDA, null, true);
 
                 passo++;
                 strExportXML = passo + ">   Gerando relatório de NF-e emitidas por tipo de recebimento";
@@ -453,7 +453,7 @@ namespace MibeVio
                 passo++;
                 strExportXML = passo + ">   Gerando relatório de NF-e de saida emitidas agrupadas por CFOP";
                 progress.Report(20);
-                genReportPorCFOP(Entity.Movimento_NFe.MODELO.NFe, new Util.Collections.DateRangeVr(datain, datafn), (int)status, tipoDataRelatorio, Entity.Movimento.TIPO_MOVIMENTO.SAIDAS, null, true);
+                genReportPorCFOP(Entity.Movimento_NFe.MODELO.NFe, new Util.Collections.DateRangeVr(datain, datafn), (int)status, tipoDataRelatorio, Entity.Movimento.TIPO_MOVIMENTO.SAIDA, null, true);
                 #endregion Nfe
 
                 #region Nfce
@@ -465,7 +465,7 @@ namespace MibeVio
                 passo++;
                 strExportXML = passo + ">   Gerando relatório de NFC-e emitidas ";
                 progress.Report(20);
-                genReport(Entity.Movimento_NFe.MODELO.NFCe, new Util.Collections.DateRangeVr(datain, datafn), (int)status, tipoDataRelatorio, null, Entity.Movimento.TIPO_MOVIMENTO.SAIDAS, null, true);
+                genReport(Entity.Movimento_NFe.MODELO.NFCe, new Util.Collections.DateRangeVr(datain, datafn), (int)status, tipoDataRelatorio, null, Entity.Movimento.TIPO_MOVIMENTO.SAIDA, null, true);
 
                 passo++;
                 strExportXML = passo + ">   Gerando relatório de NFC-e emitidas por tipo de recebimento";
@@ -475,7 +475,7 @@ namespace MibeVio
                 passo++;
                 strExportXML = passo + ">   Gerando relatório de NFC-e de saida emitidas agrupadas por CFOP";
                 progress.Report(20);
-                genReportPorCFOP(Entity.Movimento_NFe.MODELO.NFCe, new Util.Collections.DateRangeVr(datain, datafn), (int)status, tipoDataRelatorio, Entity.Movimento.TIPO_MOVIMENTO.SAIDAS, null, true);
+                genReportPorCFOP(Entity.Movimento_NFe.MODELO.NFCe, new Util.Collections.DateRangeVr(datain, datafn), (int)status, tipoDataRelatorio, Entity.Movimento.TIPO_MOVIMENTO.SAIDA, null, true);
                 #endregion Nfce
 
                 #region Cfe
@@ -487,7 +487,7 @@ namespace MibeVio
                 passo++;
                 strExportXML = passo + ">   Gerando relatório de CF-e emitidas ";
                 progress.Report(20);
-                genReport(Entity.Movimento_NFe.MODELO.CFe, new Util.Collections.DateRangeVr(datain, datafn), (int)status, tipoDataRelatorio, null, Entity.Movimento.TIPO_MOVIMENTO.SAIDAS, null, true);
+                genReport(Entity.Movimento_NFe.MODELO.CFe, new Util.Collections.DateRangeVr(datain, datafn), (int)status, tipoDataRelatorio, null, Entity.Movimento.TIPO_MOVIMENTO.SAIDA, null, true);
 
                 passo++;
                 strExportXML = passo + ">   Gerando relatório de CF-e emitidas por tipo de recebimento";
@@ -497,7 +497,7 @@ namespace MibeVio
                 passo++;
                 strExportXML = passo + ">   Gerando relatório de CF-e de saida emitidas agrupadas por CFOP";
                 progress.Report(20);
-                genReportPorCFOP(Entity.Movimento_NFe.MODELO.CFe, new Util.Collections.DateRangeVr(datain, datafn), (int)status, tipoDataRelatorio, Entity.Movimento.TIPO_MOVIMENTO.SAIDAS, null, true);
+                genReportPorCFOP(Entity.Movimento_NFe.MODELO.CFe, new Util.Collections.DateRangeVr(datain, datafn), (int)status, tipoDataRelatorio, Entity.Movimento.TIPO_MOVIMENTO.SAIDA, null, true);
                 #endregion Cfe
 
                 #region Nfe Entrada
@@ -506,19 +506,19 @@ namespace MibeVio
                 progress.Report(20);
                 // Incoming XML goes to strDestinoEntrada, not the temp path. The manifest XML
                 // below goes to the temp path.
-                Movimento_NFeBLL.genXML(Login.get.Filial, Entity.Movimento.TIPO_MOVIMENTO.ENTRADAS, (int)status, datain, datafn, BotXmlBLL.strDestinoEntrada, Entity.Movimento_NFe.MODELO.NFe, tipoDataRelatorio);
+                Movimento_NFeBLL.genXML(Login.get.Filial, Entity.Movimento.TIPO_MOVIMENTO.ENTRADA, (int)status, datain, datafn, BotXmlBLL.strDestinoEntrada, Entity.Movimento_NFe.MODELO.NFe, tipoDataRelatorio);
 
                 BLL.ManifestoDestinatarioBLL.genXML(Login.get.Filial, new Util.Collections.DateRangeVr(datain, datafn), BotXmlBLL.botTempPath);
 
                 passo++;
                 strExportXML = passo + ">   Gerando relatório de NF-e de entrada";
                 progress.Report(20);
-                genReport(Entity.Movimento_NFe.MODELO.NFe, new Util.Collections.DateRangeVr(datain, datafn), (int)status, tipoDataRelatorio, null, Entity.Movimento.TIPO_MOVIMENTO.ENTRADAS, null, true);
+                genReport(Entity.Movimento_NFe.MODELO.NFe, new Util.Collections.DateRangeVr(datain, datafn), (int)status, tipoDataRelatorio, null, Entity.Movimento.TIPO_MOVIMENTO.ENTRADA, null, true);
 
                 passo++;
                 strExportXML = passo + ">   Gerando relatório de NF-e de entrada emitidas agrupadas por CFOP";
                 progress.Report(20);
-                genReportPorCFOP(Entity.Movimento_NFe.MODELO.NFe, new Util.Collections.DateRangeVr(datain, datafn), (int)status, tipoDataRelatorio, Entity.Movimento.TIPO_MOVIMENTO.ENTRADAS, null, true);
+                genReportPorCFOP(Entity.Movimento_NFe.MODELO.NFe, new Util.Collections.DateRangeVr(datain, datafn), (int)status, tipoDataRelatorio, Entity.Movimento.TIPO_MOVIMENTO.ENTRADA, null, true);
                 #endregion Nfe Entrada
 
                 #region enviando email    
@@ -659,7 +659,7 @@ namespace MibeVio
         /// also writes rel_&lt;model&gt;.pdf: outgoing notes go to the bot temp path, others to
         /// strDestinoEntrada. When filialBotXml is null, the logged-in branch is used.
         /// </summary>
-        public static byte[] genReport(Entity.Movimento_NFe.MODELO modeloNota, Util.Collections.DateRangeVr periodo, int status, Entity.Movimento_NFe.TIPO_DATA_RELATORIO tipoDataRelatorio, IEnumerable<Movimento> lo = null, Entity.Movimento.TIPO_MOVIMENTO tipo = Movimento.TIPO_MOVIMENTO.SAIDAS, Filial filialBotXml = null, bool createFile = true)
+        public static byte[] genReport(Entity.Movimento_NFe.MODELO modeloNota, Util.Collections.DateRangeVr periodo, int status, Entity.Movimento_NFe.TIPO_DATA_RELATORIO tipoDataRelatorio, IEnumerable<Movimento> lo = null, Entity.Movimento.TIPO_MOVIMENTO tipo = Movimento.TIPO_MOVIMENTO.SAIDA, Filial filialBotXml = null, bool createFile = true)
         {
             DevExpress.XtraReports.UI.XtraReport xtraReport;
             Entity.Parameters.Reports.Comercial.RelNfeEmitidaParameter nfeEmitidaParams = new Entity.Parameters.Reports.Comercial.RelNfeEmitidaParameter(filialBotXml ?? Login.get.Filial, periodo, tipo, modeloNota, status, tipoDataRelatorio)
@@ -678,7 +678,7 @@ namespace MibeVio
             if (createFile)
             {
                 string _fileName = @"\rel_" + modeloNota.ToString() + ".pdf";
-                string _filePath = (tipo.Equals(Movimento.TIPO_MOVIMENTO.SAIDAS)) ? BotXmlBLL.botTempPath + _fileName : BotXmlBLL.strDestinoEntrada + _fileName;
+                string _filePath = (tipo.Equals(Movimento.TIPO_MOVIMENTO.SAIDA)) ? BotXmlBLL.botTempPath + _fileName : BotXmlBLL.strDestinoEntrada + _fileName;
 
                 // The folder check is meant for the incoming path. If strDestinoEntrada is null,
                 // it becomes "" and Contains is always true. Directory.Exists(null) returns false,
@@ -706,7 +706,7 @@ namespace MibeVio
         {
             // Unlike the other two reports, this one always filters on authorised notes and
             // outgoing movements, whatever status is used elsewhere.
-            Entity.Parameters.Reports.Comercial.RelNfePorTipoRecebimentoParameter nfePorFormaPagto = new Entity.Parameters.Reports.Comercial.RelNfePorTipoRecebimentoParameter(filialBotXml ?? Login.get.Filial, periodo, Movimento.TIPO_MOVIMENTO.SAIDAS, modeloNota, (int)Movimento_NFe.SITUACAO.AUTORIZADA_USO, tipoDataRelatorio) { SkipValidacao = true };
+            Entity.Parameters.Reports.Comercial.RelNfePorTipoRecebimentoParameter nfePorFormaPagto = new Entity.Parameters.Reports.Comercial.RelNfePorTipoRecebimentoParameter(filialBotXml ?? Login.get.Filial, periodo, Movimento.TIPO_MOVIMENTO.SAIDA, modeloNota, (int)Movimento_NFe.SITUACAO.AUTORIZADA, tipoDataRelatorio) { SkipValidacao = true };
             Comercial.RelatorioUIs.RelVendasPorRecebimentoAgrupadoPorCaixaSource report = new Comercial.RelatorioUIs.RelVendasPorRecebimentoAgrupadoPorCaixaSource(nfePorFormaPagto);
 
             System.IO.MemoryStream ms = new System.IO.MemoryStream();
@@ -728,7 +728,7 @@ namespace MibeVio
             return ms.ToArray();
         }
 
-        public static byte[] genReportPorCFOP(Entity.Movimento_NFe.MODELO modeloNota, Util.Collections.DateRangeVr periodo, int status, Entity.Movimento_NFe.TIPO_DATA_RELATORIO tipoDataRelatorio, Movimento.TIPO_MOVIMENTO tipo = Movimento.TIPO_MOVIMENTO.SAIDAS, Filial filialBotXml = null, bool createFile = true)
+        public static byte[] genReportPorCFOP(Entity.Movimento_NFe.MODELO modeloNota, Util.Collections.DateRangeVr periodo, int status, Entity.Movimento_NFe.TIPO_DATA_RELATORIO tipoDataRelatorio, Movimento.TIPO_MOVIMENTO tipo = Movimento.TIPO_MOVIMENTO.SAIDA, Filial filialBotXml = null, bool createFile = true)
         {
             Entity.Parameters.Reports.Comercial.RelNfePorCfopParameter nfePorCfopParameter = new Entity.Parameters.Reports.Comercial.RelNfePorCfopParameter(filialBotXml ?? Login.get.Filial, periodo, tipo, modeloNota, status, tipoDataRelatorio) { SkipValidacao = true };
             Comercial.SaidaUIs.NFe_CFOP_ReportUI_Source report = new Comercial.SaidaUIs.NFe_CFOP_ReportUI_Source(nfePorCfopParameter);
@@ -744,7 +744,7 @@ namespace MibeVio
                 // incoming CFOP reports for NF-e do not overwrite each other.
                 string _fileName = @"\relPorCFOP_" + tipo.ToString() + "_" + modeloNota.ToString() + ".pdf";
 
-                using (System.IO.FileStream fsEntrada = new System.IO.FileStream((tipo.Equals(Movimento.TIPO_MOVIMENTO.SAIDAS)) ? BotXmlBLL.botTempPath + _fileName : BotXmlBLL.strDestinoEntrada + _fileName, System.IO.FileMode.Create, System.IO.FileAccess.Write))
+                using (System.IO.FileStream fsEntrada = new System.IO.FileStream((tipo.Equals(Movimento.TIPO_MOVIMENTO.SAIDA)) ? BotXmlBLL.botTempPath + _fileName : BotXmlBLL.strDestinoEntrada + _fileName, System.IO.FileMode.Create, System.IO.FileAccess.Write))
                 {
                     byte[] bytes = new byte[ms.Length];
                     ms.Read(bytes, 0, (int)ms.Length);
@@ -760,7 +760,7 @@ namespace MibeVio
         /// Writes the NFS-e listing PDF for the current datain–datafn fields. It always writes a
         /// file and returns nothing.
         /// </summary>
-        private void genReportNfseEmitidas(Entity.Movimento_NFe.MODELO modeloNota, Movimento.TIPO_MOVIMENTO tipo = Movimento.TIPO_MOVIMENTO.SAIDAS)
+        private void genReportNfseEmitidas(Entity.Movimento_NFe.MODELO modeloNota, Movimento.TIPO_MOVIMENTO tipo = Movimento.TIPO_MOVIMENTO.SAIDA)
         {
             Entity.Parameters.Reports.Comercial.RelNfseParameter nfePorFormaPagto = new Entity.Parameters.Reports.Comercial.RelNfseParameter(Login.get.Filial, new Util.Collections.DateRangeVr(datain, datafn), tipo, modeloNota, status, tipoDataRelatorio) { SkipValidacao = true };
             Comercial.SaidaUIs.NFSeReportSource report = new Comercial.SaidaUIs.NFSeReportSource(nfePorFormaPagto);
@@ -772,7 +772,7 @@ namespace MibeVio
 
             string _fileName = @"\relListagem" + modeloNota.ToString() + ".pdf";
 
-            using (System.IO.FileStream fsEntrada = new System.IO.FileStream((tipo.Equals(Movimento.TIPO_MOVIMENTO.SAIDAS)) ? BotXmlBLL.botTempPath + _fileName : BotXmlBLL.strDestinoEntrada + _fileName, System.IO.FileMode.Create, System.IO.FileAccess.Write))
+            using (System.IO.FileStream fsEntrada = new System.IO.FileStream((tipo.Equals(Movimento.TIPO_MOVIMENTO.SAIDA)) ? BotXmlBLL.botTempPath + _fileName : BotXmlBLL.strDestinoEntrada + _fileName, System.IO.FileMode.Create, System.IO.FileAccess.Write))
             {
                 byte[] bytes = new byte[ms.Length];
                 ms.Read(bytes, 0, (int)ms.Length);
@@ -920,7 +920,7 @@ namespace MibeVio
                 if (diasParaVencimento <= 7)
                 {
                     CommonVr.hideSplashScreen();
-                    if (PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.Nao_Exibir_Aviso_Vencimento, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.MODULO) || diasParaVencimento < 0)
+                    if (PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.Nao_Exibir_Aviso_Vencimento, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir) || diasParaVencimento < 0)
                     {
                         Configuracoes.LiberacaoUIs.Liberacao_AvisoUI aviso = new Configuracoes.LiberacaoUIs.Liberacao_AvisoUI(diasParaVencimento) { Owner = this };
                         aviso.ShowDialog();
@@ -1401,7 +1401,7 @@ namespace MibeVio
         {
             try
             {
-                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteAbrirBackup, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.MODULO);
+                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteAbrirBackup, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
                 openProgramExterno("ProgramaBackup", validUser: false);
             }
             catch (Exception ex)
@@ -1414,7 +1414,7 @@ namespace MibeVio
         {
             try
             {
-                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteAbrirBuscaPreco, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.MODULO);
+                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteAbrirBuscaPreco, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
                 openProgramExterno("BuscaPreco", Entity.Login.get.Filial.Codigo, Login.get.User.Ide, "-l");
             }
             catch (Exception ex)
@@ -1427,7 +1427,7 @@ namespace MibeVio
         {
             try
             {
-                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteAbrirBridge, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.MODULO);
+                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteAbrirBridge, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
                 openProgramExterno("Bridge");
             }
             catch (Exception ex)
@@ -1440,7 +1440,7 @@ namespace MibeVio
         {
             try
             {
-                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteAbrirImportarArquivoTexto, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.MODULO);
+                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteAbrirImportarArquivoTexto, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
                 openProgramExterno("ImportarArquivoTexto");
             }
             catch (Exception ex)
@@ -1453,7 +1453,7 @@ namespace MibeVio
         {
             try
             {
-                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteAbrirPDV, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.MODULO);
+                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteAbrirPDV, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
                 openProgramExterno("PDV");
             }
             catch (Exception ex)
@@ -1482,7 +1482,7 @@ namespace MibeVio
         {
             try
             {
-                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteAbrirUtilitarioBanco, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.MODULO);
+                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteAbrirUtilitarioBanco, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
                 openProgramExterno("UtilitarioBD");
             }
             catch (Exception ex)
@@ -1495,7 +1495,7 @@ namespace MibeVio
         {
             try
             {
-                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteAbrirMonitorKds, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.MODULO);
+                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteAbrirMonitorKds, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
                 openProgramExterno("MonitorKds");
             }
             catch (Exception ex)
@@ -1508,7 +1508,7 @@ namespace MibeVio
         {
             try
             {
-                PermissionValidatorBLL.valPermissaoNegativa(Entity.Tela.NaoPermiteAbrirCatraca, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.MODULO);
+                PermissionValidatorBLL.valPermissaoNegativa(Entity.Tela.NaoPermiteAbrirCatraca, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
                 openProgramExterno("Catraca", Entity.Login.get.Filial.Codigo, Entity.Login.get.User.Ide, "-l", validUser: true);
             }
             catch (Exception ex)
@@ -1629,7 +1629,7 @@ namespace MibeVio
                 // The module needs its own serial for this branch. The serial is checked before
                 // the permission.
                 if (KeysBLL.getSerial(Keys.TIPO.sintegra, Login.get.Filial).Serie.isEmpty()) throw new Util.Exceptions.ExceptionFP("Não foi encontrado serial para o módulo do Sintegra, verifique!");
-                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteAbrirSintegra, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.MODULO);
+                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteAbrirSintegra, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
                 openProgramExterno("Sintegra", Login.get.Filial.Codigo, Login.get.User.Ide, "-l", validUser: true);
             }
             catch (Exception ex)
@@ -1848,7 +1848,7 @@ namespace MibeVio
             try
             {
                 bResult.Content = String.Empty;
-                PermissionValidatorBLL.valPermissao(Tela.AgendaInicial, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.MODULO);
+                PermissionValidatorBLL.valPermissao(Tela.AgendaInicial, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
                 callAgendaMibevio();
             }
             catch (Exception ex)
@@ -1927,7 +1927,7 @@ namespace MibeVio
         {
             try
             {
-                PermissionValidatorBLL.valPermissao(Tela.PermiteAcessarModuloRelatorio, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.FUNCIONARIO);
+                PermissionValidatorBLL.valPermissao(Tela.PermiteAcessarModuloRelatorio, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar);
                 fillMenuRelatorio();
             }
             catch (Exception ex)
@@ -1942,7 +1942,7 @@ namespace MibeVio
 
             // Without the permission the tree is set to an empty list, which hides menus from an
             // earlier user.
-            if (PermissionValidatorBLL.valPermissaoBool(Entity.Tela.PermiteAcessarModuloRelatorio, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.FUNCIONARIO))
+            if (PermissionValidatorBLL.valPermissaoBool(Entity.Tela.PermiteAcessarModuloRelatorio, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar))
             {
                 lo.Add(BLL.Reports.MenuReportItemBLL.createMenuFavorito());
                 lo.AddRange(BLL.Reports.MenuReportItemBLL.createMenuReport());
@@ -1981,7 +1981,7 @@ namespace MibeVio
             try
             {
                 bResult.Content = String.Empty;
-                PermissionValidatorBLL.valPermissao(Entity.Tela.AcessarTelaCalendarioContas, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.FUNCIONARIO);
+                PermissionValidatorBLL.valPermissao(Entity.Tela.AcessarTelaCalendarioContas, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar);
                 var cal = new MibeVio.Financeiro.CalendarioUIs.CalendarioUI();
                 cal.Show();
             }
@@ -2010,7 +2010,7 @@ namespace MibeVio
             try
             {
                 bResult.Content = String.Empty;
-                PermissionValidatorBLL.valPermissaoNegativa(Entity.Tela.Benchmark, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.MODULO);
+                PermissionValidatorBLL.valPermissaoNegativa(Entity.Tela.Benchmark, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
 
                 GeneralUIs.BenchmarkUI benchmarkUI = new GeneralUIs.BenchmarkUI();
                 benchmarkUI.Show();
@@ -2108,7 +2108,7 @@ namespace MibeVio
             try
             {
                 if (KeysBLL.getSerial(Keys.TIPO.sped, Login.get.Filial).Serie.isEmpty()) throw new Util.Exceptions.ExceptionFP("Não foi encontrado serial para o módulo do SPED, verifique!");
-                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteAbrirSped, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.MODULO);
+                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteAbrirSped, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
                 openProgramExterno("SPED", Login.get.Filial.Codigo, Login.get.User.Ide, "-l", validUser: true);
             }
             catch (Exception ex)

@@ -38,7 +38,7 @@ namespace BLL
             if (obj.DataValidade.isNotDefaultDate() && obj.DataProducao > obj.DataValidade)
                 throw new ExceptionFP("A data de produção não pode ser maior que a data de validade");
 
-            PermissionValidatorBLL.valPermissao(Tela.OrdemProducao, PermissionValidatorEnumerators.TipoPermissionEnumerator.Editar);
+            PermissionValidatorBLL.valPermissao(Tela.OrdemProducao, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
         }
 
         public static void isEfetivado(Producao producao)
@@ -631,7 +631,7 @@ namespace BLL
                 movimento.Ide = Guid.NewGuid();
                 movimento.Filial__Codigo = producao.Filial__Codigo;
                 movimento.Sequencia = producao.Sequencia;
-                movimento.Tipo = Movimento.TIPO_MOVIMENTO.PRODUCAO.toStringDescription();
+                movimento.Tipo = Movimento.TIPO_MOVIMENTO.Producao.toStringDescription();
                 movimento.Tipo_Operacao = Operacao.TIPO.PRODUCAO.toStringDescription();
                 movimento.Operador = Login.get.User;
                 movimento.Vendedor = Login.get.User;
@@ -721,7 +721,7 @@ namespace BLL
 
             if (!obj.ItensAtivos.Sum(i => i.Qtde).Equals(100))
             {
-                PermissionValidatorBLL.valPermissao(Tela.PermiteDesagregacaoParcial, PermissionValidatorEnumerators.TipoPermissionEnumerator.Desagregacao);
+                PermissionValidatorBLL.valPermissao(Tela.PermiteDesagregacaoParcial, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
             }
         }
 
@@ -755,7 +755,7 @@ namespace BLL
             movimento.Ide = Guid.NewGuid();
             movimento.Filial__Codigo = Login.get.Filial.Codigo;
             movimento.Sequencia = FilialBLL.upLastSequencia(0);
-            movimento.Tipo = Movimento.TIPO_MOVIMENTO.DESAGREGACAO.toStringDescription();
+            movimento.Tipo = Movimento.TIPO_MOVIMENTO.Producao.toStringDescription();
             movimento.Operacao = operacao;
             movimento.Tipo_Operacao = operacao.Tipo;
             movimento.Operador = movimento.Vendedor = Login.get.User;

@@ -162,8 +162,8 @@ namespace MibeVio.Estoque
             // The bridge-mode block and the access permission are checked before anything is
             // loaded. The access is logged only after the permission check has passed.
             CommonBLL.verifBlockedByModoBridge();
-            PermissionValidatorBLL.valPermissao(Tela.Produto, PermissionValidatorEnumerators.TipoPermissionEnumerator.Acesso);
-            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Acesso,
+            PermissionValidatorBLL.valPermissao(Tela.Produto, PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar);
+            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar,
                 Tela.Produto.logAcessou(), Tela.Produto, false);
 
             // The window is its own binding source, so public members such as Filiais and
@@ -173,7 +173,7 @@ namespace MibeVio.Estoque
             currentTab = tabBasico.Name;
 
             config = ProdutoConfigBLL.get();
-            configHistorico = MovimentoConfigBLL.get(Entity.Configs.MovimentoConfig.WINDOWS_MOVIMENTO_CONFIG.PRODUTO);
+            configHistorico = MovimentoConfigBLL.get(Entity.Configs.MovimentoConfig.WINDOWS_MOVIMENTO_CONFIG.HISTORICO_PRODUTO);
             // The default cost table configuration is validated before the promotion table list is
             // filled.
             BLL.Configs.Tabela_Preco_ConfigBLL.valTabelaCustoPadraoConfigurada();

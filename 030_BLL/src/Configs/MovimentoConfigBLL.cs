@@ -26,7 +26,7 @@ namespace BLL.Configs
         public static void validateAndAddField(Entity.Configs.MovimentoConfig obj, Object row, DevExpress.Xpf.Grid.GridRowValidationEventArgs e)
         {
             Entity.LayoutImpressaoField field = row as Entity.LayoutImpressaoField;
-            field.Grupo = Entity.LayoutImpressao.GRUPO.ITEM.toInt();
+            field.Grupo = Entity.LayoutImpressao.GRUPO.ITENS.toInt();
             field.LayoutImpressao__Ide = obj.getIdeDefault();
             field.Linha = 1;
             
@@ -111,7 +111,7 @@ namespace BLL.Configs
         {
             // Permission is checked before the transaction opens, so a denied user causes no
             // database work.
-            PermissionValidatorBLL.valPermissao(Entity.Tela.SaidasViewConfig, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.UPDATE);
+            PermissionValidatorBLL.valPermissao(Entity.Tela.SaidasViewConfig, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
             try
             {
                 DALCore.Databases.DbHelper.instance.BeginTransaction();
@@ -124,7 +124,7 @@ namespace BLL.Configs
 
                 // The log entry is written inside the transaction, so it is rolled back together
                 // with the fields if the commit fails.
-                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.UPDATE, Entity.Tela.SaidasViewConfig.logGravou("SaidasViewConfig"), Entity.Tela.SaidasViewConfig);
+                LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar, Entity.Tela.SaidasViewConfig.logGravou("SaidasViewConfig"), Entity.Tela.SaidasViewConfig);
 
                 DALCore.Databases.DbHelper.instance.Commit();
             }

@@ -22,7 +22,7 @@ namespace Tests.BLL.Com
             var venda = loja.venda((loja.produto("CANETA"), 2m, 10m));
 
             var sel = MovimentoBLL.get(venda.Ide);
-            sel.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFE;
+            sel.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFe;
             MovimentoBLL.isValidSendDfe(sel);
             sel.isValidNF();
             MovimentoBLL.saveNfeTransaction(sel, false);
@@ -45,7 +45,7 @@ namespace Tests.BLL.Com
             var venda = loja.venda((loja.produto("CADERNO"), 1m, 30m));
 
             var sel = MovimentoBLL.get(venda.Ide);
-            sel.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFCE;
+            sel.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFCe;
             MovimentoBLL.saveNfeTransaction(sel, false);
 
             var lida = MovimentoBLL.get(venda.Ide);

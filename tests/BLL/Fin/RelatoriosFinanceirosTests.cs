@@ -35,7 +35,7 @@ namespace Tests.BLL.Fin
             // RelAnaliseFinanceiraUI.callFluxoCaixaEfetivadoDetalhado
             var parametro = new RelAnaliseFinanceiraCaixaEfetivadoDetalhadoParameter(0, Login.get.Filial, new DateRangeVr(DateTime.Today, DateTime.Today))
             {
-                Situacao = Financeiro_Conta.SITUACAO.FECHADA.toStringDescription(), CliFor = cliente, PlanoConta = new PlanoConta1()
+                Situacao = Financeiro_Conta.SITUACAO.QUITADA.toStringDescription(), CliFor = cliente, PlanoConta = new PlanoConta1()
             };
             Assert.Equal(60m, RelFluxoCaixaBLL.listEfetivado(parametro).Sum(i => i.Valor_Quitado));
         }
@@ -112,7 +112,7 @@ namespace Tests.BLL.Fin
             decimal[] aberto(string tipo = "T", AdministradoraCartao adm = null, List<string> parcelamentos = null,
                 Financeiro_Conta.FILTRO_CARTAO tipoCartao = Financeiro_Conta.FILTRO_CARTAO.TODOS, Cidades cidade = null, BandeiraCartao bandeira = null) =>
                 RelRecebiveisBLL.listAberto(new RecebivelAbertoPorVencimentoRelatorioParameter(Login.get.Filial, new DateRangeVr(DateTime.Today, DateTime.Today.AddDays(10)), new Funcionario(),
-                    adm ?? new AdministradoraCartao(), Financeiro_Conta.SITUACAO.Aberta.toStringDescription(), 0, tipo, parcelamentos ?? new List<string>(), (int)tipoCartao, false,
+                    adm ?? new AdministradoraCartao(), Financeiro_Conta.SITUACAO.ABERTA.toStringDescription(), 0, tipo, parcelamentos ?? new List<string>(), (int)tipoCartao, false,
                     new PlanoConta1(), RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO.NONE, cidade ?? new Cidades(), new Cli_For(), bandeira ?? new BandeiraCartao()))
                 .Select(i => i.Valor).OrderBy(i => i).ToArray();
 

@@ -40,12 +40,12 @@ namespace MibeVio.Comercial.OrdemServicoUIs
             InitializeComponent();
 
             // Checks permission before the access log and before any data is loaded.
-            PermissionValidatorBLL.valPermissao(Tela.OrdemServicoViewConfig, TipoPermissionEnumerator.ACESSAR, null);
-            LogBLL.save(TipoPermissionEnumerator.ACESSAR, Tela.OrdemServicoViewConfig.logAcessou(), Tela.OrdemServicoViewConfig, false);
+            PermissionValidatorBLL.valPermissao(Tela.OrdemServicoViewConfig, TipoPermissionEnumerator.Permitir, null);
+            LogBLL.save(TipoPermissionEnumerator.Permitir, Tela.OrdemServicoViewConfig.logAcessou(), Tela.OrdemServicoViewConfig, false);
 
 
             // Overwritten by fillForm below; this only gives objFields a value before the load.
-            objFields = new Entity.Configs.MovimentoConfig(MovimentoConfig.WINDOWS_MOVIMENTO_CONFIG.PRODUTO);
+            objFields = new Entity.Configs.MovimentoConfig(MovimentoConfig.WINDOWS_MOVIMENTO_CONFIG.HISTORICO_PRODUTO);
 
 
             this.fields = FieldBLL.createListFields(Field.TipoFields.PRODUTO);
@@ -58,15 +58,15 @@ namespace MibeVio.Comercial.OrdemServicoUIs
         private void fillForm()
         {
             // Always reloaded from storage, so any unsaved changes in objFields are dropped.
-            objFields = MovimentoConfigBLL.get(MovimentoConfig.WINDOWS_MOVIMENTO_CONFIG.PRODUTO);
+            objFields = MovimentoConfigBLL.get(MovimentoConfig.WINDOWS_MOVIMENTO_CONFIG.HISTORICO_PRODUTO);
             fillGrids();
         }
 
         private void fillGrids()
         {
-            // Only active fields in the PRODUTO group are shown; inactive or other-group entries
+            // Only active fields in the ITEMS_CAB group are shown; inactive or other-group entries
             // stay in objFields.Fields and are still saved.
-            itemsProd = new ObservableCollection<LayoutImpressaoField>(objFields.Fields.FindAll(i => i.Grupo.Equals(LayoutImpressao.GRUPO.PRODUTO.toInt()) && i.Status.Equals(Util.Enumerators.Registro.Status.ATIVO.toInt())));
+            itemsProd = new ObservableCollection<LayoutImpressaoField>(objFields.Fields.FindAll(i => i.Grupo.Equals(LayoutImpressao.GRUPO.ITEMS_CAB.toInt()) && i.Status.Equals(Util.Enumerators.Registro.Status.ATIVO.toInt())));
 
             gridControl.ItemsSource = itemsProd;
             gridControl.RefreshData();

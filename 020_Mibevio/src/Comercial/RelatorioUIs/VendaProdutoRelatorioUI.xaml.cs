@@ -141,7 +141,7 @@ namespace MibeVio.Comercial.RelatorioUIs
             InitializeComponent();
             App.valCurrentUserActive();
             BLL.PermissionValidatorBLL.valPermissao(Tela.Saida_Rel_Vendas);
-            LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.ACESSOU, Tela.Saida_Rel_Vendas.logAcessou(), Tela.Saida_Rel_Vendas, false);
+            LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, Tela.Saida_Rel_Vendas.logAcessou(), Tela.Saida_Rel_Vendas, false);
             selFilial = new Filial();
             selOperacao = new List<Operacao>();
             cbTipo_Data.fillFrom_TIPO_DATA_COMPLETO();
@@ -1755,7 +1755,7 @@ namespace MibeVio.Comercial.RelatorioUIs
         /// </summary>
         private void callClienteSearch(string start_filtro)
         {
-            using (Cliente_SearchUI child = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.CLIENTE_FORNECEDOR, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.COMERCIAL, null, true))
+            using (Cliente_SearchUI child = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.CLIENTE_FORNECEDOR, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.SAIDAS, null, true))
             {
                 child.Owner = this;
                 child.ShowDialog();
@@ -1786,7 +1786,7 @@ namespace MibeVio.Comercial.RelatorioUIs
         /// </summary>
         private void callSearchFornecedor(string start_filtro)
         {
-            using (Cliente_SearchUI child = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.FORNECEDOR, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.ESTOQUE))
+            using (Cliente_SearchUI child = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.FORNECEDOR, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.OUTROS))
             {
                 child.ShowDialog();
                 selFornecedor = child.selectedObject;

@@ -55,7 +55,7 @@ namespace MibeVio.Comercial.SaidaUIs
         {
             try
             {
-                using (ProdutoSearchUI UI = new ProdutoSearchUI(this.txtCodigo.getStringValue(), superBuscaProdutoParameter, Produto_Search_Config.WINDOWS_PROD_SEARCH.ADD_ITENS, false, tabelaPrecoIdeSelectedDefault: this.cbxTabela.toObj<TabelaPreco>().Ide)
+                using (ProdutoSearchUI UI = new ProdutoSearchUI(this.txtCodigo.getStringValue(), superBuscaProdutoParameter, Produto_Search_Config.WINDOWS_PROD_SEARCH.SAIDA, false, tabelaPrecoIdeSelectedDefault: this.cbxTabela.toObj<TabelaPreco>().Ide)
                 {
                     Owner = this
                 })
@@ -281,7 +281,7 @@ namespace MibeVio.Comercial.SaidaUIs
                 // The password prompt runs after the item is built but before the tax dialog; a
                 // failure here throws into the catch and rolls the movement back.
                 if (selProduto.ExigeSenha &&
-                    PermissionValidatorBLL.valPermissaoNegativaObrigatoriedadeBool(Tela.LiberarProdutoComSenha, PermissionValidatorEnumerators.TipoPermissionEnumerator.Saida))
+                    PermissionValidatorBLL.valPermissaoNegativaObrigatoriedadeBool(Tela.LiberarProdutoComSenha, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir))
                     callExigeSenhaUser(Tela.LiberarProdutoComSenha);
 
                 var UI = new SaidaUILancarImposto(movProd, this.movimento) { Owner = this };
@@ -487,7 +487,7 @@ namespace MibeVio.Comercial.SaidaUIs
 
         private void saveLogCancelamento(string msg)
         {
-            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Saida, String.Format("{0} {1} Ide {2}", msg, movimento.Filial__Codigo, movimento.Ide), Tela.Cancelar_NFCe);
+            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, String.Format("{0} {1} Ide {2}", msg, movimento.Filial__Codigo, movimento.Ide), Tela.Cancelar_NFCe);
         }
 
         private void validSequencia()
@@ -630,9 +630,9 @@ namespace MibeVio.Comercial.SaidaUIs
             {
                 validSequencia();
 
-                OperacaoBLL.validEnviar(Movimento_NFe.MODELO.NFce, movimento);
+                OperacaoBLL.validEnviar(Movimento_NFe.MODELO.NFCe, movimento);
 
-                movimento.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFce;
+                movimento.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFCe;
 
                 if (movimento.Dados_NFe.NFe_Situacao.isEmpty() || movimento.Dados_NFe.isPendente())
                 {

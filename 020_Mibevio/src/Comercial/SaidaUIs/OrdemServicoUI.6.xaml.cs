@@ -210,7 +210,7 @@ namespace MibeVio.Comercial.SaidaUIs
             {
                 // The search window is disposed on leaving the using block. Owner keeps it modal
                 // over this window.
-                using (CRM.Cliente_SearchUI ulfCliComissao1 = new CRM.Cliente_SearchUI(txtClienteComissao1.getStringValue(), Cli_For.TIPO.Cliente, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.Cliente, null, true) { Owner = this })
+                using (CRM.Cliente_SearchUI ulfCliComissao1 = new CRM.Cliente_SearchUI(txtClienteComissao1.getStringValue(), Cli_For.TIPO.Cliente, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.PADRAO, null, true) { Owner = this })
                 {
                     ulfCliComissao1.ShowDialog();
                     // The selected object is assigned whatever way the dialog was closed.
@@ -266,7 +266,7 @@ namespace MibeVio.Comercial.SaidaUIs
             {
                 // The search window is disposed on leaving the using block. Owner keeps it modal
                 // over this window.
-                using (CRM.Cliente_SearchUI ulfCliComissao2 = new CRM.Cliente_SearchUI(txtClienteComissao2.getStringValue(), Cli_For.TIPO.Cliente, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.Cliente, null, true) { Owner = this })
+                using (CRM.Cliente_SearchUI ulfCliComissao2 = new CRM.Cliente_SearchUI(txtClienteComissao2.getStringValue(), Cli_For.TIPO.Cliente, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.PADRAO, null, true) { Owner = this })
                 {
                     ulfCliComissao2.ShowDialog();
                     // The selected object is assigned whatever way the dialog was closed.
@@ -343,17 +343,17 @@ namespace MibeVio.Comercial.SaidaUIs
         /// NFC-e and CF-e take the print-access-key setting. NF-e passes false for it and takes the
         /// automatic e-mail setting instead.
         /// </summary>
-        private void biEnviarNFCe_ItemClick(object sender, ItemClickEventArgs e) => enviarDocFiscal(Movimento_NFe.MODELO._65, configTela.PrintChaveAcesso);
+        private void biEnviarNFCe_ItemClick(object sender, ItemClickEventArgs e) => enviarDocFiscal(Movimento_NFe.MODELO.NFCe, configTela.PrintChaveAcesso);
 
-        private void biEnviarNFe_ItemClick(object sender, ItemClickEventArgs e) => enviarDocFiscal(Movimento_NFe.MODELO._55, false, configTela.EnvioEmailAutomaticamenteNFe);
+        private void biEnviarNFe_ItemClick(object sender, ItemClickEventArgs e) => enviarDocFiscal(Movimento_NFe.MODELO.NFe, false, configTela.EnvioEmailAutomaticamenteNFe);
 
-        private void biEnviarCFeSat_ItemClick(object sender, ItemClickEventArgs e) => enviarDocFiscal(Movimento_NFe.MODELO._59, configTela.PrintChaveAcesso);
+        private void biEnviarCFeSat_ItemClick(object sender, ItemClickEventArgs e) => enviarDocFiscal(Movimento_NFe.MODELO.CFe, configTela.PrintChaveAcesso);
 
-        private void biCancelarNFCe_ItemClick(object sender, ItemClickEventArgs e) => cancelarDocFiscal(Movimento_NFe.MODELO._65, Tela.Cancelar_NFCe, strCancelaNFCe);
+        private void biCancelarNFCe_ItemClick(object sender, ItemClickEventArgs e) => cancelarDocFiscal(Movimento_NFe.MODELO.NFCe, Tela.Cancelar_NFCe, strCancelaNFCe);
 
-        private void biCancelarNFe_ItemClick(object sender, ItemClickEventArgs e) => cancelarDocFiscal(Movimento_NFe.MODELO._55, Tela.Cancelar_NFe, strCancelaNFe);
+        private void biCancelarNFe_ItemClick(object sender, ItemClickEventArgs e) => cancelarDocFiscal(Movimento_NFe.MODELO.NFe, Tela.Cancelar_NFe, strCancelaNFe);
 
-        private void biCancelarCFeSat_ItemClick(object sender, ItemClickEventArgs e) => cancelarDocFiscal(Movimento_NFe.MODELO._59, Tela.Cancelar_CFe, strCancelaCFe);
+        private void biCancelarCFeSat_ItemClick(object sender, ItemClickEventArgs e) => cancelarDocFiscal(Movimento_NFe.MODELO.CFe, Tela.Cancelar_CFe, strCancelaCFe);
 
         private void biPrintNFe_ItemClick(object sender, ItemClickEventArgs e) => printNFe();
 

@@ -173,7 +173,7 @@ namespace MibeVio.Comercial.SaidaUIs
             this.fillCampoPersonalizado();
             // Whether the payment-method filter can be edited depends on this permission check,
             // which is made against a null Funcionario.
-            this.cbFormaPagamento.IsEnabled = BLL.PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoFiltrarFormaPagamentoBuscaMovimento, PermissionValidatorEnumerators.TipoPermissionEnumerator.OPERACAO, (Funcionario)null);
+            this.cbFormaPagamento.IsEnabled = BLL.PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoFiltrarFormaPagamentoBuscaMovimento, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, (Funcionario)null);
         }
 
         /// <summary>
@@ -263,7 +263,7 @@ namespace MibeVio.Comercial.SaidaUIs
 
         private void callSearchCliente(string start_filtro)
         {
-            using (Cliente_SearchUI clienteSearchUi = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.CLIENTE, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.CLIENTE_SAIDA, (Saida_Config)null, true))
+            using (Cliente_SearchUI clienteSearchUi = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.CLIENTE, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.SAIDAS, (Saida_Config)null, true))
             {
                 clienteSearchUi.ShowDialog();
                 this.selCliente = clienteSearchUi.selectedObject;

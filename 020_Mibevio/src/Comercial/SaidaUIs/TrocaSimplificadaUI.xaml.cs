@@ -82,7 +82,7 @@ namespace MibeVio.Comercial.SaidaUIs
             // never shown.
             if (isClienteDevolucaoObrigatorio && obj.Cli_For__Ide.Equals(clientePadraoIde))
             {
-                MibeVio.CRM.Cliente_SearchUI f = new MibeVio.CRM.Cliente_SearchUI(new Cli_For(), obj, false, false, Cli_For.TIPO.CLIENTE, Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.TELA_RECEBIMENTO, false);
+                MibeVio.CRM.Cliente_SearchUI f = new MibeVio.CRM.Cliente_SearchUI(new Cli_For(), obj, false, false, Cli_For.TIPO.CLIENTE, Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.SAIDAS, false);
                 if (f.ShowDialog().Value)
                 {
                     this.clienteDevolucao = f.selectedObject;
@@ -102,14 +102,14 @@ namespace MibeVio.Comercial.SaidaUIs
             selProduto = new Produto();
 
             tabelaPadraoPDV = tabela;
-            selTabelaPreco = TabelaPrecoBLL.listAll(mostrarCusto && PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteVerPrecoDeCustoProduto, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.BOTAO, null), false, true, true);
+            selTabelaPreco = TabelaPrecoBLL.listAll(mostrarCusto && PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteVerPrecoDeCustoProduto, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, null), false, true, true);
             cbxTabela.ItemsSource = this.selTabelaPreco;
             cbxTabela.RefreshData();
 
             fieldVendedor.Funcionario = objOriginal.Vendedor;
             fieldVendedor2.fromFuncionarioForComissao(objOriginal.Vendedor2);
             fieldVendedor.IsEnabled = fieldVendedor2.IsEnabled =
-                PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteAlterarVendedorTrocaRapida, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.BOTAO, null);
+                PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteAlterarVendedorTrocaRapida, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, null);
 
             fillForm();
             // An existing exchange that already has items opens directly on the manual-items
@@ -220,7 +220,7 @@ namespace MibeVio.Comercial.SaidaUIs
 
             // The item-entry area appears only with the manual exchange permission, or when
             // permission checks are skipped.
-            lygItemAdd.Visibility = PermissionValidatorBLL.valPermissaoBool(Tela.TrocaAvulsa, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.BOTAO) || skipValidPermissao ? Visibility.Visible : Visibility.Collapsed;
+            lygItemAdd.Visibility = PermissionValidatorBLL.valPermissaoBool(Tela.TrocaAvulsa, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir) || skipValidPermissao ? Visibility.Visible : Visibility.Collapsed;
         }
         #endregion
         #region "Eventos Mov."
@@ -231,7 +231,7 @@ namespace MibeVio.Comercial.SaidaUIs
             try
             {
                 bStatus.Content = string.Empty;
-                using (ProdutoSearchUI f = new ProdutoSearchUI(txtCodigo.DisplayText, superBuscaProdutoParameter, Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.TELA_TROCA_RAPIDA, false, cbxTabela.toObj<TabelaPreco>().Ide))
+                using (ProdutoSearchUI f = new ProdutoSearchUI(txtCodigo.DisplayText, superBuscaProdutoParameter, Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.VENDA_RAPIDA, false, cbxTabela.toObj<TabelaPreco>().Ide))
                 {
                     f.ShowDialog();
                     selProduto = f.selectedObject;
@@ -574,7 +574,7 @@ namespace MibeVio.Comercial.SaidaUIs
                 TabelaPreco tabela = (TabelaPreco)cbxTabela.SelectedItem;
                 // Products that require a password need an authorizing user unless the current
                 // user is exempt. A refusal throws and the item is not added.
-                if (selProduto.ExigeSenha && PermissionValidatorBLL.valPermissaoNegativaObrigatoriedadeBool(Tela.LiberarProdutoComSenha, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.BOTAO))
+                if (selProduto.ExigeSenha && PermissionValidatorBLL.valPermissaoNegativaObrigatoriedadeBool(Tela.LiberarProdutoComSenha, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir))
                     callExigeSenhaUser(Tela.LiberarProdutoComSenha);
                 MovimentoBLL.addTradeItem(this.selObjTroca, this.selProduto, this.selObjTroca.Vendedor, this.txtQtde.getDecimalValue(), this.txtValor_Unit.getDecimalValue(), tabela, this.selComposicao, 0, selObjTroca.Vendedor2);
                 fillListProdutos();
@@ -589,7 +589,7 @@ namespace MibeVio.Comercial.SaidaUIs
 
         public void callExigeSenhaUser(Tela telaPermissao, bool validaPermissaoNegativa = false)
         {
-            Venda_RapidaUI_ExigeSenhaUser f = new Venda_RapidaUI_ExigeSenhaUser(telaPermissao, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.BOTAO, validaPermissaoNegativa);
+            Venda_RapidaUI_ExigeSenhaUser f = new Venda_RapidaUI_ExigeSenhaUser(telaPermissao, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, validaPermissaoNegativa);
             f.ShowDialog();
             this.userLiberou = f.userLiberou;
             if (!f.blnValidado) throw new ExceptionFP("Este usuário não pode executar essa função.");
@@ -1179,7 +1179,7 @@ namespace MibeVio.Comercial.SaidaUIs
         {
             try
             {
-                using (MibeVio.CRM.Cliente_SearchUI f = new MibeVio.CRM.Cliente_SearchUI(this.txtCliente.DisplayText, Cli_For.TIPO.CLIENTE, Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.TODAS, null, true))
+                using (MibeVio.CRM.Cliente_SearchUI f = new MibeVio.CRM.Cliente_SearchUI(this.txtCliente.DisplayText, Cli_For.TIPO.CLIENTE, Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.PADRAO, null, true))
                 {
                     f.ShowDialog();
                     selCliente = f.selectedObject;
@@ -1300,7 +1300,7 @@ namespace MibeVio.Comercial.SaidaUIs
         {
             try
             {
-                using (MibeVio.CRM.Cliente_SearchUI f = new MibeVio.CRM.Cliente_SearchUI(start_filtro, Cli_For.TIPO.FORNECEDOR, Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.SOMENTE_ATIVO__EXIBE_DESATIVO_LBL, null, true))
+                using (MibeVio.CRM.Cliente_SearchUI f = new MibeVio.CRM.Cliente_SearchUI(start_filtro, Cli_For.TIPO.FORNECEDOR, Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.PADRAO, null, true))
                 {
                     f.Owner = this;
                     f.ShowDialog();
@@ -1357,7 +1357,7 @@ namespace MibeVio.Comercial.SaidaUIs
         {
             try
             {
-                using (MibeVio.CRM.Cliente_SearchUI f = new MibeVio.CRM.Cliente_SearchUI(start_filtro, Cli_For.TIPO.FORNECEDOR, Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.SOMENTE_ATIVO__EXIBE_DESATIVO_LBL, null, true))
+                using (MibeVio.CRM.Cliente_SearchUI f = new MibeVio.CRM.Cliente_SearchUI(start_filtro, Cli_For.TIPO.FORNECEDOR, Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.PADRAO, null, true))
                 {
                     f.Owner = this;
                     f.ShowDialog();

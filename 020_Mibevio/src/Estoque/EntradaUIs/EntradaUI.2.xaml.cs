@@ -104,7 +104,7 @@ namespace MibeVio.Estoque.EntradaUIs
                     //Inutilizado
                     backgroundColor = new System.Windows.Media.LinearGradientBrush(System.Windows.Media.Color.FromRgb(69, 72, 77), System.Windows.Media.Color.FromRgb(0, 0, 0), new System.Windows.Point(0.5, 0.5), new System.Windows.Point(0.5, 1));
                 }
-                else if (selObject.NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.DENEGADA.toStringDescription()))
+                else if (selObject.NFe.NFe_Situacao.Equals(Movimento_NFe.SITUACAO.Denegada.toStringDescription()))
                 {
                     //denegada negada
                     backgroundColor = new System.Windows.Media.LinearGradientBrush(System.Windows.Media.Color.FromRgb(0, 0, 200), System.Windows.Media.Color.FromRgb(0, 0, 255), new System.Windows.Point(0.5, 0.5), new System.Windows.Point(0.5, 1));
@@ -217,7 +217,7 @@ namespace MibeVio.Estoque.EntradaUIs
                 MovimentoBLL.alteraVendedorObrigatorio(selObject, true, configTela.HabilitarVendedor2);
                 fillFuncionario();
             }
-            fieldVendedor.IsEnabled = fieldVendedor2.IsEnabled = selObject.Cli_For.Vendedor_Obrigatorio.Ide.isEmpty() || BLL.PermissionValidatorBLL.valPermissaoBool(Entity.Tela.Altera_Vendedor_Obrigatorio_Cliente, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.MODIFICAR, Entity.Login.get.User);
+            fieldVendedor.IsEnabled = fieldVendedor2.IsEnabled = selObject.Cli_For.Vendedor_Obrigatorio.Ide.isEmpty() || BLL.PermissionValidatorBLL.valPermissaoBool(Entity.Tela.Altera_Vendedor_Obrigatorio_Cliente, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Entity.Login.get.User);
         }
 
 
@@ -246,7 +246,7 @@ namespace MibeVio.Estoque.EntradaUIs
         /// </summary>
         private void callSearchCliente(string start_filtro)
         {
-            using (Cliente_SearchUI tela = new Cliente_SearchUI(start_filtro, Entity.Cli_For.TIPO.FORNECEDOR, Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.E, null,true))
+            using (Cliente_SearchUI tela = new Cliente_SearchUI(start_filtro, Entity.Cli_For.TIPO.FORNECEDOR, Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.OUTROS, null,true))
             {
                 bool? result = tela.ShowDialog();
                 selObject.Cli_For = tela.selectedObject;
@@ -417,7 +417,7 @@ namespace MibeVio.Estoque.EntradaUIs
 
         private void callSearchProduto(string start_filtro)
         {
-            using (ProdutoSearchUI produtoUISearch = new ProdutoSearchUI(start_filtro, superBuscaProdutoParameter, Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.MOVIMENTO_ENTRADA, false, cbxTabela.toObj<TabelaPreco>().Ide))
+            using (ProdutoSearchUI produtoUISearch = new ProdutoSearchUI(start_filtro, superBuscaProdutoParameter, Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.ENTRADA, false, cbxTabela.toObj<TabelaPreco>().Ide))
             {
                 produtoUISearch.ShowDialog();
                 selProduto = produtoUISearch.selectedObject;

@@ -204,7 +204,7 @@ namespace MibeVio.Comercial.AcertoEmprestimoUIs.Medicao
         {
             try
             {
-                using(Cliente_SearchUI ui = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.EXTERNO, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.CONSULTA_BRINDE_SIMBOLICO, null, true))
+                using(Cliente_SearchUI ui = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.EXTERNO, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.OUTROS, null, true))
                 {
                     ui.ShowDialog();
                     selCliFor = ui.selectedObject;
@@ -342,8 +342,8 @@ namespace MibeVio.Comercial.AcertoEmprestimoUIs.Medicao
             InitializeComponent();
             CommonBLL.verifBlockedByModoBridge();
 
-            PermissionValidatorBLL.valPermissao(Entity.Tela.MedicoesEmprestimo, TipoPermissionEnumerator.COM_PERMISSAO_DE_ACESSO, null);
-            LogBLL.save(TipoPermissionEnumerator.COM_PERMISSAO_DE_ACESSO, Entity.Tela.MedicoesEmprestimo.logAcessou(), Entity.Tela.MedicoesEmprestimo, false);
+            PermissionValidatorBLL.valPermissao(Entity.Tela.MedicoesEmprestimo, TipoPermissionEnumerator.Acessar, null);
+            LogBLL.save(TipoPermissionEnumerator.Acessar, Entity.Tela.MedicoesEmprestimo.logAcessou(), Entity.Tela.MedicoesEmprestimo, false);
 
             cbShortcutData.fillShortcutData();
         }

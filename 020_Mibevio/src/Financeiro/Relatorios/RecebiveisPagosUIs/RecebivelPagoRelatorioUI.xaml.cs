@@ -228,7 +228,7 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisPagosUIs
 				selCliente,
 				selFuncionario,
 				new DateRangeVr(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue()),
-				Financeiro_Conta.SITUACAO.LIQUIDADO.toStringDescription(),
+				Financeiro_Conta.SITUACAO.QUITADA.toStringDescription(),
 				selPlanoConta,
 				selCidade,
 				bandeiraCartaoSelecionada)
@@ -254,7 +254,7 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisPagosUIs
 				selCliente,
 				selFuncionario,
 				new DateRangeVr(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue()),
-				Financeiro_Conta.SITUACAO.RENEGOCIADO.toStringDescription(),
+				Financeiro_Conta.SITUACAO.RENEGOCIADA.toStringDescription(),
 				selPlanoConta,
 				selCidade,
 				bandeiraCartaoSelecionada)
@@ -278,7 +278,7 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisPagosUIs
 				selCliente,
 				selFuncionario,
 				new DateRangeVr(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue()),
-				Financeiro_Conta.SITUACAO.LIQUIDADO.toStringDescription(),
+				Financeiro_Conta.SITUACAO.QUITADA.toStringDescription(),
 				selPlanoConta,
 				selCidade,
 				bandeiraCartaoSelecionada)
@@ -302,7 +302,7 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisPagosUIs
 				selCliente,
 				selFuncionario,
 				new DateRangeVr(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue()),
-				Financeiro_Conta.SITUACAO.LIQUIDADO.toStringDescription(),
+				Financeiro_Conta.SITUACAO.QUITADA.toStringDescription(),
 				selPlanoConta,
 				selCidade,
 				bandeiraCartaoSelecionada)
@@ -327,7 +327,7 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisPagosUIs
 				selCliente,
 				selFuncionario,
 				new DateRangeVr(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue()),
-				Financeiro_Conta.SITUACAO.RENEGOCIADO.toStringDescription(),
+				Financeiro_Conta.SITUACAO.RENEGOCIADA.toStringDescription(),
 				selPlanoConta,
 				selCidade,
 				bandeiraCartaoSelecionada)
@@ -351,7 +351,7 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisPagosUIs
 				selCliente,
 				selFuncionario,
 				new DateRangeVr(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue()),
-				Financeiro_Conta.SITUACAO.LIQUIDADO.toStringDescription(),
+				Financeiro_Conta.SITUACAO.QUITADA.toStringDescription(),
 				selPlanoConta,
 				selCidade,
 				bandeiraCartaoSelecionada)
@@ -379,7 +379,7 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisPagosUIs
 				selCliente,
 				selFuncionario,
 				new DateRangeVr(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue()),
-				Financeiro_Conta.SITUACAO.LIQUIDADO.toStringDescription(),
+				Financeiro_Conta.SITUACAO.QUITADA.toStringDescription(),
 				selPlanoConta,
 				selCidade,
 				bandeiraCartaoSelecionada)
@@ -404,7 +404,7 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisPagosUIs
 				selCliente,
 				selFuncionario,
 				new DateRangeVr(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue()),
-				Financeiro_Conta.SITUACAO.LIQUIDADO.toStringDescription(),
+				Financeiro_Conta.SITUACAO.QUITADA.toStringDescription(),
 				selPlanoConta,
 				selCidade,
 				bandeiraCartaoSelecionada)
@@ -428,7 +428,7 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisPagosUIs
 				selCliente,
 				selFuncionario,
 				new DateRangeVr(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue()),
-				Financeiro_Conta.SITUACAO.LIQUIDADO.toStringDescription(),
+				Financeiro_Conta.SITUACAO.QUITADA.toStringDescription(),
 				selPlanoConta,
 				selCidade,
 				bandeiraCartaoSelecionada)
@@ -456,7 +456,7 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisPagosUIs
 				selCliente,
 				selFuncionario,
 				new DateRangeVr(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue()),
-				Financeiro_Conta.SITUACAO.LIQUIDADO.toStringDescription(),
+				Financeiro_Conta.SITUACAO.QUITADA.toStringDescription(),
 				selPlanoConta,
 				selCidade,
 				bandeiraCartaoSelecionada)
@@ -481,7 +481,7 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisPagosUIs
 				selCliente,
 				selFuncionario,
 				new DateRangeVr(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue()),
-				Financeiro_Conta.SITUACAO.LIQUIDADO.toStringDescription(),
+				Financeiro_Conta.SITUACAO.QUITADA.toStringDescription(),
 				selPlanoConta,
 				selCidade,
 				bandeiraCartaoSelecionada)
@@ -508,7 +508,7 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisPagosUIs
 				selCliente,
 				selFuncionario,
 				new DateRangeVr(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue()),
-				Financeiro_Conta.SITUACAO.LIQUIDADO.toStringDescription(),
+				Financeiro_Conta.SITUACAO.QUITADA.toStringDescription(),
 				selPlanoConta,
 				selCidade,
 				bandeiraCartaoSelecionada)
@@ -666,7 +666,7 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisPagosUIs
 		{
 			// The client search is limited to clients and uses the sales/return configuration of
 			// the search window.
-			using (var ui_search = new MibeVio.CRM.Cliente_SearchUI(start_filtro, Cli_For.TIPO.CLIENTE, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.VENDA_DEV_PAR))
+			using (var ui_search = new MibeVio.CRM.Cliente_SearchUI(start_filtro, Cli_For.TIPO.CLIENTE, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.SAIDAS))
 			{
 				ui_search.ShowDialog();
 				selCliente = ui_search.selectedObject;
