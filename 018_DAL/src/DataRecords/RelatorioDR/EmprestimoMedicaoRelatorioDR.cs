@@ -78,6 +78,63 @@ namespace DAL.DataRecords.RelatorioDR
                                         {SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, ClienteEmprestimoDR.TABLE_ALIAS, () => MovimentoEmprestimoDR.PessoaMedicao__Ide, () => ClienteEmprestimoDR.Ide, MovimentoEmprestimoDR.TABLE_ALIAS)}
                                         ";
         
+        /// <summary>
+        /// The open-loan reports (by customer, by product): each loan line still pending, with its
+        /// movement, customer and product; the line is the base table.
+        /// </summary>
+        public string selectEmAberto() => $"{MovimentoProdutoDR.allFields()}, {MovimentoDR.allFields()}, {ClienteEmprestimoDR.allFields()}, {ProdutoDR.allFields()}";
+
+        public string joinEmAberto() => $@"{SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, MovimentoDR.TABLE_ALIAS, () => MovimentoProdutoDR.Movimento__Ide, () => MovimentoDR.Ide, MovimentoProdutoDR.TABLE_ALIAS)}
+                                        {SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, ClienteEmprestimoDR.TABLE_ALIAS, () => MovimentoDR.Cli_For__Ide, () => ClienteEmprestimoDR.Ide)}
+                                        {SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, ProdutoDR.TABLE_ALIAS, () => MovimentoProdutoDR.Produto__Ide, () => ProdutoDR.Ide)}";
+
+        public void buildIndexEmAberto(SqlDataReader dr)
+        {
+            MovimentoProdutoDR.buildIndex(dr);
+            MovimentoDR.buildIndex(dr);
+            ClienteEmprestimoDR.buildIndex(dr);
+            ProdutoDR.buildIndex(dr);
+        }
+
+        public EmprestimoMedicaoRelatorio fillEmAberto(SqlDataReader dr)
+        {
+            var obj = new EmprestimoMedicaoRelatorio { Movimento = MovimentoDR.fill(dr), MovimentoProduto = MovimentoProdutoDR.fill(dr), ClienteEmprestimo = ClienteEmprestimoDR.fill(dr) };
+            obj.MovimentoProduto.Produto = ProdutoDR.fill(dr);
+            obj.Data = obj.Movimento.Data;
+            obj.Sequencia = obj.Movimento.Sequencia;
+            obj.Pessoa__Codigo = obj.ClienteEmprestimo.Codigo;
+            obj.Pessoa__Nome = obj.ClienteEmprestimo.Nome;
+            obj.CodigoProduto = obj.Produto.Codigo;
+            obj.DescricaoProduto = obj.Produto.Nome;
+            obj.TotalPendente = obj.MovimentoProduto.EmprestimoTotalPendente;
+            obj.Valor = obj.TotalPendente * obj.MovimentoProduto.Valor_Final_Unitario;
+            return obj;
+        }
+
+        /// <summary>
+        /// The open-loan totaliser: per product, its pending quantity summed over the lines of
+        /// joinEmAberto (the BLL groups by the product's code and name).
+        /// </summary>
+        public string selectTotalizador() => $@"{SqlField.get(() => ProdutoDR.Codigo)}, {SqlField.get(() => ProdutoDR.Nome)},
+                                           {SqlFunction.getSum(() => TotalPendente, () => MovimentoProdutoDR.EmprestimoTotalPendente)}";
+
+        public void buildIndexTotalizador(SqlDataReader dr)
+        {
+            ProdutoDR.Codigo = SqlFunction.getIndex(() => ProdutoDR.Codigo, dr);
+            ProdutoDR.Nome = SqlFunction.getIndex(() => ProdutoDR.Nome, dr);
+            TotalPendente = SqlFunction.getIndex(() => TotalPendente, dr);
+        }
+
+        public EmprestimoMedicaoRelatorio fillTotalizador(SqlDataReader dr) => new EmprestimoMedicaoRelatorio
+        {
+            CodigoProduto = dr.toString(ProdutoDR.Codigo),
+            DescricaoProduto = dr.toString(ProdutoDR.Nome),
+            TotalPendente = dr.toDecimal(TotalPendente)
+        };
+
+        public int TotalPendente;
+        public Movimento_ProdutoDR MovimentoProdutoDR = new Movimento_ProdutoDR();
+        public ProdutoDR ProdutoDR = new ProdutoDR();
         public Cli_ForDR ClienteEmprestimoDR = new Cli_ForDR();
         public MovimentoDR MovimentoDR = new MovimentoDR();
         public MovimentoEmprestimoDR MovimentoEmprestimoDR = new MovimentoEmprestimoDR();
