@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Linq;
 using BLL;
 using BLL.Reports;
 using BLL.Reports.EstoqueRelatorioBLL.ProdutoRelatorioBLL;
@@ -57,9 +58,9 @@ namespace MibeVio.Estoque.Relatorios.EstoqueUIs
         private static XtraReport contagem(string titulo, IEnumerable linhas) =>
             new EstoqueListaRelatorioSource(titulo, linhas, ("Produto.Codigo", "Código"), ("Produto.Nome", "Produto"), ("Estoque_Atual", "Estoque"), ("Movimento_Produto.Qtde", "Contado"), ("Valor_Compra", "Valor"), ("Total_Compra", "Total"));
 
-        private static XtraReport inventario(string titulo, RelEstoqueParameter parameter) =>
-            new EstoqueListaRelatorioSource(titulo, ProdutoBLL.listInventarioForSpedAndSintegra((parameter.TabelaPreco ?? new TabelaPreco()).Ide, parameter.Filial, DateTime.Now, DateTime.Now),
-                ("Codigo", "Código"), ("Nome", "Produto"), ("Ncm", "NCM"), ("Custo1", "Custo"));
+        private static XtraReport inventario(string titulo, RelEstoqueParameter parameter, params (string campo, string cabecalho)[] colunas) =>
+            new EstoqueListaRelatorioSource(titulo, RelRegistroInventarioBLL.list(parameter),
+                new[] { ("Produto.Codigo", "Código"), ("Produto.Nome", "Produto"), ("Produto.NCM", "NCM"), ("Qtde", "Estoque"), ("Preco", "Preço"), ("Total", "Total") }.Concat(colunas).ToArray());
 
         /// <summary>
         /// Each parameter type maps to one report; any other type throws, so the window never
@@ -67,9 +68,11 @@ namespace MibeVio.Estoque.Relatorios.EstoqueUIs
         /// </summary>
         private static XtraReport MakeFactory(ParameterReportBase parameter)
         {
-            if (parameter is RelEstoqueInventarioDuasTabelasParameter) return inventario("Inventário em duas tabelas", (RelEstoqueParameter)parameter);
-            else if (parameter is RelEstoqueInventarioPorFilialParameter) return inventario("Inventário por filial", (RelEstoqueParameter)parameter);
+            if (parameter is RelEstoqueInventarioDuasTabelasParameter) return inventario("Inventário em duas tabelas", (RelEstoqueParameter)parameter, ("Preco2", "Preço 2"), ("Total2", "Total 2"));
+            else if (parameter is RelEstoqueInventarioPorFilialParameter) return inventario("Inventário por filial", (RelEstoqueParameter)parameter, ("Filial.Codigo", "Filial"), ("Filial.Nome", "Nome da filial"));
             else if (parameter is RelEstoqueInventarioParameter) return inventario("Inventário", (RelEstoqueParameter)parameter);
+            else if (parameter is RelEstoqueProdutoVencerParameter p6)
+                return new EstoqueListaRelatorioSource("Produtos a vencer", RelEstoqueProdutoVencerBLL.list(p6), ("Produto.Codigo", "Código"), ("Produto.Nome", "Produto"), ("ProdutoValidade.Validade", "Validade"), ("Estoque", "Estoque"));
             else if (parameter is RelEstoqueProdutoComprarParameter p1)
                 return new EstoqueListaRelatorioSource("Produtos a comprar", RelProdutosComprarBLL.list(p1), ("Produto.Codigo", "Código"), ("Produto.Nome", "Produto"));
             else if (parameter is RelModeloP7Parameter p2)
