@@ -98,6 +98,38 @@ namespace DAL.DataRecords
         public override string allFields(string alias = null)=> throw new System.NotSupportedException();
 
         /// <summary>
+        /// Ordinals of the purchase performance report: bought and sold quantities and values (the
+        /// stock under Estoque_Atual).
+        /// </summary>
+        public int QtdeCompra, TotalCusto, QtdeVenda, TotalVenda;
+
+        /// <summary>
+        /// The purchase performance report: one row per product, with its code, name and ordering
+        /// code and the sums the BLL selects under this record's ordinals.
+        /// </summary>
+        public void buildIndexDesempenhoDeCompras(SqlDataReader dr)
+        {
+            ProdutoDR.Codigo = SqlFunction.getIndex(() => ProdutoDR.Codigo, dr);
+            ProdutoDR.Nome = SqlFunction.getIndex(() => ProdutoDR.Nome, dr);
+            ProdutoDR.Codigo_Ordenacao = SqlFunction.getIndex(() => ProdutoDR.Codigo_Ordenacao, dr);
+            QtdeCompra = SqlFunction.getIndex(() => QtdeCompra, dr);
+            TotalCusto = SqlFunction.getIndex(() => TotalCusto, dr);
+            QtdeVenda = SqlFunction.getIndex(() => QtdeVenda, dr);
+            TotalVenda = SqlFunction.getIndex(() => TotalVenda, dr);
+            Estoque_Atual = SqlFunction.getIndex(() => Estoque_Atual, dr);
+        }
+
+        public RelDesempenhoDeCompras fillDesempenhoDeCompras(SqlDataReader dr) => new RelDesempenhoDeCompras
+        {
+            Produto = new Produto { Codigo = dr.toString(ProdutoDR.Codigo), Nome = dr.toString(ProdutoDR.Nome), Codigo_Ordenacao = dr.toString(ProdutoDR.Codigo_Ordenacao) },
+            QtdeCompra = dr.toDecimal(QtdeCompra),
+            TotalCusto = dr.toDecimal(TotalCusto),
+            QtdeVenda = dr.toDecimal(QtdeVenda),
+            TotalVenda = dr.toDecimal(TotalVenda),
+            QtdeEstoque = dr.toDecimal(Estoque_Atual)
+        };
+
+        /// <summary>
         /// Takes Data from the movement date and stock from the stock quantity column, not from the
         /// report's own columns, as buildIndex does.
         /// </summary>

@@ -5,6 +5,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
 using Util.Enumerators;
+using DALCore.Databases.SqlRecords;
 using static DALCore.Databases.SqlRecords.SqlFilter;
 using static DALCore.Databases.SqlRecords.SqlJoin;
 using Entity;
@@ -140,7 +141,7 @@ namespace BLL.Reports
             // The price comes from a correlated subquery limited by TOP 1 rather than from a join.
             // This way a product with several matching price rows still yields a single entry
             // line, and a product with none gets a null price without losing the line.
-            var joinProdPreco = " (SELECT TOP 1 " + get(() => db.tbl.Produto_PrecoDR.Preco)
+            var joinProdPreco = " (SELECT TOP 1 " + SqlField.get(() => db.tbl.Produto_PrecoDR.Preco)
                                   + "\r\n                                  FROM " + db.tbl.Produto_PrecoDR.TABLE_ALIAS
                                   + "\r\n                                  WHERE " + equal(() => db.tbl.Produto_PrecoDR.TabelaPreco__Ide)
                                   + "\r\n                                  AND " + tableAndField(() => db.tbl.Produto_PrecoDR.Produto__Ide) + " = " + tableAndField(() => db.tbl.ProdutoDR.Ide)
@@ -207,23 +208,23 @@ namespace BLL.Reports
             // the dataIN and dataFN suffixes, and both are always added with it.
             if (parameter.TipoData.Equals(TIPO_DATA.DATA_EMISSAO)) 
             {
-                db.where += @" AND (" + betweenOnlyDate(()=>db.tbl.MovimentoDR.Nota_Entrada_Emissao)+ @")";
-                db.param.Add(create(get(()=>db.tbl.MovimentoDR.Nota_Entrada_Emissao, "dataIN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.StartDate));
-                db.param.Add(create(get(()=>db.tbl.MovimentoDR.Nota_Entrada_Emissao, "dataFN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate));
+                db.where += @" AND (" + betweenOnlyDate(()=>db.tbl.MovimentoDR.Nota_Entrada_Emissao, null, "dataIN", "dataFN")+ @")";
+                db.param.Add(create(SqlFilter.get(()=>db.tbl.MovimentoDR.Nota_Entrada_Emissao, "dataIN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.StartDate));
+                db.param.Add(create(SqlFilter.get(()=>db.tbl.MovimentoDR.Nota_Entrada_Emissao, "dataFN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate));
             }
             else if (parameter.TipoData.Equals(TIPO_DATA.DATA_MOVIMENTO))
             {
-                db.where += @" AND (" + betweenOnlyDate(()=>db.tbl.MovimentoDR.Data)+ @")";
+                db.where += @" AND (" + betweenOnlyDate(()=>db.tbl.MovimentoDR.Data, null, "dataIN", "dataFN")+ @")";
                 
-                db.param.Add(create(get(()=>db.tbl.MovimentoDR.Data, "dataIN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.StartDate));
-                db.param.Add(create(get(()=>db.tbl.MovimentoDR.Data, "dataFN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate));
+                db.param.Add(create(SqlFilter.get(()=>db.tbl.MovimentoDR.Data, "dataIN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.StartDate));
+                db.param.Add(create(SqlFilter.get(()=>db.tbl.MovimentoDR.Data, "dataFN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate));
             }
             else if (parameter.TipoData.Equals(TIPO_DATA.DATA_RECEBIMENTO))
             {
-                db.where += @" AND (" + betweenOnlyDate(()=>db.tbl.MovimentoDR.NotaEntradaRecebimento)+ @")";
+                db.where += @" AND (" + betweenOnlyDate(()=>db.tbl.MovimentoDR.NotaEntradaRecebimento, null, "dataIN", "dataFN")+ @")";
                          
-                db.param.Add(create(get(()=>db.tbl.MovimentoDR.NotaEntradaRecebimento, "dataIN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.StartDate));
-                db.param.Add(create(get(()=>db.tbl.MovimentoDR.NotaEntradaRecebimento, "dataFN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate));        
+                db.param.Add(create(SqlFilter.get(()=>db.tbl.MovimentoDR.NotaEntradaRecebimento, "dataIN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.StartDate));
+                db.param.Add(create(SqlFilter.get(()=>db.tbl.MovimentoDR.NotaEntradaRecebimento, "dataFN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate));        
             }
 
             if (parameter.Operacao.Codigo.isNotZero())
@@ -319,16 +320,16 @@ namespace BLL.Reports
 
             // Only entry and supplier columns are selected. Every one of them must also appear in
             // the group-by list, or the query fails.
-            db.select = get(() => db.tbl.MovimentoDR.Filial__Codigo) + @",
-                           " + get(() => db.tbl.MovimentoDR.Sequencia) + @", 
-                           " + get(() => db.tbl.MovimentoDR.Nota_Entrada) + @", 
-                           " + get(() => db.tbl.FornecedorDR.Codigo) + @", 
-                           " + get(() => db.tbl.FornecedorDR.Nome) + @", 
-                           " + get(() => db.tbl.FornecedorDR.Fantasia) + @", 
-                           " + get(() => db.tbl.MovimentoDR.Nota_Entrada_Emissao) + @", 
-                           " + get(() => db.tbl.MovimentoDR.NotaEntradaRecebimento) + @", 
-                           " + get(() => db.tbl.MovimentoDR.Data) + @", 
-                           " + get(() => db.tbl.MovimentoDR.Total_Final);
+            db.select = SqlField.get(() => db.tbl.MovimentoDR.Filial__Codigo) + @",
+                           " + SqlField.get(() => db.tbl.MovimentoDR.Sequencia) + @", 
+                           " + SqlField.get(() => db.tbl.MovimentoDR.Nota_Entrada) + @", 
+                           " + SqlField.get(() => db.tbl.FornecedorDR.Codigo) + @", 
+                           " + SqlField.get(() => db.tbl.FornecedorDR.Nome) + @", 
+                           " + SqlField.get(() => db.tbl.FornecedorDR.Fantasia) + @", 
+                           " + SqlField.get(() => db.tbl.MovimentoDR.Nota_Entrada_Emissao) + @", 
+                           " + SqlField.get(() => db.tbl.MovimentoDR.NotaEntradaRecebimento) + @", 
+                           " + SqlField.get(() => db.tbl.MovimentoDR.Data) + @", 
+                           " + SqlField.get(() => db.tbl.MovimentoDR.Total_Final);
 
             // The product-line join repeats each entry once per line. Grouping on the entry
             // columns folds these rows back into one, so Total_Final is shown once per entry and
@@ -383,23 +384,23 @@ namespace BLL.Reports
 
             if (parameter.TipoData.Equals(TIPO_DATA.DATA_EMISSAO))
             {
-                db.where += " AND (" + betweenOnlyDate(() => db.tbl.MovimentoDR.Nota_Entrada_Emissao) + ")";
-                db.param.Add(create(get(() => db.tbl.MovimentoDR.Nota_Entrada_Emissao, "dataIN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.StartDate));
-                db.param.Add(create(get(() => db.tbl.MovimentoDR.Nota_Entrada_Emissao, "dataFN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate));
+                db.where += " AND (" + betweenOnlyDate(() => db.tbl.MovimentoDR.Nota_Entrada_Emissao, null, "dataIN", "dataFN") + ")";
+                db.param.Add(create(SqlFilter.get(() => db.tbl.MovimentoDR.Nota_Entrada_Emissao, "dataIN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.StartDate));
+                db.param.Add(create(SqlFilter.get(() => db.tbl.MovimentoDR.Nota_Entrada_Emissao, "dataFN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate));
             }
             else if (parameter.TipoData.Equals(TIPO_DATA.DATA_MOVIMENTO))
             {
-                db.where += " AND (" + betweenOnlyDate(() => db.tbl.MovimentoDR.Data) + ")";
+                db.where += " AND (" + betweenOnlyDate(() => db.tbl.MovimentoDR.Data, null, "dataIN", "dataFN") + ")";
 
-                db.param.Add(create(get(() => db.tbl.MovimentoDR.Data, "dataIN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.StartDate));
-                db.param.Add(create(get(() => db.tbl.MovimentoDR.Data, "dataFN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate));
+                db.param.Add(create(SqlFilter.get(() => db.tbl.MovimentoDR.Data, "dataIN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.StartDate));
+                db.param.Add(create(SqlFilter.get(() => db.tbl.MovimentoDR.Data, "dataFN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate));
             }
             else if (parameter.TipoData.Equals(TIPO_DATA.DATA_RECEBIMENTO))
             {
-                db.where += " AND (" + betweenOnlyDate(() => db.tbl.MovimentoDR.NotaEntradaRecebimento) + ")";
+                db.where += " AND (" + betweenOnlyDate(() => db.tbl.MovimentoDR.NotaEntradaRecebimento, null, "dataIN", "dataFN") + ")";
 
-                db.param.Add(create(get(() => db.tbl.MovimentoDR.NotaEntradaRecebimento, "dataIN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.StartDate));
-                db.param.Add(create(get(() => db.tbl.MovimentoDR.NotaEntradaRecebimento, "dataFN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate));
+                db.param.Add(create(SqlFilter.get(() => db.tbl.MovimentoDR.NotaEntradaRecebimento, "dataIN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.StartDate));
+                db.param.Add(create(SqlFilter.get(() => db.tbl.MovimentoDR.NotaEntradaRecebimento, "dataFN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate));
             }
 
             if (parameter.Operacao.Codigo.isNotZero())
@@ -472,5 +473,82 @@ namespace BLL.Reports
             return listResult;
         }
 
+        /// <summary>
+        /// The purchase performance report (RelEntradaUI): per product, the posted purchases of the
+        /// branch in the period (by entry, issue or receipt date; of the entry, supplier, product
+        /// and classification chosen), with the product's posted sales at the branch in the same
+        /// period and its stock there now; the products without sales only when asked; in the
+        /// chosen order.
+        /// </summary>
+        public static List<RelDesempenhoDeCompras> listDesempenhoDeCompras(RelDesempenhoDeComprasParameter parameter)
+        {
+            RelEntradasDAL db = new RelEntradasDAL();
+            var mov = db.tbl.MovimentoDR;
+            var mp = db.tbl.Movimento_ProdutoDR;
+            var estoque = db.tbl.Estoque_AtualDR;
+            var data = parameter.TipoDeData.Equals(RelDesempenhoDeComprasParameter.TIPO_DATA.EMISSAO) ? (System.Linq.Expressions.Expression<System.Func<int>>)(() => mov.Nota_Entrada_Emissao)
+                : parameter.TipoDeData.Equals(RelDesempenhoDeComprasParameter.TIPO_DATA.RECEBIMENTO) ? () => mov.NotaEntradaRecebimento : () => mov.Data;
+            // The product's sales: the sale lines of its posted sales of the branch in the period,
+            // under the alias "Vnd".
+            string venda(System.Linq.Expressions.Expression<System.Func<int>> campo) => $@"(SELECT COALESCE(SUM({tableAndField(campo, "Vnd")}), 0)
+                FROM {mp.TABLE_ALIAS}Vnd {join(TIPO_JOIN.INNER, mov.TABLE_ALIAS, () => mp.Movimento__Ide, () => mov.Ide, "", "Vnd", "Vnd")}
+                WHERE {tableAndField(() => mp.Produto__Ide, "Vnd")} = {tableAndField(() => db.tbl.ProdutoDR.Ide)} AND {tableAndField(() => mov.Filial__Codigo, "Vnd")} = {tableAndField(() => mov.Filial__Codigo)}
+                AND {betweenOnlyDate(() => mov.Data, "Vnd")} AND {equal(() => mov.Tipo_Operacao, "Vnd")} AND {equal(() => mov.Efetivado, "Vnd")} AND {equal(() => mov.Desefetivado, "Vnd")} AND {equal(() => mp.Tipo, "Vnd")})";
+            db.select = $@"{SqlField.get(() => db.tbl.ProdutoDR.Codigo)}, {SqlField.get(() => db.tbl.ProdutoDR.Nome)}, {SqlField.get(() => db.tbl.ProdutoDR.Codigo_Ordenacao)},
+                           SUM({tableAndField(() => mp.Qtde)}) AS {onlyAlias(() => db.tbl.QtdeCompra)}, SUM({tableAndField(() => mp.Valor_Final)}) AS {onlyAlias(() => db.tbl.TotalCusto)},
+                           {venda(() => mp.Qtde)} AS {onlyAlias(() => db.tbl.QtdeVenda)}, {venda(() => mp.Valor_Final)} AS {onlyAlias(() => db.tbl.TotalVenda)},
+                           (SELECT COALESCE(SUM({tableAndField(() => estoque.Qtde)}), 0) FROM {estoque.TABLE_ALIAS} WHERE {tableAndField(() => estoque.Produto__Ide)} = {tableAndField(() => db.tbl.ProdutoDR.Ide)}
+                            AND {tableAndField(() => estoque.Filial)} = {tableAndField(() => mov.Filial__Codigo)} AND {notEqual(() => estoque.Status)}) AS {onlyAlias(() => db.tbl.Estoque_Atual)}";
+            db.join = join(TIPO_JOIN.INNER, mp.TABLE_ALIAS, () => mp.Movimento__Ide, () => mov.Ide, mov.TABLE_ALIAS)
+                      + join(TIPO_JOIN.INNER, db.tbl.ProdutoDR.TABLE_ALIAS, () => mp.Produto__Ide, () => db.tbl.ProdutoDR.Ide);
+            db.where = $@"{equal(() => mov.Tipo)} AND {equal(() => mp.Tipo)} AND {equal(() => mov.Efetivado)} AND {equal(() => mov.Desefetivado)} AND {notEqual(() => mov.Status)}
+                          AND {equal(() => mov.Filial__Codigo)} AND {betweenOnlyDate(data)}";
+            db.param = new List<SqlParameter>
+            {
+                create(SqlFilter.get(() => mov.Tipo), SqlDbType.VarChar, Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription()),
+                create(SqlFilter.get(() => mp.Tipo), SqlDbType.VarChar, Movimento_Produto.TIPO.ENTRADA.toStringDescription()),
+                create(SqlFilter.get(() => mov.Efetivado), SqlDbType.Bit, true),
+                create(SqlFilter.get(() => mov.Desefetivado), SqlDbType.Bit, false),
+                create(SqlFilter.get(() => mov.Status), SqlDbType.Int, Registro.Status.Apagado.toInt()),
+                create(SqlFilter.get(() => mov.Filial__Codigo), SqlDbType.Int, parameter.ReportBase.Filial.Codigo),
+                create(SqlFilter.get(data, "IN"), SqlDbType.Date, parameter.ReportBase.DateRange.StartDate),
+                create(SqlFilter.get(data, "FN"), SqlDbType.Date, parameter.ReportBase.DateRange.EndDate),
+                create(SqlFilter.get(() => mov.Data, "VndIN"), SqlDbType.Date, parameter.ReportBase.DateRange.StartDate),
+                create(SqlFilter.get(() => mov.Data, "VndFN"), SqlDbType.Date, parameter.ReportBase.DateRange.EndDate),
+                create(SqlFilter.get(() => mov.Tipo_Operacao, "Vnd"), SqlDbType.VarChar, Operacao.TIPO.VENDA.toStringDescription()),
+                create(SqlFilter.get(() => mov.Efetivado, "Vnd"), SqlDbType.Bit, true),
+                create(SqlFilter.get(() => mov.Desefetivado, "Vnd"), SqlDbType.Bit, false),
+                create(SqlFilter.get(() => mp.Tipo, "Vnd"), SqlDbType.VarChar, Movimento_Produto.TIPO.SAIDA.toStringDescription()),
+                create(SqlFilter.get(() => estoque.Status), SqlDbType.Int, Registro.Status.Apagado.toInt())
+            };
+            db.where += global::BLL.Reports.RelFiltroProduto.where(db.tbl.ProdutoDR, parameter.Classificacao, new Classificacao_Mercadologica(), db.param);
+            if (parameter.Sequencia.isNotZero())
+            {
+                db.where += " AND " + equal(() => mov.Sequencia);
+                db.param.Add(create(SqlFilter.get(() => mov.Sequencia), SqlDbType.Int, parameter.Sequencia));
+            }
+            if (parameter.Fornecedor.Ide.isNotEmpty())
+            {
+                db.where += " AND " + equal(() => mov.Cli_For__Ide);
+                db.param.Add(create(SqlFilter.get(() => mov.Cli_For__Ide), SqlDbType.UniqueIdentifier, parameter.Fornecedor.Ide));
+            }
+            if (parameter.Produto.Ide.isNotEmpty())
+            {
+                db.where += " AND " + equal(() => db.tbl.ProdutoDR.Ide);
+                db.param.Add(create(SqlFilter.get(() => db.tbl.ProdutoDR.Ide), SqlDbType.UniqueIdentifier, parameter.Produto.Ide));
+            }
+            db.groupby = $"{tableAndField(() => db.tbl.ProdutoDR.Ide)}, {tableAndField(() => db.tbl.ProdutoDR.Codigo)}, {tableAndField(() => db.tbl.ProdutoDR.Nome)}, {tableAndField(() => db.tbl.ProdutoDR.Codigo_Ordenacao)}, {tableAndField(() => mov.Filial__Codigo)}";
+            db.orderby = tableAndField(() => db.tbl.ProdutoDR.Codigo_Ordenacao);
+
+            var lista = db.listJoinGroupOrderBy(db.tbl.buildIndexDesempenhoDeCompras, db.tbl.fillDesempenhoDeCompras).Where(i => parameter.ShowProdutosSemSaidas || i.QtdeVenda.isNotZero());
+            var ordem = new Dictionary<RelDesempenhoDeComprasParameter.ORDENACAO, System.Func<RelDesempenhoDeCompras, object>>
+            {
+                { RelDesempenhoDeComprasParameter.ORDENACAO.CODIGO, i => i.Produto.Codigo_Ordenacao }, { RelDesempenhoDeComprasParameter.ORDENACAO.LUCRO, i => i.Lucro },
+                { RelDesempenhoDeComprasParameter.ORDENACAO.NOME, i => i.Produto.Nome }, { RelDesempenhoDeComprasParameter.ORDENACAO.QTDE_COMPRA, i => i.QtdeCompra },
+                { RelDesempenhoDeComprasParameter.ORDENACAO.QTDE_VENDA, i => i.QtdeVenda }, { RelDesempenhoDeComprasParameter.ORDENACAO.QTDE_ESTOQUE, i => i.QtdeEstoque },
+                { RelDesempenhoDeComprasParameter.ORDENACAO.TOTAL_CUSTO, i => i.TotalCusto }, { RelDesempenhoDeComprasParameter.ORDENACAO.TOTAL_VENDA, i => i.TotalVenda }
+            };
+            return lista.OrderBy(ordem[parameter.Ordem]).ToList();
+        }
     }
 }

@@ -9,7 +9,8 @@ namespace MibeVio.Estoque.Relatorios.EntradasUIs
 {
     /// <summary>
     /// The preview of the entry reports: the summarised one lists RelEntradasBLL.listResumido,
-    /// the others RelEntradasBLL.list.
+    /// the detailed one RelEntradasBLL.list, the purchase performance one
+    /// RelEntradasBLL.listDesempenhoDeCompras.
     /// </summary>
     public partial class RelEntradaUIResult : ThemedWindow
     {
@@ -29,6 +30,10 @@ namespace MibeVio.Estoque.Relatorios.EntradasUIs
             else if (parameter is RelEntradaParameter p2)
                 return new EstoqueListaRelatorioSource("Entradas", RelEntradasBLL.list(p2),
                     ("Data", "Data"), ("Movimento.Sequencia", "Entrada"), ("Produto.Codigo", "Código"), ("Produto.Nome", "Produto"), ("Valor_Compra", "Valor de compra"), ("Total_Compra", "Total"));
+            else if (parameter is RelDesempenhoDeComprasParameter p3)
+                return new EstoqueListaRelatorioSource("Desempenho de compras", RelEntradasBLL.listDesempenhoDeCompras(p3),
+                    ("Produto.Codigo", "Código"), ("Produto.Nome", "Produto"), ("QtdeCompra", "Qtde compra"), ("TotalCusto", "Total de custo"), ("QtdeVenda", "Qtde venda"),
+                    ("TotalVenda", "Total de venda"), ("QtdeEstoque", "Qtde estoque"), ("Lucro", "Lucro"));
             else throw new ExceptionFP("Modelo do relatório não encontrado.");
         }
     }

@@ -1,0 +1,72 @@
+using System;
+using System.Linq;
+using BLL;
+using BLL.Reports;
+using DAL;
+using Entity;
+using Entity.Parameters.Reports.Estoque;
+using Entity.Reports;
+using Tests.BLL.Com;
+using Util.Collections;
+using Util.Extensions;
+using Xunit;
+
+namespace Tests.BLL.Rel
+{
+    /// <summary>
+    /// The entry report window (RelEntradaUI, its Result's MakeFactory): the detailed and summarised
+    /// entries and the purchase performance, over a posted purchase of 10 milks at 3 from a supplier
+    /// and a posted sale of 4 of them at 5.
+    /// </summary>
+    [Collection("ArqID.txt")]
+    public class EntradaRelatorioTests
+    {
+        [Fact]
+        public void each_entry_report_lists_the_purchase_and_an_empty_period_nothing()
+        {
+            var loja = new ComercialLoja();
+            var fornecedor = new Cli_For { Ide = Guid.NewGuid(), Codigo = Tests.BLL.Mv.MovimentoDados.codigo(), Nome = "LATICINIO" };
+            new Cli_ForDAL().save(fornecedor);
+            var custo = new TabelaPreco { Ide = Guid.NewGuid(), Nome = "CUSTO", Custo = true };
+            new TabelaPrecoDAL().save(custo);
+            Login.get.TabelaPrecoConfig.Tabela_Padrao_Custo = custo.Ide;
+            var leite = loja.produto("LEITE");
+            Movimento movimento(Operacao operacao, decimal qtde, decimal unitario)
+            {
+                var m = Tests.BLL.Mv.MovimentoDados.movimento(operacao, (leite, qtde, unitario));
+                m.Produtos[0].Valor_Final = qtde * unitario;
+                m.calcTotais();
+                return m;
+            }
+            var operacao = Tests.BLL.Mv.MovimentoDados.operacao("COMPRA", "E", Operacao.TIPO.COMPRA);
+            operacao.Estoque = true;
+            var compra = movimento(operacao, 10m, 3m);
+            compra.Cli_For = fornecedor;
+            compra.Sequencia = Tests.BLL.Mv.MovimentoDados.codigo();
+            compra.Nota_Entrada_Emissao = compra.NotaEntradaRecebimento = DateTime.Now;
+            MovimentoBLL.saveTransaction(compra, validarEstoque: false);
+            MovimentoBLL.efetivarEntrada(compra, false, false, new global::Entity.Configs.Entrada_Config(), "123");
+            var venda = movimento(loja.Venda, 4m, 5m);
+            venda.Cli_For = loja.Cliente;
+            venda.Produtos[0].CFOP = 5102;
+            venda.Produtos[0].ICMS_CST = "00";
+            venda.Produtos[0].PIS_CST = venda.Produtos[0].COFINS_CST = "01";
+            MovimentoBLL.efetivarSaidaTransaction(MovimentoBLL.saveTransaction(venda, validarEstoque: false), Movimento_Financeiro.TIPO.TROCO, false);
+
+            DateRangeVr hoje = new DateRangeVr(DateTime.Today, DateTime.Today.endOfDay()), ontem = new DateRangeVr(DateTime.Today.AddDays(-1), DateTime.Today.AddDays(-1).endOfDay());
+            RelEntradaDetalhadoParameter detalhado(DateRangeVr periodo) => new RelEntradaDetalhadoParameter(loja.Filial, periodo, fornecedor, new Operacao(), new TabelaPreco(), leite,
+                RelEntradaParameter.ORDENACAO.POR_DATA, string.Empty, RelEntradas.TIPO_DATA.DATA_MOVIMENTO);
+            var entradas = RelEntradasBLL.list(detalhado(hoje));
+            var resumido = RelEntradasBLL.listResumido(new RelEntradaResumidoParameter(loja.Filial, hoje, fornecedor, new Operacao(), new TabelaPreco(), leite,
+                RelEntradaParameter.ORDENACAO.POR_DATA, string.Empty, RelEntradas.TIPO_DATA.DATA_EMISSAO));
+            var estoque = Estoque_AtualBLL.get(loja.Filial.Codigo, leite).Qtde;
+            var desempenho = RelEntradasBLL.listDesempenhoDeCompras(new RelDesempenhoDeComprasParameter(loja.Filial, hoje) { Produto = leite, Fornecedor = fornecedor });
+            var nenhum = RelEntradasBLL.list(detalhado(ontem));
+
+            Assert.Equal(new[] { (compra.Sequencia, leite.Codigo, 10m) }, entradas.Select(i => (i.Movimento.Sequencia, i.Produto.Codigo, i.Movimento_Produto.Qtde)));
+            Assert.Equal(new[] { (compra.Sequencia, fornecedor.Nome, 30m) }, resumido.Select(i => (i.Movimento.Sequencia, i.Fornecedor.Nome, i.Movimento.Total_Final)));
+            Assert.Equal(new[] { (leite.Codigo, 10m, 30m, 4m, 20m, estoque, 8m) }, desempenho.Select(i => (i.Produto.Codigo, i.QtdeCompra, i.TotalCusto, i.QtdeVenda, i.TotalVenda, i.QtdeEstoque, i.Lucro)));
+            Assert.Empty(nenhum);
+        }
+    }
+}
