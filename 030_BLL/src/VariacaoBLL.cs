@@ -266,7 +266,7 @@ namespace BLL
             db.where = "(" + SqlFilter.notEqual(() => db.tbl.Status) + ")";
             // A caller-supplied ORDER BY is used only after isColumnOrder accepts it. Anything
             // else falls back to ordering by Nome in ascending order.
-            db.orderby = orderBy.isNotEmpty() && isColumnOrder(db.tbl, orderBy) ? nomeTabelaDR + "." + orderBy : SqlOrderBy.ascending(() => db.tbl.Nome, db.tbl.TABLE_NAME ?? "") ?? "";
+            db.orderby = orderBy.isNotEmpty() && isColumnOrder(db.tbl, orderBy) ? nomeTabelaDR + "." + orderBy : SqlOrderBy.ascending(() => db.tbl.Nome) ?? "";
             db.param = new List<SqlParameter>
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.APAGADO.toInt())
