@@ -16,10 +16,10 @@ namespace Entity
         public TabelaPreco Tabela_Preco { get; set; }
         public ProdutoPreco Produto_Preco { get; set; }
         public Guid Ide { get; set; }
-        public Guid Produto__Ide { get; set; }
-        public Guid Movimento__Ide { get; set; }
+        public Guid Produto__Ide { get => Produto.Ide; set => Produto.Ide = value; }
+        public Guid Movimento__Ide { get => Movimento.Ide; set => Movimento.Ide = value; }
         public Guid Funcionario__Ide { get; set; }
-        public string Produto__Codigo { get; set; }
+        public string Produto__Codigo { get => Produto.Codigo; set => Produto.Codigo = value; }
         public DateTime Data { get; set; }
         public decimal Preco_Novo { get; set; }
         public decimal Margem_Novo { get; set; }

@@ -81,7 +81,7 @@ namespace BLL
                        SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.MovimentoDR.TABLE_ALIAS, () => db.tbl.Movimento__Ide,         () => db.tbl.MovimentoDR.Ide) + "\r\n" +
                        SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.TabelaPrecoDR.TABLE_ALIAS, () => db.tbl.Tabela_Preco__Ide,   () => db.tbl.TabelaPrecoDR.Ide) + "\r\n" +
                        SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.ProdutoPrecoDR.TABLE_ALIAS, () => db.tbl.Produto_Preco__Ide,  () => db.tbl.ProdutoPrecoDR.Ide) + "\r\n" +
-                       SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.ProdutoRelacionadoDR.TABLE_ALIAS , () => db.tbl.ProdutoDR.Relacionado_Ide,  () => db.tbl.ProdutoRelacionadoDR.Relacionado_Ide,"",null,"Relacionado") +" \r\n" +
+                       SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.ProdutoRelacionadoDR.TABLE_ALIAS , () => db.tbl.ProdutoDR.Relacionado_Ide,  () => db.tbl.ProdutoRelacionadoDR.Relacionado_Ide,"",null,"Relacionado") +" \r\n" +
                        $" AND {SqlFilter.notEqual(()=> db.tbl.ProdutoRelacionadoDR.Relacionado_Ide,"Relacionado")}";
 
             // Rows whose product or product price has Status NENHUM are excluded.
@@ -114,9 +114,8 @@ namespace BLL
 
         public static void del(List<Guid> remarcacoesAgendadasIdes)
         {
+            if (remarcacoesAgendadasIdes.isEmpty()) return;
             var db = new Produto_RemarcaPrecoDAL();
-            // An empty or null list may yield a null filter. It is replaced with an empty string
-            // before del runs.
             db.where = SqlFilter.inForGuidOnlyField(()=> db.tbl.Ide,remarcacoesAgendadasIdes) ?? "";
             db.del();
         }
