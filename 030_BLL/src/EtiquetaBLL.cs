@@ -291,6 +291,7 @@ namespace BLL {
         /// Deletes by an IN list of the given Ides.
         /// </summary>
         public static void delList(List<Etiqueta> lo) {
+            if (lo.isEmpty()) return;
             var db = new EtiquetaDAL();
 
             db.where = $"{SqlFilter.inForGuidOnlyField(() => db.tbl.Ide, lo.Select(i => i.Ide).ToList())}";

@@ -113,6 +113,8 @@ namespace BLL
             // Mutates the caller's list: after this call cods also holds every EAN, and that
             // merged list is reused below for the additional-code lookup.
             cods.AddRange(eans);
+            if (cods.isEmpty())
+                return new List<Entity.Produto>();
 
             db.select = db.tbl.allFields() + ",\r\n" +
                            db.tbl.ProdutoGradeDR.allFields() + ",\r\n" +
