@@ -39,7 +39,7 @@ namespace BLL
         public static void isValid(Movimento movimento, bool validarProdutos = true, bool validarCliente = false, bool validarVendedor = true, bool validarTotal = true, bool validarData = false)
         {
             if (movimento.Filial__Codigo.isZero()) throw new ExceptionFP("A filial do movimento não foi informada.");
-            if (movimento.Operacao.Ide.isEmpty() && !movimento.isContagem()) throw new ExceptionFP("A operação do movimento não foi informada.");
+            if (movimento.Operacao.Ide.isEmpty() && !movimento.isContagem() && !movimento.isProducao()) throw new ExceptionFP("A operação do movimento não foi informada.");
             if (validarProdutos && !movimento.ProdutosOnlyEntradaSaida.Any()) throw new ExceptionFP("Nenhum produto informado no movimento.");
             if (validarCliente && movimento.Cli_For.Ide.isEmpty()) throw new ExceptionFP("O cliente do movimento não foi informado.");
             if (validarVendedor && movimento.Vendedor.Ide.isEmpty() && movimento.Produtos.Any()) throw new ExceptionFP("O vendedor do movimento não foi informado.");
