@@ -182,8 +182,8 @@ namespace BLL
         public static List<MovimentoPedidoCompraVendaWrapper> listByCodigoProduto(List<Guid> idesProduto, DateRangeVr dateRange)
         {
             var db = new Movimento_ProdutoDAL();
-            db.select = $@"{SqlField.tableAndField(() => db.tbl.MovimentoDR.Filial__Codigo)}, {SqlField.tableAndField(() => db.tbl.MovimentoDR.Efetivado_Data)},
-                           {SqlField.tableAndField(() => db.tbl.MovimentoDR.Tipo_Operacao)}, {SqlField.tableAndField(() => db.tbl.Produto__Ide)},
+            db.select = $@"{SqlField.get(() => db.tbl.MovimentoDR.Filial__Codigo)}, {SqlField.get(() => db.tbl.MovimentoDR.Efetivado_Data)},
+                           {SqlField.get(() => db.tbl.MovimentoDR.Tipo_Operacao)}, {SqlField.get(() => db.tbl.Produto__Ide)},
                            SUM({SqlField.tableAndField(() => db.tbl.Qtde)}) AS {SqlField.asTableAndField(() => db.tbl.Qtde)}";
             db.join = $"{db.tbl.TABLE_ALIAS} {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.MovimentoDR.TABLE_ALIAS, () => db.tbl.Movimento__Ide, () => db.tbl.MovimentoDR.Ide)}";
             db.where = $@"{SqlFilter.inForGuid(() => db.tbl.Produto__Ide, idesProduto)} AND {SqlFilter.between(() => db.tbl.MovimentoDR.Efetivado_Data)} AND
