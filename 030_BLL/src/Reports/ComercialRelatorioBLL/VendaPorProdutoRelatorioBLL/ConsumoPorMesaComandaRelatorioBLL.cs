@@ -27,9 +27,9 @@ namespace BLL.Reports.ComercialRelatorioBLL.VendaPorProdutoRelatorioBLL
         {
             ConsumoPorMesaComandaDAL db = new ConsumoPorMesaComandaDAL();
 
-            db.select = get(() => db.tbl.MesaDR.Numero) + @",
-                           " + get(() => db.tbl.MesaDR.Ide) + @",
-                           " + get(() => db.tbl.MesaDR.Tipo) + @",
+            db.select = SqlField.get(() => db.tbl.MesaDR.Numero) + @",
+                           " + SqlField.get(() => db.tbl.MesaDR.Ide) + @",
+                           " + SqlField.get(() => db.tbl.MesaDR.Tipo) + @",
                            " + getSum(() => db.tbl.MovimentoDR.Total_Final, () => db.tbl.MovimentoDR.Total_Final) + @",
                            " + getCount(() => db.tbl.Movimento_MesaDR.Mesa__Ide, () => db.tbl.Movimento_MesaDR.Mesa__Ide);
 

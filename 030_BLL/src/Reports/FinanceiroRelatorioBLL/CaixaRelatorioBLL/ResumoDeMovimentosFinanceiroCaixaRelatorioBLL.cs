@@ -23,11 +23,11 @@ namespace BLL.Reports.FinanceiroRelatorioBLL.CaixaRelatorioBLL
         public static List<ResumoDeMovimentosCaixaListSangriasViewModel> listSangriasForResumoMovimentoCaixa(VendaMensalGraficoRelatorioParameter vendaMensalParameter)
         {
             var db = createDalForResumoMovimentoFinanceiroCaixaRelatorio(vendaMensalParameter);
-            db.select = $@"{get(() => db.tbl.FinanceiroCaixaDR.Filial__Codigo)},
-                            {get(() => db.tbl.FinanceiroCaixaDR.Caixa__Codigo)},
-                            {get(() => db.tbl.FinanceiroCaixaDR.Descricao)},
-                            {get(() => db.tbl.FinanceiroCaixaDR.Dinheiro)},
-                            {get(() => db.tbl.FinanceiroCaixaDR.Data)}";
+            db.select = $@"{SqlField.get(() => db.tbl.FinanceiroCaixaDR.Filial__Codigo)},
+                            {SqlField.get(() => db.tbl.FinanceiroCaixaDR.Caixa__Codigo)},
+                            {SqlField.get(() => db.tbl.FinanceiroCaixaDR.Descricao)},
+                            {SqlField.get(() => db.tbl.FinanceiroCaixaDR.Dinheiro)},
+                            {SqlField.get(() => db.tbl.FinanceiroCaixaDR.Data)}";
             db.where = $@"{db.where} AND {equal(() => db.tbl.FinanceiroCaixaDR.Tipo_Movimentacao)} AND 
                           {@less(() => db.tbl.FinanceiroCaixaDR.Dinheiro)}";
             db.param.Add(create(SqlFilter.get(() => db.tbl.FinanceiroCaixaDR.Tipo_Movimentacao), SqlDbType.VarChar, Financeiro_Caixa.TIPO_MOVIMENTACAO.CAIXA.toStringDescription()));
@@ -47,7 +47,7 @@ namespace BLL.Reports.FinanceiroRelatorioBLL.CaixaRelatorioBLL
         public static List<ResumoDeMovimentosCaixaTotalizadorTipoMovimentacaoViewModel> listTipoMovimentacaoCaixaForResumoMovimentoCaixa(VendaMensalGraficoRelatorioParameter vendaMensalParameter)
         {
             var db = createDalForResumoMovimentoFinanceiroCaixaRelatorio(vendaMensalParameter);
-            db.select = $@"{get(() => db.tbl.FinanceiroCaixaDR.Tipo_Movimentacao)},
+            db.select = $@"{SqlField.get(() => db.tbl.FinanceiroCaixaDR.Tipo_Movimentacao)},
                            SUM({tableAndField(() => db.tbl.FinanceiroCaixaDR.Dinheiro)} + 
                            {tableAndField(() => db.tbl.FinanceiroCaixaDR.Cheque)} + 
                            {tableAndField(() => db.tbl.FinanceiroCaixaDR.Cartao)} + 
