@@ -325,6 +325,9 @@ namespace BLL
             return movimento;
         }
 
+        private static TIPO_CONTAGEM tipoContagem(Movimento movimento) =>
+            movimento.Contagem_Comportamento.Equals(TIPO_CONTAGEM.INCREMENTAR.toString()) ? TIPO_CONTAGEM.INCREMENTAR : TIPO_CONTAGEM.ATUALIZAR;
+
         private static string comportamentoContagem(string comportamento)
         {
             if (comportamento.isEmpty()) return TIPO_CONTAGEM.ATUALIZAR.toString();
@@ -355,17 +358,13 @@ namespace BLL
                     Vendedor = movimento.Vendedor,
                     Tabela_Preco = tabela ?? movimento.TabelaPreco,
                     Valor_Unit = tabela == null ? 0 : produto.getPrecoTabela(tabela),
-                    Qtde = qtde,
                     Data_Lancamento = DateTime.Now
                 };
                 movimento.Produtos.Add(linha);
             }
-            else if (tipoAtualizacao == TIPO_ATUALIZACAO_ITEM.INCREMENTAR)
-                linha.Qtde += qtde;
-            else
-                linha.Qtde = qtde;
 
             linha.Qtde_Estoque_Atual = Estoque_AtualBLL.get(movimento.Filial__Codigo, produto).Qtde;
+            linha.setContagemDigitado(qtde, tipoAtualizacao, tipoContagem(movimento));
             linha.Valor_Total = (linha.Qtde * linha.Valor_Unit).getRound(2);
             linha.Valor_Final = linha.Valor_Total;
             if (!isAddLast && movimento.Ide.isNotEmpty())
@@ -397,10 +396,11 @@ namespace BLL
             {
                 var produto = grupo.First().Produto;
                 var estoque = Estoque_AtualBLL.get(movimento.Filial__Codigo, produto);
-                decimal contado = grupo.Sum(i => i.Qtde);
+                decimal contado = grupo.Sum(i => i.Contagem_Digitado);
                 foreach (var linha in grupo)
                 {
                     linha.Qtde_Estoque_Atual = estoque.Qtde;
+                    linha.setContagemDigitado(linha.Contagem_Digitado, TIPO_ATUALIZACAO_ITEM.ATUALIZAR, tipoContagem(movimento));
                     linha.Movimento__Ide = movimento.Ide;
                     Movimento_ProdutoBLL.setaDadosDeEfetivacao(linha, true, false);
                     Movimento_ProdutoBLL.save(linha, false);
