@@ -109,5 +109,28 @@ namespace BLL.Reports
             }
             return list;
         }
+
+        /// <summary>
+        /// The detailed list summed per product and grade: one row per product variant for the
+        /// whole period, its profit worked out again from the summed value and cost.
+        /// </summary>
+        public static List<RelLucratividadePorProduto> listLucratividadePorProdutoAgrupado(LucratividadeRelatorioParameter parameter)
+        {
+            return listLucratividadePorProduto(parameter).GroupBy(i => new { i.Produto.Ide, i.MovimentoProduto__ProdutoGrade__Ide }).Select(i =>
+            {
+                var obj = new RelLucratividadePorProduto
+                {
+                    Produto = i.First().Produto,
+                    MovimentoProduto__Produto__Codigo_Grade = i.First().MovimentoProduto__Produto__Codigo_Grade,
+                    MovimentoProduto__ProdutoGrade__Ide = i.Key.MovimentoProduto__ProdutoGrade__Ide,
+                    Qtde = i.Sum(j => j.Qtde),
+                    Valor = i.Sum(j => j.Valor),
+                    Custo = i.Sum(j => j.Custo)
+                };
+                obj.Lucro = obj.Valor - obj.Custo;
+                obj.Lucro_Perc = obj.Valor > decimal.Zero ? (obj.Lucro / obj.Valor) * 100 : decimal.Zero;
+                return obj;
+            }).OrderBy(i => i.Produto.Nome).ToList();
+        }
     }
 }

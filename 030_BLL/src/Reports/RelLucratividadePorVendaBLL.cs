@@ -130,5 +130,29 @@ namespace BLL.Reports
 
             return list;
         }
+
+        /// <summary>
+        /// The detailed list summed per sale: one row per movement and customer, newest first, its
+        /// profit worked out again from the summed value and cost.
+        /// </summary>
+        public static List<RelLucratividadePorVenda> listResumido(LucratividadeRelatorioParameter parameter)
+        {
+            return list(parameter).GroupBy(i => new { i.Data, i.Sequencia, i.Tipo, i.Cliente__Nome }).Select(i =>
+            {
+                var obj = new RelLucratividadePorVenda
+                {
+                    Data = i.Key.Data,
+                    Sequencia = i.Key.Sequencia,
+                    Tipo = i.Key.Tipo,
+                    Cliente__Nome = i.Key.Cliente__Nome,
+                    Qtde = i.Sum(j => j.Qtde),
+                    Valor = i.Sum(j => j.Valor),
+                    Custo = i.Sum(j => j.Custo)
+                };
+                obj.Lucro = obj.Valor - obj.Custo;
+                obj.Lucro_Perc = obj.Valor > 0 ? obj.Lucro / obj.Valor * 100 : 0;
+                return obj;
+            }).ToList();
+        }
     }
 }

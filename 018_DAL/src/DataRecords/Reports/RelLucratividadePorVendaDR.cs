@@ -68,6 +68,10 @@ namespace DAL.DataRecords.Reports
             obj.Qtde = dr.toDecimal(Qtde);
             obj.Valor = dr.toDecimal(Valor);
             obj.Custo = dr.toDecimal(Custo);
+            // Profit is derived here, as RelLucratividadeDR derives it; the BLL replaces it when a
+            // cost table is chosen.
+            obj.Lucro = obj.Valor - obj.Custo;
+            obj.Lucro_Perc = obj.Valor > 0 ? (obj.Lucro / obj.Valor) * 100 : 0;
             return obj;
         }
 

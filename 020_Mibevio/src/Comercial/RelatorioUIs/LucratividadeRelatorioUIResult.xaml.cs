@@ -21,7 +21,12 @@ namespace MibeVio.Comercial.RelatorioUIs
 
         private XtraReport MakeFactory(ParameterReportBase parameter)
         {
-
+            if (parameter is Entity.Parameters.Reports.Financeiro.RelLucratividadeAgrupadaParameter p0) return lista("Lucratividade agrupada", BLL.Reports.RelLucratividadeBLL.listLucratividadeAgrupada(p0));
+            if (parameter is Entity.Parameters.Reports.Financeiro.RelLucratividadePorProdutoParameter p1) return lista("Lucratividade por produto - detalhado", BLL.Reports.RelLucratividadePorProdutoBLL.listLucratividadePorProduto(p1));
+            if (parameter is Entity.Parameters.Reports.Financeiro.RelLucratividadePorProdutoAgrupadoParameter p2) return lista("Lucratividade por produto - agrupado", BLL.Reports.RelLucratividadePorProdutoBLL.listLucratividadePorProdutoAgrupado(p2));
+            if (parameter is Entity.Parameters.Reports.Financeiro.RelRankingLucratividadeParameter p3) return lista("Ranking de lucratividade", BLL.Reports.RelRankingLucratividadeBLL.list(p3));
+            if (parameter is Entity.Parameters.Reports.Financeiro.RelLucratividadePorVendaDetalhadoParameter p4) return lista("Lucratividade por venda - detalhado", BLL.Reports.RelLucratividadePorVendaBLL.list(p4));
+            if (parameter is Entity.Parameters.Reports.Financeiro.RelLucratividadePorVendaResumidoParameter p5) return lista("Lucratividade por venda - resumido", BLL.Reports.RelLucratividadePorVendaBLL.listResumido(p5));
             throw new Util.Exceptions.ExceptionFP("Modelo do relatório não encontrado.");
         }
 
