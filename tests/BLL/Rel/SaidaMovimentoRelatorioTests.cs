@@ -1,0 +1,44 @@
+using System;
+using System.Linq;
+using Entity;
+using Entity.Parameters.Reports.Comercial;
+using Entity.Reports;
+using MibeVio.Comercial.RelatorioUIs;
+using Xunit;
+
+namespace Tests.BLL.Rel
+{
+    /// <summary>
+    /// The movements report window (SaidaMovimentoRelatorioUI): its three report kinds, with the
+    /// parameter its call methods fill (posted movements, by movement date), built by its result
+    /// window (SaidaMovimentoRelatorioUIResult).
+    /// </summary>
+    [Collection("ArqID.txt")]
+    public class SaidaMovimentoRelatorioTests
+    {
+        [Fact]
+        public void each_report_kind_lists_the_two_posted_sales_and_a_day_without_sales_lists_nothing()
+        {
+            var d = new VendasPostadas();
+            var rel = (Func<object, System.Collections.IList>)VendasPostadas.relatorio<SaidaMovimentoRelatorioUIResult>;
+            T parametro<T>(T p) where T : RelMovimentoParameter
+            {
+                p.TipoData = global::Util.Enumerators.TipoData.Data;
+                p.Efetivacao = Movimento.TIPO_BUSCA_MOVIMENTO.CONSIDERAR_EFETIVADOS;
+                return p;
+            }
+
+            var porMovimento = VendasPostadas.linhas(rel(parametro(new RelMovimentoPorMovimentoParameter(MenuReportItem.AgrupadoPorMovimento, d.Filial, d.Hoje))), (Movimento i) => (i.Sequencia, i.Produtos.Count, i.Financeiro.Sum(j => j.Valor)));
+            Assert.Equal(new[] { (d.Venda1.Sequencia, 1, 20m), (d.Venda2.Sequencia, 2, 40m) }, porMovimento.OrderBy(i => i.Item2));
+
+            var porProduto = VendasPostadas.linhas(rel(parametro(new RelMovimentoPorProdutoParameter(MenuReportItem.AgrupadoPorProduto, d.Filial, d.Hoje))), (RelMovimentoPorProduto i) => (i.Produto__Nome, i.Qtde, i.Valor));
+            Assert.Equal(new[] { ("BOLO", 1m, 30m), ("CAFE", 1m, 10m), ("CAFE", 2m, 20m) }, porProduto.OrderBy(i => i.Item1).ThenBy(i => i.Item2));
+
+            var resumido = VendasPostadas.linhas(rel(parametro(new RelMovimentoPorProdutoResumidoParameter(MenuReportItem.ProdutoResumido, d.Filial, d.Hoje))), (RelMovimentoPorProdutoResumido i) => (i.Produto__Nome, i.Qtde, i.Valor));
+            Assert.Equal(new[] { ("BOLO", 1m, 30m), ("CAFE", 3m, 30m) }, resumido.OrderBy(i => i.Item1));
+
+            Assert.Empty(rel(parametro(new RelMovimentoPorMovimentoParameter(MenuReportItem.AgrupadoPorMovimento, d.Filial, d.Ontem))));
+            Assert.Empty(rel(parametro(new RelMovimentoPorProdutoResumidoParameter(MenuReportItem.ProdutoResumido, d.Filial, d.Ontem))));
+        }
+    }
+}
