@@ -13,10 +13,13 @@ namespace Entity.Reports
         public DateTime Data { get; set; }
         public decimal Qtde { get; set; }
         public decimal Valor { get; set; }
+        /// <summary>The weekday's name, where the rows are summed per weekday.</summary>
+        public string DiaSemana { get; set; }
 
         public VendaDiaSemanaRelatorio()
         {
             Data = Tool.getDefaultDateTime();
+            DiaSemana = string.Empty;
         }
     }
 }

@@ -256,7 +256,8 @@ namespace MibeVio.Comercial.RelatorioUIs
             // Makes the operation group visible when this report is generated, in addition to the
             // type-change handler.
             lgrOperacao.Visibility = Visibility.Visible;
-            RelVendasPorRecebimentoDiarioParameter Parameter = new RelVendasPorRecebimentoDiarioParameter(selFilial, new DateRangeVr(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue()))
+            // The report filters the sale's date and time, so the last day is taken whole.
+            RelVendasPorRecebimentoDiarioParameter Parameter = new RelVendasPorRecebimentoDiarioParameter(selFilial, new DateRangeVr(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue().endOfDay()))
             { Operacao = selOperacao};
 
             GraficoSaidaRelatorioUIResult ui = new GraficoSaidaRelatorioUIResult(Parameter);

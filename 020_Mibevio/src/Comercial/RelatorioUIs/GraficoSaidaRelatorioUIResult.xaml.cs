@@ -25,6 +25,8 @@ namespace MibeVio.Comercial.RelatorioUIs
             if (parameter is Entity.Parameter.RelatorioParameter.ComercialParameter.GraficoParameter.LucratividadeAgrupadaGraficoRelatorioParameter p1) return lista("Lucratividade agrupada", BLL.Reports.RelLucratividadeBLL.getLucratividadeAgrupadaGrafico(p1));
             if (parameter is Entity.Parameter.RelatorioParameter.ComercialParameter.GraficoParameter.VendaPorFuncionarioGraficoRelatorioParameter p2) return lista("Vendas por funcionário", BLL.Reports.ComercialRelatorioBLL.GraficoRelatorioBLL.VendaPorFuncionarioGraficoRelatorioBLL.getVendasPorFuncionario(p2));
             if (parameter is Entity.Parameters.Reports.Comercial.VendaPorHoraRelatorioParameter p3) return lista("Vendas por hora", BLL.Reports.ComercialRelatorioBLL.GraficoRelatorioBLL.VendaPorHoraRelatorioBLL.list(p3));
+            if (parameter is Entity.Parameters.Reports.Comercial.VendaPorDiaSemanaRelatorioParameter p4) return lista("Vendas por dia da semana resumido", BLL.Reports.ComercialRelatorioBLL.GraficoRelatorioBLL.VendaPorDiaSemanaRelatorioBLL.list(p4));
+            if (parameter is Entity.Parameters.Reports.Comercial.RelVendasPorRecebimentoDiarioParameter p5) return lista("Vendas por tipo de recebimento", BLL.Reports.RelVendasPorRecebimentoBLL.list(p5));
             throw new Util.Exceptions.ExceptionFP("Modelo do relatório não encontrado.");
         }
 

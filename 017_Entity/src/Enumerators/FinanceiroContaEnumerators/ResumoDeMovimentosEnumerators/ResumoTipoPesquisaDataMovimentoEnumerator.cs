@@ -20,8 +20,10 @@ namespace Entity.Enumerators.FinanceiroContaEnumerators.ResumoDeMovimentosEnumer
         CADASTRO = DataMovimento,
         [Description("Data movimento")]
         DataEmissao = DataMovimento,
-        [Description("Data movimento")]
-        DataEnviado = DataMovimento,
+        // The posting date: its one caller (the monthly sales chart) reads the posting date
+        // under this name and the movement date under DataEmissao.
+        [Description("Data efetivação")]
+        DataEnviado = DataEfetivacao,
         #region DataEfetivacao
 
         /// <summary>

@@ -256,7 +256,7 @@ namespace BLL.Reports.FinanceiroRelatorioBLL.CaixaRelatorioBLL
                 vendaViewModel.DataMovimento = data.Date;
 
                 var vendaByDate = listVendasViewModel.FirstOrDefault(i => i.DataMovimento.Date.startOfMonth().Equals(data.Date));
-                vendaViewModel.ValorTotal = vendaByDate?.ValorTotal.toDecimal() ?? 0;
+                vendaViewModel.ValorTotal = vendaByDate?.ValorTotal ?? 0;
 
                 listVendasForGraficoMovimento.Add(vendaViewModel);
             }
