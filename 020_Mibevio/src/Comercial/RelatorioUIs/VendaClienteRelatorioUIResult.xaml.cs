@@ -22,6 +22,10 @@ namespace MibeVio.Comercial.RelatorioUIs
         private XtraReport MakeFactory(ParameterReportBase parameter)
         {
             if (parameter is Entity.Parameters.Reports.Comercial.RelVendaPorClienteAbcParameter p0) return lista("Vendas por cliente (ABC)", BLL.Reports.RelVendaPorClienteAbcBLL.listVendaPorClienteABC(p0));
+            if (parameter is Entity.Parameters.Reports.Comercial.VendaPorClienteRelatorioParameter p1) return lista("Vendas por cliente", BLL.Reports.VendaPorClienteRelatorioBLL.list(p1));
+            if (parameter is Entity.Parameters.Reports.Comercial.RelVendaPorClienteProdutoParameter p2) return lista("Vendas por cliente e produto", BLL.Reports.RelVendaPorClienteProdutoMovimentoBLL.listPorProduto(p2));
+            if (parameter is Entity.Parameters.Reports.Comercial.RelVendaPorClienteMovimentoParameter p3) return lista("Vendas por cliente e movimento", BLL.Reports.RelVendaPorClienteProdutoMovimentoBLL.listPorMovimento(p3));
+            if (parameter is Entity.Parameters.Reports.Comercial.RelClientesPorNFParameter p4) return lista("NF por clientes", BLL.Reports.RelNfPorClientesBLL.list(p4));
             throw new Util.Exceptions.ExceptionFP("Modelo do relatório não encontrado.");
         }
 
