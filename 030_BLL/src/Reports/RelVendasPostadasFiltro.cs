@@ -46,6 +46,28 @@ namespace BLL.Reports
         }
 
         /// <summary>
+        /// The sales of a commission report: by their posting date when the date type is the
+        /// posting one (Data e hora efetivado), else by their date; of the seller chosen (in the
+        /// item's seller field given, the first seller's by default) and of the product chosen.
+        /// </summary>
+        public static string comissoes(MovimentoCoreDR mov, Movimento_ProdutoCoreDR item, List<SqlParameter> param, Entity.Parameters.Reports.Comercial.RelComissaoParameter parameter, Expression<Func<int>> vendedor = null)
+        {
+            vendedor = vendedor ?? (() => item.Vendedor__Ide);
+            var where = vendas(mov, item, param, parameter.ReportBase, parameter.TipoData.Equals(TipoData.DataHoraEfetivado));
+            if (parameter.Vendedor?.Ide.isNotEmpty() == true)
+            {
+                where += $" AND {SqlFilter.equal(vendedor)}";
+                param.Add(SqlDbParameter.create(SqlFilter.get(vendedor), SqlDbType.UniqueIdentifier, parameter.Vendedor.Ide));
+            }
+            if (parameter.Produto?.Ide.isNotEmpty() == true)
+            {
+                where += $" AND {SqlFilter.equal(() => item.Produto__Ide)}";
+                param.Add(SqlDbParameter.create(SqlFilter.get(() => item.Produto__Ide), SqlDbType.UniqueIdentifier, parameter.Produto.Ide));
+            }
+            return where;
+        }
+
+        /// <summary>
         /// Each classification level chosen (a code, or the brand's Ide) filters the products; none
         /// chosen gives an empty text.
         /// </summary>

@@ -96,7 +96,7 @@ namespace Tests.BLL.Rel
                 var report = (DevExpress.XtraReports.UI.XtraReport)typeof(T).GetMethod("MakeFactory", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(janela, new[] { parameter });
                 return (IList)report.DataSource;
             }
-            catch (TargetInvocationException e) { throw e.InnerException; }
+            catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); throw; }
         }
 
         /// <summary>The rows as tuples of what the test reads of them.</summary>

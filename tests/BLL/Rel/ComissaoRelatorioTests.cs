@@ -1,0 +1,74 @@
+using System;
+using System.Linq;
+using Entity;
+using Entity.GalnoVia;
+using Entity.Parameter.RelatorioParameter.ComercialParameter.ComissaoParameter;
+using Entity.Parameters.Reports.Comercial;
+using Entity.Reports;
+using Entity.Reports.ComercialRelatorio.ComissaoRelatorio;
+using MibeVio.Comercial.RelatorioUIs;
+using Util.Extensions;
+using Xunit;
+using TipoData = global::Util.Enumerators.TipoData;
+
+namespace Tests.BLL.Rel
+{
+    /// <summary>
+    /// The commissions report window (ComissaoRelatorioUI): its report kinds on the sales' items,
+    /// with the parameter its call methods fill (by the sale's date, no seller or customer chosen
+    /// unless the kind asks for one, its order combos unfilled), built by its result window
+    /// (ComissaoRelatorioUIResult). Both sales are the seller Ana's.
+    /// </summary>
+    [Collection("ArqID.txt")]
+    public class ComissaoRelatorioTests
+    {
+        [Fact]
+        public void each_report_kind_lists_the_two_posted_sales_and_a_day_without_sales_lists_nothing()
+        {
+            var d = new VendasPostadas();
+            var rel = (Func<object, System.Collections.IList>)VendasPostadas.relatorio<ComissaoRelatorioUIResult>;
+            var nenhum = new Funcionario();
+            int vendedorDaVenda = global::Entity.Enumerators.ParameterEnumerators.ComercialParameterEnumerators.RelatorioComissaoEnumerators.VendedorForComissaoEnumerator.Vendedor_da_venda.toInt();
+
+            var porProduto = VendasPostadas.linhas(rel(new RelComissaoPorProdutoParameter(d.Filial, d.Hoje, d.Vendedor, TipoData.Data, vendedorDaVenda) { Produto = new Produto() }), (RelComissoesPorProduto i) => (i.Produto.Nome, i.Qtde, i.Comissao));
+            Assert.Equal(new[] { ("BOLO", 1m, 3m), ("CAFE", 3m, 1.5m) }, porProduto.OrderBy(i => i.Item1));
+
+            var porVenda = VendasPostadas.linhas(rel(new RelComissaoPorVendaParameter(d.Filial, d.Hoje, nenhum, TipoData.Data, 0)), (RelComissoesPorVenda i) => (i.Sequencia, i.Vendedor_Nome, i.Valor_Final, i.Comissao_Final));
+            var esperadoPorVenda = new[] { (d.Venda1.Sequencia, "VENDEDORA ANA", 20m, 1m), (d.Venda2.Sequencia, "VENDEDORA ANA", 40m, 3.5m) };
+            Assert.Equal(esperadoPorVenda, porVenda.OrderBy(i => i.Item3));
+            // "Por vendas - líquido": its parameter is a by-sale one, the sale's seller fixed.
+            var liquido = VendasPostadas.linhas(rel(new ComissaoPorVendaLiquidaRelatorioParameter(d.Filial, d.Hoje, nenhum, TipoData.Data, vendedorDaVenda)), (RelComissoesPorVenda i) => (i.Sequencia, i.Vendedor_Nome, i.Valor_Final, i.Comissao_Final));
+            Assert.Equal(esperadoPorVenda, liquido.OrderBy(i => i.Item3));
+
+            var porCliente = VendasPostadas.linhas(rel(new RelComissaoClienteParameter(d.Filial, d.Hoje, nenhum, TipoData.Data)), (RelComissoesPorCliente i) => (i.Cliente__Nome, i.Vendedor__Nome, i.QtdeVendas, i.Valor, i.Comissao));
+            Assert.Equal(new[] { ("CLIENTE A", "VENDEDORA ANA", 1, 20m, 1m), ("CLIENTE B", "VENDEDORA ANA", 1, 40m, 3.5m) }, porCliente);
+
+            var comissionado = VendasPostadas.linhas(rel(new RelComissaoClienteComissionadoParameter(d.Filial, d.Hoje, nenhum, TipoData.Data) { Cliente = d.Comissionado }),
+                (RelComissoesClienteComissionado i) => (i.Comissionado__Nome, i.Sequencia, i.Cliente__Nome, i.Valor, i.Comissao));
+            Assert.Equal(new[] { ("ARQUITETO", d.Venda2.Sequencia, "CLIENTE B", 40m, 2m) }, comissionado);
+
+            var resumo = VendasPostadas.linhas(rel(new RelComissaoResumoPorVendedorParameter(d.Filial, d.Hoje, nenhum, TipoData.Data, 0) { Produto = new Produto() }),
+                (RelComissaoResumoPorVendedor i) => (i.Vendedor__Nome, i.QtdeVendas, i.QtdePecasVendidas, i.ValorTotalVendido, i.ValorComissaoTotal));
+            Assert.Equal(new[] { ("VENDEDORA ANA", 2, 4m, 60m, 4.5m) }, resumo);
+
+            var resumido = VendasPostadas.linhas(rel(new RelComissaoResumidoParameter(d.Filial, d.Hoje, nenhum, TipoData.Data) { Produto = new Produto() }),
+                (RelComissoes i) => (i.Vendedor__Nome, i.Produto__Nome, i.Qtde, i.Valor, i.Comissao));
+            Assert.Equal(new[] { ("VENDEDORA ANA", "BOLO", 1m, 30m, 3m), ("VENDEDORA ANA", "CAFE", 3m, 30m, 1.5m) }, resumido);
+
+            var abc = VendasPostadas.linhas(rel(new RelVendaPorVendedorAbcParameter(d.Filial, d.Hoje, nenhum, TipoData.Data) { ClasseA = 80, ClasseB = 95 }),
+                (RelVendaPorVendedorAbc i) => (i.Vendedor__Nome, i.QtdeVendas, i.Qtde, i.ValorTotal, i.Classificacao));
+            Assert.Equal(new[] { ("VENDEDORA ANA", 2, 4m, 60m, "C") }, abc);
+
+            var diaria = VendasPostadas.linhas(rel(new RelComissaoVendaDiariaPorVendedorParameter(d.Filial, d.Hoje, nenhum, TipoData.Data)),
+                (ComissoesVendaDiariaPorVendedorRelatorio i) => (i.Data, i.Vendedor_Nome, i.Cliente_Nome, i.Valor_Final, i.Comissao_Final, i.ClientesAtendidos));
+            Assert.Equal(new[] { (DateTime.Today, "VENDEDORA ANA", "CLIENTE A", 20m, 1m, 1), (DateTime.Today, "VENDEDORA ANA", "CLIENTE B", 40m, 3.5m, 1) }, diaria);
+
+            Assert.Empty(rel(new RelComissaoClienteParameter(d.Filial, d.Ontem, nenhum, TipoData.Data)));
+            Assert.Empty(rel(new RelComissaoClienteComissionadoParameter(d.Filial, d.Ontem, nenhum, TipoData.Data)));
+            Assert.Empty(rel(new RelComissaoResumoPorVendedorParameter(d.Filial, d.Ontem, nenhum, TipoData.Data, 0)));
+            Assert.Empty(rel(new RelComissaoResumidoParameter(d.Filial, d.Ontem, nenhum, TipoData.Data)));
+            Assert.Empty(rel(new RelVendaPorVendedorAbcParameter(d.Filial, d.Ontem, nenhum, TipoData.Data)));
+            Assert.Empty(rel(new RelComissaoVendaDiariaPorVendedorParameter(d.Filial, d.Ontem, nenhum, TipoData.Data)));
+        }
+    }
+}
