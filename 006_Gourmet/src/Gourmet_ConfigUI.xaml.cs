@@ -57,9 +57,9 @@ namespace Gourmet
             InitializeComponent();
 
             // The access check and the access log run before any configuration data is read.
-            BLL.PermissionValidatorBLL.valPermissao(Tela.Config_Gourmet, PermissionValidatorEnumerators.TipoPermissionEnumerator.AcessarTela);
+            BLL.PermissionValidatorBLL.valPermissao(Tela.Config_Gourmet, PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar);
 
-            BLL.LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.AcessarTela, Tela.Config_Gourmet.logAcessou(), Tela.Config_Gourmet);
+            BLL.LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, Tela.Config_Gourmet.logAcessou(), Tela.Config_Gourmet);
             
             // The price tables must be loaded before fillForm, because fillForm looks up the
             // default table in this list.
@@ -863,7 +863,7 @@ namespace Gourmet
             try
             {
                 // Searches clients only, using the per-company search mode.
-                using (var winCliente = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.CLIENTE, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.POR_EMPRESA, null, true))
+                using (var winCliente = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.CLIENTE, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.SELECT_TABELA, null, true))
                 {
                     winCliente.ShowDialog();
                     selCli_For = winCliente.selectedObject;

@@ -298,7 +298,7 @@ namespace PDV
 
                 // The document model is set to NFC-e before the situation check, so the export
                 // dialog always receives the sale marked as a consumer invoice.
-                this.selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFC_e;
+                this.selObject.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFCe;
                 // Only situation "A" or "C" can be exported, matching the authorized or cancelled
                 // message in the else branch.
                 if (this.selObject.Dados_NFe.NFe_Situacao.Equals('A'.ToString()) || this.selObject.Dados_NFe.NFe_Situacao.Equals('C'.ToString()))
@@ -358,7 +358,7 @@ namespace PDV
                 {
                     // A user who has the negative permission is stopped here by the exception,
                     // before any state is changed.
-                    PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteAtivarModoRecebimentoPDV, PermissionValidatorEnumerators.TipoPermissionEnumerator.Usuario);
+                    PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteAtivarModoRecebimentoPDV, PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar);
                     if (Login.get.PDV.VerificarEstoqueAntesRecebimento)
                     {
                         MovimentoBLL.checkEstoque(selObject);

@@ -49,14 +49,14 @@ namespace BLL
         {
             // The parent folder is checked first, then the bin subfolder. An exception is thrown
             // only when neither holds MibeVio.exe.
-            string caminho = Path.GetFullPath(AppDomain.CurrentDomain.BaseDirectory + "\\..\\MibeVio.exe");
+            string caminho = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "MibeVio.exe"));
             if (File.Exists(caminho))
             {
                 return getVersionInFile(caminho);
             }
             else
             {
-                caminho = Path.GetFullPath(AppDomain.CurrentDomain.BaseDirectory + "\\bin\\MibeVio.exe");
+                caminho = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "bin", "MibeVio.exe"));
                 if (File.Exists(caminho))
                 {
                     return getVersionInFile(caminho);
@@ -396,7 +396,7 @@ namespace BLL
         {
             // The opening is logged under the employee before the drawer is triggered, so every
             // trigger attempt has a log entry.
-            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.GAVETA_ABERTA, "Gaveta Aberta.", Tela.Permite_Abrir_Gaveta_PDV, funcionario);
+            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, "Gaveta Aberta.", Tela.Permite_Abrir_Gaveta_PDV, funcionario);
             WinSpool.Driver.AcionaGavetaNF();
         }
 

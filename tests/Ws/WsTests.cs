@@ -34,11 +34,13 @@ namespace Tests.Ws
             var con = new SqlConnectionStringBuilder(SqlServerFixture.Con);
             var arqID = JsonConvert.SerializeObject(new { Nome = "Default", con.DataSource, User = con.UserID, con.Password, Timeout = 30, Filial__Codigo = 1, Selected = true });
             var tests = AppDomain.CurrentDomain.BaseDirectory;
-            // The site sits in a folder of the install, whose parent holds the Gourmet's settings.
+            // The site sits in a folder of the install, whose parent holds the Gourmet's settings
+            // and MibeVio.exe.
             install = Path.Combine(Path.GetTempPath(), "ws-site-" + Guid.NewGuid().ToString("N"));
             var folder = Directory.CreateDirectory(Path.Combine(install, "ws")).FullName;
             foreach (var file in Directory.GetFiles(tests))
                 File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
+            File.Copy(Path.Combine(tests, "MibeVio.exe"), Path.Combine(install, "MibeVio.exe"));
             File.WriteAllText(Path.Combine(folder, "ArqID.txt"), arqID);
 
             // The branch of the ArqID (the Gourmet's default, 1) and the tables under it, saved as the
@@ -93,6 +95,21 @@ namespace Tests.Ws
         }
 
         /// <summary>
+        /// A request with a malformed query value (ideMovimento=None) is refused with 400 Bad
+        /// Request, as IIS refuses it, and the site goes on answering.
+        /// </summary>
+        [Fact]
+        public void a_malformed_query_value_is_refused_and_the_site_goes_on()
+        {
+            var url = $"http://127.0.0.1:{ConnectionWSCore.get.Port}/MovimentoWS.svc/getMovimentoByIde?token={Guid.NewGuid()}&droidVersion=1&ideMovimento=None";
+
+            var erro = Assert.Throws<WebException>(() => new WebClient().DownloadString(url));
+
+            Assert.Equal(HttpStatusCode.BadRequest, ((HttpWebResponse)erro.Response).StatusCode);
+            Assert.False(new LoginDroid().checkServidor().hasError());
+        }
+
+        /// <summary>
         /// The table list is licensed per device (Usuarios_Ativos_LogBLL.validTokenDroid): a device
         /// that holds no licence gets the refusal in the response's Error, as ApiDroid parses it,
         /// and no table.
@@ -105,6 +122,19 @@ namespace Tests.Ws
             Assert.True(resposta.hasError());
             Assert.Contains("Gourmet Droid", resposta.Error);
             Assert.Empty(resposta.Mesas);
+        }
+
+        /// <summary>
+        /// Opening the till from the app (abrirCaixa) reads MibeVio's version beside the site
+        /// (CommonBLL.getMibeVioVersionToDroid), then checks the device: a device without licence
+        /// is refused there.
+        /// </summary>
+        [Fact]
+        public void the_app_opening_the_till_finds_mibevio_and_reaches_the_device_check()
+        {
+            var resposta = new AbrirCaixaProvider().confimar(new AbrirCaixaRequest { Token = ConnectionWSCore.get.Token, SaldoInicial = 50 });
+
+            Assert.Contains("Gourmet Droid", resposta.Error);
         }
 
         /// <summary>
@@ -133,6 +163,49 @@ namespace Tests.Ws
             var droid = global::BLL.WS.CommonWsBLL.useMapperForViewModel<global::Entity.Models.View.DroidViewModels.FormaPagamentoDroidViewModel, FormaPagamento>(formas);
 
             Assert.Equal(formas[0].Ide, Assert.Single(droid).Ide);
+        }
+
+        /// <summary>
+        /// Behind the device check, the till the app opens (abrirCaixa: not a web till) is the one
+        /// its closing screen and fecharCaixa look up (FiltrarCaixa.ListSozinho), and it is closed.
+        /// </summary>
+        [Fact]
+        public void the_till_opened_from_the_app_is_closed_from_the_app()
+        {
+            var loja = new Tests.Gourmet.GourmetLoja();
+            new global::DAL.FuncionarioDAL().save(Login.get.User);
+
+            var caixaMov = Financeiro_Caixa_MovBLL.getCaixaAbertoByUsuario(Login.get.User, global::Entity.Enumerators.FinanceiroContaEnumerators.CaixaMovEnumerators.FiltrarCaixa.ListSozinho);
+            Assert.Equal(loja.CaixaMov.Ide, caixaMov.Ide);
+            Financeiro_Caixa_MovBLL.fechamentoCaixaTransaction(caixaMov, 50.00m, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0);
+
+            Assert.False(Financeiro_Caixa_MovBLL.hasCaixaMovAbertoByUsuario(Login.get.User));
+        }
+
+        /// <summary>
+        /// Behind the device check, a table opened from the app (addPrimeiroItemWS), its second item
+        /// (addDemaisItensWS: the sale read back and saved by lancaDemaisItens) and the conference
+        /// (setMesaConferencia): the sale keeps its table, which stays open and goes to conference.
+        /// </summary>
+        [Fact]
+        public void a_table_opened_from_the_app_keeps_its_table_after_the_second_item()
+        {
+            var loja = new Tests.Gourmet.GourmetLoja();
+            new global::DAL.FuncionarioDAL().save(Login.get.Garcom);
+            var mesa = loja.mesa();
+            var vendedor = FuncionarioBLL.getVendedorForComissao(Login.get.Garcom.Vendedor2Preferencial__Ide);
+            var aberto = Movimento_MesaBLL.lancaPrimeiroItemTransaction(mesa, loja.Prato, Login.get.Garcom, loja.Cliente, loja.Operacao, loja.Tabela, 1, 1, new Movimento_Mesa(), 0, null,
+                isLancarImpressao: true, valorEtiqueta: 0, mesaAssociada: new Mesa(), vendedor: vendedor);
+
+            var movimento = MovimentoBLL.getAndValidMovimento(aberto.Ide);
+            Movimento_MesaBLL.lancaDemaisItens(movimento, loja.Bebida, Login.get.Garcom, loja.Tabela, 1, valorEtiqueta: 0, vendedor: vendedor);
+
+            Assert.True(Movimento_MesaBLL.verificaMesaAberta(mesa));
+            movimento = MovimentoBLL.getLastByMesaOnlyIfOpen(mesa);
+            Assert.Equal(mesa.Numero, movimento.Movimento_Mesa.Mesa.Numero);
+            Assert.True(movimento.Movimento_Mesa.getMov_Mesa_Nao_Fechada);
+            MovimentoBLL.setaMesaEmConferencia(movimento, Login.get.Garcom, true);
+            Assert.Equal(Movimento_Mesa.STATUS_MESA.CONFERENCIA.toInt(), MovimentoBLL.getWithMovMesa(aberto.Ide).Movimento_Mesa.StatusMesa);
         }
     }
 }

@@ -269,7 +269,7 @@ namespace MibeVio.Comercial
         {
             try
             {
-                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteAbrirMenuAdministrativo, TipoPermissionEnumerator.TELA);
+                PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteAbrirMenuAdministrativo, TipoPermissionEnumerator.Permitir);
                 TransacaoAdministrativaTefBLL.efetuar(progressoParameter);
             }
             catch (Exception exception)
@@ -374,7 +374,7 @@ namespace MibeVio.Comercial
             // With the option on, a legal-entity customer receives model 55 (NF-e) instead of
             // model 65 (NFC-e).
             if (selObject.FinanceiroOnlyAtivos.Exists(i => i.Forma_Pagamento?.SelfSendNfce == true))
-                this.callNfce(configTela.AlterarNfceParaNfeCasoCnpj && this.selObject.Cli_For.isPessoaJuridica() ? Movimento_NFe.MODELO._55 : Movimento_NFe.MODELO._65);
+                this.callNfce(configTela.AlterarNfceParaNfeCasoCnpj && this.selObject.Cli_For.isPessoaJuridica() ? Movimento_NFe.MODELO.NFe : Movimento_NFe.MODELO.NFCe);
             else if (selObject.FinanceiroOnlyAtivos.Exists(i => i.Forma_Pagamento?.SelfSendCfe == true))
                 this.callCfe();
             else if (selObject.FinanceiroOnlyAtivos.Exists(i => i.Forma_Pagamento?.TicketAutomatico == true))
@@ -387,7 +387,7 @@ namespace MibeVio.Comercial
             {
                 if (e.Key.Equals(Key.Delete))
                 {
-                    PermissionValidatorBLL.valPermissao(Tela.PermiteApagarFinanceiroLancadoMovimento, TipoPermissionEnumerator.TELA);
+                    PermissionValidatorBLL.valPermissao(Tela.PermiteApagarFinanceiroLancadoMovimento, TipoPermissionEnumerator.Permitir);
                     gridResumoFormaPagamento.validRegistroSelecionado();
 
                     //remove uma forma de pagamento
@@ -416,7 +416,7 @@ namespace MibeVio.Comercial
 
                 if (selObject.isNotEfetivadoFinanceiro() && selObject.FinanceiroOnlyAtivos.isNotEmpty())
                 {
-                    PermissionValidatorBLL.valPermissao(Tela.PermiteApagarFinanceiroLancadoMovimento, TipoPermissionEnumerator.TELA);
+                    PermissionValidatorBLL.valPermissao(Tela.PermiteApagarFinanceiroLancadoMovimento, TipoPermissionEnumerator.Permitir);
 
                     ProcessamentoModalUI.removeAllFinanceiro(this, selObject, progressoParameter);
                     // The local list is cleared after the modal removal so the grid has no stale

@@ -65,7 +65,7 @@ namespace MibeVio.Financeiro
             InitializeComponent();
 
             PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarHistoricoMovimento,
-                Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acesso);
+                Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar);
             //Valida Usuário Ativo na Thread atual
             if (!Login.get.ModoBridge)
                 App.valCurrentUserActive(tipo, Keys.TIPO_SERIAL.V);
@@ -138,7 +138,7 @@ namespace MibeVio.Financeiro
                     gridFinanceiro.RefreshData();
                 }
                 //Preenche TabControl Financeiro_Caixa
-                else if (i != null && i.Tela_Origem.Equals(Financeiro_Conta.TELA_LINK.Financeiro_Caixa.ToString()))
+                else if (i != null && i.Tela_Origem.Equals(Financeiro_Conta.TELA_LINK.Caixa.ToString()))
                     preencherAbaFinanceiroCaixa(Financeiro_CaixaBLL.get(i.Ide_Origem));
 
                 if (i != null)

@@ -66,7 +66,7 @@ namespace BLL.Reports
                            {SqlField.get(() => vendedor.Ide)},
                            {SqlField.get(() => vendedor.Codigo)},
                            {SqlField.get(() => vendedor.Nome)},
-                           {SqlFunction.getCount(() => db.tbl.QtdeVendas, field: $"DISTINCT CASE WHEN {SqlField.tableAndField(() => mov.Tipo)} = '{Movimento.TIPO_MOVIMENTO.VENDA.toStringDescription()}' THEN {SqlField.tableAndField(() => mov.Ide)} END")},
+                           {SqlFunction.getCount(() => db.tbl.QtdeVendas, field: $"DISTINCT CASE WHEN {SqlField.tableAndField(() => mov.Tipo)} = '{Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription()}' THEN {SqlField.tableAndField(() => mov.Ide)} END")},
                            {SqlFunction.getSum(() => db.tbl.QtdePecasVendidas, field: RelVendasPostadasFiltro.comSinal(mov, SqlField.tableAndField(() => item.Qtde)))},
                            {SqlFunction.getSum(() => db.tbl.ValorTotalVendido, field: RelVendasPostadasFiltro.comSinal(mov, SqlField.tableAndField(() => item.Valor_Final)))},
                            {SqlFunction.getSum(() => db.tbl.ValorComissaoTotal, field: RelVendasPostadasFiltro.comSinal(mov, SqlField.tableAndField(campoComissao)))}";

@@ -24,7 +24,7 @@ namespace BLL.Reports
         public static List<RelRankingLucratividade> list(RelRankingLucratividadeParameter parameter)
         {
             var db = new RelRankingLucratividadeDAL();
-            string comSinal(string campo) => $"CASE {SqlField.tableAndField(() => db.tbl.Movimento_ProdutoDR.Tipo)} WHEN '{Movimento.TIPO_MOVIMENTO.Saida.toStringDescription()}' THEN {campo} ELSE {campo} * - 1 END";
+            string comSinal(string campo) => $"CASE {SqlField.tableAndField(() => db.tbl.Movimento_ProdutoDR.Tipo)} WHEN '{Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription()}' THEN {campo} ELSE {campo} * - 1 END";
 
             db.select = $@"{SqlField.get(() => db.tbl.ProdutoDR.Ide)},
                            {SqlField.get(() => db.tbl.ProdutoDR.Codigo)},

@@ -94,6 +94,6 @@ namespace BLL.Reports
 
         /// <summary>The field as it counts: as it is on a sale, negative on a return.</summary>
         public static string comSinal(MovimentoCoreDR mov, string campo)
-            => $"CASE {SqlField.tableAndField(() => mov.Tipo)} WHEN '{Movimento.TIPO_MOVIMENTO.VENDA.toStringDescription()}' THEN {campo} ELSE {campo} * - 1 END";
+            => $"CASE {SqlField.tableAndField(() => mov.Tipo)} WHEN '{Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription()}' THEN {campo} ELSE {campo} * - 1 END";
     }
 }

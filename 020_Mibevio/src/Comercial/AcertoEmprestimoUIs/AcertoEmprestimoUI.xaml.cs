@@ -56,7 +56,7 @@ namespace MibeVio.Comercial.AcertoEmprestimoUIs {
         // To instance
         private OperacaoTipoEntradaSaidaEnumerator selTipoEntradaOuSaida = OperacaoTipoEntradaSaidaEnumerator.SAIDA;
         private Operacao.TIPO searchTipoOperacao = Operacao.TIPO.VENDA;
-        private Operacao.TIPO searchTipoOperacaoDevolucao = Operacao.TIPO.DEVOLUCAO;
+        private Operacao.TIPO searchTipoOperacaoDevolucao = Operacao.TIPO.ACERTO_EMPRESTIMO_ENTRADA;
         public virtual ObservableCollection<MovimentoEmprestimoAcerto> items { get; set; } = new ObservableCollection<MovimentoEmprestimoAcerto>();
         private AcertoEmprestimoConfig config = new AcertoEmprestimoConfig();
         private SuperBuscaProdutoParameter superBuscaProdutoParameter = new SuperBuscaProdutoParameter(false, false, false, false);
@@ -92,8 +92,8 @@ namespace MibeVio.Comercial.AcertoEmprestimoUIs {
             CommonBLL.verifBlockedByModoBridge();
             // Throws when the user lacks query permission, which aborts opening the window; the
             // access log entry is written only after the check passes.
-            PermissionValidatorBLL.valPermissao(Tela.AcertoEmprestimo, TipoPermissionEnumerator.CONSULTA);
-            LogBLL.save(TipoPermissionEnumerator.CONSULTA, Tela.AcertoEmprestimo.logAcessou(), Tela.AcertoEmprestimo);
+            PermissionValidatorBLL.valPermissao(Tela.AcertoEmprestimo, TipoPermissionEnumerator.Acessar);
+            LogBLL.save(TipoPermissionEnumerator.Acessar, Tela.AcertoEmprestimo.logAcessou(), Tela.AcertoEmprestimo);
             // Each scanned product counts as returned by default; F8/F9 switch between returned
             // and sold.
             radioDevolvido.IsChecked = true;
@@ -346,7 +346,7 @@ namespace MibeVio.Comercial.AcertoEmprestimoUIs {
             }
         }
         private void callSearchProduto(string start_filtro) {
-            var windowsProdSearch = selTipoOperacao.Equals(Entity.Operacao.TIPO.VENDA_SAIDA) ? Produto_Search_Config.WINDOWS_PROD_SEARCH.ENTRADA_COMPRA : Produto_Search_Config.WINDOWS_PROD_SEARCH.SAIDA_VENDA;
+            var windowsProdSearch = selTipoOperacao.Equals(Entity.Operacao.TIPO.VENDA_SAIDA) ? Produto_Search_Config.WINDOWS_PROD_SEARCH.ENTRADA : Produto_Search_Config.WINDOWS_PROD_SEARCH.SAIDA;
             using (ProdutoSearchUI searchUI = new ProdutoSearchUI(start_filtro, superBuscaProdutoParameter, windowsProdSearch, false)) {
                 searchUI.ShowDialog();
                 selProduto = searchUI.selectedObject;
@@ -769,14 +769,14 @@ namespace MibeVio.Comercial.AcertoEmprestimoUIs {
             lblOpVendaCompra.Label = "Venda";
             colVendido.Header = "Vendido";
             searchTipoOperacao = Entity.Operacao.TIPO.VENDA;
-            searchTipoOperacaoDevolucao = Entity.Operacao.TIPO.DEVOLUCAO;
+            searchTipoOperacaoDevolucao = Entity.Operacao.TIPO.ACERTO_EMPRESTIMO_ENTRADA;
             if (selTipoEntradaOuSaida.Equals(OperacaoTipoEntradaSaidaEnumerator.ENTRADA)) {
                 selTipoOperacao = Entity.Operacao.TIPO.COMPRA_ENTRADA;
                 Title = "Acerto Empréstimo - Entrada";
                 lblOpVendaCompra.Label = "Compra";
                 colVendido.Header = "Comprado";
                 searchTipoOperacao = Entity.Operacao.TIPO.COMPRA;
-                searchTipoOperacaoDevolucao = Entity.Operacao.TIPO.DEVOLUCAO_ENTRADA;
+                searchTipoOperacaoDevolucao = Entity.Operacao.TIPO.ACERTO_EMPRESTIMO_SAIDA;
             }
         }
         private void getOperacoesFromConfig() {
@@ -998,7 +998,7 @@ namespace MibeVio.Comercial.AcertoEmprestimoUIs {
             bStatus.Content = string.Empty;
             // Printing the summary needs its own report permission, checked for the logged-in
             // user.
-            if (PermissionValidatorBLL.valPermissao(Tela.PermiteImprimirResumoEmprestimo, TipoPermissionEnumerator.RELACAO_IMPRESSAO, Login.get.copyUser)) {
+            if (PermissionValidatorBLL.valPermissao(Tela.PermiteImprimirResumoEmprestimo, TipoPermissionEnumerator.Permitir, Login.get.copyUser)) {
                 var frmMask = new AcertoEmprestimoRelatorioUIResult(selObj.Ide);
                 frmMask.Show();
             }

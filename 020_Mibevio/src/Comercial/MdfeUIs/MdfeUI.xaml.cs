@@ -71,7 +71,7 @@ namespace MibeVio.Comercial.MdfeUIs
             initializeWindow();
             clearForm();
             obj = o;
-            obj.setTipo_NFe_Emissao = MODELO.NFeMDFe;
+            obj.setTipo_NFe_Emissao = MODELO.MDFE;
             fillForm();
         }
         /// <summary>
@@ -84,8 +84,8 @@ namespace MibeVio.Comercial.MdfeUIs
             App.valCurrentUserActive();
             CommonBLL.verifBlockedByModoBridge();
             InitializeComponent();
-            PermissionValidatorBLL.valPermissao(Tela.MDFe, TipoPermissionEnumerator.ACESSO);
-            LogBLL.save(TipoPermissionEnumerator.ACESSO, Tela.MDFe.logAcessou(), Tela.MDFe);
+            PermissionValidatorBLL.valPermissao(Tela.MDFe, TipoPermissionEnumerator.Acessar);
+            LogBLL.save(TipoPermissionEnumerator.Acessar, Tela.MDFe.logAcessou(), Tela.MDFe);
 
             // Index 0 is an empty Funcionario. clearCamposCondutor selects it, and an empty Ide
             // means the driver is typed in by hand (see cbCondutores_SelectedIndexChanged and
@@ -266,7 +266,7 @@ namespace MibeVio.Comercial.MdfeUIs
         {
             try
             {
-                PermissionValidatorBLL.valPermissao(Tela.MDFe, TipoPermissionEnumerator.INCLUIR);
+                PermissionValidatorBLL.valPermissao(Tela.MDFe, TipoPermissionEnumerator.Gravar);
 
                 obj.Data_Saida = txtInicioViagem.getDateTimeValue();
                 obj.Observacao = txtObs.getStringValue();
@@ -317,7 +317,7 @@ namespace MibeVio.Comercial.MdfeUIs
             {
                 if (obj.Sequencia > 0)
                 {
-                    obj.setTipo_NFe_Emissao = MODELO.NFeMDFe;
+                    obj.setTipo_NFe_Emissao = MODELO.MDFE;
                     // A null NFe_Situacao takes this branch too, because IsNullOrEmpty is tested
                     // before Equals.
                     if (string.IsNullOrEmpty(obj.Dados_NFe.NFe_Situacao) || obj.Dados_NFe.NFe_Situacao.Equals(((char)SITUACAO.PENDENTE).ToString()))
@@ -399,7 +399,7 @@ namespace MibeVio.Comercial.MdfeUIs
             {
                 if (obj.Sequencia.isNotZero())
                 {
-                    obj.setTipo_NFe_Emissao = MODELO.NFeMDFe;
+                    obj.setTipo_NFe_Emissao = MODELO.MDFE;
                     SaidaUI_EnviarNFe nfe = new SaidaUI_EnviarNFe(obj, false);
                     nfe.ShowDialog();
                     obj = nfe.selObject;
@@ -443,20 +443,20 @@ namespace MibeVio.Comercial.MdfeUIs
             {
                 if (obj.Sequencia != 0)
                 {
-                    obj.setTipo_NFe_Emissao = MODELO.NFeMDFe;
+                    obj.setTipo_NFe_Emissao = MODELO.MDFE;
                     if (obj.Dados_NFe.NFe_Situacao.Equals(((char)SITUACAO.ENCERRADA).ToString()))
                         throw new ExceptionFP("MDF-e já encerrada");
 
                     if (!obj.Dados_NFe.NFe_Situacao.Equals(((char)SITUACAO.AUTORIZADA).ToString()))
                         throw new ExceptionFP("MDF-e deve estar Autorizada para ser encerrada");
 
-                    PermissionValidatorBLL.valPermissao(Tela.EncerrarMDFe, TipoPermissionEnumerator.ALTERAR);
+                    PermissionValidatorBLL.valPermissao(Tela.EncerrarMDFe, TipoPermissionEnumerator.Gravar);
                     SaidaUI_EncerrarMDFe e = new SaidaUI_EncerrarMDFe(obj);
                     e.ShowDialog();
                     // The log entry is written only if the dialog left Encerrado set on obj, so
                     // cancelling the dialog leaves no log.
                     if (obj.Dados_NFe.Encerrado)
-                        LogBLL.save(TipoPermissionEnumerator.ALTERAR, "Encerrou MDF-e Filial " + obj.Filial.Codigo + " Ide " + obj.Ide, Tela.EncerrarMDFe);
+                        LogBLL.save(TipoPermissionEnumerator.Gravar, "Encerrou MDF-e Filial " + obj.Filial.Codigo + " Ide " + obj.Ide, Tela.EncerrarMDFe);
 
                     fillDocFiscais();
                 }
@@ -485,15 +485,15 @@ namespace MibeVio.Comercial.MdfeUIs
             {
                 if (obj.Sequencia != 0)
                 {
-                    obj.setTipo_NFe_Emissao = MODELO.NFeMDFe;
+                    obj.setTipo_NFe_Emissao = MODELO.MDFE;
                     if (!obj.Dados_NFe.NFe_Situacao.Equals(((char)SITUACAO.AUTORIZADA).ToString()))
                         throw new ExceptionFP("MDF-e deve estar Autorizada para ser cancelada");
 
-                    PermissionValidatorBLL.valPermissao(Tela.CancelarMDFe, TipoPermissionEnumerator.ALTERAR);
+                    PermissionValidatorBLL.valPermissao(Tela.CancelarMDFe, TipoPermissionEnumerator.Gravar);
                     SaidaUI_CancelarNFe cnfe = new SaidaUI_CancelarNFe(obj);
                     cnfe.ShowDialog();
                     if (obj.Dados_NFe.Cancelado)
-                        LogBLL.save(TipoPermissionEnumerator.ALTERAR, "Cancelou MDF-e Filial " + obj.Filial.Codigo + " Ide " + obj.Ide, Tela.CancelarMDFe);
+                        LogBLL.save(TipoPermissionEnumerator.Gravar, "Cancelou MDF-e Filial " + obj.Filial.Codigo + " Ide " + obj.Ide, Tela.CancelarMDFe);
 
                     fillDocFiscais();
                 }
@@ -520,11 +520,11 @@ namespace MibeVio.Comercial.MdfeUIs
         {
             try
             {
-                PermissionValidatorBLL.valPermissao(Tela.AdicionarCondutorMDFe, TipoPermissionEnumerator.ALTERAR);
+                PermissionValidatorBLL.valPermissao(Tela.AdicionarCondutorMDFe, TipoPermissionEnumerator.Gravar);
                 saveForm();
                 if (obj.Sequencia != 0)
                 {
-                    obj.setTipo_NFe_Emissao = MODELO.NFeMDFe;
+                    obj.setTipo_NFe_Emissao = MODELO.MDFE;
                     if (!obj.Dados_NFe.NFe_Situacao.Equals(((char)SITUACAO.AUTORIZADA).ToString()))
                         throw new ExceptionFP("MDF-e deve estar Autorizada para adicionar condutor");
 
@@ -570,7 +570,7 @@ namespace MibeVio.Comercial.MdfeUIs
             {
                 if (obj.Sequencia != 0)
                 {
-                    obj.setTipo_NFe_Emissao = MODELO.NFeMDFe;
+                    obj.setTipo_NFe_Emissao = MODELO.MDFE;
                     if (obj.Dados_NFe.NFe_Situacao.Equals(((char)SITUACAO.AUTORIZADA).ToString()) ||
                         obj.Dados_NFe.NFe_Situacao.Equals(((char)SITUACAO.ENCERRADA).ToString()) ||
                         obj.Dados_NFe.NFe_Situacao.Equals(((char)SITUACAO.CANCELADA).ToString()))
@@ -597,7 +597,7 @@ namespace MibeVio.Comercial.MdfeUIs
         {
             try
             {
-                obj.setTipo_NFe_Emissao = MODELO.NFeMDFe;
+                obj.setTipo_NFe_Emissao = MODELO.MDFE;
                 if (obj.Dados_NFe.NFe_Situacao.Equals(SITUACAO.AUTORIZADA.toStringDescription()))
                 {
                     MibeVio.Comercial.SaidaUI_Enviar_EmailNFe email = new MibeVio.Comercial.SaidaUI_Enviar_EmailNFe(obj);
@@ -1119,7 +1119,7 @@ namespace MibeVio.Comercial.MdfeUIs
                       new Point(0.5, 0.5),
                       new Point(0.5, 1));
                 }
-                else if (obj.Dados_NFe.NFe_Situacao.Equals(((char)SITUACAO.DENEGADA).ToString()))
+                else if (obj.Dados_NFe.NFe_Situacao.Equals(((char)SITUACAO.Denegada).ToString()))
                 {
                     myLinearGradientBrush = new LinearGradientBrush(
                       Color.FromRgb(69, 72, 77),

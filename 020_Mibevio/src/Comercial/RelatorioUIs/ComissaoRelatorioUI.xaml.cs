@@ -89,7 +89,7 @@ namespace MibeVio.Comercial.RelatorioUIs
             // The report list is built only once both have passed.
             App.valCurrentUserActive();
             PermissionValidatorBLL.valPermissao(Tela.Rel_Comissoes);
-            LogBLL.save(TipoPermissionEnumerator.Permitido, Tela.Rel_Comissoes.logAcessou(), Tela.Rel_Comissoes, false);
+            LogBLL.save(TipoPermissionEnumerator.Acessar, Tela.Rel_Comissoes.logAcessou(), Tela.Rel_Comissoes, false);
             // The selectable reports come from the menu items of the commissions submenu, so this
             // combo only offers reports defined there. Each item's Value is the report code as a
             // string, which the int constructor matches against.
@@ -367,7 +367,7 @@ namespace MibeVio.Comercial.RelatorioUIs
             var loParameters = new RelComissaoRecebivelNaoEfetivadoParameter(selFilial, new DateRangeVr(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue()), selFuncionario, (TipoData)cbTipo_Data.getIntValue(), cbeVendedoresComissao.getIntValue());
             // This report is always limited to accounts in the Aberto situation. The user cannot
             // change that here.
-            loParameters.Situacao = Financeiro_Conta.SITUACAO.Aberto.toStringDescription();
+            loParameters.Situacao = Financeiro_Conta.SITUACAO.ABERTA.toStringDescription();
             // OrderBy is read from cbOrdem even though fillTipoRel hides the Ordem row for this
             // report. The combo's current value is sent as it stands.
             loParameters.OrderBy = cbOrdem.getIntValue();
@@ -826,7 +826,7 @@ namespace MibeVio.Comercial.RelatorioUIs
         }
         void callSearchCliente(string filtro)
         {
-            using (Cliente_SearchUI loUI = new Cliente_SearchUI(filtro, Cli_For.TIPO.Cliente, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.Comercial_MovimentoPedido_Cliente))
+            using (Cliente_SearchUI loUI = new Cliente_SearchUI(filtro, Cli_For.TIPO.Cliente, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.SAIDAS))
             {
                 loUI.ShowDialog();
 
@@ -964,7 +964,7 @@ namespace MibeVio.Comercial.RelatorioUIs
         {
             // The search uses the four-false SuperBuscaProdutoParameter built once for this
             // window, together with the commission-report search configuration.
-            using (ProdutoSearchUI loUI = new ProdutoSearchUI(startFiltro, superBuscaProdutoParameter, Produto_Search_Config.WINDOWS_PROD_SEARCH.Comercial_Relatorio_Comissao))
+            using (ProdutoSearchUI loUI = new ProdutoSearchUI(startFiltro, superBuscaProdutoParameter, Produto_Search_Config.WINDOWS_PROD_SEARCH.PADRAO))
             {
                 loUI.ShowDialog();
 

@@ -141,7 +141,7 @@ namespace MibeVio.Comercial.RelatorioUIs
             InitializeComponent();
             App.valCurrentUserActive();
             BLL.PermissionValidatorBLL.valPermissao(Tela.Saida_Rel_Vendas);
-            LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.ACESSOU, Tela.Saida_Rel_Vendas.logAcessou(), Tela.Saida_Rel_Vendas, false);
+            LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, Tela.Saida_Rel_Vendas.logAcessou(), Tela.Saida_Rel_Vendas, false);
             selFilial = new Filial();
             selOperacao = new List<Operacao>();
             cbTipo_Data.fillFrom_TIPO_DATA_COMPLETO();
@@ -162,6 +162,8 @@ namespace MibeVio.Comercial.RelatorioUIs
             cbShortcutData.fillShortcutData();
             cbOrdem.ItemsSource = RelVendaProdutoParameter.getOrdemCombobox();
             cbPisCofins.fillByEnum<Entity.Enumerators.EstoqueEnumerators.ClasseImpostoOperacaoEnumerators.TipoCstPisCofinsEnumerator>(true, false);
+            cbAgrupar.fillByEnum<Entity.Reports.RelVendaPorClassificacao.AGRUPAMENTO>();
+            cbAgrupar.SelectedIndex = 0;
             // The default branch comes from the copy held by the login session. fillFilial must
             // run after it, so the code box and name label show that branch.
             selFilial = Login.get.copyFilial;
@@ -594,8 +596,8 @@ namespace MibeVio.Comercial.RelatorioUIs
             new VendaProdutoRelatorioUIResult(param).Show();
         }
         /// <summary>
-        /// The classification report takes its grouping from cbAgrupar. In this window that combo
-        /// is never filled, so getIntValue(false) decides what is cast.
+        /// The classification report takes its grouping (class, subclass, group, family or brand)
+        /// from cbAgrupar.
         /// </summary>
         private void callPorClassificacao()
         {
@@ -1753,7 +1755,7 @@ namespace MibeVio.Comercial.RelatorioUIs
         /// </summary>
         private void callClienteSearch(string start_filtro)
         {
-            using (Cliente_SearchUI child = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.CLIENTE_FORNECEDOR, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.COMERCIAL, null, true))
+            using (Cliente_SearchUI child = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.CLIENTE_FORNECEDOR, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.SAIDAS, null, true))
             {
                 child.Owner = this;
                 child.ShowDialog();
@@ -1784,7 +1786,7 @@ namespace MibeVio.Comercial.RelatorioUIs
         /// </summary>
         private void callSearchFornecedor(string start_filtro)
         {
-            using (Cliente_SearchUI child = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.FORNECEDOR, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.ESTOQUE))
+            using (Cliente_SearchUI child = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.FORNECEDOR, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.OUTROS))
             {
                 child.ShowDialog();
                 selFornecedor = child.selectedObject;

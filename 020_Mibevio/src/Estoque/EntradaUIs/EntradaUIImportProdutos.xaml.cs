@@ -72,10 +72,10 @@ namespace MibeVio.Estoque.EntradaUIs
             // permission failure thrown here stops the window from opening.
             App.valCurrentUserActive();
 
-            PermissionValidatorBLL.valPermissao(Tela.ImportarProdutosMovimento, TipoPermissionEnumerator.Consulta);
+            PermissionValidatorBLL.valPermissao(Tela.ImportarProdutosMovimento, TipoPermissionEnumerator.Permitir);
 
             LogBLL.save(
-                PermissionValidatorEnumerators.TipoPermissionEnumerator.Consulta,
+                PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir,
                 Tela.ImportarProdutosMovimento.logAcessou(),
                 Tela.ImportarProdutosMovimento,
                 false);
@@ -101,7 +101,7 @@ namespace MibeVio.Estoque.EntradaUIs
         /// </summary>
         public void updateLinq()
         {
-            string tipoMovimento = Movimento.TIPO_MOVIMENTO.Entrada.toStringDescription();
+            string tipoMovimento = Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription();
             TIPO_BUSCA_MOVIMENTO tipoBusca = TIPO_BUSCA_MOVIMENTO.Operacao;
             dataIN = txtSearch_DataIN.getDateTimeValue();
             dataFN = txtSearch_DataFN.getDateTimeValue();
@@ -237,7 +237,7 @@ namespace MibeVio.Estoque.EntradaUIs
         {
             try
             {
-                using (CRM.Cliente_SearchUI uiSearch = new CRM.Cliente_SearchUI(start_filtro, Cli_For.TIPO.CLIENTE, WINDOWS_CLI_FOR_SEARCH.NONE, null, true))
+                using (CRM.Cliente_SearchUI uiSearch = new CRM.Cliente_SearchUI(start_filtro, Cli_For.TIPO.CLIENTE, WINDOWS_CLI_FOR_SEARCH.PADRAO, null, true))
                 {
                     uiSearch.ShowDialog();
                     selCliente = uiSearch.selectedObject;

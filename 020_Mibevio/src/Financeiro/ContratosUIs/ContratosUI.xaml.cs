@@ -118,7 +118,7 @@ namespace MibeVio.Financeiro.ContratosUIs
             selFinanceiroContaContrato.FinanceiroConta.Vencimento = FeriadoBLL.proximoDiaUtil(txtFimContrato.getDateTimeValue());
             selFinanceiroContaContrato.FinanceiroConta.Vendedor = selVendedor;
             selFinanceiroContaContrato.FinanceiroConta.Caixa = selCaixa;
-            selFinanceiroContaContrato.FinanceiroConta.Situacao = Financeiro_Conta.SITUACAO.ABERTO.toStringDescription();
+            selFinanceiroContaContrato.FinanceiroConta.Situacao = Financeiro_Conta.SITUACAO.ABERTA.toStringDescription();
             selFinanceiroContaContrato.FinanceiroConta.Plano_Conta = selPlanoConta;
             selFinanceiroContaContrato.FinanceiroConta.Centro_Custo = selCentroCusto;
 
@@ -290,7 +290,7 @@ namespace MibeVio.Financeiro.ContratosUIs
 
         void callSearchCliente(string startFiltro)
         {
-            using (CRM.Cliente_SearchUI clienteSearch = new CRM.Cliente_SearchUI(startFiltro, Cli_For.TIPO.CLIENTES, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.FINANCEIROCONTA))
+            using (CRM.Cliente_SearchUI clienteSearch = new CRM.Cliente_SearchUI(startFiltro, Cli_For.TIPO.CLIENTES, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.PADRAO))
             {
                 clienteSearch.ShowDialog();
                 selCliente = clienteSearch.selectedObject;

@@ -26,12 +26,12 @@ namespace BLL.MovimentoFinanceiroChainOfResponsabilityBLL.TipoFinanceiroContaBLL
                 financeiroConta.Pagar_Receber = PAGAR_RECEBER.Credito.toStringDescription();
                 financeiroConta.Tipo = TIPO.CREDITOTIPOFINANCEIROCONTA.toStringDescription();
                 financeiroConta.Tipo_Conta = TIPO_CONTA.CREDITO.toStringDescription();
-                financeiroConta.Situacao = SITUACAO.QUITADO.toStringDescription();
+                financeiroConta.Situacao = SITUACAO.QUITADA.toStringDescription();
                 financeiroConta.Quitacao_Original = financeiroConta.Vencimento_Original = financeiroConta.Vencimento = DateTime.Now;
                 // Competence date is reset to the default date, not to now.
                 financeiroConta.DataCompetencia = Tool.getDefaultDateTime();
                 if (movimento != null)
-                    financeiroConta.Descricao = "Usado na " + (movimento.Tipo.Equals(Movimento.TIPO_MOVIMENTO.Saida.toStringDescription())
+                    financeiroConta.Descricao = "Usado na " + (movimento.Tipo.Equals(Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription())
                             ? "Saída" : "Entrada") + ": " + movimento.getSeqOrIde + (movimentoFinanceiro.Descricao.isNotEmpty() ? ". " + movimentoFinanceiro.Descricao : string.Empty);
                 else
                     financeiroConta.Descricao = "Usado na " +

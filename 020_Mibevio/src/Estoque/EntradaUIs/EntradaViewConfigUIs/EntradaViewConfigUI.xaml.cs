@@ -38,12 +38,12 @@ namespace MibeVio.Estoque.EntradaUIs.EntradaViewConfigUIs
 
             // Permission and log use the SaidasViewConfig screen and only need view permission,
             // unlike the order config window, which needs edit permission.
-            BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.SaidasViewConfig, TipoPermissionEnumerator.Consulta);
-            BLL.LogBLL.save(TipoPermissionEnumerator.Consulta, Entity.Tela.SaidasViewConfig.logAcessou(), Entity.Tela.SaidasViewConfig);
+            BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.SaidasViewConfig, TipoPermissionEnumerator.Permitir);
+            BLL.LogBLL.save(TipoPermissionEnumerator.Permitir, Entity.Tela.SaidasViewConfig.logAcessou(), Entity.Tela.SaidasViewConfig);
 
             // The constructor creates this instance for the SaidasView window, and fillForm then
             // replaces it with the stored config.
-            this.objFields = new Entity.Configs.MovimentoConfig(Entity.Configs.MovimentoConfig.WINDOWS_MOVIMENTO_CONFIG.SaidasView);
+            this.objFields = new Entity.Configs.MovimentoConfig(Entity.Configs.MovimentoConfig.WINDOWS_MOVIMENTO_CONFIG.SAIDAS_VIEW);
             this.fields = BLL.FieldBLL.createListFields(Field.TipoFields.EntradaViewField);
             this.DataContext = fields;
 
@@ -53,7 +53,7 @@ namespace MibeVio.Estoque.EntradaUIs.EntradaViewConfigUIs
 
         private void fillForm()
         {
-            this.objFields = BLL.Configs.MovimentoConfigBLL.get(Entity.Configs.MovimentoConfig.WINDOWS_MOVIMENTO_CONFIG.SaidasView);
+            this.objFields = BLL.Configs.MovimentoConfigBLL.get(Entity.Configs.MovimentoConfig.WINDOWS_MOVIMENTO_CONFIG.SAIDAS_VIEW);
             this.fillGrids();
         }
 
@@ -92,10 +92,10 @@ namespace MibeVio.Estoque.EntradaUIs.EntradaViewConfigUIs
 
         private void fillGrids()
         {
-            // Only active SaidasView-group fields are listed, so removed fields disappear from the
+            // Only active CABECALHO-group fields are listed, so removed fields disappear from the
             // grid after refresh.
             this.itemsProd = new ObservableCollection<Entity.LayoutImpressaoField>(
-                this.objFields.Fields.FindAll(i => i.Grupo.Equals(GrupoLayout.SaidasView.toInt()) && i.Status.Equals(Util.Enumerators.Registro.Status.Ativo.toInt())));
+                this.objFields.Fields.FindAll(i => i.Grupo.Equals(GrupoLayout.CABECALHO.toInt()) && i.Status.Equals(Util.Enumerators.Registro.Status.Ativo.toInt())));
             this.gridControl.ItemsSource = itemsProd;
             this.gridControl.RefreshData();
         }
@@ -151,9 +151,9 @@ namespace MibeVio.Estoque.EntradaUIs.EntradaViewConfigUIs
             {
                 var row = this.tableView1.Grid.GetRow(e.RowHandle);
                 this.newItem = (row as Entity.LayoutImpressaoField);
-                // A Texto custom field always has Tamanho 0, and its editor is blocked from
+                // A TEXTO_PERSONALIZADO field always has Tamanho 0, and its editor is blocked from
                 // opening.
-                if (this.newItem.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.Texto.ToString()))
+                if (this.newItem.Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.TEXTO_PERSONALIZADO.ToString()))
                 {
                     this.gridControl.SetCellValue(e.RowHandle,
                         this.gridControl.Columns["Tamanho"], 0);

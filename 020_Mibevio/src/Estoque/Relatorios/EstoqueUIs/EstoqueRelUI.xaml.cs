@@ -71,8 +71,8 @@ namespace MibeVio.Estoque.Relatorios.EstoqueUIs {
             InitializeComponent();
             // Runs before any data is loaded, so a user without the view permission never gets the
             // price lists or the branch lists.
-            PermissionValidatorBLL.valPermissao(Tela.Relatorio_Estoque, PermissionValidatorEnumerators.TipoPermissionEnumerator.Visualizar);
-            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Visualizar, Tela.Relatorio_Estoque.logAcessou(), Tela.Relatorio_Estoque);
+            PermissionValidatorBLL.valPermissao(Tela.Relatorio_Estoque, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
+            LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Tela.Relatorio_Estoque.logAcessou(), Tela.Relatorio_Estoque);
             loTipo = CommonBLL.convertMenuReportItensToItemCombobox(MenuModuloSub.Estoque);
             cbTipo.ItemsSource = ordenarRelatorio(loTipo);
             fillTipoRel();
@@ -693,7 +693,7 @@ namespace MibeVio.Estoque.Relatorios.EstoqueUIs {
             lblFornecedor__Nome.Label = selFornecedor.Nome;
         }
         private void callSearchFornecedor(string start_filtro) {
-            using (Cliente_SearchUI search = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.FORNECEDOR, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.FORNECEDOR_TELA_RELATORIO_ESTOQUE, null, true)) {
+            using (Cliente_SearchUI search = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.FORNECEDOR, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.OUTROS, null, true)) {
                 search.ShowDialog();
                 selFornecedor = search.selectedObject;
                 fillFornecedor(true);

@@ -31,7 +31,7 @@ namespace MibeVio.Financeiro.Relatorios.ContaPagarUIs
         /// This is shared by every instance, and every report here filters on the active state
         /// only.
         /// </summary>
-        static string situacao = Financeiro_Conta.SITUACAO.Ativo.toStringDescription();
+        static string situacao = Financeiro_Conta.SITUACAO.ABERTA.toStringDescription();
         private FuncionarioRelatorioFavorito relFavorito = new FuncionarioRelatorioFavorito();
         private List<Grupo_Mala_Direta> selGrupoMalaDireta = new List<Grupo_Mala_Direta>();
         private List<ItemCombobox> loTipo = new List<ItemCombobox>();
@@ -59,9 +59,9 @@ namespace MibeVio.Financeiro.Relatorios.ContaPagarUIs
             // from the serial or permission check stops construction and the window never appears.
             App.valCurrentUserActive(Keys.TIPO_SERIAL.NORMAL);
             this.InitializeComponent();
-            PermissionValidatorBLL.valPermissao(Tela.Conta_Pagar_Rel, TipoPermissionEnumerator.Usar, null);
+            PermissionValidatorBLL.valPermissao(Tela.Conta_Pagar_Rel, TipoPermissionEnumerator.Acessar, null);
             // The access is logged only after the permission check has passed.
-            LogBLL.save(TipoPermissionEnumerator.Usar, Tela.Conta_Pagar_Rel.logAcessou(), Tela.Conta_Pagar_Rel, false);
+            LogBLL.save(TipoPermissionEnumerator.Acessar, Tela.Conta_Pagar_Rel.logAcessou(), Tela.Conta_Pagar_Rel, false);
             loTipo = CommonBLL.convertMenuReportItensToItemCombobox(MenuModuloSub.Financeiro_ContaPagar);
             this.cbAgrupamento.ItemsSource = this.loTipo;
             // Every selection starts as an empty entity with Codigo 0 rather than null, so the
@@ -342,7 +342,7 @@ namespace MibeVio.Financeiro.Relatorios.ContaPagarUIs
         private void callSearchCliente(string start_filtro)
         {
             // Only suppliers are searched, using the search configuration for receivables.
-            using (Cliente_SearchUI getUI = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.FORNECEDOR, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.Cliente_Conta_Receber, null, true))
+            using (Cliente_SearchUI getUI = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.FORNECEDOR, Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.PADRAO, null, true))
             {
                 getUI.ShowDialog();
                 this.selCliente = getUI.selectedObject;

@@ -54,7 +54,7 @@ namespace MibeVio.Financeiro.Relatorios.ContasPagasUIs
             // Permission is validated before the access is logged, so only screens the user may
             // open are recorded as accessed.
             BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.Conta_Pagar_Rel);
-            BLL.LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.ACESSAR, Entity.Tela.Conta_Pagar_Rel.logAcessou(), Entity.Tela.Conta_Pagar_Rel, false);
+            BLL.LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Entity.Tela.Conta_Pagar_Rel.logAcessou(), Entity.Tela.Conta_Pagar_Rel, false);
 
             // The grouping list comes from the report menu items of this module; each item's Value
             // is the report code as text.
@@ -175,7 +175,7 @@ namespace MibeVio.Financeiro.Relatorios.ContasPagasUIs
         {
             // This is the only grouping that filters on the renegotiated situation. All others use
             // Nenhum.
-            situacao = Entity.Financeiro_Conta.SITUACAO.RENEGOCIADO.toStringDescription();
+            situacao = Entity.Financeiro_Conta.SITUACAO.RENEGOCIADA.toStringDescription();
             var filtro = new Entity.Parameters.Reports.Financeiro.RelContaPagaRenegociacaoParameter(selFilial, new Util.Collections.DateRangeVr(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue()), selCliente, selPlanoConta, selCentroCusto)
             {
                 Situacao = situacao,
@@ -364,7 +364,7 @@ namespace MibeVio.Financeiro.Relatorios.ContasPagasUIs
 
         void callSearchCliente(string start_filtro)
         {
-            using (CRM.Cliente_SearchUI wCliente_SearchUI = new CRM.Cliente_SearchUI(start_filtro, Entity.Cli_For.TIPO.CodigoTransportadora, Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.Search_by_Params))
+            using (CRM.Cliente_SearchUI wCliente_SearchUI = new CRM.Cliente_SearchUI(start_filtro, Entity.Cli_For.TIPO.CodigoTransportadora, Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.PADRAO))
             {
                 wCliente_SearchUI.ShowDialog();
                 selCliente = wCliente_SearchUI.selectedObject;
