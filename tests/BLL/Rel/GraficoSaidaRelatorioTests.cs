@@ -8,7 +8,6 @@ using Entity.Parameters.Reports.Comercial;
 using Entity.Reports;
 using Entity.Reports.ComercialRelatorio.GraficoRelatorio;
 using MibeVio.Comercial.RelatorioUIs;
-using Util.Collections;
 using Util.Extensions;
 using Xunit;
 
@@ -35,11 +34,9 @@ namespace Tests.BLL.Rel
             var porHora = VendasPostadas.linhas(rel(new VendaPorHoraRelatorioParameter(d.Filial, d.Hoje, valor)), (VendaPorHoraRelatorio i) => (i.QtdeVenda, i.ValorFinalVenda));
             Assert.Equal((2, 60m), (porHora.Sum(i => i.QtdeVenda), porHora.Sum(i => i.ValorFinalVenda)));
 
-            // The window takes the last day whole and the operations checked.
-            var recebimento = VendasPostadas.linhas(rel(new RelVendasPorRecebimentoDiarioParameter(d.Filial, new DateRangeVr(DateTime.Today, DateTime.Today.endOfDay())) { Operacao = new List<Operacao> { d.Venda } }),
+            var recebimento = VendasPostadas.linhas(rel(new RelVendasPorRecebimentoDiarioParameter(d.Filial, d.Hoje) { Operacao = new List<Operacao> { d.Venda } }),
                 (RelVendasPorRecebimentoDiario i) => (i.Data, i.Dinheiro));
-            // A row per sale's time of the day (the query groups by the date and time).
-            Assert.Equal(new[] { (DateTime.Today, 60m) }, recebimento.GroupBy(i => i.Data).Select(i => (i.Key, i.Sum(j => j.Dinheiro))));
+            Assert.Equal(new[] { (DateTime.Today, 60m) }, recebimento);
 
             // The monthly summary by posting date (the first choice of the date filter).
             var mensal = global::BLL.Reports.FinanceiroRelatorioBLL.CaixaRelatorioBLL.ResumoDeMovimentosRelatorioBLL.getListVendasForGraficoVendasTrezeMeses(
@@ -47,7 +44,7 @@ namespace Tests.BLL.Rel
             Assert.Equal((13, DateTime.Today.startOfMonth(), 60m, 60m), (mensal.Count, mensal[0].DataMovimento, mensal[0].ValorTotal, mensal.Sum(i => i.ValorTotal)));
 
             Assert.Empty(rel(new VendaPorDiaSemanaRelatorioParameter(d.Filial, d.Ontem, valor)));
-            Assert.Empty(rel(new RelVendasPorRecebimentoDiarioParameter(d.Filial, new DateRangeVr(d.Ontem.StartDate, d.Ontem.EndDate.endOfDay())) { Operacao = new List<Operacao> { d.Venda } }));
+            Assert.Empty(rel(new RelVendasPorRecebimentoDiarioParameter(d.Filial, d.Ontem) { Operacao = new List<Operacao> { d.Venda } }));
         }
     }
 }

@@ -256,8 +256,7 @@ namespace MibeVio.Comercial.RelatorioUIs
             // Makes the operation group visible when this report is generated, in addition to the
             // type-change handler.
             lgrOperacao.Visibility = Visibility.Visible;
-            // The report filters the sale's date and time, so the last day is taken whole.
-            RelVendasPorRecebimentoDiarioParameter Parameter = new RelVendasPorRecebimentoDiarioParameter(selFilial, new DateRangeVr(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue().endOfDay()))
+            RelVendasPorRecebimentoDiarioParameter Parameter = new RelVendasPorRecebimentoDiarioParameter(selFilial, new DateRangeVr(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue()))
             { Operacao = selOperacao};
 
             GraficoSaidaRelatorioUIResult ui = new GraficoSaidaRelatorioUIResult(Parameter);
