@@ -67,9 +67,9 @@ namespace BLL.Reports
                            {SqlField.get(() => vendedor.Codigo)},
                            {SqlField.get(() => vendedor.Nome)},
                            {SqlFunction.getCount(() => db.tbl.QtdeVendas, field: $"DISTINCT CASE WHEN {SqlField.tableAndField(() => mov.Tipo)} = '{Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription()}' THEN {SqlField.tableAndField(() => mov.Ide)} END")},
-                           {SqlFunction.getSum(() => db.tbl.QtdePecasVendidas, field: RelVendasPostadasFiltro.comSinal(mov, SqlField.tableAndField(() => item.Qtde)))},
-                           {SqlFunction.getSum(() => db.tbl.ValorTotalVendido, field: RelVendasPostadasFiltro.comSinal(mov, SqlField.tableAndField(() => item.Valor_Final)))},
-                           {SqlFunction.getSum(() => db.tbl.ValorComissaoTotal, field: RelVendasPostadasFiltro.comSinal(mov, SqlField.tableAndField(campoComissao)))}";
+                           {SqlFunction.getSum(() => db.tbl.QtdePecasVendidas, field: RelVendasFiltro.comSinal(mov, SqlField.tableAndField(() => item.Qtde)))},
+                           {SqlFunction.getSum(() => db.tbl.ValorTotalVendido, field: RelVendasFiltro.comSinal(mov, SqlField.tableAndField(() => item.Valor_Final)))},
+                           {SqlFunction.getSum(() => db.tbl.ValorComissaoTotal, field: RelVendasFiltro.comSinal(mov, SqlField.tableAndField(campoComissao)))}";
             db.join = $@"{SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, mov.TABLE_ALIAS, () => item.Movimento__Ide, () => mov.Ide, item.TABLE_ALIAS)}
                          {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, vendedor.TABLE_ALIAS, campoVendedor, () => vendedor.Ide)}";
             db.where = RelVendasPostadasFiltro.comissoes(mov, item, db.param, parameter, campoVendedor);

@@ -24,9 +24,9 @@ namespace BLL.Reports
                            {SqlField.get(() => db.tbl.VendedorDR.Nome)},
                            {SqlField.get(() => db.tbl.ProdutoDR.Codigo)},
                            {SqlField.get(() => db.tbl.ProdutoDR.Nome)},
-                           {SqlFunction.getSum(() => db.tbl.Qtde, field: RelVendasPostadasFiltro.comSinal(mov, SqlField.tableAndField(() => item.Qtde)))},
-                           {SqlFunction.getSum(() => db.tbl.Valor, field: RelVendasPostadasFiltro.comSinal(mov, SqlField.tableAndField(() => item.Valor_Final)))},
-                           {SqlFunction.getSum(() => db.tbl.Comissao, field: RelVendasPostadasFiltro.comSinal(mov, SqlField.tableAndField(() => item.Comissao)))}";
+                           {SqlFunction.getSum(() => db.tbl.Qtde, field: RelVendasFiltro.comSinal(mov, SqlField.tableAndField(() => item.Qtde)))},
+                           {SqlFunction.getSum(() => db.tbl.Valor, field: RelVendasFiltro.comSinal(mov, SqlField.tableAndField(() => item.Valor_Final)))},
+                           {SqlFunction.getSum(() => db.tbl.Comissao, field: RelVendasFiltro.comSinal(mov, SqlField.tableAndField(() => item.Comissao)))}";
             db.join = $@"{SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, mov.TABLE_ALIAS, () => item.Movimento__Ide, () => mov.Ide, item.TABLE_ALIAS)}
                          {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.ProdutoDR.TABLE_ALIAS, () => item.Produto__Ide, () => db.tbl.ProdutoDR.Ide)}
                          {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.VendedorDR.TABLE_ALIAS, () => item.Vendedor__Ide, () => db.tbl.VendedorDR.Ide)}";

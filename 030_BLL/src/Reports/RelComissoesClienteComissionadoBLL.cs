@@ -44,8 +44,8 @@ namespace BLL.Reports
                            {SqlField.get(() => mov.Data)},
                            {SqlField.get(() => mov.Sequencia)},
                            {SqlField.get(() => db.tbl.Cli_ForDR.Nome)},
-                           {SqlFunction.getSum(() => db.tbl.Valor, field: RelVendasPostadasFiltro.comSinal(mov, SqlField.tableAndField(() => item.Valor_Final)))},
-                           {SqlFunction.getSum(() => db.tbl.Comissao, field: RelVendasPostadasFiltro.comSinal(mov, SqlField.tableAndField(campoComissao)))}";
+                           {SqlFunction.getSum(() => db.tbl.Valor, field: RelVendasFiltro.comSinal(mov, SqlField.tableAndField(() => item.Valor_Final)))},
+                           {SqlFunction.getSum(() => db.tbl.Comissao, field: RelVendasFiltro.comSinal(mov, SqlField.tableAndField(campoComissao)))}";
             db.join = $@"{SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, mov.TABLE_ALIAS, () => item.Movimento__Ide, () => mov.Ide, item.TABLE_ALIAS)}
                          {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, comissionado.TABLE_ALIAS, campoComissionado, () => comissionado.Ide, customJoinField: alias)}
                          {SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.Cli_ForDR.TABLE_ALIAS, () => mov.Cli_For__Ide, () => db.tbl.Cli_ForDR.Ide)}";

@@ -27,8 +27,8 @@ namespace BLL.Reports
                            {SqlField.get(() => db.tbl.VendedorDR.Codigo)},
                            {SqlField.get(() => db.tbl.VendedorDR.Nome)},
                            {SqlFunction.getCountDistinct(() => db.tbl.QtdeVendas, () => mov.Ide)},
-                           {SqlFunction.getSum(() => db.tbl.Valor, field: RelVendasPostadasFiltro.comSinal(mov, SqlField.tableAndField(() => item.Valor_Final)))},
-                           {SqlFunction.getSum(() => db.tbl.Comissao, field: RelVendasPostadasFiltro.comSinal(mov, SqlField.tableAndField(() => item.Comissao)))}";
+                           {SqlFunction.getSum(() => db.tbl.Valor, field: RelVendasFiltro.comSinal(mov, SqlField.tableAndField(() => item.Valor_Final)))},
+                           {SqlFunction.getSum(() => db.tbl.Comissao, field: RelVendasFiltro.comSinal(mov, SqlField.tableAndField(() => item.Comissao)))}";
             db.join = $@"{SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, mov.TABLE_ALIAS, () => item.Movimento__Ide, () => mov.Ide, item.TABLE_ALIAS)}
                          {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.Cli_ForDR.TABLE_ALIAS, () => mov.Cli_For__Ide, () => db.tbl.Cli_ForDR.Ide)}
                          {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.VendedorDR.TABLE_ALIAS, () => item.Vendedor__Ide, () => db.tbl.VendedorDR.Ide)}";

@@ -24,8 +24,8 @@ namespace BLL.Reports
                            {SqlField.get(() => db.tbl.VendedorDR.Nome)},
                            {SqlField.get(() => db.tbl.ClienteDR.Codigo)},
                            {SqlField.get(() => db.tbl.ClienteDR.Nome)},
-                           {SqlFunction.getSum(() => db.tbl.Valor_Final, field: RelVendasPostadasFiltro.comSinal(mov, SqlField.tableAndField(() => item.Valor_Final)))},
-                           {SqlFunction.getSum(() => db.tbl.Comissao_Final, field: RelVendasPostadasFiltro.comSinal(mov, SqlField.tableAndField(() => item.Comissao)))},
+                           {SqlFunction.getSum(() => db.tbl.Valor_Final, field: RelVendasFiltro.comSinal(mov, SqlField.tableAndField(() => item.Valor_Final)))},
+                           {SqlFunction.getSum(() => db.tbl.Comissao_Final, field: RelVendasFiltro.comSinal(mov, SqlField.tableAndField(() => item.Comissao)))},
                            {SqlFunction.getCountDistinct(() => db.tbl.ClientesAtendidos, () => mov.Ide)}";
             db.join = $@"{SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, mov.TABLE_ALIAS, () => item.Movimento__Ide, () => mov.Ide, item.TABLE_ALIAS)}
                          {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.VendedorDR.TABLE_ALIAS, () => item.Vendedor__Ide, () => db.tbl.VendedorDR.Ide)}

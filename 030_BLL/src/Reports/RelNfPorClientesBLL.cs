@@ -39,10 +39,8 @@ namespace BLL.Reports
                          {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.ProdutoDR.TABLE_ALIAS, () => item.Produto__Ide, () => db.tbl.ProdutoDR.Ide)}
                          {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, cliente.TABLE_ALIAS, () => mov.Cli_For__Ide, () => cliente.Ide)}
                          {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, nfe.TABLE_ALIAS, () => mov.Ide, () => nfe.Movimento__Ide)}";
-            db.where = RelVendasPostadasFiltro.vendas(mov, item, db.param, parameter.ReportBase) +
-                       RelVendasPostadasFiltro.classificacao(db.tbl.ProdutoDR, db.param, parameter.Classificacao);
-            if (parameter.Operacao.Any())
-                db.where += $" AND {SqlFilter.inForInt(() => mov.Operacao__Codigo, parameter.listCodOperacao())}";
+            db.where = RelVendasPostadasFiltro.vendas(mov, item, db.param, parameter.ReportBase, parameter.listCodOperacao()) +
+                       RelFiltroProduto.where(db.tbl.ProdutoDR, parameter.Classificacao, new Entity.Classificacao_Mercadologica(), db.param);
             if (parameter.Cliente.Ide.isNotEmpty())
             {
                 db.where += $" AND {SqlFilter.equal(() => mov.Cli_For__Ide)}";

@@ -51,34 +51,7 @@ namespace BLL.Reports
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Status), SqlDbType.Int, Registro.Status.Excluido.toInt())
             };
 
-            // Each classification level filters on its own; a zero code (or an empty brand) means
-            // no filter at that level.
-            var classificacao = parameter.Classificacao;
-            if (classificacao.Classe.Codigo.isNotZero())
-            {
-                db.where += $" AND {SqlFilter.equal(() => db.tbl.ProdutoDR.Classe)}";
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.ProdutoDR.Classe), SqlDbType.Int, classificacao.Classe.Codigo));
-            }
-            if (classificacao.Subclasse.Codigo.isNotZero())
-            {
-                db.where += $" AND {SqlFilter.equal(() => db.tbl.ProdutoDR.Subclasse)}";
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.ProdutoDR.Subclasse), SqlDbType.Int, classificacao.Subclasse.Codigo));
-            }
-            if (classificacao.Grupo.Codigo.isNotZero())
-            {
-                db.where += $" AND {SqlFilter.equal(() => db.tbl.ProdutoDR.Grupo)}";
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.ProdutoDR.Grupo), SqlDbType.Int, classificacao.Grupo.Codigo));
-            }
-            if (classificacao.Familia.Codigo.isNotZero())
-            {
-                db.where += $" AND {SqlFilter.equal(() => db.tbl.ProdutoDR.Familia)}";
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.ProdutoDR.Familia), SqlDbType.Int, classificacao.Familia.Codigo));
-            }
-            if (classificacao.Marca.Ide.isNotEmpty())
-            {
-                db.where += $" AND {SqlFilter.equal(() => db.tbl.ProdutoDR.Marca)}";
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.ProdutoDR.Marca), SqlDbType.UniqueIdentifier, classificacao.Marca.Ide));
-            }
+            db.where += RelFiltroProduto.where(db.tbl.ProdutoDR, parameter.Classificacao, new Classificacao_Mercadologica(), db.param);
 
             db.groupby = $@"{SqlField.tableAndField(() => db.tbl.ProdutoDR.Ide)},
                             {SqlField.tableAndField(() => db.tbl.ProdutoDR.Codigo)},

@@ -26,8 +26,8 @@ namespace BLL.Reports
             db.select = $@"{SqlField.get(() => db.tbl.VendedorDR.Codigo)},
                            {SqlField.get(() => db.tbl.VendedorDR.Nome)},
                            {SqlFunction.getCountDistinct(() => db.tbl.QtdeVendas, () => mov.Ide)},
-                           {SqlFunction.getSum(() => db.tbl.Qtde, field: RelVendasPostadasFiltro.comSinal(mov, SqlField.tableAndField(() => item.Qtde)))},
-                           {SqlFunction.getSum(() => db.tbl.ValorTotal, field: RelVendasPostadasFiltro.comSinal(mov, SqlField.tableAndField(() => item.Valor_Final)))}";
+                           {SqlFunction.getSum(() => db.tbl.Qtde, field: RelVendasFiltro.comSinal(mov, SqlField.tableAndField(() => item.Qtde)))},
+                           {SqlFunction.getSum(() => db.tbl.ValorTotal, field: RelVendasFiltro.comSinal(mov, SqlField.tableAndField(() => item.Valor_Final)))}";
             db.join = $@"{SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, mov.TABLE_ALIAS, () => item.Movimento__Ide, () => mov.Ide, item.TABLE_ALIAS)}
                          {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.VendedorDR.TABLE_ALIAS, () => item.Vendedor__Ide, () => db.tbl.VendedorDR.Ide)}";
             db.where = RelVendasPostadasFiltro.comissoes(mov, item, db.param, parameter);

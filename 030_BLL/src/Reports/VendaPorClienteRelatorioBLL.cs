@@ -29,17 +29,13 @@ namespace BLL.Reports
             db.select = $@"{SqlField.get(() => cliente.Codigo)},
                            {SqlField.get(() => cliente.Nome)},
                            {SqlFunction.getCountDistinct(() => db.tbl.QtdeVendas, () => mov.Ide)},
-                           {SqlFunction.getSum(() => db.tbl.Qtde, field: RelVendasPostadasFiltro.comSinal(mov, SqlField.tableAndField(() => item.Qtde)))},
-                           {SqlFunction.getSum(() => db.tbl.Valor, field: RelVendasPostadasFiltro.comSinal(mov, SqlField.tableAndField(() => item.Valor_Final)))}";
+                           {SqlFunction.getSum(() => db.tbl.Qtde, field: RelVendasFiltro.comSinal(mov, SqlField.tableAndField(() => item.Qtde)))},
+                           {SqlFunction.getSum(() => db.tbl.Valor, field: RelVendasFiltro.comSinal(mov, SqlField.tableAndField(() => item.Valor_Final)))}";
             db.join = $@"{SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, mov.TABLE_ALIAS, () => item.Movimento__Ide, () => mov.Ide, item.TABLE_ALIAS)}
                          {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.ProdutoDR.TABLE_ALIAS, () => item.Produto__Ide, () => db.tbl.ProdutoDR.Ide)}
                          {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, cliente.TABLE_ALIAS, () => mov.Cli_For__Ide, () => cliente.Ide)}";
-            db.where = RelVendasPostadasFiltro.vendas(mov, item, db.param, parameter.ReportBase) +
-                       RelVendasPostadasFiltro.classificacao(db.tbl.ProdutoDR, db.param, parameter.Classificacao);
-
-            // Operation codes go into the SQL as an inline list, as in RelVendaPorClienteAbcBLL.
-            if (parameter.Operacao.Any())
-                db.where += $" AND {SqlFilter.inForInt(() => mov.Operacao__Codigo, parameter.listCodOperacao())}";
+            db.where = RelVendasPostadasFiltro.vendas(mov, item, db.param, parameter.ReportBase, parameter.listCodOperacao()) +
+                       RelFiltroProduto.where(db.tbl.ProdutoDR, parameter.Classificacao, new Entity.Classificacao_Mercadologica(), db.param);
             if (parameter.Fornecedor.Ide.isNotEmpty())
             {
                 db.where += $" AND {SqlFilter.equal(() => mov.Cli_For__Ide)}";
