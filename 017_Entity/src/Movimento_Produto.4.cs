@@ -447,6 +447,9 @@ namespace Entity
         /// </summary>
         public decimal getTotal_Com_Impostos => TotalBaseImposto + Valor_Frete + getValorOutroSemComissao + getValorIcmsSt() + Valor_IPI + getValorFcpSt() - getValorICMSDesonerado() + getValorPisSt() + getValorCofinsSt() + getValorIs();
 
+        /// <summary>The item's final value: its taxed total (surcharge, freight, taxes) with its commission where SomaComissao.</summary>
+        public decimal getValorFinalComComissao => getTotal_Com_Impostos + (SomaComissao ? getTotalComissao() : 0);
+
         public decimal getValor_Unit_CF
         {
             get

@@ -526,7 +526,7 @@ namespace BLL
             if (!desconto)
             {
                 rateia(itens, valor, (i, v) => i.Valor_Outro = v);
-                itens.ForEach(i => i.Valor_Final = i.getTotal_Com_Impostos + (i.SomaComissao ? i.getTotalComissao() : 0));
+                itens.ForEach(i => i.Valor_Final = i.getValorFinalComComissao);
                 movimento.calcTotais();
                 return;
             }
@@ -553,7 +553,7 @@ namespace BLL
             }
             var maior = itens.OrderByDescending(i => i.Valor_Total).First();
             maior.Desc_Valor += valorTotal - distribuido;
-            itens.ForEach(i => i.Valor_Final = i.getTotal_Com_Impostos + (i.SomaComissao ? i.getTotalComissao() : 0));
+            itens.ForEach(i => i.Valor_Final = i.getValorFinalComComissao);
             movimento.calcTotais();
         }
 

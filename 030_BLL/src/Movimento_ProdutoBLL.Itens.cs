@@ -508,7 +508,7 @@ namespace BLL
             item.Valor_Total = (item.Qtde * item.Valor_Unit).getRound(2);
             if (!calcularTotalComDesconto) item.Desc_Valor = 0;
             item.calcComissao(item.getPercComissaoByProdutoTipo, item.getPercentualComissaoByProdutoTipoVendedor2());
-            item.Valor_Final = item.getTotal_Com_Impostos + (item.SomaComissao ? item.getTotalComissao() : 0);
+            item.Valor_Final = item.getValorFinalComComissao;
 
             if (calcularValorTotalRateado || calcularDescontoViaRateado)
             {
