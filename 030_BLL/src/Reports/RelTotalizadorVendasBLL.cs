@@ -46,19 +46,13 @@ namespace BLL.Reports
             switch (parameter.TipoData)
             {
                 case Util.Enumerators.TipoData.Data:
-                    db.where += $" AND {SqlFilter.betweenOnlyDate(() => mov.Data)}";
-                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => mov.Data, "IN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.StartDate));
-                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => mov.Data, "FN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate));
+                    db.where += $" AND {RelVendasFiltro.periodo(() => mov.Data, db.param, parameter.ReportBase.DateRange.StartDate, parameter.ReportBase.DateRange.EndDate)}";
                     break;
                 case Util.Enumerators.TipoData.DataHora:
-                    db.where += $" AND {SqlFilter.between(() => mov.Data)}";
-                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => mov.Data, "IN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.StartDate));
-                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => mov.Data, "FN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate));
+                    db.where += $" AND {RelVendasFiltro.periodo(() => mov.Data, db.param, parameter.ReportBase.DateRange.StartDate, parameter.ReportBase.DateRange.EndDate, porDia: false)}";
                     break;
                 case Util.Enumerators.TipoData.DataHoraEfetivado:
-                    db.where += $" AND {SqlFilter.between(() => item.Efetivado_Estoque_Data)}";
-                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => item.Efetivado_Estoque_Data, "IN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.StartDate));
-                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => item.Efetivado_Estoque_Data, "FN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate.endOfDay()));
+                    db.where += $" AND {RelVendasFiltro.periodo(() => item.Efetivado_Estoque_Data, db.param, parameter.ReportBase.DateRange.StartDate, parameter.ReportBase.DateRange.EndDate.endOfDay(), porDia: false)}";
                     break;
                 default: throw new ExceptionFP("Selecione um tipo de data válido");
             }

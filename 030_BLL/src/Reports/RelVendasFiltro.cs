@@ -35,11 +35,7 @@ namespace BLL.Reports
             param.Add(SqlDbParameter.create(SqlFilter.get(() => mov.Status), SqlDbType.Int, Util.Enumerators.Registro.Status.Excluido.toInt()));
 
             if (porData)
-            {
-                where += $" AND {SqlFilter.betweenOnlyDate(() => mov.Data)}";
-                param.Add(SqlDbParameter.create(SqlFilter.get(() => mov.Data, "IN"), SqlDbType.DateTime, reportBase.DateRange.StartDate));
-                param.Add(SqlDbParameter.create(SqlFilter.get(() => mov.Data, "FN"), SqlDbType.DateTime, reportBase.DateRange.EndDate));
-            }
+                where += $" AND {periodo(() => mov.Data, param, reportBase.DateRange.StartDate, reportBase.DateRange.EndDate)}";
 
             if (reportBase.Filial.Codigo.isNotZero())
             {
@@ -52,6 +48,17 @@ namespace BLL.Reports
                 where += $" AND {SqlFilter.inForInt(() => mov.Operacao__Codigo, operacoes)}";
 
             return where;
+        }
+
+        /// <summary>
+        /// The field within the period: by its days (porDia), else by the date and time given. Its
+        /// two parameters go into param.
+        /// </summary>
+        public static string periodo<T>(Expression<Func<T>> campo, List<SqlParameter> param, DateTime inicio, DateTime fim, bool porDia = true)
+        {
+            param.Add(SqlDbParameter.create(SqlFilter.get(campo, "IN"), SqlDbType.DateTime, inicio));
+            param.Add(SqlDbParameter.create(SqlFilter.get(campo, "FN"), SqlDbType.DateTime, fim));
+            return porDia ? SqlFilter.betweenOnlyDate(campo) : SqlFilter.between(campo);
         }
 
         /// <summary>Sales and returns, the two operation types the product reports net.</summary>

@@ -29,11 +29,7 @@ namespace BLL.Reports
             var where = RelVendasFiltro.vendas(mov, param, reportBase, operacoes, RelVendasFiltro.vendaOuDevolucao(), porData: !porEfetivacao) +
                         $" AND {SqlFilter.inForString(() => item.Tipo, Movimento_Produto.getTipoEntradaSaida())}";
             if (porEfetivacao)
-            {
-                where += $" AND {SqlFilter.betweenOnlyDate(() => mov.Efetivado_Data)}";
-                param.Add(SqlDbParameter.create(SqlFilter.get(() => mov.Efetivado_Data, "IN"), SqlDbType.DateTime, reportBase.DateRange.StartDate));
-                param.Add(SqlDbParameter.create(SqlFilter.get(() => mov.Efetivado_Data, "FN"), SqlDbType.DateTime, reportBase.DateRange.EndDate));
-            }
+                where += $" AND {RelVendasFiltro.periodo(() => mov.Efetivado_Data, param, reportBase.DateRange.StartDate, reportBase.DateRange.EndDate)}";
             return where;
         }
 

@@ -43,19 +43,13 @@ namespace BLL.Reports
             switch (parameter.TipoData)
             {
                 case Util.Enumerators.TipoData.Data:
-                    db.where += $" AND {SqlFilter.betweenOnlyDate(() => mov.Data)}";
-                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => mov.Data, "IN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.StartDate));
-                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => mov.Data, "FN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate));
+                    db.where += $" AND {RelVendasFiltro.periodo(() => mov.Data, db.param, parameter.ReportBase.DateRange.StartDate, parameter.ReportBase.DateRange.EndDate)}";
                     break;
                 case Util.Enumerators.TipoData.Data_Lancamento:
-                    db.where += $" AND {SqlFilter.between(() => item.Data_Lancamento)}";
-                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => item.Data_Lancamento, "IN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.StartDate));
-                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => item.Data_Lancamento, "FN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate));
+                    db.where += $" AND {RelVendasFiltro.periodo(() => item.Data_Lancamento, db.param, parameter.ReportBase.DateRange.StartDate, parameter.ReportBase.DateRange.EndDate, porDia: false)}";
                     break;
                 case Util.Enumerators.TipoData.Data_Cancelamento:
-                    db.where += $" AND {SqlFilter.between(() => item.Cancelado_Data)}";
-                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => item.Cancelado_Data, "IN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.StartDate));
-                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => item.Cancelado_Data, "FN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate));
+                    db.where += $" AND {RelVendasFiltro.periodo(() => item.Cancelado_Data, db.param, parameter.ReportBase.DateRange.StartDate, parameter.ReportBase.DateRange.EndDate, porDia: false)}";
                     break;
                 default: throw new ExceptionFP("Selecione um tipo de data válido");
             }
