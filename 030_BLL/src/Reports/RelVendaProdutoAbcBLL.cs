@@ -35,8 +35,7 @@ namespace BLL.Reports
                            {SqlFunction.getSum(() => db.tbl.ValorTotal, field: RelVendasFiltro.comSinal(mov, SqlField.tableAndField(() => item.Valor_Final)))}";
             db.join = SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, mov.TABLE_ALIAS, () => item.Movimento__Ide, () => mov.Ide, item.TABLE_ALIAS) + "\r\n" +
                       SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, prod.TABLE_ALIAS, () => item.Produto__Ide, () => prod.Ide);
-            db.where = RelVendasFiltro.vendas(mov, db.param, parameter.ReportBase, parameter.listCodOperacao(), RelVendasFiltro.vendaOuDevolucao()) +
-                       $" AND {SqlFilter.inForString(() => item.Tipo, Movimento_Produto.getTipoEntradaSaida())}";
+            db.where = RelVendasPostadasFiltro.vendas(mov, item, db.param, parameter.ReportBase, parameter.listCodOperacao());
             if (parameter.Vendedor.Ide.isNotEmpty())
             {
                 db.where += $" AND {SqlFilter.equal(() => mov.Vendedor__Ide)}";

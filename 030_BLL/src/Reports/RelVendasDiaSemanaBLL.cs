@@ -24,8 +24,7 @@ namespace BLL.Reports
                            {SqlFunction.getSum(() => db.tbl.Qtde, field: RelVendasFiltro.comSinal(mov, SqlField.tableAndField(() => item.Qtde)))},
                            {SqlFunction.getSum(() => db.tbl.Valor, field: RelVendasFiltro.comSinal(mov, SqlField.tableAndField(() => item.Valor_Final)))}";
             db.join = SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, mov.TABLE_ALIAS, () => item.Movimento__Ide, () => mov.Ide, item.TABLE_ALIAS);
-            db.where = RelVendasFiltro.vendas(mov, db.param, parameter.ReportBase, parameter.listCodOperacao(), RelVendasFiltro.vendaOuDevolucao()) +
-                       $" AND {SqlFilter.inForString(() => item.Tipo, Movimento_Produto.getTipoEntradaSaida())}";
+            db.where = RelVendasPostadasFiltro.vendas(mov, item, db.param, parameter.ReportBase, parameter.listCodOperacao());
             db.groupby = db.orderby = SqlFunction.castToDate(() => mov.Data);
 
             var lista = db.listJoinGroupOrderBy();

@@ -13,7 +13,7 @@ using Util.Extensions;
 namespace BLL.Reports
 {
     /// <summary>
-    /// What the sales by customer and commission reports add to RelVendasFiltro's posted sales:
+    /// What the product, customer and commission reports add to RelVendasFiltro's posted sales:
     /// their product lines, the posting date in place of the movement's, and the commission
     /// reports' seller and product.
     /// </summary>
