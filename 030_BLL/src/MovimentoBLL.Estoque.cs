@@ -273,6 +273,8 @@ namespace BLL
             try
             {
                 DbHelper.instance.BeginTransaction();
+                if (movimento.Produtos.isEmpty())
+                    movimento.Produtos = Movimento_ProdutoBLL.listByMovimentoForContagem(movimento.Ide);
                 foreach (var estoque in Estoque_AtualBLL.listByFilial())
                 {
                     var produto = estoque.objProduto;

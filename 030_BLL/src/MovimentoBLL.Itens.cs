@@ -339,11 +339,14 @@ namespace BLL
         /// <summary>
         /// A counted product on the count: a new line, or the product's line changed by the rule
         /// (ATUALIZAR replaces the counted quantity, INCREMENTAR adds to it). isAddLast only adds
-        /// the line to the movement's list (the caller saves it).
+        /// the line to the movement's list (the caller saves it). A count loaded without its lines
+        /// (as its search reopens it) takes the lines saved on it first.
         /// </summary>
         public static Movimento_Produto addInventoryItem(Movimento movimento, Produto produto, decimal qtde, TIPO_ATUALIZACAO_ITEM tipoAtualizacao, TabelaPreco tabela = null, bool isAddLast = false)
         {
             if (movimento.isEfetivado()) throw new ExceptionFP("A contagem já está efetivada.");
+            if (movimento.Produtos.isEmpty())
+                movimento.Produtos = Movimento_ProdutoBLL.listByMovimentoForContagem(movimento.Ide);
             var linha = movimento.Produtos.FirstOrDefault(i => i.Produto.Ide.Equals(produto.Ide) && i.ProdutoGrade__Ide.Equals(produto.SelectedGrade.Ide) && i.Status != Registro.Status.Apagado.toInt());
 
             if (linha == null)

@@ -53,6 +53,8 @@ namespace BLL
             try
             {
                 DbHelper.instance.BeginTransaction();
+                if (movimento.Produtos.isEmpty())
+                    movimento.Produtos = Movimento_ProdutoBLL.listByMovimentoForContagem(movimento.Ide);
                 foreach (var estoque in estoques)
                 {
                     if (movimento.Produtos.Any(i => i.Produto.Ide.Equals(estoque.objProduto.Ide) && i.ProdutoGrade__Ide.Equals(estoque.objProduto.SelectedGrade.Ide) && i.Status != Registro.Status.Apagado.toInt()))

@@ -117,7 +117,7 @@ namespace BLL
             db.join = db.tbl.joinProdutoAndGrade();
             if (needsPreco)
             {
-                db.select += $", {SqlField.tableAndField(() => db.tbl.ProdutoDR.ProdutoPrecoDR.Preco)}";
+                db.select += $", {SqlField.get(() => db.tbl.ProdutoDR.ProdutoPrecoDR.Preco)}";
                 db.join += $" {SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.ProdutoDR.ProdutoPrecoDR.TABLE_ALIAS, () => db.tbl.ProdutoDR.Ide, () => db.tbl.ProdutoDR.ProdutoPrecoDR.Produto__Ide)} AND {SqlFilter.equal(() => db.tbl.ProdutoDR.ProdutoPrecoDR.TabelaPreco__Ide)}";
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.ProdutoDR.ProdutoPrecoDR.TabelaPreco__Ide), SqlDbType.UniqueIdentifier, tabelaPreco));
             }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using BLL;
 using DAL;
 using Entity;
@@ -55,6 +56,35 @@ namespace Tests.BLL.Est
 
             Assert.Equal(7m, estoque(arroz));
             Assert.True(MovimentoBLL.getMovimentoByContagemEstoque(contagem.Ide).isEfetivado());
+        }
+
+        /// <summary>
+        /// A 11 and B 12 counted and saved; reopened from the search with unit values shown (the
+        /// lines with the chosen table's price), D 5 typed and B corrected to 13, then posted: each
+        /// product once, at its counted quantity.
+        /// </summary>
+        [Fact]
+        public void a_count_reopened_and_added_to_posts_each_product_once()
+        {
+            entrar();
+            var tabela = new TabelaPreco { Ide = Guid.NewGuid(), Nome = "VAREJO" };
+            new TabelaPrecoDAL().save(tabela);
+            Produto a = produto("A", 4m), b = produto("B", 4m), d = produto("D", 4m);
+            new ProdutoPrecoDAL().save(new ProdutoPreco { Ide = Guid.NewGuid(), Produto__Ide = a.Ide, Produto__Codigo = a.Codigo, TabelaPreco = tabela, Preco = 4m });
+            var atualizar = Movimento.TIPO_ATUALIZACAO_ITEM.ATUALIZAR;
+
+            var contagem = MovimentoBLL.newContagem(Movimento.TIPO_CONTAGEM.ATUALIZAR.toString());
+            MovimentoBLL.addInventoryItem(contagem, a, 11m, atualizar, tabela);
+            MovimentoBLL.addInventoryItem(contagem, b, 12m, atualizar, tabela);
+            var reaberta = MovimentoBLL.getMovimentoByContagemEstoque(contagem.Ide);
+            var precos = Movimento_ProdutoBLL.listByMovimentoForContagem(reaberta.Ide, tabela.Ide).Select(i => i.Produto.Preco1);
+            MovimentoBLL.addInventoryItem(reaberta, d, 5m, atualizar, tabela);
+            MovimentoBLL.addInventoryItem(reaberta, b, 13m, atualizar, tabela);
+            MovimentoBLL.efetivarContagemTransaction(reaberta);
+
+            Assert.Equal(new[] { 4m, 0m }, precos);
+            Assert.Equal((11m, 13m, 5m), (estoque(a), estoque(b), estoque(d)));
+            Assert.Equal(3, Movimento_ProdutoBLL.listByMovimentoForContagem(contagem.Ide).Count);
         }
 
         [Fact]
