@@ -585,6 +585,9 @@ namespace Entity
             private set { }
         }
 
+        /// <summary>The count's difference: the stock change the line records (Qtde, setContagemDigitado).</summary>
+        public string getStrDivergencia => Qtde.ToString(Produto.getMaskQtde);
+
         public string getStrContagem_Digitado
         {
             get
