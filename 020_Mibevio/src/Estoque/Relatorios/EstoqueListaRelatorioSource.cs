@@ -7,7 +7,7 @@ namespace MibeVio.Estoque.Relatorios
     /// <summary>
     /// The plain layout of the stock reports: a title, one column per field given (a field of a
     /// row or of an object the row holds, such as "Produto.Nome") and one line per row the BLL
-    /// returned for the report.
+    /// returned for the report. A field given in brackets is an expression over the row's fields.
     /// </summary>
     public class EstoqueListaRelatorioSource : XtraReport
     {
@@ -22,7 +22,7 @@ namespace MibeVio.Estoque.Relatorios
             {
                 cabecalho.Cells.Add(new XRTableCell { Text = coluna.cabecalho });
                 var celula = new XRTableCell();
-                celula.ExpressionBindings.Add(new ExpressionBinding("BeforePrint", "Text", "[" + coluna.campo + "]"));
+                celula.ExpressionBindings.Add(new ExpressionBinding("BeforePrint", "Text", coluna.campo.StartsWith("[") ? coluna.campo : "[" + coluna.campo + "]"));
                 linha.Cells.Add(celula);
             }
             var tabelaCabecalho = new XRTable();

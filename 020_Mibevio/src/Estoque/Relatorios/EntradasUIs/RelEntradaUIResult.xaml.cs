@@ -26,10 +26,10 @@ namespace MibeVio.Estoque.Relatorios.EntradasUIs
         {
             if (parameter is RelEntradaResumidoParameter p1)
                 return new EstoqueListaRelatorioSource("Entradas resumido", RelEntradasBLL.listResumido(p1),
-                    ("Produto.Codigo", "Código"), ("Produto.Nome", "Produto"), ("Valor_Compra", "Valor de compra"), ("Total_Compra", "Total"), ("Estoque_Atual", "Estoque"));
+                    ("Movimento.Sequencia", "Entrada"), ("Movimento.Nota_Entrada", "Nota"), ("Fornecedor.Nome", "Fornecedor"), ("Movimento.Nota_Entrada_Emissao", "Emissão"), ("Movimento.Total_Final", "Total"));
             else if (parameter is RelEntradaParameter p2)
                 return new EstoqueListaRelatorioSource("Entradas", RelEntradasBLL.list(p2),
-                    ("Data", "Data"), ("Movimento.Sequencia", "Entrada"), ("Produto.Codigo", "Código"), ("Produto.Nome", "Produto"), ("Valor_Compra", "Valor de compra"), ("Total_Compra", "Total"));
+                    ("Data", "Data"), ("Movimento.Sequencia", "Entrada"), ("Produto.Codigo", "Código"), ("Produto.Nome", "Produto"), ("Movimento_Produto.Qtde", "Qtde"), ("Movimento_Produto.Valor_Unit", "Valor de compra"), ("Movimento_Produto.Valor_Final", "Total"));
             else if (parameter is RelDesempenhoDeComprasParameter p3)
                 return new EstoqueListaRelatorioSource("Desempenho de compras", RelEntradasBLL.listDesempenhoDeCompras(p3),
                     ("Produto.Codigo", "Código"), ("Produto.Nome", "Produto"), ("QtdeCompra", "Qtde compra"), ("TotalCusto", "Total de custo"), ("QtdeVenda", "Qtde venda"),

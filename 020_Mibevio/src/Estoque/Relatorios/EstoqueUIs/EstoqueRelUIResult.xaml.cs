@@ -56,7 +56,7 @@ namespace MibeVio.Estoque.Relatorios.EstoqueUIs
                 ("Produto__Codigo", "Código"), ("Produto.Nome", "Produto"), ("Qtde", "Qtde"), ("Valor_Unit", "Valor unitário"), ("Valor_Total", "Valor total"));
 
         private static XtraReport contagem(string titulo, IEnumerable linhas) =>
-            new EstoqueListaRelatorioSource(titulo, linhas, ("Produto.Codigo", "Código"), ("Produto.Nome", "Produto"), ("Estoque_Atual", "Estoque"), ("Movimento_Produto.Contagem_Digitado", "Contado"), ("Valor_Compra", "Valor"), ("Total_Compra", "Total"));
+            new EstoqueListaRelatorioSource(titulo, linhas, ("Produto.Codigo", "Código"), ("Produto.Nome", "Produto"), ("Estoque_Atual", "Estoque"), ("Movimento_Produto.Contagem_Digitado", "Contado"), ("Produto_Preco.Preco", "Valor"), ("[Movimento_Produto.Contagem_Digitado] * [Produto_Preco.Preco]", "Total"));
 
         private static XtraReport inventario(string titulo, RelEstoqueParameter parameter, params (string campo, string cabecalho)[] colunas) =>
             new EstoqueListaRelatorioSource(titulo, RelRegistroInventarioBLL.list(parameter),
