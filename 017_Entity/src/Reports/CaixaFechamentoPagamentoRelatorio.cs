@@ -7,7 +7,7 @@ namespace Entity.Reports
     using Entity;
 
     /// <summary>
-    /// Row holder for the cash-closing payment report. All four parts start as empty instances, so
+    /// Row holder for the cash-closing payment report. All five parts start as empty instances, so
     /// a report binding to a nested member never meets a null parent.
     /// </summary>
     public class CaixaFechamentoPagamentoRelatorio
@@ -16,6 +16,8 @@ namespace Entity.Reports
         public Caixa Caixa { get; set; }
         public Financeiro_Caixa FinanceiroCaixa { get; set; }
         public Financeiro_Caixa_Mov Caixa_Mov { get; set; }
+        /// <summary>Per payment form, what was counted at the closing less what the movements gave.</summary>
+        public Financeiro_Caixa Diferenca { get; set; }
 
         public CaixaFechamentoPagamentoRelatorio()
         {
@@ -23,6 +25,7 @@ namespace Entity.Reports
             this.Caixa = new Caixa();
             this.FinanceiroCaixa = new Financeiro_Caixa();
             this.Caixa_Mov = new Financeiro_Caixa_Mov();
+            this.Diferenca = new Financeiro_Caixa();
 
         }
 

@@ -63,11 +63,10 @@ namespace BLL
                 }
             }
 
-            if (parameter.Situacao.isNotEmpty())
-            {
-                db.where += " AND " + SqlFilter.equal(() => db.tbl.Situacao);
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Situacao), SqlDbType.VarChar, parameter.Situacao));
-            }
+            // The paid accounts report (ContaPagasRelUI) sends no situation: it lists the paid ones.
+            db.where += " AND " + SqlFilter.equal(() => db.tbl.Situacao);
+            db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Situacao), SqlDbType.VarChar,
+                parameter.Situacao.isNotEmpty() ? parameter.Situacao : Financeiro_Conta.SITUACAO.QUITADA.toStringDescription()));
             if (parameter.Fornecedor != null && parameter.Fornecedor.Ide.isNotEmpty())
             {
                 db.where += " AND " + SqlFilter.equal(() => db.tbl.Cli_For__Ide);

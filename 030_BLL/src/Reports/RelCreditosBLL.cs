@@ -52,7 +52,7 @@ namespace BLL.Reports
                     SqlDbType.Int, Util.Enumerators.Registro.Status.ANY.toInt()),
                 SqlDbParameter.create(
                     SqlFilter.get(() => db.tbl.Financeiro_ContaDR.Pagar_Receber),
-                    SqlDbType.VarChar, Entity.Financeiro_Conta.PAGAR_RECEBER.RECEBER.toStringDescription()),
+                    SqlDbType.VarChar, Entity.Financeiro_Conta.PAGAR_RECEBER.CREDITO.toStringDescription()),
                 SqlDbParameter.create(
                     SqlFilter.get(() => db.tbl.Financeiro_ContaDR.Vencimento),
                     SqlDbType.DateTime, parameter.Data.StartDate)};
@@ -60,7 +60,7 @@ namespace BLL.Reports
             // The branch filter must be applied here as well as in listRel, otherwise the opening
             // balance would include other branches while the period entries would not.
             needsFiltroFilial(db, parameter.ReportBase.Filial);
-            // Opening balance is the plain sum of every matching receivable due strictly before
+            // Opening balance is the plain sum of every matching credit due strictly before
             // the start date. With no such entries the sum of an empty sequence is zero, so the
             // statement opens at zero.
             decimal saldoAnterir = db.listExtrato().Sum(i => i.Valor);
@@ -83,7 +83,7 @@ namespace BLL.Reports
             return lst;
         }
         /// <summary>
-        /// Returns the receivable entries of one customer due within the date range, compared by
+        /// Returns the credit entries of one customer due within the date range, compared by
         /// date only, ordered by creation date.
         /// </summary>
         public static System.Collections.Generic.List<RelCreditos> listRel(RelCreditoExtratoParameter parameter)
@@ -113,7 +113,7 @@ namespace BLL.Reports
                     SqlDbType.Int, Util.Enumerators.Registro.Status.ANY.toInt()),
                 SqlDbParameter.create(
                     SqlFilter.get(() => db.tbl.Financeiro_ContaDR.Pagar_Receber),
-                    SqlDbType.VarChar, Entity.Financeiro_Conta.PAGAR_RECEBER.RECEBER.toStringDescription()),
+                    SqlDbType.VarChar, Entity.Financeiro_Conta.PAGAR_RECEBER.CREDITO.toStringDescription()),
                 SqlDbParameter.create(
                     SqlFilter.get(() => db.tbl.Financeiro_ContaDR.Vencimento, "IN"),
                     SqlDbType.DateTime, parameter.Data.StartDate),
@@ -128,7 +128,7 @@ namespace BLL.Reports
             return db.listExtrato();
         }
         /// <summary>
-        /// Current credit balance per customer: receivable values summed and grouped by customer
+        /// Current credit balance per customer: credit values summed and grouped by customer
         /// name and code, with no date restriction.
         /// </summary>
         public static System.Collections.Generic.List<RelCreditos> listSaldos(RelCreditoSaldoAtualParameter parameter)
@@ -147,7 +147,7 @@ namespace BLL.Reports
                     SqlDbType.Int, Util.Enumerators.Registro.Status.ANY.toInt()),
                 SqlDbParameter.create(
                     SqlFilter.get(() => db.tbl.Financeiro_ContaDR.Pagar_Receber),
-                    SqlDbType.VarChar, Entity.Financeiro_Conta.PAGAR_RECEBER.RECEBER.toStringDescription())
+                    SqlDbType.VarChar, Entity.Financeiro_Conta.PAGAR_RECEBER.CREDITO.toStringDescription())
             };
 
             needsFiltroFilial(db, parameter.ReportBase.Filial);

@@ -4,6 +4,7 @@ using System.Linq;
 using BLL.Reports.FinanceiroRelatorioBLL.AnaliseFinanceiraRelatorioBLL;
 using Entity.Parameter.RelatorioParameter.Financeiro.GraficoRelatorioParameter;
 using BLL;
+using BLL.Reports;
 using Entity;
 using DAL;
 using Entity.Parameters.Reports.Financeiro;
@@ -82,9 +83,63 @@ namespace Tests.BLL.Fin
             // ContaPagarRelUI.callPrintPorVencimento with "Não entregue".
             var parametro = new RelContaPagarPorVencimentoParameter(Login.get.Filial, new DateRangeVr(DateTime.Today, DateTime.Today), fornecedor, new PlanoConta1(), new CentroCusto())
             {
-                TipoFiltroData = RelContaParameter.FILTRO_DATA.DTVENCIMENTO, SituacaoEntrega = RelContaParameter.EntregueNaoEntregue.NaoEntregue
+                TipoFiltroData = RelContaParameter.FILTRO_DATA.DTVENCIMENTO, Situacao = Financeiro_Conta.SITUACAO.ABERTA.toStringDescription(),
+                SituacaoEntrega = RelContaParameter.EntregueNaoEntregue.NaoEntregue
             };
             Assert.Equal(30m, Assert.Single(RelContasPagarBLL.listContaRelatorio(parametro)).Valor);
+        }
+
+        [Fact]
+        public void the_credit_statement_and_balance_list_the_customer_credits_and_not_its_receivables()
+        {
+            FinDados.abrirCaixa(0m);
+            var cliente = FinDados.pessoa("CLIENTE EXTRATO", Cli_For.TIPO.CLIENTE);
+            foreach (var valor in new[] { 40m, 25.50m })
+                Financeiro_ContaBLL.saveTransaction(new Financeiro_Conta
+                {
+                    Filial = Login.get.Filial, Cliente = cliente, Plano_Conta = new PlanoConta1 { Codigo = 10001 }, Descricao = "CREDITO",
+                    Pagar_Receber = "C", Tipo = "L", Tipo_Conta = "O", Situacao = "Q", Emissao = DateTime.Today, Vencimento = DateTime.Today,
+                    Vencimento_Original = DateTime.Today, Quitacao = DateTime.Today, Quitacao_Original = DateTime.Today, Valor = valor, Valor_Final = valor, Valor_Quitado = valor
+                });
+            FinDados.receber(cliente, new Caixa { Codigo = 1 }, 300m, DateTime.Today);
+
+            // CreditoRelUI.callExtrato and callSaldo.
+            var extrato = RelCreditosBLL.list(new RelCreditoExtratoParameter(Login.get.copyFilial, cliente) { Data = new DateRangeVr(DateTime.Today, DateTime.Today) });
+            Assert.Equal(new[] { 25.50m, 40m }, extrato.Select(i => i.Valor).OrderBy(i => i));
+            Assert.Equal(65.50m, extrato.Last().Saldo_Final);
+            var saldo = RelCreditosBLL.listSaldos(new RelCreditoSaldoAtualParameter(Login.get.copyFilial, cliente) { Ordem = RelCreditoParameter.ORDEM.NOME });
+            Assert.Equal(65.50m, Assert.Single(saldo).Saldo_Final);
+        }
+
+        [Fact]
+        public void the_paid_payables_report_leaves_out_a_reversed_payment()
+        {
+            var sessao = FinDados.abrirCaixa(500m);
+            var fornecedor = FinDados.pessoa("FORNECEDOR PAGAS", Cli_For.TIPO.FORNECEDOR);
+            Financeiro_Conta pagar(decimal valor)
+            {
+                var conta = new Financeiro_Conta
+                {
+                    Ide = Guid.NewGuid(), Filial = Login.get.Filial, Pagar_Receber = Financeiro_Conta.PAGAR_RECEBER.PAGAR.toStringDescription(),
+                    Tipo = Financeiro_Conta.TIPO.CORRENTE.toStringDescription(), Tipo_Conta = Financeiro_Conta.TIPO_CONTA.MANUAL.toStringDescription(),
+                    Situacao = Financeiro_Conta.SITUACAO.ABERTA.toStringDescription(), Cliente = fornecedor, Plano_Conta = new PlanoConta1 { Codigo = 1 }, Vendedor = Login.get.copyUser,
+                    Descricao = "FRETE", Emissao = DateTime.Now, Vencimento = DateTime.Today, Valor = valor, ValorLiquido = valor, Valor_Final = valor
+                };
+                Financeiro_ContaBLL.saveTransactionContaPagar(new List<Financeiro_Conta> { conta });
+                Financeiro_ContaBLL.efetivaPagamentoContaPagarTransaction(new List<Financeiro_Conta> { Financeiro_ContaBLL.get(conta.Ide, true) }, new ContaBancaria(), 0, DateTime.Now,
+                    new List<Financeiro_Conta>(), new List<Movimento_Financeiro>(), fornecedor, Login.get.copyUser, new PlanoConta1 { Codigo = 1 }, sessao.CaixaObj, DateTime.Now, valor, 0, valor, 0, 0, 0);
+                return conta;
+            }
+            pagar(70m);
+            var estornada = pagar(100m);
+            Financeiro_ContaBLL.estornarFinanceiroContaTransaction(Financeiro_ContaBLL.get(estornada.Ide, true));
+
+            // ContaPagasRelUI.callPrintPorQuitacao: no situation.
+            var parametro = new RelContaPagaQuitacaoParameter(Login.get.Filial, new DateRangeVr(DateTime.Today, DateTime.Today), fornecedor, new PlanoConta1(), new CentroCusto())
+            {
+                Situacao = Financeiro_Conta.SITUACAO.Nenhum.toStringDescription()
+            };
+            Assert.Equal(70m, Assert.Single(RelContasPagarBLL.listContaRelatorio(parametro)).Valor_Quitado);
         }
 
         [Fact]

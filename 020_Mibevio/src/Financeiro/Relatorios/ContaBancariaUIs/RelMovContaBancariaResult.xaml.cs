@@ -1,6 +1,7 @@
 using Entity.Parameters.Reports.Financeiro;
 using DevExpress.Xpf.Core;
 using DevExpress.XtraReports.UI;
+using MibeVio.Estoque.Relatorios;
 
 namespace MibeVio.Financeiro.Relatorios.ContaBancariaUIs
 {
@@ -12,13 +13,8 @@ namespace MibeVio.Financeiro.Relatorios.ContaBancariaUIs
         public RelMovContaBancariaResult(RelMovContaBancariaParameter parameter)
         {
             InitializeComponent();
-            XtraReport report = new XtraReport
-            {
-                DisplayName = Title,
-                DataSource = BLL.RelMovContaBancariaBLL.list(parameter)
-            };
-            // The document is generated before the preview gets the report, as in the other
-            // report windows.
+            XtraReport report = new EstoqueListaRelatorioSource("Movimento de conta bancária", BLL.RelMovContaBancariaBLL.list(parameter),
+                ("ContaBancaria.Nome", "Conta"), ("ContaBancariaMov.Data", "Data"), ("ContaBancariaMov.Descricao", "Descrição"), ("ContaBancariaMov.Valor", "Valor"), ("ContaBancariaMov.SaldoFinal", "Saldo"));
             report.CreateDocument();
             DocumentPreview.DocumentSource = report;
         }

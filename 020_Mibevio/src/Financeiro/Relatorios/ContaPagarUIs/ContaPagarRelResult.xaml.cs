@@ -1,6 +1,7 @@
 using Entity.Parameters.Reports.Financeiro;
 using DevExpress.Xpf.Core;
 using DevExpress.XtraReports.UI;
+using MibeVio.Estoque.Relatorios;
 
 namespace MibeVio.Financeiro.Relatorios.ContaPagarUIs
 {
@@ -12,13 +13,8 @@ namespace MibeVio.Financeiro.Relatorios.ContaPagarUIs
         public ContaPagarRelResult(RelContaParameter parameter)
         {
             InitializeComponent();
-            XtraReport report = new XtraReport
-            {
-                DisplayName = Title,
-                DataSource = BLL.RelContasPagarBLL.listContaRelatorio(parameter)
-            };
-            // The document is generated before the preview gets the report, as in the other
-            // report windows.
+            XtraReport report = new EstoqueListaRelatorioSource("Contas a pagar", BLL.RelContasPagarBLL.listContaRelatorio(parameter),
+                ("Sequencia", "Sequência"), ("Cliente.Nome", "Fornecedor"), ("Descricao", "Descrição"), ("Emissao", "Emissão"), ("Vencimento", "Vencimento"), ("Valor", "Valor"));
             report.CreateDocument();
             DocumentPreview.DocumentSource = report;
         }

@@ -1,6 +1,7 @@
 using Entity.Parameters.Reports.Financeiro;
 using DevExpress.Xpf.Core;
 using DevExpress.XtraReports.UI;
+using MibeVio.Estoque.Relatorios;
 
 namespace MibeVio.Financeiro.Relatorios.ContasPagasUIs
 {
@@ -12,13 +13,8 @@ namespace MibeVio.Financeiro.Relatorios.ContasPagasUIs
         public ContaPagaRelResult(RelContaParameter parameter)
         {
             InitializeComponent();
-            XtraReport report = new XtraReport
-            {
-                DisplayName = Title,
-                DataSource = BLL.RelContasPagarBLL.listContaRelatorio(parameter)
-            };
-            // The document is generated before the preview gets the report, as in the other
-            // report windows.
+            XtraReport report = new EstoqueListaRelatorioSource("Contas pagas", BLL.RelContasPagarBLL.listContaRelatorio(parameter),
+                ("Sequencia", "Sequência"), ("Cliente.Nome", "Fornecedor"), ("Descricao", "Descrição"), ("Vencimento", "Vencimento"), ("Quitacao", "Quitação"), ("Valor", "Valor"), ("Valor_Quitado", "Valor pago"));
             report.CreateDocument();
             DocumentPreview.DocumentSource = report;
         }

@@ -55,7 +55,7 @@ namespace MibeVio.Financeiro.Relatorios.CreditoUIs
             InitializeComponent();
             PermissionValidatorBLL.valPermissao(Tela.Rel_Credito_Cliente);
             LogBLL.save(default(TipoPermissionEnumerator), Tela.Rel_Credito_Cliente.logAcessou(), Tela.Rel_Credito_Cliente, false);
-            loTipo = CommonBLL.convertMenuReportItensToItemCombobox(MenuModuloSub.Financeiro);
+            loTipo = CommonBLL.convertMenuReportItensToItemCombobox(MenuModuloSub.FINANCEIRO_CREDITO);
             cbTipo.ItemsSource = loTipo;
             // Both selections start as empty objects rather than null, because fillFilial,
             // fillCliente and validForm read their members without null checks.

@@ -5,11 +5,11 @@ using MibeVio.Estoque.Relatorios;
 namespace MibeVio.Financeiro.Relatorios.CreditoUIs
 {
     /// <summary>
-    /// The customer credit statement: the plain list layout of the movements RelCreditosBLL.listRel returns.
+    /// The customer credit statement: the plain list layout of the movements RelCreditosBLL.list returns, with their running balance.
     /// </summary>
     public class RelCreditoExtratoSource : EstoqueListaRelatorioSource
     {
-        public RelCreditoExtratoSource(RelCreditoExtratoParameter parameter) : base("Extrato de créditos", RelCreditosBLL.listRel(parameter),
+        public RelCreditoExtratoSource(RelCreditoExtratoParameter parameter) : base("Extrato de créditos", RelCreditosBLL.list(parameter),
             ("ClienteCodigo", "Código"), ("ClienteNome", "Cliente"), ("Vencimento", "Data"), ("Descricao", "Descrição"), ("Valor", "Valor"), ("Saldo_Final", "Saldo"))
         { }
     }

@@ -85,7 +85,7 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisPagosUIs
 
 			// Sorted by display text, so index 1, the fallback that fillTipoRel uses, means the
 			// second item in alphabetical order, not a fixed report code.
-			loAgrupamento = CommonBLL.convertMenuReportItensToItemCombobox(MenuModuloSub.Financeiro).OrderBy(i => i.Text).ToList();
+			loAgrupamento = CommonBLL.convertMenuReportItensToItemCombobox(MenuModuloSub.FINANCEIRO_RECEBIVEIS_PAGOS).OrderBy(i => i.Text).ToList();
 			cbAgrupamento.ItemsSource = loAgrupamento;
 
 			// Every selection starts as an empty entity rather than null, so the fill methods and
