@@ -34,7 +34,7 @@ namespace MibeVio.Relatorio
                 case MenuModuloSub.COMERCIAL_COMISSAO: return new Comercial.RelatorioUIs.ComissaoRelatorioUI(codigo);
                 case MenuModuloSub.COMERCIAL_PRODUTO: return new Comercial.RelatorioUIs.VendaProdutoRelatorioUI(codigo);
                 case MenuModuloSub.COMERCIAL_NOTA_FISCAL: return new Comercial.SaidaUIs.NFe_ReportUI(codigo);
-                case MenuModuloSub.COMERCIAL_OS: return new Comercial.RelatorioUIs.OrdemServicoUIs.OrdemServicoRelatorioUI();
+                case MenuModuloSub.COMERCIAL_OS: return new Comercial.RelatorioUIs.OrdemServicoUIs.OrdemServicoRelatorioUI(codigo);
                 case MenuModuloSub.COMERCIAL_ACERTO_EMPRESTIMO: return new Comercial.RelatorioUIs.AcertoEmprestimoUIs.AcertoEmprestimoRelatorioUI(OperacaoTipoEntradaSaidaEnumerator.Saida, codigo);
                 case MenuModuloSub.ESTOQUE_ACERTO_EMPRESTIMO: return new Comercial.RelatorioUIs.AcertoEmprestimoUIs.AcertoEmprestimoRelatorioUI(OperacaoTipoEntradaSaidaEnumerator.Entrada, codigo);
                 case MenuModuloSub.ESTOQUE_INVENTARIO:
@@ -43,8 +43,8 @@ namespace MibeVio.Relatorio
                 case MenuModuloSub.ESTOQUE_ENTRADA: return new Estoque.Relatorios.EntradasUIs.RelEntradasUI(codigo);
                 case MenuModuloSub.PRODUTOS: return new Estoque.Relatorios.ProdutoUIs.ProdutoRelUI(codigo);
                 case MenuModuloSub.CRM_CADASTRO: return new CRM.RelatoriosUIs.CadastroClienteUIs.CadastroClienteRelatorioUI(codigo);
-                case MenuModuloSub.FINANCEIRO_MOVIMENTO_CAIXA:
-                case MenuModuloSub.FINANCEIRO_CAIXA_DIARIO: return new Financeiro.Relatorios.CaixasUIs.RelCaixaFechamentoUI(codigo);
+                case MenuModuloSub.FINANCEIRO_MOVIMENTO_CAIXA: return new Financeiro.Relatorios.CaixasUIs.RelCaixaFechamentoUI(codigo);
+                case MenuModuloSub.FINANCEIRO_CAIXA_DIARIO: return new Financeiro.Relatorios.CaixasUIs.RelCaixaMovUI();
                 case MenuModuloSub.FINANCEIRO_RECEBIVEIS_ABERTO: return new Financeiro.Relatorios.RecebiveisUIs.RecebivelAbertoRelatorioUI(codigo);
                 case MenuModuloSub.FINANCEIRO_RECEBIVEIS_PAGOS: return new Financeiro.Relatorios.RecebiveisPagosUIs.RecebivelPagoRelatorioUI(codigo);
                 case MenuModuloSub.FINANCEIRO_ANALISE_FINANCEIRA: return new Financeiro.Relatorios.AnaliseFinanceiraUIs.RelAnaliseFinanceiraUI(codigo);

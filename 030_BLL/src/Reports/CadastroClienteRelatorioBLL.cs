@@ -7,6 +7,7 @@ using DAL;
 using DALCore.Databases.SqlRecords;
 using Entity;
 using Entity.Parameter.RelatorioParameter.CrmParameter.CadastroClienteParameter;
+using Entity.Reports;
 using Util.Enumerators;
 using Util.Extensions;
 
@@ -94,6 +95,39 @@ namespace BLL.Reports.CrmRelatorioBLL.CadastroClienteRelatorioBLL
                 case ClienteRelatorioParameter.ORDEM.CIDADE: return lista.OrderBy(i => i.Cidade).ThenBy(i => i.Nome).ToList();
                 default: return lista.OrderBy(i => i.Codigo).ToList();
             }
+        }
+
+        /// <summary>
+        /// The customers the report lists, by city, each city's in the order chosen.
+        /// </summary>
+        public static List<Cli_For> listPorCidade(ClienteRelatorioParameter parameter) => list(parameter).OrderBy(i => i.Cidade).ToList();
+
+        /// <summary>
+        /// How many of the customers the report lists live in each neighbourhood of each city, by
+        /// city when that order is chosen, by neighbourhood otherwise.
+        /// </summary>
+        public static List<RelCadastroClienteBairro> listTotaisPorBairro(ClienteRelatorioParameter parameter)
+        {
+            var totais = list(parameter).GroupBy(i => new { i.Cidade, i.Bairro })
+                .Select(g => new RelCadastroClienteBairro { Cidade = g.Key.Cidade, Bairro = g.Key.Bairro, Quantidade = g.Count() });
+            return (parameter.Ordem.Equals(ClienteRelatorioParameter.ORDEM.CIDADE) ? totais.OrderBy(i => i.Cidade).ThenBy(i => i.Bairro)
+                : totais.OrderBy(i => i.Bairro).ThenBy(i => i.Cidade)).ToList();
+        }
+
+        /// <summary>
+        /// The dependants (contacts not deleted) of the customers the report lists, in the
+        /// customers' order, each customer's by name.
+        /// </summary>
+        public static List<RelCadastroClienteDependente> listDependentes(ClienteRelatorioParameter parameter)
+        {
+            var clientes = list(parameter);
+            if (clientes.isEmpty()) return new List<RelCadastroClienteDependente>();
+
+            var db = new Cli_For_ContatoDAL();
+            db.where = "(" + SqlFilter.inForGuid(() => db.tbl.Cli_For__Ide, clientes.Select(i => i.Ide).ToList()) + ") AND " + SqlFilter.notEqual(() => db.tbl.Status);
+            db.param = new List<SqlParameter> { SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Apagado.toInt()) };
+            var dependentes = db.list().ToLookup(i => i.Cli_For__Ide);
+            return clientes.SelectMany(c => dependentes[c.Ide].OrderBy(d => d.Nome).Select(d => new RelCadastroClienteDependente { Cliente = c, Dependente = d })).ToList();
         }
     }
 }

@@ -4,6 +4,8 @@ using BLL.Reports.CrmRelatorioBLL.CadastroClienteRelatorioBLL;
 using DAL;
 using Entity;
 using Entity.Parameter.RelatorioParameter.CrmParameter.CadastroClienteParameter;
+using Util.Collections;
+using Util.Extensions;
 using Xunit;
 
 namespace Tests.BLL.Crm
@@ -39,6 +41,42 @@ namespace Tests.BLL.Crm
             var lembretes = CadastroClienteRelatorioBLL.listMala_Direta(Cli_For.TIPO.Todos, new DateTime(2024, 3, 1), new Grupo_Mala_Direta(), new Cidades { Cidade = cidade },
                 ClienteRelatorioParameter.ORDEM.NOME, DateTime.Today.AddDays(-1), DateTime.Today, null, null, null, false);
             Assert.Equal(new[] { marco.Ide }, lembretes.Select(i => i.Ide));
+        }
+
+        [Fact]
+        public void the_totals_by_neighbourhood_and_the_dependants_reports_build_their_own_lines()
+        {
+            Tests.BLL.Core.CoreLogin.entrar(superusuario: true);
+            string cidade = "CIDADE " + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Cli_For cliente(string nome, string bairro)
+            {
+                var c = new Cli_For { Ide = Guid.NewGuid(), Codigo = new Random().Next(100000, 999999), Nome = nome, Tipo = Cli_For.TIPO.CLIENTE.toStringDescription() };
+                c.Cidade = cidade;
+                c.Bairro = bairro;
+                new Cli_ForDAL().save(c);
+                return c;
+            }
+            var ana = cliente("ANA", "CENTRO");
+            cliente("BIA", "CENTRO");
+            cliente("CAIO", "AMERICA");
+            new Cli_For_ContatoDAL().save(new Cli_For_Contato { Ide = Guid.NewGuid(), Cli_For__Ide = ana.Ide, Nome = "ANINHA", Parentesco = global::Util.Enumerators.TipoParentesco.Filho.toInt() });
+
+            // CadastroClienteRelatorioUI.callPrintBairro and callPrintDependente: the city chosen,
+            // no month, group, seller nor dates.
+            T parametro<T>(T p) where T : ClienteRelatorioParameter
+            {
+                p.DataNascimento = global::Util.Tool.getDefaultDateTime();
+                p.Grupo = new Grupo_Mala_Direta();
+                p.Cidade = new Cidades { Cidade = cidade };
+                p.DataLembrete = new DateRangeVr(global::Util.Tool.getDefaultDateTime(), global::Util.Tool.getDefaultDateTime());
+                p.DataMovimentacao = new DateRangeVr(global::Util.Tool.getDefaultDateTime(), global::Util.Tool.getDefaultDateTime());
+                p.Funcionario = new Funcionario();
+                return p;
+            }
+            var bairros = CadastroClienteRelatorioBLL.listTotaisPorBairro(parametro(new CadastroClientePorBairroRelatorioParameter(Cli_For.TIPO.CLIENTE, ClienteRelatorioParameter.ORDEM.BAIRRO)));
+            Assert.Equal(new[] { ("AMERICA", 1), ("CENTRO", 2) }, bairros.Select(i => (i.Bairro, i.Quantidade)));
+            var dependentes = CadastroClienteRelatorioBLL.listDependentes(parametro(new CadastroClienteDependenteRelatorioParameter(Cli_For.TIPO.CLIENTE, ClienteRelatorioParameter.ORDEM.BAIRRO)));
+            Assert.Equal(new[] { ("ANA", "ANINHA") }, dependentes.Select(i => (i.Cliente.Nome, i.Dependente.Nome)));
         }
 
         [Fact]
