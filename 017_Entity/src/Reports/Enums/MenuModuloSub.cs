@@ -89,7 +89,7 @@ namespace Entity.Reports.Enums
         [System.ComponentModel.Description("Análise financeira")] AnaliseFinanceira = FINANCEIRO_ANALISE_FINANCEIRA,
         [System.ComponentModel.Description("Cadastro de CRM")] CRMDemandas = CRM_CADASTRO,
         [System.ComponentModel.Description("Contas pagas")] Conta_Pagar_Relatorio = FINANCEIRO_CONTA_PAGAS,
-        [System.ComponentModel.Description("Caixa diário")] FinanceiroCaixa = FINANCEIRO_CAIXA_DIARIO,
+        [System.ComponentModel.Description("Movimento de caixa")] FinanceiroCaixa = FINANCEIRO_MOVIMENTO_CAIXA,
         [System.ComponentModel.Description("Conta bancária")] FinanceiroContaBancaria = FINANCEIRO_CONTA_BANCARIA,
         [System.ComponentModel.Description("Contas a pagar")] Financeiro_ContaPagar = FINANCEIRO_CONTA_PAGAR,
         [System.ComponentModel.Description("Gráficos financeiros")] GraficosFinanceiro = GraficoFinanceiro,

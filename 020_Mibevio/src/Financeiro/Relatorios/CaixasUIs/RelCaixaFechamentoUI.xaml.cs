@@ -71,7 +71,7 @@ namespace MibeVio.Financeiro.Relatorios.CaixasUIs {
             cbTipo_Data.fillFrom_TIPO_DATA();
             cbShortcutData.fillShortcutData();
 
-            loTipo = CommonBLL.convertMenuReportItensToItemCombobox(MenuModuloSub.FINANCEIRO_MOVIMENTO_CAIXA);
+            loTipo = CommonBLL.convertMenuReportItensToItemCombobox(MenuModuloSub.FinanceiroCaixa);
 
             cbTipo.ItemsSource = loTipo;
 
