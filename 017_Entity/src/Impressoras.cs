@@ -20,14 +20,14 @@ namespace Entity
         /// Resolved once when the type is first used, from the application base directory, so the
         /// path does not follow later changes to the working directory.
         /// </summary>
-        private static string pathPrintsConfig = Path.GetFullPath(AppDomain.CurrentDomain.BaseDirectory + printsConfigFileName);
+        private static string pathPrintsConfig = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, printsConfigFileName));
         
         //Caso não exista, buscar um diretório acima, quando utilizado por instância WebService.
-        private static string alternativePathPrintsConfig = Path.GetFullPath(AppDomain.CurrentDomain.BaseDirectory + "\\..\\" + printsConfigFileName);
+        private static string alternativePathPrintsConfig = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", printsConfigFileName));
 
         //Caso alternativePathPrintsConfig também não exista, entao busca no diretório bin.
         //Utilizado para rodar o código na máquina do desenvolvedor
-        private static string devPathPrintsConfig = Path.GetFullPath(AppDomain.CurrentDomain.BaseDirectory + "\\bin\\" + printsConfigFileName); 
+        private static string devPathPrintsConfig = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "bin", printsConfigFileName)); 
 
         /// <summary>
         /// Built fresh on every read from the printers installed on this machine, with the printer

@@ -357,17 +357,20 @@ namespace Entity
             Ticket = GERAL
         }
         
+        /// <summary>
+        /// Each name of a value carries its description, the text of the layout window's combo.
+        /// </summary>
         public enum TIPO_PAGINACAO
         {
             // The names callers also use for these values.
-            Paginado = PAGINADO,
-            Paginado_Droid = PosAndPaginado,
-            BOBINA = CONTINUO,
+            [Description("Paginado")] Paginado = PAGINADO,
+            [Description("Paginado POS")] Paginado_Droid = PosAndPaginado,
+            [Description("Contínuo")] BOBINA = CONTINUO,
             // The POS terminal's ticket, of which only the lines are taken.
-            ETIQUETA = PosAndPaginado,
-            CONTINUO = 0,
-            PAGINADO,
-            PosAndPaginado
+            [Description("Paginado POS")] ETIQUETA = PosAndPaginado,
+            [Description("Contínuo")] CONTINUO = 0,
+            [Description("Paginado")] PAGINADO,
+            [Description("Paginado POS")] PosAndPaginado
         }
 
         public bool isTicket() => this.Tipo.Equals(LayoutImpressao.TIPO.TICKET.toInt());

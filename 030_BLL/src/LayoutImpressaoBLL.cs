@@ -115,6 +115,18 @@ namespace BLL
 
         public static byte[] getImgRodape(Guid ide) => get(ide).FotoRodape ?? new byte[0];
 
+        /// <summary>
+        /// Every layout of every kind, by name (the settings' layout search).
+        /// </summary>
+        public static List<LayoutImpressao> list()
+        {
+            var db = new LayoutImpressaoDAL();
+            db.where = "(" + SqlFilter.notEqual(() => db.tbl.Status) + ")";
+            db.param = new List<SqlParameter>() { SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Apagado.toInt()) };
+            db.orderby = SqlOrderBy.ascending(() => db.tbl.Nome);
+            return db.listOrderBy();
+        }
+
         public static List<LayoutImpressao> listByTipo(LayoutImpressao.TIPO tipo)
         {
             var db = new LayoutImpressaoDAL();

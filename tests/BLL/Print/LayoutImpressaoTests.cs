@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using BLL;
@@ -105,6 +106,101 @@ namespace Tests.BLL.Print
             // The quote/sale mail's PDF of the ticket.
             semImpressora(() => TicketBLL.generateTicketForPrint(venda, layout));
             Assert.Equal((48, TIPO_PAGINACAO.PAGINADO.toInt(), 300, 80), (lido<int>("width"), lido<int>("tipoTicket"), lido<int>("alturaPagina"), lido<int>("larguraPagina")));
+        }
+
+        /// <summary>The kinds and paginations as the layout window's combos offer them (fillByEnum).</summary>
+        static global::Util.CustomClasses.ItemCombobox[] itens<T>() where T : struct, IConvertible => EnumExtends<T>.getRangeItemComboBoxByEnum(false);
+
+        [Fact]
+        public void a_layout_of_each_kind_saved_from_its_window_is_listed_and_reopened()
+        {
+            Core.CoreLogin.entrar(true);
+            var tipos = itens<TIPO>();
+            var paginacoes = itens<TIPO_PAGINACAO>();
+            Assert.Equal(new[] { 0, 1, 2, 3, 4, 5, 6, 7 }, tipos.Select(i => int.Parse(i.Value)));
+            Assert.Equal(new[] { 0, 1, 2 }, paginacoes.Select(i => int.Parse(i.Value)));
+            Assert.All(tipos.Concat(paginacoes), i => Assert.NotEmpty(i.Text));
+
+            for (int i = 0; i < tipos.Length; i++)
+            {
+                var tipo = (TIPO)int.Parse(tipos[i].Value);
+                var paginacao = (TIPO_PAGINACAO)int.Parse(paginacoes[i % paginacoes.Length].Value);
+                var salvo = salvar(tipo, paginacao, "", campo(GRUPO.CABECALHO, 1, nome("Geral - Texto Personalizado", Field.TypeObjetos.GERAL), longo));
+
+                Assert.Contains(LayoutImpressaoBLL.listByTipo(tipo), l => l.Ide == salvo.Ide);
+                // The settings' layout search lists every kind; the chosen one is reopened with its fields.
+                var escolhido = LayoutImpressaoBLL.list().Single(l => l.Ide == salvo.Ide);
+                var reaberto = LayoutImpressaoBLL.get(escolhido.Ide);
+                Assert.Equal((tipo.toInt(), paginacao.toInt(), longo), (reaberto.Tipo, reaberto.Fields.Single(f => f.Grupo == (int)GRUPO.TIPO).Tamanho, reaberto.Fields.Single(f => f.Grupo == (int)GRUPO.CABECALHO).Texto));
+            }
+        }
+
+        /// <summary>
+        /// Prints.txt of the program's folder (of the site's parent folder when isWebService),
+        /// written as given for the print and put back after it.
+        /// </summary>
+        static void comImpressoras(bool webService, string[] linhas, Action impressao)
+        {
+            string pasta = AppDomain.CurrentDomain.BaseDirectory, arqID = Path.Combine(Path.GetDirectoryName(typeof(Connection).Assembly.Location), "ArqID.txt");
+            string arquivo = Path.GetFullPath(Path.Combine(pasta, webService ? ".." : ".", "Prints.txt"));
+            string antes = File.Exists(arquivo) ? File.ReadAllText(arquivo) : null;
+            try
+            {
+                // The ws reads ArqID.txt from its own folder, not from beside Entity.dll.
+                if (webService && Path.GetFullPath(arqID) != Path.GetFullPath(Path.Combine(pasta, "ArqID.txt")))
+                    File.Copy(arqID, Path.Combine(pasta, "ArqID.txt"), true);
+                Login.get.isWebService = webService;
+                if (linhas != null) File.WriteAllLines(arquivo, linhas);
+                impressao();
+            }
+            finally
+            {
+                Login.get.isWebService = false;
+                if (antes == null) File.Delete(arquivo);
+                else File.WriteAllText(arquivo, antes);
+            }
+        }
+
+        [Fact]
+        public void this_machines_printers_saved_from_their_window_are_read_back_and_a_receipt_without_printer_prints()
+        {
+            Core.CoreLogin.entrar(true);
+            var layout = salvar(TIPO.RECEBIVEIS, TIPO_PAGINACAO.PAGINADO, "", campo(GRUPO.RECEBIVEIS_CABECALHO, 1, nome("Geral - Texto Personalizado", Field.TypeObjetos.GERAL), longo));
+            var cliente = new Cli_For { Ide = Guid.NewGuid(), Codigo = 990000 + new Random().Next(9999), Nome = "CLIENTE RECIBO" };
+            var contas = new List<Financeiro_Conta> { new Financeiro_Conta { Ide = Guid.NewGuid(), Cliente = cliente, Valor = 10, Quitacao = DateTime.Now } };
+
+            comImpressoras(false, new string[0], () =>
+            {
+                var erro = Assert.ThrowsAny<Exception>(() => TicketBLL.printTicketRecebivel(new Financeiro_Caixa { Dinheiro = 10 }, contas, cliente, 0, 1, false, layout));
+                Assert.Equal("Não existe impressora configurada para impressão de Ticket", erro.Message);
+
+                // ImpressorasUI's save: its combos and fields in savePrints' order.
+                Impressoras.savePrints("TICKET", "NFCE", "ETIQUETA", "42", "1", "3", "9600", "8", "2", "GAVETA EPSON", "COM4", "60", "CFE", "CAIXA", "CARNE");
+                Assert.Equal(("TICKET", "NFCE", "ETIQUETA", 42, 1, 3, 9600, 8, 2, "GAVETA EPSON", "COM4", 60),
+                    (Impressoras.printTicket, Impressoras.printNFCe, Impressoras.printLabel, Impressoras.widthTicket, Impressoras.balancaMarca, Impressoras.balancaPorta, Impressoras.balancaBaundRate,
+                     Impressoras.balancaDataBits, Impressoras.balancaParidade, Impressoras.gavetaPrint, Impressoras.gavetaPorta, Impressoras.linhasPorPagina));
+                Assert.Equal(("CFE", "CAIXA", "CARNE", Impressoras.MODELOS.EPSON), (Impressoras.printCfe, Impressoras.printFechamentoCaixa, Impressoras.printCarne, Impressoras.gavetaPrint_Modelo));
+
+                semImpressora(() => TicketBLL.printTicketRecebivel(new Financeiro_Caixa { Dinheiro = 10 }, contas, cliente, 0, 1, false, layout));
+                Assert.Equal(longo.Substring(0, 48), linhas()[0]);
+            });
+        }
+
+        [Fact]
+        public void a_ws_print_reads_this_machines_printers_from_the_sites_parent_folder()
+        {
+            Core.CoreLogin.entrar(true);
+            var layout = salvar(TIPO.TICKET, TIPO_PAGINACAO.CONTINUO, "", campo(GRUPO.CABECALHO, 1, nome("Geral - Texto Personalizado", Field.TypeObjetos.GERAL), longo));
+            var operacao = Mv.MovimentoDados.operacao("VENDA TICKET", "S", Operacao.TIPO.VENDA);
+            operacao.Layout_Ticket = new LayoutImpressao { Ide = layout.Ide };
+            var venda = Mv.MovimentoDados.movimento(operacao);
+            venda.Cli_For = new Cli_For { Ide = Guid.NewGuid(), Nome = "CONSUMIDOR" };
+
+            comImpressoras(true, new[] { "TICKET DO WS" }, () =>
+            {
+                Assert.Equal("TICKET DO WS", Impressoras.printTicket);
+                semImpressora(() => TicketBLL.printTermica_Ticket(venda, "", TIPO_IMPRESSAO_TICKET.TICKET, true));
+            });
         }
     }
 }

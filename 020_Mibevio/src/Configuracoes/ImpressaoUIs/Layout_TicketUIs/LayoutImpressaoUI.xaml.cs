@@ -95,6 +95,9 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Layout_TicketUIs
             // add custom fields in obeject
             fields = BLL.FieldBLL.createListFields(Field.TipoFields.Padrao);
             this.DataContext = fields;
+            // Filled before clearForm selects the layout's kind and pagination in them.
+            cbTipo.fillByEnum<TIPO>(orderByDescription: false);
+            cbTipoPaginacao.fillByEnum<TIPO_PAGINACAO>(orderByDescription: false);
             BLL.PermissionValidatorBLL.valPermissao(Tela.Layout_Ticket, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar);
             BLL.LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, Tela.Layout_Ticket.logAcessou());
             clearForm();

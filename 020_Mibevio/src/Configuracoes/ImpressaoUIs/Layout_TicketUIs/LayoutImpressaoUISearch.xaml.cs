@@ -11,16 +11,17 @@ using Util.Extensions;
 namespace MibeVio.Configuracoes.ImpressaoUIs.Layout_TicketUIs
 {
     /// <summary>
-    /// Picks one print layout of the kind of ticket being printed (filtered by name as typed); the chosen one
-    /// is read back from selObj (empty when the window closes without a choice).
+    /// Picks one print layout of the kind of ticket being printed, or of any kind when none is given
+    /// (filtered by name as typed); the chosen one is read back from selObj (empty when the window
+    /// closes without a choice).
     /// </summary>
     public partial class LayoutImpressaoUISearch : DXWindow, IDisposable
     {
         public LayoutImpressao selObj { get; private set; } = new LayoutImpressao();
         string searchCriteria = string.Empty;
-        LayoutImpressao.TIPO_IMPRESSAO_TICKET tipo;
+        LayoutImpressao.TIPO_IMPRESSAO_TICKET? tipo;
 
-        public LayoutImpressaoUISearch(LayoutImpressao.TIPO_IMPRESSAO_TICKET tipo)
+        public LayoutImpressaoUISearch(LayoutImpressao.TIPO_IMPRESSAO_TICKET? tipo = null)
         {
             ThemeManager.SetThemeName(this, Login.get.User?.getTheme() ?? ThemeFuncionario.Padrao.toStringDescription());
             InitializeComponent();
@@ -38,7 +39,7 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Layout_TicketUIs
         private void callBuscar()
         {
             searchCriteria = txtBuscar.Text ?? string.Empty;
-            gridControl.ItemsSource = BLL.LayoutImpressaoBLL.listTicket(tipo).Where(i => (i.Nome ?? string.Empty).ToUpper().Contains(searchCriteria.ToUpper())).ToList();
+            gridControl.ItemsSource = (tipo.HasValue ? BLL.LayoutImpressaoBLL.listTicket(tipo.Value) : BLL.LayoutImpressaoBLL.list()).Where(i => (i.Nome ?? string.Empty).ToUpper().Contains(searchCriteria.ToUpper())).ToList();
         }
 
         private void selectedRowDataGrid()
