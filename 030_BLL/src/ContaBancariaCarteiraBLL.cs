@@ -150,9 +150,8 @@ namespace BLL
         public static void save(ContaBancariaCarteira obj)
         {
             // When the sync bridge is off, a record arriving with status Excluido goes through
-            // del, which runs the delete checks and then calls back here; on that second pass
-            // BridgeOn is still false, so del is entered again. With the bridge on, the deleted
-            // status is written as a normal update instead.
+            // del, which runs the delete checks and writes the status itself. With the bridge on,
+            // the deleted status is written as a normal update instead.
             if (!Login.get.BridgeOn && obj.Status == Registro.Status.Excluido.toInt())
                 del(obj.Ide);
             else
@@ -203,7 +202,8 @@ namespace BLL
             // lookup except get(Guid), list and the bridge queries filters out Excluido.
             var obj = get(pk);
             obj.Status = Registro.Status.Excluido.toInt();
-            save(obj);
+            if (!Login.get.IsSyncBridge) obj.DataAlteracao = DateTime.Now;
+            new ContaBancariaCarteiraDAL().update(obj);
         }
 
         /// <summary>

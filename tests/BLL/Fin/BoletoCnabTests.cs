@@ -35,6 +35,26 @@ namespace Tests.BLL.Fin
         }
 
         [Fact]
+        public void a_bank_account_holding_a_deleted_wallet_is_saved()
+        {
+            FinDados.abrirCaixa(0m);
+            var carteira = FinDados.carteira(756, "3069", "54321", "19", CnabRemessa.LayoutCnab.Cnab240);
+            // A wallet deleted elsewhere arrives through the web sync (ContaBancariaCarteiraSyncWebBLL).
+            var apagada = new ContaBancariaCarteira { Ide = Guid.NewGuid(), Codigo = FinDados.codigo(), ContaBancaria__Ide = carteira.ContaBancaria__Ide, Carteira = "2",
+                NossoNumero = "0", Status = global::Util.Enumerators.Registro.Status.Excluido.toInt(), DataAlteracao = DateTime.Now };
+            new global::DAL.ContaBancariaCarteiraDAL().saveLastModified(apagada);
+
+            // ContaBancariaUI: the account renamed and saved with the wallets get read.
+            var lida = ContaBancariaBLL.get(carteira.ContaBancaria__Ide);
+            lida.Nome = "CONTA RENOMEADA";
+            ContaBancariaBLL.saveTransaction(lida);
+            var salva = ContaBancariaBLL.get(lida.Ide);
+            Assert.Equal("CONTA RENOMEADA", salva.Nome);
+            Assert.Equal(new[] { (carteira.Ide, false), (apagada.Ide, true) }.OrderBy(i => i.Item1),
+                salva.Carteiras.Select(i => (i.Ide, i.Status == global::Util.Enumerators.Registro.Status.Excluido.toInt())).OrderBy(i => i.Item1));
+        }
+
+        [Fact]
         public void the_remittance_lists_the_wallets_open_slips_and_writes_them()
         {
             var sessao = FinDados.abrirCaixa(0m);
