@@ -97,8 +97,8 @@ namespace BLL
             var mp = new Movimento_Produto
             {
                 // Always a new line: movimento_produto_ide names the line the item comes from (a
-                // loaned line being settled, kept by its MovimentoEmprestimoAcerto), and reusing
-                // it as this line's Ide would collide with that line's row.
+                // loaned line being settled), kept as the line it relates to, and reusing it as
+                // this line's Ide would collide with that line's row.
                 Ide = Guid.NewGuid(),
                 Tipo = tipo.toStringDescription(),
                 Movimento__Ide = movimento.Ide,
@@ -110,7 +110,7 @@ namespace BLL
                 Complemento = observacao ?? string.Empty,
                 Calcula_Comissao = cobrarComissao && calcularComissao,
                 SomaComissao = movimento.Operacao.TotalSomaComissao,
-                Relacionado__Ide = movimentoProdutoRelacionado?.Ide ?? Guid.Empty,
+                Relacionado__Ide = movimentoProdutoRelacionado?.Ide ?? movimento_produto_ide,
                 Data_Lancamento = DateTime.Now
             };
             if (composicao != null) mp.Composicao = composicao;
@@ -149,8 +149,8 @@ namespace BLL
             Guid movimento_produto_ide = default(Guid), bool Grupo = false)
         {
             // The loan settlement's form: its second seller (movimentoAcertoEmprestimoVendedor)
-            // goes on the line; the loaned line (movimento_produto_ide) stays linked through the
-            // settlement, and lots, measurement and tax line are not touched by an entry line.
+            // goes on the line; the loaned line (movimento_produto_ide) is the line it relates to,
+            // and lots, measurement and tax line are not touched by an entry line.
             if (produto == null || produto.Ide.isEmpty()) throw new ExceptionFP("Produto não encontrado.");
             Movimento_ProdutoBLL.carregaObjsProdutos(produto);
             var mp = new Movimento_Produto
@@ -165,6 +165,7 @@ namespace BLL
                 Vendedor = vendedor ?? movimento.Vendedor,
                 Tabela_Preco = tabela,
                 Complemento = complemento ?? string.Empty,
+                Relacionado__Ide = movimento_produto_ide,
                 Data_Lancamento = DateTime.Now
             };
             if (movimentoAcertoEmprestimoVendedor != null) mp.Vendedor2 = movimentoAcertoEmprestimoVendedor;

@@ -53,10 +53,11 @@ namespace Util.Collections
         public bool contains(DateTime data) => data >= StartDate && data <= EndDate.endOfDay();
 
         /// <summary>
-        /// The number of days between the two dates, positive, rounded by the given rule.
+        /// The number of days between the two dates (their days, not their times), positive,
+        /// rounded by the given rule.
         /// </summary>
         public int totalDaysIntPositive(TipoArredondamento tipoArredondamento) =>
-            ((decimal)Math.Abs((EndDate - StartDate).TotalDays)).getRound(0, tipoArredondamento).toInt();
+            ((decimal)Math.Abs((EndDate.Date - StartDate.Date).TotalDays)).getRound(0, tipoArredondamento).toInt();
 
         /// <summary>
         /// The order check, made only when an end date is given (not unset nor the default

@@ -15,13 +15,13 @@ namespace BLL.Reports
         public static List<EmprestimoMedicaoNotaRelatorio> list(EmprestimoParameterMedicaoNota parameter)
         {
             EmprestimoMedicaoNotaRelatorioDAL db = new EmprestimoMedicaoNotaRelatorioDAL();
-            List<string> tipo = new List<string>() { Entity.Movimento_Produto.TIPO.Emprestimo.toStringDescription() };
+            List<string> tipo = Entity.Movimento_Produto.listTipoEntradaSaida();
 
             db.select   = db.tbl.selectFields();
             db.join     = db.tbl.joinFields();
             // The opening parenthesis is closed only after the product-type filter at the end, so
             // the optional id filter stays inside the same grouped condition.
-            db.where    = "(" + SqlFilter.equal(() => db.tbl.MovimentoDR.Tipo_Operacao) + " AND " +
+            db.where    = "(" + SqlFilter.inForString(() => db.tbl.MovimentoDR.Tipo_Operacao, new List<string> { Entity.Operacao.TIPO.EMPRESTIMO_SAIDA.toStringDescription(), Entity.Operacao.TIPO.EMPRESTIMO_ENTRADA.toStringDescription() }) + " AND " +
                                 SqlFilter.notEqual(() => db.tbl.MovimentoDR.Status) + " AND " +
                                 SqlFilter.notEqual(() => db.tbl.MovimentoEmprestimoDR.MedicaoItemDR.Status) + " AND " +
                                 SqlFilter.equal(() => db.tbl.MovimentoEmprestimoDR.Tipo) + @"
@@ -30,13 +30,12 @@ namespace BLL.Reports
             // must change together.
             db.param    = new List<SqlParameter>()
             {
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Tipo_Operacao), System.Data.SqlDbType.VarChar, Entity.Operacao.TIPO.Venda.toStringDescription()),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoEmprestimoDR.Tipo), System.Data.SqlDbType.Int, MovimentoEmprestimo.TIPO.Venda.toInt()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoEmprestimoDR.Tipo), System.Data.SqlDbType.Int, MovimentoEmprestimo.TIPO.MEDICAO.toInt()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Status), System.Data.SqlDbType.Int, Registro.Status.CANCELADO.toInt()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoEmprestimoDR.MedicaoItemDR.Status), System.Data.SqlDbType.Int, Registro.Status.CANCELADO.toInt())
             };
 
-            // With no loan id, the report covers all sold, non-cancelled loan items.
+            // With no id, the report covers the items of every measurement not cancelled.
             if (parameter.Ide.isNotEmpty())
             {
                 db.where += " AND " + SqlFilter.equal(()           => db.tbl.MovimentoEmprestimoDR.Ide);
