@@ -252,8 +252,9 @@ namespace Entity
             S = SAIDA,
             [Description("S")]
             PRODUTO = SAIDA,
-            [Description("S")]
-            Produto = SAIDA,
+            // The daily tax chart leaves out lines of this kind: the service lines.
+            [Description("R")]
+            Produto = MedicaoEmprestimo,
             [Description("S")]
             VENDA = SAIDA,
             [Description("S")]

@@ -183,7 +183,7 @@ namespace BLL
 
             // Each status adds at most one block of filters. A value that matches none of these
             // branches, such as TODAS, adds no status filter.
-            if ( parameter.Status.Equals( RelNfeParameter.STATUS_NFE.AUTORIZADAS.toInt() ) )
+            if ( parameter.Status.Equals( RelNfeParameter.STATUS_NFE.CANCELADAS.toInt() ) )
             {
                 db.where += " AND (" + SqlFilter.equal( () => db.tbl.NFeDR.Cancelado ) + ")";
 

@@ -10,12 +10,13 @@ namespace Entity.Reports
     public class RelEntradas
     {
         /// <summary>
-        /// Which date of the entry note the report's period filters on.
+        /// Which date of the entry note the report's period filters on, numbered as the entry
+        /// report window's date combo (RelDesempenhoDeComprasParameter.TIPO_DATA) numbers them.
         /// </summary>
         public enum TIPO_DATA
         {
-            DATA_EMISSAO = 0,
-            DATA_MOVIMENTO = 1,
+            DATA_MOVIMENTO = 0,
+            DATA_EMISSAO = 1,
             DATA_RECEBIMENTO = 2
         }
 

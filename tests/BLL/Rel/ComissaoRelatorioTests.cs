@@ -32,6 +32,9 @@ namespace Tests.BLL.Rel
 
             var porProduto = VendasPostadas.linhas(rel(new RelComissaoPorProdutoParameter(d.Filial, d.Hoje, d.Vendedor, TipoData.Data, vendedorDaVenda) { Produto = new Produto() }), (RelComissoesPorProduto i) => (i.Produto.Nome, i.Qtde, i.Comissao));
             Assert.Equal(new[] { ("BOLO", 1m, 3m), ("CAFE", 3m, 1.5m) }, porProduto.OrderBy(i => i.Item1));
+            // "Apenas vendedor 2": the second seller's commission, none on these sales.
+            var vendedor2 = VendasPostadas.linhas(rel(new RelComissaoPorProdutoParameter(d.Filial, d.Hoje, nenhum, TipoData.Data, 2) { Produto = new Produto() }), (RelComissoesPorProduto i) => (i.Produto.Nome, i.Comissao + i.ComissaoVendedor2));
+            Assert.Equal(new[] { ("BOLO", 0m), ("CAFE", 0m) }, vendedor2.OrderBy(i => i.Item1));
 
             var porVenda = VendasPostadas.linhas(rel(new RelComissaoPorVendaParameter(d.Filial, d.Hoje, nenhum, TipoData.Data, 0)), (RelComissoesPorVenda i) => (i.Sequencia, i.Vendedor_Nome, i.Valor_Final, i.Comissao_Final));
             var esperadoPorVenda = new[] { (d.Venda1.Sequencia, "VENDEDORA ANA", 20m, 1m), (d.Venda2.Sequencia, "VENDEDORA ANA", 40m, 3.5m) };

@@ -44,6 +44,8 @@ namespace Tests.BLL.Rel
             compra.Cli_For = fornecedor;
             compra.Sequencia = Tests.BLL.Mv.MovimentoDados.codigo();
             compra.Nota_Entrada_Emissao = compra.NotaEntradaRecebimento = DateTime.Now;
+            // The note was issued 40 days before it was entered.
+            compra.Nota_Entrada_Emissao = DateTime.Now.AddDays(-40);
             MovimentoBLL.saveTransaction(compra, validarEstoque: false);
             MovimentoBLL.efetivarEntrada(compra, false, false, new global::Entity.Configs.Entrada_Config(), "123");
             var venda = movimento(loja.Venda, 4m, 5m);
@@ -54,13 +56,16 @@ namespace Tests.BLL.Rel
             MovimentoBLL.efetivarSaidaTransaction(MovimentoBLL.saveTransaction(venda, validarEstoque: false), Movimento_Financeiro.TIPO.TROCO, false);
 
             DateRangeVr hoje = new DateRangeVr(DateTime.Today, DateTime.Today.endOfDay()), ontem = new DateRangeVr(DateTime.Today.AddDays(-1), DateTime.Today.AddDays(-1).endOfDay());
+            // As the window sends them: no price table picked, the entries' order combos unfilled
+            // (-1), the date combo and the performance order on their first items.
             RelEntradaDetalhadoParameter detalhado(DateRangeVr periodo) => new RelEntradaDetalhadoParameter(loja.Filial, periodo, fornecedor, new Operacao(), new TabelaPreco(), leite,
-                RelEntradaParameter.ORDENACAO.POR_DATA, string.Empty, RelEntradas.TIPO_DATA.DATA_MOVIMENTO);
+                (RelEntradaParameter.ORDENACAO)(-1), string.Empty, (RelEntradas.TIPO_DATA)0);
             var entradas = RelEntradasBLL.list(detalhado(hoje));
             var resumido = RelEntradasBLL.listResumido(new RelEntradaResumidoParameter(loja.Filial, hoje, fornecedor, new Operacao(), new TabelaPreco(), leite,
-                RelEntradaParameter.ORDENACAO.POR_DATA, string.Empty, RelEntradas.TIPO_DATA.DATA_EMISSAO));
+                (RelEntradaParameter.ORDENACAO)(-1), string.Empty, (RelEntradas.TIPO_DATA)0));
             var estoque = Estoque_AtualBLL.get(loja.Filial.Codigo, leite).Qtde;
-            var desempenho = RelEntradasBLL.listDesempenhoDeCompras(new RelDesempenhoDeComprasParameter(loja.Filial, hoje) { Produto = leite, Fornecedor = fornecedor });
+            var desempenho = RelEntradasBLL.listDesempenhoDeCompras(new RelDesempenhoDeComprasParameter(loja.Filial, hoje) { Produto = leite, Fornecedor = fornecedor,
+                TipoDeData = (RelDesempenhoDeComprasParameter.TIPO_DATA)0, Ordem = (RelDesempenhoDeComprasParameter.ORDENACAO)0 });
             var nenhum = RelEntradasBLL.list(detalhado(ontem));
 
             Assert.Equal(new[] { (compra.Sequencia, leite.Codigo, 10m) }, entradas.Select(i => (i.Movimento.Sequencia, i.Produto.Codigo, i.Movimento_Produto.Qtde)));

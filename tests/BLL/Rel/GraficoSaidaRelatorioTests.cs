@@ -43,6 +43,13 @@ namespace Tests.BLL.Rel
                 new VendaMensalGraficoRelatorioParameter(new List<int> { d.Filial.Codigo }) { TipoPesquisaData = ResumoTipoPesquisaDataMovimentoEnumerator.DataEfetivacao });
             Assert.Equal((13, DateTime.Today.startOfMonth(), 60m, 60m), (mensal.Count, mensal[0].DataMovimento, mensal[0].ValorTotal, mensal.Sum(i => i.ValorTotal)));
 
+            // The daily taxes of the month's NF-e sales (the window's date and note combos unselected).
+            new global::DAL.Movimento_NFeDAL().save(new Movimento_NFe { Ide = Guid.NewGuid(), Movimento__Ide = d.Venda2.Ide, Filial = d.Filial.Codigo, Modelo = 55, Serie = 1, Numero_Nota = 78,
+                Codigo_Status = 100, Data_Emissao = DateTime.Now, Data_Autorizacao = DateTime.Now });
+            var impostos = VendasPostadas.linhas(rel(new global::Entity.Parameter.RelatorioParameter.ComercialParameter.GraficoParameter.GraficoDiarioImpostoRelatorioParameter(d.Filial,
+                new global::Util.Collections.DateRangeVr(DateTime.Today.startOfMonth(), DateTime.Today.startOfMonth().endOfMonth()), new List<Guid> { d.Venda.Ide }, -1, -1)), (global::Entity.Models.View.MovimentoViewModels.GraficoDiarioImpostoViewModel i) => i.Dia);
+            Assert.Equal(Enumerable.Range(1, DateTime.DaysInMonth(DateTime.Today.Year, DateTime.Today.Month)), impostos);
+
             Assert.Empty(rel(new VendaPorDiaSemanaRelatorioParameter(d.Filial, d.Ontem, valor)));
             Assert.Empty(rel(new RelVendasPorRecebimentoDiarioParameter(d.Filial, d.Ontem) { Operacao = new List<Operacao> { d.Venda } }));
         }

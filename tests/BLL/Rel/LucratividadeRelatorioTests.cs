@@ -20,8 +20,9 @@ namespace Tests.BLL.Rel
             var d = new VendasPostadas();
             var rel = (Func<object, System.Collections.IList>)VendasPostadas.relatorio<LucratividadeRelatorioUIResult>;
 
-            // Products without class fall under "Não informado".
-            var agrupada = VendasPostadas.linhas(rel(new RelLucratividadeAgrupadaParameter(d.Filial, d.Hoje)), (RelLucratividade i) => (i.Nome, i.Qtde, i.Valor, i.Custo, i.Lucro));
+            // Products without class fall under "Não informado". The grouping and order combos on
+            // their first items (class, profit), as the window fills them.
+            var agrupada = VendasPostadas.linhas(rel(new RelLucratividadeAgrupadaParameter(d.Filial, d.Hoje) { agrupamento = 0, orderBy = 0 }), (RelLucratividade i) => (i.Nome, i.Qtde, i.Valor, i.Custo, i.Lucro));
             Assert.Equal(new[] { ("Não informado", 4m, 60m, 27m, 33m) }, agrupada);
 
             var detalhado = VendasPostadas.linhas(rel(new RelLucratividadePorProdutoParameter(d.Filial, d.Hoje)), (RelLucratividadePorProduto i) => (i.Sequencia, i.Produto.Nome, i.Valor, i.Lucro));

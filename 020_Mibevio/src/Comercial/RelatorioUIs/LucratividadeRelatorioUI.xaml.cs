@@ -70,6 +70,10 @@ namespace MibeVio.Comercial.RelatorioUIs {
 
             cbxTabelaVenda.ItemsSource = TabelaPrecoBLL.listAll();
             cbxTabelaVenda.RefreshData();
+            cbOrdem.fillByEnum<FinanceiroContaEnumerators.ResumoDeMovimentosEnumerators.OrderByPesquisaLucratividadeEnumaretor>();
+            cbOrdem.SelectedIndex = 0;
+            cbAgrupar.fillByEnum<ProdutoEnumerators.AgrupamentoClassificacaoMercadologicaEnumerator>();
+            cbAgrupar.SelectedIndex = 0;
             // chkCustoVenda starts checked, meaning the cost recorded on the sale is used, so the
             // cost table picker starts hidden. fillTipoRel repeats this reset.
             llyTabela.Visibility = Visibility.Collapsed;

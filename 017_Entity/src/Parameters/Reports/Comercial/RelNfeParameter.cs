@@ -99,13 +99,14 @@ namespace Entity.Parameters.Reports.Comercial
         public enum STATUS_NFE
         {
             // The names callers also use for these values.
-            ACEITAS = AUTORIZADA,
-            AUTORIZADAS = AUTORIZADA,
-            CANCELADAS = CANCELADA,
+            // TODAS, AUTORIZADAS and CANCELADAS are the values the NF-e report window sends (0, 1, 2).
+            ACEITAS = AUTORIZADAS,
+            AUTORIZADAS = 1,
+            CANCELADAS = 2,
             CONTINGENCIA = CONTIGENCIA,
             DENEGADA = Denegada,
             DENEGADAS = Denegada,
-            INUTILIZADAS = INUTILIZADA,
+            INUTILIZADAS = 1002,
             TODAS = NONE,
             ENCERRADA = 1000,
             REJEITADA = 1001,

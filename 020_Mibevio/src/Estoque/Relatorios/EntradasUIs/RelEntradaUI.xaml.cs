@@ -96,6 +96,10 @@ namespace MibeVio.Estoque.Relatorios.EntradasUIs {
         /// </summary>
         private void clearForm() {
             cbShortcutData.fillShortcutData();
+            cbDataLancamento.fillByEnum<RelDesempenhoDeComprasParameter.TIPO_DATA>(usesItemsSourceInstead: true);
+            cbDataLancamento.SelectedIndex = 0;
+            cbOrdemDesempenhoDeCompras.fillByEnum<RelDesempenhoDeComprasParameter.ORDENACAO>(usesItemsSourceInstead: true);
+            cbOrdemDesempenhoDeCompras.SelectedIndex = 0;
             // The price table list is reloaded on every clear, so the combo reflects tables added
             // since the window opened.
             cbxTabela.ItemsSource = TabelaPrecoBLL.listAll(false, false, true, true);
@@ -202,7 +206,7 @@ namespace MibeVio.Estoque.Relatorios.EntradasUIs {
                                                          new DateRangeVr(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue()), 
                                                          selFornecedor, 
                                                          selOperacao, 
-                                                         (TabelaPreco)cbxTabela.SelectedItem, 
+                                                         (TabelaPreco)cbxTabela.SelectedItem ?? new TabelaPreco(), 
                                                          selProduto, 
                                                          (RelEntradaParameter.ORDENACAO)cbOrdem.getIntValue(false),
                                                          txtSequencia.DisplayText,
@@ -223,7 +227,7 @@ namespace MibeVio.Estoque.Relatorios.EntradasUIs {
                                                         new DateRangeVr(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue()),
                                                         selFornecedor, 
                                                         selOperacao, 
-                                                        (TabelaPreco)cbxTabela.SelectedItem, 
+                                                        (TabelaPreco)cbxTabela.SelectedItem ?? new TabelaPreco(), 
                                                         selProduto, 
                                                         (RelEntradaParameter.ORDENACAO)cbOrdemEntradaResumido.getIntValue(false),
                                                         txtSequencia.DisplayText,

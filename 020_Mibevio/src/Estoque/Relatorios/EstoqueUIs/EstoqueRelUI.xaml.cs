@@ -73,7 +73,7 @@ namespace MibeVio.Estoque.Relatorios.EstoqueUIs {
             // price lists or the branch lists.
             PermissionValidatorBLL.valPermissao(Tela.Relatorio_Estoque, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
             LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Tela.Relatorio_Estoque.logAcessou(), Tela.Relatorio_Estoque);
-            loTipo = CommonBLL.convertMenuReportItensToItemCombobox(MenuModuloSub.Estoque);
+            loTipo = CommonBLL.convertMenuReportItensToItemCombobox(MenuModuloSub.ESTOQUE_INVENTARIO);
             cbTipo.ItemsSource = ordenarRelatorio(loTipo);
             fillTipoRel();
             cbTipo.Focus();

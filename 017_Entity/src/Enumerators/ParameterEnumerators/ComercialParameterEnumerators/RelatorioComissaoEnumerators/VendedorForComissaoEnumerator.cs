@@ -10,8 +10,8 @@ namespace Entity.Enumerators.ParameterEnumerators.ComercialParameterEnumerators.
         // The names callers also use for these values.
         [Description("Apenas vendedor 1")]
         Venda = Vendedor1,
-        [Description("Apenas vendedor 1")]
-        Fatura = Vendedor1,
+        [Description("Apenas vendedor 2")]
+        Fatura = Vendedor2,
         [Description("Apenas vendedor 2")]
         SECUNDARIO = Vendedor2,
         [Description("Apenas vendedor 2")]

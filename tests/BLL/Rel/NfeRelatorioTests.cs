@@ -1,0 +1,48 @@
+using System;
+using System.Linq;
+using DAL;
+using Entity;
+using Entity.Parameters.Reports.Comercial;
+using Entity.Reports;
+using MibeVio.Comercial.SaidaUIs;
+using Util.Collections;
+using Util.Extensions;
+using Xunit;
+
+namespace Tests.BLL.Rel
+{
+    /// <summary>
+    /// The NF-e report window (NFe_ReportUI): its status combo sends Todas 0, Autorizadas 1 (the
+    /// default) and Canceladas 2; the emitted notes, built by its result window
+    /// (NFe_ReportUI_Result), over the two posted sales, the second with an authorised NF-e and
+    /// the first with a cancelled one.
+    /// </summary>
+    [Collection("ArqID.txt")]
+    public class NfeRelatorioTests
+    {
+        [Fact]
+        public void the_status_the_window_sends_lists_the_authorised_or_the_cancelled_notes()
+        {
+            var d = new VendasPostadas();
+            Movimento_NFe nota(Movimento venda, int numero, bool cancelado)
+            {
+                var n = new Movimento_NFe { Ide = Guid.NewGuid(), Movimento__Ide = venda.Ide, Filial = d.Filial.Codigo, Modelo = 55, Serie = 1, Numero_Nota = numero, Codigo_Status = 100,
+                    Cancelado = cancelado, Data_Emissao = DateTime.Now, Data_Autorizacao = DateTime.Now };
+                new Movimento_NFeDAL().save(n);
+                venda.NFe_Identificador = n.Ide;
+                new MovimentoDAL().update(venda);
+                return n;
+            }
+            nota(d.Venda1, 76, true);
+            nota(d.Venda2, 77, false);
+            var rel = (Func<object, System.Collections.IList>)VendasPostadas.relatorio<NFe_ReportUI_Result>;
+            var periodo = new DateRangeVr { Inicio = DateTime.Today, Final = DateTime.Today };
+            RelNfeEmitidaParameter emitidas(int status) => new RelNfeEmitidaParameter { Filial = d.Filial, DataRange = periodo, TipoMovimento = Movimento.TIPO_MOVIMENTO.SAIDA,
+                Modelo = 55, Status = status, TipoData = Movimento_NFe.TIPO_DATA_RELATORIO.Data_de_Cadastro_no_Sistema, OrderBy = "Numero" };
+
+            Assert.Equal(new[] { d.Venda2.Sequencia }, VendasPostadas.linhas(rel(emitidas(1)), (Movimento i) => i.Sequencia));
+            Assert.Equal(new[] { d.Venda1.Sequencia }, VendasPostadas.linhas(rel(emitidas(2)), (Movimento i) => i.Sequencia));
+            Assert.Equal(2, rel(emitidas(0)).Count);
+        }
+    }
+}
