@@ -248,18 +248,19 @@ namespace BLL.Reports
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.NFeDR.Numero_Nota, null, "FN"), SqlDbType.Int, parameter.NumeroRange.EndInt));
             }
 
-            // Status 0 or any unlisted value adds no filter. Cases 5 and 6 also bind the
+            // Status 0 (all) or any unlisted value adds no filter; cancelled, disabled and
+            // authorised are the values the NF-e report window sends. Cases 5 and 6 also bind the
             // Descricao_Status LIKE parameter, with the pattern "%Rejeicao%" for 5 and
             // "%Denegado%" for 6.
             switch (parameter.Status)
             {
-                case 1:
+                case (int)RelNfeParameter.STATUS_NFE.CANCELADAS:
                     db.where += " AND " + SqlField.tableAndField(() => db.tbl.MovimentoDR.NFeDR.Cancelado) + " = 1 ";
                     break;
-                case 2:
+                case (int)RelNfeParameter.STATUS_NFE.INUTILIZADAS:
                     db.where += " AND " + SqlField.tableAndField(() => db.tbl.MovimentoDR.NFeDR.Inutilizada) + " = 1 ";
                     break;
-                case 3:
+                case (int)RelNfeParameter.STATUS_NFE.AUTORIZADAS:
                     db.where += " AND ((" + SqlField.tableAndField(() => db.tbl.MovimentoDR.NFeDR.Codigo_Status) + " = 100 OR " + SqlField.tableAndField(() => db.tbl.MovimentoDR.NFeDR.Codigo_Status) + " = 150 OR " + SqlField.tableAndField(() => db.tbl.MovimentoDR.NFeDR.Codigo_Status) + " = 6000) AND " + SqlField.tableAndField(() => db.tbl.MovimentoDR.NFeDR.Cancelado) + " = 0) ";
                     break;
                 case 4:

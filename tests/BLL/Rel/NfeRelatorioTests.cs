@@ -13,8 +13,8 @@ namespace Tests.BLL.Rel
 {
     /// <summary>
     /// The NF-e report window (NFe_ReportUI): its status combo sends Todas 0, Autorizadas 1 (the
-    /// default) and Canceladas 2; the emitted notes, built by its result window
-    /// (NFe_ReportUI_Result), over the two posted sales, the second with an authorised NF-e and
+    /// default) and Canceladas 2; the emitted notes and the notes by day, built by its result
+    /// window (NFe_ReportUI_Result), over the two posted sales, the second with an authorised NF-e and
     /// the first with a cancelled one.
     /// </summary>
     [Collection("ArqID.txt")]
@@ -43,6 +43,12 @@ namespace Tests.BLL.Rel
             Assert.Equal(new[] { d.Venda2.Sequencia }, VendasPostadas.linhas(rel(emitidas(1)), (Movimento i) => i.Sequencia));
             Assert.Equal(new[] { d.Venda1.Sequencia }, VendasPostadas.linhas(rel(emitidas(2)), (Movimento i) => i.Sequencia));
             Assert.Equal(2, rel(emitidas(0)).Count);
+
+            // The notes by day (RelVendasPorRecebimentoBLL): the sale's total of the notes of the status sent.
+            RelNfeProdutoDiarioParameter diario(int status) => new RelNfeProdutoDiarioParameter { Filial = d.Filial, DataRange = periodo, TipoMovimento = Movimento.TIPO_MOVIMENTO.SAIDA,
+                Modelo = 55, Status = status, TipoData = Movimento_NFe.TIPO_DATA_RELATORIO.Data_de_Cadastro_no_Sistema };
+            Assert.Equal(new[] { 40m }, VendasPostadas.linhas(rel(diario(1)), (RelVendasPorRecebimentoDiario i) => i.movTotalFinal));
+            Assert.Equal(new[] { 20m }, VendasPostadas.linhas(rel(diario(2)), (RelVendasPorRecebimentoDiario i) => i.movTotalFinal));
         }
     }
 }

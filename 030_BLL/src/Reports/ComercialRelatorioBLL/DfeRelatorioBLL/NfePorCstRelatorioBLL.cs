@@ -64,19 +64,19 @@ namespace BLL.Reports.ComercialRelatorioBLL.DfeRelatorioBLL
 
             // Only one status branch applies. A status value that matches none of them adds no
             // status filter, so every status is included.
-            if (parameter.Status.Equals(RelNfeParameter.STATUS_NFE.CANCELADA.toInt()))
+            if (parameter.Status.Equals(RelNfeParameter.STATUS_NFE.CANCELADAS.toInt()))
             {
                 db.where += $@" AND ({SqlFilter.equal(() => db.tbl.MovimentoDR.NFeDR.Cancelado)})";
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.NFeDR.Cancelado), SqlDbType.Bit, true));
             }
 
-            else if (parameter.Status.Equals(RelNfeParameter.STATUS_NFE.INUTILIZADA.toInt()))
+            else if (parameter.Status.Equals(RelNfeParameter.STATUS_NFE.INUTILIZADAS.toInt()))
             {
                 db.where += $@" AND ({SqlFilter.equal(() => db.tbl.MovimentoDR.NFeDR.Inutilizada)})";
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.NFeDR.Inutilizada), SqlDbType.Bit, true));
             }
 
-            else if (parameter.Status.Equals(RelNfeParameter.STATUS_NFE.AUTORIZADA.toInt()))
+            else if (parameter.Status.Equals(RelNfeParameter.STATUS_NFE.AUTORIZADAS.toInt()))
             {
                 // The authorized status codes are written into the SQL by inForInt, so the only
                 // parameter needed is Cancelado = false.
