@@ -5,6 +5,8 @@ using BLL.Reports;
 using DAL;
 using Entity;
 using Entity.Parameters.Reports.Comercial;
+using Entity.Parameter.RelatorioParameter.ComercialParameter.VendaPorProdutoParameter;
+using ComercialRel = BLL.Reports.ComercialRelatorioBLL.VendaPorProdutoRelatorioBLL;
 using Entity.Reports;
 using Tests.BLL.Mv;
 using Util.Collections;
@@ -125,6 +127,20 @@ namespace Tests.BLL.Rel
             var scanntech = RelPromocaoScanntechBLL.list(new RelPromocaoScanntechParameter(filial, hoje));
             Assert.Equal((77, "LEVE MAIS", "BOLO", 1m), scanntech.Select(i => (i.IdScanntech, i.Descricao, i.Produto.Nome, i.Qtde)).Single());
 
+            // Sales by platform, top products and by tax situation, as the window builds them (its
+            // order combo re-filled with no item chosen, every weekday, the whole day's hours),
+            // through the result window's dispatch.
+            System.Collections.Generic.IEnumerable<T> rel<T>(object parameter) => VendasPostadas.relatorio<MibeVio.Comercial.RelatorioUIs.VendaProdutoRelatorioUIResult>(parameter).Cast<T>();
+            var plataforma = rel<global::Entity.Reports.ComercialRelatorio.VendaPorPlataformaRelatorio.VendaProdutoPorPlataformaRelatorio>(new VendaProdutoPorPlataformaRelatorioParameter(filial, hoje));
+            Assert.Equal((DateTime.Today, 51m, 0m), plataforma.Select(i => (i.DataMovimento, i.ValorLocal, i.ValoriFood + i.ValorCcm + i.ValorDelivery)).Single());
+            var top = rel<global::Entity.Reports.ComercialRelatorio.VendaPorProdutoRelatorio.VendaTopProdutosRelatorio>(new VendaTopProdutosRelatorioParameter(filial, hoje, new DateRangeVr(global::Util.Tool.getDefaultDateTime(), global::Util.Tool.getDefaultDateTime().endOfDay()),
+                1, null, Enumerable.Range(1, 7).ToList()) { Classificacao = new global::Entity.Collections.ClassificacaoCollection(), OperadorCaixa = new Funcionario(), Operacao = new System.Collections.Generic.List<Operacao>(),
+                Fornecedor = new Cli_For(), Produto = new Produto(), OrdemRelatorioTopProduto = (VendaTopProdutosRelatorioParameter.OrdemTopProduto)(-1) });
+            Assert.Equal(("CAFE", 2m, 18m), top.Select(i => (i.Produto.Nome, i.Quantidade, i.ValorTotal)).Single());
+            var tributaria = rel<global::Entity.Reports.ComercialRelatorio.VendaPorProdutoRelatorio.VendaSituacaoTributariaRelatorio>(new VendaSituacaoTributariaRelatorioParameter(filial, hoje) { Classificacao = new global::Entity.Collections.ClassificacaoCollection(),
+                Produto = new Produto(), Ordem = (RelVendaParameter.ORDEM_REL_VENDA)(-1) });
+            Assert.Equal(new[] { ("BOLO", 1m, 33m), ("CAFE", 2m, 18m) }, tributaria.Select(i => (i.Produto.Nome, i.Quantidade, i.ValorTotal)).OrderBy(i => i.Item1));
+
             // A day without sales gives every report empty.
             Assert.Empty(RelVendasRomaneioCompraBLL.list(new RelVendasRomaneioParameter(filial, ontem)));
             Assert.Empty(RelTotalizadorVendasBLL.list(new RelTotalizadorVendaParameter(filial, ontem) { TipoData = TipoData.Data }));
@@ -133,6 +149,8 @@ namespace Tests.BLL.Rel
             Assert.Empty(RelVendaPorClassificacaoBLL.list(new RelVendaPorClassificacaoParameter(filial, ontem, RelVendaPorClassificacao.AGRUPAMENTO.CLASSE)));
             Assert.Empty(RelVendasPorFormaPagamentoBLL.list(new RelVendasPorFormaPagamentoParameter(filial, ontem)));
             Assert.Empty(RelPromocaoScanntechBLL.list(new RelPromocaoScanntechParameter(filial, ontem)));
+            Assert.Empty(ComercialRel.VendaPorPlataformaRelatorioBLL.list(new VendaProdutoPorPlataformaRelatorioParameter(filial, ontem)));
+            Assert.Empty(ComercialRel.VendaSituacaoTributariaRelatorioBLL.list(new VendaSituacaoTributariaRelatorioParameter(filial, ontem)));
         }
     }
 }
