@@ -37,9 +37,9 @@ namespace MibeVio.Relatorio
                 case MenuModuloSub.COMERCIAL_OS: return new Comercial.RelatorioUIs.OrdemServicoUIs.OrdemServicoRelatorioUI();
                 case MenuModuloSub.COMERCIAL_ACERTO_EMPRESTIMO: return new Comercial.RelatorioUIs.AcertoEmprestimoUIs.AcertoEmprestimoRelatorioUI(OperacaoTipoEntradaSaidaEnumerator.Saida, codigo);
                 case MenuModuloSub.ESTOQUE_ACERTO_EMPRESTIMO: return new Comercial.RelatorioUIs.AcertoEmprestimoUIs.AcertoEmprestimoRelatorioUI(OperacaoTipoEntradaSaidaEnumerator.Entrada, codigo);
-                case MenuModuloSub.ESTOQUE_INVENTARIO:
-                case MenuModuloSub.ESTOQUE_PRECO:
-                case MenuModuloSub.ESTOQUE_TRANSFERENCIA: return new Estoque.Relatorios.EstoqueUIs.EstoqueRelUI(codigo);
+                case MenuModuloSub.ESTOQUE_INVENTARIO: return new Estoque.Relatorios.EstoqueUIs.EstoqueRelUI(codigo);
+                case MenuModuloSub.ESTOQUE_PRECO: return new Estoque.Relatorios.ProdutoUIs.ProdutoPrecoRelatorioUI(codigo);
+                case MenuModuloSub.ESTOQUE_TRANSFERENCIA: return new Estoque.Relatorios.TranferenciaUIs.RelTransferenciaUI(codigo);
                 case MenuModuloSub.ESTOQUE_ENTRADA: return new Estoque.Relatorios.EntradasUIs.RelEntradasUI(codigo);
                 case MenuModuloSub.PRODUTOS: return new Estoque.Relatorios.ProdutoUIs.ProdutoRelUI(codigo);
                 case MenuModuloSub.CRM_CADASTRO: return new CRM.RelatoriosUIs.CadastroClienteUIs.CadastroClienteRelatorioUI(codigo);
