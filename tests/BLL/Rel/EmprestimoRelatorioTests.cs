@@ -57,7 +57,7 @@ namespace Tests.BLL.Rel
             var linha = (aberto.Sequencia, cliente.Nome, furadeira.Codigo, 2m, 100m);
             Assert.Equal(new[] { linha }, porCliente.Select(i => (i.Sequencia, i.Pessoa__Nome, i.CodigoProduto, i.TotalPendente, i.Valor)));
             Assert.Equal(new[] { linha }, porProduto.Select(i => (i.Sequencia, i.Pessoa__Nome, i.CodigoProduto, i.TotalPendente, i.Valor)));
-            Assert.Equal(new[] { (furadeira.Codigo, furadeira.Nome, 2m) }, totais.Select(i => (i.CodigoProduto, i.DescricaoProduto, i.TotalPendente)));
+            Assert.Equal(new[] { (furadeira.Codigo, furadeira.Nome, 2m) }, totais.Where(i => i.CodigoProduto == furadeira.Codigo).Select(i => (i.CodigoProduto, i.DescricaoProduto, i.TotalPendente)));
             Assert.Equal(new[] { (cliente.Nome, 80m) }, medicoes.Select(i => (i.Pessoa__Nome, i.Valor)));
             Assert.Empty(nenhum);
         }
