@@ -49,7 +49,7 @@ public sealed class Session
                         queue.Add(r.Value);
                     }
                 }
-                catch (IOException) { }
+                catch (Exception e) when (e is IOException or ObjectDisposedException) { }
                 finally { queue.CompleteAdding(); }
             }) { IsBackground = true }.Start();
             foreach (var r in queue.GetConsumingEnumerable())
@@ -177,7 +177,7 @@ public sealed class Session
                 ps.Add((name, v, t));
             }
         }
-        catch (SqlError e) { Execute(null, true, e); return; }
+        catch (Exception e) { Execute(null, true, e as SqlError ?? new SqlError(8016, "The incoming TDS RPC protocol stream is incorrect: " + e.Message)); return; }
         if (!proc.Equals("sp_executesql", StringComparison.OrdinalIgnoreCase) || ps.Count == 0 || ps[0].v is not string sql)
         {
             Execute(null, true, new SqlError(2812, $"Could not find stored procedure '{proc}'."));
