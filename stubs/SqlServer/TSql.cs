@@ -334,7 +334,7 @@ public static class TSql
     }
 
     /// <summary>Token-level clean-ups that hold anywhere: parameters, COLLATE, table hints and
-    /// storage options, dbo., INFORMATION_SCHEMA, ON [PRIMARY], AS 'alias'.</summary>
+    /// storage options, query hints (OPTION (…)), dbo., INFORMATION_SCHEMA, ON [PRIMARY], AS 'alias'.</summary>
     static List<Tok> Pre(List<Tok> s, Func<string, string> param)
     {
         var t = new List<Tok>();
@@ -343,6 +343,7 @@ public static class TSql
             var x = s[i];
             if (x.K == K.Var) { t.Add(W(param(x.S))); continue; }
             if (x.Is("COLLATE") && i + 1 < s.Count) { i++; continue; }
+            if (x.Is("OPTION") && i + 1 < s.Count && s[i + 1].K == K.LP) { i = Close(s, i + 1); continue; }
             if (x.IsName && x.S.Equals("dbo", StringComparison.OrdinalIgnoreCase) && i + 1 < s.Count && s[i + 1].K == K.Dot) { i++; continue; }
             if (x.Is("INFORMATION_SCHEMA")) { t.Add(W("tsql_is")); continue; }
             if (x.Is("ON", "TEXTIMAGE_ON") && i + 1 < s.Count && s[i + 1].IsName && s[i + 1].S.Equals("PRIMARY", StringComparison.OrdinalIgnoreCase) && (s[i + 1].K == K.Ident || i + 2 >= s.Count || !s[i + 2].Is("KEY"))) { i++; continue; }
