@@ -6,6 +6,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Windows;
+using Util.Exceptions;
 using Util.Extensions;
 
 namespace Conversor
@@ -81,7 +82,13 @@ namespace Conversor
 
         public static void converterEstoque(List<string> story) =>
             converter<Estoque_Atual>(story, "Estoque", EstoqueFacilDAL.count(), i => EstoqueFacilDAL.listAll(i, PAGINA),
-                o => { o.Filial = Login.get.Filial.Codigo; Estoque_AtualBLL.save(o); }, o => o.Produto);
+                o =>
+                {
+                    // A second run updates the branch's row of the product.
+                    o.Filial = Login.get.Filial.Codigo; o.Produto__Ide = ProdutoBLL.getIdeProduto(o.Produto);
+                    o.Ide = Estoque_AtualBLL.get(o.Filial, o.objProduto).Ide;
+                    Estoque_AtualBLL.save(o);
+                }, o => o.Produto);
 
         public static void converterClassesImposto(List<string> story) =>
             converter<ClasseImposto>(story, "Classes de imposto", ClassesImpostoFacilDAL.count(), i => ClassesImpostoFacilDAL.listAll(i, PAGINA),
@@ -106,8 +113,12 @@ namespace Conversor
                 i => ClassMercFacilDAL.listAll(i, PAGINA, "classificacao_mercadologica", "Cod_Categ1", string.Empty),
                 o =>
                 {
-                    o.Classe = ClasseBLL.get(o.Classe.Codigo); o.Subclasse = SubclasseBLL.get(o.Subclasse.Codigo);
-                    o.Grupo = GrupoBLL.get(o.Grupo.Codigo); o.Familia = FamiliaBLL.get(o.Familia.Codigo);
+                    // A level the conversions did not save is reported with the old codes.
+                    var (classe, subclasse, grupo, familia) = (ClasseBLL.get(o.Classe.Codigo), SubclasseBLL.get(o.Subclasse.Codigo), GrupoBLL.get(o.Grupo.Codigo), FamiliaBLL.get(o.Familia.Codigo));
+                    string falta = classe.Codigo != o.Classe.Codigo ? "Classe" : subclasse.Codigo != o.Subclasse.Codigo ? "Subclasse"
+                        : grupo.Codigo != o.Grupo.Codigo ? "Grupo" : familia.Codigo != o.Familia.Codigo ? "Família" : null;
+                    if (falta != null) throw new ExceptionFP(falta + " não encontrado(a).");
+                    (o.Classe, o.Subclasse, o.Grupo, o.Familia) = (classe, subclasse, grupo, familia);
                     Classificacao_MercadologicaBLL.saveTransaction(o);
                 }, o => o.Classe.Codigo + "." + o.Subclasse.Codigo + "." + o.Grupo.Codigo + "." + o.Familia.Codigo);
         }
