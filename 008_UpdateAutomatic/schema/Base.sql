@@ -4079,34 +4079,35 @@ VALUES (0, 'GERAL', 'Version', '706', '1900-01-01', 0, 0);
 
 -- The rows the code takes for granted. An optional link holds the empty key when nothing is set,
 -- and the first commit's INNER JOINs on such links (labels, scheduled repricing, product
--- variations, the XML purchase import, SPED, lines of a product without grade) meet the row of that key: active, code 0 where a
--- join goes by code (classification levels, tax class, colour, size), no name.
+-- variations, the XML purchase import, SPED, lines of a product without grade) meet the row of that key: code 0 where a
+-- join goes by code (classification levels, tax class, colour, size), no name; the registers among them
+-- marked deleted (Status -1), so that the register lists, which leave deleted rows out, don't offer them.
 INSERT INTO [dbo].[Movimento] ([Ide], [Cli_For__Ide], [Observacao], [Transp_Complemento], [Peso_Liquido], [Peso_Bruto], [EfetivadoEstoqueData], [EfetivadoFinanceiroData],
     [Transferencia__Ide], [SincronizadoScanntech], [EntregaEndereco__Ide], [CobrancaEndereco__Ide], [PessoaContatoRecebedor__Ide], [PessoaContato__Ide], [ConferidoPor__Ide])
 VALUES ('00000000-0000-0000-0000-000000000000', '00000000-0000-0000-0000-000000000000', '', '', 0, 0, '1900-01-01', '1900-01-01',
     '00000000-0000-0000-0000-000000000000', 0, '00000000-0000-0000-0000-000000000000', '00000000-0000-0000-0000-000000000000', '00000000-0000-0000-0000-000000000000',
     '00000000-0000-0000-0000-000000000000', '00000000-0000-0000-0000-000000000000');
 INSERT INTO [dbo].[Movimento_NFe] ([Ide], [Exportada], [Digest_Value]) VALUES ('00000000-0000-0000-0000-000000000000', 0, '');
-INSERT INTO [dbo].[Classes] ([Ide], [Codigo], [Nome], [Status]) VALUES ('00000000-0000-0000-0000-000000000000', 0, '', 0);
-INSERT INTO [dbo].[Subclasses] ([Ide], [Codigo], [Nome], [Status]) VALUES ('00000000-0000-0000-0000-000000000000', 0, '', 0);
-INSERT INTO [dbo].[Grupo] ([Ide], [Codigo], [Nome], [Status]) VALUES ('00000000-0000-0000-0000-000000000000', 0, '', 0);
-INSERT INTO [dbo].[Familias] ([Ide], [Codigo], [Nome], [Status]) VALUES ('00000000-0000-0000-0000-000000000000', 0, '', 0);
+INSERT INTO [dbo].[Classes] ([Ide], [Codigo], [Nome], [Status]) VALUES ('00000000-0000-0000-0000-000000000000', 0, '', -1);
+INSERT INTO [dbo].[Subclasses] ([Ide], [Codigo], [Nome], [Status]) VALUES ('00000000-0000-0000-0000-000000000000', 0, '', -1);
+INSERT INTO [dbo].[Grupo] ([Ide], [Codigo], [Nome], [Status]) VALUES ('00000000-0000-0000-0000-000000000000', 0, '', -1);
+INSERT INTO [dbo].[Familias] ([Ide], [Codigo], [Nome], [Status]) VALUES ('00000000-0000-0000-0000-000000000000', 0, '', -1);
 INSERT INTO [dbo].[Classificacao_Mercadologica] ([Ide], [ClasseId], [SubclasseId], [GrupoId], [FamiliaId], [Status], [Classe__Ide], [Subclasse__Ide], [Grupo__Ide], [Familia__Ide], [Setor__Ide])
-VALUES ('00000000-0000-0000-0000-000000000000', 0, 0, 0, 0, 0, '00000000-0000-0000-0000-000000000000', '00000000-0000-0000-0000-000000000000',
+VALUES ('00000000-0000-0000-0000-000000000000', 0, 0, 0, 0, -1, '00000000-0000-0000-0000-000000000000', '00000000-0000-0000-0000-000000000000',
     '00000000-0000-0000-0000-000000000000', '00000000-0000-0000-0000-000000000000', '00000000-0000-0000-0000-000000000000');
-INSERT INTO [dbo].[Marca] ([Ide], [Codigo], [Nome], [Data_Alteracao], [Status]) VALUES ('00000000-0000-0000-0000-000000000000', 0, '', '1900-01-01', 0);
-INSERT INTO [dbo].[Cor] ([Ide], [Codigo], [Nome], [Status]) VALUES ('00000000-0000-0000-0000-000000000000', 0, '', 0);
-INSERT INTO [dbo].[Tamanho] ([Ide], [Codigo], [Nome], [Status]) VALUES ('00000000-0000-0000-0000-000000000000', 0, '', 0);
+INSERT INTO [dbo].[Marca] ([Ide], [Codigo], [Nome], [Data_Alteracao], [Status]) VALUES ('00000000-0000-0000-0000-000000000000', 0, '', '1900-01-01', -1);
+INSERT INTO [dbo].[Cor] ([Ide], [Codigo], [Nome], [Status]) VALUES ('00000000-0000-0000-0000-000000000000', 0, '', -1);
+INSERT INTO [dbo].[Tamanho] ([Ide], [Codigo], [Nome], [Status]) VALUES ('00000000-0000-0000-0000-000000000000', 0, '', -1);
 INSERT INTO [dbo].[ProdutoGrade] ([Ide], [Codigo], [Tamanho__Codigo], [Cor__Codigo], [Status], [Produto__Ide], [Tamanho__Ide], [Cor__Ide])
 VALUES ('00000000-0000-0000-0000-000000000000', '', 0, 0, 0, '00000000-0000-0000-0000-000000000000', '00000000-0000-0000-0000-000000000000', '00000000-0000-0000-0000-000000000000');
 INSERT INTO [dbo].[UnidadeMedida] ([Ide], [Codigo], [Nome], [QtdeFracionada], [Status]) VALUES ('00000000-0000-0000-0000-000000000000', '', '', 0, 0);
 INSERT INTO [dbo].[InformacaoNutricional] ([Ide], [Status]) VALUES ('00000000-0000-0000-0000-000000000000', 0);
-INSERT INTO [dbo].[Area_Impressao] ([Ide], [Codigo], [Nome], [Status], [Data_Alteracao]) VALUES ('00000000-0000-0000-0000-000000000000', 0, '', 0, '1900-01-01');
-INSERT INTO [dbo].[TipoVariacao] ([Ide], [Codigo], [DataAlteracao], [Status]) VALUES ('00000000-0000-0000-0000-000000000000', 0, '1900-01-01', 0);
+INSERT INTO [dbo].[Area_Impressao] ([Ide], [Codigo], [Nome], [Status], [Data_Alteracao]) VALUES ('00000000-0000-0000-0000-000000000000', 0, '', -1, '1900-01-01');
+INSERT INTO [dbo].[TipoVariacao] ([Ide], [Codigo], [DataAlteracao], [Status]) VALUES ('00000000-0000-0000-0000-000000000000', 0, '1900-01-01', -1);
 INSERT INTO [dbo].[Variacao] ([Ide], [Codigo], [TipoVariacao__Ide], [DataAlteracao], [Status])
-VALUES ('00000000-0000-0000-0000-000000000000', 0, '00000000-0000-0000-0000-000000000000', '1900-01-01', 0);
-INSERT INTO [dbo].[ClasseImposto] ([Ide], [Codigo], [Nome]) VALUES ('00000000-0000-0000-0000-000000000000', 0, '');
-INSERT INTO [dbo].[Cest] ([Ide], [Codigo], [NCM], [Nome], [Inativo]) VALUES ('00000000-0000-0000-0000-000000000000', '', '', '', 0);
+VALUES ('00000000-0000-0000-0000-000000000000', 0, '00000000-0000-0000-0000-000000000000', '1900-01-01', -1);
+INSERT INTO [dbo].[ClasseImposto] ([Ide], [Codigo], [Nome], [Status]) VALUES ('00000000-0000-0000-0000-000000000000', 0, '', -1);
+INSERT INTO [dbo].[Cest] ([Ide], [Codigo], [NCM], [Nome], [Inativo], [Status]) VALUES ('00000000-0000-0000-0000-000000000000', '', '', '', 0, -1);
 
 -- The unit a product line takes when its own is unknown (UnidadeMedidaBLL.checkPossibilidadesUNs),
 -- the plan accounts of Financeiro_Conta.Plano_Conta__Padrao that the code reads by their code
