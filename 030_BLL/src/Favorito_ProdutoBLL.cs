@@ -184,7 +184,7 @@ namespace BLL
                             " + SqlField.get<FotoDR>(() => db.tbl.ProdutoDR.FotoDR.Imagem) + @"";
             // The photo join is LEFT with the main and not-deleted conditions inside the ON
             // clause, so products with no main photo still appear with an empty image.
-            db.join =
+            db.join = db.tbl.TABLE_ALIAS +
                 SqlJoin.join<Favorito_ProdutoDR, ProdutoDR>(SqlJoin.TIPO_JOIN.INNER, () => db.tbl.ProdutoDR.Ide, () => db.tbl.Produto__Ide) + @"
                          " + SqlJoin.join<ProdutoDR, ProdutoPrecoDR>(SqlJoin.TIPO_JOIN.INNER, () => db.tbl.ProdutoDR.ProdutoPrecoDR.Produto__Ide, () => db.tbl.ProdutoDR.Ide) + @"
                          " + SqlJoin.join<ProdutoDR, FotoDR>(SqlJoin.TIPO_JOIN.LEFT, () => db.tbl.ProdutoDR.FotoDR.RelacionadoIde, () => db.tbl.ProdutoDR.Foto__RelacionadoIde) + @" AND " + SqlFilter.equal<FotoDR>(() => db.tbl.ProdutoDR.FotoDR.Principal) + @" AND " + SqlFilter.notEqual<FotoDR>(() => db.tbl.ProdutoDR.FotoDR.Status) + @"";

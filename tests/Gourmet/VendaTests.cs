@@ -115,6 +115,23 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
+        /// The order screen's first tiles (Venda_RapidaUI.carregaClasses: the classes, then the
+        /// favourites of the general sector, FavoritoUI.saveFormProduto): the drink made a
+        /// favourite is listed at its price on the Gourmet's table.
+        /// </summary>
+        [Fact]
+        public void the_order_screens_tiles_list_a_favourite_at_its_price()
+        {
+            var loja = new GourmetLoja();
+            var favorito = new Favorito_Produto { Ordem = 1, Produto = loja.Bebida, Produto__Codigo = loja.Bebida.Codigo, Produto__Ide = loja.Bebida.Ide };
+            Favorito_ProdutoBLL.save(ref favorito);
+
+            var tiles = Classificacao_MercadologicaBLL.listByClasse(Login.get.Gourmet.Setores, Login.get.Gourmet.GetOrdem, Login.get.Gourmet.TabelaPadraoObj.Ide);
+
+            Assert.Equal(6.50m, tiles.Single(i => i.Produto.Ide.Equals(loja.Bebida.Ide)).Produto_Preco.Preco);
+        }
+
+        /// <summary>
         /// The self-service pay button (btnReceber_Click: callReceber, callReceberVenda's checks
         /// and save, then RecebimentoUI's payment and conclusion) posts the order; paid, it leaves
         /// nothing to pay, which shows the new-order button (configAutoatendimento).
