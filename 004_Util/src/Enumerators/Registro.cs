@@ -74,8 +74,9 @@ namespace Util.Enumerators
             /// must be listed by the filter on INCLUIDO, so both are the active state.</summary>
             INCLUIDO = Ativo, ALTERADO = Ativo,
 
-            /// <summary>Any state: a filter value that no record holds.</summary>
-            Todos = 99,
+            /// <summary>Any state: its callers leave deleted rows out with it (Status &lt;&gt; x), and
+            /// a sales search's table state of TODOS (not above zero) filters no state.</summary>
+            Todos = Apagado,
             TODOS = Todos,
             CadastroImportado = 3,
             // The names the Estoque screens use for the same values.
