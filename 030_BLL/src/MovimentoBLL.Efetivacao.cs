@@ -185,7 +185,7 @@ namespace BLL
 
         /// <summary>
         /// Posting asked by another terminal (the Android/web PDV): the change is recorded first
-        /// (as cash or credit), then the sale is posted in one transaction.
+        /// (as cash or credit), then the sale is posted and its table closed in one transaction.
         /// </summary>
         public static Movimento EfetivaSaidaPeloOutrosPdv(Movimento movimento, Movimento_Financeiro.TIPO tipoTroco, decimal troco, bool verificarEstoque, bool validarAdministradora, bool pixTroco = false)
         {
@@ -196,6 +196,7 @@ namespace BLL
                 if (troco.isGreaterThanZero() && !movimento.FinanceiroOnlyAtivos.Any(i => i.isTroco() || i.isGerarCredito()))
                     createTroco(movimento, troco, true);
                 efetivarSaida(movimento, tipoTroco, verificarEstoque, validarAdministradora);
+                if (movimento.Movimento_Mesa.Ide.isNotEmpty()) Movimento_MesaBLL.fechar(movimento.Movimento_Mesa);
                 DbHelper.instance.Commit();
                 return movimento;
             }

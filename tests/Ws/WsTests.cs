@@ -207,5 +207,68 @@ namespace Tests.Ws
             MovimentoBLL.setaMesaEmConferencia(movimento, Login.get.Garcom, true);
             Assert.Equal(Movimento_Mesa.STATUS_MESA.CONFERENCIA.toInt(), MovimentoBLL.getWithMovMesa(aberto.Ide).Movimento_Mesa.StatusMesa);
         }
+
+        /// <summary>
+        /// Behind the device check, a table paid (addFinanceiro's efetuaPagamentoDroid) and closed
+        /// from the app (efetivaSaidaDroid): the sale is posted, the table freed and it takes a new order.
+        /// </summary>
+        [Fact]
+        public void a_table_closed_from_the_app_takes_a_new_order()
+        {
+            var loja = new Tests.Gourmet.GourmetLoja();
+            new global::DAL.FuncionarioDAL().save(Login.get.Garcom);
+            new global::DAL.Cli_ForDAL().save(loja.Cliente);
+            new global::DAL.FormaPagamentoDAL().save(loja.Dinheiro);
+            var mesa = loja.mesa();
+            var aberto = loja.abrirMesa(mesa, pessoas: 1, qtdePrato: 1, qtdeBebida: 1);
+            MovimentoBLL.efetuaPagamentoDroid(new global::Entity.Models.Input.DroidInputModels.RecebimentoDroidInputModel { MovimentoIde = aberto.Ide, ValorRecebimento = 40.00m },
+                MovimentoBLL.get(aberto.Ide), FormaPagamentoBLL.get(loja.Dinheiro.Ide), new FormaPagamento(), null);
+
+            var movimento = MovimentoBLL.get(aberto.Ide);
+            Login.get.CaixaMov = Financeiro_Caixa_MovBLL.getCaixaAbertoByUsuario(Login.get.User, global::Entity.Enumerators.FinanceiroContaEnumerators.CaixaMovEnumerators.FiltrarCaixa.UTILIZA_DATA_ATUAL);
+            MovimentoBLL.EfetivaSaidaPeloOutrosPdv(movimento, Movimento_Financeiro.TIPO.TROCO, movimento.getTrocoValor(), Login.get.Gourmet.VerificarEstoque, true, false);
+
+            Assert.True(MovimentoBLL.isEfetivadoDb(aberto.Ide));
+            Assert.False(Movimento_MesaBLL.verificaMesaAberta(mesa));
+            Assert.NotEqual(aberto.Ide, loja.abrirMesa(mesa, pessoas: 1, qtdePrato: 1, qtdeBebida: 1).Ide);
+        }
+
+        /// <summary>
+        /// Behind the device check, the app's sales list with "only my till" (list, with the dates as
+        /// the app sends them): today's sale of the waiter's till, not another till's; a past day lists none.
+        /// </summary>
+        [Fact]
+        public void the_apps_sales_list_of_only_my_till_lists_that_tills_sales_of_the_day()
+        {
+            var loja = new Tests.Gourmet.GourmetLoja();
+            // A sale received at the counter (RecebimentoUI) is booked on the till of the session.
+            Func<Movimento> vende = () =>
+            {
+                var mov = loja.abrirMesa(new Mesa(), pessoas: 1, qtdePrato: 1, qtdeBebida: 1);
+                MovimentoBLL.efetuaPagamento(mov, Movimento_Financeiro.TIPO.RECEBIMENTO, false, false, false, loja.Dinheiro, 36.50m, true, 0, false, false);
+                var movDesmembrado = new Movimento();
+                MovimentoBLL.concluiRecebimentoGourmetTransaction(mov, ref movDesmembrado, ref mov, new System.Collections.Generic.List<Guid>(), false, false, false);
+                return mov;
+            };
+            var minha = vende();
+            var outroCaixa = new Financeiro_Caixa_Mov { Filial = Login.get.Filial.Codigo, CaixaObj = new Caixa { Ide = Guid.NewGuid(), Codigo = 100000 + new Random().Next(899999), Nome = "CAIXA BALCAO" },
+                Abertura_UsuarioObj = new Funcionario { Ide = Guid.NewGuid(), Nome = "CAIXA" } };
+            new global::DAL.CaixaDAL().save(outroCaixa.CaixaObj);
+            Financeiro_Caixa_MovBLL.zerarCaixaEAbrirTransaction(false, outroCaixa, 0, "abertura");
+            Login.get.CaixaMov = outroCaixa;
+            vende();
+
+            Func<string, System.Collections.Generic.List<Guid>> lista = dia =>
+            {
+                var paramBusca = new global::Entity.Parameter.BuscaVendaParameter();
+                paramBusca.DataMovimentoRange.StartDate = dia.toDateTimeOnlyDate();
+                paramBusca.DataMovimentoRange.EndDate = dia.toDateTimeOnlyDate();
+                paramBusca.CaixaMov = Financeiro_Caixa_MovBLL.getCaixaAbertoByUsuario(Login.get.User, global::Entity.Enumerators.FinanceiroContaEnumerators.CaixaMovEnumerators.FiltrarCaixa.UTILIZA_DATA_ATUAL);
+                return MovimentoBLL.listByCaixaMovForDroid(paramBusca).ConvertAll(i => i.Ide);
+            };
+
+            Assert.Equal(new[] { minha.Ide }, lista(DateTime.Now.ToString("ddMMyyyy")));
+            Assert.Empty(lista(DateTime.Now.AddDays(-1).ToString("ddMMyyyy")));
+        }
     }
 }

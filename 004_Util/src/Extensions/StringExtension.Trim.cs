@@ -14,10 +14,11 @@ namespace Util.Extensions
         }
 
         /// <summary>
-        /// The date part of a date text ("dd/MM/yyyy" or ISO, with or without time); the default
-        /// date when the text is not a date.
+        /// The date part of a date text ("dd/MM/yyyy" or ISO, with or without time, or the app's
+        /// "ddMMyyyy"); the default date when the text is not a date.
         /// </summary>
         public static System.DateTime toDateTimeOnlyDate(this string valor) =>
-            System.DateTime.TryParse(valor, new System.Globalization.CultureInfo("pt-BR"), System.Globalization.DateTimeStyles.None, out System.DateTime data) ? data.Date : Tool.getDefaultDateTime();
+            System.DateTime.TryParse(valor, new System.Globalization.CultureInfo("pt-BR"), System.Globalization.DateTimeStyles.None, out System.DateTime data)
+            || System.DateTime.TryParseExact(valor, "ddMMyyyy", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out data) ? data.Date : Tool.getDefaultDateTime();
     }
 }
