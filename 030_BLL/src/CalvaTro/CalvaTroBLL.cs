@@ -33,7 +33,7 @@ namespace BLL.CalvaTro
 
         /// <summary>
         /// One run: each payment received in the club integrator's database after the last sync
-        /// is posted here as a cash receipt in the default register, with the default customer,
+        /// and not posted yet is posted here as a cash receipt in the default register, with the default customer,
         /// employee and receivable plan account of the settings. The run's start is saved as the
         /// last sync when no payment failed, so a failed one is read again on the next run.
         /// </summary>
@@ -53,10 +53,15 @@ namespace BLL.CalvaTro
 
             foreach (var pagamento in pagamentos)
             {
+                // The register entry takes the payment's own id, so a payment read again is not posted twice.
+                var recebimento = new Financeiro_Caixa { Ide = pagamento.PagamentoUid.toGuidSeed() };
+                if (Financeiro_CaixaBLL.valExists(recebimento))
+                    continue;
                 try
                 {
                     Financeiro_ContaBLL.efetivaRecebimentoRecebiveisTransaction(new CalvaTroEfetivacaoRecebivelParameter
                     {
+                        FinanceiroCaixa = recebimento,
                         Caixa = config.CaixaPadrao,
                         Cliente = config.ClientePadrao,
                         Vendedor = config.Funcionario,

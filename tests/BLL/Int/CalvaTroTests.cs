@@ -47,7 +47,7 @@ namespace Tests.BLL.Int
                 new SqlParameter("@uid", uid), new SqlParameter("@valor", valor), new SqlParameter("@geracao", geracao));
 
         [Fact]
-        public void the_payments_received_since_the_last_sync_become_cash_receipts_of_the_default_register()
+        public void the_payments_received_since_the_last_sync_become_cash_receipts_of_the_default_register_once()
         {
             SqlConnection.ClearAllPools();
             executar("master", "DROP DATABASE " + BancoCalvaTro);
@@ -57,7 +57,7 @@ namespace Tests.BLL.Int
                 ValorDescontoIndevido DECIMAL(18,2), ValorAcrescimo DECIMAL(18,2), DataGeracao DATETIME, DataIntegracao DATETIME)");
             var ultimaCydaro = DateTime.Now.AddHours(-1);
             pagamento("ANTIGO", 99.00m, ultimaCydaro.AddHours(-1));
-            pagamento("MENSALIDADE", 150.00m, DateTime.Now.AddMinutes(-5));
+            pagamento(Guid.NewGuid().ToString(), 150.00m, DateTime.Now.AddMinutes(-5));
 
             var loja = new GourmetLoja();
             var cliente = new Cli_For { Ide = Guid.NewGuid(), Codigo = new Random().Next(100000, 999999), Nome = "SOCIO DO CLUBE" };
@@ -70,6 +70,8 @@ namespace Tests.BLL.Int
             };
             CalvaTroBLL.logHistory = CalvaTroBLL.errorHistory = string.Empty;
 
+            CalvaTroBLL.runSyncCalvaTro(ultimaCydaro);
+            // The next run starts from the same point (the last sync less an hour): nothing is posted again.
             CalvaTroBLL.runSyncCalvaTro(ultimaCydaro);
 
             Assert.Empty(CalvaTroBLL.errorHistory);
