@@ -287,7 +287,8 @@ namespace BLL.Ifood
             {
 
                 Movimento mov = getMovimentoByCorrelationId(movimentoDeliveryIfoodConhecimento.CorrelationId);
-                DeliveryBLL.setAguardandoEntregador(mov);
+                if (mov.Ide.isNotEmpty() && !mov.Delivery_Status.Equals(Movimento_Delivery_Status.DELIVERY_STATUS.SAIU_PARA_ENTREGA.toInt()))
+                    DeliveryBLL.setAguardandoEntregador(mov);
 
             }
             else if (movimentoDeliveryIfoodConhecimento.Tipo.Equals(TIPO_EVENTO.DeliveryDriverDeallocated.toInt()))

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.ComponentModel;
 using System.Reflection;
 using ApiIfood;
@@ -42,6 +44,37 @@ namespace Tests.BLL.Int
                 typeof(IfoodBLL).GetMethod("uploadDeliverysPendentes", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
 
                 Assert.Contains(ifood.Requests, r => r.Method == "POST" && r.PathAndQuery == $"/order/v1.0/orders/{venda.ReferenceIfood}/confirm");
+            }
+        }
+
+        [Fact]
+        public void an_order_out_for_delivery_is_dispatched_to_ifood_once_and_its_dispatched_event_settles_it()
+        {
+            CoreLogin.entrar(true);
+            // The statuses other tests left pending are not this run's.
+            Movimento_Delivery_StatusBLL.updateToNotPendenteIfood(Movimento_Delivery_StatusBLL.listMovimentosPendenteIfood().Select(i => (Guid)i.Ide).ToList());
+            var venda = MovimentoDados.movimento(MovimentoDados.operacao("VENDA IFOOD", "S", Operacao.TIPO.VENDA));
+            venda.IdIfood = Guid.NewGuid();
+            venda.ReferenceIfood = Guid.NewGuid().ToString();
+            new MovimentoDAL().save(venda);
+            MovimentoBLL.updateDeliveryStatus(venda, Movimento_Delivery_Status.DELIVERY_STATUS.SAIU_PARA_ENTREGA, updateInIfood: true);
+
+            // iFood answers the dispatch, then the polling with the DISPATCHED event it made, then the acknowledgment.
+            var evento = Guid.NewGuid();
+            using (var ifood = new LocalHttpServer((202, ""), (200, $"[{{\"id\":\"{evento}\",\"orderId\":\"{venda.ReferenceIfood}\",\"fullCode\":\"DISPATCHED\",\"createdAt\":\"{DateTime.UtcNow:s}Z\"}}]"), (202, "")))
+            {
+                ConnectionIfoodCore.get.Host = ifood.Url;
+                IfoodBLL.worker = new BackgroundWorker { WorkerReportsProgress = true };
+                IfoodBLL.logHistory = IfoodBLL.errorHistory = string.Empty;
+                TokenIfoodBLL.generateAccessToken(new BridgeConfigIFood { AccessTokenIFood = "TOKEN", DateExpireInIFood = DateTime.Now.AddHours(1), NomeLojaIFood = "LOJA", IdLojaIFood = Guid.NewGuid() });
+
+                var pendentes = (List<Movimento_Delivery_Status>)typeof(IfoodBLL).GetMethod("uploadDeliverysPendentes", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+                PollingIfoodBLL.eventPolling(pendentes);
+
+                Assert.Empty(IfoodBLL.errorHistory);
+                Assert.Single(ifood.Requests, r => r.Method == "POST" && r.PathAndQuery == $"/order/v1.0/orders/{venda.ReferenceIfood}/dispatch");
+                Assert.Contains(ifood.Requests, r => r.Method == "POST" && r.Body.Contains(evento.ToString()));
+                Assert.DoesNotContain(Movimento_Delivery_StatusBLL.listMovimentosPendenteIfood(), i => i.Movimento__Ide == venda.Ide);
             }
         }
     }
