@@ -171,6 +171,8 @@ namespace BLL
             int codigoOS = o.Codigo_OS;
             Guid ideMovimentoOS = o.Ide;
             o.setSaveProperties();
+            // The employee who saves it last: get joins it, as it joins the creator.
+            o.Alteracao_Funcionario__Ide = Login.get.User.Ide;
 
             if (o.Ide.isEmpty()) o.Ide = Guid.NewGuid();
             if (o.Cadastro_Data.isDefaultDate()) o.Cadastro_Data = DateTime.Now;

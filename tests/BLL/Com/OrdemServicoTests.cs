@@ -12,13 +12,14 @@ namespace Tests.BLL.Com
     /// <summary>
     /// A service order saved from the sale screen (SaidaUI.saveForm: the OS fields, then
     /// MovimentoBLL.saveTransaction) under an operation that opens service orders: its OS record
-    /// is checked, numbered and found by number and in the customer's OS history.
+    /// is checked, numbered and found by number and in the customer's OS history; reopened
+    /// (MovimentoBLL.get), edited and closed, it stays the same OS.
     /// </summary>
     [Collection("ArqID.txt")]
     public class OrdemServicoTests
     {
         [Fact]
-        public void a_new_service_order_is_checked_numbered_and_found_by_its_number()
+        public void a_new_service_order_is_checked_numbered_found_by_its_number_and_reopens_edits_and_closes_as_itself()
         {
             var loja = new ComercialLoja();
             var operacao = new Operacao { Ide = Guid.NewGuid(), Codigo = loja.Venda.Codigo + 100, Nome = "ORDEM DE SERVICO", Entrada_Saida = "S",
@@ -42,6 +43,19 @@ namespace Tests.BLL.Com
             Assert.True(os.Movimento_OS.Codigo_OS > 0);
             Assert.Equal(os.Ide, MovimentoBLL.getByNumeroOS(os.Movimento_OS.Codigo_OS).Ide);
             Assert.Equal(os.Ide, Assert.Single(Movimento_OSBLL.listHistoricoSQL("", 0, 10, loja.Cliente.Ide)).Ide);
+
+            // Reopened as the OS screen loads it, edited and saved again, then closed.
+            var aberta = MovimentoBLL.get(os.Ide);
+            Assert.Equal(os.Movimento_OS.Codigo_OS, aberta.Movimento_OS.Codigo_OS);
+            campos.ProblemaRelatado = "TELA E BATERIA";
+            aberta.Movimento_OS.fillCamposOrdemServicoParaSalvar(campos);
+            MovimentoBLL.saveTransaction(aberta, true, false, true, Movimento.LIBERAR_MOVIMENTO.none, false, false, true);
+            Assert.Equal(os.Movimento_OS.Ide, aberta.Movimento_OS.Ide);
+            Movimento_OSBLL.fechar(aberta, situacao.Ide, DateTime.Now, false);
+            var fechada = MovimentoBLL.get(os.Ide);
+            Assert.True(fechada.Movimento_OS.Fechada);
+            Assert.Equal("TELA E BATERIA", fechada.Movimento_OS.Problema_Relatado);
+            Assert.Equal(os.Movimento_OS.Codigo_OS, fechada.Movimento_OS.Codigo_OS);
         }
     }
 }
