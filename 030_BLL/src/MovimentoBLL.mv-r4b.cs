@@ -87,6 +87,8 @@ namespace BLL
             novo.NFCe = new Movimento_NFe();
             novo.CFe = new Movimento_NFe();
             novo.NFSe = new Movimento_NFe();
+            novo.MDFe = new Movimento_NFe();
+            novo.NFe_Identificador = novo.NFCe_Identificador = novo.MDFeIdentificador = novo.CFeIdentificador = novo.NFSeIdentificador = Guid.Empty;
             novo.DocumentosReferenciados = new List<MovimentoDocumentoReferenciado>();
             novo.Produtos = novo.ProdutosOnlyEntradaSaida;
             var novosIdes = novo.Produtos.ToDictionary(i => i.Ide, i => Guid.NewGuid());

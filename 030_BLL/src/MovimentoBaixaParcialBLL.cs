@@ -39,7 +39,7 @@ namespace BLL
 
         /// <summary>
         /// The items not yet sent to another movement go to a new one of the given operation (its
-        /// parent is this movement); both are saved in one transaction.
+        /// parent is this movement), without the fiscal documents of this one; both are saved in one transaction.
         /// </summary>
         private static Movimento gerarMovimento(Movimento origem, Operacao operacao, List<Movimento_Produto> itens)
         {
@@ -56,6 +56,12 @@ namespace BLL
             novo.MovimentoRelacionadoPai__Ide = origem.Ide;
             novo.resetAllEfetivadoValues();
             novo.Financeiro.Clear();
+            novo.NFe = new Movimento_NFe();
+            novo.NFCe = new Movimento_NFe();
+            novo.MDFe = new Movimento_NFe();
+            novo.CFe = new Movimento_NFe();
+            novo.NFSe = new Movimento_NFe();
+            novo.NFe_Identificador = novo.NFCe_Identificador = novo.MDFeIdentificador = novo.CFeIdentificador = novo.NFSeIdentificador = Guid.Empty;
             novo.Produtos = new List<Movimento_Produto>();
             foreach (Movimento_Produto item in itens)
                 Movimento_ProdutoBLL.createMovProdWithRelacionados(item, origem, novo);

@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using BLL;
 using Entity;
 using Util.CustomClasses;
+using Util.Extensions;
 using Xunit;
 
 namespace Tests.BLL.Mv
@@ -46,6 +48,31 @@ namespace Tests.BLL.Mv
             // The original is left as it was.
             Assert.True(original.isEfetivado());
             Assert.Single(original.Financeiro);
+        }
+
+        [Fact]
+        public void a_clone_and_a_follow_up_of_an_issued_sale_leave_its_documents_with_it()
+        {
+            Tests.BLL.Core.CoreLogin.entrar(superusuario: true);
+            var venda = MovimentoDados.operacao("VENDA", "S", Operacao.TIPO.VENDA);
+            var original = MovimentoDados.movimento(venda, (MovimentoDados.produto("CANETA"), 2m, 3.5m), (MovimentoDados.produto("CADERNO"), 1m, 12m));
+            original.NFe = new Movimento_NFe { Ide = Guid.NewGuid(), Modelo = Movimento_NFe.MODELO.NFe.toInt(), Numero_Nota = 201 };
+            original.MDFe = new Movimento_NFe { Ide = Guid.NewGuid(), Numero_Nota = 7 };
+            original.NFe_Identificador = original.NFe.Ide;
+            original.MDFeIdentificador = original.MDFe.Ide;
+            MovimentoBLL.saveTransaction(original);
+
+            // Cloned as ClonarMovimentoUI does and saved; then one item followed up (SaidaUI's partial movement).
+            var clone = original.deepCloneByExpressionTree();
+            MovimentoBLL.cloneMovimentoAndChangeOperacao(clone, original, venda, Login.get.copyFilial, false, false);
+            MovimentoBLL.saveTransaction(clone);
+            var seguinte = MovimentoBaixaParcialBLL.gerarMovimentoParcial(original, venda, new List<Guid> { original.Produtos[0].Ide });
+
+            Assert.Equal(original.Ide, Movimento_NFeBLL.get(original.NFe.Ide).Movimento__Ide);
+            Assert.Equal(original.Ide, Movimento_NFeBLL.get(original.MDFe.Ide).Movimento__Ide);
+            Assert.Equal((original.NFe.Ide, original.MDFe.Ide), (MovimentoBLL.get(original.Ide).NFe_Identificador, MovimentoBLL.get(original.Ide).MDFeIdentificador));
+            foreach (var copia in new[] { MovimentoBLL.get(clone.Ide), MovimentoBLL.get(seguinte.Ide) })
+                Assert.Equal((Guid.Empty, Guid.Empty), (copia.NFe_Identificador, copia.MDFeIdentificador));
         }
     }
 }
