@@ -100,8 +100,8 @@ namespace Entity
         public enum TIPO_CONTAGEM
         {
             // The names callers also use for these values.
-            [System.ComponentModel.Description("Atualizar estoque")]
-            Entrada = ATUALIZAR,
+            [System.ComponentModel.Description("Incrementar estoque")]
+            Entrada = INCREMENTAR,
             /// <summary>
             /// The blank value is the space character, not zero, so default(TIPO_CONTAGEM) is 0 and
             /// matches no member; code that needs "no mode" must use None explicitly.

@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using BLL;
 using DAL;
 using Entity;
+using Entity.Models.View.MovimentoProdutoEntregaViewModels;
 using Entity.Parameter;
 using Util.Collections;
 using Util.Extensions;
@@ -40,6 +42,34 @@ namespace Tests.BLL.Com
 
             var item = Assert.Single(lista);
             Assert.Equal((venda.Ide, 2m, entrega), (item.Movimento__Ide, item.Qtde, item.DataEntrega));
+        }
+
+        [Fact]
+        public void a_unit_returned_to_stock_adds_one_and_a_pending_unit_cleared_takes_it_away()
+        {
+            var loja = new ComercialLoja();
+            loja.Venda.Estoque = true;
+            new OperacaoDAL().save(loja.Venda);
+            var sofa = loja.produto("SOFA");
+            var venda = loja.venda((sofa, 3m, 900m));
+            MovimentoBLL.efetivarSaidaTransaction(venda, Movimento_Financeiro.TIPO.TROCO, false);
+            var entrega = DateTime.Today.AddDays(3);
+            var entregas = MovimentoProdutoEntregaBLL.toMovimentoProdutoEntrega(venda);
+            MovimentoProdutoEntregaBLL.alterarEntrega(entregas, entrega, TipoEntrega.Entrega.toInt());
+            MovimentoProdutoEntregaBLL.confirmarTela(venda, entregas);
+            var filtro = new EntregaProgramadaAdministrarParameter { TipoData = TipoDataEntrega.Prevista.toInt(), DateRangeFiltro = new DateRangeVr(entrega, entrega), Cliente = loja.Cliente };
+            Assert.Equal(-3m, Estoque_AtualBLL.get(Login.get.Filial.Codigo, sofa).Qtde);
+
+            // "Retornar item" then "Baixar pendente" of the delivery administration, one unit each.
+            var item = Assert.Single(MovimentoProdutoEntregaBLL.listForAdministrarEntrega(filtro));
+            item.QtdeMovimentar = "1";
+            MovimentoProdutoEntregaBLL.retornarItemParaEstoqueTransaction(new List<AdministrarEntregaProgramadaViewModel> { item });
+            Assert.Equal(-2m, Estoque_AtualBLL.get(Login.get.Filial.Codigo, sofa).Qtde);
+
+            item = Assert.Single(MovimentoProdutoEntregaBLL.listForAdministrarEntrega(filtro));
+            item.QtdeMovimentar = "1";
+            MovimentoProdutoEntregaBLL.baixarPendencias(new List<AdministrarEntregaProgramadaViewModel> { item });
+            Assert.Equal(-3m, Estoque_AtualBLL.get(Login.get.Filial.Codigo, sofa).Qtde);
         }
     }
 }
