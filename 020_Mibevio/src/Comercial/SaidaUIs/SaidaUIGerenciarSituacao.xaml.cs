@@ -54,6 +54,12 @@ namespace MibeVio.Comercial.SaidaUIs
                     lblStatus.Text = "Selecione a situação";
                     return;
                 }
+                // Only a document already made has a situation: a new one would take the branch's next number.
+                if (movimento.Dados_NFe.Ide.isEmpty())
+                {
+                    lblStatus.Text = "O movimento não possui documento fiscal";
+                    return;
+                }
                 setSituacao(movimento.Dados_NFe, situacoes[cbSituacao.SelectedIndex]);
                 MovimentoBLL.saveNfeTransaction(movimento, false);
                 txtSituacaoAtual.Text = movimento.Dados_NFe.NFe_Situacao;
