@@ -273,8 +273,7 @@ namespace BLL
             try
             {
                 DbHelper.instance.BeginTransaction();
-                if (movimento.Produtos.isEmpty())
-                    movimento.Produtos = Movimento_ProdutoBLL.listByMovimentoForContagem(movimento.Ide);
+                carregarLinhasContagem(movimento);
                 foreach (var estoque in Estoque_AtualBLL.listByFilial())
                 {
                     var produto = estoque.objProduto;

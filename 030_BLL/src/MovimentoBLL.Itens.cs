@@ -326,6 +326,13 @@ namespace BLL
             return movimento;
         }
 
+        /// <summary>A count loaded without its lines (as its search reopens it) takes the lines saved on it.</summary>
+        private static void carregarLinhasContagem(Movimento movimento)
+        {
+            if (movimento.Produtos.isEmpty())
+                movimento.Produtos = Movimento_ProdutoBLL.listByMovimentoForContagem(movimento.Ide);
+        }
+
         private static TIPO_CONTAGEM tipoContagem(Movimento movimento) =>
             movimento.Contagem_Comportamento.Equals(TIPO_CONTAGEM.INCREMENTAR.toString()) ? TIPO_CONTAGEM.INCREMENTAR : TIPO_CONTAGEM.ATUALIZAR;
 
@@ -346,8 +353,7 @@ namespace BLL
         public static Movimento_Produto addInventoryItem(Movimento movimento, Produto produto, decimal qtde, TIPO_ATUALIZACAO_ITEM tipoAtualizacao, TabelaPreco tabela = null, bool isAddLast = false)
         {
             if (movimento.isEfetivado()) throw new ExceptionFP("A contagem já está efetivada.");
-            if (movimento.Produtos.isEmpty())
-                movimento.Produtos = Movimento_ProdutoBLL.listByMovimentoForContagem(movimento.Ide);
+            carregarLinhasContagem(movimento);
             var linha = movimento.Produtos.FirstOrDefault(i => i.Produto.Ide.Equals(produto.Ide) && i.ProdutoGrade__Ide.Equals(produto.SelectedGrade.Ide) && i.Status != Registro.Status.Apagado.toInt());
 
             if (linha == null)
@@ -391,8 +397,7 @@ namespace BLL
             if (movimento.isEfetivado()) throw new ExceptionFP("A contagem já está efetivada.");
             bool atualizar = !movimento.Contagem_Comportamento.Equals(TIPO_CONTAGEM.INCREMENTAR.toString());
 
-            if (movimento.Produtos.isEmpty())
-                movimento.Produtos = Movimento_ProdutoBLL.listByMovimentoForContagem(movimento.Ide);
+            carregarLinhasContagem(movimento);
 
             saveOnlyMovimentoWithGenSeq(movimento, true);
             var linhas = movimento.Produtos.Where(i => i.Status != Registro.Status.Apagado.toInt()).Distinct().ToList();

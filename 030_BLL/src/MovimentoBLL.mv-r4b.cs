@@ -56,6 +56,20 @@ namespace BLL
         }
 
         /// <summary>
+        /// A copy starts without fiscal documents of its own: saving it with the original's would
+        /// move them to the copy.
+        /// </summary>
+        internal static void semDocumentosFiscais(Movimento novo)
+        {
+            novo.NFe = new Movimento_NFe();
+            novo.NFCe = new Movimento_NFe();
+            novo.CFe = new Movimento_NFe();
+            novo.NFSe = new Movimento_NFe();
+            novo.MDFe = new Movimento_NFe();
+            novo.NFe_Identificador = novo.NFCe_Identificador = novo.MDFeIdentificador = novo.CFeIdentificador = novo.NFSeIdentificador = Guid.Empty;
+        }
+
+        /// <summary>
         /// Turns novo (a deep copy of original) into a new, unsaved and unposted movement of the
         /// new operation: new Ides for it and its live items, no sequence, payments, fiscal
         /// documents, exchange, delivery route, table or service-order number; in the original's branch when manterFilialOriginal, else in filial; the
@@ -83,12 +97,7 @@ namespace BLL
             novo.Movimento_OS.Codigo_OS = 0;
             novo.Movimento_OS.Fechada = false;
             novo.Financeiro = new List<Movimento_Financeiro>();
-            novo.NFe = new Movimento_NFe();
-            novo.NFCe = new Movimento_NFe();
-            novo.CFe = new Movimento_NFe();
-            novo.NFSe = new Movimento_NFe();
-            novo.MDFe = new Movimento_NFe();
-            novo.NFe_Identificador = novo.NFCe_Identificador = novo.MDFeIdentificador = novo.CFeIdentificador = novo.NFSeIdentificador = Guid.Empty;
+            semDocumentosFiscais(novo);
             novo.DocumentosReferenciados = new List<MovimentoDocumentoReferenciado>();
             novo.Produtos = novo.ProdutosOnlyEntradaSaida;
             var novosIdes = novo.Produtos.ToDictionary(i => i.Ide, i => Guid.NewGuid());

@@ -53,8 +53,7 @@ namespace BLL
             try
             {
                 DbHelper.instance.BeginTransaction();
-                if (movimento.Produtos.isEmpty())
-                    movimento.Produtos = Movimento_ProdutoBLL.listByMovimentoForContagem(movimento.Ide);
+                carregarLinhasContagem(movimento);
                 foreach (var estoque in estoques)
                 {
                     if (movimento.Produtos.Any(i => i.Produto.Ide.Equals(estoque.objProduto.Ide) && i.ProdutoGrade__Ide.Equals(estoque.objProduto.SelectedGrade.Ide) && i.Status != Registro.Status.Apagado.toInt()))

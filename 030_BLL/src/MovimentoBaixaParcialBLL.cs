@@ -56,12 +56,7 @@ namespace BLL
             novo.MovimentoRelacionadoPai__Ide = origem.Ide;
             novo.resetAllEfetivadoValues();
             novo.Financeiro.Clear();
-            novo.NFe = new Movimento_NFe();
-            novo.NFCe = new Movimento_NFe();
-            novo.MDFe = new Movimento_NFe();
-            novo.CFe = new Movimento_NFe();
-            novo.NFSe = new Movimento_NFe();
-            novo.NFe_Identificador = novo.NFCe_Identificador = novo.MDFeIdentificador = novo.CFeIdentificador = novo.NFSeIdentificador = Guid.Empty;
+            MovimentoBLL.semDocumentosFiscais(novo);
             novo.Produtos = new List<Movimento_Produto>();
             foreach (Movimento_Produto item in itens)
                 Movimento_ProdutoBLL.createMovProdWithRelacionados(item, origem, novo);

@@ -30,18 +30,16 @@ namespace BLL.Reports
             param.Add(SqlDbParameter.create(SqlFilter.get(() => mov.Status), SqlDbType.Int, Registro.Status.Excluido.toInt()));
             param.Add(SqlDbParameter.create(SqlFilter.get(() => mov.Filial__Codigo), SqlDbType.Int, parameter.ReportBase.Filial.Codigo));
 
-            var periodo = parameter.ReportBase.DateRange;
+            System.Linq.Expressions.Expression<System.Func<int>> data;
             switch (parameter.TipoData)
             {
-                case Movimento_OS.TIPO_DATA_OS.CONCLUSAO: where += " AND " + SqlFilter.betweenOnlyDate(() => os.Data_Conclusao); break;
-                case Movimento_OS.TIPO_DATA_OS.PREVISAO: where += " AND " + SqlFilter.betweenOnlyDate(() => os.Data_Prevista_Conclusao); break;
-                case Movimento_OS.TIPO_DATA_OS.Retirada: where += " AND " + SqlFilter.betweenOnlyDate(() => os.Data_Retirada); break;
-                default: where += " AND " + SqlFilter.betweenOnlyDate(() => os.Cadastro_Data); break;
+                case Movimento_OS.TIPO_DATA_OS.CONCLUSAO: data = () => os.Data_Conclusao; break;
+                case Movimento_OS.TIPO_DATA_OS.PREVISAO: data = () => os.Data_Prevista_Conclusao; break;
+                case Movimento_OS.TIPO_DATA_OS.Retirada: data = () => os.Data_Retirada; break;
+                default: data = () => os.Cadastro_Data; break;
             }
-            string campo = parameter.TipoData.Equals(Movimento_OS.TIPO_DATA_OS.CONCLUSAO) ? "Data_Conclusao" : parameter.TipoData.Equals(Movimento_OS.TIPO_DATA_OS.PREVISAO) ? "Data_Prevista_Conclusao"
-                : parameter.TipoData.Equals(Movimento_OS.TIPO_DATA_OS.Retirada) ? "Data_Retirada" : "Cadastro_Data";
-            param.Add(SqlDbParameter.create("@Movimento_OSCoreDRIN_" + campo, SqlDbType.DateTime, periodo.StartDate.Date));
-            param.Add(SqlDbParameter.create("@Movimento_OSCoreDRFN_" + campo, SqlDbType.DateTime, periodo.EndDate.Date));
+            var periodo = parameter.ReportBase.DateRange;
+            where += " AND " + RelVendasFiltro.periodo(data, param, periodo.StartDate.Date, periodo.EndDate.Date);
 
             if (parameter.Cliente != null && parameter.Cliente.Ide.isNotEmpty())
             {
