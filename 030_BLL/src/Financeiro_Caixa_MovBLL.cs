@@ -284,10 +284,10 @@ namespace BLL
         #region Lists
 
         /// <summary>
-        /// Sessions of the logged branch for the register screens: open and/or closed, opened in
-        /// the period (when one is given), of the register and operator (when given).
+        /// Sessions of the branch given (the logged branch when none is) for the register screens:
+        /// open and/or closed, opened in the period (when one is given), of the register and operator (when given).
         /// </summary>
-        public static List<FinanceiroCaixaMovForCaixaPdvViewModel> list(bool aberto, bool fechado, DateTime dataIN, DateTime dataFN, int caixa, Funcionario funcionario, string orderBy)
+        public static List<FinanceiroCaixaMovForCaixaPdvViewModel> list(bool aberto, bool fechado, DateTime dataIN, DateTime dataFN, int caixa, Funcionario funcionario, string orderBy, int filial = 0)
         {
             var db = new Financeiro_Caixa_MovDAL();
             var funcionarioDR = db.tbl.Abertura_UsuarioObjDR;
@@ -298,7 +298,7 @@ namespace BLL
             db.join = SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.CaixaDR.TABLE_ALIAS, () => db.tbl.Caixa__Ide, () => db.tbl.CaixaDR.Ide, db.tbl.TABLE_ALIAS) +
                       SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, funcionarioDR.TABLE_ALIAS, () => db.tbl.Abertura_Usuario__Ide, () => funcionarioDR.Ide);
             db.where = SqlFilter.equal(() => db.tbl.Filial);
-            db.param = new List<SqlParameter> { SqlDbParameter.create(SqlFilter.get(() => db.tbl.Filial), SqlDbType.Int, Login.get.Filial.Codigo) };
+            db.param = new List<SqlParameter> { SqlDbParameter.create(SqlFilter.get(() => db.tbl.Filial), SqlDbType.Int, filial.isNotZero() ? filial : Login.get.Filial.Codigo) };
 
             // Only open, only closed, or both.
             if (aberto != fechado)

@@ -17,7 +17,7 @@ namespace BLL.Reports
         public static List<CaixaFechamentoPagamentoRelatorio> list(CaixaFechamentoFormaPagamentoRelatorioParameter parameter)
         {
             var periodo = parameter.ReportBase.DateRange;
-            var sessoes = Financeiro_Caixa_MovBLL.list(false, true, periodo.StartDate, periodo.EndDate, parameter.Caixa?.Codigo ?? 0, null, null);
+            var sessoes = Financeiro_Caixa_MovBLL.list(false, true, periodo.StartDate, periodo.EndDate, parameter.Caixa?.Codigo ?? 0, null, null, parameter.ReportBase.Filial.Codigo);
             string fechamento = Financeiro_Caixa.TIPO_MOVIMENTACAO.FECHAMENTO_CAIXA.toStringDescription();
             return Financeiro_Caixa_MovBLL.listAndFillMovimentos(sessoes.Select(i => i.Ide).ToList()).Select(mov =>
             {

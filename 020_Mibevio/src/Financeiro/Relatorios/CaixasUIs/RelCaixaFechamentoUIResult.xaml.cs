@@ -11,7 +11,7 @@ using MibeVio.Estoque.Relatorios;
 namespace MibeVio.Financeiro.Relatorios.CaixasUIs
 {
     /// <summary>
-    /// The preview of the cash closing reports: the closed sessions of the period (and of the
+    /// The preview of the cash closing reports: the closed sessions of the branch and period (and of the
     /// register, when one was chosen) that Financeiro_Caixa_MovBLL.list returns; with counted
     /// values and differences, each session's payment forms as given, counted and their difference.
     /// </summary>
@@ -31,7 +31,7 @@ namespace MibeVio.Financeiro.Relatorios.CaixasUIs
                     ("FinanceiroCaixa.Pix", "Pix"), ("Caixa_Mov.ConferePix", "Contado"), ("Diferenca.Pix", "Diferença"),
                     ("FinanceiroCaixa.Outros", "Outros"), ("Caixa_Mov.Confere_Outros", "Contado"), ("Diferenca.Outros", "Diferença"))
                 : new EstoqueListaRelatorioSource("Fechamento de caixa",
-                    Financeiro_Caixa_MovBLL.list(false, true, periodo.StartDate, periodo.EndDate, (parameter as RelCaixaFechamentoParameter)?.Caixa?.Codigo ?? 0, null, null),
+                    Financeiro_Caixa_MovBLL.list(false, true, periodo.StartDate, periodo.EndDate, (parameter as RelCaixaFechamentoParameter)?.Caixa?.Codigo ?? 0, null, null, parameter.ReportBase.Filial.Codigo),
                     ("MovCaixa", "Movimento"), ("Caixa__Nome", "Caixa"), ("Abertura", "Abertura"), ("Fechamento", "Fechamento"), ("AberturaUsuario__Nome", "Operador"));
             report.CreateDocument();
             DocumentPreview.DocumentSource = report;
