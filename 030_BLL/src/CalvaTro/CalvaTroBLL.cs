@@ -53,8 +53,8 @@ namespace BLL.CalvaTro
 
             foreach (var pagamento in pagamentos)
             {
-                // The register entry takes the payment's own id, so a payment read again is not posted twice.
-                var recebimento = new Financeiro_Caixa { Ide = pagamento.PagamentoUid.toGuidSeed() };
+                // The register entry takes the ids of the payment and its receivable, so a row read again is not posted twice.
+                var recebimento = new Financeiro_Caixa { Ide = $"{pagamento.PagamentoUid}|{pagamento.RecebimentoUid}".toGuidSeed() };
                 if (Financeiro_CaixaBLL.valExists(recebimento))
                     continue;
                 try

@@ -40,11 +40,11 @@ namespace Tests.BLL.Int
             }
         }
 
-        static void pagamento(string uid, decimal valor, DateTime geracao) =>
+        static void pagamento(string uid, decimal valor, DateTime geracao, string recebimento = null) =>
             executar(BancoCalvaTro, @"INSERT INTO PagamentoRecebimento (ContaPagamento, PagamentoUid, RecebimentoUid, ValorRecebido, ValorJuros, ValorMora, ValorDesconto,
                                           ValorDescontoPermitido, ValorDescontoIndevido, ValorAcrescimo, DataGeracao, DataIntegracao)
-                                      VALUES ('1.01', @uid, @uid, @valor, 0, 0, 0, 0, 0, 0, @geracao, @geracao)",
-                new SqlParameter("@uid", uid), new SqlParameter("@valor", valor), new SqlParameter("@geracao", geracao));
+                                      VALUES ('1.01', @uid, @rec, @valor, 0, 0, 0, 0, 0, 0, @geracao, @geracao)",
+                new SqlParameter("@uid", uid), new SqlParameter("@rec", recebimento ?? uid), new SqlParameter("@valor", valor), new SqlParameter("@geracao", geracao));
 
         [Fact]
         public void the_payments_received_since_the_last_sync_become_cash_receipts_of_the_default_register_once()
@@ -57,7 +57,11 @@ namespace Tests.BLL.Int
                 ValorDescontoIndevido DECIMAL(18,2), ValorAcrescimo DECIMAL(18,2), DataGeracao DATETIME, DataIntegracao DATETIME)");
             var ultimaCydaro = DateTime.Now.AddHours(-1);
             pagamento("ANTIGO", 99.00m, ultimaCydaro.AddHours(-1));
-            pagamento(Guid.NewGuid().ToString(), 150.00m, DateTime.Now.AddMinutes(-5));
+            // One payment settling two receivables (a row each), and another payment.
+            var uid = Guid.NewGuid().ToString();
+            pagamento(uid, 150.00m, DateTime.Now.AddMinutes(-5), "REC1");
+            pagamento(uid, 150.00m, DateTime.Now.AddMinutes(-5), "REC2");
+            pagamento(Guid.NewGuid().ToString(), 30.00m, DateTime.Now.AddMinutes(-4));
 
             var loja = new GourmetLoja();
             var cliente = new Cli_For { Ide = Guid.NewGuid(), Codigo = new Random().Next(100000, 999999), Nome = "SOCIO DO CLUBE" };
@@ -78,14 +82,16 @@ namespace Tests.BLL.Int
             var db = new Financeiro_ContaDAL();
             db.where = SqlFilter.equal(() => db.tbl.Cli_For__Ide);
             db.param = new List<SqlParameter> { SqlDbParameter.create(SqlFilter.get(() => db.tbl.Cli_For__Ide), SqlDbType.UniqueIdentifier, cliente.Ide) };
-            var recebido = Assert.Single(db.list());
-            Assert.Equal(150.00m, recebido.Valor);
+            var recebidos = db.list();
+            Assert.Equal(3, recebidos.Count);
+            Assert.Equal(330.00m, recebidos.Sum(r => r.Valor));
+            var recebido = recebidos.First();
             Assert.True(recebido.isQuitado());
             Assert.StartsWith("Integração CalvaTro", recebido.Descricao);
             var caixa = new Financeiro_CaixaDAL();
             caixa.where = SqlFilter.equal(() => caixa.tbl.Ide);
             caixa.param = new List<SqlParameter> { SqlDbParameter.create(SqlFilter.get(() => caixa.tbl.Ide), SqlDbType.UniqueIdentifier, recebido.Ide_Destino) };
-            Assert.Equal(150.00m, caixa.get().Dinheiro);
+            Assert.Equal(recebido.Valor, caixa.get().Dinheiro);
             Assert.StartsWith(DateTime.Now.ToString("dd/MM/yyyy"), ConfiguracaoBLL.getValor(0, "CalvaTroLastSync", Bridge_ConfigBLL.configTela));
         }
     }
