@@ -113,6 +113,17 @@ namespace Entity
 
         public bool existeDfe() { return NFe_Identificador.isNotEmpty() || NFCe_Identificador.isNotEmpty() || CFeIdentificador.isNotEmpty() || NFSeIdentificador.isNotEmpty() || MDFeIdentificador.isNotEmpty(); }
 
+        /// <summary>
+        /// Points the model at a fiscal document the movement holds: the current model's when it
+        /// holds that one, else the first held of NF-e, NFC-e, MDF-e, CF-e and NFS-e; with none
+        /// the model stays.
+        /// </summary>
+        public void setTipoDfeExistente()
+        {
+            var dfe = new[] { NFe, NFCe, MDFe, CFe, NFSe }.FirstOrDefault(i => i.Ide.isNotEmpty());
+            if (Dados_NFe.Ide.isEmpty() && dfe != null) setTipo_NFe_Emissao = dfe.getModelo;
+        }
+
         public string getSerieAndNumeroNotaOrSequencia()
         {
             // With no invoice number yet, the internal sequence stands in as the displayed

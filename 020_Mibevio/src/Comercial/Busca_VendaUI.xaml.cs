@@ -12,7 +12,8 @@ using System.Windows;
 namespace MibeVio.Comercial
 {
     /// <summary>
-    /// The sales of a cash session between two dates. The caller reads back what was chosen:
+    /// The sales of a cash session between two dates, narrowed by the super busca's choices.
+    /// The caller reads back what was chosen:
     /// openVenda with cellSelected (the Ide of the sale to open), or efetuarCancelamento with
     /// movimentosSelecionados and parameter.ModeloNf (the note model of the first one).
     /// </summary>
@@ -58,6 +59,24 @@ namespace MibeVio.Comercial
         private void btnBuscar_Click(object sender, RoutedEventArgs e)
         {
             try { buscar(); }
+            catch (Exception ex) { MessageBox.Show(ex.Message); }
+        }
+
+        /// <summary>On confirmation, searches with the customer, seller, operations and note chosen.</summary>
+        private void btnSuperBusca_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                using (var wd = new Busca_VendaUI_SuperBusca(parameter, Entity.Configs.Cli_For_Search_Config.WINDOWS_CLI_FOR_SEARCH.PADRAO) { Owner = this })
+                {
+                    if (wd.ShowDialog() != true) return;
+                    parameter.Cliente = wd.selCliente;
+                    parameter.Vendedor = wd.selVendedor;
+                    parameter.OperacaoCodigo = wd.listOperacaoCodigo;
+                    parameter.Observacao = wd.observacao;
+                }
+                buscar();
+            }
             catch (Exception ex) { MessageBox.Show(ex.Message); }
         }
 

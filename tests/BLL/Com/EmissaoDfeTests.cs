@@ -54,5 +54,31 @@ namespace Tests.BLL.Com
             var nfces = MenuFiscalMovimentoBLL.listSaidasPorMesCpfCnpj(DateTime.Today, DateTime.Today.AddDays(1), loja.Cliente, loja.Cliente.CNPJ, loja.Filial.Codigo);
             Assert.Equal(venda.Ide, Assert.Single(nfces).Ide);
         }
+
+        [Fact]
+        public void the_situation_window_saves_the_situation_of_the_sales_nfce_and_refuses_a_sale_without_a_document()
+        {
+            var loja = new ComercialLoja();
+            var venda = loja.venda((loja.produto("LAPIS"), 1m, 5m));
+            var emitida = MovimentoBLL.get(venda.Ide);
+            emitida.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFCe;
+            MovimentoBLL.saveNfeTransaction(emitida, false);
+
+            // SaidaUIGerenciarSituacao on the sale as SaidaUI loads it; Salvar with CANCELADA.
+            var sel = MovimentoBLL.get(venda.Ide);
+            sel.setTipoDfeExistente();
+            Assert.Equal(emitida.NFCe.Ide, sel.Dados_NFe.Ide);
+            sel.Dados_NFe.Cancelado = true;
+            MovimentoBLL.saveNfeTransaction(sel, false);
+
+            var lida = MovimentoBLL.get(venda.Ide);
+            Assert.Equal("C", lida.NFCe.NFe_Situacao);
+            Assert.Equal(Guid.Empty, lida.NFe_Identificador);
+            Assert.Equal(loja.Filial.NFe_Numero, FilialBLL.get(loja.Filial.Codigo).NFe_Numero);
+            // A sale with no document: Salvar refuses it.
+            var semDocumento = MovimentoBLL.get(loja.venda((loja.produto("BORRACHA"), 1m, 2m)).Ide);
+            semDocumento.setTipoDfeExistente();
+            Assert.Equal(Guid.Empty, semDocumento.Dados_NFe.Ide);
+        }
     }
 }

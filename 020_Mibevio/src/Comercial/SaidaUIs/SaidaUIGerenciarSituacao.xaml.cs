@@ -26,6 +26,7 @@ namespace MibeVio.Comercial.SaidaUIs
         {
             InitializeComponent();
             movimento = mov;
+            movimento.setTipoDfeExistente();
             txtDocumento.Text = movimento.Dados_NFe.getModelo.toStringDescription() + " " + movimento.Dados_NFe.Numero_Nota;
             txtSituacaoAtual.Text = movimento.Dados_NFe.NFe_Situacao;
             cbSituacao.ItemsSource = situacoes.Select(i => i.ToString()).ToList();
@@ -34,14 +35,14 @@ namespace MibeVio.Comercial.SaidaUIs
 
         /// <summary>
         /// The situation is read from the document's flags and status code, so those are what is
-        /// set: pending clears them all, authorized sets status 100, the others set their flag.
+        /// set: pending clears them all, authorized sets status 100 (6000 on a CF-e), the others set their flag.
         /// </summary>
         private static void setSituacao(Movimento_NFe dfe, Movimento_NFe.SITUACAO situacao)
         {
             dfe.Cancelado = situacao == Movimento_NFe.SITUACAO.CANCELADA;
             dfe.Inutilizada = situacao == Movimento_NFe.SITUACAO.INUTILIZADA;
             dfe.Encerrado = situacao == Movimento_NFe.SITUACAO.ENCERRADA;
-            if (situacao == Movimento_NFe.SITUACAO.AUTORIZADA) dfe.Codigo_Status = 100;
+            if (situacao == Movimento_NFe.SITUACAO.AUTORIZADA) dfe.Codigo_Status = dfe.isCfe() ? 6000 : 100;
             else if (situacao == Movimento_NFe.SITUACAO.PENDENTE) dfe.Codigo_Status = 0;
         }
 
