@@ -1,6 +1,7 @@
 using System.Collections;
 using DevExpress.XtraReports.UI;
 using Entity;
+using MibeVio.Estoque.Relatorios;
 
 namespace MibeVio.Comercial
 {
@@ -8,17 +9,11 @@ namespace MibeVio.Comercial
     /// The plain printout of a movement's fiscal document (MDF-e, CC-e, NFS-e): a title, the
     /// document's identification lines, then one line per item of the list it carries.
     /// </summary>
-    public class DocumentoFiscalReport : XtraReport
+    public class DocumentoFiscalReport : EstoqueListaRelatorioSource
     {
-        private readonly ReportHeaderBand cabecalho = new ReportHeaderBand();
-        private readonly DetailBand detalhe = new DetailBand();
-
-        protected DocumentoFiscalReport(string titulo, Movimento movimento)
+        protected DocumentoFiscalReport(string titulo, Movimento movimento, IList itens = null, params (string campo, string cabecalho)[] colunas)
+            : base(titulo, itens, colunas)
         {
-            DisplayName = titulo;
-            Bands.Add(cabecalho);
-            Bands.Add(detalhe);
-            addLinha(titulo, string.Empty);
             addLinha("Emitente", movimento.Filial.Nome + " - " + movimento.Filial.CNPJ);
             addLinha("Número / Série", movimento.Dados_NFe.Numero_Nota + " / " + movimento.Dados_NFe.Serie);
             addLinha("Emissão", movimento.Dados_NFe.Data_Emissao.ToString("dd/MM/yyyy HH:mm"));
@@ -27,29 +22,17 @@ namespace MibeVio.Comercial
         }
 
         protected void addLinha(string rotulo, string valor) =>
-            cabecalho.Controls.Add(new XRLabel { Text = string.IsNullOrEmpty(valor) ? rotulo : rotulo + ": " + valor });
-
-        /// <summary>One line per item, each showing the given property of the item.</summary>
-        protected void setItens(IList itens, params string[] campos)
-        {
-            foreach (string campo in campos)
-            {
-                XRLabel label = new XRLabel();
-                label.ExpressionBindings.Add(new ExpressionBinding("BeforePrint", "Text", "[" + campo + "]"));
-                detalhe.Controls.Add(label);
-            }
-            DataSource = itens;
-        }
+            addCabecalho(new XRLabel { Text = string.IsNullOrEmpty(valor) ? rotulo : rotulo + ": " + valor });
     }
 
     /// <summary>DAMDFE: the MDF-e with its vehicle and the notes it carries.</summary>
     public class MdfeReport : DocumentoFiscalReport
     {
-        public MdfeReport(Movimento movimento) : base("DAMDFE - Documento Auxiliar do Manifesto de Documentos Fiscais", movimento)
+        public MdfeReport(Movimento movimento)
+            : base("DAMDFE - Documento Auxiliar do Manifesto de Documentos Fiscais", movimento, movimento.MDFeOnlyAtivosNotas, ("ChaveNFe", "Chave da NF-e"))
         {
             addLinha("Veículo", movimento.Veiculo?.Placa ?? string.Empty);
             addLinha("Peso total da carga", movimento.PesoTotalCargaMDFe.ToString("n3"));
-            setItens(movimento.MDFeOnlyAtivosNotas, "ChaveNFe");
         }
     }
 
@@ -71,11 +54,11 @@ namespace MibeVio.Comercial
     /// <summary>The municipal NFS-e: the service note with its services.</summary>
     public class NFSeReport : DocumentoFiscalReport
     {
-        public NFSeReport(Movimento movimento) : base("NFS-e - Nota Fiscal de Serviços Eletrônica", movimento)
+        public NFSeReport(Movimento movimento) : base("NFS-e - Nota Fiscal de Serviços Eletrônica", movimento, movimento.ProdutosOnlyEntradaSaida,
+            ("Produto.Nome", "Serviço"), ("Qtde", "Qtde"), ("Valor_Total", "Total"))
         {
             addLinha("Tomador", movimento.Cli_For.Nome);
             addLinha("Total", movimento.Total_Final.ToString("n2"));
-            setItens(movimento.ProdutosOnlyEntradaSaida, "Produto.Nome", "Qtde", "Valor_Total");
         }
     }
 }

@@ -32,6 +32,9 @@ namespace Tests.BLL.Com
 
             var lido = RomaneioBLL.getFull(romaneio.Ide);
             Assert.Equal((romaneio.Ide, Login.get.User.Ide), (lido.Ide, lido.SituacaoAlteradoPor.Ide));
+            // Its printout as RomaneioUIPrintResult builds it.
+            var impresso = new MibeVio.Comercial.TransporteUIs.RomaneioUIs.RomaneioUIPrintSource { DataSource = new System.Collections.Generic.List<Romaneio> { lido } };
+            Assert.Equal(new object[] { lido.Numero, lido.Data, "ABC1D23", "ENTREGAS DO DIA" }, Tests.BLL.Rel.VendasPostadas.celulas(impresso));
             Assert.Contains(RomaneioBLL.list(DateTime.Today, DateTime.Today, Romaneio.SITUACAO.Todos.toInt(), "", 0, 1000), i => i.Ide == romaneio.Ide);
             RomaneioBLL.concluirMovimento(RomaneioBLL.get(romaneio.Ide));
             Assert.Equal(Romaneio.SITUACAO.Concluido.toInt(), RomaneioBLL.get(romaneio.Ide).Situacao);

@@ -62,5 +62,13 @@ namespace Tests.BLL.Fin
             Assert.Equal(631, recusado.Codigo_Status);
             Assert.True(string.IsNullOrEmpty(recusado.Protocolo_Cancelamento));
         }
+
+        [Fact]
+        public void the_service_note_prints_its_identification_lines_one_under_another_and_a_line_per_service()
+        {
+            var movimento = new Movimento { Filial = filial(), Total_Final = 150m };
+            movimento.Produtos.Add(new Movimento_Produto { Tipo = Movimento_Produto.TIPO.SAIDA.toStringDescription(), Produto = new Produto { Nome = "INSTALACAO" }, Qtde = 1m, Valor_Total = 150m });
+            Assert.Equal(new object[] { "INSTALACAO", 1m, 150m }, Tests.BLL.Rel.VendasPostadas.celulas(new MibeVio.Comercial.NFSeReport(movimento)));
+        }
     }
 }

@@ -5,6 +5,8 @@ using BLL;
 using BLL.Reports;
 using Entity;
 using Entity.Parameters.Reports.Comercial;
+using Entity.Reports;
+using MibeVio.Comercial.RelatorioUIs.AcertoEmprestimoUIs.MedicoesEmprestimoUIs;
 using Util.Collections;
 using Util.Extensions;
 using Xunit;
@@ -61,6 +63,10 @@ namespace Tests.BLL.Mv
             MovimentoEmprestimoBLL.saveMedicaoTransaction(ref medicao, cliente, grade);
             var nota = EmprestimoMedicaoNotaRelatorioBLL.list(new EmprestimoParameterMedicaoNota { Ide = medicao.Ide });
             Assert.Equal(esperado, nota.Select(i => (i.Produto.Nome, i.MedicaoItem.Qtde, i.MedicaoItem.Dias, i.MedicaoItem.ValorTotal)).OrderBy(i => i));
+            // The note as its print window builds it: one line per measured item, with its fields.
+            var impressa = new MedicoesEmprestimoNotaReport(new EmprestimoParameterMedicaoNota { Ide = medicao.Ide });
+            var item = (EmprestimoMedicaoNotaRelatorio)((System.Collections.IList)impressa.DataSource)[0];
+            Assert.Equal(new object[] { item.Produto.Codigo, item.Produto.Nome, item.MedicaoItem.Qtde, item.MedicaoItem.Dias, item.MedicaoItem.ValorUnitario, item.MedicaoItem.ValorTotal }, Tests.BLL.Rel.VendasPostadas.celulas(impressa));
         }
     }
 }

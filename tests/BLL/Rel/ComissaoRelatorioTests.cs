@@ -30,8 +30,11 @@ namespace Tests.BLL.Rel
             var nenhum = new Funcionario();
             int vendedorDaVenda = global::Entity.Enumerators.ParameterEnumerators.ComercialParameterEnumerators.RelatorioComissaoEnumerators.VendedorForComissaoEnumerator.Vendedor_da_venda.toInt();
 
-            var porProduto = VendasPostadas.linhas(rel(new RelComissaoPorProdutoParameter(d.Filial, d.Hoje, d.Vendedor, TipoData.Data, vendedorDaVenda) { Produto = new Produto() }), (RelComissoesPorProduto i) => (i.Produto.Nome, i.Qtde, i.Comissao));
+            var previa = VendasPostadas.report<ComissaoRelatorioUIResult>(new RelComissaoPorProdutoParameter(d.Filial, d.Hoje, d.Vendedor, TipoData.Data, vendedorDaVenda) { Produto = new Produto() });
+            var porProduto = VendasPostadas.linhas((System.Collections.IList)previa.DataSource, (RelComissoesPorProduto i) => (i.Produto.Nome, i.Qtde, i.Comissao));
             Assert.Equal(new[] { ("BOLO", 1m, 3m), ("CAFE", 3m, 1.5m) }, porProduto.OrderBy(i => i.Item1));
+            // The preview shows the line's product by its name.
+            Assert.Contains(porProduto[0].Item1, VendasPostadas.celulas(previa));
             // "Apenas vendedor 2": the second seller's commission, none on these sales.
             var vendedor2 = VendasPostadas.linhas(rel(new RelComissaoPorProdutoParameter(d.Filial, d.Hoje, nenhum, TipoData.Data, 2) { Produto = new Produto() }), (RelComissoesPorProduto i) => (i.Produto.Nome, i.Comissao + i.ComissaoVendedor2));
             Assert.Equal(new[] { ("BOLO", 0m), ("CAFE", 0m) }, vendedor2.OrderBy(i => i.Item1));

@@ -5,6 +5,7 @@ using BLL.Reports;
 using DAL;
 using Entity;
 using Entity.Parameters.Reports.Comercial;
+using MibeVio.Comercial.RelatorioUIs.AcertoEmprestimoUIs;
 using Tests.BLL.Mv;
 using Util.Collections;
 using Util.Extensions;
@@ -50,7 +51,8 @@ namespace Tests.BLL.Rel
             var porCliente = EmprestimoMedicaoRelatorioBLL.list(new RelEmprestimoPorClienteParameter(Login.get.Filial, hoje) { Cliente = cliente, TipoOperacao = Operacao.TIPO.EMPRESTIMO_SAIDA });
             var porProduto = EmprestimoMedicaoRelatorioBLL.list(new RelEmprestimoPorProdutoParameter(Login.get.Filial, hoje) { Produto = furadeira, TipoOperacao = Operacao.TIPO.EMPRESTIMO_SAIDA });
             var totais = EmprestimoMedicaoRelatorioBLL.list(new RelEmprestimoTotalizadorProdutoParameter(Login.get.Filial, hoje) { TipoOperacao = Operacao.TIPO.EMPRESTIMO_SAIDA });
-            var medicoes = EmprestimoMedicaoRelatorioBLL.list(new EmprestimoParameterMedicao(Login.get.Filial, hoje) { Cliente = cliente });
+            var previa = VendasPostadas.report<AcertoEmprestimoRelatorioUIResult>(new EmprestimoParameterMedicao(Login.get.Filial, hoje) { Cliente = cliente });
+            var medicoes = ((System.Collections.IList)previa.DataSource).Cast<global::Entity.Reports.EmprestimoMedicaoRelatorio>().ToList();
             var ontem = new DateRangeVr(DateTime.Today.AddDays(-1), DateTime.Today.AddDays(-1).endOfDay());
             var nenhum = EmprestimoMedicaoRelatorioBLL.list(new RelEmprestimoPorClienteParameter(Login.get.Filial, ontem) { Cliente = cliente, TipoOperacao = Operacao.TIPO.EMPRESTIMO_SAIDA });
 
@@ -59,6 +61,7 @@ namespace Tests.BLL.Rel
             Assert.Equal(new[] { linha }, porProduto.Select(i => (i.Sequencia, i.Pessoa__Nome, i.CodigoProduto, i.TotalPendente, i.Valor)));
             Assert.Equal(new[] { (furadeira.Codigo, furadeira.Nome, 2m) }, totais.Where(i => i.CodigoProduto == furadeira.Codigo).Select(i => (i.CodigoProduto, i.DescricaoProduto, i.TotalPendente)));
             Assert.Equal(new[] { (cliente.Nome, 80m) }, medicoes.Select(i => (i.Pessoa__Nome, i.Valor)));
+            Assert.Equal(new object[] { medicoes[0].Sequencia, medicoes[0].Data, medicoes[0].PessoaCodigoNome, 80m }, VendasPostadas.celulas(previa));
             Assert.Empty(nenhum);
         }
     }

@@ -1,14 +1,17 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
 using BLL;
 using DAL;
+using DevExpress.XtraReports.UI;
 using Entity;
 using Tests.BLL.Mv;
 using Util.Collections;
 using Util.Extensions;
+using Xunit;
 
 namespace Tests.BLL.Rel
 {
@@ -88,15 +91,31 @@ namespace Tests.BLL.Rel
         /// The rows of the report the result window T builds for the parameter (its MakeFactory,
         /// on the window as its constructor leaves it before the preview is drawn).
         /// </summary>
-        public static IList relatorio<T>(object parameter)
+        public static IList relatorio<T>(object parameter) => (IList)report<T>(parameter).DataSource;
+
+        public static XtraReport report<T>(object parameter)
         {
             var janela = FormatterServices.GetUninitializedObject(typeof(T));
-            try
-            {
-                var report = (DevExpress.XtraReports.UI.XtraReport)typeof(T).GetMethod("MakeFactory", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(janela, new[] { parameter });
-                return (IList)report.DataSource;
-            }
+            try { return (XtraReport)typeof(T).GetMethod("MakeFactory", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(janela, new[] { parameter }); }
             catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); throw; }
+        }
+
+        /// <summary>
+        /// A list preview as it is laid out: its title lines one under another, a header row over
+        /// the detail's one row of cells (a table row sets its cells side by side), none showing a
+        /// type name; what the cells show for the first row.
+        /// </summary>
+        public static List<object> celulas(XtraReport report)
+        {
+            var linha = Assert.IsType<XRTable>(Assert.Single(report.Bands.OfType<DetailBand>().Single().Controls)).Rows.Single();
+            var cabecalho = report.Bands.OfType<PageHeaderBand>().Single().Controls.OfType<XRTable>().Single().Rows.Single();
+            Assert.Equal(linha.Cells.Count, cabecalho.Cells.Count(i => !string.IsNullOrEmpty(i.Text)));
+            var titulo = report.Bands.OfType<ReportHeaderBand>().Single().Controls;
+            Assert.Equal(titulo.Count, titulo.Select(i => i.TopF).Distinct().Count());
+            object primeira = ((IList)report.DataSource)[0];
+            var valores = linha.Cells.Select(c => c.ExpressionBindings.Single().Expression.Trim('[', ']').Split('.').Aggregate(primeira, (o, p) => o.GetType().GetProperty(p).GetValue(o))).ToList();
+            Assert.DoesNotContain(valores, v => v != null && v.ToString() == v.GetType().ToString());
+            return valores;
         }
 
         /// <summary>The rows as tuples of what the test reads of them.</summary>

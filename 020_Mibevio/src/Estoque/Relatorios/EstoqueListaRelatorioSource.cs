@@ -38,5 +38,13 @@ namespace MibeVio.Estoque.Relatorios
             detail.Controls.Add(tabelaLinha);
             Bands.AddRange(new Band[] { reportHeader, pageHeader, detail });
         }
+
+        /// <summary>A line of the report's header, under the title and the lines added before it (a label is 23 high).</summary>
+        protected void addCabecalho(XRLabel label)
+        {
+            var reportHeader = Bands.OfType<ReportHeaderBand>().First();
+            label.TopF = reportHeader.Controls.Count * 23f;
+            reportHeader.Controls.Add(label);
+        }
     }
 }

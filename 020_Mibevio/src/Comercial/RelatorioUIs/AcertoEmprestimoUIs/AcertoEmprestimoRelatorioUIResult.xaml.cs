@@ -34,7 +34,7 @@ namespace MibeVio.Comercial.RelatorioUIs.AcertoEmprestimoUIs
 
         private XtraReport MakeFactory(ParameterReportBase parameter)
         {
-            if (parameter is Entity.Parameters.Reports.Comercial.EmprestimoParameterMedicao p0) return lista("Medições de empréstimo", BLL.Reports.EmprestimoMedicaoRelatorioBLL.list(p0));
+            if (parameter is Entity.Parameters.Reports.Comercial.EmprestimoParameterMedicao p0) return new MibeVio.Estoque.Relatorios.EstoqueListaRelatorioSource("Medições de empréstimo", BLL.Reports.EmprestimoMedicaoRelatorioBLL.list(p0), ("Sequencia", "Sequência"), ("Data", "Data"), ("PessoaCodigoNome", "Cliente"), ("Valor", "Valor"));
             if (parameter is Entity.Parameters.Reports.Comercial.RelEmprestimoPorClienteParameter p1) return new RelatorioListaSource("Empréstimos por cliente em aberto", BLL.Reports.EmprestimoMedicaoRelatorioBLL.list(p1), "PessoaCodigoNome", "Sequencia", "DataEmissao", "CodigoProduto", "DescricaoProduto", "TotalPendente", "Valor");
             if (parameter is Entity.Parameters.Reports.Comercial.RelEmprestimoPorProdutoParameter p2) return new RelatorioListaSource("Produtos emprestados em aberto", BLL.Reports.EmprestimoMedicaoRelatorioBLL.list(p2), "CodigoProduto", "DescricaoProduto", "PessoaCodigoNome", "Sequencia", "DataEmissao", "TotalPendente", "Valor");
             if (parameter is Entity.Parameters.Reports.Comercial.RelEmprestimoTotalizadorProdutoParameter p3) return new RelatorioListaSource("Total de produtos emprestados em aberto", BLL.Reports.EmprestimoMedicaoRelatorioBLL.list(p3), "CodigoProduto", "DescricaoProduto", "TotalPendente");

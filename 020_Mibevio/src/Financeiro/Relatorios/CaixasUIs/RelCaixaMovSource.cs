@@ -1,4 +1,3 @@
-using System.Linq;
 using DevExpress.XtraReports.Parameters;
 using DevExpress.XtraReports.UI;
 using MibeVio.Estoque.Relatorios;
@@ -19,7 +18,6 @@ namespace MibeVio.Financeiro.Relatorios.CaixasUIs
             ("Data", "Data"), ("Tipo_Movimentacao", "Tipo"), ("Descricao", "Descrição"), ("Dinheiro", "Dinheiro"), ("Cheque", "Cheque"),
             ("Cartao", "Cartão"), ("Pix", "Pix"), ("Outros", "Outros"))
         {
-            var header = Bands.OfType<ReportHeaderBand>().First();
             foreach (var nome in new[] { "Filial", "Caixa", "Data", "DataFN", "SaldoFinal_Dinheiro", "SaldoFinal_Cheque", "SaldoFinal_Cartao",
                 "SaldoFinal_CartaoCredito", "SaldoFinal_CartaoDebito", "SaldoFinalCartaoVoucher", "SaldoFinal_Parcelado", "SaldoFinalContaBancaria",
                 "SaldoFinal_Outros", "SaldoFinalPix" })
@@ -27,8 +25,8 @@ namespace MibeVio.Financeiro.Relatorios.CaixasUIs
                 Parameters.Add(new Parameter { Name = nome, Description = nome, Type = typeof(object) });
                 var label = nome == "DataFN" ? lblDataFinalValue : new XRLabel();
                 label.ExpressionBindings.Add(new ExpressionBinding("BeforePrint", "Text", "[Parameters." + nome + "]"));
-                if (nome == "DataFN") header.Controls.Add(lblDataFinalLabel);
-                header.Controls.Add(label);
+                if (nome == "DataFN") addCabecalho(lblDataFinalLabel);
+                addCabecalho(label);
             }
         }
     }
