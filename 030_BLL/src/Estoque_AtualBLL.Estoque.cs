@@ -156,17 +156,17 @@ namespace BLL
 
         /// <summary>
         /// Reverses a posted stock count: each product's stock goes back to what the count found
-        /// (when the count replaced it) or loses what was counted (when it added), the lines and
-        /// the count are marked reversed (one transaction).
+        /// (when the count replaced it) or loses what was counted (when it added), the lines
+        /// saved on the count and the count are marked reversed (one transaction).
         /// </summary>
-        public static void desefetivarContagemEstoqueTransaction(Movimento movimento, List<Movimento_Produto> itens)
+        public static void desefetivarContagemEstoqueTransaction(Movimento movimento)
         {
             if (!movimento.isEfetivado() || movimento.Desefetivado) throw new ExceptionFP("A contagem não está efetivada.");
             bool atualizar = !movimento.Contagem_Comportamento.Equals(Movimento.TIPO_CONTAGEM.INCREMENTAR.toString());
             try
             {
                 DbHelper.instance.BeginTransaction();
-                var linhas = itens.Where(i => i.Status != Util.Enumerators.Registro.Status.Apagado.toInt() && i.Efetivado_Estoque && !i.Desefetivado_Estoque).ToList();
+                var linhas = Movimento_ProdutoBLL.listByMovimentoForContagem(movimento.Ide).Where(i => i.Status != Util.Enumerators.Registro.Status.Apagado.toInt() && i.Efetivado_Estoque && !i.Desefetivado_Estoque).ToList();
                 foreach (var grupo in linhas.GroupBy(i => new { i.Produto.Ide, Grade = i.ProdutoGrade__Ide }))
                 {
                     var estoque = get(movimento.Filial__Codigo, grupo.First().Produto);

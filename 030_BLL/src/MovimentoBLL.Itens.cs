@@ -388,19 +388,21 @@ namespace BLL
         /// <summary>
         /// Posts a stock count: for each product counted, the stock becomes what was counted
         /// (behaviour A) or grows by it (I); each line records the stock it found; then the
-        /// count is marked posted. Saves the count first. A count loaded without its lines (as
-        /// its search reopens it) posts the lines saved on it; a line the caller also added to
-        /// the list (isAddLast) counts once.
+        /// count is marked posted. Saves the count first. The lines posted are those saved on the
+        /// count (whatever part of them the caller holds, as a page of the count screen's grid),
+        /// less the removed ones, and those not saved yet; a line the caller also added to the
+        /// list (isAddLast) counts once.
         /// </summary>
         public static Movimento efetivarContagem(Movimento movimento)
         {
             if (movimento.isEfetivado()) throw new ExceptionFP("A contagem já está efetivada.");
             bool atualizar = !movimento.Contagem_Comportamento.Equals(TIPO_CONTAGEM.INCREMENTAR.toString());
 
-            carregarLinhasContagem(movimento);
+            var salvas = Movimento_ProdutoBLL.listByMovimentoForContagem(movimento.Ide);
+            movimento.Produtos = salvas.Concat(movimento.Produtos.Where(i => !salvas.Exists(s => s.Ide.Equals(i.Ide)))).ToList();
 
             saveOnlyMovimentoWithGenSeq(movimento, true);
-            var linhas = movimento.Produtos.Where(i => i.Status != Registro.Status.Apagado.toInt()).Distinct().ToList();
+            var linhas = movimento.Produtos.Where(i => i.Status != Registro.Status.Apagado.toInt() && i.isEntrada()).Distinct().ToList();
             foreach (var grupo in linhas.GroupBy(i => new { i.Produto.Ide, Grade = i.ProdutoGrade__Ide }))
             {
                 var produto = grupo.First().Produto;

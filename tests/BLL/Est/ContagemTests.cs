@@ -10,8 +10,9 @@ using Xunit;
 namespace Tests.BLL.Est
 {
     /// <summary>
-    /// Stock counts: a count reopened from its search (Contagem_EstoqueUI) posts the lines saved
-    /// on it; merging products (ProdutoMesclarUI) moves their stock onto the destination's own.
+    /// Stock counts: a count reopened from its search (Contagem_EstoqueUI), or saved from a page of
+    /// its grid, posts (and reverses) the lines saved on it; merging products (ProdutoMesclarUI)
+    /// moves their stock onto the destination's own.
     /// </summary>
     [Collection("ArqID.txt")]
     public class ContagemTests
@@ -85,6 +86,45 @@ namespace Tests.BLL.Est
             Assert.Equal(new[] { 4m, 0m }, precos);
             Assert.Equal((11m, 13m, 5m), (estoque(a), estoque(b), estoque(d)));
             Assert.Equal(3, Movimento_ProdutoBLL.listByMovimentoForContagem(contagem.Ide).Count);
+        }
+
+        /// <summary>
+        /// A 3, B 4, D 5 and E 9 typed (each line saved as it is typed), E's line removed, then
+        /// Salvar while the grid's page holds A and B (Contagem_EstoqueUI puts that page into the
+        /// count), then posted: A, B and D as counted, E as it was.
+        /// </summary>
+        [Fact]
+        public void a_count_saved_from_a_page_of_its_grid_posts_all_its_lines()
+        {
+            entrar();
+            Produto a = produto("A", 6m), b = produto("B", 6m), d = produto("D", 6m), e = produto("E", 6m);
+            var contagem = MovimentoBLL.newContagem(Movimento.TIPO_CONTAGEM.ATUALIZAR.toString());
+            foreach (var (p, qtde) in new[] { (a, 3m), (b, 4m), (d, 5m), (e, 9m) })
+                MovimentoBLL.addInventoryItem(contagem, p, qtde, Movimento.TIPO_ATUALIZACAO_ITEM.ATUALIZAR, new TabelaPreco());
+            MovimentoBLL.cancelaItemTransaction(contagem, Movimento_ProdutoBLL.getByMovimentoOnlyMovimento_Produto(contagem, 4), Login.get.copyUser, Tela.Contagem_Estoque, true);
+            contagem = MovimentoBLL.saveOnlyMovimentoWithGenSeq(contagem, false);
+            contagem.Produtos = Movimento_ProdutoBLL.listByMovimentoForContagem(contagem.Ide, 0, 2);
+            MovimentoBLL.efetivarContagemTransaction(contagem);
+
+            Assert.Equal((3m, 4m, 5m, 6m), (estoque(a), estoque(b), estoque(d), estoque(e)));
+        }
+
+        /// <summary>
+        /// Stock 1/1/1, a count of 6/7/8 posted, then reopened from the search (without its lines;
+        /// the grid pages them) and reversed: every product back to 1.
+        /// </summary>
+        [Fact]
+        public void a_reversed_count_restores_all_its_products()
+        {
+            entrar();
+            Produto a = produto("A", 1m), b = produto("B", 1m), d = produto("D", 1m);
+            var contagem = MovimentoBLL.newContagem(Movimento.TIPO_CONTAGEM.ATUALIZAR.toString());
+            foreach (var (p, qtde) in new[] { (a, 6m), (b, 7m), (d, 8m) })
+                MovimentoBLL.addInventoryItem(contagem, p, qtde, Movimento.TIPO_ATUALIZACAO_ITEM.ATUALIZAR, new TabelaPreco());
+            MovimentoBLL.efetivarContagemTransaction(contagem);
+            Estoque_AtualBLL.desefetivarContagemEstoqueTransaction(MovimentoBLL.getMovimentoByContagemEstoque(contagem.Ide));
+
+            Assert.Equal((1m, 1m, 1m), (estoque(a), estoque(b), estoque(d)));
         }
 
         [Fact]

@@ -56,13 +56,13 @@ namespace Tests.BLL.Rel
             MovimentoBLL.efetivarSaidaTransaction(MovimentoBLL.saveTransaction(venda, validarEstoque: false), Movimento_Financeiro.TIPO.TROCO, false);
 
             DateRangeVr hoje = new DateRangeVr(DateTime.Today, DateTime.Today.endOfDay()), ontem = new DateRangeVr(DateTime.Today.AddDays(-1), DateTime.Today.AddDays(-1).endOfDay());
-            // As the window sends them: no price table picked, the entries' order combos unfilled
-            // (-1), the date combo and the performance order on their first items.
+            // As the window sends them: no price table picked, the date combo and the three order
+            // combos on their first items.
             RelEntradaDetalhadoParameter detalhado(DateRangeVr periodo) => new RelEntradaDetalhadoParameter(loja.Filial, periodo, fornecedor, new Operacao(), new TabelaPreco(), leite,
-                (RelEntradaParameter.ORDENACAO)(-1), string.Empty, (RelEntradas.TIPO_DATA)0);
+                RelEntradaParameter.ORDENACAO.POR_DATA, string.Empty, (RelEntradas.TIPO_DATA)0);
             var entradas = RelEntradasBLL.list(detalhado(hoje));
             var resumido = RelEntradasBLL.listResumido(new RelEntradaResumidoParameter(loja.Filial, hoje, fornecedor, new Operacao(), new TabelaPreco(), leite,
-                (RelEntradaParameter.ORDENACAO)(-1), string.Empty, (RelEntradas.TIPO_DATA)0));
+                RelEntradaParameter.ORDENACAO.POR_DATA, string.Empty, (RelEntradas.TIPO_DATA)0));
             var estoque = Estoque_AtualBLL.get(loja.Filial.Codigo, leite).Qtde;
             var desempenho = RelEntradasBLL.listDesempenhoDeCompras(new RelDesempenhoDeComprasParameter(loja.Filial, hoje) { Produto = leite, Fornecedor = fornecedor,
                 TipoDeData = (RelDesempenhoDeComprasParameter.TIPO_DATA)0, Ordem = (RelDesempenhoDeComprasParameter.ORDENACAO)0 });
@@ -72,6 +72,53 @@ namespace Tests.BLL.Rel
             Assert.Equal(new[] { (compra.Sequencia, fornecedor.Nome, 30m) }, resumido.Select(i => (i.Movimento.Sequencia, i.Fornecedor.Nome, i.Movimento.Total_Final)));
             Assert.Equal(new[] { (leite.Codigo, 10m, 30m, 4m, 20m, estoque, 8m) }, desempenho.Select(i => (i.Produto.Codigo, i.QtdeCompra, i.TotalCusto, i.QtdeVenda, i.TotalVenda, i.QtdeEstoque, i.Lucro)));
             Assert.Empty(nenhum);
+        }
+
+        /// <summary>
+        /// Two posted purchases of one operation today: the first (entered first, issued a day ago)
+        /// from ALFA, lines BOLACHA, CAFE, ACUCAR (codes CAFE, ACUCAR, BOLACHA ascending); the
+        /// second (issued five days ago) of CAFE from BETA, whose code is below ALFA's. Each order
+        /// the window's two entry order combos offer.
+        /// </summary>
+        [Fact]
+        public void the_entries_list_in_each_order_their_combos_offer()
+        {
+            var loja = new ComercialLoja();
+            var operacao = Tests.BLL.Mv.MovimentoDados.operacao("COMPRA", "E", Operacao.TIPO.COMPRA);
+            int codigo = Tests.BLL.Mv.MovimentoDados.codigo();
+            Cli_For fornecedor(string nome, int cod) { var f = new Cli_For { Ide = Guid.NewGuid(), Codigo = cod, Nome = nome }; new Cli_ForDAL().save(f); return f; }
+            Produto produto(string nome, int ordem) { var p = loja.produto(nome); p.Codigo = $"{codigo}{ordem}"; new ProdutoDAL().save(p); return p; }
+            Cli_For alfa = fornecedor("ALFA", codigo + 1), beta = fornecedor("BETA", codigo);
+            Produto cafe = produto("CAFE", 1), acucar = produto("ACUCAR", 2), bolacha = produto("BOLACHA", 3);
+            Movimento compra(Cli_For f, int diasEmissao, params Produto[] produtos)
+            {
+                var m = Tests.BLL.Mv.MovimentoDados.movimento(operacao, produtos.Select(p => (p, 1m, 2m)).ToArray());
+                m.Cli_For = f;
+                m.Sequencia = Tests.BLL.Mv.MovimentoDados.codigo();
+                m.Nota_Entrada_Emissao = DateTime.Now.AddDays(-diasEmissao);
+                MovimentoBLL.saveTransaction(m, validarEstoque: false);
+                MovimentoBLL.efetivarEntrada(m, false, false, new global::Entity.Configs.Entrada_Config(), "123");
+                return m;
+            }
+            var primeira = compra(alfa, 1, bolacha, cafe, acucar);
+            compra(beta, 5, cafe);
+
+            var hoje = new DateRangeVr(DateTime.Today, DateTime.Today.endOfDay());
+            string linhas(System.Collections.Generic.IEnumerable<RelEntradas> lista, bool nomes) =>
+                string.Join(" ", lista.Select(i => (i.Movimento.Sequencia == primeira.Sequencia ? "1" : "2") + (nomes ? i.Produto.Nome : "")));
+            string detalhado(RelEntradaParameter.ORDENACAO ordem, bool nomes = false) => linhas(RelEntradasBLL.list(new RelEntradaDetalhadoParameter(loja.Filial, hoje,
+                new Cli_For(), operacao, new TabelaPreco(), new Produto(), ordem, string.Empty, (RelEntradas.TIPO_DATA)0)), nomes);
+            string resumido(RelEntradaParameter.ORDENACAO ordem) => linhas(RelEntradasBLL.listResumido(new RelEntradaResumidoParameter(loja.Filial, hoje,
+                new Cli_For(), operacao, new TabelaPreco(), new Produto(), ordem, string.Empty, (RelEntradas.TIPO_DATA)0)), false);
+
+            Assert.Equal("1 1 1 2", detalhado(RelEntradaParameter.ORDENACAO.POR_DATA));
+            Assert.Equal("2 1 1 1", detalhado(RelEntradaParameter.ORDENACAO.POR_DATA_EMISSAO));
+            Assert.Equal("2 1 1 1", detalhado(RelEntradaParameter.ORDENACAO.POR_FORNECEDOR_COD));
+            Assert.Equal("1CAFE 1ACUCAR 1BOLACHA 2CAFE", detalhado(RelEntradaParameter.ORDENACAO.POR_FORNECEDOR, true));
+            Assert.Equal("1ACUCAR 1BOLACHA 1CAFE 2CAFE", detalhado(RelEntradaParameter.ORDENACAO.POR_FORNECEDOR_ORD_NOME_PRODUTO, true));
+            Assert.Equal("1BOLACHA 1CAFE 1ACUCAR 2CAFE", detalhado(RelEntradaParameter.ORDENACAO.POR_FORNECEDOR_RECEBIMENTO, true));
+            Assert.Equal(("1 2", "2 1", "2 1"), (resumido(RelEntradaParameter.ORDENACAO.POR_DATA), resumido(RelEntradaParameter.ORDENACAO.POR_DATA_EMISSAO),
+                resumido(RelEntradaParameter.ORDENACAO.POR_FORNECEDOR_COD)));
         }
     }
 }

@@ -366,11 +366,11 @@ namespace MibeVio.Estoque.Contagem_EstoqueUIs
                 this.selMov.Observacao = this.txtObservacao.getStringValue();
                 this.selMov.Contagem_Comportamento = cbTipoEfetivacao.getStringValue();
                 // The returned movement replaces selMov, so the generated sequence and Ide are
-                // kept. The in-memory product list is reattached afterwards.
+                // kept. It then holds the lines saved on it (listMP may hold one page of them).
                 this.selMov = MovimentoBLL.saveOnlyMovimentoWithGenSeq(selMov, false);
                 fillSequencia();
 
-                this.selMov.Produtos = listMP;
+                this.selMov.Produtos = Movimento_ProdutoBLL.listByMovimentoForContagem(selMov.Ide);
 
                 // The effectuation type is locked once the count is saved.
                 this.cbTipoEfetivacao.IsEnabled = false;
@@ -391,7 +391,7 @@ namespace MibeVio.Estoque.Contagem_EstoqueUIs
 
             this.selMov.Observacao = this.txtObservacao.getStringValue();
             this.selMov.Contagem_Comportamento = cbTipoEfetivacao.getStringValue();
-            this.selMov.Produtos = listMP;
+            this.selMov.Produtos = Movimento_ProdutoBLL.listByMovimentoForContagem(selMov.Ide);
 
             this.cbTipoEfetivacao.IsEnabled = false;
         }
@@ -493,9 +493,7 @@ namespace MibeVio.Estoque.Contagem_EstoqueUIs
                     // is asked before a possible bridge block.
                     this.validMovimentoBridge();
                     App.initializeSplashScreen("Aguarde desefetivando...");
-                    // The reversal receives listMP. In paged mode that may be only the last page
-                    // fetched.
-                    Estoque_AtualBLL.desefetivarContagemEstoqueTransaction(this.selMov, this.listMP);
+                    Estoque_AtualBLL.desefetivarContagemEstoqueTransaction(this.selMov);
                     LogBLL.save(TipoPermissionEnumerator.Permitir, $"Desefetivou a contagem de estoque {selMov.getSeqOrIde} da filial {selMov.Filial__Codigo}", Tela.PermiteDesefetivarContagemDeEstoque, Login.get.User);
 
                     this.bStatus.Content = "Contagem desefetivada!";

@@ -14,19 +14,19 @@ namespace Entity.Parameters.Reports.Estoque
         /// </summary>
         public enum ORDENACAO
         {
-            // The names callers also use for these values.
+            // The names callers also use for these values; the other supplier orders have their own.
             [Description("Data de lançamento")]
             POR_DATA = DATA_LANCAMENTO,
             [Description("Data da nota")]
             POR_DATA_EMISSAO = DATA_NOTA,
             [Description("Fornecedor")]
             POR_FORNECEDOR = FORNECEDOR,
-            [Description("Fornecedor")]
-            POR_FORNECEDOR_COD = FORNECEDOR,
-            [Description("Fornecedor")]
-            POR_FORNECEDOR_ORD_NOME_PRODUTO = FORNECEDOR,
-            [Description("Fornecedor")]
-            POR_FORNECEDOR_RECEBIMENTO = FORNECEDOR,
+            [Description("Código do fornecedor")]
+            POR_FORNECEDOR_COD = 7,
+            [Description("Fornecedor e nome do produto")]
+            POR_FORNECEDOR_ORD_NOME_PRODUTO = 8,
+            [Description("Fornecedor e recebimento")]
+            POR_FORNECEDOR_RECEBIMENTO = 9,
             [Description("Código")]
             CODIGO = 1,
             [Description("Item")]

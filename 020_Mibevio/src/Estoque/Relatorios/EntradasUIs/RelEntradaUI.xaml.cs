@@ -100,6 +100,13 @@ namespace MibeVio.Estoque.Relatorios.EntradasUIs {
             cbDataLancamento.SelectedIndex = 0;
             cbOrdemDesempenhoDeCompras.fillByEnum<RelDesempenhoDeComprasParameter.ORDENACAO>(usesItemsSourceInstead: true);
             cbOrdemDesempenhoDeCompras.SelectedIndex = 0;
+            // The orders RelEntradasBLL applies: the detailed entries all six, the summary the first three.
+            var ordens = new[] { RelEntradaParameter.ORDENACAO.POR_DATA, RelEntradaParameter.ORDENACAO.POR_DATA_EMISSAO, RelEntradaParameter.ORDENACAO.POR_FORNECEDOR_COD,
+                RelEntradaParameter.ORDENACAO.POR_FORNECEDOR, RelEntradaParameter.ORDENACAO.POR_FORNECEDOR_ORD_NOME_PRODUTO, RelEntradaParameter.ORDENACAO.POR_FORNECEDOR_RECEBIMENTO };
+            cbOrdem.ItemsSource = ordens.Select(i => i.getItemFromEnum()).ToArray();
+            cbOrdem.SelectedIndex = 0;
+            cbOrdemEntradaResumido.ItemsSource = ordens.Take(3).Select(i => i.getItemFromEnum()).ToArray();
+            cbOrdemEntradaResumido.SelectedIndex = 0;
             // The price table list is reloaded on every clear, so the combo reflects tables added
             // since the window opened.
             cbxTabela.ItemsSource = TabelaPrecoBLL.listAll(false, false, true, true);
