@@ -6,36 +6,96 @@ using System.Linq;
 using DAL;
 using DALCore.Databases.SqlRecords;
 using Entity;
+using Entity.Enumerators.ParameterEnumerators.FinanceiroParameterEnumerators.RelatorioRecebivelPagoEnumerators;
+using Entity.Parameters.Reports;
 using Entity.Parameters.Reports.Financeiro;
 using Util.Enumerators;
 using Util.Extensions;
+using ORDEM = Entity.Parameters.Reports.Financeiro.RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO;
 
 namespace BLL
 {
     /// <summary>
     /// The receivables reports: the branch's receivable accounts, open ones by due date (or issue
-    /// date for the by-issue report), paid ones by settlement date, narrowed by type, situation,
-    /// customer, seller, account plan, card administrator, card type and brand, installment kinds
-    /// and the customer's city, with their related records.
+    /// date for the by-issue kind, the customers' base day for the base-day kind), paid ones by
+    /// settlement date (or issue date), narrowed by type, situation, customer, seller, account
+    /// plan, card administrator, card type and brand, installment kinds and the customer's city,
+    /// with their related records, ordered by what each kind groups by.
     /// </summary>
     public class RelRecebiveisBLL
     {
         public static List<Financeiro_Conta> listAberto(RecebivelAbertoRelatorioParameter parameter)
         {
-            bool porEmissao = parameter is RecebivelAbertoPorEmissaoRelatorioParameter;
-            var lista = filtrar(list(parameter.ReportBase?.Filial, parameter.ReportBase?.DateRange, porEmissao ? "Emissao" : "Vencimento",
+            // The base-day kind takes the customers' base day (Dia_Base) in place of the period.
+            bool porDiaBase = parameter is RecebivelAbertoPorDiaBaseRelatorioParameter;
+            var lista = filtrar(list(parameter.ReportBase?.Filial, porDiaBase ? null : parameter.ReportBase?.DateRange, parameter is RecebivelAbertoPorEmissaoRelatorioParameter ? "Emissao" : "Vencimento",
                 parameter.Tipo, parameter.Situacao, parameter.Cliente, parameter.Vendedor, parameter.PlanoConta), parameter.Tipo, parameter.AdministradoraCartao,
-                parameter.TiposParcelamento, (Financeiro_Conta.FILTRO_CARTAO)parameter.TipoCartao, parameter.Cidade, parameter.BandeiraCartao);
-            return lista.OrderBy(i => porEmissao ? i.Emissao : i.Vencimento).ToList();
+                parameter.TiposParcelamento, (Financeiro_Conta.FILTRO_CARTAO)parameter.TipoCartao, parameter.Cidade, parameter.BandeiraCartao)
+                .Where(i => !porDiaBase || (i.Cliente.Dia_Base >= parameter.DiaBase.StartInt && i.Cliente.Dia_Base <= parameter.DiaBase.EndInt));
+            Func<Financeiro_Conta, object> ordem = parameter.Ordem switch
+            {
+                ORDEM.NOTA => i => i.Fatura,
+                ORDEM.DATA_EMISSAO => i => i.Emissao,
+                ORDEM.DATA_VENCIMENTO or ORDEM.AgrupadoPorDiasCorridos => i => i.Vencimento,
+                ORDEM.CODIGO => i => i.Cliente.Codigo,
+                ORDEM.NOME => i => i.Cliente.Nome,
+                // The accumulated ones, the largest first.
+                ORDEM.AgrupadoPorDiasProrrogacaoAcumulados => i => -(i.Vencimento - i.Vencimento_Original).Days,
+                ORDEM.AgrupadoPorMultaJurosModoAcumulados => i => -i.getJurosTotais,
+                _ => i => 0
+            };
+            return lista.OrderBy(agrupamento(parameter).valor).ThenBy(ordem).ToList();
         }
 
         public static List<Financeiro_Conta> listPago(RecebivelPagoRelatorioParameter parameter)
         {
-            var lista = filtrar(list(parameter.ReportBase?.Filial, parameter.ReportBase?.DateRange, "Quitacao",
+            var lista = filtrar(list(parameter.ReportBase?.Filial, parameter.ReportBase?.DateRange, parameter.FiltroData == RelatorioRecebiveisPagoFiltroDataEnumerator.Emissao ? "Emissao" : "Quitacao",
                 parameter.Tipo, parameter.Situacao, parameter.Cliente, parameter.Vendedor, parameter.PlanoConta), parameter.Tipo, parameter.AdminCartao,
-                parameter.TiposParcelamento, parameter.TipoCartao, parameter.Cidade, parameter.BandeiraCartao);
-            return lista.OrderBy(i => i.Quitacao).ToList();
+                parameter.TiposParcelamento, parameter.TipoCartao, parameter.Cidade, parameter.BandeiraCartao)
+                .Where(i => !parameter.FiltrarVencidos || i.Quitacao.Date > i.Vencimento.Date);
+            return lista.OrderBy(agrupamento(parameter).valor).ThenBy(i => i.Quitacao).ToList();
         }
+
+        /// <summary>
+        /// What each kind groups its accounts by: the field its preview shows first, its header and
+        /// its value, by which the accounts are ordered. The open summarised kind takes the
+        /// window's order alone.
+        /// </summary>
+        public static (string campo, string cabecalho, Func<Financeiro_Conta, object> valor) agrupamento(ParameterReportBase parameter)
+        {
+            switch (parameter)
+            {
+                case RecebivelAbertoPorClienteResumidoRelatorioParameter _: return (null, null, i => 0);
+                case RecebivelAbertoPorClienteRelatorioParameter _:
+                case RecebivelPagoClienteRelatorioResumido _:
+                case RecebivelPagoEmissaoPorClienteResumidoParameter _: return ("Cliente.Nome", "Cliente", i => i.Cliente.Nome);
+                case RecebivelAbertoPorDiaBaseRelatorioParameter _: return ("Cliente.Dia_Base", "Dia base", i => i.Cliente.Dia_Base);
+                case RecebivelAbertoPorVendedorRelatorioParameter _:
+                case RecebivelPagoVendedorQuitacaoRelatorioParameter _:
+                case RecebivelPagoCartaoQuitVendedorRelatorioParameter _: return ("Vendedor.Nome", "Vendedor", i => i.Vendedor.Nome);
+                case RecebivelAbertoPorPlanoContasRelatorioParameter _:
+                case RecebivelPagoPlanoContaRelatorioParameter _: return ("Plano_Conta.Nome", "Plano de contas", i => i.Plano_Conta.Nome);
+                case RecebivelAbertoPorAdminCartaoRelatorioParameter _:
+                case RecebivelPagoAdminCartaoRelatorioParameter _: return ("AdministradoraCartao.Nome", "Administradora", i => i.AdministradoraCartao.Nome);
+                case RecebivelAbertoPorEmissaoRelatorioParameter _: return ("Emissao", "Emissão", i => i.Emissao.Date);
+                case RecebivelAbertoRelatorioParameter _: return ("Vencimento", "Vencimento", i => i.Vencimento.Date);
+                case RecebivelPagoRenegociacaoRelatorioParameter _:
+                case RecebivelPagoCartaoRenegociacaoRelatorioParameter _: return ("Quitacao", "Renegociação", i => i.Quitacao.Date);
+                default: return ("Quitacao", "Quitação", i => i.Quitacao.Date);
+            }
+        }
+
+        /// <summary>One customer's accounts in a summarised kind: how many and their total.</summary>
+        public class ResumoCliente
+        {
+            public string Cliente { get; set; }
+            public int Quantidade { get; set; }
+            public decimal Valor { get; set; }
+        }
+
+        /// <summary>The summarised kinds (resumido): one line per customer, in the order of the accounts given.</summary>
+        public static List<ResumoCliente> porCliente(List<Financeiro_Conta> contas, Func<Financeiro_Conta, decimal> valor) =>
+            contas.GroupBy(i => i.Cli_For__Ide).Select(g => new ResumoCliente { Cliente = g.First().Cliente.Nome, Quantidade = g.Count(), Valor = g.Sum(valor) }).ToList();
 
         /// <summary>
         /// The accounts of the card administrator, of the installment kinds (installment accounts),

@@ -179,5 +179,54 @@ namespace Tests.BLL.Fin
             Assert.Equal(new[] { 20m, 30m }, aberto("P"));
             Assert.Equal(new[] { 20m }, aberto("P", parcelamentos: new List<string> { "B" }));
         }
+
+        [Fact]
+        public void the_paid_receivables_kinds_list_their_own_accounts_and_the_resumido_one_line_per_customer()
+        {
+            var sessao = FinDados.abrirCaixa(0m);
+            var cliente = FinDados.pessoa("CLIENTE QUITADOS", Cli_For.TIPO.CLIENTE);
+            var contas = new[] { (100m, -3), (50m, 5), (30m, 5) }.Select(i => FinDados.receber(cliente, sessao.CaixaObj, i.Item1, DateTime.Today.AddDays(i.Item2))).ToArray();
+            FinDados.receberEmDinheiro(sessao.CaixaObj, cliente, 180m, 0m, contas);
+
+            // RecebivelPagoRelatorioUI.callRelRecebivelAposVencimento and callRelRecebivelClienteResumido for the customer: cbTipo never filled.
+            var aposVencimento = new RecebivelPagoAposVencimentoRelatorioParameter("", Login.get.Filial, cliente, new Funcionario(), new DateRangeVr(DateTime.Today, DateTime.Today),
+                Financeiro_Conta.SITUACAO.QUITADA.toStringDescription(), new PlanoConta1(), new Cidades(), new BandeiraCartao()) { FiltrarVencidos = true };
+            Assert.Equal(100m, Assert.Single(RelRecebiveisBLL.listPago(aposVencimento)).Valor_Quitado);
+            var resumido = new RecebivelPagoClienteRelatorioResumido("", Login.get.Filial, cliente, new Funcionario(), new DateRangeVr(DateTime.Today, DateTime.Today),
+                Financeiro_Conta.SITUACAO.QUITADA.toStringDescription(), new PlanoConta1(), new Cidades(), new BandeiraCartao());
+            var linha = Assert.Single(RelRecebiveisBLL.porCliente(RelRecebiveisBLL.listPago(resumido), i => i.Valor_Quitado));
+            Assert.Equal(("CLIENTE QUITADOS", 3, 180m), (linha.Cliente, linha.Quantidade, linha.Valor));
+        }
+
+        [Fact]
+        public void the_open_receivables_kinds_order_by_their_key_then_by_the_window_order()
+        {
+            var sessao = FinDados.abrirCaixa(0m);
+            Cli_For cliente(string nome, int diaBase)
+            {
+                var c = new Cli_For { Ide = Guid.NewGuid(), Codigo = FinDados.codigo(), Nome = nome, Tipo = Cli_For.TIPO.CLIENTE.toStringDescription(), Cidade = "CIDADE ABERTOS", Dia_Base = diaBase };
+                new Cli_ForDAL().save(c);
+                return c;
+            }
+            var zeca = cliente("ZECA ABERTO", 10);
+            var ana = cliente("ANA ABERTO", 20);
+            FinDados.receber(zeca, sessao.CaixaObj, 40m, DateTime.Today.AddDays(2));
+            FinDados.receber(zeca, sessao.CaixaObj, 60m, DateTime.Today.AddDays(1));
+            FinDados.receber(ana, sessao.CaixaObj, 25m, DateTime.Today.AddDays(2));
+
+            // RecebivelAbertoRelatorioUI.callPorVencimento, callPorCliente, callPorDiaBase (today to today, the base days) and callPorClienteResumido, for the customers' city.
+            List<Financeiro_Conta> aberto(Type tipo, RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO ordem, int dias = 10)
+            {
+                var p = (RecebivelAbertoRelatorioParameter)Activator.CreateInstance(tipo, Login.get.Filial, new DateRangeVr(DateTime.Today, DateTime.Today.AddDays(dias)), new Funcionario(),
+                    new AdministradoraCartao(), Financeiro_Conta.SITUACAO.ABERTA.toStringDescription(), 0, "", new List<string>(), 0, false, new PlanoConta1(), ordem, new Cidades { Cidade = "CIDADE ABERTOS" }, new Cli_For(), new BandeiraCartao());
+                p.DiaBase = new IntRangeVr(5, 15);
+                return RelRecebiveisBLL.listAberto(p);
+            }
+            Assert.Equal(new[] { 60m, 25m, 40m }, aberto(typeof(RecebivelAbertoPorVencimentoRelatorioParameter), RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO.NOME).Select(i => i.Valor));
+            Assert.Equal(new[] { 25m, 60m, 40m }, aberto(typeof(RecebivelAbertoPorClienteRelatorioParameter), RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO.DATA_VENCIMENTO).Select(i => i.Valor));
+            Assert.Equal(new[] { 60m, 40m }, aberto(typeof(RecebivelAbertoPorDiaBaseRelatorioParameter), RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO.DATA_VENCIMENTO, 0).Select(i => i.Valor));
+            var resumo = RelRecebiveisBLL.porCliente(aberto(typeof(RecebivelAbertoPorClienteResumidoRelatorioParameter), RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO.CODIGO), i => i.Valor);
+            Assert.Equal(new[] { (ana, 1, 25m), (zeca, 2, 100m) }.OrderBy(i => i.Item1.Codigo).Select(i => (i.Item1.Nome, i.Item2, i.Item3)), resumo.Select(i => (i.Cliente, i.Quantidade, i.Valor)));
+        }
     }
 }
