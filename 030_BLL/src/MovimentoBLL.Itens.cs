@@ -345,7 +345,7 @@ namespace BLL
         }
 
         /// <summary>
-        /// A counted product on the count: a new line, or the product's line changed by the rule
+        /// A counted product on the count: a new line, or the product's line not removed, changed by the rule
         /// (ATUALIZAR replaces the counted quantity, INCREMENTAR adds to it). isAddLast only adds
         /// the line to the movement's list (the caller saves it). A count loaded without its lines
         /// (as its search reopens it) takes the lines saved on it first.
@@ -354,7 +354,7 @@ namespace BLL
         {
             if (movimento.isEfetivado()) throw new ExceptionFP("A contagem já está efetivada.");
             carregarLinhasContagem(movimento);
-            var linha = movimento.Produtos.FirstOrDefault(i => i.Produto.Ide.Equals(produto.Ide) && i.ProdutoGrade__Ide.Equals(produto.SelectedGrade.Ide) && i.Status != Registro.Status.Apagado.toInt());
+            var linha = movimento.Produtos.FirstOrDefault(i => i.Produto.Ide.Equals(produto.Ide) && i.ProdutoGrade__Ide.Equals(produto.SelectedGrade.Ide) && i.Status != Registro.Status.Apagado.toInt() && i.isNotCancelado());
 
             if (linha == null)
             {

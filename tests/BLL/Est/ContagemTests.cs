@@ -89,24 +89,29 @@ namespace Tests.BLL.Est
         }
 
         /// <summary>
-        /// A 3, B 4, D 5 and E 9 typed (each line saved as it is typed), E's line removed, then
-        /// Salvar while the grid's page holds A and B (Contagem_EstoqueUI puts that page into the
-        /// count), then posted: A, B and D as counted, E as it was.
+        /// A 3, B 4, D 5, E 9 and F 9 typed (each line saved as it is typed), E's and F's lines
+        /// removed, F typed again as 2, then Salvar while the grid's page holds A and B (as
+        /// Contagem_EstoqueUI put that page into the count), then posted: A, B, D and F as counted, E as it was.
         /// </summary>
         [Fact]
         public void a_count_saved_from_a_page_of_its_grid_posts_all_its_lines()
         {
             entrar();
-            Produto a = produto("A", 6m), b = produto("B", 6m), d = produto("D", 6m), e = produto("E", 6m);
+            Produto a = produto("A", 6m), b = produto("B", 6m), d = produto("D", 6m), e = produto("E", 6m), f = produto("F", 6m);
             var contagem = MovimentoBLL.newContagem(Movimento.TIPO_CONTAGEM.ATUALIZAR.toString());
-            foreach (var (p, qtde) in new[] { (a, 3m), (b, 4m), (d, 5m), (e, 9m) })
+            foreach (var (p, qtde) in new[] { (a, 3m), (b, 4m), (d, 5m), (e, 9m), (f, 9m) })
                 MovimentoBLL.addInventoryItem(contagem, p, qtde, Movimento.TIPO_ATUALIZACAO_ITEM.ATUALIZAR, new TabelaPreco());
-            MovimentoBLL.cancelaItemTransaction(contagem, Movimento_ProdutoBLL.getByMovimentoOnlyMovimento_Produto(contagem, 4), Login.get.copyUser, Tela.Contagem_Estoque, true);
+            // E's and F's lines removed.
+            foreach (int linha in new[] { 4, 5 })
+                MovimentoBLL.cancelaItemTransaction(contagem, Movimento_ProdutoBLL.getByMovimentoOnlyMovimento_Produto(contagem, linha), Login.get.copyUser, Tela.Contagem_Estoque, true);
+            // Salvar: the count holds its saved lines; F typed again; then a page of the grid.
             contagem = MovimentoBLL.saveOnlyMovimentoWithGenSeq(contagem, false);
+            contagem.Produtos = Movimento_ProdutoBLL.listByMovimentoForContagem(contagem.Ide);
+            MovimentoBLL.addInventoryItem(contagem, f, 2m, Movimento.TIPO_ATUALIZACAO_ITEM.ATUALIZAR, new TabelaPreco());
             contagem.Produtos = Movimento_ProdutoBLL.listByMovimentoForContagem(contagem.Ide, 0, 2);
             MovimentoBLL.efetivarContagemTransaction(contagem);
 
-            Assert.Equal((3m, 4m, 5m, 6m), (estoque(a), estoque(b), estoque(d), estoque(e)));
+            Assert.Equal((3m, 4m, 5m, 6m, 2m), (estoque(a), estoque(b), estoque(d), estoque(e), estoque(f)));
         }
 
         /// <summary>
