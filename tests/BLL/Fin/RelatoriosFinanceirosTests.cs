@@ -5,9 +5,12 @@ using BLL.Reports.FinanceiroRelatorioBLL.AnaliseFinanceiraRelatorioBLL;
 using Entity.Parameter.RelatorioParameter.Financeiro.GraficoRelatorioParameter;
 using BLL;
 using BLL.Reports;
+using BLL.Reports.FinanceiroRelatorioBLL.RecebivelRelatorioBLL;
 using Entity;
 using DAL;
 using Entity.Parameters.Reports.Financeiro;
+using Entity.Parameter.RelatorioParameter.Financeiro.RecebivelPagoRelatorioParameter;
+using Entity.Enumerators.FinanceiroContaEnumerators;
 using Util.Collections;
 using Util.Extensions;
 using Xunit;
@@ -21,6 +24,9 @@ namespace Tests.BLL.Fin
     [Collection("ArqID.txt")]
     public class RelatoriosFinanceirosTests
     {
+        /// <summary>The receivables windows' installment kinds, all checked as they open.</summary>
+        static readonly List<string> parcelamentos = EnumExtends<TipoContaEnumerator>.getRangeItemComboBoxByCharEnum(skipZero: true).Select(i => i.Value).ToList();
+
         [Fact]
         public void the_settled_cash_flow_leaves_out_a_reversed_receipt()
         {
@@ -188,14 +194,19 @@ namespace Tests.BLL.Fin
             var contas = new[] { (100m, -3), (50m, 5), (30m, 5) }.Select(i => FinDados.receber(cliente, sessao.CaixaObj, i.Item1, DateTime.Today.AddDays(i.Item2))).ToArray();
             FinDados.receberEmDinheiro(sessao.CaixaObj, cliente, 180m, 0m, contas);
 
-            // RecebivelPagoRelatorioUI.callRelRecebivelAposVencimento and callRelRecebivelClienteResumido for the customer: cbTipo never filled.
-            var aposVencimento = new RecebivelPagoAposVencimentoRelatorioParameter("", Login.get.Filial, cliente, new Funcionario(), new DateRangeVr(DateTime.Today, DateTime.Today),
-                Financeiro_Conta.SITUACAO.QUITADA.toStringDescription(), new PlanoConta1(), new Cidades(), new BandeiraCartao()) { FiltrarVencidos = true };
+            // RecebivelPagoRelatorioUI.callRelRecebivelAposVencimento, callRelRecebivelClienteResumido (for the customer) and callRelatorioRecebiveisPagoRecebimento
+            // with the window's defaults: the installment type and every installment kind checked.
+            var aposVencimento = new RecebivelPagoAposVencimentoRelatorioParameter("P", Login.get.Filial, cliente, new Funcionario(), new DateRangeVr(DateTime.Today, DateTime.Today),
+                Financeiro_Conta.SITUACAO.QUITADA.toStringDescription(), new PlanoConta1(), new Cidades(), new BandeiraCartao()) { FiltrarVencidos = true, TiposParcelamento = parcelamentos };
             Assert.Equal(100m, Assert.Single(RelRecebiveisBLL.listPago(aposVencimento)).Valor_Quitado);
-            var resumido = new RecebivelPagoClienteRelatorioResumido("", Login.get.Filial, cliente, new Funcionario(), new DateRangeVr(DateTime.Today, DateTime.Today),
-                Financeiro_Conta.SITUACAO.QUITADA.toStringDescription(), new PlanoConta1(), new Cidades(), new BandeiraCartao());
+            var resumido = new RecebivelPagoClienteRelatorioResumido("P", Login.get.Filial, cliente, new Funcionario(), new DateRangeVr(DateTime.Today, DateTime.Today),
+                Financeiro_Conta.SITUACAO.QUITADA.toStringDescription(), new PlanoConta1(), new Cidades(), new BandeiraCartao()) { TiposParcelamento = parcelamentos };
             var linha = Assert.Single(RelRecebiveisBLL.porCliente(RelRecebiveisBLL.listPago(resumido), i => i.Valor_Quitado));
             Assert.Equal(("CLIENTE QUITADOS", 3, 180m), (linha.Cliente, linha.Quantidade, linha.Valor));
+            // The one cash receipt of the three accounts, once, for the branch chosen.
+            var recebimento = new RecebivelPagoPlanoContaRecebimentoRelatorioParameter("P", Login.get.Filial, new Cli_For(), new Funcionario(), new DateRangeVr(DateTime.Today, DateTime.Today),
+                Financeiro_Conta.SITUACAO.QUITADA.toStringDescription(), new PlanoConta1(), new Cidades(), new BandeiraCartao()) { TiposParcelamento = parcelamentos };
+            Assert.Equal(180m, Assert.Single(RecebivelPagoPlanoContaRecebimentoRelatorioBLL.list(recebimento)).Dinheiro);
         }
 
         [Fact]
@@ -214,11 +225,11 @@ namespace Tests.BLL.Fin
             FinDados.receber(zeca, sessao.CaixaObj, 60m, DateTime.Today.AddDays(1));
             FinDados.receber(ana, sessao.CaixaObj, 25m, DateTime.Today.AddDays(2));
 
-            // RecebivelAbertoRelatorioUI.callPorVencimento, callPorCliente, callPorDiaBase (today to today, the base days) and callPorClienteResumido, for the customers' city.
+            // RecebivelAbertoRelatorioUI.callPorVencimento, callPorCliente, callPorDiaBase (today to today, the base days) and callPorClienteResumido, for the customers' city, the window's type and installment kinds.
             List<Financeiro_Conta> aberto(Type tipo, RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO ordem, int dias = 10)
             {
                 var p = (RecebivelAbertoRelatorioParameter)Activator.CreateInstance(tipo, Login.get.Filial, new DateRangeVr(DateTime.Today, DateTime.Today.AddDays(dias)), new Funcionario(),
-                    new AdministradoraCartao(), Financeiro_Conta.SITUACAO.ABERTA.toStringDescription(), 0, "", new List<string>(), 0, false, new PlanoConta1(), ordem, new Cidades { Cidade = "CIDADE ABERTOS" }, new Cli_For(), new BandeiraCartao());
+                    new AdministradoraCartao(), Financeiro_Conta.SITUACAO.ABERTA.toStringDescription(), 0, "P", parcelamentos, 0, false, new PlanoConta1(), ordem, new Cidades { Cidade = "CIDADE ABERTOS" }, new Cli_For(), new BandeiraCartao());
                 p.DiaBase = new IntRangeVr(5, 15);
                 return RelRecebiveisBLL.listAberto(p);
             }

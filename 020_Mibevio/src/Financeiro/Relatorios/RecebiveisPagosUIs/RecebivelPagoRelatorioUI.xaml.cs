@@ -56,10 +56,10 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisPagosUIs
 		{
 			initializeWindow();
 			// The paid-after-due grouping is hidden by the card filter and by the catch-all filter
-			// in fillTipoRel, and is offered only under the cash type. Switching cbTipo first
+			// in fillTipoRel, and is offered only under the installment type. Switching cbTipo first
 			// keeps that grouping selectable.
 			if (selectedTipoRelatorio.Equals(MenuReportItem.RecebiveisPagosQuitadoAposVencimento.Codigo))
-				cbTipo.selectIndexFromStringValue(Movimento_Financeiro.TIPO.DINHEIRO.toStringDescription());
+				cbTipo.selectIndexFromStringValue(Financeiro_Conta.TIPO.PARCELAMENTO.toStringDescription());
 			// Items are matched by their string Value, so the int code is converted with ToString.
 			// With no match, SelectedItem becomes null and the fillTipoRel call below falls back
 			// to index 1.
@@ -97,6 +97,8 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisPagosUIs
 			selPlanoConta = new PlanoConta1();
 			bandeiraCartaoSelecionada = new BandeiraCartao();
 
+			// The receivable's type (Recebiveis_LancUI's list); installments first.
+			cbTipo.SelectedIndex = 0;
 			// Sets the initial visibility and grouping filter before the card, installment and
 			// date-shortcut combos are filled.
 			fillTipoRel();
@@ -104,6 +106,7 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisPagosUIs
 			cbCartao.fillFrom_filtroCartao();
 			// All installment types start checked. callPrint rejects a null EditValue, so an empty
 			// selection would block printing.
+			cbParcelamento.fillByCharEnum<TipoContaEnumerator>(true);
 			cbParcelamento.SelectAllItems();
 			cbShortcutData.fillShortcutData();
 
@@ -567,10 +570,10 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisPagosUIs
 				if (cbAgrupamento.SelectedIndex < 0)
 					cbAgrupamento.SelectedIndex = 1;
 			}
-			else if (cbTipo.getStringValue().Equals(Movimento_Financeiro.TIPO.DINHEIRO.toStringDescription()))
+			else if (cbTipo.getStringValue().Equals(Financeiro_Conta.TIPO.PARCELAMENTO.toStringDescription()))
 			{
-				// Cash payments hide the card-administrator grouping but show the installment
-				// filter.
+				// Installment receivables hide the card-administrator grouping but show the
+				// installment filter.
 				cbAgrupamento.FilterCriteria = CriteriaOperator.Parse(string.Format("Not(Value='{0}')", MenuReportItem.RecebiveisPagosPorAdminCartao.Codigo));
 				cbParcelamento.Visibility = Visibility.Visible;
 				if (cbAgrupamento.SelectedIndex.isLessThanZero())

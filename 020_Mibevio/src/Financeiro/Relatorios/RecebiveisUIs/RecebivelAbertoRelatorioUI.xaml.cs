@@ -74,6 +74,8 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisUIs{
             // The orders offered; fillTipoRel narrows them to the kind's and picks its default.
             foreach (var ordem in Enum.GetValues(typeof(RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO)).Cast<RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO>().Distinct())
                 cbOrdem.Items.Add(new ItemCombobox { Text = ordem.toStringDescription(), Value = ordem.toInt().ToString() });
+            // The receivable's type (Recebiveis_LancUI's list); installments first.
+            cbTipo.SelectedIndex = 0;
 
             fillTipoRel();
 
@@ -87,6 +89,7 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisUIs{
             cbCartao.fillFrom_filtroCartao();
 
             // All installment types start checked. Printing throws if the checked list is null.
+            cbParcelamento.fillByCharEnum<TipoContaEnumerator>(true);
             cbParcelamento.SelectAllItems();
 
             selGrupoMalaDireta = Grupo_Mala_DiretaBLL.listAll();

@@ -71,6 +71,22 @@ namespace BLL.Reports.FinanceiroRelatorioBLL.RecebivelRelatorioBLL
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.FinanceiroContaDR.PlanoConta1DR.Ide), System.Data.SqlDbType.UniqueIdentifier, parameter.PlanoConta.Ide));
             }
 
+            // Filial
+            if (parameter.ReportBase.Filial.Codigo.isNotZero())
+            {
+                db.where += " AND " + SqlFilter.equal(() => db.tbl.FinanceiroContaDR.Filial__Codigo);
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.FinanceiroContaDR.Filial__Codigo), System.Data.SqlDbType.Int, parameter.ReportBase.Filial.Codigo));
+            }
+
+            // A receipt that settled several accounts of a category is linked to each of them: it is
+            // summed once, with the first of them (by Ide) that the report keeps.
+            var conta = db.tbl.FinanceiroContaDR;
+            var link = db.tbl.FinanceiroCaixaDR.FinanceiroCaixaLinkDR;
+            var outraConta = $" AND NOT EXISTS (SELECT 1 FROM {link.TABLE_NAME} AS {SqlField.onlyTableAlias(() => link.Ide_Pai, "2")} INNER JOIN {conta.TABLE_NAME} AS {SqlField.onlyTableAlias(() => conta.Ide, "2")}"
+                + $" ON {SqlField.tableAndField(() => conta.Ide, "2")} = {SqlField.tableAndField(() => link.Ide_Pai, "2")} WHERE {SqlField.tableAndField(() => link.Ide_Filho, "2")} = {SqlField.tableAndField(() => db.tbl.FinanceiroCaixaDR.Ide)}"
+                + $" AND {SqlField.tableAndField(() => conta.Ide, "2")} < {SqlField.tableAndField(() => conta.Ide)} AND {SqlField.tableAndField(() => conta.Plano_Conta__Codigo, "2")} = {SqlField.tableAndField(() => conta.Plano_Conta__Codigo)}"
+                + $" AND {SqlField.tableAndField(() => conta.Tipo, "2")} = {SqlField.tableAndField(() => conta.Tipo)} AND {SqlField.tableAndField(() => conta.Status, "2")} <> {SqlFilter.get(() => conta.Status)}";
+
             // Tipo Parcelamento (Entrada e/ou Parcelas)
             if (parameter.Tipo.Equals(Entity.Financeiro_Conta.TIPO.RECEBIMENTO.toString()))
             {
@@ -78,7 +94,9 @@ namespace BLL.Reports.FinanceiroRelatorioBLL.RecebivelRelatorioBLL
                 // TiposParcelamento is ignored. The values are written into the SQL text rather
                 // than passed as parameters.
                 db.where += " AND " + SqlFilter.inForString(() => db.tbl.FinanceiroContaDR.Tipo_Conta, parameter.TiposParcelamento);
+                outraConta += " AND " + SqlFilter.inForString(() => conta.Tipo_Conta, parameter.TiposParcelamento, "2");
             }
+            db.where += outraConta + ")";
 
             // Grouping by code and name together gives one row per category and day. Example: two
             // receipts of 50 in cash on the same day in the same category become one row with
