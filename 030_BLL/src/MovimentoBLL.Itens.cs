@@ -399,7 +399,8 @@ namespace BLL
             bool atualizar = !movimento.Contagem_Comportamento.Equals(TIPO_CONTAGEM.INCREMENTAR.toString());
 
             var salvas = Movimento_ProdutoBLL.listByMovimentoForContagem(movimento.Ide);
-            movimento.Produtos = salvas.Concat(movimento.Produtos.Where(i => !salvas.Exists(s => s.Ide.Equals(i.Ide)))).ToList();
+            var idesSalvas = new HashSet<Guid>(salvas.Select(i => i.Ide));
+            movimento.Produtos = salvas.Concat(movimento.Produtos.Where(i => !idesSalvas.Contains(i.Ide))).ToList();
 
             saveOnlyMovimentoWithGenSeq(movimento, true);
             var linhas = movimento.Produtos.Where(i => i.Status != Registro.Status.Apagado.toInt() && i.isEntrada()).Distinct().ToList();

@@ -72,8 +72,7 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisUIs{
             loAgrupamento = CommonBLL.convertMenuReportItensToItemCombobox(MenuModuloSub.RecebiveisAbertos);
             cbAgrupamento.ItemsSource = loAgrupamento;
             // The orders offered; fillTipoRel narrows them to the kind's and picks its default.
-            foreach (var ordem in Enum.GetValues(typeof(RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO)).Cast<RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO>().Distinct())
-                cbOrdem.Items.Add(new ItemCombobox { Text = ordem.toStringDescription(), Value = ordem.toInt().ToString() });
+            cbOrdem.fillByEnum<RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO>(orderByDescription: false);
             // The receivable's type (Recebiveis_LancUI's list); installments first.
             cbTipo.SelectedIndex = 0;
 
