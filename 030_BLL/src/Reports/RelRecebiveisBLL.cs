@@ -31,7 +31,21 @@ namespace BLL
             var lista = filtrar(list(parameter.ReportBase?.Filial, porDiaBase ? null : parameter.ReportBase?.DateRange, parameter is RecebivelAbertoPorEmissaoRelatorioParameter ? "Emissao" : "Vencimento",
                 parameter.Tipo, parameter.Situacao, parameter.Cliente, parameter.Vendedor, parameter.PlanoConta), parameter.Tipo, parameter.AdministradoraCartao,
                 parameter.TiposParcelamento, (Financeiro_Conta.FILTRO_CARTAO)parameter.TipoCartao, parameter.Cidade, parameter.BandeiraCartao)
-                .Where(i => !porDiaBase || (i.Cliente.Dia_Base >= parameter.DiaBase.StartInt && i.Cliente.Dia_Base <= parameter.DiaBase.EndInt));
+                .Where(i => !porDiaBase || (i.Cliente.Dia_Base >= parameter.DiaBase.StartInt && i.Cliente.Dia_Base <= parameter.DiaBase.EndInt))
+                // "Incluir inativos" unchecked leaves out the inactive customers' accounts; a mailing group chosen, those of customers outside it.
+                .Where(i => parameter.IncluiInativo || !i.Cliente.Inativo);
+            if ((parameter.GrupoCliente?.Codigo ?? 0).isNotZero())
+            {
+                var dbGrupo = new Cli_For_Grupo_Mala_DiretaDAL();
+                dbGrupo.where = SqlFilter.notEqual(() => dbGrupo.tbl.Status) + " AND " + SqlFilter.equal(() => dbGrupo.tbl.Grupo_Mala_Direta);
+                dbGrupo.param = new List<SqlParameter>
+                {
+                    SqlDbParameter.create(SqlFilter.get(() => dbGrupo.tbl.Status), SqlDbType.Int, Registro.Status.DELETADO.toInt()),
+                    SqlDbParameter.create(SqlFilter.get(() => dbGrupo.tbl.Grupo_Mala_Direta), SqlDbType.Int, parameter.GrupoCliente.Codigo),
+                };
+                var ides = new HashSet<Guid>(dbGrupo.list().Select(i => i.Cli_For__Ide));
+                lista = lista.Where(i => ides.Contains(i.Cli_For__Ide));
+            }
             Func<Financeiro_Conta, object> ordem = parameter.Ordem switch
             {
                 ORDEM.NOTA => i => i.Fatura,

@@ -213,9 +213,9 @@ namespace Tests.BLL.Fin
         public void the_open_receivables_kinds_order_by_their_key_then_by_the_window_order()
         {
             var sessao = FinDados.abrirCaixa(0m);
-            Cli_For cliente(string nome, int diaBase)
+            Cli_For cliente(string nome, int diaBase, bool inativo = false)
             {
-                var c = new Cli_For { Ide = Guid.NewGuid(), Codigo = FinDados.codigo(), Nome = nome, Tipo = Cli_For.TIPO.CLIENTE.toStringDescription(), Cidade = "CIDADE ABERTOS", Dia_Base = diaBase };
+                var c = new Cli_For { Ide = Guid.NewGuid(), Codigo = FinDados.codigo(), Nome = nome, Tipo = Cli_For.TIPO.CLIENTE.toStringDescription(), Cidade = "CIDADE ABERTOS", Dia_Base = diaBase, Inativo = inativo };
                 new Cli_ForDAL().save(c);
                 return c;
             }
@@ -224,13 +224,20 @@ namespace Tests.BLL.Fin
             FinDados.receber(zeca, sessao.CaixaObj, 40m, DateTime.Today.AddDays(2));
             FinDados.receber(zeca, sessao.CaixaObj, 60m, DateTime.Today.AddDays(1));
             FinDados.receber(ana, sessao.CaixaObj, 25m, DateTime.Today.AddDays(2));
+            // An inactive customer's account, listed only with "Incluir inativos"; Ana in a mailing group.
+            FinDados.receber(cliente("BETO INATIVO", 12, inativo: true), sessao.CaixaObj, 15m, DateTime.Today.AddDays(1));
+            var grupo = new Grupo_Mala_Direta { Codigo = Grupo_Mala_DiretaBLL.nextCodigo(), Nome = "GRUPO ABERTOS" };
+            Grupo_Mala_DiretaBLL.saveTransaction(grupo);
+            Cli_For_Grupo_Mala_DiretaBLL.save(new Cli_For_Grupo_Mala_Direta { Cli_For__Ide = ana.Ide, Cli_For = ana.Codigo, Grupo_Mala_DiretaObj = grupo });
 
-            // RecebivelAbertoRelatorioUI.callPorVencimento, callPorCliente, callPorDiaBase (today to today, the base days) and callPorClienteResumido, for the customers' city, the window's type and installment kinds.
-            List<Financeiro_Conta> aberto(Type tipo, RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO ordem, int dias = 10)
+            // RecebivelAbertoRelatorioUI.callPorVencimento, callPorCliente (no group chosen, or the group), callPorDiaBase (today to today, the base days) and callPorClienteResumido,
+            // for the customers' city, the window's type and installment kinds.
+            List<Financeiro_Conta> aberto(Type tipo, RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO ordem, int dias = 10, bool inativos = false, Grupo_Mala_Direta grupoCliente = null)
             {
                 var p = (RecebivelAbertoRelatorioParameter)Activator.CreateInstance(tipo, Login.get.Filial, new DateRangeVr(DateTime.Today, DateTime.Today.AddDays(dias)), new Funcionario(),
-                    new AdministradoraCartao(), Financeiro_Conta.SITUACAO.ABERTA.toStringDescription(), 0, "P", parcelamentos, 0, false, new PlanoConta1(), ordem, new Cidades { Cidade = "CIDADE ABERTOS" }, new Cli_For(), new BandeiraCartao());
+                    new AdministradoraCartao(), Financeiro_Conta.SITUACAO.ABERTA.toStringDescription(), 0, "P", parcelamentos, 0, inativos, new PlanoConta1(), ordem, new Cidades { Cidade = "CIDADE ABERTOS" }, new Cli_For(), new BandeiraCartao());
                 p.DiaBase = new IntRangeVr(5, 15);
+                if (tipo == typeof(RecebivelAbertoPorClienteRelatorioParameter)) p.GrupoCliente = grupoCliente;
                 return RelRecebiveisBLL.listAberto(p);
             }
             Assert.Equal(new[] { 60m, 25m, 40m }, aberto(typeof(RecebivelAbertoPorVencimentoRelatorioParameter), RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO.NOME).Select(i => i.Valor));
@@ -238,6 +245,8 @@ namespace Tests.BLL.Fin
             Assert.Equal(new[] { 60m, 40m }, aberto(typeof(RecebivelAbertoPorDiaBaseRelatorioParameter), RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO.DATA_VENCIMENTO, 0).Select(i => i.Valor));
             var resumo = RelRecebiveisBLL.porCliente(aberto(typeof(RecebivelAbertoPorClienteResumidoRelatorioParameter), RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO.CODIGO), i => i.Valor);
             Assert.Equal(new[] { (ana, 1, 25m), (zeca, 2, 100m) }.OrderBy(i => i.Item1.Codigo).Select(i => (i.Item1.Nome, i.Item2, i.Item3)), resumo.Select(i => (i.Cliente, i.Quantidade, i.Valor)));
+            Assert.Equal(new[] { 15m, 60m, 25m, 40m }, aberto(typeof(RecebivelAbertoPorVencimentoRelatorioParameter), RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO.NOME, inativos: true).Select(i => i.Valor));
+            Assert.Equal(new[] { 25m }, aberto(typeof(RecebivelAbertoPorClienteRelatorioParameter), RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO.NOME, grupoCliente: grupo).Select(i => i.Valor));
         }
     }
 }

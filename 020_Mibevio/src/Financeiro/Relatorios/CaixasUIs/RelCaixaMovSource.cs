@@ -7,7 +7,8 @@ namespace MibeVio.Financeiro.Relatorios.CaixasUIs
     /// <summary>
     /// The cash movement report: the plain list layout of the movements (date, type, description
     /// and the amount of each payment form), with the branch, register, period and closing
-    /// balances that RelCaixaMovUIResult sets as parameters printed in its header.
+    /// balances that RelCaixaMovUIResult sets as parameters printed in its header, each balance
+    /// under its caption (the register windows' "Saldo final" and payment labels).
     /// </summary>
     public class RelCaixaMovSource : EstoqueListaRelatorioSource
     {
@@ -18,14 +19,16 @@ namespace MibeVio.Financeiro.Relatorios.CaixasUIs
             ("Data", "Data"), ("Tipo_Movimentacao", "Tipo"), ("Descricao", "Descrição"), ("Dinheiro", "Dinheiro"), ("Cheque", "Cheque"),
             ("Cartao", "Cartão"), ("Pix", "Pix"), ("Outros", "Outros"))
         {
-            foreach (var nome in new[] { "Filial", "Caixa", "Data", "DataFN", "SaldoFinal_Dinheiro", "SaldoFinal_Cheque", "SaldoFinal_Cartao",
-                "SaldoFinal_CartaoCredito", "SaldoFinal_CartaoDebito", "SaldoFinalCartaoVoucher", "SaldoFinal_Parcelado", "SaldoFinalContaBancaria",
-                "SaldoFinal_Outros", "SaldoFinalPix" })
+            foreach (var (nome, legenda) in new[] { ("Filial", null), ("Caixa", null), ("Data", null), ("DataFN", null), ("SaldoFinal_Dinheiro", "Dinheiro:"), ("SaldoFinal_Cheque", "Cheque:"),
+                ("SaldoFinal_Cartao", "Cartão:"), ("SaldoFinal_CartaoCredito", "Cartão Crédito:"), ("SaldoFinal_CartaoDebito", "Cartão Débito:"), ("SaldoFinalCartaoVoucher", "Cartão Voucher:"),
+                ("SaldoFinal_Parcelado", "Parcelado:"), ("SaldoFinalContaBancaria", "Conta Bancária:"), ("SaldoFinal_Outros", "Outros:"), ("SaldoFinalPix", "Pix:") })
             {
                 Parameters.Add(new Parameter { Name = nome, Description = nome, Type = typeof(object) });
                 var label = nome == "DataFN" ? lblDataFinalValue : new XRLabel();
                 label.ExpressionBindings.Add(new ExpressionBinding("BeforePrint", "Text", "[Parameters." + nome + "]"));
                 if (nome == "DataFN") addCabecalho(lblDataFinalLabel);
+                if (nome == "SaldoFinal_Dinheiro") addCabecalho(new XRLabel { Text = "Saldo final" });
+                if (legenda != null) addCabecalho(new XRLabel { Text = legenda });
                 addCabecalho(label);
             }
         }

@@ -116,10 +116,9 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisUIs{
         /// </summary>
         private void validForm(){
             if(selFilial.Codigo.isZero()) throw new ExceptionFP("Filial é obrigatório.");
-            // Only the Dia Base report (value "D") is checked against the base-day spin edits;
-            // every other report type requires both dates instead. A null selection falls back to
-            // an empty item, so validation takes the date branch.
-            if(((ItemCombobox)(cbAgrupamento.SelectedItem ?? new ItemCombobox())).Value.Equals("D")){
+            // Only the Dia Base report is checked against the base-day spin edits; every other
+            // report type requires both dates instead. A null selection takes the date branch.
+            if(cbAgrupamento.getIntValue(false) == MenuReportItem.RecebiveisAbertoPorDiaBase.Codigo){
                 if(txtDiaBaseIN.getIntValue().isZero()) throw new ExceptionFP("Dia Base inicial é obrigatório");
                 if(txtDiaBaseFN.getIntValue().isZero()) throw new ExceptionFP("Dia Base final é obrigatório");
                 if(txtDiaBaseIN.getIntValue() > txtDiaBaseFN.getIntValue()) throw new ExceptionFP("Dia Base inicial maior que o final");
