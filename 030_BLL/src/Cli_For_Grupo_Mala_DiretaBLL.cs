@@ -4,6 +4,7 @@ using Entity;
 using Entity.Enumerators;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Util.Enumerators;
 using Util.Exceptions;
 using Util.Extensions;
@@ -186,6 +187,21 @@ namespace BLL
             }
 
             return list;
+        }
+
+        /// <summary>
+        /// The Ides of the customers linked to the group by links not marked DELETADO.
+        /// </summary>
+        public static HashSet<Guid> listClientes(int grupo)
+        {
+            Cli_For_Grupo_Mala_DiretaDAL db = new Cli_For_Grupo_Mala_DiretaDAL();
+            db.where = SqlFilter.notEqual(() => db.tbl.Status) + " AND " + SqlFilter.equal(() => db.tbl.Grupo_Mala_Direta);
+            db.param = new List<System.Data.SqlClient.SqlParameter>()
+            {
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, Registro.Status.DELETADO.toInt()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Grupo_Mala_Direta), System.Data.SqlDbType.Int, grupo),
+            };
+            return new HashSet<Guid>(db.list().Select(i => i.Cli_For__Ide));
         }
     }
 }

@@ -73,14 +73,7 @@ namespace BLL.Reports.CrmRelatorioBLL.CadastroClienteRelatorioBLL
             IEnumerable<Cli_For> lista = db.list();
             if (grupo != null && grupo.Codigo.isNotZero())
             {
-                var dbGrupo = new Cli_For_Grupo_Mala_DiretaDAL();
-                dbGrupo.where = SqlFilter.notEqual(() => dbGrupo.tbl.Status) + " AND " + SqlFilter.equal(() => dbGrupo.tbl.Grupo_Mala_Direta);
-                dbGrupo.param = new List<SqlParameter>
-                {
-                    SqlDbParameter.create(SqlFilter.get(() => dbGrupo.tbl.Status), SqlDbType.Int, Registro.Status.DELETADO.toInt()),
-                    SqlDbParameter.create(SqlFilter.get(() => dbGrupo.tbl.Grupo_Mala_Direta), SqlDbType.Int, grupo.Codigo),
-                };
-                var ides = new HashSet<Guid>(dbGrupo.list().Select(i => i.Cli_For__Ide));
+                var ides = Cli_For_Grupo_Mala_DiretaBLL.listClientes(grupo.Codigo);
                 lista = lista.Where(i => ides.Contains(i.Ide));
             }
             if (mesNascimento.Year > 1900)

@@ -36,14 +36,7 @@ namespace BLL
                 .Where(i => parameter.IncluiInativo || !i.Cliente.Inativo);
             if ((parameter.GrupoCliente?.Codigo ?? 0).isNotZero())
             {
-                var dbGrupo = new Cli_For_Grupo_Mala_DiretaDAL();
-                dbGrupo.where = SqlFilter.notEqual(() => dbGrupo.tbl.Status) + " AND " + SqlFilter.equal(() => dbGrupo.tbl.Grupo_Mala_Direta);
-                dbGrupo.param = new List<SqlParameter>
-                {
-                    SqlDbParameter.create(SqlFilter.get(() => dbGrupo.tbl.Status), SqlDbType.Int, Registro.Status.DELETADO.toInt()),
-                    SqlDbParameter.create(SqlFilter.get(() => dbGrupo.tbl.Grupo_Mala_Direta), SqlDbType.Int, parameter.GrupoCliente.Codigo),
-                };
-                var ides = new HashSet<Guid>(dbGrupo.list().Select(i => i.Cli_For__Ide));
+                var ides = Cli_For_Grupo_Mala_DiretaBLL.listClientes(parameter.GrupoCliente.Codigo);
                 lista = lista.Where(i => ides.Contains(i.Cli_For__Ide));
             }
             Func<Financeiro_Conta, object> ordem = parameter.Ordem switch
