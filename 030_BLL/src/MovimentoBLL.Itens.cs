@@ -73,6 +73,7 @@ namespace BLL
         /// is given, with its discount (desconto_percentual holds the discount value, as the
         /// sale screens compute it) and surcharge, commission unless cobrarComissao is false,
         /// and the launch rule of tipoProcesso; added to the movement, which is recomputed.
+        /// The line takes the quantity's size (the count screen hands a shortage as negative).
         /// </summary>
         public static Movimento_Produto addOutgoingItem(Movimento movimento, Produto produto, Funcionario vendedor, decimal quantidade, TabelaPreco tabelaPreco,
             string tipoProcesso, decimal desconto_percentual = 0, bool prodSemEstoque = true, bool permiteValorZero = false, bool produtoCouvert = false,
@@ -103,7 +104,7 @@ namespace BLL
                 Tipo = tipo.toStringDescription(),
                 Movimento__Ide = movimento.Ide,
                 Produto = produto,
-                Qtde = quantidade,
+                Qtde = quantidade.toPositiveValue(),
                 Valor_Unit = unitario,
                 Vendedor = vendedor ?? movimento.Vendedor,
                 Tabela_Preco = tabelaPreco ?? movimento.TabelaPreco,
