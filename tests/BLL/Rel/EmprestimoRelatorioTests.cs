@@ -16,7 +16,7 @@ namespace Tests.BLL.Rel
     /// <summary>
     /// The loan report window (AcertoEmprestimoRelatorioUI, its Result's MakeFactory): open loans by
     /// customer, by product and their totals per product, and the measurements, over a pending
-    /// loan, a settled one and a measurement of the customer.
+    /// loan, a settled one and a measurement of the customer; and a settlement's summary print.
     /// </summary>
     [Collection("ArqID.txt")]
     public class EmprestimoRelatorioTests
@@ -24,7 +24,7 @@ namespace Tests.BLL.Rel
         [Fact]
         public void each_loan_report_lists_what_is_still_lent_and_an_empty_period_nothing()
         {
-            Tests.BLL.Core.CoreLogin.entrar(superusuario: true, filial: 6000 + new Random().Next(999));
+            var usuario = Tests.BLL.Core.CoreLogin.entrar(superusuario: true, filial: 6000 + new Random().Next(999));
             Login.get.Machine_Name = Environment.MachineName;
             Login.get.Machine_Mac = "00:11:22:33:44:55";
             Login.get.AppVersion = "1.0.0";
@@ -63,6 +63,19 @@ namespace Tests.BLL.Rel
             Assert.Equal(new[] { (cliente.Nome, 80m) }, medicoes.Select(i => (i.Pessoa__Nome, i.Valor)));
             Assert.Equal(new object[] { medicoes[0].Sequencia, medicoes[0].Data, medicoes[0].PessoaCodigoNome, 80m }, VendasPostadas.celulas(previa));
             Assert.Empty(nenhum);
+
+            // A settlement of two loans as AcertoEmprestimoUI makes it (the loans added, the sold and
+            // returned marked, the sale and the return generated) and its summary print.
+            var betoneira = MovimentoDados.produto("BETONEIRA");
+            var emprestimos = new[] { emprestar(betoneira, 10m), emprestar(MovimentoDados.produto("ANDAIME"), 5m) };
+            var acerto = new MovimentoEmprestimo();
+            MovimentoEmprestimoBLL.addMovToAcerto(acerto, emprestimos.Select(i => i.Ide).ToList());
+            acerto.ListAcertos.ForEach(i => (i.Vendido, i.Devolvido) = i.MovimentoProduto.Produto__Ide == betoneira.Ide ? (4m, 5m) : (3m, 2m));
+            MovimentoEmprestimoBLL.genMovimentoByMovEmprestimo(acerto, MovimentoDados.operacao("VENDA", "S", Operacao.TIPO.VENDA), cliente, usuario, global::Util.Tool.getDefaultDateTime());
+            MovimentoEmprestimoBLL.genMovimentoByMovEmprestimo(acerto, MovimentoDados.operacao("DEVOLUCAO", "E", Operacao.TIPO.ACERTO_EMPRESTIMO_ENTRADA), cliente, usuario, global::Util.Tool.getDefaultDateTime());
+            var resumo = (DevExpress.XtraReports.UI.XtraReport)typeof(AcertoEmprestimoRelatorioUIResult).GetMethod("resumo", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, new object[] { acerto.Ide });
+            Assert.Equal(new[] { (emprestimos[1].Sequencia, "ANDAIME", 5m, 3m, 2m, 0m), (emprestimos[0].Sequencia, "BETONEIRA", 10m, 4m, 5m, 1m) },
+                VendasPostadas.impressas(resumo).Select(i => ((int)i[0], (string)i[2], (decimal)i[3], (decimal)i[4], (decimal)i[5], (decimal)i[6])).OrderBy(i => i.Item2));
         }
     }
 }

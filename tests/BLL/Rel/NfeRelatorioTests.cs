@@ -13,7 +13,7 @@ namespace Tests.BLL.Rel
 {
     /// <summary>
     /// The NF-e report window (NFe_ReportUI): its status combo sends Todas 0, Autorizadas 1 (the
-    /// default) and Canceladas 2; the emitted notes and the notes by day, built by its result
+    /// default) and Canceladas 2; the emitted notes, the notes by day and by kind of receipt, built by its result
     /// window (NFe_ReportUI_Result), over the two posted sales, the second with an authorised NF-e and
     /// the first with a cancelled one.
     /// </summary>
@@ -49,6 +49,10 @@ namespace Tests.BLL.Rel
                 Modelo = 55, Status = status, TipoData = Movimento_NFe.TIPO_DATA_RELATORIO.Data_de_Cadastro_no_Sistema };
             Assert.Equal(new[] { 40m }, VendasPostadas.linhas(rel(diario(1)), (RelVendasPorRecebimentoDiario i) => i.movTotalFinal));
             Assert.Equal(new[] { 20m }, VendasPostadas.linhas(rel(diario(2)), (RelVendasPorRecebimentoDiario i) => i.movTotalFinal));
+            // The notes by kind of receipt (the status the window starts on): the day's figures per kind of payment.
+            var porRecebimento = VendasPostadas.impressas(VendasPostadas.report<NFe_ReportUI_Result>(new RelNfePorTipoRecebimentoParameter { Filial = d.Filial, DataRange = periodo,
+                TipoMovimento = Movimento.TIPO_MOVIMENTO.SAIDA, Modelo = 55, Status = 1, TipoData = Movimento_NFe.TIPO_DATA_RELATORIO.Data_de_Cadastro_no_Sistema }));
+            Assert.Equal(new[] { new object[] { DateTime.Today, 40m, 0m, 0m, 0m, 0m, 0m, 0m, 40m } }, porRecebimento);
         }
     }
 }

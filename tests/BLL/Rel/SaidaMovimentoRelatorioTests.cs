@@ -28,8 +28,9 @@ namespace Tests.BLL.Rel
                 return p;
             }
 
-            var porMovimento = VendasPostadas.linhas(rel(parametro(new RelMovimentoPorMovimentoParameter(MenuReportItem.AgrupadoPorMovimento, d.Filial, d.Hoje))), (Movimento i) => (i.Sequencia, i.Produtos.Count, i.Financeiro.Sum(j => j.Valor)));
-            Assert.Equal(new[] { (d.Venda1.Sequencia, 1, 20m), (d.Venda2.Sequencia, 2, 40m) }, porMovimento.OrderBy(i => i.Item2));
+            var porMovimento = VendasPostadas.impressas(VendasPostadas.report<SaidaMovimentoRelatorioUIResult>(parametro(new RelMovimentoPorMovimentoParameter(MenuReportItem.AgrupadoPorMovimento, d.Filial, d.Hoje))))
+                .Select(i => (((DateTime)i[0]).Date, (int)i[1], (string)i[2], (int)i[3], (decimal)i[4]));
+            Assert.Equal(new[] { (DateTime.Today, d.Venda1.Sequencia, "VENDEDORA ANA", 1, 20m), (DateTime.Today, d.Venda2.Sequencia, "VENDEDORA ANA", 2, 40m) }, porMovimento.OrderBy(i => i.Item4));
 
             var porProduto = VendasPostadas.linhas(rel(parametro(new RelMovimentoPorProdutoParameter(MenuReportItem.AgrupadoPorProduto, d.Filial, d.Hoje))), (RelMovimentoPorProduto i) => (i.Produto__Nome, i.Qtde, i.Valor));
             Assert.Equal(new[] { ("BOLO", 1m, 30m), ("CAFE", 1m, 10m), ("CAFE", 2m, 20m) }, porProduto.OrderBy(i => i.Item1).ThenBy(i => i.Item2));

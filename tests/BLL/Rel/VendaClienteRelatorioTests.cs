@@ -23,8 +23,9 @@ namespace Tests.BLL.Rel
         public void each_report_kind_lists_the_two_posted_sales_and_a_day_without_sales_lists_nothing()
         {
             var d = new VendasPostadas();
-            new Movimento_NFeDAL().save(new Movimento_NFe { Ide = Guid.NewGuid(), Movimento__Ide = d.Venda2.Ide, Filial = d.Filial.Codigo, Modelo = 55, Serie = 1, Numero_Nota = 77, Codigo_Status = 100,
-                Data_Emissao = DateTime.Now, Data_Autorizacao = DateTime.Now });
+            foreach (var (venda, numero) in new[] { (d.Venda1, 76), (d.Venda2, 77) })
+                new Movimento_NFeDAL().save(new Movimento_NFe { Ide = Guid.NewGuid(), Movimento__Ide = venda.Ide, Filial = d.Filial.Codigo, Modelo = 55, Serie = 1, Numero_Nota = numero, Codigo_Status = 100,
+                    Data_Emissao = DateTime.Now, Data_Autorizacao = DateTime.Now });
             var rel = (Func<object, System.Collections.IList>)VendasPostadas.relatorio<VendaClienteRelatorioUIResult>;
             var operacoes = new List<Operacao> { d.Venda };
             // The window's mailing group combo starts on its empty group.
@@ -46,9 +47,11 @@ namespace Tests.BLL.Rel
                 (RelVendaPorClienteProdutoMovimento i) => (i.Cliente__Nome, i.Sequencia, i.Qtde, i.Valor));
             Assert.Equal(new[] { ("CLIENTE A", d.Venda1.Sequencia, 2m, 20m), ("CLIENTE B", d.Venda2.Sequencia, 2m, 40m) }, porMovimento);
 
-            var notas = VendasPostadas.linhas(rel(new RelClientesPorNFParameter(d.Filial, d.Hoje) { Operacao = operacoes }),
-                (RelNfPorClientes i) => (i.Cliente__Nome, i.Movimento__Sequencia, i.Movimento__Total, i.MovimentoNFe.Numero_Nota, i.MovimentoNFe.Modelo));
-            Assert.Equal(new[] { ("CLIENTE B", d.Venda2.Sequencia, 40m, 77, 55) }, notas);
+            // Its order combo left with no item chosen.
+            var notas = VendasPostadas.impressas(VendasPostadas.report<VendaClienteRelatorioUIResult>(new RelClientesPorNFParameter(d.Filial, d.Hoje) { Operacao = operacoes, Ordem = (RelClientesPorNFParameter.ORDEM)(-1) }))
+                .Select(i => ((long)i[0], (string)i[1], ((DateTime)i[2]).Date, (int)i[3], (int)i[4], (int)i[5], (decimal)i[6]));
+            Assert.Equal(new[] { (d.ClienteA.Codigo, "CLIENTE A", DateTime.Today, d.Venda1.Sequencia, 76, 1, 20m), (d.ClienteB.Codigo, "CLIENTE B", DateTime.Today, d.Venda2.Sequencia, 77, 1, 40m) },
+                notas.OrderBy(i => i.Item5));
 
             Assert.Empty(rel(new VendaPorClienteRelatorioParameter(d.Filial, d.Ontem) { GrupoCliente = semGrupo }));
             Assert.Empty(rel(new RelVendaPorClienteProdutoParameter(d.Filial, d.Ontem)));

@@ -21,7 +21,7 @@ namespace Tests.BLL.Rel
     /// result window (VendaProdutoRelatorioUIResult.MakeFactory) builds from a list, with the
     /// parameter the window's call method fills and the list call MakeFactory makes for it, on a
     /// branch of its own with two posted sales of today (one with a discounted item, one with a
-    /// surcharged item sold under a Scanntech promotion and a cancelled item), paid in cash.
+    /// surcharged item sold under a Scanntech promotion and a cancelled item), paid in cash at two registers.
     /// </summary>
     [Collection("ArqID.txt")]
     public class VendaProdutoRelatorioTests
@@ -44,6 +44,8 @@ namespace Tests.BLL.Rel
             new Cli_ForDAL().save(cliente);
             var caixa = new Caixa { Ide = Guid.NewGuid(), Codigo = MovimentoDados.codigo(), Nome = "CAIXA RELATORIO" };
             new CaixaDAL().save(caixa);
+            var caixa2 = new Caixa { Ide = Guid.NewGuid(), Codigo = MovimentoDados.codigo(), Nome = "CAIXA DOIS" };
+            new CaixaDAL().save(caixa2);
             var dinheiro = new FormaPagamento { Ide = Guid.NewGuid(), Descricao = "DINHEIRO " + caixa.Codigo, Tipo = FormaPagamento.TIPO_FORMA_PAGAMENTO.DINHEIRO.toInt() };
             new FormaPagamentoDAL().save(dinheiro);
             var motivo = new MotivoCancelamento { Ide = Guid.NewGuid(), Codigo = MovimentoDados.codigo(), Nome = "DESISTIU" };
@@ -56,11 +58,11 @@ namespace Tests.BLL.Rel
             Movimento vender(Action<Movimento> ajustes, params (Produto produto, decimal qtde, decimal unitario)[] itens)
             {
                 var m = MovimentoDados.movimento(venda, itens);
+                m.Caixa = caixa;
                 ajustes(m);
                 m.Produtos.ForEach(i => i.Valor_Final = i.Valor_Total - i.Desc_Valor + i.Valor_Outro);
                 m.calcTotais();
                 m.Cli_For = cliente;
-                m.Caixa = caixa;
                 m.Operador = Login.get.copyUser;
                 m.Sequencia = MovimentoDados.codigo();
                 return m;
@@ -73,7 +75,7 @@ namespace Tests.BLL.Rel
                 return MovimentoBLL.efetivarSaidaTransaction(m, Movimento_Financeiro.TIPO.TROCO, false);
             }
             var venda1 = postar(vender(m => { m.Produtos[0].Desc_Valor = 2m; m.Produtos[0].MotivoCancelamento__Ide = motivo.Ide; }, (cafe, 2m, 10m)));
-            var venda2 = MovimentoBLL.saveTransaction(vender(m => { m.Produtos[0].Valor_Outro = 3m; m.Produtos[0].ProdutoPromocao__Ide = promocao.Ide; }, (bolo, 1m, 30m), (cafe, 1m, 10m)), validarEstoque: false);
+            var venda2 = MovimentoBLL.saveTransaction(vender(m => { m.Produtos[0].Valor_Outro = 3m; m.Produtos[0].ProdutoPromocao__Ide = promocao.Ide; m.Caixa = caixa2; }, (bolo, 1m, 30m), (cafe, 1m, 10m)), validarEstoque: false);
             MovimentoBLL.cancelaItemTransaction(venda2, venda2.Produtos[1], Login.get.copyUser, motivoIde: motivo.Ide);
             venda2 = postar(venda2);
             decimal final1 = venda1.Produtos[0].Valor_Final, final2 = venda2.Produtos[0].Valor_Final;
@@ -87,10 +89,12 @@ namespace Tests.BLL.Rel
             Assert.Equal(new[] { (venda1.Sequencia, 18m, "RUA C", "JOINVILLE"), (venda2.Sequencia, 33m, "RUA C", "JOINVILLE") }.OrderBy(i => i.Item1),
                 romaneio.Select(i => (i.Sequencia, i.Total, i.Endereco, i.Cidade)));
 
-            var agrupado = RelVendasPorRecebimentoBLL.listAgrupadoCaixa(new RelVendaPorRecebimentoAgrupadoParameter(filial, hoje) { Operacao = operacoes, TipoData = TipoData.Data });
-            Assert.Equal((caixa.Codigo, 51m), (Assert.Single(agrupado).Caixa.Codigo, agrupado[0].Total_Diario.Sum(i => i.Dinheiro)));
+            // Grouped by register, as the window sends it (no register or seller chosen): each register's day by kind of payment.
+            var agrupado = VendasPostadas.impressas(VendasPostadas.report<MibeVio.Comercial.RelatorioUIs.VendaProdutoRelatorioUIResult>(new RelVendaPorRecebimentoAgrupadoParameter(filial, hoje) {
+                Operacao = operacoes, Caixa = new Caixa(), Vendedor = new Funcionario(), TipoData = TipoData.Data }));
+            Assert.Equal(new[] { new object[] { "CAIXA DOIS", DateTime.Today, 33m, 0m, 0m, 0m, 0m, 0m, 0m }, new object[] { "CAIXA RELATORIO", DateTime.Today, 18m, 0m, 0m, 0m, 0m, 0m, 0m } }, agrupado.OrderBy(i => i[0]));
             var diario = RelVendasPorRecebimentoBLL.list(new RelVendasPorRecebimentoDiarioParameter(filial, hoje) { Operacao = operacoes, TipoData = TipoData.Data });
-            Assert.Equal(51m, Assert.Single(diario).Dinheiro);
+            Assert.Equal(new[] { 18m, 33m }, diario.Select(i => i.Dinheiro).OrderBy(i => i));
 
             var totalizador = RelTotalizadorVendasBLL.list(new RelTotalizadorVendaParameter(filial, hoje) { Operacao = operacoes, TipoData = TipoData.Data, ExibirEstoque = true });
             Assert.Equal(new[] { ("BOLO", 1m, 33m), ("CAFE", 2m, 18m) }, totalizador.Select(i => (i.Produto.Nome, i.Qtde, i.Total)).OrderBy(i => i.Item1));

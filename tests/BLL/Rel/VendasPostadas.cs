@@ -103,20 +103,23 @@ namespace Tests.BLL.Rel
         /// <summary>
         /// A list preview as it is laid out: its title lines one under another, a header row over
         /// the detail's one row of cells (a table row sets its cells side by side), none showing a
-        /// type name; what the cells show for the first row.
+        /// type name; what the cells show for row n (the first by default).
         /// </summary>
-        public static List<object> celulas(XtraReport report)
+        public static List<object> celulas(XtraReport report, int n = 0)
         {
             var linha = Assert.IsType<XRTable>(Assert.Single(report.Bands.OfType<DetailBand>().Single().Controls)).Rows.Single();
             var cabecalho = report.Bands.OfType<PageHeaderBand>().Single().Controls.OfType<XRTable>().Single().Rows.Single();
             Assert.Equal(linha.Cells.Count, cabecalho.Cells.Count(i => !string.IsNullOrEmpty(i.Text)));
             var titulo = report.Bands.OfType<ReportHeaderBand>().Single().Controls;
             Assert.Equal(titulo.Count, titulo.Select(i => i.TopF).Distinct().Count());
-            object primeira = ((IList)report.DataSource)[0];
-            var valores = linha.Cells.Select(c => c.ExpressionBindings.Single().Expression.Trim('[', ']').Split('.').Aggregate(primeira, (o, p) => o.GetType().GetProperty(p).GetValue(o))).ToList();
+            object item = ((IList)report.DataSource)[n];
+            var valores = linha.Cells.Select(c => c.ExpressionBindings.Single().Expression.Trim('[', ']').Split('.').Aggregate(item, (o, p) => o.GetType().GetProperty(p).GetValue(o))).ToList();
             Assert.DoesNotContain(valores, v => v != null && v.ToString() == v.GetType().ToString());
             return valores;
         }
+
+        /// <summary>What the cells show for every row the preview prints.</summary>
+        public static List<object[]> impressas(XtraReport report) => Enumerable.Range(0, ((IList)report.DataSource).Count).Select(n => celulas(report, n).ToArray()).ToList();
 
         /// <summary>The rows as tuples of what the test reads of them.</summary>
         public static List<R> linhas<L, R>(IList lista, Func<L, R> campos)

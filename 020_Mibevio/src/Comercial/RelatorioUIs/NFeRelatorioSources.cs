@@ -1,3 +1,4 @@
+using System.Linq;
 using BLL;
 using BLL.Reports;
 using BLL.Reports.ComercialRelatorioBLL.DfeRelatorioBLL;
@@ -11,7 +12,8 @@ namespace MibeVio.Comercial.RelatorioUIs
     public class RelVendasPorRecebimentoAgrupadoPorCaixaSource : RelatorioListaSource
     {
         public RelVendasPorRecebimentoAgrupadoPorCaixaSource(RelNfePorTipoRecebimentoParameter parameter)
-            : base("Notas fiscais por forma de recebimento", RelVendasPorRecebimentoBLL.relatNFAutorizadas(parameter)) { }
+            : base("Notas fiscais por forma de recebimento", RelVendasPorRecebimentoBLL.relatNFAutorizadas(parameter).SelectMany(i => i.Total_Diario).ToList(),
+                   "Data", "getDinheiro", "Cheque", "Cartao", "CartaoDebito", "Parcelado", "Pix", "getOutros", "Total_Dia") { }
     }
 
     /// <summary>The authorized notes of the filter day by day.</summary>

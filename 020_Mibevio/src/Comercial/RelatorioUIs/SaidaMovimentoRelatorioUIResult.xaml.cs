@@ -22,7 +22,7 @@ namespace MibeVio.Comercial.RelatorioUIs
         private XtraReport MakeFactory(ParameterReportBase parameter)
         {
             if (parameter is Entity.Parameters.Reports.Comercial.RelMovimentoPorProdutoParameter p0) return lista("Movimentos por produto", BLL.Reports.RelMovimentosPorProdutoBLL.listMovimentos(p0));
-            if (parameter is Entity.Parameters.Reports.Comercial.RelMovimentoPorMovimentoParameter p1) return lista("Movimentos agrupados por movimento", BLL.Reports.RelMovimentosBLL.listMovimentosProdutosFinanceiro(p1));
+            if (parameter is Entity.Parameters.Reports.Comercial.RelMovimentoPorMovimentoParameter p1) return new RelatorioListaSource("Movimentos agrupados por movimento", BLL.Reports.RelMovimentosBLL.listMovimentosProdutosFinanceiro(p1), "Data", "Sequencia", "Vendedor.Nome", "getQtde_Itens", "Total_Final");
             if (parameter is Entity.Parameters.Reports.Comercial.RelMovimentoPorProdutoResumidoParameter p2) return lista("Movimentos por produto resumido", BLL.Reports.RelMovimentosPorProdutoResumidoBLL.listMovimentoPorProdutoResumido(p2));
             throw new Util.Exceptions.ExceptionFP("Modelo do relatório não encontrado.");
         }

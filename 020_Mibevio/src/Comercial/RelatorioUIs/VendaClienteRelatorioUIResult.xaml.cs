@@ -25,7 +25,7 @@ namespace MibeVio.Comercial.RelatorioUIs
             if (parameter is Entity.Parameters.Reports.Comercial.VendaPorClienteRelatorioParameter p1) return lista("Vendas por cliente", BLL.Reports.VendaPorClienteRelatorioBLL.list(p1));
             if (parameter is Entity.Parameters.Reports.Comercial.RelVendaPorClienteProdutoParameter p2) return lista("Vendas por cliente e produto", BLL.Reports.RelVendaPorClienteProdutoMovimentoBLL.listPorProduto(p2));
             if (parameter is Entity.Parameters.Reports.Comercial.RelVendaPorClienteMovimentoParameter p3) return lista("Vendas por cliente e movimento", BLL.Reports.RelVendaPorClienteProdutoMovimentoBLL.listPorMovimento(p3));
-            if (parameter is Entity.Parameters.Reports.Comercial.RelClientesPorNFParameter p4) return lista("NF por clientes", BLL.Reports.RelNfPorClientesBLL.list(p4));
+            if (parameter is Entity.Parameters.Reports.Comercial.RelClientesPorNFParameter p4) return new RelatorioListaSource("NF por clientes", BLL.Reports.RelNfPorClientesBLL.list(p4), "Cliente__Codigo", "Cliente__Nome", "Movimento__Data", "Movimento__Sequencia", "MovimentoNFe.Numero_Nota", "MovimentoNFe.Serie", "Movimento__Total");
             throw new Util.Exceptions.ExceptionFP("Modelo do relatório não encontrado.");
         }
 

@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Linq;
 using DevExpress.Xpf.Core;
 using DevExpress.XtraReports.UI;
 using Entity.Parameters.Reports;
@@ -28,7 +29,7 @@ namespace MibeVio.Comercial.RelatorioUIs
             if (parameter is Entity.Parameter.RelatorioParameter.ComercialParameter.VendaPorPeriodoParameter.VendaPorPeriodoRelatorioParameter p3) return lista("Vendas por período", BLL.Reports.ComercialRelatorioBLL.VendaPorPeriodoRelatorioBLL.VendaPorPeriodoRelatorioBLL.fillList(p3));
             if (parameter is Entity.Parameter.RelatorioParameter.ComercialParameter.VendaPorProdutoParameter.VendaProdutoCombinadoParameter p4) return lista("Produtos combinados", BLL.Reports.ComercialRelatorioBLL.VendaPorProdutoRelatorioBLL.VendaProdutoCombinadoRelatorioBLL.listCombinadosComKit(p4));
             if (parameter is RelVendasRomaneioParameter p5) return lista("Romaneio de compra", BLL.Reports.RelVendasRomaneioCompraBLL.list(p5));
-            if (parameter is RelVendaPorRecebimentoAgrupadoParameter p6) return lista("Vendas por tipo de recebimento agrupado", BLL.Reports.RelVendasPorRecebimentoBLL.listAgrupadoCaixa(p6));
+            if (parameter is RelVendaPorRecebimentoAgrupadoParameter p6) return new RelatorioListaSource("Vendas por tipo de recebimento agrupado", BLL.Reports.RelVendasPorRecebimentoBLL.listAgrupadoCaixa(p6).SelectMany(i => i.Total_Diario).ToList(), "Caixa.Nome", "Data", "getDinheiro", "Cheque", "Cartao", "CartaoDebito", "Parcelado", "Pix", "getOutros");
             if (parameter is RelVendasPorRecebimentoDiarioParameter p7) return new VendaProdutoRelatorioUISourcePorRecebimento(p7);
             if (parameter is RelTotalizadorVendaParameter p8) return lista("Totalizador de vendas", BLL.Reports.RelTotalizadorVendasBLL.list(p8));
             if (parameter is RelVendasDiariasPorDescontoParameter p9) return lista("Vendas diárias com desconto", BLL.Reports.RelVendasPorDescontoBLL.listDiario(p9));

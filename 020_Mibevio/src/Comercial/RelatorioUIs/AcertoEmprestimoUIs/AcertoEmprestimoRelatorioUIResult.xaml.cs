@@ -1,4 +1,3 @@
-using System.Collections;
 using DevExpress.Xpf.Core;
 using DevExpress.XtraReports.UI;
 using Entity.Parameters.Reports;
@@ -26,8 +25,7 @@ namespace MibeVio.Comercial.RelatorioUIs.AcertoEmprestimoUIs
         public AcertoEmprestimoRelatorioUIResult(System.Guid ideMovimentoEmprestimo)
         {
             InitializeComponent();
-            var emprestimo = BLL.MovimentoEmprestimoBLL.get(ideMovimentoEmprestimo);
-            var report = lista("Resumo do empréstimo", new System.Collections.Generic.List<Entity.MovimentoEmprestimo> { emprestimo });
+            var report = resumo(ideMovimentoEmprestimo);
             report.CreateDocument();
             DocumentPreview.DocumentSource = report;
         }
@@ -41,6 +39,7 @@ namespace MibeVio.Comercial.RelatorioUIs.AcertoEmprestimoUIs
             throw new Util.Exceptions.ExceptionFP("Modelo do relatório não encontrado.");
         }
 
-        private static XtraReport lista(string titulo, IList dados) => new RelatorioListaSource(titulo, dados);
+        private static XtraReport resumo(System.Guid ideMovimentoEmprestimo) => new RelatorioListaSource("Resumo do empréstimo", BLL.MovimentoEmprestimoBLL.get(ideMovimentoEmprestimo).ListAcertos,
+            "Movimento.Sequencia", "MovimentoProduto.Produto.getCodigo", "MovimentoProduto.Produto.getNome", "getQtde", "Vendido", "Devolvido", "TotalPendente");
     }
 }
