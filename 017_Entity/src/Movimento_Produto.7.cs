@@ -386,7 +386,7 @@ namespace Entity
             [System.ComponentModel.Description("E")] ENTRADA_DESEMISSAO_CUPOM = ENTRADA,
             [System.ComponentModel.Description("S")] MovDEstoqueSaida = SAIDA,
             [System.ComponentModel.Description("E")] Pedido = ENTRADA,
-            [System.ComponentModel.Description("E")] ProdutoNaoCadastrado = ENTRADA,
+            [System.ComponentModel.Description("ProdutoNaoCadastrado")] ProdutoNaoCadastrado = 1014,
             [System.ComponentModel.Description("S")] ORDEM_SERVICO = SAIDA,
             [System.ComponentModel.Description("S")] VENDA_ENTREGA = SAIDA,
             [System.ComponentModel.Description("S")] P_SAIDA = SAIDA,

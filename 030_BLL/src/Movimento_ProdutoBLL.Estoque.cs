@@ -89,20 +89,24 @@ namespace BLL
         }
 
         /// <summary>
-        /// The line of the movement with the given number (not deleted), without its joins; an
+        /// The line of the movement with the given number (not deleted nor removed: a removed
+        /// line keeps the number the lines after it move up to), without its joins, as the
+        /// movement holds it when it does (so that removing it cancels the line it holds); an
         /// empty line when there is none.
         /// </summary>
         public static Movimento_Produto getByMovimentoOnlyMovimento_Produto(Movimento movimento, int linha)
         {
             var db = new Movimento_ProdutoDAL();
-            db.where = $"{SqlFilter.equal(() => db.tbl.Movimento__Ide)} AND {SqlFilter.equal(() => db.tbl.Linha)} AND {SqlFilter.notEqual(() => db.tbl.Status)}";
+            db.where = $"{SqlFilter.equal(() => db.tbl.Movimento__Ide)} AND {SqlFilter.equal(() => db.tbl.Linha)} AND {SqlFilter.notEqual(() => db.tbl.Status)} AND {SqlFilter.notEqual(() => db.tbl.Tipo)}";
             db.param = new List<SqlParameter>
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento__Ide), SqlDbType.UniqueIdentifier, movimento.Ide),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Linha), SqlDbType.Int, linha),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Apagado.toInt())
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Apagado.toInt()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo), SqlDbType.VarChar, Movimento_Produto.TIPO.CANCELAMENTO_ITEM.toStringDescription())
             };
-            return db.get() ?? new Movimento_Produto();
+            var item = db.get() ?? new Movimento_Produto();
+            return movimento.Produtos.Find(i => i.Ide.Equals(item.Ide)) ?? item;
         }
 
         /// <summary>

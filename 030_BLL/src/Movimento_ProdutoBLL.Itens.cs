@@ -328,11 +328,22 @@ namespace BLL
             return (int)db.execScalarDecimalJoin();
         }
 
-        /// <summary>The number of the movement's lines (only the live ones unless todos is set).</summary>
+        /// <summary>
+        /// The number of the movement's lines, those saved on it (not deleted) and those it holds
+        /// (only the live ones unless apenasAtivos is false); a count reopened from its search holds none.
+        /// </summary>
         public static int getTotalLinhas(Movimento movimento, bool apenasAtivos = true)
         {
             var itens = apenasAtivos ? movimento.Produtos.Where(i => i.Status != Registro.Status.Apagado.toInt()) : movimento.Produtos;
-            return itens.Any() ? itens.Max(i => i.Linha) : 0;
+            var db = new Movimento_ProdutoDAL();
+            db.field = $"MAX({SqlField.tableAndField(() => db.tbl.Linha)})";
+            db.where = $"{SqlFilter.equal(() => db.tbl.Movimento__Ide)} AND {SqlFilter.notEqual(() => db.tbl.Status)}";
+            db.param = new List<SqlParameter>
+            {
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento__Ide), SqlDbType.UniqueIdentifier, movimento.Ide),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Apagado.toInt())
+            };
+            return Math.Max((int)db.execScalarDecimal(), itens.Any() ? itens.Max(i => i.Linha) : 0);
         }
 
         #endregion

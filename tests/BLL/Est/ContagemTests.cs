@@ -43,19 +43,24 @@ namespace Tests.BLL.Est
 
         static decimal estoque(Produto p) => Estoque_AtualBLL.get(Login.get.Filial.Codigo, p).Qtde;
 
+        /// <summary>
+        /// A 1, B 2 and D 3 counted (stock 6 each); reopened from the search (without its lines),
+        /// then Efetivar, which first checks (validEfetivar) that the count has lines: posted.
+        /// </summary>
         [Fact]
         public void a_count_reopened_from_the_search_posts_its_lines()
         {
             entrar();
-            var arroz = produto("ARROZ", 12m);
-            var tabela = new TabelaPreco { Ide = Guid.NewGuid(), Nome = "VAREJO" };
+            Produto a = produto("A", 6m), b = produto("B", 6m), d = produto("D", 6m);
 
             var contagem = MovimentoBLL.newContagem(Movimento.TIPO_CONTAGEM.ATUALIZAR.toString());
-            MovimentoBLL.addInventoryItem(contagem, arroz, 7m, Movimento.TIPO_ATUALIZACAO_ITEM.ATUALIZAR, tabela);
+            foreach (var (p, qtde) in new[] { (a, 1m), (b, 2m), (d, 3m) })
+                MovimentoBLL.addInventoryItem(contagem, p, qtde, Movimento.TIPO_ATUALIZACAO_ITEM.ATUALIZAR, new TabelaPreco());
             var reaberta = MovimentoBLL.getMovimentoByContagemEstoque(contagem.Ide);
+            Assert.NotEqual(0, Movimento_ProdutoBLL.getTotalLinhas(reaberta));
             MovimentoBLL.efetivarContagemTransaction(reaberta);
 
-            Assert.Equal(7m, estoque(arroz));
+            Assert.Equal((1m, 2m, 3m), (estoque(a), estoque(b), estoque(d)));
             Assert.True(MovimentoBLL.getMovimentoByContagemEstoque(contagem.Ide).isEfetivado());
         }
 
@@ -89,9 +94,11 @@ namespace Tests.BLL.Est
         }
 
         /// <summary>
-        /// A 3, B 4, D 5, E 9 and F 9 typed (each line saved as it is typed), E's and F's lines
-        /// removed, F typed again as 2, then Salvar while the grid's page holds A and B (as
-        /// Contagem_EstoqueUI put that page into the count), then posted: A, B, D and F as counted, E as it was.
+        /// A 3, B 4, D 5, E 9 and F 9 typed (each line saved as it is typed); twice, line 4 removed
+        /// as Contagem_EstoqueUI removes a line and F typed 2 with "Incrementar" (E's line, F's moved
+        /// up to 4 and counted 11; then F's line, F typed again counts 2); then Salvar while the
+        /// grid's page holds A and B (as Contagem_EstoqueUI put that page into the count), then
+        /// posted: A, B, D and F as counted, E as it was.
         /// </summary>
         [Fact]
         public void a_count_saved_from_a_page_of_its_grid_posts_all_its_lines()
@@ -101,13 +108,14 @@ namespace Tests.BLL.Est
             var contagem = MovimentoBLL.newContagem(Movimento.TIPO_CONTAGEM.ATUALIZAR.toString());
             foreach (var (p, qtde) in new[] { (a, 3m), (b, 4m), (d, 5m), (e, 9m), (f, 9m) })
                 MovimentoBLL.addInventoryItem(contagem, p, qtde, Movimento.TIPO_ATUALIZACAO_ITEM.ATUALIZAR, new TabelaPreco());
-            // E's and F's lines removed.
-            foreach (int linha in new[] { 4, 5 })
-                MovimentoBLL.cancelaItemTransaction(contagem, Movimento_ProdutoBLL.getByMovimentoOnlyMovimento_Produto(contagem, linha), Login.get.copyUser, Tela.Contagem_Estoque, true);
-            // Salvar: the count holds its saved lines; F typed again; then a page of the grid.
+            foreach (int linha in new[] { 4, 4 })
+            {
+                var mp = Movimento_ProdutoBLL.getByMovimentoOnlyMovimento_Produto(contagem, linha);
+                if (!mp.Ide.isEmpty() && mp.Tipo != Movimento_Produto.TIPO.ProdutoNaoCadastrado.toStringDescription())
+                    MovimentoBLL.cancelaItemTransaction(contagem, mp, Login.get.copyUser, Tela.Contagem_Estoque, true);
+                MovimentoBLL.addInventoryItem(contagem, f, 2m, Movimento.TIPO_ATUALIZACAO_ITEM.INCREMENTAR, new TabelaPreco());
+            }
             contagem = MovimentoBLL.saveOnlyMovimentoWithGenSeq(contagem, false);
-            contagem.Produtos = Movimento_ProdutoBLL.listByMovimentoForContagem(contagem.Ide);
-            MovimentoBLL.addInventoryItem(contagem, f, 2m, Movimento.TIPO_ATUALIZACAO_ITEM.ATUALIZAR, new TabelaPreco());
             contagem.Produtos = Movimento_ProdutoBLL.listByMovimentoForContagem(contagem.Ide, 0, 2);
             MovimentoBLL.efetivarContagemTransaction(contagem);
 

@@ -945,9 +945,10 @@ namespace MibeVio.Estoque.Contagem_EstoqueUIs
                             {
                                 // Items of type ProdutoNaoCadastrado are only dropped from the
                                 // grid list. Only registered products go through the cancelling
-                                // transaction.
+                                // transaction, on the line the count holds, so that a product typed
+                                // again takes a new line.
                                 if (!mp.Tipo.Equals(Movimento_Produto.TIPO.ProdutoNaoCadastrado.toStringDescription()))
-                                    MovimentoBLL.cancelaItemTransaction(selMov, mp, Login.get.copyUser, Tela.Contagem_Estoque, true);
+                                    MovimentoBLL.cancelaItemTransaction(selMov, selMov.Produtos.Find(i => i.Ide.Equals(mp.Ide)) ?? mp, Login.get.copyUser, Tela.Contagem_Estoque, true);
                                 removeProdutoFromGrid(mp.Ide);
                             }
                         }
