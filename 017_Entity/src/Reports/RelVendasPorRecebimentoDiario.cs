@@ -39,8 +39,11 @@ namespace Entity.Reports
         /// </summary>
         public decimal getOutros => Outro + Credito + ContaBancaria + Credito_Troca + Credito_Devolucao;
 
-        /// <summary>The day's sales total (the movements' final totals).</summary>
-        public decimal Total_Dia => movTotalFinal;
+        /// <summary>Net cash, cheque, credit and debit cards, instalments and pix; the others are left out.</summary>
+        public decimal SubTotal => getDinheiro + Cheque + Cartao + CartaoDebito + Parcelado + Pix;
+
+        /// <summary>The day's total: the sub total and the others.</summary>
+        public decimal Total_Dia => SubTotal + getOutros;
         public string Tipo__Operacao { get; set; }
         public Caixa Caixa { get; set; }
 

@@ -124,7 +124,7 @@ namespace DevExpress.XtraReports.UI
 
     public class XRTableRowCollection : List<XRTableRow> { }
 
-    public class XRTable : XRControl
+    public class XRTable : XRControl, ISupportInitialize
     {
         public XRTableRowCollection Rows { get; } = new XRTableRowCollection();
         public void BeginInit() { }

@@ -40,7 +40,10 @@ namespace Tests.BLL.Rel
             RelNfeEmitidaParameter emitidas(int status) => new RelNfeEmitidaParameter { Filial = d.Filial, DataRange = periodo, TipoMovimento = Movimento.TIPO_MOVIMENTO.SAIDA,
                 Modelo = 55, Status = status, TipoData = Movimento_NFe.TIPO_DATA_RELATORIO.Data_de_Cadastro_no_Sistema, OrderBy = "Numero" };
 
-            Assert.Equal(new[] { d.Venda2.Sequencia }, VendasPostadas.linhas(rel(emitidas(1)), (Movimento i) => i.Sequencia));
+            // The emitted notes as the list prints them: after the date, the note's number, series, total and situation, no cell blank.
+            var autorizada = VendasPostadas.impressas(VendasPostadas.report<NFe_ReportUI_Result>(emitidas(1))).Single();
+            Assert.Equal(new object[] { 77, 1, 40m }, autorizada.Skip(1).Take(3));
+            Assert.DoesNotContain(autorizada, v => string.IsNullOrEmpty(v?.ToString()));
             Assert.Equal(new[] { d.Venda1.Sequencia }, VendasPostadas.linhas(rel(emitidas(2)), (Movimento i) => i.Sequencia));
             Assert.Equal(2, rel(emitidas(0)).Count);
 

@@ -92,9 +92,11 @@ namespace Tests.BLL.Rel
             // Grouped by register, as the window sends it (no register or seller chosen): each register's day by kind of payment.
             var agrupado = VendasPostadas.impressas(VendasPostadas.report<MibeVio.Comercial.RelatorioUIs.VendaProdutoRelatorioUIResult>(new RelVendaPorRecebimentoAgrupadoParameter(filial, hoje) {
                 Operacao = operacoes, Caixa = new Caixa(), Vendedor = new Funcionario(), TipoData = TipoData.Data }));
-            Assert.Equal(new[] { new object[] { "CAIXA DOIS", DateTime.Today, 33m, 0m, 0m, 0m, 0m, 0m, 0m }, new object[] { "CAIXA RELATORIO", DateTime.Today, 18m, 0m, 0m, 0m, 0m, 0m, 0m } }, agrupado.OrderBy(i => i[0]));
-            var diario = RelVendasPorRecebimentoBLL.list(new RelVendasPorRecebimentoDiarioParameter(filial, hoje) { Operacao = operacoes, TipoData = TipoData.Data });
-            Assert.Equal(new[] { 18m, 33m }, diario.Select(i => i.Dinheiro).OrderBy(i => i));
+            Assert.Equal(new[] { new object[] { "CAIXA DOIS", DateTime.Today, 33m, 0m, 0m, 0m, 0m, 0m, 0m, 33m }, new object[] { "CAIXA RELATORIO", DateTime.Today, 18m, 0m, 0m, 0m, 0m, 0m, 0m, 18m } }, agrupado.OrderBy(i => i[0]));
+            // By day (the first commit's layout, one line per day): the day's kinds of payment, its Sub Total, others and Total.
+            var diario = VendasPostadas.grupos(VendasPostadas.report<MibeVio.Comercial.RelatorioUIs.VendaProdutoRelatorioUIResult>(new RelVendasPorRecebimentoDiarioParameter(filial, hoje) {
+                Operacao = operacoes, Caixa = new Caixa(), Vendedor = new Funcionario(), TipoData = TipoData.Data }));
+            Assert.Equal(new[] { new object[] { DateTime.Today, 51m, 0m, 0m, 0m, 0m, 0m, 51m, 0m, 51m } }, diario);
 
             var totalizador = RelTotalizadorVendasBLL.list(new RelTotalizadorVendaParameter(filial, hoje) { Operacao = operacoes, TipoData = TipoData.Data, ExibirEstoque = true });
             Assert.Equal(new[] { ("BOLO", 1m, 33m), ("CAFE", 2m, 18m) }, totalizador.Select(i => (i.Produto.Nome, i.Qtde, i.Total)).OrderBy(i => i.Item1));

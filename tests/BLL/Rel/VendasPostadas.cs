@@ -121,6 +121,18 @@ namespace Tests.BLL.Rel
         /// <summary>What the cells show for every row the preview prints.</summary>
         public static List<object[]> impressas(XtraReport report) => Enumerable.Range(0, ((IList)report.DataSource).Count).Select(n => celulas(report, n).ToArray()).ToList();
 
+        /// <summary>
+        /// A layout that prints one line per group (its group header's fields): for each group of
+        /// rows, what the header's cells show ([F] the group's value, sumSum([F]) the group's sum).
+        /// </summary>
+        public static List<object[]> grupos(XtraReport report)
+        {
+            var banda = report.Bands.OfType<GroupHeaderBand>().Single();
+            object valor(object i, string campo) => (i.GetType().GetProperty(campo) ?? throw new MissingMemberException(i.GetType().Name, campo)).GetValue(i);
+            return ((IList)report.DataSource).Cast<object>().GroupBy(i => valor(i, banda.GroupFields.Single().FieldName)).Select(g => banda.Controls.OfType<XRTable>().Single().Rows.Single().Cells
+                .Select(c => c.ExpressionBindings.Single().Expression).Select(e => e.StartsWith("sumSum(") ? g.Sum(i => (decimal)valor(i, e.Substring(8, e.Length - 10))) : valor(g.First(), e.Trim('[', ']'))).ToArray()).ToList();
+        }
+
         /// <summary>The rows as tuples of what the test reads of them.</summary>
         public static List<R> linhas<L, R>(IList lista, Func<L, R> campos)
         {

@@ -9,7 +9,7 @@ namespace MibeVio.Comercial.SaidaUIs
     {
         public NFeReportSource(RelNfeEmitidaParameter parameter)
             : base("Notas fiscais emitidas - " + parameter.getModeloDescription(), MovimentoBLL.listNFeBySituacao(parameter),
-                   "Data", "Dados_NFe.Numero_Nota", "Dados_NFe.Serie", "Cli_For.Nome", "Total_Final", "Dados_NFe.NFe_Situacao") { }
+                   "Data", "Dados_NFe.Numero_Nota", "Dados_NFe.Serie", "Total_Final", "Dados_NFe.NFe_Situacao") { }
     }
 
     /// <summary>The service notes of the filter, one line each.</summary>
@@ -17,7 +17,7 @@ namespace MibeVio.Comercial.SaidaUIs
     {
         public NFSeReportSource(RelNfseParameter parameter)
             : base("Notas fiscais de serviço emitidas", MovimentoBLL.listNFeBySituacao(parameter),
-                   "Data", "Dados_NFe.Numero_Nota", "Cli_For.Nome", "Total_Final", "Dados_NFe.NFe_Situacao") { }
+                   "Data", "Dados_NFe.Numero_Nota", "Total_Final", "Dados_NFe.NFe_Situacao") { }
     }
 
     /// <summary>The sales of the filter's notes totalled by CFOP.</summary>
