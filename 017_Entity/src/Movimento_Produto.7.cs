@@ -240,8 +240,8 @@ namespace Entity
             A = ADICIONAL,
             [Description("A")]
             Adicional = ADICIONAL,
-            [Description("A")]
-            COMPLEMENTO_ITEM = ADICIONAL,
+            [Description("O")]
+            COMPLEMENTO_ITEM = ADICIONAL_CANCELADO,
             [Description("C")]
             Cancelado_ = CANCELADO,
             [Description("C")]
@@ -394,7 +394,7 @@ namespace Entity
             [System.ComponentModel.Description("E")] DEVOLUCAO_VENDA_XPF = ENTRADA,
             // The names the Gourmet's callers use
             B = 900,
-            ITEM_CONBINADO = 901,
+            [System.ComponentModel.Description("K")] ITEM_CONBINADO = COMBINADO,
             ITEM_OFERTADO = 902,
             [System.ComponentModel.Description("C")] CANCELAMENTO = CANCELAMENTO_ITEM,
             [System.ComponentModel.Description("K")] COMBINACAO = Combinado,

@@ -218,13 +218,15 @@ namespace BLL
             }).ToList();
 
         /// <summary>
-        /// The count screen's list with the line just counted (its quantity already applied):
-        /// the line of the same Ide replaced, or the line added at the end.
+        /// The count screen's list with a copy of the line just counted (its quantity already
+        /// applied; the screen renumbers its own rows after a removal): the line of the same Ide
+        /// replaced, or the line added at the end.
         /// </summary>
         public static List<Movimento_Produto> addMovimentoProdutoToList(List<Movimento_Produto> itens, Movimento_Produto item, decimal qtde)
         {
             var lista = itens ?? new List<Movimento_Produto>();
             int indice = lista.FindIndex(i => i.Ide.Equals(item.Ide));
+            item = (Movimento_Produto)item.NewClone();
             if (indice < 0) lista.Add(item);
             else lista[indice] = item;
             return lista;

@@ -354,6 +354,7 @@ namespace BLL
         public static Movimento_Produto addInventoryItem(Movimento movimento, Produto produto, decimal qtde, TIPO_ATUALIZACAO_ITEM tipoAtualizacao, TabelaPreco tabela = null, bool isAddLast = false)
         {
             if (movimento.isEfetivado()) throw new ExceptionFP("A contagem já está efetivada.");
+            if (produto == null || produto.Ide.isEmpty()) throw new ExceptionFP("Produto não encontrado.");
             carregarLinhasContagem(movimento);
             var linha = movimento.Produtos.FirstOrDefault(i => i.Produto.Ide.Equals(produto.Ide) && i.ProdutoGrade__Ide.Equals(produto.SelectedGrade.Ide) && i.Status != Registro.Status.Apagado.toInt() && i.isNotCancelado());
 

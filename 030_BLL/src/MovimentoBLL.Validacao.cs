@@ -134,6 +134,7 @@ namespace BLL
         /// <summary>An item can be cancelled only on a movement still open, and only once.</summary>
         public static void isValidCancelaItem(Movimento movimento, Movimento_Produto item)
         {
+            if (item.Ide.isEmpty()) throw new ExceptionFP("Linha inválida!");
             validMovimentoEfetivadoOuMesclado(movimento, true);
             Movimento_ProdutoBLL.validItemCancelado(item);
         }

@@ -106,8 +106,8 @@ namespace BLL
         }
 
         /// <summary>
-        /// The lines of a stock count with product and grade; with a price table, each product's
-        /// price in it (Produto.Preco1).
+        /// The lines of a stock count (not deleted nor removed) with product and grade; with a
+        /// price table, each product's price in it (Produto.Preco1).
         /// </summary>
         public static List<Movimento_Produto> listByMovimentoForContagem(Guid ideMovimento, Guid tabelaPreco = default(Guid))
         {
@@ -121,9 +121,10 @@ namespace BLL
                 db.join += $" {SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.ProdutoDR.ProdutoPrecoDR.TABLE_ALIAS, () => db.tbl.ProdutoDR.Ide, () => db.tbl.ProdutoDR.ProdutoPrecoDR.Produto__Ide)} AND {SqlFilter.equal(() => db.tbl.ProdutoDR.ProdutoPrecoDR.TabelaPreco__Ide)}";
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.ProdutoDR.ProdutoPrecoDR.TabelaPreco__Ide), SqlDbType.UniqueIdentifier, tabelaPreco));
             }
-            db.where = $"{SqlFilter.equal(() => db.tbl.Movimento__Ide)} AND {SqlFilter.notEqual(() => db.tbl.Status)}";
+            db.where = $"{SqlFilter.equal(() => db.tbl.Movimento__Ide)} AND {SqlFilter.notEqual(() => db.tbl.Status)} AND {SqlFilter.notEqual(() => db.tbl.Tipo)}";
             db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento__Ide), SqlDbType.UniqueIdentifier, ideMovimento));
             db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Apagado.toInt()));
+            db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo), SqlDbType.VarChar, Movimento_Produto.TIPO.CANCELAMENTO_ITEM.toStringDescription()));
             db.orderby = SqlOrderBy.ascending(() => db.tbl.Linha);
             db.skip = 0;
             db.take = int.MaxValue;
@@ -329,21 +330,25 @@ namespace BLL
         }
 
         /// <summary>
-        /// The number of the movement's lines, those saved on it (not deleted) and those it holds
-        /// (only the live ones unless apenasAtivos is false); a count reopened from its search holds none.
+        /// The highest number of the movement's entry and exit lines (not deleted unless
+        /// apenasAtivos is false; the screens number them 1..n, recalculeLinhas_Produtos): of those
+        /// it holds, or of those saved on it when it holds none (a count reopened from its search).
         /// </summary>
         public static int getTotalLinhas(Movimento movimento, bool apenasAtivos = true)
         {
-            var itens = apenasAtivos ? movimento.Produtos.Where(i => i.Status != Registro.Status.Apagado.toInt()) : movimento.Produtos;
+            var itens = movimento.ProdutosOnlyEntradaSaida.Where(i => !apenasAtivos || i.Status != Registro.Status.Apagado.toInt()).ToList();
+            if (movimento.Produtos.isNotEmpty() || movimento.Ide.isEmpty()) return itens.Any() ? itens.Max(i => i.Linha) : 0;
             var db = new Movimento_ProdutoDAL();
             db.field = $"MAX({SqlField.tableAndField(() => db.tbl.Linha)})";
-            db.where = $"{SqlFilter.equal(() => db.tbl.Movimento__Ide)} AND {SqlFilter.notEqual(() => db.tbl.Status)}";
+            db.where = $"{SqlFilter.equal(() => db.tbl.Movimento__Ide)} AND {SqlFilter.notEqual(() => db.tbl.Status)} AND ({SqlFilter.equal(() => db.tbl.Tipo)} OR {SqlFilter.equal(() => db.tbl.Tipo, aliasParameter: "S")})";
             db.param = new List<SqlParameter>
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento__Ide), SqlDbType.UniqueIdentifier, movimento.Ide),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Apagado.toInt())
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Apagado.toInt()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo), SqlDbType.VarChar, Movimento_Produto.TIPO.ENTRADA.toStringDescription()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo, aliasParameter: "S"), SqlDbType.VarChar, Movimento_Produto.TIPO.SAIDA.toStringDescription())
             };
-            return Math.Max((int)db.execScalarDecimal(), itens.Any() ? itens.Max(i => i.Linha) : 0);
+            return (int)db.execScalarDecimal();
         }
 
         #endregion
@@ -573,7 +578,7 @@ namespace BLL
                 MovimentoBLL.calcFreteItens(movimento);
                 movimento.ProdutosOnlyEntradaSaida.Where(i => i.Ide.isNotEquals(item.Ide)).ToList().ForEach(i => save(i, false));
             }
-            save(item, false);
+            MovimentoBLL.saveLight(movimento, item);
             return item;
         }
 

@@ -41,7 +41,7 @@ namespace Tests.Gourmet
         /// A delivery with the branch's fixed fee of 6.00, its drinks given 1.00 off
         /// (Desconto_PDV on the item) and their quantity changed from 2 to 3
         /// (principal.callAlterarQtdeProduto): the discount follows the quantity (1.50) and the
-        /// fee stays 6.00 on the bill: 30.00 + 19.50 - 1.50 + 6.00.
+        /// fee stays 6.00 on the bill: 30.00 + 19.50 - 1.50 + 6.00, saved so (the table reopened asks it).
         /// </summary>
         [Fact]
         public void a_quantity_change_keeps_the_delivery_fee_and_scales_the_items_discount()
@@ -59,6 +59,7 @@ namespace Tests.Gourmet
             Assert.Equal(1.50m, bebida.Desc_Valor);
             Assert.Equal(6.00m, mov.Valor_Frete);
             Assert.Equal(54.00m, mov.Total_Final);
+            Assert.Equal(54.00m, MovimentoBLL.get(mov.Ide).Total_Final);
         }
 
         /// <summary>
@@ -86,6 +87,47 @@ namespace Tests.Gourmet
 
             Assert.Equal(36.50m, mov.Total_Final);
             Assert.Equal(36.50m, MovimentoBLL.get(mov.Ide).Total_Final);
+        }
+
+        /// <summary>
+        /// The dish with a charged add-on: the next item (lancaDemaisItens) takes the next live
+        /// line (3); the dish cancelled (Venda_RapidaUI.cancelaItem) cancels its add-on as a
+        /// cancelled add-on, saved so, and the bill is the two drinks.
+        /// </summary>
+        [Fact]
+        public void an_item_with_an_add_on_numbers_the_next_line_and_cancels_the_add_on_with_it()
+        {
+            var loja = new GourmetLoja();
+            var mov = loja.abrirMesa(loja.mesa(), pessoas: 1, qtdePrato: 1, qtdeBebida: 1);
+            var prato = mov.ProdutosOnlyEntradaSaida.Single(i => i.Produto__Ide.Equals(loja.Prato.Ide));
+            var adicional = Movimento_MesaBLL.criaMovimentoProdutoAdicional(loja.Bebida, prato.Ide, Adicional.TIPO_ADICIONAL.COM.toInt(), Login.get.Garcom, mov,
+                Login.get.Gourmet.TabelaPadraoObj, 1, 0m, "", false, true, null, 0);
+            Movimento_ProdutoBLL.incluirAdicionalTransaction(mov, prato, adicional);
+
+            Assert.Equal(3, Movimento_MesaBLL.lancaDemaisItens(mov, loja.Bebida, Login.get.Garcom, Login.get.Gourmet.TabelaPadraoObj, 1, 0, 0, Login.get.Vendedor2).Linha);
+            MovimentoBLL.cancelaItemTransaction(mov, prato, Login.get.User, Tela.Cancelar_Qualquer_Item_Gourmet_Mesa, true);
+
+            Assert.DoesNotContain(adicional, mov.ProdutosNaoCancelados);
+            Assert.Equal(Movimento_Produto.TIPO.ADICIONAL_CANCELADO.toStringDescription(), MovimentoBLL.get(mov.Ide).Produtos.Single(i => i.Ide.Equals(adicional.Ide)).Tipo);
+            Assert.Equal(13.00m, MovimentoBLL.get(mov.Ide).Total_Final);
+        }
+
+        /// <summary>A combination part removed (Venda_RapidaUI.removeAdicionalKitOuCombinado) is cancelled as a combination part.</summary>
+        [Fact]
+        public void a_removed_combination_part_is_cancelled_as_a_combination_part()
+        {
+            var loja = new GourmetLoja();
+            var mesa = loja.mesa();
+            var mov = loja.abrirMesa(mesa, pessoas: 1, qtdePrato: 1, qtdeBebida: 1);
+            var prato = mov.ProdutosOnlyEntradaSaida.Single(i => i.Produto__Ide.Equals(loja.Prato.Ide));
+            var parte = Movimento_ProdutoBLL.criaMovProdCombinadoOuKit(loja.Bebida, prato, mov, Login.get.Garcom, Login.get.Gourmet.TabelaPadraoObj);
+            Movimento_ProdutoBLL.incluirCombinadoOuKitTransaction(mov, mesa, 1, prato, parte, false);
+
+            if (parte.Tipo.Equals(Movimento_Produto.TIPO.ITEM_CONBINADO.toStringDescription())) Movimento_ProdutoBLL.removeCombinado(mov, prato, parte);
+            else if (parte.Tipo.Equals(Movimento_Produto.TIPO.ITEM_KIT.toStringDescription())) Movimento_ProdutoBLL.removeKit(mov, prato, parte);
+            else Movimento_ProdutoBLL.removeAdicional(mov, prato, parte);
+
+            Assert.Equal(Movimento_Produto.TIPO.COMBINADO_CANCELADO.toStringDescription(), parte.Tipo);
         }
 
         /// <summary>

@@ -4,6 +4,7 @@ using System.Linq;
 using BLL;
 using DAL;
 using Entity;
+using Util.Exceptions;
 using Util.Extensions;
 using Xunit;
 
@@ -120,6 +121,107 @@ namespace Tests.BLL.Est
             MovimentoBLL.efetivarContagemTransaction(contagem);
 
             Assert.Equal((3m, 4m, 5m, 6m, 2m), (estoque(a), estoque(b), estoque(d), estoque(e), estoque(f)));
+        }
+
+        /// <summary>
+        /// Contagem_EstoqueUI's calls: addItem (addInventoryItem, the grid's list, callSalvar on the
+        /// first line), callRemoveProduto (a line, or 0 for all) and callEfetivarContagem.
+        /// </summary>
+        class ContagemUI
+        {
+            public Movimento selMov = MovimentoBLL.newContagem(Movimento.TIPO_CONTAGEM.ATUALIZAR.toString());
+            public List<Movimento_Produto> listMP = new List<Movimento_Produto>();
+            public bool autoRefreshList;
+
+            public void addItem(Produto p, decimal qtde)
+            {
+                var selMP = MovimentoBLL.addInventoryItem(selMov, p, qtde, Movimento.TIPO_ATUALIZACAO_ITEM.ATUALIZAR, new TabelaPreco());
+                listMP = Estoque_AtualBLL.addMovimentoProdutoToList(listMP, selMP, qtde);
+                if (selMov.Sequencia == 0)
+                {
+                    selMov = MovimentoBLL.saveOnlyMovimentoWithGenSeq(selMov, false);
+                    selMov.Produtos = Movimento_ProdutoBLL.listByMovimentoForContagem(selMov.Ide);
+                }
+            }
+
+            public void remover(int linha)
+            {
+                if (linha == 0)
+                    foreach (var mp in Movimento_ProdutoBLL.listByMovimentoForContagem(selMov.Ide))
+                    {
+                        MovimentoBLL.cancelaItemTransaction(selMov, selMov.Produtos.Find(i => i.Ide.Equals(mp.Ide)) ?? mp, Login.get.copyUser, Tela.Contagem_Estoque, true);
+                        listMP.RemoveAll(i => i.Ide.Equals(mp.Ide));
+                    }
+                else
+                {
+                    var movProduto = Movimento_ProdutoBLL.getByMovimentoOnlyMovimento_Produto(selMov, linha);
+                    if (!movProduto.Ide.isEmpty())
+                        MovimentoBLL.cancelaItemTransaction(selMov, movProduto, Login.get.copyUser, Tela.Contagem_Estoque, true);
+                    listMP.RemoveAll(i => i.Ide.Equals(movProduto.Ide));
+                    if (autoRefreshList)
+                        listMP.Where(i => i.Linha >= linha).ToList().ForEach(i => i.Linha -= 1);
+                }
+            }
+
+            public void efetivar()
+            {
+                if (Movimento_ProdutoBLL.getTotalLinhas(selMov) == 0) throw new ExceptionFP("Não existe nenhum produto lançado para esta contagem.");
+                MovimentoBLL.efetivarContagemTransaction(selMov);
+            }
+        }
+
+        /// <summary>
+        /// A 1, B 2, D 3 and E 4 counted (stock 6 each), line 2 removed, then all (line 0); F 2
+        /// typed and posted: only F counted.
+        /// </summary>
+        [Fact]
+        public void removing_all_after_a_removal_removes_every_line()
+        {
+            entrar();
+            Produto a = produto("A", 6m), b = produto("B", 6m), d = produto("D", 6m), e = produto("E", 6m), f = produto("F", 6m);
+            var ui = new ContagemUI();
+            foreach (var (p, qtde) in new[] { (a, 1m), (b, 2m), (d, 3m), (e, 4m) })
+                ui.addItem(p, qtde);
+            ui.remover(2);
+            ui.remover(0);
+            ui.addItem(f, 2m);
+            ui.efetivar();
+
+            Assert.Equal((6m, 6m, 6m, 6m, 2m), (estoque(a), estoque(b), estoque(d), estoque(e), estoque(f)));
+        }
+
+        /// <summary>
+        /// "Atualizar lista automaticamente" on: A 2, B 5, D 8, E 4 and F 7 counted, D removed;
+        /// the grid numbers the lines as saved, and F's number removes F.
+        /// </summary>
+        [Fact]
+        public void with_the_auto_refreshed_list_the_number_shown_removes_that_line()
+        {
+            entrar();
+            Produto a = produto("A", 6m), b = produto("B", 6m), d = produto("D", 6m), e = produto("E", 6m), f = produto("F", 6m);
+            var ui = new ContagemUI { autoRefreshList = true };
+            foreach (var (p, qtde) in new[] { (a, 2m), (b, 5m), (d, 8m), (e, 4m), (f, 7m) })
+                ui.addItem(p, qtde);
+            ui.remover(3);
+            Assert.Equal(new[] { 1, 2, 3, 4 }, ui.listMP.Select(i => i.Linha));
+            ui.remover(ui.listMP.Single(i => i.Produto.Ide.Equals(f.Ide)).Linha);
+            ui.efetivar();
+
+            Assert.Equal((2m, 5m, 6m, 4m, 6m), (estoque(a), estoque(b), estoque(d), estoque(e), estoque(f)));
+        }
+
+        /// <summary>A code that finds no product ("99999991", quantity 0) is refused; A 5 then posts.</summary>
+        [Fact]
+        public void an_unknown_code_is_refused_and_the_count_posts()
+        {
+            entrar();
+            Produto a = produto("A", 6m);
+            var ui = new ContagemUI();
+            Assert.Throws<ExceptionFP>(() => ui.addItem(ProdutoBLL.getAllCodigoForMovimento_OnlyProduto("99999991"), 0m));
+            ui.addItem(a, 5m);
+            ui.efetivar();
+
+            Assert.Equal(5m, estoque(a));
         }
 
         /// <summary>
