@@ -38,8 +38,8 @@ namespace Entity
             NotaCreditoUsadaNegociacao = CREDITO_CLIENTE,
             [Description("L")]
             NotaCreditoUtilizadaVenda = CREDITO_CLIENTE,
-            [Description("L")]
-            VendaCredito = CREDITO_CLIENTE,
+            [Description("V")]
+            VendaCredito = CREDITO_DE_TROCA,
             [Description("T")]
             CartaoCredito = CARTAO,
             [Description("T")]

@@ -390,7 +390,7 @@ namespace Entity
             [System.ComponentModel.Description("S")] ORDEM_SERVICO = SAIDA,
             [System.ComponentModel.Description("S")] VENDA_ENTREGA = SAIDA,
             [System.ComponentModel.Description("S")] P_SAIDA = SAIDA,
-            [System.ComponentModel.Description("E")] TROCA = ENTRADA,
+            [System.ComponentModel.Description("C")] TROCA = CANCELADO,
             [System.ComponentModel.Description("E")] DEVOLUCAO_VENDA_XPF = ENTRADA,
             // The names the Gourmet's callers use
             B = 900,

@@ -83,11 +83,13 @@ namespace BLL
         /// <summary>
         /// The change of the sale as its own entry (taken out of the cash when posted): cash
         /// change, or customer credit when the payment asked for change as credit
-        /// (GERAR_CREDITO). A change of zero adds nothing.
+        /// (GERAR_CREDITO); the posting gives it the kind the cashier chose. A change of zero
+        /// adds nothing, nor does an exchange worth more than the sale (its posting gives the
+        /// excess back).
         /// </summary>
         public static Movimento_Financeiro createTroco(Movimento movimento, decimal troco, bool saveObj)
         {
-            if (troco.isLessThanEqualToZero()) return null;
+            if (troco.isLessThanEqualToZero() || movimento.getTroca__Total_Final > movimento.Total_Final) return null;
             bool credito = trocoAtual == Movimento_Financeiro.TIPO.GERAR_CREDITO;
             var mf = new Movimento_Financeiro
             {
@@ -117,8 +119,10 @@ namespace BLL
 
         /// <summary>
         /// Posts a sale: with payments the operation asks for (nothing left to receive), the
-        /// change, the stock (verificarEstoque refuses missing stock), and the cash register
-        /// with the receivables of each payment; marks it posted in the open cash session.
+        /// change as tipoTroco chose (customer credit for GERAR_CREDITO, else cash), its
+        /// exchange (efetivarGenerateTroca), the stock (verificarEstoque refuses missing stock),
+        /// and the cash register with the receivables of each payment; marks it posted in the
+        /// open cash session.
         /// </summary>
         public static Movimento efetivarSaida(Movimento movimento, Movimento_Financeiro.TIPO tipoTroco, bool verificarEstoque = true, bool validarAdministradora = true)
         {
@@ -129,12 +133,15 @@ namespace BLL
                 throw new ExceptionFP("Existem pagamentos em cartão sem administradora ou com TEF não processado.");
 
             trocoAtual = tipoTroco;
+            foreach (var mf in movimento.FinanceiroOnlyAtivos.Where(i => i.isTroco() || i.isGerarCredito()))
+                mf.Tipo = (tipoTroco == Movimento_Financeiro.TIPO.GERAR_CREDITO ? Movimento_Financeiro.TIPO.GERAR_CREDITO : Movimento_Financeiro.TIPO.TROCO).toStringDescription();
             decimal troco = movimento.getTrocoValor();
             if (movimento.Operacao.Financeiro && troco.isGreaterThanZero() && !movimento.FinanceiroOnlyAtivos.Any(i => i.isTroco() || i.isGerarCredito()))
                 createTroco(movimento, troco, true);
 
             var caixaMov = Login.get.CaixaMov.Ide.isNotEmpty() ? Login.get.CaixaMov : Financeiro_Caixa_MovBLL.getCaixaAbertoByUsuario(Login.get.User);
             if (movimento.Operacao.Financeiro && caixaMov.Ide.isEmpty()) throw new ExceptionFP("Não tem caixa aberto!");
+            efetivarGenerateTroca(movimento, tipoTroco);
 
             movimento.Efetivado = true;
             movimento.Desefetivado = false;

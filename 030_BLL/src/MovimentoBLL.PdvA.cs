@@ -129,7 +129,8 @@ namespace BLL
         /// The PDV's add: the item as the sale screens add it, its automatic add-ons, and, for a
         /// table not yet opened, the table's opening with the people given, in one transaction.
         /// the_ValidaEstoque lets the item in without stock; without the_isComissionado it carries
-        /// no commission.
+        /// no commission. In exchange mode (ModoTroca) the item is returned on the sale's exchange
+        /// (an entry of the PDV's exchange operation, set up on the first item) at the_PrecoUnit.
         /// </summary>
         public static Movimento_Produto addOutgoingItemComAdicionalAutomaticoAndAberturaMesaTransaction(Movimento movimento, Produto produto, Funcionario vendedor, decimal qtde,
             TabelaPreco tabela, string tipoLancaItem, decimal desconto, bool the_ValidaEstoque = true, bool the_IncluiFinanceiroAutomatico = false, bool the_Obs_Encerramento = false,
@@ -141,7 +142,13 @@ namespace BLL
             try
             {
                 DbHelper.instance.BeginTransaction();
-                var linha = addItemForSaida(movimento, produto, vendedor, qtde, tabela, tipoLancaItem, desconto, the_ValidaEstoque, false, the_IncluiFinanceiroAutomatico,
+                if (movimento.ModoTroca && (movimento.Troca == null || movimento.Troca__Ide.isEmpty()))
+                {
+                    movimento.Troca = new Movimento();
+                    movimento.Troca.initMovimentoForTroca(Login.get.copyFilial, Login.get.PDV.OperacaoTroca, movimento.Cli_For, vendedor, vendedorView);
+                    movimento.Troca__Ide = movimento.Troca.Ide;
+                }
+                var linha = movimento.ModoTroca ? addTradeItem(movimento.Troca, produto, vendedor, qtde, the_PrecoUnit, tabela, the_Composicao, 0, vendedorView) : addItemForSaida(movimento, produto, vendedor, qtde, tabela, tipoLancaItem, desconto, the_ValidaEstoque, false, the_IncluiFinanceiroAutomatico,
                     the_PrecoUnit, the_TipoManual, the_Composicao, the_Complemento, the_ComissaoVenda, the_ValorEtiqueta, acrescimo: the_Acrescimo,
                     dimensaoLargura: the_dimensaoLargura, dimensaoAltura: the_dimensaoAltura, dimensaoProfundidade: the_dimensaoProfundidade, vendedor2: vendedorView,
                     filialCodigoEstoque: the_filialEfetivaEstoqueCodigo);

@@ -141,8 +141,9 @@ namespace BLL
             movimento.calcTotais();
         }
         /// <summary>
-        /// An exchange opens only on a completed sale, with a return operation set and, unless
-        /// the caller has already checked it, the user's permission to insert exchanges.
+        /// An exchange opens with a return operation set and, unless the caller has already
+        /// checked it, the user's permission to insert exchanges (items are added only while the
+        /// sale is open).
         /// </summary>
         public static void isValidOpenTroca(Movimento original, Operacao operacaoDevolucao, bool skipValidPermissao)
         {
@@ -150,8 +151,6 @@ namespace BLL
                 PermissionValidatorBLL.valPermissao(Tela.Troca_Simplificada, TipoPermissionEnumerator.Gravar);
             if (operacaoDevolucao == null || operacaoDevolucao.Ide.isEmpty())
                 throw new ExceptionFP("Informe a operação padrão de devolução nas configurações");
-            if (!original.isEfetivado())
-                throw new ExceptionFP("Somente uma venda efetivada pode receber troca");
         }
     }
 }

@@ -182,13 +182,19 @@ namespace BLL
 
         /// <summary>
         /// Saves the header (totals recomputed) and one item only; validarValor first checks the
-        /// movement's values (isValid's total rule) as a full save does.
+        /// movement's values (isValid's total rule) as a full save does. An item of the sale's
+        /// exchange (the PDV's exchange mode) is saved on the exchange.
         /// </summary>
         public static Movimento saveLight(Movimento movimento, Movimento_Produto item, bool validarValor = false)
         {
             movimento.calcTotais();
             if (validarValor) isValid(movimento, false, false, false, true);
             saveCabecalho(movimento, default(LIBERAR_MOVIMENTO), false, false, true);
+            if (movimento.Troca?.Produtos.Contains(item) == true)
+            {
+                saveLight(movimento.Troca, item);
+                return movimento;
+            }
             item.Movimento__Ide = movimento.Ide;
             Movimento_ProdutoBLL.save(item, false);
             foreach (var relacionado in movimento.Produtos.Where(i => i.Relacionado__Ide.Equals(item.Ide) && i.Ide.isNotEquals(item.Ide)))

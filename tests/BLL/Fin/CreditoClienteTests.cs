@@ -44,5 +44,34 @@ namespace Tests.BLL.Fin
             busca.DataVencimento.EndDate = DateTime.Today;
             Assert.Equal(new[] { 25.50m, 40m }, Financeiro_ContaBLL.listByCredito(busca).Select(i => i.FC.Valor).OrderBy(i => i));
         }
+
+        /// <summary>
+        /// SaidaUI_Recebimento's confirm on two sales of 25.00 paid with 30.00 in cash: the change
+        /// line is made, then the cashier's choice goes to the closing; credit gives the customer
+        /// 5.00, cash (after that posting) gives 5.00 back from the register.
+        /// </summary>
+        [Fact]
+        public void change_chosen_as_credit_is_a_credit_and_cash_stays_cash()
+        {
+            var sessao = FinDados.abrirCaixa(0m);
+            Login.get.CaixaMov = sessao;
+            var cliente = FinDados.pessoa("CLIENTE TROCO", Cli_For.TIPO.CLIENTE);
+            var operacao = Tests.BLL.Mv.MovimentoDados.operacao("VENDA", "S", Operacao.TIPO.VENDA);
+            operacao.Financeiro = true;
+            foreach (var tipoTroco in new[] { Movimento_Financeiro.TIPO.GERAR_CREDITO, Movimento_Financeiro.TIPO.TROCO })
+            {
+                var venda = Tests.BLL.Mv.MovimentoDados.movimento(operacao, (Tests.BLL.Mv.MovimentoDados.produto("BOLO"), 1m, 25m));
+                venda.Produtos[0].Valor_Final = 25m;
+                venda.Cli_For = cliente;
+                venda.Caixa = sessao.CaixaObj;
+                MovimentoBLL.saveTransaction(venda);
+                venda.Financeiro.Add(new Movimento_Financeiro { Ide = Guid.NewGuid(), Movimento__Ide = venda.Ide, Tipo = "D", Linha = 1, Total_Linhas = 1, Vencimento = DateTime.Now.Date, Valor = 30m });
+                MovimentoBLL.createTroco(venda, venda.getTrocoValor(), true);
+                MovimentoBLL.isValidTrocoMaiorQueDinheiro(venda, tipoTroco, 5m, 0m, null, false);
+                MovimentoBLL.fechamentoVenda(venda, tipoTroco, false, false, true);
+                Assert.Equal(5m, Financeiro_ContaBLL.getTotalCreditoServer(cliente));
+            }
+            Assert.Equal(55m, Financeiro_Caixa_MovBLL.getSaldo(sessao.Ide).Dinheiro);
+        }
     }
 }

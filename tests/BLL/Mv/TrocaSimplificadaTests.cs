@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using BLL;
 using Entity;
 using Util.Exceptions;
@@ -10,11 +11,18 @@ namespace Tests.BLL.Mv
     /// <summary>
     /// The simplified exchange (TrocaSimplificadaUI): a returned item goes on the exchange as an
     /// entry line at the price paid in the sale when given, else at the price typed; no quantity
-    /// is refused; the exchange is saved only against a sale and with a price table.
+    /// is refused; the exchange is saved only against a sale and with a price table. Under the
+    /// shops' culture (pt-BR), which the credit's reading (text to decimal) takes for granted.
     /// </summary>
     [Collection("ArqID.txt")]
-    public class TrocaSimplificadaTests
+    public class TrocaSimplificadaTests : IDisposable
     {
+        readonly System.Globalization.CultureInfo cultura = System.Globalization.CultureInfo.CurrentCulture;
+
+        public TrocaSimplificadaTests() => System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("pt-BR");
+
+        public void Dispose() => System.Globalization.CultureInfo.CurrentCulture = cultura;
+
         [Fact]
         public void a_returned_item_enters_at_the_price_paid_and_the_exchange_needs_its_sale_and_table()
         {
@@ -35,11 +43,79 @@ namespace Tests.BLL.Mv
             Assert.Equal(4.5m, daVenda.Valor_Total);
             Assert.Equal(2, troca.ProdutosOnlyEntradaSaida.Count);
             Assert.Equal(14.5m, troca.Total_Final);
+            // callRemoveProduto, line 1: the line is cancelled and leaves the total.
+            MovimentoBLL.cancelaItem(troca, digitado, vendedor, Tela.Saida, false, Movimento_Produto.TIPO.TROCA, new Guid(), true);
+            Assert.Equal(4.5m, Assert.Single(troca.ProdutosOnlyEntradaSaida).Valor_Total);
+            Assert.Equal(4.5m, troca.Total_Final);
 
             var venda = new Movimento { Ide = Guid.NewGuid() };
             Assert.Throws<ExceptionFP>(() => MovimentoBLL.validSaveTroca(new Movimento(), tabela));
             Assert.Throws<ExceptionFP>(() => MovimentoBLL.validSaveTroca(venda, null));
             MovimentoBLL.validSaveTroca(venda, tabela);
+        }
+
+        /// <summary>
+        /// SaidaUI's Troca on an open sale of CAFE 1 x 10.00: the window opens, ARROZ 2 x 30.00
+        /// comes back and is saved; the closing (no payment, the exchange is larger) posts the
+        /// sale, its exchange as an entry (ARROZ back to stock) and the 50.00 left over as the
+        /// customer's credit, or as cash paid back (DevolveDinheiroTrocaMaior, as efetivaPedido
+        /// asks when the sale holds that kind of line).
+        /// </summary>
+        [Theory]
+        [InlineData(Movimento_Financeiro.TIPO.GERAR_CREDITO, 50, 0)]
+        [InlineData(Movimento_Financeiro.TIPO.DevolveDinheiroTrocaMaior, 0, 50)]
+        public void the_sales_posting_posts_its_exchange_and_gives_the_excess_back(Movimento_Financeiro.TIPO tipoTroco, decimal credito, decimal dinheiro)
+        {
+            var sessao = Tests.BLL.Fin.FinDados.abrirCaixa(100m);
+            Login.get.CaixaMov = sessao;
+            Operacao operacao(string nome, string es, Operacao.TIPO tipo)
+            {
+                var o = MovimentoDados.operacao(nome, es, tipo);
+                o.Estoque = o.Financeiro = true;
+                new global::DAL.OperacaoDAL().save(o);
+                return o;
+            }
+            var devolucao = operacao("DEVOLUCAO", "E", Operacao.TIPO.DEVOLUCAO_CLIENTE);
+            var cliente = Tests.BLL.Fin.FinDados.pessoa("CLIENTE TROCA", Cli_For.TIPO.CLIENTE);
+            var tabela = new TabelaPreco { Ide = Guid.NewGuid(), Nome = "VAREJO" };
+            new global::DAL.TabelaPrecoDAL().save(tabela);
+            var cafe = MovimentoDados.produto("CAFE");
+            var arroz = MovimentoDados.produto("ARROZ");
+            var venda = MovimentoDados.movimento(operacao("VENDA", "S", Operacao.TIPO.VENDA), (cafe, 1m, 10m));
+            venda.Produtos[0].Valor_Final = 10m;
+            venda.Cli_For = cliente;
+            venda.TabelaPreco = tabela;
+            MovimentoBLL.saveTransaction(venda);
+
+            // biTrocaSimplificada: the window's constructor and fillForm, addItem, saveForm.
+            MovimentoBLL.isValidTroca(venda);
+            MovimentoBLL.isValidOpenTroca(venda, devolucao, false);
+            var troca = new Movimento();
+            troca.initMovimentoForTroca(Login.get.copyFilial, devolucao, venda.Cli_For, Login.get.copyUser, new global::Entity.Models.View.FuncionarioViewModels.FuncionarioForComissaoViewModel());
+            venda.isEfetivadoThrow();
+            MovimentoBLL.addTradeItem(troca, arroz, troca.Vendedor, 2m, 30m, tabela, new ProdutoComposicao(), 0, troca.Vendedor2);
+            troca.calcTotais();
+            MovimentoBLL.changeClienteMovimento(troca, cliente, false, false, false, false, 9);
+            MovimentoBLL.validSaveTroca(venda, tabela);
+            troca.TabelaPreco = tabela;
+            troca.Data = DateTime.Now;
+            troca.Tipo_Operacao = troca.Operacao.Tipo;
+            troca = MovimentoBLL.saveTransaction(troca, true, false, true, Movimento.LIBERAR_MOVIMENTO.VENDA_OK, false, false, venda.Efetivado);
+            Assert.Equal(60m, troca.Total_Final);
+            venda.Troca__Ide = troca.Ide;
+            venda.Troca = troca;
+            venda.Tipo_Operacao = venda.Operacao.Tipo;
+            MovimentoBLL.saveTransaction(venda, true, false, true, Movimento.LIBERAR_MOVIMENTO.NORMAL, true, false, true);
+
+            // SaidaUI_Recebimento's confirm (nothing paid, change as credit) or efetivaPedido's cash back.
+            venda.Caixa = troca.Caixa = sessao.CaixaObj;
+            MovimentoBLL.fechamentoVenda(venda, tipoTroco, false, false, true);
+
+            Assert.True(MovimentoBLL.isEfetivadoEstoqueDb(troca));
+            Assert.Equal(2m, Estoque_AtualBLL.get(Login.get.Filial.Codigo, arroz).Qtde);
+            Assert.Equal(-1m, Estoque_AtualBLL.get(Login.get.Filial.Codigo, cafe).Qtde);
+            Assert.Equal(credito, Financeiro_ContaBLL.getTotalCreditoServer(cliente));
+            Assert.Equal(dinheiro, Movimento_FinanceiroBLL.listByMovimento(troca.Ide).Where(i => i.isDevolveDinheiroDeTrocaMaior()).Sum(i => i.Valor));
         }
     }
 }
