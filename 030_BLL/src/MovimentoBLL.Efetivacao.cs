@@ -233,6 +233,13 @@ namespace BLL
                 else
                     new GeradorMovimentoFinanceiroBLL().gerarFinanceiroConta(mf, movimento, fc, ref trocoOrCredito, fatura);
             }
+            // The cancellation entry takes out what the posting's entry put in.
+            if (desefetivando)
+            {
+                fc.Dinheiro = -fc.Dinheiro; fc.Cheque = -fc.Cheque; fc.Cartao = -fc.Cartao; fc.Cartao_Credito = -fc.Cartao_Credito; fc.Cartao_Debito = -fc.Cartao_Debito;
+                fc.CartaoVoucher = -fc.CartaoVoucher; fc.Parcelamento_Boleto = -fc.Parcelamento_Boleto; fc.Parcelamento_Carne = -fc.Parcelamento_Carne;
+                fc.Parcelamento_Carteira = -fc.Parcelamento_Carteira; fc.Outros = -fc.Outros; fc.Pix = -fc.Pix; fc.ContaBancaria = -fc.ContaBancaria;
+            }
             Financeiro_CaixaBLL.setMovCaixa(fc);
         }
 

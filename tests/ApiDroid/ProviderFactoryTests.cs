@@ -1,9 +1,7 @@
 using System;
-using System.Globalization;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
-using System.Threading;
 using System.Threading.Tasks;
 using ApiDroid;
 using ApiDroid.Providers;
@@ -66,17 +64,8 @@ namespace Tests.ApiDroid
             Assert.Equal($"/x?ide={ide}&combinado=True", build(RequestType.ListCombinadosByProduto, CombinadoRequest.fillListCombinados(ide, true)));
             Assert.Equal($"/x?ideClassMercad={ide}&combinado=True", build(RequestType.LIST_PRODUTO, ClassificacaoMercadologicaRequest.fillForListProduto(ide, true)));
 
-            // Quantities go out with a dot on a comma-decimal device too.
-            var culture = Thread.CurrentThread.CurrentCulture;
-            Thread.CurrentThread.CurrentCulture = new CultureInfo("pt-BR");
-            try
-            {
-                Assert.EndsWith("&qtde=1.5", build(RequestType.AlterarQtdeProduto, MovimentoRequest.fillForAlterarQtdeProduto(ide, ide, 1.5m)));
-            }
-            finally
-            {
-                Thread.CurrentThread.CurrentCulture = culture;
-            }
+            // Quantities go out with a dot on a comma-decimal device (the run's pt-BR) too.
+            Assert.EndsWith("&qtde=1.5", build(RequestType.AlterarQtdeProduto, MovimentoRequest.fillForAlterarQtdeProduto(ide, ide, 1.5m)));
         }
     }
 }

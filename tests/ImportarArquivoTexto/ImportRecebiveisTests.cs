@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.Data.SqlClient;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -23,15 +22,8 @@ namespace Tests.ImportarArquivoTexto
     /// account (the import takes 10004 and register 1), and a line whose customer code isn't one.
     /// </summary>
     [Collection("ArqID.txt")]
-    public class ImportRecebiveisTests : IDisposable
+    public class ImportRecebiveisTests
     {
-        // The files are typed as on the shop's machine: dates and amounts in Brazilian form.
-        readonly CultureInfo cultura = CultureInfo.CurrentCulture;
-
-        public ImportRecebiveisTests() => CultureInfo.CurrentCulture = new CultureInfo("pt-BR");
-
-        public void Dispose() => CultureInfo.CurrentCulture = cultura;
-
         [Fact]
         public void a_paid_and_an_open_bill_are_saved_with_their_situation_codes()
         {

@@ -7,6 +7,7 @@ namespace Util.Collections
     /// <summary>
     /// A range of whole numbers from StartInt to EndInt (codes, numbers, installments).
     /// </summary>
+    [Serializable]
     public class IntRangeVr : IIntRangeVr
     {
         public int StartInt { get; set; }

@@ -40,8 +40,8 @@ public enum TipoData
     EMISSAO = Data,
     [Description("Data")]
     Emissao = Data,
-    [Description("Data")]
-    DATA_MOVIMENTO_ESTOQUE = Movimento,
+    [Description("Data e hora")]
+    DATA_MOVIMENTO_ESTOQUE = DataHora,
     [Description("Data")]
     DataMovimento = Movimento,
     [Description("Data")]
@@ -52,8 +52,8 @@ public enum TipoData
     // this name), not the movement's own date.
     [Description("Data e hora efetivado")]
     DataBaixaEstoque = DataHoraEfetivado,
-    [Description("Data")]
-    Entregue = Data,
+    [Description("Data e hora")]
+    Entregue = DataHora,
     [Description("Data")]
     Fechamento = Data,
     [Description("Data")]

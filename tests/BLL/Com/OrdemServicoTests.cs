@@ -57,5 +57,36 @@ namespace Tests.BLL.Com
             Assert.Equal("TELA E BATERIA", fechada.Movimento_OS.Problema_Relatado);
             Assert.Equal(os.Movimento_OS.Codigo_OS, fechada.Movimento_OS.Codigo_OS);
         }
+
+        /// <summary>
+        /// A posted OS with a part (80.00), a service (120.00) and its payment, to the sale of its
+        /// products and the order of its services (OrdemServicoUI's callGerarNfProdutos and
+        /// callGerarNfServicos, both under the screen's NF operation).
+        /// </summary>
+        [Fact]
+        public void a_posted_service_order_with_its_payment_makes_the_sale_of_its_products_and_the_order_of_its_services()
+        {
+            var loja = new ComercialLoja();
+            var operacao = new Operacao { Ide = Guid.NewGuid(), Codigo = loja.Venda.Codigo + 200, Nome = "ORDEM DE SERVICO", Entrada_Saida = "S",
+                Tipo = Operacao.TIPO.VENDA.toStringDescription(), Permite_Abertura_OS = true };
+            new OperacaoDAL().save(operacao);
+            var servico = loja.produto("MAO DE OBRA");
+            servico.Tipo = Produto.TIPO.SERVICO.toStringDescription();
+            new ProdutoDAL().save(servico);
+            var os = Tests.BLL.Mv.MovimentoDados.movimento(operacao, (loja.produto("BATERIA"), 1m, 80m), (servico, 1m, 120m));
+            var tipo = new OS_Tipo { Nome = "CONSERTO" };
+            OS_TipoBLL.save(tipo);
+            var situacao = new OS_Situacao { Nome = "ABERTA", Cor = "#FFFF0000" };
+            OS_SituacaoBLL.save(situacao);
+            os.Movimento_OS.fillCamposOrdemServicoParaSalvar(new CamposOrdemServicoParaSalvarParameter { Prioridade = Movimento_OS.PRIORIDADE.NORMAL.toInt(), OsTipo = tipo, OsSituacao = situacao,
+                DataCadastro = DateTime.Now, ProblemaRelatado = "NAO LIGA" });
+            MovimentoBLL.saveTransaction(os, true, false, true, Movimento.LIBERAR_MOVIMENTO.none, false, false, true);
+            Movimento_FinanceiroBLL.saveAndAdd(new Movimento_Financeiro { Ide = Guid.NewGuid(), Movimento__Ide = os.Ide, Tipo = "D", Linha = 1, Total_Linhas = 1,
+                Vencimento = DateTime.Today, Valor = 200m, Forma_Pagamento = new FormaPagamento { Ide = Guid.NewGuid(), Tipo = FormaPagamento.TIPO_FORMA_PAGAMENTO.DINHEIRO.toInt() } }, os, true);
+            os = MovimentoBLL.efetivarSaidaTransaction(os, Movimento_Financeiro.TIPO.TROCO, false);
+
+            Assert.Equal(80m, MovimentoBLL.gerarMovimentoParaNF_OS(os, loja.Venda.Codigo, true).Total_Final);
+            Assert.Equal(120m, MovimentoBLL.gerarMovimentoParaNF_OS(os, loja.Venda.Codigo, false).Total_Final);
+        }
     }
 }

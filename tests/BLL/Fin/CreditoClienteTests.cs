@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using System.Linq;
 using BLL;
 using Entity;
@@ -11,17 +10,11 @@ namespace Tests.BLL.Fin
     /// <summary>
     /// A customer's credits as CreditoUI_Lancar saves them: the credit available that the
     /// receiving and paying windows read, and the Credito_View grid. Under the shops' culture
-    /// (pt-BR), which the sum's reading (text to decimal) takes for granted.
+    /// (pt-BR, as .ci/run runs the tests), which the sum's reading (text to decimal) takes for granted.
     /// </summary>
     [Collection("ArqID.txt")]
-    public class CreditoClienteTests : IDisposable
+    public class CreditoClienteTests
     {
-        readonly CultureInfo cultura = CultureInfo.CurrentCulture;
-
-        public CreditoClienteTests() => CultureInfo.CurrentCulture = new CultureInfo("pt-BR");
-
-        public void Dispose() => CultureInfo.CurrentCulture = cultura;
-
         [Fact]
         public void two_credits_add_up_to_the_credit_available_and_are_listed()
         {

@@ -67,6 +67,19 @@ namespace Tests.BLL.Fin
         }
 
         /// <summary>
+        /// 10% off two receivables of 60.00 and 40.00 as Desconto_PDV's aplicaDescJurosContas
+        /// gives it: checked on copies of the accounts, then spread over them.
+        /// </summary>
+        [Fact]
+        public void a_discount_on_receivables_is_checked_on_their_copies_and_spread_over_them()
+        {
+            var contas = new List<Financeiro_Conta> { new Financeiro_Conta { Valor = 60m, Valor_Final = 60m }, new Financeiro_Conta { Valor = 40m, Valor_Final = 40m } };
+            Financeiro_ContaBLL.validDiluirDesconto(contas, 10m, 10m, true);
+            Financeiro_ContaBLL.diluirDesconto(contas, 10m, 10m, true);
+            Assert.Equal(new[] { 6m, 4m }, contas.Select(i => i.Desconto));
+        }
+
+        /// <summary>
         /// An iFood order (OrderIfoodBLL): the store's cart coupon (BenefitIfoodBLL.parseBenefits,
         /// sponsor OTHER) of 3.00 on 30.00, then the order's additional fee of 1.99
         /// (TaxaAdicionalIFoodBLL.inserirTaxas): the fee is the sale's surcharge, the coupon stays

@@ -61,6 +61,10 @@ namespace Tests.BLL.Mv
             original.NFe_Identificador = original.NFe.Ide;
             original.MDFeIdentificador = original.MDFe.Ide;
             MovimentoBLL.saveTransaction(original);
+            Movimento_FinanceiroBLL.saveAndAdd(new Movimento_Financeiro { Ide = Guid.NewGuid(), Movimento__Ide = original.Ide, Tipo = "D", Linha = 1, Total_Linhas = 1,
+                Vencimento = DateTime.Today, Valor = 19m, Forma_Pagamento = new FormaPagamento { Ide = Guid.NewGuid(), Tipo = FormaPagamento.TIPO_FORMA_PAGAMENTO.DINHEIRO.toInt() } }, original, true);
+            // The profit analysis window opens on two copies of the received sale.
+            Assert.Equal(original.Total_Final, ((Movimento)original.Clone()).Total_Final);
 
             // Cloned as ClonarMovimentoUI does and saved; then one item followed up (SaidaUI's partial movement).
             var clone = original.deepCloneByExpressionTree();

@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using BLL;
 using Entity;
 using Util.Exceptions;
@@ -10,18 +9,11 @@ namespace Tests.BLL.Mv
     /// <summary>
     /// A reservation turned into a sale (SaidaUI.callTransformaReservaVenda) by a user whose group
     /// holds the right to do so: the return entry and the new sale are saved, the reservation is
-    /// closed under the write-off operation. Without the right it is refused. Under the shops'
-    /// culture (pt-BR), which the stock reading (text to decimal) takes for granted.
+    /// closed under the write-off operation. Without the right it is refused.
     /// </summary>
     [Collection("ArqID.txt")]
-    public class ReservaVendaTests : IDisposable
+    public class ReservaVendaTests
     {
-        readonly CultureInfo cultura = CultureInfo.CurrentCulture;
-
-        public ReservaVendaTests() => CultureInfo.CurrentCulture = new CultureInfo("pt-BR");
-
-        public void Dispose() => CultureInfo.CurrentCulture = cultura;
-
         [Fact]
         public void a_saved_reservation_becomes_a_new_sale_of_its_items()
         {

@@ -11,8 +11,8 @@ namespace Entity.Enumerators.TefEnumerators
         // The names callers also use for these values.
         [Description("Ambos")]
         ImprimirTodosComprovantes = Ambos,
-        [Description("Ambos")]
-        ImprimirComprovanteClienteEstabelecimento = Ambos,
+        [Description("Cliente")]
+        ImprimirComprovanteClienteEstabelecimento = Cliente,
         [Description("Estabelecimento")]
         ImprimirComprovanteApenasEstabelecimento = Estabelecimento,
         [Description("Nenhum")]

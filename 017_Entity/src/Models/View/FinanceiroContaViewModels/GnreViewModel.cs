@@ -6,6 +6,7 @@ namespace Entity.Models.View.FinanceiroContaViewModels
     /// <summary>
     /// GNRE payment data; a month and year of zero mean no reference period is set.
     /// </summary>
+    [Serializable]
     public class GnreViewModel
     {
         public DateTime DataArrecadacao { get; set; }
