@@ -11,18 +11,11 @@ namespace Tests.BLL.Mv
     /// <summary>
     /// The simplified exchange (TrocaSimplificadaUI): a returned item goes on the exchange as an
     /// entry line at the price paid in the sale when given, else at the price typed; no quantity
-    /// is refused; the exchange is saved only against a sale and with a price table. Under the
-    /// shops' culture (pt-BR), which the credit's reading (text to decimal) takes for granted.
+    /// is refused; the exchange is saved only against a sale and with a price table.
     /// </summary>
     [Collection("ArqID.txt")]
-    public class TrocaSimplificadaTests : IDisposable
+    public class TrocaSimplificadaTests
     {
-        readonly System.Globalization.CultureInfo cultura = System.Globalization.CultureInfo.CurrentCulture;
-
-        public TrocaSimplificadaTests() => System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("pt-BR");
-
-        public void Dispose() => System.Globalization.CultureInfo.CurrentCulture = cultura;
-
         [Fact]
         public void a_returned_item_enters_at_the_price_paid_and_the_exchange_needs_its_sale_and_table()
         {
