@@ -1,8 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using BLL;
 using Entity;
 using Entity.Parameter;
+using Util.Exceptions;
+using Util.Extensions;
 using Xunit;
 
 namespace Tests.BLL.Fin
@@ -21,12 +24,7 @@ namespace Tests.BLL.Fin
             FinDados.abrirCaixa(0m);
             var cliente = FinDados.pessoa("CLIENTE CREDITO", Cli_For.TIPO.CLIENTE);
             foreach (var valor in new[] { 40m, 25.50m })
-                Financeiro_ContaBLL.saveTransaction(new Financeiro_Conta
-                {
-                    Filial = Login.get.Filial, Cliente = cliente, Plano_Conta = new PlanoConta1 { Codigo = 10001 }, Descricao = "CREDITO",
-                    Pagar_Receber = "C", Tipo = "L", Tipo_Conta = "O", Situacao = "Q", Emissao = DateTime.Today, Vencimento = DateTime.Today,
-                    Vencimento_Original = DateTime.Today, Quitacao = DateTime.Today, Quitacao_Original = DateTime.Today, Valor = valor, Valor_Final = valor, Valor_Quitado = valor
-                });
+                lancar(cliente, valor);
             // A receivable of the customer is no credit.
             FinDados.receber(cliente, new Caixa { Codigo = 1 }, 99m, DateTime.Today);
 
@@ -36,6 +34,62 @@ namespace Tests.BLL.Fin
             busca.DataVencimento.StartDate = DateTime.Today.AddYears(-1);
             busca.DataVencimento.EndDate = DateTime.Today;
             Assert.Equal(new[] { 25.50m, 40m }, Financeiro_ContaBLL.listByCredito(busca).Select(i => i.FC.Valor).OrderBy(i => i));
+        }
+
+        static void lancar(Cli_For cliente, decimal valor) => Financeiro_ContaBLL.saveTransaction(new Financeiro_Conta
+        {
+            Filial = Login.get.Filial, Cliente = cliente, Plano_Conta = new PlanoConta1 { Codigo = 10001 }, Descricao = "CREDITO",
+            Pagar_Receber = "C", Tipo = "L", Tipo_Conta = "O", Situacao = "Q", Emissao = DateTime.Today, Vencimento = DateTime.Today,
+            Vencimento_Original = DateTime.Today, Quitacao = DateTime.Today, Quitacao_Original = DateTime.Today, Valor = valor, Valor_Final = valor, Valor_Quitado = valor
+        });
+
+        /// <summary>
+        /// SaidaUIRecebimento's payment of a 12.00 sale with the customer's credit of 20.00: 99.00
+        /// is refused, 12.00 is added and the sale posted (efetivaVenda), leaving 8.00.
+        /// </summary>
+        [Fact]
+        public void a_sale_paid_with_credit_lowers_the_credit()
+        {
+            var sessao = FinDados.abrirCaixa(0m);
+            Login.get.CaixaMov = sessao;
+            var cliente = FinDados.pessoa("CLIENTE USA CREDITO", Cli_For.TIPO.CLIENTE);
+            lancar(cliente, 20m);
+            var operacao = Tests.BLL.Mv.MovimentoDados.operacao("VENDA", "S", Operacao.TIPO.VENDA);
+            operacao.Financeiro = true;
+            var venda = Tests.BLL.Mv.MovimentoDados.movimento(operacao, (Tests.BLL.Mv.MovimentoDados.produto("BOLO"), 1m, 12m));
+            venda.Produtos[0].Valor_Final = 12m;
+            venda.Cli_For = cliente;
+            venda.Caixa = sessao.CaixaObj;
+            MovimentoBLL.saveTransaction(venda);
+            var credito = new FormaPagamento { Ide = Guid.NewGuid(), Descricao = "CREDITO", Tipo = FormaPagamento.TIPO_FORMA_PAGAMENTO.CREDITO_CLIENTE.toInt() };
+            var parcela = new FormaPagamentoParcela { Ide = Guid.NewGuid(), Parcela = 1 };
+
+            Assert.Throws<ExceptionFP>(() => Financeiro_ContaBLL.isValidRecebimentoCreditoValor(venda, 99m, false, "", new List<string>(), false));
+            Financeiro_ContaBLL.isValidRecebimentoCreditoValor(venda, 12m, false, "", new List<string>(), false);
+            FormaPagamentoBLL.fillValorCondicao(new List<FormaPagamento> { credito }, 12m);
+            var adicionar = FormaPagamentoBLL.createListMovimentoFinanceiroResumoFormaPagamento(venda, credito, parcela, null);
+            Movimento_FinanceiroBLL.addMovimentoFinanceiroToMovimentoAndEfetivar(venda, adicionar, adicionar, new List<Movimento_Financeiro>(), credito, parcela,
+                new FormaPagamento(), new FormaPagamentoParcela(), "", DateTime.Today, 0m, null, null, false);
+            MovimentoBLL.createTroco(venda, venda.getTrocoValor(), true);
+            MovimentoBLL.EfetivaSaidaPeloOutrosPdv(venda, Movimento_Financeiro.TIPO.PERDE_DIFERENCA, venda.getTrocoValor(), false, false);
+            Assert.Equal(8m, Financeiro_ContaBLL.getTotalCreditoServer(cliente));
+        }
+
+        /// <summary>
+        /// Recebiveis_ManutencaoUI's receipt of a 12.00 receivable with the customer's credit of
+        /// 20.00 (the credit available it reads): 8.00 is left.
+        /// </summary>
+        [Fact]
+        public void receivables_settled_with_credit_lower_the_credit()
+        {
+            var sessao = FinDados.abrirCaixa(0m);
+            var cliente = FinDados.pessoa("CLIENTE QUITA COM CREDITO", Cli_For.TIPO.CLIENTE);
+            lancar(cliente, 20m);
+            var contas = new List<Financeiro_Conta> { Financeiro_ContaBLL.get(FinDados.receber(cliente, sessao.CaixaObj, 12m, DateTime.Today).Ide, true) };
+            var recibo = new Financeiro_Caixa();
+            Financeiro_ContaBLL.efetivaRecebimentoRecebiveisTransaction(ref contas, ref recibo, false, 12m, null, DateTime.Now, 0, Financeiro_ContaBLL.getTotalCreditoServer(cliente),
+                null, null, null, cliente, new Funcionario(), new PlanoConta1(), sessao.CaixaObj, DateTime.Now, 0m, 0m, 0, null, new Movimento());
+            Assert.Equal(8m, Financeiro_ContaBLL.getTotalCreditoServer(cliente));
         }
 
         /// <summary>

@@ -37,10 +37,10 @@ namespace BLL.MovimentoFinanceiroChainOfResponsabilityBLL.TipoFinanceiroContaBLL
                     financeiroConta.Descricao = "Usado na " +
                         (movimentoFinanceiro.isCreditoCliente() ? "quitação de recebíveis" : "quitação de conta a pagar");
 
-                // Without parentheses this reads as (outgoing movement and not customer credit) or
-                // supplier credit payment, so a supplier credit payment is always negated even
-                // with no movement.
-                if (movimento != null && movimento.isSaida() && !movimentoFinanceiro.isCreditoCliente() || movimentoFinanceiro.isPagamentoFornecedorCredito())
+                // Credit used is negated: any credit on an outgoing movement, the customer's credit
+                // settling receivables (no movement) and a supplier credit payment; an incoming
+                // movement (exchange, return) adds its credit.
+                if ((movimento == null ? movimentoFinanceiro.isCreditoCliente() : movimento.isSaida()) || movimentoFinanceiro.isPagamentoFornecedorCredito())
                 {
                     // Spending credit lowers the balance, so the amount is stored negative: 150
                     // becomes -150, and the final and settled values follow it.
