@@ -328,7 +328,7 @@ namespace BLL
         }
 
         /// <summary>A count loaded without its lines (as its search reopens it) takes the lines saved on it.</summary>
-        private static void carregarLinhasContagem(Movimento movimento)
+        internal static void carregarLinhasContagem(Movimento movimento)
         {
             if (movimento.Produtos.isEmpty())
                 movimento.Produtos = Movimento_ProdutoBLL.listByMovimentoForContagem(movimento.Ide);

@@ -91,11 +91,12 @@ namespace BLL
         /// <summary>
         /// The line of the movement with the given number (not deleted nor removed: a removed
         /// line keeps the number the lines after it move up to), without its joins, as the
-        /// movement holds it when it does (so that removing it cancels the line it holds); an
-        /// empty line when there is none.
+        /// movement holds it (so that removing it cancels and renumbers the lines it holds; a
+        /// count reopened without its lines takes them first); an empty line when there is none.
         /// </summary>
         public static Movimento_Produto getByMovimentoOnlyMovimento_Produto(Movimento movimento, int linha)
         {
+            MovimentoBLL.carregarLinhasContagem(movimento);
             var db = new Movimento_ProdutoDAL();
             db.where = $"{SqlFilter.equal(() => db.tbl.Movimento__Ide)} AND {SqlFilter.equal(() => db.tbl.Linha)} AND {SqlFilter.notEqual(() => db.tbl.Status)} AND {SqlFilter.notEqual(() => db.tbl.Tipo)}";
             db.param = new List<SqlParameter>

@@ -40,8 +40,9 @@ public enum TipoData
     EMISSAO = Data,
     [Description("Data")]
     Emissao = Data,
-    [Description("Data e hora")]
-    DATA_MOVIMENTO_ESTOQUE = DataHora,
+    // The items' stock posting date (RelComissoesPorVendaBLL), as DataBaixaEstoque.
+    [Description("Data e hora efetivado")]
+    DATA_MOVIMENTO_ESTOQUE = DataHoraEfetivado,
     [Description("Data")]
     DataMovimento = Movimento,
     [Description("Data")]

@@ -70,7 +70,7 @@ namespace BLL.Reports
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Data, "IN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.StartDate));
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Data, "FN"), SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate.endOfDay()));
             }
-            else if (parameter.TipoData.Equals(TipoData.DATA_EFETIVACAO))
+            else if (parameter.TipoData.Equals(TipoData.DataHora))
             {
                 db.where += " AND " + SqlFilter.between(() => db.tbl.MovimentoDR.Data, null, "IN", "FN");
 

@@ -125,7 +125,8 @@ namespace Tests.BLL.Est
 
         /// <summary>
         /// Contagem_EstoqueUI's calls: addItem (addInventoryItem, the grid's list, callSalvar on the
-        /// first line), callRemoveProduto (a line, or 0 for all) and callEfetivarContagem.
+        /// first line), callBuscar (fillForm), callRemoveProduto (a line, or 0 for all) and
+        /// callEfetivarContagem.
         /// </summary>
         class ContagemUI
         {
@@ -161,6 +162,13 @@ namespace Tests.BLL.Est
                     if (autoRefreshList)
                         listMP.Where(i => i.Linha >= linha).ToList().ForEach(i => i.Linha -= 1);
                 }
+            }
+
+            /// <summary>The count as its search gives it back (without its lines), the grid's list from the table.</summary>
+            public void reabrir()
+            {
+                selMov = MovimentoBLL.getMovimentoByContagemEstoque(selMov.Ide);
+                listMP = Movimento_ProdutoBLL.listByMovimentoForContagem(selMov.Ide);
             }
 
             public void efetivar()
@@ -208,6 +216,28 @@ namespace Tests.BLL.Est
             ui.efetivar();
 
             Assert.Equal((2m, 5m, 6m, 4m, 6m), (estoque(a), estoque(b), estoque(d), estoque(e), estoque(f)));
+        }
+
+        /// <summary>
+        /// "Atualizar lista automaticamente" on: A 1, B 2, D 3 and E 4 counted, the count reopened
+        /// by Buscar, line 2 removed (the grid A 1, D 2, E 3), then "3", E on the grid: A and D
+        /// counted, B and E as they were.
+        /// </summary>
+        [Fact]
+        public void with_the_auto_refreshed_list_a_reopened_count_removes_the_line_shown()
+        {
+            entrar();
+            Produto a = produto("A", 6m), b = produto("B", 6m), d = produto("D", 6m), e = produto("E", 6m);
+            var ui = new ContagemUI { autoRefreshList = true };
+            foreach (var (p, qtde) in new[] { (a, 1m), (b, 2m), (d, 3m), (e, 4m) })
+                ui.addItem(p, qtde);
+            ui.reabrir();
+            ui.remover(2);
+            Assert.Equal(new[] { 1, 2, 3 }, ui.listMP.Select(i => i.Linha));
+            ui.remover(3);
+            ui.efetivar();
+
+            Assert.Equal((1m, 6m, 3m, 6m), (estoque(a), estoque(b), estoque(d), estoque(e)));
         }
 
         /// <summary>A code that finds no product ("99999991", quantity 0) is refused; A 5 then posts.</summary>

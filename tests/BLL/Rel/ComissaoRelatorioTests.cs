@@ -79,9 +79,10 @@ namespace Tests.BLL.Rel
 
         /// <summary>
         /// Each date kind the window's combo offers (fillFrom_TIPO_DATA_COMPLETO: its distinct
-        /// values) on the by-sale and by-product reports, the sales' items posted to stock from
-        /// the sale screen (callEfetivarEstoqueItem): today to 23:59:59 lists the two sales,
-        /// yesterday nothing.
+        /// values) on the by-sale and by-product reports, the sales made yesterday and their items
+        /// posted to stock today from the sale screen (callEfetivarEstoqueItem): "Data" and "Data e
+        /// hora" list the two sales yesterday (to 23:59:59) and none today, "Data e hora
+        /// efetivado" the other way round.
         /// </summary>
         [Fact]
         public void each_date_kind_of_the_combo_filters_the_sales_and_products_reports_by_its_date()
@@ -89,12 +90,17 @@ namespace Tests.BLL.Rel
             var d = new VendasPostadas();
             (Login.get.Machine_Name, Login.get.Machine_Mac, Login.get.AppVersion) = (Environment.MachineName, "00:11:22:33:44:55", "1.0.0");
             foreach (var venda in new[] { d.Venda1, d.Venda2 })
+            {
+                venda.Data = venda.Data.AddDays(-1);
+                new global::DAL.MovimentoDAL().save(venda);
                 global::BLL.Movimento_ProdutoBLL.ajustaEstoqueListProdutoTransaction(venda, venda.Produtos, false, true, true);
+            }
             var rel = (Func<object, System.Collections.IList>)VendasPostadas.relatorio<ComissaoRelatorioUIResult>;
             int vendedorDaVenda = global::Entity.Enumerators.ParameterEnumerators.ComercialParameterEnumerators.RelatorioComissaoEnumerators.VendedorForComissaoEnumerator.Vendedor_da_venda.toInt();
             var hoje = new global::Util.Collections.DateRangeVr(DateTime.Today, DateTime.Today.AddDays(1).AddSeconds(-1));
+            var ontem = new global::Util.Collections.DateRangeVr(DateTime.Today.AddDays(-1), DateTime.Today.AddSeconds(-1));
             foreach (TipoData tipo in Enum.GetValues(typeof(TipoData)).Cast<Enum>().Distinct())
-                foreach (var (periodo, linhas) in new[] { (hoje, 2), (d.Ontem, 0) })
+                foreach (var (periodo, linhas) in new[] { (hoje, tipo == TipoData.DataHoraEfetivado ? 2 : 0), (ontem, tipo == TipoData.DataHoraEfetivado ? 0 : 2) })
                 {
                     Assert.Equal((tipo, linhas), (tipo, rel(new RelComissaoPorVendaParameter(d.Filial, periodo, new Funcionario(), tipo, 0)).Count));
                     Assert.Equal((tipo, linhas), (tipo, rel(new RelComissaoPorProdutoParameter(d.Filial, periodo, d.Vendedor, tipo, vendedorDaVenda) { Produto = new Produto() }).Count));
