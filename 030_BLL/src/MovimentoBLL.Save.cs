@@ -116,6 +116,9 @@ namespace BLL
                     item.Liberar_Movimento = movimento.Liberar_Movimento;
                     Movimento_ProdutoBLL.save(item, false, validarLiberacao, fromServerBridge);
                 }
+            // The sale's exchange (the PDV's exchange mode) is saved as the light save saves it.
+            if (saveProdutos && movimento.Troca__Ide.isNotEmpty() && movimento.Troca != null)
+                foreach (var item in movimento.Troca.Produtos) saveLight(movimento.Troca, item);
 
             if (saveFinanceiro)
                 foreach (var financeiro in movimento.Financeiro)
