@@ -82,7 +82,7 @@ namespace BLL
                 efetivarCaixa.Caixa_MovIde = Guid.Empty;
                 save(efetivarCaixa);
             }
-            else if ((movimentoFinanceiro.isTroco() && !movimento.isTrocaValorMaiorVenda()) ||
+            else if ((movimentoFinanceiro.isTroco() && !movimento.isTrocaValorMaiorVenda()) || movimentoFinanceiro.isDevolveDinheiroDeTrocaMaior() ||
                     ((movimentoFinanceiro.isDevolveDinheiro() && movimento.isSaida() && movimento.hasNotTroca()) ||
                     (movimentoFinanceiro.isDevolveDinheiro() && movimento.isSaida() && movimento.isTrocaValorMenorVenda())))
                 financeiroCaixa.Dinheiro -= movimentoFinanceiro.Valor;

@@ -83,9 +83,9 @@ namespace BLL
         /// <summary>
         /// The change of the sale as its own entry (taken out of the cash when posted): cash
         /// change, or customer credit when the payment asked for change as credit
-        /// (GERAR_CREDITO); the posting gives it the kind the cashier chose. A change of zero
-        /// adds nothing, nor does an exchange worth more than the sale (its posting gives the
-        /// excess back).
+        /// (GERAR_CREDITO); the receipt windows' posting gives it the kind the cashier chose
+        /// (setTipoTroco). A change of zero adds nothing, nor does an exchange worth more than
+        /// the sale (its posting gives the excess back).
         /// </summary>
         public static Movimento_Financeiro createTroco(Movimento movimento, decimal troco, bool saveObj)
         {
@@ -109,6 +109,16 @@ namespace BLL
             return mf;
         }
 
+        /// <summary>
+        /// The cashier's choice, asked after the receipt window made the change line: the sale's
+        /// change lines take its kind (customer credit for GERAR_CREDITO, else cash).
+        /// </summary>
+        private static void setTipoTroco(Movimento movimento, Movimento_Financeiro.TIPO tipoTroco)
+        {
+            foreach (var mf in movimento.FinanceiroOnlyAtivos.Where(i => i.isTroco() || i.isGerarCredito()))
+                mf.Tipo = (tipoTroco == Movimento_Financeiro.TIPO.GERAR_CREDITO ? Movimento_Financeiro.TIPO.GERAR_CREDITO : Movimento_Financeiro.TIPO.TROCO).toStringDescription();
+        }
+
         /// <summary>Refuses paying with customer credit beyond the customer's available credit.</summary>
         private static void isValidRecebCredito(Movimento movimento, decimal valor) =>
             Financeiro_ContaBLL.isValidRecebimentoCreditoValor(movimento, valor, false, string.Empty, new List<string>(), false);
@@ -119,10 +129,11 @@ namespace BLL
 
         /// <summary>
         /// Posts a sale: with payments the operation asks for (nothing left to receive), the
-        /// change as tipoTroco chose (customer credit for GERAR_CREDITO, else cash), its
-        /// exchange (efetivarGenerateTroca), the stock (verificarEstoque refuses missing stock),
-        /// and the cash register with the receivables of each payment; marks it posted in the
-        /// open cash session.
+        /// change as its payment saved it (when none was, as tipoTroco chose: customer credit for
+        /// GERAR_CREDITO, else cash), its exchange unless an earlier posting of the sale posted
+        /// it (efetivarGenerateTroca), the stock (verificarEstoque refuses missing stock), and
+        /// the cash register with the receivables of each payment; marks it posted in the open
+        /// cash session.
         /// </summary>
         public static Movimento efetivarSaida(Movimento movimento, Movimento_Financeiro.TIPO tipoTroco, bool verificarEstoque = true, bool validarAdministradora = true)
         {
@@ -133,15 +144,13 @@ namespace BLL
                 throw new ExceptionFP("Existem pagamentos em cartão sem administradora ou com TEF não processado.");
 
             trocoAtual = tipoTroco;
-            foreach (var mf in movimento.FinanceiroOnlyAtivos.Where(i => i.isTroco() || i.isGerarCredito()))
-                mf.Tipo = (tipoTroco == Movimento_Financeiro.TIPO.GERAR_CREDITO ? Movimento_Financeiro.TIPO.GERAR_CREDITO : Movimento_Financeiro.TIPO.TROCO).toStringDescription();
             decimal troco = movimento.getTrocoValor();
             if (movimento.Operacao.Financeiro && troco.isGreaterThanZero() && !movimento.FinanceiroOnlyAtivos.Any(i => i.isTroco() || i.isGerarCredito()))
                 createTroco(movimento, troco, true);
 
             var caixaMov = Login.get.CaixaMov.Ide.isNotEmpty() ? Login.get.CaixaMov : Financeiro_Caixa_MovBLL.getCaixaAbertoByUsuario(Login.get.User);
             if (movimento.Operacao.Financeiro && caixaMov.Ide.isEmpty()) throw new ExceptionFP("Não tem caixa aberto!");
-            efetivarGenerateTroca(movimento, tipoTroco);
+            if (movimento.Troca?.isEfetivado() != true || movimento.Troca.Desefetivado) efetivarGenerateTroca(movimento, tipoTroco);
 
             movimento.Efetivado = true;
             movimento.Desefetivado = false;
@@ -191,8 +200,9 @@ namespace BLL
         }
 
         /// <summary>
-        /// Posting asked by another terminal (the Android/web PDV): the change is recorded first
-        /// (as cash or credit), then the sale is posted and its table closed in one transaction.
+        /// Posting asked by another terminal (the Android/web PDV) or the receipt window: the
+        /// change is recorded first (as cash or credit; cash pays an exchange's excess back in
+        /// cash), then the sale is posted and its table closed in one transaction.
         /// </summary>
         public static Movimento EfetivaSaidaPeloOutrosPdv(Movimento movimento, Movimento_Financeiro.TIPO tipoTroco, decimal troco, bool verificarEstoque, bool validarAdministradora, bool pixTroco = false)
         {
@@ -200,9 +210,10 @@ namespace BLL
             {
                 DbHelper.instance.BeginTransaction();
                 trocoAtual = pixTroco ? Movimento_Financeiro.TIPO.TROCO : tipoTroco;
+                setTipoTroco(movimento, tipoTroco);
                 if (troco.isGreaterThanZero() && !movimento.FinanceiroOnlyAtivos.Any(i => i.isTroco() || i.isGerarCredito()))
                     createTroco(movimento, troco, true);
-                efetivarSaida(movimento, tipoTroco, verificarEstoque, validarAdministradora);
+                efetivarSaida(movimento, tipoTroco == Movimento_Financeiro.TIPO.GERAR_CREDITO ? tipoTroco : Movimento_Financeiro.TIPO.DevolveDinheiroTrocaMaior, verificarEstoque, validarAdministradora);
                 if (movimento.Movimento_Mesa.Ide.isNotEmpty()) Movimento_MesaBLL.fechar(movimento.Movimento_Mesa);
                 DbHelper.instance.Commit();
                 return movimento;

@@ -46,6 +46,7 @@ namespace BLL
                     if (movDesmembrado.ProdutosOnlyEntradaSaida.isEmpty()) movDesmembrado = desmembraMesa(selObject, movDesmembrado, linhasADesmembrar);
                     movimento = movDesmembrado;
                 }
+                setTipoTroco(movimento, trocoEmCredito ? Movimento_Financeiro.TIPO.GERAR_CREDITO : Movimento_Financeiro.TIPO.TROCO);
                 efetivarSaida(movimento, trocoEmCredito ? Movimento_Financeiro.TIPO.GERAR_CREDITO : Movimento_Financeiro.TIPO.TROCO, verificarEstoque);
                 if (desmembramentoMesaAtivo)
                 {

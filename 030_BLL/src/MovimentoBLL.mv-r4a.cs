@@ -139,13 +139,15 @@ namespace BLL
 
         /// <summary>
         /// Closes a sale: refuses an inactive operation unless ignoraRestricaoInabilitarOperacao,
-        /// then posts it as efetivarSaidaTransaction does. True once posted.
+        /// then posts it as efetivarSaidaTransaction does, its change lines of the kind chosen.
+        /// True once posted.
         /// </summary>
         public static bool fechamentoVenda(Movimento movimento, Movimento_Financeiro.TIPO tipoTroco = Movimento_Financeiro.TIPO.DINHEIRO, bool verificaEstoque = true,
             bool validarAdministradora = true, bool ignoraRestricaoInabilitarOperacao = false)
         {
             if (!ignoraRestricaoInabilitarOperacao && movimento.Operacao.Inativo)
                 throw new ExceptionFP("A operação do movimento está inativa");
+            setTipoTroco(movimento, tipoTroco);
             efetivarSaidaTransaction(movimento, tipoTroco, verificaEstoque, validarAdministradora);
             return true;
         }

@@ -451,7 +451,8 @@ namespace BLL
 
         /// <summary>
         /// Marks the item's stock as posted (efetivar) or reversed, with who, when and on which
-        /// machine; through the Bridge, as already applied there.
+        /// machine; through the Bridge, as already applied there. A reversed item is no longer
+        /// posted, so a posting of its movement again takes its stock again.
         /// </summary>
         public static void setaDadosDeEfetivacao(Movimento_Produto item, bool efetivar, bool bridge)
         {
@@ -468,6 +469,7 @@ namespace BLL
             }
             else
             {
+                item.Efetivado_Estoque = false;
                 item.Desefetivado_Estoque = true;
                 item.Desefetivado_Estoque_Data = DateTime.Now;
                 item.Desefetivado_Estoque_Por = Login.get.User.Ide;

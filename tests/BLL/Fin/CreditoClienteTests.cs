@@ -3,6 +3,7 @@ using System.Linq;
 using BLL;
 using Entity;
 using Entity.Parameter;
+using Util.Extensions;
 using Xunit;
 
 namespace Tests.BLL.Fin
@@ -65,6 +66,35 @@ namespace Tests.BLL.Fin
                 Assert.Equal(5m, Financeiro_ContaBLL.getTotalCreditoServer(cliente));
             }
             Assert.Equal(55m, Financeiro_Caixa_MovBLL.getSaldo(sessao.Ide).Dinheiro);
+        }
+
+        /// <summary>
+        /// An order of 40.00 paid 50.00 in cash with its change saved as credit (efetuaPagamento
+        /// with GERAR_CREDITO), posted by the delivery monitor's "efetivar"
+        /// (efetivaPedidoTransaction): the change stays credit and the till keeps the 50.00.
+        /// </summary>
+        [Fact]
+        public void the_delivery_monitor_posts_an_orders_change_as_its_payment_saved_it()
+        {
+            var sessao = FinDados.abrirCaixa(100m);
+            Login.get.CaixaMov = sessao;
+            new global::DAL.FilialDAL().save(Login.get.Filial);
+            new global::DAL.FuncionarioDAL().save(Login.get.User);
+            var cliente = FinDados.pessoa("CLIENTE PEDIDO", Cli_For.TIPO.CLIENTE);
+            var operacao = Tests.BLL.Mv.MovimentoDados.operacao("VENDA", "S", Operacao.TIPO.VENDA);
+            operacao.Financeiro = true;
+            new global::DAL.OperacaoDAL().save(operacao);
+            var pedido = Tests.BLL.Mv.MovimentoDados.movimento(operacao, (Tests.BLL.Mv.MovimentoDados.produto("PIZZA"), 1m, 40m));
+            pedido.Produtos[0].Valor_Final = 40m;
+            pedido.Cli_For = cliente;
+            MovimentoBLL.saveTransaction(pedido);
+            var dinheiro = new FormaPagamento { Ide = Guid.NewGuid(), Tipo = FormaPagamento.TIPO_FORMA_PAGAMENTO.DINHEIRO.toInt() };
+            MovimentoBLL.efetuaPagamento(pedido, Movimento_Financeiro.TIPO.GERAR_CREDITO, false, false, false, dinheiro, 50m, true, 10m);
+
+            MovimentoBLL.efetivaPedidoTransaction(new System.Collections.Generic.List<Movimento> { pedido }, false);
+
+            Assert.Equal(10m, Financeiro_ContaBLL.getTotalCreditoServer(cliente));
+            Assert.Equal(150m, Financeiro_Caixa_MovBLL.getSaldo(sessao.Ide).Dinheiro);
         }
     }
 }

@@ -49,14 +49,14 @@ namespace Tests.BLL.Mv
 
         /// <summary>
         /// SaidaUI's Troca on an open sale of CAFE 1 x 10.00: the window opens, ARROZ 2 x 30.00
-        /// comes back and is saved; the closing (no payment, the exchange is larger) posts the
-        /// sale, its exchange as an entry (ARROZ back to stock) and the 50.00 left over as the
-        /// customer's credit, or as cash paid back (DevolveDinheiroTrocaMaior, as efetivaPedido
-        /// asks when the sale holds that kind of line).
+        /// comes back and is saved; SaidaUIRecebimento's closing (no payment, the exchange is
+        /// larger; TrocoMomento SO_COM_TROCA asks TrocaSimplificadaPagamentoUI) posts the sale,
+        /// its exchange as an entry (ARROZ back to stock) and the 50.00 left over as the
+        /// customer's credit ("Crédito"), or as cash paid back out of the till ("Dinheiro").
         /// </summary>
         [Theory]
         [InlineData(Movimento_Financeiro.TIPO.GERAR_CREDITO, 50, 0)]
-        [InlineData(Movimento_Financeiro.TIPO.DevolveDinheiroTrocaMaior, 0, 50)]
+        [InlineData(Movimento_Financeiro.TIPO.TROCO, 0, 50)]
         public void the_sales_posting_posts_its_exchange_and_gives_the_excess_back(Movimento_Financeiro.TIPO tipoTroco, decimal credito, decimal dinheiro)
         {
             var sessao = Tests.BLL.Fin.FinDados.abrirCaixa(100m);
@@ -100,15 +100,18 @@ namespace Tests.BLL.Mv
             venda.Tipo_Operacao = venda.Operacao.Tipo;
             MovimentoBLL.saveTransaction(venda, true, false, true, Movimento.LIBERAR_MOVIMENTO.NORMAL, true, false, true);
 
-            // SaidaUI_Recebimento's confirm (nothing paid, change as credit) or efetivaPedido's cash back.
-            venda.Caixa = troca.Caixa = sessao.CaixaObj;
-            MovimentoBLL.fechamentoVenda(venda, tipoTroco, false, false, true);
+            // SaidaUIRecebimento.efetivaVenda: the change line (none, the exchange is larger), the question, the posting.
+            Assert.True(new global::Entity.Configs.Saida_Config { PermiteCredito = true, TrocoEmCredito = true,
+                TrocoMomento = global::Entity.Configs.Saida_Config.TROCO_MOMENTO.SO_COM_TROCA.toInt() }.perguntarGerarCreditoDoTroco(venda));
+            Assert.Null(MovimentoBLL.createTroco(venda, venda.getTrocoValor(), true));
+            MovimentoBLL.EfetivaSaidaPeloOutrosPdv(venda, tipoTroco, venda.getTrocoValor(), false, true);
 
             Assert.True(MovimentoBLL.isEfetivadoEstoqueDb(troca));
             Assert.Equal(2m, Estoque_AtualBLL.get(Login.get.Filial.Codigo, arroz).Qtde);
             Assert.Equal(-1m, Estoque_AtualBLL.get(Login.get.Filial.Codigo, cafe).Qtde);
             Assert.Equal(credito, Financeiro_ContaBLL.getTotalCreditoServer(cliente));
             Assert.Equal(dinheiro, Movimento_FinanceiroBLL.listByMovimento(troca.Ide).Where(i => i.isDevolveDinheiroDeTrocaMaior()).Sum(i => i.Valor));
+            Assert.Equal(100m - dinheiro, Financeiro_Caixa_MovBLL.getSaldo(sessao.Ide).Dinheiro);
         }
     }
 }
