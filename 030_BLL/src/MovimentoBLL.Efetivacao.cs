@@ -137,11 +137,7 @@ namespace BLL
         /// </summary>
         public static Movimento efetivarSaida(Movimento movimento, Movimento_Financeiro.TIPO tipoTroco, bool verificarEstoque = true, bool validarAdministradora = true)
         {
-            if (movimento.isEfetivado() && !movimento.Desefetivado) throw new ExceptionFP("Movimento já efetivado.");
-            if (movimento.Operacao.Financeiro && movimento.getValorRestanteVenda.isGreaterThanZero())
-                throw new ExceptionFP("Existem valores pendentes a receber");
-            if (validarAdministradora && movimento.hasCartaoSemAdministradoraOuTefSemProcessamento())
-                throw new ExceptionFP("Existem pagamentos em cartão sem administradora ou com TEF não processado.");
+            isValidEfetivar(movimento, tipoTroco, validarAdministradora);
 
             trocoAtual = tipoTroco;
             decimal troco = movimento.getTrocoValor();

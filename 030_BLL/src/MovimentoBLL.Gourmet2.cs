@@ -46,8 +46,9 @@ namespace BLL
                     if (movDesmembrado.ProdutosOnlyEntradaSaida.isEmpty()) movDesmembrado = desmembraMesa(selObject, movDesmembrado, linhasADesmembrar);
                     movimento = movDesmembrado;
                 }
-                setTipoTroco(movimento, trocoEmCredito ? Movimento_Financeiro.TIPO.GERAR_CREDITO : Movimento_Financeiro.TIPO.TROCO);
-                efetivarSaida(movimento, trocoEmCredito ? Movimento_Financeiro.TIPO.GERAR_CREDITO : Movimento_Financeiro.TIPO.TROCO, verificarEstoque);
+                var tipoTroco = trocoEmCredito ? Movimento_Financeiro.TIPO.GERAR_CREDITO : Movimento_Financeiro.TIPO.TROCO;
+                setTipoTroco(movimento, tipoTroco);
+                efetivarSaida(movimento, tipoTroco, verificarEstoque);
                 if (desmembramentoMesaAtivo)
                 {
                     // The table stays open with the rest of its items: only the split part's record closes.
