@@ -16,11 +16,13 @@ namespace Tests.BLL.Fin
     {
         static readonly Random sorteio = new Random();
 
+        static int ultimaFilial = 10000 + sorteio.Next(8000);
+
         public static int codigo() => 100000 + sorteio.Next(800000);
 
         public static Financeiro_Caixa_Mov abrirCaixa(decimal fundo)
         {
-            var usuario = Tests.BLL.Core.CoreLogin.entrar(superusuario: true, filial: 7000 + sorteio.Next(999));
+            var usuario = Tests.BLL.Core.CoreLogin.entrar(superusuario: true, filial: System.Threading.Interlocked.Increment(ref ultimaFilial));
             Login.get.Machine_Name = Environment.MachineName;
             Login.get.Machine_Mac = "00:11:22:33:44:55";
             Login.get.AppVersion = "1.0.0";
