@@ -25,10 +25,10 @@ namespace BLL
         #region Lançamento de itens
 
         /// <summary>
-        /// Adds the item to the movement: a new line, or (tipoLancaItem "A"/"I" and the same
-        /// product, grade and price already on a live line) more quantity on that line. Returns
-        /// the line that holds it. validarEstoque refuses an item without stock; produtoCouvert
-        /// keeps a single cover-charge line.
+        /// Adds the item to the movement: a new line (of the movement's branch when it names
+        /// none), or (tipoLancaItem "A"/"I" and the same product, grade and price already on a
+        /// live line) more quantity on that line. Returns the line that holds it. validarEstoque
+        /// refuses an item without stock; produtoCouvert keeps a single cover-charge line.
         /// </summary>
         public static Movimento_Produto addItem(Movimento movimento, Movimento_Produto item, string tipoLancaItem, bool validarEstoque = false,
             bool adicionado = false, bool produtoCouvert = false, bool addItemNaoPermitido = false)
@@ -55,6 +55,7 @@ namespace BLL
             {
                 item.Ide = item.Ide.genGuidIfEmpty();
                 item.Movimento__Ide = movimento.Ide;
+                if (item.Filial__Codigo.isZero()) item.Filial = movimento.Filial;
                 if (item.Linha.isZero()) item.Linha = Movimento_ProdutoBLL.getTotalLinhas(movimento, false) + 1;
                 if (item.Data_Lancamento.isDefaultDate()) item.Data_Lancamento = DateTime.Now;
                 if (item.Tipo.isEmpty()) item.Tipo = movimento.isEntrada() ? Movimento_Produto.TIPO.ENTRADA.toStringDescription() : Movimento_Produto.TIPO.SAIDA.toStringDescription();
@@ -365,6 +366,7 @@ namespace BLL
                     Ide = Guid.NewGuid(),
                     Tipo = Movimento_Produto.TIPO.ENTRADA.toStringDescription(),
                     Movimento__Ide = movimento.Ide,
+                    Filial = movimento.Filial,
                     Linha = Movimento_ProdutoBLL.getTotalLinhas(movimento, false) + 1,
                     Produto = produto,
                     Vendedor = movimento.Vendedor,

@@ -272,6 +272,27 @@ namespace Tests.BLL.Est
             Assert.Equal((1m, 1m, 1m), (estoque(a), estoque(b), estoque(d)));
         }
 
+        /// <summary>
+        /// Stock 6, a count of 4 posted today; the stock report's Modelo P7 for yesterday
+        /// (EstoqueRelUI.callModeloP7: the logged branch, every tax class checked) shows the 6.
+        /// </summary>
+        [Fact]
+        public void the_p7_book_for_yesterday_shows_the_stock_before_todays_count()
+        {
+            entrar();
+            var lapis = produto("LAPIS", 6m);
+            lapis.ClasseImposto = new ClasseImposto { Ide = Guid.NewGuid(), Codigo = Tests.BLL.Mv.MovimentoDados.codigo(), Nome = "TRIBUTADO" };
+            new ClasseImpostoDAL().save(lapis.ClasseImposto);
+            new ProdutoDAL().save(lapis);
+            var contagem = MovimentoBLL.newContagem(Movimento.TIPO_CONTAGEM.ATUALIZAR.toString());
+            MovimentoBLL.addInventoryItem(contagem, lapis, 4m, Movimento.TIPO_ATUALIZACAO_ITEM.ATUALIZAR, new TabelaPreco());
+            MovimentoBLL.efetivarContagemTransaction(contagem);
+
+            var p7 = RelModeloP7BLL.list(new global::Entity.Parameters.Reports.Estoque.RelModeloP7Parameter(Login.get.copyFilial, DateTime.Today.AddDays(-1), new TabelaPreco(),
+                ClasseImpostoBLL.listAll(false), false, false, 0, false));
+            Assert.Equal(6m, p7.Single(i => i.Produto.Ide == lapis.Ide).Qtde);
+        }
+
         [Fact]
         public void merged_products_add_their_stock_to_the_destination()
         {
