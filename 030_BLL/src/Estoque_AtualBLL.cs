@@ -241,9 +241,9 @@ namespace BLL
                 foreach (var item in mp.AdicionaisKitCombinadosNaoCanceladosTipoCom)
                 {
                     setBaixaItemAndRelacionados(obj, item, mp, fator, verificarEstoque, saida, efetivar, estorno, updateItemDB);
-                    // The kit parent line is marked as posted here because no stock row of its own
-                    // was changed for it.
-                    if (!mp.Efetivado_Estoque)//Vai setar o item pai do mp do produto kit, caso ele ainda não tenha efetivado estoque
+                    // The kit parent line is marked as posted (or reversed) with its parts here
+                    // because no stock row of its own was changed for it.
+                    if (mp.Efetivado_Estoque != (efetivar && !estorno))//Vai setar o item pai do mp do produto kit, caso ele ainda não esteja marcado no sentido desta efetivação
                         Movimento_ProdutoBLL.efetivarMovimento_Produto(mp, saida, efetivar, estorno, updateItemDB);
                 }
 

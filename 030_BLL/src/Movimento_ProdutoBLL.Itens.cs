@@ -617,7 +617,8 @@ namespace BLL
                 Ide = Guid.NewGuid(),
                 Movimento__Ide = movimento.Ide,
                 Produto = produto,
-                Qtde = principal.Qtde,
+                // One per unit of the main item: the posting multiplies it by the main item's quantity.
+                Qtde = 1,
                 Vendedor = vendedor,
                 Tabela_Preco = tabela,
                 Valor_Unit = produto.getPrecoTabela(tabela),

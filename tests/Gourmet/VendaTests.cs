@@ -131,6 +131,50 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
+        /// A table of 2 kits of bread and cheese (each part launched from the kit's tiles,
+        /// callIncluiItemKit), received, reversed (cancelaMovimento) and received again (callEfetivar):
+        /// each posting takes 2 of each part, each reversal gives them back.
+        /// </summary>
+        [Fact]
+        public void a_kit_sale_posted_reversed_and_posted_again_moves_its_parts_once_each_time()
+        {
+            var loja = new GourmetLoja();
+            Login.get.AppVersion = "1.0.0";
+            loja.Operacao.Estoque = true;
+            var partes = new[] { loja.produto("PAO", 2.00m), loja.produto("QUEIJO", 3.00m) };
+            var kit = loja.produto("KIT", 10.00m, kit: true);
+            var classificacao = new Classificacao_Mercadologica { Classe = new Classe { Codigo = 50000 + kit.Codigo.GetHashCode() % 40000, Nome = "KIT" } };
+            Classificacao_MercadologicaBLL.save(ref classificacao);
+            foreach (var p in partes)
+            {
+                AdicionalBLL.save(new Adicional { Produto = kit, ProdutoAdicional = p, ClassificacaoMercadologica = classificacao, TipoAdc = Adicional.MODELO_ADICIONAL.Kit.toInt(), Valor = 5.00m });
+                var estoque = Estoque_AtualBLL.get(Login.get.Filial.Codigo, p);
+                estoque.Qtde = 10;
+                Estoque_AtualBLL.save(estoque);
+            }
+            var mesa = loja.mesa();
+            var mov = Movimento_MesaBLL.lancaPrimeiroItemTransaction(mesa, kit, Login.get.Garcom, Login.get.Gourmet.ClientePadraoObj, Login.get.Gourmet.OperacaoPadraoObj,
+                Login.get.Gourmet.TabelaPadraoObj, 2, 1, new Movimento_Mesa(), 0, new Cli_For_Contato(), !Login.get.Gourmet.ProdSemEstoque, 0, selVendedor2: Login.get.Vendedor2);
+            var item = mov.ProdutosOnlyEntradaSaida.Single();
+            foreach (var p in partes)
+                Movimento_ProdutoBLL.incluirCombinadoOuKitTransaction(mov, mesa, 1, item, Movimento_ProdutoBLL.criaMovProdCombinadoOuKit(p, item, mov, Login.get.Garcom, Login.get.Gourmet.TabelaPadraoObj, ""), true);
+            MovimentoBLL.efetuaPagamento(mov, Movimento_Financeiro.TIPO.RECEBIMENTO, false, false, false, loja.Dinheiro, 20.00m, true, 0, false, false);
+            var movDesmembrado = new Movimento();
+            var estoques = new System.Collections.Generic.List<decimal>();
+
+            for (int i = 0; i < 2; i++)
+            {
+                MovimentoBLL.isValidEfetivar(mov, Movimento_Financeiro.TIPO.CREDITO, true);
+                MovimentoBLL.concluiRecebimentoGourmetTransaction(mov, ref movDesmembrado, ref mov, new System.Collections.Generic.List<System.Guid>(), false, false, Login.get.Gourmet.VerificarEstoque);
+                estoques.AddRange(partes.Select(p => Estoque_AtualBLL.get(Login.get.Filial.Codigo, p).Qtde));
+                MovimentoBLL.desefetivarSaidaTransaction(mov, Tela.Desefetivar_Saida, true);
+                estoques.AddRange(partes.Select(p => Estoque_AtualBLL.get(Login.get.Filial.Codigo, p).Qtde));
+            }
+
+            Assert.Equal(new[] { 8m, 8m, 10m, 10m, 8m, 8m, 10m, 10m }, estoques);
+        }
+
+        /// <summary>
         /// The commission typed on ComissaoUI (alterarComissao, 10% of 36.50 = 3.65) is shared by
         /// the items and added to the total; cancelling it (cancelaComissaoMovimento's
         /// cancelarComissaoTransaction) takes it off again.
