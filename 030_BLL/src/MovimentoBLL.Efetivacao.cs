@@ -84,12 +84,15 @@ namespace BLL
         /// The change of the sale as its own entry (taken out of the cash when posted): cash
         /// change, or customer credit when the payment asked for change as credit
         /// (GERAR_CREDITO); the receipt windows' posting gives it the kind the cashier chose
-        /// (setTipoTroco). A change of zero adds nothing, nor does an exchange worth more than
-        /// the sale (its posting gives the excess back).
+        /// (setTipoTroco). A sale that holds a change entry keeps it, at the new value. A change
+        /// of zero adds nothing, nor does an exchange worth more than the sale (its posting
+        /// gives the excess back).
         /// </summary>
         public static Movimento_Financeiro createTroco(Movimento movimento, decimal troco, bool saveObj)
         {
             if (troco.isLessThanEqualToZero() || movimento.getTroca__Total_Final > movimento.Total_Final) return null;
+            var atual = movimento.FinanceiroOnlyAtivos.FirstOrDefault(i => i.isTroco() || i.isGerarCredito());
+            if (atual != null) { atual.Valor = troco; Movimento_FinanceiroBLL.saveAndAdd(atual, movimento, saveObj); return atual; }
             bool credito = trocoAtual == Movimento_Financeiro.TIPO.GERAR_CREDITO;
             var mf = new Movimento_Financeiro
             {
@@ -129,11 +132,11 @@ namespace BLL
 
         /// <summary>
         /// Posts a sale: with payments the operation asks for (nothing left to receive), the
-        /// change as its payment saved it (when none was, as tipoTroco chose: customer credit for
-        /// GERAR_CREDITO, else cash), its exchange unless an earlier posting of the sale posted
-        /// it (efetivarGenerateTroca), the stock (verificarEstoque refuses missing stock), and
-        /// the cash register with the receivables of each payment; marks it posted in the open
-        /// cash session.
+        /// change of what was received, of the kind its payment saved it (when none was, as
+        /// tipoTroco chose: customer credit for GERAR_CREDITO, else cash), its exchange unless an
+        /// earlier posting of the sale posted it (efetivarGenerateTroca), the stock
+        /// (verificarEstoque refuses missing stock), and the cash register with the receivables
+        /// of each payment; marks it posted in the open cash session.
         /// </summary>
         public static Movimento efetivarSaida(Movimento movimento, Movimento_Financeiro.TIPO tipoTroco, bool verificarEstoque = true, bool validarAdministradora = true)
         {
@@ -141,8 +144,7 @@ namespace BLL
 
             trocoAtual = tipoTroco;
             decimal troco = movimento.getTrocoValor();
-            if (movimento.Operacao.Financeiro && troco.isGreaterThanZero() && !movimento.FinanceiroOnlyAtivos.Any(i => i.isTroco() || i.isGerarCredito()))
-                createTroco(movimento, troco, true);
+            if (movimento.Operacao.Financeiro) createTroco(movimento, troco, true);
 
             var caixaMov = Login.get.CaixaMov.Ide.isNotEmpty() ? Login.get.CaixaMov : Financeiro_Caixa_MovBLL.getCaixaAbertoByUsuario(Login.get.User);
             if (movimento.Operacao.Financeiro && caixaMov.Ide.isEmpty()) throw new ExceptionFP("Não tem caixa aberto!");

@@ -15,13 +15,19 @@ namespace Tests.Gourmet
     {
         /// <summary>
         /// A table opened with the cover charge per person (Mesa_View.habilitaCouvert), a dish and
-        /// drinks, paid in cash (RecebimentoUI.efetuaPagamentoBD) and concluded
-        /// (concluirRecebimentos): the sale is posted with its change, the table free.
+        /// drinks, paid 100.00 in cash (RecebimentoUI.efetuaPagamentoBD, its change handed on) and
+        /// concluded (concluirRecebimentos: ajustaTroco, then "transformar o troco em crédito"
+        /// answered): the sale is posted with one change of 12.00, in cash or as the customer's
+        /// credit, the table free.
         /// </summary>
-        [Fact]
-        public void a_table_with_cover_charge_paid_in_cash_is_posted_and_the_table_freed()
+        [Theory]
+        [InlineData(false, 138.00, 0)]
+        [InlineData(true, 150.00, 12.00)]
+        public void a_table_with_cover_charge_paid_in_cash_is_posted_and_the_table_freed(bool trocoCredito, decimal caixa, decimal credito)
         {
             var loja = new GourmetLoja();
+            Login.get.Gourmet.Tipo = Gourmet_Config.TIPO_INICIA_GOURMET.CAIXA.toInt();
+            Login.get.Gourmet.TrocoEmCredito = true;
             Login.get.Gourmet.Tipo_Cobranca_Couvert = Gourmet_Config.TIPO_COBRANCA_COUVERT.PorPessoa.toInt();
             Movimento_MesaBLL.setupCouvert(loja.Couvert, Login.get.User);
             var mesa = loja.mesa();
@@ -31,19 +37,21 @@ namespace Tests.Gourmet
             // 2 x 30.00 + 2 x 6.50 + 3 x 5.00 (cover per person) = 88.00
             Assert.Equal(88.00m, mov.Total_Final);
 
-            MovimentoBLL.efetuaPagamento(mov, Movimento_Financeiro.TIPO.RECEBIMENTO, false, false, false, loja.Dinheiro, 100.00m, true, 0, false, false);
+            decimal troco = FormaPagamentoBLL.getTrocoAndValidPagamento(mov, loja.Dinheiro, 100.00m);
+            MovimentoBLL.efetuaPagamento(mov, Movimento_Financeiro.TIPO.RECEBIMENTO_TROCO_CREDITO, false, false, false, loja.Dinheiro, 100.00m, true, troco, false, false);
             MovimentoBLL.saveTransaction(mov);
-            // RecebimentoUI.ajustaTroco: the change of paid minus total.
+            // ajustaTroco: the change of paid minus total (a change line exists).
             MovimentoBLL.createTroco(mov, 100.00m - mov.Total_Final, true);
             var movDesmembrado = new Movimento();
-            MovimentoBLL.concluiRecebimentoGourmetTransaction(mov, ref movDesmembrado, ref mov, new List<Guid>(), false, false, Login.get.Gourmet.VerificarEstoque);
+            MovimentoBLL.concluiRecebimentoGourmetTransaction(mov, ref movDesmembrado, ref mov, new List<Guid>(), false, trocoCredito, Login.get.Gourmet.VerificarEstoque);
 
             Assert.True(MovimentoBLL.isEfetivadoDb(mov.Ide));
             Assert.False(Movimento_MesaBLL.verificaMesaAberta(mesa));
             var gravado = MovimentoBLL.get(mov.Ide);
             Assert.Equal(88.00m, gravado.Total_Final);
-            Assert.Equal(12.00m, gravado.FinanceiroOnlyAtivos.Where(i => i.isTroco()).Sum(i => i.Valor));
-            Assert.Equal(138.00m, Financeiro_Caixa_MovBLL.getSaldo(loja.CaixaMov.Ide).Dinheiro);
+            Assert.Equal(12.00m, gravado.FinanceiroOnlyAtivos.Single(i => i.isTroco() || i.isGerarCredito()).Valor);
+            Assert.Equal(caixa, Financeiro_Caixa_MovBLL.getSaldo(loja.CaixaMov.Ide).Dinheiro);
+            Assert.Equal(credito, Financeiro_ContaBLL.getTotalCreditoServer(loja.Cliente));
         }
     
         /// <summary>
