@@ -39,7 +39,7 @@ namespace Tests.BLL.Rel
             var vendedor2 = VendasPostadas.linhas(rel(new RelComissaoPorProdutoParameter(d.Filial, d.Hoje, nenhum, TipoData.Data, 2) { Produto = new Produto() }), (RelComissoesPorProduto i) => (i.Produto.Nome, i.Comissao + i.ComissaoVendedor2));
             Assert.Equal(new[] { ("BOLO", 0m), ("CAFE", 0m) }, vendedor2.OrderBy(i => i.Item1));
 
-            var porVenda = VendasPostadas.linhas(rel(new RelComissaoPorVendaParameter(d.Filial, d.Hoje, nenhum, TipoData.Data, 0)), (RelComissoesPorVenda i) => (i.Sequencia, i.Vendedor_Nome, i.Valor_Final, i.Comissao_Final));
+            var porVenda = VendasPostadas.linhas(rel(new RelComissaoPorVendaParameter(d.Filial, d.Hoje, nenhum, TipoData.Data, vendedorDaVenda)), (RelComissoesPorVenda i) => (i.Sequencia, i.Vendedor_Nome, i.Valor_Final, i.Comissao_Final));
             var esperadoPorVenda = new[] { (d.Venda1.Sequencia, "VENDEDORA ANA", 20m, 1m), (d.Venda2.Sequencia, "VENDEDORA ANA", 40m, 3.5m) };
             Assert.Equal(esperadoPorVenda, porVenda.OrderBy(i => i.Item3));
             // "Por vendas - líquido": its parameter is a by-sale one, the sale's seller fixed.
@@ -78,6 +78,48 @@ namespace Tests.BLL.Rel
         }
 
         /// <summary>
+        /// A sale at term with Ana as seller 1 (5.00) and Bia as seller 2 (2.00), posted with a
+        /// till open: each choice of the window's combo ("Apenas vendedor 1/2", "Ambos") on "por
+        /// venda" (no seller chosen) and "por recebíveis" (its date row hidden, so empty dates,
+        /// the seller chosen) lists that seller's rows.
+        /// </summary>
+        [Fact]
+        public void each_seller_choice_lists_that_sellers_commissions_by_sale_and_by_receivable()
+        {
+            var d = new VendasPostadas();
+            var bia = new Funcionario { Ide = Guid.NewGuid(), Codigo = Tests.BLL.Mv.MovimentoDados.codigo(), Nome = "VENDEDORA BIA", Permissao_Grupo = d.Vendedor.Permissao_Grupo };
+            new global::DAL.FuncionarioDAL().save(bia);
+            (Login.get.Machine_Name, Login.get.Machine_Mac, Login.get.AppVersion) = (Environment.MachineName, "00:11:22:33:44:55", "1.0.0");
+            var caixa = new Caixa { Ide = Guid.NewGuid(), Codigo = Tests.BLL.Mv.MovimentoDados.codigo(), Nome = "CAIXA COMISSAO" };
+            new global::DAL.CaixaDAL().save(caixa);
+            Login.get.CaixaMov = new Financeiro_Caixa_Mov { Filial = d.Filial.Codigo, CaixaObj = caixa, Abertura_UsuarioObj = Login.get.copyUser };
+            global::BLL.Financeiro_Caixa_MovBLL.zerarCaixaEAbrirTransaction(false, Login.get.CaixaMov, 0m, "abertura");
+            d.Venda.Financeiro = true;
+            var v = Tests.BLL.Mv.MovimentoDados.movimento(d.Venda, (d.Cafe, 1m, 50m));
+            (v.Cli_For, v.Vendedor, v.Vendedor2, v.Caixa, v.Sequencia) = (d.ClienteA, d.Vendedor, new global::Entity.Models.View.FuncionarioViewModels.FuncionarioForComissaoViewModel { Ide = bia.Ide, Codigo = bia.Codigo, Nome = bia.Nome }, caixa, Tests.BLL.Mv.MovimentoDados.codigo());
+            (v.Produtos[0].Valor_Final, v.Produtos[0].Vendedor, v.Produtos[0].Comissao, v.Produtos[0].Vendedor2, v.Produtos[0].ComissaoVendedor2) = (50m, d.Vendedor, 5m, v.Vendedor2, 2m);
+            v = global::BLL.MovimentoBLL.saveTransaction(v, validarEstoque: false);
+            var prazo = new FormaPagamento { Ide = Guid.NewGuid(), Descricao = "PRAZO " + v.Sequencia, Tipo = FormaPagamento.TIPO_FORMA_PAGAMENTO.PARCELADO.toInt() };
+            new global::DAL.FormaPagamentoDAL().save(prazo);
+            global::BLL.Movimento_FinanceiroBLL.saveAndAdd(new Movimento_Financeiro { Ide = Guid.NewGuid(), Movimento__Ide = v.Ide, Tipo = "P", Linha = 1, Total_Linhas = 1,
+                Vencimento = DateTime.Today.AddDays(30), Valor = 50m, Forma_Pagamento = prazo, PlanoConta__Codigo = 10001 }, v, true);
+            global::BLL.MovimentoBLL.efetivarSaidaTransaction(v, Movimento_Financeiro.TIPO.TROCO, false);
+            var rel = (Func<object, System.Collections.IList>)VendasPostadas.relatorio<ComissaoRelatorioUIResult>;
+            var semData = new global::Util.Collections.DateRangeVr(global::Util.Tool.getDefaultDateTime(), global::Util.Tool.getDefaultDateTime());
+
+            foreach (var (escolha, vendedores) in new[] { (1, "VENDEDORA ANA 5,00"), (2, "VENDEDORA BIA 2,00"), (3, "VENDEDORA ANA 5,00 VENDEDORA BIA 2,00") })
+            {
+                var porVenda = VendasPostadas.linhas(rel(new RelComissaoPorVendaParameter(d.Filial, d.Hoje, new Funcionario(), TipoData.Data, escolha)), (RelComissoesPorVenda i) => (i.Sequencia, $"{i.Vendedor_Nome} {i.Comissao_Final:n2}"));
+                Assert.Equal((escolha, vendedores), (escolha, string.Join(" ", porVenda.Where(i => i.Sequencia == v.Sequencia).Select(i => i.Item2).OrderBy(i => i))));
+                foreach (var vendedor in new[] { d.Vendedor, bia })
+                {
+                    var porRecebivel = rel(new RelComissaoRecebivelNaoEfetivadoParameter(d.Filial, semData, vendedor, TipoData.Data, escolha) { Situacao = Financeiro_Conta.SITUACAO.ABERTA.toStringDescription() });
+                    Assert.Equal((escolha, vendedor.Nome, vendedores.Contains(vendedor.Nome) ? 1 : 0), (escolha, vendedor.Nome, porRecebivel.Count));
+                }
+            }
+        }
+
+        /// <summary>
         /// Each date kind the window's combo offers (fillFrom_TIPO_DATA_COMPLETO: its distinct
         /// values) on the by-sale and by-product reports, the sales made yesterday and their items
         /// posted to stock today from the sale screen (callEfetivarEstoqueItem): "Data" and "Data e
@@ -102,7 +144,7 @@ namespace Tests.BLL.Rel
             foreach (TipoData tipo in Enum.GetValues(typeof(TipoData)).Cast<Enum>().Distinct())
                 foreach (var (periodo, linhas) in new[] { (hoje, tipo == TipoData.DataHoraEfetivado ? 2 : 0), (ontem, tipo == TipoData.DataHoraEfetivado ? 0 : 2) })
                 {
-                    Assert.Equal((tipo, linhas), (tipo, rel(new RelComissaoPorVendaParameter(d.Filial, periodo, new Funcionario(), tipo, 0)).Count));
+                    Assert.Equal((tipo, linhas), (tipo, rel(new RelComissaoPorVendaParameter(d.Filial, periodo, new Funcionario(), tipo, vendedorDaVenda)).Count));
                     Assert.Equal((tipo, linhas), (tipo, rel(new RelComissaoPorProdutoParameter(d.Filial, periodo, d.Vendedor, tipo, vendedorDaVenda) { Produto = new Produto() }).Count));
                 }
         }

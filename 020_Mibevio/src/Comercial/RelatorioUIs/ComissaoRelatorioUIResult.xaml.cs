@@ -23,7 +23,7 @@ namespace MibeVio.Comercial.RelatorioUIs
         {
             if (parameter is Entity.Parameters.Reports.Comercial.RelComissaoPorProdutoParameter p0) return lista("Comissões por produto", BLL.Reports.RelComissoesPorProdutoBLL.list(p0));
             if (parameter is Entity.Parameters.Reports.Comercial.RelComissaoRecebivelNaoEfetivadoParameter p1) return lista("Comissões por recebíveis", BLL.Reports.RelComissoesPorRecebiveisEfetivadoBLL.list(p1));
-            if (parameter is Entity.Parameters.Reports.Comercial.RelComissaoPorVendaParameter p2) return lista("Comissões por venda", BLL.Reports.RelComissoesPorVendaBLL.listVendedor1(p2));
+            if (parameter is Entity.Parameters.Reports.Comercial.RelComissaoPorVendaParameter p2) return lista("Comissões por venda", BLL.Reports.RelComissoesPorVendaBLL.list(p2));
             if (parameter is Entity.Parameters.Reports.Comercial.RelComissaoClienteParameter p3) return lista("Comissões por cliente", BLL.Reports.RelComissoesPorClienteBLL.list(p3));
             if (parameter is Entity.Parameters.Reports.Comercial.RelComissaoClienteComissionadoParameter p4) return lista("Comissões por cliente comissionado", BLL.Reports.RelComissoesClienteComissionadoBLL.list(p4));
             if (parameter is Entity.Parameters.Reports.Comercial.RelComissaoResumoPorVendedorParameter p5) return lista("Comissões - resumo por vendedor", BLL.Reports.RelComissaoResumoPorVendedorBLL.list(p5));

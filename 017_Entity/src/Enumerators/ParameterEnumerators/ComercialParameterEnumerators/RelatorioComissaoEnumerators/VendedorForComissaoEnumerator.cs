@@ -16,10 +16,10 @@ namespace Entity.Enumerators.ParameterEnumerators.ComercialParameterEnumerators.
         SECUNDARIO = Vendedor2,
         [Description("Apenas vendedor 2")]
         U_VEND2 = Vendedor2,
-        [Description("Ambos vendedores")]
-        U_VENDEDORES = Ambos,
-        [Description("Ambos vendedores")]
-        COMITENTE = Ambos,
+        [Description("Apenas vendedor 1")]
+        U_VENDEDORES = Vendedor1,
+        [Description("Apenas vendedor 1")]
+        COMITENTE = Vendedor1,
         /// <summary>
         /// Ambos = 3 is Vendedor1 plus Vendedor2, though the enum has no Flags attribute.
         /// </summary>
