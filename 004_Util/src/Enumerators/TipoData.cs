@@ -14,12 +14,14 @@ public enum TipoData
     // by the timestamp).
     [Description("Data")]
     DataCadastro = Data,
-    [Description("Data e hora")]
-    DATA_CADASTRO = Cadastro,
+    // MovimentoBLL.filterDatas: the plain date takes whole days, the date and time (CONCILIACAO)
+    // keeps the times the editors hold.
+    [Description("Data")]
+    DATA_CADASTRO = Data,
     [Description("Data e hora")]
     Alteracao = DataHora,
-    [Description("Data")]
-    DATA_CONCILIACAO = Data,
+    [Description("Data e hora")]
+    DATA_CONCILIACAO = DataHora,
     [Description("Data e hora efetivado")]
     DATA_EFETIVACAO = DataHoraEfetivado,
     [Description("Data e hora efetivado")]
@@ -34,8 +36,8 @@ public enum TipoData
     Efetivado = DataHoraEfetivado,
     [Description("Data")]
     DATA_EMISSAO = Data,
-    [Description("Data")]
-    DataEmissao = Data,
+    [Description("Data e hora")]
+    DataEmissao = DataHora,
     [Description("Data")]
     EMISSAO = Data,
     [Description("Data")]
@@ -47,8 +49,8 @@ public enum TipoData
     DataMovimento = Movimento,
     [Description("Data")]
     DataAprovacao = Data,
-    [Description("Data")]
-    DataBaixa = Data,
+    [Description("Data e hora")]
+    DataBaixa = DataHora,
     // The stock posting date of the items (RelMovimentosBLL filters Efetivado_Estoque_Data under
     // this name), not the movement's own date.
     [Description("Data e hora efetivado")]
@@ -74,7 +76,8 @@ public enum TipoData
     [Description("Data")] Movimento = Data,
     [Description("Data")] DataLancamento = Data,
     [Description("Data")] EntradaSaida = Data,
-    [Description("Data e hora")] MovimentoIntegracao = DataHora,
+    // changeMaskDate's two kinds with a time (their editors widened to whole days).
+    [Description("Data e hora efetivado")] MovimentoIntegracao = DataHoraEfetivado,
     [Description("Data e hora")] Cadastro = DataHora,
     // The names the Comercial reports use: the plain date, and the dates that carry a time (each
     // switch over them needs the two time dates apart).

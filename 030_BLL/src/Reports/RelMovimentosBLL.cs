@@ -111,9 +111,15 @@ namespace BLL.Reports
                 case Util.Enumerators.TipoData.DataAprovacao:
                     db.where += $@" AND {SqlFilter.between<int>(() => db.tbl.Data, null, "IN", "FN")}";
                     db.param.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.Data, "IN"), System.Data.SqlDbType.DateTime, parameter.ReportBase.DateRange.StartDate));
-                    // The approval and the posting ("baixa") dates are both the movement's Data
-                    // (DataBaixa is the same TipoData value): the whole last day is kept.
+                    // Only the DataAprovacao range pushes the end date to the end of that day, so
+                    // movements later on the last day are kept; the DataBaixa and DataBaixaEstoque
+                    // ranges use EndDate as given.
                     db.param.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.Data, "FN"), System.Data.SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate.endOfDay()));
+                    break;
+                case Util.Enumerators.TipoData.DataBaixa:
+                    db.where += $@" AND {SqlFilter.between<int>(() => db.tbl.Data, null, "IN", "FN")}";
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.Data, "IN"), System.Data.SqlDbType.DateTime, parameter.ReportBase.DateRange.StartDate));
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.Data, "FN"), System.Data.SqlDbType.DateTime, parameter.ReportBase.DateRange.EndDate));
                     break;
                 case Util.Enumerators.TipoData.DataBaixaEstoque:
                     // This range filters on the item's stock date, so a movement shows up only

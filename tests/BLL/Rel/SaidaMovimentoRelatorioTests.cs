@@ -4,6 +4,9 @@ using Entity;
 using Entity.Parameters.Reports.Comercial;
 using Entity.Reports;
 using MibeVio.Comercial.RelatorioUIs;
+using Util.Collections;
+using Util.Enumerators;
+using Util.Extensions;
 using Xunit;
 
 namespace Tests.BLL.Rel
@@ -11,35 +14,40 @@ namespace Tests.BLL.Rel
     /// <summary>
     /// The movements report window (SaidaMovimentoRelatorioUI): its three report kinds, with the
     /// parameter its call methods fill (posted movements, by movement date), built by its result
-    /// window (SaidaMovimentoRelatorioUIResult).
+    /// window (SaidaMovimentoRelatorioUIResult). For "Data e hora" its changeMaskData widens the
+    /// dates to whole days.
     /// </summary>
     [Collection("ArqID.txt")]
     public class SaidaMovimentoRelatorioTests
     {
-        [Fact]
-        public void each_report_kind_lists_the_two_posted_sales_and_a_day_without_sales_lists_nothing()
+        [Theory]
+        [InlineData(TipoData.Data)]
+        [InlineData(TipoData.DataHora)]
+        public void each_report_kind_lists_the_two_posted_sales_and_a_day_without_sales_lists_nothing(TipoData tipoData)
         {
             var d = new VendasPostadas();
+            DateRangeVr dia(DateRangeVr r) => tipoData == TipoData.Data ? r : new DateRangeVr(r.StartDate, r.EndDate.endOfDay());
             var rel = (Func<object, System.Collections.IList>)VendasPostadas.relatorio<SaidaMovimentoRelatorioUIResult>;
             T parametro<T>(T p) where T : RelMovimentoParameter
             {
-                p.TipoData = global::Util.Enumerators.TipoData.Data;
+                p.TipoData = tipoData;
                 p.Efetivacao = Movimento.TIPO_BUSCA_MOVIMENTO.CONSIDERAR_EFETIVADOS;
                 return p;
             }
 
-            var porMovimento = VendasPostadas.impressas(VendasPostadas.report<SaidaMovimentoRelatorioUIResult>(parametro(new RelMovimentoPorMovimentoParameter(MenuReportItem.AgrupadoPorMovimento, d.Filial, d.Hoje))))
+            var porMovimento = VendasPostadas.impressas(VendasPostadas.report<SaidaMovimentoRelatorioUIResult>(parametro(new RelMovimentoPorMovimentoParameter(MenuReportItem.AgrupadoPorMovimento, d.Filial, dia(d.Hoje)))))
                 .Select(i => (((DateTime)i[0]).Date, (int)i[1], (string)i[2], (int)i[3], (decimal)i[4]));
             Assert.Equal(new[] { (DateTime.Today, d.Venda1.Sequencia, "VENDEDORA ANA", 1, 20m), (DateTime.Today, d.Venda2.Sequencia, "VENDEDORA ANA", 2, 40m) }, porMovimento.OrderBy(i => i.Item4));
 
-            var porProduto = VendasPostadas.linhas(rel(parametro(new RelMovimentoPorProdutoParameter(MenuReportItem.AgrupadoPorProduto, d.Filial, d.Hoje))), (RelMovimentoPorProduto i) => (i.Produto__Nome, i.Qtde, i.Valor));
+            var porProduto = VendasPostadas.linhas(rel(parametro(new RelMovimentoPorProdutoParameter(MenuReportItem.AgrupadoPorProduto, d.Filial, dia(d.Hoje)))), (RelMovimentoPorProduto i) => (i.Produto__Nome, i.Qtde, i.Valor));
             Assert.Equal(new[] { ("BOLO", 1m, 30m), ("CAFE", 1m, 10m), ("CAFE", 2m, 20m) }, porProduto.OrderBy(i => i.Item1).ThenBy(i => i.Item2));
 
-            var resumido = VendasPostadas.linhas(rel(parametro(new RelMovimentoPorProdutoResumidoParameter(MenuReportItem.ProdutoResumido, d.Filial, d.Hoje))), (RelMovimentoPorProdutoResumido i) => (i.Produto__Nome, i.Qtde, i.Valor));
+            var resumido = VendasPostadas.linhas(rel(parametro(new RelMovimentoPorProdutoResumidoParameter(MenuReportItem.ProdutoResumido, d.Filial, dia(d.Hoje)))), (RelMovimentoPorProdutoResumido i) => (i.Produto__Nome, i.Qtde, i.Valor));
             Assert.Equal(new[] { ("BOLO", 1m, 30m), ("CAFE", 3m, 30m) }, resumido.OrderBy(i => i.Item1));
 
-            Assert.Empty(rel(parametro(new RelMovimentoPorMovimentoParameter(MenuReportItem.AgrupadoPorMovimento, d.Filial, d.Ontem))));
-            Assert.Empty(rel(parametro(new RelMovimentoPorProdutoResumidoParameter(MenuReportItem.ProdutoResumido, d.Filial, d.Ontem))));
+            Assert.Empty(rel(parametro(new RelMovimentoPorMovimentoParameter(MenuReportItem.AgrupadoPorMovimento, d.Filial, dia(d.Ontem)))));
+            Assert.Empty(rel(parametro(new RelMovimentoPorProdutoParameter(MenuReportItem.AgrupadoPorProduto, d.Filial, dia(d.Ontem)))));
+            Assert.Empty(rel(parametro(new RelMovimentoPorProdutoResumidoParameter(MenuReportItem.ProdutoResumido, d.Filial, dia(d.Ontem)))));
         }
     }
 }
