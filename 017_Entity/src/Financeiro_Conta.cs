@@ -105,8 +105,8 @@ namespace Entity
             Dinheiro = DINHEIRO,
             [Description("C")]
             Cheque = CHEQUE,
-            [Description("R")]
-            Troco = TROCO,
+            [Description("A")]
+            Troco = GERAR_CREDITO,
             [Description("L")]
             Credito = CREDITO_CLIENTE,
             [Description("I")]

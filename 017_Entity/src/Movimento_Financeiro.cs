@@ -180,7 +180,7 @@ namespace Entity
             X = Pix,
             [System.ComponentModel.Description("R")] RECEBIMENTO_DELIVERY = TROCO,
             // The names the Estoque screens use for the same values.
-            [System.ComponentModel.Description("L")] CREDITO = CREDITO_CLIENTE,
+            [System.ComponentModel.Description("M")] CREDITO = PagamentoFornecedorCredito,
             [System.ComponentModel.Description("A")] GERAR_CREDITO_DIFERENCA = GERAR_CREDITO,
             [System.ComponentModel.Description("A")] CREDITO_RAPIDO = GERAR_CREDITO,
             [System.ComponentModel.Description("R")] Normal = TROCO,

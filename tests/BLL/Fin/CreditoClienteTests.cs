@@ -76,20 +76,52 @@ namespace Tests.BLL.Fin
         }
 
         /// <summary>
-        /// Recebiveis_ManutencaoUI's receipt of a 12.00 receivable with the customer's credit of
-        /// 20.00 (the credit available it reads): 8.00 is left.
+        /// Recebiveis_ManutencaoUI's receipt of a 12.00 receivable of a customer with 20.00 of
+        /// credit: with 12.00 of the credit (the credit available it reads), 8.00 is left and the
+        /// till takes the 12.00 under Outros; with 20.00 in cash and the change taken as credit
+        /// ("Deseja transformar o troco em crédito?" Yes), 28.00, the till keeping the 20.00 and
+        /// giving the 8.00 as credit under Outros.
         /// </summary>
-        [Fact]
-        public void receivables_settled_with_credit_lower_the_credit()
+        [Theory]
+        [InlineData(12, 0, 0, 8, 12)]
+        [InlineData(0, 20, 8, 28, -8)]
+        public void receivables_received_with_credit_or_change_as_credit_move_the_credit(decimal credito, decimal dinheiro, decimal troco, decimal restante, decimal outros)
         {
             var sessao = FinDados.abrirCaixa(0m);
             var cliente = FinDados.pessoa("CLIENTE QUITA COM CREDITO", Cli_For.TIPO.CLIENTE);
             lancar(cliente, 20m);
             var contas = new List<Financeiro_Conta> { Financeiro_ContaBLL.get(FinDados.receber(cliente, sessao.CaixaObj, 12m, DateTime.Today).Ide, true) };
             var recibo = new Financeiro_Caixa();
-            Financeiro_ContaBLL.efetivaRecebimentoRecebiveisTransaction(ref contas, ref recibo, false, 12m, null, DateTime.Now, 0, Financeiro_ContaBLL.getTotalCreditoServer(cliente),
-                null, null, null, cliente, new Funcionario(), new PlanoConta1(), sessao.CaixaObj, DateTime.Now, 0m, 0m, 0, null, new Movimento());
-            Assert.Equal(8m, Financeiro_ContaBLL.getTotalCreditoServer(cliente));
+            Financeiro_ContaBLL.efetivaRecebimentoRecebiveisTransaction(ref contas, ref recibo, troco > 0, credito, null, DateTime.Now, 0, Financeiro_ContaBLL.getTotalCreditoServer(cliente),
+                null, null, null, cliente, new Funcionario(), new PlanoConta1(), sessao.CaixaObj, DateTime.Now, dinheiro, troco, 0, null, new Movimento());
+            Assert.Equal(restante, Financeiro_ContaBLL.getTotalCreditoServer(cliente));
+            var saldo = Financeiro_Caixa_MovBLL.getSaldo(sessao.Ide);
+            Assert.Equal((dinheiro, outros), (saldo.Dinheiro, saldo.Outros));
+        }
+
+        /// <summary>
+        /// EntradaUI_Pagamento's confirm of a 10.00 purchase paid with 10.00 of the supplier's
+        /// credit of 20.00 ("Usar crédito"): 10.00 is left.
+        /// </summary>
+        [Fact]
+        public void a_purchase_paid_with_the_suppliers_credit_lowers_it()
+        {
+            var sessao = FinDados.abrirCaixa(0m);
+            var fornecedor = FinDados.pessoa("FORNECEDOR CREDITO", Cli_For.TIPO.FORNECEDOR);
+            lancar(fornecedor, 20m);
+            var compra = Tests.BLL.Mv.MovimentoDados.operacao("COMPRA", "E", Operacao.TIPO.COMPRA);
+            compra.Financeiro = true;
+            var entrada = Tests.BLL.Mv.MovimentoDados.movimento(compra, (Tests.BLL.Mv.MovimentoDados.produto("CAFE"), 1m, 10m));
+            entrada.Produtos[0].Valor_Final = 10m;
+            entrada.Cli_For = fornecedor;
+            MovimentoBLL.saveTransaction(entrada, validarEstoque: false);
+            var usar = Movimento_Financeiro.TIPO.CREDITO.toStringDescription();
+            entrada.Financeiro.Add(new Movimento_Financeiro { Movimento__Ide = entrada.Ide, Tipo = usar, Tipo_Recebimento = usar, Situacao = "A", Linha = 1, Total_Linhas = 1,
+                Vencimento = DateTime.Now.Date, Valor = 10m, Finalidade = Movimento_Financeiro.FINALIDADE.PEDIDO.toInt() });
+            entrada.Caixa = sessao.CaixaObj;
+            entrada.Caixa_MovIde = sessao.Ide;
+            MovimentoBLL.efetivarEntrada(entrada, false, false, global::BLL.Configs.Entrada_ConfigBLL.get(), "");
+            Assert.Equal(10m, Financeiro_ContaBLL.getTotalCreditoServer(fornecedor));
         }
 
         /// <summary>
