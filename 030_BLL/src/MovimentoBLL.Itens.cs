@@ -279,15 +279,17 @@ namespace BLL
 
         /// <summary>
         /// The line a stock transfer writes on its exit or entry movement: the product's quantity
-        /// at its unit value, typed by the movement's direction.
+        /// at its unit value, of the movement's branch, typed by the movement's side of the
+        /// transfer (its operation type).
         /// </summary>
         public static Movimento_Produto getTransferenceItem(Movimento movimento, Transferencia_Produto transfProd, bool semEstoque)
         {
             var mp = new Movimento_Produto
             {
                 Ide = Guid.NewGuid(),
-                Tipo = (movimento.isEntrada() ? Movimento_Produto.TIPO.ENTRADA : Movimento_Produto.TIPO.SAIDA).toStringDescription(),
+                Tipo = (movimento.Tipo_Operacao.Equals(Operacao.TIPO.TRANSFERENCIA_SAIDA.toStringDescription()) ? Movimento_Produto.TIPO.SAIDA : Movimento_Produto.TIPO.ENTRADA).toStringDescription(),
                 Movimento__Ide = movimento.Ide,
+                Filial = movimento.Filial,
                 Linha = Movimento_ProdutoBLL.getTotalLinhas(movimento, false) + 1,
                 Produto = transfProd.Produto,
                 Qtde = transfProd.Qtde,

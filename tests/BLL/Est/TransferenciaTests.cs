@@ -20,6 +20,9 @@ namespace Tests.BLL.Est
         static Produto produto(string nome)
         {
             var p = Tests.BLL.Mv.MovimentoDados.produto(nome);
+            p.ClasseImposto = new ClasseImposto { Ide = Guid.NewGuid(), Codigo = Tests.BLL.Mv.MovimentoDados.codigo(), Nome = "TRIBUTADO" };
+            new ClasseImpostoDAL().save(p.ClasseImposto);
+            new ProdutoDAL().save(p);
             var atual = Estoque_AtualBLL.get(1, p);
             atual.Qtde = 10m;
             Estoque_AtualBLL.save(atual);
@@ -29,10 +32,9 @@ namespace Tests.BLL.Est
         static (decimal, decimal) estoque(int filial, Produto cafe, Produto acucar) =>
             (Estoque_AtualBLL.get(filial, cafe).Qtde, Estoque_AtualBLL.get(filial, acucar).Qtde);
 
-        [Fact]
-        public void a_transfer_is_listed_posted_from_origin_to_destination_and_reversed()
+        /// <summary>Branches 1 and 2 of the register, logged in at 1; the user, as the list joins the transfer to it.</summary>
+        static void entrar()
         {
-            // Branches 1 and 2 of the register; the user, as the list joins the transfer to it.
             Tests.BLL.Core.CoreLogin.entrar(superusuario: true, filial: 1);
             Login.get.Machine_Name = Environment.MachineName;
             Login.get.Machine_Mac = "00:11:22:33:44:55";
@@ -41,6 +43,12 @@ namespace Tests.BLL.Est
                 if (FilialBLL.get(codigo).Codigo == 0)
                     FilialBLL.save(new Filial { Codigo = codigo, Nome = "LOJA " + codigo }, create: true);
             new FuncionarioDAL().save(Login.get.User);
+        }
+
+        [Fact]
+        public void a_transfer_is_listed_posted_from_origin_to_destination_and_reversed()
+        {
+            entrar();
             var cafe = produto("CAFE");
             var acucar = produto("ACUCAR");
             var config = Transferencia_ConfigBLL.get();
@@ -66,6 +74,26 @@ namespace Tests.BLL.Est
             Assert.Equal((10m, 10m), estoque(1, cafe, acucar));
             Assert.Equal((0m, 0m), estoque(2, cafe, acucar));
             Assert.True(TransferenciaBLL.get(transferencia.Ide).Desefetivado);
+        }
+
+        /// <summary>
+        /// 3 of the 10 of branch 1 sent to branch 2 and posted today; the stock report's Modelo P7
+        /// for yesterday (EstoqueRelUI.callModeloP7: every tax class, zero stocks shown) gives
+        /// each branch its stock of yesterday: 10 at the origin, 0 at the destination.
+        /// </summary>
+        [Fact]
+        public void the_p7_book_for_yesterday_shows_each_branch_stock_before_todays_transfer()
+        {
+            entrar();
+            var cafe = produto("CAFE");
+            var transferencia = new Transferencia { Origem = Login.get.copyFilial, Destino = FilialBLL.get(2), Data = DateTime.Now, Confirmacao_Recebimento = Login.get.BridgeOn, Funcionario__Ide = Login.get.User.Ide };
+            TransferenciaBLL.addItem(transferencia, cafe, Transferencia_ConfigBLL.get(), 3m, 0m);
+            TransferenciaBLL.saveTransaction(transferencia, true);
+            TransferenciaBLL.efetivarTransaction(transferencia);
+
+            decimal p7(int filial) => RelModeloP7BLL.list(new global::Entity.Parameters.Reports.Estoque.RelModeloP7Parameter(FilialBLL.get(filial), DateTime.Today.AddDays(-1),
+                new TabelaPreco(), ClasseImpostoBLL.listAll(false), false, true, 0, false)).Single(i => i.Produto.Ide == cafe.Ide).Qtde;
+            Assert.Equal((10m, 0m), (p7(1), p7(2)));
         }
     }
 }
