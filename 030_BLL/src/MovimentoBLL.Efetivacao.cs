@@ -132,11 +132,12 @@ namespace BLL
 
         /// <summary>
         /// Posts a sale: with payments the operation asks for (nothing left to receive), the
-        /// change of what was received, of the kind its payment saved it (when none was, as
-        /// tipoTroco chose: customer credit for GERAR_CREDITO, else cash), its exchange unless an
-        /// earlier posting of the sale posted it (efetivarGenerateTroca), the stock
-        /// (verificarEstoque refuses missing stock), and the cash register with the receivables
-        /// of each payment; marks it posted in the open cash session.
+        /// change of what was received (none left when nothing is over), of the kind its payment
+        /// saved it (when none was, as tipoTroco chose: customer credit for GERAR_CREDITO, else
+        /// cash), its exchange unless an earlier posting of the sale posted it
+        /// (efetivarGenerateTroca), the stock (verificarEstoque refuses missing stock), and the
+        /// cash register with the receivables of each payment; marks it posted in the open cash
+        /// session.
         /// </summary>
         public static Movimento efetivarSaida(Movimento movimento, Movimento_Financeiro.TIPO tipoTroco, bool verificarEstoque = true, bool validarAdministradora = true)
         {
@@ -144,7 +145,9 @@ namespace BLL
 
             trocoAtual = tipoTroco;
             decimal troco = movimento.getTrocoValor();
-            if (movimento.Operacao.Financeiro) createTroco(movimento, troco, true);
+            if (movimento.Operacao.Financeiro && troco.isZero())
+                movimento.FinanceiroOnlyAtivos.Where(i => i.isTroco() || i.isGerarCredito()).ToList().ForEach(i => Movimento_FinanceiroBLL.delByLinha(movimento, i.Ide));
+            else if (movimento.Operacao.Financeiro) createTroco(movimento, troco, true);
 
             var caixaMov = Login.get.CaixaMov.Ide.isNotEmpty() ? Login.get.CaixaMov : Financeiro_Caixa_MovBLL.getCaixaAbertoByUsuario(Login.get.User);
             if (movimento.Operacao.Financeiro && caixaMov.Ide.isEmpty()) throw new ExceptionFP("Não tem caixa aberto!");
