@@ -1,5 +1,6 @@
 using System;
 using BLL;
+using BLL.Configs;
 using DAL;
 using Entity;
 using Util.Extensions;
@@ -14,10 +15,9 @@ namespace Tests.BLL.Est
     [Collection("ArqID.txt")]
     public class CustoMedioTests
     {
-        [Fact]
-        public void a_count_between_purchases_leaves_the_average_cost()
+        static (TabelaPreco medio, Operacao compra) entrar(int filial = 0)
         {
-            Tests.BLL.Core.CoreLogin.entrar(superusuario: true);
+            Tests.BLL.Core.CoreLogin.entrar(superusuario: true, filial: filial);
             Login.get.Machine_Name = Environment.MachineName;
             Login.get.Machine_Mac = "00:11:22:33:44:55";
             Login.get.AppVersion = "1.0.0";
@@ -27,24 +27,56 @@ namespace Tests.BLL.Est
             new TabelaPrecoDAL().save(medio);
             Login.get.TabelaPrecoConfig.Tabela_Padrao_Custo = custo.Ide;
             Login.get.TabelaPrecoConfig.TabelaPadraoCustoMedio = medio.Ide;
-            var a = Tests.BLL.Mv.MovimentoDados.produto("A");
             var compra = Tests.BLL.Mv.MovimentoDados.operacao("COMPRA", "E", Operacao.TIPO.COMPRA);
             compra.Estoque = true;
-            void comprar()
-            {
-                var entrada = Tests.BLL.Mv.MovimentoDados.movimento(compra, (a, 10m, 6m));
-                MovimentoBLL.saveTransaction(entrada, validarEstoque: false);
-                MovimentoBLL.efetivarEntrada(entrada, false, false, new global::Entity.Configs.Entrada_Config(), "123");
-            }
+            return (medio, compra);
+        }
 
-            comprar();
+        static void comprar(Operacao compra, Produto produto, decimal qtde, decimal unitario)
+        {
+            var entrada = Tests.BLL.Mv.MovimentoDados.movimento(compra, (produto, qtde, unitario));
+            MovimentoBLL.saveTransaction(entrada, validarEstoque: false);
+            MovimentoBLL.efetivarEntrada(entrada, false, false, new global::Entity.Configs.Entrada_Config(), "123");
+        }
+
+        [Fact]
+        public void a_count_between_purchases_leaves_the_average_cost()
+        {
+            var (medio, compra) = entrar();
+            var a = Tests.BLL.Mv.MovimentoDados.produto("A");
+            comprar(compra, a, 10m, 6m);
             var contagem = MovimentoBLL.newContagem(Movimento.TIPO_CONTAGEM.ATUALIZAR.toString());
             MovimentoBLL.addInventoryItem(contagem, a, 10m, Movimento.TIPO_ATUALIZACAO_ITEM.ATUALIZAR);
             MovimentoBLL.efetivarContagemTransaction(contagem);
-            comprar();
+            comprar(compra, a, 10m, 6m);
 
             Assert.Equal(20m, Estoque_AtualBLL.get(Login.get.Filial.Codigo, a).Qtde);
             Assert.Equal(6m, ProdutoPrecoBLL.get(a.Ide, medio.Ide).Preco);
+        }
+
+        /// <summary>
+        /// 10 x 5.00 bought at branch 1, 3 sent to branch 2 (TransferenciaUI, no price), 4 x 7.00
+        /// bought at branch 2: the average written there is over its 7 by the purchases only, and
+        /// the last purchase (ProdutosUI_ComposicaoPreco) is no transfer.
+        /// </summary>
+        [Fact]
+        public void a_received_transfer_is_no_purchase_for_the_average_cost()
+        {
+            var (medio, compra) = entrar(1);
+            foreach (int codigo in new[] { 1, 2 })
+                if (FilialBLL.get(codigo).Codigo == 0)
+                    FilialBLL.save(new Filial { Codigo = codigo, Nome = "LOJA " + codigo }, create: true);
+            var a = Tests.BLL.Mv.MovimentoDados.produto("A");
+            comprar(compra, a, 10m, 5m);
+            var transferencia = new Transferencia { Origem = Login.get.copyFilial, Destino = FilialBLL.get(2), Data = DateTime.Now, Funcionario__Ide = Login.get.User.Ide };
+            TransferenciaBLL.addItem(transferencia, ProdutoBLL.getAllCodigoForMovimento(a.Codigo), Transferencia_ConfigBLL.get(), 3m, 0m);
+            TransferenciaBLL.saveTransaction(transferencia, true);
+            TransferenciaBLL.efetivarTransaction(transferencia);
+            Assert.Equal(10m, Movimento_ProdutoBLL.getLastCompra(a.Codigo).Qtde);
+
+            Login.get.Filial = FilialBLL.get(2);
+            comprar(compra, a, 4m, 7m);
+            Assert.Equal(6.14m, ProdutoPrecoBLL.get(a.Ide, medio.Ide).Preco);
         }
     }
 }
