@@ -80,24 +80,26 @@ namespace BLL
 
         /// <summary>
         /// The quantities of each product posted to the branch's stock after the date's day
-        /// (entry and exit lines, not deleted nor cancelled).
+        /// (entry and exit lines, not deleted nor cancelled; a line moves the stock of its
+        /// FilialEfetivaEstoque when it names one, as the posting does).
         /// </summary>
         private static Dictionary<Guid, (decimal entradas, decimal saidas)> movimentacaoPosterior(int filial, DateTime data)
         {
             var db = new Movimento_ProdutoDAL();
-            db.where = SqlFilter.equal(() => db.tbl.Filial__Codigo) + " AND " +
+            db.where = "(" + SqlFilter.equal(() => db.tbl.Filial__Codigo) + " OR " + SqlFilter.equal(() => db.tbl.FilialEfetivaEstoque) + ") AND " +
                        SqlFilter.equal(() => db.tbl.Efetivado_Estoque) + " AND " +
                        SqlFilter.greater(() => db.tbl.Efetivado_Estoque_Data) + " AND " +
                        SqlFilter.notEqual(() => db.tbl.Status);
             db.param = new List<SqlParameter>
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Filial__Codigo), SqlDbType.Int, filial),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.FilialEfetivaEstoque), SqlDbType.Int, filial),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Efetivado_Estoque), SqlDbType.Bit, true),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Efetivado_Estoque_Data), SqlDbType.DateTime, data.endOfDay()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Apagado.toInt())
             };
             return db.list()
-                     .Where(i => i.isEntrada() || i.isSaida())
+                     .Where(i => (i.FilialEfetivaEstoque.isNotZero() ? i.FilialEfetivaEstoque : i.Filial__Codigo) == filial && (i.isEntrada() || i.isSaida()))
                      .GroupBy(i => i.Produto__Ide)
                      .ToDictionary(g => g.Key, g => (g.Where(i => i.isEntrada()).Sum(i => i.Qtde), g.Where(i => i.isSaida()).Sum(i => i.Qtde)));
         }

@@ -5,6 +5,7 @@ using BLL.Configs;
 using DAL;
 using Entity;
 using Util.Collections;
+using Util.Extensions;
 using Xunit;
 
 namespace Tests.BLL.Est
@@ -91,9 +92,34 @@ namespace Tests.BLL.Est
             TransferenciaBLL.saveTransaction(transferencia, true);
             TransferenciaBLL.efetivarTransaction(transferencia);
 
-            decimal p7(int filial) => RelModeloP7BLL.list(new global::Entity.Parameters.Reports.Estoque.RelModeloP7Parameter(FilialBLL.get(filial), DateTime.Today.AddDays(-1),
-                new TabelaPreco(), ClasseImpostoBLL.listAll(false), false, true, 0, false)).Single(i => i.Produto.Ide == cafe.Ide).Qtde;
-            Assert.Equal((10m, 0m), (p7(1), p7(2)));
+            Assert.Equal((10m, 0m), (p7(1, cafe), p7(2, cafe)));
+        }
+
+        /// <summary>The stock report's Modelo P7 for yesterday (EstoqueRelUI.callModeloP7: every tax class, zero stocks shown).</summary>
+        static decimal p7(int filial, Produto produto) => RelModeloP7BLL.list(new global::Entity.Parameters.Reports.Estoque.RelModeloP7Parameter(FilialBLL.get(filial), DateTime.Today.AddDays(-1),
+            new TabelaPreco(), ClasseImpostoBLL.listAll(false), false, true, 0, false)).Single(i => i.Produto.Ide == produto.Ide).Qtde;
+
+        /// <summary>
+        /// 10 at each branch, 4 sold today at branch 1 from branch 2's stock (SaidaUI_Itens with
+        /// the branch chosen for the stock, posted): P7 for yesterday gives 10 at each.
+        /// </summary>
+        [Fact]
+        public void the_p7_book_for_yesterday_shows_each_branch_stock_before_a_sale_from_the_other_branch()
+        {
+            entrar();
+            var regua = produto("REGUA");
+            var atual = Estoque_AtualBLL.get(2, regua);
+            atual.Qtde = 10m;
+            Estoque_AtualBLL.save(atual);
+            var operacao = Tests.BLL.Mv.MovimentoDados.operacao("VENDA", "S", Operacao.TIPO.VENDA);
+            operacao.Estoque = true;
+            var venda = Tests.BLL.Mv.MovimentoDados.movimento(operacao);
+            MovimentoBLL.addItemForSaida(venda, regua, venda.Vendedor, 4m, venda.TabelaPreco, global::Entity.Configs.Saida_Config.TIPO_LANCA_ITEM.INCLUIR_NOVO.toStringDescription(),
+                valorCampanha: 5m, filialCodigoEstoque: 2);
+            MovimentoBLL.efetivarSaidaTransaction(MovimentoBLL.saveTransaction(venda, validarEstoque: false), Movimento_Financeiro.TIPO.TROCO, false);
+
+            Assert.Equal((10m, 6m), (Estoque_AtualBLL.get(1, regua).Qtde, Estoque_AtualBLL.get(2, regua).Qtde));
+            Assert.Equal((10m, 10m), (p7(1, regua), p7(2, regua)));
         }
     }
 }
