@@ -392,8 +392,8 @@ namespace BLL
             filtraEstoque.Produto = movimentoProduto.Produto__Codigo;
             filtraEstoque.Produto__Ide = movimentoProduto.Produto__Ide;
             filtraEstoque.ProdutoGrade__Ide = movimentoProduto.ProdutoGrade__Ide;
-            // For an outgoing line the quantity is subtracted; otherwise its sign is inverted, so
-            // the subtraction adds it back.
+            // For a line that takes stock out the quantity is subtracted; otherwise its sign is
+            // inverted, so the subtraction adds it.
             filtraEstoque.Qtde -= isSaidaEstoqueWeb(movimentoProduto) ? movimentoProduto.Qtde : movimentoProduto.Qtde.inverterPositivoNegativo();
             filtraEstoque.Data_Alteracao = DateTime.Now;
             filtraEstoque.SaveWeb = false;
@@ -401,10 +401,10 @@ namespace BLL
         }
 
         /// <summary>
-        /// An outgoing line counts as outgoing unless it was reversed locally and the reversal has
-        /// not been bridged yet.
+        /// A line takes stock out when it is outgoing, or when it is incoming and its reversal has
+        /// not been bridged yet (the reversal undoes what the posting did).
         /// </summary>
-        public static bool isSaidaEstoqueWeb(Movimento_Produto movimentoProduto) => movimentoProduto.isSaida() && (!movimentoProduto.Desefetivado_Estoque || movimentoProduto.Desefetivado_Estoque_Bridge);
+        public static bool isSaidaEstoqueWeb(Movimento_Produto movimentoProduto) => movimentoProduto.isSaida() == (!movimentoProduto.Desefetivado_Estoque || movimentoProduto.Desefetivado_Estoque_Bridge);
 
         public static void checkEstoque(Movimento_Produto movimentoProduto, int filial)
         {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
+using BLL;
 using BLL.GalnoVia;
 using BLL.Mappers;
 using DAL;
@@ -10,6 +11,7 @@ using DALCore.Databases.SqlRecords;
 using Entity;
 using Entity.Configs;
 using Newtonsoft.Json.Linq;
+using Tests.BLL.Core;
 using Tests.DAL;
 using Tests.Helpers;
 using Util.Collections;
@@ -81,6 +83,29 @@ namespace Tests.BLL.Int
             }
 
             Assert.True(lerLocal().SaveWeb);
+        }
+
+        /// <summary>
+        /// A line posted at another branch, as the stock sync hands it on (MovimentoProdutoSyncWebBLL
+        /// saveLastModified), moves this branch's stock once; reversed there after it was synced,
+        /// it moves it back: a purchase line of 10 +10 then -10, a sale line of 3 -3 then +3.
+        /// </summary>
+        [Theory]
+        [InlineData("E", 10)]
+        [InlineData("S", -3)]
+        public void a_line_synced_moves_the_stock_and_its_reversal_synced_after_takes_it_back(string tipo, int movido)
+        {
+            CoreLogin.entrar(true);
+            var produto = Tests.BLL.Mv.MovimentoDados.produto("SINCRONIZADO");
+            var linha = new Movimento_Produto { Ide = Guid.NewGuid(), Tipo = tipo, Filial = Login.get.copyFilial, Produto = new Produto { Ide = produto.Ide }, Qtde = Math.Abs(movido), Efetivado_Estoque = true };
+            decimal estoque() => Estoque_AtualBLL.get(Login.get.Filial.Codigo, produto).Qtde;
+
+            Movimento_ProdutoBLL.ajusteEstoqueProdutoForWeb(linha, null);
+            Assert.Equal(movido, estoque());
+
+            Movimento_ProdutoBLL.setaDadosDeEfetivacao(linha, false, false);
+            Movimento_ProdutoBLL.ajusteEstoqueProdutoForWeb(linha, null);
+            Assert.Equal(0, estoque());
         }
     }
 }
