@@ -555,9 +555,9 @@ namespace MibeVio.Comercial
         {
             ///Dados Venda
             saidasParameter.DateRange.StartDate = txtSearch_DataIN.getDateTimeValue();
-            // Moves the end to the last second of that day. For example, 10/05 00:00:00 becomes
-            // 10/05 23:59:59.
-            saidasParameter.DateRange.EndDate = txtSearch_DataFN.getDateTimeValue().AddDays(1).AddSeconds(-1);
+            // Moves the end to the last second of that day. For example, 10/05 00:00:00 (or the
+            // 10/05 23:59:59 that changeMaskDate sets for a kind with a time) becomes 10/05 23:59:59.
+            saidasParameter.DateRange.EndDate = txtSearch_DataFN.getDateTimeValue().Date.AddDays(1).AddSeconds(-1);
             saidasParameter.Sequencia = txtSearch_Seq.getIntValue();
             saidasParameter.RangeNumeroNota.StartInt = txtSearch_NotaInicial.getIntValue();
             saidasParameter.RangeNumeroNota.EndInt = txtSearch_NotaFinal.getIntValue();

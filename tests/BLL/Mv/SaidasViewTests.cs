@@ -43,5 +43,28 @@ namespace Tests.BLL.Mv
             Assert.Equal(ides(d.Venda2, pendente), busca(TipoData.DataHora, DateTime.Today));
             Assert.Equal(ides(d.Venda2), busca(TipoData.DataHoraEfetivado, DateTime.Today));
         }
+
+        /// <summary>
+        /// "Busca avançada" (fillParameterForSuperbusca; OrdemServicoView's twin alike) for
+        /// yesterday: the end editor as changeMaskDate leaves it, moved to the last second of its
+        /// day; the dialog hands the dates back as they are.
+        /// </summary>
+        [Theory]
+        [InlineData(TipoData.Data)]
+        [InlineData(TipoData.DataHora)]
+        [InlineData(TipoData.DataHoraEfetivado)]
+        public void busca_avancada_for_one_day_by_each_kind_lists_that_days_sales(TipoData tipo)
+        {
+            var d = new Tests.BLL.Rel.VendasPostadas();
+            var ontem = d.Venda1;
+            ontem.Data = ontem.Data.AddDays(-1);
+            ontem.Efetivado_Data = ontem.Efetivado_Data.AddDays(-1);
+            new global::DAL.MovimentoDAL().save(ontem);
+            var p = new global::Entity.Parameter.SaidasViewSuperBuscaParameter { TipoVisualizacaoMovimento = Movimento.TIPO_TRATAMENTO_MOVIMENTO.Saida, TipoData = tipo };
+            p.ConfigFields = global::BLL.Configs.MovimentoConfigBLL.get(global::Entity.Configs.MovimentoConfig.WINDOWS_MOVIMENTO_CONFIG.SAIDAS_VIEW);
+            var fim = tipo == TipoData.MovimentoIntegracao || tipo == TipoData.Cadastro ? DateTime.Today.AddDays(-1).endOfDay() : DateTime.Today.AddDays(-1);
+            (p.DateRange.StartDate, p.DateRange.EndDate) = (DateTime.Today.AddDays(-1), fim.Date.AddDays(1).AddSeconds(-1));
+            Assert.Equal(new[] { ontem.Ide }, MovimentoBLL.listAll(p).Select(i => i.Ide));
+        }
     }
 }

@@ -137,9 +137,9 @@ namespace MibeVio.Comercial.SaidaUIs
         private void fillParameterForSuperbusca()
         {
             saidasParameter.DateRange.StartDate = txtSearch_DataIN.getDateTimeValue();
-            // Example: an end date of 10/05 00:00 becomes 10/05 23:59:59, so orders from the whole
-            // last day are included.
-            saidasParameter.DateRange.EndDate = txtSearch_DataFN.getDateTimeValue().AddDays(1).AddSeconds(-1);
+            // Example: an end date of 10/05 00:00 (or 10/05 23:59:59 for a kind with a time) becomes
+            // 10/05 23:59:59, so orders from the whole last day are included.
+            saidasParameter.DateRange.EndDate = txtSearch_DataFN.getDateTimeValue().Date.AddDays(1).AddSeconds(-1);
             saidasParameter.Sequencia = txtSearch_Seq.getIntValue();
             saidasParameter.RangeNumeroNota.StartInt = txtSearch_NotaInicial.getIntValue();
             saidasParameter.RangeNumeroNota.EndInt = txtSearch_NotaFinal.getIntValue();
