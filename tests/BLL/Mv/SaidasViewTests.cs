@@ -66,5 +66,24 @@ namespace Tests.BLL.Mv
             (p.DateRange.StartDate, p.DateRange.EndDate) = (DateTime.Today.AddDays(-1), fim.Date.AddDays(1).AddSeconds(-1));
             Assert.Equal(new[] { ontem.Ide }, MovimentoBLL.listAll(p).Select(i => i.Ide));
         }
+
+        /// <summary>
+        /// The MDF-e window's "Documentos" search (callSearchMovNF) for yesterday by each kind of
+        /// its date combo, the editors as changeMaskDate leaves them.
+        /// </summary>
+        [Theory]
+        [InlineData(TipoData.Data)]
+        [InlineData(TipoData.DataHora)]
+        [InlineData(TipoData.DataHoraEfetivado)]
+        public void the_mdfe_documents_search_by_each_kind_lists_the_sales_of_the_days_chosen(TipoData tipo)
+        {
+            var d = new Tests.BLL.Rel.VendasPostadas();
+            var ontem = d.Venda1;
+            ontem.Data = ontem.Data.AddDays(-1);
+            ontem.Efetivado_Data = ontem.Efetivado_Data.AddDays(-1);
+            new global::DAL.MovimentoDAL().save(ontem);
+            var fim = tipo == TipoData.MovimentoIntegracao || tipo == TipoData.Cadastro ? DateTime.Today.AddDays(-1).endOfDay() : DateTime.Today.AddDays(-1);
+            Assert.Equal(new[] { ontem.Ide }, MovimentoBLL.listSearchMovByMDFe((int)tipo, DateTime.Today.AddDays(-1), fim, 0, 0, 0, "").Select(i => i.Ide));
+        }
     }
 }

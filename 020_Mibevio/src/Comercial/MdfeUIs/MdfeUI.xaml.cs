@@ -115,6 +115,8 @@ namespace MibeVio.Comercial.MdfeUIs
             Extensions.fillByEnum<CategoriaCombinacaoVeicularEnumerator>(cbCategoriaVeicular);
 
             cbFormaPagamento.listToComboBoxEditItem(FormaPagamentoBLL.listFormaPagamentoCartaoPixContaBancaria(), "Descricao", "Ide");
+            // As the sales list: a kind with a time widens the search dates to whole days.
+            cbTipoDataMov.SelectedIndexChanged += (s, e) => cbTipoDataMov.changeMaskDate(txtDataIN, txtDataFN);
 
             // Registered as a class handler, so it applies to every TextEdit in the application,
             // not only this window, and it is added again each time this window is constructed.
@@ -199,6 +201,7 @@ namespace MibeVio.Comercial.MdfeUIs
             lblSequencia.Label = string.Empty;
             txtDataIN.EditValue = DateTime.Now.Date;
             txtDataFN.EditValue = DateTime.Now.Date;
+            cbTipoDataMov.fillFrom_TIPO_DATA_COMPLETO();
             txtSearch_Seq.EditValue = string.Empty;
             txtNotaInicial.EditValue = string.Empty;
             txtNotaFinal.EditValue = string.Empty;
