@@ -574,7 +574,6 @@ namespace Entity
         public enum TIPO_TRATAMENTO_MOVIMENTO
         {
             // The names callers also use for these values.
-            ListHistoricoCliente = 1000,
             SAIDAS = 1,
             OS = 2,
             TESOURARIA_DETALHADO = 3,
@@ -583,7 +582,8 @@ namespace Entity
             MOVIMENTO = SAIDAS,
             Movimento = SAIDAS,
             OrdemServico = OS,
-            ORDEM_SERVICO = OS
+            ORDEM_SERVICO = OS,
+            ListHistoricoCliente = TESOURARIA_DETALHADO
         }
         #endregion
 

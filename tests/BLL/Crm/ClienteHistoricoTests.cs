@@ -1,0 +1,52 @@
+using System;
+using System.Linq;
+using BLL;
+using DAL;
+using Entity;
+using Tests.BLL.Mv;
+using Util.Collections;
+using Util.Extensions;
+using Xunit;
+
+namespace Tests.BLL.Crm
+{
+    /// <summary>
+    /// The customer window's history (visualizarMovimento): the page its grid fetches and the
+    /// total under it, for the dates its editors hold and the movement type its combo leaves
+    /// selected (the first item, "S").
+    /// </summary>
+    [Collection("ArqID.txt")]
+    public class ClienteHistoricoTests
+    {
+        [Fact]
+        public void the_history_lists_the_customers_sales_of_the_days_chosen_with_their_total()
+        {
+            Tests.BLL.Core.CoreLogin.entrar(superusuario: true);
+            var venda = MovimentoDados.operacao("VENDA", "S", Operacao.TIPO.VENDA);
+            var produto = MovimentoDados.produto("CAFE");
+            var cliente = new Cli_For { Ide = Guid.NewGuid(), Codigo = MovimentoDados.codigo(), Nome = "CLIENTE HISTORICO", Tipo = Cli_For.TIPO.CLIENTE.toStringDescription() };
+            new Cli_ForDAL().save(cliente);
+            Movimento vender(int dias)
+            {
+                var m = MovimentoDados.movimento(venda, (produto, 1m, 10m));
+                m.Produtos[0].Valor_Final = 10m;
+                m.calcTotais();
+                m.Data = m.Data.AddDays(-dias);
+                m.Cli_For = cliente;
+                m.Sequencia = MovimentoDados.codigo();
+                return MovimentoBLL.saveTransaction(m, validarEstoque: false);
+            }
+            var s = new[] { 2, 1, 1, 0, 0, 0 }.Select(vender).ToArray();
+
+            void historico(DateTime inicio, int primeira, decimal total)
+            {
+                var periodo = new DateRangeVr(inicio, DateTime.Today.endOfDay());
+                var linhas = MovimentoBLL.listHistoricoCliente(periodo, cliente.Ide, "S", string.Empty, 0, Login.get.User.Linhas);
+                Assert.Equal(s.Skip(primeira).Select(i => i.Ide).OrderBy(i => i), linhas.Select(i => i.Ide).OrderBy(i => i));
+                Assert.Equal(total, MovimentoBLL.sumTotalFinalMovimento(periodo, cliente.Ide, "S"));
+            }
+            historico(DateTime.Today, 3, 30m);
+            historico(DateTime.Today.AddDays(-1), 1, 50m);
+        }
+    }
+}
