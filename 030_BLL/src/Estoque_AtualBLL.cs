@@ -295,14 +295,14 @@ namespace BLL
 
         private static void setBaixaItemAndRelacionados(Movimento obj, Movimento_Produto item, Movimento_Produto mpPai, int fator, bool verificarEstoque, bool saida, bool efetivar, bool estorno = false, bool updateItemDB = true)
         {
-            if (item.Produto.Fabricado) inventoryAdjustmentFabricado(obj, item, verificarEstoque, saida, efetivar, estorno, updateItemDB);
+            if (item.Produto.Fabricado) inventoryAdjustmentFabricado(obj, item, verificarEstoque, saida, efetivar, estorno, updateItemDB, mpPai);
             else if (!item.Produto.UtilizaKit && !item.Produto.Combinado) clearedEstoqueAtualFromEfetivaMovimento(item, obj, fator, verificarEstoque, saida, efetivar, estorno, updateItemDB, mpPai);
             // Recurses through nested kit or combined components, each using its immediate
             // parent's quantity as multiplier.
             foreach (var i in item.AdicionaisKitCombinadosNaoCanceladosTipoCom) setBaixaItemAndRelacionados(obj, i, item, fator, verificarEstoque, saida, efetivar, estorno, updateItemDB);
         }
 
-        private static void inventoryAdjustmentFabricado(Movimento obj, Movimento_Produto mp, bool verificarEstoque, bool saida, bool efetivar, bool estorno = false, bool updateItemDB = true)
+        private static void inventoryAdjustmentFabricado(Movimento obj, Movimento_Produto mp, bool verificarEstoque, bool saida, bool efetivar, bool estorno = false, bool updateItemDB = true, Movimento_Produto mpPai = null)
         {
             int fator = saida ? 1 : -1;
             var isFabricadoComBaixaEstoqueViaOrdemProducao = ProdutoComposicaoBLL.isFabricadoComBaixaEstoqueViaOrdemProducao(mp.Produto);
@@ -310,16 +310,16 @@ namespace BLL
             // items whose stock is moved through a production order.
             if (obj.ReferenceIfood.isEmpty() && (mp.Composicao == null || mp.Composicao.Ide.Equals(Guid.Empty)) && !isFabricadoComBaixaEstoqueViaOrdemProducao)
                 throw new ExceptionFP($"Não foi possível carregar a composição da linha {mp.Linha} para o item {mp.Produto.getCodigo_PadraoFilial}.");
-            else if (isFabricadoComBaixaEstoqueViaOrdemProducao) clearedEstoqueAtualFromEfetivaMovimento(mp, obj, fator, verificarEstoque, saida, efetivar, estorno, updateItemDB);
+            else if (isFabricadoComBaixaEstoqueViaOrdemProducao) clearedEstoqueAtualFromEfetivaMovimento(mp, obj, fator, verificarEstoque, saida, efetivar, estorno, updateItemDB, mpPai);
             else
             {
                 if (obj.ReferenceIfood.isEmpty() && !mp.Composicao.Insumos.Any())
                     throw new ExceptionFP($"Linha {mp.Linha} do item {mp.Produto.getCodigo_PadraoFilial} não possui insumos configurados.");
 
-                // Per-unit compositions scale inputs by the line quantity; otherwise the inputs
-                // are applied once per line regardless of quantity.
+                // Per-unit compositions scale inputs by the line quantity (times its parent's for a
+                // kit or combination part); otherwise the inputs are applied once per line.
                 if (mp.Composicao.TipoBaixaComposicao.Equals(ProdutoComposicao.TIPO_BAIXA.POR_UNIDADE.toInt()))
-                    ajustarEstoqueInsumosByComposicao(obj, mp.Composicao.Insumos, mp.Qtde * fator, verificarEstoque);
+                    ajustarEstoqueInsumosByComposicao(obj, mp.Composicao.Insumos, mp.Qtde * (mpPai?.Qtde ?? 1) * fator, verificarEstoque);
                 else ajustarEstoqueInsumosByComposicao(obj, mp.Composicao.Insumos, fator, verificarEstoque);
 
                 Movimento_ProdutoBLL.efetivarMovimento_Produto(mp, saida, efetivar, estorno, updateItemDB);

@@ -619,6 +619,8 @@ namespace BLL
                 Produto = produto,
                 // One per unit of the main item: the posting multiplies it by the main item's quantity.
                 Qtde = 1,
+                // A manufactured part posts from its composition, as the main item does.
+                Composicao = produto.Fabricado ? ProdutoComposicaoBLL.getByProdutoToLight(produto.Ide) : new ProdutoComposicao(),
                 Vendedor = vendedor,
                 Tabela_Preco = tabela,
                 Valor_Unit = produto.getPrecoTabela(tabela),

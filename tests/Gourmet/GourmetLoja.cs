@@ -71,9 +71,9 @@ namespace Tests.Gourmet
             Login.get.CaixaMov = CaixaMov;
         }
 
-        public Produto produto(string nome, decimal preco, bool couvert = false, bool kit = false)
+        public Produto produto(string nome, decimal preco, bool couvert = false, bool kit = false, bool fabricado = false, bool combinado = false)
         {
-            var p = new Produto { Ide = Guid.NewGuid(), Codigo = (7000000 + sorteio.Next(999999)).ToString(), Nome = nome, Produto_Couvert = couvert, UtilizaKit = kit,
+            var p = new Produto { Ide = Guid.NewGuid(), Codigo = (7000000 + sorteio.Next(999999)).ToString(), Nome = nome, Produto_Couvert = couvert, UtilizaKit = kit, Fabricado = fabricado, Combinado = combinado,
                 Unidade = new UnidadeMedida { Ide = Guid.NewGuid() }, ClasseImposto = new ClasseImposto { Ide = Guid.NewGuid() } };
             p.Precos = new List<ProdutoPreco> { new ProdutoPreco { Ide = Guid.NewGuid(), Produto__Ide = p.Ide, Produto__Codigo = p.Codigo, TabelaPreco = Tabela, Preco = preco } };
             ProdutoBLL.saveTransaction(p);

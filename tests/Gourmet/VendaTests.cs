@@ -175,6 +175,57 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
+        /// A table of 2 kits or 2 combinations whose manufactured parts are launched from the
+        /// tiles (callIncluiItemKit, callIncluiCombinado) and received: a part made from its
+        /// composition takes its inputs for both units (KIT CAFE with a BOLO of 2 FARINHA, PIZZA
+        /// of two flavours of 1 FARINHA each), one stocked through production orders takes 2 of
+        /// its own stock (COMBO LANCHE with PAO and LANCHE PRONTO).
+        /// </summary>
+        [Theory]
+        [InlineData(true, false, 2, 1)]
+        [InlineData(false, false, 1, 2)]
+        [InlineData(true, true, 1, 1)]
+        public void a_kit_or_combination_of_2_takes_its_manufactured_parts_twice(bool kit, bool ordemProducao, int farinhaPorParte, int sabores)
+        {
+            var loja = new GourmetLoja();
+            Login.get.AppVersion = "1.0.0";
+            loja.Operacao.Estoque = true;
+            var farinha = loja.produto("FARINHA", 1.00m);
+            var partes = Enumerable.Range(0, sabores).Select(i => loja.produto("PARTE", 4.00m, fabricado: true)).Concat(ordemProducao ? new[] { loja.produto("PAO", 2.00m) } : new Produto[0]).ToList();
+            var principal = loja.produto("PRINCIPAL", 10.00m, kit: kit, combinado: !kit);
+            var classificacao = new Classificacao_Mercadologica { Classe = new Classe { Codigo = 50000 + principal.Codigo.GetHashCode() % 40000, Nome = "KIT" } };
+            Classificacao_MercadologicaBLL.save(ref classificacao);
+            foreach (var p in partes.Append(farinha))
+            {
+                if (p.Fabricado)
+                {
+                    var composicao = new ProdutoComposicao { Produto = p, Tipo = ProdutoComposicao.TIPO.FABRICACAO.toInt(), BaixarEstoque = ordemProducao, QtdeEstimada = 1,
+                        TipoBaixaComposicao = ProdutoComposicao.TIPO_BAIXA.POR_UNIDADE.toInt() };
+                    composicao.AddInsumo(new ProdutoInsumo { Produto = farinha, Qtde = farinhaPorParte, Linha = 1, Tipo = ProdutoInsumo.TIPO.INSUMO.toInt() });
+                    ProdutoComposicaoBLL.saveTransaction(composicao);
+                }
+                if (kit && p != farinha) AdicionalBLL.save(new Adicional { Produto = principal, ProdutoAdicional = p, ClassificacaoMercadologica = classificacao, TipoAdc = Adicional.MODELO_ADICIONAL.Kit.toInt(), Valor = 5.00m });
+                var estoque = Estoque_AtualBLL.get(Login.get.Filial.Codigo, p);
+                estoque.Qtde = 10;
+                Estoque_AtualBLL.save(estoque);
+            }
+            var mesa = loja.mesa();
+            var mov = Movimento_MesaBLL.lancaPrimeiroItemTransaction(mesa, principal, Login.get.Garcom, Login.get.Gourmet.ClientePadraoObj, Login.get.Gourmet.OperacaoPadraoObj,
+                Login.get.Gourmet.TabelaPadraoObj, 2, 1, new Movimento_Mesa(), 0, new Cli_For_Contato(), !Login.get.Gourmet.ProdSemEstoque, 0, selVendedor2: Login.get.Vendedor2);
+            var item = mov.ProdutosOnlyEntradaSaida.Single();
+            foreach (var p in partes)
+                Movimento_ProdutoBLL.incluirCombinadoOuKitTransaction(mov, mesa, 1, item, Movimento_ProdutoBLL.criaMovProdCombinadoOuKit(ProdutoBLL.getOnlyProduto(p.Ide), item, mov, Login.get.Garcom, Login.get.Gourmet.TabelaPadraoObj, ""), kit);
+            MovimentoBLL.efetuaPagamento(mov, Movimento_Financeiro.TIPO.RECEBIMENTO, false, false, false, loja.Dinheiro, mov.Total_Final, true, 0, false, false);
+            var movDesmembrado = new Movimento();
+
+            MovimentoBLL.isValidEfetivar(mov, Movimento_Financeiro.TIPO.CREDITO, true);
+            MovimentoBLL.concluiRecebimentoGourmetTransaction(mov, ref movDesmembrado, ref mov, new System.Collections.Generic.List<System.Guid>(), false, false, Login.get.Gourmet.VerificarEstoque);
+
+            var baixados = ordemProducao ? partes : new System.Collections.Generic.List<Produto> { farinha };
+            Assert.Equal(baixados.Select(p => ordemProducao ? 8m : 6m), baixados.Select(p => Estoque_AtualBLL.get(Login.get.Filial.Codigo, p).Qtde));
+        }
+
+        /// <summary>
         /// The commission typed on ComissaoUI (alterarComissao, 10% of 36.50 = 3.65) is shared by
         /// the items and added to the total; cancelling it (cancelaComissaoMovimento's
         /// cancelarComissaoTransaction) takes it off again.
