@@ -86,11 +86,11 @@ namespace BLL
         /// (GERAR_CREDITO); the receipt windows' posting gives it the kind the cashier chose
         /// (setTipoTroco). A sale that holds a change entry keeps it, at the new value. A change
         /// of zero adds nothing, nor does an exchange worth more than the sale (its posting
-        /// gives the excess back).
+        /// gives the excess back): an entry with an empty Ide is returned.
         /// </summary>
         public static Movimento_Financeiro createTroco(Movimento movimento, decimal troco, bool saveObj)
         {
-            if (troco.isLessThanEqualToZero() || movimento.getTroca__Total_Final > movimento.Total_Final) return null;
+            if (troco.isLessThanEqualToZero() || movimento.getTroca__Total_Final > movimento.Total_Final) return new Movimento_Financeiro();
             var atual = movimento.FinanceiroOnlyAtivos.FirstOrDefault(i => i.isTroco() || i.isGerarCredito());
             if (atual != null) { atual.Valor = troco; Movimento_FinanceiroBLL.saveAndAdd(atual, movimento, saveObj); return atual; }
             bool credito = trocoAtual == Movimento_Financeiro.TIPO.GERAR_CREDITO;

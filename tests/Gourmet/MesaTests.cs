@@ -55,6 +55,30 @@ namespace Tests.Gourmet
         }
     
         /// <summary>
+        /// A table of 36.50 paid 50.00 in cash (13.50 change), then a dessert of 13.50 added and
+        /// concluded (concluirRecebimentos: ajustaTroco, its change Ide read): the sale is posted
+        /// with no change line, the till +50.00.
+        /// </summary>
+        [Fact]
+        public void a_table_whose_change_is_used_up_by_a_later_item_is_concluded_without_change()
+        {
+            var loja = new GourmetLoja();
+            Login.get.Gourmet.Tipo = Gourmet_Config.TIPO_INICIA_GOURMET.CAIXA.toInt();
+            var mov = loja.abrirMesa(loja.mesa(), pessoas: 1, qtdePrato: 1, qtdeBebida: 1);
+            decimal troco = FormaPagamentoBLL.getTrocoAndValidPagamento(mov, loja.Dinheiro, 50.00m);
+            MovimentoBLL.efetuaPagamento(mov, Movimento_Financeiro.TIPO.RECEBIMENTO_TROCO_CREDITO, false, false, false, loja.Dinheiro, 50.00m, true, troco, false, false);
+            Movimento_MesaBLL.lancaDemaisItens(mov, loja.produto("SOBREMESA", 13.50m), Login.get.Garcom, Login.get.Gourmet.TabelaPadraoObj, 1, 0, 0, vendedor2: Login.get.Vendedor2);
+
+            // ajustaTroco: a change line exists, so the change of paid minus total is made again.
+            Assert.True(MovimentoBLL.createTroco(mov, 50.00m - mov.Total_Final, true).Ide.isEmpty());
+            var movDesmembrado = new Movimento();
+            MovimentoBLL.concluiRecebimentoGourmetTransaction(mov, ref movDesmembrado, ref mov, new List<Guid>(), false, false, Login.get.Gourmet.VerificarEstoque);
+
+            Assert.False(MovimentoBLL.get(mov.Ide).FinanceiroOnlyAtivos.Any(i => i.isTroco()));
+            Assert.Equal(100.00m, Financeiro_Caixa_MovBLL.getSaldo(loja.CaixaMov.Ide).Dinheiro);
+        }
+
+        /// <summary>
         /// Splitting the bill (btnAddQtd on a part of the dishes and on all the drinks, then
         /// btnConfDesmembrMesa): the chosen part goes to a movement of its own on the table and
         /// is received there (RecebimentoUI with desmembramentoMesaAtivo), the rest stays open.

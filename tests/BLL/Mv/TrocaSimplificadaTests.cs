@@ -103,7 +103,7 @@ namespace Tests.BLL.Mv
             // SaidaUIRecebimento.efetivaVenda: the change line (none, the exchange is larger), the question, the posting.
             Assert.True(new global::Entity.Configs.Saida_Config { PermiteCredito = true, TrocoEmCredito = true,
                 TrocoMomento = global::Entity.Configs.Saida_Config.TROCO_MOMENTO.SO_COM_TROCA.toInt() }.perguntarGerarCreditoDoTroco(venda));
-            Assert.Null(MovimentoBLL.createTroco(venda, venda.getTrocoValor(), true));
+            Assert.True(MovimentoBLL.createTroco(venda, venda.getTrocoValor(), true).Ide.isEmpty());
             MovimentoBLL.EfetivaSaidaPeloOutrosPdv(venda, tipoTroco, venda.getTrocoValor(), false, true);
 
             Assert.True(MovimentoBLL.isEfetivadoEstoqueDb(troca));
