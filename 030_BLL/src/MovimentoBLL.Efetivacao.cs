@@ -137,12 +137,29 @@ namespace BLL
         /// cash), its exchange unless an earlier posting of the sale posted it
         /// (efetivarGenerateTroca), the stock (verificarEstoque refuses missing stock), and the
         /// cash register with the receivables of each payment; marks it posted in the open cash
-        /// session.
+        /// session. A step that refuses it (no open cash, missing stock, ...) leaves the sale, its
+        /// exchange and their lines as they were; the caller's transaction rolls the database back.
         /// </summary>
         public static Movimento efetivarSaida(Movimento movimento, Movimento_Financeiro.TIPO tipoTroco, bool verificarEstoque = true, bool validarAdministradora = true)
         {
             isValidEfetivar(movimento, tipoTroco, validarAdministradora);
 
+            var financeiro = movimento.Financeiro.ToList();
+            var movimentos = new[] { movimento, movimento.Troca }.Where(m => m != null).Select(m => (m, m.Efetivado, m.Desefetivado, m.EfetivadoEstoque, m.EfetivadoFinanceiro)).ToList();
+            var itens = movimentos.SelectMany(m => m.m.Produtos).Select(i => (i, i.Efetivado_Estoque, i.Desefetivado_Estoque)).ToList();
+            try { return gravarEfetivacaoSaida(movimento, tipoTroco, verificarEstoque); }
+            catch
+            {
+                movimento.Financeiro = financeiro;
+                movimentos.ForEach(m => { m.m.Efetivado = m.Efetivado; m.m.Desefetivado = m.Desefetivado; m.m.EfetivadoEstoque = m.EfetivadoEstoque; m.m.EfetivadoFinanceiro = m.EfetivadoFinanceiro; });
+                itens.ForEach(i => { i.i.Efetivado_Estoque = i.Efetivado_Estoque; i.i.Desefetivado_Estoque = i.Desefetivado_Estoque; });
+                throw;
+            }
+        }
+
+        /// <summary>The posting of a checked sale, as efetivarSaida describes it.</summary>
+        private static Movimento gravarEfetivacaoSaida(Movimento movimento, Movimento_Financeiro.TIPO tipoTroco, bool verificarEstoque)
+        {
             trocoAtual = tipoTroco;
             decimal troco = movimento.getTrocoValor();
             if (movimento.Operacao.Financeiro && troco.isZero())
