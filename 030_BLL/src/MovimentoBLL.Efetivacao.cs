@@ -86,11 +86,11 @@ namespace BLL
         /// (GERAR_CREDITO); the receipt windows' posting gives it the kind the cashier chose
         /// (setTipoTroco). A sale that holds a change entry keeps it, at the new value. A change
         /// of zero adds nothing, nor does an exchange worth more than the sale (its posting
-        /// gives the excess back).
+        /// gives the excess back): an entry with an empty Ide is returned.
         /// </summary>
         public static Movimento_Financeiro createTroco(Movimento movimento, decimal troco, bool saveObj)
         {
-            if (troco.isLessThanEqualToZero() || movimento.getTroca__Total_Final > movimento.Total_Final) return null;
+            if (troco.isLessThanEqualToZero() || movimento.getTroca__Total_Final > movimento.Total_Final) return new Movimento_Financeiro();
             var atual = movimento.FinanceiroOnlyAtivos.FirstOrDefault(i => i.isTroco() || i.isGerarCredito());
             if (atual != null) { atual.Valor = troco; Movimento_FinanceiroBLL.saveAndAdd(atual, movimento, saveObj); return atual; }
             bool credito = trocoAtual == Movimento_Financeiro.TIPO.GERAR_CREDITO;
@@ -137,12 +137,29 @@ namespace BLL
         /// cash), its exchange unless an earlier posting of the sale posted it
         /// (efetivarGenerateTroca), the stock (verificarEstoque refuses missing stock), and the
         /// cash register with the receivables of each payment; marks it posted in the open cash
-        /// session.
+        /// session. A step that refuses it (no open cash, missing stock, ...) leaves the sale, its
+        /// exchange and their lines as they were; the caller's transaction rolls the database back.
         /// </summary>
         public static Movimento efetivarSaida(Movimento movimento, Movimento_Financeiro.TIPO tipoTroco, bool verificarEstoque = true, bool validarAdministradora = true)
         {
             isValidEfetivar(movimento, tipoTroco, validarAdministradora);
 
+            var financeiro = movimento.Financeiro.ToList();
+            var movimentos = new[] { movimento, movimento.Troca }.Where(m => m != null).Select(m => (m, m.Efetivado, m.Desefetivado, m.EfetivadoEstoque, m.EfetivadoFinanceiro)).ToList();
+            var itens = movimentos.SelectMany(m => m.m.Produtos).Select(i => (i, i.Efetivado_Estoque, i.Desefetivado_Estoque)).ToList();
+            try { return gravarEfetivacaoSaida(movimento, tipoTroco, verificarEstoque); }
+            catch
+            {
+                movimento.Financeiro = financeiro;
+                movimentos.ForEach(m => { m.m.Efetivado = m.Efetivado; m.m.Desefetivado = m.Desefetivado; m.m.EfetivadoEstoque = m.EfetivadoEstoque; m.m.EfetivadoFinanceiro = m.EfetivadoFinanceiro; });
+                itens.ForEach(i => { i.i.Efetivado_Estoque = i.Efetivado_Estoque; i.i.Desefetivado_Estoque = i.Desefetivado_Estoque; });
+                throw;
+            }
+        }
+
+        /// <summary>The posting of a checked sale, as efetivarSaida describes it.</summary>
+        private static Movimento gravarEfetivacaoSaida(Movimento movimento, Movimento_Financeiro.TIPO tipoTroco, bool verificarEstoque)
+        {
             trocoAtual = tipoTroco;
             decimal troco = movimento.getTrocoValor();
             if (movimento.Operacao.Financeiro && troco.isZero())
