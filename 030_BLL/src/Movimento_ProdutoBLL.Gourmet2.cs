@@ -26,7 +26,6 @@ namespace BLL
             {
                 DbHelper.instance.BeginTransaction();
                 incluirAdicional(movimento, principal, adicional, verificaEstoque: Login.get.Gourmet.VerificarEstoque, validPermissionIfInBufferMode_Lancar: true);
-                MovimentoBLL.saveLight(movimento, principal);
                 DbHelper.instance.Commit();
                 return principal;
             }
@@ -45,7 +44,6 @@ namespace BLL
                 DbHelper.instance.BeginTransaction();
                 parte.Tipo = (itemKit ? Movimento_Produto.TIPO.KIT : Movimento_Produto.TIPO.COMBINADO).toStringDescription();
                 incluirCombinadoOuKit(movimento, principal, parte, verificaEstoque: Login.get.Gourmet.VerificarEstoque, validPermissionIfInBufferMode_Lancar: true);
-                MovimentoBLL.saveLight(movimento, parte);
                 DbHelper.instance.Commit();
                 return principal;
             }

@@ -652,16 +652,20 @@ namespace BLL
         /// <summary>
         /// Hangs an add-on on the main item (its remark only, when observacao) and recomputes the
         /// movement; a charged add-on (Com) adds its total to the main item's unit price, as the
-        /// order imports price their lines. Returns the main item.
+        /// order imports price their lines. Launched on a saved table (validPermissionIfInBufferMode_Lancar:
+        /// the Gourmet, the waiter app) the movement's own main line takes it and is saved with it.
+        /// Returns the main item.
         /// </summary>
         public static Movimento_Produto incluirAdicional(Movimento movimento, Movimento_Produto principal, Movimento_Produto adicional, bool observacao = false, bool verificaEstoque = false, bool validPermissionIfInBufferMode_Lancar = false)
         {
             if (validPermissionIfInBufferMode_Lancar) MovimentoBLL.validMovimentoEfetivadoOuMesclado(movimento, true);
+            principal = movimento.Produtos.FirstOrDefault(i => i.Ide.Equals(principal.Ide)) ?? principal;
             adicional.Tipo = Movimento_Produto.TIPO.ADICIONAL.toStringDescription();
             if (observacao) { adicional.Valor_Unit = 0; adicional.Desc_Valor = 0; }
             adicionaFilho(movimento, principal, adicional, verificaEstoque);
             if (!principal.Adicionais.Contains(adicional)) principal.Adicionais.Add(adicional);
             if (adicional.isAdicionalTipoCom()) cobraAdicional(movimento, principal, adicional.Valor_Total);
+            if (validPermissionIfInBufferMode_Lancar) MovimentoBLL.saveLight(movimento, principal);
             return principal;
         }
 
@@ -672,7 +676,7 @@ namespace BLL
             new Movimento_ProdutoBLL().calcularTotais(movimento, principal, true);
         }
 
-        /// <summary>Hangs a combo or kit part on the main item and recomputes the movement; returns the main item.</summary>
+        /// <summary>Hangs a combo or kit part on the main item and recomputes the movement (saved with it when launched on a saved table, validPermissionIfInBufferMode_Lancar); returns the main item.</summary>
         public static Movimento_Produto incluirCombinadoOuKit(Movimento movimento, Movimento_Produto principal, Movimento_Produto parte, bool observacao = false, bool verificaEstoque = false, bool ignorarQtdeMaxima = false, bool validPermissionIfInBufferMode_Lancar = false)
         {
             if (validPermissionIfInBufferMode_Lancar) MovimentoBLL.validMovimentoEfetivadoOuMesclado(movimento, true);
@@ -684,6 +688,7 @@ namespace BLL
             adicionaFilho(movimento, principal, parte, verificaEstoque);
             var lista = isKit ? principal.ItensKit : principal.Combinacoes;
             if (!lista.Contains(parte)) lista.Add(parte);
+            if (validPermissionIfInBufferMode_Lancar) MovimentoBLL.saveLight(movimento, parte);
             return principal;
         }
 

@@ -2,6 +2,7 @@ using System;
 using System.Data.SqlClient;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -269,6 +270,62 @@ namespace Tests.Ws
 
             Assert.Equal(new[] { minha.Ide }, lista(DateTime.Now.ToString("ddMMyyyy")));
             Assert.Empty(lista(DateTime.Now.AddDays(-1).ToString("ddMMyyyy")));
+        }
+
+        /// <summary>
+        /// Behind the device check, a table of KIT × 2 and PIZZA × 2 whose kit parts (PAO, QUEIJO),
+        /// flavours (CALABRESA, MUSSARELA) and an add-on come from the app (incluirCombinadoOuKit,
+        /// incluirAdicionalWS, each loading the table again): the table read back holds them and bills
+        /// the add-on, and its closing from the app takes 2 of each part.
+        /// </summary>
+        [Fact]
+        public void the_apps_kit_parts_flavours_and_add_on_are_saved_on_the_table_and_posted()
+        {
+            var loja = new Tests.Gourmet.GourmetLoja();
+            new global::DAL.FuncionarioDAL().save(Login.get.Garcom);
+            new global::DAL.Cli_ForDAL().save(loja.Cliente);
+            new global::DAL.FormaPagamentoDAL().save(loja.Dinheiro);
+            Login.get.AppVersion = "1.0.0";
+            var kit = loja.produto("KIT", 10.00m, kit: true);
+            var pizza = loja.produto("PIZZA", 20.00m);
+            var partes = new[] { "PAO", "QUEIJO", "CALABRESA", "MUSSARELA" }.Select(n => loja.produto(n, 0m)).ToArray();
+            var classificacao = new Classificacao_Mercadologica { Classe = new Classe { Codigo = 50000 + kit.Codigo.GetHashCode() % 40000, Nome = "KIT" } };
+            Classificacao_MercadologicaBLL.save(ref classificacao);
+            foreach (var p in partes)
+            {
+                AdicionalBLL.save(new Adicional { Produto = kit, ProdutoAdicional = p, ClassificacaoMercadologica = classificacao, TipoAdc = Adicional.MODELO_ADICIONAL.Kit.toInt() });
+                var estoque = Estoque_AtualBLL.get(Login.get.Filial.Codigo, p);
+                estoque.Qtde = 10;
+                Estoque_AtualBLL.save(estoque);
+            }
+            var aberto = Movimento_MesaBLL.lancaPrimeiroItemTransaction(loja.mesa(), kit, Login.get.Garcom, loja.Cliente, loja.Operacao, loja.Tabela, 2, 1, new Movimento_Mesa(), 0, null);
+            Movimento_MesaBLL.lancaDemaisItens(aberto, pizza, Login.get.Garcom, loja.Tabela, 2, 0, 0, vendedor2: Login.get.Vendedor2);
+            var linhas = aberto.ProdutosOnlyEntradaSaida.ToList();
+
+            for (int i = 0; i < partes.Length; i++)
+            {
+                var principal = Movimento_ProdutoBLL.getWithListAdicionaisECombinados(linhas[i / 2].Ide, aberto.Ide);
+                var movimento = MovimentoBLL.getAndValidMovimento(aberto.Ide);
+                Movimento_ProdutoBLL.incluirCombinadoOuKit(movimento, principal, Movimento_ProdutoBLL.criaMovProdCombinadoOuKit(ProdutoBLL.getAndValidProduto(partes[i].Codigo), principal, movimento, Login.get.Garcom, loja.Tabela), validPermissionIfInBufferMode_Lancar: true);
+            }
+            var pizzaGravada = Movimento_ProdutoBLL.getAndValidMovimentoProduto(linhas[1].Ide, aberto.Ide);
+            var comMesa = MovimentoBLL.getAndValidMovimento(aberto.Ide, pizzaGravada.isCombinado());
+            var adicional = Movimento_MesaBLL.criaMovimentoProdutoAdicional(ProdutoBLL.getAndValidProduto(loja.Bebida.Codigo), pizzaGravada.Ide, Adicional.TIPO_ADICIONAL.COM.toInt(), Login.get.Garcom, comMesa, loja.Tabela, 1);
+            adicional.Adicional__Tipo = Adicional.TIPO_ADICIONAL.COM.toInt();
+            adicional.Qtde = 1;
+            Movimento_ProdutoBLL.incluirAdicional(comMesa, pizzaGravada, adicional, validPermissionIfInBufferMode_Lancar: true);
+
+            var gravado = MovimentoBLL.get(aberto.Ide);
+            Assert.Equal(partes.Select(p => p.Ide).Concat(new[] { loja.Bebida.Ide }).OrderBy(i => i), gravado.Produtos.Where(i => i.Relacionado__Ide.isNotEmpty() && i.Relacionado__Ide.isNotEquals(i.Ide)).Select(i => i.Produto__Ide).OrderBy(i => i));
+            // 2 × 10.00 of the kit, 2 × (20.00 + 6.50 of the charged add-on) of the pizza.
+            Assert.Equal(73.00m, gravado.Total_Final);
+            MovimentoBLL.efetuaPagamentoDroid(new global::Entity.Models.Input.DroidInputModels.RecebimentoDroidInputModel { MovimentoIde = aberto.Ide, ValorRecebimento = gravado.Total_Final },
+                gravado, FormaPagamentoBLL.get(loja.Dinheiro.Ide), new FormaPagamento(), null);
+            gravado = MovimentoBLL.get(aberto.Ide);
+            // The shop's sale operation moves stock (as VendaTests' kit sale sets it).
+            gravado.Operacao.Estoque = true;
+            MovimentoBLL.EfetivaSaidaPeloOutrosPdv(gravado, Movimento_Financeiro.TIPO.TROCO, gravado.getTrocoValor(), false, true, false);
+            Assert.Equal(new[] { 8m, 8m, 8m, 8m }, partes.Select(p => Estoque_AtualBLL.get(Login.get.Filial.Codigo, p).Qtde));
         }
     }
 }
