@@ -23,7 +23,7 @@ namespace BLL
         {
             // Order matters: the first matching branch wins, so cash and money-back on an entry
             // movement are checked before change, which subtracts from Dinheiro instead.
-            if (movimentoFinanceiro.isDinheiro() || (movimentoFinanceiro.isDevolveDinheiro() && (movimento.isEntrada() || movimento.isTipoOperacaoNFeComplementarEntrada())))
+            if (movimentoFinanceiro.isDinheiro() || ((movimentoFinanceiro.isDevolveDinheiro() || movimentoFinanceiro.isDevolveDinheiroDeTrocaMaior()) && (movimento.isEntrada() || movimento.isTipoOperacaoNFeComplementarEntrada())))
                 financeiroCaixa.Dinheiro += movimentoFinanceiro.Valor;
             else if (movimento.isEntrada() && movimentoFinanceiro.isTrocoEntrada())
                 financeiroCaixa.Dinheiro -= movimentoFinanceiro.Valor;
@@ -82,7 +82,7 @@ namespace BLL
                 efetivarCaixa.Caixa_MovIde = Guid.Empty;
                 save(efetivarCaixa);
             }
-            else if ((movimentoFinanceiro.isTroco() && !movimento.isTrocaValorMaiorVenda()) || movimentoFinanceiro.isDevolveDinheiroDeTrocaMaior() ||
+            else if ((movimentoFinanceiro.isTroco() && !movimento.isTrocaValorMaiorVenda()) ||
                     ((movimentoFinanceiro.isDevolveDinheiro() && movimento.isSaida() && movimento.hasNotTroca()) ||
                     (movimentoFinanceiro.isDevolveDinheiro() && movimento.isSaida() && movimento.isTrocaValorMenorVenda())))
                 financeiroCaixa.Dinheiro -= movimentoFinanceiro.Valor;

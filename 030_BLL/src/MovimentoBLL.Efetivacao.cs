@@ -252,8 +252,9 @@ namespace BLL
                 else
                     new GeradorMovimentoFinanceiroBLL().gerarFinanceiroConta(mf, movimento, fc, ref trocoOrCredito, fatura);
             }
-            // The cancellation entry takes out what the posting's entry put in.
-            if (desefetivando)
+            // An entry's payments are money paid out of the till; the cancellation entry takes
+            // out what the posting's entry put in.
+            if (desefetivando != movimento.isEntrada())
             {
                 fc.Dinheiro = -fc.Dinheiro; fc.Cheque = -fc.Cheque; fc.Cartao = -fc.Cartao; fc.Cartao_Credito = -fc.Cartao_Credito; fc.Cartao_Debito = -fc.Cartao_Debito;
                 fc.CartaoVoucher = -fc.CartaoVoucher; fc.Parcelamento_Boleto = -fc.Parcelamento_Boleto; fc.Parcelamento_Carne = -fc.Parcelamento_Carne;
