@@ -91,7 +91,7 @@ namespace BLL
         public static Movimento_Financeiro createTroco(Movimento movimento, decimal troco, bool saveObj)
         {
             if (troco.isLessThanEqualToZero() || movimento.getTroca__Total_Final > movimento.Total_Final) return new Movimento_Financeiro();
-            var atual = movimento.FinanceiroOnlyAtivos.FirstOrDefault(i => i.isTroco() || i.isGerarCredito());
+            var atual = linhasTroco(movimento).FirstOrDefault();
             if (atual != null) { atual.Valor = troco; Movimento_FinanceiroBLL.saveAndAdd(atual, movimento, saveObj); return atual; }
             bool credito = trocoAtual == Movimento_Financeiro.TIPO.GERAR_CREDITO;
             var mf = new Movimento_Financeiro
@@ -112,13 +112,16 @@ namespace BLL
             return mf;
         }
 
+        /// <summary>The sale's active change lines: cash change or change as customer credit.</summary>
+        private static IEnumerable<Movimento_Financeiro> linhasTroco(Movimento movimento) => movimento.FinanceiroOnlyAtivos.Where(i => i.isTroco() || i.isGerarCredito());
+
         /// <summary>
         /// The cashier's choice, asked after the receipt window made the change line: the sale's
         /// change lines take its kind (customer credit for GERAR_CREDITO, else cash).
         /// </summary>
         private static void setTipoTroco(Movimento movimento, Movimento_Financeiro.TIPO tipoTroco)
         {
-            foreach (var mf in movimento.FinanceiroOnlyAtivos.Where(i => i.isTroco() || i.isGerarCredito()))
+            foreach (var mf in linhasTroco(movimento))
                 mf.Tipo = (tipoTroco == Movimento_Financeiro.TIPO.GERAR_CREDITO ? Movimento_Financeiro.TIPO.GERAR_CREDITO : Movimento_Financeiro.TIPO.TROCO).toStringDescription();
         }
 
@@ -163,7 +166,7 @@ namespace BLL
             trocoAtual = tipoTroco;
             decimal troco = movimento.getTrocoValor();
             if (movimento.Operacao.Financeiro && troco.isZero())
-                movimento.FinanceiroOnlyAtivos.Where(i => i.isTroco() || i.isGerarCredito()).ToList().ForEach(i => Movimento_FinanceiroBLL.delByLinha(movimento, i.Ide));
+                linhasTroco(movimento).ToList().ForEach(i => Movimento_FinanceiroBLL.delByLinha(movimento, i.Ide));
             else if (movimento.Operacao.Financeiro) createTroco(movimento, troco, true);
 
             var caixaMov = Login.get.CaixaMov.Ide.isNotEmpty() ? Login.get.CaixaMov : Financeiro_Caixa_MovBLL.getCaixaAbertoByUsuario(Login.get.User);
@@ -229,7 +232,7 @@ namespace BLL
                 DbHelper.instance.BeginTransaction();
                 trocoAtual = pixTroco ? Movimento_Financeiro.TIPO.TROCO : tipoTroco;
                 setTipoTroco(movimento, tipoTroco);
-                if (troco.isGreaterThanZero() && !movimento.FinanceiroOnlyAtivos.Any(i => i.isTroco() || i.isGerarCredito()))
+                if (troco.isGreaterThanZero() && !linhasTroco(movimento).Any())
                     createTroco(movimento, troco, true);
                 efetivarSaida(movimento, tipoTroco == Movimento_Financeiro.TIPO.GERAR_CREDITO ? tipoTroco : Movimento_Financeiro.TIPO.DevolveDinheiroTrocaMaior, verificarEstoque, validarAdministradora);
                 if (movimento.Movimento_Mesa.Ide.isNotEmpty()) Movimento_MesaBLL.fechar(movimento.Movimento_Mesa);
