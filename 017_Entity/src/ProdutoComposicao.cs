@@ -86,7 +86,7 @@ namespace Entity
             [Description("Baixa quantidade do insumo sem multiplicar pelo fator de conversao")]
             NAO_MULTIPLICA_QUANTIDADE,
             [System.ComponentModel.Description("Baixa quantidade do insumo multiplicando pelo fator de conversao")] QUANTIDADE = MULTIPLICA_QUANTIDADE,
-            [System.ComponentModel.Description("Baixa quantidade do insumo sem multiplicar pelo fator de conversao")] POR_UNIDADE = NAO_MULTIPLICA_QUANTIDADE
+            [System.ComponentModel.Description("Baixa quantidade do insumo multiplicando pelo fator de conversao")] POR_UNIDADE = MULTIPLICA_QUANTIDADE
         }
 
         #region (/) CONSTRUTORES
