@@ -164,11 +164,11 @@ namespace BLL
         {
             var db = new Movimento_ProdutoDAL();
             db.select = db.tbl.allFields();
-            db.join = $"{db.tbl.TABLE_ALIAS} {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.MovimentoDR.TABLE_ALIAS, () => db.tbl.Movimento__Ide, () => db.tbl.MovimentoDR.Ide)}";
-            db.where = $"{SqlFilter.equal(() => db.tbl.Produto__Ide)} AND {SqlFilter.equal(() => db.tbl.Tipo)} AND {SqlFilter.equal(() => db.tbl.Efetivado_Estoque)} AND {SqlFilter.notEqual(() => db.tbl.Status)} AND {SqlFilter.equal(() => db.tbl.MovimentoDR.Tipo)}";
+            db.join = $"{db.tbl.TABLE_ALIAS} {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.MovimentoDR.TABLE_ALIAS, () => db.tbl.Movimento__Ide, () => db.tbl.MovimentoDR.Ide)} {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.MovimentoDR.OperacaoDR.TABLE_ALIAS, () => db.tbl.MovimentoDR.Operacao__Codigo, () => db.tbl.MovimentoDR.OperacaoDR.Codigo)}";
+            db.where = $"{SqlFilter.equal(() => db.tbl.Produto__Ide)} AND {SqlFilter.equal(() => db.tbl.Tipo)} AND {SqlFilter.equal(() => db.tbl.Efetivado_Estoque)} AND {SqlFilter.notEqual(() => db.tbl.Status)} AND {SqlFilter.equal(() => db.tbl.MovimentoDR.OperacaoDR.Tipo)}";
             db.param = new List<SqlParameter>
             {
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Tipo), SqlDbType.VarChar, Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.OperacaoDR.Tipo), SqlDbType.VarChar, Operacao.TIPO.COMPRA.toStringDescription()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Produto__Ide), SqlDbType.UniqueIdentifier, produtoIde),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo), SqlDbType.VarChar, Movimento_Produto.TIPO.ENTRADA.toStringDescription()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Efetivado_Estoque), SqlDbType.Bit, true),

@@ -78,5 +78,25 @@ namespace Tests.BLL.Est
             comprar(compra, a, 4m, 7m);
             Assert.Equal(6.14m, ProdutoPrecoBLL.get(a.Ide, medio.Ide).Preco);
         }
+
+        /// <summary>
+        /// LEITE 10 x 5.00 bought, 2 returned by a customer at 9.00 (EntradaUI with a customer
+        /// return operation, the exchange's kind too), 5 x 6.00 bought: the last purchase is no
+        /// return and the average is over the two purchases only, 80.00 / 15 (it was 98.00 / 17).
+        /// </summary>
+        [Fact]
+        public void a_customer_return_is_no_purchase_for_the_average_cost()
+        {
+            var (medio, compra) = entrar();
+            var devolucao = Tests.BLL.Mv.MovimentoDados.operacao("DEVOLUCAO", "E", Operacao.TIPO.DEVOLUCAO_CLIENTE);
+            devolucao.Estoque = true;
+            var leite = Tests.BLL.Mv.MovimentoDados.produto("LEITE");
+            comprar(compra, leite, 10m, 5m);
+            comprar(devolucao, leite, 2m, 9m);
+            Assert.Equal(10m, Movimento_ProdutoBLL.getLastCompra(leite.Codigo).Qtde);
+
+            comprar(compra, leite, 5m, 6m);
+            Assert.Equal(5.33m, ProdutoPrecoBLL.get(leite.Ide, medio.Ide).Preco);
+        }
     }
 }
