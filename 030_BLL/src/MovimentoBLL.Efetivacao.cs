@@ -330,7 +330,10 @@ namespace BLL
 
             if (movimento.Operacao.Estoque)
                 foreach (var item in movimento.ProdutosOnlyEntradaSaida.Where(i => i.Efetivado_Estoque && !i.Desefetivado_Estoque))
+                {
+                    item.Produto.Precos = ProdutoPrecoBLL.list(item.Produto.Ide);
                     Estoque_AtualBLL.inventoryAdjustment(movimento, item, false, !saida, false);
+                }
 
             if (movimento.Operacao.Financeiro && movimento.Caixa_MovIde.isNotEmpty())
             {

@@ -32,11 +32,13 @@ namespace Tests.BLL.Est
             return (medio, compra);
         }
 
-        static void comprar(Operacao compra, Produto produto, decimal qtde, decimal unitario)
+        static Movimento comprar(Operacao compra, Produto produto, decimal qtde, decimal unitario)
         {
             var entrada = Tests.BLL.Mv.MovimentoDados.movimento(compra, (produto, qtde, unitario));
+            entrada.Produtos[0].Valor_Final = qtde * unitario;
             MovimentoBLL.saveTransaction(entrada, validarEstoque: false);
             MovimentoBLL.efetivarEntrada(entrada, false, false, new global::Entity.Configs.Entrada_Config(), "123");
+            return entrada;
         }
 
         [Fact]
@@ -97,6 +99,25 @@ namespace Tests.BLL.Est
 
             comprar(compra, leite, 5m, 6m);
             Assert.Equal(5.33m, ProdutoPrecoBLL.get(leite.Ide, medio.Ide).Preco);
+        }
+
+        /// <summary>
+        /// PAPEL 6 x 4.00 bought and the entry reversed as EntradaUI does it (the movement the
+        /// payment window read back): no stock is left and the average stays 4.00 (it was 0.00).
+        /// </summary>
+        [Fact]
+        public void a_reversed_purchase_that_leaves_no_stock_keeps_the_average_cost()
+        {
+            var (medio, compra) = entrar();
+            new FilialDAL().save(Login.get.Filial);
+            new OperacaoDAL().save(compra);
+            var papel = Tests.BLL.Mv.MovimentoDados.produto("PAPEL");
+            var entrada = comprar(compra, papel, 6m, 4m);
+            Assert.Equal(4m, ProdutoPrecoBLL.get(papel.Ide, medio.Ide).Preco);
+
+            MovimentoBLL.desefetivarEntradaTransaction(MovimentoBLL.get(entrada.Ide));
+            Assert.Equal(0m, Estoque_AtualBLL.get(Login.get.Filial.Codigo, papel).Qtde);
+            Assert.Equal(4m, ProdutoPrecoBLL.get(papel.Ide, medio.Ide).Preco);
         }
     }
 }
