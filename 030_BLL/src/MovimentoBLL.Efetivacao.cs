@@ -286,7 +286,9 @@ namespace BLL
         /// <summary>
         /// Posts an entry (purchase and other entries): the stock of its items (costs updated:
         /// ignorarDescontoCusto, ICMS difal/antecipation added when asked) and the payables of
-        /// its payments (with the invoice number as fatura).
+        /// its payments (with the invoice number as fatura), its cash in the register session it
+        /// names (Caixa_MovIde, set by the payment window from the register chosen), else in the
+        /// user's.
         /// </summary>
         public static Movimento efetivarEntrada(Movimento movimento, bool ignorarDescontoCusto = false, bool adicionarDifalAntecipacaoIcmsCusto = false, Entrada_Config config = null, string fatura = "", bool atualizaCustosOutrasOperacoes = false)
         {
@@ -307,7 +309,8 @@ namespace BLL
 
             if (movimento.Operacao.Financeiro && movimento.FinanceiroOnlyAtivos.Any())
             {
-                var caixaMov = Login.get.CaixaMov.Ide.isNotEmpty() ? Login.get.CaixaMov : Financeiro_Caixa_MovBLL.getCaixaAbertoByUsuario(Login.get.User);
+                var caixaMov = movimento.Caixa_MovIde.isNotEmpty() ? Financeiro_Caixa_MovBLL.get(movimento.Caixa_MovIde)
+                    : Login.get.CaixaMov.Ide.isNotEmpty() ? Login.get.CaixaMov : Financeiro_Caixa_MovBLL.getCaixaAbertoByUsuario(Login.get.User);
                 gerarFinanceiro(movimento, caixaMov, Financeiro_Caixa.TIPO_MOVIMENTACAO.COMPRA, false, fatura);
                 movimento.EfetivadoFinanceiro = true;
                 movimento.EfetivadoFinanceiroData = DateTime.Now;
