@@ -288,11 +288,35 @@ namespace BLL
         /// ignorarDescontoCusto, ICMS difal/antecipation added when asked) and the payables of
         /// its payments (with the invoice number as fatura), its cash in the register session it
         /// names (Caixa_MovIde, set by the payment window from the register chosen), else in the
-        /// user's.
+        /// user's. A step that refuses it leaves the entry and its lines as they were and nothing
+        /// written (in a transaction of its own when the caller has none open).
         /// </summary>
         public static Movimento efetivarEntrada(Movimento movimento, bool ignorarDescontoCusto = false, bool adicionarDifalAntecipacaoIcmsCusto = false, Entrada_Config config = null, string fatura = "", bool atualizaCustosOutrasOperacoes = false)
         {
             if (movimento.isEfetivado() && !movimento.Desefetivado) throw new ExceptionFP("Movimento já efetivado.");
+
+            var efetivado = (movimento.Efetivado, movimento.Desefetivado, movimento.EfetivadoEstoque, movimento.EfetivadoFinanceiro);
+            var itens = movimento.Produtos.Select(i => (i, i.Efetivado_Estoque, i.Desefetivado_Estoque)).ToList();
+            bool propria = DbHelper.instance.isNotActive;
+            try
+            {
+                if (propria) DbHelper.instance.BeginTransaction();
+                gravarEfetivacaoEntrada(movimento, ignorarDescontoCusto, adicionarDifalAntecipacaoIcmsCusto, config, fatura, atualizaCustosOutrasOperacoes);
+                if (propria) DbHelper.instance.Commit();
+                return movimento;
+            }
+            catch
+            {
+                if (propria) DbHelper.instance.Rollback();
+                (movimento.Efetivado, movimento.Desefetivado, movimento.EfetivadoEstoque, movimento.EfetivadoFinanceiro) = efetivado;
+                itens.ForEach(i => { i.i.Efetivado_Estoque = i.Efetivado_Estoque; i.i.Desefetivado_Estoque = i.Desefetivado_Estoque; });
+                throw;
+            }
+        }
+
+        /// <summary>The posting of an entry, as efetivarEntrada describes it.</summary>
+        private static void gravarEfetivacaoEntrada(Movimento movimento, bool ignorarDescontoCusto, bool adicionarDifalAntecipacaoIcmsCusto, Entrada_Config config, string fatura, bool atualizaCustosOutrasOperacoes)
+        {
             movimento.Efetivado = true;
             movimento.Desefetivado = false;
             movimento.Efetivado_Data = DateTime.Now;
@@ -316,7 +340,6 @@ namespace BLL
                 movimento.EfetivadoFinanceiroData = DateTime.Now;
             }
             updateEfetivar(movimento);
-            return movimento;
         }
 
         /// <summary>
