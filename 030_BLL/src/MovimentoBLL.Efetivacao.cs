@@ -286,11 +286,37 @@ namespace BLL
         /// <summary>
         /// Posts an entry (purchase and other entries): the stock of its items (costs updated:
         /// ignorarDescontoCusto, ICMS difal/antecipation added when asked) and the payables of
-        /// its payments (with the invoice number as fatura).
+        /// its payments (with the invoice number as fatura), its cash in the register session it
+        /// names (Caixa_MovIde, set by the payment window from the register chosen), else in the
+        /// user's. A step that refuses it leaves the entry and its lines as they were and nothing
+        /// written (in a transaction of its own when the caller has none open).
         /// </summary>
         public static Movimento efetivarEntrada(Movimento movimento, bool ignorarDescontoCusto = false, bool adicionarDifalAntecipacaoIcmsCusto = false, Entrada_Config config = null, string fatura = "", bool atualizaCustosOutrasOperacoes = false)
         {
             if (movimento.isEfetivado() && !movimento.Desefetivado) throw new ExceptionFP("Movimento já efetivado.");
+
+            var efetivado = (movimento.Efetivado, movimento.Desefetivado, movimento.EfetivadoEstoque, movimento.EfetivadoFinanceiro);
+            var itens = movimento.Produtos.Select(i => (i, i.Efetivado_Estoque, i.Desefetivado_Estoque)).ToList();
+            bool propria = DbHelper.instance.isNotActive;
+            try
+            {
+                if (propria) DbHelper.instance.BeginTransaction();
+                gravarEfetivacaoEntrada(movimento, ignorarDescontoCusto, adicionarDifalAntecipacaoIcmsCusto, config, fatura, atualizaCustosOutrasOperacoes);
+                if (propria) DbHelper.instance.Commit();
+                return movimento;
+            }
+            catch
+            {
+                if (propria) DbHelper.instance.Rollback();
+                (movimento.Efetivado, movimento.Desefetivado, movimento.EfetivadoEstoque, movimento.EfetivadoFinanceiro) = efetivado;
+                itens.ForEach(i => { i.i.Efetivado_Estoque = i.Efetivado_Estoque; i.i.Desefetivado_Estoque = i.Desefetivado_Estoque; });
+                throw;
+            }
+        }
+
+        /// <summary>The posting of an entry, as efetivarEntrada describes it.</summary>
+        private static void gravarEfetivacaoEntrada(Movimento movimento, bool ignorarDescontoCusto, bool adicionarDifalAntecipacaoIcmsCusto, Entrada_Config config, string fatura, bool atualizaCustosOutrasOperacoes)
+        {
             movimento.Efetivado = true;
             movimento.Desefetivado = false;
             movimento.Efetivado_Data = DateTime.Now;
@@ -307,13 +333,13 @@ namespace BLL
 
             if (movimento.Operacao.Financeiro && movimento.FinanceiroOnlyAtivos.Any())
             {
-                var caixaMov = Login.get.CaixaMov.Ide.isNotEmpty() ? Login.get.CaixaMov : Financeiro_Caixa_MovBLL.getCaixaAbertoByUsuario(Login.get.User);
+                var caixaMov = movimento.Caixa_MovIde.isNotEmpty() ? Financeiro_Caixa_MovBLL.get(movimento.Caixa_MovIde)
+                    : Login.get.CaixaMov.Ide.isNotEmpty() ? Login.get.CaixaMov : Financeiro_Caixa_MovBLL.getCaixaAbertoByUsuario(Login.get.User);
                 gerarFinanceiro(movimento, caixaMov, Financeiro_Caixa.TIPO_MOVIMENTACAO.COMPRA, false, fatura);
                 movimento.EfetivadoFinanceiro = true;
                 movimento.EfetivadoFinanceiroData = DateTime.Now;
             }
             updateEfetivar(movimento);
-            return movimento;
         }
 
         /// <summary>
