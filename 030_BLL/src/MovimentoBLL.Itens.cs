@@ -115,7 +115,8 @@ namespace BLL
                 Relacionado__Ide = movimentoProdutoRelacionado?.Ide ?? movimento_produto_ide,
                 Data_Lancamento = DateTime.Now
             };
-            if (composicao != null) mp.Composicao = composicao;
+            // Without one given (the Gourmet's first item), a manufactured product's own composition.
+            if (composicao != null || produto.Fabricado) mp.Composicao = composicao ?? ProdutoComposicaoBLL.getByProdutoToLight(produto.Ide);
             if (movimentoAcertoEmprestimoVendedor != null) mp.Vendedor2 = movimentoAcertoEmprestimoVendedor;
 
             decimal total = (mp.Qtde * mp.Valor_Unit).getRound(2);

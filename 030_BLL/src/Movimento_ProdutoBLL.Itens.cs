@@ -64,6 +64,8 @@ namespace BLL
             db.where = $"{SqlFilter.inForGuid(() => db.tbl.Movimento__Ide, idesMovimento)} AND {SqlFilter.notEqual(() => db.tbl.Status)}";
             db.param = new List<SqlParameter> { SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Apagado.toInt()) };
             var list = listJoinProduto(db).OrderBy(i => i.Linha).ToList();
+            // A manufactured line posts from its composition, which the line's row does not hold.
+            list.Where(i => i.Produto.Fabricado).ToList().ForEach(i => i.Composicao = ProdutoComposicaoBLL.getByProdutoToLight(i.Produto.Ide));
             fillRelacionados(list);
             return list;
         }
@@ -663,6 +665,8 @@ namespace BLL
             if (validPermissionIfInBufferMode_Lancar) MovimentoBLL.validMovimentoEfetivadoOuMesclado(movimento, true);
             principal = movimento.Produtos.FirstOrDefault(i => i.Ide.Equals(principal.Ide)) ?? principal;
             adicional.Tipo = Movimento_Produto.TIPO.ADICIONAL.toStringDescription();
+            // A manufactured add-on posts from its composition, as a kit part does (criaFilho).
+            if (adicional.Produto.Fabricado && adicional.Composicao.Ide.isEmpty()) adicional.Composicao = ProdutoComposicaoBLL.getByProdutoToLight(adicional.Produto.Ide);
             if (observacao) { adicional.Valor_Unit = 0; adicional.Desc_Valor = 0; }
             adicionaFilho(movimento, principal, adicional, verificaEstoque);
             if (!principal.Adicionais.Contains(adicional)) principal.Adicionais.Add(adicional);

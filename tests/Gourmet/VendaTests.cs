@@ -226,6 +226,156 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
+        /// FARINHA with 10 in stock and a manufactured product of farinha FARINHA per unit (kind 0,
+        /// "multiplicando", as ComposicaoUI.saveForm stores it); with farinha 0, no composition.
+        /// </summary>
+        static (Produto farinha, Produto fabricado) fabricado(GourmetLoja loja, string nome, decimal farinha)
+        {
+            var insumo = loja.produto("FARINHA", 1.00m);
+            var estoque = Estoque_AtualBLL.get(Login.get.Filial.Codigo, insumo);
+            estoque.Qtde = 10;
+            Estoque_AtualBLL.save(estoque);
+            var produto = loja.produto(nome, 4.00m, fabricado: true);
+            if (farinha == 0) return (insumo, produto);
+            var composicao = new ProdutoComposicao { Produto = produto, Tipo = ProdutoComposicao.TIPO.FABRICACAO.toInt(), TipoBaixaComposicao = ProdutoComposicao.TIPO_BAIXA.MULTIPLICA_QUANTIDADE.toInt() };
+            composicao.AddInsumo(new ProdutoInsumo { Produto = insumo, Qtde = farinha, Linha = 1, Tipo = ProdutoInsumo.TIPO.INSUMO.toInt() });
+            ProdutoComposicaoBLL.saveTransaction(composicao);
+            return (insumo, produto);
+        }
+
+        /// <summary>The table received at the Gourmet (RecebimentoUI: payment, then its conclusion).</summary>
+        static void receber(GourmetLoja loja, Movimento mov)
+        {
+            MovimentoBLL.efetuaPagamento(mov, Movimento_Financeiro.TIPO.RECEBIMENTO, false, false, false, loja.Dinheiro, mov.Total_Final, true, 0, false, false);
+            var movDesmembrado = new Movimento();
+            MovimentoBLL.isValidEfetivar(mov, Movimento_Financeiro.TIPO.CREDITO, true);
+            MovimentoBLL.concluiRecebimentoGourmetTransaction(mov, ref movDesmembrado, ref mov, new System.Collections.Generic.List<System.Guid>(), false, false, Login.get.Gourmet.VerificarEstoque);
+        }
+
+        /// <summary>
+        /// A manufactured line read back from the database (listJoinCompleto) posts from its
+        /// composition: a sale-screen sale of BOLO × 2 reopened from the list (Saidas_View, then
+        /// SaidaUI's biEfetivar); a table of PRATO and BOLO × 2, and one of PRATO and KIT CAFE × 2
+        /// (its part BOLO), reopened from the map (carregaTela) and received; a table of PRATO × 2
+        /// whose add-on BOLO comes from the app (incluirAdicionalWS), closed from the app
+        /// (efetuaPagamentoDroid, efetivaSaidaDroid). Each takes 2 FARINHA per BOLO: 10 -> 6.
+        /// </summary>
+        [Theory]
+        [InlineData("saida")]
+        [InlineData("mesa")]
+        [InlineData("kit")]
+        [InlineData("app")]
+        public void a_sale_or_table_read_back_posts_its_manufactured_lines(string caso)
+        {
+            var loja = new GourmetLoja();
+            Login.get.AppVersion = "1.0.0";
+            new global::DAL.FuncionarioDAL().save(Login.get.Garcom);
+            new global::DAL.Cli_ForDAL().save(loja.Cliente);
+            new global::DAL.FormaPagamentoDAL().save(loja.Dinheiro);
+            var (farinha, bolo) = fabricado(loja, "BOLO", 2);
+            if (caso == "saida")
+            {
+                var venda = Tests.BLL.Mv.MovimentoDados.movimento(Tests.BLL.Mv.MovimentoDados.operacao("VENDA", "S", Operacao.TIPO.VENDA));
+                venda.Cli_For = loja.Cliente;
+                MovimentoBLL.addItemForSaida(venda, bolo, venda.Vendedor, 2, loja.Tabela, Saida_Config.TIPO_LANCA_ITEM.INCLUIR_NOVO.toStringDescription(), composicao: ProdutoComposicaoBLL.getByProdutoToLight(bolo.Ide));
+                MovimentoBLL.saveTransaction(venda, validarEstoque: false);
+                var lida = MovimentoBLL.get(venda.Ide, 0);
+                // The shop's sale operation moves stock (as the other tests set it).
+                lida.Operacao.Estoque = true;
+                MovimentoBLL.efetivarSaidaTransaction(lida, Movimento_Financeiro.TIPO.SAIDA, global::BLL.Configs.Saida_ConfigBLL.get().VerificarEstoque, true);
+            }
+            else
+            {
+                var mesa = loja.mesa();
+                var mov = Movimento_MesaBLL.lancaPrimeiroItemTransaction(mesa, loja.Prato, Login.get.Garcom, Login.get.Gourmet.ClientePadraoObj, Login.get.Gourmet.OperacaoPadraoObj,
+                    Login.get.Gourmet.TabelaPadraoObj, caso == "app" ? 2 : 1, 1, new Movimento_Mesa(), 0, new Cli_For_Contato(), !Login.get.Gourmet.ProdSemEstoque, 0, selVendedor2: Login.get.Vendedor2);
+                if (caso == "mesa") Movimento_MesaBLL.lancaDemaisItens(mov, bolo, Login.get.Garcom, loja.Tabela, 2, 0, 0);
+                if (caso == "kit")
+                {
+                    var kit = loja.produto("KIT CAFE", 10.00m, kit: true);
+                    var classificacao = new Classificacao_Mercadologica { Classe = new Classe { Codigo = 50000 + kit.Codigo.GetHashCode() % 40000, Nome = "KIT" } };
+                    Classificacao_MercadologicaBLL.save(ref classificacao);
+                    AdicionalBLL.save(new Adicional { Produto = kit, ProdutoAdicional = bolo, ClassificacaoMercadologica = classificacao, TipoAdc = Adicional.MODELO_ADICIONAL.Kit.toInt(), Valor = 5.00m });
+                    var item = Movimento_MesaBLL.lancaDemaisItens(mov, kit, Login.get.Garcom, loja.Tabela, 2, 0, 0);
+                    Movimento_ProdutoBLL.incluirCombinadoOuKitTransaction(mov, mesa, 1, item, Movimento_ProdutoBLL.criaMovProdCombinadoOuKit(ProdutoBLL.getOnlyProduto(bolo.Ide), item, mov, Login.get.Garcom, loja.Tabela, ""), true);
+                }
+                if (caso == "app")
+                {
+                    var principal = Movimento_ProdutoBLL.getAndValidMovimentoProduto(mov.ProdutosOnlyEntradaSaida.Single().Ide, mov.Ide);
+                    var movimento = MovimentoBLL.getAndValidMovimento(mov.Ide, principal.isCombinado());
+                    var adicional = Movimento_MesaBLL.criaMovimentoProdutoAdicional(ProdutoBLL.getAndValidProduto(bolo.Codigo), principal.Ide, Adicional.TIPO_ADICIONAL.COM.toInt(), Login.get.Garcom, movimento, loja.Tabela, 1);
+                    adicional.Adicional__Tipo = Adicional.TIPO_ADICIONAL.COM.toInt();
+                    adicional.Qtde = 1;
+                    Movimento_ProdutoBLL.incluirAdicional(movimento, principal, adicional, validPermissionIfInBufferMode_Lancar: true);
+                    var lido = MovimentoBLL.get(mov.Ide);
+                    MovimentoBLL.efetuaPagamentoDroid(new global::Entity.Models.Input.DroidInputModels.RecebimentoDroidInputModel { MovimentoIde = mov.Ide, ValorRecebimento = lido.Total_Final },
+                        lido, FormaPagamentoBLL.get(loja.Dinheiro.Ide), new FormaPagamento(), null);
+                    lido = MovimentoBLL.get(mov.Ide);
+                    lido.Operacao.Estoque = true;
+                    MovimentoBLL.EfetivaSaidaPeloOutrosPdv(lido, Movimento_Financeiro.TIPO.TROCO, lido.getTrocoValor(), Login.get.Gourmet.VerificarEstoque, true, false);
+                }
+                else
+                {
+                    var lido = MovimentoBLL.getLastByMesaOnlyIfOpen(mesa, Login.get.Gourmet.ModoCarregamentoItem != Gourmet_Config.MODO_CARREGAR_ITENS.CARREGAR_SE_ESTIVER_ABERTA.toInt());
+                    lido.Operacao.Estoque = true;
+                    receber(loja, lido);
+                }
+            }
+
+            Assert.Equal(6m, Estoque_AtualBLL.get(Login.get.Filial.Codigo, farinha).Qtde);
+        }
+
+        /// <summary>
+        /// A table opened with a manufactured product (Venda_RapidaUI.executaLancaPrimeiroItem),
+        /// received: BOLO × 2 takes 2 FARINHA per unit (10 -> 6); a manufactured product with no
+        /// composition is refused by the posting.
+        /// </summary>
+        [Theory]
+        [InlineData(2)]
+        [InlineData(0)]
+        public void a_table_opened_with_a_manufactured_product_posts_it_from_its_composition(decimal farinhaPorBolo)
+        {
+            var loja = new GourmetLoja();
+            Login.get.AppVersion = "1.0.0";
+            loja.Operacao.Estoque = true;
+            var (farinha, bolo) = fabricado(loja, "BOLO", farinhaPorBolo);
+            var mov = Movimento_MesaBLL.lancaPrimeiroItemTransaction(loja.mesa(), bolo, Login.get.Garcom, Login.get.Gourmet.ClientePadraoObj, Login.get.Gourmet.OperacaoPadraoObj,
+                Login.get.Gourmet.TabelaPadraoObj, 2, 1, new Movimento_Mesa(), 0, new Cli_For_Contato(), !Login.get.Gourmet.ProdSemEstoque, 0, selVendedor2: Login.get.Vendedor2);
+
+            if (farinhaPorBolo == 0)
+                Assert.StartsWith("Não foi possível carregar a composição da linha 1", Assert.Throws<global::Util.Exceptions.ExceptionFP>(() => receber(loja, mov)).Message);
+            else
+            {
+                receber(loja, mov);
+                Assert.Equal(6m, Estoque_AtualBLL.get(Login.get.Filial.Codigo, farinha).Qtde);
+            }
+        }
+
+        /// <summary>
+        /// PRATO × 2 with the manufactured add-on BORDA RECHEADA (1 FARINHA) launched from its tile
+        /// (Venda_RapidaUI_SelectedItem: criaMovimentoProdutoAdicional, then
+        /// incluirAdicionalTransaction), received: the add-on takes 1 FARINHA per dish (10 -> 8).
+        /// </summary>
+        [Fact]
+        public void a_manufactured_add_on_posts_from_its_composition()
+        {
+            var loja = new GourmetLoja();
+            Login.get.AppVersion = "1.0.0";
+            loja.Operacao.Estoque = true;
+            var (farinha, borda) = fabricado(loja, "BORDA RECHEADA", 1);
+            var mov = Movimento_MesaBLL.lancaPrimeiroItemTransaction(loja.mesa(), loja.Prato, Login.get.Garcom, Login.get.Gourmet.ClientePadraoObj, Login.get.Gourmet.OperacaoPadraoObj,
+                Login.get.Gourmet.TabelaPadraoObj, 2, 1, new Movimento_Mesa(), 0, new Cli_For_Contato(), !Login.get.Gourmet.ProdSemEstoque, 0, selVendedor2: Login.get.Vendedor2);
+            var prato = mov.ProdutosOnlyEntradaSaida.Single();
+            var adicional = Movimento_MesaBLL.criaMovimentoProdutoAdicional(borda, prato.Ide, Adicional.TIPO_ADICIONAL.COM.toInt(), Login.get.Garcom, mov,
+                Login.get.Gourmet.TabelaPadraoObj, 1, 0m, "", false, true, null, 0);
+            Movimento_ProdutoBLL.incluirAdicionalTransaction(mov, prato, adicional);
+
+            receber(loja, mov);
+
+            Assert.Equal(8m, Estoque_AtualBLL.get(Login.get.Filial.Codigo, farinha).Qtde);
+        }
+
+        /// <summary>
         /// The commission typed on ComissaoUI (alterarComissao, 10% of 36.50 = 3.65) is shared by
         /// the items and added to the total; cancelling it (cancelaComissaoMovimento's
         /// cancelarComissaoTransaction) takes it off again.
