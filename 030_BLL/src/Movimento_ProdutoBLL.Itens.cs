@@ -644,6 +644,7 @@ namespace BLL
             validItemCancelado(principal);
             if (verificaEstoque) MovimentoBLL.checkEstoque(movimento);
             filho.Movimento__Ide = movimento.Ide;
+            if (filho.Filial__Codigo.isZero()) filho.Filial = movimento.Filial;
             filho.Relacionado__Ide = principal.Ide;
             filho.Linha = getTotalLinhas(movimento, false) + 1;
             if (filho.Data_Lancamento.Equals(Tool.getDefaultDateTime())) filho.Data_Lancamento = DateTime.Now;
@@ -894,11 +895,13 @@ namespace BLL
 
         /// <summary>
         /// Applies to the stock an item received from the web (posted or reversed there and not
-        /// yet here); the page it came in is what holds its product.
+        /// yet here); the page it came in is what holds its product (the web item names it by
+        /// code and ide only). A manufactured item takes its product's composition here, as the
+        /// web item carries none.
         /// </summary>
         public static void ajusteEstoqueProdutoForWeb(Movimento_Produto registro, List<MovimentoProdutoWebViewModel> pagina)
         {
-            if (registro.Produto.Codigo.isEmpty())
+            if (registro.Produto.Nome.isEmpty())
             {
                 var web = pagina?.FirstOrDefault(i => i.Ide.Equals(registro.Ide));
                 var produto = ProdutoBLL.get(web?.Produto__Ide ?? registro.Produto.Ide);
@@ -909,7 +912,14 @@ namespace BLL
                     registro.Produto.SelectedGrade = grade;
                 }
             }
+            if (registro.Produto.Fabricado) registro.Composicao = ProdutoComposicaoBLL.getByProdutoToLight(registro.Produto.Ide);
+            // A kit, combination or add-on part is one per unit of its main line (on the page) and
+            // moves as that line does, times its quantity, as the posting moves it.
+            var principal = registro.isCombinadoOuKit() || registro.isAdicional() ? pagina?.FirstOrDefault(i => i.Ide.Equals(registro.Relacionado__Ide)) : null;
+            var (tipo, qtde) = (registro.Tipo, registro.Qtde);
+            if (principal != null) (registro.Tipo, registro.Qtde) = (principal.Tipo, qtde * principal.Qtde);
             Estoque_AtualBLL.inventoryAdjustmentForWeb(registro);
+            (registro.Tipo, registro.Qtde) = (tipo, qtde);
         }
 
         #endregion

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
+using ApiGalnoVia.InputModel;
+using ApiGalnoVia.ViewModel;
 using BLL;
 using BLL.GalnoVia;
 using BLL.Mappers;
@@ -10,11 +12,14 @@ using DAL;
 using DALCore.Databases.SqlRecords;
 using Entity;
 using Entity.Configs;
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Tests.BLL.Core;
 using Tests.DAL;
+using Tests.Gourmet;
 using Tests.Helpers;
 using Util.Collections;
+using Util.Extensions;
 using Xunit;
 
 namespace Tests.BLL.Int
@@ -106,6 +111,94 @@ namespace Tests.BLL.Int
             Movimento_ProdutoBLL.setaDadosDeEfetivacao(linha, false, false);
             Movimento_ProdutoBLL.ajusteEstoqueProdutoForWeb(linha, null);
             Assert.Equal(0, estoque());
+        }
+
+        /// <summary>
+        /// A Gourmet table posted at its branch, synced here as MovimentoProdutoSyncWebBLL does it:
+        /// its lines as saved there, mapped up as the upload posts them and listed back as the
+        /// page, each mapped (onto this database's copy once it holds one), adjusted with its page
+        /// (saveLastModified) and saved; its reversal there (after the sync's marks went back)
+        /// synced the same way. Returns this branch's stock of the products after the posting
+        /// and after the reversal.
+        /// </summary>
+        static decimal[] postadaEEstornadaNaFilialESincronizada(GourmetLoja loja, Movimento mov, params Produto[] produtos)
+        {
+            MovimentoBLL.efetuaPagamento(mov, Movimento_Financeiro.TIPO.RECEBIMENTO, false, false, false, loja.Dinheiro, mov.Total_Final, true, 0, false, false);
+            var movDesmembrado = new Movimento();
+            MovimentoBLL.isValidEfetivar(mov, Movimento_Financeiro.TIPO.CREDITO, true);
+            MovimentoBLL.concluiRecebimentoGourmetTransaction(mov, ref movDesmembrado, ref mov, new List<Guid>(), false, false, Login.get.Gourmet.VerificarEstoque);
+            // This branch's stock before the sync (the posting above was the other branch's).
+            foreach (var p in produtos)
+            {
+                var estoque = Estoque_AtualBLL.get(Login.get.Filial.Codigo, p);
+                estoque.Qtde = 10;
+                Estoque_AtualBLL.save(estoque);
+            }
+            var estoques = new List<decimal>();
+            var ides = mov.Produtos.Select(i => i.Ide).ToList();
+            var linhas = Movimento_ProdutoBLL.listMovimentoProdutoByIdes(ides);
+            for (int vez = 0; vez < 2; vez++)
+            {
+                var pagina = JsonConvert.DeserializeObject<List<MovimentoProdutoWebViewModel>>(JsonConvert.SerializeObject(BaseGalnoViaMapper.mappers.Map<List<MovimentoProdutoWebInputModel>>(linhas)));
+                var locais = vez == 0 ? new List<Movimento_Produto>() : Movimento_ProdutoBLL.listMovimentoProdutoByIdes(ides);
+                linhas = pagina.Select(web => BaseGalnoViaMapper.mappers.Map(web, locais.FirstOrDefault(i => i.Ide.Equals(web.Ide)))).ToList();
+                foreach (var linha in linhas)
+                {
+                    Movimento_ProdutoBLL.ajusteEstoqueProdutoForWeb(linha, pagina);
+                    new Movimento_ProdutoDAL().saveLastModified(linha);
+                }
+                estoques.AddRange(produtos.Select(p => Estoque_AtualBLL.get(Login.get.Filial.Codigo, p).Qtde));
+                linhas.ForEach(i => Movimento_ProdutoBLL.setaDadosDeEfetivacao(i, false, false));
+            }
+            return estoques.ToArray();
+        }
+
+        /// <summary>
+        /// Issue 78 item 4: a manufactured line synced takes its composition's inputs as the
+        /// posting does (BOLO x 2 of 2 FARINHA per unit: 10 -> 6) and its reversal gives them back.
+        /// </summary>
+        [Fact]
+        public void a_manufactured_line_synced_takes_its_inputs_and_its_reversal_gives_them_back()
+        {
+            var loja = new GourmetLoja();
+            Login.get.AppVersion = "1.0.0";
+            loja.Operacao.Estoque = true;
+            var farinha = loja.produto("FARINHA", 1.00m);
+            var bolo = loja.produto("BOLO", 8.00m, fabricado: true);
+            var composicao = new ProdutoComposicao { Produto = bolo, Tipo = ProdutoComposicao.TIPO.FABRICACAO.toInt(), QtdeEstimada = 1, TipoBaixaComposicao = ProdutoComposicao.TIPO_BAIXA.MULTIPLICA_QUANTIDADE.toInt() };
+            composicao.AddInsumo(new ProdutoInsumo { Produto = farinha, Qtde = 2, Linha = 1, Tipo = ProdutoInsumo.TIPO.INSUMO.toInt() });
+            ProdutoComposicaoBLL.saveTransaction(composicao);
+            var mov = loja.abrirMesa(loja.mesa(), 1, 1, 1);
+            Movimento_MesaBLL.lancaDemaisItens(mov, bolo, Login.get.Garcom, Login.get.Gourmet.TabelaPadraoObj, 2, 0, 0, vendedor2: Login.get.Vendedor2);
+
+            Assert.Equal(new[] { 6m, 10m }, postadaEEstornadaNaFilialESincronizada(loja, mov, farinha));
+        }
+
+        /// <summary>
+        /// Issue 78 item 5: a kit's parts (one each per kit) synced move as the posting moves
+        /// them: a Gourmet table of KIT LANCHE x 2 takes 2 PAO and 2 QUEIJO, its reversal gives
+        /// them back.
+        /// </summary>
+        [Fact]
+        public void a_kits_parts_synced_go_out_for_each_kit_and_their_reversal_gives_them_back()
+        {
+            var loja = new GourmetLoja();
+            Login.get.AppVersion = "1.0.0";
+            loja.Operacao.Estoque = true;
+            var partes = new[] { loja.produto("PAO", 2.00m), loja.produto("QUEIJO", 3.00m) };
+            var kit = loja.produto("KIT LANCHE", 10.00m, kit: true);
+            var classificacao = new Classificacao_Mercadologica { Classe = new Classe { Codigo = 50000 + kit.Codigo.GetHashCode() % 40000, Nome = "KIT" } };
+            Classificacao_MercadologicaBLL.save(ref classificacao);
+            foreach (var p in partes)
+                AdicionalBLL.save(new Adicional { Produto = kit, ProdutoAdicional = p, ClassificacaoMercadologica = classificacao, TipoAdc = Adicional.MODELO_ADICIONAL.Kit.toInt(), Valor = 5.00m });
+            var mesa = loja.mesa();
+            var mov = Movimento_MesaBLL.lancaPrimeiroItemTransaction(mesa, kit, Login.get.Garcom, Login.get.Gourmet.ClientePadraoObj, Login.get.Gourmet.OperacaoPadraoObj,
+                Login.get.Gourmet.TabelaPadraoObj, 2, 1, new Movimento_Mesa(), 0, new Cli_For_Contato(), !Login.get.Gourmet.ProdSemEstoque, 0, selVendedor2: Login.get.Vendedor2);
+            var item = mov.ProdutosOnlyEntradaSaida.Single();
+            foreach (var p in partes)
+                Movimento_ProdutoBLL.incluirCombinadoOuKitTransaction(mov, mesa, 1, item, Movimento_ProdutoBLL.criaMovProdCombinadoOuKit(p, item, mov, Login.get.Garcom, Login.get.Gourmet.TabelaPadraoObj, ""), true);
+
+            Assert.Equal(new[] { 8m, 8m, 10m, 10m }, postadaEEstornadaNaFilialESincronizada(loja, mov, partes));
         }
     }
 }
