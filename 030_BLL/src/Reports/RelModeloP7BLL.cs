@@ -21,10 +21,11 @@ namespace BLL
     {
         /// <summary>
         /// The stock on the date: the branch's current stock (its grades added together) less the
-        /// entries posted after that day plus the exits posted after it (other line kinds do not
-        /// move the stock book). Inactive products are left out when asked; negative and zero
-        /// stocks only when asked; products only of the chosen tax classes when any. The unit
-        /// value is the product's price in the report's table. Ordered by quantity, code or name.
+        /// entries posted after that day plus the exits posted after it, a posting reversed after
+        /// it counted the other way (other line kinds do not move the stock book). Inactive
+        /// products are left out when asked; negative and zero stocks only when asked; products
+        /// only of the chosen tax classes when any. The unit value is the product's price in the
+        /// report's table. Ordered by quantity, code or name.
         /// </summary>
         public static List<RelModeloP7> list(RelModeloP7Parameter parameter)
         {
@@ -81,27 +82,30 @@ namespace BLL
         /// <summary>
         /// The quantities of each product posted to the branch's stock after the date's day
         /// (entry and exit lines, not deleted nor cancelled; a line moves the stock of its
-        /// FilialEfetivaEstoque when it names one, as the posting does).
+        /// FilialEfetivaEstoque when it names one, as the posting does; a line posted by the day
+        /// and reversed after it moved its quantity back after it).
         /// </summary>
         private static Dictionary<Guid, (decimal entradas, decimal saidas)> movimentacaoPosterior(int filial, DateTime data)
         {
+            var fim = data.endOfDay();
             var db = new Movimento_ProdutoDAL();
-            db.where = "(" + SqlFilter.equal(() => db.tbl.Filial__Codigo) + " OR " + SqlFilter.equal(() => db.tbl.FilialEfetivaEstoque) + ") AND " +
-                       SqlFilter.equal(() => db.tbl.Efetivado_Estoque) + " AND " +
-                       SqlFilter.greater(() => db.tbl.Efetivado_Estoque_Data) + " AND " +
+            db.where = "(" + SqlFilter.equal(() => db.tbl.Filial__Codigo) + " OR " + SqlFilter.equal(() => db.tbl.FilialEfetivaEstoque) + ") AND (" +
+                       SqlFilter.greater(() => db.tbl.Efetivado_Estoque_Data) + " OR " + SqlFilter.greater(() => db.tbl.Desefetivado_Estoque_Data) + ") AND " +
                        SqlFilter.notEqual(() => db.tbl.Status);
             db.param = new List<SqlParameter>
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Filial__Codigo), SqlDbType.Int, filial),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.FilialEfetivaEstoque), SqlDbType.Int, filial),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Efetivado_Estoque), SqlDbType.Bit, true),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Efetivado_Estoque_Data), SqlDbType.DateTime, data.endOfDay()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Efetivado_Estoque_Data), SqlDbType.DateTime, fim),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Desefetivado_Estoque_Data), SqlDbType.DateTime, fim),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Apagado.toInt())
             };
+            // Posted after the day: its direction; reversed after the day, posted by it: the other.
             return db.list()
                      .Where(i => (i.FilialEfetivaEstoque.isNotZero() ? i.FilialEfetivaEstoque : i.Filial__Codigo) == filial && (i.isEntrada() || i.isSaida()))
-                     .GroupBy(i => i.Produto__Ide)
-                     .ToDictionary(g => g.Key, g => (g.Where(i => i.isEntrada()).Sum(i => i.Qtde), g.Where(i => i.isSaida()).Sum(i => i.Qtde)));
+                     .Select(i => (i.Produto__Ide, qtde: i.Qtde * (i.Efetivado_Estoque ? (i.Efetivado_Estoque_Data > fim ? 1 : 0) : (i.Desefetivado_Estoque && i.Efetivado_Estoque_Data <= fim ? -1 : 0)) * (i.isEntrada() ? 1 : -1)))
+                     .GroupBy(m => m.Produto__Ide)
+                     .ToDictionary(g => g.Key, g => (g.Where(m => m.qtde > 0).Sum(m => m.qtde), -g.Where(m => m.qtde < 0).Sum(m => m.qtde)));
         }
     }
 }

@@ -121,5 +121,33 @@ namespace Tests.BLL.Est
             Assert.Equal((10m, 6m), (Estoque_AtualBLL.get(1, regua).Qtde, Estoque_AtualBLL.get(2, regua).Qtde));
             Assert.Equal((10m, 10m), (p7(1, regua), p7(2, regua)));
         }
+
+        /// <summary>
+        /// CLIPE 10, 4 sold and posted three days ago (the line's posting date set back), the sale
+        /// read back and reversed today (SaidaUI.callDesefetivar): P7 for yesterday gives the 6
+        /// of yesterday before and after the reversal.
+        /// </summary>
+        [Fact]
+        public void the_p7_book_for_yesterday_keeps_a_sale_of_before_it_reversed_today()
+        {
+            entrar();
+            var clipe = produto("CLIPE");
+            var operacao = Tests.BLL.Mv.MovimentoDados.operacao("VENDA", "S", Operacao.TIPO.VENDA);
+            operacao.Estoque = true;
+            new OperacaoDAL().save(operacao);
+            var venda = Tests.BLL.Mv.MovimentoDados.movimento(operacao);
+            MovimentoBLL.addItemForSaida(venda, clipe, venda.Vendedor, 4m, venda.TabelaPreco, global::Entity.Configs.Saida_Config.TIPO_LANCA_ITEM.INCLUIR_NOVO.toStringDescription(), valorCampanha: 5m);
+            MovimentoBLL.efetivarSaidaTransaction(MovimentoBLL.saveTransaction(venda, validarEstoque: false), Movimento_Financeiro.TIPO.TROCO, false);
+            foreach (var linha in MovimentoBLL.get(venda.Ide).ProdutosOnlyEntradaSaida)
+            {
+                linha.Efetivado_Estoque_Data = DateTime.Now.AddDays(-3);
+                Movimento_ProdutoBLL.save(linha, false);
+            }
+            var antes = p7(1, clipe);
+
+            MovimentoBLL.desefetivarSaidaTransaction(MovimentoBLL.get(venda.Ide), Tela.Desefetivar_Saida, true);
+
+            Assert.Equal((6m, 10m, 6m), (antes, Estoque_AtualBLL.get(1, clipe).Qtde, p7(1, clipe)));
+        }
     }
 }
