@@ -226,6 +226,58 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
+        /// A table of a drink and 2 KIT (PAO + QUEIJO, launched from the kit's tiles) or 2 BOLO
+        /// (2 FARINHA each, by unit), received today; the stock report's Modelo P7 for yesterday
+        /// (EstoqueRelUI.callModeloP7: the logged branch, every tax class, zero stocks shown)
+        /// gives each the 10 it had before the table, kit and cake included.
+        /// </summary>
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void the_p7_book_for_yesterday_shows_the_kit_parts_and_inputs_before_todays_table(bool kit)
+        {
+            var loja = new GourmetLoja();
+            Login.get.AppVersion = "1.0.0";
+            loja.Operacao.Estoque = true;
+            var partes = kit ? new[] { loja.produto("PAO", 2.00m), loja.produto("QUEIJO", 3.00m) } : new[] { loja.produto("FARINHA", 1.00m) };
+            var principal = loja.produto(kit ? "KIT" : "BOLO", 10.00m, kit: kit, fabricado: !kit);
+            var classe = new ClasseImposto { Ide = System.Guid.NewGuid(), Codigo = Tests.BLL.Mv.MovimentoDados.codigo(), Nome = "TRIBUTADO" };
+            new global::DAL.ClasseImpostoDAL().save(classe);
+            var classificacao = new Classificacao_Mercadologica { Classe = new Classe { Codigo = 50000 + principal.Codigo.GetHashCode() % 40000, Nome = "KIT" } };
+            Classificacao_MercadologicaBLL.save(ref classificacao);
+            foreach (var p in partes.Append(principal))
+            {
+                p.ClasseImposto = classe;
+                new global::DAL.ProdutoDAL().save(p);
+                var estoque = Estoque_AtualBLL.get(Login.get.Filial.Codigo, p);
+                estoque.Qtde = 10;
+                Estoque_AtualBLL.save(estoque);
+                if (kit && p != principal) AdicionalBLL.save(new Adicional { Produto = principal, ProdutoAdicional = p, ClassificacaoMercadologica = classificacao, TipoAdc = Adicional.MODELO_ADICIONAL.Kit.toInt(), Valor = 5.00m });
+            }
+            if (!kit)
+            {
+                var composicao = new ProdutoComposicao { Produto = principal, Tipo = ProdutoComposicao.TIPO.FABRICACAO.toInt(), QtdeEstimada = 1, TipoBaixaComposicao = ProdutoComposicao.TIPO_BAIXA.POR_UNIDADE.toInt() };
+                composicao.AddInsumo(new ProdutoInsumo { Produto = partes[0], Qtde = 2, Linha = 1, Tipo = ProdutoInsumo.TIPO.INSUMO.toInt() });
+                ProdutoComposicaoBLL.saveTransaction(composicao);
+            }
+            var mesa = loja.mesa();
+            var mov = Movimento_MesaBLL.lancaPrimeiroItemTransaction(mesa, loja.Bebida, Login.get.Garcom, Login.get.Gourmet.ClientePadraoObj, Login.get.Gourmet.OperacaoPadraoObj,
+                Login.get.Gourmet.TabelaPadraoObj, 1, 1, new Movimento_Mesa(), 0, new Cli_For_Contato(), !Login.get.Gourmet.ProdSemEstoque, 0, selVendedor2: Login.get.Vendedor2);
+            var item = Movimento_MesaBLL.lancaDemaisItens(mov, ProdutoBLL.getOnlyProduto(principal.Ide), Login.get.Garcom, Login.get.Gourmet.TabelaPadraoObj, 2, 0, vendedor: Login.get.Vendedor2);
+            foreach (var p in kit ? partes : new Produto[0])
+                Movimento_ProdutoBLL.incluirCombinadoOuKitTransaction(mov, mesa, 1, item, Movimento_ProdutoBLL.criaMovProdCombinadoOuKit(p, item, mov, Login.get.Garcom, Login.get.Gourmet.TabelaPadraoObj, ""), true);
+            MovimentoBLL.efetuaPagamento(mov, Movimento_Financeiro.TIPO.RECEBIMENTO, false, false, false, loja.Dinheiro, mov.Total_Final, true, 0, false, false);
+            var movDesmembrado = new Movimento();
+            MovimentoBLL.isValidEfetivar(mov, Movimento_Financeiro.TIPO.CREDITO, true);
+            MovimentoBLL.concluiRecebimentoGourmetTransaction(mov, ref movDesmembrado, ref mov, new System.Collections.Generic.List<System.Guid>(), false, false, Login.get.Gourmet.VerificarEstoque);
+
+            var p7 = RelModeloP7BLL.list(new global::Entity.Parameters.Reports.Estoque.RelModeloP7Parameter(Login.get.copyFilial, System.DateTime.Today.AddDays(-1), new TabelaPreco(),
+                ClasseImpostoBLL.listAll(false), false, true, 0, false));
+            Assert.Equal(partes.Select(p => kit ? 8m : 6m), partes.Select(p => Estoque_AtualBLL.get(Login.get.Filial.Codigo, p).Qtde));
+            Assert.Equal(partes.Append(principal).Select(p => (p.Nome, 10m)), partes.Append(principal).Select(p => (p.Nome, p7.Single(i => i.Produto.Ide == p.Ide).Qtde)));
+        }
+
+        /// <summary>
         /// The commission typed on ComissaoUI (alterarComissao, 10% of 36.50 = 3.65) is shared by
         /// the items and added to the total; cancelling it (cancelaComissaoMovimento's
         /// cancelarComissaoTransaction) takes it off again.

@@ -20,12 +20,12 @@ namespace BLL
     public class RelModeloP7BLL
     {
         /// <summary>
-        /// The stock on the date: the branch's current stock (its grades added together) less the
-        /// entries posted after that day plus the exits posted after it, a posting reversed after
-        /// it counted the other way (other line kinds do not move the stock book). Inactive
-        /// products are left out when asked; negative and zero stocks only when asked; products
-        /// only of the chosen tax classes when any. The unit value is the product's price in the
-        /// report's table. Ordered by quantity, code or name.
+        /// The stock on the date: the branch's current stock (its grades added together) less what
+        /// the postings after that day brought in plus what they took out, as the posting moves it
+        /// (a kit's or combination's parts, a manufactured item's inputs), a posting reversed after
+        /// it counted the other way. Inactive products are left out when asked; negative and zero
+        /// stocks only when asked; products only of the chosen tax classes when any. The unit value
+        /// is the product's price in the report's table. Ordered by quantity, code or name.
         /// </summary>
         public static List<RelModeloP7> list(RelModeloP7Parameter parameter)
         {
@@ -80,32 +80,55 @@ namespace BLL
             => qtdeAtual - entradasPosteriores + saidasPosteriores;
 
         /// <summary>
-        /// The quantities of each product posted to the branch's stock after the date's day
-        /// (entry and exit lines, not deleted nor cancelled; a line moves the stock of its
-        /// FilialEfetivaEstoque when it names one, as the posting does; a line posted by the day
-        /// and reversed after it moved its quantity back after it).
+        /// The quantities of each product moved in the branch's stock after the date's day, as the
+        /// posting moves them (Estoque_AtualBLL.inventoryAdjustment): an entry or exit line moves
+        /// its product, and its kit, combination and add-on parts ("com") theirs by their quantity
+        /// times its own; a kit or combination moves nothing of its own; a manufactured item moves
+        /// the inputs of its composition (times the quantity for MULTIPLICA_QUANTIDADE, else once
+        /// per line), or itself when its stock moves through production orders. A line moves the
+        /// stock of its FilialEfetivaEstoque when it names one, else its movement's branch; a line
+        /// posted by the day and reversed after it moved its quantities back after it. Lines not
+        /// deleted.
         /// </summary>
         private static Dictionary<Guid, (decimal entradas, decimal saidas)> movimentacaoPosterior(int filial, DateTime data)
         {
             var fim = data.endOfDay();
             var db = new Movimento_ProdutoDAL();
-            db.where = "(" + SqlFilter.equal(() => db.tbl.Filial__Codigo) + " OR " + SqlFilter.equal(() => db.tbl.FilialEfetivaEstoque) + ") AND (" +
+            db.where = "(" + SqlFilter.equal(() => db.tbl.Filial__Codigo) + " OR " + SqlFilter.equal(() => db.tbl.FilialEfetivaEstoque) + " OR " + SqlFilter.notEqual(() => db.tbl.Relacionado__Ide) + ") AND (" +
                        SqlFilter.greater(() => db.tbl.Efetivado_Estoque_Data) + " OR " + SqlFilter.greater(() => db.tbl.Desefetivado_Estoque_Data) + ") AND " +
                        SqlFilter.notEqual(() => db.tbl.Status);
             db.param = new List<SqlParameter>
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Filial__Codigo), SqlDbType.Int, filial),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.FilialEfetivaEstoque), SqlDbType.Int, filial),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Relacionado__Ide), SqlDbType.UniqueIdentifier, Guid.Empty),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Efetivado_Estoque_Data), SqlDbType.DateTime, fim),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Desefetivado_Estoque_Data), SqlDbType.DateTime, fim),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Apagado.toInt())
             };
-            // Posted after the day: its direction; reversed after the day, posted by it: the other.
-            return db.list()
-                     .Where(i => (i.FilialEfetivaEstoque.isNotZero() ? i.FilialEfetivaEstoque : i.Filial__Codigo) == filial && (i.isEntrada() || i.isSaida()))
-                     .Select(i => (i.Produto__Ide, qtde: i.Qtde * (i.Efetivado_Estoque ? (i.Efetivado_Estoque_Data > fim ? 1 : 0) : (i.Desefetivado_Estoque && i.Efetivado_Estoque_Data <= fim ? -1 : 0)) * (i.isEntrada() ? 1 : -1)))
-                     .GroupBy(m => m.Produto__Ide)
-                     .ToDictionary(g => g.Key, g => (g.Where(m => m.qtde > 0).Sum(m => m.qtde), -g.Where(m => m.qtde < 0).Sum(m => m.qtde)));
+            var linhas = db.list();
+            var principais = linhas.Where(i => i.isEntrada() || i.isSaida()).ToDictionary(i => i.Ide);
+            var partes = new[] { Movimento_Produto.TIPO.ADICIONAL, Movimento_Produto.TIPO.COMBINADO, Movimento_Produto.TIPO.KIT }.Select(t => t.toStringDescription()).ToList();
+            // Each entry or exit line, and each part with its main line (a part's own branch may be none).
+            var movidas = linhas.Select(i => (linha: i, pai: partes.Contains(i.Tipo) && i.isAdicionalTipoComOuComSem() && principais.TryGetValue(i.Relacionado__Ide, out var pai) ? pai : null))
+                                .Where(m => (m.pai != null || principais.ContainsKey(m.linha.Ide)) && (m.linha.FilialEfetivaEstoque.isNotZero() ? m.linha.FilialEfetivaEstoque : (m.pai ?? m.linha).Filial__Codigo) == filial)
+                                .ToList();
+            var produtos = ProdutoBLL.listProdutosByIde(movidas.Select(m => m.linha.Produto__Ide).Distinct().ToList()).ToDictionary(p => p.Ide);
+            var composicoes = produtos.Values.Where(p => p.Fabricado).ToDictionary(p => p.Ide, p => ProdutoComposicaoBLL.getByProdutoToLight(p.Ide));
+            var movimentos = new List<(Guid produto, decimal qtde)>();
+            foreach (var (linha, pai) in movidas.Where(m => produtos.ContainsKey(m.linha.Produto__Ide)))
+            {
+                // Posted after the day: its direction; reversed after the day, posted by it: the other.
+                decimal fator = (linha.Efetivado_Estoque ? (linha.Efetivado_Estoque_Data > fim ? 1 : 0) : (linha.Desefetivado_Estoque && linha.Efetivado_Estoque_Data <= fim ? -1 : 0)) * ((pai ?? linha).isEntrada() ? 1 : -1);
+                var produto = produtos[linha.Produto__Ide];
+                var qtde = linha.Qtde * (pai?.Qtde ?? 1) * fator;
+                if (composicoes.TryGetValue(produto.Ide, out var composicao) && !composicao.BaixarEstoque)
+                    movimentos.AddRange(composicao.Insumos.Where(s => s.Status.isNotApagado())
+                                                  .Select(s => (s.Produto.Ide, s.Qtde * (composicao.TipoBaixaComposicao == ProdutoComposicao.TIPO_BAIXA.MULTIPLICA_QUANTIDADE.toInt() ? qtde : fator))));
+                else if (produto.Fabricado || !produto.UtilizaKit && !produto.Combinado)
+                    movimentos.Add((produto.Ide, qtde));
+            }
+            return movimentos.GroupBy(m => m.produto).ToDictionary(g => g.Key, g => (g.Where(m => m.qtde > 0).Sum(m => m.qtde), -g.Where(m => m.qtde < 0).Sum(m => m.qtde)));
         }
     }
 }
