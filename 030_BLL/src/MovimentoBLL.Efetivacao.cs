@@ -335,6 +335,8 @@ namespace BLL
             {
                 var caixaMov = movimento.Caixa_MovIde.isNotEmpty() ? Financeiro_Caixa_MovBLL.get(movimento.Caixa_MovIde)
                     : Login.get.CaixaMov.Ide.isNotEmpty() ? Login.get.CaixaMov : Financeiro_Caixa_MovBLL.getCaixaAbertoByUsuario(Login.get.User);
+                // Kept for the reversal, which puts the cash back into this session (as efetivarSaida keeps it).
+                movimento.Caixa_MovIde = caixaMov.Ide;
                 gerarFinanceiro(movimento, caixaMov, Financeiro_Caixa.TIPO_MOVIMENTACAO.COMPRA, false, fatura);
                 movimento.EfetivadoFinanceiro = true;
                 movimento.EfetivadoFinanceiroData = DateTime.Now;
