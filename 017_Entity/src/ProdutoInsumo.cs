@@ -72,7 +72,7 @@ namespace Entity
             [Description("Insumo")]INSUMO = 1,
             [Description("Produto final")]PRODUTO_FINAL = 2,
             [Description("Perda")]PERDA = 3,
-    [System.ComponentModel.Description("Produto final")] SAIDA = PRODUTO_FINAL,
+    [System.ComponentModel.Description("Insumo")] SAIDA = INSUMO,
             // The names the Estoque screens use for the same values.
             [System.ComponentModel.Description("Insumo")] Insumo = INSUMO,
             [System.ComponentModel.Description("Perda")] Perda = PERDA,
