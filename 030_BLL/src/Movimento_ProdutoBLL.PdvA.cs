@@ -16,8 +16,9 @@ namespace BLL
     {
         /// <summary>
         /// Regenerates the input lines (INDUSTRIA, related to the item) from the item's
-        /// composition: the former ones become INDUSTRIA_CANCELADO; without prodSemEstoque an
-        /// input without stock is refused.
+        /// composition, each of its input's quantity (per unit of the item, as the NF-e split,
+        /// ProdutosForNFe, reads them): the former ones become INDUSTRIA_CANCELADO; without
+        /// prodSemEstoque an input without stock is refused.
         /// </summary>
         public static void genMovimentoProdutosByInsumos(Movimento movimento, Movimento_Produto item, bool prodSemEstoque)
         {
@@ -31,7 +32,7 @@ namespace BLL
                     Tipo = Movimento_Produto.TIPO.INDUSTRIA.toStringDescription(),
                     Movimento__Ide = movimento.Ide,
                     Produto = insumo.Produto,
-                    Qtde = insumo.Qtde * item.Qtde,
+                    Qtde = insumo.Qtde,
                     Vendedor = item.Vendedor,
                     Tabela_Preco = item.Tabela_Preco,
                     Relacionado__Ide = item.Ide,
