@@ -84,6 +84,7 @@ namespace MibeVio.Estoque.IndustriaUIs
 			// cost prices.
 			colCusto.Visible = colCustoCalculado.Visible = (Login.get.User.Permissao_Grupo.Superusuario) || PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.NaoPermiteVerPrecoDeCustoProduto, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
 
+			cbModoQuantidade.fillByEnum<ProdutoComposicao.TIPO_BAIXA>();
 			clearForm();
 
 			// Registers a class-level handler for every TextEdit in the application, not only this
@@ -277,6 +278,7 @@ namespace MibeVio.Estoque.IndustriaUIs
 			cbTipoComposicao.IsEnabled = true;
 			cbTipoComposicao.selectIndexFromIntValue(tipoComposicao.toInt());
 			selObject = new ProdutoComposicao();
+			cbModoQuantidade.selectIndexFromIntValue(selObject.TipoBaixaComposicao);
 			selProduto = new Produto();
 			ClearInsumo();
 			ClearPerda();
