@@ -16,6 +16,7 @@ using Entity.Models.Input.PedidoInputModels;
 using Entity.Enumerators.ConfiguracaoEnumerators.OperacaoEnumerators;
 using MibeVio.Estoque.IndustriaUIs;
 using Entity.Enumerators.EstoqueEnumerators.TransporteEnumerators;
+using Entity.Enumerators.MovimentoProdutoEncomendaEnumerators;
 using BLL;
 using MibeVio.Estoque.Contagem_EstoqueUIs;
 using MibeVio.Estoque.EntradaUIs;
@@ -99,7 +100,9 @@ namespace MibeVio.Comercial.SaidaUIs
 
             colFornecedorNome.Header = "Cliente";
             txtFilialCodigo.EditValue = Entity.Login.get.Filial.Codigo;
-            // Index 1 is the default situation for order searches.
+            // The situations the orders query keeps, in its order; index 1 is the default
+            // situation for order searches (0: all it keeps).
+            cbSituacaoEncomenda.Items.AddRange(new[] { SituacaoEncomendaEnumerator.ENTREGUE.getItemFromEnum(), SituacaoEncomendaEnumerator.SEM_STATUS.getItemFromEnum() });
             cbSituacaoEncomenda.SelectedIndex = 1;
 
             previsaoEntrega.StartDate = txtSearch_DataIN.getDateTimeValue();
