@@ -536,10 +536,10 @@ namespace Entity
             Cancelado = Apagado,
             [System.ComponentModel.Description("Apagado")]
             CONSIDERAR_SOMENTE_REPROVADOS = Apagado,
-            [System.ComponentModel.Description("APENAS_EMBALADOS")]
-            APENAS_EMBALADOS = 1000,
-            [System.ComponentModel.Description("APENAS_EMBALADOS")]
-            EMBALADOS = APENAS_EMBALADOS,
+            [System.ComponentModel.Description("Efetivado")]
+            APENAS_EMBALADOS = EFETIVADOS,
+            [System.ComponentModel.Description("Todos não apagados")]
+            EMBALADOS = TODOS,
             [System.ComponentModel.Description("Todos não apagados")]
             TODOS = 0,
             [System.ComponentModel.Description("Efetivado")]

@@ -88,7 +88,7 @@ namespace Tests.BLL.Mv
 
         /// <summary>
         /// "Encomendas" (biBuscarEncomendas_ItemClick: BuscarMovimentoUI for orders, then Buscar):
-        /// P1 sold yesterday and due today, P2 due tomorrow, both pending, P3 sold, due and
+        /// P1 sold yesterday and due today, P2 due tomorrow, both pending, P3 sold (posted), due and
         /// delivered today (SaidaUIEncomenda's encomendar, entregar and Gravar). Today (the date
         /// editors: 00:00 to 23:59:59), "Efetivado" (its default), the situation at its default
         /// (index 1, 0: all the query keeps), or "Entregue" (2), by forecast (0) or sale date (1):
@@ -97,14 +97,9 @@ namespace Tests.BLL.Mv
         [Fact]
         public void the_orders_search_lists_the_orders_of_the_situation_and_date_kind_chosen()
         {
-            Tests.BLL.Core.CoreLogin.entrar(superusuario: true, filial: 40000 + new Random().Next(9999));
-            var venda = MovimentoDados.operacao("VENDA", "S", Operacao.TIPO.VENDA);
-            var bolo = MovimentoDados.produto("BOLO");
-            Guid encomenda(int diaVenda, int diaEntrega, bool entregue)
+            var d = new Tests.BLL.Rel.VendasPostadas();
+            Guid encomenda(Movimento m, int diaEntrega, bool entregue)
             {
-                var m = MovimentoDados.movimento(venda, (bolo, 1m, 30m));
-                m.Data = DateTime.Now.AddDays(diaVenda);
-                m = MovimentoBLL.saveTransaction(m, validarEstoque: false);
                 var clone = global::Util.CustomClasses.DeepCopyByExpressionTrees.deepCloneByExpressionTree(m);
                 MovimentoProdutoEncomendaBLL.fillMovimentoProdutoEncomenda(clone);
                 var itens = clone.ProdutosOnlyEntradaSaida.ToList();
@@ -113,9 +108,15 @@ namespace Tests.BLL.Mv
                 MovimentoProdutoEncomendaBLL.saveProdutosEncomendadosList(itens, new System.Collections.Generic.List<Movimento_Produto>(), new System.Collections.Generic.List<Movimento_Produto>());
                 return m.Ide;
             }
-            encomenda(-1, 0, false);
-            encomenda(0, 1, false);
-            var p3 = encomenda(0, 0, true);
+            Movimento pendente(int diaVenda)
+            {
+                var m = MovimentoDados.movimento(d.Venda, (d.Bolo, 1m, 30m));
+                m.Data = DateTime.Now.AddDays(diaVenda);
+                return MovimentoBLL.saveTransaction(m, validarEstoque: false);
+            }
+            encomenda(pendente(-1), 0, false);
+            encomenda(pendente(0), 1, false);
+            var p3 = encomenda(d.Venda2, 0, true);
 
             Guid[] busca(int situacao, int tipoData) => MovimentoProdutoEncomendaBLL.listMovimentosByEncomenda("", 0, Login.get.User.Linhas,
                 new global::Util.Collections.DateRangeVr(DateTime.Today, DateTime.Today.endOfDay()), Login.get.Filial.Codigo, situacao, tipoData,
