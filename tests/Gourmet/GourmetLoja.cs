@@ -80,6 +80,53 @@ namespace Tests.Gourmet
             return ProdutoBLL.get(p.Codigo);
         }
 
+        /// <summary>The product's stock in the logged branch.</summary>
+        public static void estocar(Produto p, decimal qtde)
+        {
+            var estoque = Estoque_AtualBLL.get(Login.get.Filial.Codigo, p);
+            estoque.Qtde = qtde;
+            Estoque_AtualBLL.save(estoque);
+        }
+
+        /// <summary>A kit whose tiles offer the parts (5.00 each), each part with 10 in stock.</summary>
+        public Produto kit(string nome, params Produto[] partes)
+        {
+            var kit = produto(nome, 10.00m, kit: true);
+            var classificacao = new Classificacao_Mercadologica { Classe = new Classe { Codigo = 50000 + kit.Codigo.GetHashCode() % 40000, Nome = "KIT" } };
+            Classificacao_MercadologicaBLL.save(ref classificacao);
+            foreach (var p in partes)
+            {
+                AdicionalBLL.save(new Adicional { Produto = kit, ProdutoAdicional = p, ClassificacaoMercadologica = classificacao, TipoAdc = Adicional.MODELO_ADICIONAL.Kit.toInt(), Valor = 5.00m });
+                estocar(p, 10);
+            }
+            return kit;
+        }
+
+        /// <summary>
+        /// FARINHA with 10 in stock and a manufactured product of farinha FARINHA per unit (kind 0,
+        /// "multiplicando", as ComposicaoUI.saveForm stores it); with farinha 0, no composition.
+        /// </summary>
+        public (Produto farinha, Produto fabricado) fabricado(string nome, decimal farinha)
+        {
+            var insumo = produto("FARINHA", 1.00m);
+            estocar(insumo, 10);
+            var fabricado = produto(nome, 4.00m, fabricado: true);
+            if (farinha == 0) return (insumo, fabricado);
+            var composicao = new ProdutoComposicao { Produto = fabricado, Tipo = ProdutoComposicao.TIPO.FABRICACAO.toInt(), TipoBaixaComposicao = ProdutoComposicao.TIPO_BAIXA.MULTIPLICA_QUANTIDADE.toInt() };
+            composicao.AddInsumo(new ProdutoInsumo { Produto = insumo, Qtde = farinha, Linha = 1, Tipo = ProdutoInsumo.TIPO.INSUMO.toInt() });
+            ProdutoComposicaoBLL.saveTransaction(composicao);
+            return (insumo, fabricado);
+        }
+
+        /// <summary>The table received at the Gourmet (RecebimentoUI: payment, then its conclusion).</summary>
+        public void receber(Movimento mov)
+        {
+            MovimentoBLL.efetuaPagamento(mov, Movimento_Financeiro.TIPO.RECEBIMENTO, false, false, false, Dinheiro, mov.Total_Final, true, 0, false, false);
+            var movDesmembrado = new Movimento();
+            MovimentoBLL.isValidEfetivar(mov, Movimento_Financeiro.TIPO.CREDITO, true);
+            MovimentoBLL.concluiRecebimentoGourmetTransaction(mov, ref movDesmembrado, ref mov, new List<Guid>(), false, false, Login.get.Gourmet.VerificarEstoque);
+        }
+
         public Mesa mesa()
         {
             var m = new Mesa { Numero = 10000 + sorteio.Next(89999), Tipo = Mesa.TIPO_MESA.MESA.toInt() };

@@ -142,16 +142,7 @@ namespace Tests.Gourmet
             Login.get.AppVersion = "1.0.0";
             loja.Operacao.Estoque = true;
             var partes = new[] { loja.produto("PAO", 2.00m), loja.produto("QUEIJO", 3.00m) };
-            var kit = loja.produto("KIT", 10.00m, kit: true);
-            var classificacao = new Classificacao_Mercadologica { Classe = new Classe { Codigo = 50000 + kit.Codigo.GetHashCode() % 40000, Nome = "KIT" } };
-            Classificacao_MercadologicaBLL.save(ref classificacao);
-            foreach (var p in partes)
-            {
-                AdicionalBLL.save(new Adicional { Produto = kit, ProdutoAdicional = p, ClassificacaoMercadologica = classificacao, TipoAdc = Adicional.MODELO_ADICIONAL.Kit.toInt(), Valor = 5.00m });
-                var estoque = Estoque_AtualBLL.get(Login.get.Filial.Codigo, p);
-                estoque.Qtde = 10;
-                Estoque_AtualBLL.save(estoque);
-            }
+            var kit = loja.kit("KIT", partes);
             var mesa = loja.mesa();
             var mov = Movimento_MesaBLL.lancaPrimeiroItemTransaction(mesa, kit, Login.get.Garcom, Login.get.Gourmet.ClientePadraoObj, Login.get.Gourmet.OperacaoPadraoObj,
                 Login.get.Gourmet.TabelaPadraoObj, 2, 1, new Movimento_Mesa(), 0, new Cli_For_Contato(), !Login.get.Gourmet.ProdSemEstoque, 0, selVendedor2: Login.get.Vendedor2);
@@ -215,41 +206,10 @@ namespace Tests.Gourmet
             var item = mov.ProdutosOnlyEntradaSaida.Single();
             foreach (var p in partes)
                 Movimento_ProdutoBLL.incluirCombinadoOuKitTransaction(mov, mesa, 1, item, Movimento_ProdutoBLL.criaMovProdCombinadoOuKit(ProdutoBLL.getOnlyProduto(p.Ide), item, mov, Login.get.Garcom, Login.get.Gourmet.TabelaPadraoObj, ""), kit);
-            MovimentoBLL.efetuaPagamento(mov, Movimento_Financeiro.TIPO.RECEBIMENTO, false, false, false, loja.Dinheiro, mov.Total_Final, true, 0, false, false);
-            var movDesmembrado = new Movimento();
-
-            MovimentoBLL.isValidEfetivar(mov, Movimento_Financeiro.TIPO.CREDITO, true);
-            MovimentoBLL.concluiRecebimentoGourmetTransaction(mov, ref movDesmembrado, ref mov, new System.Collections.Generic.List<System.Guid>(), false, false, Login.get.Gourmet.VerificarEstoque);
+            loja.receber(mov);
 
             var baixados = ordemProducao ? partes : new System.Collections.Generic.List<Produto> { farinha };
             Assert.Equal(baixados.Select(p => ordemProducao ? 8m : 6m), baixados.Select(p => Estoque_AtualBLL.get(Login.get.Filial.Codigo, p).Qtde));
-        }
-
-        /// <summary>
-        /// FARINHA with 10 in stock and a manufactured product of farinha FARINHA per unit (kind 0,
-        /// "multiplicando", as ComposicaoUI.saveForm stores it); with farinha 0, no composition.
-        /// </summary>
-        static (Produto farinha, Produto fabricado) fabricado(GourmetLoja loja, string nome, decimal farinha)
-        {
-            var insumo = loja.produto("FARINHA", 1.00m);
-            var estoque = Estoque_AtualBLL.get(Login.get.Filial.Codigo, insumo);
-            estoque.Qtde = 10;
-            Estoque_AtualBLL.save(estoque);
-            var produto = loja.produto(nome, 4.00m, fabricado: true);
-            if (farinha == 0) return (insumo, produto);
-            var composicao = new ProdutoComposicao { Produto = produto, Tipo = ProdutoComposicao.TIPO.FABRICACAO.toInt(), TipoBaixaComposicao = ProdutoComposicao.TIPO_BAIXA.MULTIPLICA_QUANTIDADE.toInt() };
-            composicao.AddInsumo(new ProdutoInsumo { Produto = insumo, Qtde = farinha, Linha = 1, Tipo = ProdutoInsumo.TIPO.INSUMO.toInt() });
-            ProdutoComposicaoBLL.saveTransaction(composicao);
-            return (insumo, produto);
-        }
-
-        /// <summary>The table received at the Gourmet (RecebimentoUI: payment, then its conclusion).</summary>
-        static void receber(GourmetLoja loja, Movimento mov)
-        {
-            MovimentoBLL.efetuaPagamento(mov, Movimento_Financeiro.TIPO.RECEBIMENTO, false, false, false, loja.Dinheiro, mov.Total_Final, true, 0, false, false);
-            var movDesmembrado = new Movimento();
-            MovimentoBLL.isValidEfetivar(mov, Movimento_Financeiro.TIPO.CREDITO, true);
-            MovimentoBLL.concluiRecebimentoGourmetTransaction(mov, ref movDesmembrado, ref mov, new System.Collections.Generic.List<System.Guid>(), false, false, Login.get.Gourmet.VerificarEstoque);
         }
 
         /// <summary>
@@ -272,7 +232,7 @@ namespace Tests.Gourmet
             new global::DAL.FuncionarioDAL().save(Login.get.Garcom);
             new global::DAL.Cli_ForDAL().save(loja.Cliente);
             new global::DAL.FormaPagamentoDAL().save(loja.Dinheiro);
-            var (farinha, bolo) = fabricado(loja, "BOLO", 2);
+            var (farinha, bolo) = loja.fabricado("BOLO", 2);
             if (caso == "saida")
             {
                 var venda = Tests.BLL.Mv.MovimentoDados.movimento(Tests.BLL.Mv.MovimentoDados.operacao("VENDA", "S", Operacao.TIPO.VENDA));
@@ -292,10 +252,7 @@ namespace Tests.Gourmet
                 if (caso == "mesa") Movimento_MesaBLL.lancaDemaisItens(mov, bolo, Login.get.Garcom, loja.Tabela, 2, 0, 0);
                 if (caso == "kit")
                 {
-                    var kit = loja.produto("KIT CAFE", 10.00m, kit: true);
-                    var classificacao = new Classificacao_Mercadologica { Classe = new Classe { Codigo = 50000 + kit.Codigo.GetHashCode() % 40000, Nome = "KIT" } };
-                    Classificacao_MercadologicaBLL.save(ref classificacao);
-                    AdicionalBLL.save(new Adicional { Produto = kit, ProdutoAdicional = bolo, ClassificacaoMercadologica = classificacao, TipoAdc = Adicional.MODELO_ADICIONAL.Kit.toInt(), Valor = 5.00m });
+                    var kit = loja.kit("KIT CAFE", bolo);
                     var item = Movimento_MesaBLL.lancaDemaisItens(mov, kit, Login.get.Garcom, loja.Tabela, 2, 0, 0);
                     Movimento_ProdutoBLL.incluirCombinadoOuKitTransaction(mov, mesa, 1, item, Movimento_ProdutoBLL.criaMovProdCombinadoOuKit(ProdutoBLL.getOnlyProduto(bolo.Ide), item, mov, Login.get.Garcom, loja.Tabela, ""), true);
                 }
@@ -318,7 +275,7 @@ namespace Tests.Gourmet
                 {
                     var lido = MovimentoBLL.getLastByMesaOnlyIfOpen(mesa, Login.get.Gourmet.ModoCarregamentoItem != Gourmet_Config.MODO_CARREGAR_ITENS.CARREGAR_SE_ESTIVER_ABERTA.toInt());
                     lido.Operacao.Estoque = true;
-                    receber(loja, lido);
+                    loja.receber(lido);
                 }
             }
 
@@ -338,15 +295,15 @@ namespace Tests.Gourmet
             var loja = new GourmetLoja();
             Login.get.AppVersion = "1.0.0";
             loja.Operacao.Estoque = true;
-            var (farinha, bolo) = fabricado(loja, "BOLO", farinhaPorBolo);
+            var (farinha, bolo) = loja.fabricado("BOLO", farinhaPorBolo);
             var mov = Movimento_MesaBLL.lancaPrimeiroItemTransaction(loja.mesa(), bolo, Login.get.Garcom, Login.get.Gourmet.ClientePadraoObj, Login.get.Gourmet.OperacaoPadraoObj,
                 Login.get.Gourmet.TabelaPadraoObj, 2, 1, new Movimento_Mesa(), 0, new Cli_For_Contato(), !Login.get.Gourmet.ProdSemEstoque, 0, selVendedor2: Login.get.Vendedor2);
 
             if (farinhaPorBolo == 0)
-                Assert.StartsWith("Não foi possível carregar a composição da linha 1", Assert.Throws<global::Util.Exceptions.ExceptionFP>(() => receber(loja, mov)).Message);
+                Assert.StartsWith("Não foi possível carregar a composição da linha 1", Assert.Throws<global::Util.Exceptions.ExceptionFP>(() => loja.receber(mov)).Message);
             else
             {
-                receber(loja, mov);
+                loja.receber(mov);
                 Assert.Equal(6m, Estoque_AtualBLL.get(Login.get.Filial.Codigo, farinha).Qtde);
             }
         }
@@ -362,7 +319,7 @@ namespace Tests.Gourmet
             var loja = new GourmetLoja();
             Login.get.AppVersion = "1.0.0";
             loja.Operacao.Estoque = true;
-            var (farinha, borda) = fabricado(loja, "BORDA RECHEADA", 1);
+            var (farinha, borda) = loja.fabricado("BORDA RECHEADA", 1);
             var mov = Movimento_MesaBLL.lancaPrimeiroItemTransaction(loja.mesa(), loja.Prato, Login.get.Garcom, Login.get.Gourmet.ClientePadraoObj, Login.get.Gourmet.OperacaoPadraoObj,
                 Login.get.Gourmet.TabelaPadraoObj, 2, 1, new Movimento_Mesa(), 0, new Cli_For_Contato(), !Login.get.Gourmet.ProdSemEstoque, 0, selVendedor2: Login.get.Vendedor2);
             var prato = mov.ProdutosOnlyEntradaSaida.Single();
@@ -370,7 +327,7 @@ namespace Tests.Gourmet
                 Login.get.Gourmet.TabelaPadraoObj, 1, 0m, "", false, true, null, 0);
             Movimento_ProdutoBLL.incluirAdicionalTransaction(mov, prato, adicional);
 
-            receber(loja, mov);
+            loja.receber(mov);
 
             Assert.Equal(8m, Estoque_AtualBLL.get(Login.get.Filial.Codigo, farinha).Qtde);
         }
@@ -389,26 +346,16 @@ namespace Tests.Gourmet
             var loja = new GourmetLoja();
             Login.get.AppVersion = "1.0.0";
             loja.Operacao.Estoque = true;
-            var partes = kit ? new[] { loja.produto("PAO", 2.00m), loja.produto("QUEIJO", 3.00m) } : new[] { loja.produto("FARINHA", 1.00m) };
-            var principal = loja.produto(kit ? "KIT" : "BOLO", 10.00m, kit: kit, fabricado: !kit);
+            var (farinha, bolo) = kit ? default((Produto, Produto)) : loja.fabricado("BOLO", 2);
+            var partes = kit ? new[] { loja.produto("PAO", 2.00m), loja.produto("QUEIJO", 3.00m) } : new[] { farinha };
+            var principal = kit ? loja.kit("KIT", partes) : bolo;
             var classe = new ClasseImposto { Ide = System.Guid.NewGuid(), Codigo = Tests.BLL.Mv.MovimentoDados.codigo(), Nome = "TRIBUTADO" };
             new global::DAL.ClasseImpostoDAL().save(classe);
-            var classificacao = new Classificacao_Mercadologica { Classe = new Classe { Codigo = 50000 + principal.Codigo.GetHashCode() % 40000, Nome = "KIT" } };
-            Classificacao_MercadologicaBLL.save(ref classificacao);
             foreach (var p in partes.Append(principal))
             {
                 p.ClasseImposto = classe;
                 new global::DAL.ProdutoDAL().save(p);
-                var estoque = Estoque_AtualBLL.get(Login.get.Filial.Codigo, p);
-                estoque.Qtde = 10;
-                Estoque_AtualBLL.save(estoque);
-                if (kit && p != principal) AdicionalBLL.save(new Adicional { Produto = principal, ProdutoAdicional = p, ClassificacaoMercadologica = classificacao, TipoAdc = Adicional.MODELO_ADICIONAL.Kit.toInt(), Valor = 5.00m });
-            }
-            if (!kit)
-            {
-                var composicao = new ProdutoComposicao { Produto = principal, Tipo = ProdutoComposicao.TIPO.FABRICACAO.toInt(), QtdeEstimada = 1, TipoBaixaComposicao = ProdutoComposicao.TIPO_BAIXA.POR_UNIDADE.toInt() };
-                composicao.AddInsumo(new ProdutoInsumo { Produto = partes[0], Qtde = 2, Linha = 1, Tipo = ProdutoInsumo.TIPO.INSUMO.toInt() });
-                ProdutoComposicaoBLL.saveTransaction(composicao);
+                GourmetLoja.estocar(p, 10);
             }
             var mesa = loja.mesa();
             var mov = Movimento_MesaBLL.lancaPrimeiroItemTransaction(mesa, loja.Bebida, Login.get.Garcom, Login.get.Gourmet.ClientePadraoObj, Login.get.Gourmet.OperacaoPadraoObj,
@@ -416,10 +363,7 @@ namespace Tests.Gourmet
             var item = Movimento_MesaBLL.lancaDemaisItens(mov, ProdutoBLL.getOnlyProduto(principal.Ide), Login.get.Garcom, Login.get.Gourmet.TabelaPadraoObj, 2, 0, vendedor: Login.get.Vendedor2);
             foreach (var p in kit ? partes : new Produto[0])
                 Movimento_ProdutoBLL.incluirCombinadoOuKitTransaction(mov, mesa, 1, item, Movimento_ProdutoBLL.criaMovProdCombinadoOuKit(p, item, mov, Login.get.Garcom, Login.get.Gourmet.TabelaPadraoObj, ""), true);
-            MovimentoBLL.efetuaPagamento(mov, Movimento_Financeiro.TIPO.RECEBIMENTO, false, false, false, loja.Dinheiro, mov.Total_Final, true, 0, false, false);
-            var movDesmembrado = new Movimento();
-            MovimentoBLL.isValidEfetivar(mov, Movimento_Financeiro.TIPO.CREDITO, true);
-            MovimentoBLL.concluiRecebimentoGourmetTransaction(mov, ref movDesmembrado, ref mov, new System.Collections.Generic.List<System.Guid>(), false, false, Login.get.Gourmet.VerificarEstoque);
+            loja.receber(mov);
 
             var p7 = RelModeloP7BLL.list(new global::Entity.Parameters.Reports.Estoque.RelModeloP7Parameter(Login.get.copyFilial, System.DateTime.Today.AddDays(-1), new TabelaPreco(),
                 ClasseImpostoBLL.listAll(false), false, true, 0, false));

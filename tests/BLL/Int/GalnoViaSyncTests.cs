@@ -123,17 +123,9 @@ namespace Tests.BLL.Int
         /// </summary>
         static decimal[] postadaEEstornadaNaFilialESincronizada(GourmetLoja loja, Movimento mov, params Produto[] produtos)
         {
-            MovimentoBLL.efetuaPagamento(mov, Movimento_Financeiro.TIPO.RECEBIMENTO, false, false, false, loja.Dinheiro, mov.Total_Final, true, 0, false, false);
-            var movDesmembrado = new Movimento();
-            MovimentoBLL.isValidEfetivar(mov, Movimento_Financeiro.TIPO.CREDITO, true);
-            MovimentoBLL.concluiRecebimentoGourmetTransaction(mov, ref movDesmembrado, ref mov, new List<Guid>(), false, false, Login.get.Gourmet.VerificarEstoque);
+            loja.receber(mov);
             // This branch's stock before the sync (the posting above was the other branch's).
-            foreach (var p in produtos)
-            {
-                var estoque = Estoque_AtualBLL.get(Login.get.Filial.Codigo, p);
-                estoque.Qtde = 10;
-                Estoque_AtualBLL.save(estoque);
-            }
+            foreach (var p in produtos) GourmetLoja.estocar(p, 10);
             var estoques = new List<decimal>();
             var ides = mov.Produtos.Select(i => i.Ide).ToList();
             var linhas = Movimento_ProdutoBLL.listMovimentoProdutoByIdes(ides);
@@ -163,11 +155,7 @@ namespace Tests.BLL.Int
             var loja = new GourmetLoja();
             Login.get.AppVersion = "1.0.0";
             loja.Operacao.Estoque = true;
-            var farinha = loja.produto("FARINHA", 1.00m);
-            var bolo = loja.produto("BOLO", 8.00m, fabricado: true);
-            var composicao = new ProdutoComposicao { Produto = bolo, Tipo = ProdutoComposicao.TIPO.FABRICACAO.toInt(), QtdeEstimada = 1, TipoBaixaComposicao = ProdutoComposicao.TIPO_BAIXA.MULTIPLICA_QUANTIDADE.toInt() };
-            composicao.AddInsumo(new ProdutoInsumo { Produto = farinha, Qtde = 2, Linha = 1, Tipo = ProdutoInsumo.TIPO.INSUMO.toInt() });
-            ProdutoComposicaoBLL.saveTransaction(composicao);
+            var (farinha, bolo) = loja.fabricado("BOLO", 2);
             var mov = loja.abrirMesa(loja.mesa(), 1, 1, 1);
             Movimento_MesaBLL.lancaDemaisItens(mov, bolo, Login.get.Garcom, Login.get.Gourmet.TabelaPadraoObj, 2, 0, 0, vendedor2: Login.get.Vendedor2);
 
@@ -186,11 +174,7 @@ namespace Tests.BLL.Int
             Login.get.AppVersion = "1.0.0";
             loja.Operacao.Estoque = true;
             var partes = new[] { loja.produto("PAO", 2.00m), loja.produto("QUEIJO", 3.00m) };
-            var kit = loja.produto("KIT LANCHE", 10.00m, kit: true);
-            var classificacao = new Classificacao_Mercadologica { Classe = new Classe { Codigo = 50000 + kit.Codigo.GetHashCode() % 40000, Nome = "KIT" } };
-            Classificacao_MercadologicaBLL.save(ref classificacao);
-            foreach (var p in partes)
-                AdicionalBLL.save(new Adicional { Produto = kit, ProdutoAdicional = p, ClassificacaoMercadologica = classificacao, TipoAdc = Adicional.MODELO_ADICIONAL.Kit.toInt(), Valor = 5.00m });
+            var kit = loja.kit("KIT LANCHE", partes);
             var mesa = loja.mesa();
             var mov = Movimento_MesaBLL.lancaPrimeiroItemTransaction(mesa, kit, Login.get.Garcom, Login.get.Gourmet.ClientePadraoObj, Login.get.Gourmet.OperacaoPadraoObj,
                 Login.get.Gourmet.TabelaPadraoObj, 2, 1, new Movimento_Mesa(), 0, new Cli_For_Contato(), !Login.get.Gourmet.ProdSemEstoque, 0, selVendedor2: Login.get.Vendedor2);
