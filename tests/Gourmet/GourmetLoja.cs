@@ -102,6 +102,18 @@ namespace Tests.Gourmet
             return kit;
         }
 
+        /// <summary>A table opened with the kit (executaLancaPrimeiroItem), each part launched from its tiles (callIncluiItemKit).</summary>
+        public Movimento mesaDeKits(Produto kit, decimal qtde, params Produto[] partes)
+        {
+            var mesa = this.mesa();
+            var mov = Movimento_MesaBLL.lancaPrimeiroItemTransaction(mesa, kit, Login.get.Garcom, Login.get.Gourmet.ClientePadraoObj, Login.get.Gourmet.OperacaoPadraoObj,
+                Login.get.Gourmet.TabelaPadraoObj, qtde, 1, new Movimento_Mesa(), 0, new Cli_For_Contato(), !Login.get.Gourmet.ProdSemEstoque, 0, selVendedor2: Login.get.Vendedor2);
+            var item = mov.ProdutosOnlyEntradaSaida[0];
+            foreach (var p in partes)
+                Movimento_ProdutoBLL.incluirCombinadoOuKitTransaction(mov, mesa, 1, item, Movimento_ProdutoBLL.criaMovProdCombinadoOuKit(p, item, mov, Login.get.Garcom, Login.get.Gourmet.TabelaPadraoObj, ""), true);
+            return mov;
+        }
+
         /// <summary>
         /// FARINHA with 10 in stock and a manufactured product of farinha FARINHA per unit (kind 0,
         /// "multiplicando", as ComposicaoUI.saveForm stores it); with farinha 0, no composition.

@@ -143,12 +143,7 @@ namespace Tests.Gourmet
             loja.Operacao.Estoque = true;
             var partes = new[] { loja.produto("PAO", 2.00m), loja.produto("QUEIJO", 3.00m) };
             var kit = loja.kit("KIT", partes);
-            var mesa = loja.mesa();
-            var mov = Movimento_MesaBLL.lancaPrimeiroItemTransaction(mesa, kit, Login.get.Garcom, Login.get.Gourmet.ClientePadraoObj, Login.get.Gourmet.OperacaoPadraoObj,
-                Login.get.Gourmet.TabelaPadraoObj, 2, 1, new Movimento_Mesa(), 0, new Cli_For_Contato(), !Login.get.Gourmet.ProdSemEstoque, 0, selVendedor2: Login.get.Vendedor2);
-            var item = mov.ProdutosOnlyEntradaSaida.Single();
-            foreach (var p in partes)
-                Movimento_ProdutoBLL.incluirCombinadoOuKitTransaction(mov, mesa, 1, item, Movimento_ProdutoBLL.criaMovProdCombinadoOuKit(p, item, mov, Login.get.Garcom, Login.get.Gourmet.TabelaPadraoObj, ""), true);
+            var mov = loja.mesaDeKits(kit, 2, partes);
             MovimentoBLL.efetuaPagamento(mov, Movimento_Financeiro.TIPO.RECEBIMENTO, false, false, false, loja.Dinheiro, 20.00m, true, 0, false, false);
             var movDesmembrado = new Movimento();
             var estoques = new System.Collections.Generic.List<decimal>();
