@@ -148,16 +148,29 @@ namespace BLL
             isValidEfetivar(movimento, tipoTroco, validarAdministradora);
 
             var financeiro = movimento.Financeiro.ToList();
-            var movimentos = new[] { movimento, movimento.Troca }.Where(m => m != null).Select(m => (m, m.Efetivado, m.Desefetivado, m.EfetivadoEstoque, m.EfetivadoFinanceiro)).ToList();
-            var itens = movimentos.SelectMany(m => m.m.Produtos).Select(i => (i, i.Efetivado_Estoque, i.Desefetivado_Estoque)).ToList();
+            var restaurarEfetivacao = guardarEfetivacao(movimento, movimento.Troca);
             try { return gravarEfetivacaoSaida(movimento, tipoTroco, verificarEstoque); }
             catch
             {
                 movimento.Financeiro = financeiro;
-                movimentos.ForEach(m => { m.m.Efetivado = m.Efetivado; m.m.Desefetivado = m.Desefetivado; m.m.EfetivadoEstoque = m.EfetivadoEstoque; m.m.EfetivadoFinanceiro = m.EfetivadoFinanceiro; });
-                itens.ForEach(i => { i.i.Efetivado_Estoque = i.Efetivado_Estoque; i.i.Desefetivado_Estoque = i.Desefetivado_Estoque; });
+                restaurarEfetivacao();
                 throw;
             }
+        }
+
+        /// <summary>
+        /// The posted flags of the movements (those given) and of their lines' stock as they are
+        /// now; the action returned puts them back, after a posting that a step refused.
+        /// </summary>
+        private static Action guardarEfetivacao(params Movimento[] movimentos)
+        {
+            var flags = movimentos.Where(m => m != null).Select(m => (m, m.Efetivado, m.Desefetivado, m.EfetivadoEstoque, m.EfetivadoFinanceiro)).ToList();
+            var itens = flags.SelectMany(m => m.m.Produtos).Select(i => (i, i.Efetivado_Estoque, i.Desefetivado_Estoque)).ToList();
+            return () =>
+            {
+                flags.ForEach(m => (m.m.Efetivado, m.m.Desefetivado, m.m.EfetivadoEstoque, m.m.EfetivadoFinanceiro) = (m.Efetivado, m.Desefetivado, m.EfetivadoEstoque, m.EfetivadoFinanceiro));
+                itens.ForEach(i => (i.i.Efetivado_Estoque, i.i.Desefetivado_Estoque) = (i.Efetivado_Estoque, i.Desefetivado_Estoque));
+            };
         }
 
         /// <summary>The posting of a checked sale, as efetivarSaida describes it.</summary>
@@ -295,8 +308,7 @@ namespace BLL
         {
             if (movimento.isEfetivado() && !movimento.Desefetivado) throw new ExceptionFP("Movimento já efetivado.");
 
-            var efetivado = (movimento.Efetivado, movimento.Desefetivado, movimento.EfetivadoEstoque, movimento.EfetivadoFinanceiro);
-            var itens = movimento.Produtos.Select(i => (i, i.Efetivado_Estoque, i.Desefetivado_Estoque)).ToList();
+            var restaurarEfetivacao = guardarEfetivacao(movimento);
             bool propria = DbHelper.instance.isNotActive;
             try
             {
@@ -308,8 +320,7 @@ namespace BLL
             catch
             {
                 if (propria) DbHelper.instance.Rollback();
-                (movimento.Efetivado, movimento.Desefetivado, movimento.EfetivadoEstoque, movimento.EfetivadoFinanceiro) = efetivado;
-                itens.ForEach(i => { i.i.Efetivado_Estoque = i.Efetivado_Estoque; i.i.Desefetivado_Estoque = i.Desefetivado_Estoque; });
+                restaurarEfetivacao();
                 throw;
             }
         }
@@ -359,7 +370,8 @@ namespace BLL
             if (movimento.Operacao.Estoque)
                 foreach (var item in movimento.ProdutosOnlyEntradaSaida.Where(i => i.Efetivado_Estoque && !i.Desefetivado_Estoque))
                 {
-                    item.Produto.Precos = ProdutoPrecoBLL.list(item.Produto.Ide);
+                    // A purchase's reversal works out the average cost again, from the product's prices.
+                    if (movimento.Operacao.isCompra()) item.Produto.Precos = ProdutoPrecoBLL.list(item.Produto.Ide);
                     Estoque_AtualBLL.inventoryAdjustment(movimento, item, false, !saida, false);
                 }
 
