@@ -183,11 +183,15 @@ namespace BLL
 
         /// <summary>
         /// The entry screen's save: the entry and its items in one transaction, and the movements
-        /// whose products were imported into it marked as imported. Posting stays with the
-        /// payment screen.
+        /// whose products were imported into it marked as imported. An entry whose operation has
+        /// no financial step is posted here (the payment screen refuses it); others are posted by
+        /// the payment screen.
         /// </summary>
-        public static Movimento saveEntradaTransaction(Movimento movimento, List<Guid> listMovimentosImportados) =>
+        public static Movimento saveEntradaTransaction(Movimento movimento, List<Guid> listMovimentosImportados)
+        {
             saveTransaction(movimento, listMovimentosImportados: listMovimentosImportados);
+            return movimento.Operacao.Financeiro ? movimento : efetivarEntrada(movimento);
+        }
 
         /// <summary>
         /// A movement opened by its sequence on the entry screen must be an entry.

@@ -102,6 +102,24 @@ namespace Tests.BLL.Est
         }
 
         /// <summary>
+        /// CLIPE 5 x 2.00 saved on the entry screen (EntradaUI.saveForm) under a purchase with no
+        /// financial step, which the payment window refuses: posted on save, stock 5 and average
+        /// cost 2.00 (it was stock 0, not posted).
+        /// </summary>
+        [Fact]
+        public void a_purchase_without_a_financial_step_is_posted_on_save()
+        {
+            var (medio, compra) = entrar();
+            var clipe = Tests.BLL.Mv.MovimentoDados.produto("CLIPE");
+            var entrada = Tests.BLL.Mv.MovimentoDados.movimento(compra, (clipe, 5m, 2m));
+            entrada.Produtos[0].Valor_Final = 10m;
+            MovimentoBLL.saveEntradaTransaction(entrada, new System.Collections.Generic.List<Guid>());
+
+            Assert.Equal(5m, Estoque_AtualBLL.get(Login.get.Filial.Codigo, clipe).Qtde);
+            Assert.Equal(2m, ProdutoPrecoBLL.get(clipe.Ide, medio.Ide).Preco);
+        }
+
+        /// <summary>
         /// PAPEL 6 x 4.00 bought and the entry reversed as EntradaUI does it (the movement the
         /// payment window read back): no stock is left and the average stays 4.00 (it was 0.00).
         /// </summary>
