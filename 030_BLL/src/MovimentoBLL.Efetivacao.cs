@@ -5,6 +5,7 @@ using BLL.MovimentoFinanceiroChainOfResponsabilityBLL;
 using DALCore.Databases;
 using Entity;
 using Entity.Configs;
+using Entity.Enumerators.FinanceiroContaEnumerators.CaixaMovEnumerators;
 using Entity.Enumerators.PermissionValidatorEnumerators;
 using Entity.Parameter;
 using Util;
@@ -344,8 +345,10 @@ namespace BLL
 
             if (movimento.Operacao.Financeiro && movimento.FinanceiroOnlyAtivos.Any())
             {
-                var caixaMov = movimento.Caixa_MovIde.isNotEmpty() ? Financeiro_Caixa_MovBLL.get(movimento.Caixa_MovIde)
-                    : Login.get.CaixaMov.Ide.isNotEmpty() ? Login.get.CaixaMov : Financeiro_Caixa_MovBLL.getCaixaAbertoByUsuario(Login.get.User);
+                var caixaMov = movimento.Caixa_MovIde.isNotEmpty() ? Financeiro_Caixa_MovBLL.get(movimento.Caixa_MovIde) : new Financeiro_Caixa_Mov();
+                // A session closed since (a reversed entry posted again): the register's open one.
+                if (caixaMov.isFechado()) caixaMov = Financeiro_Caixa_MovBLL.getCaixaMovAbertoByCaixa(movimento.Caixa.Codigo, movimento.Filial.Codigo, FiltrarCaixa.Filial);
+                if (caixaMov.Ide.isEmpty()) caixaMov = Login.get.CaixaMov.Ide.isNotEmpty() ? Login.get.CaixaMov : Financeiro_Caixa_MovBLL.getCaixaAbertoByUsuario(Login.get.User);
                 // Kept for the reversal, which puts the cash back into this session (as efetivarSaida keeps it).
                 movimento.Caixa_MovIde = caixaMov.Ide;
                 gerarFinanceiro(movimento, caixaMov, Financeiro_Caixa.TIPO_MOVIMENTACAO.COMPRA, false, fatura);

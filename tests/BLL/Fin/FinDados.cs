@@ -33,6 +33,15 @@ namespace Tests.BLL.Fin
             return sessao;
         }
 
+        /// <summary>A register (a new one, B, unless given) opened by another operator in the logged branch.</summary>
+        public static Financeiro_Caixa_Mov abrirOutroCaixa(decimal fundo, Caixa caixa = null)
+        {
+            if (caixa == null) new CaixaDAL().save(caixa = new Caixa { Ide = Guid.NewGuid(), Codigo = codigo(), Nome = "CAIXA B" });
+            var sessao = new Financeiro_Caixa_Mov { Filial = Login.get.Filial.Codigo, CaixaObj = caixa, Abertura_UsuarioObj = new Funcionario { Ide = Guid.NewGuid(), Codigo = codigo(), Nome = "OPERADOR B" } };
+            Financeiro_Caixa_MovBLL.zerarCaixaEAbrirTransaction(false, sessao, fundo, "abertura");
+            return sessao;
+        }
+
         public static Cli_For pessoa(string nome, Cli_For.TIPO tipo, string cidade = "")
         {
             var c = new Cli_For { Ide = Guid.NewGuid(), Codigo = codigo(), Nome = nome, Tipo = tipo.toStringDescription(), Cidade = cidade };
