@@ -279,7 +279,9 @@ namespace BLL
             fc.Descricao = $"{(desefetivando ? "Cancelamento do movimento" : "Movimento")} {movimento.Sequencia}";
 
             decimal trocoOrCredito = movimento.getTrocoValor();
-            foreach (var mf in movimento.FinanceiroOnlyAtivos)
+            // Posting, the lines deleted in memory (the payment window's delAll) go too: the
+            // generator saves their deletion.
+            foreach (var mf in desefetivando ? movimento.FinanceiroOnlyAtivos : movimento.Financeiro)
             {
                 if (desefetivando)
                     Financeiro_CaixaBLL.fillValoresCaixaByMovimentoFinanceiro(fc, mf, movimento, true);
@@ -329,6 +331,7 @@ namespace BLL
         /// <summary>The posting of an entry, as efetivarEntrada describes it.</summary>
         private static void gravarEfetivacaoEntrada(Movimento movimento, bool ignorarDescontoCusto, bool adicionarDifalAntecipacaoIcmsCusto, Entrada_Config config, string fatura, bool atualizaCustosOutrasOperacoes)
         {
+            bool desefetivado = movimento.Desefetivado;
             movimento.Efetivado = true;
             movimento.Desefetivado = false;
             movimento.Efetivado_Data = DateTime.Now;
@@ -356,6 +359,8 @@ namespace BLL
                 movimento.EfetivadoFinanceiroData = DateTime.Now;
             }
             updateEfetivar(movimento);
+            // updateEfetivar writes no Desefetivado: a reversed entry posted again is no longer reversed.
+            if (desefetivado) updateDesefetivar(movimento);
         }
 
         /// <summary>
