@@ -185,6 +185,12 @@ namespace BLL
 
             var caixaMov = Login.get.CaixaMov.Ide.isNotEmpty() ? Login.get.CaixaMov : Financeiro_Caixa_MovBLL.getCaixaAbertoByUsuario(Login.get.User);
             if (movimento.Operacao.Financeiro && caixaMov.Ide.isEmpty()) throw new ExceptionFP("Não tem caixa aberto!");
+            // The sale's session first: its exchange takes it (efetivarGenerateTroca).
+            if (caixaMov.Ide.isNotEmpty())
+            {
+                movimento.Caixa_MovIde = caixaMov.Ide;
+                movimento.Caixa = caixaMov.CaixaObj;
+            }
             if (movimento.Troca?.isEfetivado() != true || movimento.Troca.Desefetivado) efetivarGenerateTroca(movimento, tipoTroco);
 
             movimento.Efetivado = true;
@@ -192,11 +198,6 @@ namespace BLL
             movimento.Efetivado_Data = DateTime.Now;
             movimento.Funcionario_Efetivacao = Login.get.copyUser;
             movimento.setEffectProperties();
-            if (caixaMov.Ide.isNotEmpty())
-            {
-                movimento.Caixa_MovIde = caixaMov.Ide;
-                movimento.Caixa = caixaMov.CaixaObj;
-            }
             save(movimento, true, false, true, verificarEstoque: false);
 
             if (movimento.Operacao.Estoque)

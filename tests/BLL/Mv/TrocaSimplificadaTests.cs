@@ -52,15 +52,19 @@ namespace Tests.BLL.Mv
         /// comes back and is saved; SaidaUIRecebimento's closing (no payment, the exchange is
         /// larger; TrocoMomento SO_COM_TROCA asks TrocaSimplificadaPagamentoUI) posts the sale,
         /// its exchange as an entry (ARROZ back to stock) and the 50.00 left over as the
-        /// customer's credit ("Crédito"), or as cash paid back out of the till ("Dinheiro").
+        /// customer's credit ("Crédito"), or as cash paid back out of the cashier's till
+        /// ("Dinheiro"), also when the sale was saved on another register X (X stays 100.00; it
+        /// paid the 50.00).
         /// </summary>
         [Theory]
-        [InlineData(Movimento_Financeiro.TIPO.GERAR_CREDITO, 50, 0)]
-        [InlineData(Movimento_Financeiro.TIPO.TROCO, 0, 50)]
-        public void the_sales_posting_posts_its_exchange_and_gives_the_excess_back(Movimento_Financeiro.TIPO tipoTroco, decimal credito, decimal dinheiro)
+        [InlineData(Movimento_Financeiro.TIPO.GERAR_CREDITO, 50, 0, false)]
+        [InlineData(Movimento_Financeiro.TIPO.TROCO, 0, 50, false)]
+        [InlineData(Movimento_Financeiro.TIPO.TROCO, 0, 50, true)]
+        public void the_sales_posting_posts_its_exchange_and_gives_the_excess_back_from_the_cashiers_till(Movimento_Financeiro.TIPO tipoTroco, decimal credito, decimal dinheiro, bool outroCaixa)
         {
             var sessao = Tests.BLL.Fin.FinDados.abrirCaixa(100m);
             Login.get.CaixaMov = sessao;
+            var sessaoX = outroCaixa ? Tests.BLL.Fin.FinDados.abrirOutroCaixa(100m) : null;
             Operacao operacao(string nome, string es, Operacao.TIPO tipo)
             {
                 var o = MovimentoDados.operacao(nome, es, tipo);
@@ -78,6 +82,7 @@ namespace Tests.BLL.Mv
             venda.Produtos[0].Valor_Final = 10m;
             venda.Cli_For = cliente;
             venda.TabelaPreco = tabela;
+            venda.Caixa = sessaoX?.CaixaObj ?? new Caixa();
             MovimentoBLL.saveTransaction(venda);
 
             // biTrocaSimplificada: the window's constructor and fillForm, addItem, saveForm.
@@ -112,6 +117,7 @@ namespace Tests.BLL.Mv
             Assert.Equal(credito, Financeiro_ContaBLL.getTotalCreditoServer(cliente));
             Assert.Equal(dinheiro, Movimento_FinanceiroBLL.listByMovimento(troca.Ide).Where(i => i.isDevolveDinheiroDeTrocaMaior()).Sum(i => i.Valor));
             Assert.Equal(100m - dinheiro, Financeiro_Caixa_MovBLL.getSaldo(sessao.Ide).Dinheiro);
+            if (outroCaixa) Assert.Equal(100m, Financeiro_Caixa_MovBLL.getSaldo(sessaoX.Ide).Dinheiro);
         }
     }
 }
