@@ -45,6 +45,8 @@ namespace MibeVio.Estoque.EntradaUIs
             // Runs before InitializeComponent, so it comes before any control is built.
             App.valCurrentUserActive(TIPO_SERIAL.EntradaUI_SuperBusca);
             InitializeComponent();
+            cbEfetivacao.fillFrom_TIPO_BUSCA_MOVIMENTO(false, false, true);
+            cbSituacao.fillByEnum<SITUACAO_MOVIMENTO>();
 
             // clearForm runs first so that every editor has a default; the assignments below then
             // overwrite only the values that come from the arguments.
@@ -106,6 +108,8 @@ namespace MibeVio.Estoque.EntradaUIs
         {
             App.valCurrentUserActive(TIPO_SERIAL.EntradaUI_SuperBusca);
             InitializeComponent();
+            cbEfetivacao.fillFrom_TIPO_BUSCA_MOVIMENTO(false, false, true);
+            cbSituacao.fillByEnum<SITUACAO_MOVIMENTO>();
 
             // Defaults are set before the parameter values so that any field the parameter does
             // not cover stays blank or today.
