@@ -1,5 +1,6 @@
 using BLL;
 using Entity;
+using Entity.Enumerators.MovimentoProdutoEncomendaEnumerators;
 using Entity.Enumerators.PermissionValidatorEnumerators;
 using System;
 using System.Collections.Generic;
@@ -33,6 +34,8 @@ namespace MibeVio.Comercial.SaidaUIs
         {
             DevExpress.Xpf.Core.ThemeManager.SetThemeName(this, Login.get.User.getTheme());
             InitializeComponent();
+            cbTipo.Items.AddRange(new ItemCombobox[] { TipoEntregaEnumerator.Entrega.getItemFromEnum(), TipoEntregaEnumerator.Retirada.getItemFromEnum() });
+            cbTipo.SelectedIndex = 0;
             this.movimentoClone = CustomClasses.DeepCopyByExpressionTrees.deepCloneByExpressionTree(movimento);
             fillForm();
             txtResponsavel.Focus();
