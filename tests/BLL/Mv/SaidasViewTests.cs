@@ -5,6 +5,8 @@ using Entity;
 using Util.Enumerators;
 using Util.Extensions;
 using Xunit;
+using SituacaoEncomenda = Entity.Enumerators.MovimentoProdutoEncomendaEnumerators.SituacaoEncomendaEnumerator;
+using TipoEntrega = Entity.Enumerators.MovimentoProdutoEncomendaEnumerators.TipoEntregaEnumerator;
 
 namespace Tests.BLL.Mv
 {
@@ -90,24 +92,13 @@ namespace Tests.BLL.Mv
         /// "Encomendas" (biBuscarEncomendas_ItemClick: BuscarMovimentoUI for orders, then Buscar):
         /// P1 sold yesterday and due today, P2 due tomorrow, both pending, P3 sold (posted), due and
         /// delivered today (SaidaUIEncomenda's encomendar, entregar and Gravar). Today (the date
-        /// editors: 00:00 to 23:59:59), "Efetivado" (its default), the situation at its default
-        /// (index 1, 0: all the query keeps), or "Entregue" (2), by forecast (0) or sale date (1):
-        /// P3.
+        /// editors: 00:00 to 23:59:59), "Efetivado" (its default), "Entregue" (2), by forecast (0)
+        /// or sale date (1): P3.
         /// </summary>
         [Fact]
         public void the_orders_search_lists_the_orders_of_the_situation_and_date_kind_chosen()
         {
             var d = new Tests.BLL.Rel.VendasPostadas();
-            Guid encomenda(Movimento m, int diaEntrega, bool entregue)
-            {
-                var clone = global::Util.CustomClasses.DeepCopyByExpressionTrees.deepCloneByExpressionTree(m);
-                MovimentoProdutoEncomendaBLL.fillMovimentoProdutoEncomenda(clone);
-                var itens = clone.ProdutosOnlyEntradaSaida.ToList();
-                MovimentoProdutoEncomendaBLL.createListEncomenda(clone, itens, "MARIA", "", -1, DateTime.Today.AddDays(diaEntrega));
-                if (entregue) MovimentoProdutoEncomendaBLL.entregarProdutos(itens.Select(i => i.MovimentoProdutoEncomenda).ToList());
-                MovimentoProdutoEncomendaBLL.saveProdutosEncomendadosList(itens, new System.Collections.Generic.List<Movimento_Produto>(), new System.Collections.Generic.List<Movimento_Produto>());
-                return m.Ide;
-            }
             Movimento pendente(int diaVenda)
             {
                 var m = MovimentoDados.movimento(d.Venda, (d.Bolo, 1m, 30m));
@@ -121,9 +112,45 @@ namespace Tests.BLL.Mv
             Guid[] busca(int situacao, int tipoData) => MovimentoProdutoEncomendaBLL.listMovimentosByEncomenda("", 0, Login.get.User.Linhas,
                 new global::Util.Collections.DateRangeVr(DateTime.Today, DateTime.Today.endOfDay()), Login.get.Filial.Codigo, situacao, tipoData,
                 Guid.Empty, 0, Guid.Empty, Movimento.TIPO_BUSCA_MOVIMENTO.EFETIVADO.toInt()).Select(i => i.Ide).ToArray();
-            Assert.Equal(new[] { p3 }, busca(0, 0));
             Assert.Equal(new[] { p3 }, busca(2, 0));
             Assert.Equal(new[] { p3 }, busca(2, 1));
+        }
+
+        /// <summary>
+        /// P1 on a posted sale and P2 on an unposted one, pending, due today and tomorrow; P5 on a
+        /// posted sale due today, delivered and its delivery undone ("Cancelar entrega"). "Buscar
+        /// encomendas" as it opens (today, "Efetivado", the situation at index 1 of its combo) lists
+        /// P1 and P5; the entry screen's "Produtos Encomendados" for a purchase of their products
+        /// lists P1, P2 and P5.
+        /// </summary>
+        [Fact]
+        public void pending_orders_are_listed_by_the_orders_search_and_the_entry_screen()
+        {
+            var d = new Tests.BLL.Rel.VendasPostadas();
+            var p2 = MovimentoBLL.saveTransaction(MovimentoDados.movimento(d.Venda, (d.Cafe, 1m, 10m)), validarEstoque: false);
+            encomenda(d.Venda1, 0, false);
+            encomenda(p2, 1, false);
+            encomenda(d.Venda2, 0, true, entregaDesfeita: true);
+
+            var busca = MovimentoProdutoEncomendaBLL.listMovimentosByEncomenda("", 0, Login.get.User.Linhas, new global::Util.Collections.DateRangeVr(DateTime.Today, DateTime.Today.endOfDay()),
+                Login.get.Filial.Codigo, SituacaoEncomenda.SEM_STATUS.toInt(), 0, Guid.Empty, 0, Guid.Empty, Movimento.TIPO_BUSCA_MOVIMENTO.EFETIVADO.toInt());
+            Assert.Equal(new[] { d.Venda1.Ide, d.Venda2.Ide }.OrderBy(i => i), busca.Select(i => i.Ide).OrderBy(i => i));
+            var compra = MovimentoDados.movimento(MovimentoDados.operacao("COMPRA", "E", Operacao.TIPO.COMPRA), (d.Cafe, 1m, 5m), (d.Bolo, 1m, 15m));
+            var entrada = MovimentoProdutoEncomendaBLL.listProdutosEncomendadosToEntrada(compra.ProdutosOnlyEntradaSaida);
+            Assert.Equal(new[] { d.Venda1.Ide, p2.Ide, d.Venda2.Ide }.OrderBy(i => i), entrada.SelectMany(i => i.MovimentoProdutoEncomenda).Select(i => i.Movimento__Ide).Distinct().OrderBy(i => i));
+        }
+
+        /// <summary>SaidaUIEncomenda's encomendar (every line, a delivery), entregar, "Cancelar entrega" and Gravar.</summary>
+        static Guid encomenda(Movimento m, int diaEntrega, bool entregue, bool entregaDesfeita = false)
+        {
+            var clone = global::Util.CustomClasses.DeepCopyByExpressionTrees.deepCloneByExpressionTree(m);
+            MovimentoProdutoEncomendaBLL.fillMovimentoProdutoEncomenda(clone);
+            var itens = clone.ProdutosOnlyEntradaSaida.ToList();
+            MovimentoProdutoEncomendaBLL.createListEncomenda(clone, itens, "MARIA", "", TipoEntrega.Entrega.toInt(), DateTime.Today.AddDays(diaEntrega));
+            if (entregue) MovimentoProdutoEncomendaBLL.entregarProdutos(itens.Select(i => i.MovimentoProdutoEncomenda).ToList());
+            if (entregaDesfeita) MovimentoProdutoEncomendaBLL.desfazerProdutosEntregues(itens.Select(i => i.MovimentoProdutoEncomenda).ToList());
+            MovimentoProdutoEncomendaBLL.saveProdutosEncomendadosList(itens, new System.Collections.Generic.List<Movimento_Produto>(), new System.Collections.Generic.List<Movimento_Produto>());
+            return m.Ide;
         }
     }
 }

@@ -12,8 +12,8 @@ namespace Entity.Enumerators.MovimentoProdutoEncomendaEnumerators
         CANCELADO = Cancelado,
         [Description("Entregue")]
         ENTREGUE = Entregue,
-        [Description("")]
-        SEM_STATUS = None,
+        [Description("Pendente")]
+        SEM_STATUS = Pendente,
         [Description("")]
         None = 0,
         [Description("Pendente")]

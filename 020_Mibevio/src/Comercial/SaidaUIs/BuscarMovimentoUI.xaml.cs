@@ -100,8 +100,8 @@ namespace MibeVio.Comercial.SaidaUIs
 
             colFornecedorNome.Header = "Cliente";
             txtFilialCodigo.EditValue = Entity.Login.get.Filial.Codigo;
-            // The situations the orders query keeps, in its order; index 1 is the default
-            // situation for order searches (0: all it keeps).
+            // The situations the orders query keeps, in its order; index 1, the open (pending)
+            // orders, is the default situation for order searches.
             cbSituacaoEncomenda.Items.AddRange(new[] { SituacaoEncomendaEnumerator.ENTREGUE.getItemFromEnum(), SituacaoEncomendaEnumerator.SEM_STATUS.getItemFromEnum() });
             cbSituacaoEncomenda.SelectedIndex = 1;
 
