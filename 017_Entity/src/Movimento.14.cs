@@ -514,16 +514,16 @@ namespace Entity
             todos = TODOS,
             [System.ComponentModel.Description("Todos não apagados")]
             NONE = TODOS,
-            [System.ComponentModel.Description("Todos não apagados")]
-            CONSIDERAR_EFETIVADOS_DESEFETIVADOS = TODOS,
+            [System.ComponentModel.Description("Desefetivado")]
+            CONSIDERAR_EFETIVADOS_DESEFETIVADOS = DESEFETIVADOS,
             [System.ComponentModel.Description("Desefetivado")]
             DESEFETIVADO = DESEFETIVADOS,
             [System.ComponentModel.Description("Desefetivado")]
             Desefetivado = DESEFETIVADOS,
             [System.ComponentModel.Description("Desefetivado")]
             desefetivado = DESEFETIVADOS,
-            [System.ComponentModel.Description("Desefetivado")]
-            CONSIDERAR_DESEFETIVADOS = DESEFETIVADOS,
+            [System.ComponentModel.Description("Não efetivado")]
+            CONSIDERAR_DESEFETIVADOS = NAO_EFETIVADOS,
             [System.ComponentModel.Description("Não efetivado")]
             NaoEfetivado = NAO_EFETIVADOS,
             [System.ComponentModel.Description("Não efetivado")]
@@ -532,8 +532,8 @@ namespace Entity
             PENDENTES = NAO_EFETIVADOS,
             [System.ComponentModel.Description("Não efetivado")]
             Ativo = NAO_EFETIVADOS,
-            [System.ComponentModel.Description("Apagado")]
-            Cancelado = Apagado,
+            [System.ComponentModel.Description("Desefetivado")]
+            Cancelado = DESEFETIVADOS,
             [System.ComponentModel.Description("Apagado")]
             CONSIDERAR_SOMENTE_REPROVADOS = Apagado,
             [System.ComponentModel.Description("Efetivado")]
@@ -560,7 +560,7 @@ namespace Entity
             [System.ComponentModel.Description("Todos não apagados")] Operacao = TODOS,
 
             [System.ComponentModel.Description("Apagado")] Apagada = Apagado,
-            [System.ComponentModel.Description("Apagado")] Cancelada = Apagado,
+            [System.ComponentModel.Description("Desefetivado")] Cancelada = DESEFETIVADOS,
             [System.ComponentModel.Description("Todos não apagados")] NAO_TRATADA = TODOS,
             [System.ComponentModel.Description("Todos não apagados")] PORTIPOEPERIODO = TODOS
         } 

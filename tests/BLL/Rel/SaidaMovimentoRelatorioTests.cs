@@ -49,5 +49,35 @@ namespace Tests.BLL.Rel
             Assert.Empty(rel(parametro(new RelMovimentoPorProdutoParameter(MenuReportItem.AgrupadoPorProduto, d.Filial, dia(d.Ontem)))));
             Assert.Empty(rel(parametro(new RelMovimentoPorProdutoResumidoParameter(MenuReportItem.ProdutoResumido, d.Filial, dia(d.Ontem)))));
         }
+
+        /// <summary>
+        /// Today's sales: Venda1 (CAFE 2) posted, Venda2 (BOLO 1, CAFE 1) posted and reversed, a third
+        /// (CAFE 5) saved unposted. Each situation of the window's combo (fillFrom_TIPO_BUSCA_MOVIMENTO)
+        /// lists the same sale in the three report kinds.
+        /// </summary>
+        [Theory]
+        [InlineData(Movimento.TIPO_BUSCA_MOVIMENTO.EFETIVADOS, 0, "CAFE 2")]
+        [InlineData(Movimento.TIPO_BUSCA_MOVIMENTO.DESEFETIVADOS, 1, "BOLO 1 CAFE 1")]
+        [InlineData(Movimento.TIPO_BUSCA_MOVIMENTO.NAO_EFETIVADOS, 2, "CAFE 5")]
+        public void each_situation_lists_the_same_sale_in_the_three_report_kinds(Movimento.TIPO_BUSCA_MOVIMENTO situacao, int venda, string itens)
+        {
+            var d = new VendasPostadas();
+            var pendente = Tests.BLL.Mv.MovimentoDados.movimento(d.Venda, (d.Cafe, 5m, 10m));
+            pendente = global::BLL.MovimentoBLL.saveTransaction(pendente, validarEstoque: false);
+            global::BLL.MovimentoBLL.desefetivarSaidaTransaction(global::BLL.MovimentoBLL.get(d.Venda2.Ide), Tela.Desefetivar_Saida, true);
+            var rel = (Func<object, System.Collections.IList>)VendasPostadas.relatorio<SaidaMovimentoRelatorioUIResult>;
+            T parametro<T>(T p) where T : RelMovimentoParameter
+            {
+                (p.TipoData, p.Efetivacao) = (TipoData.Data, situacao);
+                return p;
+            }
+
+            var porMovimento = rel(parametro(new RelMovimentoPorMovimentoParameter(MenuReportItem.AgrupadoPorMovimento, d.Filial, d.Hoje))).Cast<Movimento>().Select(i => i.Ide);
+            Assert.Equal(new[] { new[] { d.Venda1, d.Venda2, pendente }[venda].Ide }, porMovimento);
+            var porProduto = VendasPostadas.linhas(rel(parametro(new RelMovimentoPorProdutoParameter(MenuReportItem.AgrupadoPorProduto, d.Filial, d.Hoje))), (RelMovimentoPorProduto i) => $"{i.Produto__Nome} {i.Qtde:0}");
+            Assert.Equal(itens, string.Join(" ", porProduto.OrderBy(i => i)));
+            var resumido = VendasPostadas.linhas(rel(parametro(new RelMovimentoPorProdutoResumidoParameter(MenuReportItem.ProdutoResumido, d.Filial, d.Hoje))), (RelMovimentoPorProdutoResumido i) => $"{i.Produto__Nome} {i.Qtde:0}");
+            Assert.Equal(itens, string.Join(" ", resumido.OrderBy(i => i)));
+        }
     }
 }
