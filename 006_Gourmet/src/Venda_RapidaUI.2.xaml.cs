@@ -18,8 +18,8 @@ namespace Gourmet
             // associated-tab record; it stays empty unless this table has no open order.
             selMovMesa_Associada = new Entity.Movimento_Mesa();
 
-            // Items are loaded with the order only in the "load if open" mode; any other
-            // configured mode sets the flag that skips them.
+            // The flag handed on says whether the items are loaded with the order: in every mode
+            // but the manual one (CARREGAR_SE_ESTIVER_ABERTA), whose load button loads them.
             bool naoCarregaProds = Entity.Login.get.Gourmet.ModoCarregamentoItem != Entity.Configs.Gourmet_Config.MODO_CARREGAR_ITENS.CARREGAR_SE_ESTIVER_ABERTA.toInt();
             selObject = BLL.MovimentoBLL.getLastByMesaOnlyIfOpen(mesa, naoCarregaProds);
 

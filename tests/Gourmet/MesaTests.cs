@@ -128,5 +128,39 @@ namespace Tests.Gourmet
             Assert.Equal(new[] { 1m, 1m, 1m }, gravado.ProdutosOnlyEntradaSaida.Where(i => i.Produto__Ide.Equals(loja.Prato.Ide)).Select(i => i.Qtde));
             Assert.Equal(96.50m, gravado.Total_Final);
         }
+
+        /// <summary>
+        /// Each loading mode the Gourmet settings offer (Gourmet_ConfigUI: fillByEnum), chosen: a table
+        /// opened with BOLO × 2 (2 FARINHA each), read as Venda_RapidaUI.carregaTela reads it (in the
+        /// manual mode, then its load button, shown in that mode only) and received: FARINHA 10 -> 6.
+        /// </summary>
+        [Theory]
+        [InlineData(0)]
+        [InlineData(1)]
+        public void each_item_loading_mode_of_the_settings_opens_a_table_whose_receipt_posts_its_stock(int item)
+        {
+            var modos = EnumExtends<Gourmet_Config.MODO_CARREGAR_ITENS>.getRangeItemComboBoxByEnum(false, false);
+            Assert.Equal(new[] { "Automaticamente", "Manualmente" }, modos.Select(i => i.Text));
+            var loja = new GourmetLoja();
+            Login.get.AppVersion = "1.0.0";
+            new global::DAL.FuncionarioDAL().save(Login.get.Garcom);
+            new global::DAL.Cli_ForDAL().save(loja.Cliente);
+            var (farinha, bolo) = loja.fabricado("BOLO", 2);
+            var mesa = loja.mesa();
+            Movimento_MesaBLL.lancaPrimeiroItemTransaction(mesa, bolo, Login.get.Garcom, Login.get.Gourmet.ClientePadraoObj, Login.get.Gourmet.OperacaoPadraoObj,
+                Login.get.Gourmet.TabelaPadraoObj, 2, 1, new Movimento_Mesa(), 0, new Cli_For_Contato(), !Login.get.Gourmet.ProdSemEstoque, 0, selVendedor2: Login.get.Vendedor2);
+            Login.get.Gourmet.ModoCarregamentoItem = int.Parse(modos[item].Value);
+
+            var lido = MovimentoBLL.getLastByMesaOnlyIfOpen(mesa, Login.get.Gourmet.ModoCarregamentoItem != Gourmet_Config.MODO_CARREGAR_ITENS.CARREGAR_SE_ESTIVER_ABERTA.toInt());
+            if (Login.get.Gourmet.ModoCarregamentoItem.Equals(2))
+            {
+                lido.Items_Carregados = true;
+                MovimentoBLL.loadProdutosToGourmet(lido);
+            }
+            lido.Operacao.Estoque = true;
+            loja.receber(lido);
+
+            Assert.Equal(6m, Estoque_AtualBLL.get(Login.get.Filial.Codigo, farinha).Qtde);
+        }
     }
 }

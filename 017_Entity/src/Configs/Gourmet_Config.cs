@@ -32,7 +32,8 @@ namespace Entity.Configs
             [Description("Manualmente")]
             MANUAL,
             // The names the Gourmet's callers use
-            CARREGAR_SE_ESTIVER_ABERTA = 3
+            [Description("Manualmente")]
+            CARREGAR_SE_ESTIVER_ABERTA = MANUAL
         }
         public int FilialPadrao { get; set; }
         /// <summary>
