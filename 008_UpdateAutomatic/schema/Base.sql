@@ -2445,6 +2445,7 @@ CREATE TABLE [dbo].[Movimento_OS] (
 
 CREATE TABLE [dbo].[Movimento_Produto] (
     [Ide] UNIQUEIDENTIFIER NOT NULL PRIMARY KEY,
+    [Id] INT IDENTITY(1,1) NOT NULL,
     [Tipo] VARCHAR(2) NOT NULL,
     [Filial__Codigo] INT NULL,
     [Sequencia] INT NULL,

@@ -91,6 +91,34 @@ namespace Tests.BLL.Int
         }
 
         /// <summary>
+        /// Issue 83 item 1: a Gourmet table of this branch's bridge (a dish and a drink) posted
+        /// here; the line sync (MovimentoProdutoSyncWebBLL, nothing to download) reads its lines
+        /// changed in the range and posts them both to the cloud.
+        /// </summary>
+        [Fact]
+        public void the_lines_posted_here_are_read_and_posted_to_the_cloud()
+        {
+            var loja = new GourmetLoja();
+            Login.get.AppVersion = "1.0.0";
+            Login.get.TokenBridge = Guid.NewGuid();
+            var mov = loja.abrirMesa(loja.mesa(), 1, 1, 1);
+            loja.receber(mov);
+
+            using (var nuvem = new LocalHttpServer((200, "[]"), (200, "{\"error\":false}")))
+            {
+                Login.get.Bridge = new Bridge_Config();
+                Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia = nuvem.Url + "/api";
+                Login.get.Bridge.BridgeConfigGalnoVia.PrivateTokenBridgeGalnoVia = Login.get.TokenBridge;
+                GalnoViaBLL.DateRangeToSync = new DateRangeVr(DateTime.Now.AddHours(-1), DateTime.Now.AddHours(1));
+                GalnoViaBLL.errorHistory = string.Empty;
+
+                new MovimentoProdutoSyncWebBLL().sync();
+
+                Assert.Equal(mov.ProdutosOnlyEntradaSaida.Select(i => i.Ide).OrderBy(i => i), JArray.Parse(nuvem.Requests[1].Body).Select(i => (Guid)i["ide"]).OrderBy(i => i));
+            }
+        }
+
+        /// <summary>
         /// A line posted at another branch, as the stock sync hands it on (MovimentoProdutoSyncWebBLL
         /// saveLastModified), moves this branch's stock once; reversed there after it was synced,
         /// it moves it back: a purchase line of 10 +10 then -10, a sale line of 3 -3 then +3.
