@@ -329,14 +329,16 @@ namespace BLL
 
         /// <summary>
         /// Saves a movement received through the Bridge/web sync with the items whose stock
-        /// marks arrived with it; their stock is applied here (once) before they are written.
+        /// marks arrived with it; their stock is applied here (once) before they are written, as
+        /// the item sync applies it (the items are its page, where a part finds its main line).
         /// </summary>
         public static Movimento saveToBridge(Movimento movimento, List<Movimento_Produto> itens, bool validarLiberacao, bool fromServerBridge, bool saveProdutos)
         {
             saveCabecalho(movimento, default(LIBERAR_MOVIMENTO), validarLiberacao, fromServerBridge, false);
+            var pagina = itens.Select(i => new ApiGalnoVia.ViewModel.MovimentoProdutoWebViewModel { Ide = i.Ide, Tipo = i.Tipo, Qtde = i.Qtde, Produto__Ide = i.Produto__Ide, Relacionado__Ide = i.Relacionado__Ide }).ToList();
             foreach (var item in itens)
             {
-                Estoque_AtualBLL.inventoryAdjustmentForWeb(item);
+                Movimento_ProdutoBLL.ajusteEstoqueProdutoForWeb(item, pagina);
                 Movimento_ProdutoBLL.save(item, false, validarLiberacao, fromServerBridge, autoSave: false);
             }
             if (saveProdutos)

@@ -145,11 +145,12 @@ namespace Tests.BLL.Int
         /// A Gourmet table posted at its branch, synced here as MovimentoProdutoSyncWebBLL does it:
         /// its lines as saved there, mapped up as the upload posts them and listed back as the
         /// page, each mapped (onto this database's copy once it holds one), adjusted with its page
-        /// (saveLastModified) and saved; its reversal there (after the sync's marks went back)
-        /// synced the same way. Returns this branch's stock of the products after the posting
-        /// and after the reversal.
+        /// (saveLastModified) and saved; or, by the header sync, its header with the lines whose
+        /// marks are still to be applied here (MovimentoSyncWebBLL.saveLastModified). Its reversal
+        /// there (after the sync's marks went back) synced the same way. Returns this branch's
+        /// stock of the products after the posting and after the reversal.
         /// </summary>
-        static decimal[] postadaEEstornadaNaFilialESincronizada(GourmetLoja loja, Movimento mov, params Produto[] produtos)
+        static decimal[] postadaEEstornadaNaFilialESincronizada(GourmetLoja loja, Movimento mov, bool cabecalho, params Produto[] produtos)
         {
             loja.receber(mov);
             // This branch's stock before the sync (the posting above was the other branch's).
@@ -159,16 +160,27 @@ namespace Tests.BLL.Int
             var linhas = Movimento_ProdutoBLL.listMovimentoProdutoByIdes(ides);
             for (int vez = 0; vez < 2; vez++)
             {
-                var pagina = JsonConvert.DeserializeObject<List<MovimentoProdutoWebViewModel>>(JsonConvert.SerializeObject(BaseGalnoViaMapper.mappers.Map<List<MovimentoProdutoWebInputModel>>(linhas)));
-                var locais = vez == 0 ? new List<Movimento_Produto>() : Movimento_ProdutoBLL.listMovimentoProdutoByIdes(ides);
-                linhas = pagina.Select(web => BaseGalnoViaMapper.mappers.Map(web, locais.FirstOrDefault(i => i.Ide.Equals(web.Ide)))).ToList();
-                foreach (var linha in linhas)
+                if (cabecalho)
                 {
-                    Movimento_ProdutoBLL.ajusteEstoqueProdutoForWeb(linha, pagina);
-                    new Movimento_ProdutoDAL().saveLastModified(linha);
+                    var local = MovimentoBLL.get(mov.Ide);
+                    var pendentes = local.Produtos.Where(i => (i.Efetivado_Estoque && !i.Efetivado_Estoque_Bridge) || (i.Desefetivado_Estoque && !i.Desefetivado_Estoque_Bridge)).Select(i => i.Ide).ToList();
+                    MovimentoBLL.saveToBridge(local, Movimento_ProdutoBLL.listMovimentoProdutoByIdesForBridge(pendentes), false, true, false);
+                }
+                else
+                {
+                    var pagina = JsonConvert.DeserializeObject<List<MovimentoProdutoWebViewModel>>(JsonConvert.SerializeObject(BaseGalnoViaMapper.mappers.Map<List<MovimentoProdutoWebInputModel>>(linhas)));
+                    var locais = vez == 0 ? new List<Movimento_Produto>() : Movimento_ProdutoBLL.listMovimentoProdutoByIdes(ides);
+                    linhas = pagina.Select(web => BaseGalnoViaMapper.mappers.Map(web, locais.FirstOrDefault(i => i.Ide.Equals(web.Ide)))).ToList();
+                    foreach (var linha in linhas)
+                    {
+                        Movimento_ProdutoBLL.ajusteEstoqueProdutoForWeb(linha, pagina);
+                        new Movimento_ProdutoDAL().saveLastModified(linha);
+                    }
                 }
                 estoques.AddRange(produtos.Select(p => Estoque_AtualBLL.get(Login.get.Filial.Codigo, p).Qtde));
+                if (cabecalho) linhas = Movimento_ProdutoBLL.listMovimentoProdutoByIdes(ides);
                 linhas.ForEach(i => Movimento_ProdutoBLL.setaDadosDeEfetivacao(i, false, false));
+                if (cabecalho) linhas.ForEach(i => Movimento_ProdutoBLL.save(i, false));
             }
             return estoques.ToArray();
         }
@@ -177,8 +189,10 @@ namespace Tests.BLL.Int
         /// Issue 78 item 4: a manufactured line synced takes its composition's inputs as the
         /// posting does (BOLO x 2 of 2 FARINHA per unit: 10 -> 6) and its reversal gives them back.
         /// </summary>
-        [Fact]
-        public void a_manufactured_line_synced_takes_its_inputs_and_its_reversal_gives_them_back()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void a_manufactured_line_synced_takes_its_inputs_and_its_reversal_gives_them_back(bool cabecalho)
         {
             var loja = new GourmetLoja();
             Login.get.AppVersion = "1.0.0";
@@ -187,7 +201,7 @@ namespace Tests.BLL.Int
             var mov = loja.abrirMesa(loja.mesa(), 1, 1, 1);
             Movimento_MesaBLL.lancaDemaisItens(mov, bolo, Login.get.Garcom, Login.get.Gourmet.TabelaPadraoObj, 2, 0, 0, vendedor2: Login.get.Vendedor2);
 
-            Assert.Equal(new[] { 6m, 10m }, postadaEEstornadaNaFilialESincronizada(loja, mov, farinha));
+            Assert.Equal(new[] { 6m, 10m }, postadaEEstornadaNaFilialESincronizada(loja, mov, cabecalho, farinha));
         }
 
         /// <summary>
@@ -195,8 +209,10 @@ namespace Tests.BLL.Int
         /// them: a Gourmet table of KIT LANCHE x 2 takes 2 PAO and 2 QUEIJO, its reversal gives
         /// them back.
         /// </summary>
-        [Fact]
-        public void a_kits_parts_synced_go_out_for_each_kit_and_their_reversal_gives_them_back()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void a_kits_parts_synced_go_out_for_each_kit_and_their_reversal_gives_them_back(bool cabecalho)
         {
             var loja = new GourmetLoja();
             Login.get.AppVersion = "1.0.0";
@@ -205,7 +221,7 @@ namespace Tests.BLL.Int
             var kit = loja.kit("KIT LANCHE", partes);
             var mov = loja.mesaDeKits(kit, 2, partes);
 
-            Assert.Equal(new[] { 8m, 8m, 10m, 10m }, postadaEEstornadaNaFilialESincronizada(loja, mov, partes));
+            Assert.Equal(new[] { 8m, 8m, 10m, 10m }, postadaEEstornadaNaFilialESincronizada(loja, mov, cabecalho, partes));
         }
     }
 }
