@@ -330,7 +330,8 @@ namespace BLL
         /// <summary>
         /// Saves a movement received through the Bridge/web sync with the items whose stock
         /// marks arrived with it; their stock is applied here (once) before they are written, as
-        /// the item sync applies it (the items are its page, where a part finds its main line).
+        /// the item sync applies it (the items are its page, where a part finds its main line and a
+        /// manufactured line its input lines).
         /// </summary>
         public static Movimento saveToBridge(Movimento movimento, List<Movimento_Produto> itens, bool validarLiberacao, bool fromServerBridge, bool saveProdutos)
         {

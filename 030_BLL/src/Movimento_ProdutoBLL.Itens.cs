@@ -901,10 +901,12 @@ namespace BLL
         /// Applies to the stock an item received from the web (posted or reversed there and not
         /// yet here); the page it came in is what holds its product (the web item names it by
         /// code and ide only). A manufactured item takes its product's composition here, as the
-        /// web item carries none.
+        /// web item carries none, with the inputs of its input lines (kind I, on the page) when it
+        /// was changed at the sale; an input line moves nothing of its own, as at the posting.
         /// </summary>
         public static void ajusteEstoqueProdutoForWeb(Movimento_Produto registro, List<MovimentoProdutoWebViewModel> pagina)
         {
+            if (registro.isIndustria()) return;
             if (registro.Produto.Nome.isEmpty())
             {
                 var web = pagina?.FirstOrDefault(i => i.Ide.Equals(registro.Ide));
@@ -917,6 +919,8 @@ namespace BLL
                 }
             }
             if (registro.Produto.Fabricado) registro.Composicao = ProdutoComposicaoBLL.getByProdutoToLight(registro.Produto.Ide);
+            var insumos = pagina?.Where(i => i.Relacionado__Ide.Equals(registro.Ide) && i.Tipo.Equals(Movimento_Produto.TIPO.INDUSTRIA.toStringDescription())).ToList();
+            if (registro.Produto.Fabricado && insumos?.Any() == true) registro.Composicao.Insumos = insumos.Select(i => new ProdutoInsumo { Produto = ProdutoBLL.get(i.Produto__Ide), Qtde = i.Qtde }).ToList();
             // A kit, combination or add-on part is one per unit of its main line (on the page) and
             // moves as that line does, times its quantity, as the posting moves it.
             var principal = registro.isCombinadoOuKit() || registro.isAdicional() ? pagina?.FirstOrDefault(i => i.Ide.Equals(registro.Relacionado__Ide)) : null;

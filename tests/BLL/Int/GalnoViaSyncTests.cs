@@ -142,7 +142,8 @@ namespace Tests.BLL.Int
         }
 
         /// <summary>
-        /// A Gourmet table posted at its branch, synced here as MovimentoProdutoSyncWebBLL does it:
+        /// A sale posted at its branch (a Gourmet table received, a PDV sale closed), synced here
+        /// as MovimentoProdutoSyncWebBLL does it:
         /// its lines as saved there, mapped up as the upload posts them and listed back as the
         /// page, each mapped (onto this database's copy once it holds one), adjusted with its page
         /// (saveLastModified) and saved; or, by the header sync, its header with the lines whose
@@ -150,9 +151,10 @@ namespace Tests.BLL.Int
         /// there (after the sync's marks went back) synced the same way. Returns this branch's
         /// stock of the products after the posting and after the reversal.
         /// </summary>
-        static decimal[] postadaEEstornadaNaFilialESincronizada(GourmetLoja loja, Movimento mov, bool cabecalho, params Produto[] produtos)
+        internal static decimal[] postadaEEstornadaNaFilialESincronizada(Action postar, Movimento mov, bool cabecalho, params Produto[] produtos)
         {
-            loja.receber(mov);
+            BaseGalnoViaMapper.Initialize();
+            postar();
             // This branch's stock before the sync (the posting above was the other branch's).
             foreach (var p in produtos) GourmetLoja.estocar(p, 10);
             var estoques = new List<decimal>();
@@ -201,7 +203,7 @@ namespace Tests.BLL.Int
             var mov = loja.abrirMesa(loja.mesa(), 1, 1, 1);
             Movimento_MesaBLL.lancaDemaisItens(mov, bolo, Login.get.Garcom, Login.get.Gourmet.TabelaPadraoObj, 2, 0, 0, vendedor2: Login.get.Vendedor2);
 
-            Assert.Equal(new[] { 6m, 10m }, postadaEEstornadaNaFilialESincronizada(loja, mov, cabecalho, farinha));
+            Assert.Equal(new[] { 6m, 10m }, postadaEEstornadaNaFilialESincronizada(() => loja.receber(mov), mov, cabecalho, farinha));
         }
 
         /// <summary>
@@ -221,7 +223,7 @@ namespace Tests.BLL.Int
             var kit = loja.kit("KIT LANCHE", partes);
             var mov = loja.mesaDeKits(kit, 2, partes);
 
-            Assert.Equal(new[] { 8m, 8m, 10m, 10m }, postadaEEstornadaNaFilialESincronizada(loja, mov, cabecalho, partes));
+            Assert.Equal(new[] { 8m, 8m, 10m, 10m }, postadaEEstornadaNaFilialESincronizada(() => loja.receber(mov), mov, cabecalho, partes));
         }
     }
 }
