@@ -115,19 +115,24 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
-        /// FARINHA with 10 in stock and a manufactured product of farinha FARINHA per unit (kind 0,
-        /// "multiplicando", as ComposicaoUI.saveForm stores it); with farinha 0, no composition.
+        /// FARINHA with 10 in stock and a manufactured product of farinha FARINHA per unit (compor);
+        /// with farinha 0, no composition.
         /// </summary>
         public (Produto farinha, Produto fabricado) fabricado(string nome, decimal farinha)
         {
             var insumo = produto("FARINHA", 1.00m);
             estocar(insumo, 10);
             var fabricado = produto(nome, 4.00m, fabricado: true);
-            if (farinha == 0) return (insumo, fabricado);
-            var composicao = new ProdutoComposicao { Produto = fabricado, Tipo = ProdutoComposicao.TIPO.FABRICACAO.toInt(), TipoBaixaComposicao = ProdutoComposicao.TIPO_BAIXA.MULTIPLICA_QUANTIDADE.toInt() };
-            composicao.AddInsumo(new ProdutoInsumo { Produto = insumo, Qtde = farinha, Linha = 1, Tipo = ProdutoInsumo.TIPO.INSUMO.toInt() });
-            ProdutoComposicaoBLL.saveTransaction(composicao);
+            if (farinha != 0) compor(fabricado, insumo, farinha);
             return (insumo, fabricado);
+        }
+
+        /// <summary>The manufactured product's composition of qtde insumo per unit (kind 0, "multiplicando", as ComposicaoUI.saveForm stores it).</summary>
+        public static void compor(Produto fabricado, Produto insumo, decimal qtde)
+        {
+            var composicao = new ProdutoComposicao { Produto = fabricado, Tipo = ProdutoComposicao.TIPO.FABRICACAO.toInt(), TipoBaixaComposicao = ProdutoComposicao.TIPO_BAIXA.MULTIPLICA_QUANTIDADE.toInt() };
+            composicao.AddInsumo(new ProdutoInsumo { Produto = insumo, Qtde = qtde, Linha = 1, Tipo = ProdutoInsumo.TIPO.INSUMO.toInt() });
+            ProdutoComposicaoBLL.saveTransaction(composicao);
         }
 
         /// <summary>The table received at the Gourmet (RecebimentoUI: payment, then its conclusion).</summary>

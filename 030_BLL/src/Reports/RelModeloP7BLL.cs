@@ -86,9 +86,10 @@ namespace BLL
         /// times its own; a kit or combination moves nothing of its own; a manufactured item moves
         /// the inputs of its composition (times the quantity for MULTIPLICA_QUANTIDADE, else once
         /// per line), or itself when its stock moves through production orders. A line moves the
-        /// stock of its FilialEfetivaEstoque when it names one, else its movement's branch; a line
-        /// posted by the day and reversed after it moved its quantities back after it. Lines not
-        /// deleted.
+        /// stock of its FilialEfetivaEstoque when it names one, else its movement's branch; a
+        /// manufactured item's inputs go out at its movement's branch, the one logged in at the
+        /// posting (ajustarEstoqueInsumosByComposicao). A line posted by the day and reversed
+        /// after it moved its quantities back after it. Lines not deleted.
         /// </summary>
         private static Dictionary<Guid, (decimal entradas, decimal saidas)> movimentacaoPosterior(int filial, DateTime data)
         {
@@ -111,24 +112,25 @@ namespace BLL
             var partes = new[] { Movimento_Produto.TIPO.ADICIONAL, Movimento_Produto.TIPO.COMBINADO, Movimento_Produto.TIPO.KIT }.Select(t => t.toStringDescription()).ToList();
             // Each entry or exit line, and each part with its main line (a part's own branch may be none).
             var movidas = linhas.Select(i => (linha: i, pai: partes.Contains(i.Tipo) && i.isAdicionalTipoComOuComSem() && principais.TryGetValue(i.Relacionado__Ide, out var pai) ? pai : null))
-                                .Where(m => (m.pai != null || principais.ContainsKey(m.linha.Ide)) && (m.linha.FilialEfetivaEstoque.isNotZero() ? m.linha.FilialEfetivaEstoque : (m.pai ?? m.linha).Filial__Codigo) == filial)
+                                .Where(m => m.pai != null || principais.ContainsKey(m.linha.Ide))
                                 .ToList();
             var produtos = ProdutoBLL.listProdutosByIde(movidas.Select(m => m.linha.Produto__Ide).Distinct().ToList()).ToDictionary(p => p.Ide);
             var composicoes = produtos.Values.Where(p => p.Fabricado).ToDictionary(p => p.Ide, p => ProdutoComposicaoBLL.getByProdutoToLight(p.Ide));
-            var movimentos = new List<(Guid produto, decimal qtde)>();
+            var movimentos = new List<(Guid produto, decimal qtde, int filial)>();
             foreach (var (linha, pai) in movidas.Where(m => produtos.ContainsKey(m.linha.Produto__Ide)))
             {
+                int filialMovimento = (pai ?? linha).Filial__Codigo;
                 // Posted after the day: its direction; reversed after the day, posted by it: the other.
                 decimal fator = (linha.Efetivado_Estoque ? (linha.Efetivado_Estoque_Data > fim ? 1 : 0) : (linha.Desefetivado_Estoque && linha.Efetivado_Estoque_Data <= fim ? -1 : 0)) * ((pai ?? linha).isEntrada() ? 1 : -1);
                 var produto = produtos[linha.Produto__Ide];
                 var qtde = linha.Qtde * (pai?.Qtde ?? 1) * fator;
                 if (composicoes.TryGetValue(produto.Ide, out var composicao) && !composicao.BaixarEstoque)
                     movimentos.AddRange(composicao.Insumos.Where(s => s.Status.isNotApagado())
-                                                  .Select(s => (s.Produto.Ide, s.Qtde * (composicao.TipoBaixaComposicao == ProdutoComposicao.TIPO_BAIXA.MULTIPLICA_QUANTIDADE.toInt() ? qtde : fator))));
+                                                  .Select(s => (s.Produto.Ide, s.Qtde * (composicao.TipoBaixaComposicao == ProdutoComposicao.TIPO_BAIXA.MULTIPLICA_QUANTIDADE.toInt() ? qtde : fator), filialMovimento)));
                 else if (produto.Fabricado || !produto.UtilizaKit && !produto.Combinado)
-                    movimentos.Add((produto.Ide, qtde));
+                    movimentos.Add((produto.Ide, qtde, linha.FilialEfetivaEstoque.isNotZero() ? linha.FilialEfetivaEstoque : filialMovimento));
             }
-            return movimentos.GroupBy(m => m.produto).ToDictionary(g => g.Key, g => (g.Where(m => m.qtde > 0).Sum(m => m.qtde), -g.Where(m => m.qtde < 0).Sum(m => m.qtde)));
+            return movimentos.Where(m => m.filial == filial).GroupBy(m => m.produto).ToDictionary(g => g.Key, g => (g.Where(m => m.qtde > 0).Sum(m => m.qtde), -g.Where(m => m.qtde < 0).Sum(m => m.qtde)));
         }
     }
 }

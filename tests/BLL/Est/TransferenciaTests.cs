@@ -18,9 +18,9 @@ namespace Tests.BLL.Est
     [Collection("ArqID.txt")]
     public class TransferenciaTests
     {
-        static Produto produto(string nome)
+        internal static Produto produto(string nome, bool fabricado = false)
         {
-            var p = Tests.BLL.Mv.MovimentoDados.produto(nome);
+            var p = Tests.BLL.Mv.MovimentoDados.produto(nome, fabricado);
             p.ClasseImposto = new ClasseImposto { Ide = Guid.NewGuid(), Codigo = Tests.BLL.Mv.MovimentoDados.codigo(), Nome = "TRIBUTADO" };
             new ClasseImpostoDAL().save(p.ClasseImposto);
             new ProdutoDAL().save(p);
@@ -34,7 +34,7 @@ namespace Tests.BLL.Est
             (Estoque_AtualBLL.get(filial, cafe).Qtde, Estoque_AtualBLL.get(filial, acucar).Qtde);
 
         /// <summary>Branches 1 and 2 of the register, logged in at 1; the user, as the list joins the transfer to it.</summary>
-        static void entrar()
+        internal static void entrar()
         {
             Tests.BLL.Core.CoreLogin.entrar(superusuario: true, filial: 1);
             Login.get.Machine_Name = Environment.MachineName;
@@ -96,29 +96,35 @@ namespace Tests.BLL.Est
         }
 
         /// <summary>The stock report's Modelo P7 for yesterday (EstoqueRelUI.callModeloP7: every tax class, zero stocks shown).</summary>
-        static decimal p7(int filial, Produto produto) => RelModeloP7BLL.list(new global::Entity.Parameters.Reports.Estoque.RelModeloP7Parameter(FilialBLL.get(filial), DateTime.Today.AddDays(-1),
+        internal static decimal p7(int filial, Produto produto) => RelModeloP7BLL.list(new global::Entity.Parameters.Reports.Estoque.RelModeloP7Parameter(FilialBLL.get(filial), DateTime.Today.AddDays(-1),
             new TabelaPreco(), ClasseImpostoBLL.listAll(false), false, true, 0, false)).Single(i => i.Produto.Ide == produto.Ide).Qtde;
 
         /// <summary>
         /// 10 at each branch, 4 sold today at branch 1 from branch 2's stock (SaidaUI_Itens with
-        /// the branch chosen for the stock, posted): P7 for yesterday gives 10 at each.
+        /// the branch chosen for the stock, posted): P7 for yesterday gives 10 at each. Issue 83
+        /// item 4: so for BOLO x 2 (2 REGUA each) sold so, whose inputs the posting takes at the
+        /// branch logged in (REGUA 6 / 10).
         /// </summary>
-        [Fact]
-        public void the_p7_book_for_yesterday_shows_each_branch_stock_before_a_sale_from_the_other_branch()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void the_p7_book_for_yesterday_shows_each_branch_stock_before_a_sale_from_the_other_branch(bool fabricado)
         {
             entrar();
             var regua = produto("REGUA");
             var atual = Estoque_AtualBLL.get(2, regua);
             atual.Qtde = 10m;
             Estoque_AtualBLL.save(atual);
+            var vendido = fabricado ? Tests.BLL.Mv.MovimentoDados.produto("BOLO", fabricado: true) : regua;
+            if (fabricado) Tests.Gourmet.GourmetLoja.compor(vendido, regua, 2);
             var operacao = Tests.BLL.Mv.MovimentoDados.operacao("VENDA", "S", Operacao.TIPO.VENDA);
             operacao.Estoque = true;
             var venda = Tests.BLL.Mv.MovimentoDados.movimento(operacao);
-            MovimentoBLL.addItemForSaida(venda, regua, venda.Vendedor, 4m, venda.TabelaPreco, global::Entity.Configs.Saida_Config.TIPO_LANCA_ITEM.INCLUIR_NOVO.toStringDescription(),
+            MovimentoBLL.addItemForSaida(venda, ProdutoBLL.getAllCodigoForMovimento(vendido.Codigo), venda.Vendedor, fabricado ? 2m : 4m, venda.TabelaPreco, global::Entity.Configs.Saida_Config.TIPO_LANCA_ITEM.INCLUIR_NOVO.toStringDescription(),
                 valorCampanha: 5m, filialCodigoEstoque: 2);
             MovimentoBLL.efetivarSaidaTransaction(MovimentoBLL.saveTransaction(venda, validarEstoque: false), Movimento_Financeiro.TIPO.TROCO, false);
 
-            Assert.Equal((10m, 6m), (Estoque_AtualBLL.get(1, regua).Qtde, Estoque_AtualBLL.get(2, regua).Qtde));
+            Assert.Equal(fabricado ? (6m, 10m) : (10m, 6m), (Estoque_AtualBLL.get(1, regua).Qtde, Estoque_AtualBLL.get(2, regua).Qtde));
             Assert.Equal((10m, 10m), (p7(1, regua), p7(2, regua)));
         }
 

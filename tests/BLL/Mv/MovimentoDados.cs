@@ -22,9 +22,9 @@ namespace Tests.BLL.Mv
             return o;
         }
 
-        public static Produto produto(string nome)
+        public static Produto produto(string nome, bool fabricado = false)
         {
-            var p = new Produto { Ide = Guid.NewGuid(), Codigo = codigo().ToString(), Nome = nome, NCM = "96081000", Controlar_Estoque = true, Tipo = Produto.TIPO.NORMAL.toStringDescription() };
+            var p = new Produto { Ide = Guid.NewGuid(), Codigo = codigo().ToString(), Nome = nome, NCM = "96081000", Controlar_Estoque = true, Tipo = Produto.TIPO.NORMAL.toStringDescription(), Fabricado = fabricado };
             new ProdutoDAL().save(p);
             return p;
         }
