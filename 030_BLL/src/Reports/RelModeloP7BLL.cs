@@ -22,10 +22,11 @@ namespace BLL
         /// <summary>
         /// The stock on the date: the branch's current stock (its grades added together) less what
         /// the postings after that day brought in plus what they took out, as the posting moves it
-        /// (a kit's or combination's parts, a manufactured item's inputs), a posting reversed after
-        /// it counted the other way. Inactive products are left out when asked; negative and zero
-        /// stocks only when asked; products only of the chosen tax classes when any. The unit value
-        /// is the product's price in the report's table. Ordered by quantity, code or name.
+        /// (a kit's or combination's parts, a manufactured item's inputs, a production order's
+        /// product and inputs), a posting reversed after it counted the other way. Inactive
+        /// products are left out when asked; negative and zero stocks only when asked; products
+        /// only of the chosen tax classes when any. The unit value is the product's price in the
+        /// report's table. Ordered by quantity, code or name.
         /// </summary>
         public static List<RelModeloP7> list(RelModeloP7Parameter parameter)
         {
@@ -85,17 +86,19 @@ namespace BLL
         /// its product, and its kit, combination and add-on parts ("com") theirs by their quantity
         /// times its own; a kit or combination moves nothing of its own; a manufactured item moves
         /// the inputs of its composition (times the quantity for MULTIPLICA_QUANTIDADE, else once
-        /// per line), or itself when its stock moves through production orders. A line moves the
-        /// stock of its FilialEfetivaEstoque when it names one, else its movement's branch; a
-        /// manufactured item's inputs go out at its movement's branch, the one logged in at the
-        /// posting (ajustarEstoqueInsumosByComposicao). A line posted by the day and reversed
-        /// after it moved its quantities back after it. Lines not deleted.
+        /// per line), or itself when its stock moves through production orders; a production
+        /// order's line (kind P, ProducaoBLL.efetivarTransaction: the product in, its inputs out)
+        /// moves its product by its quantity. A line moves the stock of its FilialEfetivaEstoque when it names one, else
+        /// its movement's branch (a production order's line names none); a manufactured item's
+        /// inputs go out at its movement's branch, the one logged in at the posting
+        /// (ajustarEstoqueInsumosByComposicao). A line posted by the day and reversed after it
+        /// moved its quantities back after it. Lines not deleted.
         /// </summary>
         private static Dictionary<Guid, (decimal entradas, decimal saidas)> movimentacaoPosterior(int filial, DateTime data)
         {
             var fim = data.endOfDay();
             var db = new Movimento_ProdutoDAL();
-            db.where = "(" + SqlFilter.equal(() => db.tbl.Filial__Codigo) + " OR " + SqlFilter.equal(() => db.tbl.FilialEfetivaEstoque) + " OR " + SqlFilter.notEqual(() => db.tbl.Relacionado__Ide) + ") AND (" +
+            db.where = "(" + SqlFilter.equal(() => db.tbl.Filial__Codigo) + " OR " + SqlFilter.equal(() => db.tbl.FilialEfetivaEstoque) + " OR " + SqlFilter.notEqual(() => db.tbl.Relacionado__Ide) + " OR " + SqlFilter.equal(() => db.tbl.Tipo) + ") AND (" +
                        SqlFilter.greater(() => db.tbl.Efetivado_Estoque_Data) + " OR " + SqlFilter.greater(() => db.tbl.Desefetivado_Estoque_Data) + ") AND " +
                        SqlFilter.notEqual(() => db.tbl.Status);
             db.param = new List<SqlParameter>
@@ -103,6 +106,7 @@ namespace BLL
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Filial__Codigo), SqlDbType.Int, filial),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.FilialEfetivaEstoque), SqlDbType.Int, filial),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Relacionado__Ide), SqlDbType.UniqueIdentifier, Guid.Empty),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo), SqlDbType.VarChar, Movimento.TIPO_MOVIMENTO.Producao.toStringDescription()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Efetivado_Estoque_Data), SqlDbType.DateTime, fim),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Desefetivado_Estoque_Data), SqlDbType.DateTime, fim),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Apagado.toInt())
@@ -110,24 +114,26 @@ namespace BLL
             var linhas = db.list();
             var principais = linhas.Where(i => i.isEntrada() || i.isSaida()).ToDictionary(i => i.Ide);
             var partes = new[] { Movimento_Produto.TIPO.ADICIONAL, Movimento_Produto.TIPO.COMBINADO, Movimento_Produto.TIPO.KIT }.Select(t => t.toStringDescription()).ToList();
-            // Each entry or exit line, and each part with its main line (a part's own branch may be none).
+            var producoes = MovimentoBLL.listMovimentoByIdes(linhas.Where(i => i.Tipo.Equals(Movimento.TIPO_MOVIMENTO.Producao.toStringDescription())).Select(i => i.Movimento__Ide).Distinct().ToList()).ToDictionary(m => m.Ide, m => m.Filial__Codigo);
+            // Each entry or exit line, each part with its main line (a part's own branch may be none), each production order's line.
             var movidas = linhas.Select(i => (linha: i, pai: partes.Contains(i.Tipo) && i.isAdicionalTipoComOuComSem() && principais.TryGetValue(i.Relacionado__Ide, out var pai) ? pai : null))
-                                .Where(m => m.pai != null || principais.ContainsKey(m.linha.Ide))
+                                .Where(m => m.pai != null || principais.ContainsKey(m.linha.Ide) || producoes.ContainsKey(m.linha.Movimento__Ide))
                                 .ToList();
             var produtos = ProdutoBLL.listProdutosByIde(movidas.Select(m => m.linha.Produto__Ide).Distinct().ToList()).ToDictionary(p => p.Ide);
             var composicoes = produtos.Values.Where(p => p.Fabricado).ToDictionary(p => p.Ide, p => ProdutoComposicaoBLL.getByProdutoToLight(p.Ide));
             var movimentos = new List<(Guid produto, decimal qtde, int filial)>();
             foreach (var (linha, pai) in movidas.Where(m => produtos.ContainsKey(m.linha.Produto__Ide)))
             {
-                int filialMovimento = (pai ?? linha).Filial__Codigo;
-                // Posted after the day: its direction; reversed after the day, posted by it: the other.
-                decimal fator = (linha.Efetivado_Estoque ? (linha.Efetivado_Estoque_Data > fim ? 1 : 0) : (linha.Desefetivado_Estoque && linha.Efetivado_Estoque_Data <= fim ? -1 : 0)) * ((pai ?? linha).isEntrada() ? 1 : -1);
+                bool producao = producoes.TryGetValue(linha.Movimento__Ide, out int filialMovimento);
+                if (!producao) filialMovimento = (pai ?? linha).Filial__Codigo;
+                // Posted after the day: its direction (a production order's line: its quantity's sign); reversed after the day, posted by it: the other.
+                decimal fator = (linha.Efetivado_Estoque ? (linha.Efetivado_Estoque_Data > fim ? 1 : 0) : (linha.Desefetivado_Estoque && linha.Efetivado_Estoque_Data <= fim ? -1 : 0)) * ((pai ?? linha).isEntrada() || producao ? 1 : -1);
                 var produto = produtos[linha.Produto__Ide];
                 var qtde = linha.Qtde * (pai?.Qtde ?? 1) * fator;
-                if (composicoes.TryGetValue(produto.Ide, out var composicao) && !composicao.BaixarEstoque)
+                if (!producao && composicoes.TryGetValue(produto.Ide, out var composicao) && !composicao.BaixarEstoque)
                     movimentos.AddRange(composicao.Insumos.Where(s => s.Status.isNotApagado())
                                                   .Select(s => (s.Produto.Ide, s.Qtde * (composicao.TipoBaixaComposicao == ProdutoComposicao.TIPO_BAIXA.MULTIPLICA_QUANTIDADE.toInt() ? qtde : fator), filialMovimento)));
-                else if (produto.Fabricado || !produto.UtilizaKit && !produto.Combinado)
+                else if (producao || produto.Fabricado || !produto.UtilizaKit && !produto.Combinado)
                     movimentos.Add((produto.Ide, qtde, linha.FilialEfetivaEstoque.isNotZero() ? linha.FilialEfetivaEstoque : filialMovimento));
             }
             return movimentos.Where(m => m.filial == filial).GroupBy(m => m.produto).ToDictionary(g => g.Key, g => (g.Where(m => m.qtde > 0).Sum(m => m.qtde), -g.Where(m => m.qtde < 0).Sum(m => m.qtde)));

@@ -24,6 +24,27 @@ namespace Tests.BLL.Est
 
         static decimal estoque(Produto p) => Estoque_AtualBLL.get(Login.get.Filial.Codigo, p).Qtde;
 
+        /// <summary>The order of qtde of the product from its inputs: addInsumo for each input, saveForm, then efetivaForm.</summary>
+        static void produzir(Produto produto, decimal qtde, params (Produto insumo, decimal qtde)[] insumos)
+        {
+            var producao = new Producao();
+            foreach (var (insumo, qtdeInsumo) in insumos)
+                producao.AddInsumo(new ProducaoProduto { Produto = insumo, Qtde = qtdeInsumo, Tipo = ProducaoProduto.TIPO.PRODUCAO_INSUMO.toStringDescription(), Linha = producao.getNextLinhaInsumo() });
+            void setSaveProperties(Producao.STATUS status)
+            {
+                producao.StatusProducao = producao.Status = status.toInt();
+                producao.DataProducao = DateTime.Now.Date;
+                producao.Qtde = producao.QtdeEstimada = producao.QtdeProduzida = qtde;
+                producao.Produto = produto;
+                producao.Tipo = Producao.TIPO.ORDEM_PRODUCAO.toInt();
+                producao.Filial__Codigo = Login.get.Filial.Codigo;
+            }
+            setSaveProperties(Producao.STATUS.PREFABRICACAO);
+            ProducaoBLL.saveTransaction(producao);
+            setSaveProperties(Producao.STATUS.CONCLUIDA);
+            ProducaoBLL.efetivarTransaction(producao);
+        }
+
         [Fact]
         public void a_posted_production_moves_the_product_and_its_inputs()
         {
@@ -35,25 +56,25 @@ namespace Tests.BLL.Est
             var farinha = produto("FARINHA", 20m);
             var ovo = produto("OVO", 30m);
 
-            // addInsumo for each input, saveForm, then efetivaForm.
-            var producao = new Producao();
-            foreach (var (insumo, qtde) in new[] { (farinha, 2m), (ovo, 3m) })
-                producao.AddInsumo(new ProducaoProduto { Produto = insumo, Qtde = qtde, Tipo = ProducaoProduto.TIPO.PRODUCAO_INSUMO.toStringDescription(), Linha = producao.getNextLinhaInsumo() });
-            void setSaveProperties(Producao.STATUS status)
-            {
-                producao.StatusProducao = producao.Status = status.toInt();
-                producao.DataProducao = DateTime.Now.Date;
-                producao.Qtde = producao.QtdeEstimada = producao.QtdeProduzida = 3m;
-                producao.Produto = bolo;
-                producao.Tipo = Producao.TIPO.ORDEM_PRODUCAO.toInt();
-                producao.Filial__Codigo = Login.get.Filial.Codigo;
-            }
-            setSaveProperties(Producao.STATUS.PREFABRICACAO);
-            ProducaoBLL.saveTransaction(producao);
-            setSaveProperties(Producao.STATUS.CONCLUIDA);
-            ProducaoBLL.efetivarTransaction(producao);
+            produzir(bolo, 3m, (farinha, 2m), (ovo, 3m));
 
             Assert.Equal((3m, 18m, 27m), (estoque(bolo), estoque(farinha), estoque(ovo)));
+        }
+
+        /// <summary>
+        /// Issue 83 item 3: BOLO (manufactured) 2 made today from 4 FARINHA, 10 of each at branch
+        /// 1 before (stock 12 / 6); the stock report's Modelo P7 for yesterday gives the 10 of each.
+        /// </summary>
+        [Fact]
+        public void the_p7_book_for_yesterday_shows_the_stock_before_todays_production_order()
+        {
+            TransferenciaTests.entrar();
+            var (bolo, farinha) = (TransferenciaTests.produto("BOLO", fabricado: true), TransferenciaTests.produto("FARINHA"));
+
+            produzir(bolo, 2m, (farinha, 4m));
+
+            Assert.Equal((12m, 6m), (estoque(bolo), estoque(farinha)));
+            Assert.Equal((10m, 10m), (TransferenciaTests.p7(1, bolo), TransferenciaTests.p7(1, farinha)));
         }
     }
 }
