@@ -85,10 +85,11 @@ namespace BLL
         /// posting moves them (Estoque_AtualBLL.inventoryAdjustment): an entry or exit line moves
         /// its product, and its kit, combination and add-on parts ("com") theirs by their quantity
         /// times its own; a kit or combination moves nothing of its own; a manufactured item moves
-        /// the inputs of its composition (times the quantity for MULTIPLICA_QUANTIDADE, else once
-        /// per line), or itself when its stock moves through production orders; a production
-        /// order's line (kind P, ProducaoBLL.efetivarTransaction: the product in, its inputs out)
-        /// moves its product by its quantity. A line moves the stock of its FilialEfetivaEstoque when it names one, else
+        /// the inputs of its composition, those of its input lines (kind I) when it was changed at
+        /// the sale (times the quantity for MULTIPLICA_QUANTIDADE, else once per line), or itself
+        /// when its stock moves through production orders; a production order's line (kind P,
+        /// ProducaoBLL.efetivarTransaction: the product in, its inputs out) moves its product by
+        /// its quantity. A line moves the stock of its FilialEfetivaEstoque when it names one, else
         /// its movement's branch (a production order's line names none); a manufactured item's
         /// inputs go out at its movement's branch, the one logged in at the posting
         /// (ajustarEstoqueInsumosByComposicao). A line posted by the day and reversed after it
@@ -115,6 +116,7 @@ namespace BLL
             var principais = linhas.Where(i => i.isEntrada() || i.isSaida()).ToDictionary(i => i.Ide);
             var partes = new[] { Movimento_Produto.TIPO.ADICIONAL, Movimento_Produto.TIPO.COMBINADO, Movimento_Produto.TIPO.KIT }.Select(t => t.toStringDescription()).ToList();
             var producoes = MovimentoBLL.listMovimentoByIdes(linhas.Where(i => i.Tipo.Equals(Movimento.TIPO_MOVIMENTO.Producao.toStringDescription())).Select(i => i.Movimento__Ide).Distinct().ToList()).ToDictionary(m => m.Ide, m => m.Filial__Codigo);
+            var insumosDaVenda = linhas.Where(i => i.isIndustria()).ToLookup(i => i.Relacionado__Ide);
             // Each entry or exit line, each part with its main line (a part's own branch may be none), each production order's line.
             var movidas = linhas.Select(i => (linha: i, pai: partes.Contains(i.Tipo) && i.isAdicionalTipoComOuComSem() && principais.TryGetValue(i.Relacionado__Ide, out var pai) ? pai : null))
                                 .Where(m => m.pai != null || principais.ContainsKey(m.linha.Ide) || producoes.ContainsKey(m.linha.Movimento__Ide))
@@ -131,8 +133,9 @@ namespace BLL
                 var produto = produtos[linha.Produto__Ide];
                 var qtde = linha.Qtde * (pai?.Qtde ?? 1) * fator;
                 if (!producao && composicoes.TryGetValue(produto.Ide, out var composicao) && !composicao.BaixarEstoque)
-                    movimentos.AddRange(composicao.Insumos.Where(s => s.Status.isNotApagado())
-                                                  .Select(s => (s.Produto.Ide, s.Qtde * (composicao.TipoBaixaComposicao == ProdutoComposicao.TIPO_BAIXA.MULTIPLICA_QUANTIDADE.toInt() ? qtde : fator), filialMovimento)));
+                    movimentos.AddRange((insumosDaVenda[linha.Ide].Any() ? insumosDaVenda[linha.Ide].Select(i => (produto: i.Produto__Ide, qtde: i.Qtde))
+                                                                          : composicao.Insumos.Where(s => s.Status.isNotApagado()).Select(s => (produto: s.Produto.Ide, qtde: s.Qtde)))
+                                        .Select(s => (s.produto, s.qtde * (composicao.TipoBaixaComposicao == ProdutoComposicao.TIPO_BAIXA.MULTIPLICA_QUANTIDADE.toInt() ? qtde : fator), filialMovimento)));
                 else if (producao || produto.Fabricado || !produto.UtilizaKit && !produto.Combinado)
                     movimentos.Add((produto.Ide, qtde, linha.FilialEfetivaEstoque.isNotZero() ? linha.FilialEfetivaEstoque : filialMovimento));
             }
