@@ -91,6 +91,34 @@ namespace Tests.BLL.Int
         }
 
         /// <summary>
+        /// Issue 83 item 1: a Gourmet table of this branch's bridge (a dish and a drink) posted
+        /// here; the line sync (MovimentoProdutoSyncWebBLL, nothing to download) reads its lines
+        /// changed in the range and posts them both to the cloud.
+        /// </summary>
+        [Fact]
+        public void the_lines_posted_here_are_read_and_posted_to_the_cloud()
+        {
+            var loja = new GourmetLoja();
+            Login.get.AppVersion = "1.0.0";
+            Login.get.TokenBridge = Guid.NewGuid();
+            var mov = loja.abrirMesa(loja.mesa(), 1, 1, 1);
+            loja.receber(mov);
+
+            using (var nuvem = new LocalHttpServer((200, "[]"), (200, "{\"error\":false}")))
+            {
+                Login.get.Bridge = new Bridge_Config();
+                Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia = nuvem.Url + "/api";
+                Login.get.Bridge.BridgeConfigGalnoVia.PrivateTokenBridgeGalnoVia = Login.get.TokenBridge;
+                GalnoViaBLL.DateRangeToSync = new DateRangeVr(DateTime.Now.AddHours(-1), DateTime.Now.AddHours(1));
+                GalnoViaBLL.errorHistory = string.Empty;
+
+                new MovimentoProdutoSyncWebBLL().sync();
+
+                Assert.Equal(mov.ProdutosOnlyEntradaSaida.Select(i => i.Ide).OrderBy(i => i), JArray.Parse(nuvem.Requests[1].Body).Select(i => (Guid)i["ide"]).OrderBy(i => i));
+            }
+        }
+
+        /// <summary>
         /// A line posted at another branch, as the stock sync hands it on (MovimentoProdutoSyncWebBLL
         /// saveLastModified), moves this branch's stock once; reversed there after it was synced,
         /// it moves it back: a purchase line of 10 +10 then -10, a sale line of 3 -3 then +3.
@@ -114,16 +142,19 @@ namespace Tests.BLL.Int
         }
 
         /// <summary>
-        /// A Gourmet table posted at its branch, synced here as MovimentoProdutoSyncWebBLL does it:
+        /// A sale posted at its branch (a Gourmet table received, a PDV sale closed), synced here
+        /// as MovimentoProdutoSyncWebBLL does it:
         /// its lines as saved there, mapped up as the upload posts them and listed back as the
         /// page, each mapped (onto this database's copy once it holds one), adjusted with its page
-        /// (saveLastModified) and saved; its reversal there (after the sync's marks went back)
-        /// synced the same way. Returns this branch's stock of the products after the posting
-        /// and after the reversal.
+        /// (saveLastModified) and saved; or, by the header sync, its header with the lines whose
+        /// marks are still to be applied here (MovimentoSyncWebBLL.saveLastModified). Its reversal
+        /// there (after the sync's marks went back) synced the same way. Returns this branch's
+        /// stock of the products after the posting and after the reversal.
         /// </summary>
-        static decimal[] postadaEEstornadaNaFilialESincronizada(GourmetLoja loja, Movimento mov, params Produto[] produtos)
+        internal static decimal[] postadaEEstornadaNaFilialESincronizada(Action postar, Movimento mov, bool cabecalho, params Produto[] produtos)
         {
-            loja.receber(mov);
+            BaseGalnoViaMapper.Initialize();
+            postar();
             // This branch's stock before the sync (the posting above was the other branch's).
             foreach (var p in produtos) GourmetLoja.estocar(p, 10);
             var estoques = new List<decimal>();
@@ -131,16 +162,27 @@ namespace Tests.BLL.Int
             var linhas = Movimento_ProdutoBLL.listMovimentoProdutoByIdes(ides);
             for (int vez = 0; vez < 2; vez++)
             {
-                var pagina = JsonConvert.DeserializeObject<List<MovimentoProdutoWebViewModel>>(JsonConvert.SerializeObject(BaseGalnoViaMapper.mappers.Map<List<MovimentoProdutoWebInputModel>>(linhas)));
-                var locais = vez == 0 ? new List<Movimento_Produto>() : Movimento_ProdutoBLL.listMovimentoProdutoByIdes(ides);
-                linhas = pagina.Select(web => BaseGalnoViaMapper.mappers.Map(web, locais.FirstOrDefault(i => i.Ide.Equals(web.Ide)))).ToList();
-                foreach (var linha in linhas)
+                if (cabecalho)
                 {
-                    Movimento_ProdutoBLL.ajusteEstoqueProdutoForWeb(linha, pagina);
-                    new Movimento_ProdutoDAL().saveLastModified(linha);
+                    var local = MovimentoBLL.get(mov.Ide);
+                    var pendentes = local.Produtos.Where(i => (i.Efetivado_Estoque && !i.Efetivado_Estoque_Bridge) || (i.Desefetivado_Estoque && !i.Desefetivado_Estoque_Bridge)).Select(i => i.Ide).ToList();
+                    MovimentoBLL.saveToBridge(local, Movimento_ProdutoBLL.listMovimentoProdutoByIdesForBridge(pendentes), false, true, false);
+                }
+                else
+                {
+                    var pagina = JsonConvert.DeserializeObject<List<MovimentoProdutoWebViewModel>>(JsonConvert.SerializeObject(BaseGalnoViaMapper.mappers.Map<List<MovimentoProdutoWebInputModel>>(linhas)));
+                    var locais = vez == 0 ? new List<Movimento_Produto>() : Movimento_ProdutoBLL.listMovimentoProdutoByIdes(ides);
+                    linhas = pagina.Select(web => BaseGalnoViaMapper.mappers.Map(web, locais.FirstOrDefault(i => i.Ide.Equals(web.Ide)))).ToList();
+                    foreach (var linha in linhas)
+                    {
+                        Movimento_ProdutoBLL.ajusteEstoqueProdutoForWeb(linha, pagina);
+                        new Movimento_ProdutoDAL().saveLastModified(linha);
+                    }
                 }
                 estoques.AddRange(produtos.Select(p => Estoque_AtualBLL.get(Login.get.Filial.Codigo, p).Qtde));
+                if (cabecalho) linhas = Movimento_ProdutoBLL.listMovimentoProdutoByIdes(ides);
                 linhas.ForEach(i => Movimento_ProdutoBLL.setaDadosDeEfetivacao(i, false, false));
+                if (cabecalho) linhas.ForEach(i => Movimento_ProdutoBLL.save(i, false));
             }
             return estoques.ToArray();
         }
@@ -149,8 +191,10 @@ namespace Tests.BLL.Int
         /// Issue 78 item 4: a manufactured line synced takes its composition's inputs as the
         /// posting does (BOLO x 2 of 2 FARINHA per unit: 10 -> 6) and its reversal gives them back.
         /// </summary>
-        [Fact]
-        public void a_manufactured_line_synced_takes_its_inputs_and_its_reversal_gives_them_back()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void a_manufactured_line_synced_takes_its_inputs_and_its_reversal_gives_them_back(bool cabecalho)
         {
             var loja = new GourmetLoja();
             Login.get.AppVersion = "1.0.0";
@@ -159,7 +203,7 @@ namespace Tests.BLL.Int
             var mov = loja.abrirMesa(loja.mesa(), 1, 1, 1);
             Movimento_MesaBLL.lancaDemaisItens(mov, bolo, Login.get.Garcom, Login.get.Gourmet.TabelaPadraoObj, 2, 0, 0, vendedor2: Login.get.Vendedor2);
 
-            Assert.Equal(new[] { 6m, 10m }, postadaEEstornadaNaFilialESincronizada(loja, mov, farinha));
+            Assert.Equal(new[] { 6m, 10m }, postadaEEstornadaNaFilialESincronizada(() => loja.receber(mov), mov, cabecalho, farinha));
         }
 
         /// <summary>
@@ -167,8 +211,10 @@ namespace Tests.BLL.Int
         /// them: a Gourmet table of KIT LANCHE x 2 takes 2 PAO and 2 QUEIJO, its reversal gives
         /// them back.
         /// </summary>
-        [Fact]
-        public void a_kits_parts_synced_go_out_for_each_kit_and_their_reversal_gives_them_back()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void a_kits_parts_synced_go_out_for_each_kit_and_their_reversal_gives_them_back(bool cabecalho)
         {
             var loja = new GourmetLoja();
             Login.get.AppVersion = "1.0.0";
@@ -177,7 +223,7 @@ namespace Tests.BLL.Int
             var kit = loja.kit("KIT LANCHE", partes);
             var mov = loja.mesaDeKits(kit, 2, partes);
 
-            Assert.Equal(new[] { 8m, 8m, 10m, 10m }, postadaEEstornadaNaFilialESincronizada(loja, mov, partes));
+            Assert.Equal(new[] { 8m, 8m, 10m, 10m }, postadaEEstornadaNaFilialESincronizada(() => loja.receber(mov), mov, cabecalho, partes));
         }
     }
 }
