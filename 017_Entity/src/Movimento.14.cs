@@ -248,7 +248,7 @@ namespace Entity
             POR_FILIAL = -1,
             // The names the Estoque screens use for the same values.
             Compra = AGRUPADO,
-            Cotacao = 1,
+            Cotacao = POR_FILIAL,
         }
 
         #endregion
