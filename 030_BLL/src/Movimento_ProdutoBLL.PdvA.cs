@@ -17,8 +17,9 @@ namespace BLL
         /// <summary>
         /// Regenerates the input lines (INDUSTRIA, related to the item) from the item's
         /// composition, each of its input's quantity (per unit of the item, as the NF-e split,
-        /// ProdutosForNFe, reads them): the former ones become INDUSTRIA_CANCELADO; without
-        /// prodSemEstoque an input without stock is refused.
+        /// ProdutosForNFe, reads them) at its share of the item's total when the composition is
+        /// split (the cents left on the largest), else at its table price: the former ones
+        /// become INDUSTRIA_CANCELADO; without prodSemEstoque an input without stock is refused.
         /// </summary>
         public static void genMovimentoProdutosByInsumos(Movimento movimento, Movimento_Produto item, bool prodSemEstoque)
         {
@@ -33,11 +34,13 @@ namespace BLL
                     Movimento__Ide = movimento.Ide,
                     Produto = insumo.Produto,
                     Qtde = insumo.Qtde,
+                    Valor_Unit = ProdutoComposicaoBLL.calcularValorUnitInsumoPercentualOuTabelaPreco(insumo, item, item.Tabela_Preco),
                     Vendedor = item.Vendedor,
                     Tabela_Preco = item.Tabela_Preco,
                     Relacionado__Ide = item.Ide,
                     Data_Lancamento = DateTime.Now
                 }, Saida_Config.TIPO_LANCA_ITEM.INCLUIR_NOVO.toStringDescription(), !prodSemEstoque, addItemNaoPermitido: true);
+            ProdutoComposicaoBLL.recalculaDiferencaPrecoInsumos(item, movimento);
         }
 
         /// <summary>Writes only the item's kitchen-print marks (when and by whom).</summary>
