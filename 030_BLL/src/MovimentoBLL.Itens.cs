@@ -130,6 +130,10 @@ namespace BLL
             mp.Desc_Valor = desconto.toPositiveValue();
 
             var linha = addItem(movimento, mp, tipoProcesso, !(prodSemEstoque || negativar_estoque), produtoCouvert: produtoCouvert, addItemNaoPermitido: true);
+            // A composition split on the invoice, or one that may be changed at the sale, is held
+            // by the line's input lines.
+            if (linha.Composicao != null && (linha.Composicao.DesagruparItens || linha.Composicao.AlterarComposicao))
+                Movimento_ProdutoBLL.genMovimentoProdutosByInsumos(movimento, linha, prodSemEstoque || negativar_estoque);
             if (!cobrarComissao) linha.resetComissaoGeral();
             return linha;
         }
@@ -227,6 +231,9 @@ namespace BLL
             if (filialCodigoEstoque.isNotZero()) linha.FilialEfetivaEstoque = filialCodigoEstoque;
             if (emEdicao != null)
             {
+                // The new line's input lines take the place of the edited line's.
+                emEdicao.getInsumos(movimento).ForEach(i => i.Tipo = Movimento_Produto.TIPO.INDUSTRIA_CANCELADO.toStringDescription());
+                linha.getInsumos(movimento).ForEach(i => i.Relacionado__Ide = emEdicao.Ide);
                 linha.Ide = emEdicao.Ide;
                 linha.Linha = emEdicao.Linha;
                 linha.xPed = emEdicao.xPed;
