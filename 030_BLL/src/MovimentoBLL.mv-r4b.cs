@@ -230,6 +230,10 @@ namespace BLL
             var linha = addIncomingItem(troca, produto, vendedor, null, qtde, valorUnitVenda.isGreaterThanZero() ? valorUnitVenda : valorUnit, 0, string.Empty, tabela,
                 salvarProdutoFornecedor: false, movimentoAcertoEmprestimoVendedor: vendedor2);
             if (composicao != null) linha.Composicao = composicao;
+            // As on a sale line (addOutgoingItem), a composition split or changeable is held by the
+            // line's input lines, which the exchange read back takes.
+            if (composicao != null && (composicao.DesagruparItens || composicao.AlterarComposicao))
+                Movimento_ProdutoBLL.genMovimentoProdutosByInsumos(troca, linha, true);
             return linha;
         }
 

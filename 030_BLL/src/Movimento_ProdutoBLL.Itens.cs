@@ -65,9 +65,24 @@ namespace BLL
             db.param = new List<SqlParameter> { SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Apagado.toInt()) };
             var list = listJoinProduto(db).OrderBy(i => i.Linha).ToList();
             // A manufactured line posts from its composition, which the line's row does not hold.
-            list.Where(i => i.Produto.Fabricado).ToList().ForEach(i => i.Composicao = ProdutoComposicaoBLL.getByProdutoToLight(i.Produto.Ide));
+            list.Where(i => i.Produto.Fabricado).ToList().ForEach(i => i.Composicao = getComposicaoVendida(i, list));
             fillRelacionados(list);
             return list;
+        }
+
+        /// <summary>
+        /// The line's composition as it was sold: its product's, whose inputs are the line's input
+        /// lines (INDUSTRIA, related to it) when it has any (a composition split or changed at the
+        /// sale), each at its share of the line's total.
+        /// </summary>
+        internal static ProdutoComposicao getComposicaoVendida(Movimento_Produto item, List<Movimento_Produto> linhas)
+        {
+            var composicao = ProdutoComposicaoBLL.getByProdutoToLight(item.Produto.Ide);
+            var insumos = linhas.Where(i => i.isIndustria() && i.Relacionado__Ide.Equals(item.Ide)).ToList();
+            if (insumos.Any())
+                composicao.Insumos = insumos.Select((i, n) => new ProdutoInsumo { Produto = i.Produto, Qtde = i.Qtde, Linha = n + 1, Tipo = ProdutoInsumo.TIPO.INSUMO.toInt(),
+                    PrecoPercentual = i.Valor_Total.calcPercByValor(item.Valor_Total) }).ToList();
+            return composicao;
         }
 
         /// <summary>Hangs each add-on, combo and kit part on the item it relates to.</summary>
