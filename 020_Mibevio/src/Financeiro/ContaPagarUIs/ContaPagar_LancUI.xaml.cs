@@ -76,6 +76,7 @@ namespace MibeVio.Financeiro.ContaPagarUIs {
         private void initializeWindow() {
             App.valCurrentUserActive(Entity.Keys.TIPO_SERIAL.MIBEVIO);
             InitializeComponent();
+            cbModalidadeFrete.fillByEnum<Financeiro_Conta.MODALIDADE_FRETE>();
             PermissionValidatorBLL.valPermissao(Tela.Conta_Pagar, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
             LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, Tela.Conta_Pagar.logAcessou(), Tela.Conta_Pagar, false);
             clearForm();

@@ -49,6 +49,8 @@ namespace MibeVio.Financeiro.ContratosUIs
         {
             this.txtDataFim.DateTime = DateTime.Now;
             this.txtDataInicio.DateTime = DateTime.Now;
+            this.cbTipoBusca.fillByEnum<Entity.Enumerators.ContratoEnumerators.TipoPesquisaContrato>();
+            this.cbSituacao.fillByEnum<SituacaoDoContrato>();
 
             parametrosSuperBuscaContratos = new ContratosSuperBuscaParameter();
         }

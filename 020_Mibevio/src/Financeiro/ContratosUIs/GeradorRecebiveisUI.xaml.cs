@@ -75,6 +75,9 @@ namespace MibeVio.Financeiro.ContratosUIs
             this.verificarPermissao();
 
             chkGerarBoletosComVencimentoOriginal.EditValue = false;
+            cbTipoBusca.fillByEnum<TipoPesquisaContrato>();
+            cbSituacao.fillByEnum<SituacaoDoContrato>();
+            cbTipoGeracao.fillByEnum<TipoGeracao>();
 
             txtDataFim.DateTime = DateTime.Now;
             txtDataInicio.DateTime = DateTime.Now;

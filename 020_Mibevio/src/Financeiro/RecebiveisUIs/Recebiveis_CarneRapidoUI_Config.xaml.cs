@@ -123,8 +123,8 @@ namespace MibeVio.Financeiro.RecebiveisUIs
             cbTicketCarne.SelectedItem = listEtiquetas.FirstOrDefault(i => i.Ide.Equals(obj.LayoutCarne.Ide)) ?? new EtiquetaReport();
             cbTicketCarne.RefreshData();
 
-            // The option is chosen from the stored int, but this combo gets no items in this
-            // class. Its ItemsSource must be set before this line or nothing matches.
+            // The option is chosen from the stored int, so the items are filled first.
+            cbTipoVencimentoRenegociado.fillByEnum<TipoVencimentoRenegociadoEnumerator>();
             cbTipoVencimentoRenegociado.selectIndexFromIntValue(obj.TipoVencimentoRenegociado);
 
             // Items must be filled before the stored char code is selected. Selecting fires

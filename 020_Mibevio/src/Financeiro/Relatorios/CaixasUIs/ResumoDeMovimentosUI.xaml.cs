@@ -77,6 +77,7 @@ namespace MibeVio.Financeiro.Relatorios.CaixasUIs {
                 vendaMensalGraficoRelatorioParameter.ReportBase.DateRange = new DateRangeVr(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue());
             }
             vendaMensalGraficoRelatorioParameter.TipoPesquisaMovimento = (int) TipoPesquisaResumoDeMovimentosEnumerator.Todos;
+            cbTipoDataPesquisa.fillByEnum<ResumoTipoPesquisaDataMovimentoEnumerator>();
             cbTipoDataPesquisa.selectIndexFromIntValue((int)vendaMensalGraficoRelatorioParameter.TipoPesquisaData);
 
             fillComboFilial();

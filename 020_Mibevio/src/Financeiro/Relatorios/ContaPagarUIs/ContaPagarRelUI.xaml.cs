@@ -77,6 +77,8 @@ namespace MibeVio.Financeiro.Relatorios.ContaPagarUIs
             // groups.
             fillTipoRel();
             fillCbOrdem();
+            this.cbeEntregue.fillByEnum<RelContaParameter.EntregueNaoEntregue>();
+            this.cbeEntregue.SelectedIndex = 0;
             selGrupoMalaDireta = Grupo_Mala_DiretaBLL.listAll();
             // A blank entry with Codigo 0 is put at the top of the list so the user can leave the
             // group unset.
