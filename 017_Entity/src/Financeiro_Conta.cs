@@ -323,7 +323,7 @@ namespace Entity
             // The names the Estoque screens use for the same values.
             [System.ComponentModel.Description("D")] AVISTA = DINHEIRO,
             [System.ComponentModel.Description("T")] CARNE = CARNET,
-            [System.ComponentModel.Description("B")] FATURAS = BOLETA,
+            [System.ComponentModel.Description("C")] FATURAS = CARTEIRA,
             [System.ComponentModel.Description("O")] MANUAL = OUTRO,
             [System.ComponentModel.Description("O")] UNICA = OUTRO,
             [System.ComponentModel.Description("O")] Pagar = OUTRO

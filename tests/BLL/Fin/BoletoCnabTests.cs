@@ -75,6 +75,37 @@ namespace Tests.BLL.Fin
             Assert.Equal("000000000015075", segmentoP.Substring(85, 15));
         }
 
+        /// <summary>
+        /// ContratosUI's save of a cheque contract of 50.00 every month on the 10th (a cheque
+        /// contract's account is of the window's wallet kind, Faturas), then the generator's two
+        /// receivables: of that kind (C), not boletos (B), so "Imprimir boletos" refuses them.
+        /// </summary>
+        [Fact]
+        public void a_cheque_contracts_receivables_are_no_boletos()
+        {
+            var sessao = FinDados.abrirCaixa(0m);
+            new global::DAL.FilialDAL().save(Login.get.Filial);
+            Login.get.User.Caixa_Padrao = sessao.CaixaObj.Codigo;
+            new global::DAL.FuncionarioDAL().save(Login.get.User);
+            var plano = new PlanoConta1 { Ide = Guid.NewGuid(), Codigo = FinDados.codigo(), Nome = "MENSALIDADES" };
+            new global::DAL.PlanoContaDAL().save(plano);
+            if ((BancoBLL.get(756)?.Codigo ?? 0) == 0) BancoBLL.save(new Banco { Codigo = 756, Nome = "BANCO 756" });
+            var contrato = new FinanceiroContaContrato { DataInicioContrato = DateTime.Today, DataFimContrato = DateTime.Today.AddYears(1), DiaBase = 10, Intervalo = 1,
+                TipoIntervalo = Financeiro_Conta.TIPO_INTERVALO.MES.toInt(), SituacaoContrato = SituacaoDoContrato.ATIVO.toInt(), TipoRecebivel = Financeiro_Conta.TIPO.CHEQUE.toStringDescription() };
+            var conta = contrato.FinanceiroConta;
+            (conta.Valor, conta.Valor_Final, conta.Descricao, conta.Filial, conta.Caixa, conta.Plano_Conta, conta.Vendedor) = (50m, 50m, "MENSALIDADE", Login.get.Filial, sessao.CaixaObj, plano, Login.get.copyUser);
+            (conta.Cliente, conta.Tipo, conta.Pagar_Receber) = (FinDados.pessoa("CLIENTE CONTRATO", Cli_For.TIPO.CLIENTE), Financeiro_Conta.TIPO.CONTA_A_RECEBER.toStringDescription(), Financeiro_Conta.PAGAR_RECEBER.RECEBER.toStringDescription());
+            (conta.Emissao, conta.Vencimento, conta.Situacao) = (contrato.DataInicioContrato, contrato.DataFimContrato, Financeiro_Conta.SITUACAO.ABERTA.toStringDescription());
+            conta.Tipo_Conta = Financeiro_Conta.TIPO_CONTA.FATURAS.toStringDescription();
+            (conta.Cheque_Banco, conta.Cheque_Numero) = (BancoBLL.get(756), "000123");
+            FinanceiroContaContratoBLL.saveTransaction(contrato);
+
+            var periodo = new global::Util.Collections.DateRangeVr(DateTime.Today, DateTime.Today.AddMonths(2));
+            var gerados = Assert.Single(FinanceiroContaContratoBLL.gerarRecebiveis(2, new System.Collections.Generic.List<FinanceiroContaContrato> { FinanceiroContaContratoBLL.get(contrato.Ide) }, 0,
+                global::Entity.Enumerators.ContratoEnumerators.TipoGeracao.QuantidadeVencimentos.toInt(), periodo, false)).FinanceirosGerados;
+            Assert.Equal(new[] { "C", "C" }, gerados.Select(i => Financeiro_ContaBLL.get(i.Ide, true).Tipo_Conta));
+        }
+
         static string linha(params (int coluna, string texto)[] campos)
         {
             var l = new System.Text.StringBuilder(new string(' ', 240));

@@ -3,13 +3,14 @@ using System.ComponentModel;
 namespace Entity.Enumerators.ContratoEnumerators
 {
     /// <summary>
-    /// The unit of a contract's interval between receivables.
+    /// The unit of a contract's interval between receivables; the descriptions are the contract
+    /// screen's interval items.
     /// </summary>
     public enum TipoIntervaloContrato
     {
-        [Description("Dia")]
+        [Description("1 - Dias")]
         Dia = 0,
-        [Description("Mês")]
+        [Description("2 - Mensal")]
         Mes = 1
     }
 }

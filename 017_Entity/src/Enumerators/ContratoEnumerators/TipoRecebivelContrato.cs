@@ -3,7 +3,8 @@ using System.ComponentModel;
 namespace Entity.Enumerators.ContratoEnumerators
 {
     /// <summary>
-    /// The kind of receivable a contract generates, as its grid shows it.
+    /// The kind of receivable a contract generates; the descriptions are the contract screen's
+    /// type items.
     /// </summary>
     public enum TipoRecebivelContrato
     {
@@ -13,7 +14,7 @@ namespace Entity.Enumerators.ContratoEnumerators
         Cheque = 1,
         [Description("Cartão")]
         Cartao = 2,
-        [Description("Parcelado")]
+        [Description("Duplicata")]
         Parcelado = 3
     }
 }

@@ -34,8 +34,8 @@ namespace MibeVio.Estoque.Contagem_EstoqueUIs
         }
         private void fillForm()
         {
-            // The combo holds display text, so the choice is found by comparing with the Saida
-            // description; anything else, including the initial "Entrada", is treated as entry.
+            // The combo's values are the E/S codes, so the choice is found by comparing with the
+            // Saida description; anything else, including the initial "E", is treated as entry.
             if (cbEntradaSaida.getStringValue().Equals(OperacaoTipoEntradaSaidaEnumerator.Saida.toStringDescription()))
             {
                 // The operation picker is filtered to the same direction as the movement type.

@@ -205,7 +205,7 @@ namespace MibeVio.Financeiro.ContratosUIs
             txtParcValor.EditValue = string.Empty;
             txtPlano.EditValue = string.Empty;
             
-            // The defaults set here (Boleto, Dias, Duplicata, Ativo) decide what fillTipo shows
+            // The defaults set here (Boleto, Mensal, Duplicata, Ativo) decide what fillTipo shows
             // when it runs further down.
             cbParcelamento.EditValue = TIPO_CONTA.BOLETO.toStringDescription();
             cbParcIntervalo.EditValue = "1";
