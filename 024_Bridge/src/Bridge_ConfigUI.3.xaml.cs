@@ -217,7 +217,7 @@ namespace Bridge
             txtIntervaloMinutosBotXml.EditValue = selObject.BridgeConfigBotXml.IntervaloAtualizacao;
             llgDetailBotXml.Visibility = Visibility.Collapsed;
 
-            cbTipoBotXml.fillByEnumAsComboBoxEditItem<TipoBotXmlEnumerator>();
+            cbTipoBotXml.fillByEnumAsComboBoxEditItem<TipoBotXmlEnumerator>(usesItemsSourceInstead: true);
             updateVisibilityBotPeriodo();
             cbBot_Periodo.fillByEnum<TipoPeriodoBotXmlEnumerator>();
             cbBot_Comportamento.fillByEnum<ComportamentoBotXmlEnumerator>();

@@ -431,7 +431,7 @@ namespace Bridge
             lblMatrizNome = Add(lgMatriz, new LayoutItem());
             txtIntervaloMinutos = Add(llgCamposBridge, new SpinEdit());
             txtDataSinc = Add(llgCamposBridge, new DateEdit());
-            cbTabelaSync = Add(llgCamposBridge, new ComboBoxEdit());
+            cbTabelaSync = Add(llgCamposBridge, new ComboBoxEdit { StyleSettings = new CheckedComboBoxStyleSettings(), ValueMember = "Value" });
             btnAtivar = Add(llgCamposBridge, new Button { Content = "Ativar" });
             btnAtivar.Click += btnAtivar_Click;
             btnResetar = Add(llgCamposBridge, new Button { Content = "Resetar" });
@@ -767,12 +767,12 @@ namespace Bridge
             btnResetarTokenNuvemShop = Add(llgCamposNuvemShop, new Button { Content = "Resetar token" });
             btnResetarTokenNuvemShop.Click += BtnResetarTokenNuvemShop_Click;
 
-            cbxNuvemShopDinheiro = Add(llgCamposNuvemShop, new ComboBoxEdit());
-            cbxNuvemShopCredito = Add(llgCamposNuvemShop, new ComboBoxEdit());
-            cbxNuvemShopDebito = Add(llgCamposNuvemShop, new ComboBoxEdit());
-            cbxNuvemContaBancaria = Add(llgCamposNuvemShop, new ComboBoxEdit());
-            cbxNuvemBoleto = Add(llgCamposNuvemShop, new ComboBoxEdit());
-            cbxNuvemOutros = Add(llgCamposNuvemShop, new ComboBoxEdit());
+            cbxNuvemShopDinheiro = Add(llgCamposNuvemShop, new ComboBoxEdit { DisplayMember = "Descricao", ValueMember = "Ide" });
+            cbxNuvemShopCredito = Add(llgCamposNuvemShop, new ComboBoxEdit { DisplayMember = "Descricao", ValueMember = "Ide" });
+            cbxNuvemShopDebito = Add(llgCamposNuvemShop, new ComboBoxEdit { DisplayMember = "Descricao", ValueMember = "Ide" });
+            cbxNuvemContaBancaria = Add(llgCamposNuvemShop, new ComboBoxEdit { DisplayMember = "Descricao", ValueMember = "Ide" });
+            cbxNuvemBoleto = Add(llgCamposNuvemShop, new ComboBoxEdit { DisplayMember = "Descricao", ValueMember = "Ide" });
+            cbxNuvemOutros = Add(llgCamposNuvemShop, new ComboBoxEdit { DisplayMember = "Descricao", ValueMember = "Ide" });
 
             return NovaAba("NuvemShop", painel);
         }
@@ -894,7 +894,7 @@ namespace Bridge
             // so hiding it also hides the apply step.
             llgDetailBotXml = Add(llcCamposBotXml, new LayoutGroup { Orientation = Orientation.Vertical });
             txtDataSyncBotXml = Add(llgDetailBotXml, new DateEdit());
-            cbTipoBotXml = Add(llgDetailBotXml, new ComboBoxEdit());
+            cbTipoBotXml = Add(llgDetailBotXml, new ComboBoxEdit { StyleSettings = new CheckedComboBoxStyleSettings() });
             cbTipoBotXml.EditValueChanged += cbTipoBotXml_EditValueChanged;
             cbTipoData = Add(llgDetailBotXml, new ComboBoxEdit());
             cbBot_Periodo = Add(llgDetailBotXml, new ComboBoxEdit());

@@ -74,14 +74,7 @@ namespace Bridge
             cbxModoAbertura.Items.AddRange(new[] { new ItemCombobox { Text = "Normal", Value = "0" }, new ItemCombobox { Text = "Minimizado", Value = "1" } });
             // The second mode is the one with a head office (lgMatriz shows for index 1).
             cbxModoSincronizacao.Items.AddRange(new[] { new ItemCombobox { Text = "PDV", Value = ModoSync.Diferenca.toInt().ToString() }, new ItemCombobox { Text = "Multi loja", Value = ModoSync.Pagina.toInt().ToString() } });
-            cbVersaoImendes.Items.AddRange(EnumExtends<VersaoImendesEnumerator>.toList(true, false).Distinct().Select(i => ((Enum)i).getItemFromEnum()).ToArray());
-            cbCaracteristicaTributariaDestinoImendes.fillByEnum<CaracteristicaTributariaDestinoImendesEnumerator>();
-            cbCaracteristicaTributariaDestinoImendesCompra.fillByEnum<CaracteristicaTributariaDestinoImendesEnumerator>();
-            cbFinalidadeDestinoImendes.fillByEnum<FinalidadeDestinoImendesEnumerator>();
-            cbFinalidadeDestinoImendesCompra.fillByEnum<FinalidadeDestinoImendesEnumerator>();
-            cbTipoBotXml.fillByEnum<Entity.Enumerators.BridgeEnumerators.BotXmlEnumerators.TipoBotXmlEnumerator>(true);
             cbTipoData.fillByEnum<Entity.Enumerators.BridgeEnumerators.BotXmlEnumerators.TipoDataRelatorioBotXmlEnumerator>();
-            cbBot_Comportamento.fillByEnum<Entity.Enumerators.BridgeEnumerators.BotXmlEnumerators.ComportamentoBotXmlEnumerator>();
             // Index 1 is the CPF of a person, any other the CNPJ of a company.
             cbeAutorizadoTipoFisicaOuJuridica.Items.AddRange(new[] { new ItemCombobox { Text = "Jurídica (CNPJ)", Value = "0" }, new ItemCombobox { Text = "Física (CPF)", Value = "1" } });
         }
