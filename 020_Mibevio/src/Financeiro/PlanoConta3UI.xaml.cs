@@ -34,6 +34,7 @@ namespace MibeVio.Financeiro {
         /// </summary>
         private void initializeWindow() {
             InitializeComponent();
+            cbTipo.fillByEnum<PlanoConta3.TIPO>(true);
             App.valCurrentUserActive();
 			CommonBLL.verifBlockedByModoBridge();
 			PermissionValidatorBLL.valPermissao(Tela.PlanoConta3, TipoPermissionEnumerator.Gravar);
@@ -49,11 +50,6 @@ namespace MibeVio.Financeiro {
             txtCodigo.EditValue = string.Empty;
             txtCodigo.IsEnabled = true;
             txtNome.EditValue = string.Empty;
-            cbTipo.ItemsSource = new System.Collections.Generic.List<Util.CustomClasses.ItemCombobox>
-            {
-                new Util.CustomClasses.ItemCombobox(PlanoConta3.TIPO.DESPESA.toInt(), PlanoConta3.TIPO.DESPESA.toStringDescription()),
-                new Util.CustomClasses.ItemCombobox(PlanoConta3.TIPO.RECEITA.toInt(), PlanoConta3.TIPO.RECEITA.toStringDescription())
-            };
             cbTipo.SelectedIndex = -1;
 			txtCodigo.Focus();
         }

@@ -22,11 +22,11 @@ namespace MibeVio.CRM.PessoaUIs.EnderoPessoaUIs
         public EnderecoPessoaUI(EnderecoPessoa endereco)
         {
             InitializeComponent();
-            cbTipo.ItemsSource = new List<ItemCombobox>
+            cbTipo.Items.AddRange(new[]
             {
                 new ItemCombobox { Value = EnderecoPessoa.TIPO_ENDERECO.ENTREGA.toStringDescription(), Text = EnderecoPessoa.TIPO_ENDERECO.ENTREGA.toStringDescription() },
                 new ItemCombobox { Value = EnderecoPessoa.TIPO_ENDERECO.COBRANCA.toStringDescription(), Text = EnderecoPessoa.TIPO_ENDERECO.COBRANCA.toStringDescription() }
-            };
+            });
             SelObject = endereco;
             // A new address gets its Ide here, so the caller can tell it from the ones it holds.
             if (SelObject.Ide.isEmpty())

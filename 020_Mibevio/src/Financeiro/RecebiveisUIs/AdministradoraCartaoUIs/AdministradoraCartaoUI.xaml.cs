@@ -46,6 +46,11 @@ namespace MibeVio.Financeiro.RecebiveisUIs.AdministradoraCartaoUIs
         private void initializeWindow()
         {
             InitializeComponent();
+            this.cbTipo.Items.AddRange(new[]
+            {
+                new Util.CustomClasses.ItemCombobox { Value = AdministradoraCartao.TIPO_CARTAO.CREDITO.toStringDescription(), Text = "Crédito" },
+                new Util.CustomClasses.ItemCombobox { Value = AdministradoraCartao.TIPO_CARTAO.DEBITO.toStringDescription(), Text = "Débito" }
+            });
 
             App.valCurrentUserActive(Entity.Keys.TIPO_SERIAL.MIBEVIO);
             CommonBLL.verifBlockedByModoBridge();
@@ -60,11 +65,6 @@ namespace MibeVio.Financeiro.RecebiveisUIs.AdministradoraCartaoUIs
             this.txtCodigo.EditValue = string.Empty;
             this.txtCodigo.IsEnabled = true;
             this.txtNome.EditValue = string.Empty;
-            this.cbTipo.ItemsSource = new System.Collections.Generic.List<Util.CustomClasses.ItemCombobox>
-            {
-                new Util.CustomClasses.ItemCombobox { Value = AdministradoraCartao.TIPO_CARTAO.CREDITO.toStringDescription(), Text = "Crédito" },
-                new Util.CustomClasses.ItemCombobox { Value = AdministradoraCartao.TIPO_CARTAO.DEBITO.toStringDescription(), Text = "Débito" }
-            };
             this.cbTipo.SelectedIndex = 0;
             this.txtDias.EditValue = 0;
             this.txtTaxa.EditValue = 0;
