@@ -184,13 +184,14 @@ namespace BLL
         /// <summary>
         /// The entry screen's save: the entry and its items in one transaction, and the movements
         /// whose products were imported into it marked as imported. An entry whose operation has
-        /// no financial step is posted here (the payment screen refuses it); others are posted by
-        /// the payment screen.
+        /// no financial step is posted here (the payment screen refuses it) with the entry settings,
+        /// as the payment screen posts the others.
         /// </summary>
         public static Movimento saveEntradaTransaction(Movimento movimento, List<Guid> listMovimentosImportados)
         {
             saveTransaction(movimento, listMovimentosImportados: listMovimentosImportados);
-            return movimento.Operacao.Financeiro ? movimento : efetivarEntrada(movimento);
+            var config = Configs.Entrada_ConfigBLL.get();
+            return movimento.Operacao.Financeiro ? movimento : efetivarEntrada(movimento, config.IgnorarDescontoCusto, config.AdicionarDifalAntecipacaoIcmsCusto, config);
         }
 
         /// <summary>

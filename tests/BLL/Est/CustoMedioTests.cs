@@ -102,21 +102,28 @@ namespace Tests.BLL.Est
         }
 
         /// <summary>
-        /// CLIPE 5 x 2.00 saved on the entry screen (EntradaUI.saveForm) under a purchase with no
-        /// financial step, which the payment window refuses: posted on save, stock 5 and average
-        /// cost 2.00 (it was stock 0, not posted).
+        /// CLIPE 10 x 2.00 less 5.00, ST retained 5.40 on a base of 30.00, saved on the entry
+        /// screen (EntradaUI.saveForm) under a purchase with no financial step, which the payment
+        /// window refuses, with "ignore the discount in the cost" set (Entrada_Config): posted on
+        /// save as the payment window posts: stock 10, cost 2.00, average 2.54 and the last
+        /// purchase's ST 3.00 / 0.54 (it was stock 0, not posted; then cost 1.50, average 2.04 and
+        /// no last purchase).
         /// </summary>
         [Fact]
-        public void a_purchase_without_a_financial_step_is_posted_on_save()
+        public void a_purchase_without_a_financial_step_is_posted_on_save_with_the_entry_settings()
         {
-            var (medio, compra) = entrar();
+            var (medio, compra) = entrar(70000 + new Random().Next(9999));
+            global::BLL.Configs.Entrada_ConfigBLL.save(new global::Entity.Configs.Entrada_Config { IgnorarDescontoCusto = true, ImplementaImpostoRetidoProduto = (int)global::Entity.Enumerators.EstoqueEnumerators.EntradaEnumerators.ComportamentoSaveDadoUltimaCompraEnumerator.TodasFiliais });
             var clipe = Tests.BLL.Mv.MovimentoDados.produto("CLIPE");
-            var entrada = Tests.BLL.Mv.MovimentoDados.movimento(compra, (clipe, 5m, 2m));
-            entrada.Produtos[0].Valor_Final = 10m;
+            var entrada = Tests.BLL.Mv.MovimentoDados.movimento(compra, (clipe, 10m, 2m));
+            var item = entrada.Produtos[0];
+            (item.Desc_Valor, item.Valor_Final, item.Base_ICMS_ST, item.Valor_ICMS_ST) = (5m, 15m, 30m, 5.4m);
             MovimentoBLL.saveEntradaTransaction(entrada, new System.Collections.Generic.List<Guid>());
 
-            Assert.Equal(5m, Estoque_AtualBLL.get(Login.get.Filial.Codigo, clipe).Qtde);
-            Assert.Equal(2m, ProdutoPrecoBLL.get(clipe.Ide, medio.Ide).Preco);
+            Assert.Equal(10m, Estoque_AtualBLL.get(Login.get.Filial.Codigo, clipe).Qtde);
+            Assert.Equal((2m, 2.54m), (ProdutoPrecoBLL.get(clipe.Ide, Login.get.TabelaPrecoConfig.Tabela_Padrao_Custo).Preco, ProdutoPrecoBLL.get(clipe.Ide, medio.Ide).Preco));
+            var ultima = ProdutoUltimaCompraBLL.get(clipe.Ide);
+            Assert.Equal((3m, 0.54m), (ultima.BaseStRetido, ultima.ValorIcmsStRetido));
         }
 
         /// <summary>
