@@ -387,7 +387,9 @@ namespace BLL
             if (movimento.Operacao.Financeiro && movimento.Caixa_MovIde.isNotEmpty())
             {
                 var caixaMov = Financeiro_Caixa_MovBLL.get(movimento.Caixa_MovIde);
-                if (caixaMov.isFechado()) caixaMov = Financeiro_Caixa_MovBLL.getCaixaAbertoByUsuario(Login.get.User);
+                // A session closed since: the register's open one, as the posting takes it, else the user's.
+                if (caixaMov.isFechado()) caixaMov = Financeiro_Caixa_MovBLL.getCaixaMovAbertoByCaixa(movimento.Caixa.Codigo, movimento.Filial.Codigo, FiltrarCaixa.Filial);
+                if (caixaMov.Ide.isEmpty()) caixaMov = Financeiro_Caixa_MovBLL.getCaixaAbertoByUsuario(Login.get.User);
                 if (caixaMov.Ide.isNotEmpty())
                     gerarFinanceiro(movimento, caixaMov, Financeiro_Caixa.TIPO_MOVIMENTACAO.CANCELAMENTO, true);
                 Financeiro_ContaBLL.delByMovimento(movimento.Ide);
