@@ -70,6 +70,76 @@ namespace Tests.BLL.Mv
         }
 
         /// <summary>
+        /// "Busca avançada" of the sales and the service orders' "Super Busca" (Saida_SuperBuscaUI
+        /// .saveForm, the other fields as clearForm leaves them), today: V1 and V2 posted and paid
+        /// in cash, V2 cancelled (SituacaoMovimento); OS1 of technician T1, opened by U1, ABERTA,
+        /// GARANTIA, high priority, Campo1 "SERIE 1", item complement "TELA", customer in CAMPINAS;
+        /// OS2 of T2, FECHADA, normal priority, "SERIE 2"; V3 with an authorised NFC-e. Each filter
+        /// lists what it names (every one listed all five).
+        /// </summary>
+        [Fact]
+        public void each_filter_of_the_super_search_lists_the_sales_it_names()
+        {
+            var d = new Tests.BLL.Rel.VendasPostadas();
+            var campinas = Tests.BLL.Fin.FinDados.pessoa("CLIENTE C", Cli_For.TIPO.CLIENTE, "CAMPINAS");
+            Funcionario pessoa(string nome) { var f = new Funcionario { Ide = Guid.NewGuid(), Codigo = MovimentoDados.codigo(), Nome = nome, Tecnico = true }; new global::DAL.FuncionarioDAL().save(f); return f; }
+            var (t1, t2, u1) = (pessoa("T1"), pessoa("T2"), pessoa("U1"));
+            var aberta = new OS_Situacao { Ide = Guid.NewGuid(), Nome = "ABERTA" };
+            var fechada = new OS_Situacao { Ide = Guid.NewGuid(), Nome = "FECHADA" };
+            new global::DAL.OS_SituacaoDAL().save(aberta);
+            new global::DAL.OS_SituacaoDAL().save(fechada);
+            var garantia = new OS_Tipo { Ide = Guid.NewGuid(), Nome = "GARANTIA" };
+            new global::DAL.OS_TipoDAL().save(garantia);
+            Movimento saida(Cli_For cliente, Funcionario tecnico, Movimento_OS os, string complemento = "")
+            {
+                var m = MovimentoDados.movimento(d.Venda, (MovimentoDados.produto("CONSERTO"), 1m, 50m));
+                (m.Produtos[0].Valor_Final, m.Produtos[0].Vendedor, m.Produtos[0].Complemento) = (50m, tecnico ?? d.Vendedor, complemento);
+                m.calcTotais();
+                (m.Cli_For, m.Sequencia) = (cliente, MovimentoDados.codigo());
+                if (os != null) m.Movimento_OS = os;
+                return MovimentoBLL.saveTransaction(m, validarEstoque: false);
+            }
+            int codigoOs = MovimentoDados.codigo();
+            var os1 = saida(campinas, t1, new Movimento_OS { Ide = Guid.NewGuid(), Codigo_OS = codigoOs, Cadastro_Data = DateTime.Now, Cadastro_Funcionario = u1, OS_Situacao = aberta, OS_Tipo = garantia,
+                Prioridade = (int)Movimento_OS.PRIORIDADE.ALTA, Campo1 = "SERIE 1" }, "TELA");
+            var os2 = saida(d.ClienteA, t2, new Movimento_OS { Ide = Guid.NewGuid(), Codigo_OS = codigoOs + 1, Cadastro_Data = DateTime.Now, Cadastro_Funcionario = d.Vendedor, OS_Situacao = fechada,
+                Prioridade = (int)Movimento_OS.PRIORIDADE.NORMAL, Campo1 = "SERIE 2" });
+            var v3 = saida(d.ClienteB, null, null);
+            var nfce = new Movimento_NFe { Ide = Guid.NewGuid(), Movimento__Ide = v3.Ide, Filial = d.Filial.Codigo, Modelo = 65, Serie = 1, Numero_Nota = 7, Codigo_Status = 100, Data_Emissao = DateTime.Now };
+            new global::DAL.Movimento_NFeDAL().save(nfce);
+            v3.NFCe_Identificador = nfce.Ide;
+            new global::DAL.MovimentoDAL().update(v3);
+            d.Venda2.SituacaoMovimento = (int)Movimento.SITUACAO_MOVIMENTO.CANCELADO;
+            new global::DAL.MovimentoDAL().update(d.Venda2);
+
+            Guid[] busca(Action<global::Entity.Parameter.SaidasViewSuperBuscaParameter> filtro)
+            {
+                var p = new global::Entity.Parameter.SaidasViewSuperBuscaParameter { TipoVisualizacaoMovimento = Movimento.TIPO_TRATAMENTO_MOVIMENTO.Saida, TipoData = TipoData.Data };
+                p.ConfigFields = global::BLL.Configs.MovimentoConfigBLL.get(global::Entity.Configs.MovimentoConfig.WINDOWS_MOVIMENTO_CONFIG.SAIDAS_VIEW);
+                (p.DateRange.StartDate, p.DateRange.EndDate) = (DateTime.Today, DateTime.Today.endOfDay());
+                filtro(p);
+                return MovimentoBLL.listAll(p).Select(i => i.Ide).OrderBy(i => i).ToArray();
+            }
+            Guid[] ides(params Movimento[] m) => m.Select(i => i.Ide).OrderBy(i => i).ToArray();
+            Assert.Equal(ides(d.Venda1, d.Venda2, os1, os2, v3), busca(p => { }));
+            Assert.Equal(ides(os1), busca(p => p.TecnicoOSIde = t1.Ide));
+            Assert.Equal(ides(os1), busca(p => p.UsuarioAberturaOSIde = u1.Ide));
+            Assert.Equal(ides(os1), busca(p => p.SituacaoOSIde = new System.Collections.Generic.List<Guid> { aberta.Ide }));
+            Assert.Equal(ides(os1), busca(p => p.TipoOSIde = garantia.Ide));
+            Assert.Equal(ides(os1), busca(p => p.NumOS = codigoOs));
+            Assert.Equal(ides(os1), busca(p => p.Prioridade = (int)Movimento_OS.PRIORIDADE.ALTA));
+            Assert.Equal(ides(os1), busca(p => p.Campo1 = "SERIE 1"));
+            Assert.Equal(ides(os1), busca(p => p.Complemento = "TELA"));
+            Assert.Equal(ides(os1), busca(p => p.Cidades = new Cidades { Cidade = "CAMPINAS" }));
+            Assert.Equal(ides(v3), busca(p => p.SituacaoNota = global::Entity.Movimento_NFe.SITUACAO_BUSCA_VENDA.AUTORIZADA));
+            var dinheiro = Movimento_FinanceiroBLL.listAll(d.Venda1.Ide).Single().Forma_Pagamento__Ide;
+            Assert.Equal(ides(d.Venda1, d.Venda2), busca(p => p.ListFormaPagamentoIde = new System.Collections.Generic.List<Guid> { dinheiro }));
+            // Situação's items: Todos -1, Ativos 0, Cancelados 7 (SITUACAO_MOVIMENTO).
+            Assert.Equal(ides(d.Venda1, os1, os2, v3), busca(p => p.SituacaoMovimento = Movimento.SITUACAO_MOVIMENTO.NONE));
+            Assert.Equal(ides(d.Venda2), busca(p => p.SituacaoMovimento = Movimento.SITUACAO_MOVIMENTO.CANCELADO));
+        }
+
+        /// <summary>
         /// The MDF-e window's "Documentos" search (callSearchMovNF) for yesterday by each kind of
         /// its date combo, the editors as changeMaskDate leaves them.
         /// </summary>

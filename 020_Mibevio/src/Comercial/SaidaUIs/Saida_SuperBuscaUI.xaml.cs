@@ -201,9 +201,9 @@ namespace MibeVio.Comercial.SaidaUIs
             this.ordemServicoParameter.DateRange.StartDate = this.txtSearch_DataIN.getDateTimeValue();
             this.ordemServicoParameter.DateRange.EndDate = this.txtSearch_DataFN.getDateTimeValue();
             this.ordemServicoParameter.OperacaoCodigo = this.selOperacao.Codigo;
-            // The combo values are cast straight to the enums. The Tag values in the XAML, 0 to 2
-            // for Efetivação and Situação, must line up with the members of TIPO_BUSCA_MOVIMENTO
-            // and SITUACAO_MOVIMENTO.
+            // The combo values are cast straight to the enums: Efetivação's 0 to 2 are
+            // TIPO_BUSCA_MOVIMENTO's, Situação's SITUACAO_MOVIMENTO's TODOS, NONE (Ativos, which
+            // listAll reads as not cancelled) and CANCELADO.
             this.ordemServicoParameter.TipoBuscaMovimento = (Entity.Movimento.TIPO_BUSCA_MOVIMENTO)this.cbEfetivacao.getIntValue(false);
             this.ordemServicoParameter.MovimentoIde = this.txtIde.getGuidValue();
             // Only the Ide of each checked situation is stored. The constructor rebuilds the
