@@ -233,9 +233,9 @@ namespace MibeVio.Estoque.EntradaUIs.PedidoUIs
         /// </summary>
         private void isValidProsseguir()
         {
-            // The type combo must hold Compra or Cotação; anything else, including no selection,
-            // is refused.
-            if((!cbTipo.getIntValue().Equals(((int)Movimento.TIPO_PEDIDO.Compra))) 
+            // The type combo must hold Compra or Cotação; anything else, including no selection
+            // (which getIntValue reads as -1, Cotação's value), is refused.
+            if(cbTipo.SelectedItem == null || (!cbTipo.getIntValue().Equals(((int)Movimento.TIPO_PEDIDO.Compra))) 
                 && (!cbTipo.getIntValue().Equals((int)Movimento.TIPO_PEDIDO.Cotacao)))
                 throw new ExceptionFP("Tipo de pedido é obrigatório");
 
