@@ -193,6 +193,16 @@ namespace MibeVio.Estoque
 
             cbTipoComissao.fillByEnum<ProdutoTipoComissaoEnumerator>(false);
 
+            cbVendaPorDimensao.fillByEnum<Produto.VENDA_POR_DIMENSAO>();
+            cbTipoPromocao.Items.Add(new ItemCombobox(ProdutoPromocao.TIPO.NONE.toInt(), "Sem promoção"));
+            cbTipoPromocao.fillByEnum<ProdutoPromocao.TIPO>(true);
+            // The nutrition facts and the fuel's UF start blank: a product without them keeps them empty.
+            foreach (var cb in new[] { cbUnidadePorcao, cbMedidaCaseiraDecimal, cbMedidaCaseira, cbUF }) cb.Items.Add(new ItemCombobox() { Text = string.Empty, Value = string.Empty });
+            cbUnidadePorcao.fillByEnum<InformacaoNutricional.UNIDADE_PORCAO>();
+            cbMedidaCaseiraDecimal.fillByEnum<InformacaoNutricional.MEDIDA_CASEIRA_DECIMAL>();
+            cbMedidaCaseira.fillByEnum<InformacaoNutricional.MEDIDA_CASEIRA>();
+            cbUF.Items.AddRange(EnumExtends<UF>.toList().Select(i => new ItemCombobox() { Text = i.toStringDescription(), Value = i.toStringDescription() }).ToArray());
+
             bbiHistoricoDescricao.IsVisible = rpgImposto.IsVisible = config.GerarHistoricoDescricao;
 
             Filiais = FilialBLL.listAll();

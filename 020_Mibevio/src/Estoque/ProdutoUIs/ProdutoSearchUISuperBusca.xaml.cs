@@ -53,6 +53,8 @@ namespace MibeVio.Estoque.ProdutoUIs
             cbGrupo.Items.AddRange(GrupoBLL.listGrupoComboBox());
             cbFamilia.Items.AddRange(FamiliaBLL.listFamiliaComboBox());
             cbMarca.Items.AddRange(MarcaBLL.listMarcaComboBox());
+            cbTipoPromocao.Items.Add(new ItemCombobox(TIPO.NONE.toInt(), "Todos"));
+            cbTipoPromocao.fillByEnum<TIPO>(true);
 
             cbListFilialCydaro.ItemsSource = FilialBLL.toComboBoxEditItem();
 
