@@ -12,7 +12,7 @@ namespace Entity.Configs
     {
         public string UltimoCaminhoSalvo { get; set; }
         /// <summary>
-        /// Stores the Description code of TIPO_BALANCA ("F" or "T") as text, not the enum number.
+        /// Stores the number of TIPO_BALANCA as text ("1" or "2"), the value the export compares.
         /// </summary>
         public string TipoBalanca { get; set; }
         public int LayoutFilizola { get; set; }

@@ -42,7 +42,7 @@ namespace MibeVio.Estoque
             cbxTabela.ItemsSource = selTabelaPreco;
             cbxTabela.RefreshData();
             cbLayoutToledo.Items.AddRange(Entity.EnumExtends<BalancaEnumerators.LayoutToledoEnumerator>.getRangeItemComboBoxByEnum(true, true));
-            cbxTabela.selectIndexFromStringValue(config.TabelaPreco__Ide.ToString());
+            cbxTabela.EditValue = config.TabelaPreco__Ide;
             cbLayoutFilizola.selectIndexFromStringValue(config.LayoutFilizola.ToString());
             cbTipo.selectIndexFromStringValue(config.TipoBalanca);
             cbLayoutToledo.selectIndexFromIntValue(config.LayoutToledo);

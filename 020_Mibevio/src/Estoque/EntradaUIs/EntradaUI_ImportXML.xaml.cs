@@ -107,6 +107,7 @@ namespace MibeVio.Estoque.EntradaUIs
             this.cbxTabelaFornecedor.RefreshData();
 
             fillCombosArredondamento();
+            cbTipoFatorConversao.fillByEnum<Entity.Enumerators.EstoqueEnumerators.EntradaEnumerators.TipoFornecedorFatorEntrada>();
             Entity.Extensions.fillFromOrigemMercadoria(cbOrigemMercadoria);
 
             if (obj.isDevolucaoCliente())

@@ -76,6 +76,7 @@ namespace MibeVio.Estoque.ProdutoUIs
             // Order matters: fillConfig selects items by matching Ide against the lists fillCombos
             // builds, so it must run after them.
             this.fillCombos();
+            this.cbOrdem.fillByEnum<Entity.Enumerators.OrdemImpressaoEtiqueta>();
             this.fillConfig();
             this.fillImpressoras();
             // Runs after fillConfig and overrides the remembered printer: the selected template's

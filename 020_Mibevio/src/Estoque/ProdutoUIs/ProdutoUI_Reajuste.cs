@@ -143,6 +143,7 @@ namespace MibeVio.Estoque.ProdutoUIs
 
             BLL.ProdutoPrecoBLL.fillComboBoxFormaArredondamentoForReajuste(this.cbTipoArredondamento);
             this.cbValorArredondamento.fillByEnum<Entity.Enumerators.EstoqueEnumerators.ProdutoEnumerators.ValorArredondamentoEnumerator>(false);
+            this.cbVariacaoPreco.fillByEnum<TabelaPrecoEnumerators.TipoVariacaoPrecoEnumerator>(true);
 
             this.cbFilial.ItemsSource = BLL.FilialBLL.toComboBoxEditItem();
 

@@ -49,6 +49,7 @@ namespace MibeVio.Estoque.TransferenciaUIs
         {
             App.valCurrentUserActive();
             InitializeComponent();
+            cbSituacao.fillByEnum<Transferencia.SITUACAO>();
             #region PERMISSÃO
             PermissionValidatorBLL.valPermissao(Tela.Transferencia, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar);
             LogBLL.save(Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, Tela.Transferencia.logAcessou(), Tela.Transferencia, false);

@@ -121,6 +121,7 @@ namespace MibeVio.Estoque.EntradaUIs.PedidoUIs
         private void initializeWindow()
         {
             InitializeComponent();
+            cbImposto.fillByEnum<ConferenciaPedidoConfig.Imposto>();
 
             // The logged-in branch is the default filter, and the user can change it.
             txtFilialCodigo.EditValue = Login.get.Filial.Codigo;

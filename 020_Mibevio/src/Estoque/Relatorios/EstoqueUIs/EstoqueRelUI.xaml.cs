@@ -85,6 +85,7 @@ namespace MibeVio.Estoque.Relatorios.EstoqueUIs {
             cbxTabela2.ItemsSource = selTabelaPreco;
             cbxTabela2.RefreshData();
             fillCbClasseImposto();
+            cbOrdem.fillByEnum<ORDEM_REL_ESTOQUE>(true);
 
             cbMultiplasFiliais.Items.AddRange(BLL.FilialBLL.convertFilialToItemComboBox());
             // Placeholders with Codigo zero, so validation and fillFilial can read Codigo before
