@@ -174,6 +174,7 @@ namespace BLL
             newMov.Vendedor = Login.get.copyUser;
             newMov.Ide = Guid.NewGuid();
             newMov.Tipo = obj.Tipo;
+            newMov.Filial = obj.Filial;
             newMov.Movimento__Ide = obj.Ide;
             // The new line is appended after the movement's existing lines.
             newMov.Linha = Movimento_ProdutoBLL.getTotalLinhas(obj, false) + 1;
@@ -425,6 +426,7 @@ namespace BLL
                 {
                     var mtp = new Movimento_Produto();
                     mtp.Tipo = movimento.Tipo;
+                    mtp.Filial = movimento.Filial;
                     mtp.Movimento__Ide = movimento.Ide;
                     mtp.Linha = produto.Linha;
                     mtp.Produto = produto.Produto;

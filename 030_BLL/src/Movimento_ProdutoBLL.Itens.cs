@@ -933,6 +933,9 @@ namespace BLL
                     registro.Produto.SelectedGrade = grade;
                 }
             }
+            // A production order's line (kind P) moves its own product, as the order posted it (Estoque_AtualBLL.ajustarEstoque).
+            var fabricado = registro.Produto.Fabricado;
+            if (registro.Tipo.Equals(Movimento.TIPO_MOVIMENTO.Producao.toStringDescription())) registro.Produto.Fabricado = false;
             if (registro.Produto.Fabricado) registro.Composicao = ProdutoComposicaoBLL.getByProdutoToLight(registro.Produto.Ide);
             var insumos = pagina?.Where(i => i.Relacionado__Ide.Equals(registro.Ide) && i.Tipo.Equals(Movimento_Produto.TIPO.INDUSTRIA.toStringDescription())).ToList();
             if (registro.Produto.Fabricado && insumos?.Any() == true) registro.Composicao.Insumos = insumos.Select(i => new ProdutoInsumo { Produto = ProdutoBLL.get(i.Produto__Ide), Qtde = i.Qtde }).ToList();
@@ -942,7 +945,7 @@ namespace BLL
             var (tipo, qtde) = (registro.Tipo, registro.Qtde);
             if (principal != null) (registro.Tipo, registro.Qtde) = (principal.Tipo, qtde * principal.Qtde);
             Estoque_AtualBLL.inventoryAdjustmentForWeb(registro);
-            (registro.Tipo, registro.Qtde) = (tipo, qtde);
+            (registro.Tipo, registro.Qtde, registro.Produto.Fabricado) = (tipo, qtde, fabricado);
         }
 
         #endregion

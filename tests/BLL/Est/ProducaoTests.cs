@@ -25,7 +25,7 @@ namespace Tests.BLL.Est
         static decimal estoque(Produto p) => Estoque_AtualBLL.get(Login.get.Filial.Codigo, p).Qtde;
 
         /// <summary>The order of qtde of the product from its inputs: addInsumo for each input, saveForm, then efetivaForm.</summary>
-        static void produzir(Produto produto, decimal qtde, params (Produto insumo, decimal qtde)[] insumos)
+        internal static Movimento produzir(Produto produto, decimal qtde, params (Produto insumo, decimal qtde)[] insumos)
         {
             var producao = new Producao();
             foreach (var (insumo, qtdeInsumo) in insumos)
@@ -42,7 +42,7 @@ namespace Tests.BLL.Est
             setSaveProperties(Producao.STATUS.PREFABRICACAO);
             ProducaoBLL.saveTransaction(producao);
             setSaveProperties(Producao.STATUS.CONCLUIDA);
-            ProducaoBLL.efetivarTransaction(producao);
+            return ProducaoBLL.efetivarTransaction(producao);
         }
 
         [Fact]

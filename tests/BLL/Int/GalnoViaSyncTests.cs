@@ -225,5 +225,21 @@ namespace Tests.BLL.Int
 
             Assert.Equal(new[] { 8m, 8m, 10m, 10m }, postadaEEstornadaNaFilialESincronizada(() => loja.receber(mov), mov, cabecalho, partes));
         }
+
+        /// <summary>
+        /// Issue 95 item 1: a production order's lines (kind P) synced move the stock as the order
+        /// moved it, the product in and its inputs out (BOLO 2 from 4 FARINHA: 12 / 6), and their
+        /// reversal takes them back.
+        /// </summary>
+        [Fact]
+        public void a_production_orders_lines_synced_move_its_product_and_inputs_and_their_reversal_takes_them_back()
+        {
+            var loja = new GourmetLoja();
+            Login.get.AppVersion = "1.0.0";
+            var (farinha, bolo) = loja.fabricado("BOLO", 2);
+            var mov = new Movimento();
+
+            Assert.Equal(new[] { 12m, 6m, 10m, 10m }, postadaEEstornadaNaFilialESincronizada(() => mov.Produtos = MovimentoBLL.get(Tests.BLL.Est.ProducaoTests.produzir(bolo, 2m, (farinha, 4m)).Ide).Produtos, mov, false, bolo, farinha));
+        }
     }
 }
