@@ -135,10 +135,11 @@ namespace Tests.Gourmet
             ProdutoComposicaoBLL.saveTransaction(composicao);
         }
 
-        /// <summary>The table received at the Gourmet (RecebimentoUI: payment, then its conclusion).</summary>
-        public void receber(Movimento mov)
+        /// <summary>The table received at the Gourmet (RecebimentoUI: payment, noCartao by card when given and the rest in cash, then its conclusion).</summary>
+        public void receber(Movimento mov, FormaPagamento cartao = null, decimal noCartao = 0)
         {
-            MovimentoBLL.efetuaPagamento(mov, Movimento_Financeiro.TIPO.RECEBIMENTO, false, false, false, Dinheiro, mov.Total_Final, true, 0, false, false);
+            if (cartao != null) MovimentoBLL.efetuaPagamento(mov, Movimento_Financeiro.TIPO.RECEBIMENTO, false, false, false, cartao, noCartao, true, 0, false, false);
+            MovimentoBLL.efetuaPagamento(mov, Movimento_Financeiro.TIPO.RECEBIMENTO, false, false, false, Dinheiro, mov.Total_Final - noCartao, true, 0, false, false);
             var movDesmembrado = new Movimento();
             MovimentoBLL.isValidEfetivar(mov, Movimento_Financeiro.TIPO.CREDITO, true);
             MovimentoBLL.concluiRecebimentoGourmetTransaction(mov, ref movDesmembrado, ref mov, new List<Guid>(), false, false, Login.get.Gourmet.VerificarEstoque);

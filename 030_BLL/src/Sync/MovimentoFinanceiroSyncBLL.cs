@@ -36,7 +36,7 @@ namespace BLL.Sync {
             // text and the parameter list must change together.
             db.where = DALCore.Databases.SqlRecords
                                         .SqlFilter
-                                        .between(() => db.tbl.Data_Alteracao) + "\r\n                          AND" +
+                                        .between(() => db.tbl.Data_Alteracao) + "\r\n                          AND " +
                                         DALCore.Databases.SqlRecords
                                                           .SqlFilter
                                                           .equal(() => db.tbl.MovimentoDR.TokenBridge);

@@ -93,16 +93,22 @@ namespace Tests.BLL.Int
         /// <summary>
         /// Issue 83 item 1: a Gourmet table of this branch's bridge (a dish and a drink) posted
         /// here; the line sync (MovimentoProdutoSyncWebBLL, nothing to download) reads its lines
-        /// changed in the range and posts them both to the cloud.
+        /// changed in the range and posts them both to the cloud. Issue 95 item 2: so the payment
+        /// sync (MovimentoFinanceiroSyncWebBLL) its payments, 20.00 in cash and 30.00 by card.
         /// </summary>
-        [Fact]
-        public void the_lines_posted_here_are_read_and_posted_to_the_cloud()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void the_lines_posted_here_are_read_and_posted_to_the_cloud(bool pagamentos)
         {
             var loja = new GourmetLoja();
             Login.get.AppVersion = "1.0.0";
             Login.get.TokenBridge = Guid.NewGuid();
+            loja.Bebida = loja.produto("BEBIDA", 20.00m);
             var mov = loja.abrirMesa(loja.mesa(), 1, 1, 1);
-            loja.receber(mov);
+            var adm = new AdministradoraCartao { Ide = Guid.NewGuid(), Codigo = 900 + new Random().Next(99), Nome = "ADM CREDITO", Tipo = "C" };
+            new AdministradoraCartaoDAL().save(adm);
+            loja.receber(mov, new FormaPagamento { Ide = Guid.NewGuid(), Descricao = "CARTAO", Tipo = FormaPagamento.TIPO_FORMA_PAGAMENTO.CARTAO.toInt(), AdministradoraCartao = adm }, 30.00m);
 
             using (var nuvem = new LocalHttpServer((200, "[]"), (200, "{\"error\":false}")))
             {
@@ -112,9 +118,11 @@ namespace Tests.BLL.Int
                 GalnoViaBLL.DateRangeToSync = new DateRangeVr(DateTime.Now.AddHours(-1), DateTime.Now.AddHours(1));
                 GalnoViaBLL.errorHistory = string.Empty;
 
-                new MovimentoProdutoSyncWebBLL().sync();
+                if (pagamentos) new MovimentoFinanceiroSyncWebBLL().sync();
+                else new MovimentoProdutoSyncWebBLL().sync();
 
-                Assert.Equal(mov.ProdutosOnlyEntradaSaida.Select(i => i.Ide).OrderBy(i => i), JArray.Parse(nuvem.Requests[1].Body).Select(i => (Guid)i["ide"]).OrderBy(i => i));
+                if (pagamentos) Assert.Equal(new[] { ("D", 20.00m), ("T", 30.00m) }, JArray.Parse(nuvem.Requests[1].Body).Select(i => ((string)i["tipo"], (decimal)i["valor"])).OrderBy(i => i.Item1));
+                else Assert.Equal(mov.ProdutosOnlyEntradaSaida.Select(i => i.Ide).OrderBy(i => i), JArray.Parse(nuvem.Requests[1].Body).Select(i => (Guid)i["ide"]).OrderBy(i => i));
             }
         }
 
