@@ -105,9 +105,9 @@ namespace BLL.Sync
                 // parameter names unique within one query.
                 i++;
 
-                db.where += SqlFilter.notEqual(() => db.tbl.Ide, "mesa" + i) + @" AND
-                               " + SqlFilter.equal(() => db.tbl.Numero, "mesa" + i) + @" AND
-                               " + SqlFilter.notEqual(() => db.tbl.Status, "mesa" + i) + @" AND
+                db.where += SqlFilter.notEqual(() => db.tbl.Ide, null, "mesa" + i) + @" AND
+                               " + SqlFilter.equal(() => db.tbl.Numero, null, "mesa" + i) + @" AND
+                               " + SqlFilter.notEqual(() => db.tbl.Status, null, "mesa" + i) + @" AND
                                " + SqlFilter.inForInt(() => db.tbl.Filial__Codigo, Mesa.getFiltroFilial(Mesa.Filial__Codigo));
 
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide, null, "mesa" + i), SqlDbType.UniqueIdentifier, Mesa.Ide));

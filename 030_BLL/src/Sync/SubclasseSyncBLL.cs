@@ -104,9 +104,9 @@ namespace BLL.Sync
 
                 // A clash is a row with the same Codigo but a different Ide, so a record never
                 // counts as a duplicate of itself.
-                db.where += SqlFilter.notEqual(() => db.tbl.Ide, $"subclasse{i}") + " AND\r\n" +
-                            SqlFilter.equal(() => db.tbl.Codigo, $"subclasse{i}") + " AND\r\n" +
-                            SqlFilter.notEqual(() => db.tbl.Status, $"subclasse{i}");
+                db.where += SqlFilter.notEqual(() => db.tbl.Ide, null, $"subclasse{i}") + " AND\r\n" +
+                            SqlFilter.equal(() => db.tbl.Codigo, null, $"subclasse{i}") + " AND\r\n" +
+                            SqlFilter.notEqual(() => db.tbl.Status, null, $"subclasse{i}");
 
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide, $"subclasse{i}"), SqlDbType.UniqueIdentifier, model.Ide));
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo, $"subclasse{i}"), SqlDbType.Int, model.Codigo));

@@ -132,9 +132,9 @@ namespace BLL.Sync
 
                 // Price tables clash by Nome, not by a code: a row with the same name but a
                 // different Ide counts as a duplicate.
-                db.where += SqlFilter.notEqual(() => db.tbl.Ide, $"tabelaPreco{i}") + " AND \r\n" +
-                            SqlFilter.equal(() => db.tbl.Nome, $"tabelaPreco{i}") + " AND\r\n" +
-                            SqlFilter.notEqual(() => db.tbl.Status, $"tabelaPreco{i}");
+                db.where += SqlFilter.notEqual(() => db.tbl.Ide, null, $"tabelaPreco{i}") + " AND \r\n" +
+                            SqlFilter.equal(() => db.tbl.Nome, null, $"tabelaPreco{i}") + " AND\r\n" +
+                            SqlFilter.notEqual(() => db.tbl.Status, null, $"tabelaPreco{i}");
 
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide, $"tabelaPreco{i}"), SqlDbType.UniqueIdentifier, model.Ide));
                 // Nome is bound as VarChar, so the comparison follows the column's collation,

@@ -249,5 +249,39 @@ namespace Tests.BLL.Int
 
             Assert.Equal(new[] { 12m, 6m, 10m, 10m }, postadaEEstornadaNaFilialESincronizada(() => mov.Produtos = MovimentoBLL.get(Tests.BLL.Est.ProducaoTests.produzir(bolo, 2m, (farinha, 4m)).Ide).Produtos, mov, false, bolo, farinha));
         }
+
+        /// <summary>
+        /// Issue 95 item 3: a price table, a table and a subclass made at another branch and listed
+        /// by the cloud are saved here by their downloads (each checks first for a duplicate here);
+        /// the price table's name being another's here, it is saved renamed.
+        /// </summary>
+        [Fact]
+        public void a_price_table_a_table_and_a_subclass_listed_by_the_cloud_are_saved_here()
+        {
+            CoreLogin.entrar(true);
+            string nome = "TABELA " + Guid.NewGuid().ToString("N").Substring(0, 8);
+            TabelaPrecoBLL.saveTransaction(new TabelaPreco { Ide = Guid.NewGuid(), Nome = nome });
+            var tabela = new TabelaPreco { Ide = Guid.NewGuid(), Nome = nome, DataAlteracao = DateTime.Now };
+            var mesa = new Mesa { Ide = Guid.NewGuid(), Numero = 100000 + new Random().Next(89999), Tipo = Mesa.TIPO_MESA.MESA.toInt(), Data_Alteracao = DateTime.Now };
+            var subclasse = new Subclasse { Ide = Guid.NewGuid(), Codigo = Tests.BLL.Mv.MovimentoDados.codigo(), Nome = "SUBCLASSE DA NUVEM", DataAlteracao = DateTime.Now };
+            void baixar(Action sync, object listada)
+            {
+                using (var nuvem = new LocalHttpServer((200, JsonConvert.SerializeObject(new[] { listada })), (200, "{\"error\":false}")))
+                {
+                    Login.get.Bridge = new Bridge_Config();
+                    Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia = nuvem.Url + "/api";
+                    GalnoViaBLL.DateRangeToSync = new DateRangeVr(DateTime.Now.AddHours(-1), DateTime.Now.AddHours(1));
+                    GalnoViaBLL.errorHistory = string.Empty;
+                    sync();
+                    Assert.Empty(GalnoViaBLL.errorHistory);
+                }
+            }
+
+            baixar(() => new TabelaPrecoSyncWebBLL().sync(), BaseGalnoViaMapper.mappers.Map<TabelaPrecoWebInputModel>(tabela));
+            baixar(() => new MesaSyncWebBLL().sync(), BaseGalnoViaMapper.mappers.Map<MesaWebInputModel>(mesa));
+            baixar(() => new SubclasseSyncWebBLL().sync(), BaseGalnoViaMapper.mappers.Map<SubclasseWebInputModel>(subclasse));
+
+            Assert.Equal((nome + "Web", mesa.Numero, subclasse.Codigo), (TabelaPrecoBLL.get(tabela.Ide).Nome, MesaBLL.get(mesa.Ide).Numero, SubclasseBLL.listSubclasseByIde(new[] { subclasse.Ide }).Single().Codigo));
+        }
     }
 }
