@@ -90,24 +90,20 @@ namespace BLL
         /// when its stock moves through production orders; a production order's line (kind P,
         /// ProducaoBLL.efetivarTransaction: the product in, its inputs out) moves its product by
         /// its quantity. A line moves the stock of its FilialEfetivaEstoque when it names one, else
-        /// its movement's branch (a production order's line names none); a manufactured item's
-        /// inputs go out at its movement's branch, the one logged in at the posting
-        /// (ajustarEstoqueInsumosByComposicao). A line posted by the day and reversed after it
-        /// moved its quantities back after it. Lines not deleted.
+        /// its movement's branch; a manufactured item's inputs go out, as
+        /// ajustarEstoqueInsumosByComposicao takes them, at the branch each input's stock record at
+        /// its movement's branch (the one logged in at the posting) points to, else there, so the
+        /// lines of every branch are read. A line posted by the day and reversed after it moved
+        /// its quantities back after it. Lines not deleted.
         /// </summary>
         private static Dictionary<Guid, (decimal entradas, decimal saidas)> movimentacaoPosterior(int filial, DateTime data)
         {
             var fim = data.endOfDay();
             var db = new Movimento_ProdutoDAL();
-            db.where = "(" + SqlFilter.equal(() => db.tbl.Filial__Codigo) + " OR " + SqlFilter.equal(() => db.tbl.FilialEfetivaEstoque) + " OR " + SqlFilter.notEqual(() => db.tbl.Relacionado__Ide) + " OR " + SqlFilter.equal(() => db.tbl.Tipo) + ") AND (" +
-                       SqlFilter.greater(() => db.tbl.Efetivado_Estoque_Data) + " OR " + SqlFilter.greater(() => db.tbl.Desefetivado_Estoque_Data) + ") AND " +
+            db.where = "(" + SqlFilter.greater(() => db.tbl.Efetivado_Estoque_Data) + " OR " + SqlFilter.greater(() => db.tbl.Desefetivado_Estoque_Data) + ") AND " +
                        SqlFilter.notEqual(() => db.tbl.Status);
             db.param = new List<SqlParameter>
             {
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Filial__Codigo), SqlDbType.Int, filial),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.FilialEfetivaEstoque), SqlDbType.Int, filial),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Relacionado__Ide), SqlDbType.UniqueIdentifier, Guid.Empty),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo), SqlDbType.VarChar, Movimento.TIPO_MOVIMENTO.Producao.toStringDescription()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Efetivado_Estoque_Data), SqlDbType.DateTime, fim),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Desefetivado_Estoque_Data), SqlDbType.DateTime, fim),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Apagado.toInt())
@@ -124,6 +120,7 @@ namespace BLL
             var produtos = ProdutoBLL.listProdutosByIde(movidas.Select(m => m.linha.Produto__Ide).Distinct().ToList()).ToDictionary(p => p.Ide);
             var composicoes = produtos.Values.Where(p => p.Fabricado).ToDictionary(p => p.Ide, p => ProdutoComposicaoBLL.getByProdutoToLight(p.Ide));
             var movimentos = new List<(Guid produto, decimal qtde, int filial)>();
+            int filialInsumo(Guid insumo, int filialMovimento) { int filialEstoque = Estoque_AtualBLL.getEstoque__FilialEfetivaEstoque(filialMovimento, new Produto { Ide = insumo }); return filialEstoque.isGreaterThanZero() ? filialEstoque : filialMovimento; }
             foreach (var (linha, pai) in movidas.Where(m => produtos.ContainsKey(m.linha.Produto__Ide)))
             {
                 bool producao = producoes.TryGetValue(linha.Movimento__Ide, out int filialMovimento);
@@ -135,7 +132,7 @@ namespace BLL
                 if (!producao && composicoes.TryGetValue(produto.Ide, out var composicao) && !composicao.BaixarEstoque)
                     movimentos.AddRange((insumosDaVenda[linha.Ide].Any() ? insumosDaVenda[linha.Ide].Select(i => (produto: i.Produto__Ide, qtde: i.Qtde))
                                                                           : composicao.Insumos.Where(s => s.Status.isNotApagado()).Select(s => (produto: s.Produto.Ide, qtde: s.Qtde)))
-                                        .Select(s => (s.produto, s.qtde * (composicao.TipoBaixaComposicao == ProdutoComposicao.TIPO_BAIXA.MULTIPLICA_QUANTIDADE.toInt() ? qtde : fator), filialMovimento)));
+                                        .Select(s => (s.produto, s.qtde * (composicao.TipoBaixaComposicao == ProdutoComposicao.TIPO_BAIXA.MULTIPLICA_QUANTIDADE.toInt() ? qtde : fator), filialInsumo(s.produto, filialMovimento))));
                 else if (producao || produto.Fabricado || !produto.UtilizaKit && !produto.Combinado)
                     movimentos.Add((produto.Ide, qtde, linha.FilialEfetivaEstoque.isNotZero() ? linha.FilialEfetivaEstoque : filialMovimento));
             }

@@ -103,12 +103,14 @@ namespace Tests.BLL.Est
         /// 10 at each branch, 4 sold today at branch 1 from branch 2's stock (SaidaUI_Itens with
         /// the branch chosen for the stock, posted): P7 for yesterday gives 10 at each. Issue 83
         /// item 4: so for BOLO x 2 (2 REGUA each) sold so, whose inputs the posting takes at the
-        /// branch logged in (REGUA 6 / 10).
+        /// branch logged in (REGUA 6 / 10). Issue 95 item 4: so for BOLO sold at branch 1 whose
+        /// input's stock record there points to branch 2, where the posting takes it (10 / 6).
         /// </summary>
         [Theory]
-        [InlineData(false)]
-        [InlineData(true)]
-        public void the_p7_book_for_yesterday_shows_each_branch_stock_before_a_sale_from_the_other_branch(bool fabricado)
+        [InlineData(false, false)]
+        [InlineData(true, false)]
+        [InlineData(true, true)]
+        public void the_p7_book_for_yesterday_shows_each_branch_stock_before_a_sale_from_the_other_branch(bool fabricado, bool insumoRedirecionado)
         {
             entrar();
             var regua = produto("REGUA");
@@ -120,11 +122,12 @@ namespace Tests.BLL.Est
             var operacao = Tests.BLL.Mv.MovimentoDados.operacao("VENDA", "S", Operacao.TIPO.VENDA);
             operacao.Estoque = true;
             var venda = Tests.BLL.Mv.MovimentoDados.movimento(operacao);
+            if (insumoRedirecionado) Estoque_AtualBLL.updateCamposEmLote(new System.Collections.Generic.List<Produto> { regua }, 1, 2);
             MovimentoBLL.addItemForSaida(venda, ProdutoBLL.getAllCodigoForMovimento(vendido.Codigo), venda.Vendedor, fabricado ? 2m : 4m, venda.TabelaPreco, global::Entity.Configs.Saida_Config.TIPO_LANCA_ITEM.INCLUIR_NOVO.toStringDescription(),
-                valorCampanha: 5m, filialCodigoEstoque: 2);
+                valorCampanha: 5m, filialCodigoEstoque: insumoRedirecionado ? 0 : 2);
             MovimentoBLL.efetivarSaidaTransaction(MovimentoBLL.saveTransaction(venda, validarEstoque: false), Movimento_Financeiro.TIPO.TROCO, false);
 
-            Assert.Equal(fabricado ? (6m, 10m) : (10m, 6m), (Estoque_AtualBLL.get(1, regua).Qtde, Estoque_AtualBLL.get(2, regua).Qtde));
+            Assert.Equal(fabricado && !insumoRedirecionado ? (6m, 10m) : (10m, 6m), (Estoque_AtualBLL.get(1, regua).Qtde, Estoque_AtualBLL.get(2, regua).Qtde));
             Assert.Equal((10m, 10m), (p7(1, regua), p7(2, regua)));
         }
 
