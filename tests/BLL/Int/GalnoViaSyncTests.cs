@@ -93,16 +93,22 @@ namespace Tests.BLL.Int
         /// <summary>
         /// Issue 83 item 1: a Gourmet table of this branch's bridge (a dish and a drink) posted
         /// here; the line sync (MovimentoProdutoSyncWebBLL, nothing to download) reads its lines
-        /// changed in the range and posts them both to the cloud.
+        /// changed in the range and posts them both to the cloud. Issue 95 item 2: so the payment
+        /// sync (MovimentoFinanceiroSyncWebBLL) its payments, 20.00 in cash and 30.00 by card.
         /// </summary>
-        [Fact]
-        public void the_lines_posted_here_are_read_and_posted_to_the_cloud()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void the_lines_posted_here_are_read_and_posted_to_the_cloud(bool pagamentos)
         {
             var loja = new GourmetLoja();
             Login.get.AppVersion = "1.0.0";
             Login.get.TokenBridge = Guid.NewGuid();
+            loja.Bebida = loja.produto("BEBIDA", 20.00m);
             var mov = loja.abrirMesa(loja.mesa(), 1, 1, 1);
-            loja.receber(mov);
+            var adm = new AdministradoraCartao { Ide = Guid.NewGuid(), Codigo = 900 + new Random().Next(99), Nome = "ADM CREDITO", Tipo = "C" };
+            new AdministradoraCartaoDAL().save(adm);
+            loja.receber(mov, new FormaPagamento { Ide = Guid.NewGuid(), Descricao = "CARTAO", Tipo = FormaPagamento.TIPO_FORMA_PAGAMENTO.CARTAO.toInt(), AdministradoraCartao = adm }, 30.00m);
 
             using (var nuvem = new LocalHttpServer((200, "[]"), (200, "{\"error\":false}")))
             {
@@ -112,9 +118,11 @@ namespace Tests.BLL.Int
                 GalnoViaBLL.DateRangeToSync = new DateRangeVr(DateTime.Now.AddHours(-1), DateTime.Now.AddHours(1));
                 GalnoViaBLL.errorHistory = string.Empty;
 
-                new MovimentoProdutoSyncWebBLL().sync();
+                if (pagamentos) new MovimentoFinanceiroSyncWebBLL().sync();
+                else new MovimentoProdutoSyncWebBLL().sync();
 
-                Assert.Equal(mov.ProdutosOnlyEntradaSaida.Select(i => i.Ide).OrderBy(i => i), JArray.Parse(nuvem.Requests[1].Body).Select(i => (Guid)i["ide"]).OrderBy(i => i));
+                if (pagamentos) Assert.Equal(new[] { ("D", 20.00m), ("T", 30.00m) }, JArray.Parse(nuvem.Requests[1].Body).Select(i => ((string)i["tipo"], (decimal)i["valor"])).OrderBy(i => i.Item1));
+                else Assert.Equal(mov.ProdutosOnlyEntradaSaida.Select(i => i.Ide).OrderBy(i => i), JArray.Parse(nuvem.Requests[1].Body).Select(i => (Guid)i["ide"]).OrderBy(i => i));
             }
         }
 
@@ -224,6 +232,56 @@ namespace Tests.BLL.Int
             var mov = loja.mesaDeKits(kit, 2, partes);
 
             Assert.Equal(new[] { 8m, 8m, 10m, 10m }, postadaEEstornadaNaFilialESincronizada(() => loja.receber(mov), mov, cabecalho, partes));
+        }
+
+        /// <summary>
+        /// Issue 95 item 1: a production order's lines (kind P) synced move the stock as the order
+        /// moved it, the product in and its inputs out (BOLO 2 from 4 FARINHA: 12 / 6), and their
+        /// reversal takes them back.
+        /// </summary>
+        [Fact]
+        public void a_production_orders_lines_synced_move_its_product_and_inputs_and_their_reversal_takes_them_back()
+        {
+            var loja = new GourmetLoja();
+            Login.get.AppVersion = "1.0.0";
+            var (farinha, bolo) = loja.fabricado("BOLO", 2);
+            var mov = new Movimento();
+
+            Assert.Equal(new[] { 12m, 6m, 10m, 10m }, postadaEEstornadaNaFilialESincronizada(() => mov.Produtos = MovimentoBLL.get(Tests.BLL.Est.ProducaoTests.produzir(bolo, 2m, (farinha, 4m)).Ide).Produtos, mov, false, bolo, farinha));
+        }
+
+        /// <summary>
+        /// Issue 95 item 3: a price table, a table and a subclass made at another branch and listed
+        /// by the cloud are saved here by their downloads (each checks first for a duplicate here);
+        /// the price table's name being another's here, it is saved renamed.
+        /// </summary>
+        [Fact]
+        public void a_price_table_a_table_and_a_subclass_listed_by_the_cloud_are_saved_here()
+        {
+            CoreLogin.entrar(true);
+            string nome = "TABELA " + Guid.NewGuid().ToString("N").Substring(0, 8);
+            TabelaPrecoBLL.saveTransaction(new TabelaPreco { Ide = Guid.NewGuid(), Nome = nome });
+            var tabela = new TabelaPreco { Ide = Guid.NewGuid(), Nome = nome, DataAlteracao = DateTime.Now };
+            var mesa = new Mesa { Ide = Guid.NewGuid(), Numero = 100000 + new Random().Next(89999), Tipo = Mesa.TIPO_MESA.MESA.toInt(), Data_Alteracao = DateTime.Now };
+            var subclasse = new Subclasse { Ide = Guid.NewGuid(), Codigo = Tests.BLL.Mv.MovimentoDados.codigo(), Nome = "SUBCLASSE DA NUVEM", DataAlteracao = DateTime.Now };
+            void baixar(Action sync, object listada)
+            {
+                using (var nuvem = new LocalHttpServer((200, JsonConvert.SerializeObject(new[] { listada })), (200, "{\"error\":false}")))
+                {
+                    Login.get.Bridge = new Bridge_Config();
+                    Login.get.Bridge.BridgeConfigGalnoVia.HostGalnoVia = nuvem.Url + "/api";
+                    GalnoViaBLL.DateRangeToSync = new DateRangeVr(DateTime.Now.AddHours(-1), DateTime.Now.AddHours(1));
+                    GalnoViaBLL.errorHistory = string.Empty;
+                    sync();
+                    Assert.Empty(GalnoViaBLL.errorHistory);
+                }
+            }
+
+            baixar(() => new TabelaPrecoSyncWebBLL().sync(), BaseGalnoViaMapper.mappers.Map<TabelaPrecoWebInputModel>(tabela));
+            baixar(() => new MesaSyncWebBLL().sync(), BaseGalnoViaMapper.mappers.Map<MesaWebInputModel>(mesa));
+            baixar(() => new SubclasseSyncWebBLL().sync(), BaseGalnoViaMapper.mappers.Map<SubclasseWebInputModel>(subclasse));
+
+            Assert.Equal((nome + "Web", mesa.Numero, subclasse.Codigo), (TabelaPrecoBLL.get(tabela.Ide).Nome, MesaBLL.get(mesa.Ide).Numero, SubclasseBLL.listSubclasseByIde(new[] { subclasse.Ide }).Single().Codigo));
         }
     }
 }
