@@ -79,6 +79,8 @@ namespace MibeVio.Comercial
             enderecoCobranca = movimento.EnderecoCobranca;
 
             recebedor = movimento.Recebedor;
+
+            cbeFreteTipo.fillTipoFreteForConfig();
             
             // This runs before fillForm so the carrier fields start in a known enabled and cleared
             // state. fillForm then overwrites them with the document's stored values.

@@ -46,6 +46,7 @@ namespace MibeVio.Comercial
             cbIndConsumidorFinal.fillByEnum<IndicadorConsumidorFinalEnumerator>();
             cbImpressaoComprovanteTef.fillByEnum<Enumerators.TefEnumerators.ComportamentoImpressaoComprovanteTefEnumerator>(true);
             cbTipoParcelamentoPadrao.fillByCharEnum<Enumerators.FinanceiroContaEnumerators.TipoContaEnumerator>();
+            cbTipoEtiqueta.fillByEnum<Saida_Config.ETIQUETA_RETORNO>();
             layoutsSorteio = BLL.LayoutImpressaoBLL.listTicket(LayoutImpressao.TIPO_IMPRESSAO_TICKET.COMPLETO);
             // A blank layout at index 0 gives the combo a "no ticket" entry. An unset
             // TicketSorteio__Ide is Guid.Empty, which is then saved back.

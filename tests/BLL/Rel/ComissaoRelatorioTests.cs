@@ -16,7 +16,7 @@ namespace Tests.BLL.Rel
     /// <summary>
     /// The commissions report window (ComissaoRelatorioUI): its report kinds on the sales' items,
     /// with the parameter its call methods fill (by the sale's date, no seller or customer chosen
-    /// unless the kind asks for one, its order combos unfilled), built by its result window
+    /// unless the kind asks for one, in the parameter's own order), built by its result window
     /// (ComissaoRelatorioUIResult). Both sales are the seller Ana's.
     /// </summary>
     [Collection("ArqID.txt")]

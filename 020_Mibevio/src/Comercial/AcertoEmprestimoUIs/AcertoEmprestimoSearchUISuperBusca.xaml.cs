@@ -38,6 +38,7 @@ namespace MibeVio.Comercial.AcertoEmprestimoUIs
             // Holds the caller's customer object; nothing below null-checks it, so the parameter
             // must carry a customer.
             cliente = superBuscaAcertoEmprestimoParameter.Cliente;
+            cbSituacaoEmprestimo.fillByEnum<Entity.Enumerators.EmprestimoEnumerators.SituacaoEmprestimoEnumerator>();
             fillForm();
         }
 

@@ -101,6 +101,7 @@ namespace MibeVio.Comercial.AcertoEmprestimoUIs {
             // getOperacoesFromConfig picks the entry or exit operations from selTipoOperacao.
             setupTipoOperacao();
             config = AcertoEmprestimoConfigBLL.get();
+            cbxTipoData.fillByEnum<MovimentoEmprestimo.DATA_FILTRO>();
         }
         #endregion
 

@@ -101,6 +101,12 @@ namespace MibeVio.Comercial.MdfeUIs
             lv.AddRange(VeiculoBLL.listAllAtivos());
             cbVeiculo.ItemsSource = lv;
 
+            // The UF combos hold the states by their siglas: what their readers compare with the
+            // branch's and the cities' UF, list the cities by and store (UFIniMDFe, UFFimMDFe, the
+            // route's UF).
+            foreach (var cbUF in new[] { cbUFNFeAvulsa, cbUFDescarregamento, cbUFPercurso, cbUFCarregamento, cbUFOrigem, cbUFDestino })
+                cbUF.Items.AddRange(EnumExtends<UF>.toList(true).Where(i => !i.Equals(UF.EX)).Select(i => new Util.CustomClasses.ItemCombobox { Text = i.toStringDescription(), Value = i.toStringDescription() }).ToArray());
+
             Extensions.fillByEnum<TipoValePedagioEnumerator>(cbTipoValePedagio);
             // Both CNPJ/CPF combos include a blank entry and start on BRANCO. With BRANCO the CIOT
             // section shows neither the CNPJ nor the CPF field.

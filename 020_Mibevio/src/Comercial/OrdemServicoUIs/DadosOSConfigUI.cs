@@ -47,6 +47,11 @@ namespace MibeVio.Comercial.OrdemServicoUIs {
                 layApiPlacas.Visibility = Visibility.Collapsed;
             }
 
+            // The fields by their number (saveCampo, getCampo) and the name saveForm matches, the
+            // empty one first; the kinds CampoConfigOs.Tipo stores.
+            cbCampo.fillByEnum<CAMPO>();
+            cbTipo.fillByEnum<CampoConfigOs.CAMPO_TIPO>();
+
             BLL.CommonBLL.verifBlockedByModoBridge();
 
             BLL.PermissionValidatorBLL.valPermissao(Tela.ConfigurarCamposOS);

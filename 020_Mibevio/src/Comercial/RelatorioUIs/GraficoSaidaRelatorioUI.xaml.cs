@@ -99,6 +99,7 @@ namespace MibeVio.Comercial.RelatorioUIs
             cbTipoDataNota.fillByEnum<TIPO_DATA_RELATORIO>(false, false, false);
             cbTipoNota.fillByEnum<TipoNotaParaGraficoDiarioImpostosEnumerator>(false, false, false);
             cbMes.fillByEnum<Util.Enumerators.MesEnumerator>(false, false, false);
+            cbVisualizarGrafico.fillByEnum<GraficoRelatorioBaseParameter.ExibirGrafico>();
             // Month and year default to the current month. Only the daily-taxes report reads them.
             cbMes.selectIndexFromIntValue(date.Month);
             txtAno.EditValue = date.Year;

@@ -55,6 +55,10 @@ namespace MibeVio.Comercial.SaidaUIs
             btnAbrirDestino.Visibility = System.Windows.Visibility.Hidden;
             lblHistorico.Text = string.Empty;
             this.strHistory = string.Empty;
+            this.cbMes.fillByEnum<Util.Enumerators.MesEnumerator>(false, false);
+            this.cbTipoData.fillFrom_TIPO_DATA_RELATORIO();
+            // The search starts by month, on the previous one (fillTipoBusca, run by the change).
+            this.cbTipoBusca.SelectedIndex = 0;
             this.fillTipoBusca();
 
             //Config

@@ -47,6 +47,8 @@ namespace MibeVio.Comercial.SaidaUIs
 
             cbTipoParcelamentoPadrao.fillByCharEnum<TipoContaEnumerator>();
 
+            cbTipoEtiqueta.fillByEnum<Saida_Config.ETIQUETA_RETORNO>();
+
             layoutsSorteio = LayoutImpressaoBLL.listTicket(LayoutImpressao.TIPO_IMPRESSAO_TICKET.SORTEIO);
             // A blank layout at index 0 is the "no ticket" choice, so saving with it selected
             // stores its empty Ide.

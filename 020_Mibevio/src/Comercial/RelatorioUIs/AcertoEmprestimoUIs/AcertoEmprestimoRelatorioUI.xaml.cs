@@ -83,6 +83,7 @@ namespace MibeVio.Comercial.RelatorioUIs.AcertoEmprestimoUIs
             BLL.LogBLL.save(TipoPermissionEnumerator.Acessar, Tela.AcessarRelatorioEmprestimoMedicao.logAcessou(), Tela.AcessarRelatorioEmprestimoMedicao);
 
             selTipoEntradaOuSaida = tipoEntradaOuSaida;
+            cbTipo_Data.fillByEnum<MovimentoEmprestimo.DATA_FILTRO>();
 
             // Any value other than Entrada is handled as a sale-side window.
             if (tipoEntradaOuSaida.Equals(OperacaoTipoEntradaSaidaEnumerator.Entrada))

@@ -52,6 +52,9 @@ namespace MibeVio.Comercial.RelatorioUIs.PdvGerencialUIs {
 
             this.tipoRelatorio = tipo;
             cbTipoData.fillByEnum<TIPO_DATA_RELATORIO>();
+            // Every report reads the date kind (parsed from its value), so one is always chosen.
+            cbTipoData.SelectedIndex = 0;
+            cbData.fillByEnum<Rel_Entregas_Resumido.TIPO_DATA>();
             this.tipoKey = tipoKey;
             setDefaultDates();
             setTitle();

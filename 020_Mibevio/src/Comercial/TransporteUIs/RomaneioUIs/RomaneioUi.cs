@@ -52,6 +52,8 @@ namespace MibeVio.Comercial.TransporteUIs.RomaneioUIs
 
             configTela = RomaneioConfigBLL.get();
 
+            cbSituacao.fillByEnum<Romaneio.SITUACAO>(true);
+
             biConfigExibirPreco.EditValue = configTela.ExibirPrecoReport;
 
             txtSearch_DataIN.EditValue = txtSearch_DataFN.EditValue = DateTime.Now.Date;
