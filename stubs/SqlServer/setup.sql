@@ -13,8 +13,8 @@ CREATE OR REPLACE FUNCTION tsql_concat(text, text) RETURNS text LANGUAGE sql IMM
 -- Numbers compared with LIKE as text, as SQL Server converts them.
 CREATE OR REPLACE FUNCTION tsql_like(numeric, text) RETURNS boolean LANGUAGE sql IMMUTABLE AS 'SELECT $1::text LIKE $2';
 CREATE OR REPLACE FUNCTION tsql_like(uuid, uuid) RETURNS boolean LANGUAGE sql IMMUTABLE AS 'SELECT $1::text LIKE $2::text';
--- Text compared with a whole number: SQL Server converts the text to int.
-CREATE OR REPLACE FUNCTION tsql_text_eq(text, integer) RETURNS boolean LANGUAGE sql IMMUTABLE AS 'SELECT $1::integer = $2';
+-- Text compared with a whole number: SQL Server converts the text to int (a blank text to 0).
+CREATE OR REPLACE FUNCTION tsql_text_eq(text, integer) RETURNS boolean LANGUAGE sql IMMUTABLE AS $$SELECT coalesce(nullif(btrim($1), ''), '0')::integer = $2$$;
 DO $$ BEGIN CREATE OPERATOR = (LEFTARG = boolean, RIGHTARG = integer, FUNCTION = tsql_bit_eq, COMMUTATOR = =);
   EXCEPTION WHEN duplicate_function THEN NULL; END $$;
 DO $$ BEGIN CREATE OPERATOR = (LEFTARG = integer, RIGHTARG = boolean, FUNCTION = tsql_bit_eq, COMMUTATOR = =);

@@ -74,7 +74,7 @@ namespace Tests.BLL.Rel
                     Vencimento = DateTime.Today, Valor = m.Total_Final, Forma_Pagamento = dinheiro }, m, true);
                 return MovimentoBLL.efetivarSaidaTransaction(m, Movimento_Financeiro.TIPO.TROCO, false);
             }
-            var venda1 = postar(vender(m => { m.Produtos[0].Desc_Valor = 2m; m.Produtos[0].MotivoCancelamento__Ide = motivo.Ide; }, (cafe, 2m, 10m)));
+            var venda1 = postar(vender(m => { m.Produtos[0].Desc_Valor = 2m; m.Produtos[0].MotivoCancelamento__Ide = motivo.Ide; m.Produtos[0].PIS_CST = m.Produtos[0].COFINS_CST = "01"; }, (cafe, 2m, 10m)));
             var venda2 = MovimentoBLL.saveTransaction(vender(m => { m.Produtos[0].Valor_Outro = 3m; m.Produtos[0].ProdutoPromocao__Ide = promocao.Ide; m.Caixa = caixa2; }, (bolo, 1m, 30m), (cafe, 1m, 10m)), validarEstoque: false);
             MovimentoBLL.cancelaItemTransaction(venda2, venda2.Produtos[1], Login.get.copyUser, motivoIde: motivo.Ide);
             venda2 = postar(venda2);
@@ -146,6 +146,9 @@ namespace Tests.BLL.Rel
             var tributaria = rel<global::Entity.Reports.ComercialRelatorio.VendaPorProdutoRelatorio.VendaSituacaoTributariaRelatorio>(new VendaSituacaoTributariaRelatorioParameter(filial, hoje) { Classificacao = new global::Entity.Collections.ClassificacaoCollection(),
                 Produto = new Produto(), Ordem = (RelVendaParameter.ORDEM_REL_VENDA)(-1) });
             Assert.Equal(new[] { ("BOLO", 1m, 33m), ("CAFE", 2m, 18m) }, tributaria.Select(i => (i.Produto.Nome, i.Quantidade, i.ValorTotal)).OrderBy(i => i.Item1));
+            // "Vendas" with PIS/COFINS CST 01 ticked (its checked list sends 1): the first sale's line only, the other's CST blank.
+            var cst01 = RelVendasBLL.list(new RelVendaProdutoParameter(filial, hoje) { Classificacao = new global::Entity.Collections.ClassificacaoCollection(), Produto = new Produto(), PisCofinsCst = new System.Collections.Generic.List<int> { 1 } });
+            Assert.Equal(new[] { ("CAFE", 2m) }, cst01.Select(i => (i.Produto.Nome, i.Qtde)));
 
             // A day without sales gives every report empty.
             Assert.Empty(RelVendasRomaneioCompraBLL.list(new RelVendasRomaneioParameter(filial, ontem)));
