@@ -282,8 +282,7 @@ namespace MibeVio.CRM
                 // Otherwise the typed value is used.
                 selectedObject.Codigo = txtCodigo.getStringValue().isEmpty() ? Cli_ForBLL.nextCodigo() : txtCodigo.getLongValue();
                 selectedObject.Nome = txtNome.getStringValue();
-                // When nothing is selected, the cast gives null and an empty ItemCombobox is used
-                // instead, so reading Value does not fail on a null.
+                // clearForm and fillForm always leave one of cbTipo's items selected.
                 selectedObject.Tipo = (cbTipo.SelectedItem as ItemCombobox ?? new ItemCombobox()).Value.ToString();
                 selectedObject.Fantasia = txtFantasia.getStringValue();
                 selectedObject.Endereco = txtEndereco.getStringValue();

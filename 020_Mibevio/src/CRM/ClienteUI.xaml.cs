@@ -138,6 +138,15 @@ namespace MibeVio.CRM
 
       cbSituacaoSpc.fillFrom_SituacaoSpc();
       cbTipoParentesco.ItemsSource = Util.Enum<Util.Enumerators.TipoParentesco>.toItemCombobox;
+      cbeSexo.fillByEnum<Util.Enumerators.Sexo>();
+      cbDependenteTipo.fillByEnum<Util.Enumerators.TipoParentesco>();
+      cbRaca.fillByEnum<Cli_For.TipoRaca>();
+      cbGrauInstrucao.fillByEnum<Cli_For.TipoGrauInstrucao>();
+      cbSituacaoEstadoCivil.fillByEnum<Cli_For.TipoSituacaoEstadoCivil>();
+      cbRegimeComunhao.fillByEnum<Cli_For.TipoRegimeComunhao>();
+      cbPorConta.fillTipoFreteForConfig();
+      foreach (var cb in new[] { cbTipoDataCheque, cbTipoDataCartao, cbTipoDataParcelado, cbTipoDataPix })
+        cb.fillByEnum<Entity.Enumerators.CommonEnumerators.TipoDataFinanceiroEnumerators>(true);
 
       fillCbAreaEntrega();
 

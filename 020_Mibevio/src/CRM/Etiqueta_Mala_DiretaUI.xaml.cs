@@ -39,6 +39,7 @@ namespace MibeVio.CRM
 
             cbGrupo.ItemsSource = selGrupos;
             cbGrupo.RefreshData();
+            cbMes.fillByEnum<Util.Enumerators.MesEnumerator>();
 
         }
 

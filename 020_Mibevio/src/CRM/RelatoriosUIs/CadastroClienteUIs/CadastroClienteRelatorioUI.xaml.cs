@@ -68,6 +68,9 @@ namespace MibeVio.CRM.RelatoriosUIs.CadastroClienteUIs {
             selGrupos.Insert(0, new Grupo_Mala_Direta { Codigo = 0, Nome = string.Empty });
             cbGrupo.ItemsSource = selGrupos;
             cbGrupo.RefreshData();
+            cbMes.Items.Add(new ItemCombobox { Text = "Todos", Value = "0" });
+            cbMes.fillByEnum<Util.Enumerators.MesEnumerator>();
+            cbMes.SelectedIndex = 0;
             // fillTipoRel runs again after the groups are loaded, so the screen ends in the state
             // that matches the selected type.
             fillTipoRel();
