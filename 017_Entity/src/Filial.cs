@@ -972,7 +972,7 @@ namespace Entity
             INICIO_MES = 0,
             A_CADA_X_DIA = 1,
             TODO_INICIO_DO_MES = INICIO_MES,
-            MANUAL = 2
+            MANUAL = INICIO_MES
         }
         public enum BOT_COMPORTAMENTO
         {

@@ -138,6 +138,13 @@ namespace MibeVio.Configuracoes
             fillComboTipoLayoutNfce();
             fillComboTipoLayoutCfe();
             fillComboTipoLayoutReceb();
+            foreach (var cb in new[] { cbxNFe_Ambiente, cbxNFCe_Ambiente, cbxMDFe_Ambiente, cbNfseAmbiente })
+                cb.fillByEnum<Movimento_NFe.AMBIENTE>();
+            cbxMDFeTipoTransportador.fillByEnum<Filial.TIPO_TRANSPORTADOR>();
+            cbxNfseTipoIntegracao.fillByEnum<Filial.TIPO_INTEGRACAO_NFSE>(false, true);
+            cbTipoData.fillFrom_TIPO_DATA_RELATORIO();
+            cbBot_Comportamento.fillByEnum<Enumerators.BridgeEnumerators.BotXmlEnumerators.ComportamentoBotXmlEnumerator>();
+            cbxEixoHorizontalGrade.fillByEnum<Enumerators.EstoqueEnumerators.ProdutoEnumerators.ProdutoGradeEnumerators.TipoGrade>();
         }
 
         private void fillComboTipoLayoutNfce()

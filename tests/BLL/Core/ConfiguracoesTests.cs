@@ -115,6 +115,17 @@ namespace Tests.BLL.Core
         }
 
         [Fact]
+        public void a_branch_sending_its_xml_at_the_start_of_each_month_is_saved_and_read_back_so()
+        {
+            var filial = new Tests.BLL.Com.ComercialLoja().Filial;
+            // What the branch window stores for its period "Todo início de mês", pendings checked every 7 days.
+            filial.Bot_Periodo = Filial.BOT_PERIODO.MANUAL.toInt();
+            filial.BotVerificaPendencias = 7;
+            FilialBLL.saveTransaction(filial, false);
+            Assert.Equal(Filial.BOT_PERIODO.INICIO_MES.toInt(), FilialBLL.get(filial.Codigo).Bot_Periodo);
+        }
+
+        [Fact]
         public void the_fuel_settings_keep_a_valid_port_and_interval_of_the_branch()
         {
             Assert.Equal("Porta inválida", Assert.Throws<ExceptionFP>(() => Fuel_ConfigBLL.save(new Fuel_Config { Porta = "COM1", Intervalo_Atualizacao = 500 })).Message);
