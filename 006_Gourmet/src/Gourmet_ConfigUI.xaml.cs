@@ -98,6 +98,7 @@ namespace Gourmet
             cbxTaxaEntrega.fillByEnum<Gourmet_Config.COBRANCA_TAXA_ENTREGA>(false, false, false);
             cbxFormatoTempoPreBloqueio.fillByEnum<Gourmet_Config.FORMATO_TEMPO_PRE_BLOQUEIO_RESERVA>(false, false, false);
             cbModoCarregaItem.fillByEnum<Gourmet_Config.MODO_CARREGAR_ITENS>(false, false, false);
+            cbTipoGerarSenha.fillByEnum<Gourmet_Config.TIPO_GERAR_SENHA>(false, false, false);
             cbxTipoPrecoCombinacao.fillByEnum<Gourmet_Config.TIPO_CALCULO_COMBINACOES>(false, false, false);
             cbTipoBaixaEstoqueDelivery.fillByEnum<EstoqueEnumerators.TipoBaixaEstoqueDelivery>(false, false, false);
             cbxModeloCatraca.fillByEnum<CatracaEnumerators.MarcaCatracaIntegradaPdvEnumerator>(false, false, false);

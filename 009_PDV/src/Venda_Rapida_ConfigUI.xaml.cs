@@ -145,6 +145,8 @@ namespace PDV
             this.cbTipoEmissaoAoInformarCpf.fillByEnum<Saida_Config.EMISSAO_AO_INFORMAR_CPF>();
             this.cbTipoEtiqueta.fillByEnum<Saida_Config.ETIQUETA_RETORNO>();
             this.cbxModoAbertura.fillByEnum<Entity.Enumerators.PdvEnumerators.ModoAbertura>();
+            this.cbTipoGerarSenha.fillByEnum<Gourmet_Config.TIPO_GERAR_SENHA>();
+            this.cbxVisualizarComandas.fillByEnum<Util.Enumerators.TipoListaComanda>();
 
             // Sectors use a multi-select combo, cleared at first so only the saved selection shows
             // after fillForm.

@@ -10,5 +10,5 @@ public enum TipoListaComanda
     [Description("Todas")] Todas = 0,
     [Description("Em aberto")] EmAberto = 1,
     [Description("Nenhuma")] Nenhum = 2,
-    ComandaNovoPedido = 3
+    [Description("Comanda de novo pedido")] ComandaNovoPedido = 3
 }

@@ -59,6 +59,7 @@ namespace Mibevio.Outros
             cbTipoRelatorio.fillByEnum<RelatoriosMenuFiscalEnumerator>(true, false, false);
             cbEstoque.fillByEnum<TipoEstoqueMenuFiscalEnumerator>(true, false, false);
             cbTipoDav.fillByEnum<ControleDavMenuFiscalEnumerator>(true, false, false);
+            cbMes.fillByEnum<Util.Enumerators.MesEnumerator>(false, false, false);
             fillTipoRelatorio();
         }
 

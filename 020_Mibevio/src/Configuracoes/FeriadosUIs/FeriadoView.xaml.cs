@@ -39,6 +39,7 @@ namespace MibeVio.Configuracoes.FeriadosUIs
             cbSearchFilialCodigo.Items.Add(new ItemCombobox() { Text = "0 - Todas", Value = "0" });
             cbSearchFilialCodigo.Items.AddRange(FilialBLL.convertFilialToItemComboBox());
             txtSearchAno.EditValue = this.date.Year;
+            cbMes.fillByEnum<Util.Enumerators.MesEnumerator>();
             // Starts on the logged-in user's branch, not on "all".
             cbSearchFilialCodigo.selectIndexFromIntValue(Login.get.Filial.Codigo);
             winPai = p;

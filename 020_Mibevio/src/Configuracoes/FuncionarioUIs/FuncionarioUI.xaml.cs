@@ -61,6 +61,9 @@ namespace MibeVio.Configuracoes.FuncionarioUIs
             PermissionValidatorBLL.valPermissao(Tela.Funcionario);
             LogBLL.save(TipoPermissionEnumerator.Acessar, Tela.Funcionario.logAcessou(), Tela.Funcionario, false);
             Extensions.fillShortcutData(cbShortcutData);
+            cbTheme.fillByEnum<ConfiguracaoEnumerators.FuncionarioEnumerators.ThemeFuncionario>();
+            cbeSexo.fillByEnum<Sexo>();
+            cbeFormaPagamentoSalario.fillByEnum<Funcionario.FormaPagamentoFuncionario>();
             clearForm();
 
             // Registers a class-wide handler, so every TextEdit in the application selects its

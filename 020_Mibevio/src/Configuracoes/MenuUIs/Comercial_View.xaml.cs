@@ -68,6 +68,9 @@ namespace MibeVio.Configuracoes.MenuUIs
             lcVendasSetor.Visibility = Visibility.Collapsed;
             lcVendasFuncionario.Visibility = Visibility.Collapsed;
 
+            cbAgrupar.fillByEnum<AgrupamentoClassificacaoMercadologicaEnumerator>();
+            cbAgrupar.SelectedIndex = 0;
+
             // Read once at construction so the pie's first load uses whatever grouping the combo
             // box starts on.
             agruparClassificacaoMercadologica = (AgrupamentoClassificacaoMercadologicaEnumerator)cbAgrupar.getIntValue();

@@ -70,6 +70,10 @@ namespace MibeVio.Outros.GourmetUIs.VeiculoUIs
 
             Entity.Extensions.fillFrom_TIPO_COMBUSTIVEL(cbCombustivel);
             cbCategoriaVeicular.fillByEnum<CategoriaCombinacaoVeicularEnumerator>();
+            cbTipoVeiculo.fillFrom_TIPO_VEICULO();
+            cbModalidade.fillByEnum<Veiculo.MODALIDADE>();
+            cbTipoRodado.fillByEnum<Veiculo.TIPO_RODADO>();
+            cbTipoCarroceria.fillByEnum<Veiculo.TIPO_CARROCERIA>();
 
             BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.Veiculo);
             BLL.LogBLL.save(TipoPermissionEnumerator.Permitir, Tela.Veiculo.logAcessou(), Tela.Veiculo, false);
