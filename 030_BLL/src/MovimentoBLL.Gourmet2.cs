@@ -116,6 +116,7 @@ namespace BLL
                     Movimento_ProdutoBLL.createMovProdWithRelacionados(item, origem, destino);
                     item.Qtde = qtde - qtdeDesmembrado;
                     item.recalculaValoresByNewQtde(item.Qtde, qtdeDesmembrado);
+                    Movimento_ProdutoBLL.regeraInsumos(origem, item);
                 }
                 item.qtdeDesmembrado = decimal.Zero;
             }

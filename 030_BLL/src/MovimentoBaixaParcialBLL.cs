@@ -106,6 +106,8 @@ namespace BLL
             item.Qtde -= qtde;
             new Movimento_ProdutoBLL().calcularTotais(movimento: movimento, item: item, calcularTotalComDesconto: true, calcularValorTotalRateado: false, calcularDescontoViaRateado: false);
             new Movimento_ProdutoBLL().calcularTotais(movimento: movimento, item: novo, calcularTotalComDesconto: true, calcularValorTotalRateado: false, calcularDescontoViaRateado: false);
+            if (item.getInsumos(movimento).Any()) Movimento_ProdutoBLL.genMovimentoProdutosByInsumos(movimento, novo, true);
+            Movimento_ProdutoBLL.regeraInsumos(movimento, item);
             movimento.calcTotais();
             MovimentoBLL.saveTransaction(movimento);
         }

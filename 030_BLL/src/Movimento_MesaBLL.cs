@@ -1143,6 +1143,7 @@ namespace BLL
 
                             produtoMarcado.Qtde             =   qtdRemanescente;
                             produtoMarcado.recalculaValoresByNewQtde(produtoMarcado.Qtde, qtdQueSeraMovida);
+                            Movimento_ProdutoBLL.regeraInsumos(movOrigem, produtoMarcado);
                             // Cleared so a later pass does not treat the remaining item as still
                             // marked for moving.
                             produtoMarcado.qtdeDesmembrado  =   decimal.Zero;
@@ -1233,6 +1234,7 @@ namespace BLL
 
                         produtoMarcado.Qtde = qtdRemanescente;
                         produtoMarcado.recalculaValoresByNewQtde(produtoMarcado.Qtde, qtdQueSeraMovida);
+                        Movimento_ProdutoBLL.regeraInsumos(movOrigem, produtoMarcado);
                         produtoMarcado.qtdeDesmembrado = decimal.Zero;
                     }
                 }

@@ -110,6 +110,7 @@ namespace BLL
                         parte.Qtde = qtdeParte * qtdeNova / qtdeAtual;
                         parte.recalculaValoresByNewQtde(parte.Qtde, qtdeParte);
                     }
+                    regeraInsumos(movimento, principal);
                 }
                 item = movimento.Produtos.FirstOrDefault(i => i.Ide.Equals(item.Ide)) ?? item;
                 decimal qtde = item.Qtde;

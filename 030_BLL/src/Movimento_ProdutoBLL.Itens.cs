@@ -590,6 +590,7 @@ namespace BLL
             item.recalculaValoresByNewQtde(qtde, item.Qtde);
             item.Qtde = qtde;
             new Movimento_ProdutoBLL().calcularTotais(movimento, item, true);
+            regeraInsumos(movimento, item);
             // The sale's freight (a delivery fee) is spread again over the new totals.
             if (frete.isNotZero())
             {
@@ -737,8 +738,9 @@ namespace BLL
             removeFilho(movimento, principal, combinado, Movimento_Produto.TIPO.COMBINADO_CANCELADO);
 
         /// <summary>
-        /// The copy of an item (with its add-ons, combos and kit parts) launched on another
-        /// movement: new Ides and lines, the relations kept among the copies.
+        /// The copy of an item (with its add-ons, combos and kit parts, and its input lines made
+        /// again when it has any) launched on another movement: new Ides and lines, the
+        /// relations kept among the copies.
         /// </summary>
         public static Movimento_Produto createMovProdWithRelacionados(Movimento_Produto item, Movimento movOrigem, Movimento movDestino)
         {
@@ -753,6 +755,7 @@ namespace BLL
                 else if (isTipo(copia, Movimento_Produto.TIPO.KIT)) novo.ItensKit.Add(copia);
                 else novo.Combinacoes.Add(copia);
             }
+            if (item.getInsumos(movOrigem).Any()) genMovimentoProdutosByInsumos(movDestino, novo, true);
             movDestino.calcTotais();
             return novo;
         }
@@ -788,6 +791,7 @@ namespace BLL
                 {
                     novo.recalculaValoresByNewQtde(qtde, novo.Qtde);
                     novo.Qtde = qtde;
+                    regeraInsumos(movimento, novo);
                 }
                 new Movimento_ProdutoBLL().calcularTotais(movimento, novo, true);
                 foreach (var i in movimento.Produtos.Where(i => i.Ide.Equals(novo.Ide) || i.Relacionado__Ide.Equals(novo.Ide)))

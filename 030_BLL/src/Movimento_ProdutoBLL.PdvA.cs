@@ -43,6 +43,15 @@ namespace BLL
             ProdutoComposicaoBLL.recalculaDiferencaPrecoInsumos(item, movimento);
         }
 
+        /// <summary>
+        /// The item's input lines made again (genMovimentoProdutosByInsumos) when it has any: after
+        /// its quantity or total changed.
+        /// </summary>
+        public static void regeraInsumos(Movimento movimento, Movimento_Produto item)
+        {
+            if (item.getInsumos(movimento).Any()) genMovimentoProdutosByInsumos(movimento, item, true);
+        }
+
         /// <summary>Writes only the item's kitchen-print marks (when and by whom).</summary>
         public static void saveLight(Movimento_Produto item)
         {

@@ -115,23 +115,26 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
-        /// FARINHA with 10 in stock and a manufactured product of farinha FARINHA per unit (compor);
-        /// with farinha 0, no composition.
+        /// FARINHA with 10 in stock and a manufactured product of farinha FARINHA per unit (compor),
+        /// at 4.00; with farinha 0, no composition.
         /// </summary>
-        public (Produto farinha, Produto fabricado) fabricado(string nome, decimal farinha)
+        public (Produto farinha, Produto fabricado) fabricado(string nome, decimal farinha, bool desagrupar = false)
         {
             var insumo = produto("FARINHA", 1.00m);
             estocar(insumo, 10);
             var fabricado = produto(nome, 4.00m, fabricado: true);
-            if (farinha != 0) compor(fabricado, insumo, farinha);
+            if (farinha != 0) compor(fabricado, insumo, farinha, desagrupar);
             return (insumo, fabricado);
         }
 
-        /// <summary>The manufactured product's composition of qtde insumo per unit (kind 0, "multiplicando", as ComposicaoUI.saveForm stores it).</summary>
-        public static void compor(Produto fabricado, Produto insumo, decimal qtde)
+        /// <summary>
+        /// The manufactured product's composition of qtde insumo per unit (kind 0, "multiplicando", as
+        /// ComposicaoUI.saveForm stores it); with "Desagrupar itens" the input is 100 % of its price.
+        /// </summary>
+        public static void compor(Produto fabricado, Produto insumo, decimal qtde, bool desagrupar = false)
         {
-            var composicao = new ProdutoComposicao { Produto = fabricado, Tipo = ProdutoComposicao.TIPO.FABRICACAO.toInt(), TipoBaixaComposicao = ProdutoComposicao.TIPO_BAIXA.MULTIPLICA_QUANTIDADE.toInt() };
-            composicao.AddInsumo(new ProdutoInsumo { Produto = insumo, Qtde = qtde, Linha = 1, Tipo = ProdutoInsumo.TIPO.INSUMO.toInt() });
+            var composicao = new ProdutoComposicao { Produto = fabricado, Tipo = ProdutoComposicao.TIPO.FABRICACAO.toInt(), TipoBaixaComposicao = ProdutoComposicao.TIPO_BAIXA.MULTIPLICA_QUANTIDADE.toInt(), DesagruparItens = desagrupar };
+            composicao.AddInsumo(new ProdutoInsumo { Produto = insumo, Qtde = qtde, Linha = 1, Tipo = ProdutoInsumo.TIPO.INSUMO.toInt(), PrecoPercentual = desagrupar ? 100 : 0 });
             ProdutoComposicaoBLL.saveTransaction(composicao);
         }
 

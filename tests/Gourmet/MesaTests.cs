@@ -130,6 +130,55 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
+        /// Issue 92: BOLO x 2 split on the invoice beside a drink, changed after the add as the
+        /// Gourmet's windows change it: moved whole, or 1 of the 2, to a free table or to an open one
+        /// (moverItens), split off the bill whole or 1 of 2 (confirmaDesmembramentoMesa), repeated
+        /// x 2 or x 3 (Repetir item), its quantity changed to 3 (Alterar quantidade), split into
+        /// units (desmembraItem): each movement's invoice is its sale (notaConfere).
+        /// </summary>
+        [Theory]
+        [InlineData("mover", 2)]
+        [InlineData("mover", 1)]
+        [InlineData("mover aberta", 1)]
+        [InlineData("desmembrar", 2)]
+        [InlineData("desmembrar", 1)]
+        [InlineData("repetir", 2)]
+        [InlineData("repetir", 3)]
+        [InlineData("quantidade", 3)]
+        [InlineData("unidades", 2)]
+        public void a_split_composition_changed_after_the_add_is_invoiced_as_its_sale(string caso, decimal qtde)
+        {
+            var loja = new GourmetLoja();
+            var (farinha, bolo) = loja.fabricado("BOLO", 2, desagrupar: true);
+            var mesa = loja.mesa();
+            var mov = Movimento_MesaBLL.lancaPrimeiroItemTransaction(mesa, bolo, Login.get.Garcom, Login.get.Gourmet.ClientePadraoObj, Login.get.Gourmet.OperacaoPadraoObj,
+                Login.get.Gourmet.TabelaPadraoObj, 2, 1, new Movimento_Mesa(), 0, new Cli_For_Contato(), !Login.get.Gourmet.ProdSemEstoque, 0, selVendedor2: Login.get.Vendedor2);
+            Movimento_MesaBLL.lancaDemaisItens(mov, loja.Bebida, Login.get.Garcom, Login.get.Gourmet.TabelaPadraoObj, 1, 0, 0, vendedor2: Login.get.Vendedor2);
+            var linha = mov.ProdutosOnlyEntradaSaida.First(i => i.Produto__Ide.Equals(bolo.Ide));
+            var outro = new Movimento();
+            linha.qtdeDesmembrado = qtde;
+
+            if (caso.StartsWith("mover"))
+            {
+                var destino = loja.mesa();
+                if (caso == "mover aberta")
+                {
+                    // The open table is read back with its waiter.
+                    new global::DAL.FuncionarioDAL().save(Login.get.Garcom);
+                    loja.abrirMesa(destino, 1, 1, 1);
+                }
+                outro = Movimento_MesaBLL.moverItens(mov, Login.get.User, destino, new List<Guid> { linha.Ide }, 1);
+            }
+            if (caso == "desmembrar") MovimentoBLL.confirmaDesmembramentoMesa(ref mov, ref outro, new List<Guid> { linha.Ide });
+            if (caso == "repetir") Movimento_ProdutoBLL.createMovProdWithRelacionadosTransaction(linha, mov, qtde: qtde);
+            if (caso == "quantidade") Movimento_ProdutoBLL.atualizaQtdeProduto(mov, linha.Ide, qtde);
+            if (caso == "unidades") Movimento_ProdutoBLL.desmembraItem(mov, linha);
+
+            foreach (var venda in new[] { mov, outro }.Where(i => i.Ide.isNotEmpty()))
+                Tests.PDV.VendaRapidaTests.notaConfere(venda, farinha, bolo);
+        }
+
+        /// <summary>
         /// Each loading mode the Gourmet settings offer (Gourmet_ConfigUI: fillByEnum), chosen: a table
         /// opened with BOLO × 2 (2 FARINHA each), read as Venda_RapidaUI.carregaTela reads it (in the
         /// manual mode, then its load button, shown in that mode only) and received: FARINHA 10 -> 6.
