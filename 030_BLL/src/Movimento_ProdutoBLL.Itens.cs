@@ -577,6 +577,7 @@ namespace BLL
 
             item.Desc_Valor = desconto;
             new Movimento_ProdutoBLL().calcularTotais(movimento, item, true);
+            regeraInsumos(movimento, item);
             if (gravar) save(item, false);
         }
 

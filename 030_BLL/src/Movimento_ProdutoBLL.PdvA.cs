@@ -17,9 +17,9 @@ namespace BLL
         /// <summary>
         /// Regenerates the input lines (INDUSTRIA, related to the item) from the item's
         /// composition, each of its input's quantity (per unit of the item, as the NF-e split,
-        /// ProdutosForNFe, reads them) at its share of the item's total when the composition is
-        /// split (the cents left on the largest), else at its table price: the former ones
-        /// become INDUSTRIA_CANCELADO; without prodSemEstoque an input without stock is refused.
+        /// ProdutosForNFe, reads them) at its share of the item's total and discount when the
+        /// composition is split (the cents left on the largest), else at its table price: the
+        /// former ones become INDUSTRIA_CANCELADO; without prodSemEstoque an input without stock is refused.
         /// </summary>
         public static void genMovimentoProdutosByInsumos(Movimento movimento, Movimento_Produto item, bool prodSemEstoque)
         {
@@ -41,11 +41,17 @@ namespace BLL
                     Data_Lancamento = DateTime.Now
                 }, Saida_Config.TIPO_LANCA_ITEM.INCLUIR_NOVO.toStringDescription(), !prodSemEstoque, addItemNaoPermitido: true);
             ProdutoComposicaoBLL.recalculaDiferencaPrecoInsumos(item, movimento);
+            var insumos = item.getInsumos(movimento);
+            if (item.Composicao.DesagruparItens && item.Desc_Valor.isNotZero() && insumos.Sum(i => i.Valor_Total).isNotZero())
+            {
+                MovimentoBLL.rateia(insumos, item.Desc_Valor, (i, v) => i.Desc_Valor = v);
+                insumos.ForEach(i => new Movimento_ProdutoBLL().calcularTotais(movimento, i));
+            }
         }
 
         /// <summary>
         /// The item's input lines made again (genMovimentoProdutosByInsumos) when it has any: after
-        /// its quantity or total changed.
+        /// its quantity, total or discount changed.
         /// </summary>
         public static void regeraInsumos(Movimento movimento, Movimento_Produto item)
         {

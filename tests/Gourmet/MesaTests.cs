@@ -134,7 +134,8 @@ namespace Tests.Gourmet
         /// Gourmet's windows change it: moved whole, or 1 of the 2, to a free table or to an open one
         /// (moverItens), split off the bill whole or 1 of 2 (confirmaDesmembramentoMesa), repeated
         /// x 2 or x 3 (Repetir item), its quantity changed to 3 (Alterar quantidade), split into
-        /// units (desmembraItem): each movement's invoice is its sale (notaConfere).
+        /// units (desmembraItem), given 3.00 off (Desconto_PDV on the item, aplicaDescontoItem's
+        /// save): each movement's invoice is its sale (notaConfere).
         /// </summary>
         [Theory]
         [InlineData("mover", 2)]
@@ -146,6 +147,7 @@ namespace Tests.Gourmet
         [InlineData("repetir", 3)]
         [InlineData("quantidade", 3)]
         [InlineData("unidades", 2)]
+        [InlineData("desconto", 3)]
         public void a_split_composition_changed_after_the_add_is_invoiced_as_its_sale(string caso, decimal qtde)
         {
             var loja = new GourmetLoja();
@@ -173,6 +175,11 @@ namespace Tests.Gourmet
             if (caso == "repetir") Movimento_ProdutoBLL.createMovProdWithRelacionadosTransaction(linha, mov, qtde: qtde);
             if (caso == "quantidade") Movimento_ProdutoBLL.atualizaQtdeProduto(mov, linha.Ide, qtde);
             if (caso == "unidades") Movimento_ProdutoBLL.desmembraItem(mov, linha);
+            if (caso == "desconto")
+            {
+                Movimento_ProdutoBLL.aplicarDesconto(mov, linha, qtde, true, false);
+                MovimentoBLL.saveLightTransaction(mov, linha);
+            }
 
             foreach (var venda in new[] { mov, outro }.Where(i => i.Ide.isNotEmpty()))
                 Tests.PDV.VendaRapidaTests.notaConfere(venda, farinha, bolo);
