@@ -19,10 +19,14 @@ namespace BLL
         /// composition, each of its input's quantity (per unit of the item, as the NF-e split,
         /// ProdutosForNFe, reads them) at its share of the item's total and discount when the
         /// composition is split (the cents left on the largest), else at its table price: the
-        /// former ones become INDUSTRIA_CANCELADO; without prodSemEstoque an input without stock is refused.
+        /// former ones become INDUSTRIA_CANCELADO; without prodSemEstoque an input short of what
+        /// the line takes is refused first, as addItem refuses a sold product.
         /// </summary>
         public static void genMovimentoProdutosByInsumos(Movimento movimento, Movimento_Produto item, bool prodSemEstoque)
         {
+            if (!prodSemEstoque)
+                item.Composicao?.InsumosAtivos.ForEach(i => Estoque_AtualBLL.checkEstoque(new Movimento_Produto { Produto = i.Produto, Qtde = i.Qtde *
+                    (item.Composicao.TipoBaixaComposicao == ProdutoComposicao.TIPO_BAIXA.MULTIPLICA_QUANTIDADE.toInt() ? item.Qtde : 1) }, movimento.Filial__Codigo));
             foreach (var anterior in item.getInsumos(movimento))
                 anterior.Tipo = Movimento_Produto.TIPO.INDUSTRIA_CANCELADO.toStringDescription();
             if (item.Composicao == null) return;
@@ -39,7 +43,7 @@ namespace BLL
                     Tabela_Preco = item.Tabela_Preco,
                     Relacionado__Ide = item.Ide,
                     Data_Lancamento = DateTime.Now
-                }, Saida_Config.TIPO_LANCA_ITEM.INCLUIR_NOVO.toStringDescription(), !prodSemEstoque, addItemNaoPermitido: true);
+                }, Saida_Config.TIPO_LANCA_ITEM.INCLUIR_NOVO.toStringDescription(), addItemNaoPermitido: true);
             ProdutoComposicaoBLL.recalculaDiferencaPrecoInsumos(item, movimento);
             var insumos = item.getInsumos(movimento);
             if (item.Composicao.DesagruparItens && item.Desc_Valor.isNotZero() && insumos.Sum(i => i.Valor_Total).isNotZero())
