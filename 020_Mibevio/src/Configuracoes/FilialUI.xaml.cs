@@ -105,17 +105,6 @@ namespace MibeVio.Configuracoes
                 cbxCertificado.SelectedValuePath = "getSerialNumber";
             } catch { }
 
-            cbSPED_Perfil.fillFrom_PERFIL_SPED();
-            cbSPED_Atividade.fillFrom_INDICADOR_ATIVIDADE_SPED();
-            cbSPED_IncidenciaTributaria.fillFrom_REGIME_INCIDENCIA_TRIBUTARIA();
-            cbSPED_NaturezaPJ.fillFrom_INDICADOR_NATUREZA_PESSOA_JURIDICA();
-            cbSPED_TipoContribuicaoApurada.fillFrom_TIPO_CONTRIBUICAO_APURADA();
-            cbxModeloSat.fillFrom_MODELO_SAT();
-            cbxTipoRespTecnico.fillFrom_TECNICO_RESPONSAVEL();
-            cbxMdfe_ModoEnvio.fillFrom_MODO_DE_ENVIO();
-            cbxNfe_ModoEnvio.fillFrom_MODO_DE_ENVIO();
-            cbxNFCe_ModeloImpressao.fillFrom_ModeloImpressaoNfce();
-
             // Only TEF models with a value below 50 are offered, and TECNOSPEED_SAT is excluded
             // even though it falls in that range.
             var l = cbModeloTEF.Items;
@@ -124,9 +113,6 @@ namespace MibeVio.Configuracoes
                 .Where(i => i.Value.toInt() < 50 && i.Value.toInt().isNotEquals(Enumerators.Tef.ModeloTef.TECNOSPEED_SAT.toInt())).ToArray());
 
             selectTipoPessoa();
-
-            cbRegimeEspecialMunicipal.fillByEnum<Enumerators.DfeEnumerators.RegimeEspecialMunicipalEnumerator>(false, false, false);
-            cbRegApTribSN.fillByEnum<Enumerators.DfeEnumerators.RegimeApuracaoSimplesNacional>(false, false, false);
 
             // This reads ForcarEnvioLink from the filial field. In edit mode that field is already
             // assigned before this method runs.
@@ -145,6 +131,18 @@ namespace MibeVio.Configuracoes
             cbTipoData.fillFrom_TIPO_DATA_RELATORIO();
             cbBot_Comportamento.fillByEnum<Enumerators.BridgeEnumerators.BotXmlEnumerators.ComportamentoBotXmlEnumerator>();
             cbxEixoHorizontalGrade.fillByEnum<Enumerators.EstoqueEnumerators.ProdutoEnumerators.ProdutoGradeEnumerators.TipoGrade>();
+            cbSPED_Perfil.fillFrom_PERFIL_SPED();
+            cbSPED_Atividade.fillFrom_INDICADOR_ATIVIDADE_SPED();
+            cbSPED_IncidenciaTributaria.fillFrom_REGIME_INCIDENCIA_TRIBUTARIA();
+            cbSPED_NaturezaPJ.fillFrom_INDICADOR_NATUREZA_PESSOA_JURIDICA();
+            cbSPED_TipoContribuicaoApurada.fillFrom_TIPO_CONTRIBUICAO_APURADA();
+            cbxModeloSat.fillFrom_MODELO_SAT();
+            cbxTipoRespTecnico.fillFrom_TECNICO_RESPONSAVEL();
+            cbxMdfe_ModoEnvio.fillFrom_MODO_DE_ENVIO();
+            cbxNfe_ModoEnvio.fillFrom_MODO_DE_ENVIO();
+            cbxNFCe_ModeloImpressao.fillFrom_ModeloImpressaoNfce();
+            cbRegimeEspecialMunicipal.fillByEnum<Enumerators.DfeEnumerators.RegimeEspecialMunicipalEnumerator>(false, false, false);
+            cbRegApTribSN.fillByEnum<Enumerators.DfeEnumerators.RegimeApuracaoSimplesNacional>(false, false, false);
         }
 
         private void fillComboTipoLayoutNfce()
