@@ -503,7 +503,7 @@ namespace Bridge
             // because a LayoutItem holds a single child. Showing, hiding or relabelling it goes
             // through llyTabelaTelriBex.
             llyTabelaTelriBex = Add(llgCamposTelriBex, new LayoutItem());
-            cbxTabelaTelriBex = new ComboBoxEdit();
+            cbxTabelaTelriBex = new ComboBoxEdit { DisplayMember = "Nome" };
             llyTabelaTelriBex.Content = cbxTabelaTelriBex;
             // Gets no content here, so it shows nothing until something assigns its Content or
             // label.
@@ -564,7 +564,7 @@ namespace Bridge
             llgCamposIfood = Add(painelConfiguracao, NovoLayout());
             txtIntervaloMinutosIfood = Add(llgCamposIfood, new TextEdit());
             txtDataSyncIfood = Add(llgCamposIfood, new DateEdit());
-            cbTabelaPrecoIfood = Add(llgCamposIfood, new ComboBoxEdit());
+            cbTabelaPrecoIfood = Add(llgCamposIfood, new ComboBoxEdit { DisplayMember = "Nome" });
 
             var grupoFuncionario = Add(llgCamposIfood, new LayoutGroup());
             txtFuncionarioIfood = AddPesquisa(grupoFuncionario, out searchFuncionarioIfood);
@@ -588,13 +588,13 @@ namespace Bridge
             lblProdutoGenericoIfood__Nome = Add(grupoProduto, new LayoutItem());
 
             // Seven payment mappings, one combo per kind of payment. None is filled here.
-            cbxIfoodOnline = Add(llgCamposIfood, new ComboBoxEdit());
-            cbxIfoodDinheiro = Add(llgCamposIfood, new ComboBoxEdit());
-            cbxIfoodCredito = Add(llgCamposIfood, new ComboBoxEdit());
-            cbxIfoodDebito = Add(llgCamposIfood, new ComboBoxEdit());
-            cbxIfoodPix = Add(llgCamposIfood, new ComboBoxEdit());
-            cbxIfoodOutros = Add(llgCamposIfood, new ComboBoxEdit());
-            cbxIfoodCupom = Add(llgCamposIfood, new ComboBoxEdit());
+            cbxIfoodOnline = Add(llgCamposIfood, new ComboBoxEdit { DisplayMember = "Descricao" });
+            cbxIfoodDinheiro = Add(llgCamposIfood, new ComboBoxEdit { DisplayMember = "Descricao" });
+            cbxIfoodCredito = Add(llgCamposIfood, new ComboBoxEdit { DisplayMember = "Descricao" });
+            cbxIfoodDebito = Add(llgCamposIfood, new ComboBoxEdit { DisplayMember = "Descricao" });
+            cbxIfoodPix = Add(llgCamposIfood, new ComboBoxEdit { DisplayMember = "Descricao" });
+            cbxIfoodOutros = Add(llgCamposIfood, new ComboBoxEdit { DisplayMember = "Descricao" });
+            cbxIfoodCupom = Add(llgCamposIfood, new ComboBoxEdit { DisplayMember = "Descricao" });
 
             tabIFood.Items.Add(NovaAba("Configuração", painelConfiguracao));
 
@@ -657,7 +657,7 @@ namespace Bridge
             // Same wrapping as the TelriBex table: llyTabela is the placed element and cbxTabela
             // is its content.
             llyTabela = Add(llgCamposCcmPedido, new LayoutItem());
-            cbxTabela = new ComboBoxEdit();
+            cbxTabela = new ComboBoxEdit { DisplayMember = "Nome" };
             llyTabela.Content = cbxTabela;
             llyAviso = Add(llgCamposCcmPedido, new LayoutItem());
 
@@ -715,7 +715,7 @@ namespace Bridge
             txtIdEmpresaScanntech = Add(llgCamposScanntech, new TextEdit());
             txtIntervaloScanntech = Add(llgCamposScanntech, new SpinEdit());
             txtDataSincScanntech = Add(llgCamposScanntech, new DateEdit());
-            cbTabelaPromocao = Add(llgCamposScanntech, new ComboBoxEdit());
+            cbTabelaPromocao = Add(llgCamposScanntech, new ComboBoxEdit { DisplayMember = "Nome" });
             txtUrlsScanntech = Add(llgCamposScanntech, new TextEdit());
 
             return NovaAba("Scanntech", painel);
@@ -759,7 +759,7 @@ namespace Bridge
             searchOperacaoNuvemShop.Click += searchOperacaoNuvemShop_Click;
             lblOperacaoNuvemShop__Nome = Add(grupoOperacao, new LayoutItem());
 
-            cbTabelaPrecoNuvemShop = Add(llgCamposNuvemShop, new ComboBoxEdit());
+            cbTabelaPrecoNuvemShop = Add(llgCamposNuvemShop, new ComboBoxEdit { DisplayMember = "Nome" });
             chkPermitirVenderSemEstoque = Add(llgCamposNuvemShop, new CheckEdit());
             lblServicoAutorizado = Add(llgCamposNuvemShop, new Label());
             btnAutorizarNuvemShop = Add(llgCamposNuvemShop, new Button { Content = "Autorizar" });
@@ -818,7 +818,7 @@ namespace Bridge
             cbFinalidadeDestinoImendesCompra = Add(grpImendesV30, new ComboBoxEdit());
             txtLimiteItensImendes = Add(grpImendesV30, new SpinEdit());
             txtTimeout = Add(grpImendesV30, new SpinEdit());
-            cbUfImendes = Add(grpImendesV30, new ComboBoxEdit());
+            cbUfImendes = Add(grpImendesV30, new ComboBoxEdit { StyleSettings = new CheckedComboBoxStyleSettings() });
             txtIntervaloHorarioImendes = Add(grpImendesV30, new TextEdit());
 
             // Declared Sunday through Saturday, the same order as System.DayOfWeek 0 to 6.
