@@ -63,13 +63,13 @@ namespace BLL
             if (nome.isNotEmpty() & obrigatorio && valor.isEmpty())
                 throw new ExceptionFP("O campo personalizado foi marcado como obrigatório.");
 
-            if (nome.isNotEmpty() && tipo.Equals(CampoConfigOs.CAMPO_TIPO.INTEIRO.toStringDescription()) && !int.TryParse(valor, out int i) && valor.isNotEmpty())
+            if (nome.isNotEmpty() && tipo.toInt().Equals(CampoConfigOs.CAMPO_TIPO.INTEIRO.toInt()) && !int.TryParse(valor, out int i) && valor.isNotEmpty())
                 throw new ExceptionFP("O tipo do campo personalizado está inválido.");
 
-            if (nome.isNotEmpty() && tipo.Equals(CampoConfigOs.CAMPO_TIPO.DECIMAL.toStringDescription()) && !decimal.TryParse(valor, out decimal d) && valor.isNotEmpty())
+            if (nome.isNotEmpty() && tipo.toInt().Equals(CampoConfigOs.CAMPO_TIPO.DECIMAL.toInt()) && !decimal.TryParse(valor, out decimal d) && valor.isNotEmpty())
                 throw new ExceptionFP("O tipo do campo personalizado está inválido.");
 
-            if (nome.isNotEmpty() && (tipo.Equals(CampoConfigOs.CAMPO_TIPO.DATA.toStringDescription()) || tipo.Equals(CampoConfigOs.CAMPO_TIPO.DATA_E_HORA.toStringDescription())) && !DateTime.TryParse(valor, out DateTime dateTime) && valor.isNotEmpty())
+            if (nome.isNotEmpty() && (tipo.toInt().Equals(CampoConfigOs.CAMPO_TIPO.DATA.toInt()) || tipo.toInt().Equals(CampoConfigOs.CAMPO_TIPO.DATA_E_HORA.toInt())) && !DateTime.TryParse(valor, out DateTime dateTime) && valor.isNotEmpty())
                 throw new ExceptionFP("O tipo do campo personalizado está inválido.");
         }
 

@@ -37,8 +37,18 @@ namespace Tests.BLL.Com
             Assert.Equal("Problema relatado é obrigatório.", Assert.Throws<ExceptionFP>(() => MovimentoBLL.saveTransaction(os, true, false, true, Movimento.LIBERAR_MOVIMENTO.none, false, false, true)).Message);
 
             campos.ProblemaRelatado = "TELA QUEBRADA";
-            os.Movimento_OS.fillCamposOrdemServicoParaSalvar(campos);
-            MovimentoBLL.saveTransaction(os, true, false, true, Movimento.LIBERAR_MOVIMENTO.none, false, false, true);
+            // DadosOSConfigUI's Campo 1 named KM of kind "Número inteiro" (the 2 its cbTipo stores): a text typed in it is refused.
+            global::BLL.Configs.DadosOSConfigBLL.saveCampo(new CampoConfigOs { CampoNome = "KM", Tipo = CampoConfigOs.CAMPO_TIPO.INT.toInt().ToString() }, 1);
+            try
+            {
+                campos.Campo1 = "DOZE";
+                os.Movimento_OS.fillCamposOrdemServicoParaSalvar(campos);
+                Assert.Equal("O tipo do campo personalizado está inválido.", Assert.Throws<ExceptionFP>(() => MovimentoBLL.saveTransaction(os, true, false, true, Movimento.LIBERAR_MOVIMENTO.none, false, false, true)).Message);
+                campos.Campo1 = "12";
+                os.Movimento_OS.fillCamposOrdemServicoParaSalvar(campos);
+                MovimentoBLL.saveTransaction(os, true, false, true, Movimento.LIBERAR_MOVIMENTO.none, false, false, true);
+            }
+            finally { global::BLL.Configs.DadosOSConfigBLL.saveCampo(new CampoConfigOs(), 1); }
 
             Assert.True(os.Movimento_OS.Codigo_OS > 0);
             Assert.Equal(os.Ide, MovimentoBLL.getByNumeroOS(os.Movimento_OS.Codigo_OS).Ide);
