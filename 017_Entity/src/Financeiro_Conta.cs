@@ -165,8 +165,8 @@ namespace Entity
             RECEBER = PARCELAMENTO,
             [Description("P")]
             RECEBIMENTO = PARCELAMENTO,
-            [Description("P")]
-            PARCELA_CAUCAO = PARCELAMENTO,
+            [Description("Y")]
+            PARCELA_CAUCAO = 'Y',
             [Description("R")]
             R = TROCO,
             [Description("X")]
@@ -261,7 +261,7 @@ namespace Entity
             Débito = CARTAO,
             [System.ComponentModel.Description("G")] CONTAS_NORMAIS = CONTA_PAGAR,
             [Description("X")] PIX = Pix,
-            [System.ComponentModel.Description("P")] CONTA_A_RECEBER = PARCELAMENTO,
+            [System.ComponentModel.Description("Y")] CONTA_A_RECEBER = PARCELA_CAUCAO,
             [System.ComponentModel.Description("P")] Recebimento = PARCELAMENTO,
             [System.ComponentModel.Description("P")] Recebivel = PARCELAMENTO,
             [System.ComponentModel.Description("P")] PADRAO = PARCELAMENTO,

@@ -79,11 +79,17 @@ namespace Tests.BLL.Fin
         /// ContratosUI's save of a cheque contract of 50.00 every month on the 10th (a cheque
         /// contract's account is of the window's wallet kind, Faturas), then the generator's two
         /// receivables: of that kind (C), not boletos (B), so "Imprimir boletos" refuses them.
+        /// A duplicata contract by boleto (its wallet chosen): its two receivables boletos, which
+        /// the window's grid of generated receivables lists (it joins the wallet), without the
+        /// contract's own account.
         /// </summary>
-        [Fact]
-        public void a_cheque_contracts_receivables_are_no_boletos()
+        [Theory]
+        [InlineData("C", "C")]
+        [InlineData("P", "B")]
+        public void a_contracts_receivables_are_of_its_wallet_kind_and_its_boletos_listed(string tipo, string tipoConta)
         {
             var sessao = FinDados.abrirCaixa(0m);
+            var carteira = tipoConta == "B" ? FinDados.carteira(756, "3069", "12345", "19", CnabRemessa.LayoutCnab.Cnab240) : new ContaBancariaCarteira();
             new global::DAL.FilialDAL().save(Login.get.Filial);
             Login.get.User.Caixa_Padrao = sessao.CaixaObj.Codigo;
             new global::DAL.FuncionarioDAL().save(Login.get.User);
@@ -91,19 +97,21 @@ namespace Tests.BLL.Fin
             new global::DAL.PlanoContaDAL().save(plano);
             if ((BancoBLL.get(756)?.Codigo ?? 0) == 0) BancoBLL.save(new Banco { Codigo = 756, Nome = "BANCO 756" });
             var contrato = new FinanceiroContaContrato { DataInicioContrato = DateTime.Today, DataFimContrato = DateTime.Today.AddYears(1), DiaBase = 10, Intervalo = 1,
-                TipoIntervalo = Financeiro_Conta.TIPO_INTERVALO.MES.toInt(), SituacaoContrato = SituacaoDoContrato.ATIVO.toInt(), TipoRecebivel = Financeiro_Conta.TIPO.CHEQUE.toStringDescription() };
+                TipoIntervalo = Financeiro_Conta.TIPO_INTERVALO.MES.toInt(), SituacaoContrato = SituacaoDoContrato.ATIVO.toInt(), TipoRecebivel = tipo };
             var conta = contrato.FinanceiroConta;
             (conta.Valor, conta.Valor_Final, conta.Descricao, conta.Filial, conta.Caixa, conta.Plano_Conta, conta.Vendedor) = (50m, 50m, "MENSALIDADE", Login.get.Filial, sessao.CaixaObj, plano, Login.get.copyUser);
             (conta.Cliente, conta.Tipo, conta.Pagar_Receber) = (FinDados.pessoa("CLIENTE CONTRATO", Cli_For.TIPO.CLIENTE), Financeiro_Conta.TIPO.CONTA_A_RECEBER.toStringDescription(), Financeiro_Conta.PAGAR_RECEBER.RECEBER.toStringDescription());
             (conta.Emissao, conta.Vencimento, conta.Situacao) = (contrato.DataInicioContrato, contrato.DataFimContrato, Financeiro_Conta.SITUACAO.ABERTA.toStringDescription());
-            conta.Tipo_Conta = Financeiro_Conta.TIPO_CONTA.FATURAS.toStringDescription();
+            (conta.Tipo_Conta, conta.ContaCorrenteCarteira) = (tipoConta, carteira);
             (conta.Cheque_Banco, conta.Cheque_Numero) = (BancoBLL.get(756), "000123");
             FinanceiroContaContratoBLL.saveTransaction(contrato);
 
             var periodo = new global::Util.Collections.DateRangeVr(DateTime.Today, DateTime.Today.AddMonths(2));
             var gerados = Assert.Single(FinanceiroContaContratoBLL.gerarRecebiveis(2, new System.Collections.Generic.List<FinanceiroContaContrato> { FinanceiroContaContratoBLL.get(contrato.Ide) }, 0,
                 global::Entity.Enumerators.ContratoEnumerators.TipoGeracao.QuantidadeVencimentos.toInt(), periodo, false)).FinanceirosGerados;
-            Assert.Equal(new[] { "C", "C" }, gerados.Select(i => Financeiro_ContaBLL.get(i.Ide, true).Tipo_Conta));
+            Assert.Equal(new[] { tipoConta, tipoConta }, gerados.Select(i => Financeiro_ContaBLL.get(i.Ide, true).Tipo_Conta));
+            if (tipoConta == "B")
+                Assert.Equal(gerados.Select(i => i.Ide), Financeiro_ContaBLL.listFinanceirosGeradosByContratoIde(contrato.Ide, "", 0, Login.get.User.Linhas).Select(i => i.Ide));
         }
 
         static string linha(params (int coluna, string texto)[] campos)
