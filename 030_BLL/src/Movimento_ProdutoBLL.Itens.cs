@@ -778,7 +778,7 @@ namespace BLL
 
         /// <summary>
         /// Repeats an item on the same movement (qtde of it, its whole quantity when none) with
-        /// its related items, and saves the copies.
+        /// its related items, and saves the copies and the movement.
         /// </summary>
         public static Movimento_Produto createMovProdWithRelacionadosTransaction(Movimento_Produto item, Movimento movimento, Funcionario vendedor = null, decimal qtde = 0)
         {
@@ -795,8 +795,7 @@ namespace BLL
                     regeraInsumos(movimento, novo);
                 }
                 new Movimento_ProdutoBLL().calcularTotais(movimento, novo, true);
-                foreach (var i in movimento.Produtos.Where(i => i.Ide.Equals(novo.Ide) || i.Relacionado__Ide.Equals(novo.Ide)))
-                    save(i, false);
+                MovimentoBLL.saveLight(movimento, novo);
                 DbHelper.instance.Commit();
                 return novo;
             }

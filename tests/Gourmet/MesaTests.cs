@@ -135,7 +135,7 @@ namespace Tests.Gourmet
         /// (moverItens), split off the bill whole or 1 of 2 (confirmaDesmembramentoMesa), repeated
         /// x 2 or x 3 (Repetir item), its quantity changed to 3 (Alterar quantidade), split into
         /// units (desmembraItem), given 3.00 off (Desconto_PDV on the item, aplicaDescontoItem's
-        /// save): each movement's invoice is its sale (notaConfere).
+        /// save): each movement's invoice is its sale (notaConfere), its total read back the same.
         /// </summary>
         [Theory]
         [InlineData("mover", 2)]
@@ -182,7 +182,10 @@ namespace Tests.Gourmet
             }
 
             foreach (var venda in new[] { mov, outro }.Where(i => i.Ide.isNotEmpty()))
+            {
                 Tests.PDV.VendaRapidaTests.notaConfere(venda, farinha, bolo);
+                Assert.Equal(venda.Total_Final, MovimentoBLL.get(venda.Ide).Total_Final);
+            }
         }
 
         /// <summary>
