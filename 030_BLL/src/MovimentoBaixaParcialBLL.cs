@@ -101,8 +101,10 @@ namespace BLL
             novo.Ide = Guid.NewGuid();
             novo.Id = 0;
             novo.Qtde = qtde;
+            novo.recalculaValoresByNewQtde(qtde, item.Qtde);
             movimento.Produtos.Add(novo);
             movimento.recalculeLinhas_Produtos();
+            item.recalculaValoresByNewQtde(item.Qtde - qtde, item.Qtde);
             item.Qtde -= qtde;
             new Movimento_ProdutoBLL().calcularTotais(movimento: movimento, item: item, calcularTotalComDesconto: true, calcularValorTotalRateado: false, calcularDescontoViaRateado: false);
             new Movimento_ProdutoBLL().calcularTotais(movimento: movimento, item: novo, calcularTotalComDesconto: true, calcularValorTotalRateado: false, calcularDescontoViaRateado: false);
