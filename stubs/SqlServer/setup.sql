@@ -12,6 +12,7 @@ CREATE OR REPLACE FUNCTION tsql_bit_ne(integer, boolean) RETURNS boolean LANGUAG
 CREATE OR REPLACE FUNCTION tsql_concat(text, text) RETURNS text LANGUAGE sql IMMUTABLE AS 'SELECT $1 || $2';
 -- Numbers compared with LIKE as text, as SQL Server converts them.
 CREATE OR REPLACE FUNCTION tsql_like(numeric, text) RETURNS boolean LANGUAGE sql IMMUTABLE AS 'SELECT $1::text LIKE $2';
+CREATE OR REPLACE FUNCTION tsql_like(numeric, numeric) RETURNS boolean LANGUAGE sql IMMUTABLE AS 'SELECT $1::text LIKE $2::text';
 CREATE OR REPLACE FUNCTION tsql_like(uuid, uuid) RETURNS boolean LANGUAGE sql IMMUTABLE AS 'SELECT $1::text LIKE $2::text';
 -- Text compared with a whole number: SQL Server converts the text to int (a blank text to 0).
 CREATE OR REPLACE FUNCTION tsql_text_eq(text, integer) RETURNS boolean LANGUAGE sql IMMUTABLE AS $$SELECT coalesce(nullif(btrim($1), ''), '0')::integer = $2$$;
@@ -27,6 +28,8 @@ DO $$ BEGIN CREATE OPERATOR <> (LEFTARG = integer, RIGHTARG = boolean, FUNCTION 
 DO $$ BEGIN CREATE OPERATOR + (LEFTARG = text, RIGHTARG = text, FUNCTION = tsql_concat);
   EXCEPTION WHEN duplicate_function THEN NULL; END $$;
 DO $$ BEGIN CREATE OPERATOR ~~ (LEFTARG = numeric, RIGHTARG = text, FUNCTION = tsql_like);
+  EXCEPTION WHEN duplicate_function THEN NULL; END $$;
+DO $$ BEGIN CREATE OPERATOR ~~ (LEFTARG = numeric, RIGHTARG = numeric, FUNCTION = tsql_like);
   EXCEPTION WHEN duplicate_function THEN NULL; END $$;
 DO $$ BEGIN CREATE OPERATOR ~~ (LEFTARG = uuid, RIGHTARG = uuid, FUNCTION = tsql_like);
   EXCEPTION WHEN duplicate_function THEN NULL; END $$;
