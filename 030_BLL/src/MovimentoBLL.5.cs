@@ -99,21 +99,7 @@ namespace BLL
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Excluido.toInt()),
             };
 
-            if (parameter.Complemento.isNotEmpty())
-            {
-                if (parameter.Complemento.Substring(0,1).Equals("*"))
-                {
-                    var splitedComplemento = parameter.Complemento.ToUpper().Substring(1).Split('*').ToList();
-                    db.where += $@" AND {SqlFilter.likeAll(() => db.tbl.Movimento_ProdutoDR.Complemento, splitedComplemento)}";
-
-                }
-                else
-                {
-                    db.where += $@" AND {SqlFilter.equal(() => db.tbl.Movimento_ProdutoDR.Complemento)}";
-                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.Complemento), SqlDbType.VarChar, parameter.Complemento));
-                }
-
-            }
+            filterComplemento(db, parameter.Complemento);
 
             filterCliente(db, parameter.ClienteIde);
             filterIde(db, parameter.Ide);
@@ -133,6 +119,29 @@ namespace BLL
             db.take = parameter.Take;
 
             return db.listJoinOrderByPagination(db.tbl.buildIndexJoinEntradas, db.tbl.fillEntradas);
+        }
+
+        /// <summary>
+        /// The complement of the movement's first item (the OUTER APPLY the caller joins): "*a*b"
+        /// holds each part, else it is the text itself.
+        /// </summary>
+        private static void filterComplemento(MovimentoDAL db, string complemento)
+        {
+            if (complemento.isNotEmpty())
+            {
+                if (complemento.Substring(0,1).Equals("*"))
+                {
+                    var splitedComplemento = complemento.ToUpper().Substring(1).Split('*').ToList();
+                    db.where += $@" AND {SqlFilter.likeAll(() => db.tbl.Movimento_ProdutoDR.Complemento, splitedComplemento)}";
+
+                }
+                else
+                {
+                    db.where += $@" AND {SqlFilter.equal(() => db.tbl.Movimento_ProdutoDR.Complemento)}";
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.Complemento), SqlDbType.VarChar, complemento));
+                }
+
+            }
         }
 
         private static void filterCliente(MovimentoDAL db, Guid ideCliente)

@@ -65,12 +65,7 @@ namespace BLL
                 db.where += " AND " + SqlFilter.like(() => db.tbl.Cli_ForDR.Cidade);
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Cli_ForDR.Cidade), SqlDbType.VarChar, parameter.Cidades.Cidade + "%"));
             }
-            if (parameter.Complemento.isNotEmpty())
-            {
-                db.where += " AND " + (parameter.Complemento.StartsWith("*") ? SqlFilter.likeAll(() => db.tbl.Movimento_ProdutoDR.Complemento, parameter.Complemento.ToUpper().Substring(1).Split('*').ToList())
-                    : SqlFilter.equal(() => db.tbl.Movimento_ProdutoDR.Complemento));
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.Complemento), SqlDbType.VarChar, parameter.Complemento));
-            }
+            filterComplemento(db, parameter.Complemento);
             // The service order's: a service item of the technician (as the OS reports filter it),
             // its situations, number, type, opening user, priority and fields.
             if (parameter.TecnicoOSIde.isNotEmpty())

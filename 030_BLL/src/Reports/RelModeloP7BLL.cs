@@ -120,7 +120,14 @@ namespace BLL
             var produtos = ProdutoBLL.listProdutosByIde(movidas.Select(m => m.linha.Produto__Ide).Distinct().ToList()).ToDictionary(p => p.Ide);
             var composicoes = produtos.Values.Where(p => p.Fabricado).ToDictionary(p => p.Ide, p => ProdutoComposicaoBLL.getByProdutoToLight(p.Ide));
             var movimentos = new List<(Guid produto, decimal qtde, int filial)>();
-            int filialInsumo(Guid insumo, int filialMovimento) { int filialEstoque = Estoque_AtualBLL.getEstoque__FilialEfetivaEstoque(filialMovimento, new Produto { Ide = insumo }); return filialEstoque.isGreaterThanZero() ? filialEstoque : filialMovimento; }
+            // Each input's stock record is read once per branch, however many lines take it.
+            var filiaisInsumo = new Dictionary<(Guid, int), int>();
+            int filialInsumo(Guid insumo, int filialMovimento)
+            {
+                if (!filiaisInsumo.TryGetValue((insumo, filialMovimento), out int filialEstoque))
+                    filiaisInsumo[(insumo, filialMovimento)] = filialEstoque = Estoque_AtualBLL.getEstoque__FilialEfetivaEstoque(filialMovimento, new Produto { Ide = insumo });
+                return filialEstoque.isGreaterThanZero() ? filialEstoque : filialMovimento;
+            }
             foreach (var (linha, pai) in movidas.Where(m => produtos.ContainsKey(m.linha.Produto__Ide)))
             {
                 bool producao = producoes.TryGetValue(linha.Movimento__Ide, out int filialMovimento);
