@@ -243,12 +243,12 @@ namespace ApiDroid {
 
         #region Adicionar other version
         /// <summary>
-        /// Values are not URL-encoded. For example, "/a" plus (x,1) gives "/a?x=1", then plus (y,2)
-        /// gives "/a?x=1&amp;y=2".
+        /// Each value is URL-encoded. For example, "/a" plus (x,1) gives "/a?x=1", then plus (y,"2 &amp; 3")
+        /// gives "/a?x=1&amp;y=2%20%26%203".
         /// </summary>
         public static void addUriParameter(StringBuilder requestUri, string parameter, string value) {
             var separator = requestUri.ToString().Contains("?") ? "&" : "?";
-            requestUri.Append($"{separator}{parameter}={value}");
+            requestUri.Append($"{separator}{parameter}={Uri.EscapeDataString(value ?? string.Empty)}");
         }
         public static void addUriPath(StringBuilder uriRequest, string value) => uriRequest.Append((uriRequest.ToString().Substring(uriRequest.Length - 1).Equals("/") ? string.Empty : "/") + value);
 

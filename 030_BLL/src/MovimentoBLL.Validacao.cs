@@ -10,6 +10,7 @@ using DALCore.Databases.SqlRecords;
 using Entity;
 using Entity.Configs;
 using Entity.Enumerators;
+using Entity.Enumerators.GourmetDroidEnumerators;
 using Entity.Enumerators.PermissionValidatorEnumerators;
 using Entity.Models.Input.DroidInputModels;
 using Entity.Models.View.DroidViewModels;
@@ -377,6 +378,13 @@ namespace BLL
         public static List<MovimentoBuscaVendaDroidViewModel> listByCaixaMovForDroid(BuscaVendaParameter parameter)
         {
             var db = createDalForListByCaixaMov(parameter);
+            // The app sends its order as the number of OrdemBuscaMovimentoDroidEnumerator, newest first.
+            switch ((OrdemBuscaMovimentoDroidEnumerator)parameter.OrderBy.toInt())
+            {
+                case OrdemBuscaMovimentoDroidEnumerator.Sequencia: db.orderby = SqlOrderBy.descending(() => db.tbl.Sequencia); break;
+                case OrdemBuscaMovimentoDroidEnumerator.SerieNfce: db.orderby = SqlOrderBy.descending(() => db.tbl.NFCeDR.Numero_Nota, MovimentoDR.aliasNFCe); break;
+                default: db.orderby = SqlOrderBy.descending(() => db.tbl.Data); break;
+            }
             db.select = $"{db.tbl.allFields()}, {db.tbl.VendedorDR.allFields()}, {db.tbl.Cli_ForDR.allFields()}, {db.tbl.Movimento_MesaDR.allFields()}, {db.tbl.Movimento_MesaDR.MesaDR.allFields()}, {db.tbl.NFCeDR.allFields(MovimentoDR.aliasNFCe)}, {db.tbl.CFeDR.allFields(MovimentoDR.aliasCFe)}, {db.tbl.NFSeDR.allFields(MovimentoDR.aliasNFSe)}";
             db.join = joinForListByCaixaMov(db);
             return db.listJoinOrderByPagination(db.tbl.buildIndexForBuscaPdv, db.tbl.fillForBuscaPdv).Select(i => new MovimentoBuscaVendaDroidViewModel

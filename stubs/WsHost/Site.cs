@@ -14,6 +14,7 @@ using System.Reflection;
 using System.Reflection.Emit;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
+using System.ServiceModel.Description;
 using System.ServiceModel.Dispatcher;
 using System.ServiceModel.Web;
 using System.Text.RegularExpressions;
@@ -95,11 +96,66 @@ namespace WsHost
 
         private void add(Type service, string address)
         {
-            var host = new WebServiceHost(service, new Uri(address));
+            var host = new Host(service, new Uri(address));
             host.Open();
             foreach (ChannelDispatcher dispatcher in host.ChannelDispatchers)
                 dispatcher.ErrorHandlers.Add(new BadRequest());
             hosts.Add(host);
+        }
+
+        private class Host : WebServiceHost
+        {
+            public Host(Type service, Uri address) : base(service, address) { }
+
+            protected override void OnOpening()
+            {
+                base.OnOpening();
+                foreach (var endpoint in Description.Endpoints)
+                    endpoint.Behaviors.Add(new Query());
+            }
+        }
+
+        /// <summary>
+        /// Mono's UriTemplate unescapes the query before it splits it at '&amp;' and '=', so a text
+        /// value that holds an encoded &amp; (a note, a nickname) comes cut. As IIS does, the host
+        /// splits the query first and unescapes each value.
+        /// </summary>
+        private class Query : IDispatchMessageFormatter, IEndpointBehavior
+        {
+            private readonly IDispatchMessageFormatter formatter;
+            private readonly OperationDescription operation;
+
+            public Query() { }
+
+            public Query(IDispatchMessageFormatter formatter, OperationDescription operation)
+            {
+                this.formatter = formatter;
+                this.operation = operation;
+            }
+
+            public void DeserializeRequest(Message message, object[] parameters)
+            {
+                formatter.DeserializeRequest(message, parameters);
+                var query = System.Web.HttpUtility.ParseQueryString(message.Headers.To.Query);
+                var parts = operation.Messages[0].Body.Parts;
+                for (int i = 0; i < parts.Count; i++)
+                    if (parts[i].Type == typeof(string) && query[parts[i].Name] != null)
+                        parameters[i] = query[parts[i].Name];
+            }
+
+            public Message SerializeReply(MessageVersion messageVersion, object[] parameters, object result) => formatter.SerializeReply(messageVersion, parameters, result);
+
+            public void ApplyDispatchBehavior(ServiceEndpoint endpoint, EndpointDispatcher endpointDispatcher)
+            {
+                foreach (var operation in endpointDispatcher.DispatchRuntime.Operations)
+                    operation.Formatter = new Query(operation.Formatter, endpoint.Contract.Operations.Find(operation.Name));
+            }
+
+            public void AddBindingParameters(ServiceEndpoint endpoint, BindingParameterCollection bindingParameters) { }
+
+            public void ApplyClientBehavior(ServiceEndpoint endpoint, ClientRuntime clientRuntime) { }
+
+            public void Validate(ServiceEndpoint endpoint) { }
         }
 
         /// <summary>

@@ -66,6 +66,9 @@ namespace Tests.ApiDroid
 
             // Quantities go out with a dot on a comma-decimal device (the run's pt-BR) too.
             Assert.EndsWith("&qtde=1.5", build(RequestType.AlterarQtdeProduto, MovimentoRequest.fillForAlterarQtdeProduto(ide, ide, 1.5m)));
+
+            // A text the waiter types goes out whole, its & and # encoded.
+            Assert.EndsWith("&apelidoComanda=JOAO%20%26%20MARIA%20%232", build(RequestType.InformarApelidoComanda, MesaRequest.fillForInformarApelidoComanda(3, "JOAO & MARIA #2")));
         }
     }
 }

@@ -236,7 +236,8 @@ namespace Tests.Ws
 
         /// <summary>
         /// Behind the device check, the app's sales list with "only my till" (list, with the dates as
-        /// the app sends them): today's sale of the waiter's till, not another till's; a past day lists none.
+        /// the app sends them): today's sales of the waiter's till, not another till's, newest first by
+        /// default and by sequence (the order as its number); a past day lists none.
         /// </summary>
         [Fact]
         public void the_apps_sales_list_of_only_my_till_lists_that_tills_sales_of_the_day()
@@ -251,7 +252,7 @@ namespace Tests.Ws
                 MovimentoBLL.concluiRecebimentoGourmetTransaction(mov, ref movDesmembrado, ref mov, new System.Collections.Generic.List<Guid>(), false, false, false);
                 return mov;
             };
-            var minha = vende();
+            var minhas = new[] { vende(), vende(), vende() };
             var outroCaixa = new Financeiro_Caixa_Mov { Filial = Login.get.Filial.Codigo, CaixaObj = new Caixa { Ide = Guid.NewGuid(), Codigo = 100000 + new Random().Next(899999), Nome = "CAIXA BALCAO" },
                 Abertura_UsuarioObj = new Funcionario { Ide = Guid.NewGuid(), Nome = "CAIXA" } };
             new global::DAL.CaixaDAL().save(outroCaixa.CaixaObj);
@@ -259,17 +260,21 @@ namespace Tests.Ws
             Login.get.CaixaMov = outroCaixa;
             vende();
 
-            Func<string, System.Collections.Generic.List<Guid>> lista = dia =>
+            // The order as the app sends it: the number of its OrdemBuscaMovimentoEnumerator.
+            Func<string, string, System.Collections.Generic.List<Guid>> lista = (dia, ordem) =>
             {
-                var paramBusca = new global::Entity.Parameter.BuscaVendaParameter();
+                var paramBusca = new global::Entity.Parameter.BuscaVendaParameter { OrderBy = ordem };
                 paramBusca.DataMovimentoRange.StartDate = dia.toDateTimeOnlyDate();
                 paramBusca.DataMovimentoRange.EndDate = dia.toDateTimeOnlyDate();
                 paramBusca.CaixaMov = Financeiro_Caixa_MovBLL.getCaixaAbertoByUsuario(Login.get.User, global::Entity.Enumerators.FinanceiroContaEnumerators.CaixaMovEnumerators.FiltrarCaixa.UTILIZA_DATA_ATUAL);
                 return MovimentoBLL.listByCaixaMovForDroid(paramBusca).ConvertAll(i => i.Ide);
             };
 
-            Assert.Equal(new[] { minha.Ide }, lista(DateTime.Now.ToString("ddMMyyyy")));
-            Assert.Empty(lista(DateTime.Now.AddDays(-1).ToString("ddMMyyyy")));
+            var hoje = DateTime.Now.ToString("ddMMyyyy");
+            var recentes = minhas.Select(m => m.Ide).Reverse();
+            Assert.Equal(recentes, lista(hoje, "0"));
+            Assert.Equal(recentes, lista(hoje, "2"));
+            Assert.Empty(lista(DateTime.Now.AddDays(-1).ToString("ddMMyyyy"), "1"));
         }
 
         /// <summary>
