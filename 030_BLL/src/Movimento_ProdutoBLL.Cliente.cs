@@ -14,12 +14,12 @@ namespace BLL
     {
         /// <summary>
         /// The product lines of the customer's movements dated in the period (either bound may be
-        /// left at the default date), of the line type given (S, E, ...; empty is every type): the
-        /// products tab of the customer register.
+        /// left at the default date), of the line type given (S, E, ...; empty is every type), each
+        /// with its product: the products tab of the customer register.
         /// </summary>
         public static IQueryable<Movimento_Produto> listByCliente(DateTime dataIN, DateTime dataFN, string tipo, Guid cliente)
         {
-            var db = new Movimento_ProdutoDAL();
+            var db = createDalJoinProduto();
             var mov = new DAL.DataRecords.MovimentoDR();
             string subquery = "SELECT " + SqlField.onlyField(() => mov.Ide) + " FROM " + mov.TABLE_NAME + " WHERE " + SqlField.onlyField(() => mov.Cli_For__Ide) + " = @ClienteMovimentoProduto";
             db.param = new List<SqlParameter> { SqlDbParameter.create("@ClienteMovimentoProduto", SqlDbType.UniqueIdentifier, cliente) };
@@ -39,7 +39,7 @@ namespace BLL
                 db.where += " AND " + SqlFilter.equal(() => db.tbl.Tipo);
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo), SqlDbType.VarChar, tipo));
             }
-            return db.list().AsQueryable();
+            return listJoinProduto(db).AsQueryable();
         }
     }
 }

@@ -13,7 +13,7 @@ namespace Tests.BLL.Crm
     /// <summary>
     /// The customer window's history (visualizarMovimento): the page its grid fetches and the
     /// total under it, for the dates its editors hold and the movement type its combo leaves
-    /// selected (the first item, "S").
+    /// selected (the first item, "S"); its products tab, the lines of those days with their product.
     /// </summary>
     [Collection("ArqID.txt")]
     public class ClienteHistoricoTests
@@ -47,6 +47,11 @@ namespace Tests.BLL.Crm
             }
             historico(DateTime.Today, 3, 30m);
             historico(DateTime.Today.AddDays(-1), 1, 50m);
+
+            // The products tab (visualizarMovimentoProduto, "Saída"): today's lines with their product.
+            var itens = Movimento_ProdutoBLL.listByCliente(DateTime.Today, DateTime.Today, "S", cliente.Ide).ToList();
+            Assert.Equal(3, itens.Count);
+            Assert.All(itens, i => Assert.Equal((produto.Codigo, "CAFE"), (i.Produto__Codigo, i.getNome)));
         }
     }
 }
