@@ -1283,7 +1283,8 @@ namespace Entity
             {
                 if (string.IsNullOrEmpty(txt.DisplayText)) return decimal.Zero;
 
-                if (decimal.TryParse(txt.DisplayText, out decimal numberDecimal))
+                // An amount editor with a currency mask shows "R$ 1.234,56": its symbol is read too.
+                if (decimal.TryParse(txt.DisplayText, NumberStyles.Currency, CultureInfo.CurrentCulture, out decimal numberDecimal))
                     return numberDecimal;
                 else return decimal.Zero;
             }

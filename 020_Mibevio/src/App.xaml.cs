@@ -292,10 +292,10 @@ namespace MibeVio
         public static Color getBackgroundColorLinhaCalendario => (Color)ColorConverter.ConvertFromString(Login.get.User != null ? Login.get.User.getBackgroundLinhaCalendarioColor ?? "#FF434346" : "#FF434346");
 
         /// <summary>
-        /// Null or empty text gives 0. Other text is parsed with the current culture, and
-        /// non-numeric text throws.
+        /// Null or empty text gives 0. Other text is parsed with the current culture, with its
+        /// currency symbol (a currency mask shows "R$ 1.234,56"), and non-numeric text throws.
         /// </summary>
-        public static decimal getDecimalTextBox(string txt) => string.IsNullOrEmpty(txt) ? 0 : decimal.Parse(txt);
+        public static decimal getDecimalTextBox(string txt) => string.IsNullOrEmpty(txt) ? 0 : decimal.Parse(txt, System.Globalization.NumberStyles.Currency);
         /// <summary>
         /// An empty mask such as "__/__/____" reduces to "" and gives 1900-01-01.
         /// </summary>

@@ -943,9 +943,8 @@ namespace MibeVio.Financeiro.RecebiveisUIs
             // the selection.
             atuPagar = false;
             decimal txbValue = App.getDecimalTextBox(txtReceber.DisplayText);
-            // This reads EditValue while the loop below compares against DisplayText. Both must
-            // hold the same amount for the selection to match what the cashier sees.
-            if ((decimal)txtReceber.EditValue > decimal.Zero)
+            // The amount shown, as the loop below compares it (an empty field's EditValue is null).
+            if (txbValue > decimal.Zero)
             {
                 decimal totalSelected = default(decimal);
 
