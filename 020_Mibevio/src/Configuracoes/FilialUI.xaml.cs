@@ -111,6 +111,8 @@ namespace MibeVio.Configuracoes
             l.AddRange(
                 EnumExtends<Enumerators.Tef.ModeloTef>.getRangeItemComboBoxByEnum()
                 .Where(i => i.Value.toInt() < 50 && i.Value.toInt().isNotEquals(Enumerators.Tef.ModeloTef.TECNOSPEED_SAT.toInt())).ToArray());
+            // Filled after clearForm: a new branch's model (none), which else stored -1.
+            cbModeloTEF.selectIndexFromIntValue(Enumerators.Tef.ModeloTef.None.toInt());
 
             selectTipoPessoa();
 
@@ -199,6 +201,8 @@ namespace MibeVio.Configuracoes
             this.cbSPED_Perfil.SelectedIndex = 0;
             this.cbSPED_IncidenciaTributaria.SelectedIndex = 0;
             this.cbSPED_NaturezaPJ.SelectedIndex = 0;
+            // A new branch's activity (industrial 0) and contribution kind (basic rate 1), which else stored -1.
+            this.cbSPED_Atividade.SelectedIndex = this.cbSPED_TipoContribuicaoApurada.SelectedIndex = 0;
 
             clearContador();
 
@@ -556,8 +560,9 @@ namespace MibeVio.Configuracoes
                 }
                 obj.ModoEnvioNfe = this.cbxNfe_ModoEnvio.getIntValue();
                 obj.NFe_Ambiente = int.Parse(((ItemCombobox)this.cbxNFe_Ambiente.SelectedItem ?? new ItemCombobox()).Value.ToString());
-                obj.NFe_Serie = (int)this.txtNFe_Serie.EditValue;
-                obj.NFe_Modelo = (int)this.txtNFe_Modelo.EditValue;
+                // Read as the numbering button reads them: once typed, EditValue holds text.
+                obj.NFe_Serie = this.txtNFe_Serie.getIntValue();
+                obj.NFe_Modelo = this.txtNFe_Modelo.getIntValue();
                 obj.NFe_Numero = this.txtNFe_Numero.getIntValue();
                 obj.NfeUltimoNsu = this.txtUltimoNSU.getIntValue();
                 obj.AtivaContingenciaFSDA = chkAtivaFSDA.IsChecked.Value;
