@@ -536,9 +536,10 @@ namespace Entity.Configs
 
             [Description("Barra lateral")]
             BARRA_LATERAL = 2,
-            // The names the Gourmet's callers use
-            MONITOR_DELIVERY = 3,
-            VIA_MONITOR = 4
+            // The names the Gourmet's delivery buttons use for Full, the setting that opens the
+            // delivery monitor (Barra lateral opens the side panel); no stored setting held a value of their own.
+            MONITOR_DELIVERY = FULL,
+            VIA_MONITOR = FULL
         }
         public enum FORMATO_TEMPO_PRE_BLOQUEIO_RESERVA
         {
