@@ -13,7 +13,8 @@ namespace Tests.BLL.Fin
     /// A receivable received at an open register with a new instalment for it (Recebiveis'
     /// receipt, efetivaRecebimentoRecebiveisTransaction) on the SQL Server stand-in, then followed by its
     /// links as Financeiro_ContaUI_Link follows them: the screen each entry came from and went to
-    /// is stored as the TELA_LINK name the first commit's rows carry.
+    /// is stored as the TELA_LINK name the first commit's rows carry; Recebiveis_View lists the open
+    /// one.
     /// </summary>
     [Collection("ArqID.txt")]
     public class RecebimentoCaixaLinkTests
@@ -53,6 +54,11 @@ namespace Tests.BLL.Fin
             // The link window shows the register receipt for an entry that came from the register.
             Assert.Equal(Financeiro_Conta.TELA_LINK.Caixa.ToString(), nova.Tela_Origem);
             Assert.Equal(recibo.Ide, Financeiro_CaixaBLL.get(nova.Ide_Origem).Ide);
+            // Recebiveis_View's search (updateLinq) by due date up to the instalment's, by its items' codes Recebimento P and
+            // Aberto A (the account kinds all ticked, as at opening): the instalment, not the account it renegotiated.
+            var abertas = Financeiro_ContaBLL.listRecebiveisByTipo(1, new global::Util.Collections.DateRangeVr(DateTime.Today, DateTime.Today.AddDays(30)), new List<string> { "P" }, Guid.Empty,
+                Login.get.copyFilial.Codigo, new List<string> { "A" }, listIntSituacaoSpc: new List<int>(), tipoConta: new List<string> { "Fixa", "Variável" }).Select(i => i.Ide).ToList();
+            Assert.Equal((true, false), (abertas.Contains(nova.Ide), abertas.Contains(conta.Ide)));
         }
     }
 }
