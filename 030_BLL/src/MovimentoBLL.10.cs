@@ -16,7 +16,7 @@ namespace BLL
     ///
     public partial class MovimentoBLL
     {
-        private static void includeFilters(MovimentoDAL db, BuscaVendaParameter parameter)
+        private static void includeFilters(MovimentoDAL db, BuscaVendaParameter parameter, bool nfe = false)
         {
             if (parameter.CaixaMov.Ide.isNotEmpty())
             {
@@ -91,7 +91,7 @@ namespace BLL
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Observacao), SqlDbType.VarChar, parameter.Observacao + "%"));
             }
 
-            includeFilterSituacaoBuscaVenda(db, parameter);
+            includeFilterSituacaoBuscaVenda(db, parameter, nfe);
             includeFilterTipoBuscaMovimento(db, parameter);
         }
     }

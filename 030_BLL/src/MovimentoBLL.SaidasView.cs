@@ -58,8 +58,8 @@ namespace BLL
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.SituacaoMovimento), SqlDbType.Int, Movimento.SITUACAO_MOVIMENTO.CANCELADO.toInt()));
             }
             else filterSituacao(db, parameter.SituacaoMovimento.toInt());
-            // The payment forms and the note situation as the sales search applies them.
-            includeFilters(db, new BuscaVendaParameter { FormaPagamentoIde = parameter.ListFormaPagamentoIde, StatusNf = parameter.SituacaoNota });
+            // The payment forms and the note situation as the sales search applies them, the NF-e's too (joined here).
+            includeFilters(db, new BuscaVendaParameter { FormaPagamentoIde = parameter.ListFormaPagamentoIde, StatusNf = parameter.SituacaoNota }, nfe: true);
             if (parameter.Cidades.Cidade.isNotEmpty())
             {
                 db.where += " AND " + SqlFilter.like(() => db.tbl.Cli_ForDR.Cidade);

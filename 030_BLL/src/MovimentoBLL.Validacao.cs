@@ -322,15 +322,21 @@ namespace BLL
                       {SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.NFSeDR.TABLE_ALIAS, () => db.tbl.NFSeIdentificador, () => db.tbl.NFSeDR.Ide, "", null, MovimentoDR.aliasNFSe)}";
         }
 
-        /// <summary>Filters the sales by the state of their NFC-e/CF-e.</summary>
-        private static void includeFilterSituacaoBuscaVenda(MovimentoDAL db, BuscaVendaParameter parameter)
+        /// <summary>
+        /// Filters the sales by the state of their NFC-e/CF-e, and of their NF-e where the query
+        /// joins it (nfe: the sales view's listAll), which else left an NF-e sale out of
+        /// Autorizada and listed it as Pendente.
+        /// </summary>
+        private static void includeFilterSituacaoBuscaVenda(MovimentoDAL db, BuscaVendaParameter parameter, bool nfe = false)
         {
+            string ouNFe(string filtro) => nfe ? " OR " + filtro : "";
             switch (parameter.StatusNf)
             {
                 case Movimento_NFe.SITUACAO_BUSCA_VENDA.CANCELADA:
-                    db.where += $" AND ({SqlFilter.equal(() => db.tbl.NFCeDR.Cancelado, MovimentoDR.aliasNFCe)} OR {SqlFilter.equal(() => db.tbl.CFeDR.Cancelado, MovimentoDR.aliasCFe)})";
+                    db.where += $" AND ({SqlFilter.equal(() => db.tbl.NFCeDR.Cancelado, MovimentoDR.aliasNFCe)} OR {SqlFilter.equal(() => db.tbl.CFeDR.Cancelado, MovimentoDR.aliasCFe)}{ouNFe(SqlFilter.equal(() => db.tbl.NFeDR.Cancelado, MovimentoDR.aliasNFe))})";
                     db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFCeDR.Cancelado, MovimentoDR.aliasNFCe), SqlDbType.Bit, true));
                     db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.CFeDR.Cancelado, MovimentoDR.aliasCFe), SqlDbType.Bit, true));
+                    if (nfe) db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFeDR.Cancelado, MovimentoDR.aliasNFe), SqlDbType.Bit, true));
                     break;
                 case Movimento_NFe.SITUACAO_BUSCA_VENDA.INUTILIZADA:
                     db.where += $" AND {SqlFilter.equal(() => db.tbl.NFCeDR.Inutilizada, MovimentoDR.aliasNFCe)}";
@@ -338,7 +344,8 @@ namespace BLL
                     break;
                 case Movimento_NFe.SITUACAO_BUSCA_VENDA.AUTORIZADA:
                 case Movimento_NFe.SITUACAO_BUSCA_VENDA.Denegada:
-                    db.where += $" AND ({SqlFilter.inForInt(() => db.tbl.NFCeDR.Codigo_Status, statusBusca(parameter.StatusNf), MovimentoDR.aliasNFCe)} OR {SqlFilter.inForInt(() => db.tbl.CFeDR.Codigo_Status, statusBusca(parameter.StatusNf), MovimentoDR.aliasCFe)})";
+                    db.where += $" AND ({SqlFilter.inForInt(() => db.tbl.NFCeDR.Codigo_Status, statusBusca(parameter.StatusNf), MovimentoDR.aliasNFCe)} OR {SqlFilter.inForInt(() => db.tbl.CFeDR.Codigo_Status, statusBusca(parameter.StatusNf), MovimentoDR.aliasCFe)}" +
+                                $"{ouNFe(SqlFilter.inForInt(() => db.tbl.NFeDR.Codigo_Status, statusBusca(parameter.StatusNf), MovimentoDR.aliasNFe))})";
                     break;
                 case Movimento_NFe.SITUACAO_BUSCA_VENDA.CONTINGENCIA:
                     db.where += $" AND {SqlFilter.equal(() => db.tbl.NFCeDR.Tipo_Emissao, MovimentoDR.aliasNFCe)} AND {SqlFilter.equal(() => db.tbl.NFCeDR.Protocolo_Autorizacao, MovimentoDR.aliasNFCe)}";
@@ -347,6 +354,7 @@ namespace BLL
                     break;
                 case Movimento_NFe.SITUACAO_BUSCA_VENDA.PENDENTE:
                     db.where += $" AND {SqlField.tableAndField(() => db.tbl.NFCe_Identificador)} = '{Guid.Empty}' AND {SqlField.tableAndField(() => db.tbl.CFeIdentificador)} = '{Guid.Empty}'";
+                    if (nfe) db.where += $" AND {SqlField.tableAndField(() => db.tbl.NFe_Identificador)} = '{Guid.Empty}'";
                     break;
             }
         }

@@ -74,8 +74,9 @@ namespace Tests.BLL.Mv
         /// .saveForm, the other fields as clearForm leaves them), today: V1 and V2 posted and paid
         /// in cash, V2 cancelled (SituacaoMovimento); OS1 of technician T1, opened by U1, ABERTA,
         /// GARANTIA, high priority, Campo1 "SERIE 1", item complement "TELA", customer in CAMPINAS;
-        /// OS2 of T2, FECHADA, normal priority, "SERIE 2"; V3 with an authorised NFC-e. Each filter
-        /// lists what it names (every one listed all five).
+        /// OS2 of T2, FECHADA, normal priority, "SERIE 2"; V3 with an authorised NFC-e, V4 with an
+        /// authorised NF-e. Each filter lists what it names (every one listed all six; the note's
+        /// Autorizada left V4 out, Pendente listed it).
         /// </summary>
         [Fact]
         public void each_filter_of_the_super_search_lists_the_sales_it_names()
@@ -104,11 +105,14 @@ namespace Tests.BLL.Mv
                 Prioridade = (int)Movimento_OS.PRIORIDADE.ALTA, Campo1 = "SERIE 1" }, "TELA");
             var os2 = saida(d.ClienteA, t2, new Movimento_OS { Ide = Guid.NewGuid(), Codigo_OS = codigoOs + 1, Cadastro_Data = DateTime.Now, Cadastro_Funcionario = d.Vendedor, OS_Situacao = fechada,
                 Prioridade = (int)Movimento_OS.PRIORIDADE.NORMAL, Campo1 = "SERIE 2" });
-            var v3 = saida(d.ClienteB, null, null);
-            var nfce = new Movimento_NFe { Ide = Guid.NewGuid(), Movimento__Ide = v3.Ide, Filial = d.Filial.Codigo, Modelo = 65, Serie = 1, Numero_Nota = 7, Codigo_Status = 100, Data_Emissao = DateTime.Now };
-            new global::DAL.Movimento_NFeDAL().save(nfce);
-            v3.NFCe_Identificador = nfce.Ide;
-            new global::DAL.MovimentoDAL().update(v3);
+            var (v3, v4) = (saida(d.ClienteB, null, null), saida(d.ClienteB, null, null));
+            foreach (var (v, modelo) in new[] { (v3, 65), (v4, 55) })
+            {
+                var nota = new Movimento_NFe { Ide = Guid.NewGuid(), Movimento__Ide = v.Ide, Filial = d.Filial.Codigo, Modelo = modelo, Serie = 1, Numero_Nota = 7, Codigo_Status = 100, Data_Emissao = DateTime.Now };
+                new global::DAL.Movimento_NFeDAL().save(nota);
+                if (modelo == 65) v.NFCe_Identificador = nota.Ide; else v.NFe_Identificador = nota.Ide;
+                new global::DAL.MovimentoDAL().update(v);
+            }
             d.Venda2.SituacaoMovimento = (int)Movimento.SITUACAO_MOVIMENTO.CANCELADO;
             new global::DAL.MovimentoDAL().update(d.Venda2);
 
@@ -121,7 +125,7 @@ namespace Tests.BLL.Mv
                 return MovimentoBLL.listAll(p).Select(i => i.Ide).OrderBy(i => i).ToArray();
             }
             Guid[] ides(params Movimento[] m) => m.Select(i => i.Ide).OrderBy(i => i).ToArray();
-            Assert.Equal(ides(d.Venda1, d.Venda2, os1, os2, v3), busca(p => { }));
+            Assert.Equal(ides(d.Venda1, d.Venda2, os1, os2, v3, v4), busca(p => { }));
             Assert.Equal(ides(os1), busca(p => p.TecnicoOSIde = t1.Ide));
             Assert.Equal(ides(os1), busca(p => p.UsuarioAberturaOSIde = u1.Ide));
             Assert.Equal(ides(os1), busca(p => p.SituacaoOSIde = new System.Collections.Generic.List<Guid> { aberta.Ide }));
@@ -131,11 +135,12 @@ namespace Tests.BLL.Mv
             Assert.Equal(ides(os1), busca(p => p.Campo1 = "SERIE 1"));
             Assert.Equal(ides(os1), busca(p => p.Complemento = "TELA"));
             Assert.Equal(ides(os1), busca(p => p.Cidades = new Cidades { Cidade = "CAMPINAS" }));
-            Assert.Equal(ides(v3), busca(p => p.SituacaoNota = global::Entity.Movimento_NFe.SITUACAO_BUSCA_VENDA.AUTORIZADA));
+            Assert.Equal(ides(v3, v4), busca(p => p.SituacaoNota = global::Entity.Movimento_NFe.SITUACAO_BUSCA_VENDA.AUTORIZADA));
+            Assert.Equal(ides(d.Venda1, d.Venda2, os1, os2), busca(p => p.SituacaoNota = global::Entity.Movimento_NFe.SITUACAO_BUSCA_VENDA.PENDENTE));
             var dinheiro = Movimento_FinanceiroBLL.listAll(d.Venda1.Ide).Single().Forma_Pagamento__Ide;
             Assert.Equal(ides(d.Venda1, d.Venda2), busca(p => p.ListFormaPagamentoIde = new System.Collections.Generic.List<Guid> { dinheiro }));
             // Situação's items: Todos -1, Ativos 0, Cancelados 7 (SITUACAO_MOVIMENTO).
-            Assert.Equal(ides(d.Venda1, os1, os2, v3), busca(p => p.SituacaoMovimento = Movimento.SITUACAO_MOVIMENTO.NONE));
+            Assert.Equal(ides(d.Venda1, os1, os2, v3, v4), busca(p => p.SituacaoMovimento = Movimento.SITUACAO_MOVIMENTO.NONE));
             Assert.Equal(ides(d.Venda2), busca(p => p.SituacaoMovimento = Movimento.SITUACAO_MOVIMENTO.CANCELADO));
         }
 
