@@ -376,6 +376,15 @@ namespace BLL
             if (tela != null && tela.Codigo.isNotZero())
                 PermissionValidatorBLL.valPermissao(tela, TipoPermissionEnumerator.Permitir);
 
+            // The session the cash goes back into, found before anything changes: its own, else (closed
+            // since) the register's open one, as the posting takes it, else the user's. With none open the
+            // reversal is refused, as the posting is: else it put the stock back and deleted the payables
+            // with the cash refunded nowhere.
+            var caixaMov = movimento.Operacao.Financeiro && movimento.Caixa_MovIde.isNotEmpty() ? Financeiro_Caixa_MovBLL.get(movimento.Caixa_MovIde) : null;
+            if (caixaMov?.isFechado() == true) caixaMov = Financeiro_Caixa_MovBLL.getCaixaMovAbertoByCaixa(movimento.Caixa.Codigo, movimento.Filial.Codigo, FiltrarCaixa.Filial);
+            if (caixaMov?.Ide.isEmpty() == true) caixaMov = Financeiro_Caixa_MovBLL.getCaixaAbertoByUsuario(Login.get.User);
+            if (caixaMov?.Ide.isEmpty() == true) throw new ExceptionFP("Não tem caixa aberto!");
+
             if (movimento.Operacao.Estoque)
                 foreach (var item in movimento.ProdutosOnlyEntradaSaida.Where(i => i.Efetivado_Estoque && !i.Desefetivado_Estoque))
                 {
@@ -384,14 +393,9 @@ namespace BLL
                     Estoque_AtualBLL.inventoryAdjustment(movimento, item, false, !saida, false);
                 }
 
-            if (movimento.Operacao.Financeiro && movimento.Caixa_MovIde.isNotEmpty())
+            if (caixaMov != null)
             {
-                var caixaMov = Financeiro_Caixa_MovBLL.get(movimento.Caixa_MovIde);
-                // A session closed since: the register's open one, as the posting takes it, else the user's.
-                if (caixaMov.isFechado()) caixaMov = Financeiro_Caixa_MovBLL.getCaixaMovAbertoByCaixa(movimento.Caixa.Codigo, movimento.Filial.Codigo, FiltrarCaixa.Filial);
-                if (caixaMov.Ide.isEmpty()) caixaMov = Financeiro_Caixa_MovBLL.getCaixaAbertoByUsuario(Login.get.User);
-                if (caixaMov.Ide.isNotEmpty())
-                    gerarFinanceiro(movimento, caixaMov, Financeiro_Caixa.TIPO_MOVIMENTACAO.CANCELAMENTO, true);
+                gerarFinanceiro(movimento, caixaMov, Financeiro_Caixa.TIPO_MOVIMENTACAO.CANCELAMENTO, true);
                 Financeiro_ContaBLL.delByMovimento(movimento.Ide);
             }
 
