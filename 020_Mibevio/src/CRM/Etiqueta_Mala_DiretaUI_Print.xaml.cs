@@ -18,7 +18,7 @@ namespace MibeVio.CRM
         {
             InitializeComponent();
             XtraReport report = new EstoqueListaRelatorioSource("Etiquetas de mala direta", CadastroClienteRelatorioBLL.listMala_Direta(tipo, mes, grupo, cidade, ordem, dataIN, dataFN, null, null, null, false),
-                ("Nome", "Nome"), ("Endereco", "Endereço"), ("Bairro", "Bairro"), ("Cidade", "Cidade"), ("UF", "UF"), ("CEP", "CEP"));
+                ("Nome", "Nome"), ("getEndereco_Completo", "Endereço"), ("Bairro", "Bairro"), ("Cidade", "Cidade"), ("UF", "UF"), ("CEP", "CEP"));
             report.CreateDocument();
             DocumentPreview.DocumentSource = report;
         }

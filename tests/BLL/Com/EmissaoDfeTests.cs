@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using BLL;
 using BLL.NFe.XML;
+using DevExpress.XtraReports.UI;
 using Entity;
 using Xunit;
 
@@ -79,6 +81,68 @@ namespace Tests.BLL.Com
             var semDocumento = MovimentoBLL.get(loja.venda((loja.produto("BORRACHA"), 1m, 2m)).Ide);
             semDocumento.setTipoDfeExistente();
             Assert.Equal(Guid.Empty, semDocumento.Dados_NFe.Ide);
+        }
+
+        [Fact]
+        public void the_nfe_without_a_stored_layout_prints_its_captions_values_and_items_each_in_its_own_place()
+        {
+            // NFe_Print on a sale whose operation has no stored layout, after the NF-e is numbered and keyed.
+            var loja = new ComercialLoja();
+            var bolo = loja.produto("BOLO");
+            var cafe = loja.produto("CAFE");
+            var venda = loja.venda((bolo, 1m, 30m), (cafe, 1m, 10m));
+            var sel = MovimentoBLL.get(venda.Ide, 0);
+            // The lines' final values as the sale screen leaves them (ComercialLoja.venda saves none).
+            foreach (var i in sel.Produtos) i.Valor_Final = i.Valor_Total;
+            sel.calcTotais();
+            sel.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFe;
+            MovimentoBLL.saveNfeTransaction(sel, false);
+            sel.Dados_NFe.Chave_Acesso = sel.genChave_AcessoNF();
+            var danfe = new MibeVio.Comercial.NFe_Report(sel);
+
+            // Each control has a size and lies inside its band (A4 less the margins) or panel, beside the others there.
+            var todos = new List<XRControl>();
+            void dentro(XRControl pai, float largura, float altura)
+            {
+                foreach (var c in pai.Controls)
+                {
+                    Assert.True(c.WidthF > 0 && c.HeightF > 0 && c.LeftF >= 0 && c.TopF >= 0 && c.LeftF + c.WidthF <= largura && c.TopF + c.HeightF <= altura, c.Name);
+                    Assert.DoesNotContain(pai.Controls, o => o != c && o.LeftF < c.LeftF + c.WidthF && c.LeftF < o.LeftF + o.WidthF && o.TopF < c.TopF + c.HeightF && c.TopF < o.TopF + o.HeightF);
+                    todos.Add(c);
+                    dentro(c, c.WidthF, c.HeightF);
+                }
+            }
+            foreach (var banda in danfe.Bands)
+                dentro(banda, 827 - danfe.Margins.Left - danfe.Margins.Right, banda.HeightF);
+            XRControl controle(string nome) => todos.Single(c => c.Name == nome);
+            // A value prints in its box under the box's caption.
+            (string, string) caixa(string nome)
+            {
+                var valor = controle(nome);
+                return (valor.Parent.Controls[valor.Parent.Controls.IndexOf(valor) - 1].Text, valor.Text);
+            }
+            Assert.Equal(("IDENTIFICAÇÃO DO EMITENTE", "LOJA COMERCIAL"), caixa("lblEmitente__Nome"));
+            Assert.Equal(("NOME / RAZÃO SOCIAL", "CLIENTE COMERCIAL LTDA"), caixa("lblCliente__Nome"));
+            Assert.Equal(("CHAVE DE ACESSO", sel.Dados_NFe.getChave_Acesso_Formatada), caixa("lblChave_Acesso"));
+            Assert.Equal(("VALOR TOTAL DOS PRODUTOS", "40,00"), caixa("lblTotal_Produtos"));
+            Assert.Equal(("VALOR TOTAL DA NOTA", "40,00"), caixa("lblValor_Total_Nota"));
+            Assert.DoesNotContain(todos.OfType<XRLabel>(), c => c.Name.StartsWith("xrLabel") && string.IsNullOrEmpty(c.Text));
+            // The delivery block prints in its own band, hidden for a sale without a delivery address.
+            Assert.False(Assert.IsType<GroupHeaderBand>(controle("panelEnderecoEntrega").Parent).Visible);
+
+            // The product lines under the captions, column for column: each cell's binding read off the line.
+            var legendas = danfe.Bands.OfType<GroupHeaderBand>().SelectMany(b => b.Controls.OfType<XRTable>()).Single().Rows.Single().Cells;
+            var linha = danfe.Bands.OfType<DetailBand>().Single().Controls.OfType<XRTable>().Single().Rows.Single().Cells;
+            Assert.Equal(legendas.Select(c => c.Weight), linha.Select(c => c.Weight));
+            string celula(XRTableCell c, object item)
+            {
+                object valor = c.ExpressionBindings.Single().Expression.Trim('[', ']').Split('.').Aggregate(item, (o, p) => o.GetType().GetProperty(p).GetValue(o));
+                return string.Format(c.TextFormatString ?? "{0}", valor);
+            }
+            var impressos = ((List<Movimento_Produto>)danfe.DataSource).Select(i => legendas.Select(c => c.Text).Zip(linha.Select(c => celula(c, i)), (l, v) => l + ": " + v).ToList()).ToList();
+            foreach (var (item, valor) in new[] { (bolo, "30"), (cafe, "10") })
+                Assert.Single(impressos, i => new[] { "CÓDIGO: " + item.Codigo, "DESCRIÇÃO DO PRODUTO / SERVIÇO: " + item.Nome, "QTDE: 1,0000", "V. UNITÁRIO: " + valor + ",0000",
+                    "V. TOTAL: " + valor + ",00", "CFOP: 5102" }.All(i.Contains));
         }
     }
 }

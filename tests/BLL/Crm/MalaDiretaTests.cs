@@ -89,5 +89,21 @@ namespace Tests.BLL.Crm
             Assert.Contains(grupo.Codigo, global::BLL.Grupo_Mala_DiretaBLL.list("", "", 0, int.MaxValue).Select(i => i.Codigo));
             Assert.Equal(new[] { grupo.Codigo }, global::BLL.Grupo_Mala_DiretaBLL.list(grupo.Nome, "", 0, 50).Select(i => i.Codigo));
         }
+
+        [Fact]
+        public void the_register_sheet_prints_the_street_with_its_number_and_complement()
+        {
+            // Ficha cadastral (ClienteUI's print) of a customer of a registered city and country.
+            Tests.BLL.Core.CoreLogin.entrar(superusuario: true);
+            var cidade = new Cidades { Ide = Guid.NewGuid(), Cidade = "CIDADE " + Guid.NewGuid().ToString("N").Substring(0, 8), UF = "SC", Cod_UF = 42, Cod_Cidade = 4205407 };
+            new CidadesDAL().save(cidade);
+            var pais = new Pais { Ide = Guid.NewGuid(), Codigo = 1058, Codigo__Pais = "1058", Nome = "BRASIL" };
+            new PaisDAL().save(pais);
+            var c = new Cli_For { Ide = Guid.NewGuid(), Codigo = new Random().Next(100000, 999999), Nome = "ANA", Endereco = "RUA DAS FLORES", Numero = "120", Complemento = "AP 3", UF = "SC", Cidade = cidade.Cidade, Pais = pais };
+            new Cli_ForDAL().save(c);
+
+            var ficha = Tests.BLL.Rel.VendasPostadas.celulas(new MibeVio.CRM.RelatoriosUIs.FichaUIs.FichaUISource(new FichaParameter { ListIdesPessoas = { c.Ide } }));
+            Assert.Equal(new object[] { c.Codigo, "ANA", "RUA DAS FLORES, 120 - AP 3" }, ficha.Take(3));
+        }
     }
 }

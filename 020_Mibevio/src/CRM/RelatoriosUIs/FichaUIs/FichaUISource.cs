@@ -10,7 +10,7 @@ namespace MibeVio.CRM.RelatoriosUIs.FichaUIs
     public class FichaUISource : EstoqueListaRelatorioSource
     {
         public FichaUISource(FichaParameter parameter) : base("Ficha cadastral", Cli_ForBLL.listWithGuidRange(parameter),
-            ("Codigo", "Código"), ("Nome", "Nome"), ("Endereco", "Endereço"), ("Bairro", "Bairro"), ("Cidade", "Cidade"), ("UF", "UF"), ("CEP", "CEP"), ("Fone1", "Telefone"), ("Nascimento", "Nascimento"))
+            ("Codigo", "Código"), ("Nome", "Nome"), ("getEndereco_Completo", "Endereço"), ("Bairro", "Bairro"), ("Cidade", "Cidade"), ("UF", "UF"), ("CEP", "CEP"), ("Fone1", "Telefone"), ("Nascimento", "Nascimento"))
         { }
     }
 }
