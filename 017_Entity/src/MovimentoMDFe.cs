@@ -33,7 +33,7 @@ namespace Entity
             InfoPagamento = 10,
             CARREGAMENTO = CIDADE_CARREGAMENTO,
             PERCURSO = INF_PERCURSO,
-            NFE = INF_NFE,
+            NFE = NOTA_AVULSA,
             CIOT_AGREGADO = Ciot,
             VALE_PEDAGIO = ValePedagio,
             INFORMACAO_CONTRATO = InfoContrato,

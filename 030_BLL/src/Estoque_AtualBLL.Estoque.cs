@@ -6,7 +6,6 @@ using System.Linq;
 using DALCore.Databases;
 using DALCore.Databases.SqlRecords;
 using Entity;
-using Entity.Models.View.EstoqueAtualViewModels;
 using Entity.Models.View.ProdutoViewModel;
 using Util.CustomClasses;
 using Util.Exceptions;
@@ -202,19 +201,19 @@ namespace BLL
         public static string getCustomOrderBy(string field)
         {
             var db = new DAL.FilialDAL();
-            return field.Equals(nameof(FilialEfetivaEstoqueViewModel.Filial__Codigo)) ? SqlField.tableAndField(() => db.tbl.Codigo) : SqlField.tableAndField(() => db.tbl.Nome);
+            return field.Equals(nameof(FilialProdutoEfetivarEstoqueViewModel.Filial__Codigo)) ? SqlField.tableAndField(() => db.tbl.Codigo) : SqlField.tableAndField(() => db.tbl.Nome);
         }
 
         /// <summary>
         /// A page of the active branches (searched by code or name) to choose the one whose stock
         /// the product posts to; with buscarEstoque, each with the product's stock there.
         /// </summary>
-        public static List<FilialEfetivaEstoqueViewModel> listForEfetivarEstoqueProduto(Produto produto, bool buscarEstoque, string criterio, string orderBy, int skip, int take) =>
-            FilialBLL.list(criterio, orderBy, skip, take).Select(i => new FilialEfetivaEstoqueViewModel
+        public static List<FilialProdutoEfetivarEstoqueViewModel> listForEfetivarEstoqueProduto(Produto produto, bool buscarEstoque, string criterio, string orderBy, int skip, int take) =>
+            FilialBLL.list(criterio, orderBy, skip, take).Select(i => new FilialProdutoEfetivarEstoqueViewModel
             {
                 Filial__Codigo = i.Codigo,
                 Filial__Nome = i.Nome,
-                EstoqueAtualQtde = buscarEstoque ? getEstoque__Qtde(i.Codigo, produto) : decimal.Zero
+                EstoqueAtual__Qtde = buscarEstoque ? getEstoque__Qtde(i.Codigo, produto) : decimal.Zero
             }).ToList();
 
         /// <summary>

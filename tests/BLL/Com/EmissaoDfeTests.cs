@@ -10,7 +10,8 @@ namespace Tests.BLL.Com
     /// <summary>
     /// Issuing a saved sale's fiscal document as SaidaUI_EnviarNFe does before it signs and sends
     /// (the certificate and SEFAZ stay outside): the new document is saved first, numbered from
-    /// the branch's counter for its model, and the sale points at it.
+    /// the branch's counter for its model, and the sale points at it; an MDF-e's loose NF-e is
+    /// listed again on its screen.
     /// </summary>
     [Collection("ArqID.txt")]
     public class EmissaoDfeTests
@@ -79,6 +80,25 @@ namespace Tests.BLL.Com
             var semDocumento = MovimentoBLL.get(loja.venda((loja.produto("BORRACHA"), 1m, 2m)).Ide);
             semDocumento.setTipoDfeExistente();
             Assert.Equal(Guid.Empty, semDocumento.Dados_NFe.Ide);
+        }
+
+        /// <summary>
+        /// An NF-e typed on the MDF-e screen's loose notes (addNFeAvulsaInMDFe: key, weight, total
+        /// and unloading city), saved and opened again (getMDFe): its loose-notes grid
+        /// (fillNotasAvulsas, the active rows of kind NFE) lists it with its total.
+        /// </summary>
+        [Fact]
+        public void a_loose_nfe_of_an_mdfe_is_listed_again_among_its_loose_notes()
+        {
+            var loja = new ComercialLoja();
+            var mdfe = new Movimento();
+            mdfe.startMDFeMovimento();
+            string chave = "42260112345678000195550010000012341000012345";
+            mdfe.addMDFeNotaAvulsa(chave, 120m, 830.50m, loja.Filial.Cidades);
+            MovimentoBLL.saveMDFeTransaction(mdfe);
+
+            var nota = Assert.Single(MovimentoBLL.getMDFe(mdfe.Ide).MDFeOnlyAtivos.Where(i => i.Tipo.Equals((int)MovimentoMDFe.TIPO.NFE)));
+            Assert.Equal((chave, 830.50m), (nota.ChaveNFe, nota.ValorCarga));
         }
     }
 }

@@ -12,7 +12,7 @@ namespace Tests.BLL.Mv
     /// <summary>
     /// The totals of a sale on SaidaUI: its items (SaidaUI_Itens with the unit price typed), the
     /// freight typed on SaidaUIFrete and the accessory expenses on SaidaUI_DespesasAcessorias,
-    /// for a customer with no freight of their own.
+    /// for a customer with no freight of their own; the branch an item's stock posts to.
     /// </summary>
     [Collection("ArqID.txt")]
     public class SaidaTotaisTests
@@ -80,6 +80,22 @@ namespace Tests.BLL.Mv
             Assert.Equal(5.00m, venda.Valor_Frete);
             Assert.Equal(22.00m, venda.Total_Final);
             Assert.Equal(22.00m, MovimentoBLL.get(venda.Ide).Total_Final);
+        }
+
+        /// <summary>
+        /// The branch an item's stock posts to (SaidaUI_Itens opens ProdutoSelecionarFilialEfetivaEstoqueUI):
+        /// with "Carregar estoque", the branch searched by its code is listed as a row of the grid's
+        /// element type with the product's stock there.
+        /// </summary>
+        [Fact]
+        public void the_branch_chosen_for_an_items_stock_is_listed_with_the_products_stock_there()
+        {
+            novaVenda(comCaneta: false);
+            if (FilialBLL.get(Login.get.Filial.Codigo).Codigo == 0) new global::DAL.FilialDAL().save(Login.get.Filial);
+            new global::DAL.Estoque_AtualDAL().insert(new Estoque_Atual { Ide = Guid.NewGuid(), Filial = Login.get.Filial.Codigo, Produto = caderno.Codigo, Produto__Ide = caderno.Ide, Qtde = 7, Data_Alteracao = DateTime.Now });
+
+            object linha = Assert.Single(Estoque_AtualBLL.listForEfetivarEstoqueProduto(caderno, true, Login.get.Filial.Codigo.ToString(), "", 0, 50));
+            Assert.Equal(7m, Assert.IsType<global::Entity.Models.View.ProdutoViewModel.FilialProdutoEfetivarEstoqueViewModel>(linha).EstoqueAtual__Qtde);
         }
     }
 }
