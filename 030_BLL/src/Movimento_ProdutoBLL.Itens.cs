@@ -26,17 +26,23 @@ namespace BLL
     {
         #region Leitura
 
+        /// <summary>The lines with their product and its sale unit (the NF-e's uCom, the DANFE's UN).</summary>
         private static Movimento_ProdutoDAL createDalJoinProduto()
         {
             var db = new Movimento_ProdutoDAL();
-            db.select = db.tbl.selectJoinProduto();
-            db.join = db.tbl.joinProduto();
+            db.select = $"{db.tbl.selectJoinProduto()}, {db.tbl.ProdutoDR.Unidade_VendaDR.allFields()}";
+            db.join = $"{db.tbl.joinProduto()} {SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.ProdutoDR.Unidade_VendaDR.TABLE_ALIAS, () => db.tbl.ProdutoDR.Unidade_Venda__Ide, () => db.tbl.ProdutoDR.Unidade_VendaDR.Ide, tabelaAliasFrom: "")}";
             return db;
         }
 
         private static List<Movimento_Produto> listJoinProduto(Movimento_ProdutoDAL db)
         {
-            return db.listJoin<Movimento_Produto>(dr => db.tbl.buildIndexJoinProduto(dr), db.tbl.fillJoinProduto);
+            return db.listJoin<Movimento_Produto>(dr => { db.tbl.buildIndexJoinProduto(dr); db.tbl.ProdutoDR.Unidade_VendaDR.buildIndex(dr); }, dr =>
+            {
+                var item = db.tbl.fillJoinProduto(dr);
+                item.Produto.Unidade = db.tbl.ProdutoDR.Unidade_VendaDR.fill(dr);
+                return item;
+            });
         }
 
         public static Movimento_Produto get(Guid ide)

@@ -90,6 +90,11 @@ namespace Tests.BLL.Com
             var loja = new ComercialLoja();
             var bolo = loja.produto("BOLO");
             var cafe = loja.produto("CAFE");
+            foreach (var p in new[] { bolo, cafe })
+            {
+                p.Unidade = UnidadeMedidaBLL.getUnidade("UNID");
+                new global::DAL.ProdutoDAL().save(p);
+            }
             var venda = loja.venda((bolo, 1m, 30m), (cafe, 1m, 10m));
             var sel = MovimentoBLL.get(venda.Ide, 0);
             // The lines' final values as the sale screen leaves them (ComercialLoja.venda saves none).
@@ -141,7 +146,7 @@ namespace Tests.BLL.Com
             }
             var impressos = ((List<Movimento_Produto>)danfe.DataSource).Select(i => legendas.Select(c => c.Text).Zip(linha.Select(c => celula(c, i)), (l, v) => l + ": " + v).ToList()).ToList();
             foreach (var (item, valor) in new[] { (bolo, "30"), (cafe, "10") })
-                Assert.Single(impressos, i => new[] { "CÓDIGO: " + item.Codigo, "DESCRIÇÃO DO PRODUTO / SERVIÇO: " + item.Nome, "QTDE: 1,0000", "V. UNITÁRIO: " + valor + ",0000",
+                Assert.Single(impressos, i => new[] { "CÓDIGO: " + item.Codigo, "DESCRIÇÃO DO PRODUTO / SERVIÇO: " + item.Nome, "UN: UNID", "QTDE: 1,0000", "V. UNITÁRIO: " + valor + ",0000",
                     "V. TOTAL: " + valor + ",00", "CFOP: 5102" }.All(i.Contains));
         }
     }
