@@ -471,5 +471,7 @@ namespace MibeVio.CRM
         txtDataValidadeConsultaSpc.EditValue = selectedObject.DataConsultaSpc.AddDays(configTela.ValidadeConsultaSpc);
       }
     }
+
+    public void setStatus(string status = "") => bStatus.Content = status;
   }
 }

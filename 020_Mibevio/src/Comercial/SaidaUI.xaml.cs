@@ -64,5 +64,7 @@ namespace MibeVio.Comercial
 		/// closes. It is null until first assigned, so readers must handle null.
 		/// </summary>
 		private static string idEquipamento;
+
+		public void setStatus(string status = "") => bStatus.Content = status;
 	}
 }

@@ -359,5 +359,7 @@ namespace Mibevio.Outros
             intervaloData.isValidRange();
 
         }
+
+        public void setStatus(string status = "") => bStatus.Content = status;
     }
 }

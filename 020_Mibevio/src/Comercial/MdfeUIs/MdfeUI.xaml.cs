@@ -1966,5 +1966,7 @@ namespace MibeVio.Comercial.MdfeUIs
                 throw new ExceptionFP("MDFe já foi emitida.");
 
         }
+
+        public void setStatus(string status = "") => bStatus.Content = status;
     }
 }

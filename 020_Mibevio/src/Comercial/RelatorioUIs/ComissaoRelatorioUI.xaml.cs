@@ -974,5 +974,7 @@ namespace MibeVio.Comercial.RelatorioUIs
             }
         }
         #endregion
+
+        public void setStatus(string status = "") => bStatus.Content = status;
     }
 }

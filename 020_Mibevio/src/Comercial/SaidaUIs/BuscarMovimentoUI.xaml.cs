@@ -516,5 +516,7 @@ namespace MibeVio.Comercial.SaidaUIs
         }
 
         #endregion Selecionar EVENTs
+
+        public void setStatus(string status = "") => bStatus.Content = status;
     }
 }

@@ -92,5 +92,7 @@ namespace MibeVio.Comercial.SaidaUIs
             txtOperacaoNova.Operacao = new Operacao();
             txtOperacaoNova.tipoEntradaSaida = cbEntradaSaida.EditValue.ToString().getValueFromDescription<OperacaoTipoEntradaSaidaEnumerator>();
         }
+
+        public void setStatus(string status = "") => bStatus.Content = status;
     }
 }

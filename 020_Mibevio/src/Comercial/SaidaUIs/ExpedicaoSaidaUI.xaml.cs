@@ -1058,5 +1058,7 @@ namespace MibeVio.Comercial.SaidaUIs
                 bStatus.setExceptionMessage(ex);
             }
         }
+
+        public void setStatus(string status = "") => bStatus.Content = status;
     }
 }

@@ -164,5 +164,6 @@ namespace MibeVio.Comercial.SaidaUIs
 
         #endregion Métodos
 
+        public void setStatus(string status = "") => bStatus.Content = status;
     }
 }

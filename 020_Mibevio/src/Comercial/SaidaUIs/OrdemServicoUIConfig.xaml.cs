@@ -459,5 +459,7 @@ namespace MibeVio.Comercial.SaidaUIs
         {
             fillProdSemEstoque(((DevExpress.Xpf.Editors.CheckEdit)sender).IsChecked.Value);
         }
+
+        public void setStatus(string status = "") => bStatus.Content = status;
     }
 }

@@ -1443,5 +1443,7 @@ namespace MibeVio.Comercial.SaidaUIs
                 this.bStatus.Content = ex.getExceptionMessage();
             }
         }
+
+        public void setStatus(string status = "") => bStatus.Content = status;
     }
 }

@@ -60,5 +60,7 @@ namespace MibeVio.Configuracoes.FilialUIs
         }
 
         private void btnFechar_Click(object sender, RoutedEventArgs e) => Close();
+
+        public void setStatus(string status = "") => bStatus.Content = status;
     }
 }

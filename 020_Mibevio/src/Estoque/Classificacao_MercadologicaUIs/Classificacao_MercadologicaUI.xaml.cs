@@ -579,5 +579,7 @@ namespace MibeVio.Estoque.Classificacao_MercadologicaUIs
         private void biNovo_ItemClick(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e) => this.clearForm();
 
         private void biAjuda_ItemClick(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e) => AbrirNavegador.padrao("https://ajuda.example/publico/post/classificacao-mercadologica");
+
+        public void setStatus(string status = "") => bStatus.Content = status;
     }
 }

@@ -77,5 +77,7 @@ namespace MibeVio.Estoque.Contagem_EstoqueUIs
         public void Dispose()
         {
         }
+
+        public void setStatus(string status = "") => bStatus.Content = status;
     }
 }

@@ -394,5 +394,7 @@ namespace MibeVio.Estoque.EntradaUIs {
                 throw new ExceptionFP("É necessário informar a data de recebimento para que a entrada seja efetivada!");
         }
         #endregion
+
+        public void setStatus(string status = "") => bStatus.Content = status;
     }
 }

@@ -341,5 +341,7 @@ namespace MibeVio.Estoque.EntradaUIs
                 chkIpiNaoIntegraBcDifal.IsChecked = false;
 
         }
+
+        public void setStatus(string status = "") => bStatus.Content = status;
     }
 }

@@ -534,5 +534,7 @@ namespace MibeVio.Estoque.ProdutoUIs
         public void Dispose()
         {
         }
+
+        public void setStatus(string status = "") => bStatus.Content = status;
     }
 }

@@ -856,5 +856,7 @@ namespace MibeVio.Estoque.PromocaoUIs
 
             checkLockTipoCampanha(); checkLockTipoPromocao(); checkEncerrado();
         }
+
+        public void setStatus(string status = "") => bStatus.Content = status;
     }
 }

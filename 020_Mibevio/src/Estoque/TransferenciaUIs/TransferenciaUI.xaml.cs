@@ -1486,5 +1486,7 @@ namespace MibeVio.Estoque.TransferenciaUIs
                 bStatus.Content = ex.getExceptionMessage();
             }
         }
+
+        public void setStatus(string status = "") => bStatus.Content = status;
     }
 }

@@ -88,5 +88,7 @@ namespace MibeVio.Estoque.TransferenciaUIs
             }
         }
         #endregion
+
+        public void setStatus(string status = "") => bStatus.Content = status;
     }
 }

@@ -45,5 +45,7 @@ namespace MibeVio.Estoque.TransferenciaUIs
         public void Dispose()
         {
         }
+
+        public void setStatus(string status = "") => bStatus.Content = status;
     }
 }

@@ -115,5 +115,7 @@ namespace MibeVio.Financeiro.BudgetUIs {
         }
 
         void searchPlanoRecebiveis_Click(object sender, RoutedEventArgs e) { callSearchPlanoRecebiveis(txtPlanoRecebiveis.Text); }
+
+        public void setStatus(string status = "") => bStatus.Content = status;
     }
 }

@@ -518,6 +518,8 @@ namespace MibeVio.Financeiro.ContaPagarUIs
 
         #endregion
         #endregion
+
+        public void setStatus(string status = "") => bStatus.Content = status;
     }
 
     #endregion

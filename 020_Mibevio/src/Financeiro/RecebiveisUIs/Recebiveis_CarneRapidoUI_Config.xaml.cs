@@ -585,5 +585,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs
                 bStatus.setExceptionMessage(ex);
             }
         }
+
+        public void setStatus(string status = "") => bStatus.Content = status;
     }
 }

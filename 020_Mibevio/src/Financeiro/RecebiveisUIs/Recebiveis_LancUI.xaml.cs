@@ -1040,5 +1040,6 @@ namespace MibeVio.Financeiro.RecebiveisUIs
         #endregion
 
         
+        public void setStatus(string status = "") => bStatus.Content = status;
     }
 }

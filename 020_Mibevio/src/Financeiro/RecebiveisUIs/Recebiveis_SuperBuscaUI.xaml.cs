@@ -378,5 +378,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs
             // combo must be filled first by fillFrom_SituacaoSpc.
             cbSituacaoSpc.selectIndexFromStringValues(recebiveisSuperBuscaParameter.listIntSitucaoSpc.ConvertAll(i => i.ToString()));
         }
+
+        public void setStatus(string status = "") => bStatus.Content = status;
     }
 }

@@ -204,5 +204,7 @@ namespace MibeVio.Comercial.TransporteUIs.EntregaProgramadaUIs
                 closeForm();
         }
         #endregion
+
+        public void setStatus(string status = "") => bStatus.Content = status;
     }
 }

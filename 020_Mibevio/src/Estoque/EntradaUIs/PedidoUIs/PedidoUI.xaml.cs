@@ -1443,5 +1443,7 @@ namespace MibeVio.Estoque.EntradaUIs.PedidoUIs
             // The result is always added to the list, even when no quotation was found or created.
             cotacaoList.Add(clubCotacao);
         }
+
+        public void setStatus(string status = "") => bStatus.Content = status;
     }
 }

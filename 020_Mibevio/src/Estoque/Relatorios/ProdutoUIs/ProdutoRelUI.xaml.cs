@@ -640,5 +640,7 @@ namespace MibeVio.Estoque.Relatorios.ProdutoUIs
             lblClasseImposto__Nome.Label = selClasseImposto.Nome;
         }
         #endregion
+
+        public void setStatus(string status = "") => bStatus.Content = status;
     }
 }

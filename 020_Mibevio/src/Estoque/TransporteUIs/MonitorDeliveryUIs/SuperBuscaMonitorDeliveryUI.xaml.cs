@@ -149,5 +149,7 @@ namespace MibeVio.Estoque.TransporteUIs.MonitorDeliveryUIs
         {
             if (e.Key.Equals(Key.Down)) callSearchFuncionario(this.txtVendedor.getStringValue());
         }
+
+        public void setStatus(string status = "") => bStatus.Content = status;
     }
 }

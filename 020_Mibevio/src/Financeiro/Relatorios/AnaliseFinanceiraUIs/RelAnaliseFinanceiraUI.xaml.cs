@@ -467,5 +467,7 @@ namespace MibeVio.Financeiro.Relatorios.AnaliseFinanceiraUIs
         /// every other date type.
         /// </summary>
         private void cbTipoData_SelectedIndexChanged(object sender, RoutedEventArgs e) => this.llySituacaoRecebiveis.Visibility = this.cbTipoData.getIntValue().Equals(TipoDataDemonstrativoResultadoEnumerator.Vendas.toInt()) ? Visibility.Visible : Visibility.Collapsed;
+
+        public void setStatus(string status = "") => bStatus.Content = status;
     }
 }
