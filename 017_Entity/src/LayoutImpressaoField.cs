@@ -172,6 +172,8 @@ namespace Entity
             else if (Nome.StartsWith("NFe")) valor = selObj.NFe.GetType().GetProperty(Property_Name).GetValue(selObj.NFe, null);
             else if (Nome.StartsWith("NFCe")) valor = selObj.NFCe.GetType().GetProperty(Property_Name).GetValue(selObj.NFCe, null);
             else if (Nome.StartsWith("CFe")) valor = selObj.CFe.GetType().GetProperty(Property_Name).GetValue(selObj.CFe, null);
+            else if (Nome.StartsWith("NFSe")) valor = selObj.NFSe.GetType().GetProperty(Property_Name).GetValue(selObj.NFSe, null);
+            else if (Nome.StartsWith(ConferidoPorFieldName)) valor = selObj.ConferidoPor.GetType().GetProperty(Property_Name).GetValue(selObj.ConferidoPor, null);
             else if (Nome.StartsWith("Movimento_Mesa.Mesa")) valor = selObj.Movimento_Mesa.Mesa.GetType().GetProperty(Property_Name).GetValue(selObj.Movimento_Mesa.Mesa, null);
             else if (Nome.StartsWith("Movimento_Mesa")) valor = selObj.Movimento_Mesa.GetType().GetProperty(Property_Name).GetValue(selObj.Movimento_Mesa, null);
             else if (Nome.StartsWith("Filial")) valor = selObj.Filial.GetType().GetProperty(Property_Name).GetValue(selObj.Filial, null);
@@ -214,7 +216,7 @@ namespace Entity
 
             if (Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.SEPARADOR.ToString())) valor = ".".PadRight(Tamanho, '.');
             else if (Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.TEXTO_PERSONALIZADO.ToString())) valor = Texto;
-            else if (Nome.StartsWith("Produto")) valor = selObj.Produto.GetType().GetProperty(Property_Name).GetValue(selObj.Produto, null);
+            else if (Nome.StartsWith(ProdutoFieldName)) valor = selObj.Produto.GetType().GetProperty(Property_Name).GetValue(selObj.Produto, null);
             else if (Nome.StartsWith(Tool.GETNAME((Expression<Func<object, object>>)(i => selObj.Produto.InformacaoNutricional)))) valor = selObj.Produto.InformacaoNutricional.GetType().GetProperty(Property_Name).GetValue(selObj.Produto.InformacaoNutricional, null);
             else if (Nome.StartsWith("ClasseImposto")) valor = selObj.Produto.ClasseImposto.GetType().GetProperty(Property_Name).GetValue(selObj.Produto.ClasseImposto, null);
             else if (Nome.StartsWith("Classe.")) valor = selObj.Produto.objClasse.GetType().GetProperty(Property_Name).GetValue(selObj.Produto.objClasse, null);

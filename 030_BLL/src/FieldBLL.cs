@@ -35,7 +35,8 @@ namespace BLL
             var produto = todos.Where(i => objetosProduto.Contains(i.Objeto)).ToList();
             var recebiveis = todos.Where(i => objetosRecebiveis.Contains(i.Objeto)).ToList();
             var sorteio = todos.Where(i => i.Objeto.Equals(TypeObjetos.Sorteio)).ToList();
-            var cabecalho = todos.Except(produto).Except(recebiveis).Except(sorteio)
+            var usuarioCaixa = todos.Where(i => i.Objeto.Equals(TypeObjetos.USUARIO_CAIXA)).ToList();
+            var cabecalho = todos.Except(produto).Except(recebiveis).Except(sorteio).Except(usuarioCaixa)
                                  .Where(i => !i.Objeto.Equals(TypeObjetos.CUSTOM_FIELD_RECEBIVEIS_RODAPE)).ToList();
 
             var retorno = new Field
@@ -46,17 +47,26 @@ namespace BLL
 
             if (tipo.Equals(TipoFields.LAYOUT_TICKET))
             {
+                // Each section offers what its reader in TicketBLL takes: the sale (getTexto(Movimento)) for the header and
+                // footer, and without their own custom fields for the items' headers; the item for the items (not the
+                // stock history nor the photo); the cash receipt (Financeiro_CaixaWrapper) for the receivables' headers and
+                // footer, whose custom fields only the first header prints; the account for each receivable.
+                var cabecalhoItens = cabecalho.Where(i => !i.Objeto.Equals(TypeObjetos.CUSTOM_FIELD));
+                var itens = produto.Where(i => !i.Objeto.Equals(TypeObjetos.HISTORICO_PRODUTO) && !i.Value.Equals(LayoutImpressaoField.FotoPrincipalFieldName));
+                var conta = recebiveis.Where(i => i.Objeto.Equals(TypeObjetos.FINANCEIRO_CONTA) || i.Value.Equals(nameof(Financeiro_Conta.Plano_Conta__Codigo))).ToList();
+                var caixa = recebiveis.Except(conta).Where(i => !i.Objeto.Equals(TypeObjetos.FinanceiroContaPlanoConta)).Concat(usuarioCaixa).ToList();
+                var caixaSemCustom = caixa.Where(i => !i.Objeto.Equals(TypeObjetos.CUSTOM_FIELD_RECEBIVEIS));
+
                 retorno.cabFields = de(cabecalho);
                 retorno.rodFields = de(cabecalho);
-                retorno.prodCabFields = retorno.prodFields = de(produto);
-                retorno.trocaCabFields = retorno.trocaFields = de(produto);
-                retorno.insumoCabFields = retorno.insumoFields = de(produto);
-                retorno.adicionaisCabFields = retorno.adicionaisFields = de(produto);
-                retorno.adicionaisInsumoCabFields = retorno.adicionaisInsumoFields = de(produto);
-                retorno.canceladosCabFields = retorno.canceladosFields = de(produto);
-                retorno.recebiveisCabFields = de(recebiveis);
-                retorno.itensRecebiveisCabFields = retorno.recebiveisFields = de(recebiveis);
-                retorno.recebiveisRodape = de(todos.Where(i => i.Objeto.Equals(TypeObjetos.CUSTOM_FIELD_RECEBIVEIS_RODAPE) || objetosRecebiveis.Contains(i.Objeto)));
+                retorno.prodCabFields = retorno.trocaCabFields = retorno.insumoCabFields = de(cabecalhoItens);
+                retorno.adicionaisCabFields = retorno.adicionaisInsumoCabFields = retorno.canceladosCabFields = de(cabecalhoItens);
+                retorno.prodFields = retorno.trocaFields = retorno.insumoFields = de(itens);
+                retorno.adicionaisFields = retorno.adicionaisInsumoFields = retorno.canceladosFields = de(itens);
+                retorno.recebiveisCabFields = de(caixa);
+                retorno.itensRecebiveisCabFields = de(caixaSemCustom);
+                retorno.recebiveisFields = de(conta);
+                retorno.recebiveisRodape = de(todos.Where(i => i.Objeto.Equals(TypeObjetos.CUSTOM_FIELD_RECEBIVEIS_RODAPE)).Concat(caixaSemCustom));
                 retorno.sorteioFields = de(sorteio);
             }
             else if (tipo.Equals(TipoFields.BUSCA_PRODUTO) || tipo.Equals(TipoFields.PEDIDO) || tipo.Equals(TipoFields.MOVIMENTO_PRODUTO_WRAPPER) || tipo.Equals(TipoFields.OrdemServicoView))

@@ -17,12 +17,12 @@ namespace BLL
     /// </summary>
     public class LayoutImpressaoFieldBLL
     {
+        /// <summary>
+        /// A row of a layout not saved yet has no layout Ide; saveTransaction gives it the layout's.
+        /// </summary>
         public static void isValid(LayoutImpressaoField obj)
         {
             obj.isValidItem();
-
-            if (obj.LayoutImpressao__Ide.isEmpty())
-                throw new ExceptionFP("Layout é obrigatório.");
         }
 
         public static bool valNotExists(LayoutImpressaoField obj)

@@ -36,6 +36,11 @@ namespace Tests.BLL.Print
             var obj = new LayoutImpressao { Nome = "LAYOUT " + Guid.NewGuid().ToString("N").Substring(0, 8), Tipo = tipo.toInt(), Impressora = impressora };
             foreach (var i in grade)
                 obj.addFieldItem(i);
+            return salvar(obj, paginacao);
+        }
+
+        static LayoutImpressao salvar(LayoutImpressao obj, TIPO_PAGINACAO paginacao = TIPO_PAGINACAO.PAGINADO)
+        {
             foreach (var (grupo, tamanho) in new[] { (GRUPO.CHARACTERES_LINHA, 48), (GRUPO.TIPO, paginacao.toInt()), (GRUPO.MARGEM_ESQUERDA, 2),
                                                      (GRUPO.MARGEM_DIREITA, 3), (GRUPO.ALTURA_PAGINA, 300), (GRUPO.LARGURA_PAGINA, 80) })
                 obj.Fields.Add(new LayoutImpressaoField { Linha = 1, Posicao = 1, Nome = grupo.ToString(), Tamanho = tamanho, Alinhamento = (int)LayoutImpressaoField.ALINHAMENTO.Esquerda, Grupo = (int)grupo });
@@ -49,7 +54,8 @@ namespace Tests.BLL.Print
             Assert.True(((System.IAsyncResult)tarefa).AsyncWaitHandle.WaitOne(TimeSpan.FromSeconds(30)), "the print never ends");
             var erro = tarefa.Exception?.InnerException;
             Assert.True(erro == null || erro is System.Drawing.Printing.InvalidPrinterException || erro.Message == "Impressora não encontrada."
-                || erro is NullReferenceException && erro.StackTrace.Contains("PrintingServicesUnix"), erro?.ToString());
+                || erro is NullReferenceException && erro.StackTrace.Contains("PrintingServicesUnix")
+                || erro.StackTrace.Contains("openPrintPreview"), erro?.ToString()); // nor a display for the preview
         }
 
         [Fact]
@@ -106,6 +112,109 @@ namespace Tests.BLL.Print
             // The quote/sale mail's PDF of the ticket.
             semImpressora(() => TicketBLL.generateTicketForPrint(venda, layout));
             Assert.Equal((48, TIPO_PAGINACAO.PAGINADO.toInt(), 300, 80), (lido<int>("width"), lido<int>("tipoTicket"), lido<int>("alturaPagina"), lido<int>("larguraPagina")));
+        }
+
+        /// <summary>A sale of one product with the given ticket layout, as the sale screen hands it to TicketBLL.</summary>
+        static Movimento venda(Produto produto, LayoutImpressao layout)
+        {
+            var operacao = Mv.MovimentoDados.operacao("VENDA TICKET", "S", Operacao.TIPO.VENDA);
+            operacao.Ticket = true;
+            operacao.Layout_Ticket = new LayoutImpressao { Ide = layout.Ide };
+            var venda = Mv.MovimentoDados.movimento(operacao, (produto, 1m, 10m));
+            venda.Cli_For = new Cli_For { Ide = Guid.NewGuid(), Nome = "CONSUMIDOR" };
+            return venda;
+        }
+
+        /// <summary>
+        /// The lines of a sale ticket: printTermica_Ticket reads its layout and, under Mono, stops at the
+        /// printer's name before printTermica_Ticket_Paginado's enumerating pass, which is then run as it
+        /// runs it (header, items, footer).
+        /// </summary>
+        static List<string> ticket(Movimento venda)
+        {
+            semImpressora(() => TicketBLL.printTermica_Ticket(venda, "TICKET", TIPO_IMPRESSAO_TICKET.TICKET, true));
+            return enumerado(() =>
+            {
+                foreach (var (metodo, argumentos) in new[] { ("printCabecalho", new object[] { venda, null }),
+                    ("printProdutos", new object[] { venda.listProdutoAndServicoOrdenados(lido<CAMPO_ORDENACAO>("orderField")), venda }), ("printRodape", new object[] { venda, null }) })
+                    typeof(TicketBLL).GetMethod(metodo, BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, argumentos);
+            });
+        }
+
+        /// <summary>The lines TicketBLL's printers build in its enumerating pass (MODO.ENUMERATOR).</summary>
+        static List<string> enumerado(Action passo)
+        {
+            var modo = typeof(TicketBLL).GetField("Mode", BindingFlags.NonPublic | BindingFlags.Static);
+            typeof(TicketBLL).GetField("listLinhas", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new List<Linha>());
+            modo.SetValue(null, Enum.Parse(modo.FieldType, "ENUMERATOR"));
+            try { passo(); }
+            finally { modo.SetValue(null, Enum.Parse(modo.FieldType, "IMPRESSAO")); }
+            return linhas();
+        }
+
+        [Fact]
+        public void raffle_lines_typed_in_a_new_layout_are_saved_and_printed()
+        {
+            Core.CoreLogin.entrar(true);
+            // The window's new layout (clearForm) and two rows of its raffle tab, as initNewRow and
+            // compSorteio_ValidateRow (validateRow) leave them.
+            var obj = new LayoutImpressao { Nome = "SORTEIO " + Guid.NewGuid().ToString("N").Substring(0, 8), Tipo = TIPO.Sorteio.toInt() };
+            foreach (var rotulo in new[] { "Sorteio - Nome", "Sorteio - Valor mínimo" })
+            {
+                var linha = campo(GRUPO.Sorteio, obj.Fields.Count + 1, nome(rotulo, Field.TypeObjetos.Sorteio));
+                linha.LayoutImpressao__Ide = obj.Ide;
+                LayoutImpressaoFieldBLL.isValid(linha);
+                obj.addFieldItem(linha);
+            }
+            var layout = salvar(obj);
+
+            semImpressora(() => TicketBLL.prepareAndPrintSorteio(Mv.MovimentoDados.movimento(Mv.MovimentoDados.operacao("VENDA", "S", Operacao.TIPO.VENDA)), layout.Ide, true));
+            Assert.Equal(new[] { "SORTEIO DE DEMONSTRAÇÃO", "999,00" }, enumerado(() => TicketBLL.printDadosSorteio(Sorteio.createModeloSorteio())).Select(i => i.Trim()));
+        }
+
+        [Fact]
+        public void a_sale_ticket_prints_its_nfse_its_checker_and_the_imendes_date()
+        {
+            Core.CoreLogin.entrar(true);
+            var produto = Mv.MovimentoDados.produto("CANETA IMENDES");
+            ProdutoImendesBLL.save(new ProdutoImendes { Ide = Guid.NewGuid(), Produto__Ide = produto.Ide, DataEnvio = new DateTime(2024, 3, 5, 10, 20, 30) });
+            ProdutoBLL.fillForEdit(produto);
+            var nota = venda(produto, salvar(TIPO.TICKET, TIPO_PAGINACAO.PAGINADO, "",
+                campo(GRUPO.CABECALHO, 1, nome("NFSe - Numero Nota", Field.TypeObjetos.NFSE)),
+                campo(GRUPO.CABECALHO, 2, nome("NFSe - Serie", Field.TypeObjetos.NFSE)),
+                campo(GRUPO.CABECALHO, 3, nome("Movimento - Conferido - Nome", Field.TypeObjetos.MOVIMENTO)),
+                campo(GRUPO.ITENS, 1, nome("Imendes - Data envio (não funciona na estação Bridge)", Field.TypeObjetos.ProdutoImendes))));
+            nota.NFSe.Numero_Nota = 4321;
+            nota.NFSe.Serie = 7;
+            // The order check (ConferenciaBLL) leaves its user on the sale.
+            nota.ConferidoPor = Login.get.copyUser;
+
+            Assert.Equal(new[] { "4321", "7", Login.get.User.Nome, "05/03/2024 10:20:30" }, ticket(nota).Select(i => i.Trim()));
+        }
+
+        /// <summary>
+        /// Every field the layout window offers in the given sections, each on a line of its own; the named
+        /// custom fields, which each section prints by a routine of its own, are left out.
+        /// </summary>
+        static LayoutImpressaoField[] oferecidos(params (GRUPO grupo, System.Collections.ObjectModel.ObservableCollection<Field> campos)[] secoes) =>
+            secoes.SelectMany(s => s.campos.Where(i => !i.Objeto.ToString().StartsWith("CUSTOM_FIELD")).Select((c, i) => campo(s.grupo, i + 1, c.Value))).ToArray();
+
+        [Fact]
+        public void each_section_of_the_layout_window_offers_only_fields_its_printer_reads()
+        {
+            Core.CoreLogin.entrar(true);
+            var fields = FieldBLL.createListFields(Field.TipoFields.LAYOUT_TICKET);
+
+            var layout = salvar(TIPO.TICKET, TIPO_PAGINACAO.PAGINADO, "", oferecidos((GRUPO.CABECALHO, fields.cabFields), (GRUPO.RODAPE, fields.rodFields),
+                (GRUPO.ITEMS_CAB, fields.prodCabFields), (GRUPO.ITENS, fields.prodFields)));
+            Assert.NotEmpty(ticket(venda(Mv.MovimentoDados.produto("CANETA"), layout)));
+
+            var recibo = salvar(TIPO.RECEBIVEIS, TIPO_PAGINACAO.PAGINADO, "TICKET", oferecidos((GRUPO.RECEBIVEIS_CABECALHO, fields.recebiveisCabFields),
+                (GRUPO.ITENS_RECEBIVEIS_CABECALHO, fields.itensRecebiveisCabFields), (GRUPO.RECEBIVEIS, fields.recebiveisFields), (GRUPO.RECEBIVEIS_RODAPE, fields.recebiveisRodape)));
+            var cliente = new Cli_For { Ide = Guid.NewGuid(), Codigo = 990000 + new Random().Next(9999), Nome = "CLIENTE RECIBO" };
+            var conta = new Financeiro_Conta { Ide = Guid.NewGuid(), Cliente = cliente, Valor = 10, Quitacao = DateTime.Now };
+            semImpressora(() => TicketBLL.printTicketRecebivel(new Financeiro_Caixa { Dinheiro = 10 }, new List<Financeiro_Conta> { conta }, cliente, 0, 1, false, recibo));
+            Assert.NotEmpty(linhas());
         }
 
         /// <summary>The kinds and paginations as the layout window's combos offer them (fillByEnum).</summary>

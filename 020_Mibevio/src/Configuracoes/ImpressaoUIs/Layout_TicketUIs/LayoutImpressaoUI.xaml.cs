@@ -92,6 +92,15 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Layout_TicketUIs
             DevExpress.Utils.Localization.XtraResXLocalizer<DevExpress.Xpf.Grid.GridControlStringId>.Active = new CustomGridResourceText.CustomGridLocalizer();
             BLL.CommonBLL.verifBlockedByModoBridge();
             InitializeComponent();
+            // The raffle tab's grid is inside TicketTabComponent, which attaches these on its Loaded,
+            // as the other tabs' grids attach theirs in XAML.
+            compSorteio.TableViewPreviewKeyDownCommand = previewKeyDown;
+            compSorteio.FocusedRowHandleChangedCommand = focusedRowHandleChanged;
+            compSorteio.InitNewRowCommand = initNewRow;
+            compSorteio.RowUpdatedCommand = rowUpdated;
+            compSorteio.ShowingEditorCommand = showingEditor;
+            compSorteio.ValidateRowCommand = compSorteio_ValidateRow;
+            compSorteio.ValidateCellCommand = validateCell;
             // add custom fields in obeject
             fields = BLL.FieldBLL.createListFields(Field.TipoFields.Padrao);
             this.DataContext = fields;
