@@ -85,6 +85,28 @@ namespace Bridge
             }
             catch { bStatusRefresh(string.Empty); }
         }
+        /// <summary>
+        /// Syncs again from the last sync date; "Cadastros" hands on no date, which runSyncBridge
+        /// reads as every record at once.
+        /// </summary>
+        private void biSyncUltima_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            try
+            {
+                bStatusRefresh(String.Empty);
+                execSyncBridge(Login.get.Bridge.BridgeLastSync);
+            }
+            catch (Exception ex) { bStatusRefresh(ex.getExceptionMessage()); }
+        }
+        private void biSyncCadastro_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            try
+            {
+                bStatusRefresh(String.Empty);
+                execSyncBridge(Tool.getDefaultDateTime());
+            }
+            catch (Exception ex) { bStatusRefresh(ex.getExceptionMessage()); }
+        }
         #endregion BRIDGE
 
         #region MERCOS
