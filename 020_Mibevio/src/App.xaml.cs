@@ -28,6 +28,10 @@ using System.Xml.Serialization;
 using Util.Exceptions;
 using Util.Extensions;
 
+// MibeVio.exe's file version, major.minor.database.build: the programs read the database version it
+// expects from its build part (UpdateServiceBLL.checkCurrentVersionIsUpdated, VersionMibeVio.versionDb).
+[assembly: AssemblyFileVersion(Util.VersionManager.MibeVioVersionDb)]
+
 
 namespace MibeVio
 {

@@ -57,6 +57,35 @@ namespace Tests.Patrol
             Assert.False(Directory.Exists(pacote));
         }
 
+        /// <summary>
+        /// The update check of MibeVio's windows (App.checkForAutoUpdate): the built MibeVio.exe
+        /// carries the version of the schema it ships with, so none starts on a new database; on a
+        /// database a version ahead it starts Patrol (not beside the tests: refused).
+        /// </summary>
+        [Fact]
+        public void mibevio_at_the_schemas_version_starts_no_update_and_a_database_ahead_starts_it()
+        {
+            // ArqID.txt where UpdateService's Connection reads it.
+            string arqID = Path.GetFullPath(AppDomain.CurrentDomain.BaseDirectory + @"\ArqID.txt");
+            Tests.DAL.ArqIDLocal.write();
+            File.Copy(Path.Combine(Path.GetDirectoryName(typeof(global::Entity.Connection).Assembly.Location), "ArqID.txt"), arqID, true);
+            UpdateServiceBLL.MibevioFullPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MibeVio.exe");
+            global::Entity.Login.get.DebugMode = false;
+            var versao = new global::Entity.Configuracao { Filial = 0, Tela = "GERAL", Config = "Version", Valor = "707" };
+            try
+            {
+                MibeVio.App.checkForAutoUpdate();
+                global::BLL.ConfiguracaoBLL.save(versao);
+                Assert.Contains("Patrol", Assert.ThrowsAny<Exception>(() => MibeVio.App.checkForAutoUpdate()).Message);
+            }
+            finally
+            {
+                versao.Valor = "706";
+                global::BLL.ConfiguracaoBLL.save(versao);
+                File.Delete(arqID);
+            }
+        }
+
         public void Dispose()
         {
             UpdateServiceBLL.MibevioFullPath = mibeVioInstalado;
