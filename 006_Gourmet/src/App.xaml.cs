@@ -19,7 +19,15 @@ namespace Gourmet
 
         public static void DoEvents() => MibeVio.App.DoEvents();
 
-        public static void valCurrentUserActive() => MibeVio.App.valCurrentUserActive();
+        /// <summary>
+        /// MibeVio's update check, then the Gourmet's own session, which principal registers as
+        /// TabletPDV.
+        /// </summary>
+        public static void valCurrentUserActive()
+        {
+            MibeVio.App.checkForAutoUpdate();
+            MibeVio.App.valCurrentUserActive(Entity.Keys.TIPO.TabletPDV);
+        }
 
         public static decimal getDecimalTextBox(string txt) => MibeVio.App.getDecimalTextBox(txt);
 

@@ -154,8 +154,9 @@ namespace Entity
             Recebimento = MIBEVIO,
             Saida = MIBEVIO,
             Salvar = MIBEVIO,
-            // The names the Gourmet's callers use
-            TabletPDV = 900,
+            // The names the Gourmet's callers use (TabletPDV: the Gourmet terminal's serial, seats and
+            // session, which its logout removes as SISTEMA_GOURMET and ContingenciaUI lays out as GOURMET)
+            TabletPDV = GOURMET,
             Gourmet_Auto_Atendimento = Autoatendimento,
             Principal = GOURMET,
             SISTEMA_GOURMET = GOURMET,

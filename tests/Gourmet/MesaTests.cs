@@ -14,6 +14,21 @@ namespace Tests.Gourmet
     public class MesaTests
     {
         /// <summary>
+        /// The table screen's session check (Mesa_View: App.valCurrentUserActive) after the
+        /// Gourmet's login, which registers its session as TabletPDV (principal.validSerial, behind
+        /// the serial check); the update check is left to the test below of MibeVio's.
+        /// </summary>
+        [Fact]
+        public void the_tables_open_on_the_session_the_gourmets_login_registers()
+        {
+            new GourmetLoja();
+            Usuarios_AtivosBLL.insertCurrent(Keys.TIPO.TabletPDV);
+            Login.get.DebugMode = true;
+            try { global::Gourmet.App.valCurrentUserActive(); }
+            finally { Login.get.DebugMode = false; }
+        }
+
+        /// <summary>
         /// A table opened with the cover charge per person (Mesa_View.habilitaCouvert), a dish and
         /// drinks, paid 100.00 in cash (RecebimentoUI.efetuaPagamentoBD, its change handed on) and
         /// concluded (concluirRecebimentos: ajustaTroco, then "transformar o troco em crédito"
