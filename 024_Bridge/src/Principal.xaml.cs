@@ -663,10 +663,10 @@ namespace Bridge
 
         private void callLogin()
         {
-            // Login is rebuilt only when no branch is loaded, so repeated sync starts reuse the
-            // existing session; the Bridge config must be reloaded first because the login uses
-            // its default branch.
-            if (Login.get.Filial == null)
+            // Login is rebuilt only when no one is logged in (the start loads a branch to read the
+            // settings), so repeated sync starts reuse the existing session; the Bridge config must
+            // be reloaded first because the login uses its default branch.
+            if (Login.get.User == null)
             {
                 Connection.Instance.changeToLocal();
                 Login.get.Bridge = BLL.Configs.Bridge_ConfigBLL.get(false);

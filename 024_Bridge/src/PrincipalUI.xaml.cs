@@ -350,6 +350,10 @@ namespace Bridge
             //Verificando a qual banco o Bridge está conectado. Caso tenha mudado chamar o método para corrigir.
             CommonVr.setSplashScreenState("Verificando caminhos para os bancos de dados...");
             ConnectionBLL.verifyArqID();
+            // Its settings are read by the logged-in branch: loaded here with the first
+            // activation's branch, before the checks below read them.
+            Login.get.Filial = FilialBLL.get(1, true);
+            Login.get.Bridge = BLL.Configs.Bridge_ConfigBLL.get();
 
             if (Login.get.Bridge.isBridge)
             {

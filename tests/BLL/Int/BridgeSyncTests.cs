@@ -66,6 +66,32 @@ namespace Tests.BLL.Int
             return db.get();
         }
 
+        /// <summary>
+        /// The Bridge's start (PrincipalUI.startModuloBridge, run when its window loads) on a new
+        /// process: its settings are read first, then the first activation, or once a sync has run
+        /// the login, logs in, which the serial check refuses here.
+        /// </summary>
+        [Fact]
+        public void the_bridges_start_reads_its_settings_and_reaches_the_login_first_and_after_a_sync()
+        {
+            ArqIDLocal.write();
+            if (FilialBLL.get(1).Codigo == 0)
+                FilialBLL.save(new Filial { Codigo = 1, Nome = "LOJA TESTE" }, create: true);
+            var ultimaSync = new Configuracao { Filial = 0, Tela = Bridge_ConfigBLL.configTela, Config = "BridgeLastSync", Valor = "" };
+            foreach (var (sync, recusa) in new[] { ("", "Filial informada não possui serial ativo"), (DateTime.Now.ToString(), "Filial inválida, verifique se o código está correto") })
+            {
+                ultimaSync.Valor = sync;
+                ConfiguracaoBLL.save(ultimaSync);
+                Login.get.Filial = null;
+                Login.get.User = null;
+                Login.get.Bridge = null;
+                var janela = System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(global::Bridge.PrincipalUI));
+                var erro = Assert.Throws<System.Reflection.TargetInvocationException>(() => typeof(global::Bridge.PrincipalUI)
+                    .GetMethod("startModuloBridge", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(janela, null));
+                Assert.Equal(recusa, erro.InnerException.Message);
+            }
+        }
+
         [Fact]
         public void a_tax_code_changed_here_is_copied_to_the_server_database()
         {
