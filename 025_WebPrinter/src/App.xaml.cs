@@ -79,7 +79,6 @@ namespace WebPrinter
         {
             // With no arguments, nothing is loaded and only the main window stays open.
             if (args.Length.isZero()) return false;
-            Login.get.Bridge = Bridge_ConfigBLL.get();
 
             if (!File.Exists(configFilePath))
                 throw new ExceptionFP("Arquivo de configuração WebPrinter.txt não encontrado");
@@ -87,6 +86,7 @@ namespace WebPrinter
             // The config file is reread on every request, so edits apply without a restart.
             Entity.Configs.WebPrinterConfig config = JsonConvert.DeserializeObject<Entity.Configs.WebPrinterConfig>(File.ReadAllText(configFilePath));
             Login.get.Filial = FilialBLL.get(config.Filial);
+            Login.get.Bridge = Bridge_ConfigBLL.get();
             Login.get.User = new Funcionario();
             Login.get.TabelaPrecoConfig = Tabela_Preco_ConfigBLL.get();
             Login.get.VerboseMode = true;

@@ -15,8 +15,34 @@ namespace Tests.WebPrinter
     /// it and TefUI's flow reads the order, the value in cents, the payment form and the
     /// instalments, which it writes to its log before it takes the payment.
     /// </summary>
+    [Collection("ArqID.txt")]
     public class ArgumentosTests
     {
+        /// <summary>
+        /// A payment link as the protocol starts WebPrinter (App.handleArguments): the branch of
+        /// WebPrinterConfig.txt, then the bridge settings, which are read by it; a MibeVio web
+        /// integration stops there (TelriBex's goes on to TefUI, below).
+        /// </summary>
+        [Fact]
+        public void a_payment_link_loads_the_branch_of_the_settings_then_the_bridge_settings()
+        {
+            Tests.DAL.ArqIDLocal.write();
+            if (global::BLL.FilialBLL.get(1).Codigo == 0)
+                global::BLL.FilialBLL.save(new Filial { Codigo = 1, Nome = "LOJA TESTE" }, create: true);
+            string arquivo = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "WebPrinterConfig.txt");
+            File.WriteAllText(arquivo, "{\"Filial\":1,\"TipoIntegracao\":1}");
+            Login.get.Filial = null;
+            Login.get.Bridge = null;
+            try
+            {
+                Assert.True((bool)typeof(App).GetMethod("handleArguments", BindingFlags.Static | BindingFlags.NonPublic)
+                    .Invoke(null, new object[] { new[] { "webprinterapp://?codigo_pedido=4521&valor=1250&forma_pagamento=CRT&parcela=1" } }));
+                Assert.Equal(1, Login.get.Filial.Codigo);
+                Assert.NotNull(Login.get.Bridge);
+            }
+            finally { File.Delete(arquivo); }
+        }
+
         [Fact]
         public void the_order_value_in_cents_payment_form_and_instalments_are_read_from_the_url()
         {
