@@ -234,13 +234,14 @@ namespace BLL
         public static void startLoginOnExternalApp(List<string> infosLogin, string version)
         {
             // Exactly two parts are required. A part that fails to parse still reaches the login
-            // as 0 or Guid.Empty rather than throwing here.
+            // as 0 or Guid.Empty rather than throwing here. The employee is the one MibeVio hands on
+            // (openProgramExterno), whose password MibeVio's login checked, so none is asked again.
             if (infosLogin.Count.Equals(2))
             {
                 int.TryParse(infosLogin[0], out int filial);
                 Guid.TryParse(infosLogin[1], out Guid funcionario);
 
-                FuncionarioBLL.startLogin(FilialBLL.get(filial, false), FuncionarioBLL.getComPermissao(funcionario), version);
+                FuncionarioBLL.startLogin(FilialBLL.get(filial, false), FuncionarioBLL.getComPermissao(funcionario), version, exceptionPassword: true);
             }
             else
             {
