@@ -31,7 +31,7 @@ namespace MibeVio.CRM.RelatoriosUIs.CadastroClienteUIs
                     ("CNPJ", "CPF/CNPJ"), ("Inscricao", "RG/IE"), ("Endereco", "Endereço"), ("Numero", "Número"), ("Bairro", "Bairro"), ("Cidade", "Cidade"), ("UF", "UF"), ("CEP", "CEP"),
                     ("Fone1", "Telefone"), ("Fone2", "Telefone 2"), ("Email", "E-mail"), ("Contato", "Contato"), ("Nascimento", "Nascimento"));
             if (parameter is CadastroClientePorCidadeRelatorioParameter)
-                return new EstoqueListaRelatorioSource("Clientes por cidade", CadastroClienteRelatorioBLL.listPorCidade(parameter), ("Cidade", "Cidade"), ("UF", "UF"), ("Codigo", "Código"), ("Nome", "Nome"), ("Endereco", "Endereço"), ("Bairro", "Bairro"), ("Fone1", "Telefone"));
+                return new EstoqueListaRelatorioSource("Clientes por cidade", CadastroClienteRelatorioBLL.listPorCidade(parameter), ("Cidade", "Cidade"), ("UF", "UF"), ("Codigo", "Código"), ("Nome", "Nome"), ("getEndereco_Completo", "Endereço"), ("Bairro", "Bairro"), ("Fone1", "Telefone"));
             if (parameter is CadastroClientePorBairroRelatorioParameter)
                 return new EstoqueListaRelatorioSource("Totais por bairro", CadastroClienteRelatorioBLL.listTotaisPorBairro(parameter), ("Cidade", "Cidade"), ("Bairro", "Bairro"), ("Quantidade", "Clientes"));
             if (parameter is CadastroClienteDependenteRelatorioParameter)
