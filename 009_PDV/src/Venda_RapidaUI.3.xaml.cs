@@ -181,7 +181,7 @@ namespace PDV {
                     }
 
                     // The dialog gets a deep copy, so edits touch the item's composition only when
-                    // confirmed below.
+                    // confirmed below and its inputs accepted for stock (genMovimentoProdutosByInsumos).
                     var alteraWindow = new Venda_RapidaUI_AlteraComposicao(DeepCopyByExpressionTrees.deepCloneByExpressionTree(selComposicao, null), true,
                                                                                     TIPO.ALTERAR,
                                                                                     selObject, 
@@ -191,11 +191,10 @@ namespace PDV {
                     if (flagAltera) {
                         var x = selObject.ProdutosOnlyEntradaSaida[id - 1];
                         selComposicao = alteraWindow.selProdutoComposicao;
-                        x.Composicao = selComposicao;
 
                         // Stock movements are regenerated from the new inputs. The KDS record is
                         // updated only when KDS mode is active.
-                        BLL.Movimento_ProdutoBLL.genMovimentoProdutosByInsumos(selObject, x, ((Entity.Configs.Saida_Config) Entity.Login.get.PDV).ProdSemEstoque);
+                        BLL.Movimento_ProdutoBLL.genMovimentoProdutosByInsumos(selObject, x, ((Entity.Configs.Saida_Config) Entity.Login.get.PDV).ProdSemEstoque, selComposicao);
 
                         if (BLL.MovimentoProdutoKdsBLL.modoKdsIsAtivo()) {
                             BLL.MovimentoProdutoKdsBLL.updateFieldInsumos(selObject, x);

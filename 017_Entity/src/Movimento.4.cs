@@ -375,6 +375,23 @@ namespace Entity {
                             item.Valor_Total = item.Valor_Unit * item.Qtde;
                         }
                     }
+                    // A split line's discounts, surcharges, freight and insurance, which the header
+                    // counts, go to its inputs in proportion to their totals (the cents left on the
+                    // largest), so the items add up to the header as a plain product's do.
+                    var valores = new (Func<Movimento_Produto, decimal> valor, Action<Movimento_Produto, decimal> setValor)[] {
+                        (i => i.Desc_Valor, (i, v) => i.Desc_Valor = v), (i => i.Valor_Promocao, (i, v) => i.Valor_Promocao = v),
+                        (i => i.FormaPagamentoDesconto, (i, v) => i.FormaPagamentoDesconto = v), (i => i.DescontoValeComprasCresceVendas, (i, v) => i.DescontoValeComprasCresceVendas = v),
+                        (i => i.Valor_Outro, (i, v) => i.Valor_Outro = v), (i => i.FormaPagamentoJuros, (i, v) => i.FormaPagamentoJuros = v),
+                        (i => i.Valor_Frete, (i, v) => i.Valor_Frete = v), (i => i.Valor_Seguro, (i, v) => i.Valor_Seguro = v) };
+                    foreach (var insumos in retorno.Where(i => i.isIndustria()).GroupBy(getRelacionadoPaiPrincipal)) {
+                        decimal total = insumos.Sum(i => i.Valor_Total);
+                        var maior = insumos.OrderByDescending(i => i.Valor_Total).First();
+                        foreach (var (valor, setValor) in valores) {
+                            foreach (var item in insumos)
+                                setValor(item, total.isZero() ? 0 : decimal.Round(valor(insumos.Key) * item.Valor_Total / total, 2, MidpointRounding.AwayFromZero));
+                            setValor(maior, valor(maior) + valor(insumos.Key) - insumos.Sum(valor));
+                        }
+                    }
                 } else
                     retorno = ProdutosOnlyEntradaSaidaAjusteComplementar.OrderBy(j => j.Linha).ToList();
 

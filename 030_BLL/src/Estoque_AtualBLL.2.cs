@@ -62,11 +62,13 @@ namespace BLL
 
         public static void ajustarEstoqueInsumosByComposicaoForWeb(Movimento_Produto movimentoProduto)
         {
-            // Stock is taken from the movement's own branch, not the logged-in branch, and only
-            // for active, non-service inputs that control stock.
+            // Stock is taken, as the posting takes it, where the input's stock record at the
+            // movement's own branch (not the logged-in one) points, else there, and only for
+            // active, non-service inputs that control stock.
             foreach (var item in movimentoProduto.Composicao.Insumos.Where(i => i.Produto.isNotServico() && i.Produto.Controlar_Estoque && i.Status.isNotApagado()).ToList())
             {
-                var obj_ = Estoque_AtualBLL.get(movimentoProduto.Filial__Codigo, item.Produto);
+                var filial = Estoque_AtualBLL.getEstoque__FilialEfetivaEstoque(movimentoProduto.Filial__Codigo, item.Produto);
+                var obj_ = Estoque_AtualBLL.get(filial.isGreaterThanZero() ? filial : movimentoProduto.Filial__Codigo, item.Produto);
 
                 obj_.Qtde -= Estoque_AtualBLL.getDecimalAndVerifyQtdeInsumoForWeb(movimentoProduto, item);
                 obj_.Data_Alteracao = DateTime.Now;

@@ -580,7 +580,6 @@ namespace BLL
             var maior = itens.OrderByDescending(i => i.Valor_Total).First();
             maior.Desc_Valor += valorTotal - distribuido;
             itens.ForEach(i => i.Valor_Final = i.getValorFinalComComissao);
-            itens.ForEach(i => Movimento_ProdutoBLL.regeraInsumos(movimento, i));
             movimento.calcTotais();
         }
 
@@ -606,7 +605,7 @@ namespace BLL
         }
 
         /// <summary>Spreads a value over the items by their totals; the rounding rest goes to the largest item.</summary>
-        internal static void rateia(List<Movimento_Produto> itens, decimal valor, Action<Movimento_Produto, decimal> setValor)
+        private static void rateia(List<Movimento_Produto> itens, decimal valor, Action<Movimento_Produto, decimal> setValor)
         {
             decimal total = itens.Sum(i => i.Valor_Total);
             decimal distribuido = 0;

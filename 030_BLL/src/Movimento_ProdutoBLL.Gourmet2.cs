@@ -101,15 +101,12 @@ namespace BLL
             try
             {
                 DbHelper.instance.BeginTransaction();
-                // An item and its related items go from qtdeAtual to qtdeNova in proportion.
+                // The item goes from qtdeAtual to qtdeNova; its kit parts and add-ons are per unit of
+                // it, its input lines are made again.
                 void fraciona(Movimento_Produto principal, decimal qtdeNova, decimal qtdeAtual)
                 {
-                    foreach (var parte in movimento.Produtos.Where(i => i.Ide.Equals(principal.Ide) || i.Relacionado__Ide.Equals(principal.Ide)))
-                    {
-                        decimal qtdeParte = parte.Qtde;
-                        parte.Qtde = qtdeParte * qtdeNova / qtdeAtual;
-                        parte.recalculaValoresByNewQtde(parte.Qtde, qtdeParte);
-                    }
+                    principal.recalculaValoresByNewQtde(qtdeNova, qtdeAtual);
+                    principal.Qtde = qtdeNova;
                     regeraInsumos(movimento, principal);
                 }
                 item = movimento.Produtos.FirstOrDefault(i => i.Ide.Equals(item.Ide)) ?? item;

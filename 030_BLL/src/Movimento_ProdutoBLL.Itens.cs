@@ -577,7 +577,6 @@ namespace BLL
 
             item.Desc_Valor = desconto;
             new Movimento_ProdutoBLL().calcularTotais(movimento, item, true);
-            regeraInsumos(movimento, item);
             if (gravar) save(item, false);
         }
 
@@ -739,12 +738,13 @@ namespace BLL
             removeFilho(movimento, principal, combinado, Movimento_Produto.TIPO.COMBINADO_CANCELADO);
 
         /// <summary>
-        /// The copy of an item (with its add-ons, combos and kit parts, and its input lines made
-        /// again when it has any) launched on another movement: new Ides and lines, the
-        /// relations kept among the copies.
+        /// The copy of an item (the origin's own line, which holds its composition, with its
+        /// add-ons, combos and kit parts, and its input lines made again when it has any) launched
+        /// on another movement: new Ides and lines, the relations kept among the copies.
         /// </summary>
         public static Movimento_Produto createMovProdWithRelacionados(Movimento_Produto item, Movimento movOrigem, Movimento movDestino)
         {
+            item = movOrigem.Produtos.FirstOrDefault(i => i.Ide.Equals(item.Ide)) ?? item;
             var relacionados = movOrigem.Produtos.Where(i => i.Relacionado__Ide.Equals(item.Ide) && i.Ide.isNotEquals(item.Ide)).ToList();
             var novo = copiaPara(item, movDestino);
             novo.Movimento_Origem__Ide = movOrigem.Ide;

@@ -17,16 +17,19 @@ namespace BLL
         /// <summary>
         /// Regenerates the input lines (INDUSTRIA, related to the item) from the item's
         /// composition, each of its input's quantity (per unit of the item, as the NF-e split,
-        /// ProdutosForNFe, reads them) at its share of the item's total and discount when the
-        /// composition is split (the cents left on the largest), else at its table price: the
-        /// former ones become INDUSTRIA_CANCELADO; without prodSemEstoque an input short of what
-        /// the line takes is refused first, as addItem refuses a sold product.
+        /// ProdutosForNFe, reads them) at its share of the item's total when the composition is
+        /// split (the cents left on the largest), else at its table price: the former ones
+        /// become INDUSTRIA_CANCELADO; without prodSemEstoque an input short of what the line
+        /// takes is refused first, as addItem refuses a sold product. A new composition given
+        /// (the sale's "Alterar composição") becomes the item's once so accepted.
         /// </summary>
-        public static void genMovimentoProdutosByInsumos(Movimento movimento, Movimento_Produto item, bool prodSemEstoque)
+        public static void genMovimentoProdutosByInsumos(Movimento movimento, Movimento_Produto item, bool prodSemEstoque, ProdutoComposicao composicao = null)
         {
+            composicao = composicao ?? item.Composicao;
             if (!prodSemEstoque)
-                item.Composicao?.InsumosAtivos.ForEach(i => Estoque_AtualBLL.checkEstoque(new Movimento_Produto { Produto = i.Produto, Qtde = i.Qtde *
-                    (item.Composicao.TipoBaixaComposicao == ProdutoComposicao.TIPO_BAIXA.MULTIPLICA_QUANTIDADE.toInt() ? item.Qtde : 1) }, movimento.Filial__Codigo));
+                composicao?.InsumosAtivos.ForEach(i => Estoque_AtualBLL.checkEstoque(new Movimento_Produto { Produto = i.Produto, Qtde = i.Qtde *
+                    (composicao.TipoBaixaComposicao == ProdutoComposicao.TIPO_BAIXA.MULTIPLICA_QUANTIDADE.toInt() ? item.Qtde : 1) }, movimento.Filial__Codigo));
+            item.Composicao = composicao;
             foreach (var anterior in item.getInsumos(movimento))
                 anterior.Tipo = Movimento_Produto.TIPO.INDUSTRIA_CANCELADO.toStringDescription();
             if (item.Composicao == null) return;
@@ -45,17 +48,11 @@ namespace BLL
                     Data_Lancamento = DateTime.Now
                 }, Saida_Config.TIPO_LANCA_ITEM.INCLUIR_NOVO.toStringDescription(), addItemNaoPermitido: true);
             ProdutoComposicaoBLL.recalculaDiferencaPrecoInsumos(item, movimento);
-            var insumos = item.getInsumos(movimento);
-            if (item.Composicao.DesagruparItens && item.Desc_Valor.isNotZero() && insumos.Sum(i => i.Valor_Total).isNotZero())
-            {
-                MovimentoBLL.rateia(insumos, item.Desc_Valor, (i, v) => i.Desc_Valor = v);
-                insumos.ForEach(i => new Movimento_ProdutoBLL().calcularTotais(movimento, i));
-            }
         }
 
         /// <summary>
         /// The item's input lines made again (genMovimentoProdutosByInsumos) when it has any: after
-        /// its quantity, total or discount changed.
+        /// its quantity or total changed.
         /// </summary>
         public static void regeraInsumos(Movimento movimento, Movimento_Produto item)
         {

@@ -114,28 +114,44 @@ namespace Tests.Gourmet
             Assert.Equal(60.00m, mov.Total_Final);
         }
 
-        /// <summary>An item of three split into units (Venda_RapidaUI.desmembraItem): three lines of one, the total kept.</summary>
-        [Fact]
-        public void an_item_split_into_units_gives_one_line_per_unit()
+        /// <summary>
+        /// An item of three split into units (Venda_RapidaUI.desmembraItem): three lines of one, the
+        /// total kept. Issue 104: a KIT x 3 of PAO (1 a kit) so split keeps PAO 1 on each kit, and
+        /// received takes 3 (10 -> 7).
+        /// </summary>
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void an_item_split_into_units_gives_one_line_per_unit(bool kit)
         {
             var loja = new GourmetLoja();
-            var mov = loja.abrirMesa(loja.mesa(), pessoas: 1, qtdePrato: 3, qtdeBebida: 1);
-            var prato = mov.ProdutosOnlyEntradaSaida.Single(i => i.Produto__Ide.Equals(loja.Prato.Ide));
+            Login.get.AppVersion = "1.0.0";
+            loja.Operacao.Estoque = kit;
+            var pao = kit ? loja.produto("PAO", 2.00m) : null;
+            var mov = kit ? loja.mesaDeKits(loja.kit("KIT", pao), 3, pao) : loja.abrirMesa(loja.mesa(), pessoas: 1, qtdePrato: 3, qtdeBebida: 1);
+            var item = mov.ProdutosOnlyEntradaSaida.First();
 
-            mov = Movimento_ProdutoBLL.desmembraItem(mov, prato);
+            mov = Movimento_ProdutoBLL.desmembraItem(mov, item);
 
             var gravado = MovimentoBLL.get(mov.Ide);
-            Assert.Equal(new[] { 1m, 1m, 1m }, gravado.ProdutosOnlyEntradaSaida.Where(i => i.Produto__Ide.Equals(loja.Prato.Ide)).Select(i => i.Qtde));
-            Assert.Equal(96.50m, gravado.Total_Final);
+            Assert.Equal(new[] { 1m, 1m, 1m }, gravado.ProdutosOnlyEntradaSaida.Where(i => i.Produto__Ide.Equals(item.Produto__Ide)).Select(i => i.Qtde));
+            if (!kit) Assert.Equal(96.50m, gravado.Total_Final);
+            else
+            {
+                Assert.Equal(new[] { 1m, 1m, 1m }, gravado.Produtos.Where(i => i.Produto__Ide.Equals(pao.Ide)).Select(i => i.Qtde));
+                loja.receber(mov);
+                Assert.Equal(7m, Estoque_AtualBLL.get(Login.get.Filial.Codigo, pao).Qtde);
+            }
         }
 
         /// <summary>
         /// Issue 92: BOLO x 2 split on the invoice beside a drink, changed after the add as the
         /// Gourmet's windows change it: moved whole, or 1 of the 2, to a free table or to an open one
         /// (moverItens), split off the bill whole or 1 of 2 (confirmaDesmembramentoMesa), repeated
-        /// x 2 or x 3 (Repetir item), its quantity changed to 3 (Alterar quantidade), split into
-        /// units (desmembraItem), given 3.00 off (Desconto_PDV on the item, aplicaDescontoItem's
-        /// save): each movement's invoice is its sale (notaConfere), its total read back the same.
+        /// x 2 or x 3 (Repetir item; issue 104, x 2 from the waiter app), its quantity changed to 3
+        /// (Alterar quantidade), split into units (desmembraItem), given 3.00 off (Desconto_PDV on
+        /// the item, aplicaDescontoItem's save): each movement's invoice is its sale (notaConfere),
+        /// its total read back the same.
         /// </summary>
         [Theory]
         [InlineData("mover", 2)]
@@ -145,6 +161,7 @@ namespace Tests.Gourmet
         [InlineData("desmembrar", 1)]
         [InlineData("repetir", 2)]
         [InlineData("repetir", 3)]
+        [InlineData("repetir no app", 2)]
         [InlineData("quantidade", 3)]
         [InlineData("unidades", 2)]
         [InlineData("desconto", 3)]
@@ -173,6 +190,8 @@ namespace Tests.Gourmet
             }
             if (caso == "desmembrar") MovimentoBLL.confirmaDesmembramentoMesa(ref mov, ref outro, new List<Guid> { linha.Ide });
             if (caso == "repetir") Movimento_ProdutoBLL.createMovProdWithRelacionadosTransaction(linha, mov, qtde: qtde);
+            // MovimentoWsBLL.repetirItem: the line and the sale each read back.
+            if (caso == "repetir no app") Movimento_ProdutoBLL.createMovProdWithRelacionadosTransaction(Movimento_ProdutoBLL.getAndValidMovimentoProduto(linha.Ide, mov.Ide), mov = MovimentoBLL.get(mov.Ide), null, qtde);
             if (caso == "quantidade") Movimento_ProdutoBLL.atualizaQtdeProduto(mov, linha.Ide, qtde);
             if (caso == "unidades") Movimento_ProdutoBLL.desmembraItem(mov, linha);
             if (caso == "desconto")

@@ -198,20 +198,24 @@ namespace Tests.BLL.Int
         /// <summary>
         /// Issue 78 item 4: a manufactured line synced takes its composition's inputs as the
         /// posting does (BOLO x 2 of 2 FARINHA per unit: 10 -> 6) and its reversal gives them back.
+        /// Issue 104: FARINHA's stock at the branch pointed at branch 1, where the posting takes it,
+        /// the line synced takes it there too (10 here).
         /// </summary>
         [Theory]
-        [InlineData(false)]
-        [InlineData(true)]
-        public void a_manufactured_line_synced_takes_its_inputs_and_its_reversal_gives_them_back(bool cabecalho)
+        [InlineData(false, false)]
+        [InlineData(true, false)]
+        [InlineData(false, true)]
+        public void a_manufactured_line_synced_takes_its_inputs_and_its_reversal_gives_them_back(bool cabecalho, bool redirecionado)
         {
             var loja = new GourmetLoja();
             Login.get.AppVersion = "1.0.0";
             loja.Operacao.Estoque = true;
             var (farinha, bolo) = loja.fabricado("BOLO", 2);
+            if (redirecionado) Estoque_AtualBLL.updateCamposEmLote(new List<Produto> { farinha }, Login.get.Filial.Codigo, 1);
             var mov = loja.abrirMesa(loja.mesa(), 1, 1, 1);
             Movimento_MesaBLL.lancaDemaisItens(mov, bolo, Login.get.Garcom, Login.get.Gourmet.TabelaPadraoObj, 2, 0, 0, vendedor2: Login.get.Vendedor2);
 
-            Assert.Equal(new[] { 6m, 10m }, postadaEEstornadaNaFilialESincronizada(() => loja.receber(mov), mov, cabecalho, farinha));
+            Assert.Equal(new[] { redirecionado ? 10m : 6m, 10m }, postadaEEstornadaNaFilialESincronizada(() => loja.receber(mov), mov, cabecalho, farinha));
         }
 
         /// <summary>
