@@ -283,8 +283,9 @@ namespace BLL.Sped.EFD_ICMS_IPI
 
         /// <summary>
         /// One C190 per CST, CFOP and ICMS rate of the document's items. The operation value adds
-        /// the items' final values, ICMS ST and IPI: two items of CST 000, CFOP 5102 and 18% at
-        /// 10.00 and 5.50 give one C190 with VL_OPR 15.50.
+        /// the items' final values, which already carry their freight, insurance, other expenses,
+        /// ICMS ST and IPI (the note's total is their sum): two items of CST 000, CFOP 5102 and
+        /// 18% at 10.00 and 5.50 give one C190 with VL_OPR 15.50.
         /// </summary>
         private static void loadRegistroC190(RegistroC100 c100, MovimentoSpedViewModel movimento)
         {
@@ -298,7 +299,7 @@ namespace BLL.Sped.EFD_ICMS_IPI
                         CST_ICMS_002 = gp.Key.CST,
                         CFOP_003 = gp.Key.Cfop,
                         ALIQ_ICMS_004 = gp.Key.ICMS_Perc,
-                        VL_OPR_005 = gp.Sum(i => i.Valor_Final + i.Valor_ICMS_ST + i.Valor_IPI),
+                        VL_OPR_005 = gp.Sum(i => i.Valor_Final),
                         VL_BC_ICMS_006 = gp.Sum(i => i.Base_ICMS),
                         VL_ICMS_007 = gp.Sum(i => i.Valor_ICMS),
                         VL_BC_ICMS_ST_008 = gp.Sum(i => i.Base_ICMS_ST),
