@@ -86,26 +86,26 @@ namespace Entity.Sped.EFD_Contribuicoes
         public int SER_007 { get; set; }
         public int NUM_DOC_008 { get; set; }
         public string CHV_NFE_009 { get; set; }
-        public DateTime DT_DOC_010 { get; set; }
-        public DateTime DT_E_S_011 { get; set; }
-        public decimal VL_DOC_012 { get; set; }
+        public DateTime? DT_DOC_010 { get; set; }
+        public DateTime? DT_E_S_011 { get; set; }
+        public decimal? VL_DOC_012 { get; set; }
         public string IND_PGTO_013 { get; set; }
-        public decimal VL_DESC_014 { get; set; }
-        public decimal VL_ABAT_NT_015 { get; set; }
-        public decimal VL_MERC_016 { get; set; }
-        public int IND_FRT_017 { get; set; }
-        public decimal VL_FRT_018 { get; set; }
-        public decimal VL_SEG_019 { get; set; }
-        public decimal VL_OUT_DA_020 { get; set; }
-        public decimal VL_BC_ICMS_021 { get; set; }
-        public decimal VL_ICMS_022 { get; set; }
-        public decimal VL_BC_ICMS_ST_023 { get; set; }
-        public decimal VL_ICMS_ST_024 { get; set; }
-        public decimal VL_IPI_025 { get; set; }
-        public decimal VL_PIS_026 { get; set; }
-        public decimal VL_COFINS_027 { get; set; }
-        public decimal VL_PIS_ST_028 { get; set; }
-        public decimal VL_COFINS_ST_029 { get; set; }
+        public decimal? VL_DESC_014 { get; set; }
+        public decimal? VL_ABAT_NT_015 { get; set; }
+        public decimal? VL_MERC_016 { get; set; }
+        public int? IND_FRT_017 { get; set; }
+        public decimal? VL_FRT_018 { get; set; }
+        public decimal? VL_SEG_019 { get; set; }
+        public decimal? VL_OUT_DA_020 { get; set; }
+        public decimal? VL_BC_ICMS_021 { get; set; }
+        public decimal? VL_ICMS_022 { get; set; }
+        public decimal? VL_BC_ICMS_ST_023 { get; set; }
+        public decimal? VL_ICMS_ST_024 { get; set; }
+        public decimal? VL_IPI_025 { get; set; }
+        public decimal? VL_PIS_026 { get; set; }
+        public decimal? VL_COFINS_027 { get; set; }
+        public decimal? VL_PIS_ST_028 { get; set; }
+        public decimal? VL_COFINS_ST_029 { get; set; }
         public List<RegistroC110> C110 { get; set; }
         public List<RegistroC111> C111 { get; set; }
         public List<RegistroC120> C120 { get; set; }
