@@ -711,9 +711,10 @@ namespace BLL.Sped.EFD_ICMS_IPI
         {
             try
             {
-                // The movement indicator looks at CST 10, 30 or 70 across all C100 documents, not
-                // only those of this state, so every E210 of a file gets the same value.
-                var check = sped.BlocoC.C100.Any(i => i.C190.Any(k => k.CST_ICMS_002 == "10" || k.CST_ICMS_002 == "30" || k.CST_ICMS_002 == "70"));
+                // The movement indicator looks at CST 10, 30 or 70 (C190 writes the origin before
+                // them: "010") across all C100 documents, not only those of this state, so every
+                // E210 of a file gets the same value.
+                var check = sped.BlocoC.C100.Any(i => i.C190.Any(k => k.CST_ICMS_002.EndsWith("10") || k.CST_ICMS_002.EndsWith("30") || k.CST_ICMS_002.EndsWith("70")));
                 int IND_MOV_ST_002 = check ? 1 : 0;
                 decimal VL_SLD_CRED_ANT_ST_003 = 0;
                 decimal VL_DEVOL_ST_004 = BlocoEBLL.calcRE210_004(sped, uf);
