@@ -171,6 +171,9 @@ namespace BLL
                 {
                     Movimento_ProdutoBLL.fillMovimentoProdutoJoinInMovimentoForSped(listDbReader.Skip(i).Take(500).ToList(), onlyProdutoSt);
                     MovimentoDocumentoReferenciadoBLL.fillDocumentosReferenciadosInMovimentoForSped(listDbReader.Skip(i).Take(500).ToList());
+                    // The payments, which C100's payment indicator (getIndPag) reads.
+                    var financeiros = Movimento_FinanceiroBLL.listByMovimentoFinanceiroForSped(listDbReader.Skip(i).Take(500).Select(j => j.Ide).ToList());
+                    listDbReader.Skip(i).Take(500).ToList().ForEach(m => m.Financeiro = financeiros.Where(f => f.Movimento__Ide.Equals(m.Ide)).ToList());
                 }
             }
 
