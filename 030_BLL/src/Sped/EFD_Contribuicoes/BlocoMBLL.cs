@@ -257,16 +257,16 @@ namespace BLL.Sped.EFD_Contribuicoes
                 if (versao >= Entity.Sped.EFD_Contribuicoes.Registro0000.CODIGO_VERSAO.COD005.toInt()) {
                     loadRegistroM210(registroM200, prodSaidas);
 
-                    // When the branch's regime equals NAO_CUMULATIVO this total is zero. Otherwise
-                    // it sums the period contribution of M210 records whose code is in the
-                    // non-cumulative list.
-                    registroM200.VL_TOT_CONT_NC_PER_002 = Entity.Login.get.Filial.CodIncidenciaTrib.Equals(Entity.Filial.REGIME_INCIDENCIA_TRIBUTARIA.NAO_CUMULATIVO.toInt()) ? decimal.Zero :
-                        registroM200.M210.Where(i => codContaNaoCumulativa.Contains(i.COD_CONT_002) || (codContaNaoCumulativa.Equals(32) && Entity.Login.get.Filial.CodIncidenciaTrib.isNotEquals(Entity.Filial.REGIME_INCIDENCIA_TRIBUTARIA.NAO_CUMULATIVO.toInt()))).Sum(i => i.VL_CONT_PER_016);
+                    // When the branch's regime equals CUMULATIVO this total is zero, as in M600.
+                    // Otherwise it sums the period contribution of M210 records whose code is in
+                    // the non-cumulative list, or 32.
+                    registroM200.VL_TOT_CONT_NC_PER_002 = Entity.Login.get.Filial.CodIncidenciaTrib.Equals(Entity.Filial.REGIME_INCIDENCIA_TRIBUTARIA.CUMULATIVO.toInt()) ? decimal.Zero :
+                        registroM200.M210.Where(i => codContaNaoCumulativa.Contains(i.COD_CONT_002) || (i.COD_CONT_002.Equals(32) && Entity.Login.get.Filial.CodIncidenciaTrib.isNotEquals(Entity.Filial.REGIME_INCIDENCIA_TRIBUTARIA.CUMULATIVO.toInt()))).Sum(i => i.VL_CONT_PER_016);
 
                     // Zero when the branch's regime is SEM_APURACAO. Otherwise it sums M210
-                    // records whose code is in the cumulative list.
+                    // records whose code is in the cumulative list, or 32 under CUMULATIVO.
                     registroM200.VL_TOT_CONT_CUM_PER_009 = Entity.Login.get.Filial.CodIncidenciaTrib.Equals(Entity.Filial.REGIME_INCIDENCIA_TRIBUTARIA.SEM_APURACAO.toInt()) ? decimal.Zero :
-                        registroM200.M210.Where(i => codContaCumulativa.Contains(i.COD_CONT_002) || (codContaNaoCumulativa.Equals(32) && Entity.Login.get.Filial.CodIncidenciaTrib.Equals(Entity.Filial.REGIME_INCIDENCIA_TRIBUTARIA.NAO_CUMULATIVO.toInt()))).Sum(i => i.VL_CONT_PER_016);
+                        registroM200.M210.Where(i => codContaCumulativa.Contains(i.COD_CONT_002) || (i.COD_CONT_002.Equals(32) && Entity.Login.get.Filial.CodIncidenciaTrib.Equals(Entity.Filial.REGIME_INCIDENCIA_TRIBUTARIA.CUMULATIVO.toInt()))).Sum(i => i.VL_CONT_PER_016);
 
                 } else {
                     loadOldRegistroM210Ver4(registroM200, prodSaidas);
