@@ -258,9 +258,8 @@ namespace BLL.Sped.EFD_Contribuicoes
                     c100.IND_PGTO_013 = movimento.getIndPag;
                     c100.VL_DESC_014 = movimento.TotalDesconto;
                     c100.VL_ABAT_NT_015 = 0;
-                    // The merchandise value is filled with the same final total as the document
-                    // value.
-                    c100.VL_MERC_016 = movimento.TotalFinal;
+                    // The merchandise value is the products' total.
+                    c100.VL_MERC_016 = movimento.TotalProdutos;
 
 
                     // NFC-e is always written with the "no obligation" freight type, whatever
