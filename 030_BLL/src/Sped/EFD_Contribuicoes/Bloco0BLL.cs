@@ -81,7 +81,7 @@ namespace BLL.Sped.EFD_Contribuicoes
                     NUM_REC_ANTERIOR_005 = String.Empty,
                     DT_INI_006 = periodo.StartDate,
                     DT_FIN_007 = periodo.EndDate,
-                    NOME_008 = filial.Nome,
+                    NOME_008 = filial.Razao.isEmpty() ? filial.Nome : filial.Razao,
                     CNPJ_009 = filial.CNPJ.removeCaracteresEspeciais(),
                     UF_010 = filial.UF,
                     COD_MUN_011 = CidadesBLL.get(filial.UF, filial.Cidade).Cod_Cidade,
@@ -273,7 +273,7 @@ namespace BLL.Sped.EFD_Contribuicoes
                 {
                     REG_001 = "0140",
                     COD_EST_002 = filial.Codigo,
-                    NOME_003 = filial.Nome,
+                    NOME_003 = filial.Razao.isEmpty() ? filial.Nome : filial.Razao,
                     CNPJ_004 = filial.CNPJ.removeCaracteresEspeciais(),
                     UF_005 = filial.UF,
                     IE_006 = filial.Inscricao_Estadual.filterNumbers(),
@@ -1130,7 +1130,7 @@ namespace BLL.Sped.EFD_Contribuicoes
                         txt.writeSPEDField(r.REG_001, true, 4);
                         txt.writeSPEDField(r.COD_PART_002, false, 60);
                         txt.writeSPEDField(r.NOME_003, false, 100);
-                        txt.writeSPEDField(r.COD_PAIS_004, false, 255);
+                        txt.writeSPEDField(r.COD_PAIS_004.PadLeft(5, '0'), false, 5);
                         txt.writeSPEDField(r.CNPJ_005, false, 15);
                         txt.writeSPEDField(r.CPF_006, false, 11);
                         txt.writeSPEDField(r.IE_007, false, 14);
