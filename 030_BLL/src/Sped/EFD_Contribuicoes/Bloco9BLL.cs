@@ -27,9 +27,13 @@ namespace BLL.Sped.EFD_Contribuicoes
 
                 // Every record the other blocks hold, in the order they are written.
                 countRegistros(b9, sped.Bloco0);
+                countRegistros(b9, sped.BlocoA);
                 countRegistros(b9, sped.BlocoC);
+                countRegistros(b9, sped.BlocoD);
                 countRegistros(b9, sped.BlocoF);
+                countRegistros(b9, sped.BlocoI);
                 countRegistros(b9, sped.BlocoM);
+                countRegistros(b9, sped.BlocoP);
                 countRegistros(b9, sped.Bloco1);
 
                 b9.R9990 = new Registro9990 { REG_001 = "9990" };

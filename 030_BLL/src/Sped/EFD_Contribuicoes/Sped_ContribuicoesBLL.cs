@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
+using System.Linq;
 using Util;
 using Util.Collections;
 using Util.Extensions;
@@ -45,12 +46,17 @@ namespace BLL.Sped.EFD_Contribuicoes
             {
                 Bloco0BLL.loadBloco0(sped, listMovimentos, Entity.Login.get.Filial, periodo);
                 w.ReportProgress(10);
+                sped.BlocoA = BlocoSemDadosBLL.loadBloco("A");
                 BlocoCBLL.loadBlocoC(sped, listMovimentos, Entity.Login.get.Filial, periodo);
                 w.ReportProgress(10);
+                ajustaRegistrosAnteriores(sped);
+                sped.BlocoD = BlocoSemDadosBLL.loadBloco("D");
                 BlocoFBLL.loadBlocoF(sped);
                 w.ReportProgress(10);
+                sped.BlocoI = BlocoSemDadosBLL.loadBloco("I");
                 BlocoMBLL.loadBlocoM(sped, listMovimentos);
                 w.ReportProgress(10);
+                sped.BlocoP = BlocoSemDadosBLL.loadBloco("P");
                 Bloco1BLL.loadBloco1(sped);
                 w.ReportProgress(10);
                 Bloco9BLL.loadBloco9(sped);
@@ -61,6 +67,23 @@ namespace BLL.Sped.EFD_Contribuicoes
                 throw ex;
             }
         }
+        /// <summary>
+        /// Block 0 keeps only the participants (0150) and texts (0450) that block C refers to, as
+        /// the ICMS/IPI file does (a cancelled note names neither); 0990 is counted again.
+        /// </summary>
+        static void ajustaRegistrosAnteriores(SpedEFD sped)
+        {
+            var c010 = sped.BlocoC.C010;
+            var cli = c010.SelectMany(i => i.C100.Select(j => j.COD_PART_004)).Concat(c010.SelectMany(i => i.C395.Select(j => j.COD_PART_003))).Concat(c010.SelectMany(i => i.C500.Select(j => j.COD_PART_002))).ToList();
+            var obs = c010.SelectMany(i => i.C100.SelectMany(j => j.C110.Select(k => k.COD_INF_002))).ToList();
+            foreach (var r0140 in sped.Bloco0.R0140)
+            {
+                r0140.R0150.RemoveAll(i => !cli.Contains(i.COD_PART_002));
+                r0140.R0450.RemoveAll(i => !obs.Contains(i.COD_INF_002));
+            }
+            sped.Bloco0.R0990.QTD_LIN_0_002 = sped.Bloco0.QuantRegistros;
+        }
+
         static void writeSped(string caminho, SpedEFD sped)
         {
             try
@@ -73,11 +96,15 @@ namespace BLL.Sped.EFD_Contribuicoes
                 // On .NET Framework, Encoding.Default is the machine's ANSI code page.
                 StreamWriter file = new StreamWriter(new FileStream(nomeArquivo, FileMode.OpenOrCreate, FileAccess.ReadWrite), System.Text.Encoding.Default);
                 Bloco0BLL.writeBloco0(file, sped.Bloco0);
+                BlocoSemDadosBLL.writeBloco(file, sped.BlocoA);
                 // Block C receives the layout version from record 0000, so Bloco0.R0000 must
                 // already be set.
                 BlocoCBLL.writeBlocoC(file, sped.BlocoC, sped.Bloco0.R0000.COD_VER_002);
+                BlocoSemDadosBLL.writeBloco(file, sped.BlocoD);
                 BlocoFBLL.writeBlocoF(file, sped.BlocoF);
+                BlocoSemDadosBLL.writeBloco(file, sped.BlocoI);
                 BlocoMBLL.writeBlocoM(file, sped.BlocoM);
+                BlocoSemDadosBLL.writeBloco(file, sped.BlocoP);
                 Bloco1BLL.writeBloco1(file, sped.Bloco1);
                 Bloco9BLL.writeBloco9(file, sped.Bloco9);
 
