@@ -378,7 +378,7 @@ namespace BLL {
                            r.BaseIcms = naoDestacarIcmsEntrada && movimento.isEntrada() ? 0 : gp.Sum(i => i.mp.Base_ICMS);
                            r.ValorIcms = naoDestacarIcmsEntrada && movimento.isEntrada() ? 0 : gp.Sum(i => i.mp.Valor_ICMS);
                            r.ValorIsencao = gp.Sum(i => i.mp.getValorIsencaoSintegra);
-                           r.ValorOutras = gp.Sum(i => i.mp.ValorOutro);
+                           r.ValorOutras = gp.Sum(i => i.mp.getValorOutrasSintegra);
                            r.AliquotaIcms = gp.Key.ICMS_Perc;
                            // A note issued by the branch itself is always reported as Emitida,
                            // whatever its NFe status; third-party notes keep their own status,
@@ -432,7 +432,8 @@ namespace BLL {
                        r.Cfop = gp.Key.getCfopCorrigido;
                        r.ValorTotal = gp.Sum(i => i.mp.ValorTotal);
                        r.ValorIpi = gp.Sum(i => i.mp.Valor_IPI);
-                       r.ValorIsencao = gp.Sum(i => i.mp.getValorIsencaoSintegra);
+                       // The IPI-exempt value: the items that bear no IPI.
+                       r.ValorIsencao = gp.Where(i => i.mp.Valor_IPI.isZero()).Sum(i => i.mp.ValorTotal);
                        r.ValorOutras = gp.Sum(i => i.mp.ValorOutro);
                        r.SituacaoNota = movimento.getTipoEmissaoSintegra.Equals(Movimento.TIPO_EMISSAO.Propria) || movimento.DadosNFe.getNFeSituacaoForSintegra.isEmpty() ? Sintegra.SITUACAO_DOC_FISCAL.Emitida.toStringDescription() : movimento.DadosNFe.getNFeSituacaoForSintegra;
                        return r;
@@ -605,7 +606,7 @@ namespace BLL {
                        BaseCalculoIcms = gp.Sum(i => i.m.NFCe.Cancelado || i.m.NFCe.Inutilizada ? 0 : i.m.ProdutosOnlyEntradaSaida.Where(j => j.ICMS_Perc.Equals(aliq)).Sum(j => j.Base_ICMS)),
                        ValorIcms = gp.Sum(i => i.m.NFCe.Cancelado || i.m.NFCe.Inutilizada ? 0 : i.m.ProdutosOnlyEntradaSaida.Where(j => j.ICMS_Perc.Equals(aliq)).Sum(j => j.Valor_ICMS)),
                        ValorIsencao = gp.Sum(i => i.m.NFCe.Cancelado || i.m.NFCe.Inutilizada ? 0 : i.m.ProdutosOnlyEntradaSaida.Where(j => j.ICMS_Perc.Equals(aliq)).Sum(j => j.getValorIsencaoSintegra)),
-                       ValorOutras = gp.Sum(i => i.m.NFCe.Cancelado || i.m.NFCe.Inutilizada ? 0 : i.m.ProdutosOnlyEntradaSaida.Where(j => j.ICMS_Perc.Equals(aliq)).Sum(j => j.ValorOutro)),
+                       ValorOutras = gp.Sum(i => i.m.NFCe.Cancelado || i.m.NFCe.Inutilizada ? 0 : i.m.ProdutosOnlyEntradaSaida.Where(j => j.ICMS_Perc.Equals(aliq)).Sum(j => j.getValorOutrasSintegra)),
                        AliquotaIcms = aliq
                    }).OrderBy(i => i.DataEmissao).ToList<Registro61>());
 

@@ -376,9 +376,15 @@ namespace Entity.Sped.ViewModel
         /// </summary>
         public System.Int32 getCfopCorrigido => this.Tipo.Equals(Movimento_Produto.TIPO.ENTRADA.toStringDescription()) ? Entity.Cfop.getCfopForMovimentoEntrada(this.Cfop) : (this.Cfop < 5000 ? this.Cfop + 4000 : this.Cfop);
         /// <summary>
-        /// CSTs in the exempt-with-ST list report the ST base rather than the ST value.
+        /// CSTs in the exempt-with-ST list report the ST base; the ST value of the others goes to
+        /// "outras" (getValorOutrasSintegra).
         /// </summary>
-        public decimal getValorIsencaoSintegra => ClasseImposto.listCST_Isenta_Com_ST.Contains(this.getCstOrCsosnForSintegra) ? this.Base_ICMS_ST : this.Valor_ICMS_ST;
+        public decimal getValorIsencaoSintegra => ClasseImposto.listCST_Isenta_Com_ST.Contains(this.getCstOrCsosnForSintegra) ? this.Base_ICMS_ST : 0;
+        /// <summary>
+        /// "Outras" of SINTEGRA's records 50 and 61: a CST 60 line's value (its ICMS was charged
+        /// before by ST), the others' other expenses and ICMS ST.
+        /// </summary>
+        public decimal getValorOutrasSintegra => this.IcmsCst.EndsWith("60") ? this.Valor_Final : this.ValorOutro + this.Valor_ICMS_ST;
         /// <summary>
         /// A filled CSOSN takes precedence over the ICMS CST. The single-phase checks below compare
         /// against this value, so a line with a CSOSN never matches codes 02, 15 or 53 through its
