@@ -6,7 +6,6 @@ using BLL;
 using BLL.Configs;
 using Entity;
 using Entity.Configs;
-using Tests.DAL;
 using Util.Collections;
 using Util.Extensions;
 using Xunit;
@@ -19,11 +18,8 @@ namespace Tests.BLL.Sped
     /// </summary>
     public class SintegraTests
     {
-        [Fact]
-        public void the_file_of_a_month_with_two_sales_and_a_purchase_holds_their_records_10_11_50_54_and_90()
+        static string[] gerar(SpedSintegraDados d, bool gerarRegistroIpi = false)
         {
-            ArqIDLocal.write();
-            var d = new SpedSintegraDados();
             Login.get.Filial = d.Filial;
             var pasta = Path.Combine(Path.GetTempPath(), "sintegra" + d.Filial.Codigo);
             Sintegra_ConfigBLL.save(new Sintegra_Config
@@ -32,9 +28,31 @@ namespace Tests.BLL.Sped
                 Uf = "SC", FiltroDataEntrada = Movimento.FiltroDataEntradaSpedSintegraEnumerator.Gravacao.toInt(), FiltroDataSaida = Movimento.FiltroDataEntradaSpedSintegraEnumerator.Gravacao.toInt()
             });
 
-            SintegraBLL.gerarSintegra(new DateRangeVr(SpedSintegraDados.Inicio, SpedSintegraDados.Fim), new BackgroundWorker { WorkerReportsProgress = true }, false, SpedSintegraDados.Fim, false, 1, false);
+            SintegraBLL.gerarSintegra(new DateRangeVr(SpedSintegraDados.Inicio, SpedSintegraDados.Fim), new BackgroundWorker { WorkerReportsProgress = true }, false, SpedSintegraDados.Fim, gerarRegistroIpi, 1, false);
+            return File.ReadAllLines(SintegraBLL.nomeArquivo);
+        }
 
-            var linhas = File.ReadAllLines(SintegraBLL.nomeArquivo);
+        [Fact]
+        public void record_50_puts_icms_st_and_cst_60_lines_under_outras_and_record_51_the_ipi_exempt_value_under_isenta()
+        {
+            var linhas = gerar(new SpedSintegraDados().maisNotas(), true);
+            // Record 50 from the note's number and CFOP: total, base, ICMS, isenta, outras (13 digits each).
+            string r50(string nota, int cfop) => linhas.Single(l => l.StartsWith("50") && l.Substring(45, 10) == nota + cfop).Substring(56, 65);
+            // 201's CST 60 line (20.00): neither base nor ICMS, its value under outras.
+            Assert.Equal("0000000002000" + "0000000000000" + "0000000000000" + "0000000000000" + "0000000002000", r50("000201", 5405));
+            // 556 (58.40: 50.00 + 3.40 ST + 5.00 IPI): its ST under outras, not isenta.
+            Assert.Equal("0000000005840" + "0000000005000" + "0000000000850" + "0000000000000" + "0000000000340", r50("000556", 1403));
+            // Record 51 (total, IPI, isenta, outras): 556 bears IPI, 557 none (its value exempt).
+            string r51(string nota) => linhas.Single(l => l.StartsWith("51") && l.Substring(43, 6) == nota).Substring(53, 52);
+            Assert.Equal("0000000005000" + "0000000000500" + "0000000000000" + "0000000000000", r51("000556"));
+            Assert.Equal("0000000002000" + "0000000000000" + "0000000002000" + "0000000000000", r51("000557"));
+        }
+
+        [Fact]
+        public void the_file_of_a_month_with_two_sales_and_a_purchase_holds_their_records_10_11_50_54_and_90()
+        {
+            var d = new SpedSintegraDados();
+            var linhas = gerar(d);
             Assert.All(linhas, l => Assert.Equal(126, l.Length));
             string cnpj(Cli_For c) => c.CNPJ.filterChar().PadLeft(14, '0');
             string item(Cli_For c, string nota, int cfop, int n, Produto p, string qtde, string valor) =>

@@ -1,10 +1,10 @@
+using System;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using BLL.Sped;
 using Entity;
 using Entity.Enumerators.SintegraSpedEnumerators;
-using Tests.DAL;
 using Util.Collections;
 using Xunit;
 
@@ -16,11 +16,8 @@ namespace Tests.BLL.Sped
     /// </summary>
     public class SpedContribuicoesTests
     {
-        [Fact]
-        public void record_0100_holds_the_accountants_phone_as_typed_and_an_empty_fax()
+        static string[] gerar(SpedSintegraDados d)
         {
-            ArqIDLocal.write();
-            var d = new SpedSintegraDados();
             Login.get.Filial = d.Filial;
             Login.get.FiltroEntradasSpedSintegra = Movimento.FiltroDataEntradaSpedSintegraEnumerator.Gravacao;
             Login.get.FiltroSaidasSpedSintegra = FiltroDataSaidaSpedSintegraEnumerator.Gravacao;
@@ -32,8 +29,65 @@ namespace Tests.BLL.Sped
 
             // The program writes caminho + "\SPED_Contribuicoes_...": beside the folder, under Mono.
             var arquivo = Directory.GetFiles(Path.GetDirectoryName(pasta), Path.GetFileName(pasta) + "\\SPED_Contribuicoes_*").Single();
+            return File.ReadAllLines(arquivo, System.Text.Encoding.Default);
+        }
+
+        /// <summary>The month with SpedSintegraDados.maisNotas (a non-cumulative branch), generated once for the cases below.</summary>
+        static readonly Lazy<(SpedSintegraDados d, string[] linhas)> mes = new Lazy<(SpedSintegraDados, string[])>(() =>
+        {
+            var d = new SpedSintegraDados().maisNotas();
+            return (d, gerar(d));
+        });
+
+        static string c100(int numero) => mes.Value.linhas.Single(l => l.StartsWith("|C100|") && l.Split('|')[8] == numero.ToString());
+
+        [Fact]
+        public void record_0100_holds_the_accountants_phone_as_typed_and_an_empty_fax()
+        {
             Assert.Equal("|0100|MARIA CONTADORA|12345678909|SC012345||88000100|RUA C|1||CENTRO|4833330000||maria@contab.com|4205407|",
-                File.ReadAllLines(arquivo, System.Text.Encoding.Default).Single(l => l.StartsWith("|0100|")));
+                gerar(new SpedSintegraDados()).Single(l => l.StartsWith("|0100|")));
+        }
+
+        [Fact]
+        public void block_0_names_the_branch_by_its_business_name_and_keeps_only_the_participants_and_texts_block_c_refers_to()
+        {
+            var (d, linhas) = mes.Value;
+            Assert.Equal("LOJA TESTE LTDA", linhas.Single(l => l.StartsWith("|0000|")).Split('|')[8]);
+            Assert.Equal("LOJA TESTE LTDA", linhas.Single(l => l.StartsWith("|0140|")).Split('|')[3]);
+            // Not the cancelled note's customer (Cliente3) nor its text; the country code in 5 digits.
+            Assert.Equal(new[] { d.Cliente1, d.Cliente2, d.Fornecedor }.Select(c => c.Codigo + "|01058"),
+                linhas.Where(l => l.StartsWith("|0150|")).Select(l => l.Split('|')[2] + "|" + l.Split('|')[4]));
+            Assert.Equal(linhas.Where(l => l.StartsWith("|C110|")).Select(l => l.Split('|')[2]), linhas.Where(l => l.StartsWith("|0450|")).Select(l => l.Split('|')[2]));
+        }
+
+        [Fact]
+        public void c100_merchandise_value_is_the_products_total_and_a_cancelled_note_keeps_only_its_identification()
+        {
+            Assert.Equal("30,00", c100(202).Split('|')[16]);
+            Assert.Equal("50,00", c100(556).Split('|')[16]);
+            Assert.Equal("|C100|1|0||55|02|1|203|42240112345678000195550010000002031123456789" + new string('|', 21), c100(203));
+        }
+
+        [Fact]
+        public void m200_of_a_non_cumulative_branch_takes_m210s_contribution_less_m100s_credit_as_m600_does()
+        {
+            var linhas = mes.Value.linhas;
+            Assert.Equal("|M200|1,61|1,16|0,00|0,45|0,00|0,00|0,45|0,00|0,00|0,00|0,00|0,45|", linhas.Single(l => l.StartsWith("|M200|")));
+            Assert.Equal("|M600|7,37|5,32|0,00|2,05|0,00|0,00|2,05|0,00|0,00|0,00|0,00|2,05|", linhas.Single(l => l.StartsWith("|M600|")));
+        }
+
+        [Fact]
+        public void blocks_a_d_i_and_p_are_opened_without_data_and_closed_in_their_place_and_counted_in_9900()
+        {
+            var linhas = mes.Value.linhas;
+            Assert.Equal(new[] { "0", "A", "C", "D", "F", "I", "M", "P", "1", "9" }, linhas.Select(l => l.Substring(1, 1)).Distinct());
+            foreach (var bloco in new[] { "A", "D", "I", "P" })
+            {
+                Assert.Equal(new[] { "|" + bloco + "001|1|", "|" + bloco + "990|2|" }, linhas.Where(l => l.StartsWith("|" + bloco)));
+                Assert.Contains("|9900|" + bloco + "001|1|", linhas);
+                Assert.Contains("|9900|" + bloco + "990|1|", linhas);
+            }
+            Assert.Equal("|9999|" + linhas.Length + "|", linhas.Last());
         }
     }
 }

@@ -5,7 +5,6 @@ using System.Linq;
 using BLL.Sped;
 using Entity;
 using Entity.Enumerators.SintegraSpedEnumerators;
-using Tests.DAL;
 using Util.Collections;
 using Xunit;
 
@@ -17,11 +16,8 @@ namespace Tests.BLL.Sped
     /// </summary>
     public class SpedIcmsIpiTests
     {
-        [Fact]
-        public void the_file_of_a_month_with_two_sales_and_a_purchase_holds_blocks_0_and_C_and_block_9_counts_its_lines()
+        static string[] gerar(SpedSintegraDados d)
         {
-            ArqIDLocal.write();
-            var d = new SpedSintegraDados();
             Login.get.Filial = d.Filial;
             Login.get.FiltroEntradasSpedSintegra = Movimento.FiltroDataEntradaSpedSintegraEnumerator.Gravacao;
             Login.get.FiltroSaidasSpedSintegra = FiltroDataSaidaSpedSintegraEnumerator.Gravacao;
@@ -34,7 +30,47 @@ namespace Tests.BLL.Sped
             Assert.Empty(SpedBLL.errorHistory);
             // The program writes caminho + "\SPED_ICMS_IPI_...": beside the folder, under Mono.
             var arquivo = Directory.GetFiles(pasta, "SPED_ICMS_IPI_*").Concat(Directory.GetFiles(Path.GetDirectoryName(pasta), Path.GetFileName(pasta) + "\\SPED_ICMS_IPI_*")).Single();
-            var linhas = File.ReadAllLines(arquivo, System.Text.Encoding.Default);
+            return File.ReadAllLines(arquivo, System.Text.Encoding.Default);
+        }
+
+        /// <summary>The month with SpedSintegraDados.maisNotas, generated once for the cases below.</summary>
+        static readonly Lazy<string[]> mes = new Lazy<string[]>(() => gerar(new SpedSintegraDados().maisNotas()));
+
+        /// <summary>The records reg of note numero: its C100 or the children under it.</summary>
+        static string[] registro(string reg, int numero)
+        {
+            var c100 = mes.Value.SkipWhile(l => !(l.StartsWith("|C100|") && l.Split('|')[8] == numero.ToString())).ToList();
+            return c100.Take(1).Concat(c100.Skip(1).TakeWhile(l => !l.StartsWith("|C100|"))).Where(l => l.StartsWith(reg)).ToArray();
+        }
+
+        [Fact]
+        public void c190_operation_value_is_its_items_final_value_which_carries_freight_st_and_ipi()
+        {
+            // 202: 30.00 - 3.00 discount + 5.00 freight; 556: 50.00 + 3.40 ST + 5.00 IPI (was 66.80).
+            Assert.Equal("32,00", registro("|C190|", 202).Single().Split('|')[5]);
+            Assert.Equal("|C190|010|1403|17,00|58,40|50,00|8,50|70,00|3,40|0,00|5,00||", registro("|C190|", 556).Single());
+        }
+
+        [Fact]
+        public void a_cancelled_note_keeps_only_its_identification()
+        {
+            Assert.Equal("|C100|1|0||55|02|1|203|42240112345678000195550010000002031123456789" + new string('|', 21), registro("|C100|", 203).Single());
+        }
+
+        [Fact]
+        public void c100_payment_indicator_comes_from_the_payments_and_e210_flags_st_movement()
+        {
+            // NFC-e 301 paid 10.00 cash and 20.00 card: "1" (a card amount).
+            Assert.Equal("1", registro("|C100|", 301).Single().Split('|')[13]);
+            // Purchase 556 of CST 10 ("010" in C190).
+            Assert.StartsWith("|E210|1|", mes.Value.Single(l => l.StartsWith("|E210|")));
+        }
+
+        [Fact]
+        public void the_file_of_a_month_with_two_sales_and_a_purchase_holds_blocks_0_and_C_and_block_9_counts_its_lines()
+        {
+            var d = new SpedSintegraDados();
+            var linhas = gerar(d);
             string part(Cli_For c) => (c.Codigo).ToString();
 
             // Block 0: the informant (layout 018 of 2024, profile A, other activity), its

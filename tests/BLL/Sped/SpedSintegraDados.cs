@@ -25,11 +25,12 @@ namespace Tests.BLL.Sped
 
         public SpedSintegraDados()
         {
+            Tests.DAL.ArqIDLocal.write();
             int codigo = 70000 + new Random().Next(20000);
 
-            var cidade = new Cidades { Ide = Guid.NewGuid(), Cidade = "FLORIANOPOLIS T" + codigo, UF = "SC", Cod_UF = 42, Cod_Cidade = 4205407 };
+            cidade = new Cidades { Ide = Guid.NewGuid(), Cidade = "FLORIANOPOLIS T" + codigo, UF = "SC", Cod_UF = 42, Cod_Cidade = 4205407 };
             new CidadesDAL().save(cidade);
-            var pais = new Pais { Ide = Guid.NewGuid(), Codigo = 1058, Codigo__Pais = "1058", Nome = "BRASIL" };
+            pais = new Pais { Ide = Guid.NewGuid(), Codigo = 1058, Codigo__Pais = "1058", Nome = "BRASIL" };
             new PaisDAL().save(pais);
 
             Filial = new Filial
@@ -55,14 +56,110 @@ namespace Tests.BLL.Sped
             Caneta = produto(codigo + "01", "CANETA AZUL", "96081000", unidade, grupo);
             Caderno = produto(codigo + "02", "CADERNO", "48202000", unidade, grupo);
 
-            var venda = new Operacao { Ide = Guid.NewGuid(), Codigo = codigo, Nome = "VENDA", Entrada_Saida = "S", Tipo = Operacao.TIPO.VENDA.toStringDescription() };
-            var compra = new Operacao { Ide = Guid.NewGuid(), Codigo = codigo + 1, Nome = "COMPRA", Entrada_Saida = "E", Tipo = Operacao.TIPO.COMPRA.toStringDescription() };
+            venda = new Operacao { Ide = Guid.NewGuid(), Codigo = codigo, Nome = "VENDA", Entrada_Saida = "S", Tipo = Operacao.TIPO.VENDA.toStringDescription() };
+            compra = new Operacao { Ide = Guid.NewGuid(), Codigo = codigo + 1, Nome = "COMPRA", Entrada_Saida = "E", Tipo = Operacao.TIPO.COMPRA.toStringDescription() };
             new OperacaoDAL().save(venda);
             new OperacaoDAL().save(compra);
 
             Venda1 = movimento(Movimento.TIPO_MOVIMENTO.SAIDA, venda, Cliente1, new DateTime(2024, 1, 10), 101, (Caneta, 2m, 10m, 5102), (Caderno, 1m, 30m, 5102));
             Venda2 = movimento(Movimento.TIPO_MOVIMENTO.SAIDA, venda, Cliente2, new DateTime(2024, 1, 15), 102, (Caneta, 1m, 10m, 5102));
             Compra = movimento(Movimento.TIPO_MOVIMENTO.ENTRADA, compra, Fornecedor, new DateTime(2024, 1, 5), 555, (Caneta, 10m, 5m, 1102));
+        }
+
+        public Cli_For Cliente3;
+        public Movimento Venda201, Venda202, Venda203, Nfce301, Compra556, Compra557;
+        Operacao venda, compra;
+        Cidades cidade;
+        Pais pais;
+        /// <summary>The next NF-e nota saves is cancelled.</summary>
+        bool cancelada;
+
+        /// <summary>
+        /// More notes of the month, saved with their items' values as a sale keeps them (the
+        /// item's final value carries its freight, ICMS ST and IPI; the note's totals add the
+        /// items): NF-e 201 (CANETA 2 x 10.00 CST 00 / 5102, CADERNO 20.00 CST 60 / 5405), NF-e 202
+        /// (CANETA 3 x 10.00, 3.00 discount, 5.00 freight: 32.00), NF-e 203 cancelled (a customer
+        /// of its own), NFC-e 301 (30.00: 10.00 cash, 20.00 card), purchase 556 (CANETA 10 x 5.00,
+        /// CST 10 / 1403, ICMS ST 3.40, IPI 10 %: 58.40) and purchase 557 (CADERNO 20.00, no IPI).
+        /// Sales' PIS/COFINS CST 01 at 1.65 / 7.6 %, purchases' CST 50 (credit).
+        /// </summary>
+        public SpedSintegraDados maisNotas()
+        {
+            Cliente3 = cliFor(Filial.Codigo * 10L + 4, "CLIENTE TRES LTDA", "04.252.011/0001-10", "254.000.222", Cli_For.FISICA_JURIDICA.JURIDICA, cidade, pais);
+            Venda201 = nota(Movimento.TIPO_MOVIMENTO.SAIDA, Cliente1, new DateTime(2024, 1, 20), 201, 55, null, item(Caneta, 2, 10, 5102, "00"), item(Caderno, 1, 20, 5405, "60"));
+            Venda202 = nota(Movimento.TIPO_MOVIMENTO.SAIDA, Cliente2, new DateTime(2024, 1, 21), 202, 55, m => m.Frete_Tipo = global::Entity.Enumerators.MovimentoEnumerators.TipoFreteEnumerator.Emitente.toInt(),
+                item(Caneta, 3, 10, 5102, "00", i => { i.Desc_Valor = 3; i.Valor_Frete = 5; }));
+            cancelada = true;
+            Venda203 = nota(Movimento.TIPO_MOVIMENTO.SAIDA, Cliente3, new DateTime(2024, 1, 22), 203, 55, null, item(Caneta, 1, 10, 5102, "00"));
+            Nfce301 = nota(Movimento.TIPO_MOVIMENTO.SAIDA, Cliente2, new DateTime(2024, 1, 23), 301, 65, null, item(Caneta, 3, 10, 5102, "00"));
+            Compra556 = nota(Movimento.TIPO_MOVIMENTO.ENTRADA, Fornecedor, new DateTime(2024, 1, 6), 556, 55, null, item(Caneta, 10, 5, 1403, "10", i =>
+            {
+                i.Base_ICMS_ST = 70; i.ICMS_Perc_ST = 17; i.Valor_ICMS_ST = 3.40m; i.IcmsStSomaTotal = true;
+                i.IPI_CST = "00"; i.Perc_IPI = 10; i.Base_IPI = 50; i.Valor_IPI = 5;
+            }));
+            Compra557 = nota(Movimento.TIPO_MOVIMENTO.ENTRADA, Fornecedor, new DateTime(2024, 1, 7), 557, 55, null, item(Caderno, 1, 20, 1102, "00", i => i.IPI_CST = "03"));
+            new Movimento_FinanceiroDAL().save(new Movimento_Financeiro { Ide = Guid.NewGuid(), Movimento__Ide = Nfce301.Ide, Linha = 1, Tipo = "D", Valor = 10 });
+            new Movimento_FinanceiroDAL().save(new Movimento_Financeiro { Ide = Guid.NewGuid(), Movimento__Ide = Nfce301.Ide, Linha = 2, Tipo = "T", Valor = 20 });
+            return this;
+        }
+
+        static Movimento_Produto item(Produto produto, decimal qtde, decimal unitario, int cfop, string cst, Action<Movimento_Produto> ajuste = null)
+        {
+            var i = new Movimento_Produto
+            {
+                Ide = Guid.NewGuid(), Produto = produto, Qtde = qtde, Valor_Unit = unitario, Valor_Total = qtde * unitario, CFOP = cfop, ICMS_CST = cst, Origem_Mercadoria = 0,
+                PIS_CST = cfop < 5000 ? "50" : "01", COFINS_CST = cfop < 5000 ? "50" : "01", PIS_Perc = 1.65m, COFINS_Perc = 7.6m
+            };
+            i.Produto__Codigo_Grade = produto.SelectedGrade.Codigo;
+            ajuste?.Invoke(i);
+            var baseImposto = i.Valor_Total - i.Desc_Valor;
+            if (cst != "60")
+            {
+                i.Base_ICMS = baseImposto; i.ICMS_Perc = 17; i.Valor_ICMS = Math.Round(baseImposto * 0.17m, 2);
+            }
+            i.Base_PIS = i.Base_COFINS = baseImposto;
+            i.Valor_PIS = Math.Round(baseImposto * 0.0165m, 2); i.Valor_COFINS = Math.Round(baseImposto * 0.076m, 2);
+            i.Valor_Final = i.getTotal_Com_Impostos;
+            return i;
+        }
+
+        /// <summary>A note saved as the sale or the purchase keeps it: its totals from its items (Movimento.calcTotais).</summary>
+        Movimento nota(Movimento.TIPO_MOVIMENTO tipo, Cli_For cliFor, DateTime data, int numero, int modelo, Action<Movimento> ajuste, params Movimento_Produto[] itens)
+        {
+            var operacao = tipo == Movimento.TIPO_MOVIMENTO.SAIDA ? venda : compra;
+            var m = new Movimento { Ide = Guid.NewGuid(), Sequencia = numero, Tipo = tipo.toStringDescription(), Data = data, Filial__Codigo = Filial.Codigo, Operacao__Ide = operacao.Ide, Operacao__Codigo = operacao.Codigo, Cli_For__Ide = cliFor.Ide, Efetivado = true, Efetivado_Data = data };
+            ajuste?.Invoke(m);
+            int linha = 0;
+            foreach (var i in itens)
+            {
+                i.Movimento__Ide = m.Ide; i.Linha = ++linha;
+                i.Tipo = (tipo == Movimento.TIPO_MOVIMENTO.SAIDA ? Movimento_Produto.TIPO.SAIDA : Movimento_Produto.TIPO.ENTRADA).toStringDescription();
+                new Movimento_ProdutoDAL().save(i);
+                m.Produtos.Add(i);
+            }
+            m.calcTotais();
+            if (tipo == Movimento.TIPO_MOVIMENTO.SAIDA)
+            {
+                var nfe = new Movimento_NFe
+                {
+                    Ide = Guid.NewGuid(), Movimento__Ide = m.Ide, Filial = Filial.Codigo, Modelo = modelo, Serie = 1, Numero_Nota = numero, Codigo_Status = 100, Tipo_Emissao = 1, Protocolo_Autorizacao = "14224000000" + numero,
+                    Chave_Acesso = "42240112345678000195" + modelo + "0010000" + numero.ToString().PadLeft(5, '0') + "1" + "12345678" + "9",
+                    Data_Emissao = data, Data_Autorizacao = data, Data_Saida = data, Cancelado = cancelada
+                };
+                cancelada = false;
+                new Movimento_NFeDAL().save(nfe);
+                if (modelo == 65) m.NFCe_Identificador = nfe.Ide; else m.NFe_Identificador = nfe.Ide;
+            }
+            else
+            {
+                m.Nota_Entrada = numero;
+                m.Nota_Entrada_Modelo = 55;
+                m.Nota_Entrada_Serie = 1;
+                m.Nota_Entrada_Chave_Acesso = "4224011122233300018155001000000" + numero + "1123456789";
+                m.Nota_Entrada_Emissao = data;
+            }
+            new MovimentoDAL().save(m);
+            return m;
         }
 
         Cli_For cliFor(long codigo, string nome, string documento, string inscricao, Cli_For.FISICA_JURIDICA pessoa, Cidades cidade, Pais pais)
