@@ -110,7 +110,10 @@ namespace BLL
             db.orderby = orderBy.isEmpty() ? SqlOrderBy.descending(() => db.tbl.Data) : orderBy;
             db.skip = skip;
             db.take = take;
-            return db.listJoinOrderByPagination(dr => db.tbl.buildIndexListMDFe(dr), db.tbl.fillJoinListMDFe);
+            var list = db.listJoinOrderByPagination(dr => db.tbl.buildIndexListMDFe(dr), db.tbl.fillJoinListMDFe);
+            // The list's number column reads the document as the movement's NFe.
+            list.ForEach(i => i.NFe = i.MDFe);
+            return list;
         }
 
         /// <summary>The column of the MDF-e list that a grid column (by its binding) sorts on.</summary>

@@ -145,6 +145,27 @@ namespace Tests.BLL.Mv
         }
 
         /// <summary>
+        /// The MDF-e list (MdfeView's FetchRows: today, the number range of two MDF-e saved and
+        /// numbered as MdfeUI and the send window do): its number column reads NFe.Numero_Nota.
+        /// </summary>
+        [Fact]
+        public void the_mdfe_list_shows_each_mdfes_number()
+        {
+            var loja = new Tests.BLL.Com.ComercialLoja();
+            var numeros = new int[2];
+            for (int i = 0; i < 2; i++)
+            {
+                var m = MovimentoDados.movimento(loja.Venda);
+                m.Tipo = ((char)Movimento.TIPO_MOVIMENTO.MDFE).ToString();
+                MovimentoBLL.saveMDFeTransaction(m);
+                m.setTipo_NFe_Emissao = Movimento_NFe.MODELO.MDFE;
+                numeros[i] = MovimentoBLL.saveNfeTransaction(m).MDFe.Numero_Nota;
+            }
+            var lista = MovimentoBLL.listMDFe(0, Login.get.User.Linhas, DateTime.Today, DateTime.Today, numeros[0], numeros[1], "");
+            Assert.Equal(numeros, lista.Select(i => i.NFe.Numero_Nota).OrderBy(i => i));
+        }
+
+        /// <summary>
         /// The MDF-e window's "Documentos" search (callSearchMovNF) for yesterday by each kind of
         /// its date combo, the editors as changeMaskDate leaves them.
         /// </summary>
