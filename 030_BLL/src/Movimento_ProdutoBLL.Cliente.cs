@@ -20,6 +20,9 @@ namespace BLL
         public static IQueryable<Movimento_Produto> listByCliente(DateTime dataIN, DateTime dataFN, string tipo, Guid cliente)
         {
             var db = createDalJoinProduto();
+            // The line's sequence is its movement's, which the line's own row does not hold.
+            db.select += $", {SqlField.get(() => db.tbl.MovimentoDR.Sequencia)}";
+            db.join += $" {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.MovimentoDR.TABLE_ALIAS, () => db.tbl.Movimento__Ide, () => db.tbl.MovimentoDR.Ide)}";
             var mov = new DAL.DataRecords.MovimentoDR();
             string subquery = "SELECT " + SqlField.onlyField(() => mov.Ide) + " FROM " + mov.TABLE_NAME + " WHERE " + SqlField.onlyField(() => mov.Cli_For__Ide) + " = @ClienteMovimentoProduto";
             db.param = new List<SqlParameter> { SqlDbParameter.create("@ClienteMovimentoProduto", SqlDbType.UniqueIdentifier, cliente) };
@@ -39,7 +42,13 @@ namespace BLL
                 db.where += " AND " + SqlFilter.equal(() => db.tbl.Tipo);
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo), SqlDbType.VarChar, tipo));
             }
-            return listJoinProduto(db).AsQueryable();
+            return db.listJoin<Movimento_Produto>(dr => { db.tbl.buildIndexJoinProduto(dr); db.tbl.ProdutoDR.Unidade_VendaDR.buildIndex(dr); db.tbl.MovimentoDR.Sequencia = SqlFunction.getIndex<int>(() => db.tbl.MovimentoDR.Sequencia, dr); }, dr =>
+            {
+                var item = db.tbl.fillJoinProduto(dr);
+                item.Produto.Unidade = db.tbl.ProdutoDR.Unidade_VendaDR.fill(dr);
+                item.Sequencia = dr.toInt(db.tbl.MovimentoDR.Sequencia);
+                return item;
+            }).AsQueryable();
         }
     }
 }

@@ -13,7 +13,8 @@ namespace Tests.BLL.Crm
     /// <summary>
     /// The customer window's history (visualizarMovimento): the page its grid fetches and the
     /// total under it, for the dates its editors hold and the movement type its combo leaves
-    /// selected (the first item, "S"); its products tab, the lines of those days with their product.
+    /// selected (the first item, "S"); its products tab, the lines of those days with their product
+    /// and their sale's sequence.
     /// </summary>
     [Collection("ArqID.txt")]
     public class ClienteHistoricoTests
@@ -52,6 +53,7 @@ namespace Tests.BLL.Crm
             var itens = Movimento_ProdutoBLL.listByCliente(DateTime.Today, DateTime.Today, "S", cliente.Ide).ToList();
             Assert.Equal(3, itens.Count);
             Assert.All(itens, i => Assert.Equal((produto.Codigo, "CAFE"), (i.Produto__Codigo, i.getNome)));
+            Assert.Equal(s.Skip(3).Select(i => i.Sequencia).OrderBy(i => i), itens.Select(i => i.Sequencia).OrderBy(i => i));
         }
     }
 }
