@@ -587,7 +587,7 @@ namespace MibeVio.Estoque.EntradaUIs
 
         private void tableView_ShowingEditor(object sender, ShowingEditorEventArgs e)
         {
-            if ((e.Row as ProdutoPreco).TabelaPreco.isTabelaCalculada())
+            if ((e.Row as Movimento_Produto).ProdutoPrecoUnico.TabelaPreco.isTabelaCalculada())
                 e.Cancel = true;
         }
 
