@@ -135,7 +135,7 @@ namespace BLL
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Produto__Ide), SqlDbType.UniqueIdentifier, obj.Ide),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Data, "IN"), SqlDbType.DateTime, dataIN),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Data, "FN"), SqlDbType.DateTime, dataFN),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Data, "FN"), SqlDbType.DateTime, dataFN.endOfDay()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Apagado.toInt()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Status), SqlDbType.Int, Registro.Status.Apagado.toInt())
             };
@@ -144,7 +144,27 @@ namespace BLL
                 where += $" AND {SqlFilter.equal(() => db.tbl.MovimentoDR.Filial__Codigo)}";
                 param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Filial__Codigo), SqlDbType.Int, CDFilial));
             }
-            return db.listMovProdJoinForHistoricoCliente(select, join, where, param, SqlOrderBy.descending(() => db.tbl.MovimentoDR.Data));
+            // Saldo anterior / final of each line: the stock the lines posted before the period
+            // add up to (entries in, exits out), then, in date order, what each posted line moves.
+            var anterior = new Movimento_ProdutoDAL { join = join, param = param.Select(i => (SqlParameter)((ICloneable)i).Clone()).ToList() };
+            anterior.field = $"SUM(CASE WHEN {SqlFilter.equal(() => db.tbl.Tipo, null, "E")} THEN {SqlField.tableAndField(() => db.tbl.Qtde)} WHEN {SqlFilter.equal(() => db.tbl.Tipo, null, "S")} THEN -{SqlField.tableAndField(() => db.tbl.Qtde)} ELSE 0 END)";
+            anterior.where = where.Replace(SqlFilter.between(() => db.tbl.MovimentoDR.Data), SqlFilter.less(() => db.tbl.MovimentoDR.Data, null, "IN")) + $" AND {SqlFilter.equal(() => db.tbl.Efetivado_Estoque)}";
+            anterior.param.AddRange(new[]
+            {
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo, null, "E"), SqlDbType.VarChar, Movimento_Produto.TIPO.ENTRADA.toStringDescription()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo, null, "S"), SqlDbType.VarChar, Movimento_Produto.TIPO.SAIDA.toStringDescription()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Efetivado_Estoque), SqlDbType.Bit, true)
+            });
+            decimal saldo = anterior.execScalarDecimalJoin();
+            var lista = db.listMovProdJoinForHistoricoCliente(select, join, where, param, SqlOrderBy.descending(() => db.tbl.MovimentoDR.Data));
+            foreach (var item in lista.AsEnumerable().Reverse())
+            {
+                item.Saldo_Anterior = saldo;
+                if (item.Movimento_Produto.Efetivado_Estoque)
+                    saldo += item.Movimento_Produto.isEntrada() ? item.Movimento_Produto.Qtde : item.Movimento_Produto.isSaida() ? -item.Movimento_Produto.Qtde : 0;
+                item.Saldo_Final = saldo;
+            }
+            return lista;
         }
 
         /// <summary>

@@ -88,5 +88,32 @@ namespace Tests.BLL.Est
             var linha = Assert.Single(ProdutoPrecoHistoricoBLL.list(queijo.Ide, tabela.Ide));
             Assert.Equal((venda.Ide, 10.40m, 2.5m), (linha.Movimento__Ide, linha.Preco, linha.Qtde));
         }
+
+        /// <summary>
+        /// The history tab (callVisualizarMovimento, the dates as its editors give them): each
+        /// line's stock before and after it, from what was posted before the first day, newest first.
+        /// </summary>
+        [Fact]
+        public void the_history_shows_the_stock_before_and_after_each_posted_line()
+        {
+            var loja = new Tests.BLL.Com.ComercialLoja();
+            loja.Venda.Estoque = true;
+            new OperacaoDAL().save(loja.Venda);
+            var custo = new TabelaPreco { Ide = Guid.NewGuid(), Nome = "CUSTO", Custo = true };
+            new TabelaPrecoDAL().save(custo);
+            Login.get.TabelaPrecoConfig.Tabela_Padrao_Custo = custo.Ide;
+            var cadeira = loja.produto("CADEIRA");
+            var operacao = Tests.BLL.Mv.MovimentoDados.operacao("COMPRA", "E", Operacao.TIPO.COMPRA);
+            operacao.Estoque = true;
+            var compra = Tests.BLL.Mv.MovimentoDados.movimento(operacao, (cadeira, 10m, 50m));
+            (compra.Cli_For, compra.Data) = (loja.Cliente, DateTime.Now.AddDays(-1));
+            MovimentoBLL.efetivarEntrada(MovimentoBLL.saveTransaction(compra, validarEstoque: false), false, false, new global::Entity.Configs.Entrada_Config(), "1");
+            MovimentoBLL.efetivarSaidaTransaction(loja.venda((cadeira, 3m, 90m)), Movimento_Financeiro.TIPO.TROCO, false);
+
+            (decimal, decimal)[] saldos(DateTime inicio) => Movimento_ProdutoBLL.listByProduto(inicio, DateTime.Today, cadeira, loja.Filial.Codigo, new System.Collections.Generic.List<LayoutImpressaoField>())
+                .Select(i => (i.Saldo_Anterior, i.Saldo_Final)).ToArray();
+            Assert.Equal(new[] { (10m, 7m) }, saldos(DateTime.Today));
+            Assert.Equal(new[] { (10m, 7m), (0m, 10m) }, saldos(DateTime.Today.AddDays(-1)));
+        }
     }
 }
