@@ -312,7 +312,7 @@ namespace BLL
                            {SqlField.get(() => db.tbl.QtdeSaldoFinal)}";
 
             db.join = $@"{SqlJoin.
-                            join(SqlJoin.TIPO_JOIN.LEFT_JOIN, db.tbl.MovimentoDR.TABLE_ALIAS, () => db.tbl.Movimento__Ide, () => db.tbl.MovimentoDR.Ide)}
+                            join(SqlJoin.TIPO_JOIN.LEFT_JOIN, db.tbl.MovimentoDR.TABLE_ALIAS, () => db.tbl.Movimento__Ide, () => db.tbl.MovimentoDR.Ide, db.tbl.TABLE_ALIAS)}
                          {SqlJoin.
                             join(SqlJoin.TIPO_JOIN.INNER_JOIN, db.tbl.MovimentoDR.Cli_ForDR.TABLE_ALIAS, () => db.tbl.MovimentoDR.Cli_For__Ide, () => db.tbl.MovimentoDR.Cli_ForDR.Ide)}";
 
@@ -1209,7 +1209,7 @@ namespace BLL
                            {SqlField.get(() => db.tbl.MovimentoDR.Cli_ForDR.Nome)},
                            {SqlField.get(() => db.tbl.MovimentoDR.Cli_For__Ide)}";
 
-            db.join = $@"{SqlJoin.join(SqlJoin.TIPO_JOIN.INNER_JOIN, db.tbl.MovimentoDR.TABLE_ALIAS, () => db.tbl.Movimento__Ide, () => db.tbl.MovimentoDR.Ide)}
+            db.join = $@"{SqlJoin.join(SqlJoin.TIPO_JOIN.INNER_JOIN, db.tbl.MovimentoDR.TABLE_ALIAS, () => db.tbl.Movimento__Ide, () => db.tbl.MovimentoDR.Ide, db.tbl.TABLE_ALIAS)}
                          {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER_JOIN, db.tbl.MovimentoDR.Cli_ForDR.TABLE_ALIAS, () => db.tbl.MovimentoDR.Cli_For__Ide, () => db.tbl.MovimentoDR.Cli_ForDR.Ide)}";
 
             string filter = string.Empty;

@@ -65,11 +65,16 @@ namespace Tests.BLL.Com
             item.QtdeMovimentar = "1";
             MovimentoProdutoEntregaBLL.retornarItemParaEstoqueTransaction(new List<AdministrarEntregaProgramadaViewModel> { item });
             Assert.Equal(-2m, Estoque_AtualBLL.get(Login.get.Filial.Codigo, sofa).Qtde);
+            // A purchase of a sofa (EntradaUIProdutoPendenteEntregaProgramada) shows the unit waiting for it.
+            var compra = Tests.BLL.Mv.MovimentoDados.movimento(Tests.BLL.Mv.MovimentoDados.operacao("COMPRA", "E", Operacao.TIPO.COMPRA), (sofa, 1m, 500m));
+            var pendente = Assert.Single(MovimentoProdutoEntregaBLL.listEntregasPendentesAoDarEntrada(compra));
+            Assert.Equal((venda.Sequencia, 1m), (pendente.Sequencia, pendente.QtdePendenteReservar));
 
             item = Assert.Single(MovimentoProdutoEntregaBLL.listForAdministrarEntrega(filtro));
             item.QtdeMovimentar = "1";
             MovimentoProdutoEntregaBLL.baixarPendencias(new List<AdministrarEntregaProgramadaViewModel> { item });
             Assert.Equal(-3m, Estoque_AtualBLL.get(Login.get.Filial.Codigo, sofa).Qtde);
         }
+
     }
 }
