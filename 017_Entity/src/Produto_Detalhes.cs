@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Util;
 
 namespace Entity
@@ -14,6 +15,8 @@ namespace Entity
         public string Nome__Filial { get; set; }
         public decimal Estoque { get; set; }
         public List<Entity.Models.View.MovimentoProdutoEntregaViewModels.DetalheProdutoEntregaProgramadaViewModel> EntregaProgramada { get; set; }
+        /// <summary>What the branch's posted sales still have to deliver (the deliveries' final balance).</summary>
+        public decimal getQtde_EntregaProgramada => EntregaProgramada.Sum(i => i.QtdeSaldoFinal);
 
         public Produto_Detalhes()
         {

@@ -76,5 +76,27 @@ namespace Tests.BLL.Com
             Assert.Equal(-3m, Estoque_AtualBLL.get(Login.get.Filial.Codigo, sofa).Qtde);
         }
 
+        /// <summary>
+        /// The product details' "Mais detalhes" (ProdutoSearchUIDetalhes, F7): the branch's row
+        /// with what its posted sales still have to deliver.
+        /// </summary>
+        [Fact]
+        public void mais_detalhes_shows_what_is_scheduled_for_delivery()
+        {
+            var loja = new ComercialLoja();
+            var sofa = loja.produto("SOFA");
+            var estoque = Estoque_AtualBLL.get(loja.Filial.Codigo, sofa);
+            estoque.Qtde = 5m;
+            Estoque_AtualBLL.save(estoque);
+            var venda = loja.venda((sofa, 2m, 900m));
+            MovimentoBLL.efetivarSaidaTransaction(venda, Movimento_Financeiro.TIPO.TROCO, false);
+            var entregas = MovimentoProdutoEntregaBLL.toMovimentoProdutoEntrega(venda);
+            MovimentoProdutoEntregaBLL.alterarEntrega(entregas, DateTime.Today.AddDays(3), TipoEntrega.Entrega.toInt());
+            MovimentoProdutoEntregaBLL.confirmarTela(venda, entregas);
+
+            var detalhes = Estoque_AtualBLL.listEstoqueFiliaisMaisDetalhes(sofa, Estoque_AtualBLL.listEstoqueFiliais(sofa), new ProdutoGrade());
+            var filial = Assert.Single(detalhes, i => i.Codigo__Filial == loja.Filial.Codigo);
+            Assert.Equal((5m, 2m), (filial.Estoque, filial.getQtde_EntregaProgramada));
+        }
     }
 }
