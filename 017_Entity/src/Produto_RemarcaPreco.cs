@@ -23,8 +23,9 @@ namespace Entity
         public DateTime Data { get; set; }
         public decimal Preco_Novo { get; set; }
         public decimal Margem_Novo { get; set; }
-        public decimal Dif_Perc { get; set; }
-        public decimal Dif_Valor { get; set; }
+        /// <summary>The change from the price it replaces (Produto_Preco), as ProdutoPreco.DifPerc / DifValor work it out.</summary>
+        public decimal Dif_Perc => CommonVr.calcMargem(Preco_Novo, Produto_Preco.Preco);
+        public decimal Dif_Valor => Preco_Novo - Produto_Preco.Preco;
         public string Funcionario__Nome { get; set; }
         public DateTime DataAlteracao { get; set; }
         public int Status { get; set; }
@@ -41,8 +42,6 @@ namespace Entity
             Data = Tool.getDefaultDateTime();
             Preco_Novo = 0;
             Margem_Novo = 0;
-            Dif_Perc = 0;
-            Dif_Valor = 0;
             Funcionario__Nome = string.Empty;
             DataAlteracao = Tool.getDefaultDateTime();
             Status = Registro.Status.Ativo.toInt();

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using BLL;
 using DAL;
 using Entity;
@@ -17,7 +18,8 @@ namespace Tests.BLL.Est
         [Fact]
         public void prices_scheduled_from_an_entry_are_applied_by_reajustar_todos()
         {
-            Tests.BLL.Core.CoreLogin.entrar(superusuario: true);
+            var usuario = Tests.BLL.Core.CoreLogin.entrar(superusuario: true);
+            new FuncionarioDAL().save(usuario);
             var varejo = new TabelaPreco { Ide = Guid.NewGuid(), Nome = "VAREJO" };
             new TabelaPrecoDAL().save(varejo);
             Produto produto(string nome, decimal preco)
@@ -38,6 +40,9 @@ namespace Tests.BLL.Est
             entrada.Produtos[0].Produto__Precos[0].PrecoNovo = 20m;
             entrada.Produtos[1].Produto__Precos[0].PrecoNovo = 5m;
             Produto_RemarcaPrecoBLL.createReajustePrecosScheduleTransaction(entrada.ProdutosOnlyEntradaSaida, entrada.Ide, entrada.Vendedor.Ide, false);
+            // The schedule's grid: 10.00 to 20.00 differs by 10.00, 50% of the new price.
+            var linha = Produto_RemarcaPrecoBLL.listProduto_RemarcaPrecoWrapper(entrada.Vendedor.Ide, 0, Login.get.User.Linhas).Single(i => i.Produto.Ide == a.Ide);
+            Assert.Equal((10m, 20m, 10m, 50m), (linha.Preco_Antigo, linha.RemarcaPrecoNovo, linha.RemarcaPrecoDifValor, linha.RemarcaPrecoDifPerc));
 
             Produto_RemarcaPrecoBLL.reajusteAllTransaction(entrada.Vendedor.Ide);
             Assert.Equal((20m, 5m), (ProdutoPrecoBLL.get(a.Ide, varejo.Ide).Preco, ProdutoPrecoBLL.get(b.Ide, varejo.Ide).Preco));
