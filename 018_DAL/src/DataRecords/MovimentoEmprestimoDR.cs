@@ -115,10 +115,9 @@ namespace DAL.DataRecords
         #endregion
 
         /// <summary>
-        /// A loan appears only if it has at least one settlement row with its product line and
-        /// movement (INNER joins). Its return and sale movements, their customers and the measuring
-        /// person are LEFT joins: a settlement may lack a sale or a return, and never has a
-        /// measuring person, so those come back as empty fields.
+        /// Every join is a LEFT join: a measurement has no settlement rows, product line or
+        /// movement, a settlement may lack a sale or a return and never has a measuring person,
+        /// so those come back as empty fields.
         /// </summary>
         public string joinToAcertoView()
         {
@@ -126,9 +125,9 @@ namespace DAL.DataRecords
             // three lines comes back three times. Pair this join with groupToAcertoView to get one
             // row per loan.
             return $@"
-                                              {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, MovimentoEmprestimoAcertoDR.TABLE_ALIAS, () => Ide, () => MovimentoEmprestimoAcertoDR.MovimentoEmprestimo__Ide, TABLE_ALIAS)}
-                                              {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, MovimentoProdutoDR.TABLE_ALIAS, () => MovimentoEmprestimoAcertoDR.MovimentoProduto__Ide, () => MovimentoEmprestimoAcertoDR.MovimentoProdutoDR.Ide)}
-                                              {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, MovimentoEmprestimoAcertoDR.MovimentoDR.TABLE_ALIAS, () => MovimentoEmprestimoAcertoDR.MovimentoProdutoDR.Movimento__Ide, () => MovimentoEmprestimoAcertoDR.MovimentoDR.Ide)}
+                                              {SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, MovimentoEmprestimoAcertoDR.TABLE_ALIAS, () => Ide, () => MovimentoEmprestimoAcertoDR.MovimentoEmprestimo__Ide, TABLE_ALIAS)}
+                                              {SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, MovimentoProdutoDR.TABLE_ALIAS, () => MovimentoEmprestimoAcertoDR.MovimentoProduto__Ide, () => MovimentoEmprestimoAcertoDR.MovimentoProdutoDR.Ide)}
+                                              {SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, MovimentoEmprestimoAcertoDR.MovimentoDR.TABLE_ALIAS, () => MovimentoEmprestimoAcertoDR.MovimentoProdutoDR.Movimento__Ide, () => MovimentoEmprestimoAcertoDR.MovimentoDR.Ide)}
                                               {SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, MovimentoDevolucaoDR.TABLE_ALIAS, () => MovimentoDevolvido__Ide, () => MovimentoDevolucaoDR.Ide, customJoinField: "Devolucao")}
                                               {SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, MovimentoDevolucaoDR.Cli_ForDR.TABLE_ALIAS, () => MovimentoDevolucaoDR.Cli_For__Ide, () => MovimentoDevolucaoDR.Cli_ForDR.Ide, customFromField: "Devolucao", customJoinField:"Devolucao")}
                                               {SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, MovimentoVendaDR.TABLE_ALIAS, () => MovimentoVenda__Ide, () => MovimentoVendaDR.Ide, customJoinField:"Venda")}

@@ -67,6 +67,12 @@ namespace Tests.BLL.Mv
             var impressa = new MedicoesEmprestimoNotaReport(new EmprestimoParameterMedicaoNota { Ide = medicao.Ide });
             var item = (EmprestimoMedicaoNotaRelatorio)((System.Collections.IList)impressa.DataSource)[0];
             Assert.Equal(new object[] { item.Produto.Codigo, item.Produto.Nome, item.MedicaoItem.Qtde, item.MedicaoItem.Dias, item.MedicaoItem.ValorUnitario, item.MedicaoItem.ValorTotal }, Tests.BLL.Rel.VendasPostadas.celulas(impressa));
+
+            // AcertoEmprestimoView, the day searched for the customer: the settlement and the
+            // measurement, one row each; Abrir on the measurement (by its Tipo) opens it.
+            var dia = MovimentoEmprestimoBLL.list(new global::Entity.Parameter.SuperBuscaAcertoEmprestimoParameter { PeriodoPesquisa = new DateRangeVr(DateTime.Today, DateTime.Today), Cliente = cliente });
+            Assert.Equal(new[] { acerto.Ide, medicao.Ide }.OrderBy(i => i), dia.Select(i => i.Ide).OrderBy(i => i));
+            Assert.Equal(medicao.Ide, MovimentoEmprestimoBLL.get(dia.Single(i => i.Tipo == MovimentoEmprestimo.TIPO.Medicao.toInt()).Ide).Ide);
         }
     }
 }
