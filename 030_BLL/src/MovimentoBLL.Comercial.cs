@@ -150,7 +150,7 @@ namespace BLL
             });
         }
 
-        /// <summary>A prescription enters the list only with its number and a valid CPF of the technician, once.</summary>
+        /// <summary>A prescription enters the list only with its number and the technician's CPF filled in (not checked as a CPF), once.</summary>
         public static void validAndInsertDefensivosAgricolas(DefensivosAgricolas defensivo, List<DefensivosAgricolas> listValidos)
         {
             if (defensivo == null || defensivo.nReceituario.isEmpty()) throw new ExceptionFP("Informe o número do receituário.");
