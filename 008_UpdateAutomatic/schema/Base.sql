@@ -858,6 +858,7 @@ CREATE TABLE [dbo].[EnderecoPessoa] (
     [Uf] VARCHAR(2) NOT NULL,
     [Cep] VARCHAR(10) NOT NULL,
     [Pais__Ide] UNIQUEIDENTIFIER NOT NULL,
+    [Inativo] BIT NOT NULL,
     [DataAlteracao] DATETIME NOT NULL,
     [Status] INT NOT NULL
 );

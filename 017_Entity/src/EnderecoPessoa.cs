@@ -41,6 +41,7 @@ namespace Entity
         public string PontoReferencia { get; set; }
         public Cidades Cidades { get; set; }
         public Pais Pais { get; set; }
+        public bool Inativo { get; set; }
         public DateTime DataAlteracao { get; set; }
         public int Status { get; set; }
         public bool SaveWeb { get; set; }

@@ -25,6 +25,7 @@ namespace DAL.DataRecords
         public int Uf;
         public int Cep;
         public int Pais__Ide;
+        public int Inativo;
         public int DataAlteracao;
         public int Status;
 
@@ -44,6 +45,7 @@ namespace DAL.DataRecords
             SqlDbParameter.create(SqlFilter.get(() => Uf), SqlDbType.VarChar, obj.Uf),
             SqlDbParameter.create(SqlFilter.get(() => Cep), SqlDbType.VarChar, obj.Cep),
             SqlDbParameter.create(SqlFilter.get(() => Pais__Ide), SqlDbType.UniqueIdentifier, obj.Pais.Ide),
+            SqlDbParameter.create(SqlFilter.get(() => Inativo), SqlDbType.Bit, obj.Inativo),
             SqlDbParameter.create(SqlFilter.get(() => DataAlteracao), SqlDbType.DateTime, obj.DataAlteracao),
             SqlDbParameter.create(SqlFilter.get(() => Status), SqlDbType.Int, obj.Status),
         };
@@ -61,6 +63,7 @@ namespace DAL.DataRecords
                     {SqlField.onlyField(() => Uf)},
                     {SqlField.onlyField(() => Cep)},
                     {SqlField.onlyField(() => Pais__Ide)},
+                    {SqlField.onlyField(() => Inativo)},
                     {SqlField.onlyField(() => DataAlteracao)},
                     {SqlField.onlyField(() => Status)}
                     ";
@@ -78,6 +81,7 @@ namespace DAL.DataRecords
                     {SqlFilter.get(() => Uf)},
                     {SqlFilter.get(() => Cep)},
                     {SqlFilter.get(() => Pais__Ide)},
+                    {SqlFilter.get(() => Inativo)},
                     {SqlFilter.get(() => DataAlteracao)},
                     {SqlFilter.get(() => Status)}
                     ";
@@ -95,6 +99,7 @@ namespace DAL.DataRecords
                     {SqlFilter.equalOnlyField(() => Uf)},
                     {SqlFilter.equalOnlyField(() => Cep)},
                     {SqlFilter.equalOnlyField(() => Pais__Ide)},
+                    {SqlFilter.equalOnlyField(() => Inativo)},
                     {SqlFilter.equalOnlyField(() => DataAlteracao)},
                     {SqlFilter.equalOnlyField(() => Status)}
                     ";
@@ -117,6 +122,7 @@ namespace DAL.DataRecords
             __entity.Uf = dr.toString(Uf);
             __entity.Cep = dr.toString(Cep);
             __entity.Pais.Ide = dr.toGuid(Pais__Ide);
+            __entity.Inativo = dr.toBool(Inativo);
             __entity.DataAlteracao = dr.toDateTime(DataAlteracao);
             __entity.Status = dr.toInt(Status);
             return __entity;
@@ -138,6 +144,7 @@ namespace DAL.DataRecords
             this.Uf = SqlFunction.getIndex(() => this.Uf, dr, alias);
             this.Cep = SqlFunction.getIndex(() => this.Cep, dr, alias);
             this.Pais__Ide = SqlFunction.getIndex(() => this.Pais__Ide, dr, alias);
+            this.Inativo = SqlFunction.getIndex(() => this.Inativo, dr, alias);
             this.DataAlteracao = SqlFunction.getIndex(() => this.DataAlteracao, dr, alias);
             this.Status = SqlFunction.getIndex(() => this.Status, dr, alias);
         }
@@ -157,6 +164,7 @@ namespace DAL.DataRecords
                 {SqlField.get(() => Uf, alias)},
                 {SqlField.get(() => Cep, alias)},
                 {SqlField.get(() => Pais__Ide, alias)},
+                {SqlField.get(() => Inativo, alias)},
                 {SqlField.get(() => DataAlteracao, alias)},
                 {SqlField.get(() => Status, alias)}
                 ";

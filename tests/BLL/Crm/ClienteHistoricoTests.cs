@@ -13,7 +13,8 @@ namespace Tests.BLL.Crm
     /// <summary>
     /// The customer window's history (visualizarMovimento): the page its grid fetches and the
     /// total under it, for the dates its editors hold and the movement type its combo leaves
-    /// selected (the first item, "S"); its products tab, the lines of those days with their product.
+    /// selected (the first item, "S"); its products tab, the lines of those days with their product;
+    /// its addresses, saved and read back.
     /// </summary>
     [Collection("ArqID.txt")]
     public class ClienteHistoricoTests
@@ -52,6 +53,20 @@ namespace Tests.BLL.Crm
             var itens = Movimento_ProdutoBLL.listByCliente(DateTime.Today, DateTime.Today, "S", cliente.Ide).ToList();
             Assert.Equal(3, itens.Count);
             Assert.All(itens, i => Assert.Equal((produto.Codigo, "CAFE"), (i.Produto__Codigo, i.getNome)));
+        }
+
+        /// <summary>
+        /// The addresses tab (EnderecoPessoaUI's address in the grid, marked inactive, then
+        /// Gravar): the address is saved and read back inactive when the customer is opened.
+        /// </summary>
+        [Fact]
+        public void an_address_marked_inactive_is_saved_and_read_back_so()
+        {
+            Tests.BLL.Core.CoreLogin.entrar(superusuario: true);
+            var cliente = new Cli_For { Codigo = MovimentoDados.codigo(), Nome = "CLIENTE ENDERECO", Tipo = Cli_For.TIPO.CLIENTE.toStringDescription() };
+            cliente.Enderecos.Add(new EnderecoPessoa { Ide = Guid.NewGuid(), Descricao = "Entrega", Logradouro = "RUA C", Numero = "7", Inativo = true, DataAlteracao = DateTime.Now });
+            Cli_ForBLL.saveWithValidPermissionTransaction(cliente, Cli_For.VALIDACAO_CADASTRO_CLIENTE.ModuloVendasPos);
+            Assert.True(Assert.Single(Cli_ForBLL.getWithFoto(cliente.Codigo).Enderecos).Inativo);
         }
     }
 }
