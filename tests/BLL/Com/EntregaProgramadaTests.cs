@@ -65,11 +65,38 @@ namespace Tests.BLL.Com
             item.QtdeMovimentar = "1";
             MovimentoProdutoEntregaBLL.retornarItemParaEstoqueTransaction(new List<AdministrarEntregaProgramadaViewModel> { item });
             Assert.Equal(-2m, Estoque_AtualBLL.get(Login.get.Filial.Codigo, sofa).Qtde);
+            // A purchase of a sofa (EntradaUIProdutoPendenteEntregaProgramada) shows the unit waiting for it.
+            var compra = Tests.BLL.Mv.MovimentoDados.movimento(Tests.BLL.Mv.MovimentoDados.operacao("COMPRA", "E", Operacao.TIPO.COMPRA), (sofa, 1m, 500m));
+            var pendente = Assert.Single(MovimentoProdutoEntregaBLL.listEntregasPendentesAoDarEntrada(compra));
+            Assert.Equal((venda.Sequencia, 1m), (pendente.Sequencia, pendente.QtdePendenteReservar));
 
             item = Assert.Single(MovimentoProdutoEntregaBLL.listForAdministrarEntrega(filtro));
             item.QtdeMovimentar = "1";
             MovimentoProdutoEntregaBLL.baixarPendencias(new List<AdministrarEntregaProgramadaViewModel> { item });
             Assert.Equal(-3m, Estoque_AtualBLL.get(Login.get.Filial.Codigo, sofa).Qtde);
+        }
+
+        /// <summary>
+        /// The product details' "Mais detalhes" (ProdutoSearchUIDetalhes, F7): the branch's row
+        /// with what its posted sales still have to deliver.
+        /// </summary>
+        [Fact]
+        public void mais_detalhes_shows_what_is_scheduled_for_delivery()
+        {
+            var loja = new ComercialLoja();
+            var sofa = loja.produto("SOFA");
+            var estoque = Estoque_AtualBLL.get(loja.Filial.Codigo, sofa);
+            estoque.Qtde = 5m;
+            Estoque_AtualBLL.save(estoque);
+            var venda = loja.venda((sofa, 2m, 900m));
+            MovimentoBLL.efetivarSaidaTransaction(venda, Movimento_Financeiro.TIPO.TROCO, false);
+            var entregas = MovimentoProdutoEntregaBLL.toMovimentoProdutoEntrega(venda);
+            MovimentoProdutoEntregaBLL.alterarEntrega(entregas, DateTime.Today.AddDays(3), TipoEntrega.Entrega.toInt());
+            MovimentoProdutoEntregaBLL.confirmarTela(venda, entregas);
+
+            var detalhes = Estoque_AtualBLL.listEstoqueFiliaisMaisDetalhes(sofa, Estoque_AtualBLL.listEstoqueFiliais(sofa), new ProdutoGrade());
+            var filial = Assert.Single(detalhes, i => i.Codigo__Filial == loja.Filial.Codigo);
+            Assert.Equal((5m, 2m), (filial.Estoque, filial.getQtde_EntregaProgramada));
         }
     }
 }
