@@ -340,8 +340,9 @@ namespace BLL
                     if (nfe) db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFeDR.Cancelado, MovimentoDR.aliasNFe), SqlDbType.Bit, true));
                     break;
                 case Movimento_NFe.SITUACAO_BUSCA_VENDA.INUTILIZADA:
-                    db.where += $" AND {SqlFilter.equal(() => db.tbl.NFCeDR.Inutilizada, MovimentoDR.aliasNFCe)}";
+                    db.where += $" AND ({SqlFilter.equal(() => db.tbl.NFCeDR.Inutilizada, MovimentoDR.aliasNFCe)}{ouNFe(SqlFilter.equal(() => db.tbl.NFeDR.Inutilizada, MovimentoDR.aliasNFe))})";
                     db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFCeDR.Inutilizada, MovimentoDR.aliasNFCe), SqlDbType.Bit, true));
+                    if (nfe) db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFeDR.Inutilizada, MovimentoDR.aliasNFe), SqlDbType.Bit, true));
                     break;
                 case Movimento_NFe.SITUACAO_BUSCA_VENDA.AUTORIZADA:
                 case Movimento_NFe.SITUACAO_BUSCA_VENDA.Denegada:
@@ -355,7 +356,14 @@ namespace BLL
                     break;
                 case Movimento_NFe.SITUACAO_BUSCA_VENDA.PENDENTE:
                     db.where += $" AND {SqlField.tableAndField(() => db.tbl.NFCe_Identificador)} = '{Guid.Empty}' AND {SqlField.tableAndField(() => db.tbl.CFeIdentificador)} = '{Guid.Empty}'";
-                    if (nfe) db.where += $" AND {SqlField.tableAndField(() => db.tbl.NFe_Identificador)} = '{Guid.Empty}'";
+                    // An NF-e the grid shows as Pendente (NFe_Situacao): not cancelled, voided, closed, authorised, in contingency nor denied.
+                    if (!nfe) break;
+                    db.where += $" AND ({SqlField.tableAndField(() => db.tbl.NFe_Identificador)} = '{Guid.Empty}' OR NOT ({SqlFilter.equal(() => db.tbl.NFeDR.Cancelado, MovimentoDR.aliasNFe)} OR {SqlFilter.equal(() => db.tbl.NFeDR.Inutilizada, MovimentoDR.aliasNFe)}" +
+                                $" OR {SqlFilter.equal(() => db.tbl.NFeDR.Encerrado, MovimentoDR.aliasNFe)} OR {SqlFilter.equal(() => db.tbl.NFeDR.Tipo_Emissao, MovimentoDR.aliasNFe)}" +
+                                $" OR {SqlFilter.inForInt(() => db.tbl.NFeDR.Codigo_Status, Movimento_NFe.listStatusAutorizada.Concat(statusBusca(Movimento_NFe.SITUACAO_BUSCA_VENDA.Denegada)).ToList(), MovimentoDR.aliasNFe)}))";
+                    foreach (var campo in new System.Linq.Expressions.Expression<Func<int>>[] { () => db.tbl.NFeDR.Cancelado, () => db.tbl.NFeDR.Inutilizada, () => db.tbl.NFeDR.Encerrado })
+                        db.param.Add(SqlDbParameter.create(SqlFilter.get(campo, MovimentoDR.aliasNFe), SqlDbType.Bit, true));
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFeDR.Tipo_Emissao, MovimentoDR.aliasNFe), SqlDbType.Int, Movimento_NFe.TIPO_EMISSAO.ContingenciaOffLine.toInt()));
                     break;
             }
         }

@@ -75,8 +75,9 @@ namespace Tests.BLL.Mv
         /// in cash, V2 cancelled (SituacaoMovimento); OS1 of technician T1, opened by U1, ABERTA,
         /// GARANTIA, high priority, Campo1 "SERIE 1", item complement "TELA", customer in CAMPINAS;
         /// OS2 of T2, FECHADA, normal priority, "SERIE 2"; V3 with an authorised NFC-e, V4 with an
-        /// authorised NF-e. Each filter lists what it names (every one listed all six; the note's
-        /// Autorizada left V4 out, Pendente listed it).
+        /// authorised NF-e; an NF-e and an NFC-e voided, an NF-e unsent (0) and one rejected (539).
+        /// Each filter lists what it names (every one listed all six; the note's Autorizada left V4
+        /// out, Pendente listed it; Inutilizada left the NF-e out, Pendente the unsent and rejected).
         /// </summary>
         [Fact]
         public void each_filter_of_the_super_search_lists_the_sales_it_names()
@@ -106,9 +107,10 @@ namespace Tests.BLL.Mv
             var os2 = saida(d.ClienteA, t2, new Movimento_OS { Ide = Guid.NewGuid(), Codigo_OS = codigoOs + 1, Cadastro_Data = DateTime.Now, Cadastro_Funcionario = d.Vendedor, OS_Situacao = fechada,
                 Prioridade = (int)Movimento_OS.PRIORIDADE.NORMAL, Campo1 = "SERIE 2" });
             var (v3, v4) = (saida(d.ClienteB, null, null), saida(d.ClienteB, null, null));
-            foreach (var (v, modelo) in new[] { (v3, 65), (v4, 55) })
+            var (nfeInut, nfceInut, naoEnviada, rejeitada) = (saida(d.ClienteB, null, null), saida(d.ClienteB, null, null), saida(d.ClienteB, null, null), saida(d.ClienteB, null, null));
+            foreach (var (v, modelo, status) in new[] { (v3, 65, 100), (v4, 55, 100), (nfeInut, 55, 102), (nfceInut, 65, 102), (naoEnviada, 55, 0), (rejeitada, 55, 539) })
             {
-                var nota = new Movimento_NFe { Ide = Guid.NewGuid(), Movimento__Ide = v.Ide, Filial = d.Filial.Codigo, Modelo = modelo, Serie = 1, Numero_Nota = 7, Codigo_Status = 100, Data_Emissao = DateTime.Now };
+                var nota = new Movimento_NFe { Ide = Guid.NewGuid(), Movimento__Ide = v.Ide, Filial = d.Filial.Codigo, Modelo = modelo, Serie = 1, Numero_Nota = 7, Codigo_Status = status, Inutilizada = status == 102, Data_Emissao = DateTime.Now };
                 new global::DAL.Movimento_NFeDAL().save(nota);
                 if (modelo == 65) v.NFCe_Identificador = nota.Ide; else v.NFe_Identificador = nota.Ide;
                 new global::DAL.MovimentoDAL().update(v);
@@ -125,7 +127,8 @@ namespace Tests.BLL.Mv
                 return MovimentoBLL.listAll(p).Select(i => i.Ide).OrderBy(i => i).ToArray();
             }
             Guid[] ides(params Movimento[] m) => m.Select(i => i.Ide).OrderBy(i => i).ToArray();
-            Assert.Equal(ides(d.Venda1, d.Venda2, os1, os2, v3, v4), busca(p => { }));
+            var notas = new[] { v3, v4, nfeInut, nfceInut, naoEnviada, rejeitada };
+            Assert.Equal(ides(new[] { d.Venda1, d.Venda2, os1, os2 }.Concat(notas).ToArray()), busca(p => { }));
             Assert.Equal(ides(os1), busca(p => p.TecnicoOSIde = t1.Ide));
             Assert.Equal(ides(os1), busca(p => p.UsuarioAberturaOSIde = u1.Ide));
             Assert.Equal(ides(os1), busca(p => p.SituacaoOSIde = new System.Collections.Generic.List<Guid> { aberta.Ide }));
@@ -136,11 +139,12 @@ namespace Tests.BLL.Mv
             Assert.Equal(ides(os1), busca(p => p.Complemento = "TELA"));
             Assert.Equal(ides(os1), busca(p => p.Cidades = new Cidades { Cidade = "CAMPINAS" }));
             Assert.Equal(ides(v3, v4), busca(p => p.SituacaoNota = global::Entity.Movimento_NFe.SITUACAO_BUSCA_VENDA.AUTORIZADA));
-            Assert.Equal(ides(d.Venda1, d.Venda2, os1, os2), busca(p => p.SituacaoNota = global::Entity.Movimento_NFe.SITUACAO_BUSCA_VENDA.PENDENTE));
+            Assert.Equal(ides(d.Venda1, d.Venda2, os1, os2, naoEnviada, rejeitada), busca(p => p.SituacaoNota = global::Entity.Movimento_NFe.SITUACAO_BUSCA_VENDA.PENDENTE));
+            Assert.Equal(ides(nfeInut, nfceInut), busca(p => p.SituacaoNota = global::Entity.Movimento_NFe.SITUACAO_BUSCA_VENDA.INUTILIZADA));
             var dinheiro = Movimento_FinanceiroBLL.listAll(d.Venda1.Ide).Single().Forma_Pagamento__Ide;
             Assert.Equal(ides(d.Venda1, d.Venda2), busca(p => p.ListFormaPagamentoIde = new System.Collections.Generic.List<Guid> { dinheiro }));
             // Situação's items: Todos -1, Ativos 0, Cancelados 7 (SITUACAO_MOVIMENTO).
-            Assert.Equal(ides(d.Venda1, os1, os2, v3, v4), busca(p => p.SituacaoMovimento = Movimento.SITUACAO_MOVIMENTO.NONE));
+            Assert.Equal(ides(new[] { d.Venda1, os1, os2 }.Concat(notas).ToArray()), busca(p => p.SituacaoMovimento = Movimento.SITUACAO_MOVIMENTO.NONE));
             Assert.Equal(ides(d.Venda2), busca(p => p.SituacaoMovimento = Movimento.SITUACAO_MOVIMENTO.CANCELADO));
         }
 
