@@ -376,14 +376,7 @@ namespace BLL
             if (tela != null && tela.Codigo.isNotZero())
                 PermissionValidatorBLL.valPermissao(tela, TipoPermissionEnumerator.Permitir);
 
-            // The session the cash goes back into, found before anything changes: its own, else (closed
-            // since) the register's open one, as the posting takes it, else the user's. With none open the
-            // reversal is refused, as the posting is: else it put the stock back and deleted the payables
-            // with the cash refunded nowhere.
-            var caixaMov = movimento.Operacao.Financeiro && movimento.Caixa_MovIde.isNotEmpty() ? Financeiro_Caixa_MovBLL.get(movimento.Caixa_MovIde) : null;
-            if (caixaMov?.isFechado() == true) caixaMov = Financeiro_Caixa_MovBLL.getCaixaMovAbertoByCaixa(movimento.Caixa.Codigo, movimento.Filial.Codigo, FiltrarCaixa.Filial);
-            if (caixaMov?.Ide.isEmpty() == true) caixaMov = Financeiro_Caixa_MovBLL.getCaixaAbertoByUsuario(Login.get.User);
-            if (caixaMov?.Ide.isEmpty() == true) throw new ExceptionFP("Não tem caixa aberto!");
+            var caixaMov = getCaixaMovDesefetivar(movimento);
 
             if (movimento.Operacao.Estoque)
                 foreach (var item in movimento.ProdutosOnlyEntradaSaida.Where(i => i.Efetivado_Estoque && !i.Desefetivado_Estoque))
@@ -405,6 +398,21 @@ namespace BLL
             movimento.setDefectProperties();
             updateDesefetivar(movimento);
             return movimento;
+        }
+
+        /// <summary>
+        /// The session the cash goes back into, found before anything changes: its own, else (closed
+        /// since) the register's open one, as the posting takes it, else the user's. With none open the
+        /// reversal is refused, as the posting is: else it put the stock back and deleted the payables
+        /// with the cash refunded nowhere.
+        /// </summary>
+        internal static Financeiro_Caixa_Mov getCaixaMovDesefetivar(Movimento movimento)
+        {
+            var caixaMov = movimento.Operacao.Financeiro && movimento.Caixa_MovIde.isNotEmpty() ? Financeiro_Caixa_MovBLL.get(movimento.Caixa_MovIde) : null;
+            if (caixaMov?.isFechado() == true) caixaMov = Financeiro_Caixa_MovBLL.getCaixaMovAbertoByCaixa(movimento.Caixa.Codigo, movimento.Filial.Codigo, FiltrarCaixa.Filial);
+            if (caixaMov?.Ide.isEmpty() == true) caixaMov = Financeiro_Caixa_MovBLL.getCaixaAbertoByUsuario(Login.get.User);
+            if (caixaMov?.Ide.isEmpty() == true) throw new ExceptionFP("Não tem caixa aberto!");
+            return caixaMov;
         }
 
         public static Movimento desefetivarSaida(Movimento movimento, Tela tela) => desefetivar(movimento, tela, true);

@@ -17,10 +17,12 @@ namespace BLL
     {
         /// <summary>
         /// Reverses a sale as desefetivarSaidaTransaction does, first cancelling its card (TEF)
-        /// payments with the progress shown on the processing window.
+        /// payments with the progress shown on the processing window, once the session the
+        /// reversal refunds into is found (with none open, refused before any card is cancelled).
         /// </summary>
         public static async Task<Movimento> desefetivarSaidaTransactionAsync(Movimento movimento, Tela tela, TefProgressoParameter progressoParameter, bool pendenteCancelarIfood = false)
         {
+            getCaixaMovDesefetivar(movimento);
             foreach (Movimento_Financeiro mf in movimento.FinanceiroOnlyAtivos.Where(i => i.Movimento_TEF__Ide.isNotEmpty()))
                 await BLL.Tef.CancelamentoVendaTefBLL.cancelarTEFAsync(mf, progressoParameter);
 
