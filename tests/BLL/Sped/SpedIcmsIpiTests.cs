@@ -7,6 +7,7 @@ using Entity;
 using Entity.Enumerators.SintegraSpedEnumerators;
 using Tests.DAL;
 using Util.Collections;
+using Util.Extensions;
 using Xunit;
 
 namespace Tests.BLL.Sped
@@ -85,6 +86,24 @@ namespace Tests.BLL.Sped
             Assert.Equal(1, declarados["C170"]);
             Assert.Equal("|9990|" + bloco9.Count + "|", bloco9[bloco9.Count - 2]);
             Assert.Equal("|9999|" + linhas.Length + "|", linhas.Last());
+        }
+
+        /// <summary>
+        /// Register 0000's IND_ATIV (0 industrial or equivalent, 1 others) for a branch whose
+        /// activity FilialUI set from EFD Contribuições' codes: industrial 0, commerce 1 (it wrote 2).
+        /// </summary>
+        [Fact]
+        public void register_0000_writes_0_for_an_industrial_branch_and_1_for_commerce()
+        {
+            ArqIDLocal.write();
+            int indAtiv(Filial.INDICADOR_ATIVIDADE_SPED atividade)
+            {
+                Login.get.Filial = new Filial { Nome = "LOJA", UF = "SC", Ind_Atividade = atividade.toInt() };
+                var sped = new global::Entity.Sped.EFD_ICMS_IPI.SpedEFD();
+                global::BLL.Sped.EFD_ICMS_IPI.Bloco0BLL.loadBloco0(sped, new DateRangeVr(SpedSintegraDados.Inicio, SpedSintegraDados.Fim), new(), new(), new(), new());
+                return sped.Bloco0.b0000.IND_ATIV_015;
+            }
+            Assert.Equal((0, 1), (indAtiv(Filial.INDICADOR_ATIVIDADE_SPED.INDUSTRIAL), indAtiv(Filial.INDICADOR_ATIVIDADE_SPED.ATIVIDADE_COMERCIO)));
         }
     }
 }

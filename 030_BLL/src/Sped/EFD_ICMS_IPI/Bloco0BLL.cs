@@ -88,7 +88,7 @@ namespace BLL.Sped.EFD_ICMS_IPI
                     IM_012 = filial.Inscricao_Municipal,
                     SUFRAMA_013 = string.Empty,
                     IND_PERFIL_014 = ((Filial.PERFIL_APRESENTACAO_SPED)filial.Ind_Perfil).toStringDescription(),
-                    IND_ATIV_015 = filial.Ind_Atividade
+                    IND_ATIV_015 = filial.Ind_Atividade.Equals(Filial.INDICADOR_ATIVIDADE_SPED.INDUSTRIAL.toInt()) ? 0 : 1
                 };
             }
             catch (Exception ex)
