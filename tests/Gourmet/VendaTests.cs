@@ -38,6 +38,31 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
+        /// "Comportamento ao gerenciar delivery" (Gourmet_ConfigUI's items Barra lateral 2, Full 1,
+        /// Monitor de delivery 3) saved and read back, and what each delivery button opens by its
+        /// own test: Mesa_View's "Delivery" the monitor for MONITOR_DELIVERY, else the counter sale,
+        /// with the delivery panel for FULL (Venda_RapidaUI's constructor); the order screen's
+        /// "Monitor Delivery" the monitor for VIA_MONITOR, else the panel. Full opened the monitor
+        /// from both, and the counter sale's panel never opened.
+        /// </summary>
+        [Fact]
+        public void each_delivery_behaviour_saved_opens_what_it_names_from_both_buttons()
+        {
+            new GourmetLoja();
+            (string, string) abre(int item)
+            {
+                Login.get.Gourmet.ComportamentoGerenciarDelivery = item;
+                global::BLL.Configs.Gourmet_ConfigBLL.save(Login.get.Gourmet);
+                int lido = global::BLL.Configs.Gourmet_ConfigBLL.get().ComportamentoGerenciarDelivery;
+                return (lido.Equals(Gourmet_Config.COMPORTAMENTO_GERENCIAR_DELIVERY.MONITOR_DELIVERY.toInt()) ? "monitor" : lido.Equals(Gourmet_Config.COMPORTAMENTO_GERENCIAR_DELIVERY.FULL.toInt()) ? "venda com painel" : "venda",
+                    lido.Equals(Gourmet_Config.COMPORTAMENTO_GERENCIAR_DELIVERY.VIA_MONITOR.toInt()) ? "monitor" : "painel");
+            }
+            Assert.Equal(("venda com painel", "painel"), abre(1));
+            Assert.Equal(("venda", "painel"), abre(2));
+            Assert.Equal(("monitor", "monitor"), abre(3));
+        }
+
+        /// <summary>
         /// A delivery with the branch's fixed fee of 6.00, its drinks given 1.00 off
         /// (Desconto_PDV on the item) and their quantity changed from 2 to 3
         /// (principal.callAlterarQtdeProduto): the discount follows the quantity (1.50) and the

@@ -536,10 +536,11 @@ namespace Entity.Configs
 
             [Description("Barra lateral")]
             BARRA_LATERAL = 2,
-            // The names the Gourmet's delivery buttons use for Full, the setting that opens the
-            // delivery monitor (Barra lateral opens the side panel); no stored setting held a value of their own.
-            MONITOR_DELIVERY = FULL,
-            VIA_MONITOR = FULL
+
+            [Description("Monitor de delivery")]
+            MONITOR_DELIVERY = 3,
+            // The name the order screen's "Monitor Delivery" button uses for the same setting.
+            VIA_MONITOR = MONITOR_DELIVERY
         }
         public enum FORMATO_TEMPO_PRE_BLOQUEIO_RESERVA
         {
