@@ -107,8 +107,9 @@ namespace Entity
             Cheque = CHEQUE,
             [Description("A")]
             Troco = GERAR_CREDITO,
-            [Description("L")]
-            Credito = CREDITO_CLIENTE,
+            // The first commit's name for the card line of the carnê rápido (Recebiveis_CarneRapidoUI).
+            [Description("T")]
+            Credito = CARTAO,
             [Description("I")]
             Conta_Corrente = CONTA_BANCARIA,
             [Description("I")]

@@ -173,7 +173,7 @@ namespace BLL
         {
             var formas = new List<TIPO>();
             if (dinheiro.isGreaterThanZero()) formas.Add(TIPO.Dinheiro);
-            if (credito.isGreaterThanZero()) formas.Add(TIPO.Credito);
+            if (credito.isGreaterThanZero()) formas.Add(TIPO.CREDITO_CLIENTE);
             if (valorContaBancaria.isGreaterThanZero()) formas.Add(TIPO.Conta_Corrente);
             if (cheques != null && cheques.Any()) formas.Add(TIPO.Cheque);
             if (cartoes != null && cartoes.Any()) formas.Add(TIPO.CARTAO);

@@ -58,7 +58,7 @@ namespace BLL
                 var mf = new Movimento_Financeiro()
                 {
                     Filial = Login.get.Filial.Codigo,
-                    Tipo = Financeiro_Conta.TIPO.Credito.toStringDescription(),
+                    Tipo = Financeiro_Conta.TIPO.CREDITO_CLIENTE.toStringDescription(),
                     Linha = 1,
                     Total_Linhas = 1,
                     Vencimento = DateTime.Now.Date,
@@ -81,7 +81,7 @@ namespace BLL
                 var mf = new Movimento_Financeiro()
                 {
                     Filial = Login.get.Filial.Codigo,
-                    Tipo = Financeiro_Conta.TIPO.Credito.toStringDescription(),
+                    Tipo = Financeiro_Conta.TIPO.CREDITO_CLIENTE.toStringDescription(),
                     Linha = 1,
                     Total_Linhas = 1,
                     Vencimento = DateTime.Now.Date,

@@ -100,6 +100,35 @@ namespace Tests.BLL.Fin
         }
 
         /// <summary>
+        /// The carnê rápido's "Cartão" (F7, efetivaRapidoCartao) on a receivable of 50.00, with the
+        /// card line as the window builds it and its card administrator (30 days, 3 % for one
+        /// instalment): a card receivable of 50.00 of that administrator, due in 30 days (a
+        /// business day), net 48.50; the till's card column 50.00, the customer's credit
+        /// untouched (it was an 'L' of -50.00, booked under Outros, with no card receivable).
+        /// </summary>
+        [Fact]
+        public void an_instalment_received_by_card_at_the_carne_rapido_is_a_card_receivable_with_its_fee()
+        {
+            var sessao = FinDados.abrirCaixa(0m);
+            var cliente = FinDados.pessoa("CLIENTE CARNE CARTAO", Cli_For.TIPO.CLIENTE);
+            var adm = new AdministradoraCartao { Ide = Guid.NewGuid(), Codigo = AdministradoraCartaoBLL.nextCodigo(), Nome = "ADM CARNE", Tipo = "C", Dias = 30 };
+            AdministradoraCartaoBLL.save(adm);
+            AdministradoraCartaoParcelaBLL.save(new AdministradoraCartaoParcela { AdministradoraCartao__Ide = adm.Ide, ParcelaRange = new global::Util.Collections.IntRangeVr { StartInt = 1, EndInt = 1 }, Taxa = 3m });
+            var contas = new List<Financeiro_Conta> { Financeiro_ContaBLL.get(FinDados.receber(cliente, sessao.CaixaObj, 50m, DateTime.Today).Ide, true) };
+            var cartao = new Movimento_Financeiro { Filial = Login.get.Filial.Codigo, Linha = 1, Total_Linhas = 1, Vencimento = DateTime.Now.Date, Valor = 50m,
+                Tipo = Financeiro_Conta.TIPO.Credito.toStringDescription(), AdministradoraCartao = AdministradoraCartaoBLL.get(adm.Codigo), Cartao_Qtde = 1 };
+            var recibo = new Financeiro_Caixa();
+            Financeiro_ContaBLL.efetivaRecebimentoRecebiveisTransaction(ref contas, ref recibo, false, 0, new ContaBancaria(), default, 0, 0, new List<Movimento_Financeiro>(),
+                new List<Movimento_Financeiro> { cartao }, new List<Movimento_Financeiro>(), cliente, new Funcionario(), new PlanoConta1(), sessao.CaixaObj, DateTime.Now, 0, 0, 0, new Movimento_Financeiro(), new Movimento());
+
+            // Recebiveis_View's search of the customer's open card receivables by due date.
+            var receber = Assert.Single(Financeiro_ContaBLL.listRecebiveisByTipo(1, new global::Util.Collections.DateRangeVr(DateTime.Today, DateTime.Today.AddDays(40)), new List<string> { "T" }, cliente.Ide,
+                Login.get.Filial.Codigo, new List<string> { "A" }, listIntSituacaoSpc: new List<int>(), tipoConta: new List<string> { "Fixa", "Variável" }));
+            Assert.Equal(("T", 50m, adm.Ide, FeriadoBLL.proximoDiaUtil(DateTime.Today.AddDays(30))), (receber.Tipo, receber.Valor, receber.AdministradoraCartao.Ide, receber.Vencimento));
+            Assert.Equal((0m, 50m), (Financeiro_ContaBLL.getTotalCreditoServer(cliente), Financeiro_Caixa_MovBLL.getSaldo(sessao.Ide).Cartao));
+        }
+
+        /// <summary>
         /// EntradaUI_Pagamento's confirm of a 10.00 purchase paid with 10.00 of the supplier's
         /// credit of 20.00 ("Usar crédito"): 10.00 is left.
         /// </summary>
