@@ -94,6 +94,8 @@ namespace BLL
                 parcelas.ForEach(i => i.Total_Linhas = parcelas.Count);
                 Movimento_FinanceiroBLL.preencherPlanoContaAndCentroCusto(parcelas, planoConta, 0, new CentroCusto());
             }
+            // The card and Pix administrators' fee ranges, which their receivables' net value takes.
+            AdministradoraCartaoParcelaBLL.setParcelasForMovimentoFinanceiro(cartoes.Concat(new[] { pix }).ToList());
 
             try
             {

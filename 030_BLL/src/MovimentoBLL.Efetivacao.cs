@@ -280,6 +280,8 @@ namespace BLL
             fc.Descricao = $"{(desefetivando ? "Cancelamento do movimento" : "Movimento")} {movimento.Sequencia}";
 
             decimal trocoOrCredito = movimento.getTrocoValor();
+            // The card and Pix administrators' fee ranges, which their receivables' net value takes.
+            if (!desefetivando) AdministradoraCartaoParcelaBLL.setParcelasForMovimentoFinanceiro(movimento.Financeiro);
             // Posting, the lines deleted in memory (the payment window's delAll) go too: the
             // generator saves their deletion.
             foreach (var mf in desefetivando ? movimento.FinanceiroOnlyAtivos : movimento.Financeiro)

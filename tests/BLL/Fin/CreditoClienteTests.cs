@@ -103,8 +103,9 @@ namespace Tests.BLL.Fin
         /// The carnê rápido's "Cartão" (F7, efetivaRapidoCartao) on a receivable of 50.00, with the
         /// card line as the window builds it and its card administrator (30 days, 3 % for one
         /// instalment): a card receivable of 50.00 of that administrator, due in 30 days (a
-        /// business day), net 48.50; the till's card column 50.00, the customer's credit
-        /// untouched (it was an 'L' of -50.00, booked under Outros, with no card receivable).
+        /// business day), net 48.50 (it was 50.00: the administrator came without its fee ranges);
+        /// the till's card column 50.00, the customer's credit untouched (it was an 'L' of -50.00,
+        /// booked under Outros, with no card receivable).
         /// </summary>
         [Fact]
         public void an_instalment_received_by_card_at_the_carne_rapido_is_a_card_receivable_with_its_fee()
@@ -124,7 +125,7 @@ namespace Tests.BLL.Fin
             // Recebiveis_View's search of the customer's open card receivables by due date.
             var receber = Assert.Single(Financeiro_ContaBLL.listRecebiveisByTipo(1, new global::Util.Collections.DateRangeVr(DateTime.Today, DateTime.Today.AddDays(40)), new List<string> { "T" }, cliente.Ide,
                 Login.get.Filial.Codigo, new List<string> { "A" }, listIntSituacaoSpc: new List<int>(), tipoConta: new List<string> { "Fixa", "Variável" }));
-            Assert.Equal(("T", 50m, adm.Ide, FeriadoBLL.proximoDiaUtil(DateTime.Today.AddDays(30))), (receber.Tipo, receber.Valor, receber.AdministradoraCartao.Ide, receber.Vencimento));
+            Assert.Equal(("T", 50m, 48.50m, adm.Ide, FeriadoBLL.proximoDiaUtil(DateTime.Today.AddDays(30))), (receber.Tipo, receber.Valor, receber.ValorLiquido, receber.AdministradoraCartao.Ide, receber.Vencimento));
             Assert.Equal((0m, 50m), (Financeiro_ContaBLL.getTotalCreditoServer(cliente), Financeiro_Caixa_MovBLL.getSaldo(sessao.Ide).Cartao));
         }
 
