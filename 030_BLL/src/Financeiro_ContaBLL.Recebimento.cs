@@ -94,6 +94,8 @@ namespace BLL
                 parcelas.ForEach(i => i.Total_Linhas = parcelas.Count);
                 Movimento_FinanceiroBLL.preencherPlanoContaAndCentroCusto(parcelas, planoConta, 0, new CentroCusto());
             }
+            // The card and Pix administrators' fee ranges, which their receivables' net value takes.
+            AdministradoraCartaoParcelaBLL.setParcelasForMovimentoFinanceiro(cartoes.Concat(new[] { pix }).ToList());
 
             try
             {
@@ -173,7 +175,7 @@ namespace BLL
         {
             var formas = new List<TIPO>();
             if (dinheiro.isGreaterThanZero()) formas.Add(TIPO.Dinheiro);
-            if (credito.isGreaterThanZero()) formas.Add(TIPO.Credito);
+            if (credito.isGreaterThanZero()) formas.Add(TIPO.CREDITO_CLIENTE);
             if (valorContaBancaria.isGreaterThanZero()) formas.Add(TIPO.Conta_Corrente);
             if (cheques != null && cheques.Any()) formas.Add(TIPO.Cheque);
             if (cartoes != null && cartoes.Any()) formas.Add(TIPO.CARTAO);

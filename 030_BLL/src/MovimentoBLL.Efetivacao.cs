@@ -280,6 +280,8 @@ namespace BLL
             fc.Descricao = $"{(desefetivando ? "Cancelamento do movimento" : "Movimento")} {movimento.Sequencia}";
 
             decimal trocoOrCredito = movimento.getTrocoValor();
+            // The card and Pix administrators' fee ranges, which their receivables' net value takes.
+            if (!desefetivando) AdministradoraCartaoParcelaBLL.setParcelasForMovimentoFinanceiro(movimento.Financeiro);
             // Posting, the lines deleted in memory (the payment window's delAll) go too: the
             // generator saves their deletion.
             foreach (var mf in desefetivando ? movimento.FinanceiroOnlyAtivos : movimento.Financeiro)
@@ -376,14 +378,7 @@ namespace BLL
             if (tela != null && tela.Codigo.isNotZero())
                 PermissionValidatorBLL.valPermissao(tela, TipoPermissionEnumerator.Permitir);
 
-            // The session the cash goes back into, found before anything changes: its own, else (closed
-            // since) the register's open one, as the posting takes it, else the user's. With none open the
-            // reversal is refused, as the posting is: else it put the stock back and deleted the payables
-            // with the cash refunded nowhere.
-            var caixaMov = movimento.Operacao.Financeiro && movimento.Caixa_MovIde.isNotEmpty() ? Financeiro_Caixa_MovBLL.get(movimento.Caixa_MovIde) : null;
-            if (caixaMov?.isFechado() == true) caixaMov = Financeiro_Caixa_MovBLL.getCaixaMovAbertoByCaixa(movimento.Caixa.Codigo, movimento.Filial.Codigo, FiltrarCaixa.Filial);
-            if (caixaMov?.Ide.isEmpty() == true) caixaMov = Financeiro_Caixa_MovBLL.getCaixaAbertoByUsuario(Login.get.User);
-            if (caixaMov?.Ide.isEmpty() == true) throw new ExceptionFP("Não tem caixa aberto!");
+            var caixaMov = getCaixaMovDesefetivar(movimento);
 
             if (movimento.Operacao.Estoque)
                 foreach (var item in movimento.ProdutosOnlyEntradaSaida.Where(i => i.Efetivado_Estoque && !i.Desefetivado_Estoque))
@@ -405,6 +400,21 @@ namespace BLL
             movimento.setDefectProperties();
             updateDesefetivar(movimento);
             return movimento;
+        }
+
+        /// <summary>
+        /// The session the cash goes back into, found before anything changes: its own, else (closed
+        /// since) the register's open one, as the posting takes it, else the user's. With none open the
+        /// reversal is refused, as the posting is: else it put the stock back and deleted the payables
+        /// with the cash refunded nowhere.
+        /// </summary>
+        internal static Financeiro_Caixa_Mov getCaixaMovDesefetivar(Movimento movimento)
+        {
+            var caixaMov = movimento.Operacao.Financeiro && movimento.Caixa_MovIde.isNotEmpty() ? Financeiro_Caixa_MovBLL.get(movimento.Caixa_MovIde) : null;
+            if (caixaMov?.isFechado() == true) caixaMov = Financeiro_Caixa_MovBLL.getCaixaMovAbertoByCaixa(movimento.Caixa.Codigo, movimento.Filial.Codigo, FiltrarCaixa.Filial);
+            if (caixaMov?.Ide.isEmpty() == true) caixaMov = Financeiro_Caixa_MovBLL.getCaixaAbertoByUsuario(Login.get.User);
+            if (caixaMov?.Ide.isEmpty() == true) throw new ExceptionFP("Não tem caixa aberto!");
+            return caixaMov;
         }
 
         public static Movimento desefetivarSaida(Movimento movimento, Tela tela) => desefetivar(movimento, tela, true);
