@@ -131,7 +131,7 @@ namespace Tests.BLL.Sped
         [Fact]
         public void register_0000_writes_0_for_an_industrial_branch_and_1_for_commerce()
         {
-            ArqIDLocal.write();
+            Tests.DAL.ArqIDLocal.write();
             int indAtiv(Filial.INDICADOR_ATIVIDADE_SPED atividade)
             {
                 Login.get.Filial = new Filial { Nome = "LOJA", UF = "SC", Ind_Atividade = atividade.toInt() };
