@@ -54,6 +54,14 @@ namespace BLL
             return db.list();
         }
 
+        public static Cli_For_Contato get(Guid ide)
+        {
+            var db = new Cli_For_ContatoDAL();
+            db.where = "(" + SqlFilter.equal(() => db.tbl.Ide) + ")";
+            db.param = new List<SqlParameter>() { SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, ide) };
+            return db.get();
+        }
+
         /// <summary>
         /// The customer's contact of that name, or a new contact of the customer with it.
         /// </summary>

@@ -36,18 +36,42 @@ namespace BLL
         }
 
         /// <summary>
-        /// Loads what hangs on a movement header: items, payments, table, service order,
-        /// referenced documents, delivery and the exchange (troca). An empty header stays empty.
+        /// The records the header names by their key alone: second seller, commissioned customers,
+        /// service city, delivery and billing addresses, receiver, contact, the employees who
+        /// printed its ticket and checked it. An empty header stays empty.
+        /// </summary>
+        private static Movimento fillCabecalho(Movimento movimento)
+        {
+            if (movimento == null || movimento.Ide.isEmpty()) return movimento ?? new Movimento();
+
+            movimento.Vendedor2 = FuncionarioBLL.getVendedorForComissao(movimento.Vendedor2__Ide);
+            if (movimento.ClienteComissionado1__Ide.isNotEmpty()) movimento.ClienteComissionado1 = Cli_ForBLL.get(movimento.ClienteComissionado1__Ide);
+            if (movimento.ClienteComissionado2__Ide.isNotEmpty()) movimento.ClienteComissionado2 = Cli_ForBLL.get(movimento.ClienteComissionado2__Ide);
+            if (movimento.CidadePrestacao__Ide.isNotEmpty()) movimento.CidadePrestacao = CidadesBLL.get(movimento.CidadePrestacao__Ide);
+            if (movimento.EntregaEndereco__Ide.isNotEmpty()) movimento.EnderecoEntrega = EnderecoPessoaBLL.get(movimento.EntregaEndereco__Ide);
+            if (movimento.CobrancaEndereco__Ide.isNotEmpty()) movimento.EnderecoCobranca = EnderecoPessoaBLL.get(movimento.CobrancaEndereco__Ide);
+            if (movimento.PessoaContatoRecebedor__Ide.isNotEmpty()) movimento.Recebedor = Cli_For_ContatoBLL.get(movimento.PessoaContatoRecebedor__Ide);
+            if (movimento.PessoaContato__Ide.isNotEmpty()) movimento.PessoaContato = Cli_For_ContatoBLL.get(movimento.PessoaContato__Ide);
+            if (movimento.TicketImpressoPor__Ide.isNotEmpty()) movimento.TicketImpressoPor = FuncionarioBLL.get(movimento.TicketImpressoPor__Ide);
+            if (movimento.ConferidoPor__Ide.isNotEmpty()) movimento.ConferidoPor = FuncionarioBLL.get(movimento.ConferidoPor__Ide);
+            return movimento;
+        }
+
+        /// <summary>
+        /// Loads what hangs on a movement header: the records it names (fillCabecalho), items,
+        /// payments, table, service order, referenced documents, delivery and the exchange (troca).
+        /// An empty header stays empty.
         /// </summary>
         public static Movimento fill(Movimento movimento)
         {
             if (movimento == null || movimento.Ide.isEmpty()) return movimento ?? new Movimento();
 
+            fillCabecalho(movimento);
             movimento.Produtos = Movimento_ProdutoBLL.listJoinCompleto(movimento.Ide);
             movimento.Financeiro = Movimento_FinanceiroBLL.listByMovimento(movimento.Ide);
             if (movimento.Movimento_Mesa__Ide.isNotEmpty()) movimento.Movimento_Mesa = Movimento_MesaBLL.get(movimento.Movimento_Mesa__Ide);
             if (movimento.Movimento_OS__Ide.isNotEmpty()) movimento.Movimento_OS = Movimento_OSBLL.get(movimento.Movimento_OS__Ide);
-            if (movimento.Delivery__Ide.isNotEmpty()) movimento.Delivery = DeliveryBLL.get(movimento.Delivery__Ide);
+            if (movimento.Delivery__Ide.isNotEmpty() && DeliveryBLL.get(movimento.Delivery__Ide) is Delivery delivery && delivery.Ide.isNotEmpty()) movimento.Delivery = delivery;
             if (movimento.MovimentoConferenciaPedido__Ide.isNotEmpty()) movimento.MovimentoConferenciaPedido = MovimentoConferenciaPedidoBLL.get(movimento.MovimentoConferenciaPedido__Ide);
             movimento.DocumentosReferenciados = MovimentoDocumentoReferenciadoBLL.list(movimento.Ide);
             movimento.Delivery_Status_History = Movimento_Delivery_StatusBLL.listByMovimentoIde(movimento.Ide);
@@ -61,12 +85,13 @@ namespace BLL
             var db = createDalForMovimentoComplete();
             filtro(db);
             var movimento = db.getJoin();
-            return carregarItens ? fill(movimento) : movimento;
+            return carregarItens ? fill(movimento) : fillCabecalho(movimento);
         }
 
         /// <summary>
-        /// The movement by its Ide: complete when compRetorno is 0, only the header (with its
-        /// joined records) for any other value. Deleted movements are returned as well.
+        /// The movement by its Ide: only the header (with its joined records) when compRetorno is
+        /// Movimento.LerRateios.SOMENTE_CABECALHO, complete for any other value. Deleted movements
+        /// are returned as well.
         /// </summary>
         public static Movimento get(Guid ide, int compRetorno = 0)
         {
@@ -75,7 +100,7 @@ namespace BLL
             {
                 db.where = SqlFilter.equal(() => db.tbl.Ide);
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, ide));
-            }, compRetorno == 0);
+            }, compRetorno != (int)Movimento.LerRateios.SOMENTE_CABECALHO);
         }
 
         /// <summary>The branch's movement of this sequence number (not deleted).</summary>
@@ -428,7 +453,7 @@ namespace BLL
         public static bool isEfetivado(Movimento movimento, bool validTotal = false)
         {
             if (movimento.Ide.isEmpty() || !isEfetivadoDb(movimento.Ide)) return false;
-            if (validTotal && movimento.Total_Final != get(movimento.Ide, 1).Total_Final)
+            if (validTotal && movimento.Total_Final != get(movimento.Ide, (int)Movimento.LerRateios.SOMENTE_CABECALHO).Total_Final)
                 throw new ExceptionFP("O movimento foi alterado em outro terminal. Recarregue o movimento.");
             throw new ExceptionFP("Movimento já efetivado");
         }

@@ -284,7 +284,7 @@ namespace BLL
             {
                 // Only the header is reloaded for each movement. Passing in a fully loaded list
                 // does not avoid this query.
-                Movimento mov = MovimentoBLL.get(movimento.Ide, 1); //apenas cabecalho
+                Movimento mov = MovimentoBLL.get(movimento.Ide, (int)Movimento.LerRateios.SOMENTE_CABECALHO); //apenas cabecalho
                 // The given layout replaces the operation's own layout only when the operation
                 // asks for a ticket and the layout has an Ide.
                 if (mov.Operacao.Solicitar_Ticket && layImpressao.Ide.isNotEmpty())

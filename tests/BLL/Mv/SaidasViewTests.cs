@@ -18,6 +18,22 @@ namespace Tests.BLL.Mv
     [Collection("ArqID.txt")]
     public class SaidasViewTests
     {
+        /// <summary>
+        /// A sale found by its Ide (Venda_RapidaUI_Sequencia, as the PDV's "buscar venda", SaidaUI's
+        /// search, the OS and the entry windows open it, with the branch code) comes whole, as found by
+        /// its sequence number.
+        /// </summary>
+        [Fact]
+        public void a_sale_found_by_its_ide_comes_with_its_lines()
+        {
+            var d = new Tests.BLL.Rel.VendasPostadas();
+            var venda = MovimentoDados.movimento(d.Venda, (d.Cafe, 1m, 10m), (d.Cafe, 2m, 10m), (d.Cafe, 3m, 10m));
+            venda.Cli_For = d.ClienteA;
+            MovimentoBLL.saveTransaction(venda, validarEstoque: false);
+
+            Assert.Equal(3, MovimentoBLL.get(venda.Ide, Login.get.Filial.Codigo).Produtos.Count);
+        }
+
         [Fact]
         public void each_date_kind_lists_the_sales_of_the_days_chosen()
         {
