@@ -70,6 +70,17 @@ namespace BLL
             db.where = $"{SqlFilter.inForGuid(() => db.tbl.Movimento__Ide, idesMovimento)} AND {SqlFilter.notEqual(() => db.tbl.Status)}";
             db.param = new List<SqlParameter> { SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Apagado.toInt()) };
             var list = listJoinProduto(db).OrderBy(i => i.Linha).ToList();
+            // The line names its sellers, its price table and its product's registers by their key alone.
+            var vendedores = list.Select(i => i.Vendedor__Ide).Where(i => i.isNotEmpty()).Distinct().Select(FuncionarioBLL.get).ToList();
+            var vendedores2 = FuncionarioBLL.listVendedorForComissao(list.Select(i => i.Vendedor2__Ide).Where(i => i.isNotEmpty()).ToList());
+            var tabelas = TabelaPrecoBLL.listTabelaPrecoByIdes(list.Select(i => i.Tabela_Preco__Ide).Where(i => i.isNotEmpty()).Distinct());
+            foreach (var item in list)
+            {
+                item.Vendedor = vendedores.FirstOrDefault(i => i.Ide.isNotEmpty() && i.Ide.Equals(item.Vendedor__Ide)) ?? item.Vendedor;
+                item.Vendedor2 = vendedores2.FirstOrDefault(i => i.Ide.Equals(item.Vendedor2__Ide)) ?? item.Vendedor2;
+                item.Tabela_Preco = tabelas.FirstOrDefault(i => i.Ide.Equals(item.Tabela_Preco__Ide)) ?? item.Tabela_Preco;
+            }
+            ProdutoBLL.fillList(list.Select(i => i.Produto).ToList());
             // A manufactured line posts from its composition, which the line's row does not hold.
             list.Where(i => i.Produto.Fabricado).ToList().ForEach(i => i.Composicao = getComposicaoVendida(i, list));
             fillRelacionados(list);

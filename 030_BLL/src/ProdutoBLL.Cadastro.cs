@@ -223,12 +223,26 @@ namespace BLL
 
         #region Fills
 
+        /// <summary>
+        /// The registers the product's row names by their key: units (sale, tax, factor), tax
+        /// class, CEST, the classification levels, market classification, brand and print area.
+        /// </summary>
         private static void fillUnidadeEClasseImposto(Produto produto)
         {
             if (produto.Unidade_Venda__Ide.isNotEmpty())
                 produto.Unidade = UnidadeMedidaBLL.get(produto.Unidade_Venda__Ide) ?? produto.Unidade;
             if (produto.ClasseImposto__Ide.isNotEmpty())
                 produto.ClasseImposto = ClasseImpostoBLL.get(produto.ClasseImposto__Ide) ?? produto.ClasseImposto;
+            if (produto.UnidadeTributavel__Ide.isNotEmpty()) produto.UnidadeTributavel = UnidadeMedidaBLL.get(produto.UnidadeTributavel__Ide);
+            if (produto.Fator_Unidade__Ide.isNotEmpty()) produto.Fator_Unidade = UnidadeMedidaBLL.get(produto.Fator_Unidade__Ide);
+            if (produto.CEST.isNotEmpty()) produto.CESTobj = CestBLL.get(produto.CEST);
+            if (produto.Classe.isNotZero()) produto.objClasse = ClasseBLL.get(produto.Classe);
+            if (produto.Subclasse.isNotZero()) produto.objSubclasse = SubclasseBLL.get(produto.Subclasse);
+            if (produto.Grupo.isNotZero()) produto.objGrupo = GrupoBLL.get(produto.Grupo);
+            if (produto.Familia.isNotZero()) produto.objFamilia = FamiliaBLL.get(produto.Familia);
+            if (produto.Classificacao_Mercadologica__Ide.isNotEmpty()) produto.Classificacao_Mercadologica = Classificacao_MercadologicaBLL.get(produto.Classificacao_Mercadologica__Ide);
+            if (produto.Marca.isNotEmpty()) produto.objMarca = MarcaBLL.get(produto.Marca);
+            if (produto.Area_Impressao__Ide.isNotEmpty()) produto.Area_Impressao = Area_ImpressaoBLL.get(produto.Area_Impressao__Ide);
         }
 
         /// <summary>

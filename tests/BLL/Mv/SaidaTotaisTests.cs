@@ -83,6 +83,35 @@ namespace Tests.BLL.Mv
         }
 
         /// <summary>
+        /// A sale on an operation that pays commission, its seller at 10% and its second seller at 5%,
+        /// saved and reopened (MovimentoBLL.get, as SaidaUI opens it): a discount's resetComissao keeps
+        /// the line's 1.70 on 17.00, and a line added as SaidaUI adds it (the sale's second seller)
+        /// takes the second seller's 0.15 on 3.00.
+        /// </summary>
+        [Fact]
+        public void a_reopened_sale_keeps_its_sellers_commissions()
+        {
+            var venda = novaVenda(comCaneta: false);
+            var vendedor = new Funcionario { Ide = Guid.NewGuid(), Codigo = MovimentoDados.codigo(), Nome = "VENDEDOR UM", ComissaoVenda = 10 };
+            var vendedor2 = new Funcionario { Ide = Guid.NewGuid(), Codigo = MovimentoDados.codigo(), Nome = "VENDEDOR DOIS", ComissaoVendaVendedor2 = 5 };
+            foreach (var f in new[] { vendedor, vendedor2 }) new global::DAL.FuncionarioDAL().save(f);
+            venda.Operacao.Comissao = true;
+            new global::DAL.OperacaoDAL().save(venda.Operacao);
+            venda.Vendedor = vendedor;
+            venda.Vendedor2 = FuncionarioBLL.getVendedorForComissao(vendedor2.Ide);
+            venda.ProdutosOnlyEntradaSaida.Single().Vendedor = vendedor;
+            venda.resetComissao();
+            MovimentoBLL.saveTransaction(venda, validarEstoque: false);
+
+            var lida = MovimentoBLL.get(venda.Ide);
+            lida.resetComissao();
+            Assert.Equal(1.70m, lida.Total_Comissao);
+            string novo = global::Entity.Configs.Saida_Config.TIPO_LANCA_ITEM.INCLUIR_NOVO.toStringDescription();
+            var linha = MovimentoBLL.addItemForSaida(lida, caneta, lida.Vendedor, 1, lida.TabelaPreco, novo, valorCampanha: 3.00m, vendedor2: lida.Vendedor2);
+            Assert.Equal(0.15m, linha.ComissaoVendedor2);
+        }
+
+        /// <summary>
         /// The branch an item's stock posts to (SaidaUI_Itens opens ProdutoSelecionarFilialEfetivaEstoqueUI):
         /// with "Carregar estoque", the branch searched by its code is listed as a row of the grid's
         /// element type with the product's stock there.

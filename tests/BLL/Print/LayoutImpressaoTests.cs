@@ -193,6 +193,49 @@ namespace Tests.BLL.Print
         }
 
         /// <summary>
+        /// A sale saved as SaidaUI leaves it (second seller, commissioned customer, billing and delivery
+        /// addresses, contact, checker, ticket printer; the line's seller and price table), reprinted as
+        /// read back (MovimentoBLL.get) and as the delivery monitor's slips read it (header only): the
+        /// ticket prints each record by its name.
+        /// </summary>
+        [Fact]
+        public void a_sale_read_back_prints_the_records_its_header_and_lines_name()
+        {
+            var usuario = Core.CoreLogin.entrar(true);
+            new global::DAL.FuncionarioDAL().save(usuario);
+            var layout = salvar(TIPO.TICKET, TIPO_PAGINACAO.PAGINADO, "", new[] { ("Vendedor 2 - Nome", Field.TypeObjetos.VENDEDOR), ("Cliente comissionado 1 - Nome", Field.TypeObjetos.CLIENTE),
+                ("Endereço cobrança - Logradouro", Field.TypeObjetos.ENDERECO_COBRANCA), ("Endereço entrega - Logradouro", Field.TypeObjetos.ENDERECO_ENTREGA), ("Cliente Contato - Nome", Field.TypeObjetos.ClienteContatoVinculado),
+                ("Movimento - Conferido - Nome", Field.TypeObjetos.MOVIMENTO), ("Ticket impresso - Funcionário nome", Field.TypeObjetos.TicketImpressao) }.Select((c, i) => campo(GRUPO.CABECALHO, i + 1, nome(c.Item1, c.Item2)))
+                .Concat(new[] { campo(GRUPO.ITENS, 1, nome("Vendedor - Nome", Field.TypeObjetos.MOVIMENTO_PRODUTO_VENDEDOR)), campo(GRUPO.ITENS, 2, nome("Movimento Produto - Tabela Preço", Field.TypeObjetos.MOVIMENTO_PRODUTO)) }).ToArray());
+            var nota = venda(Mv.MovimentoDados.produto("CANETA LIDA"), layout);
+            nota.Cli_For.Codigo = Mv.MovimentoDados.codigo();
+            new global::DAL.Cli_ForDAL().save(nota.Cli_For);
+            var vendedor2 = new Funcionario { Ide = Guid.NewGuid(), Codigo = Mv.MovimentoDados.codigo(), Nome = "VENDEDORA DOIS" };
+            new global::DAL.FuncionarioDAL().save(vendedor2);
+            nota.Vendedor2 = FuncionarioBLL.getVendedorForComissao(vendedor2.Ide);
+            new global::DAL.Cli_ForDAL().save(nota.ClienteComissionado1 = new Cli_For { Ide = Guid.NewGuid(), Codigo = Mv.MovimentoDados.codigo(), Nome = "COMISSIONADO UM" });
+            foreach (var (endereco, rua) in new[] { (nota.EnderecoCobranca, "RUA COBRANCA"), (nota.EnderecoEntrega, "RUA B") })
+            {
+                endereco.Ide = Guid.NewGuid(); endereco.Pessoa__Ide = nota.Cli_For.Ide; endereco.Logradouro = rua; endereco.Numero = "45";
+                EnderecoPessoaBLL.save(endereco);
+            }
+            Cli_For_ContatoBLL.save(nota.PessoaContato = new Cli_For_Contato { Ide = Guid.NewGuid(), Cli_For__Ide = nota.Cli_For.Ide, Nome = "MARIA" });
+            nota.ConferidoPor = nota.TicketImpressoPor = Login.get.copyUser;
+            var tabela = new TabelaPreco { Ide = Guid.NewGuid(), Nome = "BALCAO " + Guid.NewGuid().ToString("N").Substring(0, 8) };
+            TabelaPrecoBLL.save(tabela);
+            nota.TabelaPreco = nota.Produtos[0].Tabela_Preco = tabela;
+            nota.Produtos[0].Vendedor = Login.get.copyUser;
+            MovimentoBLL.saveTransaction(nota, validarEstoque: false);
+
+            var cabecalho = new[] { "VENDEDORA DOIS", "COMISSIONADO UM", "RUA COBRANCA", "RUA B", "MARIA", usuario.Nome, usuario.Nome };
+            foreach (var (lida, itens) in new[] { (MovimentoBLL.get(nota.Ide), new[] { usuario.Nome, tabela.Nome }), (MovimentoBLL.get(nota.Ide, (int)Movimento.LerRateios.SOMENTE_CABECALHO), new string[0]) })
+            {
+                lida.Operacao.Layout_Ticket = nota.Operacao.Layout_Ticket;
+                Assert.Equal(cabecalho.Concat(itens), ticket(lida).Select(i => i.Trim()));
+            }
+        }
+
+        /// <summary>
         /// Every field the layout window offers in the given sections, each on a line of its own; the named
         /// custom fields, which each section prints by a routine of its own, are left out.
         /// </summary>
