@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq.Expressions;
 using System.Data.SqlClient;
 using DAL;
 using DALCore.Databases;
@@ -57,18 +58,29 @@ namespace BLL
             }
         }
 
-        /// <summary>The MDF-e movement with the rows of its trip.</summary>
+        /// <summary>
+        /// The MDF-e movement with the rows of its trip, each with its loading and unloading cities
+        /// and its document (the movement with its customer and NF-e).
+        /// </summary>
         public static Movimento getMDFe(Guid ide)
         {
             Movimento movimento = get(ide);
             var db = new MovimentoMDFeDAL();
-            db.where = SqlFilter.equal(() => db.tbl.Movimento__Ide) + " AND " + SqlFilter.notEqual(() => db.tbl.Status);
-            db.param = new List<SqlParameter>
+            var rel = db.tbl.MovimentoRelacionadoDR;
+            string carrega = SqlField.onlyField(() => db.tbl.CidadeCarregamentoDR), descarrega = SqlField.onlyField(() => db.tbl.CidadeDescarregamentoDR);
+            string select = $"{db.tbl.allFields()}, {rel.allFields()}, {rel.Cli_ForDR.allFields()}, {rel.Cli_ForDR.CidadesDR.allFields()}, {rel.NFeDR.allFields()}, {db.tbl.CidadeCarregamentoDR.allFields(carrega)}, {db.tbl.CidadeDescarregamentoDR.allFields(descarrega)}";
+            string join = $@"{SqlJoin.join<int>(SqlJoin.TIPO_JOIN.LEFT, rel.TABLE_ALIAS, () => db.tbl.MovimentoRelacionado__Ide, () => rel.Ide, db.tbl.TABLE_ALIAS)}
+                {SqlJoin.join<int>(SqlJoin.TIPO_JOIN.LEFT, rel.Cli_ForDR.TABLE_ALIAS, () => rel.Cli_For__Ide, () => rel.Cli_ForDR.Ide)}
+                {SqlJoin.join<int>(SqlJoin.TIPO_JOIN.LEFT, rel.Cli_ForDR.CidadesDR.TABLE_ALIAS, new List<Expression<Func<int>>> { () => rel.Cli_ForDR.UF, () => rel.Cli_ForDR.Cidade }, new List<Expression<Func<int>>> { () => rel.Cli_ForDR.CidadesDR.UF, () => rel.Cli_ForDR.CidadesDR.Cidade })}
+                {SqlJoin.join<int>(SqlJoin.TIPO_JOIN.LEFT, rel.NFeDR.TABLE_ALIAS, () => rel.NFe_Identificador, () => rel.NFeDR.Ide)}
+                {SqlJoin.join<int>(SqlJoin.TIPO_JOIN.LEFT, db.tbl.CidadeCarregamentoDR.TABLE_ALIAS, new List<Expression<Func<int>>> { () => db.tbl.UFCarregamento, () => db.tbl.CidadeNomeCarregamento }, new List<Expression<Func<int>>> { () => db.tbl.CidadeCarregamentoDR.UF, () => db.tbl.CidadeCarregamentoDR.Cidade }, "", null, carrega)}
+                {SqlJoin.join<int>(SqlJoin.TIPO_JOIN.LEFT, db.tbl.CidadeDescarregamentoDR.TABLE_ALIAS, new List<Expression<Func<int>>> { () => db.tbl.UFDescarregamento, () => db.tbl.CidadeNomeDescarregamento }, new List<Expression<Func<int>>> { () => db.tbl.CidadeDescarregamentoDR.UF, () => db.tbl.CidadeDescarregamentoDR.Cidade }, "", null, descarrega)}";
+            string where = SqlFilter.equal(() => db.tbl.Movimento__Ide) + " AND " + SqlFilter.notEqual(() => db.tbl.Status);
+            movimento.MovMDFe = db.listJoinMovimentos(select, join, where, new List<SqlParameter>
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento__Ide), SqlDbType.UniqueIdentifier, ide),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.EXCLUIDO.toInt())
-            };
-            movimento.MovMDFe = db.list();
+            });
             return movimento;
         }
 

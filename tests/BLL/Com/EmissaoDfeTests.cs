@@ -39,6 +39,75 @@ namespace Tests.BLL.Com
             Assert.Equal(44, sel.NFe.Chave_Acesso.Length);
             Assert.Contains("NFe" + sel.NFe.Chave_Acesso, xml);
             Assert.Contains($"<nNF>{numero}</nNF>", xml);
+            Assert.DoesNotContain("<entrega>", xml);
+        }
+
+        /// <summary>The NF-e XML of the sale as SaidaUI_EnviarNFe writes it, read back (MovimentoBLL.get).</summary>
+        static string xmlNFe(Guid venda)
+        {
+            var sel = MovimentoBLL.get(venda);
+            sel.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFe;
+            MovimentoBLL.saveNfeTransaction(sel, false);
+            sel.Dados_NFe.Chave_Acesso = sel.genChave_AcessoNF();
+            return NfAutorizacaoBLL.getXML(sel);
+        }
+
+        static Cidades cidade(string nome, int ibge)
+        {
+            var c = new Cidades { Ide = Guid.NewGuid(), Cidade = nome + " " + Guid.NewGuid().ToString("N").Substring(0, 8), UF = "SC", Cod_UF = 42, Cod_Cidade = ibge };
+            new global::DAL.CidadesDAL().save(c);
+            return c;
+        }
+
+        /// <summary>
+        /// A delivery sale as SaidaUIFrete leaves it (delivery address RUA B, 45, receiver MARIA, sold by
+        /// phone), its service city another one, handed to a courier without vehicle, read back: its NF-e
+        /// writes the address and the receiver, the service city and the courier are the sale's.
+        /// </summary>
+        [Fact]
+        public void a_delivery_sale_read_back_writes_its_address_and_receiver_and_keeps_its_courier()
+        {
+            var loja = new ComercialLoja();
+            var sel = MovimentoBLL.get(loja.venda((loja.produto("CANETA ENTREGA"), 1m, 10m)).Ide);
+            sel.EnderecoEntrega = new EnderecoPessoa { Ide = Guid.NewGuid(), Pessoa__Ide = loja.Cliente.Ide, Logradouro = "RUA B", Numero = "45", Bairro = "CENTRO", Cidade = loja.Filial.Cidade, Uf = "SC" };
+            EnderecoPessoaBLL.save(sel.EnderecoEntrega);
+            Cli_For_ContatoBLL.save(sel.Recebedor = new Cli_For_Contato { Ide = Guid.NewGuid(), Cli_For__Ide = loja.Cliente.Ide, Nome = "MARIA" });
+            sel.IndicadorPresenca = (int)global::Entity.Enumerators.DfeEnumerators.IndicadorPresencaEnumerator.NaoPresencialTeleatendimento;
+            sel.CidadePrestacao = cidade("JOINVILLE", 4209102);
+            var motoboy = new Funcionario { Ide = Guid.NewGuid(), Codigo = Mv.MovimentoDados.codigo(), Nome = "MOTOBOY" };
+            new global::DAL.FuncionarioDAL().save(motoboy);
+            new global::DAL.DeliveryDAL().save(sel.Delivery = new Delivery { Ide = Guid.NewGuid(), Entregador = motoboy, Data = DateTime.Now });
+            MovimentoBLL.saveTransaction(sel, validarEstoque: false);
+
+            var lida = MovimentoBLL.get(sel.Ide);
+            Assert.Equal((4209102, "MOTOBOY"), (lida.CidadePrestacao.Cod_Cidade, lida.Delivery.Entregador.Nome));
+            Assert.Contains("<xNome>MARIA</xNome><xLgr>RUA B</xLgr><nro>45</nro>", xmlNFe(sel.Ide));
+        }
+
+        /// <summary>
+        /// A product registered with its own CEST (17.062.00, of another NCM) and tax unit CX x 12, as
+        /// ProdutoUI saves it: picked by its code (ProdutoBLL.get) it carries both, and the NF-e of its
+        /// sale writes them.
+        /// </summary>
+        [Fact]
+        public void a_product_with_its_own_cest_and_tax_unit_is_read_and_invoiced_with_them()
+        {
+            var loja = new ComercialLoja();
+            var cest = new Cest { Codigo = "1706200", NCM = "17069000", Nome = "CHOCOLATE" };
+            CestBLL.save(cest);
+            var caixa = new UnidadeMedida { Ide = Guid.NewGuid(), Codigo = "CX", Nome = "CAIXA" };
+            new global::DAL.UnidadeMedidaDAL().save(caixa);
+            var produto = loja.produto("BOMBOM");
+            produto.CESTobj = cest;
+            produto.UnidadeTributavel = caixa;
+            produto.UnidadeTributavelFator = 12;
+            new global::DAL.ProdutoDAL().save(produto);
+
+            var lido = ProdutoBLL.get(produto.Codigo);
+            Assert.Equal(("1706200", "CX"), (lido.CESTobj.Codigo, lido.UnidadeTributavel.Codigo));
+            string xml = xmlNFe(loja.venda((lido, 12m, 2m)).Ide);
+            Assert.Contains("<CEST>1706200</CEST>", xml);
+            Assert.Contains("<uTrib>CX</uTrib>", xml);
         }
 
         [Fact]
@@ -153,8 +222,9 @@ namespace Tests.BLL.Com
 
         /// <summary>
         /// An NF-e typed on the MDF-e screen's loose notes (addNFeAvulsaInMDFe: key, weight, total
-        /// and unloading city), saved and opened again (getMDFe): its loose-notes grid
-        /// (fillNotasAvulsas, the active rows of kind NFE) lists it with its total.
+        /// and unloading city), loaded in another city, saved and opened again (getMDFe): its
+        /// loose-notes grid (fillNotasAvulsas, the active rows of kind NFE) lists it with its total,
+        /// and its XML writes both cities' IBGE codes.
         /// </summary>
         [Fact]
         public void a_loose_nfe_of_an_mdfe_is_listed_again_among_its_loose_notes()
@@ -163,11 +233,18 @@ namespace Tests.BLL.Com
             var mdfe = new Movimento();
             mdfe.startMDFeMovimento();
             string chave = "42260112345678000195550010000012341000012345";
-            mdfe.addMDFeNotaAvulsa(chave, 120m, 830.50m, loja.Filial.Cidades);
+            mdfe.addMDFeCarregamento(cidade("FLORIANOPOLIS", 4205407));
+            mdfe.addMDFeNotaAvulsa(chave, 120m, 830.50m, cidade("JOINVILLE", 4209102));
             MovimentoBLL.saveMDFeTransaction(mdfe);
 
-            var nota = Assert.Single(MovimentoBLL.getMDFe(mdfe.Ide).MDFeOnlyAtivos.Where(i => i.Tipo.Equals((int)MovimentoMDFe.TIPO.NFE)));
+            var lida = MovimentoBLL.getMDFe(mdfe.Ide);
+            var nota = Assert.Single(lida.MDFeOnlyAtivos.Where(i => i.Tipo.Equals((int)MovimentoMDFe.TIPO.NFE)));
             Assert.Equal((chave, 830.50m), (nota.ChaveNFe, nota.ValorCarga));
+            lida.setTipo_NFe_Emissao = Movimento_NFe.MODELO.MDFE;
+            lida.Dados_NFe.Chave_Acesso = chave;
+            string xml = NfAutorizacaoBLL.getXML(lida);
+            Assert.Contains("<cMunCarrega>4205407</cMunCarrega>", xml);
+            Assert.Contains("<cMunDescarga>4209102</cMunDescarga>", xml);
         }
     }
 }
