@@ -10,7 +10,7 @@ namespace BLL
     {
         /// <summary>
         /// The account with the records it points to read in full: branch, register, customer,
-        /// account plan, cost centre, seller, card administrator, cheque bank, bank portfolio and
+        /// account plan, cost centre, sellers, card administrator, cheque bank, bank portfolio and
         /// the employees who changed, settled and reversed it. The row only carries their keys
         /// (Ide, or the code where the row has no Ide); a key with no record leaves the key-only
         /// object. Links (Link) are not read: the screens that show them load them.
@@ -88,6 +88,7 @@ namespace BLL
                 return funcionarios[ide];
             }
             var vendedoresPorCodigo = new Dictionary<int, Funcionario>();
+            var vendedores2 = FuncionarioBLL.listVendedorForComissao(list.Select(i => i.Vendedor2__Ide).Where(g => g.isNotEmpty()).ToList());
 
             foreach (var obj in list)
             {
@@ -116,6 +117,7 @@ namespace BLL
                     }
                 }
                 if (vendedor != null) obj.Vendedor = vendedor;
+                obj.Vendedor2 = vendedores2.FirstOrDefault(i => i.Ide.Equals(obj.Vendedor2__Ide)) ?? obj.Vendedor2;
 
                 var alteracao = funcionario(obj.Funcionario_Alteracao__Ide);
                 if (alteracao != null) obj.Funcionario_AlteracaoObj = alteracao;

@@ -27,6 +27,24 @@ namespace Tests.BLL.Fin
         /// <summary>The receivables windows' installment kinds, all checked as they open.</summary>
         static readonly List<string> parcelamentos = EnumExtends<TipoContaEnumerator>.getRangeItemComboBoxByCharEnum(skipZero: true).Select(i => i.Value).ToList();
 
+        /// <summary>
+        /// A receivable saved with a second seller (Recebiveis_LancUI) is read back (Financeiro_ContaBLL.get,
+        /// as the window opens it) with the second seller's code and name.
+        /// </summary>
+        [Fact]
+        public void a_receivable_is_read_back_with_its_second_seller()
+        {
+            var sessao = FinDados.abrirCaixa(0);
+            var vendedor2 = new Funcionario { Ide = Guid.NewGuid(), Codigo = FinDados.codigo(), Nome = "VENDEDOR DOIS" };
+            new FuncionarioDAL().save(vendedor2);
+            var conta = FinDados.receber(FinDados.pessoa("CLIENTE V2", Cli_For.TIPO.CLIENTE), sessao.CaixaObj, 50m, DateTime.Today);
+            conta.Vendedor2__Ide = vendedor2.Ide;
+            new Financeiro_ContaDAL().save(conta);
+
+            var lida = Financeiro_ContaBLL.get(conta.Ide);
+            Assert.Equal((vendedor2.Codigo, "VENDEDOR DOIS"), (lida.Vendedor2.Codigo, lida.Vendedor2.Nome));
+        }
+
         [Fact]
         public void the_settled_cash_flow_leaves_out_a_reversed_receipt()
         {
