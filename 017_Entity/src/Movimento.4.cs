@@ -375,14 +375,14 @@ namespace Entity {
                             item.Valor_Total = item.Valor_Unit * item.Qtde;
                         }
                     }
-                    // A split line's discounts, surcharges, freight and insurance, which the header
-                    // counts, go to its inputs in proportion to their totals (the cents left on the
-                    // largest), so the items add up to the header as a plain product's do.
+                    // A split line's discounts, surcharges, freight, insurance and final value, which
+                    // the header counts, go to its inputs in proportion to their totals (the cents
+                    // left on the largest), so the items add up to the header as a plain product's do.
                     var valores = new (Func<Movimento_Produto, decimal> valor, Action<Movimento_Produto, decimal> setValor)[] {
                         (i => i.Desc_Valor, (i, v) => i.Desc_Valor = v), (i => i.Valor_Promocao, (i, v) => i.Valor_Promocao = v),
                         (i => i.FormaPagamentoDesconto, (i, v) => i.FormaPagamentoDesconto = v), (i => i.DescontoValeComprasCresceVendas, (i, v) => i.DescontoValeComprasCresceVendas = v),
                         (i => i.Valor_Outro, (i, v) => i.Valor_Outro = v), (i => i.FormaPagamentoJuros, (i, v) => i.FormaPagamentoJuros = v),
-                        (i => i.Valor_Frete, (i, v) => i.Valor_Frete = v), (i => i.Valor_Seguro, (i, v) => i.Valor_Seguro = v) };
+                        (i => i.Valor_Frete, (i, v) => i.Valor_Frete = v), (i => i.Valor_Seguro, (i, v) => i.Valor_Seguro = v), (i => i.Valor_Final, (i, v) => i.Valor_Final = v) };
                     foreach (var insumos in retorno.Where(i => i.isIndustria()).GroupBy(getRelacionadoPaiPrincipal)) {
                         decimal total = insumos.Sum(i => i.Valor_Total);
                         var maior = insumos.OrderByDescending(i => i.Valor_Total).First();
