@@ -374,15 +374,23 @@ namespace Entity {
                             // quantity, so it can differ from the stored total by rounding.
                             item.Valor_Total = item.Valor_Unit * item.Qtde;
                         }
+                        // The split line's taxes go to its inputs under its CFOP, CSTs and rates.
+                        if (item.isIndustria()) {
+                            item.CFOP = pai.CFOP; item.ICMS_CST = pai.ICMS_CST; item.CSOSN = pai.CSOSN; item.modBC = pai.modBC; item.pRedBC = pai.pRedBC; item.ICMS_Perc = pai.ICMS_Perc;
+                            item.PIS_CST = pai.PIS_CST; item.PIS_Perc = pai.PIS_Perc; item.COFINS_CST = pai.COFINS_CST; item.COFINS_Perc = pai.COFINS_Perc;
+                        }
                     }
-                    // A split line's discounts, surcharges, freight, insurance and final value, which
-                    // the header counts, go to its inputs in proportion to their totals (the cents
-                    // left on the largest), so the items add up to the header as a plain product's do.
+                    // A split line's discounts, surcharges, freight, insurance, final value and
+                    // taxes, which the header counts, go to its inputs in proportion to their totals
+                    // (the cents left on the largest), so the items add up to the header as a plain
+                    // product's do.
                     var valores = new (Func<Movimento_Produto, decimal> valor, Action<Movimento_Produto, decimal> setValor)[] {
                         (i => i.Desc_Valor, (i, v) => i.Desc_Valor = v), (i => i.Valor_Promocao, (i, v) => i.Valor_Promocao = v),
                         (i => i.FormaPagamentoDesconto, (i, v) => i.FormaPagamentoDesconto = v), (i => i.DescontoValeComprasCresceVendas, (i, v) => i.DescontoValeComprasCresceVendas = v),
                         (i => i.Valor_Outro, (i, v) => i.Valor_Outro = v), (i => i.FormaPagamentoJuros, (i, v) => i.FormaPagamentoJuros = v),
-                        (i => i.Valor_Frete, (i, v) => i.Valor_Frete = v), (i => i.Valor_Seguro, (i, v) => i.Valor_Seguro = v), (i => i.Valor_Final, (i, v) => i.Valor_Final = v) };
+                        (i => i.Valor_Frete, (i, v) => i.Valor_Frete = v), (i => i.Valor_Seguro, (i, v) => i.Valor_Seguro = v), (i => i.Valor_Final, (i, v) => i.Valor_Final = v),
+                        (i => i.Base_ICMS, (i, v) => i.Base_ICMS = v), (i => i.Valor_ICMS, (i, v) => i.Valor_ICMS = v), (i => i.Base_PIS, (i, v) => i.Base_PIS = v),
+                        (i => i.Valor_PIS, (i, v) => i.Valor_PIS = v), (i => i.Base_COFINS, (i, v) => i.Base_COFINS = v), (i => i.Valor_COFINS, (i, v) => i.Valor_COFINS = v) };
                     foreach (var insumos in retorno.Where(i => i.isIndustria()).GroupBy(getRelacionadoPaiPrincipal)) {
                         decimal total = insumos.Sum(i => i.Valor_Total);
                         var maior = insumos.OrderByDescending(i => i.Valor_Total).First();
