@@ -111,6 +111,10 @@ namespace BLL
                 item.Tipo = (operacao.isSaida() ? Movimento_Produto.TIPO.SAIDA : Movimento_Produto.TIPO.ENTRADA).toStringDescription();
                 item.resetFieldsEfetivacao();
             }
+            // As on a sale line (addOutgoingItem), a composition split or changeable is held by the
+            // line's input lines, which the copy makes again from the line's composition as sold.
+            foreach (var item in novo.Produtos.Where(i => i.Composicao != null && (i.Composicao.DesagruparItens || i.Composicao.AlterarComposicao)).ToList())
+                Movimento_ProdutoBLL.genMovimentoProdutosByInsumos(novo, item, true);
             if (recalcularImpostos) recalculoDeImposto(novo);
             else novo.calcTotais();
         }
