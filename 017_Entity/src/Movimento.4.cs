@@ -374,16 +374,20 @@ namespace Entity {
                             // quantity, so it can differ from the stored total by rounding.
                             item.Valor_Total = item.Valor_Unit * item.Qtde;
                         }
-                        // The split line's taxes go to its inputs under its CFOP, CSTs and rates.
-                        if (item.isIndustria()) {
+                        // A kit part is stored per unit of the kit: it goes at the kit's quantity.
+                        if (item.isKit())
+                            item.Qtde *= pai.Qtde;
+                        // The split line's taxes go to its inputs or parts under its CFOP, CSTs and rates.
+                        if (item.isIndustria() || item.isKit()) {
                             item.CFOP = pai.CFOP; item.ICMS_CST = pai.ICMS_CST; item.CSOSN = pai.CSOSN; item.modBC = pai.modBC; item.pRedBC = pai.pRedBC; item.ICMS_Perc = pai.ICMS_Perc;
                             item.PIS_CST = pai.PIS_CST; item.PIS_Perc = pai.PIS_Perc; item.COFINS_CST = pai.COFINS_CST; item.COFINS_Perc = pai.COFINS_Perc;
                         }
                     }
                     // A split line's discounts, surcharges, freight, insurance, final value and
-                    // taxes, which the header counts, go to its inputs in proportion to their totals
-                    // (the cents left on the largest), so the items add up to the header as a plain
-                    // product's do.
+                    // taxes, which the header counts, go to its inputs or kit parts in proportion
+                    // to their totals (the cents left on the largest), so the items add up to the
+                    // header as a plain product's do; a kit's parts, at their own prices, take the
+                    // kit line's total last.
                     var valores = new (Func<Movimento_Produto, decimal> valor, Action<Movimento_Produto, decimal> setValor)[] {
                         (i => i.Desc_Valor, (i, v) => i.Desc_Valor = v), (i => i.Valor_Promocao, (i, v) => i.Valor_Promocao = v),
                         (i => i.FormaPagamentoDesconto, (i, v) => i.FormaPagamentoDesconto = v), (i => i.DescontoValeComprasCresceVendas, (i, v) => i.DescontoValeComprasCresceVendas = v),
@@ -391,10 +395,11 @@ namespace Entity {
                         (i => i.Valor_Frete, (i, v) => i.Valor_Frete = v), (i => i.Valor_Seguro, (i, v) => i.Valor_Seguro = v), (i => i.Valor_Final, (i, v) => i.Valor_Final = v),
                         (i => i.Base_ICMS, (i, v) => i.Base_ICMS = v), (i => i.Valor_ICMS, (i, v) => i.Valor_ICMS = v), (i => i.Base_PIS, (i, v) => i.Base_PIS = v),
                         (i => i.Valor_PIS, (i, v) => i.Valor_PIS = v), (i => i.Base_COFINS, (i, v) => i.Base_COFINS = v), (i => i.Valor_COFINS, (i, v) => i.Valor_COFINS = v) };
-                    foreach (var insumos in retorno.Where(i => i.isIndustria()).GroupBy(getRelacionadoPaiPrincipal)) {
+                    var valoresKit = valores.Append((i => i.Valor_Total, (i, v) => { i.Valor_Total = v; i.Valor_Unit = v / i.Qtde; })).ToArray();
+                    foreach (var insumos in retorno.Where(i => i.isIndustria() || i.isKit()).GroupBy(getRelacionadoPaiPrincipal)) {
                         decimal total = insumos.Sum(i => i.Valor_Total);
                         var maior = insumos.OrderByDescending(i => i.Valor_Total).First();
-                        foreach (var (valor, setValor) in valores) {
+                        foreach (var (valor, setValor) in insumos.Key.Produto.DesagruparKitVenda ? valoresKit : valores) {
                             foreach (var item in insumos)
                                 setValor(item, total.isZero() ? 0 : decimal.Round(valor(insumos.Key) * item.Valor_Total / total, 2, MidpointRounding.AwayFromZero));
                             setValor(maior, valor(maior) + valor(insumos.Key) - insumos.Sum(valor));

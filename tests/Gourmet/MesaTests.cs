@@ -223,6 +223,29 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
+        /// Issue 115: KIT x 2 (10.00) split on the invoice ("Desagrupar kit na venda"), two PAO
+        /// parts (2.00, one per kit each) launched from its tiles, beside a drink, given 2.00 off
+        /// (Desconto_PDV on the item): the invoice takes PAO 4 carrying the kit's 20.00 and its
+        /// 2.00 off, as the sale (notaConfere).
+        /// </summary>
+        [Fact]
+        public void a_split_kit_is_invoiced_as_its_parts_at_its_quantity_and_total()
+        {
+            var loja = new GourmetLoja();
+            var pao = loja.produto("PAO", 2.00m);
+            var kit = loja.kit("KIT", pao);
+            kit.DesagruparKitVenda = true;
+            new global::DAL.ProdutoDAL().save(kit);
+            var mov = loja.mesaDeKits(kit, 2, pao, pao);
+            Movimento_MesaBLL.lancaDemaisItens(mov, loja.Bebida, Login.get.Garcom, Login.get.Gourmet.TabelaPadraoObj, 1, 0, 0, vendedor2: Login.get.Vendedor2);
+            var linha = mov.ProdutosOnlyEntradaSaida.First(i => i.Produto__Ide.Equals(kit.Ide));
+            Movimento_ProdutoBLL.aplicarDesconto(mov, linha, 2.00m, true, false);
+            MovimentoBLL.saveLightTransaction(mov, linha);
+
+            Tests.PDV.VendaRapidaTests.notaConfere(mov, pao, kit);
+        }
+
+        /// <summary>
         /// Each loading mode the Gourmet settings offer (Gourmet_ConfigUI: fillByEnum), chosen: a table
         /// opened with BOLO × 2 (2 FARINHA each), read as Venda_RapidaUI.carregaTela reads it (in the
         /// manual mode, then its load button, shown in that mode only) and received: FARINHA 10 -> 6.
