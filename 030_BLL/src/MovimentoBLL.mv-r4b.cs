@@ -99,7 +99,11 @@ namespace BLL
             novo.Financeiro = new List<Movimento_Financeiro>();
             semDocumentosFiscais(novo);
             novo.DocumentosReferenciados = new List<MovimentoDocumentoReferenciado>();
-            novo.Produtos = novo.ProdutosOnlyEntradaSaida;
+            // A live add-on, combination or kit part goes with its main line, as the posting and the
+            // NF-e's kit split take the parts.
+            var vendidos = novo.ProdutosOnlyEntradaSaida;
+            novo.Produtos = novo.Produtos.Where(i => vendidos.Contains(i) || (i.Tipo.Equals(Movimento_Produto.TIPO.ADICIONAL.toStringDescription()) || i.isCombinadoOuKit())
+                && vendidos.Any(v => v.Ide.Equals(i.Relacionado__Ide))).ToList();
             var novosIdes = novo.Produtos.ToDictionary(i => i.Ide, i => Guid.NewGuid());
             foreach (var item in novo.Produtos)
             {
@@ -108,12 +112,12 @@ namespace BLL
                 if (item.Relacionado__Ide.isNotEmpty() && novosIdes.ContainsKey(item.Relacionado__Ide)) item.Relacionado__Ide = novosIdes[item.Relacionado__Ide];
                 item.Movimento__Ide = novo.Ide;
                 item.Filial = novo.Filial;
-                item.Tipo = (operacao.isSaida() ? Movimento_Produto.TIPO.SAIDA : Movimento_Produto.TIPO.ENTRADA).toStringDescription();
+                if (item.isEntradaOuSaida()) item.Tipo = (operacao.isSaida() ? Movimento_Produto.TIPO.SAIDA : Movimento_Produto.TIPO.ENTRADA).toStringDescription();
                 item.resetFieldsEfetivacao();
             }
             // As on a sale line (addOutgoingItem), a composition split or changeable is held by the
             // line's input lines, which the copy makes again from the line's composition as sold.
-            foreach (var item in novo.Produtos.Where(i => i.Composicao != null && (i.Composicao.DesagruparItens || i.Composicao.AlterarComposicao)).ToList())
+            foreach (var item in vendidos.Where(i => i.Composicao != null && (i.Composicao.DesagruparItens || i.Composicao.AlterarComposicao)))
                 Movimento_ProdutoBLL.genMovimentoProdutosByInsumos(novo, item, true);
             if (recalcularImpostos) recalculoDeImposto(novo);
             else novo.calcTotais();

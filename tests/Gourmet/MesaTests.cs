@@ -226,10 +226,12 @@ namespace Tests.Gourmet
         /// Issue 115: KIT x 2 (10.00) split on the invoice ("Desagrupar kit na venda"), two PAO
         /// parts (2.00, one per kit each) launched from its tiles, beside a drink, given 2.00 off
         /// (Desconto_PDV on the item): the invoice takes PAO 4 carrying the kit's 20.00 and its
-        /// 2.00 off, as the sale (notaConfere).
+        /// 2.00 off, as the sale (notaConfere); so its copy (Clonar movimento from the sales list).
         /// </summary>
-        [Fact]
-        public void a_split_kit_is_invoiced_as_its_parts_at_its_quantity_and_total()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void a_split_kit_is_invoiced_as_its_parts_at_its_quantity_and_total(bool clonar)
         {
             var loja = new GourmetLoja();
             var pao = loja.produto("PAO", 2.00m);
@@ -241,6 +243,14 @@ namespace Tests.Gourmet
             var linha = mov.ProdutosOnlyEntradaSaida.First(i => i.Produto__Ide.Equals(kit.Ide));
             Movimento_ProdutoBLL.aplicarDesconto(mov, linha, 2.00m, true, false);
             MovimentoBLL.saveLightTransaction(mov, linha);
+            if (clonar)
+            {
+                new global::DAL.FuncionarioDAL().save(Login.get.Garcom);
+                var original = MovimentoBLL.get(mov.Ide, 0);
+                mov = global::Util.CustomClasses.DeepCopyByExpressionTrees.deepCloneByExpressionTree(original, null);
+                MovimentoBLL.cloneMovimentoAndChangeOperacao(mov, original, loja.Operacao, Login.get.copyFilial, false, false);
+                MovimentoBLL.saveTransaction(mov);
+            }
 
             Tests.PDV.VendaRapidaTests.notaConfere(mov, pao, kit);
         }
