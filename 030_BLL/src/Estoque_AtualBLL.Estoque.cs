@@ -154,8 +154,9 @@ namespace BLL
         }
 
         /// <summary>
-        /// Reverses a posted stock count: each product's stock goes back to what the count found
-        /// (when the count replaced it) or loses what was counted (when it added), the lines
+        /// Reverses a posted stock count: each product's stock loses the count's difference (what
+        /// was counted less the stock it found, when the count replaced it; what was counted, when
+        /// it added), keeping what was posted since; the lines
         /// saved on the count and the count are marked reversed (one transaction).
         /// </summary>
         public static void desefetivarContagemEstoqueTransaction(Movimento movimento)
@@ -171,7 +172,7 @@ namespace BLL
                     var estoque = get(movimento.Filial__Codigo, grupo.First().Produto);
                     if (estoque.Ide.isNotEmpty())
                     {
-                        estoque.Qtde = atualizar ? grupo.First().Qtde_Estoque_Atual : estoque.Qtde - grupo.Sum(i => i.Qtde);
+                        estoque.Qtde -= atualizar ? grupo.Sum(i => i.Contagem_Digitado) - grupo.First().Qtde_Estoque_Atual : grupo.Sum(i => i.Qtde);
                         save(estoque);
                     }
                     foreach (var linha in grupo)

@@ -353,7 +353,13 @@ namespace BLL
             var qtdAjuste = movimentoProdutoBaixar.Qtde * (movimentoProdutoPai?.Qtde ?? 1) * fator;
 
             //Regras para ajuste estoque com a quantidade de estoque pendente.
-            if (filtraEstoque.Qtde > qtdAjuste || movimentoProdutoBaixar.MovimentoProdutoEntrega == null)
+            // A reversal gives back what the posting took and clears what it left pending.
+            if (qtdAjuste.isLessThanZero() && movimentoProdutoBaixar.MovimentoProdutoEntrega != null)
+            {
+                qtdPendenteAjuste = -movimentoProdutoBaixar.MovimentoProdutoEntrega.QtdePendenteReservar;
+                filtraEstoque.Qtde -= qtdAjuste - qtdPendenteAjuste;
+            }
+            else if (filtraEstoque.Qtde > qtdAjuste || movimentoProdutoBaixar.MovimentoProdutoEntrega == null)
                 filtraEstoque.Qtde -= qtdAjuste; else if (filtraEstoque.Qtde.isGreaterThanZero())
             {
                 // Example: delivery quantity 10 with 4 in stock gives 6 pending and leaves stock
@@ -381,7 +387,11 @@ namespace BLL
             Movimento_ProdutoBLL.efetivarMovimento_Produto(movimentoProdutoBaixar, saida, efetivar, estorno, updateItemDB);
             // The pending increment runs after the stock row is saved and the line is marked as
             // posted.
-            if (qtdPendenteAjuste.isNotZero()) MovimentoProdutoEntregaBLL.updatePendenteIncrementar(movimentoProdutoBaixar.MovimentoProdutoEntrega.Ide, qtdPendenteAjuste);
+            if (qtdPendenteAjuste.isNotZero())
+            {
+                MovimentoProdutoEntregaBLL.updatePendenteIncrementar(movimentoProdutoBaixar.MovimentoProdutoEntrega.Ide, qtdPendenteAjuste);
+                movimentoProdutoBaixar.MovimentoProdutoEntrega.QtdePendenteReservar += qtdPendenteAjuste;
+            }
         }
 
         public static void ajustaEstoqueAtualFromProdutoForWeb(Movimento_Produto movimentoProduto)

@@ -36,7 +36,7 @@ namespace BLL
         }
 
         /// <summary>
-        /// Loads what hangs on a movement header: items, payments, table, service order,
+        /// Loads what hangs on a movement header: items (with their scheduled deliveries), payments, table, service order,
         /// referenced documents, delivery and the exchange (troca). An empty header stays empty.
         /// </summary>
         public static Movimento fill(Movimento movimento)
@@ -44,6 +44,8 @@ namespace BLL
             if (movimento == null || movimento.Ide.isEmpty()) return movimento ?? new Movimento();
 
             movimento.Produtos = Movimento_ProdutoBLL.listJoinCompleto(movimento.Ide);
+            foreach (var entrega in MovimentoProdutoEntregaBLL.list(movimento.Ide))
+                movimento.Produtos.Where(i => i.Ide.Equals(entrega.MovimentoProduto__Ide)).ToList().ForEach(i => i.MovimentoProdutoEntrega = entrega);
             movimento.Financeiro = Movimento_FinanceiroBLL.listByMovimento(movimento.Ide);
             if (movimento.Movimento_Mesa__Ide.isNotEmpty()) movimento.Movimento_Mesa = Movimento_MesaBLL.get(movimento.Movimento_Mesa__Ide);
             if (movimento.Movimento_OS__Ide.isNotEmpty()) movimento.Movimento_OS = Movimento_OSBLL.get(movimento.Movimento_OS__Ide);

@@ -71,5 +71,31 @@ namespace Tests.BLL.Com
             MovimentoProdutoEntregaBLL.baixarPendencias(new List<AdministrarEntregaProgramadaViewModel> { item });
             Assert.Equal(-3m, Estoque_AtualBLL.get(Login.get.Filial.Codigo, sofa).Qtde);
         }
+
+        /// <summary>
+        /// Stock 4, 10 SOFA sold for delivery (informed before posting, the sale reopened from the
+        /// list): posted 0 with 6 pending; reversed: 4 with none pending.
+        /// </summary>
+        [Fact]
+        public void a_delivery_short_of_stock_leaves_the_rest_pending_and_its_reversal_gives_back_what_it_took()
+        {
+            var loja = new ComercialLoja();
+            loja.Venda.Estoque = true;
+            new OperacaoDAL().save(loja.Venda);
+            var sofa = loja.produto("SOFA");
+            var estoque = Estoque_AtualBLL.get(Login.get.Filial.Codigo, sofa);
+            estoque.Qtde = 4m;
+            Estoque_AtualBLL.save(estoque);
+            var venda = loja.venda((sofa, 10m, 900m));
+            var entregas = MovimentoProdutoEntregaBLL.toMovimentoProdutoEntrega(venda);
+            MovimentoProdutoEntregaBLL.alterarEntrega(entregas, DateTime.Today.AddDays(3), TipoEntrega.Entrega.toInt());
+            MovimentoProdutoEntregaBLL.confirmarTela(venda, entregas);
+            (decimal, decimal) depois() => (Estoque_AtualBLL.get(Login.get.Filial.Codigo, sofa).Qtde, Assert.Single(MovimentoProdutoEntregaBLL.list(venda.Ide)).QtdePendenteReservar);
+
+            MovimentoBLL.efetivarSaidaTransaction(MovimentoBLL.get(venda.Ide), Movimento_Financeiro.TIPO.TROCO, false);
+            Assert.Equal((0m, 6m), depois());
+            MovimentoBLL.desefetivarSaidaTransaction(MovimentoBLL.get(venda.Ide), Tela.Desefetivar_Saida, true);
+            Assert.Equal((4m, 0m), depois());
+        }
     }
 }

@@ -255,8 +255,9 @@ namespace Tests.BLL.Est
         }
 
         /// <summary>
-        /// Stock 1/1/1, a count of 6/7/8 posted, then reopened from the search (without its lines;
-        /// the grid pages them) and reversed: every product back to 1.
+        /// Stock 1/1/1, a count of 6/7/8 posted, 2 of A taken out since, then reopened from the
+        /// search (without its lines; the grid pages them) and reversed: the count's difference
+        /// taken back, A -1 (what was taken since kept), B and D back to 1.
         /// </summary>
         [Fact]
         public void a_reversed_count_restores_all_its_products()
@@ -267,9 +268,12 @@ namespace Tests.BLL.Est
             foreach (var (p, qtde) in new[] { (a, 6m), (b, 7m), (d, 8m) })
                 MovimentoBLL.addInventoryItem(contagem, p, qtde, Movimento.TIPO_ATUALIZACAO_ITEM.ATUALIZAR, new TabelaPreco());
             MovimentoBLL.efetivarContagemTransaction(contagem);
+            var estoqueA = Estoque_AtualBLL.get(Login.get.Filial.Codigo, a);
+            estoqueA.Qtde -= 2m;
+            Estoque_AtualBLL.save(estoqueA);
             Estoque_AtualBLL.desefetivarContagemEstoqueTransaction(MovimentoBLL.getMovimentoByContagemEstoque(contagem.Ide));
 
-            Assert.Equal((1m, 1m, 1m), (estoque(a), estoque(b), estoque(d)));
+            Assert.Equal((-1m, 1m, 1m), (estoque(a), estoque(b), estoque(d)));
         }
 
         /// <summary>
