@@ -300,11 +300,14 @@ namespace BLL
         }
 
         /// <summary>
-        /// Saves an entry (purchase, production by-products) and posts its stock, updating the
-        /// products' costs (those of other operations only when atualizaCustosOutrasOperacoes).
+        /// Saves an entry (production by-products) and posts its stock, updating the products'
+        /// costs (those of other operations only when atualizaCustosOutrasOperacoes). An exit (a
+        /// loan settlement's sale) is posted with its lines taken out already (the goods left with
+        /// the loan): it moves no stock, and its reversal gives them back.
         /// </summary>
         public static Movimento saveEntrada(Movimento movimento, bool atualizaCustosOutrasOperacoes)
         {
+            if (movimento.isSaida()) movimento.ProdutosOnlyEntradaSaida.ForEach(i => Movimento_ProdutoBLL.setaDadosDeEfetivacao(i, true, false));
             save(movimento, verificarEstoque: false);
             if (movimento.isNotEfetivado())
                 efetivarEntrada(movimento, atualizaCustosOutrasOperacoes: atualizaCustosOutrasOperacoes);

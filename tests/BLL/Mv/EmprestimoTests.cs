@@ -13,10 +13,11 @@ namespace Tests.BLL.Mv
 {
     /// <summary>
     /// Loans settled as the loan windows do it, exit loans (SaidaUI) and entry loans (EntradaUI):
-    /// two loans under the loan operation, items added after it is chosen, a settlement date; the
-    /// settlement's operations from its settings (AcertoEmprestimo_ConfigUI); AcertoEmprestimoUI:
-    /// search the partner's loans, add them, mark sold and returned, generate the sale (purchase)
-    /// and the return, post; the saved settlement read back and listed (AcertoEmprestimoView).
+    /// two loans under the loan operation (moving stock), items added after it is chosen, a
+    /// settlement date, posted; the settlement's operations from its settings
+    /// (AcertoEmprestimo_ConfigUI); AcertoEmprestimoUI: search the partner's loans, add them, mark
+    /// sold and returned, generate the sale (purchase) and the return, post; the saved settlement
+    /// read back and listed (AcertoEmprestimoView); the return posted and the sale reversed.
     /// </summary>
     [Collection("ArqID.txt")]
     public class EmprestimoTests
@@ -30,6 +31,7 @@ namespace Tests.BLL.Mv
             Login.get.Machine_Name = Environment.MachineName;
             Login.get.Machine_Mac = "00:11:22:33:44:55";
             Login.get.AppVersion = "1.0.0";
+            if (FilialBLL.get(Login.get.Filial.Codigo).Codigo == 0) new global::DAL.FilialDAL().save(Login.get.Filial);
             var cliente = new Cli_For { Ide = Guid.NewGuid(), Codigo = MovimentoDados.codigo(), Nome = "PARCEIRO EMPRESTIMO" };
             new global::DAL.Cli_ForDAL().save(cliente);
             string es = entrada ? "E" : "S", devolucaoES = entrada ? "S" : "E";
@@ -40,6 +42,11 @@ namespace Tests.BLL.Mv
             var devolucao = MovimentoDados.operacao("DEVOLUCAO EMPRESTIMO", devolucaoES, tipoDevolucao);
             var furadeira = MovimentoDados.produto("FURADEIRA");
             var serra = MovimentoDados.produto("SERRA");
+            foreach (var o in new[] { emprestimo, venda, devolucao }) { o.Estoque = true; new global::DAL.OperacaoDAL().save(o); }
+            var estoque = Estoque_AtualBLL.get(Login.get.Filial.Codigo, furadeira);
+            estoque.Qtde = 10m;
+            Estoque_AtualBLL.save(estoque);
+            decimal furadeiras() => Estoque_AtualBLL.get(Login.get.Filial.Codigo, furadeira).Qtde;
             string novo = global::Entity.Configs.Saida_Config.TIPO_LANCA_ITEM.INCLUIR_NOVO.toStringDescription();
             var loans = new[] { (furadeira, 3m, 100m), (serra, 2m, 60m) }.Select(i =>
             {
@@ -51,7 +58,8 @@ namespace Tests.BLL.Mv
                     MovimentoBLL.addItemForSaida(loan, i.Item1, loan.Vendedor, i.Item2, loan.TabelaPreco, novo, valorCampanha: i.Item3, modeloEnum: Movimento_Produto.TIPO.PRODUTO);
                 loan.DataAcerto = DateTime.Today.AddDays(7);
                 loan.ProdutosOnlyEntradaSaida.ForEach(p => p.DataAcerto = loan.DataAcerto);
-                return MovimentoBLL.saveTransaction(loan, validarEstoque: false);
+                MovimentoBLL.saveTransaction(loan, validarEstoque: false);
+                return entrada ? MovimentoBLL.efetivarEntrada(loan) : MovimentoBLL.efetivarSaidaTransaction(loan, Movimento_Financeiro.TIPO.SAIDA, false);
             }).ToList();
 
             // The settings window: the sale (purchase) among its kind, the return among the loan
@@ -94,6 +102,15 @@ namespace Tests.BLL.Mv
             var busca = new SuperBuscaAcertoEmprestimoParameter { PeriodoPesquisa = hoje, Sequencia = lido.Sequencia, TipoOperacao = entrada ? OperacaoTipoEntradaSaidaEnumerator.Entrada : OperacaoTipoEntradaSaidaEnumerator.Saida };
             var listado = Assert.Single(MovimentoEmprestimoBLL.list(busca));
             Assert.Equal((acerto.Ide, vendaGerada.Sequencia, retorno.Sequencia), (listado.Ide, listado.MovimentoVenda.Sequencia, listado.MovimentoDevolvido.Sequencia));
+
+            // Stock 10, 3 lent (borrowed: 13); 2 sold: the sale takes nothing again (they left with
+            // the loan); 1 returned, its return posted (8); the sale reversed gives its 2 back (10).
+            Assert.Equal(entrada ? 13m : 7m, furadeiras());
+            if (entrada) return;
+            MovimentoBLL.efetivarEntrada(retorno);
+            Assert.Equal(8m, furadeiras());
+            MovimentoBLL.desefetivarSaidaTransaction(vendaGerada, Tela.Desefetivar_Saida);
+            Assert.Equal(10m, furadeiras());
         }
     }
 }
