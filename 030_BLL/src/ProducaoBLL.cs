@@ -790,6 +790,7 @@ namespace BLL
                         Entity.Configs.Saida_Config.TIPO_LANCA_ITEM.CODIGO.toStringDescription());
                 movDesagregacao.calcTotais();
                 MovimentoBLL.save(movDesagregacao, true, false, true, Movimento.LIBERAR_MOVIMENTO.NAO);
+                efetivarSaidaByProducao(movDesagregacao);
 
                 var entradaConfig = BLL.Configs.Entrada_ConfigBLL.get();
 
@@ -819,6 +820,7 @@ namespace BLL
 
                     movPerda.calcTotais();
                     MovimentoBLL.save(movPerda, true, false, true, Movimento.LIBERAR_MOVIMENTO.NAO);
+                    efetivarSaidaByProducao(movPerda);
                 }
 
                 obj.MovimentoDesagregado.Ide = movDesagregacao.Ide;
@@ -839,6 +841,26 @@ namespace BLL
                 DbHelper.instance.Rollback();
                 throw;
             }
+        }
+
+        /// <summary>
+        /// Posts an outgoing movement of the disassembly without a till, as efetivarTransaction
+        /// posts a production: posted by the user, its lines taken out of stock.
+        /// </summary>
+        private static void efetivarSaidaByProducao(Movimento movimento)
+        {
+            movimento.Efetivado = true;
+            movimento.Efetivado_Data = DateTime.Now;
+            movimento.Funcionario_Efetivacao = Login.get.copyUser;
+            movimento.setEffectProperties();
+            if (movimento.Operacao.Estoque)
+            {
+                foreach (var item in movimento.ProdutosOnlyEntradaSaida)
+                    Estoque_AtualBLL.inventoryAdjustment(movimento, item, false, true, true);
+                movimento.EfetivadoEstoque = true;
+                movimento.EfetivadoEstoqueData = DateTime.Now;
+            }
+            MovimentoBLL.updateEfetivar(movimento);
         }
 
         private static Movimento genMovimentoByProducao(

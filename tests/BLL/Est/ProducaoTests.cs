@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using BLL;
 using Entity;
 using Util.Extensions;
@@ -59,6 +60,41 @@ namespace Tests.BLL.Est
             produzir(bolo, 3m, (farinha, 2m), (ovo, 3m));
 
             Assert.Equal((3m, 18m, 27m), (estoque(bolo), estoque(farinha), estoque(ovo)));
+        }
+
+        /// <summary>
+        /// DesagregacaoUI: 2 of BOI (10 in stock) disassembled into FILE 60%, OSSO 30% and a loss
+        /// of SEBO 10%, the operations, customer and supplier from its settings, saved and posted:
+        /// BOI 8, FILE 1.2 and OSSO 0.6 in, SEBO 0.2 in and taken out as the loss.
+        /// </summary>
+        [Fact]
+        public void a_posted_disassembly_takes_out_its_product_and_its_losses()
+        {
+            Tests.BLL.Core.CoreLogin.entrar(superusuario: true);
+            (Login.get.Machine_Name, Login.get.Machine_Mac, Login.get.AppVersion) = (Environment.MachineName, "00:11:22:33:44:55", "1.0.0");
+            var (boi, file, osso, sebo) = (produto("BOI", 10m), produto("FILE", 0m), produto("OSSO", 0m), produto("SEBO", 0m));
+            var custo = new TabelaPreco { Ide = Guid.NewGuid(), Nome = "CUSTO", Custo = true };
+            new global::DAL.TabelaPrecoDAL().save(custo);
+            Login.get.TabelaPrecoConfig.Tabela_Padrao_Custo = custo.Ide;
+            foreach (var p in new[] { boi, file, osso, sebo })
+                new global::DAL.ProdutoPrecoDAL().save(new ProdutoPreco { Ide = Guid.NewGuid(), Produto__Ide = p.Ide, Produto__Codigo = p.Codigo, TabelaPreco = custo, Preco = 20m });
+            var parceiro = new Cli_For { Ide = Guid.NewGuid(), Codigo = Tests.BLL.Mv.MovimentoDados.codigo(), Nome = "FRIGORIFICO" };
+            new global::DAL.Cli_ForDAL().save(parceiro);
+            var ops = new[] { "S", "E", "S" }.Select(es => Tests.BLL.Mv.MovimentoDados.operacao("DESAGREGACAO " + es, es, es == "S" ? Operacao.TIPO.OUTRAS_SAIDAS : Operacao.TIPO.OUTRAS_ENTRADAS)).ToList();
+            ops.ForEach(o => { o.Estoque = true; new global::DAL.OperacaoDAL().save(o); });
+            global::BLL.Configs.DesagregacaoConfigBLL.save(new global::Entity.Configs.DesagregacaoConfig { OperacaoPadraoDesagregacao = ops[0].Codigo, OperacaoPadraoProdutoFinal = ops[1].Codigo,
+                OperacaoPadraoPerdas = ops[2].Codigo, Cliente = parceiro.Ide, Fornecedor = parceiro.Ide });
+            var config = global::BLL.Configs.DesagregacaoConfigBLL.get();
+
+            var producao = new Producao { Produto = boi, Qtde = 2m, DataProducao = DateTime.Now.Date, Tipo = (int)Producao.TIPO.DESAGREGACAO, Filial__Codigo = Login.get.Filial.Codigo };
+            ProducaoBLL.addInsumo(producao, boi, file, 2m, 60m, 60m, false);
+            ProducaoBLL.addInsumo(producao, boi, osso, 2m, 30m, 30m, false);
+            ProducaoBLL.addInsumoPerda(producao, boi, sebo, 2m, 10m, 10m, false);
+            ProducaoBLL.saveTransaction(producao);
+            ProducaoBLL.efetivarDesagregacao(ref producao, OperacaoBLL.get(config.OperacaoPadraoDesagregacao), OperacaoBLL.get(config.OperacaoPadraoProdutoFinal),
+                OperacaoBLL.get(config.OperacaoPadraoPerdas), Cli_ForBLL.get(config.Cliente, false), Cli_ForBLL.get(config.Fornecedor, false), false);
+
+            Assert.Equal((8m, 1.2m, 0.6m, 0m), (estoque(boi), estoque(file), estoque(osso), estoque(sebo)));
         }
 
         /// <summary>
