@@ -58,9 +58,9 @@ namespace BLL
         }
 
         /// <summary>
-        /// Loads what hangs on a movement header: the records it names (fillCabecalho), items,
-        /// payments, table, service order, referenced documents, delivery and the exchange (troca).
-        /// An empty header stays empty.
+        /// Loads what hangs on a movement header: the records it names (fillCabecalho), items (with
+        /// their scheduled deliveries), payments, table, service order, referenced documents,
+        /// delivery and the exchange (troca). An empty header stays empty.
         /// </summary>
         public static Movimento fill(Movimento movimento)
         {
@@ -68,6 +68,8 @@ namespace BLL
 
             fillCabecalho(movimento);
             movimento.Produtos = Movimento_ProdutoBLL.listJoinCompleto(movimento.Ide);
+            foreach (var entrega in MovimentoProdutoEntregaBLL.list(movimento.Ide))
+                movimento.Produtos.Where(i => i.Ide.Equals(entrega.MovimentoProduto__Ide)).ToList().ForEach(i => i.MovimentoProdutoEntrega = entrega);
             movimento.Financeiro = Movimento_FinanceiroBLL.listByMovimento(movimento.Ide);
             if (movimento.Movimento_Mesa__Ide.isNotEmpty()) movimento.Movimento_Mesa = Movimento_MesaBLL.get(movimento.Movimento_Mesa__Ide);
             if (movimento.Movimento_OS__Ide.isNotEmpty()) movimento.Movimento_OS = Movimento_OSBLL.get(movimento.Movimento_OS__Ide);
