@@ -579,6 +579,9 @@ namespace MibeVio.Comercial
             this.xrPanel7.Borders = DevExpress.XtraPrinting.BorderSide.All;
             this.barCode.LocationFloat = new DevExpress.Utils.PointFloat(5F, 3F);
             this.barCode.SizeF = new System.Drawing.SizeF(300F, 50F);
+            this.barCode.Symbology = new DevExpress.XtraPrinting.BarCode.Code128Generator { CharacterSet = DevExpress.XtraPrinting.BarCode.Code128Charset.CharsetC };
+            this.barCode.AutoModule = true;
+            this.barCode.ShowText = false;
             this.xrLabel6.LocationFloat = new DevExpress.Utils.PointFloat(2F, 56F);
             this.xrLabel6.SizeF = new System.Drawing.SizeF(306F, 11F);
             this.xrLabel6.Text = "CHAVE DE ACESSO";

@@ -130,6 +130,10 @@ namespace Tests.BLL.Com
             Assert.Equal(("IDENTIFICAÇÃO DO EMITENTE", "LOJA COMERCIAL"), caixa("lblEmitente__Nome"));
             Assert.Equal(("NOME / RAZÃO SOCIAL", "CLIENTE COMERCIAL LTDA"), caixa("lblCliente__Nome"));
             Assert.Equal(("CHAVE DE ACESSO", sel.Dados_NFe.getChave_Acesso_Formatada), caixa("lblChave_Acesso"));
+            // The key's bars: Code 128 C (start, 22 digit pairs and check of 11 modules, stop of 13), the module fitted to the box.
+            var barras = (XRBarCode)controle("barCode");
+            Assert.Equal((DevExpress.XtraPrinting.BarCode.Code128Charset.CharsetC, true), (Assert.IsType<DevExpress.XtraPrinting.BarCode.Code128Generator>(barras.Symbology).CharacterSet, barras.AutoModule));
+            Assert.True(24 * 11 + 13 <= barras.WidthF);
             Assert.Equal(("VALOR TOTAL DOS PRODUTOS", "40,00"), caixa("lblTotal_Produtos"));
             Assert.Equal(("VALOR TOTAL DA NOTA", "40,00"), caixa("lblValor_Total_Nota"));
             Assert.DoesNotContain(todos.OfType<XRLabel>(), c => c.Name.StartsWith("xrLabel") && string.IsNullOrEmpty(c.Text));
