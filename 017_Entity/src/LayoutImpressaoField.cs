@@ -216,6 +216,7 @@ namespace Entity
 
             if (Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.SEPARADOR.ToString())) valor = ".".PadRight(Tamanho, '.');
             else if (Nome.Equals(LayoutImpressao.CUSTOM_FIELDS.TEXTO_PERSONALIZADO.ToString())) valor = Texto;
+            else if (Nome.StartsWith(ProdutoFieldName + nameof(Produto.Area_Impressao) + ".")) valor = selObj.Produto.Area_Impressao?.GetType().GetProperty(Property_Name).GetValue(selObj.Produto.Area_Impressao, null);
             else if (Nome.StartsWith(ProdutoFieldName)) valor = selObj.Produto.GetType().GetProperty(Property_Name).GetValue(selObj.Produto, null);
             else if (Nome.StartsWith(Tool.GETNAME((Expression<Func<object, object>>)(i => selObj.Produto.InformacaoNutricional)))) valor = selObj.Produto.InformacaoNutricional.GetType().GetProperty(Property_Name).GetValue(selObj.Produto.InformacaoNutricional, null);
             else if (Nome.StartsWith("ClasseImposto")) valor = selObj.Produto.ClasseImposto.GetType().GetProperty(Property_Name).GetValue(selObj.Produto.ClasseImposto, null);

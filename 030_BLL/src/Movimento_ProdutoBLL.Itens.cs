@@ -26,21 +26,23 @@ namespace BLL
     {
         #region Leitura
 
-        /// <summary>The lines with their product and its sale unit (the NF-e's uCom, the DANFE's UN).</summary>
+        /// <summary>The lines with their product, its sale unit (the NF-e's uCom, the DANFE's UN) and its print area (the ticket's item field).</summary>
         private static Movimento_ProdutoDAL createDalJoinProduto()
         {
             var db = new Movimento_ProdutoDAL();
-            db.select = $"{db.tbl.selectJoinProduto()}, {db.tbl.ProdutoDR.Unidade_VendaDR.allFields()}";
-            db.join = $"{db.tbl.joinProduto()} {SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.ProdutoDR.Unidade_VendaDR.TABLE_ALIAS, () => db.tbl.ProdutoDR.Unidade_Venda__Ide, () => db.tbl.ProdutoDR.Unidade_VendaDR.Ide, tabelaAliasFrom: "")}";
+            db.select = $"{db.tbl.selectJoinProduto()}, {db.tbl.ProdutoDR.Unidade_VendaDR.allFields()}, {db.tbl.ProdutoDR.Area_ImpressaoDR.allFields()}";
+            db.join = $"{db.tbl.joinProduto()} {SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.ProdutoDR.Unidade_VendaDR.TABLE_ALIAS, () => db.tbl.ProdutoDR.Unidade_Venda__Ide, () => db.tbl.ProdutoDR.Unidade_VendaDR.Ide, tabelaAliasFrom: "")}" +
+                $" {SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.ProdutoDR.Area_ImpressaoDR.TABLE_ALIAS, () => db.tbl.ProdutoDR.Area_Impressao__Ide, () => db.tbl.ProdutoDR.Area_ImpressaoDR.Ide, tabelaAliasFrom: "")}";
             return db;
         }
 
         private static List<Movimento_Produto> listJoinProduto(Movimento_ProdutoDAL db)
         {
-            return db.listJoin<Movimento_Produto>(dr => { db.tbl.buildIndexJoinProduto(dr); db.tbl.ProdutoDR.Unidade_VendaDR.buildIndex(dr); }, dr =>
+            return db.listJoin<Movimento_Produto>(dr => { db.tbl.buildIndexJoinProduto(dr); db.tbl.ProdutoDR.Unidade_VendaDR.buildIndex(dr); db.tbl.ProdutoDR.Area_ImpressaoDR.buildIndex(dr); }, dr =>
             {
                 var item = db.tbl.fillJoinProduto(dr);
                 item.Produto.Unidade = db.tbl.ProdutoDR.Unidade_VendaDR.fill(dr);
+                item.Produto.Area_Impressao = db.tbl.ProdutoDR.Area_ImpressaoDR.fill(dr);
                 return item;
             });
         }

@@ -61,6 +61,8 @@ namespace BLL
                 printQrCode(NfBLL.getURL_QRCode(selObj), Login.get.Filial.NFCe_Tam_QrCode);
             else if (field.Nome.Equals(CUSTOM_FIELDS.QR_CODE_MAIS_INFOS.ToString()))
                 printQrCodeNfceMaisInfos(selObj);
+            else if (field.Nome.Equals(CUSTOM_FIELDS.MENSAGEM_FISCO.ToString()))
+                printMensagemFisco(selObj);
 
             else if (field.Nome.Equals(CUSTOM_FIELDS.CHAVE_ACESSO_CODEBAR_CFE.ToString()))
                 printBarCodeCfe(selObj, false);
@@ -119,6 +121,7 @@ namespace BLL
                 CUSTOM_FIELDS.EMISSAO_NORMAL_CONTINGENCIA_NFCE.ToString(),
                 CUSTOM_FIELDS.QR_CODE_NFCE.ToString(),
                 CUSTOM_FIELDS.QR_CODE_MAIS_INFOS.ToString(),
+                CUSTOM_FIELDS.MENSAGEM_FISCO.ToString(),
                 CUSTOM_FIELDS.CHAVE_ACESSO_CODEBAR_CFE.ToString(),
                 CUSTOM_FIELDS.CHAVE_ACESSO_CODEBAR_CFE_CANCELAMENTO.ToString(),
                 CUSTOM_FIELDS.CHAVE_ACESSO_FORMATADA_CFE.ToString(),

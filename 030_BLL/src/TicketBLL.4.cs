@@ -55,6 +55,14 @@ namespace BLL
             }
         }
 
+        /// <summary>The NF-e's message from the fisco (xMsg), one line per part, as the fixed NFC-e ticket prints it.</summary>
+        private static void printMensagemFisco(Movimento selObj)
+        {
+            if (selObj.Dados_NFe.xMsg.isNotEmpty())
+                foreach (var msg in selObj.Dados_NFe.xMsg.Split('|'))
+                    TicketBLL.printCenter(msg, new Font("Courier New", 6, FontStyle.Bold));
+        }
+
         private static void printQrCode(string url, int tamanhoQrCode)
         {
             // In enumerator mode, lines are recorded in listLinhas for another renderer and

@@ -193,6 +193,37 @@ namespace Tests.BLL.Print
         }
 
         /// <summary>
+        /// An NFC-e sale whose note holds the fisco's message (xMsg, parts split by '|') and a product
+        /// with its print area (the sale read back, as a reprint reads it) prints both; a sale without
+        /// the message, of a product without area, prints nothing there.
+        /// </summary>
+        [Fact]
+        public void a_sale_ticket_prints_the_fiscos_message_and_the_products_print_area()
+        {
+            Core.CoreLogin.entrar(true);
+            var layout = salvar(TIPO.TICKET, TIPO_PAGINACAO.PAGINADO, "", campo(GRUPO.CABECALHO, 1, nome("NFCe - Mensagem do Fisco", Field.TypeObjetos.CUSTOM_FIELD)),
+                campo(GRUPO.ITENS, 1, nome("Produto - Área de impressão", Field.TypeObjetos.PRODUTO)));
+            Movimento nfce(Produto produto, string xMsg)
+            {
+                var v = venda(produto, layout);
+                new global::DAL.Cli_ForDAL().save(v.Cli_For);
+                v = MovimentoBLL.get(MovimentoBLL.saveTransaction(v, validarEstoque: false).Ide);
+                v.Operacao.Layout_Ticket = new LayoutImpressao { Ide = layout.Ide };
+                v.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFCe;
+                v.NFCe.xMsg = xMsg;
+                return v;
+            }
+            var cozinha = new Area_Impressao { Codigo = Area_ImpressaoBLL.nextCodigo(), Nome = "COZINHA" };
+            Area_ImpressaoBLL.save(cozinha);
+            var caneta = Mv.MovimentoDados.produto("CANETA");
+            caneta.Area_Impressao = cozinha;
+            new global::DAL.ProdutoDAL().save(caneta);
+
+            Assert.Equal(new[] { "VOLTE SEMPRE", "OBRIGADO", "COZINHA" }, ticket(nfce(caneta, "VOLTE SEMPRE|OBRIGADO")).Select(i => i.Trim()));
+            Assert.Equal(new[] { "" }, ticket(nfce(Mv.MovimentoDados.produto("LAPIS"), "")).Select(i => i.Trim()));
+        }
+
+        /// <summary>
         /// Every field the layout window offers in the given sections, each on a line of its own; the named
         /// custom fields, which each section prints by a routine of its own, are left out.
         /// </summary>
