@@ -71,12 +71,15 @@ namespace BLL
         /// <summary>
         /// Refuses to go on when this machine's session of the kind in the logged-in branch was
         /// removed (another station disconnected it, or the seats were freed). BOTH accepts a
-        /// session of either MibeVio kind (MIBEVIO or REDE, which Principal registers).
+        /// session of either MibeVio kind (MIBEVIO or REDE, which Principal registers); PDV, which
+        /// the windows the PDV and the Gourmet open check, the PDV's session (REDE) or the
+        /// Gourmet's (GOURMET).
         /// </summary>
         public static void valCurrentLogin(TIPO tipo)
         {
             var db = new Usuarios_AtivosDAL();
-            db.where = "(" + SqlFilter.equal(() => db.tbl.MAC) + ") AND (" + SqlFilter.equal(() => db.tbl.Tipo) + (tipo.Equals(TIPO.BOTH) ? " OR " + SqlFilter.inForInt(() => db.tbl.Tipo, new List<int> { TIPO.REDE.toInt() }) : "") + ") AND (" + SqlFilter.equal(() => db.tbl.Filial__Codigo) + ")";
+            var outros = tipo.Equals(TIPO.BOTH) ? new List<int> { TIPO.REDE.toInt() } : tipo.Equals(TIPO.PDV) ? new List<int> { TIPO.REDE.toInt(), TIPO.GOURMET.toInt() } : null;
+            db.where = "(" + SqlFilter.equal(() => db.tbl.MAC) + ") AND (" + SqlFilter.equal(() => db.tbl.Tipo) + (outros != null ? " OR " + SqlFilter.inForInt(() => db.tbl.Tipo, outros) : "") + ") AND (" + SqlFilter.equal(() => db.tbl.Filial__Codigo) + ")";
             db.param = new List<SqlParameter>()
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MAC), SqlDbType.VarChar, macAtual),

@@ -31,6 +31,25 @@ namespace Tests.BLL.Core
             Assert.Throws<ExceptionFP>(() => Usuarios_AtivosBLL.valCurrentLogin(TIPO.BOTH));
         }
 
+        /// <summary>
+        /// The MibeVio windows the PDV and the Gourmet open (contingency, carnê, product import,
+        /// management reports) check Keys.TIPO.PDV: they open on the PDV's session (REDE,
+        /// Principal.validSerial) and on the Gourmet's (TabletPDV, principal.validSerial) of this
+        /// machine, and refuse once the session is removed from another station.
+        /// </summary>
+        [Fact]
+        public void the_pdvs_and_the_gourmets_sessions_pass_the_check_of_the_windows_they_open_until_disconnected()
+        {
+            foreach (var sessao in new[] { TIPO.REDE, TIPO.TabletPDV })
+            {
+                Usuarios_AtivosBLL.insertCurrent(sessao);
+                Usuarios_AtivosBLL.valCurrentLogin(TIPO.PDV);
+
+                Usuarios_AtivosBLL.delAll(sessao);
+                Assert.Throws<ExceptionFP>(() => Usuarios_AtivosBLL.valCurrentLogin(TIPO.PDV));
+            }
+        }
+
         [Fact]
         public void removing_a_connection_profile_removes_that_one_only()
         {
