@@ -390,7 +390,8 @@ namespace BLL
             switch ((OrdemBuscaMovimentoDroidEnumerator)parameter.OrderBy.toInt())
             {
                 case OrdemBuscaMovimentoDroidEnumerator.Sequencia: db.orderby = SqlOrderBy.descending(() => db.tbl.Sequencia); break;
-                case OrdemBuscaMovimentoDroidEnumerator.SerieNfce: db.orderby = SqlOrderBy.descending(() => db.tbl.NFCeDR.Numero_Nota, MovimentoDR.aliasNFCe); break;
+                // NFC-e/CF-e: the sale's NFC-e or else CF-e number, then the sales without either by date.
+                case OrdemBuscaMovimentoDroidEnumerator.SerieNfce: db.orderby = $"ISNULL(NULLIF({SqlField.tableAndField(() => db.tbl.NFCeDR.Numero_Nota, MovimentoDR.aliasNFCe)}, 0), ISNULL({SqlField.tableAndField(() => db.tbl.CFeDR.Numero_Nota, MovimentoDR.aliasCFe)}, 0)) DESC, " + SqlOrderBy.descending(() => db.tbl.Data); break;
                 default: db.orderby = SqlOrderBy.descending(() => db.tbl.Data); break;
             }
             db.select = $"{db.tbl.allFields()}, {db.tbl.VendedorDR.allFields()}, {db.tbl.Cli_ForDR.allFields()}, {db.tbl.Movimento_MesaDR.allFields()}, {db.tbl.Movimento_MesaDR.MesaDR.allFields()}, {db.tbl.NFCeDR.allFields(MovimentoDR.aliasNFCe)}, {db.tbl.CFeDR.allFields(MovimentoDR.aliasCFe)}, {db.tbl.NFSeDR.allFields(MovimentoDR.aliasNFSe)}";

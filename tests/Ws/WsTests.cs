@@ -237,7 +237,7 @@ namespace Tests.Ws
         /// <summary>
         /// Behind the device check, the app's sales list with "only my till" (list, with the dates as
         /// the app sends them): today's sales of the waiter's till, not another till's, newest first by
-        /// default and by sequence (the order as its number); a past day lists none.
+        /// default and by sequence (the order as its number), by NFC-e/CF-e number; a past day lists none.
         /// </summary>
         [Fact]
         public void the_apps_sales_list_of_only_my_till_lists_that_tills_sales_of_the_day()
@@ -252,7 +252,7 @@ namespace Tests.Ws
                 MovimentoBLL.concluiRecebimentoGourmetTransaction(mov, ref movDesmembrado, ref mov, new System.Collections.Generic.List<Guid>(), false, false, false);
                 return mov;
             };
-            var minhas = new[] { vende(), vende(), vende() };
+            var minhas = new[] { vende(), vende(), vende(), vende(), vende() };
             var outroCaixa = new Financeiro_Caixa_Mov { Filial = Login.get.Filial.Codigo, CaixaObj = new Caixa { Ide = Guid.NewGuid(), Codigo = 100000 + new Random().Next(899999), Nome = "CAIXA BALCAO" },
                 Abertura_UsuarioObj = new Funcionario { Ide = Guid.NewGuid(), Nome = "CAIXA" } };
             new global::DAL.CaixaDAL().save(outroCaixa.CaixaObj);
@@ -275,6 +275,17 @@ namespace Tests.Ws
             Assert.Equal(recentes, lista(hoje, "0"));
             Assert.Equal(recentes, lista(hoje, "2"));
             Assert.Empty(lista(DateTime.Now.AddDays(-1).ToString("ddMMyyyy"), "1"));
+
+            // "NFC-e/CF-e": the coupons as they are saved (saveNfeTransaction; the SAT gives its CF-e's number) by their
+            // numbers, newest first, then the sales without one by date.
+            foreach (var (venda, modelo, numero) in new[] { (minhas[0], Movimento_NFe.MODELO.NFCe, 14), (minhas[1], Movimento_NFe.MODELO.CFe, 912), (minhas[2], Movimento_NFe.MODELO.NFCe, 15) })
+            {
+                var mov = MovimentoBLL.get(venda.Ide);
+                mov.setTipo_NFe_Emissao = modelo;
+                MovimentoBLL.saveNfeTransaction(mov).Dados_NFe.Numero_Nota = numero;
+                Movimento_NFeBLL.save(mov.Dados_NFe);
+            }
+            Assert.Equal(new[] { minhas[1], minhas[2], minhas[0], minhas[4], minhas[3] }.Select(m => m.Ide), lista(hoje, "3"));
         }
 
         /// <summary>
