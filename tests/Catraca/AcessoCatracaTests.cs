@@ -28,7 +28,7 @@ namespace Tests.Catraca
         /// <summary>A tab with its turnstile card and one sale in the given state.</summary>
         private static string comanda(Movimento_Mesa.STATUS_MESA status)
         {
-            var mesa = new Mesa { Ide = Guid.NewGuid(), Numero = new Random().Next(1, 9999), CodigoCatraca = Guid.NewGuid().ToString("N").Substring(0, 20), Filial__Codigo = Login.get.Filial.Codigo };
+            var mesa = new Mesa { Ide = Guid.NewGuid(), Numero = Livre.codigo("Mesa.Numero", 1, 9998), CodigoCatraca = Guid.NewGuid().ToString("N").Substring(0, 20), Filial__Codigo = Login.get.Filial.Codigo };
             new MesaDAL().save(mesa);
             new Movimento_MesaDAL().save(new Movimento_Mesa { Ide = Guid.NewGuid(), Mesa = mesa, StatusMesa = status.toInt(), Data_Abertura = DateTime.Now });
             return mesa.CodigoCatraca;

@@ -22,7 +22,7 @@ namespace Tests.Conversor
         public void a_page_of_the_old_customers_is_saved_as_cli_for()
         {
             Tests.BLL.Core.CoreLogin.entrar(true);
-            long pessoa = 700000 + new Random().Next(99999), empresa = pessoa + 100000;
+            long pessoa = Livre.codigo("Cli_For", 700000, 99999), empresa = Livre.codigo("Cli_For", 800000, 99999);
             criarBanco(pessoa, empresa);
 
             var story = new List<string>();

@@ -17,7 +17,7 @@ namespace Tests.Gourmet
         public void a_cash_withdrawal_takes_the_amount_out_of_the_open_session()
         {
             var loja = new GourmetLoja();
-            var cofre = new Caixa { Ide = Guid.NewGuid(), Codigo = 100000 + new Random().Next(899999), Nome = "COFRE " + Guid.NewGuid().ToString("N").Substring(0, 8) };
+            var cofre = new Caixa { Ide = Guid.NewGuid(), Codigo = Livre.codigo("Caixas", 100000, 899999), Nome = "COFRE " + Guid.NewGuid().ToString("N").Substring(0, 8) };
             new global::DAL.CaixaDAL().save(cofre);
             var caixa = loja.CaixaMov.CaixaObj;
             caixa.Caixa_Destino = cofre.Codigo;

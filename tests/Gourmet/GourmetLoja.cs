@@ -30,7 +30,7 @@ namespace Tests.Gourmet
             if (FilialBLL.get(filial).Codigo == 0)
                 FilialBLL.save(new Filial { Codigo = filial, Nome = "LOJA GOURMET " + filial }, create: true);
             string nome = Guid.NewGuid().ToString("N").Substring(0, 8);
-            var usuario = new Funcionario { Ide = Guid.NewGuid(), Codigo = 70000 + sorteio.Next(9000), Nome = "GARCOM", Apelido = "GARCOM",
+            var usuario = new Funcionario { Ide = Guid.NewGuid(), Codigo = Livre.codigo("Funcionario", 70000, 9000), Nome = "GARCOM", Apelido = "GARCOM",
                 Permissao_Grupo = new Permissao_Grupo { Ide = Guid.NewGuid(), Nome = "GRUPO GOURMET", Superusuario = true } };
             Login.get.User = usuario;
             Login.get.Garcom = usuario;
@@ -62,9 +62,9 @@ namespace Tests.Gourmet
             Bebida = produto("BEBIDA", 6.50m);
             Couvert = produto("COUVERT", 5.00m, couvert: true);
 
-            Dinheiro = new FormaPagamento { Ide = Guid.NewGuid(), Codigo = "D" + sorteio.Next(99), Descricao = "DINHEIRO " + nome, Tipo = FormaPagamento.TIPO_FORMA_PAGAMENTO.DINHEIRO.toInt() };
+            Dinheiro = new FormaPagamento { Ide = Guid.NewGuid(), Codigo = "D" + Livre.codigo("FormaPagamento", 0, 99999, "D"), Descricao = "DINHEIRO " + nome, Tipo = FormaPagamento.TIPO_FORMA_PAGAMENTO.DINHEIRO.toInt() };
 
-            var caixa = new Caixa { Ide = Guid.NewGuid(), Codigo = 100000 + sorteio.Next(899999), Nome = "CAIXA GOURMET " + nome };
+            var caixa = new Caixa { Ide = Guid.NewGuid(), Codigo = Livre.codigo("Caixas", 100000, 899999), Nome = "CAIXA GOURMET " + nome };
             new global::DAL.CaixaDAL().save(caixa);
             CaixaMov = new Financeiro_Caixa_Mov { Filial = filial, CaixaObj = caixa, Abertura_UsuarioObj = usuario };
             Financeiro_Caixa_MovBLL.zerarCaixaEAbrirTransaction(false, CaixaMov, 50.00m, "abertura");
@@ -73,7 +73,7 @@ namespace Tests.Gourmet
 
         public Produto produto(string nome, decimal preco, bool couvert = false, bool kit = false, bool fabricado = false, bool combinado = false)
         {
-            var p = new Produto { Ide = Guid.NewGuid(), Codigo = (7000000 + sorteio.Next(999999)).ToString(), Nome = nome, Produto_Couvert = couvert, UtilizaKit = kit, Fabricado = fabricado, Combinado = combinado,
+            var p = new Produto { Ide = Guid.NewGuid(), Codigo = Livre.codigo("Produto", 7000000, 999999).ToString(), Nome = nome, Produto_Couvert = couvert, UtilizaKit = kit, Fabricado = fabricado, Combinado = combinado,
                 Unidade = new UnidadeMedida { Ide = Guid.NewGuid() }, ClasseImposto = new ClasseImposto { Ide = Guid.NewGuid() } };
             p.Precos = new List<ProdutoPreco> { new ProdutoPreco { Ide = Guid.NewGuid(), Produto__Ide = p.Ide, Produto__Codigo = p.Codigo, TabelaPreco = Tabela, Preco = preco } };
             ProdutoBLL.saveTransaction(p);
@@ -150,7 +150,7 @@ namespace Tests.Gourmet
 
         public Mesa mesa()
         {
-            var m = new Mesa { Numero = 10000 + sorteio.Next(89999), Tipo = Mesa.TIPO_MESA.MESA.toInt() };
+            var m = new Mesa { Numero = Livre.codigo("Mesa.Numero", 10000, 89999), Tipo = Mesa.TIPO_MESA.MESA.toInt() };
             MesaBLL.save(m);
             return MesaBLL.getByNumero(m.Numero);
         }

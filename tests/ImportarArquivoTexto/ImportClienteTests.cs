@@ -27,7 +27,7 @@ namespace Tests.ImportarArquivoTexto
             Login.get.IsSyncBridge = false;
             Login.get.ModoBridge = false;
 
-            long codigo = 700000 + new Random().Next(99999);
+            long codigo = Livre.codigo("Cli_For", 700000, 99999, seguidos: 2);
             string arquivo = Path.GetTempFileName();
             File.WriteAllLines(arquivo, new[]
             {

@@ -28,7 +28,7 @@ namespace Tests.ImportarArquivoTexto
             Login.get.Filial = new Filial { Codigo = 1, Nome = "LOJA" };
             Login.get.IsSyncBridge = false;
             Login.get.ModoBridge = false;
-            int codigo = 700000 + new Random().Next(99999);
+            int codigo = Livre.codigo("ClasseImposto,Produto", 700000, 99999, seguidos: 3);
             new ClasseImpostoDAL().save(new ClasseImposto { Ide = Guid.NewGuid(), Codigo = codigo, Nome = "TRIBUTADO " + codigo });
 
             string arquivo = Path.GetTempFileName();

@@ -32,7 +32,7 @@ namespace Tests.ImportarArquivoTexto
             Login.get.Filial = new Filial { Codigo = 1, Nome = "LOJA" };
             Login.get.IsSyncBridge = false;
             Login.get.ModoBridge = false;
-            var cliente = new Cli_For { Ide = Guid.NewGuid(), Codigo = 700000 + new Random().Next(99999), Nome = "CLIENTE RECEBIVEIS" };
+            var cliente = new Cli_For { Ide = Guid.NewGuid(), Codigo = Livre.codigo("Cli_For", 700000, 99999), Nome = "CLIENTE RECEBIVEIS" };
             new Cli_ForDAL().save(cliente);
 
             string arquivo = Path.GetTempFileName();

@@ -253,7 +253,7 @@ namespace Tests.Ws
                 return mov;
             };
             var minhas = new[] { vende(), vende(), vende(), vende(), vende() };
-            var outroCaixa = new Financeiro_Caixa_Mov { Filial = Login.get.Filial.Codigo, CaixaObj = new Caixa { Ide = Guid.NewGuid(), Codigo = 100000 + new Random().Next(899999), Nome = "CAIXA BALCAO" },
+            var outroCaixa = new Financeiro_Caixa_Mov { Filial = Login.get.Filial.Codigo, CaixaObj = new Caixa { Ide = Guid.NewGuid(), Codigo = Livre.codigo("Caixas", 100000, 899999), Nome = "CAIXA BALCAO" },
                 Abertura_UsuarioObj = new Funcionario { Ide = Guid.NewGuid(), Nome = "CAIXA" } };
             new global::DAL.CaixaDAL().save(outroCaixa.CaixaObj);
             Financeiro_Caixa_MovBLL.zerarCaixaEAbrirTransaction(false, outroCaixa, 0, "abertura");

@@ -42,15 +42,15 @@ namespace Tests.BLL.Com
             global::BLL.FilialBLL.updateSerieUltimaNotaNfce(codigo, 2, salva.NFCe_Numero);
             Filial = global::BLL.FilialBLL.get(codigo);
             Login.get.Filial = Filial;
-            Cliente = new Cli_For { Ide = Guid.NewGuid(), Codigo = codigo, Nome = "CLIENTE COMERCIAL LTDA", CNPJ = "11.222.333/0001-81", Inscricao = "254.000.111",
+            Cliente = new Cli_For { Ide = Guid.NewGuid(), Codigo = Tests.BLL.Mv.MovimentoDados.codigo(), Nome = "CLIENTE COMERCIAL LTDA", CNPJ = "11.222.333/0001-81", Inscricao = "254.000.111",
                 FisicaJuridica = Cli_For.FISICA_JURIDICA.JURIDICA.toStringDescription(), Endereco = "RUA B", Numero = "5", Bairro = "CENTRO", UF = "SC", Cidade = cidade.Cidade,
                 Tipo_IE = global::Entity.Enumerators.DfeEnumerators.TipoIe.CONTRIBUINTE.toStringDescription() };
             new Cli_ForDAL().save(Cliente);
-            Venda = new Operacao { Ide = Guid.NewGuid(), Codigo = codigo, Nome = "VENDA", Entrada_Saida = "S", Tipo = Operacao.TIPO.VENDA.toStringDescription(),
+            Venda = new Operacao { Ide = Guid.NewGuid(), Codigo = Tests.BLL.Mv.MovimentoDados.codigo(), Nome = "VENDA", Entrada_Saida = "S", Tipo = Operacao.TIPO.VENDA.toStringDescription(),
                 Nota = true, CupomFiscal = true, Emitir_NF_Sem_Receb = true };
             new OperacaoDAL().save(Venda);
             global::BLL.CfopBLL.saveOnlyIfNotExist(new Cfop { Ide = Guid.NewGuid(), Codigo = 5102, Nome = "VENDA" });
-            Classe = new ClasseImposto { Codigo = codigo, Nome = "TRIBUTADO 18" };
+            Classe = new ClasseImposto { Codigo = Tests.BLL.Mv.MovimentoDados.codigo(), Nome = "TRIBUTADO 18" };
             global::BLL.ClasseImpostoBLL.saveTransaction(Classe);
             var operacao = new ClasseImpostoOperacao { ClasseImposto__Ide = Classe.Ide, Operacao = Venda, Cfop__Codigo = 5102, IcmsCst = "00", IcmsPerc = 18, PisCofinsTipo = "01", PisPerc = 1.65m, CofinsPerc = 7.6m,
                 Ufs = new List<ClasseImpostoOperacaoUf> { new ClasseImpostoOperacaoUf { Ide = Guid.NewGuid(), Uf = "SC" } } };

@@ -21,7 +21,7 @@ namespace Tests.BLL.Com
         public void the_posted_sales_of_a_table_are_summed_in_the_consumption_report()
         {
             Tests.BLL.Core.CoreLogin.entrar(superusuario: true);
-            var mesa = new Mesa { Ide = Guid.NewGuid(), Numero = 10000 + new Random().Next(89999), Tipo = Mesa.TIPO_MESA.MESA.toInt() };
+            var mesa = new Mesa { Ide = Guid.NewGuid(), Numero = Livre.codigo("Mesa.Numero", 10000, 89999), Tipo = Mesa.TIPO_MESA.MESA.toInt() };
             new MesaDAL().save(mesa);
             var venda = Tests.BLL.Mv.MovimentoDados.operacao("VENDA", "S", Operacao.TIPO.VENDA);
             foreach (var valor in new[] { 12m, 30m })

@@ -19,7 +19,7 @@ namespace Tests.BLL.Com
         public void a_saved_manifest_is_found_listed_and_concluded()
         {
             var loja = new ComercialLoja();
-            var veiculo = new Veiculo { Codigo = 1 + new Random().Next(9000), Tipo = 1, Placa = "ABC1D23" };
+            var veiculo = new Veiculo { Codigo = Livre.codigo("Veiculo", 1, 9000), Tipo = 1, Placa = "ABC1D23" };
             VeiculoBLL.save(veiculo);
             var romaneio = RomaneioBLL.getFull(Guid.Empty);
             romaneio.Veiculo = veiculo;

@@ -14,7 +14,7 @@ namespace Tests.BLL.Core
     [Collection("ArqID.txt")]
     public class AreaEntregaTests : IDisposable
     {
-        readonly Cli_For cliente = new Cli_For { Ide = Guid.NewGuid(), Codigo = 810000 + new Random().Next(9000), Nome = "CLIENTE AREA" };
+        readonly Cli_For cliente = new Cli_For { Ide = Guid.NewGuid(), Codigo = Livre.codigo("Cli_For", 810000, 9000), Nome = "CLIENTE AREA" };
 
         public AreaEntregaTests() => CoreLogin.entrar(superusuario: true);
 

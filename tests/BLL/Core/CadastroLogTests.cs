@@ -23,7 +23,7 @@ namespace Tests.BLL.Core
         public CadastroLogTests()
         {
             CoreLogin.entrar(superusuario: true);
-            grupo = new Grupo { Codigo = 5000 + new Random().Next(4999), Nome = prefixo + " PAPELARIA" };
+            grupo = new Grupo { Codigo = Livre.codigo("Grupo", 5000, 4999), Nome = prefixo + " PAPELARIA" };
         }
 
         public void Dispose()

@@ -109,7 +109,7 @@ namespace Tests.BLL.Core
                 VeiculoBLL.saveLog(v);
                 return v;
             }
-            string placa = "T" + new Random().Next(100000, 999999);
+            string placa = "T" + Livre.codigo("Veiculo.Placa", 100000, 899999, "T");
             var ativo = veiculo(placa + "A");
             var apagado = veiculo(placa + "B");
             VeiculoBLL.del(apagado.Ide);

@@ -13,7 +13,7 @@ namespace Tests.BLL.Core
         {
             Tests.DAL.ArqIDLocal.write();
             var grupo = new Permissao_Grupo { Ide = Guid.NewGuid(), Nome = "GRUPO TESTE", Superusuario = superusuario };
-            var usuario = new Funcionario { Ide = Guid.NewGuid(), Codigo = 90000 + new Random().Next(9000), Nome = "USUARIO TESTE", Permissao_Grupo = grupo };
+            var usuario = new Funcionario { Ide = Guid.NewGuid(), Codigo = Livre.codigo("Funcionario", 90000, 9000), Nome = "USUARIO TESTE", Permissao_Grupo = grupo };
             Login.get.User = usuario;
             Login.get.Filial = new Filial { Codigo = filial > 0 ? filial : 900 + new Random().Next(99), Nome = "LOJA TESTE" };
             Login.get.IsSyncBridge = false;

@@ -25,7 +25,7 @@ namespace Tests.BLL.Crm
             string cidade = "CIDADE " + Guid.NewGuid().ToString("N").Substring(0, 8);
             Cli_For cliente(string nome, DateTime nascimento, DateTime lembrete)
             {
-                var c = new Cli_For { Ide = Guid.NewGuid(), Codigo = new Random().Next(100000, 999999), Nome = nome, Nascimento = nascimento, DataLembrete = lembrete };
+                var c = new Cli_For { Ide = Guid.NewGuid(), Codigo = Livre.codigo("Cli_For", 100000, 899999), Nome = nome, Nascimento = nascimento, DataLembrete = lembrete };
                 c.Cidade = cidade;
                 new Cli_ForDAL().save(c);
                 return c;
@@ -50,7 +50,7 @@ namespace Tests.BLL.Crm
             string cidade = "CIDADE " + Guid.NewGuid().ToString("N").Substring(0, 8);
             Cli_For cliente(string nome, string bairro)
             {
-                var c = new Cli_For { Ide = Guid.NewGuid(), Codigo = new Random().Next(100000, 999999), Nome = nome, Tipo = Cli_For.TIPO.CLIENTE.toStringDescription() };
+                var c = new Cli_For { Ide = Guid.NewGuid(), Codigo = Livre.codigo("Cli_For", 100000, 899999), Nome = nome, Tipo = Cli_For.TIPO.CLIENTE.toStringDescription() };
                 c.Cidade = cidade;
                 c.Bairro = bairro;
                 new Cli_ForDAL().save(c);
@@ -99,7 +99,7 @@ namespace Tests.BLL.Crm
             new CidadesDAL().save(cidade);
             var pais = new Pais { Ide = Guid.NewGuid(), Codigo = 1058, Codigo__Pais = "1058", Nome = "BRASIL" };
             new PaisDAL().save(pais);
-            var c = new Cli_For { Ide = Guid.NewGuid(), Codigo = new Random().Next(100000, 999999), Nome = "ANA", Endereco = "RUA DAS FLORES", Numero = "120", Complemento = "AP 3", UF = "SC", Cidade = cidade.Cidade, Pais = pais };
+            var c = new Cli_For { Ide = Guid.NewGuid(), Codigo = Livre.codigo("Cli_For", 100000, 899999), Nome = "ANA", Endereco = "RUA DAS FLORES", Numero = "120", Complemento = "AP 3", UF = "SC", Cidade = cidade.Cidade, Pais = pais };
             new Cli_ForDAL().save(c);
 
             var ficha = Tests.BLL.Rel.VendasPostadas.celulas(new MibeVio.CRM.RelatoriosUIs.FichaUIs.FichaUISource(new FichaParameter { ListIdesPessoas = { c.Ide } }));

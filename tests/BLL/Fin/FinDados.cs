@@ -18,7 +18,7 @@ namespace Tests.BLL.Fin
 
         static int ultimaFilial = 10000 + sorteio.Next(8000);
 
-        public static int codigo() => 100000 + sorteio.Next(800000);
+        public static int codigo() => Livre.codigo(Livre.Cadastros, 100000, 800000);
 
         public static Financeiro_Caixa_Mov abrirCaixa(decimal fundo)
         {
@@ -26,7 +26,7 @@ namespace Tests.BLL.Fin
             Login.get.Machine_Name = Environment.MachineName;
             Login.get.Machine_Mac = "00:11:22:33:44:55";
             Login.get.AppVersion = "1.0.0";
-            var caixa = new Caixa { Ide = Guid.NewGuid(), Codigo = 100 + sorteio.Next(800), Nome = "CAIXA FIN" };
+            var caixa = new Caixa { Ide = Guid.NewGuid(), Codigo = Livre.codigo("Caixas", 100, 800), Nome = "CAIXA FIN" };
             new CaixaDAL().save(caixa);
             var sessao = new Financeiro_Caixa_Mov { Filial = Login.get.Filial.Codigo, CaixaObj = caixa, Abertura_UsuarioObj = usuario };
             Financeiro_Caixa_MovBLL.zerarCaixaEAbrirTransaction(false, sessao, fundo, "abertura");

@@ -25,12 +25,12 @@ namespace Tests.BLL.Fin
             var usuario = Core.CoreLogin.entrar(true);
             Login.get.Machine_Name = Environment.MachineName;
             Login.get.Machine_Mac = "00:11:22:33:44:55";
-            var caixa = new Caixa { Ide = Guid.NewGuid(), Codigo = 900 + new Random().Next(99), Nome = "CAIXA RECIBO" };
+            var caixa = new Caixa { Ide = Guid.NewGuid(), Codigo = Livre.codigo("Caixas", 1000, 99000), Nome = "CAIXA RECIBO" };
             new CaixaDAL().save(caixa);
             Financeiro_Caixa_MovBLL.zerarCaixaEAbrirTransaction(false, new Financeiro_Caixa_Mov { Filial = Login.get.Filial.Codigo, CaixaObj = caixa, Abertura_UsuarioObj = usuario }, 0, "abertura");
-            var cliente = new Cli_For { Ide = Guid.NewGuid(), Codigo = 990000 + new Random().Next(9999), Nome = "CLIENTE CAIXA" };
+            var cliente = new Cli_For { Ide = Guid.NewGuid(), Codigo = Livre.codigo("Cli_For", 990000, 9999), Nome = "CLIENTE CAIXA" };
             new Cli_ForDAL().save(cliente);
-            var plano = new PlanoConta1 { Ide = Guid.NewGuid(), Codigo = 90000 + new Random().Next(9999), Nome = "RECEBIMENTOS" };
+            var plano = new PlanoConta1 { Ide = Guid.NewGuid(), Codigo = Livre.codigo("PlanoConta1", 90000, 9999), Nome = "RECEBIMENTOS" };
             new PlanoContaDAL().save(plano);
             var conta = new Financeiro_Conta
             {

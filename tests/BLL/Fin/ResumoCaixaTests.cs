@@ -24,7 +24,7 @@ namespace Tests.BLL.Fin
             var usuario = Tests.BLL.Core.CoreLogin.entrar(superusuario: true, filial: 6000 + new Random().Next(999));
             Login.get.Machine_Name = Environment.MachineName;
             Login.get.Machine_Mac = "00:11:22:33:44:55";
-            var caixa = new Caixa { Ide = Guid.NewGuid(), Codigo = 900 + new Random().Next(99), Nome = "CAIXA RESUMO" };
+            var caixa = new Caixa { Ide = Guid.NewGuid(), Codigo = Livre.codigo("Caixas", 1000, 99000), Nome = "CAIXA RESUMO" };
             new CaixaDAL().save(caixa);
             var sessao = new Financeiro_Caixa_Mov { Filial = Login.get.Filial.Codigo, CaixaObj = caixa, Abertura_UsuarioObj = usuario };
             Financeiro_Caixa_MovBLL.zerarCaixaEAbrirTransaction(false, sessao, 100.00m, "abertura");

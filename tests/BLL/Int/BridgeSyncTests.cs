@@ -97,7 +97,7 @@ namespace Tests.BLL.Int
         {
             criarBancoServidor();
             ArqIDLocal.write();
-            var cest = new Cest { Ide = Guid.NewGuid(), Codigo = new Random().Next(1000000, 9999999).ToString(), NCM = "22021000", Nome = "Cest da filial", DataAlteracao = DateTime.Now };
+            var cest = new Cest { Ide = Guid.NewGuid(), Codigo = Livre.codigo("Cest", 1000000, 8999999).ToString(), NCM = "22021000", Nome = "Cest da filial", DataAlteracao = DateTime.Now };
             new CestDAL().save(cest);
 
             try
@@ -129,7 +129,7 @@ namespace Tests.BLL.Int
             criarBancoServidor();
             CoreLogin.entrar(true);
             Login.get.IsSyncBridge = true;
-            var estoque = new Estoque_Atual { Ide = Guid.NewGuid(), Filial = Login.get.Filial.Codigo, Produto = "EST" + new Random().Next(99999), Produto__Ide = Guid.NewGuid(), Qtde = 7, Data_Alteracao = DateTime.Now };
+            var estoque = new Estoque_Atual { Ide = Guid.NewGuid(), Filial = Login.get.Filial.Codigo, Produto = "EST" + Livre.codigo("Estoque_Atual.Produto", 0, 99999, "EST"), Produto__Ide = Guid.NewGuid(), Qtde = 7, Data_Alteracao = DateTime.Now };
             Connection.Instance.changeToBridge();
             new Estoque_AtualDAL().insert(estoque);
             Connection.Instance.changeToLocal();

@@ -64,7 +64,7 @@ namespace Tests.BLL.Int
             pagamento(Guid.NewGuid().ToString(), 30.00m, DateTime.Now.AddMinutes(-4));
 
             var loja = new GourmetLoja();
-            var cliente = new Cli_For { Ide = Guid.NewGuid(), Codigo = new Random().Next(100000, 999999), Nome = "SOCIO DO CLUBE" };
+            var cliente = new Cli_For { Ide = Guid.NewGuid(), Codigo = Livre.codigo("Cli_For", 100000, 899999), Nome = "SOCIO DO CLUBE" };
             Login.get.Bridge = new Bridge_Config { ModoSincronizacao = ModoSync.CalvaTro.toInt() };
             Login.get.Bridge.BridgeConfigCalvaTro = new BridgeConfigCalvaTro
             {

@@ -26,9 +26,9 @@ namespace Tests.BLL.Int
         public void an_order_paid_in_cash_is_saved_as_a_delivery_sale_and_confirmed()
         {
             var loja = new GourmetLoja();
-            var dinheiro = new FormaPagamento { Ide = Guid.NewGuid(), Codigo = "C" + new Random().Next(99999), Descricao = "DINHEIRO CCM", Tipo = FormaPagamento.TIPO_FORMA_PAGAMENTO.DINHEIRO.toInt() };
+            var dinheiro = new FormaPagamento { Ide = Guid.NewGuid(), Codigo = "C" + Livre.codigo("FormaPagamento", 0, 99999, "C"), Descricao = "DINHEIRO CCM", Tipo = FormaPagamento.TIPO_FORMA_PAGAMENTO.DINHEIRO.toInt() };
             new FormaPagamentoDAL().save(dinheiro);
-            int nroPedido = new Random().Next(100000, 999999);
+            int nroPedido = Livre.codigo("Movimento.NroPedidoCcm,Cli_For.CodigoCcmPedido", 100000, 899999);
             var pedido = new
             {
                 nroPedido = nroPedido.ToString(), CodigoFilial = Login.get.Filial.Codigo.ToString(), retira = "0", DataHoraPedido = DateTime.Now.ToString("s"),

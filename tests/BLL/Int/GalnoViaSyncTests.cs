@@ -57,7 +57,7 @@ namespace Tests.BLL.Int
         [Fact]
         public void a_brand_changed_here_is_posted_to_the_cloud_and_marked_saved_when_the_cloud_lists_it()
         {
-            int codigo = new Random().Next(100000, 999999);
+            int codigo = Livre.codigo("Marca", 100000, 899999);
             new MarcaDAL().save(new Marca { Ide = ide, Codigo = codigo, Nome = "Marca da nuvem", Data_Alteracao = DateTime.Now, SaveWeb = false });
             var salvaNaNuvem = DateTime.Now.AddMinutes(1);
 
@@ -106,7 +106,7 @@ namespace Tests.BLL.Int
             Login.get.TokenBridge = Guid.NewGuid();
             loja.Bebida = loja.produto("BEBIDA", 20.00m);
             var mov = loja.abrirMesa(loja.mesa(), 1, 1, 1);
-            var adm = new AdministradoraCartao { Ide = Guid.NewGuid(), Codigo = 900 + new Random().Next(99), Nome = "ADM CREDITO", Tipo = "C" };
+            var adm = new AdministradoraCartao { Ide = Guid.NewGuid(), Codigo = Livre.codigo("AdministradoraCartao", 900, 99), Nome = "ADM CREDITO", Tipo = "C" };
             new AdministradoraCartaoDAL().save(adm);
             loja.receber(mov, new FormaPagamento { Ide = Guid.NewGuid(), Descricao = "CARTAO", Tipo = FormaPagamento.TIPO_FORMA_PAGAMENTO.CARTAO.toInt(), AdministradoraCartao = adm }, 30.00m);
 
@@ -266,7 +266,7 @@ namespace Tests.BLL.Int
             string nome = "TABELA " + Guid.NewGuid().ToString("N").Substring(0, 8);
             TabelaPrecoBLL.saveTransaction(new TabelaPreco { Ide = Guid.NewGuid(), Nome = nome });
             var tabela = new TabelaPreco { Ide = Guid.NewGuid(), Nome = nome, DataAlteracao = DateTime.Now };
-            var mesa = new Mesa { Ide = Guid.NewGuid(), Numero = 100000 + new Random().Next(89999), Tipo = Mesa.TIPO_MESA.MESA.toInt(), Data_Alteracao = DateTime.Now };
+            var mesa = new Mesa { Ide = Guid.NewGuid(), Numero = Livre.codigo("Mesa.Numero", 100000, 89999), Tipo = Mesa.TIPO_MESA.MESA.toInt(), Data_Alteracao = DateTime.Now };
             var subclasse = new Subclasse { Ide = Guid.NewGuid(), Codigo = Tests.BLL.Mv.MovimentoDados.codigo(), Nome = "SUBCLASSE DA NUVEM", DataAlteracao = DateTime.Now };
             void baixar(Action sync, object listada)
             {

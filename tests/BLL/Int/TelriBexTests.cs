@@ -63,9 +63,9 @@ namespace Tests.BLL.Int
         public void an_order_paid_online_is_saved_with_the_telribex_online_payment_form()
         {
             var loja = new GourmetLoja();
-            var online = new FormaPagamento { Ide = Guid.NewGuid(), Codigo = "T" + new Random().Next(99999), Descricao = "ONLINE TELRIBEX", Tipo = FormaPagamento.TIPO_FORMA_PAGAMENTO.DINHEIRO.toInt() };
+            var online = new FormaPagamento { Ide = Guid.NewGuid(), Codigo = "T" + Livre.codigo("FormaPagamento", 0, 99999, "T"), Descricao = "ONLINE TELRIBEX", Tipo = FormaPagamento.TIPO_FORMA_PAGAMENTO.DINHEIRO.toInt() };
             new FormaPagamentoDAL().save(online);
-            int nroPedido = new Random().Next(100000, 999999);
+            int nroPedido = Livre.codigo("Movimento.NroPedidoTelriBex,Cli_For.CodigoTelriBex", 100000, 899999);
             var pedido = new
             {
                 nroPedido = nroPedido.ToString(), CodigoFilial = Login.get.Filial.Codigo, retira = "0", DataHoraPedido = DateTime.Now.ToString("s"), ValorTotal = 30.00m,

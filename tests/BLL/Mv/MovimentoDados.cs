@@ -11,9 +11,7 @@ namespace Tests.BLL.Mv
     /// </summary>
     static class MovimentoDados
     {
-        static readonly Random sorteio = new Random();
-
-        public static int codigo() => 100000 + sorteio.Next(800000);
+        public static int codigo() => Livre.codigo(Livre.Cadastros, 100000, 800000);
 
         public static Operacao operacao(string nome, string entradaSaida, Operacao.TIPO tipo)
         {

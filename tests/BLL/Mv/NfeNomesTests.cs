@@ -21,7 +21,7 @@ namespace Tests.BLL.Mv
             Core.CoreLogin.entrar(true);
             // The branch's web services window reads the download URL the upgrade stored under
             // 'DownloadNFe' (Update.upVersion470).
-            string uf = "T" + new Random().Next(1000, 9999);
+            string uf = "T" + Livre.codigo("NFe_WebServices.UF", 1000, 8999, "T");
             NfeWebServiceBLL.save(new NFe_WebService { UF = uf, Ambiente = 1, Servico = "DownloadNFe", Versao = 3.1m, URL = "https://nfe.example/NFeDistribuicaoDFe.asmx" });
             Assert.Equal("https://nfe.example/NFeDistribuicaoDFe.asmx", NfeWebServiceBLL.get(uf, 1, NFe_WebService.Servico_ID.DownloadNFe).URL);
 

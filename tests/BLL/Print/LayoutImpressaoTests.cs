@@ -71,7 +71,7 @@ namespace Tests.BLL.Print
             };
             var paginado = salvar(TIPO.RECEBIVEIS, TIPO_PAGINACAO.PAGINADO, "TICKET", grade);
             var continuo = salvar(TIPO.RECEBIVEIS, TIPO_PAGINACAO.CONTINUO, "TICKET", grade.Select(i => campo((GRUPO)i.Grupo, i.Linha, i.Nome, i.Texto)).ToArray());
-            var cliente = new Cli_For { Ide = Guid.NewGuid(), Codigo = 990000 + new Random().Next(9999), Nome = "CLIENTE RECIBO" };
+            var cliente = new Cli_For { Ide = Guid.NewGuid(), Codigo = Livre.codigo("Cli_For", 990000, 9999), Nome = "CLIENTE RECIBO" };
             var conta = new Financeiro_Conta { Ide = Guid.NewGuid(), Cliente = cliente, Valor = 10, Quitacao = DateTime.Now };
 
             var recebimento = new Financeiro_Caixa { Dinheiro = 25 };
@@ -242,7 +242,7 @@ namespace Tests.BLL.Print
 
             var recibo = salvar(TIPO.RECEBIVEIS, TIPO_PAGINACAO.PAGINADO, "TICKET", oferecidos((GRUPO.RECEBIVEIS_CABECALHO, fields.recebiveisCabFields),
                 (GRUPO.ITENS_RECEBIVEIS_CABECALHO, fields.itensRecebiveisCabFields), (GRUPO.RECEBIVEIS, fields.recebiveisFields), (GRUPO.RECEBIVEIS_RODAPE, fields.recebiveisRodape)));
-            var cliente = new Cli_For { Ide = Guid.NewGuid(), Codigo = 990000 + new Random().Next(9999), Nome = "CLIENTE RECIBO" };
+            var cliente = new Cli_For { Ide = Guid.NewGuid(), Codigo = Livre.codigo("Cli_For", 990000, 9999), Nome = "CLIENTE RECIBO" };
             var conta = new Financeiro_Conta { Ide = Guid.NewGuid(), Cliente = cliente, Valor = 10, Quitacao = DateTime.Now };
             semImpressora(() => TicketBLL.printTicketRecebivel(new Financeiro_Caixa { Dinheiro = 10 }, new List<Financeiro_Conta> { conta }, cliente, 0, 1, false, recibo));
             Assert.NotEmpty(linhas());
@@ -306,7 +306,7 @@ namespace Tests.BLL.Print
         {
             Core.CoreLogin.entrar(true);
             var layout = salvar(TIPO.RECEBIVEIS, TIPO_PAGINACAO.PAGINADO, "", campo(GRUPO.RECEBIVEIS_CABECALHO, 1, nome("Geral - Texto Personalizado", Field.TypeObjetos.GERAL), longo));
-            var cliente = new Cli_For { Ide = Guid.NewGuid(), Codigo = 990000 + new Random().Next(9999), Nome = "CLIENTE RECIBO" };
+            var cliente = new Cli_For { Ide = Guid.NewGuid(), Codigo = Livre.codigo("Cli_For", 990000, 9999), Nome = "CLIENTE RECIBO" };
             var contas = new List<Financeiro_Conta> { new Financeiro_Conta { Ide = Guid.NewGuid(), Cliente = cliente, Valor = 10, Quitacao = DateTime.Now } };
 
             comImpressoras(false, new string[0], () =>

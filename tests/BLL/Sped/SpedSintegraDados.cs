@@ -25,7 +25,7 @@ namespace Tests.BLL.Sped
 
         public SpedSintegraDados()
         {
-            int codigo = 70000 + new Random().Next(20000);
+            int codigo = Livre.codigo("Grupo,Operacao,Filial", 70000, 20000);
 
             var cidade = new Cidades { Ide = Guid.NewGuid(), Cidade = "FLORIANOPOLIS T" + codigo, UF = "SC", Cod_UF = 42, Cod_Cidade = 4205407 };
             new CidadesDAL().save(cidade);
