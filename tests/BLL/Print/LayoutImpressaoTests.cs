@@ -71,7 +71,7 @@ namespace Tests.BLL.Print
             };
             var paginado = salvar(TIPO.RECEBIVEIS, TIPO_PAGINACAO.PAGINADO, "TICKET", grade);
             var continuo = salvar(TIPO.RECEBIVEIS, TIPO_PAGINACAO.CONTINUO, "TICKET", grade.Select(i => campo((GRUPO)i.Grupo, i.Linha, i.Nome, i.Texto)).ToArray());
-            var cliente = new Cli_For { Ide = Guid.NewGuid(), Codigo = 990000 + new Random().Next(9999), Nome = "CLIENTE RECIBO" };
+            var cliente = new Cli_For { Ide = Guid.NewGuid(), Codigo = Livre.codigo("Cli_For", 990000, 9999), Nome = "CLIENTE RECIBO" };
             var conta = new Financeiro_Conta { Ide = Guid.NewGuid(), Cliente = cliente, Valor = 10, Quitacao = DateTime.Now };
 
             var recebimento = new Financeiro_Caixa { Dinheiro = 25 };
@@ -236,6 +236,37 @@ namespace Tests.BLL.Print
         }
 
         /// <summary>
+        /// An NFC-e sale whose note holds the fisco's message (xMsg, parts split by '|') and a product
+        /// with its print area (the sale read back, as a reprint reads it) prints both; a sale without
+        /// the message, of a product without area, prints nothing there.
+        /// </summary>
+        [Fact]
+        public void a_sale_ticket_prints_the_fiscos_message_and_the_products_print_area()
+        {
+            Core.CoreLogin.entrar(true);
+            var layout = salvar(TIPO.TICKET, TIPO_PAGINACAO.PAGINADO, "", campo(GRUPO.CABECALHO, 1, nome("NFCe - Mensagem do Fisco", Field.TypeObjetos.CUSTOM_FIELD)),
+                campo(GRUPO.ITENS, 1, nome("Produto - Área de impressão", Field.TypeObjetos.PRODUTO)));
+            Movimento nfce(Produto produto, string xMsg)
+            {
+                var v = venda(produto, layout);
+                new global::DAL.Cli_ForDAL().save(v.Cli_For);
+                v = MovimentoBLL.get(MovimentoBLL.saveTransaction(v, validarEstoque: false).Ide);
+                v.Operacao.Layout_Ticket = new LayoutImpressao { Ide = layout.Ide };
+                v.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFCe;
+                v.NFCe.xMsg = xMsg;
+                return v;
+            }
+            var cozinha = new Area_Impressao { Codigo = Area_ImpressaoBLL.nextCodigo(), Nome = "COZINHA" };
+            Area_ImpressaoBLL.save(cozinha);
+            var caneta = Mv.MovimentoDados.produto("CANETA");
+            caneta.Area_Impressao = cozinha;
+            new global::DAL.ProdutoDAL().save(caneta);
+
+            Assert.Equal(new[] { "VOLTE SEMPRE", "OBRIGADO", "COZINHA" }, ticket(nfce(caneta, "VOLTE SEMPRE|OBRIGADO")).Select(i => i.Trim()));
+            Assert.Equal(new[] { "" }, ticket(nfce(Mv.MovimentoDados.produto("LAPIS"), "")).Select(i => i.Trim()));
+        }
+
+        /// <summary>
         /// Every field the layout window offers in the given sections, each on a line of its own; the named
         /// custom fields, which each section prints by a routine of its own, are left out.
         /// </summary>
@@ -254,7 +285,7 @@ namespace Tests.BLL.Print
 
             var recibo = salvar(TIPO.RECEBIVEIS, TIPO_PAGINACAO.PAGINADO, "TICKET", oferecidos((GRUPO.RECEBIVEIS_CABECALHO, fields.recebiveisCabFields),
                 (GRUPO.ITENS_RECEBIVEIS_CABECALHO, fields.itensRecebiveisCabFields), (GRUPO.RECEBIVEIS, fields.recebiveisFields), (GRUPO.RECEBIVEIS_RODAPE, fields.recebiveisRodape)));
-            var cliente = new Cli_For { Ide = Guid.NewGuid(), Codigo = 990000 + new Random().Next(9999), Nome = "CLIENTE RECIBO" };
+            var cliente = new Cli_For { Ide = Guid.NewGuid(), Codigo = Livre.codigo("Cli_For", 990000, 9999), Nome = "CLIENTE RECIBO" };
             var conta = new Financeiro_Conta { Ide = Guid.NewGuid(), Cliente = cliente, Valor = 10, Quitacao = DateTime.Now };
             semImpressora(() => TicketBLL.printTicketRecebivel(new Financeiro_Caixa { Dinheiro = 10 }, new List<Financeiro_Conta> { conta }, cliente, 0, 1, false, recibo));
             Assert.NotEmpty(linhas());
@@ -318,7 +349,7 @@ namespace Tests.BLL.Print
         {
             Core.CoreLogin.entrar(true);
             var layout = salvar(TIPO.RECEBIVEIS, TIPO_PAGINACAO.PAGINADO, "", campo(GRUPO.RECEBIVEIS_CABECALHO, 1, nome("Geral - Texto Personalizado", Field.TypeObjetos.GERAL), longo));
-            var cliente = new Cli_For { Ide = Guid.NewGuid(), Codigo = 990000 + new Random().Next(9999), Nome = "CLIENTE RECIBO" };
+            var cliente = new Cli_For { Ide = Guid.NewGuid(), Codigo = Livre.codigo("Cli_For", 990000, 9999), Nome = "CLIENTE RECIBO" };
             var contas = new List<Financeiro_Conta> { new Financeiro_Conta { Ide = Guid.NewGuid(), Cliente = cliente, Valor = 10, Quitacao = DateTime.Now } };
 
             comImpressoras(false, new string[0], () =>
