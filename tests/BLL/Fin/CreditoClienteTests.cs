@@ -112,7 +112,7 @@ namespace Tests.BLL.Fin
         {
             var sessao = FinDados.abrirCaixa(0m);
             var cliente = FinDados.pessoa("CLIENTE CARNE CARTAO", Cli_For.TIPO.CLIENTE);
-            var adm = new AdministradoraCartao { Ide = Guid.NewGuid(), Codigo = AdministradoraCartaoBLL.nextCodigo(), Nome = "ADM CARNE", Tipo = "C", Dias = 30 };
+            var adm = new AdministradoraCartao { Ide = Guid.NewGuid(), Codigo = Livre.codigo("AdministradoraCartao", 1000, 8999), Nome = "ADM CARNE", Tipo = "C", Dias = 30 };
             AdministradoraCartaoBLL.save(adm);
             AdministradoraCartaoParcelaBLL.save(new AdministradoraCartaoParcela { AdministradoraCartao__Ide = adm.Ide, ParcelaRange = new global::Util.Collections.IntRangeVr { StartInt = 1, EndInt = 1 }, Taxa = 3m });
             var contas = new List<Financeiro_Conta> { Financeiro_ContaBLL.get(FinDados.receber(cliente, sessao.CaixaObj, 50m, DateTime.Today).Ide, true) };
