@@ -363,11 +363,11 @@ namespace BLL
             if (!idesCaixaMov.Any()) return new List<Movimento>();
             var db = new MovimentoDAL();
             var caixaDR = new Financeiro_CaixaDR();
-            var mp = db.tbl.Movimento_ProdutoDR;
+            var mp = db.tbl.Movimento_ProdutoDR = new Movimento_ProdutoDR();
             string vendas = joinVendasDaSessao(db, caixaDR, idesCaixaMov);
-            db.select = $@"{SqlField.tableAndField(() => db.tbl.VendedorDR.Ide)}, {SqlField.tableAndField(() => db.tbl.VendedorDR.Apelido)},
-                           SUM({SqlField.tableAndField(() => mp.Valor_Final)}) AS {SqlField.onlyField(() => mp.Valor_Final)},
-                           SUM({SqlField.tableAndField(() => mp.Comissao)}) AS {SqlField.onlyField(() => mp.Comissao)}";
+            db.select = $@"{SqlField.get(() => db.tbl.VendedorDR.Ide)}, {SqlField.get(() => db.tbl.VendedorDR.Apelido)},
+                           SUM({SqlField.tableAndField(() => mp.Valor_Final)}) AS {SqlField.onlyAlias(() => mp.Valor_Final)},
+                           SUM({SqlField.tableAndField(() => mp.Comissao)}) AS {SqlField.onlyAlias(() => mp.Comissao)}";
             db.join = $@"{mp.TABLE_ALIAS} {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.VendedorDR.TABLE_ALIAS, () => mp.Vendedor__Ide, () => db.tbl.VendedorDR.Ide)}";
             db.where = $@"{SqlField.tableAndField(() => mp.Movimento__Ide)} IN (SELECT {SqlField.tableAndField(() => db.tbl.Ide)} FROM {vendas})
                           AND {SqlFilter.inForString(() => mp.Tipo, Movimento_Produto.getTipoEntradaSaida())}";
