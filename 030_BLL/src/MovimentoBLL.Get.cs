@@ -405,14 +405,15 @@ namespace BLL
             string vendas = joinVendasDaSessao(movDb, caixaDR, idesCaixaMov);
 
             var db = new Movimento_ProdutoDAL();
-            db.select = $@"{SqlField.tableAndField(() => db.tbl.ProdutoDR.Codigo)}, {SqlField.tableAndField(() => db.tbl.ProdutoDR.Nome)},
-                           SUM({SqlField.tableAndField(() => db.tbl.Valor_Final)}) AS {SqlField.onlyField(() => db.tbl.Valor_Final)},
-                           SUM({SqlField.tableAndField(() => db.tbl.Qtde)}) AS {SqlField.onlyField(() => db.tbl.Qtde)}";
-            db.join = db.tbl.joinProduto();
+            var classeDR = db.tbl.ProdutoDR.ClasseDR;
+            db.select = $@"{SqlField.get(() => db.tbl.ProdutoDR.Codigo)}, {SqlField.get(() => db.tbl.ProdutoDR.Nome)}, {SqlField.get(() => classeDR.Codigo)}, {SqlField.get(() => classeDR.Nome)},
+                           SUM({SqlField.tableAndField(() => db.tbl.Valor_Final)}) AS {SqlField.onlyAlias(() => db.tbl.Valor_Final)},
+                           SUM({SqlField.tableAndField(() => db.tbl.Qtde)}) AS {SqlField.onlyAlias(() => db.tbl.Qtde)}";
+            db.join = db.tbl.joinProduto() + SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, classeDR.TABLE_ALIAS, () => db.tbl.ProdutoDR.Classe__Ide, () => classeDR.Ide, "");
             db.where = $@"{SqlField.tableAndField(() => db.tbl.Movimento__Ide)} IN (SELECT {SqlField.tableAndField(() => movDb.tbl.Ide)} FROM {vendas})
                           AND {SqlFilter.inForString(() => db.tbl.Tipo, Movimento_Produto.getTipoEntradaSaida())}";
             db.param = movDb.param;
-            db.groupby = $"{SqlField.tableAndField(() => db.tbl.ProdutoDR.Codigo)}, {SqlField.tableAndField(() => db.tbl.ProdutoDR.Nome)}";
+            db.groupby = $"{SqlField.tableAndField(() => db.tbl.ProdutoDR.Codigo)}, {SqlField.tableAndField(() => db.tbl.ProdutoDR.Nome)}, {SqlField.tableAndField(() => classeDR.Codigo)}, {SqlField.tableAndField(() => classeDR.Nome)}";
             db.orderby = SqlField.tableAndField(() => db.tbl.ProdutoDR.Nome);
             return db.listResumoProdutosVendidosByCaixaMov();
         }
