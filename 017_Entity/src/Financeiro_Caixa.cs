@@ -59,10 +59,10 @@ namespace Entity
             CAIXA = MOVIMENTACAO_MANUAL,
             [System.ComponentModel.Description("MM")]
             CAIXA_OUTROS = MOVIMENTACAO_MANUAL,
-            [System.ComponentModel.Description("FUNDO_TROCO")]
-            FUNDO_TROCO = 1000,
-            [System.ComponentModel.Description("FUNDO_TROCO")]
-            Fundo_Troco = FUNDO_TROCO,
+            [System.ComponentModel.Description("ABR")]
+            FUNDO_TROCO = ABERTURA_CAIXA,
+            [System.ComponentModel.Description("ABR")]
+            Fundo_Troco = ABERTURA_CAIXA,
             [System.ComponentModel.Description("ENTREGA")]
             ENTREGA = 1001,
             [System.ComponentModel.Description("MM")]
