@@ -464,7 +464,7 @@ namespace BLL
             if (getSaldo(caixaMov.Ide).Dinheiro < valor.toPositiveValue())
                 throw new ExceptionFP("Saldo em dinheiro insuficiente para a retirada.");
 
-            var retirada = createFinanceiroCaixa(caixaMov, func, Financeiro_Caixa.TIPO_MOVIMENTACAO.TRANSFERENCIA_SAIDA,
+            var retirada = createFinanceiroCaixa(caixaMov, func, Financeiro_Caixa.TIPO_MOVIMENTACAO.MOVIMENTACAO_MANUAL,
                 descricao.isNotEmpty() ? descricao : "Retirada do caixa " + caixaMov.Caixa);
             retirada.Dinheiro = valor.toNegativeValue();
             Financeiro_CaixaBLL.save(retirada);
@@ -478,7 +478,7 @@ namespace BLL
         {
             validMovimentacao(caixaMov, valor);
 
-            var entrada = createFinanceiroCaixa(caixaMov, func, Financeiro_Caixa.TIPO_MOVIMENTACAO.TRANSFERENCIA_ENTRADA,
+            var entrada = createFinanceiroCaixa(caixaMov, func, Financeiro_Caixa.TIPO_MOVIMENTACAO.MOVIMENTACAO_MANUAL,
                 descricao.isNotEmpty() ? descricao : "Entrada no caixa " + caixaMov.Caixa);
             entrada.Dinheiro = valor.toPositiveValue();
 
