@@ -104,8 +104,6 @@ namespace BLL
                 Linha = movimento.FinanceiroOnlyAtivos.Count(i => i.Tipo.Equals(Movimento_Financeiro.TIPO.TROCO.toStringDescription())) + 1,
                 Total_Linhas = 1,
                 Valor = troco,
-                Forma_Pagamento = movimento.FinanceiroOnlyAtivos.FirstOrDefault(i => i.Forma_Pagamento.isDinheiro())?.Forma_Pagamento
-                                  ?? new FormaPagamento { Tipo = FormaPagamento.TIPO_FORMA_PAGAMENTO.DINHEIRO.toInt() },
                 Vencimento = DateTime.Now.Date
             };
             mf.setDadosSavesAoCriarNovoMovimentoFinanceiroCompativelIfoodCcmBridge();

@@ -917,7 +917,7 @@ namespace BLL
 
         public static decimal getTotalTrocoByCaixaMov(List<Guid> ideCaixaMov)
         {
-            List<string> tipos_moviento = new List<string>() { Movimento_Financeiro.TIPO.DINHEIRO.toStringDescription(), Movimento_Financeiro.TIPO.ESTORNO_DINHEIRO.toStringDescription() };
+            List<string> tipos_moviento = new List<string>() { Movimento_Financeiro.TIPO.TROCO.toStringDescription() };
             var db = new Movimento_FinanceiroDAL();
             db.tbl.MovimentoDR = new MovimentoDR();
             db.field = $"{SqlFunction.getSum<int>(() => db.tbl.Valor, () => db.tbl.Valor)}";
