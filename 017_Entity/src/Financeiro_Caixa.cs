@@ -53,8 +53,8 @@ namespace Entity
             CANCELAMENTO = DEVOLUCAO,
             [System.ComponentModel.Description("MM")]
             LANCAMENTO = MOVIMENTACAO_MANUAL,
-            [System.ComponentModel.Description("MM")]
-            Normal = MOVIMENTACAO_MANUAL,
+            [System.ComponentModel.Description("VND")]
+            Normal = VENDA,
             [System.ComponentModel.Description("MM")]
             CAIXA = MOVIMENTACAO_MANUAL,
             [System.ComponentModel.Description("MM")]

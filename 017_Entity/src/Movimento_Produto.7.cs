@@ -301,8 +301,8 @@ namespace Entity
             ITEM_EMPRESTIMO_ORIGINAL_EDICAO = 1011,
             [System.ComponentModel.Description("PedidoNaoPermitido")]
             PedidoNaoPermitido = 1012,
-            [System.ComponentModel.Description("Valor1_Valor2_Valor3_Desconto_Acrescimo_Servico_Comissao_e_Gorjeta")]
-            Valor1_Valor2_Valor3_Desconto_Acrescimo_Servico_Comissao_e_Gorjeta = 1013,
+            [Description("C")]
+            Valor1_Valor2_Valor3_Desconto_Acrescimo_Servico_Comissao_e_Gorjeta = CANCELADO,
             [Description("C")]
             CANCELAMENTO_ITEM = CANCELADO,
             /// <summary>
