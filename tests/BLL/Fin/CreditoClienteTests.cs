@@ -144,7 +144,8 @@ namespace Tests.BLL.Fin
                 venda.Cli_For = cliente;
                 venda.Caixa = sessao.CaixaObj;
                 MovimentoBLL.saveTransaction(venda);
-                venda.Financeiro.Add(new Movimento_Financeiro { Ide = Guid.NewGuid(), Movimento__Ide = venda.Ide, Tipo = "D", Linha = 1, Total_Linhas = 1, Vencimento = DateTime.Now.Date, Valor = 30m });
+                venda.Financeiro.Add(new Movimento_Financeiro { Ide = Guid.NewGuid(), Movimento__Ide = venda.Ide, Tipo = "D", Linha = 1, Total_Linhas = 1, Vencimento = DateTime.Now.Date, Valor = 30m,
+                    Forma_Pagamento = new FormaPagamento { Ide = Guid.NewGuid(), Tipo = FormaPagamento.TIPO_FORMA_PAGAMENTO.DINHEIRO.toInt() } });
                 MovimentoBLL.createTroco(venda, venda.getTrocoValor(), true);
                 MovimentoBLL.isValidTrocoMaiorQueDinheiro(venda, tipoTroco, 5m, 0m, null, false);
                 MovimentoBLL.fechamentoVenda(venda, tipoTroco, false, false, true);
