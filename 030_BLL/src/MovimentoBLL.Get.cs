@@ -390,11 +390,11 @@ namespace BLL
             if (!idesCaixaMov.Any()) return new List<Movimento>();
             var db = new MovimentoDAL();
             var caixaDR = new Financeiro_CaixaDR();
-            var mp = db.tbl.Movimento_ProdutoDR;
+            var mp = db.tbl.Movimento_ProdutoDR = new Movimento_ProdutoDR();
             string vendas = joinVendasDaSessao(db, caixaDR, idesCaixaMov);
-            db.select = $@"{SqlField.tableAndField(() => db.tbl.VendedorDR.Ide)}, {SqlField.tableAndField(() => db.tbl.VendedorDR.Apelido)},
-                           SUM({SqlField.tableAndField(() => mp.Valor_Final)}) AS {SqlField.onlyField(() => mp.Valor_Final)},
-                           SUM({SqlField.tableAndField(() => mp.Comissao)}) AS {SqlField.onlyField(() => mp.Comissao)}";
+            db.select = $@"{SqlField.get(() => db.tbl.VendedorDR.Ide)}, {SqlField.get(() => db.tbl.VendedorDR.Apelido)},
+                           SUM({SqlField.tableAndField(() => mp.Valor_Final)}) AS {SqlField.onlyAlias(() => mp.Valor_Final)},
+                           SUM({SqlField.tableAndField(() => mp.Comissao)}) AS {SqlField.onlyAlias(() => mp.Comissao)}";
             db.join = $@"{mp.TABLE_ALIAS} {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.VendedorDR.TABLE_ALIAS, () => mp.Vendedor__Ide, () => db.tbl.VendedorDR.Ide)}";
             db.where = $@"{SqlField.tableAndField(() => mp.Movimento__Ide)} IN (SELECT {SqlField.tableAndField(() => db.tbl.Ide)} FROM {vendas})
                           AND {SqlFilter.inForString(() => mp.Tipo, Movimento_Produto.getTipoEntradaSaida())}";
@@ -432,14 +432,15 @@ namespace BLL
             string vendas = joinVendasDaSessao(movDb, caixaDR, idesCaixaMov);
 
             var db = new Movimento_ProdutoDAL();
-            db.select = $@"{SqlField.tableAndField(() => db.tbl.ProdutoDR.Codigo)}, {SqlField.tableAndField(() => db.tbl.ProdutoDR.Nome)},
-                           SUM({SqlField.tableAndField(() => db.tbl.Valor_Final)}) AS {SqlField.onlyField(() => db.tbl.Valor_Final)},
-                           SUM({SqlField.tableAndField(() => db.tbl.Qtde)}) AS {SqlField.onlyField(() => db.tbl.Qtde)}";
-            db.join = db.tbl.joinProduto();
+            var classeDR = db.tbl.ProdutoDR.ClasseDR;
+            db.select = $@"{SqlField.get(() => db.tbl.ProdutoDR.Codigo)}, {SqlField.get(() => db.tbl.ProdutoDR.Nome)}, {SqlField.get(() => classeDR.Codigo)}, {SqlField.get(() => classeDR.Nome)},
+                           SUM({SqlField.tableAndField(() => db.tbl.Valor_Final)}) AS {SqlField.onlyAlias(() => db.tbl.Valor_Final)},
+                           SUM({SqlField.tableAndField(() => db.tbl.Qtde)}) AS {SqlField.onlyAlias(() => db.tbl.Qtde)}";
+            db.join = db.tbl.joinProduto() + SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, classeDR.TABLE_ALIAS, () => db.tbl.ProdutoDR.Classe__Ide, () => classeDR.Ide, "");
             db.where = $@"{SqlField.tableAndField(() => db.tbl.Movimento__Ide)} IN (SELECT {SqlField.tableAndField(() => movDb.tbl.Ide)} FROM {vendas})
                           AND {SqlFilter.inForString(() => db.tbl.Tipo, Movimento_Produto.getTipoEntradaSaida())}";
             db.param = movDb.param;
-            db.groupby = $"{SqlField.tableAndField(() => db.tbl.ProdutoDR.Codigo)}, {SqlField.tableAndField(() => db.tbl.ProdutoDR.Nome)}";
+            db.groupby = $"{SqlField.tableAndField(() => db.tbl.ProdutoDR.Codigo)}, {SqlField.tableAndField(() => db.tbl.ProdutoDR.Nome)}, {SqlField.tableAndField(() => classeDR.Codigo)}, {SqlField.tableAndField(() => classeDR.Nome)}";
             db.orderby = SqlField.tableAndField(() => db.tbl.ProdutoDR.Nome);
             return db.listResumoProdutosVendidosByCaixaMov();
         }
