@@ -626,6 +626,7 @@ namespace BLL
             itens.ForEach(i => i.FormaPagamentoDesconto = 0);
             if (itens.Any() && movimento.FormaPagamentoTotalDesconto.isNotZero())
                 rateia(itens, movimento.FormaPagamentoTotalDesconto, (i, v) => i.FormaPagamentoDesconto = v);
+            itens.ForEach(i => i.Valor_Final = i.getValorFinalComComissao);
             movimento.calcTotais();
         }
 
@@ -636,6 +637,7 @@ namespace BLL
             itens.ForEach(i => i.FormaPagamentoJuros = 0);
             if (itens.Any() && movimento.FormaPagamentoTotalJuros.isNotZero())
                 rateia(itens, movimento.FormaPagamentoTotalJuros, (i, v) => i.FormaPagamentoJuros = v);
+            itens.ForEach(i => i.Valor_Final = i.getValorFinalComComissao);
             if (recalcularImpostos) recalculoDeImposto(movimento);
             movimento.calcTotais();
             if (salvar) save(movimento, verificarEstoque: false);
@@ -648,6 +650,7 @@ namespace BLL
             itens.ForEach(i => i.DescontoValeComprasCresceVendas = 0);
             if (itens.Any() && movimento.TotalDescontoValeComprasCresceVendas.isNotZero())
                 rateia(itens, movimento.TotalDescontoValeComprasCresceVendas, (i, v) => i.DescontoValeComprasCresceVendas = v);
+            itens.ForEach(i => i.Valor_Final = i.getValorFinalComComissao);
             movimento.calcTotais();
         }
 

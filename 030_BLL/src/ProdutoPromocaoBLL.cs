@@ -90,7 +90,8 @@ namespace BLL
 
         /// <summary>
         /// Sets the item's promotion (ProdutoPromocao and Valor_Promocao) from the promotions of its
-        /// product for its price table that run now; an item with none gets no promotion.
+        /// product for its price table that run now; an item with none gets no promotion. The item's
+        /// final value and the movement's totals are remade with it.
         /// </summary>
         public static void calcPromocaoItem(Movimento_Produto movimentoProduto, Movimento movimento)
         {
@@ -113,6 +114,8 @@ namespace BLL
 
             movimentoProduto.ProdutoPromocao = melhor;
             movimentoProduto.Valor_Promocao = maiorDesconto;
+            movimentoProduto.Valor_Final = movimentoProduto.getValorFinalComComissao;
+            movimento.calcTotais();
         }
 
         /// <summary>

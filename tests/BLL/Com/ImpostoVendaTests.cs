@@ -1,4 +1,13 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Xml.Linq;
 using BLL;
+using DAL;
+using Entity;
+using Entity.Configs;
+using Util.Extensions;
 using Xunit;
 
 namespace Tests.BLL.Com
@@ -6,7 +15,8 @@ namespace Tests.BLL.Com
     /// <summary>
     /// The sale screen's "recalculate taxes" (SaidaUI.callRecalcularImpostos) on a saved sale of a
     /// product with a tax class: each item's taxes by the class's operation for the customer's
-    /// state, through the tax calculator's AutoMapper copies.
+    /// state, through the tax calculator's AutoMapper copies. The amounts set on a sale's lines
+    /// after the add reach its total and its NF-e (ICMSTot).
     /// </summary>
     [Collection("ArqID.txt")]
     public class ImpostoVendaTests
@@ -25,6 +35,71 @@ namespace Tests.BLL.Com
             Assert.Equal(("00", 77.75m, 14.00m), (item.ICMS_CST, item.Base_ICMS, item.Valor_ICMS));
             Assert.Equal((1.28m, 5.91m), (item.Valor_PIS, item.Valor_COFINS));
             Assert.Equal(14.00m, sel.Valor_ICMS);
+        }
+
+        /// <summary>CAFE x 7 at 5.00 of the tax class added as SaidaUI_Itens adds it (addItemForSaida), on the table VAREJO.</summary>
+        static Movimento cafe(ComercialLoja loja, out Produto produto)
+        {
+            var venda = Tests.BLL.Mv.MovimentoDados.movimento(loja.Venda);
+            venda.Cli_For = loja.Cliente;
+            venda.TabelaPreco = new TabelaPreco { Ide = Guid.NewGuid(), Nome = "VAREJO" };
+            new TabelaPrecoDAL().save(venda.TabelaPreco);
+            produto = loja.produto("CAFE");
+            MovimentoBLL.addItemForSaida(venda, produto, venda.Vendedor, 7, venda.TabelaPreco, Saida_Config.TIPO_LANCA_ITEM.INCLUIR_NOVO.toStringDescription(), valorCampanha: 5.00m);
+            return venda;
+        }
+
+        /// <summary>
+        /// The sale saved, read back and its NF-e written (NFeBLL.getXML): ICMSTot by tag, its vNF
+        /// the sale's total and vProd - vDesc + vFrete + vSeg + vOutro + vIPI.
+        /// </summary>
+        internal static Dictionary<string, decimal> icmsTot(Movimento venda)
+        {
+            MovimentoBLL.saveTransaction(venda, validarEstoque: false);
+            var sel = MovimentoBLL.get(venda.Ide);
+            sel.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFe;
+            MovimentoBLL.saveNfeTransaction(sel, false);
+            sel.Dados_NFe.Chave_Acesso = sel.genChave_AcessoNF();
+            var tot = XDocument.Parse(NFeBLL.getXML(sel)).Descendants().First(i => i.Name.LocalName == "ICMSTot").Elements()
+                .ToDictionary(i => i.Name.LocalName, i => decimal.Parse(i.Value, CultureInfo.InvariantCulture));
+            Assert.Equal(sel.Total_Final, tot["vNF"]);
+            Assert.Equal(tot["vProd"] - tot["vDesc"] + tot["vFrete"] + tot["vSeg"] + tot["vOutro"] + tot["vIPI"], tot["vNF"]);
+            return tot;
+        }
+
+        /// <summary>
+        /// Issue 115 item 1: CAFE x 7 (35.00) with a promotion of 1.00 a unit (callCalcPromocao),
+        /// a payment form's 1.50 off or 1.50 of interest (the payment window's
+        /// recalculeJurosDescontoFormaPagamentoMovimento) or a CresceVendas voucher of 1.50
+        /// (calcFormaPagamentoValeComprasItens): the sale and its NF-e come to 28.00, 33.50,
+        /// 36.50, 33.50.
+        /// </summary>
+        [Theory]
+        [InlineData("promocao", 28.00)]
+        [InlineData("desconto", 33.50)]
+        [InlineData("juros", 36.50)]
+        [InlineData("vale", 33.50)]
+        public void a_promotion_a_payment_forms_discount_or_interest_and_a_voucher_reach_the_total(string caso, decimal total)
+        {
+            var venda = cafe(new ComercialLoja(), out var produto);
+            if (caso == "promocao")
+            {
+                ProdutoPromocaoBLL.addItemPromocao(produto, new ProdutoPromocao { Tipo = ProdutoPromocao.TIPO.PROMOCAO_TEMPO.toInt(), Tabela = venda.TabelaPreco, Valor = 1.00m });
+                ProdutoPromocaoBLL.saveByProduto(produto);
+                venda.ProdutosOnlyEntradaSaida.Single().Produto = produto;
+                ProdutoPromocaoBLL.calcPromocaoMovimento(venda);
+            }
+            if (caso == "desconto" || caso == "juros")
+                Movimento_FinanceiroBLL.recalculeJurosDescontoFormaPagamentoMovimento(venda, new List<Movimento_Financeiro>
+                    { new Movimento_Financeiro { FormaPagamentoDesconto = caso == "desconto" ? 1.50m : 0, FormaPagamentoJuros = caso == "juros" ? 1.50m : 0 } });
+            if (caso == "vale")
+            {
+                venda.TotalDescontoValeComprasCresceVendas = 1.50m;
+                MovimentoBLL.calcFormaPagamentoValeComprasItens(venda);
+            }
+
+            Assert.Equal(total, venda.Total_Final);
+            Assert.Equal(total, icmsTot(venda)["vNF"]);
         }
     }
 }
