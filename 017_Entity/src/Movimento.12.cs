@@ -333,7 +333,10 @@ namespace Entity
    if (Operacao.Comissao)
    {
     foreach (var item in ProdutosOnlyEntradaSaida)
+    {
      item.calcComissao(item.getPercComissaoByProdutoTipo, item.getPercentualComissaoByProdutoTipoVendedor2());
+     item.Valor_Final = item.getValorFinalComComissao;
+    }
 
     calcTotais();
    }

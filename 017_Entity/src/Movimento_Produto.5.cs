@@ -432,9 +432,9 @@ namespace Entity
         public void calcTotaisParaAnaliseLucro()
         {
             // Order matters. Valor_Total is rebuilt first because Valor_Final and Lucro_valor both
-            // read it. Profit leaves out IPI, ST and IS, which are added only to the final value.
+            // read it. Profit leaves out IPI, ST and IS; the final value is the line's whole (getTotal_Com_Impostos with a summed commission).
             Valor_Total = Qtde * Valor_Unit;
-            Valor_Final = Valor_Total - getValorDescontoTotal + Valor_IPI + Valor_ICMS_ST + getValorIs();
+            Valor_Final = getValorFinalComComissao;
             // Example: 3 x 10 = 30, discount 2 and cost 20 give a profit of 8.
             Lucro_valor = Valor_Total - getValorDescontoTotal - Total_Custo;
         }

@@ -225,6 +225,7 @@ namespace BLL
             }
 
             linha.SomaComissao = blnSomaTotalComissao;
+            linha.Valor_Final = linha.getValorFinalComComissao;
             linha.DimensaoLargura = dimensaoLargura;
             linha.DimensaoAltura = dimensaoAltura;
             linha.DimensaoProfundidade = dimensaoProfundidade;
@@ -659,7 +660,10 @@ namespace BLL
         {
             var calculadora = new CalculadoraImpostoStrategyBLL();
             foreach (var item in movimento.ProdutosOnlyEntradaSaida.Where(i => !i.AlteradoXml))
+            {
                 calculadora.calcularImposto(movimento, item);
+                item.Valor_Final = item.getValorFinalComComissao;
+            }
             calcImposto(ref movimento);
             movimento.calcTotais();
         }

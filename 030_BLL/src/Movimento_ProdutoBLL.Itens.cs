@@ -539,15 +539,14 @@ namespace BLL
 
         /// <summary>
         /// Recomputes an item and then the movement: the item's total, its commission and final
-        /// value (less its discount, when calcularTotalComDesconto, with its surcharge, freight,
-        /// taxes and a summed commission), and the movement's totals.
+        /// value (less the discount the caller put on it, with its surcharge, freight, taxes and a
+        /// summed commission), and the movement's totals.
         /// calcularValorTotalRateado spreads the movement's discount over its items again;
         /// calcularDescontoViaRateado takes each item's discount from that spread.
         /// </summary>
         public void calcularTotais(Movimento movimento, Movimento_Produto item, bool calcularTotalComDesconto = true, bool calcularValorTotalRateado = false, bool calcularDescontoViaRateado = false)
         {
             item.Valor_Total = (item.Qtde * item.Valor_Unit).getRound(2);
-            if (!calcularTotalComDesconto) item.Desc_Valor = 0;
             item.calcComissao(item.getPercComissaoByProdutoTipo, item.getPercentualComissaoByProdutoTipoVendedor2());
             item.Valor_Final = item.getValorFinalComComissao;
 

@@ -133,7 +133,7 @@ namespace BLL
         /// Spreads a discount given to a set of units (quantidadeOriginal units, from the first
         /// item on) over the items that hold them, in proportion to the units taken from each; the
         /// last of them gets what rounding leaves. With acumular the share is added to the item's
-        /// promotion, else it replaces it.
+        /// discount (which revertDescontosCresceVendas clears), else it replaces it.
         /// </summary>
         public static void diluiDesconto(Movimento movimento, List<Movimento_Produto> produtos, decimal valorDesconto, decimal quantidadeOriginal, bool acumular)
         {
@@ -157,7 +157,7 @@ namespace BLL
                     : (valorDesconto * partes[i].Value / quantidadeOriginal).getRound(2);
                 distribuido += parte;
 
-                partes[i].Key.Valor_Promocao = acumular ? partes[i].Key.Valor_Promocao + parte : parte;
+                partes[i].Key.Desc_Valor = acumular ? partes[i].Key.Desc_Valor + parte : parte;
             }
         }
 

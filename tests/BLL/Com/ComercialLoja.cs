@@ -10,7 +10,8 @@ namespace Tests.BLL.Com
     /// A branch of its own on the SQL Server stand-in as the Comercial screens find it after the
     /// login: saved with its city, CNPJ and NF-e/NFC-e series and numbers, its logged-in employee
     /// saved too; a customer of the branch's state, a sale operation that issues NF-e/NFC-e and a
-    /// tax class for it in that state (ICMS CST 00 at 18%, PIS 1.65% and COFINS 7.6%).
+    /// tax class for it in that state (ICMS CST 00 at 18%, PIS 1.65% and COFINS 7.6%; IPI CST 50 at ipi %
+    /// when given).
     /// </summary>
     class ComercialLoja
     {
@@ -19,7 +20,7 @@ namespace Tests.BLL.Com
         public readonly Operacao Venda;
         public readonly ClasseImposto Classe;
 
-        public ComercialLoja()
+        public ComercialLoja(decimal ipi = 0)
         {
             var usuario = Tests.BLL.Core.CoreLogin.entrar(superusuario: true);
             new FuncionarioDAL().save(usuario);
@@ -47,12 +48,12 @@ namespace Tests.BLL.Com
                 Tipo_IE = global::Entity.Enumerators.DfeEnumerators.TipoIe.CONTRIBUINTE.toStringDescription() };
             new Cli_ForDAL().save(Cliente);
             Venda = new Operacao { Ide = Guid.NewGuid(), Codigo = codigo, Nome = "VENDA", Entrada_Saida = "S", Tipo = Operacao.TIPO.VENDA.toStringDescription(),
-                Nota = true, CupomFiscal = true, Emitir_NF_Sem_Receb = true };
+                Nota = true, CupomFiscal = true, Emitir_NF_Sem_Receb = true, CalculaIPI = ipi > 0 };
             new OperacaoDAL().save(Venda);
             global::BLL.CfopBLL.saveOnlyIfNotExist(new Cfop { Ide = Guid.NewGuid(), Codigo = 5102, Nome = "VENDA" });
             Classe = new ClasseImposto { Codigo = codigo, Nome = "TRIBUTADO 18" };
             global::BLL.ClasseImpostoBLL.saveTransaction(Classe);
-            var operacao = new ClasseImpostoOperacao { ClasseImposto__Ide = Classe.Ide, Operacao = Venda, Cfop__Codigo = 5102, IcmsCst = "00", IcmsPerc = 18, PisCofinsTipo = "01", PisPerc = 1.65m, CofinsPerc = 7.6m,
+            var operacao = new ClasseImpostoOperacao { ClasseImposto__Ide = Classe.Ide, Operacao = Venda, Cfop__Codigo = 5102, IcmsCst = "00", IcmsPerc = 18, PisCofinsTipo = "01", PisPerc = 1.65m, CofinsPerc = 7.6m, IpiCst = ipi > 0 ? "50" : "", IpiPerc = ipi,
                 Ufs = new List<ClasseImpostoOperacaoUf> { new ClasseImpostoOperacaoUf { Ide = Guid.NewGuid(), Uf = "SC" } } };
             global::BLL.ClasseImpostoOperacaoBLL.saveTransaction(Classe, operacao);
         }

@@ -45,7 +45,7 @@ namespace Tests.BLL.Com
             venda.TabelaPreco = new TabelaPreco { Ide = Guid.NewGuid(), Nome = "VAREJO" };
             new TabelaPrecoDAL().save(venda.TabelaPreco);
             produto = loja.produto("CAFE");
-            MovimentoBLL.addItemForSaida(venda, produto, venda.Vendedor, 7, venda.TabelaPreco, Saida_Config.TIPO_LANCA_ITEM.INCLUIR_NOVO.toStringDescription(), valorCampanha: 5.00m);
+            MovimentoBLL.addItemForSaida(venda, produto, venda.Vendedor, 7, venda.TabelaPreco, Saida_Config.TIPO_LANCA_ITEM.INCLUIR_NOVO.toStringDescription(), valorCampanha: 5.00m, blnSomaTotalComissao: venda.Operacao.TotalSomaComissao);
             return venda;
         }
 
@@ -100,6 +100,105 @@ namespace Tests.BLL.Com
 
             Assert.Equal(total, venda.Total_Final);
             Assert.Equal(total, icmsTot(venda)["vNF"]);
+        }
+    
+        /// <summary>
+        /// Issue 117 item 1: an operation that sums a 10 % service into the sale (38.50), its seller
+        /// changed to one of 5 % (recalculaComissaoAoTrocarDeVendedor, resetComissao): 36.75.
+        /// </summary>
+        [Fact]
+        public void a_seller_change_remakes_the_service_summed_into_the_sale()
+        {
+            var loja = new ComercialLoja();
+            loja.Venda.Comissao = loja.Venda.TotalSomaComissao = true;
+            Login.get.User.ComissaoVenda = 10;
+            var venda = cafe(loja, out _);
+            Assert.Equal(38.50m, venda.Total_Final);
+
+            venda.Vendedor = new Funcionario { Ide = Guid.NewGuid(), Codigo = Tests.BLL.Mv.MovimentoDados.codigo(), Nome = "VENDEDOR 5", ComissaoVenda = 5 };
+            new FuncionarioDAL().save(venda.Vendedor);
+            MovimentoBLL.recalculaComissaoAoTrocarDeVendedor(venda, true);
+
+            Assert.Equal(36.75m, icmsTot(venda)["vNF"]);
+        }
+
+        /// <summary>
+        /// Issue 117 item 3: "Análise de lucratividade" repricing CAFE (cost 2.00) at a markup of
+        /// 100 % on a sale with freight 4.00 and other expenses 2.00: 28.00 + 4.00 + 2.00.
+        /// </summary>
+        [Fact]
+        public void the_profit_analysis_repricing_keeps_the_freight_and_other_expenses()
+        {
+            var venda = cafe(new ComercialLoja(), out _);
+            venda.Pagamento_Frete = venda.Frete_Tipo = global::Entity.Enumerators.MovimentoEnumerators.TipoFreteEnumerator.Emitente.toInt();
+            venda.Valor_Frete = 4.00m;
+            MovimentoBLL.calcFreteItens(venda, false, false, new List<Guid>());
+            MovimentoBLL.aplicaDescontoVenda(venda, 2.00m, 0, false);
+            var linha = venda.ProdutosOnlyEntradaSaida.Single();
+            linha.Total_Custo = 14.00m;
+
+            MovimentoBLL.calculateMarkupParaMovimento(new List<Guid> { linha.Ide }, venda, 100);
+
+            Assert.Equal(4.00m, linha.Valor_Unit);
+            Assert.Equal(34.00m, icmsTot(venda)["vNF"]);
+        }
+
+        /// <summary>
+        /// Issue 117 item 4: a quote of CAFE x 7 less 3.50 imported into a sale (SaidaUI_ImportProdutos,
+        /// importProdutosMovimentoAgrupado) keeps its discount: 31.50.
+        /// </summary>
+        [Fact]
+        public void a_quote_imported_into_a_sale_keeps_its_discount()
+        {
+            var loja = new ComercialLoja();
+            var orcamento = cafe(loja, out _);
+            Movimento_ProdutoBLL.aplicarDesconto(orcamento, orcamento.ProdutosOnlyEntradaSaida.Single(), 3.50m, false, false);
+            MovimentoBLL.saveTransaction(orcamento, validarEstoque: false);
+            var venda = Tests.BLL.Mv.MovimentoDados.movimento(loja.Venda);
+            venda.Cli_For = loja.Cliente;
+
+            MovimentoBLL.importProdutosMovimentoAgrupado(MovimentoBLL.get(orcamento.Ide), venda, false);
+
+            Assert.Equal(31.50m, icmsTot(venda)["vNF"]);
+        }
+
+        /// <summary>
+        /// Issue 117 item 7: CAFE x 7 of IPI 10 %, "Recalcular impostos" twice: 38.50 both times,
+        /// vIPI 3.50.
+        /// </summary>
+        [Fact]
+        public void recalculating_the_taxes_again_adds_no_ipi_again()
+        {
+            var venda = cafe(new ComercialLoja(ipi: 10), out _);
+            MovimentoBLL.recalculoDeImposto(venda);
+            MovimentoBLL.recalculoDeImposto(venda);
+
+            var tot = icmsTot(venda);
+            Assert.Equal((3.50m, 38.50m), (tot["vIPI"], tot["vNF"]));
+        }
+
+        /// <summary>
+        /// Issue 117 item 8: the CresceVendas discount of 1.00 on CAFE x 7 applied as
+        /// sendVendaInicialAndCalculeDesconto applies the service's answer (34.00), then the
+        /// payment cancelled (revertDescontosCresceVendas, the login past the module's licence): 35.00.
+        /// </summary>
+        [Fact]
+        public void the_cresce_vendas_discount_is_undone_when_the_payment_is_cancelled()
+        {
+            var venda = cafe(new ComercialLoja(), out _);
+            Login.get.Filial.CresceVendasEmail = "loja@teste";
+            Login.get.Filial.CresceVendasToken = "TOKEN";
+            Login.get.Filial.IsCresceVendasEnabled = true;
+            var produtos = venda.ProdutosOnlyEntradaSaida.ToList();
+            produtos[0].QtdePromocaoCresceVendas = 7;
+            ProdutoPromocaoBLL.diluiDesconto(venda, produtos, 1.00m, 7, true);
+            produtos.ForEach(i => new Movimento_ProdutoBLL().calcularTotais(venda, i, true, false));
+            venda.calcTotais();
+            Assert.Equal(34.00m, venda.Total_Final);
+
+            global::BLL.CresceVendas.CresceVendasBLL.revertDescontosCresceVendas(venda, false);
+
+            Assert.Equal(35.00m, icmsTot(venda)["vNF"]);
         }
     }
 }
