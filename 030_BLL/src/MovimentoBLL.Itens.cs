@@ -594,8 +594,8 @@ namespace BLL
         {
             // itensNaoCalcFrete: the Ides of the items picked up in store, which bear no freight.
             var itens = movimento.ProdutosOnlyEntradaSaida.Where(i => itensNaoCalcFrete == null || !itensNaoCalcFrete.Contains(i.Ide)).ToList();
-            // The item's final value carries its freight (as getTotal_Com_Impostos does).
-            movimento.ProdutosOnlyEntradaSaida.ForEach(i => { i.Valor_Final -= i.Valor_Frete; i.Valor_Frete = 0; });
+            // The item's final value carries its freight (as getTotal_Com_Impostos does): remade without it.
+            movimento.ProdutosOnlyEntradaSaida.ForEach(i => { i.Valor_Frete = 0; i.Valor_Final = i.getValorFinalComComissao; });
             decimal total = itens.Sum(i => i.Valor_Total);
             decimal frete = assumirInformado || (movimento.Cli_For.Frete_Valor.isZero() && movimento.Cli_For.Frete_Perc.isZero()) ? movimento.Valor_Frete : movimento.calcValorFreteCliente();
             if (total.isZero() || frete.isZero()) { movimento.calcTotais(); return; }

@@ -477,11 +477,12 @@ namespace BLL
         }
 
         /// <summary>
-        /// Charges the delivery fee as the order's freight (by the way the branch charges it) and
-        /// saves the order.
+        /// Charges the delivery fee as the order's freight (by the way the branch charges it; a fee
+        /// is the issuer's freight, as the Gourmet's freight is) and saves the order.
         /// </summary>
         public static Movimento setTaxaDeliveryAndSaveMovimento(Movimento movimento, Gourmet_Config.COBRANCA_TAXA_ENTREGA cobranca, decimal valorDelivery)
         {
+            if (valorDelivery.isNotZero()) movimento.Frete_Tipo = Entity.Enumerators.MovimentoEnumerators.TipoFreteEnumerator.Emitente.toInt();
             movimento.Valor_Frete = valorDelivery.toPositiveValue();
             calcFreteItens(movimento, true);
             return save(movimento, verificarEstoque: false);

@@ -200,5 +200,24 @@ namespace Tests.BLL.Com
 
             Assert.Equal(35.00m, icmsTot(venda)["vNF"]);
         }
+    
+        /// <summary>
+        /// Issue 117 items 5 and 6: a delivery with a fee of 4.00 (setMovimentoAsDeliveryTransaction,
+        /// the value given) is the NF-e's freight, vFrete 4.00 and vNF 39.00; "Cancelar Taxa de
+        /// Entrega" (DeliveryBLL.cancelaTaxaDeliveryTransaction) takes it off: 35.00.
+        /// </summary>
+        [Fact]
+        public void a_delivery_fee_is_the_invoices_freight_and_its_cancel_takes_it_off()
+        {
+            var venda = cafe(new ComercialLoja(), out _);
+            MovimentoBLL.saveTransaction(venda, validarEstoque: false);
+            MovimentoBLL.setMovimentoAsDeliveryTransaction(venda, Gourmet_Config.COBRANCA_TAXA_ENTREGA.NA_FORMA_PAGAMENTO, 4.00m);
+            var tot = icmsTot(venda);
+            Assert.Equal((4.00m, 39.00m), (tot["vFrete"], tot["vNF"]));
+
+            DeliveryBLL.cancelaTaxaDeliveryTransaction(venda, Login.get.User);
+
+            Assert.Equal(35.00m, icmsTot(venda)["vNF"]);
+        }
     }
 }
