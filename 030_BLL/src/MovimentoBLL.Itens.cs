@@ -27,7 +27,7 @@ namespace BLL
         /// <summary>
         /// Adds the item to the movement: a new line (of the movement's branch when it names
         /// none), or (tipoLancaItem "A"/"I" and the same product, grade and price already on a
-        /// live line) more quantity on that line. Returns the line that holds it. validarEstoque
+        /// live line) more quantity on that line, with its taxes. Returns the line that holds it. validarEstoque
         /// refuses an item without stock; produtoCouvert keeps a single cover-charge line.
         /// </summary>
         public static Movimento_Produto addItem(Movimento movimento, Movimento_Produto item, string tipoLancaItem, bool validarEstoque = false,
@@ -65,6 +65,16 @@ namespace BLL
             if (movimento.Operacao.isEmprestimo()) linha.EmprestimoTotalPendente = linha.Qtde;
 
             new Movimento_ProdutoBLL().calcularTotais(movimento, linha, true);
+            // A sale line whose product's tax class has a rule for the sale carries the taxes
+            // "Recalcular impostos" gives it, so a sale closed without the button is invoiced with them.
+            if (linha.isSaida() && !linha.AlteradoXml && linha.Produto.ClasseImposto.Ide.isNotEmpty()
+                && ClasseImpostoOperacaoBLL.get(linha.Produto.ClasseImposto.Ide, movimento.Operacao.Codigo, movimento.Cli_For.UF).Ide.isNotEmpty())
+            {
+                new CalculadoraImpostoStrategyBLL().calcularImposto(movimento, linha);
+                linha.Valor_Final = linha.getValorFinalComComissao;
+                calcImposto(ref movimento);
+                movimento.calcTotais();
+            }
             if (validarEstoque && linha.isSaida()) Estoque_AtualBLL.checkEstoque(linha, movimento.Filial__Codigo);
             return linha;
         }

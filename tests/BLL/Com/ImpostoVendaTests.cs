@@ -219,5 +219,17 @@ namespace Tests.BLL.Com
 
             Assert.Equal(35.00m, icmsTot(venda)["vNF"]);
         }
+    
+        /// <summary>
+        /// Issue 117 item 9: CAFE x 7 added (no "Recalcular impostos") is invoiced with its taxes:
+        /// vBC 35.00, vICMS 6.30, vPIS 0.58, vCOFINS 2.66.
+        /// </summary>
+        [Fact]
+        public void a_line_added_carries_its_taxes_without_the_button()
+        {
+            var tot = icmsTot(cafe(new ComercialLoja(), out _));
+
+            Assert.Equal((35.00m, 6.30m, 0.58m, 2.66m), (tot["vBC"], tot["vICMS"], tot["vPIS"], tot["vCOFINS"]));
+        }
     }
 }
