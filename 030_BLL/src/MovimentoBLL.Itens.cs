@@ -27,7 +27,7 @@ namespace BLL
         /// <summary>
         /// Adds the item to the movement: a new line (of the movement's branch when it names
         /// none), or (tipoLancaItem "A"/"I" and the same product, grade and price already on a
-        /// live line) more quantity on that line. Returns the line that holds it. validarEstoque
+        /// live line) more quantity on that line, with its taxes. Returns the line that holds it. validarEstoque
         /// refuses an item without stock; produtoCouvert keeps a single cover-charge line.
         /// </summary>
         public static Movimento_Produto addItem(Movimento movimento, Movimento_Produto item, string tipoLancaItem, bool validarEstoque = false,
@@ -65,6 +65,16 @@ namespace BLL
             if (movimento.Operacao.isEmprestimo()) linha.EmprestimoTotalPendente = linha.Qtde;
 
             new Movimento_ProdutoBLL().calcularTotais(movimento, linha, true);
+            // A sale line whose product's tax class has a rule for the sale carries the taxes
+            // "Recalcular impostos" gives it, so a sale closed without the button is invoiced with them.
+            if (linha.isSaida() && !linha.AlteradoXml && linha.Produto.ClasseImposto.Ide.isNotEmpty()
+                && ClasseImpostoOperacaoBLL.get(linha.Produto.ClasseImposto.Ide, movimento.Operacao.Codigo, movimento.Cli_For.UF).Ide.isNotEmpty())
+            {
+                new CalculadoraImpostoStrategyBLL().calcularImposto(movimento, linha);
+                linha.Valor_Final = linha.getValorFinalComComissao;
+                calcImposto(ref movimento);
+                movimento.calcTotais();
+            }
             if (validarEstoque && linha.isSaida()) Estoque_AtualBLL.checkEstoque(linha, movimento.Filial__Codigo);
             return linha;
         }
@@ -225,6 +235,7 @@ namespace BLL
             }
 
             linha.SomaComissao = blnSomaTotalComissao;
+            linha.Valor_Final = linha.getValorFinalComComissao;
             linha.DimensaoLargura = dimensaoLargura;
             linha.DimensaoAltura = dimensaoAltura;
             linha.DimensaoProfundidade = dimensaoProfundidade;
@@ -593,8 +604,8 @@ namespace BLL
         {
             // itensNaoCalcFrete: the Ides of the items picked up in store, which bear no freight.
             var itens = movimento.ProdutosOnlyEntradaSaida.Where(i => itensNaoCalcFrete == null || !itensNaoCalcFrete.Contains(i.Ide)).ToList();
-            // The item's final value carries its freight (as getTotal_Com_Impostos does).
-            movimento.ProdutosOnlyEntradaSaida.ForEach(i => { i.Valor_Final -= i.Valor_Frete; i.Valor_Frete = 0; });
+            // The item's final value carries its freight (as getTotal_Com_Impostos does): remade without it.
+            movimento.ProdutosOnlyEntradaSaida.ForEach(i => { i.Valor_Frete = 0; i.Valor_Final = i.getValorFinalComComissao; });
             decimal total = itens.Sum(i => i.Valor_Total);
             decimal frete = assumirInformado || (movimento.Cli_For.Frete_Valor.isZero() && movimento.Cli_For.Frete_Perc.isZero()) ? movimento.Valor_Frete : movimento.calcValorFreteCliente();
             if (total.isZero() || frete.isZero()) { movimento.calcTotais(); return; }
@@ -626,6 +637,7 @@ namespace BLL
             itens.ForEach(i => i.FormaPagamentoDesconto = 0);
             if (itens.Any() && movimento.FormaPagamentoTotalDesconto.isNotZero())
                 rateia(itens, movimento.FormaPagamentoTotalDesconto, (i, v) => i.FormaPagamentoDesconto = v);
+            itens.ForEach(i => i.Valor_Final = i.getValorFinalComComissao);
             movimento.calcTotais();
         }
 
@@ -636,6 +648,7 @@ namespace BLL
             itens.ForEach(i => i.FormaPagamentoJuros = 0);
             if (itens.Any() && movimento.FormaPagamentoTotalJuros.isNotZero())
                 rateia(itens, movimento.FormaPagamentoTotalJuros, (i, v) => i.FormaPagamentoJuros = v);
+            itens.ForEach(i => i.Valor_Final = i.getValorFinalComComissao);
             if (recalcularImpostos) recalculoDeImposto(movimento);
             movimento.calcTotais();
             if (salvar) save(movimento, verificarEstoque: false);
@@ -648,6 +661,7 @@ namespace BLL
             itens.ForEach(i => i.DescontoValeComprasCresceVendas = 0);
             if (itens.Any() && movimento.TotalDescontoValeComprasCresceVendas.isNotZero())
                 rateia(itens, movimento.TotalDescontoValeComprasCresceVendas, (i, v) => i.DescontoValeComprasCresceVendas = v);
+            itens.ForEach(i => i.Valor_Final = i.getValorFinalComComissao);
             movimento.calcTotais();
         }
 
@@ -656,7 +670,10 @@ namespace BLL
         {
             var calculadora = new CalculadoraImpostoStrategyBLL();
             foreach (var item in movimento.ProdutosOnlyEntradaSaida.Where(i => !i.AlteradoXml))
+            {
                 calculadora.calcularImposto(movimento, item);
+                item.Valor_Final = item.getValorFinalComComissao;
+            }
             calcImposto(ref movimento);
             movimento.calcTotais();
         }

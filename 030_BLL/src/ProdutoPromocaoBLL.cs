@@ -90,7 +90,8 @@ namespace BLL
 
         /// <summary>
         /// Sets the item's promotion (ProdutoPromocao and Valor_Promocao) from the promotions of its
-        /// product for its price table that run now; an item with none gets no promotion.
+        /// product for its price table that run now; an item with none gets no promotion. The item's
+        /// final value and the movement's totals are remade with it.
         /// </summary>
         public static void calcPromocaoItem(Movimento_Produto movimentoProduto, Movimento movimento)
         {
@@ -113,6 +114,8 @@ namespace BLL
 
             movimentoProduto.ProdutoPromocao = melhor;
             movimentoProduto.Valor_Promocao = maiorDesconto;
+            movimentoProduto.Valor_Final = movimentoProduto.getValorFinalComComissao;
+            movimento.calcTotais();
         }
 
         /// <summary>
@@ -130,7 +133,7 @@ namespace BLL
         /// Spreads a discount given to a set of units (quantidadeOriginal units, from the first
         /// item on) over the items that hold them, in proportion to the units taken from each; the
         /// last of them gets what rounding leaves. With acumular the share is added to the item's
-        /// promotion, else it replaces it.
+        /// discount (which revertDescontosCresceVendas clears), else it replaces it.
         /// </summary>
         public static void diluiDesconto(Movimento movimento, List<Movimento_Produto> produtos, decimal valorDesconto, decimal quantidadeOriginal, bool acumular)
         {
@@ -154,7 +157,7 @@ namespace BLL
                     : (valorDesconto * partes[i].Value / quantidadeOriginal).getRound(2);
                 distribuido += parte;
 
-                partes[i].Key.Valor_Promocao = acumular ? partes[i].Key.Valor_Promocao + parte : parte;
+                partes[i].Key.Desc_Valor = acumular ? partes[i].Key.Desc_Valor + parte : parte;
             }
         }
 
