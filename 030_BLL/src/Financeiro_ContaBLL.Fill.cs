@@ -10,7 +10,8 @@ namespace BLL
     {
         /// <summary>
         /// The account with the records it points to read in full: branch, register, customer,
-        /// account plan, cost centre, seller, card administrator, cheque bank, bank portfolio and
+        /// account plan, cost centre, seller, card administrator, cheque bank, bank portfolio, the
+        /// fiscal document's CFOP (CfopDfe) and
         /// the employees who changed, settled and reversed it. The row only carries their keys
         /// (Ide, or the code where the row has no Ide); a key with no record leaves the key-only
         /// object. Links (Link) are not read: the screens that show them load them.
@@ -76,6 +77,13 @@ namespace BLL
                 if (b != null && b.Codigo.isNotZero()) bancos[codigo] = b;
             }
 
+            var cfops = new Dictionary<int, Cfop>();
+            foreach (var codigo in list.Select(i => i.CfopDfe).Where(c => c.isNotZero()).Distinct())
+            {
+                var c = CfopBLL.get(codigo);
+                if (c != null && c.Codigo.isNotZero()) cfops[codigo] = c;
+            }
+
             var funcionarios = new Dictionary<Guid, Funcionario>();
             Funcionario funcionario(Guid ide)
             {
@@ -104,6 +112,7 @@ namespace BLL
                 if (administradoras.TryGetValue(obj.AdministradoraCartao__Ide, out var administradora)) obj.AdministradoraCartao = administradora;
                 if (carteiras.TryGetValue(obj.Conta_Corrente_Carteira__Ide, out var carteira)) obj.ContaCorrenteCarteira = carteira;
                 if (bancos.TryGetValue(obj.Cheque_Banco__Codigo, out var banco)) obj.Cheque_Banco = banco;
+                if (cfops.TryGetValue(obj.CfopDfe, out var cfop)) obj.Cfop = cfop;
 
                 var vendedor = funcionario(obj.Vendedor__Ide);
                 if (vendedor == null && obj.Vendedor__Ide.isEmpty() && obj.Vendedor__Codigo.isNotZero())
