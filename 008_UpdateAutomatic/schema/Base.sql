@@ -4080,7 +4080,8 @@ VALUES (0, 'GERAL', 'Version', '706', '1900-01-01', 0, 0);
 
 -- The rows the code takes for granted. An optional link holds the empty key when nothing is set,
 -- and the first commit's INNER JOINs on such links (labels, scheduled repricing, product
--- variations, the XML purchase import, SPED, lines of a product without grade) meet the row of that key: code 0 where a
+-- variations, the XML purchase import, SPED, lines of a product without grade, a sale's payments
+-- without a card administrator sent to CresceVendas) meet the row of that key: code 0 where a
 -- join goes by code (classification levels, tax class, colour, size), no name; the registers among them
 -- marked deleted (Status -1), so that the register lists, which leave deleted rows out, don't offer them.
 INSERT INTO [dbo].[Movimento] ([Ide], [Cli_For__Ide], [Observacao], [Transp_Complemento], [Peso_Liquido], [Peso_Bruto], [EfetivadoEstoqueData], [EfetivadoFinanceiroData],
@@ -4109,6 +4110,7 @@ INSERT INTO [dbo].[Variacao] ([Ide], [Codigo], [TipoVariacao__Ide], [DataAlterac
 VALUES ('00000000-0000-0000-0000-000000000000', 0, '00000000-0000-0000-0000-000000000000', '1900-01-01', -1);
 INSERT INTO [dbo].[ClasseImposto] ([Ide], [Codigo], [Nome], [Status]) VALUES ('00000000-0000-0000-0000-000000000000', 0, '', -1);
 INSERT INTO [dbo].[Cest] ([Ide], [Codigo], [NCM], [Nome], [Inativo], [Status]) VALUES ('00000000-0000-0000-0000-000000000000', '', '', '', 0, -1);
+INSERT INTO [dbo].[AdministradoraCartao] ([Ide], [Codigo], [Nome], [Tipo], [Inativo], [Status]) VALUES ('00000000-0000-0000-0000-000000000000', 0, '', '', 0, -1);
 
 -- The unit a product line takes when its own is unknown (UnidadeMedidaBLL.checkPossibilidadesUNs),
 -- the plan accounts of Financeiro_Conta.Plano_Conta__Padrao that the code reads by their code

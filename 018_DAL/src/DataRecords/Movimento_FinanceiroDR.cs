@@ -334,6 +334,7 @@ namespace DAL.DataRecords
 			AdministradoraCartaoDR.Tipo = SqlFunction.getIndex(()=>AdministradoraCartaoDR.Tipo, dr);
 			Cartao_Numero = SqlFunction.getIndex(()=>Cartao_Numero, dr);
 			Movimento__Ide = SqlFunction.getIndex(()=>Movimento__Ide, dr);
+			FormaPagamentoDesconto = SqlFunction.getIndex(()=>FormaPagamentoDesconto, dr);
 			AdministradoraCartaoDR.Voucher = SqlFunction.getIndex(()=>AdministradoraCartaoDR.Voucher, dr);
 		}
 		public CresceVendasEnvioVendaFinalPayMethodsInputModel fillJoinCresceVendas(System.Data.SqlClient.SqlDataReader dr)
@@ -341,6 +342,7 @@ namespace DAL.DataRecords
 			CresceVendasEnvioVendaFinalPayMethodsInputModel obj = new CresceVendasEnvioVendaFinalPayMethodsInputModel();
 			obj.setPayMethod(dr.toString(Tipo), dr.toString(AdministradoraCartaoDR.Tipo), dr.toBool(AdministradoraCartaoDR.Voucher));
 			obj.value = dr.toDecimal(Valor);
+			obj.formaPagamentoDesconto = dr.toDecimal(FormaPagamentoDesconto);
 			// A zero installment count is left unset, so splits keeps its default rather than
 			// being sent as 0.
 			if (dr.toInt(Cartao_Qtde).isNotZero()) obj.splits = dr.toInt(Cartao_Qtde);

@@ -509,6 +509,7 @@ namespace BLL.CresceVendas
                            {SqlField.get(() => db.tbl.AdministradoraCartaoDR.Tipo)},
                            {SqlField.get(() => db.tbl.Cartao_Numero)},
                            {SqlField.get(() => db.tbl.Movimento__Ide)},
+                           {SqlField.get(() => db.tbl.FormaPagamentoDesconto)},
                            {SqlField.get(() => db.tbl.AdministradoraCartaoDR.Voucher)}";
             db.join = $@"{SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.AdministradoraCartaoDR.TABLE_ALIAS, () => db.tbl.AdministradoraCartao__Ide, () => db.tbl.AdministradoraCartaoDR.Ide, db.tbl.TABLE_ALIAS)}";
             db.where = $@"{SqlFilter.inForGuid(() => db.tbl.Movimento__Ide, movimentos.Select(i => i.payment.coupon.toGuid()))} AND
