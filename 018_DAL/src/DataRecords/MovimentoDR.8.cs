@@ -225,7 +225,6 @@ namespace DAL.DataRecords {
 
         /// <summary>
         /// Indexes the movement header plus the NF-e columns needed to export the document.
-        /// XML_Inutilizada is indexed but fillForIntegracao never reads it.
         /// </summary>
         public void buildIndexForIntegracao(SqlDataReader dr) {
             this.Ide = SqlFunction.getIndex(() => this.Ide, dr);
@@ -277,6 +276,7 @@ namespace DAL.DataRecords {
                 XmlAutorizacao = this.NFeDR.XML_Autorizacao.toString(dr),
                 XmlCancelamento = this.NFeDR.XML_Canc.toString(dr),
                 XmlRetornoCanc = this.NFeDR.XML_Retorno_Canc.toString(dr),
+                XmlInutilizada = this.NFeDR.XML_Inutilizada.toString(dr),
                 XmlRetornoInutilizada = this.NFeDR.XML_Retorno_Inutilizada.toString(dr),
                 Ide = this.NFeDR.Ide.toGuid(dr),
                 TipoAmbiente = this.NFeDR.Tipo_Ambiente.toInt(dr),

@@ -57,5 +57,21 @@ namespace Tests.BLL.Rel
                 TipoMovimento = Movimento.TIPO_MOVIMENTO.SAIDA, Modelo = 55, Status = 1, TipoData = Movimento_NFe.TIPO_DATA_RELATORIO.Data_de_Cadastro_no_Sistema }));
             Assert.Equal(new[] { new object[] { DateTime.Today, 40m, 0m, 0m, 0m, 0m, 0m, 0m, 40m } }, porRecebimento);
         }
+
+        [Fact]
+        public void the_accounting_bot_sends_a_voided_nfe_with_its_request_and_its_answer()
+        {
+            var d = new VendasPostadas();
+            var n = new Movimento_NFe { Ide = Guid.NewGuid(), Movimento__Ide = d.Venda1.Ide, Filial = d.Filial.Codigo, Modelo = 55, Serie = 1, Numero_Nota = 78, Codigo_Status = 102, Inutilizada = true,
+                Data_Emissao = DateTime.Now, XML_Inutilizada = "<inutNFe/>", XML_Retorno_Inutilizada = "<retInutNFe/>" };
+            new Movimento_NFeDAL().save(n);
+            d.Venda1.NFe_Identificador = n.Ide;
+            new MovimentoDAL().update(d.Venda1);
+
+            // BotXmlBLL's page, as the Bridge's accounting services send each voided note (its settings as saved by Bridge_ConfigUI).
+            Login.get.Bridge = new global::Entity.Configs.Bridge_Config();
+            var nota = global::BLL.BotXmlBLL.listNotasNotExported(d.Filial, d.Hoje, 1).NfeForIntegracao.Single();
+            Assert.Equal("<inutNFe/><retInutNFe/>", nota.getXmlInutilizado());
+        }
     }
 }
