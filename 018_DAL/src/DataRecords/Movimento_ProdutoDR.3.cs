@@ -156,6 +156,8 @@ namespace DAL.DataRecords
             result.ICMS_Perc_ST = dr.toDecimal(ICMS_Perc_ST);
             result.Base_IPI = dr.toDecimal(Base_IPI);
             result.Valor_IPI = dr.toDecimal(Valor_IPI);
+            // The rate is not stored: it is worked out as Movimento_Produto.getIPI_Perc does.
+            result.Perc_IPI = result.Valor_IPI > 0 && result.Base_IPI > 0 ? System.Math.Round(result.Valor_IPI / result.Base_IPI * 100, 2, System.MidpointRounding.AwayFromZero) : 0;
             result.pRedBC = dr.toDecimal(pRedBC);
             // The goods origin is read as an integer code, not as text.
             result.OrigemMercadoria = dr.toInt(Origem_Mercadoria);

@@ -86,5 +86,21 @@ namespace Tests.BLL.Sped
             Assert.Equal("|9990|" + bloco9.Count + "|", bloco9[bloco9.Count - 2]);
             Assert.Equal("|9999|" + linhas.Length + "|", linhas.Last());
         }
+
+        [Fact]
+        public void a_purchase_items_ipi_rate_is_worked_out_from_its_base_and_value_for_c170()
+        {
+            Tests.DAL.ArqIDLocal.write();
+            var d = new SpedSintegraDados();
+            var db = new global::DAL.Movimento_ProdutoDAL();
+            db.where = DALCore.Databases.SqlRecords.SqlFilter.equal(() => db.tbl.Movimento__Ide);
+            db.param.Add(DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Movimento__Ide), System.Data.SqlDbType.UniqueIdentifier, d.Compra.Ide));
+            var item = db.get();
+            item.Base_IPI = 50; item.Valor_IPI = 5;
+            new global::DAL.Movimento_ProdutoDAL().update(item);
+
+            var lidos = global::BLL.Movimento_ProdutoBLL.fillMovimentoProdutoJoinInMovimentoForSped(new System.Collections.Generic.List<global::Entity.Sped.ViewModel.MovimentoSpedViewModel> { new global::Entity.Sped.ViewModel.MovimentoSpedViewModel { Ide = d.Compra.Ide } });
+            Assert.Equal(10m, lidos.Single().Produtos.Single().Perc_IPI);
+        }
     }
 }
