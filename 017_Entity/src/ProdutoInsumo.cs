@@ -174,6 +174,10 @@ namespace Entity
         }
 
         public decimal PrecoCalculado { get; set; }
-        public decimal CustoCalculado { get; set; }
+        /// <summary>
+        /// The input's cost in the composition windows: its unit cost times its final quantity, as
+        /// getCustoTotal (the cost share of the estimated cost for a disaggregation).
+        /// </summary>
+        public decimal CustoCalculado => (Produto.Custo1 * getQtdeProdutoFinal).getRound(Produto.Preco_Decimal);
     }
 }

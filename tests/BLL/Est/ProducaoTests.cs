@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using BLL;
 using Entity;
 using Util.Extensions;
@@ -75,6 +76,22 @@ namespace Tests.BLL.Est
 
             Assert.Equal((12m, 6m), (estoque(bolo), estoque(farinha)));
             Assert.Equal((10m, 10m), (TransferenciaTests.p7(1, bolo), TransferenciaTests.p7(1, farinha)));
+        }
+
+        /// <summary>
+        /// ComposicaoUI's disaggregation of 10 units at an estimated 1000.00 into two final
+        /// products (40 % and 60 % of quantity and cost), as its fillGrid spreads the cost: each
+        /// line's "Custo calculado" is its share, 400.00 and 600.00.
+        /// </summary>
+        [Fact]
+        public void a_disaggregations_final_products_show_their_share_of_the_estimated_cost()
+        {
+            var composicao = new ProdutoComposicao { Tipo = ProdutoComposicao.TIPO.Desagregacao.toInt() };
+            foreach (var perc in new[] { 40m, 60m })
+                composicao.AddInsumo(new ProdutoInsumo { Produto = new Produto(), Qtde = perc, CustoPercentual = perc, Tipo = ProdutoInsumo.TIPO.PRODUTO_FINAL.toInt(), Linha = composicao.getNextLinha() });
+            ProdutoComposicaoBLL.updateQtdeDesagregacao(composicao, 10);
+            ProdutoComposicaoBLL.updateCustoDesagregacao(composicao, 1000);
+            Assert.Equal(new[] { 400m, 600m }, composicao.ProdutosFinaisAtivos.Select(i => i.CustoCalculado));
         }
     }
 }
