@@ -4,18 +4,20 @@ using System.Runtime.Serialization;
 namespace ApiWs.InputModel
 {
     /// <summary>
-    /// The paging fields have no [DataMember], so DataContractSerializer ignores them. T has no use
-    /// in the members.
+    /// T has no use in the members.
     /// </summary>
     [Serializable]
     [DataContract]
     public class BaseDataTableInputModel<T>
         where T : BaseInputModel
     {
+        [DataMember]
         public string OrderBy { get; set; }
 
+        [DataMember]
         public int Skip { get; set; }
 
+        [DataMember]
         public int Take { get; set; }
     }
 }
