@@ -294,7 +294,7 @@ namespace BLL
             db.select = SqlField.get(() => db.tbl.Ide) + ", " + SqlField.get(() => db.tbl.Mov_Caixa) + ", " +
                         SqlField.get(() => db.tbl.CaixaDR.Nome) + ", " + SqlField.get(() => db.tbl.Abertura) + ", " +
                         SqlField.get(() => db.tbl.Fechamento) + ", " + SqlField.get(() => funcionarioDR.Nome) + ", " +
-                        SqlField.get(() => db.tbl.MachineName);
+                        SqlField.get(() => db.tbl.MachineName) + ", " + SqlField.get(() => db.tbl.CaixaDR.Codigo);
             db.join = SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.CaixaDR.TABLE_ALIAS, () => db.tbl.Caixa__Ide, () => db.tbl.CaixaDR.Ide, db.tbl.TABLE_ALIAS) +
                       SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, funcionarioDR.TABLE_ALIAS, () => db.tbl.Abertura_Usuario__Ide, () => funcionarioDR.Ide);
             db.where = SqlFilter.equal(() => db.tbl.Filial);

@@ -118,7 +118,7 @@ namespace DAL.DataRecords
             Fechamento = SqlFunction.getIndex(() => Fechamento, dr);
             Abertura_UsuarioObjDR.Nome = SqlFunction.getIndex(() => Abertura_UsuarioObjDR.Nome,dr);
             MachineName = SqlFunction.getIndex(() => MachineName, dr);
-
+            this.CaixaDR.Codigo = SqlFunction.getIndex(() => this.CaixaDR.Codigo, dr);
         }
 
         public Entity.Models.View.FinanceiroCaixaMovViewModels.FinanceiroCaixaMovForCaixaPdvViewModel fillForCaixaPdvViewModel(System.Data.SqlClient.SqlDataReader dr)
@@ -131,6 +131,7 @@ namespace DAL.DataRecords
             entity.Fechamento = dr.toDateTime(Fechamento);
             entity.AberturaUsuario__Nome = dr.toString(Abertura_UsuarioObjDR.Nome);
             entity.MachineName = dr.toString(MachineName);
+            entity.Caixa__Codigo = dr.toInt(CaixaDR.Codigo);
             return entity;
         }
     }
