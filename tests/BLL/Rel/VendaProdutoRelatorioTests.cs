@@ -139,10 +139,13 @@ namespace Tests.BLL.Rel
             System.Collections.Generic.IEnumerable<T> rel<T>(object parameter) => VendasPostadas.relatorio<MibeVio.Comercial.RelatorioUIs.VendaProdutoRelatorioUIResult>(parameter).Cast<T>();
             var plataforma = rel<global::Entity.Reports.ComercialRelatorio.VendaPorPlataformaRelatorio.VendaProdutoPorPlataformaRelatorio>(new VendaProdutoPorPlataformaRelatorioParameter(filial, hoje));
             Assert.Equal((DateTime.Today, 51m, 0m), plataforma.Select(i => (i.DataMovimento, i.ValorLocal, i.ValoriFood + i.ValorCcm + i.ValorDelivery)).Single());
-            var top = rel<global::Entity.Reports.ComercialRelatorio.VendaPorProdutoRelatorio.VendaTopProdutosRelatorio>(new VendaTopProdutosRelatorioParameter(filial, hoje, new DateRangeVr(global::Util.Tool.getDefaultDateTime(), global::Util.Tool.getDefaultDateTime().endOfDay()),
+            var topParametro = new VendaTopProdutosRelatorioParameter(filial, hoje, new DateRangeVr(global::Util.Tool.getDefaultDateTime(), global::Util.Tool.getDefaultDateTime().endOfDay()),
                 1, null, Enumerable.Range(1, 7).ToList()) { Classificacao = new global::Entity.Collections.ClassificacaoCollection(), OperadorCaixa = new Funcionario(), Operacao = new System.Collections.Generic.List<Operacao>(),
-                Fornecedor = new Cli_For(), Produto = new Produto(), OrdemRelatorioTopProduto = (VendaTopProdutosRelatorioParameter.OrdemTopProduto)(-1) });
+                Fornecedor = new Cli_For(), Produto = new Produto(), OrdemRelatorioTopProduto = (VendaTopProdutosRelatorioParameter.OrdemTopProduto)(-1) };
+            var top = rel<global::Entity.Reports.ComercialRelatorio.VendaPorProdutoRelatorio.VendaTopProdutosRelatorio>(topParametro);
             Assert.Equal(("CAFE", 2m, 18m), top.Select(i => (i.Produto.Nome, i.Quantidade, i.ValorTotal)).Single());
+            // "Top produtos" prints the figures its query fills: code, name, quantity, unit price, total, unit cost, cost, profit, profit %, current price.
+            Assert.Equal(new object[] { top.Single().Produto.Codigo, "CAFE", 2m, 9m, 18m, 0m, 0m, 18m, 100m, 0m }, VendasPostadas.impressas(VendasPostadas.report<MibeVio.Comercial.RelatorioUIs.VendaProdutoRelatorioUIResult>(topParametro)).Single());
             var tributaria = rel<global::Entity.Reports.ComercialRelatorio.VendaPorProdutoRelatorio.VendaSituacaoTributariaRelatorio>(new VendaSituacaoTributariaRelatorioParameter(filial, hoje) { Classificacao = new global::Entity.Collections.ClassificacaoCollection(),
                 Produto = new Produto(), Ordem = (RelVendaParameter.ORDEM_REL_VENDA)(-1) });
             Assert.Equal(new[] { ("BOLO", 1m, 33m), ("CAFE", 2m, 18m) }, tributaria.Select(i => (i.Produto.Nome, i.Quantidade, i.ValorTotal)).OrderBy(i => i.Item1));

@@ -45,7 +45,7 @@ namespace MibeVio.Comercial.RelatorioUIs
             if (parameter is RelVendasPorProdutoComAcrescimoParameter p19) return lista("Produtos com acréscimo", BLL.Reports.RelVendasPorDescontoBLL.listPorProdutoComAcrescimo(p19));
             if (parameter is RelPromocaoScanntechParameter p20) return lista("Promoções Scanntech", BLL.Reports.RelPromocaoScanntechBLL.list(p20));
             if (parameter is VendaProdutoPorPlataformaRelatorioParameter p21) return lista("Vendas por plataforma", BLL.Reports.ComercialRelatorioBLL.VendaPorProdutoRelatorioBLL.VendaPorPlataformaRelatorioBLL.list(p21));
-            if (parameter is Entity.Parameter.RelatorioParameter.ComercialParameter.VendaPorProdutoParameter.VendaTopProdutosRelatorioParameter p22) return lista("Top produtos", BLL.Reports.ComercialRelatorioBLL.VendaPorProdutoRelatorioBLL.VendaTopProdutosRelatorioBLL.list(p22));
+            if (parameter is Entity.Parameter.RelatorioParameter.ComercialParameter.VendaPorProdutoParameter.VendaTopProdutosRelatorioParameter p22) return new RelatorioListaSource("Top produtos", BLL.Reports.ComercialRelatorioBLL.VendaPorProdutoRelatorioBLL.VendaTopProdutosRelatorioBLL.list(p22), "Produto.Codigo", "Produto.Nome", "Quantidade", "PrecoUnit", "ValorTotal", "CustoUnit", "CustoTotal", "Lucro", "LucroPercentual", "PrecoAtual");
             if (parameter is Entity.Parameter.RelatorioParameter.ComercialParameter.VendaPorProdutoParameter.VendaSituacaoTributariaRelatorioParameter p23) return lista("Vendas por situação tributária", BLL.Reports.ComercialRelatorioBLL.VendaPorProdutoRelatorioBLL.VendaSituacaoTributariaRelatorioBLL.list(p23));
             throw new Util.Exceptions.ExceptionFP("Modelo do relatório não encontrado.");
         }
