@@ -223,7 +223,7 @@ namespace MibeVio.Configuracoes.FuncionarioUIs.PermissaoUIs
         void linq_GetQueryable(object sender, DevExpress.Data.Linq.GetQueryableEventArgs e)
         {
             ormDataContext context = new ormDataContext();
-            e.QueryableSource = PermissaoGrupoBLL.list(strNome).AsQueryable();
+            e.QueryableSource = PermissaoGrupoBLL.list(strNome).Select(i => new Permissao_GrupoWrapper { Ide = i.Ide, Codigo = i.Codigo, Permissao_Grupo = i }).AsQueryable();
             e.Tag = context;
         }
 
