@@ -460,6 +460,8 @@ namespace MibeVio.Estoque
                 selComissao = obj.Comissoes;
                 cbTipoComissao.selectIndexFromIntValue(obj.Tipo_Comissao);
                 verificaTipoComissao();
+                // The combo's change lists the product's promotions of its type (fillTipoPromocao).
+                cbTipoPromocao.selectIndexFromIntValue(obj.Tipo_Promocao);
 
                 txtPeso_Liquido.EditValue = obj.Peso_Liquido;
                 txtPeso_Bruto.EditValue = obj.Peso_Bruto;
