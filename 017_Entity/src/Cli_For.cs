@@ -982,12 +982,12 @@ namespace Entity
             // included, is checked as a CNPJ.
             if (this.FisicaJuridica.Equals("F"))
             {
-                if (!this.validCPF_CNPJ)
+                if (!this.validCPF_CNPJ && this.Passaporte.isEmpty())
                     throw new ExceptionFP("CPF do " + objeto + " inválido");
             }
             else
             {
-                if (!this.validCPF_CNPJ)
+                if (!this.validCPF_CNPJ && this.Passaporte.isEmpty())
                     throw new ExceptionFP("CNPJ do " + objeto + " inválido");
 
                 // The state registration is demanded only for NFe-model documents of legal

@@ -281,7 +281,8 @@ namespace Entity
         public decimal Recebido_OutroPrintNFe => FinanceiroOnlyAtivos.Where(i => (i.isContaBancaria()
                                                                               || i.isCreditoCliente()
                                                                               || i.isCreditoTroca()
-                                                                              || i.isCreditoDevolucao())).Sum(i => i.Valor) - (Recebido_Dinheiro_NFe > 0 ? 0 : Recebido_Troco);
+                                                                              || i.isCreditoDevolucao()
+                                                                              || i.Tipo.Equals(Movimento_Financeiro.TIPO.OUTRO.toStringDescription()))).Sum(i => i.Valor) - (Recebido_Dinheiro_NFe > 0 ? 0 : Recebido_Troco);
 
         public decimal RecebidoWithoutOutro => Recebido_Cartao + Recebido_Cheques + Recebido_Dinheiro + Recebido_Parcelamento;
 
@@ -290,7 +291,8 @@ namespace Entity
             get
             {
                 decimal recebidoOutro = FinanceiroOnlyAtivos.Where(i => (i.Tipo.Equals(Movimento_Financeiro.TIPO.CONTA_BANCARIA.toStringDescription())
-                                                                     || i.Tipo.Equals(Movimento_Financeiro.TIPO.CREDITO_CLIENTE.toStringDescription()))
+                                                                     || i.Tipo.Equals(Movimento_Financeiro.TIPO.CREDITO_CLIENTE.toStringDescription())
+                                                                     || i.Tipo.Equals(Movimento_Financeiro.TIPO.OUTRO.toStringDescription()))
                                                                          && !i.Status.Equals(Util.Enumerators.Registro.Status.Apagado.toInt())).Sum(i => i.Valor);
 
                 // Exchange value is added when there is some other-type receipt or when nothing

@@ -28,8 +28,8 @@ namespace Entity
             CH = CHEQUE,
             [Description("C")]
             Cheque = CHEQUE,
-            [Description("C")]
-            FINAN_CHEQUE = CHEQUE,
+            [Description("L")]
+            FINAN_CHEQUE = CREDITO_CLIENTE,
             [Description("L")]
             CREDITO_USAR = CREDITO_CLIENTE,
             [Description("L")]
@@ -64,8 +64,8 @@ namespace Entity
             DevolveDinheiroTrocaMaior = DINHEIRO_ENTRADA_GERADO_TROCA_MAIOR,
             [Description("D")]
             Dinheiro = DINHEIRO,
-            [Description("D")]
-            FINAN_DINHEIRO = DINHEIRO,
+            [Description("L")]
+            FINAN_DINHEIRO = CREDITO_CLIENTE,
             [Description("W")]
             ESTORNO_DINHEIRO = DINHEIRO_ENTRADA,
             [Description("W")]

@@ -5,6 +5,7 @@ using BLL;
 using BLL.NFe.XML;
 using DevExpress.XtraReports.UI;
 using Entity;
+using Util.Extensions;
 using Xunit;
 
 namespace Tests.BLL.Com
@@ -108,6 +109,54 @@ namespace Tests.BLL.Com
             string xml = xmlNFe(loja.venda((lido, 12m, 2m)).Ide);
             Assert.Contains("<CEST>1706200</CEST>", xml);
             Assert.Contains("<uTrib>CX</uTrib>", xml);
+        }
+
+        /// <summary>
+        /// SaidaUI_EnviarNFe on an export (CFOP 7102) to a buyer abroad with passport US123456 and no
+        /// CPF/CNPJ: the send check passes and the XML names him by the passport; without the passport
+        /// the check refuses him.
+        /// </summary>
+        [Fact]
+        public void an_export_to_a_buyer_with_a_passport_passes_the_send_check()
+        {
+            var loja = new ComercialLoja();
+            var c = loja.Cliente;
+            (c.CNPJ, c.Inscricao, c.Passaporte, c.UF, c.Cidade, c.Tipo_IE) = ("", "", "US123456", "EX", "NEW YORK", global::Entity.Enumerators.DfeEnumerators.TipoIe.NAO_CONTRIBUINTE.toStringDescription());
+            new global::DAL.Cli_ForDAL().save(c);
+            var sel = MovimentoBLL.get(loja.venda((loja.produto("CAMISA"), 1m, 300m)).Ide);
+            sel.Produtos.ForEach(i => (i.CFOP, i.ICMS_CST) = (7102, "41"));
+            sel.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFe;
+            sel.isValidNF();
+            MovimentoBLL.saveNfeTransaction(sel, false);
+            sel.Dados_NFe.Chave_Acesso = sel.genChave_AcessoNF();
+            Assert.Contains("<idEstrangeiro>US123456</idEstrangeiro>", NfAutorizacaoBLL.getXML(sel));
+            sel.Cli_For.Passaporte = "";
+            Assert.Throws<global::Util.Exceptions.ExceptionFP>(() => sel.isValidNF());
+        }
+
+        /// <summary>
+        /// A sale of 35.00 received as RecebimentoUI does: 20.00 by an "Outros" form (a meal ticket),
+        /// 30.00 in cash with 15.00 change: its NF-e's payments carry both forms.
+        /// </summary>
+        [Fact]
+        public void a_sale_paid_partly_by_an_other_form_writes_it_among_its_payments()
+        {
+            var loja = new ComercialLoja();
+            (loja.Venda.Financeiro, loja.Venda.Emitir_NF_Sem_Receb) = (true, false);
+            new global::DAL.OperacaoDAL().save(loja.Venda);
+            var sel = MovimentoBLL.get(loja.venda((loja.produto("REFEICAO"), 1m, 35m)).Ide);
+            sel.Produtos[0].Valor_Final = 35m;
+            sel.calcTotais();
+            sel = MovimentoBLL.saveTransaction(sel, validarEstoque: false);
+            foreach (var (tipo, valor) in new[] { (FormaPagamento.TIPO_FORMA_PAGAMENTO.OUTROS, 20m), (FormaPagamento.TIPO_FORMA_PAGAMENTO.DINHEIRO, 30m) })
+            {
+                var forma = new FormaPagamento { Ide = Guid.NewGuid(), Descricao = tipo + " " + sel.Ide, Tipo = tipo.toInt() };
+                new global::DAL.FormaPagamentoDAL().save(forma);
+                MovimentoBLL.efetuaPagamento(sel, Movimento_Financeiro.TIPO.RECEBIMENTO, false, false, false, forma, valor, true, Math.Max(0, valor - sel.getValorRestanteVenda), false, false);
+            }
+            string xml = xmlNFe(sel.Ide);
+            Assert.Contains("<detPag><tPag>01</tPag><vPag>30.00</vPag></detPag><detPag><tPag>99</tPag>", xml);
+            Assert.Contains("<vPag>20.00</vPag></detPag><vTroco>15.00</vTroco>", xml);
         }
 
         [Fact]

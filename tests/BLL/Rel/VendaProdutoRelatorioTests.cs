@@ -152,6 +152,9 @@ namespace Tests.BLL.Rel
             // "Vendas" with PIS/COFINS CST 01 ticked (its checked list sends 1): the first sale's line only, the other's CST blank.
             var cst01 = RelVendasBLL.list(new RelVendaProdutoParameter(filial, hoje) { Classificacao = new global::Entity.Collections.ClassificacaoCollection(), Produto = new Produto(), PisCofinsCst = new System.Collections.Generic.List<int> { 1 } });
             Assert.Equal(new[] { ("CAFE", 2m) }, cst01.Select(i => (i.Produto.Nome, i.Qtde)));
+            // "Ticket médio" (also the start page's cards): each cash sale counted once, under cash only.
+            var ticket = rel<RelTicketMedio>(new RelVendasTicketMedioParameter(filial, hoje));
+            Assert.Equal(new[] { (RelTicketMedio.TIPO_RECEBIMENTO.DINHEIRO, 51m, 2) }, ticket.Select(i => (i.TipoRecebimento, i.ValorFinal, i.Qtde)));
 
             // A day without sales gives every report empty.
             Assert.Empty(RelVendasRomaneioCompraBLL.list(new RelVendasRomaneioParameter(filial, ontem)));
