@@ -35,6 +35,10 @@ namespace Tests.Util
         [InlineData(0.01, "um centavo")]
         [InlineData(2000000, "dois milhões de reais")]
         [InlineData(101.10, "cento e um reais e dez centavos")]
+        [InlineData(1200, "mil e duzentos reais")]
+        [InlineData(1001, "mil e um reais")]
+        [InlineData(1050, "mil e cinquenta reais")]
+        [InlineData(2500000, "dois milhões e quinhentos mil reais")]
         public void amount_in_words_for_receipts(double value, string expected)
         {
             Assert.Equal(expected, ((decimal)value).toExtenso());

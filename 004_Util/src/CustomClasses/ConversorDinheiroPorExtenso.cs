@@ -35,16 +35,22 @@ namespace Util.CustomClasses
         private static string inteiroPorExtenso(long valor)
         {
             var grupos = new List<string>();
+            int ultimo = -1;
             for (int escala = 0; valor > 0; escala++, valor /= 1000)
             {
                 int grupo = (int)(valor % 1000);
                 if (grupo == 0)
                     continue;
+                if (ultimo < 0)
+                    ultimo = grupo;
                 string nome = escala == 0 ? ateMil(grupo)
                     : escala == 1 && grupo == 1 ? escalas[1, 0]
                     : ateMil(grupo) + " " + escalas[escala, grupo == 1 ? 0 : 1];
                 grupos.Insert(0, nome.Trim());
             }
+            // "e" before a last group under a hundred or a round hundred: "mil e duzentos".
+            if (grupos.Count > 1 && (ultimo < 100 || ultimo % 100 == 0))
+                return string.Join(", ", grupos.GetRange(0, grupos.Count - 1)) + " e " + grupos[grupos.Count - 1];
             return string.Join(", ", grupos);
         }
 

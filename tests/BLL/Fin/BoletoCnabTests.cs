@@ -76,6 +76,27 @@ namespace Tests.BLL.Fin
         }
 
         /// <summary>
+        /// "Exportar (F2)" for a Caixa wallet of CNAB 400: the detail line writes the payer's name,
+        /// address and city (columns 235-274, 275-314, 335-349) with their spaces, without accents.
+        /// </summary>
+        [Fact]
+        public void the_caixa_remittance_keeps_the_spaces_of_the_payers_name_and_address()
+        {
+            var sessao = FinDados.abrirCaixa(0m);
+            var cliente = FinDados.pessoa("JOSÉ DA SILVA", Cli_For.TIPO.CLIENTE, "SÃO PAULO");
+            (cliente.Endereco, cliente.Bairro, cliente.UF, cliente.CEP) = ("RUA DAS FLORES 123", "CENTRO", "SP", "01001-000");
+            new global::DAL.Cli_ForDAL().save(cliente);
+            var carteira = FinDados.carteira(104, "3069", "12345", "123456", CnabRemessa.LayoutCnab.Cnab400);
+            FinDados.boleto(cliente, sessao.CaixaObj, carteira, 150.75m);
+
+            var pasta = Path.Combine(Path.GetTempPath(), "remessa" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(pasta);
+            string nome = CnabRemessaBLL.gerarCNAB(ContaBancariaCarteiraBLL.get(carteira.Ide), Financeiro_ContaBLL.listBoletasProcessadas(carteira.Ide, DateTime.Today, DateTime.Today, 0, 50, ""), pasta);
+            var detalhe = File.ReadAllLines($"{pasta}\\{nome}.REM")[1];
+            Assert.Equal(("JOSE DA SILVA", "RUA DAS FLORES 123", "SAO PAULO"), (detalhe.Substring(234, 40).Trim(), detalhe.Substring(274, 40).Trim(), detalhe.Substring(334, 15).Trim()));
+        }
+
+        /// <summary>
         /// ContratosUI's save of a cheque contract of 50.00 every month on the 10th (a cheque
         /// contract's account is of the window's wallet kind, Faturas), then the generator's two
         /// receivables: of that kind (C), not boletos (B), so "Imprimir boletos" refuses them.

@@ -116,16 +116,16 @@ namespace BLL.Cnab.Cnab400.CaixaEconomica
             linha = Tool.inserirString(linha, 206, 218, c.ValAbatimento, 2);
             linha = Tool.inserirString(linha, 219, 220, c.TipoInscSacado);
             linha = Tool.inserirString(linha, 221, 234, c.CpfSacado.PadLeft(14, '0'));
-            linha = Tool.inserirString(linha, 235, 274, c.NomeSacado.removeCaracteresEspeciais().ToUpper());
-            linha = Tool.inserirString(linha, 275, 314, c.EndSacado.removeCaracteresEspeciais().ToUpper());
-            linha = Tool.inserirString(linha, 315, 326, c.BairroSacado.removeCaracteresEspeciais().ToUpper());
+            linha = Tool.inserirString(linha, 235, 274, c.NomeSacado.ToUpper());
+            linha = Tool.inserirString(linha, 275, 314, c.EndSacado.ToUpper());
+            linha = Tool.inserirString(linha, 315, 326, c.BairroSacado.ToUpper());
             linha = Tool.inserirString(linha, 327, 331, c.CepSacado);
             linha = Tool.inserirString(linha, 332, 334, c.ComplCepSacado.removeCaracteresEspeciais().ToUpper());
-            linha = Tool.inserirString(linha, 335, 349, c.MunicipioSacado.removeCaracteresEspeciais().ToUpper());
+            linha = Tool.inserirString(linha, 335, 349, c.MunicipioSacado.ToUpper());
             linha = Tool.inserirString(linha, 350, 351, c.UfSacado.removeCaracteresEspeciais().ToUpper());
             linha = Tool.inserirString(linha, 352, 357, c.DataCobrancaMulta, "ddMMyy");
             linha = Tool.inserirString(linha, 358, 367, c.ValorMulta, 2);
-            linha = Tool.inserirString(linha, 368, 389, c.NomeSacador.removeCaracteresEspeciais().ToUpper());
+            linha = Tool.inserirString(linha, 368, 389, c.NomeSacador.ToUpper());
             linha = Tool.inserirString(linha, 390, 391, 0);
             // Fixed value written for every slip.
             linha = Tool.inserirString(linha, 392, 393, 90);
