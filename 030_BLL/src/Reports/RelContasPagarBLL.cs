@@ -89,6 +89,11 @@ namespace BLL
             }
 
             var lista = Financeiro_ContaBLL.fillList(db.list());
+            if ((parameter.GrupoCliente?.Codigo ?? 0).isNotZero())
+            {
+                var ides = Cli_For_Grupo_Mala_DiretaBLL.listClientes(parameter.GrupoCliente.Codigo);
+                lista = lista.Where(i => ides.Contains(i.Cli_For__Ide)).ToList();
+            }
             switch (parameter.Ordem)
             {
                 case RelContaParameter.ORDEM.FORNECEDOR: return lista.OrderBy(i => i.Cliente.Nome).ThenBy(i => i.Vencimento).ToList();

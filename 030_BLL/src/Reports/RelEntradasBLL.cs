@@ -501,11 +501,12 @@ namespace BLL.Reports
                             AND {tableAndField(() => estoque.Filial)} = {tableAndField(() => mov.Filial__Codigo)} AND {notEqual(() => estoque.Status)}) AS {onlyAlias(() => db.tbl.Estoque_Atual)}";
             db.join = join(TIPO_JOIN.INNER, mp.TABLE_ALIAS, () => mp.Movimento__Ide, () => mov.Ide, mov.TABLE_ALIAS)
                       + join(TIPO_JOIN.INNER, db.tbl.ProdutoDR.TABLE_ALIAS, () => mp.Produto__Ide, () => db.tbl.ProdutoDR.Ide);
-            db.where = $@"{equal(() => mov.Tipo)} AND {equal(() => mp.Tipo)} AND {equal(() => mov.Efetivado)} AND {equal(() => mov.Desefetivado)} AND {notEqual(() => mov.Status)}
+            db.where = $@"{equal(() => mov.Tipo)} AND {equal(() => mov.Tipo_Operacao)} AND {equal(() => mp.Tipo)} AND {equal(() => mov.Efetivado)} AND {equal(() => mov.Desefetivado)} AND {notEqual(() => mov.Status)}
                           AND {equal(() => mov.Filial__Codigo)} AND {betweenOnlyDate(data)}";
             db.param = new List<SqlParameter>
             {
                 create(SqlFilter.get(() => mov.Tipo), SqlDbType.VarChar, Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription()),
+                create(SqlFilter.get(() => mov.Tipo_Operacao), SqlDbType.VarChar, Operacao.TIPO.COMPRA.toStringDescription()),
                 create(SqlFilter.get(() => mp.Tipo), SqlDbType.VarChar, Movimento_Produto.TIPO.ENTRADA.toStringDescription()),
                 create(SqlFilter.get(() => mov.Efetivado), SqlDbType.Bit, true),
                 create(SqlFilter.get(() => mov.Desefetivado), SqlDbType.Bit, false),

@@ -166,6 +166,63 @@ namespace Tests.BLL.Fin
             Assert.Equal(70m, Assert.Single(RelContasPagarBLL.listContaRelatorio(parametro)).Valor_Quitado);
         }
 
+        /// <summary>A payable of the supplier due today (ContaPagarUI), paid today from the register when a session is given.</summary>
+        static Financeiro_Conta pagar(Cli_For fornecedor, string descricao, decimal valor, DateTime competencia, Financeiro_Caixa_Mov sessao = null)
+        {
+            var conta = new Financeiro_Conta
+            {
+                Ide = Guid.NewGuid(), Filial = Login.get.Filial, Pagar_Receber = Financeiro_Conta.PAGAR_RECEBER.PAGAR.toStringDescription(),
+                Tipo = Financeiro_Conta.TIPO.CORRENTE.toStringDescription(), Tipo_Conta = Financeiro_Conta.TIPO_CONTA.MANUAL.toStringDescription(),
+                Situacao = Financeiro_Conta.SITUACAO.ABERTA.toStringDescription(), Cliente = fornecedor, Plano_Conta = new PlanoConta1 { Codigo = 1 }, Vendedor = Login.get.copyUser,
+                Descricao = descricao, Emissao = DateTime.Now, Vencimento = DateTime.Today, DataCompetencia = competencia, Valor = valor, ValorLiquido = valor, Valor_Final = valor
+            };
+            Financeiro_ContaBLL.saveTransactionContaPagar(new List<Financeiro_Conta> { conta });
+            if (sessao != null)
+                Financeiro_ContaBLL.efetivaPagamentoContaPagarTransaction(new List<Financeiro_Conta> { Financeiro_ContaBLL.get(conta.Ide, true) }, new ContaBancaria(), 0, DateTime.Now,
+                    new List<Financeiro_Conta>(), new List<Movimento_Financeiro>(), fornecedor, Login.get.copyUser, new PlanoConta1 { Codigo = 1 }, sessao.CaixaObj, DateTime.Now, valor, 0, valor, 0, 0, 0);
+            return conta;
+        }
+
+        /// <summary>
+        /// ContaPagasRelUI "Por Data de Competência" (DATA_RENEGOCIADO, the dates from the editors' text)
+        /// over LUZ, of competence four days ago, paid today: listed on its competence day, not today.
+        /// </summary>
+        [Fact]
+        public void the_paid_payables_by_competence_filter_by_the_competence_day()
+        {
+            var sessao = FinDados.abrirCaixa(100m);
+            var fornecedor = FinDados.pessoa("FORNECEDOR LUZ", Cli_For.TIPO.FORNECEDOR);
+            pagar(fornecedor, "LUZ", 40m, DateTime.Today.AddDays(-4), sessao);
+            List<Financeiro_Conta> competencia(DateTime dia) => RelContasPagarBLL.listContaRelatorio(new RelContaPagaDataCompetenciaParameter(Login.get.Filial,
+                new DateRangeVr(dia.ToShortDateString().toDateTime(), dia.ToShortDateString().toDateTime()), fornecedor, new PlanoConta1(), new CentroCusto())
+                { TipoFiltroData = RelContaParameter.FILTRO_DATA.DATA_RENEGOCIADO, Situacao = Financeiro_Conta.SITUACAO.Nenhum.toStringDescription() });
+            Assert.Equal("LUZ", Assert.Single(competencia(DateTime.Today.AddDays(-4))).Descricao);
+            Assert.Empty(competencia(DateTime.Today));
+        }
+
+        /// <summary>
+        /// ContaPagarRelUI "Fornecedor" (open ones by due date) with a group chosen: AGUA and ALUGUEL of
+        /// the group's supplier, not FRETE B of a supplier outside it.
+        /// </summary>
+        [Fact]
+        public void the_payables_by_supplier_keep_the_suppliers_of_the_group_chosen()
+        {
+            FinDados.abrirCaixa(0m);
+            var doGrupo = FinDados.pessoa("FORNECEDOR GRUPO", Cli_For.TIPO.FORNECEDOR);
+            var grupo = new Grupo_Mala_Direta { Codigo = Grupo_Mala_DiretaBLL.nextCodigo(), Nome = "GRUPO FORNECEDORES" };
+            Grupo_Mala_DiretaBLL.saveTransaction(grupo);
+            Cli_For_Grupo_Mala_DiretaBLL.save(new Cli_For_Grupo_Mala_Direta { Cli_For__Ide = doGrupo.Ide, Cli_For = doGrupo.Codigo, Grupo_Mala_DiretaObj = grupo });
+            pagar(doGrupo, "AGUA", 25m, DateTime.Today);
+            pagar(doGrupo, "ALUGUEL", 70m, DateTime.Today);
+            pagar(FinDados.pessoa("FORNECEDOR FORA", Cli_For.TIPO.FORNECEDOR), "FRETE B", 33m, DateTime.Today);
+
+            var parametro = new RelContaPagarPorFornecedorParameter(Login.get.Filial, new DateRangeVr(DateTime.Today, DateTime.Today), new Cli_For(), new PlanoConta1(), new CentroCusto())
+            {
+                TipoFiltroData = RelContaParameter.FILTRO_DATA.DTVENCIMENTO, Situacao = Financeiro_Conta.SITUACAO.ABERTA.toStringDescription(), GrupoCliente = grupo
+            };
+            Assert.Equal(new[] { "AGUA", "ALUGUEL" }, RelContasPagarBLL.listContaRelatorio(parametro).Select(i => i.Descricao).OrderBy(i => i));
+        }
+
         [Fact]
         public void the_receivables_report_takes_the_card_city_and_installment_filters_the_window_sets()
         {

@@ -15,8 +15,8 @@ namespace Tests.BLL.Rel
 {
     /// <summary>
     /// The entry report window (RelEntradaUI, its Result's MakeFactory): the detailed and summarised
-    /// entries and the purchase performance, over a posted purchase of 10 milks at 3 from a supplier
-    /// and a posted sale of 4 of them at 5.
+    /// entries and the purchase performance, over a posted purchase of 10 milks at 3 from a supplier,
+    /// a posted sale of 4 of them at 5 and a customer's return of 1.
     /// </summary>
     [Collection("ArqID.txt")]
     public class EntradaRelatorioTests
@@ -54,6 +54,10 @@ namespace Tests.BLL.Rel
             venda.Produtos[0].ICMS_CST = "00";
             venda.Produtos[0].PIS_CST = venda.Produtos[0].COFINS_CST = "01";
             MovimentoBLL.efetivarSaidaTransaction(MovimentoBLL.saveTransaction(venda, validarEstoque: false), Movimento_Financeiro.TIPO.TROCO, false);
+            var devolucao = movimento(Tests.BLL.Mv.MovimentoDados.operacao("DEVOLUCAO", "E", Operacao.TIPO.DEVOLUCAO), 1m, 5m);
+            devolucao.Cli_For = loja.Cliente;
+            MovimentoBLL.saveTransaction(devolucao, validarEstoque: false);
+            MovimentoBLL.efetivarEntrada(devolucao, false, false, new global::Entity.Configs.Entrada_Config(), "124");
 
             DateRangeVr hoje = new DateRangeVr(DateTime.Today, DateTime.Today.endOfDay()), ontem = new DateRangeVr(DateTime.Today.AddDays(-1), DateTime.Today.AddDays(-1).endOfDay());
             // As the window sends them: no price table picked, the date combo and the three order
@@ -64,7 +68,7 @@ namespace Tests.BLL.Rel
             var resumido = RelEntradasBLL.listResumido(new RelEntradaResumidoParameter(loja.Filial, hoje, fornecedor, new Operacao(), new TabelaPreco(), leite,
                 RelEntradaParameter.ORDENACAO.POR_DATA, string.Empty, (RelEntradas.TIPO_DATA)0));
             var estoque = Estoque_AtualBLL.get(loja.Filial.Codigo, leite).Qtde;
-            var desempenho = RelEntradasBLL.listDesempenhoDeCompras(new RelDesempenhoDeComprasParameter(loja.Filial, hoje) { Produto = leite, Fornecedor = fornecedor,
+            var desempenho = RelEntradasBLL.listDesempenhoDeCompras(new RelDesempenhoDeComprasParameter(loja.Filial, hoje) { Produto = leite, Fornecedor = new Cli_For(),
                 TipoDeData = (RelDesempenhoDeComprasParameter.TIPO_DATA)0, Ordem = (RelDesempenhoDeComprasParameter.ORDENACAO)0 });
             var nenhum = RelEntradasBLL.list(detalhado(ontem));
 

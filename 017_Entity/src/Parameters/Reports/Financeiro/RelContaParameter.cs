@@ -33,7 +33,7 @@ namespace Entity.Parameters.Reports.Financeiro
             DTVENCIMENTO = VENCIMENTO,
             DATA_VENCIMENTO = VENCIMENTO,
             DT_COMPETENCIA = COMPETENCIA,
-            DATA_RENEGOCIADO = 6
+            DATA_RENEGOCIADO = COMPETENCIA
         }
 
         /// <summary>
