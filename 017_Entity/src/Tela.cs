@@ -128,9 +128,7 @@ namespace Entity
 
         public enum CONFIGS
         {
-            VERIFICADO_CREDITOS_VENCIDOS_ATE = 1000,
-            VERIFICADO_CREDITOS_VENCIDOS_DESDE = 1001,
-            EXPORT_XML = 0,
+            EXPORT_XML,
             BOT_VERIFICAR_PENDENCIAS,
             UltimoAjusteCredito,
             InicioAjusteCredito

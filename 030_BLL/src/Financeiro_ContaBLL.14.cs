@@ -294,7 +294,7 @@ namespace BLL
 
                 Login.get.CustomConnectionTimeOut = 15;
 
-                var dataControle = ConfiguracaoBLL.getValor__String(Login.get.Filial.Codigo, Tela.CONFIGS.VERIFICADO_CREDITOS_VENCIDOS_ATE.ToString()).toDateTime();
+                var dataControle = ConfiguracaoBLL.getValor__String(Login.get.Filial.Codigo, Tela.CONFIGS.UltimoAjusteCredito.ToString()).toDateTime();
 
                 var usarTodasFiliaisDoAutoCadastro = Venda_Rapida_PDV_ConfigBLL.getSomaCreditoClienteDeTodasFiliais() || Gourmet_ConfigBLL.getSomaCreditoClienteDeTodasFiliais();
 
@@ -306,11 +306,11 @@ namespace BLL
                     // leaves the control date unchanged, so the next call retries.
                     upDataInicioAjusteCredito(DateTime.Now);
 
-                    var dataAutoCadastro = ConfiguracaoBLL.getValor__String(Login.get.Filial.Codigo, Tela.CONFIGS.VERIFICADO_CREDITOS_VENCIDOS_DESDE.ToString()).toDateTime();
+                    var dataAutoCadastro = ConfiguracaoBLL.getValor__String(Login.get.Filial.Codigo, Tela.CONFIGS.UltimoAjusteCredito.ToString()).toDateTime();
 
                     DbHelper.instance.BeginTransaction();
 
-                    // The window runs from the stored VERIFICADO_CREDITOS_VENCIDOS_DESDE date up
+                    // The window runs from the last run's date (UltimoAjusteCredito) up
                     // to yesterday, so credits expiring today are not written off until the next
                     // daily run.
                     var creditosVencidos = listCreditosVencidos(new DateRangeVr(dataAutoCadastro, DateTime.Now.AddDays(-1)));

@@ -24,10 +24,10 @@ namespace BLL.Reports.CrmRelatorioBLL.CadastroClienteRelatorioBLL
         public static List<Cli_For> list(ClienteRelatorioParameter parameter) =>
             listMala_Direta(parameter.TipoCliente, parameter.DataNascimento, parameter.Grupo, parameter.Cidade, parameter.Ordem,
                 parameter.DataLembrete?.StartDate ?? default, parameter.DataLembrete?.EndDate ?? default, parameter.Funcionario,
-                parameter.DataMovimentacao?.StartDate, parameter.DataMovimentacao?.EndDate, parameter.ShowOnlyAtivos);
+                parameter.DataMovimentacao?.StartDate, parameter.DataMovimentacao?.EndDate, parameter.ShowOnlyAtivos, parameter.MalaDireta);
 
         public static List<Cli_For> listMala_Direta(Cli_For.TIPO tipo, DateTime mesNascimento, Grupo_Mala_Direta grupo, Cidades cidade, ClienteRelatorioParameter.ORDEM ordem,
-            DateTime lembreteIN, DateTime lembreteFN, Funcionario funcionario, DateTime? movimentoIN, DateTime? movimentoFN, bool somenteAtivos)
+            DateTime lembreteIN, DateTime lembreteFN, Funcionario funcionario, DateTime? movimentoIN, DateTime? movimentoFN, bool somenteAtivos, bool malaDireta = false)
         {
             var db = new Cli_ForDAL();
             db.where = SqlFilter.notEqual(() => db.tbl.Status);
@@ -44,6 +44,12 @@ namespace BLL.Reports.CrmRelatorioBLL.CadastroClienteRelatorioBLL
             {
                 db.where += " AND " + SqlFilter.equal(() => db.tbl.Inativo);
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Inativo), SqlDbType.Bit, false));
+            }
+            // The mailing labels leave out the people marked "Não mala direta".
+            if (malaDireta)
+            {
+                db.where += " AND " + SqlFilter.equal(() => db.tbl.Nao_Mala_Direta);
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Nao_Mala_Direta), SqlDbType.Bit, false));
             }
             if (cidade != null && cidade.Cidade.isNotEmpty())
             {

@@ -43,6 +43,30 @@ namespace Tests.BLL.Crm
             Assert.Equal(new[] { marco.Ide }, lembretes.Select(i => i.Ide));
         }
 
+        /// <summary>
+        /// "Etiquetas" (Etiqueta_Mala_DiretaUI_Print's list: the city chosen, no month, group nor
+        /// dates) leaves out MALA NAO, marked "Não mala direta".
+        /// </summary>
+        [Fact]
+        public void the_mailing_labels_leave_out_the_customers_marked_not_for_mailing()
+        {
+            Tests.DAL.ArqIDLocal.write();
+            string cidade = "CIDADE " + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Cli_For cliente(string nome, bool naoMalaDireta)
+            {
+                var c = new Cli_For { Ide = Guid.NewGuid(), Codigo = Livre.codigo("Cli_For", 100000, 899999), Nome = nome, Nao_Mala_Direta = naoMalaDireta };
+                c.Cidade = cidade;
+                new Cli_ForDAL().save(c);
+                return c;
+            }
+            var sim = cliente("MALA SIM", false);
+            cliente("MALA NAO", true);
+
+            var etiquetas = CadastroClienteRelatorioBLL.listMala_Direta(Cli_For.TIPO.Todos, new DateTime(1900, 1, 1), new Grupo_Mala_Direta(), new Cidades { Cidade = cidade },
+                ClienteRelatorioParameter.ORDEM.NOME, new DateTime(1900, 1, 1), new DateTime(1900, 1, 1), null, null, null, false, true);
+            Assert.Equal(new[] { sim.Ide }, etiquetas.Select(i => i.Ide));
+        }
+
         [Fact]
         public void the_totals_by_neighbourhood_and_the_dependants_reports_build_their_own_lines()
         {

@@ -36,6 +36,29 @@ namespace Tests.BLL.Fin
             Assert.Equal(new[] { 25.50m, 40m }, Financeiro_ContaBLL.listByCredito(busca).Select(i => i.FC.Valor).OrderBy(i => i));
         }
 
+        /// <summary>
+        /// The expired-credit write-off at program start (Principal: ajustarCreditosVencidos), run twice,
+        /// the option turned on (FilialUI: upLastDataAjusteCredito) today or 20 days ago, over a credit
+        /// of 50.00 that expired 10 days ago: turned on today it stays; 20 days ago it is written off once.
+        /// </summary>
+        [Theory]
+        [InlineData(0, 50)]
+        [InlineData(20, 0)]
+        public void the_expired_credit_write_off_runs_once_a_day_over_the_credits_expired_since_its_last_run(int diasLigada, int saldo)
+        {
+            FinDados.abrirCaixa(0m);
+            var cliente = FinDados.pessoa("CLIENTE CREDITO VENCIDO", Cli_For.TIPO.CLIENTE);
+            var dia = DateTime.Today.AddDays(-10);
+            Financeiro_ContaBLL.saveTransaction(new Financeiro_Conta { Filial = Login.get.Filial, Cliente = cliente, Plano_Conta = new PlanoConta1 { Codigo = 10001 }, Descricao = "CREDITO",
+                Pagar_Receber = "C", Tipo = "L", Tipo_Conta = "O", Situacao = "Q", Emissao = dia, Vencimento = dia, DataCompetencia = dia, Vencimento_Original = dia, Quitacao = dia,
+                Quitacao_Original = dia, Valor = 50m, Valor_Final = 50m, Valor_Quitado = 50m });
+            Financeiro_ContaBLL.upLastDataAjusteCredito(DateTime.Now.AddDays(-diasLigada));
+
+            Financeiro_ContaBLL.ajustarCreditosVencidos();
+            Financeiro_ContaBLL.ajustarCreditosVencidos();
+            Assert.Equal(saldo, Financeiro_ContaBLL.getTotalCreditoServer(cliente));
+        }
+
         static void lancar(Cli_For cliente, decimal valor) => Financeiro_ContaBLL.saveTransaction(new Financeiro_Conta
         {
             Filial = Login.get.Filial, Cliente = cliente, Plano_Conta = new PlanoConta1 { Codigo = 10001 }, Descricao = "CREDITO",
