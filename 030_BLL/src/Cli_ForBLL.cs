@@ -1879,7 +1879,7 @@ namespace BLL
 
         public static void isValidPermissaoGravar(Cli_For cliente)
         {
-            PermissionValidatorBLL.valPermissao(cliente.getTipoTelaGravarApagar, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
+            PermissionValidatorBLL.valPermissao(cliente.getTipoTelaGravarApagar, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
         }
 
         public static void isValidPermissaoAlterarClientePadrao(Cli_For cliente)

@@ -125,7 +125,7 @@ namespace BLL
             {
                 // The permission check is done before BeginTransaction, so a denied user opens no
                 // transaction.
-                PermissionValidatorBLL.valPermissao(Tela.Etiqueta_Report, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
+                PermissionValidatorBLL.valPermissao(Tela.Etiqueta_Report, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
 
                 DbHelper.instance.BeginTransaction();
 

@@ -32,19 +32,18 @@ namespace BLL
             permissao.Permissao_Id = tela.Codigo;
 
             permissao = PermissaoBLL.get(permissao);
+            type = kindOf(tela, type);
             if((type.Equals(PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar) && permissao.checkAccess) ||
                 (type.Equals(PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar) && permissao.checkWrite) ||
                 (type.Equals(PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar) && permissao.checkDelete) ||
                 (type.Equals(PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir) && permissao.checkAllow))
                 return true;
 
-            // Also reached for an enum value outside the four known ones; getMessageErro then
-            // gives an empty text, so only the code prefix appears.
             throw new ExceptionFP(concatMessageExceptionAndPermissao(getMessageErro(type), tela.Codigo));
         }
         /// <summary>
-        /// The "Permite..." rights of a screen are of the Permitir kind: the check without a kind is
-        /// that one.
+        /// The check without a kind asks Permitir, which kindOf reads as the key's own kind (Acessar
+        /// for a window).
         /// </summary>
         public static bool valPermissaoBool(Tela tela, Funcionario funcionario = null) => funcionario == null ? valPermissaoBool(tela, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir) : valPermissaoBool(tela, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, funcionario);
         public static bool valPermissao(Tela tela, Funcionario funcionario = null) => valPermissao(tela, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, funcionario);
@@ -68,6 +67,7 @@ namespace BLL
             permissao.Permissao_Id = tela.Codigo;
 
             permissao = PermissaoBLL.get(permissao);
+            type = kindOf(tela, type);
             switch (type)
             {
                 case PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar:
@@ -99,6 +99,7 @@ namespace BLL
             permissao.Permissao_Id = tela.Codigo;
 
             permissao = PermissaoBLL.get(permissao);
+            type = kindOf(tela, type);
             switch (type)
             {
                 case PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar:
@@ -128,6 +129,7 @@ namespace BLL
             permissao.Permissao_Id = tela.Codigo;
 
             permissao = PermissaoBLL.get(permissao);
+            type = kindOf(tela, type);
             switch (type)
             {
                 case PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar:
@@ -162,6 +164,7 @@ namespace BLL
             permissao.Permissao_Id = tela.Codigo;
 
             permissao = PermissaoBLL.get(permissao);
+            type = kindOf(tela, type);
             if ((type.Equals(PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar) && !permissao.checkAccess) ||
                 (type.Equals(PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar) && !permissao.checkWrite) ||
                 (type.Equals(PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar) && !permissao.checkDelete) ||
@@ -191,6 +194,7 @@ namespace BLL
             permissao.Permissao_Id = tela.Codigo;
 
             permissao = PermissaoBLL.get(permissao);
+            type = kindOf(tela, type);
             switch (type)
             {
                 case PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar:
@@ -220,6 +224,7 @@ namespace BLL
             permissao.Permissao_Id = tela.Codigo;
 
             permissao = PermissaoBLL.get(permissao);
+            type = kindOf(tela, type);
             switch (type)
             {
                 case PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar:
@@ -232,6 +237,18 @@ namespace BLL
                     return !permissao.checkAllow;
             }
             return true;
+        }
+
+        /// <summary>
+        /// The kind a key offers (its Mostrar flags in the catalogue): the kind asked where the key
+        /// offers it, else the key's own (Permitir for a single rule or a key without Acessar, Acessar
+        /// for a window), so the kind-less overloads and the kinds callers name read a box the key has.
+        /// </summary>
+        static PermissionValidatorEnumerators.TipoPermissionEnumerator kindOf(Tela tela, PermissionValidatorEnumerators.TipoPermissionEnumerator type)
+        {
+            bool[] mostra = { tela.MostrarAcessar, tela.MostrarGravar, tela.MostrarApagar, tela.MostrarPermitir };
+            if ((int)type < mostra.Length && mostra[(int)type]) return type;
+            return tela.MostrarPermitir || !tela.MostrarAcessar ? PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir : PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar;
         }
 
         /// <summary>

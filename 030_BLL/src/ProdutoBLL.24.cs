@@ -37,7 +37,7 @@ namespace BLL
         /// </summary>
         private static void isValidMesclarProdutos(List<Produto> produtosMesclar, Produto destino)
         {
-            PermissionValidatorBLL.valPermissao(Tela.MesclarProduto, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
+            PermissionValidatorBLL.valPermissao(Tela.MesclarProduto, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
 
             if (destino.Ide.isEmpty())
                 throw new ExceptionFP("Selecione o produto de destino");

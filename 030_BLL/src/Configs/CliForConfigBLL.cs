@@ -38,7 +38,7 @@ namespace BLL.Configs
         {
 			// The permission check comes first so an unauthorised user gets no validation
 			// feedback, and nothing is written or logged.
-			PermissionValidatorBLL.valPermissao(Tela.CliForConfig, TipoPermissionEnumerator.Permitir);
+			PermissionValidatorBLL.valPermissao(Tela.CliForConfig, TipoPermissionEnumerator.Gravar);
 			isValid(obj);
             ConfiguracaoBLL.saveJson(obj, -1);
 			// The log entry is written only after the JSON save returns without throwing.

@@ -32,7 +32,7 @@ namespace BLL.Configs
         {
             // The permission check runs before BeginTransaction, so a denied user never opens a
             // transaction.
-            PermissionValidatorBLL.valPermissao(Tela.SaidasViewConfig, TipoPermissionEnumerator.Permitir);
+            PermissionValidatorBLL.valPermissao(Tela.SaidasViewConfig, TipoPermissionEnumerator.Gravar);
             try
             {
                 DbHelper.instance.BeginTransaction();

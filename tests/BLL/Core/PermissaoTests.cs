@@ -4,6 +4,7 @@ using DAL;
 using DALCore.Databases.SqlRecords;
 using Entity;
 using Entity.Enumerators.PermissionValidatorEnumerators;
+using Util.Extensions;
 using Util.Exceptions;
 using Xunit;
 
@@ -70,6 +71,32 @@ namespace Tests.BLL.Core
             usuario.Inativo = true;
             Assert.False(PermissionValidatorBLL.valPermissaoBool(Tela.Grupo, TipoPermissionEnumerator.Acessar));
             Assert.Throws<ExceptionFP>(() => PermissionValidatorBLL.valPermissao(Tela.Grupo, TipoPermissionEnumerator.Acessar));
+        }
+
+        /// <summary>
+        /// Each check reads the box its key offers: the group-permission window opened by its key alone
+        /// (PermissaoGrupoUI: valPermissao(Tela.Grupo_Permissoes)), the customer save (Cliente.xaml.cs:
+        /// saveWithValidPermissionTransaction, key Cliente of Gravar/Apagar) and the rule of cloning an
+        /// operation (OperacaoBLL.cloneOperacao, a Permitir-only key) pass with that box and are refused
+        /// with the key's message without it.
+        /// </summary>
+        [Fact]
+        public void a_window_a_save_and_a_rule_pass_with_the_box_their_key_offers()
+        {
+            var cliente = new Cli_For { Codigo = Livre.codigo("Cli_For", 800000, 99999), Nome = "CLIENTE PERMISSAO", Tipo = Cli_For.TIPO.CLIENTE.toStringDescription() };
+            var operacao = new Operacao { Codigo = Livre.codigo("Operacao", 5000, 3000, seguidos: 2), Nome = "VENDA PERMISSAO", Entrada_Saida = "S", Tipo = Operacao.TIPO.VENDA.toStringDescription() };
+            OperacaoBLL.save(operacao);
+            Assert.Contains("Permissão 158: ", Assert.Throws<ExceptionFP>(() => PermissionValidatorBLL.valPermissao(Tela.Grupo_Permissoes)).Message);
+            Assert.Contains("Permissão 389: ", Assert.Throws<ExceptionFP>(() => Cli_ForBLL.saveWithValidPermissionTransaction(cliente, Cli_For.VALIDACAO_CADASTRO_CLIENTE.ModuloVendasPos)).Message);
+            Assert.Contains("Permissão 553: ", Assert.Throws<ExceptionFP>(() => OperacaoBLL.cloneOperacao(operacao, operacao.Codigo + 1)).Message);
+
+            PermissaoBLL.save(new Permissao { Grupo__Ide = usuario.Permissao_Grupo.Ide, Permissao_Id = Tela.Grupo_Permissoes.Codigo, Acessar = true });
+            PermissaoBLL.save(new Permissao { Grupo__Ide = usuario.Permissao_Grupo.Ide, Permissao_Id = Tela.Cliente.Codigo, Gravar = true });
+            PermissaoBLL.save(new Permissao { Grupo__Ide = usuario.Permissao_Grupo.Ide, Permissao_Id = Tela.PermiteClonarOperacao.Codigo, Permitir = true });
+            Assert.True(PermissionValidatorBLL.valPermissao(Tela.Grupo_Permissoes));
+            Cli_ForBLL.saveWithValidPermissionTransaction(cliente, Cli_For.VALIDACAO_CADASTRO_CLIENTE.ModuloVendasPos);
+            Assert.Equal(cliente.Ide, Cli_ForBLL.get(cliente.Codigo).Ide);
+            Assert.Equal(operacao.Codigo + 1, OperacaoBLL.cloneOperacao(operacao, operacao.Codigo + 1).Codigo);
         }
     }
 }

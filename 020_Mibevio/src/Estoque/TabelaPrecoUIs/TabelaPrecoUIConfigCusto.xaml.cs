@@ -98,7 +98,7 @@ namespace MibeVio.Estoque.TabelaPrecoUIs
                 validForm();
 
                 // valida permissão que o usuário tem acesso a tela
-                BLL.PermissionValidatorBLL.valPermissao(Tela.Tabela_Preco_Config_Custo, TipoPermissionEnumerator.Permitir);
+                BLL.PermissionValidatorBLL.valPermissao(Tela.Tabela_Preco_Config_Custo, TipoPermissionEnumerator.Gravar);
 
                 Tabela_Preco_Config c = new Tabela_Preco_Config();
                 // Each toObj call reads the current selection; cbCusto was checked by validForm

@@ -1567,7 +1567,7 @@ namespace MibeVio.Estoque.TransporteUIs.MonitorDeliveryUIs
             try
             {
                 clearStatusBar();
-                if (!PermissionValidatorBLL.valPermissaoBool(Tela.Lote, TipoPermissionEnumerator.Permitir))
+                if (!PermissionValidatorBLL.valPermissaoBool(Tela.Lote, TipoPermissionEnumerator.Gravar))
                 {
                     if (!callLiberarPassword(Tela.Lote))
                         return;
