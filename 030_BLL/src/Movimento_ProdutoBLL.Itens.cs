@@ -898,15 +898,16 @@ namespace BLL
         }
 
         /// <summary>
-        /// Whether the employee may cancel the item: a printed (already produced) item needs the
-        /// screen's permission; throwException raises the refusal instead of returning false.
+        /// Whether the employee may cancel the item: the screen's permission, which with
+        /// soImpresso only a printed (already produced) item needs; the Gourmet asks false back
+        /// (liberaSupervisor) to open the supervisor's release, the app has the refusal raised.
         /// </summary>
-        public static bool isValidCancelarItem(Movimento_Produto item, Tela tela, Funcionario funcionario, bool throwException, bool itemImpresso)
+        public static bool isValidCancelarItem(Movimento_Produto item, Tela tela, Funcionario funcionario, bool liberaSupervisor, bool soImpresso)
         {
             validItemCancelado(item);
-            if (!itemImpresso || item.isNotImpresso()) return true;
+            if (soImpresso && item.isNotImpresso()) return true;
             if (PermissionValidatorBLL.valPermissaoBool(tela, TipoPermissionEnumerator.Permitir, funcionario)) return true;
-            if (throwException) throw new ExceptionFP(PermissionValidatorBLL.concatMessageExceptionAndPermissao("Sem permissão para cancelar item já impresso", tela));
+            if (!liberaSupervisor) throw new ExceptionFP(PermissionValidatorBLL.concatMessageExceptionAndPermissao("Sem permissão para cancelar item já impresso", tela));
             return false;
         }
 

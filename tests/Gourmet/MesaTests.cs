@@ -4,6 +4,7 @@ using System.Linq;
 using BLL;
 using Entity;
 using Entity.Configs;
+using Entity.Enumerators.PermissionValidatorEnumerators;
 using Util.Extensions;
 using Xunit;
 
@@ -287,6 +288,34 @@ namespace Tests.Gourmet
             loja.receber(lido);
 
             Assert.Equal(6m, Estoque_AtualBLL.get(Login.get.Filial.Codigo, farinha).Qtde);
+        }
+
+        /// <summary>
+        /// Cancelling at the table (Venda_RapidaUI.callCancelamentoItem) by a waiter whose group grants
+        /// no cancel key: the table's only item (key 102) and its printed last item (key 101) come back
+        /// false, which opens the supervisor's release (Input_View.temPermissao): the waiter's refused,
+        /// a supervisor granted key 101 passes and the item is cancelled (principal: cancelaItem).
+        /// </summary>
+        [Fact]
+        public void a_cancel_without_the_key_opens_the_supervisors_release()
+        {
+            var loja = new GourmetLoja();
+            var garcom = Login.get.Garcom;
+            var mov = Movimento_MesaBLL.lancaPrimeiroItemTransaction(loja.mesa(), loja.Prato, garcom, loja.Cliente, loja.Operacao, loja.Tabela, 1, 1, new Movimento_Mesa(), 0, new Cli_For_Contato(), false, 0, selVendedor2: Login.get.Vendedor2);
+            garcom.Permissao_Grupo.Superusuario = false;
+            Assert.False(Movimento_ProdutoBLL.isValidCancelarItem(mov.ProdutosOnlyEntradaSaida[0], Tela.Fecha_Mesa_Nao_Efetivada_Gourmet, garcom, true, false));
+
+            var ultimo = Movimento_MesaBLL.lancaDemaisItens(mov, loja.Bebida, garcom, loja.Tabela, 1, 0, 0, vendedor2: Login.get.Vendedor2);
+            ultimo.Impressao_Data = DateTime.Now;
+            var tela = Tela.Cancelar_Ultimo_Item_Gourmet_Mesa;
+            Assert.False(Movimento_ProdutoBLL.isValidCancelarItem(ultimo, tela, garcom, true, true));
+
+            var supervisor = new Funcionario { Ide = Guid.NewGuid(), Permissao_Grupo = new Permissao_Grupo { Ide = Guid.NewGuid() } };
+            PermissaoBLL.save(new Permissao { Grupo__Ide = supervisor.Permissao_Grupo.Ide, Permissao_Id = tela.Codigo, Permitir = true });
+            Assert.False(PermissionValidatorBLL.valPermissaoBool(tela, TipoPermissionEnumerator.Permitir, garcom));
+            Assert.True(PermissionValidatorBLL.valPermissaoBool(tela, TipoPermissionEnumerator.Permitir, supervisor));
+            MovimentoBLL.cancelaItemTransaction(mov, ultimo, supervisor, tela, true);
+            Assert.True(MovimentoBLL.get(mov.Ide).Produtos.Single(i => i.Ide == ultimo.Ide).isCancelado());
         }
     }
 }
