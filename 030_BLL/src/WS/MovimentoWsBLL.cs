@@ -564,7 +564,7 @@ namespace BLL.WS
                 paramBusca.DataMovimentoRange.StartDate = dataInicial.toDateTimeOnlyDate();
                 paramBusca.DataMovimentoRange.EndDate = dataFinal.toDateTimeOnlyDate();
 
-                paramBusca.CaixaMov = apenasUsuarioLogado || !PermissionValidatorBLL.valPermissao(Tela.PermiteBuscarMovimentoOutrosCaixasPDV, funcionario: null) ? Financeiro_Caixa_MovBLL.getCaixaAbertoByUsuario(Login.get.User, FinanceiroContaEnumerators.CaixaMovEnumerators.FiltrarCaixa.UTILIZA_DATA_ATUAL) : new Financeiro_Caixa_Mov();
+                paramBusca.CaixaMov = apenasUsuarioLogado || !PermissionValidatorBLL.valPermissaoBool(Tela.PermiteBuscarMovimentoOutrosCaixasPDV, funcionario: null) ? Financeiro_Caixa_MovBLL.getCaixaAbertoByUsuario(Login.get.User, FinanceiroContaEnumerators.CaixaMovEnumerators.FiltrarCaixa.UTILIZA_DATA_ATUAL) : new Financeiro_Caixa_Mov();
 
                 paramBusca.Skip = skip;
                 paramBusca.Take = take;
