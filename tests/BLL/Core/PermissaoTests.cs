@@ -3,6 +3,7 @@ using BLL;
 using DAL;
 using DALCore.Databases.SqlRecords;
 using Entity;
+using Entity.Enumerators.ConfiguracaoEnumerators.FuncionarioEnumerators;
 using Entity.Enumerators.PermissionValidatorEnumerators;
 using Util.Extensions;
 using Util.Exceptions;
@@ -97,6 +98,20 @@ namespace Tests.BLL.Core
             Cli_ForBLL.saveWithValidPermissionTransaction(cliente, Cli_For.VALIDACAO_CADASTRO_CLIENTE.ModuloVendasPos);
             Assert.Equal(cliente.Ide, Cli_ForBLL.get(cliente.Codigo).Ide);
             Assert.Equal(operacao.Codigo + 1, OperacaoBLL.cloneOperacao(operacao, operacao.Codigo + 1).Codigo);
+        }
+
+        /// <summary>
+        /// A group that has the branch as report-only (PermissaoGrupoUI's "Apenas relatório") is
+        /// refused at the Gourmet's login (LoginUI: checkFilial(Gourmet)) as at MibeVio's and the
+        /// PDV's (checkFilial(Acessar)); its reports of the branch pass.
+        /// </summary>
+        [Fact]
+        public void a_report_only_branch_refuses_the_gourmets_login()
+        {
+            usuario.Permissao_Grupo.Filiais.Add(new Permissao_Grupo_Filial { Grupo__Ide = usuario.Permissao_Grupo.Ide, Filial__Codigo = Login.get.Filial.Codigo, Apenas_Relatorio = true });
+
+            Assert.Contains("entrar nessa filial", Assert.Throws<ExceptionFP>(() => usuario.checkFilial(PermissaoAcessoFilial.Gourmet)).Message);
+            usuario.checkFilial(PermissaoAcessoFilial.Relatorio);
         }
     }
 }

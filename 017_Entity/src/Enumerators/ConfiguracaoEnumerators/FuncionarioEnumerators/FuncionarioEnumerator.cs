@@ -18,7 +18,7 @@ public enum PermissaoAcessoFilial {
     Filtro = Relatorio,
     Restrito = Relatorio,
     // The names the Gourmet's callers use
-    Gourmet = 900,
+    Gourmet = Acessar,
     Acessa = Acessar,
     // The names the Comercial report screens use (the report path of checkFilial).
     Emitir_relatorio_ate_filial = Relatorio,
