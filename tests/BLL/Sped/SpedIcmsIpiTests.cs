@@ -53,6 +53,15 @@ namespace Tests.BLL.Sped
         }
 
         [Fact]
+        public void each_notes_c170_items_add_up_to_its_c100_merchandise_value()
+        {
+            // 556: 50.00 of products (its 3.40 ST and 5.00 IPI are no part of VL_ITEM).
+            Assert.Equal(new[] { "50,00" }, registro("|C170|", 556).Select(l => l.Split('|')[7]));
+            Assert.All(mes.Value.Where(l => l.StartsWith("|C100|") && registro("|C170|", int.Parse(l.Split('|')[8])).Any()), c100 =>
+                Assert.Equal(decimal.Parse(c100.Split('|')[16]), registro("|C170|", int.Parse(c100.Split('|')[8])).Sum(l => decimal.Parse(l.Split('|')[7]))));
+        }
+
+        [Fact]
         public void a_cancelled_note_keeps_only_its_identification()
         {
             Assert.Equal("|C100|1|0||55|02|1|203|42240112345678000195550010000002031123456789" + new string('|', 21), registro("|C100|", 203).Single());

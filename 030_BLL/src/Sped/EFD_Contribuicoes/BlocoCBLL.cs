@@ -506,7 +506,7 @@ namespace BLL.Sped.EFD_Contribuicoes
                     DESCR_COMPL_004 = string.Empty,
                     QTD_005 = mp.Qtde,
                     UNID_006 = mp.Produto.Unidade.Codigo,
-                    VL_ITEM_007 = mp.Valor_Final,
+                    VL_ITEM_007 = mp.ValorTotal,
                     VL_DESC_008 = mp.DescValor,
                     IND_MOV_009 = SpedBLL.IND_MOV.SIM.toInt(),
                     CST_ICMS_010 = CST_ICMS_010,

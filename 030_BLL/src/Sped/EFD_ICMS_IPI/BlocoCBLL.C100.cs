@@ -241,7 +241,7 @@ namespace BLL.Sped.EFD_ICMS_IPI
                     DESCR_COMPL_004 = string.Empty,
                     QTD_005 = item.Qtde,
                     UNID_006 = item.Produto.Unidade.Codigo,
-                    VL_ITEM_007 = item.Valor_Final,
+                    VL_ITEM_007 = item.ValorTotal,
                     VL_DESC_008 = item.DescValor,
                     IND_MOV_009 = SpedBLL.IND_MOV.SIM.toInt(),
                     CST_ICMS_010 = getCstIcms(movimento, item),
