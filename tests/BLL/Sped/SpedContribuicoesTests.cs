@@ -69,6 +69,22 @@ namespace Tests.BLL.Sped
         }
 
         [Fact]
+        public void each_notes_c170_items_add_up_to_its_merchandise_value_and_block_0_keeps_only_the_items_and_units_they_name()
+        {
+            var linhas = mes.Value.linhas;
+            var c170 = linhas.Where(l => l.StartsWith("|C170|")).Select(l => l.Split('|')).ToList();
+            foreach (var n in new[] { 202, 556 })
+            {
+                var itens = linhas.SkipWhile(l => l != c100(n)).Skip(1).TakeWhile(l => !l.StartsWith("|C100|")).Where(l => l.StartsWith("|C170|"));
+                Assert.Equal(decimal.Parse(c100(n).Split('|')[16]), itens.Sum(l => decimal.Parse(l.Split('|')[7])));
+            }
+            // Not the product nor the unit of the cancelled NF-e 203, which no C170 names.
+            var r0200 = linhas.Where(l => l.StartsWith("|0200|")).Select(l => l.Split('|')).ToList();
+            Assert.Equal(c170.Select(c => c[3]).Distinct().OrderBy(c => c), r0200.Select(c => c[2]).OrderBy(c => c));
+            Assert.All(linhas.Where(l => l.StartsWith("|0190|")), l => Assert.Contains(l.Split('|')[2], c170.Select(c => c[6]).Concat(r0200.Select(c => c[6]))));
+        }
+
+        [Fact]
         public void m200_of_a_non_cumulative_branch_takes_m210s_contribution_less_m100s_credit_as_m600_does()
         {
             var linhas = mes.Value.linhas;

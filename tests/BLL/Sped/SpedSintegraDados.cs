@@ -79,7 +79,7 @@ namespace Tests.BLL.Sped
         /// item's final value carries its freight, ICMS ST and IPI; the note's totals add the
         /// items): NF-e 201 (CANETA 2 x 10.00 CST 00 / 5102, CADERNO 20.00 CST 60 / 5405), NF-e 202
         /// (CANETA 3 x 10.00, 3.00 discount, 5.00 freight: 32.00), NF-e 203 cancelled (a customer
-        /// of its own), NFC-e 301 (30.00: 10.00 cash, 20.00 card), purchase 556 (CANETA 10 x 5.00,
+        /// and a product in a unit of its own), NFC-e 301 (30.00: 10.00 cash, 20.00 card), purchase 556 (CANETA 10 x 5.00,
         /// CST 10 / 1403, ICMS ST 3.40, IPI 10 %: 58.40) and purchase 557 (CADERNO 20.00, no IPI).
         /// Sales' PIS/COFINS CST 01 at 1.65 / 7.6 %, purchases' CST 50 (credit).
         /// </summary>
@@ -90,7 +90,9 @@ namespace Tests.BLL.Sped
             Venda202 = nota(Movimento.TIPO_MOVIMENTO.SAIDA, Cliente2, new DateTime(2024, 1, 21), 202, 55, m => m.Frete_Tipo = global::Entity.Enumerators.MovimentoEnumerators.TipoFreteEnumerator.Emitente.toInt(),
                 item(Caneta, 3, 10, 5102, "00", i => { i.Desc_Valor = 3; i.Valor_Frete = 5; }));
             cancelada = true;
-            Venda203 = nota(Movimento.TIPO_MOVIMENTO.SAIDA, Cliente3, new DateTime(2024, 1, 22), 203, 55, null, item(Caneta, 1, 10, 5102, "00"));
+            var caixa = new UnidadeMedida { Ide = Guid.NewGuid(), Codigo = "CX", Nome = "CAIXA" };
+            new UnidadeMedidaDAL().save(caixa);
+            Venda203 = nota(Movimento.TIPO_MOVIMENTO.SAIDA, Cliente3, new DateTime(2024, 1, 22), 203, 55, null, item(produto(Filial.Codigo + "03", "GRAMPEADOR", "84729010", caixa, Caneta.objGrupo), 1, 10, 5102, "00"));
             Nfce301 = nota(Movimento.TIPO_MOVIMENTO.SAIDA, Cliente2, new DateTime(2024, 1, 23), 301, 65, null, item(Caneta, 3, 10, 5102, "00"));
             Compra556 = nota(Movimento.TIPO_MOVIMENTO.ENTRADA, Fornecedor, new DateTime(2024, 1, 6), 556, 55, null, item(Caneta, 10, 5, 1403, "10", i =>
             {

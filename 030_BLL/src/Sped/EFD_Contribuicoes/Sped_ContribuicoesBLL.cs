@@ -68,18 +68,23 @@ namespace BLL.Sped.EFD_Contribuicoes
             }
         }
         /// <summary>
-        /// Block 0 keeps only the participants (0150) and texts (0450) that block C refers to, as
-        /// the ICMS/IPI file does (a cancelled note names neither); 0990 is counted again.
+        /// Block 0 keeps only the participants (0150), texts (0450), items (0200) and units (0190)
+        /// that block C (or a kept 0200) refers to, as the ICMS/IPI file does (a cancelled note
+        /// names none); 0990 is counted again.
         /// </summary>
         static void ajustaRegistrosAnteriores(SpedEFD sped)
         {
             var c010 = sped.BlocoC.C010;
             var cli = c010.SelectMany(i => i.C100.Select(j => j.COD_PART_004)).Concat(c010.SelectMany(i => i.C395.Select(j => j.COD_PART_003))).Concat(c010.SelectMany(i => i.C500.Select(j => j.COD_PART_002))).ToList();
             var obs = c010.SelectMany(i => i.C100.SelectMany(j => j.C110.Select(k => k.COD_INF_002))).ToList();
+            var itens = c010.SelectMany(i => i.C100.SelectMany(j => j.C170.Select(k => k.COD_ITEM_003))).Concat(c010.SelectMany(i => i.C860.SelectMany(j => j.C870.Select(k => k.COD_ITEM_002)))).ToList();
+            var unidades = c010.SelectMany(i => i.C100.SelectMany(j => j.C170.Select(k => k.UNID_006))).ToList();
             foreach (var r0140 in sped.Bloco0.R0140)
             {
                 r0140.R0150.RemoveAll(i => !cli.Contains(i.COD_PART_002));
                 r0140.R0450.RemoveAll(i => !obs.Contains(i.COD_INF_002));
+                r0140.R0200.RemoveAll(i => !itens.Contains(i.COD_ITEM_002));
+                r0140.R0190.RemoveAll(i => !unidades.Contains(i.UNID_002) && !r0140.R0200.Any(j => j.UNID_INV_006 == i.UNID_002));
             }
             sped.Bloco0.R0990.QTD_LIN_0_002 = sped.Bloco0.QuantRegistros;
         }
