@@ -40,8 +40,8 @@ namespace Tests.BLL.Sped
             string r50(string nota, int cfop) => linhas.Single(l => l.StartsWith("50") && l.Substring(45, 10) == nota + cfop).Substring(56, 65);
             // 201's CST 60 line (20.00): neither base nor ICMS, its value under outras.
             Assert.Equal("0000000002000" + "0000000000000" + "0000000000000" + "0000000000000" + "0000000002000", r50("000201", 5405));
-            // 556 (58.40: 50.00 + 3.40 ST + 5.00 IPI): its ST under outras, not isenta.
-            Assert.Equal("0000000005840" + "0000000005000" + "0000000000850" + "0000000000000" + "0000000000340", r50("000556", 1403));
+            // 556 (58.40: 50.00 + 3.40 ST + 5.00 IPI): its ST and IPI under outras, not isenta (base + isenta + outras = total).
+            Assert.Equal("0000000005840" + "0000000005000" + "0000000000850" + "0000000000000" + "0000000000840", r50("000556", 1403));
             // Record 51 (total, IPI, isenta, outras): 556 bears IPI, 557 none (its value exempt).
             string r51(string nota) => linhas.Single(l => l.StartsWith("51") && l.Substring(43, 6) == nota).Substring(53, 52);
             Assert.Equal("0000000005000" + "0000000000500" + "0000000000000" + "0000000000000", r51("000556"));

@@ -382,9 +382,9 @@ namespace Entity.Sped.ViewModel
         public decimal getValorIsencaoSintegra => ClasseImposto.listCST_Isenta_Com_ST.Contains(this.getCstOrCsosnForSintegra) ? this.Base_ICMS_ST : 0;
         /// <summary>
         /// "Outras" of SINTEGRA's records 50 and 61: a CST 60 line's value (its ICMS was charged
-        /// before by ST), the others' other expenses and ICMS ST.
+        /// before by ST), the others' other expenses, ICMS ST and IPI.
         /// </summary>
-        public decimal getValorOutrasSintegra => this.IcmsCst.EndsWith("60") ? this.Valor_Final : this.ValorOutro + this.Valor_ICMS_ST;
+        public decimal getValorOutrasSintegra => this.IcmsCst.EndsWith("60") ? this.Valor_Final : this.ValorOutro + this.Valor_ICMS_ST + this.Valor_IPI;
         /// <summary>
         /// A filled CSOSN takes precedence over the ICMS CST. The single-phase checks below compare
         /// against this value, so a line with a CSOSN never matches codes 02, 15 or 53 through its
