@@ -36,7 +36,7 @@ namespace BLL
         public static Movimento getDadosNFParaMovRelacionado(Guid ide)
         {
             return new MovimentoRepository().getWithNF(
-                    i => i.Mov.MovimentoRelacionadoPai__Ide == ide && i.Mov.Total_Produtos > 0
+                    i => i.Mov.MovimentoRelacionadoPai__Ide == ide && i.Mov.Total_Produtos > i.Mov.TotalServico
                  )
                  ?? new Movimento();
         }

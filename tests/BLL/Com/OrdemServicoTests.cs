@@ -76,6 +76,43 @@ namespace Tests.BLL.Com
         [Fact]
         public void a_posted_service_order_with_its_payment_makes_the_sale_of_its_products_and_the_order_of_its_services()
         {
+            var (loja, os) = osPostada();
+            Assert.Equal(80m, MovimentoBLL.gerarMovimentoParaNF_OS(os, loja.Venda.Codigo, true).Total_Final);
+            Assert.Equal(120m, MovimentoBLL.gerarMovimentoParaNF_OS(os, loja.Venda.Codigo, false).Total_Final);
+        }
+
+        /// <summary>
+        /// The notes of its products' and its services' movements (SaidaUI, in that order), the
+        /// services' NFS-e (nº 77, status 100) made first, then the products' NF-e: OrdemServicoUI
+        /// (carregarMovimentoFilho, fillDocFiscais) reads no products' note while only the NFS-e
+        /// exists, then the NF-e as its products' note and the NFS-e as its services' one.
+        /// </summary>
+        [Fact]
+        public void the_service_order_reads_its_products_nfe_and_its_services_nfse_each_as_its_own()
+        {
+            var (loja, os) = osPostada();
+            // Each note's movement as SaidaUI saves it.
+            Movimento filho(bool produtos) => MovimentoBLL.get(MovimentoBLL.saveTransaction(MovimentoBLL.gerarMovimentoParaNF_OS(os, loja.Venda.Codigo, produtos), validarEstoque: false).Ide);
+            var produtos = filho(true);
+            var servicos = filho(false);
+            servicos.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFSe;
+            servicos.Dados_NFe.Ide = Guid.NewGuid();
+            servicos.NFSeIdentificador = servicos.Dados_NFe.Ide;
+            servicos.Dados_NFe.Numero_Nota = 77;
+            servicos.Dados_NFe.Codigo_Status = 100;
+            MovimentoBLL.saveNfeTransaction(servicos);
+            Assert.Equal(Guid.Empty, MovimentoBLL.getDadosNFParaMovRelacionado(os.Ide).NFe.Ide);
+
+            produtos.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFe;
+            MovimentoBLL.saveNfeTransaction(produtos, false);
+            // What fillDocFiscais shows of them (fillNfe, fillNfs; its colours need WPF).
+            var (filhoProduto, filhoServico) = (MovimentoBLL.getDadosNFParaMovRelacionado(os.Ide), MovimentoBLL.getDadosNFParaMovServicoRelacionado(os.Ide));
+            Assert.Equal((produtos.NFe.Ide, produtos.NFe.Numero_Nota, 77, "A"), (filhoProduto.NFe_Identificador, filhoProduto.NFe.Numero_Nota, filhoServico.NFSe.Numero_Nota, filhoServico.NFSe.NFe_Situacao));
+        }
+
+        /// <summary>A posted OS with a part (80.00), a service (120.00) and its payment.</summary>
+        static (ComercialLoja, Movimento) osPostada()
+        {
             var loja = new ComercialLoja();
             var operacao = new Operacao { Ide = Guid.NewGuid(), Codigo = loja.Venda.Codigo + 200, Nome = "ORDEM DE SERVICO", Entrada_Saida = "S",
                 Tipo = Operacao.TIPO.VENDA.toStringDescription(), Permite_Abertura_OS = true };
@@ -93,10 +130,7 @@ namespace Tests.BLL.Com
             MovimentoBLL.saveTransaction(os, true, false, true, Movimento.LIBERAR_MOVIMENTO.none, false, false, true);
             Movimento_FinanceiroBLL.saveAndAdd(new Movimento_Financeiro { Ide = Guid.NewGuid(), Movimento__Ide = os.Ide, Tipo = "D", Linha = 1, Total_Linhas = 1,
                 Vencimento = DateTime.Today, Valor = 200m, Forma_Pagamento = new FormaPagamento { Ide = Guid.NewGuid(), Tipo = FormaPagamento.TIPO_FORMA_PAGAMENTO.DINHEIRO.toInt() } }, os, true);
-            os = MovimentoBLL.efetivarSaidaTransaction(os, Movimento_Financeiro.TIPO.TROCO, false);
-
-            Assert.Equal(80m, MovimentoBLL.gerarMovimentoParaNF_OS(os, loja.Venda.Codigo, true).Total_Final);
-            Assert.Equal(120m, MovimentoBLL.gerarMovimentoParaNF_OS(os, loja.Venda.Codigo, false).Total_Final);
+            return (loja, MovimentoBLL.efetivarSaidaTransaction(os, Movimento_Financeiro.TIPO.TROCO, false));
         }
     }
 }
