@@ -256,6 +256,8 @@ namespace BLL
                 if (dfe.Ide.isEmpty() && !movimento.isCfe() && !movimento.isNFSe())
                     dfe.Numero_Nota = FilialBLL.upLastNumeroDfe(movimento.Filial, movimento.setTipo_NFe_Emissao);
                 dfe.Ide = dfe.Ide.genGuidIfEmpty();
+                dfe.Filial = movimento.Filial.Codigo;
+                dfe.Sequencia = movimento.Sequencia;
                 dfe.Movimento__Ide = movimento.Ide;
                 dfe.setSaveProperties();
                 Movimento_NFeBLL.save(dfe);

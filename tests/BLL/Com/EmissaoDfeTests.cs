@@ -5,6 +5,7 @@ using BLL;
 using BLL.NFe.XML;
 using DevExpress.XtraReports.UI;
 using Entity;
+using Util.Extensions;
 using Xunit;
 
 namespace Tests.BLL.Com
@@ -108,6 +109,32 @@ namespace Tests.BLL.Com
             string xml = xmlNFe(loja.venda((lido, 12m, 2m)).Ide);
             Assert.Contains("<CEST>1706200</CEST>", xml);
             Assert.Contains("<uTrib>CX</uTrib>", xml);
+        }
+
+        /// <summary>
+        /// A sale's NF-e kept pending: the Multi-NF sender lists it; SaidaUI_InutilizacaoNFe loads its
+        /// number's sale and, after SEFAZ's 102, saves it voided with the protocol.
+        /// </summary>
+        [Fact]
+        public void a_pending_nfe_is_listed_by_the_multi_nf_sender_and_loaded_and_voided_by_the_voiding_window()
+        {
+            var loja = new ComercialLoja();
+            var sel = MovimentoBLL.get(loja.venda((loja.produto("CLIPE"), 1m, 3m)).Ide);
+            sel.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFe;
+            MovimentoBLL.saveNfeTransaction(sel, false);
+            // SaidaUI_EnviarNFe.setMultiNfe hands it to the Multi-NF sender.
+            sel.Dados_NFe.PendenteMultiNf = true;
+            Movimento_NFeBLL.updatePendenteMultiNf(sel.Dados_NFe);
+            Assert.Contains(sel.Ide, MovimentoBLL.listIdeForMultiNf(loja.Filial.Codigo));
+
+            var mov = MovimentoBLL.get(Login.get.Filial.Codigo, Movimento_NFe.MODELO.NFe.toInt(), 1, sel.NFe.Numero_Nota);
+            Assert.Equal(sel.Ide, mov.Ide);
+            mov.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFe;
+            mov.Dados_NFe.Inutilizada = true;
+            mov.Dados_NFe.Protocolo_Inutilizada = "142260000000077";
+            MovimentoBLL.saveNfeTransaction(mov, false);
+            var lida = MovimentoBLL.get(sel.Ide).NFe;
+            Assert.Equal(("I", "142260000000077", sel.Sequencia), (lida.NFe_Situacao, lida.Protocolo_Inutilizada, lida.Sequencia));
         }
 
         [Fact]
