@@ -255,6 +255,14 @@ namespace BLL
                 // its number from the device, an NFS-e from its service); the movement points at it.
                 if (dfe.Ide.isEmpty() && !movimento.isCfe() && !movimento.isNFSe())
                     dfe.Numero_Nota = FilialBLL.upLastNumeroDfe(movimento.Filial, movimento.setTipo_NFe_Emissao);
+                // An NFS-e of a branch on the municipal web service takes its next RPS number and lot.
+                if (movimento.isNFSe() && movimento.Filial.isNfseWebService() && dfe.RpsNumero.isZero())
+                {
+                    dfe.RpsNumero = FilialBLL.upLastNfseRpsNumero(movimento.Filial.Codigo);
+                    dfe.RpsLote = FilialBLL.upLastNfseRpsLote(movimento.Filial.Codigo);
+                    dfe.RpsSerie = movimento.Filial.NfseRpsSerie;
+                    dfe.RpsTipo = Movimento_NFe.TIPO_RPS.RPS.toStringDescription();
+                }
                 dfe.Ide = dfe.Ide.genGuidIfEmpty();
                 dfe.Filial = movimento.Filial.Codigo;
                 dfe.Sequencia = movimento.Sequencia;

@@ -202,12 +202,13 @@ namespace Entity.Enumerators
         }
 
         /// <summary>
-        /// How a branch sends its NFS-e: to its city's web service or to the national system.
+        /// How a branch sends its NFS-e: to its city's web service (Filial.TIPO_INTEGRACAO_NFSE.WEBSERVICE,
+        /// as the branch window saves it) or to the national system (none of the window's values).
         /// </summary>
         public enum NfseTipoIntegracaoEnumerator
         {
-            WebService = 0,
-            NfseNacional = 1
+            WebService = 1,
+            NfseNacional = 0
         }
 
         /// <summary>

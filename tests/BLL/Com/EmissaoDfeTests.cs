@@ -137,6 +137,45 @@ namespace Tests.BLL.Com
             Assert.Equal(("I", "142260000000077", sel.Sequencia), (lida.NFe_Situacao, lida.Protocolo_Inutilizada, lida.Sequencia));
         }
 
+        /// <summary>
+        /// A sale of two services (200.00, and 40.00 after 10.00 off) of a branch whose NFS-e goes to
+        /// its city's web service as FilialUI saves it, through SaidaUIEnviarNFSe: checked, prepared
+        /// and saved, its municipal RPS lot written (the national check refuses two services).
+        /// </summary>
+        [Fact]
+        public void an_nfse_of_a_branch_on_the_municipal_service_goes_out_as_an_rps_with_the_branchs_next_number_and_lot()
+        {
+            var loja = new ComercialLoja();
+            loja.Filial.NfseTipoIntegracao = Filial.TIPO_INTEGRACAO_NFSE.WEBSERVICE.toInt();
+            loja.Filial.NfseRpsSerie = "A";
+            new global::DAL.FilialDAL().save(loja.Filial);
+            loja.Venda.PermiteEmitirNFSe = true;
+            new global::DAL.OperacaoDAL().save(loja.Venda);
+            Produto servico(string nome) { var p = loja.produto(nome); p.Tipo = Produto.TIPO.SERVICO.toStringDescription(); new global::DAL.ProdutoDAL().save(p); return p; }
+            string rps()
+            {
+                var sel = MovimentoBLL.get(loja.venda((servico("INSTALACAO"), 1m, 200m), (servico("VISITA"), 1m, 50m)).Ide);
+                sel.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFSe;
+                Movimento_NFeBLL.isValidEmissao(sel);
+                sel.Dados_NFe.Ide = Guid.NewGuid();
+                sel.Dados_NFe.Tipo_Ambiente = sel.Filial.NfseAmbiente;
+                sel.Dados_NFe.NfseDps = FilialBLL.upLastNfseDps(sel.Filial.Codigo);
+                sel.NFSeIdentificador = sel.Dados_NFe.Ide;
+                sel.Dados_NFe.Serie = sel.Filial.NfseSerie.toInt();
+                MovimentoBLL.saveNfeTransaction(sel);
+                return NfAutorizacaoBLL.getXML(sel);
+            }
+            var (rps1, rps2) = (rps(), rps());
+            var filial = FilialBLL.get(loja.Filial.Codigo);
+            foreach (var (xml, n) in new[] { (rps1, 1), (rps2, 0) })
+            {
+                Assert.Contains($"<tc:NumeroLote>{filial.NfseRpsLote - n}</tc:NumeroLote>", xml);
+                Assert.Contains($"<tc:Numero>{filial.NfseRpsNumero - n}</tc:Numero>", xml);
+                Assert.Contains("<tc:Serie>A</tc:Serie>", xml);
+                Assert.Contains("<tc:Tipo>1</tc:Tipo>", xml);
+            }
+        }
+
         [Fact]
         public void a_sales_nfce_is_linked_from_the_sale_and_found_by_the_pdvs_fiscal_menu()
         {
