@@ -296,6 +296,24 @@ namespace Tests.BLL.Com
         /// loose-notes grid (fillNotasAvulsas, the active rows of kind NFE) lists it with its total,
         /// and its XML writes both cities' IBGE codes.
         /// </summary>
+        /// <summary>An MDF-e of three loose NF-e (MdfeUI), its XML before SEFAZ: qNFe 3.</summary>
+        [Fact]
+        public void an_mdfes_xml_counts_its_live_notes_in_qnfe()
+        {
+            new ComercialLoja();
+            var mdfe = new Movimento();
+            mdfe.startMDFeMovimento();
+            mdfe.addMDFeCarregamento(cidade("FLORIANOPOLIS", 4205407));
+            foreach (var n in "123")
+                mdfe.addMDFeNotaAvulsa("4226011234567800019555001000001234100001234" + n, 10m, 100m, cidade("JOINVILLE", 4209102));
+            MovimentoBLL.saveMDFeTransaction(mdfe);
+
+            var lida = MovimentoBLL.getMDFe(mdfe.Ide);
+            lida.setTipo_NFe_Emissao = Movimento_NFe.MODELO.MDFE;
+            lida.Dados_NFe.Chave_Acesso = "42260112345678000195580010000000011000000011";
+            Assert.Contains("<qNFe>3</qNFe>", NfAutorizacaoBLL.getXML(lida));
+        }
+
         [Fact]
         public void a_loose_nfe_of_an_mdfe_is_listed_again_among_its_loose_notes()
         {

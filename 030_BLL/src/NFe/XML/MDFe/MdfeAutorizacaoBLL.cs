@@ -164,7 +164,7 @@ namespace BLL.NFe.XML.MDFe
                         // Only invoices are carried here, so the CT-e and MDF-e counts are always
                         // fixed at zero.
                         xw.WriteElementString("qCTe", "0");
-                        xw.WriteElementString("qNFe", o.QtdeNFeRelMDFe.ToString());
+                        xw.WriteElementString("qNFe", o.QuantNotasMDFe.ToString());
                         xw.WriteElementString("qMDFe", "0");
                         xw.WriteElementString("vCarga", o.getTotalValorCargaMDFe.toNFeDecimal());
                         // The unit code is padded to two digits, so 1 becomes "01". The load
