@@ -159,6 +159,71 @@ namespace Tests.BLL.Com
             Assert.Contains("<vPag>20.00</vPag></detPag><vTroco>15.00</vTroco>", xml);
         }
 
+        /// <summary>
+        /// A sale's NF-e kept pending: the Multi-NF sender lists it; SaidaUI_InutilizacaoNFe loads its
+        /// number's sale and, after SEFAZ's 102, saves it voided with the protocol.
+        /// </summary>
+        [Fact]
+        public void a_pending_nfe_is_listed_by_the_multi_nf_sender_and_loaded_and_voided_by_the_voiding_window()
+        {
+            var loja = new ComercialLoja();
+            var sel = MovimentoBLL.get(loja.venda((loja.produto("CLIPE"), 1m, 3m)).Ide);
+            sel.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFe;
+            MovimentoBLL.saveNfeTransaction(sel, false);
+            // SaidaUI_EnviarNFe.setMultiNfe hands it to the Multi-NF sender.
+            sel.Dados_NFe.PendenteMultiNf = true;
+            Movimento_NFeBLL.updatePendenteMultiNf(sel.Dados_NFe);
+            Assert.Contains(sel.Ide, MovimentoBLL.listIdeForMultiNf(loja.Filial.Codigo));
+
+            var mov = MovimentoBLL.get(Login.get.Filial.Codigo, Movimento_NFe.MODELO.NFe.toInt(), 1, sel.NFe.Numero_Nota);
+            Assert.Equal(sel.Ide, mov.Ide);
+            mov.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFe;
+            mov.Dados_NFe.Inutilizada = true;
+            mov.Dados_NFe.Protocolo_Inutilizada = "142260000000077";
+            MovimentoBLL.saveNfeTransaction(mov, false);
+            var lida = MovimentoBLL.get(sel.Ide).NFe;
+            Assert.Equal(("I", "142260000000077", sel.Sequencia), (lida.NFe_Situacao, lida.Protocolo_Inutilizada, lida.Sequencia));
+        }
+
+        /// <summary>
+        /// A sale of two services (200.00, and 40.00 after 10.00 off) of a branch whose NFS-e goes to
+        /// its city's web service as FilialUI saves it, through SaidaUIEnviarNFSe: checked, prepared
+        /// and saved, its municipal RPS lot written (the national check refuses two services).
+        /// </summary>
+        [Fact]
+        public void an_nfse_of_a_branch_on_the_municipal_service_goes_out_as_an_rps_with_the_branchs_next_number_and_lot()
+        {
+            var loja = new ComercialLoja();
+            loja.Filial.NfseTipoIntegracao = Filial.TIPO_INTEGRACAO_NFSE.WEBSERVICE.toInt();
+            loja.Filial.NfseRpsSerie = "A";
+            new global::DAL.FilialDAL().save(loja.Filial);
+            loja.Venda.PermiteEmitirNFSe = true;
+            new global::DAL.OperacaoDAL().save(loja.Venda);
+            Produto servico(string nome) { var p = loja.produto(nome); p.Tipo = Produto.TIPO.SERVICO.toStringDescription(); new global::DAL.ProdutoDAL().save(p); return p; }
+            string rps()
+            {
+                var sel = MovimentoBLL.get(loja.venda((servico("INSTALACAO"), 1m, 200m), (servico("VISITA"), 1m, 50m)).Ide);
+                sel.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFSe;
+                Movimento_NFeBLL.isValidEmissao(sel);
+                sel.Dados_NFe.Ide = Guid.NewGuid();
+                sel.Dados_NFe.Tipo_Ambiente = sel.Filial.NfseAmbiente;
+                sel.Dados_NFe.NfseDps = FilialBLL.upLastNfseDps(sel.Filial.Codigo);
+                sel.NFSeIdentificador = sel.Dados_NFe.Ide;
+                sel.Dados_NFe.Serie = sel.Filial.NfseSerie.toInt();
+                MovimentoBLL.saveNfeTransaction(sel);
+                return NfAutorizacaoBLL.getXML(sel);
+            }
+            var (rps1, rps2) = (rps(), rps());
+            var filial = FilialBLL.get(loja.Filial.Codigo);
+            foreach (var (xml, n) in new[] { (rps1, 1), (rps2, 0) })
+            {
+                Assert.Contains($"<tc:NumeroLote>{filial.NfseRpsLote - n}</tc:NumeroLote>", xml);
+                Assert.Contains($"<tc:Numero>{filial.NfseRpsNumero - n}</tc:Numero>", xml);
+                Assert.Contains("<tc:Serie>A</tc:Serie>", xml);
+                Assert.Contains("<tc:Tipo>1</tc:Tipo>", xml);
+            }
+        }
+
         [Fact]
         public void a_sales_nfce_is_linked_from_the_sale_and_found_by_the_pdvs_fiscal_menu()
         {
@@ -279,6 +344,24 @@ namespace Tests.BLL.Com
         /// loose-notes grid (fillNotasAvulsas, the active rows of kind NFE) lists it with its total,
         /// and its XML writes both cities' IBGE codes.
         /// </summary>
+        /// <summary>An MDF-e of three loose NF-e (MdfeUI), its XML before SEFAZ: qNFe 3.</summary>
+        [Fact]
+        public void an_mdfes_xml_counts_its_live_notes_in_qnfe()
+        {
+            new ComercialLoja();
+            var mdfe = new Movimento();
+            mdfe.startMDFeMovimento();
+            mdfe.addMDFeCarregamento(cidade("FLORIANOPOLIS", 4205407));
+            foreach (var n in "123")
+                mdfe.addMDFeNotaAvulsa("4226011234567800019555001000001234100001234" + n, 10m, 100m, cidade("JOINVILLE", 4209102));
+            MovimentoBLL.saveMDFeTransaction(mdfe);
+
+            var lida = MovimentoBLL.getMDFe(mdfe.Ide);
+            lida.setTipo_NFe_Emissao = Movimento_NFe.MODELO.MDFE;
+            lida.Dados_NFe.Chave_Acesso = "42260112345678000195580010000000011000000011";
+            Assert.Contains("<qNFe>3</qNFe>", NfAutorizacaoBLL.getXML(lida));
+        }
+
         [Fact]
         public void a_loose_nfe_of_an_mdfe_is_listed_again_among_its_loose_notes()
         {
