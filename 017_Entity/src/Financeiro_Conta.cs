@@ -70,8 +70,8 @@ namespace Entity
             R = RECEBER,
             [Description("R")]
             Receber = RECEBER,
-            [Description("R")]
-            OUTRAS_RECEITAS = RECEBER,
+            [Description("O")]
+            OUTRAS_RECEITAS = 'O',
             [Description("P")]
             PAGAR = 'P',
             [Description("R")]
