@@ -17,11 +17,14 @@ namespace BLL
     {
         /// <summary>
         /// Reverses a sale as desefetivarSaidaTransaction does, first cancelling its card (TEF)
-        /// payments with the progress shown on the processing window, once the session the
-        /// reversal refunds into is found (with none open, refused before any card is cancelled).
+        /// payments with the progress shown on the processing window, once every refusal of the
+        /// reversal has passed (a refused one cancels no card).
         /// </summary>
         public static async Task<Movimento> desefetivarSaidaTransactionAsync(Movimento movimento, Tela tela, TefProgressoParameter progressoParameter, bool pendenteCancelarIfood = false)
         {
+            if (!movimento.isEfetivado() || movimento.Desefetivado) throw new ExceptionFP("O movimento não está efetivado.");
+            isValidDesefetivar(movimento);
+            if (tela != null && tela.Codigo.isNotZero()) PermissionValidatorBLL.valPermissao(tela, TipoPermissionEnumerator.Permitir);
             getCaixaMovDesefetivar(movimento);
             foreach (Movimento_Financeiro mf in movimento.FinanceiroOnlyAtivos.Where(i => i.Movimento_TEF__Ide.isNotEmpty()))
                 await BLL.Tef.CancelamentoVendaTefBLL.cancelarTEFAsync(mf, progressoParameter);
