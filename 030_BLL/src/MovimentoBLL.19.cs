@@ -185,6 +185,7 @@ namespace BLL
             newMov.Produtos.ForEach(i => {
                 Guid ideAntigo = i.Ide;
                 i.Ide = System.Guid.NewGuid();
+                i.MovimentoProdutoEntrega = null;
                 newMov.Produtos.Where(j => j.Relacionado__Ide.Equals(ideAntigo)).ToList().ForEach(j => j.Relacionado__Ide = i.Ide);
 
                 // Totals are recomputed per item here, then for the whole movement after the loop.

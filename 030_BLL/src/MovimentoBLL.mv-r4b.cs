@@ -72,7 +72,7 @@ namespace BLL
         /// <summary>
         /// Turns novo (a deep copy of original) into a new, unsaved and unposted movement of the
         /// new operation: new Ides for it and its live items, no sequence, payments, fiscal
-        /// documents, exchange, delivery route, table or service-order number; in the original's branch when manterFilialOriginal, else in filial; the
+        /// documents, exchange, delivery route, scheduled deliveries, table or service-order number; in the original's branch when manterFilialOriginal, else in filial; the
         /// taxes recomputed when recalcularImpostos.
         /// </summary>
         public static void cloneMovimentoAndChangeOperacao(Movimento novo, Movimento original, Operacao operacao, Filial filial, bool recalcularImpostos, bool manterFilialOriginal)
@@ -112,6 +112,7 @@ namespace BLL
                 if (item.Relacionado__Ide.isNotEmpty() && novosIdes.ContainsKey(item.Relacionado__Ide)) item.Relacionado__Ide = novosIdes[item.Relacionado__Ide];
                 item.Movimento__Ide = novo.Ide;
                 item.Filial = novo.Filial;
+                item.MovimentoProdutoEntrega = null;
                 if (item.isEntradaOuSaida()) item.Tipo = (operacao.isSaida() ? Movimento_Produto.TIPO.SAIDA : Movimento_Produto.TIPO.ENTRADA).toStringDescription();
                 item.resetFieldsEfetivacao();
             }

@@ -78,5 +78,33 @@ namespace Tests.BLL.Mv
             foreach (var copia in new[] { MovimentoBLL.get(clone.Ide), MovimentoBLL.get(seguinte.Ide) })
                 Assert.Equal((Guid.Empty, Guid.Empty), (copia.NFe_Identificador, copia.MDFeIdentificador));
         }
+
+        /// <summary>
+        /// Stock 4, 10 SOFA sold for delivery and posted (0, 6 pending); the sale reopened, cloned
+        /// and the copy posted (SaidaUI): -10, the original's pending still 6.
+        /// </summary>
+        [Fact]
+        public void a_clone_of_a_sale_for_delivery_leaves_the_originals_delivery_alone()
+        {
+            var loja = new Tests.BLL.Com.ComercialLoja();
+            loja.Venda.Estoque = true;
+            new global::DAL.OperacaoDAL().save(loja.Venda);
+            var sofa = loja.produto("SOFA");
+            var estoque = Estoque_AtualBLL.get(Login.get.Filial.Codigo, sofa);
+            estoque.Qtde = 4m;
+            Estoque_AtualBLL.save(estoque);
+            var venda = loja.venda((sofa, 10m, 900m));
+            var entregas = MovimentoProdutoEntregaBLL.toMovimentoProdutoEntrega(venda);
+            MovimentoProdutoEntregaBLL.alterarEntrega(entregas, DateTime.Today.AddDays(3), global::Entity.Enumerators.MovimentoProdutoEncomendaEnumerators.TipoEntregaEnumerator.Entrega.toInt());
+            MovimentoProdutoEntregaBLL.confirmarTela(venda, entregas);
+            MovimentoBLL.efetivarSaidaTransaction(MovimentoBLL.get(venda.Ide), Movimento_Financeiro.TIPO.TROCO, false);
+
+            var original = MovimentoBLL.get(venda.Ide);
+            var copia = original.deepCloneByExpressionTree();
+            MovimentoBLL.cloneMovimentoAndChangeOperacao(copia, original, loja.Venda, Login.get.copyFilial, false, false);
+            MovimentoBLL.saveTransaction(copia);
+            MovimentoBLL.efetivarSaidaTransaction(copia, Movimento_Financeiro.TIPO.TROCO, false);
+            Assert.Equal((-10m, 6m), (Estoque_AtualBLL.get(Login.get.Filial.Codigo, sofa).Qtde, Assert.Single(MovimentoProdutoEntregaBLL.list(venda.Ide)).QtdePendenteReservar));
+        }
     }
 }
