@@ -341,6 +341,9 @@ namespace BLL
 
             if (movimento.Operacao.Estoque)
             {
+                // Lines already in (an entry loan's purchase: the goods came with the loan) take only the purchase's costs.
+                foreach (var item in movimento.ProdutosOnlyEntradaSaida.Where(i => i.Efetivado_Estoque && i.Produto.Controlar_Estoque && movimento.Operacao.isCompra()))
+                    ProdutoPrecoBLL.atualizaCustoAndCustoMedioEntradas(item, ignorarDescontoCusto, adicionarDifalAntecipacaoIcmsCusto, config);
                 foreach (var item in movimento.ProdutosOnlyEntradaSaida.Where(i => !i.Efetivado_Estoque))
                     Estoque_AtualBLL.inventoryAdjustment(movimento, item, false, false, true, false, false, true, ignorarDescontoCusto, adicionarDifalAntecipacaoIcmsCusto, config, false, atualizaCustosOutrasOperacoes);
                 movimento.EfetivadoEstoque = true;

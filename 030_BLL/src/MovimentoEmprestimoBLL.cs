@@ -310,6 +310,8 @@ namespace BLL
                 // Totals must be computed after all items are added and before the document is
                 // saved.
                 movVenda.calcTotais();
+                // An entry loan's purchase: its goods came in with the loan (as saveEntrada takes a settlement's sale as already out).
+                if (operacoes.Contains(operacao.Tipo) && movVenda.isEntrada()) movVenda.ProdutosOnlyEntradaSaida.ForEach(i => Movimento_ProdutoBLL.setaDadosDeEfetivacao(i, true, false));
 
                 MovimentoBLL.save(movVenda,
                                   true,

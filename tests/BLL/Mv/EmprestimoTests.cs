@@ -32,6 +32,9 @@ namespace Tests.BLL.Mv
             Login.get.Machine_Mac = "00:11:22:33:44:55";
             Login.get.AppVersion = "1.0.0";
             if (FilialBLL.get(Login.get.Filial.Codigo).Codigo == 0) new global::DAL.FilialDAL().save(Login.get.Filial);
+            var custo = new TabelaPreco { Ide = Guid.NewGuid(), Nome = "CUSTO", Custo = true };
+            new global::DAL.TabelaPrecoDAL().save(custo);
+            Login.get.TabelaPrecoConfig.Tabela_Padrao_Custo = custo.Ide;
             var cliente = new Cli_For { Ide = Guid.NewGuid(), Codigo = MovimentoDados.codigo(), Nome = "PARCEIRO EMPRESTIMO" };
             new global::DAL.Cli_ForDAL().save(cliente);
             string es = entrada ? "E" : "S", devolucaoES = entrada ? "S" : "E";
@@ -104,12 +107,20 @@ namespace Tests.BLL.Mv
             Assert.Equal((acerto.Ide, vendaGerada.Sequencia, retorno.Sequencia), (listado.Ide, listado.MovimentoVenda.Sequencia, listado.MovimentoDevolvido.Sequencia));
 
             // Stock 10, 3 lent (borrowed: 13); 2 sold: the sale takes nothing again (they left with
-            // the loan); 1 returned, its return posted (8); the sale reversed gives its 2 back (10).
+            // the loan); 1 returned, its return posted (8; 12); the sale reversed gives its 2 back
+            // (10). The purchase, posted in EntradaUI, takes nothing again (they came with the loan)
+            // but its cost; reversed, it takes its 2 out (10).
             Assert.Equal(entrada ? 13m : 7m, furadeiras());
-            if (entrada) return;
-            MovimentoBLL.efetivarEntrada(retorno);
-            Assert.Equal(8m, furadeiras());
-            MovimentoBLL.desefetivarSaidaTransaction(vendaGerada, Tela.Desefetivar_Saida);
+            new global::DAL.FuncionarioDAL().save(vendedor);
+            if (entrada) MovimentoBLL.efetivarSaidaTransaction(MovimentoBLL.get(retorno.Ide), Movimento_Financeiro.TIPO.SAIDA, false); else MovimentoBLL.efetivarEntrada(retorno);
+            Assert.Equal(entrada ? 12m : 8m, furadeiras());
+            if (entrada)
+            {
+                MovimentoBLL.efetivarEntrada(vendaGerada, false, false, new global::Entity.Configs.Entrada_Config(), "1");
+                Assert.Equal((12m, 100m), (furadeiras(), ProdutoPrecoBLL.get(furadeira.Ide, custo.Ide).CustoBase));
+                MovimentoBLL.desefetivarEntradaTransaction(vendaGerada);
+            }
+            else MovimentoBLL.desefetivarSaidaTransaction(vendaGerada, Tela.Desefetivar_Saida);
             Assert.Equal(10m, furadeiras());
         }
     }
