@@ -145,14 +145,24 @@ namespace BLL
                 param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Filial__Codigo), SqlDbType.Int, CDFilial));
             }
             // Saldo anterior / final of each line: the stock the lines posted before the period
-            // add up to (entries in, exits out), then, in date order, what each posted line moves.
-            var anterior = new Movimento_ProdutoDAL { join = join, param = param.Select(i => (SqlParameter)((ICloneable)i).Clone()).ToList() };
-            anterior.field = $"SUM(CASE WHEN {SqlFilter.equal(() => db.tbl.Tipo, null, "E")} THEN {SqlField.tableAndField(() => db.tbl.Qtde)} WHEN {SqlFilter.equal(() => db.tbl.Tipo, null, "S")} THEN -{SqlField.tableAndField(() => db.tbl.Qtde)} ELSE 0 END)";
+            // add up to (entries in, exits out; kit and combination parts and the add-ons the
+            // posting takes, their quantity times their main line's, in the movement's direction),
+            // then, in date order, what each posted line moves.
+            var anterior = new Movimento_ProdutoDAL { join = join + SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.TABLE_ALIAS, () => db.tbl.Relacionado__Ide, () => db.tbl.Ide, "", null, "Pai"), param = param.Select(i => (SqlParameter)((ICloneable)i).Clone()).ToList() };
+            string parte = $"({SqlFilter.equal(() => db.tbl.Tipo, null, "J")} OR {SqlFilter.equal(() => db.tbl.Tipo, null, "K")} OR {SqlFilter.equal(() => db.tbl.Tipo, null, "A")} AND {SqlFilter.notEqual(() => db.tbl.Adicional__Tipo)})";
+            string qtdeParte = $"{SqlField.tableAndField(() => db.tbl.Qtde)} * {SqlField.tableAndField(() => db.tbl.Qtde, "Pai")}";
+            anterior.field = $"SUM(CASE WHEN {SqlFilter.equal(() => db.tbl.Tipo, null, "E")} THEN {SqlField.tableAndField(() => db.tbl.Qtde)} WHEN {SqlFilter.equal(() => db.tbl.Tipo, null, "S")} THEN -{SqlField.tableAndField(() => db.tbl.Qtde)} " +
+                             $"WHEN {parte} AND {SqlFilter.equal(() => db.tbl.MovimentoDR.Tipo)} THEN {qtdeParte} WHEN {parte} THEN -{qtdeParte} ELSE 0 END)";
             anterior.where = where.Replace(SqlFilter.between(() => db.tbl.MovimentoDR.Data), SqlFilter.less(() => db.tbl.MovimentoDR.Data, null, "IN")) + $" AND {SqlFilter.equal(() => db.tbl.Efetivado_Estoque)}";
             anterior.param.AddRange(new[]
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo, null, "E"), SqlDbType.VarChar, Movimento_Produto.TIPO.ENTRADA.toStringDescription()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo, null, "S"), SqlDbType.VarChar, Movimento_Produto.TIPO.SAIDA.toStringDescription()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo, null, "J"), SqlDbType.VarChar, Movimento_Produto.TIPO.KIT.toStringDescription()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo, null, "K"), SqlDbType.VarChar, Movimento_Produto.TIPO.COMBINADO.toStringDescription()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo, null, "A"), SqlDbType.VarChar, Movimento_Produto.TIPO.ADICIONAL.toStringDescription()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Adicional__Tipo), SqlDbType.Int, Adicional.TIPO_ADICIONAL.SEM.toInt()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Tipo), SqlDbType.VarChar, Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Efetivado_Estoque), SqlDbType.Bit, true)
             });
             decimal saldo = anterior.execScalarDecimalJoin();
@@ -160,8 +170,10 @@ namespace BLL
             foreach (var item in lista.AsEnumerable().Reverse())
             {
                 item.Saldo_Anterior = saldo;
-                if (item.Movimento_Produto.Efetivado_Estoque)
-                    saldo += item.Movimento_Produto.isEntrada() ? item.Movimento_Produto.Qtde : item.Movimento_Produto.isSaida() ? -item.Movimento_Produto.Qtde : 0;
+                var mp = item.Movimento_Produto;
+                if (mp.Efetivado_Estoque)
+                    saldo += mp.isEntrada() ? mp.Qtde : mp.isSaida() ? -mp.Qtde : mp.isCombinadoOuKit() || mp.Tipo.Equals(Movimento_Produto.TIPO.ADICIONAL.toStringDescription()) && !mp.isAdicionalTipoSem()
+                        ? mp.Qtde * get(mp.Relacionado__Ide).Qtde * (item.Movimento.isEntrada() ? 1 : -1) : 0;
                 item.Saldo_Final = saldo;
             }
             return lista;

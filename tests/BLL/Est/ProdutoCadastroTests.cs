@@ -115,5 +115,38 @@ namespace Tests.BLL.Est
             Assert.Equal(new[] { (10m, 7m) }, saldos(DateTime.Today));
             Assert.Equal(new[] { (10m, 7m), (0m, 10m) }, saldos(DateTime.Today.AddDays(-1)));
         }
+
+        /// <summary>
+        /// The history of a kit part: MESA bought 3 yesterday, two KIT MESA (one MESA each) sold at
+        /// a Gourmet table and received today (MESA 1), 1 bought tomorrow: each balance moves as
+        /// the stock moved, the kit part's line too, from the first day or from tomorrow.
+        /// </summary>
+        [Fact]
+        public void the_history_of_a_kit_part_moves_as_its_stock()
+        {
+            var loja = new Tests.Gourmet.GourmetLoja();
+            (loja.Operacao.Estoque, Login.get.AppVersion) = (true, "1.0.0");
+            var custo = new TabelaPreco { Ide = Guid.NewGuid(), Nome = "CUSTO", Custo = true };
+            new TabelaPrecoDAL().save(custo);
+            Login.get.TabelaPrecoConfig.Tabela_Padrao_Custo = custo.Ide;
+            var mesa = loja.produto("MESA", 2.00m);
+            var kit = loja.kit("KIT MESA", mesa);
+            Tests.Gourmet.GourmetLoja.estocar(mesa, 0);
+            var operacao = Tests.BLL.Mv.MovimentoDados.operacao("COMPRA", "E", Operacao.TIPO.COMPRA);
+            operacao.Estoque = true;
+            foreach (var (qtde, dias) in new[] { (3m, -1), (1m, 1) })
+            {
+                if (dias > 0) loja.receber(loja.mesaDeKits(kit, 2, mesa));
+                var compra = Tests.BLL.Mv.MovimentoDados.movimento(operacao, (mesa, qtde, 50m));
+                compra.Data = DateTime.Now.AddDays(dias);
+                MovimentoBLL.efetivarEntrada(MovimentoBLL.saveTransaction(compra, validarEstoque: false), false, false, new global::Entity.Configs.Entrada_Config(), "1");
+            }
+
+            (decimal, decimal)[] saldos(DateTime inicio) => Movimento_ProdutoBLL.listByProduto(inicio, DateTime.Today.AddDays(1), mesa, Login.get.Filial.Codigo, new System.Collections.Generic.List<LayoutImpressaoField>())
+                .Select(i => (i.Saldo_Anterior, i.Saldo_Final)).ToArray();
+            Assert.Equal(2m, Estoque_AtualBLL.get(Login.get.Filial.Codigo, mesa).Qtde);
+            Assert.Equal(new[] { (1m, 2m), (3m, 1m), (0m, 3m) }, saldos(DateTime.Today.AddDays(-1)));
+            Assert.Equal(new[] { (1m, 2m) }, saldos(DateTime.Today.AddDays(1)));
+        }
     }
 }
