@@ -171,13 +171,14 @@ namespace BLL
         }
 
         /// <summary>
-        /// A purchase order is conferred against a saved entry that is not yet effectivated.
+        /// A purchase order is conferred against a saved entry that is not yet effectivated; an
+        /// entry already conferred opens its conference (to be undone) posted or reversed.
         /// </summary>
         public static void isValidPedidoConferencia(Movimento entrada)
         {
             if (entrada == null || entrada.Ide.isEmpty())
                 throw new ExceptionFP("Salve a entrada antes de conferir o pedido.");
-            if (entrada.isEfetivado())
+            if (entrada.isEfetivado() && entrada.MovimentoConferenciaPedido__Ide.isEmpty())
                 throw new ExceptionFP("A entrada já está efetivada.");
         }
 

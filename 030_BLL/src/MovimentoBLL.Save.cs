@@ -167,7 +167,7 @@ namespace BLL
             }
         }
 
-        /// <summary>Points the imported orders at the movement that took them in.</summary>
+        /// <summary>Marks the movement with the last of the movements imported into it (UltimoMovimentoImportado__Ide, which its screen opens).</summary>
         private static void marcaMovimentosImportados(Movimento movimento, List<Guid> listMovimentosImportados)
         {
             if (listMovimentosImportados == null || !listMovimentosImportados.Any()) return;

@@ -216,7 +216,7 @@ namespace BLL
             return db.listUltimasCompras();
         }
 
-        /// <summary>The posted purchase and sale quantities of the products in the period, by branch and operation.</summary>
+        /// <summary>The posted (not reversed) purchase and sale quantities of the products in the period (its end day whole), by branch and operation.</summary>
         public static List<MovimentoPedidoCompraVendaWrapper> listByCodigoProduto(List<Guid> idesProduto, DateRangeVr dateRange)
         {
             var db = new Movimento_ProdutoDAL();
@@ -225,15 +225,16 @@ namespace BLL
                            SUM({SqlField.tableAndField(() => db.tbl.Qtde)}) AS {SqlField.asTableAndField(() => db.tbl.Qtde)}";
             db.join = $"{db.tbl.TABLE_ALIAS} {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.MovimentoDR.TABLE_ALIAS, () => db.tbl.Movimento__Ide, () => db.tbl.MovimentoDR.Ide)}";
             db.where = $@"{SqlFilter.inForGuid(() => db.tbl.Produto__Ide, idesProduto)} AND {SqlFilter.between(() => db.tbl.MovimentoDR.Efetivado_Data)} AND
-                          {SqlFilter.equal(() => db.tbl.MovimentoDR.Efetivado)} AND {SqlFilter.notEqual(() => db.tbl.Status)} AND {SqlFilter.notEqual(() => db.tbl.MovimentoDR.Status)} AND
+                          {SqlFilter.equal(() => db.tbl.MovimentoDR.Efetivado)} AND {SqlFilter.equal(() => db.tbl.MovimentoDR.Desefetivado)} AND {SqlFilter.notEqual(() => db.tbl.Status)} AND {SqlFilter.notEqual(() => db.tbl.MovimentoDR.Status)} AND
                           {SqlFilter.inForString(() => db.tbl.Tipo, Movimento_Produto.getTipoEntradaSaida())}";
             db.groupby = $@"{SqlField.tableAndField(() => db.tbl.MovimentoDR.Filial__Codigo)}, {SqlField.tableAndField(() => db.tbl.MovimentoDR.Efetivado_Data)},
                             {SqlField.tableAndField(() => db.tbl.MovimentoDR.Tipo_Operacao)}, {SqlField.tableAndField(() => db.tbl.Produto__Ide)}";
             db.param = new List<SqlParameter>
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Efetivado_Data, "IN"), SqlDbType.DateTime, dateRange.StartDate),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Efetivado_Data, "FN"), SqlDbType.DateTime, dateRange.EndDate),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Efetivado_Data, "FN"), SqlDbType.DateTime, dateRange.EndDate.endOfDay()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Efetivado), SqlDbType.Bit, true),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Desefetivado), SqlDbType.Bit, false),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Apagado.toInt()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Status), SqlDbType.Int, Registro.Status.Apagado.toInt())
             };

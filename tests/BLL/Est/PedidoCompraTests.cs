@@ -5,6 +5,7 @@ using BLL;
 using Entity;
 using Entity.Parameters;
 using Util.Collections;
+using Util.Exceptions;
 using Xunit;
 
 namespace Tests.BLL.Est
@@ -32,6 +33,48 @@ namespace Tests.BLL.Est
             var parameter = new PedidoParameter(new DateRangeVr(DateTime.Now.AddMonths(-1).Date, DateTime.Now.Date), new global::Entity.Configs.Pedido_Config(), new List<Movimento>(), new Cli_For(), false, false);
             var item = Assert.Single(MovimentoPedidoWrapperBLL.addProdutoPedido(new List<Produto> { leite }, parameter));
             Assert.Equal((7m, 3m), (item.Movimentos_Compra.Sum(i => i.Qtde), item.Movimentos_Venda.Sum(i => i.Qtde)));
+        }
+
+        /// <summary>
+        /// An order of A 10 and B 6; an entry of A 4 saved, conferred against it (PedidoConferenciaUI:
+        /// Conferir, Concluir) and posted (EntradaUI_Pagamento): the order screen's purchases of A
+        /// (the period ending today) 4, its conference opens; the entry reversed: 0, and its
+        /// conference opens and is undone: A conferred 0 of 10. A posted entry with no conference is refused.
+        /// </summary>
+        [Fact]
+        public void a_posted_or_reversed_entrys_conference_opens_and_the_order_counts_its_posted_purchases()
+        {
+            Tests.BLL.Core.CoreLogin.entrar(superusuario: true);
+            (Login.get.Machine_Name, Login.get.Machine_Mac, Login.get.AppVersion) = (Environment.MachineName, "00:11:22:33:44:55", "1.0.0");
+            var custo = new TabelaPreco { Ide = Guid.NewGuid(), Nome = "CUSTO", Custo = true };
+            new global::DAL.TabelaPrecoDAL().save(custo);
+            Login.get.TabelaPrecoConfig.Tabela_Padrao_Custo = custo.Ide;
+            var a = Tests.BLL.Mv.MovimentoDados.produto("A");
+            var pedido = Tests.BLL.Mv.MovimentoDados.movimento(Tests.BLL.Mv.MovimentoDados.operacao("PEDIDO", "E", Operacao.TIPO.PEDIDO_DE_COMPRA), (a, 10m, 5m), (Tests.BLL.Mv.MovimentoDados.produto("B"), 6m, 5m));
+            MovimentoBLL.saveTransaction(pedido, validarEstoque: false);
+            var compra = Tests.BLL.Mv.MovimentoDados.operacao("COMPRA", "E", Operacao.TIPO.COMPRA);
+            compra.Estoque = true;
+            var entrada = Tests.BLL.Mv.MovimentoDados.movimento(compra, (a, 4m, 5m));
+            MovimentoBLL.saveTransaction(entrada, validarEstoque: false);
+            MovimentoBLL.isValidPedidoConferencia(entrada);
+            entrada.MovimentoConferenciaPedido = new MovimentoConferenciaPedido { Movimento__Ide = entrada.Ide, Pedido__Ide = pedido.Ide, ConferidoPor = Login.get.copyUser };
+            MovimentoConferenciaPedidoBLL.save(entrada.MovimentoConferenciaPedido);
+            MovimentoBLL.finalizarConferenciaPedidoTransaction(MovimentoBLL.getAndValidMovimento(pedido.Ide), entrada);
+            MovimentoBLL.efetivarEntrada(entrada, false, false, new global::Entity.Configs.Entrada_Config(), "1");
+            decimal compras() => MovimentoPedidoWrapperBLL.addProdutoPedido(new List<Produto> { a }, new PedidoParameter(new DateRangeVr(DateTime.Now.AddMonths(-1).Date, DateTime.Now.Date),
+                new global::Entity.Configs.Pedido_Config(), new List<Movimento>(), new Cli_For(), false, false)).Single().Movimentos_Compra.Sum(i => i.Qtde);
+            Assert.Equal(4m, compras());
+            MovimentoBLL.isValidPedidoConferencia(MovimentoBLL.get(entrada.Ide));
+
+            MovimentoBLL.desefetivarEntradaTransaction(entrada);
+            Assert.Equal(0m, compras());
+            var reaberta = MovimentoBLL.get(entrada.Ide);
+            MovimentoBLL.isValidPedidoConferencia(reaberta);
+            MovimentoBLL.desfazerConferenciaPedidoTransaction(MovimentoBLL.getAndValidMovimento(MovimentoConferenciaPedidoBLL.getWithFuncionario(reaberta.MovimentoConferenciaPedido__Ide).Pedido__Ide), reaberta);
+            Assert.Equal(0m, MovimentoBLL.get(pedido.Ide).Produtos.Single(i => i.Produto__Ide.Equals(a.Ide)).QtdeConferenciaPedido);
+            var semConferencia = Tests.BLL.Mv.MovimentoDados.movimento(compra, (a, 1m, 5m));
+            MovimentoBLL.efetivarEntrada(MovimentoBLL.saveTransaction(semConferencia, validarEstoque: false), false, false, new global::Entity.Configs.Entrada_Config(), "2");
+            Assert.Equal("A entrada já está efetivada.", Assert.Throws<ExceptionFP>(() => MovimentoBLL.isValidPedidoConferencia(semConferencia)).Message);
         }
     }
 }
