@@ -381,6 +381,9 @@ namespace Entity {
                         if (item.isIndustria() || item.isKit()) {
                             item.CFOP = pai.CFOP; item.ICMS_CST = pai.ICMS_CST; item.CSOSN = pai.CSOSN; item.modBC = pai.modBC; item.pRedBC = pai.pRedBC; item.ICMS_Perc = pai.ICMS_Perc;
                             item.PIS_CST = pai.PIS_CST; item.PIS_Perc = pai.PIS_Perc; item.COFINS_CST = pai.COFINS_CST; item.COFINS_Perc = pai.COFINS_Perc;
+                            item.IPI_CST = pai.IPI_CST; item.CodEnqIPI = pai.CodEnqIPI; item.Perc_IPI = pai.Perc_IPI; item.modBCST = pai.modBCST; item.pRedBCST = pai.pRedBCST; item.ICMS_BCST_MVA = pai.ICMS_BCST_MVA;
+                            item.ICMS_Perc_ST = pai.ICMS_Perc_ST; item.pFCP = pai.pFCP; item.pFCPST = pai.pFCPST; item.CstIbsCbs = pai.CstIbsCbs; item.cClassTribIbsCbs = pai.cClassTribIbsCbs;
+                            item.pIbsUf = pai.pIbsUf; item.pIbsMun = pai.pIbsMun; item.pCbs = pai.pCbs; item.pAliqEfetIbsUf = pai.pAliqEfetIbsUf; item.pAliqEfetIbsMun = pai.pAliqEfetIbsMun; item.pAliqEfetCbs = pai.pAliqEfetCbs;
                         }
                     }
                     // A split line's discounts, surcharges, freight, insurance, final value and
@@ -394,7 +397,11 @@ namespace Entity {
                         (i => i.Valor_Outro, (i, v) => i.Valor_Outro = v), (i => i.FormaPagamentoJuros, (i, v) => i.FormaPagamentoJuros = v),
                         (i => i.Valor_Frete, (i, v) => i.Valor_Frete = v), (i => i.Valor_Seguro, (i, v) => i.Valor_Seguro = v), (i => i.Valor_Final, (i, v) => i.Valor_Final = v),
                         (i => i.Base_ICMS, (i, v) => i.Base_ICMS = v), (i => i.Valor_ICMS, (i, v) => i.Valor_ICMS = v), (i => i.Base_PIS, (i, v) => i.Base_PIS = v),
-                        (i => i.Valor_PIS, (i, v) => i.Valor_PIS = v), (i => i.Base_COFINS, (i, v) => i.Base_COFINS = v), (i => i.Valor_COFINS, (i, v) => i.Valor_COFINS = v) };
+                        (i => i.Valor_PIS, (i, v) => i.Valor_PIS = v), (i => i.Base_COFINS, (i, v) => i.Base_COFINS = v), (i => i.Valor_COFINS, (i, v) => i.Valor_COFINS = v),
+                        (i => i.Base_IPI, (i, v) => i.Base_IPI = v), (i => i.Valor_IPI, (i, v) => i.Valor_IPI = v), (i => i.Base_ICMS_ST, (i, v) => i.Base_ICMS_ST = v),
+                        (i => i.Valor_ICMS_ST, (i, v) => i.Valor_ICMS_ST = v), (i => i.vBCFCP, (i, v) => i.vBCFCP = v), (i => i.vFCP, (i, v) => i.vFCP = v), (i => i.vBCFCPST, (i, v) => i.vBCFCPST = v),
+                        (i => i.vFCPST, (i, v) => i.vFCPST = v), (i => i.vBcIbsCbs, (i, v) => i.vBcIbsCbs = v), (i => i.vIbsUf, (i, v) => i.vIbsUf = v), (i => i.vIbsMun, (i, v) => i.vIbsMun = v),
+                        (i => i.vCbs, (i, v) => i.vCbs = v) };
                     var valoresKit = valores.Append((i => i.Valor_Total, (i, v) => { i.Valor_Total = v; i.Valor_Unit = v / i.Qtde; })).ToArray();
                     foreach (var insumos in retorno.Where(i => i.isIndustria() || i.isKit()).GroupBy(getRelacionadoPaiPrincipal)) {
                         decimal total = insumos.Sum(i => i.Valor_Total);

@@ -65,16 +65,6 @@ namespace BLL
             if (movimento.Operacao.isEmprestimo()) linha.EmprestimoTotalPendente = linha.Qtde;
 
             new Movimento_ProdutoBLL().calcularTotais(movimento, linha, true);
-            // A sale line whose product's tax class has a rule for the sale carries the taxes
-            // "Recalcular impostos" gives it, so a sale closed without the button is invoiced with them.
-            if (linha.isSaida() && !linha.AlteradoXml && linha.Produto.ClasseImposto.Ide.isNotEmpty()
-                && ClasseImpostoOperacaoBLL.get(linha.Produto.ClasseImposto.Ide, movimento.Operacao.Codigo, movimento.Cli_For.UF).Ide.isNotEmpty())
-            {
-                new CalculadoraImpostoStrategyBLL().calcularImposto(movimento, linha);
-                linha.Valor_Final = linha.getValorFinalComComissao;
-                calcImposto(ref movimento);
-                movimento.calcTotais();
-            }
             if (validarEstoque && linha.isSaida()) Estoque_AtualBLL.checkEstoque(linha, movimento.Filial__Codigo);
             return linha;
         }
@@ -563,8 +553,7 @@ namespace BLL
             if (!desconto)
             {
                 rateia(itens, valor, (i, v) => i.Valor_Outro = v);
-                itens.ForEach(i => i.Valor_Final = i.getValorFinalComComissao);
-                movimento.calcTotais();
+                calcImpostoItens(movimento, itens);
                 return;
             }
             itens.ForEach(i => i.Desc_Valor = 0);
@@ -590,8 +579,7 @@ namespace BLL
             }
             var maior = itens.OrderByDescending(i => i.Valor_Total).First();
             maior.Desc_Valor += valorTotal - distribuido;
-            itens.ForEach(i => i.Valor_Final = i.getValorFinalComComissao);
-            movimento.calcTotais();
+            calcImpostoItens(movimento, itens);
         }
 
         /// <summary>
@@ -608,10 +596,9 @@ namespace BLL
             movimento.ProdutosOnlyEntradaSaida.ForEach(i => { i.Valor_Frete = 0; i.Valor_Final = i.getValorFinalComComissao; });
             decimal total = itens.Sum(i => i.Valor_Total);
             decimal frete = assumirInformado || (movimento.Cli_For.Frete_Valor.isZero() && movimento.Cli_For.Frete_Perc.isZero()) ? movimento.Valor_Frete : movimento.calcValorFreteCliente();
-            if (total.isZero() || frete.isZero()) { movimento.calcTotais(); return; }
+            if (total.isZero() || frete.isZero()) { calcImpostoItens(movimento, itens); return; }
             rateia(itens, frete, (i, v) => i.Valor_Frete = v);
-            itens.ForEach(i => i.Valor_Final += i.Valor_Frete);
-            movimento.calcTotais();
+            calcImpostoItens(movimento, itens);
             movimento.Valor_Frete = frete;
         }
 
@@ -637,8 +624,7 @@ namespace BLL
             itens.ForEach(i => i.FormaPagamentoDesconto = 0);
             if (itens.Any() && movimento.FormaPagamentoTotalDesconto.isNotZero())
                 rateia(itens, movimento.FormaPagamentoTotalDesconto, (i, v) => i.FormaPagamentoDesconto = v);
-            itens.ForEach(i => i.Valor_Final = i.getValorFinalComComissao);
-            movimento.calcTotais();
+            calcImpostoItens(movimento, itens);
         }
 
         /// <summary>Spreads the payment forms' interest (FormaPagamentoTotalJuros) over the sale items.</summary>
@@ -648,9 +634,8 @@ namespace BLL
             itens.ForEach(i => i.FormaPagamentoJuros = 0);
             if (itens.Any() && movimento.FormaPagamentoTotalJuros.isNotZero())
                 rateia(itens, movimento.FormaPagamentoTotalJuros, (i, v) => i.FormaPagamentoJuros = v);
-            itens.ForEach(i => i.Valor_Final = i.getValorFinalComComissao);
+            calcImpostoItens(movimento, itens);
             if (recalcularImpostos) recalculoDeImposto(movimento);
-            movimento.calcTotais();
             if (salvar) save(movimento, verificarEstoque: false);
         }
 
@@ -661,7 +646,22 @@ namespace BLL
             itens.ForEach(i => i.DescontoValeComprasCresceVendas = 0);
             if (itens.Any() && movimento.TotalDescontoValeComprasCresceVendas.isNotZero())
                 rateia(itens, movimento.TotalDescontoValeComprasCresceVendas, (i, v) => i.DescontoValeComprasCresceVendas = v);
-            itens.ForEach(i => i.Valor_Final = i.getValorFinalComComissao);
+            calcImpostoItens(movimento, itens);
+        }
+
+        /// <summary>
+        /// The lines' final values and the movement's totals remade after their amounts changed (the
+        /// add, a discount, a promotion, the payment forms' shares, the freight): a sale line whose
+        /// product's tax class has a rule for the sale first takes the taxes "Recalcular impostos"
+        /// gives it, so the sale is charged and invoiced with the taxes of its net value.
+        /// </summary>
+        public static void calcImpostoItens(Movimento movimento, List<Movimento_Produto> linhas)
+        {
+            var calculadas = linhas.Where(i => i.isSaida() && !i.AlteradoXml && i.Produto.ClasseImposto.Ide.isNotEmpty()
+                && ClasseImpostoOperacaoBLL.get(i.Produto.ClasseImposto.Ide, movimento.Operacao.Codigo, movimento.Cli_For.UF).Ide.isNotEmpty()).ToList();
+            calculadas.ForEach(i => new CalculadoraImpostoStrategyBLL().calcularImposto(movimento, i));
+            linhas.ForEach(i => i.Valor_Final = i.getValorFinalComComissao);
+            if (calculadas.Any()) calcImposto(ref movimento);
             movimento.calcTotais();
         }
 

@@ -578,7 +578,7 @@ namespace BLL
                 }
             }
 
-            movimento.calcTotais();
+            MovimentoBLL.calcImpostoItens(movimento, new List<Movimento_Produto> { item });
         }
 
         /// <summary>

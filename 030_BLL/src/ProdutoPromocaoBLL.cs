@@ -114,8 +114,7 @@ namespace BLL
 
             movimentoProduto.ProdutoPromocao = melhor;
             movimentoProduto.Valor_Promocao = maiorDesconto;
-            movimentoProduto.Valor_Final = movimentoProduto.getValorFinalComComissao;
-            movimento.calcTotais();
+            MovimentoBLL.calcImpostoItens(movimento, new List<Movimento_Produto> { movimentoProduto });
         }
 
         /// <summary>

@@ -59,9 +59,9 @@ namespace Tests.BLL.Com
         }
 
         /// <summary>A product of the tax class.</summary>
-        public Produto produto(string nome)
+        public Produto produto(string nome, bool fabricado = false)
         {
-            var p = Tests.BLL.Mv.MovimentoDados.produto(nome);
+            var p = Tests.BLL.Mv.MovimentoDados.produto(nome, fabricado);
             p.ClasseImposto = Classe;
             new ProdutoDAL().save(p);
             return p;

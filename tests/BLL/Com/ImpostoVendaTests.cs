@@ -37,14 +37,18 @@ namespace Tests.BLL.Com
             Assert.Equal(14.00m, sel.Valor_ICMS);
         }
 
-        /// <summary>CAFE x 7 at 5.00 of the tax class added as SaidaUI_Itens adds it (addItemForSaida), on the table VAREJO.</summary>
-        static Movimento cafe(ComercialLoja loja, out Produto produto)
+        /// <summary>
+        /// CAFE x 7 at 5.00 of the tax class added as SaidaUI_Itens adds it (addItemForSaida), on the table VAREJO;
+        /// with desagrupar, CAFE is a composition of one PO DE CAFE split on the invoice.
+        /// </summary>
+        static Movimento cafe(ComercialLoja loja, out Produto produto, bool desagrupar = false)
         {
             var venda = Tests.BLL.Mv.MovimentoDados.movimento(loja.Venda);
             venda.Cli_For = loja.Cliente;
             venda.TabelaPreco = new TabelaPreco { Ide = Guid.NewGuid(), Nome = "VAREJO" };
             new TabelaPrecoDAL().save(venda.TabelaPreco);
-            produto = loja.produto("CAFE");
+            produto = loja.produto("CAFE", desagrupar);
+            if (desagrupar) Tests.Gourmet.GourmetLoja.compor(produto, loja.produto("PO DE CAFE"), 1, true);
             MovimentoBLL.addItemForSaida(venda, produto, venda.Vendedor, 7, venda.TabelaPreco, Saida_Config.TIPO_LANCA_ITEM.INCLUIR_NOVO.toStringDescription(), valorCampanha: 5.00m, blnSomaTotalComissao: venda.Operacao.TotalSomaComissao);
             return venda;
         }
@@ -60,8 +64,9 @@ namespace Tests.BLL.Com
             sel.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFe;
             MovimentoBLL.saveNfeTransaction(sel, false);
             sel.Dados_NFe.Chave_Acesso = sel.genChave_AcessoNF();
-            var tot = XDocument.Parse(NFeBLL.getXML(sel)).Descendants().First(i => i.Name.LocalName == "ICMSTot").Elements()
-                .ToDictionary(i => i.Name.LocalName, i => decimal.Parse(i.Value, CultureInfo.InvariantCulture));
+            var xml = XDocument.Parse(NFeBLL.getXML(sel)).Descendants().ToList();
+            var tot = xml.First(i => i.Name.LocalName == "ICMSTot").Elements().ToDictionary(i => i.Name.LocalName, i => decimal.Parse(i.Value, CultureInfo.InvariantCulture));
+            tot["itens.vIPI"] = xml.Where(i => i.Name.LocalName == "vIPI" && i.Parent.Name.LocalName == "IPITrib").Sum(i => decimal.Parse(i.Value, CultureInfo.InvariantCulture));
             Assert.Equal(sel.Total_Final, tot["vNF"]);
             Assert.Equal(tot["vProd"] - tot["vDesc"] + tot["vFrete"] + tot["vSeg"] + tot["vOutro"] + tot["vIPI"], tot["vNF"]);
             return tot;
@@ -230,6 +235,47 @@ namespace Tests.BLL.Com
             var tot = icmsTot(cafe(new ComercialLoja(), out _));
 
             Assert.Equal((35.00m, 6.30m, 0.58m, 2.66m), (tot["vBC"], tot["vICMS"], tot["vPIS"], tot["vCOFINS"]));
+        }
+
+        /// <summary>
+        /// Issue 125 item 1: CAFE x 7 (35.00) less 3.50 on the sale (Desconto_PDV: aplicaDescontoVenda), with a
+        /// promotion of 1.00 a unit (callCalcPromocao) or a payment form's 1.50 off, after its add: the sale
+        /// and its NF-e carry the taxes of the net value; of IPI 10 %, it is charged 31.50 + 3.15.
+        /// </summary>
+        [Theory]
+        [InlineData("desconto", 0, 31.50, 5.67, 0.52, 0.00, 31.50)]
+        [InlineData("promocao", 0, 28.00, 5.04, 0.46, 0.00, 28.00)]
+        [InlineData("forma", 0, 33.50, 6.03, 0.55, 0.00, 33.50)]
+        [InlineData("desconto", 10, 31.50, 5.67, 0.52, 3.15, 34.65)]
+        public void a_sale_discounted_or_promoted_after_its_add_carries_the_taxes_of_its_net_value(string caso, decimal ipi, decimal vBC, decimal vICMS, decimal vPIS, decimal vIPI, decimal vNF)
+        {
+            var venda = cafe(new ComercialLoja(ipi), out var produto);
+            if (caso == "desconto") MovimentoBLL.aplicaDescontoVenda(venda, 3.50m, 10m, true);
+            if (caso == "promocao")
+            {
+                ProdutoPromocaoBLL.addItemPromocao(produto, new ProdutoPromocao { Tipo = ProdutoPromocao.TIPO.PROMOCAO_TEMPO.toInt(), Tabela = venda.TabelaPreco, Valor = 1.00m });
+                ProdutoPromocaoBLL.saveByProduto(produto);
+                venda.ProdutosOnlyEntradaSaida.Single().Produto = produto;
+                ProdutoPromocaoBLL.calcPromocaoMovimento(venda);
+            }
+            if (caso == "forma")
+                Movimento_FinanceiroBLL.recalculeJurosDescontoFormaPagamentoMovimento(venda, new List<Movimento_Financeiro> { new Movimento_Financeiro { FormaPagamentoDesconto = 1.50m } });
+            Assert.Equal(vNF, venda.Total_Final);
+
+            var tot = icmsTot(venda);
+            Assert.Equal((vBC, vICMS, vPIS, vIPI, vNF), (tot["vBC"], tot["vICMS"], tot["vPIS"], tot["vIPI"], tot["vNF"]));
+        }
+
+        /// <summary>
+        /// Issue 125 item 2: CAFE of IPI 10 % split on the invoice into its PO DE CAFE, x 7 at 5.00: the
+        /// input's item carries the IPI ICMSTot counts (3.50), so the items add up to vNF 38.50.
+        /// </summary>
+        [Fact]
+        public void a_split_compositions_items_carry_its_ipi()
+        {
+            var tot = icmsTot(cafe(new ComercialLoja(ipi: 10), out _, desagrupar: true));
+
+            Assert.Equal((3.50m, 3.50m, 38.50m), (tot["vIPI"], tot["itens.vIPI"], tot["vNF"]));
         }
     }
 }
