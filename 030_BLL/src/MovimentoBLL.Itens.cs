@@ -90,9 +90,11 @@ namespace BLL
             if (quantidade.isZero() && !fecharMovimentoComQuantidadesZeradas) throw new ExceptionFP("A quantidade deve ser informada.");
             Movimento_ProdutoBLL.carregaObjsProdutos(produto);
 
-            decimal unitario = valor_unitario.isNotZero() ? valor_unitario
-                             : valorFinal.isGreaterThanZero() && quantidade.isNotZero() ? (valorFinal / quantidade).getRound(4)
-                             : produto.getPrecoTabela(tabelaPreco);
+            // Without a unit price, a value (a label's, or the one typed for a product sold by price,
+            // which the Gourmet hands as the quantity) is the quantity at the table's price.
+            if (produto.Venda_Por_Preco && valor_unitario.isZero() && valorFinal.isZero()) valorFinal = quantidade;
+            decimal unitario = valor_unitario.isNotZero() ? valor_unitario : produto.getPrecoTabela(tabelaPreco);
+            if (valor_unitario.isZero() && valorFinal.isGreaterThanZero() && unitario.isNotZero()) quantidade = (valorFinal / unitario).getRound(3);
             if (unitario.isZero() && !permiteValorZero && !produtoCouvert && tipo == Movimento_Produto.TIPO.SAIDA)
                 throw new ExceptionFP($"O produto {produto.getCodigoENome} não tem preço na tabela {tabelaPreco?.Nome}.");
 

@@ -67,11 +67,18 @@ namespace BLL
         }
 
         /// <summary>
-        /// The product found by any of its codes, filled for a movement.
+        /// The product found by any of its codes, filled for a movement; by a size/colour item's
+        /// code or EAN, its product with that item selected.
         /// </summary>
         public static Produto getAllCodigoForMovimento(string codigo)
         {
             Produto produto = getAllCodigoForMovimento_OnlyProduto(codigo);
+            if (produto.Ide.isEmpty() && codigo.isNotEmpty())
+            {
+                ProdutoGrade grade = ProdutoGradeBLL.get(codigo);
+                if (grade.Ide.isEmpty()) grade = ProdutoGradeBLL.getByEanGrade(codigo);
+                if (grade.Ide.isNotEmpty()) { produto = getOnlyProduto(grade.Produto__Ide); produto.SelectedGrade = grade; }
+            }
             return produto.Ide.isEmpty() ? produto : fillForMovimento(produto);
         }
 

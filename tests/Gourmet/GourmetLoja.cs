@@ -71,9 +71,9 @@ namespace Tests.Gourmet
             Login.get.CaixaMov = CaixaMov;
         }
 
-        public Produto produto(string nome, decimal preco, bool couvert = false, bool kit = false, bool fabricado = false, bool combinado = false)
+        public Produto produto(string nome, decimal preco, bool couvert = false, bool kit = false, bool fabricado = false, bool combinado = false, bool porPreco = false)
         {
-            var p = new Produto { Ide = Guid.NewGuid(), Codigo = Livre.codigo("Produto", 7000000, 999999).ToString(), Nome = nome, Produto_Couvert = couvert, UtilizaKit = kit, Fabricado = fabricado, Combinado = combinado,
+            var p = new Produto { Ide = Guid.NewGuid(), Codigo = Livre.codigo("Produto", 7000000, 999999).ToString(), Nome = nome, Produto_Couvert = couvert, UtilizaKit = kit, Fabricado = fabricado, Combinado = combinado, Venda_Por_Preco = porPreco,
                 Unidade = new UnidadeMedida { Ide = Guid.NewGuid() }, ClasseImposto = new ClasseImposto { Ide = Guid.NewGuid() } };
             p.Precos = new List<ProdutoPreco> { new ProdutoPreco { Ide = Guid.NewGuid(), Produto__Ide = p.Ide, Produto__Codigo = p.Codigo, TabelaPreco = Tabela, Preco = preco } };
             ProdutoBLL.saveTransaction(p);

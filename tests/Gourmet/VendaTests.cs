@@ -38,6 +38,21 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
+        /// Issue 138 item 2: R$ 10,00 typed for a product sold by price at 5.00 (InformarQuantidadeOrValorUI ->
+        /// Venda_RapidaUI.addItem(10) -> lancaDemaisItens): 2 x 5.00.
+        /// </summary>
+        [Fact]
+        public void a_value_typed_for_a_product_sold_by_price_is_its_quantity_at_the_price()
+        {
+            var loja = new GourmetLoja();
+            var mov = loja.abrirMesa(new Mesa(), pessoas: 1, qtdePrato: 1, qtdeBebida: 1);
+
+            var item = Movimento_MesaBLL.lancaDemaisItens(mov, loja.produto("ACAI", 5.00m, porPreco: true), Login.get.Garcom, Login.get.Gourmet.TabelaPadraoObj, 10, 0, 0, vendedor2: Login.get.Vendedor2);
+
+            Assert.Equal((2m, 5.00m, 10.00m), (item.Qtde, item.Valor_Unit, item.Valor_Total));
+        }
+
+        /// <summary>
         /// "Comportamento ao gerenciar delivery" (Gourmet_ConfigUI's items Barra lateral 2, Full 1,
         /// Monitor de delivery 3) saved and read back, and what each delivery button opens by its
         /// own test: Mesa_View's "Delivery" the monitor for MONITOR_DELIVERY, else the counter sale,
