@@ -246,14 +246,17 @@ namespace BLL
         }
 
         /// <summary>
-        /// What a movement line needs: the unit, the tax class, the prices, and the price of the
-        /// branch's default sale table as the selected price.
+        /// What a movement line needs: the unit, the tax class, the prices (the standard cost as
+        /// Custo1), the commission bands, and the price of the branch's default sale table as the
+        /// selected price.
         /// </summary>
         public static Produto fillForMovimento(Produto produto)
         {
             if (produto == null || produto.Ide.isEmpty()) return produto;
             fillUnidadeEClasseImposto(produto);
             produto.Precos = ProdutoPrecoBLL.list(produto.Ide);
+            produto.Custo1 = ProdutoPrecoBLL.getCustoPadrao(produto.Precos);
+            produto.Comissoes = Produto_ComissaoBLL.listByIdesProduto(new List<Guid> { produto.Ide });
             Guid tabelaVenda = Login.get.TabelaPrecoConfig.TabelaPadraoVenda;
             ProdutoPreco preco = produto.Precos.FirstOrDefault(i => i.TabelaPreco__Ide.Equals(tabelaVenda));
             if (preco != null)

@@ -63,6 +63,27 @@ namespace Tests.BLL.Est
         }
 
         /// <summary>
+        /// An input typed on the production order (ordem_producaoui: ProdutoBLL.getAllCodigoForMovimento,
+        /// addInsumo) carries its standard cost as the window reads it (atualizaValorCusto: Custo1 x
+        /// Qtde): SAL 1 at 2.00.
+        /// </summary>
+        [Fact]
+        public void an_input_added_by_hand_carries_its_standard_cost()
+        {
+            Tests.BLL.Core.CoreLogin.entrar(superusuario: true);
+            var custo = new TabelaPreco { Ide = Guid.NewGuid(), Nome = "CUSTO", Custo = true };
+            new global::DAL.TabelaPrecoDAL().save(custo);
+            Login.get.TabelaPrecoConfig.Tabela_Padrao_Custo = custo.Ide;
+            var sal = produto("SAL", 10m);
+            new global::DAL.ProdutoPrecoDAL().save(new ProdutoPreco { Ide = Guid.NewGuid(), Produto__Ide = sal.Ide, Produto__Codigo = sal.Codigo, TabelaPreco = custo, Preco = 2m });
+
+            var producao = new Producao();
+            producao.AddInsumo(new ProducaoProduto { Produto = ProdutoBLL.getAllCodigoForMovimento(sal.Codigo), Qtde = 1m, Tipo = ProducaoProduto.TIPO.PRODUCAO_INSUMO.toStringDescription(), Linha = producao.getNextLinhaInsumo() });
+
+            Assert.Equal(2.00m, producao.ItensAtivos.Sum(e => e.Produto.Custo1 * e.Qtde));
+        }
+
+        /// <summary>
         /// DesagregacaoUI: 2 of BOI (10 in stock) disassembled into FILE 60%, OSSO 30% and a loss
         /// of SEBO 10%, the operations, customer and supplier from its settings, saved and posted:
         /// BOI 8, FILE 1.2 and OSSO 0.6 in, SEBO 0.2 in and taken out as the loss.
