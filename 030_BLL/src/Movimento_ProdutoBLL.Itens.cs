@@ -83,6 +83,9 @@ namespace BLL
                 item.Tabela_Preco = tabelas.FirstOrDefault(i => i.Ide.Equals(item.Tabela_Preco__Ide)) ?? item.Tabela_Preco;
             }
             ProdutoBLL.fillList(list.Select(i => i.Produto).ToList());
+            // The commission bands, which a recomputed line of the variable kind rates by.
+            var comissoes = Produto_ComissaoBLL.listByIdesProduto(list.Select(i => i.Produto.Ide).Distinct().ToList());
+            list.ForEach(i => i.Produto.Comissoes = comissoes.Where(c => c.Produto__Ide.Equals(i.Produto.Ide)).ToList());
             // A manufactured line posts from its composition, which the line's row does not hold.
             list.Where(i => i.Produto.Fabricado).ToList().ForEach(i => i.Composicao = getComposicaoVendida(i, list));
             fillRelacionados(list);
@@ -555,7 +558,7 @@ namespace BLL
         /// value (less the discount the caller put on it, with its surcharge, freight, taxes and a
         /// summed commission), and the movement's totals.
         /// calcularValorTotalRateado spreads the movement's discount over its items again;
-        /// calcularDescontoViaRateado takes each item's discount from that spread.
+        /// calcularDescontoViaRateado keeps the discount each item carries (an imported line's own).
         /// </summary>
         public void calcularTotais(Movimento movimento, Movimento_Produto item, bool calcularTotalComDesconto = true, bool calcularValorTotalRateado = false, bool calcularDescontoViaRateado = false)
         {
@@ -563,7 +566,7 @@ namespace BLL
             item.calcComissao(item.getPercComissaoByProdutoTipo, item.getPercentualComissaoByProdutoTipoVendedor2());
             item.Valor_Final = item.getValorFinalComComissao;
 
-            if (calcularValorTotalRateado || calcularDescontoViaRateado)
+            if (calcularValorTotalRateado)
             {
                 // The sale items' discounts spread again over their totals: the same amount,
                 // proportional to each item (it passed the discount as the percentage and no
