@@ -120,8 +120,10 @@ namespace BLL
                 Vendedor = vendedor ?? movimento.Vendedor,
                 Tabela_Preco = tabelaPreco ?? movimento.TabelaPreco,
                 Complemento = observacao ?? string.Empty,
-                Calcula_Comissao = cobrarComissao && calcularComissao,
+                Calcula_Comissao = cobrarComissao && calcularComissao && movimento.Operacao.Comissao,
                 SomaComissao = movimento.Operacao.TotalSomaComissao,
+                ClienteComissionado1 = movimento.ClienteComissionado1,
+                ClienteComissionado2 = movimento.ClienteComissionado2,
                 Relacionado__Ide = movimentoProdutoRelacionado?.Ide ?? movimento_produto_ide,
                 Data_Lancamento = DateTime.Now
             };
@@ -708,6 +710,7 @@ namespace BLL
                 movimento.TabelaPreco = cliente.Tabela_Obrigatoria;
                 foreach (var item in movimento.ProdutosOnlyEntradaSaida.Where(i => i.isSaida() && i.Relacionado__Ide.isEmpty()))
                 {
+                    Movimento_ProdutoBLL.carregaObjsProdutos(item.Produto);
                     item.Tabela_Preco = cliente.Tabela_Obrigatoria;
                     item.Valor_Unit = item.Produto.getPrecoTabela(cliente.Tabela_Obrigatoria);
                     new Movimento_ProdutoBLL().calcularTotais(movimento, item, true);

@@ -89,8 +89,11 @@ namespace BLL
         {
             if (movimento.Liberou_Saida) return;
             foreach (var item in movimento.ProdutosOnlyEntradaSaida.Where(i => i.isSaida() && i.Qtde.isNotZero()))
+            {
+                Movimento_ProdutoBLL.carregaObjsProdutos(item.Produto);
                 if (item.Valor_Final / item.Qtde < item.Produto.getPrecoTabela(Login.get.TabelaPrecoCustoPadrao__Ide, true))
                     PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVenderAbaixoDoCusto);
+            }
         }
 
         /// <summary>A user flagged to raise prices only can't give a price below the product's in the table.</summary>
