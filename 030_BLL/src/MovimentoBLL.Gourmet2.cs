@@ -204,7 +204,7 @@ namespace BLL
                     movimento.Vendedor2 = vendedor2 ?? new FuncionarioForComissaoViewModel();
                     movimento.Cli_For = cliente;
                     movimento.Operacao = Login.get.Gourmet.OperacaoPadraoObj;
-                    movimento.TabelaPreco = Login.get.Gourmet.TabelaPadraoObj;
+                    movimento.TabelaPreco = cliente.Tabela_Obrigatoria.Ide.isNotEmpty() ? cliente.Tabela_Obrigatoria : Login.get.Gourmet.TabelaPadraoObj;
                     movimento.Tipo_Operacao = Login.get.Gourmet.OperacaoPadraoObj.Tipo;
                     Movimento_MesaBLL.abrirMovimentoMesa(mesa, Login.get.Filial, movimento, 1, verifEstoque: false, permiteMovimentoSemProduto: true);
                 }

@@ -458,5 +458,28 @@ namespace Tests.Gourmet
             Assert.True(mov.getValorRestanteVenda.isLessThanEqualToZero());
             Assert.Equal(86.50m, Financeiro_Caixa_MovBLL.getSaldo(loja.CaixaMov.Ide).Dinheiro);
         }
+
+        /// <summary>
+        /// "Importar" (btnImportFromHistorico: importPedidoClienteTransaction on a new order) of
+        /// an earlier order's 2 drinks, for a customer whose required table sells the drink at
+        /// 5.00: 2 x 5.00 = 10.00.
+        /// </summary>
+        [Fact]
+        public void importing_earlier_orders_prices_them_on_the_customers_required_table()
+        {
+            var loja = new GourmetLoja();
+            var anterior = loja.abrirMesa(new Mesa(), pessoas: 1, qtdePrato: 1, qtdeBebida: 2);
+            var tabela = new TabelaPreco { Ide = System.Guid.NewGuid(), Nome = "TABELA CLIENTE" };
+            new global::DAL.TabelaPrecoDAL().save(tabela);
+            new global::DAL.ProdutoPrecoDAL().save(new ProdutoPreco { Ide = System.Guid.NewGuid(), Produto__Ide = loja.Bebida.Ide, Produto__Codigo = loja.Bebida.Codigo, TabelaPreco = tabela, Preco = 5.00m });
+            var cliente = new Cli_For { Ide = System.Guid.NewGuid(), Codigo = Livre.codigo("Cli_For", 700000, 90000), Nome = "CLIENTE TABELA", Tabela_Obrigatoria = tabela };
+            new global::DAL.Cli_ForDAL().save(cliente);
+            var bebidas = MovimentoBLL.get(anterior.Ide).ProdutosOnlyEntradaSaida.Where(i => i.Produto.Ide.Equals(loja.Bebida.Ide)).ToList();
+
+            var venda = new Movimento();
+            MovimentoBLL.importPedidoClienteTransaction(venda, bebidas, Login.get.Garcom, cliente, new Mesa(), Login.get.Vendedor2);
+
+            Assert.Equal(10.00m, venda.ProdutosOnlyEntradaSaida.Single().Valor_Total);
+        }
     }
 }
