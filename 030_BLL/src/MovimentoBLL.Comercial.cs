@@ -111,12 +111,13 @@ namespace BLL
         public static bool verificaOrcamentoEmAbertoCliente(Guid ideCliente, int dias)
         {
             MovimentoDAL db = new MovimentoDAL();
-            db.where = SqlFilter.equalOnlyField(() => db.tbl.Cli_For__Ide) + " AND " + SqlFilter.get(() => db.tbl.Efetivado) + " = 0 AND "
-                + SqlFilter.get(() => db.tbl.Data) + " >= @DataInicio AND "
-                + SqlFilter.get(() => db.tbl.Operacao__Ide) + " IN (SELECT Ide FROM Operacao WHERE Tipo = @TipoOrcamento)";
+            db.where = SqlFilter.equalOnlyField(() => db.tbl.Cli_For__Ide) + " AND " + SqlFilter.notEqualOnlyField(() => db.tbl.Status) + " AND " + nameof(db.tbl.Efetivado) + " = 0 AND "
+                + nameof(db.tbl.Data) + " >= @DataInicio AND "
+                + nameof(db.tbl.Operacao__Ide) + " IN (SELECT Ide FROM Operacao WHERE Tipo = @TipoOrcamento)";
             db.param = new List<SqlParameter>
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Cli_For__Ide), SqlDbType.UniqueIdentifier, ideCliente),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Apagado.toInt()),
                 SqlDbParameter.create("DataInicio", SqlDbType.DateTime, DateTime.Today.AddDays(-dias)),
                 SqlDbParameter.create("TipoOrcamento", SqlDbType.VarChar, Operacao.TIPO.ORCAMENTO.toStringDescription())
             };
