@@ -97,8 +97,8 @@ namespace Entity
         public enum TIPO_COMISSAO
         {
             // The names callers also use for these values.
-            [System.ComponentModel.Description("Variável")]
-            PORC = VARIAVEL,
+            [System.ComponentModel.Description("")]
+            PORC = NAO_DEFINIDO,
             [System.ComponentModel.Description("Fixa")]
             VALOR = FIXA,
             [System.ComponentModel.Description("")]
