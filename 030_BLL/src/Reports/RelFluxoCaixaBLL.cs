@@ -32,18 +32,26 @@ namespace BLL
 
         /// <summary>
         /// The receivables settled in the period summed per seller, with the commission of each
-        /// at the seller's sale commission rate; accounts without a seller are left out.
+        /// at the seller's sale commission rate, and per second seller at his second-seller rate;
+        /// accounts without a seller are left out.
         /// </summary>
-        public static List<ComissaoVendedor> listComissoesEfetivados(AnaliseFinanceiraRelatorioParameter parameter) =>
-            RelRecebiveisBLL.list(parameter.ReportBase?.Filial, parameter.ReportBase?.DateRange, "Quitacao", null, parameter.Situacao,
-                parameter.CliFor, parameter.Vendedor, parameter.PlanoConta)
-            .Where(i => i.Vendedor__Ide.isNotEmpty())
+        public static List<ComissaoVendedor> listComissoesEfetivados(AnaliseFinanceiraRelatorioParameter parameter)
+        {
+            var contas = RelRecebiveisBLL.list(parameter.ReportBase?.Filial, parameter.ReportBase?.DateRange, "Quitacao", null, parameter.Situacao,
+                parameter.CliFor, parameter.Vendedor, parameter.PlanoConta);
+            return contas.Where(i => i.Vendedor__Ide.isNotEmpty())
             .GroupBy(i => i.Vendedor__Ide)
             .Select(g =>
             {
                 var vendedor = FuncionarioBLL.getVendedorForComissao(g.Key);
                 return new ComissaoVendedor { Vendedor = vendedor?.Nome, Recebido = g.Sum(i => i.Valor_Quitado), Percentual = vendedor?.ComissaoVenda ?? 0 };
             })
+            .Concat(contas.Where(i => i.Vendedor2__Ide.isNotEmpty()).GroupBy(i => i.Vendedor2__Ide).Select(g =>
+            {
+                var vendedor = FuncionarioBLL.getVendedorForComissao(g.Key);
+                return new ComissaoVendedor { Vendedor = vendedor?.Nome, Recebido = g.Sum(i => i.Valor_Quitado), Percentual = vendedor?.ComissaoVendaVendedor2 ?? 0 };
+            }))
             .OrderBy(i => i.Vendedor).ToList();
+        }
     }
 }

@@ -45,6 +45,33 @@ namespace Tests.BLL.Fin
             Assert.Equal((vendedor2.Codigo, "VENDEDOR DOIS"), (lida.Vendedor2.Codigo, lida.Vendedor2.Nome));
         }
 
+        /// <summary>
+        /// A receivable of 50.00 of Ana (5 %) with Bia as second seller (1.5 % as second seller),
+        /// received in cash: "Comissões por recebíveis efetivados" (callComissoesRecebiveisEfetivado,
+        /// no seller chosen) gives Ana 2.50 and Bia 0.75.
+        /// </summary>
+        [Fact]
+        public void the_settled_receivables_commissions_count_the_second_seller_at_his_rate()
+        {
+            var sessao = FinDados.abrirCaixa(0m);
+            var cliente = FinDados.pessoa("CLIENTE COMISSAO", Cli_For.TIPO.CLIENTE);
+            var ana = new Funcionario { Ide = Guid.NewGuid(), Codigo = FinDados.codigo(), Nome = "VENDEDORA ANA", ComissaoVenda = 5m };
+            var bia = new Funcionario { Ide = Guid.NewGuid(), Codigo = FinDados.codigo(), Nome = "VENDEDORA BIA", ComissaoVendaVendedor2 = 1.5m };
+            new FuncionarioDAL().save(ana);
+            new FuncionarioDAL().save(bia);
+            var conta = FinDados.receber(cliente, sessao.CaixaObj, 50m, DateTime.Today);
+            (conta.Vendedor, conta.Vendedor2__Ide) = (ana, bia.Ide);
+            new Financeiro_ContaDAL().save(conta);
+            FinDados.receberEmDinheiro(sessao.CaixaObj, cliente, 50m, 0m, conta);
+
+            var parametro = new RelAnaliseFinanceiraComissoesEfetivadosParameter(0, Login.get.Filial, new DateRangeVr(DateTime.Today, DateTime.Today))
+            {
+                Vendedor = new Funcionario(), Situacao = Financeiro_Conta.SITUACAO.QUITADA.toStringDescription()
+            };
+            Assert.Equal(new[] { ("VENDEDORA ANA", 50m, 2.50m), ("VENDEDORA BIA", 50m, 0.75m) },
+                RelFluxoCaixaBLL.listComissoesEfetivados(parametro).Select(i => (i.Vendedor, i.Recebido, i.Comissao)));
+        }
+
         [Fact]
         public void the_settled_cash_flow_leaves_out_a_reversed_receipt()
         {
