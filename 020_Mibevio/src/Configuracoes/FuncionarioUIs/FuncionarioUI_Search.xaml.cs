@@ -26,7 +26,7 @@ namespace MibeVio.Configuracoes.FuncionarioUIs {
         /// PDV makes the window refuse to close until a selection is made, and lets the PDV setting
         /// require the seller's password.
         /// </summary>
-        public enum TIPO_BUSCA_VENDEDOR { PDV = 1, MIBEVIO = 2, TODOS = 3, APENAS_ATIVOS = MIBEVIO, AMBOS = TODOS };
+        public enum TIPO_BUSCA_VENDEDOR { PDV = 1, MIBEVIO = 2, TODOS = 3, APENAS_ATIVOS = MIBEVIO, AMBOS = PDV };
 
         private string searchCriteria;
         private bool requirePassword = false;
