@@ -112,6 +112,75 @@ namespace Tests.BLL.Mv
         }
 
         /// <summary>
+        /// The sale saved and reopened (Saidas_View: MovimentoBLL.get), its customer changed
+        /// (SaidaUI.changeCliente: changeClienteMovimento) to one whose required table sells
+        /// CADERNO at 9.00: 2 x 9.00 = 18.00.
+        /// </summary>
+        [Fact]
+        public void a_reopened_sale_takes_the_prices_of_the_customers_required_table()
+        {
+            var venda = novaVenda(comCaneta: false);
+            MovimentoBLL.saveTransaction(venda, validarEstoque: false);
+            var atacado = new TabelaPreco { Ide = Guid.NewGuid(), Nome = "ATACADO" };
+            new global::DAL.TabelaPrecoDAL().save(atacado);
+            new global::DAL.ProdutoPrecoDAL().save(new ProdutoPreco { Ide = Guid.NewGuid(), Produto__Ide = caderno.Ide, Produto__Codigo = caderno.Codigo, TabelaPreco = atacado, Preco = 9.00m });
+            var cliente = new Cli_For { Ide = Guid.NewGuid(), Codigo = MovimentoDados.codigo(), Nome = "CLIENTE ATACADO", Tabela_Obrigatoria = atacado };
+            new global::DAL.Cli_ForDAL().save(cliente);
+            var config = new global::Entity.Configs.Saida_Config();
+
+            var lida = MovimentoBLL.get(venda.Ide);
+            MovimentoBLL.changeClienteMovimento(lida, cliente, config.VerificarEstoque, false, config.HabilitarClienteComissionado1, config.CalcularFreteAutomatico, config.TipoFretePadrao);
+
+            Assert.Equal(18.00m, lida.Total_Final);
+        }
+
+        /// <summary>
+        /// "Importar produtos - movimento" (SaidaUI_ImportProdutos: the quote read back,
+        /// importProdutosMovimentoAgrupado) of a quote of ARROZ 15.00 and BOLO 5.00 with 1.00 off
+        /// into the sale of 17.00: each line keeps its own discount, 17.00 / 15.00 / 4.00.
+        /// </summary>
+        [Fact]
+        public void importing_a_quotes_products_keeps_each_lines_discount()
+        {
+            var venda = novaVenda(comCaneta: false);
+            var orcamento = MovimentoDados.movimento(MovimentoDados.operacao("ORCAMENTO", "S", Operacao.TIPO.ORCAMENTO), (MovimentoDados.produto("ARROZ"), 1m, 15m), (MovimentoDados.produto("BOLO"), 1m, 5m));
+            orcamento.Produtos[1].Desc_Valor = 1m;
+            orcamento.calcTotais();
+            MovimentoBLL.saveTransaction(orcamento, validarEstoque: false);
+
+            MovimentoBLL.importProdutosMovimentoAgrupado(MovimentoBLL.get(orcamento.Ide), venda, false);
+
+            Assert.Equal(new[] { 17.00m, 15.00m, 4.00m }, venda.ProdutosOnlyEntradaSaida.Select(i => i.Valor_Final));
+            Assert.Equal(36.00m, venda.Total_Final);
+        }
+
+        /// <summary>
+        /// The open-quotes warning on a customer change (verificaOrcamentoCliente, the setting at 30
+        /// days): true for the customer with a quote of today, false for another customer, and
+        /// false once the quote is made a sale (changeOrcamentoToVenda) or deleted (apagarMovimento).
+        /// </summary>
+        [Fact]
+        public void the_open_quotes_warning_finds_a_live_quote_of_the_customer()
+        {
+            var venda = novaVenda(comCaneta: false);
+            Movimento orcamento()
+            {
+                var o = MovimentoDados.movimento(MovimentoDados.operacao("ORCAMENTO", "S", Operacao.TIPO.ORCAMENTO), (caderno, 1m, 8.50m));
+                o.Cli_For = venda.Cli_For;
+                return MovimentoBLL.saveTransaction(o, validarEstoque: false);
+            }
+            var convertido = orcamento();
+            Assert.True(MovimentoBLL.verificaOrcamentoEmAbertoCliente(venda.CliFor__Ide, 30));
+            Assert.False(MovimentoBLL.verificaOrcamentoEmAbertoCliente(Guid.NewGuid(), 30));
+
+            MovimentoBLL.changeOrcamentoToVenda(convertido, venda.Operacao);
+            MovimentoBLL.saveTransaction(convertido, validarEstoque: false);
+            Assert.False(MovimentoBLL.verificaOrcamentoEmAbertoCliente(venda.CliFor__Ide, 30));
+            MovimentoBLL.apagarMovimento(orcamento(), Tela.Saida);
+            Assert.False(MovimentoBLL.verificaOrcamentoEmAbertoCliente(venda.CliFor__Ide, 30));
+        }
+
+        /// <summary>
         /// The branch an item's stock posts to (SaidaUI_Itens opens ProdutoSelecionarFilialEfetivaEstoqueUI):
         /// with "Carregar estoque", the branch searched by its code is listed as a row of the grid's
         /// element type with the product's stock there.
