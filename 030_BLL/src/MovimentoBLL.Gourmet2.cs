@@ -210,8 +210,11 @@ namespace BLL
                 }
                 foreach (var item in itens)
                 {
+                    // A product sold by price takes a value (addOutgoingItem): the earlier order's quantity at the table's price.
+                    Movimento_ProdutoBLL.carregaObjsProdutos(item.Produto);
                     var novo = addOutgoingItem(movimento, item.Produto, vendedor, item.Qtde, movimento.TabelaPreco, Saida_Config.TIPO_LANCA_ITEM.Lancado.toStringDescription(),
-                        observacao: item.Complemento, movimentoAcertoEmprestimoVendedor: vendedor2);
+                        observacao: item.Complemento, movimentoAcertoEmprestimoVendedor: vendedor2,
+                        valorFinal: item.Produto.Venda_Por_Preco ? item.Qtde * item.Produto.getPrecoTabela(movimento.TabelaPreco) : 0);
                     foreach (var adicional in item.Adicionais)
                         Movimento_ProdutoBLL.incluirAdicional(movimento, novo, Movimento_MesaBLL.criaMovimentoProdutoAdicional(adicional.Produto, novo.Ide, adicional.Adicional__Tipo,
                             vendedor, movimento, movimento.TabelaPreco, adicional.Qtde, observacao: adicional.Complemento));
