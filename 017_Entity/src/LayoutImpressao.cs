@@ -349,8 +349,8 @@ namespace Entity
             Recebimento_Recebivel = Recebiveis,
             TICKET_RECIBO = Recebiveis,
             RECIBO_ASSINATURA = Recebiveis,
-            // The names the Gourmet's callers use
-            Conferencia = 900,
+            // The names the Gourmet's callers use: a table's bill prints as the ticket.
+            Conferencia = GERAL,
             TICKET_CONFERENCIA = Conferencia,
             // The names the PDV's callers use
             CONFERENCIA = Conferencia,

@@ -130,9 +130,9 @@ namespace Tests.BLL.Print
         /// printer's name before printTermica_Ticket_Paginado's enumerating pass, which is then run as it
         /// runs it (header, items, footer).
         /// </summary>
-        static List<string> ticket(Movimento venda)
+        static List<string> ticket(Movimento venda, TIPO_IMPRESSAO_TICKET tipo = TIPO_IMPRESSAO_TICKET.TICKET)
         {
-            semImpressora(() => TicketBLL.printTermica_Ticket(venda, "TICKET", TIPO_IMPRESSAO_TICKET.TICKET, true));
+            semImpressora(() => TicketBLL.printTermica_Ticket(venda, "TICKET", tipo, true));
             return enumerado(() =>
             {
                 foreach (var (metodo, argumentos) in new[] { ("printCabecalho", new object[] { venda, null }),
@@ -150,6 +150,24 @@ namespace Tests.BLL.Print
             try { passo(); }
             finally { modo.SetValue(null, Enum.Parse(modo.FieldType, "IMPRESSAO")); }
             return linhas();
+        }
+
+        /// <summary>
+        /// A Gourmet table's bill (principal.printConferencia, "Imprimir Conferencia Mesa"): the
+        /// layout chosen set on the table's operation, printed as the bill's kind.
+        /// </summary>
+        [Fact]
+        public void a_tables_bill_prints_through_the_layout_chosen()
+        {
+            var loja = new Gourmet.GourmetLoja();
+            var layout = salvar(TIPO.TICKET, TIPO_PAGINACAO.PAGINADO, "", campo(GRUPO.CABECALHO, 1, nome("Geral - Texto Personalizado", Field.TypeObjetos.GERAL), longo));
+            var mesa = loja.abrirMesa(loja.mesa(), pessoas: 1, qtdePrato: 1, qtdeBebida: 1);
+            mesa.Operacao.Ticket = true;
+            mesa.Operacao.Layout_Ticket = layout;
+
+            var linhas = ticket(mesa, TIPO_IMPRESSAO_TICKET.TICKET_CONFERENCIA);
+            Assert.Equal(layout.Ide, lido<LayoutImpressao>("layout").Ide);
+            Assert.StartsWith("OBRIGADO PELA PREFERENCIA", linhas[0].Trim());
         }
 
         [Fact]
