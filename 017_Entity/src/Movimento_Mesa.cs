@@ -59,7 +59,7 @@ namespace Entity
             RESERVADA = 6,
             [System.ComponentModel.Description("Aberta")] Aberta = ABERTA,
             [System.ComponentModel.Description("Conferência")] EmEndereco = CONFERENCIA,
-            [System.ComponentModel.Description("Disponível")] FechadaSemPagar = FECHADA,
+            [System.ComponentModel.Description("Cancelada")] FechadaSemPagar = CANCELADA,
             [System.ComponentModel.Description("Mesclada")] AssociadaSemPagar = MESCLADA,
             // The names the Gourmet's callers use
             [System.ComponentModel.Description("Conferência")] EM_CONFERENCIA = CONFERENCIA,

@@ -155,6 +155,7 @@ namespace BLL
             foreach (var item in itens)
             {
                 item.Calcula_Comissao = false;
+                item.SomaComissao = movimento.Operacao.TotalSomaComissao;
                 item.ComissaoVendedor2 = decimal.Zero;
                 item.Comissao = baseComissao.isZero() ? decimal.Zero : (valorComissao * item.getValorTotalMenosDesconto / baseComissao).getRound();
             }

@@ -415,6 +415,25 @@ namespace Tests.Gourmet
             gravado = MovimentoBLL.get(mov.Ide);
             Assert.Equal(0m, gravado.ProdutosOnlyEntradaSaida.Sum(i => i.Comissao));
             Assert.Equal(36.50m, gravado.Total_Final);
+
+            // A fee typed after the waiver is billed whole.
+            MovimentoBLL.alterarComissao(mov, 36.50m + 5.00m, 5.00m);
+            Assert.Equal(41.50m, MovimentoBLL.get(mov.Ide).Total_Final);
+        }
+
+        /// <summary>
+        /// An order cancelled on the order screen (Venda_RapidaUI.fechaMesaNaoEfetivada) ends in the
+        /// status that the till closing's open-orders check (MesaBLL.verifyPedidoAberto) leaves out.
+        /// </summary>
+        [Fact]
+        public void a_cancelled_order_is_not_an_open_order_for_the_till_closing()
+        {
+            var loja = new GourmetLoja();
+            var pedido = loja.abrirMesa(new Mesa(), pessoas: 1, qtdePrato: 1, qtdeBebida: 1);
+
+            Movimento_MesaBLL.fechaMesaNaoEfetivadaTransaction(pedido, Login.get.User, Login.get.Gourmet.AreasImpressao);
+
+            Assert.Equal(Movimento_Mesa.STATUS_MESA.FechadaSemPagar.toInt(), Movimento_MesaBLL.getOnlyMovimentoMesa(pedido.Movimento_Mesa.Ide).StatusMesa);
         }
 
         /// <summary>
