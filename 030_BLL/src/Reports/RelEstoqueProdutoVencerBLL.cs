@@ -16,14 +16,14 @@ namespace BLL.Reports
     /// <summary>
     /// The products of the branch whose validity ends within the given number of days from today
     /// (the start page's "Produtos a vencer"), the nearest first; and the stock report's products
-    /// to expire in a period.
+    /// to expire in a period. A date of branch 0 (its branch left empty) is every branch's.
     /// </summary>
     public static class RelEstoqueProdutoVencerBLL
     {
         public static List<ProdutoValidade> listByAgenda(int dias)
         {
             var db = new ProdutoValidadeDAL();
-            db.where = $"({SqlFilter.between(() => db.tbl.Validade)}) AND ({SqlFilter.notEqual(() => db.tbl.Status)}) AND ({SqlFilter.equal(() => db.tbl.Filial)})";
+            db.where = $"({SqlFilter.between(() => db.tbl.Validade)}) AND ({SqlFilter.notEqual(() => db.tbl.Status)}) AND ({SqlFilter.equal(() => db.tbl.Filial)} OR {SqlFilter.inForInt(() => db.tbl.Filial, new List<int> { 0 })})";
             db.param = new List<SqlParameter>
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Validade, "IN"), SqlDbType.DateTime, DateTime.Today),
@@ -50,7 +50,7 @@ namespace BLL.Reports
             db.select = $"{db.tbl.ProdutoValidadeDR.allFields()}, {db.tbl.ProdutoDR.allFields()}, {qtde} AS {SqlField.onlyAlias(() => db.tbl.Estoque)}";
             db.join = SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.ProdutoDR.TABLE_ALIAS, () => db.tbl.ProdutoValidadeDR.Produto__Ide, () => db.tbl.ProdutoDR.Ide, db.tbl.ProdutoValidadeDR.TABLE_ALIAS);
             db.where = $@"{SqlFilter.betweenOnlyDate(() => db.tbl.ProdutoValidadeDR.Validade)} AND {SqlFilter.notEqual(() => db.tbl.ProdutoValidadeDR.Status)} AND
-                          {SqlFilter.equal(() => db.tbl.ProdutoValidadeDR.Filial)} AND {SqlFilter.notEqual(() => db.tbl.ProdutoDR.Status)}";
+                          ({SqlFilter.equal(() => db.tbl.ProdutoValidadeDR.Filial)} OR {SqlFilter.inForInt(() => db.tbl.ProdutoValidadeDR.Filial, new List<int> { 0 })}) AND {SqlFilter.notEqual(() => db.tbl.ProdutoDR.Status)}";
             db.param = new List<SqlParameter>
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.ProdutoValidadeDR.Validade, "IN"), SqlDbType.Date, parameter.DataSemVenda.StartDate),

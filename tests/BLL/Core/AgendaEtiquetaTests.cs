@@ -48,6 +48,27 @@ namespace Tests.BLL.Core
             Assert.Equal(new[] { hoje.Ide, cinco.Ide }, lista);
         }
 
+        /// <summary>
+        /// A date whose branch cell was left empty (branch 0, as ProdutoUI's row handler leaves it)
+        /// is in the branch's lists: the start page's and the stock report's (EstoqueRelUI).
+        /// </summary>
+        [Fact]
+        public void a_date_without_branch_is_listed_for_the_logged_branch()
+        {
+            var sem = validade(20);
+            sem.Filial = 0;
+            ProdutoValidadeBLL.save(sem);
+            var produto = Mv.MovimentoDados.produto("IOGURTE");
+            var relatorio = new ProdutoValidade { Ide = Guid.NewGuid(), Produto__Ide = produto.Ide, Produto__Codigo = produto.Codigo, Validade = DateTime.Today.AddDays(20) };
+            ProdutoValidadeBLL.save(relatorio);
+            validades.Add(relatorio.Ide);
+
+            Assert.Contains(sem.Ide, RelEstoqueProdutoVencerBLL.listByAgenda(30).Select(i => i.Ide));
+            var lista = RelEstoqueProdutoVencerBLL.list(new global::Entity.Parameters.Reports.Estoque.RelEstoqueProdutoVencerParameter(Login.get.Filial, new global::Entity.Collections.ClassificacaoCollection(), false, new Classificacao_Mercadologica())
+                { DataSemVenda = new global::Util.Collections.DateRangeVr(DateTime.Today, DateTime.Today.AddDays(30)), Zerado = true });
+            Assert.Contains(relatorio.Ide, lista.Select(i => i.ProdutoValidade.Ide));
+        }
+
         [Fact]
         public void a_label_layout_keeps_its_printer_dav_kind_and_photo_options()
         {

@@ -77,8 +77,9 @@ namespace Tests.BLL.Rel
             Assert.Equal(new[] { (5m, 4m, 6m, 30m) }, duasTabelas.Select(i => (i.Qtde, i.Preco, i.Preco2, i.Total2)));
             Assert.Equal(new[] { (filial.Codigo, 5m), (outra.Codigo, 3m) }, porFilial.Select(i => (i.Filial.Codigo, i.Qtde)));
             Assert.Equal(new[] { "LEITE", "PAO" }, comZerados.Select(i => i.Produto.Nome).OrderBy(i => i));
-            Assert.Equal(new[] { (leite.Codigo, DateTime.Today.AddDays(10), 5m) }, vencer.Select(i => (i.Produto.Codigo, i.ProdutoValidade.Validade, i.Estoque)));
-            Assert.Empty(nenhumVencer);
+            Assert.Equal(new[] { (leite.Codigo, DateTime.Today.AddDays(10), 5m) }, vencer.Where(i => i.ProdutoValidade.Filial == filial.Codigo).Select(i => (i.Produto.Codigo, i.ProdutoValidade.Validade, i.Estoque)));
+            // (a date of branch 0, of other runs' products, is every branch's)
+            Assert.Empty(nenhumVencer.Where(i => i.ProdutoValidade.Filial == filial.Codigo));
             Assert.Equal(new[] { ("LEITE", 5m), ("PAO", 0m) }, comprar.Select(i => (i.Produto.Nome, i.Estoque.Qtde)).OrderBy(i => i.Nome));
             Assert.Equal(new[] { (leite.Codigo, 5m) }, p7.Select(i => (i.Produto.Codigo, i.Qtde)));
             Assert.Contains(ncmInvalido, i => i.Codigo == leite.Codigo);
