@@ -1,72 +1,56 @@
 using BLL;
+using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Core;
 using Entity;
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
-using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows;
+using System.Windows.Forms;
 using Util;
-using Util.Exceptions;
 using Util.Extensions;
 
 namespace ImportarArquivoTexto
 {
+    /// <summary>
+    /// The product import on ProdutoImportCsvBLL, as ImportClasseImpostoUI sits on
+    /// ClasseImpostoImportCsvBLL: the file shown in a grid whose column headers choose each
+    /// column's field (a branch's stock and a price table among them), then imported with those
+    /// choices; an existing code is updated.
+    /// </summary>
     public partial class Import_ProdutoUI : ThemedWindow
     {
-        readonly BackgroundWorker worker = new BackgroundWorker();
-
-        private string strDestino = String.Empty;
-        private string strCaracter = String.Empty;
-        private string strHistory = String.Empty;
+        private string caminhoArquivo;
+        private Task initialTask;
+        private string status = string.Empty;
         private List<string> erros = new List<string>();
-        private int item = 1;
+        private static IProgress<int> progressList = new Progress<int>();
+        private List<string> camposSelecionados = new List<string>();
+        private List<string> colunasSelecionadas = new List<string>();
+        private List<Filial> filiais;
+        private List<TabelaPreco> tabelasPrecos;
+        private DevExpress.Xpf.Grid.GridColumn gridColumn = new DevExpress.Xpf.Grid.GridColumn();
 
         public Import_ProdutoUI()
         {
             // Same login bootstrap as the customer importer, needed before the theme is read and
-            // before any BLL save in the worker.
+            // before any BLL save in the import.
             FuncionarioBLL.startLogin(FilialBLL.get(1, false), FuncionarioBLL.getComPermissao(1), VersionMibeVio.version(), null, true, false, true, false, true, false);
             ThemeManager.SetThemeName(this, Login.get.User.getTheme());
             InitializeComponent();
-            pgbProgresso.StyleSettings = new DevExpress.Xpf.Editors.ProgressBarMarqueeStyleSettings();
-            lliProgresso.Visibility = System.Windows.Visibility.Hidden;
-            worker.DoWork += Worker_DoWork;
-            worker.WorkerReportsProgress = true;
-            worker.ProgressChanged += OnProgressChanged;
-            worker.RunWorkerCompleted += Worker_RunWorkerCompleted;
+            filiais = FilialBLL.listAll();
+            tabelasPrecos = TabelaPrecoBLL.listAll(true);
         }
 
-        private void validForm()
-        {
-            if (String.IsNullOrEmpty(txtDestino.Text)) throw new ExceptionFP("Localize o arquivo a ser importado");
-            if (String.IsNullOrEmpty(txtCaracter.Text)) throw new ExceptionFP("Informe o caracter usado para importação");
-            if (!File.Exists(txtDestino.Text)) throw new ExceptionFP("Arquivo não existe");
-        }
-
-        /// <summary>
-        /// Validates input, copies the textbox values for the worker, disables the button against a
-        /// second RunWorkerAsync, and starts the import.
-        /// </summary>
-        private void btnImportar_Click(object sender, System.Windows.RoutedEventArgs e)
+        private void biImportarArquivo_ItemClick(object sender, ItemClickEventArgs e)
         {
             try
             {
-                validForm();
-
-                lliProgresso.Visibility = System.Windows.Visibility.Visible;
-
-                btnImportar.IsEnabled = false;
-
-                strDestino = txtDestino.Text;
-                strCaracter = txtCaracter.Text;
-
+                erros.Clear();
                 App.DoEvents();
-
-                worker.RunWorkerAsync();
-            }
-            catch (ExceptionFP ex)
-            {
-                bStatus.Content = ex.getExceptionMessage();
+                callInitialTask();
             }
             catch (Exception ex)
             {
@@ -74,125 +58,124 @@ namespace ImportarArquivoTexto
             }
         }
 
-        private void btnLocalizar_Click(object sender, System.Windows.RoutedEventArgs e)
+        public Task callInitialTask()
         {
-            System.Windows.Forms.OpenFileDialog dialog = new System.Windows.Forms.OpenFileDialog();
-            dialog.Multiselect = false;
-            dialog.DefaultExt = ".csv";
-            dialog.Filter = "csv files(*.csv)|*.csv|txt files(*.txt)|*.txt";
-            dialog.CheckFileExists = true;
-            dialog.CheckPathExists = true;
-            System.Windows.Forms.DialogResult result = dialog.ShowDialog();
-
-            if (result == System.Windows.Forms.DialogResult.OK)
-            {
-                // Open document 
-                string filename = dialog.FileName;
-                txtDestino.Text = filename;
-            }
+            // While an import is running, further clicks get the same task back.
+            if (initialTask != null) return initialTask;
+            initialTask = startInitialWork();
+            return initialTask;
         }
 
-        /// <summary>
-        /// Imports one product per line. Columns A to D (code, name, unit and tax class code) are
-        /// required; columns E (EAN) and F (NCM) are optional and read only when present. A line
-        /// that the product save refuses is listed with its message.
-        /// </summary>
-        void Worker_DoWork(object sender, DoWorkEventArgs e)
+        public async Task startInitialWork()
         {
             try
             {
-                strHistory = "Lendo arquivo txt/csv...";
-                worker.ReportProgress(1);
-
-                erros = new List<string>();
-                String[] linhas = File.ReadAllLines(strDestino);
-                int totalLinhas = linhas.Length;
-                item = 1;
-                foreach (String scLinhas in linhas)
-                {
-                    /**
-                     * Ordem Dos Campos
-                     * 
-                        A  - Codigo
-                        B  - Nome
-                        C  - Unidade
-                        D  - Classe de imposto (codigo)
-                        E      - Codigo EAN
-                        F      - NCM
-                     */
-
-                    String[] strLinha = scLinhas.Split(char.Parse(strCaracter));
-                    strHistory = "Importando linha " + item + " de " + totalLinhas;
-                    worker.ReportProgress(50);
-
-                    if (strLinha.Length > 3)
-                    {
-                        try
-                        {
-                            Produto produto = new Produto
-                            {
-                                Codigo = strLinha[0].Trim(),
-                                Nome = formatString(strLinha[1], 120),
-                                Unidade = UnidadeMedidaBLL.checkPossibilidadesUNs(strLinha[2].Trim()),
-                                ClasseImposto = ClasseImpostoBLL.getByCodigo(strLinha[3].toInt()),
-                            };
-
-                            if (strLinha.Length > 4) produto.Codigo_EAN = formatString(strLinha[4].Trim(), 14);
-                            if (strLinha.Length > 5) produto.NCM = formatString(strLinha[5].Trim(), 10);
-
-                            // A missing unit or tax class, or a code already in use, is refused by
-                            // the save and listed for this line.
-                            ProdutoBLL.saveTransaction(produto, true);
-                        }
-                        catch (Exception ex2)
-                        {
-                            erros.Add("Linha " + item + ": " + ex2.getExceptionMessage());
-                        }
-                    }
-                    else erros.Add("Linha " + item + " não está no formato correto");
-
-                    item += 1;
-                }
-                worker.ReportProgress(100);
-            }
-            catch (ExceptionFP ex)
-            {
-                erros.Add("Linha " + item.ToString() + " " + ex.getExceptionMessage());
-                worker.ReportProgress(100);
+                progressList = new Progress<int>(perc => asyncProgress());
+                await Task.Run(() => asyncWork());
+                asyncComplete();
             }
             catch (Exception ex)
             {
-                erros.Add("Linha " + item.ToString() + " " + ex.getExceptionMessage());
-                worker.ReportProgress(100);
+                status = ex.getExceptionMessage();
+                bStatus.Content = status;
             }
+            initialTask = null;
         }
 
-        /// <summary>
-        /// Truncates to max characters; throws on a null val.
-        /// </summary>
-        private string formatString(string val, int max)
+        void asyncProgress() =>
+             Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.ContextIdle, new Action(delegate ()
+             {
+                 bStatus.Content = status;
+             }));
+
+        void asyncWork()
         {
-            return val.Length > max ? val.Substring(0, max) : val;
+            Thread.CurrentThread.Priority = ThreadPriority.Lowest;
+            // The importer reads a column for every branch and price table it is handed, so only
+            // those chosen in a header go, under the names the header gave them.
+            ProdutoImportCsvBLL.importProdutoTransaction(progressList, ref status, ref erros, camposSelecionados, colunasSelecionadas,
+                tabelasPrecos.Where(i => camposSelecionados.Contains($"Tabela {i.Nome}")).ToList(),
+                filiais.Where(i => camposSelecionados.Contains($"Estoque filial {i.Codigo}")).ToList());
         }
 
-        void OnProgressChanged(object sender, ProgressChangedEventArgs e)
+        void asyncComplete()
         {
-            lliProgresso.Label = strHistory;
+            biImportarArquivo.IsEnabled = true;
+            bStatus.Content = status;
+            if (erros.isNotEmpty())
+                new ResultStory(erros).ShowDialog();
         }
-        /// <summary>
-        /// Restores the form and shows the errors in a modal window, or reports completion when
-        /// there are none.
-        /// </summary>
-        void Worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+
+        private void biLocalizarArquivo_ItemClick(object sender, ItemClickEventArgs e)
         {
-            btnImportar.IsEnabled = true;
-            lliProgresso.Visibility = System.Windows.Visibility.Hidden;
-            if (erros.Count > 0)
+            OpenFileDialog openFileDialog = new OpenFileDialog();
+            openFileDialog.Filter = "csv files(*.csv)|*.csv|txt files(*.txt)|*.txt";
+            openFileDialog.Multiselect = false;
+            openFileDialog.DefaultExt = ".csv";
+            openFileDialog.CheckFileExists = true;
+            openFileDialog.CheckPathExists = true;
+
+            if (openFileDialog.ShowDialog().Equals(System.Windows.Forms.DialogResult.OK))
+                txtDestino.EditValue = openFileDialog.FileName;
+
+            caminhoArquivo = txtDestino.getStringValue();
+            fillGridProduto(caminhoArquivo);
+        }
+
+        void fillGridProduto(string caminhoArquivo)
+        {
+            try
             {
-                ResultStory res = new ResultStory(erros);
-                res.ShowDialog();
+                // New columns start with no field chosen.
+                gridProduto.Columns.Clear();
+                camposSelecionados.Clear();
+                colunasSelecionadas.Clear();
+                ProdutoImportCsvBLL.setCaracters(eiCaracterCampos, eiCaracterAdicionais);
+
+                bStatus.Content = string.Empty;
+
+                gridProduto.ItemsSource = ProdutoImportCsvBLL.importProdutoDataTable(caminhoArquivo);
+                DataTemplate headerTemplate = ProdutoImportCsvBLL.importProdutoGridHeaderTemplateConfig(filiais, tabelasPrecos);
+                headerTemplate.VisualTree.AddHandler(DevExpress.Xpf.Editors.LookUpEditBase.SelectedIndexChangedEvent, new RoutedEventHandler(comboBoxEdit_SelectedIndexChangedEvent));
+                ProdutoImportCsvBLL.importProdutoGridAddColuna(gridProduto, headerTemplate);
+
+                bStatus.Content = string.Format("{0} {1}.", "Total de linhas no arquivo:", ProdutoImportCsvBLL.totalLinhas);
+                biImportarArquivo.IsEnabled = true;
             }
-            else bStatus.Content = "Processo finalizado";
+            catch (Exception ex)
+            {
+                bStatus.Content = ex.getExceptionMessage();
+            }
+        }
+
+        private void comboBoxEdit_SelectedIndexChangedEvent(object sender, RoutedEventArgs e)
+        {
+            var cbe = (DevExpress.Xpf.Editors.ComboBoxEdit)sender;
+            // The header last clicked (tableView1_PreviewMouseDown), else the editor's own column.
+            var coluna = gridColumn.FieldName.isEmpty() ? cbe.DataContext.ToString() : gridColumn.FieldName;
+            // A column holds one field: its old choice goes before the new one is added.
+            int index = colunasSelecionadas.IndexOf(coluna);
+            if (index >= 0)
+            {
+                colunasSelecionadas.RemoveAt(index);
+                camposSelecionados.RemoveAt(index);
+            }
+            if (cbe.SelectedItem is ProdutoImportWrapper campo)
+            {
+                camposSelecionados.Add(campo.Item);
+                colunasSelecionadas.Add(coluna);
+            }
+        }
+
+        private void tableView1_PreviewMouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            var hi = ((DevExpress.Xpf.Grid.TableView)gridProduto.View).CalcHitInfo(e.OriginalSource as DependencyObject);
+            if (hi == null) return;
+            if (hi.HitTest.Equals(DevExpress.Xpf.Grid.TableViewHitTest.ColumnHeader))
+            {
+                gridProduto.UnselectAll();
+                gridColumn = hi.Column;
+            }
         }
     }
 }

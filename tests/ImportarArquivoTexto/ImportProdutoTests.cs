@@ -1,48 +1,68 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
 using BLL;
-using DAL;
 using Entity;
+using Entity.Enumerators.EstoqueEnumerators.ProdutoEnumerators;
 using ImportarArquivoTexto;
+using Util.Extensions;
 using Xunit;
 
 namespace Tests.ImportarArquivoTexto
 {
     /// <summary>
-    /// The product import of Import_ProdutoUI (its worker, what the Importar button starts) on a
-    /// database made from Base.sql: a line with the unit "UN", one with a unit the database lacks
-    /// (both take UNID, the unit Base.sql holds) and a line too short to read.
+    /// The product import of Import_ProdutoUI: the file read into its grid
+    /// (ProdutoImportCsvBLL.importProdutoDataTable, the separator set), each column's header set to
+    /// a field, a price table or a branch's stock (the header template's items), then its import.
     /// </summary>
     [Collection("ArqID.txt")]
     public class ImportProdutoTests
     {
         [Fact]
-        public void products_take_the_unid_unit_and_the_short_line_is_listed()
+        public void the_columns_chosen_in_the_headers_give_the_names_prices_and_stock_and_update_an_existing_code()
         {
             Tests.DAL.ArqIDLocal.write();
             Login.get.User = new Funcionario { Ide = Guid.NewGuid(), Codigo = 1, Nome = "IMPORTADOR", Permissao_Grupo = new Permissao_Grupo { Ide = Guid.NewGuid(), Nome = "GRUPO IMPORTACAO", Superusuario = true } };
-            Login.get.Filial = new Filial { Codigo = 1, Nome = "LOJA" };
+            if (FilialBLL.get(1).Codigo == 0) FilialBLL.save(new Filial { Codigo = 1, Nome = "LOJA" }, create: true);
+            Login.get.Filial = FilialBLL.get(1, false);
             Login.get.IsSyncBridge = false;
             Login.get.ModoBridge = false;
-            int codigo = Livre.codigo("ClasseImposto,Produto", 700000, 99999, seguidos: 3);
-            new ClasseImpostoDAL().save(new ClasseImposto { Ide = Guid.NewGuid(), Codigo = codigo, Nome = "TRIBUTADO " + codigo });
-
+            Login.get.Machine_Name = Environment.MachineName;
+            Login.get.Machine_Mac = "00:11:22:33:44:55";
+            Login.get.AppVersion = global::Util.VersionMibeVio.version();
+            var tabela = new TabelaPreco { Ide = Guid.NewGuid(), Nome = "VAREJO " + Guid.NewGuid().ToString("N").Substring(0, 8) };
+            TabelaPrecoBLL.saveTransaction(tabela);
+            var existente = Tests.BLL.Mv.MovimentoDados.produto("NOME ANTIGO");
+            string outro = Livre.codigo("Produto", 700000, 99999).ToString();
+            int classe = Livre.codigo("ClasseImposto", 700000, 99999);
+            new global::DAL.ClasseImpostoDAL().save(new ClasseImposto { Ide = Guid.NewGuid(), Codigo = classe, Nome = "TRIBUTADO " + classe });
             string arquivo = Path.GetTempFileName();
-            File.WriteAllLines(arquivo, new[] { codigo + ";CANETA;UN;" + codigo + ";;96081000", (codigo + 1) + ";LAPIS;CAIXOTE;" + codigo, (codigo + 2) + ";BORRACHA;UN" });
+            File.WriteAllLines(arquivo, new[] { "Código;Nome;Unidade;Classe;Preço;Estoque", $"{existente.Codigo};CANETA;UN;{classe};9,90;12", $"{outro};LAPIS;UN;{classe};4,50;3" });
 
+            // The window's lists, its separator and file, and the header choices.
             var janela = (Import_ProdutoUI)FormatterServices.GetUninitializedObject(typeof(Import_ProdutoUI));
-            campo("worker").SetValue(janela, new BackgroundWorker { WorkerReportsProgress = true });
-            campo("strDestino").SetValue(janela, arquivo);
-            campo("strCaracter").SetValue(janela, ";");
-            typeof(Import_ProdutoUI).GetMethod("Worker_DoWork", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(janela, new object[] { null, null });
+            var filiais = FilialBLL.listAll();
+            var tabelas = TabelaPrecoBLL.listAll(true);
+            string item(ProdutoImportWrapper w) => w.Item;
+            var campos = new List<string> { ProdutoImportCampos.COD_INTERNO.toStringDescription(), ProdutoImportCampos.DESCRICAO.toStringDescription(), ProdutoImportCampos.UNIDADE.toStringDescription(), ProdutoImportCampos.CLASSE_IMPOSTO.toStringDescription(),
+                item(new ProdutoImportWrapper { TabelaPreco = tabelas.Single(i => i.Ide == tabela.Ide) }), item(new ProdutoImportWrapper { Filial = filiais.Single(i => i.Codigo == 1) }) };
+            foreach (var (nome, valor) in new (string, object)[] { ("filiais", filiais), ("tabelasPrecos", tabelas), ("camposSelecionados", campos),
+                ("colunasSelecionadas", Enumerable.Range(0, 6).Select(i => "coluna" + i).ToList()), ("erros", new List<string>()), ("status", "") })
+                campo(nome).SetValue(janela, valor);
+            ProdutoImportCsvBLL.strCaracter = ";";
+            ProdutoImportCsvBLL.importProdutoDataTable(arquivo);
+            typeof(Import_ProdutoUI).GetMethod("asyncWork", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(janela, null);
 
-            Assert.Equal(new List<string> { "Linha 3 não está no formato correto" }, (List<string>)campo("erros").GetValue(janela));
-            foreach (var c in new[] { codigo, codigo + 1 })
-                Assert.Equal("UNID", ProdutoBLL.get(ProdutoBLL.getIdeProduto(c.ToString())).Unidade.Codigo);
+            Assert.Empty((List<string>)campo("erros").GetValue(janela));
+            Assert.Equal("Importação concluída.", campo("status").GetValue(janela));
+            foreach (var (codigo, nome, preco, estoque) in new[] { (existente.Codigo, "CANETA", 9.90m, 12m), (outro, "LAPIS", 4.50m, 3m) })
+            {
+                var p = ProdutoBLL.get(codigo);
+                Assert.Equal((nome, preco, estoque), (p.Nome, p.PrecosOnlyAtivo.Single(i => i.TabelaPreco.Ide == tabela.Ide).Preco, Estoque_AtualBLL.get(1, p).Qtde));
+            }
         }
 
         private static FieldInfo campo(string nome) => typeof(Import_ProdutoUI).GetField(nome, BindingFlags.Instance | BindingFlags.NonPublic);
