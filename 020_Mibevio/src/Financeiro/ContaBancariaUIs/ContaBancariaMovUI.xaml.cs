@@ -11,7 +11,7 @@ namespace MibeVio.Financeiro.ContaBancariaUIs
 {
     /// <summary>
     /// The statement of one bank account for a period, with its running balance; movements can be
-    /// imported from an OFX file or removed.
+    /// imported from an OFX file, reconciled with the payables they settle, or removed.
     /// </summary>
     public partial class ContaBancariaMovUI : ThemedWindow
     {
@@ -65,6 +65,35 @@ namespace MibeVio.Financeiro.ContaBancariaUIs
             }
         }
 
+        /// <summary>The selected line reconciled with the payables chosen in FinanceiroContaSearchUI, which associates them.</summary>
+        private void biAssociarContas_ItemClick(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e)
+        {
+            try
+            {
+                ContaBancariaMov mov = gridControl.SelectedItem as ContaBancariaMov ?? throw new Util.Exceptions.ExceptionFP("Selecione um movimento.");
+                new FinanceiroContaSearchUI(mov) { Owner = this }.ShowDialog();
+                updateGrid();
+            }
+            catch (Exception ex)
+            {
+                bStatus.Content = ex.getExceptionMessage();
+            }
+        }
+
+        private void biAssociarSugestao_ItemClick(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e)
+        {
+            try
+            {
+                ContaBancariaMov mov = gridControl.SelectedItem as ContaBancariaMov ?? throw new Util.Exceptions.ExceptionFP("Selecione um movimento.");
+                ContaBancariaMovBLL.associarContasSugestao(mov);
+                updateGrid();
+            }
+            catch (Exception ex)
+            {
+                bStatus.Content = ex.getExceptionMessage();
+            }
+        }
+
         private void biExcluir_ItemClick(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e)
         {
             try
@@ -72,7 +101,11 @@ namespace MibeVio.Financeiro.ContaBancariaUIs
                 ContaBancariaMov mov = gridControl.SelectedItem as ContaBancariaMov ?? throw new Util.Exceptions.ExceptionFP("Selecione um movimento.");
                 if (WinUIMessageBox.Show(this, mov.Descricao, "Tem certeza que deseja remover o item?", MessageBoxButton.OKCancel).Equals(MessageBoxResult.OK))
                 {
-                    ContaBancariaMovBLL.delTransaction(mov);
+                    // A transfer goes with its other side; any other line reopens the payables it settled.
+                    if (mov.Tipo.Equals(Entity.Enumerators.ContaBancariaMovEnumerators.TipoEnumerator.Transferencia.toInt()))
+                        ContaBancariaMovBLL.removeTransferenciaTransaction(mov);
+                    else
+                        ContaBancariaMovBLL.delTransaction(mov, true);
                     updateGrid();
                 }
             }
