@@ -52,8 +52,9 @@ namespace BLL
             if (movimento.CobrancaEndereco__Ide.isNotEmpty()) movimento.EnderecoCobranca = EnderecoPessoaBLL.get(movimento.CobrancaEndereco__Ide);
             if (movimento.PessoaContatoRecebedor__Ide.isNotEmpty()) movimento.Recebedor = Cli_For_ContatoBLL.get(movimento.PessoaContatoRecebedor__Ide);
             if (movimento.PessoaContato__Ide.isNotEmpty()) movimento.PessoaContato = Cli_For_ContatoBLL.get(movimento.PessoaContato__Ide);
-            if (movimento.TicketImpressoPor__Ide.isNotEmpty()) movimento.TicketImpressoPor = FuncionarioBLL.get(movimento.TicketImpressoPor__Ide);
-            if (movimento.ConferidoPor__Ide.isNotEmpty()) movimento.ConferidoPor = FuncionarioBLL.get(movimento.ConferidoPor__Ide);
+            // An employee no longer found (deleted) leaves the header's own key, which saving keeps.
+            if (movimento.TicketImpressoPor__Ide.isNotEmpty() && FuncionarioBLL.get(movimento.TicketImpressoPor__Ide) is Funcionario ticket && ticket.Ide.isNotEmpty()) movimento.TicketImpressoPor = ticket;
+            if (movimento.ConferidoPor__Ide.isNotEmpty() && FuncionarioBLL.get(movimento.ConferidoPor__Ide) is Funcionario conferente && conferente.Ide.isNotEmpty()) movimento.ConferidoPor = conferente;
             return movimento;
         }
 

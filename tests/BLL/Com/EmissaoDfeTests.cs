@@ -85,6 +85,29 @@ namespace Tests.BLL.Com
         }
 
         /// <summary>
+        /// A sale checked by CONFERENTE CARLA, who printed its ticket too and was then deleted,
+        /// reopened (MovimentoBLL.get, as SaidaUI opens it) and saved: it keeps who checked it and
+        /// who printed its ticket.
+        /// </summary>
+        [Fact]
+        public void a_sale_reopened_and_saved_keeps_its_deleted_checker_and_ticket_printer()
+        {
+            var loja = new ComercialLoja();
+            var carla = new Funcionario { Ide = Guid.NewGuid(), Codigo = Mv.MovimentoDados.codigo(), Nome = "CONFERENTE CARLA" };
+            new global::DAL.FuncionarioDAL().save(carla);
+            var sel = MovimentoBLL.get(loja.venda((loja.produto("CANETA CONFERIDA"), 1m, 10m)).Ide);
+            sel.ConferidoPor = sel.TicketImpressoPor = carla;
+            MovimentoBLL.saveTransaction(sel, validarEstoque: false);
+            carla.Status = (int)global::Util.Enumerators.Registro.Status.Apagado;
+            new global::DAL.FuncionarioDAL().save(carla);
+
+            MovimentoBLL.saveTransaction(MovimentoBLL.get(sel.Ide), validarEstoque: false);
+
+            var lida = MovimentoBLL.get(sel.Ide);
+            Assert.Equal((carla.Ide, carla.Ide), (lida.ConferidoPor__Ide, lida.TicketImpressoPor__Ide));
+        }
+
+        /// <summary>
         /// A product registered with its own CEST (17.062.00, of another NCM) and tax unit CX x 12, as
         /// ProdutoUI saves it: picked by its code (ProdutoBLL.get) it carries both, and the NF-e of its
         /// sale writes them.
