@@ -76,10 +76,9 @@ namespace BLL.Configs
         /// </summary>
         public static BuscaProdutosConfig get(int filial = 1, Produto_Search_Config.WINDOWS_PROD_SEARCH tela = 0)
         {
-            BuscaProdutosConfig obj = new BuscaProdutosConfig();
+            // The object carries the screen key read here, so save writes under the same key.
+            BuscaProdutosConfig obj = new BuscaProdutosConfig { TELA = tela.ToString() };
 
-            // Screen key comes from the tela argument here but from obj.TELA in save, so the two
-            // must resolve to the same string for a saved value to be read back.
             System.Collections.Generic.List<Configuracao> list = ConfiguracaoBLL.listByTelaFilialPadrao(filial, tela.ToString());
             foreach (var item in list)
             {

@@ -156,5 +156,30 @@ namespace Tests.BLL.Core
             Assert.Equal("4001", lida.Porta);
             Assert.Equal(500, lida.Intervalo_Atualizacao);
         }
+
+        /// <summary>
+        /// "Configurar" of the product search (ProdutoSearchUIConfig) for the sale's and the PDV's
+        /// search windows: "Não buscar automaticamente", both stock filters and the fields [1, 2]
+        /// saved, then cleared, are read back so by the window they were saved for
+        /// (ProdutoSearchUI, Procura_ProdutosUI).
+        /// </summary>
+        [Theory]
+        [InlineData(Produto_Search_Config.WINDOWS_PROD_SEARCH.SAIDA)]
+        [InlineData(Produto_Search_Config.WINDOWS_PROD_SEARCH.PDV)]
+        public void the_product_search_settings_are_read_back_by_the_window_they_were_saved_for(Produto_Search_Config.WINDOWS_PROD_SEARCH tela)
+        {
+            int filial = Login.get.Filial?.Codigo ?? 1;
+            foreach (var marcado in new[] { true, false })
+            {
+                var config = BuscaProdutoConfigBLL.get(filial, tela);
+                config.Filial__Codigo = filial;
+                config.FieldsForSearch = marcado ? new System.Collections.Generic.List<int> { 1, 2 } : new System.Collections.Generic.List<int>();
+                config.NaoBuscarAutomaticamente = config.EstoqueMinimoAbaixo = config.EstoqueIdealAbaixo = marcado;
+                BuscaProdutoConfigBLL.save(config);
+
+                var lida = BuscaProdutoConfigBLL.get(filial, tela);
+                Assert.Equal((marcado, marcado, marcado, marcado ? "1,2" : ""), (lida.NaoBuscarAutomaticamente, lida.EstoqueMinimoAbaixo, lida.EstoqueIdealAbaixo, lida.FieldsForSearchString));
+            }
+        }
     }
 }
