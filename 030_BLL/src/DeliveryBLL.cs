@@ -467,6 +467,18 @@ namespace BLL
             }
         }
 
+        /// <summary>The deliveries of these keys, each with its courier and vehicle when it has them (a batch has none).</summary>
+        public static List<Delivery> list(List<Guid> ides)
+        {
+            if (ides.isEmpty()) return new List<Delivery>();
+            var db = new DAL.DeliveryDAL();
+            db.select = db.tbl.selectJoinEntregador();
+            db.join = $@"{SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT_JOIN, db.tbl.EntregadorDR.TABLE_ALIAS, () => db.tbl.Entregador__Ide, () => db.tbl.EntregadorDR.Ide, db.tbl.TABLE_ALIAS)}
+                         {SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT_JOIN, db.tbl.EntregadorDR.VeiculoDR.TABLE_ALIAS, () => db.tbl.EntregadorDR.Veiculo__Ide, () => db.tbl.EntregadorDR.VeiculoDR.Ide, "")}";
+            db.where = SqlFilter.inForGuid(() => db.tbl.Ide, ides);
+            return db.listJoin();
+        }
+
         /// <summary>
         /// Finds the courier's delivery that has not returned (Retorno_Por empty) and is not
         /// deleted. Callers test the returned Ide for empty, so "none found" comes back as an

@@ -74,7 +74,7 @@ namespace BLL
             movimento.Financeiro = Movimento_FinanceiroBLL.listByMovimento(movimento.Ide);
             if (movimento.Movimento_Mesa__Ide.isNotEmpty()) movimento.Movimento_Mesa = Movimento_MesaBLL.get(movimento.Movimento_Mesa__Ide);
             if (movimento.Movimento_OS__Ide.isNotEmpty()) movimento.Movimento_OS = Movimento_OSBLL.get(movimento.Movimento_OS__Ide);
-            if (movimento.Delivery__Ide.isNotEmpty() && DeliveryBLL.get(movimento.Delivery__Ide) is Delivery delivery && delivery.Ide.isNotEmpty()) movimento.Delivery = delivery;
+            if (movimento.Delivery__Ide.isNotEmpty() && DeliveryBLL.list(new List<Guid> { movimento.Delivery__Ide }).FirstOrDefault() is Delivery delivery) movimento.Delivery = delivery;
             if (movimento.MovimentoConferenciaPedido__Ide.isNotEmpty()) movimento.MovimentoConferenciaPedido = MovimentoConferenciaPedidoBLL.get(movimento.MovimentoConferenciaPedido__Ide);
             movimento.DocumentosReferenciados = MovimentoDocumentoReferenciadoBLL.list(movimento.Ide);
             movimento.Delivery_Status_History = Movimento_Delivery_StatusBLL.listByMovimentoIde(movimento.Ide);
@@ -222,8 +222,30 @@ namespace BLL
             {
                 Movimento_ProdutoBLL.fillMovimentoProdutoInMovimento(list);
                 Movimento_FinanceiroBLL.fillMovimentoFinanceiroInMovimento(list);
+                fillEntregaInMovimento(list);
             }
             return list;
+        }
+
+        /// <summary>
+        /// The listed movements' delivery address, receiver and delivery (with its courier, a batch
+        /// has none), each kind read once for the whole list.
+        /// </summary>
+        private static void fillEntregaInMovimento(List<Movimento> list)
+        {
+            var enderecos = new EnderecoPessoaDAL();
+            enderecos.where = SqlFilter.inForGuid(() => enderecos.tbl.Ide, list.Select(i => i.EntregaEndereco__Ide).Where(i => i.isNotEmpty()).Distinct().ToList());
+            var recebedores = new Cli_For_ContatoDAL();
+            recebedores.where = SqlFilter.inForGuid(() => recebedores.tbl.Ide, list.Select(i => i.PessoaContatoRecebedor__Ide).Where(i => i.isNotEmpty()).Distinct().ToList());
+            var listEnderecos = list.Any(i => i.EntregaEndereco__Ide.isNotEmpty()) ? enderecos.list() : new List<EnderecoPessoa>();
+            var listRecebedores = list.Any(i => i.PessoaContatoRecebedor__Ide.isNotEmpty()) ? recebedores.list() : new List<Cli_For_Contato>();
+            var listDeliverys = DeliveryBLL.list(list.Select(i => i.Delivery__Ide).Where(i => i.isNotEmpty()).Distinct().ToList());
+            foreach (var movimento in list)
+            {
+                movimento.EnderecoEntrega = listEnderecos.FirstOrDefault(i => i.Ide.Equals(movimento.EntregaEndereco__Ide)) ?? movimento.EnderecoEntrega;
+                movimento.Recebedor = listRecebedores.FirstOrDefault(i => i.Ide.Equals(movimento.PessoaContatoRecebedor__Ide)) ?? movimento.Recebedor;
+                movimento.Delivery = listDeliverys.FirstOrDefault(i => i.Ide.Equals(movimento.Delivery__Ide)) ?? movimento.Delivery;
+            }
         }
 
         /// <summary>The movements a stock transfer generated (its exit and its entry).</summary>
