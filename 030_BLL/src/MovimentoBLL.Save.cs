@@ -449,9 +449,9 @@ namespace BLL
             updateDeliveryStatus(movimento, status);
         }
 
-        /// <summary>Whether none of these orders is on the delivery.</summary>
+        /// <summary>Whether none of the delivery's other orders (not these) is still open: not delivered, not cancelled.</summary>
         public static bool checkNotExistMovimentoInDelivery(Delivery delivery, List<Guid> idesMovimento) =>
-            !listMovimentosByDelivery(new List<Guid> { delivery.Ide }).Any(i => idesMovimento.Contains(i.Ide));
+            !listMovimentosByDelivery(new List<Guid> { delivery.Ide }).Any(i => !idesMovimento.Contains(i.Ide) && !i.isBaixado() && !i.isCancelado());
 
         /// <summary>Marks the ticket as printed now, by the logged-in user.</summary>
         public static void setImpressaoData(Movimento movimento)
