@@ -448,8 +448,20 @@ namespace BLL
                     SqlDbParameter.create(SqlFilter.get(() => db.tbl.Delivery_Status), SqlDbType.Int, Movimento_Delivery_Status.DELIVERY_STATUS.SEM_DELIVERY.toInt())
                 });
             });
-            var finais = new[] { Movimento_Delivery_Status.DELIVERY_STATUS.Entregue.toInt(), Movimento_Delivery_Status.DELIVERY_STATUS.CANCELADO.toInt() };
-            return list.Where(i => !finais.Contains(i.Delivery_Status) && (mostrarRecebimentos || i.isNotEfetivado())).ToList();
+            var finais = new List<int> { Movimento_Delivery_Status.DELIVERY_STATUS.Entregue.toInt(), Movimento_Delivery_Status.DELIVERY_STATUS.CANCELADO.toInt() };
+            // "Baixados" also lists the delivered orders, "Cancelados" the cancelled ones.
+            if (status == Movimento_Delivery_Status.FILTRO_QUERY.BAIXADOS) finais.Remove(Movimento_Delivery_Status.DELIVERY_STATUS.Entregue.toInt());
+            if (status == Movimento_Delivery_Status.FILTRO_QUERY.CANCELADOS) finais.Remove(Movimento_Delivery_Status.DELIVERY_STATUS.CANCELADO.toInt());
+            var pedidos = list.Where(i => !finais.Contains(i.Delivery_Status) && (mostrarRecebimentos || i.isNotEfetivado())).ToList();
+            // "Confirmar integração automaticamente": the integration orders waiting for confirmation
+            // are confirmed and their production tickets printed, as the monitor's "Confirmar" does.
+            var confirmar = pedidos.Where(i => i.isAguardandoConfirmacao() && !i.isNotIntegracao()).ToList();
+            if (autoConfirmIntegracoes && confirmar.Any())
+            {
+                DeliveryBLL.setNewDeliveryStatusTransaction(confirmar, Movimento_Delivery_Status.DELIVERY_STATUS.CONFIRMADO);
+                printMovimentosAreaImpressao(confirmar);
+            }
+            return pedidos;
         }
 
         /// <summary>A table's movement as the Gourmet screen loads it: its items only when asked (read when it came without them).</summary>
