@@ -31,13 +31,13 @@ namespace BLL
             Movimento_Delivery_Status.DELIVERY_STATUS.Conferencia.toInt(),
             Movimento_Delivery_Status.DELIVERY_STATUS.Cancelada.toInt(),
             Movimento_Delivery_Status.DELIVERY_STATUS.Entregando.toInt(),
-            Movimento_Delivery_Status.DELIVERY_STATUS.Finalizada.toInt(),
+            Movimento_Delivery_Status.DELIVERY_STATUS.PRONTO_PARA_ENTREGA.toInt(),
             Movimento_Delivery_Status.DELIVERY_STATUS.MesaLibreParaUso.toInt(),
             Movimento_Delivery_Status.DELIVERY_STATUS.Entregue.toInt(),
-            Movimento_Delivery_Status.DELIVERY_STATUS.NaoEntregue.toInt(),
-            Movimento_Delivery_Status.DELIVERY_STATUS.PAGAMENTO_EM_DINHEIRO.toInt(),
-            Movimento_Delivery_Status.DELIVERY_STATUS.PAGAMENTO_PENDENTE.toInt(),
-            Movimento_Delivery_Status.DELIVERY_STATUS.PAGAMENTO_REALIZADO.toInt()
+            Movimento_Delivery_Status.DELIVERY_STATUS.AGUARDANDO_RETIRADA.toInt(),
+            Movimento_Delivery_Status.DELIVERY_STATUS.AGUARDANDO_CONFIRMACAO.toInt(),
+            Movimento_Delivery_Status.DELIVERY_STATUS.AGUARDANDO_CANCELAMENTO.toInt(),
+            Movimento_Delivery_Status.DELIVERY_STATUS.SOLICITANDO_CANCELAMENTO.toInt()
         };
 
         private static void isValid(Entity.Movimento_Delivery_Status o)
