@@ -367,6 +367,15 @@ namespace BLL
             if (desefetivado) updateDesefetivar(movimento);
         }
 
+        /// <summary>The reversal's refusals: not posted or already reversed, received receivables, the screen's permission.</summary>
+        private static void validDesefetivar(Movimento movimento, Tela tela)
+        {
+            if (!movimento.isEfetivado() || movimento.Desefetivado) throw new ExceptionFP("O movimento não está efetivado.");
+            isValidDesefetivar(movimento);
+            if (tela != null && tela.Codigo.isNotZero())
+                PermissionValidatorBLL.valPermissao(tela, TipoPermissionEnumerator.Permitir);
+        }
+
         /// <summary>
         /// Reverses a posted movement: the stock back (an exit returns it, an entry takes it out),
         /// the cash register by a cancellation entry, the receivables/payables deleted, and the
@@ -374,10 +383,7 @@ namespace BLL
         /// </summary>
         private static Movimento desefetivar(Movimento movimento, Tela tela, bool saida)
         {
-            if (!movimento.isEfetivado() || movimento.Desefetivado) throw new ExceptionFP("O movimento não está efetivado.");
-            isValidDesefetivar(movimento);
-            if (tela != null && tela.Codigo.isNotZero())
-                PermissionValidatorBLL.valPermissao(tela, TipoPermissionEnumerator.Permitir);
+            validDesefetivar(movimento, tela);
 
             var caixaMov = getCaixaMovDesefetivar(movimento);
 

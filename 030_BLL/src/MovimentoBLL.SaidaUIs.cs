@@ -22,9 +22,7 @@ namespace BLL
         /// </summary>
         public static async Task<Movimento> desefetivarSaidaTransactionAsync(Movimento movimento, Tela tela, TefProgressoParameter progressoParameter, bool pendenteCancelarIfood = false)
         {
-            if (!movimento.isEfetivado() || movimento.Desefetivado) throw new ExceptionFP("O movimento não está efetivado.");
-            isValidDesefetivar(movimento);
-            if (tela != null && tela.Codigo.isNotZero()) PermissionValidatorBLL.valPermissao(tela, TipoPermissionEnumerator.Permitir);
+            validDesefetivar(movimento, tela);
             getCaixaMovDesefetivar(movimento);
             foreach (Movimento_Financeiro mf in movimento.FinanceiroOnlyAtivos.Where(i => i.Movimento_TEF__Ide.isNotEmpty()))
                 await BLL.Tef.CancelamentoVendaTefBLL.cancelarTEFAsync(mf, progressoParameter);
