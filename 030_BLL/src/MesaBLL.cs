@@ -622,7 +622,9 @@ namespace BLL
         public static bool verifyDeliveryAberto()
         {
             var db = createDalParaVerificacaoMovimentoPendente();
-            db.where += @" AND " + SqlFilter.inForInt(() => db.tbl.Delivery_Status, Movimento_Delivery_StatusBLL.ListStatusDefault);
+            // The monitor's default list also holds plain sales, delivered and cancelled orders: none is open.
+            var finais = new List<int> { Movimento_Delivery_Status.DELIVERY_STATUS.MesaLibreParaUso.toInt(), Movimento_Delivery_Status.DELIVERY_STATUS.Entregue.toInt(), Movimento_Delivery_Status.DELIVERY_STATUS.Cancelada.toInt() };
+            db.where += @" AND " + SqlFilter.inForInt(() => db.tbl.Delivery_Status, Movimento_Delivery_StatusBLL.ListStatusDefault.Except(finais).ToList());
             return db.existsJoin();
         }
 

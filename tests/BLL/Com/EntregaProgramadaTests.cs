@@ -77,6 +77,36 @@ namespace Tests.BLL.Com
         }
 
         /// <summary>
+        /// "Alterar selecionados" of the delivery administration with only a date chosen: the
+        /// window sends TipoEntregaProgramada.Programada for no type, so each row keeps its own
+        /// (a pickup stays a pickup); with neither chosen the change is refused.
+        /// </summary>
+        [Fact]
+        public void alterar_selecionados_with_only_a_date_keeps_each_rows_type_and_with_nothing_is_refused()
+        {
+            var loja = new ComercialLoja();
+            var venda = loja.venda((loja.produto("SOFA"), 1m, 900m), (loja.produto("MESA"), 1m, 500m));
+            MovimentoBLL.efetivarSaidaTransaction(venda, Movimento_Financeiro.TIPO.TROCO, false);
+            var entregas = MovimentoProdutoEntregaBLL.toMovimentoProdutoEntrega(venda);
+            MovimentoProdutoEntregaBLL.alterarEntrega(entregas, DateTime.Today.AddDays(3), TipoEntrega.Entrega.toInt());
+            MovimentoProdutoEntregaBLL.alterarEntrega(new List<MovimentoProdutoEntrega> { entregas[1] }, DateTime.Today.AddDays(3), TipoEntrega.Retirada.toInt());
+            MovimentoProdutoEntregaBLL.confirmarTela(venda, entregas);
+            var nova = DateTime.Today.AddDays(5);
+            List<AdministrarEntregaProgramadaViewModel> lista(DateTime data) => MovimentoProdutoEntregaBLL.listForAdministrarEntrega(new EntregaProgramadaAdministrarParameter
+            {
+                TipoData = TipoDataEntrega.Prevista.toInt(), DateRangeFiltro = new DateRangeVr(data, data), Cliente = loja.Cliente
+            });
+            var semTipo = global::Entity.Enumerators.MovimentoProdutoEntregaEnumerators.TipoEntregaProgramadaEnumerator.Programada.toInt();
+
+            MovimentoProdutoEntregaBLL.alterarEntregaAndSave(lista(DateTime.Today.AddDays(3)), nova, semTipo);
+
+            var tipos = lista(nova).ConvertAll(i => i.TipoEntrega);
+            tipos.Sort();
+            Assert.Equal(new List<int> { TipoEntrega.Entrega.toInt(), TipoEntrega.Retirada.toInt() }, tipos);
+            Assert.Throws<global::Util.Exceptions.ExceptionFP>(() => MovimentoProdutoEntregaBLL.alterarEntregaAndSave(lista(nova), global::Util.Tool.getDefaultDateTime(), semTipo));
+        }
+
+        /// <summary>
         /// The product details' "Mais detalhes" (ProdutoSearchUIDetalhes, F7): the branch's row
         /// with what its posted sales still have to deliver.
         /// </summary>

@@ -116,6 +116,29 @@ namespace Tests.BLL.Com
         }
 
         /// <summary>
+        /// Closing the till under "Bloquear fechamento com delivery aberto" (FechamentoCaixaUI ->
+        /// isvalidFecharCaixa): refused while an order is out for delivery; once it is settled and
+        /// the other cancelled, the plain sale and those orders leave the till free to close.
+        /// </summary>
+        [Fact]
+        public void the_till_closes_once_no_delivery_is_open_beside_plain_sales()
+        {
+            var loja = new GourmetLoja();
+            var entregador = motoboy(loja);
+            var caixa = new Caixa { BloquearFechamentoDeliveryAberto = true };
+            // The check reads every branch: orders other tests left open are settled first.
+            DALCore.Databases.DataWorker.db.executeNonQuery("UPDATE Movimento SET Delivery_Status = 4 WHERE Delivery_Status NOT IN (0, 4, 5)");
+            loja.abrirMesa(new Mesa(), pessoas: 1, qtdePrato: 1, qtdeBebida: 1);
+            var (entregue, cancelado) = (pedido(loja), pedido(loja));
+            despachar(entregador, entregue);
+
+            Assert.Throws<global::Util.Exceptions.ExceptionFP>(() => CaixaBLL.isvalidFecharCaixa(caixa));
+            MovimentoBLL.efetivarDeliveryTransaction(doEntregador(entregador), false, true);
+            DeliveryBLL.cancelDeliveryFromMonitorDeliveryTransaction(cancelado, new CancellationViewModel());
+            CaixaBLL.isvalidFecharCaixa(caixa);
+        }
+
+        /// <summary>
         /// A CCM order saved as the integration saves it (saveMovimentoForDeliveryTransaction:
         /// waiting for confirmation) is listed under "Todos"; with "Confirmar integração
         /// automaticamente" the monitor's poll confirms it (in preparation).

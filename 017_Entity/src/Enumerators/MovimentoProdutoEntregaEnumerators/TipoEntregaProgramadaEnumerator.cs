@@ -19,6 +19,8 @@ namespace Entity.Enumerators.MovimentoProdutoEntregaEnumerators
         Normal = 1,
         [Description("Retirada")]
         Retirada = 2,
-        [System.ComponentModel.Description("Entrega")] Programada = Normal
+        // The administration window's "no type chosen": each row keeps its own.
+        [Description("")]
+        Programada = Selecione
     }
 }

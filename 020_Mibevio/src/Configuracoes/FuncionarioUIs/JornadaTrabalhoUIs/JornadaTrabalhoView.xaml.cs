@@ -70,7 +70,7 @@ namespace MibeVio.Configuracoes.FuncionarioUIs.JornadaTrabalhoUIs
             try
             {
                 JornadaTrabalho obj = selectedObject();
-                using (JornadaTrabalhoUI ui = new JornadaTrabalhoUI(BLL.JornadaTrabalhoBLL.get(obj.Ide), this)) ui.ShowDialog();
+                using (JornadaTrabalhoUI ui = new JornadaTrabalhoUI(BLL.JornadaTrabalhoBLL.get(obj.Codigo), this)) ui.ShowDialog();
             }
             catch (Exception ex)
             {
