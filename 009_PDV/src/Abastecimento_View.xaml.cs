@@ -200,7 +200,7 @@ namespace PDV
             Produto produto = BLL.ProdutoBLL.get(canalBico.Produto.Codigo);
             // The item is added using the fueling's Valor and the PISTA launch type.
             // ProdSemEstoque from the PDV config decides how items without stock are handled.
-            MovimentoBLL.addOutgoingItem(selMov, produto, vendedor, abast.Valor, selTabela, Saida_Config.TIPO_LANCA_ITEM.PISTA.toStringDescription(), Decimal.Zero, ((Saida_Config)Login.get.PDV).ProdSemEstoque);
+            MovimentoBLL.addOutgoingItem(selMov, produto, vendedor, abast.Valor, selTabela, Saida_Config.TIPO_LANCA_ITEM.PISTA.toStringDescription(), Decimal.Zero, ((Saida_Config)Login.get.PDV).ProdSemEstoque, quantidadeComoValor: true);
             return selMov;
         }
         #endregion

@@ -46,7 +46,7 @@ namespace PDV {
                         // with the per-item discount type, not to an item already in the list.
                         itemCancelar = BLL.MovimentoBLL.addOutgoingItem(selObject, searchProdForDescontoAcrescimo(), selVendedor, qtd,
                             selTabela, Entity.Configs.Saida_Config.TIPO_LANCA_ITEM.DESCONTO_POR_ITEM.toStringDescription(),
-                            0, ((Entity.Configs.Saida_Config)Entity.Login.get.PDV).ProdSemEstoque, false, false, 0, Entity.Movimento_Produto.TIPO.PRODUTO, composicao.Ide.isEmpty() ? null : composicao);
+                            0, ((Entity.Configs.Saida_Config)Entity.Login.get.PDV).ProdSemEstoque, false, false, 0, Entity.Movimento_Produto.TIPO.PRODUTO, composicao.Ide.isEmpty() ? null : composicao, quantidadeComoValor: true);
                     }
                     else
                     {

@@ -84,15 +84,15 @@ namespace BLL
             bool fecharMovimentoComQuantidadesZeradas = false, bool calcularComissao = true, decimal acrescimo_valor = 0, decimal acrescimo_porcentagem = 0,
             decimal desconto_valor = 0, decimal desconto_porcentagem = 0, Guid Movimento_ProdutoImposto_ide = default(Guid),
             Entity.Models.View.FuncionarioViewModels.FuncionarioForComissaoViewModel movimentoAcertoEmprestimoVendedor = null, int filial__Codigo = 0,
-            Guid movimento_produto_ide = default(Guid), bool Grupo = false, int item = 0)
+            Guid movimento_produto_ide = default(Guid), bool Grupo = false, int item = 0, bool quantidadeComoValor = false)
         {
             if (produto == null || produto.Ide.isEmpty()) throw new ExceptionFP("Produto não encontrado.");
             if (quantidade.isZero() && !fecharMovimentoComQuantidadesZeradas) throw new ExceptionFP("A quantidade deve ser informada.");
             Movimento_ProdutoBLL.carregaObjsProdutos(produto);
 
             // Without a unit price, a value (a label's, or the one typed for a product sold by price,
-            // which the Gourmet hands as the quantity) is the quantity at the table's price.
-            if (produto.Venda_Por_Preco && valor_unitario.isZero() && valorFinal.isZero()) valorFinal = quantidade;
+            // which a sale's caller hands as the quantity: quantidadeComoValor) is the quantity at the table's price.
+            if (quantidadeComoValor && produto.Venda_Por_Preco && valor_unitario.isZero() && valorFinal.isZero()) valorFinal = quantidade;
             decimal unitario = valor_unitario.isNotZero() ? valor_unitario : produto.getPrecoTabela(tabelaPreco);
             if (valor_unitario.isZero() && valorFinal.isGreaterThanZero() && unitario.isNotZero()) quantidade = (valorFinal / unitario).getRound(3);
             if (unitario.isZero() && !permiteValorZero && !produtoCouvert && tipo == Movimento_Produto.TIPO.SAIDA)

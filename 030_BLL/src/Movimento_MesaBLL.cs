@@ -1575,7 +1575,8 @@ namespace BLL
                                    vendedor2,
                                    0,
                                    Guid.Empty,
-                                   false);
+                                   false,
+                                   quantidadeComoValor: true);
 
                 // An empty Ide means the item was not added.
                 if (result.Ide.isEmpty()) throw new ExceptionFP("Não foi possível incluir o último produto lançado");
@@ -1804,7 +1805,8 @@ namespace BLL
                                              vendedor2,
                                              0,
                                              Guid.Empty,
-                                             false);
+                                             false,
+                                             quantidadeComoValor: true);
 
             autoIncluirAdicionais(movimento, output, selTabela, vendedor2);
             return output;

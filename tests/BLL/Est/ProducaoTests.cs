@@ -86,14 +86,18 @@ namespace Tests.BLL.Est
         /// <summary>
         /// DesagregacaoUI: 2 of BOI (10 in stock) disassembled into FILE 60%, OSSO 30% and a loss
         /// of SEBO 10%, the operations, customer and supplier from its settings, saved and posted:
-        /// BOI 8, FILE 1.2 and OSSO 0.6 in, SEBO 0.2 in and taken out as the loss.
+        /// BOI 8, FILE 1.2 and OSSO 0.6 in, SEBO 0.2 in and taken out as the loss; issue 148 item 1: the
+        /// same with BOI and SEBO sold by price ("Venda por preço").
         /// </summary>
-        [Fact]
-        public void a_posted_disassembly_takes_out_its_product_and_its_losses()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void a_posted_disassembly_takes_out_its_product_and_its_losses(bool porPreco)
         {
             Tests.BLL.Core.CoreLogin.entrar(superusuario: true);
             (Login.get.Machine_Name, Login.get.Machine_Mac, Login.get.AppVersion) = (Environment.MachineName, "00:11:22:33:44:55", "1.0.0");
             var (boi, file, osso, sebo) = (produto("BOI", 10m), produto("FILE", 0m), produto("OSSO", 0m), produto("SEBO", 0m));
+            foreach (var p in new[] { boi, sebo }) { p.Venda_Por_Preco = porPreco; new global::DAL.ProdutoDAL().save(p); }
             var custo = new TabelaPreco { Ide = Guid.NewGuid(), Nome = "CUSTO", Custo = true };
             new global::DAL.TabelaPrecoDAL().save(custo);
             Login.get.TabelaPrecoConfig.Tabela_Padrao_Custo = custo.Ide;
