@@ -131,7 +131,7 @@ namespace BLL
         /// the_ValidaEstoque lets the item in without stock; without the_isComissionado it carries
         /// no commission. A price label's value, or the value typed for a product sold by price
         /// (the_ValorEtiqueta), is the quantity at the_PrecoUnit. In exchange mode (ModoTroca) the item is returned on the sale's exchange
-        /// (an entry of the PDV's exchange operation, set up on the first item) at the_PrecoUnit.
+        /// (an entry of the PDV's exchange operation, set up on the first item) at the_PrecoUnit, in the same quantity.
         /// </summary>
         public static Movimento_Produto addOutgoingItemComAdicionalAutomaticoAndAberturaMesaTransaction(Movimento movimento, Produto produto, Funcionario vendedor, decimal qtde,
             TabelaPreco tabela, string tipoLancaItem, decimal desconto, bool the_ValidaEstoque = true, bool the_IncluiFinanceiroAutomatico = false, bool the_Obs_Encerramento = false,
@@ -149,8 +149,9 @@ namespace BLL
                     movimento.Troca.initMovimentoForTroca(Login.get.copyFilial, Login.get.PDV.OperacaoTroca, movimento.Cli_For, vendedor, vendedorView);
                     movimento.Troca__Ide = movimento.Troca.Ide;
                 }
-                var linha = movimento.ModoTroca ? addTradeItem(movimento.Troca, produto, vendedor, qtde, the_PrecoUnit, tabela, the_Composicao, 0, vendedorView) : addItemForSaida(movimento, produto, vendedor,
-                    the_ValorEtiqueta.isGreaterThanZero() && the_PrecoUnit.isNotZero() ? (the_ValorEtiqueta / the_PrecoUnit).getRound(3) : qtde, tabela, tipoLancaItem, desconto, the_ValidaEstoque, false, the_IncluiFinanceiroAutomatico,
+                decimal quantidade = the_ValorEtiqueta.isGreaterThanZero() && the_PrecoUnit.isNotZero() ? (the_ValorEtiqueta / the_PrecoUnit).getRound(3) : qtde;
+                var linha = movimento.ModoTroca ? addTradeItem(movimento.Troca, produto, vendedor, quantidade, the_PrecoUnit, tabela, the_Composicao, 0, vendedorView) : addItemForSaida(movimento, produto, vendedor,
+                    quantidade, tabela, tipoLancaItem, desconto, the_ValidaEstoque, false, the_IncluiFinanceiroAutomatico,
                     the_PrecoUnit, the_TipoManual, the_Composicao, the_Complemento, the_ComissaoVenda, the_ValorEtiqueta, acrescimo: the_Acrescimo,
                     dimensaoLargura: the_dimensaoLargura, dimensaoAltura: the_dimensaoAltura, dimensaoProfundidade: the_dimensaoProfundidade, vendedor2: vendedorView,
                     filialCodigoEstoque: the_filialEfetivaEstoqueCodigo);
