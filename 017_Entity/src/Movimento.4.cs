@@ -377,13 +377,14 @@ namespace Entity {
                         // A kit part is stored per unit of the kit: it goes at the kit's quantity.
                         if (item.isKit())
                             item.Qtde *= pai.Qtde;
-                        // The split line's taxes go to its inputs or parts under its CFOP, CSTs and rates.
+                        // The split line's taxes go to its inputs or parts under its CFOP, CSTs, rates and desoneration.
                         if (item.isIndustria() || item.isKit()) {
                             item.CFOP = pai.CFOP; item.ICMS_CST = pai.ICMS_CST; item.CSOSN = pai.CSOSN; item.modBC = pai.modBC; item.pRedBC = pai.pRedBC; item.ICMS_Perc = pai.ICMS_Perc;
                             item.PIS_CST = pai.PIS_CST; item.PIS_Perc = pai.PIS_Perc; item.COFINS_CST = pai.COFINS_CST; item.COFINS_Perc = pai.COFINS_Perc;
                             item.IPI_CST = pai.IPI_CST; item.CodEnqIPI = pai.CodEnqIPI; item.Perc_IPI = pai.Perc_IPI; item.modBCST = pai.modBCST; item.pRedBCST = pai.pRedBCST; item.ICMS_BCST_MVA = pai.ICMS_BCST_MVA;
                             item.ICMS_Perc_ST = pai.ICMS_Perc_ST; item.pFCP = pai.pFCP; item.pFCPST = pai.pFCPST; item.CstIbsCbs = pai.CstIbsCbs; item.cClassTribIbsCbs = pai.cClassTribIbsCbs;
                             item.pIbsUf = pai.pIbsUf; item.pIbsMun = pai.pIbsMun; item.pCbs = pai.pCbs; item.pAliqEfetIbsUf = pai.pAliqEfetIbsUf; item.pAliqEfetIbsMun = pai.pAliqEfetIbsMun; item.pAliqEfetCbs = pai.pAliqEfetCbs;
+                            item.DiminuirIcmsDesonerado = pai.DiminuirIcmsDesonerado; item.motDesICMS = pai.motDesICMS; item.InformarIcmsStDesonerado = pai.InformarIcmsStDesonerado; item.MotDesIcmsSt = pai.MotDesIcmsSt;
                         }
                     }
                     // A split line's discounts, surcharges, freight, insurance, final value and
@@ -401,7 +402,7 @@ namespace Entity {
                         (i => i.Base_IPI, (i, v) => i.Base_IPI = v), (i => i.Valor_IPI, (i, v) => i.Valor_IPI = v), (i => i.Base_ICMS_ST, (i, v) => i.Base_ICMS_ST = v),
                         (i => i.Valor_ICMS_ST, (i, v) => i.Valor_ICMS_ST = v), (i => i.vBCFCP, (i, v) => i.vBCFCP = v), (i => i.vFCP, (i, v) => i.vFCP = v), (i => i.vBCFCPST, (i, v) => i.vBCFCPST = v),
                         (i => i.vFCPST, (i, v) => i.vFCPST = v), (i => i.vBcIbsCbs, (i, v) => i.vBcIbsCbs = v), (i => i.vIbsUf, (i, v) => i.vIbsUf = v), (i => i.vIbsMun, (i, v) => i.vIbsMun = v),
-                        (i => i.vCbs, (i, v) => i.vCbs = v) };
+                        (i => i.vCbs, (i, v) => i.vCbs = v), (i => i.vICMSDeson, (i, v) => i.vICMSDeson = v), (i => i.ValorIcmsStDesonerado, (i, v) => i.ValorIcmsStDesonerado = v) };
                     var valoresKit = valores.Append((i => i.Valor_Total, (i, v) => { i.Valor_Total = v; i.Valor_Unit = v / i.Qtde; })).ToArray();
                     foreach (var insumos in retorno.Where(i => i.isIndustria() || i.isKit()).GroupBy(getRelacionadoPaiPrincipal)) {
                         decimal total = insumos.Sum(i => i.Valor_Total);

@@ -11,7 +11,7 @@ namespace Tests.BLL.Com
     /// login: saved with its city, CNPJ and NF-e/NFC-e series and numbers, its logged-in employee
     /// saved too; a customer of the branch's state, a sale operation that issues NF-e/NFC-e and a
     /// tax class for it in that state (ICMS CST 00 at 18%, PIS 1.65% and COFINS 7.6%; IPI CST 50 at ipi %
-    /// when given).
+    /// when given; with deson, ICMS CST 40 desonerated at deson %, deducted from the total).
     /// </summary>
     class ComercialLoja
     {
@@ -20,7 +20,7 @@ namespace Tests.BLL.Com
         public readonly Operacao Venda;
         public readonly ClasseImposto Classe;
 
-        public ComercialLoja(decimal ipi = 0)
+        public ComercialLoja(decimal ipi = 0, decimal deson = 0)
         {
             var usuario = Tests.BLL.Core.CoreLogin.entrar(superusuario: true);
             new FuncionarioDAL().save(usuario);
@@ -53,7 +53,7 @@ namespace Tests.BLL.Com
             global::BLL.CfopBLL.saveOnlyIfNotExist(new Cfop { Ide = Guid.NewGuid(), Codigo = 5102, Nome = "VENDA" });
             Classe = new ClasseImposto { Codigo = Tests.BLL.Mv.MovimentoDados.codigo(), Nome = "TRIBUTADO 18" };
             global::BLL.ClasseImpostoBLL.saveTransaction(Classe);
-            var operacao = new ClasseImpostoOperacao { ClasseImposto__Ide = Classe.Ide, Operacao = Venda, Cfop__Codigo = 5102, IcmsCst = "00", IcmsPerc = 18, PisCofinsTipo = "01", PisPerc = 1.65m, CofinsPerc = 7.6m, IpiCst = ipi > 0 ? "50" : "", IpiPerc = ipi,
+            var operacao = new ClasseImpostoOperacao { ClasseImposto__Ide = Classe.Ide, Operacao = Venda, Cfop__Codigo = 5102, IcmsCst = deson > 0 ? "40" : "00", IcmsPercDeson = deson, IcmsPerc = 18, PisCofinsTipo = "01", PisPerc = 1.65m, CofinsPerc = 7.6m, IpiCst = ipi > 0 ? "50" : "", IpiPerc = ipi,
                 Ufs = new List<ClasseImpostoOperacaoUf> { new ClasseImpostoOperacaoUf { Ide = Guid.NewGuid(), Uf = "SC" } } };
             global::BLL.ClasseImpostoOperacaoBLL.saveTransaction(Classe, operacao);
         }

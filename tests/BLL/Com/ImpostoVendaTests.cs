@@ -67,8 +67,9 @@ namespace Tests.BLL.Com
             var xml = XDocument.Parse(NFeBLL.getXML(sel)).Descendants().ToList();
             var tot = xml.First(i => i.Name.LocalName == "ICMSTot").Elements().ToDictionary(i => i.Name.LocalName, i => decimal.Parse(i.Value, CultureInfo.InvariantCulture));
             tot["itens.vIPI"] = xml.Where(i => i.Name.LocalName == "vIPI" && i.Parent.Name.LocalName == "IPITrib").Sum(i => decimal.Parse(i.Value, CultureInfo.InvariantCulture));
+            tot["itens.vICMSDeson"] = xml.Where(i => i.Name.LocalName == "vICMSDeson" && i.Parent.Name.LocalName != "ICMSTot").Sum(i => decimal.Parse(i.Value, CultureInfo.InvariantCulture));
             Assert.Equal(sel.Total_Final, tot["vNF"]);
-            Assert.Equal(tot["vProd"] - tot["vDesc"] + tot["vFrete"] + tot["vSeg"] + tot["vOutro"] + tot["vIPI"], tot["vNF"]);
+            Assert.Equal(tot["vProd"] - tot["vDesc"] - tot["vICMSDeson"] + tot["vFrete"] + tot["vSeg"] + tot["vOutro"] + tot["vIPI"], tot["vNF"]);
             return tot;
         }
 
@@ -276,6 +277,18 @@ namespace Tests.BLL.Com
             var tot = icmsTot(cafe(new ComercialLoja(ipi: 10), out _, desagrupar: true));
 
             Assert.Equal((3.50m, 3.50m, 38.50m), (tot["vIPI"], tot["itens.vIPI"], tot["vNF"]));
+        }
+
+        /// <summary>
+        /// Issue 148 item 3: CAFE of ICMS CST 40 desonerated at 18 % (deducted) split into its PO DE CAFE, x 7
+        /// at 5.00: the input's item carries the desoneration (6.30) ICMSTot counts and vNF deducts (28.70).
+        /// </summary>
+        [Fact]
+        public void a_split_compositions_items_carry_its_desonerated_icms()
+        {
+            var tot = icmsTot(cafe(new ComercialLoja(deson: 18), out _, desagrupar: true));
+
+            Assert.Equal((6.30m, 6.30m, 28.70m), (tot["vICMSDeson"], tot["itens.vICMSDeson"], tot["vNF"]));
         }
     }
 }
