@@ -100,16 +100,16 @@ namespace BLL.Reports
             decimal aux = 0;
 
             //Total venda
-            var total = parameter.Ordem
-                .Equals(RelVendaParameter.ORDEM_REL_VENDA.QUANTIDADE)
+            var total = !parameter.OrdemRelatorioClienteAbc
+                .Equals(RelVendaParameter.ORDEM_REL_VENDA_CLIENTE_ABC.TOTAL)
                 ? lstVendas.Sum(x => x.Qtde)
                 : lstVendas.Sum(x => x.ValorTotal);
             // Rows keep the ORDER BY order, so the running share follows the chosen ranking. The
             // classes come out as A then B then C only when that order sorts by the same measure
             // that is summed here.
             foreach (var item in lstVendas) {
-                aux += parameter.Ordem
-                    .Equals(RelVendaParameter.ORDEM_REL_VENDA.QUANTIDADE)
+                aux += !parameter.OrdemRelatorioClienteAbc
+                    .Equals(RelVendaParameter.ORDEM_REL_VENDA_CLIENTE_ABC.TOTAL)
                     ? item.Qtde
                     : item.ValorTotal;
 

@@ -35,9 +35,11 @@ namespace Tests.BLL.Rel
                 (VendaPorClienteRelatorio i) => (i.Cliente__Nome, i.QtdeVendas, i.Qtde, i.Valor));
             Assert.Equal(new[] { ("CLIENTE A", 1, 2m, 20m), ("CLIENTE B", 1, 2m, 40m) }, porCliente);
 
-            var abc = VendasPostadas.linhas(rel(new RelVendaPorClienteAbcParameter(d.Filial, d.Hoje) { Operacao = operacoes, OrdemRelatorioClienteAbc = RelVendaParameter.ORDEM_REL_VENDA_CLIENTE_ABC.VALOR, ClasseA = 70, ClasseB = 90 }),
+            // Issue 163 item 1: ranked by "Valor", classed by value: CLIENTE B's 40.00 of 60.00 (66.7 %) is past A's 60,
+            // where its share of the units (2 of 4, 50 %) is not.
+            var abc = VendasPostadas.linhas(rel(new RelVendaPorClienteAbcParameter(d.Filial, d.Hoje) { Operacao = operacoes, OrdemRelatorioClienteAbc = RelVendaParameter.ORDEM_REL_VENDA_CLIENTE_ABC.VALOR, ClasseA = 60, ClasseB = 90 }),
                 (RelVendaPorClienteAbc i) => (i.Cliente__Nome, i.ValorTotal, i.Classificacao));
-            Assert.Equal(new[] { ("CLIENTE B", 40m, "A"), ("CLIENTE A", 20m, "C") }, abc);
+            Assert.Equal(new[] { ("CLIENTE B", 40m, "B"), ("CLIENTE A", 20m, "C") }, abc);
 
             var porProduto = VendasPostadas.linhas(rel(new RelVendaPorClienteProdutoParameter(d.Filial, d.Hoje) { Operacao = operacoes, Fornecedor = d.ClienteB }),
                 (RelVendaPorClienteProdutoMovimento i) => (i.Cliente__Nome, i.Produto__Nome, i.Qtde, i.Valor));
