@@ -168,17 +168,20 @@ namespace Tests.Ws
 
         /// <summary>
         /// Behind the device check, the till the app opens (abrirCaixa: not a web till) is the one
-        /// its closing screen and fecharCaixa look up (FiltrarCaixa.ListSozinho), and it is closed.
+        /// its closing screen and fecharCaixa look up (FiltrarCaixa.ListSozinho), and it is closed; issue 163
+        /// item 2: by the password as typed, as the opening compares it (saved abc1: xyz refused, abc1 closes).
         /// </summary>
         [Fact]
         public void the_till_opened_from_the_app_is_closed_from_the_app()
         {
             var loja = new Tests.Gourmet.GourmetLoja();
+            Login.get.User.CryptoSenha = "abc1";
             new global::DAL.FuncionarioDAL().save(Login.get.User);
 
             var caixaMov = Financeiro_Caixa_MovBLL.getCaixaAbertoByUsuario(Login.get.User, global::Entity.Enumerators.FinanceiroContaEnumerators.CaixaMovEnumerators.FiltrarCaixa.ListSozinho);
             Assert.Equal(loja.CaixaMov.Ide, caixaMov.Ide);
-            Financeiro_Caixa_MovBLL.fechamentoCaixaTransaction(caixaMov, 50.00m, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0);
+            Assert.Equal("Senha incorreta.", Assert.Throws<Exception>(() => global::BLL.WS.FinanceiroCaixaWsBLL.fecharCaixa(new global::Entity.Models.Input.DroidInputModels.FecharCaixaDroidInputModel { Senha = "xyz", Dinheiro = 50.00m })).Message);
+            global::BLL.WS.FinanceiroCaixaWsBLL.fecharCaixa(new global::Entity.Models.Input.DroidInputModels.FecharCaixaDroidInputModel { Senha = "abc1", Dinheiro = 50.00m });
 
             Assert.False(Financeiro_Caixa_MovBLL.hasCaixaMovAbertoByUsuario(Login.get.User));
         }

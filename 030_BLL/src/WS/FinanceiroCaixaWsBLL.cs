@@ -137,9 +137,15 @@ namespace BLL.WS
             /* Valida usuario */
             Usuarios_Ativos_LogBLL.validTokenDroid(parameterWs);
 
+            return fecharCaixa(parameter);
+        }
+
+        /// <summary>The app's till closing behind the device check: the user's password, as typed, and his open till closed.</summary>
+        public static BaseResponseWS fecharCaixa(FecharCaixaDroidInputModel parameter)
+        {
             Gourmet_ConfigBLL.validUserLogado();
 
-            if (Login.get.User.CryptoSenha.ToUpper().isNotEquals(parameter.Senha))
+            if (Login.get.User.CryptoSenha.ToUpper().isNotEquals(parameter.Senha.ToUpper()))
                 throw new Exception("Senha incorreta.");
 
             Entity.Financeiro_Caixa_Mov caixaMov = Financeiro_Caixa_MovBLL.getCaixaAbertoByUsuario(Login.get.User, Entity.Enumerators.FinanceiroContaEnumerators.CaixaMovEnumerators.FiltrarCaixa.ListSozinho);
