@@ -37,7 +37,10 @@ namespace MibeVio.Financeiro.ContaBancariaUIs
                 bStatus.Content = string.Empty;
                 DateTime dataIN = txtDataIN.getDateTimeValue();
                 decimal saldoInicial = ContaBancariaMovBLL.getSaldo_Inicial(dataIN, contaBancaria);
-                gridControl.ItemsSource = ContaBancariaMovBLL.list(contaBancaria, new DateRangeVr(dataIN, txtDataFN.getDateTimeValue()), saldoInicial);
+                var movimentos = ContaBancariaMovBLL.list(contaBancaria, new DateRangeVr(dataIN, txtDataFN.getDateTimeValue()), saldoInicial);
+                // The lines not yet reconciled carry their suggestions ("Associar sugestão").
+                ContaBancariaMovLinkBLL.fillSugestoes(movimentos.FindAll(i => i.ContaBancariaMovLink.isEmpty()), Login.get.Filial.Codigo);
+                gridControl.ItemsSource = movimentos;
             }
             catch (Exception ex)
             {
