@@ -119,9 +119,10 @@ namespace BLL
 
         /// <summary>
         /// The accounts of the branch in the period by the date named (Emissao, Vencimento or
-        /// Quitacao), receivable ones unless pagarReceber names another side (empty: both).
+        /// Quitacao), receivable ones unless pagarReceber names another side (empty: both), of the
+        /// cost centre given.
         /// </summary>
-        internal static List<Financeiro_Conta> list(Filial filial, Util.Collections.DateRangeVr periodo, string campoData, string tipo, string situacao, Cli_For cliente, Funcionario vendedor, PlanoConta1 planoConta, string pagarReceber = "R")
+        internal static List<Financeiro_Conta> list(Filial filial, Util.Collections.DateRangeVr periodo, string campoData, string tipo, string situacao, Cli_For cliente, Funcionario vendedor, PlanoConta1 planoConta, string pagarReceber = "R", CentroCusto centroCusto = null)
         {
             var db = new Financeiro_ContaDAL();
             db.where = SqlFilter.notEqual(() => db.tbl.Status);
@@ -187,6 +188,11 @@ namespace BLL
             {
                 db.where += " AND " + SqlFilter.equal(() => db.tbl.Plano_Conta__Codigo);
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Plano_Conta__Codigo), SqlDbType.Int, planoConta.Codigo));
+            }
+            if (centroCusto != null && centroCusto.Ide.isNotEmpty())
+            {
+                db.where += " AND " + SqlFilter.equal(() => db.tbl.Centro_Custo__Ide);
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Centro_Custo__Ide), SqlDbType.UniqueIdentifier, centroCusto.Ide));
             }
 
             return Financeiro_ContaBLL.fillList(db.list());

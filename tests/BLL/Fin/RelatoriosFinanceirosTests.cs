@@ -48,7 +48,8 @@ namespace Tests.BLL.Fin
         /// <summary>
         /// A receivable of 50.00 of Ana (5 %) with Bia as second seller (1.5 % as second seller),
         /// received in cash: "Comissões por recebíveis efetivados" (callComissoesRecebiveisEfetivado,
-        /// no seller chosen) gives Ana 2.50 and Bia 0.75.
+        /// no seller chosen) gives Ana 2.50 and Bia 0.75; Bia chosen, her 0.75 as second seller
+        /// alone; Ana chosen, her 2.50 alone (issue 149 item 2).
         /// </summary>
         [Fact]
         public void the_settled_receivables_commissions_count_the_second_seller_at_his_rate()
@@ -70,6 +71,40 @@ namespace Tests.BLL.Fin
             };
             Assert.Equal(new[] { ("VENDEDORA ANA", 50m, 2.50m), ("VENDEDORA BIA", 50m, 0.75m) },
                 RelFluxoCaixaBLL.listComissoesEfetivados(parametro).Select(i => (i.Vendedor, i.Recebido, i.Comissao)));
+            parametro.Vendedor = bia;
+            Assert.Equal(new[] { ("VENDEDORA BIA", 0.75m) }, RelFluxoCaixaBLL.listComissoesEfetivados(parametro).Select(i => (i.Vendedor, i.Comissao)));
+            parametro.Vendedor = ana;
+            Assert.Equal(new[] { ("VENDEDORA ANA", 2.50m) }, RelFluxoCaixaBLL.listComissoesEfetivados(parametro).Select(i => (i.Vendedor, i.Comissao)));
+        }
+
+        /// <summary>
+        /// Issue 160 item 2: "Análise financeira"'s cash-flow kinds with a cost centre chosen
+        /// (callFluxoCaixa*: CentroCusto = selCentroCusto) list its accounts only: LOJA's 200.00
+        /// received, not ADMIN's 100.00; ADMIN's 80.00 open, not LOJA's 30.00.
+        /// </summary>
+        [Fact]
+        public void the_cash_flow_with_a_cost_centre_chosen_lists_only_its_accounts()
+        {
+            var sessao = FinDados.abrirCaixa(0m);
+            var cliente = FinDados.pessoa("CLIENTE CENTRO", Cli_For.TIPO.CLIENTE);
+            CentroCusto centro(string nome) { var c = new CentroCusto { Ide = Guid.NewGuid(), Codigo = FinDados.codigo(), Nome = nome }; CentroCustoBLL.save(c); return c; }
+            CentroCusto loja = centro("LOJA"), admin = centro("ADMIN");
+            Financeiro_Conta conta(decimal valor, CentroCusto c) { var r = FinDados.receber(cliente, sessao.CaixaObj, valor, DateTime.Today); r.Centro_Custo = c; new Financeiro_ContaDAL().save(r); return r; }
+            FinDados.receberEmDinheiro(sessao.CaixaObj, cliente, 300m, 0m, conta(200m, loja), conta(100m, admin));
+            conta(30m, loja);
+            conta(80m, admin);
+
+            var hoje = new DateRangeVr(DateTime.Today, DateTime.Today);
+            var efetivado = new RelAnaliseFinanceiraCaixaEfetivadoDetalhadoParameter(0, Login.get.Filial, hoje)
+            {
+                Situacao = Financeiro_Conta.SITUACAO.QUITADA.toStringDescription(), CentroCusto = loja, CliFor = new Cli_For(), PlanoConta = new PlanoConta1()
+            };
+            Assert.Equal(new[] { 200m }, RelFluxoCaixaBLL.listEfetivado(efetivado).Select(i => i.Valor_Quitado));
+            var aberto = new RelAnaliseFinanceiraCaixaAbertoDetalhadoParameter(0, Login.get.Filial, hoje)
+            {
+                Situacao = Financeiro_Conta.SITUACAO.ABERTA.toStringDescription(), CentroCusto = admin, CliFor = new Cli_For(), PlanoConta = new PlanoConta1()
+            };
+            Assert.Equal(new[] { 80m }, RelFluxoCaixaBLL.listAberto(aberto).Select(i => i.Valor));
         }
 
         [Fact]
