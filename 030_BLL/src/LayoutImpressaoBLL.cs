@@ -175,7 +175,8 @@ namespace BLL
         }
 
         /// <summary>
-        /// Loads a layout file into obj: its settings, images and fields (as new fields of obj);
+        /// Loads a layout file into obj: its settings, images and fields (as new fields of obj,
+        /// ahead of its own ones, marked deleted, so the window's page settings read the file's);
         /// obj keeps its own Ide and name. Nothing is saved.
         /// </summary>
         public static void import(LayoutImpressao obj, string fileName)
@@ -200,8 +201,8 @@ namespace BLL
                 field.Ide = Guid.NewGuid();
                 field.LayoutImpressao__Ide = obj.Ide;
                 field.Status = Registro.Status.Ativo.toInt();
-                obj.Fields.Add(field);
             }
+            obj.Fields.InsertRange(0, importado.Fields);
         }
     }
 }

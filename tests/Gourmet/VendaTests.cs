@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using BLL;
 using Entity;
@@ -466,6 +467,34 @@ namespace Tests.Gourmet
             var tiles = Classificacao_MercadologicaBLL.listByClasse(Login.get.Gourmet.Setores, Login.get.Gourmet.GetOrdem, Login.get.Gourmet.TabelaPadraoObj.Ide);
 
             Assert.Equal(6.50m, tiles.Single(i => i.Produto.Ide.Equals(loja.Bebida.Ide)).Produto_Preco.Preco);
+        }
+
+        /// <summary>
+        /// Issue 160 item 3: the favourites as the order screen reads them (carregaClasses ->
+        /// listByClasse) come in the order FavoritoUI shows: a sector saved in "C" (Código) by the
+        /// products' codes, and with no sector the default "M" (Manual, saved on close) by the
+        /// positions typed, here the codes' reverse.
+        /// </summary>
+        [Fact]
+        public void the_favourites_come_in_code_and_manual_order_as_the_window_shows_them()
+        {
+            var loja = new GourmetLoja();
+            var porCodigo = new[] { loja.produto("FAVORITO X", 1m), loja.produto("FAVORITO Y", 1m), loja.produto("FAVORITO Z", 1m) }.OrderBy(i => long.Parse(i.Codigo)).ToList();
+            var setor = new Setor { Codigo = Livre.codigo("Setor", 5000, 90000), Nome = "SETOR ORDEM", Ordem = "C" };
+            SetorBLL.save(setor);
+            for (int i = 0; i < porCodigo.Count; i++)
+            {
+                var favorito = new Favorito_Produto { Setor__Ide = setor.Ide, Ordem = porCodigo.Count - i, Produto = porCodigo[i], Produto__Codigo = porCodigo[i].Codigo, Produto__Ide = porCodigo[i].Ide };
+                Favorito_ProdutoBLL.save(ref favorito);
+            }
+            List<System.Guid> lidos() => Classificacao_MercadologicaBLL.listByClasse(Login.get.Gourmet.Setores, Login.get.Gourmet.GetOrdem, Login.get.Gourmet.TabelaPadraoObj.Ide)
+                .Where(i => porCodigo.Any(p => p.Ide == i.Produto.Ide)).Select(i => i.Produto.Ide).ToList();
+
+            Login.get.Gourmet.Setores = new List<System.Guid> { setor.Ide };
+            Assert.Equal(porCodigo.Select(i => i.Ide), lidos());
+            Login.get.Gourmet.Setores = new List<System.Guid>();
+            Login.get.Gourmet.OrdemPadrao = "M";
+            Assert.Equal(porCodigo.Select(i => i.Ide).Reverse(), lidos());
         }
 
         /// <summary>

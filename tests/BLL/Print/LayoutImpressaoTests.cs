@@ -337,6 +337,40 @@ namespace Tests.BLL.Print
         }
 
         /// <summary>
+        /// Issue 160 item 1: layout B (48 a line, 300x80) open in the window with A's file
+        /// imported ("Importar": LayoutImpressaoBLL.import, then fillForm, which reads each page
+        /// setting as the first field of its group) shows A's 36, 250x70; 42 typed over it
+        /// (setCharacteresLinha) and saved reopens and prints at 42.
+        /// </summary>
+        [Fact]
+        public void a_layout_file_imported_shows_its_page_settings_and_what_is_typed_over_them_is_saved()
+        {
+            Core.CoreLogin.entrar(true);
+            var recibo = campo(GRUPO.RECEBIVEIS_CABECALHO, 1, nome("Geral - Texto Personalizado", Field.TypeObjetos.GERAL), longo);
+            var a = salvar(TIPO.RECEBIVEIS, TIPO_PAGINACAO.PAGINADO, "TICKET", recibo);
+            foreach (var (grupo, tamanho) in new[] { (GRUPO.CHARACTERES_LINHA, 36), (GRUPO.ALTURA_PAGINA, 250), (GRUPO.LARGURA_PAGINA, 70) })
+                a.Fields.Single(i => i.Grupo == (int)grupo).Tamanho = tamanho;
+            LayoutImpressaoBLL.saveTransaction(a);
+            LayoutImpressaoBLL.export(a);
+            var b = salvar(TIPO.RECEBIVEIS, TIPO_PAGINACAO.PAGINADO, "TICKET", campo((GRUPO)recibo.Grupo, 1, recibo.Nome, recibo.Texto));
+
+            var obj = LayoutImpressaoBLL.get(b.Ide);
+            var arquivo = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, a.Nome + LayoutImpressaoBLL.EXTENSAO);
+            LayoutImpressaoBLL.import(obj, arquivo);
+            File.Delete(arquivo);
+            LayoutImpressaoField primeiro(LayoutImpressao l, GRUPO grupo) => l.Fields.First(i => i.Grupo == (int)grupo);
+            Assert.Equal((36, 250, 70), (primeiro(obj, GRUPO.CHARACTERES_LINHA).Tamanho, primeiro(obj, GRUPO.ALTURA_PAGINA).Tamanho, primeiro(obj, GRUPO.LARGURA_PAGINA).Tamanho));
+            primeiro(obj, GRUPO.CHARACTERES_LINHA).Tamanho = 42;
+            LayoutImpressaoBLL.saveTransaction(obj);
+
+            var reaberto = LayoutImpressaoBLL.get(b.Ide);
+            Assert.Equal(42, primeiro(reaberto, GRUPO.CHARACTERES_LINHA).Tamanho);
+            semImpressora(() => TicketBLL.printTicketRecebivel(new Financeiro_Caixa { Dinheiro = 25 }, new List<Financeiro_Conta> { new Financeiro_Conta { Ide = Guid.NewGuid(), Valor = 10, Quitacao = DateTime.Now } },
+                new Cli_For { Ide = Guid.NewGuid(), Nome = "CLIENTE RECIBO" }, 0, 1, false, reaberto));
+            Assert.Equal((42, 250, 70), (lido<int>("width"), lido<int>("alturaPagina"), lido<int>("larguraPagina")));
+        }
+
+        /// <summary>
         /// Prints.txt of the program's folder (of the site's parent folder when isWebService),
         /// written as given for the print and put back after it.
         /// </summary>

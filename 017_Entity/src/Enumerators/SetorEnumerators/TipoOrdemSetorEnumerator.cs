@@ -18,7 +18,7 @@ namespace Entity.Enumerators.SetorEnumerators
         [Description("M")]
         Manual = 'M',
         [System.ComponentModel.Description("N")] ORDEM_ORDENADA = Nome,
-        [System.ComponentModel.Description("M")] ORDEM_ORDENAMENTO = Manual,
+        [System.ComponentModel.Description("C")] ORDEM_ORDENAMENTO = Codigo,
         [System.ComponentModel.Description("M")] Ordem = Manual
     }
 }
