@@ -114,34 +114,34 @@ namespace BLL
                     {
 
                         var grupoResponse = new GrupoResponseV30();
-                        if (indexNcm.isGreaterThanEqualToZero() && line.Length >= indexNcm)
+                        if (indexNcm.isGreaterThanEqualToZero() && line.Length > indexNcm)
                         {
                             grupoResponse.ncm = line[indexNcm].formatMaxLenght(10);
                             if (!produtoAlterado) produtoAlterado = !produto.NCM.equalsIgnoreCaseAccents(grupoResponse.ncm);
                         }
-                        if (indexCest.isGreaterThanEqualToZero() && line.Length >= indexCest && line[indexCest].isNotEmpty())
+                        if (indexCest.isGreaterThanEqualToZero() && line.Length > indexCest && line[indexCest].isNotEmpty())
                         {
                             grupoResponse.cest = line[indexCest].formatMaxLenght(10);
                             if (!produtoAlterado) produtoAlterado = produto.CEST.isEmpty() || !produto.CEST__Codigo.equalsIgnoreCaseAccents(grupoResponse.cest);
                         }
-                        if (indexCProdAnp.isGreaterThanEqualToZero() && line.Length >= indexCProdAnp && line[indexCProdAnp].isNotEmpty())
+                        if (indexCProdAnp.isGreaterThanEqualToZero() && line.Length > indexCProdAnp && line[indexCProdAnp].isNotEmpty())
                         {
                             grupoResponse.codANP = line[indexCProdAnp].formatMaxLenght(9);
                             if (!produtoAlterado) produtoAlterado = produto.CProdANP.isEmpty() || !produto.CProdANP.equalsIgnoreCaseAccents(grupoResponse.codANP);
                         }
 
                         ClasseImpostoOperacao classeImpostoOperacao = produto.ClasseImposto.Operacoes.Where(i => i.Operacao__Codigo.Equals(operacao.Codigo)).FirstOrDefault() ?? new ClasseImpostoOperacao();
-                        if (indexPisPerc.isGreaterThanEqualToZero() && !(line.Length < indexPisPerc))
+                        if (indexPisPerc.isGreaterThanEqualToZero() && !(line.Length <= indexPisPerc))
                         {
                             grupoResponse.piscofins.aliqPIS = line[indexPisPerc].toDecimal();
                             if (!produtoAlterado) produtoAlterado = !classeImpostoOperacao.PisPerc.Equals(grupoResponse.piscofins.aliqPIS);
                         }
-                        if (indexCofinsPerc.isGreaterThanEqualToZero() && !(line.Length < indexCofinsPerc))
+                        if (indexCofinsPerc.isGreaterThanEqualToZero() && !(line.Length <= indexCofinsPerc))
                         {
                             grupoResponse.piscofins.aliqCOFINS = line[indexCofinsPerc].toDecimal();
                             if (!produtoAlterado) produtoAlterado = !classeImpostoOperacao.CofinsPerc.Equals(grupoResponse.piscofins.aliqCOFINS);
                         }
-                        if (indexPisConfinsTipo.isGreaterThanEqualToZero() && !(line.Length < indexPisConfinsTipo))
+                        if (indexPisConfinsTipo.isGreaterThanEqualToZero() && !(line.Length <= indexPisConfinsTipo))
                         {
                             // A one-character CST gets a leading zero, so "1" becomes "01". Longer
                             // values are cut to 2 characters. The entry and exit CST both receive
@@ -149,19 +149,19 @@ namespace BLL
                             grupoResponse.piscofins.cstSai = grupoResponse.piscofins.cstEnt = line[indexPisConfinsTipo].Count().Equals(1) ? "0" + line[indexPisConfinsTipo] : line[indexPisConfinsTipo].formatMaxLenght(2);
                             if (!produtoAlterado) produtoAlterado = !classeImpostoOperacao.PisCofinsTipo.Equals(grupoResponse.piscofins.cstSai);
                         }
-                        if (indexIpiPerc.isGreaterThanEqualToZero() && !(line.Length < indexIpiPerc))
+                        if (indexIpiPerc.isGreaterThanEqualToZero() && !(line.Length <= indexIpiPerc))
                         {
                             grupoResponse.ipi.aliqIPI = line[indexIpiPerc].toDecimal();
                             if (!produtoAlterado) produtoAlterado = !classeImpostoOperacao.IpiPerc.Equals(grupoResponse.ipi.aliqIPI);
                         }
-                        if (indexIpiCst.isGreaterThanEqualToZero() && !(line.Length < indexIpiCst))
+                        if (indexIpiCst.isGreaterThanEqualToZero() && !(line.Length <= indexIpiCst))
                         {
                             // Same padding as the PIS/COFINS CST: "5" becomes "05", and longer
                             // values are cut to 2 characters.
                             grupoResponse.ipi.cstSai = grupoResponse.ipi.cstEnt = line[indexIpiCst].Count().Equals(1) ? "0" + line[indexIpiCst] : line[indexIpiCst].formatMaxLenght(2);
                             if (!produtoAlterado) produtoAlterado = !classeImpostoOperacao.IpiCst.Equals(grupoResponse.ipi.cstSai);
                         }
-                        if (indexCodenq.isGreaterThanEqualToZero() && !(line.Length < indexCodenq))
+                        if (indexCodenq.isGreaterThanEqualToZero() && !(line.Length <= indexCodenq))
                         {
                             // An empty cell and an unmapped column both yield "0". This keeps
                             // codenq non-empty for the equality test in getAnyGrupoReponse.
@@ -174,7 +174,7 @@ namespace BLL
                         UfResponseV30 ufResponse = new UfResponseV30();
                         CaracTribResponseV30 caracTribResponse = new CaracTribResponseV30();
 
-                        if (indexIcmsCst.isGreaterThanEqualToZero() && !(line.Length < indexIcmsCst))
+                        if (indexIcmsCst.isGreaterThanEqualToZero() && !(line.Length <= indexIcmsCst))
                         {
                             // A plain "0" is widened to "00" only for normal regime. For a Simples
                             // branch the value below replaces it, cut to 4 characters, so "0"
@@ -186,60 +186,60 @@ namespace BLL
                             }
                             if (!produtoAlterado) produtoAlterado = !classeImpostoOperacao.IcmsCst.Equals(caracTribResponse.cst);
                         }
-                        if (indexFcpPerc.isGreaterThanEqualToZero() && !(line.Length < indexFcpPerc))
+                        if (indexFcpPerc.isGreaterThanEqualToZero() && !(line.Length <= indexFcpPerc))
                         {
                             caracTribResponse.fcp = line[indexFcpPerc].toDecimal();
                             if (!produtoAlterado) produtoAlterado = !classeImpostoOperacao.FcpPerc.Equals(caracTribResponse.fcp);
                         }
-                        if (indexIcmsPerc.isGreaterThanEqualToZero() && !(line.Length < indexIcmsPerc))
+                        if (indexIcmsPerc.isGreaterThanEqualToZero() && !(line.Length <= indexIcmsPerc))
                         {
                             caracTribResponse.aliqIcmsInterna = line[indexIcmsPerc].toDecimal();
                             if (!produtoAlterado) produtoAlterado = !classeImpostoOperacao.IcmsPerc.Equals(caracTribResponse.aliqIcmsInterna);
                         }
-                        if (indexIcmsPercSt.isGreaterThanEqualToZero() && !(line.Length < indexIcmsPercSt))
+                        if (indexIcmsPercSt.isGreaterThanEqualToZero() && !(line.Length <= indexIcmsPercSt))
                         {
                             caracTribResponse.aliqIcmsSt = line[indexIcmsPercSt].toDecimal();
                             if (!produtoAlterado) produtoAlterado = !classeImpostoOperacao.IcmsPercSt.Equals(caracTribResponse.aliqIcmsSt);
                         }
 
-                        if (indexRedBcIcms.isGreaterThanEqualToZero() && !(line.Length < indexRedBcIcms))
+                        if (indexRedBcIcms.isGreaterThanEqualToZero() && !(line.Length <= indexRedBcIcms))
                         {
                             caracTribResponse.reducaoBcIcms = line[indexRedBcIcms].toDecimal();
                             if (!produtoAlterado) produtoAlterado = !classeImpostoOperacao.IcmsPercRedBc.Equals(caracTribResponse.reducaoBcIcms);
                         }
-                        if (indexRedBcIcmsSt.isGreaterThanEqualToZero() && !(line.Length < indexRedBcIcmsSt))
+                        if (indexRedBcIcmsSt.isGreaterThanEqualToZero() && !(line.Length <= indexRedBcIcmsSt))
                         {
                             caracTribResponse.reducaoBcIcmsSt = line[indexRedBcIcmsSt].toDecimal();
                             if (!produtoAlterado) produtoAlterado = !classeImpostoOperacao.IcmsPercRedBcSt.Equals(caracTribResponse.reducaoBcIcmsSt);
                         }
-                        if (indexMva.isGreaterThanEqualToZero() && !(line.Length < indexMva))
+                        if (indexMva.isGreaterThanEqualToZero() && !(line.Length <= indexMva))
                         {
                             caracTribResponse.iva = line[indexMva].toDecimal();
                             if (!produtoAlterado) produtoAlterado = !classeImpostoOperacao.IcmsBcstMva.Equals(caracTribResponse.iva);
                         }
-                        if (indexPercDiferido.isGreaterThanEqualToZero() && !(line.Length < indexPercDiferido))
+                        if (indexPercDiferido.isGreaterThanEqualToZero() && !(line.Length <= indexPercDiferido))
                         {
                             caracTribResponse.pDifer = line[indexPercDiferido].toDecimal();
                             if (!produtoAlterado) produtoAlterado = !classeImpostoOperacao.IcmsPercDiferido.Equals(caracTribResponse.pDifer);
                         }
-                        if (indexMotDesICMS.isGreaterThanEqualToZero() && !(line.Length < indexMotDesICMS))
+                        if (indexMotDesICMS.isGreaterThanEqualToZero() && !(line.Length <= indexMotDesICMS))
                         {
                             caracTribResponse.motDesICMS = line[indexMotDesICMS];
                             if (!produtoAlterado) produtoAlterado = !classeImpostoOperacao.MotivoDesonerado.Equals(caracTribResponse.motDesICMS.toInt());
                         }
-                        if (indexpIcmsDeson.isGreaterThanEqualToZero() && !(line.Length < indexpIcmsDeson))
+                        if (indexpIcmsDeson.isGreaterThanEqualToZero() && !(line.Length <= indexpIcmsDeson))
                         {
                             caracTribResponse.pICMSDeson = line[indexpIcmsDeson].toDecimal();
                             // The stored percentage is compared with the file value after an
                             // integer conversion, not with the decimal read from the file.
                             if (!produtoAlterado) produtoAlterado = !classeImpostoOperacao.IcmsPercDeson.Equals((decimal)caracTribResponse.pICMSDeson.toInt());
                         }
-                        if (indexcIbsCbs.isGreaterThanEqualToZero() && !(line.Length < indexcIbsCbs))
+                        if (indexcIbsCbs.isGreaterThanEqualToZero() && !(line.Length <= indexcIbsCbs))
                         {
                             grupoResponse.cbs.cClassTrib = line[indexcIbsCbs].formatMaxLenght(6);
                             if (!produtoAlterado) produtoAlterado = !classeImpostoOperacao.cClassTribIbsCbs.Equals(grupoResponse.cbs.cClassTrib);
                         }
-                        if (indexSitTribIbsCbs.isGreaterThanEqualToZero() && !(line.Length < indexSitTribIbsCbs))
+                        if (indexSitTribIbsCbs.isGreaterThanEqualToZero() && !(line.Length <= indexSitTribIbsCbs))
                         {
                             grupoResponse.cbs.cst = line[indexSitTribIbsCbs].formatMaxLenght(3);
                             // CST is written to both the CBS group and the IBS part of caracTrib.
@@ -249,38 +249,38 @@ namespace BLL
                             caracTribResponse.ibs.cst = line[indexSitTribIbsCbs].formatMaxLenght(3);
                             if (!produtoAlterado) produtoAlterado = !classeImpostoOperacao.CstIbsCbs.Equals(caracTribResponse.ibs.cst);
                         }
-                        if (indexPIbsUf.isGreaterThanEqualToZero() && !(line.Length < indexPIbsUf))
+                        if (indexPIbsUf.isGreaterThanEqualToZero() && !(line.Length <= indexPIbsUf))
                         {
                             caracTribResponse.ibs.ibsUF = line[indexPIbsUf].toDecimal();
                             if (!produtoAlterado) produtoAlterado = !classeImpostoOperacao.pIbsUf.Equals(caracTribResponse.ibs.ibsUF);
                         }
-                        if (indexPIbsMun.isGreaterThanEqualToZero() && !(line.Length < indexPIbsMun))
+                        if (indexPIbsMun.isGreaterThanEqualToZero() && !(line.Length <= indexPIbsMun))
                         {
                             caracTribResponse.ibs.ibsMun = line[indexPIbsMun].toDecimal();
                             if (!produtoAlterado) produtoAlterado = !classeImpostoOperacao.pIbsMun.Equals(caracTribResponse.ibs.ibsMun);
                         }
-                        if (indexReducao.isGreaterThanEqualToZero() && !(line.Length < indexReducao))
+                        if (indexReducao.isGreaterThanEqualToZero() && !(line.Length <= indexReducao))
                         {
                             caracTribResponse.ibs.reducaoaliqIBS = line[indexReducao].toDecimal();
                             if (!produtoAlterado) produtoAlterado = !classeImpostoOperacao.pRedAliqIbsUf.Equals(caracTribResponse.ibs.reducaoaliqIBS);
                         }
-                        if (indexPCbs.isGreaterThanEqualToZero() && !(line.Length < indexPCbs))
+                        if (indexPCbs.isGreaterThanEqualToZero() && !(line.Length <= indexPCbs))
                         {
                             grupoResponse.cbs.aliquota = line[indexPCbs].toDecimal();
                             if (!produtoAlterado) produtoAlterado = !classeImpostoOperacao.pCbs.Equals(grupoResponse.cbs.aliquota);
                         }
-                        if (indexPredAliqCbs.isGreaterThanEqualToZero() && !(line.Length < indexPredAliqCbs))
+                        if (indexPredAliqCbs.isGreaterThanEqualToZero() && !(line.Length <= indexPredAliqCbs))
                         {
                             grupoResponse.cbs.reducao = line[indexPredAliqCbs].toDecimal();
                             if (!produtoAlterado) produtoAlterado = !classeImpostoOperacao.pRedAliqCbs.Equals(grupoResponse.cbs.reducao);
                         }
 
-                        if (indexCfop.isGreaterThanEqualToZero() && !(line.Length < indexCfop))
+                        if (indexCfop.isGreaterThanEqualToZero() && !(line.Length <= indexCfop))
                         {
                             caracTribResponse.cfop = line[indexCfop].toInt();
                             if (!produtoAlterado) produtoAlterado = !classeImpostoOperacao.Cfop__Codigo.Equals(caracTribResponse.cfop);
                         }
-                        if (indexBeneficio.isGreaterThanEqualToZero() && !(line.Length < indexBeneficio))
+                        if (indexBeneficio.isGreaterThanEqualToZero() && !(line.Length <= indexBeneficio))
                         {
                             caracTribResponse.codBenef = line[indexBeneficio].formatMaxLenght(10);
                             // The benefit code is compared against the product, not against the

@@ -140,7 +140,7 @@ namespace BLL
                 try
                 {
                     status = $"Importando linha {atualizaLinha} de {totalLinhas}.";
-                    if (line.Length >= idxCodInterno && idxCodInterno.isGreaterThanEqualToZero())
+                    if (line.Length > idxCodInterno && idxCodInterno.isGreaterThanEqualToZero())
                     {
                         // ProdutoBLL.get is followed by a check for an empty Codigo, which marks a
                         // new product. A new product gets a fresh Ide and the code from the file,
@@ -156,24 +156,24 @@ namespace BLL
                             obj.Codigo = code;
                         }
 
-                        if (line.Length >= idxDescricao && idxDescricao.isGreaterThanEqualToZero())
+                        if (line.Length > idxDescricao && idxDescricao.isGreaterThanEqualToZero())
                             obj.Nome = line[idxDescricao].formatMaxLenght(120);
 
                         // Only the first character is used. A value that is not a defined TIPO, or
                         // that equals Matriz, is stored as Kit. For example, "M" for Matriz
                         // becomes Kit, and so does an unknown "Z".
-                        if (line.Length >= idxTipo && idxTipo.isGreaterThanEqualToZero())
+                        if (line.Length > idxTipo && idxTipo.isGreaterThanEqualToZero())
                             obj.Tipo = line[idxTipo].formatMaxLenght(1).isDefinedBy<Produto.TIPO>() && !line[idxTipo].formatMaxLenght(1).Equals(Produto.TIPO.Matriz.toStringDescription()) ? line[idxTipo].formatMaxLenght(1) : Produto.TIPO.Kit.toStringDescription();
 
                         // The cell is compared to the numeric tax class code. When nothing
                         // matches, an empty ClasseImposto is assigned instead of null.
-                        if (line.Length >= idxClasseImposto && idxClasseImposto.isGreaterThanEqualToZero())
+                        if (line.Length > idxClasseImposto && idxClasseImposto.isGreaterThanEqualToZero())
                             obj.ClasseImposto = classesImpostos.Where(i => i.Codigo.Equals(line[idxClasseImposto].toInt())).FirstOrDefault() ?? new ClasseImposto();
 
-                        if (line.Length >= idxNcm && idxNcm.isGreaterThanEqualToZero())
+                        if (line.Length > idxNcm && idxNcm.isGreaterThanEqualToZero())
                             obj.NCM = line[idxNcm].formatMaxLenght(10);
 
-                        if (line.Length >= idxCest && idxCest.isGreaterThanEqualToZero())
+                        if (line.Length > idxCest && idxCest.isGreaterThanEqualToZero())
                         {
                             string codCest = line[idxCest].formatMaxLenght(50);
                             // An empty CEST cell leaves the product's CEST unchanged. A code that
@@ -193,7 +193,7 @@ namespace BLL
                             }
                         }
 
-                        if (line.Length >= idxUnidade && idxUnidade.isGreaterThanEqualToZero())
+                        if (line.Length > idxUnidade && idxUnidade.isGreaterThanEqualToZero())
                             obj.Unidade = UnidadeMedidaBLL.checkPossibilidadesUNs(line[idxUnidade]);
 
                         // Each price table is matched by the mapped field descriptions "Tabela
@@ -207,7 +207,7 @@ namespace BLL
                                 int idxTabelaPreco = getIndexCampo($"Tabela {tabela.Nome}");
                                 int idxTabelaPrecoMargem = getIndexCampo($"Lucro tabela {tabela.Nome}");
 
-                                if (line.Length >= idxTabelaPreco)
+                                if (line.Length > idxTabelaPreco)
                                 {
                                     ProdutoPreco produtoPreco = obj.Precos.FirstOrDefault(i => i.TabelaPreco.Ide.Equals(tabela.Ide)) ?? new ProdutoPreco() { };
                                     produtoPreco.Preco = line[idxTabelaPreco].toDecimal();
@@ -234,13 +234,13 @@ namespace BLL
                             }
                         }
 
-                        if (line.Length >= idxCodFabricante1 && idxCodFabricante1.isGreaterThanEqualToZero())
+                        if (line.Length > idxCodFabricante1 && idxCodFabricante1.isGreaterThanEqualToZero())
                             obj.Codigo_Fabricante1 = line[idxCodFabricante1].formatMaxLenght(30);
 
-                        if (line.Length >= idxCodFabricante2 && idxCodFabricante2.isGreaterThanEqualToZero())
+                        if (line.Length > idxCodFabricante2 && idxCodFabricante2.isGreaterThanEqualToZero())
                             obj.Codigo_Fabricante2 = line[idxCodFabricante2].formatMaxLenght(30);
 
-                        if (line.Length >= idxCodAdicional && idxCodAdicional.isGreaterThanEqualToZero())
+                        if (line.Length > idxCodAdicional && idxCodAdicional.isGreaterThanEqualToZero())
                         {
                             // The cell is split on the additional-code separator. Blank parts and
                             // codes the product already has among its active codes are dropped, so
@@ -255,7 +255,7 @@ namespace BLL
                         // is looked up by name. A name that is not found and is not numeric is
                         // created with the next free code. A value such as "0" or "-3" is
                         // therefore neither found by code nor created.
-                        if (line.Length >= idxClasse && idxClasse.isGreaterThanEqualToZero())
+                        if (line.Length > idxClasse && idxClasse.isGreaterThanEqualToZero())
                         {
                             string valClasse = line[idxClasse].formatMaxLenght(30);
                             if (valClasse.isNotEmpty())
@@ -278,7 +278,7 @@ namespace BLL
                             }
                         }
 
-                        if (line.Length >= idxSubClasse && idxSubClasse.isGreaterThanEqualToZero())
+                        if (line.Length > idxSubClasse && idxSubClasse.isGreaterThanEqualToZero())
                         {
                             string valSubClasse = line[idxSubClasse].formatMaxLenght(30);
                             if (valSubClasse.isNotEmpty())
@@ -300,7 +300,7 @@ namespace BLL
                             }
                         }
 
-                        if (line.Length >= idxMarca && idxMarca.isGreaterThanEqualToZero())
+                        if (line.Length > idxMarca && idxMarca.isGreaterThanEqualToZero())
                         {
                             string valCor = line[idxMarca].formatMaxLenght(50);
                             if (valCor.isNotEmpty())
@@ -322,7 +322,7 @@ namespace BLL
                             }
                         }
 
-                        if (line.Length >= idxFamilia && idxFamilia.isGreaterThanEqualToZero())
+                        if (line.Length > idxFamilia && idxFamilia.isGreaterThanEqualToZero())
                         {
                             string valTamanho = line[idxFamilia].formatMaxLenght(30);
                             if (valTamanho.isNotEmpty())
@@ -344,7 +344,7 @@ namespace BLL
                             }
                         }
 
-                        if (line.Length >= idxGrupo && idxGrupo.isGreaterThanEqualToZero())
+                        if (line.Length > idxGrupo && idxGrupo.isGreaterThanEqualToZero())
                         {
                             string valGrupo = line[idxGrupo].formatMaxLenght(30);
                             if (valGrupo.isNotEmpty())
@@ -366,63 +366,63 @@ namespace BLL
                             }
                         }
 
-                        if (line.Length >= idxLocalizacao && idxLocalizacao.isGreaterThanEqualToZero())
+                        if (line.Length > idxLocalizacao && idxLocalizacao.isGreaterThanEqualToZero())
                             obj.Localizacao = line[idxLocalizacao].formatMaxLenght(15);
 
-                        if (line.Length >= idxBalanca && idxBalanca.isGreaterThanEqualToZero())
+                        if (line.Length > idxBalanca && idxBalanca.isGreaterThanEqualToZero())
                             obj.Exportar_Balanca = line[idxBalanca].toInt().isNotZero();
 
-                        if (line.Length >= idxFracionado && idxFracionado.isGreaterThanEqualToZero())
+                        if (line.Length > idxFracionado && idxFracionado.isGreaterThanEqualToZero())
                             obj.Fracionado = line[idxFracionado].toInt().isNotZero();
 
-                        if (line.Length >= idxQtdDecimal && idxQtdDecimal.isGreaterThanEqualToZero())
+                        if (line.Length > idxQtdDecimal && idxQtdDecimal.isGreaterThanEqualToZero())
                             obj.Qtde_Decimal = line[idxQtdDecimal].toInt();
 
-                        if (line.Length >= idxInativo && idxInativo.isGreaterThanEqualToZero())
+                        if (line.Length > idxInativo && idxInativo.isGreaterThanEqualToZero())
                             obj.Inativo = line[idxInativo].toInt().isNotZero();
 
-                        if (line.Length >= idxComplemento && idxComplemento.isGreaterThanEqualToZero())
+                        if (line.Length > idxComplemento && idxComplemento.isGreaterThanEqualToZero())
                             obj.Complemento = line[idxComplemento].toInt().isNotZero();
 
-                        if (line.Length >= idxUtilizaMaisDecimal && idxUtilizaMaisDecimal.isGreaterThanZero())
+                        if (line.Length > idxUtilizaMaisDecimal && idxUtilizaMaisDecimal.isGreaterThanZero())
                             obj.Utiliza_Mais_De_2_Casas_Decimais = line[idxUtilizaMaisDecimal].toInt().isNotZero();
 
-                        if (line.Length >= idxPrecoDecimal && idxPrecoDecimal.isGreaterThanEqualToZero())
+                        if (line.Length > idxPrecoDecimal && idxPrecoDecimal.isGreaterThanEqualToZero())
                             obj.Preco_Decimal = line[idxPrecoDecimal].toInt();
 
-                        if (line.Length >= idxDepartamento && idxDepartamento.isGreaterThanEqualToZero())
+                        if (line.Length > idxDepartamento && idxDepartamento.isGreaterThanEqualToZero())
                             obj.Departamento = line[idxDepartamento].toInt();
 
-                        if (line.Length >= idxOrigemMercadoria && idxOrigemMercadoria.isGreaterThanEqualToZero())
+                        if (line.Length > idxOrigemMercadoria && idxOrigemMercadoria.isGreaterThanEqualToZero())
                             obj.Origem_Mercadoria = line[idxOrigemMercadoria].toInt();
 
-                        if (line.Length >= idxEan && idxEan.isGreaterThanEqualToZero())
+                        if (line.Length > idxEan && idxEan.isGreaterThanEqualToZero())
                             obj.Codigo_EAN = line[idxEan].formatMaxLenght(20);
 
-                        if (line.Length >= idxMedAbc && idxMedAbc.isGreaterThanEqualToZero())
+                        if (line.Length > idxMedAbc && idxMedAbc.isGreaterThanEqualToZero())
                             obj.MedAbc = line[idxMedAbc].formatMaxLenght(9);
 
-                        if (line.Length >= idxMedNegPos && idxMedNegPos.isGreaterThanEqualToZero())
+                        if (line.Length > idxMedNegPos && idxMedNegPos.isGreaterThanEqualToZero())
                             obj.MedNegPos = line[idxMedNegPos].formatMaxLenght(3);
 
-                        if (line.Length >= idxMedCodigoAnvisa && idxMedCodigoAnvisa.isGreaterThanEqualToZero())
+                        if (line.Length > idxMedCodigoAnvisa && idxMedCodigoAnvisa.isGreaterThanEqualToZero())
                             obj.MedCodigoAnvisa = line[idxMedCodigoAnvisa].formatMaxLenght(3);
 
-                        if (line.Length >= idxMedPrincipioAtivo && idxMedPrincipioAtivo.isGreaterThanEqualToZero())
+                        if (line.Length > idxMedPrincipioAtivo && idxMedPrincipioAtivo.isGreaterThanEqualToZero())
                             obj.MedPrincipioAtivo = line[idxMedPrincipioAtivo].formatMaxLenght(130);
 
-                        if (line.Length >= idxMedPrecoMaximoConsumidor && idxMedPrecoMaximoConsumidor.isGreaterThanEqualToZero())
+                        if (line.Length > idxMedPrecoMaximoConsumidor && idxMedPrecoMaximoConsumidor.isGreaterThanEqualToZero())
                             obj.MedPrecoMaximoConsumidor = line[idxMedPrecoMaximoConsumidor].toDecimal();
 
-                        if (line.Length >= idxFator && idxFator.isGreaterThanEqualToZero())
+                        if (line.Length > idxFator && idxFator.isGreaterThanEqualToZero())
                             obj.Fator = line[idxFator].toDecimal();
 
                         // The unit for the factor is read only when the factor is above zero.
                         // Because of that, the factor column has to be processed before this one.
-                        if (line.Length >= idxFatorUnidade && idxFatorUnidade.isGreaterThanEqualToZero() && obj.Fator.isGreaterThanZero())
+                        if (line.Length > idxFatorUnidade && idxFatorUnidade.isGreaterThanEqualToZero() && obj.Fator.isGreaterThanZero())
                             obj.Fator_Unidade = UnidadeMedidaBLL.checkPossibilidadesUNs(line[idxFatorUnidade]);
 
-                        if (line.Length >= idxObs && idxObs.isGreaterThanEqualToZero())
+                        if (line.Length > idxObs && idxObs.isGreaterThanEqualToZero())
                             obj.Obs = line[idxObs];
 
 
@@ -440,7 +440,7 @@ namespace BLL
                             foreach (Filial filial in filiaisSelecionadas)
                             {
                                 int idxEstoqueFilial = getIndexCampo($"Estoque filial {filial.Codigo}");
-                                decimal estoque = line.Length >= idxEstoqueFilial ? line[idxEstoqueFilial].toDecimal() : decimal.Zero;
+                                decimal estoque = line.Length > idxEstoqueFilial ? line[idxEstoqueFilial].toDecimal() : decimal.Zero;
 
                                 if (Estoque_AtualBLL.valNotExists(filial.Codigo, obj) || estoque != Estoque_AtualBLL.getEstoque__Qtde(filial.Codigo, obj))
                                 {

@@ -37,10 +37,11 @@ namespace Tests.ImportarArquivoTexto
             TabelaPrecoBLL.saveTransaction(tabela);
             var existente = Tests.BLL.Mv.MovimentoDados.produto("NOME ANTIGO");
             string outro = Livre.codigo("Produto", 700000, 99999).ToString();
+            string curta = Livre.codigo("Produto", 700000, 99999).ToString();
             int classe = Livre.codigo("ClasseImposto", 700000, 99999);
             new global::DAL.ClasseImpostoDAL().save(new ClasseImposto { Ide = Guid.NewGuid(), Codigo = classe, Nome = "TRIBUTADO " + classe });
             string arquivo = Path.GetTempFileName();
-            File.WriteAllLines(arquivo, new[] { "Código;Nome;Unidade;Classe;Preço;Estoque", $"{existente.Codigo};CANETA;UN;{classe};9,90;12", $"{outro};LAPIS;UN;{classe};4,50;3" });
+            File.WriteAllLines(arquivo, new[] { "Código;Nome;Unidade;Classe;Preço;Estoque", $"{existente.Codigo};CANETA;UN;{classe};9,90;12", $"{outro};LAPIS;UN;{classe};4,50;3", $"{curta};REGUA CURTA;UN;{classe}" });
 
             // The window's lists, its separator and file, and the header choices.
             var janela = (Import_ProdutoUI)FormatterServices.GetUninitializedObject(typeof(Import_ProdutoUI));
@@ -63,6 +64,9 @@ namespace Tests.ImportarArquivoTexto
                 var p = ProdutoBLL.get(codigo);
                 Assert.Equal((nome, preco, estoque), (p.Nome, p.PrecosOnlyAtivo.Single(i => i.TabelaPreco.Ide == tabela.Ide).Preco, Estoque_AtualBLL.get(1, p).Qtde));
             }
+            // A line shorter than the columns (the grid takes it) keeps the cells it has.
+            var regua = ProdutoBLL.get(curta);
+            Assert.Equal(("REGUA CURTA", false), (regua.Nome, regua.PrecosOnlyAtivo.Any(i => i.TabelaPreco.Ide == tabela.Ide)));
         }
 
         private static FieldInfo campo(string nome) => typeof(Import_ProdutoUI).GetField(nome, BindingFlags.Instance | BindingFlags.NonPublic);

@@ -218,6 +218,7 @@ namespace ApiImendes.Responses.Tributos
         public CaracTribResponseV30()
         {
             cst = csosn = motDesICMS = desonerado = indDeduzDeson = modbc = modbcst = codBenef = string.Empty;
+            ibs = new IbsResponse();
         }
 
         /// <summary>
@@ -291,5 +292,10 @@ namespace ApiImendes.Responses.Tributos
         public decimal ibsUF { get; set; }
         public decimal ibsMun { get; set; }
         public decimal reducaoaliqIBS { get; set; }
+
+        public IbsResponse()
+        {
+            cst = string.Empty;
+        }
     }
 }
