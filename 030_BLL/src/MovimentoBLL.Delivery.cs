@@ -16,14 +16,15 @@ namespace BLL
 
         /// <summary>
         /// Sends the items of each order to the print areas of its products (the kitchen tickets
-        /// of an accepted delivery order); an order listed without its items is read again.
+        /// of an accepted delivery order), each area its own items, as a table's send does; an
+        /// order listed without its items is read again.
         /// </summary>
         public static void printMovimentosAreaImpressao(List<Movimento> pedidos)
         {
             foreach (Movimento pedido in pedidos)
             {
                 Movimento movimento = pedido.Produtos.Any() ? pedido : get(pedido.Ide);
-                TicketBLL.imprimirItem(movimento.Produtos, movimento, false, null);
+                imprimeMovimentoNasAreasDeImpressaoAndLancaKds(movimento, areasDoTerminal());
             }
         }
 

@@ -245,14 +245,16 @@ namespace BLL
         }
 
         /// <summary>
-        /// Prints on the print areas every item of the movement not yet printed (all of them when
-        /// imprimirTodos) and launches them on the KDS.
+        /// Prints on the print areas every item of the movement not yet printed and launches them
+        /// on the KDS; with cancelamento the items already printed go as cancelled, with
+        /// reimpressao they are printed again.
         /// </summary>
-        public static void imprimeMovimentoNasAreasDeImpressaoAndLancaKds(Movimento movimento, List<AreaImpressaoSaidaConfig> areasImpressao, bool imprimirTodos = false, bool lancarKds = true, bool somenteNaoImpressos = false)
+        public static void imprimeMovimentoNasAreasDeImpressaoAndLancaKds(Movimento movimento, List<AreaImpressaoSaidaConfig> areasImpressao, bool cancelamento = false, bool lancarKds = true, bool reimpressao = false)
         {
-            var itens = movimento.ProdutosOnlyEntradaSaida.Where(i => i.Relacionado__Ide.isEmpty() && i.isSaida() && (imprimirTodos || i.Impressao_Data.isDefaultDate())).ToList();
+            bool impressos = cancelamento || reimpressao;
+            var itens = movimento.ProdutosOnlyEntradaSaida.Where(i => i.Relacionado__Ide.isEmpty() && i.isSaida() && i.Impressao_Data.isNotDefaultDate() == impressos).ToList();
             foreach (var item in itens)
-                imprimeItemNasAreasDeImpressaAndLancaKds(movimento, item, imprimirTodos ? TIPO_IMPRESSAO_ITEM.IMPRIMIR_TODOS_ITENS : TIPO_IMPRESSAO_ITEM.NOVO, areasImpressao, imprimirTodos, lancarKds);
+                imprimeItemNasAreasDeImpressaAndLancaKds(movimento, item, cancelamento ? TIPO_IMPRESSAO_ITEM.CANCELAMENTO : reimpressao ? TIPO_IMPRESSAO_ITEM.REIMPRESSAO : TIPO_IMPRESSAO_ITEM.NOVO, areasImpressao, reimpressao, lancarKds);
         }
 
         private static List<AreaImpressaoSaidaConfig> areasDoTerminal() =>
@@ -260,15 +262,22 @@ namespace BLL
 
         private static int impressaoAutomaticaItem() => Login.get.Gourmet?.ImprimeItemAuto ?? TipoImpressaoAutomaticaItem.NaoImprimir.toInt();
 
-        /// <summary>Prints the item just launched when the terminal prints items as they are added.</summary>
+        /// <summary>
+        /// Prints the standard item just launched when the terminal prints items as they are added;
+        /// a kit or combo waits for its parts (verificaNecessidadeDeImpressaoAposSelecaoDeItem).
+        /// </summary>
         public static void verificaImpressaoAutomatica(Movimento movimento, Movimento_Produto item)
+        {
+            if (!(item.Produto.UtilizaKit || item.Produto.Combinado))
+                verificaNecessidadeDeImpressaoAposSelecaoDeItem(movimento, item);
+        }
+
+        /// <summary>After an item is completed (add-ons, kit or combo parts chosen): printed when items print as added.</summary>
+        public static void verificaNecessidadeDeImpressaoAposSelecaoDeItem(Movimento movimento, Movimento_Produto item)
         {
             if (impressaoAutomaticaItem() == TipoImpressaoAutomaticaItem.AoIncluirItem.toInt())
                 imprimeItemNasAreasDeImpressaAndLancaKds(movimento, item, TIPO_IMPRESSAO_ITEM.NOVO, areasDoTerminal());
         }
-
-        /// <summary>After an item is completed (add-ons chosen): printed when items print as added.</summary>
-        public static void verificaNecessidadeDeImpressaoAposSelecaoDeItem(Movimento movimento, Movimento_Produto item) => verificaImpressaoAutomatica(movimento, item);
 
         /// <summary>When leaving the table: its items not yet printed, when items print on closing the order.</summary>
         public static void verificaNecessidadeDeImpressaoAoSairDaMesa(Movimento movimento)

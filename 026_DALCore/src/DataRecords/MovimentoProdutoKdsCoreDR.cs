@@ -40,6 +40,8 @@ namespace DALCore.DataRecords
 
         public override string PK { get => SqlFilter.equalOnlyField(() => Ide); }
 
+        public override string DataAlteracaoForSave { get => SqlFilter.lessOnlyField(() => DataAlteracao); }
+
         public override SqlParameter[] getParameters(Entity.MovimentoProdutoKds obj) => new[]
         {
             SqlDbParameter.create(SqlFilter.get(() => Ide), SqlDbType.UniqueIdentifier, obj.Ide),

@@ -22,10 +22,11 @@ namespace Tests.BLL.Com
     [Collection("ArqID.txt")]
     public class MonitorDeliveryTests
     {
-        /// <summary>A delivery order of 36.50 and the fixed fee, going to AVENIDA BEIRA MAR 500 (Venda_RapidaUI.setMovimentoAsDelivery), paid in cash.</summary>
-        static Movimento pedido(GourmetLoja loja)
+        /// <summary>A delivery order of 36.50 (and the products mais) and the fixed fee, going to AVENIDA BEIRA MAR 500 (Venda_RapidaUI.setMovimentoAsDelivery), paid in cash.</summary>
+        static Movimento pedido(GourmetLoja loja, params Produto[] mais)
         {
             var mov = loja.abrirMesa(new Mesa(), pessoas: 1, qtdePrato: 1, qtdeBebida: 1);
+            foreach (var p in mais) Movimento_MesaBLL.lancaDemaisItens(mov, p, Login.get.Garcom, loja.Tabela, 1, 0, 0, vendedor2: Login.get.Vendedor2);
             mov.Cli_For = loja.Cliente;
             mov.EnderecoEntrega = new EnderecoPessoa { Ide = Guid.NewGuid(), Pessoa__Ide = loja.Cliente.Ide, Logradouro = "AVENIDA BEIRA MAR", Numero = "500", Cidade = "FLORIANOPOLIS", Uf = "SC", Cep = "88015-700" };
             EnderecoPessoaBLL.save(mov.EnderecoEntrega);
@@ -135,6 +136,27 @@ namespace Tests.BLL.Com
             Assert.Contains(monitor(), i => i.Ide.Equals(mov.Ide) && Movimento_Delivery_StatusBLL.ListStatusDefault.Contains(i.Delivery_Status));
             monitor(confirmarIntegracoes: true);
             Assert.Equal(STATUS.PREPARACAO.toInt(), MovimentoBLL.get(mov.Ide).Delivery_Status);
+        }
+
+        /// <summary>
+        /// A delivery order of PRATO (area COZINHA), BEBIDA and SUCO (area BAR) confirmed on the
+        /// monitor ("Confirmar": setConfirmacaoDeliveryAsync): each area gets its own lines, one
+        /// ticket each as a table's send, and the lines are marked sent.
+        /// </summary>
+        [Fact]
+        public void the_monitors_confirm_sends_each_area_its_own_lines()
+        {
+            var loja = new GourmetLoja();
+            var suco = loja.produto("SUCO", 8.00m);
+            ImpressaoAreasTests.areas(("COZINHA", new[] { loja.Prato }), ("BAR", new[] { loja.Bebida, suco }));
+            var mov = pedido(loja, suco);
+            var selecionados = monitor().Where(i => i.Ide.Equals(mov.Ide)).ToList();
+
+            DeliveryBLL.setNewDeliveryStatusTransaction(selecionados, STATUS.CONFIRMADO);
+            var tickets = ImpressaoAreasTests.tickets(() => MovimentoBLL.printMovimentosAreaImpressao(selecionados));
+
+            Assert.Equal(new[] { "BAR", "BAR", "COZINHA" }, tickets.Select(i => i.impressora).OrderBy(i => i));
+            Assert.All(MovimentoBLL.get(mov.Ide).ProdutosOnlyEntradaSaida, i => Assert.True(i.Impressao_Data.isNotDefaultDate()));
         }
     }
 }
