@@ -341,6 +341,8 @@ namespace BLL
 
             if (movimento.Operacao.Estoque)
             {
+                // The costs are worked out from the products' prices, which a line read back carries none of (as the reversal loads them).
+                foreach (var item in movimento.ProdutosOnlyEntradaSaida) Movimento_ProdutoBLL.carregaObjsProdutos(item.Produto);
                 // Lines already in (an entry loan's purchase: the goods came with the loan) take only the purchase's costs.
                 foreach (var item in movimento.ProdutosOnlyEntradaSaida.Where(i => i.Efetivado_Estoque && i.Produto.Controlar_Estoque && movimento.Operacao.isCompra()))
                     ProdutoPrecoBLL.atualizaCustoAndCustoMedioEntradas(item, ignorarDescontoCusto, adicionarDifalAntecipacaoIcmsCusto, config);

@@ -96,9 +96,14 @@ namespace BLL
             }
         }
 
-        /// <summary>A user flagged to raise prices only can't give a price below the product's in the table.</summary>
+        /// <summary>
+        /// A user flagged to raise prices only can't give a price below the product's in the table.
+        /// The product of a line read back is loaded first (its prices, which the discount window's
+        /// below-cost check then reads too).
+        /// </summary>
         public static void validReajustePrecoProdutoSomenteParaCima(decimal precoUnit, Produto produto, TabelaPreco tabela)
         {
+            Movimento_ProdutoBLL.carregaObjsProdutos(produto);
             if (precoUnit < produto.getPrecoTabela(tabela))
                 PermissionValidatorBLL.valPermissaoNegativa(Tela.ReajustePrecoProdutoSomenteParaCima);
         }

@@ -317,5 +317,40 @@ namespace Tests.Gourmet
             MovimentoBLL.cancelaItemTransaction(mov, ultimo, supervisor, tela, true);
             Assert.True(MovimentoBLL.get(mov.Ide).Produtos.Single(i => i.Ide == ultimo.Ide).isCancelado());
         }
+
+        /// <summary>
+        /// Issue 152: BEBIDA (6.50 on the table, cost 4.00) given a discount on the item
+        /// (Desconto_PDV.confirmForm: validForm's "prices only upward" check of the unit price, then
+        /// the final value against the cost) by a waiter whose group holds both flags: a unit price of
+        /// 5.00, or 3.00 final at 6.50, is refused on the table as made and read back (was passed).
+        /// </summary>
+        [Fact]
+        public void an_item_discount_below_the_table_price_or_the_cost_is_refused_on_a_table_read_back()
+        {
+            var loja = new GourmetLoja();
+            var custo = new TabelaPreco { Ide = Guid.NewGuid(), Nome = "CUSTO GOURMET", Custo = true };
+            new global::DAL.TabelaPrecoDAL().save(custo);
+            Login.get.TabelaPrecoConfig.Tabela_Padrao_Custo = custo.Ide;
+            var preco = new ProdutoPreco { Ide = Guid.NewGuid(), Produto__Ide = loja.Bebida.Ide, Produto__Codigo = loja.Bebida.Codigo, TabelaPreco = custo, Preco = 4.00m };
+            new global::DAL.ProdutoPrecoDAL().save(preco);
+            loja.Bebida.Precos.Add(preco);
+            var mov = loja.abrirMesa(loja.mesa(), pessoas: 1, qtdePrato: 1, qtdeBebida: 1);
+            Login.get.User.Permissao_Grupo = new Permissao_Grupo { Ide = Guid.NewGuid(), Nome = "GRUPO GARCOM" };
+            foreach (var flag in new[] { Tela.ReajustePrecoProdutoSomenteParaCima, Tela.NaoPermiteVenderAbaixoDoCusto })
+                PermissaoBLL.save(new Permissao { Grupo__Ide = Login.get.User.Permissao_Grupo.Ide, Permissao_Id = flag.Codigo, Permitir = true });
+
+            foreach (var mesa in new[] { mov, MovimentoBLL.get(mov.Ide) })
+            {
+                var bebida = mesa.ProdutosOnlyEntradaSaida.Single(i => i.Produto__Ide.Equals(loja.Bebida.Ide));
+                void confirmar(decimal unitario, decimal final)
+                {
+                    MovimentoBLL.validReajustePrecoProdutoSomenteParaCima(unitario, bebida.Produto, bebida.Tabela_Preco);
+                    if (final < bebida.Produto.getPrecoTabela(Login.get.TabelaPrecoCustoPadrao__Ide, true) && !mesa.Liberou_Saida)
+                        PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVenderAbaixoDoCusto, TipoPermissionEnumerator.Permitir);
+                }
+                Assert.Throws<global::Util.Exceptions.ExceptionFP>(() => confirmar(5.00m, 5.00m));
+                Assert.Throws<global::Util.Exceptions.ExceptionFP>(() => confirmar(6.50m, 3.00m));
+            }
+        }
     }
 }

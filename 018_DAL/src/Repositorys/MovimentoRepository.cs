@@ -39,8 +39,8 @@ namespace DAL.Repositorys
         }
 
         /// <summary>
-        /// The first movement that the predicate accepts, with its first fiscal note set under
-        /// NFSe, NFCe or NFe by which of its identifiers it is, or null when there is none.
+        /// The first movement that the predicate accepts, with each of its fiscal notes set under
+        /// NFSe, NFCe, CFe or NFe by which of its identifiers it is, or null when there is none.
         /// </summary>
         public Movimento getWithNF(Expression<Func<MovimentoWrapper, bool>> predicate)
         {
@@ -51,10 +51,13 @@ namespace DAL.Repositorys
             var nf = new Movimento_NFeDAL();
             nf.where = SqlFilter.equal(() => nf.tbl.Movimento__Ide);
             nf.param = new List<SqlParameter>() { SqlDbParameter.create(SqlFilter.get(() => nf.tbl.Movimento__Ide), SqlDbType.UniqueIdentifier, m.Ide) };
-            var dfe = nf.get();
-            if (dfe.Ide == m.NFSeIdentificador) m.NFSe = dfe;
-            else if (dfe.Ide == m.NFCe_Identificador) m.NFCe = dfe;
-            else m.NFe = dfe;
+            foreach (var dfe in nf.list())
+            {
+                if (dfe.Ide == m.NFSeIdentificador) m.NFSe = dfe;
+                else if (dfe.Ide == m.NFCe_Identificador) m.NFCe = dfe;
+                else if (dfe.Ide == m.CFeIdentificador) m.CFe = dfe;
+                else if (dfe.Ide == m.NFe_Identificador) m.NFe = dfe;
+            }
             return m;
         }
     }

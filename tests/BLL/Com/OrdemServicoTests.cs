@@ -110,6 +110,31 @@ namespace Tests.BLL.Com
             Assert.Equal((produtos.NFe.Ide, produtos.NFe.Numero_Nota, 77, "A"), (filhoProduto.NFe_Identificador, filhoProduto.NFe.Numero_Nota, filhoServico.NFSe.Numero_Nota, filhoServico.NFSe.NFe_Situacao));
         }
 
+        /// <summary>
+        /// Issue 152: its products' movement with a CF-e (nº 123456, authorized), then an NF-e and
+        /// an NFC-e: OrdemServicoUI (fillDocFiscais: fillCfe, fillNfe, fillNfce) reads each of the
+        /// three under its own kind with its number and situation (was one of them, under NF-e).
+        /// </summary>
+        [Fact]
+        public void the_service_order_reads_each_note_of_its_products_under_its_own_kind()
+        {
+            var (loja, os) = osPostada();
+            var produtos = MovimentoBLL.get(MovimentoBLL.saveTransaction(MovimentoBLL.gerarMovimentoParaNF_OS(os, loja.Venda.Codigo, true), validarEstoque: false).Ide);
+            foreach (var modelo in new[] { Movimento_NFe.MODELO.CFe, Movimento_NFe.MODELO.NFe, Movimento_NFe.MODELO.NFCe })
+            {
+                produtos.setTipo_NFe_Emissao = modelo;
+                // A CF-e takes its number and status from the SAT (6000, authorized).
+                if (modelo == Movimento_NFe.MODELO.CFe) (produtos.CFe.Numero_Nota, produtos.CFe.Codigo_Status) = (123456, 6000);
+                else produtos.Dados_NFe.Codigo_Status = 100;
+                MovimentoBLL.saveNfeTransaction(produtos);
+            }
+
+            var filho = MovimentoBLL.getDadosNFParaMovRelacionado(os.Ide);
+            Assert.Equal((produtos.CFeIdentificador, 123456, "A"), (filho.CFeIdentificador, filho.CFe.Numero_Nota, filho.CFe.NFe_Situacao));
+            Assert.Equal((produtos.NFe.Numero_Nota, "A"), (filho.NFe.Numero_Nota, filho.NFe.NFe_Situacao));
+            Assert.Equal((produtos.NFCe.Numero_Nota, "A"), (filho.NFCe.Numero_Nota, filho.NFCe.NFe_Situacao));
+        }
+
         /// <summary>A posted OS with a part (80.00), a service (120.00) and its payment.</summary>
         static (ComercialLoja, Movimento) osPostada()
         {

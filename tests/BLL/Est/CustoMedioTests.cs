@@ -144,5 +144,30 @@ namespace Tests.BLL.Est
             Assert.Equal(0m, Estoque_AtualBLL.get(Login.get.Filial.Codigo, papel).Qtde);
             Assert.Equal(4m, ProdutoPrecoBLL.get(papel.Ide, medio.Ide).Preco);
         }
+
+        /// <summary>
+        /// Issue 152: LAPIS at a cost of 4.00 with stock -10, an entry of 4 x 5.00 saved, reopened
+        /// (Entradas_View: MovimentoBLL.get) and posted by the payment window: cost 5.00 and
+        /// average 5.00 (the cost, stock being below zero), as posted when made (it was 0.00).
+        /// </summary>
+        [Fact]
+        public void a_reopened_purchase_posted_leaves_the_average_cost()
+        {
+            var (medio, compra) = entrar();
+            new FilialDAL().save(Login.get.Filial);
+            new OperacaoDAL().save(compra);
+            var lapis = Tests.BLL.Mv.MovimentoDados.produto("LAPIS");
+            new ProdutoPrecoDAL().save(new ProdutoPreco { Ide = Guid.NewGuid(), Produto__Ide = lapis.Ide, Produto__Codigo = lapis.Codigo, TabelaPreco__Ide = Login.get.TabelaPrecoConfig.Tabela_Padrao_Custo, Preco = 4m });
+            var estoque = Estoque_AtualBLL.get(Login.get.Filial.Codigo, lapis);
+            estoque.Qtde = -10m;
+            Estoque_AtualBLL.save(estoque);
+            var entrada = Tests.BLL.Mv.MovimentoDados.movimento(compra, (lapis, 4m, 5m));
+            entrada.Produtos[0].Valor_Final = 20m;
+            MovimentoBLL.saveTransaction(entrada, validarEstoque: false);
+
+            MovimentoBLL.efetivarEntrada(MovimentoBLL.get(entrada.Ide), false, false, new global::Entity.Configs.Entrada_Config(), "123");
+
+            Assert.Equal((5m, 5m), (ProdutoPrecoBLL.get(lapis.Ide, Login.get.TabelaPrecoConfig.Tabela_Padrao_Custo).Preco, ProdutoPrecoBLL.get(lapis.Ide, medio.Ide).Preco));
+        }
     }
 }
