@@ -92,6 +92,7 @@ namespace BLL.Reports.CrmRelatorioBLL.CadastroClienteRelatorioBLL
                 case ClienteRelatorioParameter.ORDEM.BAIRRO: return lista.OrderBy(i => i.Bairro).ThenBy(i => i.Nome).ToList();
                 case ClienteRelatorioParameter.ORDEM.LEMBRETE: return lista.OrderBy(i => i.DataLembrete).ThenBy(i => i.Nome).ToList();
                 case ClienteRelatorioParameter.ORDEM.CIDADE: return lista.OrderBy(i => i.Cidade).ThenBy(i => i.Nome).ToList();
+                case ClienteRelatorioParameter.ORDEM.CONTATO: return lista.OrderBy(i => i.Contato).ThenBy(i => i.Nome).ToList();
                 default: return lista.OrderBy(i => i.Codigo).ToList();
             }
         }

@@ -103,6 +103,27 @@ namespace Tests.BLL.Crm
             Assert.Equal(new[] { ("ANA", "ANINHA") }, dependentes.Select(i => (i.Cliente.Nome, i.Dependente.Nome)));
         }
 
+        /// <summary>
+        /// Issue 161: "Detalhado" in the order "Contato" (CadastroClienteRelatorioUI.callPrintDetalhado:
+        /// the city chosen, no month, group, seller nor dates): ALFA/ZECA, ZULU/ANA and MIKE/BETO,
+        /// coded in that order, come by contact (were by code).
+        /// </summary>
+        [Fact]
+        public void the_detailed_register_report_in_contact_order_sorts_by_contact()
+        {
+            Tests.BLL.Core.CoreLogin.entrar(superusuario: true);
+            string cidade = "CIDADE " + Guid.NewGuid().ToString("N").Substring(0, 8);
+            int codigo = Livre.codigo("Cli_For", 100000, 899999, seguidos: 3);
+            foreach (var (nome, contato) in new[] { ("ALFA", "ZECA"), ("ZULU", "ANA"), ("MIKE", "BETO") })
+                new Cli_ForDAL().save(new Cli_For { Ide = Guid.NewGuid(), Codigo = codigo++, Nome = nome, Contato = contato, Cidade = cidade, Tipo = Cli_For.TIPO.CLIENTE.toStringDescription() });
+            var sem = new DateRangeVr(global::Util.Tool.getDefaultDateTime(), global::Util.Tool.getDefaultDateTime());
+
+            var detalhado = CadastroClienteRelatorioBLL.list(new CadastroClienteDetalhadoRelatorioParameter(Cli_For.TIPO.CLIENTE, ClienteRelatorioParameter.ORDEM.CONTATO)
+                { DataNascimento = global::Util.Tool.getDefaultDateTime(), Grupo = new Grupo_Mala_Direta(), Cidade = new Cidades { Cidade = cidade }, DataLembrete = sem, DataMovimentacao = sem, Funcionario = new Funcionario() });
+
+            Assert.Equal(new[] { "ZULU", "MIKE", "ALFA" }, detalhado.Select(i => i.Nome));
+        }
+
         [Fact]
         public void the_mailing_groups_page_lists_a_new_group_and_finds_it_by_name()
         {

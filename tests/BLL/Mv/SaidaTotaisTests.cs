@@ -195,5 +195,45 @@ namespace Tests.BLL.Mv
             object linha = Assert.Single(Estoque_AtualBLL.listForEfetivarEstoqueProduto(caderno, true, Login.get.Filial.Codigo.ToString(), "", 0, 50));
             Assert.Equal(7m, Assert.IsType<global::Entity.Models.View.ProdutoViewModel.FilialProdutoEfetivarEstoqueViewModel>(linha).EstoqueAtual__Qtde);
         }
+
+        /// <summary>
+        /// Issue 161: CAMISA P/AZUL and M/AZUL with 5 each, 3 x M/AZUL sold (SaidaUI), read back
+        /// (MovimentoBLL.get) and posted, read back and reversed (callDesefetivar): M/AZUL 2, then 5,
+        /// P/AZUL 5 (the -3 went to a row without a combination); M/AZUL, sold, can't be removed.
+        /// </summary>
+        [Fact]
+        public void a_sale_of_a_combination_read_back_posts_and_reverses_its_own_stock()
+        {
+            var venda = novaVenda(comCaneta: false);
+            if (FilialBLL.get(Login.get.Filial.Codigo).Codigo == 0) new global::DAL.FilialDAL().save(Login.get.Filial);
+            new global::DAL.FuncionarioDAL().save(Login.get.User);
+            venda.Operacao.Estoque = true;
+            new global::DAL.OperacaoDAL().save(venda.Operacao);
+            var camisa = MovimentoDados.produto("CAMISA");
+            camisa.Tipo = Produto.TIPO.GRADE.toStringDescription();
+            new global::DAL.ProdutoDAL().save(camisa);
+            ProdutoGrade grade(int codigo, string tamanho)
+            {
+                var g = new ProdutoGrade { Ide = Guid.NewGuid(), Filial = Login.get.Filial.Codigo, Produto__Codigo = camisa.Codigo, Produto__Ide = camisa.Ide,
+                    Tamanho = new Tamanho { Ide = Guid.NewGuid(), Codigo = codigo, Nome = tamanho }, Cor = new Cor { Ide = Guid.NewGuid(), Codigo = 3, Nome = "AZUL" } };
+                g.genCodigo();
+                ProdutoGradeBLL.saveComInicializacaoEstoqueTransaction(ProdutoBLL.get(camisa.Ide), g);
+                var estoque = Estoque_AtualBLL.get(Login.get.Filial.Codigo, camisa.Ide, g.Ide);
+                estoque.Qtde = 5;
+                Estoque_AtualBLL.save(estoque);
+                return g;
+            }
+            var (p, m) = (grade(1, "P"), grade(2, "M"));
+            MovimentoBLL.addItemForSaida(venda, ProdutoBLL.getAllCodigoForMovimento(m.Codigo), venda.Vendedor, 3, venda.TabelaPreco,
+                global::Entity.Configs.Saida_Config.TIPO_LANCA_ITEM.INCLUIR_NOVO.toStringDescription(), valorCampanha: 50m);
+            MovimentoBLL.saveTransaction(venda, validarEstoque: false);
+            (decimal, decimal) estoques() => (Estoque_AtualBLL.get(Login.get.Filial.Codigo, camisa.Ide, p.Ide).Qtde, Estoque_AtualBLL.get(Login.get.Filial.Codigo, camisa.Ide, m.Ide).Qtde);
+
+            MovimentoBLL.efetivarSaidaTransaction(MovimentoBLL.get(venda.Ide), Movimento_Financeiro.TIPO.TROCO, false);
+            Assert.Equal((5m, 2m), estoques());
+            MovimentoBLL.desefetivarSaidaTransaction(MovimentoBLL.get(venda.Ide), Tela.Desefetivar_Saida, true);
+            Assert.Equal((5m, 5m), estoques());
+            Assert.Throws<global::Util.Exceptions.ExceptionFP>(() => ProdutoGradeBLL.del(m));
+        }
     }
 }
