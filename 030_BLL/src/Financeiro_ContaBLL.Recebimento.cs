@@ -252,7 +252,8 @@ namespace BLL
 
         /// <summary>
         /// The instalments of a movement a booklet (carnê) prints: its receivable instalment
-        /// accounts (kind P), not deleted, in instalment order, with customer and related records.
+        /// accounts (kind P, not the cash paid, which is kind P too), not deleted, in instalment
+        /// order, with customer and related records.
         /// </summary>
         public static List<Financeiro_Conta> listByMovimentoCarne(Guid movimentoIde)
         {
@@ -260,12 +261,14 @@ namespace BLL
             db.where = SqlFilter.equal(() => db.tbl.Movimento__Ide) + " AND " +
                        SqlFilter.equal(() => db.tbl.Pagar_Receber) + " AND " +
                        SqlFilter.equal(() => db.tbl.Tipo) + " AND " +
+                       SqlFilter.notEqual(() => db.tbl.Tipo_Conta) + " AND " +
                        SqlFilter.notEqual(() => db.tbl.Status);
             db.param = new List<SqlParameter>
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento__Ide), SqlDbType.UniqueIdentifier, movimentoIde),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Pagar_Receber), SqlDbType.VarChar, PAGAR_RECEBER.R.toStringDescription()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo), SqlDbType.VarChar, TIPO.PARCELAMENTO.toStringDescription()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo_Conta), SqlDbType.VarChar, TIPO_CONTA.DINHEIRO.toStringDescription()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Apagado.toInt())
             };
             db.orderby = SqlOrderBy.ascending(() => db.tbl.Parcela_Numero) + ", " + SqlOrderBy.ascending(() => db.tbl.Vencimento);
