@@ -388,12 +388,12 @@ namespace BLL
                         //Conta Corrente
                         if ((selParcelas.Any()) && (valorContaBancaria.isGreaterThanZero()))
                         {
-                            // The bank and credit movements use a separate register object whose
-                            // Ide is the first account's Ide, so their entries are not attached to
-                            // the main register record fc.
+                            // The bank and credit movements use a separate register object, so
+                            // their values stay out of fc's totals; it carries fc's Ide, so the
+                            // reversal finds their entries as it finds the cash one.
                             var fcCc = new Financeiro_Caixa()
                             {
-                                Ide = contasParaQuitar[0].Ide,
+                                Ide = fc.Ide,
                                 Filial =
                                 {
                                     Codigo = fc.Filial.Codigo
@@ -424,7 +424,7 @@ namespace BLL
                             {
                                 var fc_Credito = new Financeiro_Caixa()
                                 {
-                                    Ide = contasParaQuitar[0].Ide,
+                                    Ide = fc.Ide,
                                     Filial =
                                     {
                                         Codigo = fc.Filial.Codigo
@@ -465,7 +465,7 @@ namespace BLL
                 {
                     var fc_Credito_Manut = new Financeiro_Caixa()
                     {
-                        Ide = contasParaQuitar[0].Ide,
+                        Ide = fc.Ide,
                         Filial =
                         {
                             Codigo = fc.Filial.Codigo
