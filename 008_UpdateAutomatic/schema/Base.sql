@@ -4118,13 +4118,14 @@ INSERT INTO [dbo].[AdministradoraCartao] ([Ide], [Codigo], [Nome], [Tipo], [Inat
 
 -- The unit a product line takes when its own is unknown (UnidadeMedidaBLL.checkPossibilidadesUNs),
 -- the plan accounts of Financeiro_Conta.Plano_Conta__Padrao that the code reads by their code
--- (purchases, cash, cheque and card sales, instalments) and register 1, which the imports take
--- when a line names none.
+-- (purchases, cash, cheque and card sales, instalments, the cashback credit as the update of
+-- 37.35.527 seeds it) and register 1, which the imports take when a line names none.
 INSERT INTO [dbo].[UnidadeMedida] ([Ide], [Codigo], [Nome], [QtdeFracionada], [Status]) VALUES (NEWID(), 'UNID', 'UNIDADE', 0, 0);
 INSERT INTO [dbo].[PlanoConta1] ([Ide], [Codigo], [PlanoConta2__Ide], [Nome], [Fixo], [Inativo], [Status])
 VALUES (NEWID(), 1, '00000000-0000-0000-0000-000000000000', 'COMPRAS', 1, 0, 0),
        (NEWID(), 10001, '00000000-0000-0000-0000-000000000000', 'AVISTA', 1, 0, 0),
        (NEWID(), 10002, '00000000-0000-0000-0000-000000000000', 'CHEQUE', 1, 0, 0),
        (NEWID(), 10003, '00000000-0000-0000-0000-000000000000', 'CARTAO', 1, 0, 0),
-       (NEWID(), 10004, '00000000-0000-0000-0000-000000000000', 'PARCELADO', 1, 0, 0);
+       (NEWID(), 10004, '00000000-0000-0000-0000-000000000000', 'PARCELADO', 1, 0, 0),
+       (NEWID(), 10008, '00000000-0000-0000-0000-000000000000', 'Cashback', 1, 0, 0);
 INSERT INTO [dbo].[Caixas] ([Ide], [Codigo], [Nome], [CaixaDestino__Ide]) VALUES (NEWID(), 1, 'CAIXA 1', '00000000-0000-0000-0000-000000000000');

@@ -209,6 +209,10 @@ namespace BLL
             if (movimento.Operacao.Financeiro)
             {
                 gerarFinanceiro(movimento, caixaMov, Financeiro_Caixa.TIPO_MOVIMENTACAO.VENDA, false);
+                // The customer's cashback credit, valid for the operation's months.
+                if (movimento.CashBackGerado.isGreaterThanZero())
+                    Financeiro_ContaBLL.save(new Financeiro_Conta().initializeFinanceiroContaFromMovimentoForCashBack(movimento, movimento.CashBackGerado,
+                        DateTime.Now.Date.AddMonths(movimento.Operacao.ValidadeMesesCashback), PlanoConta1BLL.get(Financeiro_Conta.Plano_Conta__Padrao.Cashback.toInt())));
                 movimento.EfetivadoFinanceiro = true;
                 movimento.EfetivadoFinanceiroData = DateTime.Now;
             }

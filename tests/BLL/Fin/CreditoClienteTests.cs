@@ -99,6 +99,90 @@ namespace Tests.BLL.Fin
         }
 
         /// <summary>
+        /// SaidaUI_Recebimento's confirm (fechamentoVenda) of a 65.00 sale on a new database, 10.00
+        /// in cash and 55.00 in a carnê of 3 monthly instalments as btnParcLancar splits it (naming
+        /// no plan account): the instalments post under the instalment account (10004) and the
+        /// sale's "Etiqueta Carnê" (preparaParaImpressaoCarne) holds them, not the cash paid.
+        /// </summary>
+        [Fact]
+        public void a_sale_in_carne_instalments_posts_them_and_its_booklet_holds_only_them()
+        {
+            var sessao = FinDados.abrirCaixa(0m);
+            Login.get.CaixaMov = sessao;
+            var operacao = Tests.BLL.Mv.MovimentoDados.operacao("VENDA", "S", Operacao.TIPO.VENDA);
+            (operacao.Financeiro, operacao.LayoutCarne__Ide, operacao.LayoutCarne.Report) = (true, Guid.NewGuid(), new byte[] { 1 });
+            var venda = Tests.BLL.Mv.MovimentoDados.movimento(operacao, (Tests.BLL.Mv.MovimentoDados.produto("BOLO"), 1m, 65m));
+            (venda.Produtos[0].Valor_Final, venda.Cli_For, venda.Caixa) = (65m, FinDados.pessoa("CLIENTE CARNE", Cli_For.TIPO.CLIENTE), sessao.CaixaObj);
+            MovimentoBLL.saveTransaction(venda);
+            venda.Financeiro.Add(new Movimento_Financeiro { Ide = Guid.NewGuid(), Movimento__Ide = venda.Ide, Tipo = "D", Linha = 1, Total_Linhas = 1, Vencimento = DateTime.Now.Date, Valor = 10m });
+            for (int i = 1; i <= 3; i++)
+                venda.Financeiro.Add(new Movimento_Financeiro { Ide = Guid.NewGuid(), Movimento__Ide = venda.Ide, Tipo = "P", Tipo_Parcelamento = "T", Linha = i, Total_Linhas = 3,
+                    Vencimento = FeriadoBLL.proximoDiaUtil(DateTime.Today.AddMonths(i)), Valor = i == 1 ? 18.34m : 18.33m });
+            MovimentoBLL.fechamentoVenda(venda, Movimento_Financeiro.TIPO.DINHEIRO, false, false, true);
+
+            Assert.Equal(new[] { ("1/3", 18.34m, 10004), ("2/3", 18.33m, 10004), ("3/3", 18.33m, 10004) },
+                EtiquetaBLL.preparaParaImpressaoCarne(venda).Select(i => (i.Parcela_Descricao, i.Valor, Financeiro_ContaBLL.get(i.Ide, true).Plano_Conta.Codigo)));
+            Assert.Equal(10m, Financeiro_Caixa_MovBLL.getSaldo(sessao.Ide).Dinheiro);
+        }
+
+        /// <summary>
+        /// The PDV's posting (fechamentoVenda) of sales paid in cash under an operation with 5 %
+        /// cashback valid 3 months (OperacaoUI): 30.00 + 30.00 of a product "Não gera cashback"
+        /// gives the customer 1.50 of credit (plan 10008, valid to today + 3 months), which pays the
+        /// next sale (SaidaUIRecebimento) in full; a sale's cashback past its validity is written
+        /// off by the daily expiry (ajustarCreditosVencidos).
+        /// </summary>
+        [Fact]
+        public void a_sales_cashback_is_the_customers_credit_until_used_or_expired()
+        {
+            var sessao = FinDados.abrirCaixa(0m);
+            Login.get.CaixaMov = sessao;
+            var cliente = FinDados.pessoa("CLIENTE CASHBACK", Cli_For.TIPO.CLIENTE);
+            var operacao = Tests.BLL.Mv.MovimentoDados.operacao("VENDA", "S", Operacao.TIPO.VENDA);
+            (operacao.Financeiro, operacao.Cashback, operacao.ValidadeMesesCashback) = (true, 5m, 3);
+            var (bolo, cafe) = (Tests.BLL.Mv.MovimentoDados.produto("BOLO"), Tests.BLL.Mv.MovimentoDados.produto("CAFE"));
+            cafe.NaoGeraCashback = true;
+            Movimento vender(decimal dinheiro, params (Produto produto, decimal qtde, decimal unitario)[] itens)
+            {
+                var venda = Tests.BLL.Mv.MovimentoDados.movimento(operacao, itens);
+                venda.Produtos.ForEach(i => i.Valor_Final = i.Valor_Total);
+                (venda.Cli_For, venda.Caixa) = (cliente, sessao.CaixaObj);
+                MovimentoBLL.saveTransaction(venda);
+                if (dinheiro > 0)
+                {
+                    venda.Financeiro.Add(new Movimento_Financeiro { Ide = Guid.NewGuid(), Movimento__Ide = venda.Ide, Tipo = "D", Linha = 1, Total_Linhas = 1, Vencimento = DateTime.Now.Date, Valor = dinheiro });
+                    MovimentoBLL.fechamentoVenda(venda, Movimento_Financeiro.TIPO.TROCO, false, false, true);
+                }
+                return venda;
+            }
+
+            var primeira = vender(60m, (bolo, 1m, 30m), (cafe, 1m, 30m));
+            var cashback = Assert.Single(Financeiro_ContaBLL.listFinanceiroContabyIdeOrigem(primeira.Ide), i => i.Pagar_Receber == "C");
+            Assert.Equal((1.50m, 10008, DateTime.Today.AddMonths(3)), (cashback.Valor, Financeiro_ContaBLL.get(cashback.Ide, true).Plano_Conta.Codigo, cashback.DataCompetencia.Date));
+            Assert.Equal(1.50m, Financeiro_ContaBLL.getTotalCreditoServer(cliente));
+
+            var segunda = vender(0m, (cafe, 1m, 1.50m));
+            var credito = new FormaPagamento { Ide = Guid.NewGuid(), Descricao = "CREDITO", Tipo = FormaPagamento.TIPO_FORMA_PAGAMENTO.CREDITO_CLIENTE.toInt() };
+            var parcela = new FormaPagamentoParcela { Ide = Guid.NewGuid(), Parcela = 1 };
+            Financeiro_ContaBLL.isValidRecebimentoCreditoValor(segunda, 1.50m, false, "", new List<string>(), false);
+            FormaPagamentoBLL.fillValorCondicao(new List<FormaPagamento> { credito }, 1.50m);
+            var adicionar = FormaPagamentoBLL.createListMovimentoFinanceiroResumoFormaPagamento(segunda, credito, parcela, null);
+            Movimento_FinanceiroBLL.addMovimentoFinanceiroToMovimentoAndEfetivar(segunda, adicionar, adicionar, new List<Movimento_Financeiro>(), credito, parcela,
+                new FormaPagamento(), new FormaPagamentoParcela(), "", DateTime.Today, 0m, null, null, false);
+            MovimentoBLL.EfetivaSaidaPeloOutrosPdv(segunda, Movimento_Financeiro.TIPO.PERDE_DIFERENCA, 0m, false, false);
+            Assert.Equal(0m, Financeiro_ContaBLL.getTotalCreditoServer(cliente));
+
+            // Another customer's 1.00, its validity 10 days past when the expiry (on for 20 days) runs.
+            cliente = FinDados.pessoa("CLIENTE CASHBACK VENCIDO", Cli_For.TIPO.CLIENTE);
+            var vencido = Assert.Single(Financeiro_ContaBLL.listFinanceiroContabyIdeOrigem(vender(20m, (bolo, 1m, 20m)).Ide), i => i.Pagar_Receber == "C");
+            vencido.DataCompetencia = DateTime.Today.AddDays(-10);
+            new global::DAL.Financeiro_ContaDAL().save(vencido);
+            Financeiro_ContaBLL.upLastDataAjusteCredito(DateTime.Now.AddDays(-20));
+            Financeiro_ContaBLL.ajustarCreditosVencidos();
+            Assert.Equal(0m, Financeiro_ContaBLL.getTotalCreditoServer(cliente));
+        }
+
+        /// <summary>
         /// Recebiveis_ManutencaoUI's receipt of a 12.00 receivable of a customer with 20.00 of
         /// credit: with 12.00 of the credit (the credit available it reads), 8.00 is left and the
         /// till takes the 12.00 under Outros; with 20.00 in cash and the change taken as credit
