@@ -500,13 +500,13 @@ namespace Entity
         }
 
         /// <summary>
-        /// Copying the current margin into MargemNovo makes PrecoSugerido apply the existing margin
-        /// to the new cost.
+        /// The current margin taken as the new one gives the new price: the existing margin on
+        /// the new cost (PrecoSugerido), as the entry's repricing does.
         /// </summary>
         public void calculeNovoPrecoAPartirCustoNovo(decimal novoCustoReposicao)
         {
             CustoReposicao = novoCustoReposicao;
-            MargemNovo = Margem;
+            MargemNovoCalc = Margem;
         }
         #endregion
 

@@ -169,7 +169,7 @@ public partial class ProdutoBLL
             // This changes the list the caller passed in.
             listCodigoFilial.Add(0);
 
-            db.where += " AND (" + SqlFilter.likeAll(() => db.tbl.ProdutoFilialCodigo, listCodigoFilial.Select(i => i.convertToStringVirgulas()).ToList()) + ")";
+            db.where += " AND (" + SqlFilter.likeAll(() => db.tbl.ProdutoFilialCodigo, listCodigoFilial.Select(i => i.convertToStringVirgulas()).ToList(), true, null, "", null, false, true) + ")";
         }
 
         return db;

@@ -129,7 +129,7 @@ namespace BLL.Reports
                 // Each branch code becomes one LIKE term on the product's branch code field, and
                 // the group is wrapped in parentheses so its terms stay together against the
                 // earlier ANDs.
-                db.@where += $" AND ({SqlFilter.likeAll(()=> db.tbl.ProdutoDR.ProdutoFilialCodigo, parameter.FiliaisFiltroProdutos.Select(i=> i.convertToStringVirgulas()).ToList())})";
+                db.@where += $" AND ({SqlFilter.likeAll(()=> db.tbl.ProdutoDR.ProdutoFilialCodigo, parameter.FiliaisFiltroProdutos.Select(i=> i.convertToStringVirgulas()).ToList(), true, null, "", null, false, true)})";
             }            
             
             // Sorting happens in memory after the query. Any order value not handled below keeps

@@ -108,7 +108,7 @@ namespace BLL.Reports
             // The products' branches (for Cydaro), as the products to buy report filters them:
             // none chosen, or 0 among them, is every branch.
             if (!parameter.FiliaisFiltroProdutos.Contains(0) && parameter.FiliaisFiltroProdutos.Count.isNotZero())
-                db.where += $" AND ({SqlFilter.likeAll(() => produto.ProdutoFilialCodigo, parameter.FiliaisFiltroProdutos.Concat(new[] { 0 }).Select(i => i.convertToStringVirgulas()).ToList())})";
+                db.where += $" AND ({SqlFilter.likeAll(() => produto.ProdutoFilialCodigo, parameter.FiliaisFiltroProdutos.Concat(new[] { 0 }).Select(i => i.convertToStringVirgulas()).ToList(), true, null, "", null, false, true)})";
 
             var lista = (porFilial ? db.listInventarioByFilial() : db.listInventario())
                 .Where(i => (parameter.Zerado || i.Qtde.isNotZero()) && (parameter.QtdeDe == null || i.Qtde >= parameter.QtdeDe) && (parameter.QtdeAte == null || i.Qtde <= parameter.QtdeAte));

@@ -42,7 +42,9 @@ namespace Entity.Enumerators.EstoqueEnumerators.TabelaPrecoEnumerators
         // The names the Estoque screens use for the same values.
         [System.ComponentModel.Description("Padrão")] Venda = Padrao,
         [System.ComponentModel.Description("Padrão")] Preco_De_Venda = Padrao,
-        [System.ComponentModel.Description("Calculada")] GERENCIADOR = Calculado,
+        // The repricing window's list: every mode (listByModoTabela filters only Simples and
+        // Calculada); no description, so the mode combo leaves it out.
+        [System.ComponentModel.Description("")] GERENCIADOR = 3,
         [System.ComponentModel.Description("Calculada")] PERCENTUAL = Calculado,
     }
 }
