@@ -7,12 +7,12 @@ using Util.Extensions;
 namespace BLL.Configs
 {
     /// <summary>
-    /// The default price tables (cost, average cost and sale) of the whole company: one
-    /// Configuracao row per table, for branch 0 under Tabela_Preco_Config.TELA.
+    /// The default price tables (cost, average cost and sale) of the logged branch: one
+    /// Configuracao row per table and branch under Tabela_Preco_Config.TELA.
     /// </summary>
     public class Tabela_Preco_ConfigBLL
     {
-        public const int FILIAL = 0;
+        static int FILIAL => Login.get.Filial.Codigo;
 
         public static void save(Tabela_Preco_Config obj)
         {

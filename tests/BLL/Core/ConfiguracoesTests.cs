@@ -181,5 +181,28 @@ namespace Tests.BLL.Core
                 Assert.Equal((marcado, marcado, marcado, marcado ? "1,2" : ""), (lida.NaoBuscarAutomaticamente, lida.EstoqueMinimoAbaixo, lida.EstoqueIdealAbaixo, lida.FieldsForSearchString));
             }
         }
+
+        /// <summary>
+        /// "Tabelas padrão" (TabelaPrecoUIConfigCusto) confirmed in two branches: each branch's
+        /// login (FuncionarioBLL.login) reads its own default cost, average-cost and sale tables.
+        /// </summary>
+        [Fact]
+        public void each_branch_saves_and_reads_its_own_default_price_tables()
+        {
+            var filiais = new[] { Tests.BLL.Mv.MovimentoDados.codigo(), Tests.BLL.Mv.MovimentoDados.codigo() };
+            var salvas = filiais.Select(f =>
+            {
+                CoreLogin.entrar(superusuario: true, filial: f);
+                var c = new Tabela_Preco_Config { Tabela_Padrao_Custo = Guid.NewGuid(), TabelaPadraoCustoMedio = Guid.NewGuid(), TabelaPadraoVenda = Guid.NewGuid() };
+                Tabela_Preco_ConfigBLL.save(c);
+                return c;
+            }).ToList();
+            for (int i = 0; i < filiais.Length; i++)
+            {
+                CoreLogin.entrar(superusuario: true, filial: filiais[i]);
+                var lida = Tabela_Preco_ConfigBLL.get();
+                Assert.Equal((salvas[i].Tabela_Padrao_Custo, salvas[i].TabelaPadraoCustoMedio, salvas[i].TabelaPadraoVenda), (lida.Tabela_Padrao_Custo, lida.TabelaPadraoCustoMedio, lida.TabelaPadraoVenda));
+            }
+        }
     }
 }
