@@ -232,6 +232,8 @@ namespace BLL
             }
 
             produto.Precos = ProdutoPrecoBLL.listAllTabelaPreco(produto.Ide);
+            // A new product has no price yet: a row for each table the product screen offers.
+            addPrecosTabelasPermitidas(produto);
             // The default cost table's active price is reused when one exists. Otherwise a new
             // price is created for that table.
             ProdutoPreco precoCusto = produto.PrecosOnlyAtivo.FirstOrDefault(i => i.TabelaPreco.Ide.Equals(Login.get.TabelaPrecoCustoPadrao__Ide)) ?? new ProdutoPreco()

@@ -558,8 +558,8 @@ namespace BLL
             DAL.ProdutoPrecoDAL db = new DAL.ProdutoPrecoDAL();
             db.select = db.tbl.allFields() + ", " + db.tbl.TabelaPrecoDR.allFields();
             // The product filter sits in the LEFT JOIN condition and is repeated in WHERE with an
-            // IS NULL branch, so every active price table appears even when the product has no
-            // price in it.
+            // IS NULL branch; the join starts from the product's prices, so a table the product has
+            // no price in is not listed.
             db.join = SqlJoin.join<int>(SqlJoin.TIPO_JOIN.LEFT, db.tbl.TabelaPrecoDR.TABLE_ALIAS, () => db.tbl.TabelaPreco__Ide, () => db.tbl.TabelaPrecoDR.Ide,
                                     db.tbl.TABLE_ALIAS) + " AND " + SqlFilter.equal<int>(() => db.tbl.Produto__Ide);
             db.where = "(" + SqlFilter.equal<int>(() => db.tbl.TabelaPrecoDR.Inativo) + @") AND

@@ -74,5 +74,36 @@ namespace Tests.BLL.Mv
             Assert.All(itens, i => Assert.Equal((1102, 5102, tabela.Ide), (i.CFOP, i.CFOP_Original, i.Tabela_Preco.Ide)));
             Assert.Equal("FX-02", Produto_FornecedoresBLL.list(porca).Single(i => i.Cli_For__Ide == fornecedor.Ide).Codigo_Fornecedor);
         }
+
+        /// <summary>
+        /// "Cadastrar produto" on a line no product is tied to (callNewProduto): the new product the
+        /// product window opens carries the tables that window offers, priced from the line's cost by
+        /// the supplier's default margin and rounding.
+        /// </summary>
+        [Fact]
+        public void a_product_made_from_a_line_takes_the_supplier_margin_and_rounding()
+        {
+            Tests.BLL.Core.CoreLogin.entrar(superusuario: true);
+            var custo = new TabelaPreco { Ide = Guid.NewGuid(), Nome = "CUSTO", Custo = true };
+            var varejo = new TabelaPreco { Ide = Guid.NewGuid(), Nome = "VAREJO" };
+            new TabelaPrecoDAL().save(custo);
+            new TabelaPrecoDAL().save(varejo);
+            Login.get.TabelaPrecoConfig = new global::Entity.Configs.Tabela_Preco_Config { Tabela_Padrao_Custo = custo.Ide };
+            int numero = MovimentoDados.codigo();
+            string cnpj = "4" + numero.ToString().PadLeft(13, '6');
+            var fornecedor = new Cli_For { Ide = Guid.NewGuid(), Codigo = numero, Nome = "FORNECEDOR XML LTDA", CNPJ = cnpj, TipoArredondamento = (int)global::Util.Enumerators.TipoArredondamento.Inteligente,
+                ValorArredondamento = (int)global::Entity.Enumerators.EstoqueEnumerators.ProdutoEnumerators.ValorArredondamentoEnumerator._9090 };
+            new Cli_ForDAL().save(fornecedor);
+            CliForTabelaPrecoPadraoBLL.save(new CliForTabelaPrecoPadrao { CliFor__Ide = fornecedor.Ide, TabelaPreco__Ide = varejo.Ide, Margem = 35m });
+
+            var entrada = MovimentoDados.movimento(MovimentoDados.operacao("COMPRA", "E", Operacao.TIPO.COMPRA));
+            MovimentoBLL.XMLToMovEntrada(ref entrada, Xml.Replace("{CHAVE}", "4224031122233300018155003" + numero.ToString().PadLeft(9, '0') + "1123456789").Replace("{NUMERO}", numero.ToString()).Replace("{CNPJ}", cnpj), "Codigo", false, false, false);
+            entrada.Cli_For = Cli_ForBLL.fillDadosPadrao(entrada.Cli_For);
+            var produto = ProdutoBLL.searchProdutoCreateInXml(entrada, 1, CstBLL.getListCstFromMovimento(entrada));
+
+            // 10.40 x 1.35 = 14.04, up to ,90.
+            var preco = produto.PrecosOnlyAtivo.Single(i => i.TabelaPreco.Ide == varejo.Ide);
+            Assert.Equal((10.4m, 14.9m, 35m), (produto.PrecosOnlyAtivo.Single(i => i.TabelaPreco.Ide == custo.Ide).Preco, preco.Preco, preco.Margem));
+        }
     }
 }
