@@ -16,7 +16,7 @@ namespace BLL
     public partial class Estoque_AtualBLL
     {
         /// <summary>
-        /// Minimum and ideal stock from the posted sales of the period in the logged-in branch:
+        /// Minimum and ideal stock from the posted (not reversed) sales of the period in the logged-in branch:
         /// the average daily sale times the days of cover asked (diasMinimo, diasIdeal), for the
         /// product given or every product sold in the period (one transaction). Returns how many
         /// stocks were set.
@@ -27,12 +27,13 @@ namespace BLL
             var db = new Movimento_ProdutoDAL();
             db.select = db.tbl.allFields();
             db.join = $"{db.tbl.TABLE_ALIAS} {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.MovimentoDR.TABLE_ALIAS, () => db.tbl.Movimento__Ide, () => db.tbl.MovimentoDR.Ide)}";
-            db.where = $@"{SqlFilter.equal(() => db.tbl.MovimentoDR.Tipo_Operacao)} AND {SqlFilter.equal(() => db.tbl.MovimentoDR.Efetivado)} AND {SqlFilter.equal(() => db.tbl.MovimentoDR.Filial__Codigo)} AND
+            db.where = $@"{SqlFilter.equal(() => db.tbl.MovimentoDR.Tipo_Operacao)} AND {SqlFilter.equal(() => db.tbl.MovimentoDR.Efetivado)} AND {SqlFilter.equal(() => db.tbl.MovimentoDR.Desefetivado)} AND {SqlFilter.equal(() => db.tbl.MovimentoDR.Filial__Codigo)} AND
                           {SqlFilter.notEqual(() => db.tbl.Status)} AND {SqlFilter.notEqual(() => db.tbl.MovimentoDR.Status)} AND {SqlFilter.between(() => db.tbl.Data_Lancamento)}";
             db.param = new List<SqlParameter>
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Tipo_Operacao), SqlDbType.VarChar, Operacao.TIPO.VENDA.toStringDescription()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Efetivado), SqlDbType.Bit, true),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Desefetivado), SqlDbType.Bit, false),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Filial__Codigo), SqlDbType.Int, Login.get.Filial.Codigo),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Apagado.toInt()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Status), SqlDbType.Int, Registro.Status.Apagado.toInt()),
@@ -45,7 +46,7 @@ namespace BLL
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Produto__Ide), SqlDbType.UniqueIdentifier, produto.Ide));
             }
             decimal dias = (periodo.EndDate.Date - periodo.StartDate.Date).Days + 1;
-            var vendas = db.listJoin().GroupBy(i => new { i.Produto__Ide, i.ProdutoGrade__Ide }).ToList();
+            var vendas = db.listJoin(dr => db.tbl.buildIndex(dr), db.tbl.fill).GroupBy(i => new { i.Produto__Ide, i.ProdutoGrade__Ide }).ToList();
             try
             {
                 DbHelper.instance.BeginTransaction();

@@ -120,15 +120,16 @@ namespace BLL
         /// <summary>
         /// The product's movement history on the product register: its lines (not deleted) of
         /// the movements of the period (by movement date), of one branch or (CDFilial 0) of all,
-        /// newest first, each with its movement and product. The grid shows the fields of the
-        /// layout (fields) out of them.
+        /// of its grade when one is chosen, newest first, each with its movement, its transfer and
+        /// the product, and the seller, customer and operation when the layout (fields) shows them.
         /// </summary>
         public static List<Movimento_ProdutoWrapper> listByProduto(DateTime dataIN, DateTime dataFN, Produto obj, int CDFilial, List<LayoutImpressaoField> fields)
         {
             var db = new Movimento_ProdutoDAL();
-            string select = $"{db.tbl.allFields()}, {db.tbl.MovimentoDR.allFields()}, {db.tbl.ProdutoDR.allFields()}";
-            string join = $"{db.tbl.TABLE_ALIAS} {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.MovimentoDR.TABLE_ALIAS, () => db.tbl.Movimento__Ide, () => db.tbl.MovimentoDR.Ide)} " +
-                          $"{SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.ProdutoDR.TABLE_ALIAS, () => db.tbl.Produto__Ide, () => db.tbl.ProdutoDR.Ide)}";
+            db.tbl.NeedsVendedor = fields.Any(i => i.Nome.StartsWith(LayoutImpressaoField.VendedorFieldName));
+            db.tbl.MovimentoDR.NeedsCliFor = fields.Any(i => i.Nome.StartsWith(LayoutImpressaoField.ClienteFieldName));
+            db.tbl.MovimentoDR.NeedsOperacao = fields.Any(i => i.Nome.StartsWith(LayoutImpressaoField.OperacaoFieldName));
+            string join = db.tbl.joinWithMovimentoToHistorico();
             string where = $"{SqlFilter.equal(() => db.tbl.Produto__Ide)} AND {SqlFilter.between(() => db.tbl.MovimentoDR.Data)} AND " +
                            $"{SqlFilter.notEqual(() => db.tbl.Status)} AND {SqlFilter.notEqual(() => db.tbl.MovimentoDR.Status)}";
             var param = new List<SqlParameter>
@@ -144,12 +145,19 @@ namespace BLL
                 where += $" AND {SqlFilter.equal(() => db.tbl.MovimentoDR.Filial__Codigo)}";
                 param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Filial__Codigo), SqlDbType.Int, CDFilial));
             }
+            if (obj.SelectedGrade.Ide.isNotEmpty())
+            {
+                where += $" AND {SqlFilter.equal(() => db.tbl.ProdutoGrade__Ide)}";
+                param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.ProdutoGrade__Ide), SqlDbType.UniqueIdentifier, obj.SelectedGrade.Ide));
+            }
             // Saldo anterior / final of each line: the stock the lines posted before the period
-            // add up to (entries in, exits out; kit and combination parts and the add-ons the
-            // posting takes, their quantity times their main line's, in the movement's direction),
-            // then, in date order, what each posted line moves.
+            // add up to (entries in, exits out; kit and combination parts, the add-ons the posting
+            // takes and the input lines of a split composition, their quantity times their main
+            // line's, in the movement's direction), then, in date order, what each posted line
+            // moves. A kit or combination moves no stock of its own (only its parts).
+            bool semEstoque = !obj.Fabricado && (obj.UtilizaKit || obj.Combinado);
             var anterior = new Movimento_ProdutoDAL { join = join + SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.TABLE_ALIAS, () => db.tbl.Relacionado__Ide, () => db.tbl.Ide, "", null, "Pai"), param = param.Select(i => (SqlParameter)((ICloneable)i).Clone()).ToList() };
-            string parte = $"({SqlFilter.equal(() => db.tbl.Tipo, null, "J")} OR {SqlFilter.equal(() => db.tbl.Tipo, null, "K")} OR {SqlFilter.equal(() => db.tbl.Tipo, null, "A")} AND {SqlFilter.notEqual(() => db.tbl.Adicional__Tipo)})";
+            string parte = $"({SqlFilter.equal(() => db.tbl.Tipo, null, "J")} OR {SqlFilter.equal(() => db.tbl.Tipo, null, "K")} OR {SqlFilter.equal(() => db.tbl.Tipo, null, "I")} OR {SqlFilter.equal(() => db.tbl.Tipo, null, "A")} AND {SqlFilter.notEqual(() => db.tbl.Adicional__Tipo)})";
             string qtdeParte = $"{SqlField.tableAndField(() => db.tbl.Qtde)} * {SqlField.tableAndField(() => db.tbl.Qtde, "Pai")}";
             anterior.field = $"SUM(CASE WHEN {SqlFilter.equal(() => db.tbl.Tipo, null, "E")} THEN {SqlField.tableAndField(() => db.tbl.Qtde)} WHEN {SqlFilter.equal(() => db.tbl.Tipo, null, "S")} THEN -{SqlField.tableAndField(() => db.tbl.Qtde)} " +
                              $"WHEN {parte} AND {SqlFilter.equal(() => db.tbl.MovimentoDR.Tipo)} THEN {qtdeParte} WHEN {parte} THEN -{qtdeParte} ELSE 0 END)";
@@ -160,19 +168,22 @@ namespace BLL
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo, null, "S"), SqlDbType.VarChar, Movimento_Produto.TIPO.SAIDA.toStringDescription()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo, null, "J"), SqlDbType.VarChar, Movimento_Produto.TIPO.KIT.toStringDescription()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo, null, "K"), SqlDbType.VarChar, Movimento_Produto.TIPO.COMBINADO.toStringDescription()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo, null, "I"), SqlDbType.VarChar, Movimento_Produto.TIPO.INDUSTRIA.toStringDescription()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo, null, "A"), SqlDbType.VarChar, Movimento_Produto.TIPO.ADICIONAL.toStringDescription()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Adicional__Tipo), SqlDbType.Int, Adicional.TIPO_ADICIONAL.SEM.toInt()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Tipo), SqlDbType.VarChar, Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Efetivado_Estoque), SqlDbType.Bit, true)
             });
-            decimal saldo = anterior.execScalarDecimalJoin();
-            var lista = db.listMovProdJoinForHistoricoCliente(select, join, where, param, SqlOrderBy.descending(() => db.tbl.MovimentoDR.Data));
+            decimal saldo = semEstoque ? 0 : anterior.execScalarDecimalJoin();
+            (db.select, db.join, db.where, db.param, db.orderby) = (db.tbl.selectWithMovimentoToHistorico(), join, where, param, SqlOrderBy.descending(() => db.tbl.MovimentoDR.Data));
+            var lista = db.listByProduto();
             foreach (var item in lista.AsEnumerable().Reverse())
             {
                 item.Saldo_Anterior = saldo;
                 var mp = item.Movimento_Produto;
-                if (mp.Efetivado_Estoque)
-                    saldo += mp.isEntrada() ? mp.Qtde : mp.isSaida() ? -mp.Qtde : mp.isCombinadoOuKit() || mp.Tipo.Equals(Movimento_Produto.TIPO.ADICIONAL.toStringDescription()) && !mp.isAdicionalTipoSem()
+                mp.Produto = obj;
+                if (mp.Efetivado_Estoque && !semEstoque)
+                    saldo += mp.isEntrada() ? mp.Qtde : mp.isSaida() ? -mp.Qtde : mp.isCombinadoOuKit() || mp.Tipo.Equals(Movimento_Produto.TIPO.INDUSTRIA.toStringDescription()) || mp.Tipo.Equals(Movimento_Produto.TIPO.ADICIONAL.toStringDescription()) && !mp.isAdicionalTipoSem()
                         ? mp.Qtde * get(mp.Relacionado__Ide).Qtde * (item.Movimento.isEntrada() ? 1 : -1) : 0;
                 item.Saldo_Final = saldo;
             }

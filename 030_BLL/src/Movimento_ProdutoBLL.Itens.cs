@@ -353,7 +353,7 @@ namespace BLL
             db.field = "COUNT(1)";
             db.join = $@"(SELECT {SqlField.tableAndField(() => db.tbl.Produto__Codigo)} AS codigo
                           FROM {join}
-                          WHERE {SqlFilter.notEqual(() => db.tbl.Produto__Codigo)} AND {SqlFilter.equal(() => db.tbl.MovimentoDR.Tipo_Operacao)} AND {SqlFilter.equal(() => db.tbl.MovimentoDR.Efetivado)} AND
+                          WHERE {SqlFilter.notEqual(() => db.tbl.Produto__Codigo)} AND {SqlFilter.equal(() => db.tbl.MovimentoDR.Tipo_Operacao)} AND {SqlFilter.equal(() => db.tbl.MovimentoDR.Efetivado)} AND {SqlFilter.equal(() => db.tbl.MovimentoDR.Desefetivado)} AND
                                 {SqlFilter.notEqual(() => db.tbl.Status)} AND {SqlFilter.notEqual(() => db.tbl.MovimentoDR.Status)} AND {SqlFilter.inForString(() => db.tbl.Tipo, Movimento_Produto.getTipoEntradaSaida())}
                           GROUP BY {SqlField.tableAndField(() => db.tbl.Produto__Codigo)}
                           HAVING SUM({SqlField.tableAndField(() => db.tbl.Valor_Final)}) / NULLIF(COUNT(DISTINCT {SqlField.tableAndField(() => db.tbl.Movimento__Ide)}), 0) > @ticketMedio) t";
@@ -363,6 +363,7 @@ namespace BLL
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Produto__Codigo), SqlDbType.VarChar, produtoCodigo),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Tipo_Operacao), SqlDbType.VarChar, Operacao.TIPO.Venda.toStringDescription()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Efetivado), SqlDbType.Bit, true),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Desefetivado), SqlDbType.Bit, false),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Apagado.toInt()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Status), SqlDbType.Int, Registro.Status.Apagado.toInt()),
                 SqlDbParameter.create("@ticketMedio", SqlDbType.Decimal, ticketMedio)

@@ -41,15 +41,15 @@ namespace BLL
         public static void validCellToEditImposto(Movimento_Produto mp, string property, string fieldName, decimal valor) =>
             mp.validCellToEditImposto(property, fieldName, valor);
 
-        /// <summary>The product's posted sale lines entered in the period.</summary>
+        /// <summary>The product's posted sale lines entered in the period (to the end of its last day).</summary>
         private static List<Movimento_Produto> listVendaByProduto(DateRangeVr dateRange, string codigoProduto)
         {
             var db = createDalPorOperacao(codigoProduto, Operacao.TIPO.VENDA);
             db.select = db.tbl.allFields();
             db.where += " AND " + SqlFilter.between(() => db.tbl.Data_Lancamento);
             db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data_Lancamento, "IN"), SqlDbType.DateTime, dateRange.StartDate));
-            db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data_Lancamento, "FN"), SqlDbType.DateTime, dateRange.EndDate));
-            return db.listJoin();
+            db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data_Lancamento, "FN"), SqlDbType.DateTime, dateRange.EndDate.endOfDay()));
+            return db.listJoin(dr => db.tbl.buildIndex(dr), db.tbl.fill);
         }
 
         /// <summary>The product's sales per day of the period (Data_Lancamento the day; Qtde and Valor_Final summed).</summary>

@@ -171,22 +171,22 @@ namespace DAL.DataRecords
        
         /// <summary>
         /// The Transferencia join references MovimentoDR.Transferencia__Ide, so it has to come
-        /// after the Movimento join. Every join here is INNER, so lines with no transfer, or with
-        /// no seller, customer or operation when those are requested, are left out.
+        /// after the Movimento join. The transfer, seller, customer and operation are LEFT joins:
+        /// a line without them is kept, their columns empty.
         /// </summary>
         public string joinWithMovimentoToHistorico(string alias = null)
         {
             var join = joinWithMovimento() ?? "";
-            join +=" "+ SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, TransferenciaDR.TABLE_ALIAS, () => MovimentoDR.Transferencia__Ide, () => TransferenciaDR.Ide);
+            join +=" "+ SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, TransferenciaDR.TABLE_ALIAS, () => MovimentoDR.Transferencia__Ide, () => TransferenciaDR.Ide);
 
             if (NeedsVendedor)
-                join += " " + SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, VendedorDR.TABLE_ALIAS, () => Vendedor__Ide, () => VendedorDR.Ide);
+                join += " " + SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, VendedorDR.TABLE_ALIAS, () => Vendedor__Ide, () => VendedorDR.Ide);
 
             if (MovimentoDR.NeedsCliFor)
-                join += " " + SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, MovimentoDR.Cli_ForDR.TABLE_ALIAS, () => MovimentoDR.Cli_For__Ide, () => MovimentoDR.Cli_ForDR.Ide);
+                join += " " + SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, MovimentoDR.Cli_ForDR.TABLE_ALIAS, () => MovimentoDR.Cli_For__Ide, () => MovimentoDR.Cli_ForDR.Ide);
 
             if (MovimentoDR.NeedsOperacao)
-                join += " " + SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, MovimentoDR.OperacaoDR.TABLE_ALIAS, () => MovimentoDR.Operacao__Codigo, () => MovimentoDR.OperacaoDR.Codigo);
+                join += " " + SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, MovimentoDR.OperacaoDR.TABLE_ALIAS, () => MovimentoDR.Operacao__Codigo, () => MovimentoDR.OperacaoDR.Codigo);
           
 
             return join;

@@ -148,5 +148,148 @@ namespace Tests.BLL.Est
             Assert.Equal(new[] { (1m, 2m), (3m, 1m), (0m, 3m) }, saldos(DateTime.Today.AddDays(-1)));
             Assert.Equal(new[] { (1m, 2m) }, saldos(DateTime.Today.AddDays(1)));
         }
+
+        /// <summary>A purchase posted to stock (efetivarEntrada), dias from today, its lines by the logged user.</summary>
+        static void comprar(int dias, params (Produto produto, decimal qtde, decimal unitario)[] itens)
+        {
+            var operacao = Tests.BLL.Mv.MovimentoDados.operacao("COMPRA", "E", Operacao.TIPO.COMPRA);
+            operacao.Estoque = true;
+            var compra = Tests.BLL.Mv.MovimentoDados.movimento(operacao, itens);
+            compra.Data = DateTime.Now.AddDays(dias);
+            compra.Produtos.ForEach(i => i.Vendedor = compra.Vendedor);
+            MovimentoBLL.efetivarEntrada(MovimentoBLL.saveTransaction(compra, validarEstoque: false), false, false, new global::Entity.Configs.Entrada_Config(), "1");
+        }
+
+        /// <summary>
+        /// A sale of the shop to its customer, its line by the logged user at its final value (as
+        /// the sale screen adds it), posted, and reversed (the sale list's "Desefetivar") when asked.
+        /// </summary>
+        static void vender(Tests.BLL.Com.ComercialLoja loja, Produto produto, decimal qtde, decimal unitario, bool estornar = false)
+        {
+            var venda = Tests.BLL.Mv.MovimentoDados.movimento(loja.Venda, (produto, qtde, unitario));
+            (venda.Cli_For, venda.Produtos[0].Vendedor, venda.Produtos[0].Valor_Final) = (loja.Cliente, venda.Vendedor, venda.Produtos[0].Valor_Total);
+            venda = MovimentoBLL.efetivarSaidaTransaction(MovimentoBLL.saveTransaction(venda, validarEstoque: false), Movimento_Financeiro.TIPO.TROCO, false);
+            if (estornar) MovimentoBLL.desefetivarSaidaTransaction(MovimentoBLL.get(venda.Ide), Tela.Desefetivar_Saida, true);
+        }
+
+        /// <summary>
+        /// Issue 153 item 1: two KIT B sold at a Gourmet table move no stock of the kit's own (0 -> 0);
+        /// FARINHA2 bought 10 yesterday, two BOLO2 (2 FARINHA2 each, split on the invoice) sold
+        /// today, 1 bought tomorrow: the input line takes 4 (10 -> 6), then 6 -> 7, as the stock.
+        /// </summary>
+        [Fact]
+        public void the_history_of_a_kit_and_of_a_split_input_moves_as_their_stock()
+        {
+            var loja = new Tests.Gourmet.GourmetLoja();
+            (loja.Operacao.Estoque, Login.get.AppVersion) = (true, "1.0.0");
+            var parte = loja.produto("PARTE B", 2.00m);
+            var kit = loja.kit("KIT B", parte);
+            var farinha = loja.produto("FARINHA2", 1.00m);
+            var bolo = loja.produto("BOLO2", 4.00m, fabricado: true);
+            Tests.Gourmet.GourmetLoja.compor(bolo, farinha, 2, desagrupar: true);
+            Tests.Gourmet.GourmetLoja.estocar(farinha, 0);
+            comprar(-1, (farinha, 10m, 1m));
+            loja.receber(loja.mesaDeKits(kit, 2, parte));
+            loja.receber(Movimento_MesaBLL.lancaPrimeiroItemTransaction(loja.mesa(), bolo, Login.get.Garcom, Login.get.Gourmet.ClientePadraoObj, Login.get.Gourmet.OperacaoPadraoObj,
+                Login.get.Gourmet.TabelaPadraoObj, 2, 1, new Movimento_Mesa(), 0, new Cli_For_Contato(), false, 0, selVendedor2: Login.get.Vendedor2));
+            comprar(1, (farinha, 1m, 1m));
+
+            (decimal, decimal)[] saldos(Produto produto) => Movimento_ProdutoBLL.listByProduto(DateTime.Today.AddDays(-1), DateTime.Today.AddDays(1), produto, Login.get.Filial.Codigo, new System.Collections.Generic.List<LayoutImpressaoField>())
+                .Select(i => (i.Saldo_Anterior, i.Saldo_Final)).ToArray();
+            Assert.Equal((0m, 7m), (Estoque_AtualBLL.get(Login.get.Filial.Codigo, kit).Qtde, Estoque_AtualBLL.get(Login.get.Filial.Codigo, farinha).Qtde));
+            Assert.Equal(new[] { (0m, 0m) }, saldos(kit));
+            Assert.Equal(new[] { (6m, 7m), (10m, 6m), (0m, 10m) }, saldos(farinha));
+        }
+
+        /// <summary>
+        /// Issue 153 items 2-3: CAMISA M and G bought 5 each (no supplier), M sold 2 and G 1; M
+        /// chosen in the grade picker and a layout with the seller's, customer's and operation's
+        /// names: only M's lines (0 -> 5 -> 3, its stock), each with its names, the purchase's
+        /// customer blank.
+        /// </summary>
+        [Fact]
+        public void the_history_of_a_chosen_grade_lists_its_lines_with_their_named_columns()
+        {
+            var loja = new Tests.BLL.Com.ComercialLoja();
+            loja.Venda.Estoque = true;
+            new OperacaoDAL().save(loja.Venda);
+            var camisa = loja.produto("CAMISA");
+            camisa.Tipo = Produto.TIPO.GRADE.toStringDescription();
+            new ProdutoDAL().save(camisa);
+            Produto grade(string tamanho)
+            {
+                var g = new ProdutoGrade { Filial = loja.Filial.Codigo, Produto__Codigo = camisa.Codigo, Produto__Ide = camisa.Ide, Tamanho = new Tamanho { Ide = Guid.NewGuid(), Codigo = Tests.BLL.Mv.MovimentoDados.codigo(), Nome = tamanho } };
+                g.genCodigo();
+                g.Ide = Guid.NewGuid();
+                ProdutoGradeBLL.saveComInicializacaoEstoqueTransaction(ProdutoBLL.get(camisa.Ide), g);
+                return ProdutoBLL.getAllCodigoForMovimento(g.Codigo);
+            }
+            var (m, g) = (grade("M"), grade("G"));
+            comprar(-1, (m, 5m, 20m), (g, 5m, 20m));
+            vender(loja, m, 2m, 50m);
+            vender(loja, g, 1m, 50m);
+
+            var obj = ProdutoBLL.get(camisa.Ide);
+            obj.SelectedGrade = ProdutoGradeBLL.get(m.SelectedGrade.Ide);
+            var campos = new[] { "Vendedor.Nome", "Cliente.Nome", "Operacao.Nome" }.Select(i => new LayoutImpressaoField { Nome = i }).ToList();
+            var linhas = Movimento_ProdutoBLL.listByProduto(DateTime.Today.AddDays(-1), DateTime.Today, obj, loja.Filial.Codigo, campos)
+                .Select(i => (i.Saldo_Anterior, i.Saldo_Final, i.Vendedor.Nome, i.Cliente.Nome ?? "", i.Movimento.Operacao.Nome));
+            Assert.Equal(3m, Estoque_AtualBLL.get(loja.Filial.Codigo, m).Qtde);
+            Assert.Equal(new[] { (5m, 3m, "USUARIO TESTE", loja.Cliente.Nome, "VENDA"), (0m, 5m, "USUARIO TESTE", "", "COMPRA") }, linhas);
+        }
+
+        /// <summary>
+        /// Issue 153 item 4: the charts of the last 90 days (fillGraphics: both dates at midnight)
+        /// of a product sold 1 + 2 today: one day and 3 sold, in the daily and the hourly charts.
+        /// </summary>
+        [Fact]
+        public void the_charts_of_the_last_90_days_show_todays_sales()
+        {
+            var loja = new Tests.BLL.Com.ComercialLoja();
+            var lapis = loja.produto("LAPIS");
+            vender(loja, lapis, 1m, 3m);
+            vender(loja, lapis, 2m, 3m);
+
+            var periodo = new global::Util.Collections.DateRangeVr(DateTime.Now.AddDays(-90).Date, DateTime.Now.Date);
+            Assert.Equal(new[] { (DateTime.Today, 3m) }, Movimento_ProdutoBLL.listGraficoDiarioVendaByProduto(periodo, lapis.Codigo).Select(i => (i.Data_Lancamento, i.Qtde)));
+            Assert.Equal(3m, Movimento_ProdutoBLL.listGraficoVendaByHora(periodo, lapis.Codigo).Sum(i => i.Qtde));
+        }
+
+        /// <summary>
+        /// Issue 153 item 5: the ranking card of PRODX (ticket 1,500,000) while PRODY sold at 500,000
+        /// and at 9,500,000, that sale reversed: no product sells more per sale, rank 1.
+        /// </summary>
+        [Fact]
+        public void the_ranking_card_leaves_reversed_sales_out()
+        {
+            var loja = new Tests.BLL.Com.ComercialLoja();
+            var (x, y) = (loja.produto("PRODX"), loja.produto("PRODY"));
+            vender(loja, x, 1m, 1500000m);
+            vender(loja, y, 1m, 500000m);
+            vender(loja, y, 1m, 9500000m, estornar: true);
+
+            var posicao = ProdutoBLL.cardGraficoProduto(x.Codigo).Single(i => i.TipoCardView == global::Entity.Designer.InicioCardView.TIPO_CARD.Posicao.toInt());
+            Assert.Equal("1", posicao.Value);
+        }
+
+        /// <summary>
+        /// Issue 153 item 6: "Calcular estoque mínimo ideal" for CANETA as its window starts (today - 30
+        /// to today), 10 and 20 days: sold 2 + 1 + 3 today, the 3 reversed: 3 over 31 days.
+        /// </summary>
+        [Fact]
+        public void the_minimum_and_ideal_stock_come_from_the_sales_not_reversed()
+        {
+            var loja = new Tests.BLL.Com.ComercialLoja();
+            loja.Venda.Estoque = true;
+            new OperacaoDAL().save(loja.Venda);
+            var caneta = loja.produto("CANETA");
+            vender(loja, caneta, 2m, 3m);
+            vender(loja, caneta, 1m, 3m);
+            vender(loja, caneta, 3m, 3m, estornar: true);
+
+            Estoque_AtualBLL.calcularEstoqueMinimoIdealTransaction(new global::Util.Collections.DateRangeVr(DateTime.Now.Date.AddDays(-30), DateTime.Now.Date), 10m, 20m, caneta);
+            var estoque = Estoque_AtualBLL.get(loja.Filial.Codigo, caneta);
+            Assert.Equal((0.9677m, 1.9355m), (estoque.Estoque_Minimo, estoque.Estoque_Ideal));
+        }
     }
 }
