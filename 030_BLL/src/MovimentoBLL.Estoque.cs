@@ -319,11 +319,12 @@ namespace BLL
         }
 
         /// <summary>
-        /// The entry screens' form: an entry line of the product (addIncomingItem) with its box
-        /// count (caixasCom; with usarCaixasCom the quantity given is per box and is multiplied by
-        /// it) and second seller. Editing (ideMovimentoProdutoParaAtualizar) replaces that line,
-        /// keeping its Ide and position; the line being edited goes back when the new one is
-        /// refused.
+        /// The entry screens' form: an entry line of the product (addIncomingItem) at the total
+        /// quantity given (every caller passes it already counted in boxes), with its box count
+        /// (caixasCom) and second seller. Editing (ideMovimentoProdutoParaAtualizar) replaces that
+        /// line, keeping its Ide and position; the line being edited goes back when the new one is
+        /// refused. A "Compra por preço" line being edited comes with its total in the value field
+        /// (EntradaUI.fillItemEdicao), so its unit price is that total over the quantity.
         /// </summary>
         public static Movimento_Produto addItemForEntrada(Movimento movimento, Produto produto, Funcionario vendedor, Entity.Configs.Entrada_Config config, decimal qtde, decimal valor,
             decimal descValor, string complemento, TabelaPreco tabela, decimal caixasCom, bool usarCaixasCom, bool valorComImposto,
@@ -333,11 +334,12 @@ namespace BLL
                 ? movimento.Produtos.FirstOrDefault(i => i.Ide.Equals(ideMovimentoProdutoParaAtualizar))
                 : null;
             if (emEdicao != null) movimento.Produtos.Remove(emEdicao);
+            if (emEdicao != null && produto.Compra_Por_Preco && qtde.isNotZero()) valor /= qtde;
 
             Movimento_Produto linha;
             try
             {
-                linha = addIncomingItem(movimento, produto, vendedor, config, usarCaixasCom && caixasCom.isGreaterThanZero() ? qtde * caixasCom : qtde, valor, descValor,
+                linha = addIncomingItem(movimento, produto, vendedor, config, qtde, valor, descValor,
                     complemento, tabela, salvarProdutoFornecedor, movimentoAcertoEmprestimoVendedor: vendedor2);
             }
             catch
