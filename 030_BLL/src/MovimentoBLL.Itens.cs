@@ -543,13 +543,13 @@ namespace BLL
         }
 
         /// <summary>
-        /// A discount on the whole sale (desconto false, or a negative value: a surcharge),
-        /// spread over its items in proportion to their totals; it replaces the items' discounts
-        /// (a surcharge, their surcharges).
+        /// A discount on the whole sale or entry (desconto false, or a negative value: a
+        /// surcharge), spread over its items (an entry's entry lines) in proportion to their
+        /// totals; it replaces the items' discounts (a surcharge, their surcharges).
         /// </summary>
         public static void aplicaDescontoVenda(Movimento movimento, decimal valor, decimal percentual = 0, bool desconto = true)
         {
-            var itens = movimento.ProdutosOnlyEntradaSaida.Where(i => i.isSaida()).ToList();
+            var itens = movimento.ProdutosOnlyEntradaSaida.Where(i => movimento.isEntrada() ? i.isEntrada() : i.isSaida()).ToList();
             decimal total = itens.Sum(i => i.Valor_Total);
             if (total.isZero()) return;
             if (valor.isZero() && percentual.isNotZero()) valor = total.calcValorDesconto(percentual);
@@ -565,14 +565,14 @@ namespace BLL
         }
 
         /// <summary>
-        /// Spreads valorTotal over the sale items at this percentage of each item's total
-        /// (rounded to 2 places); the rounding difference goes to the largest item so the
-        /// items add up to valorTotal exactly. Example: 10.00 over 30.00 and 70.00 gives 3.00
-        /// and 7.00.
+        /// Spreads valorTotal over the sale items (an entry's entry lines) at this percentage of
+        /// each item's total (rounded to 2 places); the rounding difference goes to the largest
+        /// item so the items add up to valorTotal exactly. Example: 10.00 over 30.00 and 70.00
+        /// gives 3.00 and 7.00.
         /// </summary>
         public static void diluirDesconto(Movimento movimento, decimal percentual, decimal valorTotal)
         {
-            var itens = movimento.ProdutosOnlyEntradaSaida.Where(i => i.isSaida() && i.Valor_Total.isGreaterThanZero()).ToList();
+            var itens = movimento.ProdutosOnlyEntradaSaida.Where(i => (movimento.isEntrada() ? i.isEntrada() : i.isSaida()) && i.Valor_Total.isGreaterThanZero()).ToList();
             if (!itens.Any()) return;
             decimal distribuido = 0;
             foreach (var item in itens)
