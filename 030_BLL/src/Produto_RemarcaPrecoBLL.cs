@@ -318,6 +318,7 @@ namespace BLL
         {
             foreach (var item in obj.ProdutosOnlyEntradaSaida)
             {
+                Movimento_ProdutoBLL.carregaObjsProdutos(item.Produto);
                 item.Ignorar_Desconto_Custo             = ignorarDescontoCusto;
                 item.AdicionarDifalAntecipacaoIcmsCusto = adicionarDifalAntecipacaoIcmsCusto;
 

@@ -50,5 +50,48 @@ namespace Tests.BLL.Est
 
             Produto_RemarcaPrecoBLL.reajusteAllTransaction(entrada.Vendedor.Ide);
         }
+
+        /// <summary>
+        /// The reprice after posting (EntradaUI.biReajustarPrecos -> EntradaUI_ReajustarPrecos) on
+        /// the entry read back (after the payment window, or reopened): A 10 x 5.00, VAREJO 1.00 at
+        /// 20% margin, lists its new price 6.00 and "Reajustar agora" stores it (it listed none).
+        /// </summary>
+        [Fact]
+        public void an_entry_read_back_after_posting_is_repriced_from_its_cost_and_margin()
+        {
+            Tests.BLL.Core.CoreLogin.entrar(superusuario: true);
+            Login.get.Machine_Name = Environment.MachineName;
+            Login.get.Machine_Mac = "00:11:22:33:44:55";
+            Login.get.AppVersion = "1.0.0";
+            var custo = new TabelaPreco { Ide = Guid.NewGuid(), Nome = "CUSTO", Custo = true };
+            var varejo = new TabelaPreco { Ide = Guid.NewGuid(), Nome = "VAREJO" };
+            new TabelaPrecoDAL().save(custo);
+            new TabelaPrecoDAL().save(varejo);
+            Login.get.TabelaPrecoConfig.Tabela_Padrao_Custo = custo.Ide;
+            var a = Tests.BLL.Mv.MovimentoDados.produto("A");
+            var pp = ProdutoPrecoBLL.getOrCreate(a.Ide, varejo.Ide);
+            pp.Preco = 1m;
+            pp.Margem = 20m;
+            ProdutoPrecoBLL.saveSemRelacionado(pp);
+            var compra = Tests.BLL.Mv.MovimentoDados.operacao("COMPRA", "E", Operacao.TIPO.COMPRA);
+            compra.Estoque = true;
+            var entrada = Tests.BLL.Mv.MovimentoDados.movimento(compra);
+            var configEntrada = new global::Entity.Configs.Entrada_Config();
+            MovimentoBLL.addItemForEntrada(entrada, ProdutoBLL.getAllCodigoForMovimento(a.Codigo), entrada.Vendedor, configEntrada, 10m, 5m, 0m, "", entrada.TabelaPreco, 1m, false, false, Guid.Empty, entrada.Vendedor2);
+            MovimentoBLL.saveTransaction(entrada, validarEstoque: false);
+            MovimentoBLL.efetivarEntrada(entrada, false, false, configEntrada, "123");
+
+            // The window's constructor on the entry read back, then "Reajustar agora".
+            var obj = MovimentoBLL.get(entrada.Ide);
+            var config = global::BLL.Configs.ReajustePrecoEntradaConfigBLL.get();
+            Produto_RemarcaPrecoBLL.fillMovForReajustePreco(obj, ProdutoPreco.TIPO_CUSTO.PADRAO, configEntrada.IgnorarDescontoCusto, configEntrada.AdicionarDifalAntecipacaoIcmsCusto);
+            global::BLL.Configs.ReajustePrecoEntradaConfigBLL.removeTabelaPrecoNaoPermitidas(obj.ProdutosOnlyEntradaSaida, config.TabelaPrecoExibicao);
+            Produto_RemarcaPrecoBLL.fillMovForReajustePreco(obj, ProdutoPreco.TIPO_CUSTO.PADRAO, configEntrada.IgnorarDescontoCusto, configEntrada.AdicionarDifalAntecipacaoIcmsCusto);
+            obj.ProdutosOnlyEntradaSaida.SelectMany(i => i.Produto.PrecosOnlyAtivo).ToList().ForEach(i => ProdutoPrecoBLL.recalculaPrecoComArredondamento(config, i));
+            Assert.Equal(6m, obj.ProdutosOnlyEntradaSaida.Single().Produto__Precos.Single().PrecoNovo);
+
+            Produto_RemarcaPrecoBLL.reajustarPrecosNowByEntradaTransaction(obj.ProdutosOnlyEntradaSaida, config.NaoReajustarPrecoCasoMarkupZerado);
+            Assert.Equal(6m, ProdutoPrecoBLL.get(a.Ide, varejo.Ide).Preco);
+        }
     }
 }
