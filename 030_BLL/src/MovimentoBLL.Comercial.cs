@@ -136,18 +136,24 @@ namespace BLL
             movimento.Transp_Placa_UF = placaUf;
         }
 
-        /// <summary>Writes the freight data of a posted movement (its items stay as posted).</summary>
+        /// <summary>
+        /// Writes the freight data of a posted movement (its items stay as posted): every field
+        /// the freight window (SaidaUIFrete.saveForm) sets, as the movement's save writes them.
+        /// </summary>
         public static void updateDadosFrete(Movimento movimento)
         {
             updateCampos(movimento.Ide, db =>
             {
-                db.field = $"{SqlFilter.equalOnlyField(() => db.tbl.Valor_Frete)}, {SqlFilter.equalOnlyField(() => db.tbl.Frete_Tipo)}, {SqlFilter.equalOnlyField(() => db.tbl.Peso_Bruto)}, {SqlFilter.equalOnlyField(() => db.tbl.Peso_Liquido)}, {SqlFilter.equalOnlyField(() => db.tbl.Transp_Placa)}, {SqlFilter.equalOnlyField(() => db.tbl.Transp_Placa_UF)}";
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Valor_Frete), SqlDbType.Decimal, movimento.Valor_Frete));
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Frete_Tipo), SqlDbType.Int, movimento.Frete_Tipo));
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Peso_Bruto), SqlDbType.Decimal, movimento.Peso_Bruto));
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Peso_Liquido), SqlDbType.Decimal, movimento.Peso_Liquido));
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Transp_Placa), SqlDbType.VarChar, movimento.Transp_Placa ?? string.Empty));
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Transp_Placa_UF), SqlDbType.VarChar, movimento.Transp_Placa_UF ?? string.Empty));
+                var t = db.tbl;
+                var campos = new System.Linq.Expressions.Expression<Func<int>>[] { () => t.Transp_Por, () => t.Transportadora_ID, () => t.Transp_Nome, () => t.Transp_Fisica_Juridica,
+                    () => t.Transp_CNPJ, () => t.Transp_Tipo_IE, () => t.Transp_IE, () => t.Transp_Endereco, () => t.Transp_Numero, () => t.Transp_Complemento,
+                    () => t.Transp_Bairro, () => t.Transp_Cidade, () => t.Transp_UF, () => t.TransportadoraCep, () => t.Pagamento_Frete, () => t.Frete_Tipo,
+                    () => t.Peso_Bruto, () => t.Peso_Liquido, () => t.Transp_Qtde, () => t.Transp_Especie, () => t.Transp_Marca, () => t.Transp_Numeracao,
+                    () => t.Transp_Placa, () => t.Transp_Placa_UF, () => t.Transp_RNTC, () => t.Data_Saida, () => t.Valor_Frete, () => t.EntregaEndereco__Ide,
+                    () => t.CobrancaEndereco__Ide, () => t.PessoaContatoRecebedor__Ide, () => t.IndicadorPresenca };
+                var nomes = campos.Select(c => SqlFilter.get(c)).ToList();
+                db.field = string.Join(", ", campos.Select(c => SqlFilter.equalOnlyField(c)));
+                db.param.AddRange(t.getParameters(movimento).Where(p => nomes.Contains(p.ParameterName)));
             });
         }
 
