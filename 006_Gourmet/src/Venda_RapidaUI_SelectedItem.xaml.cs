@@ -625,7 +625,8 @@ namespace Gourmet
                 if (vendaRapidaUi.selProduto.Exportar_Balanca && vendaRapidaUi.selProduto.Fracionado)
                     repetirProdutoBalanca();
                 else if (vendaRapidaUi.selProduto.Fracionado)
-                    vendaRapidaUi.principal.callInputQtde(vendaRapidaUi.selMov_Prod.getQtde, "Repetir item", "Informe a quantidade", Input_View.TIPO_INPUT.INFORMA_QTDE_REPETIR_PRODUTO, vendaRapidaUi.selProduto.getMaskQtde);
+                    // A line sold by price is repeated by its value (lancaDemaisItens takes it so).
+                    vendaRapidaUi.principal.callInputQtde(vendaRapidaUi.selProduto.Venda_Por_Preco ? vendaRapidaUi.selMov_Prod.Valor_Total : vendaRapidaUi.selMov_Prod.getQtde, "Repetir item", "Informe a quantidade", Input_View.TIPO_INPUT.INFORMA_QTDE_REPETIR_PRODUTO, vendaRapidaUi.selProduto.getMaskQtde);
                 else
                     vendaRapidaUi.principal.callInputQtde(vendaRapidaUi.selMov_Prod.getQtde, "Repetir item", "Informe a quantidade", Input_View.TIPO_INPUT.INFORMA_QTDE_REPETIR_PRODUTO, "f0");
 
@@ -1032,12 +1033,14 @@ namespace Gourmet
         {
             vendaRapidaUi.selProduto = vendaRapidaUi.selMov_Prod.Produto;
 
+            // A line sold by price is changed by its value (principal.callAlterarQtdeProduto).
+            decimal qtde = vendaRapidaUi.selProduto.Venda_Por_Preco ? vendaRapidaUi.selMov_Prod.Valor_Total : vendaRapidaUi.selMov_Prod.getQtde;
             if (vendaRapidaUi.selProduto.Exportar_Balanca && vendaRapidaUi.selProduto.Fracionado)
                 alterarQtdeProdutoBalanca();
             else if (vendaRapidaUi.selProduto.Fracionado)
-                vendaRapidaUi.principal.callInputQtde(vendaRapidaUi.selMov_Prod.getQtde, "Alterar quantidade item", "Informe a quantidade", Input_View.TIPO_INPUT.InformaQtdeAlterarProduto, vendaRapidaUi.selProduto.getMaskQtde);
+                vendaRapidaUi.principal.callInputQtde(qtde, "Alterar quantidade item", "Informe a quantidade", Input_View.TIPO_INPUT.InformaQtdeAlterarProduto, vendaRapidaUi.selProduto.getMaskQtde);
             else
-                vendaRapidaUi.principal.callInputQtde(vendaRapidaUi.selMov_Prod.getQtde, "Alterar quantidade item", "Informe a quantidade", Input_View.TIPO_INPUT.InformaQtdeAlterarProduto, "f0");
+                vendaRapidaUi.principal.callInputQtde(qtde, "Alterar quantidade item", "Informe a quantidade", Input_View.TIPO_INPUT.InformaQtdeAlterarProduto, "f0");
         }
 
         private void alterarQtdeProdutoBalanca()

@@ -196,8 +196,10 @@ namespace BLL
         /// stock it moves (filialCodigoEstoque). permiteValorZero lets a zero-priced product in
         /// (operations that are not sales); prodSemEstoque lets it in without stock. Editing
         /// (ideMovimentoProdutoParaAtualizar) replaces that line, keeping its Ide and position.
-        /// With fixarFrete the fixed carrier (movimentoTransportadora) is copied onto the
-        /// movement and its freight spread again over the items.
+        /// With quantidadeComoValor (the sale screen) the quantity of a product sold by price is the
+        /// value typed, taken at the unit value (valorCampanha). With fixarFrete the fixed carrier
+        /// (movimentoTransportadora) is copied onto the movement and its freight spread again over
+        /// the items.
         /// </summary>
         public static Movimento_Produto addItemForSaida(Movimento movimento, Produto produto, Funcionario vendedor, decimal qtde, TabelaPreco tabela, string comportamento,
             decimal descValor = 0, bool prodSemEstoque = true, bool permiteValorZero = false, bool blnGerarFinanceiroAutomatico = false, decimal valorCampanha = 0,
@@ -206,8 +208,9 @@ namespace BLL
             bool addMedicao = false, bool validarTipoParaSomenteInformacaoPedido = false, bool lancarImpostoManual = false, bool fixarFrete = false,
             Movimento movimentoTransportadora = null, decimal acrescimo = 0, decimal dimensaoLargura = 0, decimal dimensaoAltura = 0,
             decimal dimensaoProfundidade = 0, Guid ideMovimentoProdutoParaAtualizar = default(Guid),
-            Entity.Models.View.FuncionarioViewModels.FuncionarioForComissaoViewModel vendedor2 = null, int filialCodigoEstoque = 0)
+            Entity.Models.View.FuncionarioViewModels.FuncionarioForComissaoViewModel vendedor2 = null, int filialCodigoEstoque = 0, bool quantidadeComoValor = false)
         {
+            if (quantidadeComoValor && produto.Venda_Por_Preco && valorCampanha.isNotZero()) qtde = (qtde / valorCampanha).getRound(3);
             Movimento_Produto emEdicao = ideMovimentoProdutoParaAtualizar.isNotEmpty()
                 ? movimento.Produtos.FirstOrDefault(i => i.Ide.Equals(ideMovimentoProdutoParaAtualizar))
                 : null;

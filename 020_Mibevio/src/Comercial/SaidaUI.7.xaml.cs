@@ -113,7 +113,7 @@ namespace MibeVio.Comercial
                     configTela.ProdSemEstoque, blnGerarFinanceiroAutomatico: false, valorCampanha: txtValor_Unit.getDecimalValue(), modeloEnum: Movimento_Produto.TIPO.SAIDA,
                     composicao: selComposicao.Ide.Equals(Guid.Empty) ? null : selComposicao, strComplemento: strComplemento,
                     blnSomaTotalComissao: selObject.Operacao.TotalSomaComissao, agruparItens: true,
-                    validarTipoParaSomenteInformacaoPedido: true, tipoBuscaProduto: tipoProduto, fixarFrete: FixarFrete, movimentoTransportadora: selMovimentoTransportadora, ideMovimentoProdutoParaAtualizar: ideMovimentoProdutoParaAtualizar, vendedor2: selObject.Vendedor2);
+                    validarTipoParaSomenteInformacaoPedido: true, tipoBuscaProduto: tipoProduto, fixarFrete: FixarFrete, movimentoTransportadora: selMovimentoTransportadora, ideMovimentoProdutoParaAtualizar: ideMovimentoProdutoParaAtualizar, vendedor2: selObject.Vendedor2, quantidadeComoValor: dcmValorFinal.isZero());
 
                 SaidaUIInformacoesPedido informacoesPedidoProduto = new SaidaUIInformacoesPedido(produtoAtual);
                 if (informacoesPedidoProduto.ShowDialog().Value)

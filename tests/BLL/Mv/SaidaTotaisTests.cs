@@ -235,5 +235,23 @@ namespace Tests.BLL.Mv
             Assert.Equal((5m, 5m), estoques());
             Assert.Throws<global::Util.Exceptions.ExceptionFP>(() => ProdutoGradeBLL.del(m));
         }
+
+        /// <summary>
+        /// Issue 166: R$ 10,00 of RACAO, sold by price at 5.00, typed in SaidaUI's quantity box and
+        /// added as SaidaUI_Itens adds it (the box, the unit price, no label value): 2 x 5.00 = 10.00.
+        /// </summary>
+        [Fact]
+        public void a_value_typed_for_a_product_sold_by_price_is_the_lines_total()
+        {
+            var venda = novaVenda(comCaneta: false);
+            var racao = MovimentoDados.produto("RACAO");
+            racao.Venda_Por_Preco = true;
+            new global::DAL.ProdutoDAL().save(racao);
+
+            var linha = MovimentoBLL.addItemForSaida(venda, ProdutoBLL.getAllCodigoForMovimento(racao.Codigo), venda.Vendedor, 10m, venda.TabelaPreco,
+                global::Entity.Configs.Saida_Config.TIPO_LANCA_ITEM.INCLUIR_NOVO.toStringDescription(), valorCampanha: 5.00m, valorFinal: 0, quantidadeComoValor: true);
+
+            Assert.Equal((2m, 10.00m), (linha.Qtde, linha.Valor_Total));
+        }
     }
 }

@@ -388,10 +388,10 @@ namespace MibeVio.Comercial.SaidaUIs
                             MovimentoBLL.aplicaDescontoVenda(selMov, valor, perc, desconto);
                             break;
                         case TipoDescontoAcrescimo.Grid:
-                            // The selling total is compared against the product's price in the
-                            // default cost table; going below it needs the negative permission
-                            // unless the sale was already released by a supervisor.
-                            if (vl_final < selMovProd.Produto.getPrecoTabela(Login.get.TabelaPrecoCustoPadrao__Ide, true) && !selMov.Liberou_Saida == true)
+                            // The selling total over the quantity is compared against the product's
+                            // price in the default cost table; going below it needs the negative
+                            // permission unless the sale was already released by a supervisor.
+                            if (vl_final / selMovProd.Qtde < selMovProd.Produto.getPrecoTabela(Login.get.TabelaPrecoCustoPadrao__Ide, true) && !selMov.Liberou_Saida == true)
                                 PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVenderAbaixoDoCusto, TipoPermissionEnumerator.Permitir);
 
                             decimal valorUnit = App.getDecimalTextBox(txtValor_Unit.DisplayText);

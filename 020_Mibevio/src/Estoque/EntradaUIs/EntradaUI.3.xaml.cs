@@ -323,10 +323,10 @@ namespace MibeVio.Estoque.EntradaUIs
             if (txtDesc_Perc.getStringValue().isNotEmpty())
             {
                 var qtde = txtQtde.getDecimalValue();
-                // When the product is bought by price, the unit field holds a total price, so it
-                // is divided by quantity to get a unit value; a zero quantity makes this throw,
-                // and the exception is not caught here.
-                var valorUnit = selProduto.Compra_Por_Preco ? (txtValor_Unit.getDecimalValue() / qtde) : txtValor_Unit.getDecimalValue();
+                // A line bought by price being edited holds its total in the unit field
+                // (fillItemEdicao), so it is divided by quantity to get a unit value; a zero
+                // quantity makes this throw, and the exception is not caught here.
+                var valorUnit = selProduto.Compra_Por_Preco && ideMovimentoProdutoParaAtualizar.isNotEmpty() ? (txtValor_Unit.getDecimalValue() / qtde) : txtValor_Unit.getDecimalValue();
                 var desconto = txtDesc_Perc.getDecimalValue();
                 var valor_desc = desconto / 100 * (qtde * valorUnit);
                 // Round-tripping through the "n" format rounds to the culture's default decimals,
