@@ -36,7 +36,7 @@ namespace BLL
                 SqlDbParameter.create(SqlFilter.get(campo), SqlDbType.UniqueIdentifier, ide),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt())
             };
-            return db.list();
+            return fillList(db.list());
         }
 
         /// <summary>The accounts (not deleted) a settlement produced: those whose origin is this Ide.</summary>

@@ -155,7 +155,7 @@ namespace BLL.MovimentoFinanceiroChainOfResponsabilityBLL.TipoFinanceiroContaBLL
                     financeiroConta.Valor_Quitado = financeiroConta.Valor_Final;
                     financeiroConta.Tela_Destino = TELA_LINK.Conta.ToString();
                     financeiroConta.Ide_Destino = financeiroCaixa.Ide;
-                    financeiroConta.Tipo_Recebimento = TIPO.BOLETO.toStringDescription();
+                    financeiroConta.Tipo_Recebimento = TIPO.CONTA_BANCARIA.toStringDescription();
                     financeiroConta.Situacao = SITUACAO.QUITADA.toStringDescription();
 
                     if (movimentoFinanceiro.TokenBridge.isNotEmpty() && movimentoFinanceiro.TokenBridge.Equals(Bridge_ConfigBLL.getPrivateTokenBridgeGalnoViaForLogin()))

@@ -21,7 +21,7 @@ namespace BLL.MovimentoFinanceiroChainOfResponsabilityBLL.TipoFinanceiroContaBLL
                 financeiroConta.Tipo = TIPO.PARCELA.toStringDescription();
                 financeiroConta.Tipo_Conta = movimentoFinanceiro.Tipo_Parcelamento;
                 // Freight uses the freight account; a zero account code falls back to the default
-                // store-credit account.
+                // instalment account (PARCELADO, 10004).
                 financeiroConta.Plano_Conta = PlanoConta1BLL.get(movimentoFinanceiro.isFinalidadeFrete() ? movimentoFinanceiro.PlanoContaFrete__Codigo : financeiroConta.Plano_Conta.Codigo.isGreaterThanZero() ? financeiroConta.Plano_Conta.Codigo : Plano_Conta__Padrao.Credito_Loja.toInt());
                 if (movimentoFinanceiro.TokenBridge.isNotEmpty() && movimentoFinanceiro.TokenBridge.Equals(Bridge_ConfigBLL.getPrivateTokenBridgeGalnoViaForLogin()))
                     financeiroConta.TokenBridge = movimentoFinanceiro.TokenBridge;

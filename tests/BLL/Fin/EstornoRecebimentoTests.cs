@@ -1,0 +1,74 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using BLL;
+using Entity;
+using Entity.Enumerators.FinanceiroContaEnumerators.AdministradoraCartaoEnumerators;
+using Util.Extensions;
+using Xunit;
+
+namespace Tests.BLL.Fin
+{
+    /// <summary>
+    /// A receivable received at the register (Recebiveis_ManutencaoUI's confirm) by the forms its
+    /// fields give, then reversed (Recebiveis_LancUI "Estornar"): the till's columns and the bank
+    /// back to their figures before the receipt.
+    /// </summary>
+    [Collection("ArqID.txt")]
+    public class EstornoRecebimentoTests
+    {
+        static AdministradoraCartao adm(string tipo, bool pix, int taxa)
+        {
+            var a = new AdministradoraCartao { Ide = Guid.NewGuid(), Codigo = Livre.codigo("AdministradoraCartao", 1000, 8999), Nome = "ADM ESTORNO " + tipo, Tipo = tipo, Pix = pix };
+            AdministradoraCartaoBLL.save(a);
+            AdministradoraCartaoParcelaBLL.save(new AdministradoraCartaoParcela { AdministradoraCartao__Ide = a.Ide, ParcelaRange = new global::Util.Collections.IntRangeVr { StartInt = 1, EndInt = 1 }, Taxa = taxa });
+            return AdministradoraCartaoBLL.getFull(a.Codigo, pix ? FiltrarTipoPix.PIX_PERMITIDO : FiltrarTipoPix.PIX_NAO_PERMITIDO);
+        }
+
+        static void receberEEstornar(Financeiro_Caixa_Mov sessao, decimal valor, decimal dinheiro, ContaBancaria banco, decimal valorBanco, AdministradoraCartao cartao, AdministradoraCartao pix)
+        {
+            var cliente = FinDados.pessoa("CLIENTE ESTORNO", Cli_For.TIPO.CLIENTE);
+            var conta = FinDados.receber(cliente, sessao.CaixaObj, valor, DateTime.Today);
+            var lista = new List<Financeiro_Conta> { Financeiro_ContaBLL.get(conta.Ide, true) };
+            var cartoes = cartao == null ? new List<Movimento_Financeiro>() : new List<Movimento_Financeiro> { new Movimento_Financeiro { Filial = Login.get.Filial.Codigo, Tipo = "T", Linha = 1,
+                AdministradoraCartao = cartao, Cartao_Qtde = 1, Valor = valor - dinheiro - valorBanco, Vencimento = DateTime.Now.Date } };
+            var mfPix = new Movimento_Financeiro { Filial = Login.get.Filial.Codigo, Tipo = Financeiro_Conta.TIPO.PIX.toStringDescription(), Linha = 1, Total_Linhas = 1, Vencimento = DateTime.Now,
+                AdministradoraCartao = pix ?? new AdministradoraCartao(), Valor = pix == null ? 0 : valor - dinheiro - valorBanco };
+            var recibo = new Financeiro_Caixa();
+            Financeiro_ContaBLL.efetivaRecebimentoRecebiveisTransaction(ref lista, ref recibo, false, 0, banco, DateTime.Today, valorBanco, 0, new List<Movimento_Financeiro>(), cartoes,
+                new List<Movimento_Financeiro>(), cliente, new Funcionario(), new PlanoConta1(), sessao.CaixaObj, DateTime.Now, dinheiro, 0, 0, mfPix, new Movimento());
+            Financeiro_ContaBLL.estornarFinanceiroContaTransaction(Financeiro_ContaBLL.get(conta.Ide, true));
+        }
+
+        /// <summary>
+        /// Cash 40 + bank 70, and bank 40 + debit card 70, on receivables of 110, each reversed: the bank and its column back
+        /// to 0, the instalment column back to the two receivables' 220.
+        /// </summary>
+        [Fact]
+        public void a_receipt_with_a_bank_part_reversed_leaves_the_bank_and_the_till_as_before()
+        {
+            var sessao = FinDados.abrirCaixa(500m);
+            if ((BancoBLL.get(756)?.Codigo ?? 0) == 0) BancoBLL.save(new Banco { Codigo = 756, Nome = "BANCO 756" });
+            var banco = new ContaBancaria { Ide = Guid.NewGuid(), Codigo = FinDados.codigo(), Nome = "CONTA ESTORNO", Filial = Login.get.Filial, Banco = new Banco { Codigo = 756 }, Agencia = "3070", Conta = FinDados.codigo().ToString() };
+            ContaBancariaBLL.saveTransaction(banco);
+            receberEEstornar(sessao, 110m, 40m, banco, 70m, null, null);
+            receberEEstornar(sessao, 110m, 0m, banco, 40m, adm("D", false, 0), null);
+
+            var saldo = Financeiro_Caixa_MovBLL.getSaldo(sessao.Ide);
+            Assert.Equal((500m, 0m, 220m, 0m), (saldo.Dinheiro, saldo.ContaBancaria, saldo.ParceladoTotal(), saldo.Cartao));
+            Assert.Equal(0m, ContaBancariaMovBLL.list(banco, new global::Util.Collections.DateRangeVr(DateTime.Today, DateTime.Today), 0).Sum(i => i.Valor));
+        }
+
+        /// <summary>Credit card 100 (3 %) and Pix 100 (1 %), each reversed: the credit and Pix columns back to 0, the debit column untouched.</summary>
+        [Fact]
+        public void a_credit_card_and_a_pix_receipt_reversed_leave_their_columns_as_before()
+        {
+            var sessao = FinDados.abrirCaixa(0m);
+            receberEEstornar(sessao, 100m, 0m, new ContaBancaria(), 0m, adm("C", false, 3), null);
+            receberEEstornar(sessao, 100m, 0m, new ContaBancaria(), 0m, null, adm("D", true, 1));
+
+            var saldo = Financeiro_Caixa_MovBLL.getSaldo(sessao.Ide);
+            Assert.Equal((0m, 0m, 0m, 0m), (saldo.Cartao_Credito, saldo.Pix, saldo.Cartao_Debito, saldo.Cartao));
+        }
+    }
+}
