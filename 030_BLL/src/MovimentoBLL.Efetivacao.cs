@@ -401,11 +401,14 @@ namespace BLL
                     Estoque_AtualBLL.inventoryAdjustment(movimento, item, false, !saida, false);
                 }
 
-            if (caixaMov != null)
+            // A receipt's document (its card/Pix receivables point at it) put nothing in the till: its reversal only frees them.
+            bool doRecebimento = Financeiro_ContaBLL.listByMovimentoGeradoPorRecebimento(movimento.Ide).isNotEmpty();
+            if (caixaMov != null && !doRecebimento)
             {
                 gerarFinanceiro(movimento, caixaMov, Financeiro_Caixa.TIPO_MOVIMENTACAO.CANCELAMENTO, true);
                 Financeiro_ContaBLL.delByMovimento(movimento.Ide);
             }
+            if (doRecebimento) Financeiro_ContaBLL.resetMovimentoGeradoPorRecebimento__Ide(movimento.Ide);
 
             movimento.Desefetivado = true;
             movimento.Desefetivado_Data = DateTime.Now;

@@ -70,5 +70,33 @@ namespace Tests.BLL.Fin
             var saldo = Financeiro_Caixa_MovBLL.getSaldo(sessao.Ide);
             Assert.Equal((0m, 0m, 0m, 0m), (saldo.Cartao_Credito, saldo.Pix, saldo.Cartao_Debito, saldo.Cartao));
         }
+        /// <summary>
+        /// A receivable of 100 received by debit card with its document ("Gerar Movimento para
+        /// Recebimento", an operation that moves the till), the document then reversed from SaidaUI:
+        /// the till's card column stays 100 and the card receivable no longer points at the document.
+        /// </summary>
+        [Fact]
+        public void a_card_receipts_document_reversed_leaves_the_till_and_frees_the_receivable()
+        {
+            var sessao = FinDados.abrirCaixa(0m);
+            Login.get.CaixaMov = sessao;
+            new global::DAL.FilialDAL().save(Login.get.Filial);
+            var cliente = FinDados.pessoa("CLIENTE DOCUMENTO", Cli_For.TIPO.CLIENTE);
+            var operacao = Tests.BLL.Mv.MovimentoDados.operacao("RECEBIMENTO", "S", Operacao.TIPO.VENDA);
+            operacao.Financeiro = true;
+            new global::DAL.OperacaoDAL().save(operacao);
+            var lista = new List<Financeiro_Conta> { Financeiro_ContaBLL.get(FinDados.receber(cliente, sessao.CaixaObj, 100m, DateTime.Today).Ide, true) };
+            var cartoes = new List<Movimento_Financeiro> { new Movimento_Financeiro { Filial = Login.get.Filial.Codigo, Tipo = "T", Linha = 1, AdministradoraCartao = adm("D", false, 0),
+                Cartao_Qtde = 1, Valor = 100m, Vencimento = DateTime.Now.Date } };
+            var documento = MovimentoBLL.criaMovimentoForRecebimentoEletronico(operacao, Tests.BLL.Mv.MovimentoDados.produto("RECEBIMENTO"), cliente, cartoes);
+            var recibo = new Financeiro_Caixa();
+            Financeiro_ContaBLL.efetivaRecebimentoRecebiveisTransaction(ref lista, ref recibo, false, 0, new ContaBancaria(), DateTime.Today, 0, 0, new List<Movimento_Financeiro>(), cartoes,
+                new List<Movimento_Financeiro>(), cliente, new Funcionario(), new PlanoConta1(), sessao.CaixaObj, DateTime.Now, 0, 0, 0, new Movimento_Financeiro(), documento);
+
+            MovimentoBLL.desefetivarSaidaTransaction(MovimentoBLL.get(documento.Ide, 0), Tela.Desefetivar_Saida, true);
+            Assert.Equal(100m, Financeiro_Caixa_MovBLL.getSaldo(sessao.Ide).Cartao);
+            var cartao = Financeiro_ContaBLL.listFinanceiroContabyIdeOrigem(recibo.Ide).Single(i => i.isCartao());
+            Assert.Equal(Guid.Empty, Financeiro_ContaBLL.get(cartao.Ide, true).MovimentoGeradoPorRecebimento__Ide);
+        }
     }
 }
