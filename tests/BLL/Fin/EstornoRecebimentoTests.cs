@@ -98,5 +98,24 @@ namespace Tests.BLL.Fin
             var cartao = Financeiro_ContaBLL.listFinanceiroContabyIdeOrigem(recibo.Ide).Single(i => i.isCartao());
             Assert.Equal(Guid.Empty, Financeiro_ContaBLL.get(cartao.Ide, true).MovimentoGeradoPorRecebimento__Ide);
         }
+        /// <summary>
+        /// Recebiveis_ManutencaoUI with receivables of 100 and 50 and a discount of 15 typed (its LostFocus spreads it,
+        /// recalculaValorContas), received with 135 in cash: the accounts settled with 10 / 5 of discount at 90 / 45.
+        /// </summary>
+        [Fact]
+        public void a_typed_discount_is_spread_over_the_accounts_received()
+        {
+            var sessao = FinDados.abrirCaixa(0m);
+            var cliente = FinDados.pessoa("CLIENTE DESCONTO", Cli_For.TIPO.CLIENTE);
+            var lista = new[] { 100m, 50m }.Select(v => Financeiro_ContaBLL.get(FinDados.receber(cliente, sessao.CaixaObj, v, DateTime.Today.AddDays(5)).Ide, true)).ToList();
+            Financeiro_ContaBLL.recalculaValorContas(lista.Where(i => i.isParcelado()).ToList(), 0, 15m, global::Entity.Enumerators.FinanceiroContaEnumerators.TipoCalculo.Descontos);
+            var recibo = new Financeiro_Caixa();
+            Financeiro_ContaBLL.efetivaRecebimentoRecebiveisTransaction(ref lista, ref recibo, false, 0, new ContaBancaria(), DateTime.Today, 0, 0, new List<Movimento_Financeiro>(), new List<Movimento_Financeiro>(),
+                new List<Movimento_Financeiro>(), cliente, new Funcionario(), new PlanoConta1(), sessao.CaixaObj, DateTime.Now, 135m, 0, 0, new Movimento_Financeiro(), new Movimento());
+
+            var contas = lista.Select(i => Financeiro_ContaBLL.get(i.Ide, true)).Select(i => (i.Desconto, i.Valor_Final, i.Valor_Quitado)).ToList();
+            Assert.Equal(new[] { (10m, 90m, 90m), (5m, 45m, 45m) }, contas);
+            Assert.Equal(135m, Financeiro_Caixa_MovBLL.getSaldo(sessao.Ide).Dinheiro);
+        }
     }
 }

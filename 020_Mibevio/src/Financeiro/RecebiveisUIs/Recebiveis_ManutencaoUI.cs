@@ -225,21 +225,24 @@ namespace MibeVio.Financeiro.RecebiveisUIs
         }
 
         /// <summary>
-        /// Shared LostFocus handler for discount, fine and interest. It lets the operator override
-        /// the calculated total by hand: final = contas - desconto + multa + juros. Example: 500 -
-        /// 20 + 5 + 3 = 488. This overrides only the display; refreshValores overwrites it again.
+        /// Shared LostFocus handler for discount, fine and interest. A changed discount, or a changed
+        /// fine plus interest, is spread over the instalment accounts by their share
+        /// (recalculaValorContas; one kind zeroes the other, the fine goes with the interest), so the
+        /// receipt settles them at it; the totals are then refilled from the accounts. Example: 100
+        /// and 50 with 15 of discount typed give 10 and 5, finals 90 and 45.
         /// </summary>
         private void txtTotalDesconto_LostFocus(object sender, RoutedEventArgs e)
         {
-            decimal totalContas = App.getDecimalTextBox(txtTotalContas.DisplayText);
             decimal txtTotalDesconto = App.getDecimalTextBox(this.txtTotalDesconto.DisplayText);
             decimal txtTotalMulta = App.getDecimalTextBox(this.txtTotalMulta.DisplayText);
             decimal txtTotalJuros = App.getDecimalTextBox(this.txtTotalJuros.DisplayText);
 
-            decimal total = totalContas - txtTotalDesconto + txtTotalMulta + txtTotalJuros;
-            txtTotalFinal.EditValue = total;
-            lblTotal_Final.Label = total.ToString("n");
-            calculeRecebidos();
+            var parcelados = lo.Where(x => x.isParcelado()).ToList();
+            if (parcelados.Any() && txtTotalDesconto != parcelados.Sum(x => x.getDesconto_Calculado))
+                BLL.Financeiro_ContaBLL.recalculaValorContas(parcelados, 0, txtTotalDesconto, TipoCalculo.Descontos);
+            else if (parcelados.Any() && txtTotalMulta + txtTotalJuros != parcelados.Sum(x => x.getJurosTotais))
+                BLL.Financeiro_ContaBLL.recalculaValorContas(parcelados, 0, txtTotalMulta + txtTotalJuros, TipoCalculo.JurosMulta);
+            refreshValores();
         }
 
         private void compDinheiro_Click(object sender, RoutedEventArgs e)
