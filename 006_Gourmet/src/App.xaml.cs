@@ -7,7 +7,8 @@ using DevExpress.Xpf.Core;
 namespace Gourmet
 {
     /// <summary>
-    /// Gourmet's application: it opens principal (StartupUri) and holds the members the windows call
+    /// Gourmet's application: it opens principal (StartupUri), one at a time unless the settings allow
+    /// several, and holds the members the windows call
     /// on App; those that MibeVio's App already has are taken from it.
     /// </summary>
     public partial class App : Application
@@ -16,6 +17,23 @@ namespace Gourmet
         /// The database version this build expects (MibeVio.exe's build part, read beside Gourmet.exe).
         /// </summary>
         public static int VersionMibeVio => Util.VersionMibeVio.versionDb();
+
+        /// <summary>
+        /// Held for the whole process: when the settings don't allow several instances
+        /// ("Permitir abrir múltiplas instâncias"), a second Gourmet waits two seconds for it and exits.
+        /// </summary>
+        static System.Threading.Mutex mutex;
+
+        protected override void OnStartup(StartupEventArgs e)
+        {
+            mutex = new System.Threading.Mutex(true, "GOURMET_SINGLE_STANCE");
+            if (!BLL.Configs.Gourmet_ConfigBLL.getPermiteMultiplasInstancias() && !mutex.WaitOne(TimeSpan.FromSeconds(2), true))
+            {
+                MessageBox.Show("Uma instância do Gourmet já está em execução no momento.");
+                Environment.Exit(0);
+            }
+            base.OnStartup(e);
+        }
 
         public static void DoEvents() => MibeVio.App.DoEvents();
 

@@ -252,9 +252,9 @@ namespace Entity
             S = SAIDA,
             [Description("S")]
             PRODUTO = SAIDA,
-            // The daily tax chart leaves out lines of this kind: the service lines.
-            [Description("R")]
-            Produto = MedicaoEmprestimo,
+            // The daily tax chart leaves out lines of this kind: the items cancelled in the sale.
+            [Description("C")]
+            Produto = CANCELADO,
             [Description("S")]
             VENDA = SAIDA,
             [Description("S")]

@@ -16,7 +16,8 @@ namespace BLL
     public partial class Estoque_AtualBLL
     {
         /// <summary>
-        /// Minimum and ideal stock from the posted (not reversed) sales of the period in the logged-in branch:
+        /// Minimum and ideal stock from the posted (not reversed) sales of the period in the logged-in branch,
+        /// their cancelled items left out:
         /// the average daily sale times the days of cover asked (diasMinimo, diasIdeal), for the
         /// product given or every product sold in the period (one transaction). Returns how many
         /// stocks were set.
@@ -28,7 +29,8 @@ namespace BLL
             db.select = db.tbl.allFields();
             db.join = $"{db.tbl.TABLE_ALIAS} {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.MovimentoDR.TABLE_ALIAS, () => db.tbl.Movimento__Ide, () => db.tbl.MovimentoDR.Ide)}";
             db.where = $@"{SqlFilter.equal(() => db.tbl.MovimentoDR.Tipo_Operacao)} AND {SqlFilter.equal(() => db.tbl.MovimentoDR.Efetivado)} AND {SqlFilter.equal(() => db.tbl.MovimentoDR.Desefetivado)} AND {SqlFilter.equal(() => db.tbl.MovimentoDR.Filial__Codigo)} AND
-                          {SqlFilter.notEqual(() => db.tbl.Status)} AND {SqlFilter.notEqual(() => db.tbl.MovimentoDR.Status)} AND {SqlFilter.between(() => db.tbl.Data_Lancamento)}";
+                          {SqlFilter.notEqual(() => db.tbl.Status)} AND {SqlFilter.notEqual(() => db.tbl.MovimentoDR.Status)} AND {SqlFilter.between(() => db.tbl.Data_Lancamento)} AND
+                          {SqlFilter.notEqual(() => db.tbl.Tipo)}";
             db.param = new List<SqlParameter>
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Tipo_Operacao), SqlDbType.VarChar, Operacao.TIPO.VENDA.toStringDescription()),
@@ -38,7 +40,8 @@ namespace BLL
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Apagado.toInt()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Status), SqlDbType.Int, Registro.Status.Apagado.toInt()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data_Lancamento, "IN"), SqlDbType.DateTime, periodo.StartDate.Date),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data_Lancamento, "FN"), SqlDbType.DateTime, periodo.EndDate.Date.AddDays(1).AddTicks(-1))
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data_Lancamento, "FN"), SqlDbType.DateTime, periodo.EndDate.Date.AddDays(1).AddTicks(-1)),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo), SqlDbType.VarChar, Movimento_Produto.TIPO.CANCELADO.toStringDescription())
             };
             if (produto != null)
             {

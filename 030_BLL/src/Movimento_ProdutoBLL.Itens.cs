@@ -561,15 +561,17 @@ namespace BLL
         }
 
         /// <summary>
-        /// Recomputes an item and then the movement: the item's total, its commission and final
-        /// value (less the discount the caller put on it, with its surcharge, freight, taxes and a
-        /// summed commission), and the movement's totals.
+        /// Recomputes an item and then the movement: the item's total, its cost (at the default cost
+        /// table), its commission and final value (less the discount the caller put on it, with its
+        /// surcharge, freight, taxes and a summed commission), and the movement's totals.
         /// calcularValorTotalRateado spreads the movement's discount over its items again;
         /// calcularDescontoViaRateado keeps the discount each item carries (an imported line's own).
         /// </summary>
         public void calcularTotais(Movimento movimento, Movimento_Produto item, bool calcularTotalComDesconto = true, bool calcularValorTotalRateado = false, bool calcularDescontoViaRateado = false)
         {
             item.Valor_Total = (item.Qtde * item.Valor_Unit).getRound(2);
+            carregaObjsProdutos(item.Produto);
+            item.Total_Custo = (item.Qtde * item.Produto.getPrecoTabela(Login.get.TabelaPrecoCustoPadrao__Ide, false)).getRound(2);
             item.calcComissao(item.getPercComissaoByProdutoTipo, item.getPercentualComissaoByProdutoTipoVendedor2());
             item.Valor_Final = item.getValorFinalComComissao;
 

@@ -39,15 +39,23 @@ namespace Tests.BLL.Com
 
         /// <summary>
         /// CAFE x 7 at 5.00 of the tax class added as SaidaUI_Itens adds it (addItemForSaida), on the table VAREJO;
-        /// with desagrupar, CAFE is a composition of one PO DE CAFE split on the invoice.
+        /// with desagrupar, CAFE is a composition of one PO DE CAFE split on the invoice; with custo, CAFE
+        /// costs that at the default cost table.
         /// </summary>
-        static Movimento cafe(ComercialLoja loja, out Produto produto, bool desagrupar = false)
+        static Movimento cafe(ComercialLoja loja, out Produto produto, bool desagrupar = false, decimal custo = 0)
         {
             var venda = Tests.BLL.Mv.MovimentoDados.movimento(loja.Venda);
             venda.Cli_For = loja.Cliente;
             venda.TabelaPreco = new TabelaPreco { Ide = Guid.NewGuid(), Nome = "VAREJO" };
             new TabelaPrecoDAL().save(venda.TabelaPreco);
             produto = loja.produto("CAFE", desagrupar);
+            if (custo > 0)
+            {
+                var tabela = new TabelaPreco { Ide = Guid.NewGuid(), Nome = "CUSTO" };
+                new TabelaPrecoDAL().save(tabela);
+                Login.get.TabelaPrecoConfig.Tabela_Padrao_Custo = tabela.Ide;
+                new ProdutoPrecoDAL().save(new ProdutoPreco { Ide = Guid.NewGuid(), Produto__Ide = produto.Ide, Produto__Codigo = produto.Codigo, TabelaPreco = tabela, Preco = custo });
+            }
             if (desagrupar) Tests.Gourmet.GourmetLoja.compor(produto, loja.produto("PO DE CAFE"), 1, true);
             MovimentoBLL.addItemForSaida(venda, produto, venda.Vendedor, 7, venda.TabelaPreco, Saida_Config.TIPO_LANCA_ITEM.INCLUIR_NOVO.toStringDescription(), valorCampanha: 5.00m, blnSomaTotalComissao: venda.Operacao.TotalSomaComissao);
             return venda;
@@ -135,13 +143,12 @@ namespace Tests.BLL.Com
         [Fact]
         public void the_profit_analysis_repricing_keeps_the_freight_and_other_expenses()
         {
-            var venda = cafe(new ComercialLoja(), out _);
+            var venda = cafe(new ComercialLoja(), out _, custo: 2.00m);
             venda.Pagamento_Frete = venda.Frete_Tipo = global::Entity.Enumerators.MovimentoEnumerators.TipoFreteEnumerator.Emitente.toInt();
             venda.Valor_Frete = 4.00m;
             MovimentoBLL.calcFreteItens(venda, false, false, new List<Guid>());
             MovimentoBLL.aplicaDescontoVenda(venda, 2.00m, 0, false);
             var linha = venda.ProdutosOnlyEntradaSaida.Single();
-            linha.Total_Custo = 14.00m;
 
             MovimentoBLL.calculateMarkupParaMovimento(new List<Guid> { linha.Ide }, venda, 100);
 

@@ -246,6 +246,8 @@ namespace Tests.BLL.Est
         public void the_charts_of_the_last_90_days_show_todays_sales()
         {
             var loja = new Tests.BLL.Com.ComercialLoja();
+            loja.Venda.Estoque = true;
+            new OperacaoDAL().save(loja.Venda);
             var lapis = loja.produto("LAPIS");
             vender(loja, lapis, 1m, 3m);
             vender(loja, lapis, 2m, 3m);
@@ -290,6 +292,29 @@ namespace Tests.BLL.Est
             Estoque_AtualBLL.calcularEstoqueMinimoIdealTransaction(new global::Util.Collections.DateRangeVr(DateTime.Now.Date.AddDays(-30), DateTime.Now.Date), 10m, 20m, caneta);
             var estoque = Estoque_AtualBLL.get(loja.Filial.Codigo, caneta);
             Assert.Equal((0.9677m, 1.9355m), (estoque.Estoque_Minimo, estoque.Estoque_Ideal));
+        }
+
+        /// <summary>
+        /// Issue 169 item 1: the same for LAPIS, sold 1 + 5 in one sale with the 5 cancelled
+        /// (cancelaItem) before it was posted: 1 over 31 days.
+        /// </summary>
+        [Fact]
+        public void the_minimum_and_ideal_stock_leave_a_cancelled_item_out()
+        {
+            var loja = new Tests.BLL.Com.ComercialLoja();
+            loja.Venda.Estoque = true;
+            new OperacaoDAL().save(loja.Venda);
+            var lapis = loja.produto("LAPIS");
+            var venda = Tests.BLL.Mv.MovimentoDados.movimento(loja.Venda, (lapis, 1m, 3m), (lapis, 5m, 3m));
+            venda.Cli_For = loja.Cliente;
+            venda.Produtos.ForEach(i => (i.Vendedor, i.Valor_Final) = (venda.Vendedor, i.Valor_Total));
+            venda = MovimentoBLL.saveTransaction(venda, validarEstoque: false);
+            MovimentoBLL.cancelaItemTransaction(venda, venda.Produtos[1], Login.get.User, Tela.Saida, true);
+            MovimentoBLL.efetivarSaidaTransaction(venda, Movimento_Financeiro.TIPO.TROCO, false);
+
+            Estoque_AtualBLL.calcularEstoqueMinimoIdealTransaction(new global::Util.Collections.DateRangeVr(DateTime.Now.Date.AddDays(-30), DateTime.Now.Date), 10m, 20m, lapis);
+            var estoque = Estoque_AtualBLL.get(loja.Filial.Codigo, lapis);
+            Assert.Equal((0.3226m, 0.6452m), (estoque.Estoque_Minimo, estoque.Estoque_Ideal));
         }
     }
 }

@@ -12,8 +12,9 @@ namespace Tests.BLL.Mv
     /// <summary>
     /// The commissions of a sale's lines as the sale screen adds them (the product its code picks,
     /// ProdutoBLL.getAllCodigoForMovimento; SaidaUI_Itens.addItem, MovimentoBLL.addItemForSaida):
-    /// the seller Ana at 5 %, the second seller Bia at 2 %, KIT at 40.00 of the variable kind
-    /// with a band at 10 % (5 % for the second seller).
+    /// the seller Ana at 5 %, the second seller Bia at 2 %, KIT at 40.00 costing 16.00 at the
+    /// default cost table (margin 150 %), of the variable kind with two bands: up to 50 % at 1 %,
+    /// 50.01 % to 1000 % at 10 % (5 % for the second seller).
     /// </summary>
     [Collection("ArqID.txt")]
     public class ComissaoVendaTests
@@ -30,7 +31,12 @@ namespace Tests.BLL.Mv
             kit.Tipo_Comissao = Produto.TIPO_COMISSAO.VARIAVEL.toInt();
             new ProdutoDAL().save(kit);
             new ProdutoPrecoDAL().save(new ProdutoPreco { Ide = Guid.NewGuid(), Produto__Ide = kit.Ide, Produto__Codigo = kit.Codigo, TabelaPreco = tabela, Preco = 40m });
-            new Produto_ComissaoDAL().save(new Produto_Comissao { Ide = Guid.NewGuid(), Produto__Ide = kit.Ide, Produto__Codigo = kit.Codigo, Margem_Final = 1000m, Comissao_Perc = 10m, ComissaoPercVendedor2 = 5m });
+            var custo = new TabelaPreco { Ide = Guid.NewGuid(), Nome = "CUSTO" };
+            new TabelaPrecoDAL().save(custo);
+            Login.get.TabelaPrecoConfig.Tabela_Padrao_Custo = custo.Ide;
+            new ProdutoPrecoDAL().save(new ProdutoPreco { Ide = Guid.NewGuid(), Produto__Ide = kit.Ide, Produto__Codigo = kit.Codigo, TabelaPreco = custo, Preco = 16m });
+            new Produto_ComissaoDAL().save(new Produto_Comissao { Ide = Guid.NewGuid(), Produto__Ide = kit.Ide, Produto__Codigo = kit.Codigo, Margem_Final = 50m, Comissao_Perc = 1m, ComissaoPercVendedor2 = 1m });
+            new Produto_ComissaoDAL().save(new Produto_Comissao { Ide = Guid.NewGuid(), Produto__Ide = kit.Ide, Produto__Codigo = kit.Codigo, Margem_Inicial = 50.01m, Margem_Final = 1000m, Comissao_Perc = 10m, ComissaoPercVendedor2 = 5m });
         }
 
         Movimento novaVenda(bool comissao = true)

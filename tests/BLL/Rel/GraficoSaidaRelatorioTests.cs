@@ -53,5 +53,35 @@ namespace Tests.BLL.Rel
             Assert.Empty(rel(new VendaPorDiaSemanaRelatorioParameter(d.Filial, d.Ontem, valor)));
             Assert.Empty(rel(new RelVendasPorRecebimentoDiarioParameter(d.Filial, d.Ontem) { Operacao = new List<Operacao> { d.Venda } }));
         }
+
+        /// <summary>
+        /// Issue 169 item 2: two NF-e sales of CANETA 2 x 10 (ICMS 3.60) and LAPIS 1 x 5 (ICMS 0.90)
+        /// added as the sale screen adds them, the second's LAPIS cancelled (cancelaItem): the daily
+        /// tax chart shows 8.10 of ICMS for today.
+        /// </summary>
+        [Fact]
+        public void the_daily_tax_chart_leaves_a_cancelled_item_out()
+        {
+            var loja = new Tests.BLL.Com.ComercialLoja();
+            var (caneta, lapis) = (loja.produto("CANETA"), loja.produto("LAPIS"));
+            Movimento vender()
+            {
+                var v = Tests.BLL.Mv.MovimentoDados.movimento(loja.Venda);
+                v.Cli_For = loja.Cliente;
+                foreach (var (p, q, u) in new[] { (caneta, 2m, 10m), (lapis, 1m, 5m) })
+                    global::BLL.MovimentoBLL.addItemForSaida(v, p, v.Vendedor, q, null, global::Entity.Configs.Saida_Config.TIPO_LANCA_ITEM.INCLUIR_NOVO.toStringDescription(), valorCampanha: u);
+                v = global::BLL.MovimentoBLL.saveTransaction(v, validarEstoque: false);
+                new global::DAL.Movimento_NFeDAL().save(new Movimento_NFe { Ide = Guid.NewGuid(), Movimento__Ide = v.Ide, Filial = loja.Filial.Codigo, Modelo = 55, Serie = 1,
+                    Numero_Nota = Tests.BLL.Mv.MovimentoDados.codigo(), Codigo_Status = 100, Data_Emissao = DateTime.Now, Data_Autorizacao = DateTime.Now });
+                return v;
+            }
+            vender();
+            var segunda = vender();
+            global::BLL.MovimentoBLL.cancelaItemTransaction(segunda, segunda.Produtos[1], Login.get.User, global::Entity.Tela.Saida, true);
+
+            var dias = VendasPostadas.relatorio<GraficoSaidaRelatorioUIResult>(new global::Entity.Parameter.RelatorioParameter.ComercialParameter.GraficoParameter.GraficoDiarioImpostoRelatorioParameter(loja.Filial,
+                new global::Util.Collections.DateRangeVr(DateTime.Today.startOfMonth(), DateTime.Today.startOfMonth().endOfMonth()), new List<Guid> { loja.Venda.Ide }, -1, -1));
+            Assert.Equal(8.10m, dias.Cast<global::Entity.Models.View.MovimentoViewModels.GraficoDiarioImpostoViewModel>().Single(i => i.Dia == DateTime.Today.Day).ValorIcmsAtual);
+        }
     }
 }

@@ -8,6 +8,7 @@ using BLL;
 using DAL;
 using DevExpress.XtraReports.UI;
 using Entity;
+using Entity.Configs;
 using Tests.BLL.Mv;
 using Util.Collections;
 using Util.Extensions;
@@ -18,7 +19,8 @@ namespace Tests.BLL.Rel
     /// <summary>
     /// A branch of its own on the SQL Server stand-in with two posted sales of today, paid in cash,
     /// both by the seller Ana: to Cliente A two cafés (20, cost 8, commission 1), to Cliente B a
-    /// bolo (30, cost 15, commission 3) and a café (10, cost 4, commission 0.50), the second sale
+    /// bolo (30, cost 15, commission 3) and a café (10, cost 4, commission 0.50), the costs by the
+    /// default cost table (CAFE 4.00, BOLO 15.00), the second sale
     /// through the commissioned customer Arquiteto (5%, 2.00). And a report window's result as its
     /// MakeFactory builds it for a parameter (the window itself is not shown: WPF does not run here).
     /// </summary>
@@ -52,21 +54,27 @@ namespace Tests.BLL.Rel
             Comissionado = cliente("ARQUITETO", Cli_For.TIPO.COMISSIONADO.toStringDescription(), 5m);
             Cafe = MovimentoDados.produto("CAFE");
             Bolo = MovimentoDados.produto("BOLO");
+            var custo = new TabelaPreco { Ide = Guid.NewGuid(), Nome = "CUSTO" };
+            new TabelaPrecoDAL().save(custo);
+            Login.get.TabelaPrecoConfig.Tabela_Padrao_Custo = custo.Ide;
+            foreach (var (p, c) in new[] { (Cafe, 4m), (Bolo, 15m) })
+                new ProdutoPrecoDAL().save(new ProdutoPreco { Ide = Guid.NewGuid(), Produto__Ide = p.Ide, Produto__Codigo = p.Codigo, TabelaPreco = custo, Preco = c });
             var caixa = new Caixa { Ide = Guid.NewGuid(), Codigo = MovimentoDados.codigo(), Nome = "CAIXA RELATORIO" };
             new CaixaDAL().save(caixa);
             var dinheiro = new FormaPagamento { Ide = Guid.NewGuid(), Descricao = "DINHEIRO " + caixa.Codigo, Tipo = FormaPagamento.TIPO_FORMA_PAGAMENTO.DINHEIRO.toInt() };
             new FormaPagamentoDAL().save(dinheiro);
 
-            // A sale as the sale screen leaves it (each item's seller, cost and commission worked
-            // out), saved, paid in cash and posted.
-            Movimento vender(Cli_For cli, Cli_For comissionado, params (Produto produto, decimal qtde, decimal unitario, decimal custo, decimal comissao)[] itens)
+            // A sale as the sale screen adds its items (SaidaUI_Itens: addItemForSaida, at the price
+            // typed), each item's seller and commission worked out, saved, paid in cash and posted.
+            Movimento vender(Cli_For cli, Cli_For comissionado, params (Produto produto, decimal qtde, decimal unitario, decimal comissao)[] itens)
             {
-                var m = MovimentoDados.movimento(Venda, Array.ConvertAll(itens, i => (i.produto, i.qtde, i.unitario)));
+                var m = MovimentoDados.movimento(Venda);
+                foreach (var i in itens)
+                    MovimentoBLL.addItemForSaida(m, i.produto, Vendedor, i.qtde, null, Saida_Config.TIPO_LANCA_ITEM.INCLUIR_NOVO.toStringDescription(), valorCampanha: i.unitario);
                 for (int i = 0; i < itens.Length; i++)
                 {
                     var p = m.Produtos[i];
                     p.Valor_Final = p.Valor_Total;
-                    p.Total_Custo = itens[i].custo;
                     p.Comissao = itens[i].comissao;
                     p.Vendedor = Vendedor;
                     if (comissionado != null) p.ValorComissaoComissionado1 = (p.Valor_Final * comissionado.Comissao / 100).getRound();
@@ -83,8 +91,8 @@ namespace Tests.BLL.Rel
                     Vencimento = DateTime.Today, Valor = m.Total_Final, Forma_Pagamento = dinheiro }, m, true);
                 return MovimentoBLL.efetivarSaidaTransaction(m, Movimento_Financeiro.TIPO.TROCO, false);
             }
-            Venda1 = vender(ClienteA, null, (Cafe, 2m, 10m, 8m, 1m));
-            Venda2 = vender(ClienteB, Comissionado, (Bolo, 1m, 30m, 15m, 3m), (Cafe, 1m, 10m, 4m, 0.5m));
+            Venda1 = vender(ClienteA, null, (Cafe, 2m, 10m, 1m));
+            Venda2 = vender(ClienteB, Comissionado, (Bolo, 1m, 30m, 3m), (Cafe, 1m, 10m, 0.5m));
         }
 
         /// <summary>
