@@ -29,12 +29,12 @@ namespace BLL {
             List<string> listTipoConta = new List<string>() { Financeiro_Conta.SITUACAO.ABERTA.toStringDescription(), Financeiro_Conta.SITUACAO.QUITADA.toStringDescription() };
             Financeiro_ContaDAL db = new Financeiro_ContaDAL();
             db.select = $@"{db.tbl.allFields()}, {db.tbl.ClienteDR.allFields()}, {db.tbl.ClienteDR.CidadesDR.allFields()}, {db.tbl.ClienteDR.PaisDR.allFields()}, {db.tbl.AdministradoraCartaoDR.allFields()}";
-            // All four joins are INNER, so an entry is left out when its client, the client's city
-            // (matched on both UF and Cidade), the client's country or its card issuer has no
-            // matching row.
+            // The client and card issuer joins are INNER, so an entry is left out when either has
+            // no matching row; the client's city (matched on both UF and Cidade) and country are
+            // LEFT, as a supplier may be saved without them.
             db.join = $@"{SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.ClienteDR.TABLE_ALIAS, () => db.tbl.Cli_For__Ide, () => db.tbl.ClienteDR.Ide, db.tbl.TABLE_ALIAS)} 
-                         {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.ClienteDR.CidadesDR.TABLE_ALIAS, new List<Expression<Func<int>>>() { () => db.tbl.ClienteDR.UF, () => db.tbl.ClienteDR.Cidade }, new List<Expression<Func<int>>>() { () => db.tbl.ClienteDR.CidadesDR.UF, () => db.tbl.ClienteDR.CidadesDR.Cidade })}
-                         {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.ClienteDR.PaisDR.TABLE_ALIAS, () => db.tbl.ClienteDR.Pais__Ide, () => db.tbl.ClienteDR.PaisDR.Ide)}
+                         {SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT_JOIN, db.tbl.ClienteDR.CidadesDR.TABLE_ALIAS, new List<Expression<Func<int>>>() { () => db.tbl.ClienteDR.UF, () => db.tbl.ClienteDR.Cidade }, new List<Expression<Func<int>>>() { () => db.tbl.ClienteDR.CidadesDR.UF, () => db.tbl.ClienteDR.CidadesDR.Cidade })}
+                         {SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT_JOIN, db.tbl.ClienteDR.PaisDR.TABLE_ALIAS, () => db.tbl.ClienteDR.Pais__Ide, () => db.tbl.ClienteDR.PaisDR.Ide)}
                          {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.AdministradoraCartaoDR.TABLE_ALIAS, () => db.tbl.AdministradoraCartao__Ide, () => db.tbl.AdministradoraCartaoDR.Ide)}";
 
             // An entry qualifies when its DFe entry date falls in the range, or when it has GNRE

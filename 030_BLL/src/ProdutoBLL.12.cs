@@ -37,11 +37,11 @@ namespace BLL
                             {db.tbl.ProdutoGradeDR.CorDR.allFields()},
                             {db.tbl.CESTDR.allFields()}";
 
-            // Inner joins drop any product with no grid row, size, colour or CEST record. Products
-            // with no grid rows are therefore never listed, even if they have their own EAN.
-            db.join = $@"{db.join} {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.ProdutoGradeDR.TABLE_ALIAS, () => db.tbl.ProdutoGradeDR.Produto__Ide, () => db.tbl.Ide, db.tbl.TABLE_ALIAS)}
-                          {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.ProdutoGradeDR.TamanhoDR.TABLE_ALIAS, () => db.tbl.ProdutoGradeDR.Tamanho__Ide, () => db.tbl.ProdutoGradeDR.TamanhoDR.Ide)}
-                          {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.ProdutoGradeDR.CorDR.TABLE_ALIAS, () => db.tbl.ProdutoGradeDR.Cor__Ide, () => db.tbl.ProdutoGradeDR.CorDR.Ide)}
+            // A plain product has no grid row: the grid, size and colour joins are LEFT; the CEST
+            // join is INNER.
+            db.join = $@"{db.join} {SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.ProdutoGradeDR.TABLE_ALIAS, () => db.tbl.ProdutoGradeDR.Produto__Ide, () => db.tbl.Ide, db.tbl.TABLE_ALIAS)}
+                          {SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.ProdutoGradeDR.TamanhoDR.TABLE_ALIAS, () => db.tbl.ProdutoGradeDR.Tamanho__Ide, () => db.tbl.ProdutoGradeDR.TamanhoDR.Ide)}
+                          {SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.ProdutoGradeDR.CorDR.TABLE_ALIAS, () => db.tbl.ProdutoGradeDR.Cor__Ide, () => db.tbl.ProdutoGradeDR.CorDR.Ide)}
                           {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.CESTDR.TABLE_ALIAS, () => db.tbl.CESTDR.Ide, () => db.tbl.CEST)}";
 
             // Filter: (non-empty product EAN AND type not grid) OR (non-empty variant EAN AND type

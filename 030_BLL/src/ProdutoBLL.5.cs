@@ -41,9 +41,9 @@ namespace BLL
                             {db.tbl.ProdutoGradeDR.TamanhoDR.allFields()}, 
                             {db.tbl.ProdutoGradeDR.CorDR.allFields()}";
 
-            db.join += $@"{SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.ProdutoGradeDR.TABLE_ALIAS, () => db.tbl.ProdutoGradeDR.Produto__Ide, () => db.tbl.Ide)}
-                          {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.ProdutoGradeDR.TamanhoDR.TABLE_ALIAS, () => db.tbl.ProdutoGradeDR.Tamanho__Ide, () => db.tbl.ProdutoGradeDR.TamanhoDR.Ide)}
-                          {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.ProdutoGradeDR.CorDR.TABLE_ALIAS, () => db.tbl.ProdutoGradeDR.Cor__Ide, () => db.tbl.ProdutoGradeDR.CorDR.Ide)}";
+            db.join += $@"{SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.ProdutoGradeDR.TABLE_ALIAS, () => db.tbl.ProdutoGradeDR.Produto__Ide, () => db.tbl.Ide)}
+                          {SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.ProdutoGradeDR.TamanhoDR.TABLE_ALIAS, () => db.tbl.ProdutoGradeDR.Tamanho__Ide, () => db.tbl.ProdutoGradeDR.TamanhoDR.Ide)}
+                          {SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.ProdutoGradeDR.CorDR.TABLE_ALIAS, () => db.tbl.ProdutoGradeDR.Cor__Ide, () => db.tbl.ProdutoGradeDR.CorDR.Ide)}";
             db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.ProdutoGradeDR.Status), System.Data.SqlDbType.Int, (int)Util.Enumerators.Registro.Status.Todos));
 
             if (db.tbl.NeedsPrecos)

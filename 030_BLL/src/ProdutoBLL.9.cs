@@ -35,9 +35,9 @@ namespace BLL
                 db.tbl.ProdutoImendesDR.allFields(),
                 db.tbl.CESTDR.allFields());
 
-            // The join on the submission table is INNER, and its Produto__Ide is still tested for
-            // null below; products also need a CEST row to appear.
-            db.join = " " + SqlRecords.SqlJoin.join(SqlRecords.SqlJoin.TIPO_JOIN.INNER,
+            // The join on the submission table is LEFT (a product never sent has no row: its
+            // Produto__Ide is null below); products also need a CEST row to appear.
+            db.join = " " + SqlRecords.SqlJoin.join(SqlRecords.SqlJoin.TIPO_JOIN.LEFT,
                                                     db.tbl.ProdutoImendesDR.TABLE_ALIAS, () => db.tbl.Ide, () => db.tbl.ProdutoImendesDR.Produto__Ide, db.tbl.TABLE_ALIAS) + "\r\n" +
                           SqlRecords.SqlJoin.join(SqlRecords.SqlJoin.TIPO_JOIN.INNER,
                                                   db.tbl.CESTDR.TABLE_ALIAS, () => db.tbl.CEST, () => db.tbl.CESTDR.Ide);

@@ -320,13 +320,12 @@ namespace DAL.DataRecords
         }
         /// <summary>
         /// Cities are joined on the pair (UF, Cidade), not a single key, and the country on
-        /// Pais__Ide; both joins are INNER, so rows without a matching city or country are left out
-        /// of the export.
+        /// Pais__Ide; both joins are LEFT, as a customer or supplier may be saved without them.
         /// </summary>
         public string joinForSped()
         {
             return SqlJoin.join(
-                                SqlJoin.TIPO_JOIN.INNER,
+                                SqlJoin.TIPO_JOIN.LEFT_JOIN,
                                 CidadesSpedDR.TABLE_ALIAS,
                                 new List<Expression<Func<int>>> { () => UF, () => Cidade },
                                 new List<Expression<Func<int>>> { () => CidadesSpedDR.UF, () => CidadesSpedDR.Cidade },
@@ -335,7 +334,7 @@ namespace DAL.DataRecords
                                 null,
                                 true) + @"
                          " + SqlJoin.join(
-                                SqlJoin.TIPO_JOIN.INNER,
+                                SqlJoin.TIPO_JOIN.LEFT_JOIN,
                                 PaisSpedDR.TABLE_ALIAS,
                                 () => Pais__Ide,
                                 () => PaisSpedDR.Ide);

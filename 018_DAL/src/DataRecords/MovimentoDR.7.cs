@@ -170,11 +170,10 @@ namespace DAL.DataRecords
 
         public string joinForSped()
         {
-            // Every join is INNER, so a movement comes back only when it has a matching NFe, NFCe,
-            // MDFe, CFe and NFSe row, as well as a branch, operation, customer or supplier, city
-            // and country. A movement that lacks any one of these links is left out of the result.
-            // Switching a join to another TIPO_JOIN value changes which movements reach the
-            // export.
+            // The joins are INNER but the customer's city and country, which a customer may be
+            // saved without: a movement comes back only when it has a matching NFe, NFCe, MDFe,
+            // CFe and NFSe row, as well as a branch, operation and customer or supplier. Switching
+            // a join to another TIPO_JOIN value changes which movements reach the export.
             return DALCore.Databases.SqlRecords.SqlJoin.join(DALCore.Databases.SqlRecords.SqlJoin.TIPO_JOIN.INNER, 
                                                              NFeSpedDR.TABLE_ALIAS, () => NFe_Identificador, () => NFeSpedDR.Ide,
                                                              TABLE_ALIAS, null, aliasNFe) + @"
@@ -196,7 +195,7 @@ namespace DAL.DataRecords
                                                              OperacaoSpedDR.TABLE_ALIAS, () => Operacao__Ide, () => OperacaoSpedDR.Ide) + @"
                       " + DALCore.Databases.SqlRecords.SqlJoin.join(DALCore.Databases.SqlRecords.SqlJoin.TIPO_JOIN.INNER, 
                                                              CliForSpedDR.TABLE_ALIAS, () => Cli_For__Ide, () => CliForSpedDR.Ide) + @"
-                      " + DALCore.Databases.SqlRecords.SqlJoin.join(DALCore.Databases.SqlRecords.SqlJoin.TIPO_JOIN.INNER, 
+                      " + DALCore.Databases.SqlRecords.SqlJoin.join(DALCore.Databases.SqlRecords.SqlJoin.TIPO_JOIN.LEFT_JOIN, 
                                                              CliForSpedDR.CidadesSpedDR.TABLE_ALIAS, 
                                                              new System.Collections.Generic.List<
                                                                  System.Linq.Expressions.Expression<System.Func<int>>> {
@@ -205,7 +204,7 @@ namespace DAL.DataRecords
                                                                  System.Linq.Expressions.Expression<System.Func<int>>> { 
                                                                      () => CliForSpedDR.CidadesSpedDR.UF, 
                                                                      () => CliForSpedDR.CidadesSpedDR.Cidade }, "", null, aliasCidCliente, true) + @"
-                      " + DALCore.Databases.SqlRecords.SqlJoin.join(DALCore.Databases.SqlRecords.SqlJoin.TIPO_JOIN.INNER,
+                      " + DALCore.Databases.SqlRecords.SqlJoin.join(DALCore.Databases.SqlRecords.SqlJoin.TIPO_JOIN.LEFT_JOIN,
                                                              CliForSpedDR.PaisSpedDR.TABLE_ALIAS, () => CliForSpedDR.Pais__Ide, () => CliForSpedDR.PaisSpedDR.Ide) + @"
                     ";
         }

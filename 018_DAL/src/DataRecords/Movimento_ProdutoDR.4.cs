@@ -106,10 +106,10 @@ namespace DAL.DataRecords
         /// </summary>
         public string joinForSped()
         {
-            // Every join here is INNER, so a line item missing any of these rows drops out of the
-            // export: product, sale unit, group, CEST, a non-deleted grade, size, colour, or a
-            // composition row. Status filters sit on the ON clause, so deleted grade and
-            // composition rows never match.
+            // The joins are INNER but the composition's, which a plain product lacks: a line item
+            // missing any of the others drops out of the export: product, sale unit, group, CEST,
+            // a non-deleted grade, size or colour. Status filters sit on the ON clause, so deleted
+            // grade and composition rows never match.
             return $@"{SqlJoin.join(SqlJoin.TIPO_JOIN.INNER_JOIN, ProdutoForSpedDR.TABLE_ALIAS, () => Produto__Ide, () => ProdutoForSpedDR.Ide, TABLE_ALIAS)}
                       {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER_JOIN, ProdutoForSpedDR.UnidadeVendaDR.TABLE_ALIAS, () => ProdutoForSpedDR.Unidade_Venda__Ide, () => ProdutoForSpedDR.UnidadeVendaDR.Ide, "", null, aliasUnVnd)}
                       {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER_JOIN, ProdutoForSpedDR.GrupoDR.TABLE_ALIAS, () => ProdutoForSpedDR.Grupo__Ide, () => ProdutoForSpedDR.GrupoDR.Ide)}
@@ -117,7 +117,7 @@ namespace DAL.DataRecords
                       {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER_JOIN, ProdutoSpedGradeDR.TABLE_ALIAS, () => Produto__Codigo_Grade, () => ProdutoSpedGradeDR.Codigo)} AND {SqlField.tableAndField(() => ProdutoSpedGradeDR.Status)} <> {Registro.Status.Excluido.toInt()}
                       {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER_JOIN, ProdutoSpedGradeDR.TamanhoDR.TABLE_ALIAS, () => ProdutoSpedGradeDR.Tamanho__Ide, () => ProdutoSpedGradeDR.TamanhoDR.Ide)}
                       {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER_JOIN, ProdutoSpedGradeDR.CorDR.TABLE_ALIAS, () => ProdutoSpedGradeDR.Cor__Ide, () => ProdutoSpedGradeDR.CorDR.Ide)}
-                      {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER_JOIN, ProdutoComposicaoSpedDR.TABLE_ALIAS, () => ProdutoForSpedDR.Ide, () => ProdutoComposicaoSpedDR.Produto__Ide)} AND {SqlField.tableAndField(() => ProdutoComposicaoDR.Status)} <> {Registro.Status.Excluido.toInt()}
+                      {SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT_JOIN, ProdutoComposicaoSpedDR.TABLE_ALIAS, () => ProdutoForSpedDR.Ide, () => ProdutoComposicaoSpedDR.Produto__Ide)} AND {SqlField.tableAndField(() => ProdutoComposicaoDR.Status)} <> {Registro.Status.Excluido.toInt()}
                       ";
         }
 

@@ -19,7 +19,7 @@ namespace Tests.BLL.Sped
     {
         static string[] gerar(SpedSintegraDados d)
         {
-            Login.get.Filial = d.Filial;
+            Login.get.Filial = global::BLL.FilialBLL.get(d.Filial.Codigo);
             Login.get.FiltroEntradasSpedSintegra = Movimento.FiltroDataEntradaSpedSintegraEnumerator.Gravacao;
             Login.get.FiltroSaidasSpedSintegra = FiltroDataSaidaSpedSintegraEnumerator.Gravacao;
             var pasta = Path.Combine(Path.GetTempPath(), "sped" + d.Filial.Codigo);
@@ -131,6 +131,17 @@ namespace Tests.BLL.Sped
             Assert.Equal(1, declarados["C170"]);
             Assert.Equal("|9990|" + bloco9.Count + "|", bloco9[bloco9.Count - 2]);
             Assert.Equal("|9999|" + linhas.Length + "|", linhas.Last());
+        }
+
+        /// <summary>A note to a customer saved without a city (Cli_ForBLL.cs:95 asks for none) is read, and its 0150 takes the branch's city.</summary>
+        [Fact]
+        public void a_note_to_a_customer_without_a_city_is_read_and_its_0150_takes_the_branchs_city()
+        {
+            var d = new SpedSintegraDados();
+            DALCore.Databases.DataWorker.db.executeNonQuery($"UPDATE Cli_For SET Cidade = '' WHERE Ide = '{d.Cliente2.Ide}'");
+            var linhas = gerar(d);
+            Assert.Contains(linhas, l => l.StartsWith("|C100|") && l.Split('|')[8] == "102");
+            Assert.Equal("4205407", linhas.Single(l => l.StartsWith("|0150|" + d.Cliente2.Codigo + "|")).Split('|')[8]);
         }
 
         /// <summary>

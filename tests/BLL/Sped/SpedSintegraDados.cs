@@ -11,8 +11,8 @@ namespace Tests.BLL.Sped
     /// NF-e sales (101: 2 x 10.00 and 1 x 30.00; 102: 1 x 10.00) and one purchase typed in from a
     /// supplier's NF-e (555: 10 x 5.00), all of CST 00 at 17% ICMS, in January 2024.
     /// The SPED/SINTEGRA movement query joins each movement to its five DF-e rows, each item to
-    /// its product's grade, size, colour, CEST and composition, always inner: a movement without a
-    /// DF-e of a kind points at the empty row (Ide 00000000-...), which Base.sql holds.
+    /// its product's grade, size, colour and CEST, inner: a movement without a DF-e of a kind
+    /// points at the empty row (Ide 00000000-...), which Base.sql holds.
     /// </summary>
     public class SpedSintegraDados
     {
@@ -180,12 +180,10 @@ namespace Tests.BLL.Sped
         {
             var p = new Produto { Ide = Guid.NewGuid(), Codigo = codigo, Nome = nome, NCM = ncm, Unidade = unidade, objGrupo = grupo, Tipo = Produto.TIPO.NORMAL.toStringDescription() };
             new ProdutoDAL().save(p);
-            // Its own grade (code = product code) and an empty composition, which every product of
-            // the query has.
+            // Its own grade (code = product code); no composition, as the product window saves it.
             var grade = new ProdutoGrade { Ide = Guid.NewGuid(), Produto__Ide = p.Ide, Produto__Codigo = p.Codigo, Codigo = p.Codigo };
             new ProdutoGradeDAL().save(grade);
             p.SelectedGrade = grade;
-            new ProdutoComposicaoDAL().save(new ProdutoComposicao { Ide = Guid.NewGuid(), Produto = p });
             return p;
         }
 

@@ -192,7 +192,7 @@ namespace BLL.Sped.EFD_ICMS_IPI
                         string documento = cliente.Cnpj.removeCaracteresEspeciais();
                         if (documento.Length.Equals(14)) reg.CNPJ_005 = documento;
                         else if (documento.Length.Equals(11)) reg.CPF_006 = documento;
-                        reg.COD_MUN_008 = cliente.Cidades.Cod_Cidade;
+                        reg.COD_MUN_008 = cliente.Cidades.Cod_Cidade.Equals(0) ? Login.get.Filial.Cidades.Cod_Cidade : cliente.Cidades.Cod_Cidade;
                         reg.IE_007 = !cliente.Inscricao.ToUpper().Equals("ISENTO") && !cliente.isPessoaFisica() ? cliente.Inscricao.filterNumbers() : string.Empty;
                     }
                     else

@@ -1,0 +1,64 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using BLL;
+using BLL.Configs;
+using DAL;
+using Entity;
+using Entity.Configs;
+using Entity.Parameter;
+using Util.Collections;
+using Xunit;
+
+namespace Tests.BLL.Est
+{
+    /// <summary>
+    /// A plain product as the product window saves it (no ProdutoGrade nor ProdutoImendes row) in
+    /// "Verificar/Ajustar EAN", "Exportar Produtos" and the Bridge's iMendes batch.
+    /// </summary>
+    [Collection("ArqID.txt")]
+    public class ProdutoSemGradeTests
+    {
+        static Produto salvar(bool comEan = false)
+        {
+            Tests.BLL.Core.CoreLogin.entrar(superusuario: true);
+            var obj = ProdutoBLL.createProdutoBaseParaCadastro();
+            obj.Codigo = Tests.BLL.Mv.MovimentoDados.codigo().ToString();
+            obj.Nome = "PRODUTO SIMPLES " + obj.Codigo;
+            var ean = "789" + obj.Codigo.PadLeft(9, '0');
+            obj.Codigo_EAN = comEan ? ean + (10 - ean.Select((c, i) => (c - '0') * (i % 2 == 0 ? 1 : 3)).Sum() % 10) % 10 : string.Empty;
+            new UnidadeMedidaDAL().save(obj.Unidade = new UnidadeMedida { Ide = Guid.NewGuid(), Codigo = "UN", Nome = "UNIDADE" });
+            new ClasseImpostoDAL().save(obj.ClasseImposto = new ClasseImposto { Ide = Guid.NewGuid(), Nome = "TRIBUTADO" });
+            ProdutoBLL.saveForProdutoUITransaction(obj, ProdutoConfigBLL.get());
+            return obj;
+        }
+
+        [Fact]
+        public void the_ean_check_lists_a_plain_product_with_an_ean()
+        {
+            var p = salvar(comEan: true);
+            // ProdutoUIAjustarEan: both dates default to now.
+            Assert.Contains(ProdutoBLL.listProdutoWithGradeByDataAlteracao(new DateRangeVr(DateTime.Now, DateTime.Now)), i => i.Ide == p.Ide);
+        }
+
+        [Fact]
+        public void exporting_the_searched_products_writes_a_plain_product()
+        {
+            var p = salvar();
+            var arquivo = Path.GetTempFileName();
+            // Produto_View with no row selected: its search text, every field checked, a fresh advanced search.
+            ProdutoBLL.exportListProdutoToTxt(p.Nome, string.Empty, Produto_Search_ConfigBLL.get(Produto_Search_Config.WINDOWS_PROD_SEARCH.CADASTRO_PRODUTO).Fields,
+                Enum.GetValues(typeof(FieldsForSearch)).Cast<FieldsForSearch>().Distinct().ToList(), new SuperBuscaProdutoParameter(null, false, false, null), new List<Produto>(), arquivo);
+            Assert.Contains(p.Codigo + "|" + p.Nome, File.ReadAllLines(arquivo));
+        }
+
+        [Fact]
+        public void the_imendes_batch_picks_a_product_never_sent()
+        {
+            var p = salvar();
+            // The bridge's LimiteItensImendes, here above the products of the shared database.
+            Assert.Contains(ProdutoBLL.listForImendes(int.MaxValue), i => i.Ide == p.Ide);
+        }
+    }
+}
