@@ -72,7 +72,7 @@ namespace Tests.BLL.Sped
                 item(d.Cliente1, "000101", 5102, 2, d.Caderno, "00000001000", "000000003000"),
                 item(d.Cliente2, "000102", 5102, 1, d.Caneta, "00000001000", "000000001000"),
                 item(d.Fornecedor, "000555", 1102, 1, d.Caneta, "00000010000", "000000005000"),
-            }, linhas.Take(9).ToArray());
+            }, linhas.Take(5).Concat(linhas.Skip(5).Take(4).OrderBy(l => l.Substring(21, 6) + l.Substring(34, 3))).ToArray()); // 54s in the reader's order
 
             // One 75 per product of the 54s, then the totals: 3 50s, 4 54s, 2 75s, 12 records in
             // all (10, 11 and the 90 included), in one 90.
