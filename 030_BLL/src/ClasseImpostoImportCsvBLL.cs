@@ -341,7 +341,7 @@ namespace BLL
         {
             // This must run after verificaCabecalho, so that the header cell is not looked up as a
             // product code.
-            foreach (var line in allLines) listCodigoProdutos.Add(line[indexCodigoPrincipal]);
+            foreach (var line in allLines.Where(i => i.Length > indexCodigoPrincipal)) listCodigoProdutos.Add(line[indexCodigoPrincipal]);
             listProdutos = ProdutoBLL.listProdutosByCodigos(listCodigoProdutos);
             if (listProdutos.Any()) GroupAndFillProdutos();
         }

@@ -137,7 +137,7 @@ namespace BLL
             db.where = $"({SqlFilter.equal<int>(() => db.tbl.Codigo)}) AND " +
                 $"({SqlFilter.notEqual<int>(() => db.tbl.Status)})";
 
-            db.join = SqlJoin.join<int>(SqlJoin.TIPO_JOIN.INNER_JOIN,
+            db.join = SqlJoin.join<int>(SqlJoin.TIPO_JOIN.LEFT,
                                         db.tbl.tipoJornadaTrabalhoDR.TABLE_ALIAS, () => db.tbl.JornadaTipo__Ide, () => db.tbl.tipoJornadaTrabalhoDR.Ide,
                                         db.tbl.TABLE_ALIAS);
 

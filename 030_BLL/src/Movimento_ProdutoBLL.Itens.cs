@@ -40,11 +40,7 @@ namespace BLL
         {
             return db.listJoin<Movimento_Produto>(dr => { db.tbl.buildIndexJoinProduto(dr); db.tbl.ProdutoDR.Unidade_VendaDR.buildIndex(dr); db.tbl.ProdutoDR.Area_ImpressaoDR.buildIndex(dr); }, dr =>
             {
-                // The line's combination is read into its product: the joined product keeps it.
-                var item = db.tbl.fill(dr);
-                var grade = item.Produto.SelectedGrade;
-                item.Produto = db.tbl.ProdutoDR.fill(dr);
-                item.Produto.SelectedGrade = grade;
+                var item = db.tbl.fillJoinProduto(dr);
                 item.Produto.Unidade = db.tbl.ProdutoDR.Unidade_VendaDR.fill(dr);
                 item.Produto.Area_Impressao = db.tbl.ProdutoDR.Area_ImpressaoDR.fill(dr);
                 return item;

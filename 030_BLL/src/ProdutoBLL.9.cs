@@ -121,20 +121,20 @@ namespace BLL
                            db.tbl.Produto_FornecedorDR.allFields() + ",\r\n" +
                            db.tbl.ClasseImpostoDR.allFields();
 
-            db.join = " " + SqlRecords.SqlJoin.join(SqlRecords.SqlJoin.TIPO_JOIN.INNER,
+            db.join = " " + SqlRecords.SqlJoin.join(SqlRecords.SqlJoin.TIPO_JOIN.LEFT,
                                                     db.tbl.ProdutoGradeDR.TABLE_ALIAS, () => db.tbl.Ide, () => db.tbl.ProdutoGradeDR.Produto__Ide, db.tbl.TABLE_ALIAS) + " AND " + SqlRecords.SqlFilter.notEqual(() => db.tbl.ProdutoGradeDR.Status);
 
             // The supplier join keeps rows that belong to the given supplier and either apply to
             // the whole product (ProdutoGrade__Ide equal to the empty Guid parameter) or to the
             // exact variant joined above.
-            db.join += " " + SqlRecords.SqlJoin.join(SqlRecords.SqlJoin.TIPO_JOIN.INNER,
+            db.join += " " + SqlRecords.SqlJoin.join(SqlRecords.SqlJoin.TIPO_JOIN.LEFT,
                                                      db.tbl.Produto_FornecedorDR.TABLE_ALIAS, () => db.tbl.Ide, () => db.tbl.Produto_FornecedorDR.Produto__Ide) + "\r\n" +
                        "AND " + SqlRecords.SqlFilter.notEqual(() => db.tbl.Produto_FornecedorDR.Status) + " \r\n" +
                        "AND (" + SqlRecords.SqlFilter.equal(() => db.tbl.Produto_FornecedorDR.ProdutoGrade__Ide) + " OR " + SqlRecords.SqlField.tableAndField(() => db.tbl.Produto_FornecedorDR.ProdutoGrade__Ide) + " = " + SqlRecords.SqlField.tableAndField(() => db.tbl.ProdutoGradeDR.Ide) + ")\r\n" +
                        "AND " + SqlRecords.SqlFilter.equal(() => db.tbl.Produto_FornecedorDR.Cli_For__Ide) + "\r\n" +
                            SqlRecords.SqlJoin.join(SqlRecords.SqlJoin.TIPO_JOIN.INNER,
                                                    db.tbl.ClasseImpostoDR.TABLE_ALIAS, () => db.tbl.ClasseImposto__Ide, () => db.tbl.ClasseImpostoDR.Ide) + " " +
-                           SqlRecords.SqlJoin.join(SqlRecords.SqlJoin.TIPO_JOIN.INNER,
+                           SqlRecords.SqlJoin.join(SqlRecords.SqlJoin.TIPO_JOIN.LEFT,
                                                    db.tbl.CodigoAdicionalDR.TABLE_ALIAS, () => db.tbl.Ide, () => db.tbl.CodigoAdicionalDR.Produto__Ide);
 
             // One product may match several codes at once, through its own code, manufacturer

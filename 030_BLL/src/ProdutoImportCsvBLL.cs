@@ -140,7 +140,7 @@ namespace BLL
                 try
                 {
                     status = $"Importando linha {atualizaLinha} de {totalLinhas}.";
-                    if (line.Length > idxCodInterno && idxCodInterno.isGreaterThanEqualToZero())
+                    if (idxCodInterno.isGreaterThanEqualToZero())
                     {
                         // ProdutoBLL.get is followed by a check for an empty Codigo, which marks a
                         // new product. A new product gets a fresh Ide and the code from the file,
@@ -221,7 +221,7 @@ namespace BLL
 
                                     // Cost tables take no margin column, and their "Lucro" entry
                                     // is never offered in the header combo.
-                                    if (!tabela.Custo && idxTabelaPrecoMargem.isGreaterThanEqualToZero())
+                                    if (!tabela.Custo && idxTabelaPrecoMargem.isGreaterThanEqualToZero() && line.Length > idxTabelaPrecoMargem)
                                         produtoPreco.Margem = line[idxTabelaPrecoMargem].toDecimal();
 
 

@@ -57,6 +57,32 @@ namespace Tests.ImportarArquivoTexto
             Assert.Equal(classe, ProdutoBLL.get(borracha.Codigo).ClasseImposto__Ide);
         }
 
+        /// <summary>Code in the second column: a short line is refused by its number, TESOURA and COMPASSO are classed.</summary>
+        [Fact]
+        public void a_short_line_is_refused_and_the_others_are_classed()
+        {
+            Tests.DAL.ArqIDLocal.write();
+            Login.get.User = new Funcionario { Ide = Guid.NewGuid(), Codigo = 1, Nome = "IMPORTADOR", Permissao_Grupo = new Permissao_Grupo { Ide = Guid.NewGuid(), Nome = "GRUPO IMPORTACAO", Superusuario = true } };
+            if (FilialBLL.get(1).Codigo == 0) FilialBLL.save(new Filial { Codigo = 1, Nome = "LOJA" }, create: true);
+            Login.get.Filial = FilialBLL.get(1, false);
+            var produtos = new[] { MovimentoDados.produto("TESOURA"), MovimentoDados.produto("COMPASSO") };
+            string arquivo = Path.GetTempFileName();
+            File.WriteAllLines(arquivo, new[] { "NCM;Código;CST ICMS;CST PIS/COFINS", $"82130000;{produtos[0].Codigo};00;01", "82130000", $"90172000;{produtos[1].Codigo};00;01" });
+
+            var janela = (ImportClasseImpostoUI)FormatterServices.GetUninitializedObject(typeof(ImportClasseImpostoUI));
+            var campos = new[] { ClasseImpostoImportCampos.Ncm, ClasseImpostoImportCampos.CodigoPrincipal, ClasseImpostoImportCampos.IcmsCst, ClasseImpostoImportCampos.PisCst }.Select(i => i.toStringDescription()).ToList();
+            var config = new ImportTxtClasseImpostoConfig { Filial = Login.get.Filial, Operacao = MovimentoDados.operacao("VENDA", "S", Operacao.TIPO.VENDA), EstadosSelecionados = "SP" };
+            foreach (var (nome, valor) in new (string, object)[] { ("configTela", config), ("camposSelecionados", campos),
+                ("colunasSelecionadas", Enumerable.Range(0, 4).Select(i => "coluna" + i).ToList()), ("erros", new List<string>()), ("status", "") })
+                campo(nome).SetValue(janela, valor);
+            ClasseImpostoImportCsvBLL.caracterSeparadorCampos = ";";
+            ClasseImpostoImportCsvBLL.importProdutoDataTable(arquivo);
+            typeof(ImportClasseImpostoUI).GetMethod("asyncWork", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(janela, null);
+
+            Assert.StartsWith("Linha 2:", Assert.Single((List<string>)campo("erros").GetValue(janela)));
+            Assert.All(produtos, p => Assert.NotEqual(Guid.Empty, ProdutoBLL.get(p.Codigo).ClasseImposto__Ide));
+        }
+
         private static FieldInfo campo(string nome) => typeof(ImportClasseImpostoUI).GetField(nome, BindingFlags.Instance | BindingFlags.NonPublic);
     }
 }

@@ -69,6 +69,37 @@ namespace Tests.ImportarArquivoTexto
             Assert.Equal(("REGUA CURTA", false), (regua.Nome, regua.PrecosOnlyAtivo.Any(i => i.TabelaPreco.Ide == tabela.Ide)));
         }
 
+        /// <summary>
+        /// Code in the second column: a one-cell line between two good ones is refused by its
+        /// number, and the line after it, ending before its margin cell, is imported with its price.
+        /// </summary>
+        [Fact]
+        public void a_short_line_is_refused_alone_and_a_line_without_its_margin_keeps_its_price()
+        {
+            Tests.BLL.Core.CoreLogin.entrar(superusuario: true);
+            var tabela = new TabelaPreco { Ide = Guid.NewGuid(), Nome = "ATACADO " + Guid.NewGuid().ToString("N").Substring(0, 8) };
+            TabelaPrecoBLL.saveTransaction(tabela);
+            string caneta = Livre.codigo("Produto", 700000, 99999).ToString(), tinta = Livre.codigo("Produto", 700000, 99999).ToString();
+            int classe = Livre.codigo("ClasseImposto", 700000, 99999);
+            new global::DAL.ClasseImpostoDAL().save(new ClasseImposto { Ide = Guid.NewGuid(), Codigo = classe, Nome = "TRIBUTADO " + classe });
+            string arquivo = Path.GetTempFileName();
+            File.WriteAllLines(arquivo, new[] { "Nome;Código;Unidade;Classe;Preço;Lucro", $"CANETA;{caneta};UN;{classe};9,90;30", "X", $"TINTA;{tinta};UN;{classe};5,00" });
+
+            var janela = (Import_ProdutoUI)FormatterServices.GetUninitializedObject(typeof(Import_ProdutoUI));
+            var campos = new List<string> { ProdutoImportCampos.DESCRICAO.toStringDescription(), ProdutoImportCampos.COD_INTERNO.toStringDescription(), ProdutoImportCampos.UNIDADE.toStringDescription(), ProdutoImportCampos.CLASSE_IMPOSTO.toStringDescription(),
+                "Tabela " + tabela.Nome, "Lucro tabela " + tabela.Nome };
+            foreach (var (nome, valor) in new (string, object)[] { ("filiais", new List<Filial>()), ("tabelasPrecos", TabelaPrecoBLL.listAll(true)), ("camposSelecionados", campos),
+                ("colunasSelecionadas", Enumerable.Range(0, 6).Select(i => "coluna" + i).ToList()), ("erros", new List<string>()), ("status", "") })
+                campo(nome).SetValue(janela, valor);
+            ProdutoImportCsvBLL.strCaracter = ";";
+            ProdutoImportCsvBLL.importProdutoDataTable(arquivo);
+            typeof(Import_ProdutoUI).GetMethod("asyncWork", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(janela, null);
+
+            Assert.StartsWith("Linha 2:", Assert.Single((List<string>)campo("erros").GetValue(janela)));
+            var precos = new[] { caneta, tinta }.Select(i => ProdutoBLL.get(i).PrecosOnlyAtivo.Single(j => j.TabelaPreco.Ide == tabela.Ide)).ToList();
+            Assert.Equal(new[] { (9.90m, 30m), (5.00m, 0m) }, precos.Select(i => (i.Preco, i.Margem)));
+        }
+
         private static FieldInfo campo(string nome) => typeof(Import_ProdutoUI).GetField(nome, BindingFlags.Instance | BindingFlags.NonPublic);
     }
 }

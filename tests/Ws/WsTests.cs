@@ -186,6 +186,16 @@ namespace Tests.Ws
             Assert.False(Financeiro_Caixa_MovBLL.hasCaixaMovAbertoByUsuario(Login.get.User));
         }
 
+        /// <summary>The app's closing with no password typed (Senha null): refused, the till left open.</summary>
+        [Fact]
+        public void the_app_closing_without_a_password_is_refused()
+        {
+            var loja = new Tests.Gourmet.GourmetLoja();
+
+            Assert.Equal("Senha incorreta.", Assert.Throws<Exception>(() => global::BLL.WS.FinanceiroCaixaWsBLL.fecharCaixa(new global::Entity.Models.Input.DroidInputModels.FecharCaixaDroidInputModel { Senha = null, Dinheiro = 50.00m })).Message);
+            Assert.True(Financeiro_Caixa_MovBLL.hasCaixaMovAbertoByUsuario(Login.get.User));
+        }
+
         /// <summary>
         /// Behind the device check, a table opened from the app (addPrimeiroItemWS), its second item
         /// (addDemaisItensWS: the sale read back and saved by lancaDemaisItens) and the conference

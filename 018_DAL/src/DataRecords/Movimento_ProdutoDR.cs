@@ -296,8 +296,11 @@ namespace DAL.DataRecords
 
         public Movimento_Produto fillJoinProduto(SqlDataReader dr)
         {
+            // The line's combination is read into its product: the joined product keeps it.
             var mp = this.fill(dr);
+            var grade = mp.Produto.SelectedGrade;
             mp.Produto = ProdutoDR.fill(dr);
+            mp.Produto.SelectedGrade = grade;
 
             return mp;
         }

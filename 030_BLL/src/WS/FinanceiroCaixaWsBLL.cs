@@ -107,7 +107,7 @@ namespace BLL.WS
             Entity.Financeiro_Caixa_Mov caixaMov = new Entity.Financeiro_Caixa_Mov();
             caixaMov.Abertura_UsuarioObj = Login.get.User;
 
-            if (!caixaMov.Abertura_UsuarioObj.CryptoSenha.ToUpper().Equals(parameter.Senha.ToUpper()))
+            if (!caixaMov.Abertura_UsuarioObj.CryptoSenha.ToUpper().Equals(parameter.Senha?.ToUpper()))
                 throw new Exception("Senha incorreta.");
 
             caixaMov.CaixaObj = CaixaBLL.get(parameter.Caixa__Ide);
@@ -145,7 +145,7 @@ namespace BLL.WS
         {
             Gourmet_ConfigBLL.validUserLogado();
 
-            if (Login.get.User.CryptoSenha.ToUpper().isNotEquals(parameter.Senha.ToUpper()))
+            if (Login.get.User.CryptoSenha.ToUpper().isNotEquals(parameter.Senha?.ToUpper()))
                 throw new Exception("Senha incorreta.");
 
             Entity.Financeiro_Caixa_Mov caixaMov = Financeiro_Caixa_MovBLL.getCaixaAbertoByUsuario(Login.get.User, Entity.Enumerators.FinanceiroContaEnumerators.CaixaMovEnumerators.FiltrarCaixa.ListSozinho);

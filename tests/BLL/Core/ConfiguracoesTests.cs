@@ -100,6 +100,18 @@ namespace Tests.BLL.Core
             Assert.Equal(1.00m, lida.TotalIntervaloSegunda);
         }
 
+        /// <summary>A schedule saved with the type box left empty, opened from its list (callEdit: get by code).</summary>
+        [Fact]
+        public void a_work_schedule_without_a_type_opens_with_its_code_and_times()
+        {
+            DateTime hora(int h) => global::Util.Tool.getDefaultDateTime().Date.AddHours(h);
+            var obj = new JornadaTrabalho { Codigo = JornadaTrabalhoBLL.getLastCodigo(), Descricao = "SEM TIPO", objTipoJornadaTrabalho = TipoJornadaTrabalhoBLL.get(0), EntradaSegunda = hora(8), SaidaSegunda = hora(17) };
+            JornadaTrabalhoBLL.saveComLogTransaction(obj);
+
+            var lida = JornadaTrabalhoBLL.get(obj.Codigo);
+            Assert.Equal((obj.Ide, obj.Codigo, hora(8), hora(17)), (lida.Ide, lida.Codigo, lida.EntradaSegunda, lida.SaidaSegunda));
+        }
+
         [Fact]
         public void the_vehicles_page_lists_the_vehicles_not_deleted_and_finds_them_by_plate()
         {

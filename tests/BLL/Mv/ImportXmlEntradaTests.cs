@@ -3,6 +3,7 @@ using System.Linq;
 using BLL;
 using DAL;
 using Entity;
+using Util.Extensions;
 using Xunit;
 
 namespace Tests.BLL.Mv
@@ -73,6 +74,67 @@ namespace Tests.BLL.Mv
             MovimentoBLL.confirmImportXmlEntrada(entrada, CstBLL.getListCstFromMovimento(entrada), CfopBLL.getListCfopFromMovimento(entrada, xml), tabela, new global::Entity.Configs.Entrada_Config());
             Assert.All(itens, i => Assert.Equal((1102, 5102, tabela.Ide), (i.CFOP, i.CFOP_Original, i.Tabela_Preco.Ide)));
             Assert.Equal("FX-02", Produto_FornecedoresBLL.list(porca).Single(i => i.Cli_For__Ide == fornecedor.Ide).Codigo_Fornecedor);
+        }
+
+        /// <summary>
+        /// A second note of a supplier whose codes were tied on the first (GX-P, GX-M to two
+        /// combinations of a grade product, GX-L to a plain one, none with an additional code):
+        /// its lines come tied as stored; a line of a product no code ties is tied by its EAN.
+        /// </summary>
+        [Fact]
+        public void a_second_note_of_a_supplier_ties_its_lines_by_the_codes_stored()
+        {
+            Tests.BLL.Core.CoreLogin.entrar(superusuario: true);
+            int numero = MovimentoDados.codigo();
+            string cnpj = "4" + numero.ToString().PadLeft(13, '5');
+            new Cli_ForDAL().save(new Cli_For { Ide = Guid.NewGuid(), Codigo = numero, Nome = "FORNECEDOR GRADE", CNPJ = cnpj });
+            var classe = new ClasseImposto { Ide = Guid.NewGuid(), Codigo = MovimentoDados.codigo(), Nome = "TRIBUTADO" };
+            new ClasseImpostoDAL().save(classe);
+            Produto produto(string nome, string tipo, string ean)
+            {
+                var p = MovimentoDados.produto(nome);
+                (p.Tipo, p.ClasseImposto, p.Codigo_EAN) = (tipo, classe, ean);
+                new ProdutoDAL().save(p);
+                return p;
+            }
+            var camisa = produto("CAMISA", Produto.TIPO.GRADE.toStringDescription(), "");
+            var plain = produto("MEIA", Produto.TIPO.NORMAL.toStringDescription(), "");
+            string ean = "789" + numero.ToString().PadLeft(10, '0');
+            var porEan = produto("BONE", Produto.TIPO.NORMAL.toStringDescription(), ean);
+            // Sizes and colour as registered (the grade lookup joins them).
+            var azul = CorBLL.get(3);
+            if (azul.Ide == Guid.Empty) CorBLL.save(azul = new Cor { Codigo = 3, Nome = "AZUL" });
+            ProdutoGrade grade(int codigo)
+            {
+                var t = TamanhoBLL.get(codigo);
+                if (t.Ide == Guid.Empty) TamanhoBLL.save(t = new Tamanho { Codigo = codigo, Nome = "T" + codigo });
+                var g = new ProdutoGrade { Ide = Guid.NewGuid(), Filial = Login.get.Filial.Codigo, Produto__Codigo = camisa.Codigo, Produto__Ide = camisa.Ide, Tamanho = t, Cor = azul };
+                g.genCodigo();
+                ProdutoGradeBLL.saveComInicializacaoEstoqueTransaction(ProdutoBLL.get(camisa.Ide), g);
+                return g;
+            }
+            var (gp, gm) = (grade(1), grade(2));
+            string det(int n, string cod, string cean) => $@"<det nItem=""{n}""><prod><cProd>{cod}</cProd><cEAN>{cean}</cEAN><xProd>ITEM {n}</xProd><NCM>61091000</NCM><CFOP>5102</CFOP><uCom>UN</uCom><qCom>1.0000</qCom><vUnCom>10.0000</vUnCom><vProd>10.00</vProd><cEANTrib>{cean}</cEANTrib><uTrib>UN</uTrib><qTrib>1.0000</qTrib><vUnTrib>10.0000</vUnTrib><indTot>1</indTot></prod>
+<imposto><ICMS><ICMS00><orig>0</orig><CST>00</CST><modBC>3</modBC><vBC>10.00</vBC><pICMS>17.00</pICMS><vICMS>1.70</vICMS></ICMS00></ICMS></imposto></det>";
+            Movimento nota(int n)
+            {
+                var entrada = MovimentoDados.movimento(MovimentoDados.operacao("COMPRA", "E", Operacao.TIPO.COMPRA));
+                string xml = System.Text.RegularExpressions.Regex.Replace(Xml, "<det .*</det>", det(1, "GX-P", "SEM GTIN") + det(2, "GX-M", "SEM GTIN") + det(3, "GX-L", "SEM GTIN") + det(4, "GX-B", ean),
+                    System.Text.RegularExpressions.RegexOptions.Singleline);
+                MovimentoBLL.XMLToMovEntrada(ref entrada, xml.Replace("{CHAVE}", "4224031122233300018155003" + n.ToString().PadLeft(9, '0') + "1123456789").Replace("{NUMERO}", n.ToString()).Replace("{CNPJ}", cnpj), "Codigo", false, false, false);
+                return entrada;
+            }
+
+            // The first note: BONE by its EAN; the rest tied by hand (the grade picked), then confirmed.
+            var primeira = nota(numero);
+            var itens = primeira.ProdutosOnlyEntradaSaida;
+            Assert.Equal(porEan.Ide, itens[3].Produto.Ide);
+            (itens[0].Produto, itens[1].Produto, itens[2].Produto) = (ProdutoBLL.get(camisa.Ide), ProdutoBLL.get(camisa.Ide), ProdutoBLL.get(plain.Ide));
+            (itens[0].Produto.SelectedGrade, itens[1].Produto.SelectedGrade) = (gp, gm);
+            MovimentoBLL.confirmImportXmlEntrada(primeira, CstBLL.getListCstFromMovimento(primeira), new System.Collections.Generic.List<Cfop>(), new TabelaPreco { Ide = Guid.NewGuid() }, new global::Entity.Configs.Entrada_Config());
+
+            var segunda = nota(numero + 1).ProdutosOnlyEntradaSaida;
+            Assert.Equal(new[] { (camisa.Ide, gp.Ide), (camisa.Ide, gm.Ide), (plain.Ide, Guid.Empty), (porEan.Ide, Guid.Empty) }, segunda.Select(i => (i.Produto.Ide, i.ProdutoGrade__Ide)));
         }
 
         /// <summary>
