@@ -220,19 +220,23 @@ namespace BLL
 
         /// <summary>
         /// Prints the item (with its add-ons, combo and kit parts) on its product's print area and
-        /// launches it on the KDS; a new item is marked printed and saved. A cancelled one prints
-        /// as a cancellation. Already printed items print again only when reimprimir.
+        /// launches it on the KDS; a new item is marked printed and saved. A cancelled one (or one
+        /// to stop producing) is cancelled on the KDS and prints as a cancellation where it was
+        /// sent, unless the KDS is on and cancel printing off. Already printed items print again
+        /// only when reimprimir.
         /// </summary>
         public static void imprimeItemNasAreasDeImpressaAndLancaKds(Movimento movimento, Movimento_Produto item, TIPO_IMPRESSAO_ITEM tipo, List<AreaImpressaoSaidaConfig> areasImpressao,
             bool reimprimir = false, bool lancarKds = true, bool somenteKds = false)
         {
-            bool cancelamento = tipo == TIPO_IMPRESSAO_ITEM.CANCELAMENTO;
+            bool cancelamento = tipo == TIPO_IMPRESSAO_ITEM.CANCELAMENTO || tipo == TIPO_IMPRESSAO_ITEM.Deixar_Produzir;
             if (!cancelamento && tipo == TIPO_IMPRESSAO_ITEM.NOVO && !reimprimir && item.Impressao_Data.isNotDefaultDate()) return;
 
-            if (lancarKds && MovimentoProdutoKdsBLL.modoKdsIsAtivo())
+            if (lancarKds && cancelamento)
+                MovimentoProdutoKdsBLL.cancelaMovimentoProdutoKds(item);
+            else if (lancarKds && MovimentoProdutoKdsBLL.modoKdsIsAtivo())
                 MovimentoProdutoKdsBLL.lancaItemKds(movimento, item, tipo, true);
 
-            if (!somenteKds)
+            if (!somenteKds && !(cancelamento && (item.Impressao_Data.isDefaultDate() || MovimentoProdutoKdsBLL.cancelaOnlyMovProdutoKds())))
                 foreach (var area in (areasImpressao ?? new List<AreaImpressaoSaidaConfig>()).Where(i => i.AreaImpressao__Ide.Equals(item.Produto.Area_Impressao__Ide) && i.PrinterName.isNotEmpty()))
                     TicketBLL.printItensPedido(movimento, itemComRelacionados(movimento, item), area, cancelamento);
 

@@ -953,7 +953,7 @@ namespace BLL
                             // When KDS mode is on, each kitchen entry follows its item to the
                             // destination before the item is re-added.
                             if (listMovProdKds != null)
-                                MovimentoProdutoKdsBLL.changeMesaAtualAndAdjustAssociacao(listMovProdKds.FirstOrDefault(i => i.MovimentoProduto__Ide.Equals(movProdDestino.Ide)), mesaDestino, movMesaDestino.Ide, movProdDestino.Ide);
+                                MovimentoProdutoKdsBLL.changeMesaAtualAndAdjustAssociacao(listMovProdKds.FirstOrDefault(i => i.MovimentoProduto__Ide.Equals(movProdDestino.Ide)), mesaDestino, movMesaDestino.Ide, movProdOrigem.Ide);
 
                             MovimentoBLL.addItem(movMesaDestino, movProdOrigem, TIPO_LANCA_ITEM.Lancado.toStringDescription(), adicionado: true, produtoCouvert: movProdDestino.Produto.Produto_Couvert);
 
@@ -1120,7 +1120,7 @@ namespace BLL
                         if (produtoMarcado.Qtde.Equals(produtoMarcado.qtdeDesmembrado))
                         {
                             // Lançar o item removido no novo movimento
-                            Movimento_ProdutoBLL.createMovProdWithRelacionados(produtoMarcado, movOrigem, mov);
+                            MovimentoProdutoKdsBLL.repetirOrDesmembrarProduto(mov, movOrigem, Movimento_ProdutoBLL.createMovProdWithRelacionados(produtoMarcado, movOrigem, mov), produtoMarcado.Ide, true);
 
                             // Cancela o item na mesa origem
                             MovimentoBLL.cancelaItem(movOrigem, produtoMarcado, Login.get.User, null, true, TIPO.ItemMovido);
@@ -1139,11 +1139,12 @@ namespace BLL
                             // copying. The second rescale then uses the moved quantity as its
                             // base.
                             produtoMarcado.recalculaValoresByNewQtde(produtoMarcado.Qtde, qtdAtualAux);
-                            Movimento_ProdutoBLL.createMovProdWithRelacionados(produtoMarcado, movOrigem, mov);
+                            MovimentoProdutoKdsBLL.repetirOrDesmembrarProduto(mov, movOrigem, Movimento_ProdutoBLL.createMovProdWithRelacionados(produtoMarcado, movOrigem, mov), produtoMarcado.Ide, true);
 
                             produtoMarcado.Qtde             =   qtdRemanescente;
                             produtoMarcado.recalculaValoresByNewQtde(produtoMarcado.Qtde, qtdQueSeraMovida);
                             Movimento_ProdutoBLL.regeraInsumos(movOrigem, produtoMarcado);
+                            if (produtoMarcado.Impressao_Data.isNotDefaultDate()) MovimentoProdutoKdsBLL.lancaItemKds(movOrigem, produtoMarcado, TIPO_IMPRESSAO_ITEM.NOVO, true);
                             // Cleared so a later pass does not treat the remaining item as still
                             // marked for moving.
                             produtoMarcado.qtdeDesmembrado  =   decimal.Zero;
@@ -1216,7 +1217,7 @@ namespace BLL
                     if (produtoMarcado.Qtde.Equals(produtoMarcado.qtdeDesmembrado))
                     {
                         // Lançar o item removido no novo movimento
-                        Movimento_ProdutoBLL.createMovProdWithRelacionados(produtoMarcado, movOrigem, movDestino);
+                        MovimentoProdutoKdsBLL.repetirOrDesmembrarProduto(movDestino, movOrigem, Movimento_ProdutoBLL.createMovProdWithRelacionados(produtoMarcado, movOrigem, movDestino), produtoMarcado.Ide, true);
 
                         // Cancela o item na mesa origem
                         MovimentoBLL.cancelaItem(movOrigem, produtoMarcado, Login.get.User, null, true, TIPO.ItemMovido);
@@ -1230,11 +1231,12 @@ namespace BLL
 
                         produtoMarcado.Qtde = produtoMarcado.qtdeDesmembrado;
                         produtoMarcado.recalculaValoresByNewQtde(produtoMarcado.Qtde, qtdAtualAux);
-                        Movimento_ProdutoBLL.createMovProdWithRelacionados(produtoMarcado, movOrigem, movDestino);
+                        MovimentoProdutoKdsBLL.repetirOrDesmembrarProduto(movDestino, movOrigem, Movimento_ProdutoBLL.createMovProdWithRelacionados(produtoMarcado, movOrigem, movDestino), produtoMarcado.Ide, true);
 
                         produtoMarcado.Qtde = qtdRemanescente;
                         produtoMarcado.recalculaValoresByNewQtde(produtoMarcado.Qtde, qtdQueSeraMovida);
                         Movimento_ProdutoBLL.regeraInsumos(movOrigem, produtoMarcado);
+                        if (produtoMarcado.Impressao_Data.isNotDefaultDate()) MovimentoProdutoKdsBLL.lancaItemKds(movOrigem, produtoMarcado, TIPO_IMPRESSAO_ITEM.NOVO, true);
                         produtoMarcado.qtdeDesmembrado = decimal.Zero;
                     }
                 }

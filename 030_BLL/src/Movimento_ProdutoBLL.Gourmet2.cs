@@ -118,6 +118,7 @@ namespace BLL
                     if (resto < decimal.One) fraciona(novo, resto, decimal.One);
                     MovimentoProdutoKdsBLL.repetirOrDesmembrarProduto(null, movimento, novo, item.Ide, true);
                 }
+                MovimentoProdutoKdsBLL.repetirOrDesmembrarProduto(movimento, movimento, item, item.Ide, true);
                 movimento.recalculeLinhas_Produtos();
                 MovimentoBLL.save(movimento, verificarEstoque: false);
                 DbHelper.instance.Commit();

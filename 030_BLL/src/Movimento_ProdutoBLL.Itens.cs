@@ -619,6 +619,7 @@ namespace BLL
             item.Qtde = qtde;
             new Movimento_ProdutoBLL().calcularTotais(movimento, item, true);
             regeraInsumos(movimento, item);
+            if (item.Impressao_Data.isNotDefaultDate()) MovimentoProdutoKdsBLL.lancaItemKds(movimento, item, TIPO_IMPRESSAO_ITEM.NOVO, true);
             // The sale's freight (a delivery fee) is spread again over the new totals.
             if (frete.isNotZero())
             {
@@ -815,6 +816,9 @@ namespace BLL
             {
                 DbHelper.instance.BeginTransaction();
                 var novo = createMovProdWithRelacionados(item, movimento, movimento);
+                // The repeat is a new line, not yet sent to the print areas and the KDS.
+                novo.Impressao_Data = Tool.getDefaultDateTime();
+                novo.Impressao_Por = 0;
                 if (vendedor != null) novo.Vendedor = vendedor;
                 if (qtde.isGreaterThanZero() && qtde != novo.Qtde)
                 {

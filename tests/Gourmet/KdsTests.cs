@@ -1,0 +1,204 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using BLL;
+using Entity;
+using Entity.Configs;
+using Entity.Enumerators;
+using Util.Extensions;
+using Xunit;
+
+namespace Tests.Gourmet
+{
+    /// <summary>
+    /// Issue 171: the kitchen tickets (print areas COZINHA: PRATO; BAR: BEBIDA, SUCO) and the KDS
+    /// lines, each read as "PRODUTO:qtde:status", of the jobs that change a table's sent lines;
+    /// the KDS on, "Imprimir cancelamento automaticamente" on unless a test turns it off.
+    /// </summary>
+    [Collection("ArqID.txt")]
+    public class KdsTests
+    {
+        readonly GourmetLoja loja = new GourmetLoja();
+        readonly Produto suco;
+        static List<AreaImpressaoSaidaConfig> areas => Login.get.Gourmet.AreasImpressao;
+
+        public KdsTests()
+        {
+            suco = loja.produto("SUCO", 8.00m);
+            ImpressaoAreasTests.areas(("COZINHA", new[] { loja.Prato }), ("BAR", new[] { loja.Bebida, suco }));
+            Login.get.Gourmet.ModoKds = true;
+            Login.get.Gourmet.ImprimeCancelAuto = true;
+            // The tables are read back with their waiter.
+            new global::DAL.FuncionarioDAL().save(Login.get.Garcom);
+        }
+
+        /// <summary>A table of PRATO and BEBIDA sent to the areas and the KDS (the table's send).</summary>
+        Movimento enviada(decimal prato, decimal bebida, Mesa mesa = null)
+        {
+            Movimento mov = null;
+            ImpressaoAreasTests.tickets(() => MovimentoBLL.imprimeMovimentoNasAreasDeImpressaoAndLancaKds(mov = loja.abrirMesa(mesa ?? loja.mesa(), 1, prato, bebida), areas, false, true));
+            return mov;
+        }
+
+        static string kds(Movimento mov) => string.Join(" ", MovimentoProdutoKdsBLL.getList(mov.Ide).Select(i => $"{i.ProdutoNome}:{i.Qtde}:{i.StatusProduto}").OrderBy(i => i));
+
+        static Movimento_Produto linha(Movimento mov, Produto p, decimal qtde = 0) =>
+            mov.ProdutosOnlyEntradaSaida.First(i => i.Produto__Ide.Equals(p.Ide) && i.isNotCancelado() && (qtde == 0 || i.Qtde == qtde));
+
+        /// <summary>The Gourmet's "Cancelar item" (Venda_RapidaUI.cancelaItem): the line cancelled, then printed when its condition holds.</summary>
+        static List<(string, string)> cancelar(Movimento mov, Movimento_Produto item) => ImpressaoAreasTests.tickets(() =>
+        {
+            MovimentoBLL.cancelaItemTransaction(mov, item, Login.get.User, Tela.Cancelar_Qualquer_Item_Gourmet_Mesa, true);
+            if ((Login.get.Gourmet.ImprimeCancelAuto && item.Impressao_Data.isNotDefaultDate()) || (MovimentoProdutoKdsBLL.modoKdsIsAtivo() && item.Produto.Area_Impressao__Ide.isNotEmpty()))
+                MovimentoBLL.imprimeItemNasAreasDeImpressaAndLancaKds(mov, item, TIPO_IMPRESSAO_ITEM.CANCELAMENTO, areas);
+        });
+
+        /// <summary>
+        /// The PDV's line removal (Venda_RapidaUI.excluiLinha, KDS on): a sent PRATO and a BEBIDA
+        /// never sent, each cancelled and sent as "Deixar de produzir".
+        /// </summary>
+        [Fact]
+        public void the_pdvs_removal_of_a_line_prints_and_launches_it_as_cancelled()
+        {
+            var mov = loja.abrirMesa(loja.mesa(), 1, 2, 1);
+            var prato = linha(mov, loja.Prato);
+            var bebida = linha(mov, loja.Bebida);
+            ImpressaoAreasTests.tickets(() => MovimentoBLL.imprimeItemNasAreasDeImpressaAndLancaKds(mov, prato, TIPO_IMPRESSAO_ITEM.NOVO, areas));
+            Login.get.PDV = new Venda_Rapida_PDV_Config { ModoKds = true, ImprimeCancelAuto = true, AreasImpressao = areas };
+            try
+            {
+                var removidos = new[] { prato, bebida }.Select(item => ImpressaoAreasTests.tickets(() =>
+                {
+                    MovimentoBLL.cancelaItem(mov, item, Login.get.User, Tela.Cancelar_Qualquer_Item_Gourmet_Mesa, true);
+                    MovimentoBLL.imprimeItemNasAreasDeImpressaAndLancaKds(mov, item, TIPO_IMPRESSAO_ITEM.Deixar_Produzir, Login.get.PDV.AreasImpressao, false, true, false);
+                })).ToList();
+
+                Assert.Equal(new[] { ("COZINHA", "*** CANCELAMENTO DE ITEM ***|*** REIMPRESSÃO ***") }, removidos[0]);
+                Assert.Empty(removidos[1]);
+                Assert.True(MovimentoBLL.get(mov.Ide).Produtos.First(i => i.Ide.Equals(bebida.Ide)).Impressao_Data.isDefaultDate());
+                Assert.Equal("PRATO:2:4", kds(mov));
+            }
+            finally { Login.get.PDV = null; }
+        }
+
+        /// <summary>"Repetir item" x 2 of a sent PRATO under "Ao incluir o item" (principal.callInformaQtdeRepetirProduto).</summary>
+        [Fact]
+        public void a_repeated_sent_item_is_printed_and_launched_as_a_new_one()
+        {
+            Login.get.Gourmet.ImprimeItemAuto = TipoImpressaoAutomaticaItem.AoIncluirItem.toInt();
+            var mov = enviada(1, 1);
+            var prato = linha(mov, loja.Prato);
+
+            var repetido = ImpressaoAreasTests.tickets(() =>
+            {
+                Movimento_ProdutoBLL.createMovProdWithRelacionadosTransaction(prato, mov, qtde: 2);
+                MovimentoBLL.verificaNecessidadeDeImpressaoAposSelecaoDeItem(mov, mov.ProdutosOnlyEntradaSaida.Where(i => i.Produto__Ide.Equals(prato.Produto__Ide)).OrderByDescending(i => i.DataAlteracao).FirstOrDefault());
+            });
+
+            Assert.Equal(new[] { ("COZINHA", "") }, repetido);
+            Assert.Equal("BEBIDA:1:2 PRATO:1:2 PRATO:2:2", kds(mov));
+        }
+
+        /// <summary>A sent table closed unposted (fechaMesaNaoEfetivadaTransaction); another sent while the KDS was off.</summary>
+        [Fact]
+        public void a_table_closed_unposted_cancels_its_kds_lines_and_launches_none()
+        {
+            var mov = enviada(2, 1);
+            Login.get.Gourmet.ModoKds = false;
+            var semKds = enviada(1, 1);
+            Login.get.Gourmet.ModoKds = true;
+
+            foreach (var m in new[] { mov, semKds })
+                ImpressaoAreasTests.tickets(() => Movimento_MesaBLL.fechaMesaNaoEfetivadaTransaction(m, Login.get.User, areas));
+
+            Assert.Equal("BEBIDA:1:4 PRATO:2:4", kds(mov));
+            Assert.Equal("", kds(semKds));
+        }
+
+        /// <summary>1 of 3 PRATO and the BEBIDA moved to a free table (Venda_RapidaUI.moverItens), then cancelled there.</summary>
+        [Fact]
+        public void moved_items_take_their_kds_lines_to_the_other_table()
+        {
+            var mov = enviada(3, 1);
+            linha(mov, loja.Prato).qtdeDesmembrado = 1;
+            linha(mov, loja.Bebida).qtdeDesmembrado = 1;
+            var ides = mov.ProdutosOnlyEntradaSaida.Select(i => i.Ide).ToList();
+            var mesa = loja.mesa();
+            var outro = Movimento_MesaBLL.moverItens(mov, Login.get.User, mesa, ides, 1);
+            MovimentoProdutoKdsBLL.desmembrarItemToMesa(mesa, ides, outro);
+
+            Assert.Equal("PRATO:2:2", kds(mov));
+            Assert.Equal("BEBIDA:1:2 PRATO:1:2", kds(outro));
+            outro = MovimentoBLL.getAndValidMovimento(outro.Ide, true);
+            cancelar(outro, linha(outro, loja.Prato));
+            cancelar(outro, linha(outro, loja.Bebida));
+            Assert.Equal("BEBIDA:1:4 PRATO:1:4", kds(outro));
+        }
+
+        /// <summary>
+        /// Table A (PRATO x 2, BEBIDA) joined into the open B (PRATO, BEBIDA; Venda_RapidaUI.juntarMesas):
+        /// A's PRATO cancelled on B, then B closed unposted.
+        /// </summary>
+        [Fact]
+        public void joined_tables_kds_lines_follow_the_copied_lines()
+        {
+            var a = enviada(2, 1);
+            var mesa = loja.mesa();
+            var b = enviada(1, 1, mesa);
+            Movimento_MesaBLL.juntarMesasTransaction(a, Login.get.User, mesa);
+            b = MovimentoBLL.getAndValidMovimento(b.Ide, true);
+
+            Assert.Equal(new[] { ("COZINHA", "*** CANCELAMENTO DE ITEM ***|*** REIMPRESSÃO ***") }, cancelar(b, linha(b, loja.Prato, 2)));
+            Assert.Equal("BEBIDA:1:2 BEBIDA:1:2 PRATO:1:2 PRATO:2:4", kds(b));
+            b = MovimentoBLL.getAndValidMovimento(b.Ide, true);
+            ImpressaoAreasTests.tickets(() => Movimento_MesaBLL.fechaMesaNaoEfetivadaTransaction(b, Login.get.User, areas));
+            Assert.Equal("BEBIDA:1:4 BEBIDA:1:4 PRATO:1:4 PRATO:2:4", kds(b));
+        }
+
+        /// <summary>"Alterar quantidade" of the sent PRATO 3 -> 1 and BEBIDA 2 -> 1 (principal.callAlterarQtdeProduto).</summary>
+        [Fact]
+        public void a_sent_lines_quantity_change_reaches_its_kds_line()
+        {
+            Login.get.Gourmet.ImprimeItemAuto = TipoImpressaoAutomaticaItem.AoIncluirItem.toInt();
+            var mov = enviada(3, 2);
+
+            var alterados = ImpressaoAreasTests.tickets(() =>
+            {
+                foreach (var item in mov.ProdutosOnlyEntradaSaida.ToList())
+                {
+                    Movimento_ProdutoBLL.atualizaQtdeProduto(mov, item.Ide, 1);
+                    MovimentoBLL.verificaNecessidadeDeImpressaoAposSelecaoDeItem(mov, item);
+                }
+            });
+
+            Assert.Empty(alterados);
+            Assert.Equal("BEBIDA:1:2 PRATO:1:2", kds(mov));
+        }
+
+        /// <summary>A sent PRATO x 3 split into units ("Desmembrar item", Movimento_ProdutoBLL.desmembraItem).</summary>
+        [Fact]
+        public void a_split_item_leaves_one_kds_line_per_unit()
+        {
+            var mov = enviada(3, 1);
+            mov = Movimento_ProdutoBLL.desmembraItem(mov, linha(mov, loja.Prato));
+            Assert.Equal("BEBIDA:1:2 PRATO:1:2 PRATO:1:2 PRATO:1:2", kds(mov));
+        }
+
+        /// <summary>
+        /// A sent PRATO cancelled with the KDS on and cancel printing off; then, printing on, a
+        /// SUCO never sent cancelled.
+        /// </summary>
+        [Fact]
+        public void a_cancel_with_the_kds_on_prints_only_what_the_setting_and_the_send_allow()
+        {
+            var mov = enviada(2, 1);
+            Movimento_MesaBLL.lancaDemaisItens(mov, suco, Login.get.Garcom, Login.get.Gourmet.TabelaPadraoObj, 1, 0, 0, vendedor2: Login.get.Vendedor2);
+            Login.get.Gourmet.ImprimeCancelAuto = false;
+
+            Assert.Empty(cancelar(mov, linha(mov, loja.Prato)));
+            Login.get.Gourmet.ImprimeCancelAuto = true;
+            Assert.Empty(cancelar(mov, linha(mov, suco)));
+            Assert.Equal("BEBIDA:1:2 PRATO:2:4", kds(mov));
+        }
+    }
+}
