@@ -107,7 +107,7 @@ namespace BLL.WS
             Entity.Financeiro_Caixa_Mov caixaMov = new Entity.Financeiro_Caixa_Mov();
             caixaMov.Abertura_UsuarioObj = Login.get.User;
 
-            if (!caixaMov.Abertura_UsuarioObj.CryptoSenha.ToUpper().Equals(parameter.Senha?.ToUpper()))
+            if (!caixaMov.Abertura_UsuarioObj.CryptoSenha.ToUpper().Equals(parameter.Senha.ToUpper()))
                 throw new Exception("Senha incorreta.");
 
             caixaMov.CaixaObj = CaixaBLL.get(parameter.Caixa__Ide);
