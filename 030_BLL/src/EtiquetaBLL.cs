@@ -331,7 +331,7 @@ namespace BLL {
                 db.skip = skip;
                 db.take = take;
 
-                return fillListEtiqueta(db.listJoinOrderByPagination());
+                return fillListEtiqueta(db.listJoinOrderByPagination(dr => db.tbl.buildIndexJoinGerenciarEtiqueta(dr), db.tbl.fillJoinGerenciarEtiqueta));
             });
         }
 

@@ -535,11 +535,20 @@ namespace BLL
 
         #region Estoque, descontos, frete e impostos
 
-        /// <summary>Refuses the sale when any controlled product lacks stock for what the movement takes (grouped by product).</summary>
+        /// <summary>
+        /// Refuses the sale when any controlled product lacks stock for what the movement takes
+        /// (its sale lines and their add-ons not yet posted, grouped by product): a manufactured
+        /// product by its inputs as the posting takes them (per unit, or once "sem multiplicar"),
+        /// a kit or combination not by its own stock.
+        /// </summary>
         public static void checkEstoque(Movimento movimento)
         {
-            foreach (var item in movimento.ProdutosAgrupadosToCheckEstoque().Where(i => i.isSaida() && !i.Efetivado_Estoque))
-                Estoque_AtualBLL.checkEstoque(item, movimento.Filial__Codigo);
+            var aBaixar = new Movimento { Produtos = movimento.Produtos.Where(i => (i.isSaida() || i.isAdicional()) && !i.Efetivado_Estoque).ToList() };
+            foreach (var item in aBaixar.ProdutosAgrupadosToCheckEstoque())
+                if (item.Produto.Fabricado && !item.Composicao.BaixarEstoque)
+                    item.Composicao.InsumosAtivos.ForEach(i => Estoque_AtualBLL.checkEstoque(new Movimento_Produto { Produto = i.Produto, Qtde = i.Qtde *
+                        (item.Composicao.TipoBaixaComposicao == ProdutoComposicao.TIPO_BAIXA.MULTIPLICA_QUANTIDADE.toInt() ? item.Qtde : 1) }, movimento.Filial__Codigo));
+                else if (!item.Produto.UtilizaKit && !item.Produto.Combinado) Estoque_AtualBLL.checkEstoque(item, movimento.Filial__Codigo);
         }
 
         /// <summary>

@@ -82,7 +82,7 @@ namespace BLL
         /// item unless permiteMovimentoSemProduto. Returns the movement.
         /// </summary>
         public static Movimento save(Movimento movimento, bool saveProdutos = true, bool validarLiberacao = false, bool saveFinanceiro = true,
-            LIBERAR_MOVIMENTO liberarMovimento = default(LIBERAR_MOVIMENTO), bool verificarEstoque = true, bool permitirEstoqueNegativo = false,
+            LIBERAR_MOVIMENTO liberarMovimento = default(LIBERAR_MOVIMENTO), bool verificarEstoque = false, bool permitirEstoqueNegativo = false,
             bool calcularTotais = true, bool saveDfe = true, bool saveMesa = true, bool saveDocumentos = true, bool validMesa = false,
             bool permiteMovimentoSemProduto = true, bool allowEstoqueNegativo = false, bool redefinirNumero = true, bool gerarOrcamento = false,
             bool permiteBridgeSalvar = true, bool visualizaTelaParcela = false, bool habilitaValidacaoMovimento = true,
@@ -149,7 +149,7 @@ namespace BLL
 
         /// <summary>The same save inside one transaction (listMovimentosImportados: the orders imported into it, kept as imported).</summary>
         public static Movimento saveTransaction(Movimento movimento, bool saveProdutos = true, bool validarLiberacao = false, bool saveFinanceiro = true,
-            LIBERAR_MOVIMENTO liberarMovimento = default(LIBERAR_MOVIMENTO), bool validarEstoque = true, bool permitirEstoqueNegativo = false,
+            LIBERAR_MOVIMENTO liberarMovimento = default(LIBERAR_MOVIMENTO), bool validarEstoque = false, bool permitirEstoqueNegativo = false,
             bool calcularTotais = true, List<Guid> listMovimentosImportados = null)
         {
             try
@@ -220,7 +220,6 @@ namespace BLL
             try
             {
                 DbHelper.instance.BeginTransaction();
-                if (verificarEstoque && movimento.isSaida()) checkEstoque(movimento);
                 if (vendedor != null) item.Vendedor = vendedor;
                 if (!liberarMovimento.Equals(default(LIBERAR_MOVIMENTO))) movimento.Liberar_Movimento = liberarMovimento.toInt();
                 saveLight(movimento, item);

@@ -230,7 +230,8 @@ namespace BLL
 
         /// <summary>
         /// A returned item on the exchange (an entry line): at valorUnitVenda, the price paid in
-        /// the sale it comes from, when given, else at valorUnit; with its composition and sellers.
+        /// the sale it comes from, when given, else at valorUnit; with its composition (without one
+        /// given, a manufactured product's own, as on a sale line) and sellers.
         /// </summary>
         public static Movimento_Produto addTradeItem(Movimento troca, Produto produto, Funcionario vendedor, decimal qtde, decimal valorUnit, TabelaPreco tabela,
             ProdutoComposicao composicao, decimal valorUnitVenda, FuncionarioForComissaoViewModel vendedor2)
@@ -238,7 +239,7 @@ namespace BLL
             if (qtde.isZero()) throw new ExceptionFP("A quantidade deve ser informada.");
             var linha = addIncomingItem(troca, produto, vendedor, null, qtde, valorUnitVenda.isGreaterThanZero() ? valorUnitVenda : valorUnit, 0, string.Empty, tabela,
                 salvarProdutoFornecedor: false, movimentoAcertoEmprestimoVendedor: vendedor2);
-            if (composicao != null) linha.Composicao = composicao;
+            if (composicao != null || produto.Fabricado) linha.Composicao = composicao = composicao ?? ProdutoComposicaoBLL.getByProdutoToLight(produto.Ide);
             // As on a sale line (addOutgoingItem), a composition split or changeable is held by the
             // line's input lines, which the exchange read back takes.
             if (composicao != null && (composicao.DesagruparItens || composicao.AlterarComposicao))

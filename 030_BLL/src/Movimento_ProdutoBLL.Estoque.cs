@@ -121,7 +121,8 @@ namespace BLL
         /// The product's movement history on the product register: its lines (not deleted) of
         /// the movements of the period (by movement date), of one branch or (CDFilial 0) of all,
         /// of its grade when one is chosen, newest first, each with its movement, its transfer and
-        /// the product, and the seller, customer and operation when the layout (fields) shows them.
+        /// the product (with the line's grade when none is chosen), and the seller, customer and
+        /// operation when the layout (fields) shows them.
         /// </summary>
         public static List<Movimento_ProdutoWrapper> listByProduto(DateTime dataIN, DateTime dataFN, Produto obj, int CDFilial, List<LayoutImpressaoField> fields)
         {
@@ -153,12 +154,15 @@ namespace BLL
             // Saldo anterior / final of each line: the stock the lines posted before the period
             // add up to (entries in, exits out; kit and combination parts, the add-ons the posting
             // takes and the input lines of a split composition, their quantity times their main
-            // line's, in the movement's direction), then, in date order, what each posted line
-            // moves. A kit or combination moves no stock of its own (only its parts).
+            // line's, an input of a composition "sem multiplicar" its quantity once, in the
+            // movement's direction), then, in date order, what each posted line moves. A kit or
+            // combination moves no stock of its own (only its parts).
             bool semEstoque = !obj.Fabricado && (obj.UtilizaKit || obj.Combinado);
             var anterior = new Movimento_ProdutoDAL { join = join + SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.TABLE_ALIAS, () => db.tbl.Relacionado__Ide, () => db.tbl.Ide, "", null, "Pai"), param = param.Select(i => (SqlParameter)((ICloneable)i).Clone()).ToList() };
             string parte = $"({SqlFilter.equal(() => db.tbl.Tipo, null, "J")} OR {SqlFilter.equal(() => db.tbl.Tipo, null, "K")} OR {SqlFilter.equal(() => db.tbl.Tipo, null, "I")} OR {SqlFilter.equal(() => db.tbl.Tipo, null, "A")} AND {SqlFilter.notEqual(() => db.tbl.Adicional__Tipo)})";
-            string qtdeParte = $"{SqlField.tableAndField(() => db.tbl.Qtde)} * {SqlField.tableAndField(() => db.tbl.Qtde, "Pai")}";
+            var comp = db.tbl.ProdutoComposicaoDR;
+            string qtdeParte = $"{SqlField.tableAndField(() => db.tbl.Qtde)} * CASE WHEN {SqlFilter.equal(() => db.tbl.Tipo, null, "I")} AND EXISTS (SELECT 1 FROM {comp.TABLE_ALIAS} WHERE {SqlField.tableAndField(() => comp.Produto__Ide)} = {SqlField.tableAndField(() => db.tbl.Produto__Ide, "Pai")} " +
+                               $"AND {SqlFilter.notEqual(() => comp.Status)} AND {SqlFilter.equal(() => comp.TipoBaixaComposicao)}) THEN 1 ELSE {SqlField.tableAndField(() => db.tbl.Qtde, "Pai")} END";
             anterior.field = $"SUM(CASE WHEN {SqlFilter.equal(() => db.tbl.Tipo, null, "E")} THEN {SqlField.tableAndField(() => db.tbl.Qtde)} WHEN {SqlFilter.equal(() => db.tbl.Tipo, null, "S")} THEN -{SqlField.tableAndField(() => db.tbl.Qtde)} " +
                              $"WHEN {parte} AND {SqlFilter.equal(() => db.tbl.MovimentoDR.Tipo)} THEN {qtdeParte} WHEN {parte} THEN -{qtdeParte} ELSE 0 END)";
             anterior.where = where.Replace(SqlFilter.between(() => db.tbl.MovimentoDR.Data), SqlFilter.less(() => db.tbl.MovimentoDR.Data, null, "IN")) + $" AND {SqlFilter.equal(() => db.tbl.Efetivado_Estoque)}";
@@ -172,19 +176,28 @@ namespace BLL
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo, null, "A"), SqlDbType.VarChar, Movimento_Produto.TIPO.ADICIONAL.toStringDescription()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Adicional__Tipo), SqlDbType.Int, Adicional.TIPO_ADICIONAL.SEM.toInt()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Tipo), SqlDbType.VarChar, Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription()),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Efetivado_Estoque), SqlDbType.Bit, true)
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Efetivado_Estoque), SqlDbType.Bit, true),
+                SqlDbParameter.create(SqlFilter.get(() => comp.Status), SqlDbType.Int, Registro.Status.Removido.toInt()),
+                SqlDbParameter.create(SqlFilter.get(() => comp.TipoBaixaComposicao), SqlDbType.Int, ProdutoComposicao.TIPO_BAIXA.NAO_MULTIPLICA_QUANTIDADE.toInt())
             });
             decimal saldo = semEstoque ? 0 : anterior.execScalarDecimalJoin();
             (db.select, db.join, db.where, db.param, db.orderby) = (db.tbl.selectWithMovimentoToHistorico(), join, where, param, SqlOrderBy.descending(() => db.tbl.MovimentoDR.Data));
             var lista = db.listByProduto();
+            var grades = lista.Select(i => i.Movimento_Produto.ProdutoGrade__Ide).Where(i => i.isNotEmpty() && obj.SelectedGrade.Ide.isEmpty()).Distinct().ToList();
+            var produtos = (grades.Any() ? ProdutoGradeBLL.listByIde(grades) : new List<ProdutoGrade>()).ToDictionary(g => g.Ide, g => { var p = Util.CustomClasses.Converter.deepClone(obj); p.SelectedGrade = g; return p; });
+            decimal qtdePai(Movimento_Produto parte)
+            {
+                var pai = get(parte.Relacionado__Ide);
+                return parte.isIndustria() && ProdutoComposicaoBLL.getHeaderComposicao(pai.Produto__Ide).TipoBaixaComposicao.Equals(ProdutoComposicao.TIPO_BAIXA.NAO_MULTIPLICA_QUANTIDADE.toInt()) ? 1 : pai.Qtde;
+            }
             foreach (var item in lista.AsEnumerable().Reverse())
             {
                 item.Saldo_Anterior = saldo;
                 var mp = item.Movimento_Produto;
-                mp.Produto = obj;
+                mp.Produto = produtos.TryGetValue(mp.ProdutoGrade__Ide, out var produto) ? produto : obj;
                 if (mp.Efetivado_Estoque && !semEstoque)
                     saldo += mp.isEntrada() ? mp.Qtde : mp.isSaida() ? -mp.Qtde : mp.isCombinadoOuKit() || mp.Tipo.Equals(Movimento_Produto.TIPO.INDUSTRIA.toStringDescription()) || mp.Tipo.Equals(Movimento_Produto.TIPO.ADICIONAL.toStringDescription()) && !mp.isAdicionalTipoSem()
-                        ? mp.Qtde * get(mp.Relacionado__Ide).Qtde * (item.Movimento.isEntrada() ? 1 : -1) : 0;
+                        ? mp.Qtde * qtdePai(mp) * (item.Movimento.isEntrada() ? 1 : -1) : 0;
                 item.Saldo_Final = saldo;
             }
             return lista;

@@ -494,8 +494,9 @@ namespace BLL
         }
 
         /// <summary>
-        /// The save of the product screen: the user's right, the screen's EAN rules and, when the
-        /// config asks for it, the description history of a renamed product.
+        /// The save of the product screen: a product with a composition must be manufactured or
+        /// disaggregated; the user's right, the screen's EAN rules and, when the config asks for
+        /// it, the description history of a renamed product.
         /// </summary>
         public static void saveForProdutoUITransaction(Produto obj, ProdutoConfig config)
         {
@@ -504,6 +505,7 @@ namespace BLL
             {
                 DbHelper.instance.BeginTransaction();
                 string nomeAnterior = obj.Ide.isEmpty() ? null : (getOnlyProduto(obj.Ide) ?? new Produto()).Nome;
+                validProdutoFabricadoTemComposicao(obj);
                 save(obj, true, config.ValidarEan, config.BloquearEan, false);
                 if (config.GerarHistoricoDescricao && nomeAnterior.isNotEmpty() && !nomeAnterior.Equals(obj.Nome))
                     LogBLL.save(TipoPermissionEnumerator.Gravar, $"Descrição do produto {obj.Codigo} alterada de \"{nomeAnterior}\" para \"{obj.Nome}\"", Tela.Produto);

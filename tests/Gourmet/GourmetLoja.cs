@@ -129,11 +129,11 @@ namespace Tests.Gourmet
 
         /// <summary>
         /// The manufactured product's composition of qtde insumo per unit (kind 0, "multiplicando", as
-        /// ComposicaoUI.saveForm stores it); with "Desagrupar itens" the input is 100 % of its price.
+        /// ComposicaoUI.saveForm stores it, or the kind given); with "Desagrupar itens" the input is 100 % of its price.
         /// </summary>
-        public static void compor(Produto fabricado, Produto insumo, decimal qtde, bool desagrupar = false)
+        public static void compor(Produto fabricado, Produto insumo, decimal qtde, bool desagrupar = false, ProdutoComposicao.TIPO_BAIXA tipo = ProdutoComposicao.TIPO_BAIXA.MULTIPLICA_QUANTIDADE)
         {
-            var composicao = new ProdutoComposicao { Produto = fabricado, Tipo = ProdutoComposicao.TIPO.FABRICACAO.toInt(), TipoBaixaComposicao = ProdutoComposicao.TIPO_BAIXA.MULTIPLICA_QUANTIDADE.toInt(), DesagruparItens = desagrupar };
+            var composicao = new ProdutoComposicao { Produto = fabricado, Tipo = ProdutoComposicao.TIPO.FABRICACAO.toInt(), TipoBaixaComposicao = tipo.toInt(), DesagruparItens = desagrupar };
             composicao.AddInsumo(new ProdutoInsumo { Produto = insumo, Qtde = qtde, Linha = 1, Tipo = ProdutoInsumo.TIPO.INSUMO.toInt(), PrecoPercentual = desagrupar ? 100 : 0 });
             ProdutoComposicaoBLL.saveTransaction(composicao);
         }

@@ -53,12 +53,13 @@ namespace DAL.DataRecords
         public string joinForJoinProduto() => SqlJoin.join(SqlJoin.TIPO_JOIN.JOIN, ProdutoDR.TABLE_ALIAS, () => Produto__Ide, () => ProdutoDR.Ide, TABLE_ALIAS) ?? "";
 
         /// <summary>
-        /// Indexes only Ide and BaixarEstoque, matching selectForSped.
+        /// Indexes only Ide, BaixarEstoque and TipoBaixaComposicao, matching selectForSped.
         /// </summary>
         public void buildIndexForSped(SqlDataReader dr)
         {
             Ide = DALCore.Databases.SqlRecords.SqlFunction.getIndex(() => Ide, dr);
             BaixarEstoque = DALCore.Databases.SqlRecords.SqlFunction.getIndex(() => BaixarEstoque, dr);
+            TipoBaixaComposicao = DALCore.Databases.SqlRecords.SqlFunction.getIndex(() => TipoBaixaComposicao, dr);
         }
 
         public ProdutoComposicaoSpedViewModel fillForSped(SqlDataReader dr)
@@ -67,6 +68,7 @@ namespace DAL.DataRecords
 
             spedViewModel.Ide = dr.toGuid(Ide);
             spedViewModel.BaixarEstoque = dr.toBool(BaixarEstoque);
+            spedViewModel.TipoBaixaComposicao = dr.toInt(TipoBaixaComposicao);
 
             return spedViewModel;
         }
@@ -74,7 +76,8 @@ namespace DAL.DataRecords
         public string selectForSped()
         {
             return $@"{SqlField.get(() => Ide)},
-                      {SqlField.get(() => BaixarEstoque)}";
+                      {SqlField.get(() => BaixarEstoque)},
+                      {SqlField.get(() => TipoBaixaComposicao)}";
         }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using BLL;
 using DAL;
 using Entity;
@@ -28,6 +29,24 @@ namespace Tests.BLL.Core
 
             var etiqueta = Assert.Single(EtiquetaBLL.listByFuncionarioIde(Login.get.User.Ide).Result);
             Assert.Equal((produto.Ide, 3), (etiqueta.Produto.Ide, etiqueta.Qtde));
+        }
+
+        /// <summary>
+        /// Issue 173 item 1: labels of CAMISA P and M in AZUL, 5 and 3, listed by the label
+        /// manager's grid (FetchRows): each with its size and colour.
+        /// </summary>
+        [Fact]
+        public void the_label_managers_list_names_each_labels_size_and_colour()
+        {
+            CoreLogin.entrar(true);
+            var camisa = MovimentoDados.produto("CAMISA");
+            var azul = new Cor { Ide = Guid.NewGuid(), Codigo = MovimentoDados.codigo(), Nome = "AZUL" };
+            new CorDAL().save(azul);
+            EtiquetaBLL.agendarImpressoes(new List<Produto> { Tests.BLL.Est.ProdutoCadastroTests.grade(camisa, "P", azul) }, 5);
+            EtiquetaBLL.agendarImpressoes(new List<Produto> { Tests.BLL.Est.ProdutoCadastroTests.grade(camisa, "M", azul) }, 3);
+
+            var etiquetas = EtiquetaBLL.listByFuncionarioIde(Login.get.User.Ide, 0, 100).Result.Where(i => i.Produto.Ide == camisa.Ide);
+            Assert.Equal(new[] { ("CAMISA M AZUL", 3), ("CAMISA P AZUL", 5) }, etiquetas.Select(i => (i.getNome, i.Qtde)).OrderBy(i => i.Item1));
         }
     }
 }

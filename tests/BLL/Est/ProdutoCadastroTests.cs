@@ -152,6 +152,9 @@ namespace Tests.BLL.Est
         /// <summary>A purchase posted to stock (efetivarEntrada), dias from today, its lines by the logged user.</summary>
         static void comprar(int dias, params (Produto produto, decimal qtde, decimal unitario)[] itens)
         {
+            var custo = new TabelaPreco { Ide = Guid.NewGuid(), Nome = "CUSTO", Custo = true };
+            new TabelaPrecoDAL().save(custo);
+            Login.get.TabelaPrecoConfig.Tabela_Padrao_Custo = custo.Ide;
             var operacao = Tests.BLL.Mv.MovimentoDados.operacao("COMPRA", "E", Operacao.TIPO.COMPRA);
             operacao.Estoque = true;
             var compra = Tests.BLL.Mv.MovimentoDados.movimento(operacao, itens);
@@ -214,17 +217,7 @@ namespace Tests.BLL.Est
             loja.Venda.Estoque = true;
             new OperacaoDAL().save(loja.Venda);
             var camisa = loja.produto("CAMISA");
-            camisa.Tipo = Produto.TIPO.GRADE.toStringDescription();
-            new ProdutoDAL().save(camisa);
-            Produto grade(string tamanho)
-            {
-                var g = new ProdutoGrade { Filial = loja.Filial.Codigo, Produto__Codigo = camisa.Codigo, Produto__Ide = camisa.Ide, Tamanho = new Tamanho { Ide = Guid.NewGuid(), Codigo = Tests.BLL.Mv.MovimentoDados.codigo(), Nome = tamanho } };
-                g.genCodigo();
-                g.Ide = Guid.NewGuid();
-                ProdutoGradeBLL.saveComInicializacaoEstoqueTransaction(ProdutoBLL.get(camisa.Ide), g);
-                return ProdutoBLL.getAllCodigoForMovimento(g.Codigo);
-            }
-            var (m, g) = (grade("M"), grade("G"));
+            var (m, g) = (grade(camisa, "M"), grade(camisa, "G"));
             comprar(-1, (m, 5m, 20m), (g, 5m, 20m));
             vender(loja, m, 2m, 50m);
             vender(loja, g, 1m, 50m);
@@ -236,6 +229,93 @@ namespace Tests.BLL.Est
                 .Select(i => (i.Saldo_Anterior, i.Saldo_Final, i.Vendedor.Nome, i.Cliente.Nome ?? "", i.Movimento.Operacao.Nome));
             Assert.Equal(3m, Estoque_AtualBLL.get(loja.Filial.Codigo, m).Qtde);
             Assert.Equal(new[] { (5m, 3m, "USUARIO TESTE", loja.Cliente.Nome, "VENDA"), (0m, 5m, "USUARIO TESTE", "", "COMPRA") }, linhas);
+        }
+
+        /// <summary>
+        /// A size (and colour) of the product, made a grade product, saved as ProdutosUI_Grade
+        /// saves it, read back as the windows find it by its code.
+        /// </summary>
+        internal static Produto grade(Produto produto, string tamanho, Cor cor = null)
+        {
+            produto.Tipo = Produto.TIPO.GRADE.toStringDescription();
+            new ProdutoDAL().save(produto);
+            var g = new ProdutoGrade { Filial = Login.get.Filial.Codigo, Produto__Codigo = produto.Codigo, Produto__Ide = produto.Ide, Cor = cor ?? new Cor(),
+                Tamanho = new Tamanho { Ide = Guid.NewGuid(), Codigo = Tests.BLL.Mv.MovimentoDados.codigo(), Nome = tamanho } };
+            new TamanhoDAL().save(g.Tamanho);
+            g.genCodigo();
+            g.Ide = Guid.NewGuid();
+            ProdutoGradeBLL.saveComInicializacaoEstoqueTransaction(ProdutoBLL.get(produto.Ide), g);
+            return ProdutoBLL.getAllCodigoForMovimento(g.Codigo);
+        }
+
+        /// <summary>
+        /// Issue 173 item 2: CAMISA P and M in AZUL bought 5 and 3, no size or colour chosen in
+        /// the window: each line names its own size and colour.
+        /// </summary>
+        [Fact]
+        public void the_history_with_no_grade_chosen_names_each_lines_size_and_colour()
+        {
+            var loja = new Tests.BLL.Com.ComercialLoja();
+            var camisa = loja.produto("CAMISA");
+            var azul = new Cor { Ide = Guid.NewGuid(), Codigo = Tests.BLL.Mv.MovimentoDados.codigo(), Nome = "AZUL" };
+            new CorDAL().save(azul);
+            comprar(0, (grade(camisa, "P", azul), 5m, 20m), (grade(camisa, "M", azul), 3m, 20m));
+
+            var linhas = Movimento_ProdutoBLL.listByProduto(DateTime.Today, DateTime.Today, ProdutoBLL.get(camisa.Ide), loja.Filial.Codigo, new System.Collections.Generic.List<LayoutImpressaoField>());
+            Assert.Equal(new[] { ("M", "AZUL", 3m), ("P", "AZUL", 5m) }, linhas.Select(i => (i.Tamanho.Nome, i.Cor.Nome, i.Movimento_Produto.Qtde)).OrderBy(i => i.Item1));
+        }
+
+        /// <summary>
+        /// Issue 168 item 1: FARINHA3 bought 10 yesterday, three BOLO3 of 2 FARINHA3 "sem
+        /// multiplicar" (split on the invoice) sold today, 1 bought tomorrow: the input line takes
+        /// 2 (10 -> 8), then 8 -> 9, as the stock, from yesterday or from tomorrow.
+        /// </summary>
+        [Fact]
+        public void the_history_of_an_input_sem_multiplicar_moves_as_its_stock()
+        {
+            var loja = new Tests.Gourmet.GourmetLoja();
+            (loja.Operacao.Estoque, Login.get.AppVersion) = (true, "1.0.0");
+            var farinha = loja.produto("FARINHA3", 1.00m);
+            var bolo = loja.produto("BOLO3", 4.00m, fabricado: true);
+            Tests.Gourmet.GourmetLoja.compor(bolo, farinha, 2, true, ProdutoComposicao.TIPO_BAIXA.NAO_MULTIPLICA_QUANTIDADE);
+            Tests.Gourmet.GourmetLoja.estocar(farinha, 0);
+            comprar(-1, (farinha, 10m, 1m));
+            loja.receber(Movimento_MesaBLL.lancaPrimeiroItemTransaction(loja.mesa(), bolo, Login.get.Garcom, Login.get.Gourmet.ClientePadraoObj, Login.get.Gourmet.OperacaoPadraoObj,
+                Login.get.Gourmet.TabelaPadraoObj, 3, 1, new Movimento_Mesa(), 0, new Cli_For_Contato(), false, 0, selVendedor2: Login.get.Vendedor2));
+            comprar(1, (farinha, 1m, 1m));
+
+            (decimal, decimal)[] saldos(int dias) => Movimento_ProdutoBLL.listByProduto(DateTime.Today.AddDays(dias), DateTime.Today.AddDays(1), farinha, Login.get.Filial.Codigo, new System.Collections.Generic.List<LayoutImpressaoField>())
+                .Select(i => (i.Saldo_Anterior, i.Saldo_Final)).ToArray();
+            Assert.Equal(9m, Estoque_AtualBLL.get(Login.get.Filial.Codigo, farinha).Qtde);
+            Assert.Equal(new[] { (8m, 9m), (10m, 8m), (0m, 10m) }, saldos(-1));
+            Assert.Equal(new[] { (8m, 9m) }, saldos(1));
+        }
+
+        /// <summary>
+        /// Issue 177 item 3: BOLO4 with its composition, opened in the product window and saved
+        /// with "Fabricado" unticked, is refused; a plain product is saved as before.
+        /// </summary>
+        [Fact]
+        public void a_product_with_a_composition_saved_unmanufactured_is_refused()
+        {
+            var loja = new Tests.BLL.Com.ComercialLoja();
+            var bolo = loja.produto("BOLO4", fabricado: true);
+            Tests.Gourmet.GourmetLoja.compor(bolo, loja.produto("FARINHA4"), 2);
+            var unidade = new UnidadeMedida { Ide = Guid.NewGuid(), Codigo = "UN", Nome = "UNIDADE" };
+            new UnidadeMedidaDAL().save(unidade);
+            Produto aberto(Produto produto)
+            {
+                var lido = ProdutoBLL.getFullProdutoAndMarcarPrecosComoNaoAlterados(produto.Codigo);
+                lido.Unidade = unidade;
+                return lido;
+            }
+            var obj = aberto(bolo);
+            obj.Fabricado = false;
+
+            var erro = Assert.Throws<ExceptionFP>(() => ProdutoBLL.saveForProdutoUITransaction(obj, ProdutoConfigBLL.get()));
+            Assert.Equal("Já existe uma composição cadastrada para este produto. Ele precisa ser fabricado ou desagregado.", erro.Message);
+            Assert.True(ProdutoBLL.get(bolo.Ide).Fabricado);
+            ProdutoBLL.saveForProdutoUITransaction(aberto(loja.produto("SAL4")), ProdutoConfigBLL.get());
         }
 
         /// <summary>

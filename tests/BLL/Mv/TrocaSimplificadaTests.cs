@@ -48,6 +48,42 @@ namespace Tests.BLL.Mv
         }
 
         /// <summary>
+        /// Issue 168 item 2: BOLO of 2 FARINHA per unit (each kind) sold x 3 and posted (FARINHA
+        /// 10 -> 4 or 8); its line, read back with the sale, returned on a simple exchange
+        /// (addItemTrocaAvulsaByMovimento) that is posted (efetivarEntrada of the sale's exchange):
+        /// FARINHA back to 10.
+        /// </summary>
+        [Theory]
+        [InlineData(ProdutoComposicao.TIPO_BAIXA.MULTIPLICA_QUANTIDADE, 4)]
+        [InlineData(ProdutoComposicao.TIPO_BAIXA.NAO_MULTIPLICA_QUANTIDADE, 8)]
+        public void a_composed_product_read_back_from_its_sale_returns_its_inputs(ProdutoComposicao.TIPO_BAIXA tipo, decimal vendida)
+        {
+            var loja = new Tests.BLL.Com.ComercialLoja();
+            loja.Venda.Estoque = true;
+            new global::DAL.OperacaoDAL().save(loja.Venda);
+            var farinha = loja.produto("FARINHA");
+            Tests.Gourmet.GourmetLoja.estocar(farinha, 10);
+            var bolo = loja.produto("BOLO", fabricado: true);
+            Tests.Gourmet.GourmetLoja.compor(bolo, farinha, 2, false, tipo);
+            var venda = MovimentoDados.movimento(loja.Venda, (bolo, 3m, 20m));
+            (venda.Cli_For, venda.Produtos[0].Vendedor, venda.Produtos[0].Valor_Final) = (loja.Cliente, venda.Vendedor, 60m);
+            MovimentoBLL.efetivarSaidaTransaction(MovimentoBLL.get(MovimentoBLL.saveTransaction(venda, validarEstoque: false).Ide), Movimento_Financeiro.TIPO.TROCO, false);
+            Assert.Equal(vendida, Estoque_AtualBLL.get(Login.get.Filial.Codigo, farinha).Qtde);
+
+            var devolucao = MovimentoDados.operacao("DEVOLUCAO", "E", Operacao.TIPO.DEVOLUCAO_CLIENTE);
+            devolucao.Estoque = true;
+            var troca = new Movimento();
+            troca.initMovimentoForTroca(Login.get.copyFilial, devolucao, loja.Cliente, Login.get.copyUser, new global::Entity.Models.View.FuncionarioViewModels.FuncionarioForComissaoViewModel());
+            var linha = MovimentoBLL.get(venda.Ide).ProdutosOnlyEntradaSaida.Single();
+            var tabela = new TabelaPreco { Ide = Guid.NewGuid(), Nome = "VAREJO" };
+            MovimentoBLL.addTradeItem(troca, linha.Produto, linha.Vendedor, linha.Qtde, linha.getValorUnitFinal, tabela, linha.Produto.ProdutosComposicao, linha.getValorUnitFinal, linha.Vendedor2);
+            troca.TabelaPreco = tabela;
+            MovimentoBLL.efetivarEntrada(MovimentoBLL.saveTransaction(troca, true, false, true, Movimento.LIBERAR_MOVIMENTO.VENDA_OK, false, false, true));
+
+            Assert.Equal(10m, Estoque_AtualBLL.get(Login.get.Filial.Codigo, farinha).Qtde);
+        }
+
+        /// <summary>
         /// SaidaUI's Troca on an open sale of CAFE 1 x 10.00: the window opens, ARROZ 2 x 30.00
         /// comes back and is saved; SaidaUIRecebimento's closing (no payment, the exchange is
         /// larger; TrocoMomento SO_COM_TROCA asks TrocaSimplificadaPagamentoUI) posts the sale,
@@ -77,6 +113,8 @@ namespace Tests.BLL.Mv
             var tabela = new TabelaPreco { Ide = Guid.NewGuid(), Nome = "VAREJO" };
             new global::DAL.TabelaPrecoDAL().save(tabela);
             var cafe = MovimentoDados.produto("CAFE");
+            // The save after the exchange (SaidaUI's, verificarEstoque true) checks the sale's stock.
+            Tests.Gourmet.GourmetLoja.estocar(cafe, 1);
             var arroz = MovimentoDados.produto("ARROZ");
             var venda = MovimentoDados.movimento(operacao("VENDA", "S", Operacao.TIPO.VENDA), (cafe, 1m, 10m));
             venda.Produtos[0].Valor_Final = 10m;
@@ -113,7 +151,7 @@ namespace Tests.BLL.Mv
 
             Assert.True(MovimentoBLL.isEfetivadoEstoqueDb(troca));
             Assert.Equal(2m, Estoque_AtualBLL.get(Login.get.Filial.Codigo, arroz).Qtde);
-            Assert.Equal(-1m, Estoque_AtualBLL.get(Login.get.Filial.Codigo, cafe).Qtde);
+            Assert.Equal(0m, Estoque_AtualBLL.get(Login.get.Filial.Codigo, cafe).Qtde);
             Assert.Equal(credito, Financeiro_ContaBLL.getTotalCreditoServer(cliente));
             Assert.Equal(dinheiro, Movimento_FinanceiroBLL.listByMovimento(troca.Ide).Where(i => i.isDevolveDinheiroDeTrocaMaior()).Sum(i => i.Valor));
             Assert.Equal(100m - dinheiro, Financeiro_Caixa_MovBLL.getSaldo(sessao.Ide).Dinheiro);

@@ -17,7 +17,7 @@ namespace Tests.BLL.Sped
     /// </summary>
     public class SpedIcmsIpiTests
     {
-        static string[] gerar(SpedSintegraDados d)
+        static string[] gerar(SpedSintegraDados d, bool blocoK = false)
         {
             Login.get.Filial = d.Filial;
             Login.get.FiltroEntradasSpedSintegra = Movimento.FiltroDataEntradaSpedSintegraEnumerator.Gravacao;
@@ -26,7 +26,7 @@ namespace Tests.BLL.Sped
             SpedBLL.errorHistory.Clear();
 
             SpedBLL.gerarSPED(pasta, new DateRangeVr(SpedSintegraDados.Inicio, SpedSintegraDados.Fim), (int)SpedBLL.MODELO_SPED.EFD_ICMS_IPI, false, SpedSintegraDados.Fim, 1,
-                new BackgroundWorker { WorkerReportsProgress = true }, false);
+                new BackgroundWorker { WorkerReportsProgress = true }, blocoK);
 
             Assert.Empty(SpedBLL.errorHistory);
             // The program writes caminho + "\SPED_ICMS_IPI_...": beside the folder, under Mono.
@@ -42,6 +42,19 @@ namespace Tests.BLL.Sped
         {
             var c100 = mes.Value.SkipWhile(l => !(l.StartsWith("|C100|") && l.Split('|')[8] == numero.ToString())).ToList();
             return c100.Take(1).Concat(c100.Skip(1).TakeWhile(l => !l.StartsWith("|C100|"))).Where(l => l.StartsWith(reg)).ToArray();
+        }
+
+        /// <summary>
+        /// Issue 168 item 3: "Gerar Bloco K" with NF-e 401 of BOLO x 3 of 2 CANETA per unit,
+        /// multiplying: K230 of 3 and K235 of the 6 CANETA the posting took.
+        /// </summary>
+        [Fact]
+        public void k235_of_a_multiplying_composition_is_its_input_per_unit_times_the_quantity()
+        {
+            var d = new SpedSintegraDados();
+            d.bolo(ProdutoComposicao.TIPO_BAIXA.MULTIPLICA_QUANTIDADE);
+            var k = gerar(d, true).SkipWhile(l => !l.Contains("|M401.1|")).Take(2).Select(l => l.Split('|')).ToArray();
+            Assert.Equal((3m, 6m), (decimal.Parse(k[0][6]), decimal.Parse(k[1][4])));
         }
 
         [Fact]

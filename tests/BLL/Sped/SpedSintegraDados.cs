@@ -105,6 +105,20 @@ namespace Tests.BLL.Sped
             return this;
         }
 
+        /// <summary>
+        /// NF-e 401 of BOLO x 3 at 20.00, manufactured of 2 CANETA per unit of the kind given,
+        /// split on the invoice: its input line holds 2 CANETA per unit, as the sale stores it.
+        /// </summary>
+        public Movimento bolo(ProdutoComposicao.TIPO_BAIXA tipo)
+        {
+            var bolo = produto(Filial.Codigo + "04", "BOLO", "19059090", Caneta.Unidade, Caneta.objGrupo, tipo);
+            var nota401 = nota(Movimento.TIPO_MOVIMENTO.SAIDA, Cliente1, new DateTime(2024, 1, 25), 401, 55, null, item(bolo, 3, 20, 5101, "00"));
+            var insumo = item(Caneta, 2, 0, 5101, "00");
+            (insumo.Movimento__Ide, insumo.Linha, insumo.Relacionado__Ide, insumo.Tipo) = (nota401.Ide, 2, nota401.Produtos[0].Ide, Movimento_Produto.TIPO.INDUSTRIA.toStringDescription());
+            new Movimento_ProdutoDAL().save(insumo);
+            return nota401;
+        }
+
         static Movimento_Produto item(Produto produto, decimal qtde, decimal unitario, int cfop, string cst, Action<Movimento_Produto> ajuste = null)
         {
             var i = new Movimento_Produto
@@ -176,16 +190,16 @@ namespace Tests.BLL.Sped
             return c;
         }
 
-        Produto produto(string codigo, string nome, string ncm, UnidadeMedida unidade, Grupo grupo)
+        Produto produto(string codigo, string nome, string ncm, UnidadeMedida unidade, Grupo grupo, ProdutoComposicao.TIPO_BAIXA? fabricado = null)
         {
-            var p = new Produto { Ide = Guid.NewGuid(), Codigo = codigo, Nome = nome, NCM = ncm, Unidade = unidade, objGrupo = grupo, Tipo = Produto.TIPO.NORMAL.toStringDescription() };
+            var p = new Produto { Ide = Guid.NewGuid(), Codigo = codigo, Nome = nome, NCM = ncm, Unidade = unidade, objGrupo = grupo, Tipo = Produto.TIPO.NORMAL.toStringDescription(), Fabricado = fabricado != null };
             new ProdutoDAL().save(p);
             // Its own grade (code = product code) and an empty composition, which every product of
             // the query has.
             var grade = new ProdutoGrade { Ide = Guid.NewGuid(), Produto__Ide = p.Ide, Produto__Codigo = p.Codigo, Codigo = p.Codigo };
             new ProdutoGradeDAL().save(grade);
             p.SelectedGrade = grade;
-            new ProdutoComposicaoDAL().save(new ProdutoComposicao { Ide = Guid.NewGuid(), Produto = p });
+            new ProdutoComposicaoDAL().save(new ProdutoComposicao { Ide = Guid.NewGuid(), Produto = p, TipoBaixaComposicao = (int)(fabricado ?? 0) });
             return p;
         }
 

@@ -171,6 +171,8 @@ namespace Entity.Sped.ViewModel
         /// When true, consuming this composition also reduces the stock of its component.
         /// </summary>
         public bool BaixarEstoque { get; set; } // Baixar Estoque da Composicao ?
+        /// <summary>ProdutoComposicao.TIPO_BAIXA: its inputs per unit of the product, or once.</summary>
+        public int TipoBaixaComposicao { get; set; }
 
         public ProdutoComposicaoSpedViewModel()
         {

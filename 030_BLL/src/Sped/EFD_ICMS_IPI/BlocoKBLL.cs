@@ -261,7 +261,8 @@ namespace BLL.Sped.EFD_ICMS_IPI
                         };
 
                         //Registro k235 movimento insumos
-                        loadRegistroK235(k230Movimento, null, movimento.Produtos.Where(i => i.Relacionado__Ide.Equals(movimentoProduto.Ide)).ToList(), movimento);
+                        loadRegistroK235(k230Movimento, null, movimento.Produtos.Where(i => i.Relacionado__Ide.Equals(movimentoProduto.Ide)).ToList(), movimento,
+                            movimentoProduto.Composicao.TipoBaixaComposicao == ProdutoComposicao.TIPO_BAIXA.MULTIPLICA_QUANTIDADE.toInt() ? movimentoProduto.Qtde : 1);
 
                         K100.K230.Add(k230Movimento);
                     }
@@ -276,9 +277,10 @@ namespace BLL.Sped.EFD_ICMS_IPI
         /// <summary>
         /// Either producao or listProdutosInsumo is given, and each fills K235 from its own source.
         /// If listProdutosInsumo is given, movement must not be null, because its date is read for
-        /// every input.
+        /// every input. An input line holds its quantity per unit of the product: fator is the
+        /// product's quantity when its composition multiplies, else 1.
         /// </summary>
-        private static void loadRegistroK235(RegistroK230 K230, ProducaoSpedViewModel producao = null, List<MovimentoProdutoSpedViewModel> listProdutosInsumo = null, MovimentoSpedViewModel movimento = null)
+        private static void loadRegistroK235(RegistroK230 K230, ProducaoSpedViewModel producao = null, List<MovimentoProdutoSpedViewModel> listProdutosInsumo = null, MovimentoSpedViewModel movimento = null, decimal fator = 1)
         {
             try
             {
@@ -310,7 +312,7 @@ namespace BLL.Sped.EFD_ICMS_IPI
                             REG_001 = "K235",
                             DT_SAIDA_002 = (produto.getEfetivadoEstoqueDataOrMovimentoData(movimento.getDataForSintegraOrSped)),
                             COD_ITEM_003 = produto.Produto.getCodigo,
-                            QTD_004 = produto.Qtde,
+                            QTD_004 = produto.Qtde * fator,
                             COD_INS_SUBST_005 = string.Empty
                         };
 
