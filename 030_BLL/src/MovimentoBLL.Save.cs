@@ -76,13 +76,12 @@ namespace BLL
 
         /// <summary>
         /// Saves the movement and, as asked, its items, payments, fiscal documents, table and
-        /// the rest of what hangs on it, recomputing its totals first. verificarEstoque refuses
-        /// items without stock unless negative stock is allowed (permitirEstoqueNegativo or
-        /// allowEstoqueNegativo); validMesa checks its table is still open; a movement needs an
-        /// item unless permiteMovimentoSemProduto. Returns the movement.
+        /// the rest of what hangs on it, recomputing its totals first (the stock check is the
+        /// transaction's: saveTransaction); validMesa checks its table is still open; a movement
+        /// needs an item unless permiteMovimentoSemProduto. Returns the movement.
         /// </summary>
         public static Movimento save(Movimento movimento, bool saveProdutos = true, bool validarLiberacao = false, bool saveFinanceiro = true,
-            LIBERAR_MOVIMENTO liberarMovimento = default(LIBERAR_MOVIMENTO), bool verificarEstoque = false, bool permitirEstoqueNegativo = false,
+            LIBERAR_MOVIMENTO liberarMovimento = default(LIBERAR_MOVIMENTO), bool verificarEstoque = true, bool permitirEstoqueNegativo = false,
             bool calcularTotais = true, bool saveDfe = true, bool saveMesa = true, bool saveDocumentos = true, bool validMesa = false,
             bool permiteMovimentoSemProduto = true, bool allowEstoqueNegativo = false, bool redefinirNumero = true, bool gerarOrcamento = false,
             bool permiteBridgeSalvar = true, bool visualizaTelaParcela = false, bool habilitaValidacaoMovimento = true,
@@ -94,8 +93,6 @@ namespace BLL
                 isValid(movimento, !permiteMovimentoSemProduto, false, true, true, false);
             if (validMesa && movimento.Movimento_Mesa.Mesa.Ide.isNotEmpty())
                 validMesaEmAberto(movimento.Movimento_Mesa.Mesa, movimento);
-            if (verificarEstoque && !(permitirEstoqueNegativo || allowEstoqueNegativo) && movimento.isSaida() && movimento.isNotEfetivado())
-                checkEstoque(movimento);
 
             if (calcularTotais) movimento.calcTotais();
             if (saveUnlibere) movimento.Liberar_Movimento = LIBERAR_MOVIMENTO.INATIVO.toInt();
@@ -147,7 +144,11 @@ namespace BLL
             return movimento;
         }
 
-        /// <summary>The same save inside one transaction (listMovimentosImportados: the orders imported into it, kept as imported).</summary>
+        /// <summary>
+        /// The same save inside one transaction (listMovimentosImportados: the orders imported into
+        /// it, kept as imported); validarEstoque refuses a sale not posted whose items lack stock
+        /// unless negative stock is allowed (permitirEstoqueNegativo).
+        /// </summary>
         public static Movimento saveTransaction(Movimento movimento, bool saveProdutos = true, bool validarLiberacao = false, bool saveFinanceiro = true,
             LIBERAR_MOVIMENTO liberarMovimento = default(LIBERAR_MOVIMENTO), bool validarEstoque = false, bool permitirEstoqueNegativo = false,
             bool calcularTotais = true, List<Guid> listMovimentosImportados = null)
@@ -155,6 +156,8 @@ namespace BLL
             try
             {
                 DbHelper.instance.BeginTransaction();
+                if (validarEstoque && !permitirEstoqueNegativo && movimento.isSaida() && movimento.isNotEfetivado())
+                    checkEstoque(movimento);
                 save(movimento, saveProdutos, validarLiberacao, saveFinanceiro, liberarMovimento, validarEstoque, permitirEstoqueNegativo, calcularTotais);
                 marcaMovimentosImportados(movimento, listMovimentosImportados);
                 DbHelper.instance.Commit();
