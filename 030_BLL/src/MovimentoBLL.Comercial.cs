@@ -94,11 +94,12 @@ namespace BLL
             removeProdutosSaida(movimento, new List<Movimento_Produto> { item });
         }
 
-        /// <summary>Removes (cancels) the given items of an open sale, each in its own transaction.</summary>
+        /// <summary>Removes (cancels) the given items of an open sale, each in its own transaction, and their ordered items.</summary>
         public static void removeProdutosSaida(Movimento movimento, List<Movimento_Produto> itens)
         {
             foreach (Movimento_Produto item in itens)
                 cancelaItemTransaction(movimento, item, Login.get.copyUser, Tela.Permite_Retirar_Item_Saida);
+            MovimentoProdutoEncomendaBLL.delEncomendaByMovProdutoApagado(movimento);
         }
 
         /// <summary>Items are removed only from a movement that is neither posted nor merged.</summary>

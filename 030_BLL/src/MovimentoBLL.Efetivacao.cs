@@ -216,6 +216,7 @@ namespace BLL
                 movimento.EfetivadoFinanceiro = true;
                 movimento.EfetivadoFinanceiroData = DateTime.Now;
             }
+            SorteioBLL.genCupomSorteioByMovimento(movimento);
 
             updateEfetivar(movimento);
             return movimento;
@@ -406,6 +407,8 @@ namespace BLL
                 gerarFinanceiro(movimento, caixaMov, Financeiro_Caixa.TIPO_MOVIMENTACAO.CANCELAMENTO, true);
                 Financeiro_ContaBLL.delByMovimento(movimento.Ide);
             }
+            // A sale's raffle coupons and its customer's ordered items go with it.
+            if (saida) { SorteioBLL.cancelaCupons(movimento); MovimentoProdutoEncomendaBLL.cancelarAllEncomendas(movimento); }
 
             movimento.Desefetivado = true;
             movimento.Desefetivado_Data = DateTime.Now;
@@ -437,8 +440,9 @@ namespace BLL
 
         /// <summary>
         /// Reverses a sale in one transaction; an iFood order waiting for its cancellation is
-        /// marked to be cancelled there (pendenteCancelarIfood), and with isGerarEntradas the
-        /// TEF payments are cancelled too.
+        /// marked to be cancelled there (pendenteCancelarIfood), another delivery order is
+        /// cancelled (its courier's run closed when it was the last open), and with
+        /// isGerarEntradas the TEF payments are cancelled too.
         /// </summary>
         public static Movimento desefetivarSaidaTransaction(Movimento movimento, Tela tela, bool pendenteCancelarIfood = false, bool isGerarEntradas = false)
         {
@@ -451,6 +455,7 @@ namespace BLL
                         MovimentoTEFBLL.delByMovimentoFinanceiro(mf.Ide);
                 if (pendenteCancelarIfood && (movimento.isIfood() || movimento.isDeliveryIfood()))
                     Movimento_Delivery_StatusBLL.genNewDeliveryStatus(movimento.Ide, Movimento_Delivery_Status.DELIVERY_STATUS.CANCELADO, true);
+                else if (movimento.isDelivery()) DeliveryBLL.cancelaDeliverySemCancelarTaxa(movimento, pendenteCancelarIfood);
                 DbHelper.instance.Commit();
                 return movimento;
             }

@@ -126,7 +126,7 @@ namespace BLL
 
         /// <summary>
         /// Removes the movement from the screens (marked deleted) without reverting its stock or
-        /// financial entries, and logs it on the screen's log.
+        /// financial entries, with a sale's ordered items, and logs it on the screen's log.
         /// </summary>
         public static void apagarMovimento(Movimento movimento, Tela tela)
         {
@@ -137,6 +137,7 @@ namespace BLL
                 db.field = SqlFilter.equalOnlyField(() => db.tbl.Status);
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt()));
             });
+            MovimentoProdutoEncomendaBLL.delByMovimento(movimento);
             LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar, tela.logApagou(movimento.Sequencia.ToString()), tela);
         }
 

@@ -244,6 +244,8 @@ namespace BLL
                 {
                     DbHelper.instance.BeginTransaction();
                     desefetivar(movimento, null, true);
+                    // A delivery order is cancelled as desefetivarSaidaTransaction cancels it (an iFood one as before).
+                    if (movimento.isDelivery() && !movimento.isIfood() && !movimento.isDeliveryIfood()) DeliveryBLL.cancelaDeliverySemCancelarTaxa(movimento, true);
                     movimento.MotivoCancelamento__Ide = motivo.Ide;
                     movimento.MotivoCancelamento__Codigo = motivo.Codigo;
                     MotivoCancelamentoBLL.updateMotivoCancelamentoForMovimento(movimento);

@@ -140,6 +140,11 @@ namespace BLL
             decimal the_dimensaoAltura = 0, decimal the_dimensaoLargura = 0, decimal the_dimensaoProfundidade = 0, FuncionarioForComissaoViewModel vendedorView = null,
             int the_filialEfetivaEstoqueCodigo = 0)
         {
+            // A new sale's number as "Gerar senha do pedido" gives it (kept when the add is refused).
+            int tipoSenha = Login.get.PDV.TipoGerarSenhaPedido;
+            if (movimento.Ide.isEmpty() && movimento.SenhaPedido.isZero())
+                movimento.SenhaPedido = tipoSenha == Gourmet_Config.TIPO_GERAR_SENHA.SEQUENCIAL.toInt() ? Configs.Venda_Rapida_PDV_ConfigBLL.generateNewSenhaPedido()
+                    : tipoSenha == Gourmet_Config.TIPO_GERAR_SENHA.ALEATORIA.toInt() ? DateTime.Now.generateRandomNumber() : 0;
             try
             {
                 DbHelper.instance.BeginTransaction();

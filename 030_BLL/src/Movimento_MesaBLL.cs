@@ -1648,6 +1648,10 @@ namespace BLL
                 validForLancaPrimeiroProduto(result, selMesa, vendedor, selProduto, composicao);
 
                 DbHelper.instance.BeginTransaction();
+                // The new order's number as "Gerar senha do pedido" gives it.
+                int tipoSenha = Login.get.Gourmet.TipoGerarSenhaPedido;
+                result.SenhaPedido = tipoSenha == Entity.Configs.Gourmet_Config.TIPO_GERAR_SENHA.SEQUENCIAL.toInt() ? Configs.Gourmet_ConfigBLL.generateNewSenhaPedido()
+                    : tipoSenha == Entity.Configs.Gourmet_Config.TIPO_GERAR_SENHA.ALEATORIA.toInt() ? DateTime.Now.generateRandomNumber() : 0;
 
                 // The items are added in memory before abrirMovimentoMesa saves the movement, so
                 // the first save already contains them.

@@ -544,5 +544,20 @@ namespace Tests.Gourmet
 
             Assert.Equal(10.00m, venda.ProdutosOnlyEntradaSaida.Single().Valor_Total);
         }
+
+        /// <summary>
+        /// Issue 174 item 3: under "Gerar senha do pedido" Sequencial (Gourmet_ConfigUI), two new
+        /// orders (executaLancaPrimeiroItem) are numbered one after the other and saved so.
+        /// </summary>
+        [Fact]
+        public void new_orders_are_numbered_in_sequence_under_the_sequential_setting()
+        {
+            var loja = new GourmetLoja();
+            Login.get.Gourmet.TipoGerarSenhaPedido = Gourmet_Config.TIPO_GERAR_SENHA.SEQUENCIAL.toInt();
+            var (a, b) = (loja.abrirMesa(new Mesa(), 1, 1, 1), loja.abrirMesa(new Mesa(), 1, 1, 1));
+
+            Assert.True(a.SenhaPedido > 0);
+            Assert.Equal(a.SenhaPedido + 1, MovimentoBLL.get(b.Ide).SenhaPedido);
+        }
     }
 }

@@ -181,5 +181,31 @@ namespace Tests.BLL.Com
             Assert.Equal(new[] { "BAR", "BAR", "COZINHA" }, tickets.Select(i => i.impressora).OrderBy(i => i));
             Assert.All(MovimentoBLL.get(mov.Ide).ProdutosOnlyEntradaSaida, i => Assert.True(i.Impressao_Data.isNotDefaultDate()));
         }
+
+        /// <summary>
+        /// Issue 177 item 1: of two orders out with the courier, A received (RecebimentoUI) and
+        /// reversed (Venda_RapidaUI.cancelaMovimento; with a reason, MotivoCancelamentoSearchUI) is
+        /// cancelled; B settled then closes the run, and the next order leaves in a new one.
+        /// </summary>
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void a_posted_order_out_for_delivery_reversed_is_cancelled_and_leaves_the_run(bool comMotivo)
+        {
+            var loja = new GourmetLoja();
+            var entregador = motoboy(loja);
+            var (a, b) = (pedido(loja), pedido(loja));
+            despachar(entregador, a, b);
+            var corrida = MovimentoBLL.get(a.Ide).Delivery__Ide;
+            var nada = new Movimento();
+            MovimentoBLL.concluiRecebimentoGourmetTransaction(a, ref nada, ref a, new System.Collections.Generic.List<Guid>(), false, false, false);
+
+            if (comMotivo) MovimentoBLL.desefetivaSaidasWithMotivoCancelamento(new[] { MovimentoBLL.get(a.Ide) }.ToList(), new MotivoCancelamento { Ide = Guid.NewGuid() });
+            else MovimentoBLL.desefetivarSaidaTransaction(MovimentoBLL.get(a.Ide), Tela.Desefetivar_Saida, true);
+            Assert.Equal(STATUS.CANCELADO.toInt(), MovimentoBLL.get(a.Ide).Delivery_Status);
+            MovimentoBLL.efetivarDeliveryTransaction(doEntregador(entregador), false, true);
+            Assert.False(DeliveryBLL.get(corrida).Retorno_Data.isDefaultDate());
+            Assert.NotEqual(corrida, MovimentoBLL.get(despachar(entregador, pedido(loja))[0].Ide).Delivery__Ide);
+        }
     }
 }
