@@ -51,7 +51,7 @@ namespace BLL
 
             var db = new CestDAL();
 
-            if (!obj.Ide.Equals(objetoJaExistente.Ide))
+            if (objetoJaExistente.Ide.isNotEmpty() && !obj.Ide.Equals(objetoJaExistente.Ide))
                 delByCodigo(objetoJaExistente.Codigo);
             if (valNotExists(obj))
                 db.insert(obj);

@@ -59,7 +59,7 @@ namespace BLL.Bridge
             new DAL.MesaReservaDAL().truncate();
 
             Entity.CommonVr.setSplashScreenState(string.Format("Deletando tabela: {0}", nameof(Entity.Movimento)));
-            new DAL.MovimentoDAL().truncate();
+            MovimentoBLL.delAll();
 
             Entity.CommonVr.setSplashScreenState(string.Format("Deletando tabela: {0}", nameof(Entity.Movimento_Delivery_Status)));
             new DAL.Movimento_Delivery_StatusDAL().truncate();
@@ -71,7 +71,7 @@ namespace BLL.Bridge
             new DAL.Movimento_MesaDAL().truncate();
 
             Entity.CommonVr.setSplashScreenState(string.Format("Deletando tabela: {0}", nameof(Entity.Movimento_NFe)));
-            new DAL.Movimento_NFeDAL().truncate();
+            Movimento_NFeBLL.delAll();
 
             Entity.CommonVr.setSplashScreenState(string.Format("Deletando tabela: {0}", nameof(Entity.Movimento_NFe_Evento)));
             new DAL.MovimentoNfeEventoDAL().truncate();

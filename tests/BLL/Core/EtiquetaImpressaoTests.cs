@@ -32,6 +32,17 @@ namespace Tests.BLL.Core
         }
 
         /// <summary>
+        /// Issue 184 item 2: the Bridge's "Resetar banco" keeps the movement of the empty key, so a
+        /// label queued after it (it belongs to no movement) is listed for printing.
+        /// </summary>
+        [Fact]
+        public void a_label_queued_after_the_bridges_reset_is_listed_for_printing()
+        {
+            global::BLL.Bridge.ResetBancoBridgeBLL.ResetarBancoBridge();
+            a_label_of_a_product_without_optional_links_is_listed_for_printing();
+        }
+
+        /// <summary>
         /// Issue 173 item 1: labels of CAMISA P and M in AZUL, 5 and 3, listed by the label
         /// manager's grid (FetchRows): each with its size and colour.
         /// </summary>

@@ -57,6 +57,18 @@ namespace Tests.BLL.Sped
             Assert.Equal((3m, 6m), (decimal.Parse(k[0][6]), decimal.Parse(k[1][4])));
         }
 
+        /// <summary>
+        /// Issue 184 item 1: a CEST code new to the store, saved as the iMendes return saves it,
+        /// leaves the CEST row of the empty key: the purchase 555 of CANETA, which has no CEST, keeps its C170.
+        /// </summary>
+        [Fact]
+        public void a_product_without_a_cest_keeps_its_c170_after_a_new_cest_is_saved()
+        {
+            var d = new SpedSintegraDados();
+            global::BLL.Imendes.ImendesBLL.createCEST("1700100", d.Caneta.NCM);
+            Assert.Single(gerar(d), l => l.StartsWith("|C170|"));
+        }
+
         [Fact]
         public void c190_operation_value_is_its_items_final_value_which_carries_freight_st_and_ipi()
         {
