@@ -1,5 +1,6 @@
 using System.Threading;
 using System.Windows;
+using System.Windows.Media;
 
 namespace PDV
 {
@@ -19,6 +20,17 @@ namespace PDV
         /// The database version this build expects (MibeVio.exe's build part, read beside PDV.exe).
         /// </summary>
         public static int VersionMibeVio => Util.VersionMibeVio.versionDb();
+
+        /// <summary>
+        /// "Forçar renderização por software" (the PDV's settings): the whole process draws by
+        /// software before the first window opens.
+        /// </summary>
+        protected override void OnStartup(StartupEventArgs e)
+        {
+            if (BLL.Configs.Venda_Rapida_PDV_ConfigBLL.getForcarRenderizacaoPadrao())
+                RenderOptions.ProcessRenderMode = System.Windows.Interop.RenderMode.SoftwareOnly;
+            base.OnStartup(e);
+        }
 
         public static void DoEvents() => MibeVio.App.DoEvents();
 

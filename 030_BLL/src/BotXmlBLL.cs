@@ -106,6 +106,8 @@ namespace BLL
                             ManifestoDestinatarioBLL.zerarDfeExportada(configFilial.Filial__Codigo, periodo, configFilial.TipoDataRelatorio);
                         }
 
+                        execComportamento(configFilial, periodo, progress);
+
                         if (configFilial.isMellevia())
                             BotXmlMelleviaBLL.executaMellevia(configFilial, periodo, progress);
                         if (configFilial.isDominio())
@@ -161,6 +163,40 @@ namespace BLL
             insertLog("Enviando e-mail para o contador", progress);
             sendMailXML(botTempPath, configFilial.Filial, Movimento.TIPO_RELATORIO_EXPORT_NF.COMPLETO, periodo.StartDate, periodo.EndDate, true, Guid.NewGuid(), configFilial.ConfigEnvioLegado);
             clearTempFiles(botTempPath);
+        }
+
+        /// <summary>
+        /// The branch's "Comportamento" over the period's pending NF-e, NFC-e and NFS-e and its
+        /// contingency NFC-e, as the programs' bot does: Autorizar reloads and resends each note
+        /// (NFS-e: its status refreshed), Inutilizar voids it; Não fazer nada leaves them.
+        /// </summary>
+        static void execComportamento(BridgeConfigBotXmlFilial configFilial, DateRangeVr periodo, IProgress<int> progress)
+        {
+            if (configFilial.isComportamentoNaoFazerNada())
+                return;
+            var pendente = (RelNfeParameter.STATUS_NFE.PENDENTE, Movimento_NFe.SITUACAO.PENDENTE);
+            var pendentes = new[] { (Movimento_NFe.MODELO.NFe, pendente), (Movimento_NFe.MODELO.NFCe, pendente), (Movimento_NFe.MODELO.NFCe, (RelNfeParameter.STATUS_NFE.CONTINGENCIA, Movimento_NFe.SITUACAO.CONTINGENCIA)), (Movimento_NFe.MODELO.NFSe, pendente) };
+            // The list by these statuses holds every note of the period: only those in the situation are acted on.
+            foreach (var (modelo, (status, situacao)) in pendentes)
+                foreach (var mov in MovimentoBLL.listNFe_BySituacao(configFilial.Filial, Movimento.TIPO_MOVIMENTO.SAIDA, status.toInt(), periodo.StartDate, periodo.EndDate, modelo, (Movimento_NFe.TIPO_DATA_RELATORIO)configFilial.TipoDataRelatorio)
+                    .Where(i => i.Dados_NFe.NFe_Situacao.Equals(situacao.toStringDescription())))
+                {
+                    insertLog($"Acertando {modelo} {mov.Dados_NFe.Numero_Nota}: {((ComportamentoBotXmlEnumerator)configFilial.Comportamento).toStringDescription()}", progress);
+                    if (configFilial.isComportamentoAutorizar())
+                    {
+                        var novoMov = MovimentoBLL.get(mov.Ide);
+                        novoMov.setTipo_NFe_Emissao = modelo;
+                        if (!modelo.Equals(Movimento_NFe.MODELO.NFSe))
+                            NFeBLL.sendAutorizacaoNF(novoMov);
+                        else
+                            PlugNotas.NfsePlugNotasBLL.atualizaStatusCompletoXmlNfse(novoMov);
+                    }
+                    else if (configFilial.isComportamentoInutilizar())
+                    {
+                        mov.Filial = configFilial.Filial;
+                        NFeBLL.sendInutilizarNF(mov);
+                    }
+                }
         }
 
         static BridgeConfigBotXmlFilial getConfigFilial(Filial filial)
@@ -335,6 +371,28 @@ namespace BLL
             => zipFolder(destino, $"xml{(modelo.isZero() ? "Todos" : ((Movimento_NFe.MODELO)modelo).toStringDescription())}{DateTime.Now:yyyyMMdd}.zip", tipoRelatorio.Equals(Movimento.TIPO_RELATORIO_EXPORT_NF.EXPORTAR_XML) ? "*.xml" : "*");
 
         /// <summary>
+        /// The link send: the folder's zips when the branch compacts them (the Bridge's always),
+        /// otherwise the files the zip holds as they are, copied to the branch's backup folder,
+        /// under a folder of the branch and period; answers the backup URL of each.
+        /// </summary>
+        static List<string> backupFiles(string path, Filial filial, Movimento.TIPO_RELATORIO_EXPORT_NF tipoRelatorio, DateTime datain, DateTime datafn, BridgeConfigBotXmlEnvioLegado envioLegado)
+        {
+            var pasta = $"{filial.Codigo}_{datain:yyyyMMdd}_{datafn:yyyyMMdd}";
+            var destino = Path.Combine(envioLegado != null ? envioLegado.XmlPathBackup : filial.XmlPathBackup, pasta);
+            var url = $"{(envioLegado != null ? envioLegado.XmlBackupUrl : filial.XmlBackupUrl).TrimEnd('/')}/{pasta}/";
+            var arquivos = envioLegado != null || filial.BotZiparArquivos ? Directory.GetFiles(path, "*.zip")
+                : Directory.GetFiles(path, tipoRelatorio.Equals(Movimento.TIPO_RELATORIO_EXPORT_NF.EXPORTAR_XML) ? "*.xml" : "*", SearchOption.AllDirectories).Where(i => !i.EndsWith(".zip", StringComparison.OrdinalIgnoreCase)).ToArray();
+            return arquivos.Select(i =>
+            {
+                var nome = i.Substring(path.Length).TrimStart(Path.DirectorySeparatorChar, '/', '\\');
+                var copia = Path.Combine(destino, nome);
+                Tool.createDirectory(Path.GetDirectoryName(copia));
+                File.Copy(i, copia, true);
+                return url + nome.Replace('\\', '/');
+            }).ToList();
+        }
+
+        /// <summary>
         /// Sends the folder's zips to the accountant (the branch's addresses, or the Bridge bot's
         /// file settings) through the default server, and logs the send; a bot send is logged as
         /// the bot's (user -1), tied to its batch.
@@ -345,14 +403,18 @@ namespace BLL
             if (destinatarios.isEmpty())
                 throw new ExceptionFP("Informe o e-mail do contador.");
 
-            var attachments = Directory.GetFiles(path, "*.zip").Select(i => new Attachment(new MemoryStream(File.ReadAllBytes(i)), Path.GetFileName(i), "application/zip")).ToList();
+            var link = envioLegado != null ? envioLegado.ForcarEnvioLink : filial.ForcarEnvioLink;
+            var links = link ? backupFiles(path, filial, tipoRelatorio, datain, datafn, envioLegado) : new List<string>();
+            var attachments = link ? new List<Attachment>() : Directory.GetFiles(path, "*.zip").Select(i => new Attachment(new MemoryStream(File.ReadAllBytes(i)), Path.GetFileName(i), "application/zip")).ToList();
             var assunto = $"XML's {filial.getFantasiaOrRazao()} - {datain:dd/MM/yyyy} a {datafn:dd/MM/yyyy}";
+            var anexos = link ? "Segue o link dos arquivos fiscais do período:" : "Segue em anexo os arquivos fiscais do período.";
             var body = $@"{assunto} <br>
-                          Segue em anexo os arquivos fiscais do período. <br>
+                          {anexos} <br>
+                          {string.Concat(links.Select(i => $"<a href=\"{i}\">{i}</a> <br>"))}
                           Razão Social: {filial.Razao}. <br>
                           CNPJ: {filial.CNPJ}. <br><br>
                           ps.E-mail enviado automaticamente pelo sistema, favor nao responder.";
-            var bodyText = $"{assunto}{Environment.NewLine}Segue em anexo os arquivos fiscais do período.{Environment.NewLine}Razão Social: {filial.Razao}.{Environment.NewLine}CNPJ: {filial.CNPJ}.";
+            var bodyText = $"{assunto}{Environment.NewLine}{anexos}{Environment.NewLine}{string.Concat(links.Select(i => i + Environment.NewLine))}Razão Social: {filial.Razao}.{Environment.NewLine}CNPJ: {filial.CNPJ}.";
 
             emailIdExportXML = Servidor_EmailBLL.sendMailServidorPadrao(body, bodyText, assunto, string.Join(",", destinatarios), filial, attachments) ?? string.Empty;
 
@@ -364,6 +426,7 @@ namespace BLL
                     Relacionado_Tipo = Email_Log.RELACIONADO_TIPO.XML.toInt(),
                     Relacionado_Ide = lote,
                     Email_Data = DateTime.Now,
+                    Email_De = "noreply@mailer.example",
                     Email_Para = string.Join(", ", destinatarios),
                     Assunto = assunto,
                     Mensagem = body,
