@@ -187,9 +187,8 @@ namespace BLL
                 {
                     foreach (Movimento_Produto itemRel in movOrigem.ProdutosNaoCancelados.Where(i => i.Relacionado__Ide.Equals(relIde)))
                     {
-                        // After the call on line 166, item.Ide holds the new destination Ide when
-                        // the parent was appended. When it was merged instead, it holds a fresh
-                        // Ide that no row in movDestino carries. relIde keeps the original Ide
+                        // A parent with add-ons, combination or kit parts is appended, not merged,
+                        // so item.Ide holds its new destination Ide. relIde keeps the original Ide
                         // that is used to find the children.
                         itemRel.Relacionado__Ide = item.Ide;
                         addMovimentoProdutoNoMovimento(itemRel, movDestino);
@@ -206,7 +205,7 @@ namespace BLL
             // A line is merged only when grouping is allowed and a compatible line already exists
             // in the destination. Otherwise it is appended as a new row with its payment,
             // commission and posting fields reset.
-            if (movimentoProduto.isEnabelForAgrupado(movimentoDestino.ProdutosNaoCancelados) && movimentoProduto.existsItemNoMovimentoDestino(movimentoDestino))
+            if (movimentoProduto.isEnabelForAgrupado(movimentoDestino.ProdutosNaoCancelados) && movimentoProduto.Combinacoes.isEmpty() && movimentoProduto.ItensKit.isEmpty() && movimentoProduto.existsItemNoMovimentoDestino(movimentoDestino))
             {
                 // existsItemNoMovimentoDestino has just been checked, so a match is expected here.
                 // A null result would throw on the next line.

@@ -97,12 +97,11 @@ namespace BLL
             validDesmembrarItem(movimento, item);
             if (qtde <= 0 || qtde >= item.Qtde) throw new ExceptionFP("Quantidade a desmembrar deve ser maior que zero e menor que a do item.");
 
-            Movimento_Produto novo = (Movimento_Produto)item.NewClone();
-            novo.Ide = Guid.NewGuid();
-            novo.Id = 0;
+            // The new line takes copies of the item's add-ons, combination and kit parts, which are per unit of it.
+            Movimento_Produto novo = Movimento_ProdutoBLL.createMovProdWithRelacionados(item, movimento, movimento);
+            novo.Movimento_Origem__Ide = item.Movimento_Origem__Ide;
             novo.Qtde = qtde;
             novo.recalculaValoresByNewQtde(qtde, item.Qtde);
-            movimento.Produtos.Add(novo);
             movimento.recalculeLinhas_Produtos();
             item.recalculaValoresByNewQtde(item.Qtde - qtde, item.Qtde);
             item.Qtde -= qtde;

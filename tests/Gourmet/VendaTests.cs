@@ -202,6 +202,73 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
+        /// Issue 188: the sale screen's "Importar produtos" (SaidaUI_ImportProdutos: each table read
+        /// back, importProdutosMovimentoAgrupado) of two tables of PRATO, BEBIDA, KIT and COMBO, the
+        /// kit and combination parts PAO and ARROZ on one and QUEIJO and FEIJAO on the other, posted
+        /// (efetivarSaidaTransaction): each kit and combination keeps its part, 10 -> 9 each; the
+        /// drinks are still one line.
+        /// </summary>
+        [Fact]
+        public void importing_two_tables_of_one_kit_keeps_each_kit_with_its_parts()
+        {
+            var loja = new GourmetLoja();
+            Login.get.AppVersion = "1.0.0";
+            new global::DAL.FuncionarioDAL().save(Login.get.Garcom);
+            new global::DAL.Cli_ForDAL().save(loja.Cliente);
+            var partes = new[] { "PAO", "ARROZ", "QUEIJO", "FEIJAO" }.Select(n => loja.produto(n, 2.00m)).ToArray();
+            var kit = loja.kit("KIT", partes[0], partes[2]);
+            GourmetLoja.estocar(partes[1], 10);
+            GourmetLoja.estocar(partes[3], 10);
+            var combo = loja.produto("COMBO", 10.00m, combinado: true);
+            var venda = Tests.BLL.Mv.MovimentoDados.movimento(Tests.BLL.Mv.MovimentoDados.operacao("VENDA", "S", Operacao.TIPO.VENDA));
+            venda.Cli_For = loja.Cliente;
+            for (int t = 0; t < 4; t += 2)
+            {
+                var mesa = loja.mesa();
+                var mov = loja.abrirMesa(mesa, 1, 1, 1);
+                foreach (var (principal, parte) in new[] { (kit, partes[t]), (combo, partes[t + 1]) })
+                {
+                    var item = Movimento_MesaBLL.lancaDemaisItens(mov, principal, Login.get.Garcom, loja.Tabela, 1, 0, 0);
+                    Movimento_ProdutoBLL.incluirCombinadoOuKitTransaction(mov, mesa, 1, item, Movimento_ProdutoBLL.criaMovProdCombinadoOuKit(parte, item, mov, Login.get.Garcom, loja.Tabela, ""), principal == kit);
+                }
+                MovimentoBLL.importProdutosMovimentoAgrupado(MovimentoBLL.get(mov.Ide), venda, false);
+            }
+            MovimentoBLL.saveTransaction(venda, validarEstoque: false);
+            var lida = MovimentoBLL.get(venda.Ide, 0);
+            lida.Operacao.Estoque = true;
+            MovimentoBLL.efetivarSaidaTransaction(lida, Movimento_Financeiro.TIPO.SAIDA, global::BLL.Configs.Saida_ConfigBLL.get().VerificarEstoque, true);
+
+            Assert.Equal(new[] { 9m, 9m, 9m, 9m }, partes.Select(p => Estoque_AtualBLL.get(Login.get.Filial.Codigo, p).Qtde));
+            Assert.Equal(2m, lida.ProdutosOnlyEntradaSaida.Single(i => i.Produto.Ide.Equals(loja.Bebida.Ide)).Qtde);
+        }
+
+        /// <summary>
+        /// Issue 188: the sale screen's "Desmembrar item" (SaidaUI: MovimentoBaixaParcialBLL.desmembrarItem)
+        /// of 1 of a table's KIT x 3 (one PAO per unit; a split of 0 refused), the table read back
+        /// and received: PAO 10 -> 7.
+        /// </summary>
+        [Fact]
+        public void a_kit_line_split_takes_its_parts_with_it()
+        {
+            var loja = new GourmetLoja();
+            Login.get.AppVersion = "1.0.0";
+            new global::DAL.FuncionarioDAL().save(Login.get.Garcom);
+            new global::DAL.Cli_ForDAL().save(loja.Cliente);
+            var pao = loja.produto("PAO", 2.00m);
+            var mov = loja.mesaDeKits(loja.kit("KIT", pao), 3, pao);
+            var lida = MovimentoBLL.get(mov.Ide, 0);
+            var linha = lida.ProdutosOnlyEntradaSaida.Single();
+
+            Assert.Throws<global::Util.Exceptions.ExceptionFP>(() => MovimentoBaixaParcialBLL.desmembrarItem(lida, linha, 0));
+            MovimentoBaixaParcialBLL.desmembrarItem(lida, linha, 1);
+            lida = MovimentoBLL.get(mov.Ide, 0);
+            lida.Operacao.Estoque = true;
+            loja.receber(lida);
+
+            Assert.Equal(7m, Estoque_AtualBLL.get(Login.get.Filial.Codigo, pao).Qtde);
+        }
+
+        /// <summary>
         /// A table of 2 kits or 2 combinations whose manufactured parts are launched from the
         /// tiles (callIncluiItemKit, callIncluiCombinado) and received: a part made from its
         /// composition takes its inputs for both units (KIT CAFE with a BOLO of 2 FARINHA, PIZZA
