@@ -185,6 +185,7 @@ namespace Entity
                                                                                                 && !i.Tipo.Equals(Movimento_Produto.TIPO.COMBINADO_MOVIDO.toStringDescription())
                                                                                                 && !i.Tipo.Equals(Movimento_Produto.TIPO.CanceladoConferenciaEntrada.toStringDescription())
                                                                                                 && !i.Tipo.Equals(Movimento_Produto.TIPO.CanceladoConferenciaSaida.toStringDescription())
+                                                                                                && !i.Tipo.Equals(Movimento_Produto.TIPO.KIT_CANCELADO.toStringDescription())
                                                                                                 ).ToList(); } }
         [JsonIgnore]
         public List<Movimento_Produto> ProdutosCancelados { get { return Produtos.Where(i => i.Tipo.Equals(Movimento_Produto.TIPO.CANCELADO.toStringDescription())
@@ -197,6 +198,7 @@ namespace Entity
                                                                                                 || i.Tipo.Equals(Movimento_Produto.TIPO.COMBINADO_MOVIDO.toStringDescription())
                                                                                                 || i.Tipo.Equals(Movimento_Produto.TIPO.CanceladoConferenciaEntrada.toStringDescription())
                                                                                                 || i.Tipo.Equals(Movimento_Produto.TIPO.CanceladoConferenciaSaida.toStringDescription())
+                                                                                                || i.Tipo.Equals(Movimento_Produto.TIPO.KIT_CANCELADO.toStringDescription())
                                                                                                 ).ToList(); } }
         /// <summary>
         /// Quantities are summed per composition Ide and product Enumerador so stock is checked

@@ -17,7 +17,7 @@ namespace BLL
     {
         /// <summary>
         /// Minimum and ideal stock from the posted (not reversed) sales of the period in the logged-in branch,
-        /// their cancelled items left out:
+        /// their cancelled items and the lines cancelled with them or removed (listTiposCancelados) left out:
         /// the average daily sale times the days of cover asked (diasMinimo, diasIdeal), for the
         /// product given or every product sold in the period (one transaction). Returns how many
         /// stocks were set.
@@ -30,7 +30,7 @@ namespace BLL
             db.join = $"{db.tbl.TABLE_ALIAS} {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.MovimentoDR.TABLE_ALIAS, () => db.tbl.Movimento__Ide, () => db.tbl.MovimentoDR.Ide)}";
             db.where = $@"{SqlFilter.equal(() => db.tbl.MovimentoDR.Tipo_Operacao)} AND {SqlFilter.equal(() => db.tbl.MovimentoDR.Efetivado)} AND {SqlFilter.equal(() => db.tbl.MovimentoDR.Desefetivado)} AND {SqlFilter.equal(() => db.tbl.MovimentoDR.Filial__Codigo)} AND
                           {SqlFilter.notEqual(() => db.tbl.Status)} AND {SqlFilter.notEqual(() => db.tbl.MovimentoDR.Status)} AND {SqlFilter.between(() => db.tbl.Data_Lancamento)} AND
-                          {SqlFilter.notEqual(() => db.tbl.Tipo)}";
+                          {string.Join(" AND ", Movimento_Produto.listTiposCancelados().Select((t, n) => SqlFilter.notEqual(() => db.tbl.Tipo, null, n.ToString())))}";
             db.param = new List<SqlParameter>
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Tipo_Operacao), SqlDbType.VarChar, Operacao.TIPO.VENDA.toStringDescription()),
@@ -40,9 +40,9 @@ namespace BLL
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Apagado.toInt()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Status), SqlDbType.Int, Registro.Status.Apagado.toInt()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data_Lancamento, "IN"), SqlDbType.DateTime, periodo.StartDate.Date),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data_Lancamento, "FN"), SqlDbType.DateTime, periodo.EndDate.Date.AddDays(1).AddTicks(-1)),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo), SqlDbType.VarChar, Movimento_Produto.TIPO.CANCELADO.toStringDescription())
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data_Lancamento, "FN"), SqlDbType.DateTime, periodo.EndDate.Date.AddDays(1).AddTicks(-1))
             };
+            db.param.AddRange(Movimento_Produto.listTiposCancelados().Select((t, n) => SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo, null, n.ToString()), SqlDbType.VarChar, t)));
             if (produto != null)
             {
                 db.where += " AND " + SqlFilter.equal(() => db.tbl.Produto__Ide);

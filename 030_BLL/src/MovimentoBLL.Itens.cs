@@ -540,18 +540,26 @@ namespace BLL
 
         /// <summary>
         /// Refuses the sale when any controlled product lacks stock for what the movement takes
-        /// (its sale lines and their add-ons not yet posted, grouped by product): a manufactured
-        /// product by its inputs as the posting takes them (per unit, or once "sem multiplicar"),
-        /// a kit or combination not by its own stock.
+        /// (its sale lines not yet posted with their add-ons, kit and combination parts, as the
+        /// posting takes them), summed per product and size/colour item: a manufactured product by
+        /// its inputs (per unit, or once a line "sem multiplicar"), a kit or combination by its parts.
         /// </summary>
         public static void checkEstoque(Movimento movimento)
         {
-            var aBaixar = new Movimento { Produtos = movimento.Produtos.Where(i => (i.isSaida() || i.isAdicional()) && !i.Efetivado_Estoque).ToList() };
-            foreach (var item in aBaixar.ProdutosAgrupadosToCheckEstoque())
-                if (item.Produto.Fabricado && !item.Composicao.BaixarEstoque)
-                    item.Composicao.InsumosAtivos.ForEach(i => Estoque_AtualBLL.checkEstoque(new Movimento_Produto { Produto = i.Produto, Qtde = i.Qtde *
-                        (item.Composicao.TipoBaixaComposicao == ProdutoComposicao.TIPO_BAIXA.MULTIPLICA_QUANTIDADE.toInt() ? item.Qtde : 1) }, movimento.Filial__Codigo));
-                else if (!item.Produto.UtilizaKit && !item.Produto.Combinado) Estoque_AtualBLL.checkEstoque(item, movimento.Filial__Codigo);
+            var aBaixar = new List<(Produto Produto, decimal Qtde)>();
+            movimento.Produtos.Where(i => i.isSaida() && !i.Efetivado_Estoque).ToList().ForEach(i => addABaixar(aBaixar, i, null));
+            foreach (var item in aBaixar.GroupBy(i => (i.Produto.Ide, i.Produto.SelectedGrade?.Ide ?? Guid.Empty)))
+                Estoque_AtualBLL.checkEstoque(new Movimento_Produto { Produto = item.First().Produto, Qtde = item.Sum(i => i.Qtde) }, movimento.Filial__Codigo);
+        }
+
+        /// <summary>What the posting (Estoque_AtualBLL.setBaixaItemAndRelacionados) takes for a line and its parts, times its parent's quantity.</summary>
+        static void addABaixar(List<(Produto Produto, decimal Qtde)> aBaixar, Movimento_Produto item, Movimento_Produto pai)
+        {
+            var qtde = item.Qtde * (pai?.Qtde ?? 1);
+            if (item.Produto.Fabricado && !item.Composicao.BaixarEstoque)
+                aBaixar.AddRange(item.Composicao.InsumosAtivos.Select(i => (i.Produto, i.Qtde * (item.Composicao.TipoBaixaComposicao == ProdutoComposicao.TIPO_BAIXA.POR_UNIDADE.toInt() ? qtde : 1))));
+            else if (!item.Produto.UtilizaKit && !item.Produto.Combinado) aBaixar.Add((item.Produto, qtde));
+            item.AdicionaisKitCombinadosNaoCanceladosTipoCom.ForEach(i => addABaixar(aBaixar, i, item));
         }
 
         /// <summary>

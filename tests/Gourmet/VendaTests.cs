@@ -202,6 +202,45 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
+        /// Issue 183 item 1: a table of a KIT (PAO, QUEIJO) cancelled (Venda_RapidaUI.cancelaItem)
+        /// and a drink, received: "Calcular estoque mínimo ideal" of PAO (today - 30 to today, 10
+        /// and 20 days) counts no sale, 0 / 0.
+        /// </summary>
+        [Fact]
+        public void the_minimum_stock_leaves_a_cancelled_kits_part_out()
+        {
+            var loja = new GourmetLoja();
+            var partes = new[] { loja.produto("PAO", 2.00m), loja.produto("QUEIJO", 3.00m) };
+            var mov = loja.mesaDeKits(loja.kit("KIT", partes), 1, partes);
+            Movimento_MesaBLL.lancaDemaisItens(mov, loja.Bebida, Login.get.Garcom, Login.get.Gourmet.TabelaPadraoObj, 1, 0, 0, vendedor2: Login.get.Vendedor2);
+            MovimentoBLL.cancelaItemTransaction(mov, mov.ProdutosOnlyEntradaSaida[0], Login.get.User, Tela.Cancelar_Qualquer_Item_Gourmet_Mesa, true);
+            loja.receber(mov);
+
+            Estoque_AtualBLL.calcularEstoqueMinimoIdealTransaction(new global::Util.Collections.DateRangeVr(System.DateTime.Now.Date.AddDays(-30), System.DateTime.Now.Date), 10m, 20m, partes[0]);
+            var estoque = Estoque_AtualBLL.get(Login.get.Filial.Codigo, partes[0]);
+            Assert.Equal((0m, 0m), (estoque.Estoque_Minimo, estoque.Estoque_Ideal));
+        }
+
+        /// <summary>
+        /// Issue 183 item 2: a table of a KIT whose QUEIJO was removed on its own
+        /// (removeAdicionalKitOuCombinado -> removeKit), imported into a sale ("Importar produtos",
+        /// importProdutosMovimentoAgrupado): the kit comes with PAO only.
+        /// </summary>
+        [Fact]
+        public void importing_a_table_leaves_a_removed_kit_part_behind()
+        {
+            var loja = new GourmetLoja();
+            var partes = new[] { loja.produto("PAO", 2.00m), loja.produto("QUEIJO", 3.00m) };
+            var mov = loja.mesaDeKits(loja.kit("KIT", partes), 1, partes);
+            Movimento_ProdutoBLL.removeKit(mov, mov.ProdutosOnlyEntradaSaida[0], mov.Produtos.Single(i => i.Produto__Ide == partes[1].Ide));
+            var venda = new Movimento { Operacao = loja.Operacao, Filial = Login.get.copyFilial, TabelaPreco = loja.Tabela };
+
+            MovimentoBLL.importProdutosMovimentoAgrupado(MovimentoBLL.get(mov.Ide), venda, false);
+
+            Assert.Equal(new[] { "KIT", "PAO" }, venda.Produtos.Select(i => i.Produto.Nome));
+        }
+
+        /// <summary>
         /// A table of 2 kits or 2 combinations whose manufactured parts are launched from the
         /// tiles (callIncluiItemKit, callIncluiCombinado) and received: a part made from its
         /// composition takes its inputs for both units (KIT CAFE with a BOLO of 2 FARINHA, PIZZA
