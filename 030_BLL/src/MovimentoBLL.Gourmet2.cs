@@ -207,6 +207,7 @@ namespace BLL
                     movimento.Operacao = Login.get.Gourmet.OperacaoPadraoObj;
                     movimento.TabelaPreco = cliente.Tabela_Obrigatoria.Ide.isNotEmpty() ? cliente.Tabela_Obrigatoria : Login.get.Gourmet.TabelaPadraoObj;
                     movimento.Tipo_Operacao = Login.get.Gourmet.OperacaoPadraoObj.Tipo;
+                    movimento.SenhaPedido = Movimento_MesaBLL.gerarSenhaPedido();
                     Movimento_MesaBLL.abrirMovimentoMesa(mesa, Login.get.Filial, movimento, 1, verifEstoque: false, permiteMovimentoSemProduto: true);
                 }
                 foreach (var item in itens)

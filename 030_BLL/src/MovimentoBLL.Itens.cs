@@ -726,7 +726,7 @@ namespace BLL
                 {
                     Movimento_ProdutoBLL.carregaObjsProdutos(item.Produto);
                     item.Tabela_Preco = cliente.Tabela_Obrigatoria;
-                    item.Valor_Unit = item.Produto.getPrecoTabela(cliente.Tabela_Obrigatoria);
+                    item.Valor_Unit = item.Produto.getPrecoTabela(cliente.Tabela_Obrigatoria) + item.AdicionaisTipoComNaoCancelados.Sum(i => i.Valor_Total);
                     new Movimento_ProdutoBLL().calcularTotais(movimento, item, true);
                 }
             }

@@ -64,7 +64,17 @@ namespace BLL
         public static Movimento saveForPdv(Movimento movimento, bool forceGravar, List<Guid> listMovimentosImportados = null)
         {
             if (!forceGravar && (Login.get.PDV.GravarManual || movimento.ProdutosOnlyEntradaSaida.isEmpty())) return movimento;
+            gerarSenhaPedidoPdv(movimento);
             return saveTransaction(movimento, true, false, true, LIBERAR_MOVIMENTO.MANUTENCAO, true, true, listMovimentosImportados: listMovimentosImportados);
+        }
+
+        /// <summary>A new sale's number as the PDV's "Gerar senha do pedido" gives it, once.</summary>
+        private static void gerarSenhaPedidoPdv(Movimento movimento)
+        {
+            int tipoSenha = Login.get.PDV.TipoGerarSenhaPedido;
+            if (movimento.Ide.isEmpty() && movimento.SenhaPedido.isZero())
+                movimento.SenhaPedido = tipoSenha == Gourmet_Config.TIPO_GERAR_SENHA.SEQUENCIAL.toInt() ? Configs.Venda_Rapida_PDV_ConfigBLL.generateNewSenhaPedido()
+                    : tipoSenha == Gourmet_Config.TIPO_GERAR_SENHA.ALEATORIA.toInt() ? DateTime.Now.generateRandomNumber() : 0;
         }
 
         /// <summary>The save after products are imported into the sale, unless saving is manual.</summary>
@@ -140,11 +150,8 @@ namespace BLL
             decimal the_dimensaoAltura = 0, decimal the_dimensaoLargura = 0, decimal the_dimensaoProfundidade = 0, FuncionarioForComissaoViewModel vendedorView = null,
             int the_filialEfetivaEstoqueCodigo = 0)
         {
-            // A new sale's number as "Gerar senha do pedido" gives it (kept when the add is refused).
-            int tipoSenha = Login.get.PDV.TipoGerarSenhaPedido;
-            if (movimento.Ide.isEmpty() && movimento.SenhaPedido.isZero())
-                movimento.SenhaPedido = tipoSenha == Gourmet_Config.TIPO_GERAR_SENHA.SEQUENCIAL.toInt() ? Configs.Venda_Rapida_PDV_ConfigBLL.generateNewSenhaPedido()
-                    : tipoSenha == Gourmet_Config.TIPO_GERAR_SENHA.ALEATORIA.toInt() ? DateTime.Now.generateRandomNumber() : 0;
+            // The new sale's number, kept when the add is refused.
+            gerarSenhaPedidoPdv(movimento);
             try
             {
                 DbHelper.instance.BeginTransaction();

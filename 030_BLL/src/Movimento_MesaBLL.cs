@@ -659,6 +659,7 @@ namespace BLL
                 MovimentoBLL.validMesaEmAberto(selMesa, mov);
 
                 DbHelper.instance.BeginTransaction();
+                mov.SenhaPedido = gerarSenhaPedido();
 
                 mov = abrirMovimentoMesa(selMesa, Login.get.Filial, mov, qtdePessoas, verifEstoque: false, permiteMovimentoSemProduto: true);
 
@@ -670,6 +671,14 @@ namespace BLL
                 throw;
             }
             return mov;
+        }
+
+        /// <summary>A new order's number as the Gourmet's "Gerar senha do pedido" gives it.</summary>
+        internal static int gerarSenhaPedido()
+        {
+            int tipoSenha = Login.get.Gourmet.TipoGerarSenhaPedido;
+            return tipoSenha == Entity.Configs.Gourmet_Config.TIPO_GERAR_SENHA.SEQUENCIAL.toInt() ? Configs.Gourmet_ConfigBLL.generateNewSenhaPedido()
+                : tipoSenha == Entity.Configs.Gourmet_Config.TIPO_GERAR_SENHA.ALEATORIA.toInt() ? DateTime.Now.generateRandomNumber() : 0;
         }
 
         /// <summary>
@@ -1650,10 +1659,7 @@ namespace BLL
                 validForLancaPrimeiroProduto(result, selMesa, vendedor, selProduto, composicao);
 
                 DbHelper.instance.BeginTransaction();
-                // The new order's number as "Gerar senha do pedido" gives it.
-                int tipoSenha = Login.get.Gourmet.TipoGerarSenhaPedido;
-                result.SenhaPedido = tipoSenha == Entity.Configs.Gourmet_Config.TIPO_GERAR_SENHA.SEQUENCIAL.toInt() ? Configs.Gourmet_ConfigBLL.generateNewSenhaPedido()
-                    : tipoSenha == Entity.Configs.Gourmet_Config.TIPO_GERAR_SENHA.ALEATORIA.toInt() ? DateTime.Now.generateRandomNumber() : 0;
+                result.SenhaPedido = gerarSenhaPedido();
 
                 // The items are added in memory before abrirMovimentoMesa saves the movement, so
                 // the first save already contains them.

@@ -559,5 +559,47 @@ namespace Tests.Gourmet
             Assert.True(a.SenhaPedido > 0);
             Assert.Equal(a.SenhaPedido + 1, MovimentoBLL.get(b.Ide).SenhaPedido);
         }
+
+        /// <summary>
+        /// Issue 186: a tab opened first for a customer (ApelidoComandaUI: atrelaClienteComandaTransaction)
+        /// takes the next number, which its first item (lancaPrimeiroItemComandaAberta) keeps.
+        /// </summary>
+        [Fact]
+        public void a_tab_opened_for_a_customer_takes_the_next_number()
+        {
+            var loja = new GourmetLoja();
+            Login.get.Gourmet.TipoGerarSenhaPedido = Gourmet_Config.TIPO_GERAR_SENHA.SEQUENCIAL.toInt();
+            var (a, comanda) = (loja.abrirMesa(new Mesa(), 1, 1, 1), Movimento_MesaBLL.atrelaClienteComandaTransaction(loja.mesa(), loja.Cliente));
+            Movimento_MesaBLL.lancaPrimeiroItemComandaAbertaTransaction(comanda, loja.Prato, Login.get.Garcom, loja.Tabela, 1, 0, 1);
+
+            Assert.Equal(a.SenhaPedido + 1, MovimentoBLL.get(comanda.Ide).SenhaPedido);
+        }
+
+        /// <summary>
+        /// Issue 189: the dish (30.00) with a charged add-on of 4.00 is 34.00; the sale loaded
+        /// again with recalculation (recalcularProdutosMovimento) finds no price changed, and
+        /// passed to a table where the dish is 32.00 (alteraTabelaRecalcula) the dish is 36.00.
+        /// </summary>
+        [Fact]
+        public void a_dish_with_a_charged_add_on_keeps_the_charge_when_re_priced()
+        {
+            var loja = new GourmetLoja();
+            var tabela = new TabelaPreco { Ide = System.Guid.NewGuid(), Nome = "TABELA 2" };
+            new global::DAL.TabelaPrecoDAL().save(tabela);
+            foreach (var (p, preco) in new[] { (loja.Prato, 32.00m), (loja.Bebida, 6.50m) })
+            {
+                p.Precos.Add(new ProdutoPreco { Ide = System.Guid.NewGuid(), Produto__Ide = p.Ide, Produto__Codigo = p.Codigo, TabelaPreco = tabela, Preco = preco });
+                new global::DAL.ProdutoPrecoDAL().save(p.Precos.Last());
+            }
+            var mov = loja.abrirMesa(loja.mesa(), pessoas: 1, qtdePrato: 1, qtdeBebida: 1);
+            var prato = mov.ProdutosOnlyEntradaSaida.Single(i => i.Produto__Ide.Equals(loja.Prato.Ide));
+            Movimento_ProdutoBLL.incluirAdicionalTransaction(mov, prato, Movimento_MesaBLL.criaMovimentoProdutoAdicional(loja.produto("BACON", 4.00m), prato.Ide,
+                Adicional.TIPO_ADICIONAL.COM.toInt(), Login.get.Garcom, mov, loja.Tabela, 1, 0m, "", false, true, null, 0));
+
+            Assert.False(MovimentoBLL.recalcularProdutosMovimento(MovimentoBLL.get(mov.Ide), true));
+            MovimentoBLL.alteraTabelaRecalcula(mov, tabela, false, true);
+            Assert.Equal(36.00m, prato.Valor_Unit);
+            Assert.Equal(42.50m, MovimentoBLL.get(mov.Ide).Total_Final);
+        }
     }
 }
