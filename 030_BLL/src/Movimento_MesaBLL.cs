@@ -1610,7 +1610,7 @@ namespace BLL
 
         /// <summary>
         /// The app's form of the first item of a table or tab (the phone sends the waiter as
-        /// garcom and his second seller as vendedor): stock checked, printed at once.
+        /// garcom and his second seller as vendedor): stock checked, printed as the window prints it.
         /// </summary>
         public static Entity.Movimento lancaPrimeiroItemTransaction(Entity.Mesa selMesa, Entity.Produto selProduto, Entity.Funcionario garcom, Entity.Cli_For cliente, Entity.Operacao operacao,
             Entity.TabelaPreco selTabela, decimal qtde, int qtdePessoasNaMesa, Entity.Movimento_Mesa selMovMesa_Associada, decimal qtdeComponenteTela, Entity.Cli_For_Contato selContato,
@@ -1670,9 +1670,8 @@ namespace BLL
 
                 DbHelper.instance.Commit();
                 bloqueiaComanda(selMesa);
-                // Imprime o item standard caso o usuário não solicite tela para composição; with
-                // isLancarImpressao (the app, which has no complement screen) it always goes.
-                if (isLancarImpressao || !Login.get.Gourmet.SolicitarTelaComplemento || !produto.Produto.Complemento)
+                // Imprime o item standard caso o usuário não solicite tela para composição
+                if (!Login.get.Gourmet.SolicitarTelaComplemento || !produto.Produto.Complemento)
                     MovimentoBLL.verificaImpressaoAutomatica(result, produto);
             }
             catch (Exception)

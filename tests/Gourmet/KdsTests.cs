@@ -184,6 +184,42 @@ namespace Tests.Gourmet
             Assert.Equal("BEBIDA:1:2 PRATO:1:2 PRATO:1:2 PRATO:1:2", kds(mov));
         }
 
+        /// <summary>The app's close of an item (MovimentoWsBLL.printItemAfterSelecao behind its device check), the line it prints given to lido.</summary>
+        static List<(string, string)> fecharNoApp(Guid ideMovProd, Guid ideMovimento, Action<Movimento_Produto> lido = null) => ImpressaoAreasTests.tickets(() =>
+        {
+            var movProd = Movimento_ProdutoBLL.getAndValidMovimentoProduto(ideMovProd, ideMovimento);
+            var movimento = MovimentoBLL.getAndValidMovimento(movProd.Movimento__Ide, isConsiderarData: true);
+            movimento.Produtos[movimento.Produtos.FindIndex(i => i.Ide.Equals(movProd.Ide))] = movProd;
+            lido?.Invoke(movProd);
+            MovimentoBLL.verificaNecessidadeDeImpressaoAposSelecaoDeItem(movimento, movProd);
+        });
+
+        /// <summary>
+        /// "Solicitar tela de complemento": the app's first item, a PRATO2 that asks its complement,
+        /// given the add-on EXTRA in the app (MovimentoWsBLL.incluirAdicionalWS), then closed in the app.
+        /// </summary>
+        [Fact]
+        public void the_apps_first_item_with_a_complement_waits_for_it()
+        {
+            Login.get.Gourmet.ImprimeItemAuto = TipoImpressaoAutomaticaItem.AoIncluirItem.toInt();
+            Login.get.Gourmet.SolicitarTelaComplemento = true;
+            var prato2 = loja.produto("PRATO2", 25.00m);
+            prato2.Complemento = true;
+            ImpressaoAreasTests.areas(("COZINHA", new[] { prato2 }));
+            Movimento mov = null;
+
+            Assert.Empty(ImpressaoAreasTests.tickets(() => mov = Movimento_MesaBLL.lancaPrimeiroItemTransaction(loja.mesa(), prato2, Login.get.Garcom, loja.Cliente, loja.Operacao, loja.Tabela, 1, 1,
+                new Movimento_Mesa(), 0, null, isLancarImpressao: true, valorEtiqueta: 0, mesaAssociada: new Mesa(), vendedor: Login.get.Vendedor2)));
+            var principal = Movimento_ProdutoBLL.getAndValidMovimentoProduto(mov.ProdutosOnlyEntradaSaida.Single().Ide, mov.Ide);
+            var movimento = MovimentoBLL.getAndValidMovimento(mov.Ide, principal.isCombinado());
+            var adicional = Movimento_MesaBLL.criaMovimentoProdutoAdicional(loja.produto("EXTRA", 2.00m), principal.Ide, Adicional.TIPO_ADICIONAL.COM.toInt(), Login.get.Garcom, movimento, loja.Tabela, 1);
+            adicional.Adicional__Tipo = Adicional.TIPO_ADICIONAL.COM.toInt();
+            Movimento_ProdutoBLL.incluirAdicional(movimento, principal, adicional, validPermissionIfInBufferMode_Lancar: true);
+
+            Assert.Equal(new[] { ("COZINHA", "") }, fecharNoApp(principal.Ide, mov.Ide));
+            Assert.Contains("EXTRA", MovimentoProdutoKdsBLL.get(principal.Ide).AdicionalKitCombinado);
+        }
+
         /// <summary>
         /// A sent PRATO cancelled with the KDS on and cancel printing off; then, printing on, a
         /// SUCO never sent cancelled.
