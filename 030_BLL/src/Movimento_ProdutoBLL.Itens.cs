@@ -128,13 +128,13 @@ namespace BLL
                 movimento.Produtos = produtos.Where(i => i.Movimento__Ide.Equals(movimento.Ide)).OrderBy(i => i.Linha).ToList();
         }
 
-        /// <summary>The item of the movement, or an error when it is not there (deleted or another movement's).</summary>
+        /// <summary>The item of the movement with its add-ons, combos and kit parts, or an error when it is not there (deleted or another movement's).</summary>
         public static Movimento_Produto getAndValidMovimentoProduto(Guid ide, Guid ideMovimento)
         {
             var item = get(ide);
             if (item.Ide.isEmpty() || item.Movimento__Ide.isNotEquals(ideMovimento) || item.Status.Equals(Registro.Status.Apagado.toInt()))
                 throw new ExceptionFP("Item não encontrado no movimento.");
-            return item;
+            return listJoinCompleto(ideMovimento).First(i => i.Ide.Equals(ide));
         }
 
         /// <summary>The item with its add-ons, combos and kit parts.</summary>

@@ -195,6 +195,31 @@ namespace Tests.Gourmet
         });
 
         /// <summary>
+        /// A COMBO of PARTE1 and PARTE2 launched on a table, its parts chosen in the app
+        /// (MovimentoWsBLL.incluirCombinadoOuKit), then the item closed in the app.
+        /// </summary>
+        [Fact]
+        public void the_apps_ticket_of_a_combo_prints_its_parts()
+        {
+            Login.get.Gourmet.ImprimeItemAuto = TipoImpressaoAutomaticaItem.AoIncluirItem.toInt();
+            var combo = loja.produto("COMBO", 20.00m, combinado: true);
+            ImpressaoAreasTests.areas(("COZINHA", new[] { combo }));
+            var mov = Movimento_MesaBLL.lancaPrimeiroItemTransaction(loja.mesa(), combo, Login.get.Garcom, loja.Cliente, loja.Operacao, loja.Tabela, 1, 1, new Movimento_Mesa(), 0, null);
+            var item = mov.ProdutosOnlyEntradaSaida.Single();
+            foreach (var parte in new[] { "PARTE1", "PARTE2" })
+            {
+                var principal = Movimento_ProdutoBLL.getWithListAdicionaisECombinados(item.Ide, mov.Ide);
+                var movimento = MovimentoBLL.getAndValidMovimento(mov.Ide);
+                Movimento_ProdutoBLL.incluirCombinadoOuKit(movimento, principal, Movimento_ProdutoBLL.criaMovProdCombinadoOuKit(loja.produto(parte, 0m), principal, movimento, Login.get.Garcom, loja.Tabela), validPermissionIfInBufferMode_Lancar: true);
+            }
+
+            Movimento_Produto impresso = null;
+            Assert.Equal(new[] { ("COZINHA", "") }, fecharNoApp(item.Ide, mov.Ide, i => impresso = i));
+            // The kitchen ticket prints the parts from the line's own list (TicketBLL.printCombinacoesAreaImpressao).
+            Assert.Equal("PARTE1 PARTE2", string.Join(" ", impresso.CombinacoesNaoCanceladas.Select(i => i.Produto.Nome).OrderBy(i => i)));
+        }
+
+        /// <summary>
         /// "Solicitar tela de complemento": the app's first item, a PRATO2 that asks its complement,
         /// given the add-on EXTRA in the app (MovimentoWsBLL.incluirAdicionalWS), then closed in the app.
         /// </summary>
