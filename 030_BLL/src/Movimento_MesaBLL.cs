@@ -1139,7 +1139,7 @@ namespace BLL
                             // copying. The second rescale then uses the moved quantity as its
                             // base.
                             produtoMarcado.recalculaValoresByNewQtde(produtoMarcado.Qtde, qtdAtualAux);
-                            MovimentoProdutoKdsBLL.repetirOrDesmembrarProduto(mov, movOrigem, Movimento_ProdutoBLL.createMovProdWithRelacionados(produtoMarcado, movOrigem, mov), produtoMarcado.Ide, true);
+                            MovimentoProdutoKdsBLL.repetirOrDesmembrarProduto(null, mov, Movimento_ProdutoBLL.createMovProdWithRelacionados(produtoMarcado, movOrigem, mov), produtoMarcado.Ide, true);
 
                             produtoMarcado.Qtde             =   qtdRemanescente;
                             produtoMarcado.recalculaValoresByNewQtde(produtoMarcado.Qtde, qtdQueSeraMovida);
@@ -1231,7 +1231,7 @@ namespace BLL
 
                         produtoMarcado.Qtde = produtoMarcado.qtdeDesmembrado;
                         produtoMarcado.recalculaValoresByNewQtde(produtoMarcado.Qtde, qtdAtualAux);
-                        MovimentoProdutoKdsBLL.repetirOrDesmembrarProduto(movDestino, movOrigem, Movimento_ProdutoBLL.createMovProdWithRelacionados(produtoMarcado, movOrigem, movDestino), produtoMarcado.Ide, true);
+                        MovimentoProdutoKdsBLL.repetirOrDesmembrarProduto(null, movDestino, Movimento_ProdutoBLL.createMovProdWithRelacionados(produtoMarcado, movOrigem, movDestino), produtoMarcado.Ide, true);
 
                         produtoMarcado.Qtde = qtdRemanescente;
                         produtoMarcado.recalculaValoresByNewQtde(produtoMarcado.Qtde, qtdQueSeraMovida);

@@ -194,6 +194,25 @@ namespace Tests.Gourmet
             MovimentoBLL.verificaNecessidadeDeImpressaoAposSelecaoDeItem(movimento, movProd);
         });
 
+        /// <summary>1 of a PRATO x 2 the kitchen set ready moved to a free table, or to an open one (Venda_RapidaUI.moverItens).</summary>
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void a_partial_move_of_a_ready_line_leaves_both_parts_ready(bool aberta)
+        {
+            var mesa = loja.mesa();
+            if (aberta) enviada(1, 1, mesa);
+            var mov = enviada(2, 1);
+            var prato = linha(mov, loja.Prato);
+            MovimentoProdutoKdsBLL.setPronto(MovimentoProdutoKdsBLL.get(prato.Ide));
+            prato.qtdeDesmembrado = 1;
+            var outro = Movimento_MesaBLL.moverItens(mov, Login.get.User, mesa, new List<Guid> { prato.Ide }, 1);
+            MovimentoProdutoKdsBLL.desmembrarItemToMesa(mesa, new List<Guid> { prato.Ide }, outro);
+
+            Assert.Equal("BEBIDA:1:2 PRATO:1:1", kds(mov));
+            Assert.Contains("PRATO:1:1", kds(outro));
+        }
+
         /// <summary>
         /// A COMBO of PARTE1 and PARTE2 launched on a table, its parts chosen in the app
         /// (MovimentoWsBLL.incluirCombinadoOuKit), then the item closed in the app.
