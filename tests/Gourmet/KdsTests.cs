@@ -194,6 +194,18 @@ namespace Tests.Gourmet
             MovimentoBLL.verificaNecessidadeDeImpressaoAposSelecaoDeItem(movimento, movProd);
         });
 
+        /// <summary>The app's "Repetir item" x 2 of a sent PRATO (MovimentoWsBLL.repetirItem behind its device check).</summary>
+        [Fact]
+        public void the_apps_repeat_is_printed_and_launched_as_a_new_line()
+        {
+            Login.get.Gourmet.ImprimeItemAuto = TipoImpressaoAutomaticaItem.AoIncluirItem.toInt();
+            var mov = enviada(1, 1);
+            var novo = Movimento_ProdutoBLL.createMovProdWithRelacionadosTransaction(Movimento_ProdutoBLL.getAndValidMovimentoProduto(linha(mov, loja.Prato).Ide, mov.Ide), MovimentoBLL.get(mov.Ide), null, 2);
+
+            Assert.Equal(new[] { ("COZINHA", "") }, fecharNoApp(novo.Ide, mov.Ide));
+            Assert.Equal("BEBIDA:1:2 PRATO:1:2 PRATO:2:2", kds(mov));
+        }
+
         /// <summary>1 of a PRATO x 2 the kitchen set ready moved to a free table, or to an open one (Venda_RapidaUI.moverItens).</summary>
         [Theory]
         [InlineData(false)]

@@ -683,12 +683,13 @@ namespace BLL.WS
             var movimento = MovimentoBLL.get(ideMovimento);
 
             Movimento_ProdutoBLL.isValidForRepetirItemOrAlterarQtdeItem(movProd, movimento);
+            Movimento_Produto novo;
             if (movProd.Produto.Fracionado)
-                addDemaisItensWS(ideMovimento, Login.get.User.Ide, movProd.Produto.Codigo, qtde, 0, parameterWs);
+                novo = addDemaisItensWS(ideMovimento, Login.get.User.Ide, movProd.Produto.Codigo, qtde, 0, parameterWs).Movimento_Produto;
             else
-                Movimento_ProdutoBLL.createMovProdWithRelacionadosTransaction(movProd, movimento, null, qtde);
+                novo = Movimento_ProdutoBLL.createMovProdWithRelacionadosTransaction(movProd, movimento, null, qtde);
 
-            printItemAfterSelecao(movProd.Ide, movimento.Ide, parameterWs);
+            printItemAfterSelecao(novo.Ide, movimento.Ide, parameterWs);
 
             return obj;
         }
