@@ -86,7 +86,8 @@ namespace BLL
         /// <summary>
         /// As Movimento_MesaBLL.moverItens does for a free table: the split movement takes the
         /// header of the table's movement (and keeps the payments it already holds), a whole item
-        /// moves with its related items and is cancelled at the source, a part of one is split.
+        /// moves with its related items (and its KDS line) and is cancelled at the source, a part of
+        /// one is split (each part with a KDS line in the status of the first).
         /// </summary>
         private static Movimento desmembraMesa(Movimento origem, Movimento desmembrado, List<Guid> linhasADesmembrar)
         {
@@ -105,7 +106,7 @@ namespace BLL
             {
                 if (item.Qtde.Equals(item.qtdeDesmembrado))
                 {
-                    Movimento_ProdutoBLL.createMovProdWithRelacionados(item, origem, destino);
+                    MovimentoProdutoKdsBLL.repetirOrDesmembrarProduto(destino, origem, Movimento_ProdutoBLL.createMovProdWithRelacionados(item, origem, destino), item.Ide, true);
                     cancelaItem(origem, item, Login.get.User, null, true, Movimento_Produto.TIPO.ItemMovido);
                 }
                 else
@@ -113,10 +114,11 @@ namespace BLL
                     decimal qtde = item.Qtde, qtdeDesmembrado = item.qtdeDesmembrado;
                     item.Qtde = qtdeDesmembrado;
                     item.recalculaValoresByNewQtde(item.Qtde, qtde);
-                    Movimento_ProdutoBLL.createMovProdWithRelacionados(item, origem, destino);
+                    MovimentoProdutoKdsBLL.repetirOrDesmembrarProduto(null, destino, Movimento_ProdutoBLL.createMovProdWithRelacionados(item, origem, destino), item.Ide, true);
                     item.Qtde = qtde - qtdeDesmembrado;
                     item.recalculaValoresByNewQtde(item.Qtde, qtdeDesmembrado);
                     Movimento_ProdutoBLL.regeraInsumos(origem, item);
+                    if (item.Impressao_Data.isNotDefaultDate()) MovimentoProdutoKdsBLL.lancaItemKds(origem, item, TIPO_IMPRESSAO_ITEM.NOVO, true);
                 }
                 item.qtdeDesmembrado = decimal.Zero;
             }

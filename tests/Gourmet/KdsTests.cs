@@ -226,6 +226,27 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
+        /// 1 of 3 PRATO and the BEBIDA split off into their own bill (btnConfDesmembrMesa), received
+        /// there (RecebimentoUI), the rest of the table closed unposted.
+        /// </summary>
+        [Fact]
+        public void a_split_bill_keeps_its_kds_lines_when_the_rest_is_closed()
+        {
+            var mov = enviada(3, 1);
+            linha(mov, loja.Prato).qtdeDesmembrado = 1;
+            linha(mov, loja.Bebida).qtdeDesmembrado = 1;
+            var linhas = mov.ProdutosOnlyEntradaSaida.Select(i => i.Ide).ToList();
+            var conta = new Movimento();
+            MovimentoBLL.confirmaDesmembramentoMesa(ref mov, ref conta, linhas);
+            MovimentoBLL.efetuaPagamento(conta, Movimento_Financeiro.TIPO.RECEBIMENTO, false, false, false, loja.Dinheiro, conta.Total_Final, true, 0, false, true);
+            ImpressaoAreasTests.tickets(() => MovimentoBLL.concluiRecebimentoGourmetTransaction(conta, ref conta, ref mov, linhas, true, false, false));
+            ImpressaoAreasTests.tickets(() => Movimento_MesaBLL.fechaMesaNaoEfetivadaTransaction(mov, Login.get.User, areas));
+
+            Assert.Equal("BEBIDA:1:2 PRATO:1:2", kds(conta));
+            Assert.Equal("PRATO:2:4", kds(mov));
+        }
+
+        /// <summary>
         /// A COMBO of PARTE1 and PARTE2 launched on a table, its parts chosen in the app
         /// (MovimentoWsBLL.incluirCombinadoOuKit), then the item closed in the app.
         /// </summary>
