@@ -184,6 +184,119 @@ namespace Tests.Gourmet
             Assert.Equal("BEBIDA:1:2 PRATO:1:2 PRATO:1:2 PRATO:1:2", kds(mov));
         }
 
+        /// <summary>The app's close of an item (MovimentoWsBLL.printItemAfterSelecao behind its device check), the line it prints given to lido.</summary>
+        static List<(string, string)> fecharNoApp(Guid ideMovProd, Guid ideMovimento, Action<Movimento_Produto> lido = null) => ImpressaoAreasTests.tickets(() =>
+        {
+            var movProd = Movimento_ProdutoBLL.getAndValidMovimentoProduto(ideMovProd, ideMovimento);
+            var movimento = MovimentoBLL.getAndValidMovimento(movProd.Movimento__Ide, isConsiderarData: true);
+            movimento.Produtos[movimento.Produtos.FindIndex(i => i.Ide.Equals(movProd.Ide))] = movProd;
+            lido?.Invoke(movProd);
+            MovimentoBLL.verificaNecessidadeDeImpressaoAposSelecaoDeItem(movimento, movProd);
+        });
+
+        /// <summary>The app's "Repetir item" x 2 of a sent PRATO (MovimentoWsBLL.repetirItem behind its device check).</summary>
+        [Fact]
+        public void the_apps_repeat_is_printed_and_launched_as_a_new_line()
+        {
+            Login.get.Gourmet.ImprimeItemAuto = TipoImpressaoAutomaticaItem.AoIncluirItem.toInt();
+            var mov = enviada(1, 1);
+            var novo = Movimento_ProdutoBLL.createMovProdWithRelacionadosTransaction(Movimento_ProdutoBLL.getAndValidMovimentoProduto(linha(mov, loja.Prato).Ide, mov.Ide), MovimentoBLL.get(mov.Ide), null, 2);
+
+            Assert.Equal(new[] { ("COZINHA", "") }, fecharNoApp(novo.Ide, mov.Ide));
+            Assert.Equal("BEBIDA:1:2 PRATO:1:2 PRATO:2:2", kds(mov));
+        }
+
+        /// <summary>1 of a PRATO x 2 the kitchen set ready moved to a free table, or to an open one (Venda_RapidaUI.moverItens).</summary>
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void a_partial_move_of_a_ready_line_leaves_both_parts_ready(bool aberta)
+        {
+            var mesa = loja.mesa();
+            if (aberta) enviada(1, 1, mesa);
+            var mov = enviada(2, 1);
+            var prato = linha(mov, loja.Prato);
+            MovimentoProdutoKdsBLL.setPronto(MovimentoProdutoKdsBLL.get(prato.Ide));
+            prato.qtdeDesmembrado = 1;
+            var outro = Movimento_MesaBLL.moverItens(mov, Login.get.User, mesa, new List<Guid> { prato.Ide }, 1);
+            MovimentoProdutoKdsBLL.desmembrarItemToMesa(mesa, new List<Guid> { prato.Ide }, outro);
+
+            Assert.Equal("BEBIDA:1:2 PRATO:1:1", kds(mov));
+            Assert.Contains("PRATO:1:1", kds(outro));
+        }
+
+        /// <summary>
+        /// 1 of 3 PRATO and the BEBIDA split off into their own bill (btnConfDesmembrMesa), received
+        /// there (RecebimentoUI), the rest of the table closed unposted.
+        /// </summary>
+        [Fact]
+        public void a_split_bill_keeps_its_kds_lines_when_the_rest_is_closed()
+        {
+            var mov = enviada(3, 1);
+            linha(mov, loja.Prato).qtdeDesmembrado = 1;
+            linha(mov, loja.Bebida).qtdeDesmembrado = 1;
+            var linhas = mov.ProdutosOnlyEntradaSaida.Select(i => i.Ide).ToList();
+            var conta = new Movimento();
+            MovimentoBLL.confirmaDesmembramentoMesa(ref mov, ref conta, linhas);
+            MovimentoBLL.efetuaPagamento(conta, Movimento_Financeiro.TIPO.RECEBIMENTO, false, false, false, loja.Dinheiro, conta.Total_Final, true, 0, false, true);
+            ImpressaoAreasTests.tickets(() => MovimentoBLL.concluiRecebimentoGourmetTransaction(conta, ref conta, ref mov, linhas, true, false, false));
+            ImpressaoAreasTests.tickets(() => Movimento_MesaBLL.fechaMesaNaoEfetivadaTransaction(mov, Login.get.User, areas));
+
+            Assert.Equal("BEBIDA:1:2 PRATO:1:2", kds(conta));
+            Assert.Equal("PRATO:2:4", kds(mov));
+        }
+
+        /// <summary>
+        /// A COMBO of PARTE1 and PARTE2 launched on a table, its parts chosen in the app
+        /// (MovimentoWsBLL.incluirCombinadoOuKit), then the item closed in the app.
+        /// </summary>
+        [Fact]
+        public void the_apps_ticket_of_a_combo_prints_its_parts()
+        {
+            Login.get.Gourmet.ImprimeItemAuto = TipoImpressaoAutomaticaItem.AoIncluirItem.toInt();
+            var combo = loja.produto("COMBO", 20.00m, combinado: true);
+            ImpressaoAreasTests.areas(("COZINHA", new[] { combo }));
+            var mov = Movimento_MesaBLL.lancaPrimeiroItemTransaction(loja.mesa(), combo, Login.get.Garcom, loja.Cliente, loja.Operacao, loja.Tabela, 1, 1, new Movimento_Mesa(), 0, null);
+            var item = mov.ProdutosOnlyEntradaSaida.Single();
+            foreach (var parte in new[] { "PARTE1", "PARTE2" })
+            {
+                var principal = Movimento_ProdutoBLL.getWithListAdicionaisECombinados(item.Ide, mov.Ide);
+                var movimento = MovimentoBLL.getAndValidMovimento(mov.Ide);
+                Movimento_ProdutoBLL.incluirCombinadoOuKit(movimento, principal, Movimento_ProdutoBLL.criaMovProdCombinadoOuKit(loja.produto(parte, 0m), principal, movimento, Login.get.Garcom, loja.Tabela), validPermissionIfInBufferMode_Lancar: true);
+            }
+
+            Movimento_Produto impresso = null;
+            Assert.Equal(new[] { ("COZINHA", "") }, fecharNoApp(item.Ide, mov.Ide, i => impresso = i));
+            // The kitchen ticket prints the parts from the line's own list (TicketBLL.printCombinacoesAreaImpressao).
+            Assert.Equal("PARTE1 PARTE2", string.Join(" ", impresso.CombinacoesNaoCanceladas.Select(i => i.Produto.Nome).OrderBy(i => i)));
+        }
+
+        /// <summary>
+        /// "Solicitar tela de complemento": the app's first item, a PRATO2 that asks its complement,
+        /// given the add-on EXTRA in the app (MovimentoWsBLL.incluirAdicionalWS), then closed in the app.
+        /// </summary>
+        [Fact]
+        public void the_apps_first_item_with_a_complement_waits_for_it()
+        {
+            Login.get.Gourmet.ImprimeItemAuto = TipoImpressaoAutomaticaItem.AoIncluirItem.toInt();
+            Login.get.Gourmet.SolicitarTelaComplemento = true;
+            var prato2 = loja.produto("PRATO2", 25.00m);
+            prato2.Complemento = true;
+            ImpressaoAreasTests.areas(("COZINHA", new[] { prato2 }));
+            Movimento mov = null;
+
+            Assert.Empty(ImpressaoAreasTests.tickets(() => mov = Movimento_MesaBLL.lancaPrimeiroItemTransaction(loja.mesa(), prato2, Login.get.Garcom, loja.Cliente, loja.Operacao, loja.Tabela, 1, 1,
+                new Movimento_Mesa(), 0, null, isLancarImpressao: true, valorEtiqueta: 0, mesaAssociada: new Mesa(), vendedor: Login.get.Vendedor2)));
+            var principal = Movimento_ProdutoBLL.getAndValidMovimentoProduto(mov.ProdutosOnlyEntradaSaida.Single().Ide, mov.Ide);
+            var movimento = MovimentoBLL.getAndValidMovimento(mov.Ide, principal.isCombinado());
+            var adicional = Movimento_MesaBLL.criaMovimentoProdutoAdicional(loja.produto("EXTRA", 2.00m), principal.Ide, Adicional.TIPO_ADICIONAL.COM.toInt(), Login.get.Garcom, movimento, loja.Tabela, 1);
+            adicional.Adicional__Tipo = Adicional.TIPO_ADICIONAL.COM.toInt();
+            Movimento_ProdutoBLL.incluirAdicional(movimento, principal, adicional, validPermissionIfInBufferMode_Lancar: true);
+
+            Assert.Equal(new[] { ("COZINHA", "") }, fecharNoApp(principal.Ide, mov.Ide));
+            Assert.Contains("EXTRA", MovimentoProdutoKdsBLL.get(principal.Ide).AdicionalKitCombinado);
+        }
+
         /// <summary>
         /// A sent PRATO cancelled with the KDS on and cancel printing off; then, printing on, a
         /// SUCO never sent cancelled.
