@@ -23,6 +23,14 @@ namespace BLL
 
         internal static List<Financeiro_Conta> estornarFinanceiroConta(Financeiro_Conta contaOriginal)
         {
+            // An account settled against a bank line (a statement match or a CNAB return) moved no
+            // till: its reversal undoes the match as the line's "Excluir" does, and the line stays.
+            if (Financeiro_Conta.TELA_LINK.Conta_Corrente.ToString().Equals(contaOriginal.Tela_Destino))
+            {
+                ContaBancariaMovBLL.desassociarContas(ContaBancariaMovBLL.get(contaOriginal.Ide_Destino));
+                return get(contaOriginal.Ide).singleItemAsList();
+            }
+
             // Entries settled by this account are read from its Ide_Destino; the entries it
             // produced share that same Ide_Destino as their origin, split into normal ones and fee
             // entries (fee entries that are already deleted are ignored).
