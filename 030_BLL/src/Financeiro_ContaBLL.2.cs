@@ -25,9 +25,9 @@ namespace BLL
         {
             // Entries settled by this account are read from its Ide_Destino; the entries it
             // produced share that same Ide_Destino as their origin, split into normal ones and fee
-            // entries (fee entries that are already deleted are ignored).
+            // entries (those already deleted are ignored).
             List<Financeiro_Conta> lstDestino = Financeiro_ContaBLL.listFinanceiroContabyIdeDestino(contaOriginal.Ide_Destino);
-            List<Financeiro_Conta> lstOrigem = Financeiro_ContaBLL.listFinanceiroContabyIdeOrigem(contaOriginal.Ide_Destino).Where(i => i.isNotFinanceiroContaTaxa(contaOriginal)).ToList();
+            List<Financeiro_Conta> lstOrigem = Financeiro_ContaBLL.listFinanceiroContabyIdeOrigem(contaOriginal.Ide_Destino).Where(i => i.isNotFinanceiroContaTaxa(contaOriginal) && i.Status.isNotApagado()).ToList();
             List<Financeiro_Conta> lstOrigemTaxa = Financeiro_ContaBLL.listFinanceiroContabyIdeOrigem(contaOriginal.Ide_Destino).Where(i => i.isFinanceiroContaTaxa(contaOriginal) && i.Status.isNotApagado()).ToList();
 
             // A loose bank movement source only short-circuits the reversal when a linked bank

@@ -27,10 +27,10 @@ namespace BLL
             };
             db.updateField();
         }
-            private static List<Financeiro_Conta> listByIde(System.Linq.Expressions.Expression<Func<int>> campo, Guid ide)
+            private static List<Financeiro_Conta> listByIde(System.Linq.Expressions.Expression<Func<int>> campo, Guid ide, bool apagados = false)
         {
             var db = new Financeiro_ContaDAL();
-            db.where = $"{SqlFilter.equal(campo)} AND {SqlFilter.notEqual(() => db.tbl.Status)}";
+            db.where = apagados ? SqlFilter.equal(campo) : $"{SqlFilter.equal(campo)} AND {SqlFilter.notEqual(() => db.tbl.Status)}";
             db.param = new List<SqlParameter>
             {
                 SqlDbParameter.create(SqlFilter.get(campo), SqlDbType.UniqueIdentifier, ide),
@@ -39,11 +39,24 @@ namespace BLL
             return fillList(db.list());
         }
 
-        /// <summary>The accounts (not deleted) a settlement produced: those whose origin is this Ide.</summary>
+        /// <summary>
+        /// The accounts a settlement produced: those whose origin is this Ide, deleted ones too
+        /// (its reversal deletes them, and the reversal's ticket lists them).
+        /// </summary>
         public static List<Financeiro_Conta> listFinanceiroContabyIdeOrigem(Guid ideOrigem)
         {
             var tbl = new DAL.DataRecords.Financeiro_ContaDR();
-            return ideOrigem.isEmpty() ? new List<Financeiro_Conta>() : listByIde(() => tbl.Ide_Origem, ideOrigem);
+            return ideOrigem.isEmpty() ? new List<Financeiro_Conta>() : listByIde(() => tbl.Ide_Origem, ideOrigem, true);
+        }
+
+        /// <summary>
+        /// Whether the movement is a receipt's document: accounts point at it, deleted ones too (the
+        /// receipt reversed before the document).
+        /// </summary>
+        internal static bool isMovimentoGeradoPorRecebimento(Guid ideMovimento)
+        {
+            var tbl = new DAL.DataRecords.Financeiro_ContaDR();
+            return ideMovimento.isNotEmpty() && listByIde(() => tbl.MovimentoGeradoPorRecebimento__Ide, ideMovimento, true).isNotEmpty();
         }
 
         /// <summary>The accounts (not deleted) a settlement settled: those whose destination is this Ide.</summary>

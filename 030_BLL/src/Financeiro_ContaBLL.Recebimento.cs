@@ -190,15 +190,19 @@ namespace BLL
 
         /// <summary>
         /// Deletes an account (status Apagado) and its links as a child. A settled account
-        /// (quitada or renegotiated) that is not a customer credit is refused: its receipt must be
-        /// reversed first.
+        /// (quitada or renegotiated) that is not a customer credit, or is credit used (the
+        /// negative row of a sale or receipt paid with it), is refused: its receipt (or sale)
+        /// must be reversed first; so is a credit the customer's balance no longer holds in full
+        /// (already used).
         /// </summary>
         public static void del(Guid ide)
         {
             var conta = getOnlyFinanceiroConta(ide);
             if (conta == null || conta.Ide.isEmpty()) return;
-            if (conta.isQuitadoOrRenegociado() && !conta.isCreditoCliente())
+            if (conta.isQuitadoOrRenegociado() && (!conta.isCreditoCliente() || conta.Valor.isLessThanZero()))
                 throw new ExceptionFP(string.Format("A conta de vencimento {0} e valor R$ {1:n} está baixada. Estorne antes de apagar.", conta.Vencimento.ToShortDateString(), conta.Valor));
+            if (conta.isCreditoCliente() && conta.Valor_Final > getTotalCreditoServer(conta.Cliente, true))
+                throw new ExceptionFP(string.Format("O crédito de vencimento {0} e valor R$ {1:n} já foi utilizado. Estorne antes de apagar.", conta.Vencimento.ToShortDateString(), conta.Valor));
 
             var db = new Financeiro_ContaDAL();
             db.field = SqlFilter.equalOnlyField(() => db.tbl.Status) + ", " + SqlFilter.equalOnlyField(() => db.tbl.Data_Alteracao);

@@ -385,8 +385,9 @@ namespace BLL
 
         /// <summary>
         /// Reverses a posted movement: the stock back (an exit returns it, an entry takes it out),
-        /// the cash register by a cancellation entry, the receivables/payables deleted, and the
-        /// movement marked reversed by the employee (permission of the screen given).
+        /// the cash register by a cancellation entry, the receivables/payables deleted (with the
+        /// bank lines of its bank payments), and the movement marked reversed by the employee
+        /// (permission of the screen given).
         /// </summary>
         private static Movimento desefetivar(Movimento movimento, Tela tela, bool saida)
         {
@@ -403,10 +404,13 @@ namespace BLL
                 }
 
             // A receipt's document (its card/Pix receivables point at it) put nothing in the till: its reversal only frees them.
-            bool doRecebimento = Financeiro_ContaBLL.listByMovimentoGeradoPorRecebimento(movimento.Ide).isNotEmpty();
+            bool doRecebimento = Financeiro_ContaBLL.isMovimentoGeradoPorRecebimento(movimento.Ide);
             if (caixaMov != null && !doRecebimento)
             {
                 gerarFinanceiro(movimento, caixaMov, Financeiro_Caixa.TIPO_MOVIMENTACAO.CANCELAMENTO, true);
+                // The bank lines its bank payments saved go with them, as a reversed receipt's do.
+                foreach (var conta in Financeiro_ContaBLL.listByMovimentoOrigem(movimento.Ide).Where(i => i.isContaBancaria() || i.isQuitadoContaBancaria()))
+                    ContaBancariaMovBLL.delListContaBancariaMovByIdeFinanceiroConta(conta.Ide);
                 Financeiro_ContaBLL.delByMovimento(movimento.Ide);
             }
             if (doRecebimento) Financeiro_ContaBLL.resetMovimentoGeradoPorRecebimento__Ide(movimento.Ide);

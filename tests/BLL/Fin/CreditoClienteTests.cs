@@ -68,10 +68,11 @@ namespace Tests.BLL.Fin
 
         /// <summary>
         /// SaidaUIRecebimento's payment of a 12.00 sale with the customer's credit of 20.00: 99.00
-        /// is refused, 12.00 is added and the sale posted (efetivaVenda), leaving 8.00.
+        /// is refused, 12.00 is added and the sale posted (efetivaVenda), leaving 8.00, which
+        /// deleting the sale's row or the credit it used would change.
         /// </summary>
         [Fact]
-        public void a_sale_paid_with_credit_lowers_the_credit()
+        public void a_sale_paid_with_credit_lowers_the_credit_and_its_rows_stay()
         {
             var sessao = FinDados.abrirCaixa(0m);
             Login.get.CaixaMov = sessao;
@@ -95,6 +96,16 @@ namespace Tests.BLL.Fin
                 new FormaPagamento(), new FormaPagamentoParcela(), "", DateTime.Today, 0m, null, null, false);
             MovimentoBLL.createTroco(venda, venda.getTrocoValor(), true);
             MovimentoBLL.EfetivaSaidaPeloOutrosPdv(venda, Movimento_Financeiro.TIPO.PERDE_DIFERENCA, venda.getTrocoValor(), false, false);
+            Assert.Equal(8m, Financeiro_ContaBLL.getTotalCreditoServer(cliente));
+
+            // Credito_View's "Excluir": the sale's -12.00 row and the 20.00 credit it used refused, an unused 5.00 deleted.
+            lancar(cliente, 5m);
+            var busca = new RecebiveisSuperBuscaParameter { Filial = Login.get.copyFilial, Cliente = cliente, Take = 50 };
+            (busca.DataVencimento.StartDate, busca.DataVencimento.EndDate) = (DateTime.Today.AddDays(-1), DateTime.Today.AddDays(1));
+            var linhas = Financeiro_ContaBLL.listByCredito(busca).ToDictionary(i => i.FC.Valor, i => i.Ide);
+            Assert.Throws<ExceptionFP>(() => Financeiro_ContaBLL.del(linhas[-12m]));
+            Assert.Throws<ExceptionFP>(() => Financeiro_ContaBLL.del(linhas[20m]));
+            Financeiro_ContaBLL.del(linhas[5m]);
             Assert.Equal(8m, Financeiro_ContaBLL.getTotalCreditoServer(cliente));
         }
 

@@ -25,7 +25,7 @@ namespace Tests.BLL.Fin
             return AdministradoraCartaoBLL.getFull(a.Codigo, pix ? FiltrarTipoPix.PIX_PERMITIDO : FiltrarTipoPix.PIX_NAO_PERMITIDO);
         }
 
-        static void receberEEstornar(Financeiro_Caixa_Mov sessao, decimal valor, decimal dinheiro, ContaBancaria banco, decimal valorBanco, AdministradoraCartao cartao, AdministradoraCartao pix)
+        static Financeiro_Conta receberEEstornar(Financeiro_Caixa_Mov sessao, decimal valor, decimal dinheiro, ContaBancaria banco, decimal valorBanco, AdministradoraCartao cartao, AdministradoraCartao pix)
         {
             var cliente = FinDados.pessoa("CLIENTE ESTORNO", Cli_For.TIPO.CLIENTE);
             var conta = FinDados.receber(cliente, sessao.CaixaObj, valor, DateTime.Today);
@@ -37,7 +37,7 @@ namespace Tests.BLL.Fin
             var recibo = new Financeiro_Caixa();
             Financeiro_ContaBLL.efetivaRecebimentoRecebiveisTransaction(ref lista, ref recibo, false, 0, banco, DateTime.Today, valorBanco, 0, new List<Movimento_Financeiro>(), cartoes,
                 new List<Movimento_Financeiro>(), cliente, new Funcionario(), new PlanoConta1(), sessao.CaixaObj, DateTime.Now, dinheiro, 0, 0, mfPix, new Movimento());
-            Financeiro_ContaBLL.estornarFinanceiroContaTransaction(Financeiro_ContaBLL.get(conta.Ide, true));
+            return Financeiro_ContaBLL.estornarFinanceiroContaTransaction(Financeiro_ContaBLL.get(conta.Ide, true));
         }
 
         /// <summary>
@@ -71,12 +71,30 @@ namespace Tests.BLL.Fin
             Assert.Equal((0m, 0m, 0m, 0m), (saldo.Cartao_Credito, saldo.Pix, saldo.Cartao_Debito, saldo.Cartao));
         }
         /// <summary>
-        /// A receivable of 100 received by debit card with its document ("Gerar Movimento para
-        /// Recebimento", an operation that moves the till), the document then reversed from SaidaUI:
-        /// the till's card column stays 100 and the card receivable no longer points at the document.
+        /// "Imprimir Estorno" (Recebiveis_LancUI, TicketBLL.printFinanceiroContaEstornado) of a receipt of 110 = bank 40 +
+        /// debit card 70, reversed: the ticket's reversed parts are the receipt's bank and card rows.
         /// </summary>
         [Fact]
-        public void a_card_receipts_document_reversed_leaves_the_till_and_frees_the_receivable()
+        public void the_reversal_ticket_lists_the_reversed_parts()
+        {
+            var sessao = FinDados.abrirCaixa(0m);
+            if ((BancoBLL.get(756)?.Codigo ?? 0) == 0) BancoBLL.save(new Banco { Codigo = 756, Nome = "BANCO 756" });
+            var banco = new ContaBancaria { Ide = Guid.NewGuid(), Codigo = FinDados.codigo(), Nome = "CONTA TICKET", Filial = Login.get.Filial, Banco = new Banco { Codigo = 756 }, Agencia = "3070", Conta = FinDados.codigo().ToString() };
+            ContaBancariaBLL.saveTransaction(banco);
+            var estornada = receberEEstornar(sessao, 110m, 0m, banco, 40m, adm("D", false, 0), null);
+            Assert.Equal(new[] { 40m, 70m }, Financeiro_ContaBLL.listFinanceiroContabyIdeOrigem(estornada.Ide_Destino).Select(i => i.Valor).OrderBy(i => i));
+        }
+
+        /// <summary>
+        /// A receivable of 100 received by debit card with its document ("Gerar Movimento para
+        /// Recebimento", an operation that moves the till), the document then reversed from SaidaUI
+        /// (after the receipt's "Estornar" when estornarAntes): the till's card column stays 100 and the
+        /// card receivable no longer points at the document; reversed after the receipt, 0 and 0.
+        /// </summary>
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void a_card_receipts_document_reversed_leaves_the_till_and_frees_the_receivable(bool estornarAntes)
         {
             var sessao = FinDados.abrirCaixa(0m);
             Login.get.CaixaMov = sessao;
@@ -85,16 +103,19 @@ namespace Tests.BLL.Fin
             var operacao = Tests.BLL.Mv.MovimentoDados.operacao("RECEBIMENTO", "S", Operacao.TIPO.VENDA);
             operacao.Financeiro = true;
             new global::DAL.OperacaoDAL().save(operacao);
-            var lista = new List<Financeiro_Conta> { Financeiro_ContaBLL.get(FinDados.receber(cliente, sessao.CaixaObj, 100m, DateTime.Today).Ide, true) };
+            var conta = FinDados.receber(cliente, sessao.CaixaObj, 100m, DateTime.Today);
+            var lista = new List<Financeiro_Conta> { Financeiro_ContaBLL.get(conta.Ide, true) };
             var cartoes = new List<Movimento_Financeiro> { new Movimento_Financeiro { Filial = Login.get.Filial.Codigo, Tipo = "T", Linha = 1, AdministradoraCartao = adm("D", false, 0),
                 Cartao_Qtde = 1, Valor = 100m, Vencimento = DateTime.Now.Date } };
             var documento = MovimentoBLL.criaMovimentoForRecebimentoEletronico(operacao, Tests.BLL.Mv.MovimentoDados.produto("RECEBIMENTO"), cliente, cartoes);
             var recibo = new Financeiro_Caixa();
             Financeiro_ContaBLL.efetivaRecebimentoRecebiveisTransaction(ref lista, ref recibo, false, 0, new ContaBancaria(), DateTime.Today, 0, 0, new List<Movimento_Financeiro>(), cartoes,
                 new List<Movimento_Financeiro>(), cliente, new Funcionario(), new PlanoConta1(), sessao.CaixaObj, DateTime.Now, 0, 0, 0, new Movimento_Financeiro(), documento);
+            if (estornarAntes) Financeiro_ContaBLL.estornarFinanceiroContaTransaction(Financeiro_ContaBLL.get(conta.Ide, true));
 
             MovimentoBLL.desefetivarSaidaTransaction(MovimentoBLL.get(documento.Ide, 0), Tela.Desefetivar_Saida, true);
-            Assert.Equal(100m, Financeiro_Caixa_MovBLL.getSaldo(sessao.Ide).Cartao);
+            var saldo = Financeiro_Caixa_MovBLL.getSaldo(sessao.Ide);
+            Assert.Equal(estornarAntes ? (0m, 0m) : (100m, 100m), (saldo.Cartao, saldo.Cartao_Debito));
             var cartao = Financeiro_ContaBLL.listFinanceiroContabyIdeOrigem(recibo.Ide).Single(i => i.isCartao());
             Assert.Equal(Guid.Empty, Financeiro_ContaBLL.get(cartao.Ide, true).MovimentoGeradoPorRecebimento__Ide);
         }
