@@ -138,11 +138,7 @@ namespace BLL
         }
 
         /// <summary>The item with its add-ons, combos and kit parts.</summary>
-        public static Movimento_Produto getWithListAdicionaisECombinados(Guid ide, Guid ideMovimento)
-        {
-            getAndValidMovimentoProduto(ide, ideMovimento);
-            return listJoinCompleto(ideMovimento).First(i => i.Ide.Equals(ide));
-        }
+        public static Movimento_Produto getWithListAdicionaisECombinados(Guid ide, Guid ideMovimento) => getAndValidMovimentoProduto(ide, ideMovimento);
 
         /// <summary>
         /// The lines of a stock count (not deleted nor removed) with product and grade; with a
