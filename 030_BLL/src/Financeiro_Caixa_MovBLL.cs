@@ -206,9 +206,9 @@ namespace BLL
         }
 
         /// <summary>
-        /// The next session number of the branch (or of all branches).
+        /// The next session number of the branch (the logged-in one unless given) or of all branches.
         /// </summary>
-        public static int nextMov_Caixa(bool porFilial = true)
+        public static int nextMov_Caixa(bool porFilial = true, int? filial = null)
         {
             var db = new Financeiro_Caixa_MovDAL();
             db.field = SqlField.tableAndField(() => db.tbl.Mov_Caixa);
@@ -217,7 +217,7 @@ namespace BLL
             if (porFilial)
             {
                 db.where += " AND " + SqlFilter.equal(() => db.tbl.Filial);
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Filial), SqlDbType.Int, Login.get.Filial.Codigo));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Filial), SqlDbType.Int, filial ?? Login.get.Filial.Codigo));
             }
             return db.getLast() + 1;
         }
@@ -244,7 +244,7 @@ namespace BLL
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, obj.Ide)
             };
             if (obj.Mov_Caixa.isZero() || db.exists())
-                obj.Mov_Caixa = nextMov_Caixa();
+                obj.Mov_Caixa = nextMov_Caixa(filial: obj.Filial);
         }
 
         public static bool valExisteByFuncionario(Guid ideFuncionario)

@@ -119,7 +119,8 @@ namespace BLL
 
         /// <summary>
         /// The product's movement history on the product register: its lines (not deleted) of
-        /// the movements of the period (by movement date), of one branch or (CDFilial 0) of all,
+        /// the movements of the period (by movement date), of the branch whose stock each moves (its
+        /// FilialEfetivaEstoque, else the movement's) or (CDFilial 0) of all,
         /// of its grade when one is chosen, newest first, each with its movement, its transfer and
         /// the product (with the line's grade when none is chosen), and the seller, customer and
         /// operation when the layout (fields) shows them.
@@ -143,7 +144,7 @@ namespace BLL
             };
             if (CDFilial.isNotZero())
             {
-                where += $" AND {SqlFilter.equal(() => db.tbl.MovimentoDR.Filial__Codigo)}";
+                where += $" AND ISNULL(NULLIF({SqlField.tableAndField(() => db.tbl.FilialEfetivaEstoque)}, 0), {SqlField.tableAndField(() => db.tbl.MovimentoDR.Filial__Codigo)}) = {SqlFilter.get(() => db.tbl.MovimentoDR.Filial__Codigo)}";
                 param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Filial__Codigo), SqlDbType.Int, CDFilial));
             }
             if (obj.SelectedGrade.Ide.isNotEmpty())

@@ -117,6 +117,29 @@ namespace Tests.BLL.Est
         }
 
         /// <summary>
+        /// Issue 198.3: CANETA sold x 3 at the branch from branch 2's stock (the line's
+        /// FilialEfetivaEstoque, which the posting moves) is in branch 2's history, 0 -> -3, not in
+        /// the selling branch's.
+        /// </summary>
+        [Fact]
+        public void a_line_sold_from_another_branchs_stock_is_in_that_branchs_history()
+        {
+            var loja = new Tests.BLL.Com.ComercialLoja();
+            loja.Venda.Estoque = true;
+            new OperacaoDAL().save(loja.Venda);
+            var caneta = loja.produto("CANETA");
+            int filial2 = loja.Filial.Codigo + 1000;
+            var venda = loja.venda((caneta, 3m, 2m));
+            venda.Produtos[0].FilialEfetivaEstoque = filial2;
+            MovimentoBLL.efetivarSaidaTransaction(MovimentoBLL.saveTransaction(venda, validarEstoque: false), Movimento_Financeiro.TIPO.TROCO, false);
+
+            (decimal, decimal)[] saldos(int filial) => Movimento_ProdutoBLL.listByProduto(DateTime.Today, DateTime.Today, caneta, filial, new System.Collections.Generic.List<LayoutImpressaoField>())
+                .Select(i => (i.Saldo_Anterior, i.Saldo_Final)).ToArray();
+            Assert.Equal(new[] { (0m, -3m) }, saldos(filial2));
+            Assert.Empty(saldos(loja.Filial.Codigo));
+        }
+
+        /// <summary>
         /// The history of a kit part: MESA bought 3 yesterday, two KIT MESA (one MESA each) sold at
         /// a Gourmet table and received today (MESA 1), 1 bought tomorrow: each balance moves as
         /// the stock moved, the kit part's line too, from the first day or from tomorrow.

@@ -54,6 +54,25 @@ namespace Tests.BLL.Fin
                 salva.Carteiras.Select(i => (i.Ide, i.Status == global::Util.Enumerators.Registro.Status.Excluido.toInt())).OrderBy(i => i.Item1));
         }
 
+        /// <summary>
+        /// Issue 198.2: branch 2's account, listed by ContaBancariaView, edited from branch 1 (its
+        /// Editar: get by Ide, ContaBancariaUI renames it and saves it with the branch it came with)
+        /// stays branch 2's.
+        /// </summary>
+        [Fact]
+        public void an_account_of_another_branch_edited_keeps_its_branch()
+        {
+            FinDados.abrirCaixa(0m);
+            var carteira = FinDados.carteira(756, "3069", "67890", "19", CnabRemessa.LayoutCnab.Cnab240);
+            int filial2 = Login.get.Filial.Codigo;
+            FinDados.abrirCaixa(0m);
+
+            var lida = ContaBancariaBLL.get(carteira.ContaBancaria__Ide);
+            lida.Nome = "CONTA RENOMEADA";
+            ContaBancariaBLL.saveTransaction(lida);
+            Assert.Equal(filial2, ContaBancariaBLL.get(lida.Ide).Filial.Codigo);
+        }
+
         [Fact]
         public void the_remittance_lists_the_wallets_open_slips_and_writes_them()
         {

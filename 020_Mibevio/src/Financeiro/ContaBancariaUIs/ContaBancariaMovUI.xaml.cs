@@ -39,7 +39,7 @@ namespace MibeVio.Financeiro.ContaBancariaUIs
                 decimal saldoInicial = ContaBancariaMovBLL.getSaldo_Inicial(dataIN, contaBancaria);
                 var movimentos = ContaBancariaMovBLL.list(contaBancaria, new DateRangeVr(dataIN, txtDataFN.getDateTimeValue()), saldoInicial);
                 // The lines not yet reconciled carry their suggestions ("Associar sugestão").
-                ContaBancariaMovLinkBLL.fillSugestoes(movimentos.FindAll(i => i.ContaBancariaMovLink.isEmpty()), Login.get.Filial.Codigo);
+                ContaBancariaMovLinkBLL.fillSugestoes(movimentos.FindAll(i => i.ContaBancariaMovLink.isEmpty()), contaBancaria.Filial.Codigo);
                 gridControl.ItemsSource = movimentos;
             }
             catch (Exception ex)

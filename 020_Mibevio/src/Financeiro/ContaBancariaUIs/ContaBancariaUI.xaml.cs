@@ -11,9 +11,9 @@ using Util.Extensions;
 namespace MibeVio.Financeiro.ContaBancariaUIs
 {
     /// <summary>
-    /// Register of a bank account of the login branch with its wallets (the agreement, layout and
-    /// slip messages that boletos and CNAB files read); a save refreshes the list it was opened
-    /// from.
+    /// Register of a bank account (a new one of the login branch) with its wallets (the agreement,
+    /// layout and slip messages that boletos and CNAB files read); a save refreshes the list it was
+    /// opened from.
     /// </summary>
     public partial class ContaBancariaUI : DevExpress.Xpf.Core.ThemedWindow, IDisposable
     {
@@ -76,7 +76,7 @@ namespace MibeVio.Financeiro.ContaBancariaUIs
             {
                 PermissionValidatorBLL.valPermissao(Tela.ContaBancaria, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
 
-                this.selectedObject.Filial = Login.get.Filial;
+                if (this.selectedObject.Filial.Codigo.isZero()) this.selectedObject.Filial = Login.get.Filial;
                 this.selectedObject.Codigo = this.txtCodigo.getIntValue();
                 this.selectedObject.Nome = this.txtNome.getStringValue();
                 this.selectedObject.Agencia = this.txtAgencia.getStringValue();
