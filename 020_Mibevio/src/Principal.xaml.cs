@@ -407,21 +407,21 @@ namespace MibeVio
                 {
                     strExportXML = passo + ">   Verificando NFe pendentes";
                     progress.Report(20);
-                    execComportamento(Entity.Movimento_NFe.MODELO.NFe, (int)Entity.Movimento_NFe.SITUACAO.PENDENTE, progress);
+                    execComportamento(Entity.Movimento_NFe.MODELO.NFe, (int)Entity.Parameters.Reports.Comercial.RelNfeParameter.STATUS_NFE.PENDENTE, progress);
 
                     passo++;
                     strExportXML = passo + ">   Verificando NFCe pendentes";
                     progress.Report(20);
-                    execComportamento(Entity.Movimento_NFe.MODELO.NFCe, (int)Entity.Movimento_NFe.SITUACAO.PENDENTE, progress);
+                    execComportamento(Entity.Movimento_NFe.MODELO.NFCe, (int)Entity.Parameters.Reports.Comercial.RelNfeParameter.STATUS_NFE.PENDENTE, progress);
 
                     passo++;
                     strExportXML = passo + ">   Verificando NFCe em contigência";
                     progress.Report(20);
-                    execComportamento(Entity.Movimento_NFe.MODELO.NFCe, (int)Entity.Movimento_NFe.SITUACAO.CONTINGENCIA, progress);
+                    execComportamento(Entity.Movimento_NFe.MODELO.NFCe, (int)Entity.Parameters.Reports.Comercial.RelNfeParameter.STATUS_NFE.CONTINGENCIA, progress);
 
                     strExportXML = passo + ">   Verificando NFSe pendentes";
                     progress.Report(20);
-                    execComportamento(Entity.Movimento_NFe.MODELO.NFSe, (int)Entity.Movimento_NFe.SITUACAO.PENDENTE, progress);
+                    execComportamento(Entity.Movimento_NFe.MODELO.NFSe, (int)Entity.Parameters.Reports.Comercial.RelNfeParameter.STATUS_NFE.PENDENTE, progress);
                 }
 
                 #region limpar arquivos temporarios
@@ -706,7 +706,7 @@ namespace MibeVio
         {
             // Unlike the other two reports, this one always filters on authorised notes and
             // outgoing movements, whatever status is used elsewhere.
-            Entity.Parameters.Reports.Comercial.RelNfePorTipoRecebimentoParameter nfePorFormaPagto = new Entity.Parameters.Reports.Comercial.RelNfePorTipoRecebimentoParameter(filialBotXml ?? Login.get.Filial, periodo, Movimento.TIPO_MOVIMENTO.SAIDA, modeloNota, (int)Movimento_NFe.SITUACAO.AUTORIZADA, tipoDataRelatorio) { SkipValidacao = true };
+            Entity.Parameters.Reports.Comercial.RelNfePorTipoRecebimentoParameter nfePorFormaPagto = new Entity.Parameters.Reports.Comercial.RelNfePorTipoRecebimentoParameter(filialBotXml ?? Login.get.Filial, periodo, Movimento.TIPO_MOVIMENTO.SAIDA, modeloNota, (int)Entity.Parameters.Reports.Comercial.RelNfeParameter.STATUS_NFE.AUTORIZADAS, tipoDataRelatorio) { SkipValidacao = true };
             Comercial.RelatorioUIs.RelVendasPorRecebimentoAgrupadoPorCaixaSource report = new Comercial.RelatorioUIs.RelVendasPorRecebimentoAgrupadoPorCaixaSource(nfePorFormaPagto);
 
             System.IO.MemoryStream ms = new System.IO.MemoryStream();

@@ -174,27 +174,32 @@ namespace BLL
         {
             if (configFilial.isComportamentoNaoFazerNada())
                 return;
-            var pendente = (RelNfeParameter.STATUS_NFE.PENDENTE, Movimento_NFe.SITUACAO.PENDENTE);
-            var pendentes = new[] { (Movimento_NFe.MODELO.NFe, pendente), (Movimento_NFe.MODELO.NFCe, pendente), (Movimento_NFe.MODELO.NFCe, (RelNfeParameter.STATUS_NFE.CONTINGENCIA, Movimento_NFe.SITUACAO.CONTINGENCIA)), (Movimento_NFe.MODELO.NFSe, pendente) };
-            // The list by these statuses holds every note of the period: only those in the situation are acted on.
-            foreach (var (modelo, (status, situacao)) in pendentes)
-                foreach (var mov in MovimentoBLL.listNFe_BySituacao(configFilial.Filial, Movimento.TIPO_MOVIMENTO.SAIDA, status.toInt(), periodo.StartDate, periodo.EndDate, modelo, (Movimento_NFe.TIPO_DATA_RELATORIO)configFilial.TipoDataRelatorio)
-                    .Where(i => i.Dados_NFe.NFe_Situacao.Equals(situacao.toStringDescription())))
+            var pendentes = new[] { (Movimento_NFe.MODELO.NFe, RelNfeParameter.STATUS_NFE.PENDENTE), (Movimento_NFe.MODELO.NFCe, RelNfeParameter.STATUS_NFE.PENDENTE), (Movimento_NFe.MODELO.NFCe, RelNfeParameter.STATUS_NFE.CONTINGENCIA), (Movimento_NFe.MODELO.NFSe, RelNfeParameter.STATUS_NFE.PENDENTE) };
+            foreach (var (modelo, status) in pendentes)
+                foreach (var mov in MovimentoBLL.listNFe_BySituacao(configFilial.Filial, Movimento.TIPO_MOVIMENTO.SAIDA, status.toInt(), periodo.StartDate, periodo.EndDate, modelo, (Movimento_NFe.TIPO_DATA_RELATORIO)configFilial.TipoDataRelatorio))
                 {
                     insertLog($"Acertando {modelo} {mov.Dados_NFe.Numero_Nota}: {((ComportamentoBotXmlEnumerator)configFilial.Comportamento).toStringDescription()}", progress);
-                    if (configFilial.isComportamentoAutorizar())
+                    // A note that fails is logged and skipped, as the programs' bot does: the branch's export goes on.
+                    try
                     {
-                        var novoMov = MovimentoBLL.get(mov.Ide);
-                        novoMov.setTipo_NFe_Emissao = modelo;
-                        if (!modelo.Equals(Movimento_NFe.MODELO.NFSe))
-                            NFeBLL.sendAutorizacaoNF(novoMov);
-                        else
-                            PlugNotas.NfsePlugNotasBLL.atualizaStatusCompletoXmlNfse(novoMov);
+                        if (configFilial.isComportamentoAutorizar())
+                        {
+                            var novoMov = MovimentoBLL.get(mov.Ide);
+                            novoMov.setTipo_NFe_Emissao = modelo;
+                            if (!modelo.Equals(Movimento_NFe.MODELO.NFSe))
+                                NFeBLL.sendAutorizacaoNF(novoMov);
+                            else
+                                PlugNotas.NfsePlugNotasBLL.atualizaStatusCompletoXmlNfse(novoMov);
+                        }
+                        else if (configFilial.isComportamentoInutilizar())
+                        {
+                            mov.Filial = configFilial.Filial;
+                            NFeBLL.sendInutilizarNF(mov);
+                        }
                     }
-                    else if (configFilial.isComportamentoInutilizar())
+                    catch (Exception ex)
                     {
-                        mov.Filial = configFilial.Filial;
-                        NFeBLL.sendInutilizarNF(mov);
+                        insertLog($"Erro ao acertar {modelo} {mov.Dados_NFe.Numero_Nota}: {ex.getExceptionMessage()}", progress, true);
                     }
                 }
         }
@@ -378,8 +383,12 @@ namespace BLL
         static List<string> backupFiles(string path, Filial filial, Movimento.TIPO_RELATORIO_EXPORT_NF tipoRelatorio, DateTime datain, DateTime datafn, BridgeConfigBotXmlEnvioLegado envioLegado)
         {
             var pasta = $"{filial.Codigo}_{datain:yyyyMMdd}_{datafn:yyyyMMdd}";
-            var destino = Path.Combine(envioLegado != null ? envioLegado.XmlPathBackup : filial.XmlPathBackup, pasta);
-            var url = $"{(envioLegado != null ? envioLegado.XmlBackupUrl : filial.XmlBackupUrl).TrimEnd('/')}/{pasta}/";
+            var (caminho, link) = envioLegado != null ? (envioLegado.XmlPathBackup, envioLegado.XmlBackupUrl) : (filial.XmlPathBackup, filial.XmlBackupUrl);
+            if (link.isEmpty())
+                throw new ExceptionFP("Está configurado na filial para enviar e-mail por link, mas não tem link configurado");
+            // An empty folder is the one the settings windows show: XmlBackup under the program's folder.
+            var destino = Path.Combine(caminho.isEmpty() ? Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "XmlBackup") : caminho, pasta);
+            var url = $"{link.TrimEnd('/')}/{pasta}/";
             var arquivos = envioLegado != null || filial.BotZiparArquivos ? Directory.GetFiles(path, "*.zip")
                 : Directory.GetFiles(path, tipoRelatorio.Equals(Movimento.TIPO_RELATORIO_EXPORT_NF.EXPORTAR_XML) ? "*.xml" : "*", SearchOption.AllDirectories).Where(i => !i.EndsWith(".zip", StringComparison.OrdinalIgnoreCase)).ToArray();
             return arquivos.Select(i =>

@@ -272,6 +272,37 @@ namespace BLL
                     db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFeDR.Numero_Nota), SqlDbType.Int, 0));
                 }
             }
+            else if (parameter.Status.Equals(Entity.Parameters.Reports.Comercial.RelNfeParameter.STATUS_NFE.CONTINGENCIA.toInt()))
+            {
+                // Contingency as the reports take it: an offline contingency emission not yet
+                // authorized and not voided.
+                db.where += " AND (" + SqlFilter.equal(() => db.tbl.NFeDR.Tipo_Emissao) + " AND " + SqlFilter.notInForInt(() => db.tbl.NFeDR.Codigo_Status, Entity.Movimento_NFe.listStatusAutorizada) + " AND " + SqlFilter.equal(() => db.tbl.NFeDR.Inutilizada) + ")";
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFeDR.Tipo_Emissao), SqlDbType.Int, Entity.Movimento_NFe.TIPO_EMISSAO.ContingenciaOffLine.toInt()));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFeDR.Inutilizada), SqlDbType.Bit, "False"));
+            }
+            else if (parameter.Status.Equals(Entity.Parameters.Reports.Comercial.RelNfeParameter.STATUS_NFE.PENDENTE.toInt()))
+            {
+                // Pending as the note reads its situation (NFe_Situacao): an NFS-e neither cancelled
+                // nor authorized; any other note numbered and not cancelled, voided, closed,
+                // authorized, in contingency nor denied.
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFeDR.Cancelado), SqlDbType.Bit, "True"));
+                if (parameter.ModeloDfe.Equals(Entity.Movimento_NFe.MODELO.NFSe))
+                {
+                    db.where += " AND NOT (" + SqlFilter.equal(() => db.tbl.NFeDR.Cancelado) + " OR " + SqlFilter.equal(() => db.tbl.NFeDR.Codigo_Status) + ")";
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFeDR.Codigo_Status), SqlDbType.Int, 100));
+                }
+                else
+                {
+                    db.where += " AND NOT (" + SqlFilter.equal(() => db.tbl.NFeDR.Cancelado) + " OR " + SqlFilter.equal(() => db.tbl.NFeDR.Inutilizada) + " OR " + SqlFilter.equal(() => db.tbl.NFeDR.Encerrado) +
+                                " OR " + SqlFilter.inForInt(() => db.tbl.NFeDR.Codigo_Status, Entity.Movimento_NFe.listStatusAutorizada) + " OR " + SqlFilter.equal(() => db.tbl.NFeDR.Tipo_Emissao) +
+                                " OR (" + SqlFilter.inForInt(() => db.tbl.NFeDR.Codigo_Status, Entity.Movimento_NFe.listStatusDenegada) + " AND " + SqlFilter.like(() => db.tbl.NFeDR.Descricao_Status) + ")) AND " + SqlFilter.greater(() => db.tbl.NFeDR.Numero_Nota);
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFeDR.Inutilizada), SqlDbType.Bit, "True"));
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFeDR.Encerrado), SqlDbType.Bit, "True"));
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFeDR.Tipo_Emissao), SqlDbType.Int, Entity.Movimento_NFe.TIPO_EMISSAO.ContingenciaOffLine.toInt()));
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFeDR.Descricao_Status), SqlDbType.VarChar, "%Denegado%"));
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFeDR.Numero_Nota), SqlDbType.Int, 0));
+                }
+            }
 
             // Pages hold 100 rows and start at 1. For example, page 3 gives skip 200 and take 100.
             // A page of zero or less leaves skip and take unset, so the query is not paged.

@@ -49,5 +49,18 @@ namespace Tests.BLL.Print
             Assert.DoesNotContain(".zip", xml);
             Assert.All(new[] { zipado, xml }, i => Assert.Contains("X-Attachments: \r\n", i));
         }
+
+        [Fact]
+        public void the_link_send_without_a_backup_url_is_refused()
+        {
+            Core.CoreLogin.entrar(true);
+            var f = Login.get.Filial;
+            (f.Contador_Email, f.ForcarEnvioLink, f.XmlBackupUrl) = ("contador@example.com", true, "");
+            var temp = Path.Combine(Path.GetTempPath(), "bot-" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
+            Directory.CreateDirectory(temp);
+            File.WriteAllText(Path.Combine(temp, "nota.xml"), "<NFe/>");
+            var ex = Assert.Throws<global::Util.Exceptions.ExceptionFP>(() => global::BLL.BotXmlBLL.sendMailXML(temp, f, Movimento.TIPO_RELATORIO_EXPORT_NF.ArquivosXMLPDF, DateTime.Today, DateTime.Today, true));
+            Assert.Equal("Está configurado na filial para enviar e-mail por link, mas não tem link configurado", ex.Message);
+        }
     }
 }
