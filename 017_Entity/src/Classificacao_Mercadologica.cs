@@ -121,7 +121,7 @@ namespace Entity {
             PRODUTO = 4,
             FAVORITO = 5,
             Produto = PRODUTO,
-            SECAO = CLASSE,
+            SECAO = PRODUTO,
             // The names the Gourmet's callers use
             ITEM_KIT = 6,
             MOVIMENTO_PRODUTO = 7

@@ -31,8 +31,8 @@ namespace Entity
 
         public enum TIPO_MESA
         {
-            [System.ComponentModel.Description("Jogo")]
-            Jogo = 1000,
+            [System.ComponentModel.Description("Mesa")]
+            Jogo = MESA,
             [Description("Nenhum")]
             NENHUM = 0,
             [Description("Mesa")]
@@ -44,8 +44,8 @@ namespace Entity
             [Description("Entregador")]
             ENTREGADOR,
             // The names the Gourmet's callers use
-            B2C = 900,
-            ENTREGA = 901
+            [Description("Comanda")] B2C = COMANDA,
+            [Description("Entregador")] ENTREGA = ENTREGADOR
         }
 
         public enum FILTRO_TIPO_MESA

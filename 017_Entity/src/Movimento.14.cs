@@ -197,7 +197,7 @@ namespace Entity
             reprovado = CANCELADO_LIBERACAO,
             C_L_SERVIDOR = CANCELADO_LIBERACAO,
             // The names the Gourmet's callers use
-            LIBERA_SAIDA = 900,
+            LIBERA_SAIDA = LIBERADO,
             // The names the PDV's callers use
             MANUTENCAO = INATIVO,
             NenhumaAcao = INATIVO

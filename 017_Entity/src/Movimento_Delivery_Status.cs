@@ -98,7 +98,7 @@ namespace Entity
             [System.ComponentModel.Description("Em preparação")] CONFIRMADO = PREPARACAO,
             [System.ComponentModel.Description("Em preparação")] INICIADO = PREPARACAO,
             // The names the Gourmet's callers use
-            SALVO = 900,
+            [System.ComponentModel.Description("Baixa delivery")] SALVO = BAIXA,
             [System.ComponentModel.Description("Em preparação")] EM_PREPARACAO = PREPARACAO,
             [System.ComponentModel.Description("Em preparação")] EM_PREPARO = PREPARACAO,
             [System.ComponentModel.Description("Saiu para entrega")] ENVIADO = SAIU_PARA_ENTREGA,
@@ -157,12 +157,12 @@ namespace Entity
             /// <summary>Orders still being handled (not finished nor cancelled).</summary>
             PedidosEmAberto,
             PENDENTE,
-            SALVOS,
             CANCELADO,
             FINALIZADOS,
             TODOS_PEDIDOS,
             CANCELADOS = CANCELADO,
-            BAIXADOS = FINALIZADOS
+            BAIXADOS = FINALIZADOS,
+            SALVOS = FINALIZADOS
         }
 
         public Guid Ide { get; set; }

@@ -456,7 +456,7 @@ namespace Entity.Configs
             [System.ComponentModel.Description("Solicitar valor")] NA_FORMA_PAGAMENTO = SOLICITAR_VALOR,
             [System.ComponentModel.Description("Variável")] MESMO_ESTADO_OUTRA_CIDADE = VARIAVEL,
             // The names the Gourmet's callers use
-            VALOR = 5,
+            [System.ComponentModel.Description("Solicitar valor")] VALOR = SOLICITAR_VALOR,
             [System.ComponentModel.Description("Solicitar valor")] DigitarValor = SOLICITAR_VALOR,
             // The names the PDV's configuration uses: no fee, or the fixed fee typed per order.
             [System.ComponentModel.Description("Não cobrar")] NENHUM = DESATIVADO,
@@ -489,8 +489,8 @@ namespace Entity.Configs
             [Description("Retornar para tela de novo pedido")]
             TelaNovoPedido,
             // The names the Gourmet's callers use
-            PermaneceMesa = 6,
-            RESERVA_ORIGINAL = 7,
+            [System.ComponentModel.Description("Limpar tela automaticamente")] PermaneceMesa = Limpar,
+            [System.ComponentModel.Description("Retornar para tela de novo pedido")] RESERVA_ORIGINAL = TelaNovoPedido,
             [System.ComponentModel.Description("Retornar para tela de mesas")] APOS_EFETIVAR_CHAMA_TELA_MESAS_COMANDAS = TelaMesas,
             [System.ComponentModel.Description("Limpar tela automaticamente")] LIMPAR_TELA = Limpar,
             [System.ComponentModel.Description("Manter estado da tela")] MANTER_TELA = Manter,

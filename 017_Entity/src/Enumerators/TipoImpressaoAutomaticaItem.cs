@@ -19,7 +19,7 @@ namespace Entity.Enumerators
         [Description("Ao fechar pedido ou sair da mesa")]
         AoFecharPedido = 3,
         // The names the Gourmet's callers use
-        IMPRIME_COZINHA_BALCAO_LANCA_KDS_61 = 900,
+        [System.ComponentModel.Description("Ao fechar pedido ou sair da mesa")] IMPRIME_COZINHA_BALCAO_LANCA_KDS_61 = AoFecharPedido,
         // The names the PDV's callers use
         [System.ComponentModel.Description("Ao incluir o item")] LANCAR_ITEM_TRANCAR_TELA = AoIncluirItem,
         [System.ComponentModel.Description("Ao fechar pedido ou sair da mesa")] FECHAR_TELA = AoFecharPedido

@@ -27,13 +27,13 @@ namespace Entity.Enumerators
         TicketCfe = 6,
         [System.ComponentModel.Description("NFCe")] Automatica = Nfce,
         // The names the Estoque screens use for the same values.
-        APOS_INTEGRAR = 7,
-        APOS_CONFIRMAR_PDV = 8,
+        [System.ComponentModel.Description("CFe")] APOS_INTEGRAR = Cfe,
+        [System.ComponentModel.Description("NFCe")] APOS_CONFIRMAR_PDV = Nfce,
         // The names the Gourmet's callers use
-        MAXI_PRINT_NFCE_MAXI_65 = 7,
-        MAXI_PRINT_NFCE_MAXI_69 = 8,
-        NFCE_69 = 9,
-        NFCE_SAT_NFCE_69 = 10,
-        [System.ComponentModel.Description("CFe")] CFE_SAT_59 = Cfe
+        [System.ComponentModel.Description("CFe")] MAXI_PRINT_NFCE_MAXI_65 = Cfe,
+        [System.ComponentModel.Description("Ticket + CFe")] MAXI_PRINT_NFCE_MAXI_69 = TicketCfe,
+        [System.ComponentModel.Description("Ticket")] NFCE_69 = Ticket,
+        [System.ComponentModel.Description("Ticket + NFCe")] NFCE_SAT_NFCE_69 = TicketNfce,
+        [System.ComponentModel.Description("NFCe")] CFE_SAT_59 = Nfce
     }
 }
