@@ -65,7 +65,7 @@ namespace BLL
             if (movimento.Operacao.isEmprestimo()) linha.EmprestimoTotalPendente = linha.Qtde;
 
             new Movimento_ProdutoBLL().calcularTotais(movimento, linha, true);
-            if (validarEstoque && linha.isSaida()) Estoque_AtualBLL.checkEstoque(linha, movimento.Filial__Codigo);
+            if (validarEstoque && linha.isSaida()) checkEstoque(movimento, linha);
             return linha;
         }
 
@@ -74,7 +74,8 @@ namespace BLL
         /// is given, with its discount (desconto_percentual holds the discount value, as the
         /// sale screens compute it) and surcharge, commission unless cobrarComissao is false,
         /// and the launch rule of tipoProcesso; added to the movement, which is recomputed.
-        /// The line takes the quantity's size (the count screen hands a shortage as negative).
+        /// The line takes the quantity's size (the count screen hands a shortage as negative)
+        /// and moves the stock of filial__Codigo when given (its "Filial efetiva estoque").
         /// </summary>
         public static Movimento_Produto addOutgoingItem(Movimento movimento, Produto produto, Funcionario vendedor, decimal quantidade, TabelaPreco tabelaPreco,
             string tipoProcesso, decimal desconto_percentual = 0, bool prodSemEstoque = true, bool permiteValorZero = false, bool produtoCouvert = false,
@@ -117,6 +118,7 @@ namespace BLL
                 ClienteComissionado1 = movimento.ClienteComissionado1,
                 ClienteComissionado2 = movimento.ClienteComissionado2,
                 Relacionado__Ide = movimentoProdutoRelacionado?.Ide ?? movimento_produto_ide,
+                FilialEfetivaEstoque = filial__Codigo,
                 Data_Lancamento = DateTime.Now
             };
             // Without one given (the Gourmet's first item), a manufactured product's own composition.
@@ -541,25 +543,41 @@ namespace BLL
         /// <summary>
         /// Refuses the sale when any controlled product lacks stock for what the movement takes
         /// (its sale lines not yet posted with their add-ons, kit and combination parts, as the
-        /// posting takes them), summed per product and size/colour item: a manufactured product by
-        /// its inputs (per unit, or once a line "sem multiplicar"), a kit or combination by its parts.
+        /// posting takes them), summed per product, size/colour item and the branch the posting
+        /// takes it from: a manufactured product by its inputs (per unit, or once a line "sem
+        /// multiplicar"), a kit or combination by its parts; a product whose stock is not
+        /// controlled takes nothing. Given a line, only what it takes is checked: a line of the
+        /// movement (an add) with what the other lines take of the same; one not on it (an add-on
+        /// hung on its main line, pai; a composition being tried) alone.
         /// </summary>
-        public static void checkEstoque(Movimento movimento)
+        public static void checkEstoque(Movimento movimento, Movimento_Produto linha = null, Movimento_Produto pai = null)
         {
-            var aBaixar = new List<(Produto Produto, decimal Qtde)>();
-            movimento.Produtos.Where(i => i.isSaida() && !i.Efetivado_Estoque).ToList().ForEach(i => addABaixar(aBaixar, i, null));
-            foreach (var item in aBaixar.GroupBy(i => (i.Produto.Ide, i.Produto.SelectedGrade?.Ide ?? Guid.Empty)))
-                Estoque_AtualBLL.checkEstoque(new Movimento_Produto { Produto = item.First().Produto, Qtde = item.Sum(i => i.Qtde) }, movimento.Filial__Codigo);
+            var aBaixar = new List<(Produto Produto, decimal Qtde, int Filial)>();
+            if (linha != null && (pai == null || baixaEstoque(pai.Produto) && linha.isAdicionalTipoComOuComSem())) addABaixar(aBaixar, linha, pai, movimento.Filial__Codigo);
+            var daLinha = aBaixar.Select(i => (i.Produto.Ide, i.Produto.SelectedGrade?.Ide ?? Guid.Empty, i.Filial)).ToList();
+            if (linha == null || movimento.Produtos.Contains(linha))
+                movimento.Produtos.Where(i => i.isSaida() && !i.Efetivado_Estoque && i != linha).ToList().ForEach(i => addABaixar(aBaixar, i, null, movimento.Filial__Codigo));
+            foreach (var item in aBaixar.GroupBy(i => (i.Produto.Ide, i.Produto.SelectedGrade?.Ide ?? Guid.Empty, i.Filial)).Where(i => linha == null || daLinha.Contains(i.Key)))
+                Estoque_AtualBLL.checkEstoque(new Movimento_Produto { Produto = item.First().Produto, Qtde = item.Sum(i => i.Qtde) }, item.Key.Filial);
         }
 
-        /// <summary>What the posting (Estoque_AtualBLL.setBaixaItemAndRelacionados) takes for a line and its parts, times its parent's quantity.</summary>
-        static void addABaixar(List<(Produto Produto, decimal Qtde)> aBaixar, Movimento_Produto item, Movimento_Produto pai)
+        /// <summary>Whether the posting (Estoque_AtualBLL.inventoryAdjustment) takes a line of the product: its stock controlled, or a manufactured service.</summary>
+        static bool baixaEstoque(Produto produto) => produto.Controlar_Estoque || produto.isServico() && produto.Fabricado;
+
+        /// <summary>
+        /// What the posting (Estoque_AtualBLL.setBaixaItemAndRelacionados) takes for a line and its
+        /// parts, times its parent's quantity: at the line's "Filial efetiva estoque", else the
+        /// movement's branch (filial); an input where its stock row at the movement's branch points.
+        /// </summary>
+        static void addABaixar(List<(Produto Produto, decimal Qtde, int Filial)> aBaixar, Movimento_Produto item, Movimento_Produto pai, int filial)
         {
+            if (pai == null && !baixaEstoque(item.Produto)) return;
             var qtde = item.Qtde * (pai?.Qtde ?? 1);
             if (item.Produto.Fabricado && !item.Composicao.BaixarEstoque)
-                aBaixar.AddRange(item.Composicao.InsumosAtivos.Select(i => (i.Produto, i.Qtde * (item.Composicao.TipoBaixaComposicao == ProdutoComposicao.TIPO_BAIXA.POR_UNIDADE.toInt() ? qtde : 1))));
-            else if (!item.Produto.UtilizaKit && !item.Produto.Combinado) aBaixar.Add((item.Produto, qtde));
-            item.AdicionaisKitCombinadosNaoCanceladosTipoCom.ForEach(i => addABaixar(aBaixar, i, item));
+                aBaixar.AddRange(item.Composicao.InsumosAtivos.Select(i => (i.Produto, i.Qtde * (item.Composicao.TipoBaixaComposicao == ProdutoComposicao.TIPO_BAIXA.POR_UNIDADE.toInt() ? qtde : 1),
+                    Estoque_AtualBLL.getEstoque__FilialEfetivaEstoque(filial, i.Produto) is int efetiva && efetiva.isGreaterThanZero() ? efetiva : filial)));
+            else if (!item.Produto.UtilizaKit && !item.Produto.Combinado) aBaixar.Add((item.Produto, qtde, item.FilialEfetivaEstoque.isNotZero() ? item.FilialEfetivaEstoque : filial));
+            item.AdicionaisKitCombinadosNaoCanceladosTipoCom.ForEach(i => addABaixar(aBaixar, i, item, filial));
         }
 
         /// <summary>

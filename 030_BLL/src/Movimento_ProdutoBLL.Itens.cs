@@ -683,7 +683,7 @@ namespace BLL
         private static void adicionaFilho(Movimento movimento, Movimento_Produto principal, Movimento_Produto filho, bool verificaEstoque)
         {
             validItemCancelado(principal);
-            if (verificaEstoque) MovimentoBLL.checkEstoque(movimento);
+            if (verificaEstoque) MovimentoBLL.checkEstoque(movimento, filho, principal);
             filho.Movimento__Ide = movimento.Ide;
             if (filho.Filial__Codigo.isZero()) filho.Filial = movimento.Filial;
             filho.Relacionado__Ide = principal.Ide;

@@ -20,15 +20,15 @@ namespace BLL
         /// ProdutosForNFe, reads them) at its share of the item's total when the composition is
         /// split (the cents left on the largest), else at its table price: the former ones
         /// become INDUSTRIA_CANCELADO; without prodSemEstoque an input short of what the line
-        /// takes is refused first, as addItem refuses a sold product. A new composition given
+        /// takes with that composition (where the posting takes it) is refused first, as addItem
+        /// refuses a sold product. A new composition given
         /// (the sale's "Alterar composição") becomes the item's once so accepted.
         /// </summary>
         public static void genMovimentoProdutosByInsumos(Movimento movimento, Movimento_Produto item, bool prodSemEstoque, ProdutoComposicao composicao = null)
         {
             composicao = composicao ?? item.Composicao;
             if (!prodSemEstoque)
-                composicao?.InsumosAtivos.ForEach(i => Estoque_AtualBLL.checkEstoque(new Movimento_Produto { Produto = i.Produto, Qtde = i.Qtde *
-                    (composicao.TipoBaixaComposicao == ProdutoComposicao.TIPO_BAIXA.MULTIPLICA_QUANTIDADE.toInt() ? item.Qtde : 1) }, movimento.Filial__Codigo));
+                MovimentoBLL.checkEstoque(movimento, new Movimento_Produto { Produto = item.Produto, Qtde = item.Qtde, Composicao = composicao, FilialEfetivaEstoque = item.FilialEfetivaEstoque });
             item.Composicao = composicao;
             foreach (var anterior in item.getInsumos(movimento))
                 anterior.Tipo = Movimento_Produto.TIPO.INDUSTRIA_CANCELADO.toStringDescription();
