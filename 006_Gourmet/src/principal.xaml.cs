@@ -2583,7 +2583,7 @@ namespace Gourmet
             this.movimento = movimento;
             this.inputViewPai = inputViewPai;
 
-            if (validPermissao(BLL.MovimentoBLL.getPermissaoReimpressaoByMovimento(movimento), PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar) || 
+            if (validPermissao(BLL.MovimentoBLL.getPermissaoReimpressaoByMovimento(movimento), PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir) || 
                 BLL.PermissionValidatorBLL.valPermissaoNegativaBoolean(BLL.MovimentoBLL.getPermissaoReimpressaoByMovimento(movimento), PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir))
                 verificaTipoTicket();
             else

@@ -106,6 +106,7 @@ namespace Entity
             Denegada = (byte)'D',
             // The names the Gourmet's callers use
             EmDigitacao = 900,
+            [Description("A")]
             Rejeitado = 901,
             Valido = 902,
             Processando = 903,

@@ -63,7 +63,7 @@ namespace BLL
 
         /// <summary>True when the fiscal document was printed before and reprints are refused.</summary>
         public static bool validPermiteReimpressaoDfe(Movimento movimento) =>
-            movimento.TicketImpresso && negado(getPermissaoReimpressaoByMovimento(movimento));
+            movimento.Dados_NFe.isImpresso() && negado(getPermissaoReimpressaoByMovimento(movimento));
 
         /// <summary>
         /// Mails the movement's PDF: through the chosen mail server, or the system's own mailer

@@ -932,7 +932,7 @@ namespace BLL
         public static void validQtdeAdicionaisLancados(Movimento_Produto principal)
         {
             int limite = principal.Produto.Adicional_Max;
-            if (limite.isGreaterThanZero() && principal.AdicionaisNaoCancelados.Count(i => i.isAdicionalTipoComOuComSem()) >= limite)
+            if (limite.isGreaterThanZero() && principal.AdicionaisTipoComNaoCancelados.Sum(i => i.Qtde) >= limite)
                 throw new ExceptionFP($"O produto permite no máximo {limite} adicionais.");
         }
 

@@ -707,5 +707,90 @@ namespace Tests.Gourmet
             Assert.Equal(36.00m, prato.Valor_Unit);
             Assert.Equal(42.50m, MovimentoBLL.get(mov.Ide).Total_Final);
         }
+
+        /// <summary>
+        /// Issue 199.4: the dish allowing 2 add-ons, each add-on asked before it is hung as the
+        /// Gourmet's item window does (callIncluiAdicional: validQtdeAdicionaisLancados on the dish read
+        /// back): after BACON × 3 another is refused, the window counting 3 of 2; after two half portions
+        /// (1 of 2) OVO passes.
+        /// </summary>
+        [Fact]
+        public void the_add_on_maximum_counts_the_quantities_hung()
+        {
+            var loja = new GourmetLoja();
+            loja.Prato.Adicional_Max = 2;
+            new global::DAL.ProdutoDAL().save(loja.Prato);
+            bool aceita(params decimal[] qtdes)
+            {
+                var mov = loja.abrirMesa(loja.mesa(), pessoas: 1, qtdePrato: 1, qtdeBebida: 1);
+                var prato = mov.ProdutosOnlyEntradaSaida.Single(i => i.Produto__Ide.Equals(loja.Prato.Ide));
+                foreach (var qtde in qtdes)
+                    Movimento_ProdutoBLL.incluirAdicionalTransaction(mov, prato, Movimento_MesaBLL.criaMovimentoProdutoAdicional(loja.produto("BACON", 2m), prato.Ide,
+                        Adicional.TIPO_ADICIONAL.COM.toInt(), Login.get.Garcom, mov, loja.Tabela, qtde, 0m, "", false, true, null, 0));
+                try { Movimento_ProdutoBLL.validQtdeAdicionaisLancados(Movimento_ProdutoBLL.getAndValidMovimentoProduto(prato.Ide, mov.Ide)); return true; }
+                catch (global::Util.Exceptions.ExceptionFP) { return false; }
+            }
+
+            Assert.False(aceita(3m));
+            Assert.True(aceita(0.5m, 0.5m));
+        }
+
+        /// <summary>The Gourmet's main window as far as its reprint needs it (no WPF constructor runs).</summary>
+        static global::Gourmet.Principal principal() =>
+            (global::Gourmet.Principal)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(global::Gourmet.Principal));
+
+        /// <summary>A posted sale's NFC-e authorized by the fisco (status 100), read back; the branch prints it by the customizable model.</summary>
+        static Movimento nfceAutorizada(GourmetLoja loja)
+        {
+            Login.get.Filial.NFCe_ModeloImpressao = Filial.MODELO_IMPRESSAO_NFCE.PERSONALIZADO.toInt();
+            var mov = loja.abrirMesa(loja.mesa(), pessoas: 1, qtdePrato: 1, qtdeBebida: 1);
+            var sel = MovimentoBLL.get(mov.Ide);
+            sel.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFCe;
+            MovimentoBLL.saveNfeTransaction(sel, false);
+            sel.Dados_NFe.Codigo_Status = 100;
+            Movimento_NFeBLL.save(sel.Dados_NFe);
+            return MovimentoBLL.get(mov.Ide);
+        }
+
+        /// <summary>
+        /// Issue 199.3: "Imprimir NFC-e" on a posted sale whose NFC-e is authorized (principal.sendDfe, as
+        /// VendaRapidaUIOpcoesMesaView calls it) takes the reprint path and prints it (the note marked printed).
+        /// </summary>
+        [Fact]
+        public void an_authorized_nfce_is_printed_from_the_gourmet()
+        {
+            var loja = new GourmetLoja();
+            var venda = nfceAutorizada(loja);
+            Assert.Equal("A", venda.NFCe.NFe_Situacao);
+
+            principal().sendDfe(venda, Movimento_NFe.MODELO.NFCe, false, null);
+
+            Assert.True(MovimentoBLL.get(venda.Ide).NFCe.isImpresso());
+        }
+
+        /// <summary>
+        /// Issue 199.2: a waiter barred from reprinting (NaoPermiteReimpressaoTicket), whose supervisor
+        /// granted the approval the reprint asks for (LiberarPermissaoUI for Permitir): called back
+        /// (checkPermissaoImpressaoNfceCfe) the reprint prints, and the approval is spent.
+        /// </summary>
+        [Fact]
+        public void the_reprint_approval_is_read_for_the_permission_it_asks()
+        {
+            var loja = new GourmetLoja();
+            var venda = nfceAutorizada(loja);
+            venda.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFCe;
+            Login.get.User.Permissao_Grupo.Superusuario = false;
+            PermissaoBLL.save(new Permissao { Grupo__Ide = Login.get.User.Permissao_Grupo.Ide, Permissao_Id = Tela.NaoPermiteReimpressaoTicket.Codigo, Permitir = true });
+            var tela = principal();
+            tela.liberarPermissaoUI = (global::Gourmet.InputView.LiberarPermissaoUI)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(global::Gourmet.InputView.LiberarPermissaoUI));
+            foreach (var (nome, valor) in new (string, object)[] { ("Permitido", true), ("Tela", Tela.NaoPermiteReimpressaoTicket),
+                ("Tipo", global::Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir) })
+                typeof(global::Gourmet.InputView.LiberarPermissaoUI).GetProperty(nome).SetValue(tela.liberarPermissaoUI, valor);
+
+            tela.checkPermissaoImpressaoNfceCfe(venda, null);
+
+            Assert.True(MovimentoBLL.get(venda.Ide).NFCe.isImpresso());
+            Assert.Null(tela.liberarPermissaoUI);
+        }
     }
 }

@@ -405,5 +405,35 @@ namespace Tests.BLL.Com
             Assert.Contains("<cMunCarrega>4205407</cMunCarrega>", xml);
             Assert.Contains("<cMunDescarga>4209102</cMunDescarga>", xml);
         }
+
+        /// <summary>
+        /// Issue 199.1: a user barred from reprinting (NaoPermiteReimpressaoTicket) prints the sale's NFC-e
+        /// (NFe_Print.checkPermissaoImpressaoNfceCfe on the sale read back, its NFC-e set as SaidaUI sets it):
+        /// the NFC-e printed before (TicketBLL.printNfce's mark) is refused; the first print of the NFC-e of a
+        /// sale whose plain ticket was printed passes.
+        /// </summary>
+        [Fact]
+        public void a_dfe_reprint_is_decided_by_the_notes_own_printed_mark()
+        {
+            var loja = new ComercialLoja();
+            Movimento nfce(bool notaImpressa)
+            {
+                var sel = MovimentoBLL.get(loja.venda((loja.produto("AGENDA"), 1m, 20m)).Ide);
+                sel.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFCe;
+                MovimentoBLL.saveNfeTransaction(sel, false);
+                if (notaImpressa) Movimento_NFeBLL.setImpressaoData(sel.Dados_NFe);
+                else MovimentoBLL.setImpressaoData(sel);
+                var lida = MovimentoBLL.get(sel.Ide);
+                lida.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFCe;
+                return lida;
+            }
+            var impressa = nfce(true);
+            var soTicket = nfce(false);
+            Login.get.User.Permissao_Grupo.Superusuario = false;
+            PermissaoBLL.save(new Permissao { Grupo__Ide = Login.get.User.Permissao_Grupo.Ide, Permissao_Id = Tela.NaoPermiteReimpressaoTicket.Codigo, Permitir = true });
+
+            Assert.True(MovimentoBLL.validPermiteReimpressaoDfe(impressa));
+            Assert.False(MovimentoBLL.validPermiteReimpressaoDfe(soTicket));
+        }
     }
 }
