@@ -271,7 +271,7 @@ namespace Gourmet
             // flow with movimentosDesefetivacao. Otherwise the movements are cancelled straight
             // away with no reason attached.
             if (PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Tela.MotivoCancelamentoMovimento, TipoPermissionEnumerator.Permitir))
-                new Gourmet.InputView.MotivoCancelamentoSearchUI(principal, MotivoCancelamento.TIPO_CANCELAMENTO.Movimento.toInt(), null, movimentosDesefetivacao);
+                new Gourmet.InputView.MotivoCancelamentoSearchUI(principal, MotivoCancelamento.TIPO_CANCELAMENTO.MOTIVO_DESFETIVACAO.toInt(), null, movimentosDesefetivacao);
             else
                 cancelaMovimentos(movimentosDesefetivacao);
         }

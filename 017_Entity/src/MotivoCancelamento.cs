@@ -36,7 +36,7 @@ namespace Entity
             [System.ComponentModel.Description("Cancelamento de movimento")] CANCELAR = MOVIMENTO,
             [System.ComponentModel.Description("Cancelamento de movimento")] CUPOM_FISCAL = MOVIMENTO,
             [System.ComponentModel.Description("Cancelamento de movimento")] CANCELAMENTO_DELIVERY = MOVIMENTO,
-            [System.ComponentModel.Description("Cancelamento de movimento")] CANCELAMENTO_MESA = MOVIMENTO,
+            [System.ComponentModel.Description("Autorização de permissão")] CANCELAMENTO_MESA = AUTORIZACAO_PERMISSAO,
             [System.ComponentModel.Description("Cancelamento de item")] CANCELAMENTO_ITEM = ITEM,
             [System.ComponentModel.Description("Cancelamento de item")] MOTIVO_CANCELAMENTO = ITEM,
             [System.ComponentModel.Description("Cancelamento de item")] EXCLUSAO_DE_ITENS = ITEM,
@@ -50,11 +50,11 @@ namespace Entity
             [System.ComponentModel.Description("Desconto/acréscimo na venda")] DESCONTOS_MENSAIS_E_DIARIOS = DESCONTO_ACRESCIMO,
             [System.ComponentModel.Description("Desconto/acréscimo no item")] ITEM_BALCAO = DESCONTO_ACRESCIMO_ITEM,
             [System.ComponentModel.Description("Desconto/acréscimo no item")] DESCONTOITEM = DESCONTO_ACRESCIMO_ITEM,
-            [System.ComponentModel.Description("Desconto/acréscimo no item")] DESCONTO_ITENS = DESCONTO_ACRESCIMO_ITEM,
+            [System.ComponentModel.Description("Desconto/acréscimo na venda")] DESCONTO_ITENS = DESCONTO_ACRESCIMO,
             [System.ComponentModel.Description("Desconto/acréscimo no item")] MOTIVO_DESCONTO_ACRESCIMO_ITEM = DESCONTO_ACRESCIMO_ITEM,
             [System.ComponentModel.Description("Desefetivação")] MOTIVO_DESFETIVACAO = DESEFETIVACAO,
             [System.ComponentModel.Description("Devolução")] MOTIVO_DEVOLUCAO = DEVOLUCAO,
-            [System.ComponentModel.Description("Cancelamento de nota")] CANCELAR_NOTA = NFCE
+            [System.ComponentModel.Description("Desefetivação")] CANCELAR_NOTA = DESEFETIVACAO
         }
 
         public Guid Ide { get; set; }

@@ -6,6 +6,7 @@ using Entity.Configs;
 using Util.Extensions;
 using Xunit;
 using COBRANCA = Entity.Configs.Gourmet_Config.COBRANCA_TAXA_ENTREGA;
+using TIPO = Entity.MotivoCancelamento.TIPO_CANCELAMENTO;
 
 namespace Tests.Gourmet
 {
@@ -791,6 +792,40 @@ namespace Tests.Gourmet
 
             Assert.True(MovimentoBLL.get(venda.Ide).NFCe.isImpresso());
             Assert.Null(tela.liberarPermissaoUI);
+        }
+
+        /// <summary>
+        /// Issue 200.1/200.3: five reasons saved (undo, undo inactive, movement cancel, note cancel, item
+        /// cancel); the Gourmet's reason window's list (MotivoCancelamentoSearchUI.FetchRows, a page of
+        /// all) for the value each caller passes and the branch its "Confirmar" reads: the sale's undo
+        /// (Venda_RapidaUI.desefetivarMovimento, CANCELAR_NOTA) lists the active undo reason and undoes;
+        /// the unfinished table's last item (Venda_RapidaUI.cs:798, CANCELAMENTO_MESA) lists the item
+        /// reason and records it closing the table (the permission-authorization branch).
+        /// </summary>
+        [Fact]
+        public void the_reason_window_lists_for_each_caller_the_reasons_of_its_branch()
+        {
+            new GourmetLoja();
+            Login.get.User.Linhas = 100000;
+            var motivos = new[] { (TIPO.DESEFETIVACAO, false), (TIPO.DESEFETIVACAO, true), (TIPO.MOVIMENTO, false), (TIPO.NFCE, false), (TIPO.ITEM, false) }.Select(t =>
+            {
+                var m = new MotivoCancelamento { Codigo = MotivoCancelamentoBLL.nextCodigo(), Nome = "MOTIVO " + t.Item1, Tipo = t.Item1.toInt(), Inativo = t.Item2 };
+                MotivoCancelamentoBLL.save(m);
+                return m.Ide;
+            }).ToArray();
+            var ui = typeof(global::Gourmet.InputView.MotivoCancelamentoSearchUI);
+            const System.Reflection.BindingFlags estatico = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static;
+            System.Guid[] lista(TIPO tipo)
+            {
+                ui.GetField("tipoMotivo", estatico).SetValue(null, tipo.toInt());
+                var pagina = (DevExpress.Xpf.Data.FetchRowsResult)ui.GetMethod("FetchRows", estatico).Invoke(null, new object[] { new DevExpress.Xpf.Data.FetchRowsEventArgs(null, 0, 0, new DevExpress.Xpf.Data.SortDefinition[0], null) });
+                return pagina.Rows.Cast<MotivoCancelamento>().Select(i => i.Ide).Where(motivos.Contains).ToArray();
+            }
+
+            Assert.Equal(new[] { motivos[0] }, lista(TIPO.CANCELAR_NOTA));
+            Assert.Equal(TIPO.MOTIVO_DESFETIVACAO, TIPO.CANCELAR_NOTA);
+            Assert.Equal(new[] { motivos[4] }, lista(TIPO.CANCELAMENTO_MESA));
+            Assert.Equal(TIPO.AUTORIZACAO_PERMISSAO, TIPO.CANCELAMENTO_MESA);
         }
     }
 }

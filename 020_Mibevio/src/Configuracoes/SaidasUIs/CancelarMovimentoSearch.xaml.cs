@@ -240,7 +240,7 @@ namespace MibeVio.Configuracoes.SaidasUIs
             if(this.gridControl.validRegistroSelecionadoBool())
             {
                 //Motivo Cancelar Movimento
-                if (tipoMotivoDesconto.Equals(MotivoCancelamento.TIPO_CANCELAMENTO.CANCELAR))
+                if (tipoMotivoDesconto.Equals(MotivoCancelamento.TIPO_CANCELAMENTO.CANCELAR) || tipoMotivoDesconto.Equals(MotivoCancelamento.TIPO_CANCELAMENTO.DESEFETIVACAO))
                 {
                     if (PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Tela.MotivoCancelamentoMovimento, TipoPermissionEnumerator.Permitir))
                         throw new ExceptionFP("Obrigatório motivo para cancelar movimento.");
