@@ -24,7 +24,7 @@ namespace BLL
         /// Receives a set of receivables at the register, in one transaction. The payment can mix
         /// cash (with its change, returned or kept as customer credit), customer credit, a bank
         /// account deposit, cheques, cards, Pix and new instalments for what is left (parcelas,
-        /// a renegotiation). The register entry (financeiroCaixa, in the open session of caixa)
+        /// a renegotiation). The register entry (financeiroCaixa, a new one each call, in the open session of caixa)
         /// takes the cash; every other form becomes its own receivable through the finance chain
         /// (GeradorMovimentoFinanceiroBLL), linked to the register entry and to the accounts
         /// received. Each account is settled on dataPagamento with its computed discount, fine
@@ -64,7 +64,7 @@ namespace BLL
             parcelas = parcelas ?? new List<Movimento_Financeiro>();
             pix = pix ?? new Movimento_Financeiro();
             contaBancaria = contaBancaria ?? new ContaBancaria();
-            financeiroCaixa = financeiroCaixa ?? new Financeiro_Caixa();
+            financeiroCaixa = new Financeiro_Caixa();
 
             if (contasParaQuitar == null || !contasParaQuitar.Any())
                 throw new ExceptionFP("Selecione as contas a receber.");

@@ -161,7 +161,7 @@ namespace BLL
         /// The posted flags of the movements (those given) and of their lines' stock as they are
         /// now; the action returned puts them back, after a posting that a step refused.
         /// </summary>
-        private static Action guardarEfetivacao(params Movimento[] movimentos)
+        internal static Action guardarEfetivacao(params Movimento[] movimentos)
         {
             var flags = movimentos.Where(m => m != null).Select(m => (m, m.Efetivado, m.Desefetivado, m.EfetivadoEstoque, m.EfetivadoFinanceiro)).ToList();
             var itens = flags.SelectMany(m => m.m.Produtos).Select(i => (i, i.Efetivado_Estoque, i.Desefetivado_Estoque)).ToList();

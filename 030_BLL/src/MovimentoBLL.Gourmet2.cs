@@ -191,11 +191,12 @@ namespace BLL
         /// <summary>
         /// The items chosen of the customer's earlier orders launched again on the table's sale
         /// at today's prices, with their add-ons and combinations; a table not yet open is opened
-        /// for the customer first.
+        /// for the customer first. A refused import leaves the sale as it was.
         /// </summary>
         public static void importPedidoClienteTransaction(Movimento movimento, List<Movimento_Produto> itens, Funcionario vendedor, Cli_For cliente, Mesa mesa, FuncionarioForComissaoViewModel vendedor2)
         {
             if (itens.isEmpty()) throw new ExceptionFP("Selecione os itens do pedido a importar.");
+            var antes = (movimento.Ide, movimento.Movimento_Mesa, movimento.Cli_For, movimento.TabelaPreco, movimento.SenhaPedido, movimento.Produtos.ToList());
             try
             {
                 DbHelper.instance.BeginTransaction();
@@ -231,6 +232,7 @@ namespace BLL
             catch
             {
                 DbHelper.instance.Rollback();
+                (movimento.Ide, movimento.Movimento_Mesa, movimento.Cli_For, movimento.TabelaPreco, movimento.SenhaPedido, movimento.Produtos) = antes;
                 throw;
             }
         }

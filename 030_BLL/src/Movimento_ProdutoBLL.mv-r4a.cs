@@ -14,12 +14,13 @@ namespace BLL
         /// Posts (or, with estorno, reverses) the stock of the selected lines as the posting of
         /// the movement does (saida: the direction; verificarEstoque refuses missing stock): only
         /// lines not yet posted are posted, only posted lines are reversed. A movement with
-        /// unsaved changes (blnAlterado) is refused.
+        /// unsaved changes (blnAlterado) is refused; a refused run leaves the lines as they were.
         /// </summary>
         public static void ajustaEstoqueListProdutoTransaction(Movimento movimento, List<Movimento_Produto> itens, bool verificarEstoque, bool saida, bool efetivar,
             bool estorno = false, bool blnAlterado = false)
         {
             if (blnAlterado) throw new ExceptionFP("Salve o movimento antes de ajustar o estoque dos itens.");
+            var restaurarEfetivacao = MovimentoBLL.guardarEfetivacao(movimento);
             try
             {
                 DbHelper.instance.BeginTransaction();
@@ -30,6 +31,7 @@ namespace BLL
             catch
             {
                 DbHelper.instance.Rollback();
+                restaurarEfetivacao();
                 throw;
             }
         }

@@ -652,6 +652,35 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
+        /// Issue 197.1: "Importar" of the dish refused for a customer whose required table has no
+        /// price for it, then, in the same sale object, another customer's (dish at 7.00): the
+        /// table opens with the second customer's table and item.
+        /// </summary>
+        [Fact]
+        public void an_import_refused_leaves_the_sale_new_for_the_next_customers_import()
+        {
+            var loja = new GourmetLoja();
+            var pratos = MovimentoBLL.get(loja.abrirMesa(new Mesa(), pessoas: 1, qtdePrato: 1, qtdeBebida: 1).Ide).ProdutosOnlyEntradaSaida.Where(i => i.Produto.Ide.Equals(loja.Prato.Ide)).ToList();
+            Cli_For cliente(decimal preco)
+            {
+                var tabela = new TabelaPreco { Ide = System.Guid.NewGuid(), Nome = "TABELA " + preco };
+                new global::DAL.TabelaPrecoDAL().save(tabela);
+                if (preco > 0) new global::DAL.ProdutoPrecoDAL().save(new ProdutoPreco { Ide = System.Guid.NewGuid(), Produto__Ide = loja.Prato.Ide, Produto__Codigo = loja.Prato.Codigo, TabelaPreco = tabela, Preco = preco });
+                var c = new Cli_For { Ide = System.Guid.NewGuid(), Codigo = Livre.codigo("Cli_For", 700000, 90000), Nome = "CLIENTE " + preco, Tabela_Obrigatoria = tabela };
+                new global::DAL.Cli_ForDAL().save(c);
+                return c;
+            }
+            var (semPreco, comPreco) = (cliente(0), cliente(7.00m));
+
+            var venda = new Movimento();
+            Assert.ThrowsAny<System.Exception>(() => MovimentoBLL.importPedidoClienteTransaction(venda, pratos, Login.get.Garcom, semPreco, new Mesa(), Login.get.Vendedor2));
+            MovimentoBLL.importPedidoClienteTransaction(venda, pratos, Login.get.Garcom, comPreco, new Mesa(), Login.get.Vendedor2);
+
+            var lida = MovimentoBLL.get(venda.Ide);
+            Assert.Equal((comPreco.Tabela_Obrigatoria.Ide, 7.00m), (lida.TabelaPreco.Ide, lida.ProdutosOnlyEntradaSaida.Single().Valor_Total));
+        }
+
+        /// <summary>
         /// Issue 174 item 3: under "Gerar senha do pedido" Sequencial (Gourmet_ConfigUI), two new
         /// orders (executaLancaPrimeiroItem) are numbered one after the other and saved so.
         /// </summary>
@@ -707,5 +736,6 @@ namespace Tests.Gourmet
             Assert.Equal(36.00m, prato.Valor_Unit);
             Assert.Equal(42.50m, MovimentoBLL.get(mov.Ide).Total_Final);
         }
+
     }
 }

@@ -60,5 +60,29 @@ namespace Tests.BLL.Fin
                 Login.get.copyFilial.Codigo, new List<string> { "A" }, listIntSituacaoSpc: new List<int>(), tipoConta: new List<string> { "Fixa", "Variável" }).Select(i => i.Ide).ToList();
             Assert.Equal((true, false), (abertas.Contains(nova.Ide), abertas.Contains(conta.Ide)));
         }
+
+        /// <summary>
+        /// Issue 197.2: Recebiveis_ManutencaoUI's confirm of a receivable of 100 (60 cash + 40 bank)
+        /// refused for the bank account missing, then confirmed with it and the same till entry
+        /// (the window's field): cash 60, the receivable linked to the entry once.
+        /// </summary>
+        [Fact]
+        public void a_receipt_refused_then_confirmed_with_the_same_till_entry_books_it_once()
+        {
+            var sessao = FinDados.abrirCaixa(0m);
+            if ((BancoBLL.get(756)?.Codigo ?? 0) == 0) BancoBLL.save(new Banco { Codigo = 756, Nome = "BANCO 756" });
+            var banco = new ContaBancaria { Ide = Guid.NewGuid(), Codigo = FinDados.codigo(), Nome = "CONTA RECIBO", Filial = Login.get.Filial, Banco = new Banco { Codigo = 756 }, Agencia = "3070", Conta = FinDados.codigo().ToString() };
+            ContaBancariaBLL.saveTransaction(banco);
+            var cliente = FinDados.pessoa("CLIENTE RECIBO", Cli_For.TIPO.CLIENTE);
+            var conta = FinDados.receber(cliente, sessao.CaixaObj, 100m, DateTime.Today);
+            var lista = new List<Financeiro_Conta> { Financeiro_ContaBLL.get(conta.Ide, true) };
+            var recibo = new Financeiro_Caixa();
+            void confirmar(ContaBancaria contaBancaria) => Financeiro_ContaBLL.efetivaRecebimentoRecebiveisTransaction(ref lista, ref recibo, false, 0, contaBancaria, DateTime.Today, 40m, 0,
+                new List<Movimento_Financeiro>(), new List<Movimento_Financeiro>(), new List<Movimento_Financeiro>(), cliente, new Funcionario(), new PlanoConta1(), sessao.CaixaObj, DateTime.Now, 60m, 0, 0, new Movimento_Financeiro(), new Movimento());
+            Assert.Equal("Informe a conta bancária.", Assert.Throws<global::Util.Exceptions.ExceptionFP>(() => confirmar(null)).Message);
+            confirmar(banco);
+
+            Assert.Equal((60m, 1), (Financeiro_Caixa_MovBLL.getSaldo(sessao.Ide).Dinheiro, Financeiro_Caixa_LinkBLL.listLinkFilho(recibo.Ide).Count(i => i.Ide_Pai == conta.Ide)));
+        }
     }
 }
