@@ -352,5 +352,32 @@ namespace Tests.Gourmet
                 Assert.Throws<global::Util.Exceptions.ExceptionFP>(() => confirmar(6.50m, 3.00m));
             }
         }
+
+        /// <summary>
+        /// Issue 203.3: the login and every "back to the tables" (callMesaSearch(1)) reach
+        /// Mesa_View.initializeWindow's default table type (TIPO_CONFIG_FOR_DISPLAY_TELA_MESA); the
+        /// return after a finished sale (RecebimentoUI: EditorTelaMesaUI) the after-finish setting.
+        /// </summary>
+        [Fact]
+        public void the_tables_screen_takes_the_default_type_at_login_and_back() =>
+            Assert.Equal((1, false), (global::Entity.Enumerators.GourmetEnumerators.TipoConfigForDisplayTelaMesaEnumerator.TIPO_CONFIG_FOR_DISPLAY_TELA_MESA.toInt(),
+                global::Entity.Enumerators.GourmetEnumerators.TipoConfigForDisplayTelaMesaEnumerator.EditorTelaMesaUI.toInt() == 1));
+
+        /// <summary>
+        /// Issue 203.5: after "Fechar Comanda Sem Produto" (Venda_RapidaUI: mode ComandaSemProdutos)
+        /// the next number typed (Mesa_View: getAndValidMesa in that mode) opens a plain table and a
+        /// tab open without products, as in the normal mode.
+        /// </summary>
+        [Fact]
+        public void after_closing_a_tab_without_products_the_next_number_opens_as_usual()
+        {
+            var loja = new GourmetLoja();
+            var (mesa, comanda) = (loja.mesa(), new Mesa { Numero = Livre.codigo("Mesa.Numero", 10000, 89999), Tipo = Mesa.TIPO_MESA.COMANDA.toInt() });
+            MesaBLL.save(comanda);
+            MesaBLL.updateAbertoSemProdutos(comanda = MesaBLL.getByNumero(comanda.Numero), true);
+            int modo = global::Entity.Enumerators.GourmetEnumerators.ModoAberturaComandaEnumerator.ComandaSemProdutos.toInt();
+
+            Assert.Equal((mesa.Ide, comanda.Ide), (MesaBLL.getAndValidMesa(mesa.Numero, modo).Ide, MesaBLL.getAndValidMesa(comanda.Numero, modo).Ide));
+        }
     }
 }

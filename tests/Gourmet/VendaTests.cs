@@ -737,5 +737,27 @@ namespace Tests.Gourmet
             Assert.Equal(42.50m, MovimentoBLL.get(mov.Ide).Total_Final);
         }
 
+        /// <summary>
+        /// Issue 203.6: the Gourmet's Pix withdrawal list (FormaPagamentoSearchUI: FILTRAR_CARTAO_PIX)
+        /// holds the card and the Pix, not the cash nor the Pix Saque, as the PDV's (AVISTA).
+        /// </summary>
+        [Fact]
+        public void the_pix_withdrawal_lists_card_and_pix_as_the_pdvs()
+        {
+            new GourmetLoja();
+            FormaPagamento forma(FormaPagamento.TIPO_FORMA_PAGAMENTO tipo, bool pix = false, string dict = "")
+            {
+                var adm = new AdministradoraCartao { Ide = System.Guid.NewGuid(), Codigo = Livre.codigo("AdministradoraCartao", 1000, 8999), Nome = "ADM SAQUE", Tipo = "C", Pix = pix, ShipayPixDict = dict };
+                new global::DAL.AdministradoraCartaoDAL().save(adm);
+                var f = new FormaPagamento { Ide = System.Guid.NewGuid(), Codigo = "S" + Livre.codigo("FormaPagamento", 0, 99999, "S"), Descricao = "SAQUE " + tipo + dict, Tipo = tipo.toInt(), AdministradoraCartao = adm };
+                new global::DAL.FormaPagamentoDAL().save(f);
+                return f;
+            }
+            var formas = new[] { forma(FormaPagamento.TIPO_FORMA_PAGAMENTO.DINHEIRO), forma(FormaPagamento.TIPO_FORMA_PAGAMENTO.CARTAO),
+                forma(FormaPagamento.TIPO_FORMA_PAGAMENTO.PIX, true), forma(FormaPagamento.TIPO_FORMA_PAGAMENTO.PIX, true, "Pix Saque") }.Select(i => i.Ide).ToList();
+            var lista = FormaPagamentoBLL.listOnlyAtivo(string.Empty, false, global::Entity.Enumerators.FormaPagamentoEnumerators.FiltrarCartaoPixEnumerator.FILTRAR_CARTAO_PIX);
+
+            Assert.Equal(new[] { formas[1], formas[2] }, lista.Select(i => i.Ide).Where(formas.Contains).OrderBy(formas.IndexOf));
+        }
     }
 }

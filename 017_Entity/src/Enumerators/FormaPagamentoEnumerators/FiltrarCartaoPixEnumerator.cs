@@ -37,7 +37,7 @@ namespace Entity.Enumerators.FormaPagamentoEnumerators
         NaoFiltrar = None,
         Todos = None,
         // The names the Gourmet's callers use
-        FILTRAR_CARTAO_PIX = 5,
+        FILTRAR_CARTAO_PIX = CartaoAndPix,
         // The name the PDV's Pix withdrawal uses: methods paid at once, card and Pix.
         AVISTA = CartaoAndPix
     }

@@ -8,7 +8,7 @@ namespace Entity.Enumerators.GourmetEnumerators
     public enum ModeloLeitorDigitalEnumerator
     {
         // The names callers also use for these values.
-        Sagem_MSO_300 = 1000,
+        [Description("")] Sagem_MSO_300 = Nenhum,
         #region Null
 
         /// <summary>

@@ -36,6 +36,6 @@ namespace Entity.Enumerators.GourmetEnumerators
         // The names the Gourmet's callers use
         ADD_ITEM_IN_CARD = 3,
         APELIDO_CARD = 4,
-        ComandaSemProdutos = AbrirSemProduto
+        ComandaSemProdutos = ADD_ITEM_IN_CARD
     }
 }

@@ -27,6 +27,6 @@ namespace Entity.Enumerators.GourmetEnumerators
         #endregion
         // The names the Gourmet's callers use
         EditorTelaMesaUI = 3,
-        TIPO_CONFIG_FOR_DISPLAY_TELA_MESA = 4
+        [Description("Visualização padrão")] TIPO_CONFIG_FOR_DISPLAY_TELA_MESA = VisualizacaoPadrao
     }
 }

@@ -8,8 +8,8 @@ namespace Entity.Enumerators.PdvEnumerators
     public enum ModoPdvEnumerator
     {
         // The names callers also use for these values.
-        [System.ComponentModel.Description("PDV_SIMPLIFICADO")]
-        PDV_SIMPLIFICADO = 1000,
+        [System.ComponentModel.Description("PDV")]
+        PDV_SIMPLIFICADO = Pdv,
         /// <summary>
         /// Values 1 and 2 are not defined, so a stored value of 1 or 2 matches no member.
         /// </summary>

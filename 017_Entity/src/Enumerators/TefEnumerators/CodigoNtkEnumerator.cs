@@ -9,8 +9,8 @@ namespace Entity.Enumerators.TefEnumerators
         // The names callers also use for these values.
         ComprovanteVia1 = ViaCliente,
         ComprovanteVia3 = ViaEstabelecimento,
-        BandeiraReceita = 1000,
-        CodigoAutorizadorRedeReceita = 1001,
+        BandeiraReceita = NomeCartaoPadronizado,
+        CodigoAutorizadorRedeReceita = IndiceRedeAdquirente,
         Comando = 0,
         Identificacao = 1,
         DocumentoFiscal = 2,
