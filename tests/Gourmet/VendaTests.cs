@@ -653,6 +653,35 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
+        /// Issue 197.1: "Importar" of the dish refused for a customer whose required table has no
+        /// price for it, then, in the same sale object, another customer's (dish at 7.00): the
+        /// table opens with the second customer's table and item.
+        /// </summary>
+        [Fact]
+        public void an_import_refused_leaves_the_sale_new_for_the_next_customers_import()
+        {
+            var loja = new GourmetLoja();
+            var pratos = MovimentoBLL.get(loja.abrirMesa(new Mesa(), pessoas: 1, qtdePrato: 1, qtdeBebida: 1).Ide).ProdutosOnlyEntradaSaida.Where(i => i.Produto.Ide.Equals(loja.Prato.Ide)).ToList();
+            Cli_For cliente(decimal preco)
+            {
+                var tabela = new TabelaPreco { Ide = System.Guid.NewGuid(), Nome = "TABELA " + preco };
+                new global::DAL.TabelaPrecoDAL().save(tabela);
+                if (preco > 0) new global::DAL.ProdutoPrecoDAL().save(new ProdutoPreco { Ide = System.Guid.NewGuid(), Produto__Ide = loja.Prato.Ide, Produto__Codigo = loja.Prato.Codigo, TabelaPreco = tabela, Preco = preco });
+                var c = new Cli_For { Ide = System.Guid.NewGuid(), Codigo = Livre.codigo("Cli_For", 700000, 90000), Nome = "CLIENTE " + preco, Tabela_Obrigatoria = tabela };
+                new global::DAL.Cli_ForDAL().save(c);
+                return c;
+            }
+            var (semPreco, comPreco) = (cliente(0), cliente(7.00m));
+
+            var venda = new Movimento();
+            Assert.ThrowsAny<System.Exception>(() => MovimentoBLL.importPedidoClienteTransaction(venda, pratos, Login.get.Garcom, semPreco, new Mesa(), Login.get.Vendedor2));
+            MovimentoBLL.importPedidoClienteTransaction(venda, pratos, Login.get.Garcom, comPreco, new Mesa(), Login.get.Vendedor2);
+
+            var lida = MovimentoBLL.get(venda.Ide);
+            Assert.Equal((comPreco.Tabela_Obrigatoria.Ide, 7.00m), (lida.TabelaPreco.Ide, lida.ProdutosOnlyEntradaSaida.Single().Valor_Total));
+        }
+
+        /// <summary>
         /// Issue 174 item 3: under "Gerar senha do pedido" Sequencial (Gourmet_ConfigUI), two new
         /// orders (executaLancaPrimeiroItem) are numbered one after the other and saved so.
         /// </summary>
@@ -826,6 +855,29 @@ namespace Tests.Gourmet
             Assert.Equal(TIPO.MOTIVO_DESFETIVACAO, TIPO.CANCELAR_NOTA);
             Assert.Equal(new[] { motivos[4] }, lista(TIPO.CANCELAMENTO_MESA));
             Assert.Equal(TIPO.AUTORIZACAO_PERMISSAO, TIPO.CANCELAMENTO_MESA);
+        }
+
+        /// <summary>
+        /// Issue 203.6: the Gourmet's Pix withdrawal list (FormaPagamentoSearchUI: FILTRAR_CARTAO_PIX)
+        /// holds the card and the Pix, not the cash nor the Pix Saque, as the PDV's (AVISTA).
+        /// </summary>
+        [Fact]
+        public void the_pix_withdrawal_lists_card_and_pix_as_the_pdvs()
+        {
+            new GourmetLoja();
+            FormaPagamento forma(FormaPagamento.TIPO_FORMA_PAGAMENTO tipo, bool pix = false, string dict = "")
+            {
+                var adm = new AdministradoraCartao { Ide = System.Guid.NewGuid(), Codigo = Livre.codigo("AdministradoraCartao", 1000, 8999), Nome = "ADM SAQUE", Tipo = "C", Pix = pix, ShipayPixDict = dict };
+                new global::DAL.AdministradoraCartaoDAL().save(adm);
+                var f = new FormaPagamento { Ide = System.Guid.NewGuid(), Codigo = "S" + Livre.codigo("FormaPagamento", 0, 99999, "S"), Descricao = "SAQUE " + tipo + dict, Tipo = tipo.toInt(), AdministradoraCartao = adm };
+                new global::DAL.FormaPagamentoDAL().save(f);
+                return f;
+            }
+            var formas = new[] { forma(FormaPagamento.TIPO_FORMA_PAGAMENTO.DINHEIRO), forma(FormaPagamento.TIPO_FORMA_PAGAMENTO.CARTAO),
+                forma(FormaPagamento.TIPO_FORMA_PAGAMENTO.PIX, true), forma(FormaPagamento.TIPO_FORMA_PAGAMENTO.PIX, true, "Pix Saque") }.Select(i => i.Ide).ToList();
+            var lista = FormaPagamentoBLL.listOnlyAtivo(string.Empty, false, global::Entity.Enumerators.FormaPagamentoEnumerators.FiltrarCartaoPixEnumerator.FILTRAR_CARTAO_PIX);
+
+            Assert.Equal(new[] { formas[1], formas[2] }, lista.Select(i => i.Ide).Where(formas.Contains).OrderBy(formas.IndexOf));
         }
     }
 }
