@@ -17,9 +17,11 @@ namespace Entity
         public enum TIPO_ADICIONAL { [Description("Com/Sem")] COM_SEM = 0, [Description("Com")] COM = 1, [Description("Sem")] SEM = 2,
             // The names callers also use for these values.
             [Description("Com/Sem")] Normal = COM_SEM,
-            Obrigatório = 1003,
-            [Description("Desconto")] Desconto = 1000,
-            [Description("Incremento")] Incremento = 1001,
+            // The iFood sync sends the extras the iFood import writes as COM; the sales report with
+            // add-ons keeps the plain lines (0) and the charged extras, not the removed ones (SEM).
+            [Description("Com")] Obrigatório = COM,
+            [Description("Com/Sem")] Desconto = COM_SEM,
+            [Description("Com")] Incremento = COM,
             [Description("QTDE")] QTDE = 1002,
             [Description("SELECAO")] SELECAO = 1004,
             // The names the PDV's extras screens use: a plain extra is charged (Com), a combined one

@@ -275,24 +275,28 @@ namespace Entity
             ESTORNO_ITEM = ENTRADA_ESTORNADO,
             [Description("T")]
             ESTORNO_DEVOLUCAO_ITEM = ENTRADA_ESTORNADO,
-            [System.ComponentModel.Description("CANCELAMENTO_FUNERAL_ITEM")]
-            CANCELAMENTO_FUNERAL_ITEM = 1000,
+            // A line related to a cancelled line's related one (an add-on's add-on) is cancelled
+            // as COMPLEMENTO_ITEM cancels its parent, reversed as ESTORNO_ITEM reverses it.
+            [Description("O")]
+            CANCELAMENTO_FUNERAL_ITEM = ADICIONAL_CANCELADO,
             [System.ComponentModel.Description("ESTORNO_FRETE_ITEM")]
             ESTORNO_FRETE_ITEM = 1001,
-            [System.ComponentModel.Description("ESTORNO_FUNERAL_ITEM")]
-            ESTORNO_FUNERAL_ITEM = 1002,
+            [Description("T")]
+            ESTORNO_FUNERAL_ITEM = ENTRADA_ESTORNADO,
             [System.ComponentModel.Description("FRETE_PRODUTO")]
             FRETE_PRODUTO = 1003,
-            [System.ComponentModel.Description("FUNERAL_PRODUTO")]
-            FUNERAL_PRODUTO = 1004,
-            [System.ComponentModel.Description("OUTRAS_DESPESAS")]
-            OUTRAS_DESPESAS = 1005,
-            [System.ComponentModel.Description("INSUMO_BAIXAR_ESTOQUE")]
-            INSUMO_BAIXAR_ESTOQUE = 1006,
-            [System.ComponentModel.Description("INSUMO_CORTESIA")]
-            INSUMO_CORTESIA = 1007,
-            [System.ComponentModel.Description("INSUMO_SEM_CONTROLE_ESTOQUE")]
-            INSUMO_SEM_CONTROLE_ESTOQUE = 1008,
+            // Undoing a cancel gives a related line back the live kind of those cancelled kinds.
+            [Description("A")]
+            FUNERAL_PRODUTO = ADICIONAL,
+            [Description("A")]
+            OUTRAS_DESPESAS = ADICIONAL,
+            // A line's inputs are stored 'I', whatever their stock handling.
+            [Description("I")]
+            INSUMO_BAIXAR_ESTOQUE = INDUSTRIA,
+            [Description("I")]
+            INSUMO_CORTESIA = INDUSTRIA,
+            [Description("I")]
+            INSUMO_SEM_CONTROLE_ESTOQUE = INDUSTRIA,
             [System.ComponentModel.Description("S")]
             PROD_DADO_EM_EMPRESTIMO = 1009,
             [System.ComponentModel.Description("PROD_ENTREGUE_POR_EMPRESTIMO")]
@@ -393,7 +397,7 @@ namespace Entity
             [System.ComponentModel.Description("C")] TROCA = CANCELADO,
             [System.ComponentModel.Description("E")] DEVOLUCAO_VENDA_XPF = ENTRADA,
             // The names the Gourmet's callers use
-            B = 900,
+            [System.ComponentModel.Description("K")] B = COMBINADO,
             [System.ComponentModel.Description("K")] ITEM_CONBINADO = COMBINADO,
             ITEM_OFERTADO = 902,
             [System.ComponentModel.Description("C")] CANCELAMENTO = CANCELAMENTO_ITEM,

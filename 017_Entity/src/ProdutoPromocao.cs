@@ -216,14 +216,15 @@ namespace Entity
             [System.ComponentModel.Description("Promoção por tempo e quantidade")] COMBO = PROMOCAO_QTDE,
             [System.ComponentModel.Description("Promoção por tempo e quantidade")] MEIO_A_MEIO = PROMOCAO_QTDE,
             [System.ComponentModel.Description("Leve e pague por tempo")] APENAS_O_2 = LEVE_PAGUE,
-            PORCENTO = 100,
-            COMPRE_X_E_GANHE_Y = 101,
-            PACK_QUANTITATIVO = 102,
-            APARTIR_DIA_E_HORA = 103,
-            DIA_HORA = 104,
-            PRODUTO_SIMILAR_QTDE_UPGRADE_ITENS_MENORES = 105,
-            PRODUTO_SIMILAR_QTDE_UPGRADE_ITENS_MAIORES = 106,
-            COMPRAR_ITEM_E_PAGAR_COM_OUTROS_ITENS = 107,
+            // The names the product window's promotion tab uses for the same values.
+            PORCENTO = NONE,
+            [System.ComponentModel.Description("Atacarejo - a partir de...")] COMPRE_X_E_GANHE_Y = ATACAREJO_A_PARTIR,
+            [System.ComponentModel.Description("Atacarejo - a cada...")] PACK_QUANTITATIVO = ATACAREJO_A_CADA,
+            [System.ComponentModel.Description("Promoção por tempo e quantidade")] APARTIR_DIA_E_HORA = PROMOCAO_QTDE,
+            [System.ComponentModel.Description("Promoção por tempo")] DIA_HORA = PROMOCAO_TEMPO,
+            [System.ComponentModel.Description("Atacarejo - a partir de... por tempo")] PRODUTO_SIMILAR_QTDE_UPGRADE_ITENS_MENORES = ATACAREJO_A_PARTIR_POR_TEMPO,
+            [System.ComponentModel.Description("Atacarejo - a cada... por tempo")] PRODUTO_SIMILAR_QTDE_UPGRADE_ITENS_MAIORES = ATACAREJO_A_CADA_POR_TEMPO,
+            [System.ComponentModel.Description("Leve e pague por tempo")] COMPRAR_ITEM_E_PAGAR_COM_OUTROS_ITENS = LEVE_PAGUE,
         }
     }
 }

@@ -172,6 +172,68 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
+        /// Issue 201 item 9: a combination part launched (incluirCombinadoOuKit) is of the kind the
+        /// selected-item panel's part branches test (Venda_RapidaUI_SelectedItem: TIPO.B).
+        /// </summary>
+        [Fact]
+        public void a_combination_part_is_the_kind_the_selected_item_panel_knows_as_a_part()
+        {
+            var loja = new GourmetLoja();
+            var mesa = loja.mesa();
+            var mov = loja.abrirMesa(mesa, pessoas: 1, qtdePrato: 1, qtdeBebida: 1);
+            var prato = mov.ProdutosOnlyEntradaSaida.Single(i => i.Produto__Ide.Equals(loja.Prato.Ide));
+            var parte = Movimento_ProdutoBLL.criaMovProdCombinadoOuKit(loja.Bebida, prato, mov, Login.get.Garcom, Login.get.Gourmet.TabelaPadraoObj);
+            Movimento_ProdutoBLL.incluirCombinadoOuKitTransaction(mov, mesa, 1, prato, parte, false);
+
+            Assert.Equal(Movimento_Produto.TIPO.B.toStringDescription(), MovimentoBLL.get(mov.Ide).Produtos.Single(i => i.Ide.Equals(parte.Ide)).Tipo);
+        }
+
+        /// <summary>A charged add-on (Com) of BEBIDA hung on the given line (incluiAdicionalCombinadoOuKit).</summary>
+        static Movimento_Produto adicional(GourmetLoja loja, Movimento mov, Movimento_Produto linha)
+        {
+            var adicional = Movimento_MesaBLL.criaMovimentoProdutoAdicional(loja.Bebida, linha.Ide, Adicional.TIPO_ADICIONAL.COM.toInt(), Login.get.Garcom, mov,
+                Login.get.Gourmet.TabelaPadraoObj, 1, 0m, "", false, true, null, 0);
+            Movimento_ProdutoBLL.incluirAdicionalTransaction(mov, linha, adicional);
+            return adicional;
+        }
+
+        /// <summary>
+        /// Issue 202 item 6: the dish whose add-on has an add-on of its own, cancelled
+        /// (Venda_RapidaUI.cancelaItem): that add-on is saved cancelled as its parent is ('O').
+        /// </summary>
+        [Fact]
+        public void a_cancelled_dish_cancels_the_add_on_of_its_add_on()
+        {
+            var loja = new GourmetLoja();
+            var mov = loja.abrirMesa(loja.mesa(), pessoas: 1, qtdePrato: 1, qtdeBebida: 1);
+            var prato = mov.ProdutosOnlyEntradaSaida.Single(i => i.Produto__Ide.Equals(loja.Prato.Ide));
+            var sub = adicional(loja, mov, adicional(loja, mov, prato));
+
+            MovimentoBLL.cancelaItemTransaction(mov, prato, Login.get.User, Tela.Cancelar_Qualquer_Item_Gourmet_Mesa, true);
+            MovimentoBLL.save(mov);
+
+            Assert.Equal(Movimento_Produto.TIPO.ADICIONAL_CANCELADO.toStringDescription(), MovimentoBLL.get(mov.Ide).Produtos.Single(i => i.Ide.Equals(sub.Ide)).Tipo);
+        }
+
+        /// <summary>
+        /// Issue 202 item 6: moving the dish onto its own table (Venda_RapidaUI.moverItens) fails
+        /// and undoes the cancel (undoCancelaItem): its add-on stays a live add-on ('A').
+        /// </summary>
+        [Fact]
+        public void a_failed_move_leaves_the_dishs_add_on_live()
+        {
+            var loja = new GourmetLoja();
+            var mesa = loja.mesa();
+            var mov = loja.abrirMesa(mesa, pessoas: 1, qtdePrato: 1, qtdeBebida: 1);
+            var prato = mov.ProdutosOnlyEntradaSaida.Single(i => i.Produto__Ide.Equals(loja.Prato.Ide));
+            var extra = adicional(loja, mov, prato);
+
+            Assert.Throws<global::Util.Exceptions.ExceptionFP>(() => Movimento_MesaBLL.moverItens(mov, Login.get.User, mesa, new List<System.Guid> { prato.Ide }, 1));
+
+            Assert.Equal(Movimento_Produto.TIPO.ADICIONAL.toStringDescription(), extra.Tipo);
+        }
+
+        /// <summary>
         /// A table of 2 kits of bread and cheese (each part launched from the kit's tiles,
         /// callIncluiItemKit), received, reversed (cancelaMovimento) and received again (callEfetivar):
         /// each posting takes 2 of each part, each reversal gives them back.

@@ -19,7 +19,8 @@ namespace Entity.Configs
         {
             // The names callers also use for these values.
             TABELA_PRECO = PRECO,
-            FILIAL = 1000,
+            // The branch columns are the "Pedido.N" ones (Pedido_1..Pedido_20 in the grid's data).
+            FILIAL = PEDIDO,
             PEDIDO = 0,
             PRECO
         }

@@ -1,3 +1,4 @@
+using System.Linq;
 using BLL;
 using Entity;
 using Xunit;
@@ -19,6 +20,22 @@ namespace Tests.BLL.Core
         public void the_promotional_price_takes_the_percentage_and_the_value_off(TIPO tipo, decimal preco, decimal perc, decimal valor, decimal esperado)
         {
             Assert.Equal(esperado, ProdutoPromocaoBLL.calculaValorPromocao(tipo, preco, perc, valor, 2, 0, 0));
+        }
+
+        /// <summary>
+        /// Issue 202 item 1: the product window's promotion types (its combo: 0 "Sem promoção", then
+        /// fillByEnum's items) each reach the branch of fillTipoPromocao laying out the fields the
+        /// campaign window lays out for that type; "Sem promoção" alone keeps the tab closed.
+        /// </summary>
+        [Fact]
+        public void each_promotion_type_of_the_product_window_reaches_its_layout()
+        {
+            var combo = global::Entity.EnumExtends<TIPO>.getRangeItemComboBoxByEnum(false, true).Select(i => int.Parse(i.Value));
+            Assert.Equal(new[] { TIPO.COMPRE_X_E_GANHE_Y, TIPO.PACK_QUANTITATIVO, TIPO.DIA_HORA, TIPO.APARTIR_DIA_E_HORA, TIPO.PRODUTO_SIMILAR_QTDE_UPGRADE_ITENS_MENORES,
+                TIPO.PRODUTO_SIMILAR_QTDE_UPGRADE_ITENS_MAIORES, TIPO.COMPRAR_ITEM_E_PAGAR_COM_OUTROS_ITENS }.Select(i => (int)i).OrderBy(i => i), combo.OrderBy(i => i));
+            Assert.Equal(TIPO.NONE, TIPO.PORCENTO);
+            Assert.Equal((TIPO.PorTempo, TIPO.PorQtde, TIPO.LevePague), (TIPO.DIA_HORA, TIPO.APARTIR_DIA_E_HORA, TIPO.COMPRAR_ITEM_E_PAGAR_COM_OUTROS_ITENS));
+            Assert.Equal(new[] { (int)TIPO.AtacarejoPorTemporAPartir, (int)TIPO.AtacarejoPorTemporCada }, new[] { TIPO.PRODUTO_SIMILAR_QTDE_UPGRADE_ITENS_MENORES, TIPO.PRODUTO_SIMILAR_QTDE_UPGRADE_ITENS_MAIORES }.Select(i => (int)i).OrderBy(i => i));
         }
 
         [Fact]

@@ -76,5 +76,20 @@ namespace Tests.BLL.Est
             MovimentoBLL.efetivarEntrada(MovimentoBLL.saveTransaction(semConferencia, validarEstoque: false), false, false, new global::Entity.Configs.Entrada_Config(), "2");
             Assert.Equal("A entrada já está efetivada.", Assert.Throws<ExceptionFP>(() => MovimentoBLL.isValidPedidoConferencia(semConferencia)).Message);
         }
+
+        /// <summary>
+        /// Issue 202 item 4: the order screen's settings (PedidoUI_Config, each row as its
+        /// ValidateRow adds it) with 21 branch columns ("Pedido.N") are refused on save.
+        /// </summary>
+        [Fact]
+        public void the_order_settings_refuse_a_21st_branch_column()
+        {
+            Tests.BLL.Core.CoreLogin.entrar(superusuario: true);
+            var config = global::BLL.Configs.Pedido_ConfigBLL.get();
+            foreach (var filial in Enumerable.Range(1, 21))
+                config.addFieldItem(new LayoutImpressaoField { Ide = Guid.NewGuid(), Nome = "Pedido." + filial, Posicao = filial, Linha = 1, Grupo = (int)LayoutImpressao.GRUPO.CABECALHO, LayoutImpressao__Ide = config.IdeDefault });
+
+            Assert.Equal("Um máximo de 20 filiais podem ser configuradas ao mesmo tempo", Assert.Throws<ExceptionFP>(() => global::BLL.Configs.Pedido_ConfigBLL.save(config)).Message);
+        }
     }
 }

@@ -47,6 +47,26 @@ namespace Tests.BLL.Int
             }
         }
 
+        /// <summary>
+        /// Issue 202 item 2: the catalog sync (syncTabelas: listAdicionaisForIfood) lists an extra
+        /// the register stores as Com, the kind the iFood import gives the extras it receives.
+        /// </summary>
+        [Fact]
+        public void the_catalog_sync_lists_an_extra_stored_as_com()
+        {
+            var loja = new Tests.Gourmet.GourmetLoja();
+            IfoodBLL.DateToSync = DateTime.Now.AddMinutes(-1);
+            var classificacao = new Classificacao_Mercadologica { Classe = new Classe { Codigo = 50000 + new Random().Next(40000), Nome = "ADICIONAIS" } };
+            Classificacao_MercadologicaBLL.save(ref classificacao);
+            var bacon = loja.produto("BACON", 2.00m);
+            bacon.Adicional = true;
+            bacon.Classificacao_Mercadologica = classificacao;
+            new ProdutoDAL().save(bacon);
+            AdicionalBLL.save(new Adicional { Produto = loja.Prato, ProdutoAdicional = bacon, Tipo = (int)Adicional.TIPO_ADICIONAL.COM });
+
+            Assert.Contains(bacon.Ide, AdicionalBLL.listAdicionaisForIfood().Select(i => i.ProdutoAdicional.Ide));
+        }
+
         [Fact]
         public void an_order_out_for_delivery_is_dispatched_to_ifood_once_and_its_dispatched_event_settles_it()
         {

@@ -170,6 +170,25 @@ namespace Tests.BLL.Print
             Assert.StartsWith("OBRIGADO PELA PREFERENCIA", linhas[0].Trim());
         }
 
+        /// <summary>
+        /// Issue 202 item 5: a table's BOLO made of FARINHA ("Desagrupar itens": its input line, genMovimentoProdutosByInsumos)
+        /// on a ticket whose layout has the inputs area: the area lists FARINHA under BOLO.
+        /// </summary>
+        [Fact]
+        public void a_tickets_inputs_area_lists_the_inputs_of_its_line()
+        {
+            var loja = new Gourmet.GourmetLoja();
+            var (farinha, bolo) = loja.fabricado("BOLO", 2, desagrupar: true);
+            var mesa = loja.abrirMesa(loja.mesa(), pessoas: 1, qtdePrato: 1, qtdeBebida: 1);
+            Movimento_MesaBLL.lancaDemaisItens(mesa, bolo, Login.get.Garcom, loja.Tabela, 1, 0, 0);
+            mesa.Operacao.Ticket = true;
+            mesa.Operacao.Layout_Ticket = salvar(TIPO.TICKET, TIPO_PAGINACAO.PAGINADO, "", campo(GRUPO.ITENS, 1, nome("Produto - Nome", Field.TypeObjetos.PRODUTO)),
+                campo(GRUPO.INSUMOS, 1, nome("Produto - Nome", Field.TypeObjetos.PRODUTO)));
+
+            var linhas = ticket(mesa, TIPO_IMPRESSAO_TICKET.TICKET_CONFERENCIA).Select(i => i.Trim()).ToList();
+            Assert.Equal("FARINHA", linhas[linhas.IndexOf("BOLO") + 1]);
+        }
+
         [Fact]
         public void raffle_lines_typed_in_a_new_layout_are_saved_and_printed()
         {

@@ -167,5 +167,29 @@ namespace Tests.BLL.Rel
             Assert.Empty(ComercialRel.VendaPorPlataformaRelatorioBLL.list(new VendaProdutoPorPlataformaRelatorioParameter(filial, ontem)));
             Assert.Empty(ComercialRel.VendaSituacaoTributariaRelatorioBLL.list(new VendaSituacaoTributariaRelatorioParameter(filial, ontem)));
         }
+
+        /// <summary>
+        /// Issue 202 item 3: "Vendas" with "Incluir adicionais" ticked (the window's IncluirAdicionais)
+        /// lists a posted sale's line and its charged add-on; unticked, the line alone.
+        /// </summary>
+        [Fact]
+        public void the_sales_report_with_add_ons_lists_the_line_and_its_add_on()
+        {
+            Tests.BLL.Core.CoreLogin.entrar(superusuario: true, filial: 20000 + new Random().Next(9999));
+            var filial = Login.get.copyFilial;
+            var m = MovimentoDados.movimento(MovimentoDados.operacao("VENDA", "S", Operacao.TIPO.VENDA), (MovimentoDados.produto("LANCHE"), 1m, 10m), (MovimentoDados.produto("BACON"), 1m, 2m));
+            m.Produtos[1].Tipo = Movimento_Produto.TIPO.ADICIONAL.toStringDescription();
+            m.Produtos[1].Relacionado__Ide = m.Produtos[0].Ide;
+            m.Produtos[1].Adicional__Tipo = Adicional.TIPO_ADICIONAL.COM.toInt();
+            m.Produtos.ForEach(i => i.Valor_Final = i.Valor_Total);
+            m.calcTotais();
+            m = MovimentoBLL.saveTransaction(m, validarEstoque: false);
+            MovimentoBLL.efetivarSaidaTransaction(m, Movimento_Financeiro.TIPO.TROCO, false);
+
+            System.Collections.Generic.IEnumerable<string> vendas(bool adicionais) => RelVendasBLL.list(new RelVendaProdutoParameter(filial, new DateRangeVr(DateTime.Today, DateTime.Today)) {
+                Classificacao = new global::Entity.Collections.ClassificacaoCollection(), Produto = new Produto(), IncluirAdicionais = adicionais }).Select(i => i.Produto.Nome).OrderBy(i => i);
+            Assert.Equal(new[] { "LANCHE" }, vendas(false));
+            Assert.Equal(new[] { "BACON", "LANCHE" }, vendas(true));
+        }
     }
 }
