@@ -117,9 +117,9 @@ namespace BLL
                     save(r);
                 }
 
-                // A line made by a movement between the bank and a till takes the till entry
-                // linked under it, as a transfer between accounts takes its other side.
-                Financeiro_CaixaBLL.delListIde(Financeiro_Caixa_LinkBLL.listLinkPai(conta.Ide).Select(i => i.Ide_Filho).ToList());
+                // A line made by a movement between the bank and a till undoes its own part of the
+                // till entry linked under it, by a counter-entry in the till's open session.
+                Financeiro_CaixaBLL.estornarFinanceiroCaixaByContaBancariaMov(conta);
 
                 // Undoing linked settlements runs inside the same transaction. A failure there
                 // rolls back the log entry and the deletion too.

@@ -9,6 +9,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
+using System.Linq;
 using Util.Extensions;
 
 namespace BLL
@@ -249,6 +250,35 @@ namespace BLL
             else if (conta.isContaBancariaContaAPagar())
                 ContaBancariaMovBLL.delListContaBancariaMovByIdeFinanceiroConta(conta.Ide);
 
+        }
+
+        /// <summary>
+        /// A bank line deleted ("Excluir" of the statement) undoes its own part of each till entry
+        /// linked under it, by a counter-entry in the till's open session: the cheques, cards or Pix
+        /// it deposited (which open again in the till), else its cash.
+        /// </summary>
+        public static void estornarFinanceiroCaixaByContaBancariaMov(ContaBancariaMov contaBancariaMov)
+        {
+            List<Financeiro_Conta> contas = Financeiro_ContaBLL.listFinanceiroContabyIdeDestino(contaBancariaMov.Ide).Where(i => Financeiro_Conta.TELA_LINK.Caixa.ToString().Equals(i.Tela_Destino)).ToList();
+
+            foreach (Financeiro_Caixa caixa in listFinanceiroCaixaByIdes(Financeiro_Caixa_LinkBLL.listLinkPai(contaBancariaMov.Ide).Select(i => i.Ide_Filho).ToList()))
+            {
+                Financeiro_Caixa item = createFinanceiroCaixaForEstorno(new Financeiro_Conta { Caixa = caixa.Caixa, FuncionarioQuitacao = Login.get.copyUser, Ide_Destino = caixa.Ide });
+                item.Descricao = "Estorno " + contaBancariaMov.Descricao;
+
+                if (contas.isEmpty())
+                    item.Dinheiro = -caixa.Dinheiro;
+                else if (contas[0].isCheque())
+                    item.Cheque = -caixa.Cheque;
+                else if (contas[0].isPix())
+                    item.Pix = -caixa.Pix;
+                else
+                    (item.Cartao, item.Cartao_Credito, item.Cartao_Debito, item.CartaoVoucher) = (-caixa.Cartao, -caixa.Cartao_Credito, -caixa.Cartao_Debito, -caixa.CartaoVoucher);
+
+                setMovCaixa(item);
+            }
+
+            contas.ForEach(Financeiro_ContaBLL.desefetivaQuitacaoForContaBancaria);
         }
 
         private static Guid getTokenBridgeByIde(Guid ide)

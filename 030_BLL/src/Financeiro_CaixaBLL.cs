@@ -127,14 +127,6 @@ namespace BLL
             addSaldoDinheiroCaixaPdvOrGourmet(obj);
         }
 
-        public static void delListIde(List<Guid> listIde)
-        {
-            if (listIde.isEmpty()) return;
-            var db = new DAL.Financeiro_CaixaDAL();
-            db.where = SqlFilter.inForGuidOnlyField(() => db.tbl.Ide, listIde);
-            db.del();
-        }
-
         [Obsolete("Método substituído pelo save(). Necessita refatorar as referências.")]
         public static void old_save(Financeiro_Caixa obj, UnitOfWork unitOfWork)
         {

@@ -13,16 +13,19 @@ namespace BLL
     {
         /// <summary>
         /// Marks deleted the receivables and payables a movement generated, when its posting is
-        /// reversed (settled ones are refused before, by isValidDesefetivar).
+        /// reversed (settled ones are refused before, by isValidDesefetivar); the web sync takes
+        /// them again.
         /// </summary>
         public static void delByMovimento(Guid ideMovimento)
         {
             var db = new Financeiro_ContaDAL();
-            db.field = SqlFilter.equalOnlyField(() => db.tbl.Status);
+            db.field = SqlFilter.equalOnlyField(() => db.tbl.Status) + ", " + SqlFilter.equalOnlyField(() => db.tbl.Data_Alteracao) + ", " + SqlFilter.equalOnlyField(() => db.tbl.SaveWeb);
             db.where = SqlFilter.equalOnlyField(() => db.tbl.Movimento__Ide);
             db.param = new List<SqlParameter>
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Util.Enumerators.Registro.Status.Apagado.toInt()),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data_Alteracao), SqlDbType.DateTime, DateTime.Now),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.SaveWeb), SqlDbType.Bit, false),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento__Ide), SqlDbType.UniqueIdentifier, ideMovimento)
             };
             db.updateField();

@@ -193,7 +193,9 @@ namespace BLL
         /// (quitada or renegotiated) that is not a customer credit, or is credit used (the
         /// negative row of a sale or receipt paid with it), is refused: its receipt (or sale)
         /// must be reversed first; so is a credit the customer's balance no longer holds in full
-        /// (already used).
+        /// (already used). A receivable no sale put in the till (typed, or made by a receipt, whose
+        /// reversal leaves deleted rows out) takes its amount out by the till's counter-entry; the
+        /// web sync takes the row again.
         /// </summary>
         public static void del(Guid ide)
         {
@@ -201,20 +203,29 @@ namespace BLL
             if (conta == null || conta.Ide.isEmpty()) return;
             if (conta.isQuitadoOrRenegociado() && (!conta.isCreditoCliente() || conta.Valor.isLessThanZero()))
                 throw new ExceptionFP(string.Format("A conta de vencimento {0} e valor R$ {1:n} está baixada. Estorne antes de apagar.", conta.Vencimento.ToShortDateString(), conta.Valor));
-            if (conta.isCreditoCliente() && conta.Valor_Final > getTotalCreditoServer(conta.Cliente, true))
+            // A credit is judged by its own branch's balance (another branch's credit is listed through "Busca avançada").
+            if (conta.isCreditoCliente() && conta.Valor_Final > (conta.Filial__Codigo.Equals(Login.get.Filial.Codigo) ? getTotalCreditoServer(conta.Cliente, true)
+                    : getSaldoCreditoClienteByDataFilial(conta.Cli_For__Ide, DateTime.MaxValue.Date, conta.Filial__Codigo)))
                 throw new ExceptionFP(string.Format("O crédito de vencimento {0} e valor R$ {1:n} já foi utilizado. Estorne antes de apagar.", conta.Vencimento.ToShortDateString(), conta.Valor));
 
             var db = new Financeiro_ContaDAL();
-            db.field = SqlFilter.equalOnlyField(() => db.tbl.Status) + ", " + SqlFilter.equalOnlyField(() => db.tbl.Data_Alteracao);
+            db.field = SqlFilter.equalOnlyField(() => db.tbl.Status) + ", " + SqlFilter.equalOnlyField(() => db.tbl.Data_Alteracao) + ", " + SqlFilter.equalOnlyField(() => db.tbl.SaveWeb);
             db.where = SqlFilter.equalOnlyField(() => db.tbl.Ide);
             db.param = new List<SqlParameter>
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Registro.Status.Apagado.toInt()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data_Alteracao), SqlDbType.DateTime, DateTime.Now),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.SaveWeb), SqlDbType.Bit, false),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, ide)
             };
             db.updateField();
             Financeiro_Caixa_LinkBLL.delFilhos(ide);
+            // A sale's receivables leave the till with the sale's reversal; any other by the counter-entry of the user deleting it.
+            if (conta.isReceber() && conta.Movimento__Ide.isEmpty())
+            {
+                fill(conta).FuncionarioQuitacao = Login.get.copyUser;
+                Financeiro_CaixaBLL.estonarFinanceiroCaixaByFinanceiroConta(conta);
+            }
         }
 
         /// <summary>del of each account, all or none (one transaction).</summary>

@@ -408,8 +408,9 @@ namespace BLL
             if (caixaMov != null && !doRecebimento)
             {
                 gerarFinanceiro(movimento, caixaMov, Financeiro_Caixa.TIPO_MOVIMENTACAO.CANCELAMENTO, true);
-                // The bank lines its bank payments saved go with them, as a reversed receipt's do.
-                foreach (var conta in Financeiro_ContaBLL.listByMovimentoOrigem(movimento.Ide).Where(i => i.isContaBancaria() || i.isQuitadoContaBancaria()))
+                // The bank lines its bank payments saved go with them, as a reversed receipt's do; a
+                // statement line an account was matched to is the bank's own record and stays.
+                foreach (var conta in Financeiro_ContaBLL.listByMovimentoOrigem(movimento.Ide).Where(i => (i.isContaBancaria() || i.isQuitadoContaBancaria()) && !Financeiro_Conta.TELA_LINK.Conta_Corrente.ToString().Equals(i.Tela_Destino)))
                     ContaBancariaMovBLL.delListContaBancariaMovByIdeFinanceiroConta(conta.Ide);
                 Financeiro_ContaBLL.delByMovimento(movimento.Ide);
             }

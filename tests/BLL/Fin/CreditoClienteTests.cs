@@ -110,6 +110,31 @@ namespace Tests.BLL.Fin
         }
 
         /// <summary>
+        /// Issue 195.1: Credito_View's "Excluir", logged in at another branch, of a branch's credits
+        /// listed through "Busca avançada" (30 and 20, a receipt there paid with 20): judged by that
+        /// branch's balance, the 30 deleted, then the 20 refused.
+        /// </summary>
+        [Fact]
+        public void a_credit_of_another_branch_is_judged_by_that_branchs_balance()
+        {
+            var sessao = FinDados.abrirCaixa(0m);
+            var (filial, cliente) = (Login.get.copyFilial, FinDados.pessoa("CLIENTE CREDITO FILIAL", Cli_For.TIPO.CLIENTE));
+            lancar(cliente, 30m);
+            lancar(cliente, 20m);
+            var lista = new List<Financeiro_Conta> { Financeiro_ContaBLL.get(FinDados.receber(cliente, sessao.CaixaObj, 20m, DateTime.Today).Ide, true) };
+            var recibo = new Financeiro_Caixa();
+            Financeiro_ContaBLL.efetivaRecebimentoRecebiveisTransaction(ref lista, ref recibo, false, 20m, null, DateTime.Now, 0, 20m, null, null, null,
+                cliente, new Funcionario(), new PlanoConta1(), sessao.CaixaObj, DateTime.Now, 0, 0, 0, null, new Movimento());
+
+            FinDados.abrirCaixa(0m);
+            var busca = new RecebiveisSuperBuscaParameter { Filial = filial, Cliente = cliente, Take = 50 };
+            (busca.DataVencimento.StartDate, busca.DataVencimento.EndDate) = (DateTime.Today.AddDays(-1), DateTime.Today.AddDays(1));
+            var linhas = Financeiro_ContaBLL.listByCredito(busca).ToDictionary(i => i.FC.Valor, i => i.Ide);
+            Financeiro_ContaBLL.del(linhas[30m]);
+            Assert.Throws<ExceptionFP>(() => Financeiro_ContaBLL.del(linhas[20m]));
+        }
+
+        /// <summary>
         /// SaidaUI_Recebimento's confirm (fechamentoVenda) of a 65.00 sale on a new database, 10.00
         /// in cash and 55.00 in a carnê of 3 monthly instalments as btnParcLancar splits it (naming
         /// no plan account): the instalments post under the instalment account (10004) and the

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using BLL;
 using Entity;
@@ -51,6 +52,49 @@ namespace Tests.BLL.Fin
             Assert.Equal(-100m, saldo(banco));
             MovimentoBLL.desefetivarEntradaTransaction(MovimentoBLL.get(compra.Ide));
             Assert.Equal((0m, 0m), (saldo(banco), Financeiro_Caixa_MovBLL.getSaldo(sessao.Ide).ContaBancaria));
+        }
+
+        /// <summary>
+        /// Issue 194 item 2: a sale's instalment of 100 and another customer's receivable of 150
+        /// matched to a statement line of +250 ("Associar contas"), the sale reversed: the line and
+        /// the other account stay as they were.
+        /// </summary>
+        [Fact]
+        public void a_sale_reversed_keeps_the_statement_line_its_instalment_was_matched_to()
+        {
+            var (sessao, banco, venda) = dados(true);
+            (venda.Financeiro[0].Tipo, venda.Financeiro[0].Tipo_Parcelamento, venda.Financeiro[0].Conta_Corrente) = ("P", "C", new ContaBancaria());
+            MovimentoBLL.fechamentoVenda(venda, Movimento_Financeiro.TIPO.DINHEIRO, false, false, true);
+            var outra = FinDados.receber(FinDados.pessoa("OUTRO CLIENTE", Cli_For.TIPO.CLIENTE), sessao.CaixaObj, 150m, DateTime.Today);
+            ContaBancariaMovBLL.save(new ContaBancariaMov { ContaBancaria = banco, Data = DateTime.Today, Valor = 250m, Descricao = "DEPOSITO" });
+            ContaBancariaMovBLL.associarContas(ContaBancariaMovBLL.list(banco, new global::Util.Collections.DateRangeVr(DateTime.Today, DateTime.Today), 0).Single(),
+                new[] { Financeiro_ContaBLL.listByMovimentoOrigem(venda.Ide).Single(), outra }.Select(i => Financeiro_ContaBLL.get(i.Ide, true)).ToList());
+
+            MovimentoBLL.desefetivarSaidaTransaction(MovimentoBLL.get(venda.Ide), Tela.Desefetivar_Saida, true);
+            Assert.Equal((250m, "Q"), (saldo(banco), Financeiro_ContaBLL.get(outra.Ide, true).Situacao));
+        }
+
+        /// <summary>
+        /// Issue 195 item 3: with the web sync on, two receivables already sent, the sale's deleted by
+        /// its reversal and a typed one by "Excluir" (Recebiveis_View): the sync reader
+        /// (FinanceiroContaSyncWebBLL's upload) takes both, deleted.
+        /// </summary>
+        [Fact]
+        public void accounts_deleted_by_a_reversal_or_excluir_go_to_the_web_sync()
+        {
+            var (sessao, banco, venda) = dados(true);
+            (venda.Financeiro[0].Tipo, venda.Financeiro[0].Tipo_Parcelamento) = ("P", "C");
+            MovimentoBLL.fechamentoVenda(venda, Movimento_Financeiro.TIPO.DINHEIRO, false, false, true);
+            var contas = new[] { Financeiro_ContaBLL.listByMovimentoOrigem(venda.Ide).Single().Ide, FinDados.receber(venda.Cli_For, sessao.CaixaObj, 50m, DateTime.Today).Ide };
+            global::DALCore.Databases.DataWorker.db.executeNonQuery($"UPDATE Financeiro_Conta SET SaveWeb = 1 WHERE Ide IN ('{contas[0]}', '{contas[1]}')");
+            var desde = DateTime.Now.AddSeconds(-1);
+            Login.get.Bridge = new global::Entity.Configs.Bridge_Config();
+            Login.get.Bridge.BridgeConfigGalnoVia.PrivateTokenBridgeGalnoVia = Login.get.TokenBridge;
+
+            MovimentoBLL.desefetivarSaidaTransaction(MovimentoBLL.get(venda.Ide), Tela.Desefetivar_Saida, true);
+            Financeiro_ContaBLL.del(contas[1]);
+            var enviar = global::BLL.Sync.FinanceiroContaSyncBLL.listRegistrosToSync(new global::Util.Collections.DateRangeVr(desde, DateTime.Now.AddSeconds(1)), 100000, 0, true);
+            Assert.Equal(new[] { -1, -1 }, contas.Select(i => enviar.Single(j => j.Ide == i).Status));
         }
     }
 }

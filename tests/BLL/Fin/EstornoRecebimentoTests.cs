@@ -138,5 +138,30 @@ namespace Tests.BLL.Fin
             Assert.Equal(new[] { (10m, 90m, 90m), (5m, 45m, 45m) }, contas);
             Assert.Equal(135m, Financeiro_Caixa_MovBLL.getSaldo(sessao.Ide).Dinheiro);
         }
+
+        /// <summary>
+        /// Issue 195 item 2: typed receivables of 200 and 100 in the instalment column; the 100
+        /// received by cash 60 and a new instalment of 40; Recebiveis_View's "Excluir" of the
+        /// instalment and of the 200, then the receipt reversed: each amount left the till once,
+        /// the reopened 100 alone is in it.
+        /// </summary>
+        [Fact]
+        public void receivables_deleted_leave_the_till_once()
+        {
+            var sessao = FinDados.abrirCaixa(0m);
+            var cliente = FinDados.pessoa("CLIENTE EXCLUIR", Cli_For.TIPO.CLIENTE);
+            var digitada = FinDados.receber(cliente, sessao.CaixaObj, 200m, DateTime.Today);
+            var lista = new List<Financeiro_Conta> { Financeiro_ContaBLL.get(FinDados.receber(cliente, sessao.CaixaObj, 100m, DateTime.Today).Ide, true) };
+            var parcelas = new List<Movimento_Financeiro> { new Movimento_Financeiro { Filial = Login.get.Filial.Codigo, Tipo = "P", Tipo_Parcelamento = "C", Linha = 1, Vencimento = DateTime.Today.AddDays(30), Valor = 40m } };
+            var recibo = new Financeiro_Caixa();
+            Financeiro_ContaBLL.efetivaRecebimentoRecebiveisTransaction(ref lista, ref recibo, false, 0, null, DateTime.Today, 0, 0, null, null, parcelas,
+                cliente, new Funcionario(), new PlanoConta1(), sessao.CaixaObj, DateTime.Now, 60m, 0, 40m, null, new Movimento());
+
+            Financeiro_ContaBLL.del(Financeiro_ContaBLL.listFinanceiroContabyIdeOrigem(recibo.Ide).Single(i => i.Valor == 40m).Ide);
+            Financeiro_ContaBLL.del(digitada.Ide);
+            Financeiro_ContaBLL.estornarFinanceiroContaTransaction(Financeiro_ContaBLL.get(lista[0].Ide, true));
+            var saldo = Financeiro_Caixa_MovBLL.getSaldo(sessao.Ide);
+            Assert.Equal((0m, 100m), (saldo.Dinheiro, saldo.Parcelamento_Carteira));
+        }
     }
 }
