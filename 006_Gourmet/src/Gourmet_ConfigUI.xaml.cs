@@ -375,7 +375,7 @@ namespace Gourmet
                 throw new Exception("Selecione um intervalo para o tempo de ociosidade entre 0 e 9999.");
 
             // The delivery table type can be the default only while delivery is active.
-            if (chkAtivarDelivery.IsChecked.Value == false && cbxTipoMesaPadrao.getIntValue().Equals(Mesa.TIPO_MESA.ENTREGA.toInt()))
+            if (chkAtivarDelivery.IsChecked.Value == false && cbxTipoMesaPadrao.getIntValue().Equals(Mesa.TIPO_MESA.ENTREGADOR.toInt()))
                 throw new Exception("Necessário ativar o delivery para habilitar a seleção de entregador.");
 
             // Any turnstile model other than 0 needs a folder to read its files from.

@@ -597,7 +597,7 @@ namespace Gourmet
 
                 // Each branch keeps a deep copy of the product, so later changes to the quantity
                 // or value do not affect the product object that was passed in.
-                if (Login.get.Gourmet.Obriga_Associar_Mesa && selMesa.Tipo.Equals(Mesa.TIPO_MESA.B2C.toInt()) && selObject.Movimento_Mesa.Mesa_Associada__Ide.isEmpty())
+                if (Login.get.Gourmet.Obriga_Associar_Mesa && selMesa.Tipo.Equals(Mesa.TIPO_MESA.COMANDA.toInt()) && selObject.Movimento_Mesa.Mesa_Associada__Ide.isEmpty())
                 {
                     selProduto = DeepCopyByExpressionTrees.deepCloneByExpressionTree(prod);
                     callAssociarMesa(Login.get.User);
@@ -654,7 +654,7 @@ namespace Gourmet
         }
         private void txtTituloSelecionarMesas_PreviewMouseDown(object sender, MouseButtonEventArgs e)
         {
-            List<int> lstTipoMesa = new List<int>() { Mesa.TIPO_MESA.COMANDA.toInt(), Mesa.TIPO_MESA.B2C.toInt(), Mesa.TIPO_MESA.MESA.toInt() };
+            List<int> lstTipoMesa = new List<int>() { Mesa.TIPO_MESA.COMANDA.toInt(), Mesa.TIPO_MESA.MESA.toInt() };
 
             if (lstTipoMesa.Contains(selMesa.Tipo)) principal.callInputSelecaoMesaParaMoverItens_JuntarMesas();
         }

@@ -31,8 +31,9 @@ namespace Entity
 
         public enum TIPO_MESA
         {
-            [System.ComponentModel.Description("Mesa")]
-            Jogo = MESA,
+            // The KDS record's type of a table joined to another (MovimentoProdutoKdsBLL), no table's own.
+            [System.ComponentModel.Description("Jogo")]
+            Jogo = 1000,
             [Description("Nenhum")]
             NENHUM = 0,
             [Description("Mesa")]
@@ -42,10 +43,7 @@ namespace Entity
             [Description("Tela de pedido")]
             PEDIDO,
             [Description("Entregador")]
-            ENTREGADOR,
-            // The names the Gourmet's callers use
-            [Description("Comanda")] B2C = COMANDA,
-            [Description("Entregador")] ENTREGA = ENTREGADOR
+            ENTREGADOR
         }
 
         public enum FILTRO_TIPO_MESA

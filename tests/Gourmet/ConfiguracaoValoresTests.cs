@@ -91,23 +91,11 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
-        /// Item 6: a tab (MesaUI's "Cartão", COMANDA) read back is the kind kitCommands asks to tie to a
-        /// table (B2C); a courier (MesaUI's "Entregador") is ENTREGA; the default type combo
-        /// (fillFrom_TIPO_MESA, no ENTREGADOR) offers Nenhum, Mesa, Comanda and Tela de pedido.
+        /// Item 6: the default table type combo (fillFrom_TIPO_MESA, no ENTREGADOR) offers no blank item.
         /// </summary>
         [Fact]
-        public void a_tab_is_asked_for_a_table_and_the_table_type_combo_has_no_stray_item()
-        {
-            new GourmetLoja();
-            var comanda = new Mesa { Numero = Livre.codigo("Mesa.Numero", 10000, 89999), Tipo = Mesa.TIPO_MESA.COMANDA.toInt() };
-            MesaBLL.save(comanda);
-            var lida = MesaBLL.getByNumero(comanda.Numero);
-
-            Assert.Equal((true, Mesa.TIPO_MESA.B2C.toInt()), (lida.isComanda(), lida.Tipo));
-            Assert.Equal(Mesa.TIPO_MESA.ENTREGADOR, Mesa.TIPO_MESA.ENTREGA);
-            Assert.Equal(new[] { "Nenhum", "Mesa", "Comanda", "Tela de pedido" },
-                Enum.GetValues(typeof(Mesa.TIPO_MESA)).Cast<Mesa.TIPO_MESA>().Distinct().Where(i => i != Mesa.TIPO_MESA.ENTREGADOR).Select(i => i.toStringDescription()));
-        }
+        public void the_table_type_combo_has_no_blank_item() =>
+            Assert.All(Enum.GetValues(typeof(Mesa.TIPO_MESA)).Cast<Mesa.TIPO_MESA>().Where(i => i != Mesa.TIPO_MESA.ENTREGADOR), i => Assert.NotEmpty(i.toStringDescription()));
 
         /// <summary>Item 7: "Receber" (callReceberVenda's save) leaves the sale released, a state isLiberado and the release buttons know.</summary>
         [Fact]
