@@ -873,8 +873,8 @@ namespace Entity
         public enum MODELO_SAT
         {
             // The names callers also use for these values.
-            [System.ComponentModel.Description("Outros")]
-            SAT_EM_DLL = OUTROS,
+            [System.ComponentModel.Description("Sat Elgin")]
+            SAT_EM_DLL = ELGIN,
             [System.ComponentModel.Description("Sat Elgin")]
             ELGIN = 0,
             [System.ComponentModel.Description("Outros")]

@@ -168,8 +168,8 @@ namespace Entity
             RECEBIMENTO = PARCELAMENTO,
             [Description("Y")]
             PARCELA_CAUCAO = 'Y',
-            [Description("R")]
-            R = TROCO,
+            [Description("T")]
+            R = CARTAO,
             [Description("X")]
             TipoPix = Pix,
             [Description("G")]

@@ -196,8 +196,8 @@ namespace Entity
             VENDA_OK = LIBERADO,
             reprovado = CANCELADO_LIBERACAO,
             C_L_SERVIDOR = CANCELADO_LIBERACAO,
-            // The names the Gourmet's callers use
-            LIBERA_SAIDA = LIBERADO,
+            // The names the Gourmet's callers use: its receipt's save changes no release state (as the PDV's NenhumaAcao)
+            LIBERA_SAIDA = INATIVO,
             // The names the PDV's callers use
             MANUTENCAO = INATIVO,
             NenhumaAcao = INATIVO

@@ -97,16 +97,37 @@ namespace Tests.Gourmet
         public void the_table_type_combo_has_no_blank_item() =>
             Assert.All(Enum.GetValues(typeof(Mesa.TIPO_MESA)).Cast<Mesa.TIPO_MESA>().Where(i => i != Mesa.TIPO_MESA.ENTREGADOR), i => Assert.NotEmpty(i.toStringDescription()));
 
-        /// <summary>Item 7: "Receber" (callReceberVenda's save) leaves the sale released, a state isLiberado and the release buttons know.</summary>
+        /// <summary>
+        /// Item 7, issue 206.4: "Receber" (callReceberVenda's save, then RecebimentoUI's payment and conclusion) on a
+        /// station in bridge mode leaves the posted sale's NFC-e free to go (SaidaUI_EnviarNFe: isValidNF's release check).
+        /// </summary>
         [Fact]
-        public void receber_leaves_the_sale_released()
+        public void receber_on_a_bridge_station_lets_the_station_send_its_nfce()
         {
             var loja = new GourmetLoja();
             var mov = loja.abrirMesa(new Mesa(), pessoas: 1, qtdePrato: 1, qtdeBebida: 1);
-
             MovimentoBLL.save(mov, true, false, true, Movimento.LIBERAR_MOVIMENTO.LIBERA_SAIDA, true, false, true, true, true, true, false, false);
+            MovimentoBLL.efetuaPagamento(mov, Movimento_Financeiro.TIPO.RECEBIMENTO, false, false, false, loja.Dinheiro, mov.Total_Final, true, 0, false, false);
+            var movDesmembrado = new Movimento();
+            MovimentoBLL.concluiRecebimentoGourmetTransaction(mov, ref movDesmembrado, ref mov, new List<Guid>(), false, false, Login.get.Gourmet.VerificarEstoque);
 
-            Assert.True(MovimentoBLL.get(mov.Ide).isLiberado());
+            var venda = MovimentoBLL.get(mov.Ide);
+            venda.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFCe;
+            Login.get.ModoBridge = true;
+            try { Assert.NotEqual("Necessário cancelar a liberação no servidor para poder enviar a nota", Record.Exception(() => venda.isValidNF())?.Message); }
+            finally { Login.get.ModoBridge = false; }
+        }
+
+        /// <summary>
+        /// Issue 206.3: after a receipt "Retornar para tela de mesas" (RecebimentoUI's VOLTAR_TELA_MESA) opens Mesa_View,
+        /// whose tabs branch (APOS_EFETIVAR_CHAMA_TELA_MESAS_COMANDAS) is "Retornar para tela de comandas"'s: the tables show.
+        /// </summary>
+        [Fact]
+        public void after_a_receipt_the_tables_setting_shows_the_tables()
+        {
+            var itens = combo<Gourmet_Config.APOS_EFETIVAR>();
+            Assert.Equal((Gourmet_Config.APOS_EFETIVAR.VOLTAR_TELA_MESA.toInt(), Gourmet_Config.APOS_EFETIVAR.APOS_EFETIVAR_CHAMA_TELA_MESAS_COMANDAS.toInt()),
+                (itens["Retornar para tela de mesas"], itens["Retornar para tela de comandas"]));
         }
 
         /// <summary>Item 8: a delivery order settled ("Baixar" writes Entregue) is listed under "Pedidos salvos" (SALVOS query, SALVO filter).</summary>

@@ -491,7 +491,7 @@ namespace Entity.Configs
             // The names the Gourmet's callers use
             [System.ComponentModel.Description("Limpar tela automaticamente")] PermaneceMesa = Limpar,
             [System.ComponentModel.Description("Retornar para tela de novo pedido")] RESERVA_ORIGINAL = TelaNovoPedido,
-            [System.ComponentModel.Description("Retornar para tela de mesas")] APOS_EFETIVAR_CHAMA_TELA_MESAS_COMANDAS = TelaMesas,
+            [System.ComponentModel.Description("Retornar para tela de comandas")] APOS_EFETIVAR_CHAMA_TELA_MESAS_COMANDAS = TelaComandas,
             [System.ComponentModel.Description("Limpar tela automaticamente")] LIMPAR_TELA = Limpar,
             [System.ComponentModel.Description("Manter estado da tela")] MANTER_TELA = Manter,
             [System.ComponentModel.Description("Manter estado da tela")] PermaneceMovimento = Manter,

@@ -34,7 +34,8 @@ namespace Entity.Enumerators
         [System.ComponentModel.Description("Busca de insumos")] INSUMO = Insumo,
         [System.ComponentModel.Description("Produto")] PRODUTO = Produto,
         [System.ComponentModel.Description("Busca Geral")] PorCodigo = Geral,
-        [System.ComponentModel.Description("Busca Geral")] PorCodigoForMovimento = Geral,
+        // ComposicaoUI.selecionaPorCodigo tells the input's / loss's code (this) from the main product's (PorCodigo).
+        [System.ComponentModel.Description("Busca Geral")] PorCodigoForMovimento = 9,
         [System.ComponentModel.Description("Busca Geral")] All = Geral,
         [System.ComponentModel.Description("Busca Geral")] ResultadosNaoAgrupados = Geral,
         [System.ComponentModel.Description("Produto")] ApenasProduto = Produto,

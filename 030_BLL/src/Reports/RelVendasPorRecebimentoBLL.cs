@@ -249,7 +249,8 @@ namespace BLL.Reports
             }
 
             // Status 0 (all) or any unlisted value adds no filter; cancelled, disabled and
-            // authorised are the values the NF-e report window sends. Cases 5 and 6 also bind the
+            // authorised are the values the NF-e report window sends (authorised also 3, the
+            // first commit's, which the Gourmet's XML bot sends). Cases 5 and 6 also bind the
             // Descricao_Status LIKE parameter, with the pattern "%Rejeicao%" for 5 and
             // "%Denegado%" for 6.
             switch (parameter.Status)
@@ -261,6 +262,7 @@ namespace BLL.Reports
                     db.where += " AND " + SqlField.tableAndField(() => db.tbl.MovimentoDR.NFeDR.Inutilizada) + " = 1 ";
                     break;
                 case (int)RelNfeParameter.STATUS_NFE.AUTORIZADAS:
+                case (int)RelNfeParameter.STATUS_NFE.AUTORIZADA:
                     db.where += " AND ((" + SqlField.tableAndField(() => db.tbl.MovimentoDR.NFeDR.Codigo_Status) + " = 100 OR " + SqlField.tableAndField(() => db.tbl.MovimentoDR.NFeDR.Codigo_Status) + " = 150 OR " + SqlField.tableAndField(() => db.tbl.MovimentoDR.NFeDR.Codigo_Status) + " = 6000) AND " + SqlField.tableAndField(() => db.tbl.MovimentoDR.NFeDR.Cancelado) + " = 0) ";
                     break;
                 case 4:

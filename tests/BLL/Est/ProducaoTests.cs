@@ -153,5 +153,13 @@ namespace Tests.BLL.Est
             ProdutoComposicaoBLL.updateCustoDesagregacao(composicao, 1000);
             Assert.Equal(new[] { 400m, 600m }, composicao.ProdutosFinaisAtivos.Select(i => i.CustoCalculado));
         }
+
+        /// <summary>
+        /// Issue 206.1: ComposicaoUI.selecionaPorCodigo loads the main product for PorCodigo and the input or the loss for
+        /// PorCodigoForMovimento, which the input's and the loss's code (typed or picked) send.
+        /// </summary>
+        [Fact]
+        public void the_recipes_input_and_loss_codes_reach_the_input_branch() =>
+            Assert.NotEqual(global::Entity.Enumerators.TipoBuscaProduto.PorCodigo, global::Entity.Enumerators.TipoBuscaProduto.PorCodigoForMovimento);
     }
 }

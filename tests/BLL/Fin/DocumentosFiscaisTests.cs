@@ -9,7 +9,8 @@ using Xunit;
 
 namespace Tests.BLL.Fin
 {
-    /// <summary>The fiscal document events: the NF-e correction letter and the MDF-e event answer.</summary>
+    /// <summary>The fiscal document events: the NF-e correction letter and the MDF-e event answer; the CF-e SAT's session number.</summary>
+    [Collection("ArqID.txt")]
     public class DocumentosFiscaisTests
     {
         private static Filial filial() => new Filial
@@ -69,6 +70,22 @@ namespace Tests.BLL.Fin
             var movimento = new Movimento { Filial = filial(), Total_Final = 150m };
             movimento.Produtos.Add(new Movimento_Produto { Tipo = Movimento_Produto.TIPO.SAIDA.toStringDescription(), Produto = new Produto { Nome = "INSTALACAO" }, Qtde = 1m, Valor_Total = 150m });
             Assert.Equal(new object[] { "INSTALACAO", 1m, 150m }, Tests.BLL.Rel.VendasPostadas.celulas(new MibeVio.Comercial.NFSeReport(movimento)));
+        }
+
+        /// <summary>
+        /// Issue 212.2: the CF-e SAT's session number (Sat.gerarNumeroSessao, for every send, cancel and test): the model
+        /// FilialUI shows as "Automático" (0, Elgin) asks the library (not on this machine), "Outros" counts on the branch's stored number.
+        /// </summary>
+        [Fact]
+        public void the_sat_session_number_comes_from_the_library_for_the_automatic_model_and_from_the_branch_otherwise()
+        {
+            Tests.BLL.Core.CoreLogin.entrar(true, filial: 1);
+            if (FilialBLL.get(1).Codigo == 0) FilialBLL.save(new Filial { Codigo = 1, Nome = "LOJA TESTE" }, create: true);
+            Login.get.Filial.CFeModeloEquipamento = Filial.MODELO_SAT.OUTROS.toInt();
+            int numero = global::BLL.Sat.Sat.gerarNumeroSessao();
+            Assert.Equal(numero + 1, global::BLL.Sat.Sat.gerarNumeroSessao());
+            Login.get.Filial.CFeModeloEquipamento = Filial.MODELO_SAT.ELGIN.toInt();
+            Assert.Throws<DllNotFoundException>(() => global::BLL.Sat.Sat.gerarNumeroSessao());
         }
     }
 }
