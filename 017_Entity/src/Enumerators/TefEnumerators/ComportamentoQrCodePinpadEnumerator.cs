@@ -8,8 +8,8 @@ namespace Entity.Enumerators.TefEnumerators
     public enum ComportamentoQrCodePinpadEnumerator
     {
         // The names callers also use for these values.
-        [Description("Mostrar na tela")]
-        Menu = Tela,
+        [Description("Mostrar no pinpad")]
+        Menu = Pinpad,
         [Description("Mostrar no pinpad")]
         Pergunta = Pinpad,
         [Description("")]

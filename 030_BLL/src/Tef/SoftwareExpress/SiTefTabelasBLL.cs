@@ -6,10 +6,10 @@ namespace BLL.Tef.SoftwareExpress
 {
     // Names the SiTef DLL's return fields are written with on the transaction's receipt data
     // (RetornoSitef index 1/2 next to the raw code at index 0). Each table holds the codes whose
-    // meaning is fixed by the public layouts (SiTef payment modality, NF-e/NFC-e card brand
-    // tBand); a code not listed gives null, and the caller then keeps the raw code only. The
-    // vendor's own lists (default brand, receipt kind, authorizing network, digital wallet kinds,
-    // acquirers) are not part of this tree, so those lookups name no code.
+    // meaning is fixed by the public layouts (SiTef payment modality and brand codes, NF-e/NFC-e
+    // card brand tBand); a code not listed gives null, and the caller then keeps the raw code only.
+    // The vendor's own lists (receipt kind, authorizing network, digital wallet kinds, acquirers)
+    // are not part of this tree, so those lookups name no code.
 
     /// <summary>The payment modality group (first two digits of field 731).</summary>
     public static class ModalidadePagamentoGrupo
@@ -63,10 +63,17 @@ namespace BLL.Tef.SoftwareExpress
             => nomes.TryGetValue(codigo, out var nome) ? new SatNfceBandeiraConst { Codigo = codigo.ToString("00"), Nome = nome } : null;
     }
 
-    /// <summary>The SiTef default brand code (field 132); the vendor's list is not in this tree.</summary>
+    /// <summary>The SiTef brand code (field 132) of SiTef's published brand table: the card and its kind.</summary>
     public static class BandeiraPadrao
     {
-        public static BandeiraPadraoConst RetornarBandeiraPadrao(int codigo) => null;
+        private static readonly Dictionary<int, (string Nome, string Tipo)> nomes = new Dictionary<int, (string Nome, string Tipo)>
+        {
+            [1] = ("Visa", "Crédito"), [2] = ("Mastercard", "Crédito"), [4] = ("American Express", "Crédito"),
+            [20001] = ("Maestro", "Débito"), [20002] = ("Visa Electron", "Débito")
+        };
+
+        public static BandeiraPadraoConst RetornarBandeiraPadrao(int codigo)
+            => nomes.TryGetValue(codigo, out var bandeira) ? new BandeiraPadraoConst { Codigo = codigo.ToString("00000"), Nome = bandeira.Nome, Tipo = bandeira.Tipo } : null;
     }
 
     public class ComprovanteTipoConst

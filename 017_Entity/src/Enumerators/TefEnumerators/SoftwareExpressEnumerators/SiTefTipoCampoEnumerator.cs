@@ -28,7 +28,7 @@ namespace Entity.Enumerators.TefEnumerators.SoftwareExpressEnumerators
         SatNfceCredenciadora = InstituicaoAutorizadora,
         DataAprimoradaNPreDatado = DataPreDatado,
         ValorDaTransacaoInformadoPelaAutomacao = InformaValorTroco,
-        Multibandeiras = TipoBandeiraCartao,
+        Multibandeiras = ModalidadePagemento,
         DadosCarteiraDigitalTipoPagamento = TipoPagamentoCarteiraDigital,
         NumeroCartaoBin = 2972,
         LeitorAbertoTempoEspera = 2973,

@@ -1,0 +1,56 @@
+/* Stand-in for the CliSiTef library (CliSiTef64I.dll) that the SiTef TEF (BLL SiTefCoreBLL) drives:
+ * the pinpad and the SiTef server are a device, so Mono finds this one as libCliSiTef64I.so. The
+ * device's answer is given by hand in the environment variable CLISITEF_RESPOSTA, one field a line
+ * ("field type=text"). A function starts with "next command" (10000); each
+ * ContinuaFuncaoSiTefInterativo hands out the next field as an ObtemDado (0) command and returns
+ * 0 (done) once none is left. Configuring and confirming answer 0; the pinpad is present. */
+#include <stdint.h>
+#include <stdlib.h>
+#include <string.h>
+
+static char resposta[8192];
+static char *proximo;
+
+int ConfiguraIntSiTefInterativoEx(const char *ipSiTef, const char *idLoja, const char *idTerminal, const char *reservado, const char *parametrosAdicionais)
+{
+    return 0;
+}
+
+int VerificaPresencaPinPad(void)
+{
+    return 1;
+}
+
+int EscreveMensagemPermanentePinPad(const char *mensagem)
+{
+    return 0;
+}
+
+int IniciaFuncaoSiTefInterativo(int funcao, const char *valor, const char *cupom, const char *data, const char *hora, const char *operador, const char *paramAdic)
+{
+    const char *campos = getenv("CLISITEF_RESPOSTA");
+    strncpy(resposta, campos ? campos : "", sizeof resposta - 1);
+    proximo = resposta;
+    return 10000;
+}
+
+int ContinuaFuncaoSiTefInterativo(int32_t *comando, int64_t *tipoCampo, short *tamMinimo, short *tamMaximo, char *buffer, int tamBuffer, int continua)
+{
+    char *linha, *igual;
+    if (proximo == NULL || *proximo == '\0')
+        return 0;
+    linha = proximo;
+    proximo = strchr(linha, '\n');
+    if (proximo) *proximo++ = '\0';
+    igual = strchr(linha, '=');
+    *comando = 0;
+    *tipoCampo = strtoll(linha, NULL, 10);
+    *tamMinimo = *tamMaximo = 0;
+    strncpy(buffer, igual ? igual + 1 : "", tamBuffer - 1);
+    return 10000;
+}
+
+int FinalizaFuncaoSiTefInterativo(short confirma, const char *cupom, const char *data, const char *hora, const char *paramAdic)
+{
+    return 0;
+}
