@@ -832,6 +832,11 @@ namespace PDV
         #region Chamar Operações
         public void callMotivoCancelamentoMovimentoSearch()
         {
+            // As MibeVio's callers: a mandatory reason with none registered is told before the
+            // window (which could not be closed without one) and the sale is left as it was.
+            if (PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Tela.MotivoCancelamentoMovimento, TipoPermissionEnumerator.Permitir)
+                && !MotivoCancelamentoBLL.existsByTipo(Entity.MotivoCancelamento.TIPO_CANCELAMENTO.DESEFETIVACAO.toInt()))
+                throw new ExceptionFP("Obrigatório motivo para cancelar movimento mas não há motivos cadastrados. Faça o cadastro dos motivos.");
             MibeVio.Configuracoes.SaidasUIs.CancelarMovimentoSearch cancelarMovimentoSearch = new MibeVio.Configuracoes.SaidasUIs.CancelarMovimentoSearch(Entity.MotivoCancelamento.TIPO_CANCELAMENTO.DESEFETIVACAO);
             cancelarMovimentoSearch.Owner = principal;
 

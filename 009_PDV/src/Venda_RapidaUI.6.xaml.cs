@@ -91,6 +91,12 @@ namespace PDV {
                     }
                 }
 
+                // As MibeVio's callers: the sale's discount with a mandatory reason and none
+                // registered is told before its window, the sale left as it was.
+                if (!descontoNoItem && BLL.PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Entity.Tela.MotivoDescontoMovimento, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir)
+                    && !BLL.MotivoCancelamentoBLL.existsByTipo(Entity.MotivoCancelamento.TIPO_CANCELAMENTO.CancelarDesAc.toInt()))
+                    throw new Util.Exceptions.ExceptionFP("Obrigatório motivo para desconto no movimento mas não há motivos cadastrados. Faça o cadastro dos motivos.");
+
                 // No chosen item means the discount or surcharge applies to the whole sale.
                 Entity.Enumerators.TipoDescontoAcrescimo tipo = (itemCancelar == null ? Entity.Enumerators.TipoDescontoAcrescimo.PorCancelamento : Entity.Enumerators.TipoDescontoAcrescimo.PorItem);
                 bool exitWindow = true;

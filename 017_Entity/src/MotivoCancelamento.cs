@@ -12,8 +12,9 @@ namespace Entity
     public class MotivoCancelamento
     {
         /// <summary>
-        /// Where a reason is offered (stored in Tipo). NFCE is the note cancellation, which offers
-        /// every active reason whatever its kind; TODOS is a filter value no reason holds.
+        /// Where a reason is offered (stored in Tipo). NFCE (7) is read as every kind: listed by it,
+        /// every reason not deleted, inactive ones too (the reasons' register, MotivoView); existsByTipo(7),
+        /// any active reason; TODOS is a filter value no reason holds.
         /// </summary>
         public enum TIPO_CANCELAMENTO
         {

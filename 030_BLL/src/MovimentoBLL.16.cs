@@ -190,8 +190,8 @@ namespace BLL
         #region undoCancelaItem
         /// <summary>
         /// This reverses cancelaItem in memory only. The main item always returns to VENDA_ITEM
-        /// regardless of tipo, and related items are mapped back from their cancelled type.
-        /// Anything that is neither freight nor funeral becomes OUTRAS_DESPESAS.
+        /// regardless of tipo, and related items are mapped back from their cancelled type; a
+        /// related line not cancelled (a refused move's combination part, input or add-on) keeps its own.
         /// </summary>
         public static void undoCancelaItem(Movimento selMov, Movimento_Produto selMov_Prod, Movimento_Produto.TIPO tipo)
         {
@@ -206,7 +206,7 @@ namespace BLL
                     || itemRelacionado.Tipo.Equals(Movimento_Produto.TIPO.ESTORNO_FRETE_ITEM.toStringDescription())) tipoRelacionado = Movimento_Produto.TIPO.FRETE_PRODUTO;
                 else if (itemRelacionado.Tipo.Equals(Movimento_Produto.TIPO.CANCELAMENTO_FUNERAL_ITEM.toStringDescription())
                     || itemRelacionado.Tipo.Equals(Movimento_Produto.TIPO.ESTORNO_FUNERAL_ITEM.toStringDescription())) tipoRelacionado = Movimento_Produto.TIPO.FUNERAL_PRODUTO;
-                else tipoRelacionado = Movimento_Produto.TIPO.OUTRAS_DESPESAS;
+                else continue;
 
                 itemRelacionado.undoCancelar(tipoRelacionado);
             }

@@ -187,7 +187,9 @@ namespace BLL
         }
 
         /// <summary>
-        /// Saves the header (totals recomputed) and one item only; validarValor first checks the
+        /// Saves the header (totals recomputed) and one item with the lines hanging on it at every
+        /// level (a cancel's add-ons' add-ons), and each line whose inputs were made again (it has
+        /// inputs 'D': the PDV's "Alterar composição") with its lines; validarValor first checks the
         /// movement's values (isValid's total rule) as a full save does. An item of the sale's
         /// exchange (the PDV's exchange mode) is saved on the exchange.
         /// </summary>
@@ -201,12 +203,14 @@ namespace BLL
                 saveLight(movimento.Troca, item);
                 return movimento;
             }
-            item.Movimento__Ide = movimento.Ide;
-            Movimento_ProdutoBLL.save(item, false);
-            foreach (var relacionado in movimento.Produtos.Where(i => i.Relacionado__Ide.Equals(item.Ide) && i.Ide.isNotEquals(item.Ide)))
+            var insumosRefeitos = movimento.Produtos.Where(i => i.Tipo.Equals(Movimento_Produto.TIPO.INDUSTRIA_CANCELADO.toStringDescription())).Select(i => i.Relacionado__Ide).ToList();
+            var linhas = new List<Movimento_Produto> { item };
+            linhas.AddRange(movimento.Produtos.Where(i => insumosRefeitos.Contains(i.Ide) && i != item));
+            for (int n = 0; n < linhas.Count; n++)
             {
-                relacionado.Movimento__Ide = movimento.Ide;
-                Movimento_ProdutoBLL.save(relacionado, false);
+                linhas[n].Movimento__Ide = movimento.Ide;
+                Movimento_ProdutoBLL.save(linhas[n], false);
+                linhas.AddRange(movimento.Produtos.Where(i => i.Relacionado__Ide.Equals(linhas[n].Ide) && !linhas.Contains(i)));
             }
             if (movimento.Movimento_Mesa.Ide.isNotEmpty()) Movimento_MesaBLL.saveLight(movimento.Movimento_Mesa);
             return movimento;

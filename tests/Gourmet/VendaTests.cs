@@ -200,7 +200,8 @@ namespace Tests.Gourmet
 
         /// <summary>
         /// Issue 202 item 6: the dish whose add-on has an add-on of its own, cancelled
-        /// (Venda_RapidaUI.cancelaItem): that add-on is saved cancelled as its parent is ('O').
+        /// (Venda_RapidaUI.cancelaItem): that add-on is saved cancelled as its parent is ('O'),
+        /// by the cancel's own save (issue 208 item 2: its light save).
         /// </summary>
         [Fact]
         public void a_cancelled_dish_cancels_the_add_on_of_its_add_on()
@@ -211,7 +212,6 @@ namespace Tests.Gourmet
             var sub = adicional(loja, mov, adicional(loja, mov, prato));
 
             MovimentoBLL.cancelaItemTransaction(mov, prato, Login.get.User, Tela.Cancelar_Qualquer_Item_Gourmet_Mesa, true);
-            MovimentoBLL.save(mov);
 
             Assert.Equal(Movimento_Produto.TIPO.ADICIONAL_CANCELADO.toStringDescription(), MovimentoBLL.get(mov.Ide).Produtos.Single(i => i.Ide.Equals(sub.Ide)).Tipo);
         }
@@ -232,6 +232,31 @@ namespace Tests.Gourmet
             Assert.Throws<global::Util.Exceptions.ExceptionFP>(() => Movimento_MesaBLL.moverItens(mov, Login.get.User, mesa, new List<System.Guid> { prato.Ide }, 1));
 
             Assert.Equal(Movimento_Produto.TIPO.ADICIONAL.toStringDescription(), extra.Tipo);
+        }
+
+        /// <summary>
+        /// Issue 208 item 3: the dish with a combination part and BOLO (split) with its input moved
+        /// (moverItens) to a table in conferência (setaMesaEmConferencia): refused, and each line
+        /// keeps its own kind (the part 'K', the input 'I').
+        /// </summary>
+        [Fact]
+        public void a_move_to_a_table_in_conference_refused_leaves_each_line_its_kind()
+        {
+            var loja = new GourmetLoja();
+            var (_, bolo) = loja.fabricado("BOLO", 2, desagrupar: true);
+            var mesa = loja.mesa();
+            var mov = loja.abrirMesa(mesa, pessoas: 1, qtdePrato: 1, qtdeBebida: 1);
+            var prato = mov.ProdutosOnlyEntradaSaida.Single(i => i.Produto__Ide.Equals(loja.Prato.Ide));
+            Movimento_ProdutoBLL.incluirCombinadoOuKitTransaction(mov, mesa, 1, prato, Movimento_ProdutoBLL.criaMovProdCombinadoOuKit(loja.Bebida, prato, mov, Login.get.Garcom, Login.get.Gourmet.TabelaPadraoObj), false);
+            var linhaBolo = Movimento_MesaBLL.lancaDemaisItens(mov, bolo, Login.get.Garcom, Login.get.Gourmet.TabelaPadraoObj, 1, 0, 0, Login.get.Vendedor2);
+            var destino = loja.mesa();
+            new global::DAL.FuncionarioDAL().save(Login.get.Garcom);
+            Movimento_MesaBLL.setaMesaEmConferenciaTansaction(loja.abrirMesa(destino, 1, 1, 1).Movimento_Mesa, Login.get.User, true);
+
+            var erro = Assert.Throws<global::Util.Exceptions.ExceptionFP>(() => Movimento_MesaBLL.moverItens(mov, Login.get.User, destino, new List<System.Guid> { prato.Ide, linhaBolo.Ide }, 1));
+
+            Assert.Equal("Não é possível mover itens para uma mesa em conferência", erro.Message);
+            Assert.Equal(new[] { "I", "K" }, mov.Produtos.Where(i => i.Relacionado__Ide.isNotEmpty()).Select(i => i.Tipo).OrderBy(i => i));
         }
 
         /// <summary>
