@@ -26,9 +26,10 @@ namespace BLL
 
         /// <summary>
         /// Adds the item to the movement: a new line (of the movement's branch when it names
-        /// none), or (tipoLancaItem "A"/"I" and the same product, grade and price already on a
-        /// live line) more quantity on that line, with its taxes. Returns the line that holds it. validarEstoque
-        /// refuses an item without stock; produtoCouvert keeps a single cover-charge line.
+        /// none), or (tipoLancaItem "A"/"I" and the same product, grade, price and branch whose
+        /// stock it takes already on a live line) more quantity on that line, with its taxes.
+        /// Returns the line that holds it. validarEstoque refuses an item without stock, leaving
+        /// the movement as it was; produtoCouvert keeps a single cover-charge line.
         /// </summary>
         public static Movimento_Produto addItem(Movimento movimento, Movimento_Produto item, string tipoLancaItem, bool validarEstoque = false,
             bool adicionado = false, bool produtoCouvert = false, bool addItemNaoPermitido = false)
@@ -40,10 +41,12 @@ namespace BLL
                             || produtoCouvert;
             var existente = somaNaLinha
                 ? movimento.ProdutosOnlyEntradaSaida.FirstOrDefault(i => i.Ide.isNotEquals(item.Ide) && i.Relacionado__Ide.isEmpty()
-                    && i.Produto.Ide.Equals(item.Produto.Ide) && i.ProdutoGrade__Ide.Equals(item.ProdutoGrade__Ide) && i.Valor_Unit == item.Valor_Unit && i.Tipo.Equals(item.Tipo))
+                    && i.Produto.Ide.Equals(item.Produto.Ide) && i.ProdutoGrade__Ide.Equals(item.ProdutoGrade__Ide) && i.Valor_Unit == item.Valor_Unit && i.Tipo.Equals(item.Tipo)
+                    && filialEstoque(i) == filialEstoque(item))
                 : null;
+            int filialEstoque(Movimento_Produto i) => i.FilialEfetivaEstoque.isNotZero() ? i.FilialEfetivaEstoque : movimento.Filial__Codigo;
 
-            Movimento_Produto linha;
+            Movimento_Produto linha, anterior = (Movimento_Produto)existente?.Clone();
             if (existente != null)
             {
                 existente.recalculaValoresByNewQtde(existente.Qtde + item.Qtde, existente.Qtde);
@@ -62,10 +65,18 @@ namespace BLL
                 if (!movimento.Produtos.Contains(item)) movimento.Produtos.Add(item);
                 linha = item;
             }
+            if (validarEstoque && linha.isSaida())
+                try { checkEstoque(movimento, linha); }
+                catch
+                {
+                    // Refused: the new line goes, the equal line goes back as it was.
+                    if (existente == null) movimento.Produtos.Remove(item);
+                    else movimento.Produtos[movimento.Produtos.IndexOf(existente)] = anterior;
+                    throw;
+                }
             if (movimento.Operacao.isEmprestimo()) linha.EmprestimoTotalPendente = linha.Qtde;
 
             new Movimento_ProdutoBLL().calcularTotais(movimento, linha, true);
-            if (validarEstoque && linha.isSaida()) checkEstoque(movimento, linha);
             return linha;
         }
 
@@ -238,7 +249,6 @@ namespace BLL
             linha.DimensaoLargura = dimensaoLargura;
             linha.DimensaoAltura = dimensaoAltura;
             linha.DimensaoProfundidade = dimensaoProfundidade;
-            if (filialCodigoEstoque.isNotZero()) linha.FilialEfetivaEstoque = filialCodigoEstoque;
             if (emEdicao != null)
             {
                 // The new line's input lines take the place of the edited line's.

@@ -18,7 +18,8 @@ namespace BLL
         /// Regenerates the input lines (INDUSTRIA, related to the item) from the item's
         /// composition, each of its input's quantity (per unit of the item, as the NF-e split,
         /// ProdutosForNFe, reads them) at its share of the item's total when the composition is
-        /// split (the cents left on the largest), else at its table price: the former ones
+        /// split (the cents left on the largest), else at its table price, at the branch whose
+        /// stock the posting takes it from: the former ones
         /// become INDUSTRIA_CANCELADO; without prodSemEstoque an input short of what the line
         /// takes with that composition (where the posting takes it) is refused first, as addItem
         /// refuses a sold product. A new composition given
@@ -45,6 +46,8 @@ namespace BLL
                     Vendedor = item.Vendedor,
                     Tabela_Preco = item.Tabela_Preco,
                     Relacionado__Ide = item.Ide,
+                    // The branch whose stock the posting takes it from (Estoque_AtualBLL.ajustarEstoqueInsumosByComposicao).
+                    FilialEfetivaEstoque = Estoque_AtualBLL.getEstoque__FilialEfetivaEstoque(Login.get.Filial.Codigo, insumo.Produto) is int efetiva && efetiva.isGreaterThanZero() ? efetiva : Login.get.Filial.Codigo,
                     Data_Lancamento = DateTime.Now
                 }, Saida_Config.TIPO_LANCA_ITEM.INCLUIR_NOVO.toStringDescription(), addItemNaoPermitido: true);
             ProdutoComposicaoBLL.recalculaDiferencaPrecoInsumos(item, movimento);

@@ -315,6 +315,36 @@ namespace Tests.BLL.Est
         }
 
         /// <summary>
+        /// Issue 209 item 3: BOLO5 of 2 FARINHA5 (split on the invoice) sold x 2 at a Gourmet
+        /// table, FARINHA5's stock row here pointing at branch 2 (10): the posting takes 4 there
+        /// (10 -> 6), and the input line is in branch 2's history (0 -> -4), not in this branch's.
+        /// </summary>
+        [Fact]
+        public void an_input_taken_from_another_branchs_stock_is_in_that_branchs_history()
+        {
+            var loja = new Tests.Gourmet.GourmetLoja();
+            (loja.Operacao.Estoque, Login.get.AppVersion) = (true, "1.0.0");
+            var farinha = loja.produto("FARINHA5", 1.00m);
+            var bolo = loja.produto("BOLO5", 4.00m, fabricado: true);
+            Tests.Gourmet.GourmetLoja.compor(bolo, farinha, 2, desagrupar: true);
+            int filial2 = Login.get.Filial.Codigo + 1000;
+            var aqui = Estoque_AtualBLL.get(Login.get.Filial.Codigo, farinha);
+            (aqui.Qtde, aqui.FilialEfetivaEstoque) = (0, filial2);
+            Estoque_AtualBLL.save(aqui);
+            var la = Estoque_AtualBLL.get(filial2, farinha);
+            la.Qtde = 10;
+            Estoque_AtualBLL.save(la);
+            loja.receber(Movimento_MesaBLL.lancaPrimeiroItemTransaction(loja.mesa(), bolo, Login.get.Garcom, Login.get.Gourmet.ClientePadraoObj, Login.get.Gourmet.OperacaoPadraoObj,
+                Login.get.Gourmet.TabelaPadraoObj, 2, 1, new Movimento_Mesa(), 0, new Cli_For_Contato(), false, 0, selVendedor2: Login.get.Vendedor2));
+
+            (decimal, decimal)[] saldos(int filial) => Movimento_ProdutoBLL.listByProduto(DateTime.Today, DateTime.Today, farinha, filial, new System.Collections.Generic.List<LayoutImpressaoField>())
+                .Select(i => (i.Saldo_Anterior, i.Saldo_Final)).ToArray();
+            Assert.Equal(6m, Estoque_AtualBLL.get(filial2, farinha).Qtde);
+            Assert.Equal(new[] { (0m, -4m) }, saldos(filial2));
+            Assert.Empty(saldos(Login.get.Filial.Codigo));
+        }
+
+        /// <summary>
         /// Issue 177 item 3: BOLO4 with its composition, opened in the product window and saved
         /// with "Fabricado" unticked, is refused; a plain product is saved as before.
         /// </summary>
