@@ -637,10 +637,13 @@ namespace BLL
 
         #region Itens relacionados (adicionais, combinados e kits)
 
-        /// <summary>Loads what a product needs to be sold: its prices, grades and composition.</summary>
+        /// <summary>Loads what a product needs to be sold: its commission bands, prices, grades and composition.</summary>
         public static void carregaObjsProdutos(Produto produto)
         {
-            if (produto.Ide.isEmpty() || produto.Precos.Any()) return;
+            if (produto.Ide.isEmpty()) return;
+            if (produto.Tipo_Comissao.Equals(Produto.TIPO_COMISSAO.VARIAVEL.toInt()) && produto.Comissoes.isEmpty())
+                produto.Comissoes = Produto_ComissaoBLL.listByIdesProduto(new List<Guid> { produto.Ide });
+            if (produto.Precos.Any()) return;
             var completo = ProdutoBLL.get(produto.Ide);
             if (completo.Ide.isEmpty()) return;
             produto.Precos = completo.Precos;

@@ -90,11 +90,13 @@ namespace BLL
 
         /// <summary>
         /// Sets the item's promotion (ProdutoPromocao and Valor_Promocao) from the promotions of its
-        /// product for its price table that run now; an item with none gets no promotion. The item's
-        /// final value and the movement's totals are remade with it.
+        /// product for its price table that run now (read when the sale has not loaded them); an item
+        /// with none gets no promotion. The item's final value and the movement's totals are remade with it.
         /// </summary>
         public static void calcPromocaoItem(Movimento_Produto movimentoProduto, Movimento movimento)
         {
+            if (movimentoProduto.Produto.hasPromocao && movimentoProduto.Produto.Promocao.isEmpty())
+                movimentoProduto.Produto.Promocao = listByProduto(movimentoProduto.Produto__Ide);
             var promocoes = (movimentoProduto.Produto.Promocao ?? new List<ProdutoPromocao>())
                 .Where(i => i.Tabela__Ide.isEmpty() || i.Tabela__Ide.Equals(movimentoProduto.Tabela_Preco.Ide))
                 .Where(i => isVigente(i, DateTime.Now))

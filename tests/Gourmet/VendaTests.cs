@@ -607,6 +607,57 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
+        /// Issue 211 item 1: a "por tempo" promotion of 1.00 saved for BEBIDA on the table's price
+        /// list, BEBIDA picked from the search (ProdutoBLL.get): "Receber" (callReceberVenda: save,
+        /// then calcPromocao) and the table received give the 2 drinks 2.00 off, 30.00 + 13.00 - 2.00.
+        /// </summary>
+        [Fact]
+        public void a_promotion_saved_for_the_drink_reaches_the_tables_line_when_received()
+        {
+            var loja = new GourmetLoja();
+            ProdutoPromocaoBLL.addItemPromocao(loja.Bebida, new ProdutoPromocao { Tipo = ProdutoPromocao.TIPO.PROMOCAO_TEMPO.toInt(), Tabela = loja.Tabela, Valor = 1.00m });
+            ProdutoPromocaoBLL.saveByProduto(loja.Bebida);
+            new global::DAL.ProdutoDAL().save(loja.Bebida);
+            loja.Bebida = ProdutoBLL.get(loja.Bebida.Codigo);
+            var mov = loja.abrirMesa(loja.mesa(), pessoas: 1, qtdePrato: 1, qtdeBebida: 2);
+
+            MovimentoBLL.save(mov, true, false, true, Movimento.LIBERAR_MOVIMENTO.LIBERA_SAIDA, true, false, true, true, true, true, false, false);
+            ProdutoPromocaoBLL.calcPromocaoMovimento(mov);
+            loja.receber(mov);
+
+            var gravado = MovimentoBLL.get(mov.Ide);
+            Assert.Equal(2.00m, gravado.ProdutosOnlyEntradaSaida.Sum(i => i.Valor_Promocao));
+            Assert.Equal(41.00m, gravado.Total_Final);
+        }
+
+        /// <summary>
+        /// Issue 214 item 1: ESPETO at 40.00 costing 16.00 (margin 150 %) whose band of 100 % to
+        /// 200 % gives 10 %: picked from its tile (getOnlyProduto) to open the table and from the
+        /// search (ProdutoBLL.get) for the next line, each line keeps 4.00 once the table is received.
+        /// </summary>
+        [Fact]
+        public void a_margin_band_commission_reaches_a_line_picked_from_the_tile_or_the_search()
+        {
+            var loja = new GourmetLoja();
+            loja.Operacao.Comissao = true;
+            var custo = new TabelaPreco { Ide = System.Guid.NewGuid(), Nome = "CUSTO " + loja.Tabela.Nome };
+            TabelaPrecoBLL.saveTransaction(custo);
+            Login.get.TabelaPrecoConfig.Tabela_Padrao_Custo = custo.Ide;
+            var espeto = loja.produto("ESPETO", 40.00m);
+            espeto.Tipo_Comissao = Produto.TIPO_COMISSAO.VARIAVEL.toInt();
+            new global::DAL.ProdutoDAL().save(espeto);
+            Produto_ComissaoBLL.save(new Produto_Comissao { Produto__Ide = espeto.Ide, Produto__Codigo = espeto.Codigo, Margem_Inicial = 100, Margem_Final = 200, Comissao_Perc = 10 });
+            new global::DAL.ProdutoPrecoDAL().save(new ProdutoPreco { Ide = System.Guid.NewGuid(), Produto__Ide = espeto.Ide, Produto__Codigo = espeto.Codigo, TabelaPreco = custo, Preco = 16.00m });
+
+            var mov = Movimento_MesaBLL.lancaPrimeiroItemTransaction(loja.mesa(), ProdutoBLL.getOnlyProduto(espeto.Ide), Login.get.Garcom, Login.get.Gourmet.ClientePadraoObj,
+                Login.get.Gourmet.OperacaoPadraoObj, Login.get.Gourmet.TabelaPadraoObj, 1, 1, new Movimento_Mesa(), 0, new Cli_For_Contato(), false, 0, selVendedor2: Login.get.Vendedor2);
+            Movimento_MesaBLL.lancaDemaisItens(mov, ProdutoBLL.get(espeto.Ide), Login.get.Garcom, Login.get.Gourmet.TabelaPadraoObj, 1, 0, 0, vendedor2: Login.get.Vendedor2);
+            loja.receber(mov);
+
+            Assert.Equal(new[] { 4.00m, 4.00m }, MovimentoBLL.get(mov.Ide).ProdutosOnlyEntradaSaida.Select(i => i.Comissao));
+        }
+
+        /// <summary>
         /// An order cancelled on the order screen (Venda_RapidaUI.fechaMesaNaoEfetivada) ends in the
         /// status that the till closing's open-orders check (MesaBLL.verifyPedidoAberto) leaves out.
         /// </summary>
