@@ -213,6 +213,17 @@ namespace BLL
                     movimento.SenhaPedido = Movimento_MesaBLL.gerarSenhaPedido();
                     Movimento_MesaBLL.abrirMovimentoMesa(mesa, Login.get.Filial, movimento, 1, verifEstoque: false, permiteMovimentoSemProduto: true);
                 }
+                // Each add-on with its own live add-ons under its copy, at every level, as ordered.
+                void incluiAdicionais(List<Movimento_Produto> adicionais, Movimento_Produto principal)
+                {
+                    foreach (var adicional in adicionais)
+                    {
+                        var copia = Movimento_MesaBLL.criaMovimentoProdutoAdicional(adicional.Produto, principal.Ide, adicional.Adicional__Tipo,
+                            vendedor, movimento, movimento.TabelaPreco, adicional.Qtde, observacao: adicional.Complemento);
+                        Movimento_ProdutoBLL.incluirAdicional(movimento, principal, copia);
+                        incluiAdicionais(adicional.AdicionaisNaoCancelados, copia);
+                    }
+                }
                 foreach (var item in itens)
                 {
                     // A product sold by price takes a value (addOutgoingItem): the earlier order's quantity at the table's price.
@@ -220,9 +231,7 @@ namespace BLL
                     var novo = addOutgoingItem(movimento, item.Produto, vendedor, item.Qtde, movimento.TabelaPreco, Saida_Config.TIPO_LANCA_ITEM.Lancado.toStringDescription(),
                         observacao: item.Complemento, movimentoAcertoEmprestimoVendedor: vendedor2,
                         valorFinal: item.Produto.Venda_Por_Preco ? item.Qtde * item.Produto.getPrecoTabela(movimento.TabelaPreco) : 0);
-                    foreach (var adicional in item.Adicionais)
-                        Movimento_ProdutoBLL.incluirAdicional(movimento, novo, Movimento_MesaBLL.criaMovimentoProdutoAdicional(adicional.Produto, novo.Ide, adicional.Adicional__Tipo,
-                            vendedor, movimento, movimento.TabelaPreco, adicional.Qtde, observacao: adicional.Complemento));
+                    incluiAdicionais(item.Adicionais, novo);
                     foreach (var combinado in item.Combinacoes)
                         Movimento_ProdutoBLL.incluirCombinadoOuKit(movimento, novo, Movimento_ProdutoBLL.criaMovProdCombinadoOuKit(combinado.Produto, novo, movimento, vendedor, movimento.TabelaPreco, combinado.Complemento), ignorarQtdeMaxima: true);
                 }

@@ -99,11 +99,12 @@ namespace BLL
             novo.Financeiro = new List<Movimento_Financeiro>();
             semDocumentosFiscais(novo);
             novo.DocumentosReferenciados = new List<MovimentoDocumentoReferenciado>();
-            // A live add-on, combination or kit part goes with its main line, as the posting and the
-            // NF-e's kit split take the parts.
+            // A live add-on, combination or kit part goes with its main line (an add-on's own add-on
+            // with its add-on, at every level), as the posting and the NF-e's kit split take the parts.
             var vendidos = novo.ProdutosOnlyEntradaSaida;
-            novo.Produtos = novo.Produtos.Where(i => vendidos.Contains(i) || (i.Tipo.Equals(Movimento_Produto.TIPO.ADICIONAL.toStringDescription()) || i.isCombinadoOuKit())
-                && vendidos.Any(v => v.Ide.Equals(i.Relacionado__Ide))).ToList();
+            bool vai(Movimento_Produto i) => vendidos.Contains(i) || (i.Tipo.Equals(Movimento_Produto.TIPO.ADICIONAL.toStringDescription()) || i.isCombinadoOuKit())
+                && novo.Produtos.Any(v => v != i && v.Ide.Equals(i.Relacionado__Ide) && vai(v));
+            novo.Produtos = novo.Produtos.Where(vai).ToList();
             var novosIdes = novo.Produtos.ToDictionary(i => i.Ide, i => Guid.NewGuid());
             foreach (var item in novo.Produtos)
             {

@@ -710,16 +710,24 @@ namespace BLL
             if (observacao) { adicional.Valor_Unit = 0; adicional.Desc_Valor = 0; }
             adicionaFilho(movimento, principal, adicional, verificaEstoque);
             if (!principal.Adicionais.Contains(adicional)) principal.Adicionais.Add(adicional);
-            if (adicional.isAdicionalTipoCom()) cobraAdicional(movimento, principal, adicional.Valor_Total);
+            if (adicional.isAdicionalTipoCom()) cobraAdicional(movimento, principal, adicional.Valor_Total, validPermissionIfInBufferMode_Lancar);
             if (validPermissionIfInBufferMode_Lancar) MovimentoBLL.saveLight(movimento, principal);
             return principal;
         }
 
-        /// <summary>The main item's unit price takes (or gives back) a charged add-on's total, and the item and the movement are recomputed.</summary>
-        private static void cobraAdicional(Movimento movimento, Movimento_Produto principal, decimal valor)
+        /// <summary>
+        /// The main item's unit price takes (or gives back) a charged add-on's total, and the item and the movement are recomputed;
+        /// a charged add-on's own main item takes the change of its total in turn, up to the sold line (saved when salvar).
+        /// </summary>
+        private static void cobraAdicional(Movimento movimento, Movimento_Produto principal, decimal valor, bool salvar = false)
         {
+            decimal total = principal.Valor_Total;
             principal.Valor_Unit += valor;
             new Movimento_ProdutoBLL().calcularTotais(movimento, principal, true);
+            var acima = isTipo(principal, Movimento_Produto.TIPO.ADICIONAL) && principal.isAdicionalTipoCom() ? movimento.Produtos.FirstOrDefault(i => i.Ide.Equals(principal.Relacionado__Ide) && i != principal) : null;
+            if (acima == null) return;
+            cobraAdicional(movimento, acima, principal.Valor_Total - total, salvar);
+            if (salvar) save(acima, false);
         }
 
         /// <summary>Hangs a combo or kit part on the main item and recomputes the movement (saved with it when launched on a saved table, validPermissionIfInBufferMode_Lancar); returns the main item.</summary>
@@ -741,15 +749,19 @@ namespace BLL
         private static Movimento_Produto removeFilho(Movimento movimento, Movimento_Produto principal, Movimento_Produto filho, Movimento_Produto.TIPO tipoCancelado)
         {
             validItemCancelado(principal);
-            bool cobrado = isTipo(filho, Movimento_Produto.TIPO.ADICIONAL) && filho.isAdicionalTipoCom();
-            if (cobrado) cobraAdicional(movimento, principal, -filho.Valor_Total);
+            bool cobrado = isTipo(filho, Movimento_Produto.TIPO.ADICIONAL) && filho.isAdicionalTipoCom(), gravado = filho.Ide.isNotEmpty() && getOnly(filho.Ide).Ide.isNotEmpty();
+            if (cobrado) cobraAdicional(movimento, principal, -filho.Valor_Total, gravado);
             filho.Tipo = tipoCancelado.toStringDescription();
             filho.Cancelado_Data = DateTime.Now;
+            // Its own related items go with it, as cancelling an item cancels its related items' own (MovimentoBLL.cancelaItem).
+            var netos = filho.getRelacionados(movimento);
+            netos.ForEach(i => { i.Tipo = Movimento_Produto.TIPO.CANCELAMENTO_FUNERAL_ITEM.toStringDescription(); i.Cancelado_Data = DateTime.Now; });
             movimento.calcTotais();
-            if (filho.Ide.isNotEmpty() && getOnly(filho.Ide).Ide.isNotEmpty())
+            if (gravado)
             {
                 if (cobrado) MovimentoBLL.saveLight(movimento, principal);
                 else save(filho, false);
+                netos.ForEach(i => save(i, false));
             }
             return principal;
         }
@@ -768,17 +780,23 @@ namespace BLL
         public static Movimento_Produto createMovProdWithRelacionados(Movimento_Produto item, Movimento movOrigem, Movimento movDestino)
         {
             item = movOrigem.Produtos.FirstOrDefault(i => i.Ide.Equals(item.Ide)) ?? item;
-            var relacionados = movOrigem.Produtos.Where(i => i.Relacionado__Ide.Equals(item.Ide) && i.Ide.isNotEquals(item.Ide)).ToList();
             var novo = copiaPara(item, movDestino);
             novo.Movimento_Origem__Ide = movOrigem.Ide;
-            foreach (var filho in relacionados.Where(i => isTipo(i, Movimento_Produto.TIPO.ADICIONAL, Movimento_Produto.TIPO.COMBINADO, Movimento_Produto.TIPO.KIT)))
+            // Each related item is copied under its main item's copy, at every level (an add-on's own add-ons with it), as the posting walks them.
+            void copiaRelacionados(Movimento_Produto origem, Movimento_Produto destino)
             {
-                var copia = copiaPara(filho, movDestino);
-                copia.Relacionado__Ide = novo.Ide;
-                if (isTipo(copia, Movimento_Produto.TIPO.ADICIONAL)) novo.Adicionais.Add(copia);
-                else if (isTipo(copia, Movimento_Produto.TIPO.KIT)) novo.ItensKit.Add(copia);
-                else novo.Combinacoes.Add(copia);
+                var relacionados = movOrigem.Produtos.Where(i => i.Relacionado__Ide.Equals(origem.Ide) && i.Ide.isNotEquals(origem.Ide)).ToList();
+                foreach (var filho in relacionados.Where(i => isTipo(i, Movimento_Produto.TIPO.ADICIONAL, Movimento_Produto.TIPO.COMBINADO, Movimento_Produto.TIPO.KIT)))
+                {
+                    var copia = copiaPara(filho, movDestino);
+                    copia.Relacionado__Ide = destino.Ide;
+                    if (isTipo(copia, Movimento_Produto.TIPO.ADICIONAL)) destino.Adicionais.Add(copia);
+                    else if (isTipo(copia, Movimento_Produto.TIPO.KIT)) destino.ItensKit.Add(copia);
+                    else destino.Combinacoes.Add(copia);
+                    copiaRelacionados(filho, copia);
+                }
             }
+            copiaRelacionados(item, novo);
             if (item.getInsumos(movOrigem).Any()) genMovimentoProdutosByInsumos(movDestino, novo, true);
             movDestino.calcTotais();
             return novo;
@@ -822,6 +840,8 @@ namespace BLL
                 }
                 new Movimento_ProdutoBLL().calcularTotais(movimento, novo, true);
                 MovimentoBLL.saveLight(movimento, novo);
+                // The light save stores the repeat's related items; their own (an add-on's add-ons) are stored with them.
+                novo.getRelacionados(movimento).ForEach(i => MovimentoBLL.saveLight(movimento, i));
                 DbHelper.instance.Commit();
                 return novo;
             }
@@ -971,10 +991,14 @@ namespace BLL
             var insumos = pagina?.Where(i => i.Relacionado__Ide.Equals(registro.Ide) && i.Tipo.Equals(Movimento_Produto.TIPO.INDUSTRIA.toStringDescription())).ToList();
             if (registro.Produto.Fabricado && insumos?.Any() == true) registro.Composicao.Insumos = insumos.Select(i => new ProdutoInsumo { Produto = ProdutoBLL.get(i.Produto__Ide), Qtde = i.Qtde }).ToList();
             // A kit, combination or add-on part is one per unit of its main line (on the page) and
-            // moves as that line does, times its quantity, as the posting moves it.
+            // moves as the sold line above it does (an add-on's own add-on hangs on an add-on line),
+            // times its main line's quantity, as the posting moves it.
             var principal = registro.isCombinadoOuKit() || registro.isAdicional() ? pagina?.FirstOrDefault(i => i.Ide.Equals(registro.Relacionado__Ide)) : null;
+            var partes = new[] { Movimento_Produto.TIPO.ADICIONAL, Movimento_Produto.TIPO.COMBINADO, Movimento_Produto.TIPO.KIT }.Select(t => t.toStringDescription()).ToList();
+            var vendido = principal;
+            while (vendido != null && partes.Contains(vendido.Tipo)) vendido = pagina.FirstOrDefault(i => i.Ide.Equals(vendido.Relacionado__Ide) && i != vendido);
             var (tipo, qtde) = (registro.Tipo, registro.Qtde);
-            if (principal != null) (registro.Tipo, registro.Qtde) = (principal.Tipo, qtde * principal.Qtde);
+            if (principal != null) (registro.Tipo, registro.Qtde) = ((vendido ?? principal).Tipo, qtde * principal.Qtde);
             Estoque_AtualBLL.inventoryAdjustmentForWeb(registro);
             (registro.Tipo, registro.Qtde, registro.Produto.Fabricado) = (tipo, qtde, fabricado);
         }

@@ -155,6 +155,27 @@ namespace Tests.Gourmet
             return MesaBLL.getByNumero(m.Numero);
         }
 
+        /// <summary>
+        /// The table of issues 211/215 as the Gourmet builds it: PRATO with the charged add-on BACON
+        /// (4.00) and QUEIJO (2.00, charged) hung on BACON (criaMovimentoProdutoAdicional and
+        /// incluirAdicionalTransaction, as the item's tiles do), BEBIDA x 2; BACON and QUEIJO 10 in stock.
+        /// </summary>
+        public (Movimento mov, Movimento_Produto prato, Movimento_Produto bacon, Movimento_Produto queijo) mesaComAdicionalDeAdicional()
+        {
+            var mov = abrirMesa(mesa(), 1, 1, 2);
+            Movimento_Produto adicional(Movimento_Produto principal, string nome, decimal preco)
+            {
+                var p = produto(nome, preco);
+                estocar(p, 10);
+                var a = Movimento_MesaBLL.criaMovimentoProdutoAdicional(p, principal.Ide, Adicional.TIPO_ADICIONAL.COM.toInt(), Login.get.Garcom, mov, Tabela, 1, 0m, "", false, true, null, 0);
+                Movimento_ProdutoBLL.incluirAdicionalTransaction(mov, principal, a);
+                return a;
+            }
+            var prato = mov.ProdutosOnlyEntradaSaida[0];
+            var bacon = adicional(prato, "BACON", 4.00m);
+            return (mov, prato, bacon, adicional(bacon, "QUEIJO", 2.00m));
+        }
+
         /// <summary>The first item opens the table (Venda_RapidaUI.executaLancaPrimeiroItem), the next go on it (lancaDemaisItens).</summary>
         public Movimento abrirMesa(Mesa mesa, int pessoas, decimal qtdePrato, decimal qtdeBebida)
         {

@@ -920,6 +920,87 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
+        /// Issue 211 item 3: on the table of PRATO 30.00 + BACON 4.00 + QUEIJO 2.00 on BACON, the
+        /// dish carries both charges (36.00, bill 49.00); BACON removed (removeAdicionalKitOuCombinado)
+        /// gives the dish back 30.00 and cancels QUEIJO with it ('O'), read back.
+        /// </summary>
+        [Fact]
+        public void an_add_ons_own_add_on_is_charged_on_the_dish_and_goes_with_its_add_on()
+        {
+            var (mov, prato, bacon, queijo) = new GourmetLoja().mesaComAdicionalDeAdicional();
+            Assert.Equal((36.00m, 49.00m), (MovimentoBLL.get(mov.Ide).Produtos.Single(i => i.Ide.Equals(prato.Ide)).Valor_Unit, MovimentoBLL.get(mov.Ide).Total_Final));
+
+            Movimento_ProdutoBLL.removeAdicional(mov, prato, bacon);
+
+            var lida = MovimentoBLL.get(mov.Ide);
+            Assert.Equal((30.00m, 43.00m), (lida.Produtos.Single(i => i.Ide.Equals(prato.Ide)).Valor_Unit, lida.Total_Final));
+            Assert.Equal(Movimento_Produto.TIPO.ADICIONAL_CANCELADO.toStringDescription(), lida.Produtos.Single(i => i.Ide.Equals(queijo.Ide)).Tipo);
+        }
+
+        /// <summary>
+        /// Issue 215 item 5: that table re-priced on its own table (alteraTabelaRecalcula; the sale
+        /// loaded again, recalcularProdutosMovimento) keeps the dish at 36.00 and the bill at 49.00.
+        /// </summary>
+        [Fact]
+        public void an_add_ons_own_add_on_keeps_the_dishs_price_on_the_same_table()
+        {
+            var loja = new GourmetLoja();
+            var (mov, prato, _, _) = loja.mesaComAdicionalDeAdicional();
+
+            Assert.False(MovimentoBLL.recalcularProdutosMovimento(MovimentoBLL.get(mov.Ide), true));
+            MovimentoBLL.alteraTabelaRecalcula(mov, loja.Tabela, false, true);
+            Assert.Equal((36.00m, 49.00m), (prato.Valor_Unit, MovimentoBLL.get(mov.Ide).Total_Final));
+        }
+
+        /// <summary>
+        /// Issue 211 item 4 and issue 215 item 4: the dish repeated ("Repetir item":
+        /// createMovProdWithRelacionadosTransaction) and imported from the customer's earlier order
+        /// ("Importar": importPedidoClienteTransaction, the history tile's item) holds BACON with
+        /// QUEIJO under it (BACON 6.00, the dish 36.00), read back.
+        /// </summary>
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void a_repeated_or_imported_dish_keeps_its_add_ons_own_add_on(bool importado)
+        {
+            var loja = new GourmetLoja();
+            var (mov, prato, _, _) = loja.mesaComAdicionalDeAdicional();
+            var destino = importado ? new Movimento() : mov;
+            if (importado)
+            {
+                var historico = Movimento_ProdutoBLL.listMovProdHistoricoCliente(Login.get.Filial.Codigo, mov.Cli_For, loja.Operacao).Single(i => i.Ide.Equals(prato.Ide));
+                historico.Movimento_Produto.Adicionais = historico.Relacionados.Where(i => i.Tipo.Equals(Movimento_Produto.TIPO.ADICIONAL.toStringDescription())).ToList();
+                MovimentoBLL.importPedidoClienteTransaction(destino, new List<Movimento_Produto> { historico.Movimento_Produto }, Login.get.Garcom, mov.Cli_For, new Mesa(), Login.get.Vendedor2);
+            }
+            else Movimento_ProdutoBLL.createMovProdWithRelacionadosTransaction(prato, mov);
+
+            var copia = MovimentoBLL.get(destino.Ide).ProdutosOnlyEntradaSaida.Last(i => i.Produto__Ide.Equals(loja.Prato.Ide));
+            var bacon = Assert.Single(copia.AdicionaisNaoCancelados);
+            Assert.Equal((36.00m, 6.00m, "QUEIJO"), (copia.Valor_Unit, bacon.Valor_Unit, Assert.Single(bacon.AdicionaisNaoCancelados).Produto.Nome));
+        }
+
+        /// <summary>
+        /// Issue 215 item 3: that table received today; the Modelo P7 for yesterday (as
+        /// EstoqueRelUI.callModeloP7 asks it) gives QUEIJO the 10 it had before the table (9 now).
+        /// </summary>
+        [Fact]
+        public void the_p7_book_for_yesterday_counts_an_add_ons_own_add_on_sold_today()
+        {
+            var loja = new GourmetLoja();
+            Login.get.AppVersion = "1.0.0";
+            loja.Operacao.Estoque = true;
+            var (mov, _, _, queijo) = loja.mesaComAdicionalDeAdicional();
+            queijo.Produto.ClasseImposto = new ClasseImposto { Ide = System.Guid.NewGuid(), Codigo = Tests.BLL.Mv.MovimentoDados.codigo(), Nome = "TRIBUTADO" };
+            new global::DAL.ClasseImpostoDAL().save(queijo.Produto.ClasseImposto);
+            new global::DAL.ProdutoDAL().save(queijo.Produto);
+            loja.receber(mov);
+
+            var p7 = RelModeloP7BLL.list(new global::Entity.Parameters.Reports.Estoque.RelModeloP7Parameter(Login.get.copyFilial, System.DateTime.Today.AddDays(-1), new TabelaPreco(),
+                ClasseImpostoBLL.listAll(false), false, true, 0, false));
+            Assert.Equal((9m, 10m), (Estoque_AtualBLL.get(Login.get.Filial.Codigo, queijo.Produto).Qtde, p7.Single(i => i.Produto.Ide == queijo.Produto.Ide).Qtde));
+        }
+
+        /// <summary>
         /// Issue 203.6: the Gourmet's Pix withdrawal list (FormaPagamentoSearchUI: FILTRAR_CARTAO_PIX)
         /// holds the card and the Pix, not the cash nor the Pix Saque, as the PDV's (AVISTA).
         /// </summary>

@@ -84,8 +84,8 @@ namespace BLL
         /// The quantities of each product moved in the branch's stock after the date's day, as the
         /// posting moves them (Estoque_AtualBLL.inventoryAdjustment): an entry or exit line moves
         /// its product, and its kit, combination and add-on parts ("com") theirs by their quantity
-        /// times its own; a kit or combination moves nothing of its own; a manufactured item moves
-        /// the inputs of its composition, those of its input lines (kind I) when it was changed at
+        /// times its own (a part's own parts, at every level, by theirs times the part's); a kit or
+        /// combination moves nothing of its own; a manufactured item moves the inputs of its composition, those of its input lines (kind I) when it was changed at
         /// the sale (times the quantity for MULTIPLICA_QUANTIDADE, else once per line), or itself
         /// when its stock moves through production orders; a production order's line (kind P,
         /// ProducaoBLL.efetivarTransaction: the product in, its inputs out) moves its product by
@@ -113,8 +113,12 @@ namespace BLL
             var partes = new[] { Movimento_Produto.TIPO.ADICIONAL, Movimento_Produto.TIPO.COMBINADO, Movimento_Produto.TIPO.KIT }.Select(t => t.toStringDescription()).ToList();
             var producoes = MovimentoBLL.listMovimentoByIdes(linhas.Where(i => i.Tipo.Equals(Movimento.TIPO_MOVIMENTO.Producao.toStringDescription())).Select(i => i.Movimento__Ide).Distinct().ToList()).ToDictionary(m => m.Ide, m => m.Filial__Codigo);
             var insumosDaVenda = linhas.Where(i => i.isIndustria()).ToLookup(i => i.Relacionado__Ide);
-            // Each entry or exit line, each part with its main line (a part's own branch may be none), each production order's line.
-            var movidas = linhas.Select(i => (linha: i, pai: partes.Contains(i.Tipo) && i.isAdicionalTipoComOuComSem() && principais.TryGetValue(i.Relacionado__Ide, out var pai) ? pai : null))
+            // Each entry or exit line, each part with its main line (a part's own branch may be none) and the entry or exit line above
+            // it (an add-on's own add-on hangs on an add-on line, at every level, as the posting walks them), each production order's line.
+            var porIde = linhas.ToDictionary(i => i.Ide);
+            Movimento_Produto vendida(Movimento_Produto i) => principais.ContainsKey(i.Ide) ? i
+                : partes.Contains(i.Tipo) && i.isAdicionalTipoComOuComSem() && porIde.TryGetValue(i.Relacionado__Ide, out var pai) && pai != i ? vendida(pai) : null;
+            var movidas = linhas.Select(i => (linha: i, pai: !principais.ContainsKey(i.Ide) && vendida(i) != null ? porIde[i.Relacionado__Ide] : null))
                                 .Where(m => m.pai != null || principais.ContainsKey(m.linha.Ide) || producoes.ContainsKey(m.linha.Movimento__Ide))
                                 .ToList();
             var produtos = ProdutoBLL.listProdutosByIde(movidas.Select(m => m.linha.Produto__Ide).Distinct().ToList()).ToDictionary(p => p.Ide);
@@ -131,9 +135,10 @@ namespace BLL
             foreach (var (linha, pai) in movidas.Where(m => produtos.ContainsKey(m.linha.Produto__Ide)))
             {
                 bool producao = producoes.TryGetValue(linha.Movimento__Ide, out int filialMovimento);
-                if (!producao) filialMovimento = (pai ?? linha).Filial__Codigo;
+                var principal = vendida(linha) ?? linha;
+                if (!producao) filialMovimento = principal.Filial__Codigo;
                 // Posted after the day: its direction (a production order's line: its quantity's sign); reversed after the day, posted by it: the other.
-                decimal fator = (linha.Efetivado_Estoque ? (linha.Efetivado_Estoque_Data > fim ? 1 : 0) : (linha.Desefetivado_Estoque && linha.Efetivado_Estoque_Data <= fim ? -1 : 0)) * ((pai ?? linha).isEntrada() || producao ? 1 : -1);
+                decimal fator = (linha.Efetivado_Estoque ? (linha.Efetivado_Estoque_Data > fim ? 1 : 0) : (linha.Desefetivado_Estoque && linha.Efetivado_Estoque_Data <= fim ? -1 : 0)) * (principal.isEntrada() || producao ? 1 : -1);
                 var produto = produtos[linha.Produto__Ide];
                 var qtde = linha.Qtde * (pai?.Qtde ?? 1) * fator;
                 if (!producao && composicoes.TryGetValue(produto.Ide, out var composicao) && !composicao.BaixarEstoque)

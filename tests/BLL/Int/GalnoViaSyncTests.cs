@@ -239,6 +239,23 @@ namespace Tests.BLL.Int
         }
 
         /// <summary>
+        /// Issue 215 item 1: a Gourmet table of PRATO + BACON + QUEIJO hung on BACON, received:
+        /// QUEIJO synced goes out as the posting took it (10 -> 9), its reversal gives it back.
+        /// </summary>
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void an_add_ons_own_add_on_synced_goes_out_as_the_posting_took_it(bool cabecalho)
+        {
+            var loja = new GourmetLoja();
+            Login.get.AppVersion = "1.0.0";
+            loja.Operacao.Estoque = true;
+            var (mov, _, _, queijo) = loja.mesaComAdicionalDeAdicional();
+
+            Assert.Equal(new[] { 9m, 10m }, postadaEEstornadaNaFilialESincronizada(() => loja.receber(mov), mov, cabecalho, queijo.Produto));
+        }
+
+        /// <summary>
         /// Issue 95 item 1: a production order's lines (kind P) synced move the stock as the order
         /// moved it, the product in and its inputs out (BOLO 2 from 4 FARINHA: 12 / 6), and their
         /// reversal takes them back.

@@ -80,6 +80,28 @@ namespace Tests.BLL.Mv
         }
 
         /// <summary>
+        /// Issue 215 item 2: a Gourmet table of PRATO + BACON + QUEIJO hung on BACON cloned
+        /// (ClonarMovimentoUI) and posted: the clone holds its own QUEIJO under its BACON and takes it (10 -> 9).
+        /// </summary>
+        [Fact]
+        public void a_clone_keeps_an_add_ons_own_add_on_and_posts_it()
+        {
+            var loja = new Tests.Gourmet.GourmetLoja();
+            (loja.Operacao.Estoque, loja.Operacao.Financeiro, Login.get.AppVersion) = (true, false, "1.0.0");
+            new global::DAL.FuncionarioDAL().save(Login.get.Garcom);
+            var (mov, _, bacon, queijo) = loja.mesaComAdicionalDeAdicional();
+            var original = MovimentoBLL.get(mov.Ide);
+            var copia = original.deepCloneByExpressionTree();
+            MovimentoBLL.cloneMovimentoAndChangeOperacao(copia, original, loja.Operacao, Login.get.copyFilial, false, false);
+            MovimentoBLL.saveTransaction(copia);
+            MovimentoBLL.efetivarSaidaTransaction(copia, Movimento_Financeiro.TIPO.TROCO, false);
+
+            var queijoCopia = copia.Produtos.Single(i => i.Produto__Ide.Equals(queijo.Produto__Ide));
+            Assert.Equal(copia.Produtos.Single(i => i.Produto__Ide.Equals(bacon.Produto__Ide)).Adicionais.Single().Ide, queijoCopia.Ide);
+            Assert.Equal((false, 9m), (queijoCopia.Ide.Equals(queijo.Ide), Estoque_AtualBLL.get(Login.get.Filial.Codigo, queijo.Produto).Qtde));
+        }
+
+        /// <summary>
         /// Stock 4, 10 SOFA sold for delivery and posted (0, 6 pending); the sale reopened, cloned
         /// and the copy posted (SaidaUI): -10, the original's pending still 6.
         /// </summary>
