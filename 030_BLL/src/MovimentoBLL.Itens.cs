@@ -737,12 +737,13 @@ namespace BLL
         /// Changes the movement's customer: their required price table (recomputing the items),
         /// their discount and surcharge percentages, commissioned parties when
         /// clienteComissionado, the freight kind given (tipoFrete) and freight when calcularFrete;
-        /// saves when salvar.
+        /// saves when salvar. A refused stock check or save leaves the movement as it was.
         /// </summary>
         public static Movimento changeClienteMovimento(Movimento movimento, Cli_For cliente, bool verificarEstoque = false, bool salvar = false,
             bool clienteComissionado = false, bool calcularFrete = false, int? tipoFrete = null)
         {
             if (movimento.isEfetivado()) throw new ExceptionFP("Não é possível alterar o cliente de um movimento efetivado.");
+            var antes = (movimento.Cli_For, movimento.Frete_Tipo, movimento.TabelaPreco, movimento.ClienteComissionado1, movimento.Valor_Frete, movimento.Produtos.Select(i => i.isEntradaOuSaida() ? (Movimento_Produto)i.Clone() : i).ToList());
             movimento.Cli_For = cliente;
             if (tipoFrete.HasValue) movimento.Frete_Tipo = tipoFrete.Value;
             if (cliente.Tabela_Obrigatoria.Ide.isNotEmpty() && cliente.Tabela_Obrigatoria.Ide.isNotEquals(movimento.TabelaPreco.Ide))
@@ -760,8 +761,17 @@ namespace BLL
                 movimento.ClienteComissionado1 = Cli_ForBLL.get(cliente.ClienteComissionadoPadrao__Ide);
             if (calcularFrete) calcFreteItens(movimento, false);
             movimento.calcTotais();
-            if (verificarEstoque) checkEstoque(movimento);
-            if (salvar && movimento.Ide.isNotEmpty()) save(movimento, verificarEstoque: false);
+            try
+            {
+                if (verificarEstoque) checkEstoque(movimento);
+                if (salvar && movimento.Ide.isNotEmpty()) save(movimento, verificarEstoque: false);
+            }
+            catch
+            {
+                (movimento.Cli_For, movimento.Frete_Tipo, movimento.TabelaPreco, movimento.ClienteComissionado1, movimento.Valor_Frete, movimento.Produtos) = antes;
+                movimento.calcTotais();
+                throw;
+            }
             return movimento;
         }
 

@@ -46,6 +46,7 @@ namespace BLL
         public static void alteraTabelaRecalcula(Movimento movimento, TabelaPreco tabela, bool verificarEstoque, bool auto, bool recalcularProdutosMovimento = false)
         {
             if (movimento.isEfetivado()) throw new ExceptionFP("Não é possível alterar a tabela de um movimento efetivado.");
+            var antes = (movimento.TabelaPreco, movimento.Produtos.Select(i => i.isEntradaOuSaida() ? (Movimento_Produto)i.Clone() : i).ToList());
             movimento.TabelaPreco = tabela;
             foreach (var item in movimento.ProdutosOnlyEntradaSaida.Where(i => i.isSaida() && i.Relacionado__Ide.isEmpty()))
             {
@@ -54,10 +55,19 @@ namespace BLL
                 item.Valor_Unit = item.Produto.getPrecoTabela(tabela) + item.AdicionaisTipoComNaoCancelados.Sum(i => i.Valor_Total);
                 new Movimento_ProdutoBLL().calcularTotais(movimento, item, true);
             }
-            if (recalcularProdutosMovimento) recalculoDeImposto(movimento);
-            movimento.calcTotais();
-            if (verificarEstoque) checkEstoque(movimento);
-            if (auto && movimento.Ide.isNotEmpty()) save(movimento, verificarEstoque: false);
+            try
+            {
+                if (recalcularProdutosMovimento) recalculoDeImposto(movimento);
+                movimento.calcTotais();
+                if (verificarEstoque) checkEstoque(movimento);
+                if (auto && movimento.Ide.isNotEmpty()) save(movimento, verificarEstoque: false);
+            }
+            catch
+            {
+                (movimento.TabelaPreco, movimento.Produtos) = antes;
+                movimento.calcTotais();
+                throw;
+            }
         }
 
         /// <summary>

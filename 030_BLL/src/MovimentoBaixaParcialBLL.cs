@@ -91,12 +91,13 @@ namespace BLL
             if (item.Qtde <= 1) throw new ExceptionFP("Quantidade do item não permite desmembrar.");
         }
 
-        /// <summary>Splits qtde off the item into a new line of the same movement, and saves it.</summary>
+        /// <summary>Splits qtde off the item into a new line of the same movement, and saves it; a refused save leaves the lines as they were.</summary>
         public static void desmembrarItem(Movimento movimento, Movimento_Produto item, decimal qtde)
         {
             validDesmembrarItem(movimento, item);
             if (qtde <= 0 || qtde >= item.Qtde) throw new ExceptionFP("Quantidade a desmembrar deve ser maior que zero e menor que a do item.");
 
+            var antes = movimento.Produtos.Select(i => i.isEntradaOuSaida() || i.isIndustria() ? (Movimento_Produto)i.Clone() : i).ToList();
             // The new line takes copies of the item's add-ons, combination and kit parts, which are per unit of it.
             Movimento_Produto novo = Movimento_ProdutoBLL.createMovProdWithRelacionados(item, movimento, movimento);
             novo.Movimento_Origem__Ide = item.Movimento_Origem__Ide;
@@ -110,7 +111,16 @@ namespace BLL
             if (item.getInsumos(movimento).Any()) Movimento_ProdutoBLL.genMovimentoProdutosByInsumos(movimento, novo, true);
             Movimento_ProdutoBLL.regeraInsumos(movimento, item);
             movimento.calcTotais();
-            MovimentoBLL.saveTransaction(movimento);
+            try
+            {
+                MovimentoBLL.saveTransaction(movimento);
+            }
+            catch
+            {
+                movimento.Produtos = antes;
+                movimento.calcTotais();
+                throw;
+            }
         }
 
         /// <summary>The movements generated from the items of this one.</summary>

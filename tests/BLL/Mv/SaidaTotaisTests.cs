@@ -19,8 +19,8 @@ namespace Tests.BLL.Mv
     {
         Produto caderno, caneta;
 
-        /// <summary>A new sale of 2 x 8.50 (and, with caneta, 1 x 3.00).</summary>
-        Movimento novaVenda(bool comCaneta)
+        /// <summary>A new sale of qtde (2) x 8.50 (and, with caneta, 1 x 3.00).</summary>
+        Movimento novaVenda(bool comCaneta, decimal qtde = 2)
         {
             Tests.BLL.Core.CoreLogin.entrar(superusuario: true);
             Login.get.Machine_Name = Environment.MachineName;
@@ -32,7 +32,7 @@ namespace Tests.BLL.Mv
             caderno = MovimentoDados.produto("CADERNO");
             caneta = MovimentoDados.produto("CANETA");
             string novo = global::Entity.Configs.Saida_Config.TIPO_LANCA_ITEM.INCLUIR_NOVO.toStringDescription();
-            MovimentoBLL.addItemForSaida(venda, caderno, venda.Vendedor, 2, venda.TabelaPreco, novo, valorCampanha: 8.50m);
+            MovimentoBLL.addItemForSaida(venda, caderno, venda.Vendedor, qtde, venda.TabelaPreco, novo, valorCampanha: 8.50m);
             if (comCaneta) MovimentoBLL.addItemForSaida(venda, caneta, venda.Vendedor, 1, venda.TabelaPreco, novo, valorCampanha: 3.00m);
             return venda;
         }
@@ -111,6 +111,17 @@ namespace Tests.BLL.Mv
             Assert.Equal(0.15m, linha.ComissaoVendedor2);
         }
 
+        /// <summary>A customer whose required table ATACADO sells CADERNO at 9.00.</summary>
+        Cli_For clienteAtacado()
+        {
+            var atacado = new TabelaPreco { Ide = Guid.NewGuid(), Nome = "ATACADO" };
+            new global::DAL.TabelaPrecoDAL().save(atacado);
+            new global::DAL.ProdutoPrecoDAL().save(new ProdutoPreco { Ide = Guid.NewGuid(), Produto__Ide = caderno.Ide, Produto__Codigo = caderno.Codigo, TabelaPreco = atacado, Preco = 9.00m });
+            var cliente = new Cli_For { Ide = Guid.NewGuid(), Codigo = MovimentoDados.codigo(), Nome = "CLIENTE ATACADO", Tabela_Obrigatoria = atacado };
+            new global::DAL.Cli_ForDAL().save(cliente);
+            return cliente;
+        }
+
         /// <summary>
         /// The sale saved and reopened (Saidas_View: MovimentoBLL.get), its customer changed
         /// (SaidaUI.changeCliente: changeClienteMovimento) to one whose required table sells
@@ -121,17 +132,61 @@ namespace Tests.BLL.Mv
         {
             var venda = novaVenda(comCaneta: false);
             MovimentoBLL.saveTransaction(venda, validarEstoque: false);
-            var atacado = new TabelaPreco { Ide = Guid.NewGuid(), Nome = "ATACADO" };
-            new global::DAL.TabelaPrecoDAL().save(atacado);
-            new global::DAL.ProdutoPrecoDAL().save(new ProdutoPreco { Ide = Guid.NewGuid(), Produto__Ide = caderno.Ide, Produto__Codigo = caderno.Codigo, TabelaPreco = atacado, Preco = 9.00m });
-            var cliente = new Cli_For { Ide = Guid.NewGuid(), Codigo = MovimentoDados.codigo(), Nome = "CLIENTE ATACADO", Tabela_Obrigatoria = atacado };
-            new global::DAL.Cli_ForDAL().save(cliente);
+            var cliente = clienteAtacado();
             var config = new global::Entity.Configs.Saida_Config();
 
             var lida = MovimentoBLL.get(venda.Ide);
             MovimentoBLL.changeClienteMovimento(lida, cliente, config.VerificarEstoque, false, config.HabilitarClienteComissionado1, config.CalcularFreteAutomatico, config.TipoFretePadrao);
 
             Assert.Equal(18.00m, lida.Total_Final);
+        }
+
+        /// <summary>
+        /// Issue 213.2 and 213.3: the stored sale of CADERNO 3 x 8.50 kept open with 2 in stock, the
+        /// customer of ATACADO picked (SaidaUI.changeCliente: changeClienteMovimento) or ATACADO
+        /// itself (SaidaUI's required table: alteraTabelaRecalcula) with the stock check: refused;
+        /// the goods arrived, "Gravar" stores the sale as it was: its customer, its table, 25.50.
+        /// </summary>
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void a_refused_customer_or_table_change_leaves_the_sale_as_it_was(bool porCliente)
+        {
+            var venda = novaVenda(comCaneta: false, qtde: 3);
+            MovimentoBLL.saveTransaction(venda, validarEstoque: false);
+            var cliente = clienteAtacado();
+            void estocar(decimal qtde) { var e = Estoque_AtualBLL.get(Login.get.Filial.Codigo, caderno); e.Qtde = qtde; Estoque_AtualBLL.save(e); }
+            estocar(2);
+            var (config, antes) = (new global::Entity.Configs.Saida_Config { VerificarEstoque = true }, (venda.Cli_For.Ide, venda.TabelaPreco.Ide, 25.50m));
+
+            Assert.Contains("estoque suficiente", Assert.Throws<global::Util.Exceptions.ExceptionFP>(() =>
+            {
+                if (porCliente) MovimentoBLL.changeClienteMovimento(venda, cliente, config.VerificarEstoque, false, config.HabilitarClienteComissionado1, config.CalcularFreteAutomatico, config.TipoFretePadrao);
+                else MovimentoBLL.alteraTabelaRecalcula(venda, cliente.Tabela_Obrigatoria, config.VerificarEstoque, false);
+            }).Message);
+            estocar(10);
+            MovimentoBLL.saveTransaction(venda, validarEstoque: config.VerificarEstoque);
+
+            var gravada = MovimentoBLL.get(venda.Ide);
+            Assert.Equal(antes, (gravada.Cli_For.Ide, gravada.TabelaPreco.Ide, gravada.Total_Final));
+        }
+
+        /// <summary>
+        /// Issue 213.1: "Desmembrar item" (desmembrarItem) of 2 of the new sale's CADERNO x 5 with
+        /// no seller is refused; the seller picked, the same split stores 3 + 2.
+        /// </summary>
+        [Fact]
+        public void a_refused_split_leaves_the_line_as_it_was()
+        {
+            var venda = novaVenda(comCaneta: false, qtde: 5);
+            var (vendedor, ide) = (venda.Vendedor, venda.ProdutosOnlyEntradaSaida.Single().Ide);
+            venda.Vendedor = new Funcionario();
+
+            Assert.Throws<global::Util.Exceptions.ExceptionFP>(() => MovimentoBaixaParcialBLL.desmembrarItem(venda, venda.ProdutosOnlyEntradaSaida.Single(i => i.Ide.Equals(ide)), 2));
+            venda.Vendedor = vendedor;
+            MovimentoBaixaParcialBLL.desmembrarItem(venda, venda.ProdutosOnlyEntradaSaida.Single(i => i.Ide.Equals(ide)), 2);
+
+            Assert.Equal(new[] { 3m, 2m }, MovimentoBLL.get(venda.Ide).ProdutosOnlyEntradaSaida.OrderBy(i => i.Linha).Select(i => i.Qtde));
         }
 
         /// <summary>
