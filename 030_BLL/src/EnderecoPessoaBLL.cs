@@ -92,8 +92,9 @@ namespace BLL
 
         /// <summary>
         /// An address received with an order: a customer with no address takes it as the main one;
-        /// otherwise the movement delivers to the customer's equal address, or to this one added
-        /// to the customer's addresses.
+        /// otherwise the movement delivers to the customer's equal saved address (read here: the
+        /// imports load the customer without its addresses), or to this one added to the
+        /// customer's addresses.
         /// </summary>
         public static void addEnderecoPrincipalOrConfiguraEnderecoEntrega(Movimento movimento, EnderecoPessoa endereco)
         {
@@ -112,7 +113,7 @@ namespace BLL
                 return;
             }
 
-            var igual = cliente.EnderecosOnlyAtivo().FirstOrDefault(i => i.Logradouro.equalsIgnoreCaseAccents(endereco.Logradouro)
+            var igual = listByCliFor(cliente.Ide).FirstOrDefault(i => i.Logradouro.equalsIgnoreCaseAccents(endereco.Logradouro)
                                                                     && (i.Numero ?? "").Equals(endereco.Numero ?? "")
                                                                     && (i.Cep ?? "").filterChar().Equals((endereco.Cep ?? "").filterChar()));
             if (igual == null)

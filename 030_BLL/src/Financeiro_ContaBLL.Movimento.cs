@@ -13,8 +13,8 @@ namespace BLL
     {
         /// <summary>
         /// Marks deleted the receivables and payables a movement generated, when its posting is
-        /// reversed (settled ones are refused before, by isValidDesefetivar); the web sync takes
-        /// them again.
+        /// reversed (isValidDesefetivar refuses before only entries settled in part and still
+        /// open; fully settled ones are deleted too); the web sync takes them again.
         /// </summary>
         public static void delByMovimento(Guid ideMovimento)
         {

@@ -203,8 +203,9 @@ namespace BLL
             if (conta == null || conta.Ide.isEmpty()) return;
             if (conta.isQuitadoOrRenegociado() && (!conta.isCreditoCliente() || conta.Valor.isLessThanZero()))
                 throw new ExceptionFP(string.Format("A conta de vencimento {0} e valor R$ {1:n} está baixada. Estorne antes de apagar.", conta.Vencimento.ToShortDateString(), conta.Valor));
-            // A credit is judged by its own branch's balance (another branch's credit is listed through "Busca avançada").
-            if (conta.isCreditoCliente() && conta.Valor_Final > (conta.Filial__Codigo.Equals(Login.get.Filial.Codigo) ? getTotalCreditoServer(conta.Cliente, true)
+            // A credit is judged by its own branch's balance (another branch's credit is listed through "Busca avançada"),
+            // or by the balance of all branches where the program sums credit over them (getTotalCreditoServer reads that).
+            if (conta.isCreditoCliente() && conta.Valor_Final > (conta.Filial__Codigo.Equals(Login.get.Filial.Codigo) || somaCreditoClienteDeTodasFiliais() ? getTotalCreditoServer(conta.Cliente, true)
                     : getSaldoCreditoClienteByDataFilial(conta.Cli_For__Ide, DateTime.MaxValue.Date, conta.Filial__Codigo)))
                 throw new ExceptionFP(string.Format("O crédito de vencimento {0} e valor R$ {1:n} já foi utilizado. Estorne antes de apagar.", conta.Vencimento.ToShortDateString(), conta.Valor));
 
@@ -227,6 +228,11 @@ namespace BLL
                 Financeiro_CaixaBLL.estonarFinanceiroCaixaByFinanceiroConta(conta);
             }
         }
+
+        /// <summary>Whether getTotalCreditoServer sums the customer's credit over all branches (the logged program's setting).</summary>
+        private static bool somaCreditoClienteDeTodasFiliais() =>
+            (Login.get.isNotPdv() || Login.get.PDV.SomaCreditoClienteDeTodasFiliais) && (Login.get.isNotGourmet() || Login.get.Gourmet.SomaCreditoClienteDeTodasFiliais) &&
+            (Login.get.isNotMibevio() || ConfiguracaoBLL.getValor(Login.get.Filial.Codigo, "SomaCreditoClienteDeTodasFiliais", new Entity.Configs.Saida_Config().TELA).toBool());
 
         /// <summary>del of each account, all or none (one transaction).</summary>
         public static void delList(List<Guid> ides)

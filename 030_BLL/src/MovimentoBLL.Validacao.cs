@@ -161,7 +161,7 @@ namespace BLL
                 item.EmprestimoTotalPendente = emprestimo ? item.Qtde : 0;
         }
 
-        /// <summary>Refuses reversing a movement whose receivables were already (partly) settled.</summary>
+        /// <summary>Refuses reversing a movement with a receivable or payable settled in part and still open (a fully settled one is not refused).</summary>
         public static void isValidDesefetivar(Movimento movimento)
         {
             if (Financeiro_ContaBLL.isValidDesefetivar(movimento.Ide, new List<Guid>()))

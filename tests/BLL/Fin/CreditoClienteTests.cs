@@ -135,6 +135,34 @@ namespace Tests.BLL.Fin
         }
 
         /// <summary>
+        /// Issue 210.1: with "sum credit of all branches" on (SaidaUI_Config) at two branches, a
+        /// credit of 30 made at the first and spent by a receipt at the second: Credito_View's
+        /// "Excluir" refuses it from either branch.
+        /// </summary>
+        [Fact]
+        public void a_credit_spent_at_another_branch_is_refused_from_either_while_credit_is_summed_over_all_branches()
+        {
+            FinDados.abrirCaixa(0m);
+            var (filial, cliente) = (Login.get.copyFilial, FinDados.pessoa("CLIENTE CREDITO TODAS FILIAIS", Cli_For.TIPO.CLIENTE));
+            void somarTodasFiliais() { var config = global::BLL.Configs.Saida_ConfigBLL.get(); config.SomaCreditoClienteDeTodasFiliais = true; global::BLL.Configs.Saida_ConfigBLL.save(config); }
+            somarTodasFiliais();
+            lancar(cliente, 30m);
+            var sessao = FinDados.abrirCaixa(0m);
+            somarTodasFiliais();
+            var lista = new List<Financeiro_Conta> { Financeiro_ContaBLL.get(FinDados.receber(cliente, sessao.CaixaObj, 30m, DateTime.Today).Ide, true) };
+            var recibo = new Financeiro_Caixa();
+            Financeiro_ContaBLL.efetivaRecebimentoRecebiveisTransaction(ref lista, ref recibo, false, 30m, null, DateTime.Now, 0, Financeiro_ContaBLL.getTotalCreditoServer(cliente), null, null, null,
+                cliente, new Funcionario(), new PlanoConta1(), sessao.CaixaObj, DateTime.Now, 0, 0, 0, null, new Movimento());
+
+            var busca = new RecebiveisSuperBuscaParameter { Filial = filial, Cliente = cliente, Take = 50 };
+            (busca.DataVencimento.StartDate, busca.DataVencimento.EndDate) = (DateTime.Today.AddDays(-1), DateTime.Today.AddDays(1));
+            var credito = Assert.Single(Financeiro_ContaBLL.listByCredito(busca)).Ide;
+            Assert.Throws<ExceptionFP>(() => Financeiro_ContaBLL.del(credito));
+            Tests.BLL.Core.CoreLogin.entrar(superusuario: true, filial: filial.Codigo);
+            Assert.Throws<ExceptionFP>(() => Financeiro_ContaBLL.del(credito));
+        }
+
+        /// <summary>
         /// SaidaUI_Recebimento's confirm (fechamentoVenda) of a 65.00 sale on a new database, 10.00
         /// in cash and 55.00 in a carnê of 3 monthly instalments as btnParcLancar splits it (naming
         /// no plan account): the instalments post under the instalment account (10004) and the
