@@ -143,6 +143,7 @@ namespace Tests.BLL.Fin
         public void a_credit_spent_at_another_branch_is_refused_from_either_while_credit_is_summed_over_all_branches()
         {
             FinDados.abrirCaixa(0m);
+            (Login.get.PDV, Login.get.Gourmet) = (null, null); // MibeVio's screens
             var (filial, cliente) = (Login.get.copyFilial, FinDados.pessoa("CLIENTE CREDITO TODAS FILIAIS", Cli_For.TIPO.CLIENTE));
             void somarTodasFiliais() { var config = global::BLL.Configs.Saida_ConfigBLL.get(); config.SomaCreditoClienteDeTodasFiliais = true; global::BLL.Configs.Saida_ConfigBLL.save(config); }
             somarTodasFiliais();
