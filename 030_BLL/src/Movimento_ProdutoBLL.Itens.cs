@@ -843,8 +843,6 @@ namespace BLL
                 }
                 new Movimento_ProdutoBLL().calcularTotais(movimento, novo, true);
                 MovimentoBLL.saveLight(movimento, novo);
-                // The light save stores the repeat's related items; their own (an add-on's add-ons) are stored with them.
-                novo.getRelacionados(movimento).ForEach(i => MovimentoBLL.saveLight(movimento, i));
                 DbHelper.instance.Commit();
                 return novo;
             }
