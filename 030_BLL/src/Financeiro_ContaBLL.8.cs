@@ -37,11 +37,7 @@ namespace BLL
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), SqlDbType.Int, Util.Enumerators.Registro.Status.EXCLUIDO.toInt()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Filial__Codigo), SqlDbType.Int, Entity.Login.get.Filial.Codigo)
             };
-                if (
-                    (Entity.Login.get.isPdv()    && !Entity.Login.get.PDV.SomaCreditoClienteDeTodasFiliais) ||
-                    (Entity.Login.get.isGourmet() && !Entity.Login.get.Gourmet.SomaCreditoClienteDeTodasFiliais) ||
-                    (Entity.Login.get.isMibevio() && !BLL.ConfiguracaoBLL.getValor(Entity.Login.get.Filial.Codigo, "SomaCreditoClienteDeTodasFiliais", new Entity.Configs.Saida_Config().TELA).toBool())
-                )
+                if (!somaCreditoClienteDeTodasFiliais())
                 {
                     db.where += " AND " + SqlFilter.equal(() => db.tbl.Filial__Codigo);
                 }
