@@ -1092,8 +1092,9 @@ namespace BLL.Tef.SoftwareExpress
 
         /// <summary>
         /// Builds the TEF record from the returns collected during the loop, including the full
-        /// list serialized as JSON and the receipt copies. For card payments, the card
-        /// administrator is replaced by the one matching code 748 index 2, if one is found.
+        /// list serialized as JSON and the receipt copies. For card payments whose answer names a
+        /// known brand (code 748 index 2), the card administrator is replaced by the one whose TEF
+        /// identifier names it, if one is found; otherwise the one chosen is kept.
         /// </summary>
         private static Movimento_TEF getTefValues(Movimento_Financeiro movimentoFinanceiro, TransacaoSitef transacao)
         {
@@ -1123,7 +1124,7 @@ namespace BLL.Tef.SoftwareExpress
             tef.Via_Estabelecimento_Comprovante = transacao.Retornos.Where(i => i.Codigo.Equals((int)CodigoNtkEnumerator.ComprovanteVia3)).Select(i => i.Valor).ToList();
             movimentoFinanceiro.Movimento_TEF = tef;
 
-            if (movimentoFinanceiro.isCartao())
+            if (movimentoFinanceiro.isCartao() && transacao.Retornos.Any(i => i.Codigo.Equals((int)CodigoNtkEnumerator.BandeiraReceita) && i.Indice.Equals(2)))
             {
                 var administradoraCartao = AdministradoraCartaoBLL.getAdministradoraCartaoByIdentificadorTef(transacao.Retornos.Where(i => i.Codigo.Equals((int)CodigoNtkEnumerator.BandeiraReceita) && i.Indice.Equals(2)).Select(i => i.Valor).FirstOrDefault(), true);
                 movimentoFinanceiro.AdministradoraCartao = administradoraCartao.Ide.isEmpty() ? movimentoFinanceiro.AdministradoraCartao : administradoraCartao;

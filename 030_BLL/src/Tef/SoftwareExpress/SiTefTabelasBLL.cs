@@ -7,7 +7,8 @@ namespace BLL.Tef.SoftwareExpress
     // Names the SiTef DLL's return fields are written with on the transaction's receipt data
     // (RetornoSitef index 1/2 next to the raw code at index 0). Each table holds the codes whose
     // meaning is fixed by the public layouts (SiTef payment modality and brand codes, NF-e/NFC-e
-    // card brand tBand); a code not listed gives null, and the caller then keeps the raw code only.
+    // card brand tBand); a code not listed gives null, and the caller then keeps the raw code only
+    // (a brand's name is then not written, so the sale keeps the card administrator chosen).
     // The vendor's own lists (receipt kind, authorizing network, digital wallet kinds, acquirers)
     // are not part of this tree, so those lookups name no code.
 
