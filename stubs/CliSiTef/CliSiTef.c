@@ -1,9 +1,10 @@
 /* Stand-in for the CliSiTef library (CliSiTef64I.dll) that the SiTef TEF (BLL SiTefCoreBLL) drives:
  * the pinpad and the SiTef server are a device, so Mono finds this one as libCliSiTef64I.so. The
  * device's answer is given by hand in the environment variable CLISITEF_RESPOSTA, one field a line
- * ("field type=text"). A function starts with "next command" (10000); each
- * ContinuaFuncaoSiTefInterativo hands out the next field as an ObtemDado (0) command and returns
- * 0 (done) once none is left. Configuring and confirming answer 0; the pinpad is present. */
+ * ("field type=text", or "command:field type=text" for another command than 0). A function starts
+ * with "next command" (10000); each ContinuaFuncaoSiTefInterativo hands out the next field with its
+ * command (0, ObtemDado, when none is given) and returns 0 (done) once none is left. Configuring
+ * and confirming answer 0; the pinpad is present. */
 #include <stdint.h>
 #include <stdlib.h>
 #include <string.h>
@@ -36,15 +37,17 @@ int IniciaFuncaoSiTefInterativo(int funcao, const char *valor, const char *cupom
 
 int ContinuaFuncaoSiTefInterativo(int32_t *comando, int64_t *tipoCampo, short *tamMinimo, short *tamMaximo, char *buffer, int tamBuffer, int continua)
 {
-    char *linha, *igual;
+    char *linha, *igual, *doisPontos;
     if (proximo == NULL || *proximo == '\0')
         return 0;
     linha = proximo;
     proximo = strchr(linha, '\n');
     if (proximo) *proximo++ = '\0';
     igual = strchr(linha, '=');
-    *comando = 0;
-    *tipoCampo = strtoll(linha, NULL, 10);
+    doisPontos = strchr(linha, ':');
+    if (doisPontos && igual && doisPontos > igual) doisPontos = NULL;
+    *comando = doisPontos ? atoi(linha) : 0;
+    *tipoCampo = strtoll(doisPontos ? doisPontos + 1 : linha, NULL, 10);
     *tamMinimo = *tamMaximo = 0;
     strncpy(buffer, igual ? igual + 1 : "", tamBuffer - 1);
     return 10000;

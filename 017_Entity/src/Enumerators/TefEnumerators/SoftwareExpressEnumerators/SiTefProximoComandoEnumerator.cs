@@ -7,23 +7,23 @@ namespace Entity.Enumerators.TefEnumerators.SoftwareExpressEnumerators
     public enum SiTefProximoComandoEnumerator
     {
         // The names callers also use for these values.
-        ExibirMenu = InformarMenu,
+        ExibirMenu = CabecalhoApresentacaoMenu,
         RemoveMenu = LimparCabecalhoApresentacaoMenu,
         ObtemDado = CapturarDados,
-        ObterConfirmacao = ObterRespostaSimNao,
-        ObterConfirmacao2 = AguardarTeclaOperador,
+        ObterConfirmacao = MensagemClienteOperador,
+        ObterConfirmacao2 = LimparCabecalhoApresentacaoMenu,
         ObtemCodigoBarras = LerCodigoBarras,
         ObtemCodigoEAN = LerCodigoBarras,
         InsereCodigoEAN = LerCodigoBarras,
         EnviaCampoObtidoConformeParametrizado = DevolverDados,
         DigitacaoAbortada = InputInterrupcaoRotina,
-        DoSiTefInteractiveEX = 1000,
-        DoSiTefInteractiveEXComSaida = 1001,
-        DoSiTefInteractiveEXComSaidaAdicional = 1002,
-        DoSiTefInteractiveEXComSaidaAdicionalFinaliza = 1003,
-        DoSiTefInteractiveEXComSaidaMensagem = 1004,
-        DoSiTefInteractiveEXComSaidaMenu = 1005,
-        DoSiTefInteractiveEXComSaidaTAM = 1006,
+        DoSiTefInteractiveEX = LerDados,
+        DoSiTefInteractiveEXComSaida = ObterRespostaSimNao,
+        DoSiTefInteractiveEXComSaidaAdicional = MostrarQrCode,
+        DoSiTefInteractiveEXComSaidaAdicionalFinaliza = RemoverQrCode,
+        DoSiTefInteractiveEXComSaidaMensagem = AguardarTeclaOperador,
+        DoSiTefInteractiveEXComSaidaMenu = InformarMenu,
+        DoSiTefInteractiveEXComSaidaTAM = LerCampoMonetario,
         FinalizadoNaAutomacao = 1007,
         /// <summary>
         /// The numbers are the command codes the interactive SiTef call returns; the gaps are codes
