@@ -28,10 +28,10 @@ namespace Entity.Tef.SoftwareExpress
     }
 
     /// <summary>
-    /// The prompt text of an open-field read.
+    /// The prompt's code of an open-field read, in hexadecimal as the library asks it.
     /// </summary>
     public static class CampoAbertoMsg
     {
-        public static string RetornarMensagemPinPad(SiTefTipoMensagemEnumerator mensagem) => mensagem.toStringDescription();
+        public static string RetornarMensagemPinPad(SiTefTipoMensagemEnumerator mensagem) => ((int)mensagem).ToString("X");
     }
 }

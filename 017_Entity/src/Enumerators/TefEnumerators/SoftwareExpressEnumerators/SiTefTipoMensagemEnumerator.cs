@@ -3,15 +3,15 @@ using System.ComponentModel;
 namespace Entity.Enumerators.TefEnumerators.SoftwareExpressEnumerators
 {
     /// <summary>
-    /// The prompt the pinpad shows while it reads an open field (CampoAberto); the description is
-    /// the text sent to the library.
+    /// The prompt the pinpad shows while it reads an open field (CampoAberto); the value is the
+    /// library's code of that prompt (sent in hexadecimal as field 2967), the description its text.
     /// </summary>
     public enum SiTefTipoMensagemEnumerator
     {
         [Description("DIGITE O CPF")]
-        EaCpfCliente = 1,
+        EaCpfCliente = 0x7,
         [Description("DIGITE O CNPJ")]
-        EaCnpjAdquirente = 2,
+        EaCnpjAdquirente = 0xD,
         [Description("DIGITE O TELEFONE")]
         Telefone = 3,
         [Description("DIGITE A SENHA")]
