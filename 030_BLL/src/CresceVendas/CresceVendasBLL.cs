@@ -180,7 +180,7 @@ namespace BLL.CresceVendas
                 movimento.calcTotais();
                 // The sale is saved after totals are recalculated so the stored values include the
                 // discounts.
-                MovimentoBLL.save(movimento, true, false, true, Entity.Movimento.LIBERAR_MOVIMENTO.LIBERADO, true, false, true, true, true, true, false, false);
+                MovimentoBLL.save(movimento, true, false, true, Entity.Movimento.LIBERAR_MOVIMENTO.NORMAL, true, false, true, true, true, true, false, false);
             }
         }
 
@@ -596,7 +596,7 @@ namespace BLL.CresceVendas
                 movimento.calcTotais();
 
                 if (save)
-                    MovimentoBLL.save(movimento, true, false, true, Entity.Movimento.LIBERAR_MOVIMENTO.LIBERADO, true, false, true, true, true, true, false, false);
+                    MovimentoBLL.save(movimento, true, false, true, Entity.Movimento.LIBERAR_MOVIMENTO.NORMAL, true, false, true, true, true, true, false, false);
             }
         }
     }

@@ -194,6 +194,7 @@ namespace Tests.BLL.Com
         /// Issue 117 item 8: the CresceVendas discount of 1.00 on CAFE x 7 applied as
         /// sendVendaInicialAndCalculeDesconto applies the service's answer (34.00), then the
         /// payment cancelled (revertDescontosCresceVendas, the login past the module's licence): 35.00.
+        /// Issue 219: its save, as the PDV's payment window makes it, keeps the sale's release state.
         /// </summary>
         [Fact]
         public void the_cresce_vendas_discount_is_undone_when_the_payment_is_cancelled()
@@ -209,8 +210,9 @@ namespace Tests.BLL.Com
             venda.calcTotais();
             Assert.Equal(34.00m, venda.Total_Final);
 
-            global::BLL.CresceVendas.CresceVendasBLL.revertDescontosCresceVendas(venda, false);
+            global::BLL.CresceVendas.CresceVendasBLL.revertDescontosCresceVendas(venda, true);
 
+            Assert.Equal(Movimento.LIBERAR_MOVIMENTO.INATIVO.toInt(), MovimentoBLL.get(venda.Ide).Liberar_Movimento);
             Assert.Equal(35.00m, icmsTot(venda)["vNF"]);
         }
     
