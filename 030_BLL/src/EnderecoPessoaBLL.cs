@@ -92,7 +92,8 @@ namespace BLL
 
         /// <summary>
         /// An address received with an order: a customer with no address takes it as the main one;
-        /// otherwise the movement delivers to the customer's equal saved address (read here: the
+        /// otherwise the movement delivers to the main address when the order has no street (a
+        /// pickup) or is the main one, else to the customer's equal saved address (read here: the
         /// imports load the customer without its addresses), or to this one added to the
         /// customer's addresses.
         /// </summary>
@@ -113,9 +114,10 @@ namespace BLL
                 return;
             }
 
-            var igual = listByCliFor(cliente.Ide).FirstOrDefault(i => i.Logradouro.equalsIgnoreCaseAccents(endereco.Logradouro)
-                                                                    && (i.Numero ?? "").Equals(endereco.Numero ?? "")
-                                                                    && (i.Cep ?? "").filterChar().Equals((endereco.Cep ?? "").filterChar()));
+            Func<EnderecoPessoa, bool> igualAo = i => i.Logradouro.equalsIgnoreCaseAccents(endereco.Logradouro)
+                                                    && (i.Numero ?? "").Equals(endereco.Numero ?? "")
+                                                    && (i.Cep ?? "").filterChar().Equals((endereco.Cep ?? "").filterChar());
+            var igual = endereco.Logradouro.isEmpty() || igualAo(cliente.EnderecoPrincipal) ? new EnderecoPessoa() : listByCliFor(cliente.Ide).FirstOrDefault(igualAo);
             if (igual == null)
             {
                 endereco.Ide = endereco.Ide.genGuidIfEmpty();

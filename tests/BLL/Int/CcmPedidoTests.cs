@@ -18,7 +18,9 @@ namespace Tests.BLL.Int
     /// <summary>
     /// The CCM order download as CcmPedidoBLL.runSyncCcmPedido makes it behind its serial check:
     /// an order of the branch paid in cash (a form with no card administrator) is saved as a
-    /// delivery sale and confirmed to CCM (a listener on 127.0.0.1).
+    /// delivery sale and confirmed to CCM (a listener on 127.0.0.1). Issue 224.1: before it, a known
+    /// customer with a main address picks his order up (retira 1, no address): both are imported
+    /// and confirmed, and he gets no address.
     /// </summary>
     public class CcmPedidoTests
     {
@@ -28,7 +30,10 @@ namespace Tests.BLL.Int
             var loja = new GourmetLoja();
             var dinheiro = new FormaPagamento { Ide = Guid.NewGuid(), Codigo = "C" + Livre.codigo("FormaPagamento", 0, 99999, "C"), Descricao = "DINHEIRO CCM", Tipo = FormaPagamento.TIPO_FORMA_PAGAMENTO.DINHEIRO.toInt() };
             new FormaPagamentoDAL().save(dinheiro);
-            int nroPedido = Livre.codigo("Movimento.NroPedidoCcm,Cli_For.CodigoCcmPedido", 100000, 899999);
+            int nroPedido = Livre.codigo("Movimento.NroPedidoCcm,Cli_For.CodigoCcmPedido", 100000, 899999, seguidos: 2);
+            var cliente = Tests.BLL.Fin.FinDados.pessoa("CLIENTE CCM RETIRA", Cli_For.TIPO.CLIENTE);
+            (cliente.CodigoCcmPedido, cliente.Endereco, cliente.Numero) = (nroPedido + 1, "RUA PRINCIPAL", "1");
+            new Cli_ForDAL().save(cliente);
             var pedido = new
             {
                 nroPedido = nroPedido.ToString(), CodigoFilial = Login.get.Filial.Codigo.ToString(), retira = "0", DataHoraPedido = DateTime.Now.ToString("s"),
@@ -38,7 +43,13 @@ namespace Tests.BLL.Int
                 itens = new[] { new { Codigo = "1", CodPdv = loja.Prato.Codigo, NomeItem = "PRATO", ObsItem = "", Quantidade = 2, ValorUnit = 30.00m } }
             };
 
-            using (var ccm = new LocalHttpServer((200, JsonConvert.SerializeObject(new { pedidos = new[] { pedido } })), (200, "ok")))
+            var retirada = new
+            {
+                nroPedido = (nroPedido + 1).ToString(), pedido.CodigoFilial, retira = "1", pedido.DataHoraPedido, ValorTotal = 30.00m, pedido.TrocoPara, pedido.PagamentoOnline, pedido.CodPdvPagamento, pedido.DescricaoPagamento,
+                cliente = new { codigo = (nroPedido + 1).ToString(), nome = cliente.Nome, telefone = "11999990001" }, endereco = new { }, itens = new[] { new { Codigo = "1", CodPdv = loja.Prato.Codigo, NomeItem = "PRATO", ObsItem = "", Quantidade = 1, ValorUnit = 30.00m } }
+            };
+
+            using (var ccm = new LocalHttpServer((200, JsonConvert.SerializeObject(new { pedidos = new object[] { retirada, pedido } })), (200, "ok")))
             {
                 // The settings the CCM tab saves.
                 CcmPedidoBLL.configCcm = Login.get.Bridge = new Bridge_Config { VendedorCcm = Login.get.User, OperacaoCcm = loja.Operacao, TabelaCcm = loja.Tabela, FilialPadrao = Login.get.Filial.Codigo };
@@ -50,9 +61,13 @@ namespace Tests.BLL.Int
 
                 PedidosBLL.getCcmPedido();
 
-                Assert.Contains(ccm.Requests, r => r.PathAndQuery == "/wsccm?token=TOKEN" && r.Body.Contains("\"importarPedido\"") && r.Body.Contains(nroPedido.ToString()));
+                foreach (var nro in new[] { nroPedido + 1, nroPedido })
+                {
+                    Assert.Contains(ccm.Requests, r => r.PathAndQuery == "/wsccm?token=TOKEN" && r.Body.Contains("\"importarPedido\"") && r.Body.Contains(nro.ToString()));
+                    Assert.True(MovimentoBLL.existsByNroPedidoCCM(Guid.Empty, nro));
+                }
             }
-            Assert.True(MovimentoBLL.existsByNroPedidoCCM(Guid.Empty, nroPedido));
+            Assert.Empty(EnderecoPessoaBLL.listByCliFor(cliente.Ide));
         }
     }
 }

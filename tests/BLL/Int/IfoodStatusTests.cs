@@ -103,27 +103,29 @@ namespace Tests.BLL.Int
         /// <summary>
         /// Issue 214.2: the iFood import's customer (parseCustomerToCliForTransaction) of a known
         /// customer with RUA DAS FLORES, 20 saved: three orders there deliver to that address, two
-        /// to a new one add it once.
+        /// to a new one add it once. Issue 224.2: one to his main address RUA PRINCIPAL, 1 delivers
+        /// to it (no delivery address) and adds no row.
         /// </summary>
         [Fact]
         public void orders_to_a_saved_address_deliver_to_it_and_a_new_address_is_added_once()
         {
             CoreLogin.entrar(true);
             var cliente = Tests.BLL.Fin.FinDados.pessoa("CLIENTE IFOOD", Cli_For.TIPO.CLIENTE);
-            (cliente.IdIfood, cliente.Endereco, cliente.Numero) = (Guid.NewGuid(), "RUA PRINCIPAL", "1");
+            (cliente.IdIfood, cliente.Endereco, cliente.Numero, cliente.CEP) = (Guid.NewGuid(), "RUA PRINCIPAL", "1", "01001-000");
             new Cli_ForDAL().save(cliente);
             var salvo = new EnderecoPessoa { Pessoa__Ide = cliente.Ide, Logradouro = "RUA DAS FLORES", Numero = "20", Cep = "01001-000", Descricao = "Entrega" };
             EnderecoPessoaBLL.save(salvo);
 
-            var entregas = new[] { "RUA DAS FLORES", "RUA DAS FLORES", "RUA DAS FLORES", "RUA NOVA", "RUA NOVA" }.Select(rua =>
+            var entregas = new[] { "RUA DAS FLORES", "RUA DAS FLORES", "RUA DAS FLORES", "RUA NOVA", "RUA NOVA", "RUA PRINCIPAL" }.Select(rua =>
             {
                 var pedido = new Movimento { Ide = Guid.NewGuid() };
                 CustomerIfoodBLL.parseCustomerToCliForTransaction(pedido, new OrderCustomer { id = cliente.IdIfood, name = cliente.Nome },
-                    new OrderAddress { streetName = rua, streetNumber = "20", postalCode = "01001000", city = "SAO PAULO", state = "SP" });
+                    new OrderAddress { streetName = rua, streetNumber = rua == "RUA PRINCIPAL" ? "1" : "20", postalCode = "01001000", city = "SAO PAULO", state = "SP" });
                 return pedido.EnderecoEntrega.Ide;
             }).ToList();
 
             Assert.Equal(new[] { salvo.Ide, salvo.Ide, salvo.Ide }, entregas.Take(3));
+            Assert.Equal(Guid.Empty, entregas.Last());
             Assert.Equal(new[] { "RUA DAS FLORES", "RUA NOVA" }, EnderecoPessoaBLL.listByCliFor(cliente.Ide).Select(i => i.Logradouro).OrderBy(i => i));
         }
     }
