@@ -188,8 +188,7 @@ namespace BLL
 
         /// <summary>
         /// Saves the header (totals recomputed) and one item with the lines hanging on it at every
-        /// level (a cancel's add-ons' add-ons), and each line whose inputs were made again (it has
-        /// inputs 'D': the PDV's "Alterar composição") with its lines; validarValor first checks the
+        /// level (a cancel's add-ons' add-ons); validarValor first checks the
         /// movement's values (isValid's total rule) as a full save does. An item of the sale's
         /// exchange (the PDV's exchange mode) is saved on the exchange.
         /// </summary>
@@ -203,9 +202,7 @@ namespace BLL
                 saveLight(movimento.Troca, item);
                 return movimento;
             }
-            var insumosRefeitos = movimento.Produtos.Where(i => i.Tipo.Equals(Movimento_Produto.TIPO.INDUSTRIA_CANCELADO.toStringDescription())).Select(i => i.Relacionado__Ide).ToList();
             var linhas = new List<Movimento_Produto> { item };
-            linhas.AddRange(movimento.Produtos.Where(i => insumosRefeitos.Contains(i.Ide) && i != item));
             for (int n = 0; n < linhas.Count; n++)
             {
                 linhas[n].Movimento__Ide = movimento.Ide;

@@ -224,6 +224,32 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
+        /// Issue 221 item 1: PIZZA split ("Desagrupar itens") changed 1 -> 2 at station A (Alterar
+        /// quantidade, its inputs made again), cancelled at station B (the table read again), then
+        /// BEBIDA launched at A (lancaDemaisItens): PIZZA stays cancelled, its input too.
+        /// </summary>
+        [Fact]
+        public void a_dish_cancelled_at_another_station_stays_cancelled_after_a_launch_here()
+        {
+            var loja = new GourmetLoja();
+            var (farinha, pizza) = loja.fabricado("PIZZA", 2, desagrupar: true);
+            var mov = Movimento_MesaBLL.lancaPrimeiroItemTransaction(loja.mesa(), pizza, Login.get.Garcom, Login.get.Gourmet.ClientePadraoObj, Login.get.Gourmet.OperacaoPadraoObj,
+                Login.get.Gourmet.TabelaPadraoObj, 1, 1, new Movimento_Mesa(), 0, new Cli_For_Contato(), !Login.get.Gourmet.ProdSemEstoque, 0, selVendedor2: Login.get.Vendedor2);
+            var linha = mov.ProdutosOnlyEntradaSaida.Single();
+            Movimento_ProdutoBLL.atualizaQtdeProduto(mov, linha.Ide, 2);
+            // Station B reads the table with its waiter.
+            new global::DAL.FuncionarioDAL().save(Login.get.Garcom);
+            var b = MovimentoBLL.get(mov.Ide);
+            MovimentoBLL.cancelaItemTransaction(b, b.ProdutosOnlyEntradaSaida.Single(), Login.get.User, Tela.Cancelar_Qualquer_Item_Gourmet_Mesa, true);
+
+            Movimento_MesaBLL.lancaDemaisItens(mov, loja.Bebida, Login.get.Garcom, Login.get.Gourmet.TabelaPadraoObj, 1, 0, 0, vendedor2: Login.get.Vendedor2);
+
+            var lida = MovimentoBLL.get(mov.Ide).Produtos;
+            Assert.Equal(Movimento_Produto.TIPO.CANCELADO.toStringDescription(), lida.Single(i => i.Ide.Equals(linha.Ide)).Tipo);
+            Assert.DoesNotContain(lida, i => i.Produto__Ide.Equals(farinha.Ide) && i.isIndustria());
+        }
+
+        /// <summary>
         /// Issue 115: KIT x 2 (10.00) split on the invoice ("Desagrupar kit na venda"), two PAO
         /// parts (2.00, one per kit each) launched from its tiles, beside a drink, given 2.00 off
         /// (Desconto_PDV on the item): the invoice takes PAO 4 carrying the kit's 20.00 and its
