@@ -195,6 +195,9 @@ namespace PDV {
                         // Stock movements are regenerated from the new inputs. The KDS record is
                         // updated only when KDS mode is active.
                         BLL.Movimento_ProdutoBLL.genMovimentoProdutosByInsumos(selObject, x, ((Entity.Configs.Saida_Config) Entity.Login.get.PDV).ProdSemEstoque, selComposicao);
+                        // Unless saving is manual, the line is stored with its inputs, as the add stores its line.
+                        if (!Entity.Login.get.PDV.GravarManual)
+                            BLL.MovimentoBLL.saveLightTransaction(selObject, x, true, Entity.Movimento.LIBERAR_MOVIMENTO.MANUTENCAO);
 
                         if (BLL.MovimentoProdutoKdsBLL.modoKdsIsAtivo()) {
                             BLL.MovimentoProdutoKdsBLL.updateFieldInsumos(selObject, x);
