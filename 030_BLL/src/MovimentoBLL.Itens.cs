@@ -71,7 +71,7 @@ namespace BLL
                 {
                     // Refused: the new line goes, the equal line goes back as it was.
                     if (existente == null) movimento.Produtos.Remove(item);
-                    else movimento.Produtos[movimento.Produtos.IndexOf(existente)] = anterior;
+                    else restaura(existente, anterior);
                     throw;
                 }
             if (movimento.Operacao.isEmprestimo()) linha.EmprestimoTotalPendente = linha.Qtde;
@@ -753,7 +753,7 @@ namespace BLL
             bool clienteComissionado = false, bool calcularFrete = false, int? tipoFrete = null)
         {
             if (movimento.isEfetivado()) throw new ExceptionFP("Não é possível alterar o cliente de um movimento efetivado.");
-            var antes = (movimento.Cli_For, movimento.Frete_Tipo, movimento.TabelaPreco, movimento.ClienteComissionado1, movimento.Valor_Frete, movimento.Produtos.Select(i => i.isEntradaOuSaida() ? (Movimento_Produto)i.Clone() : i).ToList());
+            var (antes, linhas) = ((movimento.Cli_For, movimento.Frete_Tipo, movimento.TabelaPreco, movimento.ClienteComissionado1, movimento.Valor_Frete), guardaLinhas(movimento, i => i.isEntradaOuSaida()));
             movimento.Cli_For = cliente;
             if (tipoFrete.HasValue) movimento.Frete_Tipo = tipoFrete.Value;
             if (cliente.Tabela_Obrigatoria.Ide.isNotEmpty() && cliente.Tabela_Obrigatoria.Ide.isNotEquals(movimento.TabelaPreco.Ide))
@@ -778,7 +778,8 @@ namespace BLL
             }
             catch
             {
-                (movimento.Cli_For, movimento.Frete_Tipo, movimento.TabelaPreco, movimento.ClienteComissionado1, movimento.Valor_Frete, movimento.Produtos) = antes;
+                (movimento.Cli_For, movimento.Frete_Tipo, movimento.TabelaPreco, movimento.ClienteComissionado1, movimento.Valor_Frete) = antes;
+                linhas();
                 movimento.calcTotais();
                 throw;
             }

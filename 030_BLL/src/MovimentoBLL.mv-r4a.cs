@@ -6,6 +6,7 @@ using Entity.Enumerators.PermissionValidatorEnumerators;
 using System;
 using System.Data;
 using System.Linq;
+using System.Reflection;
 using System.Xml;
 using Util.Exceptions;
 using Util.Extensions;
@@ -46,7 +47,7 @@ namespace BLL
         public static void alteraTabelaRecalcula(Movimento movimento, TabelaPreco tabela, bool verificarEstoque, bool auto, bool recalcularProdutosMovimento = false)
         {
             if (movimento.isEfetivado()) throw new ExceptionFP("Não é possível alterar a tabela de um movimento efetivado.");
-            var antes = (movimento.TabelaPreco, movimento.Produtos.Select(i => i.isEntradaOuSaida() ? (Movimento_Produto)i.Clone() : i).ToList());
+            var (antes, linhas) = (movimento.TabelaPreco, guardaLinhas(movimento, i => i.isEntradaOuSaida()));
             movimento.TabelaPreco = tabela;
             foreach (var item in movimento.ProdutosOnlyEntradaSaida.Where(i => i.isSaida() && i.Relacionado__Ide.isEmpty()))
             {
@@ -64,10 +65,29 @@ namespace BLL
             }
             catch
             {
-                (movimento.TabelaPreco, movimento.Produtos) = antes;
+                movimento.TabelaPreco = antes;
+                linhas();
                 movimento.calcTotais();
                 throw;
             }
+        }
+
+        /// <summary>
+        /// Keeps the movement's lines and a Clone of each that copiar picks; the action returned
+        /// (run when a step is refused) puts those same lines, which the windows hold, back on the
+        /// movement with their values as they were.
+        /// </summary>
+        internal static Action guardaLinhas(Movimento movimento, Func<Movimento_Produto, bool> copiar)
+        {
+            var linhas = movimento.Produtos.ToList();
+            var copias = linhas.Where(copiar).Select(i => (linha: i, copia: (Movimento_Produto)i.Clone())).ToList();
+            return () => { copias.ForEach(i => restaura(i.linha, i.copia)); movimento.Produtos = linhas; };
+        }
+
+        /// <summary>Puts back on linha the values of copia, a Clone of it taken before.</summary>
+        internal static void restaura(Movimento_Produto linha, Movimento_Produto copia)
+        {
+            foreach (var campo in typeof(Movimento_Produto).GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)) campo.SetValue(linha, campo.GetValue(copia));
         }
 
         /// <summary>

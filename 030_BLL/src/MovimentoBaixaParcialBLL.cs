@@ -97,7 +97,7 @@ namespace BLL
             validDesmembrarItem(movimento, item);
             if (qtde <= 0 || qtde >= item.Qtde) throw new ExceptionFP("Quantidade a desmembrar deve ser maior que zero e menor que a do item.");
 
-            var antes = movimento.Produtos.Select(i => i.isEntradaOuSaida() || i.isIndustria() ? (Movimento_Produto)i.Clone() : i).ToList();
+            var antes = MovimentoBLL.guardaLinhas(movimento, i => i.isEntradaOuSaida() || i.isIndustria());
             // The new line takes copies of the item's add-ons, combination and kit parts, which are per unit of it.
             Movimento_Produto novo = Movimento_ProdutoBLL.createMovProdWithRelacionados(item, movimento, movimento);
             novo.Movimento_Origem__Ide = item.Movimento_Origem__Ide;
@@ -117,7 +117,7 @@ namespace BLL
             }
             catch
             {
-                movimento.Produtos = antes;
+                antes();
                 movimento.calcTotais();
                 throw;
             }

@@ -146,6 +146,7 @@ namespace Tests.BLL.Mv
         /// customer of ATACADO picked (SaidaUI.changeCliente: changeClienteMovimento) or ATACADO
         /// itself (SaidaUI's required table: alteraTabelaRecalcula) with the stock check: refused;
         /// the goods arrived, "Gravar" stores the sale as it was: its customer, its table, 25.50.
+        /// Issue 222: the line the grid holds is still the sale's, at 3 x 8.50.
         /// </summary>
         [Theory]
         [InlineData(true)]
@@ -158,12 +159,15 @@ namespace Tests.BLL.Mv
             void estocar(decimal qtde) { var e = Estoque_AtualBLL.get(Login.get.Filial.Codigo, caderno); e.Qtde = qtde; Estoque_AtualBLL.save(e); }
             estocar(2);
             var (config, antes) = (new global::Entity.Configs.Saida_Config { VerificarEstoque = true }, (venda.Cli_For.Ide, venda.TabelaPreco.Ide, 25.50m));
+            var linha = venda.ProdutosOnlyEntradaSaida.Single();
 
             Assert.Contains("estoque suficiente", Assert.Throws<global::Util.Exceptions.ExceptionFP>(() =>
             {
                 if (porCliente) MovimentoBLL.changeClienteMovimento(venda, cliente, config.VerificarEstoque, false, config.HabilitarClienteComissionado1, config.CalcularFreteAutomatico, config.TipoFretePadrao);
                 else MovimentoBLL.alteraTabelaRecalcula(venda, cliente.Tabela_Obrigatoria, config.VerificarEstoque, false);
             }).Message);
+            Assert.Same(linha, venda.ProdutosOnlyEntradaSaida.Single());
+            Assert.Equal((3m, 8.50m), (linha.Qtde, linha.Valor_Unit));
             estocar(10);
             MovimentoBLL.saveTransaction(venda, validarEstoque: config.VerificarEstoque);
 
@@ -173,18 +177,20 @@ namespace Tests.BLL.Mv
 
         /// <summary>
         /// Issue 213.1: "Desmembrar item" (desmembrarItem) of 2 of the new sale's CADERNO x 5 with
-        /// no seller is refused; the seller picked, the same split stores 3 + 2.
+        /// no seller is refused (issue 222: the line the grid holds is still the sale's, at 5); the
+        /// seller picked, the same split of that line stores 3 + 2.
         /// </summary>
         [Fact]
         public void a_refused_split_leaves_the_line_as_it_was()
         {
             var venda = novaVenda(comCaneta: false, qtde: 5);
-            var (vendedor, ide) = (venda.Vendedor, venda.ProdutosOnlyEntradaSaida.Single().Ide);
+            var (vendedor, linha) = (venda.Vendedor, venda.ProdutosOnlyEntradaSaida.Single());
             venda.Vendedor = new Funcionario();
 
-            Assert.Throws<global::Util.Exceptions.ExceptionFP>(() => MovimentoBaixaParcialBLL.desmembrarItem(venda, venda.ProdutosOnlyEntradaSaida.Single(i => i.Ide.Equals(ide)), 2));
+            Assert.Throws<global::Util.Exceptions.ExceptionFP>(() => MovimentoBaixaParcialBLL.desmembrarItem(venda, linha, 2));
+            Assert.Equal((linha, 5m), (venda.ProdutosOnlyEntradaSaida.Single(), linha.Qtde));
             venda.Vendedor = vendedor;
-            MovimentoBaixaParcialBLL.desmembrarItem(venda, venda.ProdutosOnlyEntradaSaida.Single(i => i.Ide.Equals(ide)), 2);
+            MovimentoBaixaParcialBLL.desmembrarItem(venda, linha, 2);
 
             Assert.Equal(new[] { 3m, 2m }, MovimentoBLL.get(venda.Ide).ProdutosOnlyEntradaSaida.OrderBy(i => i.Linha).Select(i => i.Qtde));
         }
