@@ -31,12 +31,12 @@ namespace BLL
                     // Inputs marked as deleted in the composition are skipped.
                     if (!item.Status.Equals((int)Registro.Status.Apagado))
                     {
-                        var filial = Estoque_AtualBLL.getEstoque__FilialEfetivaEstoque(Login.get.Filial.Codigo, item.Produto);
+                        var filial = Estoque_AtualBLL.getEstoque__FilialEfetivaEstoque(obj.Filial.Codigo, item.Produto);
 
-                        // Falls back to the logged-in branch when no effective stock branch
+                        // Falls back to the movement's branch when no effective stock branch
                         // greater than zero is returned for the product.
                         var obj_ = Estoque_AtualBLL.get(
-                                    filial.isGreaterThanZero() ? filial : Login.get.Filial.Codigo, 
+                                    filial.isGreaterThanZero() ? filial : obj.Filial.Codigo, 
                                     item.Produto);
 
                         // Each input is consumed in proportion to the composed quantity: an input

@@ -92,7 +92,7 @@ namespace BLL
         /// its quantity. A line moves the stock of its FilialEfetivaEstoque when it names one, else
         /// its movement's branch; a manufactured item's inputs go out, as
         /// ajustarEstoqueInsumosByComposicao takes them, at the branch each input's stock record at
-        /// its movement's branch (the one logged in at the posting) points to, else there, so the
+        /// its movement's branch points to, else there, so the
         /// lines of every branch are read. A line posted by the day and reversed after it moved
         /// its quantities back after it. Lines not deleted.
         /// </summary>
