@@ -47,7 +47,7 @@ namespace BLL
                     Tabela_Preco = item.Tabela_Preco,
                     Relacionado__Ide = item.Ide,
                     // The branch whose stock the posting takes it from (Estoque_AtualBLL.ajustarEstoqueInsumosByComposicao).
-                    FilialEfetivaEstoque = Estoque_AtualBLL.getEstoque__FilialEfetivaEstoque(Login.get.Filial.Codigo, insumo.Produto) is int efetiva && efetiva.isGreaterThanZero() ? efetiva : Login.get.Filial.Codigo,
+                    FilialEfetivaEstoque = Estoque_AtualBLL.getEstoque__FilialEfetivaEstoque(movimento.Filial__Codigo, insumo.Produto) is int efetiva && efetiva.isGreaterThanZero() ? efetiva : movimento.Filial__Codigo,
                     Data_Lancamento = DateTime.Now
                 }, Saida_Config.TIPO_LANCA_ITEM.INCLUIR_NOVO.toStringDescription(), addItemNaoPermitido: true);
             ProdutoComposicaoBLL.recalculaDiferencaPrecoInsumos(item, movimento);

@@ -102,6 +102,42 @@ namespace Tests.BLL.Mv
         }
 
         /// <summary>
+        /// Issue 223 item 2: DOCE x 2 (2 ACUCAR each, split on the invoice) sold at branch 1, cloned
+        /// to branch 2 (ClonarMovimentoUI saves it there) and posted: ACUCAR b2 10 -> 6, the input
+        /// line in branch 2's history (0 -> -4); branch 1's lists only the original's, unposted (0 -> 0).
+        /// </summary>
+        [Fact]
+        public void a_clone_to_another_branch_lists_its_input_lines_there()
+        {
+            Tests.BLL.Est.TransferenciaTests.entrar();
+            var acucar = Tests.BLL.Est.TransferenciaTests.produto("ACUCAR");
+            var doce = MovimentoDados.produto("DOCE", fabricado: true);
+            Tests.Gourmet.GourmetLoja.compor(doce, acucar, 2, desagrupar: true);
+            var la = Estoque_AtualBLL.get(2, acucar);
+            la.Qtde = 10;
+            Estoque_AtualBLL.save(la);
+            var venda = MovimentoDados.operacao("VENDA", "S", Operacao.TIPO.VENDA);
+            venda.Estoque = true;
+            new global::DAL.OperacaoDAL().save(venda);
+            var original = MovimentoDados.movimento(venda);
+            MovimentoBLL.addItemForSaida(original, ProdutoBLL.getAllCodigoForMovimento(doce.Codigo), original.Vendedor, 2m, original.TabelaPreco,
+                global::Entity.Configs.Saida_Config.TIPO_LANCA_ITEM.INCLUIR_NOVO.toStringDescription(), valorCampanha: 5m);
+            MovimentoBLL.saveTransaction(original, validarEstoque: false);
+
+            var copia = original.deepCloneByExpressionTree();
+            MovimentoBLL.cloneMovimentoAndChangeOperacao(copia, original, venda, FilialBLL.get(2), false, false);
+            copia.Sequencia = FilialBLL.upLastSequencia(2);
+            MovimentoBLL.saveTransaction(copia, validarEstoque: true);
+            MovimentoBLL.efetivarSaidaTransaction(MovimentoBLL.get(copia.Ide), Movimento_Financeiro.TIPO.TROCO, false);
+
+            (decimal, decimal)[] saldos(int filial) => Movimento_ProdutoBLL.listByProduto(DateTime.Today, DateTime.Today, acucar, filial, new List<LayoutImpressaoField>())
+                .Select(i => (i.Saldo_Anterior, i.Saldo_Final)).ToArray();
+            Assert.Equal((10m, 6m), (Estoque_AtualBLL.get(1, acucar).Qtde, Estoque_AtualBLL.get(2, acucar).Qtde));
+            Assert.Equal(new[] { (0m, -4m) }, saldos(2));
+            Assert.Equal(new[] { (0m, 0m) }, saldos(1));
+        }
+
+        /// <summary>
         /// Stock 4, 10 SOFA sold for delivery and posted (0, 6 pending); the sale reopened, cloned
         /// and the copy posted (SaidaUI): -10, the original's pending still 6.
         /// </summary>
