@@ -544,7 +544,7 @@ namespace MibeVio.Comercial
                 // An empty composition Ide is passed as null, so an item with no composition is
                 // added without one.
                 var newProduto = MovimentoBLL.addItemForSaida(selObject, selProduto, selObject.Vendedor, txtQtde.getDecimalValue(), cbxTabela.SelectedItem as TabelaPreco, configTela.ComportNovoItem,
-                    txtDesc_Valor.getDecimalValue(), configTela.ProdSemEstoque, false, false, txtValor_Unit.getDecimalValue(), Movimento_Produto.TIPO.DEVOLUCAO_VENDA_XPF, selComposicao.Ide.Equals(new Guid()) ? null : selComposicao, strComplemento, selObject.Operacao.TotalSomaComissao, 0, tipoProduto, true, false, true, true, FixarFrete, selMovimentoTransportadora, ideMovimentoProdutoParaAtualizar: ideMovimentoProdutoParaAtualizar, vendedor2: selObject.Vendedor2, quantidadeComoValor: dcmValorFinal.isZero());
+                    txtDesc_Valor.getDecimalValue(), configTela.ProdSemEstoque, false, false, txtValor_Unit.getDecimalValue(), Movimento_Produto.TIPO.DEVOLUCAO_VENDA_XPF, selComposicao.Ide.Equals(new Guid()) ? null : selComposicao, strComplemento, selObject.Operacao.TotalSomaComissao, 0, tipoProduto, true, false, true, true, FixarFrete, selMovimentoTransportadora, ideMovimentoProdutoParaAtualizar: ideMovimentoProdutoParaAtualizar, vendedor2: selObject.Vendedor2, filialCodigoEstoque: getFilialEfetivaEstoque(), quantidadeComoValor: dcmValorFinal.isZero());
 
                 // A password is asked for only when the product requires it and the permission
                 // rule for this branch makes it mandatory.

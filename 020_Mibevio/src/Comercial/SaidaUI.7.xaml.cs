@@ -113,7 +113,7 @@ namespace MibeVio.Comercial
                     configTela.ProdSemEstoque, blnGerarFinanceiroAutomatico: false, valorCampanha: txtValor_Unit.getDecimalValue(), modeloEnum: Movimento_Produto.TIPO.SAIDA,
                     composicao: selComposicao.Ide.Equals(Guid.Empty) ? null : selComposicao, strComplemento: strComplemento,
                     blnSomaTotalComissao: selObject.Operacao.TotalSomaComissao, agruparItens: true,
-                    validarTipoParaSomenteInformacaoPedido: true, tipoBuscaProduto: tipoProduto, fixarFrete: FixarFrete, movimentoTransportadora: selMovimentoTransportadora, ideMovimentoProdutoParaAtualizar: ideMovimentoProdutoParaAtualizar, vendedor2: selObject.Vendedor2, quantidadeComoValor: dcmValorFinal.isZero());
+                    validarTipoParaSomenteInformacaoPedido: true, tipoBuscaProduto: tipoProduto, fixarFrete: FixarFrete, movimentoTransportadora: selMovimentoTransportadora, ideMovimentoProdutoParaAtualizar: ideMovimentoProdutoParaAtualizar, vendedor2: selObject.Vendedor2, filialCodigoEstoque: getFilialEfetivaEstoque(), quantidadeComoValor: dcmValorFinal.isZero());
 
                 SaidaUIInformacoesPedido informacoesPedidoProduto = new SaidaUIInformacoesPedido(produtoAtual);
                 if (informacoesPedidoProduto.ShowDialog().Value)
@@ -138,15 +138,12 @@ namespace MibeVio.Comercial
         }
 
         /// <summary>
-        /// Shared finishing step after an item is confirmed: shows product notes, sets the stock
-        /// branch, recalculates totals, refreshes the grid and clears the edit state and product
-        /// fields, in that order.
+        /// Shared finishing step after an item is confirmed: shows product notes, recalculates
+        /// totals, refreshes the grid and clears the edit state and product fields, in that order.
         /// </summary>
         private void fillListProdutoAfterEditImposto(Movimento_Produto produtoAtual)
         {
             this.fillObsItem();
-
-            produtoAtual.FilialEfetivaEstoque = this.getFilialEfetivaEstoque();
 
             // Totals are recalculated before the grid is refilled so the list shows the new
             // values.
