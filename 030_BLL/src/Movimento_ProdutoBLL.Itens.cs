@@ -733,6 +733,10 @@ namespace BLL
             if (salvar) save(acima, false);
         }
 
+        /// <summary>What the item's unit price carries of its charged add-ons and of those of its combination parts (cobraAdicional).</summary>
+        internal static decimal getValorCobrado(Movimento_Produto item) =>
+            item.AdicionaisTipoComNaoCancelados.Sum(i => i.Valor_Total) + item.CombinacoesNaoCanceladas.Sum(getValorCobrado);
+
         /// <summary>Hangs a combo or kit part on the main item and recomputes the movement (saved with it when launched on a saved table, validPermissionIfInBufferMode_Lancar); returns the main item.</summary>
         public static Movimento_Produto incluirCombinadoOuKit(Movimento movimento, Movimento_Produto principal, Movimento_Produto parte, bool observacao = false, bool verificaEstoque = false, bool ignorarQtdeMaxima = false, bool validPermissionIfInBufferMode_Lancar = false)
         {

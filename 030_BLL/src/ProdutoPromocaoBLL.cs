@@ -89,9 +89,10 @@ namespace BLL
         }
 
         /// <summary>
-        /// Sets the item's promotion (ProdutoPromocao and Valor_Promocao) from the promotions of its
-        /// product for its price table that run now (read when the sale has not loaded them); an item
-        /// with none gets no promotion. The item's final value and the movement's totals are remade with it.
+        /// Sets the item's promotion (ProdutoPromocao and Valor_Promocao) on its own price (its unit price
+        /// less what its charged add-ons add to it) from the promotions of its product for its price
+        /// table that run now (read when the sale has not loaded them); an item with none gets no promotion.
+        /// The item's final value and the movement's totals are remade with it.
         /// </summary>
         public static void calcPromocaoItem(Movimento_Produto movimentoProduto, Movimento movimento)
         {
@@ -106,7 +107,7 @@ namespace BLL
             decimal maiorDesconto = 0;
             foreach (var promocao in promocoes)
             {
-                decimal desconto = calcDescontoPromocao(promocao, movimentoProduto.Valor_Unit, movimentoProduto.Qtde, movimentoProduto.Produto.Preco_Decimal);
+                decimal desconto = calcDescontoPromocao(promocao, movimentoProduto.Valor_Unit - Movimento_ProdutoBLL.getValorCobrado(movimentoProduto), movimentoProduto.Qtde, movimentoProduto.Produto.Preco_Decimal);
                 if (desconto > maiorDesconto)
                 {
                     maiorDesconto = desconto;

@@ -656,6 +656,29 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
+        /// Issue 220 item 1: a "por tempo" promotion of 10 % for PRATO (30.00) on the table of
+        /// issue 211 (BACON 4.00 and QUEIJO 2.00 charged, hung on BACON), received: 3.00 off the
+        /// dish's own price, not off its charged add-ons, 49.00 - 3.00.
+        /// </summary>
+        [Fact]
+        public void a_percentage_promotion_leaves_the_charged_add_ons_out()
+        {
+            var loja = new GourmetLoja();
+            ProdutoPromocaoBLL.addItemPromocao(loja.Prato, new ProdutoPromocao { Tipo = ProdutoPromocao.TIPO.PROMOCAO_TEMPO.toInt(), Tabela = loja.Tabela, Perc = 10 });
+            ProdutoPromocaoBLL.saveByProduto(loja.Prato);
+            new global::DAL.ProdutoDAL().save(loja.Prato);
+            loja.Prato = ProdutoBLL.get(loja.Prato.Codigo);
+            var mov = loja.mesaComAdicionalDeAdicional().mov;
+
+            ProdutoPromocaoBLL.calcPromocaoMovimento(mov);
+            loja.receber(mov);
+
+            var gravado = MovimentoBLL.get(mov.Ide);
+            Assert.Equal(3.00m, gravado.ProdutosOnlyEntradaSaida.Sum(i => i.Valor_Promocao));
+            Assert.Equal(46.00m, gravado.Total_Final);
+        }
+
+        /// <summary>
         /// Issue 214 item 1: ESPETO at 40.00 costing 16.00 (margin 150 %) whose band of 100 % to
         /// 200 % gives 10 %: picked from its tile (getOnlyProduto) to open the table and from the
         /// search (ProdutoBLL.get) for the next line, each line keeps 4.00 once the table is received.
