@@ -720,14 +720,14 @@ namespace BLL
 
         /// <summary>
         /// The main item's unit price takes (or gives back) a charged add-on's total, and the item and the movement are recomputed;
-        /// a charged add-on's own main item takes the change of its total in turn, up to the sold line (saved when salvar).
+        /// a charged add-on's (or a combination part's) own main item takes the change of its total in turn, up to the sold line (saved when salvar).
         /// </summary>
         private static void cobraAdicional(Movimento movimento, Movimento_Produto principal, decimal valor, bool salvar = false)
         {
             decimal total = principal.Valor_Total;
             principal.Valor_Unit += valor;
             new Movimento_ProdutoBLL().calcularTotais(movimento, principal, true);
-            var acima = isTipo(principal, Movimento_Produto.TIPO.ADICIONAL) && principal.isAdicionalTipoCom() ? movimento.Produtos.FirstOrDefault(i => i.Ide.Equals(principal.Relacionado__Ide) && i != principal) : null;
+            var acima = isTipo(principal, Movimento_Produto.TIPO.ADICIONAL) && principal.isAdicionalTipoCom() || isTipo(principal, Movimento_Produto.TIPO.COMBINADO) ? movimento.Produtos.FirstOrDefault(i => i.Ide.Equals(principal.Relacionado__Ide) && i != principal) : null;
             if (acima == null) return;
             cobraAdicional(movimento, acima, principal.Valor_Total - total, salvar);
             if (salvar) save(acima, false);
@@ -737,10 +737,29 @@ namespace BLL
         internal static decimal getValorCobrado(Movimento_Produto item) =>
             item.AdicionaisTipoComNaoCancelados.Sum(i => i.Valor_Total) + item.CombinacoesNaoCanceladas.Sum(getValorCobrado);
 
-        /// <summary>Hangs a combo or kit part on the main item and recomputes the movement (saved with it when launched on a saved table, validPermissionIfInBufferMode_Lancar); returns the main item.</summary>
+        /// <summary>
+        /// A combination's unit price by Gourmet_Config.Tipo_Calculo_Combinacoes from its live parts' own prices (the highest or
+        /// their average; its table price while it has none), plus what its add-ons and its parts' add-ons charge.
+        /// </summary>
+        private static void precificaCombinacao(Movimento movimento, Movimento_Produto principal)
+        {
+            if (!principal.Produto.Combinado) return;
+            var precos = principal.CombinacoesNaoCanceladas.Select(i => i.Valor_Unit - getValorCobrado(i)).ToList();
+            carregaObjsProdutos(principal.Produto);
+            decimal preco = precos.isEmpty() ? principal.Produto.getPrecoTabela(principal.Tabela_Preco)
+                : Login.get.Gourmet.Tipo_Calculo_Combinacoes.Equals(Entity.Configs.Gourmet_Config.TIPO_CALCULO_COMBINACOES.MEDIA.toInt()) ? precos.Average().getRound(principal.Produto.Preco_Decimal) : precos.Max();
+            cobraAdicional(movimento, principal, preco + getValorCobrado(principal) - principal.Valor_Unit);
+        }
+
+        /// <summary>
+        /// Hangs a combo or kit part on the main item and recomputes the movement; launched on a saved table
+        /// (validPermissionIfInBufferMode_Lancar: the Gourmet, the waiter app) the movement's own main line takes it, a
+        /// combination is priced by its parts (precificaCombinacao) and is saved with it. Returns the main item.
+        /// </summary>
         public static Movimento_Produto incluirCombinadoOuKit(Movimento movimento, Movimento_Produto principal, Movimento_Produto parte, bool observacao = false, bool verificaEstoque = false, bool ignorarQtdeMaxima = false, bool validPermissionIfInBufferMode_Lancar = false)
         {
             if (validPermissionIfInBufferMode_Lancar) MovimentoBLL.validMovimentoEfetivadoOuMesclado(movimento, true);
+            principal = movimento.Produtos.FirstOrDefault(i => i.Ide.Equals(principal.Ide)) ?? principal;
             bool isKit = parte.Tipo.Equals(Movimento_Produto.TIPO.KIT.toStringDescription());
             if (!isKit && !ignorarQtdeMaxima && principal.Produto.Combinado_Qtde_Maxima.isGreaterThanZero()
                 && principal.CombinacoesNaoCanceladas.Count >= principal.Produto.Combinado_Qtde_Maxima)
@@ -749,7 +768,8 @@ namespace BLL
             adicionaFilho(movimento, principal, parte, verificaEstoque);
             var lista = isKit ? principal.ItensKit : principal.Combinacoes;
             if (!lista.Contains(parte)) lista.Add(parte);
-            if (validPermissionIfInBufferMode_Lancar) MovimentoBLL.saveLight(movimento, parte);
+            if (!isKit && validPermissionIfInBufferMode_Lancar) precificaCombinacao(movimento, principal);
+            if (validPermissionIfInBufferMode_Lancar) MovimentoBLL.saveLight(movimento, isKit ? parte : principal);
             return principal;
         }
 
@@ -763,10 +783,12 @@ namespace BLL
             // Its own related items go with it, as cancelling an item cancels its related items' own (MovimentoBLL.cancelaItem).
             var netos = filho.getRelacionados(movimento);
             netos.ForEach(i => { i.Tipo = Movimento_Produto.TIPO.CANCELAMENTO_FUNERAL_ITEM.toStringDescription(); i.Cancelado_Data = DateTime.Now; });
+            bool combinacao = tipoCancelado.Equals(Movimento_Produto.TIPO.COMBINADO_CANCELADO);
+            if (combinacao) precificaCombinacao(movimento, principal);
             movimento.calcTotais();
             if (gravado)
             {
-                if (cobrado) MovimentoBLL.saveLight(movimento, principal);
+                if (cobrado || combinacao) MovimentoBLL.saveLight(movimento, principal);
                 else save(filho, false);
                 netos.ForEach(i => save(i, false));
             }

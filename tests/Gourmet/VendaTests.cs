@@ -679,6 +679,46 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
+        /// Issue 220 item 2: COMBO (20.00) with PARTE1 (7.00) from its tile and PARTE2 (9.00) from
+        /// the waiter app (MovimentoWsBLL.incluirCombinadoOuKit) is charged by "Tipo de preço da
+        /// combinação" (the highest part or their average); BACON 4.00 (Com) on PARTE1 ("Editar
+        /// combinação", then its tile) is billed with it; PARTE2 removed in the app leaves 7.00 + 4.00,
+        /// PARTE1 removed too the combination's own 20.00.
+        /// </summary>
+        [Theory]
+        [InlineData(Gourmet_Config.TIPO_CALCULO_COMBINACOES.MAIOR, 9.00)]
+        [InlineData(Gourmet_Config.TIPO_CALCULO_COMBINACOES.MEDIA, 8.00)]
+        public void a_combination_is_charged_by_its_parts_and_the_extras_on_them(Gourmet_Config.TIPO_CALCULO_COMBINACOES tipo, decimal duasPartes)
+        {
+            var loja = new GourmetLoja();
+            Login.get.Gourmet.Tipo_Calculo_Combinacoes = tipo.toInt();
+            var mesa = loja.mesa();
+            var mov = Movimento_MesaBLL.lancaPrimeiroItemTransaction(mesa, loja.produto("COMBO", 20.00m, combinado: true), Login.get.Garcom, Login.get.Gourmet.ClientePadraoObj, Login.get.Gourmet.OperacaoPadraoObj,
+                Login.get.Gourmet.TabelaPadraoObj, 1, 1, new Movimento_Mesa(), 0, new Cli_For_Contato(), false, 0, selVendedor2: Login.get.Vendedor2);
+            var combo = mov.ProdutosOnlyEntradaSaida.Single();
+            var parte1 = Movimento_ProdutoBLL.criaMovProdCombinadoOuKit(loja.produto("PARTE1", 7.00m), combo, mov, Login.get.Garcom, loja.Tabela, "");
+            Movimento_ProdutoBLL.incluirCombinadoOuKitTransaction(mov, mesa, 1, combo, parte1, false);
+            var principal = Movimento_ProdutoBLL.getWithListAdicionaisECombinados(combo.Ide, mov.Ide);
+            var movimento = MovimentoBLL.getAndValidMovimento(mov.Ide);
+            var parte2 = Movimento_ProdutoBLL.criaMovProdCombinadoOuKit(ProdutoBLL.getAndValidProduto(loja.produto("PARTE2", 9.00m).Codigo), principal, movimento, Login.get.Garcom, loja.Tabela);
+            Movimento_ProdutoBLL.incluirCombinadoOuKit(movimento, principal, parte2, validPermissionIfInBufferMode_Lancar: true);
+            Assert.Equal(duasPartes, MovimentoBLL.get(mov.Ide).Total_Final);
+
+            mov = MovimentoBLL.get(mov.Ide);
+            parte1 = mov.Produtos.Single(i => i.Ide.Equals(parte1.Ide));
+            Movimento_ProdutoBLL.incluirAdicionalTransaction(mov, parte1, Movimento_MesaBLL.criaMovimentoProdutoAdicional(loja.produto("BACON", 4.00m), parte1.Ide, Adicional.TIPO_ADICIONAL.COM.toInt(), Login.get.Garcom, mov, loja.Tabela, 1, 0m, "", false, true, null, 0));
+            Assert.Equal(duasPartes + 4.00m, MovimentoBLL.get(mov.Ide).Total_Final);
+
+            movimento = MovimentoBLL.getAndValidMovimento(mov.Ide, isConsiderarData: true);
+            Movimento_ProdutoBLL.removeCombinado(movimento, movimento.Produtos.Single(i => i.Ide.Equals(combo.Ide)), movimento.Produtos.SelectMany(i => i.Combinacoes).Single(i => i.Ide.Equals(parte2.Ide)));
+            Assert.Equal(11.00m, MovimentoBLL.get(mov.Ide).Total_Final);
+
+            mov = MovimentoBLL.get(mov.Ide);
+            Movimento_ProdutoBLL.removeCombinado(mov, mov.Produtos.Single(i => i.Ide.Equals(combo.Ide)), mov.Produtos.Single(i => i.Ide.Equals(parte1.Ide)));
+            Assert.Equal(20.00m, MovimentoBLL.get(mov.Ide).Total_Final);
+        }
+
+        /// <summary>
         /// Issue 214 item 1: ESPETO at 40.00 costing 16.00 (margin 150 %) whose band of 100 % to
         /// 200 % gives 10 %: picked from its tile (getOnlyProduto) to open the table and from the
         /// search (ProdutoBLL.get) for the next line, each line keeps 4.00 once the table is received.
