@@ -92,7 +92,7 @@ namespace Tests.Gourmet
         public Produto kit(string nome, params Produto[] partes)
         {
             var kit = produto(nome, 10.00m, kit: true);
-            var classificacao = new Classificacao_Mercadologica { Classe = new Classe { Codigo = 50000 + kit.Codigo.GetHashCode() % 40000, Nome = "KIT" } };
+            var classificacao = new Classificacao_Mercadologica { Classe = new Classe { Codigo = Livre.codigo("Classes", 100000, 800000), Nome = "KIT" } };
             Classificacao_MercadologicaBLL.save(ref classificacao);
             foreach (var p in partes)
             {

@@ -414,7 +414,7 @@ namespace Tests.Gourmet
             var farinha = loja.produto("FARINHA", 1.00m);
             var partes = Enumerable.Range(0, sabores).Select(i => loja.produto("PARTE", 4.00m, fabricado: true)).Concat(ordemProducao ? new[] { loja.produto("PAO", 2.00m) } : new Produto[0]).ToList();
             var principal = loja.produto("PRINCIPAL", 10.00m, kit: kit, combinado: !kit);
-            var classificacao = new Classificacao_Mercadologica { Classe = new Classe { Codigo = 50000 + principal.Codigo.GetHashCode() % 40000, Nome = "KIT" } };
+            var classificacao = new Classificacao_Mercadologica { Classe = new Classe { Codigo = Livre.codigo("Classes", 100000, 800000), Nome = "KIT" } };
             Classificacao_MercadologicaBLL.save(ref classificacao);
             foreach (var p in partes.Append(farinha))
             {

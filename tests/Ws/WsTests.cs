@@ -318,7 +318,7 @@ namespace Tests.Ws
             var kit = loja.produto("KIT", 10.00m, kit: true);
             var pizza = loja.produto("PIZZA", 20.00m);
             var partes = new[] { "PAO", "QUEIJO", "CALABRESA", "MUSSARELA" }.Select(n => loja.produto(n, 0m)).ToArray();
-            var classificacao = new Classificacao_Mercadologica { Classe = new Classe { Codigo = 50000 + kit.Codigo.GetHashCode() % 40000, Nome = "KIT" } };
+            var classificacao = new Classificacao_Mercadologica { Classe = new Classe { Codigo = Livre.codigo("Classes", 100000, 800000), Nome = "KIT" } };
             Classificacao_MercadologicaBLL.save(ref classificacao);
             foreach (var p in partes)
             {

@@ -58,7 +58,7 @@ namespace Tests.BLL.Int
         {
             var loja = new Tests.Gourmet.GourmetLoja();
             IfoodBLL.DateToSync = DateTime.Now.AddMinutes(-1);
-            var classificacao = new Classificacao_Mercadologica { Classe = new Classe { Codigo = 50000 + new Random().Next(40000), Nome = "ADICIONAIS" } };
+            var classificacao = new Classificacao_Mercadologica { Classe = new Classe { Codigo = Livre.codigo("Classes", 100000, 800000), Nome = "ADICIONAIS" } };
             Classificacao_MercadologicaBLL.save(ref classificacao);
             var bacon = loja.produto("BACON", 2.00m);
             bacon.Adicional = true;
