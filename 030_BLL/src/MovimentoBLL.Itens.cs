@@ -763,7 +763,7 @@ namespace BLL
                 {
                     Movimento_ProdutoBLL.carregaObjsProdutos(item.Produto);
                     item.Tabela_Preco = cliente.Tabela_Obrigatoria;
-                    item.Valor_Unit = item.Produto.getPrecoTabela(cliente.Tabela_Obrigatoria) + item.AdicionaisTipoComNaoCancelados.Sum(i => i.Valor_Total);
+                    item.Valor_Unit = item.Produto.getPrecoTabela(cliente.Tabela_Obrigatoria) + Movimento_ProdutoBLL.getValorCobrado(item);
                     new Movimento_ProdutoBLL().calcularTotais(movimento, item, true);
                 }
             }

@@ -53,7 +53,7 @@ namespace BLL
             {
                 Movimento_ProdutoBLL.carregaObjsProdutos(item.Produto);
                 item.Tabela_Preco = tabela;
-                item.Valor_Unit = item.Produto.getPrecoTabela(tabela) + item.AdicionaisTipoComNaoCancelados.Sum(i => i.Valor_Total);
+                item.Valor_Unit = item.Produto.getPrecoTabela(tabela) + Movimento_ProdutoBLL.getValorCobrado(item);
                 new Movimento_ProdutoBLL().calcularTotais(movimento, item, true);
             }
             try
@@ -102,7 +102,7 @@ namespace BLL
             foreach (var item in movimento.ProdutosOnlyEntradaSaida.Where(i => i.isSaida() && i.Relacionado__Ide.isEmpty()))
             {
                 Movimento_ProdutoBLL.carregaObjsProdutos(item.Produto);
-                decimal preco = item.Produto.getPrecoTabela(item.Tabela_Preco ?? movimento.TabelaPreco), adicionais = item.AdicionaisTipoComNaoCancelados.Sum(i => i.Valor_Total);
+                decimal preco = item.Produto.getPrecoTabela(item.Tabela_Preco ?? movimento.TabelaPreco), adicionais = Movimento_ProdutoBLL.getValorCobrado(item);
                 if (preco.isZero() || preco + adicionais == item.Valor_Unit) continue;
                 item.Valor_Unit = preco + adicionais;
                 new Movimento_ProdutoBLL().calcularTotais(movimento, item, true);
