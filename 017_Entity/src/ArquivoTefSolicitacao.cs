@@ -85,8 +85,8 @@ namespace Entity
             PreDatado = PRE_DATADO,
             PARCELADO_ADM = PARCELADO_EMISSOR,
             PARCELADO_LOJISTA = PARCELADO_ESTABELECIMENTO,
-            Parcelado_Barra = PARCELADO_EMISSOR,
-            Parcelado_Virgula = PARCELADO_ESTABELECIMENTO,
+            Parcelado_Barra = PARCELADO_ESTABELECIMENTO,
+            Parcelado_Virgula = PARCELADO_EMISSOR,
             NAO_DEFINIDO = 0, //0
 	        AVISTA, //1
 	        PARCELADO_EMISSOR, //2
