@@ -395,7 +395,7 @@ namespace Entity
             [System.ComponentModel.Description("S")] VENDA_ENTREGA = SAIDA,
             [System.ComponentModel.Description("S")] P_SAIDA = SAIDA,
             [System.ComponentModel.Description("C")] TROCA = CANCELADO,
-            [System.ComponentModel.Description("E")] DEVOLUCAO_VENDA_XPF = ENTRADA,
+            [System.ComponentModel.Description("S")] DEVOLUCAO_VENDA_XPF = SAIDA,
             // The names the Gourmet's callers use
             [System.ComponentModel.Description("K")] B = COMBINADO,
             [System.ComponentModel.Description("K")] ITEM_CONBINADO = COMBINADO,
