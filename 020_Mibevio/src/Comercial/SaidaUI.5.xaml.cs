@@ -302,6 +302,8 @@ namespace MibeVio.Comercial
             }
             catch (Exception ex)
             {
+                // Refused: the box shows the sale's own table again (its change finds it unchanged).
+                cbxTabela.SelectedItem = selTabelaPreco.Find(i => i.Nome.Equals(selObject.Tabela_Preco));
                 bStatus.Content = ex.Message;
             }
         }

@@ -478,7 +478,9 @@ namespace MibeVio.Comercial.SaidaUIs
                     fillListProdutos();
                 }
             }
-            catch (Exception ex) { bStatus.Content = ex.getExceptionMessage(); }
+            // Refused: the box shows the order's own table again (its change, finding it unchanged, clears the status
+            // first, so the message comes after).
+            catch (Exception ex) { cbxTabela.SelectedItem = listTabelaPreco.Find(i => i.Nome.Equals(movimento.Tabela_Preco)); bStatus.Content = ex.getExceptionMessage(); }
         }
 
         #endregion
