@@ -3,14 +3,18 @@
  * device's answer is given by hand in the environment variable CLISITEF_RESPOSTA, one field a line
  * ("field type=text", or "command:field type=text" for another command than 0). A function starts
  * with "next command" (10000); each ContinuaFuncaoSiTefInterativo hands out the next field with its
- * command (0, ObtemDado, when none is given) and returns 0 (done) once none is left. Configuring
- * and confirming answer 0; the pinpad is present. */
+ * command (0, ObtemDado, when none is given) and returns 0 (done) once none is left. Each answer the
+ * automation sends back is appended, as "command:field type=answer", to the file named in
+ * CLISITEF_ENVIADO (when set). Configuring and confirming answer 0; the pinpad is present. */
 #include <stdint.h>
+#include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
 
 static char resposta[8192];
 static char *proximo;
+static int ultimoComando = -1;
+static long long ultimoCampo;
 
 int ConfiguraIntSiTefInterativoEx(const char *ipSiTef, const char *idLoja, const char *idTerminal, const char *reservado, const char *parametrosAdicionais)
 {
@@ -32,12 +36,21 @@ int IniciaFuncaoSiTefInterativo(int funcao, const char *valor, const char *cupom
     const char *campos = getenv("CLISITEF_RESPOSTA");
     strncpy(resposta, campos ? campos : "", sizeof resposta - 1);
     proximo = resposta;
+    ultimoComando = -1;
     return 10000;
 }
 
 int ContinuaFuncaoSiTefInterativo(int32_t *comando, int64_t *tipoCampo, short *tamMinimo, short *tamMaximo, char *buffer, int tamBuffer, int continua)
 {
     char *linha, *igual, *doisPontos;
+    const char *enviado = getenv("CLISITEF_ENVIADO");
+    FILE *arquivo;
+    if (ultimoComando >= 0 && enviado && (arquivo = fopen(enviado, "a")))
+    {
+        fprintf(arquivo, "%d:%lld=%.*s\n", ultimoComando, ultimoCampo, tamBuffer, buffer);
+        fclose(arquivo);
+    }
+    ultimoComando = -1;
     if (proximo == NULL || *proximo == '\0')
         return 0;
     linha = proximo;
@@ -50,6 +63,8 @@ int ContinuaFuncaoSiTefInterativo(int32_t *comando, int64_t *tipoCampo, short *t
     *tipoCampo = strtoll(doisPontos ? doisPontos + 1 : linha, NULL, 10);
     *tamMinimo = *tamMaximo = 0;
     strncpy(buffer, igual ? igual + 1 : "", tamBuffer - 1);
+    ultimoComando = *comando;
+    ultimoCampo = *tipoCampo;
     return 10000;
 }
 

@@ -262,7 +262,7 @@ namespace BLL.Tef.SoftwareExpress
                         {
                             cupom.Transacao.InsereRetorno(new RetornoSitef(13, 0, t), true);
                         }
-                        else if (TipoCampo.Equals((int)SiTefTipoCampoEnumerator.ValidadeCartao))
+                        else if (TipoCampo.Equals((int)SiTefTipoCampoEnumerator.NsuSitef))
                         {
                             cupom.Transacao.InsereRetorno(new RetornoSitef(12, 0, t), true);
                         }

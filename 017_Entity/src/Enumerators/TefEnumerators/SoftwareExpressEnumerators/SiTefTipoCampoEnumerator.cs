@@ -8,7 +8,7 @@ namespace Entity.Enumerators.TefEnumerators.SoftwareExpressEnumerators
     {
         // The names callers also use for these values.
         Bandeira = TipoBandeiraCartao,
-        Nsu = NsuSitef,
+        Nsu = DocumentoCancelar,
         QuantidadeChequesOuParcelas = InformarParcela,
         QuantidadeParcelasAdm = InformarParcela,
         LeitorAberto = CodigoHexadecimalMensagemExibicao,
@@ -19,7 +19,7 @@ namespace Entity.Enumerators.TefEnumerators.SoftwareExpressEnumerators
         Tipodecomprovanteprint = TipoComprovante,
         NumeroPan = NumeroCartao,
         CartaoGenerico = NumeroCartao,
-        DataComprovante1 = DataHoraTransacao,
+        DataComprovante1 = DataTransacaoCancelar,
         CodigoBandeiraReceita = TipoBandeiraCartao,
         CodigoAutorizadorRedeReceita = CodigoAutorizacaoTransacaoCredito,
         CodigoAdquirRedeReceita = RedeAutorizadora,

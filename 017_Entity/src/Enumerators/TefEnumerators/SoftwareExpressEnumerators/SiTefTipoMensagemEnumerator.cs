@@ -5,6 +5,8 @@ namespace Entity.Enumerators.TefEnumerators.SoftwareExpressEnumerators
     /// <summary>
     /// The prompt the pinpad shows while it reads an open field (CampoAberto); the value is the
     /// library's code of that prompt (sent in hexadecimal as field 2967), the description its text.
+    /// BonusPontosCampanhaPrivate = 4 ("DIGITE A SENHA") is not: the library's table of these codes
+    /// has no password prompt, and its 4 is another prompt.
     /// </summary>
     public enum SiTefTipoMensagemEnumerator
     {
