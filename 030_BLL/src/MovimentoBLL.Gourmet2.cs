@@ -233,7 +233,13 @@ namespace BLL
                         valorFinal: item.Produto.Venda_Por_Preco ? item.Qtde * item.Produto.getPrecoTabela(movimento.TabelaPreco) : 0);
                     incluiAdicionais(item.Adicionais, novo);
                     foreach (var combinado in item.Combinacoes)
-                        Movimento_ProdutoBLL.incluirCombinadoOuKit(movimento, novo, Movimento_ProdutoBLL.criaMovProdCombinadoOuKit(combinado.Produto, novo, movimento, vendedor, movimento.TabelaPreco, combinado.Complemento), ignorarQtdeMaxima: true);
+                    {
+                        var parte = Movimento_ProdutoBLL.criaMovProdCombinadoOuKit(combinado.Produto, novo, movimento, vendedor, movimento.TabelaPreco, combinado.Complemento);
+                        Movimento_ProdutoBLL.incluirCombinadoOuKit(movimento, novo, parte, ignorarQtdeMaxima: true);
+                        incluiAdicionais(combinado.AdicionaisNaoCancelados, parte);
+                    }
+                    // A combination priced by its parts, as launched (incluirCombinadoOuKit).
+                    Movimento_ProdutoBLL.precificaCombinacao(movimento, novo);
                 }
                 save(movimento, verificarEstoque: Login.get.Gourmet.VerificarEstoque);
                 DbHelper.instance.Commit();

@@ -763,7 +763,7 @@ namespace BLL
                 {
                     Movimento_ProdutoBLL.carregaObjsProdutos(item.Produto);
                     item.Tabela_Preco = cliente.Tabela_Obrigatoria;
-                    item.Valor_Unit = item.Produto.getPrecoTabela(cliente.Tabela_Obrigatoria) + Movimento_ProdutoBLL.getValorCobrado(item);
+                    item.Valor_Unit = Movimento_ProdutoBLL.getPrecoCobrado(item, cliente.Tabela_Obrigatoria);
                     new Movimento_ProdutoBLL().calcularTotais(movimento, item, true);
                 }
             }

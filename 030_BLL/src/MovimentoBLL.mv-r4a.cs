@@ -40,8 +40,8 @@ namespace BLL
         }
 
         /// <summary>
-        /// The movement passes to another price table: each sale item gets the table's price (with
-        /// its charged add-ons, as incluirAdicional charges them) and its totals; recalcularProdutosMovimento then recomputes the items' taxes;
+        /// The movement passes to another price table: each sale item gets the table's price (a
+        /// combination its parts', with its charged add-ons: Movimento_ProdutoBLL.getPrecoCobrado) and its totals; recalcularProdutosMovimento then recomputes the items' taxes;
         /// verificarEstoque checks the stock; auto saves a stored movement at once.
         /// </summary>
         public static void alteraTabelaRecalcula(Movimento movimento, TabelaPreco tabela, bool verificarEstoque, bool auto, bool recalcularProdutosMovimento = false)
@@ -53,7 +53,7 @@ namespace BLL
             {
                 Movimento_ProdutoBLL.carregaObjsProdutos(item.Produto);
                 item.Tabela_Preco = tabela;
-                item.Valor_Unit = item.Produto.getPrecoTabela(tabela) + Movimento_ProdutoBLL.getValorCobrado(item);
+                item.Valor_Unit = Movimento_ProdutoBLL.getPrecoCobrado(item, tabela);
                 new Movimento_ProdutoBLL().calcularTotais(movimento, item, true);
             }
             try
@@ -92,7 +92,7 @@ namespace BLL
 
         /// <summary>
         /// An open movement loaded again gets, when recalcula, each sale item at its table's
-        /// current price with its charged add-ons (a flyer price whose dates have passed is no longer given); true when
+        /// current price (a combination its parts') with its charged add-ons (a flyer price whose dates have passed is no longer given); true when
         /// any item changed.
         /// </summary>
         public static bool recalcularProdutosMovimento(Movimento movimento, bool recalcula)
@@ -102,9 +102,9 @@ namespace BLL
             foreach (var item in movimento.ProdutosOnlyEntradaSaida.Where(i => i.isSaida() && i.Relacionado__Ide.isEmpty()))
             {
                 Movimento_ProdutoBLL.carregaObjsProdutos(item.Produto);
-                decimal preco = item.Produto.getPrecoTabela(item.Tabela_Preco ?? movimento.TabelaPreco), adicionais = Movimento_ProdutoBLL.getValorCobrado(item);
-                if (preco.isZero() || preco + adicionais == item.Valor_Unit) continue;
-                item.Valor_Unit = preco + adicionais;
+                decimal preco = item.Produto.getPrecoTabela(item.Tabela_Preco ?? movimento.TabelaPreco), cobrado = Movimento_ProdutoBLL.getPrecoCobrado(item, item.Tabela_Preco ?? movimento.TabelaPreco);
+                if (preco.isZero() || cobrado == item.Valor_Unit) continue;
+                item.Valor_Unit = cobrado;
                 new Movimento_ProdutoBLL().calcularTotais(movimento, item, true);
                 alterado = true;
             }

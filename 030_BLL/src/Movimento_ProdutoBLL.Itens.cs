@@ -738,17 +738,24 @@ namespace BLL
             item.AdicionaisTipoComNaoCancelados.Sum(i => i.Valor_Total) + item.CombinacoesNaoCanceladas.Sum(getValorCobrado);
 
         /// <summary>
-        /// A combination's unit price by Gourmet_Config.Tipo_Calculo_Combinacoes from its live parts' own prices (the highest or
-        /// their average; its table price while it has none), plus what its add-ons and its parts' add-ons charge.
+        /// A sale line's unit price on tabela: its table price or, for a combination (Combinado), by
+        /// Gourmet_Config.Tipo_Calculo_Combinacoes from its live parts' own prices that are not 0 (the highest or their average;
+        /// its table price while it has none), plus what its add-ons and its parts' add-ons charge.
         /// </summary>
-        private static void precificaCombinacao(Movimento movimento, Movimento_Produto principal)
+        internal static decimal getPrecoCobrado(Movimento_Produto principal, TabelaPreco tabela)
+        {
+            var precos = principal.Produto.Combinado ? principal.CombinacoesNaoCanceladas.Select(i => i.Valor_Unit - getValorCobrado(i)).Where(i => i.isNotZero()).ToList() : new List<decimal>();
+            carregaObjsProdutos(principal.Produto);
+            decimal preco = precos.isEmpty() ? principal.Produto.getPrecoTabela(tabela)
+                : Login.get.Gourmet.Tipo_Calculo_Combinacoes.Equals(Entity.Configs.Gourmet_Config.TIPO_CALCULO_COMBINACOES.MEDIA.toInt()) ? precos.Average().getRound(principal.Produto.Preco_Decimal) : precos.Max();
+            return preco + getValorCobrado(principal);
+        }
+
+        /// <summary>A combination's unit price by its parts (getPrecoCobrado).</summary>
+        internal static void precificaCombinacao(Movimento movimento, Movimento_Produto principal)
         {
             if (!principal.Produto.Combinado) return;
-            var precos = principal.CombinacoesNaoCanceladas.Select(i => i.Valor_Unit - getValorCobrado(i)).ToList();
-            carregaObjsProdutos(principal.Produto);
-            decimal preco = precos.isEmpty() ? principal.Produto.getPrecoTabela(principal.Tabela_Preco)
-                : Login.get.Gourmet.Tipo_Calculo_Combinacoes.Equals(Entity.Configs.Gourmet_Config.TIPO_CALCULO_COMBINACOES.MEDIA.toInt()) ? precos.Average().getRound(principal.Produto.Preco_Decimal) : precos.Max();
-            cobraAdicional(movimento, principal, preco + getValorCobrado(principal) - principal.Valor_Unit);
+            cobraAdicional(movimento, principal, getPrecoCobrado(principal, principal.Tabela_Preco) - principal.Valor_Unit);
         }
 
         /// <summary>
@@ -777,13 +784,15 @@ namespace BLL
         {
             validItemCancelado(principal);
             bool cobrado = isTipo(filho, Movimento_Produto.TIPO.ADICIONAL) && filho.isAdicionalTipoCom(), gravado = filho.Ide.isNotEmpty() && getOnly(filho.Ide).Ide.isNotEmpty();
+            bool combinacao = tipoCancelado.Equals(Movimento_Produto.TIPO.COMBINADO_CANCELADO);
             if (cobrado) cobraAdicional(movimento, principal, -filho.Valor_Total, gravado);
+            // A part's charged add-ons, which climbed into the main item (cobraAdicional), go back with it.
+            else if (combinacao && filho != principal) cobraAdicional(movimento, principal, -getValorCobrado(filho), gravado);
             filho.Tipo = tipoCancelado.toStringDescription();
             filho.Cancelado_Data = DateTime.Now;
             // Its own related items go with it, as cancelling an item cancels its related items' own (MovimentoBLL.cancelaItem).
             var netos = filho.getRelacionados(movimento);
             netos.ForEach(i => { i.Tipo = Movimento_Produto.TIPO.CANCELAMENTO_FUNERAL_ITEM.toStringDescription(); i.Cancelado_Data = DateTime.Now; });
-            bool combinacao = tipoCancelado.Equals(Movimento_Produto.TIPO.COMBINADO_CANCELADO);
             if (combinacao) precificaCombinacao(movimento, principal);
             movimento.calcTotais();
             if (gravado)
