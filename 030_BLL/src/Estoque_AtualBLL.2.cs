@@ -19,10 +19,12 @@ namespace BLL
 {
     public partial class Estoque_AtualBLL
     {
-        public static void ajustarEstoqueInsumosByComposicao(Movimento obj, List<ProdutoInsumo> produtos, decimal qtde, bool verificarEstoque)
+        public static void ajustarEstoqueInsumosByComposicao(Movimento obj, List<ProdutoInsumo> produtos, decimal qtde, bool verificarEstoque, int filialEfetivaEstoque)
         {
             try
             {
+                // The branch the line names for its stock (as its own stock is taken), else the movement's.
+                int filialLinha = filialEfetivaEstoque.isNotZero() ? filialEfetivaEstoque : obj.Filial.Codigo;
                 var servico = Produto.TIPO.SERVICO.toStringDescription();
                 // Services and products that do not control stock never have their stock moved.
                 // The list is materialized before any saves happen.
@@ -31,12 +33,12 @@ namespace BLL
                     // Inputs marked as deleted in the composition are skipped.
                     if (!item.Status.Equals((int)Registro.Status.Apagado))
                     {
-                        var filial = Estoque_AtualBLL.getEstoque__FilialEfetivaEstoque(obj.Filial.Codigo, item.Produto);
+                        var filial = Estoque_AtualBLL.getEstoque__FilialEfetivaEstoque(filialLinha, item.Produto);
 
-                        // Falls back to the movement's branch when no effective stock branch
+                        // Falls back to the line's branch when no effective stock branch
                         // greater than zero is returned for the product.
                         var obj_ = Estoque_AtualBLL.get(
-                                    filial.isGreaterThanZero() ? filial : obj.Filial.Codigo, 
+                                    filial.isGreaterThanZero() ? filial : filialLinha, 
                                     item.Produto);
 
                         // Each input is consumed in proportion to the composed quantity: an input
@@ -63,12 +65,13 @@ namespace BLL
         public static void ajustarEstoqueInsumosByComposicaoForWeb(Movimento_Produto movimentoProduto)
         {
             // Stock is taken, as the posting takes it, where the input's stock record at the
-            // movement's own branch (not the logged-in one) points, else there, and only for
-            // active, non-service inputs that control stock.
+            // line's branch, else the movement's own (not the logged-in one), points, else there,
+            // and only for active, non-service inputs that control stock.
+            int filialLinha = movimentoProduto.FilialEfetivaEstoque.isNotZero() ? movimentoProduto.FilialEfetivaEstoque : movimentoProduto.Filial__Codigo;
             foreach (var item in movimentoProduto.Composicao.Insumos.Where(i => i.Produto.isNotServico() && i.Produto.Controlar_Estoque && i.Status.isNotApagado()).ToList())
             {
-                var filial = Estoque_AtualBLL.getEstoque__FilialEfetivaEstoque(movimentoProduto.Filial__Codigo, item.Produto);
-                var obj_ = Estoque_AtualBLL.get(filial.isGreaterThanZero() ? filial : movimentoProduto.Filial__Codigo, item.Produto);
+                var filial = Estoque_AtualBLL.getEstoque__FilialEfetivaEstoque(filialLinha, item.Produto);
+                var obj_ = Estoque_AtualBLL.get(filial.isGreaterThanZero() ? filial : filialLinha, item.Produto);
 
                 obj_.Qtde -= Estoque_AtualBLL.getDecimalAndVerifyQtdeInsumoForWeb(movimentoProduto, item);
                 obj_.Data_Alteracao = DateTime.Now;

@@ -320,8 +320,8 @@ namespace BLL
                 // Per-unit compositions scale inputs by the line quantity (times its parent's for a
                 // kit or combination part); otherwise the inputs are applied once per line.
                 if (mp.Composicao.TipoBaixaComposicao.Equals(ProdutoComposicao.TIPO_BAIXA.POR_UNIDADE.toInt()))
-                    ajustarEstoqueInsumosByComposicao(obj, mp.Composicao.Insumos, mp.Qtde * (mpPai?.Qtde ?? 1) * fator, verificarEstoque);
-                else ajustarEstoqueInsumosByComposicao(obj, mp.Composicao.Insumos, fator, verificarEstoque);
+                    ajustarEstoqueInsumosByComposicao(obj, mp.Composicao.Insumos, mp.Qtde * (mpPai?.Qtde ?? 1) * fator, verificarEstoque, mp.FilialEfetivaEstoque);
+                else ajustarEstoqueInsumosByComposicao(obj, mp.Composicao.Insumos, fator, verificarEstoque, mp.FilialEfetivaEstoque);
 
                 Movimento_ProdutoBLL.efetivarMovimento_Produto(mp, saida, efetivar, estorno, updateItemDB);
 

@@ -577,16 +577,17 @@ namespace BLL
         /// <summary>
         /// What the posting (Estoque_AtualBLL.setBaixaItemAndRelacionados) takes for a line and its
         /// parts, times its parent's quantity: at the line's "Filial efetiva estoque", else the
-        /// movement's branch (filial); an input where its stock row at the movement's branch points.
+        /// movement's branch (filial); an input where its stock row at that branch points.
         /// </summary>
         static void addABaixar(List<(Produto Produto, decimal Qtde, int Filial)> aBaixar, Movimento_Produto item, Movimento_Produto pai, int filial)
         {
             if (pai == null && !baixaEstoque(item.Produto)) return;
             var qtde = item.Qtde * (pai?.Qtde ?? 1);
+            var filialLinha = item.FilialEfetivaEstoque.isNotZero() ? item.FilialEfetivaEstoque : filial;
             if (item.Produto.Fabricado && !item.Composicao.BaixarEstoque)
                 aBaixar.AddRange(item.Composicao.InsumosAtivos.Select(i => (i.Produto, i.Qtde * (item.Composicao.TipoBaixaComposicao == ProdutoComposicao.TIPO_BAIXA.POR_UNIDADE.toInt() ? qtde : 1),
-                    Estoque_AtualBLL.getEstoque__FilialEfetivaEstoque(filial, i.Produto) is int efetiva && efetiva.isGreaterThanZero() ? efetiva : filial)));
-            else if (!item.Produto.UtilizaKit && !item.Produto.Combinado) aBaixar.Add((item.Produto, qtde, item.FilialEfetivaEstoque.isNotZero() ? item.FilialEfetivaEstoque : filial));
+                    Estoque_AtualBLL.getEstoque__FilialEfetivaEstoque(filialLinha, i.Produto) is int efetiva && efetiva.isGreaterThanZero() ? efetiva : filialLinha)));
+            else if (!item.Produto.UtilizaKit && !item.Produto.Combinado) aBaixar.Add((item.Produto, qtde, filialLinha));
             item.AdicionaisKitCombinadosNaoCanceladosTipoCom.ForEach(i => addABaixar(aBaixar, i, item, filial));
         }
 

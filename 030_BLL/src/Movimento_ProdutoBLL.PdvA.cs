@@ -34,6 +34,7 @@ namespace BLL
             foreach (var anterior in item.getInsumos(movimento))
                 anterior.Tipo = Movimento_Produto.TIPO.INDUSTRIA_CANCELADO.toStringDescription();
             if (item.Composicao == null) return;
+            var filialLinha = item.FilialEfetivaEstoque.isNotZero() ? item.FilialEfetivaEstoque : movimento.Filial__Codigo;
             foreach (var insumo in item.Composicao.InsumosAtivos)
                 MovimentoBLL.addItem(movimento, new Movimento_Produto
                 {
@@ -47,7 +48,7 @@ namespace BLL
                     Tabela_Preco = item.Tabela_Preco,
                     Relacionado__Ide = item.Ide,
                     // The branch whose stock the posting takes it from (Estoque_AtualBLL.ajustarEstoqueInsumosByComposicao).
-                    FilialEfetivaEstoque = Estoque_AtualBLL.getEstoque__FilialEfetivaEstoque(movimento.Filial__Codigo, insumo.Produto) is int efetiva && efetiva.isGreaterThanZero() ? efetiva : movimento.Filial__Codigo,
+                    FilialEfetivaEstoque = Estoque_AtualBLL.getEstoque__FilialEfetivaEstoque(filialLinha, insumo.Produto) is int efetiva && efetiva.isGreaterThanZero() ? efetiva : filialLinha,
                     Data_Lancamento = DateTime.Now
                 }, Saida_Config.TIPO_LANCA_ITEM.INCLUIR_NOVO.toStringDescription(), addItemNaoPermitido: true);
             ProdutoComposicaoBLL.recalculaDiferencaPrecoInsumos(item, movimento);

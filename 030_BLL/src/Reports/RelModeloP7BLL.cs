@@ -92,7 +92,7 @@ namespace BLL
         /// its quantity. A line moves the stock of its FilialEfetivaEstoque when it names one, else
         /// its movement's branch; a manufactured item's inputs go out, as
         /// ajustarEstoqueInsumosByComposicao takes them, at the branch each input's stock record at
-        /// its movement's branch points to, else there, so the
+        /// the branch its line moves points to, else there, so the
         /// lines of every branch are read. A line posted by the day and reversed after it moved
         /// its quantities back after it. Lines not deleted.
         /// </summary>
@@ -141,12 +141,13 @@ namespace BLL
                 decimal fator = (linha.Efetivado_Estoque ? (linha.Efetivado_Estoque_Data > fim ? 1 : 0) : (linha.Desefetivado_Estoque && linha.Efetivado_Estoque_Data <= fim ? -1 : 0)) * (principal.isEntrada() || producao ? 1 : -1);
                 var produto = produtos[linha.Produto__Ide];
                 var qtde = linha.Qtde * (pai?.Qtde ?? 1) * fator;
+                var filialLinha = linha.FilialEfetivaEstoque.isNotZero() ? linha.FilialEfetivaEstoque : filialMovimento;
                 if (!producao && composicoes.TryGetValue(produto.Ide, out var composicao) && !composicao.BaixarEstoque)
                     movimentos.AddRange((insumosDaVenda[linha.Ide].Any() ? insumosDaVenda[linha.Ide].Select(i => (produto: i.Produto__Ide, qtde: i.Qtde))
                                                                           : composicao.Insumos.Where(s => s.Status.isNotApagado()).Select(s => (produto: s.Produto.Ide, qtde: s.Qtde)))
-                                        .Select(s => (s.produto, s.qtde * (composicao.TipoBaixaComposicao == ProdutoComposicao.TIPO_BAIXA.MULTIPLICA_QUANTIDADE.toInt() ? qtde : fator), filialInsumo(s.produto, filialMovimento))));
+                                        .Select(s => (s.produto, s.qtde * (composicao.TipoBaixaComposicao == ProdutoComposicao.TIPO_BAIXA.MULTIPLICA_QUANTIDADE.toInt() ? qtde : fator), filialInsumo(s.produto, filialLinha))));
                 else if (producao || produto.Fabricado || !produto.UtilizaKit && !produto.Combinado)
-                    movimentos.Add((produto.Ide, qtde, linha.FilialEfetivaEstoque.isNotZero() ? linha.FilialEfetivaEstoque : filialMovimento));
+                    movimentos.Add((produto.Ide, qtde, filialLinha));
             }
             return movimentos.Where(m => m.filial == filial).GroupBy(m => m.produto).ToDictionary(g => g.Key, g => (g.Where(m => m.qtde > 0).Sum(m => m.qtde), -g.Where(m => m.qtde < 0).Sum(m => m.qtde)));
         }

@@ -103,7 +103,7 @@ namespace Tests.BLL.Est
         /// 10 at each branch, 4 sold today at branch 1 from branch 2's stock (SaidaUI_Itens with
         /// the branch chosen for the stock, posted): P7 for yesterday gives 10 at each. Issue 83
         /// item 4: so for BOLO x 2 (2 REGUA each) sold so, whose inputs the posting takes at the
-        /// sale's branch (REGUA 6 / 10). Issue 95 item 4: so for BOLO sold at branch 1 whose
+        /// line's branch (issue 230: REGUA 10 / 6). Issue 95 item 4: so for BOLO sold at branch 1 whose
         /// input's stock record there points to branch 2, where the posting takes it (10 / 6).
         /// </summary>
         [Theory]
@@ -127,39 +127,45 @@ namespace Tests.BLL.Est
                 valorCampanha: 5m, filialCodigoEstoque: insumoRedirecionado ? 0 : 2);
             MovimentoBLL.efetivarSaidaTransaction(MovimentoBLL.saveTransaction(venda, validarEstoque: false), Movimento_Financeiro.TIPO.TROCO, false);
 
-            Assert.Equal(fabricado && !insumoRedirecionado ? (6m, 10m) : (10m, 6m), (Estoque_AtualBLL.get(1, regua).Qtde, Estoque_AtualBLL.get(2, regua).Qtde));
+            Assert.Equal((10m, 6m), (Estoque_AtualBLL.get(1, regua).Qtde, Estoque_AtualBLL.get(2, regua).Qtde));
             Assert.Equal((10m, 10m), (p7(1, regua), p7(2, regua)));
         }
 
         /// <summary>
-        /// Issue 223 item 1: BOLO x 2 (2 FARINHA each) added at branch 1 to a sale of branch 2 (opened
+        /// Issue 223 item 1: BOLO x 2 (2 FARINHA each) added at branch 1, no branch named for the line, to a sale of branch 2 (opened
         /// there from "Histórico" or "Buscar encomendas"): the check and "Efetivar" with its stock
         /// check take FARINHA at the sale's branch, as its own lines: b1 0 / b2 10 gives b2 6;
-        /// b1 10 / b2 0 is refused by both, b1 10 left.
+        /// b1 10 / b2 0 is refused by both, b1 10 left. Issue 230: added with branch 1 named for
+        /// the line (SaidaUI_Itens' getFilialEfetivaEstoque), at branch 1, its input lines too:
+        /// b1 10 / b2 0 gives b1 6; b1 0 / b2 10 is refused by both.
         /// </summary>
         [Theory]
-        [InlineData(0, 10)]
-        [InlineData(10, 0)]
-        public void a_sales_inputs_are_checked_and_taken_at_the_sales_branch(int b1, int b2)
+        [InlineData(0, 10, 0)]
+        [InlineData(10, 0, 0)]
+        [InlineData(10, 0, 1)]
+        [InlineData(0, 10, 1)]
+        public void a_sales_inputs_are_checked_and_taken_at_the_lines_branch_else_the_sales(int b1, int b2, int filialLinha)
         {
             entrar();
             var farinha = produto("FARINHA");
             var bolo = Tests.BLL.Mv.MovimentoDados.produto("BOLO", fabricado: true);
-            Tests.Gourmet.GourmetLoja.compor(bolo, farinha, 2);
+            Tests.Gourmet.GourmetLoja.compor(bolo, farinha, 2, desagrupar: true);
             foreach (var (f, qtde) in new[] { (1, b1), (2, b2) }) { var e = Estoque_AtualBLL.get(f, farinha); e.Qtde = qtde; Estoque_AtualBLL.save(e); }
             var operacao = Tests.BLL.Mv.MovimentoDados.operacao("VENDA", "S", Operacao.TIPO.VENDA);
             operacao.Estoque = true;
             new OperacaoDAL().save(operacao);
             var venda = Tests.BLL.Mv.MovimentoDados.movimento(operacao);
             venda.Filial = FilialBLL.get(2);
-            MovimentoBLL.addItemForSaida(venda, ProdutoBLL.getAllCodigoForMovimento(bolo.Codigo), venda.Vendedor, 2m, venda.TabelaPreco, global::Entity.Configs.Saida_Config.TIPO_LANCA_ITEM.INCLUIR_NOVO.toStringDescription(), valorCampanha: 5m);
+            MovimentoBLL.addItemForSaida(venda, ProdutoBLL.getAllCodigoForMovimento(bolo.Codigo), venda.Vendedor, 2m, venda.TabelaPreco, global::Entity.Configs.Saida_Config.TIPO_LANCA_ITEM.INCLUIR_NOVO.toStringDescription(), valorCampanha: 5m, filialCodigoEstoque: filialLinha);
             MovimentoBLL.saveTransaction(venda, validarEstoque: false);
 
             var lida = MovimentoBLL.get(venda.Ide);
+            var tomada = filialLinha == 1 ? b1 : b2;
+            Assert.Equal(new[] { filialLinha == 1 ? 1 : 2 }, lida.Produtos.Where(i => i.isIndustria()).Select(i => i.FilialEfetivaEstoque));
             var recusas = new Action[] { () => MovimentoBLL.checkEstoque(lida), () => MovimentoBLL.efetivarSaidaTransaction(lida, Movimento_Financeiro.TIPO.TROCO, true) }
                 .Select(passo => Record.Exception(passo)?.Message).ToList();
-            Assert.All(recusas, m => Assert.Equal(b2 == 0, m?.EndsWith("FARINHA não possui estoque suficiente") ?? false));
-            Assert.Equal(b2 == 0 ? (10m, 0m) : (0m, 6m), (Estoque_AtualBLL.get(1, farinha).Qtde, Estoque_AtualBLL.get(2, farinha).Qtde));
+            Assert.All(recusas, m => Assert.Equal(tomada == 0, m?.EndsWith("FARINHA não possui estoque suficiente") ?? false));
+            Assert.Equal(tomada == 0 ? ((decimal)b1, (decimal)b2) : filialLinha == 1 ? (6m, 0m) : (0m, 6m), (Estoque_AtualBLL.get(1, farinha).Qtde, Estoque_AtualBLL.get(2, farinha).Qtde));
         }
 
         /// <summary>
