@@ -130,6 +130,7 @@ namespace BLL
 
         public static void del(Cli_For_Grupo_Mala_Direta obj)
         {
+            bool propria = DALCore.Databases.DbHelper.instance.isNotActive;
             try
             {
                 Cli_For_Grupo_Mala_DiretaDAL db = new Cli_For_Grupo_Mala_DiretaDAL();
@@ -138,8 +139,8 @@ namespace BLL
                 isValid(obj);
                 // The transaction is begun after the permission and validity checks, so a failure
                 // there throws before any transaction exists, yet the catch below still calls
-                // Rollback.
-                DALCore.Databases.DbHelper.instance.BeginTransaction();
+                // Rollback. Inside the customer's save it joins that save's transaction.
+                if (propria) DALCore.Databases.DbHelper.instance.BeginTransaction();
                 // With the bridge off the row is removed outright; with it on, the row is kept,
                 // marked DELETADO and saved, so it stays in the table with that status.
                 if (!Login.get.BridgeOn)
@@ -157,10 +158,11 @@ namespace BLL
                     obj.DataAlteracao = DateTime.Now;
                     save(obj);
                 }
+                if (propria) DALCore.Databases.DbHelper.instance.Commit();
             }
             catch (Exception)
             {
-                DALCore.Databases.DbHelper.instance.Rollback();
+                if (propria) DALCore.Databases.DbHelper.instance.Rollback();
                 throw;
             }
         }

@@ -68,7 +68,7 @@ namespace BLL.TelriBex
             enderecoPessoa.Pessoa__Ide = movimento.Cli_For.Ide;
 
             EnderecoPessoaBLL.addEnderecoPrincipalOrConfiguraEnderecoEntrega(movimento, enderecoPessoa);
-            Cli_ForBLL.saveTransaction(movimento.Cli_For, default(Cli_For.VALIDACAO_CADASTRO_CLIENTE), Login.get.isNotModoBridge, false);
+            Cli_ForBLL.save(movimento.Cli_For, default(Cli_For.VALIDACAO_CADASTRO_CLIENTE), Login.get.isNotModoBridge, false);
         }
     }
 }

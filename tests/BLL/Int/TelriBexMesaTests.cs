@@ -1,0 +1,63 @@
+using System;
+using System.ComponentModel;
+using BLL;
+using BLL.TelriBex;
+using Entity;
+using Entity.Configs;
+using Newtonsoft.Json;
+using Tests.Gourmet;
+using Tests.Helpers;
+using Util.Extensions;
+using Xunit;
+
+namespace Tests.BLL.Int
+{
+    /// <summary>
+    /// The waiter app's import of a TelriBex order to a table (TelriBexWsBLL.importarPedidoWS's
+    /// PedidosBLL.importarPedido), with a listener on 127.0.0.1 playing TelriBex.
+    /// </summary>
+    public class TelriBexMesaTests
+    {
+        [Fact]
+        public void a_table_order_of_a_known_customer_is_answered_stored_and_confirmed()
+        {
+            var loja = new GourmetLoja();
+            new global::DAL.FuncionarioDAL().save(Login.get.Garcom);
+            int codigoTelriBex = Livre.codigo("Movimento.NroPedidoTelriBex,Cli_For.CodigoTelriBex", 100000, 899999, seguidos: 3);
+            var cliente = new Cli_For { Ide = Guid.NewGuid(), Codigo = Livre.codigo("Cli_For", 100000, 899999), Nome = "CLIENTE MESA TELRIBEX", CodigoTelriBex = codigoTelriBex, Endereco = "RUA A", Numero = "1", Bairro = "CENTRO", Cidade = "SAO PAULO", UF = "SP" };
+            new global::DAL.Cli_ForDAL().save(cliente);
+            Login.get.Bridge = new Bridge_Config { UrlBaseIntegracaoTelriBex = "", TokenTelriBex = "TOKEN", TabelaTelriBex = loja.Tabela, VendedorTelriBex = Login.get.User, OperacaoTelriBex = loja.Operacao };
+            TelriBexBLL.worker = new BackgroundWorker { WorkerReportsProgress = true };
+
+            // One order with no address, one to the customer's main address.
+            foreach (var (nro, rua) in new[] { (codigoTelriBex + 1, (string)null), (codigoTelriBex + 2, "RUA A") })
+            {
+                var mesa = loja.mesa();
+                var pedido = new
+                {
+                    nroPedido = nro.ToString(), CodigoFilial = Login.get.Filial.Codigo, retira = "0", DataHoraPedido = DateTime.Now.ToString("s"), ValorTotal = 30.00m, Mesa = mesa.Numero,
+                    TrocoPara = "0", CodPdvPagamento = "0", TravaPedido = "", ObsGeraisPedido = "",
+                    cliente = new { codigo = codigoTelriBex.ToString(), nome = "CLIENTE MESA TELRIBEX", telefone = "11999990000" },
+                    endereco = new { rua, numero = rua == null ? null : "1" },
+                    itens = new[] { new { Codigo = "1", CodPdv = loja.Prato.Codigo, NomeItem = "PRATO", ObsItem = "", Quantidade = 1, ValorUnit = 30.00m } }
+                };
+                using (var telribex = new LocalHttpServer((200, JsonConvert.SerializeObject(pedido)), (200, "{\"mensagem\":\"ok\"}")))
+                {
+                    Login.get.Bridge.UrlBaseIntegracaoTelriBex = telribex.Url + "/Api/TelriBex/";
+                    TelriBexBLL.configTelriBex = Login.get.Bridge;
+
+                    var resposta = PedidosBLL.importarPedido(nro.ToString(), Login.get.User.Ide, new global::ApiWs.Responses.TelriBexResponseWS(Guid.NewGuid()), 1, 0);
+
+                    Assert.Equal(mesa.Numero, resposta.NumeroMesa);
+                    Assert.Contains(telribex.Requests, r => r.PathAndQuery == "/Api/TelriBex/Order/Status" && r.Body.Contains(nro.ToString()));
+                }
+                var venda = MovimentoBLL.get(MovimentoBLL.getLastByMesaOnlyIfOpen(mesa, true).Ide);
+                Assert.Equal((cliente.Ide, 30.00m), (venda.Cli_For.Ide, venda.Total_Final));
+                Assert.False(DALCore.Databases.DbHelper.instance.isActive);
+            }
+            // Both deliver to the main address: the customer keeps it and gets no other.
+            Assert.Equal("RUA A", Cli_ForBLL.get(cliente.Ide).Endereco);
+            Assert.Empty(EnderecoPessoaBLL.listByCliFor(cliente.Ide));
+        }
+    }
+}
