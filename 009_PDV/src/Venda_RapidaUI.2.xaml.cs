@@ -138,8 +138,9 @@ namespace PDV
             {
                 // Switches to the wholesale table. Prices are recalculated and persisted only when
                 // manual saving is off.
-                selTabela = TabelaPrecoBLL.get(Login.get.PDV.TabelaParaAtacado);
-                MovimentoBLL.alteraTabelaRecalcula(selObject, selTabela, false, !Login.get.PDV.GravarManual, false);
+                var tabela = TabelaPrecoBLL.get(Login.get.PDV.TabelaParaAtacado);
+                MovimentoBLL.alteraTabelaRecalcula(selObject, tabela, false, !Login.get.PDV.GravarManual, false);
+                selTabela = tabela;
                 mensagemPdv("Alteração de tabela", "Movimento recalculado para a tabela automática", MessageBoxImage.Exclamation);
                 fillTabela(true);
                 return true;
@@ -669,8 +670,9 @@ namespace PDV
                 // table and be recalculated.
                 if (Login.get.PDV.isAlterarTabelaFromAutomaticaToPadrao(selObject))
                 {
-                    selTabela = TabelaPrecoBLL.get(Login.get.PDV.TabelaPadrao);
-                    MovimentoBLL.alteraTabelaRecalcula(selObject, selTabela, false, !Login.get.PDV.GravarManual, false);
+                    var tabela = TabelaPrecoBLL.get(Login.get.PDV.TabelaPadrao);
+                    MovimentoBLL.alteraTabelaRecalcula(selObject, tabela, false, !Login.get.PDV.GravarManual, false);
+                    selTabela = tabela;
                     fillTabela(true);
                 }
 

@@ -739,7 +739,7 @@ namespace BLL
 
         /// <summary>
         /// A sale line's unit price on tabela: its table price or, for a combination (Combinado), by
-        /// Gourmet_Config.Tipo_Calculo_Combinacoes from its live parts' own prices that are not 0 (the highest or their average;
+        /// Gourmet_Config.Tipo_Calculo_Combinacoes (the session's, else the branch's) from its live parts' own prices that are not 0 (the highest or their average;
         /// its table price while it has none), plus what its add-ons and its parts' add-ons charge.
         /// </summary>
         internal static decimal getPrecoCobrado(Movimento_Produto principal, TabelaPreco tabela)
@@ -747,7 +747,7 @@ namespace BLL
             var precos = principal.Produto.Combinado ? principal.CombinacoesNaoCanceladas.Select(i => i.Valor_Unit - getValorCobrado(i)).Where(i => i.isNotZero()).ToList() : new List<decimal>();
             carregaObjsProdutos(principal.Produto);
             decimal preco = precos.isEmpty() ? principal.Produto.getPrecoTabela(tabela)
-                : Login.get.Gourmet.Tipo_Calculo_Combinacoes.Equals(Entity.Configs.Gourmet_Config.TIPO_CALCULO_COMBINACOES.MEDIA.toInt()) ? precos.Average().getRound(principal.Produto.Preco_Decimal) : precos.Max();
+                : (Login.get.Gourmet?.Tipo_Calculo_Combinacoes ?? Configs.Gourmet_ConfigBLL.getTipoCalculoCombinacoes()).Equals(Entity.Configs.Gourmet_Config.TIPO_CALCULO_COMBINACOES.MEDIA.toInt()) ? precos.Average().getRound(principal.Produto.Preco_Decimal) : precos.Max();
             return preco + getValorCobrado(principal);
         }
 

@@ -105,6 +105,32 @@ namespace Tests.Gourmet
             Assert.Equal((13.00m, "BACON"), (copia.Valor_Unit, copia.CombinacoesNaoCanceladas.Single(i => i.Produto.Nome == "PARTE1").AdicionaisNaoCancelados.Single().Produto.Nome));
         }
 
+        /// <summary>
+        /// Issue 236: the tab's COMBO (PARTE1 7.00 with BACON 4.00, PARTE2 9.00) repriced where no Gourmet config is loaded, as
+        /// the PDV's automatic table switch runs it (Venda_RapidaUI.2, "Gravar manual" off), by the branch's "Média dos valores": 12.00.
+        /// </summary>
+        [Fact]
+        public void a_combination_is_repriced_by_the_branchs_setting_where_the_gourmet_config_is_not_loaded()
+        {
+            var loja = new GourmetLoja();
+            var (mov, _) = mesaComCombinacao(loja, loja.produto("COMBO", 20.00m, combinado: true), ("PARTE1", 7.00m), ("PARTE2", 9.00m));
+            var (gourmet, config) = (Login.get.Gourmet, new Configuracao { Filial = Login.get.Filial.Codigo, Tela = Gourmet_Config.TELA, Config = "Tipo_Calculo_Combinacoes",
+                Valor = Gourmet_Config.TIPO_CALCULO_COMBINACOES.MEDIA.toInt().ToString() });
+            try
+            {
+                ConfiguracaoBLL.save(config);
+                Login.get.Gourmet = null;
+                MovimentoBLL.alteraTabelaRecalcula(mov, loja.Tabela, false, true, false);
+                Assert.Equal(12.00m, MovimentoBLL.get(mov.Ide).Total_Final);
+            }
+            finally
+            {
+                config.Valor = Gourmet_Config.TIPO_CALCULO_COMBINACOES.MAIOR.toInt().ToString();
+                ConfiguracaoBLL.save(config);
+                Login.get.Gourmet = gourmet;
+            }
+        }
+
         /// <summary>Item 4: PIZZA 40.00 (Combinado) with two flavours priced 0.00 launched from its tiles keeps 40.00.</summary>
         [Fact]
         public void a_combination_of_unpriced_parts_keeps_its_own_price()

@@ -751,6 +751,16 @@ namespace BLL.Configs
         }
 
         /// <summary>
+        /// The branch's "Cálculo do preço das combinações" for the programs that don't load the Gourmet's config; a missing
+        /// row reads as the new config's MAIOR.
+        /// </summary>
+        public static int getTipoCalculoCombinacoes()
+        {
+            String valor = ConfiguracaoBLL.getValor(Login.get.Filial.Codigo, Tool.GETNAME((int x) => new Gourmet_Config().Tipo_Calculo_Combinacoes), Gourmet_Config.TELA);
+            return valor == null ? new Gourmet_Config().Tipo_Calculo_Combinacoes : valor.toInt();
+        }
+
+        /// <summary>
         /// A missing row counts as 0, so the first ticket of a fresh branch is 1.
         /// </summary>
         public static int getLastSenhaPedido()
