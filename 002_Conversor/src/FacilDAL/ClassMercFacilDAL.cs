@@ -79,7 +79,10 @@ namespace Conversor.FacilDAL
                 try
                 {
                     // LIMIT takes offset, row count, so finalrow is the page size.
-                    string sql = "SELECT * FROM `" + tabela.Replace("`", "``") + "` ORDER BY @cod LIMIT @InitialRow,@EndRow";
+                    string ordem = tabela == "classificacao_mercadologica"
+                        ? "`Cod_Categ1`,`Cod_Categ2`,`Cod_Categ3`,`Cod_Categ4`"
+                        : "`" + cod.Replace("`", "``") + "`";
+                    string sql = "SELECT * FROM `" + tabela.Replace("`", "``") + "` ORDER BY " + ordem + " LIMIT @InitialRow,@EndRow";
                     MySqlCommand cmd = new MySqlCommand(sql, con);
                     cmd.Parameters.AddWithValue("@InitialRow", initialrow);
                     cmd.Parameters.AddWithValue("@EndRow", finalrow);
