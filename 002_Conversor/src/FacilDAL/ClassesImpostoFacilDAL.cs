@@ -157,7 +157,8 @@ namespace Conversor.FacilDAL
                 }
                 finally
                 {
-                    rdr.Close();
+                    if (rdr != null)
+                        rdr.Close();
                     con.Close();
                 }
                 return list;
