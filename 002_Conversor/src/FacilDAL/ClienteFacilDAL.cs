@@ -56,14 +56,14 @@ namespace Conversor.FacilDAL
             {
                 try
                 {
-                    // The inner join on ufs drops any client whose city has no match. After the
-                    // LEFT JOIN, cidades.Cod_UF is NULL for those rows, so they never come back.
+                    // The left join on ufs keeps any client whose city has no match. After the
+                    // LEFT JOIN, cidades.Cod_UF is NULL for those rows, so their UF reads as empty.
                     MySqlCommand cmd = new MySqlCommand(@"SELECT * 
                                         FROM
                                           clientes 
                                           LEFT JOIN `cidades` 
                                             ON `clientes`.`Cod_Cidade` = `cidades`.`Cod_Cidade` 
-                                          JOIN `ufs` 
+                                          LEFT JOIN `ufs` 
                                             ON `ufs`.`Cod_UF` = `cidades`.`Cod_UF` 
                                         LIMIT @InitialRow, @EndRow", con);
                     cmd.Parameters.AddWithValue("@InitialRow", initialrow);
@@ -154,7 +154,8 @@ namespace Conversor.FacilDAL
                 }
                 finally
                 {
-                    rdr.Close();
+                    if (rdr != null)
+                        rdr.Close();
                     con.Close();
                 }
             }
