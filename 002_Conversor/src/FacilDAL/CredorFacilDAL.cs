@@ -58,7 +58,7 @@ namespace Conversor.FacilDAL
                                           credores 
                                           LEFT JOIN `cidades` 
                                             ON `credores`.`Cod_Cidade` = `cidades`.`Cod_Cidade` 
-                                          JOIN `ufs` 
+                                          LEFT JOIN `ufs` 
                                             ON `ufs`.`Cod_UF` = `cidades`.`Cod_UF` 
                                         LIMIT @InitialRow, @EndRow", con);
                     cmd.Parameters.AddWithValue("@InitialRow", initialrow);
@@ -140,7 +140,8 @@ namespace Conversor.FacilDAL
                 }
                 finally
                 {
-                    rdr.Close();
+                    if (rdr != null)
+                        rdr.Close();
                     con.Close();
                 }
                 return list;
