@@ -88,7 +88,7 @@ namespace Conversor.FacilDAL
                                    INNER JOIN Lojas ON Estoque.Cod_Loja = Lojas.Cod_Loja
                                    LEFT JOIN Sub_Itens ON Estoque.Cod_Sub_Item = Sub_Itens.Cod_Sub_Item             
                                    WHERE lojNum_Filial = 0 " + dtSub +" "+ inativos + @"
-                                   ORDER BY  sub_itens.Cod_Sub_Item
+                                   ORDER BY  Estoque.Cod_Sub_Item, Estoque.Cod_Loja
                                    LIMIT @InitialRow, @EndRow", con);
                     cmd.Parameters.AddWithValue("@InitialRow", initialrow);
                     cmd.Parameters.AddWithValue("@EndRow", finalrow);
