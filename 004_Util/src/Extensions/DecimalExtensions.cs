@@ -229,13 +229,13 @@ namespace Util.Extensions
             // the value.
             SqlDecimal SqlDecimal = new SqlDecimal(value);
 
-            // Counts integer digits. The result is true when they reach precisionMax - scaleMax,
-            // so a column such as (5,2) allows at most 2 integer digits. The value's own scale is
+            // Counts integer digits. The result is true when they exceed precisionMax - scaleMax,
+            // so a column such as (5,2) allows at most 3 integer digits. The value's own scale is
             // not checked.
             var precision = SqlDecimal.Precision - SqlDecimal.Scale;
             var newScale = precisionMax - scaleMax;
 
-            return precision >= newScale;
+            return precision > newScale;
         }
 
         public static decimal toPercent(this decimal value)
