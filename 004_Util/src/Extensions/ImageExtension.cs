@@ -16,9 +16,10 @@ namespace Util.Extensions
                 enc.Save(outStream);
                 // The Bitmap is copied before the stream is disposed, because a GDI+ Bitmap needs
                 // its source stream to stay open.
-                System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(outStream);
-
-                return new Bitmap(bitmap);
+                using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(outStream))
+                {
+                    return new Bitmap(bitmap);
+                }
             }
         }
 
