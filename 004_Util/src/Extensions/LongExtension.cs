@@ -54,9 +54,12 @@ namespace Util.Extensions
 
         public static int bytesToBestSizeMag(this long value)
         {
-            // Unlike the other methods, zero gives int.MinValue from Log(0) and negatives give Log
-            // of NaN, so neither is guarded.
-            return (int)Math.Log(value, 1024);
+            // Like the other methods, zero gives magnitude 0 and negatives use the magnitude of
+            // the absolute value.
+            if (value.isZero())
+                return 0;
+
+            return (int)Math.Log(Math.Abs((double)value), 1024);
         }
 
         public static decimal bytesToBestSize(this long value, int mag = -1)
