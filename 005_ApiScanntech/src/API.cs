@@ -114,7 +114,10 @@ namespace ApiScanntech
                 ToolScanntech.saveLogRequest(requestUri.ToString(), body, e.getCompleteExceptionMessage());
                 if ((e.InnerException as System.Threading.Tasks.TaskCanceledException)?.CancellationToken.IsCancellationRequested == true)
                 {
+                    var previousUrl = URL;
                     URL = getBaseUrl();
+                    if (!string.IsNullOrEmpty(previousUrl) && requestUri.ToString().StartsWith(previousUrl))
+                        requestUri.Remove(0, previousUrl.Length).Insert(0, URL);
                     return request<T, K>(method, requestUri, request);
                 }
                 
@@ -169,7 +172,10 @@ namespace ApiScanntech
                 ToolScanntech.saveLogRequest(requestUri.ToString(), body, e.getCompleteExceptionMessage());
                 if ((e.InnerException as System.Threading.Tasks.TaskCanceledException)?.CancellationToken.IsCancellationRequested == true)
                 {
+                    var previousUrl = URL;
                     URL = getBaseUrl();
+                    if (!string.IsNullOrEmpty(previousUrl) && requestUri.ToString().StartsWith(previousUrl))
+                        requestUri.Remove(0, previousUrl.Length).Insert(0, URL);
                     return requestList<T, K>(method, requestUri, request);
                 }
                 
