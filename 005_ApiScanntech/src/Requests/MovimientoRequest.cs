@@ -163,7 +163,7 @@ namespace ApiScanntech.Requests
                     // Taken only when cash exceeds the change, so the cash value stays positive.
                     obj.FinanceiroOnlyAtivos.Where(i => i.isDinheiro()).FirstOrDefault().Valor -= valorTroco;
                 }
-                else
+                else if (obj.FinanceiroOnlyAtivos.Any(i => !tiposTroco.Contains(i.Tipo)))
                 {
                     // Fallback: the highest payment carries the net amount and all others are
                     // zeroed, so they are filtered out below.
