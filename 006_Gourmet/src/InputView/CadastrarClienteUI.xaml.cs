@@ -373,8 +373,8 @@ namespace Gourmet.InputView
                         liberaPermissao = new LiberarPermissaoUI(principal, this, "Cadastrar cliente", Entity.Tela.Cliente, Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar, false, LiberarPermissaoUI.RETORNAR_PARA.INPUT_VIEW_PAI);
                         // Once the release screen grants access it raises the click again. On that
                         // second pass validPermissao returns true and confirmForm runs.
-                        liberaPermissao.ButtonClick += btnCadastrarCliente_Click;
-                        liberaPermissao.KeyPress += btnCadastrarCliente_Click;
+                        liberaPermissao.ButtonClick += (s, a) => this.confirmFormTransaction(forceShowEnderecoEntrega);
+                        liberaPermissao.KeyPress += (s, a) => this.confirmFormTransaction(forceShowEnderecoEntrega);
                     }
                 }
             }
@@ -405,6 +405,8 @@ namespace Gourmet.InputView
                     // fillTipoPessoa clears txtCNPJ and swaps its mask, so it has to run before
                     // the CNPJ is written on the next line.
                     this.fillTipoPessoa();
+                    if (this.selCliFor.Tipo_IE.isNotEmpty())
+                        this.cbTipo_IE.selectIndexFromStringValue(this.selCliFor.Tipo_IE);
                     this.txtCNPJ.EditValue = this.selCliFor.CNPJ;
                     this.txtInscricao.EditValue = this.selCliFor.Inscricao;
                     // The neighbourhood list is reloaded before the saved neighbourhood is
@@ -572,7 +574,7 @@ namespace Gourmet.InputView
             if (e.Key.Equals(Key.Add))
             {
                 e.Handled = true;
-                this.callAddAreaEntrega();
+                this.btnInsertAreaEntrega_Click(sender, e);
             }
         }
         private void btnInsertAreaEntrega_Click(object sender, EventArgs e)
