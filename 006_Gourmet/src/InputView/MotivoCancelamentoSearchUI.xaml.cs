@@ -236,14 +236,14 @@ namespace Gourmet.InputView
             }
 
             // Prints one ticket per listed sale only when the print option is on and a list was
-            // given; otherwise one ticket is printed for the sale open in the quick-sale view.
+            // given; otherwise, with the option on, one ticket is printed for the un-effected sale.
             if (Entity.Login.get.Gourmet.ImprimirDesefetivacao && movimentosParaDesefetivacao.isNotEmpty())
             {
                 foreach (var mov in movimentosParaDesefetivacao)
                     TicketBLL.printTermica_Desefetivacao(mov);
             }
-            else
-                TicketBLL.printTermica_Desefetivacao(principal.vendaRapidaView.selObject);
+            else if (Entity.Login.get.Gourmet.ImprimirDesefetivacao)
+                TicketBLL.printTermica_Desefetivacao(selMov);
         }
 
         private void btnVoltar_Click(object sender, RoutedEventArgs e)
