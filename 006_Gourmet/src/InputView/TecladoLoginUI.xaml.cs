@@ -155,7 +155,7 @@ namespace Gourmet.InputView
         public void setMaskCpfCnpj(string mask)
         {
             txtCpfCnpj.Mask = mask;
-            txtCpfCnpj.MaskType = DevExpress.Xpf.Editors.MaskType.RegEx;
+            txtCpfCnpj.MaskType = DevExpress.Xpf.Editors.MaskType.Simple;
             txtCpfCnpj.Focus();
         }
 
