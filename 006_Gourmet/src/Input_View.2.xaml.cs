@@ -446,10 +446,11 @@ namespace Gourmet
                     callVoltar();
                     principal.setResult(exFp.getExceptionMessage());
                 }
+                return;
             }
 
-            // This runs whether or not the barcode dialog ran, so the numeric password panel is
-            // built even after the input was already confirmed or dismissed above.
+            // This runs only when the barcode dialog did not run, so the numeric password panel is
+            // not built after the input was already confirmed or dismissed above.
             layOnlyNumbers.Visibility = Visibility.Visible;
             TecladoLogin.txtField1.Visibility = Visibility.Hidden;
             TecladoLogin.spinEdit.Visibility = Visibility.Hidden;
