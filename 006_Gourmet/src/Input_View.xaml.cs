@@ -302,6 +302,11 @@ namespace Gourmet
         /// </summary>
         private readonly BackgroundWorker worker = new BackgroundWorker();
 
+        /// <summary>
+        /// Set once the TextEdit class handler has been registered.
+        /// </summary>
+        private static bool selecionaTextoRegistrado = false;
+
         public Input_View(Principal principalWindow, bool incluiVirgula = false, bool incluiMais = false, Action onConfirm = null, Action onCancel = null)
         {
             InitializeComponent();
@@ -328,12 +333,16 @@ namespace Gourmet
             setFieldsForSearchCliente();
 
             // Registered at class level for every TextEdit in the application, not just this
-            // control, and again on each construction, so each new Input_View adds another handler
-            // that selects the whole text on focus.
-            EventManager.RegisterClassHandler(typeof(TextEdit), GotFocusEvent, new RoutedEventHandler((sender, e) =>
+            // control, and only once for all Input_View instances; the handler selects the whole
+            // text on focus.
+            if (!selecionaTextoRegistrado)
             {
-                (sender as TextEdit).Select(0, (sender as TextEdit).Text.Length);
-            }));
+                selecionaTextoRegistrado = true;
+                EventManager.RegisterClassHandler(typeof(TextEdit), GotFocusEvent, new RoutedEventHandler((sender, e) =>
+                {
+                    (sender as TextEdit).Select(0, (sender as TextEdit).Text.Length);
+                }));
+            }
         }
 
         //Ajusta o tema do programa
