@@ -371,10 +371,6 @@ namespace Gourmet
 
                         if (f.selObject.CaixaObj.EnviarEmailFechamento)
                             Financeiro_Caixa_MovBLL.enviaEmailFechamento(caixa_Mov);
-
-                        // An empty movement replaces the session register, so later code sees no
-                        // open register.
-                        Entity.Login.@get.CaixaMov = new Financeiro_Caixa_Mov();
                     }
                     catch (Exception ex)
                     {
@@ -382,6 +378,9 @@ namespace Gourmet
                     }
                     finally
                     {
+                        // An empty movement replaces the session register, so later code sees no
+                        // open register.
+                        Entity.Login.@get.CaixaMov = new Financeiro_Caixa_Mov();
                         btnAbreCaixa.Visibility = Visibility.Visible;
                         btnCarneRapido.Visibility = btnFechaCaixa.Visibility = Visibility.Collapsed;
                     }
@@ -504,7 +503,7 @@ namespace Gourmet
             Financeiro_Caixa_Mov cx_Aberto = Financeiro_Caixa_MovBLL.getCaixaAbertoByUsuario(Entity.Login.@get.User);
             validEntrada_RetradaCaixa(valor, cx_Aberto);
 
-            Financeiro_CaixaBLL.aplicarMovimentacaoTransaction(valor, Financeiro_CaixaWrapper.TipoMovimentacaoCaixa.SAIDA, Entity.Login.@get.User, cx_Aberto, true, "");
+            Financeiro_CaixaBLL.aplicarMovimentacaoTransaction(valor, Financeiro_CaixaWrapper.TipoMovimentacaoCaixa.SAIDA, funcionarioLiberacao, cx_Aberto, true, "");
 
             // This clears the approver once the withdrawal is applied, the same way as for
             // deposits.
@@ -1176,7 +1175,7 @@ namespace Gourmet
 
         private void btnMapaUp_Click(object sender, RoutedEventArgs e)
         {
-            srvMesaMap.scrollUp(srvMesaMap.VerticalOffset - this.rangeScrollMesas);
+            srvMesaMap.scrollUp(this.rangeScrollMesas);
         }
 
         private void btnMapaDown_Click(object sender, RoutedEventArgs e)
