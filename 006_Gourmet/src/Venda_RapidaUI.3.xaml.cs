@@ -359,7 +359,7 @@ namespace Gourmet {
 		private void fillFamilia() {
 			var lst = Classificacao_MercadologicaBLL.listByProduto(selClassMercad.Ide, Login.get.Gourmet.TabelaPadraoObj.Ide, false);
 			classifcMercView.icClass_Mercad.ItemsSource = lst;
-			classifcMercView.srvClassMercad.Visibility = lstFamilia.Count > 0 ? Visibility.Visible : Visibility.Collapsed;
+			classifcMercView.srvClassMercad.Visibility = lst.Count > 0 ? Visibility.Visible : Visibility.Collapsed;
 		}
 
 		private void visaoClasses() {
