@@ -32,7 +32,7 @@ namespace Gourmet
                 // With split mode active, a split part of one person or fewer skips the headcount
                 // prompt and goes straight to review; otherwise the prompt is pre-filled from the
                 // split movement's headcount when splitting, or from the table's own headcount.
-                if (Login.get.Gourmet.Nao_Solicitar_Qtde_Pessoas || ((desmembramentoMesaAtivo) ? selObject.Movimento_Mesa.Qtde_Pessoas <= 1 : false))
+                if (Login.get.Gourmet.Nao_Solicitar_Qtde_Pessoas || ((desmembramentoMesaAtivo) ? movDesmembrado.Movimento_Mesa.Qtde_Pessoas <= 1 : false))
                     callColocaMesaEmConferencia();
                 else
                     principal.callInputInformaQtdePessoasParaRecebimento((decimal)((desmembramentoMesaAtivo) ? movDesmembrado.Movimento_Mesa.Qtde_Pessoas : selObject.Movimento_Mesa.Qtde_Pessoas));
