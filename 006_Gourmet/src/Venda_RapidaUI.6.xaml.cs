@@ -224,7 +224,7 @@ namespace Gourmet
                         var inicio = Login.get.Gourmet.BalancaDigitos + 1;
                         var fim = barcode.Length - inicio - 1;
 
-                        if (Login.get.Gourmet.BalancaEtiquetaTipoRetorno.Equals(Saida_Config.ETIQUETA_RETORNO.PESO.toInt()))
+                        if (!Login.get.Gourmet.BalancaEtiquetaTipoRetorno.Equals(Saida_Config.ETIQUETA_RETORNO.PESO.toInt()))
                         {
                             // When the label carries a price, the last two digits are cents.
                             // Example: "0001250" becomes "00012,50", read as 12.50 and passed as
