@@ -330,14 +330,14 @@ namespace Gourmet
         {
             // Combination and kit products show the combination list, others the extras list, so
             // the arrows scroll whichever one is visible.
-            if (!vendaRapidaUi.selMov_Prod.Produto.Combinado && !vendaRapidaUi.selMov_Prod.Produto.UtilizaKit)
+            if ((!vendaRapidaUi.selMov_Prod.Produto.Combinado && !vendaRapidaUi.selMov_Prod.Produto.UtilizaKit) || srvAdicionais.Visibility.Equals(Visibility.Visible))
                 srvAdicionais.scrollUp(rangeScroll);
             else
                 srvCombinacoes.scrollUp(rangeScroll);
         }
         private void btnAdicionaisDown_Click(object sender, RoutedEventArgs e)
         {
-            if (!vendaRapidaUi.selMov_Prod.Produto.Combinado && !vendaRapidaUi.selMov_Prod.Produto.UtilizaKit)
+            if ((!vendaRapidaUi.selMov_Prod.Produto.Combinado && !vendaRapidaUi.selMov_Prod.Produto.UtilizaKit) || srvAdicionais.Visibility.Equals(Visibility.Visible))
                 srvAdicionais.scrollDown(rangeScroll);
             else
                 srvCombinacoes.scrollDown(rangeScroll);
