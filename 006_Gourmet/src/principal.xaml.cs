@@ -190,7 +190,7 @@ namespace Gourmet
             catch (Exception ex)
             {
                 strStatus = ex.getExceptionMessage();
-                if (blnProcessXML) mesaView.setStatusExportXML(strStatus);
+                if (blnProcessXML) this.Dispatcher.Invoke(new System.Action(() => mesaView.setStatusExportXML(strStatus)));
                 progress.Report(100);
             }
         }
@@ -447,6 +447,7 @@ namespace Gourmet
             {
                 // A standalone pending-document check always covers the current calendar month,
                 // not the export range from the bot settings.
+                tipoDataRelatorio = (Entity.Movimento_NFe.TIPO_DATA_RELATORIO)Entity.Login.get.Filial.TipoDataRelatorio;
                 datain = DateTime.Today.startOfMonth();
                 datafn = DateTime.Today.endOfMonth();
 
@@ -2248,6 +2249,7 @@ namespace Gourmet
             {
                 HoraModoContingencia = Tool.getDefaultDateTime();
                 bContingencia.IsVisible = false;
+                aTimer?.Stop();
                 return false;
             }
             else return true;
@@ -2327,7 +2329,7 @@ namespace Gourmet
 
         public bool callMensagemInformacao(string mensagem)
         {
-            return WinUIMessageBox.Show(Window.GetWindow(this), string.Empty, mensagem, MessageBoxButton.OK, MessageBoxImage.Information, MessageBoxResult.None, MessageBoxOptions.None).Equals(MessageBoxResult.Yes);
+            return WinUIMessageBox.Show(Window.GetWindow(this), string.Empty, mensagem, MessageBoxButton.OK, MessageBoxImage.Information, MessageBoxResult.None, MessageBoxOptions.None).Equals(MessageBoxResult.OK);
         }
 
         /// <summary>

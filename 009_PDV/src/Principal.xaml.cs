@@ -377,7 +377,7 @@ namespace PDV
 				// progress 100 forces one last UI refresh.
 				this.strStatus = ex.getExceptionMessage();
 				if (this.blnProcessXML)
-					this.caixaAbertoView.setStatusExportXML(this.strStatus);
+					this.Dispatcher.Invoke(new Action(() => this.caixaAbertoView.setStatusExportXML(this.strStatus)));
 				progress.Report(100);
 			}
 		}
@@ -610,6 +610,7 @@ namespace PDV
 			{
 				// When only pending documents are checked, the period is always the current
 				// calendar month, independent of the stored export dates.
+				this.tipoDataRelatorio = (Movimento_NFe.TIPO_DATA_RELATORIO)Login.get.Filial.TipoDataRelatorio;
 				datain = DateTimeExtension.startOfMonth(DateTime.Today);
 				datafn = DateTimeExtension.endOfMonth(DateTime.Today);
 				processVerificarPendencias(progress, MovimentoBLL.listNFe_BySituacao(Login.get.Filial, this.tipo, this.status, datain, datafn, Movimento_NFe.MODELO.NFe, tipoDataRelatorio),

@@ -231,7 +231,7 @@ namespace MibeVio
                 if (Login.get.Filial.isInicializarBot())
                 {
                     if (blnProcessXML)
-                        inicioView.setStatusExportXML(strStatus);
+                        this.Dispatcher.Invoke(() => inicioView.setStatusExportXML(strStatus));
                 }
 
                 // Reporting 100 even on failure makes sure the status bar shows the error message.
