@@ -90,6 +90,7 @@ namespace Patrol
             if (updateFiles.Contains(InstallerFileName))
             {
                 var UpdateInstaller = retorno.Where(i => i.FileName.Equals(InstallerFileName)).FirstOrDefault();
+                if (updateOnlineInformations == null) return UpdateInstaller;
                 // filterChar keeps digits only, so "12MB" gives 12. An installer of "12MB" plus a
                 // stable package of "35MB" is shown as "47MB".
                 var sizeUpdateInstaller = int.Parse(UpdateInstaller.Size.filterChar());
@@ -150,7 +151,7 @@ namespace Patrol
             }
             catch (Exception exc)
             {
-                eventLog.WriteEntry("Falha ao reiniciar o processo: " + process.ProcessName + "." + '\n' + Utilitaries.getExceptionCustomMessage(exc), EventLogEntryType.Information, EventID);
+                eventLog.WriteEntry("Falha ao reiniciar o processo: " + process.StartInfo.FileName + "." + '\n' + Utilitaries.getExceptionCustomMessage(exc), EventLogEntryType.Information, EventID);
                 throw exc;
             }
         }
