@@ -189,10 +189,18 @@ namespace Patrol
             try
             {
                 workerDownload.ReportProgress(10);
+                Exception threadExc = null;
                 var thread = new Thread(() =>
                 {
-                    eventLog.WriteEntry("Verificado se há necessisadade do download de atualizações", EventLogEntryType.Information, UpdateServiceBLL.EventID);
-                    UpdateServiceBLL.checkDownloadAndExtractUpdateFiles(eventLog);
+                    try
+                    {
+                        eventLog.WriteEntry("Verificado se há necessisadade do download de atualizações", EventLogEntryType.Information, UpdateServiceBLL.EventID);
+                        UpdateServiceBLL.checkDownloadAndExtractUpdateFiles(eventLog);
+                    }
+                    catch (Exception innerExc)
+                    {
+                        threadExc = innerExc;
+                    }
                 });
                 thread.Start();
                 while (thread.IsAlive)
@@ -205,6 +213,8 @@ namespace Patrol
                     }
                     Thread.SpinWait(1);
                 }
+                if (threadExc != null)
+                    throw threadExc;
                 workerDownload.ReportProgress(100);
             }
             catch (Exception exc)
@@ -225,7 +235,9 @@ namespace Patrol
             {
                 eventLog.WriteEntry("Alerta do Patrol: " + Utilitaries.getExceptionCustomMessage(exc), EventLogEntryType.Warning, UpdateServiceBLL.EventID);
                 MessageBox.Show(Utilitaries.getExceptionCustomMessage(exc));
-                workerDownload.ReportProgress(100);
+                workerCopyFiles.ReportProgress(100);
+                PatrolBLL.restartOpenProcesses(openProcesses, eventLog);
+                Environment.Exit(0);
             }
         }
 
@@ -242,9 +254,12 @@ namespace Patrol
                 checkVersionAndRestartOpenProcesses();
                 Environment.Exit(0);
             }
-            catch (Exception)
+            catch (Exception exc)
             {
-                throw;
+                eventLog.WriteEntry("Alerta do Patrol: " + Utilitaries.getExceptionCustomMessage(exc), EventLogEntryType.Warning, UpdateServiceBLL.EventID);
+                MessageBox.Show(Utilitaries.getExceptionCustomMessage(exc));
+                PatrolBLL.restartOpenProcesses(openProcesses, eventLog);
+                Environment.Exit(0);
             }
         }
 
