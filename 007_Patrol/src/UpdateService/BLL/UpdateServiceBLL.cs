@@ -38,6 +38,7 @@ namespace UpdateService.BLL
         public static string PatrolProcess = "Patrol";
         public static int EventID = 666;
         public static int timerHours = 3;
+        private static bool copySkipped = false;
         #endregion
 
         #region ViewModels
@@ -261,6 +262,7 @@ namespace UpdateService.BLL
             log.WriteEntry($"Efetuando cópia dos arquivos.\n\nOrigem: {sourcePath}\nDestino: {destinationPath}", EventLogEntryType.Information, EventID);
             string[] files = Directory.GetFiles(sourcePath);
 
+            Directory.CreateDirectory(destinationPath);
             string[] exeFiles = Directory.GetFiles(destinationPath, "*.exe");
             bool canCopyFiles = true;
             foreach (var exe in exeFiles)
@@ -273,6 +275,7 @@ namespace UpdateService.BLL
                     && !execName.Equals(PatrolProcess))
                 {
                     canCopyFiles = false;
+                    copySkipped = true;
                     log.WriteEntry($"Cópia dos arquivos não efetuada pois o processo {execName} está em execução.", EventLogEntryType.Warning, EventID);
                     break;
                 }
@@ -334,7 +337,13 @@ namespace UpdateService.BLL
         {
             if (checkUpdateVersion(log, sourcePath))
             {
+                copySkipped = false;
                 copyFilesRecurive(log, sourcePath, destinationPath);
+                if (copySkipped)
+                {
+                    log.WriteEntry($"Cópia dos arquivos não concluída; os arquivos temporários foram mantidos para nova tentativa.\n\nOrigem: {sourcePath}", EventLogEntryType.Warning, EventID);
+                    return;
+                }
                 deleteTempPath(log, sourcePath);
                 string zipfileFullPath = Path.GetFullPath(sourcePath.Substring(0, sourcePath.LastIndexOf(@"\")) + @"\" + sourcePath.Substring(sourcePath.LastIndexOf(@"\") + 1) + ".zip");
                 if (File.Exists(zipfileFullPath))
