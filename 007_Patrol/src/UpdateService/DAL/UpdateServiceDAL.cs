@@ -95,7 +95,7 @@ namespace UpdateService.DAL
                     if (scalar != null)
                         version = scalar.ToString();
 
-                    return int.Parse(version);
+                    return string.IsNullOrEmpty(version) ? 0 : int.Parse(version);
                 }
                 catch
                 {
