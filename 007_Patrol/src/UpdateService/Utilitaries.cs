@@ -64,6 +64,8 @@ namespace UpdateService
             try
             {
                 createDirectory(path);
+                if (!path.EndsWith(@"\"))
+                    path += @"\";
                 if (clearPathBeforeDownload)
                     emptyDirectory(path);
 
