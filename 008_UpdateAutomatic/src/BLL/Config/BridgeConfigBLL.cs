@@ -27,26 +27,25 @@ namespace UpdateAutomatic.BLL.Config
 
             foreach (Configuracao item in lConfiguracao)
             {
-                // int.Parse and DateTime.Parse throw on bad text and stop the whole conversion.
-                // The toInt, toDateTime and toGuid extensions are used for the remaining keys.
+                // The toInt, toDateTime and toGuid extensions are used for all keys.
                 if (item.Config.Equals("Matriz"))
-                    config.Matriz = int.Parse(item.Valor);
+                    config.Matriz = item.Valor.toInt();
                 else if (item.Config.Equals("FilialPadrao"))
-                    config.FilialPadrao = int.Parse(item.Valor);
+                    config.FilialPadrao = item.Valor.toInt();
                 else if (item.Config.Equals("IntervaloAtualizacaoBridge"))
-                    config.IntervaloAtualizacaoBridge = int.Parse(item.Valor);
+                    config.IntervaloAtualizacaoBridge = item.Valor.toInt();
                 else if (item.Config.Equals("BridgeLastSync"))
-                    config.BridgeLastSync = DateTime.Parse(item.Valor);
+                    config.BridgeLastSync = item.Valor.toDateTime();
                 else if (item.Config.Equals("ModoAbertura"))
-                    config.ModoAbertura = int.Parse(item.Valor);
+                    config.ModoAbertura = item.Valor.toInt();
                 else if (item.Config.Equals("ModoSincronizacao"))
-                    config.ModoSincronizacao = int.Parse(item.Valor);
+                    config.ModoSincronizacao = item.Valor.toInt();
                 else if (item.Config.Equals("IntervaloAtualizacaoMultiNf"))
-                    config.IntervaloAtualizacaoMultiNf = int.Parse(item.Valor);
+                    config.IntervaloAtualizacaoMultiNf = item.Valor.toInt();
                 else if (item.Config.Equals("IntervaloAtualizacaoIfood"))
-                    config.IntervaloAtualizacaoIfood = int.Parse(item.Valor);
+                    config.IntervaloAtualizacaoIfood = item.Valor.toInt();
                 else if (item.Config.Equals("IntervaloAtualizacaoMercos"))
-                    config.IntervaloAtualizacaoMercos = int.Parse(item.Valor);
+                    config.IntervaloAtualizacaoMercos = item.Valor.toInt();
                 else if (item.Config.Equals("UrlBaseIntegracaoMercos"))
                     config.UrlBaseIntegracaoMercos = item.Valor.ToString();
                 else if (item.Config.Equals("MercosLastSync"))
@@ -318,10 +317,10 @@ namespace UpdateAutomatic.BLL.Config
                 else if (conf.Tela.Equals(BridgeConfigIFood.TelaIdLojaIFood))
                     bridgeConfig.IdLojaIFood = conf.Valor.toGuid();
 
-                // Only a new entry still has a zero Index, so it is added once. Example: rows
+                // Only an entry not yet in the list is added, so it is added once. Example: rows
                 // (TelaUserCode, "2") and (TelaAccessTokenIFood, "2") fill a single entry with
                 // Index 2.
-                if (bridgeConfig.Index.isZero())
+                if (!lBridgeConfigIFood.Any(i => ReferenceEquals(i, bridgeConfig)))
                 {
                     bridgeConfig.Index = conf.Config.toInt();
                     lBridgeConfigIFood.Add(bridgeConfig);

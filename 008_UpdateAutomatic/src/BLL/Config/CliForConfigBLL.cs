@@ -47,8 +47,8 @@ namespace UpdateAutomatic.BLL.Config {
                     else if (i.Config.Equals(nameof(cfg.ObrigatorioDiaBase))) cfg.ObrigatorioDiaBase = bool.Parse(i.Valor);
                     else if (i.Config.Equals(nameof(cfg.ObrigatorioLimiteCredito))) cfg.ObrigatorioLimiteCredito = bool.Parse(i.Valor);
                     else if (i.Config.Equals(nameof(cfg.ObrigatorioInformacoesSpc))) cfg.ObrigatorioInformacoesSpc = bool.Parse(i.Valor);
-                    else if (i.Config.Equals(nameof(cfg.ValidadeConsultaSpc))) cfg.ValidadeConsultaSpc = int.Parse(i.Valor);
-                    else if (i.Config.Equals(nameof(cfg.PercentualSalario))) cfg.PercentualSalario = int.Parse(i.Valor);
+                    else if (i.Config.Equals(nameof(cfg.ValidadeConsultaSpc))) cfg.ValidadeConsultaSpc = i.Valor.toInt();
+                    else if (i.Config.Equals(nameof(cfg.PercentualSalario))) cfg.PercentualSalario = i.Valor.toInt();
                     else if (i.Config.Equals(nameof(cfg.HabilitarReceituario))) cfg.HabilitarReceituario = i.Valor.toBool();
                     else if (i.Config.Equals(nameof(cfg.PadraoFisicaJuridica))) cfg.PadraoFisicaJuridica = i.Valor;
                     else if (i.Config.Equals(nameof(cfg.PermiteCnpjRepetido))) cfg.PermiteCnpjRepetido = i.Valor.toBool();
