@@ -13,8 +13,8 @@ namespace UpdateAutomatic.BLL.Config {
     class CliForConfigBLL {
         public static void ajuste() {
 
-            // A single instance serves every branch, so a setting missing for one branch keeps the
-            // value read for the previous branch instead of the default.
+            // This instance supplies the screen name; each branch starts from a fresh instance, so
+            // a setting missing for one branch keeps the default.
             CliForConfig cfg = new CliForConfig();
             List<Configuracao> list = Configuracao_UABLL.listConfiguracao(cfg.TELA);
 
@@ -22,6 +22,7 @@ namespace UpdateAutomatic.BLL.Config {
             var result = list.GroupBy(i => i.Filial);
 
             foreach (var r in result) {
+                cfg = new CliForConfig();
 
                 foreach (var i in r) {
                     // Some flags go through bool.Parse, which throws on any text other than "true"
