@@ -12,14 +12,14 @@ namespace UpdateAutomatic.BLL.Config {
     class ContagemEstoqueConfigBLL {
         internal static void ajuste() {
 
-            // Shared across branches, so values not present for a later branch carry over from the
-            // one before.
+            // Used to read the screen name; each branch starts from a fresh instance below.
             Contagem_Config cfg = new Contagem_Config();
             List<Configuracao> list = Configuracao_UABLL.listConfiguracao(cfg.Tela);
 
             var result = list.GroupBy(i => i.Filial);
 
             foreach (var r in result) {
+                cfg = new Contagem_Config();
 
                 foreach (var i in r) {
                     if (i.Config.Equals(nameof(cfg.UltimaEfetivacao))) cfg.UltimaEfetivacao = i.Valor;
