@@ -274,6 +274,7 @@ namespace UpdateAutomatic
                         BEGIN
                             EXEC ('UPDATE Produto SET Classe__Ide = Classes.Ide FROM Classes
                                    WHERE Classes.Codigo = Produto.Classe
+                                   AND Classes.Codigo <> 0
                                    AND CLasse__Ide = CAST(0x0 AS UNIQUEIDENTIFIER)')
                         END";
             AtualizaBancoBLL.runCommandDB(strUpdate);
@@ -294,6 +295,7 @@ namespace UpdateAutomatic
                         BEGIN
                             EXEC ('UPDATE Classificacao_Mercadologica SET Classe__Ide = Classes.Ide FROM Classes
                                    WHERE Classes.Codigo = Classificacao_Mercadologica.ClasseId
+                                   AND Classes.Codigo <> 0
                                    AND CLasse__Ide = CAST(0x0 AS UNIQUEIDENTIFIER)')
                         END";
             AtualizaBancoBLL.runCommandDB(strUpdate);
@@ -332,8 +334,8 @@ namespace UpdateAutomatic
                         END";
             AtualizaBancoBLL.runCommandDB(strUpdate);
 
-            // These deletes run after the linking updates above. Any row already linked to a
-            // code-zero class holds that class's hashed Ide from here on.
+            // These deletes run after the linking updates above. The linking updates skip the
+            // code-zero class, so rows that point to it keep the zero value.
             UpdateAutomaticUI.logHistory.Add("          > Removendo registro com código 0 na tabela Classes");
             UpdateAutomaticUI.updateLog();
 
