@@ -304,12 +304,13 @@ namespace UpdateAutomatic
 
             UpdateAutomaticUI.logHistory.Add("          > Alterando o campo de IssProcessoSuspensao na tabela ClasseImpostoOperacao");
             UpdateAutomaticUI.updateLog();
-            // IF EXISTS checks only that the column is there, not what it holds. ALTER COLUMN ...
-            // NOT NULL fails if any row still holds NULL or a value longer than 30 characters. The
-            // same applies to the next step.
+            // IF EXISTS checks only that the column is there, not what it holds. NULL values are set
+            // to '' first; ALTER COLUMN ... NOT NULL still fails if any row holds a value longer than
+            // 30 characters. The same applies to the next step.
             sqlCmd = @"IF EXISTS(SELECT * FROM INFORMATION_SCHEMA.COLUMNS
                             WHERE TABLE_NAME = 'ClasseImpostoOperacao' AND COLUMN_NAME = 'IssProcessoSuspensao')
                         BEGIN
+                            EXEC('UPDATE ClasseImpostoOperacao SET IssProcessoSuspensao = '''' WHERE IssProcessoSuspensao IS NULL');
                             ALTER TABLE ClasseImpostoOperacao ALTER COLUMN IssProcessoSuspensao VARCHAR(30) NOT NULL
                         END";
             AtualizaBancoBLL.runCommandDB(sqlCmd);
@@ -319,6 +320,7 @@ namespace UpdateAutomatic
             sqlCmd = @"IF EXISTS(SELECT * FROM INFORMATION_SCHEMA.COLUMNS
                             WHERE TABLE_NAME = 'Movimento_Produto' AND COLUMN_NAME = 'IssProcessoSuspensao')
                         BEGIN
+                            EXEC('UPDATE Movimento_Produto SET IssProcessoSuspensao = '''' WHERE IssProcessoSuspensao IS NULL');
                             ALTER TABLE Movimento_Produto ALTER COLUMN IssProcessoSuspensao VARCHAR(30) NOT NULL
                         END";
             AtualizaBancoBLL.runCommandDB(sqlCmd);
