@@ -366,7 +366,7 @@ namespace UpdateAutomatic
                                 TABLE_NAME = 'Foto' 
                                 AND COLUMN_NAME = 'Tabela__Ide')
                             BEGIN
-                                EXEC ('UPDATE Foto SET Foto.Tabela__Ide = (SELECT Ide FROM Cli_For WHERE Cli_For.Foto__RelacionadoIde = Foto.RelacionadoIde)
+                                EXEC ('UPDATE Foto SET Foto.Tabela__Ide = ISNULL((SELECT Ide FROM Cli_For WHERE Cli_For.Foto__RelacionadoIde = Foto.RelacionadoIde), Foto.Tabela__Ide)
                                  WHERE Foto.Tabela__Ide = CAST(0x0 AS UNIQUEIDENTIFIER) AND Foto.Status != -1');
                             END";
 
