@@ -476,34 +476,34 @@ namespace UpdateAutomatic
 
             //  Estoque
             /* TABLE Estoque_Atual */
+            // Drops the key tied to Ide before the key is rebuilt on ID further down. The later
+            // DROP only runs while a primary key still shows in TABLE_CONSTRAINTS.
+            BLL.AtualizaBancoBLL.dropPrimaryKey("Estoque_Atual", "Ide");
+
             strCommand = @"SELECT CONSTRAINT_NAME 
                           FROM INFORMATION_SCHEMA.TABLE_CONSTRAINTS 
-                         WHERE TABLE_NAME = 'Estoque_Atual'";
+                         WHERE TABLE_NAME = 'Estoque_Atual' AND CONSTRAINT_TYPE = 'PRIMARY KEY'";
 
-            // Read the constraint name before dropPrimaryKey runs, because the name can differ
+            // Read the primary key name after dropPrimaryKey runs, because the name can differ
             // between databases and the command below has to name it explicitly.
             String strSQLConstraint = BLL.AtualizaBancoBLL.runReturnString(strCommand);
-
-            // Drops the key tied to Ide before the key is rebuilt on ID further down. The later
-            // ALTER only runs while some constraint still shows in TABLE_CONSTRAINTS.
-            BLL.AtualizaBancoBLL.dropPrimaryKey("Estoque_Atual", "Ide");
 
             // Runs as one batch: it drops the current key and adds a primary key on ID. If ID
             // holds duplicates or NULLs, the ADD fails after the DROP has already run, and the
             // table is left with no key.
             strCommand = @"IF EXISTS(SELECT CONSTRAINT_NAME 
                             FROM INFORMATION_SCHEMA.TABLE_CONSTRAINTS 
-                            WHERE TABLE_NAME = 'Estoque_Atual')
+                            WHERE TABLE_NAME = 'Estoque_Atual' AND CONSTRAINT_TYPE = 'PRIMARY KEY')
                         BEGIN
                         ALTER TABLE Estoque_Atual DROP CONSTRAINT PK_Estoque_Atual_1;
-                        ALTER TABLE Estoque_Atual ADD CONSTRAINT PK_Estoque_Atual_1 PRIMARY KEY (ID);
-                        END";
+                        END
+                        ALTER TABLE Estoque_Atual ADD CONSTRAINT PK_Estoque_Atual_1 PRIMARY KEY (ID);";
 
-            // Swaps the hard-coded key name in the command above for the name read back from
-            // INFORMATION_SCHEMA, so the DROP hits whatever key the database has. runReturnString
-            // returns a single string, so this only works when Estoque_Atual has exactly one
-            // constraint left after the earlier drop; with several, only one name comes back.
-            strCommand = strCommand.Replace("PK_Estoque_Atual_1", strSQLConstraint);
+            // Swaps the hard-coded key name in the DROP above for the primary key name read back
+            // from INFORMATION_SCHEMA, so the DROP hits whatever key the database still has. A
+            // table has at most one primary key, so a single name is enough.
+            if (!String.IsNullOrEmpty(strSQLConstraint))
+                strCommand = strCommand.Replace("DROP CONSTRAINT PK_Estoque_Atual_1", "DROP CONSTRAINT " + strSQLConstraint);
 
             BLL.AtualizaBancoBLL.runCommandDB(strCommand);
 
