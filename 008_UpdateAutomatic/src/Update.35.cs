@@ -239,11 +239,14 @@ namespace UpdateAutomatic
 
             msgEval = @"IF EXISTS(SELECT * FROM INFORMATION_SCHEMA.COLUMNS WHERE 
                             TABLE_NAME = 'Financeiro_Caixa_Link' 
-                            AND COLUMN_NAME = 'Identificador_Pai' AND COLUMN_NAME = 'Identificador_Filho')
+                            AND COLUMN_NAME = 'Identificador_Pai')
+                        AND EXISTS(SELECT * FROM INFORMATION_SCHEMA.COLUMNS WHERE 
+                            TABLE_NAME = 'Financeiro_Caixa_Link' 
+                            AND COLUMN_NAME = 'Identificador_Filho')
                         BEGIN
                             EXEC ('DELETE FROM Financeiro_Caixa_Link
-                            WHERE (Identificador_Pai NOT LIKE REPLACE(\""00000000-0000-0000-0000-000000000000\"", \""0\"", \""[0-9a-fA-F]\"")) OR
-                            (Identificador_Filho NOT LIKE REPLACE(\""00000000-0000-0000-0000-000000000000\"", \""0\"", \""[0-9a-fA-F]\""));')
+                            WHERE (Identificador_Pai NOT LIKE REPLACE(''00000000-0000-0000-0000-000000000000'', ''0'', ''[0-9a-fA-F]'')) OR
+                            (DATALENGTH(Identificador_Filho) > 0 AND Identificador_Filho NOT LIKE REPLACE(''00000000-0000-0000-0000-000000000000'', ''0'', ''[0-9a-fA-F]''));')
                         END";
 
             AtualizaBancoBLL.runCommandDB(msgEval);
