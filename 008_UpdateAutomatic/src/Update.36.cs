@@ -431,7 +431,7 @@ namespace UpdateAutomatic
                         BEGIN
 
                         UPDATE Produtos SET Unidade_Venda__Ide = (SELECT Ide FROM Unidades WHERE Unidade = 'UNID')
-                        WHERE UPPER(Produtos.Unidade_Venda__Ide) NOT IN (SELECT UPPER(Unidade) FROM Unidades)
+                        WHERE Produtos.Unidade_Venda__Ide NOT IN (SELECT Ide FROM Unidades)
                         
                         END";
             AtualizaBancoBLL.runCommandDB(strSQL);
