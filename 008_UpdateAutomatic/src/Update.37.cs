@@ -220,6 +220,7 @@ namespace UpdateAutomatic
                         AND (COLUMN_NAME = 'Ide'))
                         BEGIN
                             ALTER TABLE Usuarios_Ativos ADD Ide uniqueidentifier NOT NULL DEFAULT ('00000000-0000-0000-0000-000000000000');
+                            EXEC('UPDATE dbo.Usuarios_Ativos SET Ide = NEWID()');
                             ALTER TABLE dbo.Usuarios_Ativos ADD CONSTRAINT
                             PK_Usuarios_Ativos PRIMARY KEY CLUSTERED (Ide) 
                             WITH( STATISTICS_NORECOMPUTE = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS = ON, ALLOW_PAGE_LOCKS = ON) ON [PRIMARY]
