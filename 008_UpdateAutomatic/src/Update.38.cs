@@ -544,7 +544,7 @@ namespace UpdateAutomatic {
             #region > Campo ID
             UpdateAutomaticUI.logHistory.Add(" > Removendo coluna ID do Financeiro Caixa Link");
             UpdateAutomaticUI.updateLog();
-            if (AtualizaBancoBLL.hasPrimaryKeyClustered("Financeiro_Conta")) {
+            if (AtualizaBancoBLL.hasPrimaryKeyClustered("Financeiro_Caixa_Link")) {
                 cmdDB = @"IF EXISTS(
                         SELECT * FROM INFORMATION_SCHEMA.COLUMNS WHERE 
                         TABLE_NAME = 'Financeiro_Caixa_Link' 
