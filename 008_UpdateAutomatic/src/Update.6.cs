@@ -497,6 +497,7 @@ namespace UpdateAutomatic
             // The index is created through createIndexNonclustered, not a raw ALTER, and this step
             // adds no column.
             UpdateAutomaticUI.logHistory.Add("          > Adicionando Index no Produto__Ide da tabela ProdutoCodigoAdicional");
+            UpdateAutomaticUI.updateLog();
 
             // A nonclustered index on Produto__Ide supports lookups of additional codes by
             // product.
