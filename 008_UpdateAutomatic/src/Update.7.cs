@@ -114,10 +114,11 @@ namespace UpdateAutomatic
                             END";
             AtualizaBancoBLL.runCommandDB(cmdSql);
             // The default is re-created with an explicit name, so inserts that omit the column
-            // still get 0 and later steps can find the constraint by a known name. Unlike the
-            // ALTER above, this statement has no existence check and relies on the column being
-            // present.
-            cmdSql = @"ALTER TABLE Movimento ADD CONSTRAINT DF__Movimento__IdNuvemShop DEFAULT 0 FOR IdNuvemShop";
+            // still get 0 and later steps can find the constraint by a known name. Like the
+            // ALTER above, this statement is skipped when the column is not present.
+            cmdSql = @"IF EXISTS(SELECT * FROM INFORMATION_SCHEMA.COLUMNS WHERE 
+                            TABLE_NAME = 'Movimento' AND COLUMN_NAME = 'IdNuvemShop')
+                            ALTER TABLE Movimento ADD CONSTRAINT DF__Movimento__IdNuvemShop DEFAULT 0 FOR IdNuvemShop";
             AtualizaBancoBLL.runCommandDB(cmdSql);
 
             UpdateAutomaticUI.logHistory.Add("          > Alterando o campo de NuvemShopOrderId na tabela MovimentoNuvemShopStatus");
@@ -129,7 +130,9 @@ namespace UpdateAutomatic
                                 ALTER TABLE MovimentoNuvemShopStatus ALTER COLUMN NuvemShopOrderId BIGINT NOT NULL
                             END";
             AtualizaBancoBLL.runCommandDB(cmdSql);
-            cmdSql = @"ALTER TABLE MovimentoNuvemShopStatus ADD CONSTRAINT DF__MovimentoNuvemShopStatus__NuvemShopOrderId DEFAULT 0 FOR NuvemShopOrderId";
+            cmdSql = @"IF EXISTS(SELECT * FROM INFORMATION_SCHEMA.COLUMNS WHERE 
+                            TABLE_NAME = 'MovimentoNuvemShopStatus' AND COLUMN_NAME = 'NuvemShopOrderId')
+                            ALTER TABLE MovimentoNuvemShopStatus ADD CONSTRAINT DF__MovimentoNuvemShopStatus__NuvemShopOrderId DEFAULT 0 FOR NuvemShopOrderId";
             AtualizaBancoBLL.runCommandDB(cmdSql);
 
             UpdateAutomaticUI.logHistory.Add("          > Alterando o campo de IdNuvemShop na tabela Cli_For");
@@ -141,7 +144,9 @@ namespace UpdateAutomatic
                                 ALTER TABLE Cli_For ALTER COLUMN IdNuvemShop BIGINT NOT NULL
                             END";
             AtualizaBancoBLL.runCommandDB(cmdSql);
-            cmdSql = @"ALTER TABLE Cli_For ADD CONSTRAINT DF__Cli_For__IdNuvemShop DEFAULT 0 FOR IdNuvemShop";
+            cmdSql = @"IF EXISTS(SELECT * FROM INFORMATION_SCHEMA.COLUMNS WHERE 
+                            TABLE_NAME = 'Cli_For' AND COLUMN_NAME = 'IdNuvemShop')
+                            ALTER TABLE Cli_For ADD CONSTRAINT DF__Cli_For__IdNuvemShop DEFAULT 0 FOR IdNuvemShop";
             AtualizaBancoBLL.runCommandDB(cmdSql);
 
             UpdateAutomaticUI.logHistory.Add("          > Alterando o campo de IdNuvemShop na tabela Produto");
@@ -153,7 +158,9 @@ namespace UpdateAutomatic
                                 ALTER TABLE Produto ALTER COLUMN IdNuvemShop BIGINT NOT NULL
                             END";
             AtualizaBancoBLL.runCommandDB(cmdSql);
-            cmdSql = @"ALTER TABLE Produto ADD CONSTRAINT DF__Produto__IdNuvemShop DEFAULT 0 FOR IdNuvemShop";
+            cmdSql = @"IF EXISTS(SELECT * FROM INFORMATION_SCHEMA.COLUMNS WHERE 
+                            TABLE_NAME = 'Produto' AND COLUMN_NAME = 'IdNuvemShop')
+                            ALTER TABLE Produto ADD CONSTRAINT DF__Produto__IdNuvemShop DEFAULT 0 FOR IdNuvemShop";
             AtualizaBancoBLL.runCommandDB(cmdSql);
 
             UpdateAutomaticUI.logHistory.Add("          > Alterando o campo de IdVariantNuvemShop na tabela Produto");
@@ -165,7 +172,9 @@ namespace UpdateAutomatic
                                 ALTER TABLE Produto ALTER COLUMN IdVariantNuvemShop BIGINT NOT NULL
                             END";
             AtualizaBancoBLL.runCommandDB(cmdSql);
-            cmdSql = @"ALTER TABLE Produto ADD CONSTRAINT DF__Produto__IdVariantNuvemShop DEFAULT 0 FOR IdVariantNuvemShop";
+            cmdSql = @"IF EXISTS(SELECT * FROM INFORMATION_SCHEMA.COLUMNS WHERE 
+                            TABLE_NAME = 'Produto' AND COLUMN_NAME = 'IdVariantNuvemShop')
+                            ALTER TABLE Produto ADD CONSTRAINT DF__Produto__IdVariantNuvemShop DEFAULT 0 FOR IdVariantNuvemShop";
             AtualizaBancoBLL.runCommandDB(cmdSql);
 
             UpdateAutomaticUI.logHistory.Add("          > Alterando o campo de IdNuvemShop na tabela Classes");
@@ -177,7 +186,9 @@ namespace UpdateAutomatic
                                 ALTER TABLE Classes ALTER COLUMN IdNuvemShop BIGINT NOT NULL
                             END";
             AtualizaBancoBLL.runCommandDB(cmdSql);
-            cmdSql = @"ALTER TABLE Classes ADD CONSTRAINT DF__Classes__IdNuvemShop DEFAULT 0 FOR IdNuvemShop";
+            cmdSql = @"IF EXISTS(SELECT * FROM INFORMATION_SCHEMA.COLUMNS WHERE 
+                            TABLE_NAME = 'Classes' AND COLUMN_NAME = 'IdNuvemShop')
+                            ALTER TABLE Classes ADD CONSTRAINT DF__Classes__IdNuvemShop DEFAULT 0 FOR IdNuvemShop";
             AtualizaBancoBLL.runCommandDB(cmdSql);
 
             UpdateAutomaticUI.logHistory.Add("          > Alterando o campo de IdNuvemShop na tabela Subclasses");
@@ -189,7 +200,9 @@ namespace UpdateAutomatic
                                 ALTER TABLE Subclasses ALTER COLUMN IdNuvemShop BIGINT NOT NULL
                             END";
             AtualizaBancoBLL.runCommandDB(cmdSql);
-            cmdSql = @"ALTER TABLE Subclasses ADD CONSTRAINT DF__Subclasses__IdNuvemShop DEFAULT 0 FOR IdNuvemShop";
+            cmdSql = @"IF EXISTS(SELECT * FROM INFORMATION_SCHEMA.COLUMNS WHERE 
+                            TABLE_NAME = 'Subclasses' AND COLUMN_NAME = 'IdNuvemShop')
+                            ALTER TABLE Subclasses ADD CONSTRAINT DF__Subclasses__IdNuvemShop DEFAULT 0 FOR IdNuvemShop";
             AtualizaBancoBLL.runCommandDB(cmdSql);
 
             UpdateAutomaticUI.logHistory.Add("          > Alterando o campo de IdNuvemShop na tabela Grupo");
@@ -201,7 +214,9 @@ namespace UpdateAutomatic
                                 ALTER TABLE Grupo ALTER COLUMN IdNuvemShop BIGINT NOT NULL
                             END";
             AtualizaBancoBLL.runCommandDB(cmdSql);
-            cmdSql = @"ALTER TABLE Grupo ADD CONSTRAINT DF__Grupo__IdNuvemShop DEFAULT 0 FOR IdNuvemShop";
+            cmdSql = @"IF EXISTS(SELECT * FROM INFORMATION_SCHEMA.COLUMNS WHERE 
+                            TABLE_NAME = 'Grupo' AND COLUMN_NAME = 'IdNuvemShop')
+                            ALTER TABLE Grupo ADD CONSTRAINT DF__Grupo__IdNuvemShop DEFAULT 0 FOR IdNuvemShop";
             AtualizaBancoBLL.runCommandDB(cmdSql);
 
             UpdateAutomaticUI.logHistory.Add("          > Alterando o campo de IdNuvemShop na tabela Familias");
@@ -213,7 +228,9 @@ namespace UpdateAutomatic
                                 ALTER TABLE Familias ALTER COLUMN IdNuvemShop BIGINT NOT NULL
                             END";
             AtualizaBancoBLL.runCommandDB(cmdSql);
-            cmdSql = @"ALTER TABLE Familias ADD CONSTRAINT DF__Familias__IdNuvemShop DEFAULT 0 FOR IdNuvemShop";
+            cmdSql = @"IF EXISTS(SELECT * FROM INFORMATION_SCHEMA.COLUMNS WHERE 
+                            TABLE_NAME = 'Familias' AND COLUMN_NAME = 'IdNuvemShop')
+                            ALTER TABLE Familias ADD CONSTRAINT DF__Familias__IdNuvemShop DEFAULT 0 FOR IdNuvemShop";
             AtualizaBancoBLL.runCommandDB(cmdSql);
 
             UpdateAutomaticUI.logHistory.Add("          > Alterando o campo de IdNuvemShop na tabela Classificacao_Mercadologica");
@@ -225,7 +242,9 @@ namespace UpdateAutomatic
                                 ALTER TABLE Classificacao_Mercadologica ALTER COLUMN IdNuvemShop BIGINT NOT NULL
                             END";
             AtualizaBancoBLL.runCommandDB(cmdSql);
-            cmdSql = @"ALTER TABLE Classificacao_Mercadologica ADD CONSTRAINT DF__Classificacao_Mercadologica__IdNuvemShop DEFAULT 0 FOR IdNuvemShop";
+            cmdSql = @"IF EXISTS(SELECT * FROM INFORMATION_SCHEMA.COLUMNS WHERE 
+                            TABLE_NAME = 'Classificacao_Mercadologica' AND COLUMN_NAME = 'IdNuvemShop')
+                            ALTER TABLE Classificacao_Mercadologica ADD CONSTRAINT DF__Classificacao_Mercadologica__IdNuvemShop DEFAULT 0 FOR IdNuvemShop";
             AtualizaBancoBLL.runCommandDB(cmdSql);
 
             UpdateAutomaticUI.logHistory.Add("          > Alterando o campo de IdNuvemShop na tabela Foto");
@@ -237,7 +256,9 @@ namespace UpdateAutomatic
                                 ALTER TABLE Foto ALTER COLUMN IdNuvemShop BIGINT NOT NULL
                             END";
             AtualizaBancoBLL.runCommandDB(cmdSql);
-            cmdSql = @"ALTER TABLE Foto ADD CONSTRAINT DF__Foto__IdNuvemShop DEFAULT 0 FOR IdNuvemShop";
+            cmdSql = @"IF EXISTS(SELECT * FROM INFORMATION_SCHEMA.COLUMNS WHERE 
+                            TABLE_NAME = 'Foto' AND COLUMN_NAME = 'IdNuvemShop')
+                            ALTER TABLE Foto ADD CONSTRAINT DF__Foto__IdNuvemShop DEFAULT 0 FOR IdNuvemShop";
             AtualizaBancoBLL.runCommandDB(cmdSql);
         }
 
