@@ -284,7 +284,9 @@ namespace UpdateAutomatic
             UpdateAutomaticUI.logHistory.Add(
                "          > Removendo campo ClasseImposto__Codigo na tabela Cst");
             UpdateAutomaticUI.updateLog();
-            BLL.AtualizaBancoBLL.dropColumn("Cst", "ClasseImposto__Codigo");
+            sql = @"SELECT ISNULL(COUNT(ClasseImposto__Ide), 0) FROM Cst WHERE Cst.ClasseImposto__Ide = CAST(0x0 AS UNIQUEIDENTIFIER)";
+            if (!BLL.AtualizaBancoBLL.valExists(sql))
+                BLL.AtualizaBancoBLL.dropColumn("Cst", "ClasseImposto__Codigo");
             /*******************************************************************/
 
             /*                             PRODUTO                                */
