@@ -11,8 +11,10 @@ namespace UpdateAutomatic
 
             UpdateAutomaticUI.logHistory.Add("          > Incluindo campo de Tipo de Impressão na tabela Operações");
             UpdateAutomaticUI.updateLog();
-            // Existing Operacoes rows receive the default 0 when the NOT NULL column is added. The
-            // check on the table comes first so a database without Operacoes skips the ALTER.
+            // Existing Operacoes rows receive the default 0 when the NOT NULL column is added, and are
+            // then set to 1 only in that same step. The check on the table comes first so a database
+            // without Operacoes skips the ALTER. The UPDATE runs through EXEC because SQL Server
+            // compiles a whole batch first, and an UPDATE naming a column not yet added fails to compile.
             sql =   @"IF EXISTS(
                         SELECT * FROM INFORMATION_SCHEMA.COLUMNS WHERE 
                         TABLE_NAME = 'Operacoes')
@@ -23,20 +25,8 @@ namespace UpdateAutomatic
                             AND COLUMN_NAME = 'Tipo_Impressao_Ticket')
                         BEGIN
                             ALTER TABLE Operacoes ADD Tipo_Impressao_Ticket int NOT NULL DEFAULT(0)
+                            EXEC('UPDATE Operacoes SET Tipo_Impressao_Ticket = 1 WHERE Tipo_Impressao_Ticket = 0')
                         END
-
-                        END";
-            AtualizaBancoBLL.runCommandDB(sql);
-
-            // Separate batch because SQL Server compiles a whole batch first, and an UPDATE naming
-            // a column not yet added fails to compile. Every row still at 0 becomes 1, also on a
-            // rerun.
-            sql =   @"IF EXISTS(
-                        SELECT * FROM INFORMATION_SCHEMA.COLUMNS WHERE 
-                        TABLE_NAME = 'Operacoes')
-                        BEGIN
-                        
-                        UPDATE Operacoes SET Tipo_Impressao_Ticket = 1 WHERE Tipo_Impressao_Ticket = 0
 
                         END";
             AtualizaBancoBLL.runCommandDB(sql);
