@@ -34,7 +34,7 @@ namespace UpdateAutomatic
         /// </summary>
         public static bool installUpdaterServiceIfNotInstalled()
         {
-            if (ServiceController.GetServices().Any(s => s.ServiceName == "MibeVioUpdater"))
+            if (updaterServiceInstalled())
                 return true;
 
             string path = AppDomain.CurrentDomain.BaseDirectory + "UpdateService.exe";
@@ -43,7 +43,16 @@ namespace UpdateAutomatic
 
             Process.Start(path, "-i").WaitForExit();
 
-            return ServiceController.GetServices().Any(s => s.ServiceName == "MibeVioUpdater");
+            return updaterServiceInstalled();
+        }
+
+        private static bool updaterServiceInstalled()
+        {
+            ServiceController[] services = ServiceController.GetServices();
+            bool instalado = services.Any(s => s.ServiceName == "MibeVioUpdater");
+            foreach (ServiceController service in services)
+                service.Dispose();
+            return instalado;
         }
     }
 }

@@ -116,13 +116,17 @@ namespace UpdateAutomatic
 
                 // FirstOrDefault returns null when the service is not installed, and then the
                 // start button is offered.
+                ServiceController[] services = ServiceController.GetServices();
                 ServiceController controller =
-                    ServiceController.GetServices().FirstOrDefault(s => s.ServiceName == "MibeVioUpdater"); 
+                    services.FirstOrDefault(s => s.ServiceName == "MibeVioUpdater"); 
 
                 if (controller != null && controller.Status == ServiceControllerStatus.Running)            
                     btnStopService.Visibility = Visibility.Visible;                
                 else
                     btnStartService.Visibility = Visibility.Visible;
+
+                foreach (ServiceController service in services)
+                    service.Dispose();
 
             }
             catch (Exception)
@@ -145,6 +149,7 @@ namespace UpdateAutomatic
             // The checkbox is read here, on the UI thread, because work runs on a pool thread and
             // reads only this field.
             gerarBackup = chkEfetuarBackup.IsChecked == true ? true : false;
+            concluido = false;
 
             lblHistorico.Text = string.Empty;
             btnFixLog.Visibility = Visibility.Hidden;
@@ -179,6 +184,7 @@ namespace UpdateAutomatic
         }
 
         private bool gerarBackup;
+        private bool concluido;
 
         /// <summary>
         /// Método para auxiliar o controle da barra de progresso
@@ -250,6 +256,7 @@ namespace UpdateAutomatic
                 logHistory.Add("          >  Concluída a reconstrução dos índices das tabelas" + Environment.NewLine);
                 UpdateAutomaticUI.updateLog();
                 progress.Report(10);
+                concluido = true;
             }
             catch (ExceptionFP e)
             {
@@ -327,8 +334,11 @@ namespace UpdateAutomatic
                 // not the target version.
                 txtVersao.Text = Version_UABLL.getLastVersionDB.ToString();
 
-                logHistory.Add("***  Processo concluído com sucesso  ***");
-                UpdateAutomaticUI.updateLog();
+                if (concluido)
+                {
+                    logHistory.Add("***  Processo concluído com sucesso  ***");
+                    UpdateAutomaticUI.updateLog();
+                }
 
                 bStatus.Content = strStatusRodape;
 
@@ -388,7 +398,7 @@ namespace UpdateAutomatic
             { 
                 String[] args = { "-w" };
 
-                ServiceController mibevioService = new ServiceController(ServiceName);                
+                using ServiceController mibevioService = new ServiceController(ServiceName);                
 
                 // ServiceController caches Status after the first read, so this call and the check
                 // below both see the state from entry. A running service is therefore not
