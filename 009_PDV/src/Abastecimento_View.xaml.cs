@@ -297,6 +297,7 @@ namespace PDV
         }
         public void getGridSource()
         {
+            LinqInstantFeedbackSource oldSource = gridHistoricoAbastecimentos.ItemsSource as LinqInstantFeedbackSource;
             LinqInstantFeedbackSource linqSource = new LinqInstantFeedbackSource();
             // The key must name a unique column of the rows returned by
             // Fuel_AbastecimentoBLL.list. Row selection and getValueFromRow("Ide") depend on it.
@@ -304,6 +305,8 @@ namespace PDV
             linqSource.GetQueryable += linq_GetQueryable;
             linqSource.DismissQueryable += linq_DismissQueryable;
             gridHistoricoAbastecimentos.ItemsSource = linqSource;
+            if (oldSource != null)
+                oldSource.Dispose();
         }
         /// <summary>
         /// Every filter change builds a new LinqInstantFeedbackSource. The new query reads criterio
