@@ -19,6 +19,7 @@ namespace PDV
         /// all go through it.
         /// </summary>
         private Principal principal;
+        private bool logado;
 
         /// <summary>
         /// Formats the button captions and applies config visibility; Enter opens the register
@@ -128,9 +129,11 @@ namespace PDV
                 if (!this.btnConsultarProdutos.Visibility.Equals(Visibility.Visible))
                     return;
 
-                // login swallows its own errors and can return without logging in, and the kiosk
-                // still opens afterwards.
+                // login swallows its own errors and can return without logging in; the kiosk
+                // then stays closed.
                 login();
+                if (!logado)
+                    return;
 
                 TotemUI totemUI = new TotemUI(principal, Produto_Search_Config.WINDOWS_PROD_SEARCH.BUSCA_PRECO, null);
                 totemUI.Owner = principal;
@@ -175,6 +178,7 @@ namespace PDV
         {
             try
             {
+                logado = false;
                 if(checkVersion())
                 {
                     Filial filial = BLL.FilialBLL.get(BLL.Configs.Venda_Rapida_PDV_ConfigBLL.getFilial_Padrao());
@@ -183,6 +187,7 @@ namespace PDV
                     BLL.FuncionarioBLL.startLogin(filial, funcionario, Util.VersionMibeVio.version());
 
                     Login.get.PDV = BLL.Configs.Venda_Rapida_PDV_ConfigBLL.get();
+                    logado = true;
 
                     // With multiple instances off, the app-wide mutex must be taken within 2
                     // seconds. Otherwise another PDV holds it and the process ends.
@@ -212,8 +217,8 @@ namespace PDV
             }
         }
         /// <summary>
-        /// Returns true only when the database has no pending update. Any pending update returns
-        /// false, whether the updater is launched or declined.
+        /// Returns true only when the database has no pending update. A pending update returns
+        /// false once the updater is launched; declining it ends the process.
         /// </summary>
         private bool checkVersion()
         {
@@ -233,13 +238,17 @@ namespace PDV
                         // on.
                         process.StartInfo = autoClose ? new System.Diagnostics.ProcessStartInfo(path, "-a") : new System.Diagnostics.ProcessStartInfo(path);
                         process.Start();
+                        process.Dispose();
                         return false;
                     }
                     else
                         throw new Exception("Não foi possível localizar o Atualizador Automático. Entre em contato com o suporte");
                 }
                 else
+                {
                     MessageBox.Show("O sistema será encerrado!");
+                    Environment.Exit(0);
+                }
 
                 return false;
             }

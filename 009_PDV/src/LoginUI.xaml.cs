@@ -221,6 +221,7 @@ namespace PDV
                         // configuration.
                         processo.StartInfo = updateAutomatico ? new ProcessStartInfo(participeCaminhoCompleto, "-a") : new ProcessStartInfo(participeCaminhoCompleto);
                         processo.Start();
+                        processo.Dispose();
                     }
                     else
                     {
@@ -230,6 +231,7 @@ namespace PDV
                 else
                 {
                     MessageBox.Show("O sistema será encerrado!");
+                    Environment.Exit(0);
                 }
 
                 return false;

@@ -80,8 +80,8 @@ namespace MibeVio
             //Testa Versao
             try
             {
-                // Returns false both when the update is started and when the user refuses it; both
-                // cases end in the ExceptionFP branch below.
+                // Returns false when the update is started, which ends in the ExceptionFP branch
+                // below; refusing it ends the process.
                 bool checkVersao = checkVersion();
 
                 if (checkVersao)
@@ -211,6 +211,7 @@ namespace MibeVio
                         processUpdateAutomatic.StartInfo = isAutoUpdate ? new ProcessStartInfo(updateAutomaticPatch, "-a") : new ProcessStartInfo(updateAutomaticPatch);
 
                         processUpdateAutomatic.Start();
+                        processUpdateAutomatic.Dispose();
                         return false;
                     }
                     else
@@ -219,6 +220,7 @@ namespace MibeVio
                 else
                 {
                     MessageBox.Show("O sistema será encerrado!");
+                    Environment.Exit(0);
                     return false;
                 }
             }
