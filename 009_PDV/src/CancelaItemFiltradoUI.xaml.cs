@@ -20,8 +20,7 @@ namespace PDV
         public Funcionario selVendedor = new Funcionario();
         public MotivoCancelamento MotivoCancelamento = new MotivoCancelamento();
         /// <summary>
-        /// Set by Select All before confirming. It is never reset, so after one F2 it stays true
-        /// for later confirmations.
+        /// Set by Select All before confirming, and cleared again when that confirmation fails.
         /// </summary>
         public bool cancelaTodos = false;
         public string Obs = string.Empty;
@@ -83,6 +82,7 @@ namespace PDV
             }
             catch (Exception ex)
             {
+                cancelaTodos = false;
                 MessageBox.Show(ex.getExceptionMessage());
             }
         }
