@@ -112,7 +112,7 @@ namespace PDV
                     // The mutex is held in a static field so it stays alive for the whole process.
                     // Creating it with initial ownership only succeeds for the first copy; a
                     // second copy waits up to two seconds in WaitOne below and then exits.
-                    mutex = new Mutex(true, "PDV_SINGLE_STANCE");
+                    mutex = mutex ?? new Mutex(true, "PDV_SINGLE_STANCE");
                     FuncionarioBLL.startLoginByPdv(filial, funcionario, Util.VersionMibeVio.version(), (userLiberado.Ide.isEmpty() ? this.txtSenha.Text : userLiberado.CryptoSenha), true);
 
                     // The single-instance check runs only when the PDV configuration disallows
@@ -171,10 +171,12 @@ namespace PDV
             }
             catch (ExceptionFP ex)
             {
+                this.userLiberado = new Funcionario();
                 this.setResult(ex.getExceptionMessage());
             }
             catch (Exception ex)
             {
+                this.userLiberado = new Funcionario();
                 // A network failure is recognised by the SQL Server message text inside the
                 // exception, so it only matches that English wording.
                 if (ex.ToString().Contains("A network-related or instance-specific error occurred while establishing a connection to SQL Server."))
