@@ -286,9 +286,8 @@ namespace PDV {
             else if (e.SystemKey.Equals(Key.Oem6) || (Keyboard.Modifiers.Equals(ModifierKeys.Alt | ModifierKeys.Control) && e.Key.Equals(Key.Oem6))) { callVoltar(); }
             else if (e.SystemKey.Equals(Key.Oem5) || (Keyboard.Modifiers.Equals(ModifierKeys.Alt | ModifierKeys.Control) && e.Key.Equals(Key.Oem5))) { callProximo(); }
             else if (e.Key.Equals(Key.E) && Keyboard.Modifiers.Equals(ModifierKeys.Control)) {
-                // Equals only compares the value and does not set Handled, so Ctrl+E is not marked
-                // handled, unlike the Ctrl shortcuts below it.
-                e.Handled.Equals(true);
+                // Ctrl+E is marked handled, like the Ctrl shortcuts below it.
+                e.Handled = true;
                 callEnviarEmail();
             }
             else if (e.Key.Equals(Key.F) && Keyboard.Modifiers.Equals(ModifierKeys.Control)) {
