@@ -89,7 +89,8 @@ namespace PDV
 		{
 			InitializeComponent();
 
-			checkVersion();
+			if (!checkVersion())
+				System.Environment.Exit(0);
 			((MyBarStaticItem)this.bVersion).Content = Util.VersionMibeVio.versionAndCodeName();
 			((MyBarStaticItem)this.bDatabase).Content = ArqID.getArqIdDataSource();
 
@@ -198,8 +199,8 @@ namespace PDV
 		}
 
 		/// <summary>
-		/// The return value is ignored by the constructor. After starting the updater, or after the
-		/// user declines, the window still continues to build.
+		/// The constructor ends the process when this returns false, that is, after starting the
+		/// updater or after the user declines.
 		/// </summary>
 		private bool checkVersion()
 		{
@@ -1326,6 +1327,11 @@ namespace PDV
 			// next timer tick or query.
 			if (HoraModoContingencia == new DateTime(1900, 1, 1) || diff <= TimeSpan.Zero)
 			{
+				if (HoraModoContingencia != new DateTime(1900, 1, 1))
+				{
+					Login.get.AtivarContingenciaNFe = false;
+					aTimer?.Stop();
+				}
 				HoraModoContingencia = new DateTime(1900, 1, 1);
 				this.bContingencia.IsVisible = false;
 				return false;
