@@ -37,6 +37,7 @@ namespace PDV
         static InfiniteSource source;
 
         static HashSet<Produto> issuesHistory = new HashSet<Produto>();
+        static readonly object issuesHistoryLock = new object();
         static List<Produto> issues;
         static List<ProdutoPesquisaPadraoViewModel> issuesPadrao;
         static HashSet<ProdutoPesquisaPadraoViewModel> issuesHistoryPadrao = new HashSet<ProdutoPesquisaPadraoViewModel>();
@@ -233,6 +234,7 @@ namespace PDV
             try
             {
                 gridCarregada = true;
+                source?.Dispose();
 
                 // The row type is fixed when the source is built; a change to gridPadrao takes
                 // effect only after gridCarregada is reset.
@@ -243,11 +245,8 @@ namespace PDV
 
                 // Clearing the flag on unload makes the next window build a new source instead of
                 // using this disposed one.
-                Unloaded += (o, e) =>
-                {
-                    gridCarregada = false;
-                    source.Dispose();
-                };
+                Unloaded -= Procura_ProdutosUI_Unloaded;
+                Unloaded += Procura_ProdutosUI_Unloaded;
 
                 source.FetchRows += (o, e) =>
                 {
@@ -260,6 +259,11 @@ namespace PDV
             {
                 bStatus.Content = ex.getExceptionMessage();
             }
+        }
+        private void Procura_ProdutosUI_Unloaded(object o, System.Windows.RoutedEventArgs e)
+        {
+            gridCarregada = false;
+            source.Dispose();
         }
         static FetchRowsResult FetchRows(FetchRowsEventArgs e)
         {
@@ -287,8 +291,9 @@ namespace PDV
 
                 // Rows accumulate across pages and searches so the column display-text handler can
                 // look up any Produto already shown.
-                foreach (var item in issues)
-                    issuesHistory.Add(item);
+                lock (issuesHistoryLock)
+                    foreach (var item in issues)
+                        issuesHistory.Add(item);
                 var recordsOnPage = issues.ToArray();
 
                 // Uses the user's row count as the page size, ignoring e.Take, so the test for
@@ -506,7 +511,8 @@ namespace PDV
         {
             try
             {
-                GridProdutoConfigBLL.customColumnDisplayText(e, gridControl, issuesHistory);
+                lock (issuesHistoryLock)
+                    GridProdutoConfigBLL.customColumnDisplayText(e, gridControl, issuesHistory);
             }
             catch (ExceptionFP ex)
             {

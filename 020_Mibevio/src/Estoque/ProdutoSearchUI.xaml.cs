@@ -36,6 +36,7 @@ namespace MibeVio.Estoque
         /// the non-default grid mode.
         /// </summary>
         private static HashSet<Produto> issuesHistory = new();
+        private static readonly object issuesHistoryLock = new object();
         private static HashSet<ProdutoPesquisaPadraoViewModel> issuesHistoryPadrao = new ();
 
         private static FetchRowsResult fetchRowsResult;
@@ -223,6 +224,7 @@ namespace MibeVio.Estoque
             // checkbox selection.
             getFieldsForSearch();   
             gridCarregada = true;
+            source?.Dispose();
 
             source = new InfiniteSource();
 
@@ -231,11 +233,8 @@ namespace MibeVio.Estoque
             source.ElementType = gridPadrao ? typeof(ProdutoPesquisaPadraoViewModel) : typeof(Produto);
             source.AreSourceRowsThreadSafe = true;
 
-            this.Unloaded += (o, e) =>
-            {
-                gridCarregada = false;
-                source.Dispose();
-            };
+            this.Unloaded -= ProdutoSearchUI_Unloaded;
+            this.Unloaded += ProdutoSearchUI_Unloaded;
 
             source.FetchRows += (o, e) =>
             {
@@ -244,6 +243,12 @@ namespace MibeVio.Estoque
                 e.Result = fetchRowsResult.Rows;
                 e.HasMoreRows = fetchRowsResult.HasMoreRows;
             };
+        }
+
+        private void ProdutoSearchUI_Unloaded(object o, System.Windows.RoutedEventArgs e)
+        {
+            gridCarregada = false;
+            source.Dispose();
         }
 
         //Faz a busca caso não seja undefined e mapeia o resultado para o Grid
@@ -271,7 +276,8 @@ namespace MibeVio.Estoque
                 issues = ProdutoBLL.list(searchCriteria, e.customOrderBy(), e.Skip, Login.get.User?.Linhas ?? 50,
                 configTela.Fields, listFields, superBuscaProdutoParameter);
 
-                foreach (Produto i in issues) issuesHistory.Add(i);
+                lock (issuesHistoryLock)
+                    foreach (Produto i in issues) issuesHistory.Add(i);
 
                 var _issues = issues.ToArray();
 
@@ -428,7 +434,8 @@ namespace MibeVio.Estoque
         {
             try
             {
-                GridProdutoConfigBLL.customColumnDisplayText(e, gcProduto, issuesHistory);
+                lock (issuesHistoryLock)
+                    GridProdutoConfigBLL.customColumnDisplayText(e, gcProduto, issuesHistory);
             }
             catch (Exception ex)
             {

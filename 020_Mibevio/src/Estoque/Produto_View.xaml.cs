@@ -54,6 +54,7 @@ namespace MibeVio.Estoque
         private static string strFiltro = string.Empty;
 
         private static HashSet<Produto> issuesHistory = new HashSet<Produto>();
+        private static readonly object issuesHistoryLock = new object();
 
         private static List<ProdutoPesquisaPadraoViewModel> issuesPadrao;
 
@@ -115,7 +116,8 @@ namespace MibeVio.Estoque
         {
             try
             {
-                BLL.GridConfig.GridProdutoConfigBLL.customColumnDisplayText(e, gridControl, issuesHistory);
+                lock (issuesHistoryLock)
+                    BLL.GridConfig.GridProdutoConfigBLL.customColumnDisplayText(e, gridControl, issuesHistory);
             }
             catch (Exception ex)
             {
@@ -160,6 +162,7 @@ namespace MibeVio.Estoque
                 // previous listFields.
                 getFieldsForSearch();
                 gridCarregada = true;
+                source?.Dispose();
                 // gridPadrao decides the row type. Produto rows are cast directly by
                 // getProdutosForEdit, while view-model rows are reloaded by Ide, so this type and
                 // those readers must agree.
@@ -169,14 +172,10 @@ namespace MibeVio.Estoque
                     AreSourceRowsThreadSafe = true
                 };
 
-                // A handler is added each time setGrid runs. After several reloads, one Unloaded
-                // event disposes the current source once per handler, and the earlier handlers see
-                // the newest source through the static field.
-                Unloaded += (o, e) =>
-                {
-                    gridCarregada = false;
-                    source.Dispose();
-                };
+                // One Unloaded handler per view, however often setGrid runs; it disposes the
+                // current source through the static field.
+                Unloaded -= Produto_View_Unloaded;
+                Unloaded += Produto_View_Unloaded;
 
                 // FetchRows runs on the grid's background fetch thread (AreSourceRowsThreadSafe is
                 // set), so it reads only static state captured earlier; strFiltro and the price
@@ -192,6 +191,12 @@ namespace MibeVio.Estoque
             {
                 winPai.bResult.Content = ec.getExceptionMessage();
             }
+        }
+
+        private void Produto_View_Unloaded(object o, RoutedEventArgs e)
+        {
+            gridCarregada = false;
+            source.Dispose();
         }
 
         // Método para trazer dados visuais da grade
@@ -220,8 +225,9 @@ namespace MibeVio.Estoque
                 // Every fetched product is kept in issuesHistory so CustomColumnDisplayText can
                 // look rows up across pages. The set only grows while the static lives, and
                 // duplicates collapse according to Produto's equality.
-                foreach (var item in issues)
-                    issuesHistory.Add(item);
+                lock (issuesHistoryLock)
+                    foreach (var item in issues)
+                        issuesHistory.Add(item);
                 var objetos = issues.ToArray();
                 return new FetchRowsResult(objetos, issues.Count == (Login.get.User?.Linhas ?? 50));
             }
