@@ -116,8 +116,9 @@ namespace PDV
             // Stops any running countdown first so the idle period always counts from the latest
             // lookup.
             timerResetBusca.Stop();
+            timerResetBusca.Tick -= new EventHandler(timerResetBuscaTick);
             timerResetBusca.Tick += new EventHandler(timerResetBuscaTick);
-            timerResetBusca.Interval = new TimeSpan(0, 0, tempoOciosidade);
+            timerResetBusca.Interval = new TimeSpan(0, 0, Math.Max(0, tempoOciosidade));
 
             // The interval is always set, but a zero or negative idle time never starts the timer,
             // so the screen is never auto-cleared.
@@ -191,7 +192,13 @@ namespace PDV
             catch (Exception ex)
             {
                 focusAndSelectCodigo();
-                vendaUI.mensagemPdv(ex.getExceptionMessage(), "", MessageBoxImage.Error, true);
+                if (vendaUI != null)
+                    vendaUI.mensagemPdv(ex.getExceptionMessage(), "", MessageBoxImage.Error, true);
+                else
+                {
+                    txtProdutoNome.Foreground = new SolidColorBrush(Colors.Red);
+                    txtProdutoNome.Text = ex.getExceptionMessage();
+                }
             }
         }
 
