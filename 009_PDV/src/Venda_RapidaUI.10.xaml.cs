@@ -182,6 +182,7 @@ namespace PDV
                     e.Result = result.Rows;
                     e.HasMoreRows = result.HasMoreRows;
                 };
+                (gridMesas.ItemsSource as InfiniteSource)?.Dispose();
                 gridMesas.ItemsSource = source;
             }
             catch (Exception ex)
