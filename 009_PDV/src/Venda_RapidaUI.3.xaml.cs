@@ -262,6 +262,9 @@ namespace PDV {
                         valorEtiqueta = decimal.Round(decimal.Parse(valor), 2, MidpointRounding.AwayFromZero);
 
                         prodSel = BLL.ProdutoBLL.getAllCodigoForMovimento(ean);
+                    } else {
+                        ean = eanItem;
+                        prodSel = BLL.ProdutoBLL.getAllCodigoForMovimento(ean);
                     }
 
                     if (string.IsNullOrEmpty(prodSel.Codigo)) {
