@@ -695,7 +695,7 @@ namespace PDV
                 }
             }
 
-            if (String.IsNullOrEmpty(produto.Codigo) || produto.Insumo)
+            if (produto == null || String.IsNullOrEmpty(produto.Codigo) || produto.Insumo)
                 System.Windows.MessageBox.Show("PRODUTO NÃO ENCONTRADO.");
             return produto;
         }
