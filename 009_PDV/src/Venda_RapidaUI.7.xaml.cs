@@ -348,6 +348,7 @@ namespace PDV
         /// </summary>
         private void callAtivarModoRecebimento()
         {
+            Boolean modoRecebimentoAnterior = this.selObject.ModoRecebimento;
             try
             {
                 // Payment mode requires an empty EAN box, not already receiving, a sale not yet
@@ -381,10 +382,10 @@ namespace PDV
             }
             catch (Exception X)
             {
-                // On any failure the flag is turned back off and the product list is redrawn, so
-                // the screen does not stay half in payment mode after a failed save or stock
-                // check.
-                this.selObject.ModoRecebimento = false;
+                // On any failure the flag is restored to its previous value and the product list is
+                // redrawn, so the screen does not stay half in payment mode after a failed save or
+                // stock check.
+                this.selObject.ModoRecebimento = modoRecebimentoAnterior;
                 this.fillListProdutos();
                 this.txtEan.Clear();
                 this.mensagemPdv(X.getExceptionMessage(), "", MessageBoxImage.Hand, true);
