@@ -429,8 +429,9 @@ namespace PDV
                     if (search.DialogResult == true)
                     {
                         selObject.Vendedor = search.selectedObject;
-                        // selVendedor is expected to be current here; fillVendedor below copies it
-                        // from the sale because updateSelVendedor is true.
+                        // selVendedor is taken from the sale here; fillVendedor below copies it
+                        // again because updateSelVendedor is true.
+                        this.selVendedor = selObject.Vendedor;
                         Login.get.Garcom = selVendedor;
                         Login.get.Vendedor2 = FuncionarioBLL.getVendedorForComissao(Login.get.Garcom.Vendedor2Preferencial__Ide);
                     }
