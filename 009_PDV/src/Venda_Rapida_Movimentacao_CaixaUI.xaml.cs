@@ -164,6 +164,10 @@ namespace PDV
             {
                 Financeiro_ContaBLL.gerarCreditoCliente(funcionarioLiberou, txtValorTotal.getDecimalValue(), movimento.Cli_For, caixa, Login.get.CaixaMov, chkImprimir.IsChecked.Value, txtDescricao.getStringValue());
             }
+            else if (tipo.Equals(Financeiro_CaixaWrapper.TipoMovimentacaoCaixa.GERAR_CREDITO))
+            {
+                return;
+            }
             else if (tipo.Equals(Financeiro_CaixaWrapper.TipoMovimentacaoCaixa.PIX_SAQUE))
             {
                 callPixSaque();
@@ -341,7 +345,7 @@ namespace PDV
                     }
                     else if (pixSaque)
                     {
-                        callPixSaque();
+                        confirmForm(Financeiro_CaixaWrapper.TipoMovimentacaoCaixa.PIX_SAQUE);
                     }
                     else
                     {
@@ -563,7 +567,7 @@ namespace PDV
                 }
                 else if (e.Key.Equals(Key.Enter) && entrada)
                 {
-                    confirmForm(Financeiro_CaixaWrapper.TipoMovimentacaoCaixa.ENTRADA);
+                    confirmForm(pixSaque ? Financeiro_CaixaWrapper.TipoMovimentacaoCaixa.PIX_SAQUE : Financeiro_CaixaWrapper.TipoMovimentacaoCaixa.ENTRADA);
                 }
             }
             catch (Exception ex)
@@ -661,6 +665,7 @@ namespace PDV
             catch (ExceptionFP ex)
             {
                 bStatus.setExceptionMessage(ex);
+                throw;
             }
         }
         /// <summary>
