@@ -132,6 +132,7 @@ namespace PDV
             }
             catch (Exception x)
             {
+                mesa = new Mesa();
                 CommonVr.hideSplashScreen();
                 MessageBox.Show(x.getCompleteExceptionMessage());
                 // Focus is restored after the message box closes and the window re-renders, so the
