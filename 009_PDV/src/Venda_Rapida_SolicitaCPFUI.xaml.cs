@@ -413,10 +413,10 @@ namespace PDV {
 
         private void btnReadFromPinpad_Click(object sender, RoutedEventArgs e) => callReadFromPinpad(true, true);
 
-        private void callReadFromPinpad(bool readCpfCnpj = true, bool isCurrentFocusButton = false) {
+        private async void callReadFromPinpad(bool readCpfCnpj = true, bool isCurrentFocusButton = false) {
             try {
                 this.IsEnabled = false;
-                readPinpad(rdbFisica.IsChecked.Value, progressValuePinpad);
+                await readPinpad(rdbFisica.IsChecked.Value, progressValuePinpad);
             } catch(Exception ex) {
                 bStatus.setExceptionMessage(ex);
             } finally {
