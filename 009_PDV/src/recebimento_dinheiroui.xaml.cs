@@ -12,6 +12,8 @@ namespace PDV {
         public decimal dcmTroco = 0;
         public decimal dcmTotal;
         public bool gerarCredito = false;
+        private static bool selecaoRegistrada = false;
+        private bool movimentoCaixa = false;
         private delegate void SimpleDelegate();
         public Recebimento_DinheiroUI(decimal total, decimal totalAReceber) {
             this.InitializeComponent();
@@ -24,6 +26,8 @@ namespace PDV {
             calcTroco();
             txtRecebido.Focus();
             //Seleciona o conteúdo do campo ao focar nele
+            if (!selecaoRegistrada) {
+            selecaoRegistrada = true;
             EventManager.RegisterClassHandler(
                 typeof(TextEdit),
                 TextEdit.GotFocusEvent,
@@ -34,15 +38,19 @@ namespace PDV {
                     textEdit.Dispatcher.BeginInvoke(new SimpleDelegate(textEdit.SelectAll));
                 })
             );
+            }
         }
         public Recebimento_DinheiroUI(bool retirada) {
             this.InitializeComponent();
             dcmTotal = 0;
+            movimentoCaixa = true;
 
             txtValorTotal.EditValue = 0d;
             txtRecebido.EditValue = 0d;
             txtRecebido.Focus();
             //Seleciona o conteúdo do campo ao focar nele
+            if (!selecaoRegistrada) {
+            selecaoRegistrada = true;
             EventManager.RegisterClassHandler(
                 typeof(TextEdit),
                 TextEdit.GotFocusEvent,
@@ -51,9 +59,10 @@ namespace PDV {
                     textEdit.Dispatcher.BeginInvoke(new SimpleDelegate(textEdit.SelectAll));
                 })
             );
+            }
 
-            // In till entry and withdrawal mode dcmTotal is 0, so validForm only accepts a value
-            // of zero here.
+            // In till entry and withdrawal mode dcmTotal is 0; validForm skips the zero-only
+            // check here.
             liTroco.Visibility = Visibility.Collapsed;
             liTotal.Visibility = Visibility.Collapsed;
             if (retirada) {
@@ -92,7 +101,7 @@ namespace PDV {
 
             // The checks run in this order and the first failing one supplies the status bar
             // message.
-            if (dMensagem != 0 && this.dcmTotal == 0) {
+            if (dMensagem != 0 && this.dcmTotal == 0 && !movimentoCaixa) {
                 throw new ExceptionFP("Valor recebido deve ser zero.");
             }
             if (dMensagem < 0 && this.dcmTotal < 0) {

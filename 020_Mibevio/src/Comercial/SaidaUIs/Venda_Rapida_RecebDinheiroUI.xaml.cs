@@ -13,6 +13,7 @@ namespace MibeVio.Comercial.SaidaUIs
         public decimal dcmRecebido = 0;
         public decimal dcmTroco = 0;
         private decimal dcmTotal;
+        private static bool selecaoRegistrada = false;
         private delegate void SimpleDelegate();
         #endregion ATRIBUTOS
 
@@ -28,6 +29,9 @@ namespace MibeVio.Comercial.SaidaUIs
             this.calcTroco();
             this.txtRecebido.Focus();
 
+            if (!selecaoRegistrada)
+            {
+            selecaoRegistrada = true;
             EventManager.RegisterClassHandler(typeof(DevExpress.Xpf.Editors.TextEdit),
                                               GotFocusEvent,
                                               new RoutedEventHandler((s, e) =>
@@ -36,6 +40,7 @@ namespace MibeVio.Comercial.SaidaUIs
                                                   textEdit.Dispatcher.BeginInvoke(new SimpleDelegate(textEdit.SelectAll));
                                               })
                                              );
+            }
         }
         public void Dispose()
         {
