@@ -148,6 +148,7 @@ namespace Catraca
 
         private void loopingConsultaCatracas()
         {
+            CancellationToken tokenLooping = this.token;
             while (this.executarLooping)
             {
                 // The terminal text is rebuilt on every pass, while the history below only ever
@@ -156,7 +157,7 @@ namespace Catraca
 
                 // Cancellation is checked once per pass, so a stop takes effect only after the
                 // current pass over all turnstiles ends.
-                if (this.token.IsCancellationRequested)
+                if (tokenLooping.IsCancellationRequested)
                     return;
 
                 foreach (CatracaTopData catraca in this.catracaConfig.catracasConfiguradas)
@@ -189,21 +190,23 @@ namespace Catraca
             }
         }
 
-        private void stopLooping()
+        private async void stopLooping()
         {
             try
             {
-                // The communication port is closed before the flags change, while the worker may
-                // still be inside a pass.
+                // The flags change and the current pass is awaited before the communication port
+                // is closed.
+                this.executarLooping = false;
+                this.biDesconectar.IsEnabled = false;
+                this.tokenSource.Cancel();
+                if (this.taskLooping != null)
+                    await this.taskLooping;
+
                 EasyInnerDLL.FecharPortaComunicacao();
 
                 this.catracasCadastradas = string.Empty;
-                this.executarLooping = false;
 
                 this.biConectar.IsEnabled = true;
-                this.biDesconectar.IsEnabled = false;
-
-                this.tokenSource.Cancel();
                 // Reloaded so the terminal list reflects the current configuration after
                 // disconnecting.
                 this.catracaConfig = CatracaConfigBLL.get(Login.get.Filial.Codigo);
