@@ -365,8 +365,7 @@ namespace PDV
             catch (Exception ex)
             {
                 this.setResult(ex.getExceptionMessage());
-                // The error is shown in the status bar and then rethrown to the caller.
-                throw;
+                // The error is shown in the status bar and not passed on to the event handler.
             }
         }
 

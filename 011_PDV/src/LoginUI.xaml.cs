@@ -80,7 +80,8 @@ namespace PDV
                     // The named mutex is kept in a static field so its handle lives as long as the
                     // process. When another process already holds it, this thread does not own it,
                     // and the WaitOne below decides what happens.
-                    LoginUI.mutex = new System.Threading.Mutex(true, "PDV_SINGLE_STANCE");
+                    if (LoginUI.mutex == null)
+                        LoginUI.mutex = new System.Threading.Mutex(true, "PDV_SINGLE_STANCE");
                     BLL.FuncionarioBLL.startLoginByPdv(fil, func, Util.VersionMibeVio.version(), txtSenha.Text, true);
 
                     // This setting is read only after startLoginByPdv has run. When multiple
@@ -293,9 +294,8 @@ namespace PDV
             catch (Exception ex)
             {
                 this.bStatus.Content = ex.getExceptionMessage();
-                // The status bar is updated, and the exception is still rethrown to the event
+                // The status bar is updated, and the exception is not passed on to the event
                 // handler.
-                throw;
             }
         }
         #endregion

@@ -106,7 +106,7 @@ namespace MibeVio
                         // The mutex is created with initiallyOwned true, but ownership is only
                         // granted if the name is new. The WaitOne below decides whether another
                         // PDV holds it.
-                        mutex = new System.Threading.Mutex(true, "PDV_SINGLE_STANCE");
+                        mutex = mutex ?? new System.Threading.Mutex(true, "PDV_SINGLE_STANCE");
 
 
                         // The PDV login must run before the checks below, because
@@ -347,9 +347,8 @@ namespace MibeVio
             catch (Exception ex)
             {
                 bStatus.Content = ex.getExceptionMessage();
-                // Rethrown after it is shown, so a search failure escapes the key or click handler
-                // that called this.
-                throw;
+                // Shown in the status bar and not passed on to the key or click handler that called
+                // this.
             }
         }
         private void txtFuncionario__Codigo_LostFocus(object sender, RoutedEventArgs e) => verificaFuncionario();
