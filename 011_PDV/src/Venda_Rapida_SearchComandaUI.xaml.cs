@@ -49,6 +49,7 @@ namespace PDV
                 guid = Guid.Empty;
                 int result;
                 num1 = 0;
+                this.mesa = new Mesa();
                 this.isValid();
                 if (!DXSplashScreen.IsActive)
                 {
@@ -78,7 +79,7 @@ namespace PDV
                         this.mesa = MesaBLL.get(guid);
                     }
                 }
-                // Input that fits none of the formats leaves mesa at its earlier value, and this
+                // Input that fits none of the formats leaves mesa empty, and this
                 // check then rejects it.
                 if (this.mesa.Ide.Equals(Guid.Empty)) throw new Exception("Não foi possível identificar a mesa/comanda selecionada.");
                 if (carregarMovimento)
