@@ -31,6 +31,7 @@ namespace Sintegra {
 
             try {
 
+                configWorker();
                 Entity.CommonVr.setSplashScreenState("Carregando configurações...");
                 config = BLL.Configs.Sintegra_ConfigBLL.get();
                 Entity.CommonVr.setSplashScreenState("Iniciando módulo Sintegra...");
@@ -53,8 +54,6 @@ namespace Sintegra {
                 txtFilial.EditValue = Login.get.Filial.Codigo;
                 lblFilial__Nome.Label = Login.get.Filial.Nome;
                 
-                configWorker();
-
             } catch (Exception ex) {
                 System.Windows.MessageBox.Show("Erro: " + ex.getExceptionMessage(), "");
             } finally {
@@ -281,8 +280,8 @@ namespace Sintegra {
         private void biOpenDestino_ItemClick(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e) {
             try {
                 SintegraBLL.valCaminhoDestino(txtDestino.Text);
-                // Checks the text box value but opens the folder stored by the last generation.
-                System.Diagnostics.Process.Start(strCaminho);
+                // Checks and opens the folder currently in the text box.
+                System.Diagnostics.Process.Start(txtDestino.Text);
             } catch (Exception ex) {
                 bStatus.Content = ex.Message;
             }
@@ -359,14 +358,14 @@ namespace Sintegra {
 
         public void updateLog() {
             BLL.SintegraBLL.logHistory.ForEach(delegate (String i) {
-                // A message already contained in the text is not appended again, so a repeated
-                // line shows once.
-                if (!BLL.SintegraBLL.strHistory.Contains(i))
+                // A message already present as a line in the text is not appended again, so a
+                // repeated line shows once.
+                if (!(Environment.NewLine + BLL.SintegraBLL.strHistory).Contains(Environment.NewLine + i + Environment.NewLine))
                     BLL.SintegraBLL.strHistory += i + Environment.NewLine;
             });
 
             BLL.SintegraBLL.errorHistory.ForEach(delegate (String i) {
-                if (!BLL.SintegraBLL.strError.Contains(i))
+                if (!(Environment.NewLine + BLL.SintegraBLL.strError).Contains(Environment.NewLine + i + Environment.NewLine))
                     BLL.SintegraBLL.strError += i + Environment.NewLine;
             });
 

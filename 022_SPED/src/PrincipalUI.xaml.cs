@@ -57,6 +57,7 @@ namespace SPED {
 
             try
             {
+                runWorker();
                 Entity.CommonVr.setSplashScreenState("Carregando configurações...");
                 config = SPED_ConfigBLL.get();
 
@@ -79,8 +80,6 @@ namespace SPED {
 
                 this.cbFiltroDataEntradas.selectIndexFromIntValue(config.FiltroDataEntrada);
                 this.cbFiltroDataSaidas.selectIndexFromIntValue(config.FiltroDataSaida);
-
-                runWorker();
             }
             catch (Exception ex)
             {
@@ -474,20 +473,20 @@ namespace SPED {
 
         /// <summary>
         /// Runs on the worker thread once generation ends or fails. A line is appended only if
-        /// strHistory or strError does not already contain it as text, so a line that matches part
-        /// of earlier text is dropped.
+        /// strHistory or strError does not already hold it as a whole line, so a repeated line shows
+        /// once.
         /// </summary>
         public void updateLog()
         {
             SpedBLL.logHistory.ForEach(i =>
             {
-                if (!SpedBLL.strHistory.Contains(i))
+                if (!(Environment.NewLine + SpedBLL.strHistory).Contains(Environment.NewLine + i + Environment.NewLine))
                     SpedBLL.strHistory += i + Environment.NewLine;
             });
 
             SpedBLL.errorHistory.ForEach(i =>
             {
-                if (!SpedBLL.strError.Contains(i))
+                if (!(Environment.NewLine + SpedBLL.strError).Contains(Environment.NewLine + i + Environment.NewLine))
                     SpedBLL.strError += i + Environment.NewLine;
             });
 
