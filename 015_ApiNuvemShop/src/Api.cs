@@ -151,7 +151,7 @@ namespace ApiNuvemShop
             {
                 Thread.Sleep(500);
                 HttpContent content = new StringContent("");
-                HttpClient client = createHttpClient();
+                using HttpClient client = createHttpClient();
                 client.DefaultRequestHeaders.AcceptCharset.Add(new StringWithQualityHeaderValue("utf-8"));
                 using (var response = client.GetAsync(requestUri.ToString()).Result)
                 {

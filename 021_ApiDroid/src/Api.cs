@@ -176,7 +176,7 @@ namespace ApiDroid {
         protected List<T> requestGetList<T>(StringBuilder uriRequest) where T : BaseResponseDroid, new() {
             try {
                 HttpContent content = new StringContent(string.Empty);
-                var client = createHttpClient();
+                using (var client = createHttpClient())
                 using (var response = client.GetAsync(uriRequest.ToString()).Result) {
                     HttpContent responseContent = response.Content;
 
