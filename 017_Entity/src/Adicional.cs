@@ -177,6 +177,10 @@ namespace Entity
                 return ProdutoAdicional.getPrecoTabela(Login.get.Gourmet.TabelaPadraoObj, true).ToString(Produto.getMaskValor);
 
             }
+            set
+            {
+
+            }
         }
 
         /// <summary>
