@@ -68,6 +68,9 @@ namespace Entity {
          return Connection.isLocal() ? "ArqID.txt" : "ArqIDServidor.txt";
       }
 
+      [ThreadStatic]
+      static private string arqIdFileNameLido;
+
       static public ArqID readArqID(string fileName = "") {
 
          // A web service runs from its AppDomain base folder. The desktop app uses the folder of
@@ -79,7 +82,13 @@ namespace Entity {
 
          // A missing file throws here, before the "ArqId inválido" wrapping below.
          string[] arq = File.ReadAllLines(Path.Combine(localBin, fileName));
-         var arqID = convertToArqId(arq);
+         ArqID arqID;
+         arqIdFileNameLido = fileName;
+         try {
+            arqID = convertToArqId(arq);
+         } finally {
+            arqIdFileNameLido = null;
+         }
 
          return arqID;
       }
@@ -166,9 +175,13 @@ namespace Entity {
 
          arqIdResposta.Timeout = arqlinha[(Int32)ArqIdLinhaEnumerator.TimeOut].toInt();
 
-         // Writes to the file name for the current connection type, which may not be the fileName
-         // that was read.
-         saveArqId(arqIdResposta, getArqIdFileName());
+         // Writes to the fileName that was read, or to the file name for the current connection
+         // type when the lines did not come from readArqID.
+         var funcionarioPassword = arqIdResposta.Funcionario__Password;
+         if (!ArqIDCore.isLocalDB(arqlinha[(Int32)ArqIdLinhaEnumerator.DataSource]) && arqlinha.Length > (Int32)ArqIdLinhaEnumerator.Funcionario__Password)
+            arqIdResposta.Funcionario__Password = arqlinha[(Int32)ArqIdLinhaEnumerator.Funcionario__Password].toString();
+         saveArqId(arqIdResposta, String.IsNullOrEmpty(arqIdFileNameLido) ? getArqIdFileName() : arqIdFileNameLido);
+         arqIdResposta.Funcionario__Password = funcionarioPassword;
 
          return arqIdResposta;
       }
