@@ -173,7 +173,8 @@ namespace Entity {
             }
          }
 
-         arqIdResposta.Timeout = arqlinha[(Int32)ArqIdLinhaEnumerator.TimeOut].toInt();
+         if (!ArqIDCore.isLocalDB(arqlinha[(Int32)ArqIdLinhaEnumerator.DataSource]) || arqlinha.Length > (Int32)ArqIdLinhaEnumerator.TimeOut)
+            arqIdResposta.Timeout = arqlinha[(Int32)ArqIdLinhaEnumerator.TimeOut].toInt();
 
          // Writes to the fileName that was read, or to the file name for the current connection
          // type when the lines did not come from readArqID.

@@ -114,9 +114,10 @@ namespace Entity
                 }
             }
 
-            // The timeout is always read from line 4, even for a local file, and an unparsable
+            // The timeout is read from line 4 unless a local file has no such line, and an unparsable
             // value gives 0 instead of the constructor default of 30.
-            _arqIDCore.Timeout = int.TryParse(arqlinha[3], out var timeout) ? timeout : 0;
+            if (!isLocalDB(arqlinha[0]) || arqlinha.Length > 3)
+                _arqIDCore.Timeout = int.TryParse(arqlinha[3], out var timeout) ? timeout : 0;
             return _arqIDCore;
         }
 

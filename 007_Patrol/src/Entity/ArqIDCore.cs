@@ -126,10 +126,11 @@ namespace Entity
                 }
             }
             int value;
-            model.Timeout =
-                int.TryParse(arqlinha[3], out value)
-                    ? value
-                    : 0;
+            if (!isLocalDB(arqlinha[0]) || arqlinha.Length > 3)
+                model.Timeout =
+                    int.TryParse(arqlinha[3], out value)
+                        ? value
+                        : 0;
             return model;
         }
 

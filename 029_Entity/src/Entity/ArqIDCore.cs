@@ -81,7 +81,8 @@ namespace Entity
                     arqId.Funcionario__Password = Crypto.Descriptografar(arqlinha[7]);
                 }
             }
-            arqId.Timeout = int.TryParse(arqlinha[3], out var timeOut) ? timeOut : 0;
+            if (!isLocalDB(arqlinha[(int)ArqIdLinhaEnumerator.DataSource]) || arqlinha.Length > 3)
+                arqId.Timeout = int.TryParse(arqlinha[3], out var timeOut) ? timeOut : 0;
             return arqId;
         }
 
