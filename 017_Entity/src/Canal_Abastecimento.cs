@@ -161,7 +161,9 @@ namespace Entity
             if (Status_Tile != null)
             {
                 List<string> vetorStatus = Status_Tile.splitString(1);
-                // A Status_Tile shorter than indice characters makes this index go out of range.
+                // A Status_Tile shorter than indice characters gives "F" for that side.
+                if (indice > vetorStatus.Count)
+                    return "F";
                 return vetorStatus[indice - 1];
             }
             else
