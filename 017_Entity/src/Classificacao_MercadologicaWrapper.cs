@@ -293,6 +293,9 @@ namespace Entity {
             get {
                 return Produto_Preco.getPreco();
             }
+            set {
+
+            }
         }
 
         /// <summary>
