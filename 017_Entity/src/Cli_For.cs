@@ -807,11 +807,11 @@ namespace Entity
         }
 
         /// <summary>
-        /// UF is reported only when a country is linked (non-empty Ide) and its code is not "1058".
+        /// UF is reported when no country is linked (empty Ide) or its code is "1058".
         /// Otherwise the result is the EX description. Reading Pais requires EnderecoPrincipal and
         /// its Pais to be non-null.
         /// </summary>
-        public string getUfForSintegra => (!this.Pais.Ide.isEmpty() && !this.Pais.Codigo__Pais.Equals("1058")) ? (this.UF.ToUpper()) : Util.Enumerators.UF.EX.toStringDescription();
+        public string getUfForSintegra => (this.Pais.Ide.isEmpty() || this.Pais.Codigo__Pais.Equals("1058")) ? (this.UF.ToUpper()) : Util.Enumerators.UF.EX.toStringDescription();
 
         #endregion
 
@@ -943,13 +943,13 @@ namespace Entity
                 // date falls in this month; otherwise it falls in next month. For example, on the
                 // 10th with Dia_Base 15 the result is the 15th of this month. On the 20th, or on
                 // the 15th itself, the result is the 15th of next month. With Dia_Base 0 the
-                // comparison is never true, so the result is next month's date moved back by
-                // today's day: on March 20 that gives April 20 minus 20 days, which is March 31.
-                var next_month = (date.Day < this.Dia_Base) ? DateTime.Today : DateTime.Today.AddMonths(1);
+                // comparison is never true, so the result is the day before the first of next
+                // month: on March 20 that gives April 1 minus 1 day, which is March 31.
+                var first_day = new DateTime(date.Year, date.Month, 1);
+                var next_month = (date.Day < this.Dia_Base) ? first_day : first_day.AddMonths(1);
 
-                // The offset can be negative: Dia_Base minus today's day is added to the chosen
-                // month's date, so any day of the month can land here.
-                return next_month.AddDays(this.Dia_Base - DateTime.Today.Day);
+                // Dia_Base minus one is added to the first day of the chosen month.
+                return next_month.AddDays(this.Dia_Base - 1);
             }
         }
 
