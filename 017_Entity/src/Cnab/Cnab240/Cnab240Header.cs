@@ -14,5 +14,18 @@ namespace Entity.Cnab.Cnab240
         public string ReservadoBanco { get; set; }
         public string ReservadoEmpresa { get; set; }
         public string Cnab3 { get; set; }
+
+        public Cnab240Header()
+        {
+            Controle = new Controle();
+            Cnab = string.Empty;
+            Empresa = new Empresa();
+            NomeBanco = string.Empty;
+            Cnab2 = string.Empty;
+            Arquivo = new Arquivo();
+            ReservadoBanco = string.Empty;
+            ReservadoEmpresa = string.Empty;
+            Cnab3 = string.Empty;
+        }
     }
 }
