@@ -347,7 +347,7 @@ namespace Entity.Collections
             {"380101", "Serviços de museologia." },
             {"390101", "Serviços de ourivesaria e lapidação (quando o material for fornecido pelo tomador do serviço)." },
             {"400101", "Obras de arte sob encomenda." },
-            {"990101", "Serviços sem a incidência de ISSQN e ICMS };" }
+            {"990101", "Serviços sem a incidência de ISSQN e ICMS" }
         };
     }
 }
