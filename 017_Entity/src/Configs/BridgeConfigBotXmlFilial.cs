@@ -154,9 +154,9 @@ namespace Entity.Configs
         /// </summary>
         public DateTime getDataFinal(DateTime dataIn)
         {
-            // The legacy branch needs both month and year to differ from today, so a date in the
-            // same month of an earlier year falls through to the else branch.
-            if (isPeriodoInicioMes() || (isEnvioLegado() && DateTime.Today.Month != dataIn.Month && DateTime.Today.Year != dataIn.Year)) {
+            // The legacy branch applies when dataIn lies in a month or a year other than today's,
+            // so only a date in the current month falls through to the else branch.
+            if (isPeriodoInicioMes() || (isEnvioLegado() && (DateTime.Today.Month != dataIn.Month || DateTime.Today.Year != dataIn.Year))) {
 
                 // If dataIn is already the last moment of its month, the window moves to the
                 // following month. Example: dataIn 31/01 23:59:59 gives the end of 29/02 or 28/02;
@@ -193,9 +193,9 @@ namespace Entity.Configs
                 return dataInicial;
             } else
             {
-                // Periodic modes resume from the last sync day, except in legacy file mode after
-                // more than 30 days, which falls back to the month-start window.
-                return ((DateTime.Today.Date - LastSync).TotalDays > 30 && isEnvioLegado()) ? dataInicial : LastSync.Date;
+                // Periodic modes resume from the last sync day, except without a previous sync or
+                // in legacy file mode after more than 30 days, which fall back to the month-start window.
+                return (LastSync.isDefaultDate() || ((DateTime.Today.Date - LastSync).TotalDays > 30 && isEnvioLegado())) ? dataInicial : LastSync.Date;
             }
         }
 
@@ -393,9 +393,9 @@ namespace Entity.Configs
         {
 
             var dataProxExportacao = nextExport();
-            // Subtracts the lead days from the export date after one more period is added. If that
+            // Subtracts the lead days from the export date. If that
             // date is already past, the next cycle's date is computed below.
-            var proxExport = dataProxExportacao.AddDays(Periodo).AddDays(VerificaPendencias.toNegativeValue());
+            var proxExport = dataProxExportacao.AddDays(VerificaPendencias.toNegativeValue());
             if (proxExport.Date < DateTime.Today)
             {
                 if (isPeriodoInicioMes())
