@@ -39,8 +39,8 @@ namespace Entity.Configs
 
         public WINDOWS_PROD_SEARCH WindowsType { get; set; }
         /// <summary>
-        /// Built-in layout id for the current window type. ENTRADA and PRODUCAO have no case and
-        /// fall back to the default layout, so ideDefaultEntrada is never returned here.
+        /// Built-in layout id for the current window type. PRODUCAO has no case and
+        /// falls back to the default layout.
         /// </summary>
         public Guid getIdeDefault
         {
@@ -56,6 +56,8 @@ namespace Entity.Configs
                         return ideDefaultPDV;
                     case WINDOWS_PROD_SEARCH.GOURMET:
                         return ideDefaultGourmet;
+                    case WINDOWS_PROD_SEARCH.ENTRADA:
+                        return ideDefaultEntrada;
                     case WINDOWS_PROD_SEARCH.BUSCA_PRECO:
                         return ideDefaultBuscaPreco;
                     case WINDOWS_PROD_SEARCH.CADASTRO_PRODUTO:
