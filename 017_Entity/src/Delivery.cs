@@ -233,14 +233,13 @@ namespace Entity
                 // Change equals received minus order totals minus exchange credit. Example: paid
                 // 100, orders 80, credit 5 gives 15. With nothing received, the change is zero.
                 decimal troco = totalRecebido.isGreaterThanZero() ? totalRecebido - totalMovimentos - totalCredito : Decimal.Zero;
-                // A negative result is clamped to zero, so a shortfall is never shown as negative
-                // change.
-                return troco.isGreaterThanEqualToZero() ? troco : Decimal.Zero;
+                // A negative result means a shortfall and is returned as is.
+                return troco;
             }
         }
 
         /// <summary>
-        /// getTrocoDelivery is never negative, so this always shows "Troco:".
+        /// Shows "Troco:" when getTrocoDelivery is zero or more, and "Falta:" on a shortfall.
         /// </summary>
         public string getStrTrocoOrFaltaDeliveryLote => this.getTrocoDelivery.isGreaterThanEqualToZero() ? "Troco:" : "Falta:";
 

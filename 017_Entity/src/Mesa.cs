@@ -408,7 +408,7 @@ namespace Entity
         }
         /// <summary>
         /// Change equals received minus both order totals, with change and credit entries left out
-        /// of received. Nothing received gives zero, and a shortfall is clamped to zero. Received
+        /// of received. Nothing received gives zero, and a shortfall stays negative. Received
         /// 100, totals 80 and 0 gives 20.
         /// </summary>
         public decimal getTrocoDelivery
@@ -428,7 +428,7 @@ namespace Entity
                 var total2 = this.listOnlyDeliveryAtivos.Sum(i => i.getTroca__Total_Final);
                 var troco = recebido.isGreaterThanZero() ? (recebido - total1 - total2) : Decimal.Zero;
 
-                return troco.isGreaterThanEqualToZero() ? troco : decimal.Zero;
+                return troco;
             }
         }
         public string getStrTrocoDelivery
@@ -442,7 +442,7 @@ namespace Entity
         {
             get
             {
-                // getTrocoDelivery is never below zero, so this label is always the change one.
+                // A shortfall makes getTrocoDelivery negative, which shows "Falta:".
                 return this.getTrocoDelivery.isGreaterThanEqualToZero() ? "Troco:" : "Falta:";
             }
         }
