@@ -77,11 +77,15 @@ namespace Entity.Designer
 
         protected override void OnDetaching()
         {
+            AssociatedObject.SelectionChanged -= new GridSelectionChangedEventHandler(OnSelectionChanged);
+            AssociatedObject.ItemsSourceChanged -= new ItemsSourceChangedEventHandler(OnItemsSourceChanged);
             base.OnDetaching();
         }
 
         void OnSelectionChanged(object sender, GridSelectionChangedEventArgs e)
         {
+            if (stopCapturingSelection)
+                return;
             Dispatcher.BeginInvoke(new Action(() => CaptureSelection()));
         }
     }
