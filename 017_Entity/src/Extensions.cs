@@ -1133,11 +1133,11 @@ namespace Entity
             {
                 if (values.isNotEmpty())
                 {
-                    combo.Items.Clear();
+                    combo.UnselectAllItems();
                     foreach (ComboBoxEditItem item in (System.Collections.IList)combo.ItemsSource)
                     {
                         item.IsSelected = values.Contains(0.toGuidObject()) || values.Contains(item.Tag.toGuidObject());
-                        if (item.IsSelected) combo.Items.Add(item);
+                        if (item.IsSelected) combo.SelectedItems.Add(item);
                     }
                 }
                 else combo.UnselectAllItems();
