@@ -23,7 +23,7 @@ namespace Entity.Factory
                 Valor = valor.toNegativeValue(),
                 DataAlteracao = DateTime.Now,
                 SaveWeb = false,
-                Descricao = $"Transferência de R$ {valor.toStringFormat(2)} para conta {contaDestino.getCodigoNome()}",
+                Descricao = $"Transferência de R$ {Math.Abs(valor).toStringFormat(2)} para conta {contaDestino.getCodigoNome()}",
                 Tipo = Enumerators.ContaBancariaMovEnumerators.TipoEnumerator.Transferencia.toInt()
             };
         }
@@ -41,7 +41,7 @@ namespace Entity.Factory
                 Valor = valor.toPositiveValue(),
                 DataAlteracao = DateTime.Now,
                 SaveWeb = false,
-                Descricao = $"Recebimento da transferência de R$ {valor.toStringFormat(2)} da conta {contaOrigem.getCodigoNome()}",
+                Descricao = $"Recebimento da transferência de R$ {Math.Abs(valor).toStringFormat(2)} da conta {contaOrigem.getCodigoNome()}",
                 Tipo = Enumerators.ContaBancariaMovEnumerators.TipoEnumerator.Transferencia.toInt()
             };
         }
