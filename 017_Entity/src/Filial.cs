@@ -513,6 +513,7 @@ namespace Entity
                         break;
                     }
                 }
+                store.Close();
             }
 
             return certificado;
@@ -598,7 +599,7 @@ namespace Entity
 
         public System.Drawing.Image getLogo
         {
-            get { return !(Logo.Equals(null) && !Logo.Length.isGreaterThanZero()) ? Logo.toImage() : new System.Drawing.Bitmap(100, 90); }
+            get { return (Logo != null && Logo.Length.isGreaterThanZero()) ? Logo.toImage() : new System.Drawing.Bitmap(100, 90); }
         }
 
         public void setLogo(System.Drawing.Image value)
