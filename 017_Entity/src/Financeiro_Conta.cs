@@ -939,7 +939,7 @@ namespace Entity
                     return Entity.Enumerators.FinanceiroContaEnumerators.TipoRecebimentoMovimentoFinanceiroEnumerator.Dinheiro.toStringDescription();
                 else if (isCheque())
                     return Entity.Enumerators.FinanceiroContaEnumerators.TipoRecebimentoMovimentoFinanceiroEnumerator.Cheque.toStringDescription();
-                else if (isCartao())
+                else if (isCartao() && isNotPix())
                     return Entity.Enumerators.FinanceiroContaEnumerators.TipoRecebimentoMovimentoFinanceiroEnumerator.Cartao.toStringDescription();
                 else if (isParcelado())
                     return Entity.Enumerators.FinanceiroContaEnumerators.TipoRecebimentoMovimentoFinanceiroEnumerator.Parcelamento.toStringDescription();
@@ -1891,7 +1891,7 @@ namespace Entity
             financeiroConta.Tipo_Conta = TIPO_CONTA.OUTRO.toStringDescription();
             financeiroConta.Situacao = SITUACAO.QUITADA.toStringDescription();
             financeiroConta.FuncionarioQuitacao = Login.@get.copyUser;
-            financeiroConta.Quitacao_Original =
+            financeiroConta.Quitacao = financeiroConta.Quitacao_Original =
                         financeiroConta.Vencimento_Original = financeiroConta.Vencimento = financeiroConta.Emissao = System.DateTime.Now.Date;
             financeiroConta.DataCompetencia = validade;
             financeiroConta.Valor_Quitado = financeiroConta.Valor;
@@ -1923,7 +1923,7 @@ namespace Entity
         {
             if (movimentoFinanceiro.isDinheiro())
             {
-                if (movimentoFinanceiro.Valor < trocoOrCredito)
+                if (movimentoFinanceiro.Valor <= trocoOrCredito)
                 {
                     financeiroConta.Valor = 0.01M;// calcularValorDinheiroIgualOuMenorTroco
                     trocoOrCredito = trocoOrCredito - (movimentoFinanceiro.Valor - 0.01M);
