@@ -704,8 +704,9 @@ namespace Entity
 
         public FormaPagamentoParcela getFirstParcelaFillFieldsTile()
         {
-            fillFormaPagamentoParcela(ParcelaOnlyAtivo.FirstOrDefault());
-            return ParcelaOnlyAtivo.FirstOrDefault();
+            var primeiraParcela = ParcelaOnlyAtivo.FirstOrDefault() ?? new FormaPagamentoParcela();
+            fillFormaPagamentoParcela(primeiraParcela);
+            return primeiraParcela;
         }
         /// <summary>
         /// At most 11 buttons fit before the show-more button. With more than 11 active options,
