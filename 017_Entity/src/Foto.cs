@@ -147,8 +147,8 @@ namespace Entity {
                 fotos.Add(fotoNova);
             } else {
                 Foto fotoAtual = fotos.FirstOrDefault(i => i.Ide.Equals(fotoNova.Ide));
-                // This reassigns only the local variable; the list keeps its existing object.
-                fotoAtual = fotoNova;
+                // The existing object in the list is replaced by the new one.
+                fotos[fotos.IndexOf(fotoAtual)] = fotoNova;
 
                 if( fotoNova.Principal )
                     fotos.Where(i => i.Ide.isNotEquals(fotoNova.Ide) && i.Principal).ForEach(i => {
