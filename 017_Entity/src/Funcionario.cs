@@ -39,8 +39,8 @@ namespace Entity
     }
 
     /// <summary>
-    /// There is no constructor, so Funcionario starts null. The Veiculo getter throws until
-    /// Funcionario is set; only the setter creates it.
+    /// There is no constructor, so Funcionario starts null. Both the Veiculo getter and
+    /// setter create it when it is missing.
     /// </summary>
     [Serializable]
     public class FuncionarioWrapper
@@ -49,6 +49,8 @@ namespace Entity
         {
             get
             {
+                if (this.Funcionario == null)
+                    this.Funcionario = new Funcionario();
                 if(this.Funcionario.Veiculo == null)
                     this.Funcionario.Veiculo = new Veiculo();
                 return this.Funcionario.Veiculo;
