@@ -52,15 +52,15 @@ namespace Entity
         }
         
         /// <summary>
-        /// Creates an empty file only at pathPrintsConfig, even when getPathConfig resolves to
-        /// another path, so readers there can still fail if that file is absent.
+        /// Creates an empty file at the path getPathConfig resolves to, so readers there find it.
         /// </summary>
         public static void checkArquivo()
         {
             // File.Create keeps the file open, so it is disposed at once to release the handle
             // before ReadAllLines opens it.
-            if (!File.Exists(pathPrintsConfig))
-                File.Create(pathPrintsConfig).Dispose();
+            string path = getPathConfig();
+            if (!File.Exists(path))
+                File.Create(path).Dispose();
         }
         /// <summary>
         /// The printer configured on this machine for a kind of print.
@@ -315,8 +315,7 @@ namespace Entity
         }
 
         /// <summary>
-        /// Line 12. Blank text gives 0, but any other non-numeric text makes int.Parse throw a
-        /// FormatException instead of falling back.
+        /// Line 12. Blank or any other non-numeric text gives 0.
         /// </summary>
         public static int linhasPorPagina {
             get
@@ -328,7 +327,10 @@ namespace Entity
                     if (String.IsNullOrWhiteSpace(lines[12].ToString()))
                         return 0;
                     else
-                        return int.Parse(lines[12].ToString());
+                    {
+                        int n;
+                        return int.TryParse(lines[12].ToString(), out n) ? n : 0;
+                    }
                 }
                 else
                     return 0;
