@@ -90,10 +90,9 @@ namespace Entity
             }
             else
             {
-                // Only the first active exclusive header field found is checked, so when two
-                // exclusive fields sit on different lines, a field on the second one's line is not
-                // caught here.
-                LayoutImpressaoField fieldExclusivo = this.FieldsOnlyAtivo().Where(i => camposExclusivos.Select(j => j.Key).Contains(i.Nome) && i.Grupo.Equals(LayoutImpressao.GRUPO.CABECALHO.toInt()) && !i.Ide.Equals(field.Ide)).FirstOrDefault() ?? new LayoutImpressaoField();
+                // Looks for an active exclusive header field on the same line as the new field,
+                // whichever of the exclusive fields it is.
+                LayoutImpressaoField fieldExclusivo = this.FieldsOnlyAtivo().Where(i => camposExclusivos.Select(j => j.Key).Contains(i.Nome) && i.Grupo.Equals(LayoutImpressao.GRUPO.CABECALHO.toInt()) && !i.Ide.Equals(field.Ide) && i.Linha.Equals(field.Linha)).FirstOrDefault() ?? new LayoutImpressaoField();
                 // The fallback new LayoutImpressaoField() only stands in for "none found", and the
                 // Ide check keeps it from ever matching a line.
                 if (fieldExclusivo.Ide.isNotEmpty() && fieldExclusivo.Linha.Equals(field.Linha))
@@ -132,7 +131,7 @@ namespace Entity
             }
             else
             {
-                LayoutImpressaoField fieldExclusivo = this.FieldsOnlyAtivo().Where(i => camposExclusivos.Select(j => j.Value).Contains(i.Nome) && i.Grupo.Equals(grupoTipo.toInt()) && !i.Ide.Equals(field.Ide) && !i.Status.Equals((int)Registro.Status.Todos)).FirstOrDefault() ?? new LayoutImpressaoField();
+                LayoutImpressaoField fieldExclusivo = this.FieldsOnlyAtivo().Where(i => camposExclusivos.Select(j => j.Value).Contains(i.Nome) && i.Grupo.Equals(grupoTipo.toInt()) && !i.Ide.Equals(field.Ide) && !i.Status.Equals((int)Registro.Status.Todos) && i.Linha.Equals(field.Linha)).FirstOrDefault() ?? new LayoutImpressaoField();
                 if (fieldExclusivo.Ide.isNotEmpty() && fieldExclusivo.Linha.Equals(field.Linha))
                 {
                     throw new Exception(getExceptionMessageByFieldName(camposExclusivos.Where(i => i.Value.Equals(fieldExclusivo.Nome)).FirstOrDefault().Value));
