@@ -28,19 +28,18 @@ namespace Entity
         #region Funcionario
         public Funcionario FuncionarioObj { get; set; }
         /// <summary>
-        /// Assigning null to a null FuncionarioObj changes nothing, so these accessors throw
-        /// NullReferenceException when FuncionarioObj is null.
+        /// These accessors create a new Funcionario when FuncionarioObj is null.
         /// </summary>
         public int Funcionario
         {
             get {
                 if (FuncionarioObj == null)
-                    FuncionarioObj = null;
+                    FuncionarioObj = new Funcionario();
                 return FuncionarioObj.Codigo;
             }
             set {
                 if (FuncionarioObj == null)
-                    FuncionarioObj = null;
+                    FuncionarioObj = new Funcionario();
                 FuncionarioObj.Codigo = value;
             }
         }
@@ -50,12 +49,12 @@ namespace Entity
         public Guid Funcionario__Ide {
             get {
                 if (FuncionarioObj == null)
-                    FuncionarioObj = null;
+                    FuncionarioObj = new Funcionario();
                 return FuncionarioObj.Ide; 
             }
             set { 
                 if (FuncionarioObj == null)
-                    FuncionarioObj = null;
+                    FuncionarioObj = new Funcionario();
                 FuncionarioObj.Ide = value; 
             }
         }
