@@ -40,7 +40,7 @@ namespace Entity
             String msg = String.Format("{0};{1};{2};{3}{4}",
                 now.ToString("dd/MM/yyyy HH:mm:ss:fff"),
                 diff.TotalMilliseconds,
-                (long) (now - new DateTime(1970, 1, 1)).TotalMilliseconds,
+                (long) (now.ToUniversalTime() - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalMilliseconds,
                 message,
                 Environment.NewLine);
 
