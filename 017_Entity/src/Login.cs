@@ -286,7 +286,7 @@ namespace Entity
         /// <summary>
         /// Retorna a versão principal da versão
         /// </summary>
-        public int MainVersionApp() => AppVersion.Substring(AppVersion.IndexOf('.') + 1, AppVersion.LastIndexOf('.') - 2).toInt();
+        public int MainVersionApp() => AppVersion.Substring(AppVersion.IndexOf('.') + 1, AppVersion.LastIndexOf('.') - AppVersion.IndexOf('.') - 1).toInt();
         /// <summary>
         /// Retorna a sub versão da versão
         /// </summary>
