@@ -90,8 +90,8 @@ namespace Entity.MenuFiscal
         /// </summary>
         public RegistroD4()
         {
-            // Data and hora alteracao start at the same default date, and HoraAlteracao is not set
-            // anywhere in toD4.
+            // Data and hora alteracao start at the same default date, and toD4 sets both from the
+            // item.
             Codigo = Unidade = TipoAlteracao = IndicadorCancelamento = Aliquota = SituacaoTributaria = Descricao = NumeroDav = string.Empty;
             DataAlteracao = HoraAlteracao = getDefaultDateTime();
             CasaDecimalQtde = CasaDecimalValorUnitario = 0;
@@ -113,6 +113,7 @@ namespace Entity.MenuFiscal
             {
                 NumeroDav = movimento.Sequencia.ToString(),
                 DataAlteracao = movimentoProduto.DataAlteracao > movimento.DavImpressoData ? movimentoProduto.DataAlteracao : movimentoProduto.Data_Lancamento,
+                HoraAlteracao = movimentoProduto.DataAlteracao > movimento.DavImpressoData ? movimentoProduto.DataAlteracao : movimentoProduto.Data_Lancamento,
                 Codigo = movimentoProduto.getCodigo_PadraoFilial,
                 Descricao = movimentoProduto.ProdutoGrade__Ide.isEmpty() ? movimentoProduto.Produto.Nome : 
                 $"{movimentoProduto.Produto.Nome} - {movimentoProduto.Produto.SelectedGrade.getNomeTamanhoAndCor}",
