@@ -34,9 +34,10 @@ namespace Entity.MenuFiscal
         {
             // Every part is created up front, so the report never exposes a null section.
             IdenfiticacaoUsuario = new IdentificacaoUsuarioOuDesenvolvedora();
-            // V2 and V3 are one and the same list instance, so adding to one also shows up in the
+            // V2 and V3 each get their own list instance, so adding to one does not show up in the
             // other.
-            V2 = V3 = new List<RelacaoDav>();
+            V2 = new List<RelacaoDav>();
+            V3 = new List<RelacaoDav>();
             // V4 reports DateTime.Now each time it is read, not the time the report was built.
             V4 = new RegistroV4();
         }
