@@ -161,7 +161,7 @@ namespace Entity
             get
             {
                 if (this.getMov_Mesa_Nao_Fechada ||
-                    this.getSituacao.Equals("C"))
+                    this.getSituacaoComanda.Equals("C") || this.getSituacaoComanda.Equals("H"))
                     return "#fc605c";
                 else
                     return "White";
