@@ -46,9 +46,10 @@ namespace EntityDroid.Parameter
             ParcelaIdeParaAlterarVencimento = Guid.Empty;            
             ResumoParcelas = new List<MovimentoFinanceiroDroid>();
             IsPagamentoEntrada = false;
-            // Both properties point at one shared MovimentoTefDroid instance until one is
-            // reassigned, so changes made through either are seen by the other.
-            MovimentoTef = MovimentoTefEntrada = new MovimentoTefDroid();
+            // Each TEF leg gets its own MovimentoTefDroid instance, so filling one leg never
+            // changes the other.
+            MovimentoTef = new MovimentoTefDroid();
+            MovimentoTefEntrada = new MovimentoTefDroid();
             ValorTroco = 0.00M;
         }
 

@@ -98,9 +98,9 @@ namespace Entity.Models.Input.DroidInputModels
             CartaoNumeroEntrada =
             CodigoOrValorCreditoCliente =
             CartaoNumero = string.Empty;
-            // Both TEF legs get their own instance, because the chained assignment evaluates new
-            // once per target. Each leg is never null.
-            MovimentoTef =
+            // Both TEF legs get their own instance, so filling one leg never changes the other.
+            // Each leg is never null.
+            MovimentoTef = new MovimentoTefDroidInputModel();
             MovimentoTefEntrada = new MovimentoTefDroidInputModel();
         }
     }
