@@ -30,7 +30,7 @@ namespace Entity
 
         // Rows marked REMOVIDO are ignored, so an invoice that was removed earlier can be linked
         // again.
-        if (MovMDFe.Any((i) => i.Movimento__Ide.Equals(mov.Ide) && i.Tipo.Equals
+        if (MovMDFe.Any((i) => i.MovimentoRelacionado != null && i.MovimentoRelacionado.Ide.Equals(mov.Ide) && i.Tipo.Equals
         (MovimentoMDFe.TIPO.INF_NFE.toInt()) && !i.Status.Equals(Registro.Status.REMOVIDO.toInt())))
           throw new ExceptionFP("Movimento já foi adicionado");
 
