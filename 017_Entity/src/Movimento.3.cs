@@ -60,7 +60,7 @@ namespace Entity
                 // exceeds Total_Final. creditoConta stays 0 otherwise.
                 if (getTroca__Total_Final > Total_Final)
                     if (FinanceiroOnlyAtivos.Any(i => i.isGerarCredito()))
-                        creditoConta = Recebido_Total - FinanceiroOnlyAtivos.Where(i => i.isGerarCredito()).Select(i => i.Valor).ToList().Sum();
+                        creditoConta = -FinanceiroOnlyAtivos.Where(i => i.isGerarCredito()).Select(i => i.Valor).ToList().Sum();
                 return Recebido_Total + creditoConta + (getTroca__Total_Final > Total_Final ? getTroca__Total_Final - Total_Final : 0.00M);
             }
         }
