@@ -60,9 +60,8 @@ namespace Entity {
                 // When nothing was received the change is 0, not a negative value. Example:
                 // received 100, Total_Final 80, exchange 5 gives 15.
                 decimal aux = recebido.isGreaterThanZero() ? (recebido - Total_Final - getTroca__Total_Final) : 0;
-                // Any shortfall is clamped to 0, so getStrTrocoOrFaltaDelivery always reads
-                // "Troco: " and never "Falta: ".
-                return aux.isGreaterThanEqualToZero() ? aux : 0;
+                // A shortfall stays negative, so getStrTrocoOrFaltaDelivery reads "Falta: " for it.
+                return aux;
             }
         }
         public string getStrTrocoGourmet { get => getTrocoGourmet.ToString("n2"); }
