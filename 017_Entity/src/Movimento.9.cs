@@ -266,9 +266,7 @@ namespace Entity
                                                                                                              && i.AdministradoraCartao.Tipo.Equals(AdministradoraCartao.TIPO_CARTAO.DEBITO.toStringDescription())).Sum(i => i.Valor);
         public decimal Recebido_Cartao => FinanceiroOnlyAtivos.Where(i => i.Tipo.Equals("T")
                                                                            && !i.Status.Equals(Util.Enumerators.Registro.Status.Apagado.toInt())).Sum(i => i.Valor);
-        public decimal Recebido_Outro => FinanceiroOnlyAtivos.Where(i => (i.isTroco()
-                                                                     || i.isGerarCredito()
-                                                                     || i.isCreditoCliente())
+        public decimal Recebido_Outro => FinanceiroOnlyAtivos.Where(i => i.isCreditoCliente()
                                                                          && i.Status.isNotApagado()).Sum(i => i.Valor);
 
         public decimal RecebidoPix => FinanceiroOnlyAtivos.Where(i => i.isPix()).Sum(i => i.Valor);
