@@ -215,12 +215,11 @@ namespace Entity
                 //Faz a demanda do mês atual
                 for (var i = 0; i < totalQtdesVendidasPorMes.Count; i++)
                 {
-                    // This loop uses the 0-based index i against a mean of 1-based indexes, so the
-                    // deviations are shifted by one from those summed above.
-                    numerador += ((i) - x) * (totalQtdesVendidasPorMes[i] - y);
+                    // This loop uses the 1-based index i + 1, matching the indexes summed above.
+                    numerador += ((i + 1) - x) * (totalQtdesVendidasPorMes[i] - y);
                     // The square goes through double and string parsing, so it depends on double
                     // precision and on the current culture's number format for the round trip.
-                    denominador += decimal.Parse(Math.Pow(double.Parse(((i) - x).ToString()), 2).ToString());
+                    denominador += decimal.Parse(Math.Pow(double.Parse(((i + 1) - x).ToString()), 2).ToString());
                 }
 
                 // A single month gives a zero denominator here; the result is then zero rather
@@ -229,11 +228,11 @@ namespace Entity
 
                 decimal mCoef = numerador / denominador;
 
-                // Only the intercept b is returned, not m times a future index; with months 10,
-                // 20, 30: x=2, y=20, numerator=(−2)(−10)+0+(0)(10)=20, denominator=4+1+0=5, m=4,
-                // b=20−8=12.
+                // The line is projected to the index after the last month; with months 10,
+                // 20, 30: x=2, y=20, numerator=(−1)(−10)+0+(1)(10)=20, denominator=1+0+1=2, m=10,
+                // b=20−20=0, result 10*4+0=40.
                 decimal b = y - (mCoef * x);
-                return b;
+                return (mCoef * (totalQtdesVendidasPorMes.Count + 1)) + b;
             }
             private set { }
         }
