@@ -12,8 +12,9 @@ namespace Entity {
 
         public Banco Banco {
             get {
-                // Unlike the setter, this getter does not create Movimento_Financeiro, so it
-                // throws when the wrapped movement itself is null.
+                // Like the setter, this getter creates Movimento_Financeiro when the wrapped
+                // movement itself is null.
+                if (this.Movimento_Financeiro == null) this.Movimento_Financeiro = new Movimento_Financeiro();
                 if (this.Movimento_Financeiro.Banco == null)
                     this.Movimento_Financeiro.Banco = new Banco();
                 return this.Movimento_Financeiro.Banco;
@@ -30,6 +31,7 @@ namespace Entity {
             get {
                 // Same lazy creation as Banco: the empty record is attached to the movement, not
                 // just returned.
+                if (this.Movimento_Financeiro == null) this.Movimento_Financeiro = new Movimento_Financeiro();
                 if (this.Movimento_Financeiro.AdministradoraCartao == null)
                     this.Movimento_Financeiro.AdministradoraCartao = new AdministradoraCartao();
                 return this.Movimento_Financeiro.AdministradoraCartao;
@@ -43,6 +45,7 @@ namespace Entity {
 
         public FormaPagamento Forma_Pagamento {
             get {
+                if (this.Movimento_Financeiro == null) this.Movimento_Financeiro = new Movimento_Financeiro();
                 if (this.Movimento_Financeiro.Forma_Pagamento == null)
                     this.Movimento_Financeiro.Forma_Pagamento = new FormaPagamento();
                 return this.Movimento_Financeiro.Forma_Pagamento;
@@ -55,6 +58,7 @@ namespace Entity {
 
         public ContaBancaria Conta_Corrente {
             get {
+                if (this.Movimento_Financeiro == null) this.Movimento_Financeiro = new Movimento_Financeiro();
                 if (this.Movimento_Financeiro.Conta_Corrente == null)
                     this.Movimento_Financeiro.Conta_Corrente = new ContaBancaria();
                 return this.Movimento_Financeiro.Conta_Corrente;
@@ -69,6 +73,7 @@ namespace Entity {
 
         public ContaBancariaCarteira Conta_Corrente_Carteira {
             get {
+                if (this.Movimento_Financeiro == null) this.Movimento_Financeiro = new Movimento_Financeiro();
                 if (this.Movimento_Financeiro.ContaBancariaCarteira == null)
                     this.Movimento_Financeiro.ContaBancariaCarteira = new ContaBancariaCarteira();
                 return this.Movimento_Financeiro.ContaBancariaCarteira;
