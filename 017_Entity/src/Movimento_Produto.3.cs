@@ -85,7 +85,7 @@ namespace Entity
             {
                 // Returns zero when the quantity is zero, so the per-unit profit never divides by
                 // zero.
-                return getQtde.isNotZero() ? getLucro_val / Qtde : decimal.Zero;
+                return Qtde.isNotZero() ? getLucro_val / Qtde : decimal.Zero;
             }
         }
         public decimal getQtdeForAcerto
@@ -563,7 +563,7 @@ namespace Entity
                 // For example, 2 boxes × 6 units / 3 = 4, and assigning it through
                 // getQtde_Caixas_Com also recalculates Qtde and Valor_Unit.
                 getQtde_Caixas_Com = (getCaixaQtdeCom * getQtdeCom) / Qtde_XML;
-                PropertyChanged(this,
+                PropertyChanged?.Invoke(this,
                     new PropertyChangedEventArgs(nameof(CaixaQtdeCom)));
             }
         }
@@ -583,7 +583,7 @@ namespace Entity
                 // This uses the same formula as the QtdeCom setter. It runs only once a unit count
                 // above zero exists, so setting the box count first just stores it.
                 getQtde_Caixas_Com = (getCaixaQtdeCom * getQtdeCom) / Qtde_XML;
-                PropertyChanged(this,
+                PropertyChanged?.Invoke(this,
                     new PropertyChangedEventArgs(nameof(QtdeCom)));
             }
         }
@@ -686,10 +686,9 @@ namespace Entity
         }
 
         /// <summary>
-        /// This divides by getQtde without a guard, so it is only meant to be asked for when the
-        /// quantity is positive.
+        /// This divides by getQtde, so it returns zero when the quantity is not positive.
         /// </summary>
-        private decimal getValorDifalAntecipacaoIcms(bool adicionarDifalAntecipacaoIcms) => adicionarDifalAntecipacaoIcms
+        private decimal getValorDifalAntecipacaoIcms(bool adicionarDifalAntecipacaoIcms) => adicionarDifalAntecipacaoIcms && getQtde.isGreaterThanZero()
                 ? ((ValorDifal + ValorAntecipacaoIcms) / getQtde).getRound() : decimal.Zero;
 
         public decimal getValorUnitFinal
