@@ -90,8 +90,8 @@ namespace Entity
         /// <summary>
         /// A movement with this type counts as an adjustment or a complement.
         /// </summary>
-        public static List<string> getTipoAjusteOuComplementar() => new List<string>() { TIPO.BUG_EXCEPTION.toStringDescription(), TIPO.AjusteComplementarSaida.toStringDescription() };
-        public static List<string> getTipoEntradaSaidaAjusteComplementar() => new List<string>() { TIPO.ENTRADA.toStringDescription(), TIPO.SAIDA.toStringDescription(), TIPO.BUG_EXCEPTION.toStringDescription(), TIPO.AjusteComplementarSaida.toStringDescription() };
+        public static List<string> getTipoAjusteOuComplementar() => new List<string>() { TIPO.AjusteComplementarEntrada.toStringDescription(), TIPO.AjusteComplementarSaida.toStringDescription() };
+        public static List<string> getTipoEntradaSaidaAjusteComplementar() => new List<string>() { TIPO.ENTRADA.toStringDescription(), TIPO.SAIDA.toStringDescription(), TIPO.AjusteComplementarEntrada.toStringDescription(), TIPO.AjusteComplementarSaida.toStringDescription() };
         public static List<string> getTipoEntradaSaidaAndConferencia() => new List<string>() { TIPO.ENTRADA.toStringDescription(), TIPO.SAIDA.toStringDescription(), TIPO.ConferenciaEntrada.toStringDescription(), TIPO.ConferenciaSaida.toStringDescription() };
         public static List<string> getTipoEntradaSaidaOnlyConferencia() => new List<string>() { TIPO.ConferenciaEntrada.toStringDescription(), TIPO.ConferenciaSaida.toStringDescription() };
         public static List<string> getTipoCanceladoConferenciaEntradaAndSaida() => new List<string>() { TIPO.CanceladoConferenciaEntrada.toStringDescription(), TIPO.CanceladoConferenciaSaida.toStringDescription() };

@@ -217,8 +217,8 @@ namespace Entity.Sped.ViewModel
         }
 
         /// <summary>
-        /// Besides entry and exit, the list accepts BUG_EXCEPTION and the outgoing complementary
-        /// adjustment, so those lines count as entries or exits too.
+        /// Besides entry and exit, the list accepts both complementary adjustments, so those lines
+        /// count as entries or exits too.
         /// </summary>
         public static List<string> getTipoEntradaSaidaAjusteComplementar()
         {
@@ -226,7 +226,7 @@ namespace Entity.Sped.ViewModel
             {
                 Movimento_Produto.TIPO.ENTRADA.toStringDescription(),
                 Movimento_Produto.TIPO.SAIDA.toStringDescription(),
-                Movimento_Produto.TIPO.BUG_EXCEPTION.toStringDescription(),
+                Movimento_Produto.TIPO.AjusteComplementarEntrada.toStringDescription(),
                 Movimento_Produto.TIPO.AjusteComplementarSaida.toStringDescription(),
             };
         }
