@@ -373,7 +373,7 @@ namespace Entity
             [Description("A")]
             Ajuste = ADICIONAL,
             [Description("AE")]
-            AjusteComplementarEntrada = 71,
+            AjusteComplementarEntrada = 91,
             [Description("AS")]
             AjusteComplementarSaida = 72,
             // The names the SPED and SINTEGRA code uses for the same values.
