@@ -86,9 +86,9 @@ namespace Entity.Parameter
             Skip                        = 0;
             // The page size defaults to the user's configured line count.
             Take                        = Login.get.User.Linhas;
-            // Both properties are assigned the same List instance. Adding an id to one also adds
-            // it to the other until one of them is replaced.
-            SituacaoOSIde               = ListFormaPagamentoIde = new List<Guid>();
+            // Each property starts with its own empty List instance.
+            SituacaoOSIde               = new List<Guid>();
+            ListFormaPagamentoIde       = new List<Guid>();
         }
     }
 }
