@@ -130,6 +130,8 @@ namespace Entity
                 //VERSAO MAJOR DIFERENTE
                 if (appVersionSplit[0].toInt() > actualVersionSplit[0].toInt())
                     return 1;
+                else if (appVersionSplit[0].toInt() < actualVersionSplit[0].toInt())
+                    return 0;
                 //VERSAO MINOR SEGUE AO PADRÃO
                 else if ((appVersionSplit[1].toInt() < 33 && actualVersionSplit[1].toInt() < 33) || (appVersionSplit[1].toInt() >= 33 && actualVersionSplit[1].toInt() >= 33))
                 {
