@@ -176,7 +176,10 @@ namespace Entity
                     insumo.Status = Registro.Status.APAGADO.toInt();
 
                     if (PerdaOnly.Any(i => i.Produto__Ide.Equals(insumo.Produto__Ide)))
+                    {
                         PerdaOnly.First(i => i.Produto__Ide.Equals(insumo.Produto__Ide)).Status = Registro.Status.APAGADO.toInt();
+                        recalculeLinhasInsumos(Entity.ProducaoProduto.TIPO.PERDA);
+                    }
 
                 }
 
