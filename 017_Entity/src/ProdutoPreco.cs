@@ -413,7 +413,7 @@ namespace Entity
         {
             calcCustoBase();
             Preco = CommonVr.calcPrecoFinalByMarkup(CustoReposicao, Markup);
-            Margem = Login.get.Filial.Calculo_Custo.Equals(0) ? CommonVr.calcPercByValor(CustoReposicao, Preco - CustoReposicao) : CommonVr.calcPercByValor(CustoReposicao - Frete, Preco - CustoReposicao);
+            Margem = Login.get.Filial.Calculo_Custo.Equals(0) ? CommonVr.calcPercByValor(CustoReposicao, Preco - CustoReposicao) : CommonVr.calcPercByValor(CustoReposicao - FreteValor, Preco - CustoReposicao);
         }
 
         /// <summary>
