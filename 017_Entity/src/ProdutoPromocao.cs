@@ -93,7 +93,7 @@ namespace Entity
         {
             bool r = false;
             if (Status.isNotApagado())
-                if (((DataIn.Equals(Tool.getDefaultDateTime()) && DataFn.Equals(Tool.getDefaultDateTime())) || (DataIn <= DateTime.Now.Date && DateTime.Now <= DataFn))
+                if (((DataIn.Equals(Tool.getDefaultDateTime()) && DataFn.Equals(Tool.getDefaultDateTime())) || (DataIn <= DateTime.Now.Date && DateTime.Now.Date <= DataFn))
                     || DataIn > DateTime.Now)
                         r = true;
             return r;
