@@ -27,7 +27,7 @@ namespace Entity.Properties {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("Data Source=localhost\\sql2014;Initial Catalog=MibeVio;Persist Security Info=True;Us" +
-            "er ID=sa;Password=senha")]
+            "er ID=sa")]
         [global::System.Configuration.SpecialSettingAttribute(global::System.Configuration.SpecialSetting.ConnectionString)]
         public string MibeVioConnectionString {
             get {
