@@ -40,8 +40,10 @@ namespace Entity.Reports
         {
             get
             {
-                System.Drawing.Image Image = Entity.Properties.Resources.naocarregada;
-                return Image.toByteArray();
+                using (System.Drawing.Image Image = Entity.Properties.Resources.naocarregada)
+                {
+                    return Image.toByteArray();
+                }
             }
         }
 
