@@ -102,11 +102,10 @@ namespace Entity.Reports {
         }
 
         /// <summary>
-        /// Null maps to null. Otherwise the result is whatever ToString returns, and this class
-        /// does not override it.
+        /// Null maps to null. Otherwise the result is the item's title, Nome.
         /// </summary>
         public static implicit operator string(MenuReportItem reportItem) {
-            return reportItem == null ? null : reportItem.ToString();
+            return reportItem == null ? null : reportItem.Nome;
         }
 
         /// <summary>
@@ -153,12 +152,17 @@ namespace Entity.Reports {
         }
 
         /// <summary>
-        /// Every call builds and registers a new item, even for a CustomReport already passed in
-        /// before. The report argument must not be null, because its Ide and Nome are read right
-        /// away.
+        /// A CustomReport already passed in before returns its registered item, with its title
+        /// refreshed; otherwise a new item is built and registered. The report argument must not
+        /// be null, because its Ide and Nome are read right away.
         /// </summary>
         public static MenuReportItem getByCustomReport(CustomReport report) {
-            return new MenuReportItem(report, MenuModuloSub.PERSONALIZADOS);
+            MenuReportItem existente = Reports.FirstOrDefault(i => i.MenuModuloSub.Equals(MenuModuloSub.PERSONALIZADOS) && i.Ide.Equals(report.Ide));
+            if (existente == null) {
+                return new MenuReportItem(report, MenuModuloSub.PERSONALIZADOS);
+            }
+            existente.Nome = report.Nome;
+            return existente;
         }
 
         #endregion
