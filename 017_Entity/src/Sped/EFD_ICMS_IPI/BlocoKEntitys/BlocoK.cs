@@ -16,9 +16,9 @@ namespace Entity.Sped.EFD_ICMS_IPI.BlocoKEntitys
             [Description("Simplificado")]
             Simplificado = 0,
             [Description("Completo")]
-            Completo = 0,
+            Completo = 1,
             [Description("Restrito aos saldos de estoque")]
-            RestritoSaldosEstoque = 0,
+            RestritoSaldosEstoque = 2,
             // The names the SPED code uses for the same values.
             [Description("Simplificado")]
             v015 = Simplificado,
@@ -117,7 +117,7 @@ namespace Entity.Sped.EFD_ICMS_IPI.BlocoKEntitys
         public int quantRegistros(){
             return REG_001.isEmpty() ? 0 : 1 +
                 K200.Sum(i => i.quantRegistroUnico())  + 
-                K210.Sum(i => i.quantRegistroUnico()) +
+                K210.Sum(i => i.quantRegistros()) +
                 K220.Sum(i => i.quantRegistroUnico()) +
                 K230.Sum(i => i.quantRegistros()) +
                 K250.Sum(i => i.quantRegistros()) +
