@@ -150,9 +150,9 @@ namespace Entity
             get
             {
                 // A stored credit above zero wins. Without one, Simples branches report zero, and
-                // the rest compute Base_ICMS × Simples_Perc_Aprov × 100.
+                // the rest compute Base_ICMS × Simples_Perc_Aprov / 100.
                 return Valor_Cred_ICMS > decimal.Zero ? Valor_Cred_ICMS :
-                    Login.get.Filial.isRegimeSimples() ? 0 : Base_ICMS * Login.get.Filial.Simples_Perc_Aprov * 100;
+                    Login.get.Filial.isRegimeSimples() ? 0 : Base_ICMS * Login.get.Filial.Simples_Perc_Aprov / 100;
             }
         }
         public List<Movimento_Produto> CombinacoesNaoCanceladas

@@ -393,9 +393,9 @@ namespace Entity.Sped.ViewModel
         public System.String getCstOrCsosn => this.Csosn.isEmpty() ? this.IcmsCst : this.Csosn;
         /// <summary>
         /// A stored credit value wins. Otherwise Simples branches report 0 and the rest multiply
-        /// the ICMS base by Simples_Perc_Aprov times 100.
+        /// the ICMS base by Simples_Perc_Aprov divided by 100.
         /// </summary>
-        public decimal getValorCreditoIcmsForSintegra => ValorCredICMS > 0 ? ValorCredICMS : Login.get.Filial.isRegimeSimples() ? 0 : (this.Base_ICMS * Login.get.Filial.Simples_Perc_Aprov * 100);
+        public decimal getValorCreditoIcmsForSintegra => ValorCredICMS > 0 ? ValorCredICMS : Login.get.Filial.isRegimeSimples() ? 0 : (this.Base_ICMS * Login.get.Filial.Simples_Perc_Aprov / 100);
 
         #region Monofasico
 
