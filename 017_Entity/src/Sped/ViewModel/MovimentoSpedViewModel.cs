@@ -458,7 +458,7 @@ namespace Entity.Sped.ViewModel
                         comp += Sped.ViewModel.MovimentoNFeSpedViewModel.getMotivoContingenciaInformacaoesComplementares(DadosNFe.DataEmissao);
                 }
                 
-                if (ValorAproxTrib.isGreaterThanZero() || ValorAproximadoTributosEstadual.isGreaterThanEqualToZero() || ValorAproximadoTributosMunicipal.isGreaterThanEqualToZero())
+                if (ValorAproxTrib.isGreaterThanZero() || ValorAproximadoTributosEstadual.isGreaterThanZero() || ValorAproximadoTributosMunicipal.isGreaterThanZero())
                     comp += String.Format(" Valor Aprox Tributos Federal R$ {0} ({1}%), Estadual R$ {2} ({3}%), Municipal R$ {4} ({5}%) Fonte: IBPT.", ValorAproxTrib.ToString("n"), ValorAproxTrib.calcPercByValor(getTotalBaseImpostoOnlyProduto(), 2), ValorAproximadoTributosEstadual.ToString("n"),
                         ValorAproximadoTributosEstadual.calcPercByValor(getTotalBaseImpostoOnlyProduto(), 2), ValorAproximadoTributosMunicipal.ToString("n"), ValorAproximadoTributosMunicipal.calcPercByValor(getTotalBaseImpostoOnlyProduto(), 2));
 
