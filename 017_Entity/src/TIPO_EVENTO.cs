@@ -74,7 +74,7 @@ namespace Entity
         [Description("COLLECTED_IN_GROUP")]
         CollectedInGroup = 28,
         [Description("ASSIGNED_WITH_GROUP")]
-        AssignedWithGroup = 29,
+        AssignedWithGroup = 69,
         /// <summary>
         /// The three ORDER entries carry "(ORDER)" in their Description. Text comparison has to
         /// include that suffix to find them.
@@ -158,8 +158,8 @@ namespace Entity
         [Description("CONSUMER_PREPARATION_TIME_REQUESTED")]
         ConsumerPreparationTimeRequested = 67,
         /// <summary>
-        /// This is the highest value. A new event code goes after it so that existing numbers keep
-        /// their meaning.
+        /// The highest value is 69, on AssignedWithGroup. A new event code goes after it so that
+        /// existing numbers keep their meaning.
         /// </summary>
         [Description("READY_FOR_INVOICE")]
         ReadyForInvoice = 68
