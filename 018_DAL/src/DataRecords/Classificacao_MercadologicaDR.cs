@@ -70,8 +70,8 @@ namespace DAL.DataRecords {
 
         /// <summary>
         /// Only the adicional table is a LEFT join, so a classification with no adicional is kept.
-        /// The INNER joins drop rows missing any level. The setor join compares SetorDR.Ide with
-        /// itself.
+        /// The INNER joins drop rows missing any level. The setor join matches Setor__Ide with
+        /// SetorDR.Ide.
         /// </summary>
         public string joinAdicional()
             => SqlJoin.join<int>(SqlJoin.TIPO_JOIN.LEFT, this.AdicionalDR.TABLE_ALIAS, () => this.Ide, () => this.AdicionalDR.ClassificacaoMercadologica__Ide, this.TABLE_ALIAS) + @"
@@ -79,7 +79,7 @@ namespace DAL.DataRecords {
                          " + SqlJoin.join<int>(SqlJoin.TIPO_JOIN.INNER, this.SubclasseDR.TABLE_ALIAS, () => this.SubclasseId, () => this.SubclasseDR.Codigo) + @"
                          " + SqlJoin.join<int>(SqlJoin.TIPO_JOIN.INNER, this.GrupoDR.TABLE_ALIAS, () => this.GrupoId, () => this.GrupoDR.Codigo) + @"
                          " + SqlJoin.join<int>(SqlJoin.TIPO_JOIN.INNER, this.FamiliaDR.TABLE_ALIAS, () => this.FamiliaId, () => this.FamiliaDR.Codigo) + @"
-                         " + SqlJoin.join<int>(SqlJoin.TIPO_JOIN.INNER, this.SetorDR.TABLE_ALIAS, () => this.SetorDR.Ide, () => this.SetorDR.Ide);
+                         " + SqlJoin.join<int>(SqlJoin.TIPO_JOIN.INNER, this.SetorDR.TABLE_ALIAS, () => this.Setor__Ide, () => this.SetorDR.Ide);
 
         /// <summary>
         /// The GROUP BY list for the adicional query, kept in step with selectJoinAdicional.
