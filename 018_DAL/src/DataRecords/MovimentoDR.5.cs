@@ -62,7 +62,7 @@ namespace DAL.DataRecords
                                                     {OperacaoDR.allFields()}, 
                                                     {NFCeDR.allFields(aliasNFCe)}, 
                                                     {NFeDR.allFields(aliasNFe)}, 
-                                                    {NFeDR.allFields(aliasCFe)}, 
+                                                    {CFeDR.allFields(aliasCFe)}, 
                                                     {Movimento_ProdutoDR.allFields()}, 
                                                     {Movimento_ProdutoDR.ProdutoDR.allFields()}, 
                                                     {Movimento_ProdutoDR.ProdutoGradeDR.allFields()}, 
