@@ -183,10 +183,9 @@ namespace DAL.DataRecords
             this.NFeDR.Chave_Acesso = SqlFunction.getIndex(() => NFeDR.Chave_Acesso, dr, alias);
             this.NFeDR.Numero_Nota = SqlFunction.getIndex(() => NFeDR.Numero_Nota, dr, alias);
             this.NFeDR.Protocolo_Autorizacao = SqlFunction.getIndex(() => NFeDR.Protocolo_Autorizacao, dr, alias);
-            // The position of the movement's Filial__Codigo column is stored in FilialDR.Codigo,
-            // while fillRelatorioVendasPorCfop reads Filial__Codigo. The two must resolve to the
-            // same column for the branch code to be filled.
-            this.FilialDR.Codigo = SqlFunction.getIndex(() => Filial__Codigo, dr, alias);
+            // The position of the movement's Filial__Codigo column is stored in Filial__Codigo,
+            // which fillRelatorioVendasPorCfop reads for the branch code.
+            this.Filial__Codigo = SqlFunction.getIndex(() => Filial__Codigo, dr, alias);
             this.NFeDR.Modelo = SqlFunction.getIndex(() => NFeDR.Modelo, dr, alias);
             this.NFeDR.Cancelado = SqlFunction.getIndex(() => NFeDR.Cancelado, dr, alias);
             this.NFeDR.Inutilizada = SqlFunction.getIndex(() => NFeDR.Inutilizada, dr, alias);
