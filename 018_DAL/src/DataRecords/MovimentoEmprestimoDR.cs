@@ -173,14 +173,14 @@ namespace DAL.DataRecords
         }
         /// <summary>
         /// The first join links the sale movement to its product lines. The second reaches the
-        /// settlement table by matching the sale movement's Ide against the settlement's movement
-        /// Ide. Each product line of a settled sale therefore repeats once per matching settlement
-        /// row.
+        /// settlement table by matching each product line's Ide against the settlement's product
+        /// line Ide. Each product line of a settled sale therefore repeats once per matching
+        /// settlement row.
         /// </summary>
         public string joinMovimentoToMedicao()
         {
             return $@"{SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, MovimentoVendaDR.Movimento_ProdutoDR.TABLE_ALIAS, () => MovimentoVendaDR.Ide, () => MovimentoVendaDR.Movimento_ProdutoDR.Movimento__Ide, MovimentoVendaDR.TABLE_ALIAS)}
-                                                    {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, MovimentoEmprestimoAcertoDR.TABLE_ALIAS, () => MovimentoVendaDR.Ide, () => MovimentoEmprestimoAcertoDR.MovimentoDR.Ide)}
+                                                    {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, MovimentoEmprestimoAcertoDR.TABLE_ALIAS, () => MovimentoVendaDR.Movimento_ProdutoDR.Ide, () => MovimentoEmprestimoAcertoDR.MovimentoProduto__Ide)}
                                                     ";
         }
         public string joinMovimentoToAcerto()
@@ -338,9 +338,9 @@ namespace DAL.DataRecords
         {
             Movimento_ProdutoWrapper mov = new Movimento_ProdutoWrapper();
 
-            mov.Movimento_Produto.Filial__Codigo = dr.toInt(MovimentoProdutoDR.Filial__Codigo);
-
             mov.Movimento_Produto = MovimentoProdutoDR.fillJoinProdutoAndGrade(dr);
+
+            mov.Movimento_Produto.Filial__Codigo = dr.toInt(MovimentoProdutoDR.Filial__Codigo);
 
             return mov;
         }
