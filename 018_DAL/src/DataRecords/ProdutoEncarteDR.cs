@@ -63,8 +63,7 @@ namespace DAL.DataRecords
             return retorno;
         }
         /// <summary>
-        /// Expects buildIndexForConsultaPdv to have run; Ide is not set there, so it keeps whatever
-        /// ordinal an earlier build left.
+        /// Expects buildIndexForConsultaPdv to have run.
         /// </summary>
         public ProdutoEncarte fillJoinForConsultaPdv(SqlDataReader dr)
         {
@@ -84,6 +83,7 @@ namespace DAL.DataRecords
         /// </summary>
         public void buildIndexForConsultaPdv(SqlDataReader dr)
         {
+            Ide = SqlFunction.getIndex(() => Ide, dr);
             Produto__Ide = SqlFunction.getIndex(() => Produto__Ide, dr);
             Encarte__Ide = SqlFunction.getIndex(() => Encarte__Ide, dr);
             PrecoEncarte = SqlFunction.getIndex(() => PrecoEncarte, dr);
@@ -92,11 +92,11 @@ namespace DAL.DataRecords
             SaveWeb = SqlFunction.getIndex(() => SaveWeb, dr);
         }
         /// <summary>
-        /// Ide is not resolved here, yet fillForHeaderEncarte reads it, so an earlier build must
-        /// have set it.
+        /// Resolves the ordinals that fillForHeaderEncarte reads, including Ide.
         /// </summary>
         public void buildIndexForHeaderEncarte(SqlDataReader dr)
         {
+            Ide = SqlFunction.getIndex(() => Ide, dr);
             Produto__Ide = SqlFunction.getIndex(() => Produto__Ide, dr);
             Encarte__Ide = SqlFunction.getIndex(() => Encarte__Ide, dr);
             PrecoEncarte = SqlFunction.getIndex(() => PrecoEncarte, dr);
