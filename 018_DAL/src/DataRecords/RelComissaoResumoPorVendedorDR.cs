@@ -119,7 +119,7 @@ namespace DAL.DataRecords
 
                 Data = dr.toDateTime(Data),
 
-                Filial__Codigo = dr.toInt(MovimentoDR.Filial__Codigo),
+                Filial__Codigo = dr.toInt(Filial__Codigo),
 
                 Vendedor__Ide = dr.toGuid(Vendedor__Ide),
 
