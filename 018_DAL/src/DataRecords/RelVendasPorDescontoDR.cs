@@ -47,25 +47,25 @@ namespace DAL.DataRecords
             SqlFilter.equalOnlyField(() => Filial__Codigo);
 
         /// <summary>
-        /// Reads ordinals held by MovimentoDR and MovimentoProdutoDR, which only buildIndexJoin
-        /// sets. buildIndex fills this record's own fields, and fill does not read those.
+        /// Reads this record's own ordinals, which buildIndex sets. The discount columns use
+        /// ordinals held by MovimentoProdutoDR, which buildIndex also sets.
         /// </summary>
         public override RelVendasPorDesconto fill(SqlDataReader dr)
         {
             var obj = new RelVendasPorDesconto();
-            obj.Filial__Codigo = dr.toInt(MovimentoDR.Filial__Codigo);
-            obj.Sequencia = dr.toInt(MovimentoDR.Sequencia);
-            obj.ValorNormal = dr.toDecimal(MovimentoProdutoDR.Valor_Total);
+            obj.Filial__Codigo = dr.toInt(Filial__Codigo);
+            obj.Sequencia = dr.toInt(Sequencia);
+            obj.ValorNormal = dr.toDecimal(ValorNormal);
             // The discount is the plain discount plus the promotion value. For example, Desc_Valor
             // 5.00 and Valor_Promocao 2.50 give 7.50.
             obj.ValorDesconto = dr.toDecimal(MovimentoProdutoDR.Desc_Valor) + dr.toDecimal(MovimentoProdutoDR.Valor_Promocao);
-            obj.ValorFinal = dr.toDecimal(MovimentoProdutoDR.Valor_Final);
-            obj.Tipo_Operacao = dr.toString(MovimentoDR.Tipo_Operacao);
-            obj.Data = dr.toDateTime(MovimentoDR.Data);
-            obj.Movimento_Produto__Tipo = dr.toString(MovimentoProdutoDR.Tipo);
-            obj.Efetivado = dr.toBool(MovimentoDR.Efetivado);
-            obj.Desefetivado = dr.toBool(MovimentoDR.Desefetivado);
-            obj.Operacao__Codigo = dr.toInt(MovimentoDR.Operacao__Codigo);
+            obj.ValorFinal = dr.toDecimal(ValorFinal);
+            obj.Tipo_Operacao = dr.toString(Tipo_Operacao);
+            obj.Data = dr.toDateTime(Data);
+            obj.Movimento_Produto__Tipo = dr.toString(Movimento_Produto__Tipo);
+            obj.Efetivado = dr.toBool(Efetivado);
+            obj.Desefetivado = dr.toBool(Desefetivado);
+            obj.Operacao__Codigo = dr.toInt(Operacao__codigo);
             return obj;
         }
 
@@ -90,6 +90,8 @@ namespace DAL.DataRecords
             Data = SqlFunction.getIndex(() => MovimentoDR.Data, dr, alias);
             ValorNormal = SqlFunction.getIndex(() => MovimentoProdutoDR.Valor_Total, dr, alias);
             ValorFinal = SqlFunction.getIndex(() => MovimentoProdutoDR.Valor_Final, dr, alias);
+            MovimentoProdutoDR.Desc_Valor = SqlFunction.getIndex(() => MovimentoProdutoDR.Desc_Valor, dr, alias);
+            MovimentoProdutoDR.Valor_Promocao = SqlFunction.getIndex(() => MovimentoProdutoDR.Valor_Promocao, dr, alias);
             Tipo_Operacao = SqlFunction.getIndex(() => MovimentoDR.Tipo_Operacao, dr, alias);
             Movimento_Produto__Tipo = SqlFunction.getIndex(() => MovimentoProdutoDR.Tipo, dr, alias);
             Efetivado = SqlFunction.getIndex(() => MovimentoDR.Efetivado, dr, alias);
