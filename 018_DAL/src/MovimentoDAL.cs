@@ -281,6 +281,7 @@ namespace DAL
 			string sql = @"SELECT DISTINCT(MovimentoDR.Ide), "+ select +@" 
                 FROM "+join+@"
                 WHERE "+where+@"
+                "+ (string.IsNullOrEmpty(group) ? "" : "GROUP BY " + group) +@"
                 ORDER BY "+orderBy+@"
                 "+ SqlFunction.getPagination(skip, take);
 
