@@ -70,7 +70,7 @@ namespace ApiTelriBex
             try
             {
                 var emptyContent = new StringContent("");
-                var httpClient = this.createHttpClient();
+                using (var httpClient = this.createHttpClient())
                 using (var response = httpClient.GetAsync(requestUri.ToString()).Result)
                 {
                     var responseContent = response.Content;
