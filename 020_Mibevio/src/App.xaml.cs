@@ -66,8 +66,8 @@ namespace MibeVio
             ApplicationThemeHelper.ApplicationThemeName = "VS2019Light";
             ApplicationThemeHelper.UpdateApplicationThemeName();
 
-            // Threads started later, such as the Task.Run theme update, then format numbers and
-            // dates with the same culture as the UI thread.
+            // Threads started later then format numbers and dates with the same culture as the UI
+            // thread.
             CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture;
             // Launching the updater does not end this process, so startup still continues into
             // login.
@@ -143,7 +143,7 @@ namespace MibeVio
 
             Principal mainWindow = new Principal();
             // The theme switch is not awaited, so the main window is shown without waiting for it.
-            Task.Run(() => this.updateTheme());
+            this.Dispatcher.BeginInvoke(new Action(this.updateTheme));
 
             mainWindow.Show();
         }
