@@ -229,12 +229,14 @@ namespace MibeVio.CRM
             // generate codes in that mode.
             if (!Login.get.ModoBridge && cliente.Codigo.isZero())
             {
+                selectedObject.Ide = ideClienteBackup;
                 bStatus.Content = "Código é obrigatório.";
                 txtCodigo.Focus();
                 return false;
             }
             else if (txtNome.getStringValue().isEmpty())
             {
+                selectedObject.Ide = ideClienteBackup;
                 bStatus.Content = "O campo nome é obrigatório.";
                 txtNome.Focus();
                 return false;
