@@ -222,18 +222,18 @@ namespace MibeVio.CRM
                 if (selGrupos.Any())
                 {
                     cligrupo.Grupo_Mala_DiretaObj = (Grupo_Mala_Direta)cbGrupo.SelectedItem;
-                    // A group is added only once by code. Choosing a group already in the list
-                    // marks that entry disabled rather than adding a duplicate.
+                    // A group is added only once by code. Choosing a group whose entry was removed
+                    // restores that entry rather than adding a duplicate.
                     if (!selGruposAdd.Any(i => i.Grupo_Mala_DiretaObj.Codigo == codgmd))
                     {
                         selGruposAdd.Add(cligrupo);
                         bStatus.Content = string.Empty;
                     }
-                    else if (selGruposAdd.Any(i => i.Grupo_Mala_DiretaObj.Codigo == codgmd))
+                    else if (selGruposAdd.Any(i => i.Grupo_Mala_DiretaObj.Codigo == codgmd && i.Status == (int)Registro.Status.EXCLUIDO))
                     {
-                        int index = selGruposAdd.FindIndex(i => i.Grupo_Mala_DiretaObj.Codigo == codgmd);
+                        int index = selGruposAdd.FindIndex(i => i.Grupo_Mala_DiretaObj.Codigo == codgmd && i.Status == (int)Registro.Status.EXCLUIDO);
                         if (index != -1)
-                            selGruposAdd[index].Status = (int)Registro.Status.DESABILITADO;
+                            selGruposAdd[index].Status = cligrupo.Status;
                         bStatus.Content = string.Empty;
                     }
                     else
@@ -261,7 +261,7 @@ namespace MibeVio.CRM
                         // travels with the entry kept in selGruposAdd.
                         grupomd.Status = (int)Registro.Status.EXCLUIDO;
 
-                        int index = selGruposAdd.FindIndex(i => i.Ide.Equals(grupomd.Ide));
+                        int index = selGruposAdd.FindIndex(i => grupomd.Ide.isEmpty() ? ReferenceEquals(i, grupomd) : i.Ide.Equals(grupomd.Ide));
                         // Entries that already have an Ide are kept in the list with the excluded
                         // status.
                         if (index != -1 && !grupomd.Ide.isEmpty())
