@@ -90,6 +90,7 @@ namespace MibeVio.CRM
         {
             // AreSourceRowsThreadSafe lets the grid use the rows returned from the fetch thread
             // directly; FetchRows must therefore not touch UI controls.
+            var oldSource = source;
             source = new DevExpress.Xpf.Data.InfiniteSource()
             {
                 ElementType = typeof(Entity.Movimento),
@@ -122,6 +123,7 @@ namespace MibeVio.CRM
             };
 
             gcMovimento.ItemsSource = source;
+            oldSource?.Dispose();
         }
 
         public object[] GetTotalSummaries(DevExpress.Xpf.Data.GetSummariesEventArgs e)
@@ -157,7 +159,9 @@ namespace MibeVio.CRM
                 ds.GetQueryable += linqMovimentoProduto_GetQueryable;
                 ds.DismissQueryable += linqMovimentoProduto_DismissQueryable;
 
+                LinqInstantFeedbackSource oldDs = gcMovimentoProduto.ItemsSource as LinqInstantFeedbackSource;
                 gcMovimentoProduto.ItemsSource = ds;
+                oldDs?.Dispose();
             }
             catch (Exception ex)
             {
