@@ -200,6 +200,7 @@ namespace MibeVio.CRM
             // read from the left box alone. The two boxes are kept equal by
             // atualizarCamposEsquerdo and atualizarCamposDireito, so one copy is enough.
             if (txtAdicaoEsquerdoLonge.DisplayText.isNotEmpty() && txtAdicaoDireitoLonge.DisplayText.isNotEmpty()) pessoa.Adicao = txtAdicaoEsquerdoLonge.getStringValue();
+            else pessoa.Adicao = string.Empty;
 
             #region Direto
             // When editing, pessoa is the same instance that sits in
