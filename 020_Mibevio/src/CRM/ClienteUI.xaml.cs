@@ -119,6 +119,7 @@ namespace MibeVio.CRM
     public RecebiveisSuperBuscaParameter recebiveisSuperBuscaParameter = new RecebiveisSuperBuscaParameter();
     Util.Collections.DateRangeVr dateRange = new Util.Collections.DateRangeVr();
     private MovimentoOsConfig osConfig = new MovimentoOsConfig();
+    private static bool selectAllHandlerRegistered = false;
 
     private void initializeWindow(bool validUser = true)
     {
@@ -183,9 +184,13 @@ namespace MibeVio.CRM
       gcParcelamento.ShowLoadingPanel = false;
 
       // This registers a class handler for every TextEdit in the application, not just this
-      // window, and it is added again each time a window is built, so handlers pile up.
-      EventManager.RegisterClassHandler(typeof(DevExpress.Xpf.Editors.TextEdit), GotFocusEvent,
-          new RoutedEventHandler((o, e) => { ((DevExpress.Xpf.Editors.TextEdit)o).SelectAll(); }));
+      // window, and it is added only once per application session.
+      if (!selectAllHandlerRegistered)
+      {
+        selectAllHandlerRegistered = true;
+        EventManager.RegisterClassHandler(typeof(DevExpress.Xpf.Editors.TextEdit), GotFocusEvent,
+            new RoutedEventHandler((o, e) => { ((DevExpress.Xpf.Editors.TextEdit)o).SelectAll(); }));
+      }
 
       fillCampoPersonalizadoOS();
       createFiliasCydaros();
