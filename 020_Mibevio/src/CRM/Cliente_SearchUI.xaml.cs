@@ -169,6 +169,7 @@ namespace MibeVio.CRM
             // Each new window resets the shared filters to the same defaults: only active people,
             // and the blocked-for-delivery filter; the super search can change them afterwards.
             filterBloqueados = Entity.Cli_For.FILTRO_BLOQUEADO.aBloquearVendaDelivery.toInt();
+            filterIdMercos = 0;
 
             listIntSitucaoSpc = new List<int>();
 

@@ -71,16 +71,17 @@ namespace MibeVio.CRM
             // Reset before fillCbTipo so the combo is pre-checked with customers only, not with
             // the types a previous instance left in the shared static list.
             listTipos = new List<Cli_For.TIPO> { Cli_For.TIPO.CLIENTE };
+            winPai = p;
             configureGrid();
 
             fillCbTipo();
             fillCbFields();
 
-            winPai = p;
             // Each new screen starts at active and non-blocked records, whatever a previous super
             // search chose.
             filterInativos = Cli_For.FILTRO_INATIVO.SOMENTE_ATIVOS.toInt();
             filterBloqueados = Cli_For.FILTRO_BLOQUEADO.NAO_BLOQUEADOS.toInt();
+            filterIdMercos = 0;
             txtSearch_Nome.Focus();
 
             // Clears the SPC situation filter the super search may have left in the shared static
@@ -305,6 +306,7 @@ namespace MibeVio.CRM
                 // The source is built once per load. Later searches only refresh it, and the type
                 // and field lists are then kept current by the combo PopupClosed handlers.
                 if (!gridCarregada) setGrid();
+                if (!gridCarregada) return;
                 gridControl.ItemsSource = source;
                 source.RefreshRows();
 
