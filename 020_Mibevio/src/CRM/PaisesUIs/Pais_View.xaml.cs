@@ -31,6 +31,7 @@ namespace MibeVio.CRM.PaisesUIs
 
         private Principal winPai;
         private string strNome;
+        private RoutedEventHandler sourceUnloadedHandler;
 
         public void updateLinq()
         {
@@ -51,17 +52,22 @@ namespace MibeVio.CRM.PaisesUIs
                 };
 
                 var linqServerModeSource = infiniteAsyncSource;
-                // Each call builds a new source and adds another Unloaded handler, so every
-                // earlier source stays attached until the control unloads and is then disposed
-                // along with the current one.
-                Unloaded += (o, e) => linqServerModeSource.Dispose();
+                // Each call builds a new source. The previous source is disposed once it is
+                // replaced, and only the current one is disposed when the control unloads.
+                if (sourceUnloadedHandler != null)
+                    Unloaded -= sourceUnloadedHandler;
+                sourceUnloadedHandler = (o, e) => linqServerModeSource.Dispose();
+                Unloaded += sourceUnloadedHandler;
                 linqServerModeSource.FetchRows += (o, e) =>
                 {
                     var queryable = FetchRows(e);
                     e.Result = queryable.Rows;
                     e.HasMoreRows = queryable.HasMoreRows;
                 };
+                var previousSource = gridControl.ItemsSource as DevExpress.Xpf.Data.InfiniteSource;
                 gridControl.ItemsSource = linqServerModeSource;
+                if (previousSource != null && previousSource != linqServerModeSource)
+                    previousSource.Dispose();
             }
             catch (Exception ex)
             {
