@@ -28,6 +28,7 @@ namespace MibeVio.Comercial.AcertoEmprestimoUIs
     {
         //Variaveis
         static Principal windowsPrincipal;
+        RoutedEventHandler sourceUnloadedHandler;
 
         /// <summary>
         /// Static, so every instance of this view shares one search state; a second view opened
@@ -214,16 +215,21 @@ namespace MibeVio.Comercial.AcertoEmprestimoUIs
                 // Throws when the user holds the deny-view permission; the catch shows the message
                 // and the grid keeps its previous source.
                 BLL.PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarEmprestimo, TipoPermissionEnumerator.Permitir);
+                InfiniteSource oldSource = gcMovEmprestimos.ItemsSource as InfiniteSource;
                 InfiniteSource source = new InfiniteSource();
                 source.ElementType = typeof(MovimentoEmprestimo);
 
-                // Each call adds a new Unloaded handler and a new source; the earlier sources stay
-                // subscribed until the control unloads and are disposed then.
-                this.Unloaded += (o, e) => source.Dispose();
+                // Each call replaces the Unloaded handler and the source; the earlier source is
+                // disposed once the grid has the new one.
+                if (sourceUnloadedHandler != null)
+                    this.Unloaded -= sourceUnloadedHandler;
+                sourceUnloadedHandler = (o, e) => source.Dispose();
+                this.Unloaded += sourceUnloadedHandler;
                 // The grid requests pages as the user scrolls; each request runs FetchRows with
                 // that page's skip and sort.
                 source.FetchRows += (o, e) => { var result = FetchRows(e); e.Result = result.Rows; e.HasMoreRows = result.HasMoreRows; };
                 gcMovEmprestimos.ItemsSource = source;
+                oldSource?.Dispose();
             }
             catch (Exception ex)
             {
