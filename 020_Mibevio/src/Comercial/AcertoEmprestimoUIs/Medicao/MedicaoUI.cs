@@ -113,10 +113,12 @@ namespace MibeVio.Comercial.AcertoEmprestimoUIs.Medicao
 
                     MedicaoItemBLL.save(item);
                 }
-                catch
+                catch (Exception ex)
                 {
                     tble.CancelRowEdit();
+                    item.ValorUnitario = valorAntigo;
                     item.recalculaTotalFromValorUnit(valorAntigo);
+                    bStatus.Content = ex.getExceptionMessage();
                 }
             }
             else if (((DevExpress.Xpf.Grid.GridColumn)e.Column).Equals(tble.Grid.Columns["Dias"]))
@@ -132,10 +134,12 @@ namespace MibeVio.Comercial.AcertoEmprestimoUIs.Medicao
 
                     MedicaoItemBLL.save(item);
                 }
-                catch
+                catch (Exception ex)
                 {
                     tble.CancelRowEdit();
+                    item.Dias = (int)valorAntigo;
                     item.recalculaTotalFromDias(valorAntigo);
+                    bStatus.Content = ex.getExceptionMessage();
                 }
             }
 
@@ -401,9 +405,8 @@ namespace MibeVio.Comercial.AcertoEmprestimoUIs.Medicao
             // Every selected row is marked EXCLUIDO and saved before it is removed from the
             // collection. The row is found by Ide and not by grid handle, since handles are not
             // collection indexes.
-            foreach (var index in ((DevExpress.Xpf.Grid.DataControlBase)table.Grid).GetSelectedRowHandles())
+            foreach (var item in ((DevExpress.Xpf.Grid.DataControlBase)table.Grid).GetSelectedRowHandles().Select(index => table.toObjectFromRowIndex<MedicaoItem>(index)).ToList())
             {
-                var item = table.toObjectFromRowIndex<MedicaoItem>(index);
                 item.Status = (int)Status.EXCLUIDO;
 
                 MedicaoItemBLL.save(item);
