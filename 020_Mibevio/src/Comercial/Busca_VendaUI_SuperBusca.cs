@@ -295,9 +295,8 @@ namespace MibeVio.Comercial
 
         void callClose()
         {
-            // Setting DialogResult before Close makes ShowDialog return true. Both F3 and Esc go
-            // through here. Esc skips reading the operation and note controls, so those fields
-            // keep their last stored values.
+            // Setting DialogResult before Close makes ShowDialog return true. F3 goes through
+            // here. Esc closes with a false result instead.
             DialogResult = true;
             this.Close();
         }
@@ -330,7 +329,8 @@ namespace MibeVio.Comercial
                 else if (e.Key.Equals(Key.Escape))
                 {
                     e.Handled = true;
-                    callClose();
+                    DialogResult = false;
+                    this.Close();
                 }
                 else if (e.Key.Equals(Key.F5))
                 {
