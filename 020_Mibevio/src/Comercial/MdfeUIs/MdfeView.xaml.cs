@@ -207,10 +207,12 @@ namespace MibeVio.Comercial.MdfeUIs
 
         private void updateGridMDFe()
         {
+            var oldSource = this.gridControl_MDFe.ItemsSource as DevExpress.Xpf.Data.InfiniteSource;
             var source = new DevExpress.Xpf.Data.InfiniteSource { ElementType = typeof(Entity.Movimento) };
-            // Each search builds a new InfiniteSource and adds one more Unloaded handler, so every
-            // source created here is disposed when the view unloads.
-            this.Unloaded += (o, e) => source.Dispose();
+            // Each search builds a new InfiniteSource and disposes the previous one; a single
+            // Unloaded handler disposes the current source when the view unloads.
+            this.Unloaded -= this.disposeGridSource;
+            this.Unloaded += this.disposeGridSource;
 
             // FetchRows reads the filter fields on every page request, so they must hold the
             // values of the last search rather than whatever is typed in the boxes now.
@@ -221,6 +223,12 @@ namespace MibeVio.Comercial.MdfeUIs
             };
 
             this.gridControl_MDFe.ItemsSource = source;
+            oldSource?.Dispose();
+        }
+
+        private void disposeGridSource(object sender, System.Windows.RoutedEventArgs e)
+        {
+            (this.gridControl_MDFe.ItemsSource as DevExpress.Xpf.Data.InfiniteSource)?.Dispose();
         }
 
         private DevExpress.Xpf.Data.FetchRowsResult FetchRows(DevExpress.Xpf.Data.FetchRowsEventArgs e)
