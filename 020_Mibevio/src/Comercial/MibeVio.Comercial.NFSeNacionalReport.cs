@@ -42,7 +42,7 @@ namespace MibeVio.Comercial
             ((DevExpress.XtraReports.UI.XRControl)(this.lblValorLiquidoNfseIbsCbs)).CanGrow = false;
             ((DevExpress.XtraReports.UI.XRControl)(this.lblValorLiquidoNfseIbsCbs)).Dpi = 254F;
             ((DevExpress.XtraReports.UI.XRControl)(this.lblValorLiquidoNfseIbsCbs)).Font = new DevExpress.Drawing.DXFont("Microsoft Sans Serif", 7F);
-            ((DevExpress.XtraReports.UI.XRControl)(this.lblValorLiquidoNfseIbsCbs)).LocationFloat = new DevExpress.Utils.PointFloat(1562F, 64F);
+            ((DevExpress.XtraReports.UI.XRControl)(this.lblValorLiquidoNfseIbsCbs)).LocationFloat = new DevExpress.Utils.PointFloat(1561F, 64F);
             ((DevExpress.XtraReports.UI.XRControl)(this.lblValorLiquidoNfseIbsCbs)).Name = "lblValorLiquidoNfseIbsCbs";
             ((DevExpress.XtraReports.UI.XRControl)(this.lblValorLiquidoNfseIbsCbs)).Padding = new DevExpress.XtraPrinting.PaddingInfo(5, 5, 10, 0, 254F);
             ((DevExpress.XtraReports.UI.XRControl)(this.lblValorLiquidoNfseIbsCbs)).SizeF = new System.Drawing.SizeF(501.7085F, 63F);
