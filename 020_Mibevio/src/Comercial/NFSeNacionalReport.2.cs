@@ -47,7 +47,7 @@ namespace MibeVio.Comercial
             lblFinalidadeNfse.Text = danfse.DadosNfse.Finalidade.formatMaxLenghtWithEllipsis(40);
 
             // ===== CABEÇALHO =====
-            lblMunicipio.Text = $"Município: {Login.get.Filial.Cidade} - {Login.get.Filial.UF}";
+            lblMunicipio.Text = $"Município: {fil.Cidade} - {fil.UF}";
             lblAmbienteGerador.Text = $"Ambiente gerador: {danfse.Cabecalho.AmbienteGerador}";
             lblTipoAmbiente.Text = $"Tipo de Ambiente: {danfse.Cabecalho.TipoAmbiente}";
             // Shown only for the homologation environment, so test invoices carry the notice that
@@ -65,9 +65,8 @@ namespace MibeVio.Comercial
             lblEnderecoEmitente.Text = danfse.Prestador.EnderecoCompleto.whenDefaultReturn(fil.getEndereco_Completo).whenDefaultReturn("-")
                 .formatMaxLenghtWithEllipsis(80);
             lblSimplesNacionalDataCompetencia.Text = danfse.Prestador.SimplesNacionalCompetencia.formatMaxLenghtWithEllipsis(40);
-            // The fallback comes from the logged-in branch, not from the invoice's Filial, so the
-            // two can differ if the invoice belongs to another branch.
-            lblInscricaoMunicipalEmitente.Text = danfse.Prestador.IndicadorMunicipal.whenDefaultReturn(Login.get.Filial.Inscricao_Municipal).whenDefaultReturn("-");
+            // The fallback comes from the invoice's own Filial, not from the logged-in branch.
+            lblInscricaoMunicipalEmitente.Text = danfse.Prestador.IndicadorMunicipal.whenDefaultReturn(fil.Inscricao_Municipal).whenDefaultReturn("-");
             lblEmailEmitente.Text = danfse.Prestador.Email.whenDefaultReturn("-").formatMaxLenghtWithEllipsis(80);
             // City and state always come from the branch record, never from the XML.
             lblMunicipioEmitente.Text = $"{fil.Cidade} / {fil.UF}"
@@ -97,13 +96,13 @@ namespace MibeVio.Comercial
             // ===== DADOS DO SERVIÇO =====
             lblCodigoTributacaoNacionalServico.Text = danfse.ServicoPrestado.CodigoTributacaoNacMun.formatMaxLenghtWithEllipsis(14);
             lblCodigoNbs.Text = danfse.ServicoPrestado.CodigoNbs.whenDefaultReturn("-").formatMaxLenghtWithEllipsis(12);
-            // The service location is always the logged-in branch's city and state, whatever the
-            // XML holds.
-            lblLocalPrestacaoServico.Text = $"{Login.get.Filial.Cidade} / {Login.get.Filial.UF} / BR";
+            // The service location is always the invoice branch's city and state, whatever the XML
+            // holds.
+            lblLocalPrestacaoServico.Text = $"{fil.Cidade} / {fil.UF} / BR";
             lblDescrCodigoMunicipal.Text = danfse.ServicoPrestado.DescricaoCodigoTributacao.formatMaxLenghtWithEllipsis(170);
             lblNomeServico.Text = danfse.ServicoPrestado.DescricaoServico.formatMaxLenghtWithEllipsis(1300);
             lblTributacaoIssqn.Text = danfse.TributacaoMunicipal.TipoTributacao.formatMaxLenghtWithEllipsis(21);
-            lblPaisResultadoPrestacaoServico.Text = $"{Login.get.Filial.Cidade} / {Login.get.Filial.UF} / BR"
+            lblPaisResultadoPrestacaoServico.Text = $"{fil.Cidade} / {fil.UF} / BR"
                 .formatMaxLenghtWithEllipsis(42);
             lblRegimeEspecial.Text = danfse.TributacaoMunicipal.RegimeEspecialTributacao.formatMaxLenghtWithEllipsis(27);
             lblTipoImunidade.Text = danfse.TributacaoMunicipal.TipoImunidade.formatMaxLenghtWithEllipsis(40);
