@@ -138,7 +138,7 @@ namespace MibeVio.Comercial.OrdemServicoUIs {
         /// <summary>
         /// Finds the target slot by comparing cbCampo's display text with each enum description, so
         /// the text must match exactly, e.g. "Campo 3". If nothing matches, such as the empty
-        /// entry, nothing is saved, yet the status still reads "Gravado.".
+        /// entry, nothing is saved and the status is cleared; closing still closes the window.
         /// </summary>
         void saveForm(bool close) {
             try {
@@ -221,6 +221,13 @@ namespace MibeVio.Comercial.OrdemServicoUIs {
                     this.obj.Campo10.ApiPlacasTipo = this.cbApiPlacas.getIntValue();
 
                     BLL.Configs.DadosOSConfigBLL.saveCampo(this.obj.Campo10, this.cbCampo.getIntValue());
+                }
+                else {
+                    this.bStatus.Content = string.Empty;
+                    if (close) {
+                        this.Close();
+                    }
+                    return;
                 }
 
                 // The window closes before the status text is set, so the "Gravado." message is
