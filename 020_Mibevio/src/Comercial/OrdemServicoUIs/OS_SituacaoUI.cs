@@ -97,9 +97,8 @@ namespace MibeVio.Comercial.OrdemServicoUIs
                 this.selObject.Nome = txtNome.DisplayText;
                 this.selObject.Ordem = txtOrdem.getIntValue();
                 this.selObject.Sigla = txtSigla.DisplayText;
-                // If the colour editor was cleared, this still stores whatever Color currently
-                // holds as a string.
-                this.selObject.Cor = colorEdit.Color.ToString();
+                // If the colour editor was cleared, an empty value is stored.
+                this.selObject.Cor = colorEdit.EditValue == null ? string.Empty : colorEdit.Color.ToString();
                 this.selObject.Inativo = chkInativo.IsChecked.Value;
 
                 BLL.OS_SituacaoBLL.saveTransaction(this.selObject);
