@@ -29,6 +29,7 @@ namespace MibeVio.Comercial.OrdemServicoUIs
         /// </summary>
         private static string searchCriterio { get; set; }
         private bool returnToSaidasView = true;
+        private InfiniteSource currentSource;
 
         public OS_Situacao_View(Principal p, bool returnToSaidaView = true)
         {
@@ -36,6 +37,12 @@ namespace MibeVio.Comercial.OrdemServicoUIs
             InitializeComponent();
             winPai = p;
             this.returnToSaidasView = returnToSaidaView;
+            this.Unloaded += (o, e) =>
+            {
+                if (currentSource != null)
+                    currentSource.Dispose();
+                currentSource = null;
+            };
         }
 
         private void biHome_ItemClick(object sender, ItemClickEventArgs e)
@@ -123,15 +130,17 @@ namespace MibeVio.Comercial.OrdemServicoUIs
                 // with the new criterion.
                 var src = new InfiniteSource();
                 src.ElementType = typeof(OS_Situacao);
-                // Each call adds another Unloaded handler, and each one disposes only the source
-                // it captured.
-                this.Unloaded += (o, e) => src.Dispose();
+                // The previous source is disposed once the grid switches to the new one; the
+                // current source is disposed on unload.
                 src.FetchRows += (o, e) => {
                     var result = FetchRows(e);
                     e.Result = result.Rows;
                     e.HasMoreRows = result.HasMoreRows;
                 };
                 gridControl.ItemsSource = src;
+                if (currentSource != null)
+                    currentSource.Dispose();
+                currentSource = src;
             }
             catch (Exception er)
             {
