@@ -124,7 +124,7 @@ namespace MibeVio.Comercial.OrdemServicoUIs
         private void tableView1_FocusedRowHandleChanged(object sender, FocusedRowHandleChangedEventArgs e)
         {
             // isLocked stops AddNewRow from starting again while the new row is open; RowUpdated
-            // clears it.
+            // or a cancelled edit clears it.
             if (!isLocked && tableView1.FocusedRowHandle.Equals(GridControl.NewItemRowHandle))
             {
                 isLocked = true;
@@ -178,6 +178,7 @@ namespace MibeVio.Comercial.OrdemServicoUIs
             {
                 // A failed row is reverted rather than left open with invalid values.
                 tableView1.CancelRowEdit();
+                isLocked = false;
 
                 bStatus.Content = ex.getExceptionMessage();
                 gridControl.RefreshData();
@@ -202,6 +203,7 @@ namespace MibeVio.Comercial.OrdemServicoUIs
             catch (Exception ex)
             {
                 tableView1.CancelRowEdit();
+                isLocked = false;
 
                 bStatus.Content = ex.getExceptionMessage();
             }

@@ -611,6 +611,7 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Layout_TicketUIs
             catch (Exception exc)
             {
                 tableCabView.CancelRowEdit();
+                isLocked = false;
                 bStatus.Content = exc.getExceptionMessage();
                 gcCabecalho.RefreshData();
             }
@@ -740,6 +741,7 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Layout_TicketUIs
             catch (Exception exc)
             {
                 tableRecebCabView.CancelRowEdit();
+                isLocked = false;
                 bStatus.Content = exc.getExceptionMessage();
                 gcRecebCab.RefreshData();
             }
@@ -779,6 +781,7 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Layout_TicketUIs
             catch (Exception exc)
             {
                 tableRecebRodView.CancelRowEdit();
+                isLocked = false;
                 bStatus.Content = exc.getExceptionMessage();
                 gcRecebRod.RefreshData();
             }
@@ -972,6 +975,7 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Layout_TicketUIs
             catch (Exception exc)
             {
                 table.CancelRowEdit();
+                isLocked = false;
                 bStatus.Content = exc.getExceptionMessage();
                 table.Grid.RefreshData();
             }
@@ -1011,6 +1015,7 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Layout_TicketUIs
             {
                 // Any failure here cancels the whole row edit, not just the cell.
                 table.CancelRowEdit();
+                isLocked = false;
                 bStatus.Content = exc.getExceptionMessage();
             }
         }

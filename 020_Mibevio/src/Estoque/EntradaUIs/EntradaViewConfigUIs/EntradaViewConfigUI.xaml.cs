@@ -108,7 +108,7 @@ namespace MibeVio.Estoque.EntradaUIs.EntradaViewConfigUIs
 
         /// <summary>
         /// Stops AddNewRow from running again while a new row is pending; it is cleared in
-        /// RowUpdated.
+        /// RowUpdated or when a failed row edit is cancelled.
         /// </summary>
         bool isLocked = false;
         private void tableView1_FocusedRowHandleChanged(object sender, FocusedRowHandleChangedEventArgs e)
@@ -178,6 +178,7 @@ namespace MibeVio.Estoque.EntradaUIs.EntradaViewConfigUIs
             {
                 // On failure the whole row edit is rolled back and the grid is refreshed.
                 this.tableView1.CancelRowEdit();
+                isLocked = false;
                 this.bStatus.Content = ex.Message;
                 this.gridControl.RefreshData();
             }
@@ -205,6 +206,7 @@ namespace MibeVio.Estoque.EntradaUIs.EntradaViewConfigUIs
             catch (Exception ex)
             {
                 this.tableView1.CancelRowEdit();
+                isLocked = false;
                 this.bStatus.Content = ex.Message;
             }
         }

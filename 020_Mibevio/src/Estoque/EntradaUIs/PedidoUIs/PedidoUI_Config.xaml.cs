@@ -221,11 +221,13 @@ namespace MibeVio.Estoque.EntradaUIs.PedidoUIs
             {
                 // Any validation failure cancels the whole row edit, not just the cell.
                 this.tableView1.CancelRowEdit();
+                isLocked = false;
                 this.bStatus.Content = ex.Message;
             }
             catch (Exception f)
             {
                 this.tableView1.CancelRowEdit();
+                isLocked = false;
                 MessageBox.Show(f.Message);
             }
         }
@@ -256,12 +258,14 @@ namespace MibeVio.Estoque.EntradaUIs.PedidoUIs
             catch (Util.Exceptions.ExceptionFP ex)
             {
                 this.tableView1.CancelRowEdit();
+                isLocked = false;
                 this.bStatus.Content = ex.Message;
                 this.gcProduto.RefreshData();
             }
             catch (Exception f)
             {
                 this.tableView1.CancelRowEdit();
+                isLocked = false;
                 MessageBox.Show(f.Message);
             }
         }
@@ -309,7 +313,7 @@ namespace MibeVio.Estoque.EntradaUIs.PedidoUIs
 
         /// <summary>
         /// Stops AddNewRow from running again while a new row is pending; it is cleared in
-        /// RowUpdated.
+        /// RowUpdated or when a failed row edit is cancelled.
         /// </summary>
         bool isLocked = false;
         private void tableView1_FocusedRowHandleChanged(object sender, FocusedRowHandleChangedEventArgs e)
