@@ -42,11 +42,12 @@ namespace MibeVio.Comercial
             }
             else
             {
-                // Parsing only happens when the decimal value is below int.MaxValue; otherwise
-                // Linha keeps its previous value and DialogResult stays unset.
-                if (App.getDecimalTextBox(txtLinha.Text) < int.MaxValue)
+                // Linha is only set when the text is a valid integer below int.MaxValue; otherwise Linha
+                // keeps its previous value and DialogResult stays unset.
+                int valor;
+                if (int.TryParse(txtLinha.Text, out valor) && valor < int.MaxValue)
                 {
-                    Linha = int.Parse(txtLinha.Text);
+                    Linha = valor;
                     DialogResult = true;
                 }
             }
