@@ -35,16 +35,35 @@ namespace Tests.Conversor
             Assert.Equal(("MERCADO BOM PRECO LTDA", "BOM PRECO", "J", "I", 1500.50m), (j.Nome, j.Fantasia, j.FisicaJuridica, j.Tipo_IE, j.Limite_Credito));
         }
 
-        /// <summary>The old database with one person and one company, and Facil.ini pointing at it.</summary>
-        private static void criarBanco(long pessoa, long empresa) =>
-            banco(BANCO, @"CREATE TABLE ufs (Cod_UF INT PRIMARY KEY, ufsUF VARCHAR(2));
+        [Fact]
+        public void a_customer_whose_city_is_unknown_is_converted_without_city()
+        {
+            Tests.BLL.Core.CoreLogin.entrar(true);
+            long pessoa = Livre.codigo("Cli_For", 700000, 99999);
+            banco("facil_conversor_sem_cidade", TABELAS + @"INSERT INTO clientes VALUES
+                (@pessoa, 0, 'JOSE SEM CIDADE', '', 'RUA XV', '', 'CENTRO', '10', '80020-000', 1, '', '', '', '', '', '', '', NULL, NULL, 0, 0);",
+                new MySqlParameter("@pessoa", pessoa));
+
+            var story = new List<string>();
+            ConversorUI.converterClientes(story);
+
+            Assert.Equal("Clientes: 1 de 1 gravados.", story[story.Count - 1]);
+            var f = Cli_ForBLL.get(pessoa);
+            Assert.Equal(("JOSE SEM CIDADE", "", ""), (f.Nome, f.Cidade, f.UF));
+        }
+
+        private const string TABELAS = @"CREATE TABLE ufs (Cod_UF INT PRIMARY KEY, ufsUF VARCHAR(2));
                     CREATE TABLE cidades (Cod_Cidade INT PRIMARY KEY, Cod_UF INT, cidCidade VARCHAR(60));
                     CREATE TABLE clientes (cod_cliente INT PRIMARY KEY, Cod_Cidade INT, cliNome_Cliente VARCHAR(60), cliRazao_Social VARCHAR(60),
                         cliRua VARCHAR(60), cliComplem VARCHAR(60), cliBairro VARCHAR(60), cliNumero VARCHAR(10), cliCEP VARCHAR(9),
                         cliFisico TINYINT(1), cliCNPJ_CPF VARCHAR(18), cliIE_RG VARCHAR(20), cliObs TEXT, cliTelefone VARCHAR(40),
                         cliCelular VARCHAR(20), cliFax VARCHAR(20), cliEMail VARCHAR(60), cliDt_Nascimento DATE, cliDt_Cadastro DATE,
                         cliInativo TINYINT(1), cliLimite_Credito DECIMAL(12,2));
-                    INSERT INTO ufs VALUES (41, 'PR');
+                    ";
+
+        /// <summary>The old database with one person and one company, and Facil.ini pointing at it.</summary>
+        private static void criarBanco(long pessoa, long empresa) =>
+            banco(BANCO, TABELAS + @"INSERT INTO ufs VALUES (41, 'PR');
                     INSERT INTO cidades VALUES (4106902, 41, 'CURITIBA');
                     INSERT INTO clientes VALUES
                         (@pessoa, 4106902, 'MARIA DA SILVA', '', 'RUA XV', '', 'CENTRO', '10', '80020-000', 1, '', '', '', '4133330000', '', '', '', '1980-05-01', '2010-01-02', 0, 0),
