@@ -64,10 +64,10 @@ namespace Tests.Conversor
             var story = new List<string>();
             ConversorUI.converterClassificacao(story);
 
-            // A level the old database lacks is reported with the old codes, and nothing is saved.
+            // A level the old database lacks is reported with the old codes, in their order, and nothing is saved.
             Assert.Equal("Classificações mercadológicas: 1 de 3 gravados.", story[story.Count - 1]);
-            Assert.StartsWith($"Classificações mercadológicas {c + 1}.{c}.{c}.{c}: ", story[story.Count - 3]);
-            Assert.StartsWith($"Classificações mercadológicas {c}.{c}.{c + 1}.{c}: ", story[story.Count - 2]);
+            Assert.StartsWith($"Classificações mercadológicas {c}.{c}.{c + 1}.{c}: ", story[story.Count - 3]);
+            Assert.StartsWith($"Classificações mercadológicas {c + 1}.{c}.{c}.{c}: ", story[story.Count - 2]);
             Assert.Equal("BEBIDAS > SUCOS > NATURAIS > LARANJA", Classificacao_MercadologicaBLL.get(c, c, c, c).getNome);
         }
     }
