@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
 using System.Text;
 using ApiScanntech;
 using ApiScanntech.Providers;
@@ -62,6 +64,31 @@ namespace Tests.ApiScanntech
                 Assert.Single(server.Requests);
                 var e = Assert.Throws<ExceptionFP>(() => response.validResponse());
                 Assert.Equal("Os dados enviados são inválidos", e.Message);
+            }
+        }
+
+        [Fact]
+        public void a_sale_goes_to_the_next_server_when_the_first_times_out()
+        {
+            // A server that takes the connection and never answers.
+            var parado = new TcpListener(IPAddress.Loopback, 0);
+            parado.Start();
+            try
+            {
+                using (var server = new LocalHttpServer((200, "{}")))
+                {
+                    connect(server);
+                    ConnectionScanntechCore.get.Urls = new List<string> { "http://127.0.0.1:" + ((IPEndPoint)parado.LocalEndpoint).Port, server.Url };
+
+                    var response = new MovimientoProvider { TIMEOUT = TimeSpan.FromSeconds(1) }.sendMovimiento(venda());
+
+                    Assert.Equal("/api-minoristas/api/v2/minoristas/12/locales/3/cajas/4/movimientos", server.Single().PathAndQuery);
+                    Assert.False(response.hasError());
+                }
+            }
+            finally
+            {
+                parado.Stop();
             }
         }
     }
