@@ -47,6 +47,30 @@ namespace Tests.Patrol
         }
 
         [Fact]
+        public void a_package_folder_the_install_lacks_is_created_and_copied()
+        {
+            extrairPacote(versao13, versao2);
+            string pasta = Path.Combine(pacote, "PastaNova");
+            Directory.CreateDirectory(pasta);
+            File.WriteAllText(Path.Combine(pasta, "rel.txt"), "rel");
+            // Where copyFilesRecurive puts the folder (on Linux the package's own name comes with it).
+            string nova = pasta.Substring(pasta.LastIndexOf(@"\") + 1);
+            string copia = Path.GetFullPath(UpdateServiceBLL.LocalPath + nova + @"\");
+            try
+            {
+                var erro = Assert.ThrowsAny<Exception>(() => UpdateServiceBLL.copyAlreadyExtractedFiles(log));
+
+                Assert.True(File.Exists(copia + "rel.txt"));
+                Assert.Contains("ArqID.txt", erro.Message);
+            }
+            finally
+            {
+                if (Directory.Exists(UpdateServiceBLL.LocalPath + nova.Split('/')[0]))
+                    Directory.Delete(UpdateServiceBLL.LocalPath + nova.Split('/')[0], true);
+            }
+        }
+
+        [Fact]
         public void an_older_package_is_discarded_without_copying()
         {
             extrairPacote(versao2, versao13);
