@@ -6,6 +6,7 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
 using Entity;
+using Entity.Configs;
 using Newtonsoft.Json;
 using UpdateAutomatic;
 using UpdateAutomatic.BLL;
@@ -118,6 +119,28 @@ namespace Tests.UpdateAutomatic
             using (var arquivo = System.IO.Compression.ZipFile.OpenRead(zip))
                 Assert.Equal(Path.ChangeExtension(Path.GetFileName(zip), ".bak"), Assert.Single(arquivo.Entries).Name);
             File.Delete(zip);
+        }
+
+        /// <summary>
+        /// Version 648 folds the old settings rows into one JSON row per branch: a bridge interval
+        /// stored empty reads as 0, and a branch keeps the defaults of what it doesn't set.
+        /// </summary>
+        [Fact]
+        public void version_648_folds_an_empty_bridge_interval_and_each_branchs_client_settings_on_their_own()
+        {
+            criarBanco(647);
+            consultar(Banco, @"INSERT INTO Configuracao (Filial, Tela, Config, Valor) VALUES
+                (0, 'BRIDGE_CONFIG', 'Matriz', '1'), (0, 'BRIDGE_CONFIG', 'IntervaloAtualizacaoBridge', ''),
+                (1, 'CLI_FOR_CONFIG', 'ObrigatorioFantasia', 'true'), (2, 'CLI_FOR_CONFIG', 'ObrigatorioSexo', 'true')");
+
+            var log = rodar();
+
+            Assert.DoesNotContain(log, l => l.Contains("Erro"));
+            Func<string, string> json = sql => consultar(Banco, "SELECT Valor FROM Configuracao WHERE " + sql).Single();
+            Assert.Equal(1, JsonConvert.DeserializeObject<Bridge_Config>(json("Config = 'Bridge_Config'")).Matriz);
+            var filial1 = JsonConvert.DeserializeObject<CliForConfig>(json("Filial = 1 AND Config = 'CliForConfig'"));
+            var filial2 = JsonConvert.DeserializeObject<CliForConfig>(json("Filial = 2 AND Config = 'CliForConfig'"));
+            Assert.Equal(new[] { true, false, false, true }, new[] { filial1.ObrigatorioFantasia, filial1.ObrigatorioSexo, filial2.ObrigatorioFantasia, filial2.ObrigatorioSexo });
         }
 
         [Fact]
