@@ -407,6 +407,25 @@ namespace Tests.BLL.Com
         }
 
         /// <summary>
+        /// Issue 239: an authorised NF-e added to an MDF-e (addMDFeMovimento, MdfeUI's notes) a
+        /// second time is refused, so the MDF-e keeps one row of it and its cargo value once.
+        /// </summary>
+        [Fact]
+        public void an_authorised_nfe_added_twice_to_an_mdfe_is_refused_the_second_time()
+        {
+            var loja = new ComercialLoja();
+            var nota = MovimentoBLL.get(loja.venda((loja.produto("CADERNO"), 1m, 50m)).Ide);
+            nota.setTipo_NFe_Emissao = Movimento_NFe.MODELO.NFe;
+            nota.Dados_NFe.Codigo_Status = 100;
+            var mdfe = new Movimento();
+            mdfe.startMDFeMovimento();
+            mdfe.addMDFeMovimento(nota);
+
+            Assert.Equal("Movimento já foi adicionado", Assert.Throws<global::Util.Exceptions.ExceptionFP>(() => mdfe.addMDFeMovimento(nota)).Message);
+            Assert.Single(mdfe.MovMDFe.Where(i => i.Tipo.Equals(MovimentoMDFe.TIPO.INF_NFE.toInt())));
+        }
+
+        /// <summary>
         /// Issue 199.1: a user barred from reprinting (NaoPermiteReimpressaoTicket) prints the sale's NFC-e
         /// (NFe_Print.checkPermissaoImpressaoNfceCfe on the sale read back, its NFC-e set as SaidaUI sets it):
         /// the NFC-e printed before (TicketBLL.printNfce's mark) is refused; the first print of the NFC-e of a

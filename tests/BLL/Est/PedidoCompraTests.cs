@@ -91,5 +91,21 @@ namespace Tests.BLL.Est
 
             Assert.Equal("Um máximo de 20 filiais podem ser configuradas ao mesmo tempo", Assert.Throws<ExceptionFP>(() => global::BLL.Configs.Pedido_ConfigBLL.save(config)).Message);
         }
+
+        /// <summary>
+        /// Issue 239: sales of 10, 20 and 30 in three months; the order screen's monthly demand
+        /// (Demanda_Mensal, the regression line) is the next month's 40, and with no stock the
+        /// purchase suggestion is 40 too.
+        /// </summary>
+        [Fact]
+        public void sales_growing_over_three_months_give_the_next_months_demand()
+        {
+            Tests.BLL.Core.CoreLogin.entrar(superusuario: true);
+            var item = new MovimentoPedidoWrapper
+            {
+                Movimentos_Venda = new[] { 10m, 20m, 30m }.Select((qtde, mes) => new MovimentoPedidoCompraVendaWrapper { EfetivadoData = new DateTime(2025, mes + 1, 10), Qtde = qtde }).ToList()
+            };
+            Assert.Equal((40m, 40m), (item.Demanda_Mensal, item.Sugestao_Compra));
+        }
     }
 }
