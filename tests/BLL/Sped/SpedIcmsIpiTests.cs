@@ -124,8 +124,9 @@ namespace Tests.BLL.Sped
                 "|0200|" + d.Caneta.Codigo + "|CANETA AZUL|||UN|00|96081000||96||||",
                 "|0400|" + d.Compra.Operacao__Codigo + "|COMPRA|",
             }, linhas.Take(10).ToArray());
-            Assert.Equal(new[] { "|0450|1|", "|0450|2|" }, linhas.Skip(10).Take(2).Select(l => l.Substring(0, 8)));
-            Assert.Equal("|0990|13|", linhas[12]);
+            // The sales carry no observation and no approximate taxes: no complementary text (0450).
+            Assert.DoesNotContain(linhas, l => l.StartsWith("|0450|"));
+            Assert.Equal("|0990|11|", linhas[10]);
 
             // Block C: the sales are exits (1) of own issue (0), the purchase an entry (0) of a third
             // party (1); each note has one C190 per CST, CFOP and rate.
@@ -134,15 +135,13 @@ namespace Tests.BLL.Sped
             {
                 "|C001|0|",
                 "|C100|1|0|" + part(d.Cliente1) + "|55|00|1|101|42240112345678000195550010000001011123456789|10012024|10012024|50,00|2|0,00|0,00|50,00|9|0,00|0,00|0,00|50,00|8,50|0,00|0,00|0,00|0,00|0,00|0,00|0,00|",
-                "|C110|1|",
                 "|C190|000|5102|17,00|50,00|50,00|8,50|0,00|0,00|0,00|0,00||",
                 "|C100|1|0|" + part(d.Cliente2) + "|55|00|1|102|42240112345678000195550010000001021123456789|15012024|15012024|10,00|2|0,00|0,00|10,00|9|0,00|0,00|0,00|10,00|1,70|0,00|0,00|0,00|0,00|0,00|0,00|0,00|",
-                "|C110|2|",
                 "|C190|000|5102|17,00|10,00|10,00|1,70|0,00|0,00|0,00|0,00||",
                 "|C100|0|1|" + part(d.Fornecedor) + "|55|00|1|555|42240111222333000181550010000005551123456789|05012024|05012024|50,00|2|0,00|0,00|50,00|9|0,00|0,00|0,00|50,00|8,50|0,00|0,00|0,00|0,00|0,00|0,00|0,00|",
                 "|C170|1|" + d.Caneta.Codigo + "||10,00000|UN|50,00|0,00|0|000|1102|" + d.Compra.Operacao__Codigo + "|50,00|17,00|8,50|0,00|0,00|0,00|0|||0,00|0,00|0,00|01|0,00|0,0000|||0,00|01|0,00|0,0000|||0,00||0,00|",
                 "|C190|000|1102|17,00|50,00|50,00|8,50|0,00|0,00|0,00|0,00||",
-                "|C990|11|",
+                "|C990|9|",
             }, blocoC.Select(l => l.StartsWith("|C110|") ? l.Substring(0, 8) : l));
 
             // Block 9: one 9900 per record type with its number of lines, then the lines of block
