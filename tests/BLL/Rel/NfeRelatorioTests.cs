@@ -61,6 +61,27 @@ namespace Tests.BLL.Rel
                 Movimento_NFe.MODELO.NFe, 3, Movimento_NFe.TIPO_DATA_RELATORIO.Data_de_Cadastro_no_Sistema) { SkipValidacao = true }).SelectMany(i => i.Total_Diario).Sum(i => i.Total_Dia));
         }
 
+        /// <summary>
+        /// Issue 239: the notes by CFOP (NFeReportSources, listVendasByCfop) carry the branch of
+        /// the sale, not the line's CFOP.
+        /// </summary>
+        [Fact]
+        public void the_notes_by_cfop_carry_the_branch_of_the_sale()
+        {
+            var d = new VendasPostadas();
+            new FilialDAL().save(d.Filial);
+            var n = new Movimento_NFe { Ide = Guid.NewGuid(), Movimento__Ide = d.Venda2.Ide, Filial = d.Filial.Codigo, Modelo = 55, Serie = 1, Numero_Nota = 79, Codigo_Status = 100,
+                Data_Emissao = DateTime.Now, Data_Autorizacao = DateTime.Now };
+            new Movimento_NFeDAL().save(n);
+            d.Venda2.NFe_Identificador = n.Ide;
+            new MovimentoDAL().update(d.Venda2);
+
+            var linhas = global::BLL.MovimentoBLL.listVendasByCfop(new RelNfePorCfopParameter(d.Filial, d.Hoje, Movimento.TIPO_MOVIMENTO.SAIDA, Movimento_NFe.MODELO.NFe, 0,
+                Movimento_NFe.TIPO_DATA_RELATORIO.DATA_VENDA));
+            Assert.NotEmpty(linhas);
+            Assert.All(linhas, i => Assert.Equal(d.Filial.Codigo, i.Filial.Codigo));
+        }
+
         [Fact]
         public void the_accounting_bot_sends_a_voided_nfe_with_its_request_and_its_answer()
         {
