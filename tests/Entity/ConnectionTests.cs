@@ -40,6 +40,24 @@ namespace Tests.Entity
             Assert.Equal(15, con.ConnectTimeout);
         }
 
+        /// <summary>
+        /// The old form with the automatic login's lines is rewritten as JSON on the first read; the
+        /// next read gives the same employee password (kept encrypted, as the login decrypts it).
+        /// </summary>
+        [Fact]
+        public void the_old_form_with_an_automatic_login_reads_the_same_password_after_its_rewrite()
+        {
+            var arquivo = Path.Combine(Path.GetDirectoryName(typeof(Connection).Assembly.Location), "ArqID.txt");
+            File.WriteAllLines(arquivo, new[] { "srv\\sql", "sa", "Crypto", "15", senhaCriptografada, "1", System.Guid.NewGuid().ToString(), Crypto.Criptografar(Crypto.Criptografar("1234")) });
+            Connection.Instance.changeToLocal();
+
+            var antes = ArqID.readArqID("ArqID.txt");
+            var depois = ArqID.readArqID("ArqID.txt");
+
+            Assert.Equal("1234", Crypto.Descriptografar(antes.Funcionario__Password));
+            Assert.Equal(antes.Funcionario__Password, depois.Funcionario__Password);
+        }
+
         [Fact]
         public void Crypto_round_trips_a_password()
         {
