@@ -48,6 +48,21 @@ namespace Tests.BLL.Sped
             Assert.Equal("0000000002000" + "0000000000000" + "0000000002000" + "0000000000000", r51("000557"));
         }
 
+        /// <summary>
+        /// A supplier's payable with its note (record 50 from the accounts) takes the supplier's UF
+        /// when it is in Brazil, or has no country; EX only abroad.
+        /// </summary>
+        [Fact]
+        public void a_supplier_in_brazil_keeps_its_uf_and_one_abroad_is_ex()
+        {
+            var c = new Cli_For { UF = "sc" };
+            Assert.Equal("SC", c.getUfForSintegra);
+            c.Pais = new Pais { Ide = Guid.NewGuid(), Codigo__Pais = "1058" };
+            Assert.Equal("SC", c.getUfForSintegra);
+            c.Pais = new Pais { Ide = Guid.NewGuid(), Codigo__Pais = "2496" };
+            Assert.Equal("EX", c.getUfForSintegra);
+        }
+
         [Fact]
         public void the_file_of_a_month_with_two_sales_and_a_purchase_holds_their_records_10_11_50_54_and_90()
         {
