@@ -248,6 +248,20 @@ namespace Tests.Ws
         }
 
         /// <summary>
+        /// The app's payment (addFinanceiro) in a form without instalments, as cash: the option
+        /// picked is the form's single payment, not a missing one.
+        /// </summary>
+        [Fact]
+        public void the_apps_payment_in_a_form_without_instalments_picks_a_single_payment()
+        {
+            var dinheiro = new FormaPagamento { Ide = Guid.NewGuid(), Descricao = "DINHEIRO", Tipo = FormaPagamento.TIPO_FORMA_PAGAMENTO.DINHEIRO.toInt() };
+            var parcela = MovimentoBLL.getParceladaSelecionada(new global::Entity.Models.Input.DroidInputModels.RecebimentoDroidInputModel { ValorRecebimento = 40.00m },
+                new Movimento(), dinheiro, new FormaPagamento(), Guid.Empty);
+
+            Assert.Equal(1, parcela.getParcelaNotZero);
+        }
+
+        /// <summary>
         /// Behind the device check, the app's sales list with "only my till" (list, with the dates as
         /// the app sends them): today's sales of the waiter's till, not another till's, newest first by
         /// default and by sequence (the order as its number), by NFC-e/CF-e number; a past day lists none.
