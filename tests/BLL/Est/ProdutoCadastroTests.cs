@@ -73,6 +73,22 @@ namespace Tests.BLL.Est
             Assert.Equal("Código principal já cadastrado para outro produto.", erro.Message);
         }
 
+        /// <summary>A photo chosen again for the same photo (ProdutoUI.Fotos) takes its place in the list.</summary>
+        [Fact]
+        public void a_photo_changed_replaces_the_one_in_the_list()
+        {
+            var fotos = new System.Collections.Generic.List<Foto>();
+            var foto = new Foto { Ide = Guid.NewGuid(), Principal = true };
+            foto.setImagem(new byte[] { 1, 2, 3 });
+            Foto.addOrUpdateFoto(fotos, foto);
+
+            var nova = new Foto { Ide = foto.Ide, Principal = true, FotoAtualizada = true };
+            nova.setImagem(new byte[] { 4, 5 });
+            Foto.addOrUpdateFoto(fotos, nova);
+
+            Assert.Equal(new byte[] { 4, 5 }, Assert.Single(fotos).Imagem);
+        }
+
         /// <summary>The price history of a table (ProdutoPrecoHistoricoUI): the product's sale lines at that table.</summary>
         [Fact]
         public void the_price_history_lists_the_sale_lines_of_the_table()
