@@ -251,6 +251,7 @@ namespace MibeVio.Comercial.RelatorioUIs.AcertoEmprestimoUIs
             try
             {
                 llyCliente.Visibility = llyProduto.Visibility = llySequencia.Visibility = System.Windows.Visibility.Collapsed;
+                llyData.Visibility = System.Windows.Visibility.Visible;
                 clearFilters();
 
                 if (cbTipo.getIntValue().Equals(MenuReportItem.EmprestimoPorCliente.Codigo))
@@ -285,8 +286,8 @@ namespace MibeVio.Comercial.RelatorioUIs.AcertoEmprestimoUIs
                 }
                 else if (cbTipo.getIntValue().Equals(MenuReportItem.MedicaoEmprestimo.Codigo))
                 {
-                    // Once the measurement report hides the date row, no later branch shows it
-                    // again, so it stays hidden if another report is chosen afterwards.
+                    // The measurement report hides the date row; it is shown again at the
+                    // start of each report change.
                     llyData.Visibility = System.Windows.Visibility.Collapsed;
                     llyCliente.Visibility = System.Windows.Visibility.Visible;
                     fillFavorito(BLL.FuncionarioRelatorioFavoritoBLL.get(Entity.Login.get.copyUser.Ide, MenuReportItem.MedicaoEmprestimo.Codigo));
