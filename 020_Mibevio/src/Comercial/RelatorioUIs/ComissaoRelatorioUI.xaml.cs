@@ -899,7 +899,7 @@ namespace MibeVio.Comercial.RelatorioUIs
                         callVariacaoProduto(selProduto);
                     else if (selProduto.Ide.isEmpty())
                         callSearchProduto(this.txtProduto.getStringValue());
-                    else throw new ExceptionFP("Não foi possível encontrar um produto com esse código digitado");
+                    else fillItem();
                 }
             }
             catch (Exception ex)
