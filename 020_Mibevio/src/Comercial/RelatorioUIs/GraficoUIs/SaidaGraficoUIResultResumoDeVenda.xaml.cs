@@ -61,6 +61,8 @@ namespace MibeVio.Comercial.RelatorioUIs.GraficoUIs
         }
         private void refreshDataSource(bool avancarData)
         {
+            var dataInicialAnterior = parameter.ReportBase.DateRange.StartDate;
+            var dataFinalAnterior = parameter.ReportBase.DateRange.EndDate;
             try
             {
                 // One step forward or back. Daily mode moves by a month, and monthly mode moves by
@@ -90,6 +92,8 @@ namespace MibeVio.Comercial.RelatorioUIs.GraficoUIs
             {
                 // Errors on navigation are shown in the status bar instead of being thrown, so the
                 // window stays open with the previous chart.
+                parameter.ReportBase.DateRange.StartDate = dataInicialAnterior;
+                parameter.ReportBase.DateRange.EndDate = dataFinalAnterior;
                 bStatus.setExceptionMessage(e1);
             }
         }
