@@ -66,8 +66,8 @@ namespace MibeVio.Comercial.RelatorioUIs.PdvGerencialUIs
             {
                 InfiniteSource source = new InfiniteSource() { ElementType = typeof(Entity.Models.View.FinanceiroCaixaMovViewModels.FinanceiroCaixaMovForCaixaPdvViewModel) };
 
-                // Each search creates a new source and adds another Unloaded handler, so every
-                // source built during the window's life is disposed when it unloads.
+                // Each search creates a new source and adds another Unloaded handler; the source it
+                // replaces is disposed right after the swap below, the last one when it unloads.
                 this.Unloaded += new RoutedEventHandler((o, e) => ((VirtualSourceBase)source).Dispose());
                 source.FetchRows += delegate (object o, FetchRowsEventArgs e)
                 {
@@ -75,7 +75,9 @@ namespace MibeVio.Comercial.RelatorioUIs.PdvGerencialUIs
                     e.Result = res.Rows;
                     e.HasMoreRows = res.HasMoreRows;
                 };
+                VirtualSourceBase previous = gridControl.ItemsSource as VirtualSourceBase;
                 gridControl.ItemsSource = source;
+                if (previous != null) { previous.Dispose(); }
             }
             catch (Exception ex) { bStatus.setExceptionMessage(ex); }
         }
