@@ -32,6 +32,7 @@ namespace MibeVio.Comercial.RomaneioUIs
         private static DateTime dataIn, dataFn;
         private static int situacao;
         private static string placa;
+        private RoutedEventHandler sourceUnloaded;
 
         public RomaneioView(Principal p)
         {
@@ -130,9 +131,12 @@ namespace MibeVio.Comercial.RomaneioUIs
 
                 var source = new InfiniteSource() { ElementType = typeof(Entity.Romaneio), };
 
-                // Every search adds one more Unloaded handler, so all sources created on this
-                // screen are disposed together when it unloads.
-                this.Unloaded += (o, e) => { source.Dispose(); };
+                // Each search replaces the Unloaded handler, so only the current source is disposed
+                // when the screen unloads; the previous source is disposed once it is replaced.
+                var previous = sourceUnloaded;
+                if (previous != null) this.Unloaded -= previous;
+                sourceUnloaded = (o, e) => { source.Dispose(); };
+                this.Unloaded += sourceUnloaded;
 
                 // Rows are fetched lazily as the grid scrolls, each call asking the server for one
                 // page at offset e.Skip in the grid's current sort order.
@@ -143,6 +147,7 @@ namespace MibeVio.Comercial.RomaneioUIs
                     e.HasMoreRows = rows.HasMoreRows;
                 };
                 gridControl.ItemsSource = source;
+                previous?.Invoke(this, null);
             }
             catch (Exception ex)
             {
