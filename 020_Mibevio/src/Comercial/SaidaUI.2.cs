@@ -296,7 +296,7 @@ namespace MibeVio.Comercial
                 if (!MotivoCancelamentoBLL.existsByTipo(MotivoCancelamento.TIPO_CANCELAMENTO.SAIDA.toInt())) throw new ExceptionFP("Obrigatório motivo para cancelar movimento mas não há motivos cadastrados. Faça o cadastro dos motivos.");
                 using (CancelarMovimentoSearch f = new CancelarMovimentoSearch(MotivoCancelamento.TIPO_CANCELAMENTO.SAIDA))
                 {
-                    f.ShowDialog();
+                    if (!(f.ShowDialog() ?? false)) throw new ExceptionFP("Selecione um motivo de cancelamento!");
                     // The reason is copied onto the movement before the reversal, so it goes
                     // through together with it.
                     selObject.MotivoCancelamento__Ide = f.selectedObject.Ide;
