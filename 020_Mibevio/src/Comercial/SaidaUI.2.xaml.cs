@@ -292,13 +292,15 @@ namespace MibeVio.Comercial
         }
 
         /// <summary>
-        /// Only a saved service order can have a related NF movement; otherwise movFilho keeps the
-        /// empty movement set by clearForm.
+        /// Only a saved service order can have a related NF movement; otherwise movFilho is set to
+        /// an empty movement.
         /// </summary>
         private void carregarMovimentoFilho()
         {
             if (this.selObject.isOrdemServico() && !this.selObject.Ide.Equals(Guid.Empty))
                 this.movFilho = BLL.MovimentoBLL.getDadosNFParaMovRelacionado(this.selObject.Ide);
+            else
+                this.movFilho = new Movimento();
         }
 
         private void fillTroca()
