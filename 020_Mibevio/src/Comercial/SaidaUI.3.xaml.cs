@@ -195,6 +195,8 @@ namespace MibeVio.Comercial
             {
                 search.Owner = this;
                 search.ShowDialog();
+                if (search.selectedObject.Ide.isEmpty())
+                    return;
                 // The numeric code is written to the field before changeCliente, because
                 // changeCliente reads txtCliente to decide whether the customer changed and
                 // whether to reload it by code.
@@ -564,6 +566,17 @@ namespace MibeVio.Comercial
             using (OperacaoSearchUI search = new OperacaoSearchUI(start_filtro, 'S'.ToString()))
             {
                 bool? resultado = search.ShowDialog();
+                if (search.selectedObject.Codigo == 0)
+                    return;
+                try
+                {
+                    FuncionarioBLL.validOperacao(Login.get.User, search.selectedObject.Codigo);
+                }
+                catch (System.Exception ex)
+                {
+                    bStatus.Content = ex.getExceptionMessage();
+                    return;
+                }
                 selObject.Operacao = search.selectedObject;
                 fillOperacao();
             }
