@@ -101,7 +101,7 @@ namespace MibeVio.Comercial
             {
                 flagFatorConversao = false;
                 flagVendaPorDimensao = false;
-                ex.getExceptionMessage();
+                bStatus.Content = ex.getExceptionMessage();
             }
         }
 
