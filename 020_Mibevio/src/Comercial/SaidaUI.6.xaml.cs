@@ -314,7 +314,7 @@ namespace MibeVio.Comercial
                 SaidaUI nf = new SaidaUI(MovimentoBLL.get(ide, 0), false);
                 nf.Show();
             }
-            catch (ExceptionFP ex)
+            catch (Exception ex)
             {
                 bStatus.Content = ex.getExceptionMessage();
             }
@@ -368,9 +368,9 @@ namespace MibeVio.Comercial
                         fillListProdutos();
                     }
                 }
-                else if (selProduto.isVendaPorDimensao())
+                else if (ItemSelecionado.Produto.isVendaPorDimensao())
                 {
-                    SaidaUIs.SaidaUIInformarDimensoes frmSlave = new SaidaUIs.SaidaUIInformarDimensoes(this.selProduto, txtQtde.getDecimalValue()) { Owner = this };
+                    SaidaUIs.SaidaUIInformarDimensoes frmSlave = new SaidaUIs.SaidaUIInformarDimensoes(ItemSelecionado.Produto, txtQtde.getDecimalValue()) { Owner = this };
 
                     if (frmSlave.ShowDialog().Value)
                     {
