@@ -97,7 +97,7 @@ namespace MibeVio.Comercial
             return initialTask;
         }
 
-        private static IProgress<int> progressList = new Progress<int>();
+        private IProgress<int> progressList = new Progress<int>();
 
         /// <summary>
         /// The Progress instance is created here on the UI thread, so its callback is posted back
