@@ -44,6 +44,7 @@ namespace MibeVio.Comercial
         Cli_For_Contato recebedor = new Cli_For_Contato();
         Veiculo veiculo = new Veiculo();
         Saida_Config configSaida = new Saida_Config();
+        private static bool selecionarTextoRegistrado = false;
 
         #endregion
 
@@ -101,6 +102,9 @@ namespace MibeVio.Comercial
 
             //Objetivo Específico - Selecionar texto no Got Focus
 
+            if (!selecionarTextoRegistrado)
+            {
+            selecionarTextoRegistrado = true;
             EventManager.RegisterClassHandler(typeof(TextEdit), UIElement.GotFocusEvent, new RoutedEventHandler((s, e) =>
             {
                 TextEdit textEdit = (TextEdit)s;
@@ -109,6 +113,7 @@ namespace MibeVio.Comercial
                 // caret.
                 textEdit.Dispatcher.BeginInvoke(new SimpleDelegate(textEdit.SelectAll));
             }));
+            }
         }
 
         #endregion
@@ -923,9 +928,12 @@ namespace MibeVio.Comercial
                 };
                 search.ShowDialog();
 
-                // The selected contact is taken however the search dialog was closed.
-                recebedor = search.selectedObject;
-                fillRecebedor();
+                // The selected contact is taken only when one was actually chosen.
+                if (search.selectedObject.Ide.isNotEmpty())
+                {
+                    recebedor = search.selectedObject;
+                    fillRecebedor();
+                }
             }
             catch (Exception ex)
             {
@@ -1004,9 +1012,9 @@ namespace MibeVio.Comercial
         {
             try
             {
-                // This uses the document's address, not the delivery address chosen in this
-                // window.
-                this.txtValorFrete.EditValue = BLL.AreaEntregaBLL.getValorByEndereco(movimento);
+                // This uses the delivery address chosen in this window, or the client's main
+                // address when none is chosen.
+                this.txtValorFrete.EditValue = BLL.AreaEntregaBLL.getValorByEndereco(enderecoEntrega.Ide.isNotEmpty() ? enderecoEntrega : movimento.Cli_For.EnderecoPrincipal);
             }
             catch (Exception ex)
             {
