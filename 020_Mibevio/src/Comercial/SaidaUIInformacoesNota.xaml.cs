@@ -113,9 +113,9 @@ namespace MibeVio.Comercial
                 // prescriptions".
                 selMovimento.DefensivosAgricolas = listDefensivosValidos.isNotEmpty() ? listDefensivosValidos.toJson() : string.Empty;
 
-                // Guide fields are written only when a guide number is present. With no number,
-                // the values already on the movement are left as they were.
-                if (txtNumeroGuia.getStringValue().isNotEmpty())
+                // Guide fields are written when a guide number is present, or when no guide type
+                // is chosen, so a cleared guide is removed from the movement.
+                if (txtNumeroGuia.getStringValue().isNotEmpty() || cbTipoGuia.getIntValue(false).isZero())
                 {
                     selMovimento.tpGuia = cbTipoGuia.getIntValue(false);
                     selMovimento.UfGuia = txtUfGuia.getStringValue();
