@@ -353,7 +353,7 @@ namespace MibeVio.Comercial {
                 movimentoProduto.Base_COFINS = txtCofinsBc.getDecimalValue();
                 movimentoProduto.COFINS_Perc = txtCofinsPerc.getDecimalValue();
                 movimentoProduto.Valor_COFINS = txtCofinsValor.getDecimalValue();
-                movimentoProduto.PIS_CST = txtPisStCst.getStringValue();
+                movimentoProduto.PIS_CST = txtPisCst.getStringValue();
                 movimentoProduto.BasePisSt = txtPisStBc.getDecimalValue();
                 movimentoProduto.PisPercSt = txtPisStPerc.getDecimalValue();
                 movimentoProduto.ValorPisSt = txtPisStValor.getDecimalValue();
@@ -670,15 +670,14 @@ namespace MibeVio.Comercial {
 
         private void btnCredPresumido_Click(object sender, RoutedEventArgs e) {
             // The base field for presumed credit follows the tax class's presumed-credit base
-            // setting.
-            if (classeImpostoOperacaoItem.ComportamentoBaseCalculoCreditoPresumido.Equals(EstoqueEnumerators.ClasseImpostoOperacaoEnumerators.BaseCalculoCreditoPresumidoEnumerator.ValorIcms.toInt())) calculatePercentualValor(txtvBC, txtCredPresumidoPerc, txtCredPresumidoValor);
+            // setting: the ICMS base for BaseIcms, the ICMS value otherwise (as CreditoPresumido in DFe).
+            if (classeImpostoOperacaoItem.ComportamentoBaseCalculoCreditoPresumido.Equals(EstoqueEnumerators.ClasseImpostoOperacaoEnumerators.BaseCalculoCreditoPresumidoEnumerator.BaseIcms.toInt())) calculatePercentualValor(txtvBC, txtCredPresumidoPerc, txtCredPresumidoValor);
             else calculatePercentualValor(txtvICMS, txtCredPresumidoPerc, txtCredPresumidoValor);
         }
 
         private void txtCredPresumidoPerc_KeyUp(object sender, KeyEventArgs e) {
-            // The Enter key always uses the ICMS base field, whatever the presumed-credit base
-            // setting is.
-            if (e.Key.Equals(Key.Return)) calculatePercentualValor(txtvBC, txtCredPresumidoPerc, txtCredPresumidoValor);
+            // The Enter key uses the same base field as the presumed credit button.
+            if (e.Key.Equals(Key.Return)) btnCredPresumido_Click(sender, e);
         }
 
         /// <summary>
