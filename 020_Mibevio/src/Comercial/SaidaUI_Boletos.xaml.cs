@@ -66,9 +66,11 @@ namespace MibeVio.Comercial
 
         private void btnImprimir_Click(object sender, RoutedEventArgs e)
         {
-            // Document is null until navigation finishes, so this cast fails if Print is pressed
+            // Document is null until navigation finishes, so Print does nothing if pressed
             // before the page loads.
             mshtml.IHTMLDocument2 doc = Browser.Document as mshtml.IHTMLDocument2;
+            if (doc == null)
+                return;
             doc.execCommand("Print", true, null);
         }
 
