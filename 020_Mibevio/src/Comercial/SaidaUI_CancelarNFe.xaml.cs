@@ -170,10 +170,10 @@ namespace MibeVio.Comercial
                     else
                     {
                         // Data_Hora_Recebimento is read by position as "yyyy-MM-ddTHH:mm..."; e.g.
-                        // "2024-03-05T14:30:12-03:00" gives date 2024-03-05 and time "14:30:1",
-                        // because Substring(11, 7) keeps seven characters.
+                        // "2024-03-05T14:30:12-03:00" gives date 2024-03-05 and time "14:30:12",
+                        // because Substring(11, 8) keeps eight characters.
                         mov_NFe.Data_Cancelamento = new DateTime(int.Parse(mov_NFe_Ret.Data_Hora_Recebimento.Substring(0, 4)), int.Parse(mov_NFe_Ret.Data_Hora_Recebimento.Substring(5, 2)), int.Parse(mov_NFe_Ret.Data_Hora_Recebimento.Substring(8, 2)));
-                        mov_NFe.Hora_Cancelamento = mov_NFe_Ret.Data_Hora_Recebimento.Substring(11, 7);
+                        mov_NFe.Hora_Cancelamento = mov_NFe_Ret.Data_Hora_Recebimento.Substring(11, 8);
                         mov_NFe.Protocolo_Cancelamento = mov_NFe_Ret.Protocolo_Cancelamento;
                         value = mov_NFe.Protocolo_Cancelamento;
                     }

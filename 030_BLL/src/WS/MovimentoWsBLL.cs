@@ -660,7 +660,7 @@ namespace BLL.WS
             {
                 nfe.Cancelado = true;
                 nfe.Data_Cancelamento = new DateTime(int.Parse(nfeCancelamento.Data_Hora_Recebimento.Substring(0, 4)), int.Parse(nfeCancelamento.Data_Hora_Recebimento.Substring(5, 2)), int.Parse(nfeCancelamento.Data_Hora_Recebimento.Substring(8, 2)));
-                nfe.Hora_Cancelamento = nfeCancelamento.Data_Hora_Recebimento.Substring(11, 7);
+                nfe.Hora_Cancelamento = nfeCancelamento.Data_Hora_Recebimento.Substring(11, 8);
                 nfe.Protocolo_Cancelamento = nfeCancelamento.Protocolo_Cancelamento;
                 nfe.XML_Canc = xmlCancelamentoAssinado;
                 nfe.XML_Retorno_Canc = nfeCancelamento.XML_Retorno_Canc;
