@@ -25,6 +25,7 @@ namespace MibeVio.Comercial {
       private string strHistory = string.Empty;
       private string strCartaCorrecao = string.Empty;
       private int sequenciaCartaEnviada;
+      private bool cartaEnviada;
 
       public SaidaUI_CartaCorrecaoNFe(Movimento obj) {
          this.InitializeComponent();
@@ -82,13 +83,13 @@ namespace MibeVio.Comercial {
             this.lblHistorico.Text = this.strHistory;
             this.strCartaCorrecao = this.txtCartaCorrecao.Text;
             App.DoEvents();
-            // The returned task is not awaited, so the handler goes on and re-enables btnEnviar
-            // right away; asyncComplete enables it again when the send ends.
+            // The returned task is not awaited; btnEnviar stays disabled while a send is in flight
+            // and asyncComplete enables it again when the send ends.
             this.callInitialTask();
          } catch (Exception ex) {
             MessageBox.Show(ex.getExceptionMessage());
          }
-         this.btnEnviar.IsEnabled = true;
+         if (this.initialTask == null) this.btnEnviar.IsEnabled = true;
          App.DoEvents();
       }
 
@@ -161,6 +162,7 @@ namespace MibeVio.Comercial {
             // asyncProgress later copies into lblHistorico. sequenciaCartaEnviada stays at its
             // previous value if sending throws.
             this.sequenciaCartaEnviada = BLL.MovimentoNFeCartaCorrecaoBLL.sendCartaCorrecao(this.strCartaCorrecao, obj, progress, ref this.strHistory);
+            this.cartaEnviada = true;
          } catch (Exception ex) {
             this.strHistory += "Error: " + ex.getExceptionMessage();
             progress.Report(100);
@@ -175,8 +177,9 @@ namespace MibeVio.Comercial {
          this.initialTask = this.startInitialWork();
          return this.initialTask;
       }
-      private static IProgress<int> progressList = new Progress<int>();
+      private IProgress<int> progressList = new Progress<int>();
       public async Task startInitialWork() {
+         this.cartaEnviada = false;
          // Created here, on the UI thread inside the click handler, so Progress<int> captures the
          // dispatcher context and asyncProgress runs on the UI thread.
          progressList = new Progress<int>(perc => { this.asyncProgress(perc); });
@@ -193,7 +196,7 @@ namespace MibeVio.Comercial {
 
       private void asyncComplete() {
          this.btnEnviar.IsEnabled = true;
-         this.txtCartaCorrecao.EditValue = string.Empty;
+         if (this.cartaEnviada) this.txtCartaCorrecao.EditValue = string.Empty;
          // The grid rebinds to Dados_NFe.CartasCorrecao as it stands; this window does not reload
          // the list from the database after sending.
          this.updateGrid();
