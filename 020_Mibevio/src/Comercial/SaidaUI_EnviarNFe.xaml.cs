@@ -916,7 +916,19 @@ namespace MibeVio.Comercial
             if (e.Key == Key.Escape)
                 this.Hide();
             else if (e.Key == Key.Return && this.btnEnviar_Contingencia.Visibility == Visibility.Visible && !btnEnviar_Contingencia.IsKeyboardFocused)
-                enviarContingencia();
+            {
+                try
+                {
+                    enviarContingencia();
+                }
+                catch (Exception ex)
+                {
+                    passo++;
+                    strStatus = ex.getExceptionMessage();
+                    strHistory += string.Format("{0}{1}>   {2}{3}", Environment.NewLine, passo, ex.getExceptionMessage(), Environment.NewLine);
+                    refreshHistoryAndStatus();
+                }
+            }
         }
 
         private void btnAbrirValidador_Click(object sender, RoutedEventArgs e)
