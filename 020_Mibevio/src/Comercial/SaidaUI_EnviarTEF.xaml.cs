@@ -120,6 +120,7 @@ namespace MibeVio.Comercial
         readonly BackgroundWorker worker = new BackgroundWorker();
         public string strStatus = String.Empty;
         string strHistory = String.Empty;
+        readonly object historyLock = new object();
 
         int passo = 0;
         decimal valorPago = new decimal();
@@ -184,13 +185,14 @@ namespace MibeVio.Comercial
         }
 
         /// <summary>
-        /// Runs each time visibility changes, so hiding and showing the control again adds another
-        /// Closing handler to the owner.
+        /// Runs each time visibility changes. The owner keeps at most one Closing handler from
+        /// this control.
         /// </summary>
         private void SaidaUI_EnviarTEF_IsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
             Window owner = Window.GetWindow(this);
             if (owner == null) return;
+            owner.Closing -= Owner_Closing;
             owner.Closing += Owner_Closing;
         }
 
@@ -282,7 +284,7 @@ namespace MibeVio.Comercial
         {
             // Appends to the history that the worker also rewrites. Step 1 in worker_DoWork
             // replaces strHistory outright, so messages that arrive before it are lost.
-            strHistory = strHistory + retornoSiTef + Environment.NewLine;
+            lock (historyLock) strHistory = strHistory + retornoSiTef + Environment.NewLine;
             lblHistorico.Text = strHistory;
         }
 
@@ -296,7 +298,7 @@ namespace MibeVio.Comercial
             {
                 passo = 1;
                 strStatus = "Enviando TEF...";
-                strHistory = $"{passo}>   Enviando TEF" + Environment.NewLine;
+                lock (historyLock) strHistory = $"{passo}>   Enviando TEF" + Environment.NewLine;
                 worker.ReportProgress(10);
 
                 // When true, this screen validates the payment and runs the full payment flow.
@@ -318,14 +320,14 @@ namespace MibeVio.Comercial
                 worker.ReportProgress(80);
                 passo = passo + 1;
                 strStatus = "Operação Finalizada... ";
-                strHistory = strHistory + $"{passo}>   A operação TEF foi finalizada" + Environment.NewLine;
+                lock (historyLock) strHistory = strHistory + $"{passo}>   A operação TEF foi finalizada" + Environment.NewLine;
                 worker.ReportProgress(100);
             }
             catch (ExceptionFP f)
             {
                 retornouErro = true;
                 strStatus = f.getExceptionMessage();
-                strHistory = strHistory + "Erro: " + f.getExceptionMessage();
+                lock (historyLock) strHistory = strHistory + "Erro: " + f.getExceptionMessage();
                 worker.ReportProgress(80);
 
                 // Raised on the worker thread, not the UI thread. Handlers must marshal any UI
@@ -337,7 +339,7 @@ namespace MibeVio.Comercial
             {
                 retornouErro = true;
                 strStatus = "Error: " + y.getExceptionMessage();
-                strHistory = strHistory + "Error: " + y.getExceptionMessage();
+                lock (historyLock) strHistory = strHistory + "Error: " + y.getExceptionMessage();
                 worker.ReportProgress(80);
                 if (ExceptionRaised != null) ExceptionRaised(this, new EventArgs());
 
