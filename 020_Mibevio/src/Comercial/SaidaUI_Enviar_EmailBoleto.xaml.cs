@@ -215,8 +215,11 @@ namespace MibeVio.Comercial
                 }
 
                 // Saved right after the async start, whether or not the send later succeeds.
-                enviarEmailConfig.ServidorEmailPadraoBoleto__Codigo = cbrServidorEmail.toObj<Servidor_Email>().Codigo;
-                BLL.Configs.EnviarEmailConfigBLL.save(enviarEmailConfig);
+                if (!selEmailTeste.Codigo.isNotZero())
+                {
+                    enviarEmailConfig.ServidorEmailPadraoBoleto__Codigo = cbrServidorEmail.toObj<Servidor_Email>().Codigo;
+                    BLL.Configs.EnviarEmailConfigBLL.save(enviarEmailConfig);
+                }
             }
             catch (Exception ex)
             {
@@ -224,10 +227,9 @@ namespace MibeVio.Comercial
             }
             finally
             {
-                // Re-enables the button right away even though the worker may still be running; a
-                // second click while it is busy makes RunWorkerAsync throw, which is shown in the
-                // status bar.
-                btnEnviar.IsEnabled = true;
+                // Re-enables the button only when the worker is not running; otherwise the
+                // completed handler re-enables it.
+                if (!worker.IsBusy) btnEnviar.IsEnabled = true;
                 App.DoEvents();
             }
         }
