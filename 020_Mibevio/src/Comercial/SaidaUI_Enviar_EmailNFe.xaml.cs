@@ -100,7 +100,8 @@ namespace MibeVio.Comercial
             {
                 asyncProgress(perc);
             });
-            await Task.Run(() => work(progressList));
+            IProgress<int> progress = progressList;
+            await Task.Run(() => work(progress));
             // Runs after the await on the UI thread, so touching controls here is allowed;
             // initialTask is cleared last so a new send can start only after completion.
             asyncComplete();
