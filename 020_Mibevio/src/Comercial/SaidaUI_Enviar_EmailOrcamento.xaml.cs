@@ -25,10 +25,9 @@ namespace MibeVio.Comercial
     {
         #region Propriedades
         /// <summary>
-        /// Static fields are shared across window instances. Opening a second window replaces the
-        /// movement, subject and message that an earlier window may still be sending.
+        /// Movement, subject and message belong to each window instance.
         /// </summary>
-        static Movimento mov;
+        Movimento mov;
 
         #endregion
 
@@ -37,8 +36,8 @@ namespace MibeVio.Comercial
         readonly BackgroundWorker worker = new BackgroundWorker();
         private string strHistory = String.Empty;
         private string EmailDest = String.Empty;
-        static string assuntoEmail = String.Empty;
-        static string mensagemEmail = String.Empty;
+        string assuntoEmail = String.Empty;
+        string mensagemEmail = String.Empty;
 
         private LayoutImpressao layTicketSelected = new LayoutImpressao();
         List<LayoutImpressao> listTickets = new List<LayoutImpressao>();
@@ -167,7 +166,7 @@ namespace MibeVio.Comercial
 
                 // Every input is copied into fields before the worker starts, because DoWork runs
                 // off the UI thread and must not read the controls.
-                layTicketSelected = (LayoutImpressao)cbxModeloTicket.SelectedItemValue;
+                layTicketSelected = (LayoutImpressao)cbxModeloTicket.SelectedItemValue ?? listTickets[0];
                 lblHistorico.Text = String.Empty;
                 strHistory = String.Empty;
                 servEmail = cbrServidor_Email.SelectedItem as Servidor_Email;
