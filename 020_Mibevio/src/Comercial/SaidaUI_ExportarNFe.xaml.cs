@@ -307,7 +307,7 @@ namespace MibeVio.Comercial
                 // RunWorkerAsync throws if the worker is still busy; the catch logs it and finally
                 // keeps the button disabled while work runs.
                 this.worker.RunWorkerAsync();
-                btnAbrirDestino.Visibility = Visibility.Visible;
+                btnAbrirDestino.Visibility = this.worker.IsBusy ? Visibility.Collapsed : Visibility.Visible;
             }
             catch (Exception ex)
             {
