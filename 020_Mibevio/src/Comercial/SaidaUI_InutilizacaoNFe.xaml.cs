@@ -140,7 +140,7 @@ namespace MibeVio.Comercial
       {
         // -666 in both number fields switches to batch mode: the clipboard holds invoice numbers
         // separated by ';', and each one is voided in its own request.
-        if (nfINI == -666 && nfINI == -666)
+        if (nfINI == -666 && nfFIN == -666)
         {
           string[] list_splits = clipboard.Split(';');
 
@@ -271,9 +271,10 @@ namespace MibeVio.Comercial
         else
           MessageBox.Show(ex.getExceptionMessage());
       }
-      // Also runs after RunWorkerAsync has started, so the button is re-enabled while the worker
-      // is still running.
-      btnEnviar.IsEnabled = true;
+      // Re-enabled here only when the worker is not running; otherwise worker_RunWorkerCompleted
+      // re-enables it.
+      if (!worker.IsBusy)
+        btnEnviar.IsEnabled = true;
       App.DoEvents();
     }
 
@@ -366,7 +367,8 @@ namespace MibeVio.Comercial
       else if (notasInutilizar.Count.Equals(1) && dados.isStatusInutilizado())
       {
         primeiroMov.Dados_NFe.Inutilizada = true;
-        BLL.MovimentoBLL.saveNfeTransaction(primeiroMov, false);
+        if (primeiroMov.Ide.isNotEmpty())
+          BLL.MovimentoBLL.saveNfeTransaction(primeiroMov, false);
 
         strHistory += "5>   Protocolo: " + dados.Protocolo_Cancelamento + Environment.NewLine;
         strHistory += "5>   " + dados.Codigo_Status + " - " + dados.Descricao_Status + Environment.NewLine;
