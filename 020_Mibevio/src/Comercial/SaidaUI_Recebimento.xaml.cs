@@ -51,6 +51,7 @@ namespace MibeVio.Comercial
         }
 
         private delegate void SimpleDelegate();
+        private static bool selectAllRegistrado;
         private bool cancelaRecebimentoAoFechar = true;
         private Movimento_Financeiro financeiroPix = new Movimento_Financeiro();
 
@@ -122,10 +123,14 @@ namespace MibeVio.Comercial
             // This registers a class-wide handler for every TextEdit in the application, not only
             // this window. Select-all is queued through the dispatcher so it runs after the focus
             // change has finished and is not undone by the mouse click.
-            EventManager.RegisterClassHandler(typeof(TextEdit), UIElement.GotFocusEvent, (RoutedEventHandler)((s, e) => {
-                TextEdit temp = (TextEdit)s;
-                temp.Dispatcher.BeginInvoke((Delegate)new SimpleDelegate(temp.SelectAll));
-            }));
+            if (!selectAllRegistrado)
+            {
+                selectAllRegistrado = true;
+                EventManager.RegisterClassHandler(typeof(TextEdit), UIElement.GotFocusEvent, (RoutedEventHandler)((s, e) => {
+                    TextEdit temp = (TextEdit)s;
+                    temp.Dispatcher.BeginInvoke((Delegate)new SimpleDelegate(temp.SelectAll));
+                }));
+            }
         }
 
         private void HandleEsc(object sender, KeyEventArgs e)
@@ -1316,6 +1321,7 @@ namespace MibeVio.Comercial
 
                     this.txtPix.EditValue = result.ToString("n");
                 }
+                this.calculeRecebidos();
             }
             catch (Exception ex)
             {
