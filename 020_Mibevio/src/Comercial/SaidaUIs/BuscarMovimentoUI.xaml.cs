@@ -366,12 +366,17 @@ namespace MibeVio.Comercial.SaidaUIs
                 // from the same query only because isEncomenda is set only in the constructor.
                 e.Result = this.isEncomenda ? this.FetchRowsAsyncEncomenda(e) : this.FetchRowsAsync(e);
             };
+            var sourceAnterior = gridControl.ItemsSource as IDisposable;
             gridControl.ItemsSource = source;
-            // Each source is disposed when the window unloads. One handler is added per search.
-            this.Unloaded += (o, e) =>
-            {
-                source.Dispose();
-            };
+            // The previous source is disposed when replaced, and the current one when the window
+            // unloads. The Unloaded handler is added by the first search only.
+            if (sourceAnterior != null)
+                sourceAnterior.Dispose();
+            else
+                this.Unloaded += (o, e) =>
+                {
+                    (gridControl.ItemsSource as IDisposable)?.Dispose();
+                };
         }
 
         async private Task<FetchRowsResult> FetchRowsAsync(FetchRowsAsyncEventArgs e)
