@@ -313,10 +313,8 @@ namespace MibeVio.Comercial.SaidaUIs
             if (lblPerc.getDecimalValue() < 0)
                 throw new ExceptionFP("Valor calculado não pode ser negativo");
 
-            // valorFinal holds the pre-discount total at this point only when a key-up handler
-            // last set it to the base total; a final value above it means the entry would raise
-            // rather than lower the total.
-            if (lblValor_Final.getDecimalValue() > valorFinal)
+            // A negative final value means the discount exceeds the base total.
+            if (lblValor_Final.getDecimalValue() < 0)
                 throw new ExceptionFP("Total final não pode ser negativo");
 
             if (selMov.isNotEditable)
