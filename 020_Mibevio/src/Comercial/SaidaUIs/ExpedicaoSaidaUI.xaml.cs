@@ -59,6 +59,8 @@ namespace MibeVio.Comercial.SaidaUIs
         public Filial selFilial = new Filial();
         private Romaneio romaneio = new Romaneio();
         private ExpedicaoConfig expedicaoConfig = new ExpedicaoConfig();
+        private InfiniteAsyncSource sourceMovimento;
+        private InfiniteSource sourceRomaneio;
         public SuperBuscaExpedicaoParameter expedicaoParameter = new SuperBuscaExpedicaoParameter();
         public List<string> produtosNaoListados = new List<string>();
 
@@ -520,12 +522,13 @@ namespace MibeVio.Comercial.SaidaUIs
                 ElementType = typeof(MovimentoExpedicaoViewModel)
             };
 
-            // Each search subscribes its own Unloaded handler, so every source created is disposed
-            // when the window unloads.
-            this.Unloaded += delegate (object o, RoutedEventArgs e)
-            {
-                source.Dispose();
-            };
+            // Each search disposes the source it replaces, and the last source is disposed when
+            // the window unloads.
+            if (sourceMovimento is null)
+                this.Unloaded += delegate (object o, RoutedEventArgs e)
+                {
+                    sourceMovimento.Dispose();
+                };
 
             source.FetchRows += delegate (object o, FetchRowsAsyncEventArgs e)
             {
@@ -533,6 +536,8 @@ namespace MibeVio.Comercial.SaidaUIs
             };
 
             gridMovimentoBusca.ItemsSource = source;
+            sourceMovimento?.Dispose();
+            sourceMovimento = source;
         }
 
         private void upgradeGridRomaneio()
@@ -551,10 +556,11 @@ namespace MibeVio.Comercial.SaidaUIs
                 ElementType = typeof(Romaneio)
             };
 
-            this.Unloaded += delegate (object o, RoutedEventArgs e)
-            {
-                source.Dispose();
-            };
+            if (sourceRomaneio is null)
+                this.Unloaded += delegate (object o, RoutedEventArgs e)
+                {
+                    sourceRomaneio.Dispose();
+                };
 
             source.FetchRows += delegate (object o, FetchRowsEventArgs e)
             {
@@ -564,6 +570,8 @@ namespace MibeVio.Comercial.SaidaUIs
             };
 
             gridRomaneioBusca.ItemsSource = source;
+            sourceRomaneio?.Dispose();
+            sourceRomaneio = source;
         }
 
         private async Task<FetchRowsResult> FetchRowsMovimentoAsync(FetchRowsAsyncEventArgs e)
@@ -996,12 +1004,13 @@ namespace MibeVio.Comercial.SaidaUIs
 
                 List<Produto> listProdArquivoCol = MovimentoBLL.readArquivoColetor(txtArquivo.getStringValue(), out produtosNaoListados);
 
+                // After each addItemExpedicao call, the field's list, which that call replaced
+                // through its out parameter, is added to the file reader's list.
                 foreach (var prod in listProdArquivoCol)
+                {
                     addItemExpedicao(prod);
-
-                // This adds the field's list, which the last addItemExpedicao call replaced
-                // through its out parameter, to the file reader's list.
-                produtosNaoListados.AddRange(this.produtosNaoListados);
+                    produtosNaoListados.AddRange(this.produtosNaoListados);
+                }
 
                 CommonVr.setSplashScreenState("Aguarde, atualizando itens na contagem...");
                 clearBusca();
