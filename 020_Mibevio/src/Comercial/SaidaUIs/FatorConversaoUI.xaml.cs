@@ -16,6 +16,7 @@ namespace MibeVio.Comercial.SaidaUIs
 
         Produto selObject;
         decimal qtdeInicial;
+        Action restaurarFator;
         public decimal qtdeConvertida = 0;
 
         #region Form.
@@ -23,6 +24,8 @@ namespace MibeVio.Comercial.SaidaUIs
         {
             InitializeComponent();
             this.selObject = p;
+            var fatorInicial = p.Fator;
+            this.restaurarFator = () => p.Fator = fatorInicial;
             this.qtdeInicial = qtde;
             fillForm();
             this.txtQtde.Focus();
@@ -91,7 +94,7 @@ namespace MibeVio.Comercial.SaidaUIs
                 // number.
                 qtdeConvertida = (decimal)(int)txtUnidadeConvertidaCalculado.getDecimalValue();
                 // Writes the new fator back into the Produto passed in, so the caller's object
-                // keeps the changed value after the dialog closes, even on Cancel.
+                // keeps the changed value after OK; Cancel restores the original fator.
                 selObject.Fator = selObject.getFatorViaQtdeConvertida(qtde, qtdeConvertida);
                 txtFatorCalculado.EditValue = selObject.Fator;
                 // Passing the truncated amount makes converterUnidades use it directly instead of
@@ -116,7 +119,7 @@ namespace MibeVio.Comercial.SaidaUIs
                 var ignorarKeys = new List<Key>() { Key.Tab, Key.LeftShift, Key.RightShift, Key.F13 };
                 // Tab and Shift key-ups come from moving focus into the field and must not reset
                 // the other inputs.
-                if (!ignorarKeys.Contains(e.Key) && !txtQtdeCalculado.HasValidationError)
+                if (!ignorarKeys.Contains(e.Key) && !txtQtde.HasValidationError)
                 {
                     txtFator.EditValue = 0m;
                     txtUnidadeConvertida.EditValue = 0m;
@@ -140,7 +143,7 @@ namespace MibeVio.Comercial.SaidaUIs
             try
             {
                 var ignorarKeys = new List<Key>() { Key.Tab, Key.LeftShift, Key.RightShift, Key.F13 };
-                if (!ignorarKeys.Contains(e.Key) && !txtFatorCalculado.HasValidationError)
+                if (!ignorarKeys.Contains(e.Key) && !txtFator.HasValidationError)
                 {
                     txtQtde.EditValue = 0m;
                     txtUnidadeConvertida.EditValue = 0m;
@@ -187,7 +190,10 @@ namespace MibeVio.Comercial.SaidaUIs
             try
             {
                 if (e.Key.Equals(Key.Escape))
+                {
+                    restaurarFator();
                     this.Close();
+                }
             }
             catch (Exception ex)
             {
@@ -199,6 +205,7 @@ namespace MibeVio.Comercial.SaidaUIs
         #region Botoes
         private void btnCancelar_Click(object sender, RoutedEventArgs e)
         {
+            restaurarFator();
             this.Close();
         }
 
