@@ -374,7 +374,7 @@ namespace MibeVio.Comercial.SaidaUIs
                 saveForm(true);
             else if (e.Key.Equals(Key.F3))
                 saveForm();
-            else if (e.Key.Equals(Key.Delete))
+            else if (e.Key.Equals(Key.Delete) && produto == null && !txtUrl.IsKeyboardFocusWithin)
                 removerFoto();
             else if (e.Key.Equals(Key.Escape))
                 Close();
