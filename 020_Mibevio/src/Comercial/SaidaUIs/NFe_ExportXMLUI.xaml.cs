@@ -387,9 +387,8 @@ namespace MibeVio.Comercial.SaidaUIs
                 App.DoEvents();
 
                 //worker
+                // worker_RunWorkerCompleted re-enables export and shows the destination button.
                 worker.RunWorkerAsync();
-                btnExportar.IsEnabled = true;
-                this.btnAbrirDestino.Visibility = System.Windows.Visibility.Visible;
             }
             catch (ExceptionFP fp)
             {
@@ -410,11 +409,15 @@ namespace MibeVio.Comercial.SaidaUIs
         #region Events   
         private void btnExportar_Click(object sender, System.Windows.RoutedEventArgs e)
         {
+            if (worker.IsBusy)
+                return;
             this.enviarEmail = false;
             this.exportForm();
         }
         private void btnEnviarEmail_Click(object sender, System.Windows.RoutedEventArgs e)
         {
+            if (worker.IsBusy)
+                return;
             this.enviarEmail = true;
             this.exportForm();
         }
