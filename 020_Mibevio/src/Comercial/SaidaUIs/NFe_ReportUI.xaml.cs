@@ -386,7 +386,7 @@ namespace MibeVio.Comercial.SaidaUIs
 
                 this.fillFavorito(FuncionarioRelatorioFavoritoBLL.get(Login.get.copyUser.Ide, MenuReportItem.ComercialNotaFiscalProdutoDiario.Codigo));
             }
-            else if (cbVisualizacao.getIntValue().Equals(MenuReportItem.ComercialNotaFiscalEmitidasPorCst))
+            else if (cbVisualizacao.getIntValue().Equals(MenuReportItem.ComercialNotaFiscalEmitidasPorCst.Codigo))
             {
                 this.llyOrdem.Visibility = Visibility.Collapsed;
 
@@ -394,7 +394,7 @@ namespace MibeVio.Comercial.SaidaUIs
 
                 this.fillFavorito(FuncionarioRelatorioFavoritoBLL.get(Login.get.copyUser.Ide, MenuReportItem.ComercialNotaFiscalEmitidasPorCst.Codigo));
             }
-            else if (cbVisualizacao.getIntValue().Equals(MenuReportItem.ComercialNotaFiscalEmitidaComTipoDePagamento))
+            else if (cbVisualizacao.getIntValue().Equals(MenuReportItem.ComercialNotaFiscalEmitidaComTipoDePagamento.Codigo))
             {
                 cbTipo_Data.IsEnabled = true;
                 cbTipo.IsEnabled = false;
