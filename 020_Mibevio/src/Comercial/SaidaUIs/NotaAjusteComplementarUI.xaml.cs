@@ -242,8 +242,8 @@ namespace MibeVio.Comercial.SaidaUIs
 
                 #endregion
 
-                var ui = new ClienteUI(Cli_ForBLL.get(selMovimento.Cli_For.Ide, false));
-                ui.ShowDialog();
+                using (var ui = new ClienteUI(Cli_ForBLL.get(selMovimento.Cli_For.Ide, false)))
+                    ui.ShowDialog();
 
                 #region atualiza dados cliente
 
@@ -497,10 +497,11 @@ namespace MibeVio.Comercial.SaidaUIs
                     // Stock and finance are posted before sending, so a sent invoice always has a
                     // posted movement.
                     if (selMovimento.isNotEfetivado()) efetivarMovimento();
+                    if (selMovimento.isNotEfetivado()) return;
 
-                    // A non-empty or pending situation opens the send dialog; otherwise the
+                    // An empty or pending situation opens the send dialog; otherwise the
                     // invoice is printed, which needs it authorized or cancelled.
-                    if (selMovimento.Dados_NFe.NFe_Situacao.isNotEmpty() ||
+                    if (selMovimento.Dados_NFe.NFe_Situacao.isEmpty() ||
                         selMovimento.Dados_NFe.isPendente())
                     {
                         #region enviar NFe 
@@ -566,6 +567,7 @@ namespace MibeVio.Comercial.SaidaUIs
                         Movimento_NFe.MODELO.NFe;
 
                     if (selMovimento.isNotEfetivado()) efetivarMovimento();
+                    if (selMovimento.isNotEfetivado()) return;
 
                     #endregion
 
@@ -820,7 +822,7 @@ namespace MibeVio.Comercial.SaidaUIs
                 fillListProdutos();
                 fillIconEfetivado();
 
-                biDesefetivar.IsVisible = true;
+                biDesefetivar.IsVisible = !selMovimento.Desefetivado;
                 bStatus.Content = "Gravado com sucesso!";
             }
             catch (Exception ex)
@@ -1100,7 +1102,15 @@ namespace MibeVio.Comercial.SaidaUIs
         /// </summary>
         private void biDesefetivar_ItemClick(object sender, ItemClickEventArgs e)
         {
-            MovimentoBLL.isValidOperacoesBridge(selMovimento, false);
+            try
+            {
+                MovimentoBLL.isValidOperacoesBridge(selMovimento, false);
+            }
+            catch (Exception ex)
+            {
+                bStatus.Content = ex.getExceptionMessage();
+                return;
+            }
 
             if (WinUIMessageBox.Show(Window.GetWindow(this),
                     "Deseja DESEFETIVAR o movimento?" +
@@ -1142,7 +1152,7 @@ namespace MibeVio.Comercial.SaidaUIs
                     using (var ui = new CancelarMovimentoSearch(MotivoCancelamento.TIPO_CANCELAMENTO
                         .MovimentoEfetivado))
                     {
-                        ui.ShowDialog();
+                        if (!(ui.ShowDialog() ?? false)) throw new ExceptionFP("Selecione um motivo de cancelamento!");
                         // The chosen motive is stored on the record before the reversal runs.
                         selMovimento.MotivoCancelamento__Ide =
                             ui.selectedObject.Ide;
@@ -1219,6 +1229,7 @@ namespace MibeVio.Comercial.SaidaUIs
                         selMovimento.Dados_NFe.isPendente())
                     {
                         if (!selMovimento.Efetivado) efetivarMovimento();
+                        if (!selMovimento.Efetivado) return;
 
                         var ui = new SaidaUI_EnviarNFe(selMovimento, false);
                         ui.ShowDialog();
