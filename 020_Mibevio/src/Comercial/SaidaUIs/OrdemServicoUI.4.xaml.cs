@@ -646,9 +646,9 @@ namespace MibeVio.Comercial.SaidaUIs
                 }
                 else
                 {
-                    // A document in contingency may be printed though not authorized; any other
-                    // non-authorized state is refused.
-                    if (movimento.Dados_NFe.isNotAutorizada() && !movimento.Dados_NFe.isContingencia())
+                    // A cancelled document or one in contingency may be printed though not
+                    // authorized; any other non-authorized state is refused.
+                    if (movimento.Dados_NFe.isNotAutorizada() && movimento.Dados_NFe.isNotCancelada() && !movimento.Dados_NFe.isContingencia())
                         throw new ExceptionFP("Nota Fiscal deve estar Autorizada ou Cancelada para impressão");
 
                     NFe_Print.checkPermissaoImpressaoNfceCfe(movimento, configTela.PrintChaveAcesso);
@@ -702,9 +702,7 @@ namespace MibeVio.Comercial.SaidaUIs
 
                 using (var UI = new CancelarMovimentoSearch(MotivoCancelamento.TIPO_CANCELAMENTO.ORDEM_SERVICO) { Owner = this })
                 {
-                    UI.ShowDialog();
-                    // The selected reason is read without checking the dialog result, so closing
-                    // it without a choice throws before the movement is undone.
+                    if (!(UI.ShowDialog() ?? false)) throw new ExceptionFP("Selecione um motivo de cancelamento!");
                     movimento.MotivoCancelamento__Ide = UI.selectedObject.Ide;
                     movimento.MotivoCancelamento__Codigo = UI.selectedObject.Codigo;
 
