@@ -14,12 +14,12 @@ namespace MibeVio.Comercial.SaidaUIs {
         public Movimento movimento;
 
         /// <summary>
-        /// Static, so every open history window shares the client and field value last set by a
-        /// constructor, and the static FetchRows reads them.
+        /// Per window, so each open history window keeps the client and field value set by its
+        /// constructor, and its FetchRows reads them.
         /// </summary>
-        private static Cli_For cliente;
+        private Cli_For cliente;
 
-        private static String valorCampoPersonalizado;
+        private String valorCampoPersonalizado;
 
         private const String titleHistoricoPorCliente = "Histórico de ordem de serviço por cliente";
 
@@ -27,6 +27,7 @@ namespace MibeVio.Comercial.SaidaUIs {
 
         public OrdemServicoUIHistorico(Cli_For clienteSelected, String valorCampo = "", String nomeCampoPersonalizado = "") {
             InitializeComponent();
+            Unloaded += (o, e) => (gridControl_OS.ItemsSource as InfiniteSource)?.Dispose();
             cliente = clienteSelected;
             valorCampoPersonalizado = valorCampo;
 
@@ -63,7 +64,7 @@ namespace MibeVio.Comercial.SaidaUIs {
 
         private void btnAbrirMovimento_Click(object sender, RoutedEventArgs e) => callAbrirMovimento();
 
-        private static FetchRowsResult FetchRows(FetchRowsEventArgs e) {
+        private FetchRowsResult FetchRows(FetchRowsEventArgs e) {
             var listHistoricoCliente = BLL.Movimento_OSBLL.listHistoricoPorCliente(customOrderBy(e), e.Skip, Login.get.User.Linhas,
                                                                                     cliente: cliente, valorCampo: valorCampoPersonalizado);
 
@@ -91,9 +92,9 @@ namespace MibeVio.Comercial.SaidaUIs {
 
         private void updateGridOS() {
             var source = new InfiniteSource() { ElementType = typeof(OrdemServicoHistoricoPorClienteViewModel) };
-            // Each reload adds its own Unloaded handler, so every source created is disposed when
-            // the window unloads.
-            Unloaded += (o, e) => source.Dispose();
+            // The source being replaced is disposed once the new one is bound; the current one is
+            // disposed when the window unloads.
+            var sourceAnterior = gridControl_OS.ItemsSource as InfiniteSource;
             source.FetchRows += (o, e) => {
                 var result = FetchRows(e);
                 e.Result = result.Rows;
@@ -101,6 +102,7 @@ namespace MibeVio.Comercial.SaidaUIs {
             };
 
             gridControl_OS.ItemsSource = source;
+            sourceAnterior?.Dispose();
         }
 
         private void btnCarregarMovimento_Click(object sender, RoutedEventArgs e) {
