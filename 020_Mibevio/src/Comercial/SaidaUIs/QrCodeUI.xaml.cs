@@ -70,7 +70,8 @@ namespace MibeVio.Comercial.SaidaUIs
                     if (orderStatus.isCompleted()){
                         financeiro.Movimento_TEF.Arq_Confirmacao_Venda = orderStatus.toJson();
                         MovimentoTEFBLL.save(financeiro.Movimento_TEF);
-                        Close();
+                        this.Loaded += (s, a) => { DialogResult = true; Close(); };
+                        return;
                     }
                     else if (orderStatus.isPendingWithinTimeout()) {
                         this.switchToQrCode();
@@ -104,19 +105,23 @@ namespace MibeVio.Comercial.SaidaUIs
         {
             try{
                 getOrderNoException();
-                while(!orderStatus.isCompleted() && !orderStatus.isCancelled()){
+                while(orderStatus?.isCompleted() != true && orderStatus?.isCancelled() != true && !CancellationTokenSource.IsCancellationRequested){
                     Thread.Sleep(3000);
                     getOrderNoException();
                 }
-                if(orderStatus.isCompleted()) {
+                if(orderStatus?.isCompleted() == true) {
                     financeiro.Movimento_TEF.Arq_Confirmacao_Venda = orderStatus.toJson();
                     MovimentoTEFBLL.save(financeiro.Movimento_TEF);                    
                     this.Dispatcher.BeginInvoke((Action)(() => {
+                            if (CancellationTokenSource.IsCancellationRequested) return;
                             DialogResult = true;
                             Close();
                     }));
                 }
-            }catch(Exception){}
+            }catch(Exception ex){
+                this.Dispatcher.BeginInvoke((Action)(() => this.showErrorPanel(ex.getExceptionMessage())));
+                return false;
+            }
 
             return true;
         }
