@@ -19,6 +19,7 @@ namespace MibeVio.Comercial.SaidaUIs
         public SaidaUICodigoOS(Window owner)
         {
             InitializeComponent();
+            Owner = owner;
 
             // The permission check runs in the constructor, so a denied user gets an exception and
             // the dialog is never created.
