@@ -151,6 +151,12 @@ namespace MibeVio.Comercial.SaidaUIs
                 isValid();
 
                 List<Movimento_Produto> listMovProdutoToCreateEncomenda = gridControlNaoEncomendados.getListSelectedItensAndValidateRows<Movimento_Produto>();
+                // Quantities already ordered are read first, since creating the orders sets each
+                // order to the picked quantity; a merged order adds the picked one to its old one.
+                var qtdeJaEncomendada = listMovProdutoEncomendados.Where(i => listMovProdutoToCreateEncomenda.Any(p => p.Ide.Equals(i.Ide))).ToDictionary(i => i.Ide, i => i.MovimentoProdutoEncomenda.Qtde);
+                // Orders are created before the lists are moved, and errors here stop the action,
+                // so a failure shows in the status bar while the products stay where they were.
+                createProdutosEncomendados(listMovProdutoToCreateEncomenda);
                 foreach (var movimentoProduto in listMovProdutoToCreateEncomenda)
                 {
                     // A product already in the ordered list is not added a second time; the
@@ -159,7 +165,11 @@ namespace MibeVio.Comercial.SaidaUIs
                     if (!listMovProdutoEncomendados.Any(i => i.Ide.Equals(movimentoProduto.Ide)))
                         listMovProdutoEncomendados.Add(movimentoProduto);
                     else
-                        MovimentoProdutoEncomendaBLL.ajustaQtdeEncomenda(listMovProdutoEncomendados.FirstOrDefault(i => i.Ide.Equals(movimentoProduto.Ide)).MovimentoProdutoEncomenda, movimentoProduto);
+                    {
+                        var encomenda = listMovProdutoEncomendados.FirstOrDefault(i => i.Ide.Equals(movimentoProduto.Ide)).MovimentoProdutoEncomenda;
+                        encomenda.Qtde = qtdeJaEncomendada[movimentoProduto.Ide];
+                        MovimentoProdutoEncomendaBLL.ajustaQtdeEncomenda(encomenda, movimentoProduto);
+                    }
 
                     // Removes by reference, the same object the grid handed back, so the selected
                     // row leaves the not-ordered list even when the order was merged above.
@@ -167,9 +177,6 @@ namespace MibeVio.Comercial.SaidaUIs
                 }
 
                 gridControlEncomendados.RefreshData();
-                // Orders are created only after the lists are moved, and errors here are caught
-                // locally, so a failure shows in the status bar while the products stay moved.
-                createProdutosEncomendados(listMovProdutoToCreateEncomenda);
                 if(!listMovProdutoNaoEncomendados.Any())
                     lyNaoEncomendado.Visibility = Visibility.Collapsed;
 
@@ -202,6 +209,7 @@ namespace MibeVio.Comercial.SaidaUIs
             catch (Exception ex)
             {
                 bStatus.Content = ex.getExceptionMessage();
+                throw;
             }
         }
 
