@@ -42,11 +42,11 @@ namespace MibeVio.Comercial.SaidaUIs
             {
                 foreach (var mov in this.selObject)
                 {
-                    // Both calls receive the whole selection on every pass, so the batch is
-                    // prepared and printed once for each movement in it.
-                    BLL.EtiquetaBLL.setupMovimentoForImpressao(this.selObject, this.chkCarregarFoto.IsChecked.Value, this.chkCarregarFotoProduto.IsChecked.Value);
-                    BLL.EtiquetaBLL.printEtiquetaMovimentos(this.selObject, this.txtQtde_Etiqueta.getIntValue(), this.txtEtiquetas_Branco.getIntValue(), (EtiquetaReport)this.cbModelo.SelectedItem);
+                    // Each movement is prepared on its own pass; the whole batch is printed once
+                    // afterwards.
+                    BLL.EtiquetaBLL.setupMovimentoForImpressao(new List<Movimento> { mov }, this.chkCarregarFoto.IsChecked.Value, this.chkCarregarFotoProduto.IsChecked.Value);
                 }
+                BLL.EtiquetaBLL.printEtiquetaMovimentos(this.selObject, this.txtQtde_Etiqueta.getIntValue(), this.txtEtiquetas_Branco.getIntValue(), (EtiquetaReport)this.cbModelo.SelectedItem);
                 this.Close();
             }
             catch (Exception ex) { bStatus.setExceptionMessage(ex); }
@@ -62,6 +62,7 @@ namespace MibeVio.Comercial.SaidaUIs
         private void changeVisibilityQuantidadeEtiqueta()
         {
             EtiquetaReport etiq = this.cbModelo.toObj<EtiquetaReport>();
+            if (etiq == null) return;
 
             // Visibility only; blank-label count is passed to printing even when its field is
             // hidden.
