@@ -1110,7 +1110,8 @@ namespace MibeVio.Comercial.SaidaUIs
         {
             if(formaPagamento.isTef() && Login.get.Filial.isTefConfigurado())
             {
-                Movimento_FinanceiroBLL.isValidForAddMovimentoFinanceiroToMovimento(movimento, selFinanceiroAdicionarParaEfetivar, selFormaPagamento, selParcelaEntrada, this.selFormaPagamento.ValorRecebidoDinheiro, configMibevio, true);
+                // The card administrator comes from the terminal's answer; it is checked when the payment is added.
+                Movimento_FinanceiroBLL.isValidForAddMovimentoFinanceiroToMovimento(movimento, selFinanceiroAdicionarParaEfetivar, selFormaPagamento, selParcelaEntrada, this.selFormaPagamento.ValorRecebidoDinheiro, configMibevio, false);
                 Movimento_Financeiro movimentoFinanceiroProcessarTef = entrada ? selFinanceiroAdicionarEntrada.FirstOrDefault() : selFinanceiroAdicionar.FirstOrDefault();
                 if (PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Tela.NaoPermiteEfetivarFinanceiroMovimento, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir)) return;
                 
@@ -1238,6 +1239,7 @@ namespace MibeVio.Comercial.SaidaUIs
                     // Terminal and PIX run before the credit-limit check and before anything is
                     // added to the sale. If either is refused it throws, and the sale is left
                     // unchanged.
+                    selFinanceiroAdicionarParaEfetivar = new List<Movimento_Financeiro>(selFinanceiroAdicionar.deepCloneByExpressionTree());
                     callTef(selFormaPagamento, false);
                     callPix(selFormaPagamento, false);
 
@@ -1883,7 +1885,7 @@ namespace MibeVio.Comercial.SaidaUIs
         {
             if (formaPagamento.isPix() && formaPagamento.isNotTef() && Login.get.Filial.isShipayConfigurado() && BLL.Shipay.ShipayBLL.getCurrentCaixa().ShipayClientId.isNotEmpty())
             {
-                Movimento_FinanceiroBLL.isValidForAddMovimentoFinanceiroToMovimento(movimento, selFinanceiroAdicionarParaEfetivar, selFormaPagamento, selParcelaEntrada, this.selFormaPagamento.ValorRecebidoDinheiro, configMibevio, true);
+                Movimento_FinanceiroBLL.isValidForAddMovimentoFinanceiroToMovimento(movimento, selFinanceiroAdicionarParaEfetivar, selFormaPagamento, selParcelaEntrada, this.selFormaPagamento.ValorRecebidoDinheiro, configMibevio, !PermissionValidatorBLL.valPermissaoBool(Tela.PermiteAdicionarFormaDePagamentoSemAdministradora, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir));
                 Movimento_Financeiro financeiroAdicionar = entrada ? selFinanceiroAdicionarEntrada.FirstOrDefault() : selFinanceiroAdicionar.FirstOrDefault();
                 if (PermissionValidatorBLL.valPermissaoObrigatoriedadeBool(Tela.NaoPermiteEfetivarFinanceiroMovimento, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir)) return;
                 QrCodeUI telaQrCode = new QrCodeUI(movimento, financeiroAdicionar);
