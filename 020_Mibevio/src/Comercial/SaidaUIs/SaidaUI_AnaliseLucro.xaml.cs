@@ -36,6 +36,7 @@ namespace MibeVio.Comercial.SaidaUIs
         private Movimento_Produto movimentoProdutoOriginal = new Movimento_Produto();
         private Saida_Config configTela = new Saida_Config();
         private bool validUser = false;
+        private bool falhaCalculo = false;
 
         public SaidaUI_AnaliseLucro(Movimento objMov, bool validUser = true)
         {
@@ -164,9 +165,16 @@ namespace MibeVio.Comercial.SaidaUIs
                 // This swaps the form's deep clone for the live row in selObjMov_Novo, matched by
                 // Ide. calculateFields then writes straight into the sale. It must run before
                 // calculateFields or the edits stay on the clone.
+                Movimento_Produto linhaAnterior = selObjMov_Novo.ProdutosOnlyEntradaSaida.FirstOrDefault(i => i.Ide.Equals(selMovProd.Ide)).deepCloneByExpressionTree();
                 selMovProd = selObjMov_Novo.ProdutosOnlyEntradaSaida.FirstOrDefault(i => i.Ide.Equals(selMovProd.Ide));
                 validAddProduto();
                 calculateFields();
+                if (falhaCalculo)
+                {
+                    selMovProd = linhaAnterior;
+                    refreshListaMovimento();
+                    return;
+                }
                 // The product reloaded in fillProduto replaces the row's product object.
                 selMovProd.Produto = selProduto;
                 fillListProdutos();
@@ -220,7 +228,7 @@ namespace MibeVio.Comercial.SaidaUIs
         private void validSelectedRow()
         {
             // Exactly one row must be selected. Zero rows or a multi-selection both fail.
-            if (gridControl.GetSelectedRowHandles().Length != 1) throw new Exception("Selecione um registro.");
+            if (gridControl.GetSelectedRowHandles().Length != 1) throw new ExceptionFP("Selecione um registro.");
         }
 
         private void fillListProdutos()
@@ -275,6 +283,7 @@ namespace MibeVio.Comercial.SaidaUIs
             try
             {
                 bStatus.resetContent();
+                falhaCalculo = false;
 
                 if (!String.IsNullOrEmpty(lblCodigo.Label.ToString()) && !String.IsNullOrEmpty(txtQtde.Text))
                 {
@@ -311,6 +320,7 @@ namespace MibeVio.Comercial.SaidaUIs
             }
             catch (ExceptionFP x)
             {
+                falhaCalculo = true;
                 bStatus.setExceptionMessage(x);
             }
         }
@@ -394,9 +404,9 @@ namespace MibeVio.Comercial.SaidaUIs
             if (PercOUval == "val")
             {
                 Decimal desc = MibeVio.App.getDecimalTextBox(txtDesc_Valor.DisplayText);
-                // A discount equal to or above the total is rejected, and both discount fields are
-                // cleared before throwing so no half-valid pair remains.
-                if (desc >= total)
+                // A discount above zero that is equal to or above the total is rejected, and both
+                // discount fields are cleared before throwing so no half-valid pair remains.
+                if (desc > 0 && desc >= total)
                 {
                     txtDesc_Perc.Text = string.Empty;
                     txtDesc_Valor.Text = string.Empty;
