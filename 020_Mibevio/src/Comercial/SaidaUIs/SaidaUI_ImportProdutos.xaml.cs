@@ -338,10 +338,14 @@ namespace MibeVio.Comercial.SaidaUIs
             }
             catch (ExceptionFP ex)
             {
+                selCliente = new Cli_For();
+                fillCliente();
                 bStatus.Content = ex.getExceptionMessage();
             }
             catch (Exception ex)
             {
+                selCliente = new Cli_For();
+                fillCliente();
                 System.Windows.MessageBox.Show(ex.getExceptionMessage());
             }
         }
