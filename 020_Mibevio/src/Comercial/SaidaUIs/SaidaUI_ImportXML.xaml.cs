@@ -27,6 +27,7 @@ namespace MibeVio.Comercial.SaidaUIs
     public partial class SaidaUI_ImportXML : DXRibbonWindow, IDisposable
     {
         private delegate void SimpleDelegate();
+        private static bool selectAllHandlerRegistered;
 
         public void Dispose()
         {
@@ -70,7 +71,11 @@ namespace MibeVio.Comercial.SaidaUIs
             lliAtalho.Visibility = Visibility.Collapsed;
             // Registered for the TextEdit class, so every TextEdit selects all of its text on
             // focus; SelectAll is deferred so it runs after the focus change has completed.
-            EventManager.RegisterClassHandler(typeof(TextEdit), GotFocusEvent, new RoutedEventHandler((s, e) => { TextEdit txt = (TextEdit)s; txt.Dispatcher.BeginInvoke(new SimpleDelegate((txt).SelectAll)); }));
+            if (!selectAllHandlerRegistered)
+            {
+                EventManager.RegisterClassHandler(typeof(TextEdit), GotFocusEvent, new RoutedEventHandler((s, e) => { TextEdit txt = (TextEdit)s; txt.Dispatcher.BeginInvoke(new SimpleDelegate((txt).SelectAll)); }));
+                selectAllHandlerRegistered = true;
+            }
             if (xml.isNotEmpty()) fillXML(xml);
         }
         #endregion
@@ -305,6 +310,7 @@ namespace MibeVio.Comercial.SaidaUIs
             }
             catch (Exception ex1)
             {
+                p = new Produto();
                 bStatus.Content = ex1.getExceptionMessage();
             }
         }
@@ -447,10 +453,9 @@ namespace MibeVio.Comercial.SaidaUIs
             {
                 validSelectedRow();
                 int item = int.Parse(gridProdutos.GetCellDisplayText(int.Parse(tableView1.Grid.GetSelectedRowHandles().GetValue(0).ToString()), tableView1.Grid.Columns[0]));
-                // focusedRow is a visible index, yet it indexes selObj.Produtos directly; this
-                // only lines up while the grid is unsorted, unfiltered and shows the same rows in
-                // the same order as Produtos.
-                int focusedRow = int.Parse(gridProdutos.GetRowVisibleIndexByHandle(tableView1.FocusedRowData.RowHandle.Value).ToString());
+                // focusedRow is the position in selObj.Produtos of the line whose Linha matches
+                // the selected row.
+                int focusedRow = selObj.Produtos.FindIndex(i => i.Linha.Equals(item));
                 txtItem.EditValue = item;
 
                 if (this.selObj.Produtos[focusedRow].listProdutosXML.Count > 0)
