@@ -35,6 +35,7 @@ namespace MibeVio.Comercial.SaidaUIs
         public Movimento_OS movOS = new Movimento_OS();
         private List<OS_Tipo> tiposOS = new List<OS_Tipo>();
         private List<OS_Situacao> situacaoOS = new List<OS_Situacao>();
+        private static bool textEditFocusHandlerRegistered;
 
         public Saida_SuperBuscaUI(SaidasViewSuperBuscaParameter ordemServicoSuperBuscaParameter)
         {
@@ -91,11 +92,15 @@ namespace MibeVio.Comercial.SaidaUIs
             this.fillForm();
             this.txtSearch_DataIN.Focus();
             // This handler is registered on the TextEdit class, so it reaches every TextEdit in
-            // the application and not only this window, and it is added again each time the dialog
-            // is built. SelectAll is queued through the Dispatcher so that it runs after the focus
+            // the application and not only this window, so it is added only the first time the
+            // dialog is built. SelectAll is queued through the Dispatcher so that it runs after the focus
             // change has finished; if it ran directly, the click that gave the focus would place
             // the caret and undo the selection.
-            EventManager.RegisterClassHandler(typeof(TextEdit), UIElement.GotFocusEvent, (Delegate)(RoutedEventHandler)((s, e) => ((DispatcherObject)s).Dispatcher.BeginInvoke((Delegate)(Saida_SuperBuscaUI.SimpleDelegate)((s as TextEdit).SelectAll))));
+            if (!Saida_SuperBuscaUI.textEditFocusHandlerRegistered)
+            {
+                EventManager.RegisterClassHandler(typeof(TextEdit), UIElement.GotFocusEvent, (Delegate)(RoutedEventHandler)((s, e) => ((DispatcherObject)s).Dispatcher.BeginInvoke((Delegate)(Saida_SuperBuscaUI.SimpleDelegate)((s as TextEdit).SelectAll))));
+                Saida_SuperBuscaUI.textEditFocusHandlerRegistered = true;
+            }
         }
 
         /// <summary>
