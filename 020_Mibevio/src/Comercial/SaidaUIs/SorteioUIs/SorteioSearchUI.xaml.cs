@@ -50,6 +50,7 @@ namespace MibeVio.Comercial.SaidaUIs.SorteioUIs {
         private void btnNovo_Click(object sender, RoutedEventArgs e) {
             try {
                 new SorteioUI().ShowDialog();
+                source.RefreshRows();
             } catch (Exception ex) {
                 bStatus.setExceptionMessage(ex);
             }
@@ -78,11 +79,12 @@ namespace MibeVio.Comercial.SaidaUIs.SorteioUIs {
         private void callBuscar() {
             try {
                 bStatus.resetContent();
+                var novoPeriodo = new DateRangeVr(txtDataIn.getDateTimeValue(), txtDataFn.getDateTimeValue());
+                // Called before the filters go live; if it throws, all filter fields and the refresh
+                // are skipped.
+                novoPeriodo.isValid();
                 nome = txtNome.getStringValue();
-                periodo = new DateRangeVr(txtDataIn.getDateTimeValue(), txtDataFn.getDateTimeValue());
-                // Called before the filters go live; if it throws, incluirInativos and the refresh
-                // are skipped, though nome and periodo are already updated.
-                periodo.isValid();
+                periodo = novoPeriodo;
                 incluirInativos = chkIncluirInativos.IsChecked;
                 source.RefreshRows();
 
