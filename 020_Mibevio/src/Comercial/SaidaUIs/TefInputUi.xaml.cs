@@ -39,11 +39,13 @@ namespace MibeVio.Comercial.SaidaUIs {
             //Configura tipo de Input
             setTipoInput();
 
-            // Focus runs after the layout methods have chosen which editor is visible, so the
-            // right one gets focus and selection.
+            // The editor is focused once the window is loaded, when IsVisible tells which one the
+            // layout methods chose; the option list keeps the focus it got above.
             Focus();
-            if (txtInputConfidencial.IsVisible) txtInputConfidencial.focusAndSelectAll();
-            else if (txtInput.IsVisible)        txtInput.focusAndSelectAll();
+            Loaded += (s, e) => {
+                if (txtInputConfidencial.IsVisible) txtInputConfidencial.focusAndSelectAll();
+                else if (txtInput.IsVisible)        txtInput.focusAndSelectAll();
+            };
 
             hlNsu.Visibility = Entity.Tef.SoftwareExpress.TefInput.Titulo.Contains("NSU").toVisibility(false);
             if(DevExpress.Xpf.Core.DXSplashScreen.IsActive) this.Topmost = true;
