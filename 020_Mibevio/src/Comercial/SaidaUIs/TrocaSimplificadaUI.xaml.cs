@@ -58,6 +58,7 @@ namespace MibeVio.Comercial.SaidaUIs
         SuperBuscaProdutoParameter superBuscaProdutoParameter = new SuperBuscaProdutoParameter(false, false, false, false);
         private Funcionario userLiberou = new Funcionario();
         private delegate void SimpleDelegate();
+        private static bool focusHandlerRegistered = false;
         #endregion
         #region "Eventos do Form"
         public TrocaSimplificadaUI(Movimento obj, Operacao operacaoPadraoDev, Guid clientePadraoIde, bool isClienteDevolucaoObrigatorio, TabelaPreco tabela = null, bool mostrarCusto = false, bool skipValidPermissao = false, bool habilitarClienteComissionado1 = false, bool habilitarClienteComissionado2 = false, bool habilitarVendedor2 = false)
@@ -130,10 +131,14 @@ namespace MibeVio.Comercial.SaidaUIs
             llyVendedor2.SetVisible(habilitarVendedor2);
             #endregion
             // The handler is registered for the TextEdit class, so it applies to every TextEdit in
-            // the application, not only this window. Each construction of the window adds one more
-            // registration. SelectAll is dispatched so it runs after the focus change finishes and
+            // the application, not only this window. It is registered only once per application
+            // run. SelectAll is dispatched so it runs after the focus change finishes and
             // is not undone by the mouse click that gave focus.
-            EventManager.RegisterClassHandler(typeof(TextEdit), UIElement.GotFocusEvent, new RoutedEventHandler(delegate (object s, RoutedEventArgs e) { var v = ((UIElement)s); v.Dispatcher.BeginInvoke(new SimpleDelegate(((TextEdit)s).SelectAll)); }));
+            if (!focusHandlerRegistered)
+            {
+                focusHandlerRegistered = true;
+                EventManager.RegisterClassHandler(typeof(TextEdit), UIElement.GotFocusEvent, new RoutedEventHandler(delegate (object s, RoutedEventArgs e) { var v = ((UIElement)s); v.Dispatcher.BeginInvoke(new SimpleDelegate(((TextEdit)s).SelectAll)); }));
+            }
         }
 
         public void Dispose()
@@ -270,9 +275,9 @@ namespace MibeVio.Comercial.SaidaUIs
 
                             isWindowClosing = false;
                         }
-                        else
-                            throw new Exception("Não foi possível encontrar um produto com esse código digitado");
                     }
+                    else
+                        throw new Exception("Não foi possível encontrar um produto com esse código digitado");
                 }
                 else if (e.Key.Equals(Key.Return))
                 {
