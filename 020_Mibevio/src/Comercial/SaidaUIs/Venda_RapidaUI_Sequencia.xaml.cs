@@ -1,6 +1,7 @@
 using BLL;
 using Entity;
 using System;
+using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using Util.Exceptions;
@@ -117,8 +118,13 @@ namespace MibeVio.Comercial.SaidaUIs
                 codInterno = txtSeq.getStringValue().Substring(1).toInt(); //CODIGO DO MOVIMENTO INTERNO
             else if (txtSeq.getStringValue().Length > 9 && txtSeq.getGuidValue().isNotEmpty())
                 ide = txtSeq.getGuidValue(); //SE DIGITAR O CÓDIGO IDE
-            else if (txtSeq.EditValue != null && BigInteger.TryParse(txtSeq.getStringValue(), out BigInteger result))
-                ide = new Guid((BigInteger.Parse(txtSeq.EditValue.ToString())).ToByteArray());
+            else if (txtSeq.EditValue != null && BigInteger.TryParse(txtSeq.getStringValue(), out BigInteger result) && result.ToByteArray().Length <= 16)
+            {
+                // The code is the IDE's 16 bytes read as a signed number; a shorter byte form is sign-extended back to 16.
+                byte[] bytes = Enumerable.Repeat(result.Sign < 0 ? (byte)0xFF : (byte)0, 16).ToArray();
+                result.ToByteArray().CopyTo(bytes, 0);
+                ide = new Guid(bytes);
+            }
 
             if (cod.isGreaterThanZero())
                 this.movimento = MovimentoBLL.get(Entity.Login.get.Filial.Codigo, txtSeq.getIntValue());
