@@ -14,10 +14,12 @@ namespace MibeVio.Comercial.SaidaUIs {
 	public partial class SaidaUI_Balanca : IDisposable {
 
 		/// <summary>
-		/// Weight read from the scale when the dialog opens; validForm parses the box into a local
-		/// of the same name, so this field keeps the scale value even if the user edits the box.
+		/// Weight read from the scale when the dialog opens; validForm replaces it with the
+		/// weight confirmed in the box.
 		/// </summary>
 		public decimal dcmPeso = 0;
+
+		private static bool bSelectAllRegistrado = false;
 		public Produto selProduto = new Produto();
 
 		private delegate void SimpleDelegate();
@@ -37,10 +39,13 @@ namespace MibeVio.Comercial.SaidaUIs {
 			txtCodigo.Focus();
 
 			// Registered for every TextEdit in the application, not only this window, and added
-			// again on each construction, so the select-all on focus stacks up handlers over time.
-			EventManager.RegisterClassHandler(typeof(TextEdit), UIElement.GotFocusEvent, new RoutedEventHandler((s, e) => {
-				((TextEdit)s).Dispatcher.BeginInvoke(new SimpleDelegate(((TextEdit)s).SelectAll));
-			}));
+			// only once per application run.
+			if (!bSelectAllRegistrado) {
+				bSelectAllRegistrado = true;
+				EventManager.RegisterClassHandler(typeof(TextEdit), UIElement.GotFocusEvent, new RoutedEventHandler((s, e) => {
+					((TextEdit)s).Dispatcher.BeginInvoke(new SimpleDelegate(((TextEdit)s).SelectAll));
+				}));
+			}
 		}
 
 		private void btnConfirmar_Click(object sender, RoutedEventArgs e) {
@@ -90,6 +95,8 @@ namespace MibeVio.Comercial.SaidaUIs {
 			// Checked after the parse succeeds, so zero or negative weights are rejected with
 			// their own message.
 			if (App.getDecimalTextBox(txtPeso.DisplayText) <= 0) throw new ExceptionFP("Peso deve ser maior que zero");
+
+			this.dcmPeso = dcmPeso;
 		}
 
 		private void btnCancelar_Click(object sender, RoutedEventArgs e) {
