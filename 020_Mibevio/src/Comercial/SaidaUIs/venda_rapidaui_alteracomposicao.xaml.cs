@@ -36,6 +36,7 @@ namespace MibeVio.Comercial.SaidaUIs {
 		#region Cons
 
 		private bool isWindowClosing = false;
+		private static bool selectAllHandlerRegistered = false;
 		private SuperBuscaProdutoParameter superBuscaProdutoParameter = new SuperBuscaProdutoParameter(false, false, false, false);
 
 		/// <summary>
@@ -88,10 +89,13 @@ namespace MibeVio.Comercial.SaidaUIs {
 			// Registered per class, so every TextEdit in the application selects all its text on
 			// focus, not just the editors in this window. SelectAll is queued through the
 			// dispatcher so it runs after focus handling has placed the caret.
-			EventManager.RegisterClassHandler(typeof(TextEdit), GotFocusEvent, new RoutedEventHandler((s, e) => {
-				var tb = (TextEdit)s;
-				tb.Dispatcher.BeginInvoke(new SimpleDelegate(tb.SelectAll));
-			}));
+			if(!selectAllHandlerRegistered) {
+				selectAllHandlerRegistered = true;
+				EventManager.RegisterClassHandler(typeof(TextEdit), GotFocusEvent, new RoutedEventHandler((s, e) => {
+					var tb = (TextEdit)s;
+					tb.Dispatcher.BeginInvoke(new SimpleDelegate(tb.SelectAll));
+				}));
+			}
 		}
 
 		private void clearForm() {
@@ -217,14 +221,15 @@ namespace MibeVio.Comercial.SaidaUIs {
 					addInsumo();
 				} else if(e.Key.Equals(Key.Up)) {
 					selInsumo = ProdutoBLL.getAllCodigoForMovimento(txtCodInsumo.getStringValue());
+					// Up opens the variations of a variant product; a code that finds nothing reports
+					// "not found".
 					if(selInsumo.Ide.isNotEmpty()) {
-						// Up on a non-variant product reports "not found". An empty lookup shows
-						// nothing.
-						if(selInsumo.isVariante())
+						if(selInsumo.isVariante()) {
 							callVariacaoProduto(selInsumo);
-						else
-							throw new ExceptionFP("Não foi possível encontrar um produto com esse código digitado");
-					}
+							isWindowClosing = false;
+						}
+					} else
+						throw new ExceptionFP("Não foi possível encontrar um produto com esse código digitado");
 				}
 			} catch(Exception ex) {
 				bStatus.Content = ex.getExceptionMessage();
