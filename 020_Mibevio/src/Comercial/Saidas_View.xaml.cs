@@ -716,11 +716,11 @@ namespace MibeVio.Comercial
 
         private void biEnviarNFeEmLote_ItemClick(object sender, ItemClickEventArgs e)
         {
-            // Created new and not loaded through Saida_ConfigBLL. The email and boleto flags below
+            // Loaded through Saida_ConfigBLL. The email and boleto flags below
             // come from this instance.
-            var saidaConfig = new Saida_Config();
             try
             {
+                var saidaConfig = Saida_ConfigBLL.get();
                 winPai.bResult.Content = "Aguarde enviando...";
 
                 var listIdesSelecteds = gridControl.listIdesFromSelectedItemsAndValidateRow();
@@ -754,9 +754,9 @@ namespace MibeVio.Comercial
 
         private void biPrintNFeEmLote_ItemClick(object sender, ItemClickEventArgs e)
         {
-            var saidaConfig = new Saida_Config();
             try
             {
+                var saidaConfig = Saida_ConfigBLL.get();
                 winPai.bResult.Content = "Aguarde enviando...";
 
                 var listIdesSelecteds = gridControl.listIdesFromSelectedItemsAndValidateRow();
