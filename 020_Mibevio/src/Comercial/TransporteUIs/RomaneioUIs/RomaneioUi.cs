@@ -35,6 +35,7 @@ namespace MibeVio.Comercial.TransporteUIs.RomaneioUIs
         private static DateTime dataIn;
         private static DateTime dataFn;
         private static int situacao;
+        private static bool textEditGotFocusRegistrado;
         private Romaneio obj = new Romaneio();
         private Movimento movimento = new Movimento();
         private MODO_TELA_ROMANEIO modoTela = MODO_TELA_ROMANEIO.EDICAO;
@@ -106,14 +107,18 @@ namespace MibeVio.Comercial.TransporteUIs.RomaneioUIs
             fillForm();
 
             // Every TextEdit selects its whole text when it gets focus.
-            EventManager.RegisterClassHandler(typeof(TextEdit), UIElement.GotFocusEvent, new RoutedEventHandler((s, e) =>
+            if (!textEditGotFocusRegistrado)
             {
-                TextEdit textEdit = (TextEdit)s;
+                textEditGotFocusRegistrado = true;
+                EventManager.RegisterClassHandler(typeof(TextEdit), UIElement.GotFocusEvent, new RoutedEventHandler((s, e) =>
+                {
+                    TextEdit textEdit = (TextEdit)s;
 
-                // SelectAll is queued on the dispatcher so it runs after the focus event has
-                // finished. Run inline, the focus handling that follows could undo the selection.
-                textEdit.Dispatcher.BeginInvoke(new SimpleDelegate(textEdit.SelectAll));
-            }));
+                    // SelectAll is queued on the dispatcher so it runs after the focus event has
+                    // finished. Run inline, the focus handling that follows could undo the selection.
+                    textEdit.Dispatcher.BeginInvoke(new SimpleDelegate(textEdit.SelectAll));
+                }));
+            }
         }
 
         private void HandleEsc(object sender, KeyEventArgs e)
@@ -615,13 +620,15 @@ namespace MibeVio.Comercial.TransporteUIs.RomaneioUIs
 
         public void updateForSearch()
         {
-            dataIn = txtSearch_DataIN.DisplayText.toDateTime();
-            dataFn = txtSearch_DataFN.DisplayText.toDateTime();
-            situacao = cbSearchSituacao.getIntValue();
+            DateTime novaDataIn = txtSearch_DataIN.DisplayText.toDateTime();
+            DateTime novaDataFn = txtSearch_DataFN.DisplayText.toDateTime();
 
             // Validation runs before the fields are used for a query. An invalid range throws and
             // leaves the grid as it was.
-            RomaneioBLL.isValidForSearch(dataIn, dataFn);
+            RomaneioBLL.isValidForSearch(novaDataIn, novaDataFn);
+            dataIn = novaDataIn;
+            dataFn = novaDataFn;
+            situacao = cbSearchSituacao.getIntValue();
             updateLinq();
             gridControl.selectFirstItem();
         }
@@ -690,9 +697,9 @@ namespace MibeVio.Comercial.TransporteUIs.RomaneioUIs
         {
             try
             {
-                // The guard checks the edited manifest's Ide even in search mode, where the
+                // The guard checks the edited manifest's Ide only in edit mode. In search mode the
                 // selected row is what gets concluded.
-                if (obj.Ide.isNotEmpty())
+                if (obj.Ide.isNotEmpty() || modoTela.Equals(MODO_TELA_ROMANEIO.LOCALIZAR))
                 {
                     bStatus.Content = string.Empty;
 
@@ -736,18 +743,39 @@ namespace MibeVio.Comercial.TransporteUIs.RomaneioUIs
 
         private void BiBasico_ItemClick(object sender, ItemClickEventArgs e)
         {
-            callSearchBasico();
+            try
+            {
+                callSearchBasico();
+            }
+            catch (Exception ex)
+            {
+                bStatus.Content = ex.getExceptionMessage();
+            }
         }
 
         private void BiCompleto_ItemClick(object sender, ItemClickEventArgs e)
         {
-            callSearchCompleto();
+            try
+            {
+                callSearchCompleto();
+            }
+            catch (Exception ex)
+            {
+                bStatus.Content = ex.getExceptionMessage();
+            }
         }
 
         private void TxtSearch_KeyDown(object sender, KeyEventArgs e)
         {
-            if (e.Key == Key.Return)
-                updateForSearch();
+            try
+            {
+                if (e.Key == Key.Return)
+                    updateForSearch();
+            }
+            catch (Exception ex)
+            {
+                bStatus.Content = ex.getExceptionMessage();
+            }
         }
 
         private void biAjuda_ItemClick(object sender, ItemClickEventArgs e)
@@ -762,7 +790,14 @@ namespace MibeVio.Comercial.TransporteUIs.RomaneioUIs
 
         private void btnBuscar_Click(object sender, RoutedEventArgs e)
         {
-            updateForSearch();
+            try
+            {
+                updateForSearch();
+            }
+            catch (Exception ex)
+            {
+                bStatus.Content = ex.getExceptionMessage();
+            }
         }
 
         private void callIncluirMovimento()
