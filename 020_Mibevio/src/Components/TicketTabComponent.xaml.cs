@@ -36,6 +36,8 @@ namespace MibeVio.Components
         /// </summary>
         public static readonly DependencyProperty itemsFieldProperty = DependencyProperty.Register("itemsField", typeof(object), typeof(TicketTabComponent), new PropertyMetadata(default(ObservableCollection<LayoutImpressaoField>)));
 
+        private bool handlersAttached;
+
         public TicketTabComponent()
         {
             InitializeComponent();
@@ -44,6 +46,8 @@ namespace MibeVio.Components
             // already set; a handler still null at that point adds nothing to the event.
             Loaded += (o, e) =>
             {
+                if (handlersAttached) return;
+                handlersAttached = true;
                 tableView.PreviewKeyDown += TableViewPreviewKeyDownCommand;
                 tableView.FocusedRowHandleChanged += FocusedRowHandleChangedCommand;
                 tableView.InitNewRow += InitNewRowCommand;
