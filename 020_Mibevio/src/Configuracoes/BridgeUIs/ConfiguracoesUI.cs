@@ -22,15 +22,16 @@ namespace MibeVio.Configuracoes.BridgeUIs
     {
         public int Senha = 0;
         public int SenhaFilial = 0;
+        private bool senhaFilialValida = false;
         /// <summary>
-        /// Reads the branch's stored bridge value once at construction. TryParse yields 0 when that
-        /// value is not numeric, so such a branch compares against 0.
+        /// Reads the branch's stored bridge value once at construction. When that value is not
+        /// numeric, no typed password matches it.
         /// </summary>
         public InputSenha(int codFilial)
         {
             this.InitializeComponent();
             Senha = 0;
-            int.TryParse(FilialBLL.get(codFilial).CryptoSenhaBridge, out SenhaFilial);
+            senhaFilialValida = int.TryParse(FilialBLL.get(codFilial).CryptoSenhaBridge, out SenhaFilial);
             // PreviewKeyDown sees Escape and Return before the password box can handle them.
             this.PreviewKeyDown += HandleEsc;
         }
@@ -63,10 +64,9 @@ namespace MibeVio.Configuracoes.BridgeUIs
             }
             else
             {
-                // Non-numeric input parses to 0, which matches a branch whose stored value also
-                // parsed to 0.
-                int.TryParse(txtSenha.Text, out Senha);
-                this.DialogResult = SenhaFilial.Equals(Senha);
+                // Non-numeric input, or a non-numeric stored value, never matches.
+                bool senhaValida = int.TryParse(txtSenha.Text, out Senha);
+                this.DialogResult = senhaValida && senhaFilialValida && SenhaFilial.Equals(Senha);
             }
             this.Close();
         }
@@ -252,8 +252,10 @@ namespace MibeVio.Configuracoes.ConexaoUIs
                 // The current connection cannot be edited, matching the guard in editarConexao.
                 if (conexao.Selected)
                     throw new Util.Exceptions.ExceptionFP("Impossível editar conexão atual.");
+                ArqID conexaoTeste = new ArqID();
+                setArqId(conexaoTeste);
+                ArqIDBLL.validarConexao(conexaoTeste);
                 setArqId(conexao);
-                ArqIDBLL.validarConexao(conexao);
                 ArqIDBLL.salvarConexao(conexoes, conexao);
                 clearForm();                
                 fillForm();
