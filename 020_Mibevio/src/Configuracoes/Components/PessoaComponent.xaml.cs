@@ -279,8 +279,10 @@ namespace MibeVio.Configuracoes.Components
 
                 // The record is fetched again by Ide, so the edit screen works on current data
                 // rather than the held instance.
-                new ClienteUI(Cli_ForBLL.get(pessoa.Ide, false), false, true,false).ShowDialog();
-                // Redraws from the held pessoa and notifies listeners once the edit screen closes.
+                using (ClienteUI form = new ClienteUI(Cli_ForBLL.get(pessoa.Ide, false), false, true,false))
+                    form.ShowDialog();
+                // Reloads pessoa, redraws and notifies listeners once the edit screen closes.
+                pessoa = Cli_ForBLL.get(pessoa.Ide, false);
                 fillCliente();
             }
             catch (System.Exception ex)
