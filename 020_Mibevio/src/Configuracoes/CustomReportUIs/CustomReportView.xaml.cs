@@ -25,6 +25,7 @@ namespace MibeVio.Configuracoes.CustomReportUIs
     {
         private Principal winPai;
         private string criteria;
+        private RoutedEventHandler unloadedHandler;
 
         public CustomReportView(Principal p)
         {
@@ -139,11 +140,15 @@ namespace MibeVio.Configuracoes.CustomReportUIs
             // Each search builds a new source, so the grid starts again from the first page under
             // the new filter and sort.
             var source = new DevExpress.Xpf.Data.InfiniteAsyncSource() { ElementType = typeof(CustomReport) };
-            // Every call adds another Unloaded handler, so each source built here is disposed when
-            // the view unloads.
-            this.Unloaded += (o, e) => source.Dispose();
+            // Each call replaces the Unloaded handler, so the current source is disposed when
+            // the view unloads, and the previous source is disposed once replaced.
+            this.Unloaded -= unloadedHandler;
+            unloadedHandler = (o, e) => source.Dispose();
+            this.Unloaded += unloadedHandler;
             source.FetchRows += (o, e) => { e.Result = FetchRowsAsync(e); };
+            var oldSource = gridControl.ItemsSource as DevExpress.Xpf.Data.InfiniteAsyncSource;
             gridControl.ItemsSource = source;
+            oldSource?.Dispose();
         }
 
         private void txtSearch_Nome_KeyUp(object sender, KeyEventArgs e)
