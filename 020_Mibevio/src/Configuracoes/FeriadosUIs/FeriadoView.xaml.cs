@@ -127,11 +127,10 @@ namespace MibeVio.Configuracoes.FeriadosUIs
                 // only the message is shown.
                 if (txtSearchAno.EditValue != null && txtSearchAno.getIntValue() >= 1900 && txtSearchAno.getIntValue() <= 9999)
                 {
-                    // With no month, the month and day carry over from the previous dataIn, so the
-                    // range runs from that date to the end of the year. Example: first search with
-                    // month 3 and year 2024 gives 1 Mar to 31 Mar; a later search with no month
-                    // and year 2025 gives 1 Mar 2025 to 31 Dec 2025.
-                    dataIn = new DateTime(txtSearchAno.getIntValue(), cbMes.getIntValue(false).isGreaterThanZero() ? cbMes.getIntValue(false) : dataIn.Month, dataIn.Day);
+                    // With no month, the range runs from 1 January to the end of the year. Example:
+                    // first search with month 3 and year 2024 gives 1 Mar to 31 Mar; a later search
+                    // with no month and year 2025 gives 1 Jan 2025 to 31 Dec 2025.
+                    dataIn = new DateTime(txtSearchAno.getIntValue(), cbMes.getIntValue(false).isGreaterThanZero() ? cbMes.getIntValue(false) : 1, 1);
                     dataFn = cbMes.getIntValue(false).isGreaterThanZero()
                         ? dataIn.endOfMonth()
                         : dataIn.endOfYear();
@@ -148,17 +147,16 @@ namespace MibeVio.Configuracoes.FeriadosUIs
                 mesInformado = cbMes.getIntValue(false);
                 filialSearch = cbSearchFilialCodigo.getIntValue(false);
 
+                var oldSource = this.source;
                 this.source = new DevExpress.Xpf.Data.InfiniteSource()
                 {
                     ElementType = typeof(Feriado)
                 };
 
-                // Each call adds another Unloaded handler; on unload they all dispose the source
-                // held at that moment.
-                this.Unloaded += (o, e) =>
-                {
-                    this.source.Dispose();
-                };
+                // A single Unloaded handler is kept; on unload it disposes the source held at that
+                // moment.
+                this.Unloaded -= FeriadoView_Unloaded;
+                this.Unloaded += FeriadoView_Unloaded;
 
                 this.source.FetchRows += (o, e) => {
                     var result = FetchRows(e);
@@ -167,6 +165,7 @@ namespace MibeVio.Configuracoes.FeriadosUIs
                 };
 
                 gridControl.ItemsSource = this.source;
+                oldSource?.Dispose();
             }
             catch (ExceptionFP ex)
 			{
@@ -192,6 +191,10 @@ namespace MibeVio.Configuracoes.FeriadosUIs
             // More rows are expected only when the page came back full. Example: page size 50 with
             // 50 rows returned asks for another page; 37 returned ends the list.
             return new DevExpress.Xpf.Data.FetchRowsResult(itemsArray, list.Count.Equals(Login.get.User.Linhas));
+        }
+        private void FeriadoView_Unloaded(object sender, RoutedEventArgs e)
+        {
+            this.source?.Dispose();
         }
         #endregion
 
