@@ -23,6 +23,7 @@ namespace MibeVio.Configuracoes
 
         bool twoFactorAuth = false;
         bool updateAjusteCredito = false;
+        private static bool selectAllHandlerRegistered = false;
 
         private Operacao selOperacaoMercos = new Operacao();
 
@@ -85,14 +86,16 @@ namespace MibeVio.Configuracoes
             clearForm();
 
             // The handler is registered on the TextEdit class, not on this window, so it affects
-            // every TextEdit in the application, and each new FilialUI adds one more registration.
+            // every TextEdit in the application, so it is registered only once per application.
             // BeginInvoke defers SelectAll until focus handling is done, so the click that gave
             // focus does not clear the selection straight away.
+            if (!selectAllHandlerRegistered)
             EventManager.RegisterClassHandler(typeof(DevExpress.Xpf.Editors.TextEdit), UIElement.GotFocusEvent, new RoutedEventHandler((s, e) =>
             {
                 DevExpress.Xpf.Editors.TextEdit obj = (DevExpress.Xpf.Editors.TextEdit)s;
                 obj.Dispatcher.BeginInvoke(new SimpleDelegate(obj.SelectAll), new object[] { });
             }));
+            selectAllHandlerRegistered = true;
 
             configLayoutBridge();
 
@@ -308,7 +311,8 @@ namespace MibeVio.Configuracoes
             lblOperacaoMercos__Nome.Label = string.Empty;
 
             // A new record starts with an empty partner list. The socio dialogs add to this list.
-            this.filial.FilialSocios = new List<FilialSocio>();
+            if (this.filial.Codigo.isZero())
+                this.filial.FilialSocios = new List<FilialSocio>();
             refreshLGridSocios();
 
             // EU_MESMO hides both responsible-party groups and the authentication controls.
@@ -430,7 +434,7 @@ namespace MibeVio.Configuracoes
 
                // This runs only after the save succeeded. updateAjusteCredito is set inside
                // createFilial when PM3956 has just been enabled.
-               if(updateAjusteCredito) BLL.Financeiro_ContaBLL.upLastDataAjusteCredito(DateTime.Now);
+               if(updateAjusteCredito) { BLL.Financeiro_ContaBLL.upLastDataAjusteCredito(DateTime.Now); updateAjusteCredito = false; }
 
                 // Locking the code after a save keeps a later LostFocus from reloading a different
                 // branch over the form.
@@ -834,10 +838,12 @@ namespace MibeVio.Configuracoes
                 this.cbSPED_IncidenciaTributaria.selectIndexFromIntValue(obj.CodIncidenciaTrib);
                 this.cbSPED_TipoContribuicaoApurada.selectIndexFromIntValue(obj.TipoContribuicaoApurada);
 
-                fillContador();
+                fillContador(obj);
 
                 // The grid is bound to the same list that createFilial later saves.
                 filial.FilialSocios = obj.FilialSocios;
+                // createFilial saves the authorized-download list from the filial field.
+                filial.AutorizadoDefaultDownloadXmlNfe = obj.AutorizadoDefaultDownloadXmlNfe;
                 gridSocios.ItemsSource = filial.FilialSocios;
 
                 this.txtCarencia.EditValue = obj.Carencia.ToString();
@@ -916,8 +922,8 @@ namespace MibeVio.Configuracoes
                 this.txtContador_Email4.EditValue = obj.Contador_Email4;
                 this.txtEmail_CC.EditValue = obj.Email_CC;
 
-                txtXmlBackupUrl.EditValue = filial.XmlBackupUrl;
-                txtXmlPathBackup.EditValue = filial.XmlPathBackup.isEmpty() ? Path.GetFullPath(AppDomain.CurrentDomain.BaseDirectory + "\\XmlBackup\\") : filial.XmlPathBackup;
+                txtXmlBackupUrl.EditValue = obj.XmlBackupUrl;
+                txtXmlPathBackup.EditValue = obj.XmlPathBackup.isEmpty() ? Path.GetFullPath(AppDomain.CurrentDomain.BaseDirectory + "\\XmlBackup\\") : obj.XmlPathBackup;
                 chkForcarEnvioLink.IsChecked = obj.ForcarEnvioLink;
 
                 // Find returns null when the stored layout is not in the list, which leaves the
@@ -1158,9 +1164,9 @@ namespace MibeVio.Configuracoes
         }
 
         /// <summary>
-        /// This reads from the filial field, not from the record passed to fillForm.
+        /// Reads from the record passed to fillForm, which may be a branch loaded by its code.
         /// </summary>
-        private void fillContador()
+        private void fillContador(Filial filial)
         {
             this.txtNomeContador.EditValue = filial.Nome_Contador;
             this.txtCPFContador.EditValue = filial.CPF_Contador;
@@ -1895,7 +1901,7 @@ namespace MibeVio.Configuracoes
         {
             try
             {
-                BLL.FilialBLL.updateSerieUltimaNotaNfse(this.txtCodigo.getIntValue(), this.txtNfseNacionalSerie.getIntValue(), this.filial.NfseNumero, this.txtNfseUltimaDps.getIntValue());
+                BLL.FilialBLL.updateSerieUltimaNotaNfse(this.txtCodigo.getIntValue(), this.txtNfseNacionalSerie.getIntValue(), this.txtNfseUltimaNota.getIntValue(), this.txtNfseUltimaDps.getIntValue());
 
                 this.bStatus.Content = "Série e número nota salvo com sucesso: NFS-e";
             }
