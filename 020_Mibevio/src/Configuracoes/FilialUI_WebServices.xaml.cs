@@ -245,7 +245,7 @@ namespace MibeVio.Configuracoes
                 // back when looking up.
                 select.CodCidade = this.selectedObject.Cidades.Cod_Cidade;
                 select.Servico = servico.ToString();
-                select.Versao = decimal.Parse("3,1");
+                select.Versao = 3.1m;
             }
             // The URL is written as displayed, including an empty string. Clearing a field and
             // saving therefore stores an empty URL rather than deleting the row.
