@@ -148,7 +148,7 @@ namespace MibeVio.Configuracoes
         private void ThemedWindow_KeyUp(object sender, KeyEventArgs e)
         {
             // F2 saves and closes, and F5 clears the form, matching the toolbar captions.
-            if (e.Key == Key.F2)
+            if (e.Key == Key.F2 && biSalvar.IsEnabled)
                 saveForm(true);
             else if (e.Key == Key.F5)
                 clearForm();
