@@ -178,9 +178,10 @@ namespace MibeVio.Configuracoes
         {
             try
             {
-                // Unlike selectedRowDataGrid, this path leaves DialogResult unset, so a caller of
-                // ShowDialog gets false even though filialSelected is filled.
+                // Like selectedRowDataGrid, this path sets DialogResult, so a caller of
+                // ShowDialog gets true once filialSelected is filled.
                 filialSelected = BLL.FilialBLL.get(gridControl.getIntValueFromSelectedItemAndValidateRow("Codigo"), false);
+                DialogResult = true;
                 Close();
             }
             catch (Exception ex)
