@@ -153,13 +153,15 @@ namespace MibeVio.Configuracoes.FuncionarioUIs {
         private void worker_DoWork(object sender, DoWorkEventArgs e) => captureDigital();
 
         /// <summary>
-        /// This also runs after a failure, so the captured marker is shown even when no template
-        /// was saved.
+        /// This also runs after a failure, so the captured marker is shown only when no error
+        /// was reported.
         /// </summary>
         private void worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e) {
             Dispatcher.Invoke(() => {
-                llyCapturada.Visibility = Visibility.Visible;
-                lblMensagem.Visibility = Visibility.Collapsed;
+                if (string.IsNullOrEmpty(status)) {
+                    llyCapturada.Visibility = Visibility.Visible;
+                    lblMensagem.Visibility = Visibility.Collapsed;
+                }
                 btnCapturar.IsEnabled = true;
             });
         }
