@@ -36,6 +36,8 @@ namespace MibeVio.Configuracoes.FuncionarioUIs
 
         private delegate void SimpleDelegate();
 
+        private static bool selectAllHandlerRegistered;
+
         public FuncionarioUI()
         {
             initializeWindow();
@@ -69,7 +71,9 @@ namespace MibeVio.Configuracoes.FuncionarioUIs
             // Registers a class-wide handler, so every TextEdit in the application selects its
             // text on focus, not only this window's. The BeginInvoke makes SelectAll run after
             // focus handling finishes, which would otherwise reset the selection.
+            if (selectAllHandlerRegistered) return;
             EventManager.RegisterClassHandler(typeof(TextEdit), UIElement.GotFocusEvent, new RoutedEventHandler(delegate (object s, RoutedEventArgs e) { TextEdit txtEdit = s as TextEdit; txtEdit.Dispatcher.BeginInvoke(new SimpleDelegate(txtEdit.SelectAll)); }));
+            selectAllHandlerRegistered = true;
         }
 
         private void fillForm()
@@ -175,6 +179,18 @@ namespace MibeVio.Configuracoes.FuncionarioUIs
         {
             // A deleted photo is not shown, and the control keeps its current value.
             if (this.selFoto.Status.isNotApagado()) this.imgFuncionario.EditValue = this.selFoto.getImagem();
+        }
+
+        private static byte[] getImagemBytes(object value)
+        {
+            var bitmap = value as System.Windows.Media.Imaging.BitmapImage;
+            if (bitmap == null || bitmap.StreamSource == null) return (byte[])value;
+            using (var ms = new System.IO.MemoryStream())
+            {
+                bitmap.StreamSource.Position = 0;
+                bitmap.StreamSource.CopyTo(ms);
+                return ms.ToArray();
+            }
         }
 
         public void clearForm()
@@ -339,7 +355,7 @@ namespace MibeVio.Configuracoes.FuncionarioUIs
                 // Marks the photo as belonging to the employee table before it is saved with the
                 // record.
                 funcionario.Foto.Tabela = TipoTabela.Funcionario.toInt();
-                funcionario.Foto.Imagem = (byte[])this.imgFuncionario.EditValue;
+                funcionario.Foto.Imagem = getImagemBytes(this.imgFuncionario.EditValue);
                 funcionario.ComissaoVendaVendedor2 = this.txtComissaoVendaVendedor2.getDecimalValue();
                 funcionario.ComissaoServicoVendedor2 = this.txtComissaoServicoVendedor2.getDecimalValue();
                 funcionario.Vendedor2Preferencial__Ide = txtPreferenciaVendedor2.Funcionario.Ide;
@@ -953,8 +969,9 @@ namespace MibeVio.Configuracoes.FuncionarioUIs
             {
                 // Saves first so the token is registered against the stored record. saveForm
                 // reports its own errors in the status bar and does not throw, so registration
-                // runs after a failed save as well.
+                // stops unless the status shows a successful save.
                 saveForm(false);
+                if (!"Gravado com sucesso!".Equals(bStatus.Content)) return;
                 LoadBalancerGalnoViaBLL.registerPrivateTokenByFuncionario(funcionario);
                 // Shows the token set by the registration call. An empty Guid shows as blank.
                 this.txtPrivateTokenGalnoVia.EditValue = funcionario.PrivateTokenGalnoVia.stringEmptyIfGuidEmpty();
