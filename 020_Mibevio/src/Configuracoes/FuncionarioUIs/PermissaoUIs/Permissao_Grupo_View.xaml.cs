@@ -44,6 +44,8 @@ namespace MibeVio.Configuracoes.FuncionarioUIs.PermissaoUIs
             // Loads the grid at once. updateLinq reports its own errors, so a denied view leaves
             // an empty grid instead of failing the constructor.
             updateLinq();
+            this.Unloaded += (s, e) => { IDisposable src = this.gridControl.ItemsSource as IDisposable; this.gridControl.ItemsSource = null; src?.Dispose(); };
+            this.Loaded += (s, e) => { if (this.gridControl.ItemsSource == null) updateLinq(); };
 
         }
 
@@ -183,7 +185,9 @@ namespace MibeVio.Configuracoes.FuncionarioUIs.PermissaoUIs
             linq.KeyExpression = "Ide";
             linq.GetQueryable += linq_GetQueryable;
             linq.DismissQueryable += linq_DismissQueryable;
+            IDisposable oldSource = this.gridControl.ItemsSource as IDisposable;
             this.gridControl.ItemsSource = linq;
+            oldSource?.Dispose();
         }
 
         public void updateLinq()
