@@ -58,6 +58,12 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Etiqueta_ReportUIs.Carne
 
         private delegate void SimpleDelegate();
 
+        /// <summary>
+        /// Set once the class handler below is registered, since it applies to every TextEdit
+        /// for the whole application.
+        /// </summary>
+        private static bool selectAllRegistrado;
+
         private void initializeWindow()
         {
             App.valCurrentUserActive(default);
@@ -72,6 +78,7 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Etiqueta_ReportUIs.Carne
 
             // Registered on the TextEdit class, so it applies to every TextEdit in the
             // application, not just this window.
+            if (!selectAllRegistrado)
             RegisterClassHandler(typeof(TextEdit), // classe à definir o handler (a ser executado em qualquer TextEdit na aplicação) 
                                  GotFocusEvent, //atributo de evento do tipo RoutedEventHandler
                                  new RoutedEventHandler((s, e) => //evento que será invocado toda vez que ocorrer um GotFocus
@@ -82,6 +89,7 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Etiqueta_ReportUIs.Carne
                                      // selection.
                                      textEdit.Dispatcher.BeginInvoke(new SimpleDelegate(textEdit.SelectAll));
                                  }));
+            selectAllRegistrado = true;
         }
 
         private void clearForm()
@@ -90,6 +98,7 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Etiqueta_ReportUIs.Carne
             // Also drops the loaded entity, so after Novo (F5) the next save creates a new record.
             etiquetaReport = new EtiquetaReport();
 
+            txtNome.EditValue = string.Empty;
             txtNome.focusAndSelectAll();
             chkPreVisualizar.IsChecked = false;
 
