@@ -102,18 +102,23 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Etiqueta_ReportUIs.Carne
                     ElementType = typeof(EtiquetaReport)
                 };
 
-                // Each refresh builds a new source and adds another Unloaded handler; every source
-                // made is disposed when the control unloads.
-                this.Unloaded += (o, e) => source.Dispose();
+                // Each refresh builds a new source and disposes the one it replaces; the current
+                // source is disposed when the control unloads.
+                this.Unloaded -= disposeCurrentSource;
+                this.Unloaded += disposeCurrentSource;
                 source.FetchRows += (o, e) => e.Result = FetchRowsAsync(e);
 
+                InfiniteAsyncSource oldSource = gridControl.ItemsSource as InfiniteAsyncSource;
                 gridControl.ItemsSource = source;
+                oldSource?.Dispose();
             }
             catch (Exception ex)
             {
                 winPai.bResult.Content = ex.getExceptionMessage();
             }
         }
+
+        private void disposeCurrentSource(object sender, RoutedEventArgs e) => (gridControl.ItemsSource as InfiniteAsyncSource)?.Dispose();
 
         private void biEdit_ItemClick(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e) => callEdit();
 
