@@ -57,8 +57,14 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Etiqueta_ReportUIs.Entrega
             clearForm();
 
             //Seleciona todo o texto ao receber o foco
-            EventManager.RegisterClassHandler(typeof(TextEdit), UIElement.GotFocusEvent, new RoutedEventHandler((s, e) => ((TextEdit)s).Dispatcher.BeginInvoke(new SimpleDelegate(((TextEdit)s).SelectAll))));
+            if (!selectAllRegistered)
+            {
+                selectAllRegistered = true;
+                EventManager.RegisterClassHandler(typeof(TextEdit), UIElement.GotFocusEvent, new RoutedEventHandler((s, e) => ((TextEdit)s).Dispatcher.BeginInvoke(new SimpleDelegate(((TextEdit)s).SelectAll))));
+            }
         }
+
+        private static Boolean selectAllRegistered;
 
         private delegate void SimpleDelegate();
 
