@@ -42,6 +42,9 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Etiqueta_ReportUIs.Entrega
 
             // Hides the loading panel until a search sets the first data source.
             gridControl.ShowLoadingPanel = false;
+
+            // The current data source is disposed when the view unloads.
+            Unloaded += (o, e) => (gridControl.ItemsSource as InfiniteAsyncSource)?.Dispose();
         }
 
         #region events
@@ -144,9 +147,8 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Etiqueta_ReportUIs.Entrega
                 var source = new InfiniteAsyncSource();
                 source.ElementType = typeof(EtiquetaReport);
 
-                // Each call adds another Unloaded handler, so every source created here is
-                // disposed when the view unloads.
-                Unloaded += (o, e) => source.Dispose();
+                // The source being replaced is disposed once the new one is set.
+                var anterior = gridControl.ItemsSource as InfiniteAsyncSource;
 
                 source.FetchRows += (o, e) =>
                 {
@@ -154,6 +156,7 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Etiqueta_ReportUIs.Entrega
                 };
 
                 gridControl.ItemsSource = source;
+                anterior?.Dispose();
             }
             catch (Exception ex)
             {
