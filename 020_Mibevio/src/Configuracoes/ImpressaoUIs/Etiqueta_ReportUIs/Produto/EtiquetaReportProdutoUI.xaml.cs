@@ -24,6 +24,7 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Etiqueta_ReportUIs.Produto {
         private EtiquetaReport selObject;
         private XtraReport selReport = null;
         private delegate void SimpleDelegate();
+        private static bool selectAllHandlerRegistered = false;
         #endregion
         #region Construct
         public EtiquetaReportProdutoUI() {
@@ -45,7 +46,10 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Etiqueta_ReportUIs.Produto {
             clearForm();
             // SelectAll is queued through the dispatcher so it runs after the focus click has
             // placed the caret; called directly, that click would clear the selection.
-            EventManager.RegisterClassHandler(typeof(DevExpress.Xpf.Editors.TextEdit), GotFocusEvent, new RoutedEventHandler((s, e) => ((DevExpress.Xpf.Editors.TextEdit)s).Dispatcher.BeginInvoke(new SimpleDelegate(((DevExpress.Xpf.Editors.TextEdit)s).SelectAll))));
+            if(!selectAllHandlerRegistered) {
+                EventManager.RegisterClassHandler(typeof(DevExpress.Xpf.Editors.TextEdit), GotFocusEvent, new RoutedEventHandler((s, e) => ((DevExpress.Xpf.Editors.TextEdit)s).Dispatcher.BeginInvoke(new SimpleDelegate(((DevExpress.Xpf.Editors.TextEdit)s).SelectAll))));
+                selectAllHandlerRegistered = true;
+            }
             System.Collections.Generic.List<ItemCombobox> itensImpressora = Entity.Impressoras.listImpressorasInstaladas;
             // The blank item at index 0 lets the form start, and be saved, with no printer chosen.
             itensImpressora.Insert(0, new ItemCombobox());
