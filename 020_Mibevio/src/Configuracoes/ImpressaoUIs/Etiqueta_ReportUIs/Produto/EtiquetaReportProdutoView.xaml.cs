@@ -30,6 +30,7 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Etiqueta_ReportUIs.Produto {
             strNome = string.Empty;
             // The loading panel stays off until the first search sets a data source.
             gridControl.ShowLoadingPanel = false;
+            this.Unloaded += (o, e) => (gridControl.ItemsSource as DevExpress.Xpf.Data.InfiniteAsyncSource)?.Dispose();
         }
         private async Task<DevExpress.Xpf.Data.FetchRowsResult> FetchRowsAsync(DevExpress.Xpf.Data.FetchRowsAsyncEventArgs e) {
             // Pages come from the current name filter and sort, taking Linhas rows per request
@@ -66,11 +67,12 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Etiqueta_ReportUIs.Produto {
                 // time of the search, not text typed after it.
                 strNome = txtSearch_Nome.Text;
                 DevExpress.Xpf.Data.InfiniteAsyncSource source = new DevExpress.Xpf.Data.InfiniteAsyncSource() { ElementType = typeof(EtiquetaReport) };
-                // Each search makes a new source and adds another Unloaded handler, so every
-                // source made is disposed when the view unloads.
-                this.Unloaded += (o, e) => source.Dispose();
+                // Each search makes a new source and disposes the one it replaces; the current
+                // source is disposed when the view unloads.
                 source.FetchRows += (o, e) => e.Result = FetchRowsAsync(e);
+                DevExpress.Xpf.Data.InfiniteAsyncSource oldSource = gridControl.ItemsSource as DevExpress.Xpf.Data.InfiniteAsyncSource;
                 gridControl.ItemsSource = source;
+                oldSource?.Dispose();
             } catch(Exception ex) {
                 winPai.bResult.Content = ex.getExceptionMessage();
             }
