@@ -56,6 +56,8 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Layout_TicketUIs
 
         private bool isLocked = false;
 
+        private static bool textEditHandlerRegistered = false;
+
         private delegate void SimpleDelegate();
         #endregion
 
@@ -111,13 +113,17 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Layout_TicketUIs
             BLL.LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar, Tela.Layout_Ticket.logAcessou());
             clearForm();
             //eventManager Handler aplicado iniciado TextEdits com o texto selecionado, evitando código em todos eles
-            EventManager.RegisterClassHandler(typeof(TextEdit), TextEdit.GotFocusEvent, new RoutedEventHandler((s, args) =>
+            if (!textEditHandlerRegistered)
             {
-                TextEdit txt = (TextEdit)s;
-                // BeginInvoke defers SelectAll until focus handling has finished. Otherwise a
-                // mouse click that gave the focus would clear the selection straight away.
-                txt.Dispatcher.BeginInvoke(new SimpleDelegate(txt.SelectAll));
-            }));
+                textEditHandlerRegistered = true;
+                EventManager.RegisterClassHandler(typeof(TextEdit), TextEdit.GotFocusEvent, new RoutedEventHandler((s, args) =>
+                {
+                    TextEdit txt = (TextEdit)s;
+                    // BeginInvoke defers SelectAll until focus handling has finished. Otherwise a
+                    // mouse click that gave the focus would clear the selection straight away.
+                    txt.Dispatcher.BeginInvoke(new SimpleDelegate(txt.SelectAll));
+                }));
+            }
             Extensions.fillFrom_CAMPO_ORDENACAO(cbOrdenacao_Itens);
 
             List<ItemCombobox> lista = Impressoras.listImpressorasInstaladas;
@@ -995,7 +1001,7 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Layout_TicketUIs
                     throw new ExceptionFP("Valor não pode ser zero");
                 else if (e.Column.Equals(table.Grid.Columns["Linha"]))
                 {
-                    var row = tableRecebRodView.Grid.GetRow(e.RowHandle).deepCloneByExpressionTree<object>();
+                    var row = table.Equals(tableRecebRodView) ? table.Grid.GetRow(e.RowHandle).deepCloneByExpressionTree<object>() : null;
                     if (row != null)
                     {
                         (row as LayoutImpressaoField).Linha = e.Value.toInt();
@@ -1113,7 +1119,10 @@ namespace MibeVio.Configuracoes.ImpressaoUIs.Layout_TicketUIs
             try
             {
                 // Saves without closing before exporting, so the exported data matches the form.
+                bStatus.Content = string.Empty;
                 saveForm(false);
+                if (!"Gravado".Equals(bStatus.Content))
+                    return;
                 // The path is built from the application base directory and the layout name. It is
                 // shown to the user, and that folder is opened afterwards.
                 string startupPath = AppDomain.CurrentDomain.BaseDirectory + "\\";
