@@ -177,12 +177,13 @@ namespace MibeVio.Configuracoes.LiberacaoUIs
                 {
                     System.Diagnostics.Process.Start("IEXPLORE.EXE", paymentBrireTraViewModel.bankSlipUrl);
                 }
-                catch
+                catch (Exception exFallback)
                 {
-                    throw;
+                    MessageBox.Show(exFallback.Message);
+                    return;
                 }
                 // Reached only when the fallback starts, so the first error is still shown; a
-                // failing fallback rethrows out of the handler.
+                // failing fallback shows its own error instead.
                 MessageBox.Show(ex.Message);
             }
         }
