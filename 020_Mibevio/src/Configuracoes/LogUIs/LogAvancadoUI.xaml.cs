@@ -65,13 +65,18 @@ namespace MibeVio.Configuracoes.LogUIs
             // range to DateRangeVr.
             DateRange = new DateRangeVr(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue());
 
+            var oldSource = this.gridControl.ItemsSource as DevExpress.Xpf.Data.InfiniteSource;
             var source = new DevExpress.Xpf.Data.InfiniteSource { ElementType = typeof(Log) };
-            // A new Unloaded handler is added on each search, so every source made is disposed
+            // The previous source is disposed on each search, and the current one is disposed
             // when the window unloads.
-            this.Unloaded += (o, e) => source.Dispose();
+            this.Unloaded -= disposeSource;
+            this.Unloaded += disposeSource;
             source.FetchRows += (o, e) => { var r = FetchRows(e); e.Result = r.Rows; e.HasMoreRows = r.HasMoreRows; };
             this.gridControl.ItemsSource = source;
+            oldSource?.Dispose();
         }
+
+        private void disposeSource(object sender, RoutedEventArgs e) => (this.gridControl.ItemsSource as DevExpress.Xpf.Data.InfiniteSource)?.Dispose();
 
         private void btnVisualizar_Click(object sender, RoutedEventArgs e) => updateGrid();
 
