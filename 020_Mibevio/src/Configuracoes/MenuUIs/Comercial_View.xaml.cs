@@ -137,11 +137,16 @@ namespace MibeVio.Configuracoes.MenuUIs
         }
 
         /// <summary>
-        /// If DoWork threw, the totals and lists keep their previous values and those are what get
-        /// shown.
+        /// If DoWork threw, the error is reported and the controls keep what they already
+        /// showed.
         /// </summary>
         private void worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                principal.setResult(e.Error.getExceptionMessage());
+                return;
+            }
             lblHojeWidget.Text = totalHoje.ToString("$ #,##0.00");
             lblOntemWidget.Text = totalOntem.ToString("$ #,##0.00");
             lblSemanaWidget.Text = totalSemana.ToString("$ #,##0.00");
@@ -156,24 +161,22 @@ namespace MibeVio.Configuracoes.MenuUIs
         }
 
         /// <summary>
-        /// The totals come from the month in periodoVenda, so they describe today only while that
-        /// month is the current one.
+        /// The totals come from their own load around today, whatever month periodoVenda holds.
         /// </summary>
         private void fillVenda()
         {
             DateTime hoje = DateTime.Now.Date;
             updateGraficoVenda();
+            var listTotais = VendaDiariaGraficoRelatorioBLL.getVendaDiariaGraficoRelatorio(new VendaDiariaGraficoRelatorioParameter(new DateRangeVr(hoje.AddDays(-7).startOfMonth(), hoje.endOfMonth())));
 
-            // Matches on day of month only, which is enough because listVendas holds a single
-            // month.
-            totalHoje = listVendas.Where(i => i.Data.Day.Equals(hoje.Day)).Sum(i => i.Total);
-            // On the 1st, yesterday's Day is the last day of the previous month (for example 31),
-            // which is not in the list, so the result is 0.
-            totalOntem = listVendas.Where(i => i.Data.Day.Equals(hoje.AddDays(-1).Day)).Sum(i => i.Total);
+            // Matches on the full date, since listTotais can span two months.
+            totalHoje = listTotais.Where(i => i.Data.Date == hoje).Sum(i => i.Total);
+            // Yesterday may fall in the previous month, which listTotais also holds.
+            totalOntem = listTotais.Where(i => i.Data.Date == hoje.AddDays(-1)).Sum(i => i.Total);
             // The range runs from Monday up to today; on a Tuesday the 2nd, a week that began on
             // Monday the 1st covers 2 days.
-            totalSemana = listVendas.Where(i => i.Data.Date >= hoje.Date.startOfWeek(DayOfWeek.Monday) && i.Data.Date <= hoje.Date).Sum(i => i.Total);
-            totalMes = listVendas.Sum(i => i.Total);
+            totalSemana = listTotais.Where(i => i.Data.Date >= hoje.Date.startOfWeek(DayOfWeek.Monday) && i.Data.Date <= hoje.Date).Sum(i => i.Total);
+            totalMes = listTotais.Where(i => i.Data.Year == hoje.Year && i.Data.Month == hoje.Month).Sum(i => i.Total);
 
         }
 
@@ -190,6 +193,8 @@ namespace MibeVio.Configuracoes.MenuUIs
                     throw new ExceptionFP("Essa funcionalidade não está disponível para o seu módulo. Entre em contato com o setor comercial");
                 // Only the chart is refreshed; the Hoje/Ontem/Semana/Mês labels keep the values
                 // from the last background load.
+                if (worker.IsBusy)
+                    return;
                 periodoVenda = periodoVenda.AddMonths(-1);
                 updateGraficoVenda();
                 chartVendasDiario.DataSource = listVendas;
@@ -206,6 +211,8 @@ namespace MibeVio.Configuracoes.MenuUIs
             {
                 if (!Login.get.TipoSerial.Equals(Keys.TIPO_SERIAL.MIBEVIO))
                     throw new ExceptionFP("Essa funcionalidade não está disponível para o seu módulo. Entre em contato com o setor comercial");
+                if (worker.IsBusy)
+                    return;
                 periodoVenda = periodoVenda.AddMonths(+1);
                 updateGraficoVenda();
                 chartVendasDiario.DataSource = listVendas;
@@ -326,10 +333,10 @@ namespace MibeVio.Configuracoes.MenuUIs
             // Dividing by 2π instead of π halves the degrees, so a quarter turn (π/2) comes out as
             // 45.
             double result = (angle2 - angle) * 180 / (2 * Math.PI);
-            // Folds jumps across the ±π seam back toward small values, so 100 becomes 80 and -100
+            // Folds jumps across the ±π seam back toward small values, so 100 becomes -80 and -100
             // becomes 80.
             if (result > 90)
-                result = 180 - result;
+                result = result - 180;
             else if (result < -90)
                 result = 180 + result;
             return result;
