@@ -31,15 +31,15 @@ namespace MibeVio.Configuracoes.MenuUIs
             principal = p;
 
             // syncPosts must run before exportXML, because exportXML then resets both panels and
-            // shows only one of them, so export progress takes precedence over the release notice.
+            // shows at most one of them, so export progress takes precedence over the release notice.
             syncPosts();
             exportXML();
             avisoCertificado();
         }
 
         /// <summary>
-        /// Shows exactly one panel: the export panel while an export or pending-items run is
-        /// active, otherwise the release notice.
+        /// Shows at most one panel: the export panel while an export or pending-items run is
+        /// active, otherwise the release notice when a release was loaded.
         /// </summary>
         public void exportXML()
         {
@@ -49,7 +49,7 @@ namespace MibeVio.Configuracoes.MenuUIs
 
             if (principal.runExport || principal.runPendencias)
                 gridExportXML.Visibility = Visibility.Visible;
-            else
+            else if (Login.get.Filial.isInicializarNoticia() && release.Ide != Guid.Empty)
                 gridAvisoVersao.Visibility = Visibility.Visible;
         }
 
