@@ -32,6 +32,8 @@ namespace MibeVio.Configuracoes.OperacaoUIs
 
         public Operacao selectedObject { get; private set; }
 
+        private RoutedEventHandler unloadedHandler;
+
         public OperacaoSearchUI(String filtro, String entrada_saida, String tipo = "", bool autoSelecionarPrimeiro = false, List<String> listTipoOperacaoFiltro = null, bool permiteAberturaOS = false)
         {
             ThemeManager.SetThemeName(this, Login.get.User?.getTheme() ?? ThemeFuncionario.PADRAO.toStringDescription());
@@ -88,11 +90,14 @@ namespace MibeVio.Configuracoes.OperacaoUIs
             else
                 searchCriteria = txtBuscar.EditValue?.ToString();
 
-            // Each search builds a new paged source. Every call adds another Unloaded handler, and
-            // each one disposes its own source.
+            // Each search builds a new paged source. The previous source is disposed when it is
+            // replaced, and a single Unloaded handler disposes the current one.
             var source = new InfiniteSource { ElementType = typeof(Operacao) };
+            var previousSource = this.gridControl.ItemsSource as InfiniteSource;
 
-            Unloaded += (o, e) => source.Dispose();
+            Unloaded -= unloadedHandler;
+            unloadedHandler = (o, e) => source.Dispose();
+            Unloaded += unloadedHandler;
             source.FetchRows += (o, e) =>
             {
                 var result = FetchRows(e);
@@ -101,6 +106,7 @@ namespace MibeVio.Configuracoes.OperacaoUIs
             };
 
             this.gridControl.ItemsSource = source;
+            previousSource?.Dispose();
         }
 
         private static FetchRowsResult FetchRows(FetchRowsEventArgs e)
