@@ -137,7 +137,7 @@ namespace MibeVio.Configuracoes.OperacaoUIs
                     // log entry is made and the grid is not refreshed.
                     OperacaoBLL.del(gridControl.getIdeFromSelectedItemAndValidateRow("Ide"));
                     LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Apagar,
-                                Tela.Operacao.logApagou(Tela.Operacao.logApagou(codigo)),
+                                Tela.Operacao.logApagou(codigo),
                                 Tela.Operacao);
                     refreshGrid();
                 }
