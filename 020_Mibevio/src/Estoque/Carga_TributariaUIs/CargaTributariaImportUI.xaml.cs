@@ -26,14 +26,15 @@ namespace MibeVio.Estoque.Carga_TributariaUIs
         #region DECLARAÇÕES
         private Task initialTask;
         public static string status = string.Empty;
+        private string statusImportacao = string.Empty;
         private string caminhoArquivo = string.Empty;
         #endregion
 
         #region TASK
         /// <summary>
-        /// Static, so it is shared across instances and replaced by every call to startInitialWork.
+        /// Owned by this window and replaced by every call to startInitialWork.
         /// </summary>
-        private static IProgress<int> progressList = new Progress<int>();
+        private IProgress<int> progressList = new Progress<int>();
 
         /// <summary>
         /// Runs on a pool thread at lowest priority; errors become the status text, and the finally
@@ -44,11 +45,11 @@ namespace MibeVio.Estoque.Carga_TributariaUIs
             try
             {
                 Thread.CurrentThread.Priority = ThreadPriority.Lowest;
-                Carga_TributariaBLL.importCargaTributaria(progress, ref status, caminhoArquivo);
+                Carga_TributariaBLL.importCargaTributaria(progress, ref statusImportacao, caminhoArquivo);
             }
             catch (Exception er)
             {
-                status = er.getExceptionMessage();
+                statusImportacao = er.getExceptionMessage();
             }
             finally
             {
@@ -83,12 +84,12 @@ namespace MibeVio.Estoque.Carga_TributariaUIs
         }
 
         /// <summary>
-        /// Reads the shared static status instead of the reported value, at Background priority so
+        /// Reads this window's status instead of the reported value, at Background priority so
         /// input stays responsive.
         /// </summary>
         private void asyncProgress() => Dispatcher.BeginInvoke(DispatcherPriority.Background, new Action(delegate
         {
-            bStatus.Content = status;
+            bStatus.Content = status = statusImportacao;
         }));
 
         /// <summary>
@@ -151,6 +152,7 @@ namespace MibeVio.Estoque.Carga_TributariaUIs
                 // Validates the text shown in the editor, not caminhoArquivo, so a path typed by
                 // hand is also checked.
                 Tool.validImportManual(txtDestino.DisplayText);
+                caminhoArquivo = txtDestino.DisplayText;
                 bStatus.Content = string.Empty;
                 callInitialTask();
             }
