@@ -96,9 +96,9 @@ namespace MibeVio.Estoque.Carga_TributariaUIs
             if (txtNCM.Text.Length > 9) { throw new ExceptionFP("NCM não pode ser maior que 999999999."); }
 
             int verifValueInt;
-            // The parse accepts at most 999999998, although the message names 999999999; "-1"
+            // The parse accepts at most 999999999, matching the message; "-1"
             // parses but is still rejected by the sign test.
-            if (!int.TryParse(txtNCM.Text, out verifValueInt) || verifValueInt < 0 || verifValueInt > 999999998) { throw new ExceptionFP("NCM deve estar entre 0 e 999999999."); }
+            if (!int.TryParse(txtNCM.Text, out verifValueInt) || verifValueInt < 0 || verifValueInt > 999999999) { throw new ExceptionFP("NCM deve estar entre 0 e 999999999."); }
 
             
             // A zero rate counts as missing, so an item cannot be saved with an explicit 0%
