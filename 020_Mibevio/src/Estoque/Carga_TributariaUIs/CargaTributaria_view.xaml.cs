@@ -62,7 +62,9 @@ namespace MibeVio.Estoque.Carga_TributariaUIs
                 t_linq.KeyExpression = "Ordem";
                 t_linq.GetQueryable += new EventHandler<DevExpress.Data.Linq.GetQueryableEventArgs>(linq_GetQueryable);
                 t_linq.DismissQueryable += new EventHandler<DevExpress.Data.Linq.GetQueryableEventArgs>(linq_DismissQueryable);
+                IDisposable oldSource = gridControl.ItemsSource as IDisposable;
                 gridControl.ItemsSource = t_linq;
+                if (oldSource != null) oldSource.Dispose();
             }
             catch (Exception ex)
             {
