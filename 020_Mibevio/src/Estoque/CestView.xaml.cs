@@ -26,6 +26,7 @@ namespace MibeVio.Estoque
 
             strNome = string.Empty;
             updateLinq();
+            Unloaded += (o, e) => (gridControl.ItemsSource as InfiniteSource)?.Dispose();
         }
 
         public void updateLinq()
@@ -39,7 +40,7 @@ namespace MibeVio.Estoque
                 gridControl.ShowLoadingPanel = false;
                 var source = new InfiniteSource { ElementType = typeof(Cest) };
 
-                Unloaded += (o, e) => source.Dispose();
+                var oldSource = gridControl.ItemsSource as InfiniteSource;
                 source.FetchRows += (o, e) =>
                 {
                     var r = FetchRows(e);
@@ -48,6 +49,7 @@ namespace MibeVio.Estoque
                 };
 
                 gridControl.ItemsSource = source;
+                oldSource?.Dispose();
             }
             catch (Exception ex)
             {
