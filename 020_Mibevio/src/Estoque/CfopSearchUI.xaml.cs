@@ -25,6 +25,8 @@ namespace MibeVio.Estoque
 
         public Cfop selectedObject { get; private set; }
 
+        private InfiniteSource currentSource;
+
         /// <summary>
         /// Construtor
         /// </summary>
@@ -53,6 +55,11 @@ namespace MibeVio.Estoque
 
         public void Dispose()
         {
+            if (this.currentSource != null)
+            {
+                this.currentSource.Dispose();
+                this.currentSource = null;
+            }
         }
 
         /// <summary>
@@ -74,16 +81,18 @@ namespace MibeVio.Estoque
             else
                 searchCriteria = this.txtBuscar.EditValue.ToString();
 
-            // Each search builds a new InfiniteSource and adds another Unloaded handler that
-            // disposes it when the window unloads.
+            // Each search builds a new InfiniteSource and disposes the previous one. The current
+            // one is disposed when the window unloads or is disposed.
+            var previousSource = this.currentSource;
             var source = new InfiniteSource
             {
                 ElementType = typeof(Cfop),
             };
 
-            this.Unloaded += (o, e) => {
-                source.Dispose();
-            };
+            if (previousSource == null)
+                this.Unloaded += (o, e) => {
+                    this.Dispose();
+                };
 
             source.FetchRows += (o, e) =>
             {
@@ -93,6 +102,9 @@ namespace MibeVio.Estoque
             };
 
             this.gridControl.ItemsSource = source;
+            this.currentSource = source;
+            if (previousSource != null)
+                previousSource.Dispose();
         }
 
         private void btnBuscar_Click(object sender, RoutedEventArgs e)
