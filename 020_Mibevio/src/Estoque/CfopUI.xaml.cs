@@ -127,9 +127,9 @@ namespace MibeVio.Estoque
                 return false;
             }
 
-            // The check accepts 1 to 9998 while the message says 1 to 9999, and the spin editor
+            // The check accepts 1 to 9999, as the message says, and the spin editor
             // allows up to 9999.
-            if (this.txtCodigo.getIntValue() < 1 || this.txtCodigo.getIntValue() > 9998)
+            if (this.txtCodigo.getIntValue() < 1 || this.txtCodigo.getIntValue() > 9999)
             {
                 this.bStatus.Content = "Código deve ser entre 1 e 9999."; this.txtCodigo.Focus();
                 return false;
