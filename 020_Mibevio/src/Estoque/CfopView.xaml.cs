@@ -17,6 +17,7 @@ namespace MibeVio.Estoque
         Principal winPai;
         static string searchCriterio;
         LinqInstantFeedbackSource linq = new DevExpress.Data.Linq.LinqInstantFeedbackSource();
+        DevExpress.Xpf.Data.InfiniteSource infiniteSource;
 
         public CfopView(Principal p)
         {
@@ -27,6 +28,11 @@ namespace MibeVio.Estoque
             this.winPai = p;
             searchCriterio = string.Empty;
             gridControl.ShowLoadingPanel = false;
+            this.Unloaded += (o, e) =>
+            {
+                if (infiniteSource != null)
+                    infiniteSource.Dispose();
+            };
         }
 
      
@@ -41,7 +47,7 @@ namespace MibeVio.Estoque
                 searchCriterio = txtSearch_Nome.Text;
 
                 var source = new DevExpress.Xpf.Data.InfiniteSource() { ElementType = typeof(Cfop) };
-                this.Unloaded += (o, e) => source.Dispose();
+                var previous = infiniteSource;
                 source.FetchRows += (o, e) =>
                 {
                     var r = FetchRows(e);
@@ -49,6 +55,9 @@ namespace MibeVio.Estoque
                     e.HasMoreRows = r.HasMoreRows;
                 };
                 gridControl.ItemsSource = source;
+                infiniteSource = source;
+                if (previous != null)
+                    previous.Dispose();
             }
             catch (Exception ex)
             {
