@@ -26,6 +26,8 @@ namespace MibeVio.Estoque
         /// </summary>
         private delegate void SimpleDelegate();
 
+        private static bool selectAllHandlerRegistered;
+
         private ClasseImposto classeImposto;
 
         private ClasseImpostoOperacao classeImpostoOperacao;
@@ -89,15 +91,20 @@ namespace MibeVio.Estoque
             this.cbTpRetIssqn.fillByEnum<TipoRetencaoIssqnEnumerator>(false, false, false);
 
             // This registers a class handler for every TextEdit in the application, not just this
-            // window's, and each new dialog adds one more. SelectAll is posted through BeginInvoke
+            // window's, and it is registered only once per application. SelectAll is posted through BeginInvoke
             // so it runs after the focus change has finished; a direct call would leave the
             // selection to be reset by the click that gave focus.
-            EventManager.RegisterClassHandler(typeof(TextEdit), UIElement.GotFocusEvent, new RoutedEventHandler((s, e) =>
+            if (!selectAllHandlerRegistered)
             {
-                TextEdit textEdit = (TextEdit)s;
+                EventManager.RegisterClassHandler(typeof(TextEdit), UIElement.GotFocusEvent, new RoutedEventHandler((s, e) =>
+                {
+                    TextEdit textEdit = (TextEdit)s;
 
-                textEdit.Dispatcher.BeginInvoke(new SimpleDelegate(textEdit.SelectAll));
-            }));
+                    textEdit.Dispatcher.BeginInvoke(new SimpleDelegate(textEdit.SelectAll));
+                }));
+
+                selectAllHandlerRegistered = true;
+            }
         }
 
         /// <summary>
@@ -572,6 +579,10 @@ namespace MibeVio.Estoque
             this.txtCreditoPresumidoPerc.EditValue = 0.0000m;
 
             this.txtCsllPerc.EditValue = this.txtIrrfPerc.EditValue = this.txtpIs.EditValue = this.txtpIsEspec.EditValue = 0.00m;
+            this.cbCstIs.EditValue = null;
+            this.txtcClassTribIs.EditValue = String.Empty;
+            this.txtDctfNatRecPIS.EditValue = this.txtDctfNatRecCofins.EditValue = String.Empty;
+            this.txtFCPPercDif.EditValue = 0.00m;
 
             // Fields are cleared before the CST is reset. changeVisibilityIbsCbs clears them
             // again, which is harmless.
@@ -999,7 +1010,7 @@ namespace MibeVio.Estoque
             }
             else if (listCST_ICMS_10_And_Outros.Contains(cst) || listCST_70.Contains(cst))
             {
-                this.gbICMS.Visibility = this.gbICMS_ST.Visibility = this.gbFCP.Visibility = this.lygFCP_ST.Visibility = this.txtFCP_Perc_ST_Ret.Visibility =
+                this.gbICMS.Visibility = this.gbICMS_ST.Visibility = this.gbFCP.Visibility = this.lygFCP_ST.Visibility = this.lygFCP_ST_Ret.Visibility =
                 this.gbPerc_Red_BC.Visibility = this.lygPerc_Red_BC.Visibility = this.lygPerc_Red_BC_ST.Visibility =
                 this.llcImpostoIntegraBc.Visibility = this.gbIcmsSTDesonerado.Visibility = Visibility.Visible;
 
