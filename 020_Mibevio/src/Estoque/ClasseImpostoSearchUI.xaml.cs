@@ -39,6 +39,12 @@ namespace MibeVio.Estoque
         {
             InitializeComponent();
             selectedObject = new ClasseImposto();
+            this.Unloaded += (o, e) =>
+            {
+                var current = gridControl.ItemsSource as InfiniteSource;
+                if (current != null)
+                    current.Dispose();
+            };
             this.permiteSelecaoMultiplaClasseImposto = permitirMultiplaSelecao;
             txtBuscar.Text = filtro;
             callBuscar();
@@ -67,15 +73,17 @@ namespace MibeVio.Estoque
 		   else
 			  searchCriteria = txtBuscar.EditValue.ToString(); 
 		   var source = new InfiniteSource{ElementType = typeof(ClasseImposto)}; 
-		   // Adds another Unloaded handler per search, so each source made here is disposed when
+		   // The source being replaced is disposed here; the one bound last is disposed when
 		   // the window unloads.
-		   this.Unloaded += (o, e) => source.Dispose();
+		   var previous = gridControl.ItemsSource as InfiniteSource;
 		   source.FetchRows += (o, e) =>{
 			   var result = FetchRows(e); 
 			   e.Result = result.Rows; 
 			   e.HasMoreRows = result.HasMoreRows;
 	   };
 	   gridControl.ItemsSource = source;
+	   if (previous != null)
+		   previous.Dispose();
 	 }
 
         private void btnBuscar_Click(object sender, RoutedEventArgs e)
