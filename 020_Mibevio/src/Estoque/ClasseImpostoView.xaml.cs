@@ -23,6 +23,7 @@ namespace MibeVio.Estoque
     {
         Principal principalUI;
         static string searchCriterio;
+        RoutedEventHandler sourceUnloadedHandler;
 
         public ClasseImpostoView(Principal _principalUI)
         {
@@ -52,10 +53,13 @@ namespace MibeVio.Estoque
                 InfiniteSource source = new InfiniteSource { ElementType = typeof(ClasseImposto), AreSourceRowsThreadSafe = true };
 
                 // Disposes the source when the control is unloaded.
-                this.Unloaded += delegate (object o, RoutedEventArgs e)
+                if (sourceUnloadedHandler != null)
+                    this.Unloaded -= sourceUnloadedHandler;
+                sourceUnloadedHandler = delegate (object o, RoutedEventArgs e)
                 {
                     source.Dispose();
                 };
+                this.Unloaded += sourceUnloadedHandler;
 
                 source.FetchRows += delegate (object o, FetchRowsEventArgs e)
                 {
@@ -64,7 +68,10 @@ namespace MibeVio.Estoque
                     e.HasMoreRows = result.HasMoreRows;
                 };
 
+                InfiniteSource previousSource = gridControl.ItemsSource as InfiniteSource;
                 gridControl.ItemsSource = source;
+                if (previousSource != null)
+                    previousSource.Dispose();
             }
             catch (Exception ex)
             {
