@@ -14,13 +14,15 @@ namespace MibeVio.Estoque.ClasseUIs
     public partial class ClasseSearchUI : ThemedWindow, IDisposable
     {
         /// <summary>
-        /// Static so the static FetchRows can read it; every open instance shares it, so a search
-        /// in one dialog changes the rows the other fetches.
+        /// Static so the static FetchRows can read it; every open instance shares it, while each
+        /// source fetches with the criteria captured when its search was built.
         /// </summary>
         private static string searchCriteria;
         public Entity.Classe selectedObject { get; private set; }
         public void Dispose()
         {
+            // The dialog is only hidden, so it may never unload; the current source is released here.
+            (gridControl.ItemsSource as InfiniteSource)?.Dispose();
         }
 
         public ClasseSearchUI(string filtro, bool menuFiscal = false)
@@ -31,6 +33,7 @@ namespace MibeVio.Estoque.ClasseUIs
             selectedObject = new Entity.Classe();
             ThemeManager.SetThemeName(this, Entity.Login.get.User.getTheme());
             InitializeComponent();
+            Unloaded += (o, e) => (gridControl.ItemsSource as InfiniteSource)?.Dispose();
             txtBuscar.Text = filtro;
             gridControl.ShowLoadingPanel = false;
             txtBuscar.Focus();
@@ -50,24 +53,30 @@ namespace MibeVio.Estoque.ClasseUIs
             // A null editor value becomes an empty string, which is passed to the list call as the
             // criteria.
             searchCriteria = txtBuscar.EditValue == null ? string.Empty : txtBuscar.EditValue.ToString();
+            var criteria = searchCriteria;
 
-            // Each search builds a new source and adds another Unloaded handler, so every source
-            // made is disposed when the window unloads.
+            // Each search builds a new source and disposes the one it replaces; the current source
+            // is disposed when the window unloads.
             var source = new InfiniteSource() { ElementType = typeof(Entity.Classe) };
-            Unloaded += (o, e) => source.Dispose();
 
             source.FetchRows += (o, e) =>
             {
-                var result = FetchRows(e);
+                var result = FetchRows(e, criteria);
                 e.Result = result.Rows;
                 e.HasMoreRows = result.HasMoreRows;
             };
 
+            var previous = gridControl.ItemsSource as InfiniteSource;
             gridControl.ItemsSource = source;
+            previous?.Dispose();
         }
         private static FetchRowsResult FetchRows(FetchRowsEventArgs e)
         {
-            var rows = BLL.ClasseBLL.list(searchCriteria, e.getOrderBy(), e.Skip, Entity.Login.get.User.Linhas);
+            return FetchRows(e, searchCriteria);
+        }
+        private static FetchRowsResult FetchRows(FetchRowsEventArgs e, string criteria)
+        {
+            var rows = BLL.ClasseBLL.list(criteria, e.getOrderBy(), e.Skip, Entity.Login.get.User.Linhas);
             // A full page (row count equal to Linhas) signals more rows; a short page ends paging.
             // With Linhas = 50, a 50-row page asks for more and a 37-row page stops.
             return new FetchRowsResult(rows.ToArray(), rows.Count == Entity.Login.get.User.Linhas, null);
