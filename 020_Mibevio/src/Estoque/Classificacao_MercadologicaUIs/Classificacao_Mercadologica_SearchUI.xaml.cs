@@ -44,6 +44,7 @@ namespace MibeVio.Estoque.Classificacao_MercadologicaUIs
         public Classificacao_Mercadologica_SearchUI(String filtro, bool selecao=false)
         {
             InitializeComponent();
+            Unloaded += (o, e) => (gridControl.ItemsSource as VirtualSourceBase)?.Dispose();
             selectedObject = new Classificacao_Mercadologica();
             txtBuscar.Text = filtro;
             gridControl.ShowLoadingPanel = false;
@@ -59,7 +60,7 @@ namespace MibeVio.Estoque.Classificacao_MercadologicaUIs
             }
             else
             {
-                Dispatcher.Invoke(DispatcherPriority.ContextIdle, new Action(() =>
+                Dispatcher.BeginInvoke(DispatcherPriority.ContextIdle, new Action(() =>
                 {
                     txtBuscar.focusAndSelectAll();
                 }));
@@ -91,8 +92,8 @@ namespace MibeVio.Estoque.Classificacao_MercadologicaUIs
             => updateGrid();
 
         /// <summary>
-        /// Each search builds a fresh InfiniteSource and hooks another Unloaded handler, so every
-        /// source made during the window's life is disposed when it unloads.
+        /// Each search builds a fresh InfiniteSource and disposes the one it replaces; the current
+        /// source is disposed when the window unloads.
         /// </summary>
         private void updateGrid()
         {
@@ -100,7 +101,7 @@ namespace MibeVio.Estoque.Classificacao_MercadologicaUIs
             searchCriteria = txtBuscar.getStringValue();
 
             var source = new InfiniteSource { ElementType = typeof(Classificacao_Mercadologica), AreSourceRowsThreadSafe = true };
-            Unloaded += (o, e) => ((VirtualSourceBase)source).Dispose();
+            var previous = gridControl.ItemsSource as VirtualSourceBase;
             source.FetchRows += (o, e) =>
             {
                 var result = FetchRows(e);
@@ -108,7 +109,7 @@ namespace MibeVio.Estoque.Classificacao_MercadologicaUIs
                 e.HasMoreRows = result.HasMoreRows;
             };
             gridControl.ItemsSource = source;
-
+            previous?.Dispose();
         }
 
         /// <summary>
