@@ -30,6 +30,8 @@ namespace MibeVio.Estoque.Contagem_EstoqueUIs
 
         private delegate void SimpleDelegate();
 
+        private static bool textEditFocusHandlerRegistered;
+
         public virtual ObservableCollection<MovimentoWrapper> items { get; set; }
 
         public Contagem_EstoqueUI_Search()
@@ -45,7 +47,10 @@ namespace MibeVio.Estoque.Contagem_EstoqueUIs
             intSequencia = 0;
 
             // RegisterClassHandler applies to every TextEdit in the application, not just this
-            // window, and adds another handler each time a window is built.
+            // window, so it is registered only once.
+            if (!textEditFocusHandlerRegistered)
+            {
+            textEditFocusHandlerRegistered = true;
             RegisterClassHandler(typeof(TextEdit), UIElement.GotFocusEvent,
            new RoutedEventHandler((s, e) =>
            {
@@ -54,6 +59,7 @@ namespace MibeVio.Estoque.Contagem_EstoqueUIs
                // finishes and the selection survives it.
                txt.Dispatcher.BeginInvoke(new SimpleDelegate(txt.SelectAll), null);
            }));
+            }
         }
 
         public void Dispose()
@@ -129,10 +135,12 @@ namespace MibeVio.Estoque.Contagem_EstoqueUIs
                 dtmDataFN = txtSearch_DataFN.getDateTimeValue();
                 intSequencia = txtSearch_Seq.getIntValue();
 
+                var oldSource = gridControl.ItemsSource as InfiniteSource;
                 var source = new InfiniteSource() { ElementType = typeof(Movimento) };
-                // Each search creates a new source and adds another Unloaded handler; all of them
-                // dispose their sources when the window unloads.
-                this.Unloaded += new RoutedEventHandler((o, e) => { source.Dispose(); });
+                // Each search creates a new source and disposes the one it replaces; the current
+                // source is disposed when the window unloads.
+                this.Unloaded -= Contagem_EstoqueUI_Search_Unloaded;
+                this.Unloaded += Contagem_EstoqueUI_Search_Unloaded;
                 source.FetchRows += (o, e) =>
                 {
                     var result = FetchRows(e);
@@ -141,10 +149,16 @@ namespace MibeVio.Estoque.Contagem_EstoqueUIs
                 };
 
                 gridControl.ItemsSource = source;
+                oldSource?.Dispose();
             } catch (Exception ex)
             {
                 this.bStatus.Content = ex.getExceptionMessage();
             }
+        }
+
+        private void Contagem_EstoqueUI_Search_Unloaded(object o, RoutedEventArgs e)
+        {
+            (gridControl.ItemsSource as InfiniteSource)?.Dispose();
         }
 
         private void tableView1_RowDoubleClick(object sender, RowDoubleClickEventArgs e)
