@@ -25,6 +25,7 @@ namespace MibeVio.Estoque
         /// search from any instance wins.
         /// </summary>
         private static string strNome;
+        private InfiniteSource currentSource;
 
         public Cor_View()
         {
@@ -52,9 +53,10 @@ namespace MibeVio.Estoque
                 // The grid loads rows lazily from this source; each new search builds a fresh
                 // source, so the filter in strNome is captured at that point.
                 var source = new InfiniteSource { ElementType = typeof(Cor) };
-                // Each call adds another Unloaded handler, so every source created by repeated
-                // searches is disposed when the view unloads.
-                Unloaded += (o, e) => source.Dispose();
+                // A single Unloaded handler disposes whichever source is current when the view
+                // unloads; a replaced source is disposed as soon as the new one is in place.
+                Unloaded -= disposeCurrentSource;
+                Unloaded += disposeCurrentSource;
                 source.FetchRows += (o, e) =>
                 {
                     var result = FetchRows(e);
@@ -62,11 +64,18 @@ namespace MibeVio.Estoque
                     e.HasMoreRows = result.HasMoreRows;
                 };
                 gridControl.ItemsSource = source;
+                currentSource?.Dispose();
+                currentSource = source;
             }
             catch (Exception ex)
             {
                 winPai.bResult.Content = ex.getExceptionMessage();
             }         
+        }
+
+        private void disposeCurrentSource(object sender, RoutedEventArgs e)
+        {
+            currentSource?.Dispose();
         }
 
         /// <summary>
