@@ -30,6 +30,7 @@ namespace MibeVio.Estoque.EncarteUIs
         ProdutoEncarte produtoEncarte;
         ProdutoEncarteViewModel produtoEncarteViewModel;
         List<TabelaPreco> listTabelaPreco;
+        bool salvoComSucesso;
 
         public EncarteUI()
         {
@@ -84,12 +85,14 @@ namespace MibeVio.Estoque.EncarteUIs
                 fillDadosEncarteForSave();
                 fillProdutosEncarteForSave();
                 BLL.EncarteBLL.saveTransaction(encarte);
+                salvoComSucesso = true;
                 fillDetailsEncarte();
                 bStatus.Content = "Salvo com sucesso!";
                 if (closeAfterSaving) Close();
             }
             catch (Exception e)
             {
+                salvoComSucesso = false;
                 bStatus.setExceptionMessage(e);
             }
         }
@@ -390,6 +393,8 @@ namespace MibeVio.Estoque.EncarteUIs
                 // through isValid.
                 foreach (var produto in produtoSearch.produtosSelecionados.Where(i => !encarte.ProdutosOnlyAtivos.Exists(j => j.Produto__Ide.Equals(i.Ide))))
                 {
+                    var existente = encarte.Produtos.FirstOrDefault(j => j.Produto__Ide.Equals(produto.Ide));
+                    if (existente != null) { existente.Status = (int) Util.Enumerators.Registro.Status.Added; continue; }
                     produto.Precos = BLL.ProdutoPrecoBLL.list(produto.Ide);
                     ProdutoEncarteViewModel produtoViewModel;
                     // Falls back to the constructor without a table when no price table is
@@ -487,12 +492,13 @@ namespace MibeVio.Estoque.EncarteUIs
             {
                 bStatus.resetContent();
                 // A null value is treated as 0, so clearing the cell is rejected along with
-                // negative prices. The error goes only to the status bar; e.Valid is left
-                // untouched.
+                // negative prices. The error goes to the status bar and marks the cell invalid.
                 if (e.Column.FieldName.Equals("PrecoEncarte") && (e.Value ?? 0).toDecimal().isLessThanEqualToZero()) throw new Exception("Informe um preço válido.");
             }
             catch (Exception exception)
             {
+                e.IsValid = false;
+                e.ErrorContent = exception.Message;
                 bStatus.setExceptionMessage(exception);
             }
         }
@@ -503,9 +509,9 @@ namespace MibeVio.Estoque.EncarteUIs
             {
                 BLL.CommonBLL.verifBlockedByModoBridge();
                 // Saves before activating, so the activation acts on the persisted flyer. saveForm
-                // catches its own exceptions, so a failed save does not stop activation from
-                // running.
+                // catches its own exceptions, so its result is checked before activation runs.
                 saveForm(false);
+                if (!salvoComSucesso) return;
                 BLL.EncarteBLL.ativarEncarteTransaction(encarte);
                 fillDetailsEncarte();
                 bStatus.Content = $"Encarte {encarte.Descricao} ativado.";
