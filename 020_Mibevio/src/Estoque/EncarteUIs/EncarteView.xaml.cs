@@ -36,12 +36,12 @@ namespace MibeVio.Estoque.EncarteUIs
         private Principal winPai;
 
         /// <summary>
-        /// Static, so every EncarteView shares one source; each new view rewires it to itself in
-        /// setGrid, and the grid only binds it on the first search.
+        /// Each EncarteView owns its source, created and wired to itself in setGrid, and the grid
+        /// only binds it on the first search.
         /// </summary>
-        private static InfiniteSource source;
-        private static FetchRowsResult fetchRowsResult;
-        private static List<Encarte> issues;
+        private InfiniteSource source;
+        private FetchRowsResult fetchRowsResult;
+        private List<Encarte> issues;
 
         private DateRangeVr periodoBusca;
         private Encarte encarte;
