@@ -105,9 +105,9 @@ namespace MibeVio.Estoque.EntradaUIs.ClubCotacaoUIs
             // whatever thread raised FetchRows; the page number is read at that moment.
             List<HeaderPedidoClubCotacaoViewModel> pedidos = ClubCotacaoBLL.listPedidos(periodo,config,pagina);
             object[] items = pedidos.ToArray();
-            // The page is treated as full when exactly 50 rows come back; only then does the grid
-            // ask for more. Fewer than 50 marks the end of the range.
-            return new FetchRowsResult(items, pedidos.Count.Equals(50),null);
+            // Paging is manual through the page buttons, so the grid never asks for more rows
+            // after the current page.
+            return new FetchRowsResult(items, false,null);
         }
         private void isValid() 
         {
@@ -191,13 +191,15 @@ namespace MibeVio.Estoque.EntradaUIs.ClubCotacaoUIs
                 var pedidos = ClubCotacaoBLL.importarPedido(selectedItem.id, config);
                 if (pedidos.items.isEmpty())
                     throw new ExceptionFP("Erro ao retornar produtos");
-                // The movement's product list is cleared before importing, so any items already on
-                // the entry are replaced, not merged.
-                movimento.Produtos.Clear();
                 var produtos = ProdutoBLL.getByCodigoPadraoFilial(pedidos.items.Select(i => i.product.internal_code).ToList());
                 // Each returned item is matched to a local product by internal code; items with no
                 // match keep a null Produto and are skipped below.
                 pedidos.items.ForEach(i => i.Produto = produtos.FirstOrDefault(j => j.Codigo.Equals(i.product.internal_code)));
+                if (pedidos.items.TrueForAll(i => i.Produto == null))
+                    throw new ExceptionFP("Não encontramos nenhum produto referente a esse pedido!");
+                // The movement's product list is cleared before importing, so any items already on
+                // the entry are replaced, not merged.
+                movimento.Produtos.Clear();
                 foreach (var item in pedidos.items)
                 {
                     if(item.Produto == null)
