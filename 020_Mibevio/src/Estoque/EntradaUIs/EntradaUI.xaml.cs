@@ -63,6 +63,7 @@ namespace MibeVio.Estoque.EntradaUIs {
         private decimal acrescimoProduto = 0;
         private Funcionario userLiberou = new();
         public List<Guid> listMovimentosImportados = new();
+        private static bool textEditFocusHandlerRegistered;
         #endregion
 
         #region construtor
@@ -129,9 +130,15 @@ namespace MibeVio.Estoque.EntradaUIs {
             XmlImport = string.Empty;
             clearForm();
 
+            // A class handler applies to every TextEdit in the application, so it is registered
+            // only once.
+            if (!textEditFocusHandlerRegistered)
+            {
+            textEditFocusHandlerRegistered = true;
             EventManager.RegisterClassHandler(typeof(TextEdit),
                UIElement.GotFocusEvent, new RoutedEventHandler((sender, e) => {
                }));
+            }
 
             biAbrirUltimoMovimentoImportado.IsVisible = false;
 
@@ -208,6 +215,7 @@ namespace MibeVio.Estoque.EntradaUIs {
             // Clears the shared import list held by MovimentoBLL, so movements imported for an
             // earlier entry are not linked to this one.
             MovimentoBLL.movimentosImportados.Clear();
+            listMovimentosImportados.Clear();
         }
         #endregion
         #region verificacao
