@@ -165,12 +165,12 @@ namespace MibeVio.Estoque.EntradaUIs
                     searchProduto.ShowDialog();
                     selProduto = searchProduto.selectedObject;
 
-                    // An empty Ide means nothing was chosen. fillItemConf still runs with that
-                    // empty product.
+                    // An empty Ide means nothing was chosen. fillItemConf runs only when a
+                    // product was chosen.
                     if (selProduto.Ide.isEmpty())
                         txtCodProdutoConf.focusAndSelectAll();
-
-                    fillItemConf();
+                    else
+                        fillItemConf();
                 }
             }
             catch (Exception ex)
