@@ -44,6 +44,8 @@ namespace MibeVio.Estoque.EntradaUIs
         private TimeSpan time;
         private ManifestoDestinatarioConfig configFilialAtual;
         private static ManifestoDestinatarioConfig configTela;
+        private static bool selecionaTextoRegistrado;
+        private DevExpress.Xpf.Data.InfiniteSource sourceAtual;
 
         private delegate void SimpleDelegate();
 
@@ -70,12 +72,18 @@ namespace MibeVio.Estoque.EntradaUIs
             // The class handler applies to every TextEdit in the process, not only this window.
             // BeginInvoke defers SelectAll until focus handling finishes, so a mouse click does
             // not clear the selection again.
-            EventManager.RegisterClassHandler(typeof(TextEdit), UIElement.GotFocusEvent, new RoutedEventHandler(delegate (object s, RoutedEventArgs e)
+            if (!selecionaTextoRegistrado)
             {
-                TextEdit textEdit = (TextEdit)s;
-                textEdit.Dispatcher.BeginInvoke(
-                    (SimpleDelegate)textEdit.SelectAll);
-            }));
+                selecionaTextoRegistrado = true;
+                EventManager.RegisterClassHandler(typeof(TextEdit), UIElement.GotFocusEvent, new RoutedEventHandler(delegate (object s, RoutedEventArgs e)
+                {
+                    TextEdit textEdit = (TextEdit)s;
+                    textEdit.Dispatcher.BeginInvoke(
+                        (SimpleDelegate)textEdit.SelectAll);
+                }));
+            }
+
+            Closed += delegate { timerProximaSincronizacao?.Stop(); };
 
             verificaTimerProximaCydaro();
         }
@@ -157,15 +165,19 @@ namespace MibeVio.Estoque.EntradaUIs
                 // therefore be assigned before the new source is bound. The source then fetches
                 // pages on demand as the user scrolls.
                 var source = new DevExpress.Xpf.Data.InfiniteSource() { ElementType = typeof(ManifestoDestinatario), AreSourceRowsThreadSafe = true };
-                // The source is disposed when the window unloads.
-                Unloaded += delegate { source.Dispose(); };
+                // The source is disposed when it is replaced or when the window unloads.
+                if (sourceAtual == null)
+                    Unloaded += delegate { sourceAtual?.Dispose(); };
                 source.FetchRows += delegate (object o, DevExpress.Xpf.Data.FetchRowsEventArgs e)
                 {
                     var fetchRowsResult = FetchRows(e);
                     e.Result = fetchRowsResult.Rows;
                     e.HasMoreRows = fetchRowsResult.HasMoreRows;
                 };
+                var sourceAnterior = sourceAtual;
+                sourceAtual = source;
                 gridNotas.ItemsSource = source;
+                sourceAnterior?.Dispose();
 
                 App.DoEvents();
             }
