@@ -88,8 +88,8 @@ namespace MibeVio.Estoque.EntradaUIs
         private void fillNF()
         {
             selObj.Nota_Entrada_Modelo = cbTipoNF.getIntValue(false);
-            // Series and number parse the raw text; an empty field throws here, and the exception
-            // is not caught in the confirm handler.
+            // Series and number parse the raw text; an empty field throws here, and the confirm
+            // handler reports the exception in the status bar.
             selObj.Nota_Entrada_Serie = int.Parse(this.txtSerie.Text);
             selObj.Nota_Entrada = int.Parse(this.txtNota.Text);
             selObj.Nota_Entrada_Emissao = this.txtData_Original.getDateTimeValue();
@@ -103,12 +103,21 @@ namespace MibeVio.Estoque.EntradaUIs
 
         private void btnConfirmar_Click(object sender, RoutedEventArgs e)
         {
-            fillNF();
+            try
+            {
+                this.bStatus.Content = string.Empty;
 
-            // Only the in-memory movement is changed; the caller decides whether to persist it
-            // from the dialog result.
-            this.DialogResult = true;
-            this.Close();
+                fillNF();
+
+                // Only the in-memory movement is changed; the caller decides whether to persist it
+                // from the dialog result.
+                this.DialogResult = true;
+                this.Close();
+            }
+            catch (Exception ex)
+            {
+                this.bStatus.Content = ex.Message;
+            }
         }
 
         private void btnCancelar_Click(object sender, RoutedEventArgs e)
