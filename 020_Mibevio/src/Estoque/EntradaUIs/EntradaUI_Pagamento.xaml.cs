@@ -21,6 +21,7 @@ namespace MibeVio.Estoque.EntradaUIs
         public Movimento selObject = new Movimento();
         private Caixa selCaixa = new Caixa();
         private delegate void SimpleDelegate();
+        private static bool selectAllHandlerRegistered;
         private List<Movimento_Financeiro> selParcelas = new List<Movimento_Financeiro>();
         private Movimento_Financeiro.FINALIDADE finalidade = Movimento_Financeiro.FINALIDADE.PEDIDO;
         private bool ignorarDescontoCusto = false;
@@ -59,10 +60,12 @@ namespace MibeVio.Estoque.EntradaUIs
             // Every TextEdit selects all its text on focus. SelectAll is queued on the dispatcher
             // so it runs after WPF has finished moving focus; called directly, the click that gave
             // focus would clear the selection.
-            EventManager.RegisterClassHandler(typeof(DevExpress.Xpf.Editors.TextEdit), TextEdit.GotFocusEvent, new RoutedEventHandler((s, e) =>
-            {
-                ((TextEdit)s).Dispatcher.BeginInvoke(new SimpleDelegate(((TextEdit)s).SelectAll));
-            }));
+            if (!selectAllHandlerRegistered)
+                EventManager.RegisterClassHandler(typeof(DevExpress.Xpf.Editors.TextEdit), TextEdit.GotFocusEvent, new RoutedEventHandler((s, e) =>
+                {
+                    ((TextEdit)s).Dispatcher.BeginInvoke(new SimpleDelegate(((TextEdit)s).SelectAll));
+                }));
+            selectAllHandlerRegistered = true;
         }
 
         /// <summary>
