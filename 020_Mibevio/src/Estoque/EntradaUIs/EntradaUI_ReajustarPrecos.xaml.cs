@@ -47,6 +47,7 @@ namespace MibeVio.Estoque.EntradaUIs
         /// </summary>
         List<Movimento_Produto> listMovimentoProdutoBackup = new List<Movimento_Produto>();
         private delegate void SimpleDelegate();
+        private static bool selecionaTextoRegistrado;
         private ProdutoPreco.TIPO_CUSTO tipoCusto = ProdutoPreco.TIPO_CUSTO.PADRAO;
 
         private enum FILTRO
@@ -112,13 +113,17 @@ namespace MibeVio.Estoque.EntradaUIs
             gridProdutos.RefreshData();
 
             // faz com que o textBox selecione todo o texto ao entrar na célula
-            EventManager.RegisterClassHandler(typeof(TextEdit), GotFocusEvent, new RoutedEventHandler((s, e) =>
+            if (!selecionaTextoRegistrado)
             {
-                var currentBox = (TextEdit)s;
-                // Deferred through the dispatcher because selecting during GotFocus would be
-                // undone by the click that gave the focus.
-                currentBox.Dispatcher.BeginInvoke(new SimpleDelegate(currentBox.SelectAll), new object[] { });
-            }));
+                selecionaTextoRegistrado = true;
+                EventManager.RegisterClassHandler(typeof(TextEdit), GotFocusEvent, new RoutedEventHandler((s, e) =>
+                {
+                    var currentBox = (TextEdit)s;
+                    // Deferred through the dispatcher because selecting during GotFocus would be
+                    // undone by the click that gave the focus.
+                    currentBox.Dispatcher.BeginInvoke(new SimpleDelegate(currentBox.SelectAll), new object[] { });
+                }));
+            }
 
         }
 
@@ -300,7 +305,7 @@ namespace MibeVio.Estoque.EntradaUIs
                             movP.Produto__Precos.Where(i => i.Ide.Equals(cp.newProduto_Preco.Ide)).ToList().ForEach(i => { i.MargemNovo = cp.newProduto_Preco.Margem; i.PrecoNovo = cp.newProduto_Preco.Preco; i.NotifyAllPropertiesChanged(); });
                             // Recalculates tables computed from the edited table so derived prices
                             // follow the new base price.
-                            BLL.ProdutoPrecoBLL.recalculeTabelaCalculaReajustePrecosEntrada(movP.Produto__Precos, cp.newProduto_Preco.TabelaPreco.Ide, cp.newProduto_Preco.PrecoNovo, movP.Produto.Preco_Decimal, configReajustePrecoEntrada);
+                            BLL.ProdutoPrecoBLL.recalculeTabelaCalculaReajustePrecosEntrada(movP.Produto__Precos, cp.newProduto_Preco.TabelaPreco.Ide, cp.newProduto_Preco.Preco, movP.Produto.Preco_Decimal, configReajustePrecoEntrada);
                         }
                         refreshGridProdutosMantendoItensSelecionados();
                     }
@@ -356,6 +361,8 @@ namespace MibeVio.Estoque.EntradaUIs
             {
                 this.bStatus.resetContent();
                 App.initializeSplashScreen("Reajustando preços...");
+                // Cleared first: a failed selection check changes nothing, so nothing is put back.
+                listMovimentoProdutoBackup = null;
                 List<Guid> idesProdutosSelecionados = gridProdutos.listIdesFromSelectedItemsAndValidateRow();
                 listMovimentoProdutoBackup = obj.Produtos.deepCloneByExpressionTree();
                 // Only the selected lines are updated; the backup still covers every line.
@@ -368,7 +375,8 @@ namespace MibeVio.Estoque.EntradaUIs
             catch (Exception ex)
             {
                 Entity.CommonVr.hideSplashScreen();
-                obj.Produtos = listMovimentoProdutoBackup;
+                if (listMovimentoProdutoBackup != null)
+                    obj.Produtos = listMovimentoProdutoBackup;
                 this.bStatus.setExceptionMessage(ex);
             }
         }
@@ -568,7 +576,7 @@ namespace MibeVio.Estoque.EntradaUIs
             // Keeps the selected handles from before the refresh and selects them again afterward.
             int[] selectedRows = gridProdutos.GetSelectedRowHandles() ?? new int[0];
 
-            gridProdutos.ItemsSource = itensObservableCollection;
+            gridProdutos.ItemsSource = gridProdutos.ItemsSource ?? itensObservableCollection;
             gridProdutos.RefreshData();
 
             foreach (int i in selectedRows)
