@@ -42,6 +42,8 @@ namespace MibeVio.Estoque.EntradaUIs
         /// </summary>
         private delegate void SimpleDelegate();
 
+        private static bool selectAllHandlerRegistered;
+
         public EntradaUI_Search()
         {
             InitializeComponent();
@@ -66,10 +68,14 @@ namespace MibeVio.Estoque.EntradaUIs
             this.selFornecedor = new Cli_For();
             this.selOperacao = new Operacao();
 
-            // RegisterClassHandler is process-wide for every TextEdit, and a new handler is added
-            // each time this window is built. SelectAll is deferred through the dispatcher so it
+            // RegisterClassHandler is process-wide for every TextEdit, so the handler is added
+            // only the first time this window is built. SelectAll is deferred through the dispatcher so it
             // runs after the focus handling that would otherwise reset the selection.
-            EventManager.RegisterClassHandler(typeof(DevExpress.Xpf.Editors.TextEdit), UIElement.GotFocusEvent, new RoutedEventHandler((s, e) => ((DevExpress.Xpf.Editors.TextEdit)s).Dispatcher.BeginInvoke(new SimpleDelegate(((DevExpress.Xpf.Editors.TextEdit)s).SelectAll))));
+            if (!selectAllHandlerRegistered)
+            {
+                selectAllHandlerRegistered = true;
+                EventManager.RegisterClassHandler(typeof(DevExpress.Xpf.Editors.TextEdit), UIElement.GotFocusEvent, new RoutedEventHandler((s, e) => ((DevExpress.Xpf.Editors.TextEdit)s).Dispatcher.BeginInvoke(new SimpleDelegate(((DevExpress.Xpf.Editors.TextEdit)s).SelectAll))));
+            }
         }
 
         public void Dispose()
