@@ -32,6 +32,11 @@ namespace MibeVio.Estoque.EntradaUIs
         private delegate void SimpleDelegate();
 
         /// <summary>
+        /// Set once the class-wide SelectAll focus handler has been registered.
+        /// </summary>
+        private static bool selectAllHandlerRegistered;
+
+        /// <summary>
         /// Holds no resources; implementing IDisposable lets callers wrap the window in a using
         /// block.
         /// </summary>
@@ -85,10 +90,14 @@ namespace MibeVio.Estoque.EntradaUIs
             fillForm();
 
             // RegisterClassHandler applies to every TextEdit in the application, not only this
-            // window, and each construction adds one more handler. BeginInvoke defers SelectAll
+            // window, so it is registered only once. BeginInvoke defers SelectAll
             // until focus handling has finished, so a mouse click that placed the caret cannot
             // undo the selection.
-            EventManager.RegisterClassHandler(typeof(TextEdit), TextEdit.GotFocusEvent, new RoutedEventHandler((s, e) => { TextEdit txt = s as TextEdit; txt.Dispatcher.BeginInvoke(new SimpleDelegate(txt.SelectAll)); }));
+            if (!selectAllHandlerRegistered)
+            {
+                selectAllHandlerRegistered = true;
+                EventManager.RegisterClassHandler(typeof(TextEdit), TextEdit.GotFocusEvent, new RoutedEventHandler((s, e) => { TextEdit txt = s as TextEdit; txt.Dispatcher.BeginInvoke(new SimpleDelegate(txt.SelectAll)); }));
+            }
         }
 
         #endregion
@@ -157,9 +166,13 @@ namespace MibeVio.Estoque.EntradaUIs
             // parameter names a record.
             fillForm();
 
-            // Same class-wide handler as the other constructor; opening the dialog N times leaves
-            // N handlers, each calling SelectAll on focus.
-            EventManager.RegisterClassHandler(typeof(TextEdit), TextEdit.GotFocusEvent, new RoutedEventHandler((s, e) => { TextEdit txt = s as TextEdit; txt.Dispatcher.BeginInvoke(new SimpleDelegate(txt.SelectAll)); }));
+            // Same class-wide handler as the other constructor; it is registered only once no
+            // matter how many times the dialog is opened.
+            if (!selectAllHandlerRegistered)
+            {
+                selectAllHandlerRegistered = true;
+                EventManager.RegisterClassHandler(typeof(TextEdit), TextEdit.GotFocusEvent, new RoutedEventHandler((s, e) => { TextEdit txt = s as TextEdit; txt.Dispatcher.BeginInvoke(new SimpleDelegate(txt.SelectAll)); }));
+            }
         }
 
         #endregion
