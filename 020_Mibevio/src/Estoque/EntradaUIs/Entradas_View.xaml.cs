@@ -55,6 +55,7 @@ namespace MibeVio.Estoque.EntradaUIs
 
             // The loading panel stays hidden until a fetch actually starts.
             gridControl.ShowLoadingPanel = false;
+            this.Unloaded += delegate { source?.Dispose(); };
         }
 
         /// <summary>
@@ -196,15 +197,16 @@ namespace MibeVio.Estoque.EntradaUIs
                 // take effect on the next search.
                 entradaParameter.ConfigFields        = MovimentoConfigBLL.get(MovimentoConfig.WINDOWS_MOVIMENTO_CONFIG.EntradaView);
 
-                // A new source is created on every search, replacing the grid's items; each search
-                // also adds another Unloaded handler, and each handler disposes whatever source
-                // the static field holds at unload time.
+                // A new source is created on every search, replacing the grid's items; the previous
+                // source is disposed once replaced, and the single Unloaded handler disposes whatever
+                // source the static field holds at unload time.
+                var previousSource = source;
                 source = new InfiniteAsyncSource { ElementType = typeof(Movimento) };
-                this.Unloaded += delegate { source.Dispose(); };
                 // The fetch handler only assigns the task; the grid awaits it and raises
                 // AsyncOperationStarted and AsyncOperationCompleted around the load.
                 source.FetchRows += delegate (object o, FetchRowsAsyncEventArgs e) { e.Result = FetchRowsAsync(e); };
                 gridControl.ItemsSource = source;
+                previousSource?.Dispose();
                 // Forces the first page to load with the parameters just set.
                 source.RefreshRows();
             }
