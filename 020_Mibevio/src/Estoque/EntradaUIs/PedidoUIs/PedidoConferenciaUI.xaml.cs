@@ -44,6 +44,7 @@ namespace MibeVio.Estoque.EntradaUIs.PedidoUIs
         private Cli_For selFornecedor = new Cli_For();
         private int sequencia;
         private DateRangeVr dateRange = new DateRangeVr();
+        private RoutedEventHandler sourceUnloadedHandler;
 
         private List<Movimento_Produto> listProdutosQtdeDiferenca = new List<Movimento_Produto>();
         private List<Movimento_Produto> listProdutosValorDiferenca = new List<Movimento_Produto>();
@@ -97,21 +98,22 @@ namespace MibeVio.Estoque.EntradaUIs.PedidoUIs
                 // These checks run in a fixed order: items not found, then shortages, then lower
                 // prices. Each one can show its own password prompt, so one close can ask up to
                 // three times. The first refusal throws and stops the rest.
-                if (this.listProdutosQtdeDiferenca.Any(produto => produto.isQtdeNaoConsta()))
+                var listQtdeTodos = MovimentoBLL.filtrarProdutosQtdeConferenciaPedido(this.selMovimentoPedido, this.selMovimento, this.selMovimentoConferenciaPedido.TipoCalculoImposto, this.selMovimentoConferenciaPedido.MargemQtde, this.selMovimentoConferenciaPedido.MargemFracionado, true, true, true, true);
+                var listValorTodos = MovimentoBLL.filtrarProdutosValorConferenciaPedido(this.selMovimentoPedido, this.selMovimento, this.selMovimentoConferenciaPedido.TipoCalculoImposto, this.selMovimentoConferenciaPedido.MargemValor, this.selMovimentoConferenciaPedido.MargemFracionado, true, true, true);
+                if (listQtdeTodos.Any(produto => produto.isQtdeNaoConsta()))
                     if (PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.ConcluirConferenciaPedidoItensNaoEncontrado, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir))
                         if (!callLiberarPassword(Tela.ConcluirConferenciaPedidoItensNaoEncontrado))
                             throw new ExceptionFP("Não é possível concluir conferência de pedido com item não encontrado.");
 
-                // This looks only at the quantity list, so it sees only items that survived the
-                // current filter checkboxes.
-                if (this.listProdutosQtdeDiferenca.Any(produto => produto.isQtdeFaltou()))
+                // This looks at the full quantity list, whatever the current filter checkboxes.
+                if (listQtdeTodos.Any(produto => produto.isQtdeFaltou()))
                     if (PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.ConcluirConferenciaPedidoItensFaltando, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir))
                         if (!callLiberarPassword(Tela.ConcluirConferenciaPedidoItensFaltando))
                             throw new ExceptionFP("Não é possível concluir conferência de pedido com itens faltando.");
 
-                // This looks only at the value list, so lower-price items are seen only while
-                // their filter is checked.
-                if (this.listProdutosValorDiferenca.Any(produto => produto.isValorMenorPreco()))
+                // This looks at the full value list, so lower-price items are seen whatever
+                // their filter.
+                if (listValorTodos.Any(produto => produto.isValorMenorPreco()))
                     if (PermissionValidatorBLL.valPermissaoNegativaBoolean(Tela.ConcluirConferenciaPedidoItensMenorPreco, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir))
                         if (!callLiberarPassword(Tela.ConcluirConferenciaPedidoItensMenorPreco))
                             throw new ExceptionFP("Não é possível concluir conferência com itens com preço menor que o pedido.");
@@ -152,6 +154,7 @@ namespace MibeVio.Estoque.EntradaUIs.PedidoUIs
                 if (this.selMovimento.MovimentoConferenciaPedido__Ide.isNotEmpty())
                 {
                     this.selMovimento.MovimentoConferenciaPedido = MovimentoConferenciaPedidoBLL.getWithFuncionario(this.selMovimento.MovimentoConferenciaPedido__Ide);
+                    this.selMovimentoConferenciaPedido = this.selMovimento.MovimentoConferenciaPedido;
                     this.selMovimentoPedido = MovimentoBLL.getAndValidMovimento(this.selMovimento.MovimentoConferenciaPedido.Pedido__Ide);
 
                     this.fillGridConcluido();
@@ -170,9 +173,15 @@ namespace MibeVio.Estoque.EntradaUIs.PedidoUIs
                 ElementType = typeof(BuscaMovimentoViewModel)
             };
 
-            // A new source and a new Unloaded handler are created on every search. Each handler
-            // disposes its own source when the window unloads.
-            this.Unloaded += delegate { source.Dispose(); };
+            // A new source is created on every search. The previous source is disposed and its
+            // Unloaded handler replaced, so only the current source is disposed when the window unloads.
+            var previousSource = this.gridControl.ItemsSource as InfiniteAsyncSource;
+            if (previousSource != null)
+                previousSource.Dispose();
+            if (this.sourceUnloadedHandler != null)
+                this.Unloaded -= this.sourceUnloadedHandler;
+            this.sourceUnloadedHandler = delegate { source.Dispose(); };
+            this.Unloaded += this.sourceUnloadedHandler;
 
             source.FetchRows += delegate (object o, FetchRowsAsyncEventArgs e)
             {
