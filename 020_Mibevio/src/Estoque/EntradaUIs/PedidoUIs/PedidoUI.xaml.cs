@@ -87,7 +87,12 @@ namespace MibeVio.Estoque.EntradaUIs.PedidoUIs
         private void setUpInfiniteAsyncSource()
         {
             source = new DevExpress.Xpf.Data.InfiniteAsyncSource { ElementType = typeof(MovimentoPedidoWrapper) };
-            Unloaded += (o, e) => source.Dispose();
+            Unloaded += (o, e) =>
+            {
+                source.Dispose();
+                if (gcProduto.ItemsSource is DevExpress.Xpf.Data.InfiniteAsyncSource current && current != source)
+                    current.Dispose();
+            };
 
             source.FetchRows += (o, e) =>
             {
@@ -150,6 +155,9 @@ namespace MibeVio.Estoque.EntradaUIs.PedidoUIs
                 selFornecedor = selMovimento.Cli_For;
 
                 DevExpress.Xpf.Core.DXSplashScreen.SetState("Adicionando movimento no pedido...");
+                // The first movement sets the order's type; later ones are checked against it.
+                if (movimentoPedido.isEmpty())
+                    cbTipo.selectIndexFromIntValue(selMovimento.getTipoPedido());
                 MovimentoPedidoWrapperBLL.addMovimento_Pedido(movimentoPedido, selMovimento, cbTipo.getIntValue(), selOperacao, selFornecedor);
 
                 PedidoParameter p = new PedidoParameter
@@ -322,7 +330,7 @@ namespace MibeVio.Estoque.EntradaUIs.PedidoUIs
                 // just rebuilt above. The field source is not replaced here, so refreshProdutoRows
                 // still refreshes the source made at start-up.
                 var source = new DevExpress.Xpf.Data.InfiniteAsyncSource { ElementType = typeof(MovimentoPedidoWrapper) };
-                Unloaded += (o, e) => source.Dispose();
+                var previous = gcProduto.ItemsSource as DevExpress.Xpf.Data.InfiniteAsyncSource;
 
                 source.FetchRows += (o, e) =>
                 {
@@ -331,6 +339,9 @@ namespace MibeVio.Estoque.EntradaUIs.PedidoUIs
                 };
 
                 gcProduto.ItemsSource = source;
+
+                if (previous != null && previous != this.source)
+                    previous.Dispose();
             }
             catch (Exception ex)
             {
@@ -947,6 +958,7 @@ namespace MibeVio.Estoque.EntradaUIs.PedidoUIs
             catch(Exception ex)
             {
                 bStatus.Content = ex.getCompleteExceptionMessage();
+                e.IsValid = false;
                 // Any failure in validation rolls back the whole row edit, not only the cell, and
                 // shows the message in the status bar.
                 tableViewProdutos.CancelRowChanges();
@@ -1394,7 +1406,10 @@ namespace MibeVio.Estoque.EntradaUIs.PedidoUIs
                     // Removes every item whose product matches a selected row, so duplicates of
                     // the same product go too.
                     listItems.RemoveAll(i => selected.Select(j => j.Produto.Ide).Contains(i.Produto.Ide));
-                    refreshProdutoRows();
+                    if (gcProduto.ItemsSource is DevExpress.Xpf.Data.InfiniteAsyncSource)
+                        refreshProdutoRows();
+                    else
+                        fillListaItemsSemInfinitySource(txtSearchNome.DisplayText);
                 }
             }
             catch (Exception ex)
