@@ -124,8 +124,9 @@ namespace MibeVio.Estoque
             aTimer = new DispatcherTimer();
             aTimer.Tick += aTimer_Tick;
             // config.Intervalo is read here, and saveConfiguracoes has just updated it from
-            // txtIntervalo. A value of 30 ticks every 30 minutes. Zero minutes gives a zero
-            // interval.
+            // txtIntervalo. A value of 30 ticks every 30 minutes. An interval below one minute
+            // is refused.
+            if (config.Intervalo <= 0) throw new Util.Exceptions.ExceptionFP("Informe o intervalo em minutos");
             aTimer.Interval = new TimeSpan(hours: 0, minutes: config.Intervalo, seconds: 0);
             aTimer.Start();
         }
@@ -211,10 +212,12 @@ namespace MibeVio.Estoque
             catch (Util.Exceptions.ExceptionFP ex)
             {
                 bStatus.Content = ex.getExceptionMessage();
+                biExportar.IsEnabled = !(aTimer != null && aTimer.IsEnabled);
             }
             catch (Exception ex)
             {
                 bStatus.Content = ex.getExceptionMessage();
+                biExportar.IsEnabled = !(aTimer != null && aTimer.IsEnabled);
             }
         }
 
