@@ -31,6 +31,8 @@ namespace MibeVio.Estoque.GrupoUIs
         /// </summary>
         static string strNome;
 
+        private RoutedEventHandler unloadedHandler;
+
         #endregion
 
         #region Propriedades
@@ -70,10 +72,14 @@ namespace MibeVio.Estoque.GrupoUIs
                 PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarGrupo, TipoPermissionEnumerator.Permitir);
                 GrupoView.strNome = this.txtSearch_Nome.Text;
 
+                InfiniteSource anterior = this.gridControl.ItemsSource as InfiniteSource;
+                if (this.unloadedHandler != null)
+                    this.Unloaded -= this.unloadedHandler;
                 InfiniteSource trans = new InfiniteSource() { ElementType = typeof(Grupo) };
-                // A new Unloaded handler is attached on every refresh, and each one disposes only
-                // its own source.
-                this.Unloaded += (o, e) => trans.Dispose();
+                // The Unloaded handler of the previous refresh is replaced, so it disposes only
+                // the current source.
+                this.unloadedHandler = (o, e) => trans.Dispose();
+                this.Unloaded += this.unloadedHandler;
                 trans.FetchRows += (o, e) =>
                 {
                     FetchRowsResult result = GrupoView.FetchRows(e);
@@ -81,6 +87,8 @@ namespace MibeVio.Estoque.GrupoUIs
                     e.HasMoreRows = result.HasMoreRows;
                 };
                 this.gridControl.ItemsSource = trans;
+                if (anterior != null)
+                    anterior.Dispose();
             }
             catch (Exception ex)
             {
