@@ -24,6 +24,8 @@ namespace MibeVio.Estoque.ImpostoUIs
 
         private delegate void SimpleDelegate();
 
+        private static bool selectAllHandlerRegistered;
+
         public void Dispose()
         {
         }
@@ -63,10 +65,14 @@ namespace MibeVio.Estoque.ImpostoUIs
                 throw new Util.Exceptions.ExceptionFP("Para acessar essa tela é obrigatório que a UF na sua filial esteja configurada");
             clearForm();
             // RegisterClassHandler applies to every TextEdit in the application, not only this
-            // window, and it is registered again each time a window opens. SelectAll goes through
+            // window, so it is registered only once for the application. SelectAll goes through
             // BeginInvoke so it runs after the focus change has finished; a direct call would have
             // its selection undone.
-            EventManager.RegisterClassHandler(typeof(TextEdit), TextEdit.GotFocusEvent, new RoutedEventHandler((s, e) => {((TextEdit)s).Dispatcher.BeginInvoke(new SimpleDelegate(((TextEdit)s).SelectAll));}));
+            if (!selectAllHandlerRegistered)
+            {
+                EventManager.RegisterClassHandler(typeof(TextEdit), TextEdit.GotFocusEvent, new RoutedEventHandler((s, e) => {((TextEdit)s).Dispatcher.BeginInvoke(new SimpleDelegate(((TextEdit)s).SelectAll));}));
+                selectAllHandlerRegistered = true;
+            }
         }
 
         private void clearForm()
