@@ -61,6 +61,7 @@ namespace MibeVio.Estoque.ImpostoUIs
             catch (Exception ex)
             {
                 status = "Error: " + ex.getExceptionMessage();
+                e.Result = status;
             }
             finally
             {
@@ -74,13 +75,13 @@ namespace MibeVio.Estoque.ImpostoUIs
         }
 
         /// <summary>
-        /// Runs after the final progress report and overwrites its text, including any error
-        /// message.
+        /// Runs after the final progress report and overwrites its text, unless the import
+        /// stopped with an error message.
         /// </summary>
         private void worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             btnFechar.Visibility = Visibility.Visible;
-            lblStatus.Content = "Processo concluído";
+            lblStatus.Content = e.Result ?? "Processo concluído";
         }
 
         private void btnFechar_Click(object sender, RoutedEventArgs e)
