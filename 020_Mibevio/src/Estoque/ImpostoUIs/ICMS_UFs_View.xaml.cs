@@ -164,6 +164,7 @@ namespace MibeVio.Estoque.ImpostoUIs
         DevExpress.Data.Linq.LinqInstantFeedbackSource linq = new LinqInstantFeedbackSource();
 
         string criteria = string.Empty;
+        private InfiniteSource currentSource;
         /// <summary>
         /// Atualiza o grid de acordo com a pesquisa
         /// </summary>
@@ -179,9 +180,9 @@ namespace MibeVio.Estoque.ImpostoUIs
                 criteria = txtSearch_Nome.getStringValue();
 
                 InfiniteSource lsPec = new InfiniteSource() { ElementType = typeof(ICMS_UFs) };
-                // Every search adds another Unloaded handler, and each one disposes its own
-                // source.
-                this.Unloaded += (object o, RoutedEventArgs e) => { lsPec.Dispose(); }; // to prevent memory leaks
+                // The Unloaded handler is added once and disposes the current source.
+                if (currentSource == null)
+                    this.Unloaded += (object o, RoutedEventArgs e) => { if (currentSource != null) currentSource.Dispose(); }; // to prevent memory leaks
                 lsPec.FetchRows += (object o, FetchRowsEventArgs e) =>
                 {
                     FetchRowsResult res = FetchRows(e);
@@ -190,6 +191,9 @@ namespace MibeVio.Estoque.ImpostoUIs
                 };
 
                 gridControl.ItemsSource = lsPec;
+                if (currentSource != null)
+                    currentSource.Dispose();
+                currentSource = lsPec;
             }
             catch (Exception ex)
             {
