@@ -35,6 +35,7 @@ namespace MibeVio.Estoque.IndustriaUIs
 		private Produto selPerda;
 		private ProdutoComposicao.TIPO tipoComposicao;
 		private SuperBuscaProdutoParameter superBuscaProdutoParameter = new SuperBuscaProdutoParameter(false, false, false, false);
+		private static bool textEditFocusHandlerRegistered;
 
 
 		#region inicializar janela
@@ -91,7 +92,11 @@ namespace MibeVio.Estoque.IndustriaUIs
 			// window, so any editor selects its whole text on focus. SelectAll is queued through
 			// the Dispatcher so it runs after focus handling has finished; called directly, the
 			// mouse click that gave focus would place the caret and drop the selection.
-			System.Windows.EventManager.RegisterClassHandler(typeof(TextEdit), UIElement.GotFocusEvent, new RoutedEventHandler((s, e) => ((TextEdit)s).Dispatcher.BeginInvoke(new SimpleDelegate(((TextEdit)s).SelectAll))));
+			if (!textEditFocusHandlerRegistered)
+			{
+				textEditFocusHandlerRegistered = true;
+				System.Windows.EventManager.RegisterClassHandler(typeof(TextEdit), UIElement.GotFocusEvent, new RoutedEventHandler((s, e) => ((TextEdit)s).Dispatcher.BeginInvoke(new SimpleDelegate(((TextEdit)s).SelectAll))));
+			}
 
 		}
 
