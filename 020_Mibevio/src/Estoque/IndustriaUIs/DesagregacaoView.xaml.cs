@@ -32,6 +32,7 @@ namespace MibeVio.Estoque.IndustriaUIs
             // The loading panel stays hidden until the grid reports that an asynchronous fetch has
             // started.
             gridControl.ShowLoadingPanel = false;
+            Unloaded += (o, e) => { (gridControl.ItemsSource as InfiniteSource)?.Dispose(); };
         }
 
         #region Events Form
@@ -133,9 +134,9 @@ namespace MibeVio.Estoque.IndustriaUIs
                 var source = new InfiniteSource();
                 // указываем тип модели, над которой будут выполняться операции
                 source.ElementType = typeof(Producao);
-                // Each call adds another Unloaded handler, so every source created here is
-                // disposed when the view unloads.
-                Unloaded += (o, e) => { source.Dispose(); };
+                // The previous source is disposed once the grid holds the new one; the current
+                // source is disposed when the view unloads.
+                var oldSource = gridControl.ItemsSource as InfiniteSource;
                 // Runs once per page the grid asks for; e.Skip gives how many rows are already
                 // loaded.
                 source.FetchRows += (o, e) =>
@@ -145,6 +146,7 @@ namespace MibeVio.Estoque.IndustriaUIs
                     e.HasMoreRows = data.HasMoreRows;
                 };
                 gridControl.ItemsSource = source;
+                oldSource?.Dispose();
             }
             catch (Exception ex)
             {
