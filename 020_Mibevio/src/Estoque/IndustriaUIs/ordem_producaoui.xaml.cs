@@ -462,6 +462,7 @@ namespace MibeVio.Estoque.IndustriaUIs
                             throw new ExceptionFP("O produto selecionado não está marcado para fabricação");
                         }
                         fillProduto();
+                        CarregarComposicaoDoProduto();
                     }
                 }
             }
@@ -782,7 +783,7 @@ namespace MibeVio.Estoque.IndustriaUIs
             bStatus.Content = string.Empty;
             try
             {
-                validSelectedRow();
+                if (gridInsumosPerda.GetSelectedRowHandles().Length != 1) throw new ExceptionFP("Selecione um registro.");
 				string codigo = gridInsumosPerda.getStringValueFromSelectedItem("Produto.getCodigo_PadraoFilial");
                 selInsumoPerda = ProdutoBLL.get(codigo);
                 fillInsumoPerda();
@@ -931,7 +932,7 @@ namespace MibeVio.Estoque.IndustriaUIs
                 // only after pre-fabrication, so saving keeps the order in its current stage.
                 if (e.Key.Equals(Key.F3) && biSalvar.IsVisible) saveForm(tabItemPerdas.IsVisible ? Producao.STATUS.POSFABRICACAO : Producao.STATUS.PREFABRICACAO);
                 if (e.Key.Equals(Key.F4) && grpRelatorios.IsVisible) callImprimir();
-                else if (e.Key.Equals(Key.F5) && biNovo.IsVisible) clearForm();
+                else if (e.Key.Equals(Key.F5) && biNovo.IsVisible) { editaFabricacao = false; clearForm(); }
                 else if (e.Key.Equals(Key.F8) && biEfetivar.IsVisible) efetivaForm();
                 else if (e.Key.Equals(Key.Escape)) Close();
             }
@@ -1073,6 +1074,7 @@ namespace MibeVio.Estoque.IndustriaUIs
         /// </summary>
         private void btnImportar_Click(object sender, RoutedEventArgs e)
         {
+            bool importado = false;
             try
             {
                 try
@@ -1103,6 +1105,7 @@ namespace MibeVio.Estoque.IndustriaUIs
                         }
                     }
                     bStatus.Content = "Importado com sucesso";
+                    importado = true;
                 }
                 catch (ExceptionFP ex)
                 {
@@ -1112,7 +1115,7 @@ namespace MibeVio.Estoque.IndustriaUIs
             finally
             {
                 CommonVr.hideSplashScreen();
-                callAvancar();
+                if (importado) callAvancar();
                 tabControlOrdemProducao.SelectTabItem(tabDadosProducao);
             }
         }
@@ -1170,7 +1173,7 @@ namespace MibeVio.Estoque.IndustriaUIs
         /// </summary>
         private void valGetProduto(Produto produto)
         {
-            if (produto.Ide.isEmpty()) throw new ExceptionFP("Informe um produto");
+            if (produto == null || produto.Ide.isEmpty()) throw new ExceptionFP("Informe um produto");
             if (!selObject.InsumoOnly.Exists(i => i.Produto__Ide.Equals(produto.Ide))) throw new ExceptionFP("O insumo informado não faz parte da fabricação");
         }
 
