@@ -25,11 +25,12 @@ namespace MibeVio.Estoque.MarcaUIs
         /// </summary>
         public Marca marcaSelected { get; private set; }
         private bool firstRow = false;
+        private InfiniteSource infiniteSource;
         /// <summary>
-        /// Static so the static FetchRows can read it; every open search window shares this one
-        /// value, and the latest updateGrid wins.
+        /// Read by FetchRows; each open search window keeps its own value, set by its latest
+        /// updateGrid.
         /// </summary>
-        private static string searchCriterio { get; set; }
+        private string searchCriterio { get; set; }
 
         public MarcaUISearch( string filtro)
         {
@@ -52,7 +53,7 @@ namespace MibeVio.Estoque.MarcaUIs
             {
                 // Deferred to ContextIdle so the focus lands after the window has loaded; focusing
                 // during construction would have no visible effect.
-                this.Dispatcher.Invoke(DispatcherPriority.ContextIdle, new Action(delegate {
+                this.Dispatcher.BeginInvoke(DispatcherPriority.ContextIdle, new Action(delegate {
                     this.txtBuscar.focusAndSelectAll();
                 }));
             }
@@ -76,19 +77,28 @@ namespace MibeVio.Estoque.MarcaUIs
         private void updateGrid()
         {
             this.bStatus.Content = string.Empty;
-            MarcaUISearch.searchCriterio = this.txtBuscar.getStringValue();
+            this.searchCriterio = this.txtBuscar.getStringValue();
 
-            // Each search builds a new source and adds another Unloaded handler, so repeated
-            // searches pile up handlers that all dispose on unload.
+            // Each search builds a new source and disposes the one it replaces; a single Unloaded
+            // handler disposes the current source on unload.
             InfiniteSource trans = new InfiniteSource() { ElementType = typeof(Marca) };
-            this.Unloaded += (o, e) => trans.Dispose();
+            this.Unloaded -= this.disposeSource;
+            this.Unloaded += this.disposeSource;
             trans.FetchRows += (o, e) => { FetchRowsResult result = FetchRows(e); e.Result = result.Rows; e.HasMoreRows = result.HasMoreRows; };
             this.gridControl.ItemsSource = trans;
+            InfiniteSource previous = this.infiniteSource;
+            this.infiniteSource = trans;
+            if (previous != null) previous.Dispose();
         }
 
-        private static FetchRowsResult FetchRows(FetchRowsEventArgs e)
+        private void disposeSource(object sender, RoutedEventArgs e)
         {
-            var Objetos = MarcaBLL.list(MarcaUISearch.searchCriterio, e.getOrderBy(), e.Skip, Login.get.User.Linhas);
+            if (this.infiniteSource != null) this.infiniteSource.Dispose();
+        }
+
+        private FetchRowsResult FetchRows(FetchRowsEventArgs e)
+        {
+            var Objetos = MarcaBLL.list(this.searchCriterio, e.getOrderBy(), e.Skip, Login.get.User.Linhas);
             object[] objects = Objetos.ToArray();
             // More rows are assumed only when a full page came back; with 20 lines per page, 20
             // rows fetch the next page and 19 stop paging.
