@@ -37,16 +37,16 @@ namespace MibeVio.Estoque.MarcaUIs
         #region Campos Privados
 
         /// <summary>
-        /// Static because the static FetchRows reads it; it is reset to empty on construction, so a
+        /// Read by FetchRows; each view keeps its own value, set by its latest updateGrid, so a
         /// new view starts with an unfiltered search.
         /// </summary>
-        private static string searchCriterio { get; set; }
+        private string searchCriterio { get; set; }
         #endregion
 
         public MarcaView()
         {
             this.InitializeComponent();
-            MarcaView.searchCriterio = string.Empty;
+            this.searchCriterio = string.Empty;
         }
         
         public MarcaView(Principal principal)
@@ -54,7 +54,7 @@ namespace MibeVio.Estoque.MarcaUIs
             App.valCurrentUserActive(TIPO_SERIAL.FULL);
             InitializeComponent();
             this.windowsPrincipal = principal;
-            MarcaView.searchCriterio = string.Empty;
+            this.searchCriterio = string.Empty;
 
             // Replaces the editor localizer for the whole application, not just this view, so
             // every popup search box shows this text.
@@ -70,14 +70,17 @@ namespace MibeVio.Estoque.MarcaUIs
                 // The visibility check runs before the criterion is stored, so a denied user keeps
                 // the old grid and only sees the message.
                 PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarMarca, TipoPermissionEnumerator.Permitir);
-                MarcaView.searchCriterio = this.txtSearchCriterio.Text;
+                this.searchCriterio = this.txtSearchCriterio.Text;
 
+                InfiniteSource previous = this.gridControl.ItemsSource as InfiniteSource;
                 InfiniteSource trans = new InfiniteSource() { ElementType = typeof(Marca) };
-                // A handler is added on every refresh, so each source created here stays alive
-                // until the view unloads.
-                this.Unloaded += (o, e) => trans.Dispose();
+                // One handler disposes the current source when the view unloads; the replaced
+                // source is disposed here.
+                this.Unloaded -= this.MarcaView_Unloaded;
+                this.Unloaded += this.MarcaView_Unloaded;
                 trans.FetchRows += (o, e) => { FetchRowsResult result = FetchRows(e); e.Result = result.Rows; e.HasMoreRows = result.HasMoreRows; };
                 this.gridControl.ItemsSource = trans;
+                if (previous != null) { previous.Dispose(); }
             }
             catch (Exception ex)
             {
@@ -85,9 +88,15 @@ namespace MibeVio.Estoque.MarcaUIs
             }
         }
 
-        private static FetchRowsResult FetchRows(FetchRowsEventArgs e)
+        private void MarcaView_Unloaded(object sender, RoutedEventArgs e)
         {
-            var Objetos = MarcaBLL.list(MarcaView.searchCriterio, e.getOrderBy(), e.Skip, Login.get.User.Linhas);
+            InfiniteSource current = this.gridControl.ItemsSource as InfiniteSource;
+            if (current != null) { current.Dispose(); }
+        }
+
+        private FetchRowsResult FetchRows(FetchRowsEventArgs e)
+        {
+            var Objetos = MarcaBLL.list(this.searchCriterio, e.getOrderBy(), e.Skip, Login.get.User.Linhas);
             object[] objects = Objetos.ToArray();
             // A page shorter than the user's Linhas setting ends the lazy loading; an exact
             // multiple asks once more and gets an empty page.
