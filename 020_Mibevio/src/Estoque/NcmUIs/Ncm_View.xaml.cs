@@ -24,6 +24,8 @@ namespace MibeVio.Estoque.NcmUIs
 
         DevExpress.Data.Linq.LinqInstantFeedbackSource linq = new DevExpress.Data.Linq.LinqInstantFeedbackSource();
 
+        RoutedEventHandler sourceUnloadedHandler;
+
         public Ncm_View(Principal p)
         {
             App.valCurrentUserActive(Login.get.TipoSerial);
@@ -48,12 +50,14 @@ namespace MibeVio.Estoque.NcmUIs
                 strNome = txtSearch_Nome.Text;
                 
                 InfiniteSource source = new InfiniteSource() { ElementType = typeof(Ncm) };
-                // Every call adds one more Unloaded handler, each of which disposes its own
+                // Only one Unloaded handler stays subscribed; it disposes the current
                 // source.
-                this.Unloaded += delegate (object o, RoutedEventArgs e)
+                this.Unloaded -= sourceUnloadedHandler;
+                sourceUnloadedHandler = delegate (object o, RoutedEventArgs e)
                 {
                     source.Dispose();
                 };
+                this.Unloaded += sourceUnloadedHandler;
 
                 source.FetchRows += delegate (object o, FetchRowsEventArgs e)
                 {
@@ -62,7 +66,10 @@ namespace MibeVio.Estoque.NcmUIs
                     e.HasMoreRows = result.HasMoreRows;
                 };
 
+                InfiniteSource oldSource = gridControl.ItemsSource as InfiniteSource;
                 gridControl.ItemsSource = source;
+                if (oldSource != null)
+                    oldSource.Dispose();
             }
             catch (Exception i)
             {
