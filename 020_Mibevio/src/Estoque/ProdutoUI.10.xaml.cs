@@ -28,13 +28,16 @@ namespace MibeVio.Estoque
             // called on it.
             base.OnApplyTemplate();
 
-            // These handlers attach to the window itself, not to a template part. If the template
-            // is applied again, they are added a second time and run twice per event. The handlers
+            // These handlers attach to the window itself, not to a template part. They are removed
+            // first so that applying the template again does not add them a second time. The handlers
             // below attach to freshly created parts, so they do not stack the same way.
+            this.KeyUp -= this.DXWindow_KeyUp;
             this.KeyUp += this.DXWindow_KeyUp;
+            this.PreviewKeyDown -= this.DXRibbonWindow_PreviewKeyDown;
             this.PreviewKeyDown += this.DXRibbonWindow_PreviewKeyDown;
             // Loaded is subscribed here rather than in the constructor. This relies on the
             // template being applied before the window raises Loaded.
+            this.Loaded -= this.DXWindow_Loaded;
             this.Loaded += this.DXWindow_Loaded;
 
             this.barManager = (BarManager)this.GetTemplateChild("barManager");
