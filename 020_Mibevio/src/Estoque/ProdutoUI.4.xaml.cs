@@ -58,9 +58,8 @@ namespace MibeVio.Estoque
             if (cbIndicadorImportacaoCombustivel.getIntValue().isGreaterThanEqualToZero() && cbUfCombustivel.getIntValue().isLessThanEqualToZero())
             { throw new ExceptionFP("Informe a UF originaria do combustível"); }
 
-            // The minimum-price check and the EAN check are exclusive branches: when
-            // BloquearPrecoMenorQueCusto is on, a missing EAN is not checked even if
-            // BloquearCadastroSemEanInformado is also on.
+            // The minimum-price check and the EAN check are independent: each runs when its own
+            // setting is on, so both apply when both settings are on.
             if (config.BloquearPrecoMenorQueCusto)
             {
                 // The cost table row is taken from the prices being edited first, so an unsaved
@@ -74,9 +73,9 @@ namespace MibeVio.Estoque
                 // found the floor falls back to zero, so only negative prices fail; for example, a
                 // cost of 10.00 rejects any non-cost price of 9.99.
                 if (precosProdutoObservableCollection.Any(i => i.TabelaPreco.Custo == false && i.Preco < (tabelaCusto?.Preco ?? 0)))
-                    throw new ExceptionFP("Existem um ou mais preços com valor menor que o preço da tabela de custo padrão. Tabela: " + tabelaCusto.TabelaPreco.Nome);
+                    throw new ExceptionFP("Existem um ou mais preços com valor menor que o preço da tabela de custo padrão. Tabela: " + tabelaCusto?.TabelaPreco?.Nome);
             }
-            else if (config.BloquearCadastroSemEanInformado)
+            if (config.BloquearCadastroSemEanInformado)
             {
                 if (txtCodigo_EAN.Text.isEmpty())
                     throw new ExceptionFP("Código EAN não informado.");
