@@ -468,6 +468,7 @@ namespace MibeVio.Estoque
             }
             catch (Exception ex)
             { 
+                e.SetError(ex.Message);
                 this.bStatus.setExceptionMessage(ex);
             }
         }
