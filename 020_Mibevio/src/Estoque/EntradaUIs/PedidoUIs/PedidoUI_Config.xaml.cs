@@ -43,6 +43,8 @@ namespace MibeVio.Estoque.EntradaUIs.PedidoUIs
         /// login only when it is set, so an unvisited tab never overwrites the stored credentials.
         /// </summary>
         private Entity.Configs.ClubCotacaoConfig clubConfig;
+
+        private static bool selectAllHandlerRegistered;
        
         public PedidoUI_Config()
         {
@@ -79,7 +81,7 @@ namespace MibeVio.Estoque.EntradaUIs.PedidoUIs
             // Seleciona o texto ao receber foco
             RoutedEvent GotFocusProp = UIElement.GotFocusEvent;
             // RegisterClassHandler acts on every TextEdit in the application, not just this
-            // window, and it is registered again each time this window opens.
+            // window, and it is registered only the first time this window opens.
             Type targetType = typeof(TextEdit);
             RoutedEventHandler fEventHandler = delegate (object s, RoutedEventArgs e)
             {
@@ -88,7 +90,11 @@ namespace MibeVio.Estoque.EntradaUIs.PedidoUIs
                 // finished.
                 tb.Dispatcher.BeginInvoke(new SimpleDelegate(tb.SelectAll));
             };
-            EventManager.RegisterClassHandler(targetType, GotFocusProp, fEventHandler);
+            if (!selectAllHandlerRegistered)
+            {
+                EventManager.RegisterClassHandler(targetType, GotFocusProp, fEventHandler);
+                selectAllHandlerRegistered = true;
+            }
         }
 
         private void saveForm(bool close)
