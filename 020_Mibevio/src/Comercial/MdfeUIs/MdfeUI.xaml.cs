@@ -125,19 +125,24 @@ namespace MibeVio.Comercial.MdfeUIs
             cbTipoDataMov.SelectedIndexChanged += (s, e) => cbTipoDataMov.changeMaskDate(txtDataIN, txtDataFN);
 
             // Registered as a class handler, so it applies to every TextEdit in the application,
-            // not only this window, and it is added again each time this window is constructed.
+            // not only this window, and it is added only once, by the first window constructed.
             // SelectAll goes through BeginInvoke so it runs after the focus change has finished
             // placing the caret; a direct call would have its selection replaced.
-            EventManager.RegisterClassHandler(typeof(TextEdit), UIElement.GotFocusEvent, new RoutedEventHandler((s, e) =>
+            if (!selectAllRegistrado)
             {
-                var txtPeso = s as TextEdit;
-                txtPeso.Dispatcher.BeginInvoke(new SimpleDelegate(txtPeso.SelectAll));
-            }));
+                selectAllRegistrado = true;
+                EventManager.RegisterClassHandler(typeof(TextEdit), UIElement.GotFocusEvent, new RoutedEventHandler((s, e) =>
+                {
+                    var txtPeso = s as TextEdit;
+                    txtPeso.Dispatcher.BeginInvoke(new SimpleDelegate(txtPeso.SelectAll));
+                }));
+            }
         }
         /// <summary>
         /// Delegate used only to queue TextEdit.SelectAll on the dispatcher.
         /// </summary>
         delegate void SimpleDelegate();
+        private static bool selectAllRegistrado;
         /// <summary>
         /// Copies obj into every section. The grids and lists are rebuilt from obj.MDFeOnlyAtivos,
         /// so entries with Status DELETADO disappear from view.
