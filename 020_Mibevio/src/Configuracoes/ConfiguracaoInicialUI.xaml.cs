@@ -15,13 +15,19 @@ namespace MibeVio.Configuracoes
     /// </summary>
     public partial class ConfiguracaoInicialUI : ThemedWindow, IDisposable
     {
+        private static bool selectAllRegistrado;
+
         public ConfiguracaoInicialUI()
         {
             InitializeComponent();
             // Registered on the TextEdit class, so every TextEdit in the process selects its text
             // on focus, not just this window's. BeginInvoke defers SelectAll until the focus
-            // change finishes. Each new instance registers the handler again.
-            EventManager.RegisterClassHandler(typeof(TextEdit), GotFocusEvent, new RoutedEventHandler((s, e) => (s as TextEdit).Dispatcher.BeginInvoke(new SimpleDelegate((s as TextEdit).SelectAll))));
+            // change finishes. Only the first instance registers the handler.
+            if (!selectAllRegistrado)
+            {
+                selectAllRegistrado = true;
+                EventManager.RegisterClassHandler(typeof(TextEdit), GotFocusEvent, new RoutedEventHandler((s, e) => (s as TextEdit).Dispatcher.BeginInvoke(new SimpleDelegate((s as TextEdit).SelectAll))));
+            }
         }
 
         public void Dispose()
