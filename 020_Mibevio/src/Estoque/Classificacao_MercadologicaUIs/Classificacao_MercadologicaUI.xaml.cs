@@ -18,6 +18,7 @@ namespace MibeVio.Estoque.Classificacao_MercadologicaUIs
         public Entity.Classificacao_Mercadologica obj = new Entity.Classificacao_Mercadologica();
 
         private delegate void SimpleDelegate();
+        private static bool selectAllRegistrado;
 
         public Classificacao_MercadologicaUI(Classificacao_Mercadologica_View pai)
         {
@@ -57,16 +58,20 @@ namespace MibeVio.Estoque.Classificacao_MercadologicaUIs
             clearForm();
 
             // The handler is registered for the TextEdit class, not this window, so every TextEdit
-            // in the process selects all on focus. Each window opened adds another registration,
-            // and class handlers are never removed.
-            EventManager.RegisterClassHandler(typeof(DevExpress.Xpf.Editors.TextEdit), TextBox.GotFocusEvent,
-                new RoutedEventHandler((s, e) =>
-                {
-                    var tx = (DevExpress.Xpf.Editors.TextEdit)s;
-                    // SelectAll is queued instead of called directly because selecting during
-                    // GotFocus is undone by the editor's own caret placement that follows.
-                    tx.Dispatcher.BeginInvoke(new SimpleDelegate(tx.SelectAll));
-                }));
+            // in the process selects all on focus. Only the first window opened registers it,
+            // as class handlers are never removed.
+            if (!selectAllRegistrado)
+            {
+                selectAllRegistrado = true;
+                EventManager.RegisterClassHandler(typeof(DevExpress.Xpf.Editors.TextEdit), TextBox.GotFocusEvent,
+                    new RoutedEventHandler((s, e) =>
+                    {
+                        var tx = (DevExpress.Xpf.Editors.TextEdit)s;
+                        // SelectAll is queued instead of called directly because selecting during
+                        // GotFocus is undone by the editor's own caret placement that follows.
+                        tx.Dispatcher.BeginInvoke(new SimpleDelegate(tx.SelectAll));
+                    }));
+            }
 
             LiberaCampos();
         }
