@@ -53,6 +53,7 @@ namespace MibeVio.Estoque.Contagem_EstoqueUIs
     public partial class Contagem_EstoqueUI : ThemedWindow
     {
         private delegate void SimpleDelegate();
+        private static bool selectAllRegistrado;
         
         #region Instância do Móvel de Entrada
 
@@ -134,15 +135,19 @@ namespace MibeVio.Estoque.Contagem_EstoqueUIs
             ajustarVisibilidadeColunas();
             clearForm();
             // Registered as a class handler on TextEdit, so it applies to every TextEdit in the
-            // application, not just this window. It runs again each time this window is
-            // constructed.
-            EventManager.RegisterClassHandler(typeof(TextEdit), TextEdit.GotFocusEvent, new RoutedEventHandler((s, e) =>
+            // application, not just this window. Only the first window constructed registers
+            // it.
+            if (!selectAllRegistrado)
             {
-                TextEdit textEdit = (TextEdit)s;
-                // BeginInvoke defers SelectAll until after the focus change is processed.
-                // Otherwise the editor's own focus handling could reset the selection.
-                textEdit.Dispatcher.BeginInvoke(new SimpleDelegate(textEdit.SelectAll));
-            }));
+                selectAllRegistrado = true;
+                EventManager.RegisterClassHandler(typeof(TextEdit), TextEdit.GotFocusEvent, new RoutedEventHandler((s, e) =>
+                {
+                    TextEdit textEdit = (TextEdit)s;
+                    // BeginInvoke defers SelectAll until after the focus change is processed.
+                    // Otherwise the editor's own focus handling could reset the selection.
+                    textEdit.Dispatcher.BeginInvoke(new SimpleDelegate(textEdit.SelectAll));
+                }));
+            }
 
 
             selectTipoEfetivacaoAndLancamentoByConfig();
