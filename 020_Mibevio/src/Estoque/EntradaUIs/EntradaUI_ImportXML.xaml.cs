@@ -127,12 +127,16 @@ namespace MibeVio.Estoque.EntradaUIs
 
             // Registered on the TextEdit class, so every TextEdit in the application selects its
             // text on focus, not just those in this window.
-            EventManager.RegisterClassHandler(typeof(TextEdit), UIElement.GotFocusEvent,
-                new RoutedEventHandler((s, e) =>
-                {
-                    var textEdit = (TextEdit)s;
-                    textEdit.Dispatcher.BeginInvoke(new SimpleDelegate(textEdit.SelectAll));
-                }));
+            if (!selectAllRegistrado)
+            {
+                selectAllRegistrado = true;
+                EventManager.RegisterClassHandler(typeof(TextEdit), UIElement.GotFocusEvent,
+                    new RoutedEventHandler((s, e) =>
+                    {
+                        var textEdit = (TextEdit)s;
+                        textEdit.Dispatcher.BeginInvoke(new SimpleDelegate(textEdit.SelectAll));
+                    }));
+            }
 
             // The tabs stay disabled until an XML has been read successfully.
             tabDados.IsEnabled = false;
@@ -1795,6 +1799,7 @@ namespace MibeVio.Estoque.EntradaUIs
 
         #region DevExpress
         private delegate void SimpleDelegate();
+        private static bool selectAllRegistrado;
 
         private void tableView1_ValidateCell(object sender, GridCellValidationEventArgs e)
         {
