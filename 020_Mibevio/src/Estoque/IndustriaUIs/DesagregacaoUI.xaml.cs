@@ -25,6 +25,7 @@ namespace MibeVio.Estoque.IndustriaUIs
     {
         private DesagregacaoView formPai;
         private delegate void SimpleDelegate();
+        private static bool selectAllRegistrado;
         private DesagregacaoConfig configTela = new DesagregacaoConfig();
         public Producao selObject;
         public ProdutoComposicao selComposicao;
@@ -75,7 +76,11 @@ namespace MibeVio.Estoque.IndustriaUIs
             // the application, not just this window. SelectAll goes through BeginInvoke so it runs
             // after the editor has finished its own focus handling, which would otherwise undo the
             // selection.
-            EventManager.RegisterClassHandler(typeof(DevExpress.Xpf.Editors.TextEdit), GotFocusEvent, new RoutedEventHandler((s, e) => { ((DevExpress.Xpf.Editors.TextEdit)s).Dispatcher.BeginInvoke(new SimpleDelegate(((DevExpress.Xpf.Editors.TextEdit)s).SelectAll)); })); //Adiciona o Evento de selecionar o conteudo ao ganhar o Focus
+            if (!selectAllRegistrado)
+            {
+                selectAllRegistrado = true;
+                EventManager.RegisterClassHandler(typeof(DevExpress.Xpf.Editors.TextEdit), GotFocusEvent, new RoutedEventHandler((s, e) => { ((DevExpress.Xpf.Editors.TextEdit)s).Dispatcher.BeginInvoke(new SimpleDelegate(((DevExpress.Xpf.Editors.TextEdit)s).SelectAll)); })); //Adiciona o Evento de selecionar o conteudo ao ganhar o Focus
+            }
             // This runs after the form is filled and may throw from the constructor, for example
             // when the record belongs to another branch.
             BLL.ProducaoBLL.isValidProducaoFilial(selObject);
