@@ -48,6 +48,7 @@ namespace MibeVio.Estoque
         public List<Filial> Filiais { get; set; }
         public List<Filial> FiliaisValidade { get; set; }
         private ObservableCollection<ItemCombobox> _opcoesFilialEfetivarEstoque { get; set; }
+        private static bool selectAllRegistrado;
 
         /// <summary>
         /// Método para colocar as imagens na mesma proporção quando o parent do bind do item da lista de imagens mudar de tamanho
@@ -220,9 +221,13 @@ namespace MibeVio.Estoque
             clearForm();
 
             // This registers a class-wide handler for every TextEdit. It is not limited to this
-            // window.
-            EventManager.RegisterClassHandler(typeof(TextEdit), GotFocusEvent, new RoutedEventHandler((s, arg) => {
-            }));
+            // window, so only the first window registers it.
+            if (!selectAllRegistrado)
+            {
+                selectAllRegistrado = true;
+                EventManager.RegisterClassHandler(typeof(TextEdit), GotFocusEvent, new RoutedEventHandler((s, arg) => {
+                }));
+            }
 
             fillGeracaoAutomaticaCodigo();
         }
