@@ -70,11 +70,15 @@ namespace MibeVio.Estoque.TabelaPrecoUIs
             // Every TextEdit selects all of its text on focus. BeginInvoke defers SelectAll until
             // focus handling has finished, so the click that gave focus does not undo the
             // selection.
-            EventManager.RegisterClassHandler(typeof(TextEdit),
-                UIElement.GotFocusEvent,
-                new RoutedEventHandler((s, e) =>
-                    ((TextEdit)s).Dispatcher.BeginInvoke(
-                      new SimpleDelegate(((TextEdit)s).SelectAll))));
+            if (!selectAllRegistrado)
+            {
+                selectAllRegistrado = true;
+                EventManager.RegisterClassHandler(typeof(TextEdit),
+                    UIElement.GotFocusEvent,
+                    new RoutedEventHandler((s, e) =>
+                        ((TextEdit)s).Dispatcher.BeginInvoke(
+                          new SimpleDelegate(((TextEdit)s).SelectAll))));
+            }
         }
 
         private void clearForm()
@@ -292,6 +296,7 @@ namespace MibeVio.Estoque.TabelaPrecoUIs
         }
 
         private delegate void SimpleDelegate();
+        private static bool selectAllRegistrado;
 
         #endregion DECLARACAO DE METODOS E FUNÇÔES
     }
