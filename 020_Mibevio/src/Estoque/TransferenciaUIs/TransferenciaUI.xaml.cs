@@ -30,6 +30,7 @@ namespace MibeVio.Estoque.TransferenciaUIs
         Entity.Parameter.SuperBuscaProdutoParameter superBuscaProdutoParameter = new Entity.Parameter.SuperBuscaProdutoParameter(false, false, false, false);
 
         private delegate void SimpleDelegate();
+        private static bool selectAllRegistrado;
 
         public TransferenciaUI()
         {
@@ -84,7 +85,11 @@ namespace MibeVio.Estoque.TransferenciaUIs
             cbxTabela.RefreshData();
 
             //evento que seleciona o texto quando você entrar em um campo TextEdit
-            EventManager.RegisterClassHandler(typeof(DevExpress.Xpf.Editors.TextEdit), UIElement.GotFocusEvent, new RoutedEventHandler((s, e) => ((DevExpress.Xpf.Editors.TextEdit)s).Dispatcher.BeginInvoke(new SimpleDelegate(((DevExpress.Xpf.Editors.TextEdit)s).SelectAll))));
+            if (!selectAllRegistrado)
+            {
+                selectAllRegistrado = true;
+                EventManager.RegisterClassHandler(typeof(DevExpress.Xpf.Editors.TextEdit), UIElement.GotFocusEvent, new RoutedEventHandler((s, e) => ((DevExpress.Xpf.Editors.TextEdit)s).Dispatcher.BeginInvoke(new SimpleDelegate(((DevExpress.Xpf.Editors.TextEdit)s).SelectAll))));
+            }
         }
 
         private void fillFilialOrigem()
