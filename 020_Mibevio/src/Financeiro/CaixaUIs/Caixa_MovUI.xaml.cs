@@ -62,6 +62,7 @@ namespace MibeVio.Financeiro.CaixaUIs
         public Entity.Enumerators.FinanceiroContaEnumerators.CaixaMovEnumerators.TipoRetirada tipoRetiradaPix;
 
         private delegate void SimpleDelegate();
+        private static bool selectAllRegistrado;
 
         public Caixa_MovUI()
         {
@@ -80,7 +81,11 @@ namespace MibeVio.Financeiro.CaixaUIs
             selCaixa = new Caixa();
             // This is a class handler for every TextEdit. BeginInvoke selects the text after WPF
             // has finished its focus handling, so the user's click does not undo the selection.
-            EventManager.RegisterClassHandler(typeof(TextEdit), TextEdit.GotFocusEvent, new RoutedEventHandler((s, e) => { ((TextEdit)s).Dispatcher.BeginInvoke(new SimpleDelegate(((TextEdit)s).SelectAll)); }));
+            if (!selectAllRegistrado)
+            {
+                selectAllRegistrado = true;
+                EventManager.RegisterClassHandler(typeof(TextEdit), TextEdit.GotFocusEvent, new RoutedEventHandler((s, e) => { ((TextEdit)s).Dispatcher.BeginInvoke(new SimpleDelegate(((TextEdit)s).SelectAll)); }));
+            }
             dtmData = DateTime.Now.Date;
             lblData.Label = dtmData.ToShortDateString();
             clearForm();
