@@ -46,6 +46,7 @@ namespace MibeVio.Financeiro.ContaPagarUIs
         string currentTab = string.Empty;
 
         private delegate void SimpleDelegate();
+        private static bool selectAllRegistrado;
 
         public ContaPagar_ManutencaoUI(List<Financeiro_Conta> contasParaBaixar, ContaPagar_View winPai = null)
         {
@@ -111,14 +112,18 @@ namespace MibeVio.Financeiro.ContaPagarUIs
                 fillCaixa();
             }
             //
-            EventManager.RegisterClassHandler(typeof(TextEdit), TextEdit.GotFocusEvent, new RoutedEventHandler((s, e) =>
+            if (!selectAllRegistrado)
             {
-                var tb = (s as DevExpress.Xpf.Editors.TextEdit);
+                selectAllRegistrado = true;
+                EventManager.RegisterClassHandler(typeof(TextEdit), TextEdit.GotFocusEvent, new RoutedEventHandler((s, e) =>
+                {
+                    var tb = (s as DevExpress.Xpf.Editors.TextEdit);
 
-                // Deferred through the dispatcher so the select-all runs after focus handling ends
-                // and is not cancelled by the click that placed the caret.
-                tb.Dispatcher.BeginInvoke(new SimpleDelegate(tb.SelectAll));
-            }));
+                    // Deferred through the dispatcher so the select-all runs after focus handling ends
+                    // and is not cancelled by the click that placed the caret.
+                    tb.Dispatcher.BeginInvoke(new SimpleDelegate(tb.SelectAll));
+                }));
+            }
             //
             this.PreviewKeyDown += HandleEsc;
         }
