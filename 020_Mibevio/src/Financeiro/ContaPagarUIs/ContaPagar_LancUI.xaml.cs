@@ -55,12 +55,15 @@ namespace MibeVio.Financeiro.ContaPagarUIs {
                 bStatus.Content = string.Empty;
 
                 // The handler is registered on the TextEdit class, so it applies to every TextEdit
-                // in the process, not just this window. It is added again each time this
+                // in the process, not just this window. It is added only the first time this
                 // constructor runs.
-                EventManager.RegisterClassHandler(typeof(TextEdit), TextEdit.GotFocusEvent, new RoutedEventHandler((s, e) => {
-                    var textBox = (TextEdit)s;
-                    ((TextEdit)s).Dispatcher.BeginInvoke(new SimpleDelegate(textBox.SelectAll));
-                }));
+                if (!selectAllRegistrado) {
+                    selectAllRegistrado = true;
+                    EventManager.RegisterClassHandler(typeof(TextEdit), TextEdit.GotFocusEvent, new RoutedEventHandler((s, e) => {
+                        var textBox = (TextEdit)s;
+                        ((TextEdit)s).Dispatcher.BeginInvoke(new SimpleDelegate(textBox.SelectAll));
+                    }));
+                }
             }
             catch (Exception ex) {
                 bStatus.Content = ex.getExceptionMessage();
@@ -68,6 +71,7 @@ namespace MibeVio.Financeiro.ContaPagarUIs {
         }
 
         private delegate void SimpleDelegate();
+        private static bool selectAllRegistrado;
 
         /// <summary>
         /// Order matters: the active user is checked before the controls are built, and the access
