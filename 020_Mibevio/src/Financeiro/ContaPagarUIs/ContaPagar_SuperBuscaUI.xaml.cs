@@ -26,14 +26,18 @@ namespace MibeVio.Financeiro.ContaPagarUIs
             fillForm();
             // A class handler applies to every DevExpress TextEdit in the application, not only to
             // the editors of this window.
-            System.Windows.EventManager.RegisterClassHandler(typeof(DevExpress.Xpf.Editors.TextEdit), System.Windows.UIElement.GotFocusEvent, new System.Windows.RoutedEventHandler((sender, e) =>
+            if (!selectAllRegistrado)
             {
-                var _sender = (DevExpress.Xpf.Editors.TextEdit)sender;
+                selectAllRegistrado = true;
+                System.Windows.EventManager.RegisterClassHandler(typeof(DevExpress.Xpf.Editors.TextEdit), System.Windows.UIElement.GotFocusEvent, new System.Windows.RoutedEventHandler((sender, e) =>
+                {
+                    var _sender = (DevExpress.Xpf.Editors.TextEdit)sender;
 
-                // SelectAll is queued on the dispatcher so it runs after the current focus event
-                // has been handled.
-                _sender.Dispatcher.BeginInvoke(new SimpleDelegate(_sender.SelectAll));
-            }));
+                    // SelectAll is queued on the dispatcher so it runs after the current focus event
+                    // has been handled.
+                    _sender.Dispatcher.BeginInvoke(new SimpleDelegate(_sender.SelectAll));
+                }));
+            }
         }
 
         public void Dispose()
@@ -452,5 +456,6 @@ namespace MibeVio.Financeiro.ContaPagarUIs
         private void txtControle_LostFocus(object sender, System.Windows.RoutedEventArgs e) => this.contasPagarSuperBuscaParameter.Controle = this.txtControle.getIntValue();
         #endregion
         private delegate void SimpleDelegate();
+        private static bool selectAllRegistrado;
     }
 }
