@@ -19,6 +19,7 @@ namespace MibeVio.Financeiro.CreditoUIs
     public partial class CreditoUI_Lancar : ThemedWindow
     {
         Financeiro_Conta creditoCliente;
+        private static bool selectAllRegistrado;
 
         //Construtor
         public CreditoUI_Lancar(Financeiro_Conta o)
@@ -30,15 +31,19 @@ namespace MibeVio.Financeiro.CreditoUIs
             fillForm();
 
             // Registering on the TextEdit class, not this window, adds a handler for every
-            // TextEdit in the process. Each new instance of this window adds one more. The queued
+            // TextEdit in the process. Only the first instance of this window adds it. The queued
             // SelectAll runs after focus handling ends, so the click that gave focus does not
             // clear the selection.
-            EventManager.RegisterClassHandler(typeof(TextEdit), UIElement.GotFocusEvent,
-                     new RoutedEventHandler((s, e) =>
-                     {
-                         var senderEdit = (TextEdit)s;
-                         senderEdit.Dispatcher.BeginInvoke(new Action(senderEdit.SelectAll));
-                     }));
+            if (!selectAllRegistrado)
+            {
+                selectAllRegistrado = true;
+                EventManager.RegisterClassHandler(typeof(TextEdit), UIElement.GotFocusEvent,
+                         new RoutedEventHandler((s, e) =>
+                         {
+                             var senderEdit = (TextEdit)s;
+                             senderEdit.Dispatcher.BeginInvoke(new Action(senderEdit.SelectAll));
+                         }));
+            }
 
 
         }
