@@ -43,6 +43,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs.FomaPagamentoUIs
         /// delegate.
         /// </summary>
         private delegate void SimpleDelegate();
+        private static bool selectAllRegistrado;
         #endregion //Variaveis
 
         #region Construtores
@@ -94,8 +95,12 @@ namespace MibeVio.Financeiro.RecebiveisUIs.FomaPagamentoUIs
             clearForm();
             alteraCamposVisiveis();
             // Registered per class, so every TextEdit in the process selects its text on focus,
-            // not only this window's, and the handler is added again each time a window is opened.
-            EventManager.RegisterClassHandler(typeof(TextEdit), UIElement.GotFocusEvent, new RoutedEventHandler(TextBoxGotFocus));
+            // not only this window's, and the handler is added only when the first window is opened.
+            if (!selectAllRegistrado)
+            {
+                selectAllRegistrado = true;
+                EventManager.RegisterClassHandler(typeof(TextEdit), UIElement.GotFocusEvent, new RoutedEventHandler(TextBoxGotFocus));
+            }
             createFiliasCydaros();
         }
         void clearForm()
