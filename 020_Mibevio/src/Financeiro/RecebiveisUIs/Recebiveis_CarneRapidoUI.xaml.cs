@@ -46,6 +46,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs
         Keys.TIPO tipoKey = Keys.TIPO.FormRoutine;
 
         private delegate void SimpleDelegate();
+        private static bool selectAllRegistrado;
 
         Recebiveis_CarneRapido_Config configTela = new Recebiveis_CarneRapido_Config();
 
@@ -111,12 +112,16 @@ namespace MibeVio.Financeiro.RecebiveisUIs
                 txtCliente.Focus();
 
                 // This class handler applies to every DevExpress TextEdit in the application, not
-                // only this window, and a new one is added each time the window opens. Select-all
+                // only this window, and it is added only the first time the window opens. Select-all
                 // is deferred so it runs after the click places the caret.
-                System.Windows.EventManager.RegisterClassHandler(typeof(DevExpress.Xpf.Editors.TextEdit), GotFocusEvent, new RoutedEventHandler((s, e) =>
+                if (!selectAllRegistrado)
                 {
-                    ((DevExpress.Xpf.Editors.TextEdit)s).Dispatcher.BeginInvoke(new SimpleDelegate(((DevExpress.Xpf.Editors.TextEdit)s).SelectAll));
-                }));
+                    selectAllRegistrado = true;
+                    System.Windows.EventManager.RegisterClassHandler(typeof(DevExpress.Xpf.Editors.TextEdit), GotFocusEvent, new RoutedEventHandler((s, e) =>
+                    {
+                        ((DevExpress.Xpf.Editors.TextEdit)s).Dispatcher.BeginInvoke(new SimpleDelegate(((DevExpress.Xpf.Editors.TextEdit)s).SelectAll));
+                    }));
+                }
             }
             catch (System.Exception)
             {
