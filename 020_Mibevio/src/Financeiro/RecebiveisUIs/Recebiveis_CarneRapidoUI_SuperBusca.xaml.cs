@@ -59,18 +59,23 @@ namespace MibeVio.Financeiro.RecebiveisUIs
 
             // The handler is registered for the TextEdit class, so it fires for every TextEdit
             // that gains focus, not only the ones in this window.
-            EventManager.RegisterClassHandler(typeof(TextEdit), FrameworkElement.GotFocusEvent, new RoutedEventHandler((s, e) =>
+            if (!selectAllRegistrado)
             {
-                TextEdit c = s as TextEdit;
-                if (c == null)
-                    return;
-                // SelectAll is queued through the dispatcher so it runs after the focus change
-                // finishes; called directly, the mouse click that gave focus would place the caret
-                // and drop the selection.
-                c.Dispatcher.BeginInvoke(new SimpleDelegate(c.SelectAll));
-            }));
+                selectAllRegistrado = true;
+                EventManager.RegisterClassHandler(typeof(TextEdit), FrameworkElement.GotFocusEvent, new RoutedEventHandler((s, e) =>
+                {
+                    TextEdit c = s as TextEdit;
+                    if (c == null)
+                        return;
+                    // SelectAll is queued through the dispatcher so it runs after the focus change
+                    // finishes; called directly, the mouse click that gave focus would place the caret
+                    // and drop the selection.
+                    c.Dispatcher.BeginInvoke(new SimpleDelegate(c.SelectAll));
+                }));
+            }
         }
         private delegate void SimpleDelegate();
+        private static bool selectAllRegistrado;
         #endregion
 
         /// <summary>
