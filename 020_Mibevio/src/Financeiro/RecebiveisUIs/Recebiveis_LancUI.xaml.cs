@@ -58,16 +58,21 @@ namespace MibeVio.Financeiro.RecebiveisUIs
             fillForm();
 
             // Registra o evento para todos os TextEdit
-            EventManager.RegisterClassHandler(typeof(TextEdit), UIElement.GotFocusEvent, new RoutedEventHandler((s, e) =>
+            if (!selectAllRegistrado)
             {
-                TextEdit textEdit = (TextEdit)s;
-                // SelectAll is queued through the dispatcher so it runs after focus handling
-                // finishes. If it ran inline, the caret placement that follows focus would undo
-                // the selection.
-                textEdit.Dispatcher.BeginInvoke(new SimpleDelegate(textEdit.SelectAll));
-            }));
+                selectAllRegistrado = true;
+                EventManager.RegisterClassHandler(typeof(TextEdit), UIElement.GotFocusEvent, new RoutedEventHandler((s, e) =>
+                {
+                    TextEdit textEdit = (TextEdit)s;
+                    // SelectAll is queued through the dispatcher so it runs after focus handling
+                    // finishes. If it ran inline, the caret placement that follows focus would undo
+                    // the selection.
+                    textEdit.Dispatcher.BeginInvoke(new SimpleDelegate(textEdit.SelectAll));
+                }));
+            }
         }
         private delegate void SimpleDelegate();
+        private static bool selectAllRegistrado;
 
         #region Métodos
 
