@@ -134,12 +134,17 @@ namespace MibeVio.Financeiro.RecebiveisUIs
             // Index 1 is the cash tab, so the operator lands on the most common payment type.
             tabRecebimento.SelectedIndex = 1;
             // Registered for every TextEdit in the application, not just this window, and
-            // registered again each time the dialog is built. Selecting all text is deferred
+            // registered only when the first dialog is built. Selecting all text is deferred
             // through the dispatcher because selecting inside GotFocus itself is undone by the
             // click that gave focus.
-            EventManager.RegisterClassHandler(typeof(TextEdit), UIElement.GotFocusEvent, new RoutedEventHandler((s, e) => ((TextEdit)s).Dispatcher.BeginInvoke(new SimpleDelegate(((TextEdit)s).SelectAll))));
+            if (!selectAllRegistrado)
+            {
+                selectAllRegistrado = true;
+                EventManager.RegisterClassHandler(typeof(TextEdit), UIElement.GotFocusEvent, new RoutedEventHandler((s, e) => ((TextEdit)s).Dispatcher.BeginInvoke(new SimpleDelegate(((TextEdit)s).SelectAll))));
+            }
         }
         delegate void SimpleDelegate();
+        private static bool selectAllRegistrado;
         #endregion
 
         #region MÉTODOS CONTROLE DA JANELA
