@@ -22,6 +22,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs
     public partial class Recebiveis_SuperBuscaUI : DevExpress.Xpf.Core.ThemedWindow, IDisposable
     {
         private delegate void SimpleDelegate();
+        private static bool selectAllRegistrado;
 
         public void Dispose()
         {
@@ -53,15 +54,19 @@ namespace MibeVio.Financeiro.RecebiveisUIs
             this.fillForm();
 
             // RegisterClassHandler attaches to every TextEdit in the application, not just this
-            // window, and a further handler is added each time this dialog is constructed.
-            EventManager.RegisterClassHandler(typeof(TextEdit), TextEdit.GotFocusEvent, new RoutedEventHandler(delegate (object s, RoutedEventArgs e)
+            // window, and it is added only the first time this dialog is constructed.
+            if (!selectAllRegistrado)
             {
-                var addNewTextAssist = s as TextEdit;
-                // SelectAll is queued through the dispatcher so it runs after focus handling
-                // finishes; called directly, the click that gave focus would move the caret and
-                // clear the selection.
-                addNewTextAssist.Dispatcher.BeginInvoke((SimpleDelegate)addNewTextAssist.SelectAll);
-            }));
+                selectAllRegistrado = true;
+                EventManager.RegisterClassHandler(typeof(TextEdit), TextEdit.GotFocusEvent, new RoutedEventHandler(delegate (object s, RoutedEventArgs e)
+                {
+                    var addNewTextAssist = s as TextEdit;
+                    // SelectAll is queued through the dispatcher so it runs after focus handling
+                    // finishes; called directly, the click that gave focus would move the caret and
+                    // clear the selection.
+                    addNewTextAssist.Dispatcher.BeginInvoke((SimpleDelegate)addNewTextAssist.SelectAll);
+                }));
+            }
         }
 
 
