@@ -72,7 +72,11 @@ namespace MibeVio.Outros.GourmetUIs.FavoritoUIs
             // Registered as a class handler, so every TextEdit in the application selects its text
             // on focus, not only those in this window. BeginInvoke delays the selection until
             // focus handling finishes, otherwise the caret placement would undo it.
-            EventManager.RegisterClassHandler(typeof(TextEdit), FrameworkElement.GotFocusEvent, new RoutedEventHandler((s, e) => { ((TextEdit)s).Dispatcher.BeginInvoke(new SimpleDelegate(((TextEdit)s).SelectAll)); }));
+            if (!selectAllRegistrado)
+            {
+                selectAllRegistrado = true;
+                EventManager.RegisterClassHandler(typeof(TextEdit), FrameworkElement.GotFocusEvent, new RoutedEventHandler((s, e) => { ((TextEdit)s).Dispatcher.BeginInvoke(new SimpleDelegate(((TextEdit)s).SelectAll)); }));
+            }
 
         }
 
@@ -637,5 +641,6 @@ namespace MibeVio.Outros.GourmetUIs.FavoritoUIs
         }
 
         private delegate void SimpleDelegate();
+        private static bool selectAllRegistrado;
     }
 }
