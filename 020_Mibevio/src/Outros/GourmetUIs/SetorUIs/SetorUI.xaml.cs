@@ -55,16 +55,20 @@ namespace MibeVio.Outros.GourmetUIs.SetorUIs
             BLL.PermissionValidatorBLL.valPermissao(Entity.Tela.Setor, TipoPermissionEnumerator.Gravar, null);
             BLL.LogBLL.save(TipoPermissionEnumerator.Gravar, Entity.Tela.Setor.logAcessou(), Entity.Tela.Setor);
             clearForm();
-            // Registers a class-wide handler for every TextEdit in the application, and adds
-            // another each time a window opens; focused editors select their whole text.
-            EventManager.RegisterClassHandler(typeof(DevExpress.Xpf.Editors.TextEdit), GotFocusEvent, new RoutedEventHandler(
-                (s, e) =>
-                {
-                    var current = (DevExpress.Xpf.Editors.TextEdit)s;
-                    // Deferred through the dispatcher because selecting inside GotFocus is undone
-                    // by the click that gave focus.
-                    current.Dispatcher.BeginInvoke(new SimpleDelegate(current.SelectAll));
-                }));
+            // Registers a class-wide handler for every TextEdit in the application, only
+            // when the first window opens; focused editors select their whole text.
+            if (!selectAllRegistrado)
+            {
+                selectAllRegistrado = true;
+                EventManager.RegisterClassHandler(typeof(DevExpress.Xpf.Editors.TextEdit), GotFocusEvent, new RoutedEventHandler(
+                    (s, e) =>
+                    {
+                        var current = (DevExpress.Xpf.Editors.TextEdit)s;
+                        // Deferred through the dispatcher because selecting inside GotFocus is undone
+                        // by the click that gave focus.
+                        current.Dispatcher.BeginInvoke(new SimpleDelegate(current.SelectAll));
+                    }));
+            }
         }
 
         private void clearForm()
@@ -180,5 +184,6 @@ namespace MibeVio.Outros.GourmetUIs.SetorUIs
         }
 
         private delegate void SimpleDelegate();
+        private static bool selectAllRegistrado;
     }
 }
