@@ -82,14 +82,18 @@ namespace MibeVio.Outros.GourmetUIs.VeiculoUIs
 
             // This is a class handler, so it applies to every TextEdit in the application, not
             // only the editors in this window.
-            EventManager.RegisterClassHandler(typeof(TextEdit), GotFocusEvent, new RoutedEventHandler((s, e) =>
+            if (!selectAllRegistrado)
             {
-                TextEdit tb = (TextEdit)s;
-                // SelectAll is queued on the dispatcher so it runs after the focus change
-                // finishes; calling it directly would let the click that gave focus clear the
-                // selection.
-                tb.Dispatcher.BeginInvoke(new SimpleDelegate(tb.SelectAll));
-            }));
+                selectAllRegistrado = true;
+                EventManager.RegisterClassHandler(typeof(TextEdit), GotFocusEvent, new RoutedEventHandler((s, e) =>
+                {
+                    TextEdit tb = (TextEdit)s;
+                    // SelectAll is queued on the dispatcher so it runs after the focus change
+                    // finishes; calling it directly would let the click that gave focus clear the
+                    // selection.
+                    tb.Dispatcher.BeginInvoke(new SimpleDelegate(tb.SelectAll));
+                }));
+            }
 
             // DataContext is this window, so bindings in the XAML resolve against its public
             // members such as listVeiculoByIde.
@@ -566,5 +570,6 @@ namespace MibeVio.Outros.GourmetUIs.VeiculoUIs
         private void btnOk_Click(object sender, RoutedEventArgs e) => adicionarReboque();
 
         private delegate void SimpleDelegate();
+        private static bool selectAllRegistrado;
     }
 }
