@@ -24,15 +24,16 @@ namespace MibeVio.Estoque.NcmUIs
         #region DECLARAÇÕES
         private Task initialTask;
         public static string status = string.Empty;
+        private string statusImportacao = string.Empty;
         private string caminhoArquivo = string.Empty;
         #endregion
 
         #region TASK
         /// <summary>
-        /// Static, so it is shared by every open NcmImportUI; startInitialWork replaces it on each
+        /// Owned by this NcmImportUI; startInitialWork replaces it on each
         /// run.
         /// </summary>
-        private static IProgress<int> progressList = new Progress<int>();
+        private IProgress<int> progressList = new Progress<int>();
 
         /// <summary>
         /// Runs on a pool thread; status is written here and read on the UI thread by
@@ -44,11 +45,11 @@ namespace MibeVio.Estoque.NcmUIs
             try
             {
                 Thread.CurrentThread.Priority = ThreadPriority.Lowest;
-                NcmBLL.importNcm(progress, ref status, caminhoArquivo);
+                NcmBLL.importNcm(progress, ref statusImportacao, caminhoArquivo);
             }
             catch (Exception er)
             {
-                status = er.getExceptionMessage();
+                statusImportacao = er.getExceptionMessage();
             }
             finally
             {
@@ -84,12 +85,12 @@ namespace MibeVio.Estoque.NcmUIs
         }
 
         /// <summary>
-        /// Progress callbacks only trigger a refresh; the shown text is the shared static status,
+        /// Progress callbacks only trigger a refresh; the shown text is this window's status,
         /// not the reported percentage.
         /// </summary>
         private void asyncProgress() => Dispatcher.BeginInvoke(DispatcherPriority.Background, new Action(delegate
         {
-            bStatus.Content = status;
+            bStatus.Content = status = statusImportacao;
         }));
 
         private void asyncComplete()
@@ -129,6 +130,7 @@ namespace MibeVio.Estoque.NcmUIs
             try
             {                
                 Tool.validImportManual(txtDestino.getStringValue());
+                caminhoArquivo = txtDestino.getStringValue();
                 bStatus.resetContent();
                 callInitialTask();
             }
