@@ -18,11 +18,12 @@ namespace MibeVio.Estoque
     public partial class CestImportUI : ThemedWindow
     {
         /// <summary>
-        /// Static and passed by ref into the import, which writes progress text here; asyncProgress
-        /// reads it on the UI thread. Shared by every open import window.
+        /// Static; asyncProgress copies this window's status here on the UI thread. The import
+        /// writes progress text into statusImportacao, owned by this window.
         /// </summary>
         public static string status = string.Empty;
-        private static IProgress<int> progressList = new Progress<int>();
+        private string statusImportacao = string.Empty;
+        private IProgress<int> progressList = new Progress<int>();
         private Task initialTask;
         private string caminhoArquivo = string.Empty;
 
@@ -40,11 +41,11 @@ namespace MibeVio.Estoque
                 // Runs on a thread-pool thread; lowering priority keeps the UI responsive during a
                 // long import.
                 System.Threading.Thread.CurrentThread.Priority = System.Threading.ThreadPriority.Lowest;
-                CestBLL.importCest(progress, ref status, caminhoArquivo);
+                CestBLL.importCest(progress, ref statusImportacao, caminhoArquivo);
             }
             catch (Exception ex)
             {
-                status = ex.getExceptionMessage();
+                statusImportacao = ex.getExceptionMessage();
             }
             finally
             {
@@ -89,7 +90,7 @@ namespace MibeVio.Estoque
         }
 
         private void asyncProgress()
-            => base.Dispatcher.BeginInvoke(DispatcherPriority.Background, new Action(() => bStatus.Content = status));
+            => base.Dispatcher.BeginInvoke(DispatcherPriority.Background, new Action(() => bStatus.Content = status = statusImportacao));
 
         private void asyncComplete()
         {
@@ -144,6 +145,7 @@ namespace MibeVio.Estoque
                 // Checks the displayed path, so a path typed by hand is validated too; on failure
                 // focus returns to the field.
                 Util.Tool.validImportManual(txtDestino.DisplayText);
+                caminhoArquivo = txtDestino.DisplayText;
                 bStatus.Content = string.Empty;
                 callInitialTask();
             }
