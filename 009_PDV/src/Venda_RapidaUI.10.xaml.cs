@@ -168,6 +168,8 @@ namespace PDV
                 mensagemPdv(ex.getExceptionMessage());
             }
         }
+        private InfiniteSource sourceMesas;
+
         public void updateListMesas(string criterio)
         {
             try
@@ -175,7 +177,9 @@ namespace PDV
                 // The grid pulls table rows page by page through FetchRows as the user scrolls,
                 // rather than loading every table at once.
                 var source = new InfiniteSource { ElementType = typeof(MesaWrapper) };
-                Unloaded += (o, e) => source.Dispose();
+                if (sourceMesas == null)
+                    Unloaded += (o, e) => sourceMesas?.Dispose();
+                sourceMesas = source;
                 source.FetchRows += (o, e) =>
                 {
                     var result = FetchRowsMesa(e, criterio);
