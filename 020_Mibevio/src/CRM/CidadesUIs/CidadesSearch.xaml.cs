@@ -28,11 +28,13 @@ namespace MibeVio.CRM.CidadesUIs
         /// the search box.
         /// </summary>
         private bool firstRow = false;
+        private InfiniteSource infiniteSource;
 
         public CidadesSearch(string filtro)
         {
             App.valCurrentUserActive(Entity.Keys.TIPO_SERIAL.MIBEVIO);
             this.InitializeComponent();
+            this.Unloaded += (object o, RoutedEventArgs e) => this.infiniteSource?.Dispose();
 
             this.selObj = new Cidades();
             this.txtBuscar.EditValue = filtro;
@@ -68,7 +70,6 @@ namespace MibeVio.CRM.CidadesUIs
             searchCriterio = this.txtBuscar.getStringValue();
 
             InfiniteSource source = new InfiniteSource() { ElementType = typeof(Cidades) };
-            this.Unloaded += (object o, RoutedEventArgs e) => source.Dispose();
             source.FetchRows += (object o, FetchRowsEventArgs e) =>
             {
                 FetchRowsResult res = FetchRows(e);
@@ -77,6 +78,8 @@ namespace MibeVio.CRM.CidadesUIs
             };
 
             this.gridControl.ItemsSource = source;
+            this.infiniteSource?.Dispose();
+            this.infiniteSource = source;
 
             this.Dispatcher.Invoke(DispatcherPriority.Loaded, new Action(() =>
             {
