@@ -99,11 +99,12 @@ namespace MibeVio.CRM
 
             // The infinite source is disposed when the window unloads so pending fetches stop; the
             // loading panel is shown first so the grid does not display stale rows.
-            this.Unloaded += (o, e) =>
-            {
-                gcMovimento.ShowLoadingPanel = true;
-                source.Dispose();
-            };
+            if (oldSource == null)
+                this.Unloaded += (o, e) =>
+                {
+                    gcMovimento.ShowLoadingPanel = true;
+                    source.Dispose();
+                };
 
             source.FetchRows += (o, e) =>
             {
