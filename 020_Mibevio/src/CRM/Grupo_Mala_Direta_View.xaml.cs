@@ -21,11 +21,13 @@ namespace MibeVio.CRM
         /// this view, so the last search run wins.
         /// </summary>
         private static string strNome;
+        private InfiniteAsyncSource infiniteSource;
 
         #region Windows Default and events
         public Grupo_Mala_Direta_View(Principal p) {
             App.valCurrentUserActive();
             InitializeComponent();
+            Unloaded += (o, e) => infiniteSource?.Dispose();
             winPai = p;
             // Each new view starts with an empty filter, which also clears whatever filter another
             // instance left behind.
@@ -87,11 +89,12 @@ namespace MibeVio.CRM
                 InfiniteAsyncSource source = new InfiniteAsyncSource {
                     ElementType = typeof(Grupo_Mala_Direta)
 				};
-                // Each call adds another Unloaded handler; every source created by this view is
-                // disposed when it unloads.
-                Unloaded += (o, e) => source.Dispose();
                 source.FetchRows += (o, e) => e.Result = FetchRowsAsync(e);
                 gridControl.ItemsSource = source;
+                // The replaced source is disposed here; the one Unloaded handler disposes the
+                // current source when the view unloads.
+                infiniteSource?.Dispose();
+                infiniteSource = source;
             } catch (Exception ex){
                 winPai.bResult.Content= ex.getExceptionMessage();
             }
