@@ -60,6 +60,7 @@ namespace MibeVio.Comercial.AcertoEmprestimoUIs {
         public virtual ObservableCollection<MovimentoEmprestimoAcerto> items { get; set; } = new ObservableCollection<MovimentoEmprestimoAcerto>();
         private AcertoEmprestimoConfig config = new AcertoEmprestimoConfig();
         private SuperBuscaProdutoParameter superBuscaProdutoParameter = new SuperBuscaProdutoParameter(false, false, false, false);
+        private InfiniteSource infiniteSource;
         private delegate void SimpleDelegate();
         #endregion
 
@@ -88,6 +89,7 @@ namespace MibeVio.Comercial.AcertoEmprestimoUIs {
             // created yet.
             if (selObj.Tipo.isNotZero()) throw new ExceptionFP("Não existe movimento empréstimo vinculado ao acerto.");
             InitializeComponent();
+            Unloaded += (o, e) => infiniteSource?.Dispose();
             App.valCurrentUserActive();
             CommonBLL.verifBlockedByModoBridge();
             // Throws when the user lacks query permission, which aborts opening the window; the
@@ -282,16 +284,17 @@ namespace MibeVio.Comercial.AcertoEmprestimoUIs {
         public void updateGrid() {
             try {
                 bStatus.Content = string.Empty;
-                // A new InfiniteSource is built on every search; each call also adds another
-                // Unloaded handler that disposes its own source when the window unloads.
+                // A new InfiniteSource is built on every search; the one it replaces is disposed,
+                // and a single Unloaded handler disposes the current one when the window unloads.
                 var source = new InfiniteSource { ElementType = typeof(Movimento) };
-                Unloaded += (o, e) => source.Dispose();
                 source.FetchRows += (o, e) => {
                     var result = FetchRows(e);
                     e.Result = result.Rows;
                     e.HasMoreRows = result.HasMoreRows;
                 };
                 gcMovimento.ItemsSource = source;
+                infiniteSource?.Dispose();
+                infiniteSource = source;
             } catch (Exception excep) {
                 bStatus.Content = excep.getExceptionMessage();
             }
