@@ -39,6 +39,7 @@ namespace MibeVio.Comercial
         IntRangeVr rangeNumeroNota = new IntRangeVr();
         Keys.TIPO tipoTela = Keys.TIPO.VENDAS;
         bool naoImprimir = false;
+        InfiniteSource infiniteSource;
 
         #region [ CONSTRUTORES ]
         /// <summary>
@@ -56,6 +57,7 @@ namespace MibeVio.Comercial
             if (validatePermissao) PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarNotasContingencia);
             ThemeManager.SetThemeName(this, Login.get.User.getTheme());
             InitializeComponent();
+            this.Unloaded += (o, e) => infiniteSource?.Dispose();
             intSequencia = 0;
             gridControl.ShowLoadingPanel = false;
             //--
@@ -101,11 +103,6 @@ namespace MibeVio.Comercial
                 ElementType = typeof(Movimento)
             };
 
-            // A new Unloaded handler is attached on every updateGrid call, so each InfiniteSource
-            // created is disposed only when the window unloads.
-            this.Unloaded += (o, e)
-                => source.Dispose();
-
             source.FetchRows +=
                 (o, e) =>
                 {
@@ -114,6 +111,10 @@ namespace MibeVio.Comercial
                     e.HasMoreRows = res.HasMoreRows;
                 };
             gridControl.ItemsSource = source;
+            // The replaced source is disposed here; the single Unloaded handler disposes the
+            // current one when the window unloads.
+            infiniteSource?.Dispose();
+            infiniteSource = source;
         }
         #endregion
 
