@@ -97,9 +97,11 @@ namespace MibeVio.Comercial
             return string.Empty;
         }
 
+        private InfiniteSource sourceOS;
+
         /// <summary>
-        /// Every call creates a new InfiniteSource and adds another Unloaded handler, so each
-        /// source built while the window is open is disposed when the window unloads.
+        /// Every call creates a new InfiniteSource and disposes the one it replaces; one Unloaded
+        /// handler, added on the first call, disposes the current source when the window unloads.
         /// </summary>
         private void updateGridOS()
         {
@@ -108,7 +110,8 @@ namespace MibeVio.Comercial
                 ElementType = typeof(Movimento)
             };
 
-            Unloaded += (o, e) => { source.Dispose(); };
+            if (sourceOS == null)
+                Unloaded += (o, e) => { sourceOS?.Dispose(); };
 
             // Runs on each page request from the grid; the handler only copies the fetched rows
             // and the more-rows flag onto the event args.
@@ -121,6 +124,8 @@ namespace MibeVio.Comercial
             };
 
             gridControl_OS.ItemsSource = source;
+            sourceOS?.Dispose();
+            sourceOS = source;
         }
 
         private void callBuscarHistorico()
