@@ -42,6 +42,7 @@ namespace MibeVio.Configuracoes.FuncionarioUIs {
         public static string strNome;
         private TIPO_BUSCA_VENDEDOR calledBy;
         private bool firstRow = false;
+        private InfiniteSource infiniteSource;
 
         /// <summary>
         /// requirepassword forces the password step even when the caller is not the PDV or the PDV
@@ -51,6 +52,7 @@ namespace MibeVio.Configuracoes.FuncionarioUIs {
         public FuncionarioUI_Search(string filtro, bool? ativo = null, TIPO_BUSCA_VENDEDOR tipo_busca = TIPO_BUSCA_VENDEDOR.MIBEVIO, bool onlyVendedores = false, bool onlyFilialAcesso = false, bool requirepassword = false, bool onlyEntregadores = false, bool habilitarLoginAutomatico = false, bool newFilterEnabled = true, bool printEnabled = true, bool telefoneEnabled = true) {
             ThemeManager.SetThemeName(this, Login.get?.User?.getTheme() ?? ThemeFuncionario.None.toStringDescription());
             InitializeComponent();
+            this.Unloaded += delegate (object o, RoutedEventArgs e) { infiniteSource?.Dispose(); };
             selectedObject = new Funcionario();
             calledBy = tipo_busca;
             onlyFilialAtual = onlyFilialAcesso;
@@ -99,8 +101,8 @@ namespace MibeVio.Configuracoes.FuncionarioUIs {
         }
 
         /// <summary>
-        /// Each call creates a new InfiniteSource and adds another Unloaded handler; all of them
-        /// dispose their own source when the window unloads.
+        /// Each call creates a new InfiniteSource and disposes the one it replaces; a single
+        /// Unloaded handler disposes the current source when the window unloads.
         /// </summary>
         public void updateGrid() {
             try {
@@ -109,7 +111,6 @@ namespace MibeVio.Configuracoes.FuncionarioUIs {
                 var source = new InfiniteSource {
                     ElementType = typeof(Funcionario)
                 };
-                this.Unloaded += delegate (object o, RoutedEventArgs e) { source.Dispose(); };
                 source.FetchRows += (o, e) => {
                     var result = FetchRows(e);
                     e.Result = result.Rows;
@@ -117,6 +118,8 @@ namespace MibeVio.Configuracoes.FuncionarioUIs {
                 };
 
                 gridControl.ItemsSource = source;
+                infiniteSource?.Dispose();
+                infiniteSource = source;
             }
             catch (Exception ex) {
                 bStatus.Content = ex.getExceptionMessage();
