@@ -42,6 +42,7 @@ namespace MibeVio.Estoque.Classificacao_MercadologicaUIs
         private Principal winPai;
         private bool telaProduto_View = false;
         LinqInstantFeedbackSource linq = new LinqInstantFeedbackSource();
+        InfiniteSource infiniteSource;
 
         /// <summary>
         /// App.valCurrentUserActive runs before InitializeComponent, so the control is never built
@@ -51,6 +52,7 @@ namespace MibeVio.Estoque.Classificacao_MercadologicaUIs
         {
             App.valCurrentUserActive();
             InitializeComponent();
+            Unloaded += (o, e) => ((VirtualSourceBase)infiniteSource)?.Dispose();
             winPai = p;
             this.telaProduto_View = telaProduto_View;
             txtSearch_Nome.Focus();
@@ -69,7 +71,6 @@ namespace MibeVio.Estoque.Classificacao_MercadologicaUIs
                 criteria = txtSearch_Nome.Text;
 
                 var source = new InfiniteSource { ElementType = typeof(Classificacao_Mercadologica), AreSourceRowsThreadSafe = true };
-                Unloaded += (o, e) => ((VirtualSourceBase)source).Dispose();
                 source.FetchRows += (o, e) =>
                 {
                     var result = FetchRows(e);
@@ -77,6 +78,8 @@ namespace MibeVio.Estoque.Classificacao_MercadologicaUIs
                     e.HasMoreRows = result.HasMoreRows;
                 };
                 gridControl.ItemsSource = source;
+                ((VirtualSourceBase)infiniteSource)?.Dispose();
+                infiniteSource = source;
             }
             catch (Exception ex)
             {
