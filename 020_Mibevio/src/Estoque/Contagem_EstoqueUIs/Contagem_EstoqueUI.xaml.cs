@@ -86,6 +86,7 @@ namespace MibeVio.Estoque.Contagem_EstoqueUIs
         private List<int> listFiliais = new List<int>();
         private Movimento novoMovimentoGerado = new Movimento();
         int totalProdutos = 0;
+        InfiniteSource infiniteSource;
         
 
 
@@ -113,6 +114,7 @@ namespace MibeVio.Estoque.Contagem_EstoqueUIs
             // throws before any data is loaded. The access log is written only if both pass.
             App.valCurrentUserActive(Keys.TIPO_SERIAL.AD);
             InitializeComponent();
+            this.Unloaded += (o, e) => this.infiniteSource?.Dispose();
             PermissionValidatorBLL.valPermissao(Tela.Contagem_Estoque, TipoPermissionEnumerator.Acessar);
             LogBLL.save(TipoPermissionEnumerator.Acessar, Tela.Contagem_Estoque.logAcessou(), Tela.Contagem_Estoque);
 
@@ -1391,10 +1393,6 @@ namespace MibeVio.Estoque.Contagem_EstoqueUIs
                         ElementType = typeof(Movimento_Produto),
                         AreSourceRowsThreadSafe = true
                     };
-                    // The InfiniteSource is disposed when the window unloads. Every call to
-                    // fillListProdutos in paged mode creates a new source and attaches another
-                    // Unloaded handler.
-                    this.Unloaded += (o, e) => source.Dispose();
                     source.FetchRows += (o, e) =>
                     {
                         var fetchRowResult = this.FetchRows(e);
@@ -1402,6 +1400,10 @@ namespace MibeVio.Estoque.Contagem_EstoqueUIs
                         e.HasMoreRows = fetchRowResult.HasMoreRows;
                     };
                     this.gridProdutos.ItemsSource = source;
+                    // Every call in paged mode creates a new source and disposes the one it
+                    // replaces; the single Unloaded handler disposes the current one.
+                    this.infiniteSource?.Dispose();
+                    this.infiniteSource = source;
                 }
                 else this.gridProdutos.ItemsSource = this.listMP;
                 this.gridProdutos.RefreshData();
