@@ -20,12 +20,14 @@ namespace MibeVio.Estoque.IndustriaUIs
         #region Methods  
         private Principal winPai;
         string strFiltro = string.Empty;
+        InfiniteSource infiniteSource;
 
         public Ordem_Producao_View(Principal p)
         {
             // Checks the active user before the controls are built.
             App.valCurrentUserActive();
             InitializeComponent();
+            Unloaded += (o, e) => { infiniteSource?.Dispose(); };
             winPai = p;
 
             txtSearch_Nome.Focus();
@@ -133,9 +135,6 @@ namespace MibeVio.Estoque.IndustriaUIs
                 var source = new InfiniteSource();
                 // указываем тип модели, над которой будут выполняться операции
                 source.ElementType = typeof(Producao);
-                // Each call adds another Unloaded handler, so every source created here is
-                // disposed when the view unloads.
-                Unloaded += (o, e) => { source.Dispose(); };
                 // Runs once per page the grid asks for; e.Skip gives how many rows are already
                 // loaded.
                 source.FetchRows += (o, e) =>
@@ -145,6 +144,10 @@ namespace MibeVio.Estoque.IndustriaUIs
                     e.HasMoreRows = data.HasMoreRows;
                 };
                 gridControl.ItemsSource = source;
+                // The replaced source is disposed here; the single Unloaded handler disposes the
+                // current one when the view unloads.
+                infiniteSource?.Dispose();
+                infiniteSource = source;
             }
             catch (Exception ex)
             {
