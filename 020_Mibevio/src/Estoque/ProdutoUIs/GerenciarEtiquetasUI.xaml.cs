@@ -74,6 +74,7 @@ namespace MibeVio.Estoque.ProdutoUIs
         private void initializeWindow()
         {
             this.InitializeComponent();
+            this.Unloaded += (o, e) => source?.Dispose();
 
             // The active-user check and the query permission run before anything is logged. If
             // either throws, the window is never shown and no access is recorded.
@@ -148,15 +149,15 @@ namespace MibeVio.Estoque.ProdutoUIs
         {
             gridControl.RestoreStateKeyFieldName = "Id";
 
+            var previousSource = source;
             source = new InfiniteAsyncSource
             {
                 ElementType = typeof(Entity.Etiqueta),
                 KeyProperty = "Id"
             };
 
-            // The handler reads the static field when the window unloads, so it disposes whichever
-            // source is current at that moment. Each call adds one more handler.
-            this.Unloaded += (o, e) => source.Dispose();
+            // The source replaced here is disposed once the grid has the new one; the single
+            // Unloaded handler disposes whichever source the static field holds at unload.
 
             source.FetchRows += (o, e) =>
             {
@@ -170,6 +171,7 @@ namespace MibeVio.Estoque.ProdutoUIs
             };
 
             gridControl.ItemsSource = source;
+            previousSource?.Dispose();
         }
 
         /// <summary>
