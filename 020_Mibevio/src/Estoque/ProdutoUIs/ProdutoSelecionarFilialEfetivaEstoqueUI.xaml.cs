@@ -36,6 +36,7 @@ namespace MibeVio.Estoque.ProdutoUIs
         /// </summary>
         bool skipKeyInitializeWindow = false;
         bool firstRow = false;
+        InfiniteSource infiniteSource;
         public ProdutoSelecionarFilialEfetivaEstoqueUI(Entity.Produto _produto)
         {
             produto = _produto;
@@ -46,6 +47,7 @@ namespace MibeVio.Estoque.ProdutoUIs
         {
             ThemeManager.SetThemeName(this, Login.get.User.getTheme());
             InitializeComponent();
+            Unloaded += delegate { infiniteSource?.Dispose(); };
             // Defaults to the logged-in branch, so a caller reading it after the dialog is
             // cancelled still gets a valid code.
             filialCodigoSelected = Login.get.Filial.Codigo;
@@ -72,8 +74,8 @@ namespace MibeVio.Estoque.ProdutoUIs
         }
 
         /// <summary>
-        /// Builds a new paged source on every search. Each call adds another Unloaded handler, and
-        /// each handler disposes its own source when the window unloads.
+        /// Builds a new paged source on every search and disposes the one it replaces; a single
+        /// Unloaded handler disposes the current source when the window unloads.
         /// </summary>
         public void updateGrid()
         {
@@ -84,11 +86,6 @@ namespace MibeVio.Estoque.ProdutoUIs
 
                 InfiniteSource source = new InfiniteSource { ElementType = typeof(FilialProdutoEfetivarEstoqueViewModel) };
 
-                Unloaded += delegate
-                {
-                    source.Dispose();
-                };
-
                 source.FetchRows += delegate (object o, FetchRowsEventArgs e)
                 {
                     FetchRowsResult result = FetchRows(e);
@@ -97,6 +94,8 @@ namespace MibeVio.Estoque.ProdutoUIs
                 };
 
                 gridControl.ItemsSource = source;
+                infiniteSource?.Dispose();
+                infiniteSource = source;
                 Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.ContextIdle, new Action(delegate
                 {
                     // Deferred to ContextIdle so the first page has had a chance to arrive; with
