@@ -38,6 +38,7 @@ namespace MibeVio.Estoque.ProdutoUIs
         /// survives closing it; the static FetchRows reads it on each page load.
         /// </summary>
         private static Funcionario selFuncionario;
+        private InfiniteSource infiniteSource;
 
         #region Construtor de inicialização
         /// <summary>
@@ -51,6 +52,7 @@ namespace MibeVio.Estoque.ProdutoUIs
             CommonBLL.verifBlockedByModoBridge();
 
             InitializeComponent();
+            Unloaded += (o, e) => infiniteSource?.Dispose();
 
             // Starts with an empty employee so the first load uses its Ide as the filter; the rest
             // of this window treats Codigo zero as "no employee".
@@ -73,9 +75,8 @@ namespace MibeVio.Estoque.ProdutoUIs
                     AreSourceRowsThreadSafe = true,
                 };
 
-                // Each call to updateLinq builds a new source and adds another Unloaded handler;
-                // the earlier sources are disposed only when the window unloads.
-                Unloaded += (o, e) => dataSource.Dispose();
+                // Each call to updateLinq builds a new source and disposes the one it replaces;
+                // the single Unloaded handler disposes the current one when the window unloads.
                 dataSource.FetchRows += (o, e) =>
                 {
                     var result = FetchRows(e);
@@ -84,6 +85,8 @@ namespace MibeVio.Estoque.ProdutoUIs
                 };
 
                 gridControl.ItemsSource = dataSource;
+                infiniteSource?.Dispose();
+                infiniteSource = dataSource;
             }
             catch (Exception ex)
             {
