@@ -19,6 +19,7 @@ namespace MibeVio.Estoque.SubclasseUIs
         /// </summary>
         private static string searchCriteria;
         public Entity.Subclasse selectedObject { get; private set; }
+        private InfiniteSource infiniteSource;
         public void Dispose()
         {
         }
@@ -31,6 +32,7 @@ namespace MibeVio.Estoque.SubclasseUIs
             selectedObject = new Entity.Subclasse();
             ThemeManager.SetThemeName(this, Entity.Login.get.User.getTheme());
             InitializeComponent();
+            Unloaded += (o, e) => infiniteSource?.Dispose();
             txtBuscar.Text = filtro;
             gridControl.ShowLoadingPanel = false;
             txtBuscar.Focus();
@@ -51,10 +53,9 @@ namespace MibeVio.Estoque.SubclasseUIs
             // criteria.
             searchCriteria = txtBuscar.EditValue == null ? string.Empty : txtBuscar.EditValue.ToString();
 
-            // Each search builds a new source and adds another Unloaded handler, so every source
-            // made is disposed when the window unloads.
+            // Each search builds a new source and disposes the one it replaces; a single Unloaded
+            // handler disposes the current source when the window unloads.
             var source = new InfiniteSource() { ElementType = typeof(Entity.Subclasse) };
-            Unloaded += (o, e) => source.Dispose();
 
             source.FetchRows += (o, e) =>
             {
@@ -64,6 +65,8 @@ namespace MibeVio.Estoque.SubclasseUIs
             };
 
             gridControl.ItemsSource = source;
+            infiniteSource?.Dispose();
+            infiniteSource = source;
         }
         private static FetchRowsResult FetchRows(FetchRowsEventArgs e)
         {
