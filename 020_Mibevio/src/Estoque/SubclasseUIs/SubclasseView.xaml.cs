@@ -23,11 +23,13 @@ namespace MibeVio.Estoque.SubclasseUIs
         /// value, so the last search wins.
         /// </summary>
         private static String strNome;
+        private InfiniteSource infiniteSource;
 
         public SubclasseView(Principal p)
         {            
             App.valCurrentUserActive(TIPO_SERIAL.ESTOQUE);
             InitializeComponent();
+            this.Unloaded += (o, e) => { infiniteSource?.Dispose(); };
             winPai = p;
             // Reset so a new view does not inherit the filter left by an earlier instance.
             strNome = String.Empty;
@@ -43,9 +45,6 @@ namespace MibeVio.Estoque.SubclasseUIs
                 strNome = txtSearch_Nome.Text;
 
                 InfiniteSource source = new InfiniteSource() { ElementType = typeof(Entity.Subclasse) };
-                // Each call adds another Unloaded handler; every source created by repeated
-                // searches is disposed when the view unloads.
-                this.Unloaded += (o, e) => { source.Dispose(); }; // need to dispose the source 
 
                 // The grid asks for pages as it scrolls; e.Skip is the number of rows already
                 // loaded.
@@ -56,6 +55,10 @@ namespace MibeVio.Estoque.SubclasseUIs
                     e.HasMoreRows = res.HasMoreRows;
                 };
                 gridControl.ItemsSource = source;
+                // The replaced source is disposed here; the single Unloaded handler disposes the
+                // current one when the view unloads.
+                infiniteSource?.Dispose();
+                infiniteSource = source;
             }
             catch (Exception ex)
             {
