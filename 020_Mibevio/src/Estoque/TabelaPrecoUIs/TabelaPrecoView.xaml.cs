@@ -17,11 +17,13 @@ namespace MibeVio.Estoque.TabelaPrecoUIs
     {
         private Principal winPai;
         private string strNome = string.Empty;
+        private InfiniteSource infiniteSource;
 
         public TabelaPrecoView(Principal p)
         {
             App.valCurrentUserActive(Login.get.TipoSerial);
             InitializeComponent();
+            this.Unloaded += (o, e) => infiniteSource?.Dispose();
             winPai = p;
 
             // The grid is filled as soon as the view is built, using whatever is in the search box
@@ -39,12 +41,6 @@ namespace MibeVio.Estoque.TabelaPrecoUIs
             strNome = txtSearch_Nome.Text;
 
             InfiniteSource source = new InfiniteSource { ElementType = typeof(TabelaPreco) };
-            // Every call adds another Unloaded handler, and each one disposes its own source when
-            // the view unloads.
-            this.Unloaded += (o, e) =>
-            {
-                source.Dispose();
-            };
             source.FetchRows += (o, e) =>
             {
                 FetchRowsResult r = FetchRows(e);
@@ -52,6 +48,10 @@ namespace MibeVio.Estoque.TabelaPrecoUIs
                 e.HasMoreRows = r.HasMoreRows;
             };
             gridControl.ItemsSource = source;
+            // The replaced source is disposed here; the single Unloaded handler disposes the
+            // current one when the view unloads.
+            infiniteSource?.Dispose();
+            infiniteSource = source;
         } // fim updateGrid
 
         /// <summary>
