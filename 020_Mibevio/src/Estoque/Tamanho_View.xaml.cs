@@ -32,6 +32,7 @@ namespace MibeVio.Estoque
         /// view.
         /// </summary>
         private static string strNome;
+        private InfiniteSource infiniteSource;
         #endregion searchOptions
 
         #region start form
@@ -42,12 +43,14 @@ namespace MibeVio.Estoque
         public Tamanho_View()
         {
             InitializeComponent();
+            this.Unloaded += (o, e) => infiniteSource?.Dispose();
         }
 
         public Tamanho_View(Principal p)
         {
             App.valCurrentUserActive(Login.get.TipoSerial);
             InitializeComponent();
+            this.Unloaded += (o, e) => infiniteSource?.Dispose();
             winPai = p;
             // Resets the shared filter so a new view does not start with an earlier instance's
             // search text.
@@ -67,9 +70,6 @@ namespace MibeVio.Estoque
                 PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarTamanho, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
                 strNome = txtSearch_Nome.Text;
                 var source = new InfiniteSource { ElementType = typeof(Tamanho) };
-                // Adds one Unloaded handler per refresh, so every source made here is disposed
-                // when the view unloads.
-                this.Unloaded += (o, e) => source.Dispose();
                 source.FetchRows += (o, e) =>
                 {
                     var result = FetchRows(e);
@@ -77,6 +77,10 @@ namespace MibeVio.Estoque
                     e.HasMoreRows = result.HasMoreRows;
                 };
                 gridControl.ItemsSource = source;
+                // The replaced source is disposed here; the single Unloaded handler disposes the
+                // current one when the view unloads.
+                infiniteSource?.Dispose();
+                infiniteSource = source;
             }
             catch (Exception ex)
             {
