@@ -37,10 +37,13 @@ namespace MibeVio.Estoque.VarianteUIs
         /// </summary>
         private Boolean firstRow = false;
 
+        private InfiniteSource infiniteSource;
+
         public TipoVariacaoUISearch(string filtro)
         {
             ThemeManager.SetThemeName(this, Login.get.User.getTheme());
             InitializeComponent();
+            this.Unloaded += delegate { infiniteSource?.Dispose(); };
             listTipoVariacao = new List<TipoVariacao>();
             txtBuscar.EditValue = filtro;
             // The initial search runs before the check below; with a non-empty filter the grid
@@ -104,12 +107,6 @@ namespace MibeVio.Estoque.VarianteUIs
                 AreSourceRowsThreadSafe = true
             };
 
-            // Each call adds another Unloaded handler, one per source created.
-            this.Unloaded += delegate (object o, RoutedEventArgs e)
-            {
-                source.Dispose();
-            };
-
             source.FetchRows += delegate (object o, FetchRowsEventArgs e)
             {
                 FetchRowsResult result = FetchRows(e);
@@ -118,6 +115,8 @@ namespace MibeVio.Estoque.VarianteUIs
             };
 
             gcTipoVariacao.ItemsSource = source;
+            infiniteSource?.Dispose();
+            infiniteSource = source;
         }
 
         private FetchRowsResult FetchRows(FetchRowsEventArgs e)
