@@ -25,6 +25,7 @@ namespace MibeVio.Estoque.VarianteUIs
         /// Static because the static FetchRows reads it, so every instance shares one search term.
         /// </summary>
         static String strNome;
+        InfiniteSource infiniteSource;
         public TipoVariacao_View()
         {
             InitializeComponent();
@@ -37,6 +38,7 @@ namespace MibeVio.Estoque.VarianteUIs
 
 
             winPai = pai;
+            this.Unloaded += delegate { infiniteSource?.Dispose(); };
 
             strNome = String.Empty;
 
@@ -66,15 +68,14 @@ namespace MibeVio.Estoque.VarianteUIs
                 strNome = txtSearch_Nome.Text;
 
                 InfiniteSource source = new InfiniteSource() { ElementType = typeof(TipoVariacao) };
-                // Each search creates a new source and adds another Unloaded handler; every source
-                // created on this screen is disposed on unload.
-                this.Unloaded += delegate { source.Dispose(); };
                 source.FetchRows += delegate (object o, FetchRowsEventArgs e) {
                     FetchRowsResult result = FetchRows(e);
                     e.Result = result.Rows;
                     e.HasMoreRows = result.HasMoreRows;
                 };
                 gridControl.ItemsSource = source;
+                infiniteSource?.Dispose();
+                infiniteSource = source;
             }
             catch (Exception ex)
             {
