@@ -37,6 +37,7 @@ namespace MibeVio.Estoque.VarianteUIs
         /// filter even if the box is edited before Buscar is pressed.
         /// </summary>
         static String strNome;
+        InfiniteSource infiniteSource;
 
         public Variacao_View()
         {
@@ -49,6 +50,7 @@ namespace MibeVio.Estoque.VarianteUIs
             InitializeComponent();
 
             winPai = pai;
+            this.Unloaded += delegate { infiniteSource?.Dispose(); };
 
             strNome = String.Empty;
 
@@ -78,16 +80,17 @@ namespace MibeVio.Estoque.VarianteUIs
                 PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarVariacao, PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir);
                 strNome = txtSearch_Nome.Text;
 
-                // A new source is created on every search, and each one adds its own Unloaded
-                // handler, so all of them are disposed when the view unloads.
+                // A new source is created on every search; the one it replaces is disposed, and the
+                // current one is disposed when the view unloads.
                 InfiniteSource source = new InfiniteSource() { ElementType = typeof(Variacao) };
-                this.Unloaded += delegate { source.Dispose(); };
                 source.FetchRows += delegate (object o, FetchRowsEventArgs e) {
                     FetchRowsResult result = FetchRows(e);
                     e.Result = result.Rows;
                     e.HasMoreRows = result.HasMoreRows;
                 };
                 gridControl.ItemsSource = source;
+                infiniteSource?.Dispose();
+                infiniteSource = source;
             }
             catch (Exception ex)
             {
