@@ -35,6 +35,7 @@ namespace MibeVio.Estoque.VarianteUIs
         public Entity.Produto selProduto = new Entity.Produto();
         public Entity.Produto produtoPai = new Entity.Produto();
         private Boolean firstRow = false;
+        private DevExpress.Xpf.Data.InfiniteSource infiniteSource;
 
         /// <summary>
         /// A default Guid means no price table, which hides the price column in preencheColuna.
@@ -43,6 +44,7 @@ namespace MibeVio.Estoque.VarianteUIs
         {
             ThemeManager.SetThemeName(this, Entity.Login.get.User.getTheme());
             InitializeComponent();
+            Unloaded += (o, e) => infiniteSource?.Dispose();
             produtoPai = selProduto = produto;
             codigoProduto = produto.Codigo;
             gridControl.ShowLoadingPanel = false;
@@ -73,7 +75,6 @@ namespace MibeVio.Estoque.VarianteUIs
             // AreSourceRowsThreadSafe is set because the rows are fetched off the UI thread; the
             // fetch reads only the static fields.
             var source = new DevExpress.Xpf.Data.InfiniteSource() { ElementType = typeof(Entity.ProdutoVariacao), AreSourceRowsThreadSafe = true };
-            Unloaded += (o, e) => source.Dispose();
 
             source.FetchRows += (o, e) =>
             {
@@ -83,6 +84,8 @@ namespace MibeVio.Estoque.VarianteUIs
             };
 
             gridControl.ItemsSource = source;
+            infiniteSource?.Dispose();
+            infiniteSource = source;
         }
 
         private static FetchRowsResult FetchRows(FetchRowsEventArgs e)
