@@ -23,10 +23,12 @@ namespace MibeVio.Estoque
         /// </summary>
         private static string searchCriteria;
         private static bool filtraInativos;
+        private InfiniteSource infiniteSource;
 
         public CestUISearch(string filtro, bool ignoraInativos = false)
         {
             InitializeComponent();
+            Unloaded += (o, e) => infiniteSource?.Dispose();
             this.selectedObject = new Entity.Cest();
 
             txtBuscar.Text = filtro;
@@ -57,9 +59,6 @@ namespace MibeVio.Estoque
             // Each search builds a new paged source; rows are fetched on demand as the grid
             // scrolls.
             var source = new InfiniteSource { ElementType = typeof(Entity.Cest) };
-            // Each search adds another Unloaded handler, one per source, so every source is
-            // disposed when the window unloads.
-            Unloaded += (o, e) => source.Dispose();
             source.FetchRows += (o, e) =>
             {
                 var result = FetchRows(e);
@@ -67,6 +66,8 @@ namespace MibeVio.Estoque
                 e.HasMoreRows = result.HasMoreRows;
             };
             gridControl.ItemsSource = source;
+            infiniteSource?.Dispose();
+            infiniteSource = source;
         }
 
         static FetchRowsResult FetchRows(FetchRowsEventArgs e)
