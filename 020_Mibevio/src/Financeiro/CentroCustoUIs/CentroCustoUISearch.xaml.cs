@@ -32,11 +32,13 @@ namespace MibeVio.Financeiro.CentroCustoUIs
         /// the search box.
         /// </summary>
         private bool firstRow = false;
+        private InfiniteSource infiniteSource;
 
         public CentroCustoUISearch(string filtro, bool somenteAtivos)
         {
             App.valCurrentUserActive(Entity.Keys.TIPO_SERIAL.MIBEVIO);
             this.InitializeComponent();
+            this.Unloaded += (object o, RoutedEventArgs e) => this.infiniteSource?.Dispose();
             CentroCustoUISearch.somenteAtivos = somenteAtivos;
 
             this.selectedObject = new CentroCusto();
@@ -73,7 +75,6 @@ namespace MibeVio.Financeiro.CentroCustoUIs
             searchCriterio = this.txtBuscar.getStringValue();
 
             InfiniteSource source = new InfiniteSource() { ElementType = typeof(CentroCusto) };
-            this.Unloaded += (object o, RoutedEventArgs e) => source.Dispose();
             source.FetchRows += (object o, FetchRowsEventArgs e) =>
             {
                 FetchRowsResult res = FetchRows(e);
@@ -82,6 +83,8 @@ namespace MibeVio.Financeiro.CentroCustoUIs
             };
 
             this.gridControl.ItemsSource = source;
+            this.infiniteSource?.Dispose();
+            this.infiniteSource = source;
 
             this.Dispatcher.Invoke(DispatcherPriority.Loaded, new Action(() =>
             {
