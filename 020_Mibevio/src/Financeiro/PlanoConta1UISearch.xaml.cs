@@ -32,11 +32,13 @@ namespace MibeVio.Financeiro
         /// the search box.
         /// </summary>
         private bool firstRow = false;
+        private InfiniteSource infiniteSource;
 
         public PlanoConta1UISearch(string filtro, PlanoConta3.TIPO tipoPlanoSearch, Keys.TIPO Tipo = Keys.TIPO.MIBEVIO)
         {
             App.valCurrentUserActive(Entity.Keys.TIPO_SERIAL.MIBEVIO);
             this.InitializeComponent();
+            this.Unloaded += (object o, RoutedEventArgs e) => this.infiniteSource?.Dispose();
             tipoPlano = tipoPlanoSearch;
 
             this.selObject = new PlanoConta1();
@@ -73,7 +75,6 @@ namespace MibeVio.Financeiro
             searchCriterio = this.txtBuscar.getStringValue();
 
             InfiniteSource source = new InfiniteSource() { ElementType = typeof(PlanoConta1) };
-            this.Unloaded += (object o, RoutedEventArgs e) => source.Dispose();
             source.FetchRows += (object o, FetchRowsEventArgs e) =>
             {
                 FetchRowsResult res = FetchRows(e);
@@ -82,6 +83,8 @@ namespace MibeVio.Financeiro
             };
 
             this.gridControl.ItemsSource = source;
+            this.infiniteSource?.Dispose();
+            this.infiniteSource = source;
 
             this.Dispatcher.Invoke(DispatcherPriority.Loaded, new Action(() =>
             {
