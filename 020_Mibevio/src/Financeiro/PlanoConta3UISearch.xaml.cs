@@ -28,11 +28,13 @@ namespace MibeVio.Financeiro
         /// the search box.
         /// </summary>
         private bool firstRow = false;
+        private InfiniteSource infiniteSource;
 
         public PlanoConta3UISearch(string filtro)
         {
             App.valCurrentUserActive(Entity.Keys.TIPO_SERIAL.MIBEVIO);
             this.InitializeComponent();
+            this.Unloaded += (object o, RoutedEventArgs e) => this.infiniteSource?.Dispose();
 
             this.selObject = new PlanoConta3();
             this.txtBuscar.EditValue = filtro;
@@ -68,7 +70,6 @@ namespace MibeVio.Financeiro
             searchCriterio = this.txtBuscar.getStringValue();
 
             InfiniteSource source = new InfiniteSource() { ElementType = typeof(PlanoConta3) };
-            this.Unloaded += (object o, RoutedEventArgs e) => source.Dispose();
             source.FetchRows += (object o, FetchRowsEventArgs e) =>
             {
                 FetchRowsResult res = FetchRows(e);
@@ -77,6 +78,8 @@ namespace MibeVio.Financeiro
             };
 
             this.gridControl.ItemsSource = source;
+            this.infiniteSource?.Dispose();
+            this.infiniteSource = source;
 
             this.Dispatcher.Invoke(DispatcherPriority.Loaded, new Action(() =>
             {
