@@ -50,6 +50,7 @@ namespace MibeVio.Financeiro.CaixaUIs
 
         public Funcionario sbFunc = new Funcionario();
         public static Funcionario func = new Funcionario();
+        InfiniteSource infiniteSource;
 
         public Caixa_ConsultaUI()
         {
@@ -57,6 +58,7 @@ namespace MibeVio.Financeiro.CaixaUIs
             // logged or loaded. The access log is only written after the permission check returns.
             App.valCurrentUserActive(Login.get.TipoSerial);
             InitializeComponent();
+            this.Unloaded += (o, e) => infiniteSource?.Dispose();
             PermissionValidatorBLL.valPermissao(Entity.Tela.Caixas_Abertos, TipoPermissionEnumerator.Acessar);
             LogBLL.save(TipoPermissionEnumerator.Acessar, Tela.Caixas_Abertos.logAcessou(), Tela.Caixas_Abertos, false);
             callBuscaCxAbertos();
@@ -112,9 +114,6 @@ namespace MibeVio.Financeiro.CaixaUIs
                 // Each search builds a new InfiniteSource and swaps it into the grid. This makes
                 // the grid reload from the first page under the new filter.
                 var source = new InfiniteSource() { ElementType = typeof(Entity.Models.View.FinanceiroCaixaMovViewModels.FinanceiroCaixaMovForCaixaPdvViewModel) };
-                // The handler disposes this search's source when the window unloads. One handler
-                // is added per search.
-                this.Unloaded += (o, e) => source.Dispose();
                 source.FetchRows += (o, e) =>
                 {
                     var result = FetchRows(e);
@@ -122,6 +121,8 @@ namespace MibeVio.Financeiro.CaixaUIs
                     e.HasMoreRows = result.HasMoreRows;
                 };
                 gridControl.ItemsSource = source;
+                infiniteSource?.Dispose();
+                infiniteSource = source;
             }
             catch (Exception ex)
             {
