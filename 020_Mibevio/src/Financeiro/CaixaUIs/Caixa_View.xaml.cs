@@ -21,12 +21,14 @@ namespace MibeVio.Financeiro.CaixaUIs
         /// this view, so the last search run wins.
         /// </summary>
         private static string strNome;
+        private InfiniteAsyncSource infiniteSource;
 
         #region Windows Default and events
         public Caixa_View(Principal p) {
             App.valCurrentUserActive();
             InitializeComponent();
             winPai = p;
+            Unloaded += (o, e) => infiniteSource?.Dispose();
             // Each new view starts with an empty filter, which also clears whatever filter another
             // instance left behind.
             strNome = string.Empty;
@@ -90,11 +92,10 @@ namespace MibeVio.Financeiro.CaixaUIs
                 InfiniteAsyncSource source = new InfiniteAsyncSource {
                     ElementType = typeof(Caixa)
 				};
-                // Each call adds another Unloaded handler; every source created by this view is
-                // disposed when it unloads.
-                Unloaded += (o, e) => source.Dispose();
                 source.FetchRows += (o, e) => e.Result = FetchRowsAsync(e);
                 gridControl.ItemsSource = source;
+                infiniteSource?.Dispose();
+                infiniteSource = source;
             } catch (Exception ex){
                 winPai.bResult.Content= ex.getExceptionMessage();
             }
