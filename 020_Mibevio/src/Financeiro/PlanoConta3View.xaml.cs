@@ -22,6 +22,7 @@ namespace MibeVio.Financeiro
         /// this view, so the last search run wins.
         /// </summary>
         private static string strNome;
+        private InfiniteAsyncSource infiniteSource;
         private PlanoContaTelaOrigem telaOrigem;
 
         #region Windows Default and events
@@ -29,6 +30,7 @@ namespace MibeVio.Financeiro
             App.valCurrentUserActive();
             InitializeComponent();
             winPai = p;
+            Unloaded += (o, e) => infiniteSource?.Dispose();
             telaOrigem = origem;
             // Each new view starts with an empty filter, which also clears whatever filter another
             // instance left behind.
@@ -99,11 +101,10 @@ namespace MibeVio.Financeiro
                 InfiniteAsyncSource source = new InfiniteAsyncSource {
                     ElementType = typeof(PlanoConta3)
 				};
-                // Each call adds another Unloaded handler; every source created by this view is
-                // disposed when it unloads.
-                Unloaded += (o, e) => source.Dispose();
                 source.FetchRows += (o, e) => e.Result = FetchRowsAsync(e);
                 gridControl.ItemsSource = source;
+                infiniteSource?.Dispose();
+                infiniteSource = source;
             } catch (Exception ex){
                 winPai.bResult.Content= ex.getExceptionMessage();
             }
