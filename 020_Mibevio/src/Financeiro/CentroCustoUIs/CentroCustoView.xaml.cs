@@ -20,11 +20,13 @@ namespace MibeVio.Financeiro.CentroCustoUIs
         /// view shares one filter value.
         /// </summary>
         private static string strNome;
+        private InfiniteSource infiniteSource;
         public CentroCustoView(Principal p)
         {
             App.valCurrentUserActive(Entity.Keys.TIPO_SERIAL.NUMBER);
             InitializeComponent();
             this.winPai = p;
+            this.Unloaded += (o, e) => infiniteSource?.Dispose();
             // The grid is bound during construction, so the list shows without a search. strNome
             // is cleared afterwards.
             updateLinq();
@@ -96,7 +98,6 @@ namespace MibeVio.Financeiro.CentroCustoUIs
                 strNome = txtSearch_Nome.Text;
 
                 InfiniteSource source = new InfiniteSource() { ElementType = typeof(Entity.CentroCusto) };
-                this.Unloaded += (o, e) => source.Dispose();
                 source.FetchRows += (o, e) =>
                 {
                     var data = FetchRows(e);
@@ -104,6 +105,8 @@ namespace MibeVio.Financeiro.CentroCustoUIs
                     e.HasMoreRows = data.HasMoreRows;
                 };
                 gridControl.ItemsSource = source;
+                infiniteSource?.Dispose();
+                infiniteSource = source;
             }
             catch (Exception ex)
             {
