@@ -30,6 +30,7 @@ namespace MibeVio.Financeiro.ContaBancariaUIs
         /// search.
         /// </summary>
         static string strNome = String.Empty;
+        InfiniteSource infiniteSource;
 
         #endregion
 
@@ -44,6 +45,7 @@ namespace MibeVio.Financeiro.ContaBancariaUIs
 
 
             this.winPai = p;
+            Unloaded += (o, e) => infiniteSource?.Dispose();
             // Reset so a newly opened screen lists all accounts instead of the previous screen's
             // filter.
             ContaBancariaView.strNome = String.Empty;
@@ -199,8 +201,6 @@ namespace MibeVio.Financeiro.ContaBancariaUIs
                 // A fresh InfiniteSource per search makes the grid drop its cached pages and fetch
                 // again from Skip 0 with the new filter.
                 var source = new InfiniteSource() { ElementType = typeof(ContaBancaria) };
-                // The source is disposed when the view unloads.
-                Unloaded += (o, e) => source.Dispose();
                 source.FetchRows += (o, e) =>
                 {
                     var result = FetchRows(e);
@@ -208,6 +208,8 @@ namespace MibeVio.Financeiro.ContaBancariaUIs
                     e.HasMoreRows = result.HasMoreRows;
                 };
                 this.gridControl.ItemsSource = source;
+                infiniteSource?.Dispose();
+                infiniteSource = source;
             }
             catch (Exception exp)
             {
