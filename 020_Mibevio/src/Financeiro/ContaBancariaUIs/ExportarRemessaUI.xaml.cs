@@ -26,10 +26,12 @@ namespace MibeVio.Financeiro.ContaBancariaUIs
     {
         private readonly BackgroundWorker worker = new BackgroundWorker();
         ContaBancariaCarteira selConta_Corrente_Carteira = new ContaBancariaCarteira();
+        DevExpress.Xpf.Data.InfiniteSource infiniteSource;
 
         public ExportarRemessaUI()
         {
             InitializeComponent();
+            Unloaded += (o, e) => infiniteSource?.Dispose();
             BLL.PermissionValidatorBLL.valPermissao(Tela.Exportar_Cnab);
 
             fillForm();
@@ -55,13 +57,12 @@ namespace MibeVio.Financeiro.ContaBancariaUIs
         }
 
         /// <summary>
-        /// Each search builds a new InfiniteSource and adds one more Unloaded handler, so every
-        /// source built here is disposed when the window unloads.
+        /// Each search builds a new InfiniteSource and disposes the one it replaces; the current
+        /// source is disposed when the window unloads.
         /// </summary>
         private void updateGrid(DateRangeVr data)
         {
             var source = new DevExpress.Xpf.Data.InfiniteSource { ElementType = typeof(Financeiro_Conta), AreSourceRowsThreadSafe = true };
-            Unloaded += (o, e) => source.Dispose();
             // Rows are pulled page by page as the grid scrolls, always with the wallet that is
             // selected when the page is fetched, not when the search ran.
             source.FetchRows += (o, e) =>
@@ -71,6 +72,8 @@ namespace MibeVio.Financeiro.ContaBancariaUIs
                 e.HasMoreRows = dane.HasMoreRows;
             };
             gridControl.ItemsSource = source;
+            infiniteSource?.Dispose();
+            infiniteSource = source;
         }
 
         /// <summary>
