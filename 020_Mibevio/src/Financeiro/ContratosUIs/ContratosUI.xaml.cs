@@ -51,10 +51,12 @@ namespace MibeVio.Financeiro.ContratosUIs
         Banco selbanco = new Banco();
         ContaBancariaCarteira selContaBancariaCarteira = new ContaBancariaCarteira();
         DateTime ultimoGerado = Tool.getDefaultDateTime();
+        InfiniteSource infiniteSource;
 
         public ContratosUI()
         {
             InitializeComponent();
+            Unloaded += (o, e) => infiniteSource?.Dispose();
             initializeWindow();
         }
 
@@ -62,6 +64,7 @@ namespace MibeVio.Financeiro.ContratosUIs
         {
             selFinanceiroContaContrato = contrato;
             InitializeComponent();
+            Unloaded += (o, e) => infiniteSource?.Dispose();
             initializeWindow();
             fillForm(selFinanceiroContaContrato);
             upgradeVisibilidade();
@@ -784,9 +787,6 @@ namespace MibeVio.Financeiro.ContratosUIs
                 try
                 {
                     InfiniteSource source = new InfiniteSource { AreSourceRowsThreadSafe = true, ElementType = typeof(Financeiro_Conta) };
-                    // The source is disposed when the window unloads; each call that reaches here
-                    // attaches another Unloaded handler for its own source.
-                    Unloaded += (o, e) => source.Dispose();
                     source.FetchRows += (o, e) =>
                     {
                         var result = FetchRows(e, selFinanceiroContaContrato.Ide);
@@ -799,6 +799,8 @@ namespace MibeVio.Financeiro.ContratosUIs
                     };
 
                     gridRecebiveisGerados.ItemsSource = source;
+                    infiniteSource?.Dispose();
+                    infiniteSource = source;
                     gridRecebiveisGerados.RefreshData();
                 }
                 catch (Exception ex)
