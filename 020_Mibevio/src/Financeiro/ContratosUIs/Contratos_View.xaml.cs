@@ -36,12 +36,14 @@ namespace MibeVio.Financeiro.ContratosUIs
         private static int tipoPesquisaData = 0;
 
         private static ContratosSuperBuscaParameter parametrosSuperBuscaContratos = new ContratosSuperBuscaParameter();
+        private InfiniteSource infiniteSource;
 
         public Contratos_View(Principal principal)
         {
             this.winPai = principal;
 
             InitializeComponent();
+            Unloaded += (o, e) => infiniteSource?.Dispose();
             initializeWindow();
         }
 
@@ -64,14 +66,6 @@ namespace MibeVio.Financeiro.ContratosUIs
                 InfiniteSource source = new InfiniteSource();
                 source.ElementType = typeof(FinanceiroContaContrato);
 
-                // A new Unloaded handler is added on each call, so each source created here is
-                // disposed when the view unloads.
-                Unloaded +=
-                (o, e) =>
-                {
-                    source.Dispose();
-                };
-
                 source.FetchRows +=
                 (o, e) =>
                 {
@@ -85,6 +79,8 @@ namespace MibeVio.Financeiro.ContratosUIs
                 };
 
                 gridControl.ItemsSource = source;
+                infiniteSource?.Dispose();
+                infiniteSource = source;
             }
             catch (Exception exception) { this.winPai.setResult(exception.getExceptionMessage()); }
         }
