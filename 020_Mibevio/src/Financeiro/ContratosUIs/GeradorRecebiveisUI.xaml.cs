@@ -38,16 +38,19 @@ namespace MibeVio.Financeiro.ContratosUIs
 
         public static ContratosSuperBuscaParameter parametrosSuperBuscaContratos = new ContratosSuperBuscaParameter();
         DateRangeVr periodoGeracao = new DateRangeVr();
+        InfiniteSource infiniteSource;
 
         public GeradorRecebiveisUI()
         {
             this.InitializeComponent();
+            Unloaded += (o, e) => infiniteSource?.Dispose();
             this.initializeWindow();
         }
 
         public GeradorRecebiveisUI(FinanceiroContaContrato contrato)
         {
             this.InitializeComponent();
+            Unloaded += (o, e) => infiniteSource?.Dispose();
             this.initializeWindow();
             // A contract with an empty Ide is not added, but the grid is still bound so it shows
             // an empty list.
@@ -95,14 +98,13 @@ namespace MibeVio.Financeiro.ContratosUIs
         {
             try
             {
-                // Each search builds a new InfiniteSource, and every call adds another Unloaded
-                // handler, so each source is disposed only when the window unloads.
+                // Each search builds a new InfiniteSource and disposes the one it replaces; the
+                // current source is disposed when the window unloads.
                 var source = new InfiniteSource()
                 {
                     AreSourceRowsThreadSafe = true,
                     ElementType = typeof(FinanceiroContaContrato),
                 };
-                Unloaded += (o, e) => source.Dispose();
                 source.FetchRows += (o, e) => {
                     var result = FetchRows(e, tipoPesquisaData);
 
@@ -110,6 +112,8 @@ namespace MibeVio.Financeiro.ContratosUIs
                     e.HasMoreRows = result.HasMoreRows;
                 };
                 this.grdContratos.ItemsSource = source;
+                infiniteSource?.Dispose();
+                infiniteSource = source;
             }
             catch (Exception ex) { this.bStatus.Content = ex.getExceptionMessage(); }
 
