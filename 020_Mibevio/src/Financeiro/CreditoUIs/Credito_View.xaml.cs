@@ -31,6 +31,7 @@ namespace MibeVio.Financeiro.CreditoUIs
         public RecebiveisSuperBuscaParameter recebiveisSuperBuscaParameter = new RecebiveisSuperBuscaParameter();
         readonly ObservableCollection<Entity.Financeiro_Conta> selection = new ObservableCollection<Entity.Financeiro_Conta>();
         public List<int> listSitucoesSpc = new List<int>();
+        InfiniteSource infiniteSource;
         /// <summary>
         /// Date boxes start at today, but the parameter starts at a one-year due-date window. The
         /// first search overwrites that window with the box values. No items source is bound until
@@ -41,6 +42,7 @@ namespace MibeVio.Financeiro.CreditoUIs
             App.valCurrentUserActive(Entity.Keys.TIPO_SERIAL.NUMBER);
             InitializeComponent();
             this.winPai = p;
+            this.Unloaded += (o, e) => infiniteSource?.Dispose();
             txtSearch_DataIN.EditValue = DateTime.Now.Date;
             txtSearch_DataFN.EditValue = DateTime.Now.Date;
             recebiveisSuperBuscaParameter = new RecebiveisSuperBuscaParameter();
@@ -107,8 +109,6 @@ namespace MibeVio.Financeiro.CreditoUIs
             // The grid pulls rows page by page through FetchRows as the user scrolls. The element
             // type lets the grid build columns and sorting before any rows arrive.
             InfiniteSource source = new InfiniteSource() { AreSourceRowsThreadSafe = true, ElementType = typeof(Entity.Financeiro_ContaWrapper) };
-            // The source is disposed when the view unloads.
-            this.Unloaded += (o, e) => source.Dispose();
             source.FetchRows += (o, e) =>
             {
                 var data = FetchRows(e);
@@ -116,6 +116,8 @@ namespace MibeVio.Financeiro.CreditoUIs
                 e.HasMoreRows = data.HasMoreRows;
             };
             gridControl.ItemsSource = source;
+            infiniteSource?.Dispose();
+            infiniteSource = source;
         }
         /// <summary>
         /// Each page asks for User.Linhas rows starting at e.Skip. HasMoreRows is true only when a
