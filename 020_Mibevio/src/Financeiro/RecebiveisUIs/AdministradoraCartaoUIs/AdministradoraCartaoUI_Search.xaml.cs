@@ -29,12 +29,14 @@ namespace MibeVio.Financeiro.RecebiveisUIs.AdministradoraCartaoUIs
         private static FiltrarTipoPix filtrarPix;
         private static bool ocultaPixSaque;
         private static bool ocultaPixTroco;
+        private DevExpress.Xpf.Data.InfiniteSource infiniteSource;
 
         public AdministradoraCartaoUI_Search(string filtro, FiltrarTipoPix filtrarAdministradoraPix = FiltrarTipoPix.TODOS, bool ocultarPixSaque = true, bool ocultarPixTroco = false)
         {
             ThemeManager.SetThemeName(this, Login.get.User.getTheme());
 
             InitializeComponent();
+            Unloaded += (o, e) => infiniteSource?.Dispose();
 
             this.txtBuscar.Text = filtro;
             // Must be assigned before callBuscar, because the first page fetch reads these static
@@ -64,9 +66,6 @@ namespace MibeVio.Financeiro.RecebiveisUIs.AdministradoraCartaoUIs
             searchCriteria = this.txtBuscar.EditValue?.ToString() ?? string.Empty;
             var source = new DevExpress.Xpf.Data.InfiniteSource();
             source.ElementType = typeof(AdministradoraCartao);
-            // Each search adds another Unloaded handler, so every source created in this window's
-            // lifetime is disposed when it unloads.
-            Unloaded += (o, e) => source.Dispose();
             source.FetchRows += (o, e) =>
             {
                 var res = FetchRows(e);
@@ -74,6 +73,8 @@ namespace MibeVio.Financeiro.RecebiveisUIs.AdministradoraCartaoUIs
                 e.HasMoreRows = res.HasMoreRows;
             };
             this.gridControl.ItemsSource = source;
+            infiniteSource?.Dispose();
+            infiniteSource = source;
         }
         /// <summary>
         /// Static, so a search in a second open window replaces the criteria used by the first
