@@ -27,6 +27,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs.AdministradoraCartaoUIs
         DevExpress.Data.Linq.LinqInstantFeedbackSource linq = new DevExpress.Data.Linq.LinqInstantFeedbackSource();
         private Principal winPai;
         private static string strNome;
+        private DevExpress.Xpf.Data.InfiniteSource infiniteSource;
         /// <summary>
         /// Public and static: it keeps its value across instances, but each new view resets it to
         /// true.
@@ -40,6 +41,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs.AdministradoraCartaoUIs
             App.valCurrentUserActive(Login.get.TipoSerial);
             InitializeComponent();
             this.winPai = p;
+            Unloaded += (o, e) => infiniteSource?.Dispose();
             // strNome is static, so it is cleared here to keep a previous view's filter from
             // reaching this one's fetches.
             strNome = string.Empty;
@@ -64,15 +66,14 @@ namespace MibeVio.Financeiro.RecebiveisUIs.AdministradoraCartaoUIs
                 // Tells the grid the row objects may be read from other threads; FetchRows must
                 // keep returning objects not shared with the UI thread.
                 source.AreSourceRowsThreadSafe = true;
-                // A handler is added on every refresh, so each replaced source is disposed only
-                // when the view unloads.
-                Unloaded += (o, e) => source.Dispose();
                 source.FetchRows += (o, e) => {
                     var res = FetchRows(e);
                     e.Result = res.Rows;
                     e.HasMoreRows = res.HasMoreRows;
                 };
                 this.gridControl.ItemsSource = source;
+                infiniteSource?.Dispose();
+                infiniteSource = source;
             }
             catch (Exception ex)
             {
