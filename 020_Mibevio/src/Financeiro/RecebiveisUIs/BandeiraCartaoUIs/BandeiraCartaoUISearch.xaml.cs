@@ -24,11 +24,13 @@ namespace MibeVio.Financeiro.RecebiveisUIs.BandeiraCartaoUIs
         /// the search box.
         /// </summary>
         private bool firstRow = false;
+        private InfiniteSource infiniteSource;
 
         public BandeiraCartaoUISearch(string filtro)
         {
             App.valCurrentUserActive(Entity.Keys.TIPO_SERIAL.MIBEVIO);
             this.InitializeComponent();
+            this.Unloaded += (object o, RoutedEventArgs e) => this.infiniteSource?.Dispose();
 
             this.bandeiraCartaoSelected = new Entity.BandeiraCartao();
             this.txtBuscar.EditValue = filtro;
@@ -65,10 +67,9 @@ namespace MibeVio.Financeiro.RecebiveisUIs.BandeiraCartaoUIs
 
             searchCriterio = this.txtBuscar.getStringValue();
 
-            // Every search builds a new source and adds another Unloaded handler, so each source
-            // is disposed when the window unloads.
+            // Every search builds a new source and disposes the one it replaces; the current
+            // source is disposed when the window unloads.
             InfiniteSource source = new InfiniteSource() { ElementType = typeof(Entity.BandeiraCartao) };
-            this.Unloaded += (object o, RoutedEventArgs e) => source.Dispose();
             source.FetchRows += (object o, FetchRowsEventArgs e) =>
             {
                 FetchRowsResult res = FetchRows(e);
@@ -77,6 +78,8 @@ namespace MibeVio.Financeiro.RecebiveisUIs.BandeiraCartaoUIs
             };
 
             this.gridControl.ItemsSource = source;
+            this.infiniteSource?.Dispose();
+            this.infiniteSource = source;
 
             // Waits until the grid has laid out the first page before selecting the first row.
             this.Dispatcher.Invoke(DispatcherPriority.Loaded, new Action(() =>
