@@ -25,6 +25,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs.BandeiraCartaoUIs
             App.valCurrentUserActive();
             this.InitializeComponent();
             this.windowsPrincipal = principal;
+            this.Unloaded += delegate (object o, RoutedEventArgs e) { this.currentSource?.Dispose(); };
             searchCriterio = string.Empty;
             EditorLocalizer.Active = (XtraLocalizer<EditorStringId>)new BandeiraCartaoView.LocalizerLookUpSearch();
         }
@@ -35,6 +36,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs.BandeiraCartaoUIs
         /// reads it because it is static too.
         /// </summary>
         private static string searchCriterio { get; set; }
+        private InfiniteSource currentSource;
 
         public void updateGrid()
         {
@@ -48,10 +50,6 @@ namespace MibeVio.Financeiro.RecebiveisUIs.BandeiraCartaoUIs
                     ElementType = typeof(BandeiraCartao),
                 };
 
-                // Each call adds another Unloaded handler, so every source created by repeated
-                // searches is disposed when the view unloads.
-                this.Unloaded += delegate (object o, RoutedEventArgs e) { ((VirtualSourceBase)infiniteSource).Dispose(); };
-
                 infiniteSource.FetchRows += delegate (object o, FetchRowsEventArgs e)
                 {
                     FetchRowsResult fetchRowsResult = BandeiraCartaoView.FetchRows(e);
@@ -60,6 +58,8 @@ namespace MibeVio.Financeiro.RecebiveisUIs.BandeiraCartaoUIs
                 };
 
                 this.gridControl.ItemsSource = (object)infiniteSource;
+                this.currentSource?.Dispose();
+                this.currentSource = infiniteSource;
             }
             catch (Exception ex)
             {
