@@ -26,6 +26,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs.FomaPagamentoUIs
             ThemeManager.SetThemeName(this, Login.get.User.getTheme());
 
             InitializeComponent();
+            Unloaded += (o, e) => { infiniteSource?.Dispose(); };
 
             selectedObject = new Entity.FormaPagamento();
             
@@ -54,6 +55,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs.FomaPagamentoUIs
         private static bool filtrarTef;
 
         private Entity.Enumerators.FormaPagamentoEnumerators.FiltrarCartaoPixEnumerator filtrarCartaoPix = Entity.Enumerators.FormaPagamentoEnumerators.FiltrarCartaoPixEnumerator.NaoFiltrar;
+        private InfiniteSource infiniteSource;
 
 
         #endregion
@@ -66,9 +68,6 @@ namespace MibeVio.Financeiro.RecebiveisUIs.FomaPagamentoUIs
             {
                 searchCriteria = txtBuscar.Text;
                 var sourceFirst = new InfiniteSource { ElementType = typeof(FormaPagamento) };
-                // Each call adds another Unloaded handler, so every source created by repeated
-                // searches is disposed when the window unloads.
-                Unloaded += (o, e) => { sourceFirst.Dispose(); };
                 sourceFirst.FetchRows += (o, e) =>
                 {
                     var res = FetchRows(e);
@@ -76,6 +75,8 @@ namespace MibeVio.Financeiro.RecebiveisUIs.FomaPagamentoUIs
                     e.HasMoreRows = res.HasMoreRows;
                 };
                 gridControl.ItemsSource = sourceFirst;
+                infiniteSource?.Dispose();
+                infiniteSource = sourceFirst;
             }
             catch (Exception ex)
             {
