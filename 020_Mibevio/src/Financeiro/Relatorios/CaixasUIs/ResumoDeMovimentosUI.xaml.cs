@@ -45,6 +45,7 @@ namespace MibeVio.Financeiro.Relatorios.CaixasUIs {
             = new VendaMensalGraficoRelatorioParameter();
 
         bool abaCaixaCarregada = false;
+        InfiniteSource sourceVendas, sourceRecebimentos, sourceSangrias;
 
         public ResumoDeMovimentosUI()
         {
@@ -65,6 +66,7 @@ namespace MibeVio.Financeiro.Relatorios.CaixasUIs {
         void initializeWindow() {
 
             PermissionValidatorBLL.valPermissao(Entity.Tela.ResumoDeMovimento);
+            Unloaded += (o, e) => { sourceVendas?.Dispose(); sourceRecebimentos?.Dispose(); sourceSangrias?.Dispose(); };
 
             listVendedores = new List<ResumoDeMovimentosVendedoresViewModel>();
 
@@ -183,9 +185,6 @@ namespace MibeVio.Financeiro.Relatorios.CaixasUIs {
                 ElementType = typeof(ResumoDeMovimentosVendasViewModel)
             };
 
-            // Each call adds another Unloaded handler and creates a new source, so the sources
-            // from earlier refreshes are disposed only when the window unloads.
-            Unloaded += (o, e) => source.Dispose();
             source.FetchRows += (o, e) =>
             {
 
@@ -195,6 +194,8 @@ namespace MibeVio.Financeiro.Relatorios.CaixasUIs {
 
             };
             grdListaVendas.ItemsSource = source;
+            sourceVendas?.Dispose();
+            sourceVendas = source;
         }
 
         /// <summary>
@@ -348,7 +349,6 @@ namespace MibeVio.Financeiro.Relatorios.CaixasUIs {
                 ElementType = typeof(ResumoDeMovimentosCaixaRecebimentoViewModel)
             };
 
-            Unloaded += (o, e) => source.Dispose();
             source.FetchRows += (o, e) =>
             {
 
@@ -358,6 +358,8 @@ namespace MibeVio.Financeiro.Relatorios.CaixasUIs {
 
             };
             grdRecebimentoResumo.ItemsSource = source;
+            sourceRecebimentos?.Dispose();
+            sourceRecebimentos = source;
         }
 
         /// <summary>
@@ -382,7 +384,6 @@ namespace MibeVio.Financeiro.Relatorios.CaixasUIs {
                 ElementType = typeof(ResumoDeMovimentosCaixaListSangriasViewModel)
             };
 
-            Unloaded += (o, e) => source.Dispose();
             source.FetchRows += (o, e) =>
             {
 
@@ -392,6 +393,8 @@ namespace MibeVio.Financeiro.Relatorios.CaixasUIs {
 
             };
             grdSangriaResumo.ItemsSource = source;
+            sourceSangrias?.Dispose();
+            sourceSangrias = source;
         }
 
         static FetchRowsResult fetchRowsListSangria(FetchRowsEventArgs e)
