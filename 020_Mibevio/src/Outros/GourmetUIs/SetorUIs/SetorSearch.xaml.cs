@@ -22,10 +22,12 @@ namespace MibeVio.Outros.GourmetUIs.SetorUIs
         /// </summary>
         public Setor selObj { get; private set; }
         string searchCriteria;
+        InfiniteSource infiniteSource;
         public SetorSearch(string filtro)
         {
             ThemeManager.SetThemeName(this, Login.get.User?.getTheme() ?? ThemeFuncionario.Padrao.toStringDescription());
             InitializeComponent();
+            Unloaded += (o, e) => { infiniteSource?.Dispose(); };
             selObj = new Entity.Setor();
             txtBuscar.Text = filtro;
             txtBuscar.Focus();
@@ -48,11 +50,9 @@ namespace MibeVio.Outros.GourmetUIs.SetorUIs
 
         public void updateGrid()
         {
-            // Each call builds a new source and adds another Unloaded handler, so every source
-            // made while the window is open is disposed when it unloads.
+            // Each call builds a new source and disposes the one it replaces; the current source
+            // is disposed when the window unloads.
             InfiniteSource source = new InfiniteSource { ElementType = typeof(Setor) };
-
-            Unloaded += (o, e) => { source.Dispose(); };
 
             source.FetchRows += (o, e) =>
             {
@@ -62,6 +62,8 @@ namespace MibeVio.Outros.GourmetUIs.SetorUIs
             };
 
             gridControl.ItemsSource = source;
+            infiniteSource?.Dispose();
+            infiniteSource = source;
         }
 
         private FetchRowsResult FetchRows(FetchRowsEventArgs e)
