@@ -21,21 +21,21 @@ namespace MibeVio.Outros.GourmetUIs.SetorUIs
         /// </summary>
         LinqInstantFeedbackSource linq = new LinqInstantFeedbackSource();
         string searchCriteria = string.Empty;
+        InfiniteSource infiniteSource;
         public Setor_View(Principal p)
         {
             App.valCurrentUserActive(Entity.Keys.TIPO_SERIAL.AppGourmet);
             InitializeComponent();
             winPai = p;
+            Unloaded += (o, e) => { infiniteSource?.Dispose(); };
             txtSearch_Nome.Focus();
         }
 
         public void updateGrid()
         {
-            // Each refresh replaces the grid source and adds another Unloaded handler to dispose
-            // it; AreSourceRowsThreadSafe lets the grid read fetched rows off the UI thread.
+            // Each refresh replaces the grid source and disposes the one it replaces;
+            // AreSourceRowsThreadSafe lets the grid read fetched rows off the UI thread.
             InfiniteSource source = new InfiniteSource { ElementType = typeof(Entity.Setor), AreSourceRowsThreadSafe = true };
-
-            Unloaded += (o, e) => { source.Dispose(); };
 
             source.FetchRows += (o, e) =>
             {
@@ -45,6 +45,8 @@ namespace MibeVio.Outros.GourmetUIs.SetorUIs
             };
 
             gridControl.ItemsSource = source;
+            infiniteSource?.Dispose();
+            infiniteSource = source;
         }
 
         private FetchRowsResult FetchRows(FetchRowsEventArgs e)
