@@ -38,6 +38,7 @@ namespace MibeVio.Comercial.RelatorioUIs.PdvGerencialUIs
             // the initial open-register query.
             App.valCurrentUserActive(tipoKey, Entity.Login.get.TipoSerial);
             InitializeComponent();
+            this.Unloaded += new RoutedEventHandler((o, e) => (gridControl.ItemsSource as VirtualSourceBase)?.Dispose());
             DevExpress.Xpf.Core.ThemeManager.SetThemeName(this, Entity.Login.get.User.getTheme());
             callBuscaCxAbertos();
         }
@@ -66,9 +67,8 @@ namespace MibeVio.Comercial.RelatorioUIs.PdvGerencialUIs
             {
                 InfiniteSource source = new InfiniteSource() { ElementType = typeof(Entity.Models.View.FinanceiroCaixaMovViewModels.FinanceiroCaixaMovForCaixaPdvViewModel) };
 
-                // Each search creates a new source and adds another Unloaded handler; the source it
-                // replaces is disposed right after the swap below, the last one when it unloads.
-                this.Unloaded += new RoutedEventHandler((o, e) => ((VirtualSourceBase)source).Dispose());
+                // Each search creates a new source; the source it replaces is disposed right after
+                // the swap below, the last one when the window unloads.
                 source.FetchRows += delegate (object o, FetchRowsEventArgs e)
                 {
                     FetchRowsResult res = FetchRows(e);
