@@ -32,6 +32,7 @@ namespace MibeVio.Configuracoes
         {
             ThemeManager.SetThemeName(this, Login.get.User.getTheme());
             InitializeComponent();
+            Unloaded += (o, e) => (gridControl.ItemsSource as InfiniteSource)?.Dispose();
 
             txtBuscar.Text = filtro;
             // Starts as an empty Filial rather than null, so a caller that reads it after Escape
@@ -60,13 +61,8 @@ namespace MibeVio.Configuracoes
                 searchCriteria = txtBuscar.getStringValue();
                 InfiniteSource dataSource = new InfiniteSource { ElementType = typeof(Entity.Filial) };
 
-                // Each call adds another Unloaded handler, so every source created during the
-                // window's life is disposed when it unloads.
-                Unloaded += (o, e) =>
-                {
-                    dataSource.Dispose();
-                };
-
+                // The source it replaces is disposed right after the swap below, the last one
+                // when the window unloads.
                 dataSource.FetchRows += (o, e) =>
                 {
                     var result = FetchRows(e);
@@ -74,7 +70,9 @@ namespace MibeVio.Configuracoes
                     e.HasMoreRows = result.HasMoreRows;
                 };
 
+                var previous = gridControl.ItemsSource as InfiniteSource;
                 gridControl.ItemsSource = dataSource;
+                previous?.Dispose();
                 // Queued at ContextIdle so the first page has a chance to load before the row
                 // count is checked; on an empty result nothing is selected.
                 Dispatcher.Invoke(DispatcherPriority.ContextIdle, new Action(() =>
