@@ -366,6 +366,18 @@ namespace MibeVio.Estoque
                     decimal margemInicialAnterior = pcExistente.Margem_Inicial;
                     decimal margemFinalAnterior = pcExistente.Margem_Final;
 
+                    // The new values are validated on a separate row first, so pcExistente is
+                    // changed only when validation passes.
+                    Produto_Comissao pcEditado = new Produto_Comissao()
+                    {
+                        Ide = pcExistente.Ide,
+                        Margem_Inicial = margemInicial,
+                        Margem_Final = margemFinal,
+                        Comissao_Perc = comissao > 0 ? comissao : 0,
+                        Comissao_Valor = comissaoValor > 0 ? comissaoValor : 0
+                    };
+                    validEditComissaoVariavel(pcEditado, custo, margemInicialAnterior, margemFinalAnterior);
+
                     pcExistente.Margem_Inicial = margemInicial;
                     pcExistente.Margem_Final = margemFinal;
                     pcExistente.Valor_Inicial = (1 + margemInicial / 100) * custo;
@@ -374,11 +386,6 @@ namespace MibeVio.Estoque
                     pcExistente.Comissao_Valor = comissaoValor > 0 ? comissaoValor : 0;
                     pcExistente.ComissaoPercVendedor2 = txtComissaoVarPercVendedor2.getDecimalValue().getPositiveOrZero();
                     pcExistente.ComissaoValorVendedor2 = txtComissaoVarValorVendedor2.getDecimalValue().getPositiveOrZero();
-
-                    // pcExistente has already been changed in place before this validation. If it
-                    // throws, the live row in selComissao keeps the new margins and values even
-                    // though an error is shown.
-                    validEditComissaoVariavel(pcExistente, custo, margemInicialAnterior, margemFinalAnterior);
                 }
 
                 limpaCamposComissaoVariavel();
@@ -414,16 +421,17 @@ namespace MibeVio.Estoque
                 throw new ExceptionFP("Não há custo para o produto");
             if (comissao.Margem_Final < comissao.Margem_Inicial)
                 throw new ExceptionFP("Margem Final deve ser maior que margem inicial");
-            // Overlap is tested only by whether the new row's start or end falls inside an active
-            // row. A new range that fully contains an existing one, such as 0–50 against an active
-            // 10–20, passes this check. Ends are inclusive, so 0–10 followed by 10–20 is rejected.
+            // Overlap is tested by whether the new row's start or end falls inside an active
+            // row, or the new range fully contains an active one. Ends are inclusive, so 0–10
+            // followed by 10–20 is rejected.
             if (selComissao
                     .Where
                     (
                         c =>
                             (c.Ativo == true) &&
                             (comissao.Margem_Inicial >= c.Margem_Inicial && comissao.Margem_Inicial <= c.Margem_Final ||
-                            comissao.Margem_Final >= c.Margem_Inicial && comissao.Margem_Final <= c.Margem_Final)
+                            comissao.Margem_Final >= c.Margem_Inicial && comissao.Margem_Final <= c.Margem_Final ||
+                            comissao.Margem_Inicial <= c.Margem_Inicial && comissao.Margem_Final >= c.Margem_Final)
                     ).Count() > 0)
                 throw new ExceptionFP("Margens estão em conflito com outro registro");
             if (comissao.Comissao_Perc.isZero() && comissao.Comissao_Valor.isZero())
