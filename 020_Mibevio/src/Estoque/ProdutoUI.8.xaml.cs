@@ -352,7 +352,7 @@ namespace MibeVio.Estoque
                 {
                     var nullable = ui.ShowDialog();
                     selFornecedor = ui.selectedObject;
-                    fillFornecedor();
+                    fillFornecedor(true);
                 }
             }
             catch (Exception ex) { bStatus.Content = ex.getExceptionMessage(); }
@@ -446,7 +446,11 @@ namespace MibeVio.Estoque
         private void txtProduto_Relacionado_PreviewKeyDown(object sender, KeyEventArgs e)
         {
             if (e.Key == Key.Down) callSearchProdutoRelacionado(txtProduto_Relacionado.Text);
-            else if (e.Key == Key.Return) confirmOKRelacionado();
+            else if (e.Key == Key.Return)
+            {
+                txtProduto_Relacionado_LostFocus(sender, e);
+                confirmOKRelacionado();
+            }
         }
 
         private void callSearchProdutoRelacionado(string produtoRelacionado)
