@@ -564,9 +564,8 @@ namespace MibeVio.Estoque
         {
             try
             {
-                // The duplicate lookup compares Validade against the edited value converted to
-                // decimal.
-                var checkProdutoValidade = itemsValidade.FirstOrDefault(i => i.Validade.Equals(e.Value.toDecimal())) ?? new();
+                // The duplicate lookup compares Validade against the edited date value.
+                var checkProdutoValidade = itemsValidade.FirstOrDefault(i => i.Validade.Equals(e.Value)) ?? new();
                 // Rejects null, the system's default date and DateTime.MinValue.
                 if (!(e.Value is not null && !e.Value.Equals(Util.Tool.getDefaultDateTime())) || e.Value.Equals(new DateTime(1, 1, 1))) throw new ExceptionFP("Insira uma data válida.");
                 if (checkProdutoValidade.Ide.isNotEmpty()) throw new ExceptionFP("Essa data de validade já foi inserida.");
