@@ -462,6 +462,7 @@ namespace MibeVio.Estoque.ProdutoUIs
             // This uses an empty object rather than null, so later reads of
             // ClassificacaoMercadologica still have an instance to read.
             superBuscaProdutoParameter.ClassificacaoMercadologica = new Classificacao_Mercadologica();
+            txtClassificacao_Mecadologica.EditValue = string.Empty;
             lbltxtClassificacao_Mecadologica_Nome    .Label = string.Empty;
         }
 
