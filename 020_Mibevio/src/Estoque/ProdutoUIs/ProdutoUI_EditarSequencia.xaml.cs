@@ -162,6 +162,7 @@ namespace MibeVio.Estoque.ProdutoUIs
                 cbCampo.selectIndexFromStringValue(CamposForAlteracaoLoteEnumerator.Nenhum.toInt().ToString());
 
             llyLabel.Visibility = Visibility.Collapsed;
+            llyNatPisCofins.Visibility = Visibility.Collapsed;
             llyClasse.Visibility = Visibility.Collapsed;
             llySubClasse.Visibility = Visibility.Collapsed;
             llyGrupo.Visibility = Visibility.Collapsed;
