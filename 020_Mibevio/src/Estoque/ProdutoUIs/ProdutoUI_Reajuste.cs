@@ -611,9 +611,16 @@ namespace MibeVio.Estoque.ProdutoUIs
             {
                 if (this.txtProduto.Text.isNotEmpty())
                 {
-                    // Enter resolves the code and adds it at once, without waiting for LostFocus.
-                    this.selProduto = ProdutoBLL.getAllCodigoForMovimento(this.txtProduto.Text);
-                    this.callAdicionarProduto();
+                    try
+                    {
+                        // Enter resolves the code and adds it at once, without waiting for LostFocus.
+                        this.selProduto = ProdutoBLL.getAllCodigoForMovimento(this.txtProduto.Text);
+                        this.callAdicionarProduto();
+                    }
+                    catch (Exception ex)
+                    {
+                        this.bStatus.Content = ex.getExceptionMessage();
+                    }
                 }
 
             }
@@ -1133,10 +1140,17 @@ namespace MibeVio.Estoque.ProdutoUIs
         {
             // The config is saved first because addGridColumns and fillOrigemDestino both read it
             // to rebuild the bands and the origin/destination lists.
-            this.callSaveConfig();
-            this.addGridColumns();
-            this.fillOrigemDestino();
-            this.bStatus.Content = "Tabelas salvas";
+            try
+            {
+                this.callSaveConfig();
+                this.addGridColumns();
+                this.fillOrigemDestino();
+                this.bStatus.Content = "Tabelas salvas";
+            }
+            catch (Exception ex)
+            {
+                this.bStatus.Content = ex.getExceptionMessage();
+            }
         }
 
         private void callSaveConfig()
@@ -1157,6 +1171,7 @@ namespace MibeVio.Estoque.ProdutoUIs
             catch (Exception ex)
             {
                 MessageBox.Show(ex.getExceptionMessage());
+                throw;
             }
         }
 
