@@ -69,7 +69,7 @@ namespace MibeVio.Estoque.ProdutoUIs
                 // Sale tables need the precos list: if it is null, FirstOrDefault throws. If no
                 // entry matches the login's default cost table, an empty ProdutoPreco is used, so
                 // every cost-derived value starts at zero.
-                custo = selPrecos.FirstOrDefault(i => i.TabelaPreco.Ide.Equals(Login.get.TabelaPrecoCustoPadrao__Ide)) ?? new ProdutoPreco();
+                custo = (ProdutoPreco)selPrecos.FirstOrDefault(i => i.TabelaPreco.Ide.Equals(Login.get.TabelaPrecoCustoPadrao__Ide))?.Clone() ?? new ProdutoPreco();
                 venda = (ProdutoPreco)produtoPreco.Clone();
                 venda.Margem = produtoPreco.Margem;
                 // Copied values are rounded to 2 places, away from zero. For example, 2.345
