@@ -297,12 +297,13 @@ namespace MibeVio.Estoque.ProdutoUIs
 
         private void ThemedWindow_KeyUp(object sender, KeyEventArgs e)
         {
-            // F2, F3 and Delete are the same as the Add, Label and Remove buttons.
+            // F2, F3 and Delete are the same as the Add, Label and Remove buttons; Delete only
+            // acts when no cell editor is open.
             if (e.Key.Equals(Key.F2))
                 adicionarItem();
             else if (e.Key.Equals(Key.F3))
                 callEtiqueta();
-            else if (e.Key.Equals(Key.Delete))
+            else if (e.Key.Equals(Key.Delete) && tableView1.ActiveEditor == null)
                 removeProdutoGrade();
 
         }
