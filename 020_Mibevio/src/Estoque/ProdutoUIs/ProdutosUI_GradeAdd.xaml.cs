@@ -171,8 +171,8 @@ namespace MibeVio.Estoque.ProdutoUIs {
 			try {
 				Cor cor = tableView1Cor.toObjectFromRowIndex<Cor>(e.RowHandle);
 				// A clash counts only against loaded rows with a set change date, that is, rows
-				// already stored. The row being edited, not yet saved, does not match itself.
-				if(listAllCor.Any(i => i.Codigo.Equals(cor.Codigo) && i.DataAlteracao.isNotDefaultDate())) 
+				// already stored. The row being edited is skipped, so it does not match itself.
+				if(listAllCor.Any(i => !ReferenceEquals(i, cor) && i.Codigo.Equals(cor.Codigo) && i.DataAlteracao.isNotDefaultDate())) 
 					throw new ExceptionFP("Código duplicado.");
 				// Falls back to the next code when the row reaches here with zero, for example
 				// when InitNewRow failed.
@@ -303,7 +303,7 @@ namespace MibeVio.Estoque.ProdutoUIs {
 		private void tableViewTamanho_ValidateRow(object sender, DevExpress.Xpf.Grid.GridRowValidationEventArgs e) {
 			try {
 				Tamanho tamanho = tableViewTamanho.toObjectFromRowIndex<Tamanho>(e.RowHandle);
-				if(listAllTamanho.Any(i => i.Codigo.Equals(tamanho.Codigo) && i.DataAlteracao.isNotDefaultDate())) 
+				if(listAllTamanho.Any(i => !ReferenceEquals(i, tamanho) && i.Codigo.Equals(tamanho.Codigo) && i.DataAlteracao.isNotDefaultDate())) 
 					throw new ExceptionFP("Código duplicado.");
 				if(tamanho.Codigo.isZero()) tamanho.Codigo = TamanhoBLL.nextCodigo();
 				TamanhoBLL.save(tamanho);
