@@ -463,7 +463,7 @@ namespace MibeVio.Estoque.ProdutoUIs {
         private ProdutoGrade getCellProdutoGradeByColumnAndRow(GridColumn colunaSelected, IDictionary<String, dynamic> linhaSelected) {
             isValid(linhaSelected, colunaSelected);
 
-            var columnName = ProdutoGradeBLL.getColumnFieldName(colunaSelected.VisibleIndex, true, 2); // Informa que a coluna começa depois do cabecalhoEixoY e cabecalhoEixoYFilial inseridos na grade.
+            var columnName = ProdutoGradeBLL.getColumnFieldName(gridControlGrade.Columns.IndexOf(colunaSelected), true, 2); // Informa que a coluna começa depois do cabecalhoEixoY e cabecalhoEixoYFilial inseridos na grade.
 
             // A size/colour pair with no registered grade holds null in its cell. Callers then get
             // an empty ProdutoGrade, whose empty Ide makes them report "Grade não cadastrada".
