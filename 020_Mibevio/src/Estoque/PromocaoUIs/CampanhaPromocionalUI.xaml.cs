@@ -91,8 +91,8 @@ namespace MibeVio.Estoque.PromocaoUIs
             fillTipoPromocao();
             fillClasseCampanha();
 
-            txtDataFinal.EditValue = campanha.Periodo.StartDate.isDefaultDate() ? DateTime.Now.Date : campanha.Periodo.EndDate;
-            txtDataInicial.EditValue = campanha.Periodo.EndDate.isDefaultDate() ? DateTime.Now.Date : campanha.Periodo.StartDate;
+            txtDataFinal.EditValue = campanha.Periodo.EndDate.isDefaultDate() ? DateTime.Now.Date : campanha.Periodo.EndDate;
+            txtDataInicial.EditValue = campanha.Periodo.StartDate.isDefaultDate() ? DateTime.Now.Date : campanha.Periodo.StartDate;
 
             // Grids bind to filtered views, so they are reassigned after each change rather than
             // relying on the lists to notify.
@@ -670,12 +670,14 @@ namespace MibeVio.Estoque.PromocaoUIs
 
         private void addProdutoOnCampanha(Produto produto)
         {
-            // A new entry is added only when no entry with this Ide exists at all, whatever the
-            // status of an existing one.
+            // A new entry is added only when no entry with this Ide exists at all; an existing
+            // entry marked deleted is made active again.
             var produtoCampanha =
                 campanha.Produtos.FirstOrDefault(i => i.Ide.Equals(produto.Ide));
             if (produtoCampanha == null)
                 campanha.Produtos.Add(new ProdutoCampanhaPromocionalViewModel(produto));
+            else if (!produtoCampanha.Status.isNotApagado())
+                produtoCampanha.Status = Util.Enumerators.Registro.Status.Ativo.toInt();
 
             clearInfoProduto();
             bStatus.Content = "Adicionado ou atualizado item: " + produto.Nome;
