@@ -15,13 +15,13 @@ using Util.Collections;
 namespace MibeVio.Estoque.PromocaoUIs {
     public partial class CampanhaPromocionalView :UserControl {
         /// <summary>
-        /// These are static, so every instance of this view shares one source and the last setGrid
-        /// call rebinds its FetchRows to the newest instance's filters.
+        /// These are per instance, so each view has its own source whose FetchRows uses that
+        /// view's filters.
         /// </summary>
-        static InfiniteSource         source;
-        static FetchRowsResult        fetchRowsResult;
+        InfiniteSource         source;
+        FetchRowsResult        fetchRowsResult;
         private              Principal    winPai;
-        private static       List<CampanhaPromocional> issues;
+        private              List<CampanhaPromocional> issues;
 
         private DateRangeVr periodoBusca;
         private string      txtBusca;
