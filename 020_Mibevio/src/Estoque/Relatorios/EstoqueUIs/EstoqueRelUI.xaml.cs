@@ -187,7 +187,7 @@ namespace MibeVio.Estoque.Relatorios.EstoqueUIs {
         /// </summary>
         private void fillTipoRel() {
             tabSelecao.Visibility =  System.Windows.Visibility.Visible;
-            layGroupFilial.Visibility = System.Windows.Visibility.Visible;
+            searchFilial.Visibility = layGroupFilial.Visibility = System.Windows.Visibility.Visible;
             llyFilialInicial.Label = "Filial";
             llyOrdem.Visibility = System.Windows.Visibility.Visible;
             layGroupFilialFinal.Visibility = System.Windows.Visibility.Collapsed;
