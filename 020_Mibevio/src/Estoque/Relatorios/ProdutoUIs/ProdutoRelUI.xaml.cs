@@ -572,6 +572,7 @@ namespace MibeVio.Estoque.Relatorios.ProdutoUIs
             else if (cbTipo.getIntValue().Equals(Entity.Reports.MenuReportItem.CatalogoProduto.Codigo))
             {
                 layTabelaPreco.Visibility = layGroupFilial.Visibility = chkUmProdutoPorPagina.Visibility = chkNaoIncluirInativos.Visibility = chkNaoIncluirEstoqueNegativo.Visibility = chkNaoIncluirZerados.Visibility = Visibility.Visible;
+                fillFavorito(BLL.FuncionarioRelatorioFavoritoBLL.get(Login.get.copyUser.Ide, Entity.Reports.MenuReportItem.CatalogoProduto.Codigo));
             }
         }
 
