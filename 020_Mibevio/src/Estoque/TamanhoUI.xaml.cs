@@ -153,9 +153,10 @@ namespace MibeVio.Estoque
         {
             // Looks up the typed code when focus leaves, so entering an existing code turns the
             // form into an edit of that record.
-            if (!string.IsNullOrEmpty(txtCodigo.Text))
+            int codigo;
+            if (!string.IsNullOrEmpty(txtCodigo.Text) && int.TryParse(txtCodigo.Text, out codigo))
             {
-                Tamanho o = TamanhoBLL.get(int.Parse(txtCodigo.Text));
+                Tamanho o = TamanhoBLL.get(codigo);
                 fillForm(o);
             }
         }
