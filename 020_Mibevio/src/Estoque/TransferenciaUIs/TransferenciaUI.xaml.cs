@@ -929,9 +929,9 @@ namespace MibeVio.Estoque.TransferenciaUIs
 
         private void cbxTabela_KeyUp(object sender, KeyEventArgs e)
         {
-            fillItem();
             try
             {
+                fillItem();
                 if (e.Key.Equals(Key.Return))
                 {
                     addItem();
@@ -1058,7 +1058,14 @@ namespace MibeVio.Estoque.TransferenciaUIs
 
         private void cbTabela_SelectedIndexChanged(object sender, RoutedEventArgs e)
         {
-            fillItem();
+            try
+            {
+                fillItem();
+            }
+            catch (Exception ex)
+            {
+                bStatus.Content = ex.getExceptionMessage();
+            }
         }
 
         /// <summary>
