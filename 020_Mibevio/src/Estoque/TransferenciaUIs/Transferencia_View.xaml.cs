@@ -256,9 +256,8 @@ namespace MibeVio.Estoque.TransferenciaUIs
         #region Validações
         private void validBusca()
         {
-            // Fails only when both dates are blank; with one blank, getDateTimeEdit gets the empty
-            // text.
-            if (string.IsNullOrEmpty(txtSearch_DataIN.DisplayText) && string.IsNullOrEmpty(txtSearch_DataFN.DisplayText))
+            // Fails when either date is blank, so getDateTimeEdit never gets empty text.
+            if (string.IsNullOrEmpty(txtSearch_DataIN.DisplayText) || string.IsNullOrEmpty(txtSearch_DataFN.DisplayText))
                 throw new ExceptionFP("Informe ambas as datas de filtro.");
 
             dtmDataIN = App.getDateTimeEdit(txtSearch_DataIN.DisplayText);
