@@ -128,13 +128,14 @@ namespace MibeVio.Estoque.TransporteUIs.MonitorDeliveryUIs
 
         /// <summary>
         /// The caller reads selOperacao, selVendedor and codigoSequencia afterwards; the
-        /// salesperson is already set through the lookups. Closing without searching keeps the
+        /// salesperson is looked up again from the typed code. Closing without searching keeps the
         /// constructor's values.
         /// </summary>
         private void saveForm()
         {
             try
             {
+                verificaFuncionario();
                 this.selOperacao = this.ocOperacao.Operacao;
                 this.codigoSequencia = this.txtSequencia.getIntValue();
                 Close();
