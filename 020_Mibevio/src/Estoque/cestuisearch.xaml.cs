@@ -50,6 +50,7 @@ namespace MibeVio.Estoque
 
         public void Dispose()
         {
+            this.Close();
         }
 
         private void callBuscar()
