@@ -129,9 +129,9 @@ namespace MibeVio.Financeiro.CaixaUIs
         }
         private void DXRibbonWindow_KeyUp(object sender, KeyEventArgs e)
         {
-            // F2 only confirms while selCaixa.Codigo is 0, unlike the Confirmar button, which has
+            // F2 only confirms while selCaixa.Codigo is not 0, unlike the Confirmar button, which has
             // no such check.
-            if (e.Key == Key.F2 && selCaixa.Codigo == 0)
+            if (e.Key == Key.F2 && selCaixa.Codigo != 0)
                 confirmForm();
             else if (e.Key == Key.Escape)
                 Close();
