@@ -522,6 +522,7 @@ namespace MibeVio.Financeiro.CaixaUIs
                             financeiro_CaixaTransferirChqCredito.Caixa = selCaixaCh;
                             financeiro_CaixaTransferirChqCredito.Cheque = totalCheques;
                             financeiro_CaixaTransferirChqCredito.Financeiro_Conta__Pais.AddRange(listCheques);
+                            financeiro_CaixaTransferirChqCredito.Caixa_MovIde = Financeiro_Caixa_MovBLL.getIdeCaixa_MovAbertoByCaixa(financeiro_CaixaTransferirChqCredito.Caixa.Codigo, financeiro_CaixaTransferirChqCredito.Filial.Codigo, FinanceiroContaEnumerators.CaixaMovEnumerators.FiltrarCaixa.Exceto_Filial_E_Caixa);
                         }
                     }
                     else if (tpDestinoChq.Equals(FinanceiroContaEnumerators.TipoMovimentacaoCaixaOuContaBancaria.CONTA_BANCARIA))
@@ -585,6 +586,7 @@ namespace MibeVio.Financeiro.CaixaUIs
                             financeiro_CaixaTransferirCtCredito.Cartao_Debito = totalCartaoDeb;
                             financeiro_CaixaTransferirCtCredito.CartaoVoucher = totalCartaoVoucher;
                             financeiro_CaixaTransferirCtCredito.Financeiro_Conta__Pais.AddRange(listCartoes);
+                            financeiro_CaixaTransferirCtCredito.Caixa_MovIde = Financeiro_Caixa_MovBLL.getIdeCaixa_MovAbertoByCaixa(financeiro_CaixaTransferirCtCredito.Caixa.Codigo, financeiro_CaixaTransferirCtCredito.Filial.Codigo, FinanceiroContaEnumerators.CaixaMovEnumerators.FiltrarCaixa.Exceto_Filial_E_Caixa);
                         }
                     }
                     else if (tpDestinoCt.Equals(FinanceiroContaEnumerators.TipoMovimentacaoCaixaOuContaBancaria.CONTA_BANCARIA))
@@ -643,6 +645,7 @@ namespace MibeVio.Financeiro.CaixaUIs
                             financeiro_CaixaTransferirPixCredito.Caixa = selCaixaPix;
                             financeiro_CaixaTransferirPixCredito.Pix = totalPix;
                             financeiro_CaixaTransferirPixCredito.Financeiro_Conta__Pais.AddRange(listPix);
+                            financeiro_CaixaTransferirPixCredito.Caixa_MovIde = Financeiro_Caixa_MovBLL.getIdeCaixa_MovAbertoByCaixa(financeiro_CaixaTransferirPixCredito.Caixa.Codigo, financeiro_CaixaTransferirPixCredito.Filial.Codigo, FinanceiroContaEnumerators.CaixaMovEnumerators.FiltrarCaixa.Exceto_Filial_E_Caixa);
                         }
                     }
                     else if (tpDestinoPix.Equals(FinanceiroContaEnumerators.TipoMovimentacaoCaixaOuContaBancaria.CONTA_BANCARIA))
