@@ -291,7 +291,7 @@ namespace MibeVio.Financeiro.CaixaUIs
         }
         /// <summary>
         /// Resets every filter editor and rebinds the full list, dropping the current selection.
-        /// selAdministradoraCartao is not reset here.
+        /// selAdministradoraCartao is reset to an empty instance as well.
         /// </summary>
         private void btnLimparFiltro_Click(object sender, RoutedEventArgs e)
         {
@@ -301,6 +301,7 @@ namespace MibeVio.Financeiro.CaixaUIs
                 this.txt_DataIN.EditValue = null;
                 this.txt_DataFN.EditValue = null;
                 this.cbTipo.selectIndexFromStringValue(string.Empty);
+                this.selAdministradoraCartao = new AdministradoraCartao();
                 this.txtAdministradoraCartao.EditValue = string.Empty;
                 this.lblAdministradora.Label = string.Empty;
 
