@@ -39,8 +39,7 @@ namespace MibeVio.Financeiro.CalendarioUIs
 
         public static IEnumerable<DateTime> currentVisibleInterval;
         /// <summary>
-        /// The branch list is read once, when the class is first used, so a later change of branch
-        /// in Login does not reach it.
+        /// The branch list is read again from Login each time holidays are loaded.
         /// </summary>
         public static List<int> listFiliais = new List<int> { 0, Login.get.Filial.Codigo };
 
@@ -78,8 +77,8 @@ namespace MibeVio.Financeiro.CalendarioUIs
             {
                 SchedulerControl c = sender as SchedulerControl;
                 timeRange = CalendarioUI.itemCache.getPeriodoExibidoFromIntervaloVisivel(c.VisibleIntervals);
-                // The initial screen is always open bills by due date, and it sets no TelaAtual,
-                // so the cache keeps whatever value it already had.
+                // The initial screen is always open bills by due date, and TelaAtual is set to match.
+                itemCache.TelaAtual = CalendarioEnumerators.TipoTelaCalendario.EmAberto.toInt();
                 loadContasAbertas();
 
                 loadFeriados();
@@ -127,14 +126,15 @@ namespace MibeVio.Financeiro.CalendarioUIs
             // February of the next year.
             var timeRangeMedio = new DateRangeVr(timeRange.StartDate.AddMonths(-5), timeRange.EndDate.AddMonths(7));
 
+            listFiliais = new List<int> { 0, Login.get.Filial.Codigo };
             var feris = CalendarioFeriadoBLL.listFeriados(timeRangeMedio, listFiliais);
             foreach (var i in feris)
             {
                 // A recurring holiday is moved into the start year when that date falls in the
                 // widened window, otherwise into the end year; only month and day are kept from
                 // the stored date.
-                DateTime data = new DateTime(timeRange.StartDate.Year, i.Data.Month, i.Data.Day);
-                DateTime dataEnd = new DateTime(timeRange.EndDate.Year, i.Data.Month, i.Data.Day);
+                DateTime data = i.Data.Date.AddYears(timeRange.StartDate.Year - i.Data.Year);
+                DateTime dataEnd = i.Data.Date.AddYears(timeRange.EndDate.Year - i.Data.Year);
 
                 if (i.Recorrencia)
                 {
