@@ -69,6 +69,7 @@ namespace MibeVio.Financeiro.CalendarioUIs
                 // Weak subscriptions keep the scheduler and bar manager from holding recycled
                 // cells alive.
                 WeakEventManager<SchedulerControl, VisibleIntervalsChangedEventArgs>.AddHandler(Calendar, "VisibleIntervalsChanged", Calendar_VisibleIntervalsChanged);
+                Ribbon = BarManager.GetBarManager(this) ?? Ribbon;
                 WeakEventManager<BarManager, ItemClickEventArgs>.AddHandler(Ribbon, "ItemClick", Button_ItemClick);
                 WeakEventManager<ListBox, RoutedEventArgs>.AddHandler(this, "LostFocus", ListBox_LostFocus);
                 updateCell(CalendarioUI.currentVisibleInterval);
