@@ -205,6 +205,8 @@ namespace MibeVio.Financeiro.ContaPagarUIs
         {
             if (campo.Equals(CamposForEdicaoLoteContaPagarEnumerator.Nenhum))
                 throw new ExceptionFP("Informe o campo que deseja alterar.");
+            else if (campo.Equals(CamposForEdicaoLoteContaPagarEnumerator.CentroCusto) && (centroCusto.Ide.isEmpty() || centroCustoOld.Ide.isEmpty()))
+                throw new ExceptionFP("Informe o centro de custo para edição em lote.");
             else if (campo.Equals(CamposForEdicaoLoteContaPagarEnumerator.PlanoConta) && (planoConta.Ide.isEmpty() || planoContaOld.Ide.isEmpty()))
                 throw new ExceptionFP("Informe o plano de contas para edição em lote.");
             else if (campo.Equals(CamposForEdicaoLoteContaPagarEnumerator.Fornecedor) && componenteFornecedor.Pessoa.Ide.isEmpty())
@@ -257,12 +259,13 @@ namespace MibeVio.Financeiro.ContaPagarUIs
             {
                 // The new amount and the field are handed to the business layer, which
                 // recalculates each account's final value. Errors are shown in the status bar and
-                // do not propagate.
+                // passed on to the caller.
                 Financeiro_ContaBLL.recalculandoValorFinalEmLote(contas, this.campo, this.txtValor.getDecimalValue());
             }
             catch (Exception ex)
             {
                 bStatus.setExceptionMessage(ex);
+                throw;
             }
         }
         #region centroCusto
