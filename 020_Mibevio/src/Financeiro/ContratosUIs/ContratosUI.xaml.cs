@@ -192,6 +192,10 @@ namespace MibeVio.Financeiro.ContratosUIs
             selCentroCusto = new CentroCusto();
             selContaBancariaCarteira = new ContaBancariaCarteira();
             selbanco = new Banco();
+            selFilial = new Filial();
+            selCliente = new Cli_For();
+            selVendedor = new Funcionario();
+            selCaixa = new Caixa();
             lblFilial__Nome.Label = string.Empty;
             lblCentroCusto__Nome.Label = string.Empty;
             txtCentroCusto.EditValue = string.Empty;
@@ -792,10 +796,8 @@ namespace MibeVio.Financeiro.ContratosUIs
                         var result = FetchRows(e, selFinanceiroContaContrato.Ide);
                         e.Result = result.Rows;
                         e.HasMoreRows = result.HasMoreRows;
-                        // financeirosGerados is static and reassigned by every fetch, so this
-                        // copies only the most recently fetched page, and another open instance of
-                        // this window may have written it last.
-                        selFinanceiroContaContrato.FinanceirosGerados = financeirosGerados;
+                        // This copies only the most recently fetched page.
+                        selFinanceiroContaContrato.FinanceirosGerados = result.Rows.OfType<Financeiro_Conta>().ToList();
                     };
 
                     gridRecebiveisGerados.ItemsSource = source;
@@ -810,7 +812,6 @@ namespace MibeVio.Financeiro.ContratosUIs
             }
         }
 
-        static List<Financeiro_Conta> financeirosGerados = new List<Financeiro_Conta>();
         /// <summary>
         /// Fetches one page of receivables generated from the given contract, in the order the grid
         /// is currently sorted by.
@@ -821,7 +822,6 @@ namespace MibeVio.Financeiro.ContratosUIs
             // The page size comes from the logged-in user's Linhas setting, and e.Skip is the
             // offset the grid asks for.
             var list = Financeiro_ContaBLL.listFinanceirosGeradosByContratoIde(contratoIde, customOrderBy(e), e.Skip, Login.get.User.Linhas);
-            financeirosGerados = list;
             var result = list.ToArray();
             // HasMoreRows is true when a page comes back exactly full, so with a page size of 50,
             // a page of 50 requests one more fetch and a page of 37 ends the list. A total that is
