@@ -21,17 +21,17 @@ namespace MibeVio.Financeiro.ContratosUIs
     public partial class GeradorRecebiveisUI : ThemedWindow
     {
         /// <summary>
-        /// These search fields are static because the static FetchRows reads them, so they are
-        /// shared by every open instance of this window.
+        /// These search fields are static, so they are shared by every open instance of this
+        /// window.
         /// </summary>
         static DateRangeVr dtmData = new DateRangeVr();
         static List<string> searchSituacao = new List<string>();
         static int searchSequencia = 0;
         /// <summary>
-        /// Static and reset in initializeWindow, so opening a second window clears the exclusion
-        /// list the first window is still using.
+        /// Kept per window and reset in initializeWindow; it is replaced rather than changed in
+        /// place, so a running fetch keeps a stable list.
         /// </summary>
-        private static List<Guid> listIdeContratosAdicionados = new List<Guid>();
+        private List<Guid> listIdeContratosAdicionados = new List<Guid>();
         static int tipoPesquisaData = 0;
         private List<FinanceiroContaContrato> listContratosAdicionados = new List<FinanceiroContaContrato>();
         private List<FinanceiroContaContrato> contratos = new List<FinanceiroContaContrato>();
@@ -120,10 +120,10 @@ namespace MibeVio.Financeiro.ContratosUIs
         }
 
         /// <summary>
-        /// Static because it runs on InfiniteSource worker threads and reads only the static search
-        /// fields, which buscarContratos sets before the source is created.
+        /// Runs on InfiniteSource worker threads and reads only the search fields, which
+        /// buscarContratos sets before the source is created.
         /// </summary>
-        static FetchRowsResult FetchRows(FetchRowsEventArgs e, int tipoPesquisa)
+        FetchRowsResult FetchRows(FetchRowsEventArgs e, int tipoPesquisa)
         {
             // Already-added contract ids are passed so the search can leave them out of the
             // results.
@@ -152,8 +152,8 @@ namespace MibeVio.Financeiro.ContratosUIs
 
                 searchSequencia = txtSearchSequencia.getIntValue();
                 searchSituacao = cbSituacao.getStringValues();
-                dtmData.StartDate = txtDataInicio.getDateTimeValue();
-                dtmData.EndDate = txtDataFim.getDateTimeValue();
+                dtmData = new DateRangeVr { StartDate = txtDataInicio.getDateTimeValue(),
+                                            EndDate = txtDataFim.getDateTimeValue() };
                 tipoPesquisaData = cbTipoBusca.getIntValue(false);
                  
                 
@@ -180,7 +180,7 @@ namespace MibeVio.Financeiro.ContratosUIs
                     // The id list keeps one entry per contract, while the object list is
                     // deduplicated by Sequencia in the next step.
                     if(!listIdeContratosAdicionados.Contains(item.Ide))
-                        listIdeContratosAdicionados.Add(item.Ide);
+                        listIdeContratosAdicionados = new List<Guid>(listIdeContratosAdicionados) { item.Ide };
                     // Removing by Sequencia before adding means re-adding a contract replaces the
                     // older copy instead of making a duplicate row.
                     this.verificaAndRemoveContratoDuplicado(item);
@@ -206,8 +206,10 @@ namespace MibeVio.Financeiro.ContratosUIs
                                    MessageBoxButton.OKCancel, MessageBoxImage.Question).Equals(MessageBoxResult.OK))
                 {
                     // Ids are removed first, so the next search shows the removed contracts again.
+                    List<Guid> ides = new List<Guid>(listIdeContratosAdicionados);
                     foreach (FinanceiroContaContrato item in this.gridControlAdicionados.getListSelectedItens<FinanceiroContaContrato>())
-                        listIdeContratosAdicionados.Remove(item.Ide);
+                        ides.Remove(item.Ide);
+                    listIdeContratosAdicionados = ides;
 
                     // The selection is read again here, so UnselectAll must come after this call.
                     this.listContratosAdicionados = BLL.FinanceiroContaContratoBLL.removerListaDeContratos(this.listContratosAdicionados, this.gridControlAdicionados.getListSelectedItens<FinanceiroContaContrato>());
