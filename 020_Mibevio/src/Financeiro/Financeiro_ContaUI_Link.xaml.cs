@@ -38,7 +38,7 @@ namespace MibeVio.Financeiro
         public Financeiro_ContaUI_Link(Financeiro_Caixa caixa)
         {
             InitializeBase(Keys.TIPO.Desktop);
-            var contas = new List<Financeiro_Conta>();
+            contas = new List<Financeiro_Conta>();
             if (caixa.Movimento__Ide.isNotEmpty())
             {
                 contas = Financeiro_ContaBLL.listByMovimentoOrigem(caixa.Movimento__Ide);
@@ -147,13 +147,13 @@ namespace MibeVio.Financeiro
         }
 
         /// <summary>
-        /// Esc only hides the window, while the Fechar button closes it. Esc is handled both here
+        /// Esc closes the window, as the Fechar button does. Esc is handled both here
         /// on PreviewKeyDown and in DXWindow_KeyUp.
         /// </summary>
         private void HandleEsc(object sender, KeyEventArgs e)
         {
             if (e.Key.Equals(Key.Escape))
-                Hide();
+                Close();
         }
 
         private void btnFechar_Click(object sender, RoutedEventArgs e)
@@ -164,7 +164,7 @@ namespace MibeVio.Financeiro
         private void DXWindow_KeyUp(object sender, KeyEventArgs e)
         {
             if (e.Key.Equals(Key.Escape))
-                Hide();
+                Close();
         }
 
         private void TableView4_RowDoubleClick(object sender, DevExpress.Xpf.Grid.RowDoubleClickEventArgs e)
@@ -286,7 +286,7 @@ namespace MibeVio.Financeiro
             // TableView4_RowDoubleClick fails for them and ends up in the status bar.
             result.AddRange(Financeiro_Caixa_LinkBLL.listMovBancariaFilho(ide));
             gridContasDestino.ItemsSource = result;
-            gridContas.RefreshData();
+            gridContasDestino.RefreshData();
         }
 
         private void preencherAbaContaBancaria(Financeiro_Conta conta)
