@@ -106,6 +106,7 @@ namespace MibeVio.Financeiro {
             // Typing an existing code and leaving the field loads that record and locks the code.
             if (txtCodigo.DisplayText.isNotEmpty()) {
                 Entity.PlanoConta2 obj = PlanoConta2BLL.getTipo(txtCodigo.DisplayText.toInt());
+                if (obj.Codigo.isNotZero()) planoConta2 = obj;
                 fillForm(obj);
             }
         }
