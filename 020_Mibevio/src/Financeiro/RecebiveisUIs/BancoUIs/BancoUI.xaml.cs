@@ -53,9 +53,9 @@ namespace MibeVio.Financeiro.RecebiveisUIs.BancoUIs {
       }
     }
     private void saveFormAndClose() {
-      // saveForm shows errors in the status bar instead of throwing, so Close runs either way.
+      // saveForm shows errors in the status bar instead of throwing, so Close runs only after a successful save.
       this.saveForm();
-      this.Close();
+      if (Equals(this.bStatus.Content, "Gravado com sucesso!")) this.Close();
     }
 
 
