@@ -9,6 +9,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs.BancoUIs {
     bool origRecebiveis;
         
     private DevExpress.Data.Linq.LinqInstantFeedbackSource linq  = new DevExpress.Data.Linq.LinqInstantFeedbackSource();
+    private DevExpress.Xpf.Data.InfiniteSource currentSource;
 
     //--------------------------------------------------------------------
     //--------------------------------------------------------------------
@@ -39,19 +40,26 @@ namespace MibeVio.Financeiro.RecebiveisUIs.BancoUIs {
         //comando para buscar o banco de dados
         DevExpress.Xpf.Data.InfiniteSource source       = new DevExpress.Xpf.Data.InfiniteSource();
         source.ElementType                              = typeof(Entity.Banco);
-        // Every refresh adds another Unloaded handler. All sources built while the view lived are
-        // disposed when it unloads.
-        this.Unloaded                                   += delegate { source.Dispose(); };
+        // A single Unloaded handler disposes the current source when the view unloads; each
+        // refresh disposes the previous source.
+        this.Unloaded                                   -= disposeSource;
+        this.Unloaded                                   += disposeSource;
         source.FetchRows                                += delegate(object o, DevExpress.Xpf.Data.FetchRowsEventArgs e) {
                                                                                                                             DevExpress.Xpf.Data.FetchRowsResult fetchRowsResult = FetchRows(e);
                                                                                                                             e.Result            = fetchRowsResult.Rows;
                                                                                                                             e.HasMoreRows       = fetchRowsResult.HasMoreRows;
                                                                                                                           };
         this.gridControl.ItemsSource          = source;
+        this.currentSource?.Dispose();
+        this.currentSource                    = source;
       } catch (Exception ex) {
         this.gridControl.ShowLoadingPanel     = false;
         this.winPai.bResult.Content           = ex.getExceptionMessage();
       }
+    }
+    private void disposeSource(object sender, System.Windows.RoutedEventArgs e) {
+      this.currentSource?.Dispose();
+      this.currentSource = null;
     }
     static DevExpress.Xpf.Data.FetchRowsResult FetchRows(DevExpress.Xpf.Data.FetchRowsEventArgs e) {
       List<Entity.Banco> bancos     = BLL.BancoBLL.list(strNome, e.getOrderBy(""), e.Skip, Entity.Login.@get.User.Linhas);
