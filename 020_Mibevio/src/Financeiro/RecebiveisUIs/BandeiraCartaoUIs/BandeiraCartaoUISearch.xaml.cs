@@ -15,11 +15,6 @@ namespace MibeVio.Financeiro.RecebiveisUIs.BandeiraCartaoUIs
         public Entity.BandeiraCartao bandeiraCartaoSelected { get; private set; }
 
         /// <summary>
-        /// Static because FetchRows is static and reads it, so all open search windows share the
-        /// last criterion entered.
-        /// </summary>
-        private static string searchCriterio { get; set; }
-        /// <summary>
         /// Set on the first Up press at row 0, so it takes a second Up press to move focus back to
         /// the search box.
         /// </summary>
@@ -65,14 +60,14 @@ namespace MibeVio.Financeiro.RecebiveisUIs.BandeiraCartaoUIs
         {
             this.bStatus.Content = string.Empty;
 
-            searchCriterio = this.txtBuscar.getStringValue();
+            string criterio = this.txtBuscar.getStringValue();
 
             // Every search builds a new source and disposes the one it replaces; the current
             // source is disposed when the window unloads.
             InfiniteSource source = new InfiniteSource() { ElementType = typeof(Entity.BandeiraCartao) };
             source.FetchRows += (object o, FetchRowsEventArgs e) =>
             {
-                FetchRowsResult res = FetchRows(e);
+                FetchRowsResult res = FetchRows(e, criterio);
                 e.Result = res.Rows;
                 e.HasMoreRows = res.HasMoreRows;
             };
@@ -93,9 +88,9 @@ namespace MibeVio.Financeiro.RecebiveisUIs.BandeiraCartaoUIs
         /// Fetches one page of size Linhas starting at Skip. A full page means more rows may exist.
         /// Example: Linhas 50 with 50 returned asks again; 37 returned stops.
         /// </summary>
-        private static FetchRowsResult FetchRows(FetchRowsEventArgs e)
+        private static FetchRowsResult FetchRows(FetchRowsEventArgs e, string criterio)
         {
-            System.Collections.Generic.List<Entity.BandeiraCartao> items = BLL.BandeiraCartaoBLL.list(searchCriterio, e.getOrderBy(""), e.Skip, Login.get.User.Linhas);
+            System.Collections.Generic.List<Entity.BandeiraCartao> items = BLL.BandeiraCartaoBLL.list(criterio, e.getOrderBy(""), e.Skip, Login.get.User.Linhas);
             object[] rows = items.ToArray();
 
             return new FetchRowsResult(rows, items.Count.Equals(Login.get.User.Linhas), null);
