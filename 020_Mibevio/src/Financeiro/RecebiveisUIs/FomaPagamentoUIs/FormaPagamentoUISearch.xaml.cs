@@ -43,16 +43,16 @@ namespace MibeVio.Financeiro.RecebiveisUIs.FomaPagamentoUIs
         #region Propriedades
 
         /// <summary>
-        /// Static, so the value is shared by every open instance; updateGrid must set it before the
+        /// Held per instance; updateGrid must set it before the
         /// grid asks for rows.
         /// </summary>
-        private static string searchCriteria;
+        private string searchCriteria;
         public FormaPagamento selectedObject { get; private set; }
 
         /// <summary>
-        /// Static as well; opening a second search dialog overwrites the TEF flag for the first.
+        /// Held per instance as well, so each search dialog keeps its own TEF flag.
         /// </summary>
-        private static bool filtrarTef;
+        private bool filtrarTef;
 
         private Entity.Enumerators.FormaPagamentoEnumerators.FiltrarCartaoPixEnumerator filtrarCartaoPix = Entity.Enumerators.FormaPagamentoEnumerators.FiltrarCartaoPixEnumerator.NaoFiltrar;
         private InfiniteSource infiniteSource;
@@ -86,8 +86,10 @@ namespace MibeVio.Financeiro.RecebiveisUIs.FomaPagamentoUIs
 
         private FetchRowsResult FetchRows(FetchRowsEventArgs e)
         {
-            // Ignores the skip and take in e; each fetch reruns the same query with the current
-            // criteria.
+            // Ignores the take in e; the query returns every row at once, so a later fetch
+            // returns no rows and ends loading.
+            if (e.Skip > 0)
+                return new FetchRowsResult(new FormaPagamento[0], false);
             List<FormaPagamento> list = FormaPagamentoBLL.listOnlyAtivo(searchCriteria, filtrarTef, filtrarCartaoPix);
 
             var array = list.ToArray();
