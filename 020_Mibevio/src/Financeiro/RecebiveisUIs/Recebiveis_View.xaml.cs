@@ -123,7 +123,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs
                     throw new ExceptionFP("O tipo é obrigatório");
 
                 recebiveisSuperBuscaParameter.ListSituacao = cbSituacao.getStringValues();
-                if (!recebiveisSuperBuscaParameter.ListTipo.Any())
+                if (!recebiveisSuperBuscaParameter.ListSituacao.Any())
                     throw new ExceptionFP("A situação é obrigatório");
 
                 // The net value column only makes sense for receipts. It is shown when
