@@ -195,7 +195,7 @@ namespace MibeVio.Financeiro.Relatorios.AnaliseFinanceiraUIs
 
         private void callFluxoCaixaAbertoResumido()
         {
-            var param = new RelAnaliseFinanceiraFluxoCaixaAbertoResumidoParameter(MenuReportItem.AnaliseFinanceiraFluxoCaixaResumido.Codigo, this.selFilial, new Util.Collections.DateRangeVr(this.txtDataIN.getDateTimeValue(), this.txtDataFN.getDateTimeValue()))
+            var param = new RelAnaliseFinanceiraFluxoCaixaAbertoResumidoParameter(MenuReportItem.AnaliseFinanceiraFluxoCaixaEmAbertoResumido.Codigo, this.selFilial, new Util.Collections.DateRangeVr(this.txtDataIN.getDateTimeValue(), this.txtDataFN.getDateTimeValue()))
             {
                 Situacao =      Financeiro_Conta.SITUACAO.ABERTA.toStringDescription(),
                 CentroCusto =	this.selCentroCusto,
