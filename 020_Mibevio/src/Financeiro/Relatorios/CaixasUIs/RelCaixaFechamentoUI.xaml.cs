@@ -266,9 +266,9 @@ namespace MibeVio.Financeiro.Relatorios.CaixasUIs {
                 FuncionarioRelatorioFavorito relatorio = new FuncionarioRelatorioFavorito();
 
                 relatorio.Funcionario__Ide = Login.get.copyUser.Ide;
-                // Saves and removes the favourite only for the plain closing report, whatever type
-                // is selected.
-                relatorio.RelatorioId = Entity.Reports.MenuReportItem.FinanceiroCaixaFechamento.Codigo;
+                // Saves and removes the favourite for the selected report type, defaulting to the
+                // plain closing report.
+                relatorio.RelatorioId = cbTipo.getIntValue().Equals(MenuReportItem.FinanceiroCaixaFechamentoComContadoDivergencia.Codigo) ? MenuReportItem.FinanceiroCaixaFechamentoComContadoDivergencia.Codigo : Entity.Reports.MenuReportItem.FinanceiroCaixaFechamento.Codigo;
 
                 FuncionarioRelatorioFavoritoBLL.save(relatorio);
 
@@ -284,7 +284,7 @@ namespace MibeVio.Financeiro.Relatorios.CaixasUIs {
         void removeFavorito() {
             try {
                 // The record is read again before deleting, so removal uses the stored Ide.
-                relFavorito = FuncionarioRelatorioFavoritoBLL.get(Login.get.copyUser.Ide, MenuReportItem.FinanceiroCaixaFechamento.Codigo);
+                relFavorito = FuncionarioRelatorioFavoritoBLL.get(Login.get.copyUser.Ide, cbTipo.getIntValue().Equals(MenuReportItem.FinanceiroCaixaFechamentoComContadoDivergencia.Codigo) ? MenuReportItem.FinanceiroCaixaFechamentoComContadoDivergencia.Codigo : MenuReportItem.FinanceiroCaixaFechamento.Codigo);
                 FuncionarioRelatorioFavoritoBLL.del(relFavorito.Ide);
 
                 fillFavorito(new FuncionarioRelatorioFavorito());
