@@ -316,10 +316,19 @@ namespace MibeVio.GeneralUIs
         }
 
         /// <summary>
-        /// Unlike the other tabs, this handler has no try/catch, so a failure while loading
-        /// birthdays is not shown in the status bar.
+        /// Like the other tabs, a failure while loading birthdays is shown in the status bar.
         /// </summary>
-        private void tbItemAniversariantes_GotFocus(object sender, RoutedEventArgs e) => this.refreshAniversariantes();
+        private void tbItemAniversariantes_GotFocus(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                this.refreshAniversariantes();
+            }
+            catch (Exception ex)
+            {
+                this.bStatus.Content = (object)ex.getExceptionMessage();
+            }
+        }
 
         private void tblViewAniversario_RowDoubleClick(object sender, RowDoubleClickEventArgs e)
         {
@@ -340,11 +349,18 @@ namespace MibeVio.GeneralUIs
         /// </summary>
         private void btnProdutoVencerQtdeDias_Click(object sender, RoutedEventArgs e)
         {
-            this.guiaProdutoVencerLoaded = false;
-            // Changing the day count alone does not reload the grid. Only this button applies it.
-            this.agendaInicialConfig.QtdDiaVencer = Extensions.getIntValue(this.txtProdutoVencerQtdeDias);
-            BLL.Configs.AgendaInicialConfigBLL.save(this.agendaInicialConfig);
-            this.refreshProdutoVencer();
+            try
+            {
+                this.guiaProdutoVencerLoaded = false;
+                // Changing the day count alone does not reload the grid. Only this button applies it.
+                this.agendaInicialConfig.QtdDiaVencer = Extensions.getIntValue(this.txtProdutoVencerQtdeDias);
+                BLL.Configs.AgendaInicialConfigBLL.save(this.agendaInicialConfig);
+                this.refreshProdutoVencer();
+            }
+            catch (Exception ex)
+            {
+                this.bStatus.Content = (object)ex.getExceptionMessage();
+            }
         }
 
         private void refreshAniversariantes()
