@@ -62,7 +62,7 @@ namespace MibeVio.Comercial.MonitorDeliveryUIs
             {
                 this.principal = window;
                 initializeWindow();
-                updatePedidosDeliveryAsync();
+                reloadPedidosAsync();
                 // Runs after the first load starts without waiting, so the order screen is set up
                 // while the query runs.
                 setupWindowAsync();
@@ -86,8 +86,8 @@ namespace MibeVio.Comercial.MonitorDeliveryUIs
         private void setWindowPosition()
         {
             System.Windows.Forms.Screen screenName = System.Windows.Forms.Screen.FromHandle(new System.Windows.Interop.WindowInteropHelper(principal).Handle);
-            // On a secondary screen the width is taken as primary plus the whole virtual width.
-            double screenWidth = screenName.Primary ? SystemParameters.PrimaryScreenWidth : SystemParameters.PrimaryScreenWidth + SystemParameters.VirtualScreenWidth;
+            // On a secondary screen the width is taken as the whole virtual width.
+            double screenWidth = screenName.Primary ? SystemParameters.PrimaryScreenWidth : SystemParameters.VirtualScreenWidth;
             double windowWidth = principal.ActualWidth;
             double userWidth = this.Width;
 
@@ -635,8 +635,6 @@ namespace MibeVio.Comercial.MonitorDeliveryUIs
                         PrintTefBLL.printTEF(mov, false);
                     }
                 }
-
-                await clearSelectionAndUpdatePedidosAsync();
             }
             catch (Exception ex)
             {
@@ -645,9 +643,17 @@ namespace MibeVio.Comercial.MonitorDeliveryUIs
             }
             finally
             {
-                // The list is reloaded in finally as well, so it is current even after a failed
-                // settlement; on success this makes a second reload.
-                await clearSelectionAndUpdatePedidosAsync();
+                // The list is reloaded in finally, so it is current even after a failed
+                // settlement.
+                try
+                {
+                    await clearSelectionAndUpdatePedidosAsync();
+                }
+                catch (Exception ex)
+                {
+                    CommonVr.hideSplashScreen();
+                    MessageBox.Show(ex.getExceptionMessage());
+                }
                 CommonVr.hideSplashScreen();
             }
         }
@@ -811,7 +817,7 @@ namespace MibeVio.Comercial.MonitorDeliveryUIs
                     config = ui.config;
 
                     if (ui.DialogResult.GetValueOrDefault())
-                        new Action(async () => await updatePedidosDeliveryAsync()).Invoke();
+                        reloadPedidosAsync();
 
                 }
             }
@@ -947,7 +953,7 @@ namespace MibeVio.Comercial.MonitorDeliveryUIs
                 }
             }
         }
-        private void OnTimedEvent(object sender, EventArgs e)
+        private async void OnTimedEvent(object sender, EventArgs e)
         {
             try
             {
@@ -958,10 +964,11 @@ namespace MibeVio.Comercial.MonitorDeliveryUIs
                 // The list refreshes only while the order screen is shown, never while the courier
                 // screen is open.
                 if (this.svPedidos.Visibility.Equals(Visibility.Visible) || this.txtDeliveryNotFound.Visibility.Equals(Visibility.Visible))
-                    updatePedidosDeliveryAsync();
+                    await updatePedidosDeliveryAsync();
             }
-            catch { return; }
-            finally { runTimer(); }
+            catch (Exception ex) { bStatus.Content = ex.getExceptionMessage(); }
+            // A window closed while the refresh ran keeps its timer stopped.
+            finally { if (IsVisible) runTimer(); }
         }
 
         private void runTimer()
@@ -1048,6 +1055,13 @@ namespace MibeVio.Comercial.MonitorDeliveryUIs
                 if (timerPendentes != null && timerPendentes.IsEnabled)
                     timerPendentes.Stop();
 
+                if (alarmPlayer != null)
+                {
+                    alarmPlayer.Stream?.Dispose();
+                    alarmPlayer.Dispose();
+                    alarmPlayer = null;
+                }
+
                 // When this window closes, the main window is centered again if it was shifted for
                 // expanded mode.
                 setWindowPrincipalToCenter();
@@ -1115,10 +1129,12 @@ namespace MibeVio.Comercial.MonitorDeliveryUIs
 
         public void marcaBotaoEntregador(bool isChecked)
         {
+            var entregador = selEntregador;
             desmarcaBotoesEntregador();
 
             if (!isChecked)
             {
+                selEntregador = entregador;
                 // When no tile matches, a detached Tile is highlighted, so the call does nothing
                 // visible.
                 var btn = App.listVisualChildren<Tile>(icEntregadores).FirstOrDefault(i => ((Mesa)i.Content).Funcionario__Ide.Equals(selEntregador.Ide)) ?? new Tile();
@@ -1232,7 +1248,7 @@ namespace MibeVio.Comercial.MonitorDeliveryUIs
             }
 
             // The list reloads after Super Busca even if the dialog was closed without changes.
-            updatePedidosDeliveryAsync();
+            reloadPedidosAsync();
         }
 
         private async void biConfirmarFinanceiro_ItemClick(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e)
@@ -1252,14 +1268,29 @@ namespace MibeVio.Comercial.MonitorDeliveryUIs
             await updatePedidosDeliveryAsync();
         }
 
+        private async void reloadPedidosAsync()
+        {
+            try
+            {
+                await updatePedidosDeliveryAsync();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.getExceptionMessage());
+            }
+        }
+
+        private System.Media.SoundPlayer alarmPlayer;
+
         private void playAlarm()
         {
             try
             {
                 // When the sound resource cannot be played, the system asterisk sound plays
                 // instead.
-                System.Media.SoundPlayer player = new System.Media.SoundPlayer(MibeVio.Properties.Resources.trim);
-                player.Play();
+                if (alarmPlayer == null)
+                    alarmPlayer = new System.Media.SoundPlayer(MibeVio.Properties.Resources.trim);
+                alarmPlayer.Play();
             }
             catch
             {
