@@ -56,7 +56,7 @@ namespace MibeVio.Outros.GourmetUIs.AdicionalUIs
             this.initializeWindow(pai, Entity.Enumerators.AdicionalEnumerators.ComportamentoTelaAdicional.CLASSE_MERCAD);
             this.selObject_ClassMercad = o;
             this.fillForm();
-            this.txtCodProduto.IsEnabled = false;
+            this.txtCodC_Mercadologica.IsEnabled = false;
         }
 
         /// <summary>
@@ -411,7 +411,7 @@ namespace MibeVio.Outros.GourmetUIs.AdicionalUIs
                 // updated in place, so a product appears only once among the active entries.
                 if (listAdicional.Where(i => i.Adicional__Codigo.Equals(produto_Item.Codigo)).Any(i => !i.Status.Equals(Util.Enumerators.Registro.Status.DELETADO.toInt())))
                 {
-                    Adicional adicional = listAdicional.Where(i => i.Adicional__Codigo.Equals(produto_Item.Codigo)).FirstOrDefault();
+                    Adicional adicional = listAdicional.Where(i => i.Adicional__Codigo.Equals(produto_Item.Codigo)).FirstOrDefault(i => !i.Status.Equals(Util.Enumerators.Registro.Status.DELETADO.toInt()));
                     adicional.Tipo = cbTipo.getIntValue();
                     adicional.SolicitarObservacao = chkSolicitar_Observacao.IsChecked ?? false;
                     adicional.SolicitarQtde = chkSolicitar_Quantidade.IsChecked ?? false;
@@ -619,10 +619,13 @@ namespace MibeVio.Outros.GourmetUIs.AdicionalUIs
             {
                 Estoque.Classificacao_MercadologicaUIs.Classificacao_MercadologicaUI ui = new Estoque.Classificacao_MercadologicaUIs.Classificacao_MercadologicaUI();
                 bool? ok = ui.ShowDialog();
-                // The classification is taken from the dialog whatever its result, and only the
-                // classification part is refilled.
-                this.selObject_ClassMercad = ui.obj;
-                this.fillClasseMercad();
+                // The dialog closes without a DialogResult, so the classification is taken only
+                // when it was saved (it has an Ide), and the form is refilled with its add-ons.
+                if (!ui.obj.Ide.Equals(Guid.Empty))
+                {
+                    this.selObject_ClassMercad = ui.obj;
+                    this.fillForm();
+                }
             }
             catch (System.Exception ex)
             {
