@@ -276,6 +276,9 @@ namespace MibeVio.Outros.GourmetUIs.FavoritoUIs
 
                 atualizaProduto_Item();
 
+                if (string.IsNullOrEmpty(txtCodigoProduto.Text) || selProduto == null || selProduto.Codigo != txtCodigoProduto.Text)
+                    throw new ExceptionFP("Informe o produto.");
+
                 selObj = new Favorito_Produto();
 
                 if (ordem == string.Empty)
@@ -473,9 +476,8 @@ namespace MibeVio.Outros.GourmetUIs.FavoritoUIs
 
         private void removeLinha(int linha)
         {
-            // -1 means every favourite of the sector: the remove popup maps line 0 to -1, and a
-            // failed FindIndex from the Delete key also yields -1. Only indexes inside the list
-            // touch the database; anything else deletes nothing there.
+            // -1 means every favourite of the sector: the remove popup maps line 0 to -1. Only
+            // indexes inside the list touch the database; anything else deletes nothing there.
             if (linha.Equals(-1))
                 Favorito_ProdutoBLL.delAllProdutosBySetorTransaction(selSetor.Ide);
             else
@@ -503,12 +505,13 @@ namespace MibeVio.Outros.GourmetUIs.FavoritoUIs
                     {
                         // Looks the row up by product code in column 1 rather than by row handle,
                         // because the display order follows the chosen sort and not the list
-                        // order. FindIndex returns -1 when no code matches, which removeLinha
-                        // treats as "remove all".
+                        // order. FindIndex returns -1 when no code matches, and then nothing
+                        // is removed.
                         String cellSelected = gridFavorito.GetCellDisplayText(int.Parse(tableView1.Grid.GetSelectedRowHandles().GetValue(0).toString()), tableView1.Grid.Columns[1]).toString();
 
                         var i = selSetor.Lst_F_Produto.FindIndex(i2 => i2.Produto__Codigo == cellSelected);
-                        removeLinha(i);
+                        if (i > -1)
+                            removeLinha(i);
                     }
                 }
                 catch (Exception exc)
@@ -573,6 +576,7 @@ namespace MibeVio.Outros.GourmetUIs.FavoritoUIs
                     selSetor = telaGourmetSetor.selObj;
                 }
 
+                selSetor.Lst_F_Produto = Favorito_ProdutoBLL.listProduto_Favorito(selSetor.Ide);
                 fillForm(selSetor);
             }
         }
