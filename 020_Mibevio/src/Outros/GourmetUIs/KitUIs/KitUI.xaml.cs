@@ -548,8 +548,8 @@ namespace MibeVio.Outros.GourmetUIs.KitUIs
                 throw new ExceptionFP("Informe um produto para o kit");
 
             // The product's own category must already be in the kit; a category that was removed
-            // still counts here because the check ignores Status.
-            if (!listClassMerc.Any(i => i.Ide.Equals(selProdutoAdicional.Classificacao_Mercadologica__Ide)))
+            // does not count.
+            if (!listClassMerc.Any(i => i.Ide.Equals(selProdutoAdicional.Classificacao_Mercadologica__Ide) && i.Status.isNotApagado()))
                 throw new ExceptionFP("O produto não está relacionado à nenhuma das classificações inseridas no kit");
             if (selProdutoAdicional.UtilizaKit)
                 throw new ExceptionFP("Não é possível inserir um kit como composição");
@@ -566,8 +566,7 @@ namespace MibeVio.Outros.GourmetUIs.KitUIs
                 validaAddProduto_Adicional();
 
                 // A removed category is skipped even when its Ide matches; if only removed ones
-                // match, the item is added to a new object that is not in listClassMerc, so
-                // nothing shows in the grid.
+                // match, validaAddProduto_Adicional has already refused the product.
                 Classificacao_Mercadologica classMercadologica = listClassMerc.Where(i => i.Ide.Equals(selProdutoAdicional.Classificacao_Mercadologica__Ide) && !i.Status.Equals(Util.Enumerators.Registro.Status.Apagado.toInt())).FirstOrDefault() ?? new Classificacao_Mercadologica();
                 // An existing item with the same product code is reused, so inserting the same
                 // product twice updates its fields instead of adding a duplicate.
