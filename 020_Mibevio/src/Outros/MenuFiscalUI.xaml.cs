@@ -179,7 +179,7 @@ namespace Mibevio.Outros
                 //relatorio de saidas
                 else if (cbTipoRelatorio.getIntValue(false).Equals(RelatoriosMenuFiscalEnumerator.Saidas.toInt()))
                 {
-                    if (cbCpfCnpj.getStringValue().isNotEmpty() && txtCpf.getStringValue().isEmpty())
+                    if (cbCpfCnpj.getStringValue().isNotEmpty() && !cbCpfCnpj.getStringValue().Equals(Cli_For.FISICA_JURIDICA.TODOS.toStringDescription()) && txtCpf.getStringValue().isEmpty())
                         throw new ExceptionFP("Informe o CPF/CNPJ");
 
                     MenuFiscalBLL.gerarRelatorioSaidas(Login.get.Filial, cbMes.getStringValue(), txtAno.getStringValue(), txtCpf.getStringValue());
