@@ -211,8 +211,8 @@ namespace MibeVio
                 // The block dialog in here is shown through Dispatcher.Invoke, so this worker
                 // thread waits until the user closes it.
                 checkFilialBloqueioPartner();
-                // The method is async void but contains no await, so it runs to completion on this
-                // worker thread. It calls inicioView from the worker thread.
+                // The banner data is read on this worker thread. The inicioView calls are sent to
+                // the UI thread through the Dispatcher.
                 setBannerPromocional();
 
                 progress.Report(100);
@@ -239,7 +239,7 @@ namespace MibeVio
             }
         }
 
-        private async void setBannerPromocional()
+        private void setBannerPromocional()
         {
             Partner partner = PartnerBLL.get();
 
@@ -251,13 +251,13 @@ namespace MibeVio
                 // when that banner is missing or deleted, the default banner is used if present.
                 // Convert.FromBase64String throws on malformed image data.
                 if (!bannerPartner.ClienteVr && !bannerPartner.DeletedPartner && partner.AtivarMeuBanner && DateTime.Now.Day.isPar() && bannerPartner.Imagem.isNotEmpty())        //banner do meu partner (a cada dois dias)
-                    inicioView.handleBannerUpdate(Convert.FromBase64String(bannerPartner.Imagem), bannerPartner.UrlBanner);
+                    this.Dispatcher.Invoke(() => inicioView.handleBannerUpdate(Convert.FromBase64String(bannerPartner.Imagem), bannerPartner.UrlBanner));
                 else if (bannerPartner.ImagemBannerVr.isNotEmpty() && !bannerPartner.DeletedVr)                                                             //banner do mibevio
-                    inicioView.handleBannerUpdate(Convert.FromBase64String(bannerPartner.ImagemBannerVr), bannerPartner.UrlBannerVr);
+                    this.Dispatcher.Invoke(() => inicioView.handleBannerUpdate(Convert.FromBase64String(bannerPartner.ImagemBannerVr), bannerPartner.UrlBannerVr));
             }
 
             // Visibility follows OcultarBanner alone, even when no banner image was loaded.
-            inicioView.handleBannerVisibility(!partner.OcultarBanner);
+            this.Dispatcher.Invoke(() => inicioView.handleBannerVisibility(!partner.OcultarBanner));
         }
 
         private void checkFilialBloqueioPartner()
