@@ -99,7 +99,7 @@ namespace ApiDroid {
         #region Url para instanciar classe Api
         public string getUrlConnection {
             get {
-                var url = (Host.ToLower().StartsWith("http://") ? Host.ToLower() : $"http://{Host.ToLower()}");
+                var url = ((Host.ToLower().StartsWith("http://") || Host.ToLower().StartsWith("https://")) ? Host.ToLower() : $"http://{Host.ToLower()}");
                 url = (url.EndsWith("/") ? url.Substring(0, url.Length - 1) : url);
                 return (Port > 0 ? $"{url}:{Port}" : url);
             }
