@@ -214,8 +214,8 @@ namespace SPED {
 
             this.txtDestino.IsEnabled = ativar;
 
-            this.txtDataInventario.IsEnabled = ativar;
-            this.cbMotivoInventario.IsEnabled = ativar;
+            this.txtDataInventario.IsEnabled = ativar && chkGerarInventario.IsChecked == true;
+            this.cbMotivoInventario.IsEnabled = ativar && chkGerarInventario.IsChecked == true;
 
             this.chkIcmsIpi.IsEnabled = ativar;
             this.chkPisConfins.IsEnabled = ativar;
@@ -382,13 +382,20 @@ namespace SPED {
                 this.bStatus.Content = ex.Message;
                 enableButtons(true);
             }
+            catch (Exception ex)
+            {
+                this.bStatus.Content = "Erro: " + ex.getExceptionMessage();
+                activeProgBar(false);
+                enableButtons(true);
+            }
         }
 
         private void saveConfigsTela()
         {
             // strCaminho is set only by Gerar and Abrir destino, not by typing in txtDestino.
             // Saving from the configuration buttons stores the last of those paths.
-            config.CaminhoPadrao = strCaminho;
+            if (!string.IsNullOrEmpty(strCaminho))
+                config.CaminhoPadrao = strCaminho;
 
             config.FiltroDataEntrada = cbFiltroDataEntradas.getIntValue();
 
