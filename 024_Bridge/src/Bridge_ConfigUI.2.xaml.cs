@@ -36,11 +36,11 @@ namespace Bridge
 
         private void callSearchProdutoGenericoIfood(String start_filtro)
         {
-            // The dialog's selectedObject is assigned even if the search is closed without
-            // choosing, so cancelling can replace the current iFood product.
+            // The dialog's selectedObject is assigned only when a product was chosen, so
+            // cancelling keeps the current iFood product.
             using (MibeVio.Estoque.ProdutoSearchUI SearchUI = new MibeVio.Estoque.ProdutoSearchUI(start_filtro, superBuscaProdutoParameter, Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.CADASTRO_PRODUTO))
             {
-                SearchUI.ShowDialog();
+                if (!SearchUI.ShowDialog().Value) return;
                 selProdutoGenericoIfood = SearchUI.selectedObject;
                 fillProdutoGenericoIfood();
             }
