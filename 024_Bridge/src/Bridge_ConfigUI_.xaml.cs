@@ -78,10 +78,9 @@ namespace Bridge
                 selObject.FilialPadrao = filialPadraoSelected.Codigo;
                 selObject.FilialPadraoObj = filialPadraoSelected;
 
-                // The Visibility comparison always comes out true, so only IsEnabled decides
-                // whether the URL fields are read.
+                // The URL fields are read only when the integrations panel is visible and enabled.
                 if (lycIntegracoes.Visibility
-                    .Equals(lycIntegracoes.Visibility) && lycIntegracoes.IsEnabled)
+                    .Equals(Visibility.Visible) && lycIntegracoes.IsEnabled)
                 {
                     // Each URL is copied onto selObject only when the box differs from the literal
                     // in its check. When the box shows exactly that text, the stored property is
@@ -181,9 +180,8 @@ namespace Bridge
                     selObject.VendedorCcm__Ide = selFuncionarioCcmPedido.Ide;
                     selObject.OperacaoCcm__Codigo = selOperacaoCcmPedido.Codigo;
                     selObject.ProdutoParteCcm__Codigo = selProdutoParteCcmPedido.Codigo;
-                    // Unlike the other tables, this one uses no null fallback, so with no table
-                    // selected .Ide throws. The catch then reports the error and nothing is saved.
-                    selObject.TabelaCcm__Ide = (cbxTabela.SelectedItem as TabelaPreco).Ide;
+                    // With no table selected, Guid.Empty is set and the save refuses it.
+                    selObject.TabelaCcm__Ide = (cbxTabela.SelectedItem as TabelaPreco)?.Ide ?? Guid.Empty;
                 }
 
                 //TelriBex
