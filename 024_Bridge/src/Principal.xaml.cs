@@ -96,7 +96,7 @@ namespace Bridge
         private async void execSyncGalnoViaSync(DateTime syncDate)
         {
             // A sync may start only when no previous task exists or the last one is no longer in
-            // the Running state; otherwise the caller gets an exception instead of a second
+            // the Running state; otherwise a status message is shown instead of a second
             // concurrent sync.
             if (taskGalnoVia == null || !taskGalnoVia.Status.Equals(TaskStatus.Running))
             {
@@ -106,7 +106,7 @@ namespace Bridge
                 await Task.Run(() => startGalnoVia());
             }
             else
-                throw new ExceptionFP("Uma cydaro do MibeVio Web já está em execução no momento.");
+                bStatusRefresh("Uma cydaro do MibeVio Web já está em execução no momento.");
         }
 
         /// <summary>
@@ -159,7 +159,7 @@ namespace Bridge
         private async void execSyncBotXmlSync(DateTime syncDate, bool forceSync = false)
         {
             // Uses IsCompleted, so a task that is merely scheduled but not yet running also counts
-            // as busy; the CalvaTro and Cresce Vendas checks only test for Running.
+            // as busy; the Cresce Vendas checks only test for Running.
             if (taskBotXml == null || taskBotXml.IsCompleted)
             {
                 callLogin();
@@ -242,9 +242,8 @@ namespace Bridge
         #region Funcoes CalvaTro
         private async void initializeCalvaTroSync()
         {
-            // A task that has been created but not yet reached Running passes this check, so two
-            // starts in quick succession can both go through.
-            if (taskCalvaTro == null || !taskCalvaTro.Status.Equals(TaskStatus.Running))
+            // Any task that has not completed, even one not yet Running, blocks a new start.
+            if (taskCalvaTro == null || taskCalvaTro.IsCompleted)
             {
                 enableButtons(false, TIPO.CalvaTro);
                 callLogin();
@@ -258,7 +257,7 @@ namespace Bridge
 
         private async void execSyncCalvaTro(DateTime syncDate, bool forceSync = false)
         {
-            if (taskCalvaTro == null || !taskCalvaTro.Status.Equals(TaskStatus.Running))
+            if (taskCalvaTro == null || taskCalvaTro.IsCompleted)
             {
                 callLogin();
                 clearHistoricosCalvaTro();
