@@ -167,14 +167,14 @@ namespace Bridge {
         }
 
         /// <summary>
-        /// Clears the Imendes BLL history but writes to the MDe labels and passes the MDe type to
-        /// enableButtons.
+        /// Clears the Imendes BLL history together with the Imendes labels and passes the Imendes
+        /// type to enableButtons.
         /// </summary>
         private void clearHistoricosImendes()
         {
-            this.lblHistoricoMDe.Text = this.lblErrosMDe.Text = ImendesBLL.errorHistory = ImendesBLL.logHistory = string.Empty;
-            this.enableButtons(false, PrincipalUI.TIPO.MDE);
-            this.lblErrosMDe.Visibility = this.groupBoxErros.Visibility = Visibility.Collapsed;
+            this.lblHistoricoImendes.Text = this.lblErrosImendes.Text = ImendesBLL.errorHistory = ImendesBLL.logHistory = string.Empty;
+            this.enableButtons(false, PrincipalUI.TIPO.Imendes);
+            this.lblErrosImendes.Visibility = this.groupBoxErros.Visibility = Visibility.Collapsed;
         }
 
         private void clearHistoricosNuvemShop()
