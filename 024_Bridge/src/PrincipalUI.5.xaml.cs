@@ -57,7 +57,7 @@ namespace Bridge
 
                 if (MultiNfBLL.errorHistory.Any())
                 {
-                    groupBoxErros.Visibility = svErrorMultiNf.Visibility = lblErrosBridge.Visibility = (true ? Visibility.Visible : Visibility.Collapsed);
+                    groupBoxErros.Visibility = svErrorMultiNf.Visibility = lblErrosMultiNf.Visibility = (true ? Visibility.Visible : Visibility.Collapsed);
                 }
             }
             else if (tipo.Equals(TIPO.MERCOS))
