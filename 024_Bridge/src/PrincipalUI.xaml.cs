@@ -305,8 +305,8 @@ namespace Bridge
                 //Define que ao ser carregado a tela exibe uma msg de "Aguarde" no centro da tela.
                 startModuloBridge();
                 
-                // The splash is hidden only after startModuloBridge returns. If that method
-                // throws, the catch below puts the message in the status bar instead.
+                // The splash is hidden after startModuloBridge returns. If that method
+                // throws, the catch below hides it and puts the message in the status bar.
                 CommonVr.hideSplashScreen();
                 groupBoxErros.Visibility = Visibility.Collapsed;
                 initializeModules();
@@ -321,7 +321,7 @@ namespace Bridge
                 if (Login.get.Bridge.ModoAbertura == 1) //Opção minimizada.
                     minimizeToTray();
             }
-            catch (Exception ex) { bStatus.Content = ex.getExceptionMessage(); }
+            catch (Exception ex) { CommonVr.hideSplashScreen(); bStatus.Content = ex.getExceptionMessage(); }
         }
 
         private void DXRibbonWindow_Closing(object sender, System.ComponentModel.CancelEventArgs e)
@@ -622,14 +622,14 @@ namespace Bridge
         }
 
         /// <summary>
-        /// The Multi-NF history is cleared even when a sync is already running and the call then
+        /// The Multi-NF history is cleared only when no sync is running; otherwise the call
         /// throws.
         /// </summary>
         private void execSyncMultiNf()
         {
-            clearHistoricosMultiNf();
             if (!workerMultiNF.IsBusy)
             {
+                clearHistoricosMultiNf();
                 workerMultiNF.RunWorkerAsync();
             }
             else throw new ExceptionFP("Uma cydaro do Multi-NF já está em execução no momento.");
@@ -806,7 +806,7 @@ namespace Bridge
                 }
                 else throw new ExceptionFP("Uma cydaro do Scanntech já está em execução no momento.");
             }
-            else lblHistoricoScanntech.Text += $"ScanntechExceptionConstant.SYNC_SCANNTECH_DESATIVADO{Environment.NewLine}";
+            else lblHistoricoScanntech.Text += $"{ConstantManager.Exceptions.ScanntechExceptionConstant.SYNC_SCANNTECH_DESATIVADO}{Environment.NewLine}";
         }
         #endregion Scanntech
 
