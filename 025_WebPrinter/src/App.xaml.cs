@@ -113,8 +113,8 @@ namespace WebPrinter
                             if (Current.MainWindow.WindowState != WindowState.Minimized)
                             {
                                 Current.MainWindow.WindowState = WindowState.Minimized;
-                                Current.MainWindow.Visibility = Visibility.Visible;
                             }
+                            Current.MainWindow.Visibility = Visibility.Visible;
                         }
                         catch (Exception ex)
                         {
@@ -135,7 +135,7 @@ namespace WebPrinter
 
             foreach (string part in parts)
             {
-                string[] kv = part.Split('=');
+                string[] kv = part.Split(new[] { '=' }, 2);
                 if (kv.Length.Equals(2))
                 {
                     dict[kv[0]] = kv[1];
@@ -199,7 +199,14 @@ namespace WebPrinter
                                 // Runs on the pipe thread. handleArguments sends window creation
                                 // to the UI thread through the Dispatcher. Splitting on spaces
                                 // means an argument containing a space arrives as several.
-                                handleArguments(receivedArgs.Split(' '));
+                                try
+                                {
+                                    handleArguments(receivedArgs.Split(' '));
+                                }
+                                catch (Exception ex)
+                                {
+                                    logError(ex);
+                                }
                             }
                         }
                     }
