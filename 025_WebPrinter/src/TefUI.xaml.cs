@@ -245,8 +245,15 @@ namespace WebPrinter
             logInfo("Transação TEF cancelada", $"Pedido={codigoPedido}; {getTefLog(financeiro)}");
 
             logInfo("Imprimindo comprovante TEF cancelado", $"MovimentoIde={movimento.Ide}; Impressora={config.DefaultPrinter}");
-            BLL.Tef.PrintTefBLL.printTEF(movimento, true, config.DefaultPrinter);
-            logInfo("Comprovante TEF cancelado impresso", $"MovimentoIde={movimento.Ide}; Impressora={config.DefaultPrinter}");
+            try
+            {
+                BLL.Tef.PrintTefBLL.printTEF(movimento, true, config.DefaultPrinter);
+                logInfo("Comprovante TEF cancelado impresso", $"MovimentoIde={movimento.Ide}; Impressora={config.DefaultPrinter}");
+            }
+            catch (Exception ex)
+            {
+                logException("Falha ao imprimir comprovante TEF cancelado", ex, $"MovimentoIde={movimento.Ide}; Impressora={config.DefaultPrinter}");
+            }
 
             logInfo("Enviando cancelamento do estorno ao TelriBex", $"Pedido={codigoPedido}");
             MovimentoTelriBexBLL.sendCancelamentoPagamento(codigoPedido, financeiro);
