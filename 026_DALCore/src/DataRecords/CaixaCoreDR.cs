@@ -146,7 +146,7 @@ namespace DALCore.DataRecords
                                 SqlDbParameter.create(SqlFilter.get(() => DiferencaUltimoFechamento), System.Data.SqlDbType.Bit ,obj.DiferencaUltimoFechamento), 
                                 SqlDbParameter.create(SqlFilter.get(() => ResumoSaldoProximaAbertura), System.Data.SqlDbType.Bit ,obj.ResumoSaldoProximaAbertura), 
                                 SqlDbParameter.create(SqlFilter.get(() => ConferenciaDinheiroIgualSaldoProximaAbertura), System.Data.SqlDbType.Bit ,obj.ConferenciaDinheiroIgualSaldoProximaAbertura), 
-                                SqlDbParameter.create(SqlFilter.get(() => ConferePix), System.Data.SqlDbType.Decimal ,obj.ConferePix), 
+                                SqlDbParameter.create(SqlFilter.get(() => ConferePix), System.Data.SqlDbType.Bit ,obj.ConferePix), 
                                 SqlDbParameter.create(SqlFilter.get(() => Ide), System.Data.SqlDbType.UniqueIdentifier ,obj.Ide), 
                                 SqlDbParameter.create(SqlFilter.get(() => SaveWeb), System.Data.SqlDbType.Bit ,obj.SaveWeb), 
                                 SqlDbParameter.create(SqlFilter.get(() => BaixaAutomaticaCartaoPixOnFechamento), System.Data.SqlDbType.Bit ,obj.BaixaAutomaticaCartaoPixOnFechamento), 
