@@ -63,8 +63,8 @@ namespace DALCore.DataRecords
             return parameters;
         }
         /// <summary>
-        /// INSERT column list. Status is left out here and in allInsertValues, so a new row takes
-        /// the table's value for Status even though getParameters supplies one.
+        /// INSERT column list. Status is included here and in allInsertValues, so a new row takes
+        /// the Status value that getParameters supplies.
         /// </summary>
         public override string allInsert()
         {
@@ -73,6 +73,7 @@ namespace DALCore.DataRecords
                     {Databases.SqlRecords.SqlField.onlyField<int>(() => this.Codigo)},
                     {Databases.SqlRecords.SqlField.onlyField<int>(() => this.Nome)},
                     {Databases.SqlRecords.SqlField.onlyField<int>(() => this.DataAlteracao)},
+                    {Databases.SqlRecords.SqlField.onlyField<int>(() => this.Status)},
                     {Databases.SqlRecords.SqlField.onlyField<int>(() => this.IdMercos)},
                     {Databases.SqlRecords.SqlField.onlyField<int>(() => this.IdNuvemShop)},
                     {Databases.SqlRecords.SqlField.onlyField<int>(() => this.SaveWeb)}";
@@ -87,6 +88,7 @@ namespace DALCore.DataRecords
                     {Databases.SqlRecords.SqlFilter.get<int>(() => this.Codigo)},
                     {Databases.SqlRecords.SqlFilter.get<int>(() => this.Nome)},
                     {Databases.SqlRecords.SqlFilter.get<int>(() => this.DataAlteracao)},
+                    {Databases.SqlRecords.SqlFilter.get<int>(() => this.Status)},
                     {Databases.SqlRecords.SqlFilter.get<int>(() => this.IdMercos)},
                     {Databases.SqlRecords.SqlFilter.get<int>(() => this.IdNuvemShop)},
                     {Databases.SqlRecords.SqlFilter.get<int>(() => this.SaveWeb)}";
