@@ -125,6 +125,7 @@ namespace DALCore.DataRecords
             Cst.DataAlteracao = dr.toDateTime(DataAlteracao);
             Cst.Status = dr.toInt(Status);
             Cst.CstMov = dr.toString(CstMov);
+            Cst.SaveWeb = dr.toBool(SaveWeb);
 
             return Cst;
         }
