@@ -423,7 +423,7 @@ namespace DALCore.DataRecords
         {
             buildIndex(dr, alias);
             BancoDR.buildIndex(dr);
-            AdministradoraCartaoDR.buildIndex(dr);
+            AdministradoraCartaoDR.buildIndexJoin(dr);
             Forma_PagamentoDR.buildIndex(dr);
             ContaBancariaDR.buildIndex(dr);
             ContaBancariaCarteiraDR.buildIndex(dr);
