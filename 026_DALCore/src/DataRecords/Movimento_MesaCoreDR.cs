@@ -313,8 +313,8 @@ namespace DALCore.DataRecords
         }
 
         /// <summary>
-        /// Indexes this record and every joined sub-record. The sub-records are called without an
-        /// alias, so their columns are looked up by each sub-record's default names. The
+        /// Indexes this record and every joined sub-record. The linked session and its table use
+        /// their own aliases; the other sub-records use each sub-record's default names. The
         /// sub-records indexed here must be the same ones fillJoin reads.
         /// </summary>
         public override void buildIndexJoin(SqlDataReader dr, string alias = null)
@@ -322,8 +322,8 @@ namespace DALCore.DataRecords
             buildIndex(dr, alias);
             MesaDR.buildIndex(dr);
             MesaDR.SetorDR.buildIndex(dr);
-            Mesa_AssociadaDR.buildIndex(dr);
-            Mesa_AssociadaDR.MesaDR.buildIndex(dr);
+            Mesa_AssociadaDR.buildIndex(dr, aliasMovMesaAssoc);
+            Mesa_AssociadaDR.MesaDR.buildIndex(dr, aliasMesaMovMesaAssoc);
             GarcomDR.buildIndex(dr);
         }
 
