@@ -138,12 +138,11 @@ namespace DALCore.DataRecords
         }
 
         /// <summary>
-        /// The alias is not passed on, so ordinals are looked up without it even when the caller
-        /// supplies one.
+        /// The alias is passed on, so ordinals are looked up with it when the caller supplies one.
         /// </summary>
         public override void buildIndexJoin(SqlDataReader dr, string alias = null)
         {
-            buildIndex(dr);
+            buildIndex(dr, alias);
         }
 
         /// <summary>
