@@ -43,9 +43,9 @@ namespace DALCore.Databases {
         /// </summary>
         public void Dispose() {
             if (Transaction != null) {
-                if (Transaction.Connection != null) {
-                    if (Transaction.Connection.State == ConnectionState.Open) Transaction.Connection.Close();
-                    Transaction.Connection.Dispose();
+                if (Connection != null) {
+                    if (Connection.State == ConnectionState.Open) Connection.Close();
+                    Connection.Dispose();
                 }
                 Transaction.Dispose();
             }
