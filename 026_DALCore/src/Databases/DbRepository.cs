@@ -54,6 +54,9 @@ namespace DALCore.Databases
                 // GROUP BY
                 if (groupby.Length > 0) sb.AppendLine(" GROUP BY " + groupby + " ");
 
+                // HAVING
+                if (having.Length > 0) sb.AppendLine(" HAVING " + having + " ");
+
                 // ORDER BY
                 if (orderby.Length > 0) sb.AppendLine(" ORDER BY " + orderby + " ");
 
@@ -79,7 +82,7 @@ namespace DALCore.Databases
         {
             if (record != null) tbl = record;
 
-            tbl.buildIndex(dr, null);
+            tbl.buildIndex(dr, alias);
         }
 
         public void buildIndexJoin(SqlDataReader dr, string alias = null, K record = null)
