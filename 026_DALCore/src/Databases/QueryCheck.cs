@@ -9,9 +9,9 @@ namespace DALCore.Databases {
         public static string ParameterReplace(string str, List<SqlParameter> listParameters) {
             foreach (SqlParameter param in listParameters) {
                 str = str.Replace(" " + param.ParameterName + " ", " " + ParameterValueForSQL(param) + " ");
-                str = str.Replace("(" + param.ParameterName + ")", " " + ParameterValueForSQL(param) + " ");
-                str = str.Replace("(" + param.ParameterName + " ", " " + ParameterValueForSQL(param) + " ");
-                str = str.Replace(" " + param.ParameterName + ")", " " + ParameterValueForSQL(param) + " ");
+                str = str.Replace("(" + param.ParameterName + ")", "(" + ParameterValueForSQL(param) + ")");
+                str = str.Replace("(" + param.ParameterName + " ", "(" + ParameterValueForSQL(param) + " ");
+                str = str.Replace(" " + param.ParameterName + ")", " " + ParameterValueForSQL(param) + ")");
             }
             return str;
         }
@@ -27,7 +27,7 @@ namespace DALCore.Databases {
                 case SqlDbType.DateTime:
                 case SqlDbType.DateTime2:
                 case SqlDbType.DateTimeOffset:
-                    sqlValue = "'" + (sp.Value as DateTime?).Value.ToString("yyyy-MM-dd HH:mm:ss").Replace("'", "''") + "'";
+                    sqlValue = "'" + (sp.Value is DateTimeOffset ? ((DateTimeOffset)sp.Value).ToString("yyyy-MM-dd HH:mm:ss zzz") : (sp.Value as DateTime?).Value.ToString("yyyy-MM-dd HH:mm:ss")).Replace("'", "''") + "'";
                     break;
 
                 case SqlDbType.Char:
@@ -45,8 +45,9 @@ namespace DALCore.Databases {
 
                 case SqlDbType.Bit:
                     bool b;
-                    // Anything that doesn't parse as a boolean, including "1", comes out as 0.
-                    sqlValue = (Boolean.TryParse(sp.Value.ToString(), out b) ? (b ? "1" : "0") : "0");
+                    decimal d;
+                    // Anything that doesn't parse as a boolean comes out as 1 if it is a nonzero number, else 0.
+                    sqlValue = (Boolean.TryParse(sp.Value.ToString(), out b) ? (b ? "1" : "0") : (decimal.TryParse(sp.Value.ToString(), out d) && d != 0 ? "1" : "0"));
                     break;
 
                 case SqlDbType.Decimal:
