@@ -23,7 +23,7 @@ namespace DALCore.Databases.SqlRecords
                                                                   .GetType()
                                                                   .Name));
             parameter.Value = paramValue;
-            return new SqlParameter(paramName, paramValue);
+            return parameter;
         }
 
         protected static SqlParameter createParameter(string paramName, SqlDbType type, object paramValue)
