@@ -40,9 +40,9 @@ namespace DALCore.Databases {
             return TABLE_ALIAS + alias;
         }
         public virtual String customField_Alias(String alias) {
-            // DeclaringType here is always DataRecord`1, not the subclass, so every record gets
-            // the same prefix unless it overrides this.
-            return MethodBase.GetCurrentMethod().DeclaringType.Name + alias;
+            // The runtime type here is the subclass, so each record gets its own name as the
+            // prefix unless it overrides this.
+            return GetType().Name + alias;
         }
     }
 }
