@@ -116,11 +116,10 @@ namespace EntityDroid.Util
         public static string toStringFormat(this DateTime value) => value.ToString("dd/MM/yyyy");
 
         /// <summary>
-        /// n2 uses the current culture. Replacing "." with "," only fits cultures that put "." in
-        /// the decimal place, and it also turns group separators into commas, e.g. "1,234.50"
-        /// becomes "1,234,50".
+        /// Formats with pt-BR separators whatever the current culture, e.g. 1234.5 gives
+        /// "R$ 1.234,50".
         /// </summary>
-        public static string toCurrencyString(this decimal valor) => "R$ " + valor.ToString("n2").replacePontoPorVirgula();
+        public static string toCurrencyString(this decimal valor) => "R$ " + valor.truncaCasaDecimal();
 
         public static DateTime toDateTime(this object value)
         {
@@ -234,7 +233,7 @@ namespace EntityDroid.Util
         }
 
         public static string toStringOrZeroToEmpty(this decimal value, int qtdeDecimal = 2) =>
-            value.isNotZero() ? value.getRound(qtdeDecimal).truncaCasaDecimal() : string.Empty;
+            value.isNotZero() ? value.getRound(qtdeDecimal).truncaCasaDecimal(qtdeDecimal) : string.Empty;
 
         public static bool isNotEquals(this Guid value, Guid newValue) => !value.Equals(newValue);
 
