@@ -57,8 +57,8 @@ namespace ImportarArquivoTexto
                 configTela.isValid();
 
                 App.DoEvents();
+                if (initialTask == null) erros.Clear();
                 callInitialTask();
-                erros.Clear();
             }
             catch (Exception ex)
             {
@@ -95,6 +95,7 @@ namespace ImportarArquivoTexto
             catch (Exception ex)
             {
                 status = ex.getExceptionMessage();
+                bStatus.Content = status;
             }
             // Cleared on success and on failure alike, so the next click can start a new run.
             initialTask = null;
@@ -212,8 +213,7 @@ namespace ImportarArquivoTexto
             if (index.isGreaterThanEqualToZero())
             {
                 colunasSelecionadas.RemoveAt(index);
-                var campo = camposSelecionados[index];
-                camposSelecionados.Remove(campo);
+                camposSelecionados.RemoveAt(index);
             }
         }
 
@@ -281,7 +281,7 @@ namespace ImportarArquivoTexto
                     adicionarCamposAndColunas(((Util.CustomClasses.ItemCombobox)cbe.SelectedItem).Text, coluna, cbe, true);
                 }
                 else
-                    adicionarCamposAndColunas(cbe.SelectedText, coluna, cbe, true);
+                    adicionarCamposAndColunas(((Util.CustomClasses.ItemCombobox)cbe.SelectedItem).Text, coluna, cbe, true);
             }
             else
                 cbe.fillTextComboBoxEdit(classeImpostoImportConfig, coluna);
