@@ -1164,8 +1164,8 @@ namespace BLL
 
         /// <summary>
         /// Copies add-ons to each target product or category. Targets that already hold the same
-        /// add-on get its flags updated instead of a duplicate row. The work is not wrapped in a
-        /// transaction here, so a failure leaves the earlier copies saved.
+        /// add-on get its flags updated instead of a duplicate row. The work runs in one
+        /// transaction, so a failure rolls back the earlier copies.
         /// </summary>
         public static void copiarAdicionaisTransaction(List<Adicional> adicionais, ComportamentoTelaAdicional comportamento, List<Produto> produtos = null, List<Classificacao_Mercadologica> classificacoes = null)
         {
@@ -1174,6 +1174,9 @@ namespace BLL
             var ideListAdicionais = adicionais.Select(i => i.Adicional__Ide).ToList();
             var listAdicionaisJaDuplicados = listFiltrandoProdutoEAdicional(ideListAdicionais, ideListProdutos, ideListClassificacoes);
 
+            try
+            {
+            DbHelper.instance.BeginTransaction();
             if (comportamento.Equals(ComportamentoTelaAdicional.Produto))
             {
                 foreach (var produto in produtos)
@@ -1230,6 +1233,13 @@ namespace BLL
                         }
                     }
                 }
+            }
+                DbHelper.instance.Commit();
+            }
+            catch (Exception ex)
+            {
+                DbHelper.instance.Rollback();
+                throw;
             }
         }
 
