@@ -201,7 +201,7 @@ namespace BLL
                 throw new ExceptionFP("Não é possível excluir a Administradora de cartão. Existem um ou mais movimentos relacionados a ela.");
 
             if (Financeiro_ContaBLL.validDeleteByAdministradoraCartao(ide))
-                throw new Exception("Não é possível excluir a Administradora de cartão. Existem uma ou mais contas relacionadas a ela.");
+                throw new ExceptionFP("Não é possível excluir a Administradora de cartão. Existem uma ou mais contas relacionadas a ela.");
         }
 
         /// <summary>
