@@ -66,12 +66,14 @@ namespace BLL
         private static bool isParcelaJaAdicionada(List<AdministradoraCartaoParcela> parcelas, AdministradoraCartaoParcela parcelaEditada)
         {
             // Two ranges conflict when they share a branch and either endpoint of the edited range
-            // falls inside an existing range. The edited row itself is excluded by Ide, so editing
-            // in place is not a conflict. A new range that fully encloses an existing one, such as
-            // 1 to 12 over 3 to 5, has neither endpoint inside it and is not caught here.
+            // falls inside an existing range, or the existing range starts inside the edited range.
+            // The edited row itself is excluded by Ide, so editing in place is not a conflict. A new
+            // range that fully encloses an existing one, such as 1 to 12 over 3 to 5, is caught by
+            // the last test.
             return parcelas.Any(i => i.Ide.isNotEquals(parcelaEditada.Ide)
                                         && i.Filial__Codigo.Equals(parcelaEditada.Filial__Codigo)
-                                        && (i.ParcelaRange.isBetween(parcelaEditada.ParcelaRange.StartInt) || i.ParcelaRange.isBetween(parcelaEditada.ParcelaRange.EndInt)));
+                                        && (i.ParcelaRange.isBetween(parcelaEditada.ParcelaRange.StartInt) || i.ParcelaRange.isBetween(parcelaEditada.ParcelaRange.EndInt)
+                                            || parcelaEditada.ParcelaRange.isBetween(i.ParcelaRange.StartInt)));
 
         }
 
