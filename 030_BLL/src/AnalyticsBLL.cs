@@ -152,6 +152,7 @@ namespace BLL
         /// </summary>
         internal static void sendAnalytics(DateTime lastSync)
         {
+            var syncStart = DateTime.Now;
             var list = listForLastSync(lastSync);
 
             // With nothing to send, no request is made and the sync mark stays where it is.
@@ -184,7 +185,7 @@ namespace BLL
                 string result = response.Content.ReadAsStringAsync().Result;
 
                 if (response.IsSuccessStatusCode)
-                    upLastSync();
+                    upLastSync(syncStart);
             }
             catch (Exception)
             {
@@ -236,8 +237,8 @@ namespace BLL
 
         internal static void upLastSync(DateTime? data = null)
         {
-            // The mark is set when the send finishes, not when the query ran. A row changed
-            // between the query and this point is never sent.
+            // Without data, the mark is set to the time of this call. Callers pass the time taken
+            // before their query, so rows changed meanwhile are sent on the next call.
             if (data == null) data = DateTime.Now;
 
             var item = new Configuracao { Filial = 0, Config = "AnalyticsLastSyncConfig", Valor = data.ToString() , Tela = "DEFAULT"};
