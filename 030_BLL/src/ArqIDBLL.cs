@@ -105,7 +105,8 @@ namespace BLL
                 // Lê as linhas do arquivo e converte para um objeto ArqID
                 var itemUnico = ArqID.convertToArqId(File.ReadAllLines(caminho));
                 // A single profile is always treated as the selected one.
-                itemUnico.Selected = true;
+                if (itemUnico != null)
+                    itemUnico.Selected = true;
                 return itemUnico != null ? new List<ArqID> { itemUnico } : new List<ArqID>();
             }
 
@@ -217,7 +218,7 @@ namespace BLL
         public static void criptografaArqId(string fileName)
         {
             var conexoes = listarConexoes();
-            var conexaoSelecionada = conexoes.Find(i => i.Selected);
+            var conexaoSelecionada = conexoes.Find(i => i.Selected) ?? conexoes.FirstOrDefault(c => c.isDefault()) ?? conexoes.First();
 
             if (conexaoSelecionada.Password.Equals("Crypto"))
                 return;
@@ -249,7 +250,7 @@ namespace BLL
         public static void saveLoginAutomatico(Funcionario funcionario)
         {
             var conexoes = listarConexoes();
-            var conexaoSelecionada = conexoes.Find(i => i.Selected);
+            var conexaoSelecionada = conexoes.Find(i => i.Selected) ?? conexoes.FirstOrDefault(c => c.isDefault()) ?? conexoes.First();
 
             // This keeps the marker so a plain password is never written next to an encrypted one.
             if (conexaoSelecionada.PasswordEncrypted.isNotEmpty())
