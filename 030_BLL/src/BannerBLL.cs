@@ -110,7 +110,10 @@ namespace BLL
                 // repeated until tomorrow.
                 if (response.StatusCode.Equals(System.Net.HttpStatusCode.NotFound))
                 {
-                    var bannerConfig = new BannerConfig { Imagem = null, UrlBanner = string.Empty, DataAlteracao = DateTime.Now };
+                    var bannerConfig = localBanner;
+                    bannerConfig.Imagem = null;
+                    bannerConfig.UrlBanner = string.Empty;
+                    bannerConfig.DataAlteracao = DateTime.Now;
                     BLL.Configs.BannerConfigBLL.save(bannerConfig);
 
                     return bannerConfig;
