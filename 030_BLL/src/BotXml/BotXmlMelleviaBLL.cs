@@ -168,6 +168,8 @@ namespace BLL.BotXml
             // turn.
             HttpResponseMessage response = httpClient.PostAsync(url, content).Result;
             string jsonResponse = response.Content.ReadAsStringAsync().Result;
+            response.Dispose();
+            httpClient.Dispose();
 
             // Request and response bodies, including the XML, are written to disk only in verbose
             // mode.
@@ -188,6 +190,8 @@ namespace BLL.BotXml
             ByteArrayContent content = new ByteArrayContent(fileAsByteArray);
             HttpResponseMessage response = httpClient.PutAsync(url, content).Result;
             string xmlResponse = response.Content.ReadAsStringAsync().Result;
+            response.Dispose();
+            httpClient.Dispose();
 
             if (Login.get.VerboseMode)
                 saveLog(url, registro.getXmlByTipoEnvio(tipoEnvio), xmlResponse);
