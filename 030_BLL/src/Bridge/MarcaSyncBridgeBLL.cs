@@ -33,8 +33,8 @@ namespace BLL.Bridge
             sqlParams.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.Data_Alteracao, "FN"), SqlDbType.DateTime, dataAlteracaoRange.EndDate));
             db.param = sqlParams;
 
-            // Rows are ordered by change date so skip and take walk the window in sequence.
-            db.orderby = SqlOrderBy.ascending<int>(() => db.tbl.Data_Alteracao) ?? "";
+            // Rows are ordered by change date, then by Ide, so skip and take walk the window in sequence.
+            db.orderby = (SqlOrderBy.ascending<int>(() => db.tbl.Data_Alteracao) ?? "") + ", " + (SqlOrderBy.ascending<int>(() => db.tbl.Ide) ?? "");
             db.skip = BridgeBLL.SKIP;
             db.take = BridgeBLL.TAKE;
             return db.listOrderByPagination();
