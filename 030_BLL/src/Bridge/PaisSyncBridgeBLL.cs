@@ -71,6 +71,7 @@ namespace BLL.Bridge
                 
                 for (int i = 0; i < qtdIteracoes; i++)
                 {
+                    Connection.Instance.changeToBridge();
                     var listRegsAlterados = listRegistrosToSync(BridgeBLL.DateRangeToSync);
                     // SKIP moves forward right after each read so that the next page starts past
                     // this one.
