@@ -285,7 +285,7 @@ namespace BLL
                             // customer address.
                             if (o.Cli_For.EnderecoPrincipal.Cidades.Cod_Cidade.isZero()) o.Cli_For.EnderecoPrincipal.Cidades = CidadesBLL.get(o.Cli_For.EnderecoPrincipal.Uf, o.Cli_For.EnderecoPrincipal.Cidade);
                             xml.WriteStartElement("xMun");
-                            xml.WriteString(o.Cli_For.EnderecoPrincipal.Cidades.getCodCidadeNFe.toNFeRemoveEspeciais());
+                            xml.WriteString(o.Cli_For.EnderecoPrincipal.Cidade.toNFeRemoveEspeciais());
                             xml.WriteEndElement();
 
                             xml.WriteStartElement("UF");
@@ -507,10 +507,9 @@ namespace BLL
                             xml.WriteString(produto.COFINS_CST);
                             xml.WriteEndElement();
 
-                            // This checks PIS_CST, not COFINS_CST, so whether the COFINS base and
-                            // rate elements are written depends on the PIS code, while the choice
-                            // between quantity and percentage below uses the COFINS code.
-                            if (!pis_cofins_simplificado.Any(i => i.Equals(produto.PIS_CST)))
+                            // Whether the COFINS base and rate elements are written, and the choice
+                            // between quantity and percentage below, both use the COFINS code.
+                            if (!pis_cofins_simplificado.Any(i => i.Equals(produto.COFINS_CST)))
                             {
                                 if (!ClasseImpostoOperacao.cstPISCOFINS_Qtde_Sat.Any(i => i.Equals(produto.COFINS_CST)))
                                 {
@@ -718,8 +717,10 @@ namespace BLL
         private static void printDash(string value)
         {
             height += 2;
-            var printFontValue = new Font("Courier New", 6, System.Drawing.FontStyle.Bold);
-            g.DrawString(value, printFontValue, Brushes.Black, 1, height);
+            using (var printFontValue = new Font("Courier New", 6, System.Drawing.FontStyle.Bold))
+            {
+                g.DrawString(value, printFontValue, Brushes.Black, 1, height);
+            }
             height += 2;
         }
 
@@ -753,6 +754,7 @@ namespace BLL
                 else a = value;
 
                 g.DrawString(a, printFontValue, Brushes.Black, 1, height);
+                printFontValue.Dispose();
             }
         }
 
@@ -1003,7 +1005,18 @@ namespace BLL
 
             );
 
-            printDocument.Print();
+            try
+            {
+                printDocument.Print();
+            }
+            finally
+            {
+                printDocument.Dispose();
+                printFont.Dispose();
+                printFontTitulo1.Dispose();
+                printFontTitulo2.Dispose();
+                printFontNormal.Dispose();
+            }
 
             return pdfPath;
         }
@@ -1117,9 +1130,9 @@ namespace BLL
 
             string dhEmi = selObj.Dados_NFe.Data_Emissao.toCFeDateTime();
             string chave = isCancelamento ? selObj.Dados_NFe.ChaveAcessoCancelamento : selObj.Dados_NFe.Chave_Acesso;
-            // ToString uses the current culture. Any '.' becomes a space and ',' becomes '.'. For
-            // example, "1.234,56" becomes "1 234.56".
-            string valor = selObj.Total_Final.ToString().Replace('.', ' ').Replace(',', '.');
+            // ToString uses the invariant culture, so the decimal separator is always '.'. For
+            // example, 1234.56 becomes "1234.56".
+            string valor = selObj.Total_Final.ToString(System.Globalization.CultureInfo.InvariantCulture);
             // Customer code 1 leaves the document field empty, but the '|' separators are still
             // kept.
             string cpfCnpj = (selObj.Cli_For.Codigo.Equals(1)) ? string.Empty : selObj.Cli_For.getFormatCNPJ;
@@ -1158,6 +1171,8 @@ namespace BLL
 
             Image barCodeQrCode = barcode2D.BarCodeImage.ConvertToGdiPlusImage();
             g.DrawImage(barCodeQrCode, (marginLeft + (marginWidth / 2)) - barcode2D.ImageWidth / 2, height, barcode2D.ImageWidth, barcode2D.ImageHeight);
+            barCodeQrCode.Dispose();
+            barcode2D.Dispose();
             // Here `width` is the local QR size from the branch settings, not the static line
             // width. It moves the cursor down by that size plus 20.
             height += width + 20;
