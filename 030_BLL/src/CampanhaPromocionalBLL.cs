@@ -227,18 +227,18 @@ namespace BLL
                 if (searchCriteria.StartsWith("*"))
                 {
                     List<string> searchCriterias = searchCriteria.ToUpper().Substring(1).Split('*').ToList();
-                    db.where += " AND " + SqlFilter.likeAll(() => db.tbl.Nome, searchCriterias, true);
+                    db.where += (string.IsNullOrEmpty(db.where) ? "" : " AND ") + SqlFilter.likeAll(() => db.tbl.Nome, searchCriterias, true);
                 }
                 else
                 {
-                    db.where += " AND " + SqlFilter.like(() => db.tbl.Nome);
+                    db.where += (string.IsNullOrEmpty(db.where) ? "" : " AND ") + SqlFilter.like(() => db.tbl.Nome);
                     db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Nome), SqlDbType.VarChar, searchCriteria + "%"));
                 }
             }
 
             if (sequencia.isGreaterThanZero())
             {
-                db.where += " AND " + SqlFilter.equal(() => db.tbl.Sequencia);
+                db.where += (string.IsNullOrEmpty(db.where) ? "" : " AND ") + SqlFilter.equal(() => db.tbl.Sequencia);
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Sequencia), SqlDbType.Int, sequencia));
             }
 
