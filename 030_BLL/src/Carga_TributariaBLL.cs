@@ -369,15 +369,20 @@ namespace BLL
                 progress.Report(23);
                 ii++;
 
+                if (string.IsNullOrWhiteSpace(line))
+                    continue;
+
                 String[] cols = line.Split(';');
+                if (cols.Length <= iCodigo)
+                    continue;
                 // A blank or unparseable Ex column is stored as an empty string, so rows without
                 // an exception code match the existing record whose Ex is empty rather than one
                 // holding "0".
-                var exportacao = cols[iExportacao].toInt();
+                var exportacao = (cols.Length > iExportacao && iExportacao.isGreaterThanEqualToZero()) ? cols[iExportacao].toInt() : 0;
                 var exportacaoDigitada = exportacao.isGreaterThanZero() ? exportacao.ToString() : string.Empty;
-                // The lookup runs before the column-length guards below, so a line with fewer
-                // columns than the header, or a header missing "codigo" or "ex", fails here on the
-                // array index.
+                // The lookup runs before the column-length guards below; a line too short to hold
+                // the code is skipped above, and a header missing "codigo" fails here on the array
+                // index.
                 c = getByNcm(cols[iCodigo], exportacaoDigitada);
 
                 if (cols.Length > iCodigo && iCodigo.isGreaterThanEqualToZero())
