@@ -389,10 +389,13 @@ namespace BLL.CcmPedido
             if (formaPagamento == null)
                 throw new ExceptionFP("A forma de pagamento solicitada não foi encontrada. " + Environment.NewLine
                                         + "Forma de pagamento: " + pedido.CodPdvPagamento + " - " + pedido.DescricaoPagamento);
-            // Change is the amount given minus the order total. For example, TrocoPara "50.00"
-            // with a total of 42.30 gives 7.70. The amount is parsed in the US decimal format.
+            // Change is the amount given minus the order total left after customer credit. For
+            // example, TrocoPara "50.00" with a total of 42.30 and no credit gives 7.70. The
+            // amount is parsed in the US decimal format.
+            var valorRestante = pedido.getValorTotal()
+                                - (pedido.CreditoUtilizado.isGreaterThanZero() ? pedido.CreditoUtilizado : 0);
             var troco = pedido.TrocoPara.toDecimalUs()
-                        - pedido.getValorTotal();
+                        - valorRestante;
             // Discounts and surcharges are computed only when the total is greater than the
             // delivery fee.
             if (pedido.getValorTotal() > pedido.ValorTaxa)
@@ -413,12 +416,12 @@ namespace BLL.CcmPedido
             }
             // The remaining payment is added only when active payments do not yet cover the total.
             // With change due, the amount handed over is recorded along with the change. Otherwise
-            // the total is recorded.
+            // the total left after customer credit is recorded.
             if (pedido.getValorTotal() > movimento.FinanceiroOnlyAtivos.Sum(i => i.Valor))
                 MovimentoBLL.efetuaPagamento(movimento, Movimento_Financeiro.TIPO.OUTRO,
                                 false, false, false,
                                 formaPagamento,
-                                troco.isGreaterThanZero() ? pedido.TrocoPara.toDecimalUs() : pedido.getValorTotal(), true, troco, false, false);
+                                troco.isGreaterThanZero() ? pedido.TrocoPara.toDecimalUs() : valorRestante, true, troco, false, false);
         }
 
         private static void calculaDescontoAcrescimo(Pedido pedido)
