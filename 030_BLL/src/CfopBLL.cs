@@ -333,10 +333,11 @@ namespace BLL
 
                 Regex CSVParser = new Regex(";(?=(?:[^\"]*\"[^\"]*\")*(?![^\"]*\"))"); //Separar por ; desde que não esteja entre aspas
                 string[] campos = CSVParser.Split(linha);
-                campos[PosNome] = campos[PosNome].Trim(new char[] { '"' });
+                if (campos.Length > PosNome && PosNome.isGreaterThanEqualToZero())
+                    campos[PosNome] = campos[PosNome].Trim(new char[] { '"' });
 
 
-                int Codigo = campos[PosCodigo].formatString(4, '0').toInt();
+                int Codigo = campos.Length > PosCodigo && PosCodigo.isGreaterThanEqualToZero() ? campos[PosCodigo].formatString(4, '0').toInt() : 0;
                 cfop = get(Codigo);
 
                 if (campos.Length > PosCodigo && PosCodigo.isGreaterThanEqualToZero())
