@@ -381,7 +381,7 @@ namespace BLL
                     int codUF;
                     int codCidade;
 
-                    if (int.TryParse(colunas[indexCodUf], out codUF) && int.TryParse(colunas[indexCodUf], out codCidade))
+                    if (int.TryParse(colunas[indexCodUf], out codUF) && int.TryParse(colunas[indexCodCidade], out codCidade))
                     {
                         objCidade = BLL.CidadesBLL.get(colunas[indexUf], colunas[indexCidade]);
 
