@@ -414,11 +414,11 @@ namespace BLL
         /// <summary>
         /// Builds one query whose joins add a sale and a purchase operation alias per state, and
         /// returns the first non-deleted tax class whose operations match every state rule. Empty
-        /// ufs or an empty rule list return a new empty ClasseImposto.
+        /// ufs or a rule list with none of them return a new empty ClasseImposto.
         /// </summary>
         public static ClasseImposto findByImendes(GrupoResponse grupoResponse, Operacao operacaoCompra, Operacao operacaoVenda, List<string> ufs, bool convertCstPisCofinsImendes)
         {
-            if (ufs.isEmpty() || !grupoResponse.regra.Any()) return new();
+            if (ufs.isEmpty() || !grupoResponse.regra.Any(i => ufs.Contains(i.uf))) return new();
 
             string nameAlias = String.Empty;
             string cst = String.Empty;
@@ -439,9 +439,10 @@ namespace BLL
             // aliases.
             foreach (string uf in ufs)
             {
-                // FirstOrDefault yields null when the response has no rule for this state, and the
-                // regra members read below are then dereferenced without a check.
+                // FirstOrDefault yields null when the response has no rule for this state; that
+                // state then adds no condition, as createClasseImposto makes no row for it.
                 RegraResponse regra = grupoResponse.regra.Where(i => i.uf.Equals(uf)).FirstOrDefault();
+                if (regra == null) continue;
                 // Simples Nacional branches compare the CSOSN; other regimes compare the CST, and
                 // the same value feeds the FCP check further down.
                 cst = Login.get.Filial.isRegimeSimples() ? regra.getCsosn() : regra.getCst();
