@@ -399,8 +399,8 @@ namespace BLL
 
         public static List<ClasseImpostoOperacao> listByClasseOperacao(List<Guid> idesClasseImposto, int operacao, string uf)
         {
-            // An empty list of class Ides returns at once. Unlike the other queries, this one does
-            // not exclude rows whose Status is Excluido.
+            // An empty list of class Ides returns at once. Rows whose Status is Excluido are
+            // excluded for both the operation and the UF.
             if (!idesClasseImposto.Any())
                 return [];
 
@@ -411,12 +411,18 @@ namespace BLL
             db.join = db.tbl.joinDefaultWithUf() ?? "";
             db.where = SqlFilter.inForGuid(() => db.tbl.ClasseImposto__Ide, idesClasseImposto) + @" AND
                           " + SqlFilter.equal(() => db.tbl.Operacao__Codigo) + @" AND
-                          " + SqlFilter.equal(() => impostoOperacaoUfDr.Uf);
+                          " + SqlFilter.equal(() => impostoOperacaoUfDr.Uf) + @" AND
+                          " + SqlFilter.notEqual(() => db.tbl.Status) + @" AND
+                          " + SqlFilter.notEqual(() => impostoOperacaoUfDr.Status);
             db.param = [
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Operacao__Codigo),
                     SqlDbType.Int, operacao),
                 SqlDbParameter.create(SqlFilter.get(() => impostoOperacaoUfDr.Uf),
                     SqlDbType.VarChar, uf),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status),
+                    SqlDbType.Int, Registro.Status.Excluido.toInt()),
+                SqlDbParameter.create(SqlFilter.get(() => impostoOperacaoUfDr.Status),
+                    SqlDbType.Int, Registro.Status.Excluido.toInt()),
             ];
             return fillListJoin(db.listJoin());
         }
