@@ -686,6 +686,7 @@ namespace BLL
         /// </summary>
         public static List<Classificacao_Mercadologica> listByGuidAdicionaisAndFillOnlyNome(List<Adicional> adicionais)
         {
+            if (ListGeneric.isEmpty(adicionais)) return new List<Classificacao_Mercadologica>();
             var db = new DAL.Classificacao_MercadologicaDAL();
             db.select = db.tbl.selectJoinAdicional();
             db.join = @"
