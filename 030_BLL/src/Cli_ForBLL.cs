@@ -1051,7 +1051,7 @@ namespace BLL
                 if (!tipo.Equals(Cli_For.TIPO.Todos))
                 {
                     db.where += $" AND ({SqlFilter.equal(() => db.tbl.Tipo)})";
-                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo), SqlDbType.VarChar, tipo));
+                    db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo), SqlDbType.VarChar, tipo.toStringDescription()));
                 }
                 return db.list();
             }
@@ -1535,6 +1535,9 @@ namespace BLL
                 if (((System.Xml.XmlElement)node[0]).Name.Equals("dest"))
                     enderXml = ((System.Xml.XmlElement)node[0]).GetElementsByTagName("enderDest");
 
+                if (enderXml[0] == null)
+                    return cliFor;
+
                 // The address block is read from its first element. Each tag that is missing
                 // leaves its field unchanged.
                 if (((System.Xml.XmlElement)enderXml[0]).GetElementsByTagName("xLgr")[0] != null)
@@ -2014,7 +2017,7 @@ namespace BLL
                 cliente = new Cli_For()
                 {
                     Codigo = nextCodigo(),
-                    FisicaJuridica = (cpfCnpj?.Length == 14) ? Cli_For.FISICA_JURIDICA.Juridica.toStringDescription() : Cli_For.FISICA_JURIDICA.Fisica.toStringDescription(),
+                    FisicaJuridica = (cpfCnpj?.removeCaracteresEspeciais().Length == 14) ? Cli_For.FISICA_JURIDICA.Juridica.toStringDescription() : Cli_For.FISICA_JURIDICA.Fisica.toStringDescription(),
                     Tipo = Cli_For.TIPO.Gourmet.toStringDescription(),
                     Nome = "Consumidor - " + (cpfCnpj.isEmpty() ? telefone : cpfCnpj),
                     CNPJ = cpfCnpj,
