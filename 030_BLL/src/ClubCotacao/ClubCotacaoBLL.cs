@@ -105,11 +105,14 @@ namespace BLL.ClubCotacao
                 }
                 else
                 {
-                    // get skips rows already flagged Deletado, so deleting such a row here would
-                    // reach save with a null object.
+                    // get skips rows already flagged Deletado, so such a row comes back empty and
+                    // is left as it is.
                     var obj = get(pk);
-                    obj.Status = (Util.Enumerators.Registro.Status.Deletado).toInt();
-                    save(obj);
+                    if (obj.Ide.isNotEmpty())
+                    {
+                        obj.Status = (Util.Enumerators.Registro.Status.Deletado).toInt();
+                        save(obj);
+                    }
                 }
                 DbHelper.instance.Commit();
             }
@@ -135,7 +138,7 @@ namespace BLL.ClubCotacao
         public static List<Entity.ClubCotacao> list(List<Guid> movimentoIde)
         {
             var db = new ClubCotacaoDAL();
-            db.where = "(" + SqlFilter.inForGuid(() => db.tbl.Movimento__Ide, movimentoIde) + ")";
+            db.where = "(" + SqlFilter.inForGuid(() => db.tbl.Movimento__Ide, movimentoIde) + ") AND (" + SqlFilter.notEqual(() => db.tbl.Status) + ")";
             db.param = new List<System.Data.SqlClient.SqlParameter> {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status), System.Data.SqlDbType.Int, (Util.Enumerators.Registro.Status.Deletado).toInt())
             };
@@ -257,7 +260,7 @@ namespace BLL.ClubCotacao
                            {SqlField.get(() => db.tbl.ProdutoDR.Codigo_EAN)}";
 
             db.join = $@"{SqlJoin.join(SqlJoin.TIPO_JOIN.INNER_JOIN, db.tbl.ProdutoDR.TABLE_ALIAS, () => db.tbl.Produto__Ide, () => db.tbl.ProdutoDR.Ide, db.tbl.TABLE_ALIAS)}
-                         {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER_JOIN, db.tbl.ProdutoDR.Estoque_AtualDR.TABLE_ALIAS, () => db.tbl.Produto__Ide, () => db.tbl.ProdutoDR.Estoque_AtualDR.Produto__Ide, string.Empty)} AND {SqlField.tableAndField(() => db.tbl.ProdutoDR.Estoque_AtualDR.Filial)} = {SqlField.tableAndField(() => db.tbl.Pedido_Filial)}
+                         {SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT_JOIN, db.tbl.ProdutoDR.Estoque_AtualDR.TABLE_ALIAS, () => db.tbl.Produto__Ide, () => db.tbl.ProdutoDR.Estoque_AtualDR.Produto__Ide, string.Empty)} AND {SqlField.tableAndField(() => db.tbl.ProdutoDR.Estoque_AtualDR.Filial)} = {SqlField.tableAndField(() => db.tbl.Pedido_Filial)}
                          {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER_JOIN, db.tbl.ProdutoDR.Unidade_VendaDR.TABLE_ALIAS, () => db.tbl.ProdutoDR.Unidade_Venda__Ide, () => db.tbl.ProdutoDR.Unidade_VendaDR.Ide, string.Empty)}
                          {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER_JOIN, db.tbl.ProdutoDR.ProdutoPrecoDR.TABLE_ALIAS, () => db.tbl.ProdutoDR.Ide, () => db.tbl.ProdutoDR.ProdutoPrecoDR.Produto__Ide, string.Empty)}";
             db.where = $@"{SqlFilter.notEqual(() => db.tbl.Status)}
