@@ -31,7 +31,8 @@ namespace BLL.Cnab.Cnab240.BB
             Encoding enc = Encoding.GetEncoding(1252);
             var streamWriter = new StreamWriter(new FileStream($"{caminho}\\{nomeArquivo}.REM", 
                 FileMode.Create, FileAccess.ReadWrite), enc);
-
+            try
+            {
             string retorno = bancoBrasilHeader(cnab.Header);
             streamWriter.WriteLine(retorno);
 
@@ -58,9 +59,13 @@ namespace BLL.Cnab.Cnab240.BB
 
             retorno = bancoBrasilTrailler(cnab.Trailler);
             streamWriter.WriteLine(retorno);
-            // The writer is only closed on this path; an exception in any builder above leaves the
-            // file open and partly written.
-            streamWriter.Close();
+            }
+            finally
+            {
+                // The writer is closed on every path; an exception in any builder above leaves the
+                // file partly written.
+                streamWriter.Close();
+            }
 
             return nomeArquivo;
         }
@@ -360,8 +365,8 @@ namespace BLL.Cnab.Cnab240.BB
         /// <summary>
         /// Weights 9 down to 2, repeated, are applied from the rightmost digit leftward, and the
         /// digit is the sum mod 11, with 10 written as X. For example "123": 3*9 + 2*8 + 1*7 = 50,
-        /// and 50 mod 11 = 6. The input holds at most 16 digits; a longer input runs past the
-        /// weight table, and any non-digit makes Convert.ToInt32 throw.
+        /// and 50 mod 11 = 6. The weight table repeats for longer inputs, and any non-digit makes
+        /// Convert.ToInt32 throw.
         /// </summary>
         private static string mod11BancoBrasilNossoNumero(string seq)
         {
@@ -372,7 +377,7 @@ namespace BLL.Cnab.Cnab240.BB
             for (int multiplicador = seq.Length - 1; multiplicador >= 0; multiplicador--)
             {
                 int digito = Convert.ToInt32(seq.Substring(multiplicador, 1));
-                soma = soma + (digito * mult[i++]);
+                soma = soma + (digito * mult[i++ % mult.Length]);
             }
 
             retorno = soma % 11;
