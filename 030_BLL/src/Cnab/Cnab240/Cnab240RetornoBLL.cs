@@ -15,11 +15,12 @@ namespace BLL.Cnab.Cnab240
     public class Cnab240RetornoBLL
     {
         /// <summary>
-        /// These are static fields, so the beneficiary data from the last header read persists
-        /// between calls and is shared across threads. A file without a header reuses the values
-        /// from the previous call.
+        /// These fields are per thread and are reset at the start of each call, so the beneficiary
+        /// data comes only from the header of the file being read.
         /// </summary>
+        [ThreadStatic]
         private static CnabRetorno cnabRetornoHeader = new CnabRetorno();
+        [ThreadStatic]
         private static CnabRetorno boleto = new CnabRetorno();
         /// <summary>
         /// Reads a 240-column return file and returns only the slips whose occurrence is a
@@ -31,6 +32,8 @@ namespace BLL.Cnab.Cnab240
             string linha;
             List<CnabRetorno> processamento = new List<CnabRetorno>();
             List<string> trechosProcessar = new List<string> { "T", "U" };
+            cnabRetornoHeader = new CnabRetorno();
+            boleto = new CnabRetorno();
             while ((linha = file.ReadLine()) != null)
             {
                 if (linha.Length.Equals(240))
