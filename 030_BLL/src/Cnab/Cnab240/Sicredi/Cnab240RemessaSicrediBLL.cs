@@ -34,6 +34,8 @@ namespace BLL.Cnab.Cnab240.Sicredi
 			// columns.
 			StreamWriter arquivo = new StreamWriter(new FileStream(caminho + "\\" + nomeArquivo + ".REM",
 											System.IO.FileMode.Create, System.IO.FileAccess.ReadWrite), Encoding.Default);
+			try
+			{
 
 			string conteudo;
 
@@ -106,9 +108,12 @@ namespace BLL.Cnab.Cnab240.Sicredi
 
 			#endregion
 
-			// The writer is closed only on this path. An exception in any builder above leaves the
-			// file handle open.
-			arquivo.Close();
+			}
+			finally
+			{
+				// The writer is closed here, also when a builder above throws.
+				arquivo.Close();
+			}
 
 			return nomeArquivo;
 		}
