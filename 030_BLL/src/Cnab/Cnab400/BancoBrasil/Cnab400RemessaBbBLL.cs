@@ -31,7 +31,8 @@ namespace BLL.Cnab.Cnab400.BancoBrasil
                 // ISO-8859-1 keeps each accented character to one byte, so every line stays
                 // exactly 400 bytes.
                 Encoding encoding = Encoding.GetEncoding("ISO-8859-1");
-                StreamWriter streamWriter = new StreamWriter(new FileStream(caminho + "\\" + data + ".REM", FileMode.Create, FileAccess.ReadWrite), encoding);
+                using (StreamWriter streamWriter = new StreamWriter(new FileStream(caminho + "\\" + data + ".REM", FileMode.Create, FileAccess.ReadWrite), encoding))
+                {
 
                 linha = bancoBrasilHeader(cnab.Header);
                 streamWriter.WriteLine(linha);
@@ -48,9 +49,10 @@ namespace BLL.Cnab.Cnab400.BancoBrasil
                 linha = bancoBrasilTrailler(cnab.Trailler);
                 streamWriter.WriteLine(linha);
 
-                // If any step above throws, the writer is never closed and the partial file stays
-                // open until collection. The catch only rethrows.
+                // If any step above throws, the using block still closes the writer and its
+                // stream. The catch only rethrows.
                 streamWriter.Close();
+                }
 
                 return data;
             }
