@@ -19,10 +19,11 @@ namespace BLL.Cnab.Cnab400.Bradesco
             // The name holds day, month and hour only, so a second run in the same hour overwrites
             // the first file.
             string nomeArq = "CB" + DateTime.Now.ToString("ddMMHH");
+            StreamWriter file = null;
             try
             {
                 // Criar o arquivo
-                StreamWriter file = new StreamWriter(new FileStream(caminho + "\\" + nomeArq + ".REM", FileMode.Create, FileAccess.ReadWrite), Encoding.Default);
+                file = new StreamWriter(new FileStream(caminho + "\\" + nomeArq + ".REM", FileMode.Create, FileAccess.ReadWrite), Encoding.Default);
                 string linha;
 
                 // Gravar Header
@@ -48,6 +49,11 @@ namespace BLL.Cnab.Cnab400.Bradesco
             catch
             {
                 throw;
+            }
+            finally
+            {
+                if (file != null)
+                    file.Dispose();
             }
         }
 
