@@ -28,11 +28,10 @@ namespace MibeVio.Estoque.ProdutoUIs
     public partial class GerenciarEtiquetasUI : DevExpress.Xpf.Core.ThemedWindow
     {
         /// <summary>
-        /// Static, so every open instance of this window shares one employee, and the static
-        /// FetchRows reads it. Opening a second window with another employee changes what the first
-        /// window's grid loads on its next fetch.
+        /// Per instance, so each open window keeps its own employee, and this window's FetchRows
+        /// reads it.
         /// </summary>
-        private static Entity.Funcionario selFuncionario = new Entity.Funcionario();
+        private Entity.Funcionario selFuncionario = new Entity.Funcionario();
 
         #region Initialize
 
@@ -139,7 +138,7 @@ namespace MibeVio.Estoque.ProdutoUIs
 
         private void SearchFuncionario_Click(object sender, RoutedEventArgs e) => callSearchFuncionario(Entity.Extensions.getStringValue(txtFuncionario));
 
-        private static InfiniteAsyncSource source;
+        private InfiniteAsyncSource source;
         /// <summary>
         /// Builds a new infinite source on every call, so new rows, deletions and summaries all
         /// appear. Rows are loaded page by page from the database for the employee currently in
@@ -157,7 +156,7 @@ namespace MibeVio.Estoque.ProdutoUIs
             };
 
             // The source replaced here is disposed once the grid has the new one; the single
-            // Unloaded handler disposes whichever source the static field holds at unload.
+            // Unloaded handler disposes whichever source the field holds at unload.
 
             source.FetchRows += (o, e) =>
             {
@@ -183,8 +182,8 @@ namespace MibeVio.Estoque.ProdutoUIs
             return await Task.Run(() => new object[] { BLL.EtiquetaBLL.sumQtdeEtiquetaByFuncionarioIde(selFuncionario.Ide) });
         }
 
-        private static List<Entity.Etiqueta> issues;
-        private static async Task<FetchRowsResult> FetchRows(FetchRowsAsyncEventArgs e)
+        private List<Entity.Etiqueta> issues;
+        private async Task<FetchRowsResult> FetchRows(FetchRowsAsyncEventArgs e)
         {
             // The page size falls back from the grid's request to the user's Linhas setting and
             // then to 50.
