@@ -40,6 +40,7 @@ namespace MibeVio.Estoque.ProdutoUIs
         public ProdutoSelecionarFilialEfetivaEstoqueUI(Entity.Produto _produto)
         {
             produto = _produto;
+            buscarEstoqueServer = false;
             initializeWindow();
         }
 
@@ -214,8 +215,8 @@ namespace MibeVio.Estoque.ProdutoUIs
 
         private void btnCarregarEstoque_Click(object sender, RoutedEventArgs e)
         {
-            // Once turned on, stock loading stays on for this window. The flag is static, so later
-            // windows also start with it on.
+            // Once turned on, stock loading stays on for this window. Each new window starts with
+            // it off.
             buscarEstoqueServer = colEstoqueAtualQtde.Visible = true;
             btnCarregarEstoque.Visibility = Visibility.Collapsed;
             updateGrid();
