@@ -34,10 +34,10 @@ namespace MibeVio.Estoque.ProdutoUIs
     public partial class ProdutoUI_ReajusteSchedule : ThemedWindow
     {
         /// <summary>
-        /// Static, so the selected employee is shared by every open instance of this window and
-        /// survives closing it; the static FetchRows reads it on each page load.
+        /// Per window instance; each grid source captures the employee set when it was built and
+        /// its row fetch reads that captured employee.
         /// </summary>
-        private static Funcionario selFuncionario;
+        private Funcionario selFuncionario;
         private InfiniteSource infiniteSource;
 
         #region Construtor de inicialização
@@ -77,9 +77,10 @@ namespace MibeVio.Estoque.ProdutoUIs
 
                 // Each call to updateLinq builds a new source and disposes the one it replaces;
                 // the single Unloaded handler disposes the current one when the window unloads.
+                var funcionario = selFuncionario;
                 dataSource.FetchRows += (o, e) =>
                 {
-                    var result = FetchRows(e);
+                    var result = FetchRows(e, funcionario);
                     e.Result = result.Rows;
                     e.HasMoreRows = result.HasMoreRows;
                 };
@@ -98,9 +99,9 @@ namespace MibeVio.Estoque.ProdutoUIs
         /// setting is the page size. HasMoreRows is true only when a full page came back, so with
         /// Linhas = 50 a page of 50 asks for more and a page of 49 ends the scroll.
         /// </summary>
-        private static FetchRowsResult FetchRows(FetchRowsEventArgs e)
+        private static FetchRowsResult FetchRows(FetchRowsEventArgs e, Funcionario funcionario)
         {
-            var data = Produto_RemarcaPrecoBLL.listProduto_RemarcaPrecoWrapper(selFuncionario.Ide, e.Skip, Login.get.User.Linhas, CommonBLL.customOrderBy(e, Produto_RemarcaPrecoBLL.customOrderByForProdutoRemarcaPrecoWrapper)).ToArray();
+            var data = Produto_RemarcaPrecoBLL.listProduto_RemarcaPrecoWrapper(funcionario.Ide, e.Skip, Login.get.User.Linhas, CommonBLL.customOrderBy(e, Produto_RemarcaPrecoBLL.customOrderByForProdutoRemarcaPrecoWrapper)).ToArray();
             return new FetchRowsResult(data, data.Length.Equals(Login.get.User.Linhas), null);
         }
 
@@ -114,7 +115,7 @@ namespace MibeVio.Estoque.ProdutoUIs
 
                 DXSplashScreen.Show<SplashScreen_View>();
                 // Applies every pending change for the selected employee in one BLL transaction.
-                // The splash is closed only on failure; on success it stays open.
+                // The BLL closes the splash after the transaction; the catches close it on failure.
                 Produto_RemarcaPrecoBLL.reajusteAllTransaction(selFuncionario.Ide);
                 // Rebinds the grid to a fresh source so rows already applied drop out of the list.
                 updateLinq();
