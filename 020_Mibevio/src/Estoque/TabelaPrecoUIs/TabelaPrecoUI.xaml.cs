@@ -101,12 +101,12 @@ namespace MibeVio.Estoque.TabelaPrecoUIs
         {
             try
             {
-                // This starts blank and is loaded from storage by name only for calculated tables,
-                // so the change check at the save step has the stored definition to compare
-                // against.
+                // This starts blank and is loaded from storage (by Ide once stored, else by name)
+                // only for calculated tables, so the change check at the save step has the stored
+                // definition to compare against.
                 var tabelaOriginal = new TabelaPreco();
                 if (cbeModoTabela.getIntValue().Equals(ModoTabelaPrecoEnumerator.Calculada.toInt()))
-                    tabelaOriginal = BLL.TabelaPrecoBLL.get(txtNome.getStringValue());
+                    tabelaOriginal = tabelaPreco.Ide.isNotEmpty() ? BLL.TabelaPrecoBLL.get(tabelaPreco.Ide) : BLL.TabelaPrecoBLL.get(txtNome.getStringValue());
                 tabelaPreco.Nome = txtNome.getStringValue();
                 tabelaPreco.Inativo = chkInativo.IsChecked.Value;
                 tabelaPreco.MargemPadrao = txtMargem.getDecimalValue();
