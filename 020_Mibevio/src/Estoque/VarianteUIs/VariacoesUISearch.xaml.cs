@@ -50,7 +50,7 @@ namespace MibeVio.Estoque.VarianteUIs
             gridControl.ShowLoadingPanel = false;
             ideTabelaPreco = tabelaPrecoIde;
             // Deferred to ContextIdle so focus is set after the window has finished loading.
-            Dispatcher.Invoke(DispatcherPriority.ContextIdle, (Action)(() => txtSearch_Nome.focusAndSelectAll()));
+            Dispatcher.BeginInvoke(DispatcherPriority.ContextIdle, (Action)(() => txtSearch_Nome.focusAndSelectAll()));
             BLL.ProdutoVariacaoBLL.validVariacao(selProduto.Ide);
             // Runs before the combo boxes are filled, so the first search always has empty
             // variation filters.
