@@ -63,11 +63,12 @@ namespace MibeVio.Financeiro.ContaBancariaUIs
         private void updateGrid(DateRangeVr data)
         {
             var source = new DevExpress.Xpf.Data.InfiniteSource { ElementType = typeof(Financeiro_Conta), AreSourceRowsThreadSafe = true };
-            // Rows are pulled page by page as the grid scrolls, always with the wallet that is
-            // selected when the page is fetched, not when the search ran.
+            // Rows are pulled page by page as the grid scrolls, always with the wallet that was
+            // selected when the search ran.
+            var carteiraIde = selConta_Corrente_Carteira.Ide;
             source.FetchRows += (o, e) =>
             {
-                var dane = FetchRows(e, selConta_Corrente_Carteira.Ide, data);
+                var dane = FetchRows(e, carteiraIde, data);
                 e.Result = dane.Rows;
                 e.HasMoreRows = dane.HasMoreRows;
             };
