@@ -133,11 +133,11 @@ namespace MibeVio.Financeiro.ContratosUIs
                 dtmData.EndDate = txtDataFim.getDateTimeValue();
                 tipoPesquisaData = cbTipoBusca.getIntValue(false);
 
-                this.updateGrid();
-
-                // The status message is cleared only after the grid source is set without an
-                // exception.
+                // The status message is cleared before the grid source is set, so an error
+                // shown by updateGrid stays visible.
                 winPai.setResult(string.Empty);
+
+                this.updateGrid();
             }
             catch (Exception exception) { this.winPai.setResult(exception.getExceptionMessage()); }
         }
