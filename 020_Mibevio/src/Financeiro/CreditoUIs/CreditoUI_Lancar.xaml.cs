@@ -119,7 +119,7 @@ namespace MibeVio.Financeiro.CreditoUIs
 
         }
 
-        private void saveFormTransaction(bool close = false)
+        private bool saveFormTransaction(bool close = false)
         {
 
             try
@@ -173,11 +173,13 @@ namespace MibeVio.Financeiro.CreditoUIs
 
                 if (close)
                     Close();
+                return true;
             }
             catch (Exception ex)
             {
 
                 bStatus.Content = ex.getExceptionMessage();
+                return false;
             }
 
         }
@@ -457,7 +459,8 @@ namespace MibeVio.Financeiro.CreditoUIs
         {
             try
             {
-                this.saveFormTransaction();
+                if (!this.saveFormTransaction())
+                    return;
                 Financeiro_ContaBLL.imprimirCreditoCliente(creditoCliente);
                 bStatus.resetContent();
             }
