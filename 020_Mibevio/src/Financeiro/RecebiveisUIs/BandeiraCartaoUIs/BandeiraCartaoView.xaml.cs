@@ -17,7 +17,6 @@ namespace MibeVio.Financeiro.RecebiveisUIs.BandeiraCartaoUIs
         public BandeiraCartaoView()
         {
             this.InitializeComponent();
-            searchCriterio = string.Empty;
         }
 
         public BandeiraCartaoView(Principal principal)
@@ -26,16 +25,10 @@ namespace MibeVio.Financeiro.RecebiveisUIs.BandeiraCartaoUIs
             this.InitializeComponent();
             this.windowsPrincipal = principal;
             this.Unloaded += delegate (object o, RoutedEventArgs e) { this.currentSource?.Dispose(); };
-            searchCriterio = string.Empty;
             EditorLocalizer.Active = (XtraLocalizer<EditorStringId>)new BandeiraCartaoView.LocalizerLookUpSearch();
         }
 
         private Principal windowsPrincipal { get; set; }
-        /// <summary>
-        /// Static, so the one search text is shared by every open instance of this view; FetchRows
-        /// reads it because it is static too.
-        /// </summary>
-        private static string searchCriterio { get; set; }
         private InfiniteSource currentSource;
 
         public void updateGrid()
@@ -44,7 +37,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs.BandeiraCartaoUIs
             {
                 // The text is copied before the source is built, so pages fetched later use the
                 // criterion captured at this click, not what is typed afterwards.
-                BandeiraCartaoView.searchCriterio = this.txtSearchCriterio.Text;
+                string criterio = this.txtSearchCriterio.Text;
                 InfiniteSource infiniteSource = new InfiniteSource()
                 {
                     ElementType = typeof(BandeiraCartao),
@@ -52,7 +45,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs.BandeiraCartaoUIs
 
                 infiniteSource.FetchRows += delegate (object o, FetchRowsEventArgs e)
                 {
-                    FetchRowsResult fetchRowsResult = BandeiraCartaoView.FetchRows(e);
+                    FetchRowsResult fetchRowsResult = BandeiraCartaoView.FetchRows(e, criterio);
                     e.Result = fetchRowsResult.Rows;
                     e.HasMoreRows = fetchRowsResult.HasMoreRows;
                 };
@@ -67,10 +60,10 @@ namespace MibeVio.Financeiro.RecebiveisUIs.BandeiraCartaoUIs
             }
         }
 
-        private static FetchRowsResult FetchRows(FetchRowsEventArgs e)
+        private static FetchRowsResult FetchRows(FetchRowsEventArgs e, string criterio)
         {
             // Skip comes from the grid and the page size from the logged-in user's Linhas setting.
-            List<BandeiraCartao> listBandeiraCartao = BandeiraCartaoBLL.list(BandeiraCartaoView.searchCriterio, e.getOrderBy(""), ((FetchEventArgsBase)e).Skip, Login.get.User.Linhas);
+            List<BandeiraCartao> listBandeiraCartao = BandeiraCartaoBLL.list(criterio, e.getOrderBy(""), ((FetchEventArgsBase)e).Skip, Login.get.User.Linhas);
             object[] array = listBandeiraCartao.ToArray();
             // A full page means more rows may follow; a short page ends paging. With Linhas = 50,
             // 50 rows asks for another fetch and 49 stops it.
