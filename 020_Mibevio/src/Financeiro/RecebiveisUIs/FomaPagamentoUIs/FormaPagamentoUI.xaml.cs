@@ -145,12 +145,13 @@ namespace MibeVio.Financeiro.RecebiveisUIs.FomaPagamentoUIs
                 txtIntervalo.Text = obj.Intervalo.ToString();
                 txtEntradaPercMinimo.EditValue = obj.EntradaPercMinimo;
 
-                // Tipo must be set before TipoParcelamento and the interval, because its handler
-                // rebuilds visibility from the current selections.
+                // UtilizarEm goes first, because its handler rebuilds the type items. Tipo must be set
+                // before TipoParcelamento and the interval, because its handler rebuilds visibility
+                // from the current selections.
+                cmbUtilizarEm.selectIndexFromStringValue(obj.UtilizarEm.ToString());
                 cmbTipo.selectIndexFromStringValue(obj.Tipo.ToString());
                 cbParc_Tipo.selectIndexFromStringValue(obj.TipoParcelamento.ToString());
                 cmbTipoIntervalo.selectIndexFromStringValue(obj.TipoIntervalo.ToString());
-                cmbUtilizarEm.selectIndexFromStringValue(obj.UtilizarEm.ToString());
 
                 txtDividirEm.Text = obj.DividirEm.ToString();
 
