@@ -1070,8 +1070,9 @@ namespace MibeVio.Financeiro.RecebiveisUIs
             using (Cliente_SearchUI cliSearchUI = new Cliente_SearchUI(start_filtro, Cli_For.TIPO.Cliente, windows))
             {
                 cliSearchUI.ShowDialog();
-                // Closing the search without a choice still assigns selectedObject. This may clear
-                // the current client.
+                // Closing the search without a choice keeps the current client.
+                if (cliSearchUI.selectedObject.Ide.isEmpty())
+                    return;
                 selCliente = cliSearchUI.selectedObject;
                 this.fillCliente();
                 this.fillGrid();
@@ -1212,6 +1213,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs
                 }
                 else if (e.Key.Equals(Key.Return))
                 {
+                    e.Handled = true;
                     // Enter loads the client by code and then searches. callBuscaRapida validates
                     // that the loaded code matches the text.
                     callFillCliente();
@@ -1251,7 +1253,18 @@ namespace MibeVio.Financeiro.RecebiveisUIs
 
         private void searchCliente_Click(object sender, RoutedEventArgs e)
         {
-            callSearchCliente(this.txtCliente.Text);
+            try
+            {
+                callSearchCliente(this.txtCliente.Text);
+            }
+            catch (ExceptionFP ex)
+            {
+                bStatus.Content = ex.getExceptionMessage();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.getExceptionMessage());
+            }
         }
 
         private void habilitaLabelCreditoCliente()
