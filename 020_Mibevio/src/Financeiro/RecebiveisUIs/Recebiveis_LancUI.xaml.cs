@@ -45,6 +45,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs
             ThemeManager.SetThemeName(this, Login.get.User.getTheme());
             initializeWindow();
             selObj = financeiroConta;
+            if (Login.get.ModoBridge && selObj.Ide != Guid.Empty) throw new ExceptionFP("Operação bloqueada no modo Bridge.");
             // This is a deep snapshot of the record as it was loaded. Receipt and boleto printing
             // read this copy, not selObj, so unsaved edits on screen never reach a printout.
             financeiroContaInalterado = DeepCopyByExpressionTrees.deepCloneByExpressionTree(financeiroConta);
@@ -77,15 +78,14 @@ namespace MibeVio.Financeiro.RecebiveisUIs
         #region Métodos
 
         /// <summary>
-        /// This checks the terminal user, blocks edits in Bridge mode, requires view permission and
-        /// logs the access, then resets every field. Any exception thrown here aborts construction
-        /// of the window.
+        /// This checks the terminal user, requires view permission and logs the access, then resets
+        /// every field; the constructor blocks edits in Bridge mode once the record is assigned.
+        /// Any exception thrown here aborts construction of the window.
         /// </summary>
         private void initializeWindow()
         {
             InitializeComponent();
             App.valCurrentUserActive(Entity.Keys.TIPO_SERIAL.TERMINAL);
-            if (Login.get.ModoBridge && selObj.Ide != Guid.Empty) throw new ExceptionFP("Operação bloqueada no modo Bridge.");
             PermissionValidatorBLL.valPermissao(Tela.Recebiveis_Lanc, TipoPermissionEnumerator.Permitir);
             LogBLL.save(TipoPermissionEnumerator.Permitir, Tela.Recebiveis_Lanc.logAcessou(), Tela.Recebiveis_Lanc, false);
             clearForm();
@@ -287,8 +287,8 @@ namespace MibeVio.Financeiro.RecebiveisUIs
                 fillContaCorrenteBoleto();
                 cbTipo.selectIndexFromStringValue(selObj.Tipo);
                 cbTipo.IsEnabled = false;
-                fillTipo();
                 cbParcelamento.selectIndexFromStringValue(selObj.Tipo_Conta);
+                fillTipo();
                 // The card administrator cannot be changed when the record's administrator is a
                 // Pix one.
                 txtAdmin_Cartao.IsEnabled = !selObj.AdministradoraCartao.Pix;
