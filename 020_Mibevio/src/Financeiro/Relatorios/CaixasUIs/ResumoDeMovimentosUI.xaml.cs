@@ -45,6 +45,7 @@ namespace MibeVio.Financeiro.Relatorios.CaixasUIs {
             = new VendaMensalGraficoRelatorioParameter();
 
         bool abaCaixaCarregada = false;
+        static readonly object fetchRowsLock = new object();
         InfiniteSource sourceVendas, sourceRecebimentos, sourceSangrias;
 
         public ResumoDeMovimentosUI()
@@ -200,22 +201,24 @@ namespace MibeVio.Financeiro.Relatorios.CaixasUIs {
 
         /// <summary>
         /// Static because it reads only the shared static parameter. OrderBy, Skip and Take are
-        /// written onto the same object that the totals and the Caixa tab use, so a fetch that runs
-        /// alongside another query can change its paging.
+        /// written onto the same object that the totals and the Caixa tab use; the grids fetch one
+        /// at a time under fetchRowsLock, so one grid's fetch does not change another's paging.
         /// </summary>
         static FetchRowsResult fetchRowsListVendas(FetchRowsEventArgs e)
         {
+            lock (fetchRowsLock)
+            {
+                vendaMensalGraficoRelatorioParameter.OrderBy    = e.getOrderBy();
+                vendaMensalGraficoRelatorioParameter.Skip       = e.Skip;
+                vendaMensalGraficoRelatorioParameter.Take       = Login.get.User.Linhas;
 
-            vendaMensalGraficoRelatorioParameter.OrderBy    = e.getOrderBy();
-            vendaMensalGraficoRelatorioParameter.Skip       = e.Skip;
-            vendaMensalGraficoRelatorioParameter.Take       = Login.get.User.Linhas;
-
-            var list = ResumoDeMovimentosRelatorioBLL.listMovimentosForResumo(vendaMensalGraficoRelatorioParameter);
-            // A page counts as full when it returns exactly the user's configured row count, and
-            // that is taken to mean more rows exist. If the total is an exact multiple of that
-            // count, one extra fetch returns an empty page. A row count of zero would return an
-            // empty first page and stop.
-            return new FetchRowsResult(list.ToArray(), list.Count.Equals(Login.get.User.Linhas), null);
+                var list = ResumoDeMovimentosRelatorioBLL.listMovimentosForResumo(vendaMensalGraficoRelatorioParameter);
+                // A page counts as full when it returns exactly the user's configured row count, and
+                // that is taken to mean more rows exist. If the total is an exact multiple of that
+                // count, one extra fetch returns an empty page. A row count of zero would return an
+                // empty first page and stop.
+                return new FetchRowsResult(list.ToArray(), list.Count.Equals(Login.get.User.Linhas), null);
+            }
         }
 
         void updateFormData() {
@@ -363,18 +366,20 @@ namespace MibeVio.Financeiro.Relatorios.CaixasUIs {
         }
 
         /// <summary>
-        /// Shares the paging fields on the static parameter with the other fetch methods, so
-        /// whichever grid fetches last sets OrderBy, Skip and Take.
+        /// Shares the paging fields on the static parameter with the other fetch methods, so it
+        /// sets OrderBy, Skip and Take and queries under the same fetchRowsLock.
         /// </summary>
         static FetchRowsResult fetchRowsListRecebimentoFinanceiro(FetchRowsEventArgs e)
         {
+            lock (fetchRowsLock)
+            {
+                vendaMensalGraficoRelatorioParameter.OrderBy = e.getOrderBy();
+                vendaMensalGraficoRelatorioParameter.Skip = e.Skip;
+                vendaMensalGraficoRelatorioParameter.Take = Login.get.User.Linhas;
 
-            vendaMensalGraficoRelatorioParameter.OrderBy = e.getOrderBy();
-            vendaMensalGraficoRelatorioParameter.Skip = e.Skip;
-            vendaMensalGraficoRelatorioParameter.Take = Login.get.User.Linhas;
-
-            var list = ResumoDeMovimentosRelatorioBLL.listRecebimentoFinanceiro(vendaMensalGraficoRelatorioParameter);
-            return new FetchRowsResult(list.ToArray(), list.Count.Equals(Login.get.User.Linhas), null);
+                var list = ResumoDeMovimentosRelatorioBLL.listRecebimentoFinanceiro(vendaMensalGraficoRelatorioParameter);
+                return new FetchRowsResult(list.ToArray(), list.Count.Equals(Login.get.User.Linhas), null);
+            }
         }
 
         void fillGridListSangrias() {
@@ -399,13 +404,15 @@ namespace MibeVio.Financeiro.Relatorios.CaixasUIs {
 
         static FetchRowsResult fetchRowsListSangria(FetchRowsEventArgs e)
         {
+            lock (fetchRowsLock)
+            {
+                vendaMensalGraficoRelatorioParameter.OrderBy    = e.getOrderBy();
+                vendaMensalGraficoRelatorioParameter.Skip       = e.Skip;
+                vendaMensalGraficoRelatorioParameter.Take       = Login.get.User.Linhas;
 
-            vendaMensalGraficoRelatorioParameter.OrderBy    = e.getOrderBy();
-            vendaMensalGraficoRelatorioParameter.Skip       = e.Skip;
-            vendaMensalGraficoRelatorioParameter.Take       = Login.get.User.Linhas;
-
-            var list = ResumoDeMovimentosFinanceiroCaixaRelatorioBLL.listSangriasForResumoMovimentoCaixa(vendaMensalGraficoRelatorioParameter);
-            return new FetchRowsResult(list.ToArray(), list.Count.Equals(Login.get.User.Linhas), null);
+                var list = ResumoDeMovimentosFinanceiroCaixaRelatorioBLL.listSangriasForResumoMovimentoCaixa(vendaMensalGraficoRelatorioParameter);
+                return new FetchRowsResult(list.ToArray(), list.Count.Equals(Login.get.User.Linhas), null);
+            }
         }
 
     }
