@@ -384,7 +384,7 @@ namespace MibeVio.Outros.GourmetUIs.VeiculoUIs
                     txtUFPlaca.EditValue = placa.extra?.uf_placa ?? string.Empty;
                 }
             }
-            catch (ExceptionFP ex)
+            catch (Exception ex)
             {
                 bStatus.Content = ex.getExceptionMessage();
             }
