@@ -44,6 +44,10 @@ namespace Tests.WebPrinter
         }
 
         [Fact]
+        public void a_value_holding_an_equals_sign_is_kept_whole()
+            => Assert.Equal("YWJjZA==", App.ParseQueryString("webprinterapp://?codigo_pedido=4521&dados=YWJjZA==")["dados"]);
+
+        [Fact]
         public void the_order_value_in_cents_payment_form_and_instalments_are_read_from_the_url()
         {
             Dictionary<string, string> args = App.ParseQueryString("webprinterapp://pagamento/?codigo_pedido=4521&VALOR=1250&forma_pagamento=CRT&parcela=3&sobra");
