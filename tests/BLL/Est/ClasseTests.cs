@@ -31,5 +31,15 @@ namespace Tests.BLL.Est
             Classificacao_MercadologicaBLL.saveTransaction(new Classificacao_Mercadologica { Classe = classe, Filial = 0 });
             Assert.Contains(ClasseBLL.listForGourmet(), i => i.Codigo == codigo && i.Nome == classe.Nome);
         }
+
+        /// <summary>A class first saved as deleted (as a deleted class copied in) stays deleted: its code finds none.</summary>
+        [Fact]
+        public void a_class_first_saved_as_deleted_stays_deleted()
+        {
+            Tests.BLL.Core.CoreLogin.entrar(superusuario: true);
+            int codigo = ClasseBLL.nextCodigo();
+            ClasseBLL.saveTransaction(new Classe { Codigo = codigo, Nome = "APAGADA " + codigo, Status = (int)global::Util.Enumerators.Registro.Status.Apagado });
+            Assert.Equal(0, ClasseBLL.get(codigo).Codigo);
+        }
     }
 }
