@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Data;
 using System.Data.SqlClient;
 using System.IO;
+using System.Linq;
 using BLL;
 using BLL.Bridge;
 using BLL.Configs;
@@ -151,6 +152,41 @@ namespace Tests.BLL.Int
                 Login.get.IsSyncBridge = false;
                 var db = new Estoque_AtualDAL();
                 db.where = SqlFilter.inForGuidOnlyField(() => db.tbl.Ide, new List<Guid> { estoque.Ide });
+                db.del();
+            }
+        }
+
+        [Fact]
+        public void the_countries_copy_reads_every_page_from_the_server()
+        {
+            criarBancoServidor();
+            CoreLogin.entrar(true);
+            Login.get.IsSyncBridge = true;
+            var codigo = Livre.codigo("Pais", 9000, 900, seguidos: 2);
+            var paises = new[] { 0, 1 }.Select(i => new Pais { Ide = Guid.NewGuid(), Codigo = codigo + i, Codigo__Pais = "99" + i, Nome = "PAIS TESTE " + i, Data_Alteracao = DateTime.Now }).ToList();
+            Connection.Instance.changeToBridge();
+            paises.ForEach(p => new PaisDAL().insert(p));
+            Connection.Instance.changeToLocal();
+            var take = BridgeBLL.TAKE;
+
+            try
+            {
+                // One country a page, so the second one comes on the second page.
+                BridgeBLL.TAKE = 1;
+                BridgeBLL.DateRangeToSync = new DateRangeVr(DateTime.Now.AddHours(-1), DateTime.Now.AddHours(1));
+                BridgeBLL.errorHistory = string.Empty;
+
+                new PaisSyncBridgeBLL().sync();
+
+                Assert.Empty(BridgeBLL.errorHistory);
+                Assert.Equal(paises.Select(p => p.Nome), paises.Select(p => PaisBLL.get(p.Ide).Nome));
+            }
+            finally
+            {
+                BridgeBLL.TAKE = take;
+                Login.get.IsSyncBridge = false;
+                var db = new PaisDAL();
+                db.where = SqlFilter.inForGuidOnlyField(() => db.tbl.Ide, paises.Select(p => p.Ide).ToList());
                 db.del();
             }
         }
