@@ -5,6 +5,7 @@ using ApiCcmPedido;
 using BLL;
 using BLL.CcmPedido;
 using DAL;
+using DALCore.Databases.SqlRecords;
 using Entity;
 using Entity.Configs;
 using Newtonsoft.Json;
@@ -68,6 +69,44 @@ namespace Tests.BLL.Int
                 }
             }
             Assert.Empty(EnderecoPessoaBLL.listByCliFor(cliente.Ide));
+        }
+
+        [Fact]
+        public void an_order_partly_paid_by_customer_credit_is_paid_its_total_and_no_more()
+        {
+            var loja = new GourmetLoja();
+            FormaPagamento forma(string nome)
+            {
+                var f = new FormaPagamento { Ide = Guid.NewGuid(), Codigo = "C" + Livre.codigo("FormaPagamento", 0, 99999, "C"), Descricao = nome, Tipo = FormaPagamento.TIPO_FORMA_PAGAMENTO.DINHEIRO.toInt() };
+                new FormaPagamentoDAL().save(f);
+                return f;
+            }
+            var (dinheiro, credito) = (forma("DINHEIRO CCM"), forma("CREDITO CCM"));
+            int nroPedido = Livre.codigo("Movimento.NroPedidoCcm,Cli_For.CodigoCcmPedido", 100000, 899999);
+            // 2 x 30.00 = 60.00: 10.00 of the customer's credit, 50.00 (ValorTotal) to pay.
+            var pedido = new
+            {
+                nroPedido = nroPedido.ToString(), CodigoFilial = Login.get.Filial.Codigo.ToString(), retira = "0", DataHoraPedido = DateTime.Now.ToString("s"),
+                ValorTotal = 50.00m, CreditoUtilizado = 10.00m, TrocoPara = "0", PagamentoOnline = "0", CodPdvPagamento = dinheiro.Codigo, DescricaoPagamento = "Dinheiro",
+                cliente = new { codigo = nroPedido.ToString(), nome = "CLIENTE CCM CREDITO", telefone = "11999990002" },
+                endereco = new { rua = "RUA A", numero = "1", bairro = "CENTRO", cidade = "SAO PAULO", estado = "SP", cep = "01001000" },
+                itens = new[] { new { Codigo = "1", CodPdv = loja.Prato.Codigo, NomeItem = "PRATO", ObsItem = "", Quantidade = 2, ValorUnit = 30.00m } }
+            };
+
+            using (var ccm = new LocalHttpServer((200, JsonConvert.SerializeObject(new { pedidos = new[] { pedido } })), (200, "ok")))
+            {
+                CcmPedidoBLL.configCcm = Login.get.Bridge = new Bridge_Config { VendedorCcm = Login.get.User, OperacaoCcm = loja.Operacao, TabelaCcm = loja.Tabela, FilialPadrao = Login.get.Filial.Codigo, FormaPagamentoCreditoClienteCcmPedido = credito };
+                CcmPedidoBLL.worker = new BackgroundWorker { WorkerReportsProgress = true };
+                ConnectionCcmPedidosCore.singleton.UrlBase = ccm.Url + "/wsccm?token=";
+                ConnectionCcmPedidosCore.singleton.UrlMesageiro = ccm.Url + "/mensageiro?token=";
+                PedidosBLL.getCcmPedido();
+            }
+
+            var db = new MovimentoDAL();
+            db.where = SqlFilter.equal(() => db.tbl.NroPedidoCcm);
+            db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NroPedidoCcm), System.Data.SqlDbType.Int, nroPedido));
+            var pagamentos = MovimentoBLL.get(db.get().Ide).FinanceiroOnlyAtivos;
+            Assert.Equal((10.00m, 50.00m), (pagamentos.Single(i => i.Forma_Pagamento.Ide == credito.Ide).Valor, pagamentos.Single(i => i.Forma_Pagamento.Ide == dinheiro.Ide).Valor));
         }
     }
 }
