@@ -202,10 +202,10 @@ namespace BLL
         {
             var conexoes = listarConexoes();
 
-            // The fallback order is the selected profile, then one whose Nome equals the result of
-            // isDefault(), then the first one. With no profiles at all, this throws.
+            // The fallback order is the selected profile, then the Default one, then the first one.
+            // With no profiles at all, this throws.
             var conexaoSelecionada = conexoes.Find(i => i.Selected) ??
-                                     conexoes.FirstOrDefault(c => c.Nome.Equals(c.isDefault())) ??
+                                     conexoes.FirstOrDefault(c => c.isDefault()) ??
                                      conexoes.FirstOrDefault();
 
             return conexaoSelecionada.DataSource;
