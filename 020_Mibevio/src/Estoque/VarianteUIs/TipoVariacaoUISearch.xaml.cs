@@ -56,7 +56,7 @@ namespace MibeVio.Estoque.VarianteUIs
             {
                 // Deferred to ContextIdle so the focus and selection apply after the window has
                 // finished loading.
-                base.Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.ContextIdle, new Action(delegate ()
+                base.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.ContextIdle, new Action(delegate ()
                 {
                     txtBuscar.focusAndSelectAll();
                 }));
