@@ -36,7 +36,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs.BandeiraCartaoUIs
                 this.updateGrid();
             else
             {
-                this.Dispatcher.Invoke(DispatcherPriority.ContextIdle, new Action(() =>
+                this.Dispatcher.BeginInvoke(DispatcherPriority.ContextIdle, new Action(() =>
                 {
                     this.txtBuscar.focusAndSelectAll();
                 }));
