@@ -17,12 +17,11 @@ using MibeVio.Financeiro.BudgetUIs;
 namespace MibeVio.Financeiro.BudgetUIs {
     public partial class BudgetDetalhePlanoContaUI : ThemedWindow {
         /// <summary>
-        /// Static fields are shared by every open instance, so a second window opened later changes
-        /// what the first one fetches.
+        /// Per window, so a second window opened later doesn't change what the first one fetches.
         /// </summary>
-        static PlanoConta1 planoConta = new PlanoConta1();
-        static DateTime mesBase = Util.Tool.getDefaultDateTime();
-        static int filialCodigo = 0;
+        PlanoConta1 planoConta = new PlanoConta1();
+        DateTime mesBase = Util.Tool.getDefaultDateTime();
+        int filialCodigo = 0;
 
         public BudgetDetalhePlanoContaUI(PlanoConta1 planoconta, DateTime mesbase, int codigo) {
             InitializeComponent();
@@ -55,9 +54,9 @@ namespace MibeVio.Financeiro.BudgetUIs {
         }
 
         /// <summary>
-        /// Static because it reads only the static fields set in the constructor.
+        /// Reads the fields set in the constructor.
         /// </summary>
-        static FetchRowsResult FetchRows(FetchRowsEventArgs e) {
+        FetchRowsResult FetchRows(FetchRowsEventArgs e) {
             //Monta listagem
             List<Financeiro_Conta> list = BLL.BudgetBLL.listContaByPlanoAndMes(planoConta, mesBase, e.getOrderBy(""), e.Skip, Login.get.User.Linhas, filialCodigo);
             //preenche objeto de retorno
