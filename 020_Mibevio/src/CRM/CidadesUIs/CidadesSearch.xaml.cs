@@ -43,7 +43,7 @@ namespace MibeVio.CRM.CidadesUIs
                 this.updateGrid();
             else
             {
-                this.Dispatcher.Invoke(DispatcherPriority.ContextIdle, new Action(() =>
+                this.Dispatcher.BeginInvoke(DispatcherPriority.ContextIdle, new Action(() =>
                 {
                     this.txtBuscar.focusAndSelectAll();
                 }));
