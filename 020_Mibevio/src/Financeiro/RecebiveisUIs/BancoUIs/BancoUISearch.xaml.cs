@@ -11,9 +11,11 @@ namespace MibeVio.Financeiro.RecebiveisUIs.BancoUIs {
     /// </summary>
     private static string searchCriterio {get; set;}
     public Entity.Banco bancoSelecionado {get; private set;}
+    private DevExpress.Xpf.Data.InfiniteSource infiniteSource;
     public BancoUISearch(string filtro) {
       DevExpress.Xpf.Core.ThemeManager.SetThemeName(this, Entity.Login.@get.User.getTheme());
       this.InitializeComponent();
+      this.Unloaded                     += delegate { this.infiniteSource?.Dispose(); };
       this.txtBuscar.EditValue          = filtro;
       // An empty Banco is the "nothing chosen" result. It stays that way if the window is closed
       // or escaped without a selection.
@@ -25,7 +27,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs.BancoUIs {
       } else {
         // Queued at ContextIdle so the focus is applied after the window has been laid out. If it
         // ran straight away, it could be lost during construction.
-        this.Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.ContextIdle, new Action(delegate {
+        this.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.ContextIdle, new Action(delegate {
           this.txtBuscar.focusAndSelectAll();
         }));
       }
@@ -41,6 +43,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs.BancoUIs {
       }
     }
     public void Dispose() {
+      this.Close();
     }
 
     private void callBuscar() {
@@ -50,15 +53,14 @@ namespace MibeVio.Financeiro.RecebiveisUIs.BancoUIs {
       //comando para buscar o banco de dados
       DevExpress.Xpf.Data.InfiniteSource source       = new DevExpress.Xpf.Data.InfiniteSource();
       source.ElementType                              = typeof(Entity.Banco);
-      // Each search builds a new source and adds one more Unloaded handler. All sources created
-      // during the window's life are disposed when it unloads.
-      this.Unloaded                                   += delegate { source.Dispose(); };
       source.FetchRows                                += delegate(object o, DevExpress.Xpf.Data.FetchRowsEventArgs e) {
                                                                                                                           DevExpress.Xpf.Data.FetchRowsResult fetchRowsResult = FetchRows(e);
                                                                                                                           e.Result = fetchRowsResult.Rows;
                                                                                                                           e.HasMoreRows = fetchRowsResult.HasMoreRows;
                                                                                                                         };
       this.gridControl.ItemsSource          = source;
+      this.infiniteSource?.Dispose();
+      this.infiniteSource                   = source;
 
       // Runs at Loaded priority so the grid has bound its first rows before the first one is
       // selected. With zero rows nothing is selected.
