@@ -56,7 +56,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs.AdministradoraCartaoUIs
 
         public void Dispose()
         {
-            //no inherits
+            this.Close();
         }
 
         private void callBuscar()
