@@ -106,6 +106,7 @@ namespace MibeVio.Financeiro {
             // Typing an existing code and leaving the field loads that record and locks the code.
             if (txtCodigo.DisplayText.isNotEmpty()) {
                 Entity.PlanoConta1 obj = PlanoConta1BLL.getFullJoin(txtCodigo.DisplayText.toInt());
+                if (obj.Codigo.isNotZero()) planoConta = obj;
                 fillForm(obj);
             }
         }
