@@ -106,6 +106,7 @@ namespace MibeVio.Financeiro {
             // Typing an existing code and leaving the field loads that record and locks the code.
             if (txtCodigo.DisplayText.isNotEmpty()) {
                 Entity.PlanoConta3 obj = PlanoConta3BLL.get(txtCodigo.DisplayText.toInt());
+                if (obj.Codigo.isNotZero()) planoConta3 = obj;
                 fillForm(obj);
             }
         }
