@@ -791,13 +791,14 @@ namespace MibeVio.Financeiro.ContratosUIs
                 try
                 {
                     InfiniteSource source = new InfiniteSource { AreSourceRowsThreadSafe = true, ElementType = typeof(Financeiro_Conta) };
+                    var contrato = selFinanceiroContaContrato;
                     source.FetchRows += (o, e) =>
                     {
-                        var result = FetchRows(e, selFinanceiroContaContrato.Ide);
+                        var result = FetchRows(e, contrato.Ide);
                         e.Result = result.Rows;
                         e.HasMoreRows = result.HasMoreRows;
                         // This copies only the most recently fetched page.
-                        selFinanceiroContaContrato.FinanceirosGerados = result.Rows.OfType<Financeiro_Conta>().ToList();
+                        contrato.FinanceirosGerados = result.Rows.OfType<Financeiro_Conta>().ToList();
                     };
 
                     gridRecebiveisGerados.ItemsSource = source;
