@@ -88,6 +88,10 @@ namespace MibeVio.Comercial.RelatorioUIs.PdvGerencialUIs
         /// </summary>
         private static FetchRowsResult FetchRows(FetchRowsEventArgs e)
         {
+            // The query is not paged and returns every row at once, so a later fetch returns no
+            // rows and ends loading.
+            if (e.Skip > 0)
+                return new FetchRowsResult(new object[0], false);
             List<Entity.Models.View.FinanceiroCaixaMovViewModels.FinanceiroCaixaMovForCaixaPdvViewModel> retorno =
                 BLL.Financeiro_Caixa_MovBLL.listForRelatorioTef(
                 srchCxAberto, srchCxFechado, srchDtIni, srchDtFim, caixa, func
