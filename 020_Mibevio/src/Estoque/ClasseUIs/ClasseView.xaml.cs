@@ -19,8 +19,8 @@ namespace MibeVio.Estoque.ClasseUIs
     {
         private Principal winPai;
         /// <summary>
-        /// Static because the static FetchRows reads it; every ClasseView instance shares this
-        /// value, so the last search wins.
+        /// Static; each search's source captures its value, so FetchRows pages with the filter of
+        /// the view and search that built that source.
         /// </summary>
         private static String strNome;
         private InfiniteSource infiniteSource;
@@ -43,6 +43,7 @@ namespace MibeVio.Estoque.ClasseUIs
                 // Cleared only after the permission check, so a denial message stays visible.
                 winPai.bResult.Content = String.Empty;
                 strNome = txtSearch_Nome.Text;
+                String nome = strNome;
 
                 InfiniteSource source = new InfiniteSource() { ElementType = typeof(Entity.Classe) };
 
@@ -50,7 +51,7 @@ namespace MibeVio.Estoque.ClasseUIs
                 // loaded.
                 source.FetchRows += (o, e) =>
                 {
-                    var res = FetchRows(e);
+                    var res = FetchRows(e, nome);
                     e.Result = res.Rows;
                     e.HasMoreRows = res.HasMoreRows;
                 };
@@ -71,9 +72,9 @@ namespace MibeVio.Estoque.ClasseUIs
         /// 50 and 50 rows returned sets HasMoreRows; 49 ends the list. With an exact multiple, one
         /// extra empty fetch happens.
         /// </summary>
-        static FetchRowsResult FetchRows(FetchRowsEventArgs e)
+        static FetchRowsResult FetchRows(FetchRowsEventArgs e, String nome)
         {
-            var result = ClasseBLL.list(strNome, e.getOrderBy(""), e.Skip, Login.get.User.Linhas);
+            var result = ClasseBLL.list(nome, e.getOrderBy(""), e.Skip, Login.get.User.Linhas);
             object[] rowArray = result.ToArray();
             return new FetchRowsResult(rowArray, result.Count == Login.get.User.Linhas, null);
         }
