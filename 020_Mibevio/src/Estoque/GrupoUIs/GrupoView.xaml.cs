@@ -26,8 +26,8 @@ namespace MibeVio.Estoque.GrupoUIs
         #region Campos Privados
 
         /// <summary>
-        /// Static so the static FetchRows can read it; all GrupoView instances share it, and it is
-        /// cleared when a new view is built.
+        /// Static and cleared when a new view is built; each search's source captures its value, so
+        /// FetchRows pages with the filter of the view and search that built that source.
         /// </summary>
         static string strNome;
 
@@ -71,6 +71,7 @@ namespace MibeVio.Estoque.GrupoUIs
             {
                 PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarGrupo, TipoPermissionEnumerator.Permitir);
                 GrupoView.strNome = this.txtSearch_Nome.Text;
+                string nome = GrupoView.strNome;
 
                 InfiniteSource anterior = this.gridControl.ItemsSource as InfiniteSource;
                 if (this.unloadedHandler != null)
@@ -82,7 +83,7 @@ namespace MibeVio.Estoque.GrupoUIs
                 this.Unloaded += this.unloadedHandler;
                 trans.FetchRows += (o, e) =>
                 {
-                    FetchRowsResult result = GrupoView.FetchRows(e);
+                    FetchRowsResult result = GrupoView.FetchRows(e, nome);
                     e.Result = result.Rows;
                     e.HasMoreRows = result.HasMoreRows;
                 };
@@ -96,9 +97,9 @@ namespace MibeVio.Estoque.GrupoUIs
             }
         }
 
-        private static FetchRowsResult FetchRows(FetchRowsEventArgs e)
+        private static FetchRowsResult FetchRows(FetchRowsEventArgs e, string nome)
         {
-            var Objetos = GrupoBLL.list(GrupoView.strNome, e.getOrderBy(), e.Skip, Login.get.User.Linhas);
+            var Objetos = GrupoBLL.list(nome, e.getOrderBy(), e.Skip, Login.get.User.Linhas);
             object[] objects = Objetos.ToArray();
             // A short page ends paging; with Linhas at 50, a 50-row result asks for the next page
             // and a 49-row result does not.
