@@ -37,22 +37,20 @@ namespace MibeVio.Comercial.AcertoEmprestimoUIs {
     public partial class AcertoEmprestimoUI : ThemedWindow {
 
         #region "..:: Attributes ::.."
-        // To static
-        private static MovimentoEmprestimo selObj = new MovimentoEmprestimo();
+        private MovimentoEmprestimo selObj = new MovimentoEmprestimo();
         /// <summary>
-        /// Search criteria live in static fields so the static FetchRows callback can read them;
-        /// they are shared by every open instance of this window, so a second window replaces the
-        /// filters of the first.
+        /// Search criteria are per window, so FetchRows reads this window's filters and a second
+        /// window does not replace those of the first.
         /// </summary>
-        private static int selSeqMovSearch;
-        private static Entity.Cli_For selCliFor = new Entity.Cli_For();
-        private static Funcionario selFuncionario = new Entity.Funcionario();
-        private static Produto selProduto = new Entity.Produto();
-        private static Operacao.TIPO selTipoOperacao = Operacao.TIPO.VENDA_SAIDA;
-        private static Operacao selOpVendaCompra = new Entity.Operacao();
-        private static Operacao selOpDevolucao = new Entity.Operacao();
-        private static DateRangeVr selDateRange;
-        private static DATA_FILTRO selTipoData;
+        private int selSeqMovSearch;
+        private Entity.Cli_For selCliFor = new Entity.Cli_For();
+        private Funcionario selFuncionario = new Entity.Funcionario();
+        private Produto selProduto = new Entity.Produto();
+        private Operacao.TIPO selTipoOperacao = Operacao.TIPO.VENDA_SAIDA;
+        private Operacao selOpVendaCompra = new Entity.Operacao();
+        private Operacao selOpDevolucao = new Entity.Operacao();
+        private DateRangeVr selDateRange;
+        private DATA_FILTRO selTipoData;
         // To instance
         private OperacaoTipoEntradaSaidaEnumerator selTipoEntradaOuSaida = OperacaoTipoEntradaSaidaEnumerator.SAIDA;
         private Operacao.TIPO searchTipoOperacao = Operacao.TIPO.VENDA;
@@ -270,7 +268,7 @@ namespace MibeVio.Comercial.AcertoEmprestimoUIs {
         #endregion
         #region "..:: Methods - gcMovimento ::.."
         /// <summary>
-        /// Reads the filter controls into the static fields before validating, because FetchRows
+        /// Reads the filter controls into the fields before validating, because FetchRows
         /// reads only those fields and never the controls.
         /// </summary>
         public void updateForSearch() {
@@ -305,7 +303,7 @@ namespace MibeVio.Comercial.AcertoEmprestimoUIs {
         /// exactly as long as the user's Linhas setting, so a last page of, say, 50 rows with
         /// Linhas = 50 triggers one more fetch that returns empty.
         /// </summary>
-        private static FetchRowsResult FetchRows(FetchRowsEventArgs e) {
+        private FetchRowsResult FetchRows(FetchRowsEventArgs e) {
             var movements = MovimentoEmprestimoBLL.listMovimentoForAcerto(selTipoOperacao, selTipoData, selDateRange, selCliFor, selSeqMovSearch, customOrderBy(e), e.Skip);
             return new FetchRowsResult(movements.ToArray(), movements.Count == Login.get.User.Linhas, null);
         }
@@ -725,7 +723,7 @@ namespace MibeVio.Comercial.AcertoEmprestimoUIs {
         #region .. Methods - Auxiliar ..
         /// <summary>
         /// Resets the window to the first step: only the selection tab is usable, the wizard
-        /// buttons are hidden, and every static selection is replaced, since static fields would
+        /// buttons are hidden, and every selection is replaced, since the fields would
         /// otherwise carry values from the last acerto. The operations come back from the
         /// configuration and focus is moved to the client box once layout is idle.
         /// </summary>
