@@ -212,7 +212,7 @@ namespace MibeVio.CRM
 
         public void Dispose()
         {
-
+            this.Close();
         }
 
         /// <summary>
