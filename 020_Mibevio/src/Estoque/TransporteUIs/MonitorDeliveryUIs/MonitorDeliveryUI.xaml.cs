@@ -86,7 +86,7 @@ namespace MibeVio.Estoque.TransporteUIs.MonitorDeliveryUIs
                 principal = window;
                 initializeWindow();
                 getConfigIfood();
-                updatePedidosDeliveryAsync();
+                reloadPedidosAsync();
                 setupWindowAsync(TIPO_TELA.DELIVERY);
                 configTimer();
                 configCheckPendentesTimer();
@@ -121,9 +121,9 @@ namespace MibeVio.Estoque.TransporteUIs.MonitorDeliveryUIs
         private void setWindowPosition()
         {
             var screen = System.Windows.Forms.Screen.FromHandle(new System.Windows.Interop.WindowInteropHelper(principal).Handle);
-            // For a secondary monitor the width is taken as primary plus virtual width, and
-            // positions are measured from the primary's left edge.
-            double screenWidth = screen.Primary ? SystemParameters.PrimaryScreenWidth : SystemParameters.PrimaryScreenWidth + SystemParameters.VirtualScreenWidth;
+            // For a secondary monitor the width is taken as the virtual width, and positions are
+            // measured from the primary's left edge.
+            double screenWidth = screen.Primary ? SystemParameters.PrimaryScreenWidth : SystemParameters.VirtualScreenWidth;
             double mainWindowWidth = principal.ActualWidth;
             double newWindowWidth = Width;
             bool hasCustomerPosition;
@@ -171,7 +171,7 @@ namespace MibeVio.Estoque.TransporteUIs.MonitorDeliveryUIs
         private void setWindowPrincipalToCenter()
         {
             var screen = System.Windows.Forms.Screen.FromHandle(new System.Windows.Interop.WindowInteropHelper(principal).Handle);
-            double screenWidth = screen.Primary ? SystemParameters.PrimaryScreenWidth : SystemParameters.PrimaryScreenWidth + SystemParameters.VirtualScreenWidth;
+            double screenWidth = screen.Primary ? SystemParameters.PrimaryScreenWidth : SystemParameters.VirtualScreenWidth;
             double pdvWindowWidth = principal.Width;
             bool hasCustomerPosition;
             if (Login.get.PDV != null && Login.get.PDV.Modo_AberturaPDV.Equals(Venda_Rapida_PDV_Config.MODO_ABERTURA.TELA_EM_BRANCO.toInt()))
@@ -725,8 +725,6 @@ namespace MibeVio.Estoque.TransporteUIs.MonitorDeliveryUIs
                         PrintTefBLL.printTEF(movimento, false, "");
                     }
                 }
-
-                await clearSelectionAndUpdatePedidosAsync();
             }
             catch (Exception ex)
             {
@@ -735,9 +733,15 @@ namespace MibeVio.Estoque.TransporteUIs.MonitorDeliveryUIs
             }
             finally
             {
-                // This refresh also runs on success, after the one inside try, so the list is
-                // reloaded twice on that path.
-                await clearSelectionAndUpdatePedidosAsync();
+                try
+                {
+                    await clearSelectionAndUpdatePedidosAsync();
+                }
+                catch (Exception ex)
+                {
+                    CommonVr.hideSplashScreen();
+                    MessageBox.Show(ex.getExceptionMessage());
+                }
                 CommonVr.hideSplashScreen();
             }
         }
@@ -887,7 +891,7 @@ namespace MibeVio.Estoque.TransporteUIs.MonitorDeliveryUIs
                     config = configWindow.config;
 
                     if (configWindow.DialogResult.Value)
-                        new Action(async () => { await updatePedidosDeliveryAsync(); }).Invoke();
+                        reloadPedidosAsync();
                 }
             }
             catch (Exception ex)
@@ -1058,7 +1062,7 @@ namespace MibeVio.Estoque.TransporteUIs.MonitorDeliveryUIs
             }
         }
 
-        private void OnTimedEvent(object sender, EventArgs e)
+        private async void OnTimedEvent(object sender, EventArgs e)
         {
             try
             {
@@ -1069,18 +1073,17 @@ namespace MibeVio.Estoque.TransporteUIs.MonitorDeliveryUIs
                 if (svPedidos.Visibility.Equals(Visibility.Visible)
                     || txtDeliveryNotFound.Visibility.Equals(Visibility.Visible))
                 {
-                    // The task is started without being awaited, so the timer is restarted in the
-                    // finally block before the reload finishes, and a slow query can overlap the
-                    // next tick. The refresh only runs while the order list or its empty message
-                    // is showing, so the courier screen is never reloaded underneath the user.
-                    updatePedidosDeliveryAsync();
+                    // The refresh only runs while the order list or its empty message is showing,
+                    // so the courier screen is never reloaded underneath the user.
+                    await updatePedidosDeliveryAsync();
                 }
             }
-            //em caso de problemas com o timer
-            catch { return; }
+            catch (Exception ex) { bStatus.Content = ex.getExceptionMessage(); }
             finally
             {
-                runTimer();
+                // A window closed while the refresh ran keeps its timer stopped.
+                if (IsVisible)
+                    runTimer();
             }
         }
 
@@ -1171,6 +1174,12 @@ namespace MibeVio.Estoque.TransporteUIs.MonitorDeliveryUIs
                 if (timerPendentes != null && timerPendentes.IsEnabled)
                     timerPendentes.Stop();
 
+                if (alarmPlayer != null)
+                {
+                    alarmPlayer.Stream?.Dispose();
+                    alarmPlayer.Dispose();
+                }
+
                 // Closing puts the main window back in the centre, undoing the side-by-side
                 // layout.
                 setWindowPrincipalToCenter();
@@ -1239,9 +1248,11 @@ namespace MibeVio.Estoque.TransporteUIs.MonitorDeliveryUIs
 
         public void marcaBotaoEntregador(bool isChecked)
         {
+            var entregador = selEntregador;
             desmarcaBotoesEntregador();
             if (isChecked == false)
             {
+                selEntregador = entregador;
                 // When no tile matches, a detached Tile is painted, so the call does nothing
                 // visible.
                 Tile tile = App.listVisualChildren<Tile>(icEntregadores).FirstOrDefault(i => ((Mesa)i.Content).Funcionario__Ide.Equals(selEntregador.Ide)) ?? new Tile();
@@ -1362,7 +1373,7 @@ namespace MibeVio.Estoque.TransporteUIs.MonitorDeliveryUIs
                 codigoSequencia = superBuscaWindow.codigoSequencia;
             }
 
-            updatePedidosDeliveryAsync();
+            reloadPedidosAsync();
         }
 
         private async void biConfirmarFinanceiro_ItemClick(object sender, ItemClickEventArgs e)
@@ -1752,14 +1763,29 @@ namespace MibeVio.Estoque.TransporteUIs.MonitorDeliveryUIs
         }
 
 
+        private async void reloadPedidosAsync()
+        {
+            try
+            {
+                await updatePedidosDeliveryAsync();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.getExceptionMessage());
+            }
+        }
+
+        private SoundPlayer alarmPlayer;
+
         private void playAlarm()
         {
             try
             {
                 // If the embedded sound fails, the system asterisk plays instead, so an alert is
                 // still heard.
-                SoundPlayer notification = new SoundPlayer(MibeVio.Properties.Resources.trim);
-                notification.Play();
+                if (alarmPlayer == null)
+                    alarmPlayer = new SoundPlayer(MibeVio.Properties.Resources.trim);
+                alarmPlayer.Play();
             }
             catch
             {
