@@ -159,7 +159,7 @@ namespace Bridge
         private async void execSyncBotXmlSync(DateTime syncDate, bool forceSync = false)
         {
             // Uses IsCompleted, so a task that is merely scheduled but not yet running also counts
-            // as busy; the Cresce Vendas checks only test for Running.
+            // as busy.
             if (taskBotXml == null || taskBotXml.IsCompleted)
             {
                 callLogin();
@@ -168,7 +168,7 @@ namespace Bridge
                 await Task.Run(() => startBotXml(forceSync));
             }
             else
-                throw new ExceptionFP("Uma cydaro do bot xml já está em execução no momento");
+                bStatusRefresh("Uma cydaro do bot xml já está em execução no momento");
         }
         
         /// <summary>
@@ -265,7 +265,7 @@ namespace Bridge
                 await Task.Run(() => startCalvaTro(forceSync));
             }
             else
-               throw new ExceptionFP("Uma cydaro do bot xml já está em execução no momento");
+               bStatusRefresh("Uma cydaro do bot xml já está em execução no momento");
         }
 
         /// <summary>
@@ -329,7 +329,7 @@ namespace Bridge
         #region Funções CRESCE VENDAS
         private async void initializeCresceVendasSync()
         {
-            if (taskCresceVendas == null || !taskCresceVendas.Status.Equals(TaskStatus.Running))
+            if (taskCresceVendas == null || taskCresceVendas.IsCompleted)
             {
                 enableButtons(false, TIPO.CresceVendas);
                 callLogin();
@@ -341,7 +341,7 @@ namespace Bridge
 
         private async void execSyncCresceVendasSync(DateTime syncDate, bool forceSync = false)
         {
-            if (taskCresceVendas == null || !taskCresceVendas.Status.Equals(TaskStatus.Running))
+            if (taskCresceVendas == null || taskCresceVendas.IsCompleted)
             {
                 callLogin();
                 clearHistoricosCresceVendas();
@@ -349,7 +349,7 @@ namespace Bridge
                 await Task.Run(() => startCresceVendas(forceSync));
             }
             else
-                throw new ExceptionFP("Uma cydaro do bot xml já está em execução no momento");
+                bStatusRefresh("Uma cydaro do bot xml já está em execução no momento");
         }
 
         private void setupWindowForCresceVendas()
