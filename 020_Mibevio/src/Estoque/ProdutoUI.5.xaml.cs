@@ -221,6 +221,8 @@ namespace MibeVio.Estoque
                 using (Classificacao_MercadologicaUI modal = new Classificacao_MercadologicaUI())
                 {
                     modal.ShowDialog();
+                    if (modal.obj.Ide.Equals(Guid.Empty))
+                        return;
 
                     this.selClassificacao_Mercadologica = modal.obj;
                     this.txtClassificacao_Mecadologica.Text = this.selClassificacao_Mercadologica.Ide.ToString();
