@@ -1301,6 +1301,8 @@ namespace MibeVio.Estoque.EntradaUIs
                 using (Classificacao_MercadologicaUI ui = new Classificacao_MercadologicaUI())
                 {
                     ui.ShowDialog();
+                    if (ui.obj.Ide.Equals(Guid.Empty))
+                        return;
                     selClassMercad = ui.obj;
                     txtClassificacao_Mecadologica.Text = selClassMercad.Ide.ToString();
                     lbltxtClassificacao_Mecadologica_Nome.Label = montaNomeClassificacaoMercadologica(selClassMercad);
