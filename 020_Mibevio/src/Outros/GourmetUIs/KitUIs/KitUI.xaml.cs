@@ -517,8 +517,10 @@ namespace MibeVio.Outros.GourmetUIs.KitUIs
             {
                 Classificacao_MercadologicaUI classMercadologica = new Classificacao_MercadologicaUI();
 
-                // The dialog's result is not used; obj is taken even when the dialog is cancelled.
+                // The dialog sets no DialogResult, so obj is taken only when it was saved.
                 bool isOpen = classMercadologica.ShowDialog().Value;
+                if (classMercadologica.obj.Ide.Equals(Guid.Empty))
+                    return;
 
                 this.selClassMerc = classMercadologica.obj;
                 fillClassMercadologica();
