@@ -1786,6 +1786,8 @@ namespace MibeVio.Estoque.ProdutoUIs
                 using (var ui = new Classificacao_MercadologicaUI())
                 {
                     ui.ShowDialog();
+                    if (ui.obj.Ide.Equals(Guid.Empty))
+                        return;
                     novaClassificacao_Mercadologica = ui.obj;
                     fillNovaClassificacaoMercadologica();
                 }
