@@ -101,9 +101,9 @@ namespace MibeVio.Outros.GourmetUIs.FavoritoUIs
 
                 using (ProdutoSearchUI telaProdutoSearch = new ProdutoSearchUI(start_filtro, superBuscaProdutoParameter, Entity.Configs.Produto_Search_Config.WINDOWS_PROD_SEARCH.GOURMET))
                 {
-                    telaProdutoSearch.ShowDialog();
-                    // selectedObject is assigned whether or not the search ended with a choice;
-                    // fillProduto_Item then reads it.
+                    // selectedObject is taken only when the search ended with a choice, so
+                    // cancelling keeps the current product.
+                    if (!telaProdutoSearch.ShowDialog().Value) return;
                     selProduto = telaProdutoSearch.selectedObject;
                     fillProduto_Item();
                 }
