@@ -40,6 +40,7 @@ namespace MibeVio.Comercial.TransporteUIs.RomaneioUIs
         private Movimento movimento = new Movimento();
         private MODO_TELA_ROMANEIO modoTela = MODO_TELA_ROMANEIO.EDICAO;
         private RomaneioConfig configTela = new RomaneioConfig();
+        private InfiniteSource currentSource;
 
         public RomaneioUI(Romaneio romaneio = null, Movimento movimento = null)
         {
@@ -644,7 +645,8 @@ namespace MibeVio.Comercial.TransporteUIs.RomaneioUIs
 
                 infiniteSource.ElementType = typeof(Romaneio);
 
-                Unloaded += (object o, RoutedEventArgs e) => { infiniteSource.Dispose(); };
+                Unloaded -= disposeSource;
+                Unloaded += disposeSource;
 
                 infiniteSource.FetchRows += (object o, FetchRowsEventArgs e) =>
                 {
@@ -655,11 +657,19 @@ namespace MibeVio.Comercial.TransporteUIs.RomaneioUIs
                 };
 
                 gridControl.ItemsSource = infiniteSource;
+                currentSource?.Dispose();
+                currentSource = infiniteSource;
             }
             catch (Exception ex)
             {
                 bStatus.Content = ex.getExceptionMessage();
             }
+        }
+
+        private void disposeSource(object sender, RoutedEventArgs e)
+        {
+            currentSource?.Dispose();
+            currentSource = null;
         }
 
         private static FetchRowsResult FetchRows(FetchRowsEventArgs e)
