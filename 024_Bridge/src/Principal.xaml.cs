@@ -95,10 +95,9 @@ namespace Bridge
 
         private async void execSyncGalnoViaSync(DateTime syncDate)
         {
-            // A sync may start only when no previous task exists or the last one is no longer in
-            // the Running state; otherwise a status message is shown instead of a second
-            // concurrent sync.
-            if (taskGalnoVia == null || !taskGalnoVia.Status.Equals(TaskStatus.Running))
+            // A sync may start only when no previous task exists or the last one has completed;
+            // otherwise a status message is shown instead of a second concurrent sync.
+            if (taskGalnoVia == null || taskGalnoVia.IsCompleted)
             {
                 callLogin();
                 clearHistoricosGalnoVia();

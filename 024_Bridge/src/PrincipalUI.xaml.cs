@@ -1069,9 +1069,8 @@ namespace Bridge
         /// </summary>
         private async void initializeGalnoViaSync()
         {
-            // Another run starts only when no task exists yet or the previous one is no longer
-            // Running. A task that is created but not yet running also passes this check.
-            if (taskGalnoVia == null || !taskGalnoVia.Status.Equals(TaskStatus.Running))
+            // Any task that has not completed, even one not yet Running, blocks a new start.
+            if (taskGalnoVia == null || taskGalnoVia.IsCompleted)
             {
                 enableButtons(false, TIPO.GalnoVia);
                 callLogin();
