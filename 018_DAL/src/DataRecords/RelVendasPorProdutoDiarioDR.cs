@@ -72,9 +72,7 @@ namespace DAL.DataRecords
 
         public override void buildIndexJoin(SqlDataReader dr, string alias = null)
         {
-            // The alias is not passed on, so joined queries resolve these columns without a
-            // prefix.
-            buildIndex(dr);
+            buildIndex(dr, alias);
         }
     }
 }
