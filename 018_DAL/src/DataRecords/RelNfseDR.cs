@@ -81,12 +81,9 @@ namespace DAL.DataRecords
             ValorIssqn = SqlFunction.getIndex(() => Movimento_ProdutoDR.IssValor, dr, alias);
         }
 
-        /// <summary>
-        /// The alias is dropped here; buildIndex always runs with a null alias for joined reads.
-        /// </summary>
         public override void buildIndexJoin(SqlDataReader dr, string alias = null)
         {
-            buildIndex(dr);
+            buildIndex(dr, alias);
         }
 
         /// <summary>
