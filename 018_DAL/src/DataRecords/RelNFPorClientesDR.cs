@@ -61,7 +61,7 @@ namespace DAL.DataRecords
 
         public override void buildIndexJoin(SqlDataReader dr, string alias = null)
         {
-            buildIndex(dr);
+            buildIndex(dr, alias);
             Movimento_NFeDR.buildIndexJoinForRelatorio(dr);
         }
 
