@@ -39,8 +39,7 @@ namespace BLL.Bridge
                 // Same ceiling division as other bridges: 101 records with TAKE 100 gives 2 pages.
                 for (int i = 0; i < ((this.totalRegistrosDownload % BridgeBLL.TAKE).isZero() ? this.totalRegistrosDownload / BridgeBLL.TAKE : (this.totalRegistrosDownload / BridgeBLL.TAKE) + 1); i++)
                 {
-                    // Only the first page is read on the shared connection; later pages are read
-                    // after switching to local at the bottom of the loop.
+                    Connection.Instance.changeToBridge();
                     List<Configuracao> listaC = this.listRegistrosToSync(BridgeBLL.DateRangeToSync);
                     BridgeBLL.SKIP += BridgeBLL.TAKE;
 
