@@ -58,9 +58,9 @@ namespace BLL.Bridge
             sqlParams.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.Data_Alteracao, "FN"), SqlDbType.DateTime, dataAlteracaoRange.EndDate));
             db.param = sqlParams;
 
-            // Paging is ordered by change date. Rows with equal dates have no tie-breaker, so
-            // their order between pages is not fixed.
-            db.orderby = SqlOrderBy.ascending<int>(() => db.tbl.Data_Alteracao) ?? "";
+            // Paging is ordered by change date, then by Ide, so rows with equal dates keep their
+            // order between pages.
+            db.orderby = (SqlOrderBy.ascending<int>(() => db.tbl.Data_Alteracao) ?? "") + ", " + (SqlOrderBy.ascending<int>(() => db.tbl.Ide) ?? "");
             db.skip = BridgeBLL.SKIP;
             db.take = BridgeBLL.TAKE;
             return db.listOrderByPagination();
