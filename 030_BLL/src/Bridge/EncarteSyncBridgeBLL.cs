@@ -25,9 +25,9 @@ namespace BLL.Bridge
         protected override List<Encarte> listRegistrosToSync(DateRangeVr dataAlteracaoRange)
         {
             var db = createDalForBridge();
-            // Paging is ordered by creation date rather than by change date, so pages stay stable
-            // while the filter is on the change date.
-            db.orderby = SqlOrderBy.ascending<int>(() => db.tbl.DataCriacao) ?? "";
+            // Paging is ordered by creation date rather than by change date, then by Ide, so pages
+            // stay stable while the filter is on the change date.
+            db.orderby = (SqlOrderBy.ascending<int>(() => db.tbl.DataCriacao) ?? "") + ", " + (SqlOrderBy.ascending<int>(() => db.tbl.Ide) ?? "");
             db.skip = BridgeBLL.SKIP;
             db.take = BridgeBLL.TAKE;
             return db.listOrderByPagination();
