@@ -33,7 +33,7 @@ namespace BLL.Sync {
                 db.param.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.SaveWeb), System.Data.SqlDbType.Bit, false));
             }
 
-            db.orderby = SqlOrderBy.ascending<int>(() => db.tbl.DataAlteracao) ?? "";
+            db.orderby = (SqlOrderBy.ascending<int>(() => db.tbl.DataAlteracao) ?? "") + ", " + (SqlOrderBy.ascending<int>(() => db.tbl.Ide) ?? "");
 
             db.take = take;
             db.skip = skip;
