@@ -526,10 +526,10 @@ namespace BLL.TelriBex
                 throw new ExceptionFP("A forma de pagamento solicitada não foi encontrada. " + Environment.NewLine +
                                       "Forma de pagamento: " + pedido.CodPdvPagamento + " - " + pedido.DescricaoPagamento);
 
-            // Change is computed against the full order total. For example, paying with 100.00 on
-            // a 72.50 order gives 27.50 of change, and the payment is recorded as 100.00 with that
-            // change.
-            var troco = pedido.TrocoPara.toDecimalUs() - pedido.getValorTotal();
+            // Change is computed against the order total left after customer credit. For example,
+            // paying with 100.00 on a 72.50 order gives 27.50 of change, and the payment is
+            // recorded as 100.00 with that change.
+            var troco = pedido.TrocoPara.toDecimalUs() - pedido.ValorTotal;
 
             // Discount or surcharge is applied only when the total exceeds the delivery fee, so a
             // fee-only order skips it.
