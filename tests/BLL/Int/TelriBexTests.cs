@@ -89,5 +89,41 @@ namespace Tests.BLL.Int
             var venda = MovimentoBLL.getByNroPedidoTelriBex(nroPedido.ToString());
             Assert.Equal(online.Ide, MovimentoBLL.get(venda.Ide).FinanceiroOnlyAtivos.Single().Forma_Pagamento.Ide);
         }
+
+        [Fact]
+        public void an_order_partly_paid_by_customer_credit_gives_change_on_what_is_left_to_pay()
+        {
+            var loja = new GourmetLoja();
+            FormaPagamento forma(string nome)
+            {
+                var f = new FormaPagamento { Ide = Guid.NewGuid(), Codigo = "T" + Livre.codigo("FormaPagamento", 0, 99999, "T"), Descricao = nome, Tipo = FormaPagamento.TIPO_FORMA_PAGAMENTO.DINHEIRO.toInt() };
+                new FormaPagamentoDAL().save(f);
+                return f;
+            }
+            var (dinheiro, credito) = (forma("DINHEIRO TELRIBEX"), forma("CREDITO TELRIBEX"));
+            int nroPedido = Livre.codigo("Movimento.NroPedidoTelriBex,Cli_For.CodigoTelriBex", 100000, 899999);
+            // 2 x 30.00 = 60.00: 10.00 of the customer's credit, 50.00 (ValorTotal) paid with 55.00.
+            var pedido = new
+            {
+                nroPedido = nroPedido.ToString(), CodigoFilial = Login.get.Filial.Codigo, retira = "0", DataHoraPedido = DateTime.Now.ToString("s"), ValorTotal = 50.00m, CreditoUtilizado = 10.00m,
+                TrocoPara = "55.00", PagamentoOnline = "0", CodPdvPagamento = dinheiro.Codigo, DescricaoPagamento = "Dinheiro", TravaPedido = "", ObsGeraisPedido = "",
+                cliente = new { codigo = nroPedido.ToString(), nome = "CLIENTE TELRIBEX CREDITO", telefone = "11999990003" },
+                endereco = new { rua = "RUA B", numero = "2", bairro = "CENTRO", cidade = "SAO PAULO", estado = "SP", cep = "01001000" },
+                itens = new[] { new { Codigo = "1", CodPdv = loja.Prato.Codigo, NomeItem = "PRATO", ObsItem = "", Quantidade = 2, ValorUnit = 30.00m } }
+            };
+
+            using (var telribex = new LocalHttpServer((200, JsonConvert.SerializeObject(new { pedidos = new[] { pedido } })), (200, "{\"mensagem\":\"ok\"}")))
+            {
+                var config = configurar(telribex.Url, loja.Tabela);
+                config.VendedorTelriBex = Login.get.User;
+                config.OperacaoTelriBex = loja.Operacao;
+                config.FormaPagamentoCreditoClienteTelriBex = credito;
+
+                PedidosBLL.getTelriBex();
+            }
+
+            var venda = MovimentoBLL.getByNroPedidoTelriBex(nroPedido.ToString());
+            Assert.Equal(5.00m, MovimentoBLL.get(venda.Ide).FinanceiroOnlyAtivos.Single(i => i.isTroco()).Valor);
+        }
     }
 }
