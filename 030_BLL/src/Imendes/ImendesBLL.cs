@@ -391,6 +391,8 @@ namespace BLL.Imendes
             foreach (string uf in Ufs)
             {
                 RegraResponse regraResponse = grupoResponse.getRegra(uf);
+                // A state the response has no rule for gets no rows.
+                if (regraResponse == null) continue;
 
                 // An operation code of zero means that operation is not configured, so its rows
                 // are skipped for every state.
