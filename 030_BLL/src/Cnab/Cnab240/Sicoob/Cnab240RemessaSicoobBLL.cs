@@ -27,6 +27,8 @@ namespace BLL.Cnab.Cnab240.Sicoob
             var nomeArquivo = DateTime.Now.ToString("yyMMddHHmmss");
             var streamWriter = new StreamWriter(new FileStream($"{caminho}\\{nomeArquivo}.REM",
                 FileMode.Create, FileAccess.ReadWrite), Encoding.GetEncoding(1252));
+            try
+            {
 
             streamWriter.WriteLine(sicoobHeader(cnab.Header));
             streamWriter.WriteLine(sicoobHeaderLote(cnab.HeaderLote));
@@ -41,7 +43,11 @@ namespace BLL.Cnab.Cnab240.Sicoob
 
             streamWriter.WriteLine(sicoobTraillerLote(cnab.TraillerLote));
             streamWriter.WriteLine(sicoobTrailler(cnab.Trailler));
-            streamWriter.Close();
+            }
+            finally
+            {
+                streamWriter.Close();
+            }
 
             return nomeArquivo;
         }
