@@ -16,10 +16,10 @@ namespace BLL.Cnab.Cnab400.CaixaEconomica
         {
             // Seconds are included in the name, so runs seconds apart write separate files.
             string nomeArq = DateTime.Now.ToString("yyMMddHHmmss");
+            // Criar o arquivo
+            StreamWriter file = new StreamWriter(new FileStream(caminho + "\\" + nomeArq + ".REM", FileMode.Create, FileAccess.ReadWrite));
             try
             {
-                // Criar o arquivo
-                StreamWriter file = new StreamWriter(new FileStream(caminho + "\\" + nomeArq + ".REM", FileMode.Create, FileAccess.ReadWrite));
                 string linha;
 
                 // Gravar Header
@@ -40,12 +40,15 @@ namespace BLL.Cnab.Cnab400.CaixaEconomica
                 file.WriteLine(linha);
 
 
-                file.Close();
                 return nomeArq;
             }
             catch
             {
                 throw;
+            }
+            finally
+            {
+                file.Close();
             }
         }
 
