@@ -19,10 +19,10 @@ namespace BLL.Cnab.Cnab400.Itau
             // The name has hour precision, so two runs within the same hour overwrite each other's
             // file because of FileMode.Create.
             string nomeArq = DateTime.Now.ToString("yyMMddHH");
+            // Criar o arquivo
+            StreamWriter file = new StreamWriter(new FileStream(caminho + "\\" + nomeArq + ".REM", FileMode.Create, FileAccess.ReadWrite), Encoding.Default);
             try
             {
-                // Criar o arquivo
-                StreamWriter file = new StreamWriter(new FileStream(caminho + "\\" + nomeArq + ".REM", FileMode.Create, FileAccess.ReadWrite), Encoding.Default);
                 string linha;
 
                 // Gravar Header
@@ -49,14 +49,15 @@ namespace BLL.Cnab.Cnab400.Itau
                 file.WriteLine(linha);
 
 
-                // The writer is only closed on success; if a line builder throws, the file handle
-                // stays open until the writer is collected.
-                file.Close();
                 return nomeArq;
             }
             catch
             {
                 throw;
+            }
+            finally
+            {
+                file.Close();
             }
         }
 
