@@ -190,5 +190,37 @@ namespace Tests.BLL.Int
                 db.del();
             }
         }
+
+        [Fact]
+        public void the_settings_copy_reads_every_page_from_the_server()
+        {
+            criarBancoServidor();
+            CoreLogin.entrar(true);
+            var valor = Guid.NewGuid().ToString("N");
+            Connection.Instance.changeToBridge();
+            foreach (var tela in new[] { "TESTEBRIDGE1", "TESTEBRIDGE2" })
+                ConfiguracaoBLL.save(new Configuracao { Tela = tela, Config = "Teste", Valor = valor });
+            Connection.Instance.changeToLocal();
+            var take = BridgeBLL.TAKE;
+
+            try
+            {
+                // One setting a page, so the second one comes on the second page.
+                BridgeBLL.TAKE = 1;
+                Login.get.IsSyncBridge = true;
+                BridgeBLL.DateRangeToSync = new DateRangeVr(DateTime.Now.AddHours(-1), DateTime.Now.AddHours(1));
+                BridgeBLL.errorHistory = string.Empty;
+
+                new ConfiguracaoSyncBridgeBLL().sync();
+
+                Assert.Empty(BridgeBLL.errorHistory);
+                Assert.Equal(valor, ConfiguracaoBLL.getValor(0, "Teste", "TESTEBRIDGE2"));
+            }
+            finally
+            {
+                BridgeBLL.TAKE = take;
+                Login.get.IsSyncBridge = false;
+            }
+        }
     }
 }
