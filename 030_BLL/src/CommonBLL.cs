@@ -212,7 +212,7 @@ namespace BLL
             }
             if (args.Contains("-m", StringComparer.OrdinalIgnoreCase))
             {
-                int index = Array.IndexOf(args, "-m");
+                int index = Array.FindIndex(args, a => string.Equals(a, "-m", StringComparison.OrdinalIgnoreCase));
                 string modoVm = (args.Length > (index + 1)) ? args[index + 1] : string.Empty;
 
                 if (modoVm.equalsIgnoreCaseAccents(MarcaBuscaPreco.Muxx.toStringDescription()))
@@ -224,7 +224,7 @@ namespace BLL
                 // 5" sleeps 5000 ms before returning.
                 if (args.Contains("-t", StringComparer.OrdinalIgnoreCase))
                 {
-                    index = Array.IndexOf(args, "-t");
+                    index = Array.FindIndex(args, a => string.Equals(a, "-t", StringComparison.OrdinalIgnoreCase));
                     var sleepTimer = (args.Length > (index + 1)) ? args[index + 1].toInt() * 1000 : 0;
                     System.Threading.Thread.Sleep(sleepTimer);
                 }
