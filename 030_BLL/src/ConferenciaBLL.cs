@@ -202,7 +202,8 @@ namespace BLL
 
                 //procura pelo item do movimento que atende a quantidade passada por parametro para finalizar o loop; 
                 //o último item da lista recebe o restante da quantidade.
-                IEnumerable<Movimento_Produto> itensMovimento = obj.Produtos.Where(i => i.Produto__Ide.Equals(produto.Ide));
+                IEnumerable<Movimento_Produto> itensMovimento = obj.Produtos.Where(i => i.Produto__Ide.Equals(produto.Ide) && i.isNotCancelado()
+                    && (produto.SelectedGrade.Ide.isEmpty() || i.ProdutoGrade__Ide.Equals(produto.SelectedGrade.Ide)));
                 // When the matched item is the last one in the list it takes all of the remaining
                 // quantity, even beyond its own Qtde, so no scanned quantity is lost. Items before
                 // it are filled up to their Qtde in list order.
@@ -212,7 +213,7 @@ namespace BLL
 
                     if (i.Equals(itensMovimento.Count() - 1))
                         item.QtdeConferencia += qtdeRestante;
-                    else if (item.Qtde <= qtdeRestante)
+                    else if (item.Qtde - item.QtdeConferencia <= qtdeRestante)
                     {
                         // An item whose conference already reached its Qtde is skipped and the
                         // remainder passes on unchanged. Example: Qtde 5 with QtdeConferencia 5
@@ -220,8 +221,9 @@ namespace BLL
                         if (item.Qtde <= item.QtdeConferencia)
                             continue;
 
-                        item.QtdeConferencia += item.Qtde;
-                        qtdeRestante -= item.Qtde;
+                        decimal qtdeFaltante = item.Qtde - item.QtdeConferencia;
+                        item.QtdeConferencia += qtdeFaltante;
+                        qtdeRestante -= qtdeFaltante;
                     }
                     else
                     {
