@@ -947,10 +947,10 @@ namespace BLL.Configs
 
         public static void addNovaLojaNoIfoodConfig(Bridge_Config bridgeConfig, BridgeConfigIFood bridgeConfigIFood)
         {
-            // An Index of zero marks a new store; it gets one more than the highest active Index,
-            // or 1 when no store is active. Example: active indexes 1 and 3 give 4.
+            // An Index of zero marks a new store; it gets one more than the highest Index in the
+            // list, or 1 when the list is empty. Example: indexes 1 and 3 give 4.
             if(bridgeConfigIFood.Index.isZero())            
-                bridgeConfigIFood.Index = (bridgeConfigIFood.Index.isZero() && bridgeConfig.listBridgeConfigIFoodsOnlyAtivo().Any()) ? bridgeConfig.listBridgeConfigIFoodsOnlyAtivo().Max(i => i.Index) + 1 : 1;
+                bridgeConfigIFood.Index = (bridgeConfigIFood.Index.isZero() && bridgeConfig.ListaBridgeConfigIFood.Any()) ? bridgeConfig.ListaBridgeConfigIFood.Max(i => i.Index) + 1 : 1;
 
             // An entry with the same Index is replaced in place; otherwise the store is appended,
             // so Index is unique in the list.
