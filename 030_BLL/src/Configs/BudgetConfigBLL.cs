@@ -43,12 +43,11 @@ namespace BLL.Configs
                 }
             }
 
-            // Defaults are applied only when both accounts are unset; if just one is zero the
-            // object is returned with that account still zero and nothing is saved.
-            if (obj.PlanoConta3Pagar.Codigo.isZero() &&
+            // Defaults are applied when either account is unset.
+            if (obj.PlanoConta3Pagar.Codigo.isZero() ||
                 obj.PlanoConta3Recebiveis.Codigo.isZero())
             {
-                // Inside the outer check both are zero, so both defaults are always fetched here.
+                // Each unset account is defaulted on its own.
                 if (obj.PlanoConta3Pagar.Codigo.isZero())
                 {
                     obj.PlanoConta3Pagar = PlanoConta3BLL.get(1);
