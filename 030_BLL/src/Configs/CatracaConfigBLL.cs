@@ -34,8 +34,8 @@ namespace BLL.Configs
 
         public static CatracaConfig get(int filialCodigo)
         {
-            // filialCodigo is not used; the logged-in branch selects the rows.
-            List<Entity.Configuracao> list = ConfiguracaoBLL.listByTelaFilialPadrao(Entity.Login.get.Filial.Codigo, "CATRACA_CONFIG");
+            // filialCodigo selects the rows.
+            List<Entity.Configuracao> list = ConfiguracaoBLL.listByTelaFilialPadrao(filialCodigo, "CATRACA_CONFIG");
 
             CatracaConfig obj = new CatracaConfig
             {
