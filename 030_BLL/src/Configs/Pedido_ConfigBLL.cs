@@ -132,8 +132,8 @@ namespace BLL.Configs
                 }
 
 
-                // Creates the layout row only when no "PEDIDOS" layout exists.
-                if (lim.Ide.isEmpty())
+                // Creates the layout row when no "PEDIDOS" layout exists with the default id.
+                if (lim.Ide.isEmpty() || lim.Ide.isNotEquals(obj.IdeDefault))
                 {
                     LayoutImpressaoBLL.saveOnlyLayoutImpressao(new LayoutImpressao()
                     {
