@@ -643,12 +643,13 @@ namespace BLL.Configs
         /// </summary>
         public static void geraXmlPDV_Config(Venda_Rapida_PDV_Config conf)
         {
+            XmlTextWriter xmlPDV_Config = null;
             try
             {
                 if (!File.Exists(pathPDV_Config))
                     File.Create(pathPDV_Config).Close();
 
-                XmlTextWriter xmlPDV_Config = new XmlTextWriter(pathPDV_Config, null);
+                xmlPDV_Config = new XmlTextWriter(pathPDV_Config, null);
                 xmlPDV_Config.WriteStartDocument(); // <xml>
                 xmlPDV_Config.Formatting = Formatting.Indented;
                 xmlPDV_Config.WriteComment("Arquivo utilizado para configurações padrão de abertura do PDV"); //<!-- comentario -->
@@ -737,6 +738,11 @@ namespace BLL.Configs
             }
             catch (Exception ex)
             { throw ex; }
+            finally
+            {
+                if (xmlPDV_Config != null)
+                    xmlPDV_Config.Close();
+            }
         }
 
         /// <summary>
