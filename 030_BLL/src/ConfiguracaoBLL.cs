@@ -64,9 +64,8 @@ namespace BLL
         }
 
         /// <summary>
-        /// Unlike save, this marks a local change with SaveWeb = true. Existence is checked by Tela
-        /// and Config only, without Filial, so a row with the same keys in another branch leads to
-        /// an update instead of an insert.
+        /// Unlike save, this marks a local change with SaveWeb = true. Existence is checked by
+        /// Filial, Tela and Config, as in save.
         /// </summary>
         public static void saveWithoutValidation(Configuracao config)
         {
@@ -78,7 +77,7 @@ namespace BLL
 
             var db = new ConfiguracaoDAL();
 
-            if (valNotExists(config)) db.insert(config);
+            if (get(config).Config.isEmpty()) db.insert(config);
             else db.update(config);
         }
 
