@@ -123,7 +123,7 @@ namespace BLL
 
 			// One query covers the span from the earliest to the latest entry date on the page,
 			// and each entry filters that result in memory.
-			var listFinanceiroConta = Financeiro_ContaBLL.listSugestaoForContaBancariaMov(new DateRangeVr(lo.Min(i => i.Data), lo.Max(i => i.Data)), filialCodigo);
+			var listFinanceiroConta = Financeiro_ContaBLL.listSugestaoForContaBancariaMov(new DateRangeVr(lo.Min(i => i.Data), lo.Max(i => i.Data.getSegundaFeiraIfFimDeSemana())), filialCodigo);
 
 			foreach (var item in lo)
 			{
