@@ -77,6 +77,10 @@ namespace BLL.CresceVendas
             {
                 throw;
             }
+            finally
+            {
+                httpClient.Dispose();
+            }
         }
 
         public static CresceVendasEnvioVendaFinalViewModel sendVendaFinal(CresceVendasEnvioVendaFinalInputModel inputModel, Filial filial)
@@ -106,6 +110,10 @@ namespace BLL.CresceVendas
             catch (Exception)
             {
                 throw;
+            }
+            finally
+            {
+                httpClient.Dispose();
             }
         }
 
@@ -214,6 +222,10 @@ namespace BLL.CresceVendas
             {
                 throw;
             }
+            finally
+            {
+                httpClient.Dispose();
+            }
         }
 
         private static void saveLog(string url, string request, string response)
@@ -290,9 +302,8 @@ namespace BLL.CresceVendas
                         List<CresceVendasEnvioVendaFinalInputModel> movimentos = listMovimentosToSend(filial);
                         if (movimentos.isEmpty()) break;
 
-                        // Skip moves forward one page after each fetch. The next
-                        // listMovimentosToSend call reads the following page in Sequencia order.
-                        skip += take;
+                        // Skip stays at zero: every processed sale leaves the NAO_SINCRONIZADO set,
+                        // so the next listMovimentosToSend call reads the following unsent rows.
 
                         foreach (CresceVendasEnvioVendaFinalInputModel movimento in movimentos)
                         {
@@ -328,8 +339,6 @@ namespace BLL.CresceVendas
                     {
                         List<CresceVendasEnvioVendaFinalInputModel> movimentos = listMovimentosToSend(filial, true);
                         if (movimentos.isEmpty()) break;
-
-                        skip += take;
 
                         foreach (CresceVendasEnvioVendaFinalInputModel movimento in movimentos)
                         {
@@ -582,7 +591,7 @@ namespace BLL.CresceVendas
                (movimento.Produtos.Any(i => i.QtdePromocaoCresceVendas.isGreaterThanZero()) &&
                (movimento.Total_Desconto.isGreaterThanZero() || movimento.TotalDescontoValeComprasCresceVendas.isGreaterThanZero())))
             {
-                foreach (Movimento_Produto mpDesconto in movimento.ProdutosOnlyEntradaSaida.Where(i => i.QtdePromocaoCresceVendas.isGreaterThanZero()))
+                foreach (Movimento_Produto mpDesconto in movimento.ProdutosOnlyEntradaSaida.Where(i => movimento.ProdutosOnlyEntradaSaida.Any(j => j.QtdePromocaoCresceVendas.isGreaterThanZero() && j.Produto.Codigo.Equals(i.Produto.Codigo))).ToList())
                 {
                     // Both the item discount and the voucher share are cleared, and then the
                     // quantity is cleared so the line is no longer seen as promotional.
