@@ -189,7 +189,12 @@ namespace BLL.CustomClasses {
 			if (operatorType.Equals(BinaryOperatorType.Like)) {
 				var text = value as string;
 				if (text == null) throw unsupported("LIKE sem texto");
-				return compileLike(property, text);
+				// The LIKE pattern is passed as given, so its wildcards keep their meaning.
+				var likeField = resolveField(property);
+				var likeAlias = nextParameterAlias();
+				var likeName = SqlFilter.@get(likeField.MemberExpression, likeField.Alias, likeAlias);
+				result.Parameters.Add(SqlDbParameter.create(likeName, likeField.SqlDbType, text));
+				return SqlFilter.like(likeField.MemberExpression, likeField.Alias, likeAlias, true);
 			}
 
 			var resolvedField = resolveField(property);
