@@ -775,12 +775,13 @@ namespace BLL
                 foreach (Movimento mov in listMovimentos.Where(i => !i.Delivery_Status.Equals(newStatus.toInt())))
                 {
                     validAlterarStatusDelivery(mov, false);
-                    // Once an order awaiting cancellation is found, newStatus becomes CANCELAR for
-                    // it and for every later order in the loop.
+                    // An order awaiting cancellation is set to CANCELAR instead of newStatus; the
+                    // other orders keep newStatus.
+                    Movimento_Delivery_Status.DELIVERY_STATUS statusMov = newStatus;
                     if (mov.isAguardandoCancelamento())
-                        newStatus = Movimento_Delivery_Status.DELIVERY_STATUS.CANCELAR;
+                        statusMov = Movimento_Delivery_Status.DELIVERY_STATUS.CANCELAR;
 
-                    MovimentoBLL.updateDeliveryStatus(mov, newStatus); 
+                    MovimentoBLL.updateDeliveryStatus(mov, statusMov); 
                 }
 
                 DALCore.Databases.DbHelper.instance.Commit();
