@@ -22,8 +22,8 @@ namespace BLL.Designer
     public class AgendaCardViewBLL
     {
         /// <summary>
-        /// Static field, so yesterday is fixed once, when the type is first used. In a process that
-        /// stays open past midnight, every later call still reports the same day.
+        /// Static field holding yesterday's range. It is set again at the start of each
+        /// listDiaDeOntem call, so it follows the current date.
         /// </summary>
         private static DateRangeVr dateRange = new DateRangeVr(DateTime.Now.Date.AddDays(-1), DateTime.Now.Date.AddDays(-1));
 
@@ -34,6 +34,7 @@ namespace BLL.Designer
         public static List<AgendaCardView> listDiaDeOntem()
         {
             List<AgendaCardView> ListResult = new List<AgendaCardView>();
+            dateRange = new DateRangeVr(DateTime.Now.Date.AddDays(-1), DateTime.Now.Date.AddDays(-1));
 
             // These are the register movements the list call returns. Each one's entries are
             // summed, except SANGRIA entries, which are left out of the total.
