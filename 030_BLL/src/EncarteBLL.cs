@@ -93,7 +93,7 @@ namespace BLL
                     ProdutoEncarteBLL.save(produto);
                 }
 
-                if (obj.Ide.isNotEmpty() && obj.Ativo)
+                if (produtosOriginais != null)
                     updateEncarteAtivo(obj, produtosOriginais, obj.ProdutosEncarte);
 
                 LogBLL.save(TipoPermissionEnumerator.Gravar, Tela.Encarte.logGravou(obj.Ide.ToString()), Tela.Encarte);
