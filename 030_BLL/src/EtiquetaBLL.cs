@@ -35,7 +35,7 @@ namespace BLL {
             if (o.Produto.Codigo.Equals(0))
                 throw new ExceptionFP("É necessário informar um produto para a etiqueta");
 
-            if (o.Produto.Codigo.Equals(0))
+            if (o.Funcionario__Ide.isEmpty())
                 throw new ExceptionFP("É necessário informar um funcionário para a etiqueta");
 
             if (o.Qtde.Equals(0))
