@@ -98,6 +98,7 @@ namespace BLL
             if(!Login.get.BridgeOn && obj.Status == (int)Registro.Status.REMOVIDO)
             {
                 del(obj.Ide);
+                return;
             }
 
             // A Guid is assigned before validation and the existence check, so a new record gets a
