@@ -287,14 +287,14 @@ namespace BLL
         {
             if (config.isModoEntregaProgramada())
             {
-                // Lines are matched by product only, so every grade of a dispatched product stays
-                // in the print copy.
-                var ideExpedidos = expedicao.ProdutosExpedidos.Select(i => i.MovimentoProdutoRelacionado.Produto__Ide).ToList();
+                // Lines are matched by product and grade, so only dispatched grades stay in the
+                // print copy.
+                var ideExpedidos = expedicao.ProdutosExpedidos.Select(i => new { i.MovimentoProdutoRelacionado.Produto__Ide, i.MovimentoProdutoRelacionado.ProdutoGrade__Ide }).ToList();
 
                 // A deep copy is used so that removing lines for printing leaves the caller's sale
                 // unchanged.
                 var movimentoForPrint = Util.CustomClasses.DeepCopyByExpressionTrees.deepCloneByExpressionTree(movimento);
-                movimentoForPrint.Produtos.RemoveAll(i => !ideExpedidos.Contains(i.Produto__Ide));
+                movimentoForPrint.Produtos.RemoveAll(i => !ideExpedidos.Any(e => e.Produto__Ide.Equals(i.Produto__Ide) && e.ProdutoGrade__Ide.Equals(i.ProdutoGrade__Ide)));
 
                 return movimentoForPrint;
             }
@@ -343,7 +343,7 @@ namespace BLL
                     {
                         var listAgendamentos = MovimentoProdutoEntregaBLL.listByExpedicaoInformarItem(movimento.Ide, expProduto.MovimentoProdutoRelacionado.Produto__Ide, expProduto.MovimentoProdutoRelacionado.ProdutoGrade__Ide);
 
-                        if (listAgendamentos.isNotEmpty())
+                        if (listAgendamentos.isNotEmpty() && expProduto.QuantidadeExpedida.isNotZero())
                         {
                             var qtdeRestante = expProduto.QuantidadeExpedida;
 
@@ -433,9 +433,8 @@ namespace BLL
 
                     if (listAgendamentos.isNotEmpty())
                     {
-                        // The full quantity of the item is spread here, not just the pending part
-                        // that was added to the item above.
-                        var saldoRestante = item.QuantidadeExpedida;
+                        // Only the pending part that was added to the item above is spread here.
+                        var saldoRestante = qdtePendente;
 
                         foreach (var entrega in listAgendamentos)
                         {
