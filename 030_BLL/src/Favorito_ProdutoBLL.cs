@@ -28,9 +28,8 @@ namespace BLL
             // check is only skipped, not the query.
             if ((obj.Setor__Ide.isNotEmpty() && existsProdutoVinculadoNoSetorGeral(obj)) & validSetor)
                 throw new ExceptionFP("Este produto está no setor geral. Caso queira adicioná-lo neste setor, deve excluir o produto do setor geral.");
-            // Both branches call the same lookup, which always tests the general sector
-            // (Guid.Empty), whatever obj.Setor__Ide holds.
-            if ((obj.Setor__Ide.isEmpty() && existsProdutoVinculadoNoSetorGeral(obj)) & validSetor)
+            // For the general sector, the lookup tests whether the product is in any other sector.
+            if ((obj.Setor__Ide.isEmpty() && existsProdutoVinculadoEmOutroSetor(obj)) & validSetor)
                 throw new ExceptionFP("Este produto está em outro setor.");
             return true;
         }
@@ -43,6 +42,24 @@ namespace BLL
             var db = new Favorito_ProdutoDAL();
             db.where = SqlFilter.equal<Favorito_ProdutoDR>(() => db.tbl.Produto__Ide) + @" AND
                           " + SqlFilter.equal<Favorito_ProdutoDR>(() => db.tbl.Setor__Ide) + @" AND
+                          " + SqlFilter.notEqual<Favorito_ProdutoDR>(() => db.tbl.Status);
+            db.param = new List<SqlParameter>
+            {
+                SqlDbParameter.create(SqlFilter.get<Favorito_ProdutoDR>(() => db.tbl.Produto__Ide), System.Data.SqlDbType.UniqueIdentifier, obj.Produto__Ide),
+                SqlDbParameter.create(SqlFilter.get<Favorito_ProdutoDR>(() => db.tbl.Setor__Ide), System.Data.SqlDbType.UniqueIdentifier, Guid.Empty),
+                SqlDbParameter.create(SqlFilter.get<Favorito_ProdutoDR>(() => db.tbl.Status), System.Data.SqlDbType.Int, Registro.Status.APAGADO.toInt()),
+            };
+            return db.exists();
+        }
+        /// <summary>
+        /// True when a non-deleted entry exists for this product in a sector other than the
+        /// general one.
+        /// </summary>
+        private static bool existsProdutoVinculadoEmOutroSetor(Favorito_Produto obj)
+        {
+            var db = new Favorito_ProdutoDAL();
+            db.where = SqlFilter.equal<Favorito_ProdutoDR>(() => db.tbl.Produto__Ide) + @" AND
+                          " + SqlFilter.notEqual<Favorito_ProdutoDR>(() => db.tbl.Setor__Ide) + @" AND
                           " + SqlFilter.notEqual<Favorito_ProdutoDR>(() => db.tbl.Status);
             db.param = new List<SqlParameter>
             {
