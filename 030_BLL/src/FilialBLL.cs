@@ -314,28 +314,52 @@ namespace BLL
             // The active-user row for this machine's MAC address lives in the Bridge database. The
             // connection is switched back to local before the numbering updates below, which must
             // hit the local table.
-            Connection.Instance.changeToBridge();
-            var us = Usuarios_Ativos_LogBLL.getByMac(Tool.getMACAdderess().ToUpper(), filServer.Codigo);
-            Connection.Instance.changeToLocal();
+            var us = runOnBridge(() => Usuarios_Ativos_LogBLL.getByMac(Tool.getMACAdderess().ToUpper(), filServer.Codigo));
 
             //vinculando as numerações de notas da estação com o backOffice
             if (filServer.NFe_Serie.Equals(us.NFe_Serie) && (filServer.NFe_Numero < us.NFe_Numero))
+            {
                 updateSerieUltimaNotaNfe(filServer.Codigo, us.NFe_Serie, us.NFe_Numero);
+                filServer.NFe_Numero = us.NFe_Numero;
+            }
 
             if (filServer.NFCe_Serie.Equals(us.NFCe_Serie) && (filServer.NFCe_Numero < us.NFCe_Numero))
+            {
                 updateSerieUltimaNotaNfce(filServer.Codigo, us.NFCe_Serie, us.NFCe_Numero);
+                filServer.NFCe_Numero = us.NFCe_Numero;
+            }
 
             // CF-e keeps the local SAT session number. Only the series and the note number come
             // from the station.
             if (filServer.CFeSerie.Equals(us.CFeSerie) && (filServer.CFeNumero < us.CFeNumero))
+            {
                 updateSerieUltimaNotaCfe(filServer.Codigo, us.CFeSerie, us.CFeNumero, filEstacao.CFeNumeroSessaoSat);
+                filServer.CFeNumero = us.CFeNumero;
+            }
 
             // NFS-e is updated when either the note number or the DPS number is behind. Both
             // values are then written from the station, together.
             if (filServer.NfseSerie.Equals(us.NfseSerie) && (filServer.NfseNumero < us.NfseNumero || filServer.NfseDps < us.NfseDps))
+            {
                 updateSerieUltimaNotaNfse(filServer.Codigo, us.NfseSerie, us.NfseNumero, us.NfseDps);
+                filServer.NfseNumero = us.NfseNumero;
+                filServer.NfseDps = us.NfseDps;
+            }
 
             return filServer;
+        }
+
+        private static T runOnBridge<T>(Func<T> action)
+        {
+            Connection.Instance.changeToBridge();
+            try
+            {
+                return action();
+            }
+            finally
+            {
+                Connection.Instance.changeToLocal();
+            }
         }
 
         /// <summary>
