@@ -28,6 +28,7 @@ namespace BLL
                 obj.Certificado = item;
                 lstFilial_Certificado.Add(obj);
             }
+            store.Close();
             return lstFilial_Certificado;
         }
     }
