@@ -119,6 +119,8 @@ namespace BLL
         }
         public static List<Filial_Foto> listLogoFilialByCodigo(List<int> listCodigo)
         {
+            if (listCodigo.isEmpty())
+                return new List<Filial_Foto>();
 
             Filial_FotoDAL db = new Filial_FotoDAL();
 
