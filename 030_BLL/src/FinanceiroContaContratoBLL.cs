@@ -491,6 +491,10 @@ namespace BLL
                 // branch of the logged-in user.
                 if (contrato.isCartao()) contrato.FinanceiroConta.AdministradoraCartao.ParcelaSelecionada = AdministradoraCartaoParcelaBLL.getByAdministradoraComParcela(contrato.FinanceiroConta.AdministradoraCartao.Ide, 1, Login.get.Filial.Codigo);
 
+                try
+                {
+                DbHelper.instance.BeginTransaction();
+
                 for (int i = 1; i <= qtdRecebiveis; i++)
                 {
                     // Checked before every receivable because UltimaGeracao changes inside the
@@ -576,9 +580,23 @@ namespace BLL
                 contrato.FinanceirosGerados = recebiveisGerados;
                 contratosGerados.Add(contrato);
 
-                // Persists the updated UltimaGeracao. This runs even when no receivable was
-                // created.
-                saveTransaction(contrato); 
+                // Persists the updated UltimaGeracao in the same transaction as the receivables.
+                // This runs even when no receivable was created.
+                if (!Login.get.IsSyncBridge)
+                {
+                    PermissionValidatorBLL.valPermissao(Entity.Tela.AcessarTelaDeContratos, PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar);
+                    LogBLL.save(PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar, Entity.Tela.AcessarTelaDeContratos.logGravou(contrato.Ide.ToString()), Entity.Tela.AcessarTelaDeContratos);
+                }
+
+                save(contrato);
+
+                DbHelper.instance.Commit();
+                }
+                catch
+                {
+                    DbHelper.instance.Rollback();
+                    throw;
+                }
             }
 
             return contratosGerados;
