@@ -77,9 +77,9 @@ namespace BLL
                 // yields -10.00 then +10.00 and the two cancel out.
                 efetivarCaixa.Outros = desefetivando ? movimentoFinanceiro.Valor : movimentoFinanceiro.Valor * -1; // Efetivando ou Desefetivando
                 efetivarCaixa.Descricao = "Gerado crédito de troco na Saída: " + movimento.getSeqOrIde;
-                // An empty Caixa_MovIde keeps this credit entry out of the session lists filtered
-                // by Caixa_MovIde.
-                efetivarCaixa.Caixa_MovIde = Guid.Empty;
+                // The credit entry keeps the Caixa_MovIde of the current session so it appears in
+                // the session lists filtered by Caixa_MovIde.
+                efetivarCaixa.Caixa_MovIde = financeiroCaixa.Caixa_MovIde;
                 save(efetivarCaixa);
             }
             else if ((movimentoFinanceiro.isTroco() && !movimento.isTrocaValorMaiorVenda()) ||
