@@ -283,6 +283,7 @@ namespace BLL
 
         public static void ajustarCreditosVencidos()
         {
+            var transacaoAberta = false;
             try
             {
                 // In bridge mode the method returns at once. The finally block still resets the
@@ -309,6 +310,7 @@ namespace BLL
                     var dataAutoCadastro = ConfiguracaoBLL.getValor__String(Login.get.Filial.Codigo, Tela.CONFIGS.UltimoAjusteCredito.ToString()).toDateTime();
 
                     DbHelper.instance.BeginTransaction();
+                    transacaoAberta = true;
 
                     // The window runs from the last run's date (UltimoAjusteCredito) up
                     // to yesterday, so credits expiring today are not written off until the next
@@ -326,6 +328,7 @@ namespace BLL
                     }
 
                     DbHelper.instance.Commit();
+                    transacaoAberta = false;
 
                     // Moving this date to today is what limits the adjustment to one run per day.
                     upLastDataAjusteCredito(DateTime.Now);
@@ -333,6 +336,8 @@ namespace BLL
             }
             catch (Exception e)
             {
+                if (transacaoAberta)
+                    DbHelper.instance.Rollback();
                 throw e;
             }
             finally
