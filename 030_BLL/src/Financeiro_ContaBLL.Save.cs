@@ -455,9 +455,9 @@ namespace BLL
 
                 if (valorContaBancaria.isGreaterThanZero())
                 {
-                    // The bank account is validated against the payment date here, while the
-                    // movement below uses dataContaBancaria.
-                    validContaCorrente(contaBancaria, valorContaBancaria, dataPagamento);
+                    // The bank account is validated against dataContaBancaria here, the same date
+                    // the movement below uses.
+                    validContaCorrente(contaBancaria, valorContaBancaria, dataContaBancaria);
                     ContaBancariaMovBLL.efetivaPagamentoViaContaCorrente(contasParaQuitar, ref fc, contaBancaria, dataContaBancaria, valorContaBancaria);
                 }
 
