@@ -408,7 +408,7 @@ namespace BLL
                 // The log is written inside the transaction, so it is rolled back together with
                 // the entry.
                 LogBLL.save(Entity.Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Gravar,
-                    Tela.Conta_Pagar.logGravou($"{conta.Ide} - Valor: {conta.Valor.toStringFormat(2)} - Venc: {conta.Vencimento.toStringFormat()}"), Tela.Caixa);
+                    Tela.Conta_Pagar.logGravou($"{conta.Ide} - Valor: {conta.Valor.toStringFormat(2)} - Venc: {conta.Vencimento.toStringFormat()}"), Tela.Conta_Pagar);
                 DbHelper.instance.Commit();
             }
             catch
