@@ -934,14 +934,15 @@ namespace BLL
 
             db.field = SqlField.tableAndField(() => db.tbl.Codigo) ?? "";
 
-            // The code column is compared as text against "9999" but as an integer against the
-            // "min" parameter.
-            db.where = SqlFilter.greater(() => db.tbl.Codigo, null, "min") + @" AND 
+            // The code column is compared as text, limited to codes of one to four digits.
+            string codigoField = SqlField.tableAndField(() => db.tbl.Codigo);
+            db.where = codigoField + " NOT LIKE '%[^0-9]%' AND LEN(" + codigoField + @") <= 4 AND
+                          " + SqlFilter.greater(() => db.tbl.Codigo, null, "min") + @" AND 
                           " + SqlFilter.less(() => db.tbl.Codigo);
 
             db.param = new List<SqlParameter>() {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo), SqlDbType.VarChar, "9999"),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo, "min"), SqlDbType.Int, "0")
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Codigo, "min"), SqlDbType.VarChar, "0")
             };
 
             return db.getLast() + 1;
