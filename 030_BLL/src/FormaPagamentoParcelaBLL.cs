@@ -98,9 +98,8 @@ namespace BLL
             {
                 SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.Status), SqlDbType.Int, (int)Registro.Status.EXCLUIDO)
             };
-            // Ordered only by payment method, so instalments of one method come out in no set
-            // number order.
-            db.orderby = SqlOrderBy.ascending<int>(() => db.tbl.FormaPagamento__Ide) + "";
+            // Ordered by payment method, then by instalment number within each method.
+            db.orderby = SqlOrderBy.ascending<int>(() => db.tbl.FormaPagamento__Ide) + ", " + SqlOrderBy.ascending<int>(() => db.tbl.Parcela);
 
             return db.listOrderBy();
         }
