@@ -324,14 +324,14 @@ namespace BLL
         internal static void delByRelacionadoDivergente(Entity.Produto obj)
         {
             var db = new FotoDAL();
-            // Removes the row with this Ide only when its RelacionadoIde differs from the
-            // product's current photo link. The product's own Ide is matched against the photo Ide
-            // column.
-            db.where = SqlFilter.equalOnlyField(() => db.tbl.Ide) + " AND\r\n" +
+            // Removes the product's photos only when their RelacionadoIde differs from the
+            // product's current photo link. The product's own Ide is matched against the photo
+            // Tabela__Ide column.
+            db.where = SqlFilter.equalOnlyField(() => db.tbl.Tabela__Ide) + " AND\r\n" +
                           SqlFilter.notEqualOnlyField(() => db.tbl.RelacionadoIde);
             db.param = new List<SqlParameter>
             {
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, obj.Ide),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tabela__Ide), SqlDbType.UniqueIdentifier, obj.Ide),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.RelacionadoIde), SqlDbType.UniqueIdentifier, obj.Foto__RelacionadoIde)
             };
             db.del();
