@@ -201,6 +201,7 @@ namespace BLL
 
         public static void saveTransaction(Funcionario obj, bool apagadoFuncionario = false, bool isBridgeUpload = false)
         {
+            bool conexaoAlterada = false;
             try
             {
                 Funcionario funcionarioInBridge = new Funcionario();
@@ -229,6 +230,7 @@ namespace BLL
                         Connection.Instance.changeToLocal();
                     else
                         Connection.Instance.changeToBridge();
+                    conexaoAlterada = true;
                     
                     DbHelper.instance.BeginTransaction();
                     
@@ -240,11 +242,19 @@ namespace BLL
                         Connection.Instance.changeToBridge();
                     else
                         Connection.Instance.changeToLocal();
+                    conexaoAlterada = false;
                 }
             }
             catch
             {
                 DbHelper.instance.Rollback();
+                if (conexaoAlterada)
+                {
+                    if (isBridgeUpload)
+                        Connection.Instance.changeToBridge();
+                    else
+                        Connection.Instance.changeToLocal();
+                }
                 throw;
             }
         }
