@@ -43,7 +43,7 @@ namespace BLL.GalnoVia
             AdministradoraCartao registroForSave = registrosLocal.FirstOrDefault(i => i.Ide.Equals(registroResponse.Ide)) ?? new AdministradoraCartao();
 
             //Faz conversão manual dos campos para objeto
-            if (registroResponse.PlanoConta1__Ide.isNotEmpty() && registroForSave.PlanoConta1__Codigo.isZero())
+            if (registroResponse.PlanoConta1__Ide.isNotEmpty())
                 registroForSave.PlanoConta1__Codigo = PlanoConta1BLL.getCodigoByIde(registroResponse.PlanoConta1__Ide);
             else if (registroResponse.PlanoConta1__Ide.isEmpty() && registroForSave.PlanoConta1__Codigo.isNotZero())
                 registroForSave.PlanoConta1__Codigo = 0;
