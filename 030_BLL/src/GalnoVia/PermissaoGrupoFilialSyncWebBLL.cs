@@ -98,9 +98,8 @@ namespace BLL.GalnoVia
 
         protected override List<GenericDataForUpdateTableWeb> getListValuesUpdateTableLocal(UpdateTableWebInputModel updateTable)
         {
-            // Values come from PermissaoSyncBLL, while the count and upload list come from
-            // PermissaoGrupoFilialSyncBLL.
-            return PermissaoSyncBLL.getListValuesUpdateTable(updateTable, GalnoViaBLL.Take, GalnoViaBLL.Skip);
+            // Values, like the count and upload list, come from PermissaoGrupoFilialSyncBLL.
+            return PermissaoGrupoFilialSyncBLL.getListValuesUpdateTable(updateTable, GalnoViaBLL.Take, GalnoViaBLL.Skip);
         }
     }
 }
