@@ -86,10 +86,11 @@ namespace BLL.GalnoVia
                 {
                     try
                     {
-                        // After a failure the same batch is resent without fetching a new page or
+                        // After a failed post the same batch is resent without fetching a new page or
                         // advancing Skip, so a retry never skips records.
                         if (!estourouTentativas)
                         {
+                            listRegistrosForUploadInputModel = null;
                             listRegistrosForUpload = this.listRegistrosForUpload();
                             listRegistrosForUploadInputModel = BLL.Mappers.BaseGalnoViaMapper.mappers.Map<List<InputModel>>(listRegistrosForUpload);
                             // Skip advances before the post, so each fetched page is counted once
@@ -117,7 +118,7 @@ namespace BLL.GalnoVia
                             // index, so all IteracoesTake batches still have to succeed.
                             i--;
                             erroCount++;
-                            estourouTentativas = true;
+                            estourouTentativas = listRegistrosForUploadInputModel != null;
                         }
                         else
                         {
@@ -153,7 +154,7 @@ namespace BLL.GalnoVia
 
                 int erroCount = 0;
                 bool estourouTentativas = false;
-                UpdateTableWebInputModel listRegistrosForUploadInputModel = new UpdateTableWebInputModel();
+                UpdateTableWebInputModel listRegistrosForUploadInputModel = BLL.Mappers.BaseGalnoViaMapper.mappers.Map<UpdateTableWebInputModel>(fieldTableToSync);
 
                 BaseWebViewModel retornoPostUpdateFieldWeb = new BaseWebViewModel();
                 BaseWebViewModel retornoRemoveUpdateFieldWeb = new BaseWebViewModel();
