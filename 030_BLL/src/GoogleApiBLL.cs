@@ -14,24 +14,30 @@ namespace BLL
         public static LocationViewModel getCordenadasEndereco (string endereco)
         {
             LocationViewModel location = new LocationViewModel();
-            HttpClient client = new HttpClient();
+            using (HttpClient client = new HttpClient())
+            {
             // Special characters are stripped before the address goes into the query string, which
             // is built by plain concatenation.
             string enderecoRemoveEspeciais = endereco.toNFeRemoveEspeciais();
             string requestUri =("https://maps.googleapis.com/maps/api/geocode/json?address=" + enderecoRemoveEspeciais + "&key=" +$"{GoogleApiMessageConstant.ApiKey}");
             // Blocks on the async calls, so the calling thread waits for the full HTTP round trip.
-            var response = client.GetAsync(requestUri).Result;
+            using (var response = client.GetAsync(requestUri).Result)
+            {
             var strResult = response.Content.ReadAsStringAsync().Result;
             if (response.IsSuccessStatusCode)
             {
                 RootViewModel root = FromJson<RootViewModel>(strResult);
                 // With several results, each overwrites the previous one, so the last result's
-                // coordinates are returned; with none, the location keeps its default values.
+                // coordinates are returned; with none, the address is reported as nonexistent.
+                bool encontrado = false;
                 foreach (var item in root.Results)
                 {
                     location.Lat = item.Geometry.Location.Lat;
                     location.Lng = item.Geometry.Location.Lng;
+                    encontrado = true;
                 }
+                if (!encontrado)
+                    throw new ExceptionFP("Endereço não existente.");
                 return location;
             }
             else
@@ -47,6 +53,8 @@ namespace BLL
                     throw new ExceptionFP("Endereço incompleto/vazio.");
                 else
                     throw new ExceptionFP("houve um erro, tente novamente em alguns instanes.");
+            }
+            }
             }
         }
 
