@@ -96,10 +96,11 @@ namespace BLL.GridConfig
                     }
                     // The strategy is matched on its Nome, the first field of the header.
                     gridConfig = (from t in listGridConfigs where t.Nome.Equals(splitedLine[0]) select t).FirstOrDefault();
-                    if (gridConfig.enumType() != null)
+                    if (gridConfig != null && gridConfig.enumType() != null)
                     {
-                        var convertedEnum = Enum.Parse(gridConfig.enumType(), splitedLine[1]);
-                        gridConfig.TipoGridConfig = convertedEnum.GetType().IsEnum ? (Enum)convertedEnum : null;//Ta desse jeito pra caso seja removido alguma tela.
+                        object convertedEnum = null;
+                        try { convertedEnum = Enum.Parse(gridConfig.enumType(), splitedLine[1]); } catch (ArgumentException) { }
+                        gridConfig.TipoGridConfig = convertedEnum != null && convertedEnum.GetType().IsEnum ? (Enum)convertedEnum : null;//Ta desse jeito pra caso seja removido alguma tela.
                     }
                     fields = new List<LayoutImpressaoField>();
                     // Missing table messages are kept per block and copied to the shared list only
