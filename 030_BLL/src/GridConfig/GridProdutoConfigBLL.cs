@@ -245,6 +245,7 @@ namespace BLL.GridConfig
                 // supplies the quantity.
                 var filial = evento.Column.Tag.ToString().Substring((evento.Column.Tag.ToString().IndexOf(Char.Parse(".")) + 1)).toInt();
                 var _estoqueFilial = evento.Row as Produto;
+                if (_estoqueFilial == null) { evento.DisplayText = string.Empty; return; }
                 var estoque = _estoqueFilial.ListEstoqueProdutoSearch.FirstOrDefault(i => i.Filial.Equals(filial)) ?? new EstoqueProdutoSearchViewModel();
                 // Formatted with the product's own quantity decimals.
                 evento.DisplayText = estoque.Qtde.toStringFormat(_estoqueFilial.Qtde_Decimal);
