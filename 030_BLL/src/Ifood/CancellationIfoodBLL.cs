@@ -24,7 +24,7 @@ namespace BLL.Ifood
             {
                 List<CancellationViewModel> cancellationReasons = getCancellationReason(referenceIfood);
                 if (cancellationReasons.isEmpty())
-                    throw new Exception("Não é possível cancelar este pedido.");
+                    return;
                 CancellationViewModel reason = cancellationReasons.FirstOrDefault(i => i.cancelCodeId.toInt().Equals(motivoCodigo))
                     ?? cancellationReasons.First();
                 new CancellationProvider().postCancellationRequest(new CancellationRequest().createRequest(reason), referenceIfood);
@@ -47,7 +47,7 @@ namespace BLL.Ifood
 
         /// <summary>
         /// Returns an empty list when the order is already cancelled, which requestCancellation
-        /// then turns into an error; any other failure is rethrown.
+        /// then treats as success; any other failure is rethrown.
         /// </summary>
         public static List<CancellationViewModel> getCancellationReason(string referenceIfood)
         {
