@@ -50,6 +50,7 @@ namespace BLL.Ifood
             // errorSkipHistory is not cleared here, so it carries over between runs until the
             // process restarts.
             logHistory = errorHistory = string.Empty;
+            listaMovimento = new List<MovimentoDeliveryIfoodConhecimento>();
             DateToSync = initialDateToSync;
             worker = workerIfood;
 
@@ -67,9 +68,9 @@ namespace BLL.Ifood
                     TokenIfoodBLL.generateAccessToken(configIfood);
 
                     List<Movimento_Delivery_Status> listMovDeliveryPendente = uploadDeliverysPendentes();
-                    // Overwritten per store, so only the last successful store's events are
+                    // Accumulated per store, so the events of every successful store are
                     // returned.
-                    listaMovimento = PollingIfoodBLL.eventPolling(listMovDeliveryPendente);
+                    listaMovimento.AddRange(PollingIfoodBLL.eventPolling(listMovDeliveryPendente));
                 }
                 catch (Exception e)
                 {
