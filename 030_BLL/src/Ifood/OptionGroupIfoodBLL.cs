@@ -11,6 +11,9 @@ namespace BLL.Ifood
 {
     public class OptionGroupIfoodBLL
     {
+        // External codes of option groups already posted during the current sync.
+        private static readonly HashSet<String> listOptGroupInseridos = new HashSet<String>();
+
         /// <summary>
         /// Pushes each add-on's group and links to the marketplace, then stores the marketplace id
         /// on groups that lack one.
@@ -18,6 +21,7 @@ namespace BLL.Ifood
         public static void syncComplementos(List<Adicional> listAdicionais)
         {
             IfoodBLL.insertLog("> Iniciando cydaro Option-Groups...", true);
+            listOptGroupInseridos.Clear();
 
             if (!listAdicionais.Any())
             {
@@ -62,7 +66,7 @@ namespace BLL.Ifood
             // otherwise insert.
             if (!adicional.ProdutoAdicional.Classificacao_Mercadologica.IdIfood.isEmpty() && listOptGroupFromAPI.Any(i => i.externalCode.Equals(adicional.ProdutoAdicional.Classificacao_Mercadologica.Ide.ToString())))
                 updateOptionGroup(adicional.ProdutoAdicional.Classificacao_Mercadologica, adicional.Produto.Adicional_Max);
-            else
+            else if (listOptGroupInseridos.Add(adicional.ProdutoAdicional.Classificacao_Mercadologica.Ide.ToString()))
                 insertOptionGroup(adicional.ProdutoAdicional.Classificacao_Mercadologica, adicional.Produto.Adicional_Max);
 
             if (!listOptGroupFromAPI.Any(i => i.externalCode.Equals(adicional.ProdutoAdicional.Classificacao_Mercadologica.Ide.ToString())))
