@@ -19,7 +19,7 @@ namespace BLL.Ifood
     {
         /// <summary>
         /// Shared static field: it holds the last fetched order, so concurrent calls overwrite each
-        /// other, and the error log reads it even when the fetch failed.
+        /// other; it is cleared before each fetch, so a failed fetch logs no display id.
         /// </summary>
         private static OrderResponse orderIfood = new OrderResponse();
 
@@ -32,6 +32,7 @@ namespace BLL.Ifood
             try
             {
                 // Fetched first so the error log below can report the order's display id.
+                orderIfood = new OrderResponse();
                 orderIfood = getOrder(correlationId);
 
                 if (MovimentoBLL.notExistByReferenceIfood(orderIfood.id.ToString()) && DeliveryBLL.getIdIfood(correlationId.toGuid()).IdIfoodSolicitacaoEntregador.isEmpty())
