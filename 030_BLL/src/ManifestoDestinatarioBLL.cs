@@ -105,7 +105,7 @@ namespace BLL
                 Connection.Instance.changeToBridge();
                 ManifestoDestinatario local = getByChaveAcesso(obj.ChaveAcesso, obj.Filial__Codigo);
 
-                if (local.Ide.isEmpty() || obj.Id.Equals(local.Ide))
+                if (local.Ide.isEmpty() || obj.Ide.Equals(local.Ide))
                 {
                     save(obj);
                 }
@@ -793,7 +793,7 @@ namespace BLL
 
                 if ((DateTime.Now - cfg.UltimaConsulta).TotalMinutes < 60)
                 {
-                    break;
+                    continue;
                 }
 
                 try
