@@ -269,7 +269,7 @@ namespace BLL
 
                 // Only event summaries are processed. Any other root element is skipped without
                 // being saved.
-                if (doc.FirstChild.Name.Equals("resEvento"))
+                if (doc.DocumentElement.Name.Equals("resEvento"))
                 {
 
                     var manifesto = ManifestoDestinatarioBLL.getByChaveAcesso(doc.GetElementsByTagName("chNFe").toString(), filial.Codigo);
