@@ -16,7 +16,9 @@ namespace BLL.Mappers
                 .ForMember(administradoraCartaoInputModel => administradoraCartaoInputModel.BandeiraCartao__Ide, mapper => mapper.MapFrom(administradoraCartao => administradoraCartao.Bandeira__Ide));
 
 
-            CreateMap<AdministradoraCartao, AdministradoraCartaoWebViewModel>();
+            CreateMap<AdministradoraCartao, AdministradoraCartaoWebViewModel>()
+                .ForMember(administradoraCartaoViewModel => administradoraCartaoViewModel.Pessoa__Ide, mapper => mapper.MapFrom(administradoraCartao => administradoraCartao.Cli_For__Ide))
+                .ForMember(administradoraCartaoViewModel => administradoraCartaoViewModel.BandeiraCartao__Ide, mapper => mapper.MapFrom(administradoraCartao => administradoraCartao.Bandeira__Ide));
 
             // Reverse of the input map, so ids read from the service land in Cli_For__Ide and
             // Bandeira__Ide.
