@@ -20,9 +20,15 @@ namespace BLL.Mappers
                 .ForMember(produtoComissaoViewModel => produtoComissaoViewModel.ComissaoPerc, mapper => mapper.MapFrom(produtoComissao => produtoComissao.Comissao_Perc))
                 .ForMember(produtoComissaoViewModel => produtoComissaoViewModel.ComissaoValor, mapper => mapper.MapFrom(produtoComissao => produtoComissao.Comissao_Valor))
                 ;
-            // The reverse map has no explicit pairings, so only members whose names match by
-            // AutoMapper convention are filled on the entity.
-            CreateMap<ProdutoComissaoWebViewModel, Produto_Comissao>();
+            // The reverse map pairs the differently named members explicitly as well; the rest
+            // are filled on the entity by AutoMapper convention.
+            CreateMap<ProdutoComissaoWebViewModel, Produto_Comissao>()
+                .ForMember(produtoComissao => produtoComissao.Data_Alteracao, mapper => mapper.MapFrom(produtoComissaoViewModel => produtoComissaoViewModel.DataAlteracao))
+                .ForMember(produtoComissao => produtoComissao.Margem_Inicial, mapper => mapper.MapFrom(produtoComissaoViewModel => produtoComissaoViewModel.MargemInicial))
+                .ForMember(produtoComissao => produtoComissao.Margem_Final, mapper => mapper.MapFrom(produtoComissaoViewModel => produtoComissaoViewModel.MargemFinal))
+                .ForMember(produtoComissao => produtoComissao.Comissao_Perc, mapper => mapper.MapFrom(produtoComissaoViewModel => produtoComissaoViewModel.ComissaoPerc))
+                .ForMember(produtoComissao => produtoComissao.Comissao_Valor, mapper => mapper.MapFrom(produtoComissaoViewModel => produtoComissaoViewModel.ComissaoValor))
+                ;
         }
 
         #endregion Public Constructors
