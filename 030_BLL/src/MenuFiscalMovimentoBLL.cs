@@ -150,7 +150,7 @@ namespace BLL
 
             // Both joins are inner joins, so products without a matching CEST row or sale unit row
             // are left out of the menu listing.
-            db.join = SqlJoin.join(SqlJoin.TIPO_JOIN.INNER_JOIN, db.tbl.CESTDR.TABLE_ALIAS, () => db.tbl.CEST, () => db.tbl.CestDR.Ide, db.tbl.TABLE_ALIAS) + "\r\n                         " +
+            db.join = SqlJoin.join(SqlJoin.TIPO_JOIN.INNER_JOIN, db.tbl.CESTDR.TABLE_ALIAS, () => db.tbl.CEST, () => db.tbl.CESTDR.Ide, db.tbl.TABLE_ALIAS) + "\r\n                         " +
                          SqlJoin.join(SqlJoin.TIPO_JOIN.INNER_JOIN, db.tbl.UnidadeVendaDR.TABLE_ALIAS, () => db.tbl.Unidade_Venda__Ide, () => db.tbl.UnidadeVendaDR.Ide);
 
             db.param = new List<SqlParameter>
