@@ -75,7 +75,7 @@ namespace BLL.Mercos
             {
                 status = $"{"Importando identificadores..."} {contador}/{codigosMercos.Count}";
 
-                progress.Report(20);
+                progress.Report(20 + (contador * 80 / codigosMercos.Count));
                 contador++;
 
                 if (token.IsCancellationRequested)
