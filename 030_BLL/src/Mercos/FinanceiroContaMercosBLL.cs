@@ -53,7 +53,7 @@ namespace BLL.Mercos {
             // receivables wait for a later run.
             db.where = DALCore.Databases.SqlRecords.SqlFilter.between(() => db.tbl.Data_Alteracao, null, "IN", "FN") + @" AND
                           " + DALCore.Databases.SqlRecords.SqlFilter.equal(() => db.tbl.Pagar_Receber) + @" AND 
-                          (" + DALCore.Databases.SqlRecords.SqlFilter.equal(() => db.tbl.Situacao) + " OR (" + DALCore.Databases.SqlRecords.SqlFilter.notEqual(() => db.tbl.Situacao) + " AND " + DALCore.Databases.SqlRecords.SqlFilter.notEqual(() => db.tbl.IdMercos) + @")) AND
+                          (" + DALCore.Databases.SqlRecords.SqlFilter.notEqual(() => db.tbl.Situacao) + " OR (" + DALCore.Databases.SqlRecords.SqlFilter.equal(() => db.tbl.Situacao) + " AND " + DALCore.Databases.SqlRecords.SqlFilter.notEqual(() => db.tbl.IdMercos) + @")) AND
                           " + DALCore.Databases.SqlRecords.SqlFilter.equal(() => db.tbl.Tipo) + @" AND 
                           (" + DALCore.Databases.SqlRecords.SqlFilter.notEqual(() => db.tbl.Status) + " OR (" + DALCore.Databases.SqlRecords.SqlFilter.equal(() => db.tbl.Status) + " AND " + DALCore.Databases.SqlRecords.SqlFilter.notEqual(() => db.tbl.IdMercos) + @")) AND
                           " + DALCore.Databases.SqlRecords.SqlFilter.notEqual(() => db.tbl.ClienteDR.IdMercos) + @" AND 
