@@ -192,7 +192,7 @@ namespace BLL.Mercos
           => DateRangeToSync.StartDate.isDefaultDate() ? "> Iniciando cydaro de todos os registros do Mercos. " + Environment.NewLine : "> Iniciando cydaro de registros modificados " + Environment.NewLine;
 
         public static string getMensagemFimCydaro()
-            => DateRangeToSync.EndDate.isDefaultDate() ? "> Finalizada cydaro de todos os registros do Mercos " + Environment.NewLine : "> Finalizada cydaro de registros modificados " + Environment.NewLine;
+            => DateRangeToSync.StartDate.isDefaultDate() ? "> Finalizada cydaro de todos os registros do Mercos " + Environment.NewLine : "> Finalizada cydaro de registros modificados " + Environment.NewLine;
 
         public static void saveLogAllErrorMercos()
         {
