@@ -30,7 +30,7 @@ namespace BLL.Mercos {
                 MercosBLL.logHistory = MercosBLL.logHistory + String.Format($"{MercosBLL.step}>------ Tabela TRANSPORTADORA sincronizada com sucesso!{Environment.NewLine}");
 
             } catch (Exception ex) {
-                MercosBLL.logHistory = MercosBLL.logHistory + String.Format($"{MercosBLL.step}>------ Erro: Falha em uma transportadora - {ex.getExceptionMessage()} {Environment.NewLine}");
+                MercosBLL.logHistory = MercosBLL.logHistory + String.Format("{0}>------ Erro: Falha em uma transportadora - {1} {2}", MercosBLL.step, ex.getExceptionMessage(), Environment.NewLine);
                 MercosBLL.errorHistory = MercosBLL.errorHistory + "Erro: Falha em uma transportadora - " + ex.getExceptionMessage() + " " + Environment.NewLine;
             } finally {
                 MercosBLL.worker.ReportProgress(10);
