@@ -333,8 +333,8 @@ namespace BLL
             currencyEx.Data = edata.CurrencyExRate.Date;
             currencyEx.Rate = edata.CurrencyExRate.Rate;
 
-            //Só salva o valor das cotações caso a data de retorno seja diferente da data padrão ou o valor seja diferente de 0
-            if (!currencyEx.Data.isDefaultDate() || currencyEx.Rate.isNotZero())
+            //Só salva o valor das cotações caso a data de retorno seja diferente da data padrão e o valor seja diferente de 0
+            if (!currencyEx.Data.isDefaultDate() && currencyEx.Rate.isNotZero())
                 save(currencyEx);
         }
         #endregion
