@@ -193,10 +193,10 @@ namespace BLL
                 // Same rule as for the bot, but voided documents are also kept.
                 db.where += " AND (" + SqlFilter.equal(() => db.tbl.NFeDR.Cancelado, null, "false") + " OR\r\n" +
                                     "(" + SqlFilter.inForInt(() => db.tbl.NFeDR.Codigo_Status, Entity.Movimento_NFe.listStatusAutorizada) + " AND " + SqlFilter.equal(() => db.tbl.NFeDR.Cancelado, null, "true") + ")\r\n" +
-                                    "OR " + SqlFilter.equal(() => db.tbl.NFeDR.Inutilizada) + ")";
+                                    "OR " + SqlFilter.equal(() => db.tbl.NFeDR.Inutilizada, null, "true") + ")";
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFeDR.Cancelado, "false"), SqlDbType.Bit, false));
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFeDR.Cancelado, "true"), SqlDbType.Bit, true));
-                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFeDR.Inutilizada), SqlDbType.Bit, true));
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFeDR.Inutilizada, "true"), SqlDbType.Bit, true));
             }
 
             // The status filters are mutually exclusive, and they combine with the bot filters
