@@ -65,9 +65,9 @@ namespace BLL
                 {
                     decimal totalComissao = selObject.ProdutosOnlyEntradaSaida.Where(i => i.Produto.Tipo_Comissao.Equals((int)Entity.Produto.TIPO_COMISSAO.VALOR) && i.Calcula_Comissao && i.Produto.Comissao_Perc.Equals(selMov_Prod.Produto.Comissao_Perc)).Sum(i => i.Comissao);
                     decimal base_calculo_comissao = selObject.ProdutosOnlyEntradaSaida.Where(i => i.Produto.Tipo_Comissao.Equals((int)Entity.Produto.TIPO_COMISSAO.VALOR) && i.Calcula_Comissao && i.Produto.Comissao_Perc.Equals(selMov_Prod.Produto.Comissao_Perc) && i.Comissao>0).Sum(i => i.getValorTotalMenosDesconto);
-                    // For value-type commission, the fixed per-unit amount of the triggering item,
-                    // rounded to cents, is added on top of the percentage part.
-                    decimal comissaoSobreTotal = base_calculo_comissao.calcValorDesconto(selMov_Prod.Produto.Comissao_Perc) + (selMov_Prod.Produto.Comissao_Valor * selMov_Prod.Qtde).getRound(2);
+                    // For value-type commission, the fixed per-unit amounts of the matching items,
+                    // each rounded to cents, are added on top of the percentage part.
+                    decimal comissaoSobreTotal = base_calculo_comissao.calcValorDesconto(selMov_Prod.Produto.Comissao_Perc) + selObject.ProdutosOnlyEntradaSaida.Where(i => i.Produto.Tipo_Comissao.Equals((int)Entity.Produto.TIPO_COMISSAO.VALOR) && i.Calcula_Comissao && i.Produto.Comissao_Perc.Equals(selMov_Prod.Produto.Comissao_Perc) && i.Comissao>0).Sum(i => (i.Produto.Comissao_Valor * i.Qtde).getRound(2));
 
                     if (comissaoSobreTotal.isGreaterThanZero() && comissaoSobreTotal != totalComissao)
                     {
@@ -209,6 +209,7 @@ namespace BLL
                 else continue;
 
                 itemRelacionado.undoCancelar(tipoRelacionado);
+                foreach (Movimento_Produto itemItemRelacionado in itemRelacionado.getRelacionados(selMov)) itemItemRelacionado.undoCancelar(Movimento_Produto.TIPO.FUNERAL_PRODUTO);
             }
         }
         #endregion
