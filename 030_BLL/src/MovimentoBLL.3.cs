@@ -212,8 +212,8 @@ namespace BLL
             DAL.MovimentoDAL db = new DAL.MovimentoDAL();
 
             db.select = db.tbl.allFields() + @",
-                           " + db.tbl.Funcionario_Efetivacao_EstoqueDR.allFields("AbertoPor") + @",
-                           " + db.tbl.VendedorDR.allFields("EfetivadoPor");
+                           " + db.tbl.Funcionario_Efetivacao_EstoqueDR.allFields("EfetivadoPor") + @",
+                           " + db.tbl.VendedorDR.allFields("AbertoPor");
 
             // Both staff tables use LEFT joins, so a count with no opener or no closer recorded is
             // still loaded. The "AbertoPor" and "EfetivadoPor" prefixes must match the ones used
