@@ -129,11 +129,18 @@ namespace BLL
 
         private static void filterNotaFornecedorEntrada(MovimentoDAL db, IntRangeVr notas)
         {
-            // The filter is skipped only when both bounds are zero or below. If just one is set,
-            // the BETWEEN still binds the other bound as given, so a missing end bound of 0 gives
-            // an empty range. Unlike filterNota, the notas argument here must not be null.
+            // The filter is skipped only when both bounds are zero or below. If only the start is
+            // set, a lower-bound comparison is used instead of the BETWEEN. Unlike filterNota, the
+            // notas argument here must not be null.
             if (notas.StartInt.isLessThanEqualToZero() && notas.EndInt.isLessThanEqualToZero())
                 return;
+
+            if (notas.EndInt.isLessThanEqualToZero())
+            {
+                db.where += " AND " + SqlFilter.greaterEqual(() => db.tbl.Nota_Entrada);
+                db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Nota_Entrada), SqlDbType.Int, notas.StartInt));
+                return;
+            }
 
             // The condition uses no alias, so Nota_Entrada must resolve unambiguously in the query
             // this where clause is joined to.
