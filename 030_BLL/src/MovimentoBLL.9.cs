@@ -52,7 +52,7 @@ namespace BLL
             {
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data, "IN"), System.Data.SqlDbType.DateTime, data.StartDate),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Data, "FN"), System.Data.SqlDbType.DateTime, data.EndDate),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Filial__Codigo), System.Data.SqlDbType.Int, Login.get.Filial.Codigo),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Filial__Codigo), System.Data.SqlDbType.Int, filial),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.Tipo), System.Data.SqlDbType.VarChar, TIPO_MOVIMENTO.SAIDA.toStringDescription()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFCeDR.Modelo), System.Data.SqlDbType.Int, MODELO.NFCe.toInt()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.NFCeDR.Numero_Nota), System.Data.SqlDbType.Int, 0),
