@@ -424,11 +424,11 @@ namespace BLL
                 if (obj.hasTroca())
                     obj.Troca.Caixa_MovIde = obj.Caixa_MovIde;
 
-                Caixa caixTroca = Login.get.CaixaMov.CaixaObj;
-                if (Login.get.CaixaMov.Ide.isEmpty() && obj.Caixa_MovIde.isNotEmpty())
+                Caixa caixTroca = Login.get.CaixaMov?.CaixaObj;
+                if ((Login.get.CaixaMov == null || Login.get.CaixaMov.Ide.isEmpty()) && obj.Caixa_MovIde.isNotEmpty())
                     caixTroca = Financeiro_Caixa_MovBLL.get(obj.Caixa_MovIde).CaixaObj;
 
-                if (Login.get.CaixaMov.Ide.isNotEmpty() && !obj.Caixa.Codigo.Equals(caixTroca.Codigo))
+                if (Login.get.CaixaMov != null && Login.get.CaixaMov.Ide.isNotEmpty() && !obj.Caixa.Codigo.Equals(caixTroca.Codigo))
                     obj.Caixa = Login.get.CaixaMov.CaixaObj;
 
                 if (obj.hasTroca())
