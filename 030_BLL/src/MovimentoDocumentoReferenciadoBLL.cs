@@ -118,17 +118,18 @@ namespace BLL
         }
 
         /// <summary>
-        /// Returns one page of records changed on or after the end of the sync range, ordered by Id
+        /// Returns one page of records changed within the sync range, ordered by Id
         /// so skip/take paging stays stable between calls.
         /// </summary>
         public static List<MovimentoDocumentoReferenciado> listByBridge()
         {
             MovimentoDocumentoReferenciadoDAL db = new MovimentoDocumentoReferenciadoDAL();
-            db.where = SqlFilter.greaterEqual(() => db.tbl.DataAlteracao) ?? "";
+            db.where = "(" + SqlFilter.between(() => db.tbl.DataAlteracao, aliasForDataIN: "IN", aliasForDataFN: "FN") + ")";
 
             db.param = new List<SqlParameter>
             {
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao), SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate)
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, "IN"), SqlDbType.DateTime, BridgeBLL.DateRangeToSync.StartDate),
+                SqlDbParameter.create(SqlFilter.get(() => db.tbl.DataAlteracao, "FN"), SqlDbType.DateTime, BridgeBLL.DateRangeToSync.EndDate),
             };
             db.orderby = SqlOrderBy.ascending(() => db.tbl.Id) ?? "";
             db.skip = BridgeBLL.SKIP;
