@@ -105,8 +105,8 @@ namespace BLL.MovimentoFinanceiroChainOfResponsabilityBLL.TipoFinanceiroContaBLL
                     financeiroContaNew.setDadosSavesAoCriarNovoFinanceiroContaIfoodCcmBridge();
                     financeiroContaNew.Valor = financeiroConta.Valor;
                     financeiroContaNew.Valor_Final = financeiroConta.Valor;
-                    // The label uses Total_Linhas, while the description below uses Cartao_Qtde.
-                    financeiroContaNew.Parcela_Descricao = string.Format("{0}/{1}", i, movimentoFinanceiro.Total_Linhas);
+                    // The label uses Cartao_Qtde, as does the description below.
+                    financeiroContaNew.Parcela_Descricao = string.Format("{0}/{1}", i, movimentoFinanceiro.Cartao_Qtde);
                     financeiroContaNew.Plano_Conta = PlanoConta1BLL.get(movimentoFinanceiro.isFinalidadeFrete() ? movimentoFinanceiro.PlanoContaFrete__Codigo : financeiroContaNew.Plano_Conta.Codigo.isGreaterThanZero() ? financeiroContaNew.Plano_Conta.Codigo : Plano_Conta__Padrao.PedidoVendaCartao.toInt());
                     // Due date is today plus the days for instalment i, moved to the next business
                     // day.
