@@ -596,17 +596,20 @@ namespace BLL
         {
             if (pedidos.isEmpty()) return;
 
-            var db = new MovimentoDAL();
-            db.tbl.Movimento_ProdutoDR = new DAL.DataRecords.Movimento_ProdutoDR();
-            var join = SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.Movimento_ProdutoDR.TABLE_ALIAS, () => db.tbl.Movimento_ProdutoDR.Movimento__Ide, () => db.tbl.Ide, db.tbl.TABLE_ALIAS) ?? "";
-            var where = SqlFilter.inForGuid(() => db.tbl.Ide, pedidos.Select(i => i.Ide).ToList()) ?? "";
+            foreach (var pedido in pedidos)
+            {
+                var db = new MovimentoDAL();
+                db.tbl.Movimento_ProdutoDR = new DAL.DataRecords.Movimento_ProdutoDR();
+                var join = SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.Movimento_ProdutoDR.TABLE_ALIAS, () => db.tbl.Movimento_ProdutoDR.Movimento__Ide, () => db.tbl.Ide, db.tbl.TABLE_ALIAS) ?? "";
+                var where = SqlFilter.inForGuid(() => db.tbl.Ide, new List<Guid> { pedido.Ide }) ?? "";
 
-            db.field = SqlField.onlyField(() => db.tbl.Total_Produtos) + " = (SELECT SUM(" + SqlField.tableAndField(() => db.tbl.Movimento_ProdutoDR.Valor_Total) + ") FROM " + join + " WHERE " + where + "),\r\n                          " +
-                       SqlField.onlyField(() => db.tbl.Total_Final) + " = (SELECT SUM(" + SqlField.tableAndField(() => db.tbl.Movimento_ProdutoDR.Valor_Final) + ")  FROM " + join + " WHERE " + where + ")";
-            db.join = join;
-            db.where = where;
+                db.field = SqlField.onlyField(() => db.tbl.Total_Produtos) + " = (SELECT SUM(" + SqlField.tableAndField(() => db.tbl.Movimento_ProdutoDR.Valor_Total) + ") FROM " + join + " WHERE " + where + "),\r\n                          " +
+                           SqlField.onlyField(() => db.tbl.Total_Final) + " = (SELECT SUM(" + SqlField.tableAndField(() => db.tbl.Movimento_ProdutoDR.Valor_Final) + ")  FROM " + join + " WHERE " + where + ")";
+                db.join = join;
+                db.where = where;
 
-            db.updateFieldFromJoin();
+                db.updateFieldFromJoin();
+            }
         }
         /// <summary>
         /// Builds wrappers for newly added products with stock and purchase and sales history, but
