@@ -395,9 +395,9 @@ namespace BLL
                          {SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT_JOIN, db.tbl.MovimentoDR.Cli_ForDR.TABLE_ALIAS, () => db.tbl.MovimentoDR.Cli_For__Ide, () => db.tbl.MovimentoDR.Cli_ForDR.Ide)}
                          {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER_JOIN, db.tbl.MovimentoDR.Movimento_ProdutoDR.TABLE_ALIAS, () => db.tbl.MovimentoProduto__Ide, () => db.tbl.MovimentoDR.Movimento_ProdutoDR.Ide)}
                          {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER_JOIN, db.tbl.MovimentoDR.Movimento_ProdutoDR.ProdutoDR.TABLE_ALIAS, () => db.tbl.Produto__Ide, () => db.tbl.MovimentoDR.Movimento_ProdutoDR.ProdutoDR.Ide)}
-                         {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER_JOIN, db.tbl.MovimentoDR.Movimento_ProdutoDR.ProdutoGradeDR.TABLE_ALIAS, () => db.tbl.MovimentoDR.Movimento_ProdutoDR.ProdutoGradeDR.Ide, () => db.tbl.ProdutoGrade__Ide)}
-                         {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER_JOIN, db.tbl.MovimentoDR.Movimento_ProdutoDR.ProdutoGradeDR.CorDR.TABLE_ALIAS, () => db.tbl.MovimentoDR.Movimento_ProdutoDR.ProdutoGradeDR.CorDR.Ide, () => db.tbl.MovimentoDR.Movimento_ProdutoDR.ProdutoGradeDR.Cor__Ide)}
-                         {SqlJoin.join(SqlJoin.TIPO_JOIN.INNER_JOIN, db.tbl.MovimentoDR.Movimento_ProdutoDR.ProdutoGradeDR.TamanhoDR.TABLE_ALIAS, () => db.tbl.MovimentoDR.Movimento_ProdutoDR.ProdutoGradeDR.TamanhoDR.Ide, () => db.tbl.MovimentoDR.Movimento_ProdutoDR.ProdutoGradeDR.Tamanho__Ide)}";
+                         {SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT_JOIN, db.tbl.MovimentoDR.Movimento_ProdutoDR.ProdutoGradeDR.TABLE_ALIAS, () => db.tbl.MovimentoDR.Movimento_ProdutoDR.ProdutoGradeDR.Ide, () => db.tbl.ProdutoGrade__Ide)}
+                         {SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT_JOIN, db.tbl.MovimentoDR.Movimento_ProdutoDR.ProdutoGradeDR.CorDR.TABLE_ALIAS, () => db.tbl.MovimentoDR.Movimento_ProdutoDR.ProdutoGradeDR.CorDR.Ide, () => db.tbl.MovimentoDR.Movimento_ProdutoDR.ProdutoGradeDR.Cor__Ide)}
+                         {SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT_JOIN, db.tbl.MovimentoDR.Movimento_ProdutoDR.ProdutoGradeDR.TamanhoDR.TABLE_ALIAS, () => db.tbl.MovimentoDR.Movimento_ProdutoDR.ProdutoGradeDR.TamanhoDR.Ide, () => db.tbl.MovimentoDR.Movimento_ProdutoDR.ProdutoGradeDR.Tamanho__Ide)}";
 
             db.where = $@"{SqlFilter.notEqual(() => db.tbl.Status)} AND
                           {SqlFilter.equal(() => db.tbl.MovimentoDR.Efetivado)} AND 
@@ -919,7 +919,11 @@ namespace BLL
                 catch
                 {
                     DbHelper.instance.Rollback();
-                    itensParaGerarMovimento = itensParaGerarMovimentoBackup;
+                    for (int i = 0; i < itensParaGerarMovimentoBackup.Count; i++)
+                    {
+                        itensParaGerarMovimento[i].QtdeEntregue = itensParaGerarMovimentoBackup[i].QtdeEntregue;
+                        itensParaGerarMovimento[i].QtdeSaldoFinal = itensParaGerarMovimentoBackup[i].QtdeSaldoFinal;
+                    }
                     throw;
                 }
             }
