@@ -935,8 +935,8 @@ namespace BLL
         }
 
         /// <summary>
-        /// Does nothing unless KDS mode is on. A repeat is sent only when Gourmet automatic item
-        /// printing is Normal.
+        /// Does nothing unless KDS mode is on. Under a Gourmet login, a repeat is sent only when
+        /// Gourmet automatic item printing is Normal.
         /// </summary>
         public static void repetirOrDesmembrarProduto(Entity.Movimento movDestino, Entity.Movimento movOrigem,
                                                         Movimento_Produto mpClone, Guid ideMovProdutoOriginal, bool desmembraItem)
@@ -951,7 +951,7 @@ namespace BLL
                     else
                         desmembraProdutoKds(movDestino, mpClone, ideMovProdutoOriginal, false);
                 }
-                else if (Login.get.Gourmet.ImprimeItemAuto.Equals(TipoImpressaoAutomaticaItem.Normal.toInt()))
+                else if (Login.get.Gourmet is null || Login.get.Gourmet.ImprimeItemAuto.Equals(TipoImpressaoAutomaticaItem.Normal.toInt()))
                     repetirMovimentoProdutoKds(movDestino ?? movOrigem, mpClone, ideMovProdutoOriginal);
         }
 
