@@ -260,12 +260,7 @@ namespace BLL
                 return;
 
             var db = createDALForUpdateStatus();
-            db.field = $"{SqlFilter.equalOnlyField<int>(() => db.tbl.Status)}";
             db.where = $"({SqlFilter.inForGuidOnlyField<int>(() => db.tbl.Ide, financeiroRemover.Select(i => i.Ide).ToList())})";
-            db.param = new List<SqlParameter>()
-            {
-                SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.Status), SqlDbType.Int, Registro.Status.APAGADO.toInt())
-            };
             db.updateField();
         }
 
@@ -495,8 +490,9 @@ namespace BLL
             Movimento_FinanceiroDAL db = new Movimento_FinanceiroDAL();
             db.join = SqlJoin.join<int>(TIPO_JOIN.RIGHT_JOIN, db.tbl.ContaBancariaCarteiraDR.TABLE_ALIAS, () => db.tbl.Conta_Corrente_Carteira__Ide, () => db.tbl.ContaBancariaCarteiraDR.Ide, db.tbl.TABLE_ALIAS);
 
-            db.where = $"({SqlFilter.equal<int>(() => db.tbl.ContaBancariaCarteiraDR.ContaBancaria__Ide)})";
+            db.where = $"({SqlFilter.equal<int>(() => db.tbl.ContaBancariaCarteiraDR.ContaBancaria__Ide)}) AND ({SqlFilter.notEqual<int>(() => db.tbl.Ide)})";
             db.param.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.ContaBancariaCarteiraDR.ContaBancaria__Ide), SqlDbType.UniqueIdentifier, ideContaBancaria));
+            db.param.Add(SqlDbParameter.create(SqlFilter.get<int>(() => db.tbl.Ide), SqlDbType.UniqueIdentifier, Guid.Empty));
             return db.existsJoin();
         }
 
@@ -758,7 +754,7 @@ namespace BLL
             {
                 var produtosHasJurosDesconto = movimento.ProdutosOnlyEntradaSaida.Any(i => i.FormaPagamentoJuros.isGreaterThanZero() || i.FormaPagamentoDesconto.isGreaterThanZero());
                 if (produtosHasJurosDesconto && salvarMovimento)
-                    recalculeJurosDescontoFormaPagamentoMovimento(movimento, movimento.Financeiro, true);
+                    recalculeJurosDescontoFormaPagamentoMovimento(movimento, financeiroARemover, true);
                 delByIde(financeiroARemover);
                 movimento.Financeiro = Movimento_FinanceiroBLL.listByMovimento(movimento.Ide);
                 movimento.FormaPagamentoTotalDesconto = MovimentoBLL.getFormaPagamentoTotalDesconto(movimento.Ide);
