@@ -229,11 +229,9 @@ namespace BLL
 
                                     if (listProdutoEan.Any())
                                     {
-                                        // The grid test looks at the first entry already in the
-                                        // candidate list, which may be a supplier code match added
-                                        // earlier. The test is therefore not always on the product
-                                        // found here.
-                                        if (listProdutoEan.Count.Equals(1) && (mp.listProdutosXML.FirstOrDefault() ?? new Produto()).isNotGrade())
+                                        // The grid test looks at the product found here, so a
+                                        // grid product is not assigned by this fallback.
+                                        if (listProdutoEan.Count.Equals(1) && (listProdutoEan.FirstOrDefault() ?? new Produto()).isNotGrade())
                                             mp.Produto = listProdutoEan.FirstOrDefault() ?? produtoDefault;
 
                                         // Candidates already listed are skipped, and repeats of
