@@ -57,12 +57,17 @@ namespace BLL.NFe.REST.NFSe
                     log(input, responseContent);
 
                     // The body is read again here; the error branch throws whatever messages the
-                    // error model returns, and a body that is not that JSON makes deserialisation
-                    // itself throw.
+                    // error model returns, and a body that is not that JSON is reported with the
+                    // status and raw body instead.
                     if (response.IsSuccessStatusCode)
                         return JsonConvert.DeserializeObject<EnvioNfseResponseViewModel>(response.Content.ReadAsStringAsync().Result);
                     else
-                        throw new ExceptionFP(JsonConvert.DeserializeObject<ErroNfseResponseViewModel>(response.Content.ReadAsStringAsync().Result).getErros());
+                    {
+                        string erros;
+                        try { erros = JsonConvert.DeserializeObject<ErroNfseResponseViewModel>(responseContent).getErros(); }
+                        catch (Exception) { erros = $"{(int)response.StatusCode} {response.ReasonPhrase}: {responseContent}"; }
+                        throw new ExceptionFP(erros);
+                    }
                 }
             }
         }
