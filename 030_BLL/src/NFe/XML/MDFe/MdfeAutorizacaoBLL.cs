@@ -503,13 +503,13 @@ namespace BLL.NFe.XML.MDFe
                                         xw.WriteString(prazo.NumeroParcela.ToString());
                                         xw.WriteEndElement();
                                         xw.WriteStartElement("dVenc");
-                                        // The due date and installment value use plain ToString,
-                                        // so their text follows the current culture and not the
-                                        // decimal formatter used for other amounts.
-                                        xw.WriteString(prazo.DataVencimento.ToString());
+                                        // The due date and installment value are formatted with the
+                                        // invariant culture, so their text does not follow the
+                                        // current culture.
+                                        xw.WriteString(prazo.DataVencimento.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture));
                                         xw.WriteEndElement();
                                         xw.WriteStartElement("vParcela");
-                                        xw.WriteString(prazo.ValorParcela.ToString());
+                                        xw.WriteString(prazo.ValorParcela.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture));
                                         xw.WriteEndElement();
                                         xw.WriteEndElement();
                                     }
@@ -686,9 +686,10 @@ namespace BLL.NFe.XML.MDFe
 
                 // The writer must be closed before GetResponse so the body is flushed and the
                 // request stream completed.
-                StreamWriter stmw = new StreamWriter(req.GetRequestStream());
-                stmw.Write(soap);
-                stmw.Close();
+                using (StreamWriter stmw = new StreamWriter(req.GetRequestStream()))
+                {
+                    stmw.Write(soap);
+                }
 
                 using (HttpWebResponse res = (HttpWebResponse)req.GetResponse())
                 {
