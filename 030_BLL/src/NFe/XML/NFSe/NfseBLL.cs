@@ -43,6 +43,7 @@ namespace BLL.NFe.XML.NFSe
 
                 // Busca o certificado pelo nome do titular
                 X509Certificate2Collection collection = store.Certificates;
+                store.Close();
                 // The signing key comes from the CurrentUser personal store copy, matched by the
                 // subject of the branch certificate, not from the object getCertificado returned.
                 X509Certificate2Collection collection1 = collection.Find(X509FindType.FindBySubjectDistinguishedName, issuer, false);
@@ -61,6 +62,14 @@ namespace BLL.NFe.XML.NFSe
 
                 // Pega o certificado
                 x509 = collection1[0];
+                foreach (X509Certificate2 candidato in collection1)
+                {
+                    if (candidato.HasPrivateKey && DateTime.Now >= candidato.NotBefore && DateTime.Now <= candidato.NotAfter)
+                    {
+                        x509 = candidato;
+                        break;
+                    }
+                }
 
                 SignedXml signedXml = new SignedXml(xmlDoc)
                 {
