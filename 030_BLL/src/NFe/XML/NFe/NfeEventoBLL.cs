@@ -43,8 +43,8 @@ namespace BLL.NFe.XML.NFe
                         writer.WriteAttributeString("versao", "1.00");
                         writer.WriteElementString("descEvento", descEvento);
                         
-                        // Only event 110111 carries xJust, with fixed text.
-                        if(tipoEvento.Equals(Movimento_NFe_Evento.TIPO_EVENTO._110111.toStringDescription()))
+                        // Only event 210240 carries xJust, with fixed text.
+                        if(tipoEvento.Equals(Movimento_NFe_Evento.TIPO_EVENTO.OperacaoNaoRealizada.toStringDescription()))
                             writer.WriteElementString("xJust", "Operacao nao pode ser realizada");
             
                         writer.WriteEndElement(); // detEvento
