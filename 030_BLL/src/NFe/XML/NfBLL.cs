@@ -56,6 +56,7 @@ namespace BLL.NFe.XML
                 X509Certificate2Collection collection = (X509Certificate2Collection)store.Certificates;
                 // With a null branch certificate the subject searched is empty.
                 X509Certificate2Collection collection1 = collection.Find(X509FindType.FindBySubjectDistinguishedName, numero_serie, false);
+                store.Close();
 
                 if (collection1.Count.isZero())
                     throw new ExceptionFP("Não foi encontrado um certificado válido!");
@@ -301,7 +302,7 @@ namespace BLL.NFe.XML
         public static string getUrlQrCode2ComParametro(Movimento selObj)
         {
             string url = NfeWebServiceBLL.get(selObj.Filial.UF, selObj.Filial.getNFe_Ambiente(Movimento_NFe.MODELO.NFCe), NFe_WebService.Servico_ID.QRcodeURL).URL;
-            if (!url.EndsWith("?")) url += "?";
+            if (!url.EndsWith("?") && !url.EndsWith("p=")) url += "?";
             if (!url.EndsWith("p=")) url += "p=";
             return url;
         }
@@ -312,6 +313,7 @@ namespace BLL.NFe.XML
         /// </summary>
         public static string RequestWebService(Filial filial, string wsURL, string param, X509Certificate2 certificado, Encoding encoding = null)
         {
+            Encoding respEncoding = encoding ?? Encoding.UTF8;
             if (encoding == null)
                 encoding = Encoding.ASCII;
 
@@ -340,14 +342,16 @@ namespace BLL.NFe.XML
             // Content length is in bytes of the chosen encoding, not characters.
             request.ContentLength = buffer.Length;
 
-            Stream reqStream = request.GetRequestStream();
-            reqStream.Write(buffer, 0, buffer.Length);
-            reqStream.Close();
+            using (Stream reqStream = request.GetRequestStream())
+            {
+                reqStream.Write(buffer, 0, buffer.Length);
+                reqStream.Close();
+            }
 
-            var response = (HttpWebResponse)request.GetResponse();
-            Stream responseStream = response.GetResponseStream();
-            StreamReader reader = new StreamReader(responseStream, encoding);
-            return reader.ReadToEnd();
+            using (var response = (HttpWebResponse)request.GetResponse())
+            using (Stream responseStream = response.GetResponseStream())
+            using (StreamReader reader = new StreamReader(responseStream, respEncoding))
+                return reader.ReadToEnd();
         }
 
         /// <summary>
