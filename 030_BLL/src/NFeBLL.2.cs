@@ -2613,7 +2613,7 @@ namespace BLL
                             if (o.ServicosOnlyEntradaSaida.Sum(i => i.IssRetido ? 0 : i.IssValor).isGreaterThanZero())
                             {
                                 writer.WriteStartElement("vISS");
-                                writer.WriteString(o.ServicosOnlyEntradaSaida.Sum(i => i.IssValor).toNFeDecimal());
+                                writer.WriteString(o.ServicosOnlyEntradaSaida.Sum(i => i.IssRetido ? 0 : i.IssValor).toNFeDecimal());
                                 writer.WriteEndElement();
                             }
                             if (o.ServicosOnlyEntradaSaida.Sum(i => i.Valor_PIS).isGreaterThanZero())
@@ -2960,7 +2960,7 @@ namespace BLL
                             writer.WriteEndElement();
                             writer.WriteEndElement();
                             Int32 numeroDuplicata = 0;
-                            foreach (Movimento_Financeiro i in o.Financeiro.Where(i => i.Tipo.Equals('P'.ToString())))
+                            foreach (Movimento_Financeiro i in o.FinanceiroOnlyAtivos.Where(i => i.Tipo.Equals('P'.ToString())))
                             {
                                 writer.WriteStartElement("dup");
                                 writer.WriteStartElement("nDup");
