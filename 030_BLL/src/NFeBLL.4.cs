@@ -408,6 +408,7 @@ namespace BLL
                 X509Certificate2Collection collection = store.Certificates;
                 // When several certificates share the same subject, the first match is used.
                 X509Certificate2Collection collection1 = collection.Find(X509FindType.FindBySubjectDistinguishedName, numeroSerialCertificado, false);
+                store.Close();
 
                 if (collection1.Count == 0)
                 {
