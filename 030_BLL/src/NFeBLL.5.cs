@@ -103,17 +103,20 @@ namespace BLL
                     MovimentoBLL.saveNfeTransaction(obj);
                 else if (new int[] { 204, 539 }.Contains(obj.Dados_NFe.Codigo_Status))
                 {
-                    // On 204 or 539 the emission type switches to contingency before the key is
-                    // regenerated, so the new key is built with the new type. The protocol query
-                    // then decides whether the note is saved.
-                    obj.Dados_NFe.Tipo_Emissao = (int)Movimento_NFe.TIPO_EMISSAO.CONTIGENCIA_FS;
-                    obj.Dados_NFe.Chave_Acesso = obj.genChave_AcessoNF();
-
+                    // On 204 or 539 the protocol query runs on the key already sent and decides
+                    // whether the note is saved. Otherwise the emission type switches to
+                    // contingency before the key is regenerated, so the new key is built with the
+                    // new type.
                     string xmlConsultaProtocolo = getXML_ConsultaProtocolo(obj);
                     nfeConsultaProtocolo(obj, xmlConsultaProtocolo);
 
                     if (new int[] { 100, 150 }.Contains(obj.Dados_NFe.Codigo_Status))
                         MovimentoBLL.saveNfeTransaction(obj);
+                    else
+                    {
+                        obj.Dados_NFe.Tipo_Emissao = (int)Movimento_NFe.TIPO_EMISSAO.CONTIGENCIA_FS;
+                        obj.Dados_NFe.Chave_Acesso = obj.genChave_AcessoNF();
+                    }
                 }
             }
         }        
