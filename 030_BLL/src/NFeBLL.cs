@@ -184,7 +184,7 @@ namespace BLL
                     {
                         xml.WriteStartElement("inutNFe");
                         xml.WriteAttributeString("xmlns", "http://www.portalfiscal.inf.br/nfe");
-                        xml.WriteAttributeString("versao", "3.10");
+                        xml.WriteAttributeString("versao", "4.00");
                         xml.WriteStartElement("infInut");
 
                         // The model, series and environment are chosen per document type from the
