@@ -236,11 +236,15 @@ namespace BLL.NuvemShop
         {
             var response = new CategoryResponse();
 
+            if (classMercad.Classe.AlreadySyncedNuvemShop) lastId = classMercad.Classe.IdNuvemShop;
+
             if (!classMercad.Classe.AlreadySyncedNuvemShop)
             {
-                // Classes are matched only among top-level store categories (parent 0) with the
-                // same Portuguese name, so two classes sharing a name map to one store category.
-                var categoryResponse = categorias.FirstOrDefault(i => i.name.Pt.Equals(classMercad.Classe.Nome) && i.parent.toLong().isZero()) ?? new CategoryResponse();
+                // Classes are matched only among top-level store categories (parent 0), first by
+                // the stored store id and then by the same Portuguese name, so two classes sharing
+                // a name without a stored id map to one store category.
+                var categoryResponse = categorias.FirstOrDefault(i => i.Id.Equals(classMercad.Classe.IdNuvemShop) && i.parent.toLong().isZero())
+                                       ?? categorias.FirstOrDefault(i => i.name.Pt.Equals(classMercad.Classe.Nome) && i.parent.toLong().isZero()) ?? new CategoryResponse();
 
                 // The id from the match, or 0 if there is none, is set before the request is
                 // built. fillForSave presumably uses it to choose between updating that category
