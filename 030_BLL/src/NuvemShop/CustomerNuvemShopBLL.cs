@@ -21,11 +21,14 @@ namespace BLL.NuvemShop
         public static Cli_For convertCustomerIntoCliForFromOrderResponse(long idCustomerNuvemShop, OrderResponse orderResponse)
         {
             Cli_For fCliFor = getByIdNuvemShop(idCustomerNuvemShop);
+            var ideAnterior = fCliFor.Ide;
             fCliFor.Ide = fCliFor.Ide.genGuidIfEmpty();
+            bool novoCliente = !Equals(ideAnterior, fCliFor.Ide);
             fCliFor.IdNuvemShop = idCustomerNuvemShop;
-            // A new code is drawn on every call, even for an existing customer, unless running in
-            // bridge mode, where it is 0.
-            fCliFor.Codigo = Login.@get.isNotModoBridge ? Cli_ForBLL.nextCodigo() : 0;
+            // A new code is drawn only for a new customer, unless running in bridge mode, where it
+            // is 0.
+            if (novoCliente)
+                fCliFor.Codigo = Login.@get.isNotModoBridge ? Cli_ForBLL.nextCodigo() : 0;
             fCliFor.Nome = orderResponse.customer.name.formatMaxLenght(60);
             fCliFor.CNPJ = orderResponse.customer.identification.formatMaxLenght(30);
             fCliFor.Email = orderResponse.customer.email;
