@@ -38,9 +38,9 @@ namespace BLL.NuvemShop
                 configNuvemShop = config;
                 DateToSync = initialDateToSync;
                 step = 0;
-                // errorSkipHistory is not cleared here, so skipped-record messages keep piling up
-                // across runs until the process restarts.
-                logHistory = errorHistory = string.Empty;
+                // errorSkipHistory is cleared here too, so skipped-record messages from earlier
+                // runs are not logged again.
+                logHistory = errorHistory = errorSkipHistory = string.Empty;
 
                 step++;
                 logHistory += step + "> Iniciando processo de cydaro NuvemShop " + Environment.NewLine;
