@@ -226,7 +226,7 @@ namespace BLL.NuvemShop
             }
             catch (Exception e)
             {
-                string skipMsg = $"{NuvemShopBLL.step}{">------ Erro: Falha ao baixar o movimento (Id):"} {orderResponse.Id} - Cliente: {orderResponse.customer.name} - {Entity.Extensions.getExceptionMessage(e)} {Environment.NewLine}";
+                string skipMsg = $"{NuvemShopBLL.step}{">------ Erro: Falha ao baixar o movimento (Id):"} {orderResponse.Id} - Cliente: {orderResponse.customer?.name} - {Entity.Extensions.getExceptionMessage(e)} {Environment.NewLine}";
                 NuvemShopBLL.logHistory += skipMsg;
                 NuvemShopBLL.errorSkipHistory += skipMsg;
                 DbHelper.instance.Rollback();
