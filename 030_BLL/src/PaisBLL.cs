@@ -282,15 +282,16 @@ namespace BLL
             string path = "http://files.example/files/pais.csv";
 
             HttpWebRequest HttpRequest = (HttpWebRequest)HttpWebRequest.Create(path);
-            HttpWebResponse HttpResponse = (HttpWebResponse)HttpRequest.GetResponse();
-            StreamReader customerData = new StreamReader(HttpResponse.GetResponseStream());
-
-            // Splitting on both '\r' and '\n' with RemoveEmptyEntries handles CRLF and LF files
-            // alike and drops blank lines.
-            String[] customerlines = (customerData.ReadToEnd())
-                      .Split(Environment.NewLine.ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
-            customerData.Close();
-            return customerlines;
+            using (HttpWebResponse HttpResponse = (HttpWebResponse)HttpRequest.GetResponse())
+            using (StreamReader customerData = new StreamReader(HttpResponse.GetResponseStream()))
+            {
+                // Splitting on both '\r' and '\n' with RemoveEmptyEntries handles CRLF and LF files
+                // alike and drops blank lines.
+                String[] customerlines = (customerData.ReadToEnd())
+                          .Split(Environment.NewLine.ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+                customerData.Close();
+                return customerlines;
+            }
         }
 
         public static void importPais(string line)
