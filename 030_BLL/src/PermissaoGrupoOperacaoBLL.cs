@@ -69,15 +69,18 @@ public class PermissaoGrupoOperacaoBLL
             SqlJoin.join(SqlJoin.TIPO_JOIN.INNER_JOIN, db.tbl.OperacaoDR.TABLE_ALIAS, () => db.tbl.Operacao__Codigo,
                 () => db.tbl.OperacaoDR.Codigo, db.tbl.TABLE_ALIAS)
         }";
-        // This filters on the linked operation's Status, not this row's, so rows already marked
-        // ALL are still returned.
+        // This filters on both this row's Status and the linked operation's Status, so rows marked
+        // ALL are left out.
         db.where = $@"{SqlFilter.equal(() => db.tbl.Grupo__Ide)} AND 
+                          {SqlFilter.notEqual(() => db.tbl.Status)} AND 
                           {SqlFilter.notEqual(() => db.tbl.OperacaoDR.Status)}";
 
         db.param = new System.Collections.Generic.List<SqlParameter>
         {
             SqlDbParameter.create(SqlFilter.get(() => db.tbl.Grupo__Ide),
                 System.Data.SqlDbType.UniqueIdentifier, obj.Ide),
+            SqlDbParameter.create(SqlFilter.get(() => db.tbl.Status),
+                System.Data.SqlDbType.Int, Registro.Status.ALL.toInt()),
             SqlDbParameter.create(SqlFilter.get(() => db.tbl.OperacaoDR.Status),
                 System.Data.SqlDbType.Int, Registro.Status.ALL.toInt())
         };
