@@ -561,6 +561,7 @@ namespace BLL
             if (producao.PerdaOnly.Exists(i => i.Produto.Ide.Equals(perda.Ide)))
             {
                 var insumoTemp = producao.PerdaOnly.Where(i => i.Produto.Ide.Equals(perda.Ide)).FirstOrDefault();
+                ProducaoBLL.validTotalPercentualCustoProducao(producao, custo - insumoTemp.CustoPercentual);
                 insumoTemp.CustoPercentual = custo;
                 ProducaoBLL.calculaQtdeInsumo(producao, insumoTemp, qtde, incrementarQtde);
             }
