@@ -183,7 +183,7 @@ namespace BLL
             if (campo.Equals(CamposForAlteracaoLoteEnumerator.CLASSE_DE_IMPOSTO))
             {
                 db.field = SqlFilter.equalOnlyField<int>(() => db.tbl.ClasseImposto__Ide) ?? "";
-                db.where = SqlFilter.equalOnlyField<int>(() => db.tbl.ClasseImposto__Ide, "old") ?? "";
+                db.where += SqlFilter.equalOnlyField<int>(() => db.tbl.ClasseImposto__Ide, "old") ?? "";
                 db.param.Add(SqlDbParameter.create(
                     SqlFilter.get<int>(() => db.tbl.ClasseImposto__Ide),
                     System.Data.SqlDbType.UniqueIdentifier,
@@ -198,7 +198,7 @@ namespace BLL
             if (campo.Equals(CamposForAlteracaoLoteEnumerator.UNIDADE_DE_MEDIDA))
             {
                 db.field = SqlFilter.equalOnlyField<int>(() => db.tbl.Unidade_Venda__Ide) ?? "";
-                db.where = SqlFilter.equalOnlyField<int>(() => db.tbl.Unidade_Venda__Ide, "old") ?? "";
+                db.where += SqlFilter.equalOnlyField<int>(() => db.tbl.Unidade_Venda__Ide, "old") ?? "";
                 db.param.Add(SqlDbParameter.create(
                     SqlFilter.get<int>(() => db.tbl.Unidade_Venda__Ide),
                     System.Data.SqlDbType.UniqueIdentifier,
@@ -213,7 +213,7 @@ namespace BLL
             if (campo.Equals(CamposForAlteracaoLoteEnumerator.CEST))
             {
                 db.field = SqlFilter.equalOnlyField<int>(() => db.tbl.CEST) ?? "";
-                db.where = SqlFilter.equalOnlyField<int>(() => db.tbl.CEST, "old") ?? "";
+                db.where += SqlFilter.equalOnlyField<int>(() => db.tbl.CEST, "old") ?? "";
                 db.param.Add(SqlDbParameter.create(
                     SqlFilter.get<int>(() => db.tbl.CEST),
                     System.Data.SqlDbType.UniqueIdentifier,
@@ -234,7 +234,7 @@ namespace BLL
                 // but filters only on the old NCM.
                 db.field = SqlFilter.equalOnlyField<int>(() => db.tbl.NCM) + ", \r\n                              " +
                            SqlFilter.equalOnlyField<int>(() => db.tbl.CEST);
-                db.where = SqlFilter.equalOnlyField<int>(() => db.tbl.NCM, "old") ?? "";
+                db.where += SqlFilter.equalOnlyField<int>(() => db.tbl.NCM, "old") ?? "";
                 // NCM is a text code, so it is sent as VarChar from ToString(), not as an Ide.
                 db.param.Add(SqlDbParameter.create(
                     SqlFilter.get<int>(() => db.tbl.NCM),
@@ -254,7 +254,7 @@ namespace BLL
             if (campo.Equals(CamposForAlteracaoLoteEnumerator.ORIGEM))
             {
                 db.field = SqlFilter.equalOnlyField<int>(() => db.tbl.Origem_Mercadoria) ?? "";
-                db.where = SqlFilter.equalOnlyField<int>(() => db.tbl.Origem_Mercadoria, "old") ?? "";
+                db.where += SqlFilter.equalOnlyField<int>(() => db.tbl.Origem_Mercadoria, "old") ?? "";
                 // The origin is stored as an integer, converted from the value passed in through
                 // toInt().
                 db.param.Add(SqlDbParameter.create(
