@@ -162,17 +162,17 @@ namespace BLL
                 {
                     // The branch's PriorizarCodigo holds a property name that is compared with the
                     // code names. Any other value falls back to the plain code.
-                    if(Entity.Login.get.Filial.PriorizarCodigo.Equals(Tool.GETNAME(() => new Produto().Codigo_Fabricante1)))
+                    if(Entity.Login.get.Filial?.PriorizarCodigo?.Equals(Tool.GETNAME(() => new Produto().Codigo_Fabricante1)) == true)
                     {
                         return produtoDR.getObjectTypeName() + "."
                      + Tool.GETNAME(() => new Produto().Codigo_Fabricante1_Ordenacao);
                     }
-                    else if(Entity.Login.get.Filial.PriorizarCodigo.Equals(Tool.GETNAME(() => new Produto().Codigo_Fabricante2)))
+                    else if(Entity.Login.get.Filial?.PriorizarCodigo?.Equals(Tool.GETNAME(() => new Produto().Codigo_Fabricante2)) == true)
                     {
                         return produtoDR.getObjectTypeName() + "."
                      + Tool.GETNAME(() => new Produto().Codigo_Fabricante2_Ordenacao);
                     }
-                    else if (Entity.Login.get.Filial.PriorizarCodigo.Equals(Tool.GETNAME(() => new Produto().Codigo_EAN)))
+                    else if (Entity.Login.get.Filial?.PriorizarCodigo?.Equals(Tool.GETNAME(() => new Produto().Codigo_EAN)) == true)
                     {
                         return produtoDR.getObjectTypeName() + "."
                      + Tool.GETNAME(() => new Produto().Codigo_EAN_Ordenacao);
