@@ -195,6 +195,8 @@ namespace BLL
             // The file is opened with the system's default ANSI code page and replaces any
             // existing file at the path.
             StreamWriter file = new StreamWriter(new FileStream(caminhoPasta, FileMode.Create, FileAccess.ReadWrite), Encoding.Default);
+            try
+            {
 
             var tamanhoLote = 1000;
 
@@ -207,7 +209,7 @@ namespace BLL
                 {
                     // The progress total shown for paged exports is the page size, not the overall
                     // count.
-                    listProdutos = listForExportTxt(busca, string.Empty, (count * 1000), tamanhoLote, produto_Search_Config, listFields, superBuscaProdutoParameter);
+                    listProdutos = listForExportTxt(busca, orderFields, (count * 1000), tamanhoLote, produto_Search_Config, listFields, superBuscaProdutoParameter);
                     gravaProdutosToTxt(listProdutos, file, tamanhoLote);
                     // A page shorter than 1000 is the last one; when the total is an exact
                     // multiple of 1000, one extra empty page is fetched before the loop stops.
@@ -220,7 +222,11 @@ namespace BLL
             }
             else
                 gravaProdutosToTxt(listProdutos, file, listProdutos.Count);
-            file.Close();
+            }
+            finally
+            {
+                file.Close();
+            }
         }
 
         /// <summary>
