@@ -140,8 +140,9 @@ namespace BLL
             };
             // Both copies get the same kind of timestamp so the log does not show a difference in
             // this field alone.
-            produtoClone.Ultima_Alteracao = DateTime.Now;
-            produtoOld.Ultima_Alteracao = DateTime.Now;
+            var agora = DateTime.Now;
+            produtoClone.Ultima_Alteracao = agora;
+            produtoOld.Ultima_Alteracao = agora;
         }
 
         /// <summary>
