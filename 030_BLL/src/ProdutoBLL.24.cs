@@ -166,12 +166,12 @@ namespace BLL
                         " + SqlField.get(() => db.tbl.FotoDR.Imagem) + @",
                         " + SqlField.get(() => db.tbl.FotoDR.FotoUrl) + @"
                         ";
-            // The price join and the photo join are both INNER, so a product with no price row in
-            // the chosen table, or with no active main photo, is left out of the page; the count
-            // query only joins prices, so its total can be higher than the rows paged here.
+            // The price join is INNER, so a product with no price row in the chosen table is left
+            // out of the page, as in the count query; the photo join is LEFT, so a product with no
+            // active main photo still comes, without a photo.
             db.join = SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.ProdutoPrecoDR.TABLE_ALIAS, () => db.tbl.Ide, () => db.tbl.ProdutoPrecoDR.Produto__Ide, db.tbl.TABLE_ALIAS) + $@"
                         AND " + SqlFilter.equal(() => db.tbl.ProdutoPrecoDR.TabelaPreco__Ide) + $@"
-                      " + SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.FotoDR.TABLE_ALIAS, () => db.tbl.Foto__RelacionadoIde, () => db.tbl.FotoDR.RelacionadoIde, "") + $@"
+                      " + SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.FotoDR.TABLE_ALIAS, () => db.tbl.Foto__RelacionadoIde, () => db.tbl.FotoDR.RelacionadoIde, "") + $@"
                         AND " + SqlFilter.equal(() => db.tbl.FotoDR.Principal) + $@"
                         AND " + SqlFilter.notEqual(() => db.tbl.FotoDR.Status) + $@"
                         ";
