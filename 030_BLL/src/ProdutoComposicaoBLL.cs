@@ -73,9 +73,9 @@ namespace BLL {
             if (obj.Produto__Codigo.isEmpty())
                 throw new ExceptionFP("O código do produto a fabricar é obrigatório");
 
-            // Tipo is checked against the TipoImpressaoAutomaticaMovimento enum, not
-            // ProdutoComposicao.TIPO. Any value outside that enum is refused.
-            if (!Enum.IsDefined(typeof(TipoImpressaoAutomaticaMovimento), obj.Tipo))
+            // Tipo is checked against the ProdutoComposicao.TIPO enum. NONE and any value outside
+            // that enum are refused.
+            if (obj.Tipo.isZero() || !Enum.IsDefined(typeof(ProdutoComposicao.TIPO), obj.Tipo))
                 throw new ExceptionFP("Tipo de composição é obrigatório.");
 
             if (obj.Produto.isGrade())
