@@ -184,8 +184,8 @@ namespace BLL
 				record += p.Validade_Dias.ToString().formatString(3, '0');
 				record += nomeEmissao && p.NomeNF.isNotEmpty() ? p.NomeNF.toNFeRemoveEspeciais().formatString(50, leftAlign: true) : p.Nome.toNFeRemoveEspeciais().formatString(50, leftAlign: true);
 				// This field links the item to its extra-information record by repeating the
-				// product code, or six zeros when there is no extra information.
-				record += p.InformacaoNutricional.ObservacaoInformacaoExtra.isNotEmpty() || p.InformacaoNutricional.LinhaInformacaoExtra.isNotEmpty() ? p.getCodigo_PadraoFilial.formatString(6, '0') : new string('0', 6);
+				// product code, or six zeros when no extra-information record is written.
+				record += p.InformacaoNutricional.hasAnyInfo() && (layout.Equals(LayoutToledoEnumerator.INDUSTRIALIZADO_V4) || layout.Equals(LayoutToledoEnumerator.INDUSTRIALIZADO_V3)) && (p.InformacaoNutricional.ObservacaoInformacaoExtra.isNotEmpty() || p.InformacaoNutricional.LinhaInformacaoExtra.isNotEmpty()) ? p.getCodigo_PadraoFilial.formatString(6, '0') : new string('0', 6);
 				record += new string('0', 4);
 				// This field links the item to its Infnutri.txt record through the same product
 				// code, so this test must match the one that decides whether that record is
@@ -435,8 +435,8 @@ namespace BLL
 						rInfo += p.InformacaoNutricional.Galactose.ToString().filterChar().formatString(5, '0', false, false);
 
 						// The extra-information lines are collected only for the V3 and V4
-						// layouts, so Txinfo.txt is written only for those layouts, even though
-						// ITENSMGV.TXT references the extra-information code for every layout.
+						// layouts, so Txinfo.txt is written only for those layouts, and
+						// ITENSMGV.TXT references the extra-information code under the same test.
 						if (p.InformacaoNutricional.ObservacaoInformacaoExtra.isNotEmpty() || p.InformacaoNutricional.LinhaInformacaoExtra.isNotEmpty())
 						{
 							sbEncoding.Append(p.getCodigo_PadraoFilial.formatString(6, '0'));
