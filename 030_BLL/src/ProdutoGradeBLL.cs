@@ -766,7 +766,8 @@ namespace BLL
                 for (int i = 0; i < produtoSearchGradeParameter.Cores.Count(); i++)
                 {
                     //Coluna no eixo x Cor
-                    var produtoGradeFound = produtoSearchGradeParameter.ListProdutoGrade.FirstOrDefault(j => j.Tamanho__Codigo.isZero() && j.Cor__Codigo.Equals(produtoSearchGradeParameter.Cores[i].Codigo)) ?? new ProdutoGrade();
+                    var produtoGradeFound = produtoSearchGradeParameter.ListProdutoGrade.FirstOrDefault(j => j.Tamanho__Codigo.isZero() && j.Cor__Codigo.Equals(produtoSearchGradeParameter.Cores[i].Codigo) &&
+                                                                                                             j.Filial.Equals(Login.get.Filial.Codigo)) ?? new ProdutoGrade();
                     newRow.Add(getColumnFieldName(i), produtoGradeFound);
                 }
                 //Recoluna tota
@@ -778,7 +779,33 @@ namespace BLL
                 //Recoluna cabecalhoEixoY
                 newRow.Add("cabecalhoEixoY", new Tamanho());
 
+                //Recoluna Filial
+                newRow.Add("cabecalhoEixoYFilial", Login.get.Filial.Codigo);
+
                 produtoSearchGradeParameter.ListExpandoObjProdutosGrade.Add(newRow);
+
+                if (produtoSearchGradeParameter.ExibirTodasAsFiliais)
+                {
+                    var filiaisCodigo = FilialBLL.listAllCodigosOnlyAtivas();
+                    foreach (var filialCodigo in filiaisCodigo.Where(i => i.isNotEquals(Login.get.Filial.Codigo)).OrderBy(i => i))
+                    {
+                        var newNewRow = newRow.deepCloneByExpressionTree();
+                        newNewRow["cabecalhoEixoYFilial"] = filialCodigo;
+                        for (int i = 0; i < produtoSearchGradeParameter.Cores.Count(); i++)
+                        {
+                            //Coluna no eixo x Cor
+                            var produtoGradeFound = produtoSearchGradeParameter.ListProdutoGrade.FirstOrDefault(j => j.Tamanho__Codigo.isZero() && j.Cor__Codigo.Equals(produtoSearchGradeParameter.Cores[i].Codigo) &&
+                                                                                                                     j.Filial.Equals(filialCodigo)) ?? new ProdutoGrade();
+                            newNewRow[getColumnFieldName(i) ?? ""] = produtoGradeFound;
+                        }
+                        //Recoluna tota
+                        newNewRow["colunaTotal"] = newNewRow.Values.Where(i => i.GetType() == typeof(ProdutoGrade)).Select(i => produtoSearchGradeParameter.IsEntradaProdutoGrade ?
+                                                                                                                                            ((ProdutoGrade)i).qtdeEntrada :
+                                                                                                                                            ((ProdutoGrade)i).EstoqueAtual).Sum();
+
+                        produtoSearchGradeParameter.ListExpandoObjProdutosGrade.Add(newNewRow);
+                    }
+                }
             }
         }
         #endregion
@@ -815,8 +842,8 @@ namespace BLL
             if (produtoGrade.Tamanho__Codigo.isNotZero() && !produtoSearchGradeParameter.ListProdutoGrade.Any(i => i.Tamanho__Codigo.Equals(produtoGrade.Tamanho__Codigo) && !i.Ide.Equals(produtoGrade.Ide)))
                 produtoSearchGradeParameter.Tamanhos.RemoveAt(produtoSearchGradeParameter.Tamanhos.FindIndex(i => i.Codigo.Equals(produtoGrade.Tamanho__Codigo)));
 
-            // FindIndex returns -1 when the grade is not in the list, and RemoveAt then throws.
-            produtoSearchGradeParameter.ListProdutoGrade.RemoveAt(produtoSearchGradeParameter.ListProdutoGrade.FindIndex(i => i.Ide.Equals(produtoGrade.Ide)));
+            // Every copy of the grade with this Ide is removed, one per branch.
+            produtoSearchGradeParameter.ListProdutoGrade.RemoveAll(i => i.Ide.Equals(produtoGrade.Ide));
         }
         #endregion
 
