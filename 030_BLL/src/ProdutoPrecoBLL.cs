@@ -951,13 +951,6 @@ namespace BLL
             List<ProdutoPreco> listPrecosCanal = new List<ProdutoPreco>();
             Int32 count = 0;
 
-            if (campo.Equals(Entity.Enumerators.ProdutoEnumerators.CamposForAlteracaoLoteEnumerator.MarkupERecalculoPreco))
-            {
-                // Prices for every table are loaded before the transaction so the markup loop can
-                // find each product's default cost.
-                listPrecosCanal = list(produtos.Select(i => i.Ide).ToList());
-            }
-
             try
             {
                 DALCore.Databases.DbHelper.instance.BeginTransaction();
@@ -979,6 +972,10 @@ namespace BLL
                     {
                         createProdutoPrecoNaoExistente(produtos, ideTabelaPreco);
                     }
+
+                    // Prices for every table are loaded after the missing rows are created, so the
+                    // markup loop reaches them and finds each product's default cost.
+                    listPrecosCanal = list(produtos.Select(i => i.Ide).ToList());
                 }
 
                 DAL.ProdutoPrecoDAL db = new DAL.ProdutoPrecoDAL();
@@ -1027,7 +1024,7 @@ namespace BLL
                         produtoPrecoTabela.Markup = CommonVr.calcPercByValor(produtoPrecoTabela.Preco, CommonVr.calcSomaPercValor(valorPrecoCusto, produtoPrecoTabela.Margem));
                         saveSemRelacionado(produtoPrecoTabela);
 
-                        recalculandoTabelasCalculadas(produtoPrecoTabela, produtos);
+                        recalculandoTabelasCalculadas(produtoPrecoTabela, produtos.Where(i => i.Ide.Equals(produtoPrecoTabela.Produto__Ide)).ToList());
                     }
                 }
 
@@ -1321,6 +1318,8 @@ namespace BLL
         {
             List<ProdutoEncarte> produtoEncarte = encarte.ProdutosEncarte.Where(i => i.Status.isNotApagado()).ToList();
             List<Guid> ideProdutosEncarte = produtoEncarte.Select(i => i.Produto__Ide).ToList();
+            if (ideProdutosEncarte.isEmpty())
+                return;
 
             DAL.ProdutoPrecoDAL db = new DAL.ProdutoPrecoDAL();
             db.field = SqlFilter.equalOnlyField<int>(() => db.tbl.PrecoEncarte) + @", 
@@ -1373,7 +1372,7 @@ namespace BLL
 
         public static void ativarProdutosEncarteAtivo(Encarte encarte, List<ProdutoEncarte> listProdutoEncarte)
         {
-            foreach (var produtoEncarte in encarte.ProdutosEncarteOnlyAtivos)
+            foreach (var produtoEncarte in listProdutoEncarte)
             {
                 var produtoPreco = getOrCreate(produtoEncarte.Produto__Ide, encarte.TabelaPreco.Ide);
 
