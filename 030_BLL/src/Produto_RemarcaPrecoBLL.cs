@@ -150,7 +150,7 @@ namespace BLL
                     // This check runs after remarcarProdutoPreco has saved, so Preco already holds
                     // the new price. Cost is compared against the price that was just applied.
                     // Prices skipped for a zero markup are also left out of the check.
-                    foreach (var produtoPrecos in naoReajustarCasoMarkupZero ? item.Produto__Precos.Where(i=> i.Margem.isNotZero()) : item.Produto__Precos)
+                    foreach (var produtoPrecos in naoReajustarCasoMarkupZero ? item.Produto__Precos.Where(i=> !(i.MargemNovo.isZero() && i.Margem.isZero())) : item.Produto__Precos)
                     {
                         // Cost equal to price counts as a warning too. For example, cost 10.00
                         // against price 10.00 still asks for confirmation.
