@@ -191,7 +191,7 @@ namespace BLL.Reports.ComercialRelatorioBLL.GraficoRelatorioBLL
             // Projection runs only when the chosen month is not before today's month and year; the
             // current month gets the daily average of its realised totals copied into every day
             // after today.
-            if (parameter.ReportBase.DateRange.StartDate.Month >= DateTime.Today.Month && parameter.ReportBase.DateRange.StartDate.Year >= DateTime.Today.Year)
+            if (parameter.ReportBase.DateRange.StartDate.Year * 12 + parameter.ReportBase.DateRange.StartDate.Month >= DateTime.Today.Year * 12 + DateTime.Today.Month)
             {
                 // Average divides the month-to-date sum by today's day number, so days with no
                 // sales still count in the divisor. Example: 300 of ICMS by day 10 gives 30 for
