@@ -23,7 +23,7 @@ namespace BLL.Reports.ComercialRelatorioBLL.GraficoRelatorioBLL
             // Start one day early because the loop advances before storing; the first entry is
             // StartDate and the last is the first day not before EndDate. Example: 1st to 3rd
             // gives entries for the 1st, 2nd and 3rd.
-            var dia = parameter.ReportBase.DateRange.StartDate.AddDays(-1);
+            var dia = parameter.ReportBase.DateRange.StartDate.Date.AddDays(-1);
 
             // Every day gets an entry even with no sales, so days without movements keep the
             // default Total.
@@ -112,9 +112,11 @@ namespace BLL.Reports.ComercialRelatorioBLL.GraficoRelatorioBLL
             foreach (var temp in result)
             {
                 // Each row is matched to a pre-built day by exact DateTime equality, so both sides
-                // must be date-only; the SQL casts to date, and the day list carries the time of
-                // StartDate.
-                retorno.Where(i => i.Data == temp.Data).FirstOrDefault().Total = temp.Total;
+                // must be date-only; the SQL casts to date, and the day list starts from the date
+                // of StartDate.
+                var item = retorno.Where(i => i.Data == temp.Data).FirstOrDefault();
+                if (item != null)
+                    item.Total = temp.Total;
             };
             return retorno;
         }
