@@ -164,11 +164,12 @@ namespace BLL.Reports.EstoqueRelatorioBLL.ProdutoRelatorioBLL
                     foreach (Entity.Reports.EstoqueRelatorio.ProdutoRelatorio.InventarioProdutoPorMultiplasFiliaisRelatorio i in hasGradeList.Where(i => i.ProdutoGrade__Ide.Equals(pg.Ide)))
                         i.Produto.SelectedGrade = pg;
 
-                // Runs only after the grades are attached. It drops rows of grade products whose
-                // stock row has no grade id, which are rows that cannot be shown against a size or
-                // colour.
-                list.RemoveAll(i => i.Produto.isGrade() && i.ProdutoGrade__Ide.isEmpty());
             }
+
+            // Runs only after the grades are attached. It drops rows of grade products whose
+            // stock row has no grade id, which are rows that cannot be shown against a size or
+            // colour.
+            list.RemoveAll(i => i.Produto.isGrade() && i.ProdutoGrade__Ide.isEmpty());
             return list;
         }
     }
