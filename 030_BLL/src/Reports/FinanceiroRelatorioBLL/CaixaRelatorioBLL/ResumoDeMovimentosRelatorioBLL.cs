@@ -158,7 +158,7 @@ namespace BLL.Reports.FinanceiroRelatorioBLL.CaixaRelatorioBLL
 
             if (totalizadoresViewModel.ValorTotalDeVendas.isNotZero())
             {
-                totalizadoresViewModel.MediaVendas = totalizadoresViewModel.ValorTotalDeVendas / totalizadoresViewModel.QuantidadeVendas;
+                if (totalizadoresViewModel.QuantidadeVendas != 0) totalizadoresViewModel.MediaVendas = totalizadoresViewModel.ValorTotalDeVendas / totalizadoresViewModel.QuantidadeVendas;
                 totalizadoresViewModel.LucroBruto = totalizadoresViewModel.ValorTotalDeVendas - totalizadoresViewModel.CustoTotalVendas;
 
                 if (totalizadoresViewModel.CustoTotalVendas.isGreaterThanZero())
