@@ -367,22 +367,22 @@ namespace BLL.Reports
                     recebimentos.Add(rec);
                 }
 
-                rec.Dinheiro -= dev.Dinheiro;
-                rec.Cheque -= dev.Cheque;
-                rec.Cartao -= dev.Cartao;
-                rec.CartaoDebito -= dev.CartaoDebito;
-                rec.Parcelado -= dev.Parcelado;
-                rec.Outro -= dev.Outro;
-                rec.Troco -= dev.Troco;
-                rec.Credito -= dev.Credito;
-                rec.Entrada_Dinheiro -= dev.Entrada_Dinheiro;
-                rec.Credito_Troca -= dev.Credito_Troca;
-                rec.Credito_Devolucao -= dev.Credito_Devolucao;
-                rec.ContaBancaria -= dev.ContaBancaria;
-                rec.ContaBancariaEntrada -= dev.ContaBancariaEntrada;
+                rec.Dinheiro += dev.Dinheiro;
+                rec.Cheque += dev.Cheque;
+                rec.Cartao += dev.Cartao;
+                rec.CartaoDebito += dev.CartaoDebito;
+                rec.Parcelado += dev.Parcelado;
+                rec.Outro += dev.Outro;
+                rec.Troco += dev.Troco;
+                rec.Credito += dev.Credito;
+                rec.Entrada_Dinheiro += dev.Entrada_Dinheiro;
+                rec.Credito_Troca += dev.Credito_Troca;
+                rec.Credito_Devolucao += dev.Credito_Devolucao;
+                rec.ContaBancaria += dev.ContaBancaria;
+                rec.ContaBancariaEntrada += dev.ContaBancariaEntrada;
 
-                rec.TrocoEntrada -= dev.TrocoEntrada;
-                rec.ContaPagar -= dev.ContaPagar;
+                rec.TrocoEntrada += dev.TrocoEntrada;
+                rec.ContaPagar += dev.ContaPagar;
             }
 
             return recebimentos;
