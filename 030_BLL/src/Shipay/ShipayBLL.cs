@@ -251,10 +251,15 @@ namespace BLL.Shipay
                         Thread.Sleep(3000);
                         status = ShipayBLL.getOrderStatus(pix.Codigo_Controle);
 
-                        // On success after polling, the confirmation is not stored and nothing is
-                        // saved, even with saveFinanceiro set.
+                        // On success after polling, the status is stored as the confirmation and
+                        // saved when saveFinanceiro is set.
                         if (status.isRefunded())
+                        {
+                            pix.Arq_Confirmacao_Cancelamento = status.toJson();
+                            if (saveFinanceiro)
+                                MovimentoTEFBLL.save(pix, true);
                             return;
+                        }
                     }
                 }
 
