@@ -56,7 +56,7 @@ namespace BLL.Sped.EFD_Contribuicoes
             {
                 // Any failure in the query is routed to SpedBLL.customException with the target
                 // collection instead of being rethrown here.
-                SpedBLL.customException(rM.M210, err);
+                SpedBLL.customException(rM.OldM210Ver4, err);
             }
         }
 
