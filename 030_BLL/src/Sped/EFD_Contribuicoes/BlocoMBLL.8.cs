@@ -251,11 +251,11 @@ namespace BLL.Sped.EFD_Contribuicoes
                 // Non-taxed COFINS situations. These are the counterpart of the taxed list used
                 // for M610.
                 List<string> cstSaidasNaoTrib = new List<string>() { "04", "06", "07", "08", "09" };
-                // Because && binds tighter than ||, a sale also qualifies when its PIS code is 05
-                // with a zero PIS rate, whatever its COFINS code. Such sales are still grouped
+                // Because && binds tighter than ||, a sale also qualifies when its COFINS code is 05
+                // with a zero COFINS rate. Such sales are still grouped
                 // under their own COFINS code.
                 List<RegistroM800> m800 = prodSaidas
-                    .Where(contribuicoes => cstSaidasNaoTrib.Contains(contribuicoes.COFINS_CST) || contribuicoes.PIS_CST.Equals("05") && contribuicoes.PIS_Perc == 0)
+                    .Where(contribuicoes => cstSaidasNaoTrib.Contains(contribuicoes.COFINS_CST) || contribuicoes.COFINS_CST.Equals("05") && contribuicoes.COFINS_Perc == 0)
                     .GroupBy(contribuicoes => new { COFINS_CST = contribuicoes.COFINS_CST }, contribuicoes => new { contribuicoes })
                     .Select(gp => new { gp, VL_TOT_REC = gp.Sum(i => i.contribuicoes.Valor_Final) })
                     .Select(gp => new RegistroM800()
