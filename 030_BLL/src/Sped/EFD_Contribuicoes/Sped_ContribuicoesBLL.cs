@@ -99,7 +99,8 @@ namespace BLL.Sped.EFD_Contribuicoes
                 // produce the same name.
                 string nomeArquivo = caminho + @"\" + "SPED_Contribuicoes_" + DateTime.Now.ToString("yyMMddHHmmss") + ".txt";
                 // On .NET Framework, Encoding.Default is the machine's ANSI code page.
-                StreamWriter file = new StreamWriter(new FileStream(nomeArquivo, FileMode.OpenOrCreate, FileAccess.ReadWrite), System.Text.Encoding.Default);
+                using (StreamWriter file = new StreamWriter(new FileStream(nomeArquivo, FileMode.Create, FileAccess.ReadWrite), System.Text.Encoding.Default))
+                {
                 Bloco0BLL.writeBloco0(file, sped.Bloco0);
                 BlocoSemDadosBLL.writeBloco(file, sped.BlocoA);
                 // Block C receives the layout version from record 0000, so Bloco0.R0000 must
@@ -114,6 +115,7 @@ namespace BLL.Sped.EFD_Contribuicoes
                 Bloco9BLL.writeBloco9(file, sped.Bloco9);
 
                 file.Close();
+                }
             }
             catch (Exception ex)
             {
