@@ -315,44 +315,44 @@ namespace BLL.Sped.EFD_ICMS_IPI
             //D100 D101 D110 D120 D130 D140 D150 D160 D161 D162 D170 D180 D190 D195 D197
             if (sped.BlocoD.D100.Count.isNotZero())
             {
-                // In block D every record type is read from REG_001 of the first child found under
-                // the first parent. That first parent must hold at least one child of that type,
-                // or FirstOrDefault returns null and the REG_001 access throws, which is caught in
-                // loadRegistro9900.
+                // In block D every record type is read from REG_001 of an existing child. Under
+                // D100 the first child of that type across all parents is used; elsewhere the
+                // first parent must hold at least one child of that type, or FirstOrDefault
+                // returns null and the REG_001 access throws, which is caught in loadRegistro9900.
                 createRegistro(b9, sped.BlocoD.D100.FirstOrDefault().REG_001, sped.BlocoD.D100.Count);
                 if (sped.BlocoD.D100.Sum(i => i.D101.QuantRegistros).isGreaterThanZero())
                     createRegistro(b9, sped.BlocoD.D100.FirstOrDefault().D101.REG_001, sped.BlocoD.D100.Sum(i => i.D101.QuantRegistros));
                 if (sped.BlocoD.D100.Sum(i => i.D110.Count).isGreaterThanZero())
                 {
-                    createRegistro(b9, sped.BlocoD.D100.FirstOrDefault().D110.FirstOrDefault().REG_001, sped.BlocoD.D100.Sum(i => i.D110.Count));
+                    createRegistro(b9, sped.BlocoD.D100.SelectMany(i => i.D110).FirstOrDefault().REG_001, sped.BlocoD.D100.Sum(i => i.D110.Count));
                     if (sped.BlocoD.D100.Sum(i => i.D110.Sum(j => j.D120.Count)).isGreaterThanZero()) 
-                        createRegistro(b9, sped.BlocoD.D100.FirstOrDefault().D110.FirstOrDefault().D120.FirstOrDefault().REG_001, sped.BlocoD.D100.Sum(i => i.D110.Sum(j => j.D120.Count)));
+                        createRegistro(b9, sped.BlocoD.D100.SelectMany(i => i.D110).SelectMany(j => j.D120).FirstOrDefault().REG_001, sped.BlocoD.D100.Sum(i => i.D110.Sum(j => j.D120.Count)));
                 }
                 if(sped.BlocoD.D100.Sum(i => i.D130.Count).isGreaterThanZero()) 
-                    createRegistro(b9, sped.BlocoD.D100.FirstOrDefault().D130.FirstOrDefault().REG_001, sped.BlocoD.D100.Sum(i => i.D130.Count));
+                    createRegistro(b9, sped.BlocoD.D100.SelectMany(i => i.D130).FirstOrDefault().REG_001, sped.BlocoD.D100.Sum(i => i.D130.Count));
                 if (sped.BlocoD.D100.Sum(i => i.D140.QuantRegistros).isGreaterThanZero()) 
                     createRegistro(b9, sped.BlocoD.D100.FirstOrDefault().D140.REG_001, sped.BlocoD.D100.Sum(i => i.D140.QuantRegistros));
                 if (sped.BlocoD.D100.Sum(i => i.D150.QuantRegistros).isGreaterThanZero()) 
                     createRegistro(b9, sped.BlocoD.D100.FirstOrDefault().D150.REG_001, sped.BlocoD.D100.Sum(i => i.D150.QuantRegistros));
                 if (sped.BlocoD.D100.Sum(i => i.D160.Count).isGreaterThanZero())
                 {
-                    createRegistro(b9, sped.BlocoD.D100.FirstOrDefault().D160.FirstOrDefault().REG_001, sped.BlocoD.D100.Sum(i => i.D160.Count));
+                    createRegistro(b9, sped.BlocoD.D100.SelectMany(i => i.D160).FirstOrDefault().REG_001, sped.BlocoD.D100.Sum(i => i.D160.Count));
                     if (sped.BlocoD.D100.Sum(i => i.D160.Sum(j => j.D161.QuantRegistros)).isGreaterThanZero()) 
-                        createRegistro(b9, sped.BlocoD.D100.FirstOrDefault().D160.FirstOrDefault().D161.REG_001, sped.BlocoD.D100.Sum(i => i.D160.Sum(j => j.D161.QuantRegistros)));
+                        createRegistro(b9, sped.BlocoD.D100.SelectMany(i => i.D160).FirstOrDefault().D161.REG_001, sped.BlocoD.D100.Sum(i => i.D160.Sum(j => j.D161.QuantRegistros)));
                     if(sped.BlocoD.D100.Sum(i => i.D160.Sum(j => j.D162.Count)).isGreaterThanZero()) 
-                        createRegistro(b9, sped.BlocoD.D100.FirstOrDefault().D160.FirstOrDefault().D162.FirstOrDefault().REG_001, sped.BlocoD.D100.Sum(i => i.D160.Sum(j => j.D162.Count)));
+                        createRegistro(b9, sped.BlocoD.D100.SelectMany(i => i.D160).SelectMany(j => j.D162).FirstOrDefault().REG_001, sped.BlocoD.D100.Sum(i => i.D160.Sum(j => j.D162.Count)));
                 }
                 if (sped.BlocoD.D100.Sum(i => i.D170.QuantRegistros).isGreaterThanZero()) 
                     createRegistro(b9, sped.BlocoD.D100.FirstOrDefault().D170.REG_001, sped.BlocoD.D100.Sum(i => i.D170.QuantRegistros));
                 if (sped.BlocoD.D100.Sum(i => i.D180.Count).isGreaterThanZero()) 
-                    createRegistro(b9, sped.BlocoD.D100.FirstOrDefault().D180.FirstOrDefault().REG_001, sped.BlocoD.D100.Sum(i => i.D180.Count));
+                    createRegistro(b9, sped.BlocoD.D100.SelectMany(i => i.D180).FirstOrDefault().REG_001, sped.BlocoD.D100.Sum(i => i.D180.Count));
                 if (sped.BlocoD.D100.Sum(i => i.D190.Count).isGreaterThanZero()) 
-                    createRegistro(b9, sped.BlocoD.D100.FirstOrDefault().D190.FirstOrDefault().REG_001, sped.BlocoD.D100.Sum(i => i.D190.Count));
+                    createRegistro(b9, sped.BlocoD.D100.SelectMany(i => i.D190).FirstOrDefault().REG_001, sped.BlocoD.D100.Sum(i => i.D190.Count));
                 if (sped.BlocoD.D100.Sum(i => i.D195.Count).isGreaterThanZero())
                 {
-                    createRegistro(b9, sped.BlocoD.D100.FirstOrDefault().D195.FirstOrDefault().REG_001, sped.BlocoD.D100.Sum(i => i.D195.Count));
+                    createRegistro(b9, sped.BlocoD.D100.SelectMany(i => i.D195).FirstOrDefault().REG_001, sped.BlocoD.D100.Sum(i => i.D195.Count));
                     if (sped.BlocoD.D100.Sum(i => i.D195.Sum(j => j.D197.Count)).isGreaterThanZero()) 
-                        createRegistro(b9, sped.BlocoD.D100.FirstOrDefault().D195.FirstOrDefault().D197.FirstOrDefault().REG_001, sped.BlocoD.D100.Sum(i => i.D195.Sum(j => j.D197.Count)));
+                        createRegistro(b9, sped.BlocoD.D100.SelectMany(i => i.D195).SelectMany(j => j.D197).FirstOrDefault().REG_001, sped.BlocoD.D100.Sum(i => i.D195.Sum(j => j.D197.Count)));
                 }
             }
 
