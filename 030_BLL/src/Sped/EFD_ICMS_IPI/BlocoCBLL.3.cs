@@ -128,7 +128,7 @@ namespace BLL.Sped.EFD_ICMS_IPI
             }
             catch (Exception ex)
             {
-                SpedBLL.customException(rC.C870, ex);
+                SpedBLL.customException(rC.C895, ex);
                 return;
             }
         }
