@@ -115,8 +115,8 @@ namespace BLL.Sped.EFD_ICMS_IPI
             // summaries. Documents with situation 1 or 7 are left out of C100, C500 and C800. C190
             // lines with CFOP 5605 do not count.
             var bc = sped.BlocoC;
-            // Only C100 is filtered on the outgoing operation indicator; C300, C350, C400, C600
-            // and C700 add all their values with no filter.
+            // Only C100 and C500 are filtered on the outgoing operation indicator; C300, C350,
+            // C400, C600 and C700 add all their values with no filter.
             return bc.C100.Where(i =>
             i.COD_SIT_006 != 1
             && i.COD_SIT_006 != 7
@@ -129,6 +129,7 @@ namespace BLL.Sped.EFD_ICMS_IPI
             i.COD_SIT_006 != 1
             &&
             i.COD_SIT_006 != 7
+            && i.IND_OPER_002 == BlocoC.IND_OPER.SAIDA.toInt().ToString()
             )
             .Sum(i => i.C590.Sum(j => j.VL_ICMS_007))
             + bc.C600.Sum(i => i.C690.Sum(j => j.VL_ICMS_007))
