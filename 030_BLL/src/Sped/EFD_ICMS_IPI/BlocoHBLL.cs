@@ -174,7 +174,7 @@ namespace BLL.Sped.EFD_ICMS_IPI
                     REG_001 = "H030",
                     VL_ICMS_OP_002 = (produto.Custo1 * produto.ClasseImposto.Operacoes[0].IcmsPerc / 100).getRound(6),
                     VL_BC_ICMS_ST_003 = ultimaCompra.BaseStRetido.getRound(6),
-                    VL_ICMS_ST_004 = ultimaCompra.ValorIcmsStRetido + ultimaCompra.ValorFcpStRetido.getRound(2),
+                    VL_ICMS_ST_004 = (ultimaCompra.ValorIcmsStRetido + ultimaCompra.ValorFcpStRetido).getRound(2),
                     VL_FCP_005 = ultimaCompra.ValorFcpStRetido.getRound(2)
                 };
                 h010.H030 = h030;
