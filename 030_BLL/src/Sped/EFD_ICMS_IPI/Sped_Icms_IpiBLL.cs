@@ -96,9 +96,9 @@ namespace BLL.Sped.EFD_ICMS_IPI
                 // name.
                 var caminhoCompleto = caminho + "\\SPED_ICMS_IPI_" + DateTime.Now.ToString("yyMMddHHmmss") + ".txt";
 
-                var fileStream = new System.IO.FileStream(caminhoCompleto, System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.ReadWrite);
-
-                StreamWriter fs = new StreamWriter(fileStream, Encoding.Default);
+                using (var fileStream = new System.IO.FileStream(caminhoCompleto, System.IO.FileMode.Create, System.IO.FileAccess.ReadWrite))
+                using (StreamWriter fs = new StreamWriter(fileStream, Encoding.Default))
+                {
 
                 Bloco0BLL.writeBloco0(fs, sped.Bloco0);
                 BlocoBBLL.writeBlocoB(fs, sped.BlocoB);
@@ -115,6 +115,7 @@ namespace BLL.Sped.EFD_ICMS_IPI
                 Bloco9BLL.writeBloco9(fs, sped);
 
                 fs.Close();
+                }
             }
             catch (Exception ex)
             {
