@@ -35,9 +35,9 @@ namespace BLL.Sync
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.SaveWeb), System.Data.SqlDbType.Bit, false));
             }
 
-            // Paging follows Data_Alteracao here rather than Id; rows sharing the same timestamp
-            // have no tie-breaker, so their order across pages is not fixed.
-            db.orderby = $"{SqlOrderBy.ascending(() => db.tbl.Data_Alteracao)}" ?? "";
+            // Paging follows Data_Alteracao here, with Ide as tie-breaker so rows sharing the same
+            // timestamp keep a fixed order across pages.
+            db.orderby = $"{SqlOrderBy.ascending(() => db.tbl.Data_Alteracao)}, {SqlOrderBy.ascending(() => db.tbl.Ide)}" ?? "";
             db.take = take;
             db.skip = skip;
 
