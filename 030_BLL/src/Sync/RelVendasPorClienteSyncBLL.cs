@@ -92,7 +92,11 @@ namespace BLL.Sync
             // calls for the pages to follow on from each other.
             db.orderby = $@"{SqlOrderBy.ascendingCastToDate(() => db.tbl.MovimentoDR.Data)},
                             {SqlOrderBy.ascending(() => db.tbl.MovimentoDR.Filial__Codigo)},
-                            {SqlOrderBy.ascending(() => db.tbl.Cli_ForDR.Codigo)} ";
+                            {SqlOrderBy.ascending(() => db.tbl.Cli_ForDR.Codigo)},
+                            {SqlOrderBy.ascending(() => db.tbl.Cli_ForDR.Ide)},
+                            {SqlOrderBy.ascending(() => db.tbl.ProdutoDR.Ide)},
+                            {SqlOrderBy.ascending(() => db.tbl.MovimentoProdutoDR.ProdutoGrade__Ide)},
+                            {SqlOrderBy.ascending(() => db.tbl.MovimentoDR.Operacao__Ide)} ";
             db.take = take;
             db.skip = skip;
             // take and skip are passed through unchanged; the caller advances skip by take to walk
