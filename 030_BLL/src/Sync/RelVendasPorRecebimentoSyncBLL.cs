@@ -124,10 +124,11 @@ namespace BLL.Sync
             db.groupby = $@"{SqlField.tableAndField(() => db.tbl.MovimentoDR.Filial__Codigo)},
                             {SqlFunction.castToDate(() => db.tbl.MovimentoDR.Data)},
                             {SqlField.tableAndField(() => db.tbl.MovimentoDR.Tipo_Operacao)}";
-            // A fixed ordering by day and then branch keeps skip and take consistent between calls
-            // for the same dates.
+            // A fixed ordering by day, then branch, then operation type keeps skip and take
+            // consistent between calls for the same dates.
             db.orderby = $@"{SqlOrderBy.ascendingCastToDate(() => db.tbl.MovimentoDR.Data)},
-                            {SqlOrderBy.ascending(() => db.tbl.MovimentoDR.Filial__Codigo)}";
+                            {SqlOrderBy.ascending(() => db.tbl.MovimentoDR.Filial__Codigo)},
+                            {SqlOrderBy.ascending(() => db.tbl.MovimentoDR.Tipo_Operacao)}";
             db.take = take;
             db.skip = skip;
 
