@@ -74,7 +74,8 @@ namespace BLL.Sync
             // A stable order is needed so that take/skip pages do not overlap or skip rows between
             // calls.
             db.orderby = $@"{SqlOrderBy.ascending(() => db.tbl.MovimentoDR.Filial__Codigo)},
-                            {SqlOrderBy.ascendingCastToDate(() => db.tbl.MovimentoDR.Data)}";
+                            {SqlOrderBy.ascendingCastToDate(() => db.tbl.MovimentoDR.Data)},
+                            {SqlOrderBy.ascending(() => db.tbl.ProdutoDR.Ide)}";
 
             db.take = take;
             db.skip = skip;
