@@ -37,8 +37,8 @@ namespace BLL.Sync
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.SaveWeb), System.Data.SqlDbType.Bit, false));
             }
 
-            // Pages are ordered by Codigo here, not by Id or by date.
-            db.orderby = SqlOrderBy.ascending(() => db.tbl.Codigo);
+            // Pages are ordered by Ide here, not by Codigo or by date.
+            db.orderby = SqlOrderBy.ascending(() => db.tbl.Ide);
             db.take = take;
             db.skip = skip;
 
