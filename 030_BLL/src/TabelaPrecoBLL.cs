@@ -605,8 +605,10 @@ namespace BLL
             TabelaPrecoDAL db = new TabelaPrecoDAL();
             db.field = SqlField.onlyField<TabelaPrecoDR>(p => db.tbl.Ide) + "";
             db.where = SqlFilter.equal<TabelaPrecoDR>(p => db.tbl.Inativo) + $@" AND
+                          " + SqlFilter.notEqual<TabelaPrecoDR>(p => db.tbl.Status) + $@" AND
                           " + SqlFilter.inForGuid<TabelaPrecoDR>(p => db.tbl.Ide, ides);
-            db.param = new List<SqlParameter> { SqlDbParameter.create(SqlFilter.get<TabelaPrecoDR>(p => db.tbl.Inativo), SqlDbType.Bit, false) };
+            db.param = new List<SqlParameter> { SqlDbParameter.create(SqlFilter.get<TabelaPrecoDR>(p => db.tbl.Inativo), SqlDbType.Bit, false),
+                                                SqlDbParameter.create(SqlFilter.get<TabelaPrecoDR>(p => db.tbl.Status), SqlDbType.Int, Status.Excluido.toInt()) };
             return db.listField();
         }
         /// <summary>
