@@ -21,7 +21,7 @@ namespace BLL
 
             if (tamanho.Codigo.isZero()) throw new ExceptionFP("O código é obrigatório");
 
-            if (tamanho.Codigo.isLessThanZero())
+            if (tamanho.Codigo.isLessThanZero() || tamanho.Codigo > 9999)
                 throw new ExceptionFP("Código deve ser entre 1 e 9999.");
 
             if (tamanho.Nome.isEmpty())
