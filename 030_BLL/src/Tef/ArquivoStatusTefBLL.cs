@@ -52,7 +52,7 @@ namespace BLL.Tef
                 }
                 return arq;
             }
-            catch (Exception ex) { throw new ExceptionFP("Não foi possível ler o arquivo de status.", ex.InnerException); }
+            catch (Exception ex) { throw new ExceptionFP("Não foi possível ler o arquivo de status.", ex); }
         }
     }
 }
