@@ -219,7 +219,10 @@ namespace BLL.Tef.DestaxaDll
             // A success without an NSU is not treated as a completed sale, so the whole
             // transaction is run once more. The second result is returned whatever it is.
             if (result.Code.Equals(DestaxaEnumerators.ResultEnumerator.Success.toStringDescription()) && !result.Params.ContainsKey("transacao_nsu"))
+            {
+                revertTransaction();
                 result = execTransaction(transaction, config, progressoParameter, financeiro).Result;
+            }
 
             return result;
         }
@@ -246,7 +249,15 @@ namespace BLL.Tef.DestaxaDll
                 // Waits for both tasks so that any cancellation on the terminal has finished
                 // before the result is read. A failed transaction raises its exception from this
                 // await.
-                await Task.WhenAll(execTefTask, awaitCancelPixTask);
+                try
+                {
+                    await Task.WhenAll(execTefTask, awaitCancelPixTask);
+                }
+                finally
+                {
+                    cts.Cancel();
+                    await monitorTask;
+                }
 
                 return execTefTask.Result;
             }
@@ -427,7 +438,7 @@ namespace BLL.Tef.DestaxaDll
                         if (Entity.Tef.SoftwareExpress.TefInput.Retorno.isEmpty())
                             showOpcoes(keyValues, parameter, mensagem);
                     }
-                    else if (mensagem.Contains("cancelamento"))// Estorno
+                    else if (mensagem?.Contains("cancelamento") == true)// Estorno
                         return "informacao=Sim";
                     else if (mensagem.equalsIgnoreCaseAccents("Bom para"))
                     {
