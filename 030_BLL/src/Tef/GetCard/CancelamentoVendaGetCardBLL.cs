@@ -36,7 +36,7 @@ namespace BLL.Tef.GetCard
             };
 
 
-            // Field 013-000 is filled but never written, so the authorization code is not sent.
+            // Field 013-000 carries the authorization code from the approved sale.
             // The receipt date and time come from one value, split into ddMMyyyy and HHmmss.
             var arquivo = solicitacao.Comando_000000 + Environment.NewLine;
             arquivo += solicitacao.Identificacao_001000 + Environment.NewLine;
@@ -45,6 +45,7 @@ namespace BLL.Tef.GetCard
             arquivo += solicitacao.RedeAdquirente_010000 + Environment.NewLine;
             arquivo += solicitacao.TipoTansacao_011000 + Environment.NewLine;
             arquivo += solicitacao.NSU_012000 + Environment.NewLine;
+            arquivo += solicitacao.CodAutorizacao_013000 + Environment.NewLine;
             arquivo += solicitacao.QtdeParcelas_018000 + Environment.NewLine;
             arquivo += solicitacao.DataComprovante_022000 + Environment.NewLine;
             arquivo += solicitacao.HoraComprovante_023000 + Environment.NewLine;
