@@ -18,6 +18,7 @@ namespace BLL.Tef.SmartTef
         {
             SmartTefBLL.auth();
             var client = new HttpClient();
+            HttpResponseMessage response = null;
             try
             {
                 string url = SmartTefBLL.getUrlComplete(string.Format("Payment/DeletePaymentByTransactionId?transactionId={0}", transactionId));
@@ -26,7 +27,7 @@ namespace BLL.Tef.SmartTef
 
                 // The response body is read but only the status code decides; any non-success
                 // status becomes a user-facing error.
-                var response = client.DeleteAsync(url).Result;
+                response = client.DeleteAsync(url).Result;
                 var result = response.Content.ReadAsStringAsync().Result;
                 if (!response.IsSuccessStatusCode)
                     throw new ExceptionFP("Erro ao cancelar operação TEF da Smart TEF");
@@ -34,6 +35,11 @@ namespace BLL.Tef.SmartTef
             catch (Exception ex)
             {
                 throw;
+            }
+            finally
+            {
+                response?.Dispose();
+                client.Dispose();
             }
         }
     }
