@@ -36,7 +36,7 @@ namespace BLL.Tef.SmartTef
         internal static SmartTefConfirmacaoPagamentoViewModel getStatus(string transactionId, Movimento_TEF movimentoTef)
         {
             SmartTefBLL.auth();
-            var client = new HttpClient();
+            using (var client = new HttpClient())
             try
             {
                 string url = SmartTefBLL.getUrlComplete("Payment/GetAllOpenPaymentsByTransactionIdAsync?" + "transactionId=" + transactionId);
@@ -44,7 +44,7 @@ namespace BLL.Tef.SmartTef
                 client.BaseAddress = new Uri(url);
                 client.DefaultRequestHeaders.Add("Authorization", "Bearer " + SmartTefBLL.authViewModel.access_token);
 
-                var response = client.GetAsync(url).Result;
+                using (var response = client.GetAsync(url).Result)
                 if (response.IsSuccessStatusCode)
                 {
                     var result = response.Content.ReadAsStringAsync().Result;
