@@ -27,7 +27,7 @@ namespace BLL.Tef.SmartTef
             isValid();
             if (authViewModel != null && authViewModel.valid_until > DateTime.Now) return;
 
-            var client = new HttpClient();
+            using (var client = new HttpClient())
             try
             {
                 string url = getUrlComplete("Auth/token");
@@ -39,14 +39,16 @@ namespace BLL.Tef.SmartTef
                     content.Add(new StringContent(inputModel.username), "username");
                     content.Add(new StringContent(inputModel.password), "password");
 
-                    var response = client.PostAsync(url, content).Result;
-                    var result = response.Content.ReadAsStringAsync().Result;
-                    if (!response.IsSuccessStatusCode)
-                        throw new ExceptionFP(result);
+                    using (var response = client.PostAsync(url, content).Result)
+                    {
+                        var result = response.Content.ReadAsStringAsync().Result;
+                        if (!response.IsSuccessStatusCode)
+                            throw new ExceptionFP(result);
 
-                    authViewModel = JsonConvert.DeserializeObject<SmartTefAuthViewModel>(result);
-                    // Expiry is recomputed locally right after login, before the token is used.
-                    authViewModel.updateValidUntil();
+                        authViewModel = JsonConvert.DeserializeObject<SmartTefAuthViewModel>(result);
+                        // Expiry is recomputed locally right after login, before the token is used.
+                        authViewModel.updateValidUntil();
+                    }
                 }
             }
             catch (Exception ex)
