@@ -42,20 +42,25 @@ namespace BLL.Tef.SmartTef
 
                 // The service takes a list, so the single payment is wrapped in a one-item array.
                 var jsonContent = JsonConvert.SerializeObject(new List<SmartTefEnvioPagamentoInputModel> { inputModel });
-                var content = new StringContent(jsonContent, Encoding.UTF8, ContentType.ApplicationJson.toStringDescription());
+                using (var content = new StringContent(jsonContent, Encoding.UTF8, ContentType.ApplicationJson.toStringDescription()))
+                using (var response = client.PostAsync(url, content).Result)
+                {
+                    var result = response.Content.ReadAsStringAsync().Result;
 
-                var response = client.PostAsync(url, content).Result;
-                var result = response.Content.ReadAsStringAsync().Result;
+                    if (!response.IsSuccessStatusCode)
+                        throw new ExceptionFP(result);
 
-                if (!response.IsSuccessStatusCode)
-                    throw new ExceptionFP(result);
-
-                // Returns the ids the service assigned; an empty body deserializes to null.
-                return JsonConvert.DeserializeObject<List<Guid>>(result);
+                    // Returns the ids the service assigned; an empty body deserializes to null.
+                    return JsonConvert.DeserializeObject<List<Guid>>(result);
+                }
             }
             catch (Exception ex)
             {
                 throw;
+            }
+            finally
+            {
+                client.Dispose();
             }
         }
 
