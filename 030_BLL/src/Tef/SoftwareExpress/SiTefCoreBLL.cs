@@ -876,7 +876,7 @@ namespace BLL.Tef.SoftwareExpress
                 
                 return "Erro ao efetivar a última transação TEF do SiTef. Será necessário efetuar a transação novamente.";
             }
-            return string.Empty;
+            return retorno.Equals((int)SiTefRetornoIniciaFuncaoEnumerator.PinpadDesconectado) ? ((SiTefRetornoIniciaFuncaoEnumerator)retorno).toStringDescription() : string.Empty;
         }
 
         /// <summary>
@@ -1106,7 +1106,7 @@ namespace BLL.Tef.SoftwareExpress
             tef.Rede_Adquirente = transacao.getValor(CodigoNtkEnumerator.CodigoAutorizadorRedeReceita);
             tef.Tipo_Transacao = transacao.getValor((CodigoNtkEnumerator)11).toInt();
             tef.Tipo_Parcelamento = transacao.getValor((CodigoNtkEnumerator)732).toInt();
-            tef.Qtd_Parcelas = transacao.getValor((CodigoNtkEnumerator)732).toInt();
+            tef.Qtd_Parcelas = transacao.getValor((CodigoNtkEnumerator)18).toInt();
             tef.NSU = transacao.getValor((CodigoNtkEnumerator)12);
             tef.NSU_Original = transacao.getValor((CodigoNtkEnumerator)25);
             tef.Codigo_Autorizacao = transacao.getValor((CodigoNtkEnumerator)13);
