@@ -37,10 +37,13 @@ namespace BLL.Tef.StonePos
 
                 if (existsAnyPagamento(response))
                 {                    
-                    // The order is confirmed before the payment is booked, so a failure while
-                    // booking still sends IGNORADO after CONFIRMADO.
-                    closePedido(financeiro, response.FirstOrDefault(i => i.isPago()));
+                    // The payment is booked before the order is confirmed, so a failure while
+                    // booking sends only IGNORADO.
+                    var pago = response.FirstOrDefault(i => i.isPago());
+                    financeiro.Movimento_TEF.Arq_Confirmacao_Venda = pago.ToJson();
+                    financeiro.Movimento_TEF.Codigo_Autorizacao = pago.data.metadata?.authorization_code.toString() ?? string.Empty;
                     efetuaPagamento(movimento, financeiro, efetuarPagamento, troco);
+                    closePedido(financeiro, pago);
 
                     return true;
                 }
