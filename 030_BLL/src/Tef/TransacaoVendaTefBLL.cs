@@ -95,10 +95,13 @@ namespace BLL.Tef
                 Login.get.Executando_TEF = true;
 
                 // Has no timeout of its own. It ends only when the response appears or when
-                // Executando_TEF is cleared elsewhere, and the response is read afterwards even in
-                // that second case.
+                // Executando_TEF is cleared elsewhere, and in that second case the sale stops
+                // without reading a response.
                 while (!File.Exists(Login.get.Filial.Caminho_TEF + @"\RESP\intpos.001") && Login.get.Executando_TEF)
                     Thread.Sleep(500);
+
+                if (!File.Exists(Login.get.Filial.Caminho_TEF + @"\RESP\intpos.001"))
+                    throw new ExceptionFP("Operação TEF cancelada.");
 
                 ArquivoTEF_Resposta tef_001 = ArquivoRetornoTefBLL.lerRetornoGerenciadorPadrao(Login.get.Filial.Caminho_TEF + @"\RESP\intpos.001", "");
 
