@@ -235,7 +235,7 @@ namespace BLL.TelriBex
                 movimento.Caixa__Ide = Guid.Empty;
 
                 // A table record is created only when the sale has none. On an existing sale, the
-                // table lookup below uses whatever movimentoMesa the static field still holds.
+                // table lookup below uses the sale's own table record.
                 if (movimento.Movimento_Mesa__Ide.isEmpty())
                 {
                     movimentoMesa = new Entity.Movimento_Mesa
@@ -252,7 +252,7 @@ namespace BLL.TelriBex
                     Movimento_MesaBLL.save(movimentoMesa, false, false, true);
                 }
 
-                movimento.Movimento_Mesa = Movimento_MesaBLL.get(movimentoMesa.Ide); // A TELA DE MESAS PRECISA BUSCAR O MOVIMENTO MESA PARA PODER EXIBIR AS INFORMAÇÕES E OS BOTÕES
+                movimento.Movimento_Mesa = Movimento_MesaBLL.get(movimento.Movimento_Mesa__Ide.isEmpty() ? movimentoMesa.Ide : movimento.Movimento_Mesa__Ide); // A TELA DE MESAS PRECISA BUSCAR O MOVIMENTO MESA PARA PODER EXIBIR AS INFORMAÇÕES E OS BOTÕES
 
                 MovimentoBLL.save(movimento, true, false, true, allowEstoqueNegativo: !Login.get.Gourmet.ProdSemEstoque, redefinirNumero: false, gerarOrcamento: true, permiteBridgeSalvar: Login.get.isNotModoBridge, visualizaTelaParcela: true, habilitaValidacaoMovimento: false);
 
