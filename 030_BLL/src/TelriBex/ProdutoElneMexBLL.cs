@@ -104,7 +104,7 @@ namespace BLL.TelriBex
                     }
                     catch (ApiRequestException ex)
                     {
-                        if (ex.HTTPStatusCode.Equals(HttpStatusCode.BadGateway.toInt()))
+                        if (ex.HTTPStatusCode.Equals(HttpStatusCode.BadGateway.toInt()) && i < 4)
                             Thread.Sleep(2000);
                         else
                             throw;
