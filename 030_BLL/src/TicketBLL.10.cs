@@ -47,6 +47,7 @@ namespace BLL {
 					e.HasMorePages = true;
 					yPos = 100;
 					add = true;
+					printFont.Dispose();
 					return;
 				}
 
@@ -61,6 +62,7 @@ namespace BLL {
 
 			// This is reached only after every line has been drawn, and it finishes the document.
 			e.HasMorePages = false;
+			printFont.Dispose();
 		}
 
 		/// <summary>
@@ -168,6 +170,8 @@ namespace BLL {
 
 				height += 10;
 				printCenter(footerPromocional, fontPromocional);
+				fontNormal.Dispose();
+				fontBold.Dispose();
 			});
 			printDocument1.Print();
 		}
@@ -229,6 +233,8 @@ namespace BLL {
 
 				height += 10;
 				printCenter(footerPromocional, fontPromocional);
+				fontNormal.Dispose();
+				fontBold.Dispose();
 			});
 			printDocument1.Print();
 		}
@@ -305,6 +311,8 @@ namespace BLL {
 
 				height += 10;
 				printCenter(footerPromocional, fontPromocional);
+				fontNormal.Dispose();
+				fontBold.Dispose();
 			});
 			printDocument1.Print();
 		}
