@@ -30,10 +30,10 @@ namespace BLL
             // and is rethrown unchanged here.
             try
             {
-                Font fontBold = new Font("Courier New", 8, FontStyle.Bold);
-                Font fontNormal = new Font("Courier New", 8, FontStyle.Regular);
-
-                PrintDocument pd = new PrintDocument();
+                using (Font fontBold = new Font("Courier New", 8, FontStyle.Bold))
+                using (Font fontNormal = new Font("Courier New", 8, FontStyle.Regular))
+                using (PrintDocument pd = new PrintDocument())
+                {
                 var impressoraTicket = Impressoras.printTicket;
 
                 // Fails before any page is built when no ticket printer is configured, so nothing
@@ -108,6 +108,7 @@ namespace BLL
                 };
 
                 pd.Print();
+                }
             }
             catch
             {
@@ -124,10 +125,10 @@ namespace BLL
 
             try
             {
-                Font fontBold = new Font("Courier New", 8, FontStyle.Bold);
-                Font fontNormal = new Font("Courier New", 8, FontStyle.Regular);
-
-                PrintDocument pd = new PrintDocument();
+                using (Font fontBold = new Font("Courier New", 8, FontStyle.Bold))
+                using (Font fontNormal = new Font("Courier New", 8, FontStyle.Regular))
+                using (PrintDocument pd = new PrintDocument())
+                {
                 var impressoraTicket = Impressoras.printTicket;
 
                 if (string.IsNullOrEmpty(impressoraTicket)) throw new ExceptionFP("Não existe impressora configurada para impressão de Ticket");
@@ -206,6 +207,7 @@ namespace BLL
                 };
 
                 pd.Print();
+                }
             }
             catch
             {
