@@ -172,7 +172,7 @@ namespace BLL
             // PDF printer keeps its own page height.
             pd.DefaultPageSettings.PaperSize = new PaperSize { Width = 290, Height = pd.PrinterSettings.PrinterName.Equals("Microsoft Print to PDF") ? pd.DefaultPageSettings.PaperSize.Height : 90000 };
 
-            string fontName = "Corrier New";
+            string fontName = "Courier New";
             #region Fonts
             System.Drawing.Font printFont = new System.Drawing.Font("Courier New", 12);
             System.Drawing.Font printFontTitulo1 = new System.Drawing.Font("Courier New", 6);
@@ -347,6 +347,7 @@ namespace BLL
 
                 int widthLeftItem = (int)qrCode.ImageWidth;
                 e.Graphics.DrawImage(im, 10, height, qrCode.ImageWidth, qrCode.ImageHeight);
+                im.Dispose();
 
                 // The QR image is drawn at the left while the text is written beside it, so the
                 // bottom of the image is tracked separately. At line 347, height resumes below
@@ -372,9 +373,10 @@ namespace BLL
 
                 if(selObj.Sequencia > 0)
                     text4 = "Seq: " + selObj.Sequencia.ToString();
+                else
+                    text4 = string.Empty;
 
-                // When there is no Sequencia, text4 still holds whatever it was last set to. It is
-                // "OBSERVAÇÕES" if observations were printed, and otherwise empty.
+                // When there is no Sequencia, text4 is empty and only the date is printed.
                 text4 = text4 + (selObj.Sequencia > 0 ? " - " : string.Empty) + selObj.Dados_NFe.getDataAutorizacaoForPrintNfce.ToString("dd/MM/yyyy HH:mm");
 
                 printOnRightSide(text4, printFontNormal, widthLeftItem);
@@ -404,10 +406,12 @@ namespace BLL
                         height += 20;
                         System.Drawing.Image img = Zen.Barcode.BarcodeDrawFactory.Code128WithChecksum.Draw(selObj.Dados_NFe.Chave_Acesso.Substring(0, 22), 30);
                         e.Graphics.DrawImage(img, e.MarginBounds.Left + e.MarginBounds.Width / 2 - img.Width / 2, height, img.Width, img.Height);
+                        img.Dispose();
                         height += 45;
 
                         System.Drawing.Image img2 = Zen.Barcode.BarcodeDrawFactory.Code128WithChecksum.Draw(selObj.Dados_NFe.Chave_Acesso.Substring(22), 30);
                         e.Graphics.DrawImage(img2, e.MarginBounds.Left + e.MarginBounds.Width / 2 - img2.Width / 2, height, img2.Width, img2.Height);
+                        img2.Dispose();
                         height += 45;
 
                         printCenter(selObj.Dados_NFe.getChave_Acesso_Formatada, printFontTitulo1);
@@ -697,12 +701,15 @@ namespace BLL
                 {
                     // The image is copied into a Bitmap before drawing, and height then moves past
                     // its full height.
-                    imgRodappe = new Bitmap(imgRodappe);
+                    Image imgOriginal = imgRodappe;
+                    imgRodappe = new Bitmap(imgOriginal);
+                    imgOriginal.Dispose();
                     int recuo = 5;
                     g.DrawImage(imgRodappe, recuo, height + 15);
                     height += imgRodappe.Height;
                 }
             }
+            imgRodappe?.Dispose();
         }
         #endregion
     }
