@@ -138,6 +138,7 @@ namespace BLL
                 imgLogo = new Bitmap(imgLogo, new Size(80, 80));
                 height += heightDefault;
                 g.DrawImage(imgLogo, marginLeft + marginWidth / 2 - imgLogo.Width / 2, height);
+                imgLogo.Dispose();
 
                 height += 85;
             }
@@ -437,26 +438,26 @@ namespace BLL
                 {
                     value.TrimStart();
 
-                    if (line.Length > width)
+                    if (line.Length - line.LastIndexOf('\n') - 1 > width)
                         columnsLeft = width;
 
-                    // A word containing a line break is appended directly with no leading space.
+                    // A word containing a line break is appended after a space.
                     // The column budget is then reset to width - 4.
                     if (value.Contains("\n") || value.Contains("\r"))
                     {
-                        line += value;
+                        line += " " + value;
                         columnsLeft = width - 4;
                     }
-                    else if (columnsLeft < value.Length)
+                    else if (columnsLeft < value.Length + 1)
                     {
                         line = line + Environment.NewLine + value;
-                        columnsLeft = width;
+                        columnsLeft = width - value.Length;
                     }
                     else
                     {
                         line = line + " " + value;
-                        // Only the word length is subtracted, not the space joined before it.
-                        columnsLeft -= value.Length;
+                        // The word length and the space joined before it are subtracted.
+                        columnsLeft -= value.Length + 1;
                     }
                 }
 
