@@ -35,9 +35,9 @@ namespace BLL {
             prdsImprimir = prdsImprimir.Distinct().ToList();
             // Quantity is reset on each line to print: products marked for individual printing get
             // 1 each; otherwise the cancelled quantity is copied from the matching item in
-            // produtos. A combined item with no matching Ide in produtos makes FirstOrDefault
-            // return null here.
-            prdsImprimir.ForEach(i => i.Qtde = i.Produto.ImpressaoIndividual ? 1 : produtos.Where(j => j.Ide.Equals(i.Ide)).FirstOrDefault().Qtde);
+            // produtos. A combined item with no matching Ide in produtos keeps its own
+            // quantity.
+            prdsImprimir.ForEach(i => i.Qtde = i.Produto.ImpressaoIndividual ? 1 : (produtos.Where(j => j.Ide.Equals(i.Ide)).FirstOrDefault()?.Qtde ?? i.Qtde));
 
             List<Entity.Movimento_Produto> insumosSelecionados = listProduto.FindAll(i => produtos.Select(j => j.Ide).Contains(i.Relacionado__Ide));
             // Classification items are cancelled only when no already-printed item is related to a
@@ -198,6 +198,8 @@ namespace BLL {
 				TicketBLL.printCenter(footerPromocional, fontPromocional);
 			};
 			pd.Print();
+			fontTitulo.Dispose();
+			fontBold.Dispose();
 		}
 
 		public static void imprimirEntrada(decimal dinheiro, Financeiro_Caixa_Mov obj, Funcionario func, string descricao) {
@@ -245,6 +247,8 @@ namespace BLL {
 				TicketBLL.printCenter(footerPromocional, fontPromocional);
 			};
 			pd.Print();
+			fontTitulo.Dispose();
+			fontBold.Dispose();
 		}
 
 		public static void imprimirCreditoCliente(Financeiro_Conta conta, Financeiro_Caixa_Mov movCaixa, String descricao) {
@@ -280,6 +284,7 @@ namespace BLL {
 				// The image is centred in the margin box; height is not advanced by its height, so
 				// the following printNewLine calls provide the gap below it.
 				e.Graphics.DrawImage(barcodeImage, (e.MarginBounds.Left + (e.MarginBounds.Width / 2) - (barcodeImage.Width / 2)), TicketBLL.height);
+				barcodeImage.Dispose();
 
 				TicketBLL.printNewLine();
 				TicketBLL.printDash(new String('.', TicketBLL.width), true);
@@ -318,6 +323,8 @@ namespace BLL {
 				TicketBLL.printCenter(footerPromocional, fontPromocional);
 			};
 			pd.Print();
+			fontTitulo.Dispose();
+			fontBold.Dispose();
 		}
 	}
 }
