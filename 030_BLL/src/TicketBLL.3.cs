@@ -355,12 +355,14 @@ namespace BLL {
                 // printable width: marginLeft + marginWidth / 2 minus half the image width.
                 Image bitmapCodeBar = Zen.Barcode.BarcodeDrawFactory.Code128WithChecksum.Draw(chaveAcesso.Substring(0, 22), 30);
                 g.DrawImage(bitmapCodeBar, marginLeft + marginWidth / 2 - bitmapCodeBar.Width / 2, height);
+                bitmapCodeBar.Dispose();
                 // Height advances 40 after the first barcode and 55 after the second. The extra
                 // space leaves room before whatever is printed next.
                 height += 40;
 
                 Image bitmapCodeBar2 = Zen.Barcode.BarcodeDrawFactory.Code128WithChecksum.Draw(chaveAcesso.Substring(22), 30);
                 g.DrawImage(bitmapCodeBar2, marginLeft + marginWidth / 2 - bitmapCodeBar2.Width / 2, height);
+                bitmapCodeBar2.Dispose();
                 height += 55;
             }
         }
