@@ -183,6 +183,26 @@ namespace Tests.BLL.Com
         }
 
         /// <summary>
+        /// Three orders confirmed together on the monitor ("Confirmar": setNewDeliveryStatusTransaction
+        /// CONFIRMADO), the middle one awaiting cancellation: that one is cancelled, the one after it
+        /// is confirmed.
+        /// </summary>
+        [Fact]
+        public void confirming_orders_after_one_awaiting_cancellation_confirms_them()
+        {
+            var loja = new GourmetLoja();
+            motoboy(loja);
+            var (a, b, c) = (pedido(loja), pedido(loja), pedido(loja));
+            MovimentoBLL.updateDeliveryStatus(b, STATUS.AGUARDANDO_CANCELAMENTO);
+            var selecionados = new[] { a, b, c }.Select(i => MovimentoBLL.get(i.Ide)).ToList();
+
+            DeliveryBLL.setNewDeliveryStatusTransaction(selecionados, STATUS.CONFIRMADO);
+
+            Assert.Equal(STATUS.CANCELAR.toInt(), MovimentoBLL.get(b.Ide).Delivery_Status);
+            Assert.Equal(STATUS.CONFIRMADO.toInt(), MovimentoBLL.get(c.Ide).Delivery_Status);
+        }
+
+        /// <summary>
         /// Issue 177 item 1: of two orders out with the courier, A received (RecebimentoUI) and
         /// reversed (Venda_RapidaUI.cancelaMovimento; with a reason, MotivoCancelamentoSearchUI) is
         /// cancelled; B settled then closes the run, and the next order leaves in a new one.
