@@ -184,7 +184,7 @@ namespace BLL.GalnoVia
                             Thread.Sleep(5000);
                             i--;
                             erroCount++;
-                            estourouTentativas = true;
+                            estourouTentativas = listRegistrosForUploadInputModel.ListValuesUpdateTable != null;
                         }
                         else
                         {
