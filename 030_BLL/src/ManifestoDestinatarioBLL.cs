@@ -551,7 +551,7 @@ namespace BLL
 
                 ManifestoDestinatario manifestoDestinatario = getByChaveAcesso(doc.GetElementsByTagName("chNFe").toString(), filial.Codigo);
 
-                if (doc.FirstChild.Name.Equals("resNFe"))
+                if (doc.DocumentElement.Name.Equals("resNFe"))
                 {
                     manifestoDestinatario.Filial__Codigo = filial.Codigo;
                     manifestoDestinatario.TipoAmbiente = filial.getNFe_Ambiente(MODELO.NFe);
@@ -571,7 +571,7 @@ namespace BLL
 
                     save(manifestoDestinatario);
                 }
-                else if (doc.FirstChild.Name.Equals("nfeProc"))
+                else if (doc.DocumentElement.Name.Equals("nfeProc"))
                 {
                     manifestoDestinatario.Filial__Codigo = filial.Codigo;
                     manifestoDestinatario.TipoAmbiente = filial.getNFe_Ambiente(MODELO.NFe);
@@ -592,7 +592,7 @@ namespace BLL
                     manifestoDestinatario.DataAlteracao = DateTime.Now;
                     save(manifestoDestinatario);
                 }
-                else if (doc.FirstChild.Name.Equals("procEventoNFe"))
+                else if (doc.DocumentElement.Name.Equals("procEventoNFe"))
                 {
                     if (doc.GetElementsByTagName("chNFe").toString().Contains(filial.getFormatCNPJ(false)))
                         continue;
