@@ -7,6 +7,7 @@ using Entity;
 using Entity.Configs;
 using Newtonsoft.Json.Linq;
 using Tests.BLL.Core;
+using Tests.BLL.Fin;
 using Tests.BLL.Mv;
 using Tests.Helpers;
 using Util.Collections;
@@ -53,6 +54,39 @@ namespace Tests.BLL.Int
                 var enviado = JObject.Parse(mercos.Requests.Single(r => r.PathAndQuery == "/api/v1/produtos/" + idProduto).Body);
                 Assert.Equal(produto.Codigo, (string)enviado["codigo"]);
                 Assert.False((bool)enviado["excluido"]);
+            }
+        }
+
+        /// <summary>
+        /// The receivables upload (upFinanceiroConta): an open receivable of a client known to
+        /// Mercos, changed in the window and never sent, is created there.
+        /// </summary>
+        [Fact]
+        public void an_open_receivable_never_sent_is_created_in_mercos()
+        {
+            CoreLogin.entrar(true);
+            int idCliente = MovimentoDados.codigo();
+            var cliente = new Cli_For { Ide = Guid.NewGuid(), Codigo = FinDados.codigo(), Nome = "CLIENTE MERCOS", Tipo = Cli_For.TIPO.CLIENTE.toStringDescription(), IdMercos = idCliente };
+            new Cli_ForDAL().save(cliente);
+            var conta = FinDados.receber(cliente, FinDados.abrirCaixa(0m).CaixaObj, 123.45m, DateTime.Today.AddDays(30));
+            // A moment of its own, so the window holds this receivable alone.
+            var quando = new DateTime(2001, 1, 1).AddMinutes(new Random().Next(500000));
+            conta.Data_Alteracao = quando;
+            new Financeiro_ContaDAL().save(conta);
+
+            using (var mercos = new LocalHttpServer((200, "{}")))
+            {
+                Login.get.Filial.CompanyTokenMercos = Guid.NewGuid();
+                Login.get.Bridge = new Bridge_Config { UrlBaseIntegracaoMercos = mercos.Url + "/api/" };
+                MercosBLL.worker = new BackgroundWorker { WorkerReportsProgress = true };
+                MercosBLL.errorHistory = string.Empty;
+                MercosBLL.fillTokenAndUrl();
+                MercosBLL.DateRangeToSync = new DateRangeVr(quando.AddMinutes(-1), quando.AddMinutes(1));
+
+                FinanceiroContaMercosBLL.upFinanceiroConta(MercosBLL.worker);
+
+                var criado = mercos.Requests.Where(r => r.Method == "POST" && r.PathAndQuery == "/api/v1/titulos").Select(r => JObject.Parse(r.Body)).Single(i => (int)i["cliente_id"] == idCliente);
+                Assert.Equal(123.45m, (decimal)criado["valor"]);
             }
         }
     }
