@@ -169,9 +169,9 @@ namespace BLL
                                     // A non-grid candidate is accepted directly. A grid candidate
                                     // is accepted only when its selected grade carries this
                                     // barcode.
-                                    if ((mp.listProdutosXML.FirstOrDefault() ?? new Produto()).isNotGrade())
+                                    if ((list.FirstOrDefault() ?? new Produto()).isNotGrade())
                                         mp.Produto = list.FirstOrDefault() ?? produtoDefault;
-                                    else if ((mp.listProdutosXML.FirstOrDefault() ?? new Produto()).SelectedGrade.CodigoEan.Equals(ean))
+                                    else if ((list.FirstOrDefault() ?? new Produto()).SelectedGrade.CodigoEan.Equals(ean))
                                         mp.Produto = list.FirstOrDefault() ?? produtoDefault;
                                 }
                                 // The barcode is kept on the invoice-side product whenever some
@@ -187,7 +187,7 @@ namespace BLL
                                 if (list.Any())
                                 {
                                     mp.listProdutosXML.AddRange(list.Where(i => !mp.listProdutosXML.Select(j => j.Codigo).Contains(i.Codigo)).ToList());
-                                    if (list.Count.Equals(1) && (mp.listProdutosXML.FirstOrDefault() ?? new Produto()).isNotGrade())
+                                    if (list.Count.Equals(1) && (list.FirstOrDefault() ?? new Produto()).isNotGrade())
                                         mp.Produto = list.FirstOrDefault() ?? produtoDefault;
                                 }
                                 else
