@@ -36,6 +36,29 @@ namespace Tests.BLL.Est
         }
 
         /// <summary>
+        /// Orders of A 10 and of A 2 with B 1 (at 3); A's cost changed to 6 on the order grid
+        /// (ProdutoPrecoBLL.atualizaPreco): each order's products are totalled from its own
+        /// lines, 60 and 15.
+        /// </summary>
+        [Fact]
+        public void a_cost_changed_on_the_order_grid_totals_each_order_from_its_own_lines()
+        {
+            Tests.BLL.Core.CoreLogin.entrar(superusuario: true);
+            (Login.get.Machine_Name, Login.get.Machine_Mac, Login.get.AppVersion) = (Environment.MachineName, "00:11:22:33:44:55", "1.0.0");
+            var a = Tests.BLL.Mv.MovimentoDados.produto("A");
+            var operacao = Tests.BLL.Mv.MovimentoDados.operacao("PEDIDO", "E", Operacao.TIPO.PEDIDO_DE_COMPRA);
+            var pedidos = new List<Movimento> { Tests.BLL.Mv.MovimentoDados.movimento(operacao, (a, 10m, 5m)),
+                Tests.BLL.Mv.MovimentoDados.movimento(operacao, (a, 2m, 5m), (Tests.BLL.Mv.MovimentoDados.produto("B"), 1m, 3m)) };
+            pedidos.ForEach(i => MovimentoBLL.saveTransaction(i, validarEstoque: false));
+
+            a.Custo1 = 6m;
+            MovimentoPedidoWrapperBLL.updateCustoPedidosQuandoAlteraCustoGrid(pedidos, a);
+            MovimentoPedidoWrapperBLL.ajustaTotalMovimentoPosAlteracaoCusto(pedidos);
+
+            Assert.Equal(new[] { 60m, 15m }, pedidos.Select(i => MovimentoBLL.get(i.Ide).Total_Produtos));
+        }
+
+        /// <summary>
         /// An order of A 10 and B 6; an entry of A 4 saved, conferred against it (PedidoConferenciaUI:
         /// Conferir, Concluir) and posted (EntradaUI_Pagamento): the order screen's purchases of A
         /// (the period ending today) 4, its conference opens; the entry reversed: 0, and its
