@@ -123,6 +123,24 @@ namespace Tests.BLL.Est
         }
 
         /// <summary>
+        /// DesagregacaoUI: BOI into FILE 60 %, OSSO 30 % and a loss of SEBO 10 % of the cost; SEBO
+        /// typed again at 20 % would take the cost shares to 110 %, and is refused as a new loss is.
+        /// </summary>
+        [Fact]
+        public void a_loss_typed_again_cannot_take_the_cost_shares_past_100_percent()
+        {
+            Tests.BLL.Core.CoreLogin.entrar(superusuario: true);
+            var (boi, file, osso, sebo) = (produto("BOI", 10m), produto("FILE", 0m), produto("OSSO", 0m), produto("SEBO", 0m));
+            var producao = new Producao { Produto = boi, Qtde = 2m, DataProducao = DateTime.Now.Date, Tipo = (int)Producao.TIPO.DESAGREGACAO, Filial__Codigo = Login.get.Filial.Codigo };
+            ProducaoBLL.addInsumo(producao, boi, file, 2m, 60m, 60m, false);
+            ProducaoBLL.addInsumo(producao, boi, osso, 2m, 30m, 30m, false);
+            ProducaoBLL.addInsumoPerda(producao, boi, sebo, 2m, 10m, 10m, false);
+
+            Assert.Throws<global::Util.Exceptions.ExceptionFP>(() => ProducaoBLL.addInsumoPerda(producao, boi, sebo, 2m, 10m, 20m, false));
+            Assert.Equal(100m, producao.ItensAtivos.Sum(i => i.CustoPercentual));
+        }
+
+        /// <summary>
         /// Issue 83 item 3: BOLO (manufactured) 2 made today from 4 FARINHA, 10 of each at branch
         /// 1 before (stock 12 / 6); the stock report's Modelo P7 for yesterday gives the 10 of each.
         /// </summary>
