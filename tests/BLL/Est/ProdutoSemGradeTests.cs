@@ -53,6 +53,28 @@ namespace Tests.BLL.Est
             Assert.Contains(p.Codigo + "|" + p.Nome, File.ReadAllLines(arquivo));
         }
 
+        /// <summary>
+        /// Produto_View's batch edit with no row selected (ProdutoUI_EditarSequencia): tax class
+        /// TRIBUTADO to ISENTO for every product holding it; a deleted product keeps TRIBUTADO.
+        /// </summary>
+        [Fact]
+        public void the_batch_tax_class_change_leaves_a_deleted_product_alone()
+        {
+            var (ativo, apagado) = (salvar(), salvar());
+            apagado.ClasseImposto = ativo.ClasseImposto;
+            apagado.Status = (int)global::Util.Enumerators.Registro.Status.Excluido;
+            new ProdutoDAL().save(apagado);
+            var isento = new ClasseImposto { Ide = Guid.NewGuid(), Codigo = Tests.BLL.Mv.MovimentoDados.codigo(), Nome = "ISENTO" };
+            new ClasseImpostoDAL().save(isento);
+
+            ProdutoBLL.updateCamposEmLote(global::Entity.Enumerators.ProdutoEnumerators.CamposForAlteracaoLoteEnumerator.ClasseImposto, ativo.ClasseImposto, isento, new List<Produto>());
+
+            var db = new ProdutoDAL();
+            db.where = DALCore.Databases.SqlRecords.SqlFilter.equal(() => db.tbl.Ide);
+            db.param = new List<System.Data.SqlClient.SqlParameter> { DALCore.Databases.SqlRecords.SqlDbParameter.create(DALCore.Databases.SqlRecords.SqlFilter.get(() => db.tbl.Ide), System.Data.SqlDbType.UniqueIdentifier, apagado.Ide) };
+            Assert.Equal((isento.Ide, ativo.ClasseImposto.Ide), (ProdutoBLL.getOnlyProduto(ativo.Ide).ClasseImposto__Ide, db.get().ClasseImposto__Ide));
+        }
+
         [Fact]
         public void the_imendes_batch_picks_a_product_never_sent()
         {
