@@ -55,6 +55,27 @@ namespace Tests.BLL.Rel
         }
 
         /// <summary>
+        /// The daily receipts (RelVendasPorRecebimentoBLL) of the two cash sales of 60 and a posted
+        /// refund (Estorno) of 10 in cash on the same register the same day: the day nets 50.
+        /// </summary>
+        [Fact]
+        public void a_refund_the_same_day_is_deducted_from_the_days_receipts()
+        {
+            var d = new VendasPostadas();
+            var estorno = Tests.BLL.Mv.MovimentoDados.operacao("ESTORNO", "E", Operacao.TIPO.Estorno);
+            var m = Tests.BLL.Mv.MovimentoDados.movimento(estorno, (d.Cafe, 1m, 10m));
+            m.Caixa = d.Venda1.Caixa;
+            m.Efetivado = true;
+            m.Efetivado_Data = DateTime.Now;
+            new global::DAL.MovimentoDAL().save(m);
+            new global::DAL.Movimento_FinanceiroDAL().save(new Movimento_Financeiro { Ide = Guid.NewGuid(), Movimento__Ide = m.Ide, Tipo = "D", Linha = 1, Total_Linhas = 1,
+                Vencimento = DateTime.Today, Valor = 10m });
+            var dia = VendasPostadas.linhas(VendasPostadas.relatorio<GraficoSaidaRelatorioUIResult>(new RelVendasPorRecebimentoDiarioParameter(d.Filial, d.Hoje) { Operacao = new List<Operacao> { d.Venda, estorno } }),
+                (RelVendasPorRecebimentoDiario i) => (i.Data, i.Dinheiro));
+            Assert.Equal(new[] { (DateTime.Today, 50m) }, dia);
+        }
+
+        /// <summary>
         /// Issue 169 item 2: two NF-e sales of CANETA 2 x 10 (ICMS 3.60) and LAPIS 1 x 5 (ICMS 0.90)
         /// added as the sale screen adds them, the second's LAPIS cancelled (cancelaItem): the daily
         /// tax chart shows 8.10 of ICMS for today.
