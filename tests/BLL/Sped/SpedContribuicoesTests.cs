@@ -92,6 +92,19 @@ namespace Tests.BLL.Sped
             Assert.Equal("|M600|7,37|5,32|0,00|2,05|0,00|0,00|2,05|0,00|0,00|0,00|0,00|2,05|", linhas.Single(l => l.StartsWith("|M600|")));
         }
 
+        /// <summary>
+        /// Issue 245: M800 (COFINS not taxed) picks sales by their COFINS code and rate, not their PIS ones.
+        /// </summary>
+        [Fact]
+        public void a_sale_taxed_for_cofins_whose_pis_is_cst_05_at_a_zero_rate_is_in_m610_and_not_in_m800()
+        {
+            var d = new SpedSintegraDados();
+            d.pisCst05();
+            var linhas = gerar(d);
+            Assert.Equal("0,76", linhas.Single(l => l.StartsWith("|M610|")).Split('|')[11]);
+            Assert.DoesNotContain(linhas, l => l.StartsWith("|M800|"));
+        }
+
         [Fact]
         public void blocks_a_d_i_and_p_are_opened_without_data_and_closed_in_their_place_and_counted_in_9900()
         {

@@ -119,6 +119,17 @@ namespace Tests.BLL.Sped
             return nota401;
         }
 
+        /// <summary>
+        /// NF-e 501: CANETA 1 x 10.00 CST 00 / 5102, taxed for COFINS (CST 01 at 7.6 %) while its
+        /// PIS is CST 05 at a zero rate.
+        /// </summary>
+        public Movimento pisCst05()
+        {
+            var i = item(Caneta, 1, 10, 5102, "00", j => { j.PIS_CST = "05"; j.PIS_Perc = 0; });
+            i.Valor_PIS = 0;
+            return nota(Movimento.TIPO_MOVIMENTO.SAIDA, Cliente1, new DateTime(2024, 1, 24), 501, 55, null, i);
+        }
+
         static Movimento_Produto item(Produto produto, decimal qtde, decimal unitario, int cfop, string cst, Action<Movimento_Produto> ajuste = null)
         {
             var i = new Movimento_Produto
