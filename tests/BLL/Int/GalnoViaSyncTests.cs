@@ -304,5 +304,21 @@ namespace Tests.BLL.Int
 
             Assert.Equal((nome + "Web", mesa.Numero, subclasse.Codigo), (TabelaPrecoBLL.get(tabela.Ide).Nome, MesaBLL.get(mesa.Ide).Numero, SubclasseBLL.listSubclasseByIde(new[] { subclasse.Ide }).Single().Codigo));
         }
+
+        /// <summary>
+        /// Issue 245: tax-burden rows changed at one moment (as a table import leaves them) are each
+        /// read once as the upload pages through them, two by two.
+        /// </summary>
+        [Fact]
+        public void tax_burden_rows_changed_at_one_moment_are_each_read_once_across_the_pages()
+        {
+            var quando = new DateTime(2001, 1, 1).AddMinutes(new Random().Next(1000000));
+            var ides = Enumerable.Range(0, 12).Select(k => new Carga_Tributaria { Ide = Guid.NewGuid(), NCM = "0101" + k, Data_Alteracao = quando }).ToList();
+            ides.ForEach(c => new Carga_TributariaDAL().save(c));
+
+            var lidas = Enumerable.Range(0, 6).SelectMany(p => global::BLL.Sync.CargaTributariaSyncBLL.listRegistrosToSync(new DateRangeVr(quando, quando), 2, p * 2, true));
+
+            Assert.Equal(ides.Select(i => i.Ide).OrderBy(i => i), lidas.Select(i => i.Ide).OrderBy(i => i));
+        }
     }
 }
