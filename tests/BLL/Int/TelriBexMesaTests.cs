@@ -59,5 +59,42 @@ namespace Tests.BLL.Int
             Assert.Equal("RUA A", Cli_ForBLL.get(cliente.Ide).Endereco);
             Assert.Empty(EnderecoPessoaBLL.listByCliFor(cliente.Ide));
         }
+
+        /// <summary>
+        /// An order added to a table's open sale keeps that sale on its own table record, also
+        /// when another table's order was imported in between (saveMovimentoFromPedidoTransaction).
+        /// </summary>
+        [Fact]
+        public void an_order_added_to_an_open_table_sale_keeps_the_sales_own_table_record()
+        {
+            var loja = new GourmetLoja();
+            new global::DAL.FuncionarioDAL().save(Login.get.Garcom);
+            int nro = Livre.codigo("Movimento.NroPedidoTelriBex,Cli_For.CodigoTelriBex", 100000, 899999, seguidos: 4);
+            Login.get.Bridge = new Bridge_Config { UrlBaseIntegracaoTelriBex = "", TokenTelriBex = "TOKEN", TabelaTelriBex = loja.Tabela, VendedorTelriBex = Login.get.User, OperacaoTelriBex = loja.Operacao };
+            TelriBexBLL.worker = new BackgroundWorker { WorkerReportsProgress = true };
+            var (mesaA, mesaB) = (loja.mesa(), loja.mesa());
+
+            // Table A, then table B, then table A again (added to A's open sale).
+            foreach (var (pedidoNro, mesa) in new[] { (nro + 1, mesaA), (nro + 2, mesaB), (nro + 3, mesaA) })
+            {
+                var pedido = new
+                {
+                    nroPedido = pedidoNro.ToString(), CodigoFilial = Login.get.Filial.Codigo, retira = "0", DataHoraPedido = DateTime.Now.ToString("s"), ValorTotal = 30.00m, Mesa = mesa.Numero,
+                    TrocoPara = "0", CodPdvPagamento = "0", TravaPedido = "", ObsGeraisPedido = "",
+                    cliente = new { codigo = nro.ToString(), nome = "CLIENTE MESA TELRIBEX", telefone = "11999990001" },
+                    endereco = new { rua = (string)null, numero = (string)null },
+                    itens = new[] { new { Codigo = "1", CodPdv = loja.Prato.Codigo, NomeItem = "PRATO", ObsItem = "", Quantidade = 1, ValorUnit = 30.00m } }
+                };
+                using (var telribex = new LocalHttpServer((200, JsonConvert.SerializeObject(pedido)), (200, "{\"mensagem\":\"ok\"}")))
+                {
+                    Login.get.Bridge.UrlBaseIntegracaoTelriBex = telribex.Url + "/Api/TelriBex/";
+                    TelriBexBLL.configTelriBex = Login.get.Bridge;
+                    PedidosBLL.importarPedido(pedidoNro.ToString(), Login.get.User.Ide, new global::ApiWs.Responses.TelriBexResponseWS(Guid.NewGuid()), 1, 0);
+                }
+            }
+
+            var venda = MovimentoBLL.get(MovimentoBLL.getByNroPedidoTelriBex((nro + 1).ToString()).Ide);
+            Assert.Equal((mesaA.Ide, 60.00m), (Movimento_MesaBLL.get(venda.Movimento_Mesa__Ide).Mesa__Ide, venda.Total_Final));
+        }
     }
 }
