@@ -18,8 +18,8 @@ namespace BLL.Sync
     {
         #region List methods
         /// <summary>
-        /// Paging is ordered by Data_Alteracao. Rows sharing the same change time have no
-        /// tie-breaker, so their order across pages is not fixed.
+        /// Paging is ordered by Data_Alteracao, with Ide as tie-breaker so rows sharing the same
+        /// change time keep a fixed order across pages.
         /// </summary>
         public static List<Produto_Comissao> listRegistrosToSync(DateRangeVr dataAlteracaoRange, int take, int skip, bool apenasAlteracaoLocal = false)
         {
@@ -36,7 +36,7 @@ namespace BLL.Sync
                 db.where += " AND " + SqlFilter.equal(() => db.tbl.SaveWeb);
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.SaveWeb), SqlDbType.Bit, false));
             }
-            db.orderby = SqlOrderBy.ascending(() => db.tbl.Data_Alteracao) ?? "";
+            db.orderby = (SqlOrderBy.ascending(() => db.tbl.Data_Alteracao) ?? "") + ", " + (SqlOrderBy.ascending(() => db.tbl.Ide) ?? "");
             db.take = take;
             db.skip = skip;
 
