@@ -50,12 +50,12 @@ namespace BLL.Sync
             #endregion
             
             //Ordenar lista
-            db.orderby = SqlOrderBy.ascending(() => db.tbl.DataAlteracao) ?? "";
+            db.orderby = (SqlOrderBy.ascending(() => db.tbl.DataAlteracao) ?? "") + ", " + (SqlOrderBy.ascending(() => db.tbl.Ide) ?? "");
                 
             //Atribuir campos e valores da paginação
             db.take = take;
-            // Pages are taken in DataAlteracao order. Rows that share a DataAlteracao value have
-            // no further sort key.
+            // Pages are taken in DataAlteracao order, then Ide for rows that share a DataAlteracao
+            // value.
             db.skip = skip;
 
             //Consultar registros
