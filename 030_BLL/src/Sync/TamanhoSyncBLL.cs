@@ -35,9 +35,9 @@ namespace BLL.Sync
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.SaveWeb), System.Data.SqlDbType.Bit, false));
             }
 
-            // Pages are ordered by change date. Rows sharing a timestamp have no tiebreaker, so
-            // their order across pages is not fixed.
-            db.orderby = SqlOrderBy.ascending(() => db.tbl.DataAlteracao);
+            // Pages are ordered by change date, then by Ide, so rows sharing a timestamp keep a
+            // fixed order across pages.
+            db.orderby = SqlOrderBy.ascending(() => db.tbl.DataAlteracao) + ", " + SqlOrderBy.ascending(() => db.tbl.Ide);
             db.take = take;
             db.skip = skip;
 
