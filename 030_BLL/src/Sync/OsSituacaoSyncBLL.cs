@@ -35,9 +35,9 @@ namespace BLL.Sync
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.SaveWeb), SqlDbType.Bit, false));
             }
 
-            // Paging follows ascending Data_Alteracao. Rows with equal timestamps have no stated
-            // tiebreak, so their order across pages is not fixed here.
-            db.orderby = SqlOrderBy.ascending(() => db.tbl.Data_Alteracao) ?? "";
+            // Paging follows ascending Data_Alteracao. Rows with equal timestamps are tiebroken
+            // by Ide, so their order across pages is fixed.
+            db.orderby = (SqlOrderBy.ascending(() => db.tbl.Data_Alteracao) ?? "") + ", " + (SqlOrderBy.ascending(() => db.tbl.Ide) ?? "");
             db.take = take;
             db.skip = skip;
 
