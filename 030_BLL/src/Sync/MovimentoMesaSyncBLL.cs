@@ -41,9 +41,9 @@ namespace BLL.Sync
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.SaveWeb), System.Data.SqlDbType.Bit, false));
             }
 
-            // Ordering is by change date. Rows with an equal date may move between pages while
-            // they are being read.
-            db.orderby = SqlOrderBy.ascending(() => db.tbl.Data_Alteracao) + "";
+            // Ordering is by change date, then by Ide, so rows with an equal date keep their
+            // order between pages.
+            db.orderby = SqlOrderBy.ascending(() => db.tbl.Data_Alteracao) + ", " + SqlOrderBy.ascending(() => db.tbl.Ide) + "";
 
             db.take = take;
             db.skip = skip;
