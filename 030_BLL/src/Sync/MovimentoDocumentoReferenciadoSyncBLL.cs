@@ -49,9 +49,9 @@ namespace BLL.Sync
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.SaveWeb), System.Data.SqlDbType.Bit, false));
             }
 
-            // Ordering is by change date, so rows that share a date have no defined order between
-            // pages.
-            db.orderby = SqlOrderBy.ascending(() => db.tbl.DataAlteracao) + "";
+            // Ordering is by change date, then by Ide, so rows that share a date keep a defined
+            // order between pages.
+            db.orderby = SqlOrderBy.ascending(() => db.tbl.DataAlteracao) + ", " + SqlOrderBy.ascending(() => db.tbl.Ide) + "";
 
             db.take = take;
             db.skip = skip;
