@@ -42,7 +42,7 @@ namespace BLL.Sync
             }
 
             //OrderBy
-            db.orderby = SqlOrderBy.ascending(() => db.tbl.DataAlteracao) ?? "";
+            db.orderby = (SqlOrderBy.ascending(() => db.tbl.DataAlteracao) ?? "") + ", " + (SqlOrderBy.ascending(() => db.tbl.Ide) ?? "");
 
             // skip counts rows, not pages: page n of size take uses skip = n * take.
             db.take = take;
