@@ -73,9 +73,9 @@ namespace BLL.Sync
 
             /* A ordenação precisa ser por algum campo que constante a data de alteração do registro para sempre sair ordenado,
              * porque é por meio desta ordenação que a paginação sera efetuado*/
-            db.orderby = SqlOrderBy.ascending(() => db.tbl.Data_Alteracao) ?? "";
-            // take and skip only page reliably because the order is fixed by Data_Alteracao. Rows
-            // with equal timestamps have no tie-breaker here.
+            db.orderby = (SqlOrderBy.ascending(() => db.tbl.Data_Alteracao) ?? "") + ", " + (SqlOrderBy.ascending(() => db.tbl.Ide) ?? "");
+            // take and skip only page reliably because the order is fixed by Data_Alteracao, with
+            // Ide as tie-breaker for rows with equal timestamps.
             db.take = take;
             db.skip = skip;
             return db.listOrderByPagination();
