@@ -67,9 +67,9 @@ namespace BLL.Sync
 
             /* A ordenação precisa ser por algum campo que constante a data de alteração do registro para sempre sair ordenado,
              * porque é por meio desta ordenação que a paginação sera efetuado*/
-            db.orderby = SqlOrderBy.ascending(() => db.tbl.DataAlteracao);
-            // Pages by ascending DataAlteracao. Rows with equal timestamps have no secondary
-            // order.
+            db.orderby = SqlOrderBy.ascending(() => db.tbl.DataAlteracao) + ", " + SqlOrderBy.ascending(() => db.tbl.Ide);
+            // Pages by ascending DataAlteracao. Rows with equal timestamps are ordered by
+            // Ide.
             db.take = take;
             db.skip = skip;
             return db.listOrderByPagination();
