@@ -47,9 +47,10 @@ namespace BLL.Sync
                           SqlDbType.Bit,
                           false));
             }
-            // The order is on Data while the filter is on Data_Alteracao; skip and take walk the
-            // rows in Data order.
-            db.orderby = SqlOrderBy.ascending(() => db.tbl.Data) ?? "";
+            // The order is on Data, then the key, while the filter is on Data_Alteracao; skip and take
+            // walk the rows in that order.
+            db.orderby = SqlOrderBy.ascending(() => db.tbl.Data) + ", " + SqlOrderBy.ascending(() => db.tbl.Filial) + ", " +
+                SqlOrderBy.ascending(() => db.tbl.Tipo) + ", " + SqlOrderBy.ascending(() => db.tbl.Serie);
             db.take = take;
             db.skip = skip;
 
