@@ -37,9 +37,9 @@ namespace BLL.Sync
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.SaveWeb), SqlDbType.Bit, false));
             }
 
-            // Pages are ordered by Data while the filter uses Data_Alteracao, so skip and take
-            // rely on a stable order by Data between calls.
-            db.orderby = SqlOrderBy.ascending(() => db.tbl.Data);
+            // Pages are ordered by Data, then Ide, while the filter uses Data_Alteracao, so skip
+            // and take rely on that stable order between calls.
+            db.orderby = SqlOrderBy.ascending(() => db.tbl.Data) + ", " + SqlOrderBy.ascending(() => db.tbl.Ide);
             db.take = take;
             db.skip = skip;
             return db.listOrderByPagination();
