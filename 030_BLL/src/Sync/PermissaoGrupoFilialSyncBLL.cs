@@ -39,7 +39,7 @@ namespace BLL.Sync
             }
 
             // order by e pagination
-            db.orderby = ascending(() => db.tbl.Data_Alteracao) ?? "";
+            db.orderby = ascending(() => db.tbl.Data_Alteracao) + ", " + ascending(() => db.tbl.Ide);
             // Keep the same range and flag as getCountRegistrosToSync so the count matches the
             // pages read.
             db.take = take;
