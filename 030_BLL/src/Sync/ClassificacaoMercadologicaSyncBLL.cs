@@ -32,9 +32,9 @@ namespace BLL.Sync
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.SaveWeb, null, null), System.Data.SqlDbType.Bit, false));
             }
 
-            // The order uses the plain DataAlteracao column. Records sharing the same timestamp
-            // have no fixed order between them, so they can move across page borders.
-            db.orderby = SqlField.onlyField(() => db.tbl.DataAlteracao) + "";
+            // The order uses the plain DataAlteracao column, then Ide, so records sharing the same
+            // timestamp keep a fixed order across page borders.
+            db.orderby = SqlField.onlyField(() => db.tbl.DataAlteracao) + ", " + SqlField.onlyField(() => db.tbl.Ide);
             db.take = take;
             db.skip = skip;
 
