@@ -32,8 +32,9 @@ namespace BLL.Sync
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.SaveWeb, null, null), System.Data.SqlDbType.Bit, false));
             }
 
-            // Ordering by DataAlteracao ascending sends changes in the order they happened.
-            db.orderby = SqlOrderBy.ascending(() => db.tbl.DataAlteracao, null) + "";
+            // Ordering by DataAlteracao ascending sends changes in the order they happened; Ide
+            // fixes the order of rows sharing a timestamp.
+            db.orderby = SqlOrderBy.ascending(() => db.tbl.DataAlteracao, null) + ", " + SqlOrderBy.ascending(() => db.tbl.Ide, null);
             db.take = take;
             db.skip = skip;
 
