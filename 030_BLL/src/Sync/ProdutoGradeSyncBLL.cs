@@ -38,9 +38,9 @@ namespace BLL.Sync
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.SaveWeb, null, null), SqlDbType.Bit, false));
             }
 
-            // A stable ascending order on change date is what keeps skip/take pages consistent
-            // between calls.
-            db.orderby = SqlOrderBy.ascending(() => db.tbl.AlteracaoData, null) ?? "";
+            // A stable ascending order on change date, then Ide, is what keeps skip/take pages
+            // consistent between calls.
+            db.orderby = SqlOrderBy.ascending(() => db.tbl.AlteracaoData, null) + ", " + SqlOrderBy.ascending(() => db.tbl.Ide, null);
             db.take = take;
             db.skip = skip;
             
