@@ -47,9 +47,9 @@ namespace BLL.Ifood
             Connection.Instance.changeToLocal();
 
             step = 0;
-            // errorSkipHistory is not cleared here, so it carries over between runs until the
-            // process restarts.
-            logHistory = errorHistory = string.Empty;
+            // errorSkipHistory is cleared here too, so skipped-record messages from earlier
+            // runs are not logged again.
+            logHistory = errorHistory = errorSkipHistory = string.Empty;
             listaMovimento = new List<MovimentoDeliveryIfoodConhecimento>();
             DateToSync = initialDateToSync;
             worker = workerIfood;
