@@ -30,7 +30,7 @@ namespace BLL.Mercos {
                 MercosBLL.logHistory = MercosBLL.logHistory + String.Format($"{MercosBLL.step}>------ Tabela FINANCEIRO CONTA sincronizada com sucesso!{Environment.NewLine}");
 
             } catch (Exception ex) {
-                MercosBLL.logHistory = MercosBLL.logHistory + String.Format($"{MercosBLL.step}>------ Erro: Falha em um financeiro conta - {ex.getExceptionMessage()} {Environment.NewLine}");
+                MercosBLL.logHistory = MercosBLL.logHistory + String.Format("{0}>------ Erro: Falha em um financeiro conta - {1} {2}", MercosBLL.step, ex.getExceptionMessage(), Environment.NewLine);
                 MercosBLL.errorHistory = MercosBLL.errorHistory + "Erro: Falha em um financeiro conta - " + ex.getExceptionMessage() + " " + Environment.NewLine;
             } finally {
                 MercosBLL.worker.ReportProgress(10);
