@@ -932,7 +932,7 @@ namespace BLL
         {
             FormaPagamentoDAL db = new FormaPagamentoDAL();
 
-            db.field = SqlField.tableAndField(() => db.tbl.Codigo) ?? "";
+            db.field = "CAST(" + SqlField.tableAndField(() => db.tbl.Codigo) + " AS INT)";
 
             // The code column is compared as text, limited to codes of one to four digits.
             string codigoField = SqlField.tableAndField(() => db.tbl.Codigo);
