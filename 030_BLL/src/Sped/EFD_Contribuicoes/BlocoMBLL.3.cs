@@ -54,7 +54,7 @@ namespace BLL.Sped.EFD_Contribuicoes
                 {
                     a,
                     VL_CONT_APUR = a.a.gp.Sum(i =>
-                    Math.Round((i.contribuicoes.Base_PIS * i.contribuicoes.PIS_Perc) / 100, 2)),
+                    Math.Round((i.contribuicoes.Base_PIS * i.contribuicoes.PIS_Perc) / 100, 2, MidpointRounding.AwayFromZero)),
                 })
                 .Select(a => new
                 {
