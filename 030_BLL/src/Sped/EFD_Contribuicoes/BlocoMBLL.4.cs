@@ -24,7 +24,7 @@ namespace BLL.Sped.EFD_Contribuicoes
                     .GroupBy(contribuicoes => new { contribuicoes.getCod_Cont_PIS, contribuicoes.PIS_Perc }, contribuicoes => new { contribuicoes })
                     .Select(gp => new { gp, VL_REC_BRT = gp.Sum(i => i.contribuicoes.Valor_Final) })
                     .Select(a => new { a, VL_BC_CONT = a.gp.Sum(i => i.contribuicoes.PIS_Perc.isGreaterThanZero() ? i.contribuicoes.Base_PIS : 0) })
-                    .Select(a => new { a, VL_CONT_APUR = a.a.gp.Sum(i => Math.Round(i.contribuicoes.Base_PIS * i.contribuicoes.PIS_Perc / 100, 2)) })
+                    .Select(a => new { a, VL_CONT_APUR = a.a.gp.Sum(i => Math.Round(i.contribuicoes.Base_PIS * i.contribuicoes.PIS_Perc / 100, 2, MidpointRounding.AwayFromZero)) })
                     .Select(a => new { a, VL_AJUS_ACRES = 0 })
                     .Select(a => new { a, VL_AJUS_REDUC = 0 })
                     .Select(a => new { a, VL_CONT_DIFER = 0 })
