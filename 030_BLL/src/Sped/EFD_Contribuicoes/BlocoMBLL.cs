@@ -93,7 +93,7 @@ namespace BLL.Sped.EFD_Contribuicoes
                                                             .Select(a => new
                                                             {
                                                                 a,
-                                                                SLD_CRED = Math.Round(((a.VL_BC_PIS * a.gp.Key.PIS_Perc) / 100), 2),
+                                                                SLD_CRED = Math.Round(((a.VL_BC_PIS * a.gp.Key.PIS_Perc) / 100), 2, MidpointRounding.AwayFromZero),
                                                             })
                                                             .Select(a => new RegistroM100
                                                             {
