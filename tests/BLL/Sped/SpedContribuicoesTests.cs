@@ -105,6 +105,19 @@ namespace Tests.BLL.Sped
             Assert.DoesNotContain(linhas, l => l.StartsWith("|M800|"));
         }
 
+        /// <summary>
+        /// Issue 245: M210 rounds each sale's PIS half up, as the sale stores it (C100).
+        /// </summary>
+        [Fact]
+        public void m210_takes_a_sales_pis_of_half_a_cent_rounded_half_up_as_its_c100_shows_it()
+        {
+            var d = new SpedSintegraDados();
+            d.pisMeioCentavo();
+            var linhas = gerar(d);
+            Assert.Equal("0,17", linhas.Single(l => l.StartsWith("|C100|") && l.Split('|')[8] == "601").Split('|')[26]);
+            Assert.Equal("0,17", linhas.Single(l => l.StartsWith("|M210|")).Split('|')[11]);
+        }
+
         [Fact]
         public void blocks_a_d_i_and_p_are_opened_without_data_and_closed_in_their_place_and_counted_in_9900()
         {

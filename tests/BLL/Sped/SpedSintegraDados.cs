@@ -130,6 +130,17 @@ namespace Tests.BLL.Sped
             return nota(Movimento.TIPO_MOVIMENTO.SAIDA, Cliente1, new DateTime(2024, 1, 24), 501, 55, null, i);
         }
 
+        /// <summary>
+        /// NF-e 601: CANETA 1 x 10.00 CST 00 / 5102, its PIS 1.65 % (0.165) stored rounded half up
+        /// (0.17), as the tax calculator stores it.
+        /// </summary>
+        public Movimento pisMeioCentavo()
+        {
+            var i = item(Caneta, 1, 10, 5102, "00");
+            i.Valor_PIS = 0.17m;
+            return nota(Movimento.TIPO_MOVIMENTO.SAIDA, Cliente1, new DateTime(2024, 1, 24), 601, 55, null, i);
+        }
+
         static Movimento_Produto item(Produto produto, decimal qtde, decimal unitario, int cfop, string cst, Action<Movimento_Produto> ajuste = null)
         {
             var i = new Movimento_Produto
