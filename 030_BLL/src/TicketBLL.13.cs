@@ -97,7 +97,9 @@ namespace BLL
                     return;
                 }
 
-                img = new Bitmap(img);
+                Image imgOriginal = img;
+                img = new Bitmap(imgOriginal);
+                imgOriginal.Dispose();
 
                 // The header always starts at the top margin, so height is reset here instead of
                 // being advanced.
@@ -105,6 +107,7 @@ namespace BLL
                 g.DrawImage(img, recuoEsquerda, height);
                 height += img.Height + 15;
             }
+            img?.Dispose();
         }
 
         public static void printLogoDefault(bool printLogoVrSystem = true)
@@ -128,6 +131,7 @@ namespace BLL
                 height += imgLogo.Height + 25;
                 string txt = "vr tech";
                 printCenter(txt, bold);
+                bold.Dispose();
                 height += 20;
             }
             else if (imgLogo != null && imgLogo.Size.Height > 1 && printLogoVrSystem)
@@ -135,7 +139,9 @@ namespace BLL
                 if (Mode.Equals(MODO.ENUMERATOR)) { listLinhas.Add(new Linha { Tipo = Linha.TIPO.Img_Logo }); return; }
                 // A store logo is always scaled to 80x80, and the 85 px advance below leaves 5 px
                 // of space after it.
-                imgLogo = new Bitmap(imgLogo, new Size(80, 80));
+                Image imgOriginal = imgLogo;
+                imgLogo = new Bitmap(imgOriginal, new Size(80, 80));
+                imgOriginal.Dispose();
                 height += heightDefault;
                 g.DrawImage(imgLogo, marginLeft + marginWidth / 2 - imgLogo.Width / 2, height);
                 imgLogo.Dispose();
@@ -198,6 +204,7 @@ namespace BLL
                 e.HasMorePages = false;
             });
             document.Print();
+            fontTitulo.Dispose();
         }
 
         public static void printRelatorioTotalizadorTef(List<RelatorioTotalizadorTefViewModel> lo)
@@ -262,6 +269,7 @@ namespace BLL
                 e.HasMorePages = false;
             });
             document.Print();
+            fontTitulo.Dispose();
         }
 
         public static void printRelatorioEntregasDetalhado(List<Rel_Entregas_Detalhado> lo, DateTime dtIni, DateTime dtFin)
@@ -346,6 +354,7 @@ namespace BLL
                 e.HasMorePages = false;
             });
             document.Print();
+            fontTitulo.Dispose();
         }
 
         private static void imprimirTotal(List<Rel_Entregas_Detalhado> lo, Rel_Entregas_Detalhado item, ref Funcionario entregadorAtual)
@@ -392,7 +401,6 @@ namespace BLL
         public static void enviarPrintCozinha(string mensagem, string impressora, int numeroMesa, string area, string usuarioEnvio)
         {
             Font fontBold = new Font("Courier New", 8, FontStyle.Bold);
-            Font fontBigger = new Font("Courier New", 18, FontStyle.Bold);
 
             PrintDocument document = new PrintDocument();
             var padSize = new PaperSize { Width = 290, Height = 90000 };
@@ -464,6 +472,7 @@ namespace BLL
                 printDefault(line, FontStyle.Bold);
             });
             document.Print();
+            fontBold.Dispose();
         }
 
         private static void printCancelamentoItemIfExists(Movimento_Produto item, int fontSize)
