@@ -174,7 +174,6 @@ namespace BLL
 
             string fontName = "Courier New";
             #region Fonts
-            System.Drawing.Font printFont = new System.Drawing.Font("Courier New", 12);
             System.Drawing.Font printFontTitulo1 = new System.Drawing.Font("Courier New", 6);
             System.Drawing.Font printFontTitulo2 = new System.Drawing.Font("Arial", 9, FontStyle.Bold);
             System.Drawing.Font printFontNormal = new System.Drawing.Font("Courier New", 6, System.Drawing.FontStyle.Bold);
@@ -204,7 +203,8 @@ namespace BLL
                 #region Configuração das fontes
 
                 height += 10;
-                printCenter("NFC-e", new System.Drawing.Font(fontName, 10));
+                using (System.Drawing.Font fontNFCe = new System.Drawing.Font(fontName, 10))
+                    printCenter("NFC-e", fontNFCe);
                 printDefault("\n", FontStyle.Bold);
                 printDefault(selObj.Filial.Razao, FontStyle.Bold);
                 printDefault("CNPJ: " + selObj.Filial.CNPJ + "   IE: " + selObj.Filial.Inscricao_Estadual, FontStyle.Bold);
@@ -426,6 +426,9 @@ namespace BLL
             int qtdCopiasJaRetirados = Login.get.PDV?.QtdCopiasImpressaoNFCe ?? 1;
             for (int i = 0; i < (qtdCopiasJaRetirados.isLessThanEqualToZero() ? 1 : qtdCopiasJaRetirados); i++)
                 pd.Print();
+            printFontTitulo1.Dispose();
+            printFontTitulo2.Dispose();
+            printFontNormal.Dispose();
 
             return caminho;
         }
@@ -469,6 +472,7 @@ namespace BLL
                 g.DrawString(value, printFontBold, System.Drawing.Brushes.Black, recuoEsquerda, height);
             else
                 listLinhas.Add(new Linha { Conteudo = value, Tipo = Linha.TIPO.TEXTO });
+            printFontBold.Dispose();
 
             height += 2;
         }
@@ -504,6 +508,7 @@ namespace BLL
             System.Drawing.Font printFontBold = new System.Drawing.Font("Courier New", fontSize, System.Drawing.FontStyle.Bold);
 
             g.DrawString(value, printFontBold, System.Drawing.Brushes.Black, recuoEsquerda, height);
+            printFontBold.Dispose();
             height += fontSize / 4;
         }
 
@@ -577,6 +582,7 @@ namespace BLL
                     text = value;
 
                 g.DrawString(text, printFont, System.Drawing.Brushes.Black, recuoEsquerda, height);
+                printFont.Dispose();
             }
         }
 
@@ -599,6 +605,7 @@ namespace BLL
                     text = value;
 
                 g.DrawString(text, printFont, System.Drawing.Brushes.Black, recuoEsquerda, height);
+                printFont.Dispose();
             }
         }
 
@@ -634,9 +641,6 @@ namespace BLL
             for (int i = 0; i <= value.Length; i += (int)x)
             {
                 height += heightDefault;
-                // printFont is created for each slice but is not used. Drawing uses the `font`
-                // argument.
-                System.Drawing.Font printFont = new System.Drawing.Font("Courier New", fontSize, System.Drawing.FontStyle.Regular);
 
                 string text = string.Empty;
                 if (value.Length < x)
