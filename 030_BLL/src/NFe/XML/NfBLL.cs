@@ -75,6 +75,14 @@ namespace BLL.NFe.XML
                     throw new ExceptionFP("A tag de assinatura " + pUri.Trim() + " não é unica.");
 
                 x509 = collection1[0];
+                foreach (X509Certificate2 candidato in collection1)
+                {
+                    if (candidato.HasPrivateKey && DateTime.Now >= candidato.NotBefore && DateTime.Now <= candidato.NotAfter)
+                    {
+                        x509 = candidato;
+                        break;
+                    }
+                }
 
                 // cria objeto SignedXml
                 SignedXml signedXml = new SignedXml(xmlDoc);
