@@ -845,6 +845,7 @@ namespace BLL.Configs
         /// </summary>
         public static void geraXmlGourmet_Config(Gourmet_Config conf)
         {
+            XmlTextWriter textWritter = null;
             try
             {
                 // XmlTextWriter with a path would create the file itself. The empty-file step only
@@ -852,7 +853,7 @@ namespace BLL.Configs
                 if (!System.IO.File.Exists(pathGourmetConfig)) System.IO.File.Create(pathGourmetConfig).Close();
 
                 // A null encoding makes the writer use UTF-8.
-                XmlTextWriter textWritter = new XmlTextWriter(pathGourmetConfig, null);
+                textWritter = new XmlTextWriter(pathGourmetConfig, null);
                 textWritter.WriteStartDocument();
                 textWritter.Formatting = Formatting.Indented;
                 textWritter.WriteComment("Arquivo utilizado para configurações padrão de abertura do PDV Gourmet");
@@ -922,6 +923,11 @@ namespace BLL.Configs
                 textWritter.Close();
             }
             catch (Exception ex) { throw ex; }
+            finally
+            {
+                if (textWritter != null)
+                    textWritter.Close();
+            }
         }
 
         /// <summary>
