@@ -194,12 +194,15 @@ namespace BLL
         {
             string url = @"http://files.example/files/unidades.csv";
             HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(url);
-            HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse();
-            StreamReader streamReader = new StreamReader(httpWebResponse.GetResponseStream());
-            // Splitting on both '\r' and '\n' with RemoveEmptyEntries lets CRLF and LF files both
-            // produce one entry per row with no blank entries.
-            string[] linhas = streamReader.ReadToEnd().Split(Environment.NewLine.ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
-            streamReader.Close();
+            string[] linhas;
+            using (HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse())
+            using (StreamReader streamReader = new StreamReader(httpWebResponse.GetResponseStream()))
+            {
+                // Splitting on both '\r' and '\n' with RemoveEmptyEntries lets CRLF and LF files both
+                // produce one entry per row with no blank entries.
+                linhas = streamReader.ReadToEnd().Split(Environment.NewLine.ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+                streamReader.Close();
+            }
 
             return linhas;
         }
