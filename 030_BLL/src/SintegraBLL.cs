@@ -881,14 +881,14 @@ namespace BLL {
         #region Writes Registros
         /// <summary>
         /// The file name carries a timestamp to the second, so two runs in the same second reuse
-        /// the file. OpenOrCreate does not truncate, so a shorter file leaves old bytes at the end.
+        /// the file, which is then truncated and written anew.
         /// The writer uses the system ANSI code page and is not closed if a write throws.
         /// </summary>
         private static string writeSintegra(string caminho, Entity.Sintegra.Sintegra sintegra) {
             try {
                 Tool.createDirectory(caminho);
                 string caminhoSintegra = caminho + "\\SINTEGRA_" + DateTime.Now.ToString("yyMMddHHmmss") + ".txt";
-                StreamWriter file = new StreamWriter(new FileStream(caminhoSintegra, FileMode.OpenOrCreate, FileAccess.ReadWrite), Encoding.Default);
+                StreamWriter file = new StreamWriter(new FileStream(caminhoSintegra, FileMode.Create, FileAccess.ReadWrite), Encoding.Default);
 
                 // The write order follows the layout: 10, 11, the 50s, 61/61R, 70, 74, 75, the
                 // 88s, and 90 last.
