@@ -197,7 +197,7 @@ namespace BLL.Tef
                 }
                 return arq;
             }
-            catch (Exception ex) { throw new ExceptionFP("Não foi possível ler o arquivo de retorno.", ex.InnerException); }
+            catch (Exception ex) { throw new ExceptionFP("Não foi possível ler o arquivo de retorno.", ex); }
         }
 
         /// <summary>
