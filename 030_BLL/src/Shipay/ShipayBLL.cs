@@ -58,7 +58,7 @@ namespace BLL.Shipay
         internal static AuthViewModel genNewAuth()
         {
             Caixa caixa                 = getCurrentCaixa();
-            HttpClient client           = new HttpClient();
+            using HttpClient client     = new HttpClient();
             string url                  = getUrlWithRoute("pdvauth");           
 
             client.DefaultRequestHeaders.Accept.Clear();
@@ -80,7 +80,7 @@ namespace BLL.Shipay
 
         internal static AuthViewModel authFromRefreshToken(string refreshToken)
         {
-            HttpClient client = new HttpClient();
+            using HttpClient client = new HttpClient();
             string url = getUrlWithRoute("refresh-token");
 
             client.BaseAddress = new Uri(url);
@@ -101,7 +101,7 @@ namespace BLL.Shipay
         public static List<WalletViewModel> listWallets()
         {
             AuthViewModel authToken     = auth(); // Token em cache. Toda vez vai gerar um novo caso tenha expirado.
-            HttpClient client           = new HttpClient();
+            using HttpClient client     = new HttpClient();
             string url                  = getUrlWithRoute("v1/wallets");
 
             client.BaseAddress = new Uri(url);
@@ -125,7 +125,7 @@ namespace BLL.Shipay
             // When the Pix amount differs from the movement's final total, this flag is passed on
             // so the order can be built for a partial Pix payment.
             bool isValorPixDiferente    = valorPix != movimento.Total_Final;
-            HttpClient client           = new HttpClient();
+            using HttpClient client     = new HttpClient();
             string url                  = getUrlWithRoute("order");
 
             client.BaseAddress = new Uri(url);
@@ -146,7 +146,7 @@ namespace BLL.Shipay
         public static OrderStatusViewModel getOrderStatus(string orderId)
         {
             AuthViewModel authToken     = auth();
-            HttpClient client           = new HttpClient();
+            using HttpClient client     = new HttpClient();
             string url                  = string.Format(getUrlWithRoute("order/{0}"), orderId);
 
             client.BaseAddress = new Uri(url);
@@ -163,7 +163,7 @@ namespace BLL.Shipay
         public static CancelOrderViewModel cancelPendingOrder(OrderViewModel order)
         {
             AuthViewModel authToken = auth();
-            HttpClient client = new HttpClient();
+            using HttpClient client = new HttpClient();
             string url = string.Format(getUrlWithRoute("order/{0}"), order.order_id);
 
             client.BaseAddress = new Uri(url);
@@ -180,7 +180,7 @@ namespace BLL.Shipay
         private static RefundOrderViewModel refundOrder(Movimento_TEF pix)
         {
             AuthViewModel authToken = auth();
-            HttpClient client = new HttpClient();
+            using HttpClient client = new HttpClient();
             string url = string.Format(getUrlWithRoute("order/{0}"), pix.Codigo_Controle);
             // The refund uses DELETE on the order's refund route, with the stored control code as
             // the order id.
