@@ -408,6 +408,8 @@ namespace BLL {
 					printCenter(footerPromocional, fontPromocional);
 				});
 				printDocument1.Print();
+				fontBold.Dispose();
+				fontNormal.Dispose();
 			} catch {
 				throw;
 			}
