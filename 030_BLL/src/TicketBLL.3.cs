@@ -103,6 +103,7 @@ namespace BLL {
                 var fontReceituario = new Font("Courier New", fontSize);
 
                 printCenter("*** RECEITUÁRIO ***", fontReceituario);
+                if (Mode.Equals(MODO.IMPRESSAO)) fontReceituario.Dispose();
 
                 foreach (var item in selObj.Cli_For.pessoaReceituarios) {
                     // Only prescriptions flagged to print are shown. The title still prints even
@@ -223,6 +224,7 @@ namespace BLL {
             if (selObj.FinanceiroOnlyAtivos.Where(i => !i.isDevolveDinheiroDeTrocaMaior()).Any()) {
                 Font fontDetalharPagamento = new Font("Courier New", fontSize);
                 printCenter("*** DETALHAR PAGAMENTO ***", fontDetalharPagamento);
+                if (Mode.Equals(MODO.IMPRESSAO)) fontDetalharPagamento.Dispose();
                 height += 5;
 
                 // This test does not exclude the cash-returning entries, but the loop below does.
@@ -256,6 +258,7 @@ namespace BLL {
             if (formaPagamentos.Any(i => i.ParcelaOnlyAtivo.Any(j => j.ImprimirResumoTicket))) {
                 Font fontDetalharPagamento = new Font("Courier New", fontSize);
                 printCenter("*** CONDIÇÕES PAGAMENTO ***", fontDetalharPagamento);
+                if (Mode.Equals(MODO.IMPRESSAO)) fontDetalharPagamento.Dispose();
                 height += 5;
 
                 // Only methods with at least one active installment flagged for the ticket are
@@ -295,6 +298,7 @@ namespace BLL {
 
                 Font font = new Font("Courier New", 6);
                 printCenter(selObj.Dados_NFe.getChave_Acesso_Formatada, font);
+                if (Mode.Equals(MODO.IMPRESSAO)) font.Dispose();
                 height += 10;
             }
         }
@@ -332,6 +336,8 @@ namespace BLL {
 
                 texto = selObj.Dados_NFe.Data_Cancelamento.ToString("dd/MM/yyyy") + " - " + selObj.Dados_NFe.Hora_Cancelamento;
                 printCenter(texto, fontBarCodeImpressao);
+                if (Mode.Equals(MODO.IMPRESSAO)) fontImpressao.Dispose();
+                if (Mode.Equals(MODO.IMPRESSAO)) fontBarCodeImpressao.Dispose();
                 height += 10;
 
                 printChaveAcessoFormatada(selObj, true);
@@ -372,6 +378,7 @@ namespace BLL {
             // The lookup address is chosen by the branch's state and NFC-e environment, so a
             // change to either setting changes the printed address.
             printCenter(NfeWebServiceBLL.get(Login.get.Filial.UF, Login.get.Filial.NFCe_Ambiente, NFe_WebService.Servico_ID.ChaveURL).URL, fontMensagem);
+            if (Mode.Equals(MODO.IMPRESSAO)) fontMensagem.Dispose();
         }
         #endregion methods
     }
