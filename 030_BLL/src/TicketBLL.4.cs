@@ -41,6 +41,7 @@ namespace BLL
                     TicketBLL.height += 10;
                 }
             }
+            if (Mode.Equals(MODO.IMPRESSAO)) printFont3.Dispose();
         }
 
         private static void printTipoEmissaoNfce(Movimento selObj)
@@ -53,14 +54,17 @@ namespace BLL
                 else
                     TicketBLL.printCenter("EMISSÃO NORMAL", printFont3);
             }
+            if (Mode.Equals(MODO.IMPRESSAO)) printFont3.Dispose();
         }
 
         /// <summary>The NF-e's message from the fisco (xMsg), one line per part, as the fixed NFC-e ticket prints it.</summary>
         private static void printMensagemFisco(Movimento selObj)
         {
+            Font printFont = new Font("Courier New", 6, FontStyle.Bold);
             if (selObj.Dados_NFe.xMsg.isNotEmpty())
                 foreach (var msg in selObj.Dados_NFe.xMsg.Split('|'))
-                    TicketBLL.printCenter(msg, new Font("Courier New", 6, FontStyle.Bold));
+                    TicketBLL.printCenter(msg, printFont);
+            if (Mode.Equals(MODO.IMPRESSAO)) printFont.Dispose();
         }
 
         private static void printQrCode(string url, int tamanhoQrCode)
@@ -215,6 +219,7 @@ namespace BLL
             // The cursor moves to whichever is lower, the QR bottom or the last text line, plus a
             // 10 unit gap, so the next block never overlaps the image.
             TicketBLL.height = (TicketBLL.height > altura_completa ? TicketBLL.height : altura_completa) + 10;
+            printFont.Dispose();
         }
         private static void printParcelasCodebar(LayoutImpressaoField field, Movimento selObj)
         {
@@ -264,6 +269,7 @@ namespace BLL
                         printDash(new string('=', width), true);
                     }
                 }
+                if (Mode.Equals(MODO.IMPRESSAO)) printFont2.Dispose();
             }
         }
         private static void printSequenciaCodebar(LayoutImpressaoField field, Movimento selObj)
@@ -274,6 +280,7 @@ namespace BLL
             if (selObj.Sequencia > 0)
                 printCodeBar(selObj.getSeqOrIde.ToString());
             printCenter(selObj.Ide.ToString(), printFont);
+            if (Mode.Equals(MODO.IMPRESSAO)) printFont.Dispose();
         }
         private static void printIdCodebar(LayoutImpressaoField field, Movimento selObj)
         {
@@ -296,9 +303,10 @@ namespace BLL
             }
             // Logos are forced to 80x80. The later advance of 85 is the 80 image plus a 5 unit
             // gap.
-            imagePartner = new Bitmap(imagePartner, new Size(80, 80));
+            using (Image imageOriginal = imagePartner) imagePartner = new Bitmap(imageOriginal, new Size(80, 80));
             height += heightDefault;
             g.DrawImage(imagePartner, marginLeft + (marginWidth / 2) - (imagePartner.Width / 2), height);
+            imagePartner.Dispose();
             height += 85;
         }
 
@@ -330,6 +338,7 @@ namespace BLL
 
             String name = "vr tech";
             printCenter(name, printFont);
+            printFont.Dispose();
 
             height += 20;
         }
@@ -347,9 +356,10 @@ namespace BLL
             // gets only the company code.
             Image imageFilial = FilialBLL.getLogoForTicket(filialCodigo);
             if (imageFilial == null || imageFilial.Size.Height <= 1) return;
-            imageFilial = new Bitmap(imageFilial, new Size(80, 80));
+            using (Image imageOriginal = imageFilial) imageFilial = new Bitmap(imageOriginal, new Size(80, 80));
             height += heightDefault;
             g.DrawImage(imageFilial, marginLeft + (marginWidth / 2) - (imageFilial.Width / 2), height);
+            imageFilial.Dispose();
             height += 85;
         }
         private static void printDataImpressao(LayoutImpressaoField field)
@@ -426,12 +436,14 @@ namespace BLL
             // Draws a Code128 barcode with checksum at height 30. It is centred like the logos.
             Image image = code128BarcodeDraw.Draw(valor, 30);
             g.DrawImage(image, TicketBLL.marginLeft + (TicketBLL.marginWidth / 2) - (image.Width / 2), TicketBLL.height);
+            image.Dispose();
             if (showTextCode)
             {
                 TicketBLL.height += 15;
                 string text = valor.ToString();
                 TicketBLL.printCenter(text, printFont);
             }
+            printFont.Dispose();
         }
         private static void preImpressaoTicketMovimento(Movimento movimento, string printName)
         {
@@ -551,6 +563,7 @@ namespace BLL
                 for (int i = 1; i <= impressaoVia; i++)
                     pd.Print();
             }
+            printFontNormal.Dispose();
         }
     }
 }
