@@ -159,6 +159,7 @@ namespace BLL
                 else
                     for (int i = 1; i <= impressaoVia; i++)
                         pd.Print();
+                printFontNormal.Dispose();
 
                 return pdfFile;
             }
@@ -244,6 +245,7 @@ namespace BLL
                     openPrintPreview(pd);
                 else
                     pd.Print();
+                printFontNormal.Dispose();
 
                 return pdfFile;
             }
@@ -292,6 +294,7 @@ namespace BLL
                 openPrintPreview(pd);
             else
                 pd.Print();
+            printFontNormal.Dispose();
         }
 
         #endregion
@@ -375,6 +378,8 @@ namespace BLL
                     printNewLine();
                 };
                 pd.Print();
+                fontBold.Dispose();
+                printFontTitle.Dispose();
             }
             catch (ExceptionFP)
             {
@@ -502,6 +507,8 @@ namespace BLL
                     }
                 };
                 pd.Print();
+                fontBold.Dispose();
+                printFontTitle.Dispose();
             }
             catch
             {
