@@ -501,6 +501,8 @@ namespace BLL
                 // Imprime o documento
                 for (int i = 0; i < (qtdeCopias.isLessThanEqualToZero() ? 1 : qtdeCopias); i++)
                     pd.Print();
+                fontBold.Dispose();
+                fontTitulo.Dispose();
 
             }
             catch (ExceptionFP)
@@ -579,6 +581,8 @@ namespace BLL
                 // Imprime o documento
                 for (int i = 0; i < (qtdeCopias.isLessThanEqualToZero() ? 1 : qtdeCopias); i++)
                     pd.Print();
+                fontBold.Dispose();
+                fontTitulo.Dispose();
 
             }
             catch (ExceptionFP)
