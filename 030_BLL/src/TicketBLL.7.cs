@@ -54,6 +54,7 @@ namespace BLL
                     // Centres the barcode image horizontally within the margin, at the current
                     // running height.
                     e.Graphics.DrawImage(barCode, e.MarginBounds.Left + (e.MarginBounds.Width / 2) - (barCode.Width / 2), height);
+                    barCode.Dispose();
                     // The barcode is drawn directly on Graphics and does not advance height
                     // itself; only the following new lines move the cursor past it.
                     printNewLine();
@@ -97,6 +98,8 @@ namespace BLL
                 int vias = Login.get.PDV?.QtdViasEntradaRetiradaCaixa ?? Login.get.Gourmet?.QtdViasEntradaRetiradaCaixa ?? 1;
                 for (int imp = 0; imp < (vias.isLessThanEqualToZero() ? 1 : vias); imp++)
                     p.Print();
+                fontBold.Dispose();
+                fontTitulo.Dispose();
             }
             catch (ExceptionFP) { throw; }
             catch { throw new Exception("Não foi possível imprimir o comprovante de credito"); }
@@ -155,6 +158,7 @@ namespace BLL
                     Code128BarcodeDraw barcode = BarcodeDrawFactory.Code128WithChecksum;
                     Image barCode = barcode.Draw(code, 30);
                     e.Graphics.DrawImage(barCode, e.MarginBounds.Left + (e.MarginBounds.Width / 2) - (barCode.Width / 2), height);
+                    barCode.Dispose();
                     printNewLine();
                     printDash(new string('.', width));
                     printNewLine();
@@ -191,6 +195,8 @@ namespace BLL
                     printCenter(footerPromocional, fontPromocional);
                 };
                 p.Print();
+                fontBold.Dispose();
+                fontTitulo.Dispose();
             }
             catch (ExceptionFP) { throw; }
             catch (Exception) { throw new Exception("Não foi possível imprimir o comprovante de credito"); }
@@ -243,6 +249,8 @@ namespace BLL
                     printCenter(footerPromocional, fontPromocional);
                 };
                 p.Print();
+                fontBold.Dispose();
+                fontTitulo.Dispose();
             }
             catch (ExceptionFP) { throw new ExceptionFP("Não foi possível imprimir o comprovante de credito"); }
         }
@@ -302,6 +310,8 @@ namespace BLL
                 printCenter(footerPromocional, fontPromocional);
             };
             p.Print();
+            fontBold.Dispose();
+            fontTitulo.Dispose();
         }
     }
 }
