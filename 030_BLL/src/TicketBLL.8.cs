@@ -218,6 +218,8 @@ namespace BLL
 
                 height += 10;
                 printCenter(footerPromocional, fontPromocional);
+                fonteCenter.Dispose();
+                fonteCenterBold.Dispose();
             };
             // Printing goes through the page handler above once per page; everything is drawn on
             // one page and HasMorePages is never set.
