@@ -216,6 +216,7 @@ namespace BLL
             else
                 for (var i = 1; i <= impressaoVia; i++)
                     pd.Print();
+            printFontNormal.Dispose();
 
             #endregion
         }
@@ -328,6 +329,7 @@ namespace BLL
                 else
                     for (var i = 1; i <= impressaoVia; i++)
                         pd.Print();
+                printFontNormal.Dispose();
 
                 return path;
                 #endregion
