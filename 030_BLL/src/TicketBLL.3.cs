@@ -336,8 +336,7 @@ namespace BLL {
 
                 texto = selObj.Dados_NFe.Data_Cancelamento.ToString("dd/MM/yyyy") + " - " + selObj.Dados_NFe.Hora_Cancelamento;
                 printCenter(texto, fontBarCodeImpressao);
-                if (Mode.Equals(MODO.IMPRESSAO)) fontImpressao.Dispose();
-                if (Mode.Equals(MODO.IMPRESSAO)) fontBarCodeImpressao.Dispose();
+                if (Mode.Equals(MODO.IMPRESSAO)) { fontImpressao.Dispose(); fontBarCodeImpressao.Dispose(); }
                 height += 10;
 
                 printChaveAcessoFormatada(selObj, true);

@@ -190,11 +190,7 @@ namespace BLL.CustomClasses {
 				var text = value as string;
 				if (text == null) throw unsupported("LIKE sem texto");
 				// The LIKE pattern is passed as given, so its wildcards keep their meaning.
-				var likeField = resolveField(property);
-				var likeAlias = nextParameterAlias();
-				var likeName = SqlFilter.@get(likeField.MemberExpression, likeField.Alias, likeAlias);
-				result.Parameters.Add(SqlDbParameter.create(likeName, likeField.SqlDbType, text));
-				return SqlFilter.like(likeField.MemberExpression, likeField.Alias, likeAlias, true);
+				return compileLike(property, text, escape: false);
 			}
 
 			var resolvedField = resolveField(property);
@@ -218,14 +214,15 @@ namespace BLL.CustomClasses {
 
 			throw unsupported($"comparação {operatorType}");
 		}
-		private string compileLike(OperandProperty property, string value, string prefix = "", string suffix = "") {
+		private string compileLike(OperandProperty property, string value, string prefix = "", string suffix = "", bool escape = true) {
 			var field = resolveField(property);
 			var alias = nextParameterAlias();
 			var name = SqlFilter.@get(field.MemberExpression, field.Alias, alias);
 			// The backslash is escaped first so the escapes added for %, _ and [ are not doubled;
 			// the user text then matches literally and only the added prefix and suffix act as
 			// wildcards, e.g. "50%" with Contains becomes %50\%%.
-			var pattern = prefix + value.Replace("\\", "\\\\").Replace("%", "\\%").Replace("_", "\\_").Replace("[", "\\[") + suffix;
+			// Without escape the value is the pattern itself.
+			var pattern = escape ? prefix + value.Replace("\\", "\\\\").Replace("%", "\\%").Replace("_", "\\_").Replace("[", "\\[") + suffix : value;
 			result.Parameters.Add(SqlDbParameter.create(name, field.SqlDbType, pattern));
 			return SqlFilter.like(field.MemberExpression, field.Alias, alias, true);
 		}
