@@ -21,7 +21,7 @@ namespace Tests.BLL.Sped
             Login.get.Filial = d.Filial;
             Login.get.FiltroEntradasSpedSintegra = Movimento.FiltroDataEntradaSpedSintegraEnumerator.Gravacao;
             Login.get.FiltroSaidasSpedSintegra = FiltroDataSaidaSpedSintegraEnumerator.Gravacao;
-            var pasta = Path.Combine(Path.GetTempPath(), "spedpc" + d.Filial.Codigo);
+            var pasta = Path.Combine(Path.GetTempPath(), "spedpc" + Guid.NewGuid().ToString("N"));
             SpedBLL.errorHistory.Clear();
 
             SpedBLL.gerarSPED(pasta, new DateRangeVr(SpedSintegraDados.Inicio, SpedSintegraDados.Fim), (int)SpedBLL.MODELO_SPED.EFD_CONTRIBUICOES, false, SpedSintegraDados.Fim, 1,

@@ -22,7 +22,7 @@ namespace Tests.BLL.Sped
             Login.get.Filial = global::BLL.FilialBLL.get(d.Filial.Codigo);
             Login.get.FiltroEntradasSpedSintegra = Movimento.FiltroDataEntradaSpedSintegraEnumerator.Gravacao;
             Login.get.FiltroSaidasSpedSintegra = FiltroDataSaidaSpedSintegraEnumerator.Gravacao;
-            var pasta = Path.Combine(Path.GetTempPath(), "sped" + d.Filial.Codigo);
+            var pasta = Path.Combine(Path.GetTempPath(), "sped" + Guid.NewGuid().ToString("N"));
             SpedBLL.errorHistory.Clear();
 
             SpedBLL.gerarSPED(pasta, new DateRangeVr(SpedSintegraDados.Inicio, SpedSintegraDados.Fim), (int)SpedBLL.MODELO_SPED.EFD_ICMS_IPI, false, SpedSintegraDados.Fim, 1,
