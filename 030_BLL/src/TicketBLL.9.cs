@@ -114,9 +114,11 @@ namespace BLL{
                     // The height of one text line is measured from a sample string. It serves as
                     // the starting vertical position before the logo is drawn.
                     height = (int)Math.Ceiling(g.MeasureString("###", fontNormal).Height);
+                    fontNormal.Dispose();
 
                     // The whole body is only laid out while add is false. The finally block resets
                     // add so the next report starts fresh.
+                    if (add) fontBold.Dispose();
                     if (!add) {
 
                         #region LOGO
