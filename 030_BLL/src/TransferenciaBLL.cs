@@ -1000,7 +1000,7 @@ namespace BLL
             var totalFiliaisSincronizar = FilialBLL.listAllFilialBase().Count;
             // Only products limited to specific branches, meaning a ProdutoFilialCodigo other than
             // "0", that do not yet list the destination are adjusted.
-            foreach (var t in transferencia.TransferenciaProdutoOnlyNaoCancelado.Where(tp => tp.Produto.ProdutoFilialCodigo .isNotEquals("0") && !tp.Produto.ProdutoFilialCodigo.Contains(transferencia.Filial_Destino.toString())))
+            foreach (var t in transferencia.TransferenciaProdutoOnlyNaoCancelado.Where(tp => tp.Produto.ProdutoFilialCodigo .isNotEquals("0") && !tp.Produto.ProdutoForSyncIntVirgula.Contains(transferencia.Filial_Destino)))
             {
                 t.Produto.ProdutoForSyncIntVirgula = new System.Collections.Generic.List<int>(t.Produto.ProdutoForSyncIntVirgula) {transferencia.Filial_Destino};
 
