@@ -214,8 +214,9 @@ namespace BLL
                 VeiculoDAL db = new VeiculoDAL();
 
                 // get skips deleted records, so deleting an already deleted Ide gives obj null
-                // here and the transaction is rolled back.
+                // here; that is refused and the transaction is rolled back.
                 Veiculo obj = get(pk);
+                if (obj == null) throw new ExceptionFP("Veículo não encontrado.");
                 obj.Status = Registro.Status.Apagado.toInt();
 
                 save(obj);
