@@ -52,9 +52,12 @@ namespace BLL
                 if (string.IsNullOrEmpty(version) || version.Equals("0"))
                     return 0;
 
-                // Expects a "major.minor" value. A value without a dot throws
-                // IndexOutOfRangeException, and a non-numeric minor throws FormatException.
+                // Expects a "major.minor" value. A value without a dot reads as minor 0,
+                // and a non-numeric minor throws FormatException.
                 string[] ver = version.Split(new char[] {'.'});
+
+                if (ver.Length < 2)
+                    return 0;
 
                 return int.Parse(ver[1]);
             }
