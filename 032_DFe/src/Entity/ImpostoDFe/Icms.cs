@@ -326,8 +326,10 @@ namespace DFe.Entity.ImpostoDFe
         /// <param name="classeImpostoOperacao">Classe de imposto de operação</param>
         internal override void calcularIcms(MovimentoProdutoDFe movimentoProduto, ClasseImpostoOperacaoDFe classeImpostoOperacao)
         {
-            // Unlike the other steps this one never resets, so without a match the values set by
+            // Only the deferral percentage is reset here, so without a match the values set by
             // the single-phase step stay on the item.
+            movimentoProduto.PercentualDiferimentoMonofasico = decimal.Zero;
+
             if (classeImpostoOperacao.Operacao.CalculaICMS && classeImpostoOperacao.PercentualDiferimentoMonofasico.isGreaterThanZero() && classeImpostoOperacao.AdRemIcmsMonofasico.isGreaterThanZero() &&
                 ClasseImpostoOperacaoDFe.cstMonofasicoDiferidoCalculaImposto().Contains(classeImpostoOperacao.IcmsCst))
             {
