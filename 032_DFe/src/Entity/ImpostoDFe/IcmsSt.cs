@@ -67,7 +67,7 @@ namespace DFe.Entity.ImpostoDFe
                             // Tabelado takes the lower of the item total and quantity times the
                             // table value, e.g. 10 units at 8 cap a total of 100 at 80.
                             movimentoProduto.Base_ICMS_ST =
-                                movimentoProduto.Valor_Total >
+                                totalBase >
                                 movimentoProduto.Qtde * classeImpostoOperacaoItem.IcmsBcstMva
                                     ? movimentoProduto.Qtde * classeImpostoOperacaoItem.IcmsBcstMva
                                     : totalBase;
@@ -105,13 +105,14 @@ namespace DFe.Entity.ImpostoDFe
                         movimentoProduto.pRedBC = classeImpostoOperacaoItem.IcmsPercRedBc;
 
                         // The substitution amount is the ST tax minus the item's own ICMS; a
-                        // negative result is turned positive.
+                        // negative result becomes zero.
                         var valorIcmsSt = baseIcmsSt.calcSomaPercValor(movimentoProduto.ICMS_Perc_ST);
 
                         var valorIcmsProduto = movimentoProduto.calcBaseIcms(classeImpostoOperacaoItem)
                                                    .calcSomaPercValor(classeImpostoOperacaoItem.IcmsPerc);
 
-                        movimentoProduto.Valor_ICMS_ST = (valorIcmsSt - valorIcmsProduto).toPositiveValue();
+                        var diferencaIcmsSt = valorIcmsSt - valorIcmsProduto;
+                        movimentoProduto.Valor_ICMS_ST = diferencaIcmsSt > 0 ? diferencaIcmsSt : 0;
                     }
                 }
             }
