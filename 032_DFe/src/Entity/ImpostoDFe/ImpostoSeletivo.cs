@@ -50,7 +50,7 @@ namespace DFe.Entity.ImpostoDFe
 
         public static decimal calcSomaPercEspecValor(decimal valor, decimal perc, decimal percEspec, decimal qtde)
         {
-            return perc.toPercent() * valor +
+            return (perc.toPercent() * valor).getRound(tipoArredondamento: TipoArredondamento.Abnt) +
                    (percEspec.toPercent() * qtde).getRound(tipoArredondamento: TipoArredondamento.Abnt);
         }
     }
