@@ -7,7 +7,7 @@ namespace DFe.Entity.ImpostoDFe
         public override void calcular(MovimentoProdutoDFe movimentoProduto, ClasseImpostoOperacaoDFe classeImpostoOperacaoItem)
         {
             movimentoProduto.PIS_CST = classeImpostoOperacaoItem.PisCofinsTipo;
-            movimentoProduto.DctfNatRecCofins = classeImpostoOperacaoItem.DctfNatRecCofins;
+            movimentoProduto.DctfNatRecPIS = classeImpostoOperacaoItem.DctfNatRecPIS;
             movimentoProduto.SomaPisSt = classeImpostoOperacaoItem.SomaPisSt;
 
             movimentoProduto.BasePisSt = movimentoProduto.TotalBasePisCofins(classeImpostoOperacaoItem.DeduzirIcmsPis);
