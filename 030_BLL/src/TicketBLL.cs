@@ -72,19 +72,20 @@ namespace BLL
             else if (tipoImpressao.Equals(TIPO_IMPRESSAO_TICKET.Droid))
             {
                 // With no POS layout set on the operation, the payment-method layout is used
-                // first, then the sale layout. Each is assigned only when its Fields list is empty
-                // and it has to be reloaded. Otherwise layout keeps whatever the last print left
-                // in the static field.
+                // first, then the sale layout. Each is reloaded only when its Fields list is
+                // empty.
                 if (selObj.Operacao.LayoutTicketPosDroid__Ide.isEmpty())
                 {
-                    if (formaPagamento != null && formaPagamento.LayoutTicket.Fields.isEmpty())
+                    if (formaPagamento != null)
                     {
-                        formaPagamento.LayoutTicket = LayoutImpressaoBLL.get(formaPagamento.LayoutTicket.Ide);
+                        if (formaPagamento.LayoutTicket.Fields.isEmpty())
+                            formaPagamento.LayoutTicket = LayoutImpressaoBLL.get(formaPagamento.LayoutTicket.Ide);
                         layout = formaPagamento.LayoutTicket;
                     }
-                    else if (selObj.Operacao.Layout_Ticket.Fields.isEmpty())
+                    else
                     {
-                        selObj.Operacao.Layout_Ticket = LayoutImpressaoBLL.get(selObj.Operacao.Layout_Ticket.Ide);
+                        if (selObj.Operacao.Layout_Ticket.Fields.isEmpty())
+                            selObj.Operacao.Layout_Ticket = LayoutImpressaoBLL.get(selObj.Operacao.Layout_Ticket.Ide);
                         layout = selObj.Operacao.Layout_Ticket;
                     }
                 }
@@ -257,6 +258,7 @@ namespace BLL
                 printImgCabecalho();
                 printLogoDefault();
                 printCabecalho(selObj, null);
+                printDadosSorteio(sorteio);
                 printRodape(selObj, null);
                 printImgRodape();
 
@@ -284,10 +286,10 @@ namespace BLL
                     height = heightDefault = (int)Math.Ceiling(g.MeasureString("###", printFontNormal).Height);
 
 
-                    // 40 units are kept free at the bottom of each page. When printing to PDF with
-                    // no page height set, the page's own height is used. For example, a page
-                    // height of 1100 leaves 1060 for lines.
-                    var _heightPagina = alturaPagina.isZero() && bypassPrint ? (e.PageBounds.Size.Height - heightQRCode) : (alturaPagina - heightQRCode);
+                    // 40 units are kept free at the bottom of each page. With no page height set,
+                    // the page's own height is used. For example, a page height of 1100 leaves
+                    // 1060 for lines.
+                    var _heightPagina = alturaPagina.isZero() ? (e.PageBounds.Size.Height - heightQRCode) : (alturaPagina - heightQRCode);
 
                     do
                     {
@@ -389,9 +391,9 @@ namespace BLL
                     CUSTOM_FIELDS.SALDO_DEVEDOR.ToString(),
                     CUSTOM_FIELDS.CAIXA_MOV_IDE.ToString()
                 };
-                // Prints only when no other field follows on the same Linha. Special fields are
-                // skipped here, because they already printed themselves above.
-                if (!printLinhas.Any(i => i.Linha.Equals(field.Linha) && i.Posicao > field.Posicao && !i.Ide.Equals(field.Ide))
+                // Prints only when no other plain field follows on the same Linha. Special fields
+                // are skipped here, because they already printed themselves above.
+                if (!printLinhas.Any(i => i.Linha.Equals(field.Linha) && i.Posicao > field.Posicao && !i.Ide.Equals(field.Ide) && !teste2.Contains(i.Nome))
                         && !teste2.Any(i => i.Equals(field.Nome)))
                     printDefault(linhaConcat, field);
             }
