@@ -139,9 +139,9 @@ namespace BLL
             // Prints the accumulated line only when this field is the last one on its line,
             // meaning no other field on the same Linha has a higher Posicao. Fields at positions
             // 1, 2 and 3 of line 4 therefore give one printDefault call, made at position 3, with
-            // all three texts joined. Custom fields never reach printDefault here, so plain text
-            // gathered before one of them is printed only by a later plain field on that line.
-            if (!fields.Any(i => i.Linha == field.Linha && i.Posicao > field.Posicao && !i.Ide.Equals(field.Ide))
+            // all three texts joined. Custom fields never reach printDefault here and print
+            // themselves, so they do not count as a field that follows.
+            if (!fields.Any(i => i.Linha == field.Linha && i.Posicao > field.Posicao && !i.Ide.Equals(field.Ide) && !listFieldsForNotContinueCase.Contains(i.Nome))
                 && !listFieldsForNotContinueCase.Any(i => i.Equals(field.Nome)))
                 printDefault(texto, field);
         }
