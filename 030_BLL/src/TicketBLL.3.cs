@@ -61,10 +61,10 @@ namespace BLL {
                     LayoutImpressao.CUSTOM_FIELDS.RECEBIVEL_TROCO.ToString(),
                 };
 
-                // A line is printed only at its last field, when no other field on the same line
+                // A line is printed only at its last plain field, when no other one on the same line
                 // has a greater position. Takings fields are skipped here because
                 // printValorIfGreaterThanZero has already handled them.
-                if (!printField.Any(i => i.Linha.Equals(field.Linha) && i.Posicao > field.Posicao && !i.Ide.Equals(field.Ide))
+                if (!printField.Any(i => i.Linha.Equals(field.Linha) && i.Posicao > field.Posicao && !i.Ide.Equals(field.Ide) && !fieldCustoms.Contains(i.Nome))
                     && !fieldCustoms.Any(i => i.Equals(field.Nome)))
                     printDefault(textoLinha, field, 1F);
             }
