@@ -181,8 +181,9 @@ namespace BLL
                 isValidDelete(pk);
                 DALCore.Databases.DbHelper.instance.BeginTransaction();
                 // get filters out rows already marked Excluido, so deleting a missing or already
-                // deleted id gives null here and the next line throws.
+                // deleted id gives null here, which is refused.
                 OS_Tipo o = get(pk);
+                if (o == null) throw new ExceptionFP("Tipo de OS não encontrado.");
                 // Deletion is soft: the row stays with status Excluido and goes through save, so
                 // it gets a new Data_Alteracao and SaveWeb = false like any edit.
                 o.Status = (int)Registro.Status.Excluido;
