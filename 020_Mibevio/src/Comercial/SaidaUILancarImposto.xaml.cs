@@ -549,7 +549,7 @@ namespace MibeVio.Comercial {
                 // ST is charged only on what exceeds the item's own ICMS, which uses the same rate
                 // as the ICMS tab. If the own ICMS is larger, the result is 0 instead of a
                 // negative credit.
-                txtvICMSST.EditValue = (vIcmsSt - vIcms).toPositiveValue();
+                txtvICMSST.EditValue = vIcmsSt > vIcms ? vIcmsSt - vIcms : 0;
             }
         }
         
