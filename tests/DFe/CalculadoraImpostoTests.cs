@@ -44,5 +44,34 @@ namespace Tests.DFe
             Assert.Equal((100.00m, 18.00m), (item.Base_ICMS, item.Valor_ICMS));
             Assert.Equal((154.00m, 40m, 9.72m), (item.Base_ICMS_ST, item.ICMS_BCST_MVA, item.Valor_ICMS_ST));
         }
+
+        [Fact]
+        public void icms_st_below_the_items_own_icms_is_zero()
+        {
+            // ST base 100 × 1.40 = 140.00; ST 12% = 16.80 is below the own ICMS 18% of 100 = 18.00.
+            var item = new MovimentoProdutoDFe { Qtde = 1, Valor_Unit = 100m, Valor_Total = 100m };
+            var classe = new ClasseImpostoOperacaoDFe { IcmsCst = "10", IcmsPerc = 18, IcmsPercSt = 12, IcmsBcstMva = 40 };
+
+            new CalculadoraImpostoStrategyBLL().calcularImposto(item, classe, false, 0, new ProdutoUltimaCompraDFe());
+
+            Assert.Equal((140.00m, 0m), (item.Base_ICMS_ST, item.Valor_ICMS_ST));
+        }
+
+        [Fact]
+        public void a_table_value_caps_the_icms_st_base_with_ipi()
+        {
+            // 10 × 10.00 + IPI 10% = 110.00 is above 10 × the table value 10.50 = 105.00, so the
+            // base is 105.00; ST 18% = 18.90 less the own ICMS 18.00 gives 0.90.
+            var item = new MovimentoProdutoDFe { Qtde = 10, Valor_Unit = 10m, Valor_Total = 100m };
+            var classe = new ClasseImpostoOperacaoDFe
+            {
+                IcmsCst = "10", IcmsPerc = 18, IcmsPercSt = 18, IcmsBcstMva = 10.5m, TipoBcSt = 0,
+                IpiCst = "50", IpiPerc = 10, BcIcmsStSomaIpi = true
+            };
+
+            new CalculadoraImpostoStrategyBLL().calcularImposto(item, classe, false, 0, new ProdutoUltimaCompraDFe());
+
+            Assert.Equal((105.00m, 0.90m), (item.Base_ICMS_ST, item.Valor_ICMS_ST));
+        }
     }
 }

@@ -52,6 +52,9 @@ namespace Tests.BLL.Est
             entrar();
             var cafe = produto("CAFE");
             var acucar = produto("ACUCAR");
+            // The coffee is limited to branches 1 and 12 (ProdutoUI's branch list).
+            ProdutoBLL.updateProdutoFilialCodigo(cafe.Ide, "1,12");
+            cafe = ProdutoBLL.getAllCodigoForMovimento(cafe.Codigo);
             var config = Transferencia_ConfigBLL.get();
 
             // clearForm, the destination, two items, fillObject and the save.
@@ -66,6 +69,7 @@ namespace Tests.BLL.Est
             // callEfetivar
             TransferenciaBLL.saveTransaction(transferencia, true);
             TransferenciaBLL.ajustaFilialCydaroNosProdutosSemFilialDestino(transferencia);
+            Assert.Contains(ProdutoBLL.getAllCodigoForMovimento(cafe.Codigo).ProdutoFilialCodigo.Split(','), c => c == "2" || c == "0");
             transferencia = TransferenciaBLL.efetivarTransaction(transferencia);
             Assert.Equal((7m, 8m), estoque(1, cafe, acucar));
             Assert.Equal((3m, 2m), estoque(2, cafe, acucar));

@@ -66,9 +66,11 @@ namespace Tests.BLL.Print
             {
                 campo(GRUPO.RECEBIVEIS_CABECALHO, 1, nome("Geral - Texto Personalizado", Field.TypeObjetos.GERAL), longo),
                 campo(GRUPO.RECEBIVEIS_CABECALHO, 2, nome("Data da impressão", Field.TypeObjetos.CUSTOM_FIELD_RECEBIVEIS)),
+                campo(GRUPO.RECEBIVEIS_CABECALHO, 3, nome("Geral - Texto Personalizado", Field.TypeObjetos.GERAL), "ATENCAO"),
                 campo(GRUPO.RECEBIVEIS_CABECALHO, 3, nome("Cliente - Saldo devedor", Field.TypeObjetos.CUSTOM_FIELD_RECEBIVEIS)),
                 campo(GRUPO.RECEBIVEIS_RODAPE, 1, nome("Financeiro Caixa - Dinheiro", Field.TypeObjetos.CUSTOM_FIELD_RECEBIVEIS_RODAPE)),
             };
+            grade[3].Posicao = 2;
             var paginado = salvar(TIPO.RECEBIVEIS, TIPO_PAGINACAO.PAGINADO, "TICKET", grade);
             var continuo = salvar(TIPO.RECEBIVEIS, TIPO_PAGINACAO.CONTINUO, "TICKET", grade.Select(i => campo((GRUPO)i.Grupo, i.Linha, i.Nome, i.Texto)).ToArray());
             var cliente = new Cli_For { Ide = Guid.NewGuid(), Codigo = Livre.codigo("Cli_For", 990000, 9999), Nome = "CLIENTE RECIBO" };
@@ -83,7 +85,8 @@ namespace Tests.BLL.Print
             Assert.All(texto, i => Assert.True(i.Length <= 48, i));
             Assert.Equal(longo, texto[0] + texto[1]);
             Assert.Matches(@"^\d\d/\d\d/\d{4} \d\d:\d\d:\d\d$", texto[2]);
-            Assert.StartsWith("Saldo devedor (sem juros): R$", texto[3]);
+            Assert.Equal("ATENCAO", texto[3].Trim());
+            Assert.StartsWith("Saldo devedor (sem juros): R$", texto[4]);
             Assert.Matches(@"^Dinheiro: +25[.,]00$", texto.Last());
             Assert.Equal(48, texto.Last().Length);
 
@@ -206,6 +209,7 @@ namespace Tests.BLL.Print
             var layout = salvar(obj);
 
             semImpressora(() => TicketBLL.prepareAndPrintSorteio(Mv.MovimentoDados.movimento(Mv.MovimentoDados.operacao("VENDA", "S", Operacao.TIPO.VENDA)), layout.Ide, true));
+            Assert.Contains("SORTEIO DE DEMONSTRAÇÃO", linhas().Select(i => i.Trim()));
             Assert.Equal(new[] { "SORTEIO DE DEMONSTRAÇÃO", "999,00" }, enumerado(() => TicketBLL.printDadosSorteio(Sorteio.createModeloSorteio())).Select(i => i.Trim()));
         }
 
