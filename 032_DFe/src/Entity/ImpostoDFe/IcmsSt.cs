@@ -64,8 +64,8 @@ namespace DFe.Entity.ImpostoDFe
                                      .Equals((int)ModalidadeBcIcmsSt.Tabelado)
                         )
                         {
-                            // Tabelado takes the lower of the item total and quantity times the
-                            // table value, e.g. 10 units at 8 cap a total of 100 at 80.
+                            // Tabelado takes the lower of the base and quantity times the table
+                            // value, e.g. 10 units at 8 cap a base of 100 at 80.
                             movimentoProduto.Base_ICMS_ST =
                                 totalBase >
                                 movimentoProduto.Qtde * classeImpostoOperacaoItem.IcmsBcstMva
