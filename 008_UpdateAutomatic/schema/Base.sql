@@ -4080,7 +4080,7 @@ INSERT INTO [dbo].[Configuracao] ([Filial], [Tela], [Config], [Valor], [Data_Alt
 VALUES (0, 'GERAL', 'Version', '706', '1900-01-01', 0, 0);
 
 -- The rows the code takes for granted. An optional link holds the empty key when nothing is set,
--- and the first commit's INNER JOINs on such links (labels, scheduled repricing, product
+-- and the code's INNER JOINs on such links (labels, scheduled repricing, product
 -- variations, the XML purchase import, SPED, lines of a product without grade, a courier without
 -- vehicle, a sale's payments without a card administrator sent to CresceVendas) meet the row of
 -- that key: code 0 where a

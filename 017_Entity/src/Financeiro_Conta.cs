@@ -107,7 +107,7 @@ namespace Entity
             Cheque = CHEQUE,
             [Description("A")]
             Troco = GERAR_CREDITO,
-            // The first commit's name for the card line of the carnê rápido (Recebiveis_CarneRapidoUI).
+            // The name the carnê rápido (Recebiveis_CarneRapidoUI) gives its card line.
             [Description("T")]
             Credito = CARTAO,
             [Description("I")]

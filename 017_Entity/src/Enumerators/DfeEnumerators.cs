@@ -103,8 +103,7 @@ namespace Entity.Enumerators
             ExportacaoServico = 3,
             [Description("4 - Não incidência")]
             NaoIncidencia = 4,
-            // The names callers also use for these values (they were stand-in numbers 1000-1003,
-            // which no NFS-e accepts as tribISSQN): the immunity rules of the ISS tab and of the
+            // The names callers also use for these values: the immunity rules of the ISS tab and of the
             // NFS-e writer (tpImunidade only with immunity), the suspension group of a taxable
             // operation.
             [Description("2 - Imunidade")]

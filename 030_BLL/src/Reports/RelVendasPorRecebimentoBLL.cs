@@ -249,8 +249,8 @@ namespace BLL.Reports
             }
 
             // Status 0 (all) or any unlisted value adds no filter; cancelled, disabled and
-            // authorised are the values the NF-e report window sends (authorised also 3, the
-            // first commit's, which the Gourmet's XML bot sends). Cases 5 and 6 also bind the
+            // authorised are the values the NF-e report window sends (authorised also 3, which
+            // the Gourmet's XML bot sends). Cases 5 and 6 also bind the
             // Descricao_Status LIKE parameter, with the pattern "%Rejeicao%" for 5 and
             // "%Denegado%" for 6.
             switch (parameter.Status)
