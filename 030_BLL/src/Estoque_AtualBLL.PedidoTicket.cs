@@ -9,7 +9,7 @@ using Util.Extensions;
 namespace BLL
 {
     /// <summary>
-    /// Stock reads of the purchase order screen and the ticket printing (bll-fin's callers).
+    /// Stock reads of the purchase order screen and the ticket printing.
     /// </summary>
     public partial class Estoque_AtualBLL
     {
