@@ -1,6 +1,0 @@
-namespace BLL
-{
-	public partial class Movimento_ProdutoBLL
-	{
-	}
-}
