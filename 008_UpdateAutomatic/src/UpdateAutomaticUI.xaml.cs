@@ -1,541 +1,707 @@
-using Newtonsoft.Json;
 using System;
-using System.CodeDom;
-using System.Data.SqlClient;
-using System.Security.Policy;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
 using System.ServiceProcess;
+using System.Threading;
+using System.Threading.Tasks;
 using System.Windows;
-using UpdateAutomatic;
+using System.Windows.Input;
+using System.Windows.Threading;
+using System.Data.SqlClient;
+using Util;
+using Util.Exceptions;
+using Util.Extensions;
+using BLL;
+using Entity;
+using System.Reflection;
+using System.Windows.Controls;
+using UpdateAutomatic.BLL;
 
 namespace UpdateAutomatic
 {
-    public partial class Update
+    public partial class UpdateAutomaticUI 
     {
-        #region Lançamentos de Melhorias.
 
         /// <summary>
-        /// Creates EnderecoPessoa and links Movimento to addresses by identifier columns. It then
-        /// widens address and contact columns. Every step carries its own existence guard, so
-        /// running the method again leaves the schema as it was. Each message is added and the log
-        /// is refreshed before the command runs, so the screen names the step that is executing.
+        /// These are static, so they are shared by every window instance. callExecutar clears the
+        /// history at the start of each run.
         /// </summary>
-        public static void upVersion425()
+        public static string strStatus = string.Empty;
+        public static string strStatusRodape = string.Empty;
+        public static int stepVersion = 0;
+
+        public static List<string> logHistory = new List<string>();
+        public static string strHistory = string.Empty;
+        private int interval = 5;
+        private static IProgress<int> progress = new Progress<int>();
+
+        private List<string> openProcesses = new List<string>();
+
+        /// <summary>
+        /// Instância para carregar as configurações da tela
+        /// </summary>
+        /// <param name="autoUpdate">Caso true, esta sendo chamada automaticamente pelo MibeVio</param>
+        /// <param name="openProcesses">Programas abertos para serem restaurados</param>
+        public UpdateAutomaticUI(bool autoUpdate, List<string> openProcesses)
         {
-            string sql = String.Empty;
-
-            UpdateAutomaticUI.logHistory.Add("          > Criando tabela de EnderecoPessoa");
-            UpdateAutomaticUI.updateLog();
-            // The guard asks INFORMATION_SCHEMA.COLUMNS for any column of EnderecoPessoa, in any
-            // schema, so it is true as soon as the table exists. An existing table is left
-            // untouched even if its columns differ from this definition. Ide is the primary key
-            // but nonclustered, and the IDENTITY column Id carries the clustered index, so rows
-            // are stored in insertion order instead of being spread by the Ide values.
-            sql = "IF NOT EXISTS(SELECT * FROM INFORMATION_SCHEMA.COLUMNS " +
-                            "WHERE TABLE_NAME = 'EnderecoPessoa')" +
-                        "BEGIN" +
-                           " CREATE TABLE EnderecoPessoa (" +
-                                "Ide UNIQUEIDENTIFIER NOT NULL," +
-                                "Id INT NOT NULL IDENTITY(1,1) UNIQUE CLUSTERED," +
-                                "Pessoa__Ide UNIQUEIDENTIFIER NOT NULL," +
-                                "Descricao VARCHAR(50) NOT NULL," +
-                                "Logradouro VARCHAR(255) NOT NULL," +
-                                "Numero VARCHAR(60) NOT NULL," +
-                                "Complemento VARCHAR(60) NOT NULL," +
-                                "Bairro VARCHAR(60) NOT NULL," +
-                                "PontoReferencia VARCHAR(60) NOT NULL," +
-                                "Cidade VARCHAR(60) NOT NULL," +
-                                "Uf VARCHAR(2) NOT NULL," +
-                                "Cep VARCHAR(10) NOT NULL," +
-                                "Pais__Ide UNIQUEIDENTIFIER NOT NULL," +
-                                "Inativo BIT NOT NULL," +
-                                "DataAlteracao DATETIME NOT NULL," +
-                                "Status INT NOT NULL," +
-                                "CONSTRAINT [PK_Ide_EnderecoPessoa] PRIMARY KEY NONCLUSTERED ([Ide] ASC)" +
-                                    "WITH (PAD_INDEX = OFF, STATISTICS_NORECOMPUTE = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS = ON, ALLOW_PAGE_LOCKS = ON) ON [PRIMARY])" +
-                                    "ON [PRIMARY]" +
-                        "END";
-
-            BLL.AtualizaBancoBLL.runCommandDB(sql);
-
-            UpdateAutomaticUI.logHistory.Add("          > Adicionando campo EntregaEndereco__Ide na tabela de Movimento");
-            UpdateAutomaticUI.updateLog();
-            // A NOT NULL column can be added to a table that already has rows only because of the
-            // DEFAULT, which fills every existing Movimento row. No foreign key is declared, so
-            // that value does not have to match any EnderecoPessoa.Ide. The same holds for the
-            // next two columns.
-            sql = "IF NOT EXISTS(SELECT * FROM INFORMATION_SCHEMA.COLUMNS  " +
-                            "WHERE TABLE_NAME = 'Movimento' AND COLUMN_NAME = 'EntregaEndereco__Ide')" +
-                        "BEGIN" +
-                            " ALTER TABLE Movimento ADD EntregaEndereco__Ide UNIQUEIDENTIFIER NOT NULL DEFAULT CAST(0x0 AS UNIQUEIDENTIFIER);" +
-                        "END";
-
-            BLL.AtualizaBancoBLL.runCommandDB(sql);
-
-            UpdateAutomaticUI.logHistory.Add("          > Adicionando campo PessoaContatoRecebedor__Ide na tabela de Movimento");
-            UpdateAutomaticUI.updateLog();
-            sql = "IF NOT EXISTS(SELECT * FROM INFORMATION_SCHEMA.COLUMNS  " +
-                            "WHERE TABLE_NAME = 'Movimento' AND COLUMN_NAME = 'PessoaContatoRecebedor__Ide')" +
-                        "BEGIN" +
-                            " ALTER TABLE Movimento ADD PessoaContatoRecebedor__Ide UNIQUEIDENTIFIER NOT NULL DEFAULT CAST(0x0 AS UNIQUEIDENTIFIER);" +
-                        "END";
-
-            BLL.AtualizaBancoBLL.runCommandDB(sql);
-
-            UpdateAutomaticUI.logHistory.Add("          > Adicionando campo CobrancaEndereco__Ide na tabela de Movimento");
-            UpdateAutomaticUI.updateLog();
-            sql = "IF NOT EXISTS(SELECT * FROM INFORMATION_SCHEMA.COLUMNS  " +
-                            "WHERE TABLE_NAME = 'Movimento' AND COLUMN_NAME = 'CobrancaEndereco__Ide')" +
-                        "BEGIN" +
-                            " ALTER TABLE Movimento ADD CobrancaEndereco__Ide UNIQUEIDENTIFIER NOT NULL DEFAULT CAST(0x0 AS UNIQUEIDENTIFIER);" +
-                        "END";
-
-            BLL.AtualizaBancoBLL.runCommandDB(sql);
-
-            UpdateAutomaticUI.logHistory.Add("          > Adicionando campo TransportadoraCep na tabela de Movimento");
-            UpdateAutomaticUI.updateLog();
-            // Same width as EnderecoPessoa.Cep, so a value copied between the two keeps its full
-            // length. Existing rows receive the empty string.
-            sql = "IF NOT EXISTS(SELECT * FROM INFORMATION_SCHEMA.COLUMNS  " +
-                            "WHERE TABLE_NAME = 'Movimento' AND COLUMN_NAME = 'TransportadoraCep')" +
-                        "BEGIN" +
-                            " ALTER TABLE Movimento ADD TransportadoraCep VARCHAR(10) NOT NULL DEFAULT('');" +
-                        "END";
-
-            BLL.AtualizaBancoBLL.runCommandDB(sql);
-
-            // The new Cli_For widths equal the matching EnderecoPessoa columns: Endereco and
-            // Logradouro are 255, and Numero, Complemento, Bairro and Cidade are 60. Keep both
-            // sides in step when either one changes.
-            UpdateAutomaticUI.logHistory.Add("          > Ajustando tamanho do campo Endereco na tabela de Cli_For");
-            UpdateAutomaticUI.updateLog();
-            // ALTER COLUMN replaces the whole column definition, so NOT NULL has to be restated
-            // here or the column would become nullable. The statement fails if a row already holds
-            // NULL or a value longer than the new width. The guard is IF EXISTS, so this step runs
-            // on every pass; with an unchanged definition it leaves the column as it is.
-            sql = "IF EXISTS(SELECT * FROM INFORMATION_SCHEMA.COLUMNS WHERE " +
-                            "TABLE_NAME = 'Cli_For'" +
-                            "AND COLUMN_NAME = 'Endereco')" +
-                        "BEGIN" +
-                            " ALTER TABLE Cli_For ALTER COLUMN Endereco VARCHAR(255) NOT NULL;" +
-                        "END";
-
-            BLL.AtualizaBancoBLL.runCommandDB(sql);
-
-            UpdateAutomaticUI.logHistory.Add("          > Ajustando tamanho do campo Numero na tabela de Cli_For");
-            UpdateAutomaticUI.updateLog();
-            // The string pieces are joined without spaces, giving text such as 'Cli_For'AND. SQL
-            // Server accepts it because each joint falls at a quote, parenthesis, bracket or
-            // semicolon. An edit that puts two bare words at a joint needs a space between them.
-            sql = "IF EXISTS(SELECT * FROM INFORMATION_SCHEMA.COLUMNS WHERE " +
-                            "TABLE_NAME = 'Cli_For'" +
-                            "AND COLUMN_NAME = 'Numero')" +
-                        "BEGIN" +
-                            " ALTER TABLE Cli_For ALTER COLUMN Numero VARCHAR(60) NOT NULL;" +
-                        "END";
-
-            BLL.AtualizaBancoBLL.runCommandDB(sql);
-
-            UpdateAutomaticUI.logHistory.Add("          > Ajustando tamanho do campo Complemento na tabela de Cli_For");
-            UpdateAutomaticUI.updateLog();
-            sql = "IF EXISTS(SELECT * FROM INFORMATION_SCHEMA.COLUMNS WHERE " +
-                            "TABLE_NAME = 'Cli_For'" +
-                            "AND COLUMN_NAME = 'Complemento')" +
-                        "BEGIN" +
-                            " ALTER TABLE Cli_For ALTER COLUMN Complemento VARCHAR(60) NOT NULL;" +
-                        "END";
-
-            BLL.AtualizaBancoBLL.runCommandDB(sql);
-
-            UpdateAutomaticUI.logHistory.Add("          > Ajustando tamanho do campo Bairro na tabela de Cli_For");
-            UpdateAutomaticUI.updateLog();
-            sql = "IF EXISTS(SELECT * FROM INFORMATION_SCHEMA.COLUMNS WHERE " +
-                            "TABLE_NAME = 'Cli_For'" +
-                            "AND COLUMN_NAME = 'Bairro')" +
-                        "BEGIN" +
-                            " ALTER TABLE Cli_For ALTER COLUMN Bairro VARCHAR(60) NOT NULL;" +
-                        "END";
-
-            BLL.AtualizaBancoBLL.runCommandDB(sql);
-
-            UpdateAutomaticUI.logHistory.Add("          > Ajustando tamanho do campo Cidade na tabela de Cli_For");
-            UpdateAutomaticUI.updateLog();
-            sql = "IF EXISTS(SELECT * FROM INFORMATION_SCHEMA.COLUMNS WHERE " +
-                            "TABLE_NAME = 'Cli_For'" +
-                            "AND COLUMN_NAME = 'Cidade')" +
-                        "BEGIN" +
-                            " ALTER TABLE Cli_For ALTER COLUMN Cidade VARCHAR(60) NOT NULL;" +
-                        "END";
-
-            BLL.AtualizaBancoBLL.runCommandDB(sql);
-
-            UpdateAutomaticUI.logHistory.Add("          > Adicionando campo TipoFisicaOuJuridica na tabela de Cli_For_Contato");
-            UpdateAutomaticUI.updateLog();
-            // Existing contacts receive 0 for this column.
-            sql = "IF NOT EXISTS(SELECT * FROM INFORMATION_SCHEMA.COLUMNS WHERE " +
-                            "TABLE_NAME = 'Cli_For_Contato'" +
-                            "AND COLUMN_NAME = 'TipoFisicaOuJuridica')" +
-                        "BEGIN" +
-                            " ALTER TABLE Cli_For_Contato ADD TipoFisicaOuJuridica INT NOT NULL DEFAULT 0;" +
-                        "END";
-
-            BLL.AtualizaBancoBLL.runCommandDB(sql);
-
-            UpdateAutomaticUI.logHistory.Add("          > Adicionando campo Cnpj na tabela de Cli_For_Contato");
-            UpdateAutomaticUI.updateLog();
-            // Width 30, the same as InscricaoEstadual and Telefone set further down. Existing
-            // contacts receive the empty string.
-            sql = "IF NOT EXISTS(SELECT * FROM INFORMATION_SCHEMA.COLUMNS WHERE " +
-                            "TABLE_NAME = 'Cli_For_Contato'" +
-                            "AND COLUMN_NAME = 'Cnpj')" +
-                        "BEGIN" +
-                            " ALTER TABLE Cli_For_Contato ADD Cnpj VARCHAR(30) NOT NULL DEFAULT '';" +
-                        "END";
-
-            BLL.AtualizaBancoBLL.runCommandDB(sql);
-
-            UpdateAutomaticUI.logHistory.Add("          > Adicionando campo de Conta na tabela Funcionario");
-            UpdateAutomaticUI.updateLog();
-
-            // The ALTER COLUMN that follows looks for InscricaoEstadual, so this rename must run
-            // before it. That guard checks only the new name, so it still applies when the column
-            // was renamed on an earlier run.
-            BLL.AtualizaBancoBLL.renameColumn("Cli_For_Contato", "Documento", "InscricaoEstadual");
-
-            // This and the three statements after it add no log line, so the screen keeps showing
-            // the message above while they run.
-            sql = "IF EXISTS(SELECT * FROM INFORMATION_SCHEMA.COLUMNS WHERE " +
-                            "TABLE_NAME = 'Cli_For_Contato'" +
-                            "AND COLUMN_NAME = 'InscricaoEstadual')" +
-                        "BEGIN" +
-                            " ALTER TABLE Cli_For_Contato ALTER COLUMN InscricaoEstadual VARCHAR(30) NOT NULL;" +
-                        "END";
-
-            BLL.AtualizaBancoBLL.runCommandDB(sql);
-
-            sql = "IF EXISTS(SELECT * FROM INFORMATION_SCHEMA.COLUMNS WHERE " +
-                            "TABLE_NAME = 'Cli_For_Contato'" +
-                            "AND COLUMN_NAME = 'Telefone')" +
-                        "BEGIN" +
-                            " ALTER TABLE Cli_For_Contato ALTER COLUMN Telefone VARCHAR(30) NOT NULL;" +
-                        "END";
-
-            BLL.AtualizaBancoBLL.runCommandDB(sql);
-
-            sql = "IF EXISTS(SELECT * FROM INFORMATION_SCHEMA.COLUMNS WHERE " +
-                            "TABLE_NAME = 'Cli_For_Contato'" +
-                            "AND COLUMN_NAME = 'Email')" +
-                        "BEGIN" +
-                            " ALTER TABLE Cli_For_Contato ALTER COLUMN Email VARCHAR(60) NOT NULL;" +
-                        "END";
-
-            BLL.AtualizaBancoBLL.runCommandDB(sql);
-
-            // Same statement as in upVersion422. With the definition already at VARCHAR(60) NOT
-            // NULL, a database that ran 422 passes through it unchanged.
-            sql = "IF EXISTS(SELECT * FROM INFORMATION_SCHEMA.COLUMNS WHERE " +
-                            "TABLE_NAME = 'Cli_For_Contato'" +
-                            "AND COLUMN_NAME = 'Nome')" +
-                        "BEGIN" +
-                            " ALTER TABLE Cli_For_Contato ALTER COLUMN Nome VARCHAR(60) NOT NULL;" +
-                        "END";
-
-            BLL.AtualizaBancoBLL.runCommandDB(sql);
+            try
+            {
+                InitializeComponent();
+                this.autoUpdate = autoUpdate;
+                this.openProcesses = openProcesses;
+                // From here on, the window's resource lookups use the keyed sub-dictionary instead
+                // of the one declared in XAML.
+                Resources = (ResourceDictionary)Resources["subWindowResources"];
+                configTela();
+                checkForAutoUpdate();
+            }
+            catch (Exception e)
+            {
+                MessageBox.Show(e.getExceptionMessage());
+            }
         }
 
         /// <summary>
-        /// Adds employee columns to Funcionario. Each column is NOT NULL with a default, so
-        /// existing employees get '' for text, 0 for numbers and 1900-01-01 for dates. Each add is
-        /// skipped once the column exists.
+        /// Carregar as informações de controle na tela
         /// </summary>
-        public static void upVersion424()
+        private void configTela()
         {
-            string sql = String.Empty;
+            try
+            {                
+                pgbProgresso.StyleSettings = new DevExpress.Xpf.Editors.ProgressBarMarqueeStyleSettings();
+                pgbProgresso.Visibility = Visibility.Hidden;
+                btnCopy.Visibility = Visibility.Hidden;
+                bStatus.Content = string.Empty;
+                bVersion.Content = "Versão: " + App.Version;
+                txtVersao.EditValue = Version_UABLL.getLastVersionDB;
+                if (AtualizaBancoBLL.enableTruncateLogButton())
+                    btnFixLog.Visibility = Visibility.Visible;
+                else
+                    btnFixLog.Visibility = Visibility.Hidden;
 
-            UpdateAutomaticUI.logHistory.Add("          > Adicionando campo de Sexo na tabela Funcionario");
-            UpdateAutomaticUI.updateLog();
-            //Cria o campo de Sexo
-            sql = "IF NOT EXISTS(SELECT * FROM INFORMATION_SCHEMA.COLUMNS  " +
-                               "WHERE TABLE_NAME = 'Funcionario' AND COLUMN_NAME = 'Sexo')" +
-                            "BEGIN" +
-                                " ALTER TABLE Funcionario ADD Sexo INT NOT NULL DEFAULT (0);" +
-                            "END";
+                configMibevioUpdaterButtons();
+            }
+            catch (Exception)
+            {
+                throw;
+            }
+        }
 
-            BLL.AtualizaBancoBLL.runCommandDB(sql);
+        private void hideServiceButtons()
+        {
+            btnStartService.Visibility = btnStopService.Visibility = Visibility.Hidden;
+        }
 
-            UpdateAutomaticUI.logHistory.Add("          > Adicionando campo de PIS na tabela Funcionario");
-            UpdateAutomaticUI.updateLog();
-            sql = "IF NOT EXISTS(SELECT * FROM INFORMATION_SCHEMA.COLUMNS  " +
-                               "WHERE TABLE_NAME = 'Funcionario' AND COLUMN_NAME = 'Pis')" +
-                        "BEGIN" +
-                            " ALTER TABLE Funcionario ADD Pis VARCHAR(20) NOT NULL DEFAULT ('');" +
-                        "END";
+        private void habilitaBotoesUpdateService(Boolean habilitar)
+        {
+            // Only visible buttons are toggled. A hidden one keeps its previous IsEnabled.
+            if (btnStartService.Visibility.Equals(Visibility.Visible))
+                btnStartService.IsEnabled = habilitar;
 
-            BLL.AtualizaBancoBLL.runCommandDB(sql);
-
-            UpdateAutomaticUI.logHistory.Add("          > Adicionando campo de TituloEleitor na tabela Funcionario");
-            UpdateAutomaticUI.updateLog();
-            sql = "IF NOT EXISTS(SELECT * FROM INFORMATION_SCHEMA.COLUMNS  " +
-                               "WHERE TABLE_NAME = 'Funcionario' AND COLUMN_NAME = 'TituloEleitor')" +
-                            "BEGIN" +
-                                " ALTER TABLE Funcionario ADD TituloEleitor VARCHAR(20) NOT NULL DEFAULT ('');" +
-                            "END";
-
-            BLL.AtualizaBancoBLL.runCommandDB(sql);
-            UpdateAutomaticUI.logHistory.Add("          > Adicionando campo de Cnh na tabela Funcionario");
-            UpdateAutomaticUI.updateLog();
-            sql = "IF NOT EXISTS(SELECT * FROM INFORMATION_SCHEMA.COLUMNS  " +
-                               "WHERE TABLE_NAME = 'Funcionario' AND COLUMN_NAME = 'Cnh')" +
-                            "BEGIN" +
-                                " ALTER TABLE Funcionario ADD Cnh VARCHAR(20) NOT NULL DEFAULT ('');" +
-                            "END";
-
-            BLL.AtualizaBancoBLL.runCommandDB(sql);
-            UpdateAutomaticUI.logHistory.Add("          > Adicionando campo de CnhCategoria na tabela Funcionario");
-            UpdateAutomaticUI.updateLog();
-            sql = "IF NOT EXISTS(SELECT * FROM INFORMATION_SCHEMA.COLUMNS  " +
-                               "WHERE TABLE_NAME = 'Funcionario' AND COLUMN_NAME = 'CnhCategoria')" +
-                            "BEGIN" +
-                                " ALTER TABLE Funcionario ADD CnhCategoria VARCHAR(5) NOT NULL DEFAULT ('');" +
-                            "END";
-
-            BLL.AtualizaBancoBLL.runCommandDB(sql);
-            UpdateAutomaticUI.logHistory.Add("          > Adicionando campo de CnhValidade na tabela Funcionario");
-            UpdateAutomaticUI.updateLog();
-            // The literal is converted to DATETIME. Month and day are both 01, so the stored value
-            // is 1900-01-01 whether the session reads the string as year-month-day or
-            // year-day-month.
-            sql = "IF NOT EXISTS(SELECT * FROM INFORMATION_SCHEMA.COLUMNS  " +
-                               "WHERE TABLE_NAME = 'Funcionario' AND COLUMN_NAME = 'CnhValidade')" +
-                            "BEGIN" +
-                                " ALTER TABLE Funcionario ADD CnhValidade DATETIME NOT NULL DEFAULT ('1900-01-01 00:00:00');" +
-                            "END";
-
-            BLL.AtualizaBancoBLL.runCommandDB(sql);
-            UpdateAutomaticUI.logHistory.Add("          > Adicionando campo de Ctps na tabela Funcionario");
-            UpdateAutomaticUI.updateLog();
-            sql = "IF NOT EXISTS(SELECT * FROM INFORMATION_SCHEMA.COLUMNS  " +
-                               "WHERE TABLE_NAME = 'Funcionario' AND COLUMN_NAME = 'Ctps')" +
-                            "BEGIN" +
-                                " ALTER TABLE Funcionario ADD Ctps VARCHAR(10) NOT NULL DEFAULT ('');" +
-                            "END";
-
-            BLL.AtualizaBancoBLL.runCommandDB(sql);
-
-            UpdateAutomaticUI.logHistory.Add("          > Adicionando campo de CtpsSerie na tabela Funcionario");
-            UpdateAutomaticUI.updateLog();
-            sql = "IF NOT EXISTS(SELECT * FROM INFORMATION_SCHEMA.COLUMNS  " +
-                               "WHERE TABLE_NAME = 'Funcionario' AND COLUMN_NAME = 'CtpsSerie')" +
-                            "BEGIN" +
-                                " ALTER TABLE Funcionario ADD CtpsSerie VARCHAR(10) NOT NULL DEFAULT ('');" +
-                            "END";
-
-            BLL.AtualizaBancoBLL.runCommandDB(sql);
-
-
-            UpdateAutomaticUI.logHistory.Add("          > Adicionando campo de CtpsUf na tabela Funcionario");
-            UpdateAutomaticUI.updateLog();
-            sql = "IF NOT EXISTS(SELECT * FROM INFORMATION_SCHEMA.COLUMNS  " +
-                               "WHERE TABLE_NAME = 'Funcionario' AND COLUMN_NAME = 'CtpsUf')" +
-                            "BEGIN" +
-                                " ALTER TABLE Funcionario ADD CtpsUf VARCHAR(2) NOT NULL DEFAULT ('');" +
-                            "END";
-
-            BLL.AtualizaBancoBLL.runCommandDB(sql);
-
-            UpdateAutomaticUI.logHistory.Add("          > Adicionando campo de Email na tabela Funcionario");
-            UpdateAutomaticUI.updateLog();
-            sql = "IF NOT EXISTS(SELECT * FROM INFORMATION_SCHEMA.COLUMNS  " +
-                               "WHERE TABLE_NAME = 'Funcionario' AND COLUMN_NAME = 'Email')" +
-                            "BEGIN" +
-                                " ALTER TABLE Funcionario ADD Email VARCHAR(100) NOT NULL DEFAULT ('');" +
-                            "END";
-
-            // This Email column is 100 wide, while Cli_For_Contato.Email is set to 60 in
-            // upVersion425.
-            BLL.AtualizaBancoBLL.runCommandDB(sql);
-
-            UpdateAutomaticUI.logHistory.Add("          > Adicionando campo de FormaPagamentoSalario na tabela Funcionario");
-            UpdateAutomaticUI.updateLog();
-            sql = "IF NOT EXISTS(SELECT * FROM INFORMATION_SCHEMA.COLUMNS  " +
-                               "WHERE TABLE_NAME = 'Funcionario' AND COLUMN_NAME = 'FormaPagamentoSalario')" +
-                            "BEGIN" +
-                                " ALTER TABLE Funcionario ADD FormaPagamentoSalario INT NOT NULL DEFAULT (0);" +
-                            "END";
-
-            BLL.AtualizaBancoBLL.runCommandDB(sql);
-
-            UpdateAutomaticUI.logHistory.Add("          > Adicionando campo de BancoSalario na tabela Funcionario");
-            UpdateAutomaticUI.updateLog();
-            sql = "IF NOT EXISTS(SELECT * FROM INFORMATION_SCHEMA.COLUMNS  " +
-                               "WHERE TABLE_NAME = 'Funcionario' AND COLUMN_NAME = 'BancoSalario')" +
-                            "BEGIN" +
-                                " ALTER TABLE Funcionario ADD BancoSalario VARCHAR(50) NOT NULL DEFAULT ('');" +
-                            "END";
-
-            BLL.AtualizaBancoBLL.runCommandDB(sql);
-
-            UpdateAutomaticUI.logHistory.Add("          > Adicionando campo de TipoContaSalario na tabela Funcionario");
-            UpdateAutomaticUI.updateLog();
-            sql = "IF NOT EXISTS(SELECT * FROM INFORMATION_SCHEMA.COLUMNS  " +
-                               "WHERE TABLE_NAME = 'Funcionario' AND COLUMN_NAME = 'TipoContaSalario')" +
-                            "BEGIN" +
-                                " ALTER TABLE Funcionario ADD TipoContaSalario INT NOT NULL DEFAULT (0);" +
-                            "END";
-
-            BLL.AtualizaBancoBLL.runCommandDB(sql);
-
-            UpdateAutomaticUI.logHistory.Add("          > Adicionando campo de AgenciaSalario na tabela Funcionario");
-            UpdateAutomaticUI.updateLog();
-            // Width 5; a longer value is rejected on insert or update rather than stored.
-            sql = "IF NOT EXISTS(SELECT * FROM INFORMATION_SCHEMA.COLUMNS  " +
-                               "WHERE TABLE_NAME = 'Funcionario' AND COLUMN_NAME = 'AgenciaSalario')" +
-                            "BEGIN" +
-                                " ALTER TABLE Funcionario ADD AgenciaSalario VARCHAR(5) NOT NULL DEFAULT ('');" +
-                            "END";
-
-            BLL.AtualizaBancoBLL.runCommandDB(sql);
-
-            UpdateAutomaticUI.logHistory.Add("          > Adicionando campo de ContaSalario na tabela Funcionario");
-            UpdateAutomaticUI.updateLog();
-            sql = "IF NOT EXISTS(SELECT * FROM INFORMATION_SCHEMA.COLUMNS  " +
-                               "WHERE TABLE_NAME = 'Funcionario' AND COLUMN_NAME = 'ContaSalario')" +
-                            "BEGIN" +
-                                " ALTER TABLE Funcionario ADD ContaSalario VARCHAR(10) NOT NULL DEFAULT ('');" +
-                            "END";
-
-            BLL.AtualizaBancoBLL.runCommandDB(sql);
-
-            UpdateAutomaticUI.logHistory.Add("          > Adicionando campo de CartaoPonto na tabela Funcionario");
-            UpdateAutomaticUI.updateLog();
-            sql = "IF NOT EXISTS(SELECT * FROM INFORMATION_SCHEMA.COLUMNS  " +
-                               "WHERE TABLE_NAME = 'Funcionario' AND COLUMN_NAME = 'CartaoPonto')" +
-                            "BEGIN" +
-                                " ALTER TABLE Funcionario ADD CartaoPonto VARCHAR(10) NOT NULL DEFAULT ('');" +
-                            "END";
-
-            BLL.AtualizaBancoBLL.runCommandDB(sql);
-
-            UpdateAutomaticUI.logHistory.Add("          > Adicionando campo de HoraMes na tabela Funcionario");
-            UpdateAutomaticUI.updateLog();
-            // DECIMAL(18,2) keeps two decimal places and up to 16 digits before the point. For
-            // example, 7.333 is stored as 7.33 and 220 as 220.00. HoraSemana and HoraDia use the
-            // same type.
-            sql = "IF NOT EXISTS(SELECT * FROM INFORMATION_SCHEMA.COLUMNS  " +
-                               "WHERE TABLE_NAME = 'Funcionario' AND COLUMN_NAME = 'HoraMes')" +
-                            "BEGIN" +
-                                " ALTER TABLE Funcionario ADD HoraMes DECIMAL(18,2) NOT NULL DEFAULT(0);" +
-                            "END";
-
-            BLL.AtualizaBancoBLL.runCommandDB(sql);
-
-            UpdateAutomaticUI.logHistory.Add("          > Adicionando campo de HoraSemana na tabela Funcionario");
-            UpdateAutomaticUI.updateLog();
-            sql = "IF NOT EXISTS(SELECT * FROM INFORMATION_SCHEMA.COLUMNS  " +
-                               "WHERE TABLE_NAME = 'Funcionario' AND COLUMN_NAME = 'HoraSemana')" +
-                            "BEGIN" +
-                                " ALTER TABLE Funcionario ADD HoraSemana DECIMAL(18,2) NOT NULL DEFAULT(0);" +
-                            "END";
-
-            BLL.AtualizaBancoBLL.runCommandDB(sql);
-
-            UpdateAutomaticUI.logHistory.Add("          > Adicionando campo de HoraDia na tabela Funcionario");
-            UpdateAutomaticUI.updateLog();
-            sql = "IF NOT EXISTS(SELECT * FROM INFORMATION_SCHEMA.COLUMNS  " +
-                               "WHERE TABLE_NAME = 'Funcionario' AND COLUMN_NAME = 'HoraDia')" +
-                            "BEGIN" +
-                                " ALTER TABLE Funcionario ADD HoraDia DECIMAL(18,2) NOT NULL DEFAULT(0);" +
-                            "END";
-
-            BLL.AtualizaBancoBLL.runCommandDB(sql);
+            if (btnStopService.Visibility.Equals(Visibility.Visible))
+                btnStopService.IsEnabled = habilitar;
         }
 
         /// <summary>
-        /// A single guarded add; existing branches get the empty string.
+        /// Método para verificar botões MibeVio Updater Service
         /// </summary>
-        public static void upVersion423()
+        private void configMibevioUpdaterButtons()
         {
-            string sql = String.Empty;
+            try
+            {
+                hideServiceButtons();
 
-            UpdateAutomaticUI.logHistory.Add("          > Adicionando o campo NfseTokenTerceiro na tabela Filial");
-            UpdateAutomaticUI.updateLog();
-            //Cria o campo de NfseTokenTerceiro
-            sql = "IF NOT EXISTS(SELECT * FROM INFORMATION_SCHEMA.COLUMNS  " +
-                               "WHERE TABLE_NAME = 'Filial' AND COLUMN_NAME = 'NfseTokenTerceiro')" +
-                        "BEGIN" +
-                            " ALTER TABLE Filial ADD NfseTokenTerceiro VARCHAR(50) NOT NULL DEFAULT ('');" +
-                        "END";
+                // FirstOrDefault returns null when the service is not installed, and then the
+                // start button is offered.
+                ServiceController[] services = ServiceController.GetServices();
+                ServiceController controller =
+                    services.FirstOrDefault(s => s.ServiceName == "MibeVioUpdater"); 
 
-            BLL.AtualizaBancoBLL.runCommandDB(sql);
+                if (controller != null && controller.Status == ServiceControllerStatus.Running)            
+                    btnStopService.Visibility = Visibility.Visible;                
+                else
+                    btnStartService.Visibility = Visibility.Visible;
+
+                foreach (ServiceController service in services)
+                    service.Dispose();
+
+            }
+            catch (Exception)
+            {
+                throw;
+            }
         }
 
         /// <summary>
-        /// Adds the BIT column with 0 for existing accounts, then restates the Cli_For_Contato.Nome
-        /// definition.
+        /// Método para iniciar a execução da atualização do banco de dados
         /// </summary>
-        public static void upVersion422()
+        private void callExecutar()
         {
-            string sql = String.Empty;
+            strHistory = string.Empty;
+            logHistory.Clear();
+            lblHistorico.Text = string.Empty;
+            bStatus.Content = string.Empty;
+            btnAtualizar.IsEnabled = chkEfetuarBackup.IsEnabled = false;
+            habilitaBotoesUpdateService(false);
+            // The checkbox is read here, on the UI thread, because work runs on a pool thread and
+            // reads only this field.
+            gerarBackup = chkEfetuarBackup.IsChecked == true ? true : false;
+            concluido = false;
 
-            UpdateAutomaticUI.logHistory.Add("          > Adicionando o campo 'NaoConsiderarDre na tabela PlanoConta1'");
-            UpdateAutomaticUI.updateLog();
-            // Existing PlanoConta1 rows receive 0.
-            sql = "IF NOT EXISTS(SELECT * FROM INFORMATION_SCHEMA.COLUMNS  " +
-                               "WHERE TABLE_NAME = 'PlanoConta1' AND COLUMN_NAME = 'NaoConsiderarDre')" +
-                        "BEGIN" +
-                            " ALTER TABLE PlanoConta1 ADD NaoConsiderarDre BIT NOT NULL DEFAULT (0);" +
-                        "END";
-
-            BLL.AtualizaBancoBLL.runCommandDB(sql);
-
-            // No log line precedes this step, so the NaoConsiderarDre message stays on screen
-            // while Nome is altered. The step fails if any contact name is longer than 60
-            // characters or is NULL.
-            sql = "IF EXISTS(SELECT * FROM INFORMATION_SCHEMA.COLUMNS WHERE " +
-                            "TABLE_NAME = 'Cli_For_Contato'" +
-                            "AND COLUMN_NAME = 'Nome')" +
-                        "BEGIN" +
-                            " ALTER TABLE Cli_For_Contato ALTER COLUMN Nome VARCHAR(60) NOT NULL;" +
-                        "END";
-
-            BLL.AtualizaBancoBLL.runCommandDB(sql);
+            lblHistorico.Text = string.Empty;
+            btnFixLog.Visibility = Visibility.Hidden;
+            btnCopy.Visibility = Visibility.Hidden;
+            btnFechar.Visibility = Visibility.Hidden;
+            pgbProgresso.Visibility = Visibility.Visible;
+            btnCancelarAtualizacao.Visibility = Visibility.Visible;
+            
+            // ConfigureAwait applies only to the task returned here, which is not awaited. The
+            // await inside startWork still resumes on the UI thread, which asyncComplete needs
+            // because it changes controls.
+            startWork().ConfigureAwait(false);
         }
 
         /// <summary>
-        /// Existing employees receive 1900-01-01, the same default CnhValidade uses in
-        /// upVersion424.
+        /// Método co controle da atualização - INICIO
         /// </summary>
-        public static void upVersion421()
+        /// <returns></returns>
+        public async Task startWork()
         {
-            string sql = String.Empty;
+            // Progress is created on the UI thread, so its callback runs there even though Report
+            // is called from the worker thread. The static field is replaced so that updateLog
+            // also reports through this instance.
+            progress = new Progress<int>(perc =>
+            {
+                asyncProgress(perc);
+            });
 
-            UpdateAutomaticUI.logHistory.Add("          > Adicionando campo de Nascimento na tabela Funcionario");
-            UpdateAutomaticUI.updateLog();
-            sql = "IF NOT EXISTS(SELECT * FROM INFORMATION_SCHEMA.COLUMNS  " +
-                               "WHERE TABLE_NAME = 'Funcionario' AND COLUMN_NAME = 'Nascimento')" +
-                        "BEGIN" +
-                            " ALTER TABLE Funcionario ADD Nascimento DATETIME NOT NULL DEFAULT ('1900-01-01 00:00:00');" +
-                        "END";
+           await Task.Run(() => work(progress));
 
-            BLL.AtualizaBancoBLL.runCommandDB(sql);
+            asyncComplete();
+        }
+
+        private bool gerarBackup;
+        private bool concluido;
+
+        /// <summary>
+        /// Método para auxiliar o controle da barra de progresso
+        /// </summary>
+        /// <param name="progress"></param>
+        private void work(IProgress<int> progress)
+        {
+            try
+            {
+
+                logHistory.Add(" >  Verificando se existe alterações no banco de dados...");
+                UpdateAutomaticUI.updateLog();
+                progress.Report(10);
+
+                if (gerarBackup)
+                {
+                    logHistory.Add(" >  Criando backup do banco de dados... ");
+                    UpdateAutomaticUI.updateLog();
+                    progress.Report(10);
+
+                    // The name holds only the date, so a second backup on the same day targets the
+                    // same file.
+                    string dataAtual = DateTime.Now.Date.ToString("yyyy-MM-dd");
+                    string strBackupName = "Backup_" + dataAtual + ".zip";
+                    string filePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, strBackupName);
+                    AtualizaBancoBLL.gerarBakcup(filePath, "", true);
+                }
+
+                // The version is read once. Steps recorded during the loop do not change which
+                // steps are compared against it.
+                int nVersionLocal = Version_UABLL.getLastVersionDB;
+
+                stepVersion = 1;
+                // Steps run in ascending order from 1 to 706, and only those above the version
+                // read before the loop. Each step N calls the method named "upVersionN" on Update,
+                // found by reflection, so every step number in this range needs a public method
+                // with exactly that name.
+                for (; stepVersion <= "706".toInt(); stepVersion++)
+                {
+                    if (nVersionLocal < stepVersion)
+                    {
+                        logHistory.Add(" >  Atualizando banco para versão " + stepVersion.ToString());
+                        updateLog();
+                        progress.Report(10);
+
+                        Type type = new Update().GetType();
+                        MethodInfo theMethod = type.GetMethod("upVersion" + stepVersion.ToString());
+                        theMethod.Invoke(type, null);
+
+                        logHistory.Add("          > Concluída atualização versão " + stepVersion.ToString());
+                        UpdateAutomaticUI.updateLog();
+                        progress.Report(10);
+
+                        // The version is recorded only after its step returns. If a step throws,
+                        // the loop ends in the catch below, the stored version stays at the last
+                        // completed step, and the next run resumes at the failed step.
+                        Version_UABLL.upLastVersion(stepVersion);
+                    }
+                }
+                logHistory.Add(" >  Reconstruindo o índice das tabelas");
+                UpdateAutomaticUI.updateLog();
+                progress.Report(10);
+
+                AtualizaBancoBLL.reconstructTablesIndexes();
+                // This is reached only when every pending step and the index rebuild have
+                // succeeded.
+                Configuracao_UABLL.setAutoUpdate(false);
+
+                logHistory.Add("          >  Concluída a reconstrução dos índices das tabelas" + Environment.NewLine);
+                UpdateAutomaticUI.updateLog();
+                progress.Report(10);
+                concluido = true;
+            }
+            catch (ExceptionFP e)
+            {
+                // Errors of this type go to strStatus only and are not added to the history shown
+                // in the window.
+                strStatus = "Erro: " + e.getExceptionMessage();                
+            }
+            catch (Exception e)
+            {
+                // This matches SQL Server's message text for a full transaction log, so it only
+                // works while that message comes back in this exact English wording.
+                if (e.getExceptionMessage().Contains("The transaction log for database 'MibeVio' is full due to 'ACTIVE_TRANSACTION'"))
+                {
+                    logHistory.Add(Environment.NewLine + "Erro: O log da base de dados MibeVio se encontra no limite de capacidade. Entre em contato com o suporte.");
+                    UpdateAutomaticUI.updateLog();
+                }
+                else
+                {
+                    logHistory.Add(Environment.NewLine + "Erro: " + e.getExceptionMessage());
+                    UpdateAutomaticUI.updateLog();
+                }
+            }
+            finally
+            {
+                // The bar is always told 100, whether the run ends in success or in one of the
+                // errors above.
+                progress.Report(100);
+            }
         }
 
         /// <summary>
-        /// Existing Operacao rows receive the empty string as Descricao.
+        /// Atualiza barra de progresso para atualização de banco de dados
         /// </summary>
-        public static void upVersion420()
+        /// <param name="progress"></param>
+        private void asyncProgress(int progress)
+        {            
+           // The percentage is ignored. While a footer status is set, only the status bar is
+           // refreshed and the history text box is not.
+           if (!string.IsNullOrEmpty(strStatusRodape))
+                bStatus.Content = strStatusRodape;
+            else
+            {
+                bStatus.Content = strStatusRodape;
+                lblHistorico.Dispatcher.Invoke(new Action(() => lblHistorico.Text = strHistory));
+                scrollViewer1.Dispatcher.Invoke(new Action(() => scrollViewer1.ScrollToEnd()));
+            }
+        }
+
+        /// <summary>
+        /// Fim do processo para Atualização de banco de dados
+        /// </summary>
+        private void asyncComplete()
         {
-            string sql = String.Empty;
+            try
+            {
+                // The truncate-log button is re-evaluated because the run may have changed the
+                // log's state.
+                if (AtualizaBancoBLL.enableTruncateLogButton())
+                {
+                    btnFixLog.Visibility = Visibility.Visible;
+                    btnFixLog.IsEnabled = true;
+                }
+                else
+                    btnFixLog.Visibility = Visibility.Hidden;
 
-            UpdateAutomaticUI.logHistory.Add("          > Adicionando o campo Descricao na tabela Operacao");
-            UpdateAutomaticUI.updateLog();
-            sql = "IF NOT EXISTS(SELECT * FROM INFORMATION_SCHEMA.COLUMNS  " +
-                               "WHERE TABLE_NAME = 'Operacao' AND COLUMN_NAME = 'Descricao')" +
-                        "BEGIN" +
-                            " ALTER TABLE Operacao ADD Descricao VARCHAR(50) NOT NULL DEFAULT ('');" +
-                        "END";
+                pgbProgresso.Visibility = Visibility.Hidden;
+                btnCopy.Visibility = Visibility.Visible;
+                btnFechar.Visibility = Visibility.Visible;
+                btnCancelarAtualizacao.Visibility = Visibility.Hidden;
 
-            BLL.AtualizaBancoBLL.runCommandDB(sql);
+                btnAtualizar.IsEnabled = chkEfetuarBackup.IsEnabled = true;
+                habilitaBotoesUpdateService(true);
+
+                // This is read back from the database, so it shows the last step that completed,
+                // not the target version.
+                txtVersao.Text = Version_UABLL.getLastVersionDB.ToString();
+
+                if (concluido)
+                {
+                    logHistory.Add("***  Processo concluído com sucesso  ***");
+                    UpdateAutomaticUI.updateLog();
+                }
+
+                bStatus.Content = strStatusRodape;
+
+            }
+            catch (Exception e)
+            {
+                strStatus = "Erro: " + e.getExceptionMessage();                
+            }
+            finally
+            {
+                 updateLog();
+            }
+            
+        }
+
+        /// <summary>
+        /// Atualização do Log de Atualização do Banco
+        /// </summary>
+        public static void updateLog()
+        {
+            // A line is appended only if its text is not already somewhere in the accumulated
+            // history, so repeated identical messages appear once per run.
+            logHistory.ForEach(i => {
+                if (!strHistory.Contains(i))
+                    strHistory = strHistory + i + Environment.NewLine;
+            });
+            // Before the first run, progress has no handler, so this Report has no visible effect.
+            progress.Report(10);
+        }
+
+        public void updateRodape()
+        {
+            bStatus.Content = strStatusRodape;
+        }
+
+        /// <summary>
+        /// Método responsavel por Limpar/Truncar o Log do Banco
+        /// </summary>
+        private void callFixLog()
+        {
+            var returnWarning = "O processo para truncar o log pode travar e/ou danificar o banco de dados, causando perdas irrecuperáveis. É importante que o usuário, antes de prosseguir, faça um backup do banco de dados.";
+            MessageBoxResult dialog = MessageBox.Show(returnWarning + Environment.NewLine + Environment.NewLine + "Deseja realmente truncar o log?", "Aviso", MessageBoxButton.YesNo, MessageBoxImage.Warning);
+
+            // The log is truncated only on an explicit Yes. Closing the dialog or choosing No
+            // leaves the log untouched.
+            if (dialog == MessageBoxResult.Yes)
+            {
+                AtualizaBancoBLL.fixLog();
+                bStatus.Content = "O processo de truncagem do log foi concluído";
+                btnFixLog.IsEnabled = false;
+            }
+        }
+
+        public void startStopMibevioUpdaterService(string ServiceName)
+        {
+           try
+            { 
+                String[] args = { "-w" };
+
+                using ServiceController mibevioService = new ServiceController(ServiceName);                
+
+                // ServiceController caches Status after the first read, so this call and the check
+                // below both see the state from entry. A running service is therefore not
+                // restarted in the same call, and states such as StartPending match neither
+                // branch.
+                if (mibevioService.Status == ServiceControllerStatus.Running)
+                {
+                    bStatus.Content = "Desinstalando serviço de atualização do MibeVio...";
+
+                    ServiceHelper.ChangeStartMode(mibevioService, ServiceStartMode.Manual);
+
+                    string path = Convert.ToString(AppDomain.CurrentDomain.BaseDirectory) + "\\UpdateService.exe";
+
+                    Process.Start(path, "-u");
+
+                    // Process.Start does not wait for the uninstaller to exit. This blocks the UI
+                    // thread for 3 seconds before reporting it done.
+                    Thread.Sleep(3000);
+
+                    bStatus.Content = "Serviço de atualização do MibeVio desinstalado.";
+                }
+
+                if (mibevioService.Status == ServiceControllerStatus.Stopped)
+                {
+                    bStatus.Content = "Iniciando serviço de atualização do MibeVio...";
+                  
+                    mibevioService.Start(args);
+
+                    ServiceHelper.ChangeStartMode(mibevioService, ServiceStartMode.Automatic);
+
+                    bStatus.Content = "Serviço de atualização do MibeVio iniciado.";
+                }
+
+                // Buttons are reset from the service's actual state. The click handlers then
+                // override them with the opposite button.
+                configMibevioUpdaterButtons();
+            }
+            catch (Exception)
+            {
+                throw;
+            }
+        }
+
+        private void DXWindow_Closing(object sender, CancelEventArgs e)
+        {
+            try
+            {
+                // The window always closes. With updates still pending, nothing is reopened.
+                // Otherwise a manual start reopens MibeVio.exe, and an automatic start restores the
+                // processes it was given.
+                if (Version_UABLL.checkVersionDbUpdate(VersionMibeVio.versionDb()))
+                    MessageBox.Show("Ainda existe atualizações de Banco de Dados pendentes. \nExecute todas as atualizações para manter o sistema em funcionamento. \nUpdate Automático verificar versão do banco. O sistema será encerrado.");
+                else if (!autoUpdate)
+                {
+                    string path = AppDomain.CurrentDomain.BaseDirectory + "MibeVio.exe";
+                    if (File.Exists(path))
+                    {
+                        Process process = new Process();
+                        process.StartInfo = new ProcessStartInfo(path);
+                        process.Start();
+                    }
+                    else
+                        throw new ExceptionFP("Não foi possível localizar o MibeVio, entre em contato com o suporte");
+                }
+                else if (openProcesses.Any())
+                    restartOpenProcesses();
+
+
+            }
+            catch (ExceptionFP ex)
+            {
+                MessageBox.Show(ex.getExceptionMessage());
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.getExceptionMessage());
+            }
+        }
+
+        private void btnFechar_Click(object sender, RoutedEventArgs e)
+        {
+            Close();
+        }
+
+        private void btnAtualizar_Click(object sender, RoutedEventArgs e)
+        {
+
+            callExecutar();
+        }
+
+        private void btnFixLog_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {                
+                callFixLog();
+
+            }
+            catch (Exception p)
+            {                
+                bStatus.Content = p.getExceptionMessage();
+            }
+        }
+
+        private void btnCopy_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {                
+                Clipboard.Clear();
+                Clipboard.SetDataObject(lblHistorico.Text);
+                bStatus.Content = "Resultado copiado";
+            }
+            catch (Exception p)
+            {                
+                bStatus.Content = p.getExceptionMessage();
+            }
+        }
+
+        private void txtVersao_MouseDoubleClick(object sender, MouseButtonEventArgs e)
+        {
+            // Editing the version is unlocked only by double-clicking with left Shift held.
+            if (Keyboard.IsKeyDown(Key.LeftShift))
+            {
+                txtVersao.IsEnabled = true;
+            }
+        }
+
+        private void txtVersao_KeyUp(object sender, KeyEventArgs e)
+        {
+            try
+            {
+
+                if (e.Key == Key.Return)
+                {
+                    if (String.IsNullOrEmpty(txtVersao.DisplayText))
+                        MessageBox.Show("Sem valor na versão");
+                    else
+                    {
+                        // The typed number becomes the recorded database version, so the next run
+                        // skips every step up to it. Non-numeric text makes int.Parse throw, and
+                        // the message is shown below.
+                        Version_UABLL.upLastVersion(int.Parse(txtVersao.DisplayText));
+                        txtVersao.IsEnabled = false;
+                    }
+                }
+            }
+            catch (Exception p)
+            {
+                MessageBox.Show(p.getCompleteExceptionMessage());
+            }
+        }
+
+        private void btnStartService_Click(object sender, RoutedEventArgs e)
+        {
+
+            bStatus.Content = string.Empty;
+            try
+            {
+
+                // Only the left Shift key counts. Without it the click does nothing except clear
+                // the status.
+                if (Keyboard.IsKeyDown(Key.LeftShift))
+                {
+                    if (App.installUpdaterServiceIfNotInstalled())
+                    {
+                        startStopMibevioUpdaterService("MibeVioUpdater");
+                        hideServiceButtons();
+                        btnStopService.Visibility = Visibility.Visible;
+                    }
+                }
+            }
+            catch (ExceptionFP ex)
+            {
+                MessageBox.Show(ex.getExceptionMessage());
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.getExceptionMessage());
+            }
+        }
+
+        private void btnStopService_Click(object sender, RoutedEventArgs e)
+        {
+
+            bStatus.Content = string.Empty;
+            try
+            {
+                if (Keyboard.IsKeyDown(Key.LeftShift))
+                {
+                    startStopMibevioUpdaterService("MibeVioUpdater");
+                    hideServiceButtons();
+                    btnStartService.Visibility = Visibility.Visible;
+                }
+            }
+            catch (ExceptionFP ex)
+            {
+                MessageBox.Show(ex.getExceptionMessage());
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.getExceptionMessage());
+            }
+        }
+
+        #region Auto Update
+        private DispatcherTimer timer;
+        private bool autoUpdate;
+
+        private void checkForAutoUpdate()
+        {
+            try
+            {
+                // The auto-update message and the button row share one grid cell, so only one of
+                // them is shown at a time.
+                layButtons.Visibility = Visibility.Hidden;
+                layMesagemAutoUpdate.Visibility = Visibility.Hidden;
+
+                if (autoUpdate)
+                {
+                    layMesagemAutoUpdate.Visibility = Visibility.Visible;
+
+                    // In automatic mode a backup is always taken first.
+                    chkEfetuarBackup.IsChecked = true;
+
+                    timer = new DispatcherTimer();
+                    timer.Interval = TimeSpan.FromSeconds(1);
+                    timer.Tick += Timer_Tick;
+                    timer.Start();
+                    btnCancelarAtualizacao.Focus();
+                }
+                else
+                    layButtons.Visibility = Visibility.Visible;
+            }
+            catch (Exception)
+            {
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// The interval starts at 5, so the label counts 5, 4, 3, 2, 1, 0. The update starts on the
+        /// sixth tick, about 6 seconds after the window opens.
+        /// </summary>
+        private void Timer_Tick(object sender, EventArgs e)
+        {
+            try
+            {
+                String time = String.Format("Atualizador automático iniciando em {0} segundos...", interval);
+                lblMsgAutoUpdate.Content = time;                
+                interval--;
+                if (interval < 0)
+                {
+                    stopTimer();
+                    callExecutar();
+                }
+            }
+            catch (Exception)
+            {
+                throw;
+            }
+        }
+
+        private void stopTimer()
+        {
+            try
+            {
+                layMesagemAutoUpdate.Visibility = System.Windows.Visibility.Hidden;
+                layButtons.Visibility = Visibility.Visible;
+
+                timer?.Stop();
+            }
+            catch (Exception)
+            {
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// This only stops the countdown. Once work has started, nothing here interrupts it.
+        /// </summary>
+        private void BtnCancelarAtualizacao_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                stopTimer();
+            }
+            catch (Exception)
+            {
+                throw;
+            }
+        }
+
+        private void restartOpenProcesses()
+        {
+            // One Process object is reused. Each Start launches a new process with the StartInfo
+            // set just before it.
+            Process process = new Process();
+            foreach (var item in openProcesses)
+            {
+                process.StartInfo = new ProcessStartInfo(item);
+                process.Start();
+            }
         }
         #endregion
+
     }
 }
