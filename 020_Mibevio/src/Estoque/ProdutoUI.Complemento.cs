@@ -17,7 +17,7 @@ using Util.Extensions;
 namespace MibeVio.Estoque
 {
     /// <summary>
-    /// Members of the product window that the other pieces call or wire (ProdutoUI.10) and that no
+    /// Members of the product window that the other pieces call or wire (ProdutoUI.Template) and that no
     /// piece held: the taxable unit, the sync branches, the additional codes, the promotions tab
     /// and the description history.
     /// </summary>
