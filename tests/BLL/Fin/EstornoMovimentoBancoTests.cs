@@ -9,7 +9,7 @@ namespace Tests.BLL.Fin
 {
     /// <summary>
     /// A sale (SaidaUI) or a purchase (EntradaUI_Pagamento) paid by bank 100, posted and reversed
-    /// (SaidaUI.2 / EntradaUI.4 "Desefetivar"): the bank account back to its balance before.
+    /// (SaidaUI.Ribbon / EntradaUI.Ribbon "Desefetivar"): the bank account back to its balance before.
     /// </summary>
     [Collection("ArqID.txt")]
     public class EstornoMovimentoBancoTests
