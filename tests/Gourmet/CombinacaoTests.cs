@@ -107,7 +107,7 @@ namespace Tests.Gourmet
 
         /// <summary>
         /// Issue 236: the tab's COMBO (PARTE1 7.00 with BACON 4.00, PARTE2 9.00) repriced where no Gourmet config is loaded, as
-        /// the PDV's automatic table switch runs it (Venda_RapidaUI.2, "Gravar manual" off), by the branch's "Média dos valores": 12.00.
+        /// the PDV's automatic table switch runs it (Venda_RapidaUI.CancelamentoItem, "Gravar manual" off), by the branch's "Média dos valores": 12.00.
         /// </summary>
         [Fact]
         public void a_combination_is_repriced_by_the_branchs_setting_where_the_gourmet_config_is_not_loaded()
