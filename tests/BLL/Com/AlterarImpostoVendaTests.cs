@@ -16,7 +16,7 @@ namespace Tests.BLL.Com
     public class AlterarImpostoVendaTests
     {
         /// <summary>
-        /// Issue 229 item 1: SUCO without stock is refused at the add; with stock 4, PAO 20.00 added
+        /// SUCO without stock is refused at the add; with stock 4, PAO 20.00 added
         /// plainly and SUCO 20.00 through "Alterar imposto", 10 % off the sale is 4.00, total 36.00.
         /// </summary>
         [Fact]

@@ -19,7 +19,7 @@ namespace Tests.BLL.Com
     public class CupomEncomendaTests
     {
         /// <summary>
-        /// Issue 174 item 1: a raffle of one coupon per 100.00, a sale of 250.00 to a customer paid in
+        /// A raffle of one coupon per 100.00, a sale of 250.00 to a customer paid in
         /// cash and posted (fechamentoVenda): 2 coupons; reversed (callDesefetivar): none left.
         /// </summary>
         [Fact]
@@ -44,7 +44,7 @@ namespace Tests.BLL.Com
         }
 
         /// <summary>
-        /// Issue 174 item 2: LAPIS 1 and BORRACHA 3 of a sale, both ordered (SaidaUIEncomenda): the
+        /// LAPIS 1 and BORRACHA 3 of a sale, both ordered (SaidaUIEncomenda): the
         /// LAPIS line removed (SaidaUI_Itens), only BORRACHA is listed; the sale posted and reversed
         /// (callDesefetivar), nothing is.
         /// </summary>

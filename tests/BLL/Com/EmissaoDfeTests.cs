@@ -407,7 +407,7 @@ namespace Tests.BLL.Com
         }
 
         /// <summary>
-        /// Issue 239: an authorised NF-e added to an MDF-e (addMDFeMovimento, MdfeUI's notes) a
+        /// An authorised NF-e added to an MDF-e (addMDFeMovimento, MdfeUI's notes) a
         /// second time is refused, so the MDF-e keeps one row of it and its cargo value once.
         /// </summary>
         [Fact]
@@ -426,7 +426,7 @@ namespace Tests.BLL.Com
         }
 
         /// <summary>
-        /// Issue 199.1: a user barred from reprinting (NaoPermiteReimpressaoTicket) prints the sale's NFC-e
+        /// A user barred from reprinting (NaoPermiteReimpressaoTicket) prints the sale's NFC-e
         /// (NFe_Print.checkPermissaoImpressaoNfceCfe on the sale read back, its NFC-e set as SaidaUI sets it):
         /// the NFC-e printed before (TicketBLL.printNfce's mark) is refused; the first print of the NFC-e of a
         /// sale whose plain ticket was printed passes.

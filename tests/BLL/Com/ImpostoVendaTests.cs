@@ -82,7 +82,7 @@ namespace Tests.BLL.Com
         }
 
         /// <summary>
-        /// Issue 115 item 1: CAFE x 7 (35.00) with a promotion of 1.00 a unit (callCalcPromocao),
+        /// CAFE x 7 (35.00) with a promotion of 1.00 a unit (callCalcPromocao),
         /// a payment form's 1.50 off or 1.50 of interest (the payment window's
         /// recalculeJurosDescontoFormaPagamentoMovimento) or a CresceVendas voucher of 1.50
         /// (calcFormaPagamentoValeComprasItens): the sale and its NF-e come to 28.00, 33.50,
@@ -117,7 +117,7 @@ namespace Tests.BLL.Com
         }
     
         /// <summary>
-        /// Issue 117 item 1: an operation that sums a 10 % service into the sale (38.50), its seller
+        /// An operation that sums a 10 % service into the sale (38.50), its seller
         /// changed to one of 5 % (recalculaComissaoAoTrocarDeVendedor, resetComissao): 36.75.
         /// </summary>
         [Fact]
@@ -137,7 +137,7 @@ namespace Tests.BLL.Com
         }
 
         /// <summary>
-        /// Issue 117 item 3: "Análise de lucratividade" repricing CAFE (cost 2.00) at a markup of
+        /// "Análise de lucratividade" repricing CAFE (cost 2.00) at a markup of
         /// 100 % on a sale with freight 4.00 and other expenses 2.00: 28.00 + 4.00 + 2.00.
         /// </summary>
         [Fact]
@@ -157,7 +157,7 @@ namespace Tests.BLL.Com
         }
 
         /// <summary>
-        /// Issue 117 item 4: a quote of CAFE x 7 less 3.50 imported into a sale (SaidaUI_ImportProdutos,
+        /// A quote of CAFE x 7 less 3.50 imported into a sale (SaidaUI_ImportProdutos,
         /// importProdutosMovimentoAgrupado) keeps its discount: 31.50.
         /// </summary>
         [Fact]
@@ -176,7 +176,7 @@ namespace Tests.BLL.Com
         }
 
         /// <summary>
-        /// Issue 117 item 7: CAFE x 7 of IPI 10 %, "Recalcular impostos" twice: 38.50 both times,
+        /// CAFE x 7 of IPI 10 %, "Recalcular impostos" twice: 38.50 both times,
         /// vIPI 3.50.
         /// </summary>
         [Fact]
@@ -191,10 +191,10 @@ namespace Tests.BLL.Com
         }
 
         /// <summary>
-        /// Issue 117 item 8: the CresceVendas discount of 1.00 on CAFE x 7 applied as
+        /// The CresceVendas discount of 1.00 on CAFE x 7 applied as
         /// sendVendaInicialAndCalculeDesconto applies the service's answer (34.00), then the
         /// payment cancelled (revertDescontosCresceVendas, the login past the module's licence): 35.00.
-        /// Issue 219: its save, as the PDV's payment window makes it, keeps the sale's release state.
+        /// Its save, as the PDV's payment window makes it, keeps the sale's release state.
         /// </summary>
         [Fact]
         public void the_cresce_vendas_discount_is_undone_when_the_payment_is_cancelled()
@@ -217,7 +217,7 @@ namespace Tests.BLL.Com
         }
     
         /// <summary>
-        /// Issue 117 items 5 and 6: a delivery with a fee of 4.00 (setMovimentoAsDeliveryTransaction,
+        /// A delivery with a fee of 4.00 (setMovimentoAsDeliveryTransaction,
         /// the value given) is the NF-e's freight, vFrete 4.00 and vNF 39.00; "Cancelar Taxa de
         /// Entrega" (DeliveryBLL.cancelaTaxaDeliveryTransaction) takes it off: 35.00.
         /// </summary>
@@ -236,7 +236,7 @@ namespace Tests.BLL.Com
         }
     
         /// <summary>
-        /// Issue 117 item 9: CAFE x 7 added (no "Recalcular impostos") is invoiced with its taxes:
+        /// CAFE x 7 added (no "Recalcular impostos") is invoiced with its taxes:
         /// vBC 35.00, vICMS 6.30, vPIS 0.58, vCOFINS 2.66.
         /// </summary>
         [Fact]
@@ -248,7 +248,7 @@ namespace Tests.BLL.Com
         }
 
         /// <summary>
-        /// Issue 125 item 1: CAFE x 7 (35.00) less 3.50 on the sale (Desconto_PDV: aplicaDescontoVenda), with a
+        /// CAFE x 7 (35.00) less 3.50 on the sale (Desconto_PDV: aplicaDescontoVenda), with a
         /// promotion of 1.00 a unit (callCalcPromocao) or a payment form's 1.50 off, after its add: the sale
         /// and its NF-e carry the taxes of the net value; of IPI 10 %, it is charged 31.50 + 3.15.
         /// </summary>
@@ -277,7 +277,7 @@ namespace Tests.BLL.Com
         }
 
         /// <summary>
-        /// Issue 125 item 2: CAFE of IPI 10 % split on the invoice into its PO DE CAFE, x 7 at 5.00: the
+        /// CAFE of IPI 10 % split on the invoice into its PO DE CAFE, x 7 at 5.00: the
         /// input's item carries the IPI ICMSTot counts (3.50), so the items add up to vNF 38.50.
         /// </summary>
         [Fact]
@@ -289,7 +289,7 @@ namespace Tests.BLL.Com
         }
 
         /// <summary>
-        /// Issue 148 item 3: CAFE of ICMS CST 40 desonerated at 18 % (deducted) split into its PO DE CAFE, x 7
+        /// CAFE of ICMS CST 40 desonerated at 18 % (deducted) split into its PO DE CAFE, x 7
         /// at 5.00: the input's item carries the desoneration (6.30) ICMSTot counts and vNF deducts (28.70).
         /// </summary>
         [Fact]

@@ -203,7 +203,7 @@ namespace Tests.BLL.Com
         }
 
         /// <summary>
-        /// Issue 177 item 1: of two orders out with the courier, A received (RecebimentoUI) and
+        /// Of two orders out with the courier, A received (RecebimentoUI) and
         /// reversed (Venda_RapidaUI.cancelaMovimento; with a reason, MotivoCancelamentoSearchUI) is
         /// cancelled; B settled then closes the run, and the next order leaves in a new one.
         /// </summary>

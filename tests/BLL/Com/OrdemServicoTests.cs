@@ -111,7 +111,7 @@ namespace Tests.BLL.Com
         }
 
         /// <summary>
-        /// Issue 152: its products' movement with a CF-e (nº 123456, authorized), then an NF-e and
+        /// Its products' movement with a CF-e (nº 123456, authorized), then an NF-e and
         /// an NFC-e: OrdemServicoUI (fillDocFiscais: fillCfe, fillNfe, fillNfce) reads each of the
         /// three under its own kind with its number and situation (was one of them, under NF-e).
         /// </summary>

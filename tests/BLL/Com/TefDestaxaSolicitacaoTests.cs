@@ -7,7 +7,7 @@ using Xunit;
 namespace Tests.BLL.Com
 {
     /// <summary>
-    /// Issue 232: the Destaxa request (ArquivoTransacaoVendaTefBLL.gerar) of a credit card sale of
+    /// The Destaxa request (ArquivoTransacaoVendaTefBLL.gerar) of a credit card sale of
     /// 300.00 in 3 instalments, its payment built as MovimentoBLL.pgtoCartao builds it: field
     /// 732-000 is 2 (',') with the form's "Financia Adm." on and 3 ('/') with it off.
     /// </summary>

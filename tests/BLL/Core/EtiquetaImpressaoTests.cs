@@ -32,7 +32,7 @@ namespace Tests.BLL.Core
         }
 
         /// <summary>
-        /// Issue 184 item 2: the Bridge's "Resetar banco" keeps the movement of the empty key, so a
+        /// The Bridge's "Resetar banco" keeps the movement of the empty key, so a
         /// label queued after it (it belongs to no movement) is listed for printing.
         /// </summary>
         [Fact]
@@ -43,7 +43,7 @@ namespace Tests.BLL.Core
         }
 
         /// <summary>
-        /// Issue 173 item 1: labels of CAMISA P and M in AZUL, 5 and 3, listed by the label
+        /// Labels of CAMISA P and M in AZUL, 5 and 3, listed by the label
         /// manager's grid (FetchRows): each with its size and colour.
         /// </summary>
         [Fact]

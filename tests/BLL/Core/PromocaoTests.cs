@@ -23,7 +23,7 @@ namespace Tests.BLL.Core
         }
 
         /// <summary>
-        /// Issue 202 item 1: the product window's promotion types (its combo: 0 "Sem promoção", then
+        /// The product window's promotion types (its combo: 0 "Sem promoção", then
         /// fillByEnum's items) each reach the branch of fillTipoPromocao laying out the fields the
         /// campaign window lays out for that type; "Sem promoção" alone keeps the tab closed.
         /// </summary>

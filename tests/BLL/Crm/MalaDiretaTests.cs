@@ -104,7 +104,7 @@ namespace Tests.BLL.Crm
         }
 
         /// <summary>
-        /// Issue 161: "Detalhado" in the order "Contato" (CadastroClienteRelatorioUI.callPrintDetalhado:
+        /// "Detalhado" in the order "Contato" (CadastroClienteRelatorioUI.callPrintDetalhado:
         /// the city chosen, no month, group, seller nor dates): ALFA/ZECA, ZULU/ANA and MIKE/BETO,
         /// coded in that order, come by contact (were by code).
         /// </summary>
