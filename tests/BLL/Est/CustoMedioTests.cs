@@ -146,7 +146,7 @@ namespace Tests.BLL.Est
         }
 
         /// <summary>
-        /// Issue 152: LAPIS at a cost of 4.00 with stock -10, an entry of 4 x 5.00 saved, reopened
+        /// LAPIS at a cost of 4.00 with stock -10, an entry of 4 x 5.00 saved, reopened
         /// (Entradas_View: MovimentoBLL.get) and posted by the payment window: cost 5.00 and
         /// average 5.00 (the cost, stock being below zero), as posted when made (it was 0.00).
         /// </summary>

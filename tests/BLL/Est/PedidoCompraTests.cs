@@ -101,7 +101,7 @@ namespace Tests.BLL.Est
         }
 
         /// <summary>
-        /// Issue 202 item 4: the order screen's settings (PedidoUI_Config, each row as its
+        /// The order screen's settings (PedidoUI_Config, each row as its
         /// ValidateRow adds it) with 21 branch columns ("Pedido.N") are refused on save.
         /// </summary>
         [Fact]
@@ -116,7 +116,7 @@ namespace Tests.BLL.Est
         }
 
         /// <summary>
-        /// Issue 239: sales of 10, 20 and 30 in three months; the order screen's monthly demand
+        /// Sales of 10, 20 and 30 in three months; the order screen's monthly demand
         /// (Demanda_Mensal, the regression line) is the next month's 40, and with no stock the
         /// purchase suggestion is 40 too.
         /// </summary>

@@ -86,7 +86,7 @@ namespace Tests.BLL.Est
         /// <summary>
         /// DesagregacaoUI: 2 of BOI (10 in stock) disassembled into FILE 60%, OSSO 30% and a loss
         /// of SEBO 10%, the operations, customer and supplier from its settings, saved and posted:
-        /// BOI 8, FILE 1.2 and OSSO 0.6 in, SEBO 0.2 in and taken out as the loss; issue 148 item 1: the
+        /// BOI 8, FILE 1.2 and OSSO 0.6 in, SEBO 0.2 in and taken out as the loss; the
         /// same with BOI and SEBO sold by price ("Venda por preço").
         /// </summary>
         [Theory]
@@ -141,7 +141,7 @@ namespace Tests.BLL.Est
         }
 
         /// <summary>
-        /// Issue 83 item 3: BOLO (manufactured) 2 made today from 4 FARINHA, 10 of each at branch
+        /// BOLO (manufactured) 2 made today from 4 FARINHA, 10 of each at branch
         /// 1 before (stock 12 / 6); the stock report's Modelo P7 for yesterday gives the 10 of each.
         /// </summary>
         [Fact]
@@ -173,7 +173,7 @@ namespace Tests.BLL.Est
         }
 
         /// <summary>
-        /// Issue 206.1: ComposicaoUI.selecionaPorCodigo loads the main product for PorCodigo and the input or the loss for
+        /// ComposicaoUI.selecionaPorCodigo loads the main product for PorCodigo and the input or the loss for
         /// PorCodigoForMovimento, which the input's and the loss's code (typed or picked) send.
         /// </summary>
         [Fact]

@@ -133,7 +133,7 @@ namespace Tests.BLL.Est
         }
 
         /// <summary>
-        /// Issue 198.3: CANETA sold x 3 at the branch from branch 2's stock (the line's
+        /// CANETA sold x 3 at the branch from branch 2's stock (the line's
         /// FilialEfetivaEstoque, which the posting moves) is in branch 2's history, 0 -> -3, not in
         /// the selling branch's.
         /// </summary>
@@ -215,7 +215,7 @@ namespace Tests.BLL.Est
         }
 
         /// <summary>
-        /// Issue 153 item 1: two KIT B sold at a Gourmet table move no stock of the kit's own (0 -> 0);
+        /// Two KIT B sold at a Gourmet table move no stock of the kit's own (0 -> 0);
         /// FARINHA2 bought 10 yesterday, two BOLO2 (2 FARINHA2 each, split on the invoice) sold
         /// today, 1 bought tomorrow: the input line takes 4 (10 -> 6), then 6 -> 7, as the stock.
         /// </summary>
@@ -244,7 +244,7 @@ namespace Tests.BLL.Est
         }
 
         /// <summary>
-        /// Issue 153 items 2-3: CAMISA M and G bought 5 each (no supplier), M sold 2 and G 1; M
+        /// CAMISA M and G bought 5 each (no supplier), M sold 2 and G 1; M
         /// chosen in the grade picker and a layout with the seller's, customer's and operation's
         /// names: only M's lines (0 -> 5 -> 3, its stock), each with its names, the purchase's
         /// customer blank.
@@ -288,7 +288,7 @@ namespace Tests.BLL.Est
         }
 
         /// <summary>
-        /// Issue 173 item 2: CAMISA P and M in AZUL bought 5 and 3, no size or colour chosen in
+        /// CAMISA P and M in AZUL bought 5 and 3, no size or colour chosen in
         /// the window: each line names its own size and colour.
         /// </summary>
         [Fact]
@@ -305,7 +305,7 @@ namespace Tests.BLL.Est
         }
 
         /// <summary>
-        /// Issue 168 item 1: FARINHA3 bought 10 yesterday, three BOLO3 of 2 FARINHA3 "sem
+        /// FARINHA3 bought 10 yesterday, three BOLO3 of 2 FARINHA3 "sem
         /// multiplicar" (split on the invoice) sold today, 1 bought tomorrow: the input line takes
         /// 2 (10 -> 8), then 8 -> 9, as the stock, from yesterday or from tomorrow.
         /// </summary>
@@ -331,7 +331,7 @@ namespace Tests.BLL.Est
         }
 
         /// <summary>
-        /// Issue 209 item 3: BOLO5 of 2 FARINHA5 (split on the invoice) sold x 2 at a Gourmet
+        /// BOLO5 of 2 FARINHA5 (split on the invoice) sold x 2 at a Gourmet
         /// table, FARINHA5's stock row here pointing at branch 2 (10): the posting takes 4 there
         /// (10 -> 6), and the input line is in branch 2's history (0 -> -4), not in this branch's.
         /// </summary>
@@ -361,7 +361,7 @@ namespace Tests.BLL.Est
         }
 
         /// <summary>
-        /// Issue 177 item 3: BOLO4 with its composition, opened in the product window and saved
+        /// BOLO4 with its composition, opened in the product window and saved
         /// with "Fabricado" unticked, is refused; a plain product is saved as before.
         /// </summary>
         [Fact]
@@ -388,7 +388,7 @@ namespace Tests.BLL.Est
         }
 
         /// <summary>
-        /// Issue 153 item 4: the charts of the last 90 days (fillGraphics: both dates at midnight)
+        /// The charts of the last 90 days (fillGraphics: both dates at midnight)
         /// of a product sold 1 + 2 today: one day and 3 sold, in the daily and the hourly charts.
         /// </summary>
         [Fact]
@@ -407,7 +407,7 @@ namespace Tests.BLL.Est
         }
 
         /// <summary>
-        /// Issue 153 item 5: the ranking card of PRODX (ticket 1,500,000) while PRODY sold at 500,000
+        /// The ranking card of PRODX (ticket 1,500,000) while PRODY sold at 500,000
         /// and at 9,500,000, that sale reversed: no product sells more per sale, rank 1.
         /// </summary>
         [Fact]
@@ -424,7 +424,7 @@ namespace Tests.BLL.Est
         }
 
         /// <summary>
-        /// Issue 153 item 6: "Calcular estoque mínimo ideal" for CANETA as its window starts (today - 30
+        /// "Calcular estoque mínimo ideal" for CANETA as its window starts (today - 30
         /// to today), 10 and 20 days: sold 2 + 1 + 3 today, the 3 reversed: 3 over 31 days.
         /// </summary>
         [Fact]
@@ -444,7 +444,7 @@ namespace Tests.BLL.Est
         }
 
         /// <summary>
-        /// Issue 169 item 1: the same for LAPIS, sold 1 + 5 in one sale with the 5 cancelled
+        /// The same for LAPIS, sold 1 + 5 in one sale with the 5 cancelled
         /// (cancelaItem) before it was posted: 1 over 31 days.
         /// </summary>
         [Fact]

@@ -105,9 +105,9 @@ namespace Tests.BLL.Est
 
         /// <summary>
         /// 10 at each branch, 4 sold today at branch 1 from branch 2's stock (SaidaUI_Itens with
-        /// the branch chosen for the stock, posted): P7 for yesterday gives 10 at each. Issue 83
-        /// item 4: so for BOLO x 2 (2 REGUA each) sold so, whose inputs the posting takes at the
-        /// line's branch (issue 230: REGUA 10 / 6). Issue 95 item 4: so for BOLO sold at branch 1 whose
+        /// the branch chosen for the stock, posted): P7 for yesterday gives 10 at each.
+        /// So for BOLO x 2 (2 REGUA each) sold so, whose inputs the posting takes at the
+        /// line's branch (REGUA 10 / 6). So for BOLO sold at branch 1 whose
         /// input's stock record there points to branch 2, where the posting takes it (10 / 6).
         /// </summary>
         [Theory]
@@ -136,10 +136,10 @@ namespace Tests.BLL.Est
         }
 
         /// <summary>
-        /// Issue 223 item 1: BOLO x 2 (2 FARINHA each) added at branch 1, no branch named for the line, to a sale of branch 2 (opened
+        /// BOLO x 2 (2 FARINHA each) added at branch 1, no branch named for the line, to a sale of branch 2 (opened
         /// there from "Histórico" or "Buscar encomendas"): the check and "Efetivar" with its stock
         /// check take FARINHA at the sale's branch, as its own lines: b1 0 / b2 10 gives b2 6;
-        /// b1 10 / b2 0 is refused by both, b1 10 left. Issue 230: added with branch 1 named for
+        /// b1 10 / b2 0 is refused by both, b1 10 left. Added with branch 1 named for
         /// the line (SaidaUI_Itens' getFilialEfetivaEstoque), at branch 1, its input lines too:
         /// b1 10 / b2 0 gives b1 6; b1 0 / b2 10 is refused by both.
         /// </summary>
