@@ -55,7 +55,7 @@ namespace Tests.BLL.Fin
         }
 
         /// <summary>
-        /// Issue 198.2: branch 2's account, listed by ContaBancariaView, edited from branch 1 (its
+        /// Branch 2's account, listed by ContaBancariaView, edited from branch 1 (its
         /// Editar: get by Ide, ContaBancariaUI renames it and saves it with the branch it came with)
         /// stays branch 2's.
         /// </summary>

@@ -110,7 +110,7 @@ namespace Tests.BLL.Fin
         }
 
         /// <summary>
-        /// Issue 195.1: Credito_View's "Excluir", logged in at another branch, of a branch's credits
+        /// Credito_View's "Excluir", logged in at another branch, of a branch's credits
         /// listed through "Busca avançada" (30 and 20, a receipt there paid with 20): judged by that
         /// branch's balance, the 30 deleted, then the 20 refused.
         /// </summary>
@@ -135,7 +135,7 @@ namespace Tests.BLL.Fin
         }
 
         /// <summary>
-        /// Issue 210.1: with "sum credit of all branches" on (SaidaUI_Config) at two branches, a
+        /// With "sum credit of all branches" on (SaidaUI_Config) at two branches, a
         /// credit of 30 made at the first and spent by a receipt at the second: Credito_View's
         /// "Excluir" refuses it from either branch.
         /// </summary>

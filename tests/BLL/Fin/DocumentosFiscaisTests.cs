@@ -73,7 +73,7 @@ namespace Tests.BLL.Fin
         }
 
         /// <summary>
-        /// Issue 212.2: the CF-e SAT's session number (Sat.gerarNumeroSessao, for every send, cancel and test): the model
+        /// The CF-e SAT's session number (Sat.gerarNumeroSessao, for every send, cancel and test): the model
         /// FilialUI shows as "Automático" (0, Elgin) asks the library (not on this machine), "Outros" counts on the branch's stored number.
         /// </summary>
         [Fact]

@@ -55,7 +55,7 @@ namespace Tests.BLL.Fin
         }
 
         /// <summary>
-        /// Issue 194 item 2: a sale's instalment of 100 and another customer's receivable of 150
+        /// A sale's instalment of 100 and another customer's receivable of 150
         /// matched to a statement line of +250 ("Associar contas"), the sale reversed: the line and
         /// the other account stay as they were.
         /// </summary>
@@ -75,7 +75,7 @@ namespace Tests.BLL.Fin
         }
 
         /// <summary>
-        /// Issue 195 item 3: with the web sync on, two receivables already sent, the sale's deleted by
+        /// With the web sync on, two receivables already sent, the sale's deleted by
         /// its reversal and a typed one by "Excluir" (Recebiveis_View): the sync reader
         /// (FinanceiroContaSyncWebBLL's upload) takes both, deleted.
         /// </summary>

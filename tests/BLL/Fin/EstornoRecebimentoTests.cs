@@ -140,7 +140,7 @@ namespace Tests.BLL.Fin
         }
 
         /// <summary>
-        /// Issue 195 item 2: typed receivables of 200 and 100 in the instalment column; the 100
+        /// Typed receivables of 200 and 100 in the instalment column; the 100
         /// received by cash 60 and a new instalment of 40; Recebiveis_View's "Excluir" of the
         /// instalment and of the 200, then the receipt reversed: each amount left the till once,
         /// the reopened 100 alone is in it.

@@ -62,7 +62,7 @@ namespace Tests.BLL.Fin
         }
 
         /// <summary>
-        /// Issue 197.2: Recebiveis_ManutencaoUI's confirm of a receivable of 100 (60 cash + 40 bank)
+        /// Recebiveis_ManutencaoUI's confirm of a receivable of 100 (60 cash + 40 bank)
         /// refused for the bank account missing, then confirmed with it and the same till entry
         /// (the window's field): cash 60, the receivable linked to the entry once.
         /// </summary>

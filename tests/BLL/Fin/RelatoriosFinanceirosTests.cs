@@ -49,7 +49,7 @@ namespace Tests.BLL.Fin
         /// A receivable of 50.00 of Ana (5 %) with Bia as second seller (1.5 % as second seller),
         /// received in cash: "Comissões por recebíveis efetivados" (callComissoesRecebiveisEfetivado,
         /// no seller chosen) gives Ana 2.50 and Bia 0.75; Bia chosen, her 0.75 as second seller
-        /// alone; Ana chosen, her 2.50 alone (issue 149 item 2).
+        /// alone; Ana chosen, her 2.50 alone.
         /// </summary>
         [Fact]
         public void the_settled_receivables_commissions_count_the_second_seller_at_his_rate()
@@ -78,7 +78,7 @@ namespace Tests.BLL.Fin
         }
 
         /// <summary>
-        /// Issue 160 item 2: "Análise financeira"'s cash-flow kinds with a cost centre chosen
+        /// "Análise financeira"'s cash-flow kinds with a cost centre chosen
         /// (callFluxoCaixa*: CentroCusto = selCentroCusto) list its accounts only: LOJA's 200.00
         /// received, not ADMIN's 100.00; ADMIN's 80.00 open, not LOJA's 30.00.
         /// </summary>
