@@ -19,7 +19,7 @@ namespace Tests.BLL.Int
     /// <summary>
     /// The CCM order download as CcmPedidoBLL.runSyncCcmPedido makes it behind its serial check:
     /// an order of the branch paid in cash (a form with no card administrator) is saved as a
-    /// delivery sale and confirmed to CCM (a listener on 127.0.0.1). Issue 224.1: before it, a known
+    /// delivery sale and confirmed to CCM (a listener on 127.0.0.1). Before it, a known
     /// customer with a main address picks his order up (retira 1, no address): both are imported
     /// and confirmed, and he gets no address.
     /// </summary>

@@ -91,9 +91,9 @@ namespace Tests.BLL.Int
         }
 
         /// <summary>
-        /// Issue 83 item 1: a Gourmet table of this branch's bridge (a dish and a drink) posted
+        /// A Gourmet table of this branch's bridge (a dish and a drink) posted
         /// here; the line sync (MovimentoProdutoSyncWebBLL, nothing to download) reads its lines
-        /// changed in the range and posts them both to the cloud. Issue 95 item 2: so the payment
+        /// changed in the range and posts them both to the cloud. So the payment
         /// sync (MovimentoFinanceiroSyncWebBLL) its payments, 20.00 in cash and 30.00 by card.
         /// </summary>
         [Theory]
@@ -196,9 +196,9 @@ namespace Tests.BLL.Int
         }
 
         /// <summary>
-        /// Issue 78 item 4: a manufactured line synced takes its composition's inputs as the
+        /// A manufactured line synced takes its composition's inputs as the
         /// posting does (BOLO x 2 of 2 FARINHA per unit: 10 -> 6) and its reversal gives them back.
-        /// Issue 104: FARINHA's stock at the branch pointed at branch 1, where the posting takes it,
+        /// FARINHA's stock at the branch pointed at branch 1, where the posting takes it,
         /// the line synced takes it there too (10 here).
         /// </summary>
         [Theory]
@@ -219,7 +219,7 @@ namespace Tests.BLL.Int
         }
 
         /// <summary>
-        /// Issue 78 item 5: a kit's parts (one each per kit) synced move as the posting moves
+        /// A kit's parts (one each per kit) synced move as the posting moves
         /// them: a Gourmet table of KIT LANCHE x 2 takes 2 PAO and 2 QUEIJO, its reversal gives
         /// them back.
         /// </summary>
@@ -239,7 +239,7 @@ namespace Tests.BLL.Int
         }
 
         /// <summary>
-        /// Issue 215 item 1: a Gourmet table of PRATO + BACON + QUEIJO hung on BACON, received:
+        /// A Gourmet table of PRATO + BACON + QUEIJO hung on BACON, received:
         /// QUEIJO synced goes out as the posting took it (10 -> 9), its reversal gives it back.
         /// </summary>
         [Theory]
@@ -256,7 +256,7 @@ namespace Tests.BLL.Int
         }
 
         /// <summary>
-        /// Issue 95 item 1: a production order's lines (kind P) synced move the stock as the order
+        /// A production order's lines (kind P) synced move the stock as the order
         /// moved it, the product in and its inputs out (BOLO 2 from 4 FARINHA: 12 / 6), and their
         /// reversal takes them back.
         /// </summary>
@@ -272,7 +272,7 @@ namespace Tests.BLL.Int
         }
 
         /// <summary>
-        /// Issue 95 item 3: a price table, a table and a subclass made at another branch and listed
+        /// A price table, a table and a subclass made at another branch and listed
         /// by the cloud are saved here by their downloads (each checks first for a duplicate here);
         /// the price table's name being another's here, it is saved renamed.
         /// </summary>
@@ -306,7 +306,7 @@ namespace Tests.BLL.Int
         }
 
         /// <summary>
-        /// Issue 245: tax-burden rows changed at one moment (as a table import leaves them) are each
+        /// Tax-burden rows changed at one moment (as a table import leaves them) are each
         /// read once as the upload pages through them, two by two.
         /// </summary>
         [Fact]

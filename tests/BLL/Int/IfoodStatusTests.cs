@@ -50,7 +50,7 @@ namespace Tests.BLL.Int
         }
 
         /// <summary>
-        /// Issue 202 item 2: the catalog sync (syncTabelas: listAdicionaisForIfood) lists an extra
+        /// The catalog sync (syncTabelas: listAdicionaisForIfood) lists an extra
         /// the register stores as Com, the kind the iFood import gives the extras it receives.
         /// </summary>
         [Fact]
@@ -101,9 +101,9 @@ namespace Tests.BLL.Int
         }
 
         /// <summary>
-        /// Issue 214.2: the iFood import's customer (parseCustomerToCliForTransaction) of a known
+        /// The iFood import's customer (parseCustomerToCliForTransaction) of a known
         /// customer with RUA DAS FLORES, 20 saved: three orders there deliver to that address, two
-        /// to a new one add it once. Issue 224.2: one to his main address RUA PRINCIPAL, 1 delivers
+        /// to a new one add it once. One to his main address RUA PRINCIPAL, 1 delivers
         /// to it (no delivery address) and adds no row.
         /// </summary>
         [Fact]

@@ -80,7 +80,7 @@ namespace Tests.BLL.Mv
         }
 
         /// <summary>
-        /// Issue 215 item 2: a Gourmet table of PRATO + BACON + QUEIJO hung on BACON cloned
+        /// A Gourmet table of PRATO + BACON + QUEIJO hung on BACON cloned
         /// (ClonarMovimentoUI) and posted: the clone holds its own QUEIJO under its BACON and takes it (10 -> 9).
         /// </summary>
         [Fact]
@@ -102,7 +102,7 @@ namespace Tests.BLL.Mv
         }
 
         /// <summary>
-        /// Issue 223 item 2: DOCE x 2 (2 ACUCAR each, split on the invoice) sold at branch 1, cloned
+        /// DOCE x 2 (2 ACUCAR each, split on the invoice) sold at branch 1, cloned
         /// to branch 2 (ClonarMovimentoUI saves it there) and posted: ACUCAR b2 10 -> 6, the input
         /// line in branch 2's history (0 -> -4); branch 1's lists only the original's, unposted (0 -> 0).
         /// </summary>

@@ -14,7 +14,7 @@ namespace Tests.BLL.Mv
     public class EstoqueItensTests
     {
         /// <summary>
-        /// Issue 197.3: A x 3 (stock 10) and B (manufactured, no composition) refused together;
+        /// A x 3 (stock 10) and B (manufactured, no composition) refused together;
         /// then A alone posted (7) and reversed (10) on the same movement.
         /// </summary>
         [Fact]

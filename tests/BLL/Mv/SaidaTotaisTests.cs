@@ -142,11 +142,11 @@ namespace Tests.BLL.Mv
         }
 
         /// <summary>
-        /// Issue 213.2 and 213.3: the stored sale of CADERNO 3 x 8.50 kept open with 2 in stock, the
+        /// The stored sale of CADERNO 3 x 8.50 kept open with 2 in stock, the
         /// customer of ATACADO picked (SaidaUI.changeCliente: changeClienteMovimento) or ATACADO
         /// itself (SaidaUI's required table: alteraTabelaRecalcula) with the stock check: refused;
         /// the goods arrived, "Gravar" stores the sale as it was: its customer, its table, 25.50.
-        /// Issue 222: the line the grid holds is still the sale's, at 3 x 8.50.
+        /// The line the grid holds is still the sale's, at 3 x 8.50.
         /// </summary>
         [Theory]
         [InlineData(true)]
@@ -176,8 +176,8 @@ namespace Tests.BLL.Mv
         }
 
         /// <summary>
-        /// Issue 213.1: "Desmembrar item" (desmembrarItem) of 2 of the new sale's CADERNO x 5 with
-        /// no seller is refused (issue 222: the line the grid holds is still the sale's, at 5); the
+        /// "Desmembrar item" (desmembrarItem) of 2 of the new sale's CADERNO x 5 with
+        /// no seller is refused (the line the grid holds is still the sale's, at 5); the
         /// seller picked, the same split of that line stores 3 + 2.
         /// </summary>
         [Fact]
@@ -258,7 +258,7 @@ namespace Tests.BLL.Mv
         }
 
         /// <summary>
-        /// Issue 161: CAMISA P/AZUL and M/AZUL with 5 each, 3 x M/AZUL sold (SaidaUI), read back
+        /// CAMISA P/AZUL and M/AZUL with 5 each, 3 x M/AZUL sold (SaidaUI), read back
         /// (MovimentoBLL.get) and posted, read back and reversed (callDesefetivar): M/AZUL 2, then 5,
         /// P/AZUL 5 (the -3 went to a row without a combination); M/AZUL, sold, can't be removed.
         /// </summary>
@@ -298,7 +298,7 @@ namespace Tests.BLL.Mv
         }
 
         /// <summary>
-        /// Issue 166: R$ 10,00 of RACAO, sold by price at 5.00, typed in SaidaUI's quantity box and
+        /// R$ 10,00 of RACAO, sold by price at 5.00, typed in SaidaUI's quantity box and
         /// added as SaidaUI_Itens adds it (the box, the unit price, no label value): 2 x 5.00 = 10.00.
         /// </summary>
         [Fact]

@@ -48,7 +48,7 @@ namespace Tests.BLL.Mv
         }
 
         /// <summary>
-        /// Issue 168 item 2: BOLO of 2 FARINHA per unit (each kind) sold x 3 and posted (FARINHA
+        /// BOLO of 2 FARINHA per unit (each kind) sold x 3 and posted (FARINHA
         /// 10 -> 4 or 8); its line, read back with the sale, returned on a simple exchange
         /// (addItemTrocaAvulsaByMovimento) that is posted (efetivarEntrada of the sale's exchange):
         /// FARINHA back to 10.

@@ -174,7 +174,7 @@ namespace Tests.BLL.Print
         }
 
         /// <summary>
-        /// Issue 202 item 5: a table's BOLO made of FARINHA ("Desagrupar itens": its input line, genMovimentoProdutosByInsumos)
+        /// A table's BOLO made of FARINHA ("Desagrupar itens": its input line, genMovimentoProdutosByInsumos)
         /// on a ticket whose layout has the inputs area: the area lists FARINHA under BOLO.
         /// </summary>
         [Fact]
@@ -360,7 +360,7 @@ namespace Tests.BLL.Print
         }
 
         /// <summary>
-        /// Issue 160 item 1: layout B (48 a line, 300x80) open in the window with A's file
+        /// Layout B (48 a line, 300x80) open in the window with A's file
         /// imported ("Importar": LayoutImpressaoBLL.import, then fillForm, which reads each page
         /// setting as the first field of its group) shows A's 36, 250x70; 42 typed over it
         /// (setCharacteresLinha) and saved reopens and prints at 42.

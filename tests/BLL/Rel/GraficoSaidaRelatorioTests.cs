@@ -76,7 +76,7 @@ namespace Tests.BLL.Rel
         }
 
         /// <summary>
-        /// Issue 169 item 2: two NF-e sales of CANETA 2 x 10 (ICMS 3.60) and LAPIS 1 x 5 (ICMS 0.90)
+        /// Two NF-e sales of CANETA 2 x 10 (ICMS 3.60) and LAPIS 1 x 5 (ICMS 0.90)
         /// added as the sale screen adds them, the second's LAPIS cancelled (cancelaItem): the daily
         /// tax chart shows 8.10 of ICMS for today.
         /// </summary>

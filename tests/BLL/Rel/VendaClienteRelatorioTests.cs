@@ -35,7 +35,7 @@ namespace Tests.BLL.Rel
                 (VendaPorClienteRelatorio i) => (i.Cliente__Nome, i.QtdeVendas, i.Qtde, i.Valor));
             Assert.Equal(new[] { ("CLIENTE A", 1, 2m, 20m), ("CLIENTE B", 1, 2m, 40m) }, porCliente);
 
-            // Issue 163 item 1: ranked by "Valor", classed by value: CLIENTE B's 40.00 of 60.00 (66.7 %) is past A's 60,
+            // Ranked by "Valor", classed by value: CLIENTE B's 40.00 of 60.00 (66.7 %) is past A's 60,
             // where its share of the units (2 of 4, 50 %) is not.
             var abc = VendasPostadas.linhas(rel(new RelVendaPorClienteAbcParameter(d.Filial, d.Hoje) { Operacao = operacoes, OrdemRelatorioClienteAbc = RelVendaParameter.ORDEM_REL_VENDA_CLIENTE_ABC.VALOR, ClasseA = 60, ClasseB = 90 }),
                 (RelVendaPorClienteAbc i) => (i.Cliente__Nome, i.ValorTotal, i.Classificacao));

@@ -169,7 +169,7 @@ namespace Tests.BLL.Rel
         }
 
         /// <summary>
-        /// Issue 202 item 3: "Vendas" with "Incluir adicionais" ticked (the window's IncluirAdicionais)
+        /// "Vendas" with "Incluir adicionais" ticked (the window's IncluirAdicionais)
         /// lists a posted sale's line and its charged add-on; unticked, the line alone.
         /// </summary>
         [Fact]

@@ -93,7 +93,7 @@ namespace Tests.BLL.Sped
         }
 
         /// <summary>
-        /// Issue 245: M800 (COFINS not taxed) picks sales by their COFINS code and rate, not their PIS ones.
+        /// M800 (COFINS not taxed) picks sales by their COFINS code and rate, not their PIS ones.
         /// </summary>
         [Fact]
         public void a_sale_taxed_for_cofins_whose_pis_is_cst_05_at_a_zero_rate_is_in_m610_and_not_in_m800()
@@ -106,7 +106,7 @@ namespace Tests.BLL.Sped
         }
 
         /// <summary>
-        /// Issue 245: M210 rounds each sale's PIS half up, as the sale stores it (C100).
+        /// M210 rounds each sale's PIS half up, as the sale stores it (C100).
         /// </summary>
         [Fact]
         public void m210_takes_a_sales_pis_of_half_a_cent_rounded_half_up_as_its_c100_shows_it()

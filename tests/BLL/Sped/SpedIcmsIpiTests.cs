@@ -45,7 +45,7 @@ namespace Tests.BLL.Sped
         }
 
         /// <summary>
-        /// Issue 168 item 3: "Gerar Bloco K" with NF-e 401 of BOLO x 3 of 2 CANETA per unit,
+        /// "Gerar Bloco K" with NF-e 401 of BOLO x 3 of 2 CANETA per unit,
         /// multiplying: K230 of 3 and K235 of the 6 CANETA the posting took.
         /// </summary>
         [Fact]
@@ -58,7 +58,7 @@ namespace Tests.BLL.Sped
         }
 
         /// <summary>
-        /// Issue 184 item 1: a CEST code new to the store, saved as the iMendes return saves it,
+        /// A CEST code new to the store, saved as the iMendes return saves it,
         /// leaves the CEST row of the empty key: the purchase 555 of CANETA, which has no CEST, keeps its C170.
         /// </summary>
         [Fact]
