@@ -8,12 +8,12 @@ using Xunit;
 
 namespace Tests.Gourmet
 {
-    /// <summary>Issue 228: a combination (a product marked Combinado) priced by its live parts, repriced, re-ordered and given back its parts' extras.</summary>
+    /// <summary>A combination (a product marked Combinado) priced by its live parts, repriced, re-ordered and given back its parts' extras.</summary>
     [Collection("ArqID.txt")]
     public class CombinacaoTests
     {
         /// <summary>
-        /// The table of issue 220 by "Maior valor": COMBO (20.00) opened from its tile, PARTE1 (7.00) and PARTE2 (9.00) from
+        /// The table by "Maior valor": COMBO (20.00) opened from its tile, PARTE1 (7.00) and PARTE2 (9.00) from
         /// its tiles (incluirCombinadoOuKitTransaction), BACON 4.00 (Com) on PARTE1 (incluirAdicionalTransaction): COMBO 13.00.
         /// </summary>
         static (Movimento mov, Movimento_Produto combo) mesaComCombinacao(GourmetLoja loja, Produto produto, params (string nome, decimal preco)[] partes)
@@ -34,7 +34,7 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
-        /// Item 1: COMBO 13.00 (table B 22.00) keeps 13.00 at the reload (no change reported), at the price table changed to B
+        /// COMBO 13.00 (table B 22.00) keeps 13.00 at the reload (no change reported), at the price table changed to B
         /// (alteraTabelaRecalcula) and at the pick of a customer requiring the table A (the Gourmet's customer pick), stored.
         /// </summary>
         [Fact]
@@ -59,7 +59,7 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
-        /// Item 2: PRATO 30.00 (not Combinado) with PARTE1 from the waiter app and BACON 4.00 on PARTE1 (PRATO 34.00), BEBIDA
+        /// PRATO 30.00 (not Combinado) with PARTE1 from the waiter app and BACON 4.00 on PARTE1 (PRATO 34.00), BEBIDA
         /// 6.50: PARTE1 removed at the Gourmet (removeCombinado) gives BACON back, PRATO 30.00, the bill 36.50.
         /// </summary>
         [Fact]
@@ -86,7 +86,7 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
-        /// Item 3: the customer's earlier COMBO 13.00 re-ordered ("Histórico de pedidos do cliente" -> Importar, the tile's
+        /// The customer's earlier COMBO 13.00 re-ordered ("Histórico de pedidos do cliente" -> Importar, the tile's
         /// item with its add-ons and parts as the list ticks them): COMBO 13.00 with BACON under PARTE1.
         /// </summary>
         [Fact]
@@ -106,7 +106,7 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
-        /// Issue 236: the tab's COMBO (PARTE1 7.00 with BACON 4.00, PARTE2 9.00) repriced where no Gourmet config is loaded, as
+        /// The tab's COMBO (PARTE1 7.00 with BACON 4.00, PARTE2 9.00) repriced where no Gourmet config is loaded, as
         /// the PDV's automatic table switch runs it (Venda_RapidaUI.CancelamentoItem, "Gravar manual" off), by the branch's "Média dos valores": 12.00.
         /// </summary>
         [Fact]
@@ -131,7 +131,7 @@ namespace Tests.Gourmet
             }
         }
 
-        /// <summary>Item 4: PIZZA 40.00 (Combinado) with two flavours priced 0.00 launched from its tiles keeps 40.00.</summary>
+        /// <summary>PIZZA 40.00 (Combinado) with two flavours priced 0.00 launched from its tiles keeps 40.00.</summary>
         [Fact]
         public void a_combination_of_unpriced_parts_keeps_its_own_price()
         {

@@ -12,7 +12,7 @@ using IMPRESSAO = Entity.Enumerators.TipoImpressaoAutomaticaMovimento;
 namespace Tests.Gourmet
 {
     /// <summary>
-    /// Issue 201: the names the Gourmet's branches test stand for the values their settings
+    /// The names the Gourmet's branches test stand for the values their settings
     /// combos (Gourmet_ConfigUI: fillByEnum, no blank item), tables, saves and lists hold.
     /// </summary>
     [Collection("ArqID.txt")]
@@ -26,21 +26,21 @@ namespace Tests.Gourmet
             return itens.ToDictionary(i => i.Text, i => int.Parse(i.Value));
         }
 
-        /// <summary>Item 1: "Solicitar valor" is what CadastrarClienteUI asks the fee for (VALOR), as principal does (DigitarValor).</summary>
+        /// <summary>"Solicitar valor" is what CadastrarClienteUI asks the fee for (VALOR), as principal does (DigitarValor).</summary>
         [Fact]
         public void a_new_customers_delivery_asks_the_fee_under_solicitar_valor()
         {
             Assert.Equal(Gourmet_Config.COBRANCA_TAXA_ENTREGA.VALOR.toInt(), combo<Gourmet_Config.COBRANCA_TAXA_ENTREGA>()["Solicitar valor"]);
         }
 
-        /// <summary>Item 2: "Retornar para tela de novo pedido" is the receipt's branch that opens the new-order search.</summary>
+        /// <summary>"Retornar para tela de novo pedido" is the receipt's branch that opens the new-order search.</summary>
         [Fact]
         public void the_new_order_setting_reaches_the_receipts_new_order_branch()
         {
             Assert.Equal(Gourmet_Config.APOS_EFETIVAR.RESERVA_ORIGINAL.toInt(), combo<Gourmet_Config.APOS_EFETIVAR>()["Retornar para tela de novo pedido"]);
         }
 
-        /// <summary>Item 3: a category's product tiles (Venda_RapidaUI.viewFamilia... -> listByProduto) carry the dish's name and price.</summary>
+        /// <summary>A category's product tiles (Venda_RapidaUI.viewFamilia... -> listByProduto) carry the dish's name and price.</summary>
         [Fact]
         public void a_categorys_product_tile_shows_its_name_and_price()
         {
@@ -62,7 +62,7 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
-        /// Item 4: each automatic print setting after a receipt (RecebimentoUI.callFinalizacaoMovimento's
+        /// Each automatic print setting after a receipt (RecebimentoUI.callFinalizacaoMovimento's
         /// lists: ticket, NFC-e, then CF-e when no NFC-e) prints and sends what it names; the delivery
         /// monitor's pair is the NFC-e and CF-e settings principal.sendDfeFromMovimentos tests.
         /// </summary>
@@ -83,7 +83,7 @@ namespace Tests.Gourmet
             Assert.Equal((IMPRESSAO.Nfce, IMPRESSAO.Cfe), (IMPRESSAO.APOS_CONFIRMAR_PDV, IMPRESSAO.APOS_INTEGRAR));
         }
 
-        /// <summary>Item 5: the receipt's kitchen/KDS step runs for "Ao fechar pedido ou sair da mesa", the option that prints on closing (verificaNecessidadeDeImpressaoAoSairDaMesa).</summary>
+        /// <summary>The receipt's kitchen/KDS step runs for "Ao fechar pedido ou sair da mesa", the option that prints on closing (verificaNecessidadeDeImpressaoAoSairDaMesa).</summary>
         [Fact]
         public void the_receipts_kitchen_step_runs_for_printing_on_closing()
         {
@@ -91,14 +91,14 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
-        /// Item 6: the default table type combo (fillFrom_TIPO_MESA, no ENTREGADOR) offers no blank item.
+        /// The default table type combo (fillFrom_TIPO_MESA, no ENTREGADOR) offers no blank item.
         /// </summary>
         [Fact]
         public void the_table_type_combo_has_no_blank_item() =>
             Assert.All(Enum.GetValues(typeof(Mesa.TIPO_MESA)).Cast<Mesa.TIPO_MESA>().Where(i => i != Mesa.TIPO_MESA.ENTREGADOR), i => Assert.NotEmpty(i.toStringDescription()));
 
         /// <summary>
-        /// Item 7, issue 206.4: "Receber" (callReceberVenda's save, then RecebimentoUI's payment and conclusion) on a
+        /// "Receber" (callReceberVenda's save, then RecebimentoUI's payment and conclusion) on a
         /// station in bridge mode leaves the posted sale's NFC-e free to go (SaidaUI_EnviarNFe: isValidNF's release check).
         /// </summary>
         [Fact]
@@ -119,7 +119,7 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
-        /// Issue 206.3: after a receipt "Retornar para tela de mesas" (RecebimentoUI's VOLTAR_TELA_MESA) opens Mesa_View,
+        /// After a receipt "Retornar para tela de mesas" (RecebimentoUI's VOLTAR_TELA_MESA) opens Mesa_View,
         /// whose tabs branch (APOS_EFETIVAR_CHAMA_TELA_MESAS_COMANDAS) is "Retornar para tela de comandas"'s: the tables show.
         /// </summary>
         [Fact]
@@ -130,7 +130,7 @@ namespace Tests.Gourmet
                 (itens["Retornar para tela de mesas"], itens["Retornar para tela de comandas"]));
         }
 
-        /// <summary>Item 8: a delivery order settled ("Baixar" writes Entregue) is listed under "Pedidos salvos" (SALVOS query, SALVO filter).</summary>
+        /// <summary>A delivery order settled ("Baixar" writes Entregue) is listed under "Pedidos salvos" (SALVOS query, SALVO filter).</summary>
         [Fact]
         public void a_settled_delivery_order_is_listed_under_saved_orders()
         {

@@ -156,7 +156,7 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
-        /// The table of issues 211/215 as the Gourmet builds it: PRATO with the charged add-on BACON
+        /// The table as the Gourmet builds it: PRATO with the charged add-on BACON
         /// (4.00) and QUEIJO (2.00, charged) hung on BACON (criaMovimentoProdutoAdicional and
         /// incluirAdicionalTransaction, as the item's tiles do), BEBIDA x 2; BACON and QUEIJO 10 in stock.
         /// </summary>

@@ -11,7 +11,7 @@ using Xunit;
 namespace Tests.Gourmet
 {
     /// <summary>
-    /// Issue 171: the kitchen tickets (print areas COZINHA: PRATO; BAR: BEBIDA, SUCO) and the KDS
+    /// The kitchen tickets (print areas COZINHA: PRATO; BAR: BEBIDA, SUCO) and the KDS
     /// lines, each read as "PRODUTO:qtde:status", of the jobs that change a table's sent lines;
     /// the KDS on, "Imprimir cancelamento automaticamente" on unless a test turns it off.
     /// </summary>

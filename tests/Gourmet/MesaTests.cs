@@ -132,7 +132,7 @@ namespace Tests.Gourmet
 
         /// <summary>
         /// An item of three split into units (Venda_RapidaUI.desmembraItem): three lines of one, the
-        /// total kept. Issue 104: a KIT x 3 of PAO (1 a kit) so split keeps PAO 1 on each kit, and
+        /// total kept. A KIT x 3 of PAO (1 a kit) so split keeps PAO 1 on each kit, and
         /// received takes 3 (10 -> 7).
         /// </summary>
         [Theory]
@@ -161,10 +161,10 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
-        /// Issue 92: BOLO x 2 split on the invoice beside a drink, changed after the add as the
+        /// BOLO x 2 split on the invoice beside a drink, changed after the add as the
         /// Gourmet's windows change it: moved whole, or 1 of the 2, to a free table or to an open one
         /// (moverItens), split off the bill whole or 1 of 2 (confirmaDesmembramentoMesa), repeated
-        /// x 2 or x 3 (Repetir item; issue 104, x 2 from the waiter app), its quantity changed to 3
+        /// x 2 or x 3 (Repetir item; x 2 from the waiter app), its quantity changed to 3
         /// (Alterar quantidade), split into units (desmembraItem), given 3.00 off (Desconto_PDV on
         /// the item, aplicaDescontoItem's save): each movement's invoice is its sale (notaConfere),
         /// its total read back the same.
@@ -224,7 +224,7 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
-        /// Issue 221 item 1: PIZZA split ("Desagrupar itens") changed 1 -> 2 at station A (Alterar
+        /// PIZZA split ("Desagrupar itens") changed 1 -> 2 at station A (Alterar
         /// quantidade, its inputs made again), cancelled at station B (the table read again), then
         /// BEBIDA launched at A (lancaDemaisItens): PIZZA stays cancelled, its input too.
         /// </summary>
@@ -250,7 +250,7 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
-        /// Issue 115: KIT x 2 (10.00) split on the invoice ("Desagrupar kit na venda"), two PAO
+        /// KIT x 2 (10.00) split on the invoice ("Desagrupar kit na venda"), two PAO
         /// parts (2.00, one per kit each) launched from its tiles, beside a drink, given 2.00 off
         /// (Desconto_PDV on the item): the invoice takes PAO 4 carrying the kit's 20.00 and its
         /// 2.00 off, as the sale (notaConfere); so its copy (Clonar movimento from the sales list).
@@ -345,7 +345,7 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
-        /// Issue 152: BEBIDA (6.50 on the table, cost 4.00) given a discount on the item
+        /// BEBIDA (6.50 on the table, cost 4.00) given a discount on the item
         /// (Desconto_PDV.confirmForm: validForm's "prices only upward" check of the unit price, then
         /// the final value against the cost) by a waiter whose group holds both flags: a unit price of
         /// 5.00, or 3.00 final at 6.50, is refused on the table as made and read back (was passed).
@@ -380,7 +380,7 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
-        /// Issue 203.3: the login and every "back to the tables" (callMesaSearch(1)) reach
+        /// The login and every "back to the tables" (callMesaSearch(1)) reach
         /// Mesa_View.initializeWindow's default table type (TIPO_CONFIG_FOR_DISPLAY_TELA_MESA); the
         /// return after a finished sale (RecebimentoUI: EditorTelaMesaUI) the after-finish setting.
         /// </summary>
@@ -390,7 +390,7 @@ namespace Tests.Gourmet
                 global::Entity.Enumerators.GourmetEnumerators.TipoConfigForDisplayTelaMesaEnumerator.EditorTelaMesaUI.toInt() == 1));
 
         /// <summary>
-        /// Issue 203.5: after "Fechar Comanda Sem Produto" (Venda_RapidaUI: mode ComandaSemProdutos)
+        /// After "Fechar Comanda Sem Produto" (Venda_RapidaUI: mode ComandaSemProdutos)
         /// the next number typed (Mesa_View: getAndValidMesa in that mode) opens a plain table and a
         /// tab open without products, as in the normal mode.
         /// </summary>

@@ -40,7 +40,7 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
-        /// Issue 138 item 2: R$ 10,00 typed for a product sold by price at 5.00 (InformarQuantidadeOrValorUI ->
+        /// R$ 10,00 typed for a product sold by price at 5.00 (InformarQuantidadeOrValorUI ->
         /// Venda_RapidaUI.addItem(10) -> lancaDemaisItens): 2 x 5.00.
         /// </summary>
         [Fact]
@@ -173,7 +173,7 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
-        /// Issue 201 item 9: a combination part launched (incluirCombinadoOuKit) is of the kind the
+        /// A combination part launched (incluirCombinadoOuKit) is of the kind the
         /// selected-item panel's part branches test (Venda_RapidaUI_SelectedItem: TIPO.B).
         /// </summary>
         [Fact]
@@ -199,9 +199,9 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
-        /// Issue 202 item 6: the dish whose add-on has an add-on of its own, cancelled
+        /// The dish whose add-on has an add-on of its own, cancelled
         /// (Venda_RapidaUI.cancelaItem): that add-on is saved cancelled as its parent is ('O'),
-        /// by the cancel's own save (issue 208 item 2: its light save).
+        /// by the cancel's own save (its light save).
         /// </summary>
         [Fact]
         public void a_cancelled_dish_cancels_the_add_on_of_its_add_on()
@@ -217,7 +217,7 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
-        /// Issue 202 item 6: moving the dish onto its own table (Venda_RapidaUI.moverItens) fails
+        /// Moving the dish onto its own table (Venda_RapidaUI.moverItens) fails
         /// and undoes the cancel (undoCancelaItem): its add-on stays a live add-on ('A').
         /// </summary>
         [Fact]
@@ -235,7 +235,7 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
-        /// Issue 208 item 3: the dish with a combination part and BOLO (split) with its input moved
+        /// The dish with a combination part and BOLO (split) with its input moved
         /// (moverItens) to a table in conferência (setaMesaEmConferencia): refused, and each line
         /// keeps its own kind (the part 'K', the input 'I').
         /// </summary>
@@ -290,7 +290,7 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
-        /// Issue 188: the sale screen's "Importar produtos" (SaidaUI_ImportProdutos: each table read
+        /// The sale screen's "Importar produtos" (SaidaUI_ImportProdutos: each table read
         /// back, importProdutosMovimentoAgrupado) of two tables of PRATO, BEBIDA, KIT and COMBO, the
         /// kit and combination parts PAO and ARROZ on one and QUEIJO and FEIJAO on the other, posted
         /// (efetivarSaidaTransaction): each kit and combination keeps its part, 10 -> 9 each; the
@@ -331,7 +331,7 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
-        /// Issue 188: the sale screen's "Desmembrar item" (SaidaUI: MovimentoBaixaParcialBLL.desmembrarItem)
+        /// The sale screen's "Desmembrar item" (SaidaUI: MovimentoBaixaParcialBLL.desmembrarItem)
         /// of 1 of a table's KIT x 3 (one PAO per unit; a split of 0 refused), the table read back
         /// and received: PAO 10 -> 7.
         /// </summary>
@@ -357,7 +357,7 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
-        /// Issue 183 item 1: a table of a KIT (PAO, QUEIJO) cancelled (Venda_RapidaUI.cancelaItem)
+        /// A table of a KIT (PAO, QUEIJO) cancelled (Venda_RapidaUI.cancelaItem)
         /// and a drink, received: "Calcular estoque mínimo ideal" of PAO (today - 30 to today, 10
         /// and 20 days) counts no sale, 0 / 0.
         /// </summary>
@@ -377,7 +377,7 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
-        /// Issue 183 item 2: a table of a KIT whose QUEIJO was removed on its own
+        /// A table of a KIT whose QUEIJO was removed on its own
         /// (removeAdicionalKitOuCombinado -> removeKit), imported into a sale ("Importar produtos",
         /// importProdutosMovimentoAgrupado): the kit comes with PAO only.
         /// </summary>
@@ -632,7 +632,7 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
-        /// Issue 211 item 1: a "por tempo" promotion of 1.00 saved for BEBIDA on the table's price
+        /// A "por tempo" promotion of 1.00 saved for BEBIDA on the table's price
         /// list, BEBIDA picked from the search (ProdutoBLL.get): "Receber" (callReceberVenda: save,
         /// then calcPromocao) and the table received give the 2 drinks 2.00 off, 30.00 + 13.00 - 2.00.
         /// </summary>
@@ -656,8 +656,8 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
-        /// Issue 220 item 1: a "por tempo" promotion of 10 % for PRATO (30.00) on the table of
-        /// issue 211 (BACON 4.00 and QUEIJO 2.00 charged, hung on BACON), received: 3.00 off the
+        /// A "por tempo" promotion of 10 % for PRATO (30.00) on the table of
+        /// mesaComAdicionalDeAdicional (BACON 4.00 and QUEIJO 2.00 charged, hung on BACON), received: 3.00 off the
         /// dish's own price, not off its charged add-ons, 49.00 - 3.00.
         /// </summary>
         [Fact]
@@ -679,7 +679,7 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
-        /// Issue 220 item 2: COMBO (20.00) with PARTE1 (7.00) from its tile and PARTE2 (9.00) from
+        /// COMBO (20.00) with PARTE1 (7.00) from its tile and PARTE2 (9.00) from
         /// the waiter app (MovimentoWsBLL.incluirCombinadoOuKit) is charged by "Tipo de preço da
         /// combinação" (the highest part or their average); BACON 4.00 (Com) on PARTE1 ("Editar
         /// combinação", then its tile) is billed with it; PARTE2 removed in the app leaves 7.00 + 4.00,
@@ -719,7 +719,7 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
-        /// Issue 214 item 1: ESPETO at 40.00 costing 16.00 (margin 150 %) whose band of 100 % to
+        /// ESPETO at 40.00 costing 16.00 (margin 150 %) whose band of 100 % to
         /// 200 % gives 10 %: picked from its tile (getOnlyProduto) to open the table and from the
         /// search (ProdutoBLL.get) for the next line, each line keeps 4.00 once the table is received.
         /// </summary>
@@ -778,7 +778,7 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
-        /// Issue 160 item 3: the favourites as the order screen reads them (carregaClasses ->
+        /// The favourites as the order screen reads them (carregaClasses ->
         /// listByClasse) come in the order FavoritoUI shows: a sector saved in "C" (Código) by the
         /// products' codes, and with no sector the default "M" (Manual, saved on close) by the
         /// positions typed, here the codes' reverse.
@@ -854,7 +854,7 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
-        /// Issue 197.1: "Importar" of the dish refused for a customer whose required table has no
+        /// "Importar" of the dish refused for a customer whose required table has no
         /// price for it, then, in the same sale object, another customer's (dish at 7.00): the
         /// table opens with the second customer's table and item.
         /// </summary>
@@ -883,7 +883,7 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
-        /// Issue 174 item 3: under "Gerar senha do pedido" Sequencial (Gourmet_ConfigUI), two new
+        /// Under "Gerar senha do pedido" Sequencial (Gourmet_ConfigUI), two new
         /// orders (executaLancaPrimeiroItem) are numbered one after the other and saved so.
         /// </summary>
         [Fact]
@@ -898,7 +898,7 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
-        /// Issue 186: a tab opened first for a customer (ApelidoComandaUI: atrelaClienteComandaTransaction)
+        /// A tab opened first for a customer (ApelidoComandaUI: atrelaClienteComandaTransaction)
         /// takes the next number, which its first item (lancaPrimeiroItemComandaAberta) keeps.
         /// </summary>
         [Fact]
@@ -913,7 +913,7 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
-        /// Issue 189: the dish (30.00) with a charged add-on of 4.00 is 34.00; the sale loaded
+        /// The dish (30.00) with a charged add-on of 4.00 is 34.00; the sale loaded
         /// again with recalculation (recalcularProdutosMovimento) finds no price changed, and
         /// passed to a table where the dish is 32.00 (alteraTabelaRecalcula) the dish is 36.00.
         /// </summary>
@@ -940,7 +940,7 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
-        /// Issue 199.4: the dish allowing 2 add-ons, each add-on asked before it is hung as the
+        /// The dish allowing 2 add-ons, each add-on asked before it is hung as the
         /// Gourmet's item window does (callIncluiAdicional: validQtdeAdicionaisLancados on the dish read
         /// back): after BACON × 3 another is refused, the window counting 3 of 2; after two half portions
         /// (1 of 2) OVO passes.
@@ -984,7 +984,7 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
-        /// Issue 199.3: "Imprimir NFC-e" on a posted sale whose NFC-e is authorized (principal.sendDfe, as
+        /// "Imprimir NFC-e" on a posted sale whose NFC-e is authorized (principal.sendDfe, as
         /// VendaRapidaUIOpcoesMesaView calls it) takes the reprint path and prints it (the note marked printed).
         /// </summary>
         [Fact]
@@ -1000,7 +1000,7 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
-        /// Issue 199.2: a waiter barred from reprinting (NaoPermiteReimpressaoTicket), whose supervisor
+        /// A waiter barred from reprinting (NaoPermiteReimpressaoTicket), whose supervisor
         /// granted the approval the reprint asks for (LiberarPermissaoUI for Permitir): called back
         /// (checkPermissaoImpressaoNfceCfe) the reprint prints, and the approval is spent.
         /// </summary>
@@ -1025,7 +1025,7 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
-        /// Issue 200.1/200.3: five reasons saved (undo, undo inactive, movement cancel, note cancel, item
+        /// Five reasons saved (undo, undo inactive, movement cancel, note cancel, item
         /// cancel); the Gourmet's reason window's list (MotivoCancelamentoSearchUI.FetchRows, a page of
         /// all) for the value each caller passes and the branch its "Confirmar" reads: the sale's undo
         /// (Venda_RapidaUI.desefetivarMovimento, CANCELAR_NOTA) lists the active undo reason and undoes;
@@ -1059,7 +1059,7 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
-        /// Issue 211 item 3: on the table of PRATO 30.00 + BACON 4.00 + QUEIJO 2.00 on BACON, the
+        /// On the table of PRATO 30.00 + BACON 4.00 + QUEIJO 2.00 on BACON, the
         /// dish carries both charges (36.00, bill 49.00); BACON removed (removeAdicionalKitOuCombinado)
         /// gives the dish back 30.00 and cancels QUEIJO with it ('O'), read back.
         /// </summary>
@@ -1077,7 +1077,7 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
-        /// Issue 215 item 5: that table re-priced on its own table (alteraTabelaRecalcula; the sale
+        /// That table re-priced on its own table (alteraTabelaRecalcula; the sale
         /// loaded again, recalcularProdutosMovimento) keeps the dish at 36.00 and the bill at 49.00.
         /// </summary>
         [Fact]
@@ -1092,7 +1092,7 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
-        /// Issue 211 item 4 and issue 215 item 4: the dish repeated ("Repetir item":
+        /// The dish repeated ("Repetir item":
         /// createMovProdWithRelacionadosTransaction) and imported from the customer's earlier order
         /// ("Importar": importPedidoClienteTransaction, the history tile's item) holds BACON with
         /// QUEIJO under it (BACON 6.00, the dish 36.00), read back.
@@ -1119,7 +1119,7 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
-        /// Issue 215 item 3: that table received today; the Modelo P7 for yesterday (as
+        /// That table received today; the Modelo P7 for yesterday (as
         /// EstoqueRelUI.callModeloP7 asks it) gives QUEIJO the 10 it had before the table (9 now).
         /// </summary>
         [Fact]
@@ -1140,7 +1140,7 @@ namespace Tests.Gourmet
         }
 
         /// <summary>
-        /// Issue 203.6: the Gourmet's Pix withdrawal list (FormaPagamentoSearchUI: FILTRAR_CARTAO_PIX)
+        /// The Gourmet's Pix withdrawal list (FormaPagamentoSearchUI: FILTRAR_CARTAO_PIX)
         /// holds the card and the Pix, not the cash nor the Pix Saque, as the PDV's (AVISTA).
         /// </summary>
         [Fact]
