@@ -6,7 +6,7 @@ using System.Linq;
 namespace Tests
 {
     /// <summary>
-    /// The codes the tests give what they save (issue 114): drawn in their range, each taken only when
+    /// The codes the tests give what they save: drawn in their range, each taken only when
     /// no earlier draw of the run took it and no row of the named columns holds it ("Tabela" for its
     /// Codigo, "Tabela.Coluna" for another), so that a run meets no code an earlier one saved.
     /// </summary>

@@ -8,7 +8,7 @@ namespace Tests.PDV
     public partial class VendaRapidaTests
     {
         /// <summary>
-        /// Issue 227.1/2: a SiTef credit sale answered with its NSU (133) and the card's expiry (2022) stores the NSU;
+        /// A SiTef credit sale answered with its NSU (133) and the card's expiry (2022) stores the NSU;
         /// its cancel (efetuaCancelamento with the progress cancelarTef builds: splash screen, no input window) answers
         /// the library's questions for the sale's date (515) and document (516), the amount and the confirmation, and
         /// ends with 0. (cancelarTef's own log of the payment serializes WPF brushes, which Mono can't load.)

@@ -168,8 +168,8 @@ namespace Tests.Ws
 
         /// <summary>
         /// Behind the device check, the till the app opens (abrirCaixa: not a web till) is the one
-        /// its closing screen and fecharCaixa look up (FiltrarCaixa.ListSozinho), and it is closed; issue 163
-        /// item 2: by the password as typed, as the opening compares it (saved abc1: xyz refused, abc1 closes).
+        /// its closing screen and fecharCaixa look up (FiltrarCaixa.ListSozinho), and it is closed
+        /// by the password as typed, as the opening compares it (saved abc1: xyz refused, abc1 closes).
         /// </summary>
         [Fact]
         public void the_till_opened_from_the_app_is_closed_from_the_app()
