@@ -13,7 +13,7 @@ namespace Tests.BLL.Fin
     /// A receivable received at an open register with a new instalment for it (Recebiveis'
     /// receipt, efetivaRecebimentoRecebiveisTransaction) on the SQL Server stand-in, then followed by its
     /// links as Financeiro_ContaUI_Link follows them: the screen each entry came from and went to
-    /// is stored as the TELA_LINK name the first commit's rows carry; Recebiveis_View lists the open
+    /// is stored as the TELA_LINK name the stored rows carry; Recebiveis_View lists the open
     /// one.
     /// </summary>
     [Collection("ArqID.txt")]

@@ -56,7 +56,7 @@ namespace Tests.BLL.Rel
             var porRecebimento = VendasPostadas.impressas(VendasPostadas.report<NFe_ReportUI_Result>(new RelNfePorTipoRecebimentoParameter { Filial = d.Filial, DataRange = periodo,
                 TipoMovimento = Movimento.TIPO_MOVIMENTO.SAIDA, Modelo = 55, Status = 1, TipoData = Movimento_NFe.TIPO_DATA_RELATORIO.Data_de_Cadastro_no_Sistema }));
             Assert.Equal(new[] { new object[] { DateTime.Today, 40m, 0m, 0m, 0m, 0m, 0m, 0m, 40m } }, porRecebimento);
-            // The Gourmet's XML bot (principal.genReportPorRecebimento) sends 3, the first commit's authorised notes.
+            // The Gourmet's XML bot (principal.genReportPorRecebimento) sends 3 for authorised notes.
             Assert.Equal(40m, global::BLL.Reports.RelVendasPorRecebimentoBLL.relatNFAutorizadas(new RelNfePorTipoRecebimentoParameter(d.Filial, periodo, Movimento.TIPO_MOVIMENTO.SAIDA,
                 Movimento_NFe.MODELO.NFe, 3, Movimento_NFe.TIPO_DATA_RELATORIO.Data_de_Cadastro_no_Sistema) { SkipValidacao = true }).SelectMany(i => i.Total_Diario).Sum(i => i.Total_Dia));
         }

@@ -93,7 +93,7 @@ namespace Tests.BLL.Rel
             var agrupado = VendasPostadas.impressas(VendasPostadas.report<MibeVio.Comercial.RelatorioUIs.VendaProdutoRelatorioUIResult>(new RelVendaPorRecebimentoAgrupadoParameter(filial, hoje) {
                 Operacao = operacoes, Caixa = new Caixa(), Vendedor = new Funcionario(), TipoData = TipoData.Data }));
             Assert.Equal(new[] { new object[] { "CAIXA DOIS", DateTime.Today, 33m, 0m, 0m, 0m, 0m, 0m, 0m, 33m }, new object[] { "CAIXA RELATORIO", DateTime.Today, 18m, 0m, 0m, 0m, 0m, 0m, 0m, 18m } }, agrupado.OrderBy(i => i[0]));
-            // By day (the first commit's layout, one line per day): the day's kinds of payment, its Sub Total, others and Total.
+            // By day (the report's own layout, one line per day): the day's kinds of payment, its Sub Total, others and Total.
             var diario = VendasPostadas.grupos(VendasPostadas.report<MibeVio.Comercial.RelatorioUIs.VendaProdutoRelatorioUIResult>(new RelVendasPorRecebimentoDiarioParameter(filial, hoje) {
                 Operacao = operacoes, Caixa = new Caixa(), Vendedor = new Funcionario(), TipoData = TipoData.Data }));
             Assert.Equal(new[] { new object[] { DateTime.Today, 51m, 0m, 0m, 0m, 0m, 0m, 51m, 0m, 51m } }, diario);
