@@ -419,8 +419,8 @@ namespace PDV
                     throw new ExceptionFP("Só é possivel cancelar uma liberação no servidor");
                 if (this.selObject.Liberar_Movimento != 2)
                     throw new ExceptionFP("Só é possivel cancelar a liberação de movimentos liberados para o servidor");
-                MovimentoBLL.saveTransaction(this.selObject, true, true, true, Movimento.LIBERAR_MOVIMENTO.BLOQUEADO, true, false, true, (List<Guid>)null);
                 PermissionValidatorBLL.valPermissao(Tela.Cancelar_Edicao_Servidor, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, (Funcionario)null);
+                MovimentoBLL.saveTransaction(this.selObject, true, true, true, Movimento.LIBERAR_MOVIMENTO.BLOQUEADO, true, false, true, (List<Guid>)null);
                 LogBLL.save(Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, string.Format("Funcionário {0} cancelou a liberação do movimento {1}", (object)Login.get.copyUser.Apelido, (object)this.selObject.Ide), Tela.Cancelar_Edicao_Servidor, false);
                 this.principal.bLiberarToBridge.IsVisible = false;
                 this.principal.setResult("Alterações no movimento bloqueadas no servidor");
@@ -441,8 +441,8 @@ namespace PDV
                     throw new ExceptionFP("Só é possivel liberar o movimento em uma estação");
                 if (this.selObject.Liberar_Movimento != 1 && this.selObject.Liberar_Movimento != 0)
                     throw new ExceptionFP("Só é possivel liberar movimentos bloqueados");
-                MovimentoBLL.saveTransaction(this.selObject, true, false, true, Movimento.LIBERAR_MOVIMENTO.LIBERADO, true, false, true, (List<Guid>)null);
                 PermissionValidatorBLL.valPermissao(Tela.Liberar_Edicao_Servidor, Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, (Funcionario)null);
+                MovimentoBLL.saveTransaction(this.selObject, true, false, true, Movimento.LIBERAR_MOVIMENTO.LIBERADO, true, false, true, (List<Guid>)null);
                 LogBLL.save(Enumerators.PermissionValidatorEnumerators.TipoPermissionEnumerator.Permitir, string.Format("Funcionário {0} liberou o movimento {1}", (object)Login.get.copyUser.Apelido, (object)this.selObject.Ide), Tela.Liberar_Edicao_Servidor, false);
                 this.principal.bLiberarToBridge.IsVisible = true;
                 this.principal.setResult("Alterações no movimento liberadas para o servidor");

@@ -101,8 +101,8 @@ namespace MibeVio.Comercial
                     selObject.Liberar_Movimento != Convert.ToInt32(Movimento.LIBERAR_MOVIMENTO.SINCRONIZADO))
                     throw new Exception("Só é possivel liberar movimentos bloqueados");
 
-                MovimentoBLL.saveTransaction(selObject, true, false, true, LIBERAR_MOVIMENTO.L_SERVIDOR);
                 PermissionValidatorBLL.valPermissao(Tela.Liberar_Edicao_Servidor, TipoPermissionEnumerator.Permitir);
+                MovimentoBLL.saveTransaction(selObject, true, false, true, LIBERAR_MOVIMENTO.L_SERVIDOR);
                 LogBLL.save(TipoPermissionEnumerator.Permitir, String.Format("Funcionário {0} liberou o movimento {1}", Login.get.copyUser.Apelido, selObject.Ide), Tela.Liberar_Edicao_Servidor, false);
 
                 bStatus.Content = "Alterações no movimento liberadas para o servidor";
@@ -132,8 +132,8 @@ namespace MibeVio.Comercial
                 if (selObject.Liberar_Movimento != Convert.ToInt32(Movimento.LIBERAR_MOVIMENTO.L_SERVIDOR))
                     throw new Exception("Só é possivel cancelar a liberação de movimentos liberados para o servidor");
 
-                MovimentoBLL.saveTransaction(selObject, true, true, true, LIBERAR_MOVIMENTO.C_L_SERVIDOR);
                 PermissionValidatorBLL.valPermissao(Tela.Cancelar_Edicao_Servidor, TipoPermissionEnumerator.Permitir);
+                MovimentoBLL.saveTransaction(selObject, true, true, true, LIBERAR_MOVIMENTO.C_L_SERVIDOR);
                 LogBLL.save(TipoPermissionEnumerator.Permitir, String.Format("Funcionário {0} cancelou a liberação do movimento {1}",
                                                             Login.get.copyUser.Apelido, selObject.Ide),
                                                             Tela.Cancelar_Edicao_Servidor, false);
