@@ -526,10 +526,11 @@ namespace MibeVio.Financeiro.ContaPagarUIs {
             bStatus.Content = string.Empty;
             try {
                 if (txtCliente.DisplayText.isNotEmpty()) {
-                    // Once the supplier is loaded, access to that person is checked. A refusal
-                    // shows in the status bar, but selObj.Cliente has already been replaced.
-                    selObj.Cliente = Cli_ForBLL.get(txtCliente.getLongValue());
-                    Cli_ForBLL.isValidAcessarPessoa(selObj.Cliente);
+                    // Access to the supplier is checked before it is assigned. A refusal shows in
+                    // the status bar and selObj.Cliente keeps the previous supplier.
+                    Cli_For cliente = Cli_ForBLL.get(txtCliente.getLongValue());
+                    Cli_ForBLL.isValidAcessarPessoa(cliente);
+                    selObj.Cliente = cliente;
                 }
                 else selObj.Cliente = new Cli_For();
                 fillCliente();
