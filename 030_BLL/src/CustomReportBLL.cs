@@ -53,7 +53,7 @@ namespace BLL
             if (sql.isEmpty())
                 throw new Exception("O comando para o relatório é obrigatório.");
 
-            var allowedWords = Regex.Replace(sql, @"\t|\n|\r|;|,", " ").Split(' ').ToList();
+            var allowedWords = Regex.Replace(sql, @"\W", " ").Split(' ').ToList();
 
             foreach (var allowedWord in allowedWords)
                 foreach (var forbidden in CustomReport.Forbidden)

@@ -143,6 +143,8 @@ namespace Tests.BLL.Core
             Assert.Throws<ExceptionFP>(() => CustomReportBLL.isValidFilter(filtros));
             filtros.Single().Value = 1;
             Assert.Equal(1, CustomReportBLL.listCustom(salvo.ComandoSql, filtros).Columns.Count);
+            // A forbidden word is refused also where a bracket, not a space, stands beside it.
+            Assert.Equal("O comando INTO não é permitido!", Assert.Throws<Exception>(() => CustomReportBLL.listCustom("SELECT Nome INTO[FilialCopia] FROM Filial", filtros)).Message);
         }
 
         [Fact]
