@@ -1507,7 +1507,7 @@ namespace MibeVio.CRM
             {
                 if (Login.get.PDV != null && Login.get.PDV.UsarSenhaBarras)
                 {
-                    Venda_RapidaUI_ExigeSenha win = new Venda_RapidaUI_ExigeSenha(telaPermissao, validaPermissaoNegativa, PermissionValidatorEnumerators.TipoPermissionEnumerator.Acessar)
+                    Venda_RapidaUI_ExigeSenha win = new Venda_RapidaUI_ExigeSenha(telaPermissao, validaPermissaoNegativa, type)
                     {
                         Owner = this
                     };
