@@ -61,13 +61,11 @@ namespace Gourmet.InputView
 
         private static FetchRowsResult FetchRowsFormaPagamento(FetchRowsEventArgs e)
         {
-            // The same active, local list filtered for card and Pix is fetched on every call,
-            // whatever Skip is requested.
+            // The whole active, local list filtered for card and Pix comes in one fetch.
             issuesFormaPagamento = BLL.FormaPagamentoBLL.listOnlyAtivo(String.Empty, filtrarTef: false, FormaPagamentoEnumerators.FiltrarCartaoPixEnumerator.FILTRAR_CARTAO_PIX);
             object[] rows = issuesFormaPagamento.ToArray();
-            // If the list holds exactly the page size, HasMoreRows is true and the grid fetches
-            // again, getting the same rows a second time.
-            return new FetchRowsResult(rows, issuesFormaPagamento.Count == (Login.get.User?.Linhas ?? 50), null);
+            // The list is not paged, so no further fetch is asked for.
+            return new FetchRowsResult(rows, false, null);
         }
 
         private void selectRowFormaPagamento() {
