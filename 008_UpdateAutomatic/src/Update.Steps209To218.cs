@@ -187,7 +187,7 @@ namespace UpdateAutomatic {
             strSql = @"UPDATE mp
                          SET mp.Desefetivado_Estoque = m.Desefetivado,
                              mp.Desefetivado_Estoque_Data = m.Desefetivado_Data,
-                             mp.Desefetivado_Estoque_Por = m.Efetivado_Estoque_Por__Ide,
+                             mp.Desefetivado_Estoque_Por = m.Desefetivado_Por__Ide,
                              mp.Desefetivado_Estoque_Machine_Name = m.Desefetivado_Machine_Name,
                              mp.Desefetivado_Estoque_Machine_Mac = m.Desefetivado_Machine_Mac,
                              mp.Desefetivado_Estoque_Versao = m.Desefetivado_Versao

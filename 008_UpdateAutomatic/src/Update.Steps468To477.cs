@@ -299,12 +299,13 @@ namespace UpdateAutomatic
         /// <summary>
         /// Registers the DistribuicaoDFe download service for every UF in both environments,
         /// Ambiente 1 and Ambiente 2. It inserts or updates, so every call leaves one row per UF
-        /// and Ambiente pointing at sUrl.
+        /// and Ambiente, pointing at sUrl for Ambiente 1 and at sUrlHomologacao for Ambiente 2.
         /// </summary>
         public static void upVersion470()
         {
-            // The same URL is written for both Ambiente values and for every UF.
+            // The same URL is written for every UF of an Ambiente.
             string sUrl = "https://www1.nfe.fazenda.gov.br/NFeDistribuicaoDFe/NFeDistribuicaoDFe.asmx";
+            string sUrlHomologacao = "https://hom1.nfe.fazenda.gov.br/NFeDistribuicaoDFe/NFeDistribuicaoDFe.asmx";
 
             // Logged once for the whole method, not once per UF.
             UpdateAutomaticUI.logHistory.Add(" >  Atualizando WebService de download da NFe");
@@ -331,18 +332,18 @@ namespace UpdateAutomatic
                 BLL.AtualizaBancoBLL.runCommandDB(sSQL);
             }
 
-            // Second pass with the same statement for Ambiente 2. A failure in the first loop
-            // stops the method before any Ambiente 2 row is written.
+            // Second pass with the same statement for Ambiente 2 and its own URL. A failure in
+            // the first loop stops the method before any Ambiente 2 row is written.
             foreach (string sUF in Enum.GetNames(typeof(Util.Enumerators.UF)))
             {
                 string sSQL = string.Empty;
                 sSQL = "IF NOT EXISTS (SELECT * FROM NFe_WebServices WHERE UF = '" + sUF + "' AND Ambiente = 2 AND Versao = 3.1 AND Servico = 'DownloadNFe')\r\n" +
                 "                BEGIN\r\n" +
-                "                    INSERT INTO NFe_WebServices (UF, Ambiente, URL, Servico, Versao, Data_Alteracao, Ide) VALUES ('" + sUF + "', 2, '" + sUrl + "', 'DownloadNFe', 3.1, '1900-1-1', NEWID())\r\n" +
+                "                    INSERT INTO NFe_WebServices (UF, Ambiente, URL, Servico, Versao, Data_Alteracao, Ide) VALUES ('" + sUF + "', 2, '" + sUrlHomologacao + "', 'DownloadNFe', 3.1, '1900-1-1', NEWID())\r\n" +
                 "                END\r\n" +
                 "                ELSE\r\n" +
                 "                BEGIN\r\n" +
-                 "                    UPDATE NFe_WebServices SET URL='" + sUrl + "' WHERE UF = '" + sUF + "' AND Ambiente = 2 AND Versao = 3.1 AND Servico = 'DownloadNFe'\r\n" +
+                 "                    UPDATE NFe_WebServices SET URL='" + sUrlHomologacao + "' WHERE UF = '" + sUF + "' AND Ambiente = 2 AND Versao = 3.1 AND Servico = 'DownloadNFe'\r\n" +
                 "                END\r\n" +
                 "                ";
 

@@ -143,6 +143,28 @@ namespace Tests.UpdateAutomatic
             Assert.Equal(new[] { true, false, false, true }, new[] { filial1.ObrigatorioFantasia, filial1.ObrigatorioSexo, filial2.ObrigatorioFantasia, filial2.ObrigatorioSexo });
         }
 
+        /// <summary>
+        /// Version 218 gives each item of a movement whose stock posting was reversed the user who
+        /// reversed it; version 470 points each environment's NFe download at its own address.
+        /// </summary>
+        [Fact]
+        public void the_steps_fill_the_reversal_author_and_the_test_environments_download_address()
+        {
+            criarBanco(706);
+            const string z = "'00000000-0000-0000-0000-000000000000'", m = "'33333333-3333-3333-3333-333333333333'";
+            consultar(Banco, @"INSERT INTO Movimento (Ide, Cli_For__Ide, Observacao, Transp_Complemento, Peso_Liquido, Peso_Bruto, EfetivadoEstoqueData, EfetivadoFinanceiroData, Transferencia__Ide, SincronizadoScanntech,
+                EntregaEndereco__Ide, CobrancaEndereco__Ide, PessoaContatoRecebedor__Ide, PessoaContato__Ide, ConferidoPor__Ide, Efetivado_Estoque_Por__Ide, Desefetivado, Desefetivado_Data, Desefetivado_Machine_Name, Desefetivado_Machine_Mac, Desefetivado_Versao, Desefetivado_Por__Ide)
+                VALUES (" + m + ", " + z + ", '', '', 0, 0, GETDATE(), GETDATE(), " + z + ", 0, " + z + ", " + z + ", " + z + ", " + z + ", " + z + ", '11111111-1111-1111-1111-111111111111', 1, GETDATE(), '', '', '', '22222222-2222-2222-2222-222222222222')");
+            consultar(Banco, "INSERT INTO Movimento_Produto (Ide, Movimento__Ide, Tipo, IssProcessoSuspensao, MovimentoDevolvido__Ide) VALUES (NEWID(), " + m + ", 'S', '', " + z + ")");
+
+            Update.upVersion218();
+            Update.upVersion470();
+
+            Assert.Equal(new[] { "22222222-2222-2222-2222-222222222222" }, consultar(Banco, "SELECT Desefetivado_Estoque_Por FROM Movimento_Produto"));
+            Assert.Equal(new[] { "1|https://www1.nfe.fazenda.gov.br/NFeDistribuicaoDFe/NFeDistribuicaoDFe.asmx", "2|https://hom1.nfe.fazenda.gov.br/NFeDistribuicaoDFe/NFeDistribuicaoDFe.asmx" },
+                consultar(Banco, "SELECT Ambiente, URL FROM NFe_WebServices WHERE UF = 'SP' AND Servico = 'DownloadNFe' ORDER BY Ambiente"));
+        }
+
         [Fact]
         public void a_failing_step_keeps_the_version_of_the_last_step_done_and_the_next_run_resumes_there()
         {
