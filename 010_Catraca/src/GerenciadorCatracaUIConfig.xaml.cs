@@ -184,6 +184,9 @@ namespace Catraca
             try
             {
                 catracaSelecionada = gridControl.getSelectedItem<CatracaTopData>();
+                // Set first because the equipment change handler resets the two readers and the
+                // reader type, which are filled below.
+                cbTipoEquipamento.selectIndexFromIntValue(catracaSelecionada.Acionamento);
                 txtNumeroCatraca.EditValue = catracaSelecionada.Numero;
                 txtQtdeDigitosCartao.EditValue = catracaSelecionada.QtdDigitos;
                 chkUtilizaTeclado.IsChecked = catracaSelecionada.Teclado;
@@ -192,7 +195,6 @@ namespace Catraca
                 // reader selection.
                 cbTipoLeitor.selectIndexFromIntValue(catracaSelecionada.TipoLeitor);
                 cbLadoInstalado.selectIndexFromIntValue(catracaSelecionada.getLadoInstalado);
-                cbTipoEquipamento.selectIndexFromIntValue(catracaSelecionada.Acionamento);
                 // PadraoCartao is matched as a string against the combo tags "0" and "1".
                 cbPadraoCartao.selectIndexFromStringValue(catracaSelecionada.PadraoCartao.toString());
                 if (cbTipoEquipamento.getIntValue().Equals(TipoAcionamentoEnumerator.FP_TI_INVIOLAVEL.toInt()))
