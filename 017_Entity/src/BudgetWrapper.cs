@@ -10,9 +10,8 @@ namespace Entity {
 
         public BudgetWrapper() {
             PlanoConta = new PlanoConta1();
-            // Both properties start pointing at the same Budget, so writing one also changes the
-            // other until either is replaced.
-            BudgetAnterior = BudgetAtual = new Budget();
+            BudgetAnterior = new Budget();
+            BudgetAtual = new Budget();
             AnteriorCalculado = AnteriorBudgeted = AtualCalculado = AtualBudgeted = 0;
             MesAtual = MesAnterior = Util.Tool.getDefaultDateTime();
             Show = true;

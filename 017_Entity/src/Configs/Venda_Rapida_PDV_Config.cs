@@ -274,9 +274,8 @@ namespace Entity.Configs
         public int IntervaloConsultaMultiNf { get; set; }
 
         /// <summary>
-        /// The F-key getters below dereference their button with no null check. FuncaoF4 is not set
-        /// by the constructor, so reading FuncaoF4__CodigoOrIde throws unless FuncaoF4 was assigned
-        /// elsewhere.
+        /// The F-key getters below dereference their button with no null check; the constructor
+        /// gives each button an instance.
         /// </summary>
         public ButtonItem FuncaoF4 { get; set; }
         /// <summary>
@@ -599,8 +598,9 @@ namespace Entity.Configs
             this.EmiteNfceAoSolicitarCpf = (int)EMISSAO_AO_INFORMAR_CPF.NONE;
             this.SelecionaItemAuto = false;
             this.HabilitarAdicionais = false;
-            // Chained assignment gives all seven properties one shared ButtonItem. Replace each
-            // one separately if they must differ. FuncaoF4 is left unset.
+            // Chained assignment gives F6 to F12 one shared ButtonItem. Replace each one
+            // separately if they must differ.
+            this.FuncaoF4 = new ButtonItem();
             this.FuncaoF6 = this.FuncaoF7 = this.FuncaoF8 = this.FuncaoF9 = this.FuncaoF10 = this.FuncaoF11 = this.FuncaoF12 = new ButtonItem();
             this.ExibirObsCliente = false;
             this.TrabalharComMultiNf = false;
