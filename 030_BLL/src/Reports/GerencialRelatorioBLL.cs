@@ -46,10 +46,10 @@ namespace BLL.Reports
 
     public class Rel_Entregas_ResumidoBLL
     {
-        /// <summary>Each courier's deliveries in the period (by whole days): how many and their freight total.</summary>
-        public static List<Rel_Entregas_Resumido> listEntregasResumidoPorPeriodo(System.DateTime dtInicial, System.DateTime dtFinal)
+        /// <summary>Each courier's deliveries in the period (by whole days, or by date and time with TIPO_DATA HORA): how many and their freight total.</summary>
+        public static List<Rel_Entregas_Resumido> listEntregasResumidoPorPeriodo(System.DateTime dtInicial, System.DateTime dtFinal, int tipoData)
         {
-            return GerencialRelatorioBLL.Rel_Entregas_DetalhadoBLL.listEntregaDetalhado(new RelEntregaParameter(new Util.Collections.DateRangeVr(dtInicial, dtFinal)))
+            return GerencialRelatorioBLL.Rel_Entregas_DetalhadoBLL.listEntregaDetalhado(new RelEntregaParameter(new Util.Collections.DateRangeVr(dtInicial, dtFinal)) { TipoData = tipoData })
                 .GroupBy(i => i.Entregador.Ide)
                 .Select(g => new Rel_Entregas_Resumido { Entregador = g.First().Entregador, QtdeEntrega = g.Count(), Valor = g.Sum(i => i.Movimento.Valor_Frete) })
                 .ToList();

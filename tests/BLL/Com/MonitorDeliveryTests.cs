@@ -6,6 +6,7 @@ using Entity;
 using Entity.Configs;
 using Entity.Models.View.GoogleApiViewModels;
 using Entity.Models.View.IfoodViewModels;
+using Entity.Reports;
 using Tests.Gourmet;
 using Util.Extensions;
 using Xunit;
@@ -76,6 +77,25 @@ namespace Tests.BLL.Com
             Assert.Equal(2, lista.Count);
             var endereco = ShippingIfoodBLL.createShippingRequestByMovimento(lista[0], Guid.NewGuid(), new LocationViewModel()).delivery.deliveryAddress;
             Assert.Equal(("AVENIDA BEIRA MAR", "500", "FLORIANOPOLIS"), (endereco.streetName, endereco.streetNumber, endereco.city));
+        }
+    
+        /// <summary>
+        /// The delivery summary report ("Entregas resumido", ResumoNotaEntregaRelatorioUI) on the
+        /// courier's 2 orders sent out just now, for a period ending a second before: by day it
+        /// counts them, by hour (the date type chosen in the window) it leaves them out.
+        /// </summary>
+        [Fact]
+        public void the_delivery_summary_reads_the_period_by_the_date_type_chosen()
+        {
+            var loja = new GourmetLoja();
+            var entregador = motoboy(loja);
+            var fim = DateTime.Now.AddSeconds(-1);
+            despachar(entregador, pedido(loja), pedido(loja));
+
+            int entregas(Rel_Entregas_Resumido.TIPO_DATA tipo) => global::BLL.Reports.Rel_Entregas_ResumidoBLL.listEntregasResumidoPorPeriodo(fim.Date, fim, tipo.toInt())
+                .Where(i => i.Entregador.Ide.Equals(entregador.Ide)).Sum(i => i.QtdeEntrega);
+            Assert.Equal(2, entregas(Rel_Entregas_Resumido.TIPO_DATA.DIA));
+            Assert.Equal(0, entregas(Rel_Entregas_Resumido.TIPO_DATA.HORA));
         }
     
         /// <summary>

@@ -1,8 +1,7 @@
 namespace Entity.Parameters.Reports.Gourmet
 {
     /// <summary>
-    /// Delivery report filters. ReportBase is never set here, so the inherited checks fail unless a
-    /// caller sets it.
+    /// Delivery report filters, for the logged-in branch (the branch the delivery query reads).
     /// </summary>
     public class RelEntregaParameter : ParameterReportBase
     {
@@ -14,6 +13,7 @@ namespace Entity.Parameters.Reports.Gourmet
         public RelEntregaParameter(Util.Collections.DateRangeVr dateRange)
         {
             DateRange = dateRange;
+            ReportBase = new Collections.ReportBaseColletion(Login.get.Filial, dateRange);
             // TipoData 0 is the starting date kind.
             TipoData = 0;
         }

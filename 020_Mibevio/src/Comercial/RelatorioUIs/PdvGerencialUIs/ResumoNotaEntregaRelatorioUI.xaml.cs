@@ -207,7 +207,7 @@ namespace MibeVio.Comercial.RelatorioUIs.PdvGerencialUIs {
                         }
 
                     case TipoRelatorioGerencial.RESUMO_ENTREGA: {
-                            var param = Rel_Entregas_ResumidoBLL.listEntregasResumidoPorPeriodo(dtInicial, dtFinal);
+                            var param = Rel_Entregas_ResumidoBLL.listEntregasResumidoPorPeriodo(dtInicial, dtFinal, this.cbData.getIntValue());
                             TicketBLL.printRelatorioEntregasResumido(param, dtInicial, dtFinal); 
                             break;
                         }
