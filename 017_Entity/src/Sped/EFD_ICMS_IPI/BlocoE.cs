@@ -127,7 +127,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         public DateTime DT_DOC_007 { get; set; }
         public string COD_ITEM_008 { get; set; }
         public decimal VL_AJ_ITEM_009 { get; set; }
-        public int CHV_DOCe_010 { get; set; }
+        public string CHV_DOCe_010 { get; set; }
 
         public int QuantRegistros => (REG_001.isEmpty() ? 0 : 1);
         public int QuantRegistroUnico => REG_001.isEmpty() ? 0 : 1;

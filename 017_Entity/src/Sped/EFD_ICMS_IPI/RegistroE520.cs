@@ -84,7 +84,7 @@ namespace Entity.Sped.EFD_ICMS_IPI
         public DateTime DT_DOC_007 { get; set; } //C N *
         public string COD_ITEM_008 { get; set; } //C(60) 2 N
         public decimal VL_AJ_ITEM_009 { get; set; } //N(02) 3 N
-        public long CHV_NFE_010 { get; set; }  //N S *
+        public string CHV_NFE_010 { get; set; }  //N S *
 
         public int QuantRegistroUnico => REG_001.isEmpty() ? 0 : 1;
     }

@@ -396,7 +396,7 @@ namespace BLL.Sped.EFD_ICMS_IPI
                     DT_DOC_007 = new DateTime(),
                     COD_ITEM_008 = string.Empty,
                     VL_AJ_ITEM_009 = 100,
-                    CHV_DOCe_010 = 00000000000
+                    CHV_DOCe_010 = string.Empty
                 };
 
                 e111.e113.Add(e113);
@@ -1500,7 +1500,7 @@ namespace BLL.Sped.EFD_ICMS_IPI
                     DT_DOC_007 = new DateTime(),
                     COD_ITEM_008 = string.Empty,
                     VL_AJ_ITEM_009 = 100,
-                    CHV_NFE_010 = 1L
+                    CHV_NFE_010 = string.Empty
                 };
 
                 e530.e531.Add(e531);
@@ -1746,9 +1746,7 @@ namespace BLL.Sped.EFD_ICMS_IPI
                 sb.writeSPEDField(e113.DT_DOC_007);
                 sb.writeSPEDField(e113.COD_ITEM_008, false, TAMANHO_CODIGO);
                 sb.writeSPEDField(e113.VL_AJ_ITEM_009, 2);
-                // CHV_DOCe_010 goes through the overload with 2 as the second argument, the same
-                // one used for monetary values.
-                sb.writeSPEDField(e113.CHV_DOCe_010, 2);
+                sb.writeSPEDField(e113.CHV_DOCe_010, false, TAMANHO_CODIGO);
 
                 file.WriteLine(sb);
             }
@@ -2233,9 +2231,7 @@ namespace BLL.Sped.EFD_ICMS_IPI
                 sb.writeSPEDField(e531.DT_DOC_007);
                 sb.writeSPEDField(e531.COD_ITEM_008, false, TAMANHO_CODIGO);
                 sb.writeSPEDField(e531.VL_AJ_ITEM_009, 2);
-                // CHV_NFE_010 goes through the overload with 2 as the second argument, like the
-                // monetary fields.
-                sb.writeSPEDField(e531.CHV_NFE_010, 2);
+                sb.writeSPEDField(e531.CHV_NFE_010, false, TAMANHO_CODIGO);
 
                 file.WriteLine(sb);
             }
