@@ -15,9 +15,9 @@ namespace DAL.DataRecords
     {
         /// <summary>
         /// Builds the join chain that loads a movement item with its product, seller, till and
-        /// product detail tables. Every join is INNER, so an item whose product, seller, till,
-        /// unit, class, brand, grade or other joined row is missing is left out of the result
-        /// entirely.
+        /// product detail tables. Every join is INNER but the composition's, which a plain product
+        /// lacks, so an item whose product, seller, till, unit, class, brand, grade or other joined
+        /// row is missing is left out of the result entirely.
         /// </summary>
         public string joinForMovimentoProdutoComplete()
         {
@@ -43,7 +43,7 @@ namespace DAL.DataRecords
                       {SqlJoin.join<int>(SqlJoin.TIPO_JOIN.INNER, ProdutoGradeDR.TABLE_ALIAS, () => Produto__Codigo_Grade, () => ProdutoGradeDR.Codigo, "")} AND {SqlField.tableAndField<int>(() => ProdutoGradeDR.Status)} <> {Util.Enumerators.Registro.Status.EXCLUIDO.toInt()}
                       {SqlJoin.join<int>(SqlJoin.TIPO_JOIN.INNER, ProdutoGradeDR.TamanhoDR.TABLE_ALIAS, () => ProdutoGradeDR.Tamanho__Ide, () => ProdutoGradeDR.TamanhoDR.Ide)}
                       {SqlJoin.join<int>(SqlJoin.TIPO_JOIN.INNER, ProdutoGradeDR.CorDR.TABLE_ALIAS, () => ProdutoGradeDR.Cor__Ide, () => ProdutoGradeDR.CorDR.Ide)}
-                      {SqlJoin.join<int>(SqlJoin.TIPO_JOIN.INNER, ProdutoComposicaoDR.TABLE_ALIAS, () => ProdutoDR.Ide, () => ProdutoComposicaoDR.Produto__Ide)} AND {SqlField.tableAndField<int>(() => ProdutoComposicaoDR.Status)} <> {Util.Enumerators.Registro.Status.EXCLUIDO.toInt()}
+                      {SqlJoin.join<int>(SqlJoin.TIPO_JOIN.LEFT, ProdutoComposicaoDR.TABLE_ALIAS, () => ProdutoDR.Ide, () => ProdutoComposicaoDR.Produto__Ide)} AND {SqlField.tableAndField<int>(() => ProdutoComposicaoDR.Status)} <> {Util.Enumerators.Registro.Status.EXCLUIDO.toInt()}
                       {SqlJoin.join<int>(SqlJoin.TIPO_JOIN.INNER, ProdutoDR.InformacaoNutricionalDR.TABLE_ALIAS, () => ProdutoDR.InformacaoNutricional__Ide, () => ProdutoDR.InformacaoNutricionalDR.Ide)}";
 
             return sql;
