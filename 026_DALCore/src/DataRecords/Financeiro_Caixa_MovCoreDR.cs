@@ -361,17 +361,17 @@ namespace DALCore.DataRecords
         }
 
         /// <summary>
-        /// Indexes this table with the given alias and each related DR without one. The related
-        /// columns must therefore be findable by their own default naming in the same joined
-        /// reader.
+        /// Indexes this table with the given alias, the branch and register without one, and the
+        /// two operators under their own aliases ("abertura", "fechamento"), as they share column
+        /// names.
         /// </summary>
         public override void buildIndexJoin(SqlDataReader dr, string alias = null)
         {
             buildIndex(dr, alias);
             FilialObjDR.buildIndex(dr);
             CaixaDR.buildIndex(dr);
-            Abertura_UsuarioObjDR.buildIndex(dr);
-            Fechamento_UsuarioObjDR.buildIndex(dr);
+            Abertura_UsuarioObjDR.buildIndex(dr, "abertura");
+            Fechamento_UsuarioObjDR.buildIndex(dr, "fechamento");
         }
 
         /// <summary>

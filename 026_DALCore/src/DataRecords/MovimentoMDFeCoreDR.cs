@@ -297,17 +297,15 @@ namespace DALCore.DataRecords
         }
 
         /// <summary>
-        /// This record uses the caller's alias, but the three related records resolve their
-        /// ordinals with a null alias. The joined query must therefore expose their columns in the
-        /// form getIndex expects without an alias. Both city records read columns resolved the same
-        /// way.
+        /// This record uses the caller's alias and the related movement none. Both cities use the
+        /// same city record type, so each takes its field name as alias to tell their columns apart.
         /// </summary>
         override public void buildIndexJoin(SqlDataReader dr, string alias = null)
         {
             this.buildIndex(dr, alias);
             MovimentoRelacionadoDR.buildIndex(dr, null);
-            CidadeCarregamentoDR.buildIndex(dr, null);
-            CidadeDescarregamentoDR.buildIndex(dr, null);
+            CidadeCarregamentoDR.buildIndex(dr, SqlField.onlyField(() => CidadeCarregamentoDR));
+            CidadeDescarregamentoDR.buildIndex(dr, SqlField.onlyField(() => CidadeDescarregamentoDR));
         }
 
         /// <summary>

@@ -365,16 +365,16 @@ namespace DALCore.DataRecords{
             this.SaveWeb = SqlFunction.getIndex(() => this.SaveWeb, dr, alias);
         }
         /// <summary>
-        /// Indexes this table with the given alias first, then each related mapper. The related
-        /// mappers are called without an alias, so their columns are located by their own names
-        /// only.
+        /// Indexes this table with the given alias first, then each related mapper. Status and type
+        /// are located by their own names; the two employees share column names, so each takes its
+        /// own alias (FunCadOS, FunAltOS).
         /// </summary>
         public override void buildIndexJoin(SqlDataReader dr, string alias=null){
             this.buildIndex(dr,alias);
             OS_SituacaoDR.buildIndex(dr);
             OS_TipoDR.buildIndex(dr);
-            Cadastro_FuncionarioDR.buildIndex(dr);
-            Alteracao_FuncionarioDR.buildIndex(dr);
+            Cadastro_FuncionarioDR.buildIndex(dr, "FunCadOS");
+            Alteracao_FuncionarioDR.buildIndex(dr, "FunAltOS");
         }
         /// <summary>
         /// Returns the SELECT column list, qualified by alias when one is given. Its columns must
