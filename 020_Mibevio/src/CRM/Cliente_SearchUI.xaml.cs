@@ -45,39 +45,35 @@ namespace MibeVio.CRM
     public partial class Cliente_SearchUI : ThemedWindow, IDisposable
     {
         /// <summary>
-        /// These fields are static, so every open instance of this window shares them; each
-        /// constructor overwrites the filter and the type list before the grid loads.
+        /// The search state is per window, so a search window opened from this one (the
+        /// registration's partner search) neither shares its grid source nor replaces its filters.
         /// </summary>
-        private static string strFiltro = string.Empty;
+        private string strFiltro = string.Empty;
         private static string strTipo = string.Empty;
 
         #region variables
 
         /// <summary>
         /// This source is created once in setGrid and reused while gridCarregada is true. On
-        /// Unloaded it is disposed and the flag is cleared, so the next window builds a new one.
+        /// Unloaded it is disposed and the flag is cleared.
         /// </summary>
-        private static InfiniteSource source;
+        private InfiniteSource source;
 
-        private static List<Cli_For> issues = null;
-        private static FetchRowsResult fetchRowsResult = null;
-        private static List<Cli_For.TIPO> listTipos = new List<Cli_For.TIPO>();
-        private static List<Cli_For.FIELDS_FOR_SEARCH> listFields = new List<Cli_For.FIELDS_FOR_SEARCH>();
-        /// <summary>
-        /// This flag is static, so it can still be true from an earlier window until that window's
-        /// Unloaded handler has run.
-        /// </summary>
-        private static bool gridCarregada = false;
+        private List<Cli_For> issues = null;
+        private FetchRowsResult fetchRowsResult = null;
+        private List<Cli_For.TIPO> listTipos = new List<Cli_For.TIPO>();
+        private List<Cli_For.FIELDS_FOR_SEARCH> listFields = new List<Cli_For.FIELDS_FOR_SEARCH>();
+        private bool gridCarregada = false;
 
         // Filtros
-        private static int filterInativos = 0;
-        private static int filterBloqueados = 0;
+        private int filterInativos = 0;
+        private int filterBloqueados = 0;
         /// <summary>
         /// Zero until the super search returns another value. It is passed unchanged to
         /// Cli_ForBLL.list on every fetch.
         /// </summary>
-        private static int filterIdMercos = 0;
-        private static List<int> listIntSitucaoSpc = new List<int>();
+        private int filterIdMercos = 0;
+        private List<int> listIntSitucaoSpc = new List<int>();
 
         /// <summary>
         /// This config is read once, when the object is constructed, for the current login's
@@ -109,7 +105,7 @@ namespace MibeVio.CRM
         /// </summary>
         public Cli_For selectedObject { get; private set; }
         /// <summary>
-        /// The filter is stored in the static strFiltro. When it is not empty, InitializeWindow
+        /// The filter is stored in strFiltro. When it is not empty, InitializeWindow
         /// runs a search right away (except in SELECT_SAIDA_ABERTA mode).
         /// </summary>
         public Cliente_SearchUI(string filtro, Cli_For.TIPO tipo, WINDOWS_CLI_FOR_SEARCH winType, Saida_Config configSaidaOrOs = null, bool validaBloqueado = true)
@@ -166,7 +162,7 @@ namespace MibeVio.CRM
             configureGrid();
 
             filterInativos = Entity.Cli_For.FILTRO_INATIVO.mostraSomenteAtivo.toInt();
-            // Each new window resets the shared filters to the same defaults: only active people,
+            // Each new window starts its filters at the same defaults: only active people,
             // and the blocked-for-delivery filter; the super search can change them afterwards.
             filterBloqueados = Entity.Cli_For.FILTRO_BLOQUEADO.aBloquearVendaDelivery.toInt();
             filterIdMercos = 0;
@@ -441,14 +437,14 @@ namespace MibeVio.CRM
                     PermissionValidatorBLL.valPermissaoNegativa(Tela.NaoPermiteVisualizarSocio);
 
                 // Only the first load in a window reads the combos into listTipos and listFields.
-                // Later refreshes use the lists kept in the shared fields, which the combos'
+                // Later refreshes use the window's lists, which the combos'
                 // PopupClosed handlers update.
                 if (!gridCarregada)
                     setGrid();
 
                 gridControl.ItemsSource = source;
                 // RefreshRows drops the loaded pages and fetches again from Skip 0 with the
-                // current static filters.
+                // window's current filters.
                 source.RefreshRows();
             }
             catch (Exception e)
@@ -493,10 +489,10 @@ namespace MibeVio.CRM
         }
 
         /// <summary>
-        /// Called by the infinite source for each page. It reads only static state, because that is
-        /// all a static method can reach.
+        /// Called by the infinite source for each page. It reads the window's search fields, never
+        /// the controls.
         /// </summary>
-        private static FetchRowsResult FetchRows(FetchRowsEventArgs e)
+        private FetchRowsResult FetchRows(FetchRowsEventArgs e)
         {
             try
             {
@@ -1222,7 +1218,7 @@ namespace MibeVio.CRM
                     superBusca.Owner = this;
                     if (superBusca.ShowDialog().GetValueOrDefault())
                     {
-                        // The new filters are stored in the shared fields and apply to every later
+                        // The new filters are stored in the window's fields and apply to every later
                         // fetch, not only to this refresh.
                         filterInativos = superBusca.filtroInativos;
                         filterBloqueados = superBusca.filtroBloqueados;

@@ -178,12 +178,15 @@ namespace MibeVio.Estoque
                 using (ClasseUIs.ClasseUI ClasseUI = new ClasseUIs.ClasseUI())
                 {
                     ClasseUI.ShowDialog();
-                    // Whatever the dialog leaves in obj is used directly, including when the
-                    // dialog was closed without a choice.
-                    selClasse = ClasseUI.obj;
+                    // The dialog's obj has a code only once it saved a record, so a dialog closed
+                    // without saving keeps the current choice.
+                    if (ClasseUI.obj.Codigo.isNotZero())
+                    {
+                        selClasse = ClasseUI.obj;
 
-                    txtClasse.Text = selClasse.Codigo.ToString();
-                    lblClasse__Nome.Label = selClasse.Nome;
+                        txtClasse.Text = selClasse.Codigo.ToString();
+                        lblClasse__Nome.Label = selClasse.Nome;
+                    }
                 }
             }
             catch (Exception ex)

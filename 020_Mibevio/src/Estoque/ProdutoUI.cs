@@ -334,8 +334,8 @@ namespace MibeVio.Estoque
 
         #region Novos
         /// <summary>
-        /// Opens a modal subclass form and then uses ui.obj whatever the dialog result was, so
-        /// cancelling still replaces the current selection. Any error goes to the status bar.
+        /// Opens a modal subclass form and uses ui.obj once the dialog saved a record (it has a
+        /// code), so cancelling keeps the current selection. Any error goes to the status bar.
         /// </summary>
         private void newSubClasse_Click(object sender, RoutedEventArgs e)
         {
@@ -344,9 +344,12 @@ namespace MibeVio.Estoque
                 using (SubclasseUI ui = new SubclasseUI())
                 {
                     bool? res = ui.ShowDialog();
-                    selSubclasse = ui.obj;
-                    txtSubclasse.Text = selSubclasse.Codigo.ToString();
-                    lblSubclasse__Nome.Label = selSubclasse.Nome;
+                    if (ui.obj.Codigo.isNotZero())
+                    {
+                        selSubclasse = ui.obj;
+                        txtSubclasse.Text = selSubclasse.Codigo.ToString();
+                        lblSubclasse__Nome.Label = selSubclasse.Nome;
+                    }
                 }
             }
             catch (Exception et)
@@ -355,7 +358,7 @@ namespace MibeVio.Estoque
             }
         }
         /// <summary>
-        /// Same pattern as subclass: ui.obj is taken no matter how the dialog closed.
+        /// Same pattern as subclass: ui.obj is taken only when the dialog saved a record.
         /// </summary>
         private void newGrupo_Click(object sender, RoutedEventArgs e)
         {
@@ -364,9 +367,12 @@ namespace MibeVio.Estoque
                 using (GrupoUI ui = new GrupoUI())
                 {
                     bool? res = ui.ShowDialog();
-                    selGrupo = ui.obj;
-                    txtGrupo.Text = selGrupo.Codigo.ToString();
-                    lblGrupo__Nome.Label = selGrupo.Nome;
+                    if (ui.obj.Codigo.isNotZero())
+                    {
+                        selGrupo = ui.obj;
+                        txtGrupo.Text = selGrupo.Codigo.ToString();
+                        lblGrupo__Nome.Label = selGrupo.Nome;
+                    }
                 }
             }
             catch (Exception et)
@@ -375,7 +381,7 @@ namespace MibeVio.Estoque
             }
         }
         /// <summary>
-        /// Same pattern as subclass: ui.obj is taken no matter how the dialog closed.
+        /// Same pattern as subclass: ui.obj is taken only when the dialog saved a record.
         /// </summary>
         private void newFamilia_Click(object sender, RoutedEventArgs e)
         {
@@ -384,9 +390,12 @@ namespace MibeVio.Estoque
                 using (FamiliaUI ui = new FamiliaUI())
                 {
                     bool? res = ui.ShowDialog();
-                    selFamilia = ui.obj;
-                    txtFamilia.Text = selFamilia.Codigo.ToString();
-                    lblFamilia__Nome.Label = selFamilia.Nome;
+                    if (ui.obj.Codigo.isNotZero())
+                    {
+                        selFamilia = ui.obj;
+                        txtFamilia.Text = selFamilia.Codigo.ToString();
+                        lblFamilia__Nome.Label = selFamilia.Nome;
+                    }
                 }
             }
             catch (Exception et)

@@ -183,8 +183,8 @@ namespace MibeVio.Configuracoes.OperacaoUIs
                     cbTipoImpressaoDav.SelectedItem = listLayoutDav.FirstOrDefault(i => i.Ide.Equals(selObject.LayoutDav__Ide)) ?? new EtiquetaReport();
                     cbTipoImpressaoDavNfse.SelectedItem = listLayoutDav.FirstOrDefault(i => i.Ide.Equals(selObject.LayoutDavNfse__Ide)) ?? new EtiquetaReport();
 
-                    cbTipoSaidaOrEntrada.selectIndexFromStringValue(selObject.Tipo);
                     fillTipoOperacao();
+                    cbTipoSaidaOrEntrada.selectIndexFromStringValue(selObject.Tipo);
                     // A zero write-off type means none was stored, and the combo is left on its
                     // current index.
                     if (selObject.Tipo_Baixa_Estoque != 0)

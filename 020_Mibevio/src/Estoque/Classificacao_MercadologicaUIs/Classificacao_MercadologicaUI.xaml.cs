@@ -362,9 +362,9 @@ namespace MibeVio.Estoque.Classificacao_MercadologicaUIs
             {
                 using (MibeVio.Estoque.ClasseUIs.ClasseUI frm = new MibeVio.Estoque.ClasseUIs.ClasseUI())
                 {
-                    // HasValue is true for both OK and Cancel results, so the record from the
-                    // dialog is taken on either one.
-                    if (frm.ShowDialog().HasValue)
+                    // HasValue is true for both OK and Cancel results; the dialog's obj has a code
+                    // only once it saved a record, so a cancelled dialog keeps the current one.
+                    if (frm.ShowDialog().HasValue && frm.obj.Codigo.isNotZero())
                     {
                         this.obj.Classe = frm.obj;
                         this.txtCodigo_Classe.EditValue = obj.Classe.Codigo;
@@ -384,7 +384,7 @@ namespace MibeVio.Estoque.Classificacao_MercadologicaUIs
             {
                 using (MibeVio.Estoque.SubclasseUIs.SubclasseUI frm = new MibeVio.Estoque.SubclasseUIs.SubclasseUI())
                 {
-                    if (frm.ShowDialog().HasValue)
+                    if (frm.ShowDialog().HasValue && frm.obj.Codigo.isNotZero())
                     {
                         this.obj.Subclasse = frm.obj;
                         this.txtCodigo_Subclasse.EditValue = obj.Subclasse.Codigo;
@@ -404,7 +404,7 @@ namespace MibeVio.Estoque.Classificacao_MercadologicaUIs
             {
                 using (MibeVio.Estoque.FamiliaUIs.FamiliaUI frm = new MibeVio.Estoque.FamiliaUIs.FamiliaUI())
                 {
-                    if (frm.ShowDialog().HasValue)
+                    if (frm.ShowDialog().HasValue && frm.obj.Codigo.isNotZero())
                     {
                         this.obj.Familia = frm.obj;
                         this.txtCodigo_Familia.EditValue = obj.Familia.Codigo;
@@ -424,7 +424,7 @@ namespace MibeVio.Estoque.Classificacao_MercadologicaUIs
             {
                 using (MibeVio.Estoque.GrupoUIs.GrupoUI frm = new MibeVio.Estoque.GrupoUIs.GrupoUI())
                 {
-                    if (frm.ShowDialog().HasValue)
+                    if (frm.ShowDialog().HasValue && frm.obj.Codigo.isNotZero())
                     {
                         this.obj.Grupo = frm.obj;
                         this.txtCodigo_Grupo.EditValue = obj.Grupo.Codigo;

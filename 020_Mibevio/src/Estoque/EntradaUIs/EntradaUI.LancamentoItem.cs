@@ -66,6 +66,7 @@ namespace MibeVio.Estoque.EntradaUIs
                     this.txtValor_Final.EditValue = txtValor_Unit.DisplayText; ;
                     this.txtDesc_Valor.EditValue = 0m;
                     this.txtDesc_Perc.EditValue = 0m;
+                    fillItemCalculate();
                     this.txtCodigo.SelectAll();
                     // The current stock for the logged-in branch is shown in the label, formatted
                     // with the product's quantity mask.

@@ -1393,9 +1393,12 @@ namespace MibeVio.Estoque.EntradaUIs
                 using (ClasseUIs.ClasseUI ui = new ClasseUIs.ClasseUI())
                 {
                     ui.ShowDialog();
-                    selClasse = ui.obj;
-                    txtClasse.Text = selClasse.Codigo.ToString();
-                    lblClasse__Nome.Label = selClasse.Nome;
+                    if (ui.obj.Codigo.isNotZero())
+                    {
+                        selClasse = ui.obj;
+                        txtClasse.Text = selClasse.Codigo.ToString();
+                        lblClasse__Nome.Label = selClasse.Nome;
+                    }
                 }
             }
             catch (Exception ex)
@@ -1411,9 +1414,12 @@ namespace MibeVio.Estoque.EntradaUIs
                 using (SubclasseUI ui = new SubclasseUI())
                 {
                     ui.ShowDialog();
-                    selSubclasse = ui.obj;
-                    txtSubclasse.Text = selSubclasse.Codigo.ToString();
-                    lblSubclasse__Nome.Label = selSubclasse.Nome;
+                    if (ui.obj.Codigo.isNotZero())
+                    {
+                        selSubclasse = ui.obj;
+                        txtSubclasse.Text = selSubclasse.Codigo.ToString();
+                        lblSubclasse__Nome.Label = selSubclasse.Nome;
+                    }
                 }
             }
             catch (Exception ex)
@@ -1429,9 +1435,12 @@ namespace MibeVio.Estoque.EntradaUIs
                 using (GrupoUI ui = new GrupoUI())
                 {
                     ui.ShowDialog();
-                    selGrupo = ui.obj;
-                    txtGrupo.Text = selGrupo.Codigo.ToString();
-                    lblGrupo__Nome.Label = selGrupo.Nome;
+                    if (ui.obj.Codigo.isNotZero())
+                    {
+                        selGrupo = ui.obj;
+                        txtGrupo.Text = selGrupo.Codigo.ToString();
+                        lblGrupo__Nome.Label = selGrupo.Nome;
+                    }
                 }
             }
             catch (Exception ex)
@@ -1447,9 +1456,12 @@ namespace MibeVio.Estoque.EntradaUIs
                 using (FamiliaUI ui = new FamiliaUI())
                 {
                     ui.ShowDialog();
-                    selFamilia = ui.obj;
-                    txtFamilia.Text = selFamilia.Codigo.ToString();
-                    lblFamilia__Nome.Label = selFamilia.Nome;
+                    if (ui.obj.Codigo.isNotZero())
+                    {
+                        selFamilia = ui.obj;
+                        txtFamilia.Text = selFamilia.Codigo.ToString();
+                        lblFamilia__Nome.Label = selFamilia.Nome;
+                    }
                 }
             }
             catch (Exception ex)

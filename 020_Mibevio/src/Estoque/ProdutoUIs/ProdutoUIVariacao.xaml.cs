@@ -156,6 +156,9 @@ namespace MibeVio.Estoque.ProdutoUIs
                 // but not yet pushed to the row is included in the save.
                 tableView1.CommitEditing();
                 ProdutoVariacaoBLL.saveProdutoVariacaoTransaction(loProdutoVariacao, produtoPai);
+                // CANCELADO rows leave the collection only after a successful save, so the
+                // transaction still receives them and a failed save keeps them for the next one.
+                loProdutoVariacao.Where(i => i.Status.Equals(Util.Enumerators.Registro.Status.CANCELADO.toInt())).ToList().ForEach(i => loProdutoVariacao.Remove(i));
                 bStatus.Content = "Gravado.";
                 Cancel = false;
             }
@@ -170,10 +173,6 @@ namespace MibeVio.Estoque.ProdutoUIs
             }
             finally
             {
-                // CANCELADO rows are removed from the collection only after the save attempt,
-                // whether it succeeded or failed, so the transaction still receives them and can
-                // act on the removals before they leave the list.
-                loProdutoVariacao.Where(i => i.Status.Equals(Util.Enumerators.Registro.Status.CANCELADO.toInt())).ToList().ForEach(i => loProdutoVariacao.Remove(i));
                 gridControl.RefreshData();
                 // Closing from here raises Closing again, which saves a second time with hasError
                 // set; on failure the Cancel flag decides whether the window actually closes.

@@ -822,9 +822,12 @@ namespace MibeVio.Estoque.ProdutoUIs
                 using (ClasseUI ui = new ClasseUI())
                 {
                     ui.ShowDialog();
-                    selClasse = ui.obj;
-                    txtClasse.Text = selClasse.Codigo.ToString();
-                    lblClasse__Nome.Label = selClasse.Nome;
+                    if (ui.obj.Codigo.isNotZero())
+                    {
+                        selClasse = ui.obj;
+                        txtClasse.Text = selClasse.Codigo.ToString();
+                        lblClasse__Nome.Label = selClasse.Nome;
+                    }
                 }
             }
             catch (Exception ex)
@@ -888,9 +891,12 @@ namespace MibeVio.Estoque.ProdutoUIs
                 using (ClasseUI ui = new ClasseUI())
                 {
                     ui.ShowDialog();
-                    novaClasse = ui.obj;
-                    txtNovaClasse.Text = novaClasse.Codigo.ToString();
-                    lblNovaClasse__Nome.Label = novaClasse.Nome;
+                    if (ui.obj.Codigo.isNotZero())
+                    {
+                        novaClasse = ui.obj;
+                        txtNovaClasse.Text = novaClasse.Codigo.ToString();
+                        lblNovaClasse__Nome.Label = novaClasse.Nome;
+                    }
                 }
             }
             catch (Exception ex)
@@ -955,9 +961,12 @@ namespace MibeVio.Estoque.ProdutoUIs
                 using (SubclasseUI ui = new SubclasseUI())
                 {
                     ui.ShowDialog();
-                    selSubclasse = ui.obj;
-                    txtSubclasse.Text = selSubclasse.Codigo.ToString();
-                    lblSubclasse__Nome.Label = selSubclasse.Nome;
+                    if (ui.obj.Codigo.isNotZero())
+                    {
+                        selSubclasse = ui.obj;
+                        txtSubclasse.Text = selSubclasse.Codigo.ToString();
+                        lblSubclasse__Nome.Label = selSubclasse.Nome;
+                    }
                 }
             }
             catch (Exception ex)
@@ -1021,9 +1030,12 @@ namespace MibeVio.Estoque.ProdutoUIs
                 using (SubclasseUI ui = new SubclasseUI())
                 {
                     ui.ShowDialog();
-                    novaSubclasse = ui.obj;
-                    txtNovaSubclasse.Text = novaSubclasse.Codigo.ToString();
-                    lblNovaSubclasse__Nome.Label = novaSubclasse.Nome;
+                    if (ui.obj.Codigo.isNotZero())
+                    {
+                        novaSubclasse = ui.obj;
+                        txtNovaSubclasse.Text = novaSubclasse.Codigo.ToString();
+                        lblNovaSubclasse__Nome.Label = novaSubclasse.Nome;
+                    }
                 }
             }
             catch (Exception ex)
@@ -1087,9 +1099,12 @@ namespace MibeVio.Estoque.ProdutoUIs
                 using (GrupoUI ui = new GrupoUI())
                 {
                     ui.ShowDialog();
-                    selGrupo = ui.obj;
-                    txtGrupo.Text = selGrupo.Codigo.ToString();
-                    lblGrupo__Nome.Label = selGrupo.Nome;
+                    if (ui.obj.Codigo.isNotZero())
+                    {
+                        selGrupo = ui.obj;
+                        txtGrupo.Text = selGrupo.Codigo.ToString();
+                        lblGrupo__Nome.Label = selGrupo.Nome;
+                    }
                 }
             }
             catch (Exception ex)
@@ -1153,9 +1168,12 @@ namespace MibeVio.Estoque.ProdutoUIs
                 using (GrupoUI ui = new GrupoUI())
                 {
                     ui.ShowDialog();
-                    novoGrupo = ui.obj;
-                    txtNovoGrupo.Text = novoGrupo.Codigo.ToString();
-                    lblNovoGrupo__Nome.Label = novoGrupo.Nome;
+                    if (ui.obj.Codigo.isNotZero())
+                    {
+                        novoGrupo = ui.obj;
+                        txtNovoGrupo.Text = novoGrupo.Codigo.ToString();
+                        lblNovoGrupo__Nome.Label = novoGrupo.Nome;
+                    }
                 }
             }
             catch (Exception ex)
@@ -1219,9 +1237,12 @@ namespace MibeVio.Estoque.ProdutoUIs
                 using (FamiliaUI ui = new FamiliaUI())
                 {
                     ui.ShowDialog();
-                    selFamilia = ui.obj;
-                    txtFamilia.Text = selFamilia.Codigo.ToString();
-                    lblFamilia__Nome.Label = selFamilia.Nome;
+                    if (ui.obj.Codigo.isNotZero())
+                    {
+                        selFamilia = ui.obj;
+                        txtFamilia.Text = selFamilia.Codigo.ToString();
+                        lblFamilia__Nome.Label = selFamilia.Nome;
+                    }
                 }
             }
             catch (Exception ex)
@@ -1285,9 +1306,12 @@ namespace MibeVio.Estoque.ProdutoUIs
                 using (FamiliaUI ui = new FamiliaUI())
                 {
                     ui.ShowDialog();
-                    novaFamilia = ui.obj;
-                    txtNovaFamilia.Text = novaFamilia.Codigo.ToString();
-                    lblNovaFamilia__Nome.Label = novaFamilia.Nome;
+                    if (ui.obj.Codigo.isNotZero())
+                    {
+                        novaFamilia = ui.obj;
+                        txtNovaFamilia.Text = novaFamilia.Codigo.ToString();
+                        lblNovaFamilia__Nome.Label = novaFamilia.Nome;
+                    }
                 }
             }
             catch (Exception ex)

@@ -787,6 +787,8 @@ namespace MibeVio.Financeiro.RecebiveisUIs
         /// </summary>
         void efetivaRapidoTef(FormaPagamento formaPagamento)
         {
+            // The charge approved at the terminal while its receipt is not yet saved.
+            Movimento_Financeiro cartaoCobrado = null;
             try
             {
                 this.inicializaRecebimentoRapido();
@@ -812,6 +814,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs
                 // The terminal charge happens before the database transaction. A failure throws
                 // here, so nothing is settled without an approved payment.
                 enviarTef(cartao, formaPagamento);
+                cartaoCobrado = cartao;
 
                 Movimento movimentoRecebimento = new Movimento();
 
@@ -847,6 +850,7 @@ namespace MibeVio.Financeiro.RecebiveisUIs
                     decimal.Zero,
                     cartaoPix,
                     movimentoRecebimento);
+                cartaoCobrado = null;
 
                 // The terminal slip is printed after the bill receipt, using the number of copies
                 // set on the payment method.
@@ -859,6 +863,9 @@ namespace MibeVio.Financeiro.RecebiveisUIs
                 if (Login.get.ModoBridge && ex.getExceptionMessage().Contains("O computador remoto recusou a conexão de rede"))
                     fillImagesBridge(false);
                 bStatus.Content = ex.getExceptionMessage();
+                // A receipt that failed after the terminal approved the charge undoes that charge.
+                // Nothing of it was stored, so the financial line is not saved either.
+                if (cartaoCobrado?.Movimento_TEF.Ide.isNotEmpty() == true) BLL.Tef.CancelamentoVendaTefBLL.cancelarTEF(cartaoCobrado, false);
             }
             finally { if (DXSplashScreen.IsActive) DXSplashScreen.Close(); }
         }

@@ -549,11 +549,13 @@ namespace MibeVio.Estoque.Relatorios.EntradasUIs {
             try {
                 using (var wGrupo = new GrupoUI()) {
                     wGrupo.ShowDialog();
-                    this.selGrupo = wGrupo.obj;
-                    // Unlike fillGrupo, this writes Codigo even when it is zero, so a closed
-                    // dialog with no new record shows "0" in the box.
-                    this.txtGrupo.EditValue = selGrupo.Codigo.ToString();
-                    this.lblGrupo__Nome.Label = selGrupo.Nome;
+                    // The dialog's obj has a code only once it saved a record, so a dialog closed
+                    // without saving keeps the current choice.
+                    if (wGrupo.obj.Codigo.isNotZero()) {
+                        this.selGrupo = wGrupo.obj;
+                        this.txtGrupo.EditValue = selGrupo.Codigo.ToString();
+                        this.lblGrupo__Nome.Label = selGrupo.Nome;
+                    }
                 }
             } catch (Exception ex) {
                 bStatus.Content = ex.getExceptionMessage();
@@ -603,9 +605,11 @@ namespace MibeVio.Estoque.Relatorios.EntradasUIs {
             try {
                 using (var wFamilia = new FamiliaUI()) {
                     wFamilia.ShowDialog();
-                    this.selFamilia = wFamilia.obj;
-                    this.txtFamilia.EditValue = selFamilia.Codigo.ToString();
-                    this.lblFamilia__Nome.Label = selFamilia.Nome;
+                    if (wFamilia.obj.Codigo.isNotZero()) {
+                        this.selFamilia = wFamilia.obj;
+                        this.txtFamilia.EditValue = selFamilia.Codigo.ToString();
+                        this.lblFamilia__Nome.Label = selFamilia.Nome;
+                    }
                 }
             } catch (Exception ex) {
                 bStatus.Content = ex.getExceptionMessage();

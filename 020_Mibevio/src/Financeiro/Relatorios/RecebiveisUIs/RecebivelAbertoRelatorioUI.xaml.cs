@@ -237,7 +237,7 @@ namespace MibeVio.Financeiro.Relatorios.RecebiveisUIs{
         }
 
         private void callPorAdminCartao(){
-            var param = new RecebivelAbertoPorAdminCartaoRelatorioParameter(selFilial, new DateRangeVr(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue()), selFuncionario, selAdministradora, Financeiro_Conta.SITUACAO.ABERTA.toStringDescription(), MenuReportItem.RecebiveisAbertoPorPlanoConta.Codigo, cbTipo.getStringValue(), listTiposParcelamento, cbCartao.getIntValue(false), chkIncluiInativo.IsChecked.Value, selPlanoConta, (RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO)cbOrdem.getIntValue(false), selCidade, selCliente, bandeiraCartaoSelecionada);
+            var param = new RecebivelAbertoPorAdminCartaoRelatorioParameter(selFilial, new DateRangeVr(txtDataIN.getDateTimeValue(), txtDataFN.getDateTimeValue()), selFuncionario, selAdministradora, Financeiro_Conta.SITUACAO.ABERTA.toStringDescription(), MenuReportItem.RecebiveisAbertoPorAdminCartao.Codigo, cbTipo.getStringValue(), listTiposParcelamento, cbCartao.getIntValue(false), chkIncluiInativo.IsChecked.Value, selPlanoConta, (RecebivelAbertoRelatorioParameter.ORDEM_RECEBIVEIS_ABERTO)cbOrdem.getIntValue(false), selCidade, selCliente, bandeiraCartaoSelecionada);
             param.isValid();
             new RecebivelAbertoRelatorioResult(param).Show();
         }
