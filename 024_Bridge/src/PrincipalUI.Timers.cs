@@ -61,10 +61,6 @@ namespace Bridge
                 BLL.CresceVendas.CresceVendasBLL.errorHistory += log;
                 BLL.LogBLL.save(TipoPermissionEnumerator.Acessar, log, Tela.TelaErroCresceVendas);
             }
-            finally
-            {
-                doneCresceVendas();
-            }
         }
 
         private Progress<int> reportProgressCresceVendas()
@@ -236,6 +232,7 @@ namespace Bridge
                 if (!workerBridge.IsBusy)
                 {
                     timerBridge.Interval = intervaloAtualizacaoBridge;
+                    timerBridge.Elapsed -= new System.Timers.ElapsedEventHandler(OnTimedEventBridge);
                     timerBridge.Elapsed += new System.Timers.ElapsedEventHandler(OnTimedEventBridge);
                     // This is a one-shot timer: it fires once and must be started again after the
                     // sync finishes, so syncs never overlap.
@@ -274,6 +271,7 @@ namespace Bridge
                 if (!workerMultiNF.IsBusy)
                 {
                     timerMultiNf.Interval = intervaloAtualizacaoMultiNf;
+                    timerMultiNf.Elapsed -= new System.Timers.ElapsedEventHandler(OnTimedEventMultiNF);
                     timerMultiNf.Elapsed += new System.Timers.ElapsedEventHandler(OnTimedEventMultiNF);
                     timerMultiNf.AutoReset = false;
                     if (starTimer) timerMultiNf.Start();
@@ -306,6 +304,7 @@ namespace Bridge
                 if (!workerIfood.IsBusy)
                 {
                     timerIfood.Interval = intervaloAtualizacaoIfood;
+                    timerIfood.Elapsed -= new System.Timers.ElapsedEventHandler(OnTimedEventIfood);
                     timerIfood.Elapsed += new System.Timers.ElapsedEventHandler(OnTimedEventIfood);
                     timerIfood.AutoReset = false;
                     if (starTimer) timerIfood.Start();
@@ -341,6 +340,7 @@ namespace Bridge
                 if (!workerMercos.IsBusy)
                 {
                     timerMercos.Interval = intervaloAtualizacaoMercos;
+                    timerMercos.Elapsed -= new System.Timers.ElapsedEventHandler(OnTimedEventMercos);
                     timerMercos.Elapsed += new System.Timers.ElapsedEventHandler(OnTimedEventMercos);
                     timerMercos.AutoReset = false;
                     if (starTimer) timerMercos.Start();
@@ -374,6 +374,7 @@ namespace Bridge
                 if (!workerScanntech.IsBusy)
                 {
                     timerScanntech.Interval = intervaloAtualizacaoScanntech;
+                    timerScanntech.Elapsed -= new System.Timers.ElapsedEventHandler(OnTimedEventScanntech);
                     timerScanntech.Elapsed += new System.Timers.ElapsedEventHandler(OnTimedEventScanntech);
                     timerScanntech.AutoReset = false;
                     if (starTimer) timerScanntech.Start();
@@ -406,6 +407,7 @@ namespace Bridge
                 if (!workerCcmPedido.IsBusy)
                 {
                     timerCcmPedido.Interval = intervaloAtualizacaoCcmPedido;
+                    timerCcmPedido.Elapsed -= new System.Timers.ElapsedEventHandler(OnTimedEventCcmPedido);
                     timerCcmPedido.Elapsed += new System.Timers.ElapsedEventHandler(OnTimedEventCcmPedido);
                     timerCcmPedido.AutoReset = false;
                     if (starTimer) timerCcmPedido.Start();
@@ -499,6 +501,7 @@ namespace Bridge
             if (intervaloAtualizacaoMDe > 0.0 && !workerMDe.IsBusy)
             {
                 timerMDe.Interval = intervaloAtualizacaoMDe;
+                timerMDe.Elapsed -= new System.Timers.ElapsedEventHandler(OnTimedEventMDe);
                 timerMDe.Elapsed += new System.Timers.ElapsedEventHandler(OnTimedEventMDe);
                 timerMDe.AutoReset = false;
                 if (starTimer) timerMDe.Start();
@@ -531,6 +534,7 @@ namespace Bridge
             if (intervaloAtualizacaoNuvemShop > 0.0 && !workerNuvemShop.IsBusy)
             {
                 timerNuvemShop.Interval = intervaloAtualizacaoNuvemShop;
+                timerNuvemShop.Elapsed -= new System.Timers.ElapsedEventHandler(OnTimedEventNuvemShop);
                 timerNuvemShop.Elapsed += new System.Timers.ElapsedEventHandler(OnTimedEventNuvemShop);
                 timerNuvemShop.AutoReset = false;
                 if (starTimer) timerNuvemShop.Start();
@@ -563,6 +567,7 @@ namespace Bridge
             if (intervaloAtualizacaoGalnoVia > 0.0 && !timerGalnoVia.Enabled && (taskGalnoVia == null || !taskGalnoVia.Status.Equals(TaskStatus.Running)))
             {
                 timerGalnoVia.Interval = intervaloAtualizacaoGalnoVia;
+                timerGalnoVia.Elapsed -= new System.Timers.ElapsedEventHandler(OnTimedEventGalnoVia);
                 timerGalnoVia.Elapsed += new System.Timers.ElapsedEventHandler(OnTimedEventGalnoVia);
                 // Unlike the worker-based integrations, this timer repeats. The tick handler stops
                 // it for the length of each run.
@@ -606,6 +611,7 @@ namespace Bridge
             if (!workerImendes.IsBusy)
             {
                 timerImendes.Interval = interval;
+                timerImendes.Elapsed -= new System.Timers.ElapsedEventHandler(OnTimedEventImendes);
                 timerImendes.Elapsed += new System.Timers.ElapsedEventHandler(OnTimedEventImendes);
                 timerImendes.AutoReset = true;
                 timerImendes.Start();
@@ -663,6 +669,7 @@ namespace Bridge
             if (interval > 0 && !timerBotXml.Enabled)
             {
                 timerBotXml.Interval = interval;
+                timerBotXml.Elapsed -= new System.Timers.ElapsedEventHandler(OnTimedEventBotXml);
                 timerBotXml.Elapsed += new System.Timers.ElapsedEventHandler(OnTimedEventBotXml);
                 timerBotXml.AutoReset = true;
                 if (starTimer)
@@ -704,6 +711,7 @@ namespace Bridge
             if (interval > 0 && !timerCalvaTro.Enabled && (taskCalvaTro == null || !taskCalvaTro.Status.Equals(TaskStatus.Running)))
             {
                 timerCalvaTro.Interval = interval;
+                timerCalvaTro.Elapsed -= new System.Timers.ElapsedEventHandler(OnTimedEventCalvaTro);
                 timerCalvaTro.Elapsed += new System.Timers.ElapsedEventHandler(OnTimedEventCalvaTro);
                 timerCalvaTro.AutoReset = true;
                 if (startTimer)
@@ -744,6 +752,7 @@ namespace Bridge
             if (interval > 0 && !timerCresceVendas.Enabled && (taskCresceVendas == null || !taskCresceVendas.Status.Equals(TaskStatus.Running)))
             {
                 timerCresceVendas.Interval = interval;
+                timerCresceVendas.Elapsed -= new System.Timers.ElapsedEventHandler(OnTimedEventCresceVendas);
                 timerCresceVendas.Elapsed += new System.Timers.ElapsedEventHandler(OnTimedEventCresceVendas);
                 timerCresceVendas.AutoReset = true;
                 if (starTimer)

@@ -435,7 +435,6 @@ namespace Bridge
                         // failure surfaces here as an AggregateException, so getExceptionMessage
                         // below receives the wrapper rather than the inner exception.
                         GalnoViaBLL.startAsync(progress, token, initialDateToSyncGalnoVia).Wait();
-                        doneGalnoVia();
                     }
                     catch (Exception ex)
                     {
@@ -446,10 +445,9 @@ namespace Bridge
                     }
                     finally
                     {
-                        // Runs on success as well as on failure. After a successful sync,
-                        // doneGalnoVia has already run once above, so the completion work runs
-                        // twice. That means the cancel banner check, the timer restart and the
-                        // error-log save all happen twice per run.
+                        // Runs once per run, on success as well as on failure, as in the other
+                        // task-based jobs: the cancel banner check, the timer restart and the
+                        // error-log save.
                         doneGalnoVia();
                     }
                 });
