@@ -459,6 +459,7 @@ namespace BLL
                     grupo.ipi.cstSai.Equals(grupoResponseTemplate.ipi.cstSai) &&
                     grupo.ipi.aliqIPI.Equals(grupoResponseTemplate.ipi.aliqIPI) &&
                     grupo.ipi.codenq.Equals(grupoResponseTemplate.ipi.codenq) &&
+                    grupo.cbs.cClassTrib.Equals(grupoResponseTemplate.cbs.cClassTrib) &&
                     grupo.cbs.cst.Equals(grupoResponseTemplate.cbs.cst) &&
                     grupo.cbs.aliquota.Equals(grupoResponseTemplate.cbs.aliquota) &&
                     grupo.cbs.reducao.Equals(grupoResponseTemplate.cbs.reducao) &&

@@ -24,7 +24,10 @@ namespace Tests.ImportarArquivoTexto
     [Collection("ArqID.txt")]
     public class ImportClasseImpostoTests
     {
-        /// <summary>LAPIS and BORRACHA with the same taxation, IBS/CBS columns mapped, share one new class.</summary>
+        /// <summary>
+        /// LAPIS and BORRACHA with the same taxation, IBS/CBS columns mapped, share one new class;
+        /// CANETA, the same but for its IBS/CBS classification code, gets a class of its own.
+        /// </summary>
         [Fact]
         public void two_products_of_equal_taxation_share_one_class()
         {
@@ -35,9 +38,10 @@ namespace Tests.ImportarArquivoTexto
             Login.get.IsSyncBridge = false;
             var lapis = MovimentoDados.produto("LAPIS");
             var borracha = MovimentoDados.produto("BORRACHA");
+            var caneta = MovimentoDados.produto("CANETA");
             string arquivo = Path.GetTempFileName();
             File.WriteAllLines(arquivo, new[] { "Código;NCM;CST ICMS;CST PIS/COFINS;CST IBS/CBS;cClassTrib" }
-                .Concat(new[] { lapis, borracha }.Select(i => $"{i.Codigo};96091000;00;01;000;000001")));
+                .Concat(new[] { lapis, borracha, caneta }.Select(i => $"{i.Codigo};96091000;00;01;000;{(i == caneta ? "000002" : "000001")}")));
 
             var janela = (ImportClasseImpostoUI)FormatterServices.GetUninitializedObject(typeof(ImportClasseImpostoUI));
             var campos = new[] { ClasseImpostoImportCampos.CodigoPrincipal, ClasseImpostoImportCampos.Ncm, ClasseImpostoImportCampos.IcmsCst, ClasseImpostoImportCampos.PisCst,
@@ -55,6 +59,7 @@ namespace Tests.ImportarArquivoTexto
             var classe = ProdutoBLL.get(lapis.Codigo).ClasseImposto__Ide;
             Assert.NotEqual(Guid.Empty, classe);
             Assert.Equal(classe, ProdutoBLL.get(borracha.Codigo).ClasseImposto__Ide);
+            Assert.NotEqual(classe, ProdutoBLL.get(caneta.Codigo).ClasseImposto__Ide);
         }
 
         /// <summary>Code in the second column: a short line is refused by its number, TESOURA and COMPASSO are classed.</summary>

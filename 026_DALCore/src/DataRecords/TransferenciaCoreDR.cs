@@ -313,15 +313,15 @@ namespace DALCore.DataRecords
 		}
 
 		/// <summary>
-		/// The alias applies only to the Transferencia columns, while the joined DRs are indexed
-		/// without one. If two of them expose columns with the same name, they resolve to whichever
-		/// match getIndex finds for that name.
+		/// The alias applies only to the Transferencia columns. The two branches are indexed under
+		/// the "origem" and "destino" aliases, which the query must use; the other joined DRs have
+		/// none.
 		/// </summary>
 		public override void buildIndexJoin(SqlDataReader dr, string alias = null)
 		{
 			buildIndex(dr, alias);
-			OrigemDR.buildIndex(dr);
-			DestinoDR.buildIndex(dr);
+			OrigemDR.buildIndex(dr, "origem");
+			DestinoDR.buildIndex(dr, "destino");
 			Funcionario_EfetivacaoDR.buildIndex(dr);
 			Funcionario_RecebimentoDR.buildIndex(dr);
 			FuncionarioDR.buildIndex(dr);

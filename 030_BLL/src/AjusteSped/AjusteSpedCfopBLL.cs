@@ -46,35 +46,35 @@ namespace BLL.AjusteSped
 
         public static void update(ObservableCollection<FromToCollection> configs, DateRangeVr periodo, int sequencia)
         {
-            // Each pair is applied as its own update, in collection order, so a pair whose old
-            // code equals an earlier pair's new code also rewrites rows changed just before.
-            foreach (FromToCollection c in configs) updateOnDataBase(c.From, c.To, periodo, sequencia);
+            // All pairs go in one statement, so each row is matched on the code it had before the
+            // update: pairs such as A to B and B to A swap the codes, and A to B with B to C leave
+            // the A rows on B.
+            updateOnDataBase(configs, periodo, sequencia);
         }
 
-        public static void updateOnDataBase(string from, string to, DateRangeVr periodo, int sequencia)
+        public static void updateOnDataBase(ObservableCollection<FromToCollection> configs, DateRangeVr periodo, int sequencia)
         {
             AjusteSpedDAL db = new AjusteSpedDAL();
 
-            db.field = SqlFilter.equalOnlyField(() => db.tbl.Movimento_ProdutoDR.CFOP) ?? "";
+            db.field = $"{SqlField.onlyField(() => db.tbl.Movimento_ProdutoDR.CFOP)} = CASE {SqlField.onlyField(() => db.tbl.Movimento_ProdutoDR.CFOP)} " + configs.Select((c, i) => $"WHEN {SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.CFOP, "old", i.ToString())} THEN {SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.CFOP, null, i.ToString())}").join(" ") + " END";
 
             createJoin(db);
 
             // The WHERE restricts the update to incoming, still-posted movements of the logged-in
             // branch, the same scope the listing shows.
-            db.where = SqlFilter.equalOnlyField(() => db.tbl.Movimento_ProdutoDR.CFOP, "old") + @" AND
+            db.where = SqlField.onlyField(() => db.tbl.Movimento_ProdutoDR.CFOP) + " IN (" + configs.Select((c, i) => SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.CFOP, "old", i.ToString())).join(", ") + ")" + @" AND
                           " + SqlFilter.equal(() => db.tbl.MovimentoDR.Filial__Codigo) + @" AND 
                           " + SqlFilter.equal(() => db.tbl.MovimentoDR.Tipo) + @" AND 
                           " + SqlFilter.equal(() => db.tbl.MovimentoDR.Desefetivado);
 
-            // The first parameter carries the new code under the plain field name, for the SET
-            // clause; the "old" parameter carries the code being replaced, so the two never
+            // Each pair's new code goes under the plain field name with its index, for the SET
+            // clause; its "old" parameter carries the code being replaced, so the two never
             // collide.
-            db.param = new List<SqlParameter>() { SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.CFOP), SqlDbType.VarChar, to),
-                                                  SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.CFOP, "old"), SqlDbType.VarChar, from),
-                                                  SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Filial__Codigo), SqlDbType.Int, Login.get.Filial.Codigo),
+            db.param = new List<SqlParameter>() { SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Filial__Codigo), SqlDbType.Int, Login.get.Filial.Codigo),
                                                   SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Tipo), SqlDbType.VarChar, Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription()),
                                                   SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Desefetivado), SqlDbType.Bit, false)
                                                 };
+            db.param.AddRange(configs.SelectMany((c, i) => new[] { SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.CFOP, null, i.ToString()), SqlDbType.VarChar, c.To), SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.CFOP, "old", i.ToString()), SqlDbType.VarChar, c.From) }));
 
             // A sequence of zero or less means all sequences in the period; only a positive value
             // narrows the update to one.

@@ -58,20 +58,21 @@ namespace BLL.AjusteSped
 
         public static void update (ObservableCollection<FromToCollection> configs, DateRangeVr periodo, int sequencia)
         {
-            // Each pair runs as its own statement, one after another, so a pair whose new value
-            // equals a later pair's old value is changed again by that later pair.
-            foreach (var c in configs)
-                updateOnDataBase(c.From, c.To, periodo, sequencia);
+            // All pairs go in one statement, so each row is matched on the code it had before the
+            // update: pairs such as A to B and B to A swap the codes, and A to B with B to C leave
+            // the A rows on B.
+            updateOnDataBase(configs, periodo, sequencia);
         }
 
-        public static void updateOnDataBase(string from, string to, DateRangeVr periodo, int sequencia)
+        public static void updateOnDataBase(ObservableCollection<FromToCollection> configs, DateRangeVr periodo, int sequencia)
         {
             AjusteSpedDAL db = new AjusteSpedDAL();
-            db.field = SqlFilter.equalOnlyField(() => db.tbl.Movimento_ProdutoDR.COFINS_CST) ?? "";
+            db.field = $"{SqlField.onlyField(() => db.tbl.Movimento_ProdutoDR.COFINS_CST)} = CASE {SqlField.onlyField(() => db.tbl.Movimento_ProdutoDR.COFINS_CST)} " + configs.Select((c, i) => $"WHEN {SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.COFINS_CST, "old", i.ToString())} THEN {SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.COFINS_CST, null, i.ToString())}").join(" ") + " END";
             createJoin(db);
-            // The "old" parameter matches the current code while the unsuffixed one carries the
-            // new value, so both names can refer to the same column in a single statement.
-            db.where = $@"{SqlFilter.equalOnlyField(() => db.tbl.Movimento_ProdutoDR.COFINS_CST, "old")} AND
+            // Each "old" parameter matches a current code while the one without "old" and with the
+            // same index carries its new value, so both names can refer to the same column in a
+            // single statement.
+            db.where = $@"{SqlField.onlyField(() => db.tbl.Movimento_ProdutoDR.COFINS_CST)} IN ({configs.Select((c, i) => SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.COFINS_CST, "old", i.ToString())).join(", ")}) AND
                           {SqlFilter.equal(() => db.tbl.MovimentoDR.Filial__Codigo)} AND 
                           {SqlFilter.equal(() => db.tbl.MovimentoDR.Tipo)} AND 
                           {SqlFilter.equal(() => db.tbl.MovimentoDR.Desefetivado)}";
@@ -79,12 +80,11 @@ namespace BLL.AjusteSped
             // added after it or it would be lost.
             db.param = new List<System.Data.SqlClient.SqlParameter>
             {
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.COFINS_CST), SqlDbType.VarChar, to),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.COFINS_CST, "old"), SqlDbType.VarChar, from),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Filial__Codigo), SqlDbType.Int, Login.get.Filial.Codigo),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Tipo), SqlDbType.VarChar, Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Desefetivado), SqlDbType.Bit, false)
             };
+            db.param.AddRange(configs.SelectMany((c, i) => new[] { SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.COFINS_CST, null, i.ToString()), SqlDbType.VarChar, c.To), SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.COFINS_CST, "old", i.ToString()), SqlDbType.VarChar, c.From) }));
 
             // A sequence of zero or less means every movement in the period; a positive value
             // narrows both the listing and the update to that movement.

@@ -56,20 +56,20 @@ namespace BLL.AjusteSped
 
         public static void update (ObservableCollection<FromToCollection> configs, DateRangeVr periodo, int sequencia)
         {
-            // Each pair is a separate statement applied in list order, so a later pair can
-            // overwrite what an earlier one set.
-            foreach (var c in configs)
-                updateOnDataBase(c.From, c.To, periodo, sequencia);
+            // All pairs go in one statement, so each row is matched on the code it had before the
+            // update: pairs such as A to B and B to A swap the codes, and A to B with B to C leave
+            // the A rows on B.
+            updateOnDataBase(configs, periodo, sequencia);
         }
 
-        public static void updateOnDataBase(string from, string to, DateRangeVr periodo, int sequencia)
+        public static void updateOnDataBase(ObservableCollection<FromToCollection> configs, DateRangeVr periodo, int sequencia)
         {
             AjusteSpedDAL db = new AjusteSpedDAL();
-            db.field = SqlFilter.equalOnlyField(() => db.tbl.Movimento_ProdutoDR.ICMS_CST) ?? "";
+            db.field = $"{SqlField.onlyField(() => db.tbl.Movimento_ProdutoDR.ICMS_CST)} = CASE {SqlField.onlyField(() => db.tbl.Movimento_ProdutoDR.ICMS_CST)} " + configs.Select((c, i) => $"WHEN {SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.ICMS_CST, "old", i.ToString())} THEN {SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.ICMS_CST, null, i.ToString())}").join(" ") + " END";
             createJoin(db);
-            // The "old" suffix keeps the match parameter apart from the new-value parameter on the
-            // same column.
-            db.where = $@"{SqlFilter.equalOnlyField(() => db.tbl.Movimento_ProdutoDR.ICMS_CST, "old")} AND
+            // The "old" suffix keeps each match parameter apart from the new-value parameter of the
+            // same index on the same column.
+            db.where = $@"{SqlField.onlyField(() => db.tbl.Movimento_ProdutoDR.ICMS_CST)} IN ({configs.Select((c, i) => SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.ICMS_CST, "old", i.ToString())).join(", ")}) AND
                           {SqlFilter.equal(() => db.tbl.MovimentoDR.Filial__Codigo)} AND 
                           {SqlFilter.equal(() => db.tbl.MovimentoDR.Tipo)} AND 
                           {SqlFilter.equal(() => db.tbl.MovimentoDR.Desefetivado)}";
@@ -77,12 +77,11 @@ namespace BLL.AjusteSped
             // after this point.
             db.param = new List<System.Data.SqlClient.SqlParameter>
             {
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.ICMS_CST), SqlDbType.VarChar, to),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.ICMS_CST, "old"), SqlDbType.VarChar, from),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Filial__Codigo), SqlDbType.Int, Login.get.Filial.Codigo),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Tipo), SqlDbType.VarChar, Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Desefetivado), SqlDbType.Bit, false)
             };
+            db.param.AddRange(configs.SelectMany((c, i) => new[] { SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.ICMS_CST, null, i.ToString()), SqlDbType.VarChar, c.To), SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.ICMS_CST, "old", i.ToString()), SqlDbType.VarChar, c.From) }));
 
             // Zero or a negative sequence means all movements in the period; a positive value
             // means one movement only.

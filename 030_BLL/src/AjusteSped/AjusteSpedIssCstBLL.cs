@@ -51,32 +51,31 @@ namespace BLL.AjusteSped
 
         public static void update(ObservableCollection<FromToCollection> configs, DateRangeVr periodo, int sequencia)
         {
-            // One update per mapping, run in order; if one mapping's target equals a later
-            // mapping's source, the later one also rewrites rows already changed.
-            foreach (var config in configs)
-                updateOnDataBase(config.From, config.To, periodo, sequencia);
+            // All mappings go in one statement, so each row is matched on the code it had before
+            // the update: mappings such as A to B and B to A swap the codes, and A to B with B to C
+            // leave the A rows on B.
+            updateOnDataBase(configs, periodo, sequencia);
         }
 
-        public static void updateOnDataBase(string from, string to, DateRangeVr periodo, int sequencia)
+        public static void updateOnDataBase(ObservableCollection<FromToCollection> configs, DateRangeVr periodo, int sequencia)
         {
             AjusteSpedDAL db = new AjusteSpedDAL();
 
-            db.field = SqlFilter.equalOnlyField(() => db.tbl.Movimento_ProdutoDR.IssCst) ?? "";
+            db.field = $"{SqlField.onlyField(() => db.tbl.Movimento_ProdutoDR.IssCst)} = CASE {SqlField.onlyField(() => db.tbl.Movimento_ProdutoDR.IssCst)} " + configs.Select((c, i) => $"WHEN {SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.IssCst, "old", i.ToString())} THEN {SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.IssCst, null, i.ToString())}").join(" ") + " END";
 
             createJoin(db);
 
-           // The current value is matched through a separate "old" parameter because the new value
-           // already uses the field's plain parameter name in the set clause.
-           db.where = SqlFilter.equalOnlyField(() => db.tbl.Movimento_ProdutoDR.IssCst, "old") + " AND\r\n                          " + SqlFilter.equal(() => db.tbl.MovimentoDR.Filial__Codigo) + " AND \r\n                          " + SqlFilter.equal(() => db.tbl.MovimentoDR.Tipo) + " AND \r\n                          " + SqlFilter.equal(() => db.tbl.MovimentoDR.Desefetivado);
+           // The current values are matched through separate "old" parameters because the new
+           // values already use the field's plain parameter names, by index, in the set clause.
+           db.where = SqlField.onlyField(() => db.tbl.Movimento_ProdutoDR.IssCst) + " IN (" + configs.Select((c, i) => SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.IssCst, "old", i.ToString())).join(", ") + ")" + " AND\r\n                          " + SqlFilter.equal(() => db.tbl.MovimentoDR.Filial__Codigo) + " AND \r\n                          " + SqlFilter.equal(() => db.tbl.MovimentoDR.Tipo) + " AND \r\n                          " + SqlFilter.equal(() => db.tbl.MovimentoDR.Desefetivado);
 
             db.param = new List<SqlParameter>
             {
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.IssCst), SqlDbType.VarChar, to),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.IssCst, "old"), SqlDbType.VarChar, from),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Filial__Codigo), SqlDbType.Int, Login.get.Filial.Codigo),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Tipo), SqlDbType.VarChar, Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Desefetivado), SqlDbType.Bit, false)
             };
+            db.param.AddRange(configs.SelectMany((c, i) => new[] { SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.IssCst, null, i.ToString()), SqlDbType.VarChar, c.To), SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.IssCst, "old", i.ToString()), SqlDbType.VarChar, c.From) }));
 
             if (sequencia.isGreaterThanZero())
             {

@@ -55,20 +55,20 @@ namespace BLL.AjusteSped
 
         public static void update(ObservableCollection<FromToCollection> configs, DateRangeVr periodo, int sequencia)
         {
-            // Pairs are applied in order, so chained pairs such as A to B and then B to C end with
-            // every A row set to C.
-            foreach (var c in configs)
-                updateOnDataBase(c.From, c.To, periodo, sequencia);
+            // All pairs go in one statement, so each row is matched on the code it had before the
+            // update: pairs such as A to B and B to A swap the codes, and A to B with B to C leave
+            // the A rows on B.
+            updateOnDataBase(configs, periodo, sequencia);
         }
 
-        public static void updateOnDataBase (string from, string to, DateRangeVr periodo, int sequencia)
+        public static void updateOnDataBase (ObservableCollection<FromToCollection> configs, DateRangeVr periodo, int sequencia)
         {            
             AjusteSpedDAL db = new AjusteSpedDAL();
-            db.field = SqlFilter.equalOnlyField(()=>db.tbl.Movimento_ProdutoDR.PIS_CST) ?? "";
+            db.field = $"{SqlField.onlyField(() => db.tbl.Movimento_ProdutoDR.PIS_CST)} = CASE {SqlField.onlyField(() => db.tbl.Movimento_ProdutoDR.PIS_CST)} " + configs.Select((c, i) => $"WHEN {SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.PIS_CST, "old", i.ToString())} THEN {SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.PIS_CST, null, i.ToString())}").join(" ") + " END";
             createJoin(db);
-            // "old" names the parameter holding the current code, keeping it apart from the new
-            // value bound to the same column.
-            db.where = $@"{SqlFilter.equalOnlyField(()=>db.tbl.Movimento_ProdutoDR.PIS_CST, "old")} AND
+            // "old" names the parameters holding the current codes, keeping them apart from the new
+            // values bound to the same column; the index pairs each current code with its new one.
+            db.where = $@"{SqlField.onlyField(() => db.tbl.Movimento_ProdutoDR.PIS_CST)} IN ({configs.Select((c, i) => SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.PIS_CST, "old", i.ToString())).join(", ")}) AND
                           {SqlFilter.equal(()=>db.tbl.MovimentoDR.Filial__Codigo)} AND 
                           {SqlFilter.equal(()=>db.tbl.MovimentoDR.Tipo)} AND 
                           {SqlFilter.equal(()=>db.tbl.MovimentoDR.Desefetivado)}";
@@ -76,12 +76,11 @@ namespace BLL.AjusteSped
             // afterwards.
             db.param = new List<System.Data.SqlClient.SqlParameter>
             {
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.PIS_CST), SqlDbType.VarChar, to),
-                SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.PIS_CST, "old"), SqlDbType.VarChar, from),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Filial__Codigo), SqlDbType.Int, Login.get.Filial.Codigo),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Tipo), SqlDbType.VarChar, Movimento.TIPO_MOVIMENTO.ENTRADA.toStringDescription()),
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.MovimentoDR.Desefetivado), SqlDbType.Bit, false)
             };
+            db.param.AddRange(configs.SelectMany((c, i) => new[] { SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.PIS_CST, null, i.ToString()), SqlDbType.VarChar, c.To), SqlDbParameter.create(SqlFilter.get(() => db.tbl.Movimento_ProdutoDR.PIS_CST, "old", i.ToString()), SqlDbType.VarChar, c.From) }));
 
             // A sequence of zero or less covers the whole period; a positive value limits the
             // update to one movement.
