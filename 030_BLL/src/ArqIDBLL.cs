@@ -79,8 +79,8 @@ namespace BLL
         }
 
         /// <summary>
-        /// Always reads the list-or-single check from the default file, even when another file name
-        /// is passed in.
+        /// The list-or-single check reads the same file that is loaded, the default one when no file
+        /// name is passed in.
         /// </summary>
         public static List<ArqID> listarConexoes(string file = null)
         {
@@ -97,7 +97,7 @@ namespace BLL
 
 
             // Verifica se o conteúdo do arquivo é um array ou um objeto único
-            if (isArqIdLista())
+            if (json.TrimStart().StartsWith("["))
                 // Deserializa como uma lista de conexões ArqID
                 return JsonConvert.DeserializeObject<List<ArqID>>(json) ?? new List<ArqID>();
             else

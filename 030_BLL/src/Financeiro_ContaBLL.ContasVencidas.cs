@@ -76,9 +76,7 @@ namespace BLL
                 // the remote query.
                 BridgeBLL.changeToBridgeIfBridgeOn();
                 Login.get.CustomConnectionTimeOut = 5;
-                // The tipo passed by the caller is not forwarded; this call always sums the
-                // default CLIENTE_FORNECEDOR group.
-                return Financeiro_ContaBLL.getValorContasVencidas(cliente, Financeiro_Conta.TIPO.CLIENTE_FORNECEDOR);
+                return Financeiro_ContaBLL.getValorContasVencidas(cliente, tipo);
             }
             catch
             {

@@ -107,7 +107,7 @@ namespace BLL
             mailMsg.BodyEncoding = Encoding.UTF8;
 
             foreach (var file in fileData)
-                mailMsg.Attachments.Add(new Attachment(new MemoryStream(pdf), file.FileName, "application/pdf"));
+                mailMsg.Attachments.Add(new Attachment(new MemoryStream(file.Content), file.FileName, file.ContentType));
 
             // Sending comes before logging, so if Send throws, no Email_Log row is written for
             // this attempt.

@@ -62,7 +62,9 @@ namespace BLL
                     {
                         PermissionValidatorBLL.valPermissao(Tela.ObrigacaoIcms, TipoPermissionEnumerator.Gravar);
                         // The log is written before the save, inside the same transaction, so it
-                        // is undone if the save fails.
+                        // is undone if the save fails. A new record gets its Ide first, so the log
+                        // names the row that save inserts.
+                        obj.Ide = obj.Ide.genGuidIfEmpty();
                         LogBLL.save(TipoPermissionEnumerator.Gravar, Tela.ObrigacaoIcms.logGravou(obj.Ide.ToString()), Tela.ObrigacaoIcms);
                     }
                     save(obj);

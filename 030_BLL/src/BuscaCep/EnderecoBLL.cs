@@ -5,6 +5,7 @@ using System;
 using System.Net;
 using System.Net.Http;
 using Util.Extensions;
+using Util.Exceptions;
 
 namespace BLL.BuscaCep
 {
@@ -34,17 +35,18 @@ namespace BLL.BuscaCep
                             return endereco;
                         }
                         else if (responseMessage.StatusCode.Equals(HttpStatusCode.BadRequest))
-                            throw new Exception("Formato de CEP incorreto");
+                            throw new ExceptionFP("Formato de CEP incorreto");
                     }
                 }
 
                 // Non-success codes other than BadRequest also end here with an empty Endereco.
                 return new Endereco();
             }
-            catch
+            catch (Exception e) when (!(e is ExceptionFP))
             {
-                // Every failure, including the BadRequest and "not found" messages thrown above,
-                // is replaced by this single "service unavailable" message.
+                // The BadRequest and "not found" messages thrown above reach the caller as they
+                // are; every other failure is replaced by this single "service unavailable"
+                // message.
                 throw new Exception("Serviço de consulta de CEP não disponível no momento");
             }
         }
@@ -54,7 +56,7 @@ namespace BLL.BuscaCep
             // The service can answer with success and an error flag, so a success status alone
             // does not mean the address was found.
             if (endereco.erro)
-                throw new Exception("CEP não encontrado");
+                throw new ExceptionFP("CEP não encontrado");
         }
     }
 }

@@ -15,8 +15,7 @@ namespace BLL.Configs
         {
             Entity.Configs.Enviar_EmailOrcamento_Config retorno = new Entity.Configs.Enviar_EmailOrcamento_Config();
 
-            // Read by screen only, not by branch, so the last stored row for a key wins whatever
-            // branch saved it.
+            // listByTela reads only the logged-in branch's rows, the branch save writes under.
             var list = BLL.ConfiguracaoBLL.listByTela(retorno.TELA);
 
             foreach (var item in list)

@@ -87,11 +87,8 @@ namespace BLL.GalnoVia
             dal.saveLastModified(registroParaSalvar);
         }
 
-        /// <summary>
-        /// Builds update-table values from OsSituacaoSyncBLL, not from a variant-specific class.
-        /// </summary>
         protected override List<GenericDataForUpdateTableWeb> getListValuesUpdateTableLocal(UpdateTableWebInputModel updateTable) =>
-            OsSituacaoSyncBLL.getListValuesUpdateTable(updateTable, GalnoViaBLL.Take, GalnoViaBLL.Skip);
+            ProdutoGradeSyncBLL.getListValuesUpdateTable(updateTable, GalnoViaBLL.Take, GalnoViaBLL.Skip);
 
         /// <summary>
         /// Keeps only update-table entries whose local table name matches this step's table
