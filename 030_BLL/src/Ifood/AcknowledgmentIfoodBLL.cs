@@ -256,16 +256,16 @@ namespace BLL.Ifood
                 // The current id is captured before the restore so that the rejected address
                 // record can be deleted afterward.
                 Guid idEndereco = mov.EntregaEndereco__Ide;
-                // Restores the address saved at DeliveryAddressChangeRequested; if none was kept, this writes
-                // Guid.Empty to the order.
-                mov.EntregaEndereco__Ide = mov.Delivery.EnderecoAntigo__Ide;
-                MovimentoBLL.updateEnderecoEntregaIde(mov);
+                // Restores the address saved at DeliveryAddressChangeRequested; if none is kept (the
+                // event was already applied), the order keeps its current address.
                 if (mov.Delivery.EnderecoAntigo__Ide.isNotEmpty())
                 {
+                    mov.EntregaEndereco__Ide = mov.Delivery.EnderecoAntigo__Ide;
+                    MovimentoBLL.updateEnderecoEntregaIde(mov);
                     mov.Delivery.EnderecoAntigo__Ide = Guid.Empty;
                     DeliveryBLL.save(mov.Delivery, false, false, true);
+                    EnderecoPessoaBLL.apagarEndereco(idEndereco);
                 }
-                EnderecoPessoaBLL.apagarEndereco(idEndereco);
                 if (mov.Delivery.hasEntregador())
                     MovimentoBLL.updateDeliveryStatus(mov, Movimento_Delivery_Status.DELIVERY_STATUS.SAIU_PARA_ENTREGA, updateInIfood: Login.get.isNotModoBridge);
                 else

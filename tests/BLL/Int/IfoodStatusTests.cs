@@ -14,6 +14,7 @@ using Entity.Configs;
 using Tests.BLL.Core;
 using Tests.BLL.Mv;
 using Tests.Helpers;
+using Util.Extensions;
 using Xunit;
 
 namespace Tests.BLL.Int
@@ -127,6 +128,36 @@ namespace Tests.BLL.Int
             Assert.Equal(new[] { salvo.Ide, salvo.Ide, salvo.Ide }, entregas.Take(3));
             Assert.Equal(Guid.Empty, entregas.Last());
             Assert.Equal(new[] { "RUA DAS FLORES", "RUA NOVA" }, EnderecoPessoaBLL.listByCliFor(cliente.Ide).Select(i => i.Logradouro).OrderBy(i => i));
+        }
+
+        /// <summary>
+        /// An iFood order's combo priced through its options (ItemIfoodBLL.parseItemsToMovimentoProduto):
+        /// COMBO at 0.00 with a drink option of 10.00 that matches no product (the bridge's generic
+        /// product takes it as an add-on) keeps the order's 10.00 and gets no one-cent cash payment.
+        /// </summary>
+        [Fact]
+        public void a_combo_priced_through_its_options_gets_no_one_cent_payment()
+        {
+            CoreLogin.entrar(true);
+            var tabela = new TabelaPreco { Ide = Guid.NewGuid(), Nome = "IFOOD" };
+            new TabelaPrecoDAL().save(tabela);
+            var dinheiro = new FormaPagamento { Ide = Guid.NewGuid(), Descricao = "DINHEIRO IFOOD", Tipo = FormaPagamento.TIPO_FORMA_PAGAMENTO.DINHEIRO.toInt() };
+            new FormaPagamentoDAL().save(dinheiro);
+            Login.get.Bridge = new Bridge_Config();
+            (Login.get.Bridge.ProdutoIfood, Login.get.Bridge.TabelaPrecoIfood, Login.get.Bridge.FuncionarioIfood, Login.get.Bridge.FormaPagamentoIfoodDinheiro) =
+                (MovimentoDados.produto("PRODUTO IFOOD"), tabela, Login.get.copyUser, dinheiro);
+            var combo = MovimentoDados.produto("COMBO");
+            combo.Combinado = true;
+            new ProdutoDAL().save(combo);
+            var venda = MovimentoDados.operacao("VENDA IFOOD", "S", Operacao.TIPO.VENDA);
+            venda.Financeiro = true;
+            new OperacaoDAL().save(venda);
+            var pedido = MovimentoDados.movimento(venda);
+
+            ItemIfoodBLL.parseItemsToMovimentoProduto(pedido, new List<OrderItem> { new OrderItem { externalCode = combo.Codigo, name = "COMBO", quantity = 1, unitPrice = 0, totalPrice = 10,
+                options = new List<OrderSubItem> { new OrderSubItem { externalCode = "REFRI-" + combo.Codigo, name = "REFRI", quantity = 1, price = 10 } } } });
+
+            Assert.Equal((10m, 0), (pedido.Produtos.First(i => i.Produto.Ide == combo.Ide).Valor_Unit, pedido.FinanceiroOnlyAtivos.Count));
         }
     }
 }

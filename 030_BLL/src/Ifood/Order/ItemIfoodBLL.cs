@@ -124,10 +124,6 @@ namespace BLL.Ifood.Order
 
                     var adicionalMovimentoProduto = Movimento_MesaBLL.criaMovimentoProdutoAdicional(produto, movimentoProduto.Ide, Adicional.TIPO_ADICIONAL.COM.toInt(), movimentoProduto.Vendedor, movimento, Login.get.Bridge.TabelaPrecoIfood, subItem.quantity, subItem.price / subItem.quantity, observacaoAdicional);
 
-                    // Runs before each leftover add-on is included, adjusting a zero-valued sale
-                    // through BenefitIfoodBLL.
-                    BenefitIfoodBLL.verificaMovimentoZeradoInseriUmCentavo(movimento);
-
                     Movimento_ProdutoBLL.incluirAdicional(movimento, movimentoProduto, adicionalMovimentoProduto);
                 }
 
@@ -138,6 +134,10 @@ namespace BLL.Ifood.Order
                     movimentoProduto.Valor_Unit = item.totalPrice / item.quantity;
                     new Movimento_ProdutoBLL().calcularTotais(movimento, movimentoProduto);
                 }
+
+                // Runs once the item's add-ons and price are in, adjusting a zero-valued sale
+                // through BenefitIfoodBLL.
+                BenefitIfoodBLL.verificaMovimentoZeradoInseriUmCentavo(movimento);
             }
         }
         /// <summary>
