@@ -129,7 +129,7 @@ namespace BLL
         }
         /// <summary>
         /// Only rows that already exist are checked, so a brand-new row can be saved inactive. The
-        /// rule throws for an inactive row that has no open movement and is not open without items,
+        /// rule throws for an inactive row that has an open movement or is open without items,
         /// or one that has a reservation.
         /// </summary>
         private static void validInativarMesa(Mesa mesa)
@@ -138,7 +138,7 @@ namespace BLL
                 return;
 
             var movimentoIde = Movimento_MesaBLL.getMovimentoIdeByMesaIfOpen(mesa.Ide);
-            if (mesa.Inativo && ((!movimentoIde.isNotEmpty() && !mesa.AbertaSemProduto) || mesa.Reserva__Ide.isNotEmpty()))
+            if (mesa.Inativo && ((movimentoIde.isNotEmpty() || mesa.AbertaSemProduto) || mesa.Reserva__Ide.isNotEmpty()))
                 throw new ExceptionFP("Mesa ou comanda está em uso e não pode ser inativada.");
         }
         #endregion

@@ -116,15 +116,14 @@ namespace BLL
                 SqlDbParameter.create(SqlFilter.get(() => db.tbl.FotoDR.Status), SqlDbType.Int, Registro.Status.EXCLUIDO.toInt())
             };
 
-            // Hiding kits and combos also excludes manufactured items, and it adds an INNER join
-            // on composition. Products with no composition row are therefore dropped, and products
-            // with several rows can appear more than once.
+            // Hiding kits and combos also excludes manufactured items. The composition is joined
+            // LEFT, so products with no composition row stay listed.
             if (hideCombinadoAndKit)
             {
                 db.where += $" AND {SqlFilter.equal(() => db.tbl.UtilizaKit)}\r\n" +
                             $"            AND {SqlFilter.equal(() => db.tbl.Combinado)}\r\n" +
                             $"            AND {SqlFilter.equal(() => db.tbl.Fabricado)}";
-                db.join += SqlJoin.join(SqlJoin.TIPO_JOIN.INNER, db.tbl.ProdutoComposicaoDR.TABLE_ALIAS, () => db.tbl.ProdutoComposicaoDR.Produto__Ide, () => db.tbl.Ide);
+                db.join += SqlJoin.join(SqlJoin.TIPO_JOIN.LEFT, db.tbl.ProdutoComposicaoDR.TABLE_ALIAS, () => db.tbl.ProdutoComposicaoDR.Produto__Ide, () => db.tbl.Ide);
 
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.UtilizaKit), SqlDbType.Bit, false));
                 db.param.Add(SqlDbParameter.create(SqlFilter.get(() => db.tbl.Combinado), SqlDbType.Bit, false));

@@ -40,7 +40,10 @@ namespace Tests.Gourmet
             Assert.Equal(Gourmet_Config.APOS_EFETIVAR.RESERVA_ORIGINAL.toInt(), combo<Gourmet_Config.APOS_EFETIVAR>()["Retornar para tela de novo pedido"]);
         }
 
-        /// <summary>A category's product tiles (Venda_RapidaUI.viewFamilia... -> listByProduto) carry the dish's name and price.</summary>
+        /// <summary>
+        /// A category's product tiles (Venda_RapidaUI.viewFamilia... -> listByProduto) carry the dish's name and price;
+        /// as a combo's parts (carregaCombinacoesOrKit: kits and combos hidden) the plain dish is listed once.
+        /// </summary>
         [Fact]
         public void a_categorys_product_tile_shows_its_name_and_price()
         {
@@ -59,6 +62,7 @@ namespace Tests.Gourmet
             var tile = Assert.Single(Classificacao_MercadologicaBLL.listByProduto(classificacao.Ide, loja.Tabela.Ide));
 
             Assert.Equal(("X-BURGER", true, 18.00m), (tile.Nome, tile.showPreco, tile.produtoPreco__Preco));
+            Assert.Equal("X-BURGER", Assert.Single(Classificacao_MercadologicaBLL.listByProduto(classificacao.Ide, loja.Tabela.Ide, true)).Nome);
         }
 
         /// <summary>

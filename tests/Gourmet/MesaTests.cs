@@ -405,5 +405,22 @@ namespace Tests.Gourmet
 
             Assert.Equal((mesa.Ide, comanda.Ide), (MesaBLL.getAndValidMesa(mesa.Numero, modo).Ide, MesaBLL.getAndValidMesa(comanda.Numero, modo).Ide));
         }
+
+        /// <summary>
+        /// The table register (MesaUI: MesaBLL.save in single mode) deactivates a free table and
+        /// refuses to deactivate one with a sale open on it.
+        /// </summary>
+        [Fact]
+        public void a_free_table_is_deactivated_and_one_with_an_open_sale_is_refused()
+        {
+            var loja = new GourmetLoja();
+            var (livre, ocupada) = (loja.mesa(), loja.mesa());
+            loja.abrirMesa(ocupada, 1, 1, 1);
+            livre.Inativo = ocupada.Inativo = true;
+
+            MesaBLL.save(livre, Mesa.TIPO_CADASTRO.NORMAL, livre.Numero);
+            Assert.True(MesaBLL.getByNumero(livre.Numero).Inativo);
+            Assert.Throws<global::Util.Exceptions.ExceptionFP>(() => MesaBLL.save(ocupada, Mesa.TIPO_CADASTRO.NORMAL, ocupada.Numero));
+        }
     }
 }

@@ -99,7 +99,7 @@ namespace BLL.Reports
                 foreach (RelLucratividade r in result)
                 {
                     decimal custo = ProdutoPrecoBLL.get(r.Produto__Ide, parameter.TabelaPrecoCusto.Ide).Preco.getRound();
-                    r.Custo = (r.Tipo.Equals(Movimento.TIPO_MOVIMENTO.SAIDA.toStringDescription()) ? custo : custo * -1) * r.Qtde;
+                    r.Custo = custo * r.Qtde;
                     r.Lucro = r.Valor - r.Custo;
                 }
             }

@@ -137,7 +137,7 @@ namespace BLL.Reports
             var lDs = db.listJoin();
             
             if (parameter.OrderBy.Equals(RelEstoqueProdutoComprarParameter.ORDEM_REL_ESTOQUE.ESTOQUE_ATUAL_ASC))
-                lDs = lDs.OrderByDescending(i => i.Estoque.Qtde).ToList();
+                lDs = lDs.OrderBy(i => i.Estoque.Qtde).ToList();
             else if (parameter.OrderBy.Equals(RelEstoqueProdutoComprarParameter.ORDEM_REL_ESTOQUE.REFERENCIA))
                 lDs = lDs.OrderBy(i => i.Produto.getCodigo_PadraoFilialOrdenado).ToList();
             else if (parameter.OrderBy.Equals(RelEstoqueProdutoComprarParameter.ORDEM_REL_ESTOQUE.ESTOQUE_MINIMO))

@@ -80,7 +80,8 @@ namespace Tests.BLL.Rel
             Assert.Equal(new[] { (leite.Codigo, DateTime.Today.AddDays(10), 5m) }, vencer.Where(i => i.ProdutoValidade.Filial == filial.Codigo).Select(i => (i.Produto.Codigo, i.ProdutoValidade.Validade, i.Estoque)));
             // (a date of branch 0, of other runs' products, is every branch's)
             Assert.Empty(nenhumVencer.Where(i => i.ProdutoValidade.Filial == filial.Codigo));
-            Assert.Equal(new[] { ("LEITE", 5m), ("PAO", 0m) }, comprar.Select(i => (i.Produto.Nome, i.Estoque.Qtde)).OrderBy(i => i.Nome));
+            // The default order, by the stock, least first.
+            Assert.Equal(new[] { ("PAO", 0m), ("LEITE", 5m) }, comprar.Select(i => (i.Produto.Nome, i.Estoque.Qtde)));
             Assert.Equal(new[] { (leite.Codigo, 5m) }, p7.Select(i => (i.Produto.Codigo, i.Qtde)));
             Assert.Contains(ncmInvalido, i => i.Codigo == leite.Codigo);
             Assert.Equal(new[] { 3m, 5m }, multiplas.Where(i => i.Produto.Codigo == leite.Codigo).Select(i => i.QtdeEstoque).OrderBy(i => i));

@@ -47,5 +47,25 @@ namespace Tests.BLL.Rel
             Assert.Empty(rel(new RelRankingLucratividadeParameter(d.Filial, d.Ontem)));
             Assert.Empty(rel(new RelLucratividadePorVendaResumidoParameter(d.Filial, d.Ontem)));
         }
+
+        /// <summary>
+        /// A café returned by a customer on the day (a posted customer return) and the cost table
+        /// picked in the window (getTabela): the grouped report takes the return's cost off, 3 cafés
+        /// at 4.00 and the bolo at 15.00, as it takes off its quantity and value.
+        /// </summary>
+        [Fact]
+        public void a_customer_return_takes_its_cost_off_the_grouped_report_by_the_cost_table()
+        {
+            var d = new VendasPostadas();
+            var devolucao = Tests.BLL.Mv.MovimentoDados.movimento(Tests.BLL.Mv.MovimentoDados.operacao("DEVOLUCAO", "E", global::Entity.Operacao.TIPO.DEVOLUCAO_CLIENTE), (d.Cafe, 1m, 10m));
+            devolucao.Produtos[0].Valor_Final = 10m;
+            global::BLL.MovimentoBLL.saveTransaction(devolucao, validarEstoque: false);
+            global::BLL.MovimentoBLL.efetivarEntrada(devolucao, false, false, new global::Entity.Configs.Entrada_Config(), "123");
+
+            var custo = new global::Entity.TabelaPreco { Ide = global::Entity.Login.get.TabelaPrecoConfig.Tabela_Padrao_Custo };
+            var agrupada = VendasPostadas.linhas(VendasPostadas.relatorio<LucratividadeRelatorioUIResult>(new RelLucratividadeAgrupadaParameter(d.Filial, d.Hoje) { agrupamento = 0, orderBy = 0, TabelaPrecoCusto = custo }),
+                (RelLucratividade i) => (i.Qtde, i.Valor, i.Custo, i.Lucro));
+            Assert.Equal(new[] { (3m, 50m, 23m, 27m) }, agrupada);
+        }
     }
 }

@@ -15,8 +15,8 @@ namespace Entity.Parameters.Reports.Estoque
             // The names callers also use for these values.
             [Description("Qtde")]
             ESTOQUE_ATUAL_ASC = QTDE,
-            [Description("Qtde")]
-            ESTOQUE_MINIMO = QTDE,
+            [Description("Nome")]
+            ESTOQUE_MINIMO = NOME,
             [Description("Codigo")]
             REFERENCIA = CODIGO,
             [Description("Qtde")]
