@@ -149,41 +149,41 @@ namespace BLL.Reports
 
                 // Every amount column returned by the query is adjusted here. A new column added
                 // to the select also needs its line here, or refunds will not touch it.
-                relDevolucaoInVenda.Dinheiro -= item.Dinheiro;
-                relDevolucaoInVenda.Cheque -= item.Cheque;
-                relDevolucaoInVenda.Cartao -= item.Cartao;
-                relDevolucaoInVenda.CartaoDebito -= item.CartaoDebito;
-                relDevolucaoInVenda.Parcelado -= item.Parcelado;
-                relDevolucaoInVenda.Outro -= item.Outro;
-                relDevolucaoInVenda.Pix -= item.Pix;
-                relDevolucaoInVenda.Troco -= item.Troco;
-                relDevolucaoInVenda.Credito -= item.Credito;
-                relDevolucaoInVenda.Entrada_Dinheiro -= item.Entrada_Dinheiro;
-                relDevolucaoInVenda.Credito_Troca -= item.Credito_Troca;
-                relDevolucaoInVenda.Credito_Devolucao -= item.Credito_Devolucao;
-                relDevolucaoInVenda.ContaBancaria -= item.ContaBancaria;
-                relDevolucaoInVenda.ContaBancariaEntrada -= item.ContaBancariaEntrada;
-                relDevolucaoInVenda.TrocoEntrada -= item.TrocoEntrada;
-                relDevolucaoInVenda.ContaPagar -= item.ContaPagar;
+                relDevolucaoInVenda.Dinheiro += item.Dinheiro;
+                relDevolucaoInVenda.Cheque += item.Cheque;
+                relDevolucaoInVenda.Cartao += item.Cartao;
+                relDevolucaoInVenda.CartaoDebito += item.CartaoDebito;
+                relDevolucaoInVenda.Parcelado += item.Parcelado;
+                relDevolucaoInVenda.Outro += item.Outro;
+                relDevolucaoInVenda.Pix += item.Pix;
+                relDevolucaoInVenda.Troco += item.Troco;
+                relDevolucaoInVenda.Credito += item.Credito;
+                relDevolucaoInVenda.Entrada_Dinheiro += item.Entrada_Dinheiro;
+                relDevolucaoInVenda.Credito_Troca += item.Credito_Troca;
+                relDevolucaoInVenda.Credito_Devolucao += item.Credito_Devolucao;
+                relDevolucaoInVenda.ContaBancaria += item.ContaBancaria;
+                relDevolucaoInVenda.ContaBancariaEntrada += item.ContaBancariaEntrada;
+                relDevolucaoInVenda.TrocoEntrada += item.TrocoEntrada;
+                relDevolucaoInVenda.ContaPagar += item.ContaPagar;
 
                 // Counts are adjusted the same way as the amounts. QtdMovDia is not adjusted, so a
                 // day keeps its count of distinct sale movements.
-                relDevolucaoInVenda.QtdDinheiro -= item.QtdDinheiro;
-                relDevolucaoInVenda.QtdCheque -= item.QtdCheque;
-                relDevolucaoInVenda.QtdCartao -= item.QtdCartao;
-                relDevolucaoInVenda.QtdCartaoDebito -= item.QtdCartaoDebito;
-                relDevolucaoInVenda.QtdParcelado -= item.QtdParcelado;
-                relDevolucaoInVenda.QtdOutro -= item.QtdOutro;
-                relDevolucaoInVenda.QtdTroco -= item.QtdTroco;
-                relDevolucaoInVenda.QtdCredito -= item.QtdCredito;
-                relDevolucaoInVenda.QtdEntrada_Dinheiro -= item.QtdEntrada_Dinheiro;
-                relDevolucaoInVenda.QtdCredito_Troca -= item.QtdCredito_Troca;
-                relDevolucaoInVenda.QtdCredito_Devolucao -= item.QtdCredito_Devolucao;
-                relDevolucaoInVenda.QtdContaBancaria -= item.QtdContaBancaria;
-                relDevolucaoInVenda.QtdContaBancariaEntrada -= item.QtdContaBancariaEntrada;
-                relDevolucaoInVenda.QtdTrocoEntrada -= item.QtdTrocoEntrada;
-                relDevolucaoInVenda.QtdContaPagar -= item.QtdContaPagar;
-                relDevolucaoInVenda.QtdPix -= item.QtdPix;
+                relDevolucaoInVenda.QtdDinheiro += item.QtdDinheiro;
+                relDevolucaoInVenda.QtdCheque += item.QtdCheque;
+                relDevolucaoInVenda.QtdCartao += item.QtdCartao;
+                relDevolucaoInVenda.QtdCartaoDebito += item.QtdCartaoDebito;
+                relDevolucaoInVenda.QtdParcelado += item.QtdParcelado;
+                relDevolucaoInVenda.QtdOutro += item.QtdOutro;
+                relDevolucaoInVenda.QtdTroco += item.QtdTroco;
+                relDevolucaoInVenda.QtdCredito += item.QtdCredito;
+                relDevolucaoInVenda.QtdEntrada_Dinheiro += item.QtdEntrada_Dinheiro;
+                relDevolucaoInVenda.QtdCredito_Troca += item.QtdCredito_Troca;
+                relDevolucaoInVenda.QtdCredito_Devolucao += item.QtdCredito_Devolucao;
+                relDevolucaoInVenda.QtdContaBancaria += item.QtdContaBancaria;
+                relDevolucaoInVenda.QtdContaBancariaEntrada += item.QtdContaBancariaEntrada;
+                relDevolucaoInVenda.QtdTrocoEntrada += item.QtdTrocoEntrada;
+                relDevolucaoInVenda.QtdContaPagar += item.QtdContaPagar;
+                relDevolucaoInVenda.QtdPix += item.QtdPix;
             }
 
             // The sort is needed because refund-only days were added out of order. The SQL ORDER

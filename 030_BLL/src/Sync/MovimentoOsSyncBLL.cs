@@ -58,7 +58,7 @@ namespace BLL.Sync
             db.take = take;
             db.skip = skip;
 
-            return db.listJoinOrderBy<Movimento_OS>(db.tbl.buildIndexForWeb, db.tbl.fillForWeb);
+            return db.listJoinOrderByPagination<Movimento_OS>(db.tbl.buildIndexForWeb, db.tbl.fillForWeb);
         }
         /// <summary>
         /// Counts the rows that listRegistrosToSync would page through. The join, filter and

@@ -162,24 +162,24 @@ namespace BLL.Sync
                     vendasInsert = new RelVendasPorRecebimentoWeb { Data = dev.Data, Filial__Codigo = dev.Filial__Codigo };
                     vendas.Add(vendasInsert);
                 }
-                // Every amount column is subtracted, including the auxiliary ones, so the formulas
-                // below work on net values.
-                vendasInsert.TotalDinheiro       -= dev.TotalDinheiro;
-                vendasInsert.TotalCheque         -= dev.TotalCheque;
-                vendasInsert.TotalCartaoCred     -= dev.TotalCartaoCred;
-                vendasInsert.TotalCartaoDeb      -= dev.TotalCartaoDeb;
-                vendasInsert.TotalParcelamento   -= dev.TotalParcelamento;
-                vendasInsert.TotalOutros         -= dev.TotalOutros;
-                vendasInsert.Troco               -= dev.Troco;
-                vendasInsert.Credito             -= dev.Credito;
-                vendasInsert.EntradaDinheiro     -= dev.EntradaDinheiro;
-                vendasInsert.CreditoTroca        -= dev.CreditoTroca;
-                vendasInsert.CreditoDevolucao    -= dev.CreditoDevolucao;
-                vendasInsert.ContaBancaria       -= dev.ContaBancaria;
-                vendasInsert.ContaBancariaEntrada-= dev.ContaBancariaEntrada;
-                vendasInsert.TrocoEntrada        -= dev.TrocoEntrada;
-                vendasInsert.ContaPagar          -= dev.ContaPagar;
-                vendasInsert.TotalPix            -= dev.TotalPix;
+                // Every amount column is netted, including the auxiliary ones, so the formulas
+                // below work on net values. Return rows already come negated from the query.
+                vendasInsert.TotalDinheiro       += dev.TotalDinheiro;
+                vendasInsert.TotalCheque         += dev.TotalCheque;
+                vendasInsert.TotalCartaoCred     += dev.TotalCartaoCred;
+                vendasInsert.TotalCartaoDeb      += dev.TotalCartaoDeb;
+                vendasInsert.TotalParcelamento   += dev.TotalParcelamento;
+                vendasInsert.TotalOutros         += dev.TotalOutros;
+                vendasInsert.Troco               += dev.Troco;
+                vendasInsert.Credito             += dev.Credito;
+                vendasInsert.EntradaDinheiro     += dev.EntradaDinheiro;
+                vendasInsert.CreditoTroca        += dev.CreditoTroca;
+                vendasInsert.CreditoDevolucao    += dev.CreditoDevolucao;
+                vendasInsert.ContaBancaria       += dev.ContaBancaria;
+                vendasInsert.ContaBancariaEntrada+= dev.ContaBancariaEntrada;
+                vendasInsert.TrocoEntrada        += dev.TrocoEntrada;
+                vendasInsert.ContaPagar          += dev.ContaPagar;
+                vendasInsert.TotalPix            += dev.TotalPix;
             }
             // This runs after all returns are applied, so the derived totals use the netted
             // columns. Running it earlier would mix gross and net values.

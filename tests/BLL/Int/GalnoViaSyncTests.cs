@@ -320,5 +320,40 @@ namespace Tests.BLL.Int
 
             Assert.Equal(ides.Select(i => i.Ide).OrderBy(i => i), lidas.Select(i => i.Ide).OrderBy(i => i));
         }
+
+        /// <summary>
+        /// Service orders changed here are read one page at a time as the upload pages through
+        /// them (MovimentoOsSyncWebBLL, one by one).
+        /// </summary>
+        [Fact]
+        public void service_orders_changed_here_are_read_one_page_at_a_time()
+        {
+            Login.get.Bridge = new Bridge_Config();
+            Login.get.Bridge.BridgeConfigGalnoVia.PrivateTokenBridgeGalnoVia = Guid.NewGuid();
+            var quando = new DateTime(2001, 1, 1).AddMinutes(new Random().Next(1000000));
+            var ordens = Enumerable.Range(0, 3).Select(k => new Movimento_OS { Ide = Guid.NewGuid(), Data_Alteracao = quando.AddSeconds(k), TokenBridge = Login.get.Bridge.BridgeConfigGalnoVia.PrivateTokenBridgeGalnoVia }).ToList();
+            ordens.ForEach(os => { new Movimento_OSDAL().save(os); new MovimentoDAL().save(new Movimento { Ide = Guid.NewGuid(), Movimento_OS = os }); });
+
+            var lidas = Enumerable.Range(0, 3).Select(p => global::BLL.Sync.MovimentoOsSyncBLL.listRegistrosToSync(new DateRangeVr(quando, quando.AddSeconds(2)), 1, p, true).Single().Ide);
+
+            Assert.Equal(ordens.Select(i => i.Ide), lidas);
+        }
+
+        /// <summary>
+        /// The day's receipts summary the upload sends (RelVendasPorRecebimentoSyncWebBLL): a café
+        /// returned by a customer and refunded in cash is netted off the branch's cash sales.
+        /// </summary>
+        [Fact]
+        public void the_days_receipts_summary_nets_a_cash_refund_off_the_cash_sales()
+        {
+            var d = new Tests.BLL.Rel.VendasPostadas();
+            var devolucao = MovimentoBLL.saveTransaction(Tests.BLL.Mv.MovimentoDados.movimento(Tests.BLL.Mv.MovimentoDados.operacao("DEVOLUCAO", "E", Operacao.TIPO.DEVOLUCAO_CLIENTE), (d.Cafe, 1m, 9m)), validarEstoque: false);
+            Movimento_FinanceiroBLL.saveAndAdd(new Movimento_Financeiro { Ide = Guid.NewGuid(), Movimento__Ide = devolucao.Ide, Tipo = "D", Linha = 1, Total_Linhas = 1, Vencimento = DateTime.Today, Valor = 9m, Forma_Pagamento = new FormaPagamento() }, devolucao, true);
+            MovimentoBLL.efetivarEntrada(devolucao, false, false, new Entrada_Config(), "123");
+
+            var resumo = global::BLL.Sync.RelVendasPorRecebimentoSyncBLL.listRegistrosToSync(new DateRangeVr(DateTime.Today, DateTime.Today), int.MaxValue, 0).Single(i => i.Filial__Codigo == d.Filial.Codigo);
+
+            Assert.Equal((51m, 51m), (resumo.TotalDinheiro, resumo.TotalFinal));
+        }
     }
 }

@@ -155,6 +155,11 @@ namespace Tests.BLL.Rel
             // "Ticket médio" (also the start page's cards): each cash sale counted once, under cash only.
             var ticket = rel<RelTicketMedio>(new RelVendasTicketMedioParameter(filial, hoje));
             Assert.Equal(new[] { (RelTicketMedio.TIPO_RECEBIMENTO.DINHEIRO, 51m, 2) }, ticket.Select(i => (i.TipoRecebimento, i.ValorFinal, i.Qtde)));
+            // A café returned by a customer and refunded in cash takes its value and one sale off the day.
+            var devolucao = MovimentoBLL.saveTransaction(MovimentoDados.movimento(MovimentoDados.operacao("DEVOLUCAO", "E", Operacao.TIPO.DEVOLUCAO_CLIENTE), (cafe, 1m, 9m)), validarEstoque: false);
+            Movimento_FinanceiroBLL.saveAndAdd(new Movimento_Financeiro { Ide = Guid.NewGuid(), Movimento__Ide = devolucao.Ide, Tipo = "D", Linha = 1, Total_Linhas = 1, Vencimento = DateTime.Today, Valor = 9m, Forma_Pagamento = dinheiro }, devolucao, true);
+            MovimentoBLL.efetivarEntrada(devolucao, false, false, new global::Entity.Configs.Entrada_Config(), "123");
+            Assert.Equal(new[] { (RelTicketMedio.TIPO_RECEBIMENTO.DINHEIRO, 42m, 1) }, rel<RelTicketMedio>(new RelVendasTicketMedioParameter(filial, hoje)).Select(i => (i.TipoRecebimento, i.ValorFinal, i.Qtde)));
 
             // A day without sales gives every report empty.
             Assert.Empty(RelVendasRomaneioCompraBLL.list(new RelVendasRomaneioParameter(filial, ontem)));
