@@ -207,7 +207,7 @@ namespace BLL.Mercos
                         DALCore.Databases.DbHelper.instance.Commit();
                     }
                 }
-                catch (ExceptionFP e)
+                catch (Exception e)
                 {
                     DALCore.Databases.DbHelper.instance.Rollback();
                     throw new ExceptionFP(string.Format("Movimento: {0}. ", response.id), e);

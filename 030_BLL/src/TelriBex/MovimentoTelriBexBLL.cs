@@ -161,7 +161,7 @@ namespace BLL.TelriBex
         /// so a failure rolls back the sale, the table, the delivery status and the confirmation
         /// step together.
         /// </summary>
-        public static void saveMovimentoFromPedidoTransaction(ApiTelriBex.Entities.Pedido pedido, Entity.Movimento mov, int qtdePessoas)
+        public static void saveMovimentoFromPedidoTransaction(ApiTelriBex.Entities.Pedido pedido, Entity.Movimento mov, int qtdePessoas, Entity.Funcionario garcom, Entity.Mesa mesaAssociada)
         {
             listCodigosProdutos = pedido.itens.Select(j => j.CodPdv).ToList();
             listCodigosProdutos.AddRange(pedido.brindes.Select(j => j.CodPdv).ToList());
@@ -246,7 +246,7 @@ namespace BLL.TelriBex
                         Data_Abertura_Original = movimento.Data,
                         StatusMesa = Movimento_Mesa.STATUS_MESA.ABERTA.toInt(),
                         Qtde_Pessoas = qtdePessoas.atLeastOne(),
-                        Garcom = Login.get.User
+                        Garcom = garcom
                     };
 
                     Movimento_MesaBLL.save(movimentoMesa, false, false, true);
@@ -255,6 +255,10 @@ namespace BLL.TelriBex
                 movimento.Movimento_Mesa = Movimento_MesaBLL.get(movimento.Movimento_Mesa__Ide.isEmpty() ? movimentoMesa.Ide : movimento.Movimento_Mesa__Ide); // A TELA DE MESAS PRECISA BUSCAR O MOVIMENTO MESA PARA PODER EXIBIR AS INFORMAÇÕES E OS BOTÕES
 
                 MovimentoBLL.save(movimento, true, false, true, allowEstoqueNegativo: !Login.get.Gourmet.ProdSemEstoque, redefinirNumero: false, gerarOrcamento: true, permiteBridgeSalvar: Login.get.isNotModoBridge, visualizaTelaParcela: true, habilitaValidacaoMovimento: false);
+
+                // The table the tab was asked to be linked to (PedidosBLL's second call).
+                if (mesaAssociada.Ide.isNotEmpty() && movimento.Movimento_Mesa.Mesa_Associada__Ide.isEmpty())
+                    Movimento_MesaBLL.associarMesa(movimento.Movimento_Mesa, movimento.Ide, mesaAssociada);
 
                 var status = new Entity.Movimento_Delivery_Status
                 {

@@ -74,7 +74,7 @@ namespace BLL.TelriBex
             Funcionario funcionario = FuncionarioBLL.get(ideFuncionario);
 
             // The order is only saved after every check above has passed.
-            MovimentoTelriBexBLL.saveMovimentoFromPedidoTransaction(pedido, movimento, qtdePessoas);
+            MovimentoTelriBexBLL.saveMovimentoFromPedidoTransaction(pedido, movimento, qtdePessoas, funcionario, numeroMesaAssociada.isNotZero() ? MesaBLL.getAndValidMesa(numeroMesaAssociada) : new Mesa());
 
             return responseTelriBex;
         }

@@ -89,5 +89,27 @@ namespace Tests.BLL.Int
                 Assert.Equal(123.45m, (decimal)criado["valor"]);
             }
         }
+
+        /// <summary>
+        /// The order download (MovimentoMercosBLL.syncMovimentosMercos): an order pending invoicing
+        /// that fails to convert (it has no items) stops the sync under its number and leaves no
+        /// transaction open.
+        /// </summary>
+        [Fact]
+        public void an_order_that_fails_to_convert_stops_the_sync_and_leaves_no_transaction_open()
+        {
+            CoreLogin.entrar(true);
+            int id = MovimentoDados.codigo();
+            using (var mercos = new LocalHttpServer((200, "[{\"id\":" + id + ",\"status\":2,\"itens\":[]}]")))
+            {
+                Login.get.Filial.CompanyTokenMercos = Guid.NewGuid();
+                Login.get.Bridge = new Bridge_Config { UrlBaseIntegracaoMercos = mercos.Url + "/api/" };
+                MercosBLL.fillTokenAndUrl();
+                MercosBLL.DateRangeToSync = new DateRangeVr(DateTime.Now.AddMinutes(-1), DateTime.Now);
+
+                Assert.StartsWith("Movimento: " + id, Assert.Throws<global::Util.Exceptions.ExceptionFP>(() => MovimentoMercosBLL.syncMovimentosMercos()).Message);
+                Assert.False(DALCore.Databases.DbHelper.instance.isActive);
+            }
+        }
     }
 }

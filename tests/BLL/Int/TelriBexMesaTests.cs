@@ -96,5 +96,44 @@ namespace Tests.BLL.Int
             var venda = MovimentoBLL.get(MovimentoBLL.getByNroPedidoTelriBex((nro + 1).ToString()).Ide);
             Assert.Equal((mesaA.Ide, 60.00m), (Movimento_MesaBLL.get(venda.Movimento_Mesa__Ide).Mesa__Ide, venda.Total_Final));
         }
+
+        /// <summary>
+        /// A tab's order with the table link required: the first call asks for the table, the
+        /// waiter's second call with it opens the tab linked to that table and under that waiter.
+        /// </summary>
+        [Fact]
+        public void a_tab_order_sent_again_with_its_table_is_linked_to_it_under_the_waiter()
+        {
+            var loja = new GourmetLoja();
+            new global::DAL.FuncionarioDAL().save(Login.get.Garcom);
+            var garcom = new Funcionario { Ide = Guid.NewGuid(), Codigo = Livre.codigo("Funcionario", 100000, 899999), Nome = "GARCOM TELRIBEX", Permissao_Grupo = Login.get.Garcom.Permissao_Grupo };
+            new global::DAL.FuncionarioDAL().save(garcom);
+            int nro = Livre.codigo("Movimento.NroPedidoTelriBex,Cli_For.CodigoTelriBex", 100000, 899999);
+            Login.get.Bridge = new Bridge_Config { UrlBaseIntegracaoTelriBex = "", TokenTelriBex = "TOKEN", TabelaTelriBex = loja.Tabela, VendedorTelriBex = Login.get.User, OperacaoTelriBex = loja.Operacao };
+            TelriBexBLL.worker = new BackgroundWorker { WorkerReportsProgress = true };
+            Login.get.Gourmet.Obriga_Associar_Mesa = true;
+            var comanda = new Mesa { Numero = Livre.codigo("Mesa.Numero", 10000, 89999), Tipo = Mesa.TIPO_MESA.COMANDA.toInt() };
+            MesaBLL.save(comanda);
+            comanda = MesaBLL.getByNumero(comanda.Numero);
+            var mesa = loja.mesa();
+            var pedido = new
+            {
+                nroPedido = nro.ToString(), CodigoFilial = Login.get.Filial.Codigo, retira = "0", DataHoraPedido = DateTime.Now.ToString("s"), ValorTotal = 30.00m, Mesa = comanda.Numero,
+                TrocoPara = "0", CodPdvPagamento = "0", TravaPedido = "", ObsGeraisPedido = "",
+                cliente = new { codigo = nro.ToString(), nome = "CLIENTE COMANDA TELRIBEX", telefone = "11999990002" },
+                endereco = new { rua = (string)null, numero = (string)null },
+                itens = new[] { new { Codigo = "1", CodPdv = loja.Prato.Codigo, NomeItem = "PRATO", ObsItem = "", Quantidade = 1, ValorUnit = 30.00m } }
+            };
+            using (var telribex = new LocalHttpServer((200, JsonConvert.SerializeObject(pedido)), (200, JsonConvert.SerializeObject(pedido)), (200, "{\"mensagem\":\"ok\"}")))
+            {
+                Login.get.Bridge.UrlBaseIntegracaoTelriBex = telribex.Url + "/Api/TelriBex/";
+                TelriBexBLL.configTelriBex = Login.get.Bridge;
+                Assert.True(PedidosBLL.importarPedido(nro.ToString(), garcom.Ide, new global::ApiWs.Responses.TelriBexResponseWS(Guid.NewGuid()), 1, 0).ObrigaInformarLocalizacaoDaComanda);
+                Assert.False(PedidosBLL.importarPedido(nro.ToString(), garcom.Ide, new global::ApiWs.Responses.TelriBexResponseWS(Guid.NewGuid()), 1, mesa.Numero).ObrigaInformarLocalizacaoDaComanda);
+            }
+
+            var movimentoMesa = Movimento_MesaBLL.get(MovimentoBLL.getLastByMesaOnlyIfOpen(comanda, true).Movimento_Mesa__Ide);
+            Assert.Equal((mesa.Ide, garcom.Ide), (Movimento_MesaBLL.get(movimentoMesa.Mesa_Associada__Ide).Mesa__Ide, movimentoMesa.Garcom_Abertura__Ide));
+        }
     }
 }
