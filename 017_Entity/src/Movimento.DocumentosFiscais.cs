@@ -141,10 +141,10 @@ namespace Entity
     Modelo = Filial.NFe_Modelo
    };
 
-   // The first matching operation type wins. Customer returns are given Ajuste, while supplier
-   // returns get Devolucao.
+   // The first matching operation type wins. Supplier and customer returns both get
+   // Devolucao.
    if (isTipoOperacaoDevolucaoFornecedor()) NFe.Finalidade = Movimento_NFe.FINALIDADE.Devolucao.toInt();
-   else if (isTipoOperacaoDevolucaoCliente()) NFe.Finalidade = Movimento_NFe.FINALIDADE.Ajuste.toInt();
+   else if (isTipoOperacaoDevolucaoCliente()) NFe.Finalidade = Movimento_NFe.FINALIDADE.Devolucao.toInt();
    else if (isTipoOperacaoNFeComplementarEntrada() || isTipoOperacaoNFeComplementarSaida()) NFe.Finalidade = Movimento_NFe.FINALIDADE.Complementar.toInt();
    else if (isTipoOperacaoNFeAjusteEntrada() || isTipoOperacaoNFeAjusteSaida()) NFe.Finalidade = Movimento_NFe.FINALIDADE.Ajuste.toInt();
    else NFe.Finalidade = Movimento_NFe.FINALIDADE.Normal.toInt();

@@ -73,5 +73,22 @@ namespace Tests.DFe
 
             Assert.Equal((105.00m, 0.90m), (item.Base_ICMS_ST, item.Valor_ICMS_ST));
         }
+
+        [Fact]
+        public void the_deferred_single_phase_ibs_and_cbs_are_a_share_of_the_single_phase_tax()
+        {
+            // 500 units at the ad rem rates 10 and 20 give a single-phase IBS of 50.00 and CBS of
+            // 100.00; 40% of each is deferred.
+            var item = new MovimentoProdutoDFe { Qtde = 500, Valor_Unit = 10m, Valor_Total = 5000m };
+            var classe = new ClasseImpostoOperacaoDFe
+            {
+                Operacao = new OperacaoDFe { CalculaIbsCbs = true }, CstIbsCbs = "620", cClassTribIbsCbs = "620003",
+                adRemIbs = 10, adRemCbs = 20, pDifMonoIbs = 40, pDifMonoCbs = 40
+            };
+
+            new CalculadoraImpostoStrategyBLL().calcularImposto(item, classe, false, 0, new ProdutoUltimaCompraDFe());
+
+            Assert.Equal((50.00m, 100.00m, 20.00m, 40.00m), (item.vIbsMono, item.vCbsMono, item.vIbsMonoDif, item.vCbsMonoDif));
+        }
     }
 }

@@ -598,10 +598,15 @@ namespace Entity.Configs
             this.EmiteNfceAoSolicitarCpf = (int)EMISSAO_AO_INFORMAR_CPF.NONE;
             this.SelecionaItemAuto = false;
             this.HabilitarAdicionais = false;
-            // Chained assignment gives F6 to F12 one shared ButtonItem. Replace each one
-            // separately if they must differ.
+            // Each function key gets its own ButtonItem, so setting one key never changes another.
             this.FuncaoF4 = new ButtonItem();
-            this.FuncaoF6 = this.FuncaoF7 = this.FuncaoF8 = this.FuncaoF9 = this.FuncaoF10 = this.FuncaoF11 = this.FuncaoF12 = new ButtonItem();
+            this.FuncaoF6 = new ButtonItem();
+            this.FuncaoF7 = new ButtonItem();
+            this.FuncaoF8 = new ButtonItem();
+            this.FuncaoF9 = new ButtonItem();
+            this.FuncaoF10 = new ButtonItem();
+            this.FuncaoF11 = new ButtonItem();
+            this.FuncaoF12 = new ButtonItem();
             this.ExibirObsCliente = false;
             this.TrabalharComMultiNf = false;
             this.IntervaloConsultaMultiNf = 0;

@@ -28,12 +28,12 @@ namespace DFe.Entity.ImpostoDFe
             if (classeImpostoOperacao.Operacao.CalculaIbsCbs && ClasseImpostoDFe.listCstIbsCbsMonofasico().Contains(movimentoProduto.CstIbsCbs) &&
                 ClasseImpostoDFe.listcClassTribComgMonoDif().Contains(movimentoProduto.cClassTribIbsCbs))
             {
-                // The deferral percentages are applied to the quantity, so the deferred amounts
-                // follow the item quantity and not its value.
+                // The deferral percentages are applied to the single-phase tax values computed
+                // before this step by IbsCbsMonofasico.
                 movimentoProduto.pDifMonoIbs = classeImpostoOperacao.pDifMonoIbs;
                 movimentoProduto.pDifMonoCbs = classeImpostoOperacao.pDifMonoCbs;
-                movimentoProduto.vIbsMonoDif = movimentoProduto.Qtde.calcSomaPercValor(movimentoProduto.pDifMonoIbs);
-                movimentoProduto.vCbsMonoDif = movimentoProduto.Qtde.calcSomaPercValor(movimentoProduto.pDifMonoCbs);
+                movimentoProduto.vIbsMonoDif = movimentoProduto.vIbsMono.calcSomaPercValor(movimentoProduto.pDifMonoIbs);
+                movimentoProduto.vCbsMonoDif = movimentoProduto.vCbsMono.calcSomaPercValor(movimentoProduto.pDifMonoCbs);
             }
         }
         #endregion Métodos internos

@@ -24,9 +24,10 @@ namespace Entity.Parameter.RelatorioParameter.EstoqueParameter.ProdutoParameter
         public InventarioProdutoPorMultiplasFiliaisParameter(ClassificacaoCollection classificacaoCollection, Classificacao_Mercadologica classificacaoMercadologica, bool inativo)
         {
             Filiais = new List<Filial>();
-            // Both properties point at the same DateRangeVr instance, so changing the bounds of
-            // one also changes the other until either property is given a new object.
-            DataSemVenda = DataCadastro = new DateRangeVr();
+            // Each date filter gets its own DateRangeVr, so setting the bounds of one leaves the
+            // other unchanged.
+            DataSemVenda = new DateRangeVr();
+            DataCadastro = new DateRangeVr();
             ClassificacaoCollection = classificacaoCollection;
             ClassificacaoMercadologica = classificacaoMercadologica;
             // Zero-stock products are included by default, while the quantity range starts as a
