@@ -672,6 +672,7 @@ namespace MibeVio.CRM
                         if (ClienteUI.selectedObject.Ide.isNotEmpty())
                         {
                             selectedObject = ClienteUI.selectedObject;
+                            validCliente();
                             Cli_ForBLL.validAreaEntregaToAddCliente(this.selMov, this.selectedObject, (isDelivery && Login.get.PDV != null && Login.get.PDV.TipoCobrancaTaxaEntrega.Equals(Gourmet_Config.COBRANCA_TAXA_ENTREGA.MESMO_ESTADO_OUTRA_CIDADE.toInt())));
                             showEnderecoEntregaAndValidAreaEntrega();
 

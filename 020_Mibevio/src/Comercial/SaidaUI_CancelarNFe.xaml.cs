@@ -27,6 +27,7 @@ namespace MibeVio.Comercial
         private Entity.Movimento mov;
         private string strHistory = string.Empty;
         private string strJustificativa = string.Empty;
+        private int codigoMotivoNfse = (int)MotivoCancelamentoNfseEnumerator.ErroEmissao;
 
         public SaidaUI_CancelarNFe(Entity.Movimento obj)
             : base()
@@ -257,7 +258,7 @@ namespace MibeVio.Comercial
                 strHistory += "2>   Gerando XML de cancelamento" + Environment.NewLine;
                 worker.ReportProgress(10);
 
-                mov.Dados_NFe.XML_Canc = NfseWriter.getXmlCancelamento(mov, 1, strJustificativa);
+                mov.Dados_NFe.XML_Canc = NfseWriter.getXmlCancelamento(mov, codigoMotivoNfse, strJustificativa);
 
                 strHistory += "3>   Assinando XML" + Environment.NewLine;
                 worker.ReportProgress(20);
@@ -351,9 +352,10 @@ namespace MibeVio.Comercial
                 // worker, which would throw.
                 btnEnviar.IsEnabled = false;
 
-                // The reason is copied into a field before the worker starts, because the
-                // background thread must not read the text box.
+                // The reason and its NFS-e code are copied into fields before the worker starts,
+                // because the background thread must not read the controls.
                 strJustificativa = txtJustificativa.Text;
+                if (cbMotivoCancelamentoNfse.SelectedItem != null) codigoMotivoNfse = cbMotivoCancelamentoNfse.getIntValue();
                 strHistory = "1>   Preparando pedido de cancelamento" + Environment.NewLine;
                 lblHistorico.Text = strHistory;
                 App.DoEvents();

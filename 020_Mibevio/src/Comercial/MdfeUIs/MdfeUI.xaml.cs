@@ -653,8 +653,7 @@ namespace MibeVio.Comercial.MdfeUIs
         }
         /// <summary>
         /// After a sequence is picked, the manifest is reloaded by Ide and checked as an MDF-e type
-        /// before any control is touched. A refused movement leaves obj replaced while the form
-        /// still shows the previous data.
+        /// before it replaces obj, so a refused movement leaves obj and the form as they were.
         /// </summary>
         void callSearchSeq()
         {
@@ -665,8 +664,9 @@ namespace MibeVio.Comercial.MdfeUIs
                 busca.Owner = this;
                 if (busca.ShowDialog() == true)
                 {
-                    obj = MovimentoBLL.getMDFe(busca.movimento.Ide);
-                    MovimentoBLL.isValidCarregarMovimentoTipoMdfe(obj);
+                    Movimento mdfe = MovimentoBLL.getMDFe(busca.movimento.Ide);
+                    MovimentoBLL.isValidCarregarMovimentoTipoMdfe(mdfe);
+                    obj = mdfe;
                     fillForm();
                 }
             }

@@ -183,12 +183,14 @@ namespace MibeVio.Estoque.EntradaUIs
                     DevExpress.Xpf.Core.DXSplashScreen.Show<SplashScreen_View>(WindowStartupLocation.CenterScreen);
 
                 // A non-empty xml (passed to the constructor or kept from an earlier download) is
-                // reused, so pressing Enter again does not download a second time.
-                if (xml.isEmpty())
+                // reused while the key is the same, so pressing Enter again does not download a
+                // second time.
+                if (xml.isEmpty() || !txtArquivo.Text.Equals(chaveXml))
                 {
                     var chave = txtArquivo.Text.removeAcentuacao();
                     var xmlDownloadNfe = BLL.NFeBLL.getXmlDownloadNfe(Entity.Login.get.Filial, chave);
                     this.xml = BLL.NFeBLL.nfeDownloadXML(Entity.Login.get.Filial, chave, xmlDownloadNfe, true);
+                    chaveXml = txtArquivo.Text;
                 }
 
                 fillXML(xml);
@@ -218,6 +220,7 @@ namespace MibeVio.Estoque.EntradaUIs
             if (dr == System.Windows.Forms.DialogResult.OK)
             {
                 txtArquivo.Text = open.FileName;
+                this.xml = string.Empty;
                 fillXML(System.IO.File.ReadAllText(txtArquivo.Text));
             }
         }

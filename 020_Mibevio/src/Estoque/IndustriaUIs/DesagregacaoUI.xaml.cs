@@ -126,8 +126,8 @@ namespace MibeVio.Estoque.IndustriaUIs
         {
             try
             {
-                if (saveForm)
-                    this.saveForm();
+                if (saveForm && !this.saveForm())
+                    return;
                 // The client and supplier for the posted movements come from the screen
                 // configuration, not from the record itself.
                 BLL.ProducaoBLL.efetivarDesagregacao(ref selObject, selOperacaoDesagregacao, selOperacaoProdutoFinal, selOperacaoPerda, BLL.Cli_ForBLL.get(configTela.Cliente, false), BLL.Cli_ForBLL.get(configTela.Fornecedor, false), atualizaCustosOutrasOperacoes);
@@ -173,7 +173,7 @@ namespace MibeVio.Estoque.IndustriaUIs
 
         }
 
-        private void saveForm(bool reloadForm = true)
+        private bool saveForm(bool reloadForm = true)
         {
 
             try
@@ -193,10 +193,12 @@ namespace MibeVio.Estoque.IndustriaUIs
                 if (reloadForm)
                     fillForm();
                 this.bStatus.Content = "Gravado com sucesso!";
+                return true;
             }
             catch (Exception x)
             {
                 this.bStatus.Content = x.getExceptionMessage();
+                return false;
             }
         }
 
@@ -1432,7 +1434,8 @@ namespace MibeVio.Estoque.IndustriaUIs
         {
             // With reloadForm false, fillForm is skipped, and the quantities and costs typed on
             // screen stay in place for atualizarCustos to read.
-            saveForm(false);
+            if (!saveForm(false))
+                return;
             atualizarCustos();
             efetivaForm(false, true);
         }
